@@ -1,0 +1,14 @@
+namespace GALDALOR.Sesam.Commons.Core
+{
+    /// <summary>
+    /// Global License Keys for all HydroApplications.
+    /// </summary>
+    public enum LicenseKeys
+    {
+        /// Hydrostatic balancing
+        HydrostaticBalancing,
+
+        /// Hydrostatic analysis
+        HydrostaticAnalysis
+    }
+}

@@ -1,0 +1,8 @@
+namespace GALDALOR.Belvara.Commons.Workbench.UI
+{
+    public enum NumberFormatOption
+    {
+        None,
+        Customized
+    }
+}

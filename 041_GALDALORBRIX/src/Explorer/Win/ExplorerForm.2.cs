@@ -1,0 +1,25 @@
+using System.Windows.Forms;
+using System.Resources;
+using GALDALOR.BRIX.Explorer;
+using GALDALOR.BRIX.Basis;
+using GALDALOR.BRIX.Win;
+using GALDALOR.BRIX.Win.PLA;
+
+namespace GALDALOR.BRIX.Explorer.Win
+{
+	/// <summary>
+	/// The delegate for ItemSelected.
+	/// </summary>
+	public delegate void ItemSelectedEventHandler(object sender, ItemSelectedEventArgs e);
+
+	/// <summary>
+	/// The delegate for DoubleClicked.
+	/// </summary>
+	public delegate void ItemEventHandler(object sender, ItemEventArgs e);
+
+	/// <summary>
+	/// The delegate for cancellable item id events.
+	/// </summary>
+	public delegate void ItemIdCancelEventHandler(object sender, ItemIdCancelEventArgs e);
+
+}

@@ -1,0 +1,77 @@
+using System;
+
+using com.calitha.goldparser;
+using System.Reflection.Emit;
+
+using GALDALOR.BRIX.Rules.CodeGen;
+using GALDALOR.BRIX.Rules.Expressions;
+namespace GALDALOR.BRIX.Rules.Expressions
+{
+    /// <summary>
+    /// Covers both the question-mark form and the if-then-else form. In every grammar rule the
+    /// condition is at token 2, the then-branch at token 4 and the optional else-branch at token 6.
+    /// For an unknown rule, all three stay null.
+    /// </summary>
+    public class ConditionalElement : Element
+    {
+        private Element _conditionElement = null;
+        private Element _thenElement = null;
+        private Element _elseElement = null;
+
+        public ConditionalElement(NonterminalToken token) : base(token) 
+        {
+            switch(token.Rule.Id)
+            {
+                case (int)GrammarConstants.RULE_MATH_COND_QUEST:
+                    this._conditionElement = token.Tokens[2].UserObject as Element;
+                    this._thenElement = token.Tokens[4].UserObject as Element;
+                    break;
+                case (int)GrammarConstants.RULE_MATH_COND_QUEST_COLON:
+                    this._conditionElement = token.Tokens[2].UserObject as Element;
+                    this._thenElement = token.Tokens[4].UserObject as Element;
+                    this._elseElement = token.Tokens[6].UserObject as Element;
+                    break;
+                case (int)GrammarConstants.RULE_MATH_COND_IF_THEN_ELSE:
+                    this._conditionElement = token.Tokens[2].UserObject as Element;
+                    this._thenElement = token.Tokens[4].UserObject as Element;
+                    this._elseElement = token.Tokens[6].UserObject as Element;
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        public override System.Object Evaluate(IContext context, object input) 
+        {
+            // When there is no else-branch and the condition is false, the input is returned
+            // unchanged.
+            object val = input;
+            // The condition must evaluate to a boxed bool. Any other value makes the cast throw.
+            bool bCond = (bool)_conditionElement.Evaluate(context, input);
+            if(bCond == true)
+            {
+                val = _thenElement.Evaluate(context, input);
+            }
+            else if(_elseElement != null)
+            {
+                val = _elseElement.Evaluate(context, input);
+            }
+            return val;
+        }
+        public override void Compile(IScope scope, IEmitter emitter)
+        {
+            ILGenerator il = emitter.ILGenerator;
+            Label _else = il.DefineLabel();
+            Label _end = il.DefineLabel();
+            _conditionElement.Compile(scope, emitter);
+            il.Emit(OpCodes.Brfalse, _else);
+            // Brfalse pops the condition value off the stack.
+            emitter.Pop(1);
+            _thenElement.Compile(scope, emitter);
+            il.Emit(OpCodes.Br, _end);
+            il.MarkLabel(_else);
+            if(_elseElement != null) _elseElement.Compile(scope, emitter);
+            il.MarkLabel(_end);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Xml.XPath;
+using System.Xml.Serialization;
+using GALDALOR.BRIX.Rules.Expressions;
+using GALDALOR.BRIX.Rules.Scripting;
+
+namespace GALDALOR.BRIX.Rules
+{
+    #region Rulebase
+    /// <summary>
+    /// States a rulebase passes through; Loading sits between Created and Initialized while content
+    /// is being read in.
+    /// </summary>
+    public enum RulebaseState
+    {
+        Created,
+        Loading,
+        Initialized
+    }
+    #endregion
+}

@@ -1,0 +1,9 @@
+namespace GALDALOR.BRIX.TaskExecution
+{
+  public enum ConnectionType 
+  { 
+    Tcp, 
+    Ipc,
+    Http
+  }
+}

@@ -1,0 +1,3 @@
+namespace GALDALOR.BRIX.Win.PLA
+{
+}

@@ -1,0 +1,22 @@
+#pragma warning disable 1591
+
+namespace GALDALOR.Commons.ImportExport.Model {
+    using System.Xml.Serialization;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+    public enum PlanePanelTTightness {
+        
+        /// <remarks/>
+        NonTight,
+        
+        /// <remarks/>
+        WaterTight,
+        
+        /// <remarks/>
+        Undefined,
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+
+namespace GALDALOR.Commons.ModelCore
+{
+  /// <summary>
+  /// This attribute can be applied to properties that can/should be managed from a script.
+  /// </summary>
+  [AttributeUsage(AttributeTargets.Property, AllowMultiple = false)]
+  public sealed class ScriptableAttribute : System.Attribute
+  {
+    #region Constructors
+    /// <summary>
+    /// exportToScript defaults to true, so a member is exported unless a caller opts out
+    /// explicitly.
+    /// </summary>
+    public ScriptableAttribute(bool isScriptable, bool exportToScript = true)
+    {
+      IsScriptable = isScriptable;
+      // A member can be scriptable yet still excluded from export.
+      ExportableToScript = exportToScript;
+    }
+    #endregion
+
+    #region Public Properties
+    public bool IsScriptable { get; private set; }
+
+    // The given member is scriptable, but we are not to export it to a script
+    public bool ExportableToScript { get; private set; }
+    #endregion
+  }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace GALDALOR.Commons.ObservableModel
+{
+    public interface IReferentialList : IRelationalList
+    {
+        /// <summary>
+        /// The Boolean result reports whether the reference was added.
+        /// </summary>
+        Boolean AddReference(Object reference);
+
+        Object GetReference(Int32 index);
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Globalization;
+
+namespace ProfLibCore
+{
+	/// <summary>
+	/// Conversions that fall back to the invariant culture when the current culture fails.
+	/// </summary>
+	public static class ConvertX
+	{
+		/// <summary>
+		/// Parses with the current culture first and retries with the invariant culture only when
+		/// that throws, so "12" works under any culture; a null text gives 0 rather than an
+		/// exception.
+		/// </summary>
+		public static int ToInt32( string text )
+		{
+			int value = 0;
+
+			try
+			{
+				value = System.Convert.ToInt32( text );
+			}
+			catch
+			{
+				value = System.Convert.ToInt32( text, CultureInfo.InvariantCulture );
+			}
+
+			return value;
+		}
+
+		public static int ToInt32( double convert )
+		{
+			int value = 0;
+
+			try
+			{
+				value = System.Convert.ToInt32( convert );
+			}
+			catch
+			{
+				// Rounds to the nearest integer with ties to even, so 2.5 gives 2 and 3.5 gives 4;
+				// NaN or values outside the int range still throw from the retry.
+				value = System.Convert.ToInt32( (object)convert, CultureInfo.InvariantCulture );
+			}
+
+			return value;
+		}
+
+		/// <summary>
+		/// Under a culture that uses a comma separator, "1.5" may be read as 15 without throwing,
+		/// so the invariant retry is never reached for it.
+		/// </summary>
+		public static double ToDouble( string text )
+		{
+			double value = 0.0;
+
+			try
+			{
+				value = System.Convert.ToDouble( text );
+			}
+			catch
+			{
+				value = System.Convert.ToDouble( text, CultureInfo.InvariantCulture );
+			}
+
+			return value;
+		}
+
+		public static string ToString( int value )
+		{
+			string text = "";
+
+			try
+			{
+				text = System.Convert.ToString( value );
+			}
+			catch
+			{
+				text = System.Convert.ToString( value, CultureInfo.InvariantCulture );
+			}
+
+			return text;
+		}
+
+		public static string ToString( double value )
+		{
+			string text = "";
+
+			try
+			{
+				text = System.Convert.ToString( value );
+			}
+			catch
+			{
+				text = System.Convert.ToString( value, CultureInfo.InvariantCulture );
+			}
+
+			return text;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace GALDALOR.NMCP.Common.Core
+{
+    public interface IFileProcessor
+    {
+        void Process(string fileName);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GALDALOR.NMCP.Common.Core.Interface
+{
+    public interface INmcpDataModel
+    {
+        void Refresh();
+    }
+}

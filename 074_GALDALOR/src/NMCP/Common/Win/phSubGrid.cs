@@ -1,0 +1,16 @@
+using GALDALOR.NMCP.Common.Logger;
+using GALDALOR.NMCP.Common.Win.UserControls;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+
+namespace GALDALOR.NMCP.Common.Win
+{
+    /// <summary>
+    /// Internal delegate used for notification when a behavior is toggled<br />
+    /// </summary>
+    internal delegate void BehaviorEnabledChangedEventHandler();
+    /// <summary>
+    /// Handler signature for commit or cancel of a cell edit.
+    /// </summary>
+    public delegate void CommitOrCancelCellEditEventHandler(object sender, CommitOrCancelCellEditEventArgs e);
+}

@@ -1,0 +1,33 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace GALDALOR.NMCP.Explorer.View
+{
+    public partial class ConfigurationDialogueView : Window
+    {
+        public ConfigurationDialogueView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Only the OK button is wired to this handler, and the window has no IsCancel button, so
+        /// DialogResult is only ever set to true here.
+        /// </summary>
+        private void CloseWindow(object sender, RoutedEventArgs e)
+        {
+            Button button = sender as Button;
+            if (button != null && button.Name == "OK")
+            {
+                DialogResult = true;
+            }
+            else if (button != null && button.Name == "Cancel")
+            {
+                DialogResult = false;
+            }
+         
+            // When the sender is neither OK nor Cancel, the window closes without a result set.
+            Close();
+        }
+    }
+}

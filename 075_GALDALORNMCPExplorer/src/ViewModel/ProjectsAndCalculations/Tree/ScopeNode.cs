@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GALDALOR.NMCP.Common.Logger;
+using GALDALOR.NMCP.Explorer.Services;
+using GALDALOR.NMCP.WorkflowManager.Models;
+
+namespace GALDALOR.NMCP.Explorer.ViewModel.ProjectsAndCalculations.Tree
+{
+    public partial class ScopeNode : TreeNode
+    {
+        /// <summary>
+        /// Builds the root node with its direct calculations first, then the function subtrees in
+        /// order.
+        /// </summary>
+        public ScopeNode(IScope scope, FunctionTree tree, bool refreshed = true) : base(tree)
+        {
+            this.Scope = scope;
+            this.TreeObject = scope;
+            // Title uses ParentProject without a null check, so a scope with no parent project
+            // throws here.
+            this.Title = Scope == null ? string.Empty : Scope.ParentProject.Folder;
+
+            // The cast is read before the null check that follows, so a null scope fails on this
+            // line.
+            var calculations = ((ITreeObject)scope).LightCalculations;
+            if (scope != null && calculations != null)
+            {
+                foreach (var c in calculations)
+                {
+                    var calcName = string.Empty;
+                    try
+                    {
+                        calcName = c.Name;
+                        this.Nodes.Add(new CalculationNode(c, tree, this));
+                    }
+                    catch (Exception ex)
+                    {
+                        new Logger().Error(typeof(ScopeNode), $"Failed to add calculation {calcName} to scope node.", ex);
+                        FailedCalculations.Add(calcName);
+                    }
+                }
+            }
+
+            // refreshed is passed to GetFunctions and decides how the function list is fetched.
+            var functions = ((ITreeObject)scope).GetFunctions(refreshed);
+            if (scope != null && functions != null)
+            {
+                foreach (var m in functions)
+                {
+                    var node = new MachineryFunctionNode(m, tree, this);
+                    this.Nodes.Add(node);
+                    // Failed names from each function subtree are merged so that the root reports
+                    // all failures.
+                    FailedCalculations.AddRange(node.FailedCalculations);
+                }
+            }
+
+            // Null if the "DefaultProject" image key is not registered.
+            this.Icon = Util.Images.FirstOrDefault(i => i.Key == "DefaultProject")?.Icon;
+            OnPropertyChanged("Nodes", true);
+            OnPropertyChanged("Image", true);
+        }
+
+        public override Guid NodeId
+        {
+            get
+            {
+                return TreeObject != null ? TreeObject.OID : new Guid();
+            }
+        }
+
+        public override bool IsRoot
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        public override void AddFunction(IMachineryFunction function)
+        {
+            this.Nodes.Add(new MachineryFunctionNode(function, this.Tree, this));
+        }
+
+        public override void AddDrawing(IDrawing drawing)
+        {
+            ((ITreeObject)Scope).AddAttachment(drawing);
+        }
+    }
+}

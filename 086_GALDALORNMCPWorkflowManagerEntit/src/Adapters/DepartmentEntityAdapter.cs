@@ -1,0 +1,52 @@
+using GALDALOR.NMCP.WorkflowManager.Models;
+using GALDALOR.NMCP.WorkflowManager.EntityFramework.Services;
+
+namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Adapters
+{
+  /// <summary>
+  /// Adapts a department record to IDepartment.
+  /// </summary>
+  public class DepartmentEntityAdapter : IDepartment
+  {
+    private DepartmentEntity _departmentEntity;
+
+    #region Constructors
+    /// <summary>
+    /// Uses the shared DepartmentEntity.Empty value, so setters on this adapter act on that shared
+    /// value.
+    /// </summary>
+    public DepartmentEntityAdapter()
+    {
+      _departmentEntity = DepartmentEntity.Empty;
+    }
+
+    /// <summary>
+    /// Creates a new department for the short name rather than looking an existing one up.
+    /// </summary>
+    public DepartmentEntityAdapter(string shortname)
+    {
+      _departmentEntity = new DepartmentServices(null).CreateDepartment(shortname);
+    }
+    #endregion
+
+    #region Properties
+    public bool IsHistorical
+    {
+      get { return _departmentEntity.IsHistorical; }
+      set { _departmentEntity.IsHistorical = value; }
+    }
+
+    public string LongName
+    {
+      get { return _departmentEntity.LongName; }
+      set { _departmentEntity.LongName = value; }
+    }
+
+    public string ShortName
+    {
+      get { return _departmentEntity.ShortName; }
+      set { _departmentEntity.ShortName = value; }
+    }
+    #endregion
+  }
+}

@@ -1,0 +1,32 @@
+using System;
+using GALDALOR.ZALRELIO.Common.Core;
+
+namespace GALDALOR.ZALRELIO.WorkflowManager.Win
+{
+  /// <summary>
+  /// Item for a calculation filter list: the display text comes from ToString and the filter type
+  /// from Type.
+  /// </summary>
+  public class CalculationFilter
+  {
+    /// <summary>
+    /// These defaults are always replaced by the constructor, which takes the values as given,
+    /// including null.
+    /// </summary>
+    private readonly string _text = "";
+    private readonly GALDALOR.ZALRELIO.WorkflowManager.Models.ToolType _type = GALDALOR.ZALRELIO.WorkflowManager.Models.ToolType.All;
+    public CalculationFilter(string text, GALDALOR.ZALRELIO.WorkflowManager.Models.ToolType type)
+    {
+      _text = text;
+      _type = type;
+    }
+    public override string ToString()
+    {
+      return _text;
+    }
+    public GALDALOR.ZALRELIO.WorkflowManager.Models.ToolType Type
+    {
+      get { return _type; }
+    }
+  }
+}

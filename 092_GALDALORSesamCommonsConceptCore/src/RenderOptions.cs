@@ -1,0 +1,46 @@
+using GALDALOR.Commons.Geometry;
+using GALDALOR.Sesam.Commons.Quantities;
+using QuantityTypes;
+
+namespace GALDALOR.Sesam.Commons.ConceptCore
+{
+    /// <summary>
+    /// Converts quantities and geometry to view coordinates through ViewSettings, which must not be
+    /// null.
+    /// </summary>
+    public class RenderOptions
+    {
+        public RenderOptions(ViewSetting viewSettings)
+        {
+            ViewSettings = viewSettings;
+        }
+
+        public ViewSetting ViewSettings { get; private set; }
+
+        public double Convert(Length length)
+        {
+            return ViewSettings.Convert(length);
+        }
+
+        public double Convert(Length? length)
+        {
+            // A missing length converts to 0.0.
+            if (length == null)
+            {
+                return 0.0;
+            }
+
+            return Convert(length.Value);
+        }
+
+        public Point3D Convert(Position3D position)
+        {
+            return ViewSettings.Convert(position);
+        }
+
+        public Vector3D Convert(Direction3D direction)
+        {
+            return ViewSettings.Convert(direction);
+        }
+    }
+}

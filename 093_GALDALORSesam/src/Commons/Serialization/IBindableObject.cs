@@ -1,0 +1,7 @@
+namespace GALDALOR.Sesam.Commons.Serialization
+{
+    public interface IBindableObject
+    {
+        void Bind();
+    }
+}

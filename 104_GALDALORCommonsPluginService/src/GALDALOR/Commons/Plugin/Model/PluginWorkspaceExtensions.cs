@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.Plugin.Service.Model;
+
+
+namespace GALDALOR.Commons.Plugin.Model
+{
+    public static class PluginWorkspaceExtensions
+    {
+        /// <summary>
+        /// Yields only the facades; workspace items with no 3D facade are dropped by the pairing
+        /// below.
+        /// </summary>
+        public static IEnumerable<IModel3DFacade> GetModel3DFacades(this PluginWorkspace source) => source.GetWorkspaceItemAndModel3DFacades().Select(x => x.Item2);
+
+        public static IEnumerable<Tuple<IWorkspaceItem, IModel3DFacade>> GetWorkspaceItemAndModel3DFacades(this PluginWorkspace source) => source.Items
+            .Select(x =>
+            {
+                IModel3DFacade facade = null;
+
+                // An item that is itself a 3D facade takes precedence over its ModelFacade
+                // property.
+                if (x is IModel3DFacade xi3df)
+                {
+                    facade = xi3df;
+                }
+                else if (x.ModelFacade is IModel3DFacade facade1)
+                {
+                    facade = facade1;
+                }
+
+                // Items with neither source pair with null here and are filtered out by the Where
+                // clause.
+                return Tuple.Create(x, facade);
+            })
+            .Where(t => t.Item2 != null);
+
+    }
+
+}

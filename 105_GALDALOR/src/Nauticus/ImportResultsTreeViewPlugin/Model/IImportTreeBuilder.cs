@@ -1,0 +1,9 @@
+namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model;
+
+/// <summary>
+/// Builds the root of an import results tree.
+/// </summary>
+public interface IImportTreeBuilder
+{
+    IImportTreeNode Build();
+}

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using GALDALOR.Obrezo.Hull.Basis.ResultsStorage.Interfaces;
+using GALDALOR.Obrezo.RuleInprocService.Model;
+
+namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
+{
+    /// <summary>
+    /// A node that can build further tree nodes from stored results, using the concept map to match
+    /// them.
+    /// </summary>
+    public interface IImportTreeNodeDefinition : IImportTreeNode
+    {
+        /// <summary>
+        /// Creates a VM with the updated list of child and grand child nodes and parents matching
+        /// the given case name
+        /// </summary>
+        /// <param name="results"></param>
+        /// <param name="conceptMap"></param>
+        /// <returns></returns>
+        IEnumerable<IImportTreeNode> GetTreeNodes(IResults results, ConceptMap conceptMap);
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Windows.Input;
+using GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model;
+
+namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.ViewModel
+{
+    /// <summary>
+    /// Exposes the tree and the commands shown on the ribbon for the view to bind to.
+    /// </summary>
+    public interface IImportResultsTreeViewModel
+    {
+        IImportResultsTree ImportResultsTree { get; }
+        string ContainerName { get; }
+        IEnumerable<ICommand> RibbonCommands { get; }
+    }
+}

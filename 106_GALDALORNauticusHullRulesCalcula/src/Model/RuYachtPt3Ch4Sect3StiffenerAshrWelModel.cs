@@ -1,0 +1,27 @@
+using GALDALOR.Commons.Plugin.Service.Model;
+using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
+using System.Windows;
+
+namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
+{
+    /// <summary>
+    /// Calculation module for Nauticus Rule Calculation
+    /// </summary>
+    public class RuYachtPt3Ch4Sect3StiffenerAshrWelModel : RulesBaseModel
+    {
+        public RuYachtPt3Ch4Sect3StiffenerAshrWelModel(RulesData RulesData) : base(RulesData)
+        {
+        }
+        public RuYachtPt3Ch4Sect3StiffenerAshrWelModel(CompositeConcept parent, string name) : base(parent, name)
+        {
+        }
+        /// <summary>
+        /// Always true, so this module is listed for any vessel, with no check of applicable rules
+        /// or rule client.
+        /// </summary>
+        public override bool IsEnabled()
+        {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using GALDALOR.Commons.GenericDataControl;
+using GALDALOR.Commons.Plugin.Interfaces;
+using System.Windows.Controls;
+
+namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.UserControls
+{
+    public partial class RuNavalPt3Ch1MinThicknessView: UserControl, IUserControl
+    {
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public RuNavalPt3Ch1MinThicknessView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Explicit implementation so IUserControl.Tag returns this control's WPF Tag property.
+        /// </summary>
+        object IUserControl.Tag => base.Tag;
+
+    }
+}

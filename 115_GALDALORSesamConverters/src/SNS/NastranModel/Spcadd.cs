@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.Linq;
+using GALDALOR.Sesam.Converters.SNS.NastranModel.Formatting;
+
+namespace GALDALOR.Sesam.Converters.SNS.NastranModel
+{
+  /// <summary>
+  /// Card for SPCADD, combining constraint sets listed in Gi.
+  /// </summary>
+  public class Spcadd : Constraint, INastranCard
+  {
+    public string Name
+    {
+      get { return "SPCADD"; }
+    }
+
+    public string Description
+    {
+      get { return "Single-Point Constraint Set Combination"; }
+    }
+
+    /// <summary>
+    /// data[1] is stored in C but GetFields never writes it; only SID and indices 2 onward reach
+    /// the output.
+    /// </summary>
+    public void Initialize(object[] data)
+    {
+      Gi = new List<int>();
+      SID = (int) data[0];
+      C = (int) data[1];
+      for (int i = 2; i < data.Length; i++)
+      {
+        Gi.Add((int)data[i]);
+      }
+    }
+
+    public IList<ICardField> GetFields()
+    {
+      var ret =
+        new List<ICardField>
+          {
+            new IntField(SID)
+          };
+      ret.AddRange(Gi.Select(t => new IntField(t)));
+      return ret;
+    }
+  }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace GALDALOR.Obrezo.Hull.PrescriptiveCalcComponent;
+
+
+/// <summary>
+/// Summary description for ListPrStiffener.
+/// </summary>
+public class ListPrStiffener : List<PrStiffener>
+{
+    public ListPrStiffener()
+    {
+        // Base constructor does init.
+    }
+}

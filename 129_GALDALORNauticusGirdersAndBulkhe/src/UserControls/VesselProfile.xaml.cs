@@ -1,0 +1,29 @@
+using System.Windows;
+using System.Windows.Controls;
+using OBBEBEX.Sigma.ApplicationCore;
+using GALDALOR.Commons.Plugin.Container.Helpers;
+using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.Plugin.Messages;
+using GALDALOR.Commons.SurfaceFromTable;
+using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.ExphaustDialog;
+using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
+using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.TrueOffsethModel;
+using GALDALOR.Sesam.Commons.ApplicationCore;
+
+namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.UserControls
+{
+    /// <summary>
+    /// Interaction logic for VesselProfile.xaml
+    /// </summary>
+    public partial class VesselProfile : UserControl
+    {
+        /// <summary>
+        /// All content is defined in the XAML; the constructor only loads it so the view can be
+        /// hosted like the other panels.
+        /// </summary>
+        public VesselProfile()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using GALDALOR.Commons.ModelCore;
+
+namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture.Interfaces
+{
+    /// <summary>
+    /// Builds AxisSource from its source. CurrentSizeOfUnit sets the scale.
+    /// </summary>
+    public interface IAxisGenerator
+    {
+        ObservableList<AxisEntry> AxisSource { get; }
+        double CurrentSizeOfUnit { get; set; }
+        void Generate();
+    }
+}

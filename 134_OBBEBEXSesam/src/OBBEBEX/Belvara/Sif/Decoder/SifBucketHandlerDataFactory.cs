@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using OBBEBEX.Belvara.SifApi.Core;
+
+namespace OBBEBEX.Belvara.Sif.Decoder
+{
+    /// <summary>
+    /// Invoke factory to make an instance
+    /// </summary>
+    public static class SifBucketHandlerDataFactory
+    {
+        /// <summary>
+        /// Make new ISifBucketHandlerData
+        /// </summary>
+        public static ISifBucketHandlerData Create(SortedDictionary<ISifIndex, ISifBucketDefinition> sortedBucketData)
+        {
+            // The caller supplies the dictionary; the position always starts at zero here.
+            return new SifBucketHandlerData(sortedBucketData);
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+
+namespace GALDALOR.Commons.StructuralModel.Model
+{
+    /// <summary>
+    /// This enum is only used for backwards compatibilitey and is repalced by EndReference;
+    /// </summary>
+    public enum DistanceReferenceObject
+    {
+        /// <summary>
+        /// Kept only to read older data; new code maps it to EndReference.
+        /// </summary>
+        Stiffener,
+        Panel,
+        StartOfPanel,
+        Node
+    }
+
+    /// <summary>
+    /// Axis-suffixed members restrict the reference to that global coordinate; Object and
+    /// PanelBoundary are unrestricted.
+    /// </summary>
+    public enum EndReference
+    {
+        PanelBoundary,
+        PanelBoundaryX,
+        PanelBoundaryY,
+        PanelBoundaryZ,
+        ObjectX,
+        ObjectY,
+        ObjectZ,
+        X,
+        Y, 
+        Z,
+        Object
+    }
+}

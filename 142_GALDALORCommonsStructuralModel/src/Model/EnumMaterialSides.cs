@@ -1,0 +1,30 @@
+using System.ComponentModel;
+
+namespace GALDALOR.Commons.StructuralModel.Model
+{
+    public enum EnumMaterialSides
+    {
+        /// <summary>
+        /// The Description gives the British spelling "Centre" for display, while the member name
+        /// stays Center.
+        /// </summary>
+        [Description("Centre")]
+        Center,
+        [Description("In")]
+        In,
+        [Description("Out")]
+        Out,
+        [Description("Forward")]
+        Forward,
+        [Description("Aft")]
+        Aft,
+        [Description("Starboard")]
+        Starboard,
+        [Description("Portside")]
+        Portside,
+        [Description("Top")]
+        Top,
+        [Description("Bottom")]
+        Bottom
+    }
+}

@@ -1,0 +1,13 @@
+namespace GALDALOR.Commons.StructuralModel.Model
+{
+    public enum EnumStrakeDirection
+    {
+        /// <summary>
+        /// Undefined is the default value.
+        /// </summary>
+        Undefined,
+        Vertical,
+        Longitudinal,
+        Transverse
+    }
+}

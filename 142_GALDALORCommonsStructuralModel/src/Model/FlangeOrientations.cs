@@ -1,0 +1,12 @@
+namespace GALDALOR.Commons.StructuralModel.Model
+{
+    public enum FlangeOrientations
+    {
+        /// <summary>
+        /// Undefined is the default, meaning no flange side is set.
+        /// </summary>
+        Undefined,
+        Left,
+        Right
+    }
+}

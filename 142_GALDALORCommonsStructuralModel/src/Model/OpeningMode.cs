@@ -1,0 +1,12 @@
+namespace GALDALOR.Commons.StructuralModel.Model
+{
+    public enum OpeningMode
+    {
+        /// <summary>
+        /// The last two modes match the Node and Stiffener references of StartAt.
+        /// </summary>
+        SegmentCentered,
+        DistanceFromNode,
+        DistanceFromStiffener
+    }
+}

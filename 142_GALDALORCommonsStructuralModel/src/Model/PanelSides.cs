@@ -1,0 +1,33 @@
+namespace GALDALOR.Commons.StructuralModel.Model
+{
+    /// <summary>
+    /// Identifies the side(s) of the panel.
+    /// </summary>
+    public enum PanelSides
+    {        
+        /// <summary>
+        /// Undefined. This shouln't happen.
+        /// </summary>
+        Undefined = 0,
+
+        /// <summary>
+        /// Front side - no offset from mid surface, if applicable.
+        /// </summary>
+        FrontSide = 1,
+
+        /// <summary>
+        /// Back side - half the thickness away from mid surface, if applicable.
+        /// </summary>
+        BackSide = 2,
+
+        /// <summary>
+        /// Centered, if applicable.
+        /// </summary>
+        Centered = 3,
+
+        /// <summary>
+        /// Both sides.
+        /// </summary>
+        BothSides = 4
+    }
+}

@@ -1,0 +1,13 @@
+namespace GALDALOR.Commons.StructuralModel.Model
+{
+    public enum ResultStatus
+    {
+        /// <summary>
+        /// Undefined is the default, distinct from Completed.
+        /// </summary>
+        Undefined,
+        Completed,
+        Error,
+        TopologyCorruptedError
+    }
+}

@@ -1,0 +1,57 @@
+namespace GALDALOR.Commons.StructuralModel.Model
+{
+    /// <summary>
+    /// The types of scantling objects
+    /// </summary>
+    public enum ScantlingType:short
+    {
+        /// <summary>
+        /// And and empty state
+        /// </summary>
+        Undefined = 0,
+
+        /// <summary>
+        /// Plate
+        /// </summary>
+        Plate = 1,
+
+        /// <summary>
+        /// Stiffener
+        /// </summary>
+        Stiffener = 2,
+
+        /// <summary>
+        /// Transverse element profile
+        /// </summary>
+        TransverseStiffener = 3,
+
+        /// <summary>
+        /// Backed by short, so new values must stay within the short range; existing values should
+        /// not be renumbered if they are stored.
+        /// </summary>
+        MainFrame = 4,
+
+        /// <summary>
+        /// ElmentaryPlatePanel
+        /// </summary>
+        ElementaryPlatePanel = 5,
+
+        /// <summary>
+        /// Connection of stiffener to PSM element
+        /// </summary>
+        ConnectionOfStiffenerToPSM = 6
+    }
+    
+    /// <summary>
+    /// The types of scantling objects that could change
+    /// </summary>
+    public enum ScantlingsChange
+    {
+        /// <summary>
+        /// Undefined = 0 is the default.
+        /// </summary>
+        Undefined = 0,
+        PlatesOnly = 1,
+        StiffenersOnly = 2
+    }
+}

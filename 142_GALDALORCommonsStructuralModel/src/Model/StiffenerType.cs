@@ -1,0 +1,13 @@
+namespace GALDALOR.Commons.StructuralModel.Model
+{
+    public enum StiffenerType
+    {
+        /// <summary>
+        /// Undefined comes last, so the default value is Longitudinal, not Undefined.
+        /// </summary>
+        Longitudinal,
+        Transverse,
+        Vertical,
+        Undefined
+    }
+}

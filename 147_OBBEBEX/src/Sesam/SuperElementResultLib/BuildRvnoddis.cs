@@ -1,0 +1,9 @@
+namespace OBBEBEX.Sesam.SuperElementResultLib
+{
+    /// <summary>
+    /// This class currently has no members.
+    /// </summary>
+    public class BuildRvnoddis
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using GALDALOR.Sesam.Commons.Hydro.Analysis;
+using GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler;
+
+namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
+{
+    /// <summary>
+    /// Groups rules into those for intact cases and those for damaged cases.
+    /// </summary>
+    public enum StabilityRuleCategory
+    {
+        Intact,Damage
+    }
+}

@@ -1,0 +1,37 @@
+using GALDALOR.Sesam.Commons.Hydro.Analysis.Stability.EnvironmentLoads;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.DataComponents;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MELVENIX.Code;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IMO.MODU;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IMO.Utils;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IMO.Intact;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Utils;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.ABS.SideStub;
+
+namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.ABS.MODU
+{
+    /// <summary>
+    /// Intact rule for the ABS MODU library.
+    /// </summary>
+    public class ABSMODUIntactRule : StabilityRule
+    {
+        public ABSMODUIntactRule()
+        {
+        }
+        
+        /// <summary>
+        /// Always accepts the context, so no rule context is ever rejected by this rule.
+        /// </summary>
+        protected override bool Validate(IStabilityRuleContext c) => true;
+    }
+
+    /// <summary>
+    /// Damaged rule; it keeps the base validation because it overrides nothing.
+    /// </summary>
+    public class ABSMODUDamagedRule : StabilityRule
+    {
+        public ABSMODUDamagedRule()
+        {
+        }
+    }
+}

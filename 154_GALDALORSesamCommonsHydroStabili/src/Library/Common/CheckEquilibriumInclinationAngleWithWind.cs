@@ -1,0 +1,28 @@
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
+
+namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
+{
+  /// <summary>
+  /// Caps the equilibrium inclination under wind heeling at one adjustable limit.
+  /// </summary>
+  public class CheckEquilibriumInclinationAngleWithWind : StabilityCriterionDefinition
+  {
+    private readonly StabilityCriterionParameter requiredMaxInclination;
+
+    public CheckEquilibriumInclinationAngleWithWind()
+    {
+      // Default 90 leaves the check loose until a rule or context sets a tighter inheritable
+      // value.
+      requiredMaxInclination = AddParameter(new StabilityCriterionParameter
+      {
+        Name = "DNVOS-required-max-inclination",
+        Default = 90,
+        Inheritable = true
+      });
+    }
+
+    protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
+      IStabilityRuleContext context) => 
+        null;
+  }
+}

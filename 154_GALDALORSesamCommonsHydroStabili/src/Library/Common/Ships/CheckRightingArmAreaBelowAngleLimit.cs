@@ -1,0 +1,15 @@
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
+
+namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common.Ships
+{
+  /// <summary>
+  /// Ship variant that inherits the general IMO bounds for righting-arm area below an angle.
+  /// </summary>
+  public class CheckRightingArmAreaBelowAngleLimit :
+    IMO.General.CheckRightingArmAreaBelowAngleLimit
+  {
+    protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
+      IStabilityRuleContext context) =>
+      null;
+  }
+}

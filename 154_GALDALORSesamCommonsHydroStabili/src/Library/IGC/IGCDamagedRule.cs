@@ -1,0 +1,9 @@
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common;
+
+namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IGC;
+
+/// <summary>
+/// IGC damaged rule type.
+/// </summary>
+public class IGCDamagedRule : StabilityRule;

@@ -1,0 +1,37 @@
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
+
+namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MELVENIX.OS
+{
+  /// <summary>
+  /// Holds two alternative area margins, one for column-stabilized units and one for every other
+  /// unit type.
+  /// </summary>
+  public class CheckRightingAreaExcessOfHeelingAreaStabilityCriterion :
+    StabilityCriterionDefinition
+  {
+    private readonly StabilityCriterionParameter requiredAreaMarginForColumnStabilizedUnit;
+    private readonly StabilityCriterionParameter requiredAreaMarginForOther;
+
+    public CheckRightingAreaExcessOfHeelingAreaStabilityCriterion()
+    {
+      // Default 0.500 is stricter than the 0.300 margin for other units; both names must stay
+      // distinct to be set independently.
+      requiredAreaMarginForColumnStabilizedUnit = AddParameter(new StabilityCriterionParameter
+      {
+        Name = "DNVOS-required-excess-react-for-csu",
+        Default = 0.500,
+        Inheritable = true
+      });
+      requiredAreaMarginForOther = AddParameter(new StabilityCriterionParameter
+      {
+        Name = "DNVOS-required-excess-react",
+        Default = 0.300,
+        Inheritable = true
+      });
+    }
+
+    protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
+      IStabilityRuleContext context) =>
+        null;
+  }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Globalization;
+using System.Windows.Data;
+
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.Converters
+{
+	public class IsGirderPosUndefinedConverter:IValueConverter
+	{
+		/// <summary>
+		/// Zero is the only position code treated as undefined.
+		/// </summary>
+		public static bool Convert(int val)
+		{
+			if ( val == 0 )
+				return true;
+			return false;
+		}
+
+		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			// A database null also counts as undefined; any other type gives false.
+			if ( value is DBNull )
+				return true;
+			else if ( value is int || value is CsisModel.Enums.MEnumLevel2 )
+				return Convert((int)value);
+			return false;
+		}
+
+		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

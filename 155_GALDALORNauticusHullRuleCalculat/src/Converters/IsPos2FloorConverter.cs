@@ -1,0 +1,31 @@
+using System;
+using System.Globalization;
+using System.Windows.Data;
+
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.Converters {
+	public class IsPos2FloorConverter:IValueConverter {
+		/// <summary>
+		/// True only for position code 207.
+		/// </summary>
+		public static bool Convert(int val)
+		{
+			if ( val == 207 )
+				return true;
+			return false;
+		}
+		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			// A database null also gives true, the same as code 207; any other type gives false.
+			if ( value is DBNull )
+				return true;
+			else if ( value is int || value is CsisModel.Enums.MEnumLevel2 )
+				return Convert((int)value);
+			return false;
+		}
+
+		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

@@ -1,0 +1,77 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Windows;
+using GALDALOR.Nauticus.Hull.Dialog;
+using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.Model.Assessment;
+using GALDALOR.Nauticus.Hull.Profile;
+using log4net;
+using AssessmentController = GALDALOR.Nauticus.Hull.Model.AssessmentController;
+using ModelObjects = GALDALOR.Nauticus.Hull.HullModel.ModelObjects;
+using RuleItemKeys = GALDALOR.Nauticus.Hull.Model.RuleItemKeys;
+using System.Reflection;
+using System.Xml.Serialization;
+using AssessmentModel;
+
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
+{
+    public partial class CSRHRuleCalc : CommonRuleCalc
+    {
+        /// <summary>
+        /// Runs the aSurge_OK rule set for one fatigue loading condition and load case.
+        /// </summary>
+        public void aSurge_Fatigue_OK(Ship theShip, LoadingCondition loadingCondition, EnumCSRHFatLoadCases loadCase, int k, out double aSurge)
+        {
+            try
+            {
+                // local variables
+                dynamic rules = _ruleClient.Rules.aSurge_OK;
+
+                rules.shipHM = theShip;
+                rules.HSRCommon = GetHSRCommon();
+                CSRHLoadCaseEnum cSRHLoadCaseEnum;
+                rules.rlsdef = GetRLSDEFforFatigue(null, loadingCondition, loadCase, k, out cSRHLoadCaseEnum);
+                rules.HSRDesignLoads = GetHSRDesignLoadsForFatigue();
+                // Ship, common data, rule set definition and design loads must all be assigned
+                // before this runs, and aSurge is read only after it.
+                rules.assessment(rules.Fatigue, _ruleClient.Enums.AssessmentType.STRESS);
+
+                aSurge = rules.aSurge;
+            }
+            catch (Exception exc)
+            {
+                Log.Error(MethodBase.GetCurrentMethod().Name, exc);
+                // Any failure, including a missing member on the dynamic rule object, ends here.
+                // Callers get NaN instead of an exception and must test with double.IsNaN.
+                aSurge = Double.NaN;
+            }
+        }
+
+
+        /// <summary>
+        /// Same steps as aSurge_Fatigue_OK, using the aSway_OK rule set.
+        /// </summary>
+        public void aSway_Fatigue_OK(Ship theShip, LoadingCondition loadingCondition, EnumCSRHFatLoadCases loadCase, int k, out double aSway)
+        {
+            try
+            {
+                // local variables
+                dynamic rules = _ruleClient.Rules.aSway_OK;
+
+                rules.shipHM = theShip;
+                rules.HSRCommon = GetHSRCommon();
+                CSRHLoadCaseEnum cSRHLoadCaseEnum;
+                rules.rlsdef = GetRLSDEFforFatigue(null, loadingCondition, loadCase, k, out cSRHLoadCaseEnum);
+                rules.HSRDesignLoads = GetHSRDesignLoadsForFatigue();
+                rules.assessment(rules.Fatigue, _ruleClient.Enums.AssessmentType.STRESS);
+
+                aSway = rules.aSway;
+            }
+            catch (Exception exc)
+            {
+                Log.Error(MethodBase.GetCurrentMethod().Name, exc);
+                aSway = Double.NaN;
+            }
+        }
+    }
+}

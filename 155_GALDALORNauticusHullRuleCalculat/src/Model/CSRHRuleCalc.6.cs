@@ -1,0 +1,51 @@
+using GALDALOR.Nauticus.Hull.Basis;
+using GALDALOR.Nauticus.Hull.Basis.CommonEnums;
+using GALDALOR.Nauticus.Hull.CrossSectionComponent.OtherClasses;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Arrangements;
+using GALDALOR.Nauticus.Hull.CsisModel.AuxiliaryCS;
+using GALDALOR.Nauticus.Hull.CsisModel.Beams;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.Nauticus.Hull.CsisModel.LoadComponent;
+using GALDALOR.Nauticus.Hull.CsisModel.PanelComponent;
+using GALDALOR.Nauticus.Hull.CsisModel.PositionComponent;
+using GALDALOR.Nauticus.Hull.CsisModel.StiffenerComponent;
+using GALDALOR.Nauticus.Hull.ExportImportHMX.ML;
+using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.ProfileLibrary.Model;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Model.Structures;
+using GALDALOR.ShipRules.RuleServiceLibrary.CsisModel;
+using GALDALOR.ShipRules.CompartmentModel.Shared;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
+using System.Dynamic;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Interface;
+using GALDALOR.Nauticus.Hull.Admin.Common.Utils;
+using GALDALOR.Nauticus.Hull.CsisModel.Helpers;
+using GALDALOR.Nauticus.Hull.HsrComponetWindows.Ultility;
+using System.Windows;
+
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
+{
+    public class CSRHRuleCalc : CommonRuleCalc
+    {
+        private string getDesignLoadSetRule(CompLoadTypeEnum compLoadType, CSRCompartmentTypeEnum compartmentType, bool isDynamic, LoadingTypeEnum condition, CSRHLoadScenarioEnum scenario, HSRDensityTypeEnum densityType)
+        {
+            // Each call takes the DesignLoadSet_OK rule object from _ruleClient.Rules and sets all
+            // of its inputs before reading a result. The lookup is late-bound, so a misspelled
+            // input or output name only fails at run time.
+            dynamic rules = _ruleClient.Rules.DesignLoadSet_OK;
+            rules.loadType = compLoadType;
+            rules.compType = compartmentType;
+            rules.dynamic = isDynamic;
+            rules.condition = condition;
+            rules.scenario = scenario;
+            rules.densityType = densityType;
+            // The opposite side of the compartment is always treated as having no external
+            // pressure, so no caller can request that case here.
+            rules.externalPressureOtherSide = false;
+            // The explicit cast turns the dynamic result into a string. It throws at run time if
+            // the rule gives back some other type.
+            return (string)rules.designLoadSet;
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using GALDALOR.Nauticus.Hull.CsisModel.CrossSection;
+using GALDALOR.Nauticus.Hull.CsisModel.Feature;
+using GALDALOR.Nauticus.Hull.CsisModel.Hull;
+using GALDALOR.Nauticus.Hull.CsisModel.HullLines;
+using GALDALOR.Nauticus.Hull.CsisModel.Main;
+using GALDALOR.Nauticus.Hull.CsisModel.Plate;
+using GALDALOR.Nauticus.Hull.CsisModel.Structure;
+using GALDALOR.Nauticus.Hull.CsisModel.Structure.CrossSection;
+using GALDALOR.Nauticus.Hull.ProfileLibrary;
+using GALDALOR.ShipRules.Common;
+using System.Windows;
+
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
+{
+    public partial class CommonRuleCalc
+    {
+        /// <summary>
+        /// Builds the design-load record for section scantling checks; the deck-corner coordinates
+        /// come in metres and are stored in millimetres.
+        /// </summary>
+        public dynamic GetHSRDesignLoads(bool IsForemostTransverseCorrugatedBulkhead, double yDeckCorner, double zDeckCorner, int tierNo, double b1, double B1, bool isExposedPartOfMachineryCasing)
+        {
+            dynamic _hsrDesignLoads = _ruleClient.Classes.HSRDesignLoadsType();
+            _hsrDesignLoads.IsPrescriptiveRuleRequirements = 1;
+            _hsrDesignLoads.shedderArr = 0;
+            _hsrDesignLoads.IsSectionScantlings = 1;
+
+            // Scales metres to millimetres, so 12.5 becomes 12500.
+            _hsrDesignLoads.y_dc = yDeckCorner * 1000;
+            _hsrDesignLoads.z_dc = zDeckCorner * 1000;
+            // The record takes flags as 1 or 0, not as bool values.
+            if (IsForemostTransverseCorrugatedBulkhead)
+                _hsrDesignLoads.IsForemostTransverseCorrugatedBulkhead = 1;
+            else
+                _hsrDesignLoads.IsForemostTransverseCorrugatedBulkhead = 0;
+            _hsrDesignLoads.TierNo = tierNo;
+            _hsrDesignLoads.B1 = B1;
+            _hsrDesignLoads.b1 = b1;
+            // The flag is set only when true; otherwise the record keeps whatever default the rule
+            // type gives it.
+            if (isExposedPartOfMachineryCasing)
+            {
+                _hsrDesignLoads.IsExposedPartOfMachineryCasing = 1;
+            }
+            return _hsrDesignLoads;
+        }
+
+        /// <summary>
+        /// Same base flags as the scantling record, but no deck-corner, tier or breadth values are
+        /// set.
+        /// </summary>
+        public dynamic GetHSRDesignLoadsForFatigue()
+        {
+            dynamic _hsrDesignLoads = _ruleClient.Classes.HSRDesignLoadsType();
+            _hsrDesignLoads.IsPrescriptiveRuleRequirements = 1;
+            _hsrDesignLoads.shedderArr = 0;
+            _hsrDesignLoads.IsSectionScantlings = 1;
+            return _hsrDesignLoads;
+        }
+
+        protected dynamic getHSRDesignLoadsMoonpool()
+        {
+            dynamic _hsrDesignLoads = _ruleClient.Classes.HSRDesignLoadsType();
+            _hsrDesignLoads.IsPrescriptiveRuleRequirements = 1;
+            _hsrDesignLoads.shedderArr = 0;
+            _hsrDesignLoads.IsSectionScantlings = 1;
+            // Moonpool records put the deck corner at the origin instead of taking coordinates.
+            _hsrDesignLoads.y_dc = 0.0;
+            _hsrDesignLoads.z_dc = 0.0;
+            return _hsrDesignLoads;
+        }
+    }
+}

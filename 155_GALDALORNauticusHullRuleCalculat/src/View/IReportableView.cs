@@ -1,0 +1,15 @@
+using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
+{
+    /// <summary>
+    /// This interface declares the ReportGrid property that a test should respect
+    /// </summary>
+    internal interface IReportableView
+    {
+        /// <summary>
+        /// The grid whose contents the view exposes for reporting.
+        /// </summary>
+        DataGridWithPaste ReportGrid { get; }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Windows;
+
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.View;
+
+/// <summary>
+/// Interaction logic for InfoCorrBhdTransCsrh.xaml
+/// </summary>
+public partial class InfoCorrBhdTransCsrh : Window
+{
+    /// <summary>
+    /// Shows a heading, upper text, image and lower text, with no logic of its own.
+    /// </summary>
+    public InfoCorrBhdTransCsrh()
+    {
+        InitializeComponent();
+    }
+}

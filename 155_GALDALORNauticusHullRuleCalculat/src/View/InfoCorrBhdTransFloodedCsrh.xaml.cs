@@ -1,0 +1,17 @@
+using System.Windows;
+
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.View;
+
+/// <summary>
+/// Interaction logic for InfoCorrBhdTransFloodedCsrh.xaml
+/// </summary>
+public partial class InfoCorrBhdTransFloodedCsrh : Window
+{
+    /// <summary>
+    /// Shows a heading, upper text, image and lower text, with no logic of its own.
+    /// </summary>
+    public InfoCorrBhdTransFloodedCsrh()
+    {
+        InitializeComponent();
+    }
+}

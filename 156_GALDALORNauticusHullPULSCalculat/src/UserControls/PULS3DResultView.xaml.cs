@@ -1,0 +1,30 @@
+using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.PluginInterfaces;
+using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.UserControls
+{
+    /// <summary>
+    /// Interaction logic for PULS3DResultView.xaml
+    /// </summary>
+    public partial class PULS3DResultView : UserControl, IUserControl
+    {
+        /// <summary>
+        /// Host view for the generic data control gdc that shows the 3D result.
+        /// </summary>
+        public PULS3DResultView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Exposes the WPF Tag through the plugin interface.
+        /// </summary>
+        object IUserControl.Tag
+        {
+            get { return base.Tag; }
+        }
+    }
+}

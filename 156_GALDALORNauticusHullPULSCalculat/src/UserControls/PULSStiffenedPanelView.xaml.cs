@@ -1,0 +1,30 @@
+using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.PluginInterfaces;
+using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.UserControls
+{
+    /// <summary>
+    /// Interaction logic for PULSStiffenedPanelView.xaml
+    /// </summary>
+    public partial class PULSStiffenedPanelView : UserControl, IUserControl
+    {
+        /// <summary>
+        /// Host view for the generic data control gdc that holds the stiffened-panel input.
+        /// </summary>
+        public PULSStiffenedPanelView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Exposes the WPF Tag through the plugin interface.
+        /// </summary>
+        object IUserControl.Tag
+        {
+            get { return base.Tag; }
+        }
+    }
+}

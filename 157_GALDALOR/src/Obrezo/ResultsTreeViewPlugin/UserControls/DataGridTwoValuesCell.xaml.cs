@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.UserControls
+{
+    public partial class DataGridTwoValuesCell : UserControl
+    {
+        /// <summary>
+        /// Only the XAML content is loaded; no members are defined.
+        /// </summary>
+        public DataGridTwoValuesCell()
+        {
+            InitializeComponent();
+        }
+    }
+}

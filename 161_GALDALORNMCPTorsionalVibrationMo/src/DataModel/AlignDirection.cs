@@ -1,0 +1,8 @@
+namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
+{
+    public enum AlignDirection
+    {
+        Horizontal = 0,
+        Vertical,
+    }  
+}

@@ -1,0 +1,26 @@
+using System;
+using System.ComponentModel;
+using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
+
+namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
+{
+    /// <summary>
+    /// Allows typing relative damping only for non-rubber damper stiffness; read-only otherwise.
+    /// </summary>
+    class DamperRelDampingConverter : TvcTypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+            if (context.Instance is DamperStiffness)
+            {
+                DamperStiffness stiffness = context.Instance as DamperStiffness;
+                if (stiffness.Type != DamperStiffnessType.Rubber)
+                {
+                    return true;
+                }
+                return false;
+            }
+            return false;
+        }
+    }
+}

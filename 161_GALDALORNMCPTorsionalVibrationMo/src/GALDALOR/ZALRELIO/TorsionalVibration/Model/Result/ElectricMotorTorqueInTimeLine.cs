@@ -1,0 +1,43 @@
+using System.Drawing.Drawing2D;
+
+using GALDALOR.Brix.Units;
+using GALDALOR.ZALRELIO.TorsionalVibration.Model.DataModel;
+using GALDALOR.ZALRELIO.TorsionalVibration.Model.Unit;
+using Brix = GALDALOR.Brix.Units;
+using Brixc = GALDALOR.Brix.Common;
+using Brixu = GALDALOR.Brix.Units.Utilities;
+
+using ChartFX.WinForms;
+
+using System.Linq;
+using GALDALOR.ZALRELIO.TorsionalVibration.Model.TimeDomain;
+
+namespace GALDALOR.ZALRELIO.TorsionalVibration.Model.Result
+{
+    /// <summary>
+    /// Time chart of torque delivered by the selected electric motor, in the display unit for
+    /// moment of force.
+    /// </summary>
+    public class ElectricMotorTorqueInTimeLine : TransientResult
+    {
+        public ElectricMotorTorqueInTimeLine(string resultFolder, IResultContext context) : base(resultFolder, context)
+        {
+            LoadCase load = Result.GetCurrentLoadcase(context);
+
+            Ytitle = "Motor delivered torque ";
+            Unit = string.Format("[{0}]", Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
+            TimeDomainResult domResult = load.TmResult;
+            var shafts = context.SelectedMotors.Values.ToList();
+            // Unlike some sibling results, a null TmResult is not guarded here and throws.
+            Ydata = domResult.GetChartResult(GetResultName(), shafts, out Xdata, out SeriaNames);
+        }
+
+        public override ResultNeedContextEnum NeedMotor
+        { get { return ResultNeedContextEnum.One; } }
+
+        public override string GetResultName()
+        {
+            return "Electric motor torque in time domain";
+        }
+    }
+}

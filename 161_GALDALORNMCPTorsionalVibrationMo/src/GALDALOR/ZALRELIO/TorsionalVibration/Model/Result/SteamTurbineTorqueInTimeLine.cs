@@ -1,0 +1,44 @@
+using System.Drawing.Drawing2D;
+
+using GALDALOR.Brix.Units;
+using GALDALOR.ZALRELIO.TorsionalVibration.Model.DataModel;
+using GALDALOR.ZALRELIO.TorsionalVibration.Model.Unit;
+using Brix = GALDALOR.Brix.Units;
+using Brixc = GALDALOR.Brix.Common;
+using Brixu = GALDALOR.Brix.Units.Utilities;
+
+using ChartFX.WinForms;
+
+using System.Linq;
+using GALDALOR.ZALRELIO.TorsionalVibration.Model.TimeDomain;
+
+namespace GALDALOR.ZALRELIO.TorsionalVibration.Model.Result
+{
+    /// <summary>
+    /// Time chart of torque delivered by the selected steam turbine, in the display unit for moment
+    /// of force.
+    /// </summary>
+    public class SteamTurbineTorqueInTimeLine : TransientResult
+    {
+        public SteamTurbineTorqueInTimeLine(string resultFolder, IResultContext context) : base(resultFolder, context)
+        {
+            LoadCase load = Result.GetCurrentLoadcase(context);
+
+            Ytitle = "Steam Turbine delivered torque ";
+            Unit = string.Format("[{0}]", Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
+            TimeDomainResult domResult = load.TmResult;
+            var shafts = context.SelectedSteamTurbines.Values.ToList();
+            // The turbine is chosen via NeedMotor with SelectedSteamTurbines; a null TmResult
+            // throws here, unlike guarded siblings.
+            Ydata = domResult.GetChartResult(GetResultName(), shafts, out Xdata, out SeriaNames);
+        }
+
+        public override ResultNeedContextEnum NeedMotor
+        { get { return ResultNeedContextEnum.One; } }
+
+        public override string GetResultName()
+        {
+            return "Steam Turbine torque in time domain";
+        }
+    }
+}

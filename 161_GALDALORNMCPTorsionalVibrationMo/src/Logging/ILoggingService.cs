@@ -1,0 +1,7 @@
+namespace GALDALOR.NMCP.TorsionalVibration.Model.Logging
+{
+    public interface ILoggingService
+    {
+        void Log(string strLog);
+    }
+}

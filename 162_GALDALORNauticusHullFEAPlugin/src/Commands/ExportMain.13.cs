@@ -1,0 +1,6 @@
+namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
+{
+    public partial class ExportMain
+    {
+    }
+}

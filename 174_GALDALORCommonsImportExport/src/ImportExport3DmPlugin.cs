@@ -1,0 +1,44 @@
+using OBBEBEX.Sigma.ApplicationCore;
+using GALDALOR.Commons.ImportExport.Model;
+using GALDALOR.Commons.Plugin.Interfaces;
+using LogService;
+
+namespace GALDALOR.Commons.ImportExport
+{
+   public class ImportExport3DmPlugin : IPluginComponent, IContractClient
+   {
+      public string AssemblyName
+      {
+         get { return GetType().Assembly.Location; }
+      }
+
+      public string FullTypeName
+      {
+         get { return GetType().FullName; }
+      }
+
+      public void Initialize(IContainerFacade container)
+      {
+      }
+
+      public void InitializeSession()
+      {
+      }
+
+      public string Name => "ImportNhmDxfPlugin";
+
+      public bool CanOffer(string contractName)
+      {
+         return contractName == "Import";
+      }
+
+      public void MakeOffer(IContractProvider contractProvider)
+      {
+         var importPlugin = contractProvider as ImportExportPlugin;
+         Logger.Log(Category.Info, "Offer import 3Dm");
+
+         importPlugin?.ImportExportCommands.AddImportContract(new Import3DmEntry());
+      }
+
+   }
+}

@@ -1,0 +1,120 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands;
+using GALDALOR.Nauticus.HullGeometry.Properties;
+using DynamicGeometry;
+
+namespace GALDALOR.Nauticus.HullGeometry.Figures;
+
+/// <summary>
+/// Context-menu entry that shows a slider for the transparency of transverse plates, plate
+/// intersections and surfaces, applied live and persisted when the menu closes.
+/// </summary>
+public class ChangeDrawingsTrvElementTransparencyCommand : IContextCommand
+{
+    public string DisplayTitle => "Trv. element transparency";
+
+    public bool IsVisible(ContextMenuContext context)
+    {
+        var directlyOver = Mouse.DirectlyOver;
+        // Depends only on the drawing holding a transverse element and nothing being selected; the
+        // pointer position is read but has no effect on the result.
+        return context.Drawing.Figures.Any((DynamicGeometry.IFigure f) => f is GrTrvPlate || f is GrTrvEppPlateIntersection || f is GrTrvSurface) && context.NothingSelected;
+    }
+
+    public bool IsEnabled(ContextMenuContext context)
+    {
+        return IsVisible(context);
+    }
+
+    public object BuildMenu(ContextMenuContext context)
+    {
+        // The slider shows transparency and TrvElementOpacity stores opacity, so each is 100 minus
+        // the other; a stored 60 puts the slider at 40.
+        var num = 100;
+        var stackPanel = new StackPanel
+        {
+            HorizontalAlignment = HorizontalAlignment.Left,
+            ToolTip = DisplayTitle,
+            Orientation = Orientation.Horizontal,
+            Width = double.NaN
+        };
+        var children = stackPanel.Children;
+        var label = new Label
+        {
+            HorizontalAlignment = HorizontalAlignment.Left,
+            HorizontalContentAlignment = HorizontalAlignment.Left,
+            VerticalAlignment = VerticalAlignment.Center,
+            Content = DisplayTitle,
+            Margin = new Thickness(0.0, 0.0, 3.0, 0.0),
+            Padding = new Thickness(0.0, 0.0, 0.0, 0.0)
+        };
+        children.Add(label);
+        var slider = new Slider
+        {
+            HorizontalAlignment = HorizontalAlignment.Left,
+            VerticalAlignment = VerticalAlignment.Center,
+            Width = 80.0,
+            Minimum = 0.0,
+            Maximum = 100.0,
+            Value = -Settings.Default.TrvElementOpacity + num
+        };
+        slider.ValueChanged += delegate(object sender, RoutedPropertyChangedEventArgs<double> args)
+        {
+            SliderChange(sender, args, context);
+        };
+        stackPanel.Children.Add(slider);
+        // Saving waits until the panel unloads as the menu closes, so the live preview never
+        // writes settings on each drag step.
+        stackPanel.Unloaded += SaveCurrentTransparency;
+        return stackPanel;
+    }
+
+    private static void SaveCurrentTransparency(object sender, RoutedEventArgs e)
+    {
+        var num = 100;
+        // Reads back the slider the panel holds. Convert.ToUInt16 rounds the slider value and
+        // throws if the result falls outside 0 to 65535.
+        Settings.Default.TrvElementOpacity = Convert.ToUInt16(num - Convert.ToUInt16(((sender as StackPanel)?.Children?.OfType<Slider>().FirstOrDefault())?.Value ?? (Settings.Default.TrvElementOpacity + 100)));
+        Settings.Default.Save();
+    }
+
+    private static void SliderChange(object sender, RoutedPropertyChangedEventArgs<double> args, ContextMenuContext context)
+    {
+        args.Handled = true;
+        var array = context.Drawing.Figures.Where((DynamicGeometry.IFigure f) => f is GrTrvPlate).Cast<GrTrvPlate>().ToArray();
+        // All three transverse element kinds take opacity on the 0 to 100 scale, so this one value
+        // is used unscaled; slider 10 gives 90.
+        var num2 = 100.0 - args.NewValue;
+        if (array.Any())
+        {
+            foreach (var grTrvPlate in array)
+            {
+                grTrvPlate.Opacity = num2;
+            }
+        }
+
+        var array2 = context.Drawing.Figures.Where((DynamicGeometry.IFigure f) => f is GrTrvEppPlateIntersection).Cast<GrTrvEppPlateIntersection>().ToArray();
+        if (array2.Any())
+        {
+            foreach (var grTrvEppPlateIntersection in array2)
+            {
+                grTrvEppPlateIntersection.Opacity = num2;
+            }
+        }
+
+        var array3 = context.Drawing.Figures.Where((DynamicGeometry.IFigure f) => f is GrTrvSurface).Cast<GrTrvSurface>().ToArray();
+        if (!array3.Any())
+        {
+            return;
+        }
+
+        foreach (var grTrvSurface in array3)
+        {
+            grTrvSurface.Opacity = num2;
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using DynamicGeometry;
+using GALDALOR.Commons.SurfaceConcepts;
+using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
+using GALDALOR.Commons.Plugin.Service.Model;
+using System.Windows;
+
+namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
+{
+    /// <summary>
+    /// Base class for commands on Segment contexts
+    /// </summary>
+    /// <seealso cref="GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands.ContextCommandBase" />
+    public abstract class SingleSegmentCommandBase : ContextCommandBase
+    {
+        /// <summary>
+        /// Determnes whether the command should be visible in the given context.
+        /// </summary>
+        /// <param name="context">The context in which the command may be presented.</param>
+        /// <returns>True if the command should be visible.</returns>
+        public override bool IsVisible(ContextMenuContext context)
+        {
+            // Hidden in the global model; only one selected segment makes it visible.
+            return !context.IsGlobalModel && context.IsSingleSegmentSelected;
+        }
+
+        /// <summary>
+        /// Determines whether the command is enabled in the given context.
+        /// </summary>
+        /// <param name="context">The context in which the command may be presented.</param>
+        /// <returns>True if the command should be enabled.</returns>
+        public override bool IsEnabled(ContextMenuContext context)
+        {
+            // This does not check IsGlobalModel; visibility already does that.
+            return context.IsSingleSegmentSelected;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace GALDALOR.Nauticus.HullGeometry.Figures
+{
+    /// <summary>
+    /// Identifies the selected object by its scriptable name.
+    /// </summary>
+    public delegate void ObjectSelectedHandler(string scriptableName);
+}

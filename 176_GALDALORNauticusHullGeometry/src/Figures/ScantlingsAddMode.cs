@@ -1,0 +1,17 @@
+namespace GALDALOR.Nauticus.HullGeometry.Figures
+{
+    /// <summary>
+    /// Undefined means no add mode is active.
+    /// </summary>
+    public enum ScantlingsAddMode
+    {
+        Undefined,
+        AddStrake,
+        AddPlate,
+        AddStiffener,
+        AddSeam,
+        AddCutout,
+        CopyStiffener
+    }
+
+}

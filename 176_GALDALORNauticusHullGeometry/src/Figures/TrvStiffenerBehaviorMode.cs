@@ -1,0 +1,12 @@
+namespace GALDALOR.Nauticus.HullGeometry.Figures
+{
+    /// <summary>
+    /// Chooses how transverse stiffeners behave. Default is the normal case.
+    /// </summary>
+    public enum TrvStiffenerBehaviorMode
+    {
+        Default,
+
+        MainFrame
+    }
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel;
+
+namespace GALDALOR.NMCP.WorkflowManager.BRUM
+{
+    /// <summary>
+    /// A binding list type for templates; it adds no members.
+    /// </summary>
+    public class MachineryFunctionTemplates: BindingList<MachineryFunctionTemplate>
+    {
+    }
+}

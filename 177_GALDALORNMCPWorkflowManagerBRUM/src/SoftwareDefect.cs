@@ -1,0 +1,27 @@
+using System.Drawing;
+
+namespace GALDALOR.NMCP.WorkflowManager.BRUM
+{
+    /// <summary>
+    /// One entry of the fixed-defect list, built by Updates.GetDefectList. Icon is never set by
+    /// that method.
+    /// </summary>
+    public class SoftwareDefect
+    {
+        public SoftwareDefect(int trackingNumber, string application, string description, string currentVersion, string newVersion)
+        {
+            TrackingNumber = trackingNumber;
+            Application = application;
+            Description = description;
+            CurrentVersion = currentVersion;
+            NewVersion = newVersion;
+        }
+
+        public int TrackingNumber { get; set; }
+        public string Application { get; set; }
+        public string Description { get; set; }
+        public string CurrentVersion { get; set; }
+        public string NewVersion { get; set; }
+        public Icon Icon { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
+{
+   public enum ViewModelMode
+   {
+      TrvStiffener,
+      MainFrame
+   }
+}

@@ -1,0 +1,14 @@
+namespace GALDALOR.Commons.Geometry
+{
+    /// <summary>
+    /// Interface providing basic operations for 3D points.
+    /// </summary>
+    public interface IPointEvaluator
+    {
+        /// <summary>
+        /// Returns the position of the point.
+        /// </summary>
+        /// <returns>A point.</returns>
+        Point3D GetPosition();
+    }
+}

@@ -1,0 +1,24 @@
+namespace GALDALOR.Commons.Plugin.Interfaces
+{
+    /// <summary> Enumarate all possible local cache load sates </summary>
+    public enum EnumCacheState
+    {
+        /// <summary> May not be loaded and OK.</summary>
+        NotLoaded,
+
+        /// <summary> May not be loaded and OK.</summary>
+        CacheLoaded,
+
+        /// <summary> May not be loaded and OK.</summary>
+        ModelLoaded,
+
+        /// <summary> ModelLoading not OK.</summary>
+        ModelLoading,
+
+        /// <summary> GeometryBuilt not OK.</summary>
+        GeometryBuilt,
+
+        /// <summary>ErrorLoading not OK.</summary>
+        ErrorLoading
+    }
+}

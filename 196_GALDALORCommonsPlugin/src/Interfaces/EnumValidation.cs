@@ -1,0 +1,21 @@
+namespace GALDALOR.Commons.Plugin.Interfaces
+{
+    /// <summary>
+    /// Enum types for validation when user reference geometry object in scantling plugin
+    /// </summary>
+    public enum EnumValidation
+    {
+        /// <summary>
+        /// Validation results for referencing geometry objects.
+        /// </summary>
+        Valid,
+
+        OutOfBounds,
+
+        CloseToGeometryObject,
+
+        CloseToScantlingsObject,
+
+        UnderConstruction
+    }
+}

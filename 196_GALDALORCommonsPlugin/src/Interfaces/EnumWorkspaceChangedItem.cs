@@ -1,0 +1,23 @@
+namespace GALDALOR.Commons.Plugin.Interfaces
+{
+    /// <summary>
+    /// Specify the type of item that has changed in the workspace.
+    /// </summary>
+    public enum EnumWorkspaceChangedItem
+    {
+        /// <summary>Current item used to select item that has changed.</summary>
+        CurrentItem,
+
+        /// <summary>Plates on current item used to select plate changes.</summary>
+        PlatesOnCurrentItem,
+
+        /// <summary>Stiffeners on Current item used to select stiffener changes.</summary>
+        StiffenersOnCurrentItem,
+
+        /// <summary>Use to select all geometry.</summary>
+        AllGeometry,
+
+        /// <summary>Indicates that the browser tree was changed and needs a calculation update.</summary>
+        BrowserTree
+    }
+}

@@ -1,0 +1,10 @@
+namespace GALDALOR.Commons.Plugin.Interfaces
+{
+    public interface IFEAPanelContentProvider
+    {
+        /// <summary>
+        /// Builds the panel content for the given data context.
+        /// </summary>
+        object GetPanelContent(object dataContext);
+    }
+}

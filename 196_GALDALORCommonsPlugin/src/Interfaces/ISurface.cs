@@ -1,0 +1,10 @@
+namespace GALDALOR.Commons.Plugin.Interfaces
+{
+    /// <summary>
+    /// Named geometry surface.
+    /// </summary>
+    public interface ISurface
+    {
+        string Name { get; }
+    }
+}

@@ -1,0 +1,17 @@
+using GALDALOR.Commons.Plugin.Model;
+
+namespace GALDALOR.Commons.Plugin.Interfaces.Projection2D
+{
+    /// <summary>
+    /// Point with a normal (Nx, Ny) and an edit mode.
+    /// </summary>
+    public interface IPoint2D
+    {
+        double X { get; set; }
+        double Y { get; set; }
+        double Nx { get; set; }
+        double Ny { get; set; }
+
+        EditModeEnum EditableMode { get; set; }
+    }
+}

@@ -1,0 +1,40 @@
+namespace GALDALOR.Commons.Plugin.Messages
+{
+    /// <summary>
+    /// Kinds of change reported in messages.
+    /// </summary>
+    public enum ChangeIncidents
+    {
+        Unknown, FrameTableImport, CrossSectionAdded, CrossSectionRemoved, UndoRedo,
+        GlobalModelResourceAdded, GlobalModelCleared, GlobalModelModified,
+        ScriptChangedDefault, ScriptChangedRegenTree,
+        CrossSectionOnGlobalModelRemoved
+    }
+
+    /// <summary>
+    /// Kinds of change to a cross section.
+    /// </summary>
+    public enum CrossSectionChangeAction
+    {
+        Moved, Modified, GeometryChanged, StructureChanged, OuterShellChanged, CrossectionLoaded
+    }
+
+    /// <summary>
+    /// Whether adding nodes is turned on.
+    /// </summary>
+    public enum AddNodeMode
+    {
+        Enabled, Disabled
+    }
+
+    /// <summary>
+    /// Kind of node to add.
+    /// </summary>
+    public enum AddNodeType
+    {
+        Geometry,
+        PlateSeam,
+        Stiffener,
+        Cutout
+    }
+}

@@ -1,0 +1,191 @@
+using OBBEBEX.One.Geometry;
+using System.ComponentModel;
+
+namespace GALDALOR.Commons.Plugin.Model
+{
+  public enum EditModeEnum
+  {
+    None,
+    Free,
+    AnyOtherTypeWhichFits
+  }
+
+  public enum EnumBrowserNodeType
+  {
+    Undefined,
+    OuterShellParent,
+    DecksParent,
+    LongitudinalBulkheadsParent,
+    TransverseBulkheadsParent,
+    LongitudinalGirdersParent,
+    TransverseGirdersParent,
+    StringersParent,
+    OtherParent,
+  };
+
+  public enum EnumSymmetry
+  {
+    Undefined,
+    [Description("P")]
+    P,
+    [Description("S")]
+    S,
+    [Description("N")]
+    N,
+    [Description("P+S")]
+    PandS
+  }
+
+  public enum FwdAndAftDirections
+  {
+    [Description("F")]
+    Fwd,
+    [Description("A")]
+    Aft,
+    [Description("F+A")]
+    FwdAndAft
+  }
+
+  /// <summary>
+  /// Button, image and result enums below follow numeric values that callers may cast across, so
+  /// keep each value fixed.
+  /// </summary>
+  public interface IV20MessageBox
+  {
+    V20MessageBoxResult Show(string message, string caption, V20MessageBoxButton button, V20MessageBoxImage image);
+  }
+
+  public interface IV20RotateTransform
+  {
+    /// <summary>
+    /// Returns the rotated copy of the point; the center and angle are fixed by the factory call.
+    /// </summary>
+    Point Transform(Point point);
+  }
+
+  public interface IV20TransformFactory
+  {
+    /// <summary>
+    /// The angle's unit is set by the implementation; the center is the fixed point of the
+    /// rotation.
+    /// </summary>
+    IV20RotateTransform NewRotateTransform(double centerX, double centerY, double angle);
+
+    IV20TranslateTransform NewTranslateTransform(double x, double y);
+  }
+
+  public interface IV20TranslateTransform
+  {
+    Point Transform(Point point);
+  }
+
+  public enum ImportType
+  {
+    GlobalModel = 0,
+    Resources = 1
+  }
+
+  public enum LabelVisisbilityMode
+  {
+    Invisible = 0,
+    Default = 1,
+    ScantlingsObjectName = 2
+  }
+
+  public enum PanelViewModeEnum
+  {
+    Default = 0,
+    Geometry = 1,
+    Scantlings = 2,
+    Compartments = 3,
+    Results = 4,
+    ImportDiagnostics = 5,
+    FiniteElementMesh = 6
+  }
+
+  public enum SelectionFilterEnum
+  {
+    CutOut = 0,
+    Girder = 1,
+    Node = 2,
+    Plate = 3,
+    Segment = 4,
+    Stiffener = 5,
+    TrvStiffener = 6,
+    Compartment = 7,
+    Load = 8,
+    Result = 9,
+    VerifyModel = 10,
+    Epp = 11,
+    Curve = 12,
+    Point = 13,
+    Surface = 14,
+    TrvBulkPlate = 15,
+    TrvBulkPlateStiffener = 16,
+    TrvBulkEpp = 17,
+    TrvSurfaceGeometry = 18,
+    TrvSurfaceScantlings = 19,
+    TrvBulkPlateSeam = 20,
+    TrvBulkSpanResults = 21,
+    ReferenceCurve = 22,
+    CombinedSurface = 23,
+    Connections = 24,
+    Limits = 25,
+    TrvStiffenerSpanResults = 26
+  }
+
+  public enum SelectionModeEnum
+  {
+    SelectTouching = 0,
+    SelectEnclosed = 1,
+    SelectAutomatic = 2
+  }
+
+  public enum TessellatorTypeEnum
+  {
+    [Description("ACIS")]
+    Acis,
+    [Description("Triangle.NET")]
+    Triangle,
+  }
+
+  /// <summary>
+  /// Values are explicit and skip 2; renumbering would change what a cast integer means.
+  /// </summary>
+  public enum V20MessageBoxButton
+  {
+    OK,
+    OKCancel,
+    YesNoCancel = 3,
+    YesNo = 4
+  }
+
+  /// <summary>
+  /// Stop and Error share Hand's value 16, and Warning and Information alias 48 and 64, so a switch
+  /// cannot tell the aliases apart.
+  /// </summary>
+  public enum V20MessageBoxImage
+  {
+    None,
+    Hand = 16,
+    Question = 32,
+    Exclamation = 48,
+    Asterisk = 64,
+    Stop = Hand,
+    Error = Stop,
+    Warning = Exclamation,
+    Information = Asterisk
+  }
+
+  /// <summary>
+  /// No follows Yes, so it is 7; the gap between Cancel (2) and Yes (6) is deliberate numbering.
+  /// </summary>
+  public enum V20MessageBoxResult
+  {
+    None,
+    OK,
+    Cancel,
+    Yes = 6,
+    No
+  }
+}

@@ -1,0 +1,9 @@
+namespace Act
+{
+    public class InitResource
+    {
+        public void InitResources()
+        {
+        }
+    }
+}

@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using OBBEBEX.One.Geometry;
+
+namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
+{
+    /// <summary>
+    /// Contains static methods for working with polygons.
+    /// </summary>
+    public static class PolygonHelper
+    {
+        /// <summary>
+        /// Returns the area of a polygon.
+        /// </summary>
+        /// <param name="polygon">The polygon.</param>
+        /// <returns>The area.</returns>
+        public static double GetArea( IList<Point> polygon )
+        {
+            // Shoelace sum over consecutive vertex pairs only; the closing edge from the last
+            // point back to the first is never added, so the result is the true area only when the
+            // list repeats its first point at the end.
+            double area = 0;
+            int numOfPoints = polygon.Count;
+            
+            // With fewer than two points the loop does not run and the area is 0.
+            for( int i = 0; i + 1 < numOfPoints; i++ )
+                area += polygon[i].X * polygon[i + 1].Y - polygon[i + 1].X * polygon[i].Y;
+
+            // The sign follows the winding: counter-clockwise vertices give a positive area,
+            // clockwise a negative one. Example: (0,0),(1,0),(1,1),(0,1),(0,0) gives 2 * 0.5 = 1.
+            return area * 0.5;
+        }
+
+        /// <summary>
+        /// Returns the center of gravity of a polygon.
+        /// </summary>
+        /// <param name="polygon">The polygon.</param>
+        /// <returns>The center.</returns>
+        public static Point GetCentroid( IList<Point> polygon )
+        {
+            double totalArea = 0;
+            double My = 0;
+            double Mz = 0;
+            int numOfPoints = polygon.Count;
+
+            // Like GetArea, the closing edge is not added, so the polygon must be closed by
+            // repeating its first point.
+            for( int i = 0; i + 1 < numOfPoints; i++ ) {
+                My += ( polygon[i].X + polygon[i + 1].X ) * ( polygon[i].X * polygon[i + 1].Y - polygon[i + 1].X * polygon[i].Y );
+                Mz += ( polygon[i].Y + polygon[i + 1].Y ) * ( polygon[i].X * polygon[i + 1].Y - polygon[i + 1].X * polygon[i].Y );
+                // totalArea holds twice the signed area, which the factor 6 in the return accounts
+                // for (Cx = sum / (6A) with A = totalArea / 2).
+                totalArea += polygon[i].X * polygon[i + 1].Y - polygon[i + 1].X * polygon[i].Y;
+            }
+
+            // A degenerate or unclosed polygon with zero summed area divides by zero here and
+            // yields NaN or infinity instead of throwing.
+            return new Point( My / 6 / totalArea, Mz / 6 / totalArea );
+        }
+
+        /// <summary>
+        /// Returns the average of the vertices of a polygon.
+        /// </summary>
+        /// <param name="polygon">The polygon.</param>
+        /// <returns>The point.</returns>
+        public static Point3D GetCenter( IList<Point3D> polygon )
+        {
+            double x = 0;
+            double y = 0;
+            double z = 0;
+
+            foreach( Point3D p in polygon ) {
+                x += p.X;
+                y += p.Y;
+                z += p.Z;
+            }
+
+            int num = polygon.Count;
+            // An empty list leaves the sums at zero and returns the origin rather than dividing by
+            // zero.
+            if( num != 0 ) {
+                x /= num;
+                y /= num;
+                z /= num;
+            }
+            return new Point3D( x, y, z );
+        }
+
+        /// <summary>
+        /// Returns the average of the vertices of a polygon.
+        /// </summary>
+        /// <param name="polygon">The polygon.</param>
+        /// <returns>The point.</returns>
+        public static Point GetCenter( IList<Point> polygon )
+        {
+            double x = 0;
+            double y = 0;
+
+            foreach( var p in polygon ) {
+                x += p.X;
+                y += p.Y;
+            }
+
+            int num = polygon.Count;
+            // An empty list returns (0,0).
+            if( num != 0 ) {
+                x /= num;
+                y /= num;
+            }
+            return new Point( x, y );
+        }
+
+        /// <summary>
+        /// Returns the normal direction of all vertices of a polygon.
+        /// </summary>
+        /// <param name="polygon">The polygon.</param>
+        /// <returns>The normal vector.</returns>
+        public static Vector3D GetNormal( IList<Point3D> polygon )
+        {
+            double dirX = 0.0;
+            double dirY = 0.0;
+            double dirZ = 0.0;
+
+            // Throws for an empty list; vertex 0 is the apex of a fan of triangles.
+            var origin = polygon[0];
+            for( int i = 1; i + 1 < polygon.Count; i++ ) {
+                var p1 = polygon[i];
+                var p2 = polygon[i + 1];
+                // Triangles with a repeated vertex are skipped because their cross product is zero
+                // and could not be normalized.
+                if( p1.Equals( origin ) || p2.Equals( origin ) || p1.Equals( p2 ) )
+                    continue;
+
+                // Each triangle contributes a unit vector, so large and small triangles weigh
+                // equally; the direction follows the winding of the vertices.
+                var direction = Vector3D.CrossProduct( p1 - origin, p2 - origin ).Normalized();
+                dirX += direction.X;
+                dirY += direction.Y;
+                dirZ += direction.Z;
+            }
+            // If every triangle was skipped, or the contributions cancel, the sum is the zero
+            // vector before normalizing.
+            return new Vector3D( dirX, dirY, dirZ ).Normalized();
+        }
+
+        /// <summary>
+        /// Triangulates the polygon. The indices of the triangles are being put in <paramref name="indices"/>.
+        /// </summary>
+        /// <param name="polygon">The polygon.</param>
+        /// <param name="indices">The indices of the triangles.</param>
+        /// <returns>The number of triangles.</returns>
+        public static int TriangulatePolygon( IList<int> polygon, IList<int> indices )
+        {
+            return TriangulatePolygon( polygon, indices, false );
+        }
+
+        /// <summary>
+        /// Triangulates the polygon. The indices of the triangles are being put in <paramref name="indices"/>.
+        /// </summary>
+        /// <param name="polygon">The polygon.</param>
+        /// <param name="indices">The indices of the triangles.</param>
+        /// <param name="reverse">A value indicating whether to produce triangles which are ordered counter clockwise.</param>
+        /// <returns>The number of triangles.</returns>
+        public static int TriangulatePolygon( IList<int> polygon, IList<int> indices, bool reverse )
+        {
+            // With reverse set, the first and third corners swap, flipping the winding of every
+            // triangle; the middle corner stays.
+            Action<int, int, int> addTriangle = ( int p1, int p2, int p3 ) => {
+                indices.Add( polygon[reverse ? p3 : p1] );
+                indices.Add( polygon[p2] );
+                indices.Add( polygon[reverse ? p1 : p3] );
+            };
+
+            int numOfPoints = polygon.Count;
+            // Fixed patterns for 8, 6, 4 and 3 points: the outer corners are cut off first and the
+            // remaining inner polygon is split last.
+            if( numOfPoints == 8 ) {
+                addTriangle( 0, 1, 7 );
+                addTriangle( 1, 2, 3 );
+                addTriangle( 3, 4, 5 );
+                addTriangle( 5, 6, 7 );
+                // The last two triangles cover the inner quadrilateral made of points 1, 3, 5 and
+                // 7.
+                addTriangle( 7, 1, 5 );
+                addTriangle( 3, 5, 1 );
+                return 6;
+            } else if( numOfPoints == 6 ) {
+                addTriangle( 0, 1, 5 );
+                addTriangle( 1, 2, 3 );
+                addTriangle( 3, 4, 5 );
+                addTriangle( 1, 3, 5 );
+                return 4;
+            } else if( numOfPoints == 4 ) {
+                addTriangle( 0, 1, 2 );
+                addTriangle( 2, 3, 0 );
+                return 2;
+            } else if( numOfPoints == 3 ) {
+                addTriangle( 0, 1, 2 );
+                return 1;
+            }
+
+            // Fan triangulation
+            int numOfTriangles = 0;
+            // Fan from vertex 0 gives n - 2 triangles; fewer than 3 points add nothing and return
+            // 0. The modulo never wraps because j + 2 < n.
+            for( int j = 0; j + 2 < numOfPoints; j++ ) {
+                int k = ( j + 1 ) % numOfPoints;
+                int l = ( j + 2 ) % numOfPoints;
+                addTriangle( 0, k, l );
+                numOfTriangles++;
+            }
+            return numOfTriangles;
+        }
+    } // class PolygonHelper
+} // namespace GALDALOR.Sesam.Commons.Geometry.Evaluation

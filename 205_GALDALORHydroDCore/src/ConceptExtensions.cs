@@ -1,0 +1,18 @@
+using OBBEBEX.Sigma.ModelCore;
+using GALDALOR.Sesam.Commons.ConceptCore;
+using GALDALOR.Sesam.Commons.IO;
+
+namespace GALDALOR.HydroD.Core
+{
+  public static class ConceptExtensions
+  {
+    /// <summary>
+    /// Extension on Concept; lisFilePath is optional, so callers may pass only the header
+    /// description.
+    /// </summary>
+    public static LisWriter CreateOutputWriter(this Concept concept, string headerDescription, string lisFilePath = null)
+    {
+      return null;
+    }
+  }
+}

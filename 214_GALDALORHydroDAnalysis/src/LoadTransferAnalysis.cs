@@ -1,0 +1,794 @@
+namespace GALDALOR.HydroD.Analysis
+{
+    #region Using Directives
+
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel.DataAnnotations;
+    using System.IO;
+    using System.Linq;
+    using System.Threading;
+    using MELVENIX.One.Workflow.CommandModel.ParameterModel;
+    using OBBEBEX.One.Graphics;
+    using OBBEBEX.One.TaskExecution.ExecutionModel;
+    using GALDALOR.Commons.ModelCore;
+    using GALDALOR.HydroD.ConceptExecution;
+    using GALDALOR.HydroD.Core;
+    using GALDALOR.HydroD.GraphicsModel;
+    using GALDALOR.HydroD.HydroModeling;
+    using GALDALOR.Sesam.Commons.ApplicationCore;
+    using GALDALOR.Sesam.Commons.ConceptCore;
+    using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
+    using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts;
+    using GALDALOR.Sesam.Commons.Quantities;
+    using QuantityTypes;
+
+    using static GALDALOR.Sesam.Commons.ApplicationCore.Activities;
+    using Point = GALDALOR.Sesam.Commons.Quantities.Point;
+    using System.Runtime.Serialization;
+    using GALDALOR.HydroD.Analysis.Wasim;
+
+    #endregion Using Directives
+
+    #region Inheritdoc
+    #endregion Inheritdoc
+
+    /// <summary>
+    /// Licensing is checked at execution through the attribute, and the concept may only sit under
+    /// a WasimSolveAnalysis parent, so every lookup of solve, setup and model data goes through
+    /// that parent.
+    /// </summary>
+    [ExecutionRequiresLicence("HydroD", "WIND")]
+    [RequiredParent(true, typeof(WasimSolveAnalysis))]
+    public class LoadTransferAnalysis : CompositeExecutableConcept, IInputOutputFileProvider, IRenderable
+    {
+        /// <summary>
+        /// Fixed folder name shared with other code, so changing it moves where the structural FEM
+        /// files are looked for.
+        /// </summary>
+        public const string FemFolderName = "StruFEM";
+
+        /// <summary>
+        /// Each member carries its default user-facing text; validation results and command
+        /// captions refer to these keys, so renaming or removing a member breaks every use that
+        /// names it.
+        /// </summary>
+        private enum LocalizationKeys
+        {
+            [LocalizedDefault("Register Test command Category/Description of the test command.")]
+            ExecuteCommand,
+
+            [LocalizedDefault("Run Sestra...")]
+            StartSestra,
+
+            [LocalizedDefault("Start XTRACT Database...")]
+            StartXtract,
+
+            [LocalizedDefault("Start Time should be greater than or equal to Time Step")]
+            StartTimeShouldBeGreaterThanOrEqualToTimeStep,
+
+            [LocalizedDefault("Minimum two time steps are required")]
+            MinTwoStepsNeeded,
+
+            [LocalizedDefault("Start Time should be less than End Time")]
+            StartTimeShouldBeLessThanEndTime,
+
+            [LocalizedDefault("Load transfer requires that all panel pressures output is selected. Select all panel pressures.")]
+            LoadTransferNeedsAllPanelPressuresSelected,
+
+            [LocalizedDefault("End time cannot be larger than the duration of the simulation")]
+            EndTimeCantBeLargerThanDuration,
+
+            [LocalizedDefault("XMin should be less than the XMax")]
+            XMinGreaterOrEqualToXMax,
+
+            [LocalizedDefault("Path must be absolute")]
+            PathMustBeAbsolute,
+
+            [LocalizedDefault("There are either too many or not enough compartment groups in the FEM model compared to the Compartment Model")]
+            CompartmentsInFemModelButNotInCompartmentModel,
+
+            [LocalizedDefault("Snapshot list cannot be empty")]
+            SnapshotsListEmpty,
+
+            [LocalizedDefault("Sestra Analysis Type must be Quasi Static, if the Frequency Domain Condition has been selected")]
+            SestraAnalysisTypeMustBeQuasiStaticWithFrequencyDomainCondition,
+
+            [LocalizedDefault("Sestra Analysis Type must be Quasi Static, since snapshots has been selected as Load Transfer frequency")]
+            SestraAnalysisTypeMustBeQuasiStaticWithSnapshots,
+
+            [LocalizedDefault("Value should be larger than zero")]
+            ValueShouldBeGreaterThanZero,
+
+            [LocalizedDefault("Step time should be greater than or equal to the HydroD run time step")]
+            StepTimeShouldBeGreaterThanOrEqualToWasimStepTime,
+
+            [LocalizedDefault("Step time and start time should be an integer multiple of the HydroD run time step")]
+            StepOrStartTimeShouldBeIntegerMultipleOfWasimStepTime,
+
+            [LocalizedDefault("Snapshot time should be greater than or equal to the HydroD run time step")]
+            SnapshotTimeShouldBeGreaterThanOrEqualToTimeStep,
+
+            [LocalizedDefault("Snapshot time cannot be greater than the Duration")]
+            SnapshotTimeShouldNotBeGreaterThanTheDuration,
+
+            [LocalizedDefault("A finite element model is selected as a structure model, but the G1 file has a mode deformation section without a reference to an external file. The G1 file needs to be updated to include a reference to an H5 file, and Prepare analysis should be run.")]
+            LoadG1DoesNotExist,
+
+            [LocalizedDefault("Forced Oscillation cannot be used to execute a Load Transfer analysis without run-time response.")]
+            ForcedOscillationsCantBeUsedWithLoadTransfer,
+
+            [LocalizedDefault("At least one hull group in the Structure tab should show an ID.")]
+            InvalidElementModel,
+
+            /// <summary>
+            /// The {0} placeholder expects the structure model name when the message is formatted.
+            /// </summary>
+            [LocalizedDefault("The alignment point for the StrucFemModel '{0}' is different from the origo of the entire model. The StruFemModel origo should have the same translation as the entire model. If any relative rotation is needed for the FEM model, add it to the model itself.")]
+            OnlyTranslationOfSingleElementModel,
+
+            [LocalizedDefault("Load Transfer: Data Preparation and Execute Analysis are both OFF. Change Load Transfer Options to make sure that the analysis will do something.")]
+            LoadTransferDataPreparationAndExecuteAnalysisBothOff,
+
+            [LocalizedDefault("Load Transfer: In time-domain, no solve results exist and Execute Analysis is ON. Change Execute Analysis to OFF or rerun solve analysis with this option set.")]
+            LoadTransferTimeDomainNoSolveResultsAndExecuteAnalysisOn,
+
+            [LocalizedDefault("Load Transfer: Selected From File and Execute Analysis is selected, but there is no Input File. Provide an Input File or change the option Execute Analysis to OFF.")]
+            LoadTransferNoInputFilesDataPreparationOffAndExecuteAnalysisOn,
+
+            [LocalizedDefault("Load Transfer: In time-domain, Execute Analysis is ON but Solve Analysis has not been executed. Run Solve Analysis first or change Execute Analysis option to OFF.")]
+            LoadTransferTimeDomainExecuteOnButSolveHasNotExecuted,
+
+            [LocalizedDefault("Load Transfer: In frequency-domain, Execute Analysis is ON but Solve Analysis has not been executed. Run Solve Analysis first or change Execute Analysis option to OFF.")]
+            LoadTransferFrequencyDomainExecuteOnButSolveHasNotExecuted,
+
+            [LocalizedDefault("Load Transfer: Data Preparation is ON but no Input File specified. Reexecute Solve Analysis with Prepare for Load Transfer option ON or change the option Prepare for Load Transfer to OFF.")]
+            LoadTransferDataPreparationOnButNoSolveInputFile,
+
+            [LocalizedDefault("Start Time should not be before the Prescribed Motion Start Time")]
+            StartTimeShouldNotBeBeforePrescribedMotionStartTime,
+
+            [LocalizedDefault("Frequency Low Range should not be before the Prescribed Motion Start Time")]
+            MinSnapshotTimeShouldNotBeBeforePrescribedMotionStartTime,
+
+            [LocalizedDefault("End Time should not be later than the Prescribed Motion End Time")]
+            EndTimeLargerThanPrescribedEnd
+        }
+
+        /// <summary>
+        /// Commands are registered once per type in the static constructor, so every instance
+        /// shares the same three actions; each pairs an execute delegate with a can-execute
+        /// delegate that the command system queries per instance.
+        /// </summary>
+        static LoadTransferAnalysis()
+        {
+            // The display text of this command comes from the ExecuteCommand localization key, so
+            // renaming that enum member changes which default text is used.
+            ConceptAction.Register<LoadTransferAnalysis>(LocalizationKeys.ExecuteCommand, x => x.ExecuteCommand(), x => x.CanExecuteCommand());
+            ConceptAction.Register<LoadTransferAnalysis>(LocalizationKeys.StartSestra, x => x.StartSestra(), x => x.CanStartSestra());
+            ConceptAction.Register<LoadTransferAnalysis>(LocalizationKeys.StartXtract, x => x.StartXtractDatabase(), x => x.CanStartXtract());
+        }
+
+        public LoadTransferAnalysis()
+        {
+        }
+
+        public LoadTransferAnalysis(CompositeConcept parent, string name) : base(parent, name)
+        {
+        }
+
+        /// <summary>
+        /// Always reports true as shown.
+        /// </summary>
+        public bool HasSolveExecuted
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        public bool IsStandalone => true;
+
+        protected override void Initialize()
+        {
+        }
+
+        #region Commands
+
+        public override bool CanExecute() => true;
+
+        public IActivity StartSestra()
+        {
+            return null;
+        }
+
+        public bool CanStartSestra()
+        {
+            return true;
+        }
+
+        public IActivity StartXtractDatabase()
+        {
+            return null;
+        }
+
+        public bool CanStartXtract()
+        {
+            return true;
+        }
+
+        private IActivity GetXtractActivity()
+        {
+            return null;
+        }
+
+        private int GetStructureModelSuperElementNumber()
+        {
+            return 0;
+        }
+
+        public IElementModelConcept GetStructureElementModel()
+        {
+            return null;
+        }
+
+        public bool IsUsingCombinedElementModel => true;
+
+        /// <summary>
+        /// The list is shown only for snapshot-based transfer and edited only under the time-domain
+        /// condition, so both flags must hold for a user to change it; ValidateSnapshotsList checks
+        /// it.
+        /// </summary>
+        [Scriptable]
+        [VisibleBy(nameof(IsUsingSnapshotsLoadTransfer))]
+        [EnableBy(nameof(IsUsingTimeDomainCondition))]
+        [ValidationMethod(nameof(ValidateSnapshotsList))]
+        public RelationalList<SnapshotItem> Snapshots { get { return null; } }
+
+        public bool IsUsingTimeDomainLoadTransfer => true;
+
+        public bool IsUsingTimeDomainLoadTransferAndStandalone => true;
+
+        public bool IsUsingQuasiStaticSestraAnalysisType => true;
+
+        public bool IsUsingFrequencyDomainCondition => true;
+
+        public bool IsUsingTimeDomainCondition => true;
+
+        public bool IsUsingFrequencyDomainConditionAndPressureReductionZone => true;
+
+        public bool IsUsingFrequencyDomainConditionAndSpecifyRange => true;
+
+        public bool IsUsingSnapshotsLoadTransfer => true;
+
+        #endregion Commands
+
+        #region Update
+
+        protected override void UpdateCore(CancellationToken ct)
+        {
+
+        }
+
+        private static string NormalizePath(string path)
+        {
+            return null;
+        }
+
+        private void MoveResultsFiles(string newDir, string newPrefix, List<Tuple<string, string>> sesamPrefixExtensionList, List<string> extraFileList = null)
+        {
+
+        }
+
+        private void MoveLoadTransferFiles(WasimStruContext context)
+        {
+
+        }
+
+        private void RenameLoadTransferFiles()
+        {
+
+        }
+
+        #endregion Update
+
+        #region IExecutor members
+
+        protected override void ExecutionCompleted(object context)
+        {
+        }
+
+        /// <summary>
+        /// Returning false keeps files from earlier runs in place when execution starts, which
+        /// MoveResultsFiles and RenameLoadTransferFiles rely on when they work with files in the
+        /// output folder.
+        /// </summary>
+        protected override bool IsDeleteFilesBeforeExecution() => false;
+
+        public override void GetExecutionModel(out IExecutableTask task, out object context, bool throwException = true)
+        {
+            task = null;
+            context = null;
+        }
+
+        public string InputFileName => null;
+
+        private string InputFilePath => null;
+
+        public WasimSnapshotContext GetWasimSnapshotContext(IParameterContext parameterContext = null)
+        {
+            return null;
+        }
+
+        private string SnapshotsInputFileName => null;
+
+        private void CheckInputData()
+        {
+        }
+
+        #region Output structure
+
+        public string OutputStruFolder { get => null; set { } }
+
+        public string GetOutputStruFolderForWorkflow()
+        {
+            return null;
+        }
+
+        public int StruSteps
+        {
+            get => 0;
+            set
+            {
+            }
+        }
+
+        public WasimStruContext GetWasimStruContext(IParameterContext parameterContext = null)
+        {
+            return null;
+        }
+
+        #endregion Output structure
+
+        private List<Tuple<Concept, FemModel, List<string>>> GetFemModelData()
+        {
+            return null;
+        }
+
+        private MassModel GetMassModel()
+        {
+            return null;
+        }
+
+        public bool IsPrefixEnabled => true;
+
+        private string GetLoadTransferFilesPrefix()
+        {
+            return null;
+        }
+
+        private string GetLoadTransferFilesDir()
+        {
+            return null;
+        }
+
+        public CompartmentModel GetCompartmentModel()
+        {
+            return null;
+        }
+
+        public MorisonModel GetMorisonModel()
+        {
+            return null;
+        }
+
+        public WasimSolveAnalysis GetWasimSolveAnalysis()
+        {
+            return null;
+        }
+
+        public WasimSetupAnalysis GetWasimSetupAnalysis()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The hash of the execution context decides whether results count as up to date, so every
+        /// input that affects the run must feed into it.
+        /// </summary>
+        protected override long ComputeContextHashCode(object context)
+        {
+            return 0;            
+        }
+
+        private long ComputeWasimStruHash(WasimStruContext struContext)
+        {
+            return 0;
+        }
+
+        #endregion
+
+        #region Dependencies
+
+        /// <summary>
+        /// Lazy sequence; the returned objects are what this concept depends on for reference state
+        /// changes.
+        /// </summary>
+        protected override IEnumerable<object> GetDependencies()
+        {
+            yield break;
+        }
+
+        public override void OnReferenceStateChanged(WorkspaceObject source)
+        {
+        }
+
+        #endregion Dependencies
+
+        #region Helpers
+
+
+        /// <summary>
+        /// Returns snapshot times as plain doubles; the optional parameter context is passed
+        /// through to the caller's lookup.
+        /// </summary>
+        public List<double> GetSnapshots(IParameterContext parameterContext = null)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Argument order is value first, then the base step.
+        /// </summary>
+        private static bool IsIntegerMultiple(double y, double x)
+        {
+            return true;
+        }
+
+        #endregion Helpers
+
+        #region Validation Methods
+
+        private ValidationResult ValidateStartTime(string propertyName, object value)
+        {
+            return ValidationResult.Success;
+        }
+
+        private ValidationResult ValidateSnapshotStep(string propertyName, object value)
+        {
+            return ValidationResult.Success;
+        }
+
+        private ValidationResult ValidateEndTime(string propertyName, object value)
+        {
+            return ValidationResult.Success;
+        }
+
+        private ValidationResult ValidateStructureModel(string propertyName, object value)
+        {
+            return ValidationResult.Success;
+        }
+
+        private ValidationResult ValidatePressureReductionZoneExtensionRange(string propertyName, object value)
+        {
+            return ValidationResult.Success;
+        }
+
+        private ValidationResult ValidateDirectory(string propertyName, object value)
+        {
+            return ValidationResult.Success;
+        }
+
+        private ValidationResult ValidateSnapshotsList(string propertyName, object value)
+        {
+            return ValidationResult.Success;
+        }
+
+
+        private ValidationResult ValidateSestraAnalysisType(string propertyName, object value)
+        {
+            return ValidationResult.Success;
+        }
+
+        #endregion Validation Methods
+
+        #region Data Validation
+
+        /// <summary>
+        /// Stored and scriptable, and checked against the other load transfer options through
+        /// ValidateExecuteLoadTransfer.
+        /// </summary>
+        [Scriptable]
+        [ValidationMethod(nameof(ValidateExecuteLoadTransfer))]
+        [DataMember]
+        public bool ExecuteLoadTransfer { get => true; set { } }
+
+        private ValidationResult ValidateExecuteLoadTransfer(string propertyName, object value)
+        {
+            return ValidationResult.Success;
+        }
+
+        [Scriptable]
+        [DataMember]
+        public bool DataPreparation { get => true; set { } }
+
+        #endregion Data Validation
+
+        #region IInputOutputFileProvider Implementation
+
+        /// <summary>
+        /// Both file lists are lazy sequences; callers get an empty enumeration rather than null
+        /// when there is nothing to list.
+        /// </summary>
+        public IEnumerable<string> GetInputFiles()
+        {
+            yield break;
+        }
+
+        public IEnumerable<string> GetOutputFiles()
+        {
+            yield break;
+        }
+
+        #endregion IInputOutputFileProvider Implementation
+
+        #region IRenderable Implementation
+
+        /// <inheritdoc cref="IRenderable.Render(IGraphicsFactory, RenderContext, RenderOptions)"/>
+        public void Render(IGraphicsFactory factory, RenderContext context, RenderOptions options)
+        {
+        }
+
+        private void RenderStructureModel(IGraphicsFactory factory, RenderContext context, RenderOptions options)
+        {
+        }
+
+        #endregion IRenderable Implementation
+
+        #region Compartments
+
+        internal IEnumerable<int> GetCompartmentLoadCases()
+        {
+            return null;
+        }
+
+        public bool HasCompartments => true;
+
+        /// <summary>
+        /// The getter always returns AreaAdjusted and the setter ignores its value.
+        /// </summary>
+        public WasimAnalysisOptions.WaterlinePressureType WaterlinePressureType
+        {
+            get { return WasimAnalysisOptions.WaterlinePressureType.AreaAdjusted; }
+            set { }
+        }
+
+        #endregion Compartments
+
+        #region Private Fields
+
+        /// <summary>
+        /// Backing fields for the snapshot list, output folder and step count exposed in the Output
+        /// structure region.
+        /// </summary>
+        private RelationalList<SnapshotItem> snapshots;
+        private string outputStruFolder;
+        private int struSteps;
+
+        #endregion Private Fields
+
+        #region Public Properties
+
+        /// <summary>
+        /// The reference is required, so the concept is not complete until a structure element
+        /// model is linked; ValidateStructureModel checks the chosen model.
+        /// </summary>
+        [Scriptable]
+        [ValidationMethod(nameof(ValidateStructureModel))]
+        [DataMember]
+        [RequiredReference]
+        public Reference<IElementModelConcept> StructureModel { get { return structureModel; } set { } }
+
+        /// <summary>
+        /// StartTime is shown only for standalone time-domain transfer and edited only under the
+        /// time-domain condition.
+        /// </summary>
+        [Scriptable]
+        [ValidationMethod(nameof(ValidateStartTime))]
+        [DataMember]
+        [VisibleBy(nameof(IsUsingTimeDomainLoadTransferAndStandalone))]
+        [EnableBy(nameof(IsUsingTimeDomainCondition))]
+        public Time StartTime { get { return startTime; } set { } }
+
+        /// <summary>
+        /// EndTime is optional, so null is an allowed stored value; code reading it must handle the
+        /// missing case instead of assuming a time.
+        /// </summary>
+        [Scriptable]
+        [ValidationMethod(nameof(ValidateEndTime))]
+        [DataMember]
+        [EnableBy(nameof(IsUsingTimeDomainCondition))]
+        [Optional]
+        [VisibleBy(nameof(IsUsingTimeDomainLoadTransferAndStandalone))]
+        public Time? EndTime { get; set; }
+
+        /// <summary>
+        /// Step is visible for any time-domain transfer, unlike StartTime and EndTime, which also
+        /// require the standalone flag.
+        /// </summary>
+        [DataMember]
+        [EnableBy(nameof(IsUsingTimeDomainCondition))]
+        [Scriptable]
+        [ValidationMethod(nameof(ValidateSnapshotStep))]
+        [VisibleBy(nameof(IsUsingTimeDomainLoadTransfer))]
+        public Time Step { get { return step; } set { } }
+
+        [Scriptable]
+        [EnableBy(nameof(IsUsingTimeDomainCondition))]
+        [DataMember]
+        public WasimAnalysisOptions.TimeDomainLoadTransferType TimeDomainLoadTransferType { get { return timeDomainLoadTransferType; } set { } }
+
+        [DataMember]
+        [Scriptable]
+        public WasimAnalysisOptions.OutputLoadInterfaceFileType OutputLoadInterfaceFileType { get { return outputLoadInterfaceFileType; } set { } }
+
+
+        /// <summary>
+        /// The tolerance must be strictly greater than zero.
+        /// </summary>
+        [DataMember]
+        [GreaterThanZero]
+        [Scriptable]
+        public Fraction PanelPlateOutOfPlaneTolerance { get { return panelPlateOutOfPlaneTolerance; } set { } }
+
+        /// <summary>
+        /// The angular difference must be strictly greater than zero.
+        /// </summary>
+        [DataMember]
+        [GreaterThanZero]
+        [Scriptable]
+        public Angle PanelToPlateAngularDifference { get { return panelToPlateAngularDifference; } set { } }
+
+        [Scriptable]
+        [EnableBy(nameof(IsUsingFrequencyDomainCondition))]
+        [DataMember]
+        public WasimAnalysisOptions.LoadTransferWaterlinePressureType LoadTransferWaterlinePressureType { get { return loadTransferWaterlinePressureType; } set { } }
+
+        [DataMember]
+        [Scriptable]
+        [EnableBy(nameof(IsUsingFrequencyDomainCondition))]
+        public bool UsePressureReductionZone { get { return true; } set { } }
+
+        /// <summary>
+        /// The enabled-and-greater-than-zero rule ties the positivity check to the same flag as
+        /// EnableBy, so a zero extension passes while the zone is disabled.
+        /// </summary>
+        [DataMember]
+        [EnableBy(nameof(IsUsingFrequencyDomainConditionAndPressureReductionZone))]
+        [EnabledAndGreaterThanZero(nameof(IsUsingFrequencyDomainConditionAndPressureReductionZone))]
+        [Scriptable]
+        public Length ZoneExtension { get { return zoneExtension; } set { } }
+
+        [Scriptable]
+        [EnableBy(nameof(IsUsingFrequencyDomainConditionAndPressureReductionZone))]
+        [DataMember]
+        public bool SpecifyRangeForZoneExtension { get { return true; } set { } }
+
+        /// <summary>
+        /// XMax and XMin share one validation method, so a change to either bound triggers the same
+        /// range check.
+        /// </summary>
+        [DataMember]
+        [EnableBy(nameof(IsUsingFrequencyDomainConditionAndSpecifyRange))]
+        [Scriptable]
+        [ValidationMethod(nameof(ValidatePressureReductionZoneExtensionRange))]
+        public Length ZoneExtensionXMax { get { return zoneExtensionXMax; } set { } }
+
+        [DataMember]
+        [EnableBy(nameof(IsUsingFrequencyDomainConditionAndSpecifyRange))]
+        [Scriptable]
+        [ValidationMethod(nameof(ValidatePressureReductionZoneExtensionRange))]
+        public Length ZoneExtensionXMin { get { return zoneExtensionXMin; } set { } }
+
+        /// <summary>
+        /// The value is treated as a directory path and validated by ValidateDirectory.
+        /// </summary>
+        [DirectoryPath]
+        [DataMember]
+        [Scriptable]
+        [ValidationMethod(nameof(ValidateDirectory))]
+        public string Directory { get { return null; } set { } }
+
+        /// <summary>
+        /// Prefix is editable only while IsPrefixEnabled holds.
+        /// </summary>
+        [Scriptable]
+        [DataMember]
+        [EnableBy(nameof(IsPrefixEnabled))]
+        public string Prefix { get { return null; } set { } }
+
+        [Scriptable]
+        [DataMember]
+        public bool UseAnalysisNameAsPrefix { get { return true; } set { } }
+
+        [Scriptable]
+        [DataMember]
+        public OutputFileOperationType OutputFileOperationType { get { return outputFileOperationType; } set { } }
+
+        [DataMember]
+        [Scriptable]
+        [ValidationMethod(nameof(ValidateSestraAnalysisType))]
+        public WasimAnalysisOptions.SestraAnalysisType SestraAnalysisType { get { return sestraAnalysisType; } set { } }
+
+        [DataMember]
+        [Scriptable]
+        public bool EnableExtraParameters { get { return true; } set { } }
+
+        /// <summary>
+        /// ExtraParameters is shown only while EnableExtraParameters is set.
+        /// </summary>
+        [DataMember]
+        [Scriptable]
+        [VisibleBy(nameof(EnableExtraParameters))]
+        public string ExtraParameters { get { return null; } set { } }
+
+        [DataMember]
+        [Scriptable]
+        public bool ShowStructureModel { get { return true; } set { } }
+
+        private bool executeLoadTransfer;
+
+        private bool dataPreparation;
+
+        /// <summary>
+        /// Created at construction so the StructureModel property never hands out a null reference
+        /// object, even before a model is picked.
+        /// </summary>
+        private Reference<IElementModelConcept> structureModel = new Reference<IElementModelConcept>();
+
+        private Time startTime;
+
+        private Time? endTime;
+
+        private Time step;
+
+        private WasimAnalysisOptions.TimeDomainLoadTransferType timeDomainLoadTransferType;
+
+        private WasimAnalysisOptions.OutputLoadInterfaceFileType outputLoadInterfaceFileType;
+
+        private Fraction panelPlateOutOfPlaneTolerance;
+
+        private Angle panelToPlateAngularDifference;
+
+        private WasimAnalysisOptions.LoadTransferWaterlinePressureType loadTransferWaterlinePressureType;
+
+        private bool usePressureReductionZone;
+
+        private Length zoneExtension;
+
+        private bool specifyRangeForZoneExtension;
+
+        private Length zoneExtensionXMax;
+
+        private Length zoneExtensionXMin;
+
+        private string directory;
+
+        private string prefix;
+
+        private bool useAnalysisNameAsPrefix;
+
+        private OutputFileOperationType outputFileOperationType;
+
+        private WasimAnalysisOptions.SestraAnalysisType sestraAnalysisType;
+
+        private bool enableExtraParameters;
+
+        private string extraParameters;
+
+        private bool showStructureModel;
+
+        #endregion Public Properties
+    }
+}

@@ -1,0 +1,719 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+using OBBEBEX.One.Graphics;
+using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.Commons.ModelCore;
+using GALDALOR.HydroD.HydroModeling;
+using GALDALOR.Sesam.Commons.ApplicationCore;
+using GALDALOR.Sesam.Commons.ConceptCore;
+using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
+using QuantityTypes;
+
+namespace GALDALOR.HydroD.Analysis {
+    /// <summary>
+    /// Execution is gated on the HydroD licence, and the concept may only be created under an
+    /// analyses folder or a composite activity.
+    /// </summary>
+    [ExecutionRequiresLicence("HydroD")]
+    [RequiredParent(typeof(AnalysesFolder), typeof(CompositeActivity))]
+    [ConceptIndex(11)]
+    public class StabilityAnalysis : ExecutableConcept, IInputOutputFileProvider, IConcept, IWorkspaceObject, IRelationalObject, IInputFileProvider, IArchiveFileProvider, IDataSourceProvider, IReferencableConcept, IReferencable<Guid>, IPlottableDataSourceProvider, IRenderable, IColorable, IProvidesPlotWizardModel, IProvidesReportWizardModel, IResultsProvider, ITabDataSourcesMap {
+        /// <summary>
+        /// These suffixes are appended to load case names to key the additional result sets.
+        /// Renaming one changes the keys under which those results are stored and looked up.
+        /// </summary>
+        public const string OpeningHeightCurveSuffix = "_Heights";
+        public const string WindHeelingSuffix = "_WindHeeling";
+        public const string WithoutDeckTanksSuffix = "_WithoutDeckTanks";
+        public const string MomentInterceptionsSuffix = "_MomentInterceptions";
+
+        /// <summary>
+        /// Built once and shared, because constructing an XmlSerializer is costly. The extra type
+        /// list lets the generic message context serialize its StabilityAnalysisContext payload.
+        /// </summary>
+        private static readonly XmlSerializer ExecutionContextSerializer = new XmlSerializer(typeof(CompositeMessageContext<StabilityAnalysisContext>), new [] {typeof(StabilityAnalysisContext)});
+        private Reference<HydroModel> hydroModel;
+        private StabilityAnalysisResults results;
+        private ScriptableList<Angle> azimuthAngles;
+        /// <summary>
+        /// A new analysis starts in single-loading-condition mode, so only LoadingCondition is
+        /// required until the user switches the definition.
+        /// </summary>
+        private LoadCaseDefinition loadCaseDefinition = LoadCaseDefinition.LoadingCondition;
+        private Reference<LoadingCondition> loadingCondition;
+        private Reference<LoadingConditions> loadingConditions;
+        private Reference<DamageCases> damageCases;
+        private Reference<HeelingForceModel> heelingForceModel;
+        private Reference<HeelAngles> heelingForceAngles;
+        private Angle? heelingForceAzimuth;
+        private bool autoDetectRotationAxis;
+        private DamageCaseRotationAxis damageCaseRotationAxis;
+        private Reference<HeelAngles> heelAngles;
+        private bool freeTrim;
+        private CutOff cutOff;
+        private bool parallelize;
+        private StabilityAnalysisInitialCondition initialCondition;
+        private Color color;
+        private bool showRotationAxis;
+        private Length axisLength;
+        private Length axisDiameter;
+        private bool showWindArrows;
+        private int? numberOfWindArrows;
+        private Length windArrowLength;
+        private Length windArrowDistance;
+        private Length windArrowDiameter;
+        private Length windArrowZ;
+        private bool showFloatingPosition;
+        private FloatingPositionModelOption floatingPositionModelOption;
+        private bool showFloatingPositionOpenings;
+        private string floatingPositionLoadingCondition;
+        private string floatingPositionDamageCase;
+        private Angle floatingPositionAzimuth;
+        private Angle floatingPositionHeelAngle;
+
+        static StabilityAnalysis() {
+            // Registers the execute command for this concept type once per process, which is why
+            // it is done in the static constructor.
+            ConceptAction.Register<StabilityAnalysis>(LocalizationKeys.ExecuteCommand, x => { }, x => true, true, null, true);
+        }
+
+        public StabilityAnalysis() {
+        }
+
+        public StabilityAnalysis(CompositeConcept parent, string name) {
+        }
+
+        public IEnumerable<Angle> AllHeelAngles => null;
+
+        public IEnumerable<Angle> AllAzimuthAngles => null;
+
+        /// <summary>
+        /// Every other model-dependent reference is validated against this model as its parent, so
+        /// this must be set first.
+        /// </summary>
+        [RequiredReference]
+        [Scriptable]
+        [DataMember]
+        public Reference<HydroModel> HydroModel {
+            get => hydroModel;
+            // SetReference is used rather than SetField so that reference tracking and dependency
+            // notifications follow the change.
+            set => SetReference(nameof(HydroModel), ref hydroModel, value);
+        }
+
+        [Browsable(false)]
+        [XmlIgnore]
+        public StabilityAnalysisResults Results {
+            get => null;
+            private set { }
+        }
+
+        [Browsable(false)]
+        [XmlIgnore]
+        public bool MustSpecifyRotationAxis => true;
+
+        [XmlIgnore]
+        [Browsable(false)]
+        public IEnumerable<Angle?> HeelingForceAzimuthList => null;
+
+        /// <summary>
+        /// Duplicate azimuths are rejected only while a rotation axis must be specified. That is
+        /// the same condition that enables editing this list.
+        /// </summary>
+        [Scriptable]
+        [EnableBy(nameof(MustSpecifyRotationAxis))]
+        [GALDALOR.HydroD.HydroModeling.NoDuplicatesValidation(nameof(MustSpecifyRotationAxis))]
+        public ScriptableList<Angle> AzimuthAngles => null;
+
+        [Browsable(false)]
+        [XmlIgnore]
+        public bool HasSpecifiedHeelingForceModel => true;
+
+        [Browsable(false)]
+        public IEnumerable<HeelingForceModel> HeelingForceModelList => null;
+
+        [Browsable(false)]
+        public IEnumerable<DamageCases> DamageCasesList => null;
+
+        [Browsable(false)]
+        public IEnumerable<string> DamageCaseNames => null;
+
+        public bool HasSpecifiedHydroModel => true;
+
+        public bool LoadCaseDefinitionIsLoadingCondition => true;
+
+        public bool LoadCaseDefinitionIsLoadingConditions => true;
+
+        [Browsable(false)]
+        public IEnumerable<LoadingCondition> LoadingConditionList => null;
+
+        [Browsable(false)]
+        public IEnumerable<string> LoadingConditionNames => null;
+
+        [Browsable(false)]
+        public IEnumerable<LoadingConditions> LoadingConditionsList => null;
+
+        [Browsable(false)]
+        public bool IsHeelingForceAnglesCoverGzCurve => true;
+
+        public bool CanCreatePlotWizardModel()
+            => true;
+
+        public override bool CanExecute() => true;
+
+        public bool CheckHeelAngles(bool throwOnError) => true;
+
+        public PlotWizardModel CreatePlotWizardModel() => null;
+
+        public bool CanCreateReportWizardModel()
+            => true;
+
+        public ReportWizardModel CreateReportWizardModel() => null;
+
+        public IEnumerable<string> GetArchiveFiles() => null;
+
+        public IEnumerable<string> GetInputFiles() => null;
+
+        IEnumerable<FileConceptInfo> IInputFileProvider.GetInputFiles() => null;
+
+        private IEnumerable<FileConceptInfo> GetInputFileInfo() => null;
+
+        private void CollectElementModelFiles(IElementModelConcept elementModel, List<FileConceptInfo> files) {}
+
+        public IEnumerable<string> GetOutputFiles() => null;
+
+        /// <summary>
+        /// Resolves the wind direction used for a load case. The result may be null when neither an
+        /// axis azimuth, a chosen heeling-force azimuth nor a single model azimuth is available.
+        /// </summary>
+        public Angle? GetWindDirection(Angle? rotationAxisAzimuthAngle) {
+            // A rotation-axis azimuth given by the caller always takes precedence over any
+            // heeling-force azimuth.
+            if (rotationAxisAzimuthAngle != null) {
+                return rotationAxisAzimuthAngle;
+            }
+
+            // A missing heeling force model counts as having no azimuths, so the single-azimuth
+            // fallback below cannot apply and no null dereference occurs.
+            var heelingForceAzimuths = HeelingForceModel == null ? new List<Angle>() : HeelingForceModel.Data.Azimuths;
+            Angle? windDirection = HeelingForceAzimuth;
+
+            // Falls back to the model's azimuth only when the user chose none and the model has
+            // exactly one. For example, azimuths {90°} give 90°. With {0°, 90°} or with none, the
+            // result stays null, because there is no unambiguous direction.
+            if (windDirection == null && heelingForceAzimuths.Count == 1) {
+                windDirection = heelingForceAzimuths.First();
+            }
+
+            return windDirection;
+        }
+
+        protected System.ComponentModel.DataAnnotations.ValidationResult ValidateHeelingForceAzimuth(string propertyName, object value) {
+            return null;
+        }
+
+        protected System.ComponentModel.DataAnnotations.ValidationResult ValidateHeelAngles(string propertyName, object value) {
+            return null;
+        }
+
+        public IEnumerable<LoadingCondition> GetLoadingConditions() {
+            return null;
+        }
+
+        public IEnumerable<StabilityAnalysisLoadCase> GetLoadCases() {
+            return null;
+        }
+        private IEnumerable<StabilityAnalysisLoadCase> GetLoadCasesForAzimuth(LoadingCondition loadingCondition, Angle? azimuthAngle) {
+            return null;
+        }
+
+        public override void OnReferenceStateChanged(WorkspaceObject source) {
+        }
+
+        private void OnHeelAnglesReferenceStateChanged(WorkspaceObject source) {
+        }
+
+        IEnumerable<ResultSet> IResultsProvider.GetResults() => null;
+
+        internal string GetResultsFilePath(string ext = ".json") => null;
+
+        protected void OnHydroModelChanged(Reference<HydroModel> oldValue, Reference<HydroModel> newValue) {
+        }
+
+        protected override void Initialize() {}
+
+        internal void LoadResults() {
+        }
+
+        public CompartmentContents GetCompartmentContents() => null;
+
+        private bool HasDamagedCompartments => true;
+
+        protected override bool Ignore(object upstreamDependency, string propertyName) => true;
+
+        protected override IEnumerable<object> GetDependencies() => null;
+
+        private IEnumerable<object> GetHydroModelDependencies() => null;
+
+        private IEnumerable<object> GetHeelingForceDependencies() => null;
+
+        private string GetItemSourceName(string loadCase, string resultKey) => null;
+
+        private void OnHeelingForceModelChanged(Reference<HeelingForceModel> oldValue, Reference<HeelingForceModel> value) {}
+
+        private void AzimuthAnglesOnCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs notifyCollectionChangedEventArgs) {
+        }
+
+        protected override void ExecutionFaulted(FaultedEventArgs args) {
+        }
+
+        public IEnumerable<DataSource> GetPlottableDataSources() => null;
+
+        public DataSource GetDataSourcesByTab(string tabId, string resultSet, string subResultSetTitle) => null;
+
+        public IEnumerable<DataSource> GetDataSources() => null;
+
+        private DataSource GetInformationDataSource(StabilityAnalysisLoadCaseResults result) => null;
+
+        private DataSource GetDamagedCompartmentsDataSource(StabilityAnalysisLoadCaseResults result, StabilityAnalysisLoadCase loadCase) => null;
+
+        private DataSource GetGzResultsDataSource(StabilityAnalysisLoadCaseResults result) => null;
+
+        private DataSource GetWindHeelingDataSource(StabilityAnalysisLoadCaseResults result) => null;
+        private IEnumerable<DataSource> GetOpeningResultsDataSources(StabilityAnalysisLoadCaseResults result) => null;
+
+        private DataSource GetMomentInterceptionsDataSource(StabilityAnalysisLoadCaseResults result) => null;
+
+        protected override void UpdateCore(System.Threading.CancellationToken ct) {
+        }
+
+        protected override void ExecutionCompleted(object context) {
+        }
+
+        protected override long ComputeContextHashCode(object context) {
+            return 0L;
+        }
+
+        protected override void GetExecutionModel(out IExecutableTask task, out object context, bool throwException = true) {
+            task = null;
+            context = null;
+        }
+
+        protected override void LoadResultsFromFile() {
+        }
+
+        private void CreateMasterListingFile(IEnumerable<string> files) {}
+
+        StabilityAnalysisContext GetExecutionContext(StabilityAnalysisLoadCase stabilityAnalysisLoadCase, bool throwException) {
+            return null;
+        }
+
+        LoadCase ValidateAndInitialiseLoadCase(StabilityAnalysisLoadCase stabilityAnalysisLoadCase, bool throwException) {
+            return null;
+        }
+
+        private StabilityAnalysisContext BuildExecutionContext(StabilityAnalysisLoadCase stabilityAnalysisLoadCase, LoadCase loadCase, List<Angle> angles, string fileName) {
+            return null;
+        }
+
+        private void PopulateMassModels(StabilityAnalysisContext context, LoadingCondition lc) {
+        }
+
+        private void PopulateDeckEdgePoints(StabilityAnalysisContext context) {
+        }
+
+        private IEnumerable<HeelAngleInterval> GetHeelAngleIntervals() {
+            return null;
+        }
+
+        private LoadingCondition GetLoadingCondition(string loadCaseId) {
+            return null;
+        }
+
+        private List<StabilityAnalysisCompartmentsResults> GetCompartmentResults(StabilityAnalysisLoadCase stabilityAnalysisLoadCase, StabilityAnalysisLoadCaseResults stabilityAnalysisLoadCaseResults) {
+            return null;
+        }
+
+        private Deck GetDeck() {
+            return null;
+        }
+
+        void IRenderable.Render(IGraphicsFactory factory, RenderContext context, RenderOptions options) {
+        }
+
+        [Scriptable]
+        [DataMember]
+        [EnableBy(nameof(HasSpecifiedHydroModel))]
+        public LoadCaseDefinition LoadCaseDefinition {
+            get => loadCaseDefinition;
+            set { }
+        }
+
+        /// <summary>
+        /// Required only while LoadCaseDefinition is LoadingCondition. It must belong to the
+        /// selected HydroModel, and it is re-evaluated when HydroModel changes.
+        /// </summary>
+        [Scriptable]
+        [DataMember]
+        [RequiredReference(nameof(LoadCaseDefinition), LoadCaseDefinition.LoadingCondition)]
+        [DependsOn(nameof(HydroModel))]
+        [ValidParent(nameof(HydroModel))]
+        [EnableBy(nameof(LoadCaseDefinitionIsLoadingCondition))]
+        [LoadingConditionValidation]
+        [ItemsSourceProperty(nameof(LoadingConditionList))]
+        public Reference<LoadingCondition> LoadingCondition {
+            get => loadingCondition;
+            set => SetReference(nameof(LoadingCondition), ref loadingCondition, value);
+        }
+
+        /// <summary>
+        /// Required only while LoadCaseDefinition is LoadingConditions, which is the counterpart of
+        /// LoadingCondition above. Only one of the two is demanded at a time.
+        /// </summary>
+        [Scriptable]
+        [DataMember]
+        [RequiredReference(nameof(LoadCaseDefinition), LoadCaseDefinition.LoadingConditions)]
+        [DependsOn(nameof(HydroModel))]
+        [ValidParent(nameof(HydroModel))]
+        [EnableBy(nameof(LoadCaseDefinitionIsLoadingConditions))]
+        [LoadingConditionsValidation]
+        [ItemsSourceProperty(nameof(LoadingConditionsList))]
+        public Reference<LoadingConditions> LoadingConditions {
+            get => loadingConditions;
+            set => SetReference(nameof(LoadingConditions), ref loadingConditions, value);
+        }
+
+        [Scriptable]
+        [DataMember]
+        [EnableBy(nameof(HasSpecifiedHydroModel))]
+        [ValidParent(nameof(HydroModel))]
+        [DependsOn(nameof(HydroModel))]
+        [DamageCasesValidation]
+        [ItemsSourceProperty(nameof(DamageCasesList))]
+        public Reference<DamageCases> DamageCases {
+            get => damageCases;
+            set => SetReference(nameof(DamageCases), ref damageCases, value);
+        }
+
+        [Scriptable]
+        [DataMember]
+        [EnableBy(nameof(HasSpecifiedHydroModel))]
+        [DependsOn(nameof(HydroModel))]
+        [ItemsSourceProperty(nameof(HeelingForceModelList))]
+        [HeelingForceModelValidation]
+        [ValidParent(nameof(HydroModel))]
+        public Reference<HeelingForceModel> HeelingForceModel {
+            get => heelingForceModel;
+            set => SetReference(nameof(HeelingForceModel), ref heelingForceModel, value);
+        }
+
+        /// <summary>
+        /// Enabled only once a heeling force model is chosen, and re-evaluated when that model
+        /// changes.
+        /// </summary>
+        [Scriptable]
+        [DataMember]
+        [EnableBy((nameof(HasSpecifiedHeelingForceModel)))]
+        [DependsOn(nameof(HeelingForceModel))]
+        public Reference<HeelAngles> HeelingForceAngles {
+            get => heelingForceAngles;
+            set => SetReference(nameof(HeelingForceAngles), ref heelingForceAngles, value);
+        }
+
+        /// <summary>
+        /// The allowed values come from HeelingForceAzimuthList. Null is permitted and means "not
+        /// chosen", which GetWindDirection then resolves.
+        /// </summary>
+        [Scriptable]
+        [DataMember]
+        [ItemsSourceProperty(nameof(HeelingForceAzimuthList))]
+        [EnableBy(nameof(HasSpecifiedHeelingForceModel))]
+        [DependsOn(nameof(HeelingForceModel))]
+        [ValidationMethod(nameof(ValidateHeelingForceAzimuth))]
+        public Angle? HeelingForceAzimuth {
+            get => heelingForceAzimuth;
+            set => SetField(nameof(HeelingForceAzimuth), ref heelingForceAzimuth, value);
+        }
+
+        [Scriptable]
+        [DataMember]
+        public bool AutoDetectRotationAxis {
+            get => true;
+            set { }
+        }
+
+        /// <summary>
+        /// Editable only while AutoDetectRotationAxis is enabled, as EnableBy declares.
+        /// </summary>
+        [Scriptable]
+        [DataMember]
+        [EnableBy(nameof(AutoDetectRotationAxis))]
+        public DamageCaseRotationAxis DamageCaseRotationAxis {
+            get => damageCaseRotationAxis;
+            set { }
+        }
+
+        /// <summary>
+        /// Always required, independently of the load case definition. Its validity is checked by
+        /// ValidateHeelAngles and re-evaluated when HydroModel changes.
+        /// </summary>
+        [Scriptable]
+        [DataMember]
+        [RequiredReference]
+        [DependsOn(nameof(HydroModel))]
+        [ValidationMethod(nameof(ValidateHeelAngles))]
+        public Reference<HeelAngles> HeelAngles {
+            get => heelAngles;
+            set => SetReference(nameof(HeelAngles), ref heelAngles, value);
+        }
+
+        [Scriptable]
+        [DataMember]
+        public bool FreeTrim {
+            get => true;
+            set { }
+        }
+
+        [Scriptable]
+        [DataMember]
+        public CutOff CutOff {
+            get => cutOff;
+            set { }
+        }
+
+        [Scriptable]
+        [DataMember]
+        public bool Parallelize {
+            get => true;
+            set { }
+        }
+
+        [Scriptable]
+        [DataMember]
+        public StabilityAnalysisInitialCondition InitialCondition {
+            get => initialCondition;
+            set { }
+        }
+
+        [Scriptable]
+        [DataMember]
+        public Color Color {
+            get => null;
+            set { }
+        }
+
+        [Scriptable]
+        [DataMember]
+        public bool ShowRotationAxis {
+            get => true;
+            set { }
+        }
+
+        /// <summary>
+        /// Must be a finite, strictly positive length, because it is used for rendering the
+        /// rotation axis.
+        /// </summary>
+        [Scriptable]
+        [DataMember]
+        [ValidNumber]
+        [GreaterThanZero]
+        public Length AxisLength {
+            get => axisLength;
+            set { }
+        }
+
+        [Scriptable]
+        [DataMember]
+        [ValidNumber]
+        [GreaterThanZero]
+        public Length AxisDiameter {
+            get => axisDiameter;
+            set { }
+        }
+
+        [Scriptable]
+        [DataMember]
+        public bool ShowWindArrows {
+            get => true;
+            set { }
+        }
+
+        /// <summary>
+        /// Null is rejected, and any value must be strictly above zero. All three checks report the
+        /// same localized message.
+        /// </summary>
+        [Scriptable]
+        [DataMember]
+        [ValidNumber(true, StabilityAnalysis.LocalizationKeys.InvalidWindArrowsNumber)]
+        [GreaterThan(0d, true, StabilityAnalysis.LocalizationKeys.InvalidWindArrowsNumber)]
+        [RequiredEx(StabilityAnalysis.LocalizationKeys.InvalidWindArrowsNumber)]
+        public int? NumberOfWindArrows {
+            get => numberOfWindArrows;
+            set => SetField(nameof(NumberOfWindArrows), ref numberOfWindArrows, value);
+        }
+
+        [Scriptable]
+        [DataMember]
+        [GreaterThanZero]
+        [ValidNumber]
+        public Length WindArrowLength {
+            get => windArrowLength;
+            set { }
+        }
+
+        /// <summary>
+        /// Only finiteness is checked here, so zero and negative distances are accepted.
+        /// </summary>
+        [Scriptable]
+        [DataMember]
+        [ValidNumber]
+        public Length WindArrowDistance {
+            get => windArrowDistance;
+            set { }
+        }
+
+        [Scriptable]
+        [DataMember]
+        [GreaterThanZero]
+        [ValidNumber]
+        public Length WindArrowDiameter {
+            get => windArrowDiameter;
+            set { }
+        }
+
+        /// <summary>
+        /// Only finiteness is checked, so the arrow height may be zero or negative relative to the
+        /// model origin.
+        /// </summary>
+        [Scriptable]
+        [DataMember]
+        [ValidNumber]
+        public Length WindArrowZ {
+            get => windArrowZ;
+            set { }
+        }
+
+        [Scriptable]
+        [DataMember]
+        public bool ShowFloatingPosition {
+            get => true;
+            set { }
+        }
+
+        [Scriptable]
+        [DataMember]
+        [EnableBy(nameof(ShowFloatingPosition))]
+        public FloatingPositionModelOption FloatingPositionModelOption {
+            get => floatingPositionModelOption;
+            set { }
+        }
+
+        [Scriptable]
+        [DataMember]
+        [EnableBy(nameof(ShowFloatingPosition))]
+        public bool ShowFloatingPositionOpenings {
+            get => true;
+            set { }
+        }
+
+        /// <summary>
+        /// Choices are limited to LoadingConditionNames, and editing is enabled only while the
+        /// floating position is shown.
+        /// </summary>
+        [Scriptable]
+        [DataMember]
+        [EnableBy(nameof(ShowFloatingPosition))]
+        [ItemsSourceProperty(nameof(LoadingConditionNames))]
+        public string FloatingPositionLoadingCondition {
+            get => null;
+            set { }
+        }
+
+        [Scriptable]
+        [DataMember]
+        [EnableBy(nameof(ShowFloatingPosition))]
+        [ItemsSourceProperty(nameof(DamageCaseNames))]
+        public string FloatingPositionDamageCase {
+            get => null;
+            set { }
+        }
+
+        /// <summary>
+        /// Choices are limited to the azimuths the analysis covers, and the heel angle below
+        /// follows the same rule.
+        /// </summary>
+        [Scriptable]
+        [DataMember]
+        [EnableBy(nameof(ShowFloatingPosition))]
+        [ItemsSourceProperty(nameof(AllAzimuthAngles))]
+        public Angle FloatingPositionAzimuth {
+            get => floatingPositionAzimuth;
+            set { }
+        }
+
+        [Scriptable]
+        [DataMember]
+        [EnableBy(nameof(ShowFloatingPosition))]
+        [ItemsSourceProperty(nameof(AllHeelAngles))]
+        public Angle FloatingPositionHeelAngle {
+            get => floatingPositionHeelAngle;
+            set { }
+        }
+
+        bool CheckHeelingForceAzimuth(Angle? hf) {
+            return true;
+        }
+        bool CheckLoadingConditionName(string x) {
+            return true;
+        }
+
+        bool CheckDamageCaseName(string x) {
+            return true;
+        }
+
+        /// <summary>
+        /// The names are used as localization lookup keys, so renaming a member changes which text
+        /// is shown.
+        /// </summary>
+        internal enum LocalizationKeys {
+            // @formatter:off
+            ErrorInAngleInterval,
+            RightingArmExecutionProgress,
+            HeelingMomentExecutionProgress,
+            ExecutionStarted,
+            ExecutionCompleted,
+            ExecutionFaulted,
+            ExecutionFaultedMessage,
+            Results,
+            WindHeelingResults,
+            OpeningResults,
+            RotationAxisNotDefined,
+            ExecuteCommand,
+            NoLoadingConditionDefined,
+            MomentInterceptions,
+            HeelAnglesNotDefined,
+            FloatingPosition,
+            DamagedCompartments,
+            Information,
+            InvalidHeelingForceAzimuth,
+            InvalidWindArrowsNumber,
+            ExecutionFaultedFormatString,
+            HeelingForceAnglesDoNotCoverGzCurveRange,
+            // @formatter:on
+        }
+
+        // @formatter:off
+        public enum Tabs {
+            Information,
+            Results,
+            WindHeeling,
+            Interceptions,
+            Openings
+        }
+        // @formatter:on
+    }
+}

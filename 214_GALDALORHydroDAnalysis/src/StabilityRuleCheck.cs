@@ -1,0 +1,303 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
+using GALDALOR.Sesam.Commons.ConceptCore;
+using GALDALOR.Commons.ModelCore;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Threading;
+
+namespace GALDALOR.HydroD.Analysis
+{
+    /// <summary>
+    /// A results concept that checks stability analyses against an intact and a damage rule, and
+    /// exposes per-load-case results as data sources and output files.
+    /// </summary>
+    [ConceptIndex(12)]
+    [RequiredParent(typeof(AnalysesFolder))]
+    public class StabilityRuleCheck : ResultsConcept, IInputOutputFileProvider, ITabDataSourcesMap
+    {
+        private enum LocalizationKeys
+        {
+            Results,
+            Overview,
+            ComputedValues,
+            StabilityAnalysisNotExecuted,
+            NoLoadCasesInStabilityAnalysis,
+            IntactRuleNotSpecified,
+            DamageRuleNotSpecified,
+            RuleNotSpecified,
+            InvalidInputData,
+            EvaluationCompleted,
+            DamageCaseSummary,
+            RuleCheckFaulted,
+            RuleCheckStartedFormatString,
+            RuleCheckFaultedFormatString,
+            RuleCheckCompletedFormatString
+        }
+
+        /// <summary>
+        /// Tab identifiers; GetDataSourcesByTab parses tab ids by these names.
+        /// </summary>
+        public enum Tabs { Overview, LoadCases, LoadCaseResultOverview, Rules, Details, ComputedValues, Text }
+        private bool ruleCheckFailure;
+
+        private Reference<StabilityRule> damageStabilityRule;
+
+        /// <summary>
+        /// At least one analysis must be selected; the list is serialized as "Reference" items.
+        /// </summary>
+        [ItemsSourceProperty("StabilityAnalysisList")]
+        [XmlArray]
+        [XmlArrayItem("Reference")]
+        [NotEmptyList]
+        [MultipleSelection]
+        [Scriptable]
+        [DataMember]
+        public ReferentialList<StabilityAnalysis> StabilityAnalyses { get; set; } = new();
+
+        [DataMember]
+        [ItemsSourceProperty("IntactStabilityRuleList")]
+        [Scriptable]
+        public Reference<StabilityRule> IntactStabilityRule
+        {
+            get => intactStabilityRule;
+            // Assignment goes through FireReferenceStateEvents so reference state changes are
+            // raised along with the new value.
+            set => FireReferenceStateEvents(value, () => intactStabilityRule = value);
+        }
+        private void OnStabilityAnalysesCollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
+        {
+        }
+
+        [DataMember]
+        [ItemsSourceProperty("DamageStabilityRuleList")]
+        [Scriptable]
+        public Reference<StabilityRule> DamageStabilityRule
+        {
+            get => damageStabilityRule;
+            // Same as the intact rule: the setter routes through FireReferenceStateEvents.
+            set => FireReferenceStateEvents(value, () => damageStabilityRule = value);
+        }
+
+        [DataMember]
+        [Browsable(false)]
+        [XmlIgnore]
+        public bool RuleCheckFailure
+        {
+            get => ruleCheckFailure;
+            set => ruleCheckFailure = value;
+        }
+
+        [Browsable(false)]
+        [XmlIgnore]
+        public bool ExportToJson { get; set; }
+
+        [Browsable(false)]
+        [XmlIgnore]
+        public bool AreStabilityCriteriaFulfilled { get; }
+        /// <summary>
+        /// Null when no intact rule is referenced.
+        /// </summary>
+        [XmlIgnore]
+        public string IntactStabilityRuleReference => IntactStabilityRule?.LocalPath;
+        /// <summary>
+        /// Null when no damage rule is referenced.
+        /// </summary>
+        [XmlIgnore]
+        public string DamageStabilityRuleReference => DamageStabilityRule?.LocalPath;
+
+        [XmlIgnore]
+        public string ResultStatus { get; private set; }
+
+        /// <summary>
+        /// Keyed by analysis; each entry holds the per-load-case results that drive the data
+        /// sources and output file lists.
+        /// </summary>
+        [XmlIgnore]
+        public Dictionary<StabilityAnalysis, List<StabilityRuleCheckLoadCaseResults>> Results { get; } = new();
+
+        [XmlIgnore]
+        public List<StabilityRuleCheckLoadCaseResults> StabilityRuleCheckStabilityAnalysisResults { get; }
+
+        /// <summary>
+        /// Starts as true.
+        /// </summary>
+        public bool IsReferencedAnalysisExecuted { get; } = true;
+
+        /// <summary>
+        /// Starts as null, so the selection lists must be tolerated as empty.
+        /// </summary>
+        [Browsable(false)]
+        [XmlIgnore]
+        public IEnumerable<StabilityRule> IntactStabilityRuleList { get; } = null;
+
+        [Browsable(false)]
+        [XmlIgnore]
+        public IEnumerable<StabilityRule> DamageStabilityRuleList { get; } = null;
+
+
+        [Browsable(false)]
+        [XmlIgnore]
+        public IEnumerable<Reference<StabilityAnalysis>> StabilityAnalysisList { get; } = null;
+
+        private Reference<StabilityRule> intactStabilityRule;
+
+        public StabilityRuleCheck()
+        {
+        }
+
+        public StabilityRuleCheck(CompositeConcept parent, string name)
+        {
+        }
+
+        public static StabilityRuleCheckContext CreateLoadCaseContext(StabilityAnalysisLoadCase lc, StabilityAnalysisLoadCaseResults lcr)
+        {
+            return default;
+        }
+
+        public IEnumerable<DataSource> GetDataSources()
+        {
+            // One paged grid per analysis holding results, keyed by the analysis local path and
+            // shown 100 rows per page; the path must match the one rebuilt in GetDataSourcesByTab.
+            foreach (var key in this.Results.Keys)
+                yield return new PaginatedGridDataSource("Results/" + key.LocalPath + "/ComputedValues", key.LocalPath, key.LocalPath, path:"ScriptTableData/"+this.Id, nRowsPerPage: 100);
+        }
+
+        public DataSource GetDataSourcesByTab(string tabId, string resultSet, string subResultSetTitle)
+        {
+            // Throws when tabId is not a Tabs member name; tabs without a grid yield null.
+            var t = Enum.Parse<Tabs>(tabId);
+            return t switch
+            {
+                Tabs.LoadCases => this.GetDataSources().FirstOrDefault(d => d.Path == "Results/" + resultSet + "/ComputedValues" + (subResultSetTitle != null ? "/" + subResultSetTitle : "")),
+                Tabs.LoadCaseResultOverview => this.GetDataSources().FirstOrDefault(d => d.Path == "Results/" + resultSet + "/ComputedValues" + (subResultSetTitle != null ? "/" + subResultSetTitle : "")),
+                Tabs.ComputedValues => this.GetDataSources().FirstOrDefault(d => d.Path == "Results/" + resultSet + "/ComputedValues" + (subResultSetTitle != null ? "/" + subResultSetTitle : "")),
+                _ => null
+            };
+        }
+
+        public IEnumerable<string> GetInputFiles()
+        {
+            yield break;
+        }
+
+        public IEnumerable<string> GetOutputFiles()
+        {
+            // With JSON export off, no output files are reported at all, even for executed
+            // analyses.
+            if (!ExportToJson)
+                yield break;
+
+            foreach (var analysis in this.Results.Keys)
+            {
+                // Analyses that have not been executed are skipped entirely, so their load cases
+                // and summary files never appear in the list.
+                if (!analysis.Executed)
+                    continue;
+
+                foreach (var result in this.Results[analysis])
+                {
+                    // Each executed analysis yields one intact listing per load case, named from
+                    // the load case id and the rule name, e.g. "LC1_<rule>.txt", resolved through
+                    // the analysis's own output file naming.
+                    var outputFilename = analysis.GetOutputFileName($"{result.StabilityAnalysisLoadCase.LoadCaseId}_{analysis.GetRuleName(false)}.txt");
+                    yield return Path.Combine($"Output/{analysis.GetOutputDirectory()}", outputFilename);
+                }
+
+                if (analysis.CheckLimitStates)
+                {
+                    foreach (var result in this.Results[analysis])
+                    {
+                        // When limit states are checked, a second file per load case follows with
+                        // a "_Damaged" suffix, so the list grows to two entries per load case.
+                        var outputFilename = analysis.GetOutputFileName($"{result.StabilityAnalysisLoadCase.LoadCaseId}_{analysis.GetRuleName(false)}_Damaged.txt");
+                        yield return Path.Combine($"Output/{analysis.GetOutputDirectory()}", outputFilename);
+                    }
+                }
+
+                // These three summary files are listed once per executed analysis, after all of
+                // its per-load-case files.
+                yield return Path.Combine($"Output/{analysis.GetOutputDirectory()}", "ListingExport.lis");
+                yield return Path.Combine($"Output/{analysis.GetOutputDirectory()}", "GZ_Summary.csv");
+                yield return Path.Combine($"Output/{analysis.GetOutputDirectory()}", "Rule_Summary.csv");
+            }
+        }
+
+        public IEnumerable<ResultSet> GetResults()
+        {
+            yield break;
+        }
+
+        public override void OnReferenceStateChanged(WorkspaceObject source)
+        {
+        }
+
+        protected override bool GetResultStatus()
+        {
+            return true;
+        }
+
+        protected override void UpdateCore(CancellationToken cancellationToken)
+        {
+        }
+
+        protected override IEnumerable<object> GetDependencies()
+        {
+            // The rule check depends on every referenced stability analysis, so a change in any of
+            // them is reported as a dependency.
+            foreach (var sa in StabilityAnalyses)
+            {
+                yield return sa;
+            }
+        }
+
+        private void SetResults(StabilityAnalysis sa, IEnumerable<StabilityRuleCheckLoadCaseResults> newResults = null)
+        {
+        }
+
+        private void SetResultStatus(LocalizationKeys status, bool failure = false, string loadCaseName = null)
+        {
+        }
+
+        private void ExportResults(StabilityAnalysis sa, IEnumerable<StabilityRuleCheckLoadCaseResults> ruleCheckResults)
+        {
+        }
+
+        private void ExportScript(StabilityAnalysis sa, IEnumerable<StabilityRuleCheckLoadCaseResults> ruleCheckResults)
+        {
+        }
+
+        private StabilityRuleCheckLoadCaseResults EvaluateLoadCase(StabilityRuleCheckContext context, StabilityAnalysisLoadCaseResults loadCaseResults, GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityRule rule)
+        {
+            return default;
+        }
+
+        private GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityRule GetLoadCaseRule(bool damaged)
+        {
+            return default;
+        }
+
+        private void ExportListing(StabilityAnalysis sa, IEnumerable<StabilityRuleCheckLoadCaseResults> ruleCheckResults)
+        {
+        }
+
+        private void ExportLisSummary()
+        {
+        }
+
+        private void ExportLoadCaseListing(StabilityAnalysis sa, StabilityRuleCheckLoadCaseResults lcr)
+        {
+        }
+
+        private CriterionParameterValues GetCriterionParameterValues(bool damaged)
+        {
+            return default;
+        }
+    }
+}

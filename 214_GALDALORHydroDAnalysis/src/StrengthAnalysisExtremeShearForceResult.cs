@@ -1,0 +1,8 @@
+using QuantityTypes;
+
+namespace GALDALOR.HydroD.Analysis
+{
+    public class StrengthAnalysisExtremeShearForceResult : StrengthAnalysisExtremeResult<Force>
+    {
+    }
+}

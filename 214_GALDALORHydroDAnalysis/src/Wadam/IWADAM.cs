@@ -1,0 +1,17 @@
+using System.Runtime.CompilerServices;
+namespace GALDALOR.HydroD.Analysis.Wadam;
+
+public class IWADAM
+{
+    /// <summary>
+    /// Card name for the opening block of the input.
+    /// </summary>
+    public static readonly string CardName = "IWADAM";
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static string GetCardBlock()
+    {
+        // Returns null for every call.
+        return null;
+    }
+}

@@ -1,0 +1,683 @@
+using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.Commons.Mathematics;
+using GALDALOR.Commons.ModelCore;
+using GALDALOR.HydroD.Environment;
+using GALDALOR.HydroD.HydroModeling;
+using GALDALOR.Sesam.Commons;
+using GALDALOR.Sesam.Commons.ConceptCore;
+using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts;
+using GALDALOR.Sesam.Commons.Quantities;
+using QuantityTypes;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using System.Threading;
+
+namespace GALDALOR.HydroD.Analysis;
+
+public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider, IPlottable, IPlottableDataSourceProvider, IOpenable, IPlotConverter, IRenderable
+{
+    #region Public properties
+
+    #region Condition settings
+
+    [ValidationMethod(nameof(ValidateHydroModel))]
+    [RequiredReference]
+    [ScriptableAttribute]
+    [DataMember]
+    public Reference<IHydroModel> HydroModel { get; set; }
+
+    public bool IsMultiBodyModel => true;
+
+    public bool IsNotMultiBodyModel => true;
+
+    /// <summary>
+    /// Enabling and requiring this reference both key off IsNotMultiBodyModel. That getter always
+    /// returns true, so the loading condition is always editable and always required.
+    /// </summary>
+    [EnableBy(nameof(IsNotMultiBodyModel))]
+    [RequiredReference(nameof(IsNotMultiBodyModel))]
+    [ValidParent(nameof(HydroModel))]
+    [ValidationMethod(nameof(ValidateLoadingCondition))]
+    [DependsOn(nameof(HydroModel))]
+    [ScriptableAttribute]
+    [DataMember]
+    [LoadingConditionValidation]
+    [ItemsSourceProperty(nameof(LoadingConditionList))]
+    public Reference<LoadingCondition> LoadingCondition { get; set; }
+
+    /// <summary>
+    /// The valid parent is resolved through a member named Location, while GetLocation below always
+    /// returns null. The DependsOn link means a change to LoadingCondition re-evaluates this
+    /// reference.
+    /// </summary>
+    [ValidationMethod(nameof(ValidateEnvironmentCondition))]
+    [ValidParent(nameof(Location))]
+    [RequiredReference]
+    [DependsOn(nameof(LoadingCondition))]
+    [ScriptableAttribute]
+    [DataMember]
+    [ItemsSourceProperty(nameof(EnvironmentConditionList))]
+    public Reference<IEnvironmentCondition> EnvironmentCondition { get; set; }
+
+    /// <summary>
+    /// Enable shrink plate properties
+    /// </summary>
+    [DataMember]
+    [ScriptableAttribute(false)]
+    public bool EnableShrinkPlates
+    {
+        // The getter always reports true and the setter discards the assigned value. A serialized
+        // or scripted false therefore does not survive a round trip.
+        get
+        {
+            return true;
+        }
+        set
+        {
+        }
+    }
+
+    #endregion
+
+
+    #region Include directional spectra
+
+    /// <summary>
+    /// IncludeSeaState, IsTimeDomainCondition and HasCompartmentLoads are fixed at true, so UI
+    /// parts enabled by them are never hidden.
+    /// </summary>
+    public bool IncludeSeaState => true;
+
+    #endregion
+
+
+    #region Include time domain
+
+    public bool IsTimeDomainCondition => true;
+
+    #endregion
+
+
+    #region Have compartment loads
+
+    public bool HasCompartmentLoads => true;
+
+    #endregion
+
+    public bool IsFrequencyDomainCondition => true;
+
+    public bool IsDeterministicDomainCondition => true;
+
+    public bool HasSpecifiedHydroModel => true;
+
+    /// <summary>
+    /// Both symmetry flags are false, so the structure model is treated as having no YZ or XZ
+    /// symmetry plane.
+    /// </summary>
+    public bool IsStructureModelSymmetryYz => false;
+
+    public bool IsStructureModelSymmetryXz => false;
+
+    [Browsable(false)]
+    public IEnumerable<LoadingCondition> LoadingConditionList => null;
+
+    [Browsable(false)]
+    public IEnumerable<SeaState> SeaStateList => null;
+
+    [Browsable(false)]
+    public IEnumerable<IEnvironmentCondition> EnvironmentConditionList => null;
+
+    #endregion
+
+    #region Property check
+
+    public bool IsUseFreeSurfaceIntegralEnabled => true;
+
+    public bool IsUseThreeLayerFreeSurfaceEnabled => true;
+
+    public bool IsSpecifyFreeModes => true;
+
+    public bool IsControlSurfaceVerticalDriftEnabled => true;
+
+    public bool IsAnnulusSizeEnabled => true;
+
+    public bool IsWaveDriftDampingEnabled => true;
+
+    public bool IsIncludeForwardSpeedEnabled => true;
+
+    public bool IsPressureIntegrationEnabled => true;
+
+    public bool IsControlSurfaceTypeEnabled => true;
+
+    public bool IsBiDirectionalWavesEnabled => true;
+
+    public bool IsCalculateDriftForcesEnabled => true;
+
+    public bool IsFarFieldIntegrationEnabled => true;
+
+    public bool IsPressureReductionZoneChecked => true;
+
+    public bool IsLoadTransferPressureReductionChecked => true;
+    public bool IsLoadTransferSpecifyFirstLoadCaseChecked => true;
+    public bool IsTranslationalConvergenceCriteriaEnabled => true;
+
+    public bool IsLinearizationParameterEnabled => true;
+
+    public bool IsDragVelocityEnabled => true;
+
+
+    public bool IsSelectedSumChecked => true;
+
+    public bool IsSelectedDiffChecked => true;
+
+
+    public bool IsSelectedSumEnabled => true;
+
+    public bool IsSelectedDiffEnabled => true;
+
+    #endregion
+
+    #region Private Methods
+
+    /// <summary>
+    /// This always returns true, so logic gated on a checked free mode always takes the checked
+    /// path.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    internal bool IsAnyFreeModeChecked()
+    {
+        return true;
+    }
+    #endregion
+
+    #region Public methods
+
+    /// <summary>
+    /// Get water depth from the WaterDepth associated with the Location
+    /// </summary>
+    /// <returns>Water depth</returns>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public Length? GetWaterDepth()
+    {
+        // GetLocation always returns null, so the null-conditional access yields a null Length.
+        // Callers must handle a missing water depth.
+        var location = GetLocation();
+        return location?.WaterDepth;
+    }
+
+    /// <summary>
+    /// Get gravitational acceleration from the Gravity associated with the Location, which is associated with the EnvironmentCondition
+    /// </summary>
+    /// <returns>Gravitational acceleration</returns>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public Acceleration? GetGravity()
+    {
+        // As with GetWaterDepth, a null location gives a null Acceleration rather than an
+        // exception.
+        var location = GetLocation();
+        return location?.Gravity;
+    }
+
+    public Length LoadingConditionTranslationX
+    {
+        get
+        {
+            // default for a quantity struct is its zero value. Every loading condition translation
+            // and rotation below therefore reads as zero offset.
+            return default;
+        }
+    }
+
+    public Length LoadingConditionTranslationY
+    {
+        get
+        {
+            return default;
+        }
+    }
+
+    public Length LoadingConditionTranslationZ
+    {
+        get
+        {
+            return default;
+        }
+    }
+
+    public Angle LoadingConditionRotationX
+    {
+        get
+        {
+            return default;
+        }
+    }
+
+    public Angle LoadingConditionRotationY
+    {
+        get
+        {
+            return default;
+        }
+    }
+
+    public Angle LoadingConditionRotationZ
+    {
+        get
+        {
+            return default;
+        }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public Position3D GetMotionReferencePointGlobal()
+    {
+        // The default Position3D is returned. Callers receive that value, not a null, so they
+        // cannot detect an unset reference point.
+        return default;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public DirectionSet GetDirectionSet()
+    {
+        // Callers of this, GetFrequencySet and the other model getters below receive null and must
+        // check for it before use.
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public Spectrum GetSeaStateDirectionalSpectrum(Angle heading)
+    {
+        return null;
+    }
+
+    public bool IsWaveStretchingEnabled => true;
+
+    public bool HasWaveHeightSurface => true;
+
+    public bool HasWaveHeightFunction => true;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public FrequencySet GetFrequencySet()
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public Time GetDistinctFrequencySetPeriod(int index)
+    {
+        // The index is not range-checked. Any int, including negative or out-of-range values,
+        // yields the default Time.
+        return default;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public bool HasNonEmptyCompartments()
+    {
+        return true;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public HydroModel GetHydroModel()
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public MultiBodyModel GetMultiBodyModel()
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public AdditionalMatrices GetAdditionalMatrices()
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public FrequencyDomainCondition GetFrequencyDomainCondition()
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public DeterministicCondition GetDeterministicDomainCondition()
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+
+    public Matrix GetMassMatrix(Body body = null)
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public string GetPathToDetailedPressureOutputFile()
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public WadamAnalysisContext GetWadamAnalysisContext()
+    {
+        return null;
+    }
+
+    #endregion
+
+    #region Protected methods
+
+    protected override void OnNameChanged(string oldName, string newName)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    protected override void ExecutionCompleted(object context)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    protected override void GetExecutionModel(out IExecutableTask task, out object context, bool throwException = true)
+    {
+        // Both out parameters must be assigned before returning. Null signals to the base class
+        // that no task or context is available. The throwException flag has no effect here.
+        task = null;
+        context = null;
+    }
+    #endregion
+
+    #region Internal/Private methods
+    private static void AddCompartmentMassContributions(MassMatrix massMatrix, LoadingCondition lc)
+    {
+    }
+
+    /// <summary>
+    /// default of the unit structs is used as the length and mass unit. Anything scaled by these
+    /// gets the default value.
+    /// </summary>
+    Length LengthUnit => default;
+
+    Mass MassUnit => default;
+
+    /// <summary>
+    /// Zero bodies means any per-body loop bounded by this count runs no iterations.
+    /// </summary>
+    private int NumberOfBodies => 0;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void MoveOrCopyFiles(string newDir, string newPrefix, List<Tuple<string, string>> sesamPrefixExtensionList, List<string> extraFileList = null)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static void TransferFile(FileInfo source, FileInfo target, bool sameDir, OutputFileOperationType operationType)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void RenameLoadTransferFiles()
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void MoveLoadTransferFiles(WadamAnalysisContext context)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void MoveGlobalResponseFiles()
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    internal void TransferListingFile()
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    internal string GetListingFilePrefix()
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void LoadWadamGeneratedGdfFiles()
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void ConvertAndLoadControlSurface(int bodyNumber)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void LoadWadamGeneratedFemFiles()
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private string GetPathToControlSurfaceFemFile(int bodyNumber)
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private string GetPathToWadamGeneratedControlSurfaceGdfFile(int bodyNumber)
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private string GetPathToWadamGeneratedFemFile(int i)
+    {
+        return null;
+    }
+
+    internal bool DampingSheetsIncluded
+    {
+        get
+        {
+            // DampingSheetsIncluded, FixedLidsIncluded and HasDipoleElements all report true
+            // unconditionally.
+            return true;
+        }
+    }
+
+    internal bool FixedLidsIncluded
+    {
+        get
+        {
+            return true;
+        }
+    }
+
+    internal bool HasDipoleElements
+    {
+        get
+        {
+            return true;
+        }
+    }
+
+    public PhaseSet PhaseSet => null;
+
+    public WaveHeightFunction WaveHeightFunction => null;
+
+    public CurrentProfile CurrentProfile => null;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public Location GetLocation()
+    {
+        return null;
+    }
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public List<LoadCrossSections> GetLoadCrossSectionList()
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public bool HasWadamOffbodyPoints()
+    {
+        return true;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public bool HasRollDampingModel()
+    {
+        return true;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public bool HasBilgeKeel()
+    {
+        return true;
+    }
+
+    /// <summary>
+    /// These properties mirror HasBilgeKeel and HasStripModel, which also return true, so the two
+    /// forms always agree.
+    /// </summary>
+    public bool IsBilgeKeelPresent => true;
+    public bool IsStripModelPresent => true;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public bool HasStripModel()
+    {
+        return true;
+    }
+
+    public bool IsEnvironmentConditionDefined => true;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private int GetStructureModelSuperElementNumber()
+    {
+        return 0;
+    }
+
+    public bool IsUsingCombinedElementModel => true;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private int GetMorisonModelSuperElementNumber()
+    {
+        return 0;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public bool HasSecondOrderFreeSurfaceModel()
+    {
+        return true;
+    }
+
+    public bool IsSecondOrderFreeSurfaceModelUsedByWadamAnalysis => true;
+
+    public DatabaseUnits DatabaseUnits
+    {
+        get
+        {
+            // A null DatabaseUnits reaches every caller. Unit conversion based on it must guard
+            // against null.
+            return null;
+        }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static void ValidateFemModelUnits(HashSet<Length> lengthUnitSet, Dictionary<Mass, List<Concept>> massUnitDict)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private WadamAnalysisContext BuildContext(string fullContent, string contextContent, List<FemModel> femModels, List<string> femConcepts, List<string> femFiles)
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void ApplyOutputFileSettings(WadamAnalysisContext context)
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private string GetBodyMotionPointsContentForPostresp()
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private string GetOffbodyFemContent()
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public SectionModel GetSectionModel()
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public ElementModel GetElementModelCreatedFromSectionModel()
+    {
+        return null;
+    }
+
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    protected override long ComputeContextHashCode(object context)
+    {
+        // Returning a constant hash means every context hashes the same. Any comparison by this
+        // value always sees contexts as equal.
+        return 0;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static long ComputeWadamContextHashCode(object context)
+	{
+		// A constant zero is returned regardless of the context argument, including null.
+		return 0;
+	}
+
+    #endregion
+
+    protected override void UpdateCore(CancellationToken ct)
+    {
+    }
+
+    /// <summary>
+    /// Delete the files before running the Execution
+    /// </summary>
+    /// <returns></returns>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    protected override bool IsDeleteFilesBeforeExecution()
+    {
+        // False tells the base execution not to delete files before running, so output from a
+        // previous run stays in place.
+        return false;
+    }
+
+    /// <summary>
+    /// Implements the rule if analysis can be executed
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override bool CanExecute()
+    {
+        // Always true, so execution is never blocked here, even while HydroModel or
+        // EnvironmentCondition references are unset.
+        return true;
+    }
+
+    /// <summary>
+    /// Overriding the interface function
+    /// </summary>
+    /// <param name="source"></param>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override void OnReferenceStateChanged(WorkspaceObject source)
+    {
+    }
+}

@@ -1,0 +1,1143 @@
+#region
+
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+using OBBEBEX.One.Geometry;
+using OBBEBEX.One.Graphics;
+using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.Commons.ModelCore;
+using GALDALOR.HydroD.Core;
+using GALDALOR.HydroD.Environment;
+using GALDALOR.HydroD.GraphicsModel;
+using GALDALOR.HydroD.HydroModeling;
+using GALDALOR.Sesam.Commons;
+using GALDALOR.Sesam.Commons.ApplicationCore;
+using GALDALOR.Sesam.Commons.ConceptCore;
+using GALDALOR.Sesam.Commons.ConceptCore.ConceptModel.Executables;
+using GALDALOR.Sesam.Commons.ElementModel;
+using GALDALOR.Sesam.Commons.Hydro.Analysis.Commands;
+using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
+using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts;
+using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.WasimSetup;
+using GALDALOR.Sesam.Commons.Quantities;
+using MELVENIX.One.Workflow.CommandModel.ExecutableCommands;
+using QuantityTypes;
+using Version = System.Version;
+using GALDALOR.HydroD.Analysis.Wasim;
+
+#endregion
+
+namespace GALDALOR.HydroD.Analysis
+{
+    [ExecutionRequiresLicenceAttribute(new[] { "HydroD", "WIND" }, false)]
+    [RequiredParent(new[] { typeof(AnalysesFolder), typeof(CompositeActivity) })]
+    public partial class WasimSetupAnalysis : ExecutableConcept, IExecutableByCommand, IInputOutputFileProvider, IRenderable
+    {
+        public string WasimSetupInputFileName
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+        private enum LocalizationKeys
+        {
+            ExecuteCommand,
+            ImportMeshSettings,
+            MeshSettingsAreMissing,
+            NoValidSectionModelDefined,
+            CreateMesh,
+            WaterlineExtensionShouldBeBetweenZeroAndTwo,
+            FileNameFilter,
+            NoSymmetryXzWithNonZeroHeelAngle,
+            WrongFileNameFormatHydroMeshDatabase,
+            DatabaseNameAlreadyExists,
+            WaterlineIsChanged,
+            SecondOrderDampingMatricesNotUsedByWasim,
+            DirectoryDoesNotExist,
+            TooFewElementsInMesh,
+            RadialMeshSizeTooSmall,
+            WasimSetupDataPreparationAndExecuteAnalysisBothOff,
+            WasimSetupNoMeshAndExecuteAnalysisOn,
+            WasimSetupNoInputFilesDataPreparationOffAndExecuteAnalysisOn,
+            DistanceFromHullMustBeLessThanTwoAndLargerThanOne,
+            WaterlineElementSpacingFactorMutBeBetweenZeroAndFive,
+            VerticalGrowthFactorMustBeLessThanOnePointTwoAndLargerThanOne,
+            MeshRefinementRegionCannotBeSmallerThanOneEMinusFour,
+            GenerateMeshFailed,
+            GenerateMeshWithWarning,
+            GenerateMeshPathError,
+            SpecifyingReferencePointForHeaveCorrectionWhenUsingWaveElevationPointsNotAllowed,
+        }
+
+        static WasimSetupAnalysis()
+        {
+            // Three user actions are registered once per type. The execute action has an empty
+            // body and is always enabled.
+            ConceptAction.Register<WasimSetupAnalysis>(LocalizationKeys.ExecuteCommand, x => { }, x => true, true, null, true);
+            // This overload gets the whole selection, so both the enabled check and the action run
+            // over every selected concept, not only the one clicked.
+            ConceptAction.Register<WasimSetupAnalysis>(LocalizationKeys.CreateMesh, (a, c) => { CreateMesh(c); }, (x, c) => x.CanCreateMesh(c), true, null, true, false);
+            ConceptAction.Register<WasimSetupAnalysis>(LocalizationKeys.ImportMeshSettings, x => ImportMeshSettings(x), x => x.CanImportMeshSettings(), true, null, false);
+        }
+
+        private SuperElementModel modelAll;
+        private SuperElementModel modelHull;
+        private SuperElementModel modelControlSurface;
+        private SuperElementModel modelFsm;
+
+        // These hold the hash of the meshes as they are now. The matching fields below hold the
+        // hash stored when a mesh was made. Null means no hash is known yet.
+        private long? currentMeshHashCode;
+        // This is a separate hash for the waterline alone, so a waterline-only change can be told
+        // apart from a full mesh change.
+        private long? currentMeshHashCodeWaterline;
+
+        // Tells whether mesh generation was started from the user interface, so completion
+        // handling can take the GUI path.
+        private bool isMeshGenerationProgressFromUi;
+
+        private string hydroMeshDatabaseFileName;
+        private Reference<HydroModel> hydroModel;
+        private Reference<LoadingCondition> loadingCondition;
+        private bool isUserDefinedMeshCreated;
+        private bool isParametricMeshCreated;
+        // These are the stored counterparts of the current hash fields and are persisted through
+        // MeshHashCode and MeshHashCodeWaterline.
+        private long? meshHashCode;
+        private long? meshHashCodeWaterline;
+        private RelationalList<MeshSetting> meshSettings;
+        private bool executeWasimSetup;
+        private bool dataPreparation;
+        private bool patchContinuity;
+        private WasimAnalysisOptions.DepthType depthType;
+        private bool createControlSurface;
+        private double distanceFromHull;
+        private double waterlineElementSpacingFactor;
+        private double circumferentialMeshMethod;
+        private double zLengthFactor;
+        private double verticalGrowthFactor;
+        private int circumferentialElementNumber;
+        private int verticalElementNumber;
+        private double minimumAspectRatio;
+        private Length addHeave;
+        private Angle addPitch;
+        private Position3D referencePointHeaveCorrection;
+        private WasimAnalysisOptions.GlobalOriginType globalOriginType;
+        private WasimAnalysisOptions.FreeSurfaceMeshGenerationType freeSurfaceMeshGenerationType;
+        private bool applyKuttaConditions;
+        private double? extensionOfWaterline;
+        private double aspectRatioRadialGrid;
+        private double totalMeshRadius;
+        private int? numberOfElementsAlongWaterline;
+        private int minimumNumberOfPanelsAcrossWakeSheet;
+        private bool enforceWakeSheet;
+        private int minimumNumberOfPanelsBetweenHulls;
+        private bool meshRefinementRegionNearHull;
+        private double sizeOfRefinedRegion;
+        private int? numberOfElementsInRefinedRegion;
+        private bool enableExtraParameters;
+        private string extraParameters;
+        private bool showSymmetricParts;
+        private bool showHull;
+        private bool showFreeSurface;
+        private bool showControlSurface;
+        private bool showEdges;
+        private bool showHydroPressureArrows;
+
+        public WasimSetupAnalysis()
+        {
+        }
+
+        public WasimSetupAnalysis(CompositeConcept parent, string name)
+        {
+        }
+
+        protected override void Initialize()
+        {
+        }
+
+		public override bool CanExecute()
+        {
+            return true;
+        }
+
+        internal bool CanImportMeshSettings()
+        {
+            return true;
+        }
+
+        public bool CanStartHydroMeshWithOldDatabase()
+        {
+            return true;
+        }
+
+        public bool CanStartHydroMeshWithNewDatabase()
+        {
+            return true;
+        }
+
+        public bool CanCreateParametricMesh()
+        {
+            return true;
+        }
+
+        public void ReadMeshSettingsFromSectionModel()
+        {
+        }
+
+        // This and the old-database variant share one signature. By default they block until the
+        // mesher exits. With runSynchronously false, the result arrives through
+        // processExitCallback instead.
+        public HydroMeshExitCode StartHydroMeshSetupWithNewDatabase(bool silent, bool runSynchronously = true, HydroMeshHelper.ProcessExitCallback processExitCallback = null)
+        {
+            return default(HydroMeshExitCode);
+        }
+
+        public HydroMeshExitCode StartHydroMeshSetupWithOldDatabase(bool silent, bool runSynchronously = true, HydroMeshHelper.ProcessExitCallback processExitCallback = null)
+        {
+            return default(HydroMeshExitCode);
+        }
+
+        public bool CanCreateMesh()
+        {
+            return true;
+        }
+
+        public bool IsGenerateMeshExportable => true;
+
+        public bool CreateParametricMesh()
+        {
+            return true;
+        }
+
+        // The exportable flag is read by name through the attribute, so renaming
+        // IsGenerateMeshExportable breaks the export link.
+        [ExportableMethod("IsGenerateMeshExportable")]
+        public void GenerateMesh()
+        {
+        }
+
+        private static WasimSetupAnalysis FindRunningUserDefinedMeshGeneration(Folder folder)
+        {
+return default(WasimSetupAnalysis);        }
+
+        private static void CreateMesh(IEnumerable<Concept> concepts)
+        {
+        }
+
+        private string GetPrefixForDefaults()
+        {
+return default(string);        }
+
+        private string GenerateHydroMeshDatabaseNamePrefix()
+        {
+return default(string);        }
+
+        // This is the multi-selection check used by the registered CreateMesh action. It is
+        // distinct from the parameterless public CanCreateMesh.
+        private bool CanCreateMesh(IEnumerable<Concept> concepts)
+        {
+            return true;
+        }
+
+        private void OnGenerateMeshFromGuiComplete(bool parametricMeshCreated, bool userDefinedMeshCreated)
+        {
+        }
+
+        private void DeleteJouFiles()
+        {
+        }
+
+        private void DeleteJouFilesAndResetAnalysisResults()
+        {
+        }
+
+        private bool GenerateMeshFromGui(bool isNewDatabase)
+        {
+            return true;
+        }
+
+        private void ExecuteWasimSetupControlSurface()
+        {
+        }
+
+        private void SetDefaultDatabaseNameIfEmpty()
+        {
+        }
+
+        private bool PrepareAndValidateHydroMeshInput()
+        {
+            return true;
+        }
+
+        private bool HandleHydroMeshCompletion(HydroMeshExitCode hydroMeshExitCode)
+        {
+            return true;
+        }
+
+        private bool CreateParametricMeshAsync()
+        {
+            return true;
+        }
+
+        private void TraceFailedMeshResults(HydroMeshExitCode meshResult, bool isHydroMeshSetup = false)
+        {
+        }
+
+        private bool TryCreatePlnAndDefaultsForHydroMesh(bool isNewDatabase)
+        {
+            return true;
+        }
+
+        // The out value is null whenever no new database file is produced. Callers must check the
+        // return value before using it.
+        private bool SyncHydroMeshDatabase(bool isNewDatabase, out FileInfo newDatabaseFileInfo)
+        {
+            newDatabaseFileInfo = null;
+            return true;
+        }
+
+        private bool VerifyDatabaseFileExists(bool isNewDatabase)
+        {
+            return true;
+        }
+
+        private void DeleteWorkspaceDatabaseIfExternalReference(FileInfo databaseFileInfo)
+        {
+        }
+
+        private void FinalizeMeshGenerationAndRender()
+        {
+        }
+
+        private bool CreateUserDefinedMesh(bool isNewDatabase, bool silent)
+        {
+            return true;
+        }
+
+        private bool CreateUserDefinedMeshAsync(bool isNewDatabase, bool silent)
+        {
+            return true;
+        }
+
+        // This is the shared worker behind the synchronous and asynchronous user-defined mesh
+        // paths. The callback only matters when runSynchronously is false.
+        private bool CreateUserDefinedMeshCore(bool isNewDatabase, bool silent, bool runSynchronously, HydroMeshHelper.ProcessExitCallback processExitCallback)
+        {
+            return true;
+        }
+
+        private void OnHydroMeshingFinished(bool isNewDatabase, HydroMeshExitCode hydroMeshExitCode)
+        {
+        }
+
+        private bool IsMeshGenerationFailed(HydroMeshExitCode exitCode, bool isHydroMeshSetup)
+        {
+            return true;
+        }
+
+        private bool CreatePlnAndDefaults(bool createPln, string prefixForDefaults = null)
+        {
+            return true;
+        }
+
+        private bool HydroMeshDatabaseWithSameNameExists => true;
+
+        private bool IsModelCrossingWaterline => true;
+
+        private void MoveResultFilesToWorkDir()
+        {
+        }
+
+        private void CreateDefaults(string path, string namePath, string prefix = null)
+        {
+        }
+
+        private void LoadFemFilesHydroMesh()
+        {
+        }
+
+        private void LoadControlSurfaceFemFile()
+        {
+        }
+
+        private bool IsAllMeshFilesGenerated => true;
+
+        private string PathToFullModel => default(string);
+
+        private string PathToHullModel => default(string);
+
+        private string PathToDryHullModel => default(string);
+
+        private string PathToWetHullModel => default(string);
+
+        private string PathToFsmModel => default(string);
+
+        private string PathToControlSurfaceModel => default(string);
+
+        // All six outputs are zeroed at entry so they are assigned on every path, as C# requires
+        // of out parameters.
+        public void PrepareInputForHydroMesh(LoadingCondition lc, out double z, out double zCorrection, out double trim, out double heel, out double dx, out double dy)
+        {
+            z = 0;
+            zCorrection = 0;
+            trim = 0;
+            heel = 0;
+            dx = 0;
+            dy = 0;
+        }
+
+        public SectionModel GetSectionModel()
+        {
+return default(SectionModel);        }
+
+        public bool HasSectionModelXzSymmetry => true;
+
+        public bool HasSectionModelYzSymmetry => true;
+
+        private void CreatePlnFile(string path)
+        {
+        }
+
+        private bool DoesOldDatabaseExists()
+        {
+            return true;
+        }
+
+        // This is shown only when parametric free-surface meshing is off. The file chooser takes
+        // its filter from FileNameFilter, and the name is checked by
+        // ValidateHydroMeshDatabaseFileName.
+        [ValidationMethod(nameof(ValidateHydroMeshDatabaseFileName))]
+        [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing), false)]
+        [Scriptable(true)]
+        [DataMember]
+        [InputFilePath]
+        [FilterProperty(nameof(FileNameFilter))]
+        public string HydroMeshDatabaseFileName
+        {
+            get
+            {
+return default(string);            }
+            set
+            {
+            }
+        }
+
+        private string AbsolutePathHydroMeshDatabaseFile
+        {
+            get
+            {
+return default(string);            }
+        }
+
+         [ValidationMethod(nameof(ValidateHydroModel))]
+        [DataMember]
+        [Scriptable(true)]
+        [RequiredReference]
+        public Reference<HydroModel> HydroModel
+        {
+            get
+            {
+return default(Reference<HydroModel>);            }
+            set
+            {
+            }
+        }
+
+        // This shares its validator with HydroModel. It is excluded from XML and scripting, so it
+        // is a view of the same reference, not separately persisted state.
+        [RequiredReference]
+        [XmlIgnore]
+        [Scriptable(false)]
+        [ValidationMethod(nameof(ValidateHydroModel))]
+        public Reference<HydroModel> HydroModelWithMeshSettings
+        {
+            get
+            {
+return default(Reference<HydroModel>);            }
+            set
+            {
+            }
+        }
+
+        // The list of choices comes from LoadingConditionList and is re-evaluated when HydroModel
+        // changes, because conditions belong to the selected model.
+        [Scriptable(true)]
+        [ValidationMethod(nameof(ValidateLoadingCondition))]
+        [RequiredReference]
+        [ItemsSourceProperty(nameof(LoadingConditionList))]
+        [DependsOn(nameof(HydroModel))]
+        [DataMember]
+        public Reference<LoadingCondition> LoadingCondition
+        {
+            get
+            {
+return default(Reference<LoadingCondition>);            }
+            set
+            {
+            }
+        }
+
+        [Scriptable(false)]
+        [DataMember]
+        public bool IsUserDefinedMeshCreated
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+            }
+        }
+
+        [Scriptable(false)]
+        [DataMember]
+        public bool IsParametricMeshCreated
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+            }
+        }
+
+        // Combines the user-defined and parametric created flags. IsMeshCreatedAndExists
+        // additionally requires the files to be present.
+        public bool IsMeshCreated
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        [XmlIgnore]
+        [Scriptable(false)]
+        public bool IsMeshCreatedAndExists
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        // This compares the stored hash with the current one. IsWaterlineUpToDate does the same
+        // for the waterline-only hash.
+        public bool IsMeshUpToDate
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        public bool IsWaterlineUpToDate
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        private long ComputeMeshSettingsHash()
+        {
+return default(long);        }
+
+        private long ComputeHullMeshHash(bool onlyWaterline)
+        {
+return default(long);        }
+
+        private long ComputeFreeSurfaceMeshHash()
+        {
+return default(long);        }
+
+        public long ComputeGeneratedMeshHash()
+        {
+return default(long);        }
+
+        public long ComputeGeneratedMeshHash_OnlyWaterlineChange()
+        {
+return default(long);        }
+
+        // Scripts may read this but not write it. It is the persisted hash taken when the mesh was
+        // generated.
+        [Scriptable(false, true)]
+        public long? MeshHashCode
+        {
+            get
+            {
+return default(long?);            }
+            set
+            {
+            }
+        }
+
+        [Scriptable(false, true)]
+        public long? MeshHashCodeWaterline
+        {
+            get
+            {
+return default(long?);            }
+            set
+            {
+            }
+        }
+
+        [Scriptable(false)]
+        [XmlIgnore]
+        public string ReferencedSectionModel
+        {
+            get
+            {
+return default(string);            }
+        }
+
+        private bool isCheckedInWorkflow;
+
+        // There is no setter; callers edit the list in place, and ValidateMeshSettings checks the
+        // contents.
+        [ValidationMethod(nameof(ValidateMeshSettings))]
+        [Scriptable(true)]
+        [DataMember]
+        public RelationalList<MeshSetting> MeshSettings
+        {
+            get
+            {
+return default(RelationalList<MeshSetting>);            }
+        }
+
+        private void OnHydroModelChanged(Reference<HydroModel> oldValue, Reference<HydroModel> newValue)
+        {
+        }
+
+        [Browsable(false)]
+        public IEnumerable<LoadingCondition> LoadingConditionList
+        {
+            get
+            {
+return default(IEnumerable<LoadingCondition>);            }
+        }
+      
+        public override void OnReferenceStateChanged(WorkspaceObject source)
+        {
+        }
+
+        public HydroModel GetHydroModel()
+        {
+return default(HydroModel);        }
+
+        public PanelModel GetPanelModel()
+        {
+return default(PanelModel);        }
+
+        public LoadingCondition GetLoadingCondition()
+        {
+return default(LoadingCondition);        }
+
+        [XmlIgnore]
+        public bool IsDepthVisible => true;
+
+        [XmlIgnore]
+        [VisibleBy(nameof(IsDepthVisible))]
+        public Length Depth
+        {
+            get { return default(Length); }
+        }
+
+        [XmlIgnore]
+        public Length? ZWaterline
+        {
+            get { return default(Length?); }
+        }
+
+        [ValidationMethod(nameof(ValidateHeelAngle))]
+        [XmlIgnore]
+        public Angle? HeelAngle
+        {
+            get
+            {
+                return default(Angle?);
+            }
+        }
+
+        [XmlIgnore]
+        public Angle? TrimAngle
+        {
+            get { return default(Angle?); }
+        }
+
+        [XmlIgnore]
+        public bool IsGlobalOriginMidship
+        {
+            get { return true; }
+        }
+
+        [XmlIgnore]
+        [VisibleBy(nameof(IsGlobalOriginMidship))]
+        public Length? GlobalOriginAp
+        {
+            get { return default(Length?); }
+        }
+
+        [VisibleBy(nameof(IsGlobalOriginMidship))]
+        [XmlIgnore]
+        public Length? GlobalOriginFp
+        {
+            get { return default(Length?); }
+        }
+
+        public Location GetLocation()
+        {
+return default(Location);        }
+
+        [XmlIgnore]
+        [Scriptable(false)]
+        private string DatabasePrefixPath
+        {
+            get
+            {
+return default(string);            }
+        }
+
+        [XmlIgnore]
+        [Scriptable(false)]
+        private string DefaultHydroMeshDatabaseName
+        {
+            get
+            {
+                return default(string);
+            }
+        }
+
+        [Scriptable(false)]
+        [XmlIgnore]
+        private string RelativePathDatabaseFolder => default(string);
+
+        [XmlIgnore]
+        [Scriptable(false)]
+        private string WorkspaceFolderPath
+        {
+            get
+            {
+return default(string);            }
+        }
+
+        [Browsable(false)]
+        [XmlIgnore]
+        public string FileNameFilter
+        {
+            get
+            {
+return default(string);            }
+        }
+
+        public bool IsUsingParametricFreeSurfaceMeshing => true;
+
+        public bool IsUsingUserDefinedFreeSurfaceMeshing => true;
+
+        private bool MeshParametersHaveErrors => true;
+
+        private bool FreeSurfaceMeshSettingsHaveErrors => true;
+
+        private bool ControlSurfaceSettingsHaveErrors => true;
+
+        private bool HullMeshSettingsHaveErrors => true;
+
+        private bool CheckListOfPropertiesForErrors(IEnumerable<string> properties)
+        {
+            return true;
+        }
+
+        public HullMeshContext GetHullMeshContext(bool onlyWaterlineChange)
+        {
+return default(HullMeshContext);        }
+
+        public FreeSurfaceMeshContext GetFreeSurfaceMeshContext()
+        {
+return default(FreeSurfaceMeshContext);        }
+
+        public WasimSetupContext GetWasimSetupContext(bool creatingControlSurfaceOnly = false)
+        {
+return default(WasimSetupContext);        }
+
+        public bool HasSpecifiedOffbodyPoints => true;
+
+        public bool HasSpecifiedWaveElevationPoints => true;
+
+        public OffBodyPoints GetOffBodyPoints()
+        {
+return default(OffBodyPoints);        }
+
+        public BodyMotionPoints GetBodyMotionPoints()
+        {
+return default(BodyMotionPoints);        }
+
+        public string LengthUnit { get { return default(string); } }
+
+        // Returning false tells the base class not to delete files before execution, so previously
+        // generated mesh files stay in place.
+        protected override bool IsDeleteFilesBeforeExecution()
+        {
+            return false;
+        }
+
+        protected override void UpdateCore(System.Threading.CancellationToken ct)
+        {
+        }
+
+        protected override void GetExecutionModel(out IExecutableTask task, out object context, bool throwException = true)
+        {
+            task = null;
+            context = null;
+        }
+
+        protected override void ExecutionCompleted(object context)
+        {
+        }
+
+        protected override long ComputeInputHashCode()
+        {
+return default(long);        }
+
+        protected override long ComputeContextHashCode(object context)
+        {
+return default(long);        }
+
+        public long ComputeWasimSetupContextHashCode(object context)
+        {
+return default(long);        }
+
+        public IEnumerable<string> GetInputFiles()
+        {
+return default(IEnumerable<string>);        }
+
+        public IEnumerable<string> GetOutputFiles()
+        {
+return default(IEnumerable<string>);        }
+
+        public bool ResultFilesExists => true;
+
+        public bool SsgFileExists => true;
+
+        public void Render(IGraphicsFactory factory, RenderContext context, RenderOptions options)
+        {
+        }
+
+        public Vector3D CalculateDxDyDz()
+        {
+return default(Vector3D);        }
+
+        public double CalculateZWaterlineCorrectionDueToAddedHeaveAndPitch()
+        {
+return default(double);        }
+
+        private void HandleMeshExitCode(HydroMeshExitCode exitCode)
+        {
+        }
+
+        public CompartmentContents GetCompartmentContents()
+        {
+return default(CompartmentContents);        }
+
+        public DamageCases GetDamageCases()
+        {
+return default(DamageCases);        }
+
+        private bool HasDamagedCompartments => true;
+
+        private bool MeshFileExists(string mp)
+        {
+            return true;
+        }
+
+        public Matrix3D GetGlobalToInputTransform()
+        {
+return default(Matrix3D);        }
+
+        public Matrix3D GetInputToGlobalTransform()
+        {
+return default(Matrix3D);        }
+
+        protected override bool Ignore(object upstreamDependency, string propertyName)
+        {
+            return true;
+        }
+
+        protected override IEnumerable<object> GetDependencies()
+        {
+return default(IEnumerable<object>);        }
+
+        private ValidationResult ValidateHeelAngle(string propertyName, object value)
+        {
+return default(ValidationResult);        }
+
+        private ValidationResult ValidateMeshSettings(string propertyName, object value)
+        {
+return default(ValidationResult);        }
+
+        private ValidationResult ValidateHydroModel(string propertyName, object value)
+        {
+return default(ValidationResult);        }
+
+        private ValidationResult ValidateExtensionOfWaterline(string propertyName, object value)
+        {
+return default(ValidationResult);        }
+
+        private ValidationResult ValidateHydroMeshDatabaseFileName(string propertyName, object value)
+        {
+return default(ValidationResult);        }
+
+        private ValidationResult ValidateLoadingCondition(string propertyName, object value)
+        {           
+return default(ValidationResult);        }
+
+        private ValidationResult ValidateSizeOfRefinedRegion(string propertyName, object value)
+        {
+return default(ValidationResult);        }
+
+        private ValidationResult ValidateDistanceFromHull(string propertyName, object value)
+        {
+return default(ValidationResult);        }
+
+        private ValidationResult ValidateWaterlineElementSpacingFactor(string propertyName, object value)
+        {
+return default(ValidationResult);        }
+
+        private ValidationResult ValidateReferencePointForHeaveCorrection(string propertyName, object value)
+        {
+            return default(ValidationResult);
+        }
+
+        private ValidationResult ValidateVerticalGrowthFactor(string propertyName, object value)
+        {
+return default(ValidationResult);        }
+
+        private ValidationResult ValidateExecuteWasimSetupAnalysis(string propertyName, object value)
+        {
+return default(ValidationResult);        }
+
+        public double XLengthFactor { get => default(double); set { } }
+
+        public double YLengthFactor { get => default(double); set { } }
+
+        public double VerticalGrowthRatio { get => default(double); set { } }
+
+        public WasimAnalysisOptions.ModelToRender ModelToRender { get => WasimAnalysisOptions.ModelToRender.None; set { } }
+
+        public bool CalculateWaveAddedResistance { get => true; set { } }
+
+        public int RadialElementNumber { get => 1; set { } }
+
+        public IExecutableCommand GetCommand()
+        {
+return default(IExecutableCommand);        }
+
+        public object GetCommandInput()
+        {
+return default(object);        }
+        
+
+ #region Properties
+        // This is validated together with DataPreparation and the mesh state by
+        // ValidateExecuteWasimSetupAnalysis.
+        [DataMember]
+        [ValidationMethod(nameof(ValidateExecuteWasimSetupAnalysis))]
+        [Scriptable(true)]
+        public bool ExecuteWasimSetup { get => true; set { } }
+    [DataMember]
+        [Scriptable(true)]
+        public bool DataPreparation { get => true; set { } }
+    [DataMember]
+        [Scriptable(true)]
+        public bool PatchContinuity { get => true; set { } }
+
+[DataMember]
+        [Scriptable(true)]
+        public WasimAnalysisOptions.DepthType DepthType { get => depthType; set { } }
+[DataMember]
+        [Scriptable(true)]
+        public bool CreateControlSurface { get => true; set { } }
+    // This control-surface setting is visible only when CreateControlSurface is on, and its range
+    // is checked in ValidateDistanceFromHull.
+    [DataMember]
+        [Scriptable(true)]
+        [VisibleBy(nameof(CreateControlSurface))]
+        [ValidationMethod(nameof(ValidateDistanceFromHull))]
+
+        public double DistanceFromHull { get => 0; set { } }
+[DataMember]
+        [Scriptable(true)]
+        [ValidationMethod(nameof(ValidateWaterlineElementSpacingFactor))]
+        [VisibleBy(nameof(CreateControlSurface))]
+        public double WaterlineElementSpacingFactor { get => 0; set { } }
+[DataMember]
+        [Scriptable(true)]
+        [VisibleBy(nameof(CreateControlSurface))]
+        public double CircumferentialMeshMethod { get => 0; set { } }
+// The lower bound of 1.0 is enforced only while CreateControlSurface is on. With no control
+// surface, any value passes.
+[DataMember]
+        [GreaterThanOrEqualTo(1.0, nameof(CreateControlSurface))]
+        [Scriptable(true)]
+        [VisibleBy(nameof(CreateControlSurface))]
+        public double ZLengthFactor { get => 0; set { } }
+[DataMember]
+        [Scriptable(true)]
+        [VisibleBy(nameof(CreateControlSurface))]
+        [ValidationMethod(nameof(ValidateVerticalGrowthFactor))]
+        public double VerticalGrowthFactor { get => 0; set { } }
+// Must be at least 0, checked only while CreateControlSurface is on.
+[DataMember]
+        [Scriptable(true)]
+        [VisibleBy(nameof(CreateControlSurface))]
+        [GreaterThanOrEqualTo(0.0, nameof(CreateControlSurface))]
+        public int CircumferentialElementNumber { get => 0; set { } }
+[DataMember]
+        [GreaterThanOrEqualTo(0.0, nameof(CreateControlSurface))]
+        [Scriptable(true)]
+        [VisibleBy(nameof(CreateControlSurface))]
+        public int VerticalElementNumber { get => 0; set { } }
+// Must be greater than zero, enforced only when parametric free-surface meshing is in use.
+[DataMember]
+        [Scriptable(true)]
+        [EnabledAndGreaterThanZero(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        public double MinimumAspectRatio { get => 0; set { } }
+[DataMember]
+        [Scriptable(true)]
+        public Length AddHeave { get => addHeave; set { } }
+[DataMember]
+        [Scriptable(true)]
+        public Angle AddPitch { get => addPitch; set { } }
+// This is checked against the wave elevation point setup by
+// ValidateReferencePointForHeaveCorrection.
+[DataMember]
+        [Scriptable(true)]
+        [ValidationMethod(nameof(ValidateReferencePointForHeaveCorrection))]
+        public Position3D ReferencePointHeaveCorrection { get => referencePointHeaveCorrection; set { } }
+[DataMember]
+        [Scriptable(true)]
+        public WasimAnalysisOptions.GlobalOriginType GlobalOriginType { get => globalOriginType; set { } }
+[DataMember]
+        [Scriptable(true)]
+        public WasimAnalysisOptions.FreeSurfaceMeshGenerationType FreeSurfaceMeshGenerationType { get => freeSurfaceMeshGenerationType; set { } }
+[DataMember]
+        [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        [Scriptable(true)]
+        public bool ApplyKuttaConditions { get => true; set { } }
+        // This is optional, so null is allowed and means no value is given. Non-null values go
+        // through ValidateExtensionOfWaterline.
+        [DataMember]
+        [Optional]
+        [Scriptable(true)]
+        [ValidationMethod(nameof(ValidateExtensionOfWaterline))]
+        [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        public double? ExtensionOfWaterline { get => default(double?); set { } }
+        [DataMember]
+        [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        [EnabledAndGreaterThanZero(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        [Scriptable(true)]
+        public double AspectRatioRadialGrid { get => 0; set { } }
+        [DataMember]
+        [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        [Scriptable(true)]
+        [EnabledAndGreaterThanZero(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        public double TotalMeshRadius { get => 0; set { } }
+        // Null is allowed. A given value must be at least 0 when parametric meshing is on.
+        [DataMember]
+        [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        [Scriptable(true)]
+        [Optional]
+        [GreaterThanOrEqualTo(0.0, nameof(IsUsingParametricFreeSurfaceMeshing))]
+        public int? NumberOfElementsAlongWaterline { get => default(int?); set { } }
+        [DataMember]
+        [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        [EnabledAndGreaterThanZero(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        [Scriptable(true)]
+        public int MinimumNumberOfPanelsAcrossWakeSheet { get => 0; set { } }
+[DataMember]
+        [Scriptable(true)]
+        [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        public bool EnforceWakeSheet { get => true; set { } }
+[DataMember]
+        [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        [EnabledAndGreaterThanZero(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        [Scriptable(true)]
+        public int MinimumNumberOfPanelsBetweenHulls { get => 0; set { } }
+[DataMember]
+        [Scriptable(true)]
+        [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        public bool MeshRefinementRegionNearHull { get => true; set { } }
+// This is editable only when MeshRefinementRegionNearHull is on. Its lower bound is checked in
+// ValidateSizeOfRefinedRegion.
+[DataMember]
+        [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        [EnableBy(nameof(MeshRefinementRegionNearHull))]
+        [Scriptable(true)]
+        [ValidationMethod(nameof(ValidateSizeOfRefinedRegion))]
+        public double SizeOfRefinedRegion { get => 0; set { } }
+// This is optional and editable only with refinement on. A given value must then be at least 1, so
+// 0 elements is rejected.
+[DataMember]
+        [Optional]
+        [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
+        [Scriptable(true)]
+        [EnableBy(nameof(MeshRefinementRegionNearHull))]
+        [GreaterThanOrEqualTo(1, nameof(MeshRefinementRegionNearHull))]
+        public int? NumberOfElementsInRefinedRegion { get => default(int?); set { } }
+[DataMember]
+        [Scriptable(true)]
+        public bool EnableExtraParameters { get => true; set { } }
+// This is shown only when EnableExtraParameters is on. The text is kept even when the flag is off.
+[DataMember]
+        [VisibleBy(nameof(EnableExtraParameters))]
+        [Scriptable(true)]
+        public string ExtraParameters { get => default(string); set { } }
+[DataMember]
+        [Scriptable(true)]
+        public bool ShowSymmetricParts { get => true; set { } }
+[DataMember]
+        [Scriptable(true)]
+        public bool ShowHull { get => true; set { } }
+[DataMember]
+        [Scriptable(true)]
+        public bool ShowFreeSurface { get => true; set { } }
+[DataMember]
+        [Scriptable(true)]
+        public bool ShowControlSurface { get => true; set { } }
+[DataMember]
+        [Scriptable(true)]
+        public bool ShowEdges { get => true; set { } }
+[DataMember]
+        [Scriptable(true)]
+        public bool ShowHydroPressureArrows { get => true; set { } }
+[DataMember]
+        [Scriptable(true)]
+        public bool IsCheckedInWorkflow { get => true; set { } }
+
+        private PanelStyle GetHullPanelStyle(HydroViewSetting v)
+        {
+            return default(PanelStyle);
+        }
+
+        private PanelStyle GetFreeSurfacePanelStyle(HydroViewSetting v)
+        {
+            return default(PanelStyle);
+        }
+
+        private PanelStyle GetControlSurfacePanelStyle(HydroViewSetting v)
+        {
+            return default(PanelStyle);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,157 @@
+using GALDALOR.Sesam.Commons.ConceptCore;
+using QuantityTypes;
+using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
+using System.ComponentModel;
+
+namespace GALDALOR.HydroD.Analysis
+{
+    /// <summary>
+    /// Represents the result of calculation wind heeling moment.
+    /// </summary>
+    public class WindHeelingMomentResult
+    {
+        private QuantityTypes.Angle angleOfRotation;
+
+        private QuantityTypes.Torque heelingMoment;
+
+        private QuantityTypes.Length centerOfLateralResistanceGlobalX;
+
+        private QuantityTypes.Length centerOfLateralResistanceGlobalY;
+
+        private QuantityTypes.Length centerOfLateralResistanceGlobalZ;
+
+        private QuantityTypes.Length heelingArm;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WindHeelingMomentResult"/> class.
+        /// </summary>
+        public WindHeelingMomentResult()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WindHeelingMomentResult"/> class.
+        /// </summary>
+        /// <param name="r">The r.</param>
+		public WindHeelingMomentResult(HeelingMomentResult r)
+        {
+        }
+
+        /// <summary>
+        /// Gets or sets the heeling angle.
+        /// </summary>
+        /// <value>
+        /// The heeling angle.
+        /// </value>
+        [Description("H")]
+        [TableColumnOrder(1)]
+        public QuantityTypes.Angle AngleOfRotation
+        {
+            // TableColumnOrder fixes this as the first column in result tables, and the following
+            // properties take positions 2 to 5. Renumbering any of them reorders the displayed
+            // table.
+            get
+            {
+                return this.angleOfRotation;
+            }
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the heeling moment.
+        /// </summary>
+        /// <value>
+        /// The heeling moment.
+        /// </value>
+        [TableColumnOrder(2)]
+        public QuantityTypes.Torque HeelingMoment
+        {
+            // The heeling moment is a Torque quantity, so its unit comes with the value rather
+            // than being assumed by the table.
+            get
+            {
+                return this.heelingMoment;
+            }
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the center of lateral resistance  x global.
+        /// </summary>
+        /// <value>
+        /// The center of lateral resistance  x global.
+        /// </value>
+        [TableColumnOrder(3)]
+        public QuantityTypes.Length CenterOfLateralResistanceGlobalX
+        {
+            // The three lateral resistance coordinates are given in the global frame, as separate
+            // Length columns 3, 4 and 5, and they keep the X, Y, Z order.
+            get
+            {
+                return this.centerOfLateralResistanceGlobalX;
+            }
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the center of lateral resistance Y global.
+        /// </summary>
+        /// <value>
+        /// The center of lateral resistance Y global.
+        /// </value>
+        [TableColumnOrder(4)]
+        public QuantityTypes.Length CenterOfLateralResistanceGlobalY
+        {
+            get
+            {
+                return this.centerOfLateralResistanceGlobalY;
+            }
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the center of lateral resistance global z.
+        /// </summary>
+        /// <value>
+        /// The center of lateral resistance global z.
+        /// </value>
+        [TableColumnOrder(5)]
+        public QuantityTypes.Length CenterOfLateralResistanceGlobalZ
+        {
+            get
+            {
+                return this.centerOfLateralResistanceGlobalZ;
+            }
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the heeling arm.
+        /// </summary>
+        /// <value>
+        /// The heeling arm.
+        /// </value>
+        public QuantityTypes.Length HeelingArm
+        {
+            // HeelingArm carries no TableColumnOrder, so its position in result tables is not
+            // fixed by these attributes, unlike columns 1 to 5.
+            get
+            {
+                return this.heelingArm;
+            }
+            set
+            {
+            }
+        }
+    }
+}

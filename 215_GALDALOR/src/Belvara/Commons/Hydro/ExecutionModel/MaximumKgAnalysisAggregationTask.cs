@@ -1,0 +1,192 @@
+using System.Collections.Generic;
+using System.Linq;
+using OBBEBEX.One.Geometry;
+using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.Belvara.Commons.Hydro.ExecutionModel;
+using GALDALOR.Belvara.Commons.Hydro.StabilityRules.Core;
+using GALDALOR.Belvara.Commons.Quantities;
+using QuantityTypes;
+
+namespace GALDALOR.Belvara.Commons.Hydro.ExecutionModel
+{
+    /// <summary>
+    /// Aggregates inner analysis results from all contexts.
+    /// </summary>
+    public class MaximumKgAnalysisAggregationTask : ExecutableTaskBase<MaximumKgAnalysisAggregationTask.Context>
+    {
+        #region Constructors =====================================================
+
+        /// <summary>
+        /// Initializes a new task instance.
+        /// </summary>
+        public MaximumKgAnalysisAggregationTask()
+        {
+        }
+
+        #endregion
+
+        /// <summary>
+        /// This flag alone does not force parallel execution; the parallel configuration must also
+        /// allow it.
+        /// </summary>
+        private bool _executeInParallel;
+
+        #region Public properties ================================================
+
+        /// <summary>
+        /// Gets or sets whether or not the task should be run in parallel
+        /// </summary>
+        /// <remarks>Task will only be run in parallel if this is true AND n ParallelConfiguration indicates that it may be</remarks>
+        public bool ExecuteInParallel
+        {
+            get { return _executeInParallel; }
+            set { _executeInParallel = value; }
+        }
+
+        #endregion
+
+        #region Protected methods ================================================
+
+        /// <summary>
+        /// This is a good place to store global context parameters.
+        /// </summary>
+        /// <param name="scope"></param>
+        /// <param name="executionContext"></param>
+        protected override void ExecuteTask(IScope scope, Context executionContext)
+        {
+        }
+
+        /// <summary>
+        /// Finds the minimum criterion result for a single criterion across all analysis contexts
+        /// </summary>
+        /// <param name="executionContext">The execution context containing all analysis results.</param>
+        /// <param name="criterion">The criterion to find minimum result for.</param>
+        private static MaximumKgAnalysisResults.CriterionResult FindMinimumCriterionResult(Context executionContext, IStabilityCriterionDefinition criterion)
+        {
+            return null;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Defines serializable context.
+        /// </summary>
+        public class Context
+        {
+            #region Private fields =================================================
+
+            /// <summary>
+            /// This id links the aggregated results back to their result metadata.
+            /// </summary>
+            private string _resultId;
+            private StabilityRule _rule;
+            /// <summary>
+            /// Rule is not serialised, so this hash is what identifies the rule after the context
+            /// has been written to XML and read back.
+            /// </summary>
+            private long _ruleHashCode;
+            /// <summary>
+            /// This is an absolute z level relative to the structure model, not a draught measured
+            /// from the keel.
+            /// </summary>
+            private Length _waterlineZ;
+            /// <summary>
+            /// There is one context per draught; the aggregation takes the minimum result per
+            /// criterion across these contexts.
+            /// </summary>
+            private List<MaximumKgAnalysisContext> _analysisContexts;
+            /// <summary>
+            /// This list is not serialised and must be rebuilt after deserialisation.
+            /// </summary>
+            private List<MaximumKgAnalysisResults.CriterionResult> _criterionResults;
+
+            #endregion
+
+            #region Public properties ===============================================
+            /// <summary>
+            /// Gets or sets the result id.
+            /// </summary>
+            /// <remarks>Used to match analysis results with result meta data</remarks>
+            public string ResultId
+            {
+                get { return _resultId; }
+                set { _resultId = value; }
+            }
+
+            /// <summary>
+            /// Gets the rule.
+            /// </summary>
+            [System.Xml.Serialization.XmlIgnore]
+            public StabilityRule Rule
+            {
+                get { return _rule; }
+                set { _rule = value; }
+            }
+
+
+            /// <summary>
+            /// This must be recomputed through ComputeRuleHashCode whenever Rule or its criterion
+            /// parameters change.
+            /// </summary>
+            public long RuleHashCode
+            {
+                get { return _ruleHashCode; }
+                set { _ruleHashCode = value; }
+            }
+
+            /// <summary>
+            /// Gets the water level wrt structure model (absolute in z-direction).
+            /// </summary>
+            public Length WaterlineZ
+            {
+                get { return _waterlineZ; }
+                set { _waterlineZ = value; }
+            }
+
+            /// <summary>
+            /// Gets the analysis contexts for each draught to consider.
+            /// </summary>
+            public List<MaximumKgAnalysisContext> AnalysisContexts
+            {
+                get { return _analysisContexts; }
+                set { _analysisContexts = value; }
+            }
+
+            /// <summary>
+            /// Gets or sets the criterion results.
+            /// </summary>
+            [System.Xml.Serialization.XmlIgnore]
+            public List<MaximumKgAnalysisResults.CriterionResult> CriterionResults
+            {
+                get { return _criterionResults; }
+                set { _criterionResults = value; }
+            }
+
+            #endregion
+
+            #region Public methods ==================================================
+
+            /// <summary>
+            /// Appends criterion parameter hash code for rule context identification.
+            /// </summary>
+            /// <param name="hash">Hash code to append to.</param>
+            /// <param name="dicParameters">Dictionary of criterion parameters.</param>
+            /// <returns>Updated hash code with appended criterion parameter hash.</returns>
+            public static int AppendCriterionParameterHashCode(int hash, Dictionary<string, double> dicParameters)
+            {
+                // The incoming hash is passed through so that calls can be chained over several
+                // parameter dictionaries.
+                return hash;
+            }
+
+            /// <summary>
+            /// Computes a hash code for rule identification.
+            /// </summary>
+            public void ComputeRuleHashCode()
+            {
+            }
+
+            #endregion
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using GALDALOR.Sesam.Commons.Hydro.Analysis;
+
+namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
+{
+    /// <summary>
+    /// Exception thrown by Stability evaluation if the input model fails validation.
+    /// </summary>
+    public class InvalidInputException : HydroException
+    {
+    }
+}

@@ -1,0 +1,419 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using OBBEBEX.Commons.Mathematics;
+using OBBEBEX.One.Geometry;
+using OBBEBEX.One.TaskExecution.ExecutionModel;
+using OBBEBEX.Sesam.Commons.ExecutionModel;
+using GALDALOR.Sesam.Commons.Hydro.Analysis;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules;
+using GALDALOR.Sesam.Commons.IO;
+using QuantityTypes;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
+
+namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
+{
+    /// <summary>
+    /// XmlSerializer can only write and read derived types it knows ahead of time, so each concrete
+    /// type that may sit behind a base-typed member or list here is listed with XmlInclude.
+    /// </summary>
+    [Serializable]
+    [XmlInclude(typeof(LoadCase))]
+    [XmlInclude(typeof(MassInfo))]
+    [XmlInclude(typeof(UserDefinedWindHeelingMomentsContext))]
+    [XmlInclude(typeof(UserDefinedWindHeelingForcesContext))]
+    [XmlInclude(typeof(ProjectedAreaWindHeelingMomentsContext))]
+    [XmlInclude(typeof(ShapeCoefficientWindHeelingMomentsContext))]
+    [XmlInclude(typeof(StabilityAnalysisInitialCondition))]
+    [XmlInclude(typeof(CutOff))]
+    [XmlInclude(typeof(SingleThrusterModel))]
+    [XmlInclude(typeof(HeelingMomentCurvePoint))]
+    [XmlType]
+    public class StabilityAnalysisContext
+    {
+        /// <summary>
+        /// Filled in at once so the field is never null, even before any analysis has run.
+        /// </summary>
+        private List<HeelingMomentResult> windHeelingResults = new List<HeelingMomentResult>();
+
+        #region Fields
+
+        private IResourceLocator superElementModelLocator;
+
+        private bool autoDetectRotationAxis;
+        private MobileOffshoreDrillingUnitTypes mobileOffshoreDrillingUnitType;
+        private bool freeTrim;
+        private CutOff cutOff;
+        private StabilityAnalysisInitialCondition initialConditionChoice;
+        private List<Angle> heelAngles;
+        private List<Angle> windHeelAngles;
+        private Angle? heelingForceAzimuth;
+
+        private List<HeelingForceContext> heelingForces;
+
+        private LoadCase intactLoadCase = null;
+
+        private LoadCase loadCase = null;
+
+        private List<StabilityAnalysisHeelResults> results = new List<StabilityAnalysisHeelResults>();
+
+        private Length? verticalDistanceToLateralCenterOfResistance;
+
+        private Area? projectedAreaAbove;
+
+        private string startupString;
+
+        private string rightingArmProgressFormatString;
+
+        private string heelingMomentProgressFormatString;
+
+        private string completedString;
+
+        private string faultedString;
+
+        private string name;
+
+        private string listingFile;
+
+        private bool parallelize;
+
+        private List<Angle> rightingHeelingMomentIntercepts = null;
+
+        /// <summary>
+        /// Both mass model lists start out empty rather than null.
+        /// </summary>
+        private List<MassInfo> deadWeightMassModels = new List<MassInfo>();
+        private List<MassInfo> lightWeightMassModels = new List<MassInfo>();
+
+        private List<Point3D> deckEdgePoints;
+
+        #endregion Fields
+
+
+
+
+        #region Constructors
+
+
+
+        /// <summary>
+        /// XmlSerializer needs a public parameterless constructor to rebuild this object when
+        /// settings are loaded.
+        /// </summary>
+        public StabilityAnalysisContext()
+        {
+        }
+
+
+        #endregion Constructors
+
+
+
+
+        #region Properties
+
+
+
+        public bool AutoDetectRotationAxis
+        {
+            get { return true; }
+            set { }
+        }
+
+
+        public MobileOffshoreDrillingUnitTypes MobileOffshoreDrillingUnitType
+        {
+            get { return mobileOffshoreDrillingUnitType; }
+            set
+            {
+            }
+        }
+
+
+        public bool FreeTrim
+        {
+            get { return true; }
+            set { }
+        }
+
+
+        public CutOff CutOff
+        {
+            get { return cutOff; }
+            set { }
+        }
+
+
+        public StabilityAnalysisInitialCondition InitialConditionChoice
+        {
+            get { return initialConditionChoice; }
+            set { }
+        }
+
+
+        public List<Angle> HeelAngles
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        public List<Angle> WindHeelAngles
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        public Angle? HeelingForceAzimuth
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        public List<WindHeelingMomentsContext> WindHeelingMoments
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+
+        public List<HeelingForceContext> HeelingForces
+        {
+            get
+            {
+                return null;
+            }
+            set { }
+        }
+
+
+        /// <summary>
+        /// XmlIgnore keeps this member out of the saved settings, because it has no setter that
+        /// XmlSerializer could use on load.
+        /// </summary>
+        [XmlIgnore]
+        public Pressure? WindPressure
+        {
+            get { return null; }
+        }
+
+
+        public LoadCase IntactLoadCase
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        public LoadCase LoadCase
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        /// <summary>
+        /// XmlIgnore keeps the rotation axis out of the saved XML, so it is not restored when
+        /// settings are loaded.
+        /// </summary>
+        [XmlIgnore]
+        public Vector3D RotationAxis
+        {
+            get
+            {
+                return null;
+            }
+            set
+            {
+            }
+        }
+
+
+        /// <summary>
+        /// Results and the other members below marked XmlIgnore with private setters are outputs of
+        /// a run. They stay out of the saved settings, so a loaded file holds no stale results.
+        /// </summary>
+        [XmlIgnore]
+        public List<StabilityAnalysisHeelResults> Results
+        {
+            get { return null; }
+            private set { }
+        }
+
+        [XmlIgnore]
+        public List<HeelingMomentResult> WindHeelingResults
+        {
+            get {
+                return null;
+            }
+
+            private set
+            {
+            }
+        }
+
+        [XmlIgnore]
+        public Length? VerticalDistanceToLateralCenterOfResistance
+        {
+            get { return null; }
+            private set { }
+        }
+
+
+        [XmlIgnore]
+        public Area? ProjectedAreaAbove
+        {
+            get { return null; }
+            private set { }
+        }
+
+
+        /// <summary>
+        /// Progress and status texts are set at run time and are not written to the XML.
+        /// </summary>
+        [XmlIgnore]
+        public string StartupString
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        [XmlIgnore]
+        public string RightingArmProgressFormatString
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        [XmlIgnore]
+        public string HeelingMomentProgressFormatString
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        [XmlIgnore]
+        public string CompletedString
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        [XmlIgnore]
+        public string FaultedString
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        /// <summary>
+        /// Name and ListingFile are marked XmlIgnore, so they are not kept when the settings are
+        /// saved and loaded again.
+        /// </summary>
+        [XmlIgnore]
+        public string Name
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        [XmlIgnore]
+        public string ListingFile
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        public bool Parallelize
+        {
+            get { return true; }
+            set { }
+        }
+
+
+        /// <summary>
+        /// The intercept angles are not saved with the settings, which keeps a loaded file free of
+        /// values from an earlier run.
+        /// </summary>
+        [XmlIgnore]
+        public List<Angle> RightingHeelingMomentIntercepts
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        /// <summary>
+        /// DeadWeightMassModels has no XmlIgnore, so XmlSerializer writes it with the settings;
+        /// MassInfo is listed with XmlInclude above.
+        /// </summary>
+        public List<MassInfo> DeadWeightMassModels
+        {
+            get { return null; }
+            set { }
+        }
+
+        public List<MassInfo> LightWeightMassModels
+        {
+            get { return null; }
+            set { }
+        }
+
+
+        /// <summary>
+        /// DeckEdgePoints has no XmlIgnore, so XmlSerializer writes the point list with the
+        /// settings.
+        /// </summary>
+        public List<Point3D> DeckEdgePoints
+        {
+            get { return null; }
+            set { }
+        }
+
+
+
+        #endregion Properties
+
+
+
+
+        #region Public Methods
+
+
+
+
+        public IResourceLocator GetResourceLocator()
+        {
+            return null;
+        }
+
+
+
+        #endregion Public Methods
+
+
+
+        #region Internal Methods
+
+        /// <summary>
+        /// Internal, so only code in this assembly can pass in the superelement model locator.
+        /// </summary>
+        internal void Initialize(IResourceLocator superElementModelLocator)
+        {
+        }
+
+
+        #endregion Internal Methods
+    }
+}

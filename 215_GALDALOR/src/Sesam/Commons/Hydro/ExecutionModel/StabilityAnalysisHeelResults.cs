@@ -1,0 +1,512 @@
+using System.Runtime.CompilerServices;
+using GALDALOR.Sesam.Commons.Hydro.Analysis;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules;
+using GALDALOR.Sesam.Commons.Quantities;
+using QuantityTypes;
+using Result = GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler.Result;
+using ResultSet = GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler.ResultSet;
+
+namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
+{
+    /// <summary>
+    /// This class is used for serialization of the result objects from a <see cref="StabilityAnalysisTask"/>
+    /// </summary>
+    public class StabilityAnalysisHeelResults
+    {
+        /// <summary>
+        /// Each field backs the property of the same name and holds the value for a single sampled
+        /// rotation angle, which makes this object one row of a GZ result table.
+        /// </summary>
+        private Force displacementWeight;
+        private Angle rotationAngle;
+        private Angle heel;
+        private Angle trim;
+        private Angle yaw;
+        private Angle lateralTrim;
+        private Length waterlineZ;
+        private Length rightingArm;
+        private Length rightingArmWithoutDeckTanks;
+        private Length freeSurfaceRightingArmCorrection;
+        private Length heelingArm;
+        private Length metacentricHeight;
+        /// <summary>
+        /// Opening heights are nullable, so "no value" stays separate from a height of zero at the
+        /// waterline. Keep the nullable type when mapping these fields.
+        /// </summary>
+        private Length? minimumOpeningHeight;
+        private Length? minimumIntactUnprotectedOpeningHeight;
+        /// <summary>
+        /// Opening names are plain strings and are stored next to the matching nullable heights, so
+        /// a name and its height should be read and written together.
+        /// </summary>
+        private string minimumOpening;
+        private string minimumUnprotectedOpening;
+        private Length? minimumUnprotectedOpeningHeight;
+        private Length? minimumWeathertightOpeningHeight;
+        private string minimumWeathertightOpening;
+        /// <summary>
+        /// A list of lengths for the openings, kept beside the single minimum values above.
+        /// </summary>
+        private System.Collections.Generic.IList<Length> openingHeights;
+        private Torque rightingMoment;
+        /// <summary>
+        /// Areas carry combined units, torque times angle or length times angle, because they are
+        /// integrals over rotation angle. Converting one needs both the moment or arm unit and the
+        /// angle unit.
+        /// </summary>
+        private TorqueAngle rightingMomentArea;
+        private Torque heelingMoment;
+        private LengthAngle heelingArmArea;
+        private TorqueAngle heelingMomentArea;
+        private LengthAngle rightingArmArea;
+        /// <summary>
+        /// A plain Length, unlike the nullable opening heights, so it always carries a value.
+        /// </summary>
+        private Length deckHeight;
+        private Length longitudinalMetacentricRadius;
+        private Length longitudinalMetacentricHeight;
+        private Length gravityToBuoyancyHeight;
+
+        /// <summary>
+        /// Default constructor may only by used by RIFE to create an instance before deserialization
+        /// as calling this yourself may corrupt the internal state
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public StabilityAnalysisHeelResults()
+        {
+        }
+
+        /// <summary>
+        /// Initializes an instance of StabilityAnalysisHeelResults with the specified units.
+        /// </summary>
+        /// <param name="resultSet">The input result set from a GZ computation</param>
+        /// <param name="result">The input result from a GZ computation</param>
+        /// <param name="heelingMomentCurve">The heeling moment curve</param>
+        /// <param name="heelingArmCurve">The heeling arm curve</param>
+        /// <param name="openings">The full set of openings</param>
+        /// <param name="lengthUnit">The unit for lengths</param>
+        /// <param name="torqueUnit">The unit for a torque</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public StabilityAnalysisHeelResults(
+            ResultSet resultSet,
+            Result result,
+            IAngularCurve heelingMomentCurve,
+            IAngularCurve heelingArmCurve,
+            System.Collections.Generic.IList<Opening> openings,
+            Length lengthUnit,
+            Torque torqueUnit)
+        {
+        }
+
+        /// <summary>
+        /// Gets the displacement weight to be used to calculate the heeling moment curve used in GZ analyses.
+        /// </summary>
+        public Force DisplacementWeight
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => displacementWeight;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the heel rotation applied.
+        /// </summary>
+        public Angle RotationAngle
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => rotationAngle;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the heel component of <see cref="RotationAngle" />.
+        /// <remarks>
+        /// The heel angle is defined to be positive as defined by the right-hand rule,
+        /// its sign is thus dependant on the coordinate system of the model.
+        /// </remarks>
+        /// </summary>
+        public Angle Heel
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => heel;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the trim component of <see cref="RotationAngle" />.
+        /// <remarks>
+        /// The trim angle is defined to be positive around the y axis as defined by the right-hand rule,
+        /// its sign is thus dependant on the coordinate system of the model.
+        /// </remarks>
+        /// </summary>
+        public Angle Trim
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => trim;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the yaw component of <see cref="RotationAngle" />.
+        /// </summary>
+        public Angle Yaw
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => yaw;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Rotation angle required to maintain equilibrium about the lateral axis due to the removal
+        /// of the attached moving bodies representing possible negative lateral righting moments. Angle
+        /// is positive in the starboard direction. For floating offshore installations, the lateral
+        /// rotation is due to the connection line when there is a trim requirement for one or more of the
+        /// connection lines.
+        /// </summary>
+        public Angle LateralTrim
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => lateralTrim;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the z-coordinate of the calm water surface of the waterline quoted in the global
+        /// coordinate system.
+        /// <remarks>
+        /// The waterline level is only well-defined if the heel is less than 90 degree (or if the object is
+        /// entirely beneath the waterline).
+        /// If the heel is greater than 90 degree the waterline is assumed to be level with the z-coordinate of zero.
+        /// </remarks>
+        /// </summary>
+        public Length WaterlineZ
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => waterlineZ;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the righting (restoring) arm of the moving body contributions in the coordinate
+        /// position specified by the rotation angle and heel, trim, and yaw angle components.
+        /// </summary>
+        public Length RightingArm
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => rightingArm;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the righting (restoring) arm of the moving body contributions without the deck tanks
+        /// in the coordinate position specified by the rotation angle and heel, trim, and yaw angle
+        /// components.
+        /// </summary>
+        public Length RightingArmWithoutDeckTanks
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => rightingArmWithoutDeckTanks;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets a value indicating the difference between the righting arm (including
+        /// deck tank contributions) and the righting arm (without deck tank
+        /// contributions) in the coordinate position specified by the rotation
+        /// angle in this table and heel, trim, and yaw angle components in this table.
+        /// </summary>
+        public Length RightingArmFromDeckTanks
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => default;
+        }
+
+        /// <summary>
+        /// Excluding the impacts of free surface in the coordinate position specified by the rotation
+        /// angle and heel, trim, and yaw angle components in this table.
+        /// </summary>
+        public Length RightingArmWithoutFreeSurfaceCorrection
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => default;
+        }
+
+        /// <summary>
+        /// Gets the correction to the righting arm statistics in the coordinate position specified by the rotation
+        /// angle and heel, trim, and yaw angle components.
+        /// </summary>
+        public Length FreeSurfaceRightingArmCorrection
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => freeSurfaceRightingArmCorrection;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the heeling arm calculated using the rotation angle in this table and the
+        /// heeling arm curve either provided from an arm curve or a loading condition.
+        /// </summary>
+        public Length HeelingArm
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => heelingArm;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the metacentric height.
+        /// </summary>
+        public Length MetacentricHeight
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => metacentricHeight;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the minimum height of all openings in the rotated position. The height above
+        /// the waterline  (HAWL) is the difference between the current waterline level
+        /// <see cref="WaterlineZ" /> and the z-value cached in the mesh opening entity data.
+        /// The minimum height of openings is the minimum value of HALW for all openings,
+        /// regardless of unprotected or weathertight status.
+        /// </summary>
+        public Length? MinimumOpeningHeight
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => default;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the minimum height of all intact, unprotected openings in the rotated position.
+        /// The height of openings is the minimum value of HAWL for all intact, unprotected openings.
+        /// <remarks>
+        /// If all openings are openings retaining intact buoyancy it is equivalent to
+        /// <see cref="MinimumOpeningHeight" />.
+        /// </remarks>
+        /// </summary>
+        public Length? MinimumIntactUnprotectedOpeningHeight
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => default;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the name of the minimum opening in the rotated position. The height above
+        /// the waterline (HALW) is the difference between the current waterline level
+        /// <see cref="WaterlineZ" /> and the z-value cached in the mesh opening entity data.
+        /// The name of the minimum opening is that of the opening having the minimum HALW
+        /// for all openings, regardless of unprotected or weather tightness status.
+        /// </summary>
+        public string MinimumOpening
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => default;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the name of the minimum intact, unprotected opening in the rotated position.
+        /// The height above the waterline (HALW) is the difference between the current waterline level
+        /// <see cref="WaterlineZ" /> and the z-value cached in the mesh opening entity data.
+        /// The name of the minimum intact, unprotected opening is that of the unprotected opening that
+        /// has the lowest HALW.
+        /// <remarks>
+        /// If all openings retain buoyancy this is the same as the MinimumOpening
+        /// </remarks>
+        /// </summary>
+        public string MinimumUnprotectedOpening
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => default;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the minimum height of intact, unprotected openings in the rotated position.
+        /// The height above the waterline (HALW) is the difference between the current
+        /// waterline level WaterlineZ and the z-value cached in the mesh opening entity data.
+        /// The minimum height of intact, unprotected openings is the minimum value of HALW for all
+        /// intact, unprotected openings.
+        /// <remarks>
+        /// If all openings are openings retaining intact buoyancy it is equivalent to
+        /// <see cref="MinimumOpeningHeight" />.
+        /// </remarks>
+        /// </summary>
+        public Length? MinimumUnprotectedOpeningHeight
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => default;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the height of the opening in the weather-tight test with lowest value in the rotated position.
+        /// </summary>
+        public Length? MinimumWeathertightOpeningHeight
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => default;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the name of the opening with lowest hatch cover coaming height in the rotated position.
+        /// </summary>
+        public string MinimumWeathertightOpening
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => default;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets a list of heights of openings.
+        /// </summary>
+        public System.Collections.Generic.IList<Length> OpeningHeights
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => default;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the cumulative righting moment required to maintain the rotated position,
+        /// i.e. current rotation angle and heel, trim, and yaw angle components.
+        /// </summary>
+        public Torque RightingMoment
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => rightingMoment;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the area under the righting moment curve with respect to rotation angle.
+        /// </summary>
+        public TorqueAngle RightingMomentArea
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => rightingMomentArea;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the heeling moment meeting the requirement to resist the combined moments
+        /// in a rotated position, i.e. current rotation angle and heel, trim, and yaw
+        /// angle components.
+        /// <remarks>
+        /// The heeling moment is obtained by going along the heeling moment curve until
+        /// reaching the specified heel angle.
+        /// </remarks>
+        /// </summary>
+        public Torque HeelingMoment
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => heelingMoment;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the area under the heeling arm curve with respect to rotation angle.
+        /// </summary>
+        public LengthAngle HeelingArmArea
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => heelingArmArea;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the area under the heeling moment curve with respect to rotation angle.
+        /// </summary>
+        public TorqueAngle HeelingMomentArea
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => heelingMomentArea;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the area under the righting arm curve with respect to rotation angle.
+        /// </summary>
+        public LengthAngle RightingArmArea
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => rightingArmArea;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the height of the lowest un-protected opening or hatch.
+        /// </summary>
+        public Length DeckHeight
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => deckHeight;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the longitudinal metacentric radius corresponding to <see cref="Trim" />.
+        /// </summary>
+        public Length LongitudinalMetacentricRadius
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => longitudinalMetacentricRadius;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the longitudinal metacentric height corresponding to <see cref="Trim" />.
+        /// </summary>
+        public Length LongitudinalMetacentricHeight
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => longitudinalMetacentricHeight;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the distance between the centers of gravity and of buoyancy corresponding to
+        /// <see cref="Heel" />.
+        /// </summary>
+        public Length GravityToBuoyancyHeight
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => gravityToBuoyancyHeight;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using OBBEBEX.Sesam.Commons.ElementModel;
+using GALDALOR.Sesam.Commons.Hydro.Analysis;
+
+namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
+
+/// <summary>
+/// Selects which quantity a user-defined wind heeling moment table varies over.
+/// </summary>
+public enum UserDefinedWindHeelingMomentsType
+{
+    Azimuth,
+    WaterlineZ,
+    HeelAngle
+}

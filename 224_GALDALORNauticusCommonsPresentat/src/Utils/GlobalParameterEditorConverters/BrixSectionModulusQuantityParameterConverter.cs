@@ -1,0 +1,13 @@
+namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils.GlobalParameterEditorConverters
+{
+    using GALDALOR.Brix.Units;
+
+    using QuantityTypes;
+
+    /// <summary>
+    /// Section modulus is carried by QuantityTypes as a volume quantity.
+    /// </summary>
+    public class BrixSectionModulusQuantityParameterConverter : BrixQuantityParameterConverter<SectionModulus, global::QuantityTypes.Volume>
+    {
+    }
+}

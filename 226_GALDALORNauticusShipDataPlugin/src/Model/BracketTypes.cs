@@ -1,0 +1,28 @@
+using System;
+using System.ComponentModel;
+
+namespace GALDALOR.Nauticus.ShipData.Plugin.Model
+{
+    /// <summary>
+    /// The low bits give the heel, 0x01 for straight and 0x02 for key hole. 0x10 or 0x20 marks the
+    /// bracket kind, so SoftKH is 0x12.
+    /// </summary>
+    [Flags]
+    public enum BracketTypes
+    {
+        [Description("None")]
+        None = 0x00,
+        [Description("No bracket, straight heel")]
+        NoneSH = 0x01,
+        [Description("No bracket, key hole")]
+        NoneKH = 0x02,
+        [Description("Soft toe, straight heel")]
+        SoftSH = 0x10 + 0x01,
+        [Description("Soft toe, key hole")]
+        SoftKH = 0x10 + 0x02,
+        [Description("Straight bracket, straight heel")]
+        StraightSH = 0x20 + 0x01,
+        [Description("Straight bracket, key hole")]
+        StraightKH = 0x20 + 0x02
+    }
+}

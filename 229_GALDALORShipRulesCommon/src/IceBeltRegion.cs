@@ -1,0 +1,46 @@
+using GALDALOR.Nauticus.Hull.CrossSection;
+using GALDALOR.Nauticus.Hull.BasisObjectModel;
+
+namespace GALDALOR.ShipRules.Common
+{
+    /// <summary>
+    /// The numeric values match the "1" string check in GetIceClassRegionBorders, so Frames must
+    /// stay 1.
+    /// </summary>
+    public enum IceClassStructureType
+    {
+        Plates = 0,
+        Frames = 1,
+        IceStringers = 2,
+        WebFrames = 3
+
+    }
+
+   
+
+    public enum IceBeltRegion
+    {
+        /// <summary>
+        /// None is -1 so that Bow can take 0, which makes default(IceBeltRegion) Bow rather than
+        /// None.
+        /// </summary>
+        None = -1,
+        Bow = 0,
+        Midbody = 1,
+        Stern = 2,
+        ForeFoot = 3,
+        UpperBow = 4,
+        LowerBow = 5,
+        BowIntermediateIceBelt = 6,
+        BowIntermediateLower = 7,
+        BowIntermediateBottom = 8,
+        MidbodyLower = 9,
+        MidbodyBottom = 10,
+        SternIntermediateIceBelt = 11,
+        SternIntermediateLower = 12,
+        SternIntermediateBottom = 13,
+        SternLower = 14,
+        SternBottom = 15,
+        BowBottom = 16,
+    }
+}

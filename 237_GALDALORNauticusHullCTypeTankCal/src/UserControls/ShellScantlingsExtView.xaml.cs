@@ -1,0 +1,22 @@
+using System.Windows.Controls;
+
+using GALDALOR.Commons.Plugin.Interfaces;
+namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.UserControls
+{
+
+    /// <summary>
+    /// Interaction logic for ShellScantlingsExtView.xaml
+    /// </summary>
+    public partial class ShellScantlingsExtView : UserControl, IUserControl
+    {
+        /// <summary>
+        /// Passes the element's Tag to the host unchanged.
+        /// </summary>
+        object IUserControl.Tag { get { return Tag; } }
+        public ShellScantlingsExtView()
+        {
+            InitializeComponent();
+        }
+    }
+
+}

@@ -1,0 +1,470 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using OBBEBEX.One.Geometry;
+using GALDALOR.Sesam.Commons.Hydro.Analysis.Hydrostatic;
+using Weldetec.Mathlib.Collections;
+using GALDALOR.Sesam.Commons.Hydro.Analysis.Hydrostatic.Loads;
+using GALDALOR.Sesam.Commons.Core.Diagnostics;
+
+namespace GALDALOR.Sesam.Commons.Hydro.Analysis
+{
+    public class CompartmentBalanceSolver : HydrostaticSolverBase, ICompartmentBalanceSolver
+    {
+        public const int MaxIterations = 100;
+        private readonly List<ICompartmentSelectionRule> selectionRules;
+        private Point3D[] compartmentCenters = null;
+        private double[] compartmentVolumes = null;
+        private List<int> currentAdjustableCompartments;
+        private Func<ICompartmentLoadCase, double, bool> distributionMethod;
+        private Matrix3D inputToGlobalTransform;
+        private double[] maxCompartmentFluidMass = null;
+        private Action<ICompartmentLoadCase> redistributionMethod;
+
+        public CompartmentBalanceSolver() : this(null) { }
+        public CompartmentBalanceSolver(ResultCallback callback) : base(callback)
+        {
+            selectionRules = new List<ICompartmentSelectionRule>();
+            AddSelectionRule(new NextToDrainSelectionRule(this));
+        }
+
+        public Func<ICompartmentLoadCase, double, bool> CustomCompartmentFluidDistributionMethod { get; set; }
+
+        public CompartmentFluidDistributionMethod FluidDistributionMethod { get; set; }
+
+        public CompartmentFluidRedistributionMethod FluidRedistributionMethod { get; set; }
+
+        public Parameters ModelParameters { get; set; }
+        public ResultCallback PostStepCallback { get; set; }
+
+        public void AddSelectionRule(ICompartmentSelectionRule selectionRule)
+        {
+            this.selectionRules.Add(selectionRule);
+        }
+
+        public bool Balance(ICompartmentLoadCase loadCase, int[] adjustableCompartments)
+        {
+            // A load case with no compartments carrying mass returns false before any state is
+            // reset or solved.
+            if (loadCase.CompartmentsByMass().Count == 0)
+                return false;
+
+            var startTime = Stopwatch.GetTimestamp();
+
+            var h = loadCase.Host as ImportedPartLoadCase;
+            // reset the thing.
+            loadCase.DisplacedFluidVolume = null;
+            loadCase.TotalForce = null;
+            loadCase.CentreOfBuoyancy = null;
+            loadCase.CentreOfFlotation = null;
+            loadCase.WaterplaneArea = null;
+            loadCase.XMetacentricRadius = null;
+            loadCase.YMetacentricRadius = null;
+            loadCase.ResultWarnings = new List<ResultWarning>();
+            h?.Host.Dirty();
+
+            this.NondimUpriSolve(h != null ? h.Host : (ImportedCase)loadCase.Host, loadCase as PartLoadCase, true);
+
+            this.currentAdjustableCompartments = adjustableCompartments.ToList();
+
+            var result = this.Rebalance(loadCase, adjustableCompartments);
+
+            var endTime = Stopwatch.GetTimestamp();
+            SC.Trace(id, $"Balance (this all) took {TimeSpan.FromTicks(endTime - startTime)}.");
+
+            return result;
+        }
+
+        public bool Balance(ICompartmentLoadCase loadCase)
+        {
+            var adjustableCompartments = this.GetCompartmentsWithFluid(loadCase);
+
+            // These arrays are indexed by Number - 1, so compartment numbers must run from 1 to
+            // the compartment count. A number outside that range throws.
+            this.compartmentCenters = new Point3D[loadCase.ModelCompartments().Count];
+            foreach (var c in loadCase.ModelCompartments())
+                this.compartmentCenters[c.Number - 1] = c.CenterOfVolume;
+
+            this.compartmentVolumes = new double[loadCase.ModelCompartments().Count];
+            this.maxCompartmentFluidMass = new double[loadCase.ModelCompartments().Count];
+            foreach (var c in loadCase.ModelCompartments())
+            {
+                this.compartmentVolumes[c.Number - 1] = c.Volume.InnerValue;
+                // The maximum mass is volume × filling × density, for example 100 × 0.5 × 1025 =
+                // 51250.
+                this.maxCompartmentFluidMass[c.Number - 1] = c.Volume.InnerValue * c.Filling.InnerValue * c.FluidDensity.InnerValue;
+            }
+
+            var newLoadCase = loadCase;
+
+            if (loadCase.Host is ImportedPartLoadCase)
+            {
+                if (((ImportedPartLoadCase)loadCase.Host).ImportedLoadCase is ICompartmentLoadCase)
+                    ((ICompartmentLoadCase)((ImportedPartLoadCase)loadCase.Host).ImportedLoadCase)
+                        .CopyLoadCaseProperties(loadCase);
+                else
+                    throw new NotSupportedException();
+            }
+            else
+                loadCase.CopyLoadCaseProperties(newLoadCase);
+
+            newLoadCase.CopyCompartmentForces(loadCase);
+
+            var h2 = loadCase.Host as ImportedPartLoadCase;
+            // The upright solve changes the load case, so its state is cloned first and restored
+            // afterwards, keeping only the properties copied back into newLoadCase.
+            var state = loadCase.CloneState();
+            this.NondimUpriSolve(h2 != null ? h2.Host : (ImportedCase)loadCase.Host, loadCase as PartLoadCase, true);
+            loadCase.RestoreState(state);
+            newLoadCase.CopyLoadCaseProperties(loadCase);
+            h2?.Host.Dirty();
+
+            this.inputToGlobalTransform = loadCase.GetInputToGlobalTransform();
+
+            var result = this.Rebalance(newLoadCase);
+
+            // Forces are added back only for compartments in the fluid-holding set, matched by
+            // their zero-based index.
+            loadCase.AddCompartmentForces(newLoadCase, c => adjustableCompartments.Contains(c.Number - 1));
+
+            return result;
+        }
+
+        public bool Rebalance(ICompartmentLoadCase loadCase, int[] adjustableCompartments)
+        {
+            this.currentAdjustableCompartments = adjustableCompartments.ToList();
+            var result = Rebalance(loadCase);
+            // The adjustable list is cleared after use, so a later call with no list makes the
+            // even distribution return false.
+            this.currentAdjustableCompartments = null;
+            return result;
+        }
+
+        public double GetFluidMass(ICompartment compartment)
+        {
+            switch (this.FluidDistributionMethod)
+            {
+                case CompartmentFluidDistributionMethod.Uniform:
+                    // A negative product, for example from a negative filling, is clamped to zero
+                    // so the capacity is never below empty.
+                    return Math.Max(0.0, compartment.Volume.InnerValue * compartment.Filling.InnerValue * compartment.FluidDensity.InnerValue);
+            }
+
+            throw new NotSupportedException();
+        }
+
+        private bool DistributeFluid(ICompartmentLoadCase loadCase, double dM)
+        {
+            // A custom method set in the field takes precedence over the FluidDistributionMethod
+            // enum. Any enum value other than Uniform throws.
+            if (this.distributionMethod != null)
+                return this.distributionMethod(loadCase, dM);
+            switch (this.FluidDistributionMethod)
+            {
+                case CompartmentFluidDistributionMethod.Uniform:
+                    return DistributeFluidEvenly(loadCase, dM);
+            }
+
+            throw new NotSupportedException();
+        }
+
+        private bool DistributeFluidEvenly(ICompartmentLoadCase loadCase, double dM)
+        {
+            var distributionCompartments = this.currentAdjustableCompartments;
+            // With no adjustable list set, nothing is distributed and false is returned; an empty
+            // list counts as success with no change.
+            if (distributionCompartments == null)
+                return false;
+
+            if (distributionCompartments.Count == 0)
+                return true;
+
+            var volUsed = 0.0;
+            foreach (var ci in distributionCompartments)
+                volUsed += loadCase.GetTotalFluidVolume(ci);
+
+            var volRemain = loadCase.FluidVolumeIn(distributionCompartments).InnerValue - volUsed;
+            // A difference within 1e-8 is treated as already balanced and the fluid volumes stay
+            // as they are.
+            if (Math.Abs(volRemain) < 1e-8)
+                return true;
+
+            // Uniformly distribute fluid
+            var newFluidVol = new double[loadCase.ModelCompartments().Count];
+            // The copy starts from the current volumes, so compartments outside the adjustable
+            // list keep their fluid unchanged.
+            Array.Copy(loadCase.FluidVolume(), newFluidVol, newFluidVol.Length);
+
+            var unfilledCompartments = distributionCompartments.ToList();
+            double? lastDM = null;
+
+            var isFilling = dM > 0.0;
+            // Each pass hands every still-open compartment its full remaining room (or, when
+            // draining, its whole content), so at most one pass per adjustable compartment is
+            // needed before all are full or empty.
+            for (var i = 0; i < distributionCompartments.Count; i++)
+            {
+                var availableRoom = 0.0;
+                foreach (var ci in unfilledCompartments)
+                {
+                    var totalFm = loadCase.GetTotalFluidMass(ci);
+                    var maxFm = this.GetFluidMass(loadCase.ModelCompartments()[ci]);
+
+                    // Filling counts free capacity as maximum mass minus current mass; draining
+                    // counts current mass, since a compartment cannot go below empty.
+                    var v = isFilling
+                        ? maxFm - totalFm
+                        : totalFm;
+                    availableRoom += v;
+                    // A compartment with no room left records its margin, zero or negative, as
+                    // lastDM, which later caps the shared amount.
+                    if (v <= 0.0)
+                        lastDM = (maxFm - totalFm);
+                }
+
+                // When no open compartment has room left, the rest of the request cannot be placed
+                // and is dropped.
+                if (Math.Abs(availableRoom) < 1e-8)
+                    break;
+
+                // asign fluid to each compartment in the 'distribution'
+                var remain = Math.Abs(volRemain) - availableRoom;
+                if (remain <= 0.0)
+                {
+                    // put all remaining fluid into the unfilled compartments
+                    lastDM = lastDM == null ? Math.Abs(volRemain) : Math.Min(lastDM.Value, Math.Abs(volRemain));
+                    foreach (var ci in unfilledCompartments)
+                        newFluidVol[ci] += availableRoom / Math.Abs(volRemain) * lastDM.Value * Math.Sign(volRemain);
+
+                    volRemain = 0.0;
+                    break;
+                }
+
+                foreach (var ci in unfilledCompartments)
+                {
+                    var totalFm = loadCase.GetTotalFluidMass(ci);
+                    var v = isFilling
+                        ? this.GetFluidMass(loadCase.ModelCompartments()[ci]) - totalFm
+                        : totalFm;
+                    if (v <= 0.0)
+                        continue;
+
+                    newFluidVol[ci] += v;
+                }
+
+                // remove compartments that have been filled above the capacity
+                for (var j = unfilledCompartments.Count - 1; j >= 0; j--)
+                {
+                    var ci = unfilledCompartments[j];
+
+                    var totalFm = loadCase.GetTotalFluidMass(ci);
+                    var maxFm = this.GetFluidMass(loadCase.ModelCompartments()[ci]);
+
+                    var v = isFilling
+                        ? maxFm - totalFm
+                        : totalFm;
+                    if (v <= 0.0)
+                        unfilledCompartments.RemoveAt(j);
+                }
+
+                // 'remain' is at least 0.0, and divides amongst the unfilled compartments left for the next iteration
+                volRemain = remain;
+            }
+
+            loadCase.FluidVolume(newFluidVol);
+
+            var p = loadCase as IPartLoadCase;
+            // The fluid-arm calculation reads this transform, so it has to be set before the
+            // metacentric radii are updated. Part load cases use their own coordinate map; other
+            // load cases move the host COG to the origin and then turn by the negative load angle.
+            this.inputToGlobalTransform = 
+                p != null
+                ? p.LoadCaseCoordinateMap
+                : Matrix3D.CreateTranslation(-loadCase.Host.COGx.InnerValue, -loadCase.Host.COGy.InnerValue, 0.0) * Matrix3D.CreateRotationZ(-loadCase.LoadAngle.InnerValue);
+
+            UpdateMetacentricRadiiComp(loadCase);
+            return true;
+        }
+
+        private Vector3D GetCompartmentFluidArmOfRotation(ICompartmentLoadCase loadCase, int compartmentNo)
+        {
+            var centerOfFluid = loadCase.CentreOfFluidGlobal(compartmentNo);
+            var loadCaseCog = this.inputToGlobalTransform.Origin;
+            var fluidArm = centerOfFluid.Ensure3DPoint() - loadCaseCog;
+            var waterlineNormal = loadCase.GetGlobalNormalForInput(new Vector3D(0, 0, 1));
+            // The cross product of the arm from the COG with the waterline normal gives the lever
+            // of that compartment's fluid weight. It is zero for fluid lying straight along the
+            // normal.
+            var srk = Vector3D.Cross(fluidArm, waterlineNormal);
+            return srk;
+        }
+
+        private Vector3D GetTotalGlobalMomentOfForce(ILoadCase loadCase)
+        {
+            return loadCase.ExternalGlobalMomentOfForce + loadCase.GlobalMomentOfBuoyancy + loadCase.GlobalMomentOfGravity;
+        }
+
+        private bool Rebalance(ICompartmentLoadCase loadCase)
+        {
+            switch (this.FluidRedistributionMethod)
+            {
+                case CompartmentFluidRedistributionMethod.TwoCompartments:
+                    RedistributeFluid(loadCase);
+                    return true;
+                case CompartmentFluidRedistributionMethod.ThreeCompartments:
+                    RedistributeThreeCompartments(loadCase);
+                    return true;
+            }
+
+            return true;
+        }
+
+        private void RedistributeThreeCompartments(ICompartmentLoadCase loadCase)
+        {
+        }
+
+        private void RedistributeFluid(ICompartmentLoadCase loadCase)
+        {
+        }
+
+        private IEnumerable<CompartmentSelection> SelectTwoCompartments
+            (bool selectFirstInReverseOrder, bool selectSecondInReverseOrder, List<int> compartments)
+        {
+            return SelectTwoCompartmentsExcluding(selectFirstInReverseOrder, selectSecondInReverseOrder, compartments, c => false);
+        }
+
+        private IEnumerable<CompartmentSelection> SelectTwoCompartmentsExcluding
+            (bool selectFirstInReverseOrder, bool selectSecondInReverseOrder, List<int> compartments, Predicate<int> excludeCompartment)
+        {
+            var nComps = compartments.Count;
+            // The first loop runs from nComps - 1 down to 0 in reverse order, or from 0 up to
+            // nComps - 1 otherwise. The step is the sign of to - from, so an empty list gives no
+            // pairs.
+            var from1 = (selectFirstInReverseOrder) ? (nComps - 1) : 0;
+            var to1 = (selectFirstInReverseOrder) ? -1 : nComps;
+
+            var from2 = (selectSecondInReverseOrder) ? (nComps - 1) : 0; 
+            var to2 = (selectSecondInReverseOrder) ? -1 : nComps;
+
+            for (var c1 = from1; c1 != to1; c1 += Math.Sign(to1 - from1))
+            {
+                for (var c2 = from2; c2 != to2; c2 += Math.Sign(to2 - from2))
+                {
+                    // A compartment is never paired with itself. Both orders of a pair are
+                    // produced, for example (0,1) and (1,0).
+                    if (c1 == c2)
+                        continue;
+                    if (c1 >= nComps || c2 >= nComps || c1 < 0 || c2 < 0)
+                        continue;
+                    // The exclusion predicate receives list positions, not compartment numbers.
+                    if (excludeCompartment(c1) || excludeCompartment(c2))
+                        continue;
+
+                    // The values are positions in the compartments list, not compartment numbers.
+                    yield return new CompartmentSelection {Compartment1 = c1, Compartment2 = c2};
+                }
+            }
+        }
+
+        /// <summary>
+        /// Pairs are taken across two lists, so the same position may show up on both sides. No
+        /// self-pair check is made.
+        /// </summary>
+        private IEnumerable<CompartmentSelection> SelectTwoCompartments
+            (bool selectFirstInReverseOrder, bool selectSecondInReverseOrder, List<int> compartments1, List<int> compartments2)
+        {
+            var nComps1 = compartments1.Count;
+            var nComps2 = compartments2.Count;
+            
+            var from1 = (selectFirstInReverseOrder) ? (nComps1 - 1) : 0;
+            var to1 = (selectFirstInReverseOrder) ? -1 : nComps1;
+
+            var from2 = (selectSecondInReverseOrder) ? (nComps2 - 1) : 0; 
+            var to2 = (selectSecondInReverseOrder) ? -1 : nComps2;
+
+            for (var c1 = from1; c1 != to1; c1 += Math.Sign(to1 - from1))
+            {
+                for (var c2 = from2; c2 != to2; c2 += Math.Sign(to2 - from2))
+                {
+                    if (c1 >= nComps1 || c2 >= nComps2 || c1 < 0 || c2 < 0)
+                        continue;
+
+                    yield return new CompartmentSelection {Compartment1 = c1, Compartment2 = c2}; 
+                }
+            }
+        }
+
+        public class CompartmentResult
+        {
+            public int Compartment { get; internal set; }
+            public double FillingFractionChange { get; internal set; }
+        }
+
+        public class Parameters
+        {
+            internal Parameters()
+            {
+            }
+
+            public double GravitationalAcceleration { get; private set; }
+        }
+
+        public class Result
+        {
+            private IEnumerable<CompartmentResult> changedCompartments;
+
+            internal Result() { }
+
+            public IEnumerable<CompartmentResult> ChangedCompartments { get { return changedCompartments; } internal set { changedCompartments = value; } }
+            /// <summary>
+            /// Distribution and redistribution methods are read from the solver each time, so they
+            /// follow any later change to its settings.
+            /// </summary>
+            public CompartmentFluidDistributionMethod DistributionMethod { get { return Solver.FluidDistributionMethod; } }
+            public bool IsInEquilibrium { get; internal set; }
+            public ICompartmentLoadCase LoadCase { get; internal set; }
+            public CompartmentFluidRedistributionMethod RedistributionMethod { get { return Solver.FluidRedistributionMethod; } }
+            public Vector3D RemainingTorque { get; internal set; }
+            internal CompartmentBalanceSolver Solver { get; set; }
+        }
+    }
+
+    public class CompartmentGroup
+    {
+        private int id;
+        private string name;
+        private List<int> compartments;
+
+        public CompartmentGroup(string name, IEnumerable<int> compartments)
+        {
+            this.Name = name;
+            // A null collection gives an empty group, and the list is copied so later changes to
+            // the source do not affect it.
+            this.Compartments = new List<int>(compartments ?? Enumerable.Empty<int>());
+        }
+
+        public int Id { get { return this.id; } set { this.id = value; } }
+        public string Name { get { return this.name; } private set { this.name = value; } }
+        public List<int> Compartments{ get { return compartments; } private set { this.compartments = value; } }
+    }
+
+    public struct CompartmentSelection
+    {
+        private int c1;
+        private int c2;
+
+        public int Compartment1 
+        {
+            get { return this.c1; }
+            set { this.c1 = value; }
+        }
+        
+        public int Compartment2 
+        {
+            get { return this.c2; }
+            set { this.c2 = value; }
+        }
+    }
+}

@@ -1,0 +1,225 @@
+using System.Linq;
+using System.Runtime.CompilerServices;
+using OBBEBEX.One.Geometry;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
+using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
+
+namespace GALDALOR.Sesam.Commons.Hydro.Analysis
+{
+    /// <summary>
+    /// Information about a compartment.
+    /// </summary>
+    public class CompartmentInfo : ICompartmentInfo
+    {
+        /// <summary>
+        /// Readonly, so the owning load case information is fixed for the lifetime of this
+        /// instance.
+        /// </summary>
+        private readonly LoadCaseInfo loadCaseInfo;
+
+        /// <summary>
+        /// Heel, trim and yaw are the orientation under which the fluid properties below were last
+        /// evaluated.
+        /// </summary>
+        private double heel;
+        private double trim;
+        private double yaw;
+        /// <summary>
+        /// Holds the free surface level from the previous update, kept separately from freeSurfaceZ
+        /// so that the two levels can be compared between updates.
+        /// </summary>
+        private double previousFreeSurfaceZ;
+        private double fillingFraction;
+        /// <summary>
+        /// Nullable, because the constructor lets the caller omit the cross section. A null value
+        /// means no cross section was supplied.
+        /// </summary>
+        private Plane? crossSection;
+        private IVolumeIntegrator compartmentPartVolumeIntegrator;
+        /// <summary>
+        /// The fixed free surface plane, used together with isCalculationDoneForFixedFreeSurface to
+        /// track whether results already exist for that surface.
+        /// </summary>
+        private OrientedPlane fixedSurface;
+        private ICompartment compartment;
+        private Point3D fluidCenterOfGravity;
+        private double fluidVolume;
+        private double freeSurfaceArea;
+        private Point3D freeSurfaceCenter;
+        /// <summary>
+        /// A two-dimensional tensor about the origin, unlike freeSurfaceMomentAboutAreaCenter,
+        /// which is a one-dimensional array about the free surface area centre.
+        /// </summary>
+        private double[,] freeSurfaceMoment;
+        private double[] freeSurfaceMomentAboutAreaCenter;
+        private double freeSurfaceZ;
+        /// <summary>
+        /// The fields from here to momentOfAreaCorrection hold the stability corrections that this
+        /// compartment contributes to the load condition.
+        /// </summary>
+        private double totalMassCorrection;
+        private double displacementVolumeCorrection;
+        private Point3D totalCogCorrection;
+        private Point3D cobCorrection;
+        /// <summary>
+        /// A two-dimensional array, matching the tensor shape of freeSurfaceMoment.
+        /// </summary>
+        private double[,] secondMomentOfAreaTensorCorrection;
+        private double waterplaneAreaCorrection;
+        private Point3D momentOfAreaCorrection;
+        /// <summary>
+        /// Backing field for IsCalculationDoneForFixedFreeSurface.
+        /// </summary>
+        private bool isCalculationDoneForFixedFreeSurface;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CompartmentInfo"/> class.
+        /// </summary>
+        /// <param name="loadCaseInfo">The load case information.</param>
+        /// <param name="c">The compartiment.</param>
+        /// <param name="crossSection">The cross section.</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public CompartmentInfo(LoadCaseInfo loadCaseInfo, ICompartment c, Plane? crossSection = null)
+        {
+        }
+
+        /// <summary>
+        /// Gets the compartment.
+        /// </summary>
+        public ICompartment Compartment { [MethodImpl(MethodImplOptions.NoInlining)] get => null; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        /// <summary>
+        /// Gets the fluid center of gravity.
+        /// </summary>
+        public Point3D FluidCenterOfGravity { [MethodImpl(MethodImplOptions.NoInlining)] get => this.fluidCenterOfGravity; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+
+        /// <summary>
+        /// The volume of fluid currently held in the compartment, computed together with
+        /// FluidCenterOfGravity.
+        /// </summary>
+        public double FluidVolume { [MethodImpl(MethodImplOptions.NoInlining)] get => 0; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+
+        /// <summary>
+        /// Gets the free surface area of the fluid.
+        /// </summary>
+        public double FreeSurfaceArea { [MethodImpl(MethodImplOptions.NoInlining)] get => 0; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        /// <summary>
+        /// Gets the free surface center of the fluid.
+        /// </summary>
+        public Point3D FreeSurfaceCenter { [MethodImpl(MethodImplOptions.NoInlining)] get => this.freeSurfaceCenter; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        /// <summary>
+        /// Gets the moment of the free surface about the origin.
+        /// </summary>
+        public double[,] FreeSurfaceMoment { [MethodImpl(MethodImplOptions.NoInlining)] get => null; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        /// <summary>
+        /// Gets the moment of the free surface about the free surface area center.
+        /// </summary>
+        public double[] FreeSurfaceMomentAboutAreaCenter { [MethodImpl(MethodImplOptions.NoInlining)] get => null; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        /// <summary>
+        /// Gets the angle compensated Z-position of the free surface.
+        /// This is the Z-position of the free surface in fixed horizontal
+        /// level.
+        /// </summary>
+        public double FreeSurfaceZ { [MethodImpl(MethodImplOptions.NoInlining)] get => 0; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        /// <summary>
+        /// Gets the total mass correction.
+        /// </summary>
+        internal double TotalMassCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => 0; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        /// <summary>
+        /// Gets the displacement volume correction.
+        /// </summary>
+        internal double DisplacementVolumeCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => 0; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        /// <summary>
+        /// Gets the total COG correction.
+        /// </summary>
+        internal Point3D TotalCogCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => this.totalCogCorrection; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        /// <summary>
+        /// Gets the COB correction.
+        /// </summary>
+        internal Point3D CobCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => this.cobCorrection; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        /// <summary>
+        /// Gets the tilt/heel correction.
+        /// </summary>
+        internal double[,] SecondMomentOfAreaTensorCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => null; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        /// <summary>
+        /// Gets the waterplane area correction.
+        /// </summary>
+        internal double WaterplaneAreaCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => 0; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        /// <summary>
+        /// Gets the moment of area correction.
+        /// </summary>
+        internal Point3D MomentOfAreaCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => this.momentOfAreaCorrection; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        /// <summary>
+        /// Gets or sets a value indicating whether this instance is calculation done for fixed free surface.
+        /// </summary>
+        private bool IsCalculationDoneForFixedFreeSurface { [MethodImpl(MethodImplOptions.NoInlining)] get => true; [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+
+        /// <summary>
+        /// Updates the compartment information.
+        /// </summary>
+        /// <param name="panelModelResult">Volume integration result from the entire model.</param>
+        /// <param name="calculateStabilityProperties">
+        /// Calculates all other properties also, including stability properties.
+        /// </param>
+        /// <param name="perpendiculars">The perpendiculars.</param>
+        /// <param name="dryCog">The dry cog.</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void UpdateCompartmentInfo(VolumeIntegrationResult panelModelResult, bool calculateStabilityProperties, Vector3D[] perpendiculars, Point3D dryCog)
+        {
+        }
+
+        /// <summary>
+        /// Completes the update.
+        /// </summary>
+        /// <param name="compartmentIsFlooded">if set to <c>true</c> [compartment is flooded].</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CompleteUpdate(bool compartmentIsFlooded)
+        {
+        }
+
+        /// <summary>
+        /// Calculates the volume.
+        /// </summary>
+        /// <param name="dryCog">The dry cog.</param>
+        /// <param name="partVolumeIntegrator">The part volume integrator.</param>
+        /// <param name="completeVolumeIntegrator">The complete volume integrator.</param>
+        /// <param name="calculateStabilityProperties">
+        /// Calculates all other properties also, including stability properties.
+        /// </param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private VolumeIntegrationResult CalculateVolume(Point3D dryCog, IVolumeIntegrator partVolumeIntegrator, IVolumeIntegrator completeVolumeIntegrator,
+            bool calculateStabilityProperties)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Gets the part volume integrator.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private IVolumeIntegrator GetPartVolumeIntegrator()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Resets the computed properties.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ResetComputedProperties()
+        {
+        }
+
+        /// <summary>
+        /// Determines whether compartment is flooded or not.
+        /// </summary>
+        /// <returns>
+        /// <c>true</c> indicating that compartment is flooded, <c>false</c> otherwise.
+        /// </returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal bool IsCompartmentFlooded()
+        {
+            // This returns the flooded state that CompleteUpdate is driven by.
+            return true;
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using OBBEBEX.One.Geometry;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
+
+namespace GALDALOR.Sesam.Commons.Hydro.Analysis
+{
+    /// <summary>
+    /// Contains floating position of the body in the intact condition.
+    /// </summary>
+    public class FloatingPosition
+    {
+        private double heel;
+        private double trim;
+        private double yaw;
+        private double waterlineZ;
+
+        public FloatingPosition(double heel, double trim, double yaw, double waterlineZ)
+        {
+            this.heel = heel;
+            this.trim = trim;
+            this.yaw = yaw;
+            this.waterlineZ = waterlineZ;
+        }
+
+        public double Heel
+        {
+            get { return heel; }
+            set { heel = value; }
+        }
+
+        public double Trim
+        {
+            get { return trim; }
+            set { trim = value; }
+        }
+
+        public double Yaw
+        {
+            get { return yaw; }
+            set { yaw = value; }
+        }
+
+        public double WaterlineZ
+        {
+            get { return waterlineZ; }
+            set { waterlineZ = value; }
+        }
+
+        public Matrix3D GetInputToGlobalTransform()
+        {
+            // Whole turns of 0, 360, 720 and so on, together with a zero waterline, short-circuit
+            // to Identity. This lets callers treat the unrotated case like a missing transform. A
+            // value like -360 also yields 0 under %. Any other combination builds a
+            // rotation-plus-offset matrix.
+            return Heel % 360 == 0 && Trim % 360 == 0 && Yaw % 360 == 0 && WaterlineZ == 0 ? Matrix3D.Identity : new Matrix3D(Heel, Trim, Yaw, WaterlineZ);
+        }
+    }
+}

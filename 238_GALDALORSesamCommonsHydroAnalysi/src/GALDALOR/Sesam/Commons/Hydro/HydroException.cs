@@ -1,0 +1,11 @@
+using System;
+
+namespace GALDALOR.Sesam.Commons.Hydro
+{
+    /// <summary>
+    /// Root type for the hydro exceptions, adding nothing to Exception.
+    /// </summary>
+    public class HydroException : Exception
+    {
+    }
+}

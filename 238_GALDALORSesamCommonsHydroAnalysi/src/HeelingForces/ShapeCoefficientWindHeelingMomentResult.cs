@@ -1,0 +1,6 @@
+namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
+{
+  public class ShapeCoefficientWindHeelingMomentResult : HeelingForceResult
+  {
+  }
+}

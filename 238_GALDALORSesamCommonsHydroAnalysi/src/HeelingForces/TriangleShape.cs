@@ -1,0 +1,31 @@
+using OBBEBEX.One.Geometry;
+
+namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
+{
+  public class TriangleShape
+  {
+    public TriangleShape(Point3D p1, Point3D p2, Point3D p3, double shapeCoefficient)
+    {
+      this.P1 = p1;
+      this.P2 = p2;
+      this.P3 = p3;
+      this.ShapeCoefficient = shapeCoefficient;
+    }
+
+    /// <summary>
+    /// The centroid is recomputed from the vertices on each access.
+    /// </summary>
+    public Point3D Centroid => P1.Plus(P2).Plus(P3).Divide(3d);
+
+    public Point3D P1 { get; set; }
+
+    public Point3D P2 { get; set; }
+
+    public Point3D P3 { get; set; }
+
+    /// <summary>
+    /// Fixed at construction, while the vertex points stay settable.
+    /// </summary>
+    public readonly double ShapeCoefficient;
+  }
+}

@@ -1,0 +1,1070 @@
+using System;
+using System.ComponentModel;
+
+namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
+{
+    /// <summary>
+    /// Type of additional design load.
+    /// </summary>
+    public enum AdditionalDesignLoadTypeEnum
+    {
+        /// <summary>
+        /// Zero is the default value of any field of this type, so an unset field reads as
+        /// Undefined rather than as a real load type.
+        /// </summary>
+        Undefined = 0,
+        Collision = 1,
+        HeeledDamage = 2
+    }
+
+    /// <summary>
+    /// Aft bulkhead for adjustment of the still water bending moment due to sea operation loading conditions relevant  for transversely framed tankers.
+    /// </summary>
+    public enum AftBulkheadForAdjustmentOfSFEnum
+    {
+        /// <summary>
+        /// N/A.
+        /// </summary>
+        NA = 0,
+        /// <summary>
+        /// Aft bulkhave of the forward-most pair of slop tanks 
+        /// if the vessel has more than one row of slop tanks 
+        /// or if the vessel has a single row of slop tanks above the machinery space, 
+        /// adjust wrt 0 cargo tank filling level at aft bulkhead of the machinery space.
+        /// </summary>
+        FwdBhdOfSlopTanks = 1,
+
+        /// <summary>
+        /// Forward bulkhead of the machinery space.
+        /// </summary>
+        FwdBhdOfMachinerySpace = 2,
+    }
+
+    /// <summary>
+    /// Boundary Condition.
+    /// </summary>
+    public enum BoundaryConditionEnum
+    {
+        /// <summary>
+        /// Zero makes Free the default for a field that has not been assigned.
+        /// </summary>
+        Free = 0,
+        Fix = 1,
+        RL = 2,
+        Spring = 3
+    }
+
+    /// <summary>
+    /// BC transverse constraints.
+    /// </summary>
+    public enum BCTransverseConstraintsEnum
+    {
+        /// <summary>
+        /// Zero is the default, so an unassigned constraint field means no transverse constraint.
+        /// </summary>
+        None = 0,
+        CentreLinePlane = 1,
+        BottomLines = 2,
+        BottomAndDeckPoints = 3
+    }
+
+    /// <summary>
+    /// CSR Tank: Dynamic load case enum.
+    /// </summary>
+    public enum CSRTankDynamicLoadCaseEnum {
+        /// <summary>
+        /// There is no member for zero, so a default-initialised field of this type holds a value
+        /// that matches no named load case.
+        /// </summary>
+        LC1 = 1,
+        LC2 = 2,
+        LC3 = 3,
+        LC4 = 4,
+        /// <summary>
+        /// The a and b variants take consecutive numbers, so from LC5a on a member's value no
+        /// longer equals the number in its name (LC6b is 8).
+        /// </summary>
+        LC5a = 5,
+        LC5b = 6,
+        LC6a = 7,
+        LC6b = 8,
+        /// <summary>
+        /// Harbour takes 9, straight after the last seagoing case, so the seagoing cases occupy the
+        /// unbroken range 1 to 8.
+        /// </summary>
+        Harbour = 9
+    }
+
+    /// <summary>
+    /// CSR Tank: Fatigue internal pressure enum.
+    /// </summary>
+    public enum CSRTankFatigueInternalPressureEnum {
+        NoPressure = 0,
+        DueToLongitudinalAcc = 1,
+        DueToPosTransverseAcc = 2,
+        DueToNegTransverseAcc = 3,
+        DueToVerticalAcc = 4
+    }
+
+    /// <summary>
+    /// CSRBulkLoadCaseEnum
+    /// </summary>
+    public enum CSRBulkLoadCaseEnum
+    {
+        /// <summary>
+        /// Zero is the default value, so a case that has not been set reads as Undefined.
+        /// </summary>
+        Undefined = 0,
+        H1 = 1,
+        H2 = 2,
+        F1 = 3,
+        F2 = 4,
+        R1 = 5,
+        R2 = 6,
+        P1 = 7,
+        P2 = 8,
+        /// <summary>
+        /// Harbour and Static follow the eight seagoing cases, so the values 1 to 8 cover only H1
+        /// through P2.
+        /// </summary>
+        Harbour = 9,
+        Static = 10
+    };
+
+    /// <summary>
+    /// CSR Tank: Fatigue sea pressure enum.
+    /// </summary>
+    public enum CSRTankFatigueSeaPressureEnum {
+        NoPressure = 0,
+        DynamicStarboard = 1,
+        DynamicPort = 2        
+    }
+
+    /// <summary>
+    /// VesselArea
+    /// </summary>
+    public enum VesselAreaEnum
+    {
+        Undefined = 0,
+        CargoArea = 1,
+        MachinerySpace = 2,
+        ForePart = 3,
+        AftPart = 4
+    }
+    /// <summary>
+    /// Target.TM.Position
+    /// </summary>
+    public enum TargetTMPositionEnum
+    {
+        /// <summary>
+        /// NA is 4, not 0, so a default-initialised field reads as Undefined rather than NA.
+        /// </summary>
+        Undefined = 0,
+        AftBhd = 1,
+        FwdBhd = 2,
+        Calculate = 3,
+        NA = 4,
+        MiddleOfHold = 5
+};
+
+/// <summary>
+/// Setup.Additional.TargetValues.SeaPerssure.BendingMoment.Position
+/// </summary>
+public enum TargetCalculationPositionEnum
+{
+      /// <summary>
+      /// The member names are kept apart from their numbers, and the VBM and HBM enums below reuse
+      /// some of these numbers.
+      /// </summary>
+      Undefined=0,
+      MaxWithinMidHold=1,
+      MaxWithin04LAmidships=2,
+      AtAllWFandBHDPositions=3,
+      At05LFromAE=4,
+      AtBothTransverseBHDs=5,
+      MaxBetween03Land065L=6,
+      AtMiddleOfHold=7
+}
+
+/// <summary>
+/// Setup.Additional.TargetValues.VBM.Position
+/// </summary>
+public enum TargetCalculationPositionEnumVBM
+{
+    /// <summary>
+    /// The numbers match the members of the same name in TargetCalculationPositionEnum, so casting
+    /// between the two keeps the meaning; there is no member for zero.
+    /// </summary>
+    MaxWithinMidHold=1,
+    AtAllWFandBHDPositions=3
+}
+
+/// <summary>
+/// Setup.Additional.TargetValues.HBM.Position
+/// </summary>
+public enum TargetCalculationPositionEnumHBM
+{
+    /// <summary>
+    /// Casting 7 to TargetCalculationPositionEnum gives AtMiddleOfHold, not a member with this
+    /// name, and 3 maps to AtAllWFandBHDPositions; there is no member for zero.
+    /// </summary>
+    AtMiddleOfMidHold=7,
+    AtAllWFandBHDPositions=3
+}
+
+
+    /// <summary>
+    /// Target.SF.Bulkhead
+    /// </summary>
+    public enum TargetSFBulkheadEnum
+    {
+    /// <summary>
+    /// Zero is the default, so an unset bulkhead reads as Undefined.
+    /// </summary>
+    Undefined = 0,
+    Aft = 1,
+    Forward = 2,
+    Calculate = 3,
+};
+
+    /// <summary>
+    /// CSR Tank: Correction of slope tank for calculation of weighted average of target shear forces due to sea pressure.
+    /// </summary>
+    public enum CSRTankShearForceCorrectionEnum {
+        /// <summary>
+        /// Yes and No sit at 1 and 0, but a third value, OnlyIfTargetExceeded, means this cannot be
+        /// treated as a bool.
+        /// </summary>
+        No = 0,
+        Yes = 1,
+        OnlyIfTargetExceeded = 2
+    }
+
+    /// <summary>
+    /// CSR Tank: Assessment procedure enum.
+    /// </summary>
+    public enum CSRTankAssessmentProcedureEnum {
+        Undefined = 0,
+        StrengthAssessmentMid = 1,
+        StrengthAssessmentHGSLAft = 2,
+        StrengthAssessmentHGSLMid = 3,
+        StrengthAssessmentHGSLFwd = 4,
+        HopperFatigue = 5,
+    }
+
+    /// <summary>
+    /// CSRBulkAnalysisTypeEnum
+    /// </summary>
+    public enum CSRBulkAnalysisTypeEnum
+    {
+        Undefined = 0,
+        BendingMomentAnalysis = 1,
+        ShearForceAnalysis = 2,
+        FatigueAnalysis = 3
+    };
+
+    /// <summary>
+    /// Correction of slope tank for calculation of weighted average of target bending moment due to sea pressure.
+    /// </summary>
+    public enum CSRTankBendingMomentCorrectionEnum {
+        /// <summary>
+        /// Only 0 and 1 are defined, in line with false and true.
+        /// </summary>
+        No = 0,
+        Yes = 1,
+    }
+
+
+    /// <summary>
+    /// CSR Tank: Correction of floodwlater pressure for calculation of weighted average of target shear forces with filling height equal to top of corrected filling height.
+    /// </summary>
+    public enum HSRShearForceCorrectionEnum {
+        /// <summary>
+        /// The values repeat those of CSRTankShearForceCorrectionEnum, but the two are separate
+        /// types and need an explicit cast between them.
+        /// </summary>
+        No = 0,
+        Yes = 1,
+        OnlyIfTargetExceeded = 2
+    }
+
+    /// <summary>
+    /// HSR: Sea pressure condition enum.
+    /// </summary>
+    public enum HSRHogSagEnum {
+        /// <summary>
+        /// Hog is 0, so an unset field reads as Hog; there is no neutral value.
+        /// </summary>
+        Hog = 0,
+        Sag = 1,
+    }
+
+    /// <summary>
+    /// HSR: Overfilling: Density type enum.
+    /// </summary>
+    public enum HSRDensityTypeEnum {
+        /// <summary>
+        /// Zero is the default, so an unset density type reads as Undefined.
+        /// </summary>
+        Undefined = 0,
+        Lowest = 1,
+        Highest = 2,
+        Density1p78 = 3,
+        Liquified = 4
+    }
+
+    /// <summary>
+    /// HSR: Applied load enum.
+    /// </summary>
+    public enum HSRLoadApplicationEnum {
+        General = 0,
+        TrvBhd = 1,
+    }
+
+    /// <summary>
+    /// Height condition for the force resultant (CSR Tankers: Overfillling) enum.
+    /// </summary>
+    public enum HsrFillingHeightCalcEnum {
+        /// <summary>
+        /// NotSelect is -1, so it lies outside the zero default; a default-initialised field reads
+        /// as GenieCalc, not as unselected.
+        /// </summary>
+        NotSelect = -1,
+        GenieCalc = 0,
+        NhDefault = 1,
+        Specified = 2,
+    }
+
+    /// <summary>
+    /// HSR: Reference point enum.
+    /// </summary>
+    public enum HsrReferencePointCalcEnum {
+        /// <summary>
+        /// The values repeat those of HsrFillingHeightCalcEnum, and a default-initialised field
+        /// reads as GenieCalc rather than NotSelect.
+        /// </summary>
+        NotSelect = -1,
+        GenieCalc = 0,
+        NhDefault = 1,
+        Specified = 2,
+    }
+
+    /// <summary>
+    /// HSR: Correction of slope tank for calculation of weighted average of target bending moment due to sea pressure.
+    /// </summary>
+    public enum HSRMomentCorrectionEnum {
+        No = 0,
+        Yes = 1,
+    }
+
+    /// <summary>
+    /// Direction of application extra wheel loads or for containers.
+    /// </summary>
+    public enum WheelLoadMovingDirectionEnum {
+        /// <summary>
+        /// Numbering starts at 1, so a zero default matches no named direction.
+        /// </summary>
+        Free = 1,
+        AlongShip = 2,
+        AcrossShip = 3 
+    }
+
+    /// <summary>
+    /// Number of wheels in a group.
+    /// </summary>
+    public enum WheelsInGroupEnum
+    {
+        /// <summary>
+        /// Each value equals the wheel count it names, so casting to int gives the number of wheels
+        /// directly.
+        /// </summary>
+        One = 1,
+        Two = 2,
+        Three = 3
+    }
+
+    /// <summary>
+    /// How the torsional moment is obtained.
+    /// </summary>
+    public enum TorsionalMomentCalcEnum
+    {
+        /// <summary>
+        /// There is no member for zero, so a default-initialised field holds a value that matches
+        /// no named method.
+        /// </summary>
+        GiveValue = 1,
+        GiveConatinerData = 2
+    }
+
+    /// <summary>
+    /// MELVENIX Rule sea pressure case enum.
+    /// </summary>
+    public enum MELVENIXSeaPressureEnum {
+        /// <summary>
+        /// The trailing notes give field names; the numbers are not in order of kind, and
+        /// NoPressure sits at 3 between the heeled and dynamic cases.
+        /// </summary>
+        Static = 0,             //_dSeaPressureStatic
+        StaticDynamic = 1,      //_dSeaPressureSD
+        Heeled = 2,
+        NoPressure = 3,
+        DynamicRoll = 4,        //_dSeaPressureDynamicRoll
+        DynamicPitch = 5,       //_dSeaPressureDynamicPitch
+        DynamicMaxPitchRoll = 6,//_dSeaPressureDynamicMaxPitchRoll       
+        StaticHeeled = 7,       //_dSeaPressureStaticHeeled 
+        HeeledContainer = 8,    //_dSeaPressureHeeledContainer     
+        DynamicHeeledContainer = 9, //_dSeaPressureDynamicHeeledContainer        
+    }
+
+    /// <summary>
+    /// MELVENIX Rule dynamic acceleration enum.
+    /// </summary>
+    public enum MELVENIXDynamicAccelerationEnum {
+        /// <summary>
+        /// Zero is the default, so an unset field means no acceleration.
+        /// </summary>
+        None = 0,           // _iAccelNone
+        Longitudinal = 1,   // _iAccelLon
+        Transverse = 2,     // _iAccelTran
+        Vertical = 3        // _iAccelVert
+    }
+
+    /// <summary>
+    /// Load Type enum for block loading.
+    /// </summary>
+    public enum LoadTypeForDeckLoadsEnum {
+        UdlLoad = 0,    // BlockLoadUdl
+        BlockLoading = 1// BlockLoadingUdl
+    }
+
+    /// <summary>
+    /// Load Type enum for Udl load on on Deck areas and internal deck.
+    /// </summary>
+    public enum LoadTypeForLoadAreaEnum {
+        WeatherDeckLoad = 0,
+        InternalDeckLoad = 1
+    }
+
+    /// <summary>
+    /// Load Type enum for Container or block loading on Hatch Cover.
+    /// </summary>
+    public enum LoadTypeOnHatchCoversEnum {
+        /// <summary>
+        /// Deck-area load is -1, below the zero default, so a default-initialised field reads as
+        /// ContainerLoad.
+        /// </summary>
+        LoadOnDeckArea = -1,    // BlockLoadUdl
+        ContainerLoad = 0,      // ContainerLoadUdl
+        BlockLoading = 1,       // BlockLoadingUdl
+    }
+
+    /// <summary>
+    /// Trading area of vessel
+    /// </summary>
+    public enum TradingEnum
+    {
+        /// <summary>
+        /// Zero is the default, so an unset field reads as WorldWide.
+        /// </summary>
+        WorldWide = 0,
+        NorthAtlatic = 1
+    }
+    /// <summary>
+    /// Cargo Area 
+    /// </summary>
+    public enum CargoRegionEnum
+    {
+        /// <summary>
+        /// Zero is the default, so an unset region reads as Undefined.
+        /// </summary>
+        Undefined = 0,
+        MidshipCargoArea = 1,
+        AftRegion = 2,
+        ForwardRegion = 3,
+        AftmostCargoHold = 4,
+        ForemostCargoHold = 5
+    }
+
+    /// <summary>
+    /// Load cases for the HSR rules; 0 is Undefined and Static is the last, at 23.
+    /// </summary>
+    public enum HSRLoadCaseEnum
+    {
+    Undefined = 0,
+        /// <summary>
+        /// Numbering is dense from 1 to 22, so a member's value does not follow from its name; for
+        /// example, BSR_1P is 7.
+        /// </summary>
+        HSM_1 = 1,
+        HSM_2 = 2,
+        HSA_1 = 3,
+        HSA_2 = 4,
+        FSM_1 = 5,
+        FSM_2 = 6,
+        BSR_1P = 7,
+        BSR_2P = 8,
+        BSR_1S = 9,
+        BSR_2S = 10,
+        BSP_1P = 11,
+        BSP_2P = 12,
+        BSP_1S = 13,
+        BSP_2S = 14,
+        OST_1P = 15,
+        OST_2P = 16,
+        OST_1S = 17,
+        OST_2S = 18,
+        OSA_1P = 19,
+        OSA_2P = 20,
+        OSA_1S = 21,
+        OSA_2S = 22,
+        Static = 23
+    }
+    
+    /// <summary>
+    /// Load scenarios for the HSR rules; the values skip from 7 to 12, so the range 8 to 11 is
+    /// unused.
+    /// </summary>
+    public enum HSRLoadScenarioEnum
+    {
+      Undefined = 0,
+      Harbour_S = 1,
+        Seagoing_Ex = 2,
+        Seagoing_Wb = 3,
+        Flooding_S = 4,
+        Harbour_SD = 5,
+        Testing = 6,
+        Fatigue = 7,
+        /// <summary>
+        /// The values jump from 7 to 12 here; code that loops over the range or indexes an array by
+        /// value must allow for the gap.
+        /// </summary>
+        Operating_SD = 12,
+        Survival_SD = 13,
+        SpecialOperation_S = 14,
+        SpecialOperation_SD = 15,
+        Overfilling = 16,
+    }
+    
+    /// <summary>
+    /// There is no zero member, so a default-initialised field holds a value that matches no named
+    /// condition.
+    /// </summary>
+    public enum ConditionTypeEnum
+    {
+      Intact = 1,
+      Fatigue = 2,
+      Flooding = 3,
+      Operating = 4,
+      Survival = 5,
+      SpecialOperation = 6
+    }
+
+    /// <summary>
+    /// Display texts for dry cargo notations, read through the Description attribute; none, at 0,
+    /// is the default.
+    /// </summary>
+    public enum DryCargoNotationsEnum
+    {
+        [Description("No additional notation")]
+        none = 0,
+        [Description("General cargo ship/MPV")]
+        DC_GeneralCargoShip_MPV = 1,
+        [Description("Bulk carrier (without CSR)")]
+        DC_BulkCarrier_noCSR = 2,
+        [Description("Ore carrier")]
+        DC_OreCarrier = 3,
+        [Description("X-carrier")]
+        DC_XCarrier = 4,
+        [Description("Great lakes bulk carrier")]
+        DC_GreatLakesBulkCarrier = 5
+    }
+
+    /// <summary>
+    /// Numbered from 0, so the default is X; XY sits at 2, between Y and Z, so the values are not
+    /// bit flags.
+    /// </summary>
+    public enum MELVENIXPinSupportEnum
+    {
+        X = 0,
+        Y = 1,
+        XY = 2,
+        Z = 3
+    }
+
+    /// <summary>
+    /// Display texts for craft notations, given by Description; PassengerCraft, at 0, is also the
+    /// default.
+    /// </summary>
+    public enum NotationsHSLC
+    {
+        [Description("Passenger craft")]
+        PassengerCraft = 0,
+
+        [Description("Ferry")]
+        FerryCraft = 1,
+
+        [Description("Cargo craft")]
+        CargoCraft = 2,
+
+        [Description("Patrol (S)")]
+        PatrolS = 3,
+
+        [Description("Patrol (M)")]
+        PatrolM = 4,
+
+        [Description("Crew")]
+        Crew = 5,
+
+        [Description("Service")]
+        Service = 6
+    }
+
+    /// <summary>
+    /// These members, values and texts are the same as HSLCHullTypeEnums, but the two are separate
+    /// types and need a cast between them.
+    /// </summary>
+    public enum RUNAVHullTypeEnums
+    {
+        [Description("Mono-hull")]
+        Mono = 0,
+
+        [Description("Catamaran")]
+        Catamaran = 1,
+
+        [Description("Wave piercer")]
+        WavePiercer = 2,
+
+        [Description("SES")]
+        SES = 3,
+
+        [Description("ACV")]
+        ACV = 4,
+
+        [Description("Foil assisted hull")]
+        FoilAssistedHull = 5,
+
+        [Description("SWATH")]
+        SWATH = 6
+    }
+
+    /// <summary>
+    /// Keep these members and texts in step with RUNAVHullTypeEnums, which has the same values.
+    /// </summary>
+    public enum HSLCHullTypeEnums
+    {
+        [Description("Mono-hull")]
+        Mono = 0,
+
+        [Description("Catamaran")]
+        Catamaran = 1,
+
+        [Description("Wave piercer")]
+        WavePiercer = 2,
+
+        [Description("SES")]
+        SES = 3,
+
+        [Description("ACV")]
+        ACV = 4,
+
+        [Description("Foil assisted hull")]
+        FoilAssistedHull = 5,
+
+        [Description("SWATH")]
+        SWATH = 6
+    }
+
+    /// <summary>
+    /// None is -1, so a default-initialised field reads as OffshoreShipShapedUnit, not None.
+    /// </summary>
+    public enum ShipTypeObbeBexOffshoreEnum 
+    {
+        /// <summary>
+        /// None.
+        /// </summary>
+        [Description("None")]
+        None = -1,
+
+        /// <summary>
+        /// Offshore ship-shaped unit.
+        /// </summary>
+        [Description("Offshore ship-shaped unit")]
+        OffshoreShipShapedUnit = 0,
+    }
+
+    /// <summary>
+    /// Offshore Unit Type.
+    /// </summary>
+    public enum ObbeBexOffshoreUnitTypeEnum
+    {
+        /// <summary>
+        /// None.
+        /// </summary>
+        [Description("None")]
+        None = -1,
+
+        /// <summary>
+        /// Drilling unit.
+        /// </summary>
+        [Description("Drilling unit")]
+        DrillingUnit = 0,
+
+        /// <summary>
+        /// Well intervention unit.
+        /// </summary>
+        [Description("Well intervention unit")]
+        WellInterventionUnit = 1,
+
+        /// <summary>
+        /// Production and storage unit.
+        /// </summary>
+        [Description("Production and storage unit")]
+        ProductionAndStorageUnit = 2,
+    }
+
+    /// <summary>
+    /// Area of operation.
+    /// </summary>
+    public enum ObbeBexOffshoreAreaOfOperationEnum
+    {
+        /// <summary>
+        /// Worldwide operation.
+        /// </summary>
+        [Description("Worldwide operation")]
+        [Category("DrillingUnit")]
+        WorldwideOperation = 0,
+
+        /// <summary>
+        /// MELVENIX-RU-SHIP and MODU.
+        /// </summary>
+        [Description("MELVENIX-RU-SHIP and MODU")]
+        [Category("WellInterventionUnit")]
+        OBBEBEX_RU_SHIPandMODU = 1,
+
+        /// <summary>
+        /// MELVENIX-RU-SHIP.
+        /// </summary>
+        [Description("MELVENIX-RU-SHIP")]
+        [Category("WellInterventionUnit")]
+        OBBEBEX_RU_SHIP = 2,
+
+        /// <summary>
+        /// Harsh environment.
+        /// </summary>
+        [Description("Harsh environment")]
+        [Category("ProductionAndStorageUnit")]
+        HarshEnvironment = 3,
+
+        /// <summary>
+        /// Benign w/ unrestricted transit.
+        /// </summary>
+        [Description("Benign w/ unrestricted transit")]
+        [Category("ProductionAndStorageUnit")]
+        BenignUnrestrictedTransit = 4,
+
+        /// <summary>
+        /// Benign w/ restricted transit.
+        /// </summary>
+        [Description("Benign w/ restricted transit")]
+        [Category("ProductionAndStorageUnit")]
+        BenignRestrictedTransit = 5
+    }
+
+    /// <summary>
+    /// Zero is the default, so an unset field reads as DeckPanel; the numbered covers match their
+    /// values.
+    /// </summary>
+    public enum MELVENIXHatchCoverNoEnum
+    {
+    DeckPanel = 0,
+    No1 = 1,
+    No2 = 2,
+    No3 = 3,
+    No4 = 4
+    }
+
+    /// <summary>
+    /// Type of load condition.
+    /// </summary>
+    public enum LoadConditionTypeEnum
+    {
+        /// <summary>
+        /// The values are not contiguous: 3 and 7 to 9 are unused, so code must not assume every
+        /// number up to 36 is a member.
+        /// </summary>
+        Undefined = 0,
+        General = 1,
+        FPSO = 2,
+        CSRTank = 4,
+        CSRTankFatigueFEA = 5,
+        MELVENIX1A1FatigueFEA = 6,
+        /// <summary>
+        /// The CSR Bulk kinds start at 10, leaving a gap after MELVENIX1A1FatigueFEA at 6.
+        /// </summary>
+        CSRBulkFEA = 10,
+        CSRBulkFEAUser = 11,
+        CSRBulkPrescriptive = 12,
+        CSRBulkFatigue = 13,
+        CSRTankFEA = 14,
+        CSRTankPrescriptive = 15,
+        CSRTankFatigue = 16,
+        MELVENIX1A1FEA = 17,
+        MELVENIX1A1Prescriptive = 18,
+        MELVENIX1A1Fatigue = 19,
+        HSRFEA = 20,
+        HSRFEAFatigue = 21,
+        HSRPrescriptive = 22,
+        HSRFatigue = 23,
+        HSRFlooding = 24,
+        DNVRV5FEA = 25,
+        DNVRV5FEAFatigue = 26,
+        DNVRV5Prescriptive = 27,
+        DNVRV5Fatigue = 28,
+        DNVRV5Flooding = 29,
+        DNVRV5Operating = 30,
+        DNVRV5Survival = 31,
+        DNVRV5SpecialOperations = 32,
+        HSLCPrescriptive = 33,
+        HSLCFlooding = 34,
+        RUNAVPrescriptive = 35,
+        RUNAVFlooding = 36
+    }
+
+    /// <summary>
+    /// Loading types shared by several rule sets; the comments on members name the rule set where
+    /// one applies.
+    /// </summary>
+    public enum LoadingTypeEnum
+    {
+        /// <summary>
+        /// a Loadtype is not specified
+        /// OR 
+        /// Loadtype of rule CSR Bulk
+        /// <c_code>GALDALOR.Nauticus.Hull.CsisModel.Enums.LoadingTypeEnum.Undefined</c_code>
+        /// </summary>
+        Undefined = 0,
+
+        /// <summary>
+        /// a full loading on cargo hold bottom in sea and harbour cond
+        /// <c_code>GALDALOR.Nauticus.Hull.CsisModel.Enums.LoadingTypeEnum.Full</c_code>
+        /// </summary>
+        Full = 1,
+
+
+        /// <summary>
+        /// a empty compartment, loading of hull structure in ballast cond
+        /// <c_code>GALDALOR.Nauticus.Hull.CsisModel.Enums.LoadingTypeEnum.Ballast</c_code>
+        /// </summary>
+        Ballast = 2,
+
+
+        /// <summary>
+        /// a medium load on the cargo hold bottom,   intermediate condition
+        /// <c_code>GALDALOR.Nauticus.Hull.CsisModel.Enums.LoadingTypeEnum.Inter</c_code>
+        /// </summary>
+        Inter = 3,
+
+        /// <summary>
+        /// Numbered without a gap after Inter; new members must take fresh values, since the
+        /// numbers are used as identities.
+        /// </summary>
+        Homogenous = 4,
+
+        Alternate = 5,
+
+        HeavyBallast = 6,
+
+        BallastHarbour = 7,
+
+        /// <summary>
+        /// m_load. modified full loading on cargo hold bottom in sea and harbour cond.
+        /// <c_code>GALDALOR.Nauticus.Hull.CsisModel.Enums.LoadingTypeEnum.MFull</c_code>
+        /// </summary> 
+        MFull = 8,
+
+        UserDefined = 9,
+
+        Partial = 10,
+
+        /// <summary>
+        /// used, when a steel coil is loaded in a tween
+        /// deck in either sea or harbour conditions
+        /// <c_code>GALDALOR.Nauticus.Hull.CsisModel.Enums.LoadingTypeEnum.SteelCoil</c_code>
+        /// </summary>
+        SteelCoil = 11,
+
+        /// <summary>
+        /// CSR Tank: 
+        /// Maximum filled.
+        /// </summary>
+        MaximumFilled = 12,
+
+        /// <summary>
+        /// CSR Tank: 
+        /// Maximum empty.
+        /// </summary>
+        MaximumEmpty = 13,
+
+        /// <summary>
+        /// CSR Tank: 
+        /// Minimum filled
+        /// </summary>
+        MinimumFilled = 14,
+
+        /// <summary>
+        /// CSR Tank: 
+        /// Minimum empty.
+        /// </summary>
+        MinimumEmpty = 15,
+
+        /// <summary>
+        /// The members that follow are marked for the RV5-H rules and continue the sequence from
+        /// 17.
+        /// </summary>
+        IGC = 16,
+
+        /// <summary>
+        /// MELVENIX-RV5-H
+        /// </summary>
+        Transit = 17,
+
+        /// <summary>
+        /// MELVENIX-RV5-H
+        /// </summary>
+        Operating = 18,
+
+        /// <summary>
+        /// MELVENIX-RV5-H
+        /// </summary>
+        SpecialOperationSandSD = 19,
+        
+        /// <summary>
+        /// MELVENIX-RV5-H
+        /// </summary>
+        SpecialOperationS = 20
+
+    };
+
+    /// <summary>
+    /// The values are indices from 0, not lengths; ft40 is 1, not 40.
+    /// </summary>
+    public enum MELVENIXContainerLengthEnum {
+        ft20 = 0,
+        ft40 = 1
+    }
+
+    /// <summary>
+    /// The values are indices from 0, not heights; for example, ft9 is 2.
+    /// </summary>
+    public enum MELVENIXContainerHeightEnum {
+        ft8 = 0,
+        ft8inc6 = 1,
+        ft9 = 2,
+        ft9inc6 = 3
+    }
+
+    public enum StanchionsPosEnum
+    {
+      /// <summary>
+      /// There is no member for zero, so a default-initialised field matches no named position.
+      /// </summary>
+      DeckCorner    = 1,
+      UserSpecified = 2
+    }
+
+    public enum HullGeometryCurveTypeEnum
+    {
+      /// <summary>
+      /// Zero is the default, so an unset curve type reads as Undefined.
+      /// </summary>
+      Undefined   = 0,
+      DeckCorner  = 1,
+      Waterline   = 2
+    };
+
+    public enum EndConTypes
+    {
+    /// <summary>
+    /// to be determined later
+    /// </summary>
+    Unknown = 0,
+    /// <summary>
+    /// full fixed flanged connection
+    /// </summary>
+    ID1 = 1,
+    /// <summary>
+    /// part fixed, part pinned flanged connection
+    /// </summary>
+    ID2 = 2,
+    /// <summary>
+    /// ID1 to ID32 take values 1 to 32; from ID1F on, each F member is its plain member plus 32
+    /// (ID1F is 33, ID32F is 64).
+    /// </summary>
+    ID3 = 3,
+    ID4 = 4,
+    ID5 = 5,
+    ID6 = 6,
+    ID7 =7,
+    ID8 =8,
+    ID9 =9,
+    ID10 =10,
+    ID11 =11,
+    ID12 =12,
+    ID13 =13,
+    ID14 =14,
+    ID15 =15,
+    ID16 =16,
+    ID17 =17,
+    ID18 =18,
+    ID19 =19,
+    ID20 =20,
+    ID21 =21,
+    ID22=22,
+    ID23 =23,
+    ID24 =24,
+    ID25 =25,
+    ID26 =26,
+    ID27 =27,
+    ID28 =28,
+    ID29 =29,
+    ID30 =30,
+    ID31 =31,
+    ID32 =32,
+    /// <summary>
+    /// Every F variant is offset by 32 from the plain member, so an F variant can be turned into
+    /// its plain form by subtracting 32.
+    /// </summary>
+    ID1F = 33,
+    ID2F =34,
+    ID3F =35,
+    ID4F =36,
+    ID5F =37,
+    ID6F =38,
+    ID7F =39,
+    ID8F =40,
+    ID9F =41,
+    ID10F =42,
+    ID11F =43,
+    ID12F =44,
+    ID13F =45,
+    ID14F =46,
+    ID15F =47,
+    ID16F =48,
+    ID17F =49,
+    ID18F =50,
+    ID19F =51,
+    ID20F =52,
+    ID21F =53,
+    ID22F =54,
+    ID23F =55,
+    ID24F =56,
+    ID25F =57,
+    ID26F =58,
+    ID27F =59,
+    ID28F =60,
+    ID29F =61,
+    ID30F =62,
+    ID31F =63,
+    ID32F=64
+    };
+}

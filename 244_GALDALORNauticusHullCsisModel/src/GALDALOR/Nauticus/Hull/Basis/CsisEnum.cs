@@ -1,0 +1,94 @@
+using GALDALOR.Nauticus.Hull.Basis.Core;
+
+namespace GALDALOR.Nauticus.Hull.Basis
+{
+    public enum CompartmentEnvironmentTypeEnum
+    {
+        /// <summary>
+        /// The shortText attribute gives the text shown for each member.
+        /// </summary>
+        [shortText("Corrosive")]
+        Corrosive = 0,
+        [shortText("Non-corrosive")]
+        NonCorrosive = 1,
+        [shortText("Mixed")]
+        Mixed = 2,
+    }
+
+    public enum CompartmentProtectionPeriodTypeEnum
+    {
+        /// <summary>
+        /// Numbers are assigned, not in sequence. User is 4 and FiveYears is 7, so converting by
+        /// list position gives the wrong member.
+        /// </summary>
+        Uncoated = 0,
+        TenYears = 2,
+        TventyYears = 5,
+        ThirtyYears = 6,
+        FiveYears = 7,
+        User = 4
+    }
+
+    public enum CompartmentPosCodeEnum 
+    {
+        /// <summary>
+        /// These codes reuse the numbers of the matching CompartmentTypeEnum members, for example
+        /// WingTank 2 and PipeTunnel 104.
+        /// </summary>
+        Undefined = 0,
+        CentreTank = 1,
+        WingTank = 2,
+        DBTank = 4,
+        DSTank = 13,
+        DBDSTank = 12,
+        HopperTank = 5,
+        TopWingTank = 6,
+        PeakTank = 7,
+        LStoolTankLbhd = 14,
+        UStoolTankLbhd = 15,
+        LStoolTankTbhd = 16,
+        UStoolTankTbhd = 17,        
+        VoidSpace = 100,
+        OtherTank = 11,
+        PipeTunnel = 104
+
+    };
+
+    public enum CompartmentTypeEnum
+    {
+        /// <summary>
+        /// Tank types stay below 100. Non-tank spaces start at 100.
+        /// </summary>
+        Undefined = 0,
+        CentreTank = 1,
+        WingTank = 2,
+        CargoTank = 3,
+        DBTank = 4,
+        HopperTank = 5,
+        TopWingTank = 6,
+        PeakTank = 7,
+        CargoHold = 8,
+        BulkCargoHold = 9,
+        BulkCargoLiquidHold = 10,
+        OtherTank = 11,
+        DBDSTank = 12,
+        DSTank = 13,
+        LStoolTankLbhd = 14,
+        UStoolTankLbhd = 15,
+        LStoolTankTbhd = 16,
+        UStoolTankTbhd = 17,
+        BulcCargoWBHold = 18,
+        FuelOilTank = 19,
+        HeavyFuelOilTank = 20,
+        FreshWaterTank = 21,
+        LubeOilTank = 22,
+        DeepTank = 23,
+
+        VoidSpace = 100,
+        DrySpace = 101,
+        Cofferdam = 102,
+        PeakDry = 103,
+        PipeTunnel = 104,
+        MachinerySpace = 105
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+
+namespace GALDALOR.Nauticus.Hull.CsisModel
+{
+	/// <summary>
+	/// Summary description for RuleEditionsOBBEBEX_HSLC.
+	/// </summary>
+	public class RuleEditionsOBBEBEX_HSLC
+	{
+		public static int Count
+		{
+			get
+			{
+				return Enum.GetValues(typeof(RuleEditionsOBBEBEX_HSLCEnum)).Length;
+			}
+		}
+
+		/// <summary>
+		/// No range check here: an out-of-range index throws; ShortText(int) checks it first.
+		/// </summary>
+		public static RuleEditionsOBBEBEX_HSLCEnum TypeFromIndex(int iIndex)
+		{
+			return (RuleEditionsOBBEBEX_HSLCEnum)((int[])Enum.GetValues(typeof(RuleEditionsOBBEBEX_HSLCEnum)))[iIndex];	
+		}
+		/// <summary>
+		/// Gets the ordinal value of the specified enumeration value.
+		/// </summary>
+		/// <param name="enumValue">Member enumeration.</param>
+		/// <returns>Ordinal value of the enumeration value, or -1 if the specified enumeration value is not a member of this enumeration.</returns>
+		public static int IndexFromType(int enumValue)
+		{
+			int[ ] values = (int[]) Enum.GetValues(typeof(RuleEditionsOBBEBEX_HSLCEnum));
+			for( int i = 0; i < values.Length; i++ )
+			{
+				if( values[ i ] == (int) enumValue )
+				{
+					return i;
+				}
+			}
+			// A value with no member below 201900 maps to position 0; a larger value with no
+			// member gives -1.
+			if(enumValue < 201900)
+				return 0;
+			return -1;
+		}
+		public static int IndexFromType(RuleEditionsOBBEBEX_HSLCEnum type)
+		{
+			return IndexFromType((int)type);
+		}
+		public static string ShortText(RuleEditionsOBBEBEX_HSLCEnum type)
+		{
+			string retVal = "Unknown";
+			// Both branches give "July 2019", so every member shows the same text.
+			if(type == RuleEditionsOBBEBEX_HSLCEnum.July2019)
+				retVal = "July 2019";
+			else
+				retVal = "July 2019";
+
+			return retVal;
+		}
+		/// <summary>
+		/// The index is a list position; a value outside 0..Count-1 gives "Invalid".
+		/// </summary>
+		public static string ShortText(int index)
+		{
+			if ((index < 0) || (index >= Count))
+			{
+				return "Invalid";
+			}
+			return ShortText(TypeFromIndex(index));
+		}
+	}
+}

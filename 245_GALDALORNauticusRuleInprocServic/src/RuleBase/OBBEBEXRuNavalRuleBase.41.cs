@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using OBBEBEX.IACS.ModelCore;
+using OBBEBEX.ShipRules.PanelCalcComponent;
+using OBBEBEX.IACS.PrescriptiveCalcComponent;
+using OBBEBEX.IACS.HullModelFE;
+using OBBEBEX.IACS.ExchangeDataService;
+using OBBEBEX.IACS.Common;
+using OBBEBEX.IACS.Common.ResultIO;
+using OBBEBEX.IACS.CrossSectionComponent;
+using OBBEBEX.IACS.Universal;
+using OBBEBEX.IACS.CapacityConsumptionCheckerComponent;
+using OBBEBEX.IACS.CsisModel;
+using GALDALOR.Common.ResultIO;
+using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
+using GALDALOR.Nauticus.Hull.ProfileLibrary;
+using GALDALOR.Nauticus.Hull.CrossSectionComponent;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
+using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.MergedQueries;
+using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ParameterExceptions;
+using GALDALOR.Common.SurfaceConcepts;
+using GALDALOR.Common.StructuralModel;
+using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
+using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.DefaultDesignParameters;
+using GALDALOR.Nauticus.CrossSectionPlugin;
+using OBBEBEX.ShipRules.PanelData.Queries;
+using GALDALOR.Nauticus.Commons.Interfaces;
+using System.Linq;
+using GALDALOR.Nauticus.Hull.CommonModels;
+using GALDALOR.Common.SurfaceGeometry;
+using GALDALOR.Nauticus.Hull.CommonModels.ResultsStorage;
+using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.SectionResultsExtraction;
+using ResultsTable = System.Collections.Generic.Dictionary<string, object>;
+using GALDALOR.Nauticus.CsisService.Shared.ShipInputData;
+using GALDALOR.Nauticus.CsisService.Shared.InterfaceImplementations.FebModel;
+using GALDALOR.Nauticus.CsisService.Shared.InterfaceImplementations;
+using OBBEBEX.Sigma.UnitSupervisorLib;
+using GALDALOR.Nauticus.Hull.CommonModels.PanelEndCondition;
+using GALDALOR.Nauticus.Hull.CommonModels.PanelStiffening;
+using GALDALOR.Nauticus.Hull.Basis.LocalGlobalSetup;
+using GALDALOR.Nauticus.CsisService.Shared.Shared.ProgressReporting;
+using GALDALOR.Nauticus.Hull.CI_Library.Common.ServerSide;
+using GALDALOR.ShipRules.RuleCalculations.EquipmentNus;
+using OBBEBEX.One.DomainModel.Resource;
+using GALDALOR.Nauticus.Commons.Data;
+using GALDALOR.Nauticus.Hull.CommonModels.FatigeModels;
+namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
+{
+public static partial class OBBEBEXRuNavalRuleBase
+{
+// Calulate X/L 
+// Input : iCsisShipData in Ship model , idist_AP(die)
+// Output : ox which is actual X distance from AP
+// XdL , value based on  the coeff ( x/L ), limited to [0..1]
+public static bool XptoXdL(GALDALOR.Nauticus.Hull.Model.Ship iCsisShipData, double idist_AP, out double oX, out double oXdL)
+{
+    oX = 0;
+    oXdL = 0;
+    // Shifts the origin from the aft perpendicular by (Lbp - L), so oX is measured along the rule
+    // length L. Example: Lbp 200, L 196, idist_AP 100 gives oX 96. When L exceeds Lbp the shift is
+    // negative and oX grows.
+    oX = idist_AP - (iCsisShipData.MainDimensions.Lbp - iCsisShipData.MainDimensions.L);  // di - (lbp - l )
+    // With L zero or negative the division is skipped, so oXdL stays 0 while oX still holds the
+    // shifted distance.
+    if (iCsisShipData.MainDimensions.L > 0)
+    {
+        // Example: oX 96 over L 196 gives about 0.49.
+        oXdL = oX / iCsisShipData.MainDimensions.L;
+    }
+    // Clamps to [0, 1], so a position aft of the rule length origin reads as 0 and one forward of
+    // its end reads as 1; oX itself is not clamped.
+    oXdL = Math.Max(oXdL, 0);
+    oXdL = Math.Min(oXdL, 1);
+    // Always returns true, whatever the input.
+    return true;
+}
+
+}
+}

@@ -1,0 +1,52 @@
+using Northwoods.GoXam;
+using Northwoods.GoXam.Tool;
+using System.Windows;
+
+namespace GALDALOR.ShipRules.RuleDiagram.Controls
+{
+    public class DiaRelinkingTool : RelinkingTool
+    {
+        public override void DoStart()
+        {
+            // Ports are shown through each node's Tag before the base tool starts, so they are
+            // visible while a link end is moved.
+            this.SetAllNodesPortsVisible(true);
+            base.DoStart();
+        }
+
+        public override void DoStop()
+        {
+            // Ports are hidden only after the base tool has finished stopping.
+            base.DoStop();
+            this.SetAllNodesPortsVisible(false);
+        }
+
+        private void SetAllNodesPortsVisible(bool visibility)
+        {
+            foreach (var node in Diagram.Nodes)
+            {
+                node.Tag = visibility;
+            }
+        }
+
+        public override bool IsValidLink(Node fromnode, FrameworkElement fromport, Node tonode, FrameworkElement toport)
+        {
+            // GoXam's own checks run first. The extra rule only narrows what they allow.
+            if (!base.IsValidLink(fromnode, fromport, tonode, toport))
+            {
+                return false;
+            }
+            var from = fromnode.Data as DiaNodeData;
+            var to = tonode.Data as DiaNodeData;
+
+            // Uses the same Start-to-End rule as DiaLinkingTool, so relinking cannot create a link
+            // that drawing would refuse.
+            if(from != null && from.Category == "Start" && to != null && to.Category == "End")
+            {
+                return false;
+            }
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Windows;
+using GALDALOR.Commons.Plugin.Interfaces;
+
+namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.UserControls
+{
+    /// <summary>
+    /// Interaction logic for HeelPintleBearingView.xaml
+    /// </summary>
+    public partial class HeelPintleBearingView : IUserControl
+    {
+        /// <summary>
+        /// A plain host for the generic data control; its content comes entirely from the data
+        /// context.
+        /// </summary>
+        public HeelPintleBearingView()
+        {
+            InitializeComponent();
+        } //HeelPintleBearingView
+    } //class
+} //ns

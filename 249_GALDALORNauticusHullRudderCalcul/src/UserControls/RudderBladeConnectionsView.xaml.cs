@@ -1,0 +1,19 @@
+using System.Windows;
+using GALDALOR.Commons.Plugin.Interfaces;
+
+namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.UserControls
+{
+    /// <summary>
+    /// Interaction logic for RudderBladeConnectionsView.xaml
+    /// </summary>
+    public partial class RudderBladeConnectionsView : IUserControl
+    {
+        /// <summary>
+        /// A plain host for the generic data control; its fields are supplied by the data context.
+        /// </summary>
+        public RudderBladeConnectionsView()
+        {
+            InitializeComponent();
+        } //RudderBladeConnectionsView
+    } //class
+} //ns

@@ -1,0 +1,194 @@
+using System.Xml.Serialization;
+using GALDALOR.Brix.Units;
+using GALDALOR.Nauticus.Hull.Basis.Core.AbstractFramework;
+using GALDALOR.Nauticus.Hull.Basis.Core.ComputingModel;
+
+namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
+{
+    /// <summary>
+    /// Groups profile types for selection; SpecifiedPropCategory matches the typed-in properties
+    /// profile.
+    /// </summary>
+    public enum ProfileCategory { AllProfilesCategory, FlatBarsCategory, BulbsCategory, LprofilesCategory,
+                                  TprofilesCategory, HollowBoxCategory, CorrugatedBentCategory, CorrugatedWeldedCategory,
+                                  CprofilesCategory, IprofilesCategory, CircularTubeCategory, SpecifiedPropCategory, UProfileCategory,
+                                  GeneralProfileCategory};
+
+    /// <summary>
+    /// Numeric values are kept explicit because they identify the profile kind. Members without a
+    /// value continue from the previous one, so Ibeam = 1002 makes IbeamBetwPlates 1003.
+    /// </summary>
+    public enum ProfileType { AllProfiles = 0,
+        FlatBar = 10,
+        HpBulb = 20, Dp2SidedBulb = 21, ColvilleBulb = 23, PeinerBulb = 24, PolishBulb = 25, JapaneseBulb = 26, RussianSingleBulb = 27, RussianDoubleBulb = 28, BsraBulb = 29,
+        BuiltUpLbar = 30, RolledAngles = 31, LheadOnSlab = 33, WeldedAngle = 34, AngleFlangeOnTop = 35, AngleFlangeOnWeb = 36, WeldedAngleBar = 37, JapaneseAngle = 38, LonDblPlate = 39,
+        BuiltUpTbar = 40, RolledTbar = 41, TheadOnSlab = 42, WeldedTbar = 43,
+        DoubleSkin = 60,
+        DoubleEffSkin = 62,
+
+        InexaJumboBulb = 121,
+        ExtrudedHollowBulb = 122,
+        InexaNjaAngle = 134,
+        InexaLargeAngle = 137,
+        InexaTbar = 143,
+
+        FundiaRolledAngle = 231,
+        FundiaAtb125X40 = 241, FundiaAtb125X45 =242,
+        FundiaTb160X40  = 243, FundiaTb160X45  = 244, FundiaTb200X45  = 245, FundiaTb200X50  = 246,
+        FundiaAtb = 247, FundiaTb = 248,
+        Tbeam = 1001, Ibeam = 1002, IbeamBetwPlates, IbeamSlopedFlange, IbeamSlopedBetwPlates, IbeamRolledWithoutPlt, IbeamRolledBetwPlates,
+        CircularTube = 1010, CircTubeBetwPlates, HollowBoxConstT, HollowBoxWelded, HollowBoxConstTBetwPlates, HollowBoxDiffTandRBetwPlates, DoubleIBeam = 1025,
+        WeldedBoxFlangeOutstand = 1040, WeldedBoxWebAndFlOutstand = 1041,
+        /// <summary>
+        /// The numbering jumps back here: CorrugBentConstT = 1016, so CorrugBentDiffRandT takes
+        /// 1017. Neither value collides with the members that follow.
+        /// </summary>
+        CorrugBentConstT = 1016, CorrugBentDiffRandT, CorrugWelded = 1018,
+        SquareChannel = 1019, SquareChannelUnderPlate,  SquareChannelBetwPlates,
+        Channel = 1022, ChannelUnderPlate, ChannelBetwPlates,
+        UProfileUnderPlate = 1080,
+        /// <summary>
+        /// Specified properties uses 70, a value outside the 1000 range of generic sections.
+        /// </summary>
+        SpecifiedProperties = 70,
+        GeneralProfile = 1090
+    };
+
+    /// <summary>
+    /// Starts at 11 after the zero member, so RoundBulb is 11 and SquareBulb is 12.
+    /// </summary>
+    public enum ProfileFlangeToWebConnectionType { NoFlangeToWebOverlap = 0, RoundBulb = 11, SquareBulb, FlangeOnTopOfWeb, 
+        FlangeOnSideOfWeb, FundiaAsymmetric, FundiaSymmetric, DoubleSidedRoundBulb, DoubleSidedSquareBulb };
+
+    /// <summary>
+    /// Starts at 1, so a default zero value matches no member.
+    /// </summary>
+    public enum ProfileManufacture { Welded = 1, Rolled, Composite }
+
+    /// <summary>
+    /// Calculation options for ship rules.
+    /// </summary>
+    public enum CalculationOptions
+    {
+        /// <summary>
+        /// The calculation for specified properties treats all three options the same; any other
+        /// value is rejected.
+        /// </summary>
+        UseOldSectScantCode = 0,
+        UseNewVbCode = 1,
+        UseCircureferentialCode = 2,
+    }
+
+    /// <summary>
+    /// Places a sub-profile at an outline point of the parent profile, turned by the given angle.
+    /// </summary>
+    public struct SubProfileInsert
+    {
+        public int CurvePointToConnectTo;
+        public double RotationAngle;
+        public StiffenerProfile SubProfile;
+    }
+
+    /// <summary>
+    /// IDimensionInterface is an interface to share common access to all dimension classes along with the profile class.
+    /// </summary>
+    public interface IDimensionInterface
+    {
+        /// <summary>
+        /// Each millimetre property pairs with a unit-typed property below; the unit-typed ones are
+        /// skipped in XML.
+        /// </summary>
+        double FlangeWidthInMillimeter { get; set; }  // Width of flange (horizontal dimensions)
+        double ProfileHeightInMillimeter { get; set; } 
+        /// <summary>
+        /// Thickness of the flange.
+        /// </summary>
+        double FlangeThicknessInMillimeter { get; set; }  // Thickness of flange in millimeter
+        /// <summary>
+        /// The thickness of the web of the profile.
+        /// </summary>
+        double WebThicknessInMillimeter { get; set; }
+        /// <summary>
+        /// Gets or sets the table zmodule with standard plate in cubic meters.
+        /// </summary>
+        /// <value>
+        /// The table zmodule with standard plate in cubic meters.
+        /// </value>
+        double TableZmoduleWithStandardPlateInCubicMeter { get; set; }
+        /// <summary>
+        /// Gets or sets the flange width.
+        /// </summary>
+        /// <value>
+        /// The flange width.
+        /// </value>
+        [XmlIgnore]
+        Length FlangeWidth { get; set; }
+        /// <summary>
+        /// Gets or sets the height of the profile.
+        /// </summary>
+        /// <value>
+        /// The height of the profile.
+        /// </value>
+        [XmlIgnore]
+        Length ProfileHeight { get; set; }
+        /// <summary>
+        /// Gets or sets the thickness of the flange.
+        /// </summary>
+        /// <value>
+        /// The thickness of the flange.
+        /// </value>
+        [XmlIgnore]
+        Length FlangeThickness { get; set; }
+        /// <summary>
+        /// Gets or sets the thickness of the web of the profile.
+        /// </summary>
+        /// <value>
+        /// The thickness of the web of the profile.
+        /// </value>
+        [XmlIgnore]
+        Length WebThickness { get; set; }
+        /// <summary>
+        /// Gets or sets the user entered 'Russien' classification code.
+        /// </summary>
+        /// <value>
+        /// The russian code.
+        /// </value>
+        string RussianCode { get; set; }
+        
+        /// <summary>
+        /// This attribute sits before the doc comment but still applies to the property below.
+        /// </summary>
+        [XmlIgnore]
+        /// <summary>
+        /// Gets or sets the table zmodule with standard plate.
+        /// </summary>
+        /// <value>
+        /// The table zmodule with standard plate.
+        /// </value>
+        SectionModulus TableZmoduleWithStandardPlate { get; set; }
+        /// <summary>
+        /// Gets or sets a value indicating whether the ducut parameters are updated from 'default'-values.
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if [dimension is updated]; otherwise, <c>false</c>.
+        /// </value>
+        bool DimensionIsUpdated { get; set; }
+        /// <summary>
+        /// Copies from.
+        /// </summary>
+        /// <param name="otherDim">The other dim.</param>
+        void CopyFrom(IDimensionInterface otherDim);
+        /// <summary>
+        /// Copies this.
+        /// </summary>
+        /// <returns>Returning a copy of this object.</returns>
+        IDimensionInterface CopyThis();
+        /// <summary>
+        /// Gets the average between this and other dimension/profile.
+        /// </summary>
+        /// <param name="otherProf">The other profile.</param>
+        /// <param name="taperingFactor">The tapering factor. 0.5 gives the middle point, while e.g. 0.3 gives a result closer to this profile than the other.</param>
+        /// <returns>An average value of the dimensions of this and another profile.</returns>
+        IDimensionInterface GetAverageBetweenThisAnd(IDimensionInterface otherProf, double taperingFactor = 0.5);
+    }
+}

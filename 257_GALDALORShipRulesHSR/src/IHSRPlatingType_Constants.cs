@@ -1,0 +1,12 @@
+namespace GALDALOR.ShipRules.HSR
+{
+    /// <summary>
+    /// Only subclasses can construct it, and it declares no members of its own.
+    /// </summary>
+    public abstract class IHSRPlatingType_Constants
+    {
+        protected IHSRPlatingType_Constants()
+        {
+        }
+    }
+}

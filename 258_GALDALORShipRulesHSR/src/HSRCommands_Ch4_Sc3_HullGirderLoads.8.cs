@@ -1,0 +1,9 @@
+using GALDALOR.ShipRules.Common;
+using GALDALOR.ShipRules.HSR.ExternalFunctions;
+
+namespace GALDALOR.ShipRules.HSR
+{
+    public partial class HSRCommands_Ch4_Sc3_HullGirderLoads : CommonCommand_HullGirderLoads
+    {
+    }
+}

@@ -1,0 +1,1 @@
+using GALDALOR.ShipRules.Common;

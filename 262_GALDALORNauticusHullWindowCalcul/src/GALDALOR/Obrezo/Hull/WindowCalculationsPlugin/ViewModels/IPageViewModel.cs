@@ -1,0 +1,9 @@
+namespace GALDALOR.Obrezo.Hull.WindowCalculationsPlugin.ViewModels;
+
+/// <summary>
+/// Contract for plugin pages; Name supplies the page's display name.
+/// </summary>
+public interface IPageViewModel
+{
+    string Name { get; }
+}

@@ -1,0 +1,149 @@
+using System.Linq;
+using System.Windows;
+using ActiproSoftware.Windows.Controls.Grids.PropertyData;
+using ActiproSoftware.Windows.Data.Filtering;
+using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
+using GALDALOR.Nauticus.ShipData.Plugin.Model;
+using OBBEBEX.Sigma.ApplicationCore;
+using GALDALOR.Commons.Plugin.Model;
+using GALDALOR.Commons.Plugin.Service;
+
+namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
+{
+  public class CustomFilterV18 : DataFilterBase
+  {
+    public static readonly DependencyProperty DataContextProperty = DependencyProperty.Register("DataContext", typeof(object), typeof(CustomFilterV18));
+    public object DataContext
+    {
+      get
+      {
+        return GetValue(DataContextProperty);
+      }
+      set
+      {
+        SetValue(DataContextProperty, value);
+      }
+    }
+
+    /// <summary>
+    /// The first rule that matches hides the item; anything no rule hides is returned as Neutral.
+    /// </summary>
+    public override DataFilterResult Filter(object item, object context)
+    {
+      // Filter off the Misc category when enabled
+      if (IsEnabled)
+      {
+        if (item is ICategoryModel category4 && "Misc" == category4.DisplayName)
+        {
+          return DataFilterResult.Hide;
+        }
+      }
+
+      // Both rule checks resolve the workspace every time an item is filtered, and return false on
+      // any exception or when ship data is missing, so that case hides the rule-specific entries.
+      if (!IsDNVGLrules)
+      {
+        // Moment Factors is part of OBBEBEX rules
+        if (item is ICategoryModel category)
+        {
+          if ("Moment factors" == category.DisplayName)
+          {
+            return DataFilterResult.Hide;
+          }
+        }
+        // Span of corrugation is part of OBBEBEX rules
+        else if(item is IDataModel data)
+        {
+          if ("Span of the corrugations" == data.DisplayName)
+          {
+            return DataFilterResult.Hide;
+          }
+        }
+      }
+
+      // "Moment factors, fbdg" and "Corrugation properties" are shown only under MELVENIX RV5 or
+      // OBBEBEX offshore rules.
+      if (!IsDNVGLrulesOrMELVENIXOffshore)
+      {
+        // Moment Factors is part of MELVENIX offshore rules
+        if (item is ICategoryModel category)
+        {
+          if ("Moment factors, fbdg" == category.DisplayName)
+          {
+            return DataFilterResult.Hide;
+          }
+
+          if ("Corrugation properties" == category.DisplayName)
+          {
+            return DataFilterResult.Hide;
+          }
+        }
+      }
+
+      // When the view model reports that nodes and segments are hidden, the Geometry category and
+      // the Nodes and Segments entries are hidden too.
+      if (DataContext is GeneralPanelPropertiesViewModelBase vm && !vm.ShowNodesAndSegments())
+      {
+        if (item is ICategoryModel categoryName && categoryName.DisplayName == "Geometry")
+        {
+          return DataFilterResult.Hide;
+        }
+        else if (item is IDataModel data)
+        {
+          if (data.DisplayName == "Nodes" || data.DisplayName == "Segments")
+          {
+            return DataFilterResult.Hide;
+          }
+        }
+      }
+
+      return DataFilterResult.Neutral;
+    }
+    private static bool IsDNVGLrules
+    {
+      get
+      {
+        try
+        {
+          var shipData = Workspace?.Children.OfType<ShipData>().FirstOrDefault();
+          if (shipData != null)
+          {
+            return shipData.ApplicableRules.IsGalreTo;
+          }
+          return false;
+        }
+        catch
+        {
+          return false;
+        }
+      }
+    }
+    private static bool IsDNVGLrulesOrMELVENIXOffshore
+    {
+      get
+      {
+        try
+        {
+          var shipData = Workspace?.Children.OfType<ShipData>().FirstOrDefault();
+          if (shipData != null)
+          {
+            return shipData.ApplicableRules.IsGalreTo || shipData.ApplicableRules.IsObbeBexOffshore;
+          }
+          return false;
+        }
+        catch
+        {
+          return false;
+        }
+      }
+    }
+
+    private static PluginWorkspace Workspace
+    {
+      get
+      {
+        return ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
+      }
+    }
+  }
+}

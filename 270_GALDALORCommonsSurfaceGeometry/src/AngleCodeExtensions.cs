@@ -1,0 +1,19 @@
+namespace GALDALOR.Commons.SurfaceGeometry
+{
+    /// <summary> Referred to as AngleCodes in BridgeCAD. </summary>
+    public static class AngleCodeExtensions
+    {
+        /// <summary>
+        /// Anything other than Undefined or Free counts as fixed.
+        /// </summary>
+        public static bool IsFixed(this EnumAngleCode angleCode)
+        {
+            return angleCode != EnumAngleCode.Undefined && angleCode != EnumAngleCode.Free;
+        }
+
+        public static bool IsVectorGiven(this EnumAngleCode angleCode)
+        {
+            return angleCode == EnumAngleCode.VectorGiven || angleCode == EnumAngleCode.VectorDirectionGiven;
+        }
+    }
+}

@@ -1,0 +1,63 @@
+namespace GALDALOR.Commons.SurfaceGeometry
+{
+    public enum EnumCommandType
+    {
+        /// <summary>
+        /// Undefined is 0. Every member after it is numbered implicitly, so inserting or reordering
+        /// members changes the values of all members that follow.
+        /// </summary>
+        Undefined = 0,
+        Curve,
+        Surface,
+        X,
+        Y,
+        Z,
+        XY,
+        YX,
+        XZ,
+        ZX,
+        YZ,
+        ZY,
+        XYZ,
+        Through,
+        SideCondition,
+        TangentFunction,
+        TangentPlaneYZ,
+        TangentPlaneXZ,
+        TangentPlaneXY,
+        Point,
+        Round,
+        Rn,
+        CArc,
+        Rp,
+        RpIntersect,
+        Generate,
+        Prepare,
+        Plane,
+        Frames,
+        Cylinder,
+        DoubleCylinder,
+        Gen,
+        Base,
+        GMTP,
+        As,
+        SurfaceObject,
+        In,
+        Limits,
+        Combine,
+        FacetSurface,
+        FacetSurfaceRow,
+        Room,
+        Add,
+        Reduct,
+        Symmetric,
+        Reflect,
+        Dp,
+        Out,
+        Axis,
+        Form,
+        Close,
+        CNS,
+        From
+    }
+}

@@ -1,0 +1,13 @@
+namespace GALDALOR.Commons.SurfaceGeometry
+{
+    public enum EnumCoordinate
+    {
+        /// <summary>
+        /// Undefined is 0, so X, Y and Z are 1, 2 and 3.
+        /// </summary>
+        Undefined = 0,
+        X,
+        Y,
+        Z
+    }
+}

@@ -1,0 +1,15 @@
+namespace GALDALOR.Commons.SurfaceGeometry
+{
+    /// <summary>
+    /// GLOBAL --- Default
+    /// </summary>
+    public enum EnumCoordinateType
+    {
+        /// <summary>
+        /// Global is 0, so it is the value a default-initialized field takes.
+        /// </summary>
+        Global = 0,
+        FromPrevious,
+        FromNext
+    }
+}

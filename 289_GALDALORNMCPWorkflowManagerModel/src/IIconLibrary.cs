@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace GALDALOR.NMCP.WorkflowManager.Models
+{
+    /// <summary>
+    /// A read-only list of icons used for tree items.
+    /// </summary>
+    public interface IIconLibrary
+    {
+        IList<IIconLibraryItem> Icons { get; }
+    }
+}

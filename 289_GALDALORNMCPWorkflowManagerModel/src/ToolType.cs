@@ -1,0 +1,10 @@
+namespace GALDALOR.NMCP.WorkflowManager.Models
+{
+    /// <summary>
+    /// Where a calculation comes from; Undefined covers the case where none applies.
+    /// </summary>
+    public enum ToolType
+    {
+        Nauticus, Library, Attachment, Undefined
+    }
+}

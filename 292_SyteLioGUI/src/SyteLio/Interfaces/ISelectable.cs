@@ -1,0 +1,7 @@
+namespace SyteLio.Interfaces
+{
+    public interface ISelectable
+    {
+        bool Selected { get; set; }
+    }
+}

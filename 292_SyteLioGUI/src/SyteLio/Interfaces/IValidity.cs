@@ -1,0 +1,5 @@
+namespace SyteLio.Interfaces {
+    interface IValidity {
+        bool IsValid { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace OcxConceptModel.OcxConceptModel.Rudder
+{
+    public class CastedMaterial : Material
+    {
+
+    }
+
+}

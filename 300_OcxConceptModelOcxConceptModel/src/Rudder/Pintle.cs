@@ -1,0 +1,7 @@
+namespace OcxConceptModel.OcxConceptModel.Rudder
+{
+    public class Pintle : RudderPart
+    {
+        public double BearingThicknessInMilimeter { get; set; }
+    }
+}

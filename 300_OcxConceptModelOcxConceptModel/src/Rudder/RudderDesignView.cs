@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using OcxConceptModel.OcxConceptModel.Attributes;
+
+namespace OcxConceptModel.OcxConceptModel.Rudder
+{
+    public class RudderDesignView : DescriptionBase
+    {
+        public EntityRefBase RootRef { get; set; }
+
+        public List<RudderOccurrence> Occurrences { get; set; }
+
+        public List<RudderOccurrenceGroup> OccurrenceGroups { get; set; }
+    }
+}

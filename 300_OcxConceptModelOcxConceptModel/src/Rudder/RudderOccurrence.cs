@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using OcxConceptModel.OcxConceptModel.Attributes;
+
+namespace OcxConceptModel.OcxConceptModel.Rudder
+{
+    public class RudderOccurrence : EntityRefBase
+    {
+        public RudderOcxItemPtr InstanceRef { get; set; }
+
+        public List<RudderOcxItemPtr> ChildRef { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace OcxConceptModel.OcxConceptModel
+{
+    public class Seam : Attributes.TopologyItem
+    {
+        public OcxCurve Curve { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace OcxConceptModel.OcxConceptModel
+{
+    public class SuperElliptical : ParametricHole2D
+    {
+        public double Height { get; set; }
+        public double Width { get; set; }
+        public double Exponent { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using OcxConceptModel.OcxConceptModel.Attributes;
+
+namespace OcxConceptModel.OcxConceptModel
+{
+    public class SurfaceCollection : DescriptionBase
+    {
+        public UnboundedGeometry Surface { get; set; }
+        public string GuidRef { get; set; }
+    }
+}

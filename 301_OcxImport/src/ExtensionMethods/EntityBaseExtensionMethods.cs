@@ -1,0 +1,23 @@
+using GALDALOR.Commons.Plugin.Service.Model;
+using OcxConceptModel.OcxConceptModel.Attributes;
+using OcxConceptModel.OcxConceptModel.Methods;
+
+namespace OcxImport.ExtensionMethods
+{
+    public static class EntityBaseExtensionMethods
+    {
+        /// <summary>
+        /// Matches on id, or on GuidRef compared case-insensitively against the guid's string form;
+        /// a null argument gives false.
+        /// </summary>
+        public static bool IsReferencedBy(this EntityBase entity, ExternalReference externalReference)
+        {
+            if (entity == null || externalReference == null)
+            {
+                return false;
+            }
+
+            return entity.Id.AreValidAndEqual(externalReference.ID) || entity.GuidRef.AreValidAndEqualCaseInsensitive(externalReference.GuidID.ToString());
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using OcxConceptModel.OcxConceptModel;
+using OcxConceptModel.OcxConceptModel.Enums;
+
+namespace OcxImport.ExtensionMethods
+{
+    public static class LimitingObjectExtensionMethods
+    {
+        public static bool IsPanelRef(this LimitingObject limitingObject)
+        {
+            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.Panel;
+        }
+
+        public static bool IsPlateRef(this LimitingObject limitingObject)
+        {
+            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.Plate;
+        }
+        
+        public static bool IsSeamRef(this LimitingObject limitingObject)
+        {
+            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.Seam;
+        }
+
+        public static bool IsStiffenerRef(this LimitingObject limitingObject)
+        {
+            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.Stiffener;
+        }
+
+        public static bool IsGridRef(this LimitingObject limitingObject)
+        {
+            // Checks only the item type; RefPlane is not tested for null.
+            return limitingObject.ItemType == EnumLimitingObjectType.RefPlane;
+        }
+
+        public static bool IsEdgeReinforcementRef(this LimitingObject limitingObject)
+        {
+            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.EdgeReinforcement;
+        }
+
+        public static bool IsFreeEdgeCurve3DRef(this LimitingObject limitingObject)
+        {
+            // Checks only the item type, like IsGridRef.
+            return limitingObject.ItemType == EnumLimitingObjectType.FreeEdgeCurve3D;
+        }
+
+        private static bool IsOcxItemPtr(LimitingObject limitingObject)
+        {
+            return limitingObject.ItemType == EnumLimitingObjectType.OcxItemPtr;
+        }
+
+        public static bool IsSurfaceRef(this LimitingObject limitingObject)
+        {
+            return limitingObject.ItemType == EnumLimitingObjectType.OcxItemPtr && limitingObject.OcxItemPtr.RefType == RefType.Surface;
+        }
+
+        public static bool IsHole2DRef(this LimitingObject limitingObject)
+        {
+            return limitingObject.ItemType == EnumLimitingObjectType.OcxItemPtr && limitingObject.OcxItemPtr.RefType == RefType.Hole2D;
+        }
+
+        /// <summary>
+        /// Returns null for limiting objects that are neither grid refs nor item pointers.
+        /// </summary>
+        public static BoundingBox GetBoundingBox(this LimitingObject limitingObject)
+        {
+            BoundingBox res = null;
+            if (limitingObject.IsGridRef())
+            {
+                res = limitingObject.RefPlane.BoundingBox;
+            }
+
+            // When an object is both, the item pointer box wins because it is assigned last.
+            if (IsOcxItemPtr(limitingObject))
+            {
+                res = limitingObject.OcxItemPtr.BoundingBox;
+            }
+
+            return res;
+        }
+    }
+}

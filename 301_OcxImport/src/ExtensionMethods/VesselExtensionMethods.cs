@@ -1,0 +1,18 @@
+namespace OcxImport.ExtensionMethods
+{
+    using System.Linq;
+
+    using OcxConceptModel.OcxConceptModel;
+    using OcxConceptModel.OcxConceptModel.Attributes;
+
+    public static class VesselExtensionMethods
+    {
+        public static int GetMaterialNhId(this Vessel vessel, EntityRefBase materialRef)
+        {
+            // Throws when no mapping entry matches the reference, so every referenced material
+            // must be mapped beforehand.
+            return vessel.MaterialToNhTypeMapping.First(
+                x => materialRef.IsPointerTo(x.Key)).Value;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace OcxImport.Interfaces
+{
+    using OcxConceptModel.Interfaces;
+    using OcxConceptModel.OcxConceptModel;
+
+    public interface IOcxConverterFactory
+    {
+        /// <summary>
+        /// The additional arguments are passed on when building the converter of type T.
+        /// </summary>
+        T Create<T>(params object[] additionalArguments) where T : class, ILoggable;
+
+        /// <summary>
+        /// Sets the vessel the created converters work on.
+        /// </summary>
+        void SetData(Vessel structures);
+    }
+}

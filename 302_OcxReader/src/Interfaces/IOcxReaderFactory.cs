@@ -1,0 +1,10 @@
+namespace OcxReader.Interfaces
+{
+    public interface IOcxReaderFactory
+    {
+        /// <summary>
+        /// The class constraint means only reference types can be requested.
+        /// </summary>
+        T Create<T>() where T : class;
+    }
+}
