@@ -1,3 +1,5 @@
+using GALDALOR.Nauticus.Hull.Basis.IO;
+
 namespace GALDALOR.Nauticus.Hull.Basis
 {
     public class CrossSectionType

@@ -64,8 +64,8 @@ namespace GALDALOR.Nauticus.Hull.Basis
             // Always read the Pilot_ProfTab value with this helper - to get perhaps user specific backup.
             const string section = "Pilot_ProfTab";
 
-            // The config value only names the user-setting key to read; the default ProfTab path
-            // itself is used as the key when the config has no entry.
+            // The config value (or the default ProfTab path) is the default for the user setting
+            // Pilot_ProfTab.
             string key = Misc.GetStringValueFromConfig("ProfTab", defaultProfTab);
 
             string selectedProfileDir = UserSettings.GetSetting(NauticusIniFile.NauticusIniFileId, section, key);
