@@ -1,5 +1,7 @@
 namespace GALDALOR.Commons.Geometry
 {
+    using OBBEBEX.One.Geometry;
+    using GALDALOR.Sesam.Commons.Geometry.Evaluation;
     /// <summary>
     /// Interface providing basic operations for 3D-orientated curves.
     /// </summary>

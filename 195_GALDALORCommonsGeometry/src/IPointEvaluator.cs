@@ -1,5 +1,6 @@
 namespace GALDALOR.Commons.Geometry
 {
+    using OBBEBEX.One.Geometry;
     /// <summary>
     /// Interface providing basic operations for 3D points.
     /// </summary>

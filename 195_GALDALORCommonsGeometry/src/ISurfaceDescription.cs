@@ -2,6 +2,7 @@ using System;
 
 namespace GALDALOR.Commons.Geometry
 {
+    using OBBEBEX.One.Geometry;
     public interface ISurfaceDescription
     {
         UInt32 PointCount { get; }

@@ -1,5 +1,7 @@
 namespace GALDALOR.Commons.Geometry
 {
+    using OBBEBEX.One.Geometry;
+    using GALDALOR.Sesam.Commons.Geometry.Evaluation;
     /// <summary>
     /// Provides services associated with parametrizing a surface and evaluating its geometric properties.
     /// </summary>

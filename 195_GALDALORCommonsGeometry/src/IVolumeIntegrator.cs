@@ -1,5 +1,6 @@
-namespace GALDALOR.Commons.Geometry
+namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 {
+    using OBBEBEX.One.Geometry;
     /// <summary>
     /// Describes an interface which supports numerical volume integration of the 
     /// surface to which it reflects.

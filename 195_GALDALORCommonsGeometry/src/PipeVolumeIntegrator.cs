@@ -1,5 +1,6 @@
-namespace GALDALOR.Commons.Geometry
+namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 {
+    using OBBEBEX.One.Geometry;
     using System;
     using System.Collections.Generic;
 

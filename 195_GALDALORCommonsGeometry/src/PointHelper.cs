@@ -1,5 +1,6 @@
 namespace GALDALOR.Commons.Geometry
 {
+    using OBBEBEX.One.Geometry;
 	public static class PointHelper
 	{
 		public static bool IsNear(Point3D p0, Point3D p1, double eps)

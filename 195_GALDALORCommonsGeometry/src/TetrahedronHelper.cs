@@ -1,5 +1,6 @@
 namespace GALDALOR.Commons.Geometry
 {
+    using OBBEBEX.One.Geometry;
 	public class TetrahedronHelper
 	{
 		public static Point3D Midpoint(Point3D p1, Point3D p2, Point3D p3, Point3D p4)

@@ -2,6 +2,8 @@ using System;
 
 namespace GALDALOR.Commons.Geometry
 {
+    using OBBEBEX.One.Geometry;
+    using GALDALOR.Sesam.Commons.Geometry.Evaluation;
     public class Triangle3D
     {
         internal Point3D point1;

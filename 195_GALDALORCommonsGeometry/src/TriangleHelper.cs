@@ -1,7 +1,8 @@
 using System;
 
-namespace GALDALOR.Commons.Geometry
+namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 {
+    using OBBEBEX.One.Geometry;
     /// <summary>
     /// Provides useful functions for dealing with triangles in 3-D space
     /// </summary>

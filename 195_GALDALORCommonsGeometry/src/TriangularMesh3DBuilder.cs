@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace GALDALOR.Commons.Geometry
+namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 {
+    using OBBEBEX.One.Geometry;
     /// <summary>
     /// Class to build a TriangularMesh3D
     /// </summary>

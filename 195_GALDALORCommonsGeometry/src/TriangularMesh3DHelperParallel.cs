@@ -1,8 +1,9 @@
 using System;
 using System.Threading;
 
-namespace GALDALOR.Commons.Geometry
+namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 {
+    using OBBEBEX.One.Geometry;
     public static class TriangularMesh3DHelperParallel
     {
         /// <summary>

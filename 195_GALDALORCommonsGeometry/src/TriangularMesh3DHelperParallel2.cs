@@ -1,7 +1,9 @@
 using System;
 
-namespace GALDALOR.Commons.Geometry
+namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 {
+    using GALDALOR.Commons.Geometry;
+    using OBBEBEX.One.Geometry;
     public static class TriangularMesh3DHelperParallel2
     {
         public static double GetPartVolume(TriangularMesh3D mesh, Plane plane, Point3D origin, out Point3D center)

@@ -1,8 +1,10 @@
 using System;
 using System.Threading.Tasks;
 
-namespace GALDALOR.Commons.Geometry
+namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 {
+    using GALDALOR.Commons.Geometry;
+    using OBBEBEX.One.Geometry;
     public static class TriangularMesh3DHelperParallel40
     {
         public static double GetPartVolume(TriangularMesh3D mesh, Plane plane, Point3D origin, out Point3D center)

@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-namespace GALDALOR.Commons.Geometry
+namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 {
+    using OBBEBEX.One.Geometry;
     /// <summary>
     /// Aggregate of a mesh integration: volume and centre of volume from the base type, plus
     /// cut-plane area, its centre, second moments of area, mass and inertia tensor, all about

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
-namespace GALDALOR.Commons.Geometry
+namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 {
+    using GALDALOR.Commons.Geometry;
+    using OBBEBEX.One.Geometry;
     /// <summary>
     /// Accepts TriangularMesh3D meshes to do integration calculations
     /// </summary>

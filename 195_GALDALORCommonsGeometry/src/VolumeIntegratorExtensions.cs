@@ -1,7 +1,8 @@
 using System;
 
-namespace GALDALOR.Commons.Geometry
+namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 {
+    using OBBEBEX.One.Geometry;
     /// <summary>
     /// Helper methods to make using the IVolumeIntegrator interface easier.
     /// </summary>

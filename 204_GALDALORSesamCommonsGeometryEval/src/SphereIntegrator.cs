@@ -94,7 +94,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                 double centerOffsetOnNormal = .75 * ( ( Math.Pow( 2 * radius - heightOverPlane, 2 ) ) / ( 3 * radius - heightOverPlane ) );
                 Point3D localAreaCenter = new Point3D( localCenter.X, localCenter.Y, 0 );
                 double crossSectionRadius = Math.Sqrt( Math.Pow( radius, 2 ) - Math.Pow( radius - heightOverPlane, 2 ) );
-                double area = Math.PI * Math.Pow( crossSectionRadius, 2 ) / 2;
+                double area = Math.PI * Math.Pow( crossSectionRadius, 2 );
                 var tmp = new VolumeIntegrationResult( options.CenterOfIntegration );
                 if( options.CalculateSecondMoment ) {
                     tmp.SecondMomentOfAreaX = Math.PI * Math.Pow( crossSectionRadius, 4 ) / 4 + ( area * Math.Pow( localAreaCenter.Y, 2 ) );

@@ -1,0 +1,65 @@
+using System;
+
+namespace OBBEBEX.One.Geometry
+{
+    /// <summary>
+    /// Plane through a position with a normal; the normal is kept as given. Distances are
+    /// signed: positive on the side the normal points to.
+    /// </summary>
+    public struct Plane
+    {
+        public Plane(Point3D position, Vector3D normal)
+        {
+            Position = position;
+            Normal = normal;
+        }
+
+        public Point3D Position { get; set; }
+        public Vector3D Normal { get; set; }
+
+        public double DistanceTo(Point3D point)
+        {
+            return Vector3D.DotProduct(Normal, point - Position) / Normal.Length;
+        }
+
+        /// <summary>
+        /// 1 on the side the normal points to, -1 on the other side, 0 in the plane.
+        /// </summary>
+        public int GetPointSide(Point3D point)
+        {
+            return Math.Sign(Vector3D.DotProduct(Normal, point - Position));
+        }
+
+        public bool IsPointInPlane(Point3D point, double tolerance)
+        {
+            return Math.Abs(DistanceTo(point)) <= tolerance;
+        }
+
+        public Point3D GetProjectedPoint(Point3D point)
+        {
+            return point - (Vector3D.DotProduct(Normal, point - Position) / Normal.LengthSquared) * Normal;
+        }
+
+        /// <summary>
+        /// The point of the line where this plane and the other cross that lies nearest the
+        /// global origin; undefined when the planes are parallel.
+        /// </summary>
+        public Point3D GetPlaneIntersectionPoint(Plane other)
+        {
+            Vector3D n1 = Normal;
+            Vector3D n2 = other.Normal;
+            Vector3D direction = Vector3D.CrossProduct(n1, n2);
+            double denominator = direction.LengthSquared;
+            if (denominator == 0)
+            {
+                return Point3D.Undefined;
+            }
+
+            double h1 = Vector3D.DotProduct(n1, (Vector3D)Position);
+            double h2 = Vector3D.DotProduct(n2, (Vector3D)other.Position);
+            double n12 = Vector3D.DotProduct(n1, n2);
+            Vector3D p = ((h1 * n2.LengthSquared - h2 * n12) * n1 + (h2 * n1.LengthSquared - h1 * n12) * n2) / denominator;
+            return (Point3D)p;
+        }
+    }
+}
