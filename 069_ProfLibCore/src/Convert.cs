@@ -767,5 +767,37 @@ namespace ProfLibCore
 
 			return strName;
 		}
+
+		// The profile classes sit inside this namespace, so their Convert calls reach these and
+		// are handed on to System.Convert.
+		public static double ToDouble( string value )
+		{
+			return System.Convert.ToDouble( value );
+		}
+
+		public static double ToDouble( string value, IFormatProvider provider )
+		{
+			return System.Convert.ToDouble( value, provider );
+		}
+
+		public static int ToInt32( string value )
+		{
+			return System.Convert.ToInt32( value );
+		}
+
+		public static int ToInt32( string value, IFormatProvider provider )
+		{
+			return System.Convert.ToInt32( value, provider );
+		}
+
+		public static string ToString( double value )
+		{
+			return System.Convert.ToString( value );
+		}
+
+		public static string ToString( double value, IFormatProvider provider )
+		{
+			return System.Convert.ToString( value, provider );
+		}
 	}
 }

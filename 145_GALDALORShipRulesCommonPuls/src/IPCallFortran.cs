@@ -1,5 +1,4 @@
 using System;
-using GALDALOR.ShipRules.Common.Extensions;
 
 namespace GALDALOR.ShipRules.Common.Puls
 {

@@ -1016,7 +1016,7 @@ namespace GALDALOR.ShipRules.Common.Puls
             // an actual value of 0.
             if (iStiffType != PEnumStiffenerTypeConst.stFlatbar && rTf > 0.0)
             {
-                if (iStiffType == PEnumStiffenerTypeConst.stFbT)
+                if (iStiffType == PEnumStiffenerTypeConst.stAngle)
                 {
                     // Outstand of an offset flange measured from the web centre. Example: bf 100,
                     // tw 10, tf 12 gives 95 / 12 = 7.92.
@@ -1065,7 +1065,7 @@ namespace GALDALOR.ShipRules.Common.Puls
             // override below applies.
             if (iSecStiffType != PEnumStiffenerTypeConst.stFlatbar && rSecStTf > 0.0 && iNoSecStiffeners > 0)
             {
-                if (iSecStiffType == PEnumStiffenerTypeConst.stFbT)
+                if (iSecStiffType == PEnumStiffenerTypeConst.stAngle)
                 {
                     secFlangeSlendernessActual = (rSecStBf - rSecStTw / 2.0) / rSecStTf;
                     //Check if requirement is fulfilled:
@@ -1172,7 +1172,7 @@ namespace GALDALOR.ShipRules.Common.Puls
             }
             else if (rBf > 0.0)
             {
-                if ((iStiffType == PEnumStiffenerTypeConst.stFbT) ||
+                if ((iStiffType == PEnumStiffenerTypeConst.stAngle) ||
                     (iStiffType == PEnumStiffenerTypeConst.stT) ||
                    (iStiffType == PEnumStiffenerTypeConst.stUser))
                 {

@@ -1,5 +1,3 @@
-using GALDALOR.Commons.FastUnits.Helper;
-
 namespace GALDALOR.Commons.FastUnits.Model
 {
     /// <summary>

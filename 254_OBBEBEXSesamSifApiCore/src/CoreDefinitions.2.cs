@@ -1,4 +1,3 @@
-using OBBEBEX.Sesam.SifApi.Core.DataTypes.ElementProperties.FiniteElements;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -17,7 +17,15 @@ namespace OBBEBEX.Sesam.SifApi.Core
         {
             BASICTEXTCARD,
             TDTEXTCARD,
-            CARD
+            CARD,
+            // Names the readers and writers use for the same kinds: DATA for a plain card, Text and
+            // TextData for a basic text card, TextLonger and TdData for a TD text card.
+            DATA = CARD,
+            Text = BASICTEXTCARD,
+            TextData = BASICTEXTCARD,
+            TextLonger = TDTEXTCARD,
+            TdData = TDTEXTCARD,
+            Format16
         }
 
         public enum Side

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace OBBEBEX.Sesam.SifApi.Core
 {
@@ -99,6 +100,20 @@ namespace OBBEBEX.Sesam.SifApi.Core
         {
             IsListBSet = true;
             ListB = list;
+        }
+
+        /// <summary>
+        /// Same rule as the static Compare, for one pair of lists: equal A values, the same set/unset
+        /// state of B, and equal B values where B is set.
+        /// </summary>
+        public bool Compare(IPairList<T> other)
+        {
+            if (IsListBSet != other.IsListBSet || !ListA.SequenceEqual(other.ListA))
+            {
+                return false;
+            }
+
+            return !IsListBSet || ListB.SequenceEqual(other.ListB);
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ namespace GALDALOR.Sesam.Commons.Serialization
 {
     using System.Collections.Generic;
     using System.Linq;
+    using System.Runtime.Serialization;
 
     using Newtonsoft.Json;
 

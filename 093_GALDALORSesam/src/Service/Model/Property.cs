@@ -73,7 +73,7 @@ namespace GALDALOR.Sesam.Service.Model
                 {
                     using (Stream stream = new MemoryStream())
                     {
-                        using (StreamWriter writer = new StreamWriter(stream))
+                        using (StreamWriter writer = new StreamWriter(stream, new System.Text.UTF8Encoding(false), 1024, true))
                         {
                             writer.Write(this.serializedData);
                         }

@@ -72,12 +72,15 @@ namespace GALDALOR.Sesam.Service.Model
 
                 if (this.propertyTable.ContainsKey(propertyName))
                 {
+                    this.Properties.RemoveAll(p => p.Name == propertyName);
                     this.propertyTable[propertyName] = value;
                 }
                 else
                 {
                     this.propertyTable.Add(propertyName, value);
                 }
+
+                this.Properties.Add(value);
             }
         }
 

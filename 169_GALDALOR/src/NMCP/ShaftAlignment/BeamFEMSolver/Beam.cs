@@ -238,7 +238,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
             {
                 // Accessing L on coincident nodes throws rather than returning zero. This keeps
                 // the later divisions by L, L2 and L3 finite.
-                VectorQuantity v = new VectorQuantity(EndNode.Coordinate.Vector - StartNode.Coordinate.Vector);
+                VectorQuantity v = new VectorQuantity((Vector)(EndNode.Coordinate.Vector - StartNode.Coordinate.Vector));
 
                 if (v.Resultant > 0)
                 {

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.BeamFEMSolver
+namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
 {
     /// <summary>
     /// Solid or hollow round shaft section, with equal properties about Y and Z.

@@ -1,6 +1,6 @@
 using System;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.BeamFEMSolver
+namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
 {
     /// <summary>
     /// Tapered shaft section that varies linearly from the aft diameters to the forward diameters.

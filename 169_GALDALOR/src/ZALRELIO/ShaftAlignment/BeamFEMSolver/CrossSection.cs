@@ -1,6 +1,6 @@
 using System;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.BeamFEMSolver
+namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
 {
     /// <summary>
     /// Section properties for a beam element: area, shear factors, second moments about local Y and

@@ -1,6 +1,6 @@
 using System;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.BeamFEMSolver
+namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
 {
     public class DoubleHelper
     {

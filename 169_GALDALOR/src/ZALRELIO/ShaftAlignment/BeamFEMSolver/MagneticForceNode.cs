@@ -2,7 +2,7 @@ using System;
 using MathNet.Numerics.LinearAlgebra.Double;
 using DenseMatrix = MathNet.Numerics.LinearAlgebra.Double.DenseMatrix;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.BeamFEMSolver
+namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
 {
     /// <summary>
     /// 磁力节点

@@ -3,7 +3,7 @@ using MathNet.Numerics.LinearAlgebra.Double;
 using DenseMatrix = MathNet.Numerics.LinearAlgebra.Double.DenseMatrix;
 using Vector = MathNet.Numerics.LinearAlgebra.Double.Vector;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.BeamFEMSolver
+namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
 {
     public static class MathNetHelp
     {

@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Runtime.Serialization;
+using GALDALOR.Sesam.Commons;
+using GALDALOR.Sesam.Commons.Core;
+using GALDALOR.Sesam.Commons.Serialization;
+using GALDALOR.Sesam.Service.Model;
+using Xunit;
+
+namespace GALDALORSesam.Tests
+{
+    public class Shape : IBindableObject
+    {
+        public object Content { get; set; }
+        public bool Bound { get; private set; }
+        public void Bind() { Bound = true; }
+    }
+
+    public class Circle
+    {
+        public double Radius { get; set; }
+    }
+
+    [DataContract]
+    public class Hull : ModelEntity
+    {
+        public Hull() : base("Hull") { }
+    }
+
+    public class SesamTests
+    {
+        private class Lookup : ITypeLookup
+        {
+            public Type GetType(string typeId) => typeId == typeof(Circle).FullName ? typeof(Circle) : Type.GetType(typeId);
+        }
+
+        private static T RoundTrip<T>(ISerializer serializer, T value)
+        {
+            var buffer = new MemoryStream();
+            serializer.Serialize(value, buffer);
+            return serializer.Deserialize<T>(new MemoryStream(buffer.ToArray()));
+        }
+
+        [Fact]
+        public void JsonRoundTripResolvesUnknownTypesThroughTheRegistryAndBinds()
+        {
+            TypeRegistry.Current.Register<ITypeLookup>(new Lookup());
+            try
+            {
+                var copy = RoundTrip(new JsonSerializationHelper(new[] { typeof(Shape) }), new Shape { Content = new Circle { Radius = 2.5 } });
+                Assert.True(copy.Bound);
+                Assert.Equal(2.5, Assert.IsType<Circle>(copy.Content).Radius);
+            }
+            finally
+            {
+                TypeRegistry.Current.ClearRegistry();
+            }
+        }
+
+        [Fact]
+        public void XmlRoundTripKeepsEntityProperties()
+        {
+            TypeRegistry.Current.Register<ITypeLookup>(new Lookup());
+            try
+            {
+                var hull = new Hull { Name = "H1" };
+                hull.SetProperty("Length", 100.0);
+                hull.SetProperty("Length", 120.0);
+                var helper = new SerializationHelper<Hull>();
+                var copy = helper.Deserialize(helper.Serialize(hull));
+                Assert.Equal(hull.EntityId, copy.EntityId);
+                Assert.Equal(120.0, copy.GetProperty<double>("Length"));
+                var viaStream = RoundTrip(new SerializationHelper(), hull);
+                Assert.Equal("H1", viaStream.Name);
+            }
+            finally
+            {
+                TypeRegistry.Current.ClearRegistry();
+            }
+        }
+
+        [Fact]
+        public void DynamicMembersMapToProperties()
+        {
+            dynamic hull = new Hull();
+            hull.Draught = 8.5;
+            Assert.Equal(8.5, (double)hull.Draught);
+            Assert.Throws<Exception>(() => ((Hull)hull).GetProperty("Beam"));
+        }
+
+        [Fact]
+        public void LicenseCheckRefusesWithoutChecker()
+        {
+            License.Checker = null;
+            Assert.Throws<LicenseException>(() => License.Check(LicenseKeys.HydrostaticAnalysis));
+        }
+    }
+}
