@@ -12,6 +12,7 @@ namespace Weldetec.Integrator
         /// Default tolerance, 1e-6; subclasses read the field directly.
         /// </summary>
         protected double _tolerance = 1.0E-6;
+        protected double EPS { get { return _tolerance; } }
         /// <summary>
         /// Running trapezoid sum, carried between calls so stage n can refine stage n-1.
         /// </summary>

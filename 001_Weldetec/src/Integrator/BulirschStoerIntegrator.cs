@@ -174,11 +174,11 @@ namespace Weldetec.Integrator
 			double errmax = 1.0;
 
 			hnext = hdid = 0.0;
-			// derivs hands back its own arrays through out, which replaces _dydx and _integrated
+			// derivs hands back its own arrays by ref, which replaces _dydx and _integrated
 			// for this call.
-			bool valuesComputed = derivs(xx, y, out _dydx, out _integrated);
+			bool valuesComputed = derivs(xx, y, ref _dydx, ref _integrated);
 			if (!valuesComputed && values != null)
-				valuesComputed = values(xx, y, out _yseq, _integrated, ref _computed);
+				valuesComputed = values(xx, y, ref _yseq, _integrated, ref _computed);
 
 			h = htry;
 
@@ -426,9 +426,9 @@ namespace Weldetec.Integrator
 			x = xs+h;
 			// yout is replaced by the array derivs returns. It holds derivatives until the closing
 			// loop at 415 turns it into the result.
-			bool valuesComputed = derivs(x, _yn, out yout, out _integrated);
+			bool valuesComputed = derivs(x, _yn, ref yout, ref _integrated);
 			if (!valuesComputed && values != null)
-				valuesComputed = values(x, _yn, out yout, _integrated, ref _computed);
+				valuesComputed = values(x, _yn, ref yout, _integrated, ref _computed);
 			
 			h2 = 2.0 * h;
 			for (n = 2; n <= nstep; n++)
@@ -441,9 +441,9 @@ namespace Weldetec.Integrator
 				}
 				x += h;
 
-				valuesComputed = derivs(x, _yn, out yout, out _integrated);
+				valuesComputed = derivs(x, _yn, ref yout, ref _integrated);
 				if (!valuesComputed && values != null)
-					valuesComputed = values(x, _yn, out yout, _integrated, ref _computed);
+					valuesComputed = values(x, _yn, ref yout, _integrated, ref _computed);
 			}
 			// Components not flagged as integrated keep whatever derivs or values last wrote to
 			// yout.

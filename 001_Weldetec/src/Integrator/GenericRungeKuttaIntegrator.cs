@@ -282,7 +282,7 @@ namespace Weldetec.Integrator
 			_ResetCompletedFlags();
 			// Use this pass of the differential to fill in the _dydx array; this array is
 			// used throughout
-			derivs(x, y, out _dydx, out _integrated);
+			derivs(x, y, ref _dydx, ref _integrated);
 			
 			double errmax;
 			double h = htry;
@@ -411,7 +411,7 @@ namespace Weldetec.Integrator
 			
 			// Compute dependent variables for the orginal passing value of y
 			if (!valuesComputed && values != null)
-				valuesComputed = values(x, y, out _yComputed, _integrated, ref _computed);
+				valuesComputed = values(x, y, ref _yComputed, _integrated, ref _computed);
 
 			// Record the completed flags for this step
 			for (int dep = 0; dep < _n; dep++)
@@ -434,7 +434,7 @@ namespace Weldetec.Integrator
 				// The derivative may happen to be a complete step behind or agead of the evaulation of
 				// y's. This is OK, when the derivs method knows which components of
 				// the ytemp vector are meaningfull in a particular pass
-				valuesComputed = derivs(xtemp, _ytemp, out _ak[Stage], out _integrated);
+				valuesComputed = derivs(xtemp, _ytemp, ref _ak[Stage], ref _integrated);
 
 				for (int dep = 0; dep < _n; dep++)
 				{
@@ -448,7 +448,7 @@ namespace Weldetec.Integrator
 				}
 				// Compute dependent variables for the _ak[Stage] passing values of _ak[Stage] and _ytemp
 				if (!valuesComputed && values != null)
-					valuesComputed = values(xtemp, _ytemp, out _yComputed, _integrated, ref _computed);
+					valuesComputed = values(xtemp, _ytemp, ref _yComputed, _integrated, ref _computed);
 
 				// This may not get odd results here, but the array values should have been computed
 				// now; however for some x[i] some values of _ak[Stage] may need to be derived...
@@ -466,7 +466,7 @@ namespace Weldetec.Integrator
 
 			// The final stage's derivative feeds only the b and db sums; no further stage input is
 			// built.
-			valuesComputed = derivs(xtemp, _ytemp, out _ak[lastStage], out _integrated);
+			valuesComputed = derivs(xtemp, _ytemp, ref _ak[lastStage], ref _integrated);
 			// Compute new y0.
 			for (int n = 0; n < _n; n++)
 			{
@@ -486,7 +486,7 @@ namespace Weldetec.Integrator
 			
 			// Compute dependent variables
 			if (!valuesComputed && values != null)
-				valuesComputed = values(xtemp, _ytemp, out yout, _integrated, ref _computed);
+				valuesComputed = values(xtemp, _ytemp, ref yout, _integrated, ref _computed);
 
 			// Estimate error as difference between fourth and fifth order methods
 			for (int n = 0; n < _n; n++)

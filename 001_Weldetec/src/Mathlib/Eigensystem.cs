@@ -11,6 +11,8 @@ namespace Weldetec.Mathlib
     /// </summary>
     public class Eigensystem
     {
+        delegate void Rotation(double[,] a, int i, int j, int k, int l);
+
         /// <summary>
         /// Holds the information from the eigen value analysis.
         /// </summary>

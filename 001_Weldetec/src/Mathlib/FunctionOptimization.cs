@@ -101,7 +101,7 @@ namespace Weldetec.Mathlib
                     fu = func(bi);
                     if (fu < fc)
                     {
-                        double f = cx + GOLD * (cx - bx);
+                        double f = bi + GOLD * (bi - cx);
                         // The bracket slides forward: bx takes cx, cx takes bi, and bi becomes a
                         // new golden-ratio point past cx.
                         _Shift(ref bx, ref cx, ref bi, ref f);

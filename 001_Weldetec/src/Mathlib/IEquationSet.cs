@@ -1,3 +1,4 @@
+using Weldetec.TaskExecution;
 using System.Collections.Generic;
 
 namespace Weldetec.Mathlib

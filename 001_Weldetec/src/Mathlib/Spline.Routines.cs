@@ -219,7 +219,7 @@ namespace Weldetec.Mathlib {
                             // For a full interval the ratio is 1, so this reduces to the knot
                             // formula used in the loop.
                             double a1 = (_dy2[kbpILow] + _dy2[kbpIHigh]) * hsav / (_x[kbpIHigh] - _x[kbpILow]);
-                            dyadx = 0.5 * hsav * (ya + yb - hsav * hsav * a1 / 24);
+                            dyadx = 0.5 * hsav * (ya + yb - hsav * hsav * a1 / 12);
                             break;
                     }
 
@@ -232,7 +232,7 @@ namespace Weldetec.Mathlib {
                             break;
                         default:
                             double a1 = (_dy2[kbpILow] + _dy2[kbpIHigh]) * h1sav / (_x[kbpIHigh] - _x[kbpILow]);
-                            dyadx = 0.5 * h1sav * (ya + _y[kbpIHigh] - h1sav * h1sav * a1 / 24); 
+                            dyadx = 0.5 * h1sav * (ya + _y[kbpIHigh] - h1sav * h1sav * a1 / 12); 
 
                             break;
                     }
@@ -245,7 +245,7 @@ namespace Weldetec.Mathlib {
                                 dyadx += 0.5 * h1sav * (_y[j] + _y[j + 1]);
                                 break;
                             default:
-                                dyadx += 0.5 * h1sav * (_y[j] + _y[j + 1] - h1sav * h1sav * (_dy2[j] + _dy2[j + 1]) / 24);
+                                dyadx += 0.5 * h1sav * (_y[j] + _y[j + 1] - h1sav * h1sav * (_dy2[j] + _dy2[j + 1]) / 12);
                                 break;
                         }
                     }
@@ -258,7 +258,7 @@ namespace Weldetec.Mathlib {
                             break;
                         default:
                             double a1 = (_dy2[kapILow] + _dy2[kapIHigh]) * h1sav / (_x[kapIHigh] - _x[kapILow]);
-                            dyadx += 0.5 * h1sav * (_y[kapILow] + yb - h1sav * h1sav * a1 / 24);
+                            dyadx += 0.5 * h1sav * (_y[kapILow] + yb - h1sav * h1sav * a1 / 12);
 
                             break;
                     }
@@ -306,7 +306,7 @@ namespace Weldetec.Mathlib {
                             break;
                         default:
                             double a1 = (_dy2[kbpILow] + _dy2[kbpIHigh]) * hsav / (_x[kbpIHigh] - _x[kbpILow]);
-                            dyadx = 0.5 * hsav * (ya + yb - hsav * hsav * a1 / 24) * midy;
+                            dyadx = 0.5 * hsav * (ya + yb - hsav * hsav * a1 / 12) * midy;
                             break;
                     }
 
@@ -322,7 +322,7 @@ namespace Weldetec.Mathlib {
                             break;
                         default:
                             double a1 = (_dy2[kbpILow] + _dy2[kbpIHigh]) * hsav / (_x[kbpIHigh] - _x[kbpILow]);
-                            dyadx = 0.5 * hsav * (ya + _y[kbpIHigh] - hsav * hsav * a1 / 24) * midy;
+                            dyadx = 0.5 * hsav * (ya + _y[kbpIHigh] - hsav * hsav * a1 / 12) * midy;
 
                             break;
                     }
@@ -337,7 +337,7 @@ namespace Weldetec.Mathlib {
                                 dyadx += 0.5 * hsav * (_y[j] + _y[j + 1]) * midy;
                                 break;
                             default:
-                                dyadx += 0.5 * hsav * (_y[j] + _y[j + 1] - hsav * hsav * (_dy2[j] + _dy2[j + 1]) / 24) * midy;
+                                dyadx += 0.5 * hsav * (_y[j] + _y[j + 1] - hsav * hsav * (_dy2[j] + _dy2[j + 1]) / 12) * midy;
                                 break;
                         }
                     }
@@ -352,7 +352,7 @@ namespace Weldetec.Mathlib {
                             break;
                         default:
                             double a1 = (_dy2[kapILow] + _dy2[kapIHigh]) * hsav / (_x[kapIHigh] - _x[kapILow]);
-                            dyadx += 0.5 * hsav * (_y[kapILow] + yb - hsav * hsav * a1 / 24) * midy;
+                            dyadx += 0.5 * hsav * (_y[kapILow] + yb - hsav * hsav * a1 / 12) * midy;
 
                             break;
                     }

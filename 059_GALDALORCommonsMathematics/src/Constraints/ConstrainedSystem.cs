@@ -34,6 +34,14 @@ namespace GALDALOR.Commons.Mathematics.Constraints
         public double[] Configuration { get; private set; }
 
         /// <summary>
+        /// The sum of the function values of the parts.
+        /// </summary>
+        public double FunctionValue
+        {
+            get { return Parts.Sum(p => p.FunctionValue); }
+        }
+
+        /// <summary>
         /// Parts are updated before constraints, and the same configuration array is handed to
         /// every part and constraint without copying.
         /// </summary>

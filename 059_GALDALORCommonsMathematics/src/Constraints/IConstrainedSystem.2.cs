@@ -4,13 +4,9 @@ namespace GALDALOR.Commons.Mathematics.Constraints
     /// A system built from parts whose variables share one global configuration vector, limited by
     /// constraints.
     /// </summary>
-    public interface IConstrainedSystem
+    public partial interface IConstrainedSystem
     {
-        IConstrainedSystemPart[] Parts { get; }
-        IConstraint[] Constraints { get; }
-        int[] ConstraintVariables { get; }
         double[] Configuration { get; }
-        void Update(double[] configuration);
         double FunctionValue { get; }
     }
 }

@@ -3,7 +3,7 @@ namespace GALDALOR.Commons.Mathematics.Constraints
     /// <summary>
     /// ConstrainedSystem checks that ConstraintVariables has exactly one entry per constraint.
     /// </summary>
-    public interface IConstrainedSystem
+    public partial interface IConstrainedSystem
     {
         IConstrainedSystemPart[] Parts { get; }
         IConstraint[] Constraints { get; }

@@ -1,13 +1,12 @@
 namespace GALDALOR.Commons.Mathematics.Constraints
 {
-    public interface IConstrainedSystemPart
+    public partial interface IConstrainedSystemPart
     {
         int NumberOfVariables { get; }
         /// <summary>
         /// Start index of this part's variables in the global configuration.
         /// </summary>
         int GlobalVariableOffset { get; set; }
-        void Update(double[] configuration);
         double FunctionValue { get; }
         /// <summary>
         /// Derivative of FunctionValue with respect to this part's i-th variable.

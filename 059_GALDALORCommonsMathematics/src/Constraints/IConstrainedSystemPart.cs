@@ -4,7 +4,7 @@ namespace GALDALOR.Commons.Mathematics.Constraints
     /// Holds part of the state of a constrained system. IConstrainedSystem.Update calls Update on
     /// every part, always before any constraint.
     /// </summary>
-    public interface IConstrainedSystemPart
+    public partial interface IConstrainedSystemPart
     {
         IConstrainedSystem ConstrainedSystem { get; set; }
         double[] Configuration { get; }

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+
+namespace Weldetec.TaskExecution
+{
+    /// <summary>
+    /// Base of the workflow tasks. Execute reports start, completion, abort or fault to the
+    /// registered callbacks, stops at breakpoints and runs ExecuteTask in between.
+    /// </summary>
+    [Serializable]
+    public abstract class Task : ITask
+    {
+        [NonSerialized]
+        List<KeyValuePair<TaskExecutionProgressNotification, IExecutionContext>> _listeners;
+
+        protected Task()
+        {
+            Oid = Guid.NewGuid();
+        }
+
+        public string Name { get; set; }
+
+        public Guid Oid { get; set; }
+
+        public void Execute(IExecutionContext context)
+        {
+            var basic = context as BasicTaskExecutionContext;
+            if (basic != null) basic.EnterExecution();
+            try
+            {
+                context.CheckIfSuspendOrAbort();
+                RaiseProgress(context, ProgressEventType.TaskStarted, 0.0, Name);
+                _Break(context, "B");
+                ExecuteTask(context);
+                _Break(context, "E");
+                RaiseProgress(context, ProgressEventType.TaskCompleted, 1.0, Name);
+            }
+            catch (AbortedTaskExecutionException ex)
+            {
+                RaiseProgress(context, ProgressEventType.TaskAborted, 1.0, ex.Message);
+                throw;
+            }
+            catch (Exception ex)
+            {
+                RaiseProgress(context, ProgressEventType.TaskFaulted, 1.0, ex.Message);
+                throw;
+            }
+            finally
+            {
+                if (basic != null) basic.LeaveExecution();
+            }
+        }
+
+        protected virtual void ExecuteTask(IExecutionContext context)
+        {
+        }
+
+        public void NotifyProgress(TaskExecutionProgressNotification callback, IExecutionContext context)
+        {
+            // A callback given with one of our contexts hears every task run there; otherwise it
+            // is kept by this task.
+            var basic = context as BasicTaskExecutionContext;
+            if (basic != null)
+            {
+                basic.AddProgressListener(callback);
+                return;
+            }
+            if (_listeners == null) _listeners = new List<KeyValuePair<TaskExecutionProgressNotification, IExecutionContext>>();
+            lock (_listeners)
+                _listeners.Add(new KeyValuePair<TaskExecutionProgressNotification, IExecutionContext>(callback, context));
+        }
+
+        internal void RaiseProgress(IExecutionContext context, ProgressEventType eventType, double progress, string message)
+        {
+            for (var c = context; c != null; c = c.OuterContext)
+            {
+                var basic = c as BasicTaskExecutionContext;
+                if (basic != null) basic.NotifyListeners(this, context, eventType, progress, message);
+            }
+            if (_listeners == null) return;
+            KeyValuePair<TaskExecutionProgressNotification, IExecutionContext>[] listeners;
+            lock (_listeners) listeners = _listeners.ToArray();
+            foreach (var l in listeners)
+                if (l.Value == null || l.Value == context)
+                    l.Key(this, context, eventType, progress, message);
+        }
+
+        void _Break(IExecutionContext context, string id)
+        {
+            var control = context as ParallelTaskExecutionContext;
+            if (control == null || !control.HasBreakpoint(Oid.ToString(), id)) return;
+            control.SuspendTaskExecution();
+            RaiseProgress(context, ProgressEventType.TaskBreaked, id == "B" ? 0.0 : 1.0, Name);
+            control.WaitIfJobIsSuspended();
+            control.ExitIfJobIsAborted();
+        }
+    }
+}
