@@ -7,6 +7,11 @@ namespace GALDALOR.Commons.ComponentModel
     {
         SingleInstance,
         InstancePerDependency,
-        InstancePerLifetimeScope
+        InstancePerLifetimeScope,
+        // Other names the callers use for the same options.
+        Singleton = SingleInstance,
+        Transient = InstancePerDependency,
+        Session = InstancePerLifetimeScope,
+        RequestOrThreadScope = InstancePerLifetimeScope
     }
 }

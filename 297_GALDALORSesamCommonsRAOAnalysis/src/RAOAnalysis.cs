@@ -5,6 +5,7 @@ using System.Linq;
 using System.Globalization;
 
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Sesam.Commons.RAO.Analysis
 {

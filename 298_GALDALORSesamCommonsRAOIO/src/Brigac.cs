@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Sesam.Commons.RAO.IO
 {

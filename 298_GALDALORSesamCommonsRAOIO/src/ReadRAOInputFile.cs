@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.RAO.Analysis;
 using RAOValue = GALDALOR.Sesam.Commons.RAO.Analysis.RAOValue;
 

@@ -209,10 +209,9 @@ namespace GALDALOR.Sesam.Commons.RAO.IO
       int slot = 1;
       for (int i = 0; i < lines; i++)
       {
-        // When the remainder is 0, lines was not incremented, so the last line still needs 7
-        // slots. Selecting remainder there would write that last line empty and leave its seven
-        // values unwritten.
-        int slotsInThisLine = i == lines - 1 ? remainder : 7;
+        // When the remainder is 0, lines was not incremented, so the last line is a full one of 7
+        // slots; only a nonzero remainder shortens it.
+        int slotsInThisLine = i == lines - 1 && remainder > 0 ? remainder : 7;
         // Continuation lines start with a blank name and a 0.0 card number, which keeps the
         // 10-wide columns aligned with the heading.
         String line = i == 0 ? headingLine : paddingLine;
