@@ -40,8 +40,9 @@ namespace GALDALOR.Commons.Graphics
             int n = map.Count;
             for (int i = 1; i <= n; i++)
             {
-                // Colors repeat once there are more categories than colors.
-                colors.Add((double)i / n, Colors[(i - 1) % count]);
+                // Colors repeat once there are more categories than colors. Category i - 1 owns
+                // the band from i / (n + 1), where Transform places it (at its middle).
+                colors.Add((double)i / (n + 1), Colors[(i - 1) % count]);
             }
 
             material.Colors = colors;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Commons.Graphics
 {

@@ -148,7 +148,8 @@ namespace GALDALOR.Commons.Graphics
                 return 1;
             }
 
-            return MinBorderTexcoord + (MaxBorderTexcoord * (value - offset) * scale);
+            // The range spans the texture coordinates GetMaterial spreads the palette over.
+            return MinimumTextureCoordinate + ((MaximumTextureCoordinate - MinimumTextureCoordinate) * (value - offset) * scale);
         }
     }
 }

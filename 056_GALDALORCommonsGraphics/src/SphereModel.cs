@@ -1,4 +1,5 @@
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Commons.Graphics
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Commons.Graphics
 {

@@ -1,5 +1,6 @@
 using System;
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Commons.Graphics
 {

@@ -12,10 +12,27 @@ namespace OBBEBEX.One.Geometry
             Width = double.NegativeInfinity, Height = double.NegativeInfinity
         };
 
+        /// <summary>
+        /// Rectangle from its left, top, right and bottom edges.
+        /// </summary>
+        public Rectangle(double left, double top, double right, double bottom)
+            : this()
+        {
+            X = left;
+            Y = top;
+            Width = right - left;
+            Height = bottom - top;
+        }
+
         public double X { get; set; }
         public double Y { get; set; }
         public double Width { get; set; }
         public double Height { get; set; }
+
+        public double Left { get { return X; } }
+        public double Top { get { return Y; } }
+        public double Right { get { return X + Width; } }
+        public double Bottom { get { return Y + Height; } }
 
         public bool IsEmpty { get { return Width < 0; } }
 

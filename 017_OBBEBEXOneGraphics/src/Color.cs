@@ -1,0 +1,65 @@
+using System;
+
+namespace OBBEBEX.One.Graphics
+{
+    /// <summary>
+    /// A color of alpha, red, green and blue bytes.
+    /// </summary>
+    public struct Color : IEquatable<Color>
+    {
+        private Color(byte a, byte r, byte g, byte b)
+        {
+            this.A = a;
+            this.R = r;
+            this.G = g;
+            this.B = b;
+        }
+
+        public byte A { get; }
+
+        public byte R { get; }
+
+        public byte G { get; }
+
+        public byte B { get; }
+
+        public static Color FromArgb(byte a, byte r, byte g, byte b)
+        {
+            return new Color(a, r, g, b);
+        }
+
+        public bool Equals(Color other)
+        {
+            return this.A == other.A && this.R == other.R && this.G == other.G && this.B == other.B;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Color other && this.Equals(other);
+        }
+
+        public override int GetHashCode()
+        {
+            return (this.A << 24) | (this.R << 16) | (this.G << 8) | this.B;
+        }
+
+        public static bool operator ==(Color a, Color b)
+        {
+            return a.Equals(b);
+        }
+
+        public static bool operator !=(Color a, Color b)
+        {
+            return !a.Equals(b);
+        }
+    }
+
+    /// <summary>
+    /// Named colors, with the usual web color values.
+    /// </summary>
+    public static class Colors
+    {
+        public static readonly Color Black = Color.FromArgb(255, 0, 0, 0);
+        public static readonly Color Transparent = Color.FromArgb(0, 255, 255, 255);
+    }
+}

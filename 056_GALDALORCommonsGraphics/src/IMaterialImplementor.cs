@@ -1,0 +1,9 @@
+namespace GALDALOR.Commons.Graphics
+{
+    /// <summary>
+    /// Renderer side of a <see cref="Material"/>.
+    /// </summary>
+    public interface IMaterialImplementor : IImplementor
+    {
+    }
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+
+namespace GALDALOR.Commons.Graphics
+{
+    /// <summary>
+    /// A node of the scene. Its look is drawn by the implementor; property changes made through
+    /// <see cref="SetValue{T}"/> reach <see cref="UpdateModel"/>.
+    /// </summary>
+    public abstract class Model
+    {
+        protected Model(IModelImplementor implementor)
+        {
+            this.Implementor = implementor;
+            implementor.Model = this;
+        }
+
+        public IModelImplementor Implementor { get; private set; }
+
+        /// <summary>
+        /// Stores a changed value and updates the model; an equal value changes nothing.
+        /// </summary>
+        protected void SetValue<T>(ref T field, T value, string propertyName, PropertyChangeFlags flags = PropertyChangeFlags.None)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value))
+            {
+                return;
+            }
+
+            field = value;
+            UpdateModel(new UpdateModelArgs { ChangedProperties = new List<string> { propertyName }, Flags = flags });
+        }
+
+        protected virtual void UpdateModel(UpdateModelArgs args)
+        {
+        }
+    }
+}
