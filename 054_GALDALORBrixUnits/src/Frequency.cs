@@ -10,7 +10,7 @@ namespace GALDALOR.Brix.Units {
     [DerivedQuantity(0, 0, -1)]
     [System.ComponentModel.TypeConverter(typeof(QuantityTypeConverter<Frequency>))]
     [BaseUnit("Hz")]
-    public class Frequency : Quantity<Frequency> {
+    public partial class Frequency : Quantity<Frequency> {
         #region UnitNames
         [UnitName("Hz")] public readonly static Frequency Hertz;
         #endregion
@@ -30,6 +30,9 @@ namespace GALDALOR.Brix.Units {
         /// </summary>
         static Frequency() {
             Hertz = new Frequency(1.0);
+            // The factor is 1/60, since one vibration per minute is one sixtieth of a hertz. An amount
+            // of 600 vibs/min is stored as 10 Hz.
+            VibrationPerMinute = new Frequency(0.016666666666666666d);
             InputUnit = Hertz;
             DisplayUnit = Hertz;
         }

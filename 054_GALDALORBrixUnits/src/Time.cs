@@ -57,10 +57,10 @@ namespace GALDALOR.Brix.Units {
         #region Operators
 
         /// <summary>
-        /// Gives v * t.Amount Hz, a product and not a quotient, so the result is not v/t.
+        /// Gives v / t.Amount Hz, for example 5 / 2 s = 2.5 Hz.
         /// </summary>
         public static Frequency operator /(double v, Time t) {
-            return v*t.Amount*Frequency.Hertz;
+            return v/t.Amount*Frequency.Hertz;
         }
 
         /// <summary>

@@ -6,8 +6,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Modeling.Diagnostics;
-using GALDALOR.Modeling.Interfaces;
 using JetBrains.Annotations;
 
 namespace GALDALOR.Commons.ModelCore

@@ -6,25 +6,25 @@ namespace GALDALOR.Commons.ModelCore
 {
 	public static class ExpressionUtilities
 	{
-		public static string GetName<T>(Expression<Action<T>> methodExpression)
+		public static string GetName<T>(this Expression<Action<T>> methodExpression)
 		{
 			var methodBody = methodExpression.Body;
 			return GetName(methodBody);
 		}
 
-		public static string GetName(Expression<Action> methodExpression)
+		public static string GetName(this Expression<Action> methodExpression)
 		{
 			var methodBody = methodExpression.Body;
 			return GetName(methodBody);
 		}
 
-		public static string GetName<T>(Expression<Func<T>> memberAccessExpression)
+		public static string GetName<T>(this Expression<Func<T>> memberAccessExpression)
 		{
 			var memberAccessBody = memberAccessExpression.Body;
 			return GetName(memberAccessBody);
 		}
 
-		public static string GetName<T1, T2>(Expression<Func<T1, T2>> memberAccessExpression)
+		public static string GetName<T1, T2>(this Expression<Func<T1, T2>> memberAccessExpression)
 		{
 			var memberAccessBody = memberAccessExpression.Body;
 			return GetName(memberAccessBody);

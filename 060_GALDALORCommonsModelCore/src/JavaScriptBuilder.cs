@@ -368,8 +368,8 @@ namespace GALDALOR.Commons.ModelCore
         {
             // Unlike ChangeCollection, an Add here is always written as Insert at the given index,
             // and a Remove passes the removed item instead of its index.
-            var collectionName = referentialList.GetPropertyName();
-            var ownnerObject = referentialList.GetParent() as IScriptableObject;
+            var collectionName = ((IRelationalContainer)referentialList).GetPropertyName();
+            var ownnerObject = ((IRelationalContainer)referentialList).GetParent() as IScriptableObject;
             if (ownnerObject == null)
             {
                 return string.Empty;

@@ -1,4 +1,3 @@
-using GALDALOR.Commons.ModelCore.Messages;
 
 namespace GALDALOR.Commons.ModelCore
 {
@@ -365,7 +364,7 @@ namespace GALDALOR.Commons.ModelCore
                 for (var j = 0; j < row.Count; j++)
                 {
                     var scriptBuilder = ScriptBuilder.ChangeObservableTableElement(
-                        elementType, collection, new NotifyTableChangedEventArgs(property.Name, NotifyTableChangedAction.ReplaceElement, new List<object> { row[j] }, Enumerable.Empty<object>(), i, j));
+                        elementType, collection, new NotifyTableChangedEventArgs(property.Name, NotifyTableChangedAction.ReplaceElement, new List<object> { row[j] }, Enumerable.Empty<object>(), i, j, PropertyChangedFlags.None));
                     writer.AppendLine(scriptBuilder);
                 }
             }

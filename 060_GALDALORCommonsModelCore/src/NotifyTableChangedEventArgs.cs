@@ -75,7 +75,7 @@ namespace GALDALOR.Commons.ModelCore
         /// </summary>
         public override int GetHashCode()
         {
-            return HashCodeBuilder.GetHashCode(this.PropertyName, this.Action, this.NewItem, this.OldItem, this.RowIndex, this.ColumnIndex, this.Flags);
+            return HashCodeBuilder.GetHashCode(new object[] { this.PropertyName, this.Action, this.NewItem, this.OldItem, this.RowIndex, this.ColumnIndex, this.Flags });
         }
     }
 }

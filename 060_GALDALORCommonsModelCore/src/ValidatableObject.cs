@@ -135,7 +135,7 @@ namespace GALDALOR.Commons.ModelCore
             ValidateProperty(ExpressionUtilities.GetName(propertyExpression));
         }
 
-        protected void ValidateProperty(string propertyName)
+        protected internal void ValidateProperty(string propertyName)
         {
             if (string.IsNullOrEmpty(propertyName))
             {

@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace GALDALOR.Nauticus.Hull.Basis
 {
-    public class DataSet : IDataSet
+    public class DataSet : IDataSet, IDataSetFilter
     {
         private readonly object _lockInstances = new object();
         private List<object> _instances = new List<object>();

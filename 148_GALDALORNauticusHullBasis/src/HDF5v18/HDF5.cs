@@ -10,6 +10,13 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v18
     internal const string HDF5dllFILE = "hdf5dll.dll";
     private const string HDF5_hldllFILE = "hdf5_hldll.dll";
     public const int H5P_DEFAULT = 0;
+    public const uint H5F_ACC_RDWR = 0x0001;
+    public const uint H5F_ACC_TRUNC = 0x0002;
+    public const int H5S_SCALAR = (int)H5S_ClassType.H5S_SCALAR;
+    public const short H5T_COMPOUND = (short)H5T_ClassType.H5T_COMPOUND;
+    public const int H5T_STR_NULLTERM = (int)H5T_StringType.H5T_STR_NULLTERM;
+    /// <summary>size_t -1: the size of a variable-length string type.</summary>
+    public const long H5T_VARIABLE = -1;
     /// <summary>
     /// These are fixed type IDs from the native library. They are public and writable so they can
     /// be replaced at run time with the values returned by the H5TB_Get_* functions, which ask the

@@ -1,0 +1,16 @@
+namespace GALDALOR.Nauticus.Hull.Basis.ResultDB
+{
+    /// <summary>
+    /// Visibility of a result column; stored as an int in the ColumnVisible cell of metadata tables.
+    /// </summary>
+    public enum EnumColumnVisible
+    {
+        ShowOn = 0,
+        SHOW = ShowOn,
+        ShowOff,
+        Hidden,
+        HIDE = Hidden,
+        CanBeToggled,
+        NeverVisible
+    }
+}
