@@ -1,7 +1,5 @@
 using System.Xml;
 
-using GALDALOR.BRIX.Common;
-using GALDALOR.BRIX.Common.Utility;
 using GALDALOR.BRIX.Rules.Expressions;
 
 namespace GALDALOR.BRIX.Rules

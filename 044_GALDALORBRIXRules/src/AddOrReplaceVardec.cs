@@ -1,5 +1,4 @@
 using System.Xml;
-using GALDALOR.BRIX.Common.Utility;
 
 namespace GALDALOR.BRIX.Rules
 {

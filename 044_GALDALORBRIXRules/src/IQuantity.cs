@@ -14,11 +14,6 @@ namespace GALDALOR.BRIX.Rules
 
         string Type { get; set; }
 
-        /// <summary>
-        /// The quantities whose values this one's evaluation uses.
-        /// </summary>
-        List<IQuantity> DependsOn { get; }
-
         object Evaluate(IContext context);
     }
 }

@@ -292,7 +292,7 @@ namespace GALDALOR.BRIX.Rules
             }
 
             // The GOLD syntax spells the operator " OR "; every other syntax uses " || ".
-            string disjunctOperator = (this.PredicateExpressionType == ExpressionType.GoldExpression) ? " OR " : " || ";
+            string disjunctOperator = (this.PredicateExpressionType == ExpressionType.RuleExpression) ? " OR " : " || ";
 
             premiseText += "( ";
             int n = 0;

@@ -3,7 +3,6 @@ using System;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.CodeGen;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;
-using GALDALOR.BRIX.Rules.ExpressionParsing.Gold;
 
 using GALDALOR.BRIX.Rules.Runtime;
 

@@ -105,6 +105,12 @@ namespace GALDALOR.BRIX.Rules
             set { _varName = value; }
         }
 
+        /// <summary>Quantified predicates are written in the script as their node text.</summary>
+        public override void ToScript(ExpressionParsing.JavaScript.ScriptBuilder scriptBuilder, ExpressionType scriptSyntax)
+        {
+            scriptBuilder.Append(WriteNode);
+        }
+
         public override List<IPredicate> ChildPredicates
         {
             get { return _children; }

@@ -4,7 +4,6 @@ using System.Xml;
 using GALDALOR.BRIX.Rules.CodeGen;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;
-using GALDALOR.BRIX.Rules.ExpressionParsing.Gold;
 
 using GALDALOR.BRIX.Rules.Runtime;
 

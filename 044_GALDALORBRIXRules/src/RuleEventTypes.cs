@@ -18,6 +18,10 @@ namespace GALDALOR.BRIX.Rules
         /// </summary>
         RuleAdded = 2,
         /// <summary>
+        /// An event reported without a specific type.
+        /// </summary>
+        Undefined = 5,
+        /// <summary>
         /// Marks a rule modified event.
         /// </summary>
         RuleModified = 3,

@@ -9,8 +9,6 @@ using System.Linq;
 using GALDALOR.Brix.Rules.Production;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.CodeGen;
-using GALDALOR.BRIX.Rules.DAOs;
-using GALDALOR.BRIX.Rules.Compiler;
 using GALDALOR.BRIX.Rules.Runtime;
 using GALDALOR.BRIX.Rules.Scripting;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;

@@ -9,7 +9,6 @@ using System.Xml;
 using System.Xml.Schema;
 using GALDALOR.Brix.Rules.Production;
 using GALDALOR.BRIX.Rules.CodeGen;
-using GALDALOR.BRIX.Rules.Commands;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;
 using GALDALOR.BRIX.Rules.Runtime;

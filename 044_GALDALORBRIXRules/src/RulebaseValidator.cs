@@ -275,8 +275,8 @@ namespace GALDALOR.BRIX.Rules
                 string elementTypeName = variable.ElementTypeName;
                 int[] dimensions = variable.ArrayDimensions;
                 int rank = variable.ArrayRank;
-                VardecAttribute attribute = variable.Attributes;
-                VarUsage usage = variable.Usage;
+                System.Reflection.ParameterAttributes attribute = variable.Attributes;
+                string usage = variable.Usage;
                 // The dimensions array must have exactly rank entries; for example rank 2 needs
                 // two sizes and a non-empty element type.
                 bool dimensionsOK = (rank > 0 && dimensions.GetLength(0) == rank && !string.IsNullOrEmpty(elementTypeName));

@@ -5,7 +5,6 @@ using GALDALOR.BRIX.Rules.CodeGen;
 using GALDALOR.BRIX.Rules.Expressions;
 
 
-using GALDALOR.BRIX.Rules.ExpressionParsing.Gold;
 
 namespace GALDALOR.BRIX.Rules
 {

@@ -807,6 +807,44 @@ namespace GALDALOR.BRIX.Rules.CodeGen
             methodIL.Emit(OpCodes.Ret);
         }
 
+        /// <summary>
+        /// The front method of a function defined by several rules calls the rules' back methods in
+        /// order with its own arguments and returns the first result that is not null; a value-type
+        /// result always comes from the first rule.
+        /// </summary>
+        internal override void EmitFunctionFrontMethodBody(
+            CodeGenContext cgContext,
+            NamedConsequent cons,
+            RuleMethodBuilder ruleMethodBuilder,
+            List<FunctionalObject> rules,
+            List<RuleMethodBuilder> backMethods)
+        {
+            MethodBuilder methodBuilder = ((MethodBuilderCLR)ruleMethodBuilder).MethodBuilder;
+            ILGenerator methodIL = methodBuilder.GetILGenerator();
+            Type returnType = methodBuilder.ReturnType;
+            Label exitLabel = methodIL.DefineLabel();
+            int argCount = cons.Arguments.Count;
+            int count = returnType.IsValueType ? 1 : backMethods.Count;
+
+            for (int i = 0; i < count; i++)
+            {
+                methodIL.Emit(OpCodes.Ldarg_0);
+                for (int ctr = 1; ctr <= argCount; ctr++)
+                {
+                    methodIL.Emit(OpCodes.Ldarg, ctr);
+                }
+                methodIL.EmitCall(OpCodes.Call, ((MethodBuilderCLR)backMethods[i]).MethodBuilder, null);
+                if (i < count - 1)
+                {
+                    methodIL.Emit(OpCodes.Dup);
+                    methodIL.Emit(OpCodes.Brtrue, exitLabel);
+                    methodIL.Emit(OpCodes.Pop);
+                }
+            }
+            methodIL.MarkLabel(exitLabel);
+            methodIL.Emit(OpCodes.Ret);
+        }
+
         internal override void EmitFunctionMethodBody(
             CodeGenContext cgContext,
             NamedConsequent cons,
@@ -848,7 +886,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
 
             if (func.ValueExpression.UseDispatcher)
             {
-                Type retType = Scope.BindType(ruleScope, func.Type);
+                Type retType = CodeGen.Scope.BindType(ruleScope, func.Type);
                 Type exprType = func.ValueExpression.ComputeType(ruleScope);
 
 
@@ -925,7 +963,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
             methodIL.Emit(OpCodes.Ldarg_0);
             methodIL.Emit(OpCodes.Ldfld, rtsField);
             methodIL.EmitCall(OpCodes.Callvirt, _serviceLevelGetMethod, null);
-            methodIL.Emit(OpCodes.Ldc_I4, (int)LoggingLevelEnum.High);
+            methodIL.Emit(OpCodes.Ldc_I4, (int)RuntimeServiceLevel.Always);
             methodIL.Emit(OpCodes.Ceq);
             methodIL.Emit(OpCodes.Brfalse, skipLabel);
 
@@ -1107,7 +1145,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
             methodIL.Emit(OpCodes.Ldarg_0);
             methodIL.Emit(OpCodes.Ldfld, rtsField);
             methodIL.EmitCall(OpCodes.Callvirt, _serviceLevelGetMethod, null);
-            methodIL.Emit(OpCodes.Ldc_I4, (int)LoggingLevelEnum.High);
+            methodIL.Emit(OpCodes.Ldc_I4, (int)RuntimeServiceLevel.Always);
             methodIL.Emit(OpCodes.Ceq);
             methodIL.Emit(OpCodes.Brfalse, skipLabel);
 
@@ -1178,7 +1216,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
             methodIL.Emit(OpCodes.Ldarg_0);
             methodIL.Emit(OpCodes.Ldfld, rtsField);
             methodIL.EmitCall(OpCodes.Callvirt, _serviceLevelGetMethod, null);
-            methodIL.Emit(OpCodes.Ldc_I4, (int)LoggingLevelEnum.High);
+            methodIL.Emit(OpCodes.Ldc_I4, (int)RuntimeServiceLevel.Always);
             methodIL.Emit(OpCodes.Ceq);
             methodIL.Emit(OpCodes.Brfalse, skipLabel);
 
@@ -1349,7 +1387,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
             methodIL.Emit(OpCodes.Ldarg_0);
             methodIL.Emit(OpCodes.Ldfld, rtsField);
             methodIL.EmitCall(OpCodes.Callvirt, _serviceLevelGetMethod, null);
-            methodIL.Emit(OpCodes.Ldc_I4, (int)LoggingLevelEnum.High);
+            methodIL.Emit(OpCodes.Ldc_I4, (int)RuntimeServiceLevel.Always);
             methodIL.Emit(OpCodes.Ceq);
             methodIL.Emit(OpCodes.Brfalse, skipLabel);
 
@@ -1437,13 +1475,13 @@ namespace GALDALOR.BRIX.Rules.CodeGen
             methodIL.Emit(OpCodes.Ldarg_0);
             methodIL.Emit(OpCodes.Ldfld, rtsField);
             methodIL.EmitCall(OpCodes.Callvirt, _serviceLevelGetMethod, null);
-            methodIL.Emit(OpCodes.Ldc_I4, (int)LoggingLevelEnum.High);
+            methodIL.Emit(OpCodes.Ldc_I4, (int)RuntimeServiceLevel.Always);
             methodIL.Emit(OpCodes.Ceq);
 
             methodIL.Emit(OpCodes.Ldarg_0);
             methodIL.Emit(OpCodes.Ldfld, rtsField);
             methodIL.EmitCall(OpCodes.Callvirt, _serviceLevelGetMethod, null);
-            methodIL.Emit(OpCodes.Ldc_I4, (int)LoggingLevelEnum.Low);
+            methodIL.Emit(OpCodes.Ldc_I4, (int)RuntimeServiceLevel.OnError);
             methodIL.Emit(OpCodes.Ceq);
 
             // Errors are logged at both the High and Low service levels, while the other traces

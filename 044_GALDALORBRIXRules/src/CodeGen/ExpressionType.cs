@@ -8,6 +8,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
         RuleExpression = 0,
         CompactRulebaseSyntax = 1,
         DispatchExpression = 2,
-        JavaScript = 3
+        JavaScript = 3,
+        ExploreScript = 4
     }
 }

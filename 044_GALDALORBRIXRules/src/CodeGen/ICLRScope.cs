@@ -37,8 +37,6 @@ namespace GALDALOR.BRIX.Rules.CodeGen
         Type[] InterfaceTypes { get; set; }
 
         void AddVar(string varName, Type type);
-        List<Type> VariableTypes { get; }
-        Dictionary<string, int> VariableTypeIndex { get; }
         /// <summary>
         /// BindVariables binds every declared variable for the emitter; BindVariable binds a single
         /// variable by name.

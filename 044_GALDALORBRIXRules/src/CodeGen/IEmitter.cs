@@ -66,8 +66,8 @@ namespace GALDALOR.BRIX.Rules.CodeGen
         /// nItems, so every emitted push needs a matching pop for the count to balance.
         /// </summary>
         int StackCounter { get; }
-        int Push(int nItems);
-        int Pop(int nItems);
+        int Push(int nItems = 1);
+        int Pop(int nItems = 1);
     }
     #endregion
 }

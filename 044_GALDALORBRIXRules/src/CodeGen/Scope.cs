@@ -59,6 +59,11 @@ namespace GALDALOR.BRIX.Rules.CodeGen
             _Initialize(TypeBindingScheme.CLR, null, null);
         }
 
+        public Scope(TypeBindingScheme typeBindingScheme)
+        {
+            _Initialize(typeBindingScheme, null, null);
+        }
+
         /// <summary>
         /// Shared by both constructors and by BindVariableTypes. It resets every table, so calling
         /// it again discards any parameters, methods and field infos added since.

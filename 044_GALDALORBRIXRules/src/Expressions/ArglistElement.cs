@@ -151,7 +151,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
                 }
                 else if (scope.HasVariable(sVariable))
                 {
-                    IVariableList vars = scope.TypedVariableList;
+                    VarTable vars = scope.TypedVariableList;
                     LocalBuilder local = scope.TypedVariableList.GetLocal(sVariable);
                     // Locals are passed by address, which matches the by-ref type added for out
                     // arguments in GetTypeList.

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using com.calitha.goldparser;
 using GALDALOR.BRIX.Rules.CodeGen;
+using static GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript.MemberExpression;
 using System.Reflection.Emit;
 using System.Reflection;
 using GALDALOR.BRIX.Scripting;
 using System.Text;
-using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript.MemberExpression;
 using GALDALOR.BRIX.Rules.Runtime;
 
 namespace GALDALOR.BRIX.Rules.Expressions

@@ -332,7 +332,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
         /// </summary>
         /// <param name="context">The context.</param>
         /// <returns></returns>
-        public string ComputeLiteralValue(IContext context)
+        public string ComputeLiteralValue(IContext context = null)
         {
             // The literal is built once and cached. Only EditObject clears the cache, so any other
             // change to the tree leaves Expression returning the old text. The context in use on

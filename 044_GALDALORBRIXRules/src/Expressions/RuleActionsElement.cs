@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.calitha.goldparser;
-using GALDALOR.Brix.Rules.Expressions;
+using GALDALOR.BRIX.Rules.Expressions;
 
 namespace GALDALOR.BRIX.Rules.Expressions
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.BRIX.Rules.ExpressionParsing.Alint;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;
 using GALDALOR.BRIX.Rules.Expressions;
 using com.calitha.goldparser;

@@ -1,5 +1,5 @@
 using com.calitha.goldparser;
-using GALDALOR.Brix.Rules.Expressions;
+using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.Brix.Rules.Production;
 
 namespace GALDALOR.BRIX.Rules.Expressions

@@ -1,6 +1,6 @@
 using System.Linq;
 using com.calitha.goldparser;
-using GALDALOR.Brix.Rules.Expressions;
+using GALDALOR.BRIX.Rules.Expressions;
 
 namespace GALDALOR.BRIX.Rules.Expressions
 {

@@ -53,7 +53,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
                 if ((emitter.MethodAttributes & MethodAttributes.Static) != 0)
                     argOffset = 0;
                 int index = scope.IndexOfParameter(_varName);
-                var thisParam = scope.Parameters[index] as ParameterDeclaration;
+                var thisParam = scope.Parameters[index];
                 var paramType = thisParam.ParamType;
                 ilGenerator.Emit(System.Reflection.Emit.OpCodes.Ldarg, index + argOffset);
                 emitter.Push(1);
@@ -140,7 +140,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
                 if ((emitter.MethodAttributes & MethodAttributes.Static) != 0)
                     argOffset = 0;
                 int index = scope.IndexOfParameter(_varName);
-                var thisParam = scope.Parameters[index] as ParameterDeclaration;
+                var thisParam = scope.Parameters[index];
                 if (thisParam.ParamAttributes == ParameterAttributes.Out)
                 {
                     ilGenerator.Emit(System.Reflection.Emit.OpCodes.Ldarg,
@@ -224,7 +224,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
             if (scope.HasParameter(this._varName))
             {
                 var index = scope.IndexOfParameter(this._varName);
-                var thisParam = scope.Parameters[index] as ParameterDeclaration;
+                var thisParam = scope.Parameters[index];
                 var paramType = thisParam.ParamType;
                 OpCode stindType = OpCodes.Nop;
                 

@@ -139,7 +139,7 @@ namespace GALDALOR.BRIX.Rules.Runtime
 		                                    bool? result,
 		                                    Exception innerException)
 		{
-			RuleExecutionEvent.ExecutionStatus status = (innerException == null) ? RuleExecutionEvent.ExecutionStatus.Success : RuleExecutionEvent.ExecutionStatus.Error;
+			RuleExecutionEvent.ExecutionStatus status = (innerException == null) ? RuleExecutionEvent.ExecutionStatus.Normal : RuleExecutionEvent.ExecutionStatus.Error;
 			RuleExecutionEvent eventArgs = new RuleExecutionEvent(rulebaseName, ruleName, consequentName, executionPoint, method, args, localVariableNames, localVariableValues, result) { InnerException = innerException, ExecutionState = status };
 			
 			// Handlers run synchronously on the rule thread; with debugging on, _OnDebugEvent can

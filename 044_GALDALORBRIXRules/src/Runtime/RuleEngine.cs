@@ -7,10 +7,8 @@ using System.Linq;
 using System.Reflection;
 using System.Xml;
 
-using GoldParser;
 using GALDALOR.BRIX.Rules.CodeGen;
 using GALDALOR.BRIX.Rules.Expressions;
-using GALDALOR.BRIX.Rules.Semantic;
 using GALDALOR.Brix.Rules.Production;
 
 namespace GALDALOR.BRIX.Rules.Runtime

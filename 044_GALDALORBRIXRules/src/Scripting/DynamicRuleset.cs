@@ -20,7 +20,7 @@ namespace GALDALOR.BRIX.Rules.Scripting
 
             public Rulebase ActionRules { get; internal set; }
 
-            public override Ruleset AddRule(Rule rule)
+            public override Ruleset AddRule(GALDALOR.Brix.Rules.Production.Rule rule)
             {
                 base.AddRule(rule);
                 // Premise Rules and Action Rules are defined on the rules

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Reflection.Emit;
 
 using GALDALOR.BRIX.Rules.Expressions;
@@ -59,6 +60,58 @@ namespace GALDALOR.BRIX.Rules.Scripting
         public override object TypeSystemType
         {
             get { return Type; }
+        }
+
+        public override string Name
+        {
+            get { return Type.Name; }
+        }
+
+        public override object InvokeStaticMethod(string memberName, IContext context, ArgumentListElement arglistElement)
+        {
+            ArgumentList al = new ArgumentList();
+            if (arglistElement != null)
+                arglistElement.Evaluate(context, al);
+            return Type.InvokeMethod(memberName, al.ArgumentValues.ToArray());
+        }
+
+        public override bool HasProperty(string propName)
+        {
+            return Type.HasProperty(propName);
+        }
+
+        public override object GetPropertyValue(string propName)
+        {
+            return Type.GetProperty(propName);
+        }
+
+        public override void SetPropertyValue(string propName, object propValue, IContext context)
+        {
+            Type.SetProperty(propName, propValue);
+        }
+
+        /// <summary>
+        /// A dynamic type has no CLR members, so nothing of it can be compiled: the members below
+        /// report that no code was emitted.
+        /// </summary>
+        public override MemberInfo[] GetPropertyOrFieldInfo(string name, IScope scope, BindingFlags flags)
+        {
+            return new MemberInfo[0];
+        }
+
+        public override bool CompileInvokeProperty(string name, MemberExpression expression, IScope scope, IEmitter emitter)
+        {
+            return false;
+        }
+
+        public override bool CompileGetStaticProperty(string name, MemberExpression expression, IScope scope, IEmitter emitter)
+        {
+            return false;
+        }
+
+        public override void CompileInvokeStaticMethod(string memberName, Element memberElement, ArgumentListElement arglistElement, IScope scope, IEmitter emitter)
+        {
+            throw new NotSupportedException("Static methods of the dynamic type " + Type.Name + " cannot be compiled");
         }
     }
 

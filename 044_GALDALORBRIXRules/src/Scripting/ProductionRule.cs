@@ -1,13 +1,10 @@
 using System;
 using System.Text;
-using GALDALOR.BRIX.Rules.Compiler;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;
 using GALDALOR.Brix.Rules.Production;
 using GALDALOR.BRIX.Rules.Production;
 using System.Reflection;
-using GALDALOR.Brix.Rules.Constructs;
 using GALDALOR.BRIX.Rules.CodeGen;
-using GALDALOR.BRIX.Rules.Rulebase;
 
 namespace GALDALOR.BRIX.Rules.Scripting
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.Runtime;
 using GALDALOR.BRIX.Rules.CodeGen;
-using GALDALOR.Brix.Rules.Constructs;
 
 namespace GALDALOR.BRIX.Rules.Scripting
 {

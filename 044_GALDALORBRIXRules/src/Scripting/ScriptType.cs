@@ -1,8 +1,5 @@
 using System;
 using GALDALOR.BRIX.Rules.ExpressionParsing;
-using GALDALOR.BRIX.Rules.Reflection;
-using GALDALOR.BRIX.Rules.CompilerServices;
-using GALDALOR.BRIX.Rules.Util;
 using GALDALOR.BRIX.Rules.Expressions;
 using System.Reflection;
 using GALDALOR.BRIX.Rules.CodeGen;

@@ -3,8 +3,6 @@
 using GALDALOR.BRIX.Rules.CodeGen;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.JavaScript;
-using GALDALOR.BRIX.Rules.Properties;
-using GALDALOR.BRIX.Rules.Typescript;
 using GALDALOR.BRIX.Scripting;
 
 using System;

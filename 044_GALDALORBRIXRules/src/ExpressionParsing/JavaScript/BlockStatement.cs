@@ -1,8 +1,6 @@
 #region Using Directives
 using GALDALOR.BRIX.Rules.CodeGen;
 using GALDALOR.BRIX.Rules.Expressions;
-using GALDALOR.BRIX.Rules.Properties;
-using GALDALOR.BRIX.Rules.Typescript;
 
 using System.Reflection.Emit;
 

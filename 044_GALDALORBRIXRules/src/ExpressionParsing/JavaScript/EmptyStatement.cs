@@ -1,7 +1,5 @@
 #region Using Directives
 using GALDALOR.BRIX.Rules.Expressions;
-using GALDALOR.BRIX.Rules.Properties;
-using GALDALOR.BRIX.Rules.Typescript;
 
 using com.calitha.goldparser;
 #endregion

@@ -3,7 +3,6 @@ using com.calitha.goldparser;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.CodeGen;
 using System.Reflection.Emit;
-using GALDALOR.BRIX.Rules.Persistence;
 using GALDALOR.BRIX.Rules.Runtime;
 
 namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript

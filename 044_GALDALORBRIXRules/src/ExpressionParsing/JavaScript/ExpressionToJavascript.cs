@@ -5,7 +5,6 @@ using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.CodeGen;
 using System.Globalization;
 using System.Reflection.Emit;
-using GALDALOR.BRIX.Rules.Persistence;
 
 namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 {
@@ -85,12 +84,12 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
         /// </summary>
         /// <returns>Converter object</returns>
         /// <example>
-        /// IExpressionConverter converter = ExpressionConverter.NewConverter (ExpressionType.TALE, ExpressionType.JavaScript)
+        /// IExpressionConverter converter = ExpressionConverter.NewConverter (ExpressionType.RuleExpression, ExpressionType.JavaScript)
         /// </example>
         public static IExpressionConverter NewConverter(ExpressionType oldSyntax, ExpressionType newSyntax)
         {
-            // Only the TALE to JavaScript direction is supported. Every other pair throws.
-            if (oldSyntax == ExpressionType.TALE && newSyntax == ExpressionType.JavaScript)
+            // Only the rule-expression (TALE) to JavaScript direction is supported. Every other pair throws.
+            if (oldSyntax == ExpressionType.RuleExpression && newSyntax == ExpressionType.JavaScript)
             {
                 return new ExpressionToJavascriptTranslator();
             }

@@ -14,7 +14,6 @@ using System.Diagnostics;
 using System.Reflection.Emit;
 using System.Reflection;
 using GALDALOR.BRIX.Rules.Runtime;
-using GALDALOR.BRIX.Rules.Interfaces;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.CodeGen;
 using GALDALOR.BRIX.Rules.Scripting;

@@ -4,7 +4,6 @@ using com.calitha.goldparser;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.CodeGen;
 using System.Reflection.Emit;
-using GALDALOR.BRIX.Rules.Persistence;
 
 namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 {

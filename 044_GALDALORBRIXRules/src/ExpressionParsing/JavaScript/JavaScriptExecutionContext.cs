@@ -124,6 +124,31 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
         /// Returns a fresh script context with no outer context and no derived contexts. Only the
         /// namespaces are carried over.
         /// </summary>
+        /// <summary>The outermost context of the chain of outer contexts (this one when it has none).</summary>
+        public IContext RootContext
+        {
+            get
+            {
+                IContext context = this;
+                while (context is IContextDerivation && ((IContextDerivation)context).OuterContext != null)
+                {
+                    context = ((IContextDerivation)context).OuterContext;
+                }
+                return context;
+            }
+        }
+
+        /// <summary>The context derived under the key, searched here and then in the outer contexts.</summary>
+        public IContext FindContext(object contextKey)
+        {
+            IContext context = GetDerivedContext(contextKey);
+            if (context == null && OuterContext is IContextDerivation)
+            {
+                context = ((IContextDerivation)OuterContext).FindContext(contextKey);
+            }
+            return context;
+        }
+
         public override IContext New()
         {
             return new JavaScriptExecutionContext(UsingNamespaces);

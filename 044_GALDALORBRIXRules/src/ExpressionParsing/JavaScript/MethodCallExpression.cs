@@ -10,7 +10,7 @@ using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.JavaScript;
 using GALDALOR.BRIX.Rules.Runtime;
 using GALDALOR.BRIX.Rules.Scripting;
-using Assertion = GALDALOR.BRIX.Rules.CodeGen.Assertion;
+using Assertion = GALDALOR.BRIX.Rules.Assertion;
 using Scope = GALDALOR.BRIX.Rules.CodeGen.Scope;
 using CLRType = GALDALOR.BRIX.Rules.Scripting.CLRType;
 using ScriptException = GALDALOR.BRIX.Scripting.ScriptException;
@@ -127,7 +127,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     delegate(Element e)
                         {
                             return e is ArgumentListElement;
-                        }
+                        }, false
                 );
                 if (argumentListElementList.Count > 0)
                 {
@@ -663,7 +663,8 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                                 // ArgumentListElement comes first, then an exact type match, then
                                 // IDynamicObject, then object[], then a delegate field, then a
                                 // property getter.
-                                methodInfo = targetType.GetMethod(memberName, new Type[] { typeof(ArgumentListElement) });
+                                methodInfo = targetType.GetMethod(memberName, BindingFlags.ExactBinding,
+                                    null, new Type[] { typeof(ArgumentListElement) }, null);
                                 if (_arglistElement != null && methodInfo != null)
                                 {
                                     result = methodInfo.Invoke(invokationTarget, new object[] { _arglistElement });

@@ -5,7 +5,6 @@ using GALDALOR.BRIX.Rules.Runtime;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.Scripting;
 using GALDALOR.BRIX.Rules.CodeGen;
-using Bcl = GALDALOR.BRIX.Rules.Scripting.BuiltInLib;
 using GALDALOR.BRIX.Scripting;
 using System.Reflection;
 using System.Reflection.Emit;

@@ -4,12 +4,9 @@ using com.calitha.goldparser;
 
 using GALDALOR.BRIX.Rules.CodeGen;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;
-using GALDALOR.BRIX.Rules.ExpressionParsing.Alint;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.Scripting;
 using GALDALOR.BRIX.Scripting;
-using GALDALOR.BRIX.Rules.Scripting.CompiledClass;
-using GALDALOR.BRIX.Rules.Scripting.Interpreted;
 using GALDALOR.BRIX.Rules.Runtime;
 
 namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript

@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;
-using GALDALOR.BRIX.Rules.Interfaces;
 using GALDALOR.BRIX.Rules.Runtime;
 using GALDALOR.BRIX.Rules.CodeGen;
 

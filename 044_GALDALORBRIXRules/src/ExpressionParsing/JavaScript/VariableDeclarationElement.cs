@@ -1,4 +1,5 @@
 using System;
+using GALDALOR.BRIX.Scripting;
 using System.Collections.Generic;
 
 using System.Reflection.Emit;
@@ -145,7 +146,6 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
         public override void Compile( IScope scope, IEmitter emitter )
         {
             com.calitha.goldparser.NonterminalToken nonterminalToken = Token as com.calitha.goldparser.NonterminalToken;
-	        EmitterHelper util = emitter.ILGenerator as EmitterHelper;
 			
 			switch(nonterminalToken.Rule.Id)
 			{

@@ -6,13 +6,13 @@ using System.Reflection;
 using System.Reflection.Emit;
 using System.Text;
 using com.calitha.goldparser;
-using GALDALOR.SOLMEREX.Rules.CodeGen;
-using GALDALOR.SOLMEREX.Rules.Expressions;
-using GALDALOR.SOLMEREX.Rules.Runtime;
-using GALDALOR.SOLMEREX.Rules.Scripting;
-using GALDALOR.SOLMEREX.Scripting;
+using GALDALOR.BRIX.Rules.CodeGen;
+using GALDALOR.BRIX.Rules.Expressions;
+using GALDALOR.BRIX.Rules.Runtime;
+using GALDALOR.BRIX.Rules.Scripting;
+using GALDALOR.BRIX.Scripting;
 
-namespace GALDALOR.SOLMEREX.Rules.ExpressionParsing.JavaScript
+namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 {
     /// <summary>
     /// Script primary expression naming a variable, parameter, field or type, optionally written as
@@ -406,21 +406,21 @@ namespace GALDALOR.SOLMEREX.Rules.ExpressionParsing.JavaScript
                 {
                     // The value is converted to the parameter type before the typed indirect
                     // store.
-                    var opConv = _EmitImplicitConversion(type, rhType, emitter);
+                    _EmitImplicitConversion(type, rhType, emitter);
 
                     convOpCode = OpCodes.Stind_I4;
                     il.Emit(convOpCode);
                 }
                 else if (type.Equals(typeof(long)))
                 {
-                    var opConv = _EmitImplicitConversion(type, rhType, emitter);
+                    _EmitImplicitConversion(type, rhType, emitter);
 
                     convOpCode = OpCodes.Stind_I8;
                     il.Emit(convOpCode);
                 }
                 else if (type.Equals(typeof(double)))
                 {
-                    var opConv = _EmitImplicitConversion(type, rhType, emitter);
+                    _EmitImplicitConversion(type, rhType, emitter);
 
                     convOpCode = OpCodes.Stind_R8;
                     il.Emit(convOpCode);
@@ -459,7 +459,7 @@ namespace GALDALOR.SOLMEREX.Rules.ExpressionParsing.JavaScript
                             }
                             else
                             {
-                                var opConv = _EmitImplicitConversion(elemType, rhType, emitter);
+                                _EmitImplicitConversion(elemType, rhType, emitter);
 
                                 if (elemType.Equals(typeof(int)))
                                 {
@@ -494,7 +494,7 @@ namespace GALDALOR.SOLMEREX.Rules.ExpressionParsing.JavaScript
                     else
                     {
                         //The type of the out parameter (by ref) is a ref Object, e.g. an IMath interface.
-                        var opConv = _EmitImplicitConversion(type, rhType, emitter);
+                        _EmitImplicitConversion(type, rhType, emitter);
 
                         convOpCode = OpCodes.Stind_Ref;
                         il.Emit(convOpCode);
@@ -515,7 +515,7 @@ namespace GALDALOR.SOLMEREX.Rules.ExpressionParsing.JavaScript
                 Type varType = tyVarList.TypeOfVariable(_var.VarName) as Type;
                 if (varType != rhType)
                 {
-                    var opConv = _EmitImplicitConversion(varType, rhType, emitter);
+                    _EmitImplicitConversion(varType, rhType, emitter);
                 }
                 il.Emit(OpCodes.Stloc, local);
                 emitter.Pop(1);

@@ -1,11 +1,11 @@
 using System.Dynamic;
 using System.Globalization;
 using com.calitha.goldparser;
-using GALDALOR.SOLMEREX.Rules.CodeGen;
-using GALDALOR.SOLMEREX.Rules.Expressions;
-using GALDALOR.SOLMEREX.Scripting;
+using GALDALOR.BRIX.Rules.CodeGen;
+using GALDALOR.BRIX.Rules.Expressions;
+using GALDALOR.BRIX.Scripting;
 
-namespace GALDALOR.SOLMEREX.Rules.ExpressionParsing.JavaScript
+namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 {
     /// <summary>
     /// Literal physical quantity built once when parsed, for example "5 m" or "5 m*s". Evaluate

@@ -1,11 +1,11 @@
 using System.Text;
 using System.Reflection.Emit;
 using com.calitha.goldparser;
-using GALDALOR.SOLMEREX.Rules.CodeGen;
-using GALDALOR.SOLMEREX.Rules.Expressions;
+using GALDALOR.BRIX.Rules.CodeGen;
+using GALDALOR.BRIX.Rules.Expressions;
 using System.Dynamic;
 
-namespace GALDALOR.SOLMEREX.Rules.ExpressionParsing.JavaScript
+namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 {
     /// <summary>
     /// The RET rule has no expression, so ReturnExpression stays null. The RETSTDL rule takes its

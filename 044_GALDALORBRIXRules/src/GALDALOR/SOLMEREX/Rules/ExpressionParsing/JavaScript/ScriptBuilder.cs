@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-namespace GALDALOR.SOLMEREX.Rules.ExpressionParsing.JavaScript
+namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 {
     /// <summary>
     /// Builds regenerated script text, putting tab indentation once at the start of each line

@@ -2,7 +2,7 @@ using System;
 using System.Xml.Serialization;
 using System.Dynamic;
 
-namespace GALDALOR.SOLMEREX.Rules.ExpressionParsing.JavaScript
+namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 {
     public class ScriptHelper
     {

@@ -1,10 +1,10 @@
 using System;
 using System.Reflection.Emit;
 using com.calitha.goldparser;
-using GALDALOR.SOLMEREX.Rules.CodeGen;
-using GALDALOR.SOLMEREX.Rules.Expressions;
+using GALDALOR.BRIX.Rules.CodeGen;
+using GALDALOR.BRIX.Rules.Expressions;
 
-namespace GALDALOR.SOLMEREX.Rules.ExpressionParsing.JavaScript
+namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 {
     public class SignedExpression : Element
     {

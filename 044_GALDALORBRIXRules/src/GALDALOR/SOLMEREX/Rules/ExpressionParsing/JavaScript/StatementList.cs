@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using com.calitha.goldparser;
-using GALDALOR.SOLMEREX.Rules.CodeGen;
-using GALDALOR.SOLMEREX.Rules.Expressions;
+using GALDALOR.BRIX.Rules.CodeGen;
+using GALDALOR.BRIX.Rules.Expressions;
 
-namespace GALDALOR.SOLMEREX.Rules.ExpressionParsing.JavaScript
+namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 {
     /// <summary>
     /// Left-recursive statement list. Head is either the previous StatementList or the first

@@ -1,7 +1,7 @@
 using com.calitha.goldparser;
-using GALDALOR.SOLMEREX.Rules.Expressions;
+using GALDALOR.BRIX.Rules.Expressions;
 
-namespace GALDALOR.SOLMEREX.Rules.ExpressionParsing.JavaScript
+namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 {
     /// <summary>
     /// Evaluate returns the unevaluated inner element from token 2 instead of its value, so callers

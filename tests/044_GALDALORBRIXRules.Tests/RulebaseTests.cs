@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using GALDALOR.BRIX.Rules.CodeGen;
+using GALDALOR.BRIX.Rules.Runtime;
+using Xunit;
+
+namespace GALDALOR.BRIX.Rules.Tests
+{
+    public class RulebaseTests
+    {
+        private static Rulebase CreateGeometry(RuleEngine engine)
+        {
+            var rulebase = engine.RulebaseManager.CreateRulebase("Geometry");
+            var area = Rulebase.CreateFunction("AreaFunction", NamedConsequent.CreateFunctionDef("double", "Area(double w, double h)"), "Area of a plate", true);
+            area.ValueExpressionString = "w * h";
+            rulebase.AddFunction(area);
+            var large = Rulebase.CreateRule("LargeRule", NamedConsequent.CreateConsequent("IsLarge(double a)", ExpressionType.RuleExpression), "Large plates", true);
+            large.SetPremise(new AtomicPredicate("a > 10 AND a < 100"));
+            rulebase.AddRule(large);
+            return rulebase;
+        }
+
+        [Fact]
+        public void CompiledRulesEvaluate()
+        {
+            var engine = new RuleEngine();
+            CreateGeometry(engine);
+            engine.Compile("GeometryRules", "Geometry");
+            Assert.Equal(6.0, (double)engine.EvaluateFunction("Area", new object[] { 2.0, 3.0 }));
+            Assert.True(engine.EvaluatePredicate("IsLarge", new object[] { 12.0 }));
+            Assert.False(engine.EvaluatePredicate("IsLarge", new object[] { 5.0 }));
+        }
+    
+        [Fact]
+        public void RuleExpressionEvaluatesOnContextValues()
+        {
+            var context = new GALDALOR.BRIX.Rules.Expressions.Context();
+            context.BindVariable("t", 12.0);
+            var parser = new GALDALOR.BRIX.Rules.Expressions.ExpressionParser();
+            parser.Parse("t * 2 + 1 > 20 AND NOT t > 15");
+            Assert.Equal(true, parser.Evaluate(context));
+            Assert.Throws<GALDALOR.BRIX.Scripting.ScriptException>(() => parser.Parse("t * * 2"));
+        }
+
+        [Fact]
+        public void SavedRulebaseLoadsBackEqual()
+        {
+            var engine = new RuleEngine();
+            var rulebase = CreateGeometry(engine);
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            try
+            {
+                Assert.True(rulebase.Save(path, out string msg), msg);
+                var loaded = new RuleEngine().LoadRulebaseFromFile(path);
+                Assert.Equal(rulebase.Name, loaded.Name);
+                Assert.Equal("w * h", loaded.GetFunction("AreaFunction").ValueExpressionString);
+                Assert.Equal(rulebase.GetRule("LargeRule").Premise.PredicateText, loaded.GetRule("LargeRule").Premise.PredicateText);
+                Assert.Equal(rulebase.GetRule("LargeRule").Consequent.MangledName, loaded.GetRule("LargeRule").Consequent.MangledName);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
