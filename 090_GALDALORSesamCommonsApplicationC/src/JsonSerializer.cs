@@ -62,7 +62,9 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
             {
                 using (var jtw = new JsonTextWriter(sw))
                 {
-                    this.jsonSerializer.Serialize(jtw, instance);
+                    // Declared as object, so TypeNameHandling.Auto writes the root's type and
+                    // Deserialize<T> of an interface (IConcept) can create it again.
+                    this.jsonSerializer.Serialize(jtw, instance, typeof(object));
                 }
             }
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using GALDALOR.Sesam.Commons.IO;
 namespace GALDALOR.Sesam.Commons.ApplicationCore
 {
     public class RecentWorkspacesService : IRecentWorkspacesService

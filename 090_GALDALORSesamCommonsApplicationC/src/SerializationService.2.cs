@@ -1,7 +1,5 @@
 using System.Linq;
 using System.Xml.Serialization;
-using GALDALOR.Sesam.Commons.IO.Project.Concepts;
-using GALDALOR.Sesam.Commons.IO.Results.Concepts;
 
 namespace GALDALOR.Sesam.Commons.ApplicationCore
 {

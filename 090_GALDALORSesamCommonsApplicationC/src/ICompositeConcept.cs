@@ -1,0 +1,10 @@
+namespace GALDALOR.Sesam.Commons.ApplicationCore
+{
+    /// <summary>
+    /// A concept that holds other concepts.
+    /// </summary>
+    public interface ICompositeConcept : IConcept
+    {
+        void Add(IConcept concept);
+    }
+}

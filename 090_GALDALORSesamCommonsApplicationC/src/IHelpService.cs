@@ -1,0 +1,9 @@
+namespace GALDALOR.Sesam.Commons.ApplicationCore
+{
+    public interface IHelpService
+    {
+        void OpenHelp(string name);
+
+        string GetHelpFile(string name);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GALDALOR.Sesam.Commons.ApplicationCore
+{
+    public interface ILocalizable
+    {
+        ILocalizationService LocalizationService { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace GALDALOR.Sesam.Commons.ApplicationCore
+{
+    using System;
+
+    public interface ILocalizationService
+    {
+        string CurrentCulture { get; }
+
+        string GetString(string key, Type type = null);
+    }
+}
