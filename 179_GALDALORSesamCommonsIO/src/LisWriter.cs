@@ -1,0 +1,36 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+
+namespace GALDALOR.Sesam.Commons.IO
+{
+    /// <summary>
+    /// Writes a .lis listing file: a header naming the program and the run, then the program's text.
+    /// </summary>
+    public class LisWriter : StreamWriter
+    {
+        public LisWriter(string fileName) : base(fileName)
+        {
+        }
+
+        /// <summary>
+        /// Writes the program's name, version and build number underlined, the description when one
+        /// is given, the date and time of the run, and a blank line.
+        /// </summary>
+        public void WriteSesamHeader(Assembly assembly, string description)
+        {
+            var title = string.Format(CultureInfo.InvariantCulture, "{0} {1}, #{2}",
+                assembly.GetProductName(), assembly.GetSesamVersionString(), assembly.GetName().Version.Revision);
+            WriteLine(title);
+            WriteLine(new string('=', title.Length));
+            if (description != null)
+            {
+                WriteLine(description);
+            }
+
+            WriteLine("Run started " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
+            WriteLine();
+        }
+    }
+}
