@@ -6,6 +6,7 @@ namespace GALDALOR.Commons.Plugin.Storage.Interfaces
     public enum DepotErrorCode
     {
         NoError,
-        DirectoryNotFound
+        DirectoryNotFound,
+        NoNewVer
     }
 }

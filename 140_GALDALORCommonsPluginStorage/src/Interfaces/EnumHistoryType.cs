@@ -8,6 +8,8 @@ namespace GALDALOR.Commons.Plugin.Storage.Interfaces
         Added,
         CheckOut,
         Modified,
-        Deleted
+        Deleted,
+        Original,
+        CheckIn
     }
 }

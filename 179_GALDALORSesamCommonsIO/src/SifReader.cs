@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+
+namespace GALDALOR.Sesam.Commons.IO
+{
+    /// <summary>
+    /// Reads the cards SifWriter writes: the identifier in the first 8 columns, then up to 4 numbers
+    /// per line, each 16 wide. Lines whose identifier field is blank continue the card before them;
+    /// continuation lines that hold text rather than numbers (DATE and TEXT cards) are skipped, as
+    /// a card holds numbers only.
+    /// </summary>
+    public class SifReader : StreamReader, ISifReader
+    {
+        private string _nextLine;
+
+        public SifReader(Stream stream) : base(stream)
+        {
+            _nextLine = ReadLine();
+        }
+
+        /// <summary>
+        /// Returns the next card, or null at the end of the stream.
+        /// </summary>
+        public SifCard ReadCard()
+        {
+            while (_nextLine != null && IsContinuation(_nextLine))
+            {
+                _nextLine = ReadLine();
+            }
+
+            if (_nextLine == null)
+            {
+                return null;
+            }
+
+            var ident = _nextLine.Substring(0, Math.Min(8, _nextLine.Length)).Trim();
+            var data = new List<double>();
+            AddFields(_nextLine, data);
+            _nextLine = ReadLine();
+            while (_nextLine != null && IsContinuation(_nextLine))
+            {
+                AddFields(_nextLine, data);
+                _nextLine = ReadLine();
+            }
+
+            return new SifCard(ident, data.ToArray());
+        }
+
+        private static bool IsContinuation(string line)
+        {
+            return line.Length < 8 || line.Substring(0, 8).Trim().Length == 0;
+        }
+
+        private static void AddFields(string line, List<double> data)
+        {
+            var fields = new List<double>();
+            for (var start = 8; start < line.Length; start += 16)
+            {
+                var field = line.Substring(start, Math.Min(16, line.Length - start)).Trim();
+                if (field.Length == 0)
+                {
+                    continue;
+                }
+
+                double value;
+                if (!double.TryParse(field, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                {
+                    return;
+                }
+
+                fields.Add(value);
+            }
+
+            data.AddRange(fields);
+        }
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in for the QuantityTypes library (namespace QuantityTypes, not served by NuGet): the contracts
+// a quantity type implements and the attribute that names its units.
+using System;
+using System.Globalization;
+
+namespace QuantityTypes
+{
+    /// <summary>
+    /// A physical quantity held as a double in the base unit of its type.
+    /// </summary>
+    public interface IQuantity
+    {
+        double Value { get; }
+
+        double ConvertTo(IQuantity unit);
+
+        IQuantity MultiplyBy(double x);
+
+        IQuantity Add(IQuantity x);
+
+        void SetFromString(string s, IUnitProvider provider);
+    }
+
+    public interface IQuantity<T> : IQuantity
+    {
+        double ConvertTo(T unit);
+    }
+
+    /// <summary>
+    /// Parses and formats quantities as "number unit"; it is also the format provider of its culture.
+    /// </summary>
+    public interface IUnitProvider : IFormatProvider
+    {
+        CultureInfo Culture { get; }
+
+        bool TryParse<T>(string input, IFormatProvider provider, out T quantity) where T : IQuantity<T>;
+
+        string Format<T>(string format, IFormatProvider provider, T quantity) where T : IQuantity<T>;
+    }
+
+    /// <summary>
+    /// Names a unit on a static property of a quantity type that returns one of that unit; the default
+    /// unit is the one quantities are shown in.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class UnitAttribute : Attribute
+    {
+        public UnitAttribute(string name, bool isDefault = false)
+        {
+            Name = name;
+            IsDefault = isDefault;
+        }
+
+        public string Name { get; private set; }
+
+        public bool IsDefault { get; private set; }
+    }
+}
