@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
-using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 using QuantityTypes;
 
 namespace GALDALOR.Sesam.Commons.Quantities

@@ -3,12 +3,12 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
-using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 using QuantityTypes;
 
 namespace GALDALOR.Sesam.Commons.Quantities
 {
-    using Point3D = GALDALOR.Commons.Geometry.Point3D;
+    using Point3D = OBBEBEX.One.Geometry.Point3D;
 
     /// <summary>
     ///     A 3D position.

@@ -2,7 +2,7 @@ using QuantityTypes;
 
 namespace GALDALOR.Sesam.Commons.Quantities
 {
-    using Rect3D = GALDALOR.Commons.Geometry.Rect3D;
+    using Rect3D = OBBEBEX.One.Geometry.Rect3D;
 
     /// <summary>
     ///     A rectanguler box in 3D.

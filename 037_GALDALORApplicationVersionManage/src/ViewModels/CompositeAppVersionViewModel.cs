@@ -1,4 +1,4 @@
-using MELVENIX.ApplicationVersionManager.Core;
+using GALDALOR.ApplicationVersionManager.Core;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
