@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using GALDALOR.Sesam.Commons.IO;
 using OBBEBEX.One.Licensing;
 using OBBEBEX.One.Licensing.ServiceFactory;
 

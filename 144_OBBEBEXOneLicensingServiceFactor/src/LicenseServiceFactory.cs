@@ -3,7 +3,7 @@ using OBBEBEX.One.Licensing.Interface;
 
 namespace OBBEBEX.One.Licensing.ServiceFactory
 {
-    public enum Vendor { Ixrotra = 0, Stoner }
+    public enum Vendor { Ixrotra = 0, Stoner, Hydro }
 
     public static partial class LicenseServiceFactory
     {
@@ -44,5 +44,9 @@ namespace OBBEBEX.One.Licensing.ServiceFactory
 
             return BuildLicensingServicex86();
         }
+
+        private static ILicensingService BuildLicensingServicex64() { return new LicensingService(); }
+        private static ILicensingService BuildLicensingServicex86() { return new LicensingService(); }
+        private static ILicensingService BuildLicensingServiceStonerx86() { return new LicensingService(); }
     }
 }

@@ -26,5 +26,22 @@ namespace GALDALOR.Sesam.Commons.IO
             var version = assembly.GetName().Version;
             return "V" + version.Major + "." + version.Minor + "-" + version.Build.ToString("00", CultureInfo.InvariantCulture);
         }
+
+
+        /// <summary>
+        /// The full assembly version, e.g. "3.2.5.1234".
+        /// </summary>
+        public static string GetVersionString(this Assembly assembly)
+        {
+            return assembly.GetName().Version.ToString();
+        }
+
+        /// <summary>
+        /// When the assembly was built: the last write time of its file.
+        /// </summary>
+        public static DateTime GetBuildDateTime(this Assembly assembly)
+        {
+            return System.IO.File.GetLastWriteTimeUtc(assembly.Location);
+        }
     }
 }
