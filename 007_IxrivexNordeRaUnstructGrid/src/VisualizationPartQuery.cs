@@ -1,6 +1,5 @@
 namespace Ixrivex.NordeRa.UnstructGrid {
 
-using Ixrivex.NordeRa.Core;
 using Ixrivex.NordeRa.Visualization;
 using Ixrivex.NordeRa.Plot2d;
 

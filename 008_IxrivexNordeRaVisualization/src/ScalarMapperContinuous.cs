@@ -108,9 +108,9 @@ public class ScalarMapperContinuous : ScalarMapperContinuousDomain {
     return ret;
   }
 
-  public override bool updateTexture(SytavelCore.Image image) {
+  public override bool updateTexture(Image image) {
     // A null image is passed on as a zero pointer.
-    bool ret = SwigDerivedClassHasMethod("updateTexture", swigMethodTypes2) ? SytavelVisualization_modulePINVOKE.ScalarMapperContinuous_updateTextureSwigExplicitScalarMapperContinuous(swigCPtr, SytavelCore.Image.getCPtr(image)) : SytavelVisualization_modulePINVOKE.ScalarMapperContinuous_updateTexture(swigCPtr, SytavelCore.Image.getCPtr(image));
+    bool ret = SwigDerivedClassHasMethod("updateTexture", swigMethodTypes2) ? SytavelVisualization_modulePINVOKE.ScalarMapperContinuous_updateTextureSwigExplicitScalarMapperContinuous(swigCPtr, Image.getCPtr(image)) : SytavelVisualization_modulePINVOKE.ScalarMapperContinuous_updateTexture(swigCPtr, Image.getCPtr(image));
     if (SytavelVisualization_modulePINVOKE.SWIGPendingException.Pending) throw SytavelVisualization_modulePINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
@@ -204,7 +204,7 @@ public class ScalarMapperContinuous : ScalarMapperContinuousDomain {
   private bool SwigDirectorupdateTexture(IntPtr image) {
     // The image wrapper does not own the native object, so disposing it leaves the caller's image
     // alone.
-    return updateTexture((image == IntPtr.Zero) ? null : new SytavelCore.Image(image, false));
+    return updateTexture((image == IntPtr.Zero) ? null : new Image(image, false));
   }
 
   private double SwigDirectornormalizedValue(double domainValue) {
@@ -231,7 +231,7 @@ public class ScalarMapperContinuous : ScalarMapperContinuousDomain {
   /// </summary>
   private static Type[] swigMethodTypes0 = new Type[] { typeof(double) };
   private static Type[] swigMethodTypes1 = new Type[] { typeof(double) };
-  private static Type[] swigMethodTypes2 = new Type[] { typeof(SytavelCore.Image) };
+  private static Type[] swigMethodTypes2 = new Type[] { typeof(Image) };
   private static Type[] swigMethodTypes3 = new Type[] { typeof(double) };
   private static Type[] swigMethodTypes4 = new Type[] { typeof(double) };
   private static Type[] swigMethodTypes5 = new Type[] {  };

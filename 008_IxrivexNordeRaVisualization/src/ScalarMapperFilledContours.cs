@@ -97,8 +97,8 @@ public class ScalarMapperFilledContours : ScalarMapperContinuousDomain {
     return ret;
   }
 
-  public override bool updateTexture(SytavelCore.Image image) {
-    bool ret = SwigDerivedClassHasMethod("updateTexture", swigMethodTypes2) ? SytavelVisualization_modulePINVOKE.ScalarMapperFilledContours_updateTextureSwigExplicitScalarMapperFilledContours(swigCPtr, SytavelCore.Image.getCPtr(image)) : SytavelVisualization_modulePINVOKE.ScalarMapperFilledContours_updateTexture(swigCPtr, SytavelCore.Image.getCPtr(image));
+  public override bool updateTexture(Image image) {
+    bool ret = SwigDerivedClassHasMethod("updateTexture", swigMethodTypes2) ? SytavelVisualization_modulePINVOKE.ScalarMapperFilledContours_updateTextureSwigExplicitScalarMapperFilledContours(swigCPtr, Image.getCPtr(image)) : SytavelVisualization_modulePINVOKE.ScalarMapperFilledContours_updateTexture(swigCPtr, Image.getCPtr(image));
     if (SytavelVisualization_modulePINVOKE.SWIGPendingException.Pending) throw SytavelVisualization_modulePINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
@@ -184,7 +184,7 @@ public class ScalarMapperFilledContours : ScalarMapperContinuousDomain {
   /// keeps the image.
   /// </summary>
   private bool SwigDirectorupdateTexture(IntPtr image) {
-    return updateTexture((image == IntPtr.Zero) ? null : new SytavelCore.Image(image, false));
+    return updateTexture((image == IntPtr.Zero) ? null : new Image(image, false));
   }
 
   private double SwigDirectornormalizedValue(double domainValue) {
@@ -211,7 +211,7 @@ public class ScalarMapperFilledContours : ScalarMapperContinuousDomain {
   /// </summary>
   private static Type[] swigMethodTypes0 = new Type[] { typeof(double) };
   private static Type[] swigMethodTypes1 = new Type[] { typeof(double) };
-  private static Type[] swigMethodTypes2 = new Type[] { typeof(SytavelCore.Image) };
+  private static Type[] swigMethodTypes2 = new Type[] { typeof(Image) };
   private static Type[] swigMethodTypes3 = new Type[] { typeof(double) };
   private static Type[] swigMethodTypes4 = new Type[] { typeof(double) };
   private static Type[] swigMethodTypes5 = new Type[] {  };

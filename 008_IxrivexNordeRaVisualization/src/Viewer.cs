@@ -11,12 +11,12 @@ public class Viewer : IDisposable {
   internal HandleRef swigCPtr;
   protected bool swigCMemOwn;
 
-  internal Viewer(IntPtr cPtr, bool cMemoryOwn) {
+  public Viewer(IntPtr cPtr, bool cMemoryOwn) {
     swigCMemOwn = cMemoryOwn;
     swigCPtr = new HandleRef(this, cPtr);
   }
 
-  internal static HandleRef getCPtr(Viewer obj) {
+  public static HandleRef getCPtr(Viewer obj) {
     return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 

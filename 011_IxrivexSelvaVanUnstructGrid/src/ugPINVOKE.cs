@@ -8,7 +8,7 @@ namespace Ixrivex.SelvaVan.UnstructGrid {
 /// managed exceptions. Each wrapper call checks SWIGPendingException.Pending right after its native
 /// call, so an error surfaces on the thread that made the call.
 /// </summary>
-class ugPINVOKE {
+partial class ugPINVOKE {
 
   /// <summary>
   /// Holds an error reported from inside native code until the wrapper that made the call can throw

@@ -1,0 +1,39 @@
+// Stand-in for the Ixrivex NordeRa core module (native toolkit not available): base of the
+// reference-counted wrappers, counting references in managed code.
+namespace Ixrivex.NordeRa {
+using System;
+using System.Runtime.InteropServices;
+
+public class RefCountedObject : IDisposable {
+  private HandleRef swigCPtr;
+  protected bool swigCMemOwn;
+  private int refCount;
+
+  public RefCountedObject(IntPtr cPtr, bool cMemoryOwn) {
+    swigCMemOwn = cMemoryOwn;
+    swigCPtr = new HandleRef(this, cPtr);
+  }
+
+  public static HandleRef getCPtr(RefCountedObject obj) {
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  ~RefCountedObject() {
+    Dispose();
+  }
+
+  public virtual void Dispose() {
+    lock(this) {
+      if (swigCMemOwn && refCount > 0) refCount--;
+      swigCMemOwn = false;
+      swigCPtr = new HandleRef(null, IntPtr.Zero);
+      GC.SuppressFinalize(this);
+    }
+  }
+
+  public void addRef() {
+    refCount++;
+  }
+}
+
+}
