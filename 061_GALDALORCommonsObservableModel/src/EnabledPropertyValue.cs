@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using GALDALOR.Commons.ComponentModel;
-using GALDALOR.Commons.ObservableModel.Validation;
 
 namespace GALDALOR.Commons.ObservableModel
 {

@@ -2,7 +2,7 @@ using System;
 
 namespace GALDALOR.Commons.ObservableModel
 {
-    public interface IReferentialList : IRelationalList
+    public interface IReferentialList : IRelationalList, System.ComponentModel.ISupportInitialize
     {
         /// <summary>
         /// The Boolean result reports whether the reference was added.

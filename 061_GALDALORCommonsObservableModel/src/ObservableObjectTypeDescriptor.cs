@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using GALDALOR.Commons.ObservableModel.Validation;
 
 namespace GALDALOR.Commons.ObservableModel
 {

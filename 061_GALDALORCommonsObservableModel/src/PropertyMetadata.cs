@@ -6,8 +6,6 @@ using System.Linq;
 using GALDALOR.Brix.Scripting.Units;
 using GALDALOR.Commons.ObservableModel.Scripting;
 using GALDALOR.Commons.ComponentModel;
-using GALDALOR.Commons.Core.Undo;
-using GALDALOR.Commons.Utils;
 using System.Reflection;
 using System.Xml.Serialization;
 

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
-using GALDALOR.Commons.Collections;
 using GALDALOR.Commons.ObservableModel.Serialization;
-using GALDALOR.Commons.Utils;
 
 namespace GALDALOR.Commons.ObservableModel
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using GALDALOR.Commons.Core;
 
 namespace GALDALOR.Commons.ObservableModel
 {

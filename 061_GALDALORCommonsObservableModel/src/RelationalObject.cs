@@ -538,7 +538,8 @@ namespace GALDALOR.Commons.ObservableModel
         {
             if (child.ReferentialRelation != null)
             {
-                foreach (var relation in child.ReferentialRelation)
+                // A copy: clearing a reference removes its relation from the set being walked.
+                foreach (var relation in child.ReferentialRelation.ToList())
                 {
                     var referenceOwner = relation.Parent as RelationalObject;
                     if (referenceOwner != null)

@@ -1,4 +1,3 @@
-using GALDALOR.Commons.ObservableModel.Reflection;
 using GALDALOR.Commons.ObservableModel.Scripting;
 
 namespace GALDALOR.Commons.ObservableModel.UndoRedo
