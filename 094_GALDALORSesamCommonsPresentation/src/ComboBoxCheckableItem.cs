@@ -30,7 +30,7 @@ namespace GALDALOR.Sesam.Commons.Presentation.Controls
 
       set
       {
-        this.SetValue(ref this.item, value, () => this.Content);
+        this.SetValue(ref this.item, value, () => this.Item);
       }
     }
 

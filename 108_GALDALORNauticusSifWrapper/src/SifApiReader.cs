@@ -1,6 +1,6 @@
 using MELVENIX.Sesam.SifApi;
 using MELVENIX.Sesam.SifApi.Core;
-using MELVENIX.Sesam.SifApi.DataTypes;
+using OBBEBEX.Sesam.SifApi.DataTypes;
 using MELVENIX.Sesam.SifApi.IO;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.IO;
 using MELVENIX.Sesam.SifApi.IO;
 using MELVENIX.Sesam.SifApi.Core;
-using MELVENIX.Sesam.SifApi.DataTypes;
+using OBBEBEX.Sesam.SifApi.DataTypes;
 
 namespace GALDALOR.Nauticus.SifWrapper
 {
@@ -125,10 +125,10 @@ namespace GALDALOR.Nauticus.SifWrapper
         public void SaveCard(Card card)
         {
             // The runtime type name is used as the card name. A plain Card carries its name on
-            // CardBase instead.
+            // its Name instead.
             string cardName = card.GetType().Name.ToUpper().Trim();
             if (cardName == typeof(Card).Name.ToUpper())
-                cardName = ((CardBase)card).Name.ToUpper().Trim();
+                cardName = ((Card)card).Name.ToUpper().Trim();
 
             var textRef = card as Textref;
             if (textRef != null)
@@ -149,7 +149,7 @@ namespace GALDALOR.Nauticus.SifWrapper
 
             // Every other card is written as its raw numeric field array under the upper-cased
             // card name.
-            double[] data = ((CardBase)card).GetLfData();
+            double[] data = ((Card)card).GetLfData();
             _writer.Write(cardName, data);
         }
 
@@ -293,7 +293,7 @@ namespace GALDALOR.Nauticus.SifWrapper
                 long maxElementId = 0, maxLcode = 0; // initialize max-ids
                 foreach (Card item in cardList)
                 {
-                    var data = ((CardBase)item).GetLfData();
+                    var data = ((Card)item).GetLfData();
                     if ((long)data[1] > maxElementId) maxElementId = (long)data[1];
                     if ((long)data[5] > maxLcode) maxLcode = (long)data[5];
                 }
@@ -309,7 +309,7 @@ namespace GALDALOR.Nauticus.SifWrapper
             {
                 // Other types use the max of field 1. An empty list throws, but callers pass only
                 // non-empty groups.
-                long maxId = (long)cardList.Max(c => ((CardBase)c).GetLfData()[1]);
+                long maxId = (long)cardList.Max(c => ((Card)c).GetLfData()[1]);
                 maxIds = new long[] { maxId };
             }
             return maxIds;

@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
+using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 
 namespace OBBEBEX.Sesam.SifApi.DataTypes
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
+using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 
 namespace OBBEBEX.Sesam.SifApi.DataTypes
 {
@@ -132,7 +132,7 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
 
                 // The node is retained only if every code is retained.
                 if (isRetained)
-                    if (Fix[i] != BoundaryConditionCodes.retained)
+                    if (Fix[i] != BoundaryConditionCodes.RetainedDegree)
                     {
                         IsRetained = false;
                         isRetained = false;
@@ -140,7 +140,7 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
 
                 // One fixed code anywhere is enough to mark the node fixed.
                 if (isFixed)
-                    if (Fix[i] == BoundaryConditionCodes.@fixed)
+                    if (Fix[i] == BoundaryConditionCodes.FixedAtZero)
                     {
                         IsFixed = true;
                         isFixed = false;
@@ -148,7 +148,7 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
 
                 // Any code other than dependent counts as a boundary condition.
                 if (hasBoundaryConditions)
-                    if (Fix[i] != BoundaryConditionCodes.dependent)
+                    if (Fix[i] != BoundaryConditionCodes.LinearlyDependent)
                     {
                         HasBoundaryConditions = true;
                         hasBoundaryConditions = false;

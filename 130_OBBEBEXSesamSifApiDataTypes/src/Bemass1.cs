@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
-using OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
+using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 
 namespace OBBEBEX.Sesam.SifApi.DataTypes
 {

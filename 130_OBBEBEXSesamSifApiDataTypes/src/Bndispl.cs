@@ -1,4 +1,4 @@
-using OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
+using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 using System;
 
 namespace OBBEBEX.Sesam.SifApi.DataTypes

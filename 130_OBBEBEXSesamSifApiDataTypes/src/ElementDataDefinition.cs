@@ -2,6 +2,13 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
 {
     using System.Diagnostics;
 
+    public static class ElementDataDefinitionFactory
+    {
+        public static IElementDataDefinition Create(double[] data, bool isSifData)
+        {
+            return new ElementDataDefinition(data, isSifData);
+        }
+    }
 
     /// <summary>
     /// Shows both the internal and external element numbers so they can be told apart while

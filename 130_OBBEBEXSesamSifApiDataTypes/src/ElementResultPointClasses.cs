@@ -2,7 +2,7 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
 {
     using System.Diagnostics;
 
-    using OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
+    using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 
     public static class ElementResultPointDefinitionFactory
     {

@@ -1,7 +1,7 @@
 namespace OBBEBEX.Sesam.SifApi.DataTypes
 {
     using OBBEBEX.Sesam.SifApi.Core;
-    using OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
+    using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 
     public static class ElementStressFactory
     {

@@ -18,7 +18,7 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
     {
         public Gelmnt1() : base("GELMNT1 ")
         {
-            SesamFiniteElementType = SesamFiniteElementType.NotSpecified;
+            SesamFiniteElementType = SesamFiniteElementType.NoElementType;
         }
 
         public Gelmnt1(int eltype) : base("GELMNT1 ")

@@ -276,3 +276,23 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
     #endregion
 
 }
+
+namespace OBBEBEX.Sesam.SifApi.DataTypes
+{
+    using System.Collections.Generic;
+
+    public interface ISifMetaElementData
+    {
+        int ElementNumber { get; }
+        int ExternalElementNumber { get; }
+        int ElementType { get; }
+        int NumberOfNodes { get; }
+        int[] ElementNodes { get; }
+        int MaterialNumber { get; }
+        List<int> GeometryNumbers { get; }
+    }
+
+    public interface IElementResultPointData
+    {
+    }
+}

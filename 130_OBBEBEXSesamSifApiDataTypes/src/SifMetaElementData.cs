@@ -3,7 +3,7 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
     using System.Collections.Generic;
 
     using OBBEBEX.Sesam.SifApi.Core;
-    using OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
+    using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 
     public static class SifMetaElementDataFactory
     {

@@ -74,7 +74,8 @@ namespace OBBEBEX.Sesam.SifApi.Core
         public enum ElementResultType
         {
             Stress,
-            Force
+            Force,
+            None
         }
 
         /// <summary>
@@ -556,6 +557,10 @@ namespace OBBEBEX.Sesam.SifApi.Core
             THQS = 64,   //  Composite ThinShellElement,(???)
             MATR = 70,   //  MatrixElement element,
             GHEX = 100, // Hydrodynamic HexahedralElement
+            // Result-layout types that the data types switch on. Their SIF numbers are not held
+            // here, so they get codes above every element number; no SIF element maps to them.
+            FTRSL = 1001, FTRSC, FQUSL, FQUSC, EPT, EPS, EPC, MPL, MPT, BAR, SHLQ, SHLT, SHLAX,
+            SPAQ, SPAH, SPBQ, SPBH, SPHFV, SPHFQ,
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace GALDALOR.BRIX.Explorer.Preferences {
 				
 				if(value != null && value.PropertyValue != null && value.UsingDefaultValue == false) {
 					// An empty stored string counts as unset and yields the default.
-					if(typeof(T) == typeof(string) && string.IsNullOrEmpty((string)value.PropertyValue)) {
+					if(typeof(T) == typeof(string) && string.IsNullOrEmpty(value.PropertyValue as string)) {
 						return defaultValue;
 					}
 					// A value cached under another type for the same key falls back to the default

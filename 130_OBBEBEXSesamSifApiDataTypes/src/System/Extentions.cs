@@ -41,5 +41,13 @@ namespace System
             }
             return false;
         }
+    
+        /// <summary>
+        /// Three-letter English month name, for example "Mar".
+        /// </summary>
+        public static string ToShortMonthName(this DateTime dateTime)
+        {
+            return dateTime.ToString("MMM", System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }
