@@ -8,9 +8,10 @@ using System.Windows.Threading;
 using HelixToolkit.Wpf;
 
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 
-using Point3D = GALDALOR.Commons.Geometry.Point3D;
-using Vector = GALDALOR.Commons.Geometry.Vector;
+using Point3D = OBBEBEX.One.Geometry.Point3D;
+using Vector = OBBEBEX.One.Geometry.Vector;
 
 namespace GALDALOR.Commons.Graphics.Wpf
 {
@@ -156,9 +157,9 @@ namespace GALDALOR.Commons.Graphics.Wpf
         {
             switch (cuttingMode)
             {
-                case CuttingMode.Normal:
+                case CuttingMode.Intersect:
                     return CuttingOperation.Intersect;
-                case CuttingMode.Inverted:
+                case CuttingMode.Subtract:
                     return CuttingOperation.Subtract;
                 default:
                     throw new NotSupportedException();

@@ -4,7 +4,7 @@ using System.Windows.Threading;
 
 using HelixToolkit.Wpf;
 
-using Point3D = GALDALOR.Commons.Geometry.Point3D;
+using Point3D = OBBEBEX.One.Geometry.Point3D;
 
 namespace GALDALOR.Commons.Graphics.Wpf
 {

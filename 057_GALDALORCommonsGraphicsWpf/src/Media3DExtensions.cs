@@ -1,4 +1,5 @@
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Commons.Graphics.Wpf
 {
@@ -47,6 +48,14 @@ namespace GALDALOR.Commons.Graphics.Wpf
         public static System.Windows.Media.Media3D.Vector3D ToMedia3D(this Vector3D vector)
         {
             return new System.Windows.Media.Media3D.Vector3D(x: vector.X, y: vector.Y, z: vector.Z);
+        }
+
+        /// <summary>
+        /// Both matrices act on row vectors with the offset in the last row, so the cells map one to one.
+        /// </summary>
+        public static System.Windows.Media.Media3D.Matrix3D ToMediaMatrix3D(this Matrix3D m)
+        {
+            return new System.Windows.Media.Media3D.Matrix3D(m.M11, m.M12, m.M13, 0, m.M21, m.M22, m.M23, 0, m.M31, m.M32, m.M33, 0, m.OffsetX, m.OffsetY, m.OffsetZ, 1);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace GALDALOR.Commons.Graphics.Wpf
         {
         }
 
-        public GALDALOR.Commons.Geometry.Matrix3D Transform
+        public OBBEBEX.One.Geometry.Matrix3D Transform
         {
             set
             {

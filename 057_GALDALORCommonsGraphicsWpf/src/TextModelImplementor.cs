@@ -11,7 +11,7 @@ using GALDALOR.Commons.Geometry;
 
 using Brush = System.Windows.Media.Brush;
 using Color = GALDALOR.Commons.Graphics.Color;
-using Vector = GALDALOR.Commons.Geometry.Vector;
+using Vector = OBBEBEX.One.Geometry.Vector;
 
 namespace GALDALOR.Commons.Graphics.Wpf
 {
@@ -183,8 +183,8 @@ namespace GALDALOR.Commons.Graphics.Wpf
                                                                      Position = ti.Position.ToMedia3D(),
                                                                      UpDirection = ti.UpDirection.ToMedia3D(),
                                                                      TextDirection = ti.TextDirection.ToMedia3D(),
-                                                                     HorizontalAlignment = ti.HorizontalAlignment,
-                                                                     VerticalAlignment = ti.VerticalAlignment
+                                                                     HorizontalAlignment = (System.Windows.HorizontalAlignment)ti.HorizontalAlignment,
+                                                                     VerticalAlignment = (System.Windows.VerticalAlignment)ti.VerticalAlignment
                                                                  }).ToList()
                         });
             }
@@ -213,8 +213,8 @@ namespace GALDALOR.Commons.Graphics.Wpf
                                                                       Position = ti.Position.ToMedia3D(),
                                                                       DepthOffset = ti.DepthOffset,
                                                                       WorldDepthOffset = ti.WorldDepthOffset,
-                                                                      HorizontalAlignment = ti.HorizontalAlignment,
-                                                                      VerticalAlignment = ti.VerticalAlignment
+                                                                      HorizontalAlignment = (System.Windows.HorizontalAlignment)ti.HorizontalAlignment,
+                                                                      VerticalAlignment = (System.Windows.VerticalAlignment)ti.VerticalAlignment
                                                                   }).ToList()
                         });
             }

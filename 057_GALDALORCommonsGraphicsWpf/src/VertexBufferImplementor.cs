@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
 using System.Windows.Threading;
-using Point3D = GALDALOR.Commons.Geometry.Point3D;
+using Point3D = OBBEBEX.One.Geometry.Point3D;
 
 namespace GALDALOR.Commons.Graphics.Wpf
 {
@@ -27,7 +27,7 @@ namespace GALDALOR.Commons.Graphics.Wpf
         /// <summary>
         /// Null gives an empty collection rather than null, so meshes always get a collection.
         /// </summary>
-        public IList<GALDALOR.Commons.Geometry.Vector3D> Normals
+        public IList<OBBEBEX.One.Geometry.Vector3D> Normals
         {
             set
             {
@@ -39,7 +39,7 @@ namespace GALDALOR.Commons.Graphics.Wpf
                 {
                     // List and array inputs use ConvertAll, which sizes the result up front; other
                     // lists fall back to a LINQ projection.
-                    var list = value as List<GALDALOR.Commons.Geometry.Vector3D>;
+                    var list = value as List<OBBEBEX.One.Geometry.Vector3D>;
                     if (list != null)
                     {
                         var converted = new Vector3DCollection(list.ConvertAll(v => new Vector3D(v.x, v.y, v.z)));
@@ -48,7 +48,7 @@ namespace GALDALOR.Commons.Graphics.Wpf
                     }
                     else
                     {
-                        var array = value as GALDALOR.Commons.Geometry.Vector3D[];
+                        var array = value as OBBEBEX.One.Geometry.Vector3D[];
                         if (array != null)
                         {
                             var converted = new Vector3DCollection(Array.ConvertAll(array, v => new Vector3D(v.x, v.y, v.z)));
@@ -112,7 +112,7 @@ namespace GALDALOR.Commons.Graphics.Wpf
         /// <summary>
         /// Same rules as Normals and Positions; only the x and y of each point are copied.
         /// </summary>
-        public IList<GALDALOR.Commons.Geometry.Point> TextureCoordinates
+        public IList<OBBEBEX.One.Geometry.Point> TextureCoordinates
         {
             set
             {
@@ -122,7 +122,7 @@ namespace GALDALOR.Commons.Graphics.Wpf
                 }
                 else
                 {
-                    var list = value as List<GALDALOR.Commons.Geometry.Point>;
+                    var list = value as List<OBBEBEX.One.Geometry.Point>;
                     if (list != null)
                     {
                         var converted = new PointCollection(list.ConvertAll(p => new Point(p.x, p.y)));
@@ -131,7 +131,7 @@ namespace GALDALOR.Commons.Graphics.Wpf
                     }
                     else
                     {
-                        var array = value as GALDALOR.Commons.Geometry.Point[];
+                        var array = value as OBBEBEX.One.Geometry.Point[];
                         if (array != null)
                         {
                             var converted = new PointCollection(Array.ConvertAll(array, p => new Point(p.x, p.y)));

@@ -1,5 +1,7 @@
 using System;
 using GALDALOR.Commons.Geometry;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
+using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Sesam.Commons.ElementModel
 {

@@ -119,7 +119,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
             var ms = new TriangularMesh3D(GetPoints(parent), triangles);
             var material = Material;
             var density = inputDensity != null ? (double) inputDensity : material.Density;
-            var valumeIntegrator = new VolumeIntegrator(ms);
+            var valumeIntegrator = new VolumeIntegrator(ms, false);
             var vio = new VolumeIntegrationOptions
                       {
                               CalculateMass = true,

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.Geometry;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
+using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Sesam.Commons.ElementModel
 {

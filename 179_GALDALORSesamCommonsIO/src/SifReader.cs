@@ -37,15 +37,21 @@ namespace GALDALOR.Sesam.Commons.IO
 
             var ident = _nextLine.Substring(0, Math.Min(8, _nextLine.Length)).Trim();
             var data = new List<double>();
+            string text = null;
             AddFields(_nextLine, data);
             _nextLine = ReadLine();
             while (_nextLine != null && IsContinuation(_nextLine))
             {
-                AddFields(_nextLine, data);
+                // A continuation line that is not numbers is the text of a TDxxxx card.
+                if (!AddFields(_nextLine, data))
+                {
+                    var line = _nextLine.Length > 8 ? _nextLine.Substring(8).TrimEnd() : string.Empty;
+                    text = text == null ? line : text + Environment.NewLine + line;
+                }
                 _nextLine = ReadLine();
             }
 
-            return new SifCard(ident, data.ToArray());
+            return text != null ? new SifTextCard(ident, data.ToArray(), text) : new SifCard(ident, data.ToArray());
         }
 
         private static bool IsContinuation(string line)
@@ -53,7 +59,7 @@ namespace GALDALOR.Sesam.Commons.IO
             return line.Length < 8 || line.Substring(0, 8).Trim().Length == 0;
         }
 
-        private static void AddFields(string line, List<double> data)
+        private static bool AddFields(string line, List<double> data)
         {
             var fields = new List<double>();
             for (var start = 8; start < line.Length; start += 16)
@@ -67,13 +73,14 @@ namespace GALDALOR.Sesam.Commons.IO
                 double value;
                 if (!double.TryParse(field, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                 {
-                    return;
+                    return false;
                 }
 
                 fields.Add(value);
             }
 
             data.AddRange(fields);
+            return true;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace OBBEBEX.One.Graphics.Desktop.Wpf
     public class LineGeometry2DImplementor : Implementor, ILineGeometry2DImplementor
     {
         private IndexCollection lineIndices;
-        private VertexCollection positions;
+        private VertexCollection2D positions;
 
         public LineGeometry2DImplementor(Dispatcher dispatcher) : base(dispatcher)
         {
@@ -23,16 +23,9 @@ namespace OBBEBEX.One.Graphics.Desktop.Wpf
             set { lineIndices = value; }
         }
 
-        public VertexCollection Vertices
+        public VertexCollection2D Vertices
         {
             set { positions = value; }
-        }
-
-        VertexCollection2D IGeometry2DImplementor.Vertices
-        {
-            // Assignments through the 2D geometry interface are ignored; only the Vertices
-            // property above is stored.
-            set { }
         }
 
         internal PointCollection GetPoints()

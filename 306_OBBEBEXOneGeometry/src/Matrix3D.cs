@@ -67,6 +67,15 @@ namespace OBBEBEX.One.Geometry
             return new Matrix3D(vx.x, vx.y, vx.z, 0, vy.x, vy.y, vy.z, 0, vz.x, vz.y, vz.z, 0, offset.x, offset.y, offset.z, 1);
         }
 
+        public bool IsIdentity
+        {
+            get
+            {
+                return d11 == 0 && m12 == 0 && m13 == 0 && m21 == 0 && d22 == 0 && m23 == 0 &&
+                       m31 == 0 && m32 == 0 && d33 == 0 && offsetX == 0 && offsetY == 0 && offsetZ == 0;
+            }
+        }
+
         public double Determinant
         {
             get

@@ -100,5 +100,10 @@ namespace OBBEBEX.One.Geometry
         {
             return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", x, y, z);
         }
+
+        public string ToString(string format, IFormatProvider provider)
+        {
+            return string.Format(provider, "{0},{1},{2}", x.ToString(format, provider), y.ToString(format, provider), z.ToString(format, provider));
+        }
     }
 }

@@ -14,6 +14,12 @@ namespace OBBEBEX.One.Geometry
             SizeX = double.NegativeInfinity, SizeY = double.NegativeInfinity, SizeZ = double.NegativeInfinity
         };
 
+        public Rect3D(double x, double y, double z, double sizeX, double sizeY, double sizeZ) : this()
+        {
+            X = x; Y = y; Z = z;
+            SizeX = sizeX; SizeY = sizeY; SizeZ = sizeZ;
+        }
+
         public Rect3D(Point3D p1, Point3D p2) : this()
         {
             X = System.Math.Min(p1.x, p2.x);
@@ -112,6 +118,11 @@ namespace OBBEBEX.One.Geometry
             }
 
             return result;
+        }
+
+        public static void Transform(ref Rect3D rect, Matrix3D matrix)
+        {
+            rect = Transform(rect, matrix);
         }
     }
 }
