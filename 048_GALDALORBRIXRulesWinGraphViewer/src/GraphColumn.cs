@@ -138,7 +138,7 @@ namespace GALDALOR.BRIX.Rules.Win.GraphViewer
             // name is placed.
             if (!rulesInColumn.ContainsKey(predicate.Name))
             {
-                this.Add(newGraphNode);
+                this.Add((GoObject)newGraphNode);
                 rulesInColumn.Add(predicate.Name, newGraphNode);
             }
             return newGraphNode;
@@ -158,7 +158,7 @@ namespace GALDALOR.BRIX.Rules.Win.GraphViewer
             newGraphNode = new RuleGraphNode(rule, 0, columnHeight, _privateRuleColour);
 
             columnHeight = columnHeight + 30;
-            this.Add(newGraphNode);
+            this.Add((GoObject)newGraphNode);
             if (!rulesInColumn.ContainsKey(rule.Consequent.Name))
             {
                 rulesInColumn.Add(rule.Consequent.Name, newGraphNode);
