@@ -23,7 +23,16 @@ namespace GALDALOR.Nauticus.Hull.R3DB
         sig_Nx = 1,             // Normal stress, x (part of sig_x)
         sig_My_top = 2,			// Normal stress, y (part of sig_x)
         sig_My_bot = 3,			// Normal stress, y (part of sig_x)
-        tau_Qz = 4				// Shear stress, z (part of sig_xz)
+        tau_Qz = 4,				// Shear stress, z (part of sig_xz)
+        // Beam section forces (scaled by 1e-6 in R3DBBeamResponse.GetResponse) and relative stresses
+        axial = 5,
+        shear = 6,
+        momentAboutSecondaryAxis = 7,
+        momentAboutPrimaryAxis = 8,
+        NRel = 9,
+        NRelXX = 10,
+        NRelYY = 11,
+        TauRelYZ = 12
     }
 
     /// <summary>

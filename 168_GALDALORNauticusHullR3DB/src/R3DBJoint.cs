@@ -1,6 +1,5 @@
 using System.Xml;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Common.MessageHandler;
 
 namespace GALDALOR.Nauticus.Hull.R3DB
 {

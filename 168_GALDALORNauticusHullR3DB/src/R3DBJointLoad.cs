@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 
 namespace GALDALOR.Nauticus.Hull.R3DB

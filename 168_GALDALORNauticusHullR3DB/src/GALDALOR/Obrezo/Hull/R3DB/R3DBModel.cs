@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Linq;
 using System.Globalization;
-using GALDALOR.Obrezo.Hull.Basis.Trigonometry;
+using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Common;
 
-namespace GALDALOR.Obrezo.Hull.R3DB
+namespace GALDALOR.Nauticus.Hull.R3DB
 {
     /// <summary>
     /// This class represents a structure model that consists of Beams, Joints, Support points, Sections and Materials,
