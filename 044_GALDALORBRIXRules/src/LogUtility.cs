@@ -30,6 +30,16 @@ namespace GALDALOR.BRIX.Rules
             }
         }
 
+        public static void Log(string message, TraceLevel traceLevel, Object eventSource)
+        {
+            LogUtility.Log(message, traceLevel, eventSource, LogEventTypes.OtherEvent);
+        }
+
+        public static void Error(string message, Object eventSource)
+        {
+            LogUtility.Error(message, eventSource, LogEventTypes.OtherEvent);
+        }
+
         public static void Error(string message)
         {
             LogUtility.Error(message, null, LogEventTypes.OtherEvent);

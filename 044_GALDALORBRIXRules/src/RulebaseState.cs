@@ -14,7 +14,12 @@ namespace GALDALOR.BRIX.Rules
     {
         Created,
         Loading,
-        Initialized
+        Initialized,
+        // design-time states of rule tables and interfaces
+        Open,
+        Revision,
+        Active,
+        Deactivated
     }
     #endregion
 }

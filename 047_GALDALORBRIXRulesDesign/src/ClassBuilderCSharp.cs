@@ -16,7 +16,7 @@ namespace GALDALOR.BRIX.Rules.Design
     public class ClassBuilderCSharp : RulebaseClassBuilder
     {
         internal ClassBuilderCSharp(CodeGenContextCSharp cgContext)
-            : base(TypeBindingScheme.InbuiltTypes)
+            : base(TypeBindingScheme.None)
         {
             this._rulebaseVariableBuilder = new StringBuilder();
             this._fileElement = cgContext.TemplateHandler.InstantiateTemplateElement("file");
@@ -238,7 +238,7 @@ namespace GALDALOR.BRIX.Rules.Design
 
             // A fresh scope per rule, built on the rule's own scope, so that consequent arguments
             // added below do not leak into other rules.
-            Scope ruleScope = new Scope(TypeBindingScheme.InbuiltTypes, rule.Scope);
+            Scope ruleScope = new Scope(TypeBindingScheme.None, rule.Scope, null);
             ruleScope.UsingNamespaces.AddRange(cgContext.UsingNamespaces);
             ruleScope.CSharpMethods = cgContext.Methods;
             ruleScope.GeneratorVersion = cppContext.GeneratorVersion;

@@ -29,7 +29,7 @@ namespace GALDALOR.BRIX.Rules.Design
         private XmlElement _hFileElement;
 
         public ClassBuilderCpp( CodeGenContextCpp cgContext)
-            : base(TypeBindingScheme.BindToImplicitTypes)
+            : base(TypeBindingScheme.None)
         {
             _rulebaseVariableBuilder = new StringBuilder();
             _hFileElement = cgContext.TemplateHandler.InstantiateTemplateElement("headerfile");
@@ -373,7 +373,7 @@ namespace GALDALOR.BRIX.Rules.Design
 
             // Consequent arguments are added to a scope enclosing the rule's own, so action and
             // premise code can resolve them by name.
-            IScope enclScope = new Scope(TypeBindingScheme.BindToImplicitTypes, rule.Scope);
+            IScope enclScope = new Scope(TypeBindingScheme.None, rule.Scope, null);
             foreach (Vardec vardec in cons.Arguments)
                 enclScope.AddParameter(vardec.VarName, cppContext.GetTypeId(vardec.VarTypeName), vardec.Attributes);
 
@@ -425,7 +425,7 @@ namespace GALDALOR.BRIX.Rules.Design
             predicateBuilder.Append("result = ") ;
             try
             {
-                cpl.BuildCode(cgContext, enclScope, cg, predicateBuilder, statementPreBuilder);
+                cpl.BuildCode(cgContext, enclScope, emitter, predicateBuilder, statementPreBuilder);
             }
             catch (Exception ex)
             {

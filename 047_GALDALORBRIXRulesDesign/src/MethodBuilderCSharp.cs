@@ -5,7 +5,6 @@ using GALDALOR.BRIX.Rules.Expressions;
 using System.Reflection;
 using GALDALOR.BRIX.Rules.CodeGen;
 using GALDALOR.BRIX.Rules.Runtime;
-using GALDALOR.BRIX.Rules.Common;
 
 #pragma warning disable 1591
 namespace GALDALOR.BRIX.Rules.Design

@@ -7,7 +7,6 @@ using System.IO;
 using GALDALOR.BRIX.Rules.Runtime;
 using System.Xml.Schema;
 
-using GALDALOR.BRIX.Rules.Runtime.ExpressionCompiler;
 
 namespace GALDALOR.BRIX.Rules.Design
 {
@@ -682,11 +681,6 @@ namespace GALDALOR.BRIX.Rules.Design
         }
     }
 
-
-    // Define the event handler delegate for Tables.
-    public delegate void TableModified(Table table, TableEventArgs tableEventArgs);
-    // Define the event handler delegate for cells in a Table.
-    public delegate void CellModified(TableItem guiObject, CellEventArgs cellEventArgs);
 
     /// <summary>
     /// Data carried by the table change event: the table, the kind of change and an optional

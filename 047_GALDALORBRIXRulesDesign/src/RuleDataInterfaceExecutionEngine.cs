@@ -6,11 +6,9 @@ using GALDALOR.BRIX.Rules.Design.InterfaceCodeGeneration.CLR;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.Runtime;  
 using System.Xml.Serialization;
-using GALDALOR.BRIX.Rules.Runtime.Parsing;
 using GALDALOR.BRIX.Rules.Design;
 using GALDALOR.BRIX.Rules.Design.InterfaceCodeGeneration;
 using System.Xml.Schema;
-using GALDALOR.BRIX.Rules.Common;
 
 #pragma warning disable 1591
 namespace GALDALOR.BRIX.Rules.Design
@@ -182,7 +180,7 @@ namespace GALDALOR.BRIX.Rules.Design
                         foreach (Vardec prop in cls.UnresolvedProperties)
                         {
                             message = string.Format("Unresolved type {0} of property {1}.{2}", prop.VarTypeName, cls.FullTypeName, prop.VarName);
-                            LogUtility.Error(message, cls, LogEventTypes.InterfaceTypeResolution);
+                            LogUtility.Error(message, cls, LogEventTypes.InterfaceTypeEvent);
                         }
                     }
                 }

@@ -714,7 +714,7 @@ namespace GALDALOR.BRIX.Rules.Design
 
 			// The ModelSaved event fires even when the state is not Opened, unlike the
 			// ModelModified event raised by Touch.
-			Fire_InterfaceModifiedEvent(ContainerEventTypes.ModelSaved);
+			Fire_InterfaceModifiedEvent(ContainerEventTypes.ContainerSaved);
         }
 
 		//------------------------------------------------------------------------
@@ -863,7 +863,7 @@ namespace GALDALOR.BRIX.Rules.Design
             // edits do not set the dirty flag, do not request validation or rebuild, and fire no
             // event. This is why building a model through LoadInterfaceFromDOM leaves it clean
             // unless the state is already Opened.
-            if (_state == RulebaseState.Opened)
+            if (_state == RulebaseState.Open)
             {
                 if (!_isDirty)
                 {
@@ -873,7 +873,7 @@ namespace GALDALOR.BRIX.Rules.Design
                 MustValidate();
                 MustRebuild();
 
-                Fire_InterfaceModifiedEvent(ContainerEventTypes.ModelModified);
+                Fire_InterfaceModifiedEvent(ContainerEventTypes.ContainerModified);
             }
         }
 
@@ -1028,7 +1028,7 @@ namespace GALDALOR.BRIX.Rules.Design
         {
             // The same Opened gate as RuleInterface.Touch applies here. A type that has no owning
             // interface never becomes dirty and never notifies anyone.
-            if (_interface != null && _interface.InterfaceState == RulebaseState.Opened)
+            if (_interface != null && _interface.InterfaceState == RulebaseState.Open)
             {
                 if (!_isDirty)
                 {
@@ -1037,7 +1037,7 @@ namespace GALDALOR.BRIX.Rules.Design
 
                 // The type-level event fires before the owning interface is touched. Listeners
                 // therefore see the item change first and the container change second.
-                Fire_InterfaceTypeModifiedEvent(ItemEventTypes.Modified);
+                Fire_InterfaceTypeModifiedEvent(ItemEventTypes.ItemModified);
 
                 // Touch the interface as well
                 _interface.Touch();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.BRIX.Rules;
-using GALDALOR.BRIX.Rules.ObjectModel;
 
 namespace GALDALOR.BRIX.Rules.Design
 {

@@ -110,7 +110,7 @@ namespace GALDALOR.BRIX.Rules.Design
                     ri.Name = BRIXToken.MakeLegalToken(@Path.GetFileNameWithoutExtension(ri.FileName));
 
 
-                ri.InterfaceState = RulebaseState.Loaded;
+                ri.InterfaceState = RulebaseState.Initialized;
 
             }
 
@@ -178,7 +178,7 @@ namespace GALDALOR.BRIX.Rules.Design
             // Every call adds a new entry even if the same document was loaded before; duplicates
             // are not detected.
             _interfaces.Add(ruleInterface);  // Register it with the interface manager
-            ruleInterface.InterfaceState = RulebaseState.Loaded;
+            ruleInterface.InterfaceState = RulebaseState.Initialized;
 
             _SubscribeToChildEvents(ruleInterface);
             // Events stay suppressed until the first interface is loaded or created; from then on
@@ -187,7 +187,7 @@ namespace GALDALOR.BRIX.Rules.Design
 
             this.Fire_InterfaceModifiedEvent(ruleInterface,
                 new ContainerEventArgs<RuleInterface, RuleInterfaceType>(
-                ruleInterface, ContainerEventTypes.Loaded));
+                ruleInterface, ContainerEventTypes.ContainerLoaded));
 
             return ruleInterface;
         }
@@ -310,7 +310,7 @@ namespace GALDALOR.BRIX.Rules.Design
 
 			// Add the new interface to the list interfaces already created
 			_interfaces.Add(result);
-			result.InterfaceState = RulebaseState.Loaded;
+			result.InterfaceState = RulebaseState.Initialized;
 
 			// Subscribe to events from our child interfaces
 			_SubscribeToChildEvents(result);
@@ -320,7 +320,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			this.Fire_InterfaceModifiedEvent(
 				result,
 				new ContainerEventArgs<RuleInterface, RuleInterfaceType>(
-				result, ContainerEventTypes.Created));
+				result, ContainerEventTypes.ContainerCreated));
 
 
 			return result;
@@ -370,7 +370,7 @@ namespace GALDALOR.BRIX.Rules.Design
 					Fire_InterfaceModifiedEvent(
 						ruleInterface,
 						new ContainerEventArgs<RuleInterface, RuleInterfaceType>(
-						ruleInterface, ContainerEventTypes.Edited));
+						ruleInterface, ContainerEventTypes.ContainerModified));
 				}
 			}
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.BRIX.Rules;
 using GALDALOR.BRIX.Rules.Runtime;
-using GALDALOR.BRIX.Rules.ObjectModel;
 
 namespace GALDALOR.BRIX.Rules.Design
 {
@@ -29,7 +28,7 @@ namespace GALDALOR.BRIX.Rules.Design
                 
 
                 ruleInterface.Name, DateTime.Now),
-                System.Diagnostics.TraceLevel.Verbose, ruleInterface, LogEventTypes.RuleInterface);
+                System.Diagnostics.TraceLevel.Verbose, ruleInterface, LogEventTypes.InterfaceEvent);
 
             // An interface with no types logs success and returns true.
             foreach (RuleInterfaceType ruleInterfaceType in ruleInterface.Types.Values)
@@ -41,26 +40,26 @@ namespace GALDALOR.BRIX.Rules.Design
                     valid = false;
 
                     LogUtility.Error(string.Format("ERROR: Invalid rule interface type {0} of rule interface {1}",
-                      ruleInterfaceType.TypeName, ruleInterface.Name), ruleInterfaceType, LogEventTypes.RuleInterface); 
+                      ruleInterfaceType.TypeName, ruleInterface.Name), ruleInterfaceType, LogEventTypes.InterfaceEvent); 
                 }
             }
 
 
             LogUtility.Log(string.Format("Ending validation of rule interface {0} on {1}.",
                 ruleInterface.Name, DateTime.Now),
-                System.Diagnostics.TraceLevel.Verbose, ruleInterface, LogEventTypes.RuleInterface);
+                System.Diagnostics.TraceLevel.Verbose, ruleInterface, LogEventTypes.InterfaceEvent);
 
             // The overall outcome is logged once at Info or Error, apart from the Verbose start
             // and end lines.
             if (valid)
             {
                 LogUtility.Log(string.Format("SUCCESS: Rule interface {0} validated OK.",
-                    ruleInterface.Name), System.Diagnostics.TraceLevel.Info, ruleInterface, LogEventTypes.RuleInterface);
+                    ruleInterface.Name), System.Diagnostics.TraceLevel.Info, ruleInterface, LogEventTypes.InterfaceEvent);
             }
             else
             {
                 LogUtility.Error(string.Format("ERROR: Rule interface validation failed for interface {0}.",
-                    ruleInterface.Name), ruleInterface, LogEventTypes.RuleInterface);
+                    ruleInterface.Name), ruleInterface, LogEventTypes.InterfaceEvent);
             }
 
             return valid;
@@ -83,17 +82,17 @@ namespace GALDALOR.BRIX.Rules.Design
             // if this is a class
             if (type is RuleInterfaceClass)
             {
-                LogUtility.Log(string.Format("Class {0}...", type.TypeName), System.Diagnostics.TraceLevel.Verbose, type, LogEventTypes.RuleInterfaceType);
+                LogUtility.Log(string.Format("Class {0}...", type.TypeName), System.Diagnostics.TraceLevel.Verbose, type, LogEventTypes.InterfaceTypeEvent);
             }
             else if (type is RuleInterfaceEnum)
             {
-                LogUtility.Log(string.Format("Enum {0}...", type.TypeName), System.Diagnostics.TraceLevel.Verbose, type, LogEventTypes.RuleInterfaceType);
+                LogUtility.Log(string.Format("Enum {0}...", type.TypeName), System.Diagnostics.TraceLevel.Verbose, type, LogEventTypes.InterfaceTypeEvent);
             }
             else
             {
                 // This warning is logged again below when the detail check is skipped, so unknown
                 // types give two warnings.
-                LogUtility.Log(string.Format("WARNING: Unable to validate RuleInterfaceType {0}. Unknown interface type", type.TypeName), System.Diagnostics.TraceLevel.Warning, type, LogEventTypes.RuleInterfaceType);
+                LogUtility.Log(string.Format("WARNING: Unable to validate RuleInterfaceType {0}. Unknown interface type", type.TypeName), System.Diagnostics.TraceLevel.Warning, type, LogEventTypes.InterfaceTypeEvent);
             }
 
 
@@ -105,7 +104,7 @@ namespace GALDALOR.BRIX.Rules.Design
                 valid = false;
 
                 // The message says class even when the failing type is an enum or of unknown kind.
-                LogUtility.Error(string.Format("ERROR: Invalid type name for rule interface class {0}",type.TypeName), type, LogEventTypes.RuleInterfaceType);
+                LogUtility.Error(string.Format("ERROR: Invalid type name for rule interface class {0}",type.TypeName), type, LogEventTypes.InterfaceTypeEvent);
             }
 
             
@@ -120,7 +119,7 @@ namespace GALDALOR.BRIX.Rules.Design
                 {
                     valid = false;
 
-                    LogUtility.Error(string.Format("ERROR: Failed to validate rule interface class {0}",interfaceClass.TypeName), type, LogEventTypes.RuleInterfaceType);
+                    LogUtility.Error(string.Format("ERROR: Failed to validate rule interface class {0}",interfaceClass.TypeName), type, LogEventTypes.InterfaceTypeEvent);
                 }
             }
             else if (type is RuleInterfaceEnum)
@@ -131,12 +130,12 @@ namespace GALDALOR.BRIX.Rules.Design
                 {
                     valid = false;
 
-                    LogUtility.Error(string.Format("ERROR: Failed to validate rule interface enum {0}",interfaceEnum.TypeName), type, LogEventTypes.RuleInterfaceType);
+                    LogUtility.Error(string.Format("ERROR: Failed to validate rule interface enum {0}",interfaceEnum.TypeName), type, LogEventTypes.InterfaceTypeEvent);
                 }
             }
             else
             {
-                LogUtility.Log(string.Format("WARNING: Unable to validate RuleInterfaceType {0}. Unknown interface type", type.TypeName), System.Diagnostics.TraceLevel.Warning, type, LogEventTypes.RuleInterfaceType);
+                LogUtility.Log(string.Format("WARNING: Unable to validate RuleInterfaceType {0}. Unknown interface type", type.TypeName), System.Diagnostics.TraceLevel.Warning, type, LogEventTypes.InterfaceTypeEvent);
             }
 
 
@@ -159,7 +158,7 @@ namespace GALDALOR.BRIX.Rules.Design
             {
                 valid = false;
                 LogUtility.Error(string.Format("ERROR: Enum has no values: {0}",
-                    interfaceEnum.TypeName), interfaceEnum, LogEventTypes.RuleInterfaceType);
+                    interfaceEnum.TypeName), interfaceEnum, LogEventTypes.InterfaceTypeEvent);
             }//if
 
             // A list gives a linear Contains per symbol, so this check is quadratic in the symbol
@@ -175,7 +174,7 @@ namespace GALDALOR.BRIX.Rules.Design
                     valid = false;
 
                     LogUtility.Error(string.Format("ERROR: Illegal symbol name {0} in enum {1}",
-                        symbolName, interfaceEnum.TypeName), interfaceEnum, LogEventTypes.RuleInterfaceType);
+                        symbolName, interfaceEnum.TypeName), interfaceEnum, LogEventTypes.InterfaceTypeEvent);
                 }
 
                 // The first symbol with a given value is kept and each later one is reported, e.g.
@@ -188,7 +187,7 @@ namespace GALDALOR.BRIX.Rules.Design
                     valid = false;
 
                     LogUtility.Error(string.Format("ERROR: Symbol {0} in enum {1} has a value that is already defined. Enum symbols must have unique values",
-                        symbolName, interfaceEnum.TypeName), interfaceEnum, LogEventTypes.RuleInterfaceType);
+                        symbolName, interfaceEnum.TypeName), interfaceEnum, LogEventTypes.InterfaceTypeEvent);
                 }
                 else
                 {
@@ -224,7 +223,7 @@ namespace GALDALOR.BRIX.Rules.Design
                 // cycle is not checked here.
                 valid = false;
                 LogUtility.Error(string.Format("ERROR: Invalid base class {0} for rule interface class {1}",
-                    interfaceClass.BaseClass, interfaceClass.TypeName), interfaceClass, LogEventTypes.RuleInterfaceType);
+                    interfaceClass.BaseClass, interfaceClass.TypeName), interfaceClass, LogEventTypes.InterfaceTypeEvent);
             }
 
 
@@ -240,7 +239,7 @@ namespace GALDALOR.BRIX.Rules.Design
                     valid = false;
 
                     LogUtility.Error(string.Format("ERROR: Property {0} of class {1} is invalid.",
-                        prop.VarName, interfaceClass.TypeName), interfaceClass, LogEventTypes.RuleInterfaceType);
+                        prop.VarName, interfaceClass.TypeName), interfaceClass, LogEventTypes.InterfaceTypeEvent);
                 }
             }
 
@@ -256,7 +255,7 @@ namespace GALDALOR.BRIX.Rules.Design
                     valid = false;
 
                     LogUtility.Error(string.Format("ERROR: Constant {0} of class {1} is invalid.",
-                        constant.VarName, interfaceClass.TypeName), interfaceClass, LogEventTypes.RuleInterfaceType);
+                        constant.VarName, interfaceClass.TypeName), interfaceClass, LogEventTypes.InterfaceTypeEvent);
 
                 }
             }

@@ -7,7 +7,6 @@ using System.Xml;
 using System.Xml.Schema;
 using GALDALOR.BRIX.Rules.CodeGen;
 using GALDALOR.BRIX.Rules.Runtime;
-using GALDALOR.BRIX.Rules.Structure;
 
 namespace GALDALOR.BRIX.Rules.Design
 {
@@ -72,7 +71,7 @@ namespace GALDALOR.BRIX.Rules.Design
             {
                 // Only reached with a non-null consequent, so Validate is never called on null;
                 // the null case is reported separately above.
-                if (!ruleTable.NamedConsequent.Validate())
+                if (!ruleTable.NamedConsequent.Validate(null))
                 {
                     valid = false;
                     LogUtility.Error(string.Format("ERROR: Table {0}: Invalid consequent {1}", ruleTable.Name, ruleTable.ConsequentString),                      

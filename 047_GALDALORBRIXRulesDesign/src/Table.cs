@@ -100,7 +100,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			this._InitializeRevisionDependentCaches();
 			this._id = tableId; 
 			this._tableName = tableName;
-			this.ExpressionSyntax = ExpressionType.SystemLinq;
+			this.ExpressionSyntax = ExpressionType.RuleExpression;
 			if (initializeBaseline)
 			{
 				this._InitializeRevision(this.BaselineRevision);
@@ -2187,7 +2187,7 @@ namespace GALDALOR.BRIX.Rules.Design
 				else
 				{
 					LogUtility.Log(string.Format("WARNING: Duplicate definition of table variable {0}", 
-							variable.VarName), TraceLevel.Warning, parentTable, LogEventTypes.Table);
+							variable.VarName), TraceLevel.Warning, parentTable, LogEventTypes.TableEvent);
 				}
 			}
 
@@ -2326,7 +2326,7 @@ namespace GALDALOR.BRIX.Rules.Design
 					}
 					else
 					{
-						LogUtility.Log(string.Format("Duplicate declaration of variable {0}", varD.VarName), TraceLevel.Error, this, LogEventTypes.Table);
+						LogUtility.Log(string.Format("Duplicate declaration of variable {0}", varD.VarName), TraceLevel.Error, this, LogEventTypes.TableEvent);
 					}
 				}
 			}
@@ -2446,7 +2446,7 @@ namespace GALDALOR.BRIX.Rules.Design
 						else
 						{
 							LogUtility.Error(string.Format("Illegal premises node in table {0}: {1}", 
-								this.Name, self_collection_node.OuterXml), this, LogEventTypes.Table);
+								this.Name, self_collection_node.OuterXml), this, LogEventTypes.TableEvent);
 						}
 						// The expression attribute can hold several sibling XML elements. They are
 						// wrapped in <root> so that each top-level element becomes its own Premise
@@ -2471,7 +2471,7 @@ namespace GALDALOR.BRIX.Rules.Design
 							catch (Exception)
 							{
 								LogUtility.Error(string.Format("Illegal argument XML found in table {0}: {1}", 
-										this.Name, tableArgs), this, LogEventTypes.Table);
+										this.Name, tableArgs), this, LogEventTypes.TableEvent);
 							}
 						}
 						else
@@ -2516,7 +2516,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			}
 			if (!baselineTable.Validate(true))
 			{
-				LogUtility.Error("Table is invalid (see log for details)", this, LogEventTypes.Table);
+				LogUtility.Error("Table is invalid (see log for details)", this, LogEventTypes.TableEvent);
 			}
 			// Setting Author above may have gone through Touch, so the table is marked unchanged
 			// again once it matches the file.

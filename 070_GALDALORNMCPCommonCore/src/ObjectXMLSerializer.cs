@@ -43,3 +43,62 @@ namespace GALDALOR.NMCP.Common.Core
         }
     }
 }
+
+namespace GALDALOR.NMCP.Common.Core
+{
+    /// <summary>
+    /// XML reading and writing of T by XmlSerializer on the declared type T. Loading and saving run
+    /// inside an IsSerializingScope, so property setters can tell values read from a file apart
+    /// from user edits.
+    /// </summary>
+    public static class ObjectXMLSerializer<T> where T : class
+    {
+        public static T Load(string path)
+        {
+            using (var stream = File.OpenRead(path))
+            {
+                return Load(stream);
+            }
+        }
+
+        public static T Load(Stream stream)
+        {
+            using (new IsSerializingScope())
+            {
+                return (T)new XmlSerializer(typeof(T)).Deserialize(stream);
+            }
+        }
+
+        public static void Save(T serializableObject, string path)
+        {
+            using (var stream = File.Create(path))
+            {
+                Serialize(serializableObject, stream);
+            }
+        }
+
+        /// <summary>
+        /// Returns a MemoryStream holding the XML, rewound to its start; the caller disposes it.
+        /// </summary>
+        public static Stream Save(T serializableObject)
+        {
+            var stream = new MemoryStream();
+            Serialize(serializableObject, stream);
+            stream.Seek(0, SeekOrigin.Begin);
+            return stream;
+        }
+
+        public static T Clone(T serializableObject)
+        {
+            return (T)ObjectXMLSerializer.Clone(serializableObject);
+        }
+
+        private static void Serialize(T serializableObject, Stream stream)
+        {
+            using (new IsSerializingScope())
+            {
+                new XmlSerializer(typeof(T)).Serialize(stream, serializableObject);
+            }
+        }
+    }
+}

@@ -366,35 +366,35 @@ namespace GALDALOR.BRIX.BRUM
                             // Each flag is 1 when that role is in the filter and 0 when it isn't.
                             // The same value goes to the procedure and to the local row filter, so
                             // both select the same set.
-                            proposedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.IsProposed));
-                            AppendFilter(filter, "mIsProposed", TaskRoleSpec.IsProposed, filterBuilder);
+                            proposedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.ProposedTask));
+                            AppendFilter(filter, "mIsProposed", TaskRoleSpec.ProposedTask, filterBuilder);
                             allParameters.Add(proposedParameter);
 
                             // This is all the tasks implemented by this party
                             IDataParameter implementedParameter = sourceDataSetHolder.GetParameter(
                                 "v_mIsImplemented", "Number", 1);
-                            implementedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.IsImplemented));
-                            AppendFilter(filter, "mIsImplemented", TaskRoleSpec.IsImplemented, filterBuilder);
+                            implementedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.ImplementedTask));
+                            AppendFilter(filter, "mIsImplemented", TaskRoleSpec.ImplementedTask, filterBuilder);
                             allParameters.Add(implementedParameter);
 
                             // This is all the tasks completed by this party
                             IDataParameter completedParameter = sourceDataSetHolder.GetParameter(
                                 "v_mIsCompleted", "Number", 1);
-                            completedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.IsCompleted));
-                            AppendFilter(filter, "mIsCompleted", TaskRoleSpec.IsCompleted, filterBuilder);
+                            completedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.Concluded));
+                            AppendFilter(filter, "mIsCompleted", TaskRoleSpec.Concluded, filterBuilder);
                             allParameters.Add(completedParameter);
 
                             // This is all the plan task this Party is on
                             IDataParameter planParameter = sourceDataSetHolder.GetParameter(
                                 "v_mIsPlan", "Number", 1);
-                            planParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.IsPlan));
-                            AppendFilter(filter, "mIsPlan", TaskRoleSpec.IsPlan, filterBuilder);
+                            planParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.Plan));
+                            AppendFilter(filter, "mIsPlan", TaskRoleSpec.Plan, filterBuilder);
                             allParameters.Add(planParameter);
 
                             // This is all the canceled task
                             IDataParameter abandonedParameter = sourceDataSetHolder.GetParameter(
                                 "v_mIsAbandoned", "Number", 1);
-                            abandonedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.IsAbandoned));
+                            abandonedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.Abandoned));
 
                             // Abandoned is handled differently: locally it tests whether
                             // mAbandonedOn is null, not a flag column. With IsAbandoned in the
@@ -403,7 +403,7 @@ namespace GALDALOR.BRIX.BRUM
                             if (filterBuilder.Length > 0)
                                 filterBuilder.Append(" AND ");
                             filterBuilder.Append("mAbandonedOn Is ");
-                            if (filter.Contains(TaskRoleSpec.IsAbandoned))
+                            if (filter.Contains(TaskRoleSpec.Abandoned))
                                 filterBuilder.Append(" not ");
                             filterBuilder.Append("null");
                             allParameters.Add(abandonedParameter);
@@ -413,40 +413,40 @@ namespace GALDALOR.BRIX.BRUM
                             // This is all the tasks proposed by this party
                             IDataParameter proposedParameter = sourceDataSetHolder.GetParameter(
                                 "@mIsProposed", "Bit", 1);
-                            proposedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.IsProposed));
-                            AppendFilter(filter, "mIsProposed", TaskRoleSpec.IsProposed, filterBuilder);
+                            proposedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.ProposedTask));
+                            AppendFilter(filter, "mIsProposed", TaskRoleSpec.ProposedTask, filterBuilder);
                             allParameters.Add(proposedParameter);
 
                             // This is all the tasks implemented by this party
                             IDataParameter implementedParameter = sourceDataSetHolder.GetParameter(
                                 "@mIsImplemented", "Bit", 1);
-                            implementedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.IsImplemented));
-                            AppendFilter(filter, "mIsImplemented", TaskRoleSpec.IsImplemented, filterBuilder);
+                            implementedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.ImplementedTask));
+                            AppendFilter(filter, "mIsImplemented", TaskRoleSpec.ImplementedTask, filterBuilder);
                             allParameters.Add(implementedParameter);
 
                             // This is all the tasks completed by this party
                             IDataParameter completedParameter = sourceDataSetHolder.GetParameter(
                                 "@mIsCompleted", "Bit", 1);
-                            completedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.IsCompleted));
-                            AppendFilter(filter, "mIsCompleted", TaskRoleSpec.IsCompleted, filterBuilder);
+                            completedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.Concluded));
+                            AppendFilter(filter, "mIsCompleted", TaskRoleSpec.Concluded, filterBuilder);
                             allParameters.Add(completedParameter);
 
                             // This is all the plan task this Party is on
                             IDataParameter planParameter = sourceDataSetHolder.GetParameter(
                                 "@mIsPlan", "Bit", 1);
-                            planParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.IsPlan));
-                            AppendFilter(filter, "mIsPlan", TaskRoleSpec.IsPlan, filterBuilder);
+                            planParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.Plan));
+                            AppendFilter(filter, "mIsPlan", TaskRoleSpec.Plan, filterBuilder);
                             allParameters.Add(planParameter);
 
                             // This is all the canceled task
                             IDataParameter abandonedParameter = sourceDataSetHolder.GetParameter(
                                 "@mIsAbandoned", "Bit", 1);
-                            abandonedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.IsAbandoned));
+                            abandonedParameter.Value = Convert.ToInt32(filter.Contains(TaskRoleSpec.Abandoned));
 
                             if (filterBuilder.Length > 0)
                                 filterBuilder.Append(" AND ");
                             filterBuilder.Append("mAbandonedOn Is ");
-                            if (filter.Contains(TaskRoleSpec.IsAbandoned))
+                            if (filter.Contains(TaskRoleSpec.Abandoned))
                                 filterBuilder.Append(" not ");
                             filterBuilder.Append("null");
                             allParameters.Add(abandonedParameter);

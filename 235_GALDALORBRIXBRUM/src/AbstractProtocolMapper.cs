@@ -1,8 +1,7 @@
 using System;
 using System.Data;
 using GALDALOR.BRIX.BRUM.DA;
-using GALDALOR.BRIX.BRUM.DA.PlanningKnownledgeData;
-using GALDALOR.BRIX.Core.BusinessObjects;
+using static GALDALOR.BRIX.BRUM.DA.PlanningKnownledgeData;
 using log4net;
 
 namespace GALDALOR.BRIX.BRUM

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Collections;
 using GALDALOR.BRIX.BRUM.DA;
@@ -132,6 +133,20 @@ namespace GALDALOR.BRIX.BRUM
         public RecordingProtocol Find(string name, string code)
         {
             throw new System.NotSupportedException("Why did you call this on the AbstractProtocolMapper");
+        }
+
+        /// <summary>
+        /// Every stored protocol of type P with the given name and code.
+        /// </summary>
+        public List<RecordingProtocol> Select<P>(string name, string code) where P : RecordingProtocol
+        {
+            RecordingKnownledgeDataSetHolder.Fill();
+            List<RecordingProtocol> result = new List<RecordingProtocol>();
+            string filter = string.Format("mName = '{0}' AND mCode = '{1}'", name.Replace("'", "''"), code.Replace("'", "''"));
+            foreach (DataRow row in Table.Select(filter))
+                if (Find((Guid)row["C_OID"]) is P protocol)
+                    result.Add(protocol);
+            return result;
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using GALDALOR.BRIX.BRUM.DA;
 using GALDALOR.BRIX.BRUM;
-using GALDALOR.BRIX.BRUM.DA.SqlClient;
 using log4net;
 
 namespace GALDALOR.BRIX.BRUM

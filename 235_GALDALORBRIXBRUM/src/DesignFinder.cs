@@ -3,9 +3,6 @@ using System.Collections.Generic;
 
 namespace GALDALOR.BRIX.BRUM
 {
-    using GALDALOR.BRIX.BRAP.BRAM.Core;
-    using GALDALOR.BRIX.BRAP.BRAM.Interfaces;
-    using GALDALOR.BRIX.BRUM.Resources.Tools;
 
     /// <summary>
     /// Looks up designs in the part library first and falls back to the product model.

@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using GALDALOR.BRIX.BRUM.DA.PmodData;
+using static GALDALOR.BRIX.BRUM.DA.PmodData;
 using GALDALOR.BRIX.BRUM.DA;
 
 namespace GALDALOR.BRIX.BRUM

@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 
-using GALDALOR.BRIX.Mapping.Storable;
-using GALDALOR.BRIX.Infrastructure.Framework.Mapping;
 using GALDALOR.BRIX.BRUM.DA;
 using CTask = GALDALOR.BRIX.BRUM.DA.PlanningData.CTask;
 using CProtocol = GALDALOR.BRIX.BRUM.DA.PlanningKnownledgeData.CProtocol;
@@ -861,7 +859,7 @@ namespace GALDALOR.BRIX.BRUM
             Plan storable = (Plan)bo;
 
             // references to tasks
-            Guid oid = Mapping.DataReaderMapper.GetGuid(reader);
+            Guid oid = DataReaderMapper.GetGuid(reader);
             // Both the direct references and the deep chain are loaded before the fields, keyed by
             // the row's own oid.
             LoadReferredTasks(storable, oid);

@@ -1,9 +1,6 @@
 using System;
 using System.Data;
 using GALDALOR.BRIX.BRUM.DA;
-using GALDALOR.BRIX.BRUM.DA.BusinessObjectData;
-using GALDALOR.BRIX.BRUM.DA.UserData;
-using GALDALOR.BRIX.Core.BusinessObjects;
 using log4net;
 
 namespace GALDALOR.BRIX.BRUM

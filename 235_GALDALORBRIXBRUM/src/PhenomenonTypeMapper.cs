@@ -3,7 +3,7 @@ namespace GALDALOR.BRIX.BRUM
 	using System;
 	using System.Data;
 	using GALDALOR.BRIX.BRUM.DA;
-	using GALDALOR.BRIX.BRUM.DA.RecordingKnownledgeData;
+	using static GALDALOR.BRIX.BRUM.DA.RecordingKnownledgeData;
 
 	/// <summary>
 	/// Summary description for PhenomenonTypeMapper.

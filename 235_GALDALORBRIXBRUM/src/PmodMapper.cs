@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using GALDALOR.BRIX.BRUM.Common;
 using GALDALOR.BRIX.BRUM.DA;
 
 namespace GALDALOR.BRIX.BRUM

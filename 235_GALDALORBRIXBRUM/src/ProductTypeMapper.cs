@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using GALDALOR.BRIX.BRUM.DA;
-using GALDALOR.MOScore.BEDS;
 
 
 namespace GALDALOR.BRIX.BRUM

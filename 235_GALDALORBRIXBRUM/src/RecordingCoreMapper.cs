@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using GALDALOR.BRIX.BRUM.DA;
-using GALDALOR.BRIX.BRUM.DA.RecordingData;
+using static GALDALOR.BRIX.BRUM.DA.RecordingData;
 
 namespace GALDALOR.BRIX.BRUM
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using GALDALOR.BRIX.BRUM.DA;
-using GALDALOR.BRIX.BRUM.DA.RecordingData;
+using static GALDALOR.BRIX.BRUM.DA.RecordingData;
 
 namespace GALDALOR.BRIX.BRUM
 {
@@ -293,16 +293,16 @@ namespace GALDALOR.BRIX.BRUM
 				presenceMapper.Save(core.Role(RecordingRoleSpec.Presence), row);
 			if (core.HasRole(RecordingRoleSpec.Absence))
 				absenceMapper.Save(core.Role(RecordingRoleSpec.Absence), row);
-			if (core.HasRole(RecordingRoleSpec.Qualitative))
-				qualitativeRecordingMapper.Save(core.Role(RecordingRoleSpec.Qualitative), row);
+			if (core.HasRole(RecordingRoleSpec.QualitativeRecording))
+				qualitativeRecordingMapper.Save(core.Role(RecordingRoleSpec.QualitativeRecording), row);
 			if (core.HasRole(RecordingRoleSpec.Measurement))
 				measurementMapper.Save(core.Role(RecordingRoleSpec.Measurement), row);
-			if (core.HasRole(RecordingRoleSpec.Associated))
-				associatedRecordingMapper.Save(core.Role(RecordingRoleSpec.Associated), row);
-			if (core.HasRole(RecordingRoleSpec.Rejected))
-				rejectedRecordingMapper.Save(core.Role(RecordingRoleSpec.Rejected), row);
-			if (core.HasRole(RecordingRoleSpec.Simple))
-				_simpleRecordingMapper.Save(core.Role(RecordingRoleSpec.Simple), row);
+			if (core.HasRole(RecordingRoleSpec.AssociatedRecording))
+				associatedRecordingMapper.Save(core.Role(RecordingRoleSpec.AssociatedRecording), row);
+			if (core.HasRole(RecordingRoleSpec.RejectedRecording))
+				rejectedRecordingMapper.Save(core.Role(RecordingRoleSpec.RejectedRecording), row);
+			if (core.HasRole(RecordingRoleSpec.SimpleRecording))
+				_simpleRecordingMapper.Save(core.Role(RecordingRoleSpec.SimpleRecording), row);
 		}
 		#endregion
 
@@ -338,7 +338,7 @@ namespace GALDALOR.BRIX.BRUM
 			if (cRecording.mIsQualitativeRecording) 
 			{
 				role = qualitativeRecordingMapper.Find(core.Oid);
-				core.Roles.AddRole(RecordingRoleSpec.Qualitative, role);
+				core.Roles.AddRole(RecordingRoleSpec.QualitativeRecording, role);
 				role.Core = core;
 				found = true;
 			}
@@ -354,13 +354,13 @@ namespace GALDALOR.BRIX.BRUM
 				// Associated and rejected mappers receive the core themselves, so Core is not
 				// assigned here.
 				role = associatedRecordingMapper.Find(core.Oid, core);
-				core.Roles.AddRole(RecordingRoleSpec.Associated, role);
+				core.Roles.AddRole(RecordingRoleSpec.AssociatedRecording, role);
 				found = true;
 			}
 			if (cRecording.mIsRejected) 
 			{
 				role = rejectedRecordingMapper.Find(core.Oid, core);
-				core.Roles.AddRole(RecordingRoleSpec.Rejected, role);
+				core.Roles.AddRole(RecordingRoleSpec.RejectedRecording, role);
 				found = true;
 			}
 			// With no flag set, a row still carrying any plain value gets a Simple role; a row
@@ -369,7 +369,7 @@ namespace GALDALOR.BRIX.BRUM
 				!cRecording.IsmRealValueNull() || !cRecording.IsmStringValueNull() || !cRecording.IsmBlobValueNull()) ) 
 			{
 				role = _simpleRecordingMapper.Find(core.Oid, core);
-				core.Roles.AddRole(RecordingRoleSpec.Simple, role);
+				core.Roles.AddRole(RecordingRoleSpec.SimpleRecording, role);
 				found = true;
 			}
 		}

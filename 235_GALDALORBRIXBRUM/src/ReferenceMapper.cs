@@ -5,10 +5,7 @@ using System.Collections.Generic;
 
 using System.IO;
 using GALDALOR.BRIX.BRUM.DA;
-using GALDALOR.BRIX.BRUM.DA.PlanningDataTableAdapters;
-using Plan = GALDALOR.BRIX.BRUM.BusinessObjects;
-using RefObj = GALDALOR.BRIX.BRUM.BusinessObjects.Plan.Reference;
-using GALDALOR.BRIX.Tools;
+using RefObj = GALDALOR.BRIX.BRUM.Plan.Reference;
 
 namespace GALDALOR.BRIX.BRUM
 {

@@ -91,7 +91,7 @@ namespace GALDALOR.BRIX.BRUM
             PropertyInfo mainpi = typeof(T).GetProperty(FirstRippleLoad);
             PropertyInfo secondpi = SecondRippleLoad != string.Empty ? typeof(V).GetProperty(SecondRippleLoad) : null;
 
-            foreach (T bo in list.Data.Values)
+            foreach (T bo in list.Values)
             {
                 ret.Add(bo.Oid);
                 object first = mainpi.GetValue(bo, null);

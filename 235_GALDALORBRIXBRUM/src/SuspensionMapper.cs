@@ -1,6 +1,6 @@
 using System.Data;
 
-using BO = GALDALOR.BRIX.BRUM.BusinessObjects;
+using BO = GALDALOR.BRIX.BRUM;
 using DS = GALDALOR.BRIX.BRUM.DA;
 using PlanningData = GALDALOR.BRIX.BRUM.DA.PlanningData;
 

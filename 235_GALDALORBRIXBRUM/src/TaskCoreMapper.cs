@@ -1,12 +1,10 @@
 using System;
 
 using System.Data;
-using GALDALOR.BRIX.Tools;
 using GALDALOR.BRIX.BRUM.DA;
-using GALDALOR.BRIX.BRUM.DA.PlanningData;
-using BusinessObjects = GALDALOR.BRIX.BRUM.BusinessObjects;
-using Plan = GALDALOR.BRIX.BRUM.BusinessObjects.Plan;
-using BO = GALDALOR.BRIX.BRUM.BusinessObjects;
+using static GALDALOR.BRIX.BRUM.DA.PlanningData;
+using BusinessObjects = GALDALOR.BRIX.BRUM;
+using BO = GALDALOR.BRIX.BRUM;
 
 namespace GALDALOR.BRIX.BRUM
 {
@@ -96,9 +94,9 @@ namespace GALDALOR.BRIX.BRUM
 				// Without a stored type code the item mapper resolves the item generically. With a
 				// type code, the lookup goes to the specific item mapper.
 				if (reader[37] == null || reader[37] == DBNull.Value)
-					task.Item = MapperRegistry.Item().Find(GetGuid(itemId)) as Plan.Item;
+					task.Item = MapperRegistry.Item().Find(GetGuid(itemId)) as Item;
 				else
-					task.Item = (Plan.Item)MapperRegistry.Item().FindByTypeCode(
+					task.Item = (Item)MapperRegistry.Item().FindByTypeCode(
 						GetGuid(itemId), (string)reader[37]);
 			}
 			
@@ -166,9 +164,9 @@ namespace GALDALOR.BRIX.BRUM
 			if (!taskData.IsrItemNull())
 			{
 				if (taskData.IsmItem_TypeCodeNull())
-					task.Item = MapperRegistry.Item().Find(taskData.rItem) as Plan.Item;
+					task.Item = MapperRegistry.Item().Find(taskData.rItem) as Item;
 				else
-					task.Item = (Plan.Item)MapperRegistry.Item().FindByTypeCode(
+					task.Item = (Item)MapperRegistry.Item().FindByTypeCode(
 						taskData.rItem, taskData.mItem_TypeCode);
 			}
 

@@ -279,10 +279,10 @@ namespace GALDALOR.BRIX.BRUM
         {
             TaskCore task = (TaskCore)obj;
             taskCoreMapper.Save(task, row);
-            if (task.HasRole(TaskRoleSpec.Implemented))
-                implementedTaskMapper.Save(task.Role(TaskRoleSpec.Implemented), row);
-            if (task.HasRole(TaskRoleSpec.Proposed))
-                proposedTaskMapper.Save(task.Role(TaskRoleSpec.Proposed), row);
+            if (task.HasRole(TaskRoleSpec.ImplementedTask))
+                implementedTaskMapper.Save(task.Role(TaskRoleSpec.ImplementedTask), row);
+            if (task.HasRole(TaskRoleSpec.ProposedTask))
+                proposedTaskMapper.Save(task.Role(TaskRoleSpec.ProposedTask), row);
             if (task.HasRole(TaskRoleSpec.Plan))
                 planMapper.Save(task.Role(TaskRoleSpec.Plan), row);
             if (task.HasRole(TaskRoleSpec.Concluded))
@@ -306,12 +306,12 @@ namespace GALDALOR.BRIX.BRUM
                 if (string.Compare(reader["mIsImplemented"].ToString(), "1") == 0)
                 {
                     role = this.ImplementedTaskMapper.Find(task.Oid, reader);
-                    task.AddRole(TaskRoleSpec.Implemented, role);
+                    task.AddRole(TaskRoleSpec.ImplementedTask, role);
                 }
                 if (reader["mIsProposed"].ToString() == "1")
                 {
                     role = this.ProposedTaskMapper.Find(task.Oid, reader);
-                    task.AddRole(TaskRoleSpec.Proposed, role);
+                    task.AddRole(TaskRoleSpec.ProposedTask, role);
                 }
                 if (reader["mIsPlan"].ToString() == "1")
                 {
@@ -329,12 +329,12 @@ namespace GALDALOR.BRIX.BRUM
                 if ((bool)reader["mIsImplemented"])
                 {
                     role = this.ImplementedTaskMapper.Find(task.Oid, reader);
-                    task.AddRole(TaskRoleSpec.Implemented, role);
+                    task.AddRole(TaskRoleSpec.ImplementedTask, role);
                 }
                 if ((bool)reader["mIsProposed"])
                 {
                     role = this.ProposedTaskMapper.Find(task.Oid, reader);
-                    task.AddRole(TaskRoleSpec.Proposed, role);
+                    task.AddRole(TaskRoleSpec.ProposedTask, role);
                 }
                 if ((bool)reader["mIsPlan"])
                 {
@@ -369,12 +369,12 @@ namespace GALDALOR.BRIX.BRUM
             if (taskRow.mIsImplemented)
             {
                 role = this.ImplementedTaskMapper.Find(task.Oid, row);
-                task.AddRole(TaskRoleSpec.Implemented, role);
+                task.AddRole(TaskRoleSpec.ImplementedTask, role);
             }
             if (taskRow.mIsProposed)
             {
                 role = this.ProposedTaskMapper.Find(task.Oid, row);
-                task.AddRole(TaskRoleSpec.Proposed, role);
+                task.AddRole(TaskRoleSpec.ProposedTask, role);
             }
             if (taskRow.mIsPlan)
             {

@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using GALDALOR.BRIX.BRUM.Accountability;
+using static GALDALOR.BRIX.BRUM.Accountability;
 using GALDALOR.BRIX.BRUM.DA;
 
 namespace GALDALOR.BRIX.BRUM

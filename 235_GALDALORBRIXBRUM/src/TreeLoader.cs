@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
+using GALDALOR.BRIX.BRUM.DA;
 
 namespace GALDALOR.BRIX.BRUM
 {

@@ -1,7 +1,6 @@
 namespace GALDALOR.BRIX.BRUM {
     using System;				// Using the System namespace.
     using System.Xml.Serialization;		// Used for [XmlIgnore]
-	using GALDALOR.BRIX.BRUM.Extents;	// Using the BRUM.Extents namespace.
 	using System.IO;
 	
 	/// <summary>

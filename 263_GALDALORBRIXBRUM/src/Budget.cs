@@ -1,6 +1,5 @@
 namespace GALDALOR.BRIX.BRUM {
 	using System;
-	using GALDALOR.BRIX.BRUM.Extents;
 
 	/// <summary>
 	/// A resource provision given as an amount of money.

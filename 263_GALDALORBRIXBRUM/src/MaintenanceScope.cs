@@ -1,7 +1,6 @@
 namespace GALDALOR.BRIX.BRUM {
 	using System;
 	using System.Xml.Serialization;			// Used for [XmlIgnore]
-	using GALDALOR.BRIX.BRUM.Extents;
 	
 	/// <summary>
 	/// An operating scope linked to a function type.

@@ -24,7 +24,7 @@ namespace GALDALOR.BRIX.BRUM
 			switch (this.symbol)
 			{
 				case "g" :
-					this.siMultiple = (decimal)0.001;
+					this.siMultiple = 1000;
 					break;
 				case "kg" :
 					this.siMultiple = 1;

@@ -3,7 +3,6 @@ namespace GALDALOR.BRIX.BRUM {
 	using System.Collections.Generic;	
 	using System.Xml.Serialization;		// Used for [XmlIgnore]
 	using GALDALOR.BRIX.BRUM;				// Using the BRUM namespace.
-	using GALDALOR.BRIX.BRUM.Extents;		// Using the BRUM.Extents namespace.
 
 	/// <summary>
 	/// The OperatingScope saves links between an item and for example an accountability. 

@@ -1,6 +1,5 @@
 using System;
 
-using GALDALOR.BRIX.BRUM.Extents;
 
 namespace GALDALOR.BRIX.BRUM
 {

@@ -350,7 +350,7 @@ namespace GALDALOR.BRIX.BRUM
         public static IPlan CreatePlan(Protocol protocol, Function function, ICollection criterias, DateTime startDate, AccountabilityType ins, Party commisioner, Party responsible, int timeSpan, IUnitOfWork unitOfWork)
         {
             bool notempty = false;
-            IPlan plan = Plan.FindPlan(protocol, function);
+            IPlan plan = BRUM.Plan.FindPlan(protocol, function);
             if (plan == null) plan = TaskFactory.GetInstance().CreatePlan(protocol.Name, protocol.Name + " for " + function.Name, function, protocol, unitOfWork);
             Accountability accountability = new Accountability(ins.Name + function.Name, ins, responsible, commisioner, unitOfWork);
             Hashtable staggered = new Hashtable();
@@ -365,7 +365,7 @@ namespace GALDALOR.BRIX.BRUM
                         if (!staggered.ContainsKey(criteria)) staggered.Add(criteria, start);
                         start = (decimal)staggered[criteria];
                         notempty = true;
-                        IPlan child = Plan.FindPlan(protocol, part);
+                        IPlan child = BRUM.Plan.FindPlan(protocol, part);
                         if (child == null)
                         {
                             child = TaskFactory.GetInstance().CreatePlan(protocol.Name, protocol.Name + " for " + part.Name, part, protocol, unitOfWork);

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using log4net;
 
-using GALDALOR.BRIX.BRUM.Plan;
-using GALDALOR.BRIX.BRUM.Protocol;
 
 namespace GALDALOR.BRIX.BRUM
 {
@@ -208,7 +206,7 @@ namespace GALDALOR.BRIX.BRUM
 			DateTime earliestEndBottomUp = DateTime.MaxValue;
 			DateTime latestEndBottomUp = DateTime.MinValue;
 
-			if (TaskState == TaskState.Draft || (TaskState == TaskState.Implemented && this.TimeWindow != null))
+			if (TaskState == TaskState.Proposed || (TaskState == TaskState.Implemented && this.TimeWindow != null))
 			{
 				earliestEndBottomUp = TimeWindow.EndTimeWindow;
 				// Ends at or past the year 9990 are treated as the default "no end" and must not
@@ -224,7 +222,7 @@ namespace GALDALOR.BRIX.BRUM
 				// remaining components are still folded in.
 				if (!task.IsAggregateable)
 					IsInconsistent = true;
-				else if ((task.TaskState == TaskState.Draft || task.TaskState == TaskState.Implemented) && 
+				else if ((task.TaskState == TaskState.Proposed || task.TaskState == TaskState.Implemented) && 
 					task.isProposed() &&
 					task.ProposedTask.TimeWindow != null)
 				{

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.BRIX.BRUM.Utility;
 
 namespace GALDALOR.BRIX.BRUM
 {

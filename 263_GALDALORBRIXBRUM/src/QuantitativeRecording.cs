@@ -1,5 +1,4 @@
 using System;
-using GALDALOR.BRIX.BRUM.Utility;
 using log4net;
 
 namespace GALDALOR.BRIX.BRUM

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Text;
 using System.Collections.Generic;
-using GALDALOR.BRIX.Database;
 
 
 namespace GALDALOR.BRIX.BRUM

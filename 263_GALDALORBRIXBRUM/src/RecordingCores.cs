@@ -1,4 +1,3 @@
-using GALDALOR.BRIX.Database;
 
 namespace GALDALOR.BRIX.BRUM
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GALDALOR.BRIX.BRUM.Utility;
 
 namespace GALDALOR.BRIX.BRUM
 {

@@ -1,6 +1,5 @@
 namespace GALDALOR.BRIX.BRUM {
 	using System;
-	using GALDALOR.BRIX.BRUM.Extents;
 	
 	/// <summary>
 	/// An operating scope that provides a quantity of a resource.

@@ -7,7 +7,7 @@ using GALDALOR.BRIX.BRUM;
 
 namespace GALDALOR.BRIX.BRUM
 {
-	public class TaskCore : Task
+	public class TaskCore : Task, ITask
 	{
 		private ITask parent;
 		private BusinessObjectCollection<ITask> components;

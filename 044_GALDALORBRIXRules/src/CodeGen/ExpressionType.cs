@@ -9,6 +9,8 @@ namespace GALDALOR.BRIX.Rules.CodeGen
         CompactRulebaseSyntax = 1,
         DispatchExpression = 2,
         JavaScript = 3,
-        ExploreScript = 4
+        ExploreScript = 4,
+        Csharp = 5,
+        Drools = 6
     }
 }

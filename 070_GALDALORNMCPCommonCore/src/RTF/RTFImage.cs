@@ -90,8 +90,8 @@ namespace GALDALOR.NMCP.Common.Core.RTF
                 _imagetype = (header[40] == 0x20 && header[41] == 0x45 
                                                 && header[42] == 0x4D
                     && header[43] == 0x46)
-                    ? RTFImageType.MetaFileEm
-                    : RTFImageType.MetaFile;
+                    ? RTFImageType.EMF
+                    : RTFImageType.WMF;
                 ImageData = new byte[stream.Length];
                 stream.Read(ImageData, 0, (int)stream.Length);
             }

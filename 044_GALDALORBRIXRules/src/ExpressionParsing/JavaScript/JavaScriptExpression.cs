@@ -528,25 +528,31 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
         }
 
         /// <summary>
-        /// For completion: the type and members named by the last member, call or new expression
-        /// parsed, and the index of the argument being written.
+        /// For completion: the type and members named by the innermost call or new expression still
+        /// open in the parsed text, and the index of the argument being written.
         /// </summary>
         public void GetLatestMemberInfo(IContext context, out Type type, out MemberInfo[] memberInfos, out int nextArg)
         {
             type = null;
             memberInfos = null;
             nextArg = 0;
-            Element latest = LatestReduction;
-            if (latest == null) return;
-            var args = new List<Element>();
-            latest.FindElements(args, x => x is ArgumentListElement, false);
-            nextArg = args.Count > 0 ? ((ArgumentListElement)args[0]).NumberOfArguments : 0;
-            var members = new List<Element>();
-            latest.FindElements(members, x => x is MemberExpression, false);
-            var member = (members.Count > 0 ? members[0] : latest) as MemberExpression;
-            if (member == null) return;
-            string name = member.Expression;
-            type = CodeGen.Scope.BindType(_scope, name) ?? TypeFromValue(context, name);
+            string source = _source ?? string.Empty;
+            int depth = 0, open = -1;
+            for (int i = source.Length - 1; i >= 0 && open < 0; i--)
+            {
+                char c = source[i];
+                if (c == ')') depth++;
+                else if (c == '(' && depth-- == 0) open = i;
+                else if (c == ',' && depth == 0) nextArg++;
+            }
+            if (open < 0) { nextArg = 0; return; }
+            int end = open;
+            while (end > 0 && char.IsWhiteSpace(source[end - 1])) end--;
+            int start = end;
+            while (start > 0 && (char.IsLetterOrDigit(source[start - 1]) || source[start - 1] == '_' || source[start - 1] == '.')) start--;
+            string name = source.Substring(start, end - start);
+            if (name.Length == 0) return;
+            type = CodeGen.Scope.TryBindType(_scope, name) ?? TypeFromValue(context, name);
             if (type != null)
             {
                 memberInfos = type.GetConstructors();
@@ -555,7 +561,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
             int dot = name.LastIndexOf('.');
             if (dot < 0) return;
             string target = name.Substring(0, dot), memberName = name.Substring(dot + 1);
-            type = CodeGen.Scope.BindType(_scope, target) ?? TypeFromValue(context, target);
+            type = CodeGen.Scope.TryBindType(_scope, target) ?? TypeFromValue(context, target);
             if (type != null)
             {
                 memberInfos = type.GetMember(memberName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);

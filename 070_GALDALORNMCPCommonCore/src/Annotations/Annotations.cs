@@ -1,0 +1,13 @@
+using System;
+
+namespace GALDALOR.NMCP.Common.Core.Annotations
+{
+    /// <summary>
+    /// Marks a parameter, field or return value that must never be null (a code-analysis hint only).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property |
+                    AttributeTargets.Delegate | AttributeTargets.Field)]
+    public sealed class NotNullAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace GALDALOR.NMCP.Common.Core
+{
+    /// <summary>
+    /// Error raised by NMCP code for a rule broken by the caller or by the model data; the message
+    /// is meant for the user.
+    /// </summary>
+    public class NmcpException : Exception
+    {
+        public NmcpException(string message) : base(message)
+        {
+        }
+    }
+}
