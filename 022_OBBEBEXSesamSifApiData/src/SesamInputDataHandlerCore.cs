@@ -33,11 +33,19 @@ namespace OBBEBEX.Sesam.SifApi.Data
 
             // A ".SIN" extension in any letter case picks the Sin reader directly. Other files are
             // typed by GetSifFileType.
-            var fileType = fileInfo.Extension.ToUpperInvariant() == ".SIN" ? CoreDefinitions.SifFileType.Sin : fileInfo.GetSifFileType();
+            var fileType = fileInfo.Extension.ToUpperInvariant() == ".SIN" ? CoreDefinitions.SifFileType.SinType : fileInfo.GetSifFileType();
 
             _sifModelFileAdapter = SifModelFileAdapterFactory.Create(_userFolder, fileInfo, fileType);
 
-            return _sifModelFileAdapter.CreateModel();
+            return _sifModelFileAdapter.CreateModel(false);
+        }
+
+        /// <summary>
+        /// The adapter reads all data types; the flag is not passed on.
+        /// </summary>
+        public int CreateModel(bool processSelectedDataTypes)
+        {
+            return CreateModel();
         }
 
         /// <summary>
@@ -81,6 +89,31 @@ namespace OBBEBEX.Sesam.SifApi.Data
         public List<ISifCard> ReadCard(string cardName, long[] id)
         {
             return (_sifModelFileAdapter.ReadCard(cardName.ToUpperInvariant().Trim(), id));
+        }
+
+        public void SetFirstTimeReadAll(string cardName)
+        {
+            _sifModelFileAdapter.SetFirstTimeReadAll(cardName.ToUpperInvariant().Trim());
+        }
+
+        public SortedDictionary<string, IDataTypeTableLookUp<int>> TableLookUp => _sifModelFileAdapter.TableLookUp;
+
+        public void WriteToc(StreamWriter logFile)
+        {
+            _sifModelFileAdapter.WriteToc(logFile);
+        }
+
+        /// <summary>
+        /// Safe before CreateModel: there is then no adapter to close.
+        /// </summary>
+        public void Close()
+        {
+            _sifModelFileAdapter?.Close();
+        }
+
+        public void Dispose()
+        {
+            _sifModelFileAdapter?.Dispose();
         }
     }
 }

@@ -3,7 +3,7 @@ namespace GALDALOR.SOLMEREX.TaskExecution.Host
     using System;
     using System.ServiceModel;
     using System.ServiceModel.Description;
-    using GALDALOR.SOLMEREX.TaskExecution.TaskProcessing;
+    using GALDALOR.BRIX.TaskExecution;
 
     /// <summary>
     /// This class is used to start the service into the main program.
@@ -53,7 +53,7 @@ namespace GALDALOR.SOLMEREX.TaskExecution.Host
             Uri ipcBaseAddress = new Uri(ipcBaseAddressFromConfig);
 
             // Create a service host for the service instance on given base addresses
-            using (ServiceHost serviceHost = new ServiceHost(typeof(GALDALOR.SOLMEREX.TaskExecution.TaskProcessing.TaskExecutionService),new Uri[] { tcpBaseAddress, httpBaseAddress, ipcBaseAddress}))
+            using (ServiceHost serviceHost = new ServiceHost(typeof(GALDALOR.BRIX.TaskExecution.TaskExecutionService),new Uri[] { tcpBaseAddress, httpBaseAddress, ipcBaseAddress}))
             {
                 // Apply the throttle settings, or create it if none exist.
                 ServiceThrottlingBehavior throttle = serviceHost.Description.Behaviors.Find<ServiceThrottlingBehavior>();
@@ -76,11 +76,14 @@ namespace GALDALOR.SOLMEREX.TaskExecution.Host
                 tcpDuplexBinding.MaxBufferSize = maxMessageSize;
                 tcpDuplexBinding.MaxBufferPoolSize = maxMessageSize;
                 tcpDuplexBinding.MaxConnections = maxConnections;
+                // Listen on the configured host only (localhost), not on every interface.
+                tcpDuplexBinding.HostNameComparisonMode = HostNameComparisonMode.Exact;
                 serviceHost.AddServiceEndpoint(typeof(ITaskExecutionDuplexService), tcpDuplexBinding, "TaskExecutionService");
                 Console.WriteLine("Added duplex TCP end point");
 
                 BasicHttpBinding httpBinding = new BasicHttpBinding(BasicHttpSecurityMode.None);
                 httpBinding.MaxReceivedMessageSize = maxMessageSize;
+                httpBinding.HostNameComparisonMode = HostNameComparisonMode.Exact;
                 serviceHost.AddServiceEndpoint(typeof(ITaskExecutionService), httpBinding, "TaskExecutionService");
                 Console.WriteLine("Added HTTP end point");
 
@@ -89,6 +92,10 @@ namespace GALDALOR.SOLMEREX.TaskExecution.Host
                 ipcDuplexBinding.MaxConnections = maxConnections;
                 serviceHost.AddServiceEndpoint(typeof(ITaskExecutionDuplexService), ipcDuplexBinding, "TaskExecutionService");
                 Console.WriteLine("Added duplex IPC end point");
+
+                // No help page: it would listen on every interface beside the endpoints.
+                ServiceDebugBehavior debug = serviceHost.Description.Behaviors.Find<ServiceDebugBehavior>();
+                if (debug != null) debug.HttpHelpPageEnabled = false;
 
                 // Increase graph size to accommodate large ParameterCollection
                 foreach (ServiceEndpoint endpoint in serviceHost.Description.Endpoints)
@@ -110,7 +117,7 @@ namespace GALDALOR.SOLMEREX.TaskExecution.Host
                     Console.WriteLine("Service host opened successfully");
 
                     // Wait until this is signaled from the client.
-                    GALDALOR.SOLMEREX.TaskExecution.TaskProcessing.TaskExecutionService.CompletionEvent.WaitOne();
+                    GALDALOR.BRIX.TaskExecution.TaskExecutionService.CompletionEvent.WaitOne();
 
                     // Close the host
                     Console.WriteLine("Service host closing...");

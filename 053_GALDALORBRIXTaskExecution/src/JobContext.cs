@@ -270,12 +270,23 @@ namespace GALDALOR.BRIX.TaskExecution
             _context = context;
             ContextElement = null;
             Job = job;
+            _BindJob();
         }
         internal ContextMessage(object context, TaskExecutionJob job)
         {
             _context = context;
             ContextElement = null;
             Job = job;
+            _BindJob();
+        }
+
+        /// <summary>
+        /// A context handed over in process is bound to the job here, as a received one is after loading.
+        /// </summary>
+        void _BindJob()
+        {
+            if (_context is IJobExecutionContext) (_context as IJobExecutionContext).Job = this.Job;
+            else if (_context is IExecutableJobContext) (_context as IExecutableJobContext).Job = this.Job;
         }
 
         public IExecutionContext Context

@@ -64,7 +64,8 @@ namespace GALDALOR.BRIX.TaskExecution
         {
             if (callback != null)
             {
-                var events = new EventDispatcher(callback);
+                // As in process: the caller's callback first, then the wait bookkeeping.
+                var events = new EventDispatcher(e => { callback.NotifyEvent(e); _OnTaskExecutionEvent(e); });
                 _service = new TaskExecutionDuplexServiceProxy(new InstanceContext(events), binding,
                                                                new EndpointAddress(endPointAddress));
                 _callback = events;
@@ -83,7 +84,7 @@ namespace GALDALOR.BRIX.TaskExecution
         {
             if (callback != null)
             {
-                var events = new EventDispatcher(callback);
+                var events = new EventDispatcher(e => { callback(e); _OnTaskExecutionEvent(e); });
                 _service = new TaskExecutionDuplexServiceProxy(new InstanceContext(events), binding,
                                                                new EndpointAddress(endPointAddress));
                 _callback = events;

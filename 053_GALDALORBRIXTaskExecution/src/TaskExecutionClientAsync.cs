@@ -3,7 +3,6 @@ using GALDALOR.BRIX.TaskExecution;
 using GALDALOR.BRIX.TaskExecution.Client;
 using Weldetec.TaskExecution;
 using System.ServiceModel;
-using Weldetec.Core;
 using System.Threading;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -28,6 +27,13 @@ namespace GALDALOR.BRIX.TaskExecution
         }
 
         internal string Message { get; set; }
+
+        /// <summary>
+        /// Set, together with EndEvent, when the job reaches its end.
+        /// </summary>
+        internal readonly ManualResetEvent Done = new ManualResetEvent(false);
+
+        internal TaskExecutionEvent EndEvent { get; set; }
     }
     /// <summary>
     /// Sits between the service's duplex callbacks and the caller's ITaskExecutionEvent. It signals
@@ -114,6 +120,15 @@ namespace GALDALOR.BRIX.TaskExecution
                 _callbackSyncContext.Post(callback, e);
             else
                 _callback.NotifyEvent(e);
+
+            // The event that ended the job is kept on the worker for Wait, released after the
+            // callback when that runs inline.
+            if (_worker != null && (e.EventType == TaskExecutionEventType.Error ||
+                (e.EventType == TaskExecutionEventType.StateChange && (e.JobHasCompleted || e.JobHasFailed))))
+            {
+                _worker.EndEvent = e;
+                _worker.Done.Set();
+            }
         }
     }
     [Obsolete("Use TaskExecutionClient instead")]
@@ -126,6 +141,7 @@ namespace GALDALOR.BRIX.TaskExecution
         private System.ServiceModel.Channels.Binding _binding = null;
         private string _endPointAddress = null;
         SynchronizationContext _syncContext = null;
+        private readonly System.Collections.Generic.Dictionary<Guid, TaskExecutionWorker> _workers = new System.Collections.Generic.Dictionary<Guid, TaskExecutionWorker>();
 
         public TaskExecutionAsyncClient()
         {
@@ -176,6 +192,7 @@ namespace GALDALOR.BRIX.TaskExecution
             backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorker_RunWorkerCompleted);
 
             // Finally, tell it to run Asynchronously and return.
+            lock (_workers) _workers[job.JobId] = backgroundWorker;
             backgroundWorker.RunWorkerAsync(job);
 
             return job.JobId;
@@ -200,6 +217,7 @@ namespace GALDALOR.BRIX.TaskExecution
             backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorker_RunWorkerCompleted);
 
             // Finally, tell it to run Asynchronously and return.
+            lock (_workers) _workers[job.JobId] = backgroundWorker;
             backgroundWorker.RunWorkerAsync(job);
 
             return job.JobId;
@@ -327,6 +345,25 @@ namespace GALDALOR.BRIX.TaskExecution
 
 
         #endregion
+
+        /// <summary>
+        /// Blocks until the job queued by this client has completed, been aborted, faulted or failed
+        /// to queue; a fault or error raises TaskExecutionException unless throwIfError is false.
+        /// </summary>
+        public TaskExecutionEvent Wait(TaskExecutionJob job, bool throwIfError = true)
+        {
+            TaskExecutionWorker worker;
+            lock (_workers) worker = _workers[job.JobId];
+            worker.Done.WaitOne();
+            var e = worker.EndEvent;
+            if (throwIfError && (e.JobHasFailed || e.EventType == TaskExecutionEventType.Error))
+            {
+                var ex = new TaskExecutionException(e.Message ?? "Job has failed");
+                ex.ExecutionEvent = e;
+                throw ex;
+            }
+            return e;
+        }
 
         #region ITaskExecutionClient Members
 

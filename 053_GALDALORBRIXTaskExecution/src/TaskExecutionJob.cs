@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using System.Diagnostics;
 using System.Collections.Generic;
 using System.Threading;
-using Weldetec.Core;
 using Weldetec.TaskExecution;
 
 using GALDALOR.BRIX.TaskExecution.ExecutionModel;
@@ -40,7 +39,7 @@ namespace GALDALOR.BRIX.TaskExecution
     public bool PublishTaskStatus = false;
 
     [DataMember]
-    public TaskEventFilterCriteria EventFilterCriteria = TaskEventFilterCriteria.PassAll;
+    public TaskEventFilterCriteria EventFilterCriteria = TaskEventFilterCriteria.PassAllEvents;
 
     [DataMember]
     public string Description = null;

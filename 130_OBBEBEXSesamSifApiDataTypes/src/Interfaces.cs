@@ -247,6 +247,14 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
         double[] NodeResultsImag { get; }
     }
 
+    public interface INodeDisplacement : INodeResult { }
+
+    public interface INodeVelocity : INodeResult { }
+
+    public interface INodeAcceleration : INodeResult { }
+
+    public interface IModalLoadFactor : INodeResult { }
+
     public interface IElementResult : IResult, IComplex
     {
         ElementResultType ElementResultType { get; }

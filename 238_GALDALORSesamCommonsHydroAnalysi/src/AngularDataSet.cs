@@ -53,7 +53,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 
         public double GetValueAt(double angleDeg)
         {
-            return interpolation.GetValue(angleDeg);
+            return interpolation.GetValueAt(angleDeg);
         }
 
         public double GetDerivative(double angleDeg)
@@ -63,34 +63,34 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 
         public double GetArea(double fromAngleDeg, double toAngleDeg)
         {
-            return interpolation.GetArea(fromAngleDeg, toAngleDeg);
+            return interpolation.Integrate(fromAngleDeg, toAngleDeg);
         }
 
         public double[] GetZeroCrossingAngles(double fromAngleDeg, double toAngleDeg)
         {
-            // The identity function finds the angles where the interpolated value is zero.
-            return interpolation.GetZeroCrossings(x => x, fromAngleDeg, toAngleDeg);
+            // The angles where the interpolated curve meets the zero line.
+            return interpolation.FindIntersections(x => 0, fromAngleDeg, toAngleDeg);
         }
 
         public double[] GetCrossingAngles(double value, double fromAngleDeg, double toAngleDeg)
         {
-            // Shifting the curve by value turns a level crossing into a zero crossing.
-            return interpolation.GetZeroCrossings(x => x - value, fromAngleDeg, toAngleDeg);
+            // The angles where the interpolated curve meets the level value.
+            return interpolation.FindIntersections(x => value, fromAngleDeg, toAngleDeg);
         }
 
         public double[] GetIntercepts(Func<double, double> angularCurve, double fromAngleDeg, double toAngleDeg)
         {
-            return interpolation.GetIntercepts(x => angularCurve(x), fromAngleDeg, toAngleDeg);
+            return interpolation.FindIntersections(x => angularCurve(x), fromAngleDeg, toAngleDeg);
         }
 
         public double GetMaximum(double lowerAngle, double upperAngle)
         {
-            return interpolation.MaximizeFunction(x => x, lowerAngle, upperAngle);
+            return interpolation.FindGlobalMaximum(lowerAngle, upperAngle).Y;
         }
 
         public double GetMinimum(double lowerAngle, double upperAngle)
         {
-            return interpolation.MinimizeFunction(x => x, lowerAngle, upperAngle);
+            return interpolation.FindGlobalMinimum(lowerAngle, upperAngle).Y;
         }
     }
 }

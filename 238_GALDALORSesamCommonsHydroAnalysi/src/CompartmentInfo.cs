@@ -2,7 +2,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
 
 namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 {

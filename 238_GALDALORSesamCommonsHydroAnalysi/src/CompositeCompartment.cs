@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
-using GALDALOR.Sesam.Commons.Hydro.Analysis.ElementModel;
+using GALDALOR.Sesam.Commons.ElementModel;
 using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Sesam.Commons.Hydro.Analysis
@@ -79,7 +79,18 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         {
             get
             {
-                return null;
+                double mass = 0, x = 0, y = 0, z = 0;
+                foreach (var c in compartments.Where(c => c != null))
+                {
+                    var m = c.Volume * c.FillingFraction * c.FluidDensity;
+                    var p = c.FluidCenterOfGravity;
+                    mass += m;
+                    x += m * p.X;
+                    y += m * p.Y;
+                    z += m * p.Z;
+                }
+
+                return mass == 0 ? Point3D.Undefined : new Point3D(x / mass, y / mass, z / mass);
             }
         }
 

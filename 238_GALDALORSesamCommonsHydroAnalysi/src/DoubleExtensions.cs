@@ -28,5 +28,21 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         {
             return Math.Abs(value) <= eps;
         }
+
+        /// <summary>
+        /// Less than or equal, values within eps of each other counting as equal.
+        /// </summary>
+        public static bool Le(this double value, double other, double eps = 1e-6)
+        {
+            return value - other <= eps;
+        }
+
+        /// <summary>
+        /// Greater than by more than eps.
+        /// </summary>
+        public static bool Gt(this double value, double other, double eps = 1e-6)
+        {
+            return value - other > eps;
+        }
     }
 }

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using Weldetec.Mathlib;
-using OBBEBEX.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
 using JetBrains.Annotations;
 

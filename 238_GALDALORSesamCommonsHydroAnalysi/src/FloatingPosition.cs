@@ -51,7 +51,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             // to Identity. This lets callers treat the unrotated case like a missing transform. A
             // value like -360 also yields 0 under %. Any other combination builds a
             // rotation-plus-offset matrix.
-            return Heel % 360 == 0 && Trim % 360 == 0 && Yaw % 360 == 0 && WaterlineZ == 0 ? Matrix3D.Identity : new Matrix3D(Heel, Trim, Yaw, WaterlineZ);
+            return Heel % 360 == 0 && Trim % 360 == 0 && Yaw % 360 == 0 && WaterlineZ == 0 ? Matrix3D.Identity : TransformationHelper.CreateInputToGlobalTransform(Heel, Trim, Yaw, WaterlineZ);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using OBBEBEX.Commons.Mathematics;
 using GALDALOR.Commons.Mathematics;
 
 namespace GALDALOR.Sesam.Commons.Hydro.Analysis {
@@ -41,7 +40,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis {
 					}
 				}
 				// A row with every entry zero makes the system singular.
-				if (MathHelper.IsZero(dblBig)) {
+				if (dblBig.IsZero()) {
 					return false;
 				}
 				scale[j] = dblBig == 0 ? 0 : 1 / dblBig;
@@ -57,7 +56,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis {
 						iMaxPivotRow = j;
 					}
 				}
-				if (MathHelper.IsZero(dblBig)) {
+				if (dblBig.IsZero()) {
 					return false;
 				}
 				if (l[k] != l[iMaxPivotRow]) {
@@ -78,7 +77,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis {
 			}
 
 			// The last pivot is never checked inside the loop, so it is tested here.
-			if (MathHelper.IsZero(matrix[l[i - 1], i - 1])) {
+			if (matrix[l[i - 1], i - 1].IsZero()) {
 				return false;
 			}
 

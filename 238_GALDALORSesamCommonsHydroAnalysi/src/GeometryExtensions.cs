@@ -35,7 +35,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// </summary>
         public static Matrix3D Translate(this Matrix3D transform, Vector3D offset)
         {
-            return transform * Matrix3D.CreateTranslation(offset);
+            return transform * Matrix3D.Translation(offset);
         }
     }
 }

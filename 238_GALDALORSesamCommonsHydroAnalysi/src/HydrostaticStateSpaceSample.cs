@@ -1,6 +1,5 @@
 using OBBEBEX.One.Geometry;
 using System.Runtime.Serialization;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Commons.Mathematics;
 
 namespace GALDALOR.Sesam.Commons.Hydro.Analysis

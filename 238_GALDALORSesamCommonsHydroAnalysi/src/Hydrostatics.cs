@@ -120,8 +120,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double FindRightingMoment(double rightingArm, double displacement, double gravityAcceleration)
         {
-            
- return default(double);		}
+            return rightingArm * displacement * gravityAcceleration;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double GetCompartmentWaterline(
@@ -133,8 +133,41 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             bool plateThicknessCorrection = false,
             bool correctOppositeSideOfSurface = true)
         {
-            
- return default(double);		}
+            // The compartment is turned to the floating position (degrees, as in FloatingPosition);
+            // the waterline is the global height of the horizontal plane below which it holds the
+            // given volume, found between the lowest and highest corner of its bounds.
+            var inputToGlobal = TransformationHelper.CreateInputToGlobalTransform(heel, trim, yaw, 0);
+            var globalToInput = inputToGlobal.Inverse();
+            var bounds = volumeIntegrator.GetBounds();
+            var minZ = double.MaxValue;
+            var maxZ = double.MinValue;
+            foreach (var x in new[] { bounds.X, bounds.X + bounds.SizeX })
+            foreach (var y in new[] { bounds.Y, bounds.Y + bounds.SizeY })
+            foreach (var z in new[] { bounds.Z, bounds.Z + bounds.SizeZ })
+            {
+                var globalZ = inputToGlobal.Transform(new Point3D(x, y, z)).Z;
+                minZ = Math.Min(minZ, globalZ);
+                maxZ = Math.Max(maxZ, globalZ);
+            }
+
+            var options = new VolumeIntegrationOptions
+            {
+                CalculateArea = true,
+                CorrectForSurfaceThickness = plateThicknessCorrection,
+                CorrectOppositeSideOfSurface = correctOppositeSideOfSurface
+            };
+
+            // The derivative of the enclosed volume with respect to the waterline is the waterplane area.
+            FunctionAndDerivativeValues VolumeError(double waterlineZ)
+            {
+                var plane = new OrientedPlane(new Point3D(0, 0, waterlineZ), Vector3D.UnitZ).Transform(globalToInput);
+                var result = volumeIntegrator.Integrate(plane, options);
+                return new FunctionAndDerivativeValues { F = result.Volume - volume, Df = result.Area };
+            }
+
+            var height = maxZ - minZ;
+            return FindRoot(VolumeError, minZ + height / 2, minZ, maxZ, height / 100, height * 1E-9);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double GetHydrostaticPotential(this ILoadCase lc)
@@ -266,8 +299,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double GetDiagonalLength(this Rect3D extent)
         {
-            
- return default(double);		}
+            return Math.Sqrt(extent.SizeX * extent.SizeX + extent.SizeY * extent.SizeY + extent.SizeZ * extent.SizeZ);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double GetExtentsDiagonalLength(
@@ -355,8 +388,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             double step,
             double tolerance)
         {
-            
- return default(double);		}
+            return new EquationSolver().FindRoot(f, z0, minZ, maxZ, step, tolerance);
+        }
 
         #endregion Other
     }

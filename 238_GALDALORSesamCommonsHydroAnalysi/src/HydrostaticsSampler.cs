@@ -91,6 +91,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 
             public Vector3D AxisOfBalance { get; set; }
 
+            private Vector3D rotationAxis;
+
             public bool IsBalanced
             {
                 get { return true; }
@@ -181,6 +183,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// This is the sampler-wide rotation axis. It is separate from the per-sample
         /// SampleInput.RotationAxis and is not copied into it by this setter.
         /// </summary>
+        private Vector3D rotationAxis;
+
         public Vector3D RotationAxis
         {
             get { return rotationAxis; }
@@ -208,7 +212,13 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// </summary>
         public static Vector3D GetGlobalAxisOfBalance(Matrix3D inputToGlobal, Vector3D globalRotationAxis, BalanceAxisSelectionOptions selectionOption)
         {
-            return null;
+            // The axis keeps only its part perpendicular to the chosen Z (global, or local Z carried
+            // to global), normalized.
+            var z = selectionOption == BalanceAxisSelectionOptions.PerpendicularToGlobalZ
+                ? Vector3D.UnitZ
+                : inputToGlobal.Transform(Vector3D.UnitZ).Normalized();
+            var axis = globalRotationAxis - Vector3D.DotProduct(globalRotationAxis, z) * z;
+            return axis.Normalized();
         }
 
         #endregion STATIC METHODS

@@ -1,4 +1,3 @@
-using OBBEBEX.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using JetBrains.Annotations;

@@ -11,6 +11,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
     [PublicAPI]
     public interface ILoadCase
     {
+        object Structure { get; }
+
+        string Description { get; }
+
+        ICargoTankLoadCaseInfo CargoTankInformation { get; }
+
         Point3D CenterOfBuoyancy { get; }
 
         bool HasDamagedOrFloodedCompartments { get; }

@@ -4,13 +4,10 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using OBBEBEX.One.Geometry;
 using Weldetec.Mathlib;
-using OBBEBEX.Commons.Mathematics;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
-using OBBEBEX.Sesam.Commons.Core;
-using OBBEBEX.Sesam.Commons.ElementModel;
 using GALDALOR.Commons.Mathematics;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
+using Vector = OBBEBEX.One.Geometry.Vector;
 using Matrix = GALDALOR.Commons.Mathematics.Matrix;
 
 namespace GALDALOR.Sesam.Commons.Hydro.Analysis

@@ -1,4 +1,5 @@
 using OBBEBEX.One.Geometry;
+using GALDALOR.Sesam.Commons.ElementModel;
 
 namespace GALDALOR.Sesam.Commons.Hydro.Analysis;
 

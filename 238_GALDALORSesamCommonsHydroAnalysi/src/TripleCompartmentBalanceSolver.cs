@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sesam.Commons.Core;
 
 namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 {

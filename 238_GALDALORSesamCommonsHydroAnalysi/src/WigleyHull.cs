@@ -1,8 +1,6 @@
 namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 {
-    using Weldetec.Mathlib.Extensions;
 
-    using OBBEBEX.Commons.Mathematics.Extensions;
     using OBBEBEX.One.Geometry;
     using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 

@@ -20,6 +20,9 @@ namespace OBBEBEX.Sesam.SifApi.Core
         // first index in a multiple-indexed array
         public const int NotALegalIndex = -1;
 
+        // data group addresses read from a SIN file in one batch; the bucket index data holds this many
+        public const int MaximalNumberOfDataGroupAddressesToRead = 10;
+
         // indication of the last data set in a data group
         public const long NoMoreDataSets = 0;
 

@@ -217,7 +217,9 @@ namespace OBBEBEX.Sesam.SifApi.Core
         public enum SesamCoreMethodOption
         {
             First,
-            Second
+            Second,
+            None,
+            CopyTheOptionsForTheInput
         }
 
         /// <summary>
@@ -561,6 +563,11 @@ namespace OBBEBEX.Sesam.SifApi.Core
             // here, so they get codes above every element number; no SIF element maps to them.
             FTRSL = 1001, FTRSC, FQUSL, FQUSC, EPT, EPS, EPC, MPL, MPT, BAR, SHLQ, SHLT, SHLAX,
             SPAQ, SPAH, SPBQ, SPBH, SPHFV, SPHFQ,
+            // Names the finite-element library uses; each stands for the SIF element it matches.
+            Tria3Isoparametric = CSTA, Tria6Isoparametric = ILST, Quad4Isoparametric = LQUA, Quad8Isoparametric = IQQE,
+            Scts = SCTS, Scqs = SCQS, SnoopyFtrs = FTRS, Tr3I25 = FTRS, Quad8IsoparametricWarped = FQUS,
+            // Library kinds with no SIF element held here: codes above the result-layout types.
+            Tria3SAxisymmetric = 2001, Tria6SAxisymmetric, Quad4IsoparametricWarped, Quad8SAxisymmetricWarped,
         }
 
         /// <summary>
@@ -644,7 +651,9 @@ namespace OBBEBEX.Sesam.SifApi.Core
             SifType,
             SiuType,
             SifOrSiuType,
-            SinType
+            SinType,
+            UnknownFileType,
+            ResultData
         }
 
         /// <summary>

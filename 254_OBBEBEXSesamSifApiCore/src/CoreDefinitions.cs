@@ -22,6 +22,17 @@ namespace OBBEBEX.Sesam.SifApi.Core
         /// Sentinel for an index that has not been assigned yet; valid indexes are never negative.
         /// </summary>
         public const int NotInitializedSifIndex = -1;
+        /// <summary>
+        /// SIF text layout: an 8-character name field, then four numbers of 16 (or 24) characters,
+        /// 72 characters a line. Binary SIN/SIU words are 4 or 8 bytes.
+        /// </summary>
+        public const int FixedFieldWidth = 8;
+        public const int NumberOfCharactersPerLine = 72;
+        public const int ResultWidth16 = 16;
+        public const int ResultWidth24 = 24;
+        public const int I4Conv = 4;
+        public const int I8Conv = 8;
+        public const int SizeOfWordOnSinFile = 8;
 
         /// <summary>
         /// Record names are fixed 8-character fields padded with trailing blanks; this is the

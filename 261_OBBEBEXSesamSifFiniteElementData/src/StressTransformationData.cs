@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using OBBEBEX.Sesam.Sif.FiniteElement.Base;
 using OBBEBEX.Sesam.SifApi.Core;
-using OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 using OBBEBEX.Sesam.SifApi.DataTypes;
 
 // ReSharper disable once CheckNamespace
@@ -111,7 +110,7 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Data
 				// built from -1.0 and zeros, the same value used elsewhere in this class for a
 				// missing eccentricity.
 				var e = new Geccen();
-				e.InitializeSif(-1.0, 0.0, 0.0, 0.0);
+				e.InitializeSif(new[] { -1.0, 0.0, 0.0, 0.0 });
 				NodeEccentricities = new List<Geccen> { e, e, e };
 			}
 
@@ -160,7 +159,7 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Data
 			else
 			{
 				var c = new Geccen();
-				c.InitializeSif(-1.0, 0.0, 0.0, 0.0);
+				c.InitializeSif(new[] { -1.0, 0.0, 0.0, 0.0 });
 				NodeEccentricities = new List<Geccen> { c, c, c };
 			}
 
@@ -257,7 +256,7 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Data
 						else
 						{
 							var e = new Geccen();
-							e.InitializeSif(-1.0, 0.0, 0.0, 0.0);
+							e.InitializeSif(new[] { -1.0, 0.0, 0.0, 0.0 });
 
 							for (int i = 0; i < numberOfRelevantNodes; i++)
 							{
@@ -414,7 +413,7 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Data
 			if (gId == 0)
 			{
 				result = new Geccen();
-				result.InitializeSif(-1.0, 0.0, 0.0, 0.0);
+				result.InitializeSif(new[] { -1.0, 0.0, 0.0, 0.0 });
 				return result;
 			}
 

@@ -14,6 +14,21 @@ namespace GALDALOR.BRIX.TaskExecution.ExecutionModel
         /// <summary>
         /// Events will only be triggered on the root scope.
         /// </summary>
-        TriggerRoot
+        TriggerRoot,
+
+        /// <summary>
+        /// The name Scope reads: the event goes to the scope itself and progress up each scope of the chain.
+        /// </summary>
+        LazyPropogate = TriggerAll,
+
+        /// <summary>
+        /// The name jobs use for TriggerAll.
+        /// </summary>
+        All = TriggerAll,
+
+        /// <summary>
+        /// The name jobs use for TriggerRoot.
+        /// </summary>
+        RootTaskOnly = TriggerRoot
     }
 }

@@ -122,6 +122,7 @@ namespace GALDALOR.BRIX.TaskExecution.ExecutionModel
             // consumed.
             if (reader.Name == "Tasks")
             {
+                var emptyTasks = reader.IsEmptyElement;
                 reader.Read();
 
                 while (reader.NodeType != XmlNodeType.EndElement)
@@ -169,10 +170,12 @@ namespace GALDALOR.BRIX.TaskExecution.ExecutionModel
                         reader.ReadToFollowing("Task");
                     }
                 }
+                // Closes the Tasks element; an empty one has no closing tag.
+                if (!emptyTasks) reader.ReadEndElement();
             }
 
-            // This consumes the closing tag of the Tasks element, or of the container when Tasks
-            // was absent.
+            // This consumes the closing tag of the container, so a container inside a nested task
+            // leaves the reader on the next member.
             reader.ReadEndElement();
         }
 

@@ -45,6 +45,14 @@ namespace GALDALOR.BRIX.TaskExecution.ExecutionModel
         /// A task encountered an error and threw an exception
         /// </summary>
         TaskFaulted,
+
+        // Names the callers read for the values above.
+        StartTask = TaskStarted,
+        ProgressUpdate = TaskProgress,
+        CompleteTask = TaskCompleted,
+        Cancelled = TaskAborted,
+        DebugBreak = TaskBreaked,
+        Faulted = TaskFaulted,
     }
 
     /// <summary>

@@ -33,6 +33,14 @@ namespace Weldetec.TaskExecution
         /// of the tasks run in contexts derived from it.
         /// </summary>
         void NotifyProgress(TaskExecutionProgressNotification callback, IExecutionContext context);
+
+        /// <summary>
+        /// Whether the task itself holds a variable of that name; a task context looks there
+        /// before the members of "this".
+        /// </summary>
+        bool HasTaskVariable(string varName);
+
+        object GetTaskVariable(string varName);
     }
 
     /// <summary>

@@ -20,6 +20,28 @@ namespace Weldetec.TaskExecution
 
         public string Name { get; set; }
 
+        Dictionary<string, object> _taskVariables;
+
+        /// <summary>
+        /// Variables the task itself holds, read by name in the context the task runs in.
+        /// </summary>
+        public IDictionary<string, object> TaskVariables
+        {
+            get { return _taskVariables ?? (_taskVariables = new Dictionary<string, object>()); }
+        }
+
+        public bool HasTaskVariable(string varName)
+        {
+            return _taskVariables != null && _taskVariables.ContainsKey(varName);
+        }
+
+        public object GetTaskVariable(string varName)
+        {
+            object value = null;
+            if (_taskVariables != null) _taskVariables.TryGetValue(varName, out value);
+            return value;
+        }
+
         public Guid Oid { get; set; }
 
         public void Execute(IExecutionContext context)

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using Weldetec.Core;
 using Weldetec.TaskExecution;
 using GALDALOR.BRIX.TaskExecution.Client;
 

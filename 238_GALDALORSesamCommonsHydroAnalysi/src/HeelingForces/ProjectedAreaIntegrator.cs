@@ -12,6 +12,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
     {
         private readonly TriangularMesh3D mesh;
 
+        public ProjectedAreaIntegrator(TriangularMesh3D mesh, int resolution) : base(resolution)
+        {
+            this.mesh = mesh;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void TraverseMeshes(Action<TriangularMesh3D, Matrix3D> action)
         {

@@ -29,6 +29,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected ProjectedAreaIntegratorBase(int resolution)
         {
+            this.resolution = resolution;
         }
 
         public bool QuadraticPixels

@@ -30,6 +30,13 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
         /// </summary>
         private Matrix3D transform;
 
+        public SuperElementModelProjectedAreaIntegrator(SuperElementModel model, int resolution) : base(resolution)
+        {
+            this.model = model;
+            panelMeshCache = new Dictionary<SuperElement, TriangularMesh3D>();
+            beamMeshCache = new Dictionary<SuperElement, TriangularMesh3D>();
+        }
+
         public int PipeDivisions
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

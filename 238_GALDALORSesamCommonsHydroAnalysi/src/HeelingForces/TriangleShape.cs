@@ -15,7 +15,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
     /// <summary>
     /// The centroid is recomputed from the vertices on each access.
     /// </summary>
-    public Point3D Centroid => P1.Plus(P2).Plus(P3).Divide(3d);
+    public Point3D Centroid => new Point3D((P1.X + P2.X + P3.X) / 3d, (P1.Y + P2.Y + P3.Y) / 3d, (P1.Z + P2.Z + P3.Z) / 3d);
 
     public Point3D P1 { get; set; }
 

@@ -5,7 +5,6 @@ using GALDALOR.BRIX.TaskExecution;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.CodeGen;
 using Weldetec.TaskExecution;
-using GALDALOR.BRIX.Rules.Utilities;
 using System.Reflection;
 using System.Linq;
 
@@ -169,6 +168,27 @@ namespace GALDALOR.BRIX.Rules.Tasks
             return value;
         }
 
+
+        public bool TryGetValue(string varName, out object value)
+        {
+            if (HasVariable(varName))
+            {
+                value = GetValue(varName);
+                return true;
+            }
+            value = null;
+            return false;
+        }
+
+        public bool SetValueIfDefined(string varName, object value)
+        {
+            if (HasVariable(varName))
+            {
+                BindVariable(varName, value);
+                return true;
+            }
+            return false;
+        }
 
         public IContext New()
         {
@@ -460,7 +480,7 @@ namespace GALDALOR.BRIX.Rules.Tasks
                 TaskExecution.TaskExecutionJobState state = connection.GetJobState(Job.JobId);
 
                 //Abort the execution
-                if (state == TaskExecution.TaskExecutionJobState.AbortedNotOK || state == TaskExecution.TaskExecutionJobState.AbortedOK)
+                if (state == TaskExecution.TaskExecutionJobState.Aborted)
                 {
                     AbortTaskExecution();
                     ExitIfJobIsAborted();

@@ -11,7 +11,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
     /// Header record that lists where each pointer field sits in the results file; one instance
     /// serves as both reader and writer.
     /// </summary>
-    public class AllocateHeader : BaseHeader, IAllocateHeader, IAllocateHeaderWriter
+    public class AllocateHeader : BaseHeader, IAllocateHeader, IAllocateHeaderWriter, IHeaderData
     {
         private long _nextPositionAtSinFile;
 

@@ -101,7 +101,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             long numberOfRecordsToRead = Math.Min(numberOfDataSetsToRead, numberOfEntriesInBucketStructure - DataSizeRead);
             switch (sifIndexType)
             {
-                case SifIndexType.OneLevel:
+                case SifIndexType.OneIndex:
                     {
                         for (int ii1 = 0; ii1 < numberOfRecordsToRead; ii1++)
                         {
@@ -121,7 +121,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         }
                         break;
                     }
-                case SifIndexType.TwolevelLevel:
+                case SifIndexType.TwoIndex:
                     {
                         for (int ii2 = 0; ii2 < numberOfRecordsToRead; ii2++)
                         {
@@ -140,7 +140,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         }
                         break;
                     }
-                case SifIndexType.ThreeLevelLevel:
+                case SifIndexType.ThreeIndex:
                     {
                         for (int ii3 = 0; ii3 < numberOfRecordsToRead; ii3++)
                         {
@@ -236,7 +236,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
             switch (sifIndexType)
             {
-                case SifIndexType.OneLevel:
+                case SifIndexType.OneIndex:
                     {
                         for (int ii1 = 0; ii1 < numberOfEntriesInBucket; ii1++)
                         {
@@ -248,7 +248,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         }
                         break;
                     }
-                case SifIndexType.TwolevelLevel:
+                case SifIndexType.TwoIndex:
                     {
                         for (int ii2 = 0; ii2 < numberOfEntriesInBucket; ii2++)
                         {
@@ -262,7 +262,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         }
                         break;
                     }
-                case SifIndexType.ThreeLevelLevel:
+                case SifIndexType.ThreeIndex:
                     {
                         for (int ii3 = 0; ii3 < numberOfEntriesInBucket; ii3++)
                         {

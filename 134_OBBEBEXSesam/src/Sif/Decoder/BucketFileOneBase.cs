@@ -175,18 +175,18 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
             switch (sifIndexType)
             {
-                case SifIndexType.OneLevel:
+                case SifIndexType.OneIndex:
                     {
                         BinaryBucketReader.ReadInt32(); //int
                         break;
                     }
-                case SifIndexType.TwolevelLevel:
+                case SifIndexType.TwoIndex:
                     {
                         BinaryBucketReader.ReadInt32(); //int
                         BinaryBucketReader.ReadInt32(); //int
                         break;
                     }
-                case SifIndexType.ThreeLevelLevel:
+                case SifIndexType.ThreeIndex:
                     {
                         BinaryBucketReader.ReadInt32(); //int
                         BinaryBucketReader.ReadInt32(); //int

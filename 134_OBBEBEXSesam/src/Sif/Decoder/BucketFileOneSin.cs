@@ -83,7 +83,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             BucketStream.Seek(startPositionAtFile, SeekOrigin.Begin);
             switch (sifIndexType)
             {
-                case SifIndexType.OneLevel:
+                case SifIndexType.OneIndex:
                     {
                         for (int ii1 = 0; ii1 < numberOfEntriesInBucket; ii1++)
                         {
@@ -95,7 +95,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         }
                         break;
                     }
-                case SifIndexType.TwolevelLevel:
+                case SifIndexType.TwoIndex:
                     {
                         for (int ii2 = 0; ii2 < numberOfEntriesInBucket; ii2++)
                         {
@@ -109,7 +109,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         }
                         break;
                     }
-                case SifIndexType.ThreeLevelLevel:
+                case SifIndexType.ThreeIndex:
                     {
                         for (int ii3 = 0; ii3 < numberOfEntriesInBucket; ii3++)
                         {

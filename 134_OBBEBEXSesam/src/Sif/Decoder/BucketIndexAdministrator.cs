@@ -169,10 +169,10 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                     case SifIndexType.NoIndex:
                         // nothing to do
                         break;
-                    case SifIndexType.OneLevel:
+                    case SifIndexType.OneIndex:
                         {
                             // It is a SIN decode, then ignore the Text information
-                            if (sifFileType == CoreDefinitions.SifFileType.SIN || !CoreDefinitions.IsSifTdTextDataType(cardName))
+                            if (sifFileType == CoreDefinitions.SifFileType.SinType || !CoreDefinitions.IsSifTdTextDataType(cardName))
                             {
                                 // Cards without an entry in modelData are skipped without error.
                                 if (modelData.TryGetValue(cardName, out ISifBucketFileAdministrator sifFileBucketAdmin))
@@ -183,14 +183,14 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                             break;
                         }
-                    case SifIndexType.TwolevelLevel:
+                    case SifIndexType.TwoIndex:
                         if (modelData.TryGetValue(cardName, out ISifBucketFileAdministrator bucketFileAdministrator))
                         {
                             bucketFileAdministrator.CreateBuckets(item.Value.GetListOnIndex);
                         }
 
                         break;
-                    case SifIndexType.ThreeLevelLevel:
+                    case SifIndexType.ThreeIndex:
                         if (modelData.TryGetValue(cardName, out ISifBucketFileAdministrator sifBucketFileAdministrator))
                         {
                             sifBucketFileAdministrator.CreateBuckets(item.Value.GetListOnIndex);

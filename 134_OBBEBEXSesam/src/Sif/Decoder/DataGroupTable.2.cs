@@ -18,6 +18,12 @@ namespace OBBEBEX.Sesam.Sif.Decoder
     /// </summary>
     public class DataGroupTable : IDataGroupTable, IHeaderData
     {
+        /// <summary>
+        /// Byte length of one table record on file; every reader allocates its record buffer with
+        /// this size.
+        /// </summary>
+        public const int Length = 96;
+
         #region Constructors
 
         /// <summary>

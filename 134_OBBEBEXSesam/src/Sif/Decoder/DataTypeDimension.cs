@@ -43,7 +43,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             MaxThirdIndex    = -1;
             MinThirdIndex    = -1;
             NumberOfIndices  = 0;
-            IndexRepeatCode  = SifIndexRepeatCode.Undefined;
+            IndexRepeatCode  = SifIndexRepeatCode.Unknown;
             Position         = startPositionAtFile;
         }
 
@@ -115,9 +115,9 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
         private void UpdateIndexRepeatCode()
         {
-            if (IndexRepeatCode == SifIndexRepeatCode.Undefined)
+            if (IndexRepeatCode == SifIndexRepeatCode.Unknown)
             {
-                IndexRepeatCode = SifIndexRepeatCode.MultidimensionalTable;
+                IndexRepeatCode = SifIndexRepeatCode.Repeated;
             }
         }
 

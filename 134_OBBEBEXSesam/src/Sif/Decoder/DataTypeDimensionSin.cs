@@ -21,7 +21,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         /// <param name="name"></param>
         /// <param name="id"></param>
         /// <param name="position"></param>
-        public override void AddIndex(string name, ComparableTriplet<int> id, long position)
+        public override void AddIndex(string name, ISifIndex id, long position)
         {
             // Position is set before the duplicate check, so it changes even when the call then
             // throws.
@@ -44,14 +44,14 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                 // The bounds track all three components even when the index type uses fewer;
                 // unused components hold -1 and still take part in the min/max.
-                MaxFirstIndex = StaticHelper.SetMax(id.X, MaxFirstIndex);
-                MinFirstIndex = StaticHelper.SetMin(id.X, MinFirstIndex);
+                MaxFirstIndex = StaticHelper.SetMax(id.FirstIndex, MaxFirstIndex);
+                MinFirstIndex = StaticHelper.SetMin(id.FirstIndex, MinFirstIndex);
 
-                MaxSecndIndex = StaticHelper.SetMax(id.Y, MaxSecndIndex);
-                MinSecndIndex = StaticHelper.SetMin(id.Y, MinSecndIndex);
+                MaxSecndIndex = StaticHelper.SetMax(id.SecndIndex, MaxSecndIndex);
+                MinSecndIndex = StaticHelper.SetMin(id.SecndIndex, MinSecndIndex);
 
-                MaxThirdIndex = StaticHelper.SetMax(id.Z, MaxThirdIndex);
-                MinThirdIndex = StaticHelper.SetMin(id.Z, MinThirdIndex);
+                MaxThirdIndex = StaticHelper.SetMax(id.ThirdIndex, MaxThirdIndex);
+                MinThirdIndex = StaticHelper.SetMin(id.ThirdIndex, MinThirdIndex);
             }
             else
             {

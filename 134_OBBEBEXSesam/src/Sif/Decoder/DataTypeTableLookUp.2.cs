@@ -28,25 +28,25 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             switch (CoreDefinitions.GetInfoAboutIndexInfo(name))
             {
                 case 0:
-                    IndexType = SifIndexType.IJPLE_IndexTpe;
+                    IndexType = SifIndexType.NoIndex;
                     break;
                 case 1:
-                    IndexType = SifIndexType.BCILE_IndexType;
+                    IndexType = SifIndexType.OneIndex;
                     break;
                 case 2:
-                    IndexType = SifIndexType.IJPQE_IndexTpe;
+                    IndexType = SifIndexType.TwoIndex;
                     break;
                 case 3:
-                    IndexType = SifIndexType.IJKLE_IndexTpe;
+                    IndexType = SifIndexType.ThreeIndex;
                     break;
                 default:
-                    IndexType = SifIndexType.InvalidIndexType;
+                    IndexType = SifIndexType.UnknownIndex;
                     break;
             }
 
             // This constructor always uses repeat code 2; the other constructor takes it from the
             // caller.
-            IndexRepeatCode = SifIndexRepeatCode.RepeatCode_2;
+            IndexRepeatCode = SifIndexRepeatCode.Repeated;
         }
 
         /// <summary>

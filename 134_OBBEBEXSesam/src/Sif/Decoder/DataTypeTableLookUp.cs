@@ -39,22 +39,22 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             switch (result)
             {
                 case 0: IndexType = SifIndexType.NoIndex; break;
-                case 1: IndexType = SifIndexType.ListIndex; break;
-                case 2: IndexType = SifIndexType.TableIndex; break;
-                case 3: IndexType = SifIndexType.CrossIndex; break;
-                default: IndexType = SifIndexType.Undefined; break;
+                case 1: IndexType = SifIndexType.OneIndex; break;
+                case 2: IndexType = SifIndexType.TwoIndex; break;
+                case 3: IndexType = SifIndexType.ThreeIndex; break;
+                default: IndexType = SifIndexType.UnknownIndex; break;
             }
 
             DataTypeDefinitionCode = CoreDefinitions.GetSinDataIndexType((long)IndexType);
             CoreDefinitions.SinDataIndexType definitionCode = CoreDefinitions.GetSinDataTypeDefinitionCode(name);
             switch (definitionCode)
             {
-                case CoreDefinitions.SinDataIndexType.HighToLowListTable:
-                case CoreDefinitions.SinDataIndexType.HighToLowIrregularCrossTable:
-                    IndexRepeatCode = SifIndexRepeatCode.MultidimensionalTable;
+                case CoreDefinitions.SinDataIndexType.IIFOneReference1ManyWithTheSameReference:
+                case CoreDefinitions.SinDataIndexType.IIFTwoReference15ManyWithTheSameReference:
+                    IndexRepeatCode = SifIndexRepeatCode.Repeated;
                     break;
                 default:
-                    IndexRepeatCode = SifIndexRepeatCode.Undefined;
+                    IndexRepeatCode = SifIndexRepeatCode.Unknown;
                     break;
             }
         }
@@ -81,7 +81,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             IndexType     = indexType;
             IndexRepeatCode = indexRepeatCode;
 
-            DataTypeDefinitionCode = CoreDefinitions.SinDataIndexType.NotDefined;
+            DataTypeDefinitionCode = CoreDefinitions.SinDataIndexType.NoIndexTypeDefined;
         }
 
         public List<int> FirstIndexIncrements
@@ -361,11 +361,11 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
         private void ThrowErrorMessage()
         {
-            if (DataTypeDefinitionCode == CoreDefinitions.SinDataIndexType.NotDefined || DataTypeDefinitionCode == CoreDefinitions.SinDataIndexType.SinIndexError)
+            if (DataTypeDefinitionCode == CoreDefinitions.SinDataIndexType.NoIndexTypeDefined || DataTypeDefinitionCode == CoreDefinitions.SinDataIndexType.IndexMustBeDefined)
             {
                 string message = string.Empty;
 
-                if (DataTypeDefinitionCode == CoreDefinitions.SinDataIndexType.SinIndexError)
+                if (DataTypeDefinitionCode == CoreDefinitions.SinDataIndexType.IndexMustBeDefined)
                 {
                     message += "SIN Index Must Be Defined";
                 }

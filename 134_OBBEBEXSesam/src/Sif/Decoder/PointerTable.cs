@@ -11,7 +11,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
     /// <summary>
     /// 3.2.3 Pointer Table (PTAB)
     /// </summary>
-    public class PointerTable : IPointerTable
+    public class PointerTable : IPointerTable, IHeaderData
     {
         /// <summary>
         /// Debug.

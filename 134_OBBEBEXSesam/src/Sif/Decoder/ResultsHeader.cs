@@ -10,7 +10,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
     /// <summary>
     /// RESULTS.
     /// </summary>
-    public class ResultsHeader : BaseHeader, IResultsHeader
+    public class ResultsHeader : BaseHeader, IResultsHeader, IHeaderData, IResultsAccess
     {
         /// <summary>
         /// Debug.

@@ -350,7 +350,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                             this.BucketFileOne.GetPosition(
                                 sifBucketDefinition.StartPositionAtFile,
                                 sifBucketDefinition.CurrentNumberOfEntriesInBucket,
-                                id));
+                                id), false);
 
                         // Empty results are not cached, so a later call for the same index reads
                         // the file again.
@@ -389,7 +389,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                     return
                         this.BucketFileOne.Get(
                             dataGroupTable,
-                            this.BucketFileOne.GetPosition(sifBucketDefinition.StartPositionAtFile, sifBucketDefinition.CurrentNumberOfEntriesInBucket, id));
+                            this.BucketFileOne.GetPosition(sifBucketDefinition.StartPositionAtFile, sifBucketDefinition.CurrentNumberOfEntriesInBucket, id), false);
 
                 }
 
@@ -438,7 +438,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                             this.BucketFileOne.GetPosition(
                                 sifBucketDefinition.StartPositionAtFile,
                                 sifBucketDefinition.CurrentNumberOfEntriesInBucket,
-                                id));
+                                id), false);
 
                         // Unlike the IDataGroupTable overload, an empty result is cached here as
                         // well.
@@ -471,7 +471,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                     return
                         this.BucketFileOne.Get(
                             name,
-                            this.BucketFileOne.GetPosition(sifBucketDefinition.StartPositionAtFile, sifBucketDefinition.CurrentNumberOfEntriesInBucket, id));
+                            this.BucketFileOne.GetPosition(sifBucketDefinition.StartPositionAtFile, sifBucketDefinition.CurrentNumberOfEntriesInBucket, id), false);
                 }
 
                 return new List<ISifCard>();
@@ -520,7 +520,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                                 this.BucketFileOne.GetPosition(
                                     sifBucketDefinition.StartPositionAtFile,
                                     sifBucketDefinition.CurrentNumberOfEntriesInBucket,
-                                    id)));
+                                    id), false));
 
                         // An empty array is returned but not cached, so a bucket hit that yields
                         // no values is read again on every call.
@@ -565,7 +565,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                             this.BucketFileOne.GetPosition(
                                 sifBucketDefinition.StartPositionAtFile,
                                 sifBucketDefinition.CurrentNumberOfEntriesInBucket,
-                                id)));
+                                id), false));
 
                 }
 
@@ -846,7 +846,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         /// </exception>
         public List<ISifCard> GetNextDataCard(string name, SifIndexType sifIndexType)
         {
-            if (sifIndexType == SifIndexType.One)
+            if (sifIndexType == SifIndexType.OneIndex)
             {
                 // Only the first bucket in sorted order is walked; for the One index type every
                 // entry is expected to sit in one bucket.
@@ -886,7 +886,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                 // an empty list is returned on each call.
                 this._currentGetNextIndexNumber++;
 
-                return this.BucketFileOne.Get(name.Trim().ToUpperInvariant(), position);
+                return this.BucketFileOne.Get(name.Trim().ToUpperInvariant(), position, false);
             }
 
             // Every other index type ends up here.

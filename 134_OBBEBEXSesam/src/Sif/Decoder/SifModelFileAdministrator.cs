@@ -288,12 +288,12 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             ComparableTriplet<int> id = new ComparableTriplet<int>();
             // The returned value gives the number of index components in the card: 0 means none,
             // then 1, 2 or 3. id is filled by ref.
-            switch (CoreDefinitions.GetSifDataPairsIndexInfo(_cachedInfo.IsSifDataType, _cachedInfo.Name, sifCard.Data, ref id, false, false))
+            switch (CoreDefinitions.GetSifDataPairsIndexInfo(_cachedInfo.IsSifDataType, _cachedInfo.Name, sifCard.Data, out id, false, false))
             {
                 case 0:
                     {
                         // In test it has happpenned that the model file contained more than 1 IDENT card. The decoder will then only use the first card
-                        if (AddDataTypeNonIndexed(dataTypeName, SifIndexType.None, sifCard) == 1) { return 1; }
+                        if (AddDataTypeNonIndexed(dataTypeName, SifIndexType.NoIndex, sifCard) == 1) { return 1; }
                         break;
                     }
                 case 1:
@@ -302,21 +302,21 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         int idOut = id.X > id.Y ? id.X : id.Y;
                         if (_cachedInfo.IsSifTdTextDataType)
                         {
-                            AddTextDataTypeIndexed(dataTypeName, SifIndexType.PosAndId, idOut, sifCard);
+                            AddTextDataTypeIndexed(dataTypeName, SifIndexType.OneIndex, idOut, sifCard);
                         }
                         else
                         {
                             // Data is resized and shifted right unless the type already stores its
                             // length first, so slot 0 can hold the length.
-                            AddDataTypeNonStruct(dataTypeName, _ihref, SifIndexType.PosAndId, SifIndexFactory.Create(idOut), StaticHelper.ResizeAndShiftRightIfNeeded(sifCard, _cachedInfo.IsLengthFirst));
+                            AddDataTypeNonStruct(dataTypeName, _ihref, SifIndexType.OneIndex, SifIndexFactory.Create(idOut), StaticHelper.ResizeAndShiftRightIfNeeded(sifCard, _cachedInfo.IsLengthFirst));
                         }
                         break;
                     }
                 case 2:
-                    AddDataTypeNonStruct(dataTypeName, _ihref, SifIndexType.PeThBeUiaId, SifIndexFactory.Create(id.X, id.Y), StaticHelper.ResizeAndShiftRightIfNeeded(sifCard, _cachedInfo.IsLengthFirst));
+                    AddDataTypeNonStruct(dataTypeName, _ihref, SifIndexType.TwoIndex, SifIndexFactory.Create(id.X, id.Y), StaticHelper.ResizeAndShiftRightIfNeeded(sifCard, _cachedInfo.IsLengthFirst));
                     break;
                 case 3:
-                    AddDataTypeNonStructBase(dataTypeName, _ihref, SifIndexType.PeThBeIdBuno, SifIndexFactory.Create(id.X, id.Y, id.Z), StaticHelper.ResizeAndShiftRightIfNeeded(sifCard, _cachedInfo.IsLengthFirst));
+                    AddDataTypeNonStructBase(dataTypeName, _ihref, SifIndexType.ThreeIndex, SifIndexFactory.Create(id.X, id.Y, id.Z), StaticHelper.ResizeAndShiftRightIfNeeded(sifCard, _cachedInfo.IsLengthFirst));
                     break;
             }
             return 0;

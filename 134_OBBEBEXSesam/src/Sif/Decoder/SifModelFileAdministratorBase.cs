@@ -90,7 +90,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         {
             switch (indexType)
             {
-                case SifIndexType.PosAndId:
+                case SifIndexType.OneIndex:
                 {
                     // ReSharper disable once InvertIf
                     if (ModelData.TryGetValue(name, out var bucketFileAdmInt))
@@ -100,7 +100,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                     break;
                 }
-                case SifIndexType.PeThBeUiaId:
+                case SifIndexType.TwoIndex:
                 {
                     // ReSharper disable once InvertIf
                     if (ModelData.TryGetValue(name, out var bucketFileAdmInt))
@@ -110,7 +110,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                     break;
                 }
-                case SifIndexType.PeThBeIdBuno:
+                case SifIndexType.ThreeIndex:
                 {
                     // ReSharper disable once InvertIf
                     if (ModelData.TryGetValue(name, out var bucketFileAdmInt))
@@ -133,7 +133,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         {
             switch (indexType)
             {
-                case SifIndexType.PosAndId:
+                case SifIndexType.OneIndex:
                 {
                     // ReSharper disable once InvertIf
                     if (ModelData.TryGetValue(name, out var bucketFileAdmInt))
@@ -143,7 +143,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                     break;
                 }
-                case SifIndexType.PeThBeUiaId:
+                case SifIndexType.TwoIndex:
                 {
                     // ReSharper disable once InvertIf
                     if (ModelData.TryGetValue(name, out var bucketFileAdmInt))
@@ -153,7 +153,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                     break;
                 }
-                case SifIndexType.PeThBeIdBuno:
+                case SifIndexType.ThreeIndex:
                 {
                     // ReSharper disable once InvertIf
                     if (ModelData.TryGetValue(name, out var bucketFileAdmInt))

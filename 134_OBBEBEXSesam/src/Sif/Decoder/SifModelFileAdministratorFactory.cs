@@ -31,7 +31,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             // the sequential administrator, which takes no bucket index administration.
             return modelFileType switch
             {
-                SifFileType.Sin => new SinModelFileAdministrator(userFolder, userDataTypes, bucketIndexAdministration, ihref, 0),
+                SifFileType.SinType => new SinModelFileAdministrator(userFolder, userDataTypes, bucketIndexAdministration, ihref, 0),
                 _ => new SifSequentialModelFileAdministrator(userFolder, userDataTypes, ihref, maxNumberOfSetsInBuffer),
             };
         }
@@ -61,7 +61,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             // buffer size.
             return modelFileType switch
             {
-                SifFileType.Sin => new SinModelFileAdministrator(userFolder, userDataTypes, bucketIndexAdministration, ihref, 0),
+                SifFileType.SinType => new SinModelFileAdministrator(userFolder, userDataTypes, bucketIndexAdministration, ihref, 0),
                 _ => new SifModelFileAdministrator(userFolder, userDataTypes, bucketIndexAdministration, ihref, maxNumberOfSetsInBuffer),
             };
         }

@@ -16,22 +16,22 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         private readonly SifFileType _modelFileType;
         private bool _isNotClosed;
 
-        public SifModelReader(FileInfo modelFileInfo, SifFileType modelFileType = SifFileType.Sif)
+        public SifModelReader(FileInfo modelFileInfo, SifFileType modelFileType = SifFileType.SifType)
         {
             _isNotClosed = true;
             _modelFileType = modelFileType;
 
             switch (_modelFileType)
             {
-                case SifFileType.Sif:
+                case SifFileType.SifType:
                     _sifReader = new SifReader(new StreamReader(modelFileInfo.FullName).BaseStream);
                     break;
-                case SifFileType.Sin:
+                case SifFileType.SinType:
                     // FileShare.Read lets other readers open the same indexed file while this
                     // stream is open.
                     SinFileStream = new FileStream(modelFileInfo.FullName, FileMode.Open, FileAccess.Read, FileShare.Read);
                     break;
-                case SifFileType.Siu:
+                case SifFileType.SiuType:
                      _siuReader = new SiuReader(new StreamReader(modelFileInfo.FullName).BaseStream);
                     break;
                 default:
@@ -48,9 +48,9 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         {
             switch (_modelFileType)
             {
-                case SifFileType.Sif:
+                case SifFileType.SifType:
                     return _sifReader.ReadCard();
-                case SifFileType.Siu:
+                case SifFileType.SiuType:
                     return _siuReader.ReadCard();
             }
 
@@ -66,9 +66,9 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             {
                 switch (_modelFileType)
                 {
-                    case SifFileType.Sif:
+                    case SifFileType.SifType:
                         return _sifReader.EndOfFile;
-                    case SifFileType.Siu:
+                    case SifFileType.SiuType:
                         return _siuReader.EndOfFile();
                 }
 
@@ -94,13 +94,13 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                     _isNotClosed = false;
                     switch (_modelFileType)
                     {
-                        case SifFileType.Sif:
+                        case SifFileType.SifType:
                             _sifReader?.Close();
                             break;
-                        case SifFileType.Sin:
+                        case SifFileType.SinType:
                             SinFileStream?.Close();
                             break;
-                        case SifFileType.Siu:
+                        case SifFileType.SiuType:
                             _siuReader?.Close();
                             break;
                     }

@@ -9,7 +9,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         /// <summary>
         /// Creates a SifModelReader directly; the file type defaults to text form.
         /// </summary>
-        public static ISifModelReader Create(FileInfo modelFileInfo, SifFileType modelFileType = SifFileType.Sif)
+        public static ISifModelReader Create(FileInfo modelFileInfo, SifFileType modelFileType = SifFileType.SifType)
         {
             return new SifModelReader(modelFileInfo, modelFileType);
         }

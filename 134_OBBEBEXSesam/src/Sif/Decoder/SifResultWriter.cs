@@ -18,10 +18,10 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         /// plus the iteration, plus "H" and the superelement id when that id is not 1. For example,
         /// prefix "R", iteration 2 and id 3 give "R2H3.SIF"; id 1 gives "R2.SIF".
         /// </summary>
-        public SifResultWriter(KeyValuePair<int, KeyValuePair<int, int>> sup, string resultFilePrefix, SifFileType resultFileType = SifFileType.Sif)
+        public SifResultWriter(KeyValuePair<int, KeyValuePair<int, int>> sup, string resultFilePrefix, SifFileType resultFileType = SifFileType.SifType)
         {
             // Only checked in debug builds; any other type leaves both writers null.
-            Debug.Assert(resultFileType == SifFileType.Sif || resultFileType == SifFileType.Siu);
+            Debug.Assert(resultFileType == SifFileType.SifType || resultFileType == SifFileType.SiuType);
 
             _resultFileType = resultFileType;
 
@@ -30,14 +30,14 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
             switch (_resultFileType)
             {
-                case SifFileType.Sif:
+                case SifFileType.SifType:
                     FileInfo resultFileInfo = sup.Value.Key == 1
                         ? new FileInfo(resultFilePrefix + iter + ".SIF")
                         : new FileInfo(resultFilePrefix + iter + "H" + suid + ".SIF");
 
                     _sifWriter = new SifWriter(new StreamWriter(resultFileInfo.FullName).BaseStream);
                     break;
-                case SifFileType.Siu:
+                case SifFileType.SiuType:
                     FileInfo resultFileInfoSiu = sup.Value.Key == 1
                         ? new FileInfo(resultFilePrefix + iter + ".SIU")
                         : new FileInfo(resultFilePrefix + iter + "H" + suid + ".SIU");
@@ -51,13 +51,13 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         {
             switch (_resultFileType)
             {
-                case SifFileType.Sif:
+                case SifFileType.SifType:
                     _sifWriter.Flush();
                     _sifWriter.Close();
                     break;
                 // The unformatted file needs its final control record written before it is flushed
                 // and closed.
-                case SifFileType.Siu:
+                case SifFileType.SiuType:
                     _siuWriter.WriteLastControl();
                     _siuWriter.Flush();
                     _siuWriter.Close();
@@ -70,10 +70,10 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         {
             switch (_resultFileType)
             {
-                case SifFileType.Sif:
+                case SifFileType.SifType:
                     _sifWriter.WriteCard(sifCard, false);
                     break;
-                case SifFileType.Siu:
+                case SifFileType.SiuType:
                     _siuWriter.WriteCard(sifCard);
                     break;
             }
@@ -83,10 +83,10 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         {
             switch (_resultFileType)
             {
-                case SifFileType.Sif:
+                case SifFileType.SifType:
                     _sifWriter.WriteCard(id, values, false);
                     break;
-                case SifFileType.Siu:
+                case SifFileType.SiuType:
                     _siuWriter.WriteCard(id, values);
                     break;
             }
@@ -96,10 +96,10 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         {
             switch (_resultFileType)
             {
-                case SifFileType.Sif:
+                case SifFileType.SifType:
                     _sifWriter.WriteCard(id, values, false);
                     break;
-                case SifFileType.Siu:
+                case SifFileType.SiuType:
                     _siuWriter.WriteCard(id, values);
                     break;
             }
@@ -113,10 +113,10 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         {
             switch (_resultFileType)
             {
-                case SifFileType.Sif:
+                case SifFileType.SifType:
                     _sifWriter.WriteIend(continuation);
                     break;
-                case SifFileType.Siu:
+                case SifFileType.SiuType:
                     var sifCard = SifCardFactory.Create("IEND");
                     var value = (double) continuation;
                     sifCard.SetData(new double[] {value});

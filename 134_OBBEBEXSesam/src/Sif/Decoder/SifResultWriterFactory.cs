@@ -13,7 +13,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         public static ISifResultWriter Create(
             KeyValuePair<int, KeyValuePair<int, int>> sup,
             string resultFilePrefix,
-            SifFileType resultFileType = SifFileType.Sif)
+            SifFileType resultFileType = SifFileType.SifType)
         {
             return new SifResultWriter(sup, resultFilePrefix, resultFileType);
         }

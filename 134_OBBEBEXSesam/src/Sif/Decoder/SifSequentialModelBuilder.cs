@@ -37,7 +37,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         CoreDefinitions.IsSifDataType(ident),
                         ident, 
                         sifCard.Data, 
-                        ref index,
+                        out index,
                         false,
                         false);
                     

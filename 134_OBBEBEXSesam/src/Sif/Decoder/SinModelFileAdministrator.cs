@@ -1,4 +1,3 @@
-using OBBEBEX.Sesam.Sif.Util;
 using OBBEBEX.Sesam.SifApi.Core;
 using System;
 using System.Collections.Generic;
@@ -234,7 +233,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                     return true;
                 }
-                case SifIndexType.None:
+                case SifIndexType.NoIndex:
                 {
                     if (!DataNonIndexed.Value.TryGetValue(name, out var dataGroup))
                         return false;
@@ -279,7 +278,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             var list = GetListOfPositions(dataGroupTable, out _, out _, out _);
 
             return list.Count > 0
-                ? StaticHelper.ConvertToArray(_backingStorageSin.GetDataListOfPositions(dataGroupTable, list))
+                ? StaticHelper.ConvertToArray(_backingStorageSin.GetDataListOfPositions(dataGroupTable, list, false))
                 : new double[0];
         }
 
@@ -292,7 +291,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             var list = GetListOfPositions(dataGroupTable, out _, out _, out _);
 
             return list.Count > 0
-                ? _backingStorageSin.GetDataListOfPositions(dataGroupTable, list)
+                ? _backingStorageSin.GetDataListOfPositions(dataGroupTable, list, false)
                 : new List<ISifCard>();
         }
 
@@ -307,7 +306,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                 if (list.Count > 0)
                 {
-                    var dataGroup = _backingStorageSin.GetDataListOfPositions(dataGroupTable, list);
+                    var dataGroup = _backingStorageSin.GetDataListOfPositions(dataGroupTable, list, false);
                     text = StaticHelper.GetTextData(dataGroup);
 
                     return true;
@@ -326,7 +325,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             var list = GetListOfPositions(dataGroupTable, out _, out _, out _);
 
             return list.Count > 0
-                ? _backingStorageSin.GetDataListOfPositions(dataGroupTable, list)
+                ? _backingStorageSin.GetDataListOfPositions(dataGroupTable, list, false)
                 : new List<ISifCard>();
         }
 
@@ -364,9 +363,9 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                 switch (sinDataIndexType)
                 {
-                    case SinDataIndexType.None:
-                    case SinDataIndexType.NoneByDimension:
-                    case SinDataIndexType.NoneByDimensionCont:
+                    case SinDataIndexType.NoReference:
+                    case SinDataIndexType.IIFNoReference:
+                    case SinDataIndexType.IIFNoReferenceDateText:
 
                         var success = HandleNonReferencedDataAtSin(table.DataGroupName,
                             table);
@@ -385,38 +384,38 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         }
 
                         break;
-                    case SinDataIndexType.One:
-                    case SinDataIndexType.IndexedByOneIndex:
-                    case SinDataIndexType.IndexedOneByDimension:
-                    case SinDataIndexType.OneByDimensionCont:
+                    case SinDataIndexType.OneDimensional:
+                    case SinDataIndexType.IIFOneReference1DataField:
+                    case SinDataIndexType.IIFOneReference2DataField:
+                    case SinDataIndexType.RIFOneReference:
 
                     {
                         AddDataTypeIndexedOne(table.DataGroupName, sinDataIndexType, SifIndexType.OneIndex, table);
 
                         break;
                     }
-                    case SinDataIndexType.Two:
-                    case SinDataIndexType.TwoByDimension:
-                    case SinDataIndexType.TwoIndexedByDimensionCont:
-                    case SinDataIndexType.TwoByDimensionCont:
+                    case SinDataIndexType.TwoDimensional:
+                    case SinDataIndexType.IIFTwoReference12DataField:
+                    case SinDataIndexType.IIFTwoReference15ManyWithTheSameReference:
+                    case SinDataIndexType.RIFTwoReference:
                     {
-                        AddDataTypeIndexedTwo(table.DataGroupName, sinDataIndexType, SifIndexType.IndexedByTwoIndex, table);
+                        AddDataTypeIndexedTwo(table.DataGroupName, sinDataIndexType, SifIndexType.TwoIndex, table);
 
                         break;
                     }
-                    case SinDataIndexType.Three:
+                    case SinDataIndexType.ThreeDimensional:
                     {
-                        AddDataTypeIndexedThree(table.DataGroupName, sinDataIndexType, SifIndexType.Three, table);
+                        AddDataTypeIndexedThree(table.DataGroupName, sinDataIndexType, SifIndexType.ThreeIndex, table);
 
                         break;
                     }
                     // Data that can repeat on an index is registered as one-index or two-index
                     // data, depending on the index count of its name.
-                    case SinDataIndexType.RepeatedIndex:
+                    case SinDataIndexType.IIFOneReference1ManyWithTheSameReference:
 
                         AddDataTypeIndexedRepeated(table.DataGroupName, sinDataIndexType, table);
                         break;
-                    case SinDataIndexType.Undefined:
+                    case SinDataIndexType.NoIndexTypeDefined:
                         throw new NotImplementedException(
                             "SinModelFileAdministrator.CreateModel - No Index type defined - cannot happen error.");
                 }
@@ -447,7 +446,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             {
                 case 0:
                 {
-                    var success = AddDataTypeNonIndexed(name, dataGroupTable, SifIndexType.None);
+                    var success = AddDataTypeNonIndexed(name, dataGroupTable, SifIndexType.NoIndex);
 
                     if (success == 1)
                     {
@@ -493,10 +492,10 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             SifIndexType sifIndexType,
             IDataGroupTable dataGroupTable)
         {
-            if ((sinDataIndexType == SinDataIndexType.One ||
-                 sinDataIndexType == SinDataIndexType.IndexedByOneIndex ||
-                 sinDataIndexType == SinDataIndexType.IndexedOneByDimension ||
-                 sinDataIndexType == SinDataIndexType.OneByDimensionCont) &&
+            if ((sinDataIndexType == SinDataIndexType.OneDimensional ||
+                 sinDataIndexType == SinDataIndexType.IIFOneReference1DataField ||
+                 sinDataIndexType == SinDataIndexType.IIFOneReference2DataField ||
+                 sinDataIndexType == SinDataIndexType.RIFOneReference) &&
                 sifIndexType == SifIndexType.OneIndex)
             {
                 CreateBuckets(dataTypeName.Trim().ToUpperInvariant(), sifIndexType, dataGroupTable);
@@ -518,9 +517,9 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             // AddDataTypeIndexedTwo only accepts Two and TwoByDimensionCont. TwoByDimension and
             // TwoIndexedByDimensionCont are routed here from CreateModelOneSuperElement but end in
             // the exception.
-            if ((sinDataIndexType == SinDataIndexType.Two ||
-                 sinDataIndexType == SinDataIndexType.TwoByDimensionCont) &&
-                sifIndexType == SifIndexType.IndexedByTwoIndex)
+            if ((sinDataIndexType == SinDataIndexType.TwoDimensional ||
+                 sinDataIndexType == SinDataIndexType.RIFTwoReference) &&
+                sifIndexType == SifIndexType.TwoIndex)
             {
                 CreateBuckets(dataTypeName.Trim().ToUpperInvariant(), sifIndexType, dataGroupTable);
             }
@@ -537,7 +536,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             SifIndexType sifIndexType,
             IDataGroupTable dataGroupTable)
         {
-            if (sinDataIndexType == SinDataIndexType.Three && sifIndexType == SifIndexType.Three)
+            if (sinDataIndexType == SinDataIndexType.ThreeDimensional && sifIndexType == SifIndexType.ThreeIndex)
                 CreateBuckets(dataTypeName.Trim().ToUpperInvariant(), sifIndexType, dataGroupTable);
             else
                 throw new ApplicationException(
@@ -550,20 +549,20 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             IDataGroupTable dataGroupTable)
         {
             if (sinDataIndexType ==
-                SinDataIndexType.RepeatedIndex)
+                SinDataIndexType.IIFOneReference1ManyWithTheSameReference)
             {
                 var name = dataTypeName.Trim().ToUpperInvariant();
 
                 switch (GetInfoAboutIndexInfo(name))
                 {
                     case 1:
-                        AddDataTypeIndexedOne(dataGroupTable.DataGroupName, SinDataIndexType.One,
+                        AddDataTypeIndexedOne(dataGroupTable.DataGroupName, SinDataIndexType.OneDimensional,
                             SifIndexType.OneIndex,
                             dataGroupTable);
                         break;
                     case 2:
-                        AddDataTypeIndexedTwo(dataGroupTable.DataGroupName, SinDataIndexType.Two,
-                            SifIndexType.IndexedByTwoIndex, dataGroupTable);
+                        AddDataTypeIndexedTwo(dataGroupTable.DataGroupName, SinDataIndexType.TwoDimensional,
+                            SifIndexType.TwoIndex, dataGroupTable);
                         break;
                     default:
                         throw new NotImplementedException(
@@ -602,10 +601,10 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         CreateBucketOneIndex(name, dataGroupTable, numberOfWordsToRead, idx1);
                     }
                     break;
-                case SifIndexType.IndexedByTwoIndex:
+                case SifIndexType.TwoIndex:
                     CreateBucketTwoIndex(name, dataGroupTable, numberOfWordsToRead, idx1, idx2);
                     break;
-                case SifIndexType.Three:
+                case SifIndexType.ThreeIndex:
                     CreateBucketThreeIndex(name, dataGroupTable, numberOfWordsToRead, idx1, idx2, idx3);
                     break;
                 default:
@@ -642,7 +641,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                                 "SinModelFileAdministrator.CreateBucketThreeIndex -- dataGroupTable and testCreateBucketData are both null or both non-null -- cannot happen.");
                         }
 
-                        CreateBucketUpdate(SifIndexType.Three, datum, i, j, k);
+                        CreateBucketUpdate(SifIndexType.ThreeIndex, datum, i, j, k);
                     }
                 }
             }
@@ -670,7 +669,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                             "SinModelFileAdministrator.CreateBucketTwoIndex -- dataGroupTable and testCreateBucketData are both null or both non-null -- cannot happen.");
                     }
 
-                    CreateBucketUpdate(SifIndexType.IndexedByTwoIndex, datum, i, j);
+                    CreateBucketUpdate(SifIndexType.TwoIndex, datum, i, j);
                 }
             }
 
@@ -862,7 +861,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                     (int) Math.Min(sizeOfBucketsInThisCase, dimension - numberOfAddressesRead);
 
                 dataGroupTableArray.CreateSetOfNonzeroAddresses(setOfAddresses, ref _sinFileStream, dataGroupTable,
-                    numberOfAddressesToRead, ref sizeRead);
+                    numberOfAddressesToRead, out sizeRead);
 
                 // An empty batch throws, because the callers index into the batch right after this
                 // call.
@@ -900,7 +899,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         numberOfWordsToRead - bucketIndexData.NumberOfAddressesRead);
 
                 bucketIndexData.DataGroupTableArray.CreateSetOfAddresses(bucketIndexData.SetOfAddresses,
-                    ref _sinFileStream, dataGroupTable, numberOfAddressesToRead, ref sizeRead);
+                    ref _sinFileStream, dataGroupTable, numberOfAddressesToRead, out sizeRead);
 
                 if (!(sizeRead > 0))
                 {
@@ -931,11 +930,11 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                     lastIndexInBucket = SifIndexFactory.Create(firstIndex);
                     break;
 
-                case SifIndexType.IndexedByTwoIndex:
+                case SifIndexType.TwoIndex:
                     lastIndexInBucket = SifIndexFactory.Create(firstIndex, secndIndex);
                     break;
 
-                case SifIndexType.Three:
+                case SifIndexType.ThreeIndex:
                     lastIndexInBucket = SifIndexFactory.Create(firstIndex, secndIndex, thirdIndex);
                     break;
 
@@ -976,11 +975,11 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                     bucketIndexData.LastIndexInBucket = SifIndexFactory.Create(firstIndex);
                     break;
 
-                case SifIndexType.IndexedByTwoIndex:
+                case SifIndexType.TwoIndex:
                     bucketIndexData.LastIndexInBucket = SifIndexFactory.Create(firstIndex, secndIndex);
                     break;
 
-                case SifIndexType.Three:
+                case SifIndexType.ThreeIndex:
                     bucketIndexData.LastIndexInBucket = SifIndexFactory.Create(firstIndex, secndIndex, thirdIndex);
                     break;
 
@@ -1019,7 +1018,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             {
                 var list = GetListOfPositions(dataGroupTable, out _, out _, out _);
 
-                var dataGroups = _backingStorageSin.GetDataListOfPositions(dataGroupTable, list);
+                var dataGroups = _backingStorageSin.GetDataListOfPositions(dataGroupTable, list, false);
 
                 var noData = true;
 

@@ -124,7 +124,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                                 double[] numberOfIndices = null;
                                 // A size card is written only when the data type has a defined
                                 // dimension form.
-                                if (CoreDefinitions.MinusDataTypeDefinition(name, indexInfo, ref numberOfIndices))
+                                if (CoreDefinitions.MinusDataTypeDefinition(name, indexInfo, out numberOfIndices))
                                 {
                                     textFileIo.WriteCard(name, numberOfIndices, false);
                                 }
@@ -198,7 +198,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             var lookup = GetDataTableLookUp(iref);
             if (!lookup.ContainsKey(name))
             {
-                var fourIndex = DataTypeTableLookUpFactory.Create(name, count, firstDimension, secndDimension, thirdDimension);
+                var fourIndex = DataTypeTableLookUpFactory.Create<int>(name, count, firstDimension, secndDimension, thirdDimension);
                 if (standardUsage)
                 {
                     // Pending buffered writes are flushed before new table space is zero-filled

@@ -35,7 +35,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             // The .SIN extension alone decides the type. Any other file is opened and its content
             // is checked for the SIU format.
             return fileInfo.Extension.ToUpperInvariant() == ".SIN"
-                ? CoreDefinitions.SifFileType.SinFile
+                ? CoreDefinitions.SifFileType.SinType
                 : GetSifFileType(fileInfo);
         }
 
@@ -307,12 +307,12 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         /// </summary>
         /// <param name="fileInfo"></param>
         /// <returns></returns>
-        public static CoreDefinitions.SifFileType GetSifFileType(FileInfo fileInfo)
+        public static CoreDefinitions.SifFileType GetSifFileType(this FileInfo fileInfo)
         {
             // The reader is closed after the check, but an exception thrown by FileTypeIsSiu
             // leaves the file open.
             var r = new SiuReader(new StreamReader(fileInfo.FullName).BaseStream);
-            var fileType = r.FileTypeIsSiu() ? CoreDefinitions.SifFileType.SiuFile : CoreDefinitions.SifFileType.SifFile;
+            var fileType = r.FileTypeIsSiu() ? CoreDefinitions.SifFileType.SiuType : CoreDefinitions.SifFileType.SifType;
             r.Close();
             return fileType;
         }

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Globalization;
-using OBBEBEX.Belvara.SifApi.Core;
-using static OBBEBEX.Belvara.SifApi.Core.CoreDefinitions;
+using OBBEBEX.Sesam.SifApi.Core;
+using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 
-namespace OBBEBEX.Belvara.Sif.Decoder
+namespace OBBEBEX.Sesam.Sif.Decoder
 {
     /// <summary>
     /// Class to store positions  data in a n .sin file.

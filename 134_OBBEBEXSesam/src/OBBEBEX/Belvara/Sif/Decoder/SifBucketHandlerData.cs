@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using OBBEBEX.Belvara.SifApi.Core;
+using OBBEBEX.Sesam.SifApi.Core;
 
-namespace OBBEBEX.Belvara.Sif.Decoder
+namespace OBBEBEX.Sesam.Sif.Decoder
 {
     /// <summary>
     /// Position data value at position index code

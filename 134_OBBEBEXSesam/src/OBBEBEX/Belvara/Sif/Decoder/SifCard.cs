@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
-using OBBEBEX.Belvara.SifApi.Core;
+using OBBEBEX.Sesam.SifApi.Core;
 
-namespace OBBEBEX.Belvara.Sif.Decoder
+namespace OBBEBEX.Sesam.Sif.Decoder
 {
     /// <summary>
     /// Card used in file decoding and encoding of sif data.

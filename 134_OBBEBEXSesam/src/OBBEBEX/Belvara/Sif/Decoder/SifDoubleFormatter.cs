@@ -1,7 +1,7 @@
 using System.Text;
 using System;
 
-namespace OBBEBEX.Belvara.Sif.Decoder
+namespace OBBEBEX.Sesam.Sif.Decoder
 {
     /// <summary>
     /// Float and double formatting

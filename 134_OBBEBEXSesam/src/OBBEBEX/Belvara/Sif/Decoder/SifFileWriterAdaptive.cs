@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using OBBEBEX.Belvara.SifApi.Core;
-using OBBEBEX.Belvara.SifApi.DataTypes;
+using OBBEBEX.Sesam.SifApi.Core;
+using OBBEBEX.Sesam.SifApi.DataTypes;
 // ReSharper disable ForCanBeConvertedToForeach
 
-namespace OBBEBEX.Belvara.Sif.Decoder
+namespace OBBEBEX.Sesam.Sif.Decoder
 {
     /// <summary>
     /// Write sin file. Memories data already set at constructor.

@@ -1,7 +1,7 @@
-using OBBEBEX.Belvara.SifApi.Core;
+using OBBEBEX.Sesam.SifApi.Core;
 using System.IO;
 
-namespace OBBEBEX.Belvara.Sif.Decoder
+namespace OBBEBEX.Sesam.Sif.Decoder
 {
     /// <summary>
     /// Invoke to create an instance.

@@ -1,9 +1,9 @@
-using OBBEBEX.Belvara.SifApi.Core;
+using OBBEBEX.Sesam.SifApi.Core;
 using System.Globalization;
 using System.IO;
-using static OBBEBEX.Belvara.SifApi.Core.CoreDefinitions;
+using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 
-namespace OBBEBEX.Belvara.Sif.Decoder
+namespace OBBEBEX.Sesam.Sif.Decoder
 {
     /// <summary>
     /// Invoke to make an instance.
@@ -20,6 +20,14 @@ namespace OBBEBEX.Belvara.Sif.Decoder
         }
 
         /// <summary>
+        /// All data types, one data set a buffer.
+        /// </summary>
+        public static ISifModelFileAdapter Create(string userFolder, FileInfo modelFileInfo, SifFileType modelFileType)
+        {
+            return Create(userFolder, modelFileInfo, 1, false, modelFileType);
+        }
+
+        /// <summary>
         /// Invoke to make an instance.
         /// </summary>
         public static ISifModelFileAdapter GetIndexedModelBase(FileInfo fileInfo, string userFolder, int maxNumberOfSetsInBuffer, bool processSelectedDataTypes)
@@ -28,7 +36,7 @@ namespace OBBEBEX.Belvara.Sif.Decoder
             if (!fileInfo.Exists) throw new FileNotFoundException("SifModelFileAdapterFactory.GetIndexedModelBase -- File not found: " + fileInfo.Name.ToString(CultureInfo.InvariantCulture));
             // A ".sin" extension in any case is taken as Sin without inspecting content; other
             // files are probed.
-            var result = Create(userFolder, fileInfo, maxNumberOfSetsInBuffer, processSelectedDataTypes, fileInfo.Extension.ToUpperInvariant() == ".SIN" ?  SifFileType.Sin : StaticHelper.GetSifFileType(fileInfo));
+            var result = Create(userFolder, fileInfo, maxNumberOfSetsInBuffer, processSelectedDataTypes, fileInfo.Extension.ToUpperInvariant() == ".SIN" ?  SifFileType.SinType : StaticHelper.GetSifFileType(fileInfo));
             // Any non-zero code makes the factory throw, leaving the created adapter undisposed.
             var runCode = result.CreateModel(processSelectedDataTypes);
             if (runCode == 0)

@@ -26,14 +26,12 @@ namespace GALDALOR.BRIX.TaskExecution.Threading
             int c = ProcessorCount;
             int threadCompletionCount = 0;
 
-            // Example: with n = 10 and 4 processors, each chunk holds 2 items, and 10 % 4 ≠ 0
-            // raises the chunk count to 5, covering 0 to 9. With n = 3, the chunk size becomes 1
-            // and c becomes 5, so chunks 3 and 4 do no work.
+            // Example: with n = 10 and 4 processors, each chunk holds 2 items, and the chunk count
+            // becomes 5, covering 0 to 9. With n = 3, the chunk size becomes 1 and c becomes 3.
             int nDataPerThread = n / c;
             if (nDataPerThread == 0)
                 nDataPerThread = 1;
-            if ((n % c) != 0)
-                c++;
+            c = (n + nDataPerThread - 1) / nDataPerThread;
 
             // Allocate a thread completion event for each thread.
             var threadCompletionEvents = new ManualResetEvent[c];
@@ -92,8 +90,7 @@ namespace GALDALOR.BRIX.TaskExecution.Threading
             int nDataPerThread = n/c;
             if (nDataPerThread == 0)
                 nDataPerThread = 1;
-            if ((n%c) != 0)
-                c++;
+            c = (n + nDataPerThread - 1) / nDataPerThread;
           
             var ts = new WaitCallback(delegate(object o)
             {

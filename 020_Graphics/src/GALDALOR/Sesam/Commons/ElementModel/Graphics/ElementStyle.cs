@@ -1,4 +1,4 @@
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 
 namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
 {
