@@ -25,7 +25,10 @@ namespace GALDALOR.BRIX.TaskExecution
     Faulting = 5,
     Faulted = 6,
     Aborting = 7,
-    Aborted = 8
+    Aborted = 8,
+    // Names the rule tasks (049) use for an aborted job.
+    AbortedOK = Aborted,
+    AbortedNotOK = Aborted
   }
 
   /// <summary>
