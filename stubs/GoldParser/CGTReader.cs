@@ -54,6 +54,8 @@ namespace com.calitha.goldparser
         internal bool CaseInsensitive;
         internal List<Dictionary<int, int>> Actions = new List<Dictionary<int, int>>();   // value: s >= 0 shift state s; -(r+1) reduce rule r; int.MinValue accept
         internal List<Dictionary<int, int>> Gotos = new List<Dictionary<int, int>>();
+        /// <summary>Per state, the action that lost a conflict on a terminal; the parser takes it where the winner leads to a syntax error.</summary>
+        internal List<Dictionary<int, int>> Alternatives = new List<Dictionary<int, int>>();
         internal const int Accept = int.MinValue;
 
         internal Grammar(string text)
@@ -295,6 +297,7 @@ namespace com.calitha.goldparser
             {
                 var actions = new Dictionary<int, int>();
                 var gotos = new Dictionary<int, int>();
+                var alternatives = new Dictionary<int, int>();
                 foreach (var kv in transitions[s])
                 {
                     if (g.Symbols[kv.Key].Type == SymbolType.Nonterminal) gotos[kv.Key] = kv.Value;
@@ -310,13 +313,16 @@ namespace com.calitha.goldparser
                         if (actions.TryGetValue(a, out int existing))
                         {
                             // shift wins over reduce; between two reductions the earlier rule wins
-                            if (existing >= 0 || existing == Grammar.Accept || -(existing + 1) < r) continue;
+                            bool keep = existing >= 0 || existing == Grammar.Accept || -(existing + 1) < r;
+                            if (!alternatives.ContainsKey(a)) alternatives[a] = keep ? act : existing;
+                            if (keep) continue;
                         }
                         actions[a] = act;
                     }
                 }
                 g.Actions.Add(actions);
                 g.Gotos.Add(gotos);
+                g.Alternatives.Add(alternatives);
             }
         }
     }

@@ -30,11 +30,31 @@ namespace com.calitha.goldparser
         public bool TrimReductions { get; set; }
         public StoreTokensMode StoreTokens { get; set; }
 
-        /// <summary>Parses the input; returns the reduced start token, or null when an error stopped the parse.</summary>
+        /// <summary>Parses the input; returns the reduced start token, or null when an error stopped the parse.
+        /// Where the table's action at a conflict leads to a syntax error (as `x &lt; 1`, shifted as the start of a generic type),
+        /// runs without events look for the conflicts at which to take the other action, latest first.</summary>
         public NonterminalToken Parse(string input)
         {
             this.input = input ?? "";
-            pos = line = col = 0;
+            return Run(FindChoices(new List<int>(), new[] { 100 }) ?? new List<int>(), true, out int _);
+        }
+
+        /// <summary>The conflicts met are numbered in order; returns the numbers at which to take the other action, or null.</summary>
+        List<int> FindChoices(List<int> others, int[] budget)
+        {
+            if (Run(others, false, out int met) != null) return others;
+            int last = others.Count == 0 ? -1 : others[others.Count - 1];
+            for (int i = met - 1; i > last && budget[0]-- > 0; i--)
+            {
+                var found = FindChoices(new List<int>(others) { i }, budget);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        NonterminalToken Run(List<int> others, bool fire, out int met)
+        {
+            pos = line = col = met = 0;
             var states = new Stack<int>();
             var tokens = new Stack<Token>();
             states.Push(0);
@@ -47,6 +67,7 @@ namespace com.calitha.goldparser
                     if (look == null) return null;
                     if (look.Symbol.Type == SymbolType.Error)
                     {
+                        if (!fire) { look = null; continue; }   // a dry run reads on as a handler letting it pass would
                         var te = new TokenErrorEventArgs(look);
                         OnTokenError?.Invoke(this, te);
                         if (!te.Continue) return null;
@@ -54,21 +75,23 @@ namespace com.calitha.goldparser
                         continue;
                     }
                     var tr = new TokenReadEventArgs(look);
-                    OnTokenRead?.Invoke(this, tr);
+                    if (fire) OnTokenRead?.Invoke(this, tr);
                     if (!tr.Continue) return null;
                 }
                 var actions = grammar.Actions[states.Peek()];
                 if (!actions.TryGetValue(look.Symbol.Id, out int act))
                 {
+                    if (!fire) return null;
                     var expected = new List<Symbol>();
                     foreach (int id in actions.Keys) expected.Add(grammar.Symbols[id]);
                     OnParseError?.Invoke(this, new ParseErrorEventArgs(look, expected.ToArray()));
                     return null;
                 }
+                if (grammar.Alternatives[states.Peek()].TryGetValue(look.Symbol.Id, out int other) && others.Contains(met++)) act = other;
                 if (act == Grammar.Accept)
                 {
                     var root = (NonterminalToken)tokens.Pop();
-                    OnAccept?.Invoke(this, new AcceptEventArgs(root));
+                    if (fire) OnAccept?.Invoke(this, new AcceptEventArgs(root));
                     return root;
                 }
                 if (act >= 0)
@@ -92,7 +115,7 @@ namespace com.calitha.goldparser
                     for (int i = n - 1; i >= 0; i--) { states.Pop(); children[i] = tokens.Pop(); }
                     var nt = new NonterminalToken(rule, children);
                     var re = new ReduceEventArgs(nt);
-                    OnReduce?.Invoke(this, re);
+                    if (fire) OnReduce?.Invoke(this, re);
                     if (!re.Continue) return null;
                     result = nt;
                 }

@@ -42,6 +42,34 @@ namespace GALDALOR.BRIX.Rules.Tests
             Assert.Throws<GALDALOR.BRIX.Scripting.ScriptException>(() => parser.Parse("t * * 2"));
         }
 
+        public class Section
+        {
+            public int Frame { get; set; }
+        }
+
+        [Fact]
+        public void ComparisonAfterANameIsNoGenericType()
+        {
+            var context = new GALDALOR.BRIX.Rules.Expressions.Context();
+            context.BindVariable("x", 12);
+            context.BindVariable("s", new Section { Frame = 5 });
+            var parser = new GALDALOR.BRIX.Rules.Expressions.ExpressionParser();
+            parser.Parse("x < 100");
+            Assert.Equal(true, parser.Evaluate(context));
+            parser.Parse("s.Frame > 3");
+            Assert.Equal(true, parser.Evaluate(context));
+        }
+
+        [Fact]
+        public void RuleAndBecomesTheTargetLanguagesOperator()
+        {
+            var parser = new GALDALOR.BRIX.Rules.Expressions.ExpressionParser();
+            parser.Parse("1 < 2 AND 3 > 2");
+            var script = new GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript.ExpressionToJavascriptTranslator().Translate(parser);
+            Assert.Contains("&&", script.Expression);
+            Assert.Equal(true, script.Evaluate(new GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript.JavaScriptExecutionContext()));
+        }
+
         [Fact]
         public void SavedRulebaseLoadsBackEqual()
         {

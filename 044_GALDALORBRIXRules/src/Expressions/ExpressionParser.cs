@@ -32,6 +32,17 @@ namespace GALDALOR.BRIX.Rules.Expressions
         public RuleException(string message, Exception inner) : base(message, inner) { }
     }
 
+    /// <summary>A logical operator terminal: the rule text keeps its spelling (AND, or, &amp;&amp;), generated code gets the target language's operator.</summary>
+    internal class LogicalOperatorElement : Element
+    {
+        private readonly OperatorChoice _operator;
+        internal LogicalOperatorElement(Token token, OperatorChoice op) : base(token) { _operator = op; }
+        public override void BuildCode(IScope scope, IEmitter emitter, StringBuilder codeBuilder)
+        {
+            codeBuilder.Append(" " + emitter.CodeGenerator.Operator(_operator) + " ");
+        }
+    }
+
     /// <summary>
     /// Parses rule-language expressions and rulebase text with the embedded rule grammar
     /// (Rules.grammar) and builds the element tree of the Expressions namespace.
@@ -103,6 +114,10 @@ namespace GALDALOR.BRIX.Rules.Expressions
             {
                 case SymbolConstants.SYMBOL_STRINGLITERAL:
                     return new LiteralElement(token, token.Text.Substring(1, token.Text.Length - 2));
+                case SymbolConstants.SYMBOL_ANDOPERATOR:
+                    return new LogicalOperatorElement(token, OperatorChoice.LogicalAnd);
+                case SymbolConstants.SYMBOL_OROPERATOR:
+                    return new LogicalOperatorElement(token, OperatorChoice.LogicalOr);
                 default:
                     return new Element(token);
             }
