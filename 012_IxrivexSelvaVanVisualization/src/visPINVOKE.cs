@@ -191,6 +191,30 @@ public partial class visPINVOKE {
   [DllImport("SelvaVan-12", EntryPoint="CSharp_new_CameraAnimation")]
   public static extern IntPtr new_CameraAnimation(HandleRef jarg1, HandleRef jarg2, HandleRef jarg3, HandleRef jarg4);
 
+  [DllImport("SelvaVan-12", EntryPoint="CSharp_Font_SWIGUpcast")]
+  public static extern IntPtr Font_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("SelvaVan-12", EntryPoint="CSharp_Font_createNormalFont")]
+  public static extern IntPtr Font_createNormalFont();
+
+  [DllImport("SelvaVan-12", EntryPoint="CSharp_Font_createTrueTypeFont")]
+  public static extern IntPtr Font_createTrueTypeFont(HandleRef jarg1, uint jarg2);
+
+  [DllImport("SelvaVan-12", EntryPoint="CSharp_MarkupPart_SWIGUpcast")]
+  public static extern IntPtr MarkupPart_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("SelvaVan-12", EntryPoint="CSharp_MarkupPart_Transformation_set")]
+  public static extern void MarkupPart_Transformation_set(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("SelvaVan-12", EntryPoint="CSharp_OverlayItem_SWIGUpcast")]
+  public static extern IntPtr OverlayItem_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("SelvaVan-12", EntryPoint="CSharp_delete_MarkupPart")]
+  public static extern void delete_MarkupPart(HandleRef jarg1);
+
+  [DllImport("SelvaVan-12", EntryPoint="CSharp_new_MarkupPart")]
+  public static extern IntPtr new_MarkupPart();
+
   public class SWIGPendingException : Exception {
     [ThreadStatic] private static Exception pendingException;
     public SWIGPendingException(string message) : base(message) {}

@@ -23,6 +23,11 @@ namespace OBBEBEX.One.Graphics
 
         public byte B { get; }
 
+        public static Color FromRgb(byte r, byte g, byte b)
+        {
+            return new Color(255, r, g, b);
+        }
+
         public static Color FromArgb(byte a, byte r, byte g, byte b)
         {
             return new Color(a, r, g, b);

@@ -2,6 +2,7 @@ using OBBEBEX.One.Graphics;
 using OBBEBEX.One.Geometry;
 using Ixrivex.SelvaVan;
 using System.Collections.Generic;
+using BillboardTextItem = GALDALOR.Commons.Graphics.BillboardTextItem;
 
 namespace OBBEBEX.One.Graphics.Shared.C3DC
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using OBBEBEX.Sesam.Sif.FiniteElement.Data;
-using SifBeam = OBBEBEX.Sesam.SifApi.DataTypes.Beam;
 using SifData=OBBEBEX.Sesam.SifApi.DataTypes; 
 
 //Elements have element based coordinates. Beam are placed by cordinates. Normal to local axes is not good enough.

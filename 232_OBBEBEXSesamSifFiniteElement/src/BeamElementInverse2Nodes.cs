@@ -1,5 +1,4 @@
 using MathNet.Numerics.LinearAlgebra;
-using SifBeam=OBBEBEX.Sesam.SifApi.DataTypes.Beam;
 using OBBEBEX.Sesam.Sif.FiniteElement.Data;
 
 //Elements have element based coordinates. Beam are placed by cordinates. Normal to local axes is not good enough.

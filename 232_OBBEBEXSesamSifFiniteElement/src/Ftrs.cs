@@ -4,6 +4,7 @@ using MELVENIX.Sesam.Sif.Ellib.Cpp;
 using OBBEBEX.Sesam.Sif.FiniteElement.Base;
 using OBBEBEX.Sesam.SifApi.Core;
 using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
+using SesamFiniteElementType = OBBEBEX.Sesam.SifApi.Core.CoreDefinitions.SesamFiniteElementType;
 using OBBEBEX.Sesam.SifApi.DataTypes;
 
 namespace OBBEBEX.Sesam.Sif.FiniteElement

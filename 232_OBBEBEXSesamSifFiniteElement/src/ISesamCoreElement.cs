@@ -4,7 +4,7 @@ using OBBEBEX.Sesam.SifApi.DataTypes;
 namespace OBBEBEX.Sesam.Sif.FiniteElement
 {
     using System.Collections.Generic;
-    using OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
+    using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 
     /// <summary>
     /// Element contract that also carries the warp-control members through inheritance.

@@ -2,7 +2,7 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
 {
     using System.Collections.Generic;
     using OBBEBEX.Sesam.SifApi.Core;
-    using OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
+    using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
     using OBBEBEX.Sesam.SifApi.DataTypes;
 
     /// <summary>

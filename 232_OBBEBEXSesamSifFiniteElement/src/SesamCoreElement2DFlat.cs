@@ -2,7 +2,6 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
 {
     using System;
     using System.Collections.Generic;
-    using OBBEBEX.Sesam.Sif.Graph;
     using OBBEBEX.Sesam.SifApi.Core;
     using SifApi.DataTypes;
     using CoreDefinitions = SifApi.Core.CoreDefinitions;

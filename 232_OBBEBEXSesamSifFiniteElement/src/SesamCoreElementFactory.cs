@@ -4,9 +4,7 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
     using System.Collections.Generic;
     using OBBEBEX.Sesam.SifApi.Core;
     using SifApi.DataTypes;
-    using Adjacency = OBBEBEX.Sesam.Sif.Graph.Adjacency;
     using CoreDefinitions = SifApi.Core.CoreDefinitions;
-    using Vertex = OBBEBEX.Sesam.Sif.Graph.Vertex;
 
     /// <summary>
     /// Finite element creation based on finite element types

@@ -5,6 +5,7 @@ using System.Linq;
 using OBBEBEX.Sesam.Sif.FiniteElement.Base;
 using OBBEBEX.Sesam.SifApi.Core;
 using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
+using SesamFiniteElementType = OBBEBEX.Sesam.SifApi.Core.CoreDefinitions.SesamFiniteElementType;
 using OBBEBEX.Sesam.SifApi.DataTypes;
 
 namespace OBBEBEX.Sesam.Sif.FiniteElement

@@ -42,6 +42,11 @@ namespace OBBEBEX.One.Geometry
         public double OffsetX { get { return offsetX; } set { offsetX = value; } }
         public double OffsetY { get { return offsetY; } set { offsetY = value; } }
         public double OffsetZ { get { return offsetZ; } set { offsetZ = value; } }
+        // The fourth column of an affine transform.
+        public double M14 => 0;
+        public double M24 => 0;
+        public double M34 => 0;
+        public double M44 => 1;
 
         public static Matrix3D Translation(Vector3D v)
         {

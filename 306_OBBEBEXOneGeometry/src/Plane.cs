@@ -17,6 +17,12 @@ namespace OBBEBEX.One.Geometry
         public Point3D Position { get; set; }
         public Vector3D Normal { get; set; }
 
+        // Coefficients of the plane equation A*x + B*y + C*z + D = 0.
+        public double A => Normal.X;
+        public double B => Normal.Y;
+        public double C => Normal.Z;
+        public double D => -(Normal.X * Position.X + Normal.Y * Position.Y + Normal.Z * Position.Z);
+
         public double DistanceTo(Point3D point)
         {
             return Vector3D.DotProduct(Normal, point - Position) / Normal.Length;

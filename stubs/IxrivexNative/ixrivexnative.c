@@ -2973,6 +2973,12 @@ long CSharp_VectorSettings_setSimpleVectorNullVectorPointSize(void) { return 0; 
 long CSharp_VectorSettings_setVectorType(void) { return 0; }
 long CSharp_VectorSettings_simpleVectorNullVectorPointSize(void) { return 0; }
 long CSharp_VectorSettings_vectorType(void) { return 0; }
+void* CSharp_Font_SWIGUpcast(void* self) { return self; }
+long CSharp_Font_createNormalFont(void) { return 0; }
+long CSharp_Font_createTrueTypeFont(void) { return 0; }
+void* CSharp_MarkupPart_SWIGUpcast(void* self) { return self; }
+long CSharp_MarkupPart_Transformation_set(void) { return 0; }
+void* CSharp_OverlayItem_SWIGUpcast(void* self) { return self; }
 void* CSharp_View_SWIGUpcast(void* self) { return self; }
 void CSharp_delete_Background(void* self) { free(self); }
 void CSharp_delete_Camera(void* self) { free(self); }
@@ -3019,7 +3025,9 @@ void CSharp_delete_VTFxFileBrowser(void* self) { free(self); }
 void CSharp_delete_VTFxMemoryFile(void* self) { free(self); }
 void CSharp_delete_VectorSettings(void* self) { free(self); }
 void CSharp_delete_VectorSettingsPropertyHandler(void* self) { free(self); }
+void CSharp_delete_MarkupPart(void* self) { free(self); }
 void CSharp_delete_View(void* self) { free(self); }
+void* CSharp_new_MarkupPart(void) { return calloc(1, 256); }
 void* CSharp_new_Background__SWIG_0(void) { return calloc(1, 256); }
 void* CSharp_new_Background__SWIG_1(void) { return calloc(1, 256); }
 void* CSharp_new_CameraAnimation(void) { return calloc(1, 256); }
