@@ -139,7 +139,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary
 
                 // still nothing. try to browse for higher profile
 
-                foreach (var aProfile in profLib.AllProfiles)
+                foreach (StiffenerProfile aProfile in profLib.AllProfiles)
                 {
                     if ((aProfile.ProfileType == profileId.ProfileType) &&
                         aProfile.Dimension.ProfileHeight > profileId.ProfileHeight &&

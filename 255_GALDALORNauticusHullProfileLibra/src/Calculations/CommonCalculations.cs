@@ -1,6 +1,4 @@
 using System;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Coating;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Extensions;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ProfileFastUnits;
 
@@ -20,14 +18,14 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
         ///   measured from 0 point of the ship global axis system to the gravity center of the plate. area is
         ///   area coordinate plate. yna and zna are the last coordinates of the cross section global gravitational
         ///   center. inertiaIxx, inertiaIyy and inertiaIzz are the cross sections moments of inertia.
-        ///   inertiaIyz is section product of inertia. freePlateEnd is True when the end of the plate is
-        ///   freely installed (Ixx= b^3 x t /3). If freePlateEnd is False ,Ixx= b x t^3/3. subtractInstead is True when
+        ///   inertiaIyz is section product of inertia. IsWeb is True when the end of the plate is
+        ///   freely installed (Ixx= b^3 x t /3). If IsWeb is False ,Ixx= b x t^3/3. isCorner is True when
         ///   the geometric object must be removed instead of added.
         /// </summary>
         public static void AddPlateToProfile(PfLengthValue b, PfLengthValue t,
             PfLengthValue yDist, PfLengthValue zDist, ref PfAreaValue area, ref PfLengthValue yna, ref PfLengthValue zna,
             ref PfInertiaValue inertiaIxx, ref PfInertiaValue inertiaIyy, ref PfInertiaValue inertiaIzz,
-            ref PfInertiaValue inertiaIyz, bool freePlateEnd = true, bool subtractInstead = false)
+            ref PfInertiaValue inertiaIyz, bool IsWeb = true, bool isCorner = false)
         {
             // A missing horizontal position is taken as 0, so the plate is placed on the z axis of
             // the global system.
@@ -38,7 +36,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             double kAdd;
             // kAdd turns every area and inertia term into a removal, so one formula serves both
             // adding and subtracting a plate.
-            if (subtractInstead)
+            if (isCorner)
             {
                 kAdd = -1.0;
             }
@@ -64,7 +62,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             yna = (areaa * oldYna + b * t * yDist * kAdd) / area;
 
             // Vertical Ixx is bxt3/3, Horizontal is txb3/3. 
-            if (freePlateEnd)
+            if (IsWeb)
             {
                 inertiaIxx = inertiaIxx + PropertiesForBulb.IvRectangle(b, t)*kAdd;
             }
@@ -83,7 +81,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             // When adding, inertias are taken about the new centroid. The existing section is
             // shifted by (new - old) and the plate by its offset from the new centroid, on top of
             // its own centroidal b*t^3/12 term.
-            if (!subtractInstead)
+            if (!isCorner)
             {
                 inertiaIzz = inertiaIzz + new PfInertiaValue(
                     (areaa*(yna - oldYna)*(yna - oldYna) + (t*b*b*b)/12.0 +

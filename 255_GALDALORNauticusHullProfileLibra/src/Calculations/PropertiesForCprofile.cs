@@ -1,5 +1,4 @@
 using System;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Exceptions;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ProfileFastUnits;
 
@@ -38,7 +37,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
                 case CalculationOptions.UsePrelimCode:
                     mProp = GetCProfileResults(oProf, mInpDim);
                     oProf.Geometry = GetCProfilePlotPoints(oProf, mInpDim, mProp);
-                    mProp.PaintAreaPerMeter = CommonCalculations.PaintAreaFromOuterGeometry(oProf.Geometry.OuterCircumferencialPoints);
+                    mProp.PaintAreaPerMeter = CommonCalculations.PaintAreaFromOuterGeometry(oProf.Geometry.OuterCircumferencialPoints, 0.0, 0.0);
                     break;
 
                 // The outline is first built without an offset to compute properties, then rebuilt

@@ -666,17 +666,17 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             // Corners
             // Top
 
-            CommonCalculations.SubtractRadiCorner(addPltBot + hCprof - straightNoseTop, noseRadius, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, IsPositive: true, IsWeb: true, isLower: false, cornersDistBase: tWeb / 2.0 + cDimTop - noseRadius, isCornerRight: true);
+            CommonCalculations.SubtractRadiCorner(addPltBot + hCprof - straightNoseTop, noseRadius, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, addInstead: true, specialUnderBulbNose: true, upsideDown: false, yDist: tWeb / 2.0 + cDimTop - noseRadius, towardsLeft: true);
             // The nose corners are removed as circular segments of angle π/2 − neckAngle on both
             // sides. cornersDistBase is the centre offset from the axis, tWeb/2 + cDim − radius.
-            CommonCalculations.SubtractRadiCorner(addPltBot + hCprof - straightNoseTop, noseRadius, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, IsPositive: true, IsWeb: true, isLower: false, cornersDistBase: -(tWeb / 2.0 + cDimTop - noseRadius), isCornerRight: false);
+            CommonCalculations.SubtractRadiCorner(addPltBot + hCprof - straightNoseTop, noseRadius, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, addInstead: true, specialUnderBulbNose: true, upsideDown: false, yDist: -(tWeb / 2.0 + cDimTop - noseRadius), towardsLeft: false);
 
             // nc is the vertical extent of the nose arc. For neckAngle 0 it equals the full
             // radius.
             var nc = noseRadius * Math.Sin(Math.PI / 2.0 - neckAngle.ValueInRadians);
 
-            CommonCalculations.SubtractRadiCorner(addPltBot + straightNoseBot + nc, noseRadius, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, IsPositive: true, IsWeb: true, isLower: true, cornersDistBase: tWeb / 2.0 + cDimBot - noseRadius, isCornerRight: true);
-            CommonCalculations.SubtractRadiCorner(addPltBot + straightNoseBot + nc, noseRadius, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, IsPositive: true, IsWeb: true, isLower: true, cornersDistBase: -(tWeb / 2.0 + cDimBot - noseRadius), isCornerRight: false);
+            CommonCalculations.SubtractRadiCorner(addPltBot + straightNoseBot + nc, noseRadius, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, addInstead: true, specialUnderBulbNose: true, upsideDown: true, yDist: tWeb / 2.0 + cDimBot - noseRadius, towardsLeft: true);
+            CommonCalculations.SubtractRadiCorner(addPltBot + straightNoseBot + nc, noseRadius, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, addInstead: true, specialUnderBulbNose: true, upsideDown: true, yDist: -(tWeb / 2.0 + cDimBot - noseRadius), towardsLeft: false);
 
             var sina = Math.Sin(neckAngle.ValueInRadians);
             var cosa = Math.Cos(Math.PI / 2.0 - neckAngle.ValueInRadians);
@@ -712,14 +712,14 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             // The fillet areas are removed below the sloped flange. cornersDistBase is tWeb/2 +
             // radius, and isCornerRight is swapped relative to the nose corners because the fillet
             // opens the other way.
-            CommonCalculations.SubtractRadiCorner(vym, innerRadiusTop, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, IsPositive: true, IsWeb: false, isLower: false, cornersDistBase: tWeb / 2.0 + innerRadiusTop, isCornerRight: false);
-            CommonCalculations.SubtractRadiCorner(vym, innerRadiusTop, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, IsPositive: true, IsWeb: false, isLower: false, cornersDistBase: -(tWeb / 2.0 + innerRadiusTop), isCornerRight: true);
+            CommonCalculations.SubtractRadiCorner(vym, innerRadiusTop, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, addInstead: true, specialUnderBulbNose: false, upsideDown: false, yDist: tWeb / 2.0 + innerRadiusTop, towardsLeft: false);
+            CommonCalculations.SubtractRadiCorner(vym, innerRadiusTop, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, addInstead: true, specialUnderBulbNose: false, upsideDown: false, yDist: -(tWeb / 2.0 + innerRadiusTop), towardsLeft: true);
 
             // Bottom
             vyx = addPltBot + straightNoseBot + lbx;
 
-            CommonCalculations.SubtractRadiCorner(vyx, innerRadiusBot, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, IsPositive: true, IsWeb: false, isLower: true, cornersDistBase: tWeb / 2.0 + innerRadiusBot, isCornerRight: false);
-            CommonCalculations.SubtractRadiCorner(vyx, innerRadiusBot, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, IsPositive: true, IsWeb: false, isLower: true, cornersDistBase: -(tWeb / 2.0 + innerRadiusBot), isCornerRight: true);
+            CommonCalculations.SubtractRadiCorner(vyx, innerRadiusBot, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, addInstead: true, specialUnderBulbNose: false, upsideDown: true, yDist: tWeb / 2.0 + innerRadiusBot, towardsLeft: false);
+            CommonCalculations.SubtractRadiCorner(vyx, innerRadiusBot, ref area, ref yna, ref zna, ref inertiaIxx, ref inertiaIyy, ref inertiaIzz, ref inertiaIyz, Math.PI / 2.0 - neckAngle.ValueInRadians, addInstead: true, specialUnderBulbNose: false, upsideDown: true, yDist: -(tWeb / 2.0 + innerRadiusBot), towardsLeft: true);
 
             // Inner rings, top
 

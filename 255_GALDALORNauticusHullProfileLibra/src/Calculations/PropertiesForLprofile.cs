@@ -6,7 +6,6 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
     using GALDALOR.Brix.Units;
     using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
     using GALDALOR.Nauticus.Hull.ProfileLibrary.ProfileFastUnits;
-    using GALDALOR.Nauticus.Hull.ProfileLibrary.Resources;
 
     /// <summary>
     /// Sectional property and geometry calculations for L profiles.

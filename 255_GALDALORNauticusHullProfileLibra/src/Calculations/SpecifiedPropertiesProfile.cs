@@ -148,10 +148,10 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
 
                 // The plate centre lies half a plate thickness above the profile top.
                 CommonCalculations.AddPlateToProfile(
-                    newPlateWidth: platwid, newPlateThickness: platthk,
-                    plateOffsetInRotatedCsY: 0, plateOffsetInRotatedCsZ: mInpDim.ProfileHeightLengthValue + platthk * 0.5,
-                    areaTotal: ref Area, plateShearOffsetYTotal: ref shearY, gravityCenterZTotal: ref GravityZ, ixxTotal: ref Ixx,
-                    iyyTotal: ref Iyy, izzTotal: ref Izz, iyzTotal: ref Iyz);
+                    platwid, platthk,
+                    0, mInpDim.ProfileHeightLengthValue + platthk * 0.5,
+                    ref Area, ref shearY, ref GravityZ, ref Ixx,
+                    ref Iyy, ref Izz, ref Iyz);
 
                 // Iyz is updated by reference but not copied back, so it stays at the zero set
                 // above.

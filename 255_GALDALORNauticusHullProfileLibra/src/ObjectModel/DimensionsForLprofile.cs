@@ -54,7 +54,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         /// Raw millimetre and degree values are written directly to the holders. The on-web weld
         /// overlap and the table section modulus are not taken here and keep their defaults.
         /// </summary>
-        public DimensionsForLprofile(Double profileHeightInMilliMeter, Double flangeWidthInMilliMeter, Double webThicknessInMilliMeter, Double flangeThicknessInMilliMeter, Double radi1InMilliMeter, Double radi2InMilliMeter, Double radi3InMilliMeter, Double slabHeightInMilliMeter, Double slabWebTInMilliMeter, Double weldOverlapInMilliMeter, Double bulbAngleInDegrees)
+        public DimensionsForLprofile(Double profileHeightInMilliMeter, Double flangeWidthInMilliMeter, Double webThicknessInMilliMeter, Double flangeThicknessInMilliMeter, Double radi1InMilliMeter = 0, Double radi2InMilliMeter = 0, Double radi3InMilliMeter = 0, Double slabHeightInMilliMeter = 0, Double slabWebTInMilliMeter = 0, Double weldOverlapInMilliMeter = 0, Double bulbAngleInDegrees = 0)
         {
             ProfileHeightLengthValue.ValueInMillimeter = profileHeightInMilliMeter;
             WebThicknessLengthValue.ValueInMillimeter = webThicknessInMilliMeter;

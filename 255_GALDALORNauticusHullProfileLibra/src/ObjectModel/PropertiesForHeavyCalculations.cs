@@ -1,9 +1,4 @@
 using System;
-using GALDALOR.Brix.Units.Length;
-using GALDALOR.Brix.Units.Plane_angle;
-using GALDALOR.Brix.Units.Second_moment_of_area;
-using GALDALOR.Brix.Units.Second_moment_of_area.Warping;
-using GALDALOR.Brix.Units.Section_modulus;
 
 namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
 {

@@ -1,7 +1,5 @@
 using System.Xml.Serialization;
 using GALDALOR.Brix.Units;
-using GALDALOR.Nauticus.Hull.Basis.Core.AbstractFramework;
-using GALDALOR.Nauticus.Hull.Basis.Core.ComputingModel;
 
 namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
 {
@@ -18,7 +16,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
     /// Numeric values are kept explicit because they identify the profile kind. Members without a
     /// value continue from the previous one, so Ibeam = 1002 makes IbeamBetwPlates 1003.
     /// </summary>
-    public enum ProfileType { AllProfiles = 0,
+    public enum ProfileType { AllProfiles = 0, AllProfilesType = AllProfiles, Undefined = AllProfiles,
         FlatBar = 10,
         HpBulb = 20, Dp2SidedBulb = 21, ColvilleBulb = 23, PeinerBulb = 24, PolishBulb = 25, JapaneseBulb = 26, RussianSingleBulb = 27, RussianDoubleBulb = 28, BsraBulb = 29,
         BuiltUpLbar = 30, RolledAngles = 31, LheadOnSlab = 33, WeldedAngle = 34, AngleFlangeOnTop = 35, AngleFlangeOnWeb = 36, WeldedAngleBar = 37, JapaneseAngle = 38, LonDblPlate = 39,
@@ -51,7 +49,9 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         /// Specified properties uses 70, a value outside the 1000 range of generic sections.
         /// </summary>
         SpecifiedProperties = 70,
-        GeneralProfile = 1090
+        GeneralProfile = 1090,
+        BulbWithAdditionalPlate = 1100, FbWithAdditionalPlate, AngleWithAdditionalPlate, TprofileWithAdditionalPlate,
+        BulbRX24 = 1110, BulbAngleRX30, Dp2side, DPAngle, DpAngleBulb, T
     };
 
     /// <summary>
@@ -77,6 +77,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         UseOldSectScantCode = 0,
         UseNewVbCode = 1,
         UseCircureferentialCode = 2,
+        Default, UsePraacinCode, UseDefaultCalculations, UseRapidCalculations, UseNativeCode, UsePrelimCode,
+        OnlyUsedOnNewVbMethodForAngleAndLFlipFlat, UseAlternateCode, ShouldNotHappen, UseOriginalCode, UseStandardCode,
     }
 
     /// <summary>

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 
 using log4net;
 
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ProfileFastUnits;
 using GALDALOR.Brix.Units;

@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Parsing;
 
 using System;
 using System.Collections;

@@ -1,8 +1,8 @@
 using System;
-using GALDALOR.Obrezo.Hull.ProfileLibrary.ObjectModel;
-using GALDALOR.Obrezo.Hull.ProfileLibrary.ProfileFastUnits;
+using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
+using GALDALOR.Nauticus.Hull.ProfileLibrary.ProfileFastUnits;
 
-namespace GALDALOR.Obrezo.Hull.ProfileLibrary.Calculations
+namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
 {
     internal static partial class PropertiesForTprofile
     {

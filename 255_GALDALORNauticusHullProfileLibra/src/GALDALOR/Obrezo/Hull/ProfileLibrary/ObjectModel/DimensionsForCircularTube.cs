@@ -1,10 +1,9 @@
 using GALDALOR.Brix.Units;
-using GALDALOR.Obrezo.Hull.ProfileLibrary.CommonTypes;
-using GALDALOR.Obrezo.Hull.ProfileLibrary.ProfileFastUnits;
+using GALDALOR.Nauticus.Hull.ProfileLibrary.ProfileFastUnits;
 using System;
 using System.Xml.Serialization;
 
-namespace GALDALOR.Obrezo.Hull.ProfileLibrary.ObjectModel
+namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
 {
     public class DimensionsForCircularTube : DimensionBaseImplementation
     {

@@ -2,9 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Obrezo.Hull.ProfileLibrary.ProfileTypes;
 
-namespace GALDALOR.Obrezo.Hull.ProfileLibrary.ObjectModel
+namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
 {
     /// <summary>
     /// Description of one profile type as shown in selection lists, with its type number, its

@@ -1,7 +1,6 @@
 using GALDALOR.Brix.Units;
-using GALDALOR.Obrezo.Hull.ProfileLibrary.ProfileTypes;
 
-namespace GALDALOR.Obrezo.Hull.ProfileLibrary.ObjectModel
+namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
 {
     /// <summary>
     /// Display view of a profile's computed section properties. Each getter builds a new unit-aware
