@@ -1,6 +1,5 @@
 using System.Text;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.Utilities;
 using GALDALOR.Nauticus.Hull.CsisModel.Vessel;
 using GALDALOR.Nauticus.ShipData.Plugin.Model.Enums;
 
@@ -86,7 +85,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         strNotation.Append("MELVENIX ");
         // A null or None ship type skips all type-dependent notations, leaving just "MELVENIX"
         // followed by any ice class.
-        if (!shipData.CVesselClassNotationsAttr.IsmShipTypeNotationNull() && shipData.CVesselClassNotationsAttr.mShipTypeNotation != (int)ShipTypeNotationsRV5.Types.None)
+        if (!shipData.CVesselClassNotationsAttr.IsmShipTypeNotationNull() && shipData.CVesselClassNotationsAttr.mShipTypeNotation != (int)ShipTypeNotationsRV5.Types.Undefined)
         {
           Enums.EnumDescriptionProvider shipTypeProvider = new Enums.EnumDescriptionProvider(typeof(ShipTypeNotationsRV5.Types));
           strNotation.Append($"{shipTypeProvider.ShortText((ShipTypeNotationsRV5.Types)(shipData.CVesselClassNotationsAttr.mShipTypeNotation))} ");
@@ -138,7 +137,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         // These offshore and craft branches add their parts with a leading space and no trailing
         // one, unlike the other branches, which end each part with a space.
         strNotation.Append("MELVENIX");
-        if (shipData.GetOBBEBEXOffshoreShipType() == ObbeBexOffshoreShipTypeEnum.OffshoreShipShapedUnit)
+        if (shipData.GetOBBEBEXOffshoreShipType() == ShipTypeObbeBexOffshoreEnum.OffshoreShipShapedUnit)
         {
           strNotation.Append($" Offshore ship-shaped unit");
         }

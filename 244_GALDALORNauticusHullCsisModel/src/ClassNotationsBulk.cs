@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.TaskModel;
 using System;
 
 namespace GALDALOR.Nauticus.Hull.CsisModel

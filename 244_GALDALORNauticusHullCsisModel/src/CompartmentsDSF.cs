@@ -5,13 +5,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 
-using GALDALOR.Nauticus.Hull.Framework;
 using GALDALOR.Nauticus.Hull.Basis;
-using LevelSetDSDataSetTableAdapters;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.Framework.XMLFileIO;
 
 namespace GALDALOR.Nauticus.Hull.CsisModel
 {

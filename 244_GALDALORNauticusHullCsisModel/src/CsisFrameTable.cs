@@ -7,7 +7,7 @@ using System.Security.Cryptography;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 
-using Misc          = GALDALOR.Nauticus.Hull.Basis.util.Misc;
+using Misc          = GALDALOR.Nauticus.Hull.CsisModel.Misc;
 using HullPath      = GALDALOR.Nauticus.Hull.Basis.HullPath;
 
 namespace GALDALOR.Nauticus.Hull.CsisModel

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.Attributes;
 using GALDALOR.Nauticus.Hull.CsisModel.Interfaces;
 
 
@@ -165,7 +164,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
 				return
 					IsGALRETO()
 					&& (!CVesselClassNotationsAttr.IsmShipTypeNotationNull() 
-					&& CVesselClassNotationsAttr.mShipTypeNotation == (int)ShipTypeNotationsRV5.Types.MembraneGC)
+					&& CVesselClassNotationsAttr.mShipTypeNotation == (int)ShipTypeNotationsRV5.Types.TankerForLiquefiedGas)
 					&& (!CVesselClassNotationsAttr.IsmAdditionalNotationNull()
 					&& CVesselClassNotationsAttr.mAdditionalNotation == (int)ShipTypeNotationsRV5.AdditionalNotations.Liquid_Natural_Gas);
 			}
@@ -205,15 +204,15 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
         /// Returns 'none' if vessel is not classified as a tanker.
         /// </summary>
         /// <returns></returns>
-        public GALDALOR.Nauticus.Hull.CsisModel.Enums.Tankers.Types GetTankerType()
+        public GALDALOR.Nauticus.Hull.CsisModel.Tankers.Types GetTankerType()
         {
             if (IsTanker())
             {
                 // The tanker type is asked for only after IsTanker, so a stored type on a
                 // non-tanker reads as none.
-                return (GALDALOR.Nauticus.Hull.CsisModel.Enums.Tankers.Types)csisShipDataDSF.GetTankerType(_ds);
+                return (GALDALOR.Nauticus.Hull.CsisModel.Tankers.Types)csisShipDataDSF.GetTankerType(_ds);
             }
-            return GALDALOR.Nauticus.Hull.CsisModel.Enums.Tankers.Types.none;
+            return GALDALOR.Nauticus.Hull.CsisModel.Tankers.Types.none;
         }
 
         /// <summary>
@@ -246,7 +245,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
 			if( IsGALRETO() )
 			{
 				return !CVesselClassNotationsAttr.IsmShipTypeNotationNull()
-					&& CVesselClassNotationsAttr.mShipTypeNotation == (int)ShipTypeNotationsRV5.Types.MembraneGC;
+					&& CVesselClassNotationsAttr.mShipTypeNotation == (int)ShipTypeNotationsRV5.Types.TankerForLiquefiedGas;
 			}
 
 			// Outside RV5 only 1A1 vessels can count as gas tankers.

@@ -23,7 +23,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
                 default:
                     // Values go through ToString, so DBNull becomes an empty field, and the result
                     // is the text form that FindExistingRow compares against.
-                    return String.Join(separator, row.ItemArray.Select(p => p.ToString()));
+                    return String.Join(separator.ToString(), row.ItemArray.Select(p => p.ToString()));
             }
         }
 

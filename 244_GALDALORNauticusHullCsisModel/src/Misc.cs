@@ -89,6 +89,18 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 			}
 		}
 
+		/// <summary>
+		/// Schema version of the last save (the "Modified" row 1, else the "Created" row 0); "0.0" when
+		/// the data was saved before fingerprints were written.
+		/// </summary>
+		internal static string FingerprintVersion(DataTable fingerprint)
+		{
+			int row = Math.Min(fingerprint.Rows.Count - 1, 1);
+			if (row < 0 || fingerprint.Rows[row].IsNull(2))
+				return "0.0";
+			return (string)fingerprint.Rows[row][2];
+		}
+
 		internal static DateTime LastModifiedUTC(DataTable fingerprint)
 		{
 			if (fingerprint != null)

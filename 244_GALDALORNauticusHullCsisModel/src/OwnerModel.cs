@@ -506,6 +506,7 @@ public enum DynAttrType
     Bool,
     Double,
     Date,
+    DateTime = Date,
 }
 /// <summary>
 /// The numbers line up with the other restricted-service enums (R0 = 10, R1 = 11) so values can be

@@ -5,141 +5,21 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
     /// <summary>
     ///Represents a strongly typed in-memory cache of data.
     ///</summary>
-    [global::System.Serializable()]
-    [global::System.ComponentModel.DesignerCategoryAttribute("code")]
-    [global::System.ComponentModel.ToolboxItem(true)]
-    [global::System.Xml.Serialization.XmlSchemaProviderAttribute("GetTypedDataSetSchema")]
-    [global::System.Xml.Serialization.XmlRootAttribute("ShipDataDS")]
-    [global::System.ComponentModel.Design.HelpKeywordAttribute("vs.data.DataSet")]
     public partial class ShipDataDS : global::System.Data.DataSet {
+        public enum EBracketType { NOBRACKET, TRIANGULAR, CIRCULAR, BRACKETTYPENONE = NOBRACKET }
+
+        public enum EHeelType { CONVENTIONAL, SOFTHEEL, TIGHTCOLLAR, RETURNEDHEEL }
+
+        public enum EToeType { NONE, SOFTTOE, SCALLOP }
+
+        public enum ESuppStiffener { NOWEBSTIFF, SUPPWEBSTIFFAFT, SUPPWEBSTIFFFWD, TRIBRACKETAFT, TRIBRACKETFWD, NONE = NOWEBSTIFF }
+
+        public enum EWeldedTo { Undefined, STIFF_FLANGE, STIFF_WEB }
+
         /// <summary>
         ///Represents strongly named DataRow class.
         ///</summary>
         public partial class CEndConnectionsRow : global::System.Data.DataRow {
-            public double mBracketLenghtAft {
-                get;
-                set;
-            }
-            public double mBracketLenghtFwd {
-                get;
-                set;
-            }
-            public double mBracketRadiusAft {
-                get;
-                set;
-            }
-            public double mBracketRadiusFwd {
-                get;
-                set;
-            }
-            public int mBracketTypeAft {
-                get;
-                set;
-            }
-            public int mBracketTypeFwd {
-                get;
-                set;
-            }
-            public int mHeelType {
-                get;
-                set;
-            }
-            public double mSoftToeRadius {
-                get;
-                set;
-            }
-            public double mTriBracketBottom {
-                get;
-                set;
-            }
-            public double mTriBracketHeight {
-                get;
-                set;
-            }
-            public bool mTriBracketToeScallop {
-                get;
-                set;
-            }
-            public double mTriBracketTop {
-                get;
-                set;
-            }
-            public double mSuppStiffHeight {
-                get;
-                set;
-            }
-            public int mSupportStiffener {
-                get;
-                set;
-            }
-            public int mWeldedTo {
-                get;
-                set;
-            }
-            public double mSoftToeLength {
-                get;
-                set;
-            }
-            public double mSoftToeHeight {
-                get;
-                set;
-            }
-            public double mWebStiffenerRadiusHeel {
-                get;
-                set;
-            }
-            public double mWebStiffenerHeightHeel {
-                get;
-                set;
-            }
-            public double mAftBracketHeight {
-                get;
-                set;
-            }
-            public double mAftBracketThickness {
-                get;
-                set;
-            }
-            public double mAftBracketHeightToe {
-                get;
-                set;
-            }
-            public double mAftBracketRadiusHeel {
-                get;
-                set;
-            }
-            public double mAftBracketHeightHeel {
-                get;
-                set;
-            }
-            public double mFwdBracketHeight {
-                get;
-                set;
-            }
-            public double mFwdBracketThickness {
-                get;
-                set;
-            }
-            public double mFwdBracketHeightToe {
-                get;
-                set;
-            }
-            public double mFwdBracketRadiusHeel {
-                get;
-                set;
-            }
-            public double mFwdBracketHeightHeel {
-                get;
-                set;
-            }
-            public double mdwAft {
-                get;
-                set;
-            }
-            public double mdwFwd {
-                get;
-                set;
-            }
             
             public double GetWebStiffBracketThickness() {
                 switch (this.SupportStiffener) {

@@ -360,7 +360,7 @@ public class ShipTypeNotations
         }
         // Any type outside the dry cargo group, including out-of-range ints, gives the older None
         // code; the cast never throws.
-        return (int)DryCargoNotationsEnum.None;
+        return (int)DryCargoNotationsEnum.none;
     }
     /// <summary>
     /// Inverse of GetDryCargoFromShipType. Unmapped or unknown codes return Undefined, not a dry
@@ -429,7 +429,7 @@ public class ShipTypeNotations
         }
         // Notations with no older counterpart, such as Plus, S and the paired offshore values, all
         // collapse to None, so they are lost in conversion.
-        return (int)DryCargoStrengthNotations.Types.None;
+        return (int)DryCargoStrengthNotations.Types.none;
     }
     /// <summary>
     /// Inverse of GetDryCargoStrengthFromAdditionalNotations, pairing OC_HOM with OC_H and OC_MULT

@@ -568,6 +568,11 @@ namespace OBBEBEX.Sesam.SifApi.Core
             Scts = SCTS, Scqs = SCQS, SnoopyFtrs = FTRS, Tr3I25 = FTRS, Quad8IsoparametricWarped = FQUS,
             // Library kinds with no SIF element held here: codes above the result-layout types.
             Tria3SAxisymmetric = 2001, Tria6SAxisymmetric, Quad4IsoparametricWarped, Quad8SAxisymmetricWarped,
+            // Names the stress transformation (261) uses: the numbered ones are the SIF elements of that number,
+            // the membrane and shell kinds are not numbered there and take codes above the library kinds.
+            Bar2Nodes = TESS, FiberSingleElement = BEAS, FiberX2DMultipleElement = GSPR, FiberX3DMultipleElement = LHEX,
+            SpringBeam3Node = BTSS, Truss2NodesAnalytical = GLSH,
+            TriM = 3001, TriM6N, QuadM, QuadM8N, QuadM9N, QuadAM, QuadAM8N, QuadAM9N, ShellRing, ShellCone, ShellCylinder, ShellTorus,
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using OBBEBEX.Sesam.Sif.FiniteElement.Base;
 using OBBEBEX.Sesam.SifApi.Core;
+using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 using OBBEBEX.Sesam.SifApi.DataTypes;
 
 // ReSharper disable once CheckNamespace

@@ -11,6 +11,15 @@ namespace OBBEBEXSesamSifApiDataTypes.Tests
     public class CalculationTests
     {
         [Fact]
+        public void Brigac_BeamInertiaLoadTakesTheRotationalAccelerationAtEachEnd()
+        {
+            var brigac = new Brigac();
+            brigac.InitializeSif(new double[] { 3, 0, 0, 0, 0, 0, 0, 0, 0, 0, 2 });
+            var load = brigac.GetBeamInertiaLoad(7, 2, 3, new Gcoord(1, 0, 0, 0), new Gcoord(2, 1, 0, 0)).GetSifDataArray();
+            Assert.Equal(new double[] { 0, 0, 0, 0, -12, 0 }, load.Skip(9).Take(6).ToArray());
+        }
+
+        [Fact]
         public void SifMaterialHelpers_RotatesStressesAndBuildsTheBlockMatrix()
         {
             var helpers = new SifMaterialHelpers();

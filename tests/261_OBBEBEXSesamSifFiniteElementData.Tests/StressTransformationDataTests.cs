@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using OBBEBEX.Sesam.Sif.FiniteElement.Base;
 using OBBEBEX.Sesam.Sif.FiniteElement.Data;
 using OBBEBEX.Sesam.SifApi.Core;
+using static OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 using OBBEBEX.Sesam.SifApi.DataTypes;
 using Xunit;
 
@@ -17,6 +18,14 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Data.Tests
             var v = new Gunivec();
             v.InitializeSif(new[] { n, 0.0, 0.0, 1.0 });
             return v;
+        }
+
+        [Fact]
+        public void Transformation_LocalAxesOfAFlatElementByColumns()
+        {
+            var t = new Transformation(new List<Gcoord> { new Gcoord(1, 0, 0, 0), new Gcoord(2, 0, 1, 0), new Gcoord(3, -1, 0, 0) });
+            Assert.Equal(new double[] { 0, 1, 0, -1, 0, 0, 0, 0, 1 }, t.T);
+            Assert.Throws<ArgumentException>(() => new Transformation(new List<Gcoord> { Node(1), Node(1), Node(2) }));
         }
 
         [Fact]

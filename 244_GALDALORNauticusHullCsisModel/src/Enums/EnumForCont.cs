@@ -65,7 +65,11 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         None = 0,
         CentreLinePlane = 1,
         BottomLines = 2,
-        BottomAndDeckPoints = 3
+        BottomAndDeckPoints = 3,
+        // Names the ShortText and DataSource code uses for the same constraints.
+        CenterLinePlane = CentreLinePlane,
+        IntersectionLinesBottomTransverseBulkheads = BottomLines,
+        IntersectionPointsDeckBottomCLTB = BottomAndDeckPoints
     }
 
     /// <summary>
@@ -183,7 +187,9 @@ public enum TargetCalculationPositionEnum
       At05LFromAE=4,
       AtBothTransverseBHDs=5,
       MaxBetween03Land065L=6,
-      AtMiddleOfHold=7
+      AtMiddleOfHold=7,
+      AtTranBHD=AtBothTransverseBHDs,
+      Max03and065L=MaxBetween03Land065L
 }
 
 /// <summary>
@@ -330,6 +336,7 @@ public enum TargetCalculationPositionEnumHBM
         /// as GenieCalc, not as unselected.
         /// </summary>
         NotSelect = -1,
+        Undefined = NotSelect,
         GenieCalc = 0,
         NhDefault = 1,
         Specified = 2,
@@ -576,7 +583,10 @@ public enum TargetCalculationPositionEnumHBM
         [Description("X-carrier")]
         DC_XCarrier = 4,
         [Description("Great lakes bulk carrier")]
-        DC_GreatLakesBulkCarrier = 5
+        DC_GreatLakesBulkCarrier = 5,
+        // No evidence for its code: appended after the last one.
+        [Description("General cargo ship/FP")]
+        DC_GeneralCargoShip_FP = 6
     }
 
     /// <summary>

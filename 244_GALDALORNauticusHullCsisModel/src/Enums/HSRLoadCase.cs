@@ -39,7 +39,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
 			// would not compile here.
 			switch (type)
 			{
-				case (int)HSRLoadCaseEnum._undefined_: ret = "<undefined>"; break;				
+				case (int)HSRLoadCaseEnum.Undefined: ret = "<undefined>"; break;				
 				case (int)HSRLoadCaseEnum.HSM_1: ret = "HSM-1"; break;
 				case (int)HSRLoadCaseEnum.HSM_2: ret = "HSM-2"; break;
 				case (int)HSRLoadCaseEnum.HSA_1: ret = "HSA-1"; break;

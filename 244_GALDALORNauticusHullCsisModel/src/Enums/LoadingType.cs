@@ -59,6 +59,14 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
     /// </summary>
     public class LoadingType
     {
+        // Loading type codes as stored in mLoadingType, for code that switches on the int.
+        public const int FULL_LOAD = (int)LoadingTypeEnum.Full;
+        public const int BALLAST = (int)LoadingTypeEnum.Ballast;
+        public const int HOMOGENEOUS = (int)LoadingTypeEnum.Homogenous;
+        public const int ALTERNATE = (int)LoadingTypeEnum.Alternate;
+        public const int HEAVY_BALLAST = (int)LoadingTypeEnum.HeavyBallast;
+        public const int MFULL = (int)LoadingTypeEnum.MFull;
+
         /// <summary>
         /// Number of loading condition types
         /// </summary>

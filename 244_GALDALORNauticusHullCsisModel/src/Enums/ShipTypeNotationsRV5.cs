@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 
 namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
 {
@@ -80,6 +79,9 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
             Cylindrical,
             [Description("Spherical")]
             Spherical,
+            // No evidence for its code: appended at the end.
+            [Description("Liquefied natural gas")]
+            Liquid_Natural_Gas,
         }
 
         public enum Groups

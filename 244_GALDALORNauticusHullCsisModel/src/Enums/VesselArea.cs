@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using GALDALOR.Nauticus.Core;
 
 namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
 {

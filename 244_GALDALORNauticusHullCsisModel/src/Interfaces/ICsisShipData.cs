@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using GALDALOR.Nauticus.Hull.Prop;
 
 namespace GALDALOR.Nauticus.Hull.CsisModel.Interfaces
 {

@@ -26,6 +26,9 @@ namespace GALDALOR.Nauticus.Hull.Basis
 	/// </summary>
 	public class CompartmentType
 	{
+    public const CompartmentTypeEnum WeatherDeckArea = CompartmentTypeEnum.WeatherDeckArea;
+    public const CompartmentTypeEnum HoldArea = CompartmentTypeEnum.HoldArea;
+
     public CompartmentType()
 		{
 		}

@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.Hull.Basis.Core;
 
 namespace GALDALOR.Nauticus.Hull.Basis
 {
@@ -89,6 +88,9 @@ namespace GALDALOR.Nauticus.Hull.Basis
         Cofferdam = 102,
         PeakDry = 103,
         PipeTunnel = 104,
-        MachinerySpace = 105
+        MachinerySpace = 105,
+        // No evidence for these codes: appended after MachinerySpace.
+        WeatherDeckArea = 106,
+        HoldArea = 107
     }
 }

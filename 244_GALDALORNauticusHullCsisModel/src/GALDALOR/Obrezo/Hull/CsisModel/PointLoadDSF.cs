@@ -3,8 +3,8 @@ using System.Data;
 using System.Diagnostics;
 using Object = System.Object;
 
-using Mars.Platform.Database;
-using CompAndLoadsDS;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.Obrezo.Hull.CsisModel
 {

@@ -1,14 +1,9 @@
 using System;
 using Object = System.Object;
 
-using Mars.Platform.Database;
-using Mars.Platform.Database.Access;
-using CompAndLoadsDS;
-using CSShipPropDS;
-using PanelsAndOpeningsDS;
 
 
-namespace GALDALOR.Obrezo.Hull.CsisModel
+namespace GALDALOR.Nauticus.Hull.CsisModel
 { 
     /// <summary>
     /// Implements dll interface for fetching and setting data.  

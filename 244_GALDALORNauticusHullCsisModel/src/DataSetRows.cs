@@ -1,0 +1,45 @@
+namespace GALDALOR.Nauticus.Hull.CsisModel
+{
+    public partial class ShipDataDS
+    {
+        public partial class FingerprintDataTable
+        {
+            /// <summary>
+            /// Schema version of the last save (the "Modified" row 1, else the "Created" row 0), as written by
+            /// Misc.UpdateFingerprint; "0.0" for data saved before fingerprints were written.
+            /// </summary>
+            public string Version => Misc.FingerprintVersion(this);
+        }
+    }
+
+    public partial class CompAndLoadsDS
+    {
+        public partial class FingerprintDataTable
+        {
+            public string Version => Misc.FingerprintVersion(this);
+        }
+
+        public partial class CCompartment
+        {
+            /// <summary>
+            /// 2D compartments are prismatic holds; every other compartment is 3D.
+            /// </summary>
+            public bool Is3DCompartment => !CompartmentsDSF.GetCSISCompartmentPrismaticHold(this);
+        }
+
+        public partial class CCompGeometryAttr
+        {
+            public MemberInfoEnum GetMemberInfo(string memberName) => MemberInfoDSF.GetMemberInfo(this, memberName);
+
+            public void SetMemberInfo(string memberName, MemberInfoEnum info) => MemberInfoDSF.SetMemberInfo(this, memberName, info);
+        }
+    }
+
+    public partial class FrameTableDS
+    {
+        public partial class CFrametable
+        {
+            public double GetPosOfFrameNo(string frameNo) => csisFrameTableDSF.GetPosOfFrameNo(this, frameNo);
+        }
+    }
+}
