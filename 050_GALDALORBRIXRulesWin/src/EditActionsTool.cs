@@ -52,7 +52,7 @@ namespace GALDALOR.BRIX.Rules.Win
             treeView1.ItemDrag += new ItemDragEventHandler(treeView1_ItemDrag);
             treeView1.ShowNodeToolTips = true;
             // C# syntax is the default until ConfigureTool supplies the rule's syntax.
-            _expressionSyntax = ExpressionType.CS;
+            _expressionSyntax = ExpressionType.Csharp;
         }
 
         public void ConfigureTool(bool showPreactions, bool showTrueActions, bool showFalseActions,

@@ -76,7 +76,7 @@ namespace GALDALOR.BRIX.Rules.Win
             else
             {
                 string errorText = string.Format("Invalid premise: {0}", message);
-                LogUtility.Error(errorText, _premise.ParentTable, Runtime.LogEventTypes.UndefinedEvent);
+                LogUtility.Error(errorText, _premise.ParentTable, Runtime.LogEventTypes.OtherEvent);
             }
         }
 

@@ -117,7 +117,7 @@ namespace GALDALOR.BRIX.Rules.Win
         /// </summary>
         void RuleInterfaceManager_InterfaceTypeModifiedEvent(RuleInterfaceType item, ItemEventArgs<RuleInterfaceType> eventInfo)
         {
-            if (eventInfo.EventType == ItemEventTypes.Changed)
+            if (eventInfo.EventType == ItemEventTypes.ItemModified)
             {
                 TreeNode node = FindTreeNode(treeView1.Nodes[0], item);
                 if (node != null)
@@ -136,7 +136,7 @@ namespace GALDALOR.BRIX.Rules.Win
             if (ruleObject is Rule)
             {
                 Rule rule = ruleObject as Rule;
-                if (eventInfo.EventType == RuleEventTypes.Changed)
+                if (eventInfo.EventType == RuleEventTypes.RuleModified)
                 {
                     TreeNode node = FindTreeNode(treeView1.Nodes[0], rule);
                     if (node != null)
@@ -144,7 +144,7 @@ namespace GALDALOR.BRIX.Rules.Win
                         node.Text = rule.RuleName;
                     }
                 }
-                else if (eventInfo.EventType == RuleEventTypes.Created)
+                else if (eventInfo.EventType == RuleEventTypes.RuleCreated)
                 {
                     TreeNode rulebaseNode = FindTreeNode(treeView1.Nodes[0], eventInfo.Rule.Rulebase);
                     if (rulebaseNode != null)
@@ -162,7 +162,7 @@ namespace GALDALOR.BRIX.Rules.Win
                         }
                     }
                 }
-                else if (eventInfo.EventType == RuleEventTypes.Deleted)
+                else if (eventInfo.EventType == RuleEventTypes.RuleDeleted)
                 {
                     TreeNode node = FindTreeNode(treeView1.Nodes[0], rule);
                     if (node != null)
@@ -431,7 +431,7 @@ namespace GALDALOR.BRIX.Rules.Win
             BindData();
         }
 
-        private void _registry_RulesLoaded(GALDALOR.BRIX.Rules.RulesLoadedEventArgs args)
+        private void _registry_RulesLoaded(GALDALOR.BRIX.Rules.Win.RulesLoadedEventArgs args)
         {
             if (args.ActionType == RulesLoadedActionType.TreeViewExpand)
             {
@@ -1049,7 +1049,7 @@ namespace GALDALOR.BRIX.Rules.Win
             if (newDialog.ShowDialog() == DialogResult.OK)
             {
                 RuleInterface newInterface = _registry.RuleInterfaceManager.CreateInterface(newDialog.InstanceName, newDialog.Path);
-                newInterface.Save(InterfaceFormat.XML, newDialog.Path);
+                newInterface.Save(InterfaceFormat.RuleInterfaceXML, newDialog.Path);
                 _registry.RuleProjectManager.CurrentProject.AddFile("interface", newDialog.Path);
                 BindData();
             }
@@ -1273,7 +1273,7 @@ namespace GALDALOR.BRIX.Rules.Win
                 else if (String.Compare((string)node.Tag, InterfaceTagName, true) == 0)
                 {
                     RuleInterface ruleInterface = _registry.GetInterfaceFromFilename(node.Text);
-                    ruleInterface.Save(InterfaceFormat.XML, ruleInterface.FileName);
+                    ruleInterface.Save(InterfaceFormat.RuleInterfaceXML, ruleInterface.FileName);
                 }
             }
             else if (node.Tag is Table)

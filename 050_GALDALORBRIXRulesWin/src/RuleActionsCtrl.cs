@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
-using Telerik.WinControls.Layouts;
 
 namespace GALDALOR.BRIX.Rules.Win
 {

@@ -49,10 +49,10 @@ namespace GALDALOR.BRIX.Rules.Win
         void RulebaseManager_RuleModifiedEvent(RuleObject rule, RuleEventArgs eventInfo)
         {
             // The object casts force a reference comparison, so only events for this exact rule
-            // instance count, even if Rule overloads ==. Only premise-part changes refresh the
+            // instance count, even if Rule overloads ==. Changes to the rule refresh the
             // tabs; the overview is left as is.
             if ((object)rule == (object)_rule
-                && eventInfo.EventType == RuleEventTypes.PremisePartModified)
+                && eventInfo.EventType == RuleEventTypes.RuleModified)
             {
                 // Update each view individually.
                 variableDeclarationTool1.UpdateView();

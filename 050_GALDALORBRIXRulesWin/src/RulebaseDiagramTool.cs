@@ -14,7 +14,7 @@ _graph.PrintPreview();}private void toolStripMenuItemDisplayStyleRuleRule_Click(
 private void toolStripMenuItemDisplayStyleRuleConsequent_Click(object sender,EventArgs e) {if (!this.toolStripMenuItemDisplayStyleRuleConsequent.Checked) {_graph.SelectedGraphStyle=GraphStyle.RuleConsequent;_graph.RefreshRuleDiagram();this.toolStripMenuItemDisplayStyleRuleConsequent.Checked=true;
 // Same radio-pair rule as the display style; the filter is assigned before the refresh so the
 // redraw uses it.
-this.toolStripMenuItemDisplayStyleRuleRule.Checked=false;}}private void toolStripMenuItemFilterStyleSelection_Click(object sender,EventArgs e) {if (!this.toolStripMenuItemFilterStyleSelection.Checked) {_graph.SelectedFilterType=FilterType.Selection;
+this.toolStripMenuItemDisplayStyleRuleRule.Checked=false;}}private void toolStripMenuItemFilterStyleSelection_Click(object sender,EventArgs e) {if (!this.toolStripMenuItemFilterStyleSelection.Checked) {_graph.SelectedFilterType=FilterType.Focus;
 _graph.RefreshRuleDiagram();this.toolStripMenuItemFilterStyleSelection.Checked=true;this.toolStripMenuItemFilterStyleComplete.Checked=false;}}private void toolStripMenuItemFilterStyleComplete_Click(object sender,EventArgs e) {if (!this.toolStripMenuItemFilterStyleComplete.Checked) {
 _graph.SelectedFilterType=FilterType.Complete;_graph.RefreshRuleDiagram();this.toolStripMenuItemFilterStyleComplete.Checked=true;this.toolStripMenuItemFilterStyleSelection.Checked=false;}}private void toolStripButtonEditRule_Click(object sender,EventArgs e) {
 // Edit Rule is enabled only while exactly one rule is selected, so index 0 is that single rule.

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
-using ICSharpCode.TextEditor.Document;
 using GALDALOR.BRIX.Rules;
 using GALDALOR.BRIX.Rules.Design;
 using GALDALOR.BRIX.Rules.Win.Testing;
@@ -149,7 +148,7 @@ namespace GALDALOR.BRIX.Rules.Win
                     switch (type)
                     {
                         case "EditRulebase":
-                            EditRulebaseTool editTool = new EditRulebaseTool();
+                            RulebaseListTool editTool = new RulebaseListTool();
                             editTool.Rulebase = item as Rulebase;
                             editTool.UserInteractionEvent += new UserInteractionEventHandler(tool_UserInteractionEvent);
                             tabTool = editTool;
@@ -494,7 +493,7 @@ namespace GALDALOR.BRIX.Rules.Win
                     string interfacePath = RuleProjectManager.AbsolutePath(
                         this._registry.RuleProjectManager.CurrentProject.ProjectDirectory,
                         ((RuleInterfaceClass)data).Interface.InterfaceFilePath);
-                    ((RuleInterfaceClass)data).Interface.Save(InterfaceFormat.XML, interfacePath);
+                    ((RuleInterfaceClass)data).Interface.Save(InterfaceFormat.RuleInterfaceXML, interfacePath);
                 }
                 catch (Exception ex)
                 {
@@ -508,7 +507,7 @@ namespace GALDALOR.BRIX.Rules.Win
                     string interfacePath = RuleProjectManager.AbsolutePath(
                         this._registry.RuleProjectManager.CurrentProject.ProjectDirectory,
                         ((RuleInterfaceEnum)data).Interface.InterfaceFilePath);
-                    ((RuleInterfaceEnum)data).Interface.Save(InterfaceFormat.XML, interfacePath);
+                    ((RuleInterfaceEnum)data).Interface.Save(InterfaceFormat.RuleInterfaceXML, interfacePath);
                 }
                 catch (Exception ex)
                 {
@@ -617,7 +616,7 @@ namespace GALDALOR.BRIX.Rules.Win
         {
             // A change marks every tab holding this rulebase, list and diagram alike. The header
             // is refreshed as well, since it shows DisplayName.
-            if (eventInfo.EventType == RulebaseEventTypes.ModifiedElement)
+            if (eventInfo.EventType == RulebaseEventTypes.RulebaseModified)
             {
                 foreach (TabItem tabPage in this.radTabStrip1.Items)
                 {
@@ -634,7 +633,7 @@ namespace GALDALOR.BRIX.Rules.Win
                     }
                 }
             }
-            else if (eventInfo.EventType == RulebaseEventTypes.SuccessfulCommit)
+            else if (eventInfo.EventType == RulebaseEventTypes.RulebaseSaved)
             {
                 foreach (TabItem tabPage in this.radTabStrip1.Items)
                 {
@@ -645,7 +644,7 @@ namespace GALDALOR.BRIX.Rules.Win
                     }
                 }
             }
-            else if (eventInfo.EventType == RulebaseEventTypes.TransactionError)
+            else if (eventInfo.EventType == RulebaseEventTypes.RulebaseRemoved)
             {
                 // Matches are collected first and removed afterwards, because removing from Items
                 // while enumerating it would break the loop.
@@ -673,7 +672,7 @@ namespace GALDALOR.BRIX.Rules.Win
 
         private void RuleTableManager_TableModifiedEvent(Rules.Design.Table table, Rules.Design.TableEventArgs eventInfo)
         {
-            if (eventInfo.EventType == TableEventTypes.ModifiedElement)
+            if (eventInfo.EventType == TableEventTypes.TableModified)
             {
                 foreach (TabItem tabPage in this.radTabStrip1.Items)
                 {
@@ -690,7 +689,7 @@ namespace GALDALOR.BRIX.Rules.Win
                     }
                 }
             }
-            else if (eventInfo.EventType == TableEventTypes.TransactionError)
+            else if (eventInfo.EventType == TableEventTypes.TableRemoved)
             {
                 foreach (TabItem tabPage in this.radTabStrip1.Items)
                 {
@@ -713,8 +712,8 @@ namespace GALDALOR.BRIX.Rules.Win
 
         private void RuleInterfaceManager_InterfaceTypeModifiedEvent(RuleInterfaceType item, ItemEventArgs<RuleInterfaceType> eventInfo)
         {
-            // Adding an element to this type counts as a modification of its open tab.
-            if (eventInfo.EventType == ItemEventTypes.AddedElement)
+            // A change to this type marks its open tab as modified.
+            if (eventInfo.EventType == ItemEventTypes.ItemModified)
             {
                 foreach(TabItem tabPage in this.radTabStrip1.Items)
                 {
@@ -731,7 +730,7 @@ namespace GALDALOR.BRIX.Rules.Win
                     }
                 }
             }
-            else if(eventInfo.EventType == ItemEventTypes.DeletedElement)
+            else if(eventInfo.EventType == ItemEventTypes.ItemDeleted)
             {
                 foreach (TabItem tabPage in this.radTabStrip1.Items)
                 {
@@ -753,8 +752,8 @@ namespace GALDALOR.BRIX.Rules.Win
 
         private void RuleInterfaceManager_InterfaceModifiedEvent(RuleInterface container, ContainerEventArgs<RuleInterface, RuleInterfaceType> eventInfo)
         {
-            // A commit of an interface clears the mark on every tab showing one of its types.
-            if (eventInfo.EventType == ContainerEventTypes.SuccessfulCommit)
+            // Saving an interface clears the mark on every tab showing one of its types.
+            if (eventInfo.EventType == ContainerEventTypes.ContainerSaved)
             {
                 foreach (TabItem tabPage in this.radTabStrip1.Items)
                 {
@@ -769,7 +768,7 @@ namespace GALDALOR.BRIX.Rules.Win
                     }
                 }
             }
-            else if (eventInfo.EventType == ContainerEventTypes.TransactionError)
+            else if (eventInfo.EventType == ContainerEventTypes.ContainerRemoved)
             {
                 // Collected first and removed afterwards, for the same reason as with rulebases.
                 List<TabItem> tabsToRemove = new List<TabItem>();
@@ -796,7 +795,7 @@ namespace GALDALOR.BRIX.Rules.Win
 
         private void RulebaseManager_RuleModifiedEvent(RuleObject rule, RuleEventArgs eventInfo)
         {
-            if (eventInfo.EventType == RuleEventTypes.AddedElement)
+            if (eventInfo.EventType == RuleEventTypes.RuleModified)
             {
                 foreach (TabItem tabPage in this.radTabStrip1.Items)
                 {
@@ -813,7 +812,7 @@ namespace GALDALOR.BRIX.Rules.Win
                     }
                 }
             }
-            else if (eventInfo.EventType == RuleEventTypes.DeletedElement)
+            else if (eventInfo.EventType == RuleEventTypes.RuleDeleted)
             {
                 // The match is kept and removed after the loop, so Items is not changed while it
                 // is enumerated.

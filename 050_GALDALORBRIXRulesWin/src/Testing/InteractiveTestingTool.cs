@@ -4,10 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using GALDALOR.BRIX.Rules.Expressions;
 using System.Collections;
-using GALDALOR.BRIX.Rules.Reflection;
-using GALDALOR.BRIX.Rules.Metadata;
-using GALDALOR.BRIX.Rules.CodeGeneration;
-using GALDALOR.BRIX.Rules.IL;
 using GALDALOR.BRIX.Rules.Design;
 using GALDALOR.BRIX.Rules.Runtime;
 
