@@ -118,7 +118,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore
         /// <summary>
         /// Returns null by default, meaning the content adds no contextual tabs.
         /// </summary>
-        public virtual Ribbon.ContextualTabGroupViewModel CreateContextualTabs()
+        public virtual ObservableObject CreateContextualTabs()
         {
             return null;
         }

@@ -1,4 +1,3 @@
-using GALDALOR.Sesam.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.Quantities;
 
 namespace GALDALOR.Sesam.Commons.PresentationCore

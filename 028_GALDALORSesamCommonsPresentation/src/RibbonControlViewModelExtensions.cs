@@ -2,7 +2,6 @@ using System;
 
 using ActiproSoftware.Windows.Controls.Ribbon.Input;
 
-using GALDALOR.Sesam.Commons.PresentationCore.Ribbon;
 
 namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
 {

@@ -7,7 +7,6 @@ namespace GALDALOR.Sesam.Commons.PresentationCore
 
     using ApplicationCore;
 
-    using GALDALOR.BRIX.Explorer;
     using GALDALOR.Commons.ModelCore;
  using System;
     /// <summary>

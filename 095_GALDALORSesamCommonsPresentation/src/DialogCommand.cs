@@ -1,4 +1,3 @@
-using GALDALOR.BRIX.Explorer;
 using System;
 using System.ComponentModel;
 

@@ -5,7 +5,6 @@ namespace GALDALOR.Sesam.Commons.PresentationCore
     using System.Globalization;
     using System.Windows;
 
-    using GALDALOR.BRIX.Explorer;
     using GALDALOR.Sesam.Commons.PresentationCore.Dialogs;
 
     [SuppressMessage("Microsoft.Design", "CA1604:DoNotDefaultEventParametersToNull", Justification = "The parameter is optional, so no need to throw ArgumentNullException.")]

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
-using GALDALOR.BRIX.Explorer;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Sesam.Commons.PresentationCore;
@@ -293,7 +292,7 @@ private void UpdateToolBar()
 ToolBar.Items.Clear();
 
 	// 2. Add toolbar items.
-	ToolBar.AddButton(LocalizationKeys.HelpIndex, () => OpenIndex(), image: LocalizationKeys.HelpIndex, tooltip: LocalizationKeys.HelpIndexDescription);
+	ToolBar.AddButton(LocalizationKeys.HelpIndex, () => OpenIndex(), text: LocalizationKeys.HelpIndex, description: LocalizationKeys.HelpIndexDescription);
 }
 #endregion methods
 }

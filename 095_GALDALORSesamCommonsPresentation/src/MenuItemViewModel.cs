@@ -1,4 +1,3 @@
-using GALDALOR.BRIX.Explorer;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using System;
 using System.Collections.ObjectModel;

@@ -12,7 +12,7 @@ namespace GALDALOR.Commons.Scripting.AutoCompletion.Controls
 	public static class CompletionImageHelper
 	{
 		/// <summary>
-		/// Keyed by image name, so Field and EnumMember share one cached instance.
+		/// Keyed by image name, so each icon is loaded once.
 		/// </summary>
 		private static readonly Dictionary<string, ImageSource> ImageCache = new Dictionary<string, ImageSource>();
 
@@ -24,14 +24,13 @@ namespace GALDALOR.Commons.Scripting.AutoCompletion.Controls
 				case CompletionItemType.Namespace:
 					image = GetImage("NameSpace");
 					break;
-				case CompletionItemType.Class:
+				case CompletionItemType.Type:
 					image = GetImage("Class");
 					break;
 				case CompletionItemType.Property:
 					image = GetImage("Property");
 					break;
 				case CompletionItemType.Field:
-				case CompletionItemType.EnumMember:
 					image = GetImage("Field");
 					break;
 				case CompletionItemType.Method:

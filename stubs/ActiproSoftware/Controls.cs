@@ -1,0 +1,67 @@
+// Stand-in for ActiproSoftware's WPF Ribbon (not served by a registry): the ribbon controls
+// (buttons, tabs, groups, backstage), only the members callers use.
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives;
+
+namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
+{
+    public class Button : ButtonBase
+    {
+    }
+
+    /// <summary>Button that minimizes or restores the ribbon.</summary>
+    public class ToggleMinimizationButton : ButtonBase
+    {
+    }
+
+    /// <summary>Button showing its PopupContent when pressed.</summary>
+    public class PopupButton : ButtonBase
+    {
+        public static readonly DependencyProperty PopupContentProperty = DependencyProperty.Register("PopupContent", typeof(object), typeof(PopupButton));
+
+        public object PopupContent
+        {
+            get { return GetValue(PopupContentProperty); }
+            set { SetValue(PopupContentProperty, value); }
+        }
+    }
+
+    /// <summary>A ribbon combo box with a screen tip.</summary>
+    public class ComboBox : System.Windows.Controls.ComboBox
+    {
+        public object ScreenTipHeader { get; set; }
+
+        public object ScreenTipDescription { get; set; }
+    }
+
+    public class Menu : ItemsControl
+    {
+    }
+
+    public class Tab : ItemsControlBase
+    {
+    }
+
+    public class Group : ItemsControlBase
+    {
+    }
+
+    /// <summary>Tabs shown together, only while the group is active, in the group's color.</summary>
+    public class ContextualTabGroup : ItemsControlBase
+    {
+        public static readonly DependencyProperty ColorProperty = DependencyProperty.Register("Color", typeof(Color), typeof(ContextualTabGroup));
+        public static readonly DependencyProperty IsActiveProperty = DependencyProperty.Register("IsActive", typeof(bool), typeof(ContextualTabGroup));
+    }
+
+    /// <summary>The application menu shown over the window.</summary>
+    public class Backstage : ItemsControl
+    {
+    }
+
+    public class BackstageTab : HeaderedContentControl
+    {
+        public static readonly DependencyProperty KeyTipAccessTextProperty = DependencyProperty.Register("KeyTipAccessText", typeof(string), typeof(BackstageTab));
+    }
+}

@@ -1,0 +1,164 @@
+// Stand-in for ActiproSoftware's WPF Ribbon (not served by a registry): the ribbon, its window,
+// its commands and its custom strings, only the members callers use.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Markup;
+using ActiproSoftware.Windows.Controls.Ribbon.Controls;
+using ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives;
+
+namespace ActiproSoftware.Windows.Controls.Ribbon
+{
+    /// <summary>A window hosting a ribbon.</summary>
+    public class RibbonWindow : Window
+    {
+    }
+
+    /// <summary>
+    /// The ribbon: its tabs, contextual tab groups, tab panel items, application menu and quick
+    /// access toolbar.
+    /// </summary>
+    public class Ribbon : Control
+    {
+        public Ribbon()
+        {
+            Tabs = new ObservableCollection<Tab>();
+            ContextualTabGroups = new ObservableCollection<ContextualTabGroup>();
+            TabPanelItems = new ObservableCollection<object>();
+            QuickAccessToolBarCommonItems = new ObservableCollection<object>();
+            QuickAccessToolBarItems = new ObservableCollection<object>();
+        }
+
+        public ObservableCollection<Tab> Tabs { get; private set; }
+
+        public ObservableCollection<ContextualTabGroup> ContextualTabGroups { get; private set; }
+
+        public ObservableCollection<object> TabPanelItems { get; private set; }
+
+        public ObservableCollection<object> QuickAccessToolBarCommonItems { get; private set; }
+
+        public ObservableCollection<object> QuickAccessToolBarItems { get; private set; }
+
+        public FrameworkElement ApplicationMenu { get; set; }
+
+        /// <summary>The ids of the quick access toolbar items, one a line.</summary>
+        public string SerializeQuickAccessToolBarItems()
+        {
+            return string.Join(Environment.NewLine, QuickAccessToolBarItems.OfType<ControlBase>().Select(c => c.Id));
+        }
+
+        /// <summary>Fills the quick access toolbar with clones of the common items named in the text.</summary>
+        public void DeserializeQuickAccessToolBarItems(string text)
+        {
+            QuickAccessToolBarItems.Clear();
+            foreach (string id in text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                ControlBase item = QuickAccessToolBarCommonItems.OfType<ControlBase>().FirstOrDefault(c => c.Id == id);
+                if (item != null)
+                    QuickAccessToolBarItems.Add(UI.CloneService.CreateClone(item));
+            }
+        }
+    }
+}
+
+namespace ActiproSoftware.Windows.Controls.Ribbon.UI
+{
+    /// <summary>Copies ribbon controls, since one element can have only one parent.</summary>
+    public static class CloneService
+    {
+        /// <summary>A copy of the element with its locally set properties and bindings.</summary>
+        public static object CreateClone(DependencyObject element)
+        {
+            var clone = (DependencyObject)Activator.CreateInstance(element.GetType());
+            LocalValueEnumerator values = element.GetLocalValueEnumerator();
+            while (values.MoveNext())
+            {
+                LocalValueEntry entry = values.Current;
+                if (entry.Property.ReadOnly)
+                    continue;
+                var expression = entry.Value as System.Windows.Data.BindingExpressionBase;
+                if (expression != null)
+                    System.Windows.Data.BindingOperations.SetBinding(clone, entry.Property, expression.ParentBindingBase);
+                else
+                    clone.SetValue(entry.Property, entry.Value);
+            }
+            return clone;
+        }
+    }
+}
+
+namespace ActiproSoftware.Windows.Controls.Ribbon.Input
+{
+    /// <summary>A routed command of the ribbon.</summary>
+    public class RibbonCommand : RoutedCommand
+    {
+    }
+
+    /// <summary>Parameter through which a command handler reports whether a toggle control is checked.</summary>
+    public class CheckableCommandParameter
+    {
+        public object Tag { get; set; }
+
+        public bool Handled { get; set; }
+
+        public bool? IsChecked { get; set; }
+    }
+}
+
+namespace ActiproSoftware.Products.Ribbon
+{
+    /// <summary>Names of the ribbon's own texts.</summary>
+    public enum SRName
+    {
+        ApplicationButtonLabel, ApplicationButtonScreenTipHeader, ColorPickerGalleryItemShadeDarkerToolTip,
+        ColorPickerGalleryItemShadeLighterToolTip, CustomizeMenuItemAddToQatText, CustomizeMenuItemCustomizeQatText,
+        CustomizeMenuItemMinimizeRibbonText, CustomizeMenuItemMoreCommandsText, CustomizeMenuItemRemoveFromQatText,
+        CustomizeMenuItemShowAboveRibbonText, CustomizeMenuItemShowBelowRibbonText, CustomizeMenuItemShowQatAboveRibbonText,
+        CustomizeMenuItemShowQatBelowRibbonText, CustomizeQatApplicationMenuText, CustomizeQatMenuHeaderText,
+        CustomizeQatSeparatorText, CustomizeQatTabText, PopupGalleryFilterAllText, QuickAccessToolBarCustomizeButtonToolTip,
+        QuickAccessToolBarOverflowButtonToolTip, RecentDocumentListHeaderText, RecentDocumentPinButtonPinAutomationName,
+        RecentDocumentPinButtonPinToolTip, RecentDocumentPinButtonUnpinAutomationName, RecentDocumentPinButtonUnpinToolTip,
+        RibbonWindowTitleBarButtonCloseToolTip, RibbonWindowTitleBarButtonMaximizeToolTip, RibbonWindowTitleBarButtonMinimizeToolTip,
+        RibbonWindowTitleBarButtonRestoreToolTip, ScreenTipPressF1ForMoreHelpText, ScreenTipToggleMinimizationDownDescription,
+        ScreenTipToggleMinimizationDownHeader, ScreenTipToggleMinimizationUpDescription, ScreenTipToggleMinimizationUpHeader
+    }
+
+    /// <summary>The ribbon's texts; custom strings replace the built-in ones by name.</summary>
+    public static class SR
+    {
+        private static readonly Dictionary<string, string> customStrings = new Dictionary<string, string>();
+
+        public static void SetCustomString(string name, string value)
+        {
+            customStrings[name] = value;
+        }
+    }
+}
+
+namespace ActiproSoftware.Windows.Extensions
+{
+    /// <summary>Removal of the matching items of a list.</summary>
+    public static class CollectionExtensions
+    {
+        public static int RemoveAll<T>(this IList<T> list, Func<T, bool> predicate)
+        {
+            List<T> matches = list.Where(predicate).ToList();
+            foreach (T item in matches)
+                list.Remove(item);
+            return matches.Count;
+        }
+
+        /// <summary>Removes the ribbon containers (tabs, groups) of an item collection that match.</summary>
+        public static int RemoveAll(this ItemCollection items, Func<ItemsControlBase, bool> predicate)
+        {
+            List<ItemsControlBase> matches = items.OfType<ItemsControlBase>().Where(predicate).ToList();
+            foreach (ItemsControlBase item in matches)
+                items.Remove(item);
+            return matches.Count;
+        }
+    }
+}
