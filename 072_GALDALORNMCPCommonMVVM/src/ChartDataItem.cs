@@ -6,7 +6,6 @@ using GALDALOR.NMCP.Common.Unit;
 namespace GALDALOR.NMCP.Common.MVVM
 {
     using ChartFX.WinForms;
-    using GALDALOR.BRIX.Win;
 
     /// <summary>
     /// Chart data item.

@@ -3,8 +3,6 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using GALDALOR.Brix.Units;
-using GALDALOR.NMCP.Common.Win.Forms;
-using GALDALOR.NMCP.Common.Win.Generic;
 
 namespace GALDALOR.NMCP.Common.MVVM
 {

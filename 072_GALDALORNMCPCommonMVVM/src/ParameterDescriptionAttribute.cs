@@ -10,6 +10,7 @@ namespace GALDALOR.NMCP.Common.MVVM
         public string Description { get; set; }
         public string DisplayName { get; set; }
         public string DisplayNameForVerit { get; set; }
+        public string DisplayNameForCaldelio { get; set; }
         public string Symbol { get; set; }
         public string SecondSymbol { get; set; }
         public string StringFormat { get; set; }

@@ -85,7 +85,7 @@ namespace GALDALOR.NMCP.Common.MVVM
         /// <typeparam name="T">Parameter type.</typeparam>
         /// <param name="memberAccessExpression">Member access expression.</param>
         /// <returns>Member name.</returns>
-        public static string GetName<T>(Expression<Func<T>> memberAccessExpression)
+        public static string GetName<T>(this Expression<Func<T>> memberAccessExpression)
         {
             // The name of the parameter itself is read through this same method; that call cannot
             // recurse, because its argument is never null.
@@ -164,7 +164,7 @@ namespace GALDALOR.NMCP.Common.MVVM
         /// <typeparam name="T">Parameter type.</typeparam>
         /// <param name="memberAccessExpression">Member access expression.</param>
         /// <returns>Member name.</returns>
-        public static string GetDescriptionName<T>(Expression<Func<T>> memberAccessExpression)
+        public static string GetDescriptionName<T>(this Expression<Func<T>> memberAccessExpression)
         {
             if (memberAccessExpression == null)
             {

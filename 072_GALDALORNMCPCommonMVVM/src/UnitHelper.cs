@@ -154,7 +154,7 @@ namespace GALDALOR.NMCP.Common.MVVM
         /// <param name="right">Right value.</param>
         /// <param name="tolerance">Tolerance.</param>
         /// <returns>True if both are null or their amounts differ less than the tolerance, false otherwise.</returns>
-        public static bool IsClose<T>(T left, T right, double tolerance) where T : Quantity
+        public static bool IsClose<T>(T left, T right, double tolerance = 1e-6) where T : Quantity
         {
             if (left == null && right == null)
             {

@@ -176,9 +176,9 @@ namespace GALDALOR.NMCP.PropellerFittingTool
                     this.output.TorqueFactorMin = this.sf_min;
                 }
 
-                // Threshold 19.5 rather than 20 leaves a small tolerance; checked every pass, so
-                // the warning can be logged several times.
-                if (this.p0_[1] < 19.5)
+                // Threshold 19.5 rather than 20 leaves a small tolerance; checked from the 15 °C pass
+                // on, once p0_[1] holds the 15 °C pressure.
+                if (i >= 1 && this.p0_[1] < 19.5)
                 {
                     this.output.LogWarning(
                         "Minimum surface pressure at 15.deg.C is preferably not to be less than 20 N/mm2 !");

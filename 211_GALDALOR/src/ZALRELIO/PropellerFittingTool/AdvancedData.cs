@@ -2,11 +2,11 @@ using System;
 using System.Linq.Expressions;
 using System.Xml.Serialization;
 using GALDALOR.Brix.Units;
-using GALDALOR.ZALRELIO.Common.Core;
-using GALDALOR.ZALRELIO.Common.MVVM;
-using GALDALOR.ZALRELIO.Common.Unit;
+using GALDALOR.NMCP.Common.Core;
+using GALDALOR.NMCP.Common.MVVM;
+using GALDALOR.NMCP.Common.Unit;
 
-namespace GALDALOR.ZALRELIO.PropellerFittingTool
+namespace GALDALOR.NMCP.PropellerFittingTool
 {
     /// <summary>
     /// The advanced data, including power, rpm, torque, axial force and other infos.
@@ -183,9 +183,9 @@ namespace GALDALOR.ZALRELIO.PropellerFittingTool
                 if (_axialForceInputWays != value)
                 {
                     _axialForceInputWays = value;
-                    // Only Undefined clears the axial force inputs; switching between the other
+                    // Only No (no axial force) clears the axial force inputs; switching between the other
                     // ways keeps the values already entered.
-                    if (_axialForceInputWays == AxialForceInputWays.Undefined)
+                    if (_axialForceInputWays == AxialForceInputWays.No)
                     {
                         _nominalAxialForce = null;
                         _nominalTorque = null;

@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
-using GALDALOR.ZALRELIO.Common.MVVM;
+using GALDALOR.NMCP.Common.MVVM;
 
-namespace GALDALOR.ZALRELIO.PropellerFittingTool
+namespace GALDALOR.NMCP.PropellerFittingTool
 {
     /// <summary>
     /// Results of one calculation; set only inside this assembly, with a pair of values per

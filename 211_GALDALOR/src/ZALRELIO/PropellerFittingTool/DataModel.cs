@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Xml.Serialization;
-using GALDALOR.ZALRELIO.Common.MVVM;
+using GALDALOR.NMCP.Common.MVVM;
 
-namespace GALDALOR.ZALRELIO.PropellerFittingTool
+namespace GALDALOR.NMCP.PropellerFittingTool
 {
     /// <summary>
     /// Root node of the data.

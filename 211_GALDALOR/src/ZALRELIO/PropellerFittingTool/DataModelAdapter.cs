@@ -1,7 +1,7 @@
 using GALDALOR.Brix.Units;
-using GALDALOR.ZALRELIO.Common.Core;
+using GALDALOR.NMCP.Common.Unit;
 
-namespace GALDALOR.ZALRELIO.PropellerFittingTool
+namespace GALDALOR.NMCP.PropellerFittingTool
 {
     /// <summary>
     /// Wrap <see cref="DataModel"/> to return the raw value of data. As the unit is input as double without the know of unit type in FORTRAN which cast valule based on value.

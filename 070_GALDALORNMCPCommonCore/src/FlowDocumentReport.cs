@@ -1,0 +1,106 @@
+using System.Windows;
+using System.Windows.Documents;
+using System.Windows.Media;
+
+namespace GALDALOR.NMCP.Common.Win
+{
+    /// <summary>
+    /// Writes report text, symbols and table rows into a WPF FlowDocument.
+    /// </summary>
+    public static class FlowDocumentReport
+    {
+        public static Paragraph WriteText(FlowDocument doc, string text, bool bold, bool italic)
+        {
+            var p = new Paragraph(new Run(text));
+            if (bold) p.FontWeight = FontWeights.Bold;
+            if (italic) p.FontStyle = FontStyles.Italic;
+            doc.Blocks.Add(p);
+            return p;
+        }
+
+        public static Paragraph WriteDecorationText(FlowDocument doc, string text, bool bold, bool italic, TextDecorationCollection decorations)
+        {
+            var p = WriteText(doc, text, bold, italic);
+            p.TextDecorations = decorations;
+            return p;
+        }
+
+        public static void AppendLine(FlowDocument doc)
+        {
+            doc.Blocks.Add(new Paragraph());
+        }
+
+        /// <summary>
+        /// A paragraph of text parts, each followed by its typography variant (subscript, superscript)
+        /// where one is given: "σ", "y", Subscript, ":" gives σ with subscript y followed by ":".
+        /// </summary>
+        public static Paragraph AddTypographySymbol(params object[] parts)
+        {
+            var p = new Paragraph();
+            for (int i = 0; i < parts.Length; i++)
+            {
+                var run = new Run(parts[i] as string);
+                if (i + 1 < parts.Length && parts[i + 1] is FontVariants variant)
+                {
+                    run.Typography.Variants = variant;
+                    i++;
+                }
+                p.Inlines.Add(run);
+            }
+            return p;
+        }
+
+        /// <summary>
+        /// A check mark (green) for a criterion that is met, a cross (red) otherwise.
+        /// </summary>
+        public static Inline AddCriterionSymbol(bool ok, double width, double height, bool bold)
+        {
+            var run = new Run(ok ? "\u2714" : "\u2718") { Foreground = ok ? Brushes.Green : Brushes.Red };
+            if (bold) run.FontWeight = FontWeights.Bold;
+            if (width > 0) run.FontSize = width;
+            return run;
+        }
+
+        public static TableRow AddTableRow(Table table, params string[] texts)
+        {
+            return AddTableRow(table, System.Array.ConvertAll(texts, t => new Paragraph(new Run(t))));
+        }
+
+        public static TableRow AddTableRow(Table table, string[] texts, double fontSize, bool bold)
+        {
+            return AddTableRow(table, System.Array.ConvertAll(texts, t => new Paragraph(new Run(t))), fontSize, bold, false);
+        }
+
+        public static TableRow AddTableRow(Table table, Paragraph[] cells, double fontSize, bool bold, bool italic)
+        {
+            var row = AddTableRow(table, cells);
+            row.FontSize = fontSize;
+            if (bold) row.FontWeight = FontWeights.Bold;
+            if (italic) row.FontStyle = FontStyles.Italic;
+            return row;
+        }
+
+        /// <summary>
+        /// Adds a row of texts and puts the symbol into the given column, aligned as given.
+        /// </summary>
+        public static TableRow AddTableRow(Table table, string[] texts, Inline symbol, double fontSize, bool bold, int column, TextAlignment alignment)
+        {
+            var row = AddTableRow(table, texts, fontSize, bold);
+            var p = (Paragraph)row.Cells[column].Blocks.FirstBlock;
+            p.Inlines.Add(symbol);
+            p.TextAlignment = alignment;
+            return row;
+        }
+
+        public static TableRow AddTableRow(Table table, params Paragraph[] cells)
+        {
+            if (table.RowGroups.Count == 0)
+                table.RowGroups.Add(new TableRowGroup());
+            var row = new TableRow();
+            foreach (var cell in cells)
+                row.Cells.Add(new TableCell(cell));
+            table.RowGroups[table.RowGroups.Count - 1].Rows.Add(row);
+            return row;
+        }
+    }
+}

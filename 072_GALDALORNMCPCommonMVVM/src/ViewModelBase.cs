@@ -1,0 +1,115 @@
+namespace GALDALOR.NMCP.Common.MVVM
+{
+    using GALDALOR.NMCP.Common.Core;
+
+    /// <summary>
+    /// View model over one model; it is dirty when the model is.
+    /// </summary>
+    public class ViewModelBase<TModel> : NotifyPropertyChangedBase
+        where TModel : NotifyPropertyChangedBase
+    {
+        private TModel _model;
+        private bool _isDirty;
+
+        public TModel Model
+        {
+            get { return _model; }
+            set
+            {
+                _model = value;
+                OnPropertyChanged("Model");
+            }
+        }
+
+        public override bool IsDirty
+        {
+            get { return _isDirty || (Model != null && Model.IsDirty); }
+            set
+            {
+                _isDirty = value;
+                if (Model != null)
+                {
+                    Model.IsDirty = value;
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// View model of a calculation screen: its model is loaded from and saved to the storage of
+    /// the calculation context, and the solver turns it into the output.
+    /// </summary>
+    public abstract class ViewModelBase<TModel, TOutput> : ViewModelBase<TModel>, IContextAware
+        where TModel : NotifyPropertyChangedBase
+        where TOutput : class
+    {
+        private TOutput _output;
+
+        public CalculationContext CalculationContext { get; set; }
+
+        public SolverBase<TModel, TOutput> Solver { get; protected set; }
+
+        public TOutput Output
+        {
+            get { return _output; }
+            private set
+            {
+                _output = value;
+                OnPropertyChanged("Output", false);
+            }
+        }
+
+        /// <summary>
+        /// True when the model has input errors; no output is calculated then.
+        /// </summary>
+        protected virtual bool HasErrorInModel
+        {
+            get { return Model != null && Model.HasError; }
+        }
+
+        /// <summary>
+        /// Registers the display units and services of this calculation.
+        /// </summary>
+        protected virtual void ConfigureContext(CalculationContext context)
+        {
+        }
+
+        public virtual void Load()
+        {
+            if (CalculationContext == null)
+            {
+                return;
+            }
+
+            ConfigureContext(CalculationContext);
+            var storage = CalculationContext.Storage;
+            if (storage != null && storage.IsLoadedFromStorage())
+            {
+                using (var stream = storage.LoadFromStorage())
+                {
+                    if (stream != null)
+                    {
+                        Model = ObjectXMLSerializer<TModel>.Load(stream);
+                    }
+                }
+            }
+        }
+
+        public virtual void Save(string fileName)
+        {
+            using (var stream = ObjectXMLSerializer<TModel>.Save(Model))
+            {
+                CalculationContext.Storage.SaveToFile(stream, fileName);
+            }
+        }
+
+        /// <summary>
+        /// Runs the solver on the model, or clears the output while the model has errors.
+        /// </summary>
+        [CommandDescription("Calculate")]
+        public void Calculate()
+        {
+            Output = HasErrorInModel || Solver == null ? null : Solver.Solve(Model);
+        }
+    }
+}
