@@ -2,8 +2,6 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 {
     using System.Data;
     using System.Data.SqlClient;
-    using Melvenix.CertRDBMS;
-    using GALDALOR.BRIX.BRUM.Mappers;
 
     /// <summary>
     /// Stores sub/super links between item types.

@@ -23,18 +23,18 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 		{			
 			if ( ds != null && ds.HasChanges())
 			{
-				// In InRecording mode the link tables go first, because in that mode BatchCommit
+				// In Delete mode the link tables go first, because in that mode BatchCommit
 				// only runs deletes, so links are removed before the accountability rows they
 				// point to.
-				if (mode == GALDALOR.BRIX.BRUM.CommitMode.InRecording)
+				if (mode == GALDALOR.BRIX.BRUM.CommitMode.Delete)
 				{
 					BatchCommitRTable(ds.RRecording_accountability, tx, RRecording_accountabilityDO, "R_Recording_accountability", mode);
 					BatchCommit(ds.RTask_accountabilityTable, tx, RTask_accountabilityDO, "R_Task_accountability","SPXBMInsR_Task_accountability","SPXBMUpdR_Task_accountability","SPXBMDelR_Task_accountability", mode);					
 				}
 				BatchCommit(ds.CAccountabilityTable, tx, CAccountabilityDO, "Accountability", mode);
-				// In CommitOnly mode the links are written after the accountability rows, so
+				// In InsertUpdate mode the links are written after the accountability rows, so
 				// inserted links find their parent rows already present.
-				if (mode == GALDALOR.BRIX.BRUM.CommitMode.CommitOnly)
+				if (mode == GALDALOR.BRIX.BRUM.CommitMode.InsertUpdate)
 				{
 					BatchCommitRTable(ds.RRecording_accountability, tx, RRecording_accountabilityDO, "R_Recording_accountability", mode);
 					BatchCommit(ds.RTask_accountabilityTable, tx, RTask_accountabilityDO, "R_Task_accountability","SPXBMInsR_Task_accountability","SPXBMUpdR_Task_accountability","SPXBMDelR_Task_accountability", mode);					
@@ -51,9 +51,9 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 					RRecordingDetail_accountabilityDO.Insert(row, tx.Connection,tx);
 				}
 
-				// Only CommitOnly accepts changes; other modes leave the row states in place for a
+				// Only InsertUpdate accepts changes; other modes leave the row states in place for a
 				// later commit call on the same dataset.
-				if (mode == GALDALOR.BRIX.BRUM.CommitMode.CommitOnly) ds.AcceptChanges();
+				if (mode == GALDALOR.BRIX.BRUM.CommitMode.InsertUpdate) ds.AcceptChanges();
 
 			}
 		}

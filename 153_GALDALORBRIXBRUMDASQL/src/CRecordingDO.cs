@@ -2,11 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using GALDALOR.BRIX.BRUM;
-using GALDALOR.BRIX.BRUM.Mappers;
-using GALDALOR.BRIX.BRUM.Exceptions;
-using GALDALOR.BRIX.BRUM.Data;
 using GALDALOR.BRIX.BRUM.DA.SQL;
-using GALDALOR.BRIX.BRUM.Core;
 
 namespace GALDALOR.BRIX.BRUM.DA.SQL
 {

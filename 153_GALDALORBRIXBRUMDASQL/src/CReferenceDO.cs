@@ -2,9 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using GALDALOR.BRIX.BRUM.DA.SQL;
-using GALDALOR.BRIX.BRUM.Mappers;
-using Melvenix.CertRDBMS;
-using PlanningData;
+using static GALDALOR.BRIX.BRUM.DA.PlanningData;
 
 namespace GALDALOR.BRIX.BRUM.DA.SQL {
     /// <summary>

@@ -37,11 +37,11 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 		}
 		protected void BatchCommit(DataTable table,  SqlTransaction tx, DOBase cdo, string tablename, string insproc, string updproc, string delproc, CommitMode mode)
 		{
-			// InRecording runs deletes only, CommitDelete runs both parts, and any other mode runs
+			// Delete runs deletes only, All runs both parts, and any other mode runs
 			// inserts and updates only.
-			if (mode != CommitMode.InRecording)
+			if (mode != CommitMode.Delete)
 				BatchCommitInsertsAndUpdates(table, tx, cdo, tablename, insproc, updproc);
-			if (mode == CommitMode.InRecording || mode == CommitMode.CommitDelete)
+			if (mode == CommitMode.Delete || mode == CommitMode.All)
 				BatchCommitDeletes(table, tx, cdo, tablename, delproc);
 		}
 		/// <summary>
@@ -50,9 +50,9 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 		/// </summary>
 		public void BatchCommitRTable(DataTable table,  SqlTransaction tx, DOBase cdo, string tablename, CommitMode mode)
 		{
-			if (mode != CommitMode.InRecording)
+			if (mode != CommitMode.Delete)
 				BatchCommitInsertsAndUpdates(table, tx, cdo, tablename, "SPXBMIns" + tablename, "SPXBMUpd" + tablename);			
-			if (mode == CommitMode.InRecording || mode == CommitMode.CommitDelete)
+			if (mode == CommitMode.Delete || mode == CommitMode.All)
 				BatchCommitDeletes(table, tx, cdo, tablename, "SPXBMDel" + tablename);		
 		}
 		public void BatchCommitInsertsAndUpdates(DataTable table,  SqlTransaction tx, DOBase cdo, string tablename, string insertProc, string updProc)

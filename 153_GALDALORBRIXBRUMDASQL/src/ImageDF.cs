@@ -20,7 +20,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 
 		/// <summary>
 		/// Writes the changed rows of ds through tx. A null data set or one without changes does
-		/// nothing. Normal mode sends inserts and updates but not deletes. UndoOnly mode sends only
+		/// nothing. InsertUpdate mode sends inserts and updates but not deletes. Delete mode sends only
 		/// deletes.
 		/// </summary>
 		public void CommitChanges(ImageData ds, SqlTransaction tx, CommitMode mode)
@@ -30,7 +30,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 				DataRow[] tmpRows;	// used to re-use certain memory allocated objects.
 				int tmpCounter;	// used to re-use certain memory allocated objects.
 				// Inserts run before updates, and both run in the order Select returns the rows.
-				if (CommitMode.Normal == mode) {
+				if (CommitMode.InsertUpdate == mode) {
 					// Handle all Inserted rows
 					tmpRows = ds.CImageTable.Select("","",DataViewRowState.Added);
 					for (tmpCounter=0; tmpCounter < tmpRows.Length; tmpCounter++) {
@@ -47,7 +47,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 				}
 
 				// Handle all deleted rows
-				if (CommitMode.UndoOnly == mode) {
+				if (CommitMode.Delete == mode) {
 					tmpRows = ds.CImageTable.Select("","",DataViewRowState.Deleted);
 					for (tmpCounter=0; tmpCounter < tmpRows.Length; tmpCounter++) {
 						cimage = (ImageData.CImage)tmpRows[tmpCounter];
@@ -55,9 +55,9 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 					}
 				}
 
-				// The in-memory state is reset only after a Normal commit. After UndoOnly the rows
+				// The in-memory state is reset only after an InsertUpdate commit. After Delete the rows
 				// stay marked as changed.
-				if (CommitMode.Normal == mode)
+				if (CommitMode.InsertUpdate == mode)
 					ds.AcceptChanges();
 			}
 		}

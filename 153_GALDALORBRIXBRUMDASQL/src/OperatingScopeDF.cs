@@ -18,20 +18,20 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 		/// <param name="mode">Specifies if commit is simple or batch.</param>
 		public void CommitChanges(OperatingScopeData ds, SqlTransaction tx,GALDALOR.BRIX.BRUM.CommitMode mode)
 		{
-			// In batch mode the item reference links are written before the operating scope rows.
-			if(mode==GALDALOR.BRIX.BRUM.CommitMode.Batch)
+			// In Delete mode the item reference links are written before the operating scope rows.
+			if(mode==GALDALOR.BRIX.BRUM.CommitMode.Delete)
 			{
-				BatchCommitRTable(ds.R_OperatingScope_ItemReferences,tx,rOperatingScope_ItemReferencesDO,"R_OperatingScope_ItemReferences",mode);
+				BatchCommitRTable(ds.R_OperatingScope_ItemReferencesTable,tx,rOperatingScope_ItemReferencesDO,"R_OperatingScope_ItemReferences",mode);
 			}
 
 			// Process changes in 'OperatingScope' table
 			BatchCommit(ds.COperatingScopeTable,tx,COperatingScopeDO,"OperatingScope",mode);
 
-			// In simple mode the links are written after the operating scope rows, so they can
+			// In InsertUpdate mode the links are written after the operating scope rows, so they can
 			// refer to rows that already exist.
-			if(mode==GALDALOR.BRIX.BRUM.CommitMode.Simple)
+			if(mode==GALDALOR.BRIX.BRUM.CommitMode.InsertUpdate)
 			{
-				BatchCommitRTable(ds.R_OperatingScope_ItemReferences,tx,rOperatingScope_ItemReferencesDO,"R_OperatingScope_ItemReferences",mode);
+				BatchCommitRTable(ds.R_OperatingScope_ItemReferencesTable,tx,rOperatingScope_ItemReferencesDO,"R_OperatingScope_ItemReferences",mode);
 			}
 		}
 

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Data.SqlClient;
 using System.Threading;
 using GALDALOR.BRIX.BRUM.DA;
-using GALDALOR.BRIX.BRUM.CV;
 
 namespace GALDALOR.BRIX.BRUM.DA.SQL
 {
@@ -19,7 +18,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 
 		/// <summary>
 		/// Writes only the CParty table through BatchCommit. AcceptChanges runs only in
-		/// CommitAndAcceptAllRows mode; in any other mode the row states stay as they were, so the
+		/// InsertUpdate mode; in any other mode the row states stay as they were, so the
 		/// caller still sees which rows changed and can commit or accept them later.
 		/// </summary>
 		public void CommitChanges(OrganisationData ds, SqlTransaction tx, GALDALOR.BRIX.BRUM.CommitMode mode)
@@ -33,7 +32,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 			
 				BatchCommit(ds.CPartyTable, tx, CPartyDO, "Party", mode);
 				// Accept the changes in the dataset
-				if (mode == GALDALOR.BRIX.BRUM.CommitMode.CommitAndAcceptAllRows)
+				if (mode == GALDALOR.BRIX.BRUM.CommitMode.InsertUpdate)
 					ds.AcceptChanges();
 			
 			}

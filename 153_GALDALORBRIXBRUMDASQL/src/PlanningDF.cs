@@ -16,7 +16,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 
 		/// <summary>
 		/// Writes the tables in a fixed order: CTask, then CReference, then suspensions as inserts,
-		/// updates and deletes. AcceptChanges runs only in CommitAndAcceptAllRows mode.
+		/// updates and deletes. AcceptChanges runs only in InsertUpdate mode.
 		/// </summary>
 		public void CommitChanges(PlanningData ds, SqlTransaction tx, GALDALOR.BRIX.BRUM.CommitMode mode)
 		{
@@ -60,7 +60,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 					CSuspensionDO.Delete(dr, tx.Connection, tx);
 				}									
 				// Accept the changes in the dataset
-				if (mode == GALDALOR.BRIX.BRUM.CommitMode.CommitAndAcceptAllRows)
+				if (mode == GALDALOR.BRIX.BRUM.CommitMode.InsertUpdate)
 					ds.AcceptChanges();
 			
 			}

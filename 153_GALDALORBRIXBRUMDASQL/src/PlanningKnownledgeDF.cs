@@ -19,7 +19,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 				// protocols. A mode with no case here writes nothing.
 				switch (mode)
 				{
-					case GALDALOR.BRIX.BRUM.CommitMode.DeleteAndReset:
+					case GALDALOR.BRIX.BRUM.CommitMode.InsertUpdateC:
 					{
 						BatchCommitRTable(ds.R_Protocol_applicableTypes,tx , rProtocol_applicableTypesDO, "R_Protocol_applicableTypes", mode);
 						BatchCommit(ds.CProtocolReferenceTable, tx , CProtocolReferenceDO, "ProtocolReference", "SPXBMInsC_ProtocolReference", "SPXBMUpdC_ProtocolReference", "SPXBMDelC_ProtocolReference", mode);
@@ -32,11 +32,11 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 						BatchCommit(ds.CProtocolTable, tx, CProtocolDO, "Protocol", mode);						
 						break;
 					}
-					case GALDALOR.BRIX.BRUM.CommitMode.Reset:
+					case GALDALOR.BRIX.BRUM.CommitMode.InsertUpdateR:
 					{
 						BatchCommitRTable(ds.R_Protocol_applicableTypes,tx , rProtocol_applicableTypesDO, "R_Protocol_applicableTypes", mode);
 						BatchCommit(ds.CProtocolReferenceTable, tx , CProtocolReferenceDO, "ProtocolReference", "SPXBMInsC_ProtocolReference", "SPXBMUpdC_ProtocolReference", "SPXBMDelC_ProtocolReference", mode);																
-						// Only Reset accepts changes here, so after the other modes the caller
+						// Only InsertUpdateR accepts changes here, so after the other modes the caller
 						// still sees pending changes.
 						ds.AcceptChanges();
 						break;

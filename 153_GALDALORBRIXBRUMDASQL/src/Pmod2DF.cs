@@ -22,7 +22,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 			{
 				BatchCommit(ds.CItem2Table, tx, CItem2DO, "Item2", mode);
 				BatchCommitRTable(ds.R_Item2Part_wholeTable, tx, RItem2PartWholeDO, "R_Item2Part_whole",mode);
-				if( mode == CommitMode.Success )ds.AcceptChanges();
+				if( mode == CommitMode.InsertUpdate )ds.AcceptChanges();
 			}
 		}
 

@@ -25,7 +25,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 				BatchCommit(ds.CDesignTable, tx, CDesignDO, "Design", mode);
 				BatchCommit(ds.R_DesignPart_wholeTable, tx, rDesignPartWholeDO, "R_DesignPart_whole", "SPXBMInsR_DesignPart_whole", "SPXBMUpdR_DesignPart_whole", "SPXBMDelR_DesignPart_whole", mode);
 				BatchCommit(ds.CItemTable, tx, CItemDO, "Item", mode);
-				if( mode == CommitMode.Success )ds.AcceptChanges();
+				if( mode == CommitMode.InsertUpdate )ds.AcceptChanges();
 			}
 		}
 

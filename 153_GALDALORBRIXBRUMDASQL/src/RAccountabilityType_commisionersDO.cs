@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
-using GALDALOR.BRIX.BRUM.Mappers;
 using log4net;
 
 namespace GALDALOR.BRIX.BRUM.DA.SQL

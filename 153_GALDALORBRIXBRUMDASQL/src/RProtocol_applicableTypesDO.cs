@@ -3,8 +3,6 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
     using System;
     using System.Data;
     using System.Data.SqlClient;
-    using Melvenix.CertRDBMS;
-    using GALDALOR.BRIX.BRUM.Mappers;
 
     /// <summary>
     /// Links a protocol to applicable types; doAdd sends the full link and doDeleteAdd sends only

@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using GALDALOR.BRIX.BRUM.DA.SQL;
-using GALDALOR.BRIX.BRUM.Mappers;
-using Melvenix.CertRDBMS;
 
 namespace GALDALOR.BRIX.BRUM.DA.SQL {
     /// <summary>

@@ -1,13 +1,7 @@
 using System.Data;
 using System.Data.SqlClient;
-using Event 	= GALDALOR.BRIX.BRUM.Event;
-using Core 		= GALDALOR.BRIX.BRUM.Core;
 using GALDALOR.BRIX.BRUM;
-using GALDALOR.BRIX.BRUM.Core;
-using GALDALOR.BRIX.BRUM.Data;
 using GALDALOR.BRIX.BRUM.DA.SQL;
-using GALDALOR.BRIX.BRUM.Exceptions;
-using GALDALOR.BRIX.BRUM.Mappers;
 
 namespace GALDALOR.BRIX.BRUM.DA.SQL
 {
@@ -43,7 +37,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
             int i;
             // This method is meant to be called twice, once per mode; each call runs only its own
             // pass.
-            if(mode == CommitMode.Deletions)
+            if(mode == CommitMode.Delete)
             {
                 deletedRows = ds.CRecordingTable.Select("", "", DataViewRowState.Deleted);
                 for (i = 0; i < deletedRows.Length; i++)
@@ -58,7 +52,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
                     RRecording_itemDO.Delete(__RRecording_itemsRow, tx.Connection, tx);
                 }
             }
-            if(mode == CommitMode.Additions)
+            if(mode == CommitMode.InsertUpdate)
             {
                 // Deleted assessment links are removed in the additions pass, before inserts, so a
                 // link deleted and added again does not clash on its key.
@@ -82,9 +76,9 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
                 }
             }
             // Changes are accepted only after the additions pass, so the deleted rows are still
-            // present for the earlier deletions pass. Calling only with Deletions leaves the
+            // present for the earlier deletions pass. Calling only with Delete leaves the
             // dataset dirty.
-            if(mode == CommitMode.Additions)ds.AcceptChanges();
+            if(mode == CommitMode.InsertUpdate)ds.AcceptChanges();
         }
     }
 }

@@ -33,14 +33,14 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL{
 			if(! ds.HasChanges()) return;
 			// Units and phenomenon types are committed first in both modes, so concepts and
 			// protocols that point at them find them already written.
-			if (mode == CommitMode.FullCommit || mode == CommitMode.IgnoreOrphans) {
+			if (mode == CommitMode.Delete || mode == CommitMode.InsertUpdateC) {
 				BatchCommit(ds.CUnitTable, tx, this.CUnitDO, "Unit", mode);
 				BatchCommit(ds.CPhenomenonTypeTable, tx, this.CPhenomenonTypeDO, "PhenomenonType", mode);
 			}
 
-			if (mode == CommitMode.FullCommit) {
+			if (mode == CommitMode.Delete) {
 
-				// In full commit, deleted link rows are removed before the parent protocols and
+				// In Delete mode, deleted link rows are removed before the parent protocols and
 				// references are batch-committed, so no child row still points at a parent being
 				// deleted.
 				foreach (RecordingKnownledgeData.RAssociativeFunction_arguments dr in ds.RAssociativeFunction_argumentsTable.Select("", "", DataViewRowState.Deleted))
@@ -59,7 +59,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL{
 				BatchCommit(ds.CProtocolReferenceTable, tx, this.CRecordingProtocolReferenceDO, "ProtocolReference", "SPXBMInsC_ProtocolReference", "SPXBMUpdC_ProtocolReference", "SPXBMDelC_ProtocolReference", mode);
 				BatchCommit(ds.CRecordingProtocolTable, tx, this.CRecordingProtocolDO, "Protocol", mode);
 			}
-			else if(mode == CommitMode.IgnoreOrphans) {
+			else if(mode == CommitMode.InsertUpdateC) {
 				// In this mode only added and modified rows are sent; deletions of concepts and
 				// links are never written. Concepts go in before the links that refer to them.
 				foreach (RecordingKnownledgeData.CRecordingConcept dr in ds.CRecordingConceptTable.Select("", "", DataViewRowState.Added))
@@ -85,7 +85,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL{
 
 				BatchCommit(ds.CRecordingProtocolTable, tx, this.CRecordingProtocolDO, "Protocol", mode);
 			}
-			else if(mode == CommitMode.ResetAndCommitIndependentData) {
+			else if(mode == CommitMode.InsertUpdateR) {
 				BatchCommit(ds.CProtocolReferenceTable, tx, this.CRecordingProtocolReferenceDO, "ProtocolReference", "SPXBMInsC_ProtocolReference", "SPXBMUpdC_ProtocolReference", "SPXBMDelC_ProtocolReference", mode);	
 				// AcceptChanges marks every table unchanged, including tables not committed above,
 				// so their pending edits are dropped, not saved.

@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Data.SqlClient;
 using System.Threading;
 
-using GALDALOR.BRIX.BRUM.LOGIC;
 
 namespace GALDALOR.BRIX.BRUM.DA.SQL
 {

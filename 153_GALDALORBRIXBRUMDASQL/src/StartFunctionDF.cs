@@ -73,7 +73,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 					}
 				}
 
-				if( mode == CommitMode.Success )ds.AcceptChanges();
+				if( mode == CommitMode.InsertUpdate )ds.AcceptChanges();
 			}
 		} // end of CommitChanges
 	} // end of class StartFunctionDF

@@ -68,9 +68,9 @@ namespace GALDALOR.BRIX.Basis
 						// trailing quote, scan forward till hitting delimiter or newline, if we see any non white text here, then that is bad
 						// so we cant use Trim at the end
 						int peekValue = reader.Peek();
-						// Each quote that directly follows the one just read is taken into the
-						// value. A separator or line end right after the quotes ends the quoted
-						// part. Other text leaves it open, so the closing quote stays unresolved.
+						// A doubled quote is one quote of the value and the field stays quoted. A
+						// separator or line end right after the quote ends the quoted part. Other
+						// text leaves it open, so the closing quote stays unresolved.
 						while (peekValue > -1)
 						{
 							char peekChar = Convert.ToChar(peekValue);
@@ -78,7 +78,7 @@ namespace GALDALOR.BRIX.Basis
 							{
 								currentItem.Append(peekChar);
 								reader.Read();
-								peekValue = reader.Peek();
+								peekValue = -1;
 							} 
 							else if (peekChar == separator || peekChar == '\r' || peekChar == '\n') 
 							{

@@ -4,46 +4,6 @@ using System.Data;
 
 namespace GALDALOR.BRIX.Basis
 {
-	#region iDataSetTransaction
-	/// <summary>
-	/// Will allow objects implementing this interface to be used in a transaction, such as a typed dataset implement
-	/// this interface to have its transaction methods called, for more information see TypeDataSetGenerated_CSharp2
-	/// and DataSetTransaction.
-	/// </summary>
-	public interface iDataSetTransaction
-	{
-		/// <summary>
-		/// Will start a new transaction with the specified ID, this will mark the dataset as waiting for a transaction, from this point
-		/// until a CommitTransaction or RollbackTransaction is called with the Transaction ID matching the ID started here all of the
-		/// changes made to the DataSet are stored as the original transaction (Commit) values / rows.
-		/// </summary>
-		/// <param name="transactionID">String representing the transaction, this is necessary when working with nested transactions
-		/// as this ID is used to locate the correct transaction signaling a commit or rollback etc.</param>
-		void StartTransaction(string transactionID);
-
-		/// <summary>
-		/// Will commit all the changes made after the latest transaction was started (such as new records added and existing records
-		/// modified).
-		/// </summary>
-		void CommitTransaction(string transactionID);
-
-		/// <summary>
-		/// This will rollback all changes made after the latest transaction was started (StartTransaction was called) and reset the
-		/// original DataRows and DataValues to those stored when the transaction was started.
-		/// </summary>
-		/// <param name="transactionID">String representing the transaction, this is necessary when working with nested transactions
-		/// as this ID is used to locate the correct transaction signaling a commit or rollback etc.</param>
-		void RollbackTransaction(string transactionID);
-
-		/// <summary>
-		/// Returns a list of all transactions used by the DataSet implementing this interface, this can also be used for debugging purposes.
-		/// </summary>
-		/// <returns>A IList comprising strings of all transactions used by the dataset.</returns>
-		IList ListTransactions();
-	}
-
-	#endregion
-
 	#region DataSetTransaction
 	/// <summary>
 	/// This class implement transaction functionality for Typed dataset classes (such as the generated classes DSMISC). This is done through

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text;
 
 namespace GALDALOR.Sesam.Converters.Common.CardModel;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 namespace GALDALOR.Sesam.Converters.Common.CardModel;
 
 /// <summary>

@@ -1,4 +1,4 @@
-using ZenveTo.Utilities.Wpf.MvvM;
+using FrazerNash.Utilities.Wpf.MvvM;
 
 
 namespace SyteLio.GUI.ViewModels

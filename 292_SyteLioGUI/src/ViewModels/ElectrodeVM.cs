@@ -7,7 +7,7 @@ using SyteLio.GUI.DataAccess;
 using SyteLio.GUI.Logging;
 using SyteLio.GUI.Model.Iccp;
 using SyteLio.Interfaces;
-using ZenveTo.Utilities.Wpf.MvvM;
+using FrazerNash.Utilities.Wpf.MvvM;
 
 namespace SyteLio.GUI.ViewModels
 {

@@ -15,8 +15,8 @@ using SyteLio.GUI.Logging;
 using SyteLio.GUI.Utilities.DotNet;
 using SyteLio.GUI.Utilities.ExecuteProcess;
 
-using ZenveTo.Utilities.Wpf.Commands;
-using ZenveTo.Utilities.Wpf.MvvM;
+using FrazerNash.Utilities.Wpf.Commands;
+using FrazerNash.Utilities.Wpf.MvvM;
 
 using OBBEBEX.One.Licensing;
 using OBBEBEX.One.Licensing.ServiceFactory;

@@ -1,3 +1,4 @@
+using System;
 namespace GALDALOR.Sesam.Commons.IO.SifLib.Cards.Results
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using SyteLio.GUI.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
