@@ -1,3 +1,4 @@
+using System;
 using GALDALOR.ShipRules.Common;
 using System.Collections.Generic;
 using System.Dynamic;

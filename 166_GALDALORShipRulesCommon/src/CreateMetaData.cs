@@ -192,7 +192,7 @@ namespace GALDALOR.ShipRules.Common
                 // table. For example, "A, B" writes to "A" and to "B".
                 foreach (var tableName in TableNames.Split(separator))
                 {
-                    ResultsStorageWriter.WriteRows(tablePath, tableName.Trim(), _metaDataInstances);                
+                    ResultsStorageWriter.WriteRows(tablePath, tableName.Trim(), _metaDataInstances, -1, null);                
                 }
 
             }

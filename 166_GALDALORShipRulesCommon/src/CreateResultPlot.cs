@@ -1,9 +1,6 @@
 using Weldetec.TaskExecution;
-using GALDALOR.BRIX.TaskExecution.TaskProcessingUtilities;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.Basis.HullDisplayUtilities;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces.Query;
 using System;
 using System.Xml.Serialization;
 

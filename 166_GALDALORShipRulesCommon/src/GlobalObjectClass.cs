@@ -51,7 +51,7 @@ namespace GALDALOR.ShipRules.Common
                     result = true;
                     String condition = null;
                     if (found.TryGetBreakCondition(out condition))
-                        result = Service.EvaluateCondition(condition, throwExceptionIfError: true, context: Service.TaskExecutionContext as IContext);
+                        result = Service.EvaluateCondition(condition, defaultValue: true, context: Service.TaskExecutionContext as IContext);
                     if (!Debugger.IsAttached)
                         Debugger.Launch();
                 }
@@ -82,7 +82,7 @@ namespace GALDALOR.ShipRules.Common
                     result = true;
                     String condition = null;
                     if (found.TryGetBreakCondition(out condition))
-                        result = Service.EvaluateCondition(condition, throwExceptionIfError: true, context: Service.TaskExecutionContext as IContext);
+                        result = Service.EvaluateCondition(condition, defaultValue: true, context: Service.TaskExecutionContext as IContext);
                     if (!Debugger.IsAttached)
                         Debugger.Launch();
                 }
@@ -94,8 +94,8 @@ namespace GALDALOR.ShipRules.Common
         private TaskExecutionEvent NewProgressEvent(Guid taskID, TaskProgressEventType progress)
         {
             TaskExecutionEvent taskEvent = new TaskExecutionEvent();
-            taskEvent.EventType = TaskExecutionEventType.TaskProgress;
-            taskEvent.JobState = TaskExecutionJobState.Running;
+            taskEvent.EventType = TaskExecutionEventType.Progress;
+            taskEvent.JobState = TaskExecutionJobState.Executing;
             taskEvent.TaskStatusEvent = new TaskStatus();
             taskEvent.TaskStatusEvent.TaskId = taskID;
             taskEvent.TaskStatusEvent.EventType = progress;

@@ -61,7 +61,7 @@ namespace GALDALOR.ShipRules.Common
             // property.
             string filepath = context["HDF5Path"] as string;
 
-            Blob blob = new Blob();
+            BinaryBlob blob = new BinaryBlob();
             // RowIndexFirst and RowCount are passed through as they are; both default to -1 unless
             // they are set, and how ReadRows treats negative values is decided there.
             blob.ByteArray = H5Blob.ReadRows(filepath, HDF5Group, HDF5Table, RowIndexFirst, RowCount);

@@ -149,7 +149,7 @@ namespace GALDALOR.ShipRules.Common
             };
             _ruleDataRoot.Children.Add(paramsRoot);
             //add params //
-            MethodInfo rulemethod = _e.RuleMethod;
+            MethodBase rulemethod = _e.RuleMethod;
             ParameterInfo[] ps = rulemethod.GetParameters();
             // Assumes Arguments holds one entry per parameter in declaration order; a shorter
             // array throws.

@@ -13,12 +13,9 @@ namespace GALDALOR.ShipRules.Common
     using GALDALOR.Common;
     using GALDALOR.ShipRules.Common.Assemblies;
     using GALDALOR.ShipRules.Common.Compiler;
-    using GALDALOR.ShipRules.Common.Linq;
     using GALDALOR.ShipRules.Common.Model;
-    using GALDALOR.ShipRules.Common.Parser.HullStructureClasses;
 
     using Weldetec.TaskExecution;
-    using Weldetec.TaskExecution.ExecutionModel;
 
     /// <summary>
     /// In-process client that loads a rule project, or a precompiled tasks assembly, and runs tasks

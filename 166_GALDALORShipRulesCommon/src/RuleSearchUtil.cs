@@ -58,7 +58,7 @@ namespace GALDALOR.ShipRules.Common
 
             foreach (var rulebase in rulebaseManager.LoadedRules)
             {
-                if(rulebase.RuleExpressionSyntax == ExpressionType.Jscript)
+                if(rulebase.RuleExpressionSyntax == ExpressionType.JavaScript)
                 {
                     if (rulebase.RuleDefinition.Contains(searchString) && rulebase.RevisionId <= revisionId)
                     {
@@ -90,7 +90,7 @@ namespace GALDALOR.ShipRules.Common
             {
                 foreach (var rulebase in rulebaseManager.LoadedRules)
                 {
-                    if (rulebase.RuleExpressionSyntax == ExpressionType.Jscript)
+                    if (rulebase.RuleExpressionSyntax == ExpressionType.JavaScript)
                     {
                         if (rulebase.RuleDefinition.Contains(searchString) && rulebase.RevisionId <= revisionId && !foundRules.Contains(rulebase))
                         {

@@ -23,8 +23,6 @@ using GALDALOR.BRIX.Rules.Tasks;
 using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using GALDALOR.BRIX.TaskExecution;
 using GALDALOR.Common;
-using GALDALOR.Common.Messages;
-using GALDALOR.Common.Tasks;
 using GALDALOR.ShipRules.Common.Assemblies;
 using GALDALOR.ShipRules.Common.Compiler;
 using GALDALOR.ShipRules.Common.Model.Revisions;
@@ -988,7 +986,7 @@ namespace GALDALOR.ShipRules.Common
                     if (_startupUtilFile != null)
                     {
                         string strError = null;
-                        if (!_startupUtil.CreateStartupXML(_startupUtilFile, ref strError))
+                        if (!_startupUtil.CreateStartupXML(_startupUtilFile, out strError))
                         {
                             _startupUtilFile = null;
                         }
@@ -1266,6 +1264,22 @@ namespace GALDALOR.ShipRules.Common
         }
 
         /// <summary>
+        /// Queues the job on the job queue of serverName over TCP; with no server name the local
+        /// hub process is attached to or started first and the job goes to this machine.
+        /// </summary>
+        static void SendJobToServer(ref ITaskExecutionMonitorAndControl proxy, ref Process localHub, TaskExecutionJob job, ITaskExecutionEvent callback, string serverName)
+        {
+            if (string.IsNullOrEmpty(serverName))
+            {
+                ProcessHelper.StartProcess("GALDALOR.BRIX.TaskExecution.BasicTaskProcessorHub", ref localHub);
+                serverName = "localhost";
+            }
+            var binding = new System.ServiceModel.NetTcpBinding(System.ServiceModel.SecurityMode.None) { MaxReceivedMessageSize = 100000000 };
+            proxy = new TaskExecutionClient("net.tcp://" + serverName + ":9000/TaskExecutionService", binding, callback);
+            proxy.QueueJob(job, true);
+        }
+
+        /// <summary>
         /// Terminates the local hub.
         /// </summary>
         public void TerminateLocalHub()
@@ -1455,8 +1469,8 @@ namespace GALDALOR.ShipRules.Common
             {
                 // A breakpoint goes to a live job only while it is queued, running or suspended.
                 // In other states it is just recorded for the next RunInternal.
-                if (_job.State == TaskExecutionJobState.Running ||
-                    _job.State == TaskExecutionJobState.Queued ||
+                if (_job.State == TaskExecutionJobState.Executing ||
+                    _job.State == TaskExecutionJobState.Pending ||
                     _job.State == TaskExecutionJobState.Suspended)
                 {
                     reference.BreakAtBegin = new TaskExecutionBreakpoint(reference.Task, "B");
@@ -1477,8 +1491,8 @@ namespace GALDALOR.ShipRules.Common
 
             if (_job != null && reference.BreakAtBegin != null)
             {
-                if (_job.State == TaskExecutionJobState.Running ||
-                    _job.State == TaskExecutionJobState.Queued ||
+                if (_job.State == TaskExecutionJobState.Executing ||
+                    _job.State == TaskExecutionJobState.Pending ||
                     _job.State == TaskExecutionJobState.Suspended)
                 {
                     (_job.JobContext as ITaskExecutionControl).RemoveBreakpoint(reference.Task.Oid.ToString(), reference.BreakAtBegin.Id);
@@ -1496,8 +1510,8 @@ namespace GALDALOR.ShipRules.Common
             TaskListDebugBreakCompleted.Add(reference);
             if (_job != null)
             {
-                if (_job.State == TaskExecutionJobState.Running ||
-                    _job.State == TaskExecutionJobState.Queued ||
+                if (_job.State == TaskExecutionJobState.Executing ||
+                    _job.State == TaskExecutionJobState.Pending ||
                     _job.State == TaskExecutionJobState.Suspended)
                 {
                     reference.BreakAtComplete = new TaskExecutionBreakpoint(reference.Task, "E");
@@ -1517,8 +1531,8 @@ namespace GALDALOR.ShipRules.Common
 
             if (_job != null && reference.BreakAtComplete != null)
             {
-                if (_job.State == TaskExecutionJobState.Running ||
-                    _job.State == TaskExecutionJobState.Queued ||
+                if (_job.State == TaskExecutionJobState.Executing ||
+                    _job.State == TaskExecutionJobState.Pending ||
                     _job.State == TaskExecutionJobState.Suspended)
                 {
                     (_job.JobContext as ITaskExecutionControl).RemoveBreakpoint(reference.Task.Oid.ToString(), reference.BreakAtComplete.Id);
@@ -1710,14 +1724,14 @@ namespace GALDALOR.ShipRules.Common
 
         public void RunTimeService_EnableDebugEvents()
         {
-            _rts.ServiceLevel = RuntimeServiceLevel.ServicesNotifyUI;
+            _rts.ServiceLevel = RuntimeServiceLevel.Always;
             _rts.Logging.TraceLevel = TraceLevel.Verbose;
             _rts.IsDebugging = true;
         }
 
         public void RunTimeService_DisableDebugEvents()
         {
-            _rts.ServiceLevel = RuntimeServiceLevel.ServicesNotifyNone;
+            _rts.ServiceLevel = RuntimeServiceLevel.None;
             _rts.Logging.TraceLevel = TraceLevel.Warning;
             _rts.IsDebugging = false;
         }
@@ -2123,9 +2137,9 @@ namespace GALDALOR.ShipRules.Common
         /// <param name="e"></param>
         void ITaskExecutionEvent.NotifyEvent(TaskExecutionEvent e)
         {
-            if (e.JobState == TaskExecutionJobState.Aborted || e.JobState == TaskExecutionJobState.Completed)
+            if (e.JobState == TaskExecutionJobState.Aborted || e.JobState == TaskExecutionJobState.Completed || e.JobHasFailed)
             {
-                // Both aborted and completed jobs release RunServer's wait, so a caller still has
+                // Aborted, completed and failed jobs release RunServer's wait, so a caller still has
                 // to check ErrorList for failure.
                 _serverJobCompletedEvent.Set();
 
@@ -2136,7 +2150,7 @@ namespace GALDALOR.ShipRules.Common
                     // message keeps only the underlying causes, one per line.
                     for (var exp = e.ErrorInfo.Exception; exp != null; exp = exp.InnerException)
                     {
-                        if (exp is TaskException || exp is TargetInvocationException)
+                        if (exp is Weldetec.TaskExecution.TaskException || exp is TargetInvocationException)
                             continue;
 
                         errorTexts.Append(errorTexts.Length > 0 ? "\n" + exp.Message : exp.Message);
@@ -2187,7 +2201,7 @@ namespace GALDALOR.ShipRules.Common
         private void RuleDebugHandler(object sender, RuleDebugEvent e)
         {
             var rts = sender as IRuleRuntimeServices;
-            if (e.State == RuleExecutionState.Break)
+            if (e.State == RuleExecutionState.Breaked)
             {
                 RuleEventReference eventRef;
                 // In normal mode, the tag of the breakpoint that was hit is remembered. In step
@@ -2219,7 +2233,7 @@ namespace GALDALOR.ShipRules.Common
                     }
                 }
             }
-            else if (e.State == RuleExecutionState.Run)
+            else if (e.State == RuleExecutionState.Executing)
             {
                 Console.WriteLine("Resumed execution");
             }

@@ -5,7 +5,6 @@ using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
 using GALDALOR.ShipRules.Common.Compiler;
-using Mathlib;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -957,10 +956,10 @@ namespace GALDALOR.ShipRules.Common
         /// </summary>
         void _ruleService_TaskExecutionEvent(object sender, TaskExecutionEvent e)
         {
-            if (e.EventType == TaskExecutionEventType.ExecutionStateChanged)
+            if (e.EventType == TaskExecutionEventType.StateChange)
             {
-                if (e.JobState == TaskExecutionJobState.Completed || e.JobState == TaskExecutionJobState.Terminated
-                    || e.JobState == TaskExecutionJobState.Paused || e.JobState == TaskExecutionJobState.Failed)
+                if (e.JobState == TaskExecutionJobState.Completed || e.JobState == TaskExecutionJobState.Aborted
+                    || e.JobState == TaskExecutionJobState.Suspended || e.JobState == TaskExecutionJobState.Faulted)
                 {
                     NotifyJobCompleted(sender, e);
                 }
@@ -2138,7 +2137,7 @@ namespace GALDALOR.ShipRules.Common
                     else
                     { 
                         interfaceAssemblyPath = RuleServiceCompiler.GetInterfaceAssemblyName(this.RuleService.ProjectName);
-                        interfaceAssemblyPath = Path.GetRelativePath(AppContext.BaseDirectory, interfaceAssemblyPath);
+                        interfaceAssemblyPath = GetRelativePath(AppContext.BaseDirectory, interfaceAssemblyPath);
                     }
                     sw.WriteLine("LoadAssembly(\"" + interfaceAssemblyPath + "\");");
                     bool firstItem = true;
@@ -2154,7 +2153,7 @@ namespace GALDALOR.ShipRules.Common
                     { // Start with highest revision and eliminate them one at a time 
                         int revision = revisionList[i];
                         var tasksFileName = RuleServiceCompiler.GetAllTasksAssemblyName(projectName, revision);
-                        tasksFileName = Path.GetRelativePath(Environment.CurrentDirectory, tasksFileName);
+                        tasksFileName = GetRelativePath(Environment.CurrentDirectory, tasksFileName);
 
                         if (firstItem)
                         {
@@ -2220,6 +2219,17 @@ namespace GALDALOR.ShipRules.Common
         /// with no numeric suffix, such as "CreateHull", falls into revision 0. Every item must be
         /// an ExecuteScript whose script contains a BuildCSharp call; any other item throws.
         /// </summary>
+        /// <summary>
+        /// The path of path relative to the folder relativeTo (Path.GetRelativePath of .NET Core).
+        /// </summary>
+        static string GetRelativePath(string relativeTo, string path)
+        {
+            var folder = Path.GetFullPath(relativeTo);
+            if (!folder.EndsWith(Path.DirectorySeparatorChar.ToString())) folder += Path.DirectorySeparatorChar;
+            var relative = new Uri(folder).MakeRelativeUri(new Uri(Path.GetFullPath(path)));
+            return Uri.UnescapeDataString(relative.ToString()).Replace('/', Path.DirectorySeparatorChar);
+        }
+
         static Dictionary<int, List<string>> ExtractTaskSourceRevisionDictionary(ICompositeTask diagramClassComposite)
         {
             Dictionary<int, List<string>> result = new Dictionary<int, List<string>>();

@@ -3,7 +3,6 @@ using System.ServiceModel;
 using System.Reflection;
 using System.IO;
 using GALDALOR.BRIX.TaskExecution;
-using GALDALOR.ShipRules.Common.BasicExample;
 using GALDALOR.BRIX.Rules;
 
 namespace GALDALOR.ShipRules.Common

@@ -55,7 +55,7 @@ namespace GALDALOR.ShipRules.Common
 
         public string ReturnVariableName { get; set; }
 
-        private EnumOptimizeType _optimizeType = EnumOptimizeType.Minimum;
+        private EnumOptimizeType _optimizeType = EnumOptimizeType.Minimize;
         public EnumOptimizeType OptimizeType
         {
             get

@@ -6,7 +6,6 @@ using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.TaskExecution;
-using GALDALOR.BRIX.TaskExecution.TaskProcessing;
 using System.Runtime.InteropServices;
 
 
@@ -44,7 +43,7 @@ namespace GALDALOR.ShipRules.Common
             if (TaskReference.DoProfiling)
             {
                 // taskID must be a GUID string, or the Guid constructor throws FormatException.
-                TaskExecutionEvent progressEvent = NewProgressEvent(new Guid(taskID), TaskProgressEventType.Task_Initializing);
+                TaskExecutionEvent progressEvent = NewProgressEvent(new Guid(taskID), TaskProgressEventType.TaskStarted);
                 GlobalService.NotifyTaskExecutionEvent(progressEvent);
             }
             else if (GlobalService != null && GlobalService.TaskListDebugBreak.Count > 0)
@@ -77,7 +76,7 @@ namespace GALDALOR.ShipRules.Common
             bool result = false;
             if (TaskReference.DoProfiling)
             {
-                TaskExecutionEvent progressEvent = NewProgressEvent(new Guid(taskID), TaskProgressEventType.Task_Completed);
+                TaskExecutionEvent progressEvent = NewProgressEvent(new Guid(taskID), TaskProgressEventType.TaskCompleted);
                 GlobalService.NotifyTaskExecutionEvent(progressEvent);
             }
 
@@ -105,8 +104,8 @@ namespace GALDALOR.ShipRules.Common
         private static TaskExecutionEvent NewProgressEvent(Guid taskID, TaskProgressEventType progress)
         {
             TaskExecutionEvent taskExecutionEvent = new TaskExecutionEvent();
-            taskExecutionEvent.EventType = TaskExecutionEventType.StatusCreated;
-            taskExecutionEvent.JobState = TaskExecutionJobState.StatusRetrieved;
+            taskExecutionEvent.EventType = TaskExecutionEventType.TaskStatus;
+            taskExecutionEvent.JobState = TaskExecutionJobState.Executing;
             taskExecutionEvent.TaskStatusEvent = new TaskStatus();
             taskExecutionEvent.TaskStatusEvent.TaskId = taskID;
             taskExecutionEvent.TaskStatusEvent.EventType = progress;

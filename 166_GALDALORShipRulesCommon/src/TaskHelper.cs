@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using GALDALOR.ShipRules.StartDate;
 
 namespace GALDALOR.ShipRules.Common
 {
@@ -146,7 +145,7 @@ namespace GALDALOR.ShipRules.Common
         public static List<UserTaskPropertyEntry> GetUiProperties(Task task)
         {
             // Every attributed property except NoProperty.
-            List<UserTaskPropertyEntry> uiProps = GetTaskPropertyEntries(task.GetType()).Where(entry => entry.Attribute.TaskPropertyType != EnumTaskPropertyType.NoProperty).ToList();
+            List<UserTaskPropertyEntry> uiProps = GetTaskPropertyEntries(task.GetType()).Where(entry => entry.Attribute.TaskPropertyType != EnumTaskPropertyType.Undefined).ToList();
             return uiProps;
         }
 

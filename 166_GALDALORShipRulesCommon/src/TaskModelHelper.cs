@@ -6,12 +6,10 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using GALDALOR.BRIX.Rules;
-using GALDALOR.BRIX.Rules.Development;
 using GALDALOR.BRIX.Rules.Tasks;
 using System.IO;
 using System.Reflection;
 using GALDALOR.ShipRules.Common.Compiler;
-using Weldetec.Core;
 
 namespace GALDALOR.ShipRules.Common
 {
@@ -473,6 +471,45 @@ namespace GALDALOR.ShipRules.Common
             if (TaskReferenceList != null)
             {
                 TaskReferenceList.Add(conditional.Oid, taskReference);
+            }
+
+            return taskReference;
+        }
+
+        /// <summary>
+        /// Create a RunActivity task running a new instance of the activity type found by name.
+        /// An unknown type name returns null and adds nothing to the parent.
+        /// </summary>
+        public static TaskReference CreateRunActivity(Dictionary<Guid, TaskReference> TaskReferenceList, RuleService ruleService, ICompositeTask parentTask, string taskName, string typeName, object userObject)
+        {
+            Type activityType = ruleService.GetActivityType(typeName);
+            if (activityType == null)
+                return null;
+
+            TaskActivity activity = (TaskActivity)System.Activator.CreateInstance(activityType);
+#pragma warning disable 0618
+            if (activity is WriteRuleObjectsToHDF5 write)
+                write.ReplaceRemoveRows = true;
+#pragma warning restore 0618
+
+            RunActivity task = new RunActivity(activity);
+            task.Name = taskName;
+
+            if (parentTask != null)
+            {
+                parentTask.AddTask(task);
+            }
+
+            TaskReference taskReference = new TaskReference();
+            taskReference.Task = task;
+            taskReference.TaskName = taskName;
+            taskReference.TaskType = activityType;
+            taskReference.TaskOid = task.Oid;
+            taskReference.UserObject = userObject;
+
+            if (TaskReferenceList != null)
+            {
+                TaskReferenceList.Add(task.Oid, taskReference);
             }
 
             return taskReference;

@@ -1,6 +1,5 @@
 using Weldetec.TaskExecution;
 using GALDALOR.BRIX.TaskExecution;
-using GALDALOR.BRIX.TaskExecution.TaskProcessing;
 using GALDALOR.Nauticus.Hull.Basis;
 using System;
 using System.Collections.Generic;

@@ -5,16 +5,11 @@ using System.Linq;
 using System.IO;
 using System.Diagnostics;
 using GALDALOR.ShipRules.Common.Compiler;
-using Weldetec.Core;
 using System.Globalization;
-using GALDALOR.BRIX.TaskExecution.TaskProcessingUtilities;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using Weldetec.Mathlib;
-using GALDALOR.Nauticus.Hull.Basis.ResultDBStorage;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Nauticus.Hull.Basis.ResultsStorageService.Database.DataBlocks;
-using GALDALOR.BRIX.TaskExecution.TaskProcessing;
 using System.Xml.Serialization;
 
 namespace GALDALOR.ShipRules.Common

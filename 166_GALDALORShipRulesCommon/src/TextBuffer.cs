@@ -3,11 +3,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using GALDALOR.ShipRules.Common.Compiler;
-using Weldetec.Core;
-using GALDALOR.BRIX.TaskExecution.TaskProcessingUtilities;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.BRIX.TaskExecution.ExecutionModel;
-using GALDALOR.BRIX.TaskExecution.TaskProcessing;
 using Weldetec.TaskExecution;
 
 

@@ -9,7 +9,7 @@ namespace Weldetec.TaskExecution
     /// from it (one per index, for tasks run side by side) share that control with it.
     /// </summary>
     [Serializable]
-    public class ParallelTaskExecutionContext : BasicTaskExecutionContext, ITaskExecutionControl, ITaskContextCoordination
+    public class ParallelTaskExecutionContext : BasicTaskExecutionContext, ITaskExecutionControl, ITaskContextCoordination, ITaskContextDerivation
     {
         [Serializable]
         class ExecutionControl
@@ -33,9 +33,28 @@ namespace Weldetec.TaskExecution
             _control = outer != null ? outer._control : new ExecutionControl();
         }
 
-        protected IDictionary<object, IExecutionContext> DerivedTaskContexts
+        public IDictionary<object, IExecutionContext> DerivedTaskContexts
         {
             get { return _derivedContexts; }
+        }
+
+        /// <summary>
+        /// The context derived for the key here or, depth first, in the derived contexts; null when none.
+        /// </summary>
+        public IExecutionContext FindTaskExecutionContext(object key)
+        {
+            IExecutionContext context;
+            lock (_derivedContexts)
+            {
+                if (_derivedContexts.TryGetValue(key, out context)) return context;
+                foreach (var derived in _derivedContexts.Values)
+                {
+                    var derivation = derived as ITaskContextDerivation;
+                    context = derivation == null ? null : derivation.FindTaskExecutionContext(key);
+                    if (context != null) return context;
+                }
+            }
+            return null;
         }
 
         public IExecutionContext New(object self)

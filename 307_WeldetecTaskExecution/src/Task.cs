@@ -8,17 +8,72 @@ namespace Weldetec.TaskExecution
     /// registered callbacks, stops at breakpoints and runs ExecuteTask in between.
     /// </summary>
     [Serializable]
-    public abstract class Task : ITask
+    public abstract class Task : PersistentItem, ITask
     {
         [NonSerialized]
         List<KeyValuePair<TaskExecutionProgressNotification, IExecutionContext>> _listeners;
 
-        protected Task()
+        [NonSerialized]
+        ITask _parentTask;
+        readonly List<ITask> _dependencies = new List<ITask>();
+
+        /// <summary>
+        /// The task this one was added to.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public ITask ParentTask
         {
-            Oid = Guid.NewGuid();
+            get { return _parentTask; }
+            set { _parentTask = value; }
         }
 
-        public string Name { get; set; }
+        [System.Xml.Serialization.XmlIgnore]
+        public ITask RootTask
+        {
+            get
+            {
+                ITask root = this;
+                for (var t = root as Task; t != null && t.ParentTask != null; t = root as Task) root = t.ParentTask;
+                return root;
+            }
+        }
+
+        /// <summary>
+        /// Sibling tasks that must have run before this one when its parent runs its children side by side.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public IList<ITask> Dependencies
+        {
+            get { return _dependencies; }
+        }
+
+        public void DependsOn(ITask task)
+        {
+            if (!_dependencies.Contains(task)) _dependencies.Add(task);
+        }
+
+        internal virtual IEnumerable<ITask> SubTasks()
+        {
+            return new ITask[0];
+        }
+
+        public virtual string GetTaskInformation()
+        {
+            return string.IsNullOrEmpty(Name) ? GetType().FullName : string.Format("{0} (of type {1})", Name, GetType().FullName);
+        }
+
+        /// <summary>
+        /// The context derived for the key (normally the task) from the current context, or the
+        /// current context when none was derived.
+        /// </summary>
+        protected IExecutionContext GetTaskExecutionContext(object contextKey, IExecutionContext currentContext)
+        {
+            var derivation = currentContext as ITaskContextDerivation;
+            IExecutionContext taskContext;
+            if (derivation != null && derivation.DerivedTaskContexts.TryGetValue(contextKey, out taskContext))
+                return taskContext;
+            return currentContext;
+        }
 
         Dictionary<string, object> _taskVariables;
 
@@ -42,9 +97,7 @@ namespace Weldetec.TaskExecution
             return value;
         }
 
-        public Guid Oid { get; set; }
-
-        public void Execute(IExecutionContext context)
+        public virtual void Execute(IExecutionContext context)
         {
             var basic = context as BasicTaskExecutionContext;
             if (basic != null) basic.EnterExecution();

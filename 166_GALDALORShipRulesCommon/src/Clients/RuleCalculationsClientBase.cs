@@ -99,15 +99,15 @@ namespace GALDALOR.ShipRules.Common.Clients
         {
             switch (ruleCategory)
             {
-                case Nauticus.Hull.CsisModel.RuleCategories.MELVENIX:
+                case Nauticus.Hull.CsisModel.RuleCategories.GALRETO:
                     return new OBBEBEXClient(ruleEdition);
-                case Nauticus.Hull.CsisModel.RuleCategories.HSLC:
+                case Nauticus.Hull.CsisModel.RuleCategories.OBBEBEX_HSLC:
                     return new OBBEBEX_HSLCClient(ruleEdition);
-                case Nauticus.Hull.CsisModel.RuleCategories.RUNAV:
+                case Nauticus.Hull.CsisModel.RuleCategories.OBBEBEX_RUNAV:
                     return new OBBEBEX_RUNAVClient(ruleEdition);
-                case Nauticus.Hull.CsisModel.RuleCategories.RUYACHT:
+                case Nauticus.Hull.CsisModel.RuleCategories.OBBEBEX_RUYACHT:
                     return new OBBEBEX_RUYACHTClient(ruleEdition);
-                case Nauticus.Hull.CsisModel.RuleCategories.CSRH:
+                case Nauticus.Hull.CsisModel.RuleCategories.CSR_H:
                     return new CSRHClient(ruleEdition);
                 default:
                     throw new ArgumentOutOfRangeException("ruleCategory", ruleCategory, "Rule category is not supported.");

@@ -6,7 +6,6 @@ namespace GALDALOR.ShipRules.Common.Compiler
     using System.Threading;
 
     using GALDALOR.BRIX.Rules;
-    using GALDALOR.BRIX.Rules.Development;
     using GALDALOR.ShipRules.Common.Model.RulebaseReport.SerializableRules;
     using GALDALOR.ShipRules.Common.Model.Revisions;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Weldetec.TaskExecution;
 using GALDALOR.BRIX.Scripting;
 

@@ -3,7 +3,6 @@ namespace GALDALOR.ShipRules.Common.Compiler
     using System.Collections.Generic;
     using System.Linq;
     using System.Text.RegularExpressions;
-    using GALDALOR.BRIX.Rules.Development;
 
     /// <summary>
     /// Replacement for functionality in Microsoft.JScript.Vsa (.NET 2.0) 4.0, when adding new scripting language.
@@ -289,7 +288,7 @@ namespace GALDALOR.ShipRules.Common.Compiler
             }
 
             RootScope.CreateMethods(sb);
-            MainMethod.CreateMethodSignature(sb, UseParallel ? EnumParameters.Parameters : EnumParameters.AllParameters);
+            MainMethod.CreateMethodSignature(sb, UseParallel ? EnumParameters.UseLocalVars : EnumParameters.SkipLocalVars);
             sb.AppendLine(TextLineBuffer.GetIndentString(1) + "{");
             if (CompilerType == EnumCodeDomCompiler.CSharp)
             {

@@ -23,12 +23,7 @@ namespace GALDALOR.ShipRules.Common.Compiler
             bool compiled = false;
             Process proc = new Process();
             proc.StartInfo.FileName = "dotnet";
-            proc.StartInfo.ArgumentList.Add("build");
-            proc.StartInfo.ArgumentList.Add(csproj);
-            proc.StartInfo.ArgumentList.Add("--nologo");
-            proc.StartInfo.ArgumentList.Add("-v");
-            proc.StartInfo.ArgumentList.Add("q");
-            proc.StartInfo.ArgumentList.Add("/property:WarningLevel=0");
+            proc.StartInfo.Arguments = "build \"" + csproj + "\" --nologo -v q /property:WarningLevel=0";
             // Both streams are read asynchronously into the builders below. This keeps the child
             // from blocking on a full pipe while the loop waits on it.
             proc.StartInfo.RedirectStandardOutput = true; // required, if you want to listen in on the output

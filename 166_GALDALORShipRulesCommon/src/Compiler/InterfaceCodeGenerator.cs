@@ -5,6 +5,7 @@ using System.CodeDom.Compiler;
 using System.Linq;
 using System.Text;
 
+using GALDALOR.BRIX.Rules;
 using GALDALOR.BRIX.Rules.Design;
 
 namespace GALDALOR.ShipRules.Common.Compiler

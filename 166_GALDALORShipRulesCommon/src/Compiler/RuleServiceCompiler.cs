@@ -10,11 +10,9 @@ using System.CodeDom.Compiler;
 using Weldetec.Mathlib;
 
 using GALDALOR.BRIX.Rules;
-using GALDALOR.BRIX.Rules.Development;
 using GALDALOR.BRIX.Rules.Design;
 using GALDALOR.BRIX.Rules.Runtime;
 using GALDALOR.BRIX.Rules.CodeGen;
-using GALDALOR.ShipRules.Common.Model.Exceptions;
 using GALDALOR.ShipRules.Common.Model.Revisions;
 
 namespace GALDALOR.ShipRules.Common.Compiler

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using GALDALOR.BRIX.Rules;
-using GALDALOR.BRIX.Rules.Development;
 using GALDALOR.ShipRules.Common.Model;
 using GALDALOR.ShipRules.Common.Model.RulebaseReport.SerializableRules;
 using GALDALOR.ShipRules.Common.Model.Revisions;

@@ -39,9 +39,9 @@ namespace Weldetec.TaskExecution
             base.ExecuteTask(context);
 
             // The blob is looked up in the root context, so it must have been stored there under
-            // BinaryName; a missing entry or a non-Blob value makes the cast yield null and this
+            // BinaryName; a missing entry or a non-BinaryBlob value makes the cast yield null and this
             // line throw.
-            MTable table = H5Blob.ConvertBlob2MTable((context.RootContext[BinaryName] as Blob).ByteArray);
+            MTable table = H5Blob.ConvertBlob2MTable((context.RootContext[BinaryName] as BinaryBlob).ByteArray);
             if (table.TableInfo == null)
             {
                 throw new MelvenixException(Name + ": MTable.TableInfo is <null>", null, null, GALDALOR.Common.MessageType.Error);

@@ -120,7 +120,7 @@ namespace Weldetec.TaskExecution
         /// Looks for the list stored under "ErrorList". If it is missing or has another type, the
         /// message is dropped without notice.
         /// </summary>
-        public static void Add(IExecutionContext context, string message, string description, MessageType errorType)
+        public static void Add(IExecutionContext context, string message, string description, MessageType errorType = MessageType.Error)
         {
             RuleErrorList currentList = context["ErrorList"] as RuleErrorList;
             if (currentList != null)

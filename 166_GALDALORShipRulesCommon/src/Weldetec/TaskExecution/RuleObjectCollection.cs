@@ -1,4 +1,3 @@
-using Weldetec.Mathlib.ListExtensions;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
 using System.Xml;
 using System.Xml.XPath;

@@ -40,7 +40,7 @@ namespace Weldetec.TaskExecution
 
             // The blob is read through the task context but stored back in the root context under
             // the same name, so the rewritten bytes replace the shared entry.
-            Blob blobInput = context[BinaryName] as Blob;
+            BinaryBlob blobInput = context[BinaryName] as BinaryBlob;
             MTable table = H5Blob.ConvertBlob2MTable(blobInput.ByteArray);
             object[] objList = context[ItemArrayName] as object[];
 
