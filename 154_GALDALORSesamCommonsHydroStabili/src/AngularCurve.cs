@@ -169,10 +169,9 @@ public class AngularCurve<TData> : IAngularCurve
         {
             this.pointList = value;
 
-            // The points are copied and then sorted, so the caller's array keeps its own order and
+            // The points are copied and sorted by angle, so the caller's array keeps its own order and
             // is the one handed to derived curves.
-            this.Interpolation = [..value];
-            this.Interpolation.Sort();
+            this.Interpolation = new AngularDataSet<TData>(value.OrderBy(this.xSelector).ToArray(), this.xSelector, this.ySelector);
         }
     }
 

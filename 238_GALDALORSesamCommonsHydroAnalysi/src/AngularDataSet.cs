@@ -48,6 +48,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             }
         }
 
+        /// <summary>
+        /// The data points in the order given, for callers that walk them (AngularCurve).
+        /// </summary>
+        public int Length => dataPoints.Length;
+
+        public TData this[int index] => dataPoints[index];
+
+        public System.Collections.Generic.IEnumerator<TData> GetEnumerator() => ((System.Collections.Generic.IEnumerable<TData>)dataPoints).GetEnumerator();
+
         public double MinimumAngle { get; private set; }
         public double MaximumAngle { get; private set; }
 

@@ -1,4 +1,4 @@
-using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using GALDALOR.Sesam.Commons.ExecutionModel;
 
 namespace GALDALOR.Sesam.Commons.ExecutionModel.Tasks {

@@ -1,4 +1,3 @@
-using OBBEBEX.Common.Mathematics.Algebra;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.AVCG;

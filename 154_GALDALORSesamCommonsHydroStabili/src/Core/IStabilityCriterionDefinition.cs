@@ -9,6 +9,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
     public interface IStabilityCriterionDefinition
     {
         string CriterionId { get; }
+        string CriterionName { get; }
         string Description { get; }
         string DocumentReference { get; }
 

@@ -9,6 +9,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
     {
         string CriterionId { get; }
         ValueRecord ComputedValue { get; }
+        ComparisonResult CriterionResult { get; }
 
         string Explanation { get; }
         string Description { get; }

@@ -1,6 +1,5 @@
 using System;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
-using GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core

@@ -57,7 +57,7 @@ public class MomentCurve<TData> : AngularCurve<TData>, IMomentCurve
         double firstIntercept = potentialLimits.FindMinimum(Math.Abs);
         // Takes the first downward crossing at or after the first intercept; this relies on the
         // intercept angles being in ascending order.
-        return actualLimits[^1] < firstIntercept
+        return actualLimits[actualLimits.Length - 1] < firstIntercept
             ? double.PositiveInfinity
             : actualLimits.First(v => v >= firstIntercept);
     }

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
-using VectorD = OBBEBEX.Commons.Mathematics.Vector<double>;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
 {

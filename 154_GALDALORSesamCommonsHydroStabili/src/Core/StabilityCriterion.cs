@@ -1,4 +1,3 @@
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Implementation;
 using System;
 using System.Collections.Generic;
 
@@ -113,12 +112,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
 
 		public void RecordAngle(string variable, double angle)
         {
-            this.RecordValue(variable, angle, HydroQuantityUnit.Angle);
+            this.RecordValue(variable, angle, QuantityTypes.Angle);
         }
 
 		public void RecordMomentArea(string variable, double area)
         {
-            this.RecordValue(variable, area, HydroQuantityUnit.MomentArea);
+            this.RecordValue(variable, area, QuantityTypes.MomentArea);
         }
 
 		public bool Check(string explanation, bool result)
@@ -142,7 +141,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
             {
                 Name = variable,
                 Value = value? 1.0 : 0.0,
-                QuantityType = HydroQuantityUnit.NotApplicableUnit
+                QuantityType = QuantityTypes.Boolean
             };
         }
 
@@ -162,7 +161,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
             {
                 Name = variable,
                 Value = value ? 1.0 : 0.0,
-                QuantityType = HydroQuantityUnit.NotApplicableUnit
+                QuantityType = QuantityTypes.Boolean
             };
         }
 

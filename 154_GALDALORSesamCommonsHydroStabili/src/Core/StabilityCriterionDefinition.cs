@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Implementation;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
 {

@@ -1,4 +1,3 @@
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Implementation;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
 {
@@ -12,8 +11,24 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
             this.DefaultValue = parameterValue;
             this.Name = parameterName;
             this.Description = description;
-            this.ParameterType = parameterType;
+            this.QuantityType = parameterType;
         }
+
+        /// <summary>
+        /// For object initializers (Name, Default, Inheritable), as the criterion definitions write them.
+        /// </summary>
+        public StabilityCriterionParameter()
+        {
+        }
+
+        public new string Name { get => base.Name; set => base.Name = value; }
+
+        /// <summary>
+        /// The default value under the name the object initializers use.
+        /// </summary>
+        public double Default { get => this.DefaultValue; set => this.DefaultValue = value; }
+
+        public bool Inheritable { get; set; }
 
         /// <summary>
         /// Copy constructor used by AddParameter to give each definition its own instance.
@@ -23,7 +38,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
             this.DefaultValue = definition.DefaultValue;
             this.Name = definition.Name;
             this.Description = definition.Description;
-            this.ParameterType = definition.ParameterType;
+            this.QuantityType = definition.QuantityType;
         }
         /// <summary>
         /// Gets or sets the default value.

@@ -1,5 +1,4 @@
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
-using GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
 {

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Frozen;
 using System.Collections.Generic;
-using OBBEBEX.Commons.Implementation;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Core;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;

@@ -7,7 +7,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 public class ValueRecord
 {
     private string name;
-    private object value;
+    private double? value;
     private string quantityType;
     private string criterion;
 
@@ -20,7 +20,7 @@ public class ValueRecord
     /// <summary>
     /// Held as object so any value type can be recorded; readers must cast it.
     /// </summary>
-    public object Value
+    public double? Value
     {
         get => value;
         set => this.value = value;

@@ -30,13 +30,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Wind
     /// </summary>
     static WindHeelingCoefficients()
     {
-      // The abscissa restarts at 0 partway through, so the points are not strictly increasing.
       var IMOInterceptCategoryCoefficients = new List<Point>
       {
         new Point(0, 1.000),
-        new Point(1, 0.98),
-        new Point(1.5, 0.95),
-        new Point(0, 1.05),
         new Point(1, 0.98),
         new Point(1.5, 0.95),
         new Point(2, 0.88),
@@ -49,9 +45,6 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Wind
 
       var MELVENIXInterceptCategoryCoefficients = new List<Point>
       {
-        new Point(0, 1.05),
-        new Point(1, 0.98),
-        new Point(1.5, 0.95),
         new Point(0, 1.05),
         new Point(1, 0.98),
         new Point(1.5, 0.95),
@@ -166,7 +159,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Wind
     {
       
       double abs = Math.Abs(Ak / (L * B));
-      return (bilgeType == BilgeType.BilgeKeel || bilgeType == BilgeType.RectangularBox) ? Math.Max( 2 - 1.7 * abs , 0.7 ) : 1;
+      return (bilgeType == BilgeType.WithBilgeKeelOrBarKeel || bilgeType == BilgeType.SharpBilge) ? Math.Max( 2 - 1.7 * abs , 0.7 ) : 1;
     }
 
     /// <summary>
@@ -174,21 +167,21 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Wind
     /// </summary>
     public double GetX1(double B, double d)
     {
-      return interpolationOfX1.GetY(B / (2 * d));
+      return interpolationOfX1.GetValueAt(B / (2 * d));
     }
 
     public double GetX2(double Cb)
     {
-      return interpolationOfX2.GetY(Cb);
+      return interpolationOfX2.GetValueAt(Cb);
     }
 
     public double GetS(double T)
     {
-      return interpolationOfS.GetY(T);
+      return interpolationOfS.GetValueAt(T);
     }
 
     /// <summary>
-    /// Example: B=40, d=20, L=100 gives 0.373+0.324-0.01004=0.68696.
+    /// Example: B=40, d=20, L=100 gives 0.373+0.324-0.01255=0.68445.
     /// </summary>
     public static double GetC(double B, double d, double L)
     {

@@ -13,6 +13,6 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.SystemLimit
         /// <summary>
         /// Each access reads from the same static instance.
         /// </summary>
-        public static IEnumerable<IStabilityCriterionDefinition> Criteria => LimitsRule.Definitions;
+        public static IEnumerable<IStabilityCriterionDefinition> Criteria => LimitsRule.StabilityCriteria;
     }
 }
