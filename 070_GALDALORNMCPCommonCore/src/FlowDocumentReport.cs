@@ -1,6 +1,9 @@
+using System.IO;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace GALDALOR.NMCP.Common.Win
 {
@@ -59,6 +62,30 @@ namespace GALDALOR.NMCP.Common.Win
             if (bold) run.FontWeight = FontWeights.Bold;
             if (width > 0) run.FontSize = width;
             return run;
+        }
+
+        /// <summary>
+        /// Adds the picture in the stream (a chart export) as a block at its own size.
+        /// </summary>
+        public static BlockUIContainer AddPicture(FlowDocument doc, Stream picture)
+        {
+            picture.Position = 0;
+            var image = new Image { Source = BitmapFrame.Create(picture, BitmapCreateOptions.None, BitmapCacheOption.OnLoad), Stretch = Stretch.Uniform };
+            var block = new BlockUIContainer(image);
+            doc.Blocks.Add(block);
+            return block;
+        }
+
+        /// <summary>
+        /// Adds the picture in the stream as a block shown in the given width and height.
+        /// </summary>
+        public static BlockUIContainer AddPicture(FlowDocument doc, Stream picture, double width, double height)
+        {
+            var block = AddPicture(doc, picture);
+            var image = (Image)block.Child;
+            image.Width = width;
+            image.Height = height;
+            return block;
         }
 
         public static TableRow AddTableRow(Table table, params string[] texts)

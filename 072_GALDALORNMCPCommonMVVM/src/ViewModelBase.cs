@@ -1,6 +1,10 @@
 namespace GALDALOR.NMCP.Common.MVVM
 {
+    using System;
+    using System.Linq.Expressions;
+    using GALDALOR.Brix.Units;
     using GALDALOR.NMCP.Common.Core;
+    using GALDALOR.NMCP.Common.Core.RTF;
 
     /// <summary>
     /// View model over one model; it is dirty when the model is.
@@ -45,6 +49,11 @@ namespace GALDALOR.NMCP.Common.MVVM
     {
         private TOutput _output;
 
+        /// <summary>
+        /// Font size of the section headlines in the input report.
+        /// </summary>
+        public const int HeaderTextSize = 24;
+
         public CalculationContext CalculationContext { get; set; }
 
         public SolverBase<TModel, TOutput> Solver { get; protected set; }
@@ -65,6 +74,32 @@ namespace GALDALOR.NMCP.Common.MVVM
         protected virtual bool HasErrorInModel
         {
             get { return Model != null && Model.HasError; }
+        }
+
+        /// <summary>
+        /// Gates the Print command of the screen (CommandButton binds "Can" + command name).
+        /// </summary>
+        public virtual bool CanPrint
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// Adds a cell with the value of the property in the expression, read on target; a
+        /// quantity is shown in the display unit registered for its type.
+        /// </summary>
+        protected void ReportPropertyValue(object target, Expression<Func<object>> expression, RTFTableRow row, double width)
+        {
+            var propertyInfo = ReflectionHelper.GetPropertyInfo(expression);
+            object value = target == null || propertyInfo == null ? null : propertyInfo.GetValue(target, null);
+            var quantity = value as Quantity;
+            if (quantity != null && CalculationContext != null)
+            {
+                value = CalculationContext.GetDisplayUnitAmount(quantity);
+            }
+
+            string format = propertyInfo == null ? string.Empty : propertyInfo.GetStringFormat();
+            row.AddCell(value == null ? string.Empty : string.IsNullOrEmpty(format) ? value.ToString() : string.Format(format, value), width);
         }
 
         /// <summary>
