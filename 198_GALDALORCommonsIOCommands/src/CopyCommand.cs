@@ -81,7 +81,7 @@ namespace GALDALOR.Commons.IO.Commands
         {
             if (source != null && targetFile != null)
             {
-                if (source.CurrentStatus == FileStatus.OPENED && targetFile.CurrentStatus == FileStatus.OPENED)
+                if (source.CurrentStatus == FileStatus.Opened && targetFile.CurrentStatus == FileStatus.Opened)
                 {
                     return true;
                 }
@@ -166,11 +166,11 @@ namespace GALDALOR.Commons.IO.Commands
             {
                 throw new ArgumentNullException("FROM and TO argument cannot be null.");
             }
-            if (source.CurrentStatus != FileStatus.OPENED)
+            if (source.CurrentStatus != FileStatus.Opened)
             {
                 throw new PermissionNotGrantedException("FROM file is not opened!");
             }
-            if (target.CurrentStatus != FileStatus.OPENED)
+            if (target.CurrentStatus != FileStatus.Opened)
             {
                 throw new PermissionNotGrantedException("TO file is not opened!");
             }
@@ -223,6 +223,31 @@ namespace GALDALOR.Commons.IO.Commands
             Dictionary<int, int> map;
             List<T> pastedCards;
             pusher.GetCardsToPaste(sourceCards, targetCards.ToArray(), comparer, holder, out map, out pastedCards);
+
+            holder.AddTransformation(cardName, map);
+
+            pusher.TransformAndPasteCards(holder, pastedCards, writer);
+
+            if (pastedCards != null)
+            {
+                targetCards.AddRange(pastedCards);
+            }
+        }
+        /// <summary>
+        /// Textref cards other cards point to: every valid source card is pasted, numbered after
+        /// the target's largest id by its source position, and the map is registered under the card name.
+        /// </summary>
+        private static void CopyReferencingCards<T>(T[] sourceCards, List<T> targetCards, RefTransformations holder, TextrefPusherBase<T> pusher, IWriteStream writer) where T : Textref, new()
+        {
+            if (sourceCards.Length <= 0)
+            {
+                return;
+            }
+            string cardName = sourceCards[0].Name;
+
+            Dictionary<int, int> map;
+            List<T> pastedCards;
+            pusher.GetAllCardsToPasteWithTransformation(sourceCards, targetCards.ToArray(), holder, out map, out pastedCards);
 
             holder.AddTransformation(cardName, map);
 
