@@ -39,7 +39,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
 		private bool _autoconfigure = true;
 		private Hashtable _toolElementShortcuts;
 		private NavigationItem[] _toolShortcuts;
-		protected ToolStateEnum _toolState = ToolStateEnum.NoState;
+		protected ToolStateEnum _toolState = ToolStateEnum.Disabled;
 		private ContextPropertyCollection _toolContext = null;
 		private IDesktopController _desktopController = null;
 		private Guid _toolId = Guid.Empty;
@@ -421,7 +421,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
 
 		public virtual ShortCutVisualisationEnum ShortcutsVisualisation
 		{
-			get{return ShortCutVisualisationEnum.AsRootList;}
+			get{return ShortCutVisualisationEnum.FlatHorizontalToolBar;}
 		}
 
 		public string SecurityServiceAlias

@@ -148,7 +148,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
 		/// <summary>
 		/// This is the current tool state.
 		/// </summary>
-		protected ToolStateEnum _toolState = ToolStateEnum.INIT;
+		protected ToolStateEnum _toolState = ToolStateEnum.Disabled;
 
         /// <summary>
         /// This method initialises the tool and also acts as its constructor.
@@ -272,7 +272,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
 		{
 			get
 			{
-				return (ShortCutVisualisationEnum.HOT);
+				return (ShortCutVisualisationEnum.FlatHorizontalToolBar);
 			}
 		}
 
@@ -985,7 +985,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
 
 		// The only time we want to be opened readonly is when we are on the desktop in DISPLAY
 		// state
-		bool readOnly = (this.ToolState == ToolStateEnum.DISPLAY);
+		bool readOnly = (this.ToolState == ToolStateEnum.ReadOnly);
 
           // The remaining optional arguments (ProgID and web credentials) are left missing;
           // callers that need them must use the five-argument overload.

@@ -4,11 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;  
 using System.Drawing.Design;  
 using System.Drawing;  
-using GALDALOR.BRIX.Win.SmartForms;
-using DistributionTypeEditor;
-using AdvancedDropDown;
-using GALDALOR.BRIX.Win.ColumnStyles;
-using GALDALOR.BRIX.Win.Controls;
 
 namespace GALDALOR.BRIX.Win.Toolbox
 { 

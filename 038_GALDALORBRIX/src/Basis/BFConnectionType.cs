@@ -7,6 +7,7 @@ namespace GALDALOR.BRIX.Basis
 	{
 		Direct,						// via .NET Remoting
 		SOAP,						// via SOAP
-		Offline						// Offline - no connection to btBRIX
+		Offline,					// Offline - no connection to btBRIX
+		typeNone					// no desktop, so no connection known
 	}
 }

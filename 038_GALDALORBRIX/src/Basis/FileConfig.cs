@@ -11,16 +11,35 @@ namespace GALDALOR.BRIX.Basis
 	{
 		private static string Root
 		{
-			get
-			{
-				return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-					"MELVENIX", "Applications", "BRIX");
-			}
+			get { return GetApplicationPath(Environment.SpecialFolder.LocalApplicationData); }
+		}
+
+		/// <summary>
+		/// The application folder under the given system folder (common or per-user application data).
+		/// </summary>
+		public static string GetApplicationPath(Environment.SpecialFolder folder)
+		{
+			return Path.Combine(Environment.GetFolderPath(folder), "MELVENIX", "Applications", "BRIX");
 		}
 
 		public static string GetLogFile(string fileName)
 		{
 			return Path.Combine(Root, "Log", fileName);
+		}
+
+		public static string GetHelpPath()
+		{
+			return Path.Combine(Root, "Help");
+		}
+
+		/// <summary>
+		/// A URL or rooted path is kept as given; a relative one is taken under the base path.
+		/// </summary>
+		public static string ResolveURL(string url, string basePath)
+		{
+			if (url.IndexOf("://") > -1 || url.IndexOf(":/") > -1 || Path.IsPathRooted(url))
+				return url;
+			return Path.Combine(basePath, url);
 		}
 
 		public static string GetOfflineSessionFolder()

@@ -284,7 +284,7 @@ namespace GALDALOR.BRIX.Win.PLA
 				{
 					string attName = "";
 					string attValue = "";
-					PropertyType attType = PropertyType.STRING;
+					PropertyType attType = PropertyType.String;
 					// The navigator is now on the first XML attribute; it must be moved back to
 					// the attribute element before the next MoveNext.
 					bool tagFound = xpIter.Current.MoveToFirstAttribute();
@@ -312,7 +312,7 @@ namespace GALDALOR.BRIX.Win.PLA
 					}
 					// Booleans arrive as numbers: "0" becomes "False" and every other value, empty
 					// included, becomes "True".
-					if ((PropertyType)attType == PropertyType.BOOLEAN)
+					if ((PropertyType)attType == PropertyType.Boolean)
 					{
 						if (attValue == "0")
 							attValue = "False";
@@ -390,19 +390,19 @@ namespace GALDALOR.BRIX.Win.PLA
 				case "3":
 				case "22":
 				case "23":
-					return PropertyType.INTEGER;
+					return PropertyType.Int;
 				case "4":
 				case "5":
 				case "14":
-					return PropertyType.REAL;
+					return PropertyType.Double;
 				case "7":
-					return PropertyType.DATE;
+					return PropertyType.DateTime;
 				case "8": // Unifier "list" attribute (Lookup table in BRIX)
-					return PropertyType.STRING;
+					return PropertyType.String;
 				case "11":
-					return PropertyType.BOOLEAN;
+					return PropertyType.Boolean;
 				default: // default to string
-					return PropertyType.STRING;
+					return PropertyType.String;
 			}
 		}
 

@@ -302,7 +302,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
 				clrType			   = DebugToolCLRType;
 				toolState		   = ToolStateEnum.ReadWrite;
 				if (DebugToolCLRType == typeof(ToolContextTool).AssemblyQualifiedName)
-					toolContext.Add(new ContextProperty("ShowButtons", true, PropertyType.NotSpecified));
+					toolContext.Add(new ContextProperty("ShowButtons", true));
 			}
 			else if (unavailableWhenOffline && DesktopController != null && DesktopController.ConnectionType == BFConnectionType.Offline)
 			{
