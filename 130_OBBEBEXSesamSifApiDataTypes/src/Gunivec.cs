@@ -12,6 +12,14 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
     {
         public Gunivec() : base("GUNIVEC ") {}
 
+        public Gunivec(double[] data, bool isSifData = true) : base("GUNIVEC ")
+        {
+            if (isSifData)
+                InitializeSif(data);
+            else
+                Initialize(data);
+        }
+
         public int Transno { get; private set; }
         public double UniX { get; private set; }
         public double UniY { get; private set; }

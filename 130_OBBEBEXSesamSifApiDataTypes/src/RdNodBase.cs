@@ -61,14 +61,12 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
                 Icomp[i] = (int)dataArray[3 + i];
         }
 
+        /// <summary>
+        /// A length-first card: its SIF data starts with NFIELD too.
+        /// </summary>
         public override void InitializeSif(double[] dataArray)
         {
-            Iref = (int)dataArray[0];
-            Lenrec = (int)dataArray[1];
-            Nfield = 3 + Lenrec;
-            Icomp = new int[Lenrec];
-            for (int i = 0; i < Lenrec; i++)
-                Icomp[i] = (int)dataArray[2 + i];
+            Initialize(dataArray);
         }
     }
 
@@ -93,6 +91,15 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
         {
             get => Iref;
             set => Iref = value;
+        }
+    }
+
+    /// <summary>Component definition of summed nodal results (RDNODSUM).</summary>
+    [Serializable]
+    public class Rdnodsum : RdNodBase
+    {
+        public Rdnodsum() : base("RDNODSUM")
+        {
         }
     }
 }

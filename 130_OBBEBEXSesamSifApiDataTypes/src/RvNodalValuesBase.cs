@@ -20,7 +20,14 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
 
         public int Itrans { get; protected set; }
 
-        public bool HasLocalTransformation => Itrans != 0;
+        /// <summary>
+        /// Clearing the flag drops the transformation number, so the values count as global.
+        /// </summary>
+        public bool HasLocalTransformation
+        {
+            get => Itrans != 0;
+            set { if (!value) Itrans = 0; }
+        }
 
         public virtual int StartIndex => 5;
 

@@ -573,6 +573,13 @@ namespace OBBEBEX.Sesam.SifApi.Core
             Bar2Nodes = TESS, FiberSingleElement = BEAS, FiberX2DMultipleElement = GSPR, FiberX3DMultipleElement = LHEX,
             SpringBeam3Node = BTSS, Truss2NodesAnalytical = GLSH,
             TriM = 3001, TriM6N, QuadM, QuadM8N, QuadM9N, QuadAM, QuadAM8N, QuadAM9N, ShellRing, ShellCone, ShellCylinder, ShellTorus,
+            // Names the super-element result transformation uses (rdpoints and rvstress), each for the SIF element it matches.
+            TRUSS2 = TESS, SOLID8 = LHEX, TRIA3 = CSTA, TRIA6 = ILST, QUAD4 = LQUA, QUAD8 = IQQE, TRS6 = SCTS, QRS8 = SCQS,
+            BFS4 = FQUS, BFS8 = FTRS, BFD4 = FTAS, BFD8 = FQAS, BFD9 = THTS, BFD12 = THQS,
+            Curved2DBeam = BTSS, StraightTruss = TESS, StraightBeam = BEAS, Spring = GSPR, Spring2Nodes = GLSH, Elast3DElement = LHEX,
+            Membrane2DTria3 = CSTA, Membrane2DQuad4 = LQUA, Thin2DShellTria3 = FTRS, Thin2DShellQuad4 = FQUS, Thick2DShellTria6 = SCTS,
+            Thick2DShellQuad8 = SCQS, Thin2DShellHypTria6 = ILST, Thin2DShellHypQuad8 = IQQE, Thin2DShellTria7 = THTS, Thin2DShellQuad8 = THQS,
+            Thin2DShellInt2 = FTAS, LavFlate2DElement = FQAS,
         }
 
         /// <summary>

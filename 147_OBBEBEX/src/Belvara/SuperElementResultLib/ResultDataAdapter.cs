@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using OBBEBEX.Belvara.SifApi.Core;
-using OBBEBEX.Belvara.SifApi.DataTypes;
-using OBBEBEX.Belvara.SuperElementResultApi;
+using OBBEBEX.Sesam.SifApi.Core;
+using OBBEBEX.Sesam.SifApi.DataTypes;
+using OBBEBEX.Sesam.SuperElementResultApi;
 
-namespace OBBEBEX.Belvara.SuperElementResultLib {
+namespace OBBEBEX.Sesam.SuperElementResultLib {
     /// <summary>
     /// Sorts the cards of a structural result file by record type into keyed collections. Call
     /// Create before reading any collection; until then every collection property is null.

@@ -1,6 +1,6 @@
-using OBBEBEX.Belvara.SuperElementResultApi;
+using OBBEBEX.Sesam.SuperElementResultApi;
 
-namespace OBBEBEX.Belvara.SuperElementResultLib {
+namespace OBBEBEX.Sesam.SuperElementResultLib {
     /// <summary>
     /// Use this class to create an <see cref="IResultDataAdministrator"/> instance
     /// </summary>

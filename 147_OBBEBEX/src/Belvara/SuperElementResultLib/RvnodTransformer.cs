@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using OBBEBEX.Belvara.SifApi.Core;
-using OBBEBEX.Belvara.SifApi.DataTypes;
-using OBBEBEX.Belvara.SuperElementResultApi;
+using OBBEBEX.Sesam.SifApi.Core;
+using OBBEBEX.Sesam.SifApi.DataTypes;
+using OBBEBEX.Sesam.SuperElementResultApi;
 
-namespace OBBEBEX.Belvara.SuperElementResultLib
+namespace OBBEBEX.Sesam.SuperElementResultLib
 {
     /// <summary>
     /// Class dealing with transformation of nodal data

@@ -1,11 +1,11 @@
-using OBBEBEX.Belvara.SifApi.Core;
-using OBBEBEX.Belvara.SifApi.DataTypes;
+using OBBEBEX.Sesam.SifApi.Core;
+using OBBEBEX.Sesam.SifApi.DataTypes;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using static OBBEBEX.Belvara.Sif.FiniteElement.Helper.MatVecOps;
+using static OBBEBEX.Sesam.Sif.FiniteElement.Helper.MatVecOps;
 
-namespace OBBEBEX.Belvara.SuperElementResultLib
+namespace OBBEBEX.Sesam.SuperElementResultLib
 {
     /// <summary>
     /// Base class of transformation of complete nodal result arrays, e.g. in rdnodres or rdnodsel
@@ -83,11 +83,11 @@ namespace OBBEBEX.Belvara.SuperElementResultLib
             // Real data holds Lenrec values per node and complex data holds twice as many, so with
             // Lenrec 6 and Icompl 1 at least 12 values must follow StartIndex.
             int checkLength = rdnodres.Lenrec * (ComplexData + 1);
-            if (checkLength > sifCard.Nfield - rvnoddis.StartIndex)
+            if (checkLength > sifCard.Data.Length - rvnoddis.StartIndex)
             {
                 string error = "RvnodTransformerBase.TransformNodeData -- " +
                     "Nodal data array too short compared to component specification -- " +
-                    "Length = " + sifCard.Nfield.ToString(CultureInfo.InvariantCulture) +
+                    "Length = " + sifCard.Data.Length.ToString(CultureInfo.InvariantCulture) +
                     "     Minimal required length -- " + (rdnodres.Lenrec * (ComplexData + 1) + 5).ToString(CultureInfo.InvariantCulture);
                 throw new ArgumentOutOfRangeException(error);
             }

@@ -1,13 +1,13 @@
-using OBBEBEX.Belvara.Sif.Decoder;
-using OBBEBEX.Belvara.SifApi.Core;
-using OBBEBEX.Belvara.SuperElementResultApi;
+using OBBEBEX.Sesam.Sif.Decoder;
+using OBBEBEX.Sesam.SifApi.Core;
+using OBBEBEX.Sesam.SuperElementResultApi;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 
-namespace OBBEBEX.Belvara.SuperElementResultLib
+namespace OBBEBEX.Sesam.SuperElementResultLib
 {
     /// <summary>
     /// Entry point that splits one global result file into one result file per super element, using

@@ -1,7 +1,7 @@
-using OBBEBEX.Belvara.SuperElementResultApi;
+using OBBEBEX.Sesam.SuperElementResultApi;
 using System.IO;
 
-namespace OBBEBEX.Belvara.SuperElementResultLib
+namespace OBBEBEX.Sesam.SuperElementResultLib
 {
     /// <summary>
     /// Builds model and load file paths from the command-line prefixes and a super element type

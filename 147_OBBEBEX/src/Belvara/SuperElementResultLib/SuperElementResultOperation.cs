@@ -1,4 +1,4 @@
-namespace OBBEBEX.Belvara.SuperElementResultLib
+namespace OBBEBEX.Sesam.SuperElementResultLib
 {
     /// <summary>
     /// Process-wide switches that control how results are written and read.

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace OBBEBEX.Belvara.SuperElementResultLib
+namespace OBBEBEX.Sesam.SuperElementResultLib
 {
     /// <summary>
     /// This is a tool for re-orthogonalize a rotation matrix, handling co-ordinates system that is mirrored

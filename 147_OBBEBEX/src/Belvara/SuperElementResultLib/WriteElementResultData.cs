@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using OBBEBEX.Belvara.Sif.Decoder;
-using OBBEBEX.Belvara.Sif.FiniteElement.Data;
-using OBBEBEX.Belvara.SifApi.Core;
-using OBBEBEX.Belvara.SifApi.DataTypes;
-using OBBEBEX.Belvara.SuperElementResultApi;
+using OBBEBEX.Sesam.Sif.Decoder;
+using OBBEBEX.Sesam.Sif.FiniteElement.Data;
+using OBBEBEX.Sesam.SifApi.Core;
+using OBBEBEX.Sesam.SifApi.DataTypes;
+using OBBEBEX.Sesam.SuperElementResultApi;
 
-namespace OBBEBEX.Belvara.SuperElementResultLib
+namespace OBBEBEX.Sesam.SuperElementResultLib
 {
     /// <summary>
     /// Copies element results of one sub-model into the combined result file. Prepare must run
@@ -554,7 +554,7 @@ namespace OBBEBEX.Belvara.SuperElementResultLib
                 {
                     foreach (var bucketFile in _bucketFileAdmPairForRdpoints.GetBucketDefinitions)
                     {
-                        var cardList = _bucketFileAdmPairForRdpoints.GetAllDataCardInBucket("RDPOINTS", bucketFile.Value, SifIndexType.Pair);
+                        var cardList = _bucketFileAdmPairForRdpoints.GetAllDataCardInBucket("RDPOINTS", bucketFile.Value, SifIndexType.TwoIndex);
                         foreach (var card in cardList)
                         {
                             var rdpoints = new Rdpoints();

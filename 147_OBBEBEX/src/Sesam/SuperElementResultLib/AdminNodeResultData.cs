@@ -277,11 +277,11 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
         {
             if (BndofAdmIntIsNotCreated)
             {
-                BndofBucketFileAdministrator = SifBucketFileAdministratorFactory.Create(userFolder: UserFolder,
-                                                                              sifCardIdent: AdmInternalDataGroupStructure.TopLevelTransformationBndofSifCardName,
-                                                                              superElementTypeNumber: superElementTypeNumber,
-                                                                              sizeOfBuckets: SizeOfBCBuckets,
-                                                                              numberOfDataSetsInMemory: NumberOfBCDataInMemory,
+                BndofBucketFileAdministrator = SifBucketFileAdministratorFactory.Create(userPath: UserFolder,
+                                                                              name: AdmInternalDataGroupStructure.TopLevelTransformationBndofSifCardName,
+                                                                              fileNumber: superElementTypeNumber,
+                                                                              maximalNumberOfEntriesInABucket: SizeOfBCBuckets,
+                                                                              maximalDataSizeInMemory: NumberOfBCDataInMemory,
                                                                               maxNumberOfSetsInBuffer: MaxNumberOfSetsInBuffer);
                 BndofAdmIntIsNotCreated = false;
             }
@@ -297,11 +297,11 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
         {
             if (BntrcosAdmIntIsNotCreated)
             {
-                BntrcosBucketFileAdministrator = SifBucketFileAdministratorFactory.Create(userFolder: UserFolder,
-                                                                                   sifCardIdent: AdmInternalDataGroupStructure.TopLevelTransformationBntrcosSifCardName,
-                                                                                   superElementTypeNumber: superElementTypeNumber,
-                                                                                   sizeOfBuckets: SizeOfBCBuckets,
-                                                                                   numberOfDataSetsInMemory: NumberOfBCDataInMemory,
+                BntrcosBucketFileAdministrator = SifBucketFileAdministratorFactory.Create(userPath: UserFolder,
+                                                                                   name: AdmInternalDataGroupStructure.TopLevelTransformationBntrcosSifCardName,
+                                                                                   fileNumber: superElementTypeNumber,
+                                                                                   maximalNumberOfEntriesInABucket: SizeOfBCBuckets,
+                                                                                   maximalDataSizeInMemory: NumberOfBCDataInMemory,
                                                                                    maxNumberOfSetsInBuffer: MaxNumberOfSetsInBuffer);
                 BntrcosAdmIntIsNotCreated = false;
             }

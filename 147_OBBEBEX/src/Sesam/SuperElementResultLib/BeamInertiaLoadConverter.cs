@@ -139,7 +139,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
                     // skipping the element.
                     if (gelmnt1Ccards.Count == 1 & isTargetOk)
                     {
-                        Gelmnt1 gelmnt1 = new Gelmnt1(gelmnt1Ccards.First().Data, createFromSestra: false);
+                        Gelmnt1 gelmnt1 = new Gelmnt1(gelmnt1Ccards.First().Data, isSifData: false);
                         // Element type 15 is the only type handled as a beam here; every other
                         // element is skipped silently.
                         if (gelmnt1.Eltyp == 15)
@@ -149,7 +149,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
                             if (gelref1Cards.Count == 1 & gelref1isTargetOk)
                             {
                                 //material 
-                                Gelref1 gelref1 = new Gelref1(gelmnt1.Eltyp, gelref1Cards.First().Data, createFromSestra: false);
+                                Gelref1 gelref1 = new Gelref1(gelmnt1.Eltyp, gelref1Cards.First().Data, isSifData: false);
                                 CheckForErrors(gelmnt1, gelref1, gbeamgAdmin, gcoordAdmin, misoselAdmin, out Misosel misosel, out Gbeamg gbeamg,
                                                out List<Gcoord> gcoord);
 
@@ -211,7 +211,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
                     {
                         //found beam
                         ISifCard gelref1Base = modelDataAdapter.Gelref1.Value[i];
-                        Gelref1 gelref1 = new Gelref1(gelmnt1.Eltyp, gelref1Base.Data, createFromSestra: true);
+                        Gelref1 gelref1 = new Gelref1(gelmnt1.Eltyp, gelref1Base.Data, isSifData: true);
                         CheckForErrors(modelDataAdapter, gelmnt1, gelref1, out Misosel misosel, out Gbeamg gbeamg, out List<Gcoord> gcoord);
 
                         ElementBaseBeam beam = new ElementBaseBeam(gelmnt1, misosel, gbeamg, gcoord);
@@ -388,7 +388,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
             // times, and all cards of one case are merged into a single Bgrav.
             for (int i = 0; i < bgravAdmin.TotalNumberOfEntriesInBucketStructure; ++i)
             {
-                List<ISifCard> bgravCards = bgravAdmin.GetNextDataCard("BGRAV   ", SifIndexType.LaodCaseNumber);
+                List<ISifCard> bgravCards = bgravAdmin.GetNextDataCard("BGRAV   ", SifIndexType.OneIndex);
                 Bgrav bgrav = new Bgrav();
                 foreach (ISifCard bgravCard in bgravCards)
                 {
@@ -409,7 +409,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
         {
             for (int i = 0; i < brigacAdmin.TotalNumberOfEntriesInBucketStructure; ++i)
             {
-                var brigacCards = brigacAdmin.GetNextDataCard("BRIGAC  ", SifIndexType.LaodCaseNumber);
+                var brigacCards = brigacAdmin.GetNextDataCard("BRIGAC  ", SifIndexType.OneIndex);
                 // Unlike BGRAV, each BRIGAC card in a load case is converted on its own, so
                 // several cards in one case give several BELOAD1 per beam.
                 foreach (ISifCard item in brigacCards)
@@ -529,7 +529,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
         {
             ISifCard tmpCard = SifCardFactory.Create(convertedBnacclo.Name);
             tmpCard.SetData(convertedBnacclo.GetSifDataArray());
-            sifWriter.WriteCard(tmpCard, isScratch: false); // false means not to write to Scratch
+            sifWriter.WriteCard(tmpCard);
         }
 
         /// <summary>
@@ -551,7 +551,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
                     "BeamInertiaLoadConverter.WriteConvertedInertiaLoads -- Incomplete model -- No legal material found - cannot convert BGRAV, BNACCLO, BRIGAC to BELOAD1.");
             }
 
-            misosel = new Misosel(misoselCards.First().Data, createFromSestra: false);
+            misosel = new Misosel(misoselCards.First().Data, isSifData: false);
 
             //Gbeamg
             int geometryNumber = gelref1.GeonoOpt;
@@ -584,7 +584,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
                        " beam first node coordinates found - cannot convert BGRAV, BNACCLO, BRIGAC to BELOAD1.");
             }
 
-            Gcoord gcoordBeam1 = new Gcoord(gcoordNode1.First().Data, createFromSestra: false);
+            Gcoord gcoordBeam1 = new Gcoord(gcoordNode1.First().Data, isSifData: false);
 
             List<ISifCard> gcoordNode2 = gcoordAdmin.GetDataCard(SifIndexFactory.Create(nodes[1]), "GCOORD  ", true, out bool isTargetOk04);
             if (gcoordNode2.Count != 1)
@@ -594,7 +594,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
                     " beam second node coordinates found - cannot convert BGRAV, BNACCLO, BRIGAC to BELOAD1.");
             }
 
-            Gcoord gcoordBeam2 = new Gcoord(gcoordNode2.First().Data, createFromSestra: false);
+            Gcoord gcoordBeam2 = new Gcoord(gcoordNode2.First().Data, isSifData: false);
 
             // The order is first node, then second node, and must match Nodin and the Node1/Node2
             // use in ElementBaseBeam.

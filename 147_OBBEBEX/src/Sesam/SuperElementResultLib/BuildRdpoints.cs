@@ -100,17 +100,17 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
             // Element types without points are rejected before the transformation type is chosen.
             if (CoreDefinitions.HasRdpoints(rdpoints.Ieltyp))
             {
-                if (StressTransformationData.GetStressTransformationType(rdpoints.Ieltyp) == StressTransformationData.StressTransformationType.ShellElement)
+                if (StressTransformationData.GetStressTransformationType(rdpoints.Ieltyp) == StressTransformationData.StressTransformationType.NoStressTransformation)
                 {
                     // Shell elements need no model geometry, so this uses the parameterless data.
                     return new StressTransformationData();
                 }
-                else if (StressTransformationData.GetStressTransformationType(rdpoints.Ieltyp) == StressTransformationData.StressTransformationType.Hor)
+                else if (StressTransformationData.GetStressTransformationType(rdpoints.Ieltyp) == StressTransformationData.StressTransformationType.Truss2NodesStressTransformation)
                 {
                     // This path uses unit vectors and eccentricities from the model.
                     return new StressTransformationData(element, modelDataAdapter.Gelmnt1.Value, modelDataAdapter.Gelref1.Value, modelDataAdapter.Gcoord.Value, modelDataAdapter.Gunivec.Value, modelDataAdapter.Geccen.Value);
                 }
-                else if (StressTransformationData.GetStressTransformationType(rdpoints.Ieltyp) == StressTransformationData.StressTransformationType.Beam)
+                else if (StressTransformationData.GetStressTransformationType(rdpoints.Ieltyp) == StressTransformationData.StressTransformationType.Element2DStressTransformation)
                 {
                     // The beam path also needs the element thicknesses, the result-file element
                     // and coordinate data, and the reflection flag.

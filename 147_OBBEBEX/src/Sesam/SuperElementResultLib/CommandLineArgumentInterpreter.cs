@@ -63,7 +63,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
             bool usingLocalStresses = false; // Default value
             bool dbgInfo = false; // Default value
             bool writeResultFileCopy = false; // Default value
-            CoreDefinitions.SifFileType outputFileType = CoreDefinitions.SifFileType.binary; // Default value
+            CoreDefinitions.SifFileType outputFileType = CoreDefinitions.SifFileType.SiuType; // Default value
             bool inMemoryHandling = false; // Default value
 
             foreach (string arg in args)
@@ -125,7 +125,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
 
                     // Text output replaces the default binary output.
                     case "-writesif":
-                        outputFileType = CoreDefinitions.SifFileType.text;
+                        outputFileType = CoreDefinitions.SifFileType.SifType;
                         break;
 
                     case "-inmemoryhandling":

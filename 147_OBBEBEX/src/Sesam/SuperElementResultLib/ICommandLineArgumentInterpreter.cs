@@ -26,7 +26,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
 		string ResultFile { get; }
 		string ResultFilePrefix { get; }
 		bool TransferLoadToResultFile { get; }
-		string Userpath { get; }
+		string UserPath { get; }
 		bool UsingLocalStresses { get; }
 		bool WriteResultFileCopyOn { get; }
 	}

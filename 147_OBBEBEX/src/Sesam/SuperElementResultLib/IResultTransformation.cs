@@ -2,6 +2,7 @@ using OBBEBEX.Sesam.Sif.Decoder;
 using OBBEBEX.Sesam.Sif.FiniteElement.Data;
 using OBBEBEX.Sesam.SifApi.Core;
 using OBBEBEX.Sesam.SifApi.DataTypes;
+using OBBEBEX.Sesam.SuperElementResultApi;
 using System.Collections.Generic;
 
 namespace OBBEBEX.Sesam.SuperElementResultLib
@@ -29,7 +30,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
         /// element key.
         /// </summary>
         void TransformRdpoints(Rdpoints rdpoints, KeyValuePair<int, int> element, ISifResultModelFileAdapter modelFileAdapter, StressTransformationData stressTransformationData);
-        void TransformRdpoints(Rdpoints rdpoints, KeyValuePair<int, KeyValuePair<int, int>> element, ModelDataAdapter modelDataAdapter, StressTransformationData stressTransformationData);
+        void TransformRdpoints(Rdpoints rdpoints, KeyValuePair<int, KeyValuePair<int, int>> element, IModelDataAdapter modelDataAdapter, StressTransformationData stressTransformationData);
 
         /// <summary>
         /// Sums are accumulated into the rsum dictionary passed in, keyed by integer, rather than

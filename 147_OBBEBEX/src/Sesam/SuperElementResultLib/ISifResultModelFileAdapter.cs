@@ -15,6 +15,10 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
 
 		double[] Get(string name, int id);
 
+		double[] GetGcoord(int id);
+
+		double[] GetGelth(int id);
+
 		ISifBucketFileAdministrator GetBucketFileAdministrator(string name);
 
 		/// <summary>

@@ -162,7 +162,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
 		{
 			// The name is trimmed and upper-cased before the lookup; the id goes into the first of
 			// three index positions and the others are zero.
-			var cards = _sifModelFileAdministrator.ReadCard(name.Trim().ToUpper(), new long[] { id, 0, 0 }, SifIndexType.BytesPosition);
+			var cards = _sifModelFileAdministrator.ReadCard(name.Trim().ToUpper(), new long[] { id, 0, 0 }, SifIndexType.OneIndex);
 
 			if (cards.Count > 0)
 			{

@@ -4,6 +4,7 @@ using OBBEBEX.Sesam.Sif.Decoder;
 using OBBEBEX.Sesam.Sif.FiniteElement;
 using OBBEBEX.Sesam.Sif.FiniteElement.Data;
 using OBBEBEX.Sesam.Sif.FiniteElement.Helper;
+using Base = OBBEBEX.Sesam.Sif.FiniteElement.Base;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;

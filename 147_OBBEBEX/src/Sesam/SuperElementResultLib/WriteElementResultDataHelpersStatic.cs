@@ -32,14 +32,14 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
         {
             switch (StressTransformationData.GetStressTransformationType(rdpoints.Ieltyp))
             {
-                case StressTransformationData.StressTransformationType.NONE:
+                case StressTransformationData.StressTransformationType.NoStressTransformation:
                     // An empty instance means no transformation is applied for this element type.
                     return new StressTransformationData();
-                case StressTransformationData.StressTransformationType.TRUSS:
+                case StressTransformationData.StressTransformationType.Truss2NodesStressTransformation:
                     return GetStressTransformationDataTruss(element, modelFileAdapter);
-                case StressTransformationData.StressTransformationType.BEAM:
+                case StressTransformationData.StressTransformationType.Beam3NodesStressTransformation:
                     return GetStressTransformationData(element, modelFileAdapter);
-                case StressTransformationData.StressTransformationType.PLATE:
+                case StressTransformationData.StressTransformationType.Element2DStressTransformation:
                     // Only plate elements take the reflection flag, so only their node coordinates
                     // and thicknesses are reordered by the reflected node permutation.
                     return GetStressTransformationData(element, modelFileAdapter, adminElementResultData, resultTransformation.IsReflection());
@@ -58,8 +58,8 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
         {
             IDataGroupTableDimension allocatedDimension = resultFileAdm.GetAllocatedDimension(name);
             IDataGroupTableDimension assignedDimension = resultFileAdm.GetAssignedDimension(name);
-            long wordsToReadAllocated = allocatedDimension.First.GetWordsToRead(allocatedDimension.Second, allocatedDimension.Third);
-            long wordsToReadAssigned = assignedDimension.First.GetWordsToRead(assignedDimension.Second, assignedDimension.Third);
+            long wordsToReadAllocated = DataGroupTableDimensionHelpers.GetWordsToRead(allocatedDimension.First, allocatedDimension.Second, allocatedDimension.Third);
+            long wordsToReadAssigned = DataGroupTableDimensionHelpers.GetWordsToRead(assignedDimension.First, assignedDimension.Second, assignedDimension.Third);
             // The cast to int assumes the smaller word count fits in an int; a larger value would
             // wrap.
             return (int)Math.Min(wordsToReadAllocated, wordsToReadAssigned);

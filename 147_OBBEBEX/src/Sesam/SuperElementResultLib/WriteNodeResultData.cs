@@ -36,7 +36,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
             // cursor, so the loop count must equal the total entries.
             for (int i = 0; i < bnbcd.TotalNumberOfEntriesInBucketStructure; ++i)
             {
-                List<ISifCard> dataGroup = bnbcd.GetNextDataCard("BNBCD   ", SifIndexType.DATA);
+                List<ISifCard> dataGroup = bnbcd.GetNextDataCard("BNBCD   ", SifIndexType.OneIndex);
                 Bnbcd bnbcd_1 = new Bnbcd();
                 bnbcd_1.Initialize(dataGroup.First().Data);
                 // Only fixed nodes present in the node map produce reactions; the map value is the
