@@ -223,8 +223,8 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Commands
 
             int[] positions = new int[outerShell.Count];
             // B is scaled by 1000, so breadth is in metres and the coordinates are in mm.
-            double maxB = 1000 * ship.GetDouble(AttrShip.B);
-            ship.GetDouble(AttrShip.D);
+            double maxB = 1000 * ship.GetDouble(AttrShip.IDAD_SHIP_B);
+            ship.GetDouble(AttrShip.IDAD_SHIP_D);
             // The top of the bilge defaults to 3000 mm. A stored value is used only if it lies
             // between 0 and half the breadth, for example below 16000 when B = 32 m.
             double botLineZ = 3000;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using GALDALOR.BRIX.Rules;
-using GALDALOR.BRIX.Rules.Actions;
 using GALDALOR.BRIX.Rules.Design;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;

@@ -38,8 +38,8 @@ namespace GALDALOR.Nauticus.Hull.DCLC
 
         public static HSRLoadCaseEnum GetLoadCase(string lcStr)
         {
-            // NO_LC is returned when no enum name matches.
-            HSRLoadCaseEnum loadCase = HSRLoadCaseEnum.NO_LC;
+            // Undefined is returned when no enum name matches.
+            HSRLoadCaseEnum loadCase = HSRLoadCaseEnum.Undefined;
 
             Array enumValues = Enum.GetValues(typeof(HSRLoadCaseEnum));
             bool found = false;

@@ -951,7 +951,13 @@ public enum TargetCalculationPositionEnumHBM
         /// <summary>
         /// MELVENIX-RV5-H
         /// </summary>
-        SpecialOperationS = 20
+        SpecialOperationS = 20,
+
+        // Full-load types of the direct-calculation load files (DCLC); fresh values.
+        HOMOS_ALFA_FULL_LOAD = 21,
+        HOMOS_BETA_FULL_LOAD = 22,
+        SPECIAL1_HOMOS_ALFA_FULL_LOAD = 23,
+        SPECIAL1_HOMOS_BETA_FULL_LOAD = 24
 
     };
 
