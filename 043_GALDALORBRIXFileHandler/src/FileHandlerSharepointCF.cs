@@ -51,7 +51,7 @@ namespace GALDALOR.BRIX.FileHandler {
 			// The business facade is loaded by an assembly-qualified type name, not a compile-time
 			// reference. Renaming the class or the server assembly breaks this only at run time.
 			// The result is cast to IFileHandler, so the loaded type must implement it.
-			_fileHandler = (IFileHandler)BasisCommon.CreateObjectFromType("GALDALOR.BRIX.FileHandler.FileHandlerSharepointBF"+ ",GALDALOR.BRIX.FileHandler.Sharepoint.Web.Services", false, UserInfo);
+			_fileHandler = (IFileHandler)BasisCommon.CreateObjectFromType("GALDALOR.BRIX.FileHandler.FileHandlerSharepointBF"+ ",GALDALOR.BRIX.FileHandler.Sharepoint.Web.Services", false, new object[] { UserInfo });
 			// A null result means the type could not be created. The check turns that into a clear
 			// deployment error here, instead of a NullReferenceException on the first call.
 			if(_fileHandler == null)

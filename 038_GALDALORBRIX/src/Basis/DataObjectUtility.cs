@@ -579,6 +579,14 @@ namespace GALDALOR.BRIX.Basis
 		/// <param name="tx">The SqlTransaction to use (can be null)</param>
 		/// <param name="type">The type of command (StoredProcedure, Text, TableDirect)</param>
 		/// <returns>A new SqlCommand object</returns>
+		/// <summary>
+		/// A stored procedure command; the caller sets its connection, transaction and name.
+		/// </summary>
+		public static SqlCommand CreateCommand()
+		{
+			return new SqlCommand(){CommandType = CommandType.StoredProcedure};
+		}
+
 		public static SqlCommand CreateCommand(SqlConnection conn, SqlTransaction tx,  CommandType type)
 		{
 			return new SqlCommand(){Connection = conn, Transaction = tx, CommandType = type};

@@ -7,6 +7,7 @@ namespace GALDALOR.BRIX.FileHandler.WSProxies {
     using System.Xml.Serialization;
     using System.Web;
     using GALDALOR.BRIX.Basis;
+    using Type = GALDALOR.BRIX.FileHandler.Type;
     
     /// <summary>
     /// Generated-style SOAP client for the file handler service. Every operation follows one

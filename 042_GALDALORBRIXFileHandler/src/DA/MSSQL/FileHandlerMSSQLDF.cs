@@ -897,7 +897,7 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
 			string mName, string mNameOriginal, long? mSizeFrom, long? mSizeTo, DateTime? mCreatedFrom, DateTime? mCreatedTo, 
 			DateTime? mLastModifiedFrom, DateTime? mLastModifiedTo, Guid mGroup, int? mVersionNumberFrom, int? mVersionNumberTo,
 			string mFileExtension, enumOrigin mOrigin, string mTypeName, string mItemIDs, string mItemTypes, 
-			string mFileAttributeNames, string mFileAttributeValues, bool includeThumbnails, Guid rFolder)
+			string mFileAttributeNames, string mFileAttributeValues, bool includeThumbnails, Guid rFolder, int maxRows)
 		{
 			DSFileHandler ds = new DSFileHandler();
 			try
@@ -959,6 +959,9 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
 				p = DataObjectUtility.AddParameter(cmd, "@includeThumbnails", SqlDbType.Bit, 0, includeThumbnails);
 				if (rFolder!=System.Guid.Empty)
 					p = DataObjectUtility.AddParameter(cmd, "@rFolder", SqlDbType.UniqueIdentifier, 0, rFolder);
+				// A limit of 0 or less returns every match.
+				if (maxRows>0)
+					p = DataObjectUtility.AddParameter(cmd, "@maxRows", SqlDbType.Int, 0, maxRows);
 				
 				SqlDataAdapter da = new SqlDataAdapter();
 				da.SelectCommand = cmd;
@@ -1004,6 +1007,109 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
 			}
 			return ds;
 		}
-		
+
+		/// <summary>
+		/// Columns of a file in the order FileMapper.GetFile(IDataReader) reads them.
+		/// </summary>
+		private const string FileColumns =
+			"f.C_OID, f.C_UID, f.C_TYPE, f.C_TSTAMP, f.mNameOriginal, f.mGroup, f.mVersionNumber, f.mFileExtension, f.mOrigin, " +
+			"f.mThumbnail, f.rFolder, f.rThumbnail, f.mServerName, f.mName, f.mPath, f.mSize, f.mCreated, f.mLastModified, " +
+			"f.mStorageMethod, f.rType_Name";
+
+		private const string FilesOfItem =
+			"SELECT r.rFile FROM FH_VXBMR_Item_file r JOIN FH_VXBMC_Item i ON i.C_OID = r.rItem WHERE i.mId = @mId";
+
+		/// <summary>
+		/// The files related to an item, then (next result) their attributes as value, file OID
+		/// and type name. The reader closes the connection unless a transaction holds it.
+		/// </summary>
+		public IDataReader GetFilesDataForItem(string itemId)
+		{
+			return CreateFilesForItemCommand(itemId).ExecuteReader(ReaderBehavior);
+		}
+
+		public IAsyncResult BeginGetFilesDataForItem(string itemId)
+		{
+			SqlCommand cmd = CreateFilesForItemCommand(itemId);
+			return cmd.BeginExecuteReader(null, cmd, ReaderBehavior);
+		}
+
+		public IDataReader EndGetFilesDataForItem(IAsyncResult iar)
+		{
+			return ((SqlCommand)iar.AsyncState).EndExecuteReader(iar);
+		}
+
+		private CommandBehavior ReaderBehavior
+		{
+			get { return this.TX == null ? CommandBehavior.CloseConnection : CommandBehavior.Default; }
+		}
+
+		private SqlCommand CreateFilesForItemCommand(string itemId)
+		{
+			SqlCommand cmd = DataObjectUtility.CreateCommand(OpenSQLConnection(), this.SQLTX, CommandType.Text);
+			cmd.CommandText =
+				"SELECT " + FileColumns + " FROM FH_VXBMC_File f WHERE f.C_OID IN (" + FilesOfItem + "); " +
+				"SELECT a.mRepresentationValue, a.rFile, a.rType_Name FROM FH_VXBMC_FileAttribute a WHERE a.rFile IN (" + FilesOfItem + ")";
+			DataObjectUtility.AddParameter(cmd, "@mId", SqlDbType.VarChar, 80, itemId);
+			return cmd;
+		}
+
+		/// <summary>
+		/// Appends the stream, read bufferSize bytes at a time, to the stored contents of a file.
+		/// </summary>
+		public void WriteFileChunk(Stream fileStream, int bufferSize, Guid fileContentsOID)
+		{
+			try
+			{
+				SqlCommand cmd = DataObjectUtility.CreateCommand(OpenSQLConnection(), this.SQLTX, CommandType.Text);
+				cmd.CommandText = "UPDATE FH_VXBMC_FileContents SET mBlob = CAST(mBlob AS varbinary(max)) + @chunk WHERE C_OID = @C_OID";
+				DataObjectUtility.AddParameter(cmd, "@C_OID", SqlDbType.UniqueIdentifier, 0, fileContentsOID);
+				SqlParameter chunk = cmd.Parameters.Add("@chunk", SqlDbType.VarBinary, -1);
+				byte[] buffer = new byte[bufferSize];
+				int read;
+				while ((read = fileStream.Read(buffer, 0, bufferSize)) > 0)
+				{
+					byte[] bytes = new byte[read];
+					Array.Copy(buffer, bytes, read);
+					chunk.Value = bytes;
+					cmd.ExecuteNonQuery();
+				}
+				cmd.Dispose();
+			}
+			finally
+			{
+				this.CloseConnection();
+			}
+		}
+
+		/// <summary>
+		/// The stored contents of a file, read into memory.
+		/// </summary>
+		public Stream GetFileContentStream(Guid fileOID)
+		{
+			try
+			{
+				SqlCommand cmd = DataObjectUtility.CreateCommand(OpenSQLConnection(), this.SQLTX, CommandType.Text);
+				cmd.CommandText = "SELECT mBlob FROM FH_VXBMC_FileContents WHERE C_OID = @C_OID";
+				DataObjectUtility.AddParameter(cmd, "@C_OID", SqlDbType.UniqueIdentifier, 0, fileOID);
+				byte[] blob = cmd.ExecuteScalar() as byte[];
+				cmd.Dispose();
+				if (blob == null)
+					throw new Exception("No contents stored for the file with OID '" + fileOID + "'.");
+				return new MemoryStream(blob, false);
+			}
+			finally
+			{
+				this.CloseConnection();
+			}
+		}
+
+		/// <summary>
+		/// The time stamp that new contents rows carry, so no optimistic check fails on them.
+		/// </summary>
+		public byte[] GetMaximumTimeStamp()
+		{
+			return DataObjectUtility.MaximumTimeStamp;
+		}
 	}
 }

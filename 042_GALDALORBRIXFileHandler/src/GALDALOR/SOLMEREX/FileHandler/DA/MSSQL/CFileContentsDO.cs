@@ -1,12 +1,12 @@
-namespace GALDALOR.SOLMEREX.FileHandler.DA.MSSQL
+namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
 {
     using System.Data;
     using System.Data.OleDb;
     using System.Data.Common;
     using System.Data.SqlClient;
 
-    using GALDALOR.SOLMEREX.Basis;
-    using GALDALOR.SOLMEREX.FileHandler;
+    using GALDALOR.BRIX.Basis;
+    using GALDALOR.BRIX.FileHandler;
 
     /// <summary>
     /// Writes CFileContents rows through stored procedures on the caller's connection and optional

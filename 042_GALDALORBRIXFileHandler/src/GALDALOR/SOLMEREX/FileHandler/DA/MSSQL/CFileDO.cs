@@ -1,4 +1,4 @@
-namespace GALDALOR.SOLMEREX.FileHandler.DA.MSSQL
+namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
 {
     using System;
     using System.Data;
@@ -6,8 +6,8 @@ namespace GALDALOR.SOLMEREX.FileHandler.DA.MSSQL
     using System.Data.Common;
     using System.Data.SqlClient;
 
-    using GALDALOR.SOLMEREX.Basis;
-    using GALDALOR.SOLMEREX.FileHandler;
+    using GALDALOR.BRIX.Basis;
+    using GALDALOR.BRIX.FileHandler;
 
     /// <summary>
     /// Writes file records through stored procedures; the caller owns the connection and
