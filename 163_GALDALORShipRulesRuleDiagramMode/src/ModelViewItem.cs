@@ -5,7 +5,6 @@ using System.Windows;
 using System.Xml.Serialization;
 using GALDALOR.Common;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.BRIX.Rules.Development;
 
 namespace GALDALOR.ShipRules.RuleDiagram.Model
 {

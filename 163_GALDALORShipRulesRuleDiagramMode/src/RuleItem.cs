@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.BRIX.Rules.Development;
 using GALDALOR.ShipRules.RuleDiagram;
 
 

@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Xml.Serialization;
 using System.Text;
-using GALDALOR.BRIX.Rules.Development.Common.TaskManagement;
 using System.Threading.Tasks;
 using GALDALOR.ShipRules.Common;
 using Weldetec.TaskExecution;
@@ -790,7 +789,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
             if (mvItem is TaskItem)
             {
                 TaskItem taskItem = mvItem as TaskItem;
-                if (taskItem.TaskType.EnumTaskType == EnumTaskTypes.TaskGroup)
+                if (taskItem.TaskType.EnumTaskType == EnumTaskTypes.Run)
                 {
                     taskRef = client.CreateRun(parentTask, CreateTaskName(taskItem.Name), true, taskItem.UserObject, _debugCondition);
                     if (taskRef != null)
@@ -1081,11 +1080,11 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
 
                     bool hdf5Append = false;
                     bool hdf5Replace = false;
-                    if (taskItem.Replace == HDF5Mode.Append)
+                    if (taskItem.Replace == HDF5Mode.ReplaceByKey)
                     {
                         hdf5Replace = true;
                     }
-                    else if (taskItem.Replace == HDF5Mode.Overwrite)
+                    else if (taskItem.Replace == HDF5Mode.ReplaceRows)
                     {
                         hdf5Append = true;
                     }

@@ -191,7 +191,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
                     string outputValue = Value;
                     // Value must not be null for doubles; a value such as "1e5" has no point and
                     // becomes "1e5.0".
-                    if (!Value.Contains('.'))
+                    if (!Value.Contains("."))
                         outputValue = Value + ".0";
                     writer.WriteLine(prefix + Name + " = " + outputValue + ";");
                     return;

@@ -1,5 +1,4 @@
 using System;
-using Weldetec.TaskExecution.Execution;
 using System.IO;
 using System.Xml.Serialization;
 using System.Collections.Generic;

@@ -48,7 +48,10 @@ namespace GALDALOR.ShipRules.Common
         /// <summary>
         /// The value 5 is skipped, so the values are not consecutive.
         /// </summary>
-        CurrentRuleService = 6
+        CurrentRuleService = 6,
+        // The names the PULS tasks (223) give a context input and output.
+        IN = InputFromContext,
+        OUT = OutputToContext
     }
 
     public enum EnumUiType
@@ -58,6 +61,7 @@ namespace GALDALOR.ShipRules.Common
         Int = 2,
         Double = 3,
         Combobox = 4,
+        STRING = String,
     }
 
     public enum EnumOptimizeMethod

@@ -34,7 +34,7 @@ namespace GALDALOR.ShipRules.Common
 
         public dynamic Rules { get; private set; }
 
-        public object Classes
+        public dynamic Classes
         {
             get { return _classes; }
             private set { _classes = value; }

@@ -1,5 +1,4 @@
 using Weldetec.TaskExecution;
-using Weldetec.Core;
 using GALDALOR.ShipRules.Common;
 
 
@@ -89,7 +88,7 @@ namespace GALDALOR.ShipRules.Common.Puls
             }
             else
             {
-                PulsCommando.GetErrorString(errCode, ref errString);
+                PulsCommando.GetErrorString(errCode, out errString);
             }
             // The message is written back on every path, so a lookup that leaves it untouched
             // outputs the empty string.

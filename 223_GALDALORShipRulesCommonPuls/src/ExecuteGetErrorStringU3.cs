@@ -1,5 +1,4 @@
 using Weldetec.TaskExecution;
-using Weldetec.Core;
 using GALDALOR.ShipRules.Common;
 
 
@@ -49,7 +48,7 @@ namespace GALDALOR.ShipRules.Common.Puls
 
             // The cast throws unless ErrorCode holds a boxed int; errString starts empty, so an
             // unmatched code can only leave it empty or replace it.
-            PulsCommando.GetErrorString((int)context[_errorCode], ref errString);
+            PulsCommando.GetErrorString((int)context[_errorCode], out errString);
 
             context[_errorString] = errString;
         }

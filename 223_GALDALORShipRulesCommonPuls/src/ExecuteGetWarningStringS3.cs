@@ -1,5 +1,4 @@
 using Weldetec.TaskExecution;
-using Weldetec.Core;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.ShipRules.Common.Puls

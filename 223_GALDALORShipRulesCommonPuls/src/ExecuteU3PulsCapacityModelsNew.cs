@@ -1,5 +1,4 @@
 using Weldetec.TaskExecution;
-using Weldetec.Core;
 using System.Collections.Generic;
 using GALDALOR.ShipRules.Common;
 

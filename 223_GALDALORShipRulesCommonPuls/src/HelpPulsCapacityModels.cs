@@ -61,8 +61,8 @@ namespace GALDALOR.ShipRules.Common.Puls
             int iMessageCode = 0;
             // These defaults of NotOK and zero only matter if the engine throws before filling the
             // outs. In that case the catch block logs exactly these starting values.
-            PEnumStatus bPlateSlendernessReq = PEnumStatus.NotOK;
-            PEnumStatus bAspectRatio = PEnumStatus.NotOK;
+            PEnumStatus bPlateSlendernessReq = PEnumStatus.eNotOK;
+            PEnumStatus bAspectRatio = PEnumStatus.eNotOK;
             double rPlateSlendernessReq = 0.0;              // plate slenderness requirement
             double rPlateSlendernessActual = 0.0;           // actual plate slenderness
             double rAspectRatioReq = 0.0;
@@ -109,7 +109,7 @@ namespace GALDALOR.ShipRules.Common.Puls
                 myCommando.Calculate_U3_Steel(ref iLinearCalculation, ref rBoundCondLeft, ref rBoundCondRight, ref rBoundCondUpper, ref rBoundCondLower,
                ref LA, ref LB, ref T, ref LP1, ref rSig10A_1, ref rSig10B_1, ref rSig20A_1, ref rSig20B_1, ref rTau12_1, ref rSig10A_2, ref rSig10B_2, ref rSig20A_2, ref rSig20B_2,
                ref rTau12_2, ref E, ref NY, ref SIGF, ref rImpP, ref iPurePressure, ref iMembraneBound, out bPlateSlendernessReq, out rPlateSlendernessReq, out rPlateSlendernessActual, out bAspectRatio, out rAspectRatioReq,
-               out rAspectRatioActual, out iErrorCode, out iMessageCode, out localEigenvalue, out ultimateLoadFactor, out buckStrengthLoadFactor);
+               out rAspectRatioActual, ref iErrorCode, ref iMessageCode, out localEigenvalue, out ultimateLoadFactor, out buckStrengthLoadFactor);
 
                 // Results are taken only when the engine returns error code 0. Any other code
                 // falls through to the zeroing branch, and the usage factors become -1 there.
@@ -330,8 +330,8 @@ namespace GALDALOR.ShipRules.Common.Puls
             // initialise output variables
             int iErrorCode = 0;
             int iMessageCode = 0;
-            PEnumStatus bPlateSlendernessReq = PEnumStatus.NotOK;
-            PEnumStatus bAspectRatio = PEnumStatus.NotOK;
+            PEnumStatus bPlateSlendernessReq = PEnumStatus.eNotOK;
+            PEnumStatus bAspectRatio = PEnumStatus.eNotOK;
             double rPlateSlendernessReq = 0.0;              // plate slenderness requirement
             double rPlateSlendernessActual = 0.0;           // actual plate slenderness
             double rAspectRatioReq = 0.0;
@@ -381,7 +381,7 @@ namespace GALDALOR.ShipRules.Common.Puls
                 myCommando.Calculate_U3_extended(ref iLinearCalculation, ref rBoundCondLeft, ref rBoundCondRight, ref rBoundCondUpper, ref rBoundCondLower,
                      ref LA, ref LB, ref T, ref LP1, ref rSig10A_1, ref rSig10B_1, ref rSig20A_1, ref rSig20B_1, ref rTau12_1, ref rSig10A_2, ref rSig10B_2, ref rSig20A_2, ref rSig20B_2,
                      ref rTau12_2, ref E, ref NY, ref SIGF, ref rImpP, ref rHazRedFactor, ref nbrOfModes, ref iMatTypeU3, ref iPurePressure, ref iMembraneBound, ref opThrowErrorMessage, out bPlateSlendernessReq, out rPlateSlendernessReq, out rPlateSlendernessActual, out bAspectRatio, out rAspectRatioReq,
-                     out rAspectRatioActual, out iErrorCode, out iMessageCode, out localEigenvalue, out ultimateLoadFactor, out buckStrengthLoadFactor, out Se, out Udot, out S2, out S5, out U_ULS, out S1_2_2, out S1_2_3, out S12, out S2_2_2, out S4_2_1, out S1);
+                     out rAspectRatioActual, ref iErrorCode, ref iMessageCode, out localEigenvalue, out ultimateLoadFactor, out buckStrengthLoadFactor, out Se, out Udot, out S2, out S5, out U_ULS, out S1_2_2, out S1_2_3, out S12, out S2_2_2, out S4_2_1, out S1);
 
 
                 if (iErrorCode == 0)
@@ -656,7 +656,7 @@ namespace GALDALOR.ShipRules.Common.Puls
             out bWebSlendernessReq, out rWebSlendernessReq, out rWebSlendernessActual, out bFlangeSlendernessReq, out rFlangeSlendernessReq, out rFlangeSlendernessActual,
             out bWebFlangeSlendReq, out rWebFlangeRatioReq, out rWebFlangeRatioActual, out bSecStiffAspectRatio, out rSecStiffAspectRatioReq, out rSecStiffAspectRatioActual,
             out bSecWebSlendernessReq, out rSecWebSlendernessReq, out rSecWebSlendernessActual, out bSecFlangeSlendernessReq, out rSecFlangeSlendernessReq, out rSecFlangeSlendernessActual,
-            out iErrorCode, out iMessageCode, out globalEigenvalue, out localEigenvalue, out ultimateLoadFactor, out buckStrengthLoadFactor, out iCriticalFailureMode);
+            ref iErrorCode, ref iMessageCode, out globalEigenvalue, out localEigenvalue, out ultimateLoadFactor, out buckStrengthLoadFactor, out iCriticalFailureMode);
 
                 if (iErrorCode == 0)
                 {
@@ -1016,8 +1016,8 @@ namespace GALDALOR.ShipRules.Common.Puls
                         out bWebFlangeSlendReq, out rWebFlangeRatioReq, out rWebFlangeRatioActual, out bSecStiffAspectRatio, out rSecStiffAspectRatioReq, out rSecStiffAspectRatioActual,
                         out bSecWebSlendernessReq, out rSecWebSlendernessReq, out rSecWebSlendernessActual, out bSecFlangeSlendernessReq, out rSecFlangeSlendernessReq, out rSecFlangeSlendernessActual,
                         out globalEigenvalue, out localEigenvalue, out plateUtilisation, out localLatPressEffect, out stiffenerUtilisation, out ultimateLoadFactor, out buckStrengthLoadFactor, out iCriticalFailureMode,
-                        ref extStiffMatrixCL_row, ref extStiffMatrixCI_CL_row, ref extStiffMatrixCU_CL_row, ref coupStiffMatrixBL_row, ref coupStiffMatrixBI_BL_row, ref coupStiffMatrixBU_BL_row,
-                        ref bendStiffMatrixDL_row, ref bendStiffMatrixDI_DL_row, ref bendStiffMatrixDU_DL_row, ref nbendStiffMatrixDLN_row, ref nbendStiffMatrixDIN_DLN_row, ref nbendStiffMatrixDUN_DLN_row,
+                        out extStiffMatrixCL_row, out extStiffMatrixCI_CL_row, out extStiffMatrixCU_CL_row, out coupStiffMatrixBL_row, out coupStiffMatrixBI_BL_row, out coupStiffMatrixBU_BL_row,
+                        out bendStiffMatrixDL_row, out bendStiffMatrixDI_DL_row, out bendStiffMatrixDU_DL_row, out nbendStiffMatrixDLN_row, out nbendStiffMatrixDIN_DLN_row, out nbendStiffMatrixDUN_DLN_row,
                         ncoupStiffMatrixBLN_row, ncoupStiffMatrixBIN_BLN_row, ncoupStiffMatrixBUN_BLN_row, shearStiffMatrixF_row,
                         out loadFactors, out bucklingMode, out plateEigenModes, out webEigenModes, out plateCollapseModes, out webCollapseModes, out plateImperfections, out webImperfections,
                         out stressX, out stressY, out stressXY, out stressEq, out stressWeb, out pressureResults, out ultimateCapacity, out globalImperfections, ref iErrorCode, ref iMessageCode);

@@ -3,7 +3,6 @@ namespace GALDALOR.ShipRules.Common.Puls;
 using System;
 using System.Collections.Generic;
 
-using GALDALOR.Nauticus.Hull.Services.StructureCalCalculation.PULS;
 
 using GALDALOR.ShipRules.Common;
 

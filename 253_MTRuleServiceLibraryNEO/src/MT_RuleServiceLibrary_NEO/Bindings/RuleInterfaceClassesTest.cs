@@ -13,8 +13,8 @@ namespace MT_RuleServiceLibrary_NEO.Bindings
         /// as the first and the second client, and the expected prefix belongs to the second one's
         /// assembly.
         /// </summary>
-        [TestCase(RuleCategories.GALRETO, RuleCategories.CSRH, "MELVENIX.ShipRules.RuleInterfaces.CSRH")]
-        [TestCase(RuleCategories.CSRH, RuleCategories.GALRETO, "GALDALOR.ShipRules.RuleInterfaces_GALRETO")]
+        [TestCase(RuleCategories.GALRETO, RuleCategories.CSR_H, "MELVENIX.ShipRules.RuleInterfaces.CSRH")]
+        [TestCase(RuleCategories.CSR_H, RuleCategories.GALRETO, "GALDALOR.ShipRules.RuleInterfaces_GALRETO")]
         public void CreatesInstanceOfCorrectType(RuleCategories firstRuleCategory, RuleCategories secondRuleCategory, string secondAssemblyNamePrefix)
         {
             // A non-caching provider, so the second client cannot reuse anything loaded for the
