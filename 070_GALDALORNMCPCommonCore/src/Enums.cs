@@ -66,7 +66,8 @@ namespace GALDALOR.NMCP.Common.Core
     {
         SingleInstance,
         InstancePerDependency,
-        InstancePerLifetimeScope
+        InstancePerLifetimeScope,
+        Singleton = SingleInstance
     }
 
     /// <summary>

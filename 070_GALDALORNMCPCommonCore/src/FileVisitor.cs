@@ -22,5 +22,30 @@ namespace GALDALOR.NMCP.Common.Core
         {
             File.SetAttributes(file, File.GetAttributes(file) & ~FileAttributes.ReadOnly);
         }
+
+        /// <summary>
+        /// Writes the file and returns an empty string, which callers add to their message.
+        /// </summary>
+        public static string WriteAllBytes(string file, byte[] content)
+        {
+            File.WriteAllBytes(file, content);
+            return string.Empty;
+        }
+
+        public static string GetTempPath()
+        {
+            return Path.GetTempPath();
+        }
+
+        /// <summary>
+        /// A file named after the calculation, with the extension of the given file, in a temp
+        /// folder of its own for that calculation id; the folder is created.
+        /// </summary>
+        public static string GetTempCalculationFilePath(string calculationName, string fileName, string calculationId)
+        {
+            var folder = Path.Combine(Path.GetTempPath(), calculationId);
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, calculationName + Path.GetExtension(fileName));
+        }
     }
 }

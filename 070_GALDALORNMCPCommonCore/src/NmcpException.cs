@@ -11,5 +11,9 @@ namespace GALDALOR.NMCP.Common.Core
         public NmcpException(string message) : base(message)
         {
         }
+
+        public NmcpException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
     }
 }

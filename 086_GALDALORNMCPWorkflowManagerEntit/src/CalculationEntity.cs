@@ -2,6 +2,7 @@ using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Logger;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Services;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Utilities;
+using DateTimeConverter = GALDALOR.NMCP.WorkflowManager.EntityFramework.Utilities.DateTimeConverter;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using System;
 using System.Collections.Generic;
@@ -226,7 +227,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
 				if (ToolType == ToolType.Nauticus) {
 					return ProgID;
 				}
-				else if (ToolType == ToolType.CalcTool) {
+				else if (ToolType == ToolType.Library) {
 					// For CalcTool, ProgID must be a Guid string, or the Guid constructor throws
 					// FormatException.
 					var ct = new CalculationToolServices(null).FindCalculationTool(new Guid(ProgID));
@@ -401,7 +402,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
 			get {
 				if (ToolType == ToolType.Attachment)
 					return Path.GetFileName(ProgID);
-				else if (ToolType == ToolType.CalcTool) {
+				else if (ToolType == ToolType.Library) {
 					var ct = new CalculationToolServices(null).FindCalculationTool(new Guid(ProgID));
 					if (ct == null)
 						return string.Empty;
@@ -504,7 +505,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
 					mainVersion = ToolVersion == "" ? 0 : Convert.ToInt32(VersionService.GetMainVersion(ToolVersion));
 					if (mainVersion >= 6)
 						embedInWorkflow = true;
-					var additionalExtensions = Utility.GetAdditionalFileExtensions(ProgID);
+					var additionalExtensions = PathUtility.GetAdditionalFileExtensions(ProgID);
 					var numberOfWatchFiles = 1 + (additionalExtensions != null ? additionalExtensions.Length : 0);
 					watchfiles = new string[numberOfWatchFiles];
 					// Clears leftover calculation files from earlier sessions, including this
@@ -604,17 +605,17 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
 					// The profile file extension selects the launcher: ".xml" profiles go to the
 					// ExplorerNet path, all others to the ExplorerCom path.
 					if (Path.GetExtension(profilefile) == ".xml") {
-						command = Utility.GetExplorerNetPath();
-						arguments = "-f \"" + Path.Combine(Utility.GetExplorerNetProfilePath(), profilefile) + "\"";
+						command = PathUtility.GetBrixExplorerNetPath();
+						arguments = "-f \"" + Path.Combine(PathUtility.GetBrixExplorerNetProfilePath(), profilefile) + "\"";
 					}
 					else {
-						command = Utility.GetExplorerComPath();
-						arguments = "-NoCISLogon -Profile \"" + Path.Combine(Utility.GetExplorerComProfilePath(), profilefile) + "\"";
+						command = PathUtility.GetBrixExplorerComPath();
+						arguments = "-NoCISLogon -Profile \"" + Path.Combine(PathUtility.GetBrixExplorerComProfilePath(), profilefile) + "\"";
 					}
 					log.InfoFormat(typeof(CalculationEntity), "Nauticus calculation tool {0} is ready to activate.", profilefile);
 
 					break;
-				case ToolType.CalcTool:
+				case ToolType.Library:
 					watchfiles = new string[1];
 					string calctoollibrarystr = "";
 					// The calculation's own attachment wins. Only without one is the latest tool

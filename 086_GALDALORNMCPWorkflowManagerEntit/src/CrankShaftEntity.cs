@@ -6,6 +6,7 @@ using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Logger;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Services;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Utilities;
+using Logger = GALDALOR.NMCP.Common.Logger.Logger;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Models.Behaviors;
 
@@ -111,7 +112,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
         /// Throws if the source is not a crankshaft file. ID and OriginalContentOID are kept, so
         /// the copy stays a separate record.
         /// </summary>
-        public void CopyPropertiesFrom(IToolFile toolFile, byte[] content)
+        public void CopyPropertiesFrom(IToolFile toolFile, byte[] content = null)
         {
             var csFile = toolFile as ICrankShaftFile;
 
@@ -163,7 +164,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
 
         private void Save()
         {
-            new CrankShaftServices().SaveCrankShaft(this, SavingType.Update);
+            new CrankShaftServices().SaveCrankShaft(this, SavingType.Edit);
         }
     }
 }

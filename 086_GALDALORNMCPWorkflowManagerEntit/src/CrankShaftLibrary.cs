@@ -117,7 +117,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
             {
                 // The cast throws for any type that is not a crankshaft entity, and the catch then
                 // returns false.
-                new CrankShaftServices().SaveCrankShaft((CrankShaftEntity)excitationFile, SavingType.Update);
+                new CrankShaftServices().SaveCrankShaft((CrankShaftEntity)excitationFile, SavingType.Edit);
                 return true;
             }
             catch (Exception ex)

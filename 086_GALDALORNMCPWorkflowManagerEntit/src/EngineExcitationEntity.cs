@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 using GALDALOR.NMCP.Common.Logger;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Services;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Utilities;
+using Logger = GALDALOR.NMCP.Common.Logger.Logger;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Models.Behaviors;
 
@@ -153,7 +154,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
         /// Throws if the source is not an engine excitation file. An explicit Nauticus text that is
         /// null or empty falls back to the source's own text.
         /// </summary>
-        public void CopyPropertiesFrom(IToolFile toolFile, byte[] content, string nauticusfile = null)
+        public void CopyPropertiesFrom(IToolFile toolFile, byte[] content = null, string nauticusfile = null)
         {
             var eeFile = toolFile as IEngineExcitationFile;
 
@@ -226,7 +227,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
 
         private void Save()
         {
-            new EngineExcitationServices().SaveEngineExcitation(this, SavingType.Update);
+            new EngineExcitationServices().SaveEngineExcitation(this, SavingType.Edit);
         }
     }
 }

@@ -104,7 +104,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
         {
             try
             {
-                new EngineExcitationServices().SaveEngineExcitation((EngineExcitationEntity)excitationFile, SavingType.Update);
+                new EngineExcitationServices().SaveEngineExcitation((EngineExcitationEntity)excitationFile, SavingType.Edit);
                 return true;
             }
             catch (Exception ex)

@@ -2,6 +2,7 @@ using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Logger;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Services;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Utilities;
+using Logger = GALDALOR.NMCP.Common.Logger.Logger;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Models.Behaviors;
 using System;
@@ -128,7 +129,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
         /// from the argument to the source's bytes and then to an empty array, so null is never
         /// saved.
         /// </summary>
-        public void CopyPropertiesFrom(IToolFile toolFile, byte[] content)
+        public void CopyPropertiesFrom(IToolFile toolFile, byte[] content = null)
         {
             var originalToolFile = toolFile as IMANMassElasticFile;
             if (originalToolFile == null)
@@ -179,7 +180,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
         private void Save()
         {
             var service = new MANMassElasticServices();
-            service.SaveMANMassElastic(this, SavingType.AddNew);
+            service.SaveMANMassElastic(this, SavingType.Add);
         }
     }
 }

@@ -97,7 +97,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
             {
                 // The cast throws for any type that is not a mass-elastic entity, and the catch
                 // then returns false.
-                new MANMassElasticServices().SaveMANMassElastic((MANMassElasticEntity)excitationFile, SavingType.Update);
+                new MANMassElasticServices().SaveMANMassElastic((MANMassElasticEntity)excitationFile, SavingType.Edit);
                 return true;
             }
             catch (Exception ex)

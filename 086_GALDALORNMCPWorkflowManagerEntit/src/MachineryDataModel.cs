@@ -130,7 +130,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
             {
                 if (string.IsNullOrEmpty(_connectionString))
                 {
-                    _connectionString = new ConnectionStringCryptor(ConfigurationHelper.GetEFConnectionString(false), CryptorEnum.Decrypt).ConnectionString;
+                    _connectionString = ConfigurationHelper.GetEFConnectionString(false);
                 }
 
                 return _connectionString;

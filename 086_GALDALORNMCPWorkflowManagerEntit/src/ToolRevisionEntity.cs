@@ -2,6 +2,7 @@ using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Logger;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Services;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Utilities;
+using Logger = GALDALOR.NMCP.Common.Logger.Logger;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -3,6 +3,7 @@ using GALDALOR.NMCP.Common.Logger;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Services;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Utilities;
+using Logger = GALDALOR.NMCP.Common.Logger.Logger;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

@@ -102,11 +102,11 @@ This attempt has a high risk of breaking the database from its existing usage, a
         {
             switch (type)
             {
-                case ExcitationLibraryType.ENGINE:
+                case ExcitationLibraryType.EngineExcitation:
                     return new EngineExcitationLibrary();
-                case ExcitationLibraryType.MANMASSELASTIC:
+                case ExcitationLibraryType.MANMassElastic:
                     return new MANMassElasticLibrary();
-                case ExcitationLibraryType.CRANKSHAFT:
+                case ExcitationLibraryType.CrankShaft:
                     return new CrankShaftLibrary();
                 default:
                     break;
@@ -414,7 +414,7 @@ This attempt has a high risk of breaking the database from its existing usage, a
         /// </summary>
         public static string GetDepartmentName(string signature)
         {
-            if (!PrivanixFunctions.IsVerITUser)
+            if (!PrivanixFunctions.IsCaldeLioUser)
                 return string.Empty;    
 
             string sign = signature.ToUpper();

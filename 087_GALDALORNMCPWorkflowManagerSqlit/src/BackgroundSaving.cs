@@ -72,7 +72,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
             // the background worker.
             switch (savingType)
             {
-                case SavingType.New:
+                case SavingType.Add:
                     // The three inserts run as one batch; INSERT OR ROLLBACK makes a constraint
                     // failure in any of them undo the whole transaction, including rows already
                     // inserted.
@@ -87,7 +87,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                                 "FileName, LastModified, ModifiedBy, Content) " +
                                 "VALUES (@AttachmentID, @CalculationID, @DisplayName, @Description, @FileName, @LastModified, @ModifiedBy, @Content);";
                     break;
-                case SavingType.Update:
+                case SavingType.Edit:
                     statement = "UPDATE Calculation " +
                                 "SET Name = @Name, " +
                                 "ProductName = @ProductName, " +
@@ -165,7 +165,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
 
             switch (savingType)
             {
-                case SavingType.New:
+                case SavingType.Add:
                     statement = "INSERT OR ROLLBACK INTO TreeObject (OID, Path, Type) VALUES (@TreeObjectID, @Path, @Type);"
                                 +
                                 "INSERT OR ROLLBACK INTO Project (OID, TreeObjectID, Folder, CreatedDate, Description, IsHistorical, CompletedDate, Reference, Manufacturer, Category, Responsible, Parent) " +
@@ -173,7 +173,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                                 "INSERT OR ROLLBACK INTO Scope (TreeObjectID, JobTitle, JobInformation) " +
                                 "VALUES (@TreeObjectID, @JobTitle, @JobInformation);";
                     break;
-                case SavingType.Update:
+                case SavingType.Edit:
                     statement = "UPDATE TreeObject " +
                                 "SET Path = @Path " +
                                 "WHERE OID = @TreeObjectID;" +
@@ -234,12 +234,12 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
 
             switch (savingType)
             {
-                case SavingType.New:
+                case SavingType.Add:
                     statement =
                         "INSERT OR ROLLBACK INTO Drawing (DrawingID, TreeObjectID, Content, Description, DisplayName, FileName, Orientation, Revision, DrawingNumber) " +
                         "VALUES (@DrawingID, @TreeObjectID, @Content, @Description, @DisplayName, @FileName, @Orientation, @Revision, @DrawingNumber);";
                     break;
-                case SavingType.Update:
+                case SavingType.Edit:
                     statement = "UPDATE Drawing " +
                                 "SET Description = @Description, " +
                                 "DisplayName = @DisplayName, " +
@@ -287,7 +287,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
 
             switch (savingType)
             {
-                case SavingType.New:
+                case SavingType.Add:
                     statement =
                         "INSERT OR ROLLBACK INTO Tool (ToolID, ToolType, ToolName, OriginalPath, CheckoutStatus, CheckoutResponsible, RuleReference, ToolDescription) " +
                         "VALUES (@ToolID, @ToolType, @ToolName, @OriginalPath, @CheckoutStatus, @CheckoutResponsible, @RuleReference, @ToolDescription);" +
@@ -296,7 +296,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                         "INSERT OR ROLLBACK INTO ToolContent (ToolContentID, ToolID, Version, RevisionDate, RevisionResponsible, RevisionDescription, Content) " +
                         "VALUES (@ToolContentID, @ToolID, @Version, @RevisionDate, @RevisionResponsible, @RevisionDescription, @Content);";
                     break;
-                case SavingType.Update:
+                case SavingType.Edit:
                     // The update statement depends on the tool's revision action; an action with
                     // no case gives an empty statement.
                     statement = this.ChooseEditStatement(tool.RevisionAction);
@@ -356,7 +356,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                            "SET ResponsibleUnit = @ResponsibleUnit, RuleEdition=@RuleEdition " +
                            "WHERE ToolID = @ToolID;";
 
-                case ActionType.RevisionInformation:
+                case ActionType.EditRevisionInfo:
                     return "UPDATE ToolContent " +
                            "SET RevisionDescription = @RevisionDescription " +
                            "WHERE ToolID = @ToolID AND Version = @Version;";
@@ -511,7 +511,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                     pars.Add("@Path", ipro.Scope.ScopeID);
                     pars.Add("@JobTitle", ipro.Scope.JobTitle);
                     pars.Add("@JobInformation", ipro.Scope.JobInformation);
-                    pars.Add("@Type", (int) NodeType.PROJECT);
+                    pars.Add("@Type", (int) TreeNodeType.Scope);
                 }
             }
             else
@@ -557,7 +557,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                 // by a space.
                 pars.Add("@Path", iCalculation.ParentNode.OID + " " + iCalculation.TreeObjectId);
                 pars.Add("@TreeObjectID", iCalculation.TreeObjectId.ToString());
-                pars.Add("@Type", (int) NodeType.CALCULATION);
+                pars.Add("@Type", (int) TreeNodeType.Calculation);
                 pars.Add("@DesignCodeID", this.GetDesignCode(iCalculation));
                 pars.Add("@AttachmentID", iCalculation.CalculationContentId.ToString());
                 pars.Add("@FileName", iCalculation.FileName);
@@ -566,11 +566,11 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                 // only the calculation identifier.
                 switch (calculation.ToolType)
                 {
-                    case ToolType.NMCP:
+                    case ToolType.Nauticus:
                         pars.Add("@FileExtension", "XML");
                         pars.Add("@ToolID", null);
                         break;
-                    case ToolType.EXTERNAL:
+                    case ToolType.Library:
                         pars.Add("@ToolID", iCalculation.ProgID);
                         // For external tools the stored file name is taken from the tool's
                         // original path, replacing the one set just above; ProgID must parse as a
@@ -582,7 +582,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                         // extension gives an empty string.
                         pars.Add("@FileExtension", extension != null ? extension.Trim(new[] { '.' }) : string.Empty);
                         break;
-                    case ToolType.UNKNOWN:
+                    case ToolType.Undefined:
                         pars.Add("@ToolID", null);
                         // Unlike the external branch, the dot is kept here, so "model.dat" gives
                         // ".dat".

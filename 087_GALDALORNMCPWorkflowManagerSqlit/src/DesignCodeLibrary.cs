@@ -205,7 +205,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
 
             try
             {
-                using (var designCodes = SqliteDataAccess.ExecuteTable(Query, parameters: parameters))
+                using (var designCodes = SqliteDataAccess.ExecuteTable(Query, null, parameters))
                 {
                     if (designCodes.Rows.Count > 0 && designCodes.Rows[0]["DesignCodeID"] != DBNull.Value)
                     {

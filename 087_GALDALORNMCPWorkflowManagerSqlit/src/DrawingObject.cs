@@ -230,6 +230,16 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
             return drawingObj;
         }
 
+        public FileInfo Download()
+        {
+            throw new NotSupportedException();
+        }
+
+        public System.Diagnostics.Process Open(out string watchfile, out string message)
+        {
+            throw new NotSupportedException();
+        }
+
         /// <summary>
         /// Only the in-memory Data is replaced. Nothing here writes to a file or the database.
         /// </summary>

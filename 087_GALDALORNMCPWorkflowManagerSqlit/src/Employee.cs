@@ -69,7 +69,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
 				// empty Department is used, so callers never get null.
 				if (_department is null)
 				{
-					if (PrivanixFunctions.IsVerITUser)
+					if (PrivanixFunctions.IsCaldeLioUser)
 					{
 						DNVemployee emp = PrivanixFunctions.GetEmployeeBySignature(this.Signature);
 						if (emp is not null)

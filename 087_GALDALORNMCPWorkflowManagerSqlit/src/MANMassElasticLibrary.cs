@@ -10,7 +10,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
     {
         public MANMassElasticLibrary()
         {
-            EngineLibraryFileType = WorkflowManager.Models.ExcitationLibraryType.MassElasticLibrary;
+            EngineLibraryFileType = WorkflowManager.Models.ExcitationLibraryType.MANMassElastic;
             PropertiesParser = MANMassElasticPropertyParser.Serializer;
         }
 

@@ -413,9 +413,9 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
 		{
 			switch (type)
 			{
-				case ExcitationLibraryType.Engine:
+				case ExcitationLibraryType.EngineExcitation:
 					return new EngineExcitationLibrary();
-				case ExcitationLibraryType.MAN_MassElastic:
+				case ExcitationLibraryType.MANMassElastic:
 					return new MANMassElasticLibrary();
 				case ExcitationLibraryType.CrankShaft:
 					return new CrankShaftLibrary();

@@ -202,6 +202,27 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
 
         public bool IsHistoric { get; set; }
 
+        public string ProjectNumber { get; set; }
+
+        public string YardName { get; set; }
+
+        public string YardNumber { get; set; }
+
+        public bool IsOwner(IDrawing drawing)
+        {
+            return Scope != null && Scope.Drawings.Contains(drawing);
+        }
+
+        public void Detach(IDrawing drawing)
+        {
+            Scope?.DeleteDrawing(drawing);
+        }
+
+        public void Attach(IDrawing drawing)
+        {
+            Scope?.Drawings.Add(drawing);
+        }
+
         public int NumberOfCalculations { get; set; }
 
         public string Department

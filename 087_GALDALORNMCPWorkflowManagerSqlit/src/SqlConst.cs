@@ -12,7 +12,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
 		Scope = 1,
 		MachineryFunction = 2,
 		Component = 3,
-		Unknown = 4
+		Unknown = 4,
+		Calculation = 5
 	}
 
 	/// <summary>

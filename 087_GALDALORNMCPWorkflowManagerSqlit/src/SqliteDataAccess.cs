@@ -27,7 +27,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
             return OpenConnection(connectionString).BeginTransaction();
         }
 
-        public static int ExecuteNoQuery(string command, SQLiteConnection connection, params SQLiteParameter[] parameters)
+        public static int ExecuteNoQuery(string command, SQLiteConnection connection = null, params SQLiteParameter[] parameters)
         {
             // Parameters are cloned before a DateTime value is replaced with a culture-invariant
             // string, so the caller's parameter objects are never modified.
@@ -91,7 +91,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
             return parameterClone;
         }
 
-        public static DataTable ExecuteTable(string command, SQLiteConnection connection, params SQLiteParameter[] parameters)
+        public static DataTable ExecuteTable(string command, SQLiteConnection connection = null, params SQLiteParameter[] parameters)
         {
 
             var conn = OpenConnection(connection);
@@ -126,7 +126,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
             return ExecuteTable(command, connection, parameters.Select(parameter => new SQLiteParameter(parameter.Key, parameter.Value)).ToArray());
         }
 
-        public static T ExecuteScalar<T>(string command, SQLiteConnection connection, params SQLiteParameter[] parameters)
+        public static T ExecuteScalar<T>(string command, SQLiteConnection connection = null, params SQLiteParameter[] parameters)
         {
             var conn = OpenConnection(connection);
 

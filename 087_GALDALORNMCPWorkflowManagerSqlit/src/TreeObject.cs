@@ -443,7 +443,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                                       // set the copied calc status to Draft rather than reference calc status 
                                       newCalc.Status = CalculationStatus.Draft;
                                       Calculations.Add(newCalc);
-                                      new BackgroundSaving().Save("Copy calculation", newCalc, SavingType.WithoutHistory);
+                                      new BackgroundSaving().Save("Copy calculation", newCalc, SavingType.Add);
                                       return newCalc;
                                   });
         }

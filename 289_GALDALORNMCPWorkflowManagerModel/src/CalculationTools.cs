@@ -26,7 +26,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
         public abstract bool ParseFile(System.IO.FileInfo fi, Excitation excitationData);
     }
 
-    public class Excitation
+    public class Excitation : SimpleNotifyPropertyChangeBase
     {
         public static string PreviewConvertedData(Excitation excitation)
         {

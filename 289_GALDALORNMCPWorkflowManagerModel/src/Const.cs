@@ -39,7 +39,19 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
         EditRevisionInfo,
         Checkout,
         Delete,
-        Unknown
+        Unknown,
+        CreateCopy,
+        Rename,
+        CancelCheckout,
+        Version,
+        StoreUncShot,
+        Revise,
+        Contribute,
+        Propose,
+        Update,
+        CheckIn,
+        CheckedIn,
+        Revision
     }
 
     /// <summary>
@@ -53,6 +65,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
         NotApplicable = 3,
         NotOK = 4,
         OK = 5,
+        Unknown = 6,
+        CalculationActive = 7,
     }
 
     /// <summary>
@@ -119,6 +133,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
         Normal,
         Rot90,
         Rot180,
-        Rot270
+        Rot270,
+        NA
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 
 namespace GALDALOR.NMCP.WorkflowManager.Models
 {
@@ -27,5 +28,6 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
         /// carries text for the user.
         /// </summary>
         Process Open(out string watchfile, out string message);
+        Task SaveDataAsync(byte[] data);
     }
 }

@@ -24,6 +24,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
         string FileNameOriginal { get; set; }
         string FileTypeOriginal { get; set; }
         string FiringType { get; set; }
+        string FuelMode { get; set; }
         /// <summary>
         /// IDOriginal is read-only, so the link to the original file cannot be changed here.
         /// </summary>

@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Linq.Expressions;
-using GALDALOR.NMCP.WorkflowManager.Common;
 using GALDALOR.NMCP.WorkflowManager.Models;
-using GALDALOR.NMCP.WorkflowManager.DataAccess;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Services;
 
 namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Adapters

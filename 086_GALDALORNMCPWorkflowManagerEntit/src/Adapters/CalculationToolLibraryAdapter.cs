@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
-using GALDALOR.NMCP.WorkflowManager.Common;
-using GALDALOR.NMCP.WorkflowManager.DataAccess;
 using GALDALOR.NMCP.WorkflowManager.Models;
 
 namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Adapters

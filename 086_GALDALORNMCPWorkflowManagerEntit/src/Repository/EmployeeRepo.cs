@@ -41,7 +41,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Repository
 
             entity = model.Employees.Create();
             entity.Signature = signature;
-            if (PrivanixFunctions.IsVerITUser)
+            if (PrivanixFunctions.IsCaldeLioUser)
             {
                 // Only consulted for VERIT users; a signature it cannot resolve still gets a blank
                 // record.

@@ -47,7 +47,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Services
                     newCalc.CalculationName = calcName;
                     // The copy starts with fresh workflow state rather than the reference's
                     // status, locks and history.
-                    newCalc.Status = CalculationStatus.NotStarted;
+                    newCalc.Status = CalculationStatus.Draft;
                     newCalc.parentTreeObjectID = parent.OID;
                     newCalc.ScopeOID = parent.ScopeOID;
                     newCalc.ToolType = refCalc.ToolType;

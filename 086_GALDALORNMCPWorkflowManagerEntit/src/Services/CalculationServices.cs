@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using GALDALOR.NMCP.Common.Core;
+using GALDALOR.NMCP.Common.Core.Annotations;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Repository;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Models.Behaviors;
@@ -24,7 +25,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Services
         /// A null calculation is ignored, and a saving type other than Create, Delete or Update
         /// does nothing.
         /// </summary>
-        public void SaveCalculation(CalculationEntity calculation, SavingType savingType)
+        public void SaveCalculation(CalculationEntity calculation, SavingType savingType = SavingType.Edit)
         {
             if (calculation == null)
             {
@@ -32,13 +33,13 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Services
             }
             switch (savingType)
             {
-                case SavingType.Create:
+                case SavingType.Add:
                     repo.AddCalculation(calculation);
                     break;
                 case SavingType.Delete:
                     repo.DeleteCalculation(calculation);
                     break;
-                case SavingType.Update:
+                case SavingType.Edit:
                     repo.UpdateCalculation(calculation);
                     break;
             }

@@ -22,7 +22,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Services
             }
             switch (savingType)
             {
-                case SavingType.Create:
+                case SavingType.Add:
 
                     new CrankShaftRepo().AddCrankShaft(crankShaftEntity);
                     break;
@@ -30,7 +30,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Services
 
                     new CrankShaftRepo().DeleteCrankShaft(crankShaftEntity);
                     break;
-                case SavingType.Update:
+                case SavingType.Edit:
 
                     new CrankShaftRepo().UpdateCrankShaft(crankShaftEntity);
                     break;

@@ -2,6 +2,7 @@ using GALDALOR.NMCP.WorkflowManager.EntityFramework.Repository;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Models.Behaviors;
 using GALDALOR.NMCP.Common.Core;
+using GALDALOR.NMCP.Common.Core.Annotations;
 
 namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Services
 {

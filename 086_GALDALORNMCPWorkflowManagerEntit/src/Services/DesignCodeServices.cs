@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using GALDALOR.NMCP.Common.Core;
+using GALDALOR.NMCP.Common.Core.Annotations;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Repository;
 using GALDALOR.NMCP.WorkflowManager.Models;
 

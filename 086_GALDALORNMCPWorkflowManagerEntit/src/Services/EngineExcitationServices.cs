@@ -22,7 +22,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Services
             }
             switch (savingType)
             {
-                case SavingType.Create:
+                case SavingType.Add:
 
                     new EFRepo.EngineExcitationRepo().AddEngineExcitation(excitationEntity);
                     break;
@@ -30,7 +30,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Services
 
                     new EFRepo.EngineExcitationRepo().DeleteEngineExcitation(excitationEntity);
                     break;
-                case SavingType.Update:
+                case SavingType.Edit:
 
                     new EFRepo.EngineExcitationRepo().UpdateEngineExcitation(excitationEntity);
                     break;

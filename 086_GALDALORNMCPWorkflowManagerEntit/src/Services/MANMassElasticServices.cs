@@ -25,7 +25,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Services
 
             switch (savingType)
             {
-                case SavingType.Save:
+                case SavingType.Add:
                     MANMassElasticRepo repo1 = new MANMassElasticRepo();
                     repo1.AddMANMassElastic(manMassElasticEntity);
                     break;
@@ -33,7 +33,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Services
                     MANMassElasticRepo repo2 = new MANMassElasticRepo();
                     repo2.DeleteMANMassElastic(manMassElasticEntity);
                     break;
-                case SavingType.Update:
+                case SavingType.Edit:
                     MANMassElasticRepo repo3 = new MANMassElasticRepo();
                     repo3.UpdateMANMassElastic(manMassElasticEntity);
                     break;
@@ -43,7 +43,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Services
         }
 
         /// <summary>
-        /// Same as SaveMANMassElastic with SavingType.Save; null is ignored.
+        /// Same as SaveMANMassElastic with SavingType.Add; null is ignored.
         /// </summary>
         public void AddMANMassElastic(MANMassElasticEntity entity)
         {

@@ -36,7 +36,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Services
             {
                 return;
             }
-            else if (savingType == SavingType.Save)
+            else if (savingType == SavingType.Add)
             {
                 this.repo.AddProject(project);
             }
@@ -44,7 +44,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Services
             {
                 this.repo.DeleteProject(project);
             }
-            else if (savingType == SavingType.Update)
+            else if (savingType == SavingType.Edit)
             {
                 this.repo.UpdateProject(project);
             }

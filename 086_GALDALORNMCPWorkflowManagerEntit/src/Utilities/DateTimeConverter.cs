@@ -34,7 +34,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Utilities
             else
             {
                 Exception ex = new Exception("[" + datetimeString + "] is not a valid DateTime value.");
-                new Logger().Error(typeof(DateTimeConverter), "Failed to convert datetime string to DateTime object.", ex);
+                new GALDALOR.NMCP.Common.Logger.Logger().Error(typeof(DateTimeConverter), "Failed to convert datetime string to DateTime object.", ex);
                 throw ex;
             }
         }

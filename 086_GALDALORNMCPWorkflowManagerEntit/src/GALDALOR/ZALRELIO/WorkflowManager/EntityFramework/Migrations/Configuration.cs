@@ -1,4 +1,5 @@
 using System.Data.Entity.Migrations;
+using GALDALOR.NMCP.WorkflowManager.EntityFramework;
 
 namespace GALDALOR.ZALRELIO.WorkflowManager.EntityFramework.Migrations
 {
