@@ -21,6 +21,12 @@ namespace GALDALOR.Sesam.Commons.IO
         }
 
         /// <summary>
+        /// Raised after each card read, with the share of the stream read so far (0 to 1); not raised
+        /// for a stream that cannot seek.
+        /// </summary>
+        public event EventHandler<SifReadProgressEventArgs> ProgressChanged;
+
+        /// <summary>
         /// Returns the next card, or null at the end of the stream.
         /// </summary>
         public SifCard ReadCard()
@@ -49,6 +55,11 @@ namespace GALDALOR.Sesam.Commons.IO
                     text = text == null ? line : text + Environment.NewLine + line;
                 }
                 _nextLine = ReadLine();
+            }
+
+            if (ProgressChanged != null && BaseStream.CanSeek && BaseStream.Length > 0)
+            {
+                ProgressChanged(this, new SifReadProgressEventArgs((double)BaseStream.Position / BaseStream.Length));
             }
 
             return text != null ? new SifTextCard(ident, data.ToArray(), text) : new SifCard(ident, data.ToArray());
@@ -82,5 +93,18 @@ namespace GALDALOR.Sesam.Commons.IO
             data.AddRange(fields);
             return true;
         }
+    }
+
+    /// <summary>
+    /// The share of a SIF stream read so far, from 0 to 1.
+    /// </summary>
+    public class SifReadProgressEventArgs : EventArgs
+    {
+        public SifReadProgressEventArgs(double progress)
+        {
+            Progress = progress;
+        }
+
+        public double Progress { get; }
     }
 }

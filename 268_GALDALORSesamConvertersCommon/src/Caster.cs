@@ -6,12 +6,12 @@ namespace GALDALOR.Sesam.Converters.Common
       /// A null value yields defaultValue; any other value is cast directly and throws
       /// InvalidCastException on a type mismatch.
       /// </summary>
-      public static T CastValue<T>(object value, T defaultValue = default(T))
+      public static T CastValue<T>(this object value, T defaultValue = default(T))
       {
          return value == null ? defaultValue : (T)value;
       }
 
-      public static T? TryGetAndCastAsNullable<T>(object[] data, int index) where T: struct
+      public static T? TryGetAndCastAsNullable<T>(this object[] data, int index) where T: struct
       {
          // An index past the end yields null instead of throwing; a negative index still throws.
          if(data.Length <= index)
@@ -21,7 +21,7 @@ namespace GALDALOR.Sesam.Converters.Common
          return CastValue(data[index], (T?)null);
       }
 
-      public static T TryGetAndCast<T>(object[] data, int index) where T : struct
+      public static T TryGetAndCast<T>(this object[] data, int index) where T : struct
       {
          if (data.Length <= index)
          {

@@ -1151,12 +1151,12 @@ namespace GALDALOR.Sesam.Converters.SNS
             else if (cardName == "MAT1" || cardName == "MAT1*")
             {
                 Mat1 val = new Mat1(mid: Convert.ToInt32(GetParameterValue(text, 1)),
-                    E: Convert.ToDouble(GetParameterValue(text, 2), formatProvider),
+                    e: Convert.ToDouble(GetParameterValue(text, 2), formatProvider),
                     g: Convert.ToDouble(GetParameterValue(text, 3), formatProvider),
                     nu: Convert.ToDouble(GetParameterValue(text, 4), formatProvider),
-                    RHO: Convert.ToDouble(GetParameterValue(text, 5), formatProvider),
-                    A: Convert.ToDouble(GetParameterValue(text, 6), formatProvider),
-                    TREF: Convert.ToDouble(GetParameterValue(text, 8), formatProvider));
+                    rho: Convert.ToDouble(GetParameterValue(text, 5), formatProvider),
+                    a: Convert.ToDouble(GetParameterValue(text, 6), formatProvider),
+                    ge: Convert.ToDouble(GetParameterValue(text, 8), formatProvider));
 
                     nastran._arMAT1.Add(val);
             }

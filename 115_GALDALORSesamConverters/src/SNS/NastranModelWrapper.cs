@@ -6,7 +6,6 @@ using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.LineElements;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.SurfaceElements;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Geometry;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Materials.Isotropic;
-using GALDALOR.Sesam.Converters.SNS.NastranModel.Table;
 
 namespace GALDALOR.Sesam.Converters.SNS
 {
@@ -156,12 +155,12 @@ namespace GALDALOR.Sesam.Converters.SNS
         /// </summary>
         private class NullTransformation : ICoordinateSystem
         {
-            public Commons.Geometry.Vector3D TransformFromGlobalToLocal(Commons.Geometry.Vector3D vector)
+            public Vector3D TransformFromGlobalToLocal(Vector3D vector)
             {
                 return vector;
             }
 
-            public Commons.Geometry.Point3D TransformFromLocalToGlobal(Commons.Geometry.Point3D point)
+            public Point3D TransformFromLocalToGlobal(Point3D point)
             {
                 return point;
             }

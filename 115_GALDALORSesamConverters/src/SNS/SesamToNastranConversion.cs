@@ -1091,7 +1091,7 @@ namespace GALDALOR.Sesam.Converters.SNS
         /// ids, not the source ids. Example: target ids 3,4,5,9 give beginnings {3,9} and endings
         /// {5,9}. An empty input gives two empty lists.
         /// </summary>
-        public static void OrderIdsToIdRanges(List<int> inputList, INumbering numbering, out IList<int> beginningsOfRange, out IList<int> endingsOfRange)
+        public static void OrderIdsToIdRanges(List<int> inputList, Common.INumbering numbering, out IList<int> beginningsOfRange, out IList<int> endingsOfRange)
         {
             beginningsOfRange = new List<int>();
             endingsOfRange = new List<int>();

@@ -64,7 +64,7 @@ namespace GALDALOR.Sesam.Converters.NastranToSesam.Constraint
 			for (int i = 1; i <= NumberOfDofs; i++)
 			{
 				// Any DOF digit in C is fixed, every other DOF is free.
-				boundaryCondition.Fix[i - 1] = components.IndexOf(i.ToString(CultureInfo.InvariantCulture), StringComparison.Ordinal) < 0 ? DegreeOfFreedomFixType.Free : DegreeOfFreedomFixType.Fixed;
+				boundaryCondition.Fix[i - 1] = components.IndexOf(i.ToString(CultureInfo.InvariantCulture), StringComparison.Ordinal) < 0 ? DegreeOfFreedomFixType.FreeToStay0 : DegreeOfFreedomFixType.FixedAtZero1;
 			}
 			return boundaryCondition;
 		}

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Converters.Common.CardModel;
-using GALDALOR.Sesam.Converters.Common.Common;
 using GALDALOR.Sesam.Converters.Common.Services.Logging;
 using GALDALOR.Sesam.Converters.Nastran.Bdf.Geometry;
 using GALDALOR.Sesam.Converters.Nastran.Bdf.Loads;
 using GALDALOR.Sesam.Converters.NastranToSesam.Geometry;
-using GALDALOR.Sesam.Converters.Sesam.Sif.Geometry;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Loads;
 
 namespace GALDALOR.Sesam.Converters.NastranToSesam.Loads
@@ -60,7 +58,7 @@ namespace GALDALOR.Sesam.Converters.NastranToSesam.Loads
             var globalGloadVector = coordinateSystem.TransformFromLocalToGlobal(relativeGloadVector + new Point3D());
             // Both the card scale and the case factor multiply the vector, e.g. scale 9.81 and
             // factor 2 double the acceleration.
-            var gloadVector = globalGloadVector * grav.Scale * targetLoad.ScaleFactor;
+            var gloadVector = (Vector3D)globalGloadVector * grav.Scale * targetLoad.ScaleFactor;
             var load = new Bgrav(targetLoad.LoadId, gloadVector);
             return load;
         }

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Converters.Common.CardModel;
-using GALDALOR.Sesam.Converters.Common.Common;
 using GALDALOR.Sesam.Converters.Common.Services.Logging;
 using GALDALOR.Sesam.Converters.Nastran.Bdf.Geometry;
 using GALDALOR.Sesam.Converters.Nastran.Bdf.Loads;
 using GALDALOR.Sesam.Converters.NastranToSesam.Geometry;
-using GALDALOR.Sesam.Converters.Sesam.Sif.Geometry;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Loads;
 
 namespace GALDALOR.Sesam.Converters.NastranToSesam.Loads

@@ -220,16 +220,16 @@ public class Pload1Converter(ElementsNumbering elementsNumbering, NastranNodes n
         switch (pload1.GetAxisLetter())
         {
             case 'X':
-                point1 += new Point3D(pload1.P1, 0.0, 0.0);
-                point2 += new Point3D(pload1.P2, 0.0, 0.0);
+                point1 += (Vector3D)new Point3D(pload1.P1, 0.0, 0.0);
+                point2 += (Vector3D)new Point3D(pload1.P2, 0.0, 0.0);
                 break;
             case 'Y':
-                point1 += new Point3D(0.0, pload1.P1, 0.0);
-                point2 += new Point3D(0.0, pload1.P2, 0.0);
+                point1 += (Vector3D)new Point3D(0.0, pload1.P1, 0.0);
+                point2 += (Vector3D)new Point3D(0.0, pload1.P2, 0.0);
                 break;
             case 'Z':
-                point1 += new Point3D(0.0, 0.0, pload1.P1);
-                point2 += new Point3D(0.0, 0.0, pload1.P2);
+                point1 += (Vector3D)new Point3D(0.0, 0.0, pload1.P1);
+                point2 += (Vector3D)new Point3D(0.0, 0.0, pload1.P2);
                 break;
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GALDALOR.Sesam.Converters.Extensions;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Formatting;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.Sesam.Converters.SNS.NastranModel.Coordinates;
 
 namespace GALDALOR.Sesam.Converters.SNS.NastranModel
 {

@@ -6,7 +6,7 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel
     /// <summary>
     /// LOAD card: combines other load sets Ln with factors Sn, all scaled by Scale, under set Sid.
     /// </summary>
-    public class Load : IReferencingLoad
+    public class Load : IReferencingLoad, INastranCard
     {
         public List<int> Ln { get; set; }
 

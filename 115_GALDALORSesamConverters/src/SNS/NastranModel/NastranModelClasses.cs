@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.LineElements;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.SurfaceElements;
-using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.VolumeElements;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Formatting;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Geometry;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Loads;
-using GALDALOR.Sesam.Converters.SNS.NastranModel.Loads.LoadGroups;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Materials.Isotropic;
-using GALDALOR.Sesam.Converters.SNS.NastranModel.Table;
 
 namespace GALDALOR.Sesam.Converters.SNS.NastranModel
 {
@@ -530,7 +527,6 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.LineElements
 // end Pbar
 namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.LineElements
 {
-    using Table;
 
     public class Pbarl : PropertyBase
     {
@@ -646,7 +642,6 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.LineElements
 // end Pbeam
 namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.LineElements
 {
-    using Table;
 
     public class Pbeaml : PropertyBase
     {

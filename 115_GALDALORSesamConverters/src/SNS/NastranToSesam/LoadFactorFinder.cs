@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Sesam.Converters.Common.Resources;
 
 namespace GALDALOR.Sesam.Converters.SNS.NastranToSesam
 {

@@ -29,7 +29,7 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranToSesam
         /// <param name="nastran">Nastran objects</param>
         /// <param name="sesam">Sesam objects</param>
         /// <param name="logger">Log</param>
-        public void ConvertElement(TElement element, NastranObjectModel nastran, SesamObjectModel sesam, Common.Services.Logging.LoggerBase logger)
+        public void ConvertElement(TElement element, NastranObjectModel nastran, SesamObjectModel sesam, Converters.Common.Services.Logging.LoggerBase logger)
         {
             // A fresh property is made per element, so no two elements share one default instance.
             var properyCard = CreateDefaultProperty();

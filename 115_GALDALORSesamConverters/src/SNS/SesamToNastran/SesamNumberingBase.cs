@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GALDALOR.Sesam.Converters.SNS.Common;
 
 namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran
 {

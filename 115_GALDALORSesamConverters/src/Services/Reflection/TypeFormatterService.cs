@@ -19,7 +19,7 @@ namespace GALDALOR.Sesam.Converters.Services.Reflection
             // Takes the list's first generic argument as the element type and creates it without
             // running a constructor, so its fields hold default values. A non-generic list throws
             // an IndexOutOfRangeException.
-            return (T)RuntimeHelpers.GetUninitializedObject(l.GetType().GetGenericArguments()[0]);
+            return (T)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(l.GetType().GetGenericArguments()[0]);
         }
     }
 }

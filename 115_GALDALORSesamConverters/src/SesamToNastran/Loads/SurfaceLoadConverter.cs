@@ -332,7 +332,7 @@ public class SurfaceLoadConverter
 
         // Throws NotSupportedException for node counts other than 3, 4, 6 or 8. The caller then
         // wraps it as a CardConversionException.
-        List<NodeMapElement> nodeMap = ElementsMap.CreateNodeMapForElementType(numNodes);
+        List<NodeMapElement> nodeMap = Elements.ElementsMap.CreateNodeMapForElementType(numNodes);
         if (!isComponent)
             return BeusloToPload4ForShellElements(numNodes, rloads, nodeMap, elementId, loadCase);
 

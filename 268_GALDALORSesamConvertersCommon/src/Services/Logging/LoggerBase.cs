@@ -18,6 +18,14 @@ namespace GALDALOR.Sesam.Converters.Common.Services.Logging
 
       public abstract void Warn(object callingObject, string format, params object[] args);
 
+      /// <summary>
+      /// Writes the message as given, with no calling object and no format arguments.
+      /// </summary>
+      public void Warn(string message)
+      {
+         Warn(null, message);
+      }
+
       public abstract void Info(object callingObject, string format, params object[] args);
 
       public abstract void Start();

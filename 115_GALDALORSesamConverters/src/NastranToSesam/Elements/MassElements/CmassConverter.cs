@@ -1,6 +1,5 @@
 using GALDALOR.Sesam.Converters.Common.CardModel;
 using GALDALOR.Sesam.Converters.Common.Services.Logging;
-using GALDALOR.Sesam.Converters.NastranToSesam.Extensions;
 using GALDALOR.Sesam.Converters.NastranToSesam.Geometry;
 using GALDALOR.Sesam.Converters.Nastran.Bdf.Elements.MassElements;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Elements;

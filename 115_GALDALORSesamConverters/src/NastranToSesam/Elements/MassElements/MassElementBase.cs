@@ -1,4 +1,3 @@
-using GALDALOR.Sesam.Converters.NastranToSesam.Extensions;
 using GALDALOR.Sesam.Converters.NastranToSesam.Geometry;
 using GALDALOR.Sesam.Converters.Nastran.Bdf.Geometry;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Elements;

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using GALDALOR.Sesam.Converters.Nastran.Bdf.Elements.RigidElements;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Constraints;
-using GALDALOR.Sesam.Converters.Sesam.Sif.Misc.Interfaces;
 using System.Linq;
 
 namespace GALDALOR.Sesam.Converters.NastranToSesam.Elements.RigidElements

@@ -8,7 +8,7 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Loads
     /// FORCE card: a static force of magnitude F at grid G, direction (N1,N2,N3) in coordinate
     /// system Cid, in load set Sid.
     /// </summary>
-    public class Force : IReferencingLoad
+    public class Force : IReferencingLoad, INastranCard
     {
         public int Cid { get; set; }
 

@@ -7,7 +7,7 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Loads
     /// GRAV card: acceleration Scale along direction (N1X,N2Y,N3Z) in coordinate system Cid for
     /// load set Sid.
     /// </summary>
-    public class Grav : IReferencingLoad
+    public class Grav : IReferencingLoad, INastranCard
     {
         public int Cid { get; set; }
 

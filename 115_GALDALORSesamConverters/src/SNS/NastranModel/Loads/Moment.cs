@@ -6,7 +6,7 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Loads
     /// <summary>
     /// MOMENT card: same layout as FORCE, with magnitude M instead of F.
     /// </summary>
-    public class Moment : IReferencingLoad
+    public class Moment : IReferencingLoad, INastranCard
     {
         public int CID { get; set; }
 

@@ -8,7 +8,7 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Loads
     /// PLOAD1 card: distributed or concentrated load on a line element between positions X1 and X2
     /// with values P1 and P2.
     /// </summary>
-    public struct Pload1 : IReferencingLoad
+    public struct Pload1 : IReferencingLoad, INastranCard
     {
         public int Eid { get; set; }
 

@@ -9,7 +9,7 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Loads
     /// PLOAD4 card: pressure on an element face, optionally over an element range and with a
     /// direction.
     /// </summary>
-    public class Pload4 : IReferencingLoad
+    public class Pload4 : IReferencingLoad, INastranCard
     {
         public Pload4()
         {

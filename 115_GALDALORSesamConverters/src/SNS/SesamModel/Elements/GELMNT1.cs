@@ -10,6 +10,14 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamModel.Elements
     public class GELMNT1
     {
         /// <summary>
+        /// Element type codes (ELTYP).
+        /// </summary>
+        public static class Types
+        {
+            public const int Beneam = 15;
+        }
+
+        /// <summary>
         /// Element types in this list need 3 dofs per node; every other type gets 6.
         /// </summary>
         static readonly List<int> dof3Type = new List<int> { 3, 6, 8, 9, 10, 20, 21, 30, 31, 32, 33, 36, 37, 38, 42, 43, 44, 53, 55, 56, 57, 58 };

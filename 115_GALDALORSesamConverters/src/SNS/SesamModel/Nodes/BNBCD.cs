@@ -7,6 +7,16 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamModel.Nodes
     /// </summary>
     public class BNBCD
     {
+        /// <summary>
+        /// Codes of the FIX fields: free, fixed at zero, prescribed displacement.
+        /// </summary>
+        public static class Fixities
+        {
+            public const int FREE = 0;
+            public const int BLOCK = 1;
+            public const int PRESCRIBED = 2;
+        }
+
         public int NODENO;
 
         public int NDOF;

@@ -8,7 +8,6 @@ using GALDALOR.Sesam.Converters.SNS.Common;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.LineElements;
 using GALDALOR.Sesam.Converters.SNS.SesamModel.Elements;
 using GALDALOR.Sesam.Converters.SNS.SesamModel.Sections;
-using GALDALOR.Sesam.Converters.SNS.SesamModels;
 using GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements.LineElements;
 
 namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements

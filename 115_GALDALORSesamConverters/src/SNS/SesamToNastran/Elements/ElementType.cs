@@ -11,5 +11,7 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements
         ITET = 31,
         TPRI = 32,
         TETR = 33,
+        HEXA_8 = LHEX,
+        HEXA_20 = IHEX,
     }
 }

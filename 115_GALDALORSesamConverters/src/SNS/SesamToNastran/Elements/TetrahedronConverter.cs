@@ -5,7 +5,6 @@ using GALDALOR.Commons.Geometry;
 using GALDALOR.Sesam.Converters.SNS.SesamModel.Elements;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.SolidElements;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.SurfaceElements;
-using GALDALOR.Sesam.Converters.SNS.SesamModel.Elements.Lists;
 using GALDALOR.Sesam.Converters.SNS.SesamModel;
 
 namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements

@@ -5,7 +5,6 @@ using GALDALOR.Sesam.Converters.Common.Services.Logging;
 using GALDALOR.Sesam.Converters.SNS.ProgressReporting;
 using GALDALOR.Sesam.Converters.SNS.SesamModel.Elements;
 using GALDALOR.Sesam.Converters.SNS.SesamModel.Loads;
-using GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements.DisplacementElements;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.SolidElements;
 using GALDALOR.Commons.Geometry;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 
-using GALDALOR.Sesam.Converters.Common.Model;
 
 namespace GALDALOR.Sesam.Converters.Sesam.Sif.Constraints
 {

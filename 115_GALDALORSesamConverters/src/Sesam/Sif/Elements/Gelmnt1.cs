@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GALDALOR.Sesam.Converters.Common.Services.Logging;
 using GALDALOR.Sesam.Converters.Nastran.Bdf.Model;
-using GALDALOR.Sesam.Converters.Nastran.Bdf.Model.Cards.Elements;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Model;
 using OBBEBEX.One.Geometry;
 

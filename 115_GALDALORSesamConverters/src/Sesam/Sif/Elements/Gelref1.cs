@@ -1,12 +1,9 @@
 using GALDALOR.Sesam.Converters.Sesam.Sif.Eccentricity;
 using GALDALOR.Sesam.Converters.Sesam.Sif.IdentificationData;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Model;
-using GALDALOR.Sesam.Converters.Common.Model;
 using GALDALOR.Sesam.Converters.Common.Services;
 using GALDALOR.Sesam.Converters.Common.Services.Logging;
 using GALDALOR.Sesam.Converters.Nastran.Bdf.Model;
-using GALDALOR.Sesam.Converters.Nastran.Bdf.Model.Cards.Elements;
-using GALDALOR.Sesam.Converters.Sesam.Formatters;
 using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Sesam.Converters.Sesam.Sif.Elements

@@ -10,14 +10,11 @@ using GALDALOR.Sesam.Converters.ProgressReporting;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Constraints;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Elements;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Eccentricity;
-using GALDALOR.Sesam.Converters.Sesam.Sif.FormatHandlers;
 using GALDALOR.Sesam.Converters.Sesam.Sif.IdentificationData;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Loads;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Materials;
-using GALDALOR.Sesam.Converters.Sesam.Sif.Mcs;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Model;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Nodes;
-using GALDALOR.Sesam.Converters.Sesam.Sif.Selset;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Sections;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Sets;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Transformation;
@@ -59,7 +56,7 @@ namespace GALDALOR.Sesam.Converters.Sesam.Sif.IO
 
             // File.Open is outside the try block, so a missing or locked file throws to the caller
             // instead of returning false.
-            using (var reader = new SifReader(File.Open(femFilePath, FileMode.Open, FileAccess.Read)))
+            using (var reader = new SifReaderWithLineCounting(File.Open(femFilePath, FileMode.Open, FileAccess.Read)))
             {
                 // The reader reports progress as a fraction from 0 to 1. It is scaled to the 100
                 // units given to StartTask; for example, 0.37 becomes 37.
@@ -87,7 +84,7 @@ namespace GALDALOR.Sesam.Converters.Sesam.Sif.IO
             return true;
         }
 
-        private void ParseCards(SifReader readerWithLineCounting, LoggerBase logger, out List<SifCard> dataToParseGelref1Cards)
+        private void ParseCards(SifReaderWithLineCounting readerWithLineCounting, LoggerBase logger, out List<SifCard> dataToParseGelref1Cards)
         {
             // Normal cards can be parsed on the fly, but GELREF1 requires mappings between supercells and their
             // position on other supercell types.

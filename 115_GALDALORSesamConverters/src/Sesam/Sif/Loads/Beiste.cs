@@ -1,7 +1,6 @@
 namespace GALDALOR.Sesam.Converters.Sesam.Sif.Loads
 {
     using System.Collections.Generic;
-    using global::Sesam.Shared.ConversionService;
 
     /// <summary>
     /// BEISTE - Beam cross-section stress recovery load definition

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using global::Sesam.Shared.ConversionService;
 
 namespace GALDALOR.Sesam.Converters.Sesam.Sif.Loads
 {

@@ -1,7 +1,6 @@
 namespace GALDALOR.Sesam.Converters.Sesam.Sif.Loads
 {
     using System.Collections.Generic;
-    using global::Sesam.Shared.ConversionService;
 
     /// <summary>
     /// SIF load call Beuslo - User defined load on beam element.

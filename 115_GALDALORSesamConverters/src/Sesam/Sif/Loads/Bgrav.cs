@@ -1,5 +1,4 @@
 using OBBEBEX.One.Geometry;
-using global::Sesam.Shared.ConversionService;
 
 namespace GALDALOR.Sesam.Converters.Sesam.Sif.Loads
 {

@@ -1,7 +1,6 @@
 namespace GALDALOR.Sesam.Converters.Sesam.Sif.Loads
 {
     using System;
-    using global::Sesam.Shared.ConversionService;
 
     /// <summary>
     /// BNDISPL- nodal displacement or zero impedance

@@ -1,4 +1,3 @@
-using global::Sesam.Shared.ConversionService;
 
 namespace GALDALOR.Sesam.Converters.Sesam.Sif.Loads
 {

@@ -1,6 +1,5 @@
 namespace GALDALOR.Sesam.Converters.Sesam.Sif.Materials
 {
-    using global::Sesam.Shared.ConversionService;
 
     /// <summary>
     /// MORSSOL

@@ -2,7 +2,6 @@ namespace GALDALOR.Sesam.Converters.Sesam.Sif.Materials
 {
     using System.Collections.Generic;
     using System.Linq;
-    using global::Sesam.Shared.ConversionService;
 
     /// <summary>
     /// MSHGLSP

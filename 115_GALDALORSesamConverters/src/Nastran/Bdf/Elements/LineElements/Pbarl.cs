@@ -1,4 +1,3 @@
-using GALDALOR.Sesam.Converters.Nastran.Bdf.Exceptions;
 using GALDALOR.Sesam.Converters.Nastran.Bdf.Formatting;
 
 namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Elements.LineElements

@@ -7,7 +7,7 @@ namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Elements.LineElements
 	/// <summary>
 	/// Curved Beam or Pipe Property (PBEND)
 	/// </summary>
-	public struct Pbend : IPropertyAndMaterialReference
+	public struct Pbend : IPropertyAndMaterialReference, INastranCard
 	{
 		/// <summary>
 		/// Being a struct, renumbering changes only this copy; a copy held in a collection must be

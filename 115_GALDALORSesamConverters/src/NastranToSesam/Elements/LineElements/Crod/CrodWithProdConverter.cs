@@ -1,7 +1,6 @@
 using GALDALOR.Sesam.Converters.Common.Services.Logging;
 using GALDALOR.Sesam.Converters.NastranToSesam.Elements.LineElements.Base;
 using GALDALOR.Sesam.Converters.NastranToSesam.Elements.LineElements.Cbeam;
-using GALDALOR.Sesam.Converters.NastranToSesam.Extensions;
 using OBBEBEX.One.Geometry;
 using System;
 using GALDALOR.Sesam.Converters.NastranToSesam.Geometry;
@@ -34,10 +33,10 @@ namespace GALDALOR.Sesam.Converters.NastranToSesam.Elements.LineElements.Crod
             converter.ConvertBarOrBeamElement(cbeam, pbeaml, logger, nastran.GetContainer<Grid>(), sesam, BeamType.Rod);
         }
 
-        private Cbeam ConvertElementToBeam(Nastran.Bdf.Elements.LineElements.Crod element)
+        private Nastran.Bdf.Elements.LineElements.Cbeam ConvertElementToBeam(Nastran.Bdf.Elements.LineElements.Crod element)
         {
             // A rod has no orientation, so the beam gets a zero orientation vector.
-            return new Cbeam(element.Eid, element.Pid, element.G1, element.G2, new Vector3D());
+            return new Nastran.Bdf.Elements.LineElements.Cbeam(element.Eid, element.Pid, element.G1, element.G2, new Vector3D());
         }
 
         private Pbeaml ConvertPropertyToPbeaml(Nastran.Bdf.Elements.LineElements.Prod property)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.Base;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Formatting;
 
 namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.RigidElements

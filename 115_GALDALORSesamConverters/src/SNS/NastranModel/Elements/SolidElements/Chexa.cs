@@ -1,12 +1,30 @@
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.Base;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Formatting;
 
 namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.SolidElements
 {
     public class Chexa : ElementWithProperty, INastranCard
     {
+        /// <summary>
+        /// SIDE codes of surface loads on the faces of 8 and 20 noded hexahedra.
+        /// </summary>
+        public enum FaceId
+        {
+            Top8NodedLoop = 1,
+            Back8NodedLoop = 10,
+            Front8NodedLoop = 100,
+            Left8NodedLoop = 1000,
+            Right8NodedLoop = 10000,
+            Bottom8NodedLoop = 100000,
+            BottomIs1265 = 1,
+            TopIs1584 = 10,
+            FrontIs3678 = 100,
+            RightIs4568 = 1000,
+            LeftIs2367 = 10000,
+            BackIs1234 = 100000
+        }
+
         public Chexa(int eid, int pid, int[] nodes)
             : base(nodes)
         {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.Base;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Formatting;
 
 namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.SolidElements

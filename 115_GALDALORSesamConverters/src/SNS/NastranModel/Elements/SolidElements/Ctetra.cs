@@ -1,12 +1,26 @@
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.Base;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Formatting;
 
 namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.SolidElements
 {
     public class Ctetra : ElementWithProperty, INastranCard
     {
+        /// <summary>
+        /// SIDE codes of surface loads on the faces of 4 and 10 noded tetrahedra.
+        /// </summary>
+        public enum FaceId
+        {
+            TopTriangleADCLoop = 1,
+            FrontTriangleABDLoop = 10,
+            BottomTriangleABCLoop = 100,
+            RightTriangleBDCLoop = 1000,
+            FrontTriangle1256Loop = 1,
+            TopTriangle1459Loop = 10,
+            BottomTriangle3687Loop = 100,
+            RightTriangle2475Loop = 1000
+        }
+
         public Ctetra(int eid, int pid, int[] nodes)
             : base(nodes)
         {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.Base;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Formatting;
 
 namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.SurfaceElements

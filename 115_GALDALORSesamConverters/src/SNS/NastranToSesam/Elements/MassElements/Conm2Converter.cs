@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GALDALOR.Sesam.Converters.Common.Resources;
 using GALDALOR.Sesam.Converters.Common.Services.Logging;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.MassElements;
 using GALDALOR.Sesam.Converters.SNS.SesamModel.Elements;

@@ -1,5 +1,4 @@
 using System;
-using GALDALOR.Sesam.Converters.Common.Resources;
 using System.Linq;
 using GALDALOR.Commons.Geometry;
 using GALDALOR.Sesam.Converters.Common.Services.Logging;

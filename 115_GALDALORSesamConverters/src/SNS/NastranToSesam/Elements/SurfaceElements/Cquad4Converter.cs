@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GALDALOR.Sesam.Converters.Common.Resources;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.SurfaceElements;
 using GALDALOR.Sesam.Converters.SNS.ProgressReporting;
 using GALDALOR.Sesam.Converters.SNS.SesamModel.Elements;

@@ -1,4 +1,3 @@
-using GALDALOR.Sesam.Converters.Common.Resources;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.SurfaceElements;
 using GALDALOR.Sesam.Converters.SNS.ProgressReporting;
 using GALDALOR.Sesam.Converters.SNS.SesamModel.Elements;

@@ -57,7 +57,7 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranToSesam.Elements.SurfaceElements
         protected Pshell GetShellByPropertyId(int pid, List<Pshell> pshellList)
         {
             // The first PSHELL with a matching PID wins; a linear scan runs for every element.
-            return pshellList.Where(pshell => pshell.PID == pid).FirstOrDefault() 
+            return pshellList.Where(pshell => pshell.PID == pid).Cast<Pshell?>().FirstOrDefault()
                 ?? new Pshell(pid);
         }
         protected static GELREF1 CreateSesamReferenceToElement(int internalElementNumber, int materialId, int propertyId) {

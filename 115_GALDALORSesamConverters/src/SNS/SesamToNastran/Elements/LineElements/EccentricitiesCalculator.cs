@@ -1,7 +1,6 @@
 using GALDALOR.Commons.Geometry;
 using GALDALOR.Sesam.Converters.SNS.SesamModel.Elements;
 using GALDALOR.Sesam.Converters.SNS.SesamModel.Sections;
-using GALDALOR.Sesam.Converters.SNS.SesamModels;
 
 namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements.LineElements
 {

@@ -6,7 +6,6 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranToSesam.Elements.LineElements.Cbe
     using GALDALOR.Sesam.Converters.SNS.NastranModel;
     using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.LineElements;
     using GALDALOR.Sesam.Converters.SNS.NastranModel.Geometry;
-    using GALDALOR.Sesam.Converters.SNS.NastranToSesam.Elements.GELMNT1;
     using GALDALOR.Sesam.Converters.SNS.NastranToSesam.Elements.LineElements.Cbeam.BeamProfileConverters;
     using GALDALOR.Sesam.Converters.SNS.SesamModel.Elements;
     using GALDALOR.Sesam.Converters.SNS.SesamModel.Sections;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GALDALOR.Commons.Geometry;
 using GALDALOR.Sesam.Converters.Common.Services.Logging;
-using GALDALOR.Sesam.Converters.Common.Services.Reference;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.LineElements;
 using GALDALOR.Sesam.Converters.SNS.NastranModel.Geometry;
 using GALDALOR.Sesam.Converters.SNS.SesamModel.Sections;

@@ -1,6 +1,6 @@
 using System.Text.RegularExpressions;
 
-namespace GALDALOR.Belvara.Converters.Nastran.Bdf.IO
+namespace GALDALOR.Sesam.Converters.Nastran.Bdf.IO
 {
     public class BulkDataLine
     {

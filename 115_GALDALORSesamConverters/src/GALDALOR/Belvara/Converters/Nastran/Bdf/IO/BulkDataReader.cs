@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace GALDALOR.Belvara.Converters.Nastran.Bdf.IO
+namespace GALDALOR.Sesam.Converters.Nastran.Bdf.IO
 {
     /// <summary>
     /// Groups raw lines into cards; comments preceding a card are attached to it, and named

@@ -1,13 +1,13 @@
-using GALDALOR.Belvara.Converters.Nastran.Bdf.Formatting;
+using GALDALOR.Sesam.Converters.Nastran.Bdf.Formatting;
 using System.Collections.Generic;
 
-namespace GALDALOR.Belvara.Converters.Nastran.Bdf.Loads
+namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Loads
 {
     /// <summary>
     /// GRAV card; field order on read and write is SID, CID, scale, then the three direction
     /// components, and both methods must keep that order.
     /// </summary>
-    public class Grav : IReferencingLoad
+    public class Grav : IReferencingLoad, INastranCard
     {
         public int Cid { get; set; }
         /// <summary>

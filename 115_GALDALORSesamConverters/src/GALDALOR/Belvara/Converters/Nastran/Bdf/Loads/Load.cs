@@ -1,12 +1,12 @@
-using GALDALOR.Belvara.Converters.Nastran.Bdf.Formatting;
+using GALDALOR.Sesam.Converters.Nastran.Bdf.Formatting;
 using System.Collections.Generic;
 
-namespace GALDALOR.Belvara.Converters.Nastran.Bdf.Loads
+namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Loads
 {
     /// <summary>
     /// LOAD card: overall scale followed by any number of (scale factor, load set id) pairs.
     /// </summary>
-    public class Load : IReferencingLoad
+    public class Load : IReferencingLoad, INastranCard
     {
         public List<int> Ln { get; set; }
         public double Scale { get; set; }

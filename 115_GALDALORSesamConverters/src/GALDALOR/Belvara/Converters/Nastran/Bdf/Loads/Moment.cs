@@ -1,13 +1,13 @@
-using GALDALOR.Belvara.Converters.Nastran.Bdf.Formatting;
+using GALDALOR.Sesam.Converters.Nastran.Bdf.Formatting;
 using System.Collections.Generic;
 
-namespace GALDALOR.Belvara.Converters.Nastran.Bdf.Loads
+namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Loads
 {
     /// <summary>
     /// MOMENT card; Initialize and GetFields share the order SID, G, CID, magnitude, N1, N2, N3, so
     /// changing one requires changing the other.
     /// </summary>
-    public class Moment : ILoadComponent
+    public class Moment : ILoadComponent, IReferencingLoad, INastranCard
     {
         public int Cid { get; set; }
         public int G { get; set; }

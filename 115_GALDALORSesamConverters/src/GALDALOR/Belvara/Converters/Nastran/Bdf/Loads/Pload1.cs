@@ -1,13 +1,13 @@
-using GALDALOR.Belvara.Converters.Nastran.Bdf.Formatting;
+using GALDALOR.Sesam.Converters.Nastran.Bdf.Formatting;
 using System.Collections.Generic;
 
-namespace GALDALOR.Belvara.Converters.Nastran.Bdf.Loads
+namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Loads
 {
     /// <summary>
     /// A struct, so copies taken from collections are independent and setting properties on a copy
     /// does not change the stored load.
     /// </summary>
-    public struct Pload1 : IReferencingLoad
+    public struct Pload1 : IReferencingLoad, INastranCard
     {
         public int Eid { get; set; }
         public double P1 { get; set; }

@@ -1,15 +1,15 @@
 using OBBEBEX.One.Geometry;
-using GALDALOR.Belvara.Converters.Common;
-using GALDALOR.Belvara.Converters.Nastran.Bdf.Formatting;
+using GALDALOR.Sesam.Converters.Common;
+using GALDALOR.Sesam.Converters.Nastran.Bdf.Formatting;
 using System.Collections.Generic;
 
-namespace GALDALOR.Belvara.Converters.Nastran.Bdf.Loads
+namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Loads
 {
     /// <summary>
     /// PLOAD4 card; the grid pair G1/G34 and the THRU element range share fields 6 and 7 and
     /// exclude each other.
     /// </summary>
-    public class Pload4 : IReferencingLoad
+    public class Pload4 : IReferencingLoad, INastranCard
     {
         public int G1;
         public int G34;

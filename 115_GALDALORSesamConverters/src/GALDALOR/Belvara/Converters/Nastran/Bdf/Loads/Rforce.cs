@@ -1,13 +1,13 @@
-using GALDALOR.Belvara.Converters.Nastran.Bdf.Formatting;
+using GALDALOR.Sesam.Converters.Nastran.Bdf.Formatting;
 using System.Collections.Generic;
 
-namespace GALDALOR.Belvara.Converters.Nastran.Bdf.Loads
+namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Loads
 {
     /// <summary>
     /// RFORCE card with ten fields in the fixed order SID, G, CID, velocity scale, axis, method,
     /// acceleration scale, MB.
     /// </summary>
-    public class Rforce : IReferencingLoad
+    public class Rforce : IReferencingLoad, INastranCard
     {
         public double Accelrscale { get; set; }
         public int G { get; set; }

@@ -1,4 +1,4 @@
-namespace GALDALOR.Belvara.Converters.Nastran.Bdf.Loads
+namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Loads
 {
     /// <summary>
     /// Plain case-control record; TEMPERATURE_LOAD is null when the subcase carries no temperature

@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Linq;
+using GALDALOR.Sesam.Converters.SNS;
+using Xunit;
+
+namespace GALDALORSesamConverters.Tests
+{
+    /// <summary>The SNS generation of the converters: its own models, readers, writers and driver.</summary>
+    public class SnsConverterTests
+    {
+        private static NastranObjectModel ReadBdf(string path, RecordingLogger logger)
+        {
+            var nom = new NastranObjectModel();
+            Assert.True(new NastranBdfReader().LoadBDFData(path, new Progress(), logger, nom));
+            return nom;
+        }
+
+        [Fact]
+        public void BdfReaderAndWriter_KeepGridsAndShell()
+        {
+            var dir = Files.NewDirectory();
+            var bdf = Path.Combine(dir, "plate.bdf");
+            File.WriteAllLines(bdf, Files.PlateBdf);
+            var logger = new RecordingLogger();
+            var nom = ReadBdf(bdf, logger);
+            Assert.Equal(new[] { 1, 2, 3, 4 }, nom._arGRID.Select(g => g.Id));
+
+            var copy = Path.Combine(dir, "copy.bdf");
+            Assert.True(NastranBdfWriter.WriteBDFData(copy, nom, new Progress(), logger));
+            var again = ReadBdf(copy, logger);
+
+            Assert.Equal(new[] { 0.0, 1.0, 1.0, 0.0 }, again._arGRID.Select(g => g.X));
+            Assert.Equal(new[] { 1, 2, 3, 4 }, again._arCQUAD4.Single().Nodes);
+        }
+
+        [Fact]
+        public void FemReaderAndWriter_KeepNodesAndCoordinates()
+        {
+            var dir = Files.NewDirectory();
+            var fem = Path.Combine(dir, "nodes.FEM");
+            File.WriteAllLines(fem, new[]
+            {
+                "GNODE     1.00000000E+00  1.00000000E+00  6.00000000E+00  1.23456000E+05",
+                "GCOORD    1.00000000E+00  2.50000000E+00 -1.00000000E+00  0.00000000E+00",
+                "IEND      0.00000000E+00  0.00000000E+00  0.00000000E+00  0.00000000E+00",
+            });
+            var logger = new RecordingLogger();
+            var som = new SesamObjectModel();
+            Assert.True(new SesamFemReader(som).LoadFEMData(fem, new Progress(), logger));
+
+            var copy = Path.Combine(dir, "copy.FEM");
+            Assert.True(som.WriteToFem(copy, 0, new Progress(), logger));
+            var again = new SesamObjectModel();
+            Assert.True(new SesamFemReader(again).LoadFEMData(copy, new Progress(), logger));
+
+            Assert.Equal(2.5, again._arGCOORD.Single().XCOORD);
+            Assert.Equal(-1.0, again._arGCOORD.Single().YCOORD);
+        }
+
+        [Fact]
+        public void MainConvertClass_RefusedLicenceStopsBothDirectionsBeforeWriting()
+        {
+            var dir = Files.NewDirectory();
+            var bdf = Path.Combine(dir, "plate.bdf");
+            File.WriteAllLines(bdf, Files.PlateBdf);
+            var fem = Path.Combine(dir, "plate.FEM");
+            var convert = new MainConvertClass(new Progress(), new RecordingLogger());
+
+            var refused = Assert.Throws<UnauthorizedAccessException>(() =>
+                convert.Run(MainConvertClass.TypeNastranBdfToSesamFem, bdf, fem, null, Path.Combine(dir, "plate.log")));
+            Assert.Contains("NAS_SES", refused.Message);
+            Assert.False(File.Exists(fem));
+
+            File.WriteAllLines(fem, new[] { "GNODE     1.00000000E+00  1.00000000E+00  6.00000000E+00  1.23456000E+05" });
+            var back = Path.Combine(dir, "back.bdf");
+            refused = Assert.Throws<UnauthorizedAccessException>(() =>
+                convert.Run(MainConvertClass.TypeSesamFemToNastranBdf, fem, back, null, Path.Combine(dir, "back.log")));
+            Assert.Contains("SES_NAS", refused.Message);
+            Assert.False(File.Exists(back));
+        }
+    }
+}
