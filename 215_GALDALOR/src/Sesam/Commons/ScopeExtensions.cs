@@ -1,6 +1,6 @@
 using OBBEBEX.Sesam.Commons.ExecutionModel;
 using OBBEBEX.Sesam.Commons.ExecutionModel.Task;
-using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using System;
 
 namespace GALDALOR.Sesam.Commons

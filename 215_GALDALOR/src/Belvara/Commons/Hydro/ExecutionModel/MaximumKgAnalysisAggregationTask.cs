@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using GALDALOR.Belvara.Commons.Hydro.ExecutionModel;
 using GALDALOR.Belvara.Commons.Hydro.StabilityRules.Core;
 using GALDALOR.Belvara.Commons.Quantities;

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using OBBEBEX.Belvara.Commons.ExecutionModel;
 using OBBEBEX.Belvara.Commons.Geometry.Evaluation;
 using OBBEBEX.Belvara.Commons.IO;

@@ -7,6 +7,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
     using System.Xml.Serialization;
     using OBBEBEX.One.Geometry;
     using GALDALOR.Commons.Mathematics;
+    using Point = GALDALOR.Commons.Mathematics.Point;
     using QuantityTypes;
 
     [Serializable]

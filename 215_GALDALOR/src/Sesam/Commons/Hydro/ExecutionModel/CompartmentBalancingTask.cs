@@ -2,13 +2,11 @@
 
 using System;
 
-using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using OBBEBEX.One.Geometry;
 
-using OBBEBEX.Sesam.Commons.ExecutionModel;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Sesam.Commons.IO;
-using OBBEBEX.Sigma.Quantities;
 
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules;

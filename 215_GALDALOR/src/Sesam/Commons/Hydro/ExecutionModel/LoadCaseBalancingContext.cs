@@ -4,7 +4,7 @@ using System;
 
 using QuantityTypes;
 
-using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 
 #endregion
 

@@ -1,4 +1,3 @@
-using OBBEBEX.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 
 namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel;

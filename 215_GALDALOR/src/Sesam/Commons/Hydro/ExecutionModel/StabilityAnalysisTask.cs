@@ -1,5 +1,5 @@
 using System.Runtime.CompilerServices;
-using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts;
 

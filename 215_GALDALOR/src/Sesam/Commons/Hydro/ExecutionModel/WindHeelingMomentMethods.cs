@@ -1,5 +1,4 @@
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
-using OBBEBEX.Sesam.Commons.ElementModel;
 
 namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
 

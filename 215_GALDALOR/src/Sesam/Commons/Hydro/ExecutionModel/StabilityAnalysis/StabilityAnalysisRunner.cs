@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using OBBEBEX.One.TaskDescription.StabilityAnalysis.TypeSystem;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler;
