@@ -12,7 +12,7 @@ namespace GALDALOR.NMCP.Common.Win
     /// </summary>
     public static class FlowDocumentReport
     {
-        public static Paragraph WriteText(FlowDocument doc, string text, bool bold, bool italic)
+        public static Paragraph WriteText(FlowDocument doc, string text, bool bold, bool italic = false)
         {
             var p = new Paragraph(new Run(text));
             if (bold) p.FontWeight = FontWeights.Bold;
@@ -56,12 +56,25 @@ namespace GALDALOR.NMCP.Common.Win
         /// <summary>
         /// A check mark (green) for a criterion that is met, a cross (red) otherwise.
         /// </summary>
-        public static Inline AddCriterionSymbol(bool ok, double width, double height, bool bold)
+        public static InlineUIContainer AddCriterionSymbol(bool ok, double width, double height, bool bold)
         {
-            var run = new Run(ok ? "\u2714" : "\u2718") { Foreground = ok ? Brushes.Green : Brushes.Red };
-            if (bold) run.FontWeight = FontWeights.Bold;
-            if (width > 0) run.FontSize = width;
-            return run;
+            var text = new TextBlock { Text = ok ? "\u2714" : "\u2718", Foreground = ok ? Brushes.Green : Brushes.Red };
+            if (bold) text.FontWeight = FontWeights.Bold;
+            if (width > 0) text.FontSize = width;
+            return new InlineUIContainer(text);
+        }
+
+        public static InlineUIContainer AddCriterionSymbol(bool ok)
+        {
+            return AddCriterionSymbol(ok, 0, 0, false);
+        }
+
+        /// <summary>
+        /// A warning mark (orange "!") for a result whose simple and FEM values disagree.
+        /// </summary>
+        public static InlineUIContainer AddExclamationMark()
+        {
+            return new InlineUIContainer(new TextBlock { Text = "!", Foreground = Brushes.Orange, FontWeight = FontWeights.Bold });
         }
 
         /// <summary>
@@ -96,6 +109,24 @@ namespace GALDALOR.NMCP.Common.Win
         public static TableRow AddTableRow(Table table, string[] texts, double fontSize, bool bold)
         {
             return AddTableRow(table, System.Array.ConvertAll(texts, t => new Paragraph(new Run(t))), fontSize, bold, false);
+        }
+
+        public static TableRow AddTableRow(Table table, Paragraph[] cells, double fontSize, bool bold)
+        {
+            return AddTableRow(table, cells, fontSize, bold, false);
+        }
+
+        /// <summary>
+        /// Adds a row of cells aligned as named ("Left", "Right", "Center") and the criterion symbol
+        /// in one more cell after them.
+        /// </summary>
+        public static TableRow AddTableRow(Table table, Paragraph[] cells, string[] alignments, Inline symbol)
+        {
+            for (int i = 0; i < cells.Length && i < alignments.Length; i++)
+                cells[i].TextAlignment = (TextAlignment)System.Enum.Parse(typeof(TextAlignment), alignments[i]);
+            var row = AddTableRow(table, cells);
+            row.Cells.Add(new TableCell(new Paragraph(symbol)));
+            return row;
         }
 
         public static TableRow AddTableRow(Table table, Paragraph[] cells, double fontSize, bool bold, bool italic)

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using PublicUtileClass;
 
 namespace GALDALOR.NMCP.GearRating.Model
 {
@@ -86,24 +85,24 @@ namespace GALDALOR.NMCP.GearRating.Model
                 else if (_data.IsIsoAndObbebexClass)
                 {
                     // Allowable bending stress number and to consider shot peening process for classed ISO gears only
-                    Obbebex.MaterialTypeIsoObbebex eMaterial = unit == DrivingMember.Pinion ? _data.PMaterialTypeIsoObbebex : _data.WMaterialTypeIsoObbebex;
-                    Obbebex.AlternatingTooth alternatingTooth = unit == DrivingMember.Pinion ? _data.PAlternatingTooth : _data.WAlternatingTooth;
+                    MaterialTypeIsoObbebex eMaterial = unit == DrivingMember.Pinion ? _data.PMaterialTypeIsoObbebex : _data.WMaterialTypeIsoObbebex;
+                    AlternatingTooth alternatingTooth = unit == DrivingMember.Pinion ? _data.PAlternatingTooth : _data.WAlternatingTooth;
 
-                    if (eMaterial == Obbebex.MaterialTypeIsoObbebex.CasehardeningCaseHarden)
+                    if (eMaterial == MaterialTypeIsoObbebex.CasehardeningCaseHarden)
                         dSigmaFE = 460.0;
-                    else if (eMaterial == Obbebex.MaterialTypeIsoObbebex.NitridingSteelGasNitrided)
+                    else if (eMaterial == MaterialTypeIsoObbebex.NitridingSteelGasNitrided)
                         dSigmaFE = 425.0;
-                    else if (eMaterial == Obbebex.MaterialTypeIsoObbebex.AlloyedSteelNitrided)
+                    else if (eMaterial == MaterialTypeIsoObbebex.AlloyedSteelNitrided)
                         dSigmaFE = 370.0;
-                    else if (eMaterial == Obbebex.MaterialTypeIsoObbebex.AlloyedSteelInductionHardened)
+                    else if (eMaterial == MaterialTypeIsoObbebex.AlloyedSteelInductionHardened)
                         dSigmaFE = 350.0;
-                    else if (eMaterial == Obbebex.MaterialTypeIsoObbebex.AlloyedSteel)
+                    else if (eMaterial == MaterialTypeIsoObbebex.AlloyedSteel)
                         dSigmaFE = 0.4 * HV_fil(unit) + 200.0;
-                    else if (eMaterial == Obbebex.MaterialTypeIsoObbebex.UnalloyedSteel)
+                    else if (eMaterial == MaterialTypeIsoObbebex.UnalloyedSteel)
                         dSigmaFE = 0.3 * HV_fil(unit) + 160.0;
-                    else if (eMaterial == Obbebex.MaterialTypeIsoObbebex.StructuralSteel)
+                    else if (eMaterial == MaterialTypeIsoObbebex.StructuralSteel)
                         dSigmaFE = 0.4 * HV_fil(unit) + 90.0;
-                    else if (eMaterial == Obbebex.MaterialTypeIsoObbebex.CastSteel || eMaterial == Obbebex.MaterialTypeIsoObbebex.NodularCastIron)
+                    else if (eMaterial == MaterialTypeIsoObbebex.CastSteel || eMaterial == MaterialTypeIsoObbebex.NodularCastIron)
                         dSigmaFE = 0.4 * HV_fil(unit) + 70.0;
 
                     // Shot peening is applied before the alternating-load factor and the doubling,
@@ -111,9 +110,9 @@ namespace GALDALOR.NMCP.GearRating.Model
                     if (IsIsoObbebexCasehardeningCaseHardened(unit) && ShotPeened(unit))
                         dSigmaFE *= 1.1; // for ISO gear 1.1
 
-                    if (alternatingTooth == Obbebex.AlternatingTooth.StressRevEachRot)
+                    if (alternatingTooth == AlternatingTooth.StressRevEachRot)
                         dSigmaFE *= 0.7;
-                    else if (alternatingTooth == Obbebex.AlternatingTooth.StressRevSomeRot)
+                    else if (alternatingTooth == AlternatingTooth.StressRevSomeRot)
                         dSigmaFE *= 0.85;
 
                     // This doubling turns the nominal limit into the value used here, so later
@@ -203,7 +202,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             return Y_X_factor(unit, bStatic);
         }
 
-        private double Y_X_factor(DrivingMember unit, bool bStatic)
+        private double Y_X_factor(DrivingMember unit, bool bStatic = false)
         {
             double dYx;
 
@@ -276,7 +275,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 
                     dYb = Utilities.RimThicknessFactor(dRimThicknessRatio / _data.Module, _data.GearType, CalculationStandard.Iso);
                 else if (Math.Abs(dToothHeight) > 0.0001)
-                    if (_data.GearType == GearType.CylindricalExternal ||
+                    if (_data.GearType == GearType.Cylindrical ||
                         _data.GearType == GearType.CylindricalDouble)
                         dYb = Utilities.RimThicknessFactor(dRimThicknessRatio / dToothHeight, _data.GearType, CalculationStandard.Iso);
             }
@@ -297,7 +296,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             return Y_C_factor(unit, bStatic);
         }
 
-        public double Y_C_factor(DrivingMember unit, bool bStatic)
+        public double Y_C_factor(DrivingMember unit, bool bStatic = false)
         {
             // ISO always uses 1.0, and the case-depth factor applies only to the other standards.
             if (_data.CalculationStandard == CalculationStandard.Iso)
@@ -462,7 +461,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             Gparam[(int)unit - 1] = dRho_a0 - dH_a0 + X(unit);
 
             //ISO6336 2019-05
-            if (IsIso6336() && _data.ISO6336RuleVersion >= ISO6336RuleVersion.ISO6336_2019)
+            if (IsIso6336() && _data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019)
                 Gparam[(int)unit - 1] = dRho_a0 - dH_a0 + XEmin(unit);
 
             // The starting guess is set per gear type and then refined by Newton iteration, which
@@ -490,7 +489,7 @@ namespace GALDALOR.NMCP.GearRating.Model
                 // Acos needs dDbn ≤ dD_an. Only the raw tip diameter is checked above, not the
                 // effective one.
                 double Alfa_Dan = Math.Acos(dDbn / dD_an);
-                double dGamma_e = Gamma_e(unit, IsIso10300(), Alfa_Dan, IsIso6336() && !(_data.ISO6336RuleVersion < ISO6336RuleVersion.ISO6336_2019));
+                double dGamma_e = Gamma_e(unit, IsIso10300(), Alfa_Dan, IsIso6336() && !(_data.ISO6336RuleVersion < ISO6336RuleVersion.Edition2019));
 
                 double Alfa_FaN = bIso10300NonGenerated ? Alfa_n() : Alfa_Dan - dGamma_e;
 
@@ -504,7 +503,7 @@ namespace GALDALOR.NMCP.GearRating.Model
                 Y_F[(int)unit - 1] = 6.0 * dHFe * Math.Cos(Alfa_FaN) / (dSFn * dSFn * Math.Cos(Alfa_n()));
 
                 //ISO6336 2019-05
-                if (IsIso6336() && _data.ISO6336RuleVersion >= ISO6336RuleVersion.ISO6336_2019)
+                if (IsIso6336() && _data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019)
                 {
                     double fEpsilon = F_Epsilon();
                     Y_F[(int)unit - 1] = Y_F[(int)unit - 1] * fEpsilon;
@@ -647,14 +646,14 @@ namespace GALDALOR.NMCP.GearRating.Model
             }
             else if (IsIso6336())
             {
-                if (_data.ISO6336RuleVersion == ISO6336RuleVersion.ISO6336_2006)
+                if (_data.ISO6336RuleVersion == ISO6336RuleVersion.Edition2006)
                 {
                     if (!isInteralGear)
                         SFn = n * Math.Sin(Math.PI / 3.0 - theta) + Math.Sqrt(3.0) * (Gparam_value / Math.Cos(theta) - rho_fp);
                     else
                         SFn = n * Math.Sin(Math.PI / 6.0 - theta) + (Gparam_value / Math.Cos(theta) - rho_fp);
                 }
-                else if (_data.ISO6336RuleVersion >= ISO6336RuleVersion.ISO6336_2019)
+                else if (_data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019)
                 {
                     //ISO6336 2019-05
                     //For external gears cut with a hob, we keep same formula as of ISO6336 2006's; for all other gears, we changed with 2019's formula.
@@ -662,7 +661,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 
                     // From 2019 on, only hobbed external gears keep the older formula. Internal
                     // gears and shaper-cut gears use the shaper-cutter routine.
-                    if (isInteralGear || cuttertype != ToolGeneratedMethod.Hob)
+                    if (isInteralGear || cuttertype != ToolGeneratedMethod.GeneratedWithHob)
                     {
                         double s_Fn, rho_F, y_cor;
                         CalculateNormalFactorParametersForGearWithShaperCutterISO6336(unit, isInteralGear, out rho_F, out s_Fn, out y_cor);
@@ -711,7 +710,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             {
                 //ISO6336 2019-05
                 //For external gears cut with a hob, we keep same formula as of ISO6336 2006's; for all other gears, we changed with 2019's formula.
-                if (_data.ISO6336RuleVersion == ISO6336RuleVersion.ISO6336_2006)
+                if (_data.ISO6336RuleVersion == ISO6336RuleVersion.Edition2006)
                 {
                     if (!isInteralGear)
                         HFe = 0.5 * ((Math.Cos(gamma_e) - Math.Sin(gamma_e) * Math.Tan(alfa_Fan)) * d_an / m -
@@ -720,11 +719,11 @@ namespace GALDALOR.NMCP.GearRating.Model
                         HFe = 0.5 * ((Math.Cos(gamma_e) - Math.Sin(gamma_e) * Math.Tan(alfa_Fan)) * d_an / m -
                                      n * Math.Cos(Math.PI / 6.0 - theta) - Math.Sqrt(3.0) * (Gparam_value / Math.Cos(theta) - rho_fp));
                 }
-                else if (_data.ISO6336RuleVersion >= ISO6336RuleVersion.ISO6336_2019)
+                else if (_data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019)
                 {
                     ToolGeneratedMethod cuttertype = GeneratingMethod(unit);
 
-                    if (isInteralGear || cuttertype != ToolGeneratedMethod.Hob)
+                    if (isInteralGear || cuttertype != ToolGeneratedMethod.GeneratedWithHob)
                     {
                         double rho_F, s_Fn, y_cor;
                         CalculateNormalFactorParametersForGearWithShaperCutterISO6336(unit, isInteralGear, out rho_F, out s_Fn, out y_cor);

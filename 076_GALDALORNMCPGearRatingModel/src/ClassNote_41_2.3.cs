@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using GALDALOR.NMCP.GearRating.Model.ExtensionMethods;
 
 namespace GALDALOR.NMCP.GearRating.Model
 {
@@ -30,15 +29,15 @@ namespace GALDALOR.NMCP.GearRating.Model
 			{
 				// An ISO 6336 rule version below Ed1 matches neither branch, so the result stays
 				// 0.
-				if (_data.ISO6336RuleVersion == ISO6336RuleVersion.Ed1)
+				if (_data.ISO6336RuleVersion == ISO6336RuleVersion.Edition2006)
 				{
 					// This is the generated tools fillet radius
 					fillet_radius = CalcualteFilletRadius(unit, rho_fp);
 				}
-				else if (_data.ISO6336RuleVersion >= ISO6336RuleVersion.Ed2)
+				else if (_data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019)
 				{
 					var generatingM = GeneratingMethod(unit);
-					if (isInternalGear || generatingM != ToolGeneratedMethod.Hob)
+					if (isInternalGear || generatingM != ToolGeneratedMethod.GeneratedWithHob)
 					{
 						// Only the fillet radius output is used here. rho_pr0 and x_E are
 						// discarded.
@@ -199,11 +198,11 @@ namespace GALDALOR.NMCP.GearRating.Model
 
 				if (_data.CalculationStandard == CalculationStandard.Iso)
 				{
-					if (_data.ISO6336RuleVersion == ISO6336RuleVersion.Ed1)
+					if (_data.ISO6336RuleVersion == ISO6336RuleVersion.Edition2006)
 					{
 						factor = 1 - epsBetaLimit * betaLimit / 120;
 					}
-					else if (_data.ISO6336RuleVersion >= ISO6336RuleVersion.Ed2)
+					else if (_data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019)
 					{
 						// From Ed2 onward the result is divided by cos^3(beta). With the example
 						// above, cos^3(20 degrees) = 0.830, so 0.867 / 0.830 = 1.045.
@@ -550,7 +549,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 		// constant decline of the epsilon factor, has to be used to be on the safe side, 
 		// valid for contact ratios higher than 1
 		// Mathematical model see GL-Doc 0050/1999-0003  
-		public double Y_epsilon_factor(LoadData load, int iceBlockNumber)
+		public double Y_epsilon_factor(LoadData load, int iceBlockNumber = 0)
 		{
 			// Only ISO 10300 computes this factor. Every other standard returns 0.625.
 			var factor = 0.625;
@@ -585,7 +584,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 			return factor;
 		}
 
-		public double Y_BS_factor(DrivingMember unit, LoadData load, int iceBlockNumber)
+		public double Y_BS_factor(DrivingMember unit, LoadData load, int iceBlockNumber = 0)
 		{
 			// --> Appendix A
 			double bForStrength = this.DevelopedLength(unit);
@@ -608,7 +607,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 			// <-- Appendix A
 		}
 		
-		public double Y_LS_factor(LoadData load, int iceBlockNumber)
+		public double Y_LS_factor(LoadData load, int iceBlockNumber = 0)
 		{
 			// The load-sharing factor for surface durability is squared here to give the
 			// root-bending value.
@@ -671,7 +670,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 			return this.Y_drelT(unit, sIsStatic);
 		}
 		
-		public double Y_drelT(DrivingMember unit, bool bStatic)
+		public double Y_drelT(DrivingMember unit, bool bStatic = false)
 		{
 			double relDiffFactorRootStrength;
 			
@@ -679,9 +678,9 @@ namespace GALDALOR.NMCP.GearRating.Model
 			{
 				MaterialType pMaterialType = unit == DrivingMember.Pinion ? this._data.PMaterialType : this._data.WMaterialType;
 
-				// Relies on the enum order. Every MaterialType at or after _7 takes the
+				// Relies on the enum order. Every MaterialType at or after QuenchedAndTempered (the through-hardened ones) takes the
 				// yield-strength formula.
-				if (MaterialType._7 <= pMaterialType)
+				if (MaterialType.QuenchedAndTempered <= pMaterialType)
 				{
 					if (bStatic == true)
 					{
@@ -779,7 +778,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 			return this.Y_RrelT(unit, sIsStatic);
 		}
 
-		public double Y_RrelT(DrivingMember unit, bool bStatic)
+		public double Y_RrelT(DrivingMember unit, bool bStatic = false)
 		{
 			double factor;
 			// Static cases always use a surface factor of 1.

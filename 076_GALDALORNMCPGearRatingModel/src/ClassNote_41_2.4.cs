@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using GALDALOR.NMCP.Unit.Core;
-using GALDALOR.NMCP.Unit;
 
 
 namespace GALDALOR.NMCP.GearRating.Model
@@ -22,7 +20,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 			double dSigHlim = (unit == DrivingMember.Pinion) ? _data.PContactStressEnduranceLimit : _data.WContactStressEnduranceLimit;
 			if (dSigHlim <= 0.0)
 			{
-				if (_data.CalculationStandard != CalculationStandard.Galdalor)
+				if (_data.CalculationStandard != CalculationStandard.Obbebex)
 				{
 					if (_data.IsIsoAndObbebexClass)
 					{
@@ -273,7 +271,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 			double dViscVal = Math.Min(_data.Viscosity40, 500.0);
 			if (dViscVal > 0)
 			{
-				if (_data.CalculationStandard == CalculationStandard.Galdalor)
+				if (_data.CalculationStandard == CalculationStandard.Obbebex)
 				{
 					MaterialType iMaterial = (unit == DrivingMember.Pinion) ? _data.PMaterialType : _data.WMaterialType;
 					if ((iMaterial != MaterialType.QuenchedAndTempered) && (iMaterial != MaterialType.CarbonSteel))
@@ -332,7 +330,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 				double dRz10 = this.Rz10(dRoC);
 				if (dRz10 > 0)
 				{
-					if (_data.CalculationStandard == CalculationStandard.Galdalor)
+					if (_data.CalculationStandard == CalculationStandard.Obbebex)
 					{
 						MaterialType iMaterial = (unit == DrivingMember.Pinion) ? _data.PMaterialType : _data.WMaterialType;
 						if ((iMaterial != MaterialType.QuenchedAndTempered) && (iMaterial != MaterialType.CarbonSteel))
@@ -377,7 +375,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 			double dCircVel = LinRefSpeed_v(load);
 			if (dCircVel > 0)
 			{
-				if (_data.CalculationStandard == CalculationStandard.Galdalor)
+				if (_data.CalculationStandard == CalculationStandard.Obbebex)
 				{
 					MaterialType iMaterial = (unit == DrivingMember.Pinion) ? _data.PMaterialType : _data.WMaterialType;
 					if (iMaterial != MaterialType.QuenchedAndTempered && iMaterial != MaterialType.CarbonSteel)
@@ -476,7 +474,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 			double multFactor = Z_L_factor(unit) * Z_V_factor(unit, load) * Z_R_factor(unit) * Z_X_factor(unit, load, iceBlockNo) * ZwFactorInUse(load, unit);
 			//216-A40: ZGX_Pitting_Resistance_Sum
 
-			if (_data.CalculationStandard == CalculationStandard.Galdalor)
+			if (_data.CalculationStandard == CalculationStandard.Obbebex)
 			{
 				MaterialType iMaterial = (unit == DrivingMember.Pinion) ? _data.PMaterialType : _data.WMaterialType;
 				if (iMaterial == MaterialType.GasNitridedApprovedGrade || iMaterial == MaterialType.BathOrGasNitrided)
@@ -574,7 +572,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 		/// 31 Z_N10 lifetime factor
 		/// 216-A40: ZGX_Zn10
 		/// </summary>
-		public double SetZ_N_factor(LoadData load, DrivingMember unit, int iceBlockNo)
+		public double SetZ_N_factor(LoadData load, DrivingMember unit, int iceBlockNo = 0)
 		{
 			return SetZ_N_factor(load, unit, iceBlockNo, double.NaN);
 		}
@@ -583,14 +581,14 @@ namespace GALDALOR.NMCP.GearRating.Model
 		/// 32 Z_X factor
 		/// 216-A40: ZGX_Sub_Z_X_Sum      
 		/// </summary>
-		public double Z_X_factor(DrivingMember unit, LoadData load, int iceBlockNo)
+		public double Z_X_factor(DrivingMember unit, LoadData load, int iceBlockNo = 0)
 		{
 			// A negative cached Z_X means "not computed yet". For the rule method
 			// GetSubSurf_factors is expected to fill the slot; after that, the value is reused
 			// regardless of the load or ice block passed in.
 			if (Z_X[(int)unit - 1] < 0.0)
 			{
-				if (_data.CalculationStandard == CalculationStandard.Galdalor)
+				if (_data.CalculationStandard == CalculationStandard.Obbebex)
 				{
 					GetSubSurf_factors(unit, load, iceBlockNo);
 				}
@@ -648,7 +646,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 			bool bIsSoftHard = IsIsoSufaceHardened(DrivingMember.Wheel);
 			//WHEEL's surface is most soft and pinion's is most hard for ISO
 			//ISO:  For gear materials with identical hardness values, Zw = 1.
-			if ((_data.CalculationStandard == CalculationStandard.Galdalor && _data.PMaterialType > _data.WMaterialType)
+			if ((_data.CalculationStandard == CalculationStandard.Obbebex && _data.PMaterialType > _data.WMaterialType)
 				|| (_data.CalculationStandard == CalculationStandard.Iso && bIsSoftHard))
 			{
 				iHard = DrivingMember.Wheel;
@@ -662,10 +660,10 @@ namespace GALDALOR.NMCP.GearRating.Model
 			{
 				MaterialType iMaterialHard = (iHard == DrivingMember.Pinion) ? _data.PMaterialType : _data.WMaterialType;
 				MaterialType iMaterialSoft = (iSoft == DrivingMember.Pinion) ? _data.PMaterialType : _data.WMaterialType;
-				bool bCondition1 = (_data.CalculationStandard == CalculationStandard.Galdalor && iMaterialHard < MaterialType.CastIronPearlitic
-					&& iMaterialSoft >= MaterialType.CastIronPearlitic);
+				bool bCondition1 = (_data.CalculationStandard == CalculationStandard.Obbebex && iMaterialHard < MaterialType.QuenchedAndTempered
+					&& iMaterialSoft >= MaterialType.QuenchedAndTempered);
 				bool bCondition2 = _data.CalculationStandard == CalculationStandard.Iso && IsIsoSufaceHardened(iHard) && !IsIsoSufaceHardened(iSoft);
-				bool bCondition3 = _data.CalculationStandard == CalculationStandard.Galdalor && iMaterialHard >= MaterialType.CastIronPearlitic
+				bool bCondition3 = _data.CalculationStandard == CalculationStandard.Obbebex && iMaterialHard >= MaterialType.QuenchedAndTempered
 					&& iMaterialHard <= iMaterialSoft;
 				bool bCondition4 = _data.CalculationStandard == CalculationStandard.Iso && !IsIsoSufaceHardened(iHard);
 
@@ -686,7 +684,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 
 					if (bStatic)
 					{
-						if (_data.CalculationStandard == CalculationStandard.Galdalor)
+						if (_data.CalculationStandard == CalculationStandard.Obbebex)
 						{
 							dZ_W = 1.05;
 						}
@@ -991,7 +989,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 		/// 40 Z_M factor
 		/// 216-A40: ZGX_Z_M_Sum
 		/// </summary>
-		public double Z_M_factor(LoadData load, int iceBlockNumber)
+		public double Z_M_factor(LoadData load, int iceBlockNumber = 0)
 		{
 			double dBase_dia_d_bp = BaseDia_d_b(DrivingMember.Pinion);
 			double dBase_dia_d_bg = BaseDia_d_b(DrivingMember.Wheel);
@@ -1171,7 +1169,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 		/// Permissible contact stress 
 		/// 216-A40: ZGX_Permissible_Contact_Stress_Sum
 		/// </summary>
-		public double Sigma_HP(DrivingMember unit, LoadData load)
+		public double Sigma_HP(DrivingMember unit, LoadData load = null)
 		{
 			return Sigma_HP(unit, load, 0);
 		}

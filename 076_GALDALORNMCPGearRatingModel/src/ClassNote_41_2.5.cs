@@ -33,7 +33,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             double dC_R_param = 0;  // THESIS Page 232 Eq 5.11
 
             // no high root (web)
-            if (commonClassNoteData.MeshGearWithWeb == HighRootWithoutHighRoot.WithoutHighRoot)
+            if (commonClassNoteData.MeshGearWithWeb == GearWeb.NoWeb)
             {
                 dC_R_param = 1;
             }
@@ -539,7 +539,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 
                 IScuffingFlashTemperatureCriteria flashTemperature;
 
-                if (_data.CalculationStandard == CalculationStandard.melvenix)
+                if (_data.CalculationStandard == CalculationStandard.Obbebex)
                     flashTemperature = new FlashTemperatureScuffingMelvenixMethod(_data);
                 else
                     flashTemperature = new FlashTemperatureScuffingISO6336Method(_data);
@@ -738,7 +738,7 @@ namespace GALDALOR.NMCP.GearRating.Model
                     dAm_WL = Cay(DrivingMember.Wheel);
                 }
 
-                if (_data.CalculationStandard == CalculationStandard.melvenix)
+                if (_data.CalculationStandard == CalculationStandard.Obbebex)
                 {
                     // Page 177. Eq5.43.
                     dBk_Mp = Math.Abs(1 - (dAm_PL + dAm_WL) / 2 * dCgalfa);
@@ -774,7 +774,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         {
             // Only gears with a quality number below the limit (7 for MELVENIX, 5 otherwise) get credit
             // for relief; others keep B_k = 1.
-            int q = _data.CalculationStandard == CalculationStandard.melvenix ? 7 : 5;
+            int q = _data.CalculationStandard == CalculationStandard.Obbebex ? 7 : 5;
 
             if (qualityClass < q)
             {
@@ -992,7 +992,7 @@ namespace GALDALOR.NMCP.GearRating.Model
                     double nE1 = _commonClassNoteData.ResonanceSpeed;
                     // THESIS Page 224 Eq.5.10, 
 
-                    if (_data.CalculationStandard == CalculationStandard.melvenix)
+                    if (_data.CalculationStandard == CalculationStandard.Obbebex)
                     {
                         // The MELVENIX path always recalculates nE1 from masses. The ISO path keeps an
                         // entered ResonanceSpeed and calculates only when it is zero or less.
@@ -1132,7 +1132,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 
                 MaterialType material = unit == DrivingMember.Pinion ? _data.PMaterialType : _data.WMaterialType;
 
-                if (_data.CalculationStandard == CalculationStandard.melvenix)
+                if (_data.CalculationStandard == CalculationStandard.Obbebex)
                 {
                     if (!(material == MaterialType.QuenchedAndTempered
                         || material == MaterialType.CarbonSteel))

@@ -20,7 +20,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             if (load.KHa > 0) dKHa = load.KHa;//already calculated
             else
             {
-                if (isOldIceClass && _data.CalculationType == CalculationType.Durability)
+                if (isOldIceClass && _data.CalculationType == CalculationType.GeneralWithIceClass)
                     dKHa = CalcKFaKHa(load, load.ICEApplicationFactor, 0, false);
                 else
                 {
@@ -58,9 +58,9 @@ namespace GALDALOR.NMCP.GearRating.Model
                 }
                 // For the old ice class in durability, the peak logic above is overridden: the ice
                 // KA is used if the ice torque has a duration, otherwise the plain operational KA.
-                if (isOldIceClass && _data.CalculationType == CalculationType.Durability && load.IceTorqueDuration == YesNo.Yes)
+                if (isOldIceClass && _data.CalculationType == CalculationType.GeneralWithIceClass && load.IceTorqueDuration == YesNo.Yes)
                     dKALfCalc = load.ICEApplicationFactor;
-                if (isOldIceClass && _data.CalculationType == CalculationType.Durability && load.IceTorqueDuration != YesNo.Yes)
+                if (isOldIceClass && _data.CalculationType == CalculationType.GeneralWithIceClass && load.IceTorqueDuration != YesNo.Yes)
                     dKALfCalc = load.ApplicationFactor;
 
                 dKHa = CalcKFaKHa(load, dKALfCalc, 0, false);
@@ -89,7 +89,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             }
         }
 
-        public double LoadSharingFactorSurfaceDurability(LoadData load, int iceBlockNumber)
+        public double LoadSharingFactorSurfaceDurability(LoadData load, int iceBlockNumber = 0)
         {
             double tipdim = DistanceF(ContactLineType.TipSurfaceDurability, load, iceBlockNumber),
                         middim = DistanceF(ContactLineType.MiddleSurfaceDurability, load, iceBlockNumber),
@@ -118,7 +118,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             return (1 - Math.Pow(Math.Abs(f) / Math.Abs(fmax), e)) * lb * Math.PI / 4;
         }
 
-        public double DistanceF(ContactLineType type, LoadData load, int iceBlockNumber)
+        public double DistanceF(ContactLineType type, LoadData load, int iceBlockNumber = 0)
         {
             double Eb = Epsilon_Beta(load, iceBlockNumber);
             double Ea = Epsilon_Alfa();
@@ -806,7 +806,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             double vTemp = Sigma_H(unit, load);
 
             //recalculate if KA_Ice > KA_oper
-            if (_data.CalculationType == CalculationType.Durability && load.ICEApplicationFactor > load.ApplicationFactor)
+            if (_data.CalculationType == CalculationType.GeneralWithIceClass && load.ICEApplicationFactor > load.ApplicationFactor)
             {
                 //temporarly update the data values
                 double dMPT = unit == DrivingMember.Pinion ? load.PLoadCycles : load.WLoadCycles;
@@ -1016,7 +1016,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             return vTemp / 100 * _data.CommonFacewidth;
         }
 
-        public double Epsilon_Beta(LoadData load, int iceBlockNumber, bool useMelvenixFormula = false)
+        public double Epsilon_Beta(LoadData load = null, int iceBlockNumber = 0, bool useMelvenixFormula = false)
         {
             // A module of 0 or below gives an overlap ratio of 0.
             double ret = 0;
@@ -1038,7 +1038,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             return ret;
         }
 
-        public double Epsilon_Gamma(LoadData load, int iceBlockNumber, bool useMelvenixFormula = false)
+        public double Epsilon_Gamma(LoadData load = null, int iceBlockNumber = 0, bool useMelvenixFormula = false)
         {
             // Cylindrical gears and ISO 10300 add the ratios arithmetically. Other cases combine
             // them as sqrt(eps_a² + eps_b²), and that branch ignores useMelvenixFormula when

@@ -881,7 +881,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             return dSigFP;
         }
 
-        public double Sigma_FP3e6(DrivingMember unit, LoadData load)
+        public double Sigma_FP3e6(DrivingMember unit, LoadData load = null)
         {
             var index = unit == DrivingMember.Pinion ? 0 : 1;
             var dSigFP = SigFp3E6[index];
@@ -901,7 +901,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             return dSigFP;
         }
 
-        public double Sigma_FPst(DrivingMember unit, LoadData load)
+        public double Sigma_FPst(DrivingMember unit, LoadData load = null)
         {
             var index = unit == DrivingMember.Pinion ? 0 : 1;
             var dSigFPst = SigFPst[index];

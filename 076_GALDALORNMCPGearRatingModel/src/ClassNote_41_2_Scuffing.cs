@@ -398,11 +398,11 @@ namespace GALDALOR.NMCP.GearRating.Model
             if (load.PeakTorqueDuration == YesNo.Yes && load.PeakApplicationFactor > load.ApplicationFactor)
                 kA = load.PeakApplicationFactor;
 
-            if (isOldIceClass && _data.CalculationType == CalculationType.GearSet &&
+            if (isOldIceClass && _data.CalculationType == CalculationType.GeneralWithIceClass &&
                 load.IceTorqueDuration == YesNo.Yes)
                 kA = load.ICEApplicationFactor;
 
-            if (isOldIceClass && _data.CalculationType == CalculationType.GearSet &&
+            if (isOldIceClass && _data.CalculationType == CalculationType.GeneralWithIceClass &&
                 load.IceTorqueDuration != YesNo.Yes)
                 kA = load.ApplicationFactor;
 
@@ -418,7 +418,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             if (load.PeakApplicationFactor > load.ApplicationFactor)
                 kA = load.PeakApplicationFactor;
 
-            if (isOldIceClass && _data.CalculationType == CalculationType.GearSet)
+            if (isOldIceClass && _data.CalculationType == CalculationType.GeneralWithIceClass)
                 kA = load.ICEApplicationFactor;
 
             return kA;

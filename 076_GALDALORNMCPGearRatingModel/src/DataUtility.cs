@@ -344,7 +344,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             string materialErrors = "";
             // Exactly one material rule set is checked: detailed ISO 6336 Part 2, then the class
             // rule set, then plain ISO. The material fields of the other sets are never looked at.
-            if (data.CalculationStandard == CalculationStandardIso.DetailingISO6336Part2)
+            if (data.CalculationStandard == CalculationStandard.Obbebex)
             {
                 if (data.PMaterialType == MaterialType.Unknown)
                     materialErrors += "No material/material treatment selected for Pinion!\r\n";
@@ -370,9 +370,9 @@ namespace GALDALOR.NMCP.GearRating.Model
 
                 if (data.WMaterialTypeIsoObbebex == MaterialTypeIsoObbebex.Unknown)
                     materialErrors += "No material/material type selected for Wheel!\r\n";
-                if (data.PAlternatingTooth == AlternatingStressedTooth.Unknow)
+                if (data.PAlternatingTooth == AlternatingTooth.Unknown)
                     materialErrors += "No alternating stressed toothing for Pinion!\r\n";
-                if (data.WAlternatingTooth == AlternatingStressedTooth.Unknow)
+                if (data.WAlternatingTooth == AlternatingTooth.Unknown)
                     materialErrors += "No alternating stressed toothing for Wheel!\r\n";   
 
                 if (data.PBaseMaterialTensileStrength <= 0.0 ||
@@ -472,7 +472,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         }
         public static bool IsCylGear(GearType gearType)
         {
-            return (gearType == GearType.CylindricalExternal ||
+            return (gearType == GearType.Cylindrical ||
                     gearType == GearType.CylindricalInternal ||
                     gearType == GearType.CylindricalDouble);
         }

@@ -119,9 +119,9 @@ namespace GALDALOR.NMCP.GearRating.Model
         {
             var retval = 0.5 * (_data.Ra1 + _data.Ra2);
             // A run-in surface counts with 60 percent of the mean roughness, except under the
-            // MELVENIX800 standard. For example, Ra1 0.8 and Ra2 0.4 give a mean of 0.6, which
+            // MELVENIX (Obbebex) standard. For example, Ra1 0.8 and Ra2 0.4 give a mean of 0.6, which
             // becomes 0.36.
-            if (_data.CalculationStandard != CalculationStandard.MELVENIX800 && _data.AdequatelyRunIn)
+            if (_data.CalculationStandard != CalculationStandard.Obbebex && _data.AdequatelyRunIn)
             {
                 retval = 0.6 * retval;
             }
@@ -267,7 +267,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             if (load.PeakTorqueDuration == YesNo.Yes && load.PeakApplicationFactor > load.ApplicationFactor)
                 value = load.PeakApplicationFactor;
 
-            if (isOldIceClass && _data.CalculationType == CalculationTypes.LoadCapacity)
+            if (isOldIceClass && _data.CalculationType == CalculationType.GeneralWithIceClass)
             {
                 if (load.IceTorqueDuration == YesNo.Yes)
                     value = load.ICEApplicationFactor;
@@ -288,7 +288,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             // For flash temperature the ice application factor always replaces the value. For bulk
             // temperature it is used only when ice torque duration is flagged; otherwise the bulk
             // factor falls back to the plain application factor.
-            if (isOldIceClass && _data.CalculationType == CalculationTypes.LoadCapacity)
+            if (isOldIceClass && _data.CalculationType == CalculationType.GeneralWithIceClass)
                 value = load.ICEApplicationFactor;
 
             return value;

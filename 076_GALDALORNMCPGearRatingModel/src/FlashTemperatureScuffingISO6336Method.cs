@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using GALDALOR.NMCP.GearRating.Model.AGMA2001;
 
 namespace GALDALOR.NMCP.GearRating.Model
 {

@@ -438,13 +438,13 @@ namespace GALDALOR.NMCP.GearRating.Model
                 errors += "Load case no. for bulk temperature calculation not specified!\r\n";
             }
             // This throws if CommonClassNoteData has been set to null.
-            if(CommonClassNoteData.PLoadDescription == PLoadDescription.None ||
-                CommonClassNoteData.WLoadDescription == WLoadDescription.None)
+            if(CommonClassNoteData.PLoadDescription == LoadDescription.Unknown ||
+                CommonClassNoteData.WLoadDescription == LoadDescription.Unknown)
             {
                 errors += "Load description not specified!\r\n";
             }
 
-            if(CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.None)
+            if(CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.Unknown)
             {
                 errors += "No estimation method for dynamic factor selected!\r\n";
             }

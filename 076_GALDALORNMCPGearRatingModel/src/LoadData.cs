@@ -496,8 +496,8 @@ namespace GALDALOR.NMCP.GearRating.Model
             errors = "";
             string loadSpectrumError = "";
             // This throws if CommonClassNoteData is null.
-            if(this.CommonClassNoteData.PLoadDescription == PLoadDescription.None ||
-               this.CommonClassNoteData.WLoadDescription == WLoadDescription.None)
+            if(this.CommonClassNoteData.PLoadDescription == LoadDescription.Unknown ||
+               this.CommonClassNoteData.WLoadDescription == LoadDescription.Unknown)
             {
                 loadSpectrumError += "Load description not specified!\r\n";
             }
@@ -508,7 +508,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             }
 
             string modifiedFactorsError = "";
-            if(this.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.None)
+            if(this.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.Unknown)
             {
                 modifiedFactorsError += "No estimation method for dynamic factor selected!\r\n";
             }

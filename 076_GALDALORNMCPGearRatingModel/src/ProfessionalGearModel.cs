@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using GALDALOR.NMCP.Common.Core.Localization;
 
 namespace GALDALOR.NMCP.GearRating.Model
 {
@@ -528,7 +527,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         /// <param name="isOldIceClass"></param>
         /// <param name="isIceExtension">    Is ice class proposed that is new "if (Iceclass.Icexx == Vars.ALoad[load].Iceclass) return false;IsIceClass = false;unit = "°K";C = (float)865.3;b = (float)-0.015550;n = (float)0.6671;"</param>
         /// <param name="wbt">WBT Factor for ISO Edition 2019</param>
-        double Scu_My(LoadData load, double wbt, bool isOldIceClass, bool isIceExtension);
+        double Scu_My(LoadData load, double wbt, bool isOldIceClass, bool isIceExtension = false);
 
         /// <summary>
         ///Arithmetical Mean Deviation of the flank roughness 
@@ -595,7 +594,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         /// <param name="load">For which load case considering the calculation</param>
         /// <param name="isOldIceClass">is ice class proposed that is new "if (Iceclass.Icexx == Vars.ALoad[load].Iceclass) return false;IsIceClass = false;unit = "°F";C = (float)1877;b = (float)-0.03499;n = (float)1.315;"    can only be queried vor ISO edition 2006</param>
         /// <returns>success</returns>
-        bool Scu_CalcFlashTempCrit(LoadData load, bool isOldIceClass, bool isIceExtension, bool isBollardCondition = false);
+        bool Scu_CalcFlashTempCrit(LoadData load, bool isOldIceClass, bool isIceExtension = false, bool isBollardCondition = false);
 
         double Scu_NyOil(bool isIceClass);
 
@@ -612,7 +611,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         /// <summary>
         /// l book Page 9 (38) VsumC
         /// </summary>
-        double Scu_VsumC(LoadData load, bool isIceExtension);
+        double Scu_VsumC(LoadData load, bool isIceExtension = false);
 
         double Scu_RoRedC();
 

@@ -1595,7 +1595,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             {
                 // Ratio 1.2 gives 1.000 and 0.8 gives 1.649. Internal gears follow the ISO curve,
                 // and other gear types stay at 1.
-                if (gearType == GearType.CylindricalExternal || gearType == GearType.CylindricalDouble)
+                if (gearType == GearType.Cylindrical || gearType == GearType.CylindricalDouble)
                 {
                     if (rimRatio >= 1.2)
                     {

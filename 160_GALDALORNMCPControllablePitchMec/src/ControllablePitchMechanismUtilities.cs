@@ -1,11 +1,10 @@
+using GALDALOR.BRIX.Explorer.ModalDialogs;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Xml;
-using GALDALOR.BRIX.Explorer;
-using GALDALOR.BRIX.Explorer.Services;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.ControllablePitchMechanism.Model;
@@ -72,13 +71,13 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism
         /// <summary>
         /// Set modal dialog 
         /// </summary>
-        public static void SetModalDialog(IModalDialog dlg, string title)
+        public static void SetModalDialog(this IModalDialog dlg, string title)
         {
             // The default form has both OK and Cancel buttons.
             SetModalDialog(dlg, title, true);
         }
 
-        public static void SetModalDialog(IModalDialog dlg, string title, bool hasOkButton)
+        public static void SetModalDialog(this IModalDialog dlg, string title, bool hasOkButton)
         {
             dlg.Title = title;
             if (hasOkButton)
@@ -193,7 +192,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism
             }
             else
             {
-                nLC = iceClass == IceClassEnum.None || iceClass == IceClassEnum.IceC ? 10000000.0 : 100000000.0;
+                nLC = iceClass == IceClassEnum.NoIceClass || iceClass == IceClassEnum.IceC ? 10000000.0 : 100000000.0;
             }
             return nLC;
         }
@@ -493,7 +492,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism
             }
             else if (notchLocation == NotchLocationBladeCarrierEnum.InsideSealing)
             {
-                if (eEnum == MaterialOfBladeHubCylinderEnum.BronzeAlloy ||
+                if (eEnum == MaterialOfBladeHubCylinderEnum.MnBronzeCu1 ||
                     eEnum == MaterialOfBladeHubCylinderEnum.MnNiBronzeCu2 ||
                     eEnum == MaterialOfBladeHubCylinderEnum.NiAlBronzeCu3 ||
                     eEnum == MaterialOfBladeHubCylinderEnum.MnAlBronzeCu4)
@@ -511,7 +510,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism
             }
             else if (notchLocation == NotchLocationBladeCarrierEnum.OutsideSealing)
             {
-                if (eEnum == MaterialOfBladeHubCylinderEnum.BronzeAlloy)
+                if (eEnum == MaterialOfBladeHubCylinderEnum.MnBronzeCu1)
                 {
                     mEnum = MaterialTypeFatigueEnum.MnBronzeCu1ExposedToSeaWater;
                 }
@@ -561,7 +560,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism
             {
                 Nhcdyn = 1E10;
             }
-            else if (datamodel.PropellerApplication == PropellerApplicationEnum.MaincFreeOpenPropeller)
+            else if (datamodel.PropellerApplication == PropellerApplicationEnum.Propulsion)
             {
                 //Main free open propeller
                 Nhcdyn = 100000000;

@@ -4,10 +4,12 @@ namespace ChartFX.WinForms
 {
     public enum AxisFormat
     {
-        Number
+        Number,
+        Scientific
     }
 
     public enum DockArea
     {
+        Right
     }
 }

@@ -265,8 +265,8 @@ namespace GALDALOR.NMCP.GearRating.Model.Calculation
 
                 // The damage ratio of each block accumulates into the ice damage arrays for both
                 // members.
-                _damRat.DamRatio((int) DrivingMember.Pinion - 1, lcNo: 0, iFlag: 1, isIceClassExtension: true, iLB: j);
-                _damRat.DamRatio((int) DrivingMember.Wheel - 1, lcNo: 0, iFlag: 1, isIceClassExtension: true, iLB: j);
+                _damRat.DamRatio((int) DrivingMember.Pinion - 1, iLoadCaseNumber: 0, iLimited: 1, isIceExtension: true, iceBlockNo: j);
+                _damRat.DamRatio((int) DrivingMember.Wheel - 1, iLoadCaseNumber: 0, iLimited: 1, isIceExtension: true, iceBlockNo: j);
             }
             
             // The dynamic factor is set back to the block-0 value after the loop.
@@ -278,7 +278,7 @@ namespace GALDALOR.NMCP.GearRating.Model.Calculation
             // bulk-temperature-only mode.
             int lcNo = _data.IceClassData.LcNoForBulkTemp - 1 < 0 ? 0 :_data.IceClassData.LcNoForBulkTemp - 1;
             bool bulkOnly = _data.IceClassData.LcNoForBulkTemp == 0;
-            _cnScuffing.Scu_CalcFlashTempCrit(lcData: _data.LoadcaseData[lcNo], bSimpleSolution: false, iceApplied: true, bulkTemperatureOnly: bulkOnly);
+            _cnScuffing.Scu_CalcFlashTempCrit(load: _data.LoadcaseData[lcNo], isOldIceClass: false, isIceExtension: true, isBollardCondition: bulkOnly);
             _output.SafetyFactorScuffing = _cnScuffing.SafetyBa;
             SetSnCurveData(cnIce);
 
@@ -369,12 +369,12 @@ namespace GALDALOR.NMCP.GearRating.Model.Calculation
 
                 var getK0Force = new bool[2];
                 // Structural steel members are excluded from the subsurface worst-case search.
-                if (_data.PMaterialType != MaterialType.StructuralSteel)
+                if (_data.PMaterialType != MaterialType.CarbonSteel)
                 {
                     getK0Force[0] = true;
                 }
 
-                if (_data.WMaterialType != MaterialType.StructuralSteel)
+                if (_data.WMaterialType != MaterialType.CarbonSteel)
                 {
                     getK0Force[1] = true;
                 }
@@ -871,7 +871,7 @@ namespace GALDALOR.NMCP.GearRating.Model.Calculation
             _output.LoadCaseResults[iLC].Y_Beta_factor = _cn.Y_Beta_factor(_lc[iLC]);
             // The minimum generating profile shift is reported only under ISO 6336 from the 2019
             // rules on.
-            if (_cn.IsIso6336() && _data.ISO6336RuleVersion >= ISO6336RuleVersion.Version2019)
+            if (_cn.IsIso6336() && _data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019)
             {
                 _output.LoadCaseResults[iLC].PinionResults.X_Emin = _data.PSmallestGeneratingProfileShift;
                 _output.LoadCaseResults[iLC].WheelResults.X_Emin = _data.WSmallestGeneratingProfileShift;

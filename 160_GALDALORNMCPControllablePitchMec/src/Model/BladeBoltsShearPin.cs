@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.NMCP.ControllablePitchMechanism.Resources;
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 {
@@ -38,7 +37,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         KsupMean = Model.KsupMeanDefault = DefaultKsup(_distanceFwd);
         // The tilt cases run only for ice classes other than No and IceC, matching the extra load
         // cases in Execute.
-        if (Model.IceClass != IceClassEnum.No && Model.IceClass != IceClassEnum.IceC)
+        if (Model.IceClass != IceClassEnum.NoIceClass && Model.IceClass != IceClassEnum.IceC)
         {
           BetaTiltFf = Model.BetaTiltFf.ConvertTo(Brix.Units.Angle.Degree);
           BetaTiltFb = Model.BetaTiltFb.ConvertTo(Brix.Units.Angle.Degree);
@@ -97,7 +96,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
       CalculateQbbreq();
 
       // The extra load cases apply to every ice class except No and IceC.
-      if (Model.IceClass != IceClassEnum.No && Model.IceClass != IceClassEnum.IceC)
+      if (Model.IceClass != IceClassEnum.NoIceClass && Model.IceClass != IceClassEnum.IceC)
       {
         CalculateSigmabbFex();
         CalculateSigmabb0ReqFf();
@@ -391,10 +390,10 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
       // Any material not listed leaves KbbDefault at its previous value.
       switch (Model.PropellerBladeMaterial)
       {
-        case MaterialOfBladeHubCylinderEnum.Bronze:
-        case MaterialOfBladeHubCylinderEnum.ConstantSpeedMotion:
-        case MaterialOfBladeHubCylinderEnum.SteelBladeStainless:
-        case MaterialOfBladeHubCylinderEnum.OtherBladeStainlessSteelsKmax1028:
+        case MaterialOfBladeHubCylinderEnum.MnBronzeCu1:
+        case MaterialOfBladeHubCylinderEnum.MnNiBronzeCu2:
+        case MaterialOfBladeHubCylinderEnum.NiAlBronzeCu3:
+        case MaterialOfBladeHubCylinderEnum.MnAlBronzeCu4:
           {
             if (Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrossHead)
               Model.KbbDefault = (Model.MaterialOfCrankPin == MaterialOfRetainingWallCrankPinEnum.BronzeAlloy) ? .35 : .3;
@@ -402,11 +401,11 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
               Model.KbbDefault = (Model.MaterialOfRetainingWall == MaterialOfRetainingWallCrankPinEnum.BronzeAlloy) ? .35 : .3;
           }
           break;
-        case MaterialOfBladeHubCylinderEnum.AlternatingPitchStainless:
-        case MaterialOfBladeHubCylinderEnum.MartensiticStainless:
-        case MaterialOfBladeHubCylinderEnum.Kappa:
-        case MaterialOfBladeHubCylinderEnum.St14OrSimilar:
-        case MaterialOfBladeHubCylinderEnum.DuplexStainless:
+        case MaterialOfBladeHubCylinderEnum.StainlessSteel12Cr1Ni:
+        case MaterialOfBladeHubCylinderEnum.StainlessSteel13Cr4Ni:
+        case MaterialOfBladeHubCylinderEnum.StainlessSteel13Cr6Ni:
+        case MaterialOfBladeHubCylinderEnum.StainlessSteel16Cr5Ni:
+        case MaterialOfBladeHubCylinderEnum.StainlessSteel19Cr10Ni:
           {
             if (Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrossHead)
               Model.KbbDefault = (Model.MaterialOfCrankPin == MaterialOfRetainingWallCrankPinEnum.BronzeAlloy) ? .3 : .25;

@@ -62,7 +62,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             // PhiWorst is kept in degrees, and every later use turns it back into radians. A
             // cantilever pin fixed in the blade uses 0. Otherwise the relief-valve setting decides
             // whether PhiMech or PhiMcr is used.
-            OutPut.PhiWorst = Model.TypeOfCrankPin == TypeOfCrankPinEnum.CantileverFixedInBlade ? 0 : (Model.IsReliefValveForExternalLoad ? PhiMech*180/Math.PI : PhiMcr*180/Math.PI);
+            OutPut.PhiWorst = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrossHead ? 0 : (Model.IsReliefValveForExternalLoad ? PhiMech*180/Math.PI : PhiMcr*180/Math.PI);
         }
 
         private void Acrp()
@@ -137,7 +137,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 
         private void FcrpHcDyn()
         {
-            if (Model.TypeOfCrankPin == TypeOfCrankPinEnum.CantileverFixedInBlade)
+            if (Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrossHead)
             {
                 // The cantilever pin divides by cos(phi), and the other types multiply by it. This
                 // mirrors the torque relations in BladeLoads.
@@ -156,7 +156,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 
         private void Ffr11()
         {
-            if (Model.TypeOfCrankPin == TypeOfCrankPinEnum.CantileverFixedInBlade)
+            if (Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrossHead)
             {
                 OutPut.Ffr11 = OutPut.Qfr11 / (Rcrp * Math.Cos(PhiMcr))*1000;
             }
@@ -254,7 +254,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 
         private void CrankPinForce()
         {
-            if (Model.TypeOfCrankPin == TypeOfCrankPinEnum.CantileverFixedInBlade)
+            if (Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrossHead)
             {
                 // The friction torque for the same ice case is subtracted from the spindle torque
                 // before it is changed into a pin force. PhiIceMax and PhiIceDyn are in degrees.
@@ -312,7 +312,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             OutPut.SigmaACrPinIce = 0.5 * (OutPut.FcrpFfFat + OutPut.FcrpFbFat) * Hcrp * HcrpRel / OutPut.Wcrp * 1000;
             // The mean ice force is shared over all blades. For the non-cantilever types it is
             // also divided by cos(PhiIceDyn); a blade count of zero is not guarded against.
-            OutPut.Fcrpice = Model.TypeOfCrankPin == TypeOfCrankPinEnum.CantileverFixedInBlade
+            OutPut.Fcrpice = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrossHead
                 ? OutPut.FsIce / (Model.NumberOfBlades)
                 : 
                   OutPut.FsIce / (Math.Cos(PhiIceDyn* Math.PI / 180) * Model.NumberOfBlades);

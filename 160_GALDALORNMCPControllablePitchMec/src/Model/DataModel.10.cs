@@ -4,12 +4,10 @@ using System;
 using System.Linq.Expressions;
 using System.Reflection;
 using System.Windows;
-using GALDALOR.Brix.Explorer.Core.BCPOptions;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;
-using GALDALOR.NMCP.ControllablePitchMechanism.VM;
 
 #endregion
 
@@ -182,7 +180,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         {
             get
             {
-                return ThrustEstimationMethod == ThrustEstMethodEnum.ThrustAccToCngMethodInSPC
+                return ThrustEstimationMethod == ThrustEstMethodEnum.ThrustAccToCN415
                            ? Visibility.Visible
                            : Visibility.Collapsed;
             }

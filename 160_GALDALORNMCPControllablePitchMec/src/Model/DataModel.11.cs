@@ -1,8 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using System.Xml.Serialization;
-using GALDALOR.BRIX.Explorer.Core;
-using GALDALOR.BRIX.Explorer.Services;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Logger;
 using GALDALOR.NMCP.Common.MVVM;

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Xml.Serialization;
 using System.Linq.Expressions;
-using GALDALOR.BRIX.Explorer.Core;
-using GALDALOR.BRIX.Explorer.Services;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Logger;
@@ -12,7 +10,6 @@ using GALDALOR.NMCP.Common.Unit;
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 {
-    [XmlRoot("ControllablePitchMechanism", Namespace = "", IsNullable = false)]
     public partial class DataModel: DataModelBase
     {
 

@@ -16,7 +16,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Blade bolt tilting line angle for acting max load at fwd. ice load[°]
         /// </summary>
         [ParameterDescription(DisplayName = "Blade bolt tilting line angle for acting max load at fwd. ice load", Symbol = "β<sub>_tilt_Ff</sub>")]
-        [QuantityRangeValue(typeof(Angle), "0.0 deg", "60.0 deg", "deg", "β_tilt_Ff", format: "F3")]
+        [QuantityRangeValue(typeof(Angle), "0.0 deg", "60.0 deg", "deg", "β_tilt_Ff", deci: "F3")]
         public Angle BetaTiltFf
         {
             get
@@ -40,7 +40,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Blade bolt tilting line angle for acting max load at backw. ice load[°]
         /// </summary>
         [ParameterDescription(DisplayName = "Blade bolt tilting line angle for acting max load at backw. ice load      ", Symbol = "β<sub>_tilt_Fb</sub>")]
-        [QuantityRangeValue(typeof(Angle), "-30.0 deg", "60.0 deg", "deg", "β_tilt_Fb", format: "F3")]
+        [QuantityRangeValue(typeof(Angle), "-30.0 deg", "60.0 deg", "deg", "β_tilt_Fb", deci: "F3")]
         public Angle BetaTiltFb
         {
             get
@@ -62,7 +62,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Blade bolt tilting line angle for blade failure load[°]
         /// </summary>
         [ParameterDescription(DisplayName = "Blade bolt tilting line angle for blade failure load", Symbol = "β<sub>_tilt_Fex</sub>")]
-        [QuantityRangeValue(typeof(Angle), "0.0 deg", "80.0 deg", "deg", "β_tilt_Fex", format: "F3")]
+        [QuantityRangeValue(typeof(Angle), "0.0 deg", "80.0 deg", "deg", "β_tilt_Fex", deci: "F3")]
         public Angle BetaTiltFex
         {
             get
@@ -512,7 +512,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Angle for acting max load at fwd. ice load[°]
         /// </summary>
         [ParameterDescription(DisplayName = "Angle for acting max load at fwd. ice load", Symbol = "α<sub>_Ice_Ff</sub>")]
-        [QuantityRangeValue(typeof(Angle), "0.0 deg", "60.0 deg", "deg", "α_Ice_Ff", format: "F3")]
+        [QuantityRangeValue(typeof(Angle), "0.0 deg", "60.0 deg", "deg", "α_Ice_Ff", deci: "F3")]
         public Angle AlphaIceFf
         {
             get
@@ -530,7 +530,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Angle for acting max load at backw. ice load[°]
         /// </summary>
         [ParameterDescription(DisplayName = "Angle for acting max load at backw. ice load", Symbol = "α<sub>_Ice_Fb</sub>")]
-        [QuantityRangeValue(typeof(Angle), "-30.0 deg", "60.0 deg", "deg", "α_Ice_Fb", format: "F3")]
+        [QuantityRangeValue(typeof(Angle), "-30.0 deg", "60.0 deg", "deg", "α_Ice_Fb", deci: "F3")]
         public Angle AlphaIceFb
         {
             get
@@ -548,7 +548,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Angle for acting blade failure load[°]
         /// </summary>
         [ParameterDescription(DisplayName = "Angle for acting blade failure load", Symbol = "α<sub>_Ice_Fex</sub>")]
-        [QuantityRangeValue(typeof(Angle), "0.0 deg", "80.0 deg", "deg", "α_Ice_Fex", format: "F3")]
+        [QuantityRangeValue(typeof(Angle), "0.0 deg", "80.0 deg", "deg", "α_Ice_Fex", deci: "F3")]
         public Angle AlphaIceFex
         {
             get
@@ -640,7 +640,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Max.blade yield strength[N/mm²]
         /// </summary>
         [ParameterDescription(DisplayName = "Max.blade yield strength", Symbol = "σ<sub>y</sub>")]
-        [QuantityRangeValue(typeof(VibratoryStress), "150.0 N/mm^2", "1200.0 N/mm^2", "N/mm^2", "σy", format: "F3")]
+        [QuantityRangeValue(typeof(VibratoryStress), "150.0 N/mm^2", "1200.0 N/mm^2", "N/mm^2", "σy", deci: "F3")]
         public VibratoryStress SigmaMaxBladeYield
         {
             get
@@ -667,7 +667,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Max.blade tensile strength[N/mm²]
         /// </summary>
         [ParameterDescription(DisplayName = "Max.blade tensile strength", Symbol = "σ<sub>B</sub>")]
-        [QuantityRangeValue(typeof(VibratoryStress), "300.0 N/mm^2", "1400.0 N/mm^2", "N/mm^2", "σB", format: "F3")]
+        [QuantityRangeValue(typeof(VibratoryStress), "300.0 N/mm^2", "1400.0 N/mm^2", "N/mm^2", "σB", deci: "F3")]
         public VibratoryStress SigmaMaxBladeTensile
         {
             get
@@ -994,7 +994,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// crank pin angle at maximum ice load[deg]
         /// </summary>
         [ParameterDescription(DisplayName = "Crank pin angle at maximum ice load", Symbol = "φ<sub>icemax</sub>")]
-        [QuantityRangeValue(typeof(Angle), "-30.0 deg", "60.0 deg", "deg", "φicemax", format: "F3")]
+        [QuantityRangeValue(typeof(Angle), "-30.0 deg", "60.0 deg", "deg", "φicemax", deci: "F3")]
         public Angle PhiIceMax
         {
             get

@@ -2,10 +2,6 @@ using System;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Unit;
 using GALDALOR.NMCP.Common.MVVM;
-using GALDALOR.NMCP.Common.MVVM.ReferenceDictionary;
-using GALDALOR.NMCP.Common.MVVM.ReferenceDictionary.Extension;
-using GALDALOR.NMCP.Common.MVVM.Wpf.Utils;
-using GALDALOR.NMCP.Common.Win.ExtensionMethods;
 using Length = GALDALOR.Brix.Units.Length;
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
@@ -118,7 +114,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 {
                     if (_materialOfPushPullRod == MaterialOfPushPullRodEnum.CastSteel ||
                         _materialOfPushPullRod == MaterialOfPushPullRodEnum.ForgedSteel ||
-                        _materialOfPushPullRod == MaterialOfPushPullRodEnum.Steel)
+                        _materialOfPushPullRod == MaterialOfPushPullRodEnum.RolledSteel)
                     {
                         // Only the steel grades also set NuPp. The other materials leave NuPp as
                         // it was.

@@ -2,7 +2,6 @@ using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;
-using static GALDALOR.NMCP.ControllablePitchMechanism.DBUtilities;
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 {
@@ -462,7 +461,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 // PhiIceMax is copied from PhiMech only when the relief valve is switched on,
                 // outside deserialization, and with the default crank pin type. Switching the
                 // valve off leaves PhiIceMax as it is.
-                if (_isReliefValveForExternalLoad && !ObjectXMLSerializerHelper.IsSerializing && TypeOfCrankPin == DBTypeOfCrankPin.Default)
+                if (_isReliefValveForExternalLoad && !ObjectXMLSerializerHelper.IsSerializing && TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk)
                 {
                     SetProperty(() => PhiIceMax, PhiMech);
                 }

@@ -21,7 +21,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Maximum servo pressure under operation Poper
         /// </summary>
         [ParameterDescription(DisplayName = "Max. operating pressure", Symbol = "P<sub>oper</sub>")]
-        [QuantityRangeValue(typeof(Pressure), "8.0 bar", "200.0 bar", "bar", nameof(Poper), StringFormat = "F3")]
+        [QuantityRangeValue(typeof(Pressure), "8.0 bar", "200.0 bar", "bar", nameof(Poper), Decimal = "F3")]
         public Pressure Poper
         {
             get { return _maxOperatingPressure; }
@@ -71,7 +71,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Normal operating servo pressure Pnorm
         /// </summary>
         [ParameterDescription(DisplayName = "Normal operating pressure", Symbol = "P<sub>norm</sub>")]
-        [QuantityRangeValue(typeof(Pressure), "5.0 bar", "200.0 bar", "bar", nameof(Pnorm), StringFormat = "F3")]
+        [QuantityRangeValue(typeof(Pressure), "5.0 bar", "200.0 bar", "bar", nameof(Pnorm), Decimal = "F3")]
         public Pressure Pnorm
         {
             get { return _normalOperatingPressure; }
@@ -131,7 +131,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Pressure in inner hub Pint [bar]
         /// </summary>
         [ParameterDescription(DisplayName = "Internal hub pressure (over-pressure)", Symbol = "P<sub>IntPress</sub>")]
-        [QuantityRangeValue(typeof(Pressure), "0.0 bar", "50.0 bar", "bar", "PIntPress", StringFormat = "F3")]
+        [QuantityRangeValue(typeof(Pressure), "0.0 bar", "50.0 bar", "bar", "PIntPress", Decimal = "F3")]
         public Pressure Pintpress
         {
             get { return _intHubPressure; }
@@ -323,14 +323,14 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Ratio of the total axial pitchline blade force pa at D0, P_D0.7, D0/D0, (-), measured from the axis of shaft
         ///  Range: 0.0 ≤ P_D0.7 ≤ 2.0
         /// </summary>
-        [QuantityRangeValue(0.0, 2, "P_D0.7", StringFormat = "F3")]
+        [QuantityRangeValue(0.0, 2, "P_D0.7", Decimal = "F3")]
         public double PD70 { get; set; } = 0;
 
         /// <summary>
         /// Ratio of the total axial pitchline blade force pa at DMCR, P_DMCR, DMCR/D0, (-), measured from the axis of shaft
         /// Range: P_DMCR≥ 0.5
         /// </summary>
-        [QuantityRangeValue(0.5, 2, "P_DMCR", StringFormat = "F3")]
+        [QuantityRangeValue(0.5, 2, "P_DMCR", Decimal = "F3")]
         public double PDMCR { get; set; } = 0;
 
         /// <summary>
@@ -338,7 +338,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Default: fC70  0.0
         /// Range: 0 &lt; fC70 ≤ 0.1
         /// </summary>
-        [QuantityRangeValue(0.0, 0.1, "f_C0.7", StringFormat = "F3")]
+        [QuantityRangeValue(0.0, 0.1, "f_C0.7", Decimal = "F3")]
         public double FC70
         {
             get { return _fC70; }
@@ -392,7 +392,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                     // The bronze materials get a default bolt load factor of 0.33 and the listed
                     // stainless steels get 0.25. Any other material leaves Kcblt unchanged. This
                     // is skipped during serialization, so a stored Kcblt is kept.
-                    if ((_servoCylinderMaterial == MaterialOfBladeHubCylinderEnum.MnNiBronzeCu1)
+                    if ((_servoCylinderMaterial == MaterialOfBladeHubCylinderEnum.MnBronzeCu1)
                     || (_servoCylinderMaterial == MaterialOfBladeHubCylinderEnum.MnNiBronzeCu2)
                     || (_servoCylinderMaterial == MaterialOfBladeHubCylinderEnum.NiAlBronzeCu3)
                     || (_servoCylinderMaterial == MaterialOfBladeHubCylinderEnum.MnAlBronzeCu4))
@@ -511,7 +511,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Range: 1 ≤ Kshape ≤ 10
         /// </summary>
         [ParameterDescription(DisplayName = "Shape factor for curved part", Symbol = "K<sub>shape</sub>", Unit = "-")]
-        [QuantityRangeValue(1, 10, nameof(Kshape), StringFormat = "F3")]
+        [QuantityRangeValue(1, 10, nameof(Kshape), Decimal = "F3")]
         public double Kshape
         {
             get => _shapeFactorCurvedPart;
@@ -531,7 +531,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Specified non proportional yield [N/mm^2]
         /// </summary>
         [ParameterDescription(DisplayName = "Servo cylinder yield stress", Symbol = "σ<sub>y_cyl</sub>")]
-        [QuantityRangeValue(typeof(VibratoryStress), "150.0 N/mm^2", "1200.0 N/mm^2", "N/mm^2", "σy_cyl", StringFormat = "F3")]
+        [QuantityRangeValue(typeof(VibratoryStress), "150.0 N/mm^2", "1200.0 N/mm^2", "N/mm^2", "σy_cyl", Decimal = "F3")]
         public VibratoryStress SigmaYCyl
         {
             get { return _yieldStrServoCylinder; }
@@ -614,7 +614,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Bolt diameter at thread  root Dcblt [mm]
         /// </summary>
         [ParameterDescription(DisplayName = "Minimum bolt diameter", Symbol = "D<sub>cblt</sub>")]
-        [QuantityRangeValue(typeof(Length), "6 mm", "125 mm", "mm", nameof(Dcblt), StringFormat = "F3")]
+        [QuantityRangeValue(typeof(Length), "6 mm", "125 mm", "mm", nameof(Dcblt), Decimal = "F3")]
         public Length Dcblt 
         { 
             get => _minClampingBoltDia;
@@ -635,7 +635,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Range: 6 ≤ Ncblt ≤ 50
         /// </summary>
         [ParameterDescription(DisplayName = "Number of clamping bolts", Symbol = "N<sub>cblt</sub>", Unit = "-")]
-        [QuantityRangeValue(6, 50, nameof(Ncblt), StringFormat = "F3")]
+        [QuantityRangeValue(6, 50, nameof(Ncblt), Decimal = "F3")]
         public int Ncblt
         {
             get => _numClampingBolts;
@@ -653,7 +653,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Range: 0.1 ≤ Kcblt ≤ 0.5
         /// </summary>
         [ParameterDescription(DisplayName = "Bolt load factor", Symbol = "K<sub>cblt</sub>", Unit = "-")]
-        [QuantityRangeValue(0.1, 0.5 , nameof(Kcblt), StringFormat = "F3")]
+        [QuantityRangeValue(0.1, 0.5 , nameof(Kcblt), Decimal = "F3")]
         public double Kcblt
         {
             get => _boltLoadFactorClampingBolt;
@@ -671,7 +671,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// Range: Acc. to Table 160
         /// </summary>
         [ParameterDescription(DisplayName = "Bolt yield strength", Symbol = "σ<sub>y_cblt</sub>")]
-        [QuantityRangeValue(typeof(VibratoryStress), "250 N/mm^2", "1100 N/mm^2", "N/mm^2", "σy_cblt", StringFormat = "F3")]
+        [QuantityRangeValue(typeof(VibratoryStress), "250 N/mm^2", "1100 N/mm^2", "N/mm^2", "σy_cblt", Decimal = "F3")]
         public VibratoryStress SigmaYCblt 
         { 
             get => _yieldStrClampingBolt;

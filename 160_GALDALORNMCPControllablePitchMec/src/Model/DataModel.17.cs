@@ -1,6 +1,4 @@
 using System.Xml.Serialization;
-using GALDALOR.NMCP.ControllablePitchMechanism.Model.Interfaces;
-using GALDALOR.NMCP.ControllablePitchMechanism.Service;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Unit;

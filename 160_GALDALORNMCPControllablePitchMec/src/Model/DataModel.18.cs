@@ -1,6 +1,5 @@
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 {
-    using GALDALOR.NMCP.ControllablePitchMechanism.Infrastructure;
     using GALDALOR.NMCP.Common.MVVM;
     using GALDALOR.NMCP.Common.Unit;
     using System.Collections.Generic;
@@ -8,9 +7,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
     using System.Xml.Serialization;
     using GALDALOR.NMCP.Common.Logger;
 
-    [XmlRoot("ControllablePitchMechanism", Namespace = "", IsNullable = false)]
-
-    public class DataModel: DataModelBase
+    public partial class DataModel: DataModelBase
     {
         #region DataModel
         /// <summary>

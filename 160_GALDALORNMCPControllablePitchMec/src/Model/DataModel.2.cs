@@ -1,16 +1,12 @@
 using System;
 using System.Linq.Expressions;
 using System.Xml.Serialization;
-using GALDALOR.BRIX.Explorer.Core;
-using GALDALOR.BRIX.Explorer.Core.Categories;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Logger;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;
 using GALDALOR.Brix.Units;
-using GALDALOR.NMCP.ControllablePitchMechanism.Resource;
 using System.ComponentModel;
-using GALDALOR.NMCP.ControllablePitchMechanism.Model.Category;
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 {
@@ -376,7 +372,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                     // N/mm² for every other type, replacing any value entered by hand. It is
                     // skipped during XML (de)serializing so a loaded Ubb is kept. Ubb is assigned
                     // through its own setter, so the tab colour also refreshes.
-                    Ubb = _bladeBoltThreadType == ThreadTypeEnum.FINE ? 60.0 * VibratoryStress.NewtonPerMilimeterSquared : 35.0 * VibratoryStress.NewtonPerMilimeterSquared;
+                    Ubb = _bladeBoltThreadType == ThreadTypeEnum.Rolled ? 60.0 * VibratoryStress.NewtonPerMilimeterSquared : 35.0 * VibratoryStress.NewtonPerMilimeterSquared;
                     OnPropertyChanged(() => Ubb);
                 }
             }

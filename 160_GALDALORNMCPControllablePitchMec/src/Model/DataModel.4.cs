@@ -38,7 +38,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                     double tanAlphaMcr = Hmcr70.ConvertTo(Length.Meter) / (Math.PI * 0.7 * PropellerDiameter.ConvertTo(Length.Meter));
                     switch (_typeOfCrankPin)
                     {
-                        case TypeOfCrankPinEnum.roller:
+                        case TypeOfCrankPinEnum.FixedInCrankDisk:
                             if (IsReliefValveForExternalLoad)
                             {
                                 // With a relief valve for external load, the maximum ice angle
@@ -263,7 +263,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 
                         switch (TypeOfCrankPin)
                         {
-                            case TypeOfCrankPinEnum.roller:
+                            case TypeOfCrankPinEnum.FixedInCrankDisk:
                                 // With a relief valve PhiIceMax is tied to PhiMech and is not
                                 // derived from the MCR angle.
                                 if (!IsReliefValveForExternalLoad)
@@ -310,7 +310,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                     // Keeps PhiIceMax equal to the stop angle only for the roller with relief
                     // valve case, matching the rule in TypeOfCrankPin; unlike other setters this
                     // also runs during serialization.
-                    if (TypeOfCrankPin == TypeOfCrankPinEnum.roller && IsReliefValveForExternalLoad)
+                    if (TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk && IsReliefValveForExternalLoad)
                     {
                         this.SetProperty(() => PhiIceMax, _crankPinAngleMechanicalStop);
                     }

@@ -1,8 +1,6 @@
 using System;
 using System.Xml.Serialization;
 
-using GALDALOR.BRIX.Explorer.Core.Model;
-using GALDALOR.BRIX.Explorer.Services.Interfaces;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using GALDALOR.BRIX.Explorer.Core.DataModel;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.MVVM;
 using MathNet.Numerics.LinearAlgebra;
@@ -143,21 +142,21 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             //Kcblt
             switch (ServoCylinderMaterial)
             {
-                // The steel-type and shrink hub servo cylinder materials share the default 0.33.
-                case MaterialOfBladeHubCylinderEnum.Steel:
-                case MaterialOfBladeHubCylinderEnum.CastSteel:
-                case MaterialOfBladeHubCylinderEnum.StainlessSteel:
-                case MaterialOfBladeHubCylinderEnum.ShrinkHub:
+                // The bronze servo cylinder materials share the default 0.33.
+                case MaterialOfBladeHubCylinderEnum.MnBronzeCu1:
+                case MaterialOfBladeHubCylinderEnum.MnNiBronzeCu2:
+                case MaterialOfBladeHubCylinderEnum.NiAlBronzeCu3:
+                case MaterialOfBladeHubCylinderEnum.MnAlBronzeCu4:
                     VerifyIfDefaultValue("Kcblt", " [-]", 0.33d, this.Kcblt);
                     break;
 
-                // The cast iron and bronze-type materials share the default 0.25. Any enum value
+                // The stainless steel materials share the default 0.25. Any enum value
                 // not listed in this switch produces no Kcblt warning.
-                case MaterialOfBladeHubCylinderEnum.NodularCastIron:
-                case MaterialOfBladeHubCylinderEnum.CastIron:
-                case MaterialOfBladeHubCylinderEnum.GunMetal:
-                case MaterialOfBladeHubCylinderEnum.ManganeseBronze:
-                case MaterialOfBladeHubCylinderEnum.NickelAluminiumBronze:
+                case MaterialOfBladeHubCylinderEnum.StainlessSteel12Cr1Ni:
+                case MaterialOfBladeHubCylinderEnum.StainlessSteel13Cr4Ni:
+                case MaterialOfBladeHubCylinderEnum.StainlessSteel13Cr6Ni:
+                case MaterialOfBladeHubCylinderEnum.StainlessSteel16Cr5Ni:
+                case MaterialOfBladeHubCylinderEnum.StainlessSteel19Cr10Ni:
                     VerifyIfDefaultValue("Kcblt", " [-]", 0.25d, this.Kcblt);
 
                     break;
@@ -379,7 +378,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 // The ice thrust default is Tho scaled by 1.1 in a slippered duct and by 1.25 for
                 // an open propeller. With Tho = 1000 kN, these give 1100 kN and 1250 kN. Other
                 // propeller types are not checked.
-                case PropellerTypeEnum.CPPropellerInSlipperedDuct:
+                case PropellerTypeEnum.Ducted:
                     VerifyIfDefaultValue("Thice", " [kN]", (1.1 * Tho).ConvertTo(Force.Kilonewton), this.ThIce.ConvertTo(Force.Kilonewton));
                     break;
 

@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using GALDALOR.BRIX.Explorer.Core.Projects;
-using GALDALOR.BRIX.Explorer.Services.Modeling;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Core;
 using System;
-using GALDALOR.NMCP.Common.Core.Compute;
 
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
@@ -587,7 +584,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// <summary>
         /// Gets a value indicating whether an ice class is selected
         /// </summary>
-        public bool IceClassSelected => _iceClass != IceClassEnum.NotApplicable && _iceClass != IceClassEnum.IceC;
+        public bool IceClassSelected => _iceClass != IceClassEnum.NoIceClass && _iceClass != IceClassEnum.IceC;
 
         /// <summary>
         /// Toggle to show StrengthClass cue if selections are appropriate
@@ -597,7 +594,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// <summary>
         /// Toggle to show ice class cue if selections are appropriate
         /// </summary>
-        public bool ShowIceClassCircleColor => IceClass != IceClassEnum.NotApplicable && IceClass != IceClassEnum.IceC;
+        public bool ShowIceClassCircleColor => IceClass != IceClassEnum.NoIceClass && IceClass != IceClassEnum.IceC;
 
         /// <summary>
         /// Toggle to show ship push pull rod type / location cue if selections are appropriate

@@ -2,7 +2,6 @@ using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.ControllablePitchMechanism.Model;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;
-using GALDALOR.NMCP.Common.Utils;
 using System.Xml.Serialization;
 
 using System.Collections.Generic;

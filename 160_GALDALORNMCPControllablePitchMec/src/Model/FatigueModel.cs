@@ -1,7 +1,6 @@
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 {
     using System;
-    using GALDALOR.NMCP.ControllablePitchMechanism.Infrastructure;
     using GALDALOR.NMCP.Common.MVVM;
     using GALDALOR.NMCP.Common.Unit;
     using System.Collections.Generic;
@@ -709,9 +708,9 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             switch (propertyName)
             {
                 case "SigmaFatE7":
-                    // For forged or cast parts the allowed σE7 range depends on the notch
+                    // For the blade carrier bearing the allowed σE7 range depends on the notch
                     // location; all other component types use 0.2 to 0.6 of SigmaU.
-                    if (ComponentType == ComponentTypeEnum.ForgedOrCasted)
+                    if (ComponentType == ComponentTypeEnum.BladeCarrierBearing)
                     {
                         // Example: SigmaU = 500 gives an allowed range of 100 to 300 N/mm² inside
                         // the sealing.

@@ -118,7 +118,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 
             // Ships with no ice class, or IceC, use NHC; other ice classes use NhcIce, and the
             // same split is used when values are written back.
-            if (IceClassType == IceClassEnum.None || _fatigueModel.IceClassType == IceClassEnum.IceC)
+            if (IceClassType == IceClassEnum.NoIceClass || _fatigueModel.IceClassType == IceClassEnum.IceC)
                 NHC = _fatigueModel.NHC;
             else
                 NHC = _fatigueModel.NhcIce;
@@ -149,7 +149,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             _fatigueModel.SigmaFatE7 = SigmaFatE7 * VibratoryStress.NewtonPerMilimeterSquared;
             _fatigueModel.NotifyPropertyChanged(() => _fatigueModel.SigmaFatE7);
 
-            if (_fatigueModel.IceClassType == IceClassEnum.None || _fatigueModel.IceClassType == IceClassEnum.IceC)
+            if (_fatigueModel.IceClassType == IceClassEnum.NoIceClass || _fatigueModel.IceClassType == IceClassEnum.IceC)
             {
                 _fatigueModel.NHC = NHC ;
                 _fatigueModel.NotifyPropertyChanged(() => _fatigueModel.NHC);
@@ -179,7 +179,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             if (Math.Abs(Alpha - 0) < EPSILON || Math.Abs(Beta - 0) < EPSILON || Math.Abs(SigmaFatE7 - 0) < EPSILON || Math.Abs(mLC - 0) < EPSILON || Math.Abs(mHC - 0) < EPSILON || Math.Abs(Nq - 0) < EPSILON || Math.Abs(Kvar - 0) < EPSILON)
             {
                 string componentName;
-                if (ComponentType == ComponentTypeEnum.PropellerHub)
+                if (ComponentType == ComponentTypeEnum.BladeCarrierBearing)
                     componentName = "Propeller Hub / Blade Carrier";
                 else if (ComponentType == ComponentTypeEnum.CrankPin)
                     componentName = "Crank Pin";
@@ -289,7 +289,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             {
                 Kvar = _fatigueModel.KvarDefault;
             }
-            if (_fatigueModel.IceClassType == IceClassEnum.None || _fatigueModel.IceClassType == IceClassEnum.IceC)
+            if (_fatigueModel.IceClassType == IceClassEnum.NoIceClass || _fatigueModel.IceClassType == IceClassEnum.IceC)
             {
                 _fatigueModel.NHCDefault = ControllablePitchMechanismUtilities.DefaultNHC(MaterialType, IceClassType);
                 if (useDefault)
@@ -332,7 +332,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 // Welds use their own power law, independent of the material S-N parameters,
                 // capped at SigmaU.
                 double SigmaFatREF, n;
-                if (WeldType == WeldTypeEnum.NotSpecified)
+                if (WeldType == WeldTypeEnum.ButtWeldGrindingNDT)
                 {
                     SigmaFatREF = 8100;
                     n = -0.29;

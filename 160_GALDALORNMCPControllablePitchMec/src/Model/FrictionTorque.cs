@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;
 using GALDALOR.Brix.Units;
-using GALDALOR.NMCP.ControllablePitchMechanism.Helpers;
 using GALDALOR.NMCP.ControllablePitchMechanism.Model;
 using GALDALOR.NMCP.Common.Core;
 
@@ -35,7 +34,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 
             // The ice cases run only for ice classes other than NonIceClass and IceC. For those
             // two classes the ice outputs are left untouched.
-            if (Model.IceClass != IceClassEnum.NonIceClass && Model.IceClass != IceClassEnum.IceC)
+            if (Model.IceClass != IceClassEnum.NoIceClass && Model.IceClass != IceClassEnum.IceC)
             {
                 // QfrIntpress must come first, because every ice case adds it to its bending term.
                 QfrIntpress();
@@ -93,19 +92,19 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         {
             // phiIn is in degrees. When the pin is not ahead it is shifted by 180 so the pin
             // geometry is mirrored.
-            double phiIn = CrankPinPosition == CrankPinPositionEnum.Ahead
+            double phiIn = CrankPinPosition == CrankPinPositionEnum.NearLeadingEdge
                 ? PhiMcr * 180 / Math.PI
                 : (180 + PhiMcr * 180 / Math.PI);
 
             // Rcr is in metres. A cylindrical pin shortens the lever by cos(phi), while the other
             // type lengthens it by 1/cos(phi). Near 90 degrees the second form grows without
             // bound.
-            double Rcr = Model.TypeOfCrankPin == CrankPinTypeEnum.Cylindrical
+            double Rcr = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk
                 ? Math.Abs(Rcrp * Math.Cos(phiIn * Math.PI / 180) / 1000.0)
                 : Math.Abs(Rcrp / (1000.0 * Math.Cos(phiIn * Math.PI / 180)));
 
-            double alphaDiff = Model.TypeOfCrankPin == CrankPinTypeEnum.Cylindrical
-                ? (CrankPinPosition == CrankPinPositionEnum.Ahead ? 0.0 : 180.0)
+            double alphaDiff = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk
+                ? (CrankPinPosition == CrankPinPositionEnum.NearLeadingEdge ? 0.0 : 180.0)
                 : phiIn;
 
             double phiIce = Dblci;
@@ -203,13 +202,13 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 
             // The worst case uses the pin angle PhiIceMax with the maximum-safety-factor loads.
             // The fatigue case below uses PhiIceDyn with the dynamic loads.
-            phiIn1 = CrankPinPosition == CrankPinPositionEnum.Ahead ? PhiIceMax : 180 + PhiIceMax;
-            Rcr = Model.TypeOfCrankPin == CrankPinTypeEnum.Cylindrical
+            phiIn1 = CrankPinPosition == CrankPinPositionEnum.NearLeadingEdge ? PhiIceMax : 180 + PhiIceMax;
+            Rcr = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk
                 ? Math.Abs(Rcrp * Math.Cos(phiIn1 * Math.PI / 180) / 1000.0)
                 : Math.Abs(Rcrp / (1000.0 * Math.Cos(phiIn1 * Math.PI / 180)));
 
-            alphaDiff = Model.TypeOfCrankPin == CrankPinTypeEnum.Cylindrical
-                ? (CrankPinPosition == CrankPinPositionEnum.Ahead ? 0.0 : 180.0)
+            alphaDiff = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk
+                ? (CrankPinPosition == CrankPinPositionEnum.NearLeadingEdge ? 0.0 : 180.0)
                 : phiIn1;
 
             phiIce = Dblci;
@@ -241,8 +240,8 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 
             // alphaDiff is not recomputed from the new angle. For non-cylindrical pins it keeps
             // the PhiIceMax-based value.
-            phiIn1 = CrankPinPosition == CrankPinPositionEnum.Ahead ? PhiIceDyn : 180 + PhiIceDyn;
-            Rcr = Model.TypeOfCrankPin == CrankPinTypeEnum.Cylindrical
+            phiIn1 = CrankPinPosition == CrankPinPositionEnum.NearLeadingEdge ? PhiIceDyn : 180 + PhiIceDyn;
+            Rcr = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk
                 ? Math.Abs(Rcrp * Math.Cos(phiIn1 * Math.PI / 180) / 1000.0)
                 : Math.Abs(Rcrp / (1000.0 * Math.Cos(phiIn1 * Math.PI / 180)));
 
@@ -307,13 +306,13 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             double Qfrb;
             double fr1;
 
-            phiIn1 = CrankPinPosition == CrankPinPositionEnum.Ahead ? PhiIceMax : 180 + PhiIceMax;
-            Rcr = Model.TypeOfCrankPin == CrankPinTypeEnum.Cylindrical
+            phiIn1 = CrankPinPosition == CrankPinPositionEnum.NearLeadingEdge ? PhiIceMax : 180 + PhiIceMax;
+            Rcr = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk
                 ? Math.Abs(Rcrp * Math.Cos(phiIn1 * Math.PI / 180) / 1000.0)
                 : Math.Abs(Rcrp / (1000.0 * Math.Cos(phiIn1 * Math.PI / 180)));
 
-            alphaDiff = Model.TypeOfCrankPin == CrankPinTypeEnum.Cylindrical
-                ? (CrankPinPosition == CrankPinPositionEnum.Ahead ? 0.0 : 180.0)
+            alphaDiff = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk
+                ? (CrankPinPosition == CrankPinPositionEnum.NearLeadingEdge ? 0.0 : 180.0)
                 : phiIn1;
 
             phiIce = Dblci;
@@ -331,8 +330,8 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             OutPut.FrbFbWorst = fr1;
             OutPut.QfrfFbWorst = 2 * OutPut.FrbFbWorst * Mublc * Dblci / (1000 * Math.PI);
 
-            phiIn1 = CrankPinPosition == CrankPinPositionEnum.Ahead ? PhiIceDyn : 180 + PhiIceDyn;
-            Rcr = Model.TypeOfCrankPin == CrankPinTypeEnum.Cylindrical
+            phiIn1 = CrankPinPosition == CrankPinPositionEnum.NearLeadingEdge ? PhiIceDyn : 180 + PhiIceDyn;
+            Rcr = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk
                 ? Math.Abs(Rcrp * Math.Cos(phiIn1 * Math.PI / 180) / 1000.0)
                 : Math.Abs(Rcrp / (1000.0 * Math.Cos(phiIn1 * Math.PI / 180)));
 
@@ -382,14 +381,14 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         {
             // Fex checks four directions: forward-side loads as given and reversed, and
             // backward-side loads reversed and as given. Each side keeps its own maximum.
-            double phiIn = CrankPinPosition == CrankPinPositionEnum.Ahead ? PhiIceMax : 180 + PhiIceMax;
+            double phiIn = CrankPinPosition == CrankPinPositionEnum.NearLeadingEdge ? PhiIceMax : 180 + PhiIceMax;
 
-            double Rcr = Model.TypeOfCrankPin == CrankPinTypeEnum.Cylindrical
+            double Rcr = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk
                 ? Math.Abs(Rcrp * Math.Cos(phiIn * Math.PI / 180) / 1000.0)
                 : Math.Abs(Rcrp / (1000.0 * Math.Cos(phiIn * Math.PI / 180)));
 
-            double alphaDiff = Model.TypeOfCrankPin == CrankPinTypeEnum.Cylindrical
-                ? (CrankPinPosition == CrankPinPositionEnum.Ahead ? 0.0 : 180.0)
+            double alphaDiff = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk
+                ? (CrankPinPosition == CrankPinPositionEnum.NearLeadingEdge ? 0.0 : 180.0)
                 : phiIn;
 
             double phiIce = Dblci;

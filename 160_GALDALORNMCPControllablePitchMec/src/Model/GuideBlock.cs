@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;
-using GALDALOR.NMCP.ControllablePitchMechanism.Helpers;
 using GALDALOR.NMCP.ControllablePitchMechanism.Model;
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
@@ -25,7 +24,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             Pgb();
             PgbAll();
 
-            if (Model.IceClass != IceClassEnum.NonIceClass && Model.IceClass != IceClassEnum.IceC)
+            if (Model.IceClass != IceClassEnum.NoIceClass && Model.IceClass != IceClassEnum.IceC)
             {
                 PgbFf();
                 PgbFb();

@@ -4,8 +4,6 @@ using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Logger;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;
-using GALDALOR.BRIX.Explorer.Core;
-using GALDALOR.BRIX.Explorer.Services;
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 {
@@ -84,7 +82,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         public double CalculateIceLoadNumber()
         {
             Initialize();
-            _iceClassCriteria.CalculateNumberOfIceLoads();
+            _iceClassCriteria.CalculateNumberOfIceLoads(false);
             // The total load cycles are divided by the blade count. Zero blades gives infinity or
             // NaN, which CommitNiceEstimated catches.
             var niceEst = _iceCommonData.Nice_LoadCycles/ _dataModel.NumberOfBlades;

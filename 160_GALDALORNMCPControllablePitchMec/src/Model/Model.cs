@@ -5,7 +5,6 @@ using GALDALOR.NMCP.Common.Win;
 using MathNet.Numerics.LinearAlgebra.Double;
 using GALDALOR.NMCP.ControllablePitchMechanism.ViewModel;
 using GALDALOR.Brix.Units;
-using GALDALOR.BRIX.Explorer.Services;
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 {

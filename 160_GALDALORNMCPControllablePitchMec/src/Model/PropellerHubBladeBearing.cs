@@ -1,7 +1,6 @@
 #region
 
 using System;
-using GALDALOR.NMCP.ControllablePitchMechanism.Common;
 using GALDALOR.NMCP.Common.Core;
 
 #endregion
@@ -90,13 +89,13 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         {
             // The crank pin angle is converted from radians to degrees; an astern crank pin adds
             // 180 degrees so the same geometry serves both mounting directions.
-            var phiAng = CrankPinPosition == EngineCrankPinPositionEnum.Ahead ? PhiMcr*180d/Math.PI : 180d + PhiMcr*180d/Math.PI;
+            var phiAng = CrankPinPosition == CrankPinPositionEnum.NearLeadingEdge ? PhiMcr*180d/Math.PI : 180d + PhiMcr*180d/Math.PI;
 
             // A solid crank pin projects the radius by the cosine of the angle, any other type
             // divides by it; both are taken in metres and made positive. Near 90 degrees the
             // non-solid branch divides by a cosine close to zero and the radius grows without
             // bound.
-            var rCrankPin = Model.TypeOfCrankPin == TypeOfPitchMechanismCrankPinEnum.Solid
+            var rCrankPin = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk
                 ? Math.Abs(Rcrp*Math.Cos(phiAng*Math.PI/180d)/1000d)
                 : Math.Abs(Rcrp/(1000d*Math.Cos(phiAng*Math.PI/180d)));
 
@@ -104,8 +103,8 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             var mu = Mublc;
             // For a solid pin the path direction is fixed at 0 or 180 degrees by crank pin
             // position; otherwise it follows the crank pin angle itself.
-            var alpFrlPathMeas = Model.TypeOfCrankPin == TypeOfPitchMechanismCrankPinEnum.Solid
-                ? CrankPinPosition == EngineCrankPinPositionEnum.Ahead ? 0d : 180d
+            var alpFrlPathMeas = Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk
+                ? CrankPinPosition == CrankPinPositionEnum.NearLeadingEdge ? 0d : 180d
                 : phiAng;
 
             // positive Fbmcr
@@ -391,7 +390,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         private void Ktblc()
         {
             double alfaBlDefault;
-            if (Model.NotchTypeBladeCarrier == NotchTypeForGeometricalStressEnum.DeepToroidal)
+            if (Model.NotchTypeBladeCarrier == NotchTypeForGeometricalStressEnum.UshapedNotch)
             {
                 // 5.2.3.2, blade carrier blade bearing, deep toroidal notch
                 // alpha_ft_b = 1.0 + 0.22*{(R_f_b)/T_b }^{-0.7}

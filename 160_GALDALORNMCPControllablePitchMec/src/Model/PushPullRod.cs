@@ -198,7 +198,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// </summary>
         private void SigmaMppPitch()
         {
-            if (Model.PpLoadType == LoadTypeEnum.FEM)
+            if (Model.PpLoadType == NormalLoadingOfPushPullRodEnum.TensionForceInAheadCondition)
             {
                 // For FEM load type the FEM mean stress can replace the nominal force over notch
                 // area.
@@ -215,7 +215,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// </summary>
         private void SigmaMppSs()
         {
-            if (Model.PpLoadType == LoadTypeEnum.FEM)
+            if (Model.PpLoadType == NormalLoadingOfPushPullRodEnum.TensionForceInAheadCondition)
             {
                 // Half the operating servo force is taken as the mean start-stop stress.
                 OutPut.SigmaMppSs = Model.UseStressFromFemForStartStopPp ? Model.NominalMeanStressSsPpFem : (0.5 * OutPut.FsOper) / OutPut.AnotchPp * 1000;
@@ -454,15 +454,15 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         /// </summary>
         private void Bulkling()
         {
-            if (Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedOnCrankPin)
+            if (Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk)
             {
                 // With the crank pin fixed on the rod there is no angle correction; the force is
                 // the larger of the crank pin force for the position and the factored Fex.
-                OutPut.FbucklPpIce = Math.Max(CrankPinPosition == CrankPinPositionEnum.Aft ? OutPut.FcrpFb : OutPut.FcrpFf, OutPut.Fex_SfIceFex);
+                OutPut.FbucklPpIce = Math.Max(CrankPinPosition == CrankPinPositionEnum.NearTrailingEdge ? OutPut.FcrpFb : OutPut.FcrpFf, OutPut.Fex_SfIceFex);
             }
             else
             {
-                if (CrankPinPosition == CrankPinPositionEnum.Aft)
+                if (CrankPinPosition == CrankPinPositionEnum.NearTrailingEdge)
                 {
                     // Dividing by cos(PhiIceMax) gives the axial component; e.g. 20 degrees raises
                     // the force by about 6.4%.

@@ -103,7 +103,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             }
             // Ice rows are added for every ice class except None and IceC. The same test guards
             // each component's ice section below.
-            if ((model.IceClass != IceClassEnum.None) && (model.IceClass != IceClassEnum.IceC))
+            if ((model.IceClass != IceClassEnum.NoIceClass) && (model.IceClass != IceClassEnum.IceC))
             {
                 // Ice sections use an empty row, a bold "Additional output for ice load" row and
                 // another empty row to separate themselves from the regular rows in the same
@@ -172,7 +172,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                     new Paragraph(new Run(">" + output.Qbbreq.ToString("F2"))),
                 }, new[] { "Left", "Left", "Left", "Right", "Right", "Right" },
                 FlowDocumentReport.AddCriterionSymbol(output.Qbbtot > output.Qbbreq));
-            if ((model.IceClass != IceClassEnum.None) && (model.IceClass != IceClassEnum.IceC))
+            if ((model.IceClass != IceClassEnum.NoIceClass) && (model.IceClass != IceClassEnum.IceC))
             {
                 FlowDocumentReport.AddTableRow(table, new[] { new Paragraph(new Run(string.Empty)) });
                 FlowDocumentReport.AddTableRow(table, new[] { new Paragraph(new Run("Additional output for ice load")) }, 14, false, true);
@@ -311,7 +311,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                     FlowDocumentReport.AddCriterionSymbol(output.SigmapblcaHC < output.SigmaBblcHcDynAll));
             }
             #endregion
-            if ((model.IceClass != IceClassEnum.None) && (model.IceClass != IceClassEnum.IceC))
+            if ((model.IceClass != IceClassEnum.NoIceClass) && (model.IceClass != IceClassEnum.IceC))
             {
                 FlowDocumentReport.AddTableRow(resulttableCrank, new[] { new Paragraph(new Run(string.Empty)) });
                 FlowDocumentReport.AddTableRow(resulttableCrank, new[] { new Paragraph(new Run("Additional output for ice load")) }, 14, false, true);
@@ -715,7 +715,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 }
                 // The servo ice rows repeat the thickness checks against the ice-specific required
                 // thicknesses.
-                if ((model.IceClass != IceClassEnum.None) && (model.IceClass != IceClassEnum.IceC))
+                if ((model.IceClass != IceClassEnum.NoIceClass) && (model.IceClass != IceClassEnum.IceC))
                 {
                     FlowDocumentReport.AddTableRow(resultTableServo, new[] { new Paragraph(new Run(string.Empty)) });
                     FlowDocumentReport.AddTableRow(resultTableServo, new[] { new Paragraph(new Run("Additional output for ice load")) }, 14, false, true);
@@ -894,7 +894,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 }, new[] { "Left", "Left", "Left", "Right", "Right", "Right" },
                 FlowDocumentReport.AddCriterionSymbol(output.SigmaAcrpSs < output.SigmaBcrpSsAll));
 
-            if ((model.IceClass != IceClassEnum.None) && (model.IceClass != IceClassEnum.IceC))
+            if ((model.IceClass != IceClassEnum.NoIceClass) && (model.IceClass != IceClassEnum.IceC))
             {
                 FlowDocumentReport.AddTableRow(table, new[] { new Paragraph(new Run(string.Empty)) });
                 FlowDocumentReport.AddTableRow(table, new[] { new Paragraph(new Run("Additional output for ice load")) }, 14, false, true);
@@ -1097,7 +1097,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                     new Paragraph(new Run(output.PgbAll.ToString("F2"))),
                 }, new[] { "Left", "Left", "Left", "Right", "Right", "Right" },
                 FlowDocumentReport.AddCriterionSymbol(output.Pgb < output.PgbAll));
-            if ((model.IceClass != IceClassEnum.None) && (model.IceClass != IceClassEnum.IceC))
+            if ((model.IceClass != IceClassEnum.NoIceClass) && (model.IceClass != IceClassEnum.IceC))
             {
                 FlowDocumentReport.AddTableRow(table, new[] { new Paragraph(new Run(string.Empty)) });
                 FlowDocumentReport.AddTableRow(table, new[] { new Paragraph(new Run("Additional output for ice load")) }, 14, false, true);
@@ -1259,7 +1259,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                     new Paragraph(new Run(output.SigmaBrwSsAll.ToString("F2"))),
                 }, new[] { "Left", "Left", "Left", "Right", "Right", "Right" },
                 FlowDocumentReport.AddCriterionSymbol(output.SigmaArwSs < output.SigmaBrwSsAll));
-            if ((model.IceClass != IceClassEnum.None) && (model.IceClass != IceClassEnum.IceC))
+            if ((model.IceClass != IceClassEnum.NoIceClass) && (model.IceClass != IceClassEnum.IceC))
             {
                 FlowDocumentReport.AddTableRow(table, new[] { new Paragraph(new Run(string.Empty)) });
                 FlowDocumentReport.AddTableRow(table, new[] { new Paragraph(new Run("Additional output for ice load")) }, 14, false, true);
@@ -1641,7 +1641,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                         }, new[] { "Left", "Left", "Left", "Right", "Right", "Right" },
                         FlowDocumentReport.AddCriterionSymbol(output.DeltaD < ((Quantity<Length>) model.Delta).ConvertTo(Length.Millimeter)));
                 }
-                if ((model.IceClass != IceClassEnum.None) && (model.IceClass != IceClassEnum.IceC))
+                if ((model.IceClass != IceClassEnum.NoIceClass) && (model.IceClass != IceClassEnum.IceC))
                 {
                     // The push-pull ice rows go into a fresh table, so they appear after any
                     // connection tables added above.

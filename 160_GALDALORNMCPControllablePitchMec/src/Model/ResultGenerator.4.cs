@@ -90,9 +90,9 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 FlowDocumentReport.AddTableRow(t, new Paragraph(new Run("Mt-factor")), new Paragraph(new Run("Mt")), new Paragraph(new Run(model.Mt.ToString("F3"))), new Paragraph(new Run("-")));
             }
             // The thrust estimation inputs print only when an estimate was applied and the method
-            // is API. Any other estimation method leaves these pitch rows out, even if
+            // is the CN (CG 0039) method. Any other estimation method leaves these pitch rows out, even if
             // HasAppliedEstTho is true.
-            if (model.HasAppliedEstTho && model.ThrustEstimationMethod == ThrustEstimationEnum.API)
+            if (model.HasAppliedEstTho && model.ThrustEstimationMethod == ThrustEstMethodEnum.ThrustAccToCN415)
             {
                 FlowDocumentReport.AddTableRow(t, new Paragraph(new Run(string.Empty)), new Paragraph(new Run(string.Empty)), new Paragraph(new Run(string.Empty)), new Paragraph(new Run(string.Empty)));
                 FlowDocumentReport.AddTableRow(t, new Paragraph(new Run("Propeller thrust estimation input")), new Paragraph(new Run(string.Empty)), new Paragraph(new Run(string.Empty)), new Paragraph(new Run(string.Empty)));

@@ -1,6 +1,5 @@
 using System.Windows;
 using GALDALOR.Brix.Units;
-using GALDALOR.NMCP.ControllablePitchMechanism.Service;
 using GALDALOR.NMCP.Common.Win;
 using System.Windows.Documents;
 using System.Windows.Media.TextFormatting;
@@ -198,7 +197,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 
             // The three tilt support factors are listed for every ice class except Ordinary and
             // IceC. Any new enum value will show these rows unless it is added to this exclusion.
-            if (model.IceClass != IceClassEnum.Ordinary && model.IceClass != IceClassEnum.IceC)
+            if (model.IceClass != IceClassEnum.NoIceClass && model.IceClass != IceClassEnum.IceC)
             {
                 FlowDocumentReport.AddTableRow(bbOptionalInputTable,
                     new Paragraph(new Run("Bolt support factor")),

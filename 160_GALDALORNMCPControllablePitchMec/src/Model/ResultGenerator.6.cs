@@ -19,12 +19,12 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         {
             FlowDocument doc = output.IceClassInputDataDoc;
 
-            FlowDocumentReport.WriteText(doc, "Ice Class Input", isTitle: true, printInline: true);
+            FlowDocumentReport.WriteText(doc, "Ice Class Input", true, true);
             // Empty title lines act as vertical spacers around the section headings; WriteText is
             // called with an empty string only for spacing.
-            FlowDocumentReport.WriteText(doc, string.Empty, isTitle: true, printInline: false);
-            FlowDocumentReport.WriteText(doc, "Standard", isTitle: true, printInline: false);
-            FlowDocumentReport.WriteText(doc, string.Empty, isTitle: true, printInline: false);
+            FlowDocumentReport.WriteText(doc, string.Empty, true, false);
+            FlowDocumentReport.WriteText(doc, "Standard", true, false);
+            FlowDocumentReport.WriteText(doc, string.Empty, true, false);
 
             Table t = new Table();
             // The table is passed to CreateIceClassInputTable before any rows are added, so rows
@@ -131,9 +131,9 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 FlowDocumentReport.AddTableRow(t, new Paragraph(new Run("Shaft centre submersion")), FlowDocumentReport.AddTypographySymbol("h", "0", FontVariants.Subscript, string.Empty), new Paragraph(new Run(model.h0.ConvertTo(Length.Meter).ToString("F3"))), new Paragraph(new Run("m")));
             }
 
-            FlowDocumentReport.WriteText(doc, string.Empty, isTitle: true, printInline: false);
-            FlowDocumentReport.WriteText(doc, "Optional", isTitle: true, printInline: false);
-            FlowDocumentReport.WriteText(doc, string.Empty, isTitle: true, printInline: false);
+            FlowDocumentReport.WriteText(doc, string.Empty, true, false);
+            FlowDocumentReport.WriteText(doc, "Optional", true, false);
+            FlowDocumentReport.WriteText(doc, string.Empty, true, false);
 
             // The optional values go into a second table created the same way, so both tables
             // share one column layout.
@@ -155,7 +155,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             FlowDocumentReport.AddTableRow(t2, new Paragraph(new Run("Crank pin angle used for dynamic ice load")), FlowDocumentReport.AddTypographySymbol("\u03C6", "icedyn", FontVariants.Subscript, string.Empty), new Paragraph(new Run(model.PhiIceDyn.ConvertTo(Angle.Degree).ToString("F3"))), new Paragraph(new Run("deg")));
 
             // A trailing blank title line leaves spacing after the optional table in the document.
-            FlowDocumentReport.WriteText(doc, string.Empty, isTitle: true, printInline: false);
+            FlowDocumentReport.WriteText(doc, string.Empty, true, false);
 
         }
 

@@ -1,7 +1,6 @@
 using System.Windows.Documents;
 using System.Windows;
 using System.Windows.Media.Media3D;
-using MelvenixUnit = GALDALOR.NMCP.Common.Unit.Unit;
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 {

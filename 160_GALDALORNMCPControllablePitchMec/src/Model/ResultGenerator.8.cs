@@ -192,7 +192,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 						// The tilt support factors count only for ice classes other than NA and
 						// IceC. The same rule is repeated in the override-default switch and
 						// should be kept in step with it.
-						if (model.IceClass != IceClassEnum.NA && model.IceClass != IceClassEnum.IceC)
+						if (model.IceClass != IceClassEnum.NoIceClass && model.IceClass != IceClassEnum.IceC)
 						{
 							bladeBoltOutofRangeWarningList.Add(v.Value);
 						}
@@ -542,7 +542,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 					case "Ksup_tilt_Fb":
 					case "Ksup_tilt_Fex":
 						// Same ice-class rule as for the out-of-range tilt factors.
-						if (model.IceClass != IceClassEnum.NA && model.IceClass != IceClassEnum.IceC)
+						if (model.IceClass != IceClassEnum.NoIceClass && model.IceClass != IceClassEnum.IceC)
 						{
 							bladeBoltOverrideDefaultValueWarningList.Add(v.Value);
 						}

@@ -161,9 +161,9 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                     case "Ksup_tilt_Ff":
                     case "Ksup_tilt_Fb":
                     case "Ksup_tilt_Fex":
-                        // The tilt support factors are skipped for the IACE and IceC ice classes.
-                        // Every other class, including no class, keeps them.
-                        if (model.IceClass != IceClassEnum.IACE && model.IceClass != IceClassEnum.IceC)
+                        // The tilt support factors are skipped for no ice class and IceC.
+                        // Every other class keeps them.
+                        if (model.IceClass != IceClassEnum.NoIceClass && model.IceClass != IceClassEnum.IceC)
                         {
                             warningListBbBolts.Add(pair.Value);
                         }

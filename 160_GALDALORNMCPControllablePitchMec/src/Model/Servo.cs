@@ -1,7 +1,5 @@
 using System;
 using GALDALOR.NMCP.Common.Unit;
-using GALDALOR.NMCP.Common.Win.Utils;
-using GALDALOR.NMCP.ControllablePitchMechanism.Element;
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 {
@@ -25,7 +23,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 
             // Forces under ice load are computed only for ice classes other than No and IceC;
             // otherwise OutPut.FsIce is not set here.
-            if (Model.IceClass != IceClassEnum.No)
+            if (Model.IceClass != IceClassEnum.NoIceClass)
             {
                 if (Model.IceClass != IceClassEnum.IceC)
                 {

@@ -1,8 +1,6 @@
 using System;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Unit;
-using GALDALOR.NMCP.Common.Win.Utils;
-using GALDALOR.NMCP.ControllablePitchMechanism.Element;
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 {
@@ -26,7 +24,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 
             ThicknessOfServoCylinder();
 
-            if (Model.IceClass != IceClassEnum.No)
+            if (Model.IceClass != IceClassEnum.NoIceClass)
             {
                 if (Model.IceClass != IceClassEnum.IceC)
                 {
@@ -105,10 +103,10 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             double maxfcrp = Math.Max(Math.Max(OutPut.FcrpFb, OutPut.FcrpFf), OutPut.FcrpFex);
             double maxarea = Math.Max(OutPut.AsFwd, OutPut.AsAst);
 
-            if (this.Model.TypeOfCrankPin == CrankPinTypeEnum.Hollow)
+            if (this.Model.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrossHead)
             {
-                // Ice pressure is never below Pdes; only a non-hollow crank pin is further
-                // multiplied by PhiIceMax.
+                // Ice pressure is never below Pdes; only a crank pin fixed in the crank disk is
+                // further multiplied by PhiIceMax.
                 OutPut.Pservoice = Math.Max(Pdes, 10000.0 * maxfcrp / maxarea);
             }
             else

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using GALDALOR.BRIX.Explorer.Core;
-using GALDALOR.BRIX.Explorer.Services;
 using MathNet.Numerics.Interpolation;
 using MathNet.Numerics;
 using L = GALDALOR.NMCP.Common.Logger;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows;
-using GALDALOR.BRIX.Explorer;
-using GALDALOR.BRIX.Explorer.MessageBox;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Logger;
 using GALDALOR.NMCP.Common.MVVM;
@@ -83,7 +81,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.ViewModel
             {
                 if (Model.PrintStandardInput) FlowDocuments.Add(Output.InputDataDoc);
                 if (Model.PrintOptionalInput) FlowDocuments.Add(Output.OptionalInputDataDoc);
-                if (Model.PrintStandardInput && Model.IceClass != NMCP.ControllablePitchMechanism.Model.IceClassEnum.No && Model.IceClass != NMCP.ControllablePitchMechanism.Model.IceClassEnum.IceC) FlowDocuments.Add(Output.IceClassInputDataDoc);
+                if (Model.PrintStandardInput && Model.IceClass != NMCP.ControllablePitchMechanism.Model.IceClassEnum.NoIceClass && Model.IceClass != NMCP.ControllablePitchMechanism.Model.IceClassEnum.IceC) FlowDocuments.Add(Output.IceClassInputDataDoc);
                 if (Model.PrintIntermediateResult) FlowDocuments.Add(Output.IntermediateCalcDoc);
                 if (Model.PrintCriterionResult) FlowDocuments.Add(Output.ResultsSummaryDoc);
                 if (Model.PrintWarning)
@@ -279,7 +277,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.ViewModel
             Model.Pdes = Model.PdesEstimate;
             Model.Poper = Model.PoperEstimate;
             Model.Pnorm = Model.PnormEstimate;
-            if (this.Model.IceClass != NMCP.ControllablePitchMechanism.Model.IceClassEnum.No && this.Model.IceClass != NMCP.ControllablePitchMechanism.Model.IceClassEnum.IceC)
+            if (this.Model.IceClass != NMCP.ControllablePitchMechanism.Model.IceClassEnum.NoIceClass && this.Model.IceClass != NMCP.ControllablePitchMechanism.Model.IceClassEnum.IceC)
                 Model.Pice = Model.PiceEstimate;
 
             return true;

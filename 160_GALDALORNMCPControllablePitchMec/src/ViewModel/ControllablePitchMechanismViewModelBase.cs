@@ -1,6 +1,4 @@
 using System;
-using GALDALOR.BRIX.Explorer;
-using GALDALOR.BRIX.Explorer.ModalDialogs;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;
@@ -31,11 +29,6 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.ViewModel
                 return _modalDialogs;
             }
         }
-    }
-
-    public interface IEstimateViewModel
-    {
-        void Estimate ();
     }
 
     public class ThumbnailPhotoViewModel : ControllablePitchMechanismViewModelBase<DataModel,SolverOutput>

@@ -1,5 +1,4 @@
 using System.Windows;
-using GALDALOR.BRIX.Explorer.Core;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.ControllablePitchMechanism.Model;

@@ -1,4 +1,3 @@
-using GALDALOR.BRIX.Explorer.Services;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Unit;
 using System;
@@ -182,7 +181,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model.Solver
         /// force is never below the rolling-bearing force for the same angle.
         /// </summary>
         private void FcrpMCR() => 
-            this.fcrpMCR = _dataModel.TypeOfCrankPin == TypeOfCrankPinEnum.RollingBearings ? 1000 * Math.Abs(this.qsMCR) * Math.Cos(PhiMcr) / this.Rcrp : 1000 * Math.Abs(this.qsMCR) / (this.Rcrp * Math.Cos(PhiMcr));
+            this.fcrpMCR = _dataModel.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk ? 1000 * Math.Abs(this.qsMCR) * Math.Cos(PhiMcr) / this.Rcrp : 1000 * Math.Abs(this.qsMCR) / (this.Rcrp * Math.Cos(PhiMcr));
 
         private void Q0sMCR() =>
             this.q0sMCR = 1.025 * this.k0qsMCR * Math.Pow((this.N / 60), 2) * Math.Pow(this.Dp, 5);
@@ -203,7 +202,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model.Solver
             this.qsicemean = 1.025 * this.kqsIce * Math.Pow((this.N / 60), 2) * Math.Pow(this.Dp, 5);
         
         private void Fcrpice() => 
-            this.fcrpice = _dataModel.TypeOfCrankPin == TypeOfCrankPinEnum.RollingBearings ? 1000 * Math.Abs(qsicemean) * Math.Cos(this.PhiIceDyn) / this.Rcrp : 1000 * Math.Abs(qsicemean) / (this.Rcrp * Math.Cos(this.PhiIceDyn));
+            this.fcrpice = _dataModel.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk ? 1000 * Math.Abs(qsicemean) * Math.Cos(this.PhiIceDyn) / this.Rcrp : 1000 * Math.Abs(qsicemean) / (this.Rcrp * Math.Cos(this.PhiIceDyn));
 
         /// <summary>
         /// Pressure uses the smaller of the two piston areas, giving the higher pressure; 10000 is
@@ -220,7 +219,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model.Solver
         }
         private void CalculatePnormindicated()
         {
-            if(_dataModel.TypeOfCrankPin == TypeOfCrankPinEnum.RollingBearings)
+            if(_dataModel.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk)
             {
                 // Rolling bearings apply cos(phi) a second time here, on top of the one in the
                 // force.
@@ -233,7 +232,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model.Solver
         }
         private void CalculatePiceindicated()
         {
-            if (_dataModel.TypeOfCrankPin == TypeOfCrankPinEnum.RollingBearings)
+            if (_dataModel.TypeOfCrankPin == TypeOfCrankPinEnum.FixedInCrankDisk)
             {
                 _dataModel.PiceIndicated = Math.Abs(((this.fcrpice * this.Z) * 10000 )/Math.Min(this.AsFwd, this.AsAst) * Math.Cos(PhiIceDyn));
             }

@@ -2,7 +2,6 @@ using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Unit;
 using GALDALOR.Brix.Units;
 using System;
-using GALDALOR.BRIX.Explorer.Services;
 using RotationalSpeed = GALDALOR.NMCP.Common.Unit.RotationalSpeed;
 using RateOfEnergy = GALDALOR.NMCP.Common.Unit.RateOfEnergy;
 
@@ -26,7 +25,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model.Solver
         public double Estimate()
         {
             double estimatedTho = 0;
-            if (_dataModel.ThrustEstimationMethod == ThrustEstMethodEnum.ThrustAccToCNmethod)
+            if (_dataModel.ThrustEstimationMethod == ThrustEstMethodEnum.ThrustAccToCN415)
             {
                 estimatedTho = this.EstimateThoAccToCNmethod();
             }

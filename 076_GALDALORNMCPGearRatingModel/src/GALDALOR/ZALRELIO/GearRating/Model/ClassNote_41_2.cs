@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace GALDALOR.ZALRELIO.GearRating.Model
+namespace GALDALOR.NMCP.GearRating.Model
 {
     /// <summary>
     ///  Data common to Calculations in GearRating Class
@@ -106,7 +106,7 @@ namespace GALDALOR.ZALRELIO.GearRating.Model
             return (unit == DrivingMember.Pinion ? _data.IceClassData.LoadCyclesInEachBlocksPinion : _data.IceClassData.LoadCyclesInBlocksWheel)[iceBlockNo];
         }
 
-        public double LinPitchSpeed_v(LoadData load, bool isIceExtension)
+        public double LinPitchSpeed_v(LoadData load, bool isIceExtension = false)
         {
             // Only the pinion speed is used, in rpm. For ice loading it is the bollard-condition
             // speed; otherwise it is the nominal rated speed from load, which must then be
@@ -678,7 +678,7 @@ namespace GALDALOR.ZALRELIO.GearRating.Model
                 KA = load.PeakApplicationFactor;
             }
 
-            if (_data.CalculationType == CalculationType.Ice &&
+            if (_data.CalculationType == CalculationType.GeneralWithIceClass &&
                 load.ICEApplicationFactor > load.ApplicationFactor &&
                 load.ICEApplicationFactor > load.PeakApplicationFactor)
             {
@@ -690,7 +690,7 @@ namespace GALDALOR.ZALRELIO.GearRating.Model
 
         public double KA_Max2(LoadData load)
         {
-            return _data.CalculationType == CalculationType.Ice && load.ICEApplicationFactor > load.ApplicationFactor ?
+            return _data.CalculationType == CalculationType.GeneralWithIceClass && load.ICEApplicationFactor > load.ApplicationFactor ?
                 load.ICEApplicationFactor : load.ApplicationFactor;
         }
 
@@ -728,7 +728,7 @@ namespace GALDALOR.ZALRELIO.GearRating.Model
         {
             if (Z_N_103[(int)unit - 1] < 0)
             {
-                SetZ_N_factor(load, unit, BaseCalculations.ZN.Iso103);
+                SetZ_N_factor(load, unit, 0);
             }
 
             return Z_N_103[(int)unit - 1];
@@ -738,9 +738,9 @@ namespace GALDALOR.ZALRELIO.GearRating.Model
         {
             if (Z_N_105[(int)unit - 1] < 0)
             {
-                // This passes ZN.Iso103 as well, so it relies on SetZ_N_factor filling both the
+                // This passes block 0 as well, so it relies on SetZ_N_factor filling both the
                 // 10^3 and 10^5 caches.
-                SetZ_N_factor(load, unit, BaseCalculations.ZN.Iso103);
+                SetZ_N_factor(load, unit, 0);
             }
 
             return Z_N_105[(int)unit - 1];

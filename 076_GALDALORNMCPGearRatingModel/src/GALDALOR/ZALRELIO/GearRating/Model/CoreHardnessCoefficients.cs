@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.MESCP.Common.xml;
-using NCGear.Threads;
 
-namespace GALDALOR.ZALRELIO.GearRating.Model
+namespace GALDALOR.NMCP.GearRating.Model
 {
 
     /// <summary>
