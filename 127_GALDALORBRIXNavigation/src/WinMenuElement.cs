@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using GALDALOR.BRIX.Basis.TypeConvLib;
 using GALDALOR.BRIX.Navigation.DS;
 
 namespace GALDALOR.BRIX.Navigation

@@ -12,6 +12,10 @@ namespace Oracle.DataAccess.Client
     {
         Decimal,
         RefCursor,
+        Int32,
+        NVarchar2,
+        Raw,
+        Varchar2,
     }
 
     public class OracleConnection : DbConnection
@@ -88,6 +92,15 @@ namespace Oracle.DataAccess.Client
         public OracleParameter CreateParameter()
         {
             return new OracleParameter();
+        }
+
+        public int ExecuteNonQuery()
+        {
+            // Running a statement needs an open connection, which no Oracle server here can give.
+            if (Connection == null)
+                throw new InvalidOperationException("The command has no connection.");
+            Connection.Open();
+            return 0;
         }
     }
 

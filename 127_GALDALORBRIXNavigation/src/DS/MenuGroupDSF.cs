@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using System.Data.OracleClient;
+using Oracle.DataAccess.Client;
 using GALDALOR.BRIX.Basis;
 
 namespace GALDALOR.BRIX.Navigation.DS

@@ -3,7 +3,7 @@ namespace GALDALOR.BRIX.Navigation.DA.Oracle {
      
     using System;
     using System.Data;
-    using System.Data.OracleClient;
+    using global::Oracle.DataAccess.Client;
     using GALDALOR.BRIX.Basis;
     
     
@@ -31,22 +31,22 @@ namespace GALDALOR.BRIX.Navigation.DA.Oracle {
             
             // InputOutput lets the insert procedure return the object id it stores into this
             // parameter.
-            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_OID", OracleType.VarChar, 36, dr.C_OID);
+            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_OID", OracleDbType.Varchar2, 36, dr.C_OID);
             parameter.Direction = ParameterDirection.InputOutput;
             
-            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_UID", OracleType.VarChar, 100, dr.C_UID);
+            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_UID", OracleDbType.Varchar2, 100, dr.C_UID);
             
-            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_mAlias", OracleType.VarChar, 20, dr.mAlias);
+            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_mAlias", OracleDbType.Varchar2, 20, dr.mAlias);
             
-            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_mDescription", OracleType.NVarChar, 255, dr.mDescription);
+            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_mDescription", OracleDbType.NVarchar2, 255, dr.mDescription);
             
-            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_mEnvironment", OracleType.Int32, 0, dr.mEnvironment);
+            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_mEnvironment", OracleDbType.Int32, 0, dr.mEnvironment);
             
-            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_mInfrastructureAlias", OracleType.VarChar, 20, dr.mInfrastructureAlias);
+            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_mInfrastructureAlias", OracleDbType.Varchar2, 20, dr.mInfrastructureAlias);
             
             // Here mName goes as VarChar of 60, while the element and parameter classes send mName
             // as NVarChar.
-            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_mName", OracleType.VarChar, 60, dr.mName);
+            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_mName", OracleDbType.Varchar2, 60, dr.mName);
              
             if (conn.State != ConnectionState.Open) conn.Open();
             cmd.ExecuteNonQuery();
@@ -79,29 +79,29 @@ namespace GALDALOR.BRIX.Navigation.DA.Oracle {
             bool hasUpdateParam = false;
              
             
-            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_OID", OracleType.VarChar, 36, dr.C_OID);
+            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_OID", OracleDbType.Varchar2, 36, dr.C_OID);
 
             
-            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_UID", OracleType.VarChar, 100, dr.C_UID);
+            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_UID", OracleDbType.Varchar2, 100, dr.C_UID);
 
             // The original timestamp lets the procedure reject changes made since loading;
             // MaximumTimeStamp is sent when that check is turned off.
             if (useOptimisticConcurrencyControl)
                 
-                parameter = DataObjectUtilityOracle.AddTimeStampParameter(cmd, "p_C_TSTAMP", OracleType.Raw, 8, dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
+                parameter = DataObjectUtilityOracle.AddTimeStampParameter(cmd, "p_C_TSTAMP", OracleDbType.Raw, 8, dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
             else
                 
-                parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_TSTAMP", OracleType.Raw, 8, DataObjectUtilityOracle.MaximumTimeStamp);
+                parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_TSTAMP", OracleDbType.Raw, 8, DataObjectUtilityOracle.MaximumTimeStamp);
              
-            if (DataObjectUtilityOracle.AddUpdateParameter(cmd, "p_mAlias", "p_UPD_mAlias", OracleType.VarChar, 20, dr, dr.Table.Columns["mAlias"]) != null) hasUpdateParam = true;
+            if (DataObjectUtilityOracle.AddUpdateParameter(cmd, "p_mAlias", "p_UPD_mAlias", OracleDbType.Varchar2, 20, dr, dr.Table.Columns["mAlias"]) != null) hasUpdateParam = true;
              
-            if (DataObjectUtilityOracle.AddUpdateParameter(cmd, "p_mDescription", "p_UPD_mDescription", OracleType.NVarChar, 255, dr, dr.Table.Columns["mDescription"]) != null) hasUpdateParam = true;
+            if (DataObjectUtilityOracle.AddUpdateParameter(cmd, "p_mDescription", "p_UPD_mDescription", OracleDbType.NVarchar2, 255, dr, dr.Table.Columns["mDescription"]) != null) hasUpdateParam = true;
              
-            if (DataObjectUtilityOracle.AddUpdateParameter(cmd, "p_mEnvironment", "p_UPD_mEnvironment", OracleType.Int32, 0, dr, dr.Table.Columns["mEnvironment"]) != null) hasUpdateParam = true;
+            if (DataObjectUtilityOracle.AddUpdateParameter(cmd, "p_mEnvironment", "p_UPD_mEnvironment", OracleDbType.Int32, 0, dr, dr.Table.Columns["mEnvironment"]) != null) hasUpdateParam = true;
              
-            if (DataObjectUtilityOracle.AddUpdateParameter(cmd, "p_mInfrastructureAlias", "p_UPD_mInfrastructureAlias", OracleType.VarChar, 20, dr, dr.Table.Columns["mInfrastructureAlias"]) != null) hasUpdateParam = true;
+            if (DataObjectUtilityOracle.AddUpdateParameter(cmd, "p_mInfrastructureAlias", "p_UPD_mInfrastructureAlias", OracleDbType.Varchar2, 20, dr, dr.Table.Columns["mInfrastructureAlias"]) != null) hasUpdateParam = true;
              
-            if (DataObjectUtilityOracle.AddUpdateParameter(cmd, "p_mName", "p_UPD_mName", OracleType.VarChar, 60, dr, dr.Table.Columns["mName"]) != null) hasUpdateParam = true;
+            if (DataObjectUtilityOracle.AddUpdateParameter(cmd, "p_mName", "p_UPD_mName", OracleDbType.Varchar2, 60, dr, dr.Table.Columns["mName"]) != null) hasUpdateParam = true;
              
             if (conn.State != ConnectionState.Open) conn.Open();
             // Skips the call when no column parameter was added.
@@ -135,16 +135,16 @@ namespace GALDALOR.BRIX.Navigation.DA.Oracle {
             OracleParameter parameter = null;
              
             
-            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_OID", OracleType.VarChar, 36, dr["C_OID", DataRowVersion.Original]);
+            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_OID", OracleDbType.Varchar2, 36, dr["C_OID", DataRowVersion.Original]);
             
-            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_UID", OracleType.VarChar, 100, C_UID);
+            parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_UID", OracleDbType.Varchar2, 100, C_UID);
 
             if (useOptimisticConcurrencyControl)
                 
-                parameter = DataObjectUtilityOracle.AddTimeStampParameter(cmd, "p_C_TSTAMP", OracleType.Raw, 8, dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
+                parameter = DataObjectUtilityOracle.AddTimeStampParameter(cmd, "p_C_TSTAMP", OracleDbType.Raw, 8, dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
             else
                 
-                parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_TSTAMP", OracleType.Raw, 8, DataObjectUtilityOracle.MaximumTimeStamp);
+                parameter = DataObjectUtilityOracle.AddParameter(cmd, "p_C_TSTAMP", OracleDbType.Raw, 8, DataObjectUtilityOracle.MaximumTimeStamp);
              
             if (conn.State != ConnectionState.Open) conn.Open();
             cmd.ExecuteNonQuery();

@@ -1,7 +1,7 @@
 #region Using Directives
 using System;
 using System.Data;
-using System.Data.OracleClient; 
+using global::Oracle.DataAccess.Client; 
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Navigation.DS;
 #endregion
@@ -27,20 +27,20 @@ namespace GALDALOR.BRIX.Navigation.DA.Oracle
 			OracleParameter parm = null;
 			// The key parameter is InputOutput, so the stored procedure can write an OID value
 			// back into it as well as read the one from the row.
-			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_C_OID", OracleType.VarChar, 36, dr.C_OID );
+			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_C_OID", OracleDbType.Varchar2, 36, dr.C_OID );
 			parm.Direction = ParameterDirection.InputOutput;
 
 			// C_UID is read from the row, so the caller must stamp the user on the row before
 			// Insert is called.
-			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_C_UID", OracleType.VarChar, 100, dr.C_UID );
-			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_mAlias", OracleType.VarChar, 41, dr.mAlias );
-			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_mDescription", OracleType.NVarChar, 255, dr.mDescription );
-			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_mName", OracleType.NVarChar, 40, dr.mName );
-			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_mValue", OracleType.VarChar, 255, dr.mValue );
-			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_rGroup", OracleType.VarChar, 36, dr.rGroup );
+			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_C_UID", OracleDbType.Varchar2, 100, dr.C_UID );
+			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_mAlias", OracleDbType.Varchar2, 41, dr.mAlias );
+			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_mDescription", OracleDbType.NVarchar2, 255, dr.mDescription );
+			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_mName", OracleDbType.NVarchar2, 40, dr.mName );
+			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_mValue", OracleDbType.Varchar2, 255, dr.mValue );
+			parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_rGroup", OracleDbType.Varchar2, 36, dr.rGroup );
 			//if dr.rToolNull is true then NULL value to be sent for parameter p_rTool
-			if (dr.IsrToolNull()) parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_rTool", OracleType.VarChar, 36,null);
-			else parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_rTool", OracleType.VarChar, 36, dr.rTool );
+			if (dr.IsrToolNull()) parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_rTool", OracleDbType.Varchar2, 36,null);
+			else parm = DataObjectUtilityOracle.AddParameter ( cmd, "p_rTool", OracleDbType.Varchar2, 36, dr.rTool );
      		// The connection is opened only when it is not already open, so a connection shared
      		// across several calls in one transaction is reused, not reopened.
      		if (conn.State != ConnectionState.Open) conn.Open();
@@ -69,26 +69,26 @@ namespace GALDALOR.BRIX.Navigation.DA.Oracle
 			// This stays false unless at least one column parameter is added below, and it decides
 			// whether the procedure runs at all.
 			bool doUpate    = false;
-			parm = DataObjectUtilityOracle.AddParameter(cmd,"p_C_OID",OracleType.VarChar,36,dr.C_OID);
+			parm = DataObjectUtilityOracle.AddParameter(cmd,"p_C_OID",OracleDbType.Varchar2,36,dr.C_OID);
 
-			parm = DataObjectUtilityOracle.AddParameter(cmd,"p_C_UID",OracleType.VarChar,100,dr.C_UID);
+			parm = DataObjectUtilityOracle.AddParameter(cmd,"p_C_UID",OracleDbType.Varchar2,100,dr.C_UID);
 			// With concurrency on, the row's Original timestamp is sent, meaning the value as
 			// loaded and not any value set since. With it off, MaximumTimeStamp is sent in its
 			// place.
 			if (useOptimisticConcurrencyControl)
-				parm = DataObjectUtilityOracle.AddTimeStampParameter(cmd,"p_C_TSTAMP",OracleType.Raw,8,dr, dr.Table.Columns["C_TSTAMP"],DataRowVersion.Original);
+				parm = DataObjectUtilityOracle.AddTimeStampParameter(cmd,"p_C_TSTAMP",OracleDbType.Raw,8,dr, dr.Table.Columns["C_TSTAMP"],DataRowVersion.Original);
 			else
-				parm = DataObjectUtilityOracle.AddParameter(cmd,"p_C_TSTAMP",OracleType.Raw,8,DataObjectUtilityOracle.MaximumTimeStamp);
+				parm = DataObjectUtilityOracle.AddParameter(cmd,"p_C_TSTAMP",OracleDbType.Raw,8,DataObjectUtilityOracle.MaximumTimeStamp);
 
 
 			// Each call pairs a value parameter with a p_UPD_ flag parameter. Any non-null result
 			// marks the row as having something to write.
-			if (DataObjectUtilityOracle.AddUpdateParameter ( cmd, "p_mAlias","p_UPD_mAlias", OracleType.VarChar,41,dr, dr.Table.Columns["mAlias"]) != null) doUpate = true;
-			if (DataObjectUtilityOracle.AddUpdateParameter ( cmd, "p_mDescription","p_UPD_mDescription", OracleType.NVarChar,255,dr, dr.Table.Columns["mDescription"]) != null) doUpate = true;
-			if (DataObjectUtilityOracle.AddUpdateParameter ( cmd, "p_mName","p_UPD_mName", OracleType.NVarChar,40,dr, dr.Table.Columns["mName"]) != null) doUpate = true;
-			if (DataObjectUtilityOracle.AddUpdateParameter ( cmd, "p_mValue","p_UPD_mValue", OracleType.VarChar,255,dr, dr.Table.Columns["mValue"]) != null) doUpate = true;
-			if (DataObjectUtilityOracle.AddUpdateParameter ( cmd, "p_rTool","p_UPD_rTool", OracleType.VarChar,36,dr, dr.Table.Columns["rTool"]) != null) doUpate = true;
-			if (DataObjectUtilityOracle.AddUpdateParameter ( cmd, "p_rGroup","p_UPD_rGroup", OracleType.VarChar,36,dr, dr.Table.Columns["rGroup"]) != null) doUpate = true;
+			if (DataObjectUtilityOracle.AddUpdateParameter ( cmd, "p_mAlias","p_UPD_mAlias", OracleDbType.Varchar2,41,dr, dr.Table.Columns["mAlias"]) != null) doUpate = true;
+			if (DataObjectUtilityOracle.AddUpdateParameter ( cmd, "p_mDescription","p_UPD_mDescription", OracleDbType.NVarchar2,255,dr, dr.Table.Columns["mDescription"]) != null) doUpate = true;
+			if (DataObjectUtilityOracle.AddUpdateParameter ( cmd, "p_mName","p_UPD_mName", OracleDbType.NVarchar2,40,dr, dr.Table.Columns["mName"]) != null) doUpate = true;
+			if (DataObjectUtilityOracle.AddUpdateParameter ( cmd, "p_mValue","p_UPD_mValue", OracleDbType.Varchar2,255,dr, dr.Table.Columns["mValue"]) != null) doUpate = true;
+			if (DataObjectUtilityOracle.AddUpdateParameter ( cmd, "p_rTool","p_UPD_rTool", OracleDbType.Varchar2,36,dr, dr.Table.Columns["rTool"]) != null) doUpate = true;
+			if (DataObjectUtilityOracle.AddUpdateParameter ( cmd, "p_rGroup","p_UPD_rGroup", OracleDbType.Varchar2,36,dr, dr.Table.Columns["rGroup"]) != null) doUpate = true;
      		if (conn.State != ConnectionState.Open) conn.Open();
 			// If no column produced a parameter, the procedure is never called, so the row's
 			// timestamp and C_UID stay untouched in the database.
@@ -114,14 +114,14 @@ namespace GALDALOR.BRIX.Navigation.DA.Oracle
 			OracleParameter parm = null;
 			// The key is read from the Original version because a row marked Deleted has no
 			// Current version, and reading that version would throw.
-			parm = DataObjectUtilityOracle.AddParameter(cmd,"p_C_OID",OracleType.VarChar,36,dr["C_OID",DataRowVersion.Original]);
+			parm = DataObjectUtilityOracle.AddParameter(cmd,"p_C_OID",OracleDbType.Varchar2,36,dr["C_OID",DataRowVersion.Original]);
 			// The user id comes from the caller and not from the row, since a deleted row's
 			// current values cannot be read.
-			parm = DataObjectUtilityOracle.AddParameter(cmd,"p_C_UID",OracleType.VarChar,100,C_UID);
+			parm = DataObjectUtilityOracle.AddParameter(cmd,"p_C_UID",OracleDbType.Varchar2,100,C_UID);
 			if (useOptimisticConcurrencyControl)
-				parm = DataObjectUtilityOracle.AddTimeStampParameter(cmd,"p_C_TSTAMP",OracleType.Raw,8,dr, dr.Table.Columns["C_TSTAMP"],DataRowVersion.Original);
+				parm = DataObjectUtilityOracle.AddTimeStampParameter(cmd,"p_C_TSTAMP",OracleDbType.Raw,8,dr, dr.Table.Columns["C_TSTAMP"],DataRowVersion.Original);
 			else
-				parm = DataObjectUtilityOracle.AddParameter(cmd,"p_C_TSTAMP",OracleType.Raw,8,DataObjectUtilityOracle.MaximumTimeStamp);
+				parm = DataObjectUtilityOracle.AddParameter(cmd,"p_C_TSTAMP",OracleDbType.Raw,8,DataObjectUtilityOracle.MaximumTimeStamp);
 
      		if (conn.State != ConnectionState.Open) conn.Open();
 			cmd.ExecuteNonQuery();

@@ -12,78 +12,78 @@ internal class CWinMenuElementDO {
 			/// Inserts a new desktop menu element row. The connection is opened here if needed and
 			/// is left open for the caller to close.
 			/// </summary>
-			internal static void Insert( GALDALOR.BRIX.Navigation.DS.DSNavigation.CMenuElement dr, System.Data.OracleClient.OracleConnection conn, System.Data.OracleClient.OracleTransaction tx ){
+			internal static void Insert( GALDALOR.BRIX.Navigation.DS.DSNavigation.CMenuElement dr, global::Oracle.DataAccess.Client.OracleConnection conn, global::Oracle.DataAccess.Client.OracleTransaction tx ){
 				BxAssert.ArgNotNull( conn, "connection" );
 				BxAssert.ArgNotNull( dr, "data row" );
 
-				System.Data.OracleClient.OracleCommand cmd 		=	DataObjectUtilityOracle.CreateCommand( conn, tx, CommandType.StoredProcedure );
+				global::Oracle.DataAccess.Client.OracleCommand cmd 		=	DataObjectUtilityOracle.CreateCommand( conn, tx, CommandType.StoredProcedure );
 				cmd.CommandText 									= "Nav_PCB_WinMenuElement.InsC_WinMenuElement";
-				System.Data.OracleClient.OracleParameter param		=	null;
+				global::Oracle.DataAccess.Client.OracleParameter param		=	null;
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_C_OID", System.Data.OracleClient.OracleType.VarChar, 36, dr.C_OID );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_C_OID", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 36, dr.C_OID );
 				// C_OID is bound both ways so the procedure can return the object id. The returned
 				// value stays in the parameter and is not copied back into the row here.
 				param.Direction = ParameterDirection.InputOutput;
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_C_UID", System.Data.OracleClient.OracleType.VarChar, 100, dr.C_UID );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_C_UID", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 100, dr.C_UID );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mCLRType", System.Data.OracleClient.OracleType.VarChar, 255, dr.mCLRType );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mCLRType", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 255, dr.mCLRType );
 
 
 				// mConfig is bound with a size of 4095, far larger than the other text columns.
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mConfig", System.Data.OracleClient.OracleType.VarChar, 4095, dr.mConfig );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mConfig", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 4095, dr.mConfig );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mIconKey", System.Data.OracleClient.OracleType.VarChar, 255, dr.mIconKey );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mIconKey", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 255, dr.mIconKey );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mOfflineAction", System.Data.OracleClient.OracleType.Int32, 0, dr.mOfflineAction );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mOfflineAction", global::Oracle.DataAccess.Client.OracleDbType.Int32, 0, dr.mOfflineAction );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mToolType", System.Data.OracleClient.OracleType.Int32, 0, dr.mToolType );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mToolType", global::Oracle.DataAccess.Client.OracleDbType.Int32, 0, dr.mToolType );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mAlias", System.Data.OracleClient.OracleType.VarChar, 62, dr.mAlias );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mAlias", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 62, dr.mAlias );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mHelpUrl", System.Data.OracleClient.OracleType.VarChar, 255, dr.mHelpUrl );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mHelpUrl", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 255, dr.mHelpUrl );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mMenuAlias", System.Data.OracleClient.OracleType.VarChar, 20, dr.mMenuAlias );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mMenuAlias", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 20, dr.mMenuAlias );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mName", System.Data.OracleClient.OracleType.NVarChar, 60, dr.mName );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mName", global::Oracle.DataAccess.Client.OracleDbType.NVarchar2, 60, dr.mName );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mNoAccessAction", System.Data.OracleClient.OracleType.Int32, 0, dr.mNoAccessAction );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mNoAccessAction", global::Oracle.DataAccess.Client.OracleDbType.Int32, 0, dr.mNoAccessAction );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mOrder", System.Data.OracleClient.OracleType.Int32, 0, dr.mOrder );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mOrder", global::Oracle.DataAccess.Client.OracleDbType.Int32, 0, dr.mOrder );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mServiceAlias", System.Data.OracleClient.OracleType.VarChar, 255, dr.mServiceAlias );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mServiceAlias", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 255, dr.mServiceAlias );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mState", System.Data.OracleClient.OracleType.Int32, 0, dr.mState );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mState", global::Oracle.DataAccess.Client.OracleDbType.Int32, 0, dr.mState );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mToolTip", System.Data.OracleClient.OracleType.NVarChar, 255, dr.mToolTip );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_mToolTip", global::Oracle.DataAccess.Client.OracleDbType.NVarchar2, 255, dr.mToolTip );
 
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_rMenu", System.Data.OracleClient.OracleType.VarChar, 36, dr.rMenu );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_rMenu", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 36, dr.rMenu );
 
 				// For a DBNull rParent or rTool, an explicit null is bound, because the typed
 				// properties throw on null columns.
 				if( dr.IsrParentNull() )
-					param 										= DataObjectUtilityOracle.AddParameter( cmd, "p_rParent", System.Data.OracleClient.OracleType.VarChar, 36, null );
+					param 										= DataObjectUtilityOracle.AddParameter( cmd, "p_rParent", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 36, null );
 				else
-					param 										= DataObjectUtilityOracle.AddParameter( cmd, "p_rParent", System.Data.OracleClient.OracleType.VarChar, 36, dr.rParent );
+					param 										= DataObjectUtilityOracle.AddParameter( cmd, "p_rParent", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 36, dr.rParent );
 
 				if( dr.IsrToolNull() )
-					param 										= DataObjectUtilityOracle.AddParameter( cmd, "p_rTool", System.Data.OracleClient.OracleType.VarChar, 36, null );
+					param 										= DataObjectUtilityOracle.AddParameter( cmd, "p_rTool", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 36, null );
 				else
-					param 										= DataObjectUtilityOracle.AddParameter( cmd, "p_rTool", System.Data.OracleClient.OracleType.VarChar, 36, dr.rTool );
+					param 										= DataObjectUtilityOracle.AddParameter( cmd, "p_rTool", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 36, dr.rTool );
 
 				// The connection is opened only after binding has succeeded.
 				if( conn.State != ConnectionState.Open )
@@ -94,7 +94,7 @@ internal class CWinMenuElementDO {
 			/// <summary>
 			/// Update with the optimistic timestamp check turned on.
 			/// </summary>
-			internal static void Update( GALDALOR.BRIX.Navigation.DS.DSNavigation.CMenuElement dr, System.Data.OracleClient.OracleConnection conn, System.Data.OracleClient.OracleTransaction tx ){
+			internal static void Update( GALDALOR.BRIX.Navigation.DS.DSNavigation.CMenuElement dr, global::Oracle.DataAccess.Client.OracleConnection conn, global::Oracle.DataAccess.Client.OracleTransaction tx ){
 				Update( dr, conn, tx, true );
 			}
 
@@ -104,79 +104,79 @@ internal class CWinMenuElementDO {
 			/// Sends only the changed columns plus their p_UPD_ flags. If no column changed, the
 			/// procedure is skipped.
 			/// </summary>
-			internal static void Update( GALDALOR.BRIX.Navigation.DS.DSNavigation.CMenuElement dr, System.Data.OracleClient.OracleConnection conn, System.Data.OracleClient.OracleTransaction tx, bool useOptimisticConcurrencyControl ){
+			internal static void Update( GALDALOR.BRIX.Navigation.DS.DSNavigation.CMenuElement dr, global::Oracle.DataAccess.Client.OracleConnection conn, global::Oracle.DataAccess.Client.OracleTransaction tx, bool useOptimisticConcurrencyControl ){
 				BxAssert.ArgNotNull( conn, "conn" );
 				BxAssert.ArgNotNull( dr, "data row" );
 
-				System.Data.OracleClient.OracleCommand cmd 		=	DataObjectUtilityOracle.CreateCommand( conn, tx, CommandType.StoredProcedure );
+				global::Oracle.DataAccess.Client.OracleCommand cmd 		=	DataObjectUtilityOracle.CreateCommand( conn, tx, CommandType.StoredProcedure );
 				cmd.CommandText 									= "Nav_PCB_WinMenuElement.UpdC_WinMenuElement";
-				System.Data.OracleClient.OracleParameter param		=	null;
+				global::Oracle.DataAccess.Client.OracleParameter param		=	null;
 				bool hasColumns										=	false;
 
 				// The key comes from the current version of the row.
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_C_OID", System.Data.OracleClient.OracleType.VarChar, 36, dr.C_OID );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_C_OID", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 36, dr.C_OID );
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_C_UID", System.Data.OracleClient.OracleType.VarChar, 100, dr.C_UID );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_C_UID", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 100, dr.C_UID );
 
 				// Checks against the Original C_TSTAMP so that a change made by another session
 				// since the load is detected. Passing false sends MaximumTimeStamp instead.
 				if( useOptimisticConcurrencyControl )
-					param 										= DataObjectUtilityOracle.AddTimeStampParameter( cmd, "p_C_TSTAMP", System.Data.OracleClient.OracleType.Raw, 8, dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original );
+					param 										= DataObjectUtilityOracle.AddTimeStampParameter( cmd, "p_C_TSTAMP", global::Oracle.DataAccess.Client.OracleDbType.Raw, 8, dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original );
 				else
-					param										= DataObjectUtilityOracle.AddParameter( cmd, "p_C_TSTAMP", System.Data.OracleClient.OracleType.Raw, 8,  DataObjectUtilityOracle.MaximumTimeStamp );
+					param										= DataObjectUtilityOracle.AddParameter( cmd, "p_C_TSTAMP", global::Oracle.DataAccess.Client.OracleDbType.Raw, 8,  DataObjectUtilityOracle.MaximumTimeStamp );
 
 
 				// A non-null result from AddUpdateParameter means the column was bound as changed,
 				// and hasColumns tracks whether any was.
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mCLRType", "p_UPD_mCLRType", System.Data.OracleClient.OracleType.VarChar, 255, dr, dr.Table.Columns["mCLRType"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mCLRType", "p_UPD_mCLRType", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 255, dr, dr.Table.Columns["mCLRType"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mConfig", "p_UPD_mConfig", System.Data.OracleClient.OracleType.VarChar, 4095, dr, dr.Table.Columns["mConfig"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mConfig", "p_UPD_mConfig", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 4095, dr, dr.Table.Columns["mConfig"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mIconKey", "p_UPD_mIconKey", System.Data.OracleClient.OracleType.VarChar, 255, dr, dr.Table.Columns["mIconKey"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mIconKey", "p_UPD_mIconKey", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 255, dr, dr.Table.Columns["mIconKey"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mOfflineAction", "p_UPD_mOfflineAction", System.Data.OracleClient.OracleType.Int32, 0, dr, dr.Table.Columns["mOfflineAction"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mOfflineAction", "p_UPD_mOfflineAction", global::Oracle.DataAccess.Client.OracleDbType.Int32, 0, dr, dr.Table.Columns["mOfflineAction"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mToolType", "p_UPD_mToolType", System.Data.OracleClient.OracleType.Int32, 0, dr, dr.Table.Columns["mToolType"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mToolType", "p_UPD_mToolType", global::Oracle.DataAccess.Client.OracleDbType.Int32, 0, dr, dr.Table.Columns["mToolType"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mAlias", "p_UPD_mAlias", System.Data.OracleClient.OracleType.VarChar, 62, dr, dr.Table.Columns["mAlias"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mAlias", "p_UPD_mAlias", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 62, dr, dr.Table.Columns["mAlias"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mHelpUrl", "p_UPD_mHelpUrl", System.Data.OracleClient.OracleType.VarChar, 255, dr, dr.Table.Columns["mHelpUrl"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mHelpUrl", "p_UPD_mHelpUrl", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 255, dr, dr.Table.Columns["mHelpUrl"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mMenuAlias", "p_UPD_mMenuAlias", System.Data.OracleClient.OracleType.VarChar, 20, dr, dr.Table.Columns["mMenuAlias"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mMenuAlias", "p_UPD_mMenuAlias", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 20, dr, dr.Table.Columns["mMenuAlias"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mName", "p_UPD_mName", System.Data.OracleClient.OracleType.NVarChar, 60, dr, dr.Table.Columns["mName"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mName", "p_UPD_mName", global::Oracle.DataAccess.Client.OracleDbType.NVarchar2, 60, dr, dr.Table.Columns["mName"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mNoAccessAction", "p_UPD_mNoAccessAction", System.Data.OracleClient.OracleType.Int32, 0, dr, dr.Table.Columns["mNoAccessAction"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mNoAccessAction", "p_UPD_mNoAccessAction", global::Oracle.DataAccess.Client.OracleDbType.Int32, 0, dr, dr.Table.Columns["mNoAccessAction"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mOrder", "p_UPD_mOrder", System.Data.OracleClient.OracleType.Int32, 0, dr, dr.Table.Columns["mOrder"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mOrder", "p_UPD_mOrder", global::Oracle.DataAccess.Client.OracleDbType.Int32, 0, dr, dr.Table.Columns["mOrder"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mServiceAlias", "p_UPD_mServiceAlias", System.Data.OracleClient.OracleType.VarChar, 255, dr, dr.Table.Columns["mServiceAlias"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mServiceAlias", "p_UPD_mServiceAlias", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 255, dr, dr.Table.Columns["mServiceAlias"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mState", "p_UPD_mState", System.Data.OracleClient.OracleType.Int32, 0, dr, dr.Table.Columns["mState"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mState", "p_UPD_mState", global::Oracle.DataAccess.Client.OracleDbType.Int32, 0, dr, dr.Table.Columns["mState"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mToolTip", "p_UPD_mToolTip", System.Data.OracleClient.OracleType.NVarChar, 255, dr, dr.Table.Columns["mToolTip"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_mToolTip", "p_UPD_mToolTip", global::Oracle.DataAccess.Client.OracleDbType.NVarchar2, 255, dr, dr.Table.Columns["mToolTip"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_rParent", "p_UPD_rParent", System.Data.OracleClient.OracleType.VarChar, 36, dr, dr.Table.Columns["rParent"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_rParent", "p_UPD_rParent", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 36, dr, dr.Table.Columns["rParent"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_rTool", "p_UPD_rTool", System.Data.OracleClient.OracleType.VarChar, 36, dr, dr.Table.Columns["rTool"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_rTool", "p_UPD_rTool", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 36, dr, dr.Table.Columns["rTool"] ) != null )
 					hasColumns = true;
 
-				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_rMenu", "p_UPD_rMenu", System.Data.OracleClient.OracleType.VarChar, 36, dr, dr.Table.Columns["rMenu"] ) != null )
+				if( DataObjectUtilityOracle.AddUpdateParameter( cmd, "p_rMenu", "p_UPD_rMenu", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 36, dr, dr.Table.Columns["rMenu"] ) != null )
 					hasColumns = true;
 
 				// The connection is opened even when nothing will run, and it stays open.
@@ -190,7 +190,7 @@ internal class CWinMenuElementDO {
 			/// <summary>
 			/// Delete with the timestamp check turned on.
 			/// </summary>
-			internal static void Delete( GALDALOR.BRIX.Navigation.DS.DSNavigation.CMenuElement dr, string C_UID, System.Data.OracleClient.OracleConnection conn, System.Data.OracleClient.OracleTransaction tx ){
+			internal static void Delete( GALDALOR.BRIX.Navigation.DS.DSNavigation.CMenuElement dr, string C_UID, global::Oracle.DataAccess.Client.OracleConnection conn, global::Oracle.DataAccess.Client.OracleTransaction tx ){
 				Delete( dr, C_UID, conn, tx, true );
 			}
 			
@@ -199,22 +199,22 @@ internal class CWinMenuElementDO {
 			/// Reads C_OID and C_TSTAMP from the Original version, which stays readable after
 			/// DataRow.Delete. C_UID is supplied by the caller.
 			/// </summary>
-			internal static void Delete( GALDALOR.BRIX.Navigation.DS.DSNavigation.CMenuElement dr, string C_UID, System.Data.OracleClient.OracleConnection conn, System.Data.OracleClient.OracleTransaction tx, bool useOptimisticConcurrencyControl ){
+			internal static void Delete( GALDALOR.BRIX.Navigation.DS.DSNavigation.CMenuElement dr, string C_UID, global::Oracle.DataAccess.Client.OracleConnection conn, global::Oracle.DataAccess.Client.OracleTransaction tx, bool useOptimisticConcurrencyControl ){
 				BxAssert.ArgNotNull( conn, "conn" );
 				BxAssert.ArgNotNull( dr, "data row" );
 
-				System.Data.OracleClient.OracleCommand cmd 		=	DataObjectUtilityOracle.CreateCommand( conn, tx, CommandType.StoredProcedure );
+				global::Oracle.DataAccess.Client.OracleCommand cmd 		=	DataObjectUtilityOracle.CreateCommand( conn, tx, CommandType.StoredProcedure );
 				cmd.CommandText 									= "Nav_PCB_WinMenuElement.DelC_WinMenuElement";
-				System.Data.OracleClient.OracleParameter param		=	null;
+				global::Oracle.DataAccess.Client.OracleParameter param		=	null;
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_C_OID", System.Data.OracleClient.OracleType.VarChar, 36, dr["C_OID", DataRowVersion.Original] );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_C_OID", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 36, dr["C_OID", DataRowVersion.Original] );
 
-				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_C_UID", System.Data.OracleClient.OracleType.VarChar, 100, C_UID );
+				param 											= DataObjectUtilityOracle.AddParameter( cmd, "p_C_UID", global::Oracle.DataAccess.Client.OracleDbType.Varchar2, 100, C_UID );
 
 				if( useOptimisticConcurrencyControl )
-					param 										= DataObjectUtilityOracle.AddTimeStampParameter( cmd, "p_C_TSTAMP", System.Data.OracleClient.OracleType.Raw, 8, dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original );
+					param 										= DataObjectUtilityOracle.AddTimeStampParameter( cmd, "p_C_TSTAMP", global::Oracle.DataAccess.Client.OracleDbType.Raw, 8, dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original );
 				else
-					param										= DataObjectUtilityOracle.AddParameter( cmd, "p_C_TSTAMP", System.Data.OracleClient.OracleType.Raw, 8,  DataObjectUtilityOracle.MaximumTimeStamp );
+					param										= DataObjectUtilityOracle.AddParameter( cmd, "p_C_TSTAMP", global::Oracle.DataAccess.Client.OracleDbType.Raw, 8,  DataObjectUtilityOracle.MaximumTimeStamp );
 
 				if( conn.State != ConnectionState.Open )
 					conn.Open();

@@ -1,6 +1,6 @@
 #region Using Directives
 using System;
-using System.Data.OracleClient;
+using global::Oracle.DataAccess.Client;
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Navigation.DS;
 #endregion

@@ -5,10 +5,10 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Data;
-using System.Data.OracleClient;
-using GALDALOR.SOLMEREX.Basis;
+using Oracle.DataAccess.Client;
+using GALDALOR.BRIX.Basis;
 
-namespace GALDALOR.SOLMEREX.Navigation
+namespace GALDALOR.BRIX.Navigation
 {
     /// <summary>
     /// Defines the meaning of a specific navigation path (menu).
