@@ -32,6 +32,14 @@ namespace GALDALOR.NMCP.Common.Core
             return string.Empty;
         }
 
+        /// <summary>
+        /// A new empty file of a unique name in the temp folder.
+        /// </summary>
+        public static string GetTempFileName()
+        {
+            return Path.GetTempFileName();
+        }
+
         public static string GetTempPath()
         {
             return Path.GetTempPath();

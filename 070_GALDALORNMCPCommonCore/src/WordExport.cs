@@ -234,7 +234,7 @@ namespace GALDALOR.NMCP.Common.Core
         /// Setup header based on the array defined (max 9 strings is allowed)
         /// </summary>
         /// <param name="headers">Array of headers</param>
-        public void SetHeader(string[] headers)
+        public void SetHeader(params string[] headers)
         {
             // Only 1, 2, 3, 4, 6 and 9 are accepted; 5, 7, 8, 0 or more than 9 throw. The header
             // type and alignments change only when the count is valid.
@@ -296,7 +296,7 @@ namespace GALDALOR.NMCP.Common.Core
         /// Define the footer based on the content of the array (maximum of 3 fields is allowed)
         /// </summary>
         /// <param name="footers">Array of footers you want to display (max 3 strings)</param>
-        public void SetFooter(string[] footers)
+        public void SetFooter(params string[] footers)
         {
             // Counts other than 1 to 3 leave FooterType and the alignments as they were, and no
             // exception is thrown. At most three texts are copied in by the loop below.

@@ -11,7 +11,7 @@ namespace GALDALOR.NMCP.Common.MVVM
     /// <summary>
     /// Base class of Mvvm CalculationTools
     /// </summary>
-    public abstract class MvvmCalculationToolBase : NMCPCalculationToolBase, ICalculationTool, IStorageService
+    public abstract class MvvmCalculationToolBase : NMCPCalculationToolBase, WorkflowManager.BL.Interface.ICalculationToolTag, IStorageService
     {
         /// <summary>
         /// The host, context and validation scope are created on the first load and reused if

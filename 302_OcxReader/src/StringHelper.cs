@@ -32,7 +32,7 @@ public static class StringHelper
 		return IsValid ( string1 ) && IsValid ( string2 ) ;
 	}
 
-	public static bool IsValid( string string1 )
+	public static bool IsValid( this string string1 )
 	{
 		return ! string . IsNullOrWhiteSpace ( string1 ) ;
 	}

@@ -15,6 +15,10 @@ namespace OBBEBEX.One.Geometry
         public static readonly Point3D Origin = new Point3D(0, 0, 0);
         public static readonly Point3D Undefined = new Point3D(double.NaN, double.NaN, double.NaN);
 
+        public Point3D(double x, double y) : this(x, y, 0.0)
+        {
+        }
+
         public Point3D(double x, double y, double z)
         {
             this.x = x;

@@ -325,7 +325,7 @@ namespace GALDALOR.NMCP.Common.Core.RTF
         /// Only 1, 2, 3, 4, 6 or 9 entries are accepted, and any other count throws. Cells beyond
         /// the given count keep their previous text. A null array throws.
         /// </summary>
-        public void SetHeader(string[] headers)
+        public void SetHeader(params string[] headers)
         {
             var headercount = headers.Length;
             switch (headercount)
@@ -390,7 +390,7 @@ namespace GALDALOR.NMCP.Common.Core.RTF
         /// Counts other than 1 to 3 keep the previous footer type and alignments. Only the first
         /// three strings are used.
         /// </summary>
-        public void SetFooter(string[] footers)
+        public void SetFooter(params string[] footers)
         {
             var headercount = footers.Length;
             switch (headercount)

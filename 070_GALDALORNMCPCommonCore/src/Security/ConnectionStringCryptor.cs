@@ -24,13 +24,16 @@ namespace GALDALOR.NMCP.Common.Core.Security
                 case CryptorEnum.DES:
                     _builder = new DESBuilder();
                     break;
+                case CryptorEnum.Sql:
+                    // A plain SQL connection string: read and written as it is.
+                    break;
                 default:
                     throw new System.NotSupportedException(cryptor.ToString());
             }
         }
 
-        public string ConnectionString => _builder.Decrypt(_text, Key);
+        public string ConnectionString => _builder == null ? _text : _builder.Decrypt(_text, Key);
 
-        public string Encrypt() => _builder.Encrypt(_text, Key);
+        public string Encrypt() => _builder == null ? _text : _builder.Encrypt(_text, Key);
     }
 }

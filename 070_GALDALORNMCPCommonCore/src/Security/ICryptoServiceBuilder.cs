@@ -8,7 +8,8 @@ namespace GALDALOR.NMCP.Common.Core.Security
         DES,
         AES,
         TripleDES,
-        RC2
+        RC2,
+        Sql
     }
     public interface ICryptoServiceBuilder
     {

@@ -1,4 +1,6 @@
 using System;
+using GALDALOR.BRIX.Explorer;
+using GALDALOR.BRIX.Explorer.ModalDialogs;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;

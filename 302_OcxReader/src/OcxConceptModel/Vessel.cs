@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using OcxReader.Converters;
-using OcxReader.DataMining;
-using OcxReader.IO;
 using OcxReader.OcxConceptModel.Attributes;
 using OcxReader.OcxConceptModel.DesignView;
 using OcxReader.OcxConceptModel.ShipData;
@@ -15,7 +12,7 @@ namespace OcxReader.OcxConceptModel
     /// </summary>
     public class Vessel : EntityBase
     {
-        private Matrix3D _vesselToWorldTransformation;
+        private Matrix3D? _vesselToWorldTransformation;
         public List<Panel> Panels { get; set; }
         public List<Panel> LugPlates { get; set; }
         public List<Bracket> Brackets { get; set; }
@@ -55,7 +52,7 @@ namespace OcxReader.OcxConceptModel
                 {
                     throw new InvalidDataException("Vessel to world transformation has not been set up.");
                 }
-                return _vesselToWorldTransformation;
+                return _vesselToWorldTransformation.Value;
             }
             set
             {
@@ -63,7 +60,7 @@ namespace OcxReader.OcxConceptModel
                 // so the two stay in step. Assign a new matrix rather than changing the stored
                 // one, or the inverse goes stale.
                 _vesselToWorldTransformation = value;
-                WorldToVesselTransformation = _vesselToWorldTransformation.Inverse();
+                WorldToVesselTransformation = value.Inverse();
             }
         }
 

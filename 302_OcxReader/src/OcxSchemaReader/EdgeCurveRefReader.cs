@@ -1,4 +1,4 @@
-using OCX_Schema;
+using ocx = OCX_Schema.ocx;
 using OcxReader.Interfaces;
 using OcxReader.OcxConceptModel;
 

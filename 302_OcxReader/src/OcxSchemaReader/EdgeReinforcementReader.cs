@@ -4,7 +4,6 @@ using OcxReader.Interfaces;
 using OcxReader.OcxConceptModel;
 using OcxReader.OcxConceptModel.Attributes;
 using OcxReader.OcxSchemaReader.Tools;
-using OcxReader.Services;
 using System.Collections.Generic;
 
 namespace OcxReader.OcxSchemaReader

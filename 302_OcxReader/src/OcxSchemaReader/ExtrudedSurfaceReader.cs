@@ -2,7 +2,6 @@ using OCX_Schema.ocx;
 using OcxReader.Interfaces;
 using OcxReader.OcxConceptModel;
 using OcxReader.OcxSchemaReader.Tools;
-using OcxReader.Services;
 using OBBEBEX.One.Geometry;
 
 namespace OcxReader.OcxSchemaReader

@@ -1,6 +1,7 @@
 using OcxReader.OcxConceptModel;
 using OcxReader.Interfaces;
 using OCX_Schema.ocx;
+using OcxReader.ExtensionMethods;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -17,6 +18,23 @@ namespace OcxReader.OcxSchemaReader
         /// Flattens every hole catalogue into one sequence of Hole2D entries. Cast throws if an
         /// element has another type.
         /// </summary>
+        /// <summary>
+        /// Reads the hole of the catalogue the reference points at: a parametric hole, or else its contour curve.
+        /// </summary>
+        private OcxReader.OcxConceptModel.Hole2D ReadHole2D(HoleRef_T holeRef)
+        {
+            var dexHole = GetDexHole2Ds().FirstOrDefault(holeRef.IsPointerTo);
+            if (dexHole == null) return null;
+            var isParametric = IsDefinedAsParametricHole(dexHole);
+            var hole = new OcxReader.OcxConceptModel.Hole2D
+            {
+                ParametricHole2D = isParametric ? ReaderFactory.Create<ParametricHole2DReader>().ReadInMeters(dexHole) : null,
+                Curve2D = isParametric ? null : ReaderFactory.Create<OcxCurveReader>().ReadToSingleCurve(dexHole)
+            };
+            ReadAttributes(dexHole, hole);
+            return hole;
+        }
+
         private IEnumerable<Hole2DType> GetDexHole2Ds()
         {
             return DexDocumentContainer.ClassCatalogue.HoleShapeCatalogue.Cast<HoleShapeCatalogue_T>().SelectMany(x => x.Hole2D.Cast<Hole2DType>());

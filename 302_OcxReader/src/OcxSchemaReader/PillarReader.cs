@@ -2,7 +2,6 @@ using OcxReader.Interfaces;
 using OcxReader.OcxConceptModel;
 using OcxReader.OcxSchemaReader.EndConnectionReaders;
 using OcxReader.OcxSchemaReader.Tools;
-using OcxReader.Services;
 using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
 using OCX_Schema.ocx;

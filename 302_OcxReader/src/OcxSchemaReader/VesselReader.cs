@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using OCX_Schema.ocx;
-using OcxReader.Factories;
 using OcxReader.Interfaces;
 using OcxReader.OcxConceptModel;
 using OcxReader.OcxSchemaReader.ShipDataReaders;
+using OcxReader.OcxSchemaReader.Tools;
 using OcxReader.Tools;
 
 namespace OcxReader.OcxSchemaReader

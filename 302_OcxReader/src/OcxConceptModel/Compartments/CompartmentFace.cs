@@ -1,5 +1,4 @@
 using OBBEBEX.One.Geometry;
-using OcxReader.OcxConceptModel.Geometries;
 using System.Collections.Generic;
 
 namespace OcxReader.OcxConceptModel.Compartments

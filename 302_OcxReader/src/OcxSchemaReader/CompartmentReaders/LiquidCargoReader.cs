@@ -1,5 +1,4 @@
 using OCX_Schema.ocx;
-using OcxReader.Factories;
 using OcxReader.Interfaces;
 using OcxReader.OcxConceptModel;
 using OcxReader.OcxConceptModel.Compartments;

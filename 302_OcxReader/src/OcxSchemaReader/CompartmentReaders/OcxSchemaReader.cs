@@ -1,6 +1,5 @@
 using OcxReader.Interfaces;
 using OcxReader.OcxConceptModel;
-using OcxReader.OcxConceptModel.Geometry;
 using OcxReader.OcxSchemaReader.AttributesReaders;
 using OcxReader.ExtensionMethods;
 using OcxReader.Tools;

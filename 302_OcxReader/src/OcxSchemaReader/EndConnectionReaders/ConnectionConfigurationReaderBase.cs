@@ -3,8 +3,6 @@ using OCX_Schema.ocx;
 using OcxReader.Interfaces;
 using OcxReader.OcxConceptModel;
 using OcxReader.OcxConceptModel.ConnectionConfigurations;
-using OcxReader.OcxConceptModel.ConstructionComprisings;
-using OcxReader.OcxSchemaReader.Validation;
 
 namespace OcxReader.OcxSchemaReader.EndConnectionReaders
 {

@@ -4,7 +4,6 @@ using OCX_Schema.ocx;
 
 using OcxReader.Interfaces;
 using OcxReader.OcxConceptModel.ConnectionConfigurations;
-using OcxReader.OcxSchemaReader.Validation;
 
 namespace OcxReader.OcxSchemaReader.EndConnectionReaders
 {

@@ -1,4 +1,3 @@
-using OcxReader.Exceptions;
 using OcxReader.Interfaces;
 using OcxReader.OcxConceptModel;
 using OcxReader.OcxConceptModel.ConnectionConfigurations;

@@ -25,7 +25,7 @@ namespace OcxReader.OcxSchemaReader.ShipDataReaders
                 Yard = ocxBuilderInformation.yard.Exists() ? ocxBuilderInformation.yard.Value : String.Empty,
                 Designer = ocxBuilderInformation.designer.Exists() ? ocxBuilderInformation.designer.Value : String.Empty,
                 Owner = ocxBuilderInformation.owner.Exists() ? ocxBuilderInformation.owner.Value : String.Empty,
-                YearOfBuild = ocxBuilderInformation.yearOfBuild.Exists() ? ocxBuilderInformation.yearOfBuild.Value : (int?)null
+                YearOfBuild = ocxBuilderInformation.yearOfBuild.Exists() ? ocxBuilderInformation.yearOfBuild.Value : null
             };
         }
 

@@ -3,7 +3,6 @@ using OCX_Schema.ocx;
 using OcxReader.Interfaces;
 using OcxReader.OcxConceptModel.ShipData;
 using OcxReader.OcxSchemaReader.Tools;
-using OcxReader.OcxSchemaReader.Validation;
 
 namespace OcxReader.OcxSchemaReader.ShipDataReaders
 {

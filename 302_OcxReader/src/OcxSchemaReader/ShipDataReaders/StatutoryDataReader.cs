@@ -1,4 +1,3 @@
-using OcxReader.Exceptions;
 using OcxReader.Interfaces;
 using OcxReader.OcxConceptModel.ShipData;
 using OCX_Schema.ocx;

@@ -1,7 +1,5 @@
-using MELVENIX.One.Licensing.Norvevo.Component;
 using System;
 using System.Net.NetworkInformation;
-using SentinelLicensing;
 
 namespace GALDALOR.NMCP.Common.Win
 {
@@ -16,8 +14,8 @@ namespace GALDALOR.NMCP.Common.Win
         /// Ends a session returned by LogIn so the licence is returned.
         /// </summary>
         void LogOut(LicensingLoginSession session);
-        (LicensingCheckResult, LicensingFeatureInfo) CheckForLicenseAvailability(string featureName, DateTime productReleaseDate);
-        (LicensingCheckResult, LicensingFeatureInfo) CheckForLicenseAvailability(string featureName, string productReleaseDate = "");
+        (LicensingCheckResult result, LicensingFeatureInfo info) CheckForLicenseAvailability(string featureName, DateTime productReleaseDate);
+        (LicensingCheckResult result, LicensingFeatureInfo info) CheckForLicenseAvailability(string featureName, string productReleaseDate = "");
         LicensingMode LicensingMode { get; }
     }
 }

@@ -201,7 +201,7 @@ namespace GALDALOR.NMCP.Common.Win
             if (Calculation != null && !Calculation.ReadOnly)
             {
                 Calculation.SaveDataFromStream(stream);
-                Utility.BackgroundSaving.Save("SaveToStorage", Calculation, SavingType.BackgroundSave);
+                Utility.BackgroundSaving.Save("SaveToStorage", Calculation, SavingType.Edit);
                 
                 UpdateStatusBar("Calculation is saved sucessfully. " + DateTime.Now.ToString());
                 return true;

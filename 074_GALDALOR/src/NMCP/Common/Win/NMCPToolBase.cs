@@ -19,7 +19,7 @@ namespace GALDALOR.NMCP.Common.Win
         public void AfterRightToolActivate() { }
 
         public NavigationItem[] Shortcuts { get { return new NavigationItem[0]; } }
-        public ShortCutVisualisationEnum ShortcutsVisualisation { get { return ShortCutVisualisationEnum.Tool; } }
+        public ShortCutVisualisationEnum ShortcutsVisualisation { get { return ShortCutVisualisationEnum.FlatHorizontalToolBar; } }
         public string SecurityServiceAlias { get { return string.Empty; } }
         public string RightToolCLRType { get { return string.Empty; } }
 

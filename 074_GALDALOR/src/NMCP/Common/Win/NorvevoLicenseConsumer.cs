@@ -76,7 +76,7 @@ namespace GALDALOR.NMCP.Common.Win
             bool machineNameChecked = false;
             var hostMachine = Environment.MachineName;
             var connectionString = ConfigurationHelper.GetEFConnectionString(false);
-            var cryptor = new Core.ConnectionStringCryptor(
+            var cryptor = new Core.Security.ConnectionStringCryptor(
                     connectionString, Core.Security.CryptorEnum.Sql);
             var serverMachine = new Core.ConnectionString(cryptor.ConnectionString).ServerName;
 

@@ -1,5 +1,4 @@
 using GALDALOR.NMCP.Common.Logger;
-using GALDALOR.NMCP.Common.Win.UserControls;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using GALDALOR.Brix.Common;
 
 namespace GALDALOR.ZALRELIO.Common.Win
 {

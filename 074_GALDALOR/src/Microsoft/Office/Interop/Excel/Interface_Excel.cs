@@ -51,6 +51,14 @@ namespace Microsoft.Office.Interop.Excel
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         void Quit();
     }
+
+    /// <summary>
+    /// The Application type the code holds; same interface identifier as _Application.
+    /// </summary>
+    [ComImport, TypeIdentifier, Guid("000208D5-0000-0000-C000-000000000046")]
+    public interface Application : _Application
+    {
+    }
     #endregion
 
 
@@ -79,6 +87,11 @@ namespace Microsoft.Office.Interop.Excel
         [DispId(283)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), LCIDConversion(0)]
         void Save();
+    }
+
+    [ComImport, TypeIdentifier, Guid("000208DA-0000-0000-C000-000000000046")]
+    public interface Workbook : _Workbook
+    {
     }
     #endregion
 

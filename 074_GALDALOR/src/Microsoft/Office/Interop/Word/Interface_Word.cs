@@ -36,6 +36,14 @@ namespace Microsoft.Office.Interop.Word
         void Quit([In, Optional, MarshalAs(UnmanagedType.Struct)] ref object SaveChanges, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object OriginalFormat, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object RouteDocument);
 	}
 
+    /// <summary>
+    /// The Application type the code holds; same interface identifier as _Application.
+    /// </summary>
+    [ComImport, TypeIdentifier, Guid("00020970-0000-0000-C000-000000000046")]
+    public interface Application : _Application
+    {
+    }
+
     #endregion
 
 
@@ -60,6 +68,11 @@ namespace Microsoft.Office.Interop.Word
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         void Close([In, Optional, MarshalAs(UnmanagedType.Struct)] ref object SaveChanges, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object OriginalFormat, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object RouteDocument);
      }
+
+    [ComImport, TypeIdentifier, Guid("0002096B-0000-0000-C000-000000000046")]
+    public interface Document : _Document
+    {
+    }
     #endregion Document object - TypeLibImp_000
 
 

@@ -49,7 +49,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
                 // OfficeManager can supply a fresh one.
                 if (!IsExcelApplicationValid())
                 {
-                    new Logger().Info(typeof(ExcelCalculationProcesser), 
+                    new Logger.Logger().Info(typeof(ExcelCalculationProcesser), 
                         $"Excel application is not valid, recreating instance");
                     _officeManager.ExcelApp = null;
                 }
@@ -63,7 +63,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
                 }
                 catch (COMException ex)
                 {
-                    new Logger().Error(typeof(ExcelCalculationProcesser), $"Failed to open Excel workbook '{_filePath}' with ReadOnly: false, IgnoreReadOnlyRecommended: true, Editable: true", ex);
+                    new Logger.Logger().Error(typeof(ExcelCalculationProcesser), $"Failed to open Excel workbook '{_filePath}' with ReadOnly: false, IgnoreReadOnlyRecommended: true, Editable: true", ex);
                     OpenWorkbook(useEditableOptions: false);
                 }
 
@@ -81,7 +81,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
             }
             catch (COMException ex) when (ex.HResult == unchecked((int)0x800706BA))
             {
-                new Logger().Warn(typeof(ExcelCalculationProcesser),
+                new Logger.Logger().Warn(typeof(ExcelCalculationProcesser),
                     $"Excel application COM object is stale (RPC server unavailable), recreating and retrying: {_filePath}");
 
                 try
@@ -91,7 +91,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
                 }
                 catch (Exception retryEx)
                 {
-                    new Logger().Error(typeof(ExcelCalculationProcesser),
+                    new Logger.Logger().Error(typeof(ExcelCalculationProcesser),
                         $"Failed to open Excel file after recreating application: {_filePath}", retryEx);
                     // A failure of this fallback is not caught by the sibling handlers and leaves
                     // Open by throwing.
@@ -104,7 +104,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
             }
             catch (Exception e)
             {
-                new Logger().Error(typeof(ExcelCalculationProcesser), 
+                new Logger.Logger().Error(typeof(ExcelCalculationProcesser), 
                     $"Error opening Excel file: {_filePath}", e);
                 return false;
             }
@@ -184,7 +184,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
             }
             catch (Exception ex)
             {
-                new Logger().Warn(typeof(ExcelCalculationProcesser), 
+                new Logger.Logger().Warn(typeof(ExcelCalculationProcesser), 
                     "Unable to bring Excel window to foreground", ex);
             }
         }
@@ -263,7 +263,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
                 if (workbook != null)
                 {
                     var workbookName = ExecuteWithExcelBusyRetry(() => workbook.FullName);
-                    new Logger().Info(typeof(ExcelCalculationProcesser), $"{workbookName}{(save ? "\t is to be closed with saving" : "\t is to be closed without saving")}");
+                    new Logger.Logger().Info(typeof(ExcelCalculationProcesser), $"{workbookName}{(save ? "\t is to be closed with saving" : "\t is to be closed without saving")}");
 
                     // DisplayAlerts is restored only when it was read successfully, so a failed
                     // read never writes a guessed value back.
@@ -285,7 +285,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
                     }
                     catch (Exception ex)
                     {
-                        new Logger().Warn(typeof(ExcelCalculationProcesser), "Unable to disable compatibility checker/alerts for: " + _filePath, ex);
+                        new Logger.Logger().Warn(typeof(ExcelCalculationProcesser), "Unable to disable compatibility checker/alerts for: " + _filePath, ex);
                     }
 
                     try
@@ -343,7 +343,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
             }
             catch (Exception e)
             {
-                new Logger().Error(typeof(ExcelCalculationProcesser), 
+                new Logger.Logger().Error(typeof(ExcelCalculationProcesser), 
                     $"Error closing Excel file: {_filePath}", e);
             }
         }
@@ -393,7 +393,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
             }
             catch (Exception e)
             {
-                new Logger().Error(typeof(ExcelCalculationProcesser), 
+                new Logger.Logger().Error(typeof(ExcelCalculationProcesser), 
                     $"Error quitting Excel application", e);
             }
         }

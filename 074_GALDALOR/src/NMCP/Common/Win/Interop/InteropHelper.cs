@@ -100,7 +100,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
                 catch (COMException)
                 {
                     // COM object is stale from ROT binding - discard it
-                    new Logger().Warn(typeof(InteropHelper),
+                    new Logger.Logger().Warn(typeof(InteropHelper),
                         "Cached Word application COM object is stale, will recreate");
                     _wordApp = null;
                     _wordAppCreatedByUs = false;
@@ -174,12 +174,12 @@ namespace GALDALOR.NMCP.Common.Win.Interop
             }
             catch (IOException ex)
             {
-                new Logger().Error(typeof(InteropHelper), $"File is in use: {fileFullName}", ex);
+                new Logger.Logger().Error(typeof(InteropHelper), $"File is in use: {fileFullName}", ex);
                 return true;
             }
             catch (UnauthorizedAccessException ex)
             {
-                new Logger().Warn(typeof(InteropHelper), $"Access denied to file: {fileFullName}", ex);
+                new Logger.Logger().Warn(typeof(InteropHelper), $"Access denied to file: {fileFullName}", ex);
                 // Access denied is treated as locked too, so callers never go on with a file they
                 // could not open.
                 return true; // Treat as locked to be safe
@@ -204,7 +204,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
                     }
                     catch (Exception ex)
                     {
-                        new Logger().Warn(typeof(InteropHelper), "Error quitting Excel application during cleanup", ex);
+                        new Logger.Logger().Warn(typeof(InteropHelper), "Error quitting Excel application during cleanup", ex);
                     }
                     finally
                     {
@@ -214,7 +214,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
                         }
                         catch (Exception ex)
                         {
-                            new Logger().Warn(typeof(InteropHelper), "Error releasing Excel COM object during cleanup", ex);
+                            new Logger.Logger().Warn(typeof(InteropHelper), "Error releasing Excel COM object during cleanup", ex);
                         }
                         _excelApp = null;
                     }
@@ -237,7 +237,7 @@ namespace GALDALOR.NMCP.Common.Win.Interop
                     }
                     catch (Exception ex)
                     {
-                        new Logger().Warn(typeof(InteropHelper), "Error quitting Word application during cleanup", ex);
+                        new Logger.Logger().Warn(typeof(InteropHelper), "Error quitting Word application during cleanup", ex);
                     }
                     finally
                     {

@@ -39,11 +39,13 @@ namespace GALDALOR.NMCP.Common.Win.Interop
         // Internal properties to set Office application instances
         internal Microsoft.Office.Interop.Excel.Application ExcelApp
         {
+            get => _excelApp ?? (_excelApp = InteropHelper.GetExcelApplication());
             set => _excelApp = value;
         }
 
         internal Microsoft.Office.Interop.Word.Application WordApp
         {
+            get => _wordApp ?? (_wordApp = InteropHelper.GetWordApplication());
             set => _wordApp = value;
         }
 
@@ -438,6 +440,13 @@ namespace GALDALOR.NMCP.Common.Win.Interop
             
             // Cleanup Office applications
             CleanupOfficeApplications();
+        }
+
+        private void CleanupOfficeApplications()
+        {
+            InteropHelper.CleanupOfficeApplications();
+            _excelApp = null;
+            _wordApp = null;
         }
 
         // Close specific calculation

@@ -183,5 +183,15 @@ namespace GALDALOR.NMCP.Common.Win.Interop
                 new Logger.Logger().Error(typeof(WordCalculationProcesser), $"Error closing Word file: {_filePath}", ex);
             }
         }
+
+        private void QuitWordApplication()
+        {
+            object saveChanges = WdSaveOptions.wdDoNotSaveChanges;
+            object originalFormat = Type.Missing;
+            object routeDocument = Type.Missing;
+            _officeManager.WordApp.Quit(ref saveChanges, ref originalFormat, ref routeDocument);
+            InteropHelper.ReleaseComObject(_officeManager.WordApp);
+            _officeManager.WordApp = null;
+        }
     }
 }
