@@ -87,7 +87,7 @@ namespace GALDALOR.BRIX.Security
 					// ConnectionStringKey + "DBProvider", for example "SecurityDBProvider". After
 					// the first call the flag stops any further lookup, even when the setting was
 					// empty and the default "MSSQL" is kept.
-					string securityDbProviderSetting = Internal.BSContext.GetStringValueFromAppSettings(ConnectionStringKey + "DBProvider", "");
+					string securityDbProviderSetting = BSContext.GetStringValueFromAppSettings(ConnectionStringKey + "DBProvider", "");
 
 					if(!string.IsNullOrEmpty(securityDbProviderSetting))
 					{
@@ -112,7 +112,7 @@ namespace GALDALOR.BRIX.Security
 					// The connection string key is built as key + provider + "ConnectionString",
 					// for example "SecurityMSSQLConnectionString". That makes DbProvider resolve
 					// before the connection string.
-					_connectionString = Internal.BSContext.GetStringValueFromAppSettings(ConnectionStringKey + DbProvider + "ConnectionString", "");
+					_connectionString = BSContext.GetStringValueFromAppSettings(ConnectionStringKey + DbProvider + "ConnectionString", "");
 				}
 
 				return _connectionString;
@@ -377,7 +377,7 @@ namespace GALDALOR.BRIX.Security
 				if(!string.IsNullOrEmpty(dbProvider))
 					throw new ArgumentException("The provider definition can not include 'dbProvider' when 'connectionStringKey' is used." + config.ToString());
 				
-				string securityDbProviderSetting = Internal.BSContext.GetStringValueFromAppSettings(_connectionStringKey + "DBProvider", "");
+				string securityDbProviderSetting = BSContext.GetStringValueFromAppSettings(_connectionStringKey + "DBProvider", "");
 				if(!string.IsNullOrEmpty(securityDbProviderSetting))
 				{
 					_dbProvider = securityDbProviderSetting;
@@ -389,7 +389,7 @@ namespace GALDALOR.BRIX.Security
 
 				// Here the connection string is always derived from the key, even when a direct
 				// connection string was read from config earlier.
-				_connectionString = Internal.BSContext.GetStringValueFromAppSettings(_connectionStringKey + _dbProvider + "ConnectionString", "");
+				_connectionString = BSContext.GetStringValueFromAppSettings(_connectionStringKey + _dbProvider + "ConnectionString", "");
 			}
 			else
 			{

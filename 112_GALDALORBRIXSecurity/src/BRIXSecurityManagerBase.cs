@@ -2,9 +2,7 @@ using System;
 using System.Security.Principal;
 using System.Collections.Generic;
 
-using GALDALOR.BRIX.Data;
 using GALDALOR.BRIX.Security.Internal;
-using GALDALOR.BRIX.Security.Internal.Rules;
 
 namespace GALDALOR.BRIX.Security
 {

@@ -120,29 +120,29 @@ namespace GALDALOR.BRIX.Security {
         /// </summary>
         public override BRIXGroup GetGroup(Guid groupId) {
             String MethodName = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name;
-            this.ArgGuidNotEmpty(groupId, "groupId", MethodName);
+            ArgGuidNotEmpty(groupId, "groupId", MethodName);
             return this.GetGroup(groupId, null, null, null, null);
         }
 
         public override BRIXGroup GetGroup(string groupAlias) {
             String MethodName = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name;
-            this.ArgNotNullOrEmpty(groupAlias, "groupAlias", MethodName);
+            ArgNotNullOrEmpty(groupAlias, "groupAlias", MethodName);
             // Only the alias is passed. Lookup then goes by alias alone.
             return this.GetGroup(Guid.Empty, groupAlias, null, null, null);
         }
 
         public override BRIXGroup GetGroup(string groupAlias, string domainAlias) {
             String MethodName = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name;
-            this.ArgNotNullOrEmpty(groupAlias, "groupAlias", MethodName);
-            this.ArgNotNullOrEmpty(domainAlias, "domainAlias", MethodName);
+            ArgNotNullOrEmpty(groupAlias, "groupAlias", MethodName);
+            ArgNotNullOrEmpty(domainAlias, "domainAlias", MethodName);
             return this.GetGroup(Guid.Empty, groupAlias, null, domainAlias, null);
         }
 
         public override BRIXGroup GetGroup(string groupAlias, string orgUnitAlias, string domainAlias) {
             String MethodName = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name;
-            this.ArgNotNullOrEmpty(groupAlias, "groupAlias", MethodName);
-            this.ArgNotNullOrEmpty(orgUnitAlias, "orgUnitAlias", MethodName);
-            this.ArgNotNullOrEmpty(domainAlias, "domainAlias", MethodName);
+            ArgNotNullOrEmpty(groupAlias, "groupAlias", MethodName);
+            ArgNotNullOrEmpty(orgUnitAlias, "orgUnitAlias", MethodName);
+            ArgNotNullOrEmpty(domainAlias, "domainAlias", MethodName);
             return this.GetGroup(Guid.Empty, groupAlias, orgUnitAlias, domainAlias, null);
         }
 
@@ -243,19 +243,19 @@ namespace GALDALOR.BRIX.Security {
 
         internal override BRIXGroupCollection GetGroups(BRIXOrgUnit orgUnit) {
             String MethodName = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name;
-            this.ArgNotNull(orgUnit, "orgUnit", MethodName);
+            ArgNotNull(orgUnit, "orgUnit", MethodName);
             return this.GetGroups(orgUnit, null, null);
         }
 
         internal override BRIXGroupCollection GetGroups(BRIXUser user) {
             String MethodName = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name;
-            this.ArgNotNull(user, "user", MethodName);
+            ArgNotNull(user, "user", MethodName);
             return this.GetGroups(null, user, null);
         }
 
         internal override BRIXGroupCollection GetGroups(BRIXService service) {
             String MethodName = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name;
-            this.ArgNotNull(service, "service", MethodName);
+            ArgNotNull(service, "service", MethodName);
             return this.GetGroups(null, null, service);
         }
 
@@ -491,21 +491,21 @@ namespace GALDALOR.BRIX.Security {
 
         public override BRIXOrgUnit GetOrgUnit(Guid orgUnitId) {
             String MethodName = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name;
-            this.ArgGuidNotEmpty(orgUnitId, "orgUnitId", MethodName);
+            ArgGuidNotEmpty(orgUnitId, "orgUnitId", MethodName);
             // Guid.Empty marks "no id" in the private overload, so it is rejected here.
             return this.GetOrgUnit(orgUnitId, null, null, null);
         }
 
         public override BRIXOrgUnit GetOrgUnit(string orgUnitAlias) {
             String MethodName = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name;
-            this.ArgNotNullOrEmpty(orgUnitAlias, "orgUnitAlias", MethodName);
+            ArgNotNullOrEmpty(orgUnitAlias, "orgUnitAlias", MethodName);
             return this.GetOrgUnit(System.Guid.Empty, orgUnitAlias, null, null);
         }
 
         public override BRIXOrgUnit GetOrgUnit(string orgUnitAlias, string domainAlias) {
             String MethodName = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name;
-            this.ArgNotNullOrEmpty(orgUnitAlias, "orgUnitAlias", MethodName);
-            this.ArgNotNullOrEmpty(domainAlias, "domainAlias", MethodName);
+            ArgNotNullOrEmpty(orgUnitAlias, "orgUnitAlias", MethodName);
+            ArgNotNullOrEmpty(domainAlias, "domainAlias", MethodName);
             return this.GetOrgUnit(System.Guid.Empty, orgUnitAlias, domainAlias, null);
         }
 

@@ -415,7 +415,7 @@ namespace GALDALOR.BRIX.Security
 		/// Always throws. Builds for example "...does not have access to roles: A, B", using the
 		/// singular when only one role is listed.
 		/// </summary>
-		private void HandleNoAccessToRoles( string prefix, string[] roleAlias ) 
+		private void HandleNoAccessToRoles( string prefix, params string[] roleAlias ) 
 		{
 			string message = prefix + ": Logged on user (" + GetUserName() + ") does not have access to role";
 			if( roleAlias.Length > 1 ) message += "s";
@@ -543,24 +543,12 @@ namespace GALDALOR.BRIX.Security
 			}
 		}
 
-		/// <summary>
-		/// The RetrieveCredentials event is thrown when user name and password is needed
-		/// </summary>
-		private event EventHandler<LogonEventArgs> _RetrieveCredentials
-		{
-			// Synchronized accessors lock on the instance, so concurrent subscriptions do not lose
-			// handlers.
-			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { ey += value; }
-			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { ey -= value; }
-		}
 
 		private void FireRetrieveCredentials(out string userName, out string password)
 		{
 			// The handler is copied to a local so that it stays the same between the null test and
 			// the call.
-			EventHandler<LogonEventArgs> handler = this.ey;
+			EventHandler<LogonEventArgs> handler = this._RetrieveCredentials;
 			if (null != handler)
 			{
 				// A subscribed handler supplies both values. Starting from empty strings means a

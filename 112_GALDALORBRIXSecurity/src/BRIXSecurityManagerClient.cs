@@ -154,12 +154,12 @@ namespace GALDALOR.BRIX.Security
 			// neither field half-set.
 			if (((string) config["securityServiceURL"]) == null || ((string) config["securityServiceURL"])==String.Empty) 
 			{
-				this.ThrowArgumentException("The config attribute must include 'securityServiceURL'.", "");
+				ThrowArgumentException("The config attribute must include 'securityServiceURL'.", "");
 			}
 
 			if (((string) config["loginServiceURL"]) == null || ((string) config["loginServiceURL"])==String.Empty) 
 			{
-				this.ThrowArgumentException("The config attribute must include 'loginServiceURL'.", "");
+				ThrowArgumentException("The config attribute must include 'loginServiceURL'.", "");
 			}
 			
 			this._securityServiceURL = ((string) config["securityServiceURL"]);

@@ -1,6 +1,6 @@
 using System;
 using GALDALOR.BRIX.Security.Internal;
-using GALDALOR.BRIX.Security.Internal.DSSecurity;
+using static GALDALOR.BRIX.Security.Internal.DSSecurity;
 using GALDALOR.BRIX.Security.BRIXSecurityWebService;
 using GALDALOR.BRIX.Security.Classes.Interfaces;
 using GALDALOR.BRIX.Security.Interfaces;

@@ -1,6 +1,6 @@
 using System;
 using GALDALOR.BRIX.Security.Internal;
-using GALDALOR.BRIX.Security.Internal.DSSecurity;
+using static GALDALOR.BRIX.Security.Internal.DSSecurity;
 using System.Data;
 using System.Data.SqlClient;
 using GALDALOR.BRIX.Security.BRIXSecurityWebService;

@@ -1,7 +1,7 @@
 using System;
 using GALDALOR.BRIX.Security;
 using GALDALOR.BRIX.Security.Internal;
-using GALDALOR.BRIX.Security.Internal.DSSecurity;
+using static GALDALOR.BRIX.Security.Internal.DSSecurity;
 using GALDALOR.BRIX.Security.BRIXSecurityWebService;
 using System.Security.Principal;
 using GALDALOR.BRIX.Security.Classes.Interfaces;

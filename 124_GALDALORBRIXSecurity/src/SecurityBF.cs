@@ -229,6 +229,18 @@ namespace GALDALOR.BRIX.Security
         }
 
         /// <summary>
+        /// The user of a session made by LogInWithSession, read as ValidateUser reads it; an
+        /// unknown session fails in CheckSession.
+        /// </summary>
+        public GALDALOR.BRIX.Basis.UserInfo ValidateUserFromSession(Guid sessionId)
+        {
+            string userName = SecurityDataFacade.CheckSession(sessionId);
+#pragma warning disable 612
+            return ValidateUser(userName);
+#pragma warning restore 612
+        }
+
+        /// <summary>
         /// This method is provided for backward compatibility only.
         /// </summary>
         [Obsolete("This method should not be used, use HasAccessToService instead.")]

@@ -1,5 +1,5 @@
-using GALDALOR.BRIX.Security.Client.BRIXSecurityLoginService;
-using GALDALOR.BRIX.Security.Client.BRIXSecurityWebService;
+using GALDALOR.BRIX.Security.BRIXSecurityLoginService;
+using GALDALOR.BRIX.Security.BRIXSecurityWebService;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -584,7 +584,7 @@ namespace GALDALOR.BRIX.Security.Client
         }
 
         private BRIXLoginService _BRIXLogin = null;       // BRIXSecurity Login Client
-        private GALDALOR.BRIX.Security.Client.BRIXSecurityWebService.BRIXServices _BRIXSecurityServices = null;     
+        private GALDALOR.BRIX.Security.BRIXSecurityWebService.BRIXServices _BRIXSecurityServices = null;     
         private double _SecurityAuthenticationHeaderCloseToExpirationSeconds = 0.0;
 
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.BRIX.Security.Client.BRIXSecurityWebService;
+using GALDALOR.BRIX.Security.BRIXSecurityWebService;
 using System.Security.Permissions;
 using System.Security;
 using System.Security.Cryptography.X509Certificates;

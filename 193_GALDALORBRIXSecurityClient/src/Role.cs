@@ -1,6 +1,6 @@
 using System;
 using System.Security.Principal;
-using GALDALOR.BRIX.Security.Client.BRIXSecurityWebService;
+using GALDALOR.BRIX.Security.BRIXSecurityWebService;
 using System.Security.Permissions;
 using System.Security;
 

@@ -11,7 +11,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	/// <summary>
 	/// Client facade for the Security business facade
 	/// </summary>
-	public partial class SecurityCF : GALDALOR.BRIX.Basis.ClientFacadeBase, GALDALOR.BRIX.Security.ISecurity, GALDALOR.BRIX.Basis.ISecurityAuth
+	public partial class SecurityCF : GALDALOR.BRIX.Basis.ClientFacadeBase, GALDALOR.BRIX.Security.Internal.ISecurity, GALDALOR.BRIX.Basis.ISecurityAuth
 	{
 		/// Facade method for CreateSessionForUser
 		/// <summary>
@@ -26,7 +26,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		/// <param name="providerUserId">Provider user id (required when encrypting password)</param>
 		/// <returns>Session id</returns>
 		public virtual System.Guid CreateSessionForUser(
-			System.String userId, GALDALOR.BRIX.Security.AuthProviderEnum provider, System.String providerUserId) 
+			System.String userId, GALDALOR.BRIX.Security.Internal.AuthProviderEnum provider, System.String providerUserId) 
 		{
 			// Every method below follows the same pattern: get the ticket, make the call, store
 			// the ticket, log the timing. Keep that order when adding a method, so the service
@@ -97,7 +97,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		/// <param name="providerUserId">Provider user id (required when encrypting password)</param>
 		/// <param name="sessionId">Session id</param>
 		public virtual void CreateFixedSessionForUser(
-			System.String userId, GALDALOR.BRIX.Security.AuthProviderEnum provider, System.String providerUserId, System.Guid sessionId) 
+			System.String userId, GALDALOR.BRIX.Security.Internal.AuthProviderEnum provider, System.String providerUserId, System.Guid sessionId) 
 		{
 			string tracePrefix = GetTracePrefix(_security, "SecurityCF.CreateFixedSessionForUser");
 			System.DateTime timeStart = System.DateTime.Now;
@@ -889,7 +889,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		/// <param name="ds">Data set</param>
 		/// <param name="groupInDomainId">Group in domain id</param>
 		public virtual void UpdateGroupInDomain(
-			GALDALOR.BRIX.Security.DSSecurity ds, System.Guid groupInDomainId) 
+			GALDALOR.BRIX.Security.Internal.DSSecurity ds, System.Guid groupInDomainId) 
 		{
 			string tracePrefix = GetTracePrefix(_security, "SecurityCF.UpdateGroupInDomain");
 			System.DateTime timeStart = System.DateTime.Now;
@@ -931,7 +931,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		/// <param name="ds">DataSet</param>
 		/// <param name="schemeId">Id of a scheme</param>
 		public virtual void UpdateScheme(
-			GALDALOR.BRIX.Security.DSSecurity ds, System.Guid schemeId) 
+			GALDALOR.BRIX.Security.Internal.DSSecurity ds, System.Guid schemeId) 
 		{
 			string tracePrefix = GetTracePrefix(_security, "SecurityCF.UpdateScheme");
 			System.DateTime timeStart = System.DateTime.Now;
@@ -971,7 +971,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		/// <param name="ds">DataSet</param>
 		/// <param name="filterId">Id of a filter</param>
 		public virtual void UpdateFilter(
-			GALDALOR.BRIX.Security.DSSecurity ds, System.Guid filterId) 
+			GALDALOR.BRIX.Security.Internal.DSSecurity ds, System.Guid filterId) 
 		{
 			string tracePrefix = GetTracePrefix(_security, "SecurityCF.UpdateFilter");
 			System.DateTime timeStart = System.DateTime.Now;
@@ -1011,7 +1011,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		/// <param name="ds">Data set</param>
 		/// <param name="domainId">Domain id</param>
 		public virtual void UpdateDataDomain(
-			GALDALOR.BRIX.Security.DSSecurity ds, System.Guid domainId) 
+			GALDALOR.BRIX.Security.Internal.DSSecurity ds, System.Guid domainId) 
 		{
 			string tracePrefix = GetTracePrefix(_security, "SecurityCF.UpdateDataDomain");
 			System.DateTime timeStart = System.DateTime.Now;
@@ -1051,7 +1051,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		/// <param name="ds">Data set</param>
 		/// <param name="orgUnitId">OrgUnit id</param>
 		public virtual void UpdateOrgUnit(
-			GALDALOR.BRIX.Security.DSSecurity ds, System.Guid orgUnitId) 
+			GALDALOR.BRIX.Security.Internal.DSSecurity ds, System.Guid orgUnitId) 
 		{
 			string tracePrefix = GetTracePrefix(_security, "SecurityCF.UpdateOrgUnit");
 			System.DateTime timeStart = System.DateTime.Now;
@@ -1093,7 +1093,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		/// <param name="ds">Data set</param>
 		/// <param name="userId">User id</param>
 		public virtual void UpdateUser(
-			GALDALOR.BRIX.Security.DSSecurity ds, System.Guid userId) 
+			GALDALOR.BRIX.Security.Internal.DSSecurity ds, System.Guid userId) 
 		{
 			string tracePrefix = GetTracePrefix(_security, "SecurityCF.UpdateUser");
 			System.DateTime timeStart = System.DateTime.Now;
@@ -1133,7 +1133,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		/// <param name="ds">Data set</param>
 		/// <param name="groupId">Group id</param>
 		public virtual void UpdateGroup(
-			GALDALOR.BRIX.Security.DSSecurity ds, System.Guid groupId) 
+			GALDALOR.BRIX.Security.Internal.DSSecurity ds, System.Guid groupId) 
 		{
 			string tracePrefix = GetTracePrefix(_security, "SecurityCF.UpdateGroup");
 			System.DateTime timeStart = System.DateTime.Now;
@@ -1173,7 +1173,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		/// <param name="ds">Data set</param>
 		/// <param name="roleId">Role id</param>
 		public virtual void UpdateRole(
-			GALDALOR.BRIX.Security.DSSecurity ds, System.Guid roleId) 
+			GALDALOR.BRIX.Security.Internal.DSSecurity ds, System.Guid roleId) 
 		{
 			string tracePrefix = GetTracePrefix(_security, "SecurityCF.UpdateRole");
 			System.DateTime timeStart = System.DateTime.Now;
@@ -1213,7 +1213,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		/// <param name="ds">Data set</param>
 		/// <param name="catId">Category id</param>
 		public virtual void UpdateCategory(
-			GALDALOR.BRIX.Security.DSSecurity ds, System.Guid catId) 
+			GALDALOR.BRIX.Security.Internal.DSSecurity ds, System.Guid catId) 
 		{
 			string tracePrefix = GetTracePrefix(_security, "SecurityCF.UpdateCategory");
 			System.DateTime timeStart = System.DateTime.Now;
@@ -1253,7 +1253,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		/// <param name="ds">Data set</param>
 		/// <param name="serviceId">Service id</param>
 		public virtual void UpdateService(
-			GALDALOR.BRIX.Security.DSSecurity ds, System.Guid serviceId) 
+			GALDALOR.BRIX.Security.Internal.DSSecurity ds, System.Guid serviceId) 
 		{
 			string tracePrefix = GetTracePrefix(_security, "SecurityCF.UpdateService");
 			System.DateTime timeStart = System.DateTime.Now;

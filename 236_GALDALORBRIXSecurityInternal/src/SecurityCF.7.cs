@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.Basis.Exceptions;
 using GALDALOR.BRIX.Security;
 
 namespace GALDALOR.BRIX.Security.Internal

@@ -177,7 +177,7 @@ namespace GALDALOR.BRIX.Security.Internal
                 
         // Description: Method on Security to retrieve all audit log information - this could be an enormous amount of data
         //              so use only if you really need all information!
-        // Return type: GALDALOR.BRIX.Security.DSSecurity                        
+        // Return type: GALDALOR.BRIX.Security.Internal.DSSecurity                        
         public virtual DSSecurity GetAllAuditLogEntries()
         {
             // infrastructure code
@@ -218,7 +218,7 @@ namespace GALDALOR.BRIX.Security.Internal
         }
         
         // Description: Main method on Security to retrieve audit log information starting from a specific point in time till now.
-        // Return type: GALDALOR.BRIX.Security.DSSecurity                        
+        // Return type: GALDALOR.BRIX.Security.Internal.DSSecurity                        
         public virtual DSSecurity GetAuditLogEntriesFromDateTime(DateTime fromDateTime)
         {
             // infrastructure code
@@ -258,7 +258,7 @@ namespace GALDALOR.BRIX.Security.Internal
         }
         
         // Description: Main method on Security to retrieve audit log information starting from a specific point in time till now.
-        // Return type: GALDALOR.BRIX.Security.DSSecurity                        
+        // Return type: GALDALOR.BRIX.Security.Internal.DSSecurity                        
         public virtual DSSecurity GetAuditLogEntriesFromTstamp(Byte[] fromTstamp)
         {
             // infrastructure code
@@ -299,7 +299,7 @@ namespace GALDALOR.BRIX.Security.Internal
         }
         
         // Description: Method on Security to retrieve the newest audit log entry for an operation.
-        // Return type: GALDALOR.BRIX.Security.DSSecurity                        
+        // Return type: GALDALOR.BRIX.Security.Internal.DSSecurity                        
         public virtual DSSecurity GetNewestAuditLogEntry(AuditOperationEnum operation)
         {
             // infrastructure code
@@ -339,7 +339,7 @@ namespace GALDALOR.BRIX.Security.Internal
         }
         
         // Description: Main method on Security to retrieve audit log information. Use any or all or none of the fields to limit the number of records.                         
-        // Return type: GALDALOR.BRIX.Security.DSSecurity                        
+        // Return type: GALDALOR.BRIX.Security.Internal.DSSecurity                        
         public virtual DSSecurity GetAuditLogEntries(Byte[] TstampGT, DateTime logTimeGT,int operationEqual,int auditedObjectEqual,string objectNameLike,Guid guid1Equal,Guid guid2Equal,string valueLike,string applicationLike,bool andCondition)
         {
             // infrastructure code
@@ -380,7 +380,7 @@ namespace GALDALOR.BRIX.Security.Internal
         }
 
         // Description: Method on Security to retrieve a single audit log entry by its id.
-        // Return type: GALDALOR.BRIX.Security.DSSecurity                        
+        // Return type: GALDALOR.BRIX.Security.Internal.DSSecurity                        
         public virtual DSSecurity GetAuditLogEntry(Guid OID)
         {
             // infrastructure code

@@ -3,15 +3,15 @@ namespace GALDALOR.BRIX.Security.Internal
     /// <summary>
     /// Operation types in a BRIX object.
     /// </summary>
-    public enum AuditOperationEnum { Create, Update, Delete, LogIn, LDAPExport, LogOut }
+    public enum AuditOperationEnum { Create, Update, Delete, LogIn, LDAPExport, LogOut, All }
     /// <summary>
     /// Types of BRIX objects.
     /// </summary>
-    public enum AuditedObjectEnum { CTable, RTable, OK, Failed, Other }
-    public enum AuthProviderEnum { DB, LDAP, Windows, IIS }
+    public enum AuditedObjectEnum { CTable, RTable, OK, Failed, Other, Object = CTable, Relation = RTable }
+    public enum AuthProviderEnum { DB, LDAP, Windows, IIS, BRIX = DB, Database = DB }
 
     /// <summary>
     /// Operation types. NoFilter, NormalFilter, AllItems.
     /// </summary>
-    public enum FilterTypeEnum { NoFilter, NormalFilter, AllItems }
+    public enum FilterTypeEnum { NoFilter, NormalFilter, AllItems, AdvancedRule, SimpleRule }
 }

@@ -1,5 +1,5 @@
 using System;
-using Data = GALDALOR.BRIX.Security.DSSecurity;
+using Data = GALDALOR.BRIX.Security.Internal.DSSecurity;
 
 namespace GALDALOR.BRIX.Security.Internal
 {

@@ -149,7 +149,7 @@ namespace GALDALOR.BRIX.Security.Internal
 			// First look in local config file.
 			string conStr = GetConnectionString (connectStrName);
 			// The string is parsed and rebuilt, so only server, credentials and database are kept.
-			ConnectionString con = new ConnectionString (conStr);
+			GALDALOR.BRIX.Basis.ConnectionString con = new GALDALOR.BRIX.Basis.ConnectionString (conStr);
 			return con.ToString ();
 		}
 

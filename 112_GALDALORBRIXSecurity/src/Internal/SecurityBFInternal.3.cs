@@ -17,7 +17,6 @@ using System.Security.Principal;
 using System.Security.Cryptography;
 
 using GALDALOR.BRIX.Security;
-using ThinkTecture.Framework.Data;
 using GALDALOR.BRIX.Security.Internal.DA;
 
 namespace GALDALOR.BRIX.Security.Internal
@@ -956,7 +955,7 @@ namespace GALDALOR.BRIX.Security.Internal
         {
             // The signature is normalized before validation, so the regex is checked against the
             // stored form.
-            signature = this.NormalizeString(signature);
+            signature = NormalizeString(signature);
 
             string className = "SecurityManager.CreateUser";
             Guid userId = Guid.Empty;
@@ -1087,7 +1086,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		{
             // The alias is normalized before validation, unlike CreateRole, which upper-cases it
             // only after validation.
-            alias = this.NormalizeString(alias);
+            alias = NormalizeString(alias);
 		    string className = "SecurityManager.CreateCategory";
 		    Guid categoryId = Guid.Empty;
 
@@ -1119,7 +1118,7 @@ namespace GALDALOR.BRIX.Security.Internal
         #region Service
         public Guid CreateService(string name, string description, string alias, bool system, string application)
 		{
-            alias = this.NormalizeString(alias);
+            alias = NormalizeString(alias);
 		    string className = "SecurityManager.CreateService";
 		    Guid serviceId = Guid.Empty;
 

@@ -5,7 +5,6 @@ using System.IO;
 using GALDALOR.BRIX.Security;
 using GALDALOR.BRIX.Security.Internal;
 using GALDALOR.BRIX.Security.Internal.DA;
-using GALDALOR.BRIX.Common.Log;
 
 namespace GALDALOR.BRIX.Security.Internal
 {

@@ -14,9 +14,7 @@ using System.Reflection;
 
 using GALDALOR.BRIX.Security;
 using GALDALOR.BRIX.Security.Internal.DA;
-using GALDALOR.Core.Infrastructure.BusinessFacade;
-using GALDALOR.Core.Infrastructure.DataFacade;
-using DSSecurity = GALDALOR.BRIX.Security.Internal.DS.DSSecurityInternal;
+using DSSecurity = GALDALOR.BRIX.Security.Internal.DSSecurity;
 
 namespace GALDALOR.BRIX.Security.Internal 
 {

@@ -3,10 +3,7 @@ using System.Web.Services;
 using System.Web.Services.Description;
 using System.Web.Services.Protocols;
 using System.Xml.Serialization;
-using Security = GALDALOR.BRIX.Basis.Security;
-using GALDALOR.BRIX.Basis.Services;
 using System.Data;
-using GALDALOR.BRIX.Security.Service;
 namespace GALDALOR.BRIX.Security.Internal.WSProxies {
     /// <summary>
     /// Represents a Proxy class for SecurityWS service handling authentication, authorization and administrative duties.

@@ -2,12 +2,11 @@ using System;
 using System.Web.Services.Protocols;
 using System.ComponentModel;
 using System.Web.Services;
-using GALDALOR.BRIX.Basis.Utilities;
 using GALDALOR.BRIX.Basis;
 
 namespace GALDALOR.BRIX.Security.Internal.WSProxies
 {
-	public partial class SecurityWS : SoapHttpClientProtocol, Security.ISecurity, ISecurityAuth, IAuthenticationInfo 
+	public partial class SecurityWS : SoapHttpClientProtocol, ISecurity, ISecurityAuth, IAuthenticationInfo 
 	{
 		/// <remarks/>
 		[System.Web.Services.Protocols.SoapHeaderAttribute("UserInfoSoapHeaderValue", Direction=System.Web.Services.Protocols.SoapHeaderDirection.InOut)]

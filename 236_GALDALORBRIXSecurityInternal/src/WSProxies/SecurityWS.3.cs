@@ -1,7 +1,7 @@
 namespace GALDALOR.BRIX.Security.Internal.WSProxies {
 	using GALDALOR.BRIX.Basis;
 
-	public partial class SecurityWS : System.Web.Services.Protocols.SoapHttpClientProtocol, GALDALOR.BRIX.Security.ISecurity, ISecurityAuth, IAuthenticationInfo {
+	public partial class SecurityWS : System.Web.Services.Protocols.SoapHttpClientProtocol, GALDALOR.BRIX.Security.Internal.ISecurity, ISecurityAuth, IAuthenticationInfo {
 		
 		/// <summary>
 		/// The header attribute names the member UserInfoSoapHeaderValue. With InOut, its value is

@@ -10,7 +10,7 @@ namespace GALDALOR.BRIX.Security.Internal.WSProxies {
     using GALDALOR.BRIX.Basis;
     
     
-    public partial class SecurityWS : System.Web.Services.Protocols.SoapHttpClientProtocol, GALDALOR.BRIX.Security.ISecurity, GALDALOR.BRIX.Basis.ISecurityAuth, IAuthenticationInfo {
+    public partial class SecurityWS : System.Web.Services.Protocols.SoapHttpClientProtocol, GALDALOR.BRIX.Security.Internal.ISecurity, GALDALOR.BRIX.Basis.ISecurityAuth, IAuthenticationInfo {
         
         /// <summary>
         /// Direction InOut means the UserInfoSoapHeaderValue member is written into the request

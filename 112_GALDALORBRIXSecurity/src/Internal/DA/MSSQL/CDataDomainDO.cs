@@ -1,7 +1,6 @@
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
-using GALDALOR.Foundation.DataSet;
 using GALDALOR.BRIX.Security;
 
 namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL

@@ -1,6 +1,5 @@
 using System.Data;
 using System.Data.SqlClient;
-using GALDALOR.Foundation.DataSet;
 using GALDALOR.BRIX.Security;
 
 namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL

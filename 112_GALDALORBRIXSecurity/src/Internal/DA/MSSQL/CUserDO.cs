@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using GALDALOR.BRIX.DataTypes;
 
 namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
 {
@@ -17,7 +16,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
         /// <param name="dr">The data row to insert.</param>
         /// <param name="conn">The connection to use.</param>
         /// <param name="tx"></param>
-        internal static void Insert(global::DSSecurity.CUser dr, System.Data.SqlClient.SqlConnection conn, System.Data.SqlClient.SqlTransaction tx)
+        internal static void Insert(global::GALDALOR.BRIX.Security.Internal.DSSecurity.CUser dr, System.Data.SqlClient.SqlConnection conn, System.Data.SqlClient.SqlTransaction tx)
         {
             BSAssert.ArgNotNull(conn, "connection");
             BSAssert.ArgNotNull(dr, "data row");
@@ -77,7 +76,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
         /// <param name="dr"></param>
         /// <param name="conn"></param>
         /// <param name="tx"></param>
-        internal static void Update(global::DSSecurity.CUser dr, System.Data.SqlClient.SqlConnection conn, System.Data.SqlClient.SqlTransaction tx)
+        internal static void Update(global::GALDALOR.BRIX.Security.Internal.DSSecurity.CUser dr, System.Data.SqlClient.SqlConnection conn, System.Data.SqlClient.SqlTransaction tx)
         {
             // The short form always checks the timestamp; pass false to the longer overload to
             // skip that check.
@@ -88,7 +87,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
         /// Updates only the changed fields, keyed by C_OID and C_UID; with the check on, the row's
         /// original timestamp must still match the stored one.
         /// </summary>
-        internal static void Update(global::DSSecurity.CUser dr, System.Data.SqlClient.SqlConnection conn, System.Data.SqlClient.SqlTransaction tx, bool useOptimisticConcurrencyControl)
+        internal static void Update(global::GALDALOR.BRIX.Security.Internal.DSSecurity.CUser dr, System.Data.SqlClient.SqlConnection conn, System.Data.SqlClient.SqlTransaction tx, bool useOptimisticConcurrencyControl)
         {
             BSAssert.ArgNotNull(conn, "conn");
             BSAssert.ArgNotNull(dr, "data row");
@@ -181,7 +180,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
         /// <param name="C_UID"></param>
         /// <param name="conn"></param>
         /// <param name="tx"></param>
-        internal static void Delete(global::DSSecurity.CUser dr, string C_UID, System.Data.SqlClient.SqlConnection conn, System.Data.SqlClient.SqlTransaction tx)
+        internal static void Delete(global::GALDALOR.BRIX.Security.Internal.DSSecurity.CUser dr, string C_UID, System.Data.SqlClient.SqlConnection conn, System.Data.SqlClient.SqlTransaction tx)
         {
             // The short form always checks the timestamp before deleting.
             Delete(dr, C_UID, conn, tx, true);
@@ -195,7 +194,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
         /// <param name="conn"></param>
         /// <param name="tx"></param>
         /// <param name="useOptimisticConcurrencyControl"></param>
-        internal static void Delete(global::DSSecurity.CUser dr, string C_UID, System.Data.SqlClient.SqlConnection conn, System.Data.SqlClient.SqlTransaction tx, bool useOptimisticConcurrencyControl)
+        internal static void Delete(global::GALDALOR.BRIX.Security.Internal.DSSecurity.CUser dr, string C_UID, System.Data.SqlClient.SqlConnection conn, System.Data.SqlClient.SqlTransaction tx, bool useOptimisticConcurrencyControl)
         {
             // Deletes by the original key; C_UID is taken from the caller and not from the row.
             BSAssert.ArgNotNull(conn, "conn");

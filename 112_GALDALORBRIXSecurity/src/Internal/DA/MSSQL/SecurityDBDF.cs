@@ -3,9 +3,6 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Text;
 using System.Security;
-using MELVENIX.BusinessSystems;
-using MELVENIX.BusinessSystems.DataFacade;
-using MELVENIX.BusinessSystems.Security;
 
 namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
 {

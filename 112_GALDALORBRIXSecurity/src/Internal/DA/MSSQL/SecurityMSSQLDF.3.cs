@@ -2,9 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Reflection;
-using GALDALOR.BRIX.DOM.DS.Interfaces;
-using GALDALOR.BRIX.Security.DA;
-using GALDALOR.BRIX.Security.DATA;
 using System.Security.Cryptography;
 
 namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL

@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using System.Data;
 using System.Reflection;
-using CDBDiagnostics;
 
 namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
 {

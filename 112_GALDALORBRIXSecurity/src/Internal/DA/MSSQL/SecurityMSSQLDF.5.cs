@@ -4,7 +4,6 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
 	using System.Data;
 	using System.Data.SqlClient;
 
-	using GALDALOR.BRIX.Security.Framework.DA;
 
 
 	/// <summary>
@@ -43,7 +42,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
 
 					da.SelectCommand = cmd;
 
-					this.AddRoleQueryParams(cmd, aliasLike, nameLike, descriptionLike);
+					AddRoleQueryParams(cmd, aliasLike, nameLike, descriptionLike);
 					DataObjectUtility.AddParameter(cmd, "@andCondition", SqlDbType.Bit, 0, andCondition);
 
 					// Fill names the first result set "ResultSet", which is the source table name
@@ -236,7 +235,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
 
 					// The pattern parameters are added by the helper. @andCondition tells the
 					// procedure whether the patterns are combined with AND or with OR.
-					this.AddServiceQueryParams(cmd, aliasLike, nameLike, descriptionLike, applicationLike);
+					AddServiceQueryParams(cmd, aliasLike, nameLike, descriptionLike, applicationLike);
 					DataObjectUtility.AddParameter(cmd, "@andCondition", SqlDbType.Bit, 0, andCondition);
 
 					da.TableMappings.Add("ResultSet", "CService");

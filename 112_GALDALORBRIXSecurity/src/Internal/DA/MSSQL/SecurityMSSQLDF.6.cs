@@ -5,16 +5,16 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
     using System.Reflection;
     
     
-    public partial class SecurityMSSQLDF : GALDALOR.BRIX.Security.Internal.DA.MSSQL.DataFacadeSQLBase, GALDALOR.BRIX.Security.Internal.DA.ISecurityDF {
+    public partial class SecurityMSSQLDF : GALDALOR.BRIX.Security.Internal.DataFacadeSQLBase, GALDALOR.BRIX.Security.Internal.DA.ISecurityDF {
         
         /// <summary>
         /// Loads the access schemes for one group into a fresh typed dataset. A Guid.Empty id or a
         /// null alias leaves that parameter off the procedure call, so the procedure sees it as not
         /// supplied. The includeItems argument is not passed to the database.
         /// </summary>
-        public GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity GetSchemesForGroup(System.Guid groupId, string alias, string domainAlias, System.Guid domainId, string dataDomainAlias, bool includeRoles, bool includeItems) {
-            GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.DA.DataObjectUtility.CreateCommand(((System.Data.DataRow)(null)), ((System.Security.Principal.IPrincipal)(null)), System.Data.CommandType.StoredProcedure)) {
+        public GALDALOR.BRIX.Security.Internal.DSSecurity GetSchemesForGroup(System.Guid groupId, string alias, string domainAlias, System.Guid domainId, string dataDomainAlias, bool includeRoles, bool includeItems) {
+            GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -22,23 +22,23 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     System.Data.SqlClient.SqlDataAdapter da = new System.Data.SqlClient.SqlDataAdapter();
                     dbCommand.CommandText = "Security_SPBMR_GetSchemesForGroup";
                     if ((groupId != System.Guid.Empty)) {
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@C_OID", System.Data.SqlDbType.UniqueIdentifier, 0, groupId);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@C_OID", System.Data.SqlDbType.UniqueIdentifier, 0, groupId);
                     }
                     if ((alias != null)) {
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mAlias", System.Data.SqlDbType.NVarChar, 20, alias);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mAlias", System.Data.SqlDbType.NVarChar, 20, alias);
                         // domainAlias is sent only together with alias; on its own it is never
                         // passed.
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mDomainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mDomainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
                     }
                     if ((domainId != System.Guid.Empty)) {
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@domainID", System.Data.SqlDbType.UniqueIdentifier, 0, domainId);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@domainID", System.Data.SqlDbType.UniqueIdentifier, 0, domainId);
                     }
                     if ((dataDomainAlias != null)) {
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@domainAlias", System.Data.SqlDbType.NVarChar, 20, dataDomainAlias);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@domainAlias", System.Data.SqlDbType.NVarChar, 20, dataDomainAlias);
                     }
                     // The flag is always sent, because it decides whether the procedure returns
                     // the two role result sets mapped below.
-                    GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@includeRoles", System.Data.SqlDbType.Bit, 0, includeRoles);
+                    GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@includeRoles", System.Data.SqlDbType.Bit, 0, includeRoles);
                     da.SelectCommand = dbCommand;
                     // Fill names the result sets "ResultSet", "ResultSet1", "ResultSet2" and so
                     // on, in the order the procedure returns them. Each mapping therefore binds a
@@ -85,7 +85,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     // has one, so the log shows which table broke a constraint. Only the first
                     // such row is reported.
                     string message = ex.Message;
-                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.DA.DSFUtility.GetRowsWithErrors(ds);
+                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.Security.Internal.DSFUtility.GetRowsWithErrors(ds);
                     if ((inErrorRows.Length >= 0)) {
                         System.Data.DataRow oRow;
                         System.Data.DataRow[] tempVar = inErrorRows;
@@ -118,9 +118,9 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// Same shape as GetSchemesForGroup, keyed by category. Unlike the group version, alias is
         /// sent without a domain alias. includeItems is not passed to the database.
         /// </summary>
-        public GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity GetSchemesForCategory(System.Guid categoryId, string alias, System.Guid domainId, string domainAlias, bool includeRoles, bool includeItems) {
-            GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.DA.DataObjectUtility.CreateCommand(((System.Data.DataRow)(null)), ((System.Security.Principal.IPrincipal)(null)), System.Data.CommandType.StoredProcedure)) {
+        public GALDALOR.BRIX.Security.Internal.DSSecurity GetSchemesForCategory(System.Guid categoryId, string alias, System.Guid domainId, string domainAlias, bool includeRoles, bool includeItems) {
+            GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -128,18 +128,18 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     System.Data.SqlClient.SqlDataAdapter da = new System.Data.SqlClient.SqlDataAdapter();
                     dbCommand.CommandText = "Security_SPBMR_GetSchemesForCategory";
                     if ((categoryId != System.Guid.Empty)) {
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@C_OID", System.Data.SqlDbType.UniqueIdentifier, 0, categoryId);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@C_OID", System.Data.SqlDbType.UniqueIdentifier, 0, categoryId);
                     }
                     if ((alias != null)) {
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mAlias", System.Data.SqlDbType.NVarChar, 20, alias);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mAlias", System.Data.SqlDbType.NVarChar, 20, alias);
                     }
                     if ((domainId != System.Guid.Empty)) {
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@domainID", System.Data.SqlDbType.UniqueIdentifier, 0, domainId);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@domainID", System.Data.SqlDbType.UniqueIdentifier, 0, domainId);
                     }
                     if ((domainAlias != null)) {
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@domainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@domainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
                     }
-                    GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@includeRoles", System.Data.SqlDbType.Bit, 0, includeRoles);
+                    GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@includeRoles", System.Data.SqlDbType.Bit, 0, includeRoles);
                     da.SelectCommand = dbCommand;
                     // The result-set order here must match Security_SPBMR_GetSchemesForCategory.
                     // It is the same eight tables, plus two role tables when includeRoles is true.
@@ -175,7 +175,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     // The first row error found is appended, naming its table, before the error is
                     // logged and rethrown.
                     string message = ex.Message;
-                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.DA.DSFUtility.GetRowsWithErrors(ds);
+                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.Security.Internal.DSFUtility.GetRowsWithErrors(ds);
                     if ((inErrorRows.Length >= 0)) {
                         System.Data.DataRow oRow;
                         System.Data.DataRow[] tempVar = inErrorRows;
@@ -203,14 +203,14 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// Passes includeAll as the ignore flag. When it is true, itemIds is not read and one
         /// unfiltered query runs.
         /// </summary>
-        public GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity GetServicesForItems(string signature, string groupAlias, string ouAlias, string domainAlias, string dataDomainAlias, string[] itemIds, bool includeAll) {
+        public GALDALOR.BRIX.Security.Internal.DSSecurity GetServicesForItems(string signature, string groupAlias, string ouAlias, string domainAlias, string dataDomainAlias, string[] itemIds, bool includeAll) {
             return this.InternalGetServicesForItems(signature, groupAlias, ouAlias, domainAlias, dataDomainAlias, itemIds, includeAll);
         }
         
         /// <summary>
         /// A single item always goes through the filtered path, never the unfiltered one.
         /// </summary>
-        public GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity GetServicesForItem(string signature, string groupAlias, string ouAlias, string domainAlias, string dataDomainAlias, string itemId) {
+        public GALDALOR.BRIX.Security.Internal.DSSecurity GetServicesForItem(string signature, string groupAlias, string ouAlias, string domainAlias, string dataDomainAlias, string itemId) {
             return this.InternalGetServicesForItems(signature, groupAlias, ouAlias, domainAlias, dataDomainAlias, new string[] {
                         itemId}, false);
         }
@@ -219,10 +219,10 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// Joins the item ids into comma-separated strings and runs the core query once per string.
         /// The results are merged into one dataset.
         /// </summary>
-        private GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity InternalGetServicesForItems(string signature, string groupAlias, string ouAlias, string domainAlias, string dataDomainAlias, string[] itemIds, bool ignoreItemIds) {
+        private GALDALOR.BRIX.Security.Internal.DSSecurity InternalGetServicesForItems(string signature, string groupAlias, string ouAlias, string domainAlias, string dataDomainAlias, string[] itemIds, bool ignoreItemIds) {
             string itemString = string.Empty;
             string separator = string.Empty;
-            GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity();
+            GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
             bool batched = false;
             if (ignoreItemIds) {
             }
@@ -241,7 +241,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                         if (batched) {
                             // Batches after the first are merged into the dataset already
                             // returned.
-                            GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity tDS = this.InternalGetServicesForItemsCore(signature, groupAlias, ouAlias, domainAlias, dataDomainAlias, itemString, ignoreItemIds);
+                            GALDALOR.BRIX.Security.Internal.DSSecurity tDS = this.InternalGetServicesForItemsCore(signature, groupAlias, ouAlias, domainAlias, dataDomainAlias, itemString, ignoreItemIds);
                             ds.Merge(((System.Data.DataSet)(tDS)));
                         }
                         else {
@@ -265,7 +265,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
             // and ignore is false, no query runs and an empty dataset is returned.
             if ((ignoreItemIds || (itemString.Length > 0))) {
                 if (batched) {
-                    GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity tDS = this.InternalGetServicesForItemsCore(signature, groupAlias, ouAlias, domainAlias, dataDomainAlias, itemString, ignoreItemIds);
+                    GALDALOR.BRIX.Security.Internal.DSSecurity tDS = this.InternalGetServicesForItemsCore(signature, groupAlias, ouAlias, domainAlias, dataDomainAlias, itemString, ignoreItemIds);
                     ds.Merge(((System.Data.DataSet)(tDS)));
                 }
                 else {
@@ -279,9 +279,9 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// Runs Security_SPBMR_GetServicesForItems for one comma-separated id string. Null or empty
         /// aliases are left off the call.
         /// </summary>
-        private GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity InternalGetServicesForItemsCore(string signature, string groupAlias, string ouAlias, string domainAlias, string dataDomainAlias, string itemString, bool ignoreItemIds) {
-            GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.DA.DataObjectUtility.CreateCommand(((System.Data.DataRow)(null)), ((System.Security.Principal.IPrincipal)(null)), System.Data.CommandType.StoredProcedure)) {
+        private GALDALOR.BRIX.Security.Internal.DSSecurity InternalGetServicesForItemsCore(string signature, string groupAlias, string ouAlias, string domainAlias, string dataDomainAlias, string itemString, bool ignoreItemIds) {
+            GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -293,38 +293,38 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     // alias or an OU alias.
                     if (!string.IsNullOrEmpty(signature)) {
                         if (!string.IsNullOrEmpty(domainAlias)) {
-                            GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mDomainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
+                            GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mDomainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
                         }
                         if (!string.IsNullOrEmpty(ouAlias)) {
-                            GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mOUAlias", System.Data.SqlDbType.NVarChar, 20, ouAlias);
+                            GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mOUAlias", System.Data.SqlDbType.NVarChar, 20, ouAlias);
                         }
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mSignature", System.Data.SqlDbType.NVarChar, 20, signature);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mSignature", System.Data.SqlDbType.NVarChar, 20, signature);
                     }
                     if (!string.IsNullOrEmpty(groupAlias)) {
                         if (!string.IsNullOrEmpty(domainAlias)) {
-                            GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mDomainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
+                            GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mDomainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
                         }
                         if (!string.IsNullOrEmpty(ouAlias)) {
-                            GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mOUAlias", System.Data.SqlDbType.NVarChar, 20, ouAlias);
+                            GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mOUAlias", System.Data.SqlDbType.NVarChar, 20, ouAlias);
                         }
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mGroupAlias", System.Data.SqlDbType.NVarChar, 20, groupAlias);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mGroupAlias", System.Data.SqlDbType.NVarChar, 20, groupAlias);
                     }
                     if (!string.IsNullOrEmpty(ouAlias)) {
                         if (!string.IsNullOrEmpty(domainAlias)) {
-                            GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mDomainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
+                            GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mDomainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
                         }
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mOUAlias", System.Data.SqlDbType.NVarChar, 20, ouAlias);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mOUAlias", System.Data.SqlDbType.NVarChar, 20, ouAlias);
                     }
                     if ((dataDomainAlias != null)) {
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@dataDomainAlias", System.Data.SqlDbType.NVarChar, 20, dataDomainAlias);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@dataDomainAlias", System.Data.SqlDbType.NVarChar, 20, dataDomainAlias);
                     }
                     // The id list goes as one VarChar string of up to 8000 characters. The caller
                     // keeps each batch under 7000 characters so that it fits.
-                    GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mConceptIds", System.Data.SqlDbType.VarChar, 8000, itemString);
+                    GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mConceptIds", System.Data.SqlDbType.VarChar, 8000, itemString);
                     // When ids are ignored, an empty string is still sent, and this flag tells the
                     // procedure not to filter on it.
-                    GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@UseDataItems", System.Data.SqlDbType.Bit, 0, (!ignoreItemIds));
-                    GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@ReturnItemsOnly", System.Data.SqlDbType.Bit, 0, false);
+                    GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@UseDataItems", System.Data.SqlDbType.Bit, 0, (!ignoreItemIds));
+                    GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@ReturnItemsOnly", System.Data.SqlDbType.Bit, 0, false);
                     da.SelectCommand = dbCommand;
                     // There are fifteen result sets, ResultSet to ResultSet14, and their order
                     // must match the procedure exactly.
@@ -371,7 +371,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                         // The first row error is appended with its table name, so a broken
                         // relation can be traced to its table.
                         string message = ex.Message;
-                        System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.DA.DSFUtility.GetRowsWithErrors(ds);
+                        System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.Security.Internal.DSFUtility.GetRowsWithErrors(ds);
                         if ((inErrorRows.Length >= 0)) {
                             System.Data.DataRow oRow;
                             System.Data.DataRow[] tempVar = inErrorRows;
@@ -399,9 +399,9 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// <summary>
         /// Loads all data domains into a single table. No parameters are sent.
         /// </summary>
-        public GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity GetDataDomains() {
-            GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.DA.DataObjectUtility.CreateCommand(((System.Data.DataRow)(null)), ((System.Security.Principal.IPrincipal)(null)), System.Data.CommandType.StoredProcedure)) {
+        public GALDALOR.BRIX.Security.Internal.DSSecurity GetDataDomains() {
+            GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -419,7 +419,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                 catch (System.Exception ex) {
                     // The first row error, if any, is added to the logged and rethrown message.
                     string message = ex.Message;
-                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.DA.DSFUtility.GetRowsWithErrors(ds);
+                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.Security.Internal.DSFUtility.GetRowsWithErrors(ds);
                     if ((inErrorRows.Length >= 0)) {
                         System.Data.DataRow oRow;
                         System.Data.DataRow[] tempVar = inErrorRows;
@@ -447,9 +447,9 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// Looks up a category by id. The alias is used only when the id is Guid.Empty. If both are
         /// missing, no key parameter is sent.
         /// </summary>
-        public GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity GetDataDomainsForCategory(System.Guid catgeoryId, string categoryAlias, bool includeRelatedConcepts) {
-            GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.DA.DataObjectUtility.CreateCommand(((System.Data.DataRow)(null)), ((System.Security.Principal.IPrincipal)(null)), System.Data.CommandType.StoredProcedure)) {
+        public GALDALOR.BRIX.Security.Internal.DSSecurity GetDataDomainsForCategory(System.Guid catgeoryId, string categoryAlias, bool includeRelatedConcepts) {
+            GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -458,16 +458,16 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     dbCommand.CommandText = "Security_SPBMR_GetDataDomainsForCategory";
                     da.SelectCommand = dbCommand;
                     if ((catgeoryId != System.Guid.Empty)) {
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@C_OID", System.Data.SqlDbType.UniqueIdentifier, 0, catgeoryId);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@C_OID", System.Data.SqlDbType.UniqueIdentifier, 0, catgeoryId);
                     }
                     else {
                         if ((categoryAlias != null)) {
-                            GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mAlias", System.Data.SqlDbType.NVarChar, 20, categoryAlias);
+                            GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mAlias", System.Data.SqlDbType.NVarChar, 20, categoryAlias);
                         }
                     }
                     // The flag is always sent. When it is true, the procedure returns four more
                     // result sets, which are mapped below.
-                    GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@includeRelated", System.Data.SqlDbType.Bit, 0, includeRelatedConcepts);
+                    GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@includeRelated", System.Data.SqlDbType.Bit, 0, includeRelatedConcepts);
                     da.TableMappings.Add("ResultSet", "CDataDomain");
                     // The related tables become ResultSet1 to ResultSet4. The order must match the
                     // procedure.
@@ -492,7 +492,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     // The first row error is appended with its table, then the error is logged and
                     // rethrown.
                     string message = ex.Message;
-                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.DA.DSFUtility.GetRowsWithErrors(ds);
+                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.Security.Internal.DSFUtility.GetRowsWithErrors(ds);
                     if ((inErrorRows.Length >= 0)) {
                         System.Data.DataRow oRow;
                         System.Data.DataRow[] tempVar = inErrorRows;
@@ -520,9 +520,9 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// Looks up an org unit by id, or by alias and domain alias when the id is Guid.Empty. The
         /// id takes precedence over the alias.
         /// </summary>
-        public GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity GetDataDomainsForOrgUnit(System.Guid ouId, string ouAlias, string domainAlias, bool includeRelatedConcepts) {
-            GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.DA.DataObjectUtility.CreateCommand(((System.Data.DataRow)(null)), ((System.Security.Principal.IPrincipal)(null)), System.Data.CommandType.StoredProcedure)) {
+        public GALDALOR.BRIX.Security.Internal.DSSecurity GetDataDomainsForOrgUnit(System.Guid ouId, string ouAlias, string domainAlias, bool includeRelatedConcepts) {
+            GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -531,17 +531,17 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     dbCommand.CommandText = "Security_SPBMR_GetDataDomainsForOrgUnit";
                     da.SelectCommand = dbCommand;
                     if ((ouId != System.Guid.Empty)) {
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@C_OID", System.Data.SqlDbType.UniqueIdentifier, 0, ouId);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@C_OID", System.Data.SqlDbType.UniqueIdentifier, 0, ouId);
                     }
                     else {
                         if ((ouAlias != null)) {
-                            GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mAlias", System.Data.SqlDbType.NVarChar, 20, ouAlias);
-                            GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mDomainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
+                            GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mAlias", System.Data.SqlDbType.NVarChar, 20, ouAlias);
+                            GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mDomainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
                         }
                     }
                     // With includeRelated true, seven related result sets follow, ResultSet1 to
                     // ResultSet7. Otherwise only CDataDomain is mapped.
-                    GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@includeRelated", System.Data.SqlDbType.Bit, 0, includeRelatedConcepts);
+                    GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@includeRelated", System.Data.SqlDbType.Bit, 0, includeRelatedConcepts);
                     da.TableMappings.Add("ResultSet", "CDataDomain");
                     if (includeRelatedConcepts) {
                         i = (i + 1);
@@ -569,7 +569,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     // The first row error is appended with its table, then the error is logged and
                     // rethrown.
                     string message = ex.Message;
-                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.DA.DSFUtility.GetRowsWithErrors(ds);
+                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.Security.Internal.DSFUtility.GetRowsWithErrors(ds);
                     if ((inErrorRows.Length >= 0)) {
                         System.Data.DataRow oRow;
                         System.Data.DataRow[] tempVar = inErrorRows;
@@ -597,9 +597,9 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// Looks up a group by id, or by alias and domain alias when the id is Guid.Empty. The id
         /// takes precedence over the alias.
         /// </summary>
-        public GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity GetDataDomainsForGroup(System.Guid groupId, string groupAlias, string domainAlias, bool includeRelatedConcepts) {
-            GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.DA.DataObjectUtility.CreateCommand(((System.Data.DataRow)(null)), ((System.Security.Principal.IPrincipal)(null)), System.Data.CommandType.StoredProcedure)) {
+        public GALDALOR.BRIX.Security.Internal.DSSecurity GetDataDomainsForGroup(System.Guid groupId, string groupAlias, string domainAlias, bool includeRelatedConcepts) {
+            GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -608,17 +608,17 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     dbCommand.CommandText = "Security_SPBMR_GetDataDomainsForGroup";
                     da.SelectCommand = dbCommand;
                     if ((groupId != System.Guid.Empty)) {
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@C_OID", System.Data.SqlDbType.UniqueIdentifier, 0, groupId);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@C_OID", System.Data.SqlDbType.UniqueIdentifier, 0, groupId);
                     }
                     else {
                         if ((groupAlias != null)) {
-                            GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mAlias", System.Data.SqlDbType.NVarChar, 20, groupAlias);
-                            GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mDomainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
+                            GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mAlias", System.Data.SqlDbType.NVarChar, 20, groupAlias);
+                            GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mDomainAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
                         }
                     }
                     // With includeRelated true, ten related result sets follow, ResultSet1 to
                     // ResultSet10. Their order must match the procedure.
-                    GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@includeRelated", System.Data.SqlDbType.Bit, 0, includeRelatedConcepts);
+                    GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@includeRelated", System.Data.SqlDbType.Bit, 0, includeRelatedConcepts);
                     da.TableMappings.Add("ResultSet", "CDataDomain");
                     if (includeRelatedConcepts) {
                         i = (i + 1);
@@ -652,7 +652,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     // The first row error is appended with its table, then the error is logged and
                     // rethrown.
                     string message = ex.Message;
-                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.DA.DSFUtility.GetRowsWithErrors(ds);
+                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.Security.Internal.DSFUtility.GetRowsWithErrors(ds);
                     if ((inErrorRows.Length >= 0)) {
                         System.Data.DataRow oRow;
                         System.Data.DataRow[] tempVar = inErrorRows;
@@ -680,9 +680,9 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// Looks up one data domain by id, or by alias when the id is Guid.Empty. The flags choose
         /// which extra tables the procedure returns.
         /// </summary>
-        public GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity GetDataDomain(System.Guid domainId, string domainAlias, bool includeFilters, bool includeSchemes) {
-            GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DA.DS.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.DA.DataObjectUtility.CreateCommand(((System.Data.DataRow)(null)), ((System.Security.Principal.IPrincipal)(null)), System.Data.CommandType.StoredProcedure)) {
+        public GALDALOR.BRIX.Security.Internal.DSSecurity GetDataDomain(System.Guid domainId, string domainAlias, bool includeFilters, bool includeSchemes) {
+            GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -691,15 +691,15 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     dbCommand.CommandText = "Security_SPBMR_GetDataDomain";
                     da.SelectCommand = dbCommand;
                     if ((domainId != System.Guid.Empty)) {
-                        GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@C_OID", System.Data.SqlDbType.UniqueIdentifier, 0, domainId);
+                        GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@C_OID", System.Data.SqlDbType.UniqueIdentifier, 0, domainId);
                     }
                     else {
                         if ((domainAlias != null)) {
-                            GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@mAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
+                            GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@mAlias", System.Data.SqlDbType.NVarChar, 20, domainAlias);
                         }
                     }
-                    GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@includeFilters", System.Data.SqlDbType.Bit, 0, includeFilters);
-                    GALDALOR.BRIX.DA.DataObjectUtility.AddParameter(dbCommand, "@includeSchemes", System.Data.SqlDbType.Bit, 0, includeSchemes);
+                    GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@includeFilters", System.Data.SqlDbType.Bit, 0, includeFilters);
+                    GALDALOR.BRIX.Security.Internal.DataObjectUtility.AddParameter(dbCommand, "@includeSchemes", System.Data.SqlDbType.Bit, 0, includeSchemes);
                     da.TableMappings.Add("ResultSet", "CDataDomain");
                     // The filter table comes back when either flag is set, so it is always
                     // ResultSet1. With schemes included, the scheme tables follow as ResultSet2 to
@@ -735,7 +735,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     // The first row error is appended with its table, then the error is logged and
                     // rethrown.
                     string message = ex.Message;
-                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.DA.DSFUtility.GetRowsWithErrors(ds);
+                    System.Data.DataRow[] inErrorRows = GALDALOR.BRIX.Security.Internal.DSFUtility.GetRowsWithErrors(ds);
                     if ((inErrorRows.Length >= 0)) {
                         System.Data.DataRow oRow;
                         System.Data.DataRow[] tempVar = inErrorRows;

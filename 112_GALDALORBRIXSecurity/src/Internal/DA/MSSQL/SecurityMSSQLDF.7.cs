@@ -3,8 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Reflection;
 
-using GALDALOR.BRIX.Security.DataObjS;
-using GALDALOR.BRIX.Security.DataObjS.SubDSS;
 
 
 

@@ -5,9 +5,7 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using System.Reflection;
 
-using GALDALOR.BRIX.Security.BOL;
 using GALDALOR.BRIX.Security.Internal.DA.MSSQL;
-using GALDALOR.BRIX.Utilities;
 
 namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
 {

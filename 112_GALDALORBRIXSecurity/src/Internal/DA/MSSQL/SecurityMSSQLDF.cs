@@ -10,7 +10,7 @@ using GALDALOR.BRIX.Security.Internal.DA;
 
 namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
 {
-	public class SecurityMSSQLDF : DataFacadeSQLBase, ISecurityDF 
+	public partial class SecurityMSSQLDF : DataFacadeSQLBase, ISecurityDF 
 	{
 		public const string auditLogFieldSeparator = "¤";
 

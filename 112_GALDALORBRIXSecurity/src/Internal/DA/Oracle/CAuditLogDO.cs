@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Oracle.DataAccess.Client;
-using GALDALOR.BRIX.DataTypes;
 
 namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 {
@@ -15,7 +14,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
         /// <param name="dr">The data row to insert.</param>
         /// <param name="conn">The connection to use.</param>
         /// <param name="tx"></param>
-        internal static void Insert(global::DSSecurity.CAuditLog dr, OracleConnection conn, OracleTransaction tx)
+        internal static void Insert(global::GALDALOR.BRIX.Security.Internal.DSSecurity.CAuditLog dr, OracleConnection conn, OracleTransaction tx)
         {
             BSAssert.ArgNotNull(conn, "connection");
             BSAssert.ArgNotNull(dr, "data row");
@@ -59,7 +58,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
         /// <param name="dr"></param>
         /// <param name="conn"></param>
         /// <param name="tx"></param>
-        internal static void Update(global::DSSecurity.CAuditLog dr, OracleConnection conn, OracleTransaction tx)
+        internal static void Update(global::GALDALOR.BRIX.Security.Internal.DSSecurity.CAuditLog dr, OracleConnection conn, OracleTransaction tx)
         {
             Update(dr, conn, tx, true);
         }
@@ -68,7 +67,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
         /// Writes only the changed audit fields, and only when at least one has changed; with the
         /// check on, the original timestamp must match.
         /// </summary>
-        internal static void Update(global::DSSecurity.CAuditLog dr, OracleConnection conn, OracleTransaction tx, bool useOptimisticConcurrencyControl)
+        internal static void Update(global::GALDALOR.BRIX.Security.Internal.DSSecurity.CAuditLog dr, OracleConnection conn, OracleTransaction tx, bool useOptimisticConcurrencyControl)
         {
             BSAssert.ArgNotNull(conn, "conn");
             BSAssert.ArgNotNull(dr, "data row");
@@ -127,7 +126,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
         /// <param name="C_UID"></param>
         /// <param name="conn"></param>
         /// <param name="tx"></param>
-        internal static void Delete(global::DSSecurity.CAuditLog dr, string C_UID, OracleConnection conn, OracleTransaction tx)
+        internal static void Delete(global::GALDALOR.BRIX.Security.Internal.DSSecurity.CAuditLog dr, string C_UID, OracleConnection conn, OracleTransaction tx)
         {
             // The short form always checks the timestamp before deleting.
             Delete(dr, C_UID, conn, tx, true);
@@ -139,7 +138,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
         /// <param name="conn"></param>
         /// <param name="tx"></param>
         /// <param name="useOptimisticConcurrencyControl"></param>
-        internal static void Delete(global::DSSecurity.CAuditLog dr, string C_UID, OracleConnection conn, OracleTransaction tx, bool useOptimisticConcurrencyControl)
+        internal static void Delete(global::GALDALOR.BRIX.Security.Internal.DSSecurity.CAuditLog dr, string C_UID, OracleConnection conn, OracleTransaction tx, bool useOptimisticConcurrencyControl)
         {
             BSAssert.ArgNotNull(conn, "conn");
             BSAssert.ArgNotNull(dr, "data row");

@@ -1,9 +1,7 @@
 using Oracle.DataAccess.Client;
 using System.Data;
 using System;
-using GALDALOR.BRIX.Security.Internal.Business;
 using System.Security;
-using GALDALOR.BRIX.Security.Internal.Business.MetaQueryAttributeSet;
 
 namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 {

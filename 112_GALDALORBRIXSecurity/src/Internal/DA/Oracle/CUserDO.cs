@@ -1,4 +1,4 @@
-using DSSecurity = GALDALOR.BRIX.Security.Internal.DS.Security;
+using DSSecurity = GALDALOR.BRIX.Security.Internal.DSSecurity;
 using GALDALOR.BRIX.Security.Internal;
 using System;
 using System.Data;

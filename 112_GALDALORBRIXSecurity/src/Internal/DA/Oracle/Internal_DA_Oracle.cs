@@ -6,7 +6,6 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 	using System.Runtime.CompilerServices;
 	using System.Xml.Serialization;
 	using System.Xml.Schema; 
-	using GALDALOR.BRIX.Security.Internal.Client;
 	
 	// Data Objects for CService.
 	

@@ -1,9 +1,6 @@
 using System;
 using GALDALOR.BRIX.Security;
 using GALDALOR.BRIX.Security.Internal;
-using GALDALOR.BRIX.Security.Internal.BO.Generated;
-using GALDALOR.BRIX.Security.Internal.DA.Generated;
-using GALDALOR.BRIX.Security.Internal.DA.Interfaces;
 using Oracle.DataAccess.Client;
 
 

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using Oracle.DataAccess.Client;
-using DSSecurity = GALDALOR.BRIX.Security.Data.DataSets.DSSecurity;
+using DSSecurity = GALDALOR.BRIX.Security.Internal.DSSecurity;
 
 namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 {

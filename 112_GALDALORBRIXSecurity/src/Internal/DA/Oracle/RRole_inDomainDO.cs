@@ -2,13 +2,8 @@ using System;
 using System.Data;
 using GALDALOR.BRIX.Security;
 using GALDALOR.BRIX.Security.Internal;
-using GALDALOR.BRIX.Security.Internal.BA;
-using GALDALOR.BRIX.Security.Internal.BA.TM;
 using GALDALOR.BRIX.Security.Internal.DA;
 using GALDALOR.BRIX.Security.Internal.DA.Oracle;
-using GALDALOR.BRIX.Security.Internal.DO;
-using GALDALOR.BRIX.Security.Internal.PL;
-using GALDALOR.BRIX.Security.Resources;
 namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 {
 	internal class RRole_inDomainDO 

@@ -2,10 +2,7 @@ using System.Data;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Text;
-using GALDALOR.Web.Configuration;
 using GALDALOR.BRIX.Security.Internal;
-using GALDALOR.BRIX.Security.Internal.DO;
-using GALDALOR.Web.Exceptions;
 using Oracle.DataAccess.Client; 
 
 
@@ -15,7 +12,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 	/// <summary>
 	/// Reads the security tables and views into data tables.
 	/// </summary>
-	public class SecurityDBDF : GALDALOR.BRIX.Security.Internal.DA.Oracle.DataFacadeOracleBase
+	public class SecurityDBDF : GALDALOR.BRIX.Security.Internal.DataFacadeOracleBase
 	{
 		/// <summary>
 		/// Constructor

@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Security.Principal;
 using Oracle.DataAccess.Client;
 using Oracle.DataAccess.Types ;
-using GALDALOR.BRIX.Security.Internal.Rules;
 namespace GALDALOR.BRIX.Security.Internal.DA.Oracle 
 {
     public partial class SecurityOracleDF : DataFacadeOracleBase, ISecurityDF

@@ -5,7 +5,6 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 
 	using global::Oracle.DataAccess.Client;
 
-	using GALDALOR.BRIX.Components.LogManager;
 	using System.Reflection;
 	/// <summary>
 	/// Oracle data fascade for the security framework.

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Security.Principal;
 
-using GALDALOR.BRIX.DataBase.Oracle;
 using Oracle.DataAccess.Client; 
 
 namespace GALDALOR.BRIX.Security.Internal.DA.Oracle

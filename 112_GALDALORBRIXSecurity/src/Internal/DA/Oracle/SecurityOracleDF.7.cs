@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Reflection;
 using Oracle.DataAccess.Client;
-using GALDALOR.BRIX.Security.DataObjects;
 
 
 namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
@@ -18,11 +17,11 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 		/// <param name="applicationLike"></param>
 		/// <param name="andCondition"></param>
 		/// <returns> DS, where Typed Dataset </returns>
-		public BRIX.Security.DSSecurity GetServices(string aliasLike, string nameLike, string descriptionLike, 
+		public BRIX.Security.Internal.DSSecurity GetServices(string aliasLike, string nameLike, string descriptionLike, 
 			string applicationLike, bool andCondition)
 		{
 			//create typed datasetDS
-			BRIX.Security.DSSecurity DS = new DSSecurity();
+			BRIX.Security.Internal.DSSecurity DS = new DSSecurity();
 
 			// The using block disposes the command after the finally block has closed the
 			// connection.
@@ -140,10 +139,10 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 		/// <param name="includeRelatedConcepts"> includeRelatedConcepts as part of the query </param>
 		/// <returns> DS, the result as a Dataset </returns>
 		/// <remarks> columns returned: </remarks>
-		public BRIX.Security.DSSecurity GetRolesForGroup(Guid groupId, System.String alias, System.String domainAlias, bool includeRelatedConcepts)
+		public BRIX.Security.Internal.DSSecurity GetRolesForGroup(Guid groupId, System.String alias, System.String domainAlias, bool includeRelatedConcepts)
 		{
 			// creating dataset
-			BRIX.Security.DSSecurity DS = new DSSecurity();
+			BRIX.Security.Internal.DSSecurity DS = new DSSecurity();
 			// creating command
 			using (OracleCommand command = DataObjectUtilityOracle.CreateCommand(null, null, CommandType.StoredProcedure))
 			{
@@ -271,10 +270,10 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 		/// <param name="includeRelatedConcepts"> includeRelatedConcepts as part of the query </param>
 		/// <returns> DS, the result as a Dataset </returns>
 		/// <remarks> columns returned: </remarks>
-		public BRIX.Security.DSSecurity GetRolesForUser(Guid userId, System.String signature, System.String domainAlias, bool includeRelatedConcepts)
+		public BRIX.Security.Internal.DSSecurity GetRolesForUser(Guid userId, System.String signature, System.String domainAlias, bool includeRelatedConcepts)
 		{
 			// creating dataset
-			BRIX.Security.DSSecurity DS = new DSSecurity();
+			BRIX.Security.Internal.DSSecurity DS = new DSSecurity();
 			// creating command
 			using (OracleCommand command = DataObjectUtilityOracle.CreateCommand(null, null, CommandType.StoredProcedure))
 			{
@@ -400,10 +399,10 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 		/// <param name="includeRelatedConcepts">includeGroups as part of the query</param>
 		/// <returns> DS, the result as a Dataset </returns>
 		/// <remarks> columns returned: </remarks>
-		public BRIX.Security.DSSecurity GetServicesForUser(Guid userId, System.String signature, System.String domainAlias, bool includeRelatedConcepts)
+		public BRIX.Security.Internal.DSSecurity GetServicesForUser(Guid userId, System.String signature, System.String domainAlias, bool includeRelatedConcepts)
 		{
 			// creating dataset
-			BRIX.Security.DSSecurity DS = new DSSecurity();
+			BRIX.Security.Internal.DSSecurity DS = new DSSecurity();
 			// creating command
 			using (OracleCommand command = DataObjectUtilityOracle.CreateCommand(null, null, CommandType.StoredProcedure))
 			{
@@ -529,10 +528,10 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 		/// <param name="includeRelatedConcepts"> includeRelatedConcepts as part of the query </param>
 		/// <returns> DS, the result as a Dataset </returns>
 		/// <remarks> columns returned: </remarks>
-		public BRIX.Security.DSSecurity GetServicesForGroup(Guid groupId, System.String alias, System.String domainAlias, bool includeRelatedConcepts)
+		public BRIX.Security.Internal.DSSecurity GetServicesForGroup(Guid groupId, System.String alias, System.String domainAlias, bool includeRelatedConcepts)
 		{
 			// creating dataset
-			BRIX.Security.DSSecurity DS = new DSSecurity();
+			BRIX.Security.Internal.DSSecurity DS = new DSSecurity();
 			// creating command
 			using (OracleCommand command = DataObjectUtilityOracle.CreateCommand(null, null, CommandType.StoredProcedure))
 			{
@@ -651,10 +650,10 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 		/// <param name="includeRelatedConcepts">includeRelatedConcepts as part of the query</param>
 		/// <returns> DS, the result as a Dataset </returns>
 		/// <remarks> columns returned: </remarks>
-		public BRIX.Security.DSSecurity GetServicesForRole(Guid roleId, System.String alias, bool includeRelatedConcepts)
+		public BRIX.Security.Internal.DSSecurity GetServicesForRole(Guid roleId, System.String alias, bool includeRelatedConcepts)
 		{
 			// creating dataset
-			BRIX.Security.DSSecurity DS = new DSSecurity();
+			BRIX.Security.Internal.DSSecurity DS = new DSSecurity();
 			// creating command
 			using (OracleCommand command = DataObjectUtilityOracle.CreateCommand(null, null, CommandType.StoredProcedure))
 			{

@@ -5,8 +5,6 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle {
     using System;
     using System.Data;
 
-    using GALDALOR.BRIX.BO.Security;
-    using GALDALOR.BRIX.Security.Internal.DA.Interfaces;
 
     /// <summary>
     /// Data Facade Class for Security

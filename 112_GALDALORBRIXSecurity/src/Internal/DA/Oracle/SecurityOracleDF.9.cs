@@ -4,7 +4,6 @@ using System.Reflection;
 
 using Oracle.DataAccess.Client;
 
-using GALDALOR.BRIX.Admin.BsLog;
 
 namespace GALDALOR.BRIX.Security.Internal.DA.Oracle{
     /// <summary>

@@ -12,7 +12,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 	/// Each public method opens the base class connection, does its work and closes it in a finally
 	/// block, so the connection is released even when a statement fails.
 	/// </summary>
-	public class SecurityOracleDF : DataFacadeOracleBase, ISecurityDF 
+	public partial class SecurityOracleDF : DataFacadeOracleBase, ISecurityDF 
 	{
 		/// <summary>
 		/// Separator placed between fields of an audit log entry. It is public and const, so its

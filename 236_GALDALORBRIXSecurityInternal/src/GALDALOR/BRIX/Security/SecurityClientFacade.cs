@@ -11,7 +11,7 @@ namespace GALDALOR.BRIX.Security
 	public class SecurityClientFacade: SecurityCF
 	{
         /// <summary>
-        /// LDAP works with any connection type. Database sign-in supports only DLL and SOAP, and
+        /// LDAP works with any connection type. Database sign-in supports only Direct and SOAP, and
         /// any other connection type returns null. Any other provider throws.
         /// </summary>
         private ISecurityAuth GetAuthProvider(BFConnectionType connectionType, AuthProviderEnum authProvider, ISecurity session)
@@ -31,7 +31,7 @@ namespace GALDALOR.BRIX.Security
             {
                 switch (connectionType)
                 {
-                    case BFConnectionType.DLL:
+                    case BFConnectionType.Direct:
                         // In-process mode builds the business object directly, with a principal
                         // taken from the current user's name.
                         securityAuth = new SecurityBF(new BRIXPrincipal(this.UserInfo.UserName));

@@ -7,7 +7,7 @@ using Oracle.DataAccess.Client;
 using Oracle.DataAccess.Types;
 using System.Xml.Serialization;
 
-namespace GALDALOR.SOLMEREX.Security.Internal.DA.Oracle
+namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 {
 	public partial class SecurityOracleDF : DataFacadeOracleBase, ISecurityDF
 	{
