@@ -11,7 +11,8 @@ namespace GALDALOR.BRIX.FileHandler
     {
         Unspecified = 1,
         MELVENIX = 2,
-        Other = 3
+        Other = 3,
+        REA = 4
     };
 
     /// <summary>

@@ -138,7 +138,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler
         public static string GetRelativePath(FileInfo file, string relativeDir, bool throwOnForeign)
         {
             // Trimming separators makes a trailing backslash split the same way as no backslash.
-            relativeDir = relativeDir.Trim(Path.DirectorySeparatorChar);
+            relativeDir = relativeDir.TrimEnd(Path.DirectorySeparatorChar);
             string[] fileDirs = file.FullName.Split(Path.DirectorySeparatorChar);
             string[] relDirs = relativeDir.Split(Path.DirectorySeparatorChar);
             int n;

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.FileHandler;
-using GALDALOR.BRIX.FileHandler.Client;
 
 using File = GALDALOR.BRIX.FileHandler.File;
 using Type = GALDALOR.BRIX.FileHandler.Type;
@@ -133,7 +132,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler
             string ct = BxContext.GetStringValueFromAppSettings("ConnectionType", "");
             if (ct.ToLower() == "soap")
             {
-                connType = BFConnectionType.Soap;
+                connType = BFConnectionType.SOAP;
             }
             else if (ct.ToLower() == "direct")
             {
@@ -1377,7 +1376,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler
                     else
                     {
                         file.StatusInfo = "Missing file";
-                        file.Status = (int)FileStatus.NoVersionsAvail;
+                        file.Status = (int)FileStatus.Missing;
                     }
                 }
                 else
@@ -1385,12 +1384,12 @@ namespace GALDALOR.Nauticus.Hull.FileHandler
                     if (fi.Exists)
                     {
                         file.StatusInfo = fi.IsReadOnly ? "Offline, read only" : "Offline, writeable.";
-                        file.Status = (int)(fi.IsReadOnly ? FileStatus.OfflineNoLockReadOnly : FileStatus.EditOfflineNoLock);
+                        file.Status = (int)(fi.IsReadOnly ? FileStatus.HaveOffline : FileStatus.EditOffline);
                     }
                     else
                     {
                         file.StatusInfo = "Unavailable when offline.";
-                        file.Status = (int)FileStatus.NoVersionsAvail;
+                        file.Status = (int)FileStatus.Missing;
                     }
                 }
                 return;
@@ -1404,7 +1403,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler
                 {
                     file.Editors = file.OtherEditors(userName);
                 }
-                file.Status = (int)(file.Editors.Length > 0 ? FileStatus.CheckedOutReadOnly : FileStatus.ReadOnly);
+                file.Status = (int)(file.Editors.Length > 0 ? FileStatus.NoHave_E : FileStatus.NoHave);
                 return;
             }
 
@@ -1441,16 +1440,16 @@ namespace GALDALOR.Nauticus.Hull.FileHandler
                 else if (local == 0) // Copy in database do not concist of the local file
                 {
                     // local == 0 means the local content matches no stored revision.
-                    status = editedByOthers ? FileStatus.NonEditMod : FileStatus.NonEditOutDated;
+                    status = editedByOthers ? FileStatus.HaveUnknown_E : FileStatus.HaveUnknown;
                     prefix = "Got unknown version. " + max + " available.";
                 }
                 else if (local == max)
                 {
-                    status = editedByOthers ? FileStatus.NonEditNotOpenForEditWhat : FileStatus.NonEditLatest;
+                    status = editedByOthers ? FileStatus.HaveLatest_E : FileStatus.HaveLatest;
                 }
                 else
                 {
-                    status = editedByOthers ? FileStatus.NonEditModNotEdited : FileStatus.NonEditOutDatedNotEdited;
+                    status = editedByOthers ? FileStatus.HaveOld_E : FileStatus.HaveOld;
                 }
             }
             // File in editmode
@@ -1463,16 +1462,16 @@ namespace GALDALOR.Nauticus.Hull.FileHandler
                 }
                 else if (local == 0)
                 {
-                    status = editedByOthers ? FileStatus.EditOutDatedModified : FileStatus.EditNewModified;
+                    status = editedByOthers ? FileStatus.EditUnknown_E : FileStatus.EditUnknown;
                     prefix = "Have modified";
                 }
                 else if (local == max)
                 {
-                    status = editedByOthers ? FileStatus.EditWhatEdByOthers : FileStatus.EditLatest;
+                    status = editedByOthers ? FileStatus.EditLatest_E : FileStatus.EditLatest;
                 }
                 else
                 {
-                    status = editedByOthers ? FileStatus.EditOutDatedStateEdByOthers : FileStatus.EditOutDated;
+                    status = editedByOthers ? FileStatus.EditOld_E : FileStatus.EditOld;
                 }
             }
             file.StatusInfo = prefix;

@@ -2,9 +2,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler.Win
 {
     using GALDALOR.BRIX.Basis;
     using GALDALOR.BRIX.FileHandler;
-    using GALDALOR.BRIX.FileHandler.Client;
     using GALDALOR.BRIX.Win.PLA;
-    using GALDALOR.BRIX.Win.Sys;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -351,7 +349,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler.Win
 
         public void OpenNotepad(string file)
         {
-            if (File.Exists(file))
+            if (System.IO.File.Exists(file))
             {
                 try
                 {
@@ -370,7 +368,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler.Win
 
         public void OpenFile(string file)
         {
-            if (File.Exists(file))
+            if (System.IO.File.Exists(file))
             {
                 try
                 {

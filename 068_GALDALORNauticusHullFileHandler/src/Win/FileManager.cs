@@ -9,11 +9,9 @@ using System.Windows.Forms;
 namespace GALDALOR.Nauticus.Hull.FileHandler.Win
 {
     using GALDALOR.BRIX.Win.PLA;
-    using GALDALOR.BRIX.Filehandling.Client;
     using GALDALOR.BRIX.Basis;
-    using GALDALOR.BRIX.Win.Controls;
 
-    public partial class FileManager : CtrlToolBase, GALDALOR.Nauticus.Hull.FileHandler.Win.IMessage
+    public partial class FileManager : CtrlToolBase, GALDALOR.Nauticus.Hull.FileHandler.IMessage
     {
         FileController _ctrl;
 
@@ -164,7 +162,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler.Win
             return base.BeforeLeave();
         }
 
-        public GALDALOR.BRIX.Filehandling.Client.FileHandlerComponent FileHandlerComponent
+        public FileHandlerComponent FileHandlerComponent
         {
             get
             {

@@ -94,7 +94,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler.Win
             int count = 0;
             for (int i = 0; i < checkedListBox1.Items.Count; i++)
             {
-                if (File.Exists(checkedListBox1.Items[i].ToString()))
+                if (System.IO.File.Exists(checkedListBox1.Items[i].ToString()))
                 {
                     checkedListBox1.SetItemChecked(i, true);
                     count++;

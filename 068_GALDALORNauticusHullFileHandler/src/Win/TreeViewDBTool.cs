@@ -9,7 +9,6 @@ namespace GALDALOR.Nauticus.Hull.FileHandler.Win
     using System.IO;
     using System.Collections.Generic;
 
-    using GALDALOR.BRIX.FileHandler.Client;
     using GALDALOR.BRIX.Win.PLA;
     using GALDALOR.BRIX.Win;
 	

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using GALDALOR.BRIX.FileHandler.Client.DataSets;
 
 namespace GALDALOR.Nauticus.Hull.FileHandler.Win
 {
