@@ -1,6 +1,7 @@
 // Stand-in for the QuantityTypes library (namespace QuantityTypes, not served by NuGet): the contracts
 // a quantity type implements and the attribute that names its units.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 
 namespace QuantityTypes
@@ -8,7 +9,7 @@ namespace QuantityTypes
     /// <summary>
     /// A physical quantity held as a double in the base unit of its type.
     /// </summary>
-    public interface IQuantity
+    public interface IQuantity : IFormattable
     {
         double Value { get; }
 
@@ -36,6 +37,33 @@ namespace QuantityTypes
         bool TryParse<T>(string input, IFormatProvider provider, out T quantity) where T : IQuantity<T>;
 
         string Format<T>(string format, IFormatProvider provider, T quantity) where T : IQuantity<T>;
+
+        bool TryParse(Type type, string input, IFormatProvider provider, out IQuantity quantity);
+
+        IDictionary<string, IQuantity> GetUnits(Type type);
+
+        IDictionary<string, IQuantity> GetUnits<T>() where T : IQuantity;
+
+        bool TryGetUnit(Type type, string name, out IQuantity unit);
+
+        IQuantity GetUnit(string name);
+
+        string GetDisplayUnit(Type type);
+
+        bool TryGetDisplayUnit(Type type, out IQuantity unit, out string name);
+
+        bool TrySetDisplayUnit<T>(string name) where T : IQuantity;
+    }
+
+    public static class QuantityExtensions
+    {
+        /// <summary>
+        /// The quantity in the given unit, or the default value when there is no quantity.
+        /// </summary>
+        public static double ConvertOrDefault<T>(this T? quantity, T unit, double defaultValue) where T : struct, IQuantity<T>
+        {
+            return quantity.HasValue ? quantity.Value.ConvertTo(unit) : defaultValue;
+        }
     }
 
     /// <summary>

@@ -3,7 +3,7 @@ using System;
 
 namespace QuantityTypes
 {
-    public struct Length : IQuantity<Length>, IFormattable
+    public struct Length : IQuantity<Length>, IFormattable, IComparable
     {
         private double value;
 
@@ -14,6 +14,18 @@ namespace QuantityTypes
 
         [Unit("m", true)]
         public static Length Metre { get { return new Length(1); } }
+
+        [Unit("cm")]
+        public static Length Centimetre { get { return new Length(0.01); } }
+
+        [Unit("mm")]
+        public static Length Millimetre { get { return new Length(0.001); } }
+
+        [Unit("ft")]
+        public static Length Foot { get { return new Length(0.3048); } }
+
+        [Unit("in")]
+        public static Length Inch { get { return new Length(0.0254); } }
 
         public double Value
         {
@@ -37,9 +49,42 @@ namespace QuantityTypes
             return new Length(x * y.value);
         }
 
+        public static Length operator *(Length x, double y)
+        {
+            return new Length(x.value * y);
+        }
+
+        public static Length operator /(Length x, double y)
+        {
+            return new Length(x.value / y);
+        }
+
+        public static double operator /(Length x, Length y)
+        {
+            return x.value / y.value;
+        }
+
+        public static Length operator +(Length x, Length y)
+        {
+            return new Length(x.value + y.value);
+        }
+
         public static Length operator -(Length x, Length y)
         {
             return new Length(x.value - y.value);
+        }
+
+        /// <summary>
+        /// The number of dots a resolution gives over this length, e.g. 16 cm at 96 dpi is about 604.7.
+        /// </summary>
+        public static double operator *(Length x, TypographicResolution y)
+        {
+            return x.value * y.Value;
+        }
+
+        public int CompareTo(object obj)
+        {
+            return value.CompareTo(((Length)obj).value);
         }
 
         public double ConvertTo(Length unit)

@@ -1,16 +1,18 @@
-// Stand-in for the QuantityTypes library (namespace QuantityTypes): finds the units of a quantity type
-// from its [Unit] properties, reads "1.5 m" and writes a quantity in its default unit.
+// Stand-in for the QuantityTypes library (namespace QuantityTypes): holds the units of each quantity type by name,
+// registered one by one or from a type's [Unit] properties, reads "1.5 m" and writes a quantity in its display unit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 
 namespace QuantityTypes
 {
     public class UnitProvider : IUnitProvider
     {
-        private static readonly Dictionary<Type, List<KeyValuePair<UnitAttribute, IQuantity>>> Units =
-            new Dictionary<Type, List<KeyValuePair<UnitAttribute, IQuantity>>>();
+        private readonly Dictionary<Type, Dictionary<string, IQuantity>> units = new Dictionary<Type, Dictionary<string, IQuantity>>();
+
+        private readonly Dictionary<Type, string> displayUnits = new Dictionary<Type, string>();
 
         public UnitProvider(CultureInfo culture)
         {
@@ -27,12 +29,57 @@ namespace QuantityTypes
         }
 
         /// <summary>
-        /// The number is read in the given provider's culture (this one's when null); a missing unit
-        /// means the default unit. Unit names are matched exactly, spaces removed.
+        /// Registers a unit of the quantity's type under a name; the first unit registered for a type is its display unit.
         /// </summary>
-        public bool TryParse<T>(string input, IFormatProvider provider, out T quantity) where T : IQuantity<T>
+        public void RegisterUnit(IQuantity unit, string name)
         {
-            quantity = default(T);
+            lock (units)
+            {
+                var type = unit.GetType();
+                Dictionary<string, IQuantity> typeUnits;
+                if (!units.TryGetValue(type, out typeUnits))
+                {
+                    typeUnits = new Dictionary<string, IQuantity>();
+                    units.Add(type, typeUnits);
+                }
+
+                typeUnits[name] = unit;
+                if (!displayUnits.ContainsKey(type))
+                {
+                    displayUnits.Add(type, name);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Registers the units named by the [Unit] properties of a quantity type; the default one is its display unit.
+        /// </summary>
+        public void RegisterUnits(Type type)
+        {
+            lock (units)
+            {
+                foreach (var property in type.GetProperties(BindingFlags.Public | BindingFlags.Static))
+                {
+                    var attribute = (UnitAttribute)Attribute.GetCustomAttribute(property, typeof(UnitAttribute));
+                    if (attribute != null)
+                    {
+                        RegisterUnit((IQuantity)property.GetValue(null), attribute.Name);
+                        if (attribute.IsDefault)
+                        {
+                            displayUnits[type] = attribute.Name;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The number is read in the given provider's culture (this one's when null); a missing unit
+        /// means the display unit. Unit names are matched exactly, spaces removed.
+        /// </summary>
+        public bool TryParse(Type type, string input, IFormatProvider provider, out IQuantity quantity)
+        {
+            quantity = null;
             if (input == null)
             {
                 return false;
@@ -52,38 +99,124 @@ namespace QuantityTypes
             }
 
             var unitName = input.Substring(split).Replace(" ", string.Empty);
-            var unit = GetUnits(typeof(T)).FirstOrDefault(u => unitName.Length == 0 ? u.Key.IsDefault : u.Key.Name == unitName);
-            if (unit.Value == null)
+            IQuantity unit;
+            string displayName;
+            if (!TryGetUnit(type, unitName, out unit) && !(unitName.Length == 0 && TryGetDisplayUnit(type, out unit, out displayName)))
             {
                 return false;
             }
 
-            quantity = (T)unit.Value.MultiplyBy(number);
+            quantity = unit.MultiplyBy(number);
             return true;
         }
 
-        public string Format<T>(string format, IFormatProvider provider, T quantity) where T : IQuantity<T>
+        public bool TryParse<T>(string input, IFormatProvider provider, out T quantity) where T : IQuantity<T>
         {
-            var unit = GetUnits(typeof(T)).First(u => u.Key.IsDefault);
-            return quantity.ConvertTo((T)unit.Value).ToString(format, provider ?? Culture) + " " + unit.Key.Name;
+            IQuantity result;
+            var parsed = TryParse(typeof(T), input, provider, out result);
+            quantity = parsed ? (T)result : default(T);
+            return parsed;
         }
 
-        private static List<KeyValuePair<UnitAttribute, IQuantity>> GetUnits(Type type)
+        /// <summary>
+        /// The number in the display unit, then the unit's name (none for an empty name).
+        /// </summary>
+        public string Format<T>(string format, IFormatProvider provider, T quantity) where T : IQuantity<T>
         {
-            lock (Units)
+            IQuantity unit;
+            string name;
+            if (!TryGetDisplayUnit(typeof(T), out unit, out name))
             {
-                List<KeyValuePair<UnitAttribute, IQuantity>> units;
-                if (!Units.TryGetValue(type, out units))
+                throw new InvalidOperationException("No display unit for " + typeof(T).Name + ".");
+            }
+
+            var number = quantity.ConvertTo((T)unit).ToString(format, provider ?? Culture);
+            return name.Length == 0 ? number : number + " " + name;
+        }
+
+        public IDictionary<string, IQuantity> GetUnits(Type type)
+        {
+            lock (units)
+            {
+                return new Dictionary<string, IQuantity>(Units(type));
+            }
+        }
+
+        public IDictionary<string, IQuantity> GetUnits<T>() where T : IQuantity
+        {
+            return GetUnits(typeof(T));
+        }
+
+        public bool TryGetUnit(Type type, string name, out IQuantity unit)
+        {
+            lock (units)
+            {
+                unit = null;
+                return name != null && Units(type).TryGetValue(name, out unit);
+            }
+        }
+
+        /// <summary>
+        /// The first unit of that name among the quantity types of this library and those registered.
+        /// </summary>
+        public IQuantity GetUnit(string name)
+        {
+            lock (units)
+            {
+                foreach (var type in typeof(IQuantity).Assembly.GetTypes().Where(t => t.IsValueType && typeof(IQuantity).IsAssignableFrom(t)))
                 {
-                    units = (from property in type.GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
-                             let attribute = (UnitAttribute)Attribute.GetCustomAttribute(property, typeof(UnitAttribute))
-                             where attribute != null
-                             select new KeyValuePair<UnitAttribute, IQuantity>(attribute, (IQuantity)property.GetValue(null))).ToList();
-                    Units.Add(type, units);
+                    Units(type);
                 }
 
-                return units;
+                return units.Values.Where(u => u.ContainsKey(name)).Select(u => u[name]).FirstOrDefault();
             }
+        }
+
+        public string GetDisplayUnit(Type type)
+        {
+            IQuantity unit;
+            string name;
+            return TryGetDisplayUnit(type, out unit, out name) ? name : null;
+        }
+
+        public bool TryGetDisplayUnit(Type type, out IQuantity unit, out string name)
+        {
+            lock (units)
+            {
+                unit = null;
+                var typeUnits = Units(type);
+                return displayUnits.TryGetValue(type, out name) && typeUnits.TryGetValue(name, out unit);
+            }
+        }
+
+        public bool TrySetDisplayUnit<T>(string name) where T : IQuantity
+        {
+            lock (units)
+            {
+                if (name == null || !Units(typeof(T)).ContainsKey(name))
+                {
+                    return false;
+                }
+
+                displayUnits[typeof(T)] = name;
+                return true;
+            }
+        }
+
+        // A type with no unit registered yet gets those of its [Unit] properties.
+        private Dictionary<string, IQuantity> Units(Type type)
+        {
+            Dictionary<string, IQuantity> typeUnits;
+            if (!units.TryGetValue(type, out typeUnits))
+            {
+                RegisterUnits(type);
+                if (!units.TryGetValue(type, out typeUnits))
+                {
+                    typeUnits = new Dictionary<string, IQuantity>();
+                }
+            }
+
+            return typeUnits;
         }
     }
 }
