@@ -70,7 +70,11 @@ namespace GALDALOR.ShipRules.Common
         MonteCarlo,
         Random,
         EvenlyDistributed,
-        DifferentialEvolution
+        DifferentialEvolution,
+        Simplex,
+        LineSearchForMinimum,
+        LineSearchForMaximum,
+        LineSearchForRange
     }
 
     public enum EnumOptimizeType

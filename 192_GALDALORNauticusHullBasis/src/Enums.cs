@@ -16,7 +16,11 @@ namespace GALDALOR.Nauticus.Hull.Basis
 		/// <summary>
 		/// Running from a NAUTICUS NEO Project
 		/// </summary>
-		NEOProject = 3
+		NEOProject = 3,
+		/// <summary>
+		/// Running inside a unit test
+		/// </summary>
+		InMelvenixUnitTest
 	};
 
 	/// <summary>

@@ -25,7 +25,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         /// <param name="text">The text.</param>
         /// <param name="description">The description.</param>
         /// <param name="type">The type.</param>
-        public AutoCompletionData(string text, string description, string type)
+        public AutoCompletionData(string text, string description, string type = "")
         {
             // Description must not be null, since it is searched for keywords below.
             this.Text = text;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using GALDALOR.BRIX.Rules;
-using GALDALOR.BRIX.Rules.Reflection;
 using GALDALOR.ShipRules.RuleDiagram.Model;
 using ICSharpCode.AvalonEdit.CodeCompletion;
 
@@ -445,7 +444,7 @@ public class AutoCompletionUtil
         {
             // Only the begin item's input parameters become variables, and nested views are not
             // searched.
-            if (task.ItemType == EnumItemTypes.LTaskBegin)
+            if (task.ItemType == EnumItemTypes.Start)
             {
                 foreach (TaskPropertyEntry entry in task.InputVariables)
                 {
@@ -474,7 +473,7 @@ public class AutoCompletionUtil
     {
         foreach (TaskItem task in modelView.ModelViewItems)
         {
-            if (task.ItemType == EnumItemTypes.LLoop)
+            if (task.ItemType == EnumItemTypes.LoopStart)
                 extractVariablesFromLoop(task, task.Name + levelInfo, variables);
 
             if (task.ChildModelView != null)
@@ -487,7 +486,7 @@ public class AutoCompletionUtil
     {
         foreach (TaskItem task in modelView.ModelViewItems)
         {
-            if (task.ItemType == EnumItemTypes.LUserTask)
+            if (task.ItemType == EnumItemTypes.UserTask)
                 extractVariablesFromUserTask(task, task.Name + levelInfo, variables);
 
             if (task.ChildModelView != null)
@@ -522,11 +521,11 @@ public class AutoCompletionUtil
         AutoCompletionUtil autoCompletionUtil =
             new AutoCompletionUtil(AutoComplReposotory.Namespaces(loopTask.ModelView.Model), variables);
 
-        if (loopTask.LoopType == EnumLoopType.ForNext)
+        if (loopTask.LoopType == EnumLoopType.LoopIndex)
         {
             variables.Add(new AutoCompletionData(loopTask.VariableName, $"LoopIndex variable: Int32 {loopTask.VariableName}\nDefined in: {taskInfo}", "System.Int32"));
         }
-        else if (loopTask.LoopType == EnumLoopType.ForEach)
+        else if (loopTask.LoopType == EnumLoopType.LoopList)
         {
             if (loopTask.ListName == null)
                 return;

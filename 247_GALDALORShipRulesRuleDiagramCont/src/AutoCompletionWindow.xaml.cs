@@ -1,5 +1,4 @@
 using GALDALOR.Brix.Scripting;
-using GALDALOR.ShipRules.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -24,13 +24,9 @@ using Northwoods.GoXam.Tool;
 
 using GALDALOR.ShipRules;
 using GALDALOR.Common;
-using GALDALOR.Common.Graphics;
-using GALDALOR.Common.Geometry;
-using GALDALOR.Common.Enums;
 using GALDALOR.BRIX;
 using GALDALOR.BRIX.Rules;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using System.Runtime.InteropServices;
 using GALDALOR.ShipRules.RuleDiagram.Model;
 
@@ -931,7 +927,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         /// Invoking an empty delegate at Render priority blocks until pending rendering has run,
         /// which forces a repaint.
         /// </summary>
-        static Action EmptyDelegate = delegate() { };
+        static System.Action EmptyDelegate = delegate() { };
         public static void Refresh(UIElement uiElement)
         {
             uiElement.Dispatcher.Invoke(DispatcherPriority.Render, EmptyDelegate);
@@ -1032,9 +1028,9 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
         private void StepInto_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            // Stepping is disabled while the break state is Stop, so no resume request is sent in
+            // Stepping is disabled while no break is active, so no resume request is sent in
             // that state.
-            if (this._parentTaskViewControl.DebugBreak.State == RuleExecutionBreakStates.Stop)
+            if (this._parentTaskViewControl.DebugBreak.State == EnumDebugBreakState.None)
             {
                 e.CanExecute = false;
                 

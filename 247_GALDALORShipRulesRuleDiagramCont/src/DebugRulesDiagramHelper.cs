@@ -10,7 +10,6 @@ using Northwoods.GoXam.Layout;
 using GALDALOR.ShipRules.RuleDiagram.Model;
 using System.Windows.Controls.Primitives;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Common.Messenger;
 using System.Windows.Media;
 
 namespace GALDALOR.ShipRules.RuleDiagram.Controls

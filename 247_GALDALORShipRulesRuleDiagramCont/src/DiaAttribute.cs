@@ -615,7 +615,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 {
                     return TaskPropertyEntry.InputResult;
                 }
-                return EnumInputResult.Editable;
+                return EnumInputResult.Fixed;
             }
             set
             {

@@ -5,8 +5,6 @@ using System.Windows.Media.Effects;
 using Northwoods.GoXam;
 using Northwoods.GoXam.Tool;
 using Northwoods.GoXam.Model;
-using Northwoods.GoXam.Model.Layout;
-using Northwoods.GoXam.Palette;
 using Northwoods.GoXam.Layout;
 
 namespace GALDALOR.ShipRules.RuleDiagram.Controls

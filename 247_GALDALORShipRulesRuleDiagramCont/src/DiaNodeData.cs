@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using GALDALOR.BRIX.Rules.Design;
-using GALDALOR.Brix.Scripting.Helpers;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.Common.Model.MetaData;
 using GALDALOR.ShipRules.RuleDiagram.Model;
@@ -145,19 +144,19 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         {
             get 
             { 
-                // End-of-loop nodes have no position of their own. They show and store the
-                // position of the data node on the task that opened the loop: LinkTask for a new
-                // list, StartTask for a task loop.
+                // Input data nodes have no position of their own. They show and store the
+                // data node position of their task: LinkTask for a task link's arguments,
+                // StartTask for the task model's input.
                 if(TaskItem != null)
                 {
-                    if (TaskItem.TaskType.EnumTaskType == EnumTaskTypes.EndForNewList)
+                    if (TaskItem.TaskType.EnumTaskType == EnumTaskTypes.DataNodeArguments)
                     {
                         // This assumes LinkTask is set and its PositionDataNode has a value; if
                         // not, this getter throws. The setter below checks for null but the getter
                         // does not.
                         return LinkTask.PositionDataNode.Value;
                     }
-                    if (TaskItem.TaskType.EnumTaskType == EnumTaskTypes.EndForTask)
+                    if (TaskItem.TaskType.EnumTaskType == EnumTaskTypes.DataNodeInput)
                     {
                         return StartTask.PositionDataNode.Value;
                     }
@@ -173,14 +172,14 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 base.Location = value; 
                 if(TaskItem != null)
                 {
-                    if (TaskItem.TaskType.EnumTaskType == EnumTaskTypes.EndForNewList)
+                    if (TaskItem.TaskType.EnumTaskType == EnumTaskTypes.DataNodeArguments)
                     {
                         // If the linked task is missing, the move is kept only in the base
                         // location and not on any task.
                         if (LinkTask != null)
                             LinkTask.PositionDataNode = value;
                     }
-                    else if (TaskItem.TaskType.EnumTaskType == EnumTaskTypes.EndForTask)
+                    else if (TaskItem.TaskType.EnumTaskType == EnumTaskTypes.DataNodeInput)
                     {
                         if (StartTask != null)
                             StartTask.PositionDataNode = value;
@@ -720,7 +719,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             {
                 if (TaskItem != null)
                     return TaskItem.LoopType;
-                return EnumLoopType.Range;
+                return EnumLoopType.LoopIndex;
             }
 
             set
@@ -964,7 +963,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 // HDF5Mode is stored on the task as Replace.
                 if (TaskItem != null)
                     return TaskItem.Replace;
-                return HDF5Mode.Overwrite;
+                return HDF5Mode.ReplaceAll;
             }
 
             set

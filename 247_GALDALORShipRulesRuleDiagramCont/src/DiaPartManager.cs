@@ -8,9 +8,7 @@ using System.Windows.Controls;
 using Northwoods.GoXam;
 using Northwoods.GoXam.Layout;
 using Northwoods.GoXam.Tool;
-using Northwoods.GoXam.Palette;
 using Northwoods.GoXam.Model;
-using Northwoods.GoXam.Model.Layout;
 using GALDALOR.ShipRules.RuleDiagram.Model;
 
 
@@ -258,8 +256,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             if (nodeData.Key.StartsWith("Comment"))
             {
                 nodeData.TaskItem = new TaskItem(_modelView, 
-                    new TaskItemType("Comment", EnumTaskTypes.SingleTask,
-                        null, false, false, true, EnumItemTypes.CommentTask),
+                    new TaskItemType("Comment", EnumTaskTypes.Undefined,
+                        null, false, false, true, EnumItemTypes.Comment),
                     null);
                 nodeData.TaskItem.Name = nodeData.Name;
                 base.OnNodeAdded(node);
@@ -267,8 +265,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (nodeData.Key.StartsWith("Run") && !nodeData.Key.StartsWith("RunCloud"))
             {
                 nodeData.TaskItem = new TaskItem(_modelView,
-                    new TaskItemType("Run", EnumTaskTypes.Loop,
-                        null, false, false, true, EnumItemTypes.RunTask),
+                    new TaskItemType("Run", EnumTaskTypes.Run,
+                        null, false, false, true, EnumItemTypes.Run),
                     null);
                 nodeData.TaskItem.Name = nodeData.Name;
                  base.OnNodeAdded(node);
@@ -276,8 +274,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (nodeData.Key.StartsWith("Start"))
             {
                 nodeData.TaskItem = new TaskItem(_modelView,
-                    new TaskItemType("Start", EnumTaskTypes.SingleTask,
-                        null,true,true,false,EnumItemTypes.StartTask),
+                    new TaskItemType("Start", EnumTaskTypes.Undefined,
+                        null,true,true,false,EnumItemTypes.Start),
                     null);
                 nodeData.TaskItem.Name = nodeData.Name;
                 // Start tasks always get the variable name "Input".
@@ -288,7 +286,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             {
                 nodeData.TaskItem = new TaskItem(_modelView,
                     new TaskItemType("Conditional", EnumTaskTypes.Conditional,
-                        null, true, true, false, EnumItemTypes.ConditionalTask),
+                        null, true, true, false, EnumItemTypes.Conditional),
                     null);
                 nodeData.TaskItem.Name = nodeData.Name;
                 base.OnNodeAdded(node);
@@ -296,8 +294,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (nodeData.Key.StartsWith("EndConditional"))
             {
                 nodeData.TaskItem = new TaskItem(_modelView,
-                    new TaskItemType("EndConditional", EnumTaskTypes.EndTask,
-                        null, true, true, false, EnumItemTypes.EndConditionalTask),
+                    new TaskItemType("EndConditional", EnumTaskTypes.EndConditional,
+                        null, true, true, false, EnumItemTypes.EndConditional),
                     null);
                 nodeData.TaskItem.Name = nodeData.Name;
                 base.OnNodeAdded(node);
@@ -305,8 +303,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (nodeData.Key.StartsWith("End"))
             {
                 nodeData.TaskItem = new TaskItem(_modelView,
-                    new TaskItemType("End", EnumTaskTypes.SingleTask,
-                        null, true, true, false, EnumItemTypes.EndTask),
+                    new TaskItemType("End", EnumTaskTypes.Undefined,
+                        null, true, true, false, EnumItemTypes.End),
                     null);
                 nodeData.TaskItem.Name = nodeData.Name;
                 base.OnNodeAdded(node);
@@ -314,8 +312,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (nodeData.Key.StartsWith("Script"))
             {
                 nodeData.TaskItem = new TaskItem(_modelView,
-                    new TaskItemType("Script", EnumTaskTypes.SingleItem,
-                        null, true, true, false, EnumItemTypes.ScriptTask),
+                    new TaskItemType("Script", EnumTaskTypes.ExecuteScript,
+                        null, true, true, false, EnumItemTypes.Script),
                     null);
                 nodeData.TaskItem.Name = nodeData.Name;
                 base.OnNodeAdded(node);
@@ -323,8 +321,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (nodeData.Key.StartsWith("LoopStart"))
             {
                 nodeData.TaskItem = new TaskItem(_modelView,
-                    new TaskItemType("Loop", EnumTaskTypes.LoopTask,
-                        null, true, true, false, EnumItemTypes.LoopTask),
+                    new TaskItemType("Loop", EnumTaskTypes.ForEach,
+                        null, true, true, false, EnumItemTypes.LoopStart),
                     null);
                 nodeData.TaskItem.Name = nodeData.Name;
                 base.OnNodeAdded(node);
@@ -332,8 +330,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (nodeData.Key.StartsWith("LoopEnd"))
             {
                 nodeData.TaskItem = new TaskItem(_modelView,
-                    new TaskItemType("LoopEnd", EnumTaskTypes.LoopTask,
-                        null, true, true, false, EnumItemTypes.LoopEndTask),
+                    new TaskItemType("LoopEnd", EnumTaskTypes.ForEach,
+                        null, true, true, false, EnumItemTypes.LoopEnd),
                     null);
                 nodeData.TaskItem.Name = nodeData.Name;
                 base.OnNodeAdded(node);
@@ -341,8 +339,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (nodeData.Key.StartsWith("Rule"))
             {
                 nodeData.TaskItem = new TaskItem(_modelView,
-                    new TaskItemType("Rule", EnumTaskTypes.SingleItem,
-                        null, true, true, false, EnumItemTypes.RuleTask),
+                    new TaskItemType("Rule", EnumTaskTypes.Undefined,
+                        null, true, true, false, EnumItemTypes.Rule),
                     null);
                 nodeData.TaskItem.Name = nodeData.Name;
 
@@ -351,8 +349,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (nodeData.Key.StartsWith("ReadWriteHDF"))
             {
                 nodeData.TaskItem = new TaskItem(_modelView,
-                    new TaskItemType("ReadWriteHDF5", EnumTaskTypes.DataTask,
-                        null, true, true, false, EnumItemTypes.ReadWriteHDF5Task),
+                    new TaskItemType("ReadWriteHDF5", EnumTaskTypes.ReadWriteHDF5,
+                        null, true, true, false, EnumItemTypes.ReadWriteHDF5),
                     null);
                 nodeData.TaskItem.Name = nodeData.Name;
 
@@ -371,8 +369,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (nodeData.Key.StartsWith("TaskLink"))
             {
                 nodeData.TaskItem = new TaskItem(_modelView,
-                    new TaskItemType("TaskLink", EnumTaskTypes.TaskLinkTask,
-                        null, true, true, false, EnumItemTypes.TaskLinkTask),
+                    new TaskItemType("TaskLink", EnumTaskTypes.TaskLink,
+                        null, true, true, false, EnumItemTypes.TaskLink),
                     null);
                 nodeData.TaskItem.Name = nodeData.Name;
 
@@ -391,8 +389,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (nodeData.Key.StartsWith("RunCloud"))
             {
                 nodeData.TaskItem = new TaskItem(_modelView,
-                    new TaskItemType("RunCloud", EnumTaskTypes.TaskLinkTask,
-                        null, true, true, false, EnumItemTypes.TaskLinkTask),
+                    new TaskItemType("RunCloud", EnumTaskTypes.TaskLink,
+                        null, true, true, false, EnumItemTypes.TaskLink),
                     null);
                 nodeData.TaskItem.Name =nodeData.Name;
 
@@ -406,8 +404,6 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                     // Moves ports "2" and "3" to the left and right edges at mid height, pulled in
                     // by one unit each side.
                     case NodeFigure.Foldercta:
-                    case NodeFigure.Foldercta3:
-                    case NodeFigure.Foldercta4:
                         FrameworkElement port = node.FindPort("2");
                         if (port != null)
                             SpotPanel.SetSpot(port, new Spot(0.05, 0.5, 1, 0));

@@ -5,9 +5,6 @@ using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.RuleDiagram.Controls.Revisions;
 using GALDALOR.ShipRules.RuleDiagram.Controls.Utilities;
 using GALDALOR.ShipRules.RuleDiagram.Model;
-using GALDALOR.ShipRules.RuleDiagram.Providers;
-using GALDALOR.ShipRules.RuleDiagram.Utilities;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -505,7 +502,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             {
                 diagramModel = new TaskDiagramModel() { FilePath = fileName };
                 Registry.TaskModelManager.DiagramModels.Add(diagramModel);          
-                diagramModel.RootModelView = new ModelView(diagramModel, ModelView.EnumModelViewSize.Medium);
+                diagramModel.RootModelView = new ModelView(diagramModel, ModelView.EnumModelViewSize.M);
             }
 
             diagramView.Registry = this.Registry;

@@ -76,12 +76,12 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         public void InitDialog(DiaNodeData data)
         {
             _data = data;
-            if (data.LoopType == EnumLoopType.List)
+            if (data.LoopType == EnumLoopType.LoopList)
             {
                 comboLoopType.SelectedIndex = 0;
                 EnableLoopList();
             }
-            else if (data.LoopType == EnumLoopType.Index)
+            else if (data.LoopType == EnumLoopType.LoopIndex)
             {
                 comboLoopType.SelectedIndex = 1;
                 EnableLoopIndex();
@@ -121,17 +121,17 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         {
             if (comboLoopType.SelectedIndex == 0)
             {
-                if (_data != null) _data.LoopType = EnumLoopType.List;
+                if (_data != null) _data.LoopType = EnumLoopType.LoopList;
                 EnableLoopList();
             }
             else if (comboLoopType.SelectedIndex == 1)
             {
-                if (_data != null) _data.LoopType = EnumLoopType.Index;
+                if (_data != null) _data.LoopType = EnumLoopType.LoopIndex;
                 EnableLoopIndex();
             }
             else
             {
-                if (_data != null) _data.LoopType = EnumLoopType.WhileCondition;
+                if (_data != null) _data.LoopType = EnumLoopType.LoopWhileCondition;
                 EnableLoopWhileCondition();
             }
         }

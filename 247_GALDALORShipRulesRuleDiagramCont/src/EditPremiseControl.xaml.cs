@@ -137,7 +137,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 ParentCtrl._selectedPremise.CellRange.Text = textBoxText.Text;
                 // The predicate is parsed before any picture change, so a parse error leaves the
                 // picture untouched.
-                var p = Predicate.CreatePredicate(textBoxPremise.Text, ExpressionType.Premise);
+                var p = Predicate.CreatePredicate(textBoxPremise.Text, ExpressionType.RuleExpression);
                 ParentCtrl._selectedPremise.Predicate = p;
 
                 //Update picture

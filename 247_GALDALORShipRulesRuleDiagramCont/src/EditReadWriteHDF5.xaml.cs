@@ -52,23 +52,23 @@ public partial class EditReadWriteHDF5 : UserControl
 
         // Combo indices 0-4 must follow the item order in the XAML. A mode not listed here leaves
         // the current selection unchanged.
-        if (data.HDF5Mode == Common.HDF5Mode.ReplaceAll)
+        if (data.HDF5Mode == ShipRules.Common.HDF5Mode.ReplaceAll)
         {
             comboReplace.SelectedIndex = 0;
         }
-        else if (data.HDF5Mode == Common.HDF5Mode.ReplaceByKey)
+        else if (data.HDF5Mode == ShipRules.Common.HDF5Mode.ReplaceByKey)
         {
             comboReplace.SelectedIndex = 1;
         }
-        else if (data.HDF5Mode == Common.HDF5Mode.ReplaceRows)
+        else if (data.HDF5Mode == ShipRules.Common.HDF5Mode.ReplaceRows)
         {
             comboReplace.SelectedIndex = 2;
         }
-        else if (data.HDF5Mode == Common.HDF5Mode.AppendRows)
+        else if (data.HDF5Mode == ShipRules.Common.HDF5Mode.AppendRows)
         {
             comboReplace.SelectedIndex = 3;
         }
-        else if (data.HDF5Mode == Common.HDF5Mode.DeleteRows)
+        else if (data.HDF5Mode == ShipRules.Common.HDF5Mode.DeleteRowsByIndex)
         {
             comboReplace.SelectedIndex = 4;
         }
@@ -217,7 +217,7 @@ public partial class EditReadWriteHDF5 : UserControl
                 txtCountRows.IsEnabled = false;
                 txtRowIndexStart.IsEnabled = false;
                 break;
-            case HDF5Mode.DeleteRows:
+            case HDF5Mode.DeleteRowsByIndex:
                 txtArrayName.IsEnabled = false;
                 txtKeyValue.IsEnabled = false;
                 txtKeyColumnIndex.IsEnabled = false;
@@ -299,23 +299,23 @@ public partial class EditReadWriteHDF5 : UserControl
         // This mirrors the mapping in InitDialog. Index -1 (no selection) keeps the previous mode.
         if (comboReplace.SelectedIndex == 0)
         {
-            _data.HDF5Mode = Common.HDF5Mode.ReplaceAll;
+            _data.HDF5Mode = ShipRules.Common.HDF5Mode.ReplaceAll;
         }
         else if (comboReplace.SelectedIndex == 1)
         {
-            _data.HDF5Mode = Common.HDF5Mode.ReplaceByKey;
+            _data.HDF5Mode = ShipRules.Common.HDF5Mode.ReplaceByKey;
         }
         else if (comboReplace.SelectedIndex == 2)
         {
-            _data.HDF5Mode = Common.HDF5Mode.ReplaceRows;
+            _data.HDF5Mode = ShipRules.Common.HDF5Mode.ReplaceRows;
         }
         else if (comboReplace.SelectedIndex == 3)
         {
-            _data.HDF5Mode = Common.HDF5Mode.AppendRows;
+            _data.HDF5Mode = ShipRules.Common.HDF5Mode.AppendRows;
         }
         else if (comboReplace.SelectedIndex == 4)
         {
-            _data.HDF5Mode = Common.HDF5Mode.DeleteRows;
+            _data.HDF5Mode = ShipRules.Common.HDF5Mode.DeleteRowsByIndex;
         }
         EnableDisableReplace(_data.HDF5Mode);
 

@@ -91,7 +91,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 {
                     // A failing action shows a warning but the rest of the save still runs, so
                     // text and picture are kept while the rule has no action.
-                    var a = new GALDALOR.BRIX.Rules.Action(textBoxResultAction.Text, ExpressionType.Premise);
+                    var a = new GALDALOR.BRIX.Rules.Action(textBoxResultAction.Text, ExpressionType.RuleExpression);
                     ParentCtrl._selectedRule.AddAction(a);
                     ParentCtrl.textValue3.Equals(a.ToString());
                 }

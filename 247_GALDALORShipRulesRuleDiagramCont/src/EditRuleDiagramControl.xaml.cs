@@ -10,7 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Northwoods.GoXam.PartManager;
+using PartBinding = Northwoods.GoXam.PartManager.PartBinding;
 using System.Windows.Media.Effects;
 using System.Globalization;
 using GALDALOR.ShipRules.RuleDiagram.Controls;

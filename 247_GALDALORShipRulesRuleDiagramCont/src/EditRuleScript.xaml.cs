@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using GALDALOR.ShipRules.RuleDiagram.Controls;
 
 namespace GALDALOR.ShipRules.RuleDiagram.Controls

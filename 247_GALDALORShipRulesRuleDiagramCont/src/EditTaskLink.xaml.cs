@@ -143,7 +143,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             var block = new TextBlock() { Text = "Differential Evolution" };
             item.Content = block;
             comboOptimizeMethod.Items.Add(item);
-            if (_data.OptimizeMethod == EnumOptimizeMethod.DiffVariant)
+            if (_data.OptimizeMethod == EnumOptimizeMethod.DifferentialEvolution)
                 index = 0;
             item = new ComboBoxItem();
             block = new TextBlock() { Text = "Monte Carlo" };
@@ -167,7 +167,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             block = new TextBlock() { Text = "Evenly Distributed" };
             item.Content = block;
             comboOptimizeMethod.Items.Add(item);
-            if (_data.OptimizeMethod == EnumOptimizeMethod.Even)
+            if (_data.OptimizeMethod == EnumOptimizeMethod.EvenlyDistributed)
                 index = 4;
             comboOptimizeMethod.SelectedIndex = index;
         }
@@ -255,7 +255,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (comboOptimizeType.SelectedIndex == 1)
                 _data.OptimizeType = EnumOptimizeType.Maximize;
             if (comboOptimizeMethod.SelectedIndex == 0)
-                _data.OptimizeMethod = EnumOptimizeMethod.DiffVariant;
+                _data.OptimizeMethod = EnumOptimizeMethod.DifferentialEvolution;
             else if (comboOptimizeMethod.SelectedIndex == 1)
                 _data.OptimizeMethod = EnumOptimizeMethod.MonteCarlo;
             else if (comboOptimizeMethod.SelectedIndex == 2)
@@ -263,7 +263,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (comboOptimizeMethod.SelectedIndex == 3)
                 _data.OptimizeMethod = EnumOptimizeMethod.Random;
             else
-                _data.OptimizeMethod = EnumOptimizeMethod.Even;
+                _data.OptimizeMethod = EnumOptimizeMethod.EvenlyDistributed;
         }
 
         private void ComboOptimizeTypeSelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -375,7 +375,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 return;
 
             // Find the TaskItem on LinkModelView, whose data definitions are loaded by Rule/Connector/...
-            var taskitem = node.TaskItem.LinkModelView.ModelViewItems.Find(item => item.ItemType == EnumItemTypes.Task) as TaskItem;
+            var taskitem = node.TaskItem.LinkModelView.ModelViewItems.Find(item => item.ItemType == EnumItemTypes.Start) as TaskItem;
 
             // Build new InputVariables for this task based on linked task.
             // Link Task: input variables are readonly

@@ -20,5 +20,17 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         {
             uiElement.Dispatcher.Invoke(new EmptyDelegate(TheEmptyDelegate), DispatcherPriority.Render, null);
         }
+
+        /// <summary>
+        /// The nearest visual ancestor of type T, or null.
+        /// </summary>
+        public static T GetVisualParent<T>(this DependencyObject element) where T : DependencyObject
+        {
+            for (var parent = System.Windows.Media.VisualTreeHelper.GetParent(element); parent != null; parent = System.Windows.Media.VisualTreeHelper.GetParent(parent))
+            {
+                if (parent is T found) return found;
+            }
+            return null;
+        }
     }
 }

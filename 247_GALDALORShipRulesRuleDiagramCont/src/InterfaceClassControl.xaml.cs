@@ -8,7 +8,7 @@ using System.Windows.Input;
 using System.Windows.Shapes;
 using Northwoods.GoXam;
 using Northwoods.GoXam.Model;
-using Northwoods.GoXam.PartManager;
+using PartBinding = Northwoods.GoXam.PartManager.PartBinding;
 using GALDALOR.BRIX.Rules;
 using GALDALOR.BRIX.Rules.Design;
 using GALDALOR.ShipRules.RuleDiagram.Model;
@@ -182,7 +182,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                     if (v.DefaultValue != null)
                         tempValue = v.DefaultValue.ToString();
 
-                    prop = new DiaAttribute(null, null, i, name2, tempName, comment, tempValue, true, NodeFigure.Ellipse, "LightBlue");
+                    prop = new DiaAttribute(null, null, null, i, name2, tempName, "", "", comment, tempValue, true, NodeFigure.Ellipse, "LightBlue", "");
                 }
                 else
                 {
@@ -191,7 +191,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                     string comment = TrimString(v.Comment);
 
 
-                    prop = new DiaAttribute(null, null, i, name2, tempName, comment, "", true, NodeFigure.Ellipse, "Blue");
+                    prop = new DiaAttribute(null, null, null, i, name2, tempName, "", "", comment, "", true, NodeFigure.Ellipse, "Blue", "");
                 }
 
                 prop.MemberIndex = i;

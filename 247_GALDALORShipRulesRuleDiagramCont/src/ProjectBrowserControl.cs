@@ -1,7 +1,6 @@
 using GALDALOR.BRIX.Rules;
 using GALDALOR.BRIX.Rules.Design;
 using GALDALOR.Common;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.RuleDiagram.Model;
 using System;
@@ -164,7 +163,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
         private void RuleInterfaceManager_InterfaceTypeModifiedEvent(RuleInterfaceType item, ItemEventArgs<RuleInterfaceType> eventInfo)
         {
-            if (eventInfo.EventType == ItemEventTypes.Changed)
+            if (eventInfo.EventType == ItemEventTypes.ItemModified)
             {
                 //Find existing node for the interface type, and change name
                 TreeViewItem treeNode = FindTreeNode((TreeViewItem)this.treeView1.Items[0], item);
@@ -178,7 +177,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         private void RulebaseManager_RuleModifiedEvent(RuleObject ruleObj, RuleEventArgs eventInfo)
         {
             Rule rule = ruleObj as Rule;
-            if (eventInfo.EventType == RuleEventTypes.Changed)
+            if (eventInfo.EventType == RuleEventTypes.RuleModified)
             {
                 //Find existing node for rule, and change name
                 TreeViewItem treeNode = FindTreeNode((TreeViewItem)this.treeView1.Items[0], rule);
@@ -187,7 +186,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                     treeNode.Tag = rule.RuleName;
                 }
             }
-            else if (eventInfo.EventType == RuleEventTypes.Added)
+            else if (eventInfo.EventType == RuleEventTypes.RuleAdded)
             {
                 //Find parent rulebase node
                 TreeViewItem treeNode = FindTreeNode((TreeViewItem)this.treeView1.Items[0], eventInfo.Rule.Rulebase);
@@ -202,7 +201,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                     }
                 }
             }
-            else if (eventInfo.EventType == RuleEventTypes.Removed)
+            else if (eventInfo.EventType == RuleEventTypes.RuleDeleted)
             {
                 TreeViewItem treeNode = FindTreeNode((TreeViewItem)this.treeView1.Items[0], rule);
                 if (treeNode != null)
@@ -722,7 +721,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 //Register the files.
                 foreach (string file in dlg.FileNames)
                 {
-                    if (!Table.ValidateXML(file, ref errorMessage))
+                    if (!Table.ValidateXML(file, out errorMessage))
                     {
                         MessageBox.Show("Cannot add table " + file + " since the XML is invalid: " + errorMessage,
                             "XML Validation Failed",
@@ -755,7 +754,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 //Register the files.
                 foreach (string file in dlg.FileNames)
                 {
-                    if (!RuleInterfaceManager.ValidateXML(file, ref errorMessage))
+                    if (!RuleInterfaceManager.ValidateXML(file, out errorMessage))
                     {
                         MessageBox.Show("Cannot add interface " + file + " since the XML is invalid: " + errorMessage,
                             "XML Validation Failed",
@@ -1253,7 +1252,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (tag == RulebasesTagName)
             {
                 Rulebase rulebase = registry.RulebaseManager.CreateRulebase(
-                fileName, GALDALOR.BRIX.Rules.CodeGen.ExpressionType.Boolean);
+                fileName, GALDALOR.BRIX.Rules.CodeGen.ExpressionType.RuleExpression);
 
                 string tagMessage;
                 // A new rulebase gets one placeholder rule, and its first revision is made current
@@ -1978,7 +1977,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 else if (string.Compare((string)selectedItem.Header, InterfaceTagName, true) == 0)
                 {
                     RuleInterface ruleInterface = Registry.GetInterfaceFromFilename((string)selectedItem.Header);
-                    ruleInterface.Save(InterfaceFormat.XML, ruleInterface.FileName);
+                    ruleInterface.Save(InterfaceFormat.RuleInterfaceXML, ruleInterface.FileName);
                 }
             }
             else if (selectedItem.Header is Table)

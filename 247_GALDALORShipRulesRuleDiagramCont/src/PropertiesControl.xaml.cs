@@ -53,7 +53,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
 		private ExpressionType _GetCurrentExpressionSyntax()
 		{
-			return ExpressionType.BRIX;
+			return ExpressionType.RuleExpression;
 		}
 		#endregion properties
 		Registry _registry;

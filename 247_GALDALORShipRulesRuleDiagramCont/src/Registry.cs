@@ -839,7 +839,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                                 try
                                 {
                                     string fn = RuleProjectManager.AbsolutePath(RuleProjectManager.CurrentProject.ProjectDirectory, ni.InterfaceFilePath);
-                                    ni.Save(InterfaceFormat.XML, fn);
+                                    ni.Save(InterfaceFormat.RuleInterfaceXML, fn);
                                 }
                                 catch (Exception ex)
                                 {
@@ -1034,7 +1034,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         /// </summary>
         public bool GenerateRulebaseReport(string path, bool openReport = true)
         {
-            var helper = new Common.Model.RulebaseReport.RulebaseReportHelper();
+            var helper = new ShipRules.Common.Model.RulebaseReport.RulebaseReportHelper();
             try
             {
                 SetNewestRevision();
@@ -1083,7 +1083,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 LoadAllRulebases();
 
                 if (AllRulebaseNames.Count > 0)
-                    new Common.Model.RulebaseReport.RulebaseSerializationHelper().SerializeRules(RuleProjectManager.CurrentProject.Name, RuleProjectManager.CurrentProject.ProjectDirectory,
+                    new ShipRules.Common.Model.RulebaseReport.RulebaseSerializationHelper().SerializeRules(RuleProjectManager.CurrentProject.Name, RuleProjectManager.CurrentProject.ProjectDirectory,
                         RulebaseManager.Rulebases, RevisionManager);
             }
             catch (Exception ex)
@@ -1098,7 +1098,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
             try
             {
-                var path = System.IO.Path.Combine(Common.Model.RulebaseReport.RulebaseSerializationHelper.ExposeRulesFileDirectory(RuleProjectManager.CurrentProject.ProjectDirectory), RuleProjectManager.CurrentProject.Name + "_Rules_Implemented.html");
+                var path = System.IO.Path.Combine(ShipRules.Common.Model.RulebaseReport.RulebaseSerializationHelper.ExposeRulesFileDirectory(RuleProjectManager.CurrentProject.ProjectDirectory), RuleProjectManager.CurrentProject.Name + "_Rules_Implemented.html");
                 GenerateRulebaseReport(path, false);
             }
             catch (Exception ex)
@@ -1463,7 +1463,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                     RuleServiceManager.Services.AddService("RuntimeServices", _runtimeServices);
                     RuleServiceManager.Services.AddService("RuleEngine", _ruleEngine);
 
-                    _runtimeServices.ServiceLevel = RuntimeServiceLevel.Optimized;
+                    _runtimeServices.ServiceLevel = RuntimeServiceLevel.None;
 
                     _runtimeServices.Logging.TraceLevel = System.Diagnostics.TraceLevel.Info;
                     _runtimeServices.Logging.TraceListener = new RuleEditorTraceListener();

@@ -1,5 +1,4 @@
 using GALDALOR.BRIX.Rules;
-using GALDALOR.BRIX.Rules.Development;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;
 using GALDALOR.Brix.Scripting;
@@ -7,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
-using VariableType = GALDALOR.BRIX.Rules.Inputs.VariableType;
 
 namespace GALDALOR.ShipRules.RuleDiagram.Controls
 {

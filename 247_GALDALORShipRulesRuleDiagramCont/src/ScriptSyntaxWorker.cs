@@ -78,7 +78,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 if (scriptingMode == EnumRuleScriptingMode.RuleScript && ruleNode != null)
                 {
                     _manager = new GALDALOR.BRIX.Rules.RulebaseManager();
-                    _rulebase = _manager.CreateRulebase(Path.GetTempFileName(), ExpressionType.BrixCS);
+                    _rulebase = _manager.CreateRulebase(Path.GetTempFileName(), ExpressionType.Csharp);
                     _tempRule = Rulebase.CreateRule((ruleNode.Rule).Name, (ruleNode.Rule).Consequent.Name, (ruleNode.Rule).Description, true);
                     _rulebase.AddRule(_tempRule);
                 }
@@ -191,7 +191,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                         UpdateTextColoring();
                         // The mode is read without the lock; a change during a pass takes effect
                         // on the next one.
-                        if (_scriptingMode == EnumRuleScriptingMode.JavaScript)
+                        if (_scriptingMode == EnumRuleScriptingMode.Javascript)
                         {
                             CheckJavaSyntax();
                         }

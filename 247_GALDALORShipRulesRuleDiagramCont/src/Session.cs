@@ -160,7 +160,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             try
             {
                 MessageClear();
-                MessageAdd(new GALDALOR.Common.Message($"Session Started {DateTime.Now.ToLongTimeString()}", "", GALDALOR.Common.MessageType.Info));
+                MessageAdd(new GALDALOR.Common.Message($"Session Started {DateTime.Now.ToLongTimeString()}", "", GALDALOR.Common.MessageType.Information));
                 if (RuleService.IsPrecompileMode)
                     Console.WriteLine("Start precompile mode session ...");
                 else
@@ -233,7 +233,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
         public void EndSession()
         {
-            MessageAdd(new GALDALOR.Common.Message($"Session Ended {DateTime.Now.ToLongTimeString()}", "", GALDALOR.Common.MessageType.Info));
+            MessageAdd(new GALDALOR.Common.Message($"Session Ended {DateTime.Now.ToLongTimeString()}", "", GALDALOR.Common.MessageType.Information));
             Console.WriteLine("End Session ...");
             EndSessionSilent();
         }
@@ -290,11 +290,11 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             // EndSession.
             if (Environment.CommandLine.ToLower().Contains("/export") || RuleService.IsExporting)
             {
-                _ruleServiceClient = RuleServiceClient.NewClient(ref _ruleServiceClientCallbacks);
+                _ruleServiceClient = RuleServiceClient.NewClient(out _ruleServiceClientCallbacks);
             }
             else
             {
-                _ruleServiceClient = RuleServiceClient.NewClientInAppDomain("RuleServiceDomain", out _ruleServiceDomain, out _ruleServiceClientCallbacks);
+                _ruleServiceClient = RuleServiceClient.NewClientInAppDomain("RuleServiceDomain", ref _ruleServiceDomain, out _ruleServiceClientCallbacks);
             }
             _ruleServiceClient.SetConsoleOut(_serviceOutput);
             _ruleServiceClient.SetProjectName(projectName);
@@ -438,7 +438,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                     beforeFail = "Adding classes to Root: ";
                     RuleServiceClient.DiagramClassAddToRoot();
                     beforeFail = "Running Rule Service: ";
-                    RuleServiceClient.RunRuleService(true);
+                    RuleServiceClient.RunRuleService(true, false, null);
                 }
                 else
                 {

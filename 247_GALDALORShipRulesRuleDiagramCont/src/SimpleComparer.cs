@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using Northwoods.GoXam.Layout;
 using Northwoods.GoXam.Model;
-using GALDALOR.BRIX.Rules.Utilities;
 using GALDALOR.BRIX.Rules;
 using System.Windows;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.BRIX.Rules.Design;
 using GALDALOR.BRIX.Rules.Scripting;
-using GALDALOR.Nauticus.Hull.Basis.Core.Data.Scripting.Task;
 
 
 namespace GALDALOR.ShipRules.RuleDiagram.Controls

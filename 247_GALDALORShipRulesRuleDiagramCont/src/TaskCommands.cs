@@ -5,7 +5,6 @@ using Northwoods.GoXam;
 using Northwoods.GoXam.Model;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.RuleDiagram.Model;
-using GALDALOR.ShipRules.Interface;
 
 namespace GALDALOR.ShipRules.RuleDiagram.Controls
 {

@@ -132,7 +132,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
     {
       // Running is blocked while stopped at a break and in precompile mode; in precompile mode F5
       // does not start a run either.
-      if (_debugBreak.State == EnumDebugBreakState.NoBreak && !RuleService.IsPrecompileMode)
+      if (_debugBreak.State == EnumDebugBreakState.None && !RuleService.IsPrecompileMode)
       {
         e.CanExecute = true;
       }
@@ -151,7 +151,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
     private void NextDebug_CanExecute(object sender, CanExecuteRoutedEventArgs e)
     {
-      if (_debugBreak.State == EnumDebugBreakState.NoBreak)
+      if (_debugBreak.State == EnumDebugBreakState.None)
       {
         e.CanExecute = false;
       }
@@ -390,7 +390,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
     private void StepInto_CanExecute(object sender, CanExecuteRoutedEventArgs e)
     {
-      if (_debugBreak.State == EnumDebugBreakState.NoBreak)
+      if (_debugBreak.State == EnumDebugBreakState.None)
       {
         e.CanExecute = false;
       }
@@ -452,7 +452,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
     public void Handle_F5()
     {
-      if (_debugBreak.State == EnumDebugBreakState.NoBreak)
+      if (_debugBreak.State == EnumDebugBreakState.None)
       {
         if (!RuleService.IsPrecompileMode)
         {
@@ -488,7 +488,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         }
 
         // Save the task input content file
-        CurrentSession.MessageList.Add(new Message("Start execution " + DateTime.Now.ToLongTimeString(), "", MessageType.Info, null));
+        CurrentSession.MessageList.Add(new Message("Start execution " + DateTime.Now.ToLongTimeString(), "", MessageType.Information, null));
 
         _isRunning = true;
         _debugBreak.SetNoBreak();
@@ -694,7 +694,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
       try
       {
         // Save the task input content file
-        CurrentSession.MessageList.Add(new Message("Start execution of precompiled task models" + DateTime.Now.ToLongTimeString(), "", MessageType.Info, null));
+        CurrentSession.MessageList.Add(new Message("Start execution of precompiled task models" + DateTime.Now.ToLongTimeString(), "", MessageType.Information, null));
 
         _isRunning = true;
         _debugBreak.SetNoBreak();
@@ -909,7 +909,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         int i = 0;
         for (int j = 0; j < paraInfo.Length; j++)
         {
-          int index = taskmodelStartParameters.Find(paraInfo[j].Name);
+          var index = taskmodelStartParameters.Find(paraInfo[j].Name);
           // By-ref parameters have type names ending in '&', which is removed before comparing.
           // Example: "Int32&" becomes "Int32".
           string paraName = paraInfo[j].ParameterType.Name.TrimEnd('&');
@@ -1044,7 +1044,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         if (CurrentSession.RuleServiceClientCallbacks.Messages.Count == 0)
         {
           Console.WriteLine("Job completed");
-          CurrentSession.MessageList.Add(new Message("Job completed " + DateTime.Now.ToLongTimeString(), "", MessageType.Info, null));
+          CurrentSession.MessageList.Add(new Message("Job completed " + DateTime.Now.ToLongTimeString(), "", MessageType.Information, null));
         }
 
         Cursor = Cursors.Arrow;
@@ -1122,7 +1122,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             }
           }
         }
-        else if (dia.TaskItem.TaskType.EnumItemType == EnumItemTypes.CallTaskModel)
+        else if (dia.TaskItem.TaskType.EnumItemType == EnumItemTypes.Run)
         {
 
           string tabName = "Tab" + dia.TaskItem.GetOidAsString();
@@ -1133,7 +1133,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             UpdateRuleDiagrams(diagram);
           }
         }
-        else if (dia.TaskItem.TaskType.EnumItemType == EnumItemTypes.LinkTask)
+        else if (dia.TaskItem.TaskType.EnumItemType == EnumItemTypes.TaskLink)
         {
           string tabName = "Tab" + dia.TaskItem.GetOidAsString();
           if (GetTabFromItemId(tabName) != null)
@@ -1451,7 +1451,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
     public void TextBufferGUIHandlerMethod(FlowDocument document, string line)
     {
-      Paragraph p = new Paragraph(new Run(line));
+      Paragraph p = new Paragraph(new System.Windows.Documents.Run(line));
       document.Blocks.Add(p);
     }
 
@@ -1728,7 +1728,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
           if (_modelView.GetModelViewItemFromName(headerText, true) != null)
           {
             // editable tabs - diagrams
-            if (dia.TaskItem.ItemType == EnumItemTypes.CallTaskModel)
+            if (dia.TaskItem.ItemType == EnumItemTypes.Run)
             {
               // Tab is open. Update contents. - Child MenuItem case.
               Diagram diagram = GetTaskDiagramFromTab(tab);
@@ -1800,10 +1800,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
     {
       switch (itemType)
       {
-        case EnumItemTypes.InputVariables:
+        case EnumItemTypes.Data:
           return NodeFigure.RoundedRectangle;
-        case EnumItemTypes.CallTaskModel:
-          return NodeFigure.WaitForModuleToFinish;
         case EnumItemTypes.Conditional:
         case EnumItemTypes.EndConditional:
           return NodeFigure.Decide;
@@ -1822,11 +1820,11 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
           return NodeFigure.BoomBarrierDivingBarrier;
         case EnumItemTypes.UserTask:
           return NodeFigure.Pen;
-        case EnumItemTypes.LinkTask:
+        case EnumItemTypes.TaskLink:
           return NodeFigure.Indicator;
         case EnumItemTypes.RunCloud:
-          return NodeFigure.Link2;
-        case EnumItemTypes.TextFile:
+          return NodeFigure.Link;
+        case EnumItemTypes.ReadWriteTextFile:
           return NodeFigure.ConditionalExecution;
         default:
           return NodeFigure.RoundedRectangle;
@@ -1949,7 +1947,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         new DiaNodeData() { Key = "TaskLink", Text = "Task Link", Category = "TaskLink", Figure =  NodeFigure.Indicator},
         new DiaNodeData() { Key = "End",     Text = "End",     Category = "End",     Figure = NodeFigure.Ellipse},
         new DiaNodeData() { Key = "TextFile",  Text = "Text file",  Category = "TextFile",  Figure  = NodeFigure.ConditionalExecution},
-        new DiaNodeData() { Key = "RunCloud",     Text = "RunCloud", Category = "RunCloud", Figure = NodeFigure.Link2}
+        new DiaNodeData() { Key = "RunCloud",     Text = "RunCloud", Category = "RunCloud", Figure = NodeFigure.Link}
       };
 
       palette.Model = model;
@@ -2689,7 +2687,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         if (linkTask != null)
         {
           dataInput = InputVariablesControl.GenerateInputVariablesNode(model, pos, linkTask);
-          TaskItem taskItem = new TaskItem(null, new TaskItemType("DataNodeArguments", EnumTaskTypes.RunTaskModel, null, false, false, false, EnumItemTypes.DataNode), null);
+          TaskItem taskItem = new TaskItem(null, new TaskItemType("DataNodeArguments", EnumTaskTypes.DataNodeArguments, null, false, false, false, EnumItemTypes.Data), null);
           dataInput.TaskItem = taskItem;          dataInput.LinkTask = linkTask;
           if (dataInput.LinkTask.PositionDataNode == null)
           {
@@ -2699,7 +2697,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         else
         {
           dataInput = InputVariablesControl.GenerateInputVariablesNode(model, pos, startItem);
-          TaskItem taskItem = new TaskItem(null, new TaskItemType("DataNoteInput", EnumTaskTypes.CallTaskModel, null, false, false, false, EnumItemTypes.DataNode), null);
+          TaskItem taskItem = new TaskItem(null, new TaskItemType("DataNoteInput", EnumTaskTypes.DataNodeInput, null, false, false, false, EnumItemTypes.Data), null);
           dataInput.TaskItem = taskItem;
           if (dataInput.StartTask.PositionDataNode == null)
           {
@@ -3099,7 +3097,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         {
           startsList.Add(dia);
         }
-        else if (dia.TaskItem.ItemType == EnumItemTypes.LinkTask)
+        else if (dia.TaskItem.ItemType == EnumItemTypes.TaskLink)
         {
           linksList.Add(dia);
         }

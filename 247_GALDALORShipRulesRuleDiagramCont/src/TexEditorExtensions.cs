@@ -1,11 +1,9 @@
 using GALDALOR.BRIX.Rules;
-using GALDALOR.BRIX.Rules.Development;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;
 using GALDALOR.Brix.Scripting;
 using System;
 using System.Collections.Generic;
-using VariableType = GALDALOR.BRIX.Rules.Inputs.VariableType;
 using ICSharpCode.AvalonEdit.Editing;
 
 namespace GALDALOR.ShipRules.RuleDiagram.Controls

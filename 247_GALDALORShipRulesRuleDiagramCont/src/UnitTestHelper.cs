@@ -138,13 +138,13 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 AppDomain appDomain = null;
 
                 var clientTextBuffer = new ClientTextBuffer { DoWriteConsole = true };
-                var ruleServiceClient = RuleServiceClient.NewClientInAppDomain( "TestClient", out appDomain, out _clientCallbacks );
+                var ruleServiceClient = RuleServiceClient.NewClientInAppDomain( "TestClient", ref appDomain, out _clientCallbacks );
 
                 ruleServiceClient.SetProjectName( projectName );
                 ruleServiceClient.SetConsoleOut( clientTextBuffer );
 
                 foreach( DataObjectReference d in _contextVariables )
-                    ruleServiceClient.AddRuleVariableToContext( d.Type, d.Name, d.Value );
+                    ruleServiceClient.AddRuleVariableToContext( d.Type, d.Name, d.Value, 1 );
 
                 foreach( StartUpCommand startUpCommand in _startUpCommandList )
                     ruleServiceClient.AddStartupCommand( startUpCommand.StrCommand, startUpCommand.StrArgument );
@@ -239,7 +239,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 string typeNameString = _newVesselDir;
 
                 _session.RuleServiceClient.AddRuleVariableToContext( strVarName.GetType().ToString(), strVarName,
-                    typeNameString );
+                    typeNameString, 1 );
 
                 _session.RunTaskModel( taskModel, inputScript );
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.BRIX.Rules.Reflection;
 using ICSharpCode.AvalonEdit.CodeCompletion;
 
 namespace GALDALOR.ShipRules.RuleDiagram.Controls;

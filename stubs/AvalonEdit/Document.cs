@@ -26,6 +26,20 @@ namespace ICSharpCode.AvalonEdit.Document
         public int EndOffset { get { return Offset + Length; } }
     }
 
+    /// <summary>One line of a document: its start offset and length without the line break.</summary>
+    public class DocumentLine : ISegment
+    {
+        internal DocumentLine(int offset, int length)
+        {
+            Offset = offset;
+            Length = length;
+        }
+
+        public int Offset { get; private set; }
+        public int Length { get; private set; }
+        public int EndOffset { get { return Offset + Length; } }
+    }
+
     /// <summary>Undo settings of a document; SizeLimit is the number of changes kept.</summary>
     public class UndoStack
     {
@@ -68,6 +82,30 @@ namespace ICSharpCode.AvalonEdit.Document
         public string GetText(int offset, int length)
         {
             return text.Substring(offset, length);
+        }
+
+        /// <summary>The line holding offset; an offset on a line break belongs to the line it ends.</summary>
+        public DocumentLine GetLineByOffset(int offset)
+        {
+            if (offset < 0 || offset > text.Length)
+                throw new ArgumentOutOfRangeException("offset");
+            int start = offset == 0 ? 0 : text.LastIndexOf('\n', offset - 1) + 1;
+            int end = text.IndexOf('\n', start);
+            if (end < 0)
+                end = text.Length;
+            else if (end > start && text[end - 1] == '\r')
+                end--;
+            return new DocumentLine(start, end - start);
+        }
+
+        public void Insert(int offset, string newText)
+        {
+            Replace(offset, 0, newText);
+        }
+
+        public void Remove(int offset, int length)
+        {
+            Replace(offset, length, string.Empty);
         }
 
         public void Replace(ISegment segment, string newText)

@@ -7,6 +7,38 @@ using ICSharpCode.AvalonEdit.Document;
 
 namespace ICSharpCode.AvalonEdit.Editing
 {
+    /// <summary>A selected range given by its start and end offsets.</summary>
+    public class SelectionSegment : ISegment
+    {
+        public SelectionSegment(int startOffset, int endOffset)
+        {
+            StartOffset = Math.Min(startOffset, endOffset);
+            EndOffset = Math.Max(startOffset, endOffset);
+        }
+
+        public int StartOffset { get; private set; }
+        public int EndOffset { get; private set; }
+        public int Offset { get { return StartOffset; } }
+        public int Length { get { return EndOffset - StartOffset; } }
+    }
+
+    /// <summary>The caret of a text area.</summary>
+    public class Caret
+    {
+        private readonly TextArea textArea;
+
+        internal Caret(TextArea textArea)
+        {
+            this.textArea = textArea;
+        }
+
+        public int Offset
+        {
+            get { return textArea.CaretOffset; }
+            set { textArea.CaretOffset = value; }
+        }
+    }
+
     /// <summary>The selected range of a text area; empty when start and end meet.</summary>
     public class Selection
     {
@@ -22,6 +54,12 @@ namespace ICSharpCode.AvalonEdit.Editing
         internal int EndOffset { get; set; }
 
         public bool IsEmpty { get { return StartOffset == EndOffset; } }
+
+        /// <summary>The selected ranges: one, or none when the selection is empty.</summary>
+        public System.Collections.Generic.IEnumerable<SelectionSegment> Segments
+        {
+            get { return IsEmpty ? new SelectionSegment[0] : new[] { new SelectionSegment(StartOffset, EndOffset) }; }
+        }
 
         /// <summary>Replaces the selected text (or inserts at the caret) and puts the caret after it.</summary>
         public void ReplaceSelectionWithText(string newText)
@@ -45,6 +83,7 @@ namespace ICSharpCode.AvalonEdit.Editing
         public TextArea()
         {
             Selection = new Selection(this);
+            Caret = new Caret(this);
             Document = new TextDocument();
             Focusable = true;
         }
@@ -64,6 +103,8 @@ namespace ICSharpCode.AvalonEdit.Editing
         }
 
         public Selection Selection { get; private set; }
+
+        public Caret Caret { get; private set; }
 
         internal bool ReadOnly { get; set; }
 

@@ -181,7 +181,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Revisions
 					// The nested initializer fills the Item made by the constructor rather than
 					// replacing it. RulebaseName holds the rulebase name here and the task model
 					// name below, and the dialog groups and filters by it.
-					list.Add(new RevisionItemView { Item = { RulebaseName = rulebase.Value.Name, RevisionDescription = rev.Description, RevisionId = rev.Id, Type = RevisionItem.RevisionItemType.Rule }, IsChecked = false });
+					list.Add(new RevisionItemView { Item = { RulebaseName = rulebase.Value.Name, RevisionDescription = rev.Description, RevisionId = rev.Id, Type = RevisionItem.RevisionItemType.Rulebase }, IsChecked = false });
 				}
 			}
 			return list;
@@ -229,7 +229,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Revisions
 		private void RuleProjectManagerCurrentProjectUpdated(ProjectUpdatedEventArgs e)
 		{
 			// Only project creation rebuilds the list; other update actions leave it unchanged.
-			if (e.Action == ProjectUpdateAction.Create)
+			if (e.Action == ProjectUpdateAction.Loaded)
 			{
 				UpdateRevisionView();
 			}

@@ -101,7 +101,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Revisions
 
       // An assigned revision ticks a row only when RulebaseName (case-sensitive) and RevisionId
       // both match; a row with a null RulebaseName throws.
-      var ruleRevs = revisionItem.Item.GetAssignedRevisionsOfType(RevisionItem.RevisionItemType.Rule);
+      var ruleRevs = revisionItem.Item.GetAssignedRevisionsOfType(RevisionItem.RevisionItemType.Rulebase);
       if (ruleRevs.Count > 0)
       {
         foreach (RevisionItemView rule in ruleRevisions)

@@ -7,7 +7,6 @@ using GALDALOR.BRIX.Rules.Design;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.Common.Compiler;
 using GALDALOR.ShipRules.Common.Model.MetaData;
-using GALDALOR.ShipRules.Metadata;
 using Northwoods.GoXam.Model;
 
 namespace GALDALOR.ShipRules.RuleDiagram.Controls.Utilities

@@ -223,7 +223,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Utilities
 
             rulesFound.Clear();
             // A rule counts as used where its name is followed directly by "(".
-            rulesFound = RuleSearchUtil.SearchRulebaseManager(rulesFound, rulebaseManager, searchString + "(", ref message);
+            rulesFound = RuleSearchUtil.SearchRulebaseManager(rulesFound, rulebaseManager, searchString + "(", out message);
             AppendText("\nFound " + rulesFound.Count.ToString() + " use of rule:");
             foreach (Rule rule in rulesFound)
                 AppendText(rule.RuleName);
