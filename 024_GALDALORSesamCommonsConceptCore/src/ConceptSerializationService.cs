@@ -6,8 +6,8 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 {
 	public class ConceptSerializationService : SerializationService
 	{
-		public ConceptSerializationService(IJsonSerializer jsonSerializer)
-			: base(jsonSerializer)
+		public ConceptSerializationService(ILocalizationService localizationService, IJsonSerializer jsonSerializer)
+			: base(localizationService, jsonSerializer)
 		{}
 
 		protected override XmlSerializer GetXmlSerializer()

@@ -4,6 +4,7 @@ using System.ComponentModel.DataAnnotations;
 namespace GALDALOR.Sesam.Commons.ConceptCore
 {
     using GALDALOR.Commons.ModelCore;
+    using GALDALOR.Sesam.Commons.ApplicationCore;
 
     /// <summary>
     /// Requires a value above zero, but only while the named bool property is true. Null always

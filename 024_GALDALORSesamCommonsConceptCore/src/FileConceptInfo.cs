@@ -1,4 +1,5 @@
 using OBBEBEX.One;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Sesam.Commons.ConceptCore
 {

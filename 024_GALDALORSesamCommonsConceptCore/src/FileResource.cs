@@ -1,4 +1,5 @@
 using System.IO;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Sesam.Commons.ConceptCore
 {

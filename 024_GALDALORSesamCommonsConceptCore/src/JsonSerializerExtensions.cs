@@ -8,6 +8,8 @@ using QuantityTypes;
 using Direction3D = GALDALOR.Sesam.Commons.Quantities.Direction3D;
 using Position3D = GALDALOR.Sesam.Commons.Quantities.Position3D;
 using Vector3D = OBBEBEX.One.Geometry.Vector3D;
+using Vector = OBBEBEX.One.Geometry.Vector;
+using Color = GALDALOR.Commons.Graphics.Color;
 
 namespace GALDALOR.Sesam.Commons.ConceptCore
 {

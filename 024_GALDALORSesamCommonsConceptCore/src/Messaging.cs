@@ -1,4 +1,5 @@
 using System;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Sesam.Commons.ConceptCore
 {

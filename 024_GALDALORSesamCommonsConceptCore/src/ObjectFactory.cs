@@ -1,3 +1,5 @@
+using GALDALOR.Sesam.Commons.ApplicationCore;
+
 namespace GALDALOR.Sesam.Commons.ConceptCore
 {
     using System;

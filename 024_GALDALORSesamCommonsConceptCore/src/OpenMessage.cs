@@ -5,6 +5,7 @@ using OBBEBEX.One.Graphics;
 
 namespace GALDALOR.Sesam.Commons.ConceptCore
 {
+#if CONCEPTCORE_024_COPIES // OpenMessage and RenderContext: 092 holds the versions over GALDALOR.Commons.Graphics (one copy each)
     /// <summary>
     ///     Sent to a registered Concept with the intent of instructing it to open and
     ///     load an external file.
@@ -16,6 +17,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// </summary>
         public Concept Concept { get; set; }
     }
+#endif
 
     /// <summary>
     ///     Utility class for handling paths.
@@ -98,6 +100,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         }
     }
 
+#if CONCEPTCORE_024_COPIES // OpenMessage and RenderContext: 092 holds the versions over GALDALOR.Commons.Graphics (one copy each)
     public class RenderContext
     {
         /// <summary>
@@ -172,4 +175,5 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         }
 
     }
+#endif
 }

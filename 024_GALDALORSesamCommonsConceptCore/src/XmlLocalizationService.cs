@@ -1,4 +1,5 @@
 using System;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;

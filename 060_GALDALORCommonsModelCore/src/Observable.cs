@@ -56,5 +56,13 @@ namespace GALDALOR.Commons.ModelCore
             OnPropertyChanged(new PropertyChangedEventArgsEx(propertyName, oldValue, value, flags));
             return true;
         }
+
+        /// <summary>
+        /// Sets the field and reports the change under the name of the property the expression reads.
+        /// </summary>
+        protected bool SetValue<T>(ref T field, T value, Expression<Func<T>> propertyExpression, PropertyChangedFlags flags = PropertyChangedFlags.None)
+        {
+            return SetValue(ref field, value, ExpressionUtilities.GetName(propertyExpression), flags);
+        }
     }
 }

@@ -26,6 +26,36 @@ namespace GALDALOR.Commons.ModelCore
         /// <summary>
         /// The model's validation shouldn't happen.
         /// </summary>
-        NoValidation = 1 << 3
+        NoValidation = 1 << 3,
+
+        /// <summary>
+        /// The property is saved with the model.
+        /// </summary>
+        Serializable = 1 << 4,
+
+        /// <summary>
+        /// Documents (reports) showing the model are affected.
+        /// </summary>
+        Docs = 1 << 5,
+
+        /// <summary>
+        /// Diagrams (plots) showing the model are affected.
+        /// </summary>
+        Diagram = 1 << 6,
+
+        /// <summary>
+        /// The change reaches the children too.
+        /// </summary>
+        Recursive = 1 << 7,
+
+        /// <summary>
+        /// Views showing the model should refresh.
+        /// </summary>
+        Refresh = 1 << 8,
+
+        /// <summary>
+        /// Information only.
+        /// </summary>
+        Info = 1 << 9
     }
 }

@@ -24,6 +24,11 @@ namespace GALDALOR.Commons.ModelCore
             path = stringWrapper.Value;
         }
 
+        public Reference(string id) : this()
+        {
+            Id = Guid.Parse(id);
+        }
+
         public Guid Id { get; set; }
 
         public T Value

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 
 namespace GALDALOR.Commons.ModelCore
@@ -188,7 +189,7 @@ namespace GALDALOR.Commons.ModelCore
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="flags">The flags.</param>
         /// <returns></returns>
-        protected bool SetReference<T>(ref Reference<T> field, Reference<T> value, string propertyName, PropertyChangedFlags flags = PropertyChangedFlags.None)
+        protected bool SetReference<T>(ref Reference<T> field, Reference<T> value, [CallerMemberName] string propertyName = null, PropertyChangedFlags flags = PropertyChangedFlags.None)
             where T : class, IReferencable<Guid>
         {
             value.Resolve(this);
@@ -256,6 +257,12 @@ namespace GALDALOR.Commons.ModelCore
         /// <param name="flags">The flags.</param>
         /// <param name="onValueChanged">The on value changed.</param>
         /// <returns></returns>
+        protected bool SetReferenceWithDependencies<T>(ref Reference<T> field, Reference<T> value, Expression<Func<Reference<T>>> propertyExpression, PropertyChangedFlags flags = PropertyChangedFlags.None, Action<Reference<T>, Reference<T>> onValueChanged = null)
+            where T : class, IReferencable<Guid>
+        {
+            return SetReferenceWithDependencies(ref field, value, ExpressionUtilities.GetName(propertyExpression), flags, onValueChanged);
+        }
+
         protected bool SetReferenceWithDependencies<T>(ref Reference<T> field, Reference<T> value, string propertyName, PropertyChangedFlags flags = PropertyChangedFlags.None, Action<Reference<T>, Reference<T>> onValueChanged = null)
             where T : class, IReferencable<Guid>
         {

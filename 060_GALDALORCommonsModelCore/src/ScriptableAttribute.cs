@@ -13,7 +13,9 @@ namespace GALDALOR.Commons.ModelCore
     /// exportToScript defaults to true, so a member is exported unless a caller opts out
     /// explicitly.
     /// </summary>
-    public ScriptableAttribute(bool isScriptable, bool exportToScript = true)
+    public ScriptableAttribute(bool isScriptable = true, bool exportToScript = true,
+      bool persistWhenNull = false, bool isNullRestoringState = false, bool showInTextView = false, bool hideInBrowser = false,
+      bool canRead = true, bool canWrite = true, bool scriptAttribute = false, bool ignoreExpression = false, bool isSettable = true)
     {
       IsScriptable = isScriptable;
       // A member can be scriptable yet still excluded from export.

@@ -9,6 +9,7 @@ namespace GALDALOR.Commons.ModelCore
         /// Chooses between opt-out and opt-in handling.
         /// </summary>
         OptOut,
-        OptIn
+        OptIn,
+        All
     }
 }

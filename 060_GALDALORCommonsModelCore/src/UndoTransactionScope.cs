@@ -13,6 +13,11 @@ namespace GALDALOR.Commons.ModelCore
         private readonly IUndoRedoService undoRedoService;
         #region Constructors
 
+        public UndoTransactionScope(IUndoRedoService undoRedoService)
+            : this(undoRedoService, (Expression<Action>)null)
+        {
+        }
+
         public UndoTransactionScope(IUndoRedoService undoRedoService, string command, string description)
         {
             this.undoRedoService = undoRedoService;

@@ -59,6 +59,11 @@ namespace GALDALOR.Commons.ModelCore
         /// <param name="flags">The flags.</param>
         /// <param name="onValueChanged">The on value changed.</param>
         /// <returns>If the new value is different from the original value, returns <c>true</c>; otherwise, returns <c>false</c>.</returns>
+        protected bool SetValueWithDependencies<T>(ref T field, T value, Expression<Func<T>> propertyExpression, PropertyChangedFlags flags = PropertyChangedFlags.None, Action<T, T> onValueChanged = null)
+        {
+            return SetValueWithDependencies(ref field, value, ExpressionUtilities.GetName(propertyExpression), flags, onValueChanged);
+        }
+
         protected bool SetValueWithDependencies<T>(ref T field, T value, string propertyName, PropertyChangedFlags flags = PropertyChangedFlags.None, Action<T, T> onValueChanged = null)
         {
             // Equal values return false with no event and no undo record.

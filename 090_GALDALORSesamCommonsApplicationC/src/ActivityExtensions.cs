@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using GALDALOR.BRIX.TaskExecution.TaskProcessing;
 namespace GALDALOR.Sesam.Commons.ApplicationCore
 {
     public static class ActivityExtensions

@@ -91,6 +91,15 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
         Saved = 3,
 
         /// <summary>Workspace is modified.</summary>
-        Modified = 4
+        Modified = 4,
+
+        /// <summary>Workspace is loaded.</summary>
+        Loaded = 5,
+
+        /// <summary>Workspace's modified state has changed.</summary>
+        ModifiedStateChanged = 6,
+
+        /// <summary>Workspace is removed.</summary>
+        Removed = 7
     }
 }

@@ -6,5 +6,9 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
     public interface ICompositeConcept : IConcept
     {
         void Add(IConcept concept);
+
+        bool CanAdd(System.Type childType, bool throwException = false);
+
+        string SuggestConceptName(string newName);
     }
 }

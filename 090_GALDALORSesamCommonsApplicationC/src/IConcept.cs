@@ -7,5 +7,8 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
     /// </summary>
     public interface IConcept : IRelationalObject
     {
+        System.Guid Id { get; }
+
+        string Name { get; set; }
     }
 }

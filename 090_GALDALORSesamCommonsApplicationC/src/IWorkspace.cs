@@ -13,6 +13,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
         /// </summary>
         string StartupDirectory { set; get; }
         string GetFileName();
+        string GetFilePath(string filename);
         IConcept Find(Predicate<IConcept> predicate);
         void InitializeWorkspace(IContainerFacade containerFacade);
         void SetFileName(string filename);

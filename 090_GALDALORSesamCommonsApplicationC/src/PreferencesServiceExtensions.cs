@@ -18,6 +18,14 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
             return service.Get(key.ToString(), defaultValue);
         }
 
+        /// <summary>
+        /// The value stored under the key, or the type's default when none is stored.
+        /// </summary>
+        public static T Get<T>(this IPreferencesService service, object key)
+        {
+            return service.Get(key, default(T));
+        }
+
         public static void Set<T>(this IPreferencesService service, object key, T value)
         {
             if (key == null)

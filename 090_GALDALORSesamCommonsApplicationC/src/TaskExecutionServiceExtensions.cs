@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using GALDALOR.BRIX.TaskExecution.ExecutionModel;
-using GALDALOR.BRIX.TaskExecution.TaskProcessing;
 namespace GALDALOR.Sesam.Commons.ApplicationCore
 {
     public static class TaskExecutionServiceExtensions

@@ -93,7 +93,9 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
             NoWorkspace,
             WorkspaceArchived,
             CreatedBackup,
-            WorkspaceLocked
+            WorkspaceLocked,
+            NoWorkspaceIsActive,
+            PostShutdownReportOutputExitCode
         }
 
         protected abstract string WorkspaceExtension { get; }

@@ -160,7 +160,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         {
             if (!string.IsNullOrWhiteSpace(commandInputFileArgument))
             {
-                return FileHelper.GetAbsolutePath(workingDirectory, commandInputFileArgument);
+                return PathUtilities.GetAbsolutePath(workingDirectory, commandInputFileArgument);
             }
 
             return string.Empty;

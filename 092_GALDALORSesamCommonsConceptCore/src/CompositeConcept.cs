@@ -312,7 +312,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // OnDeserialized after this concept has finished.
             foreach (var child in Children)
             {
-                child.OnDeserialized();
+                ((IRelationalObject)child).OnDeserialized();
             }
 
         }

@@ -949,7 +949,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 lisFilePath = GetFilePath(Name + ".lis");
             
             var writer = new LisWriter(lisFilePath);
-            writer.WriteSesamHeader(headerDescription);
+            writer.WriteSesamHeader(GetType().Assembly, headerDescription);
 
             return writer;
         }

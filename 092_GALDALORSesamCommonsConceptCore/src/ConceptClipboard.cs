@@ -124,7 +124,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         {
             using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(xml)))
             {
-                var concept = serializationService.Deserialize(stream, SerializationFormat.Xml);
+                var concept = serializationService.Deserialize(stream, SerializationFormat.XML);
                 return concept;
             }
         }

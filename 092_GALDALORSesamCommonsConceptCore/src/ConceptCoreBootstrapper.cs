@@ -14,6 +14,7 @@ using QuantityTypes;
 using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.ComponentModel.Autofac;
 using System.IO;
+using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Sesam.Commons.ConceptCore
 {
@@ -237,7 +238,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
                 if (warnings.Length > 0)
                 {
-                    messageBoxService.Show(warnings.ToString(), string.Empty, MessageBoxButtons.Ok, MessageBoxIcon.Information);
+                    messageBoxService.Show(warnings.ToString(), string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
 
                 if (!licensesOk)
@@ -247,7 +248,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             }
             catch (LicenseException ex)
             {
-                messageBoxService.Show(ex.Message, string.Empty, MessageBoxButtons.Ok, MessageBoxIcon.Error);
+                messageBoxService.Show(ex.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 applicationService.RequestExit(1);
             }
         }

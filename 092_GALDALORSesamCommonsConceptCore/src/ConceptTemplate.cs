@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Sesam.Commons.ApplicationCore.Component;
 
 using QuantityTypes;
 

@@ -3,7 +3,6 @@ using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.IO;
-using GALDALOR.Sesam.Commons.IO.Backup;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

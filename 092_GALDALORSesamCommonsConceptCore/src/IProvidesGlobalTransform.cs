@@ -1,4 +1,5 @@
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using QuantityTypes;

@@ -101,7 +101,8 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         {
             get
             {
-                return this.ResolveReference(ref this.source);
+                this.ResolveReference(ref this.source);
+                return this.source;
             }
 
             set
@@ -551,7 +552,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // The nearest IUpdatable parent is added to the dependents so that a change to this
             // series also updates the containing concept.
             var list = this.GetDependents().ToList();
-            var parentConcept = this.FindParent(typeof(IUpdatable));
+            var parentConcept = this.FindParent(typeof(IUpdatable), false);
             if (parentConcept != null)
             {
                 list.Add((IUpdatable)parentConcept);

@@ -1,11 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 
 namespace GALDALOR.Sesam.Commons.ConceptCore
 {
 	public static class LinqExtensions
 	{
+		/// <summary>
+		/// A read-only copy of the sequence, taken now.
+		/// </summary>
+		public static ReadOnlyCollection<T> ToReadOnlyCollection<T>( this IEnumerable<T> sequence )
+		{
+			return sequence.ToList().AsReadOnly();
+		}
+
 		/// <summary>
 		/// [a, b] yields a, b, null; an empty sequence yields just null. Enumeration is deferred.
 		/// </summary>

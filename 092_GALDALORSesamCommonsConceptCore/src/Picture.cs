@@ -257,7 +257,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             }
 
             // Open picture in default viewer
-            Process.Start(filename);
+            System.Diagnostics.Process.Start(filename);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Sesam.Commons.ConceptCore

@@ -1,4 +1,5 @@
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
 

@@ -88,6 +88,11 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             workspaceService.DeleteConcept(concept);
         }
 
+        public void Execute(IExecutable concept)
+        {
+            ((ExecutableConcept)concept).Execute();
+        }
+
         public void Exit(int exitCode = 0)
         {
             applicationService.Exit(exitCode);
@@ -148,7 +153,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
             // Every concept visited is cast to IReferencableConcept, so one that is not throws
             // instead of being skipped.
-            return Workspace.Find<IConcept>(c => ((IReferencableConcept)c).GetReference() == id);
+            return Workspace.Find(c => ((IReferencableConcept)c).GetReference() == id);
         }
 
         public IConcept Rename(IConcept concept, string newName)

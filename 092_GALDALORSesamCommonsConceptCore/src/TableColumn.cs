@@ -6,6 +6,7 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using GALDALOR.Commons.ModelCore;
 using PropertyTools.DataAnnotations;
+using BrowsableAttribute = System.ComponentModel.BrowsableAttribute;
 using QuantityTypes;
 
 namespace GALDALOR.Sesam.Commons.ConceptCore

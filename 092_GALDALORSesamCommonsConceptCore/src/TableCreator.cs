@@ -123,7 +123,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // A null value gives an empty cell rather than failing.
             var content = text != null ? text.ToString() : string.Empty;
 
-            cell.AppendChild(new Paragraph(new Run(new Text(content))));
+            cell.AppendChild(new Paragraph(new Run(new DocumentFormat.OpenXml.Wordprocessing.Text(content))));
 
             return cell;
         }

@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Linq;
 using QuantityTypes;
 
 namespace GALDALOR.Sesam.Commons.ConceptCore
@@ -20,6 +22,22 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 				return true;
 
             return false;
+        }
+
+        /// <summary>
+        /// The first attribute of the given type on the type or its bases; null when there is none.
+        /// </summary>
+        public static T GetAttribute<T>(this Type type) where T : Attribute
+        {
+            return type.GetCustomAttributes(typeof(T), true).OfType<T>().FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The description of the property (its Description attribute), empty when it has none.
+        /// </summary>
+        public static string GetDescription(this PropertyDescriptor descriptor)
+        {
+            return descriptor.Description;
         }
     }
 }

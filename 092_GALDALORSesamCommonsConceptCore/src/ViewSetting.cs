@@ -10,6 +10,7 @@ using GALDALOR.BRIX;
 using GALDALOR.Commons.ComponentModel.Autofac;
 using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;

@@ -11,6 +11,7 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Packaging;
 using OxyPlot.Wpf;
+using Path = System.IO.Path;
 using Body = DocumentFormat.OpenXml.Wordprocessing.Body;
 using DrawingWordprocessing = DocumentFormat.OpenXml.Drawing.Wordprocessing;
 using Paragraph = DocumentFormat.OpenXml.Wordprocessing.Paragraph;
@@ -416,7 +417,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             var height = root.Height * dpi;
 
             var part = mainPart.AddImagePart(ImagePartType.Png);
-            if (root.PictureSource == PictureSource.Default)
+            if (root.PictureSource == PictureSource.FromViewSetting)
             {
                 using (var stream = new MemoryStream())
                 {
@@ -425,6 +426,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                             (int)width,
                             (int)height,
                             (int)dpi.ConvertTo(QuantityTypes.TypographicResolution.DotsPerInch));
+                    stream.Seek(0, SeekOrigin.Begin);
                     part.FeedData(stream);
                 }
             }

@@ -538,7 +538,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // StartupDirectory wins over the file's location. It is null only until it is set, for
             // example by SetFileName.
             var root = StartupDirectory ?? GetPhysicalPath();
-            return FileHelper.GetAbsolutePath(root, path);
+            return PathUtilities.GetAbsolutePath(root, path);
         }
 
         /// <summary>Gets the archive files.</summary>

@@ -12,7 +12,7 @@ using GALDALOR.Sesam.Commons.IO;
 namespace GALDALOR.Sesam.Commons.ConceptCore
 {
     [ScriptableMode(ScriptableMode.All)]
-    public abstract class WorkspaceObject : ScriptableObject, IWorkspaceObject
+    public abstract class WorkspaceObject : ScriptableObject, IWorkspaceObject, IModifiableObject, IDataErrorInfo, IChangeable
     {
         private readonly List<SubscriptionToken> subscriptionTokens = new List<SubscriptionToken>();
 
@@ -214,7 +214,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             UnsubscribeAllMessages();
             var eventAggregator = this.GetEventAggregator();
             if (eventAggregator != null)
-                eventAggregator.Publish(new WorkspaceObjectDetachingMessage { WorkspaceObject = this });
+                eventAggregator.Publish(new WorkspaceObjectDetachingMessage(this));
         }
 
         protected virtual void Initialize()
@@ -387,8 +387,8 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
             // Paths outside the base directory come back absolute rather than as a relative path
             // that climbs out of it.
-            string relativePath = FileHelper.IsFileInDirectory(fileBasePath, absolutePath)
-                ? FileHelper.GetRelativePath(fileBasePath, absolutePath)
+            string relativePath = PathUtilities.IsFileInDirectory(fileBasePath, absolutePath)
+                ? PathUtilities.GetRelativePath(fileBasePath, absolutePath)
                 : absolutePath;
             return relativePath;
         }

@@ -12,6 +12,7 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using QuantityTypes;
+using OBBEBEX.One.Geometry;
 using Workbook = DocumentFormat.OpenXml.Spreadsheet.Workbook;
 
 namespace GALDALOR.Sesam.Commons.ConceptCore
@@ -552,7 +553,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         {
             var inlineStringCell = new Cell { DataType = CellValues.InlineString };
             var inlineString = new InlineString();
-            var text1 = new Text { Text = cellValue };
+            var text1 = new DocumentFormat.OpenXml.Spreadsheet.Text { Text = cellValue };
 
             inlineString.AppendChild(text1);
             inlineStringCell.AppendChild(inlineString);

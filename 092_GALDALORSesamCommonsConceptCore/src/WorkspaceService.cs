@@ -16,6 +16,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
     using GALDALOR.Sesam.Commons.ApplicationCore;
     using GALDALOR.Sesam.Commons.Core;
     using GALDALOR.Sesam.Commons.IO;
+    using ScriptException = GALDALOR.BRIX.Scripting.ScriptException;
 
     /// <summary>The default workspace service implementation.</summary>
     /// <remarks>
@@ -259,6 +260,27 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
                 scope.Complete();
             }
+        }
+
+        public override void DeleteConcept(IConcept concept)
+        {
+            IScriptBuilder scriptBuilder = GetCurrentWorkspace().GetScriptBuilder();
+            string command =
+                scriptBuilder.InvokeMethod(
+                    null,
+                    null,
+                    ExpressionUtilities.GetName(() => DeleteConcept(concept)),
+                    concept);
+
+            var parent = (IConcept)concept.GetParent();
+            OnDeleting(concept);
+            using (var scope = new UndoTransactionScope(GetCurrentWorkspace().GetUndoRedoService(), command, null))
+            {
+                parent.RemoveChild(concept);
+                scope.Complete();
+            }
+
+            OnDeleted(concept, parent);
         }
 
         public override void Paste(ICompositeConcept target)
@@ -565,9 +587,9 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         {
             using (var stream = new MemoryStream())
             {
-                SerializationService.Serialize(concept, stream);
+                SerializationService.Serialize(concept, stream, SerializationFormat.XML);
                 stream.Seek(0, SeekOrigin.Begin);
-                IConcept copyConcept = SerializationService.Deserialize(stream);
+                IConcept copyConcept = SerializationService.Deserialize(stream, SerializationFormat.XML);
                 return copyConcept;
             }
         }
@@ -576,7 +598,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         {
             using (var stream = new MemoryStream())
             {
-                SerializationService.Serialize(concept, stream);
+                SerializationService.Serialize(concept, stream, SerializationFormat.XML);
                 return Encoding.UTF8.GetString(stream.ToArray());
             }
         }
@@ -585,7 +607,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         {
             using (var stream = new MemoryStream())
             {
-                SerializationService.Serialize(concept, stream);
+                SerializationService.Serialize(concept, stream, SerializationFormat.XML);
                 string result = Encoding.UTF8.GetString(stream.ToArray());
 
                 /* Remove children */
@@ -614,7 +636,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             string conceptXml = conceptTemplate.ConceptXml;
             using (MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(conceptXml)))
             {
-                concept = SerializationService.Deserialize(ms) as Concept;
+                concept = SerializationService.Deserialize(ms, SerializationFormat.XML) as Concept;
             }
 
             if (concept == null)
@@ -638,7 +660,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                     conceptDataSourceInfo.SubItemsSourceType = conceptTemplate.DataSourceReferencer.SubItemsSourceType;
                 }
 
-                conceptDataSourceReferencer.Source = (IDataSourceProvider)null;
+                conceptDataSourceReferencer.Source = default(Reference<IDataSourceProvider>);
                 conceptDataSourceReferencer.ItemsSource = null;
                 conceptDataSourceReferencer.SubItemsSource = null;
             }
@@ -653,7 +675,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                     conceptDataSourceInfo.SubItemsSourceType = conceptTemplate.PlottableDataSourceReferencer.SubItemsSourceType;
                 }
 
-                conceptPlottableDataSourceReferencer.Source = (IPlottableDataSourceProvider)null;
+                conceptPlottableDataSourceReferencer.Source = default(Reference<IPlottableDataSourceProvider>);
                 conceptPlottableDataSourceReferencer.ItemsSource = null;
                 conceptPlottableDataSourceReferencer.SubItemsSource = null;
             }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using GALDALOR.Commons.ModelCore;
+using GALDALOR.Sesam.Commons.ConceptCore;
 
 namespace GALDALOR.Sesam.Commons.PresentationCore
 {

@@ -1,3 +1,6 @@
+using System;
+using System.Globalization;
+
 namespace OBBEBEX.One.Geometry
 {
     /// <summary>
@@ -25,6 +28,25 @@ namespace OBBEBEX.One.Geometry
         public static Point operator +(Point p, Vector v)
         {
             return new Point(p.x + v.X, p.y + v.Y);
+        }
+
+        public string ToString(string format, IFormatProvider provider)
+        {
+            return string.Format(provider, "{0},{1}", x.ToString(format, provider), y.ToString(format, provider));
+        }
+
+        /// <summary>
+        /// Reads the form ToString writes: the components separated by commas.
+        /// </summary>
+        public static Point Parse(string source, IFormatProvider provider)
+        {
+            var c = Array.ConvertAll(source.Split(','), s => double.Parse(s, NumberStyles.Float, provider));
+            if (c.Length != 2)
+            {
+                throw new FormatException("Not a Point: " + source);
+            }
+
+            return new Point(c[0], c[1]);
         }
     }
 }

@@ -109,5 +109,19 @@ namespace OBBEBEX.One.Geometry
         {
             return string.Format(provider, "{0},{1},{2}", x.ToString(format, provider), y.ToString(format, provider), z.ToString(format, provider));
         }
+
+        /// <summary>
+        /// Reads the form ToString writes: the components separated by commas.
+        /// </summary>
+        public static Point3D Parse(string source, IFormatProvider provider)
+        {
+            var c = Array.ConvertAll(source.Split(','), s => double.Parse(s, NumberStyles.Float, provider));
+            if (c.Length != 3)
+            {
+                throw new FormatException("Not a Point3D: " + source);
+            }
+
+            return new Point3D(c[0], c[1], c[2]);
+        }
     }
 }

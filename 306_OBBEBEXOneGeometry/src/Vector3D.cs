@@ -186,5 +186,24 @@ namespace OBBEBEX.One.Geometry
         {
             return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", x, y, z);
         }
+
+        public string ToString(string format, IFormatProvider provider)
+        {
+            return string.Format(provider, "{0},{1},{2}", x.ToString(format, provider), y.ToString(format, provider), z.ToString(format, provider));
+        }
+
+        /// <summary>
+        /// Reads the form ToString writes: the components separated by commas.
+        /// </summary>
+        public static Vector3D Parse(string source, IFormatProvider provider)
+        {
+            var c = Array.ConvertAll(source.Split(','), s => double.Parse(s, NumberStyles.Float, provider));
+            if (c.Length != 3)
+            {
+                throw new FormatException("Not a Vector3D: " + source);
+            }
+
+            return new Vector3D(c[0], c[1], c[2]);
+        }
     }
 }

@@ -15,6 +15,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore.Tests
 {
     public class Hull : RelationalObject, IConcept
     {
+        public string Name { get; set; }
         [DataMember] public string Title { get; set; }
         [DataMember] public Depth Draught { get; set; }
         [DataMember] public int Revision { get; set; }

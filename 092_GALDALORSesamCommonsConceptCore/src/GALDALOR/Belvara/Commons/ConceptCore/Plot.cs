@@ -8,20 +8,18 @@ using System.Linq;
 using System.Runtime.Serialization;
 using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.ComponentModel.Autofac;
-using GALDALOR.Commons.Localization;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Belvara.Commons.ApplicationCore;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 using PropertyTools.DataAnnotations;
 using QuantityTypes;
 using System.Xml.Serialization;
-using GALDALOR.Belvara.Commons.Core.Utilities;
-using GALDALOR.Belvara.Commons.Quantities;
+using GALDALOR.Sesam.Commons.Quantities;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
 using BrowsableAttribute = PropertyTools.DataAnnotations.BrowsableAttribute;
 
-namespace GALDALOR.Belvara.Commons.ConceptCore
+namespace GALDALOR.Sesam.Commons.ConceptCore
 {
   [ExportAsTemplate]    
   [RequiredParent(typeof(PlotsFolder))]
@@ -72,15 +70,15 @@ namespace GALDALOR.Belvara.Commons.ConceptCore
       ConceptAction.Register<Plot>(LocalizationKeys.GenerateLineSeries,
         x => x.GenerateLineSeries(),
         x => x.CanGenerateLineSeries(),
-        true, opensNewWindow: true);
+        true);
       ConceptAction.Register<Plot>(LocalizationKeys.OpenPlotView,
         x => x.Open(),
         x => true,
-        true, opensNewWindow: true);
+        true);
       ConceptAction.Register<Plot>(LocalizationKeys.SaveOutputFiles, 
           x => x.Save(),
           x => x.CanSave(),
-          true, opensNewWindow: true);
+          true);
     }
 
     public Plot()
@@ -520,7 +518,7 @@ namespace GALDALOR.Belvara.Commons.ConceptCore
           {
             Title = XAxisTitle,
             Unit = unitsX.Count == 1 ? unitsX[0] : null,
-            MajorGridlineStyle = LineStyle.Solid,
+            MajorGridlineStyle = OxyPlot.LineStyle.Solid,
             MajorGridlineColor = OxyColors.LightGray,
             Position = AxisPosition.Bottom,
             Minimum = XAxisMinimum.HasValue ? XAxisMinimum.Value : Double.NaN,
@@ -554,7 +552,7 @@ namespace GALDALOR.Belvara.Commons.ConceptCore
             Title = YAxisTitle,
             Unit = (unitsY.Count == 1 || unitsY.Count == 2) ? unitsY[0] : null,
             Position = AxisPosition.Left,
-            MajorGridlineStyle = LineStyle.Solid,
+            MajorGridlineStyle = OxyPlot.LineStyle.Solid,
             MajorGridlineColor = OxyColors.LightGray,
             Minimum = YAxisMinimum.HasValue ? YAxisMinimum.Value : Double.NaN,
             Maximum = YAxisMaximum.HasValue ? YAxisMaximum.Value : Double.NaN,

@@ -1,0 +1,125 @@
+// Stand-in for the PropertyTools library (PropertyTools.DataAnnotations): the property-grid attributes the concept core
+// puts on its properties; they only carry their values for a property grid to read.
+using System;
+
+namespace PropertyTools.DataAnnotations
+{
+    public enum HeaderPlacement
+    {
+        Left,
+        Above,
+        Hidden,
+        Collapsed
+    }
+
+    [AttributeUsage(AttributeTargets.All)]
+    public class BrowsableAttribute : Attribute
+    {
+        public BrowsableAttribute(bool browsable)
+        {
+            Browsable = browsable;
+        }
+
+        public bool Browsable { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class ReadOnlyAttribute : Attribute
+    {
+        public ReadOnlyAttribute(bool isReadOnly)
+        {
+            IsReadOnly = isReadOnly;
+        }
+
+        public bool IsReadOnly { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class ItemsSourcePropertyAttribute : Attribute
+    {
+        public ItemsSourcePropertyAttribute(string propertyName)
+        {
+            PropertyName = propertyName;
+        }
+
+        public string PropertyName { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class SelectedValuePathAttribute : Attribute
+    {
+        public SelectedValuePathAttribute(string path)
+        {
+            Path = path;
+        }
+
+        public string Path { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class FormatStringAttribute : Attribute
+    {
+        public FormatStringAttribute(string formatString)
+        {
+            FormatString = formatString;
+        }
+
+        public string FormatString { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class HeaderPlacementAttribute : Attribute
+    {
+        public HeaderPlacementAttribute(HeaderPlacement headerPlacement)
+        {
+            HeaderPlacement = headerPlacement;
+        }
+
+        public HeaderPlacement HeaderPlacement { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class HeightAttribute : Attribute
+    {
+        public HeightAttribute(double height)
+        {
+            Height = height;
+        }
+
+        public double Height { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class FillTabAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class OptionalAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class InputFilePathAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class OutputFilePathAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class ListAttribute : Attribute
+    {
+        public ListAttribute(bool canAdd, bool canRemove)
+        {
+            CanAdd = canAdd;
+            CanRemove = canRemove;
+        }
+
+        public bool CanAdd { get; }
+
+        public bool CanRemove { get; }
+    }
+}
