@@ -174,7 +174,7 @@ namespace GALDALOR.Nauticus.Hull.FileBase
                 Workflow.DSWorkflow.CDataItem foundActivityIOItem = Workflow.DataItemDSF.FindNamedDataItem(thisActivity, key, true);
                 if (foundActivityIOItem == null) {
                     Workflow.DSWorkflow newActivityIOItem;
-                    iwf.AddDataItem(thisActivity.C_OID, key, "Created runtime by HullFileToolBase", Workflow.UsageTypeEnum.Runtime,
+                    iwf.AddDataItem(thisActivity.C_OID, key, "Created runtime by HullFileToolBase", Workflow.UsageTypeEnum.Internal,
                         true, false, false, strval, strval, Guid.Empty, out newActivityIOItem);
                 }
             }

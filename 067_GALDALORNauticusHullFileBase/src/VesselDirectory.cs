@@ -549,7 +549,7 @@ namespace GALDALOR.Nauticus.Hull.FileBase
       int missingFilesDownloaded = 0;
 
       // When the option is No, the loop and every database lookup are skipped.
-      if (_fileHandler != null && files != null && _optFHH_AutoDownloadOnMissingFile != AutoOptionEnum.No)
+      if (_fileHandler != null && files != null && _optFHH_AutoDownloadOnMissingFile != AutoOptionEnum.False)
       {
         List<string> missingButInDB = new List<string>();
 
@@ -586,10 +586,10 @@ namespace GALDALOR.Nauticus.Hull.FileBase
     bool OptFHH_AutoOpenForEdit(string file)
     {
       // Options other than No and Yes fall through to asking the user.
-      if (_optFHH_AutoOpenForEdit == AutoOptionEnum.No)
+      if (_optFHH_AutoOpenForEdit == AutoOptionEnum.False)
         return false;
 
-      if (_optFHH_AutoOpenForEdit == AutoOptionEnum.Yes)
+      if (_optFHH_AutoOpenForEdit == AutoOptionEnum.True)
         return true;
 
       
@@ -608,10 +608,10 @@ namespace GALDALOR.Nauticus.Hull.FileBase
 
     bool OptFHH_AcceptForceEditWhenOffline(string file)
     {
-      if (_optFHH_AcceptForceEditWhenOffline == AutoOptionEnum.No)
+      if (_optFHH_AcceptForceEditWhenOffline == AutoOptionEnum.False)
         return false;
 
-      if (_optFHH_AcceptForceEditWhenOffline == AutoOptionEnum.Yes)
+      if (_optFHH_AcceptForceEditWhenOffline == AutoOptionEnum.True)
         return true;
 
       string relativeName = GetRelativePath(file);
@@ -631,10 +631,10 @@ namespace GALDALOR.Nauticus.Hull.FileBase
 
     bool OptFHH_AutoDownloadOnMissingFile(string[] files)
     {
-      if (files == null || files.Length == 0 || _optFHH_AutoDownloadOnMissingFile == AutoOptionEnum.No)
+      if (files == null || files.Length == 0 || _optFHH_AutoDownloadOnMissingFile == AutoOptionEnum.False)
         return false;
 
-      if (_optFHH_AutoDownloadOnMissingFile == AutoOptionEnum.Yes)
+      if (_optFHH_AutoDownloadOnMissingFile == AutoOptionEnum.True)
         return true;
 
       

@@ -16,6 +16,8 @@ namespace Oracle.DataAccess.Client
         NVarchar2,
         Raw,
         Varchar2,
+        Date,
+        NClob,
     }
 
     public class OracleConnection : DbConnection
@@ -82,7 +84,7 @@ namespace Oracle.DataAccess.Client
     {
     }
 
-    public class OracleCommand
+    public class OracleCommand : IDisposable
     {
         public OracleConnection Connection { get; set; }
         public CommandType CommandType { get; set; }
@@ -102,10 +104,28 @@ namespace Oracle.DataAccess.Client
             Connection.Open();
             return 0;
         }
+
+        public OracleDataReader ExecuteReader()
+        {
+            // Reading rows needs an open connection too.
+            if (Connection == null)
+                throw new InvalidOperationException("The command has no connection.");
+            Connection.Open();
+            return null;
+        }
+
+        public void Dispose() { }
+    }
+
+    /// <summary>Never handed out, since no connection opens; present so that readers can be typed.</summary>
+    public abstract class OracleDataReader : DbDataReader
+    {
     }
 
     public class OracleDataAdapter
     {
+        public OracleDataAdapter() { }
+
         public OracleDataAdapter(OracleCommand selectCommand)
         {
             SelectCommand = selectCommand;
@@ -116,6 +136,12 @@ namespace Oracle.DataAccess.Client
         public DataTableMappingCollection TableMappings { get; } = new DataTableMappingCollection();
 
         public int Fill(DataSet dataSet, string srcTable)
+        {
+            SelectCommand.Connection.Open();
+            return 0;
+        }
+
+        public int Fill(DataTable dataTable)
         {
             SelectCommand.Connection.Open();
             return 0;

@@ -47,6 +47,12 @@ namespace GALDALOR.BRIX.Basis
 			return Path.Combine(Root, "Offline");
 		}
 
+		/// <summary>The folder the offline workflow reads its process templates (*.xml) from.</summary>
+		public static string GetWorkflowTemplateFolder()
+		{
+			return Path.Combine(Root, "WorkflowTemplates");
+		}
+
 		public static string GetUserOfflineSessionFolder(string userName)
 		{
 			return Path.Combine(GetOfflineSessionFolder(), userName);

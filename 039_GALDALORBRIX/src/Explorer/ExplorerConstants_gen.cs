@@ -1,6 +1,6 @@
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Security;
-using GALDALOR.BRIX.SecurityBF;
+using GALDALOR.BRIX.Security;
 namespace GALDALOR.BRIX.Explorer {
       /// <summary>
       /// Every value here is a const, so the C# compiler copies it into each assembly that reads

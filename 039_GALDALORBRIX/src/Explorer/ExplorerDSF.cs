@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.Basis.SQLServerDataAccess;
+using GALDALOR.BRIX.Basis;
 namespace GALDALOR.BRIX.Explorer {
 public static class ExplorerDSF {
 	public static void Validate(ExplorerDataSet ds){

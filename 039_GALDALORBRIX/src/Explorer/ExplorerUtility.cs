@@ -17,7 +17,7 @@ namespace GALDALOR.BRIX.Explorer
         public static MatchType GetMatchType(string criteria, bool contains)
         {
             // A null criteria throws here. An empty criteria yields Ignore unless contains is set.
-            MatchType ret = (criteria.Length > 0 ? MatchType.Equals : MatchType.Ignore);
+            MatchType ret = (criteria.Length > 0 ? MatchType.Exact : MatchType.NotUsed);
             // When contains is set, StartsWith is returned even for an empty criteria, overriding
             // Ignore.
             if (contains) ret = MatchType.StartsWith;

@@ -1,7 +1,7 @@
 using GALDALOR.BRIX.Offline.DA;
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Security;
-using GALDALOR.BRIX.Basis.SQLServerDataAccess;
+using GALDALOR.BRIX.Basis;
 
 namespace GALDALOR.BRIX.Offline
 {

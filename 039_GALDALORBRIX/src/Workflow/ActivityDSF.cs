@@ -974,7 +974,7 @@ namespace GALDALOR.BRIX.Workflow {
 		/// True if the activity's execution state is OfflineCheckout
 		/// </returns>
 		public static bool IsCheckedOut(DSWorkflow.CActivity activity) {
-			if (activity.mExecutionState == (int)ExecutionStateEnum.OfflineCheckout)
+			if (activity.mExecutionState == (int)ExecutionStateEnum.CheckedOut)
 				return true;
 
 			return false;

@@ -1,6 +1,6 @@
 using System;
 using GALDALOR.BRIX.Basis;
-using DSWorkflow=GALDALOR.BRIX.Components.DSWorkflow;
+using DSWorkflow=GALDALOR.BRIX.Workflow.DSWorkflow;
 
 namespace GALDALOR.BRIX.Workflow
 {

@@ -7,6 +7,8 @@ namespace GALDALOR.BRIX.Workflow {
         ///Represents the strongly named DataTable class.
         ///</summary>
         public partial class CProjectInfoDataTable : global::System.Data.TypedTableBase<CProjectInfo> {
+            private CProjectInfoChangeEventHandler ch, ci, cj, ck;
+
             
             /// <summary>
             ///Gets the count of the total number of DataRows in this DataTable.
@@ -327,6 +329,29 @@ namespace GALDALOR.BRIX.Workflow {
                 this.columnmTemplateServiceId.MaxLength = 127;
                 this.columnmBehaviourCLRType.AllowDBNull = false;
                 this.columnmBehaviourCLRType.MaxLength = 255;
+                this.columnmClientBehaviourCLRType = base.Columns["mClientBehaviourCLRType"];
+                this.columnmViewerCLRType = base.Columns["mViewerCLRType"];
+                this.columnmViewerConfig = base.Columns["mViewerConfig"];
+                this.columnmTemplateName = base.Columns["mTemplateName"];
+                this.columnmTemplateVersion = base.Columns["mTemplateVersion"];
+                this.columnmTemplateActive = base.Columns["mTemplateActive"];
+                this.columnmTemplateCategory = base.Columns["mTemplateCategory"];
+                this.columnmIcon = base.Columns["mIcon"];
+                this.columnmOfflineIcon = base.Columns["mOfflineIcon"];
+                this.columnmIsTemplate = base.Columns["mIsTemplate"];
+                this.columnmOfflineId = base.Columns["mOfflineId"];
+                this.columnmCreatedDate = base.Columns["mCreatedDate"];
+                this.columnmStartDate = base.Columns["mStartDate"];
+                this.columnmCompletionDate = base.Columns["mCompletionDate"];
+                this.columnmVerificationDate = base.Columns["mVerificationDate"];
+                this.columnmOnHold = base.Columns["mOnHold"];
+                this.columnmOnHoldNote = base.Columns["mOnHoldNote"];
+                this.columnmSentDate = base.Columns["mSentDate"];
+                this.columnmSentFromId = base.Columns["mSentFromId"];
+                this.columnmSentFromName = base.Columns["mSentFromName"];
+                this.columnC_OID = base.Columns["C_OID"];
+                this.columnC_UID = base.Columns["C_UID"];
+                this.columnC_TSTAMP = base.Columns["C_TSTAMP"];
                 this.columnmClientBehaviourCLRType.AllowDBNull = false;
                 this.columnmClientBehaviourCLRType.MaxLength = 255;
                 this.columnmViewerCLRType.AllowDBNull = false;

@@ -764,7 +764,7 @@ namespace GALDALOR.BRIX.Workflow
     {
       bool result = false;
       System.Text.StringBuilder nameBuilder = new System.Text.StringBuilder();
-      if(activity.mInTransitionType == (int)InTransitionTypeEnum.And)
+      if(activity.mInTransitionType == (int)TransitionTypeEnum.And)
       {
         // All flows must be satisfied
         result = true;
@@ -787,7 +787,7 @@ namespace GALDALOR.BRIX.Workflow
           }
         }
       }
-      else if(activity.mInTransitionType == (int)InTransitionTypeEnum.Or)
+      else if(activity.mInTransitionType == (int)TransitionTypeEnum.Or)
       {
         // Only one flow must be satisfied
         result = (activity.rAFlow_SuccessorSet().Length == 0);
@@ -965,11 +965,11 @@ namespace GALDALOR.BRIX.Workflow
 
     private static void TriggerOutgoingFlow(CActivity activity, AFlow flow)
     {
-      if (activity.mOutTransitionType == (int)OutTransitionTypeEnum.Or
-        && activity.mOutTransitionRule != (int)OutTransitionRuleEnum.Default)
+      if (activity.mOutTransitionType == (int)TransitionTypeEnum.Or
+        && activity.mOutTransitionRule != (int)TriggerRuleEnum.Default)
         throw new ExecutionException("Only Default trigger rule is supported", ExecutionErrorTypeEnum.Unspecified, activity.C_OID);
 
-      if (activity.mOutTransitionType == (int)OutTransitionTypeEnum.Or
+      if (activity.mOutTransitionType == (int)TransitionTypeEnum.Or
         && !flow.mDefaultSucessor)
         FlowDSF.ResetOrderDependencyFlags(flow, FlowDSF.UpdateTimeStampEnum.UpdateOnChange);
       else
@@ -978,12 +978,12 @@ namespace GALDALOR.BRIX.Workflow
         {
           // Suspended to support nested activities. Suspended is treated the same as started.
           FlowDSF.ResetOrderDependencyFlags(flow, FlowDSF.UpdateTimeStampEnum.UpdateOnChange);
-          if (flow.mDependencyType == (int)FlowTypeEnum.StartOnStartOfPredecessor)
+          if (flow.mDependencyType == (int)DependencyTypeEnum.StartToStart)
           {
             flow.mSuccessorCanStart = true;
             flow.mLastChangedTime = DateTime.Now;
           }
-          if (flow.mDependencyType == (int)FlowTypeEnum.FinishOnStartOfPredecessor)
+          if (flow.mDependencyType == (int)DependencyTypeEnum.StartToFinish)
           {
             flow.mSuccessorCanFinish = true;
             flow.mLastChangedTime = DateTime.Now;
@@ -991,12 +991,12 @@ namespace GALDALOR.BRIX.Workflow
         }
         if(activity.mExecutionState == (int)ExecutionStateEnum.Completed)
         {
-          if (flow.mDependencyType == (int)FlowTypeEnum.StartOnCompleteOfPredecessor)
+          if (flow.mDependencyType == (int)DependencyTypeEnum.FinishToStart)
           {
             flow.mSuccessorCanStart = true;
             flow.mLastChangedTime = DateTime.Now;
           }
-          if (flow.mDependencyType == (int)FlowTypeEnum.FinishOnCompleteOfPredecessor)
+          if (flow.mDependencyType == (int)DependencyTypeEnum.FinishToFinish)
           {
             flow.mSuccessorCanFinish = true;
             flow.mLastChangedTime = DateTime.Now;

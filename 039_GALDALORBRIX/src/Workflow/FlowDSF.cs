@@ -81,7 +81,7 @@ namespace GALDALOR.BRIX.Workflow
       public static void SetAttributesToDefault(DSWorkflow.AFlow dr)
       {
          dr.mDescription = "";
-         dr.mDependencyType = (int) DependencyTypeEnum.NoDependency;
+         dr.mDependencyType = (int) DependencyTypeEnum.None;
          dr.mDefaultSucessor = false;
          SetInternalAttributesToDefault(dr);
       }

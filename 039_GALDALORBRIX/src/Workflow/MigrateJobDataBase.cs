@@ -1,4 +1,4 @@
-using DSWorkflow = GALDALOR.BRIX.Components.DSWorkflow;
+using DSWorkflow = GALDALOR.BRIX.Workflow.DSWorkflow;
 
 namespace GALDALOR.BRIX.Workflow
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlTypes;
-using DSWorkflow = GALDALOR.BRIX.Components.DSWorkflow;
+using DSWorkflow = GALDALOR.BRIX.Workflow.DSWorkflow;
 
 namespace GALDALOR.BRIX.Workflow
 {

@@ -101,7 +101,7 @@ namespace GALDALOR.BRIX.Workflow
 
             if (enforceStarted)
             {
-               if (activity.mExecutionState != (int) ExecutionState.Started)
+               if (activity.mExecutionState != (int) ExecutionStateEnum.Started)
                {
                   return ReturnFalseOrThrow("Activity '" + activity.mLongName + "' is not started", activityOID, throwException, out errorMessage);
                }
@@ -118,7 +118,7 @@ namespace GALDALOR.BRIX.Workflow
          foreach (DataRow row in ds.CActivityTable.Rows)
          {
             activity = (DSWorkflow.CActivity) row;
-            if (activity.mExecutionState == (int) ExecutionState.OffLineMode && !activity.IsmOfflineIdNull() && activity.mOfflineId == offlineId)
+            if (activity.mExecutionState == (int) ExecutionStateEnum.CheckedOut && !activity.IsmOfflineIdNull() && activity.mOfflineId == offlineId)
             {
                // Reusing an existing offlineId is allowed only when every activity already offline
                // under it belongs to the same user.
@@ -166,7 +166,7 @@ namespace GALDALOR.BRIX.Workflow
 
             // Unlike checkout, check in requires each listed activity to be in OffLineMode
             // already; the offlineId argument is not compared here.
-            if (activity.mExecutionState != (int) ExecutionState.OffLineMode)
+            if (activity.mExecutionState != (int) ExecutionStateEnum.CheckedOut)
             {
                return ReturnFalseOrThrow("Activity '" + activity.mLongName + "' is not offline", activityOID, throwException, out errorMessage);
             }
@@ -190,7 +190,7 @@ namespace GALDALOR.BRIX.Workflow
          foreach (DataRow row in ds.CActivityTable.Rows)
          {
             a = (DSWorkflow.CActivity) row;
-            if (a.mExecutionState == (int) ExecutionState.OffLineMode && !a.IsmOfflineIdNull() && a.mOfflineId == offlineId)
+            if (a.mExecutionState == (int) ExecutionStateEnum.CheckedOut && !a.IsmOfflineIdNull() && a.mOfflineId == offlineId)
                activityOIDs.Add(a.C_OID);
          }
          return (Guid[]) activityOIDs.ToArray(typeof(Guid));
@@ -205,7 +205,7 @@ namespace GALDALOR.BRIX.Workflow
             if (a.RowState == DataRowState.Deleted)
                continue;
 
-            if (a.mExecutionState == (int) ExecutionState.OffLineMode && !a.IsmOfflineIdNull() && !list.ContainsKey(a.mOfflineId))
+            if (a.mExecutionState == (int) ExecutionStateEnum.CheckedOut && !a.IsmOfflineIdNull() && !list.ContainsKey(a.mOfflineId))
                list.Add(a.mOfflineId, null);
          }
 
@@ -220,7 +220,7 @@ namespace GALDALOR.BRIX.Workflow
          // Keyed by responsible name, so two users sharing a display name appear once.
          foreach (DSWorkflow.CActivity a in ds.CActivityTable)
          {
-            if (a.mExecutionState == (int) ExecutionState.OffLineMode && !a.IsmOfflineIdNull() && !list.ContainsKey(a.mResponsibleName))
+            if (a.mExecutionState == (int) ExecutionStateEnum.CheckedOut && !a.IsmOfflineIdNull() && !list.ContainsKey(a.mResponsibleName))
                list.Add(a.mResponsibleName, null);
          }
 
@@ -240,7 +240,7 @@ namespace GALDALOR.BRIX.Workflow
             if (row.RowState == DataRowState.Deleted)
                continue;
 
-            if (row.mExecutionState == (int) ExecutionState.OffLineMode
+            if (row.mExecutionState == (int) ExecutionStateEnum.CheckedOut
                && row.mResponsibleId.ToLower() == responsibleId.ToLower())
             {
                return row.mOfflineId;
@@ -311,7 +311,7 @@ namespace GALDALOR.BRIX.Workflow
          // Counts every row in OffLineMode regardless of offlineId or user.
          foreach (DSWorkflow.CActivity activity in ds.CActivityTable.Rows)
          {
-            if (activity.mExecutionState == (int) ExecutionState.OffLineMode)
+            if (activity.mExecutionState == (int) ExecutionStateEnum.CheckedOut)
                return true;
          }
 
@@ -407,7 +407,7 @@ namespace GALDALOR.BRIX.Workflow
       /// </summary>
       public static void MarkAsOffline(DSWorkflow.CActivity source, DSWorkflow.CActivity target)
       {
-         target.mExecutionState = (int) ExecutionState.OffLineMode;
+         target.mExecutionState = (int) ExecutionStateEnum.CheckedOut;
          target.mResponsibleId = source.mResponsibleId;
          target.mResponsibleName = source.mResponsibleName;
          target.mResponsibleUnitId = source.mResponsibleUnitId;
@@ -426,7 +426,7 @@ namespace GALDALOR.BRIX.Workflow
       {
          if (ActivityDSF.IsCheckedOut(activityTarget))
          {
-            activityTarget.mExecutionState = (int) ExecutionState.Started;
+            activityTarget.mExecutionState = (int) ExecutionStateEnum.Started;
             // Clearing the offline id together with the state returns the activity to a normal
             // started state.
             activityTarget.SetmOfflineIdNull();
@@ -519,7 +519,7 @@ namespace GALDALOR.BRIX.Workflow
          dr.mResponsibleName = "";
          dr.mResponsibleUnitId = "";
          dr.mResponsibleUnitName = "";
-         dr.mExecutionState = (int) ExecutionState.Idle;
+         dr.mExecutionState = (int) ExecutionStateEnum.NotStarted;
          dr.mRootActivityOID = Guid.Empty;
 
          // Read only attributes

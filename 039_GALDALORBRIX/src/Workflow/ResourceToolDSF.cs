@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using DSWorkflow = GALDALOR.BRIX.Components.DSWorkflow;
+using DSWorkflow = GALDALOR.BRIX.Workflow.DSWorkflow;
 using GALDALOR.BRIX.Basis;
 
 namespace GALDALOR.BRIX.Workflow

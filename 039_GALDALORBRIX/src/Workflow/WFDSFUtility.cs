@@ -1,5 +1,5 @@
 using System;
-using DSWorkflow=GALDALOR.BRIX.Components.DSWorkflow;
+using DSWorkflow=GALDALOR.BRIX.Workflow.DSWorkflow;
 using GALDALOR.BRIX.Security;
 
 namespace GALDALOR.BRIX.Workflow

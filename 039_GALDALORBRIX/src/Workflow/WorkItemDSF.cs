@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using DSWorkflow = GALDALOR.BRIX.Components.DSWorkflow;
+using DSWorkflow = GALDALOR.BRIX.Workflow.DSWorkflow;
 using GALDALOR.BRIX.Basis;
 
 namespace GALDALOR.BRIX.Workflow
@@ -123,7 +123,7 @@ namespace GALDALOR.BRIX.Workflow
 
             string reason;
             ExecutionErrorTypeEnum type;
-            if (activity.mExecutionState == (int)ExecutionStateEnum.NotYetStarted)
+            if (activity.mExecutionState == (int)ExecutionStateEnum.NotStarted)
             {
                 // A not-yet-started activity qualifies only if it can start and no parent is
                 // complete or terminated.
@@ -137,11 +137,11 @@ namespace GALDALOR.BRIX.Workflow
                 else
                     return res;
             }
-            else if (activity.mExecutionState == (int)ExecutionStateEnum.Started || ActivityDSF.IsCheckedOut(activity) || activity.mExecutionState == (int)ExecutionStateEnum.Interrupted)
+            else if (activity.mExecutionState == (int)ExecutionStateEnum.Started || ActivityDSF.IsCheckedOut(activity) || activity.mExecutionState == (int)ExecutionStateEnum.Suspended)
             {
                 return true;
             }
-            else if (activity.mExecutionState == (int)ExecutionStateEnum.ConsistencyCheck)
+            else if (activity.mExecutionState == (int)ExecutionStateEnum.Completed)
             {
                 // A consistent activity needs no work item; otherwise it qualifies if it could
                 // start.

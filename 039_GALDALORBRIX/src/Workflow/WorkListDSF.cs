@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Text;
-using DSWorkflow = GALDALOR.BRIX.Components.DSWorkflow;
+using DSWorkflow = GALDALOR.BRIX.Workflow.DSWorkflow;
 using GALDALOR.BRIX.Basis;
 
 namespace GALDALOR.BRIX.Workflow

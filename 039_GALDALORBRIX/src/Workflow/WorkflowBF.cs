@@ -8,11 +8,10 @@ using System.Collections.Generic;
 
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Security;
-using GALDALOR.BRIX.SecurityBF;
-using GALDALOR.BRIX.Workflow.Common;
+using GALDALOR.BRIX.Security;
+using GALDALOR.BRIX.Workflow;
 using GALDALOR.BRIX.Workflow.DA;
-using GALDALOR.BRIX.Workflow.DA.Common;
-using GALDALOR.BRIX.Workflow.DA.MSSQL;
+using GALDALOR.BRIX.Workflow.DA;
 
 namespace GALDALOR.BRIX.Workflow
 {
@@ -1228,7 +1227,7 @@ namespace GALDALOR.BRIX.Workflow
             if (successor == null) throw new ObjectNotFoundException("Activity not found", successorId);
 
             DSWorkflow.AFlow flow = FlowDSF.FindFlow(predecessor, successor);
-            if (flow != null && flow.mDependencyType == (int)FlowDependencyTypeEnum.PushFullAccess)
+            if (flow != null && flow.mDependencyType == (int)DependencyTypeEnum.FinishToStart)
             {
                 flow.mSuccessorCanStart = true;
                 flow.mLastChangedTime = DateTime.Now;
@@ -2085,7 +2084,7 @@ namespace GALDALOR.BRIX.Workflow
             foreach (Guid activityOID in activityOIDs)
             {
                 DSWorkflow.CActivity activity = ds.CActivityTable.FindByC_OID(activityOID);
-                activity.mExecutionState = (int)ExecutionStateEnum.OfflineV2;
+                activity.mExecutionState = (int)ExecutionStateEnum.CheckedOut;
                 activity.mOfflineId = offlineId;
             }
 

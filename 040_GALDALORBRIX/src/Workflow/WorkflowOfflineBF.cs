@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.Components;
+using GALDALOR.BRIX.Workflow;
 using GALDALOR.BRIX.Offline;
 
 namespace GALDALOR.BRIX.Workflow
@@ -650,7 +650,7 @@ namespace GALDALOR.BRIX.Workflow
             if (business != null)
             {
                 business.Initialise(UserInfo, BFConnectionType.Offline);
-                ContextPropertyCollection context = ContextDSF.CreateContext(ContextTypeEnum.ActivityBF, activity);
+                ContextPropertyCollection context = ContextDSF.CreateContext(ContextTypeEnum.ClientBehaviourContext, activity);
                 if (!business.Discard(processId, ds, rootActivityId, context, null, out message)) return false;
             }
 
@@ -1017,7 +1017,7 @@ namespace GALDALOR.BRIX.Workflow
             Hashtable hash = new Hashtable ();
 
             // get the process first
-            DSWorkflow ds = (this as IWorkflowQueries).GetProcess (activityId, includeWorkItems);
+            DSWorkflow ds = (this as IWorkflow).GetProcess (activityId, includeWorkItems);
 
             // get project info
             DSWorkflow.CProjectInfo projectInfo = ProjectInfoDSF.GetProjectInfo (ds);

@@ -2,7 +2,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using GALDALOR.BRIX.Basis;
-using Tracing = GALDALOR.BRIX.Basis.BxTracing;
+using Tracing = GALDALOR.BRIX.Explorer.DA.Tracing;
 
 namespace GALDALOR.BRIX.Explorer.DA
 {

@@ -5,9 +5,9 @@ namespace GALDALOR.BRIX.Workflow.DA.MSSQL
 	using System.Data.SqlClient;
 
 	using GALDALOR.BRIX.Basis;
-	using GALDALOR.BRIX.SecurityBF;
+	using GALDALOR.BRIX.Security;
 	using GALDALOR.BRIX.Workflow;
-	using DSWorkflow = GALDALOR.BRIX.Workflow.DA.MSSQL.DSWorkflow;
+	using DSWorkflow = GALDALOR.BRIX.Workflow.DSWorkflow;
 
 	internal class AFlowDO
 	{

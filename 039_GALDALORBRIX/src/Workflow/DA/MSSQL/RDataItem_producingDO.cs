@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using GALDALOR.BRIX.Basis;
-using DS = DSWorkflow;
+using DS = GALDALOR.BRIX.Workflow.DSWorkflow;
 
 namespace GALDALOR.BRIX.Workflow.DA.MSSQL
 {

@@ -1,7 +1,7 @@
 using System;
 
 using GALDALOR.BRIX.Basis;
-using DSW = GALDALOR.BRIX.Workflow.DA.DSWorkflow;
+using DSW = GALDALOR.BRIX.Workflow.DSWorkflow;
 
 
 namespace GALDALOR.BRIX.Workflow.DA.MSSQL

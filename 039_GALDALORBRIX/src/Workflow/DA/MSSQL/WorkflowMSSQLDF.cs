@@ -1728,7 +1728,7 @@ namespace GALDALOR.BRIX.Workflow.DA.MSSQL {
 				// Convert.ToInt32, which throws FormatException on non-numeric input.
 				int dummy = 0;
 				ContextProperty property = context["CActivity.mExecutionState"];
-				if (property.Type == PropertyType.Enum)
+				if (property.Type == PropertyType.Int)
 					dummy = (int)property.Value;
 				else
 					dummy= Convert.ToInt32(property.ValueAsString);
@@ -1761,7 +1761,7 @@ namespace GALDALOR.BRIX.Workflow.DA.MSSQL {
 					rootsOnly = true;
 					// The flags are combined with bitwise OR into one int, so the procedure is
 					// expected to test them as a bit mask.
-					ExecutionStateEnum executionState = ExecutionStateEnum.Activated | ExecutionStateEnum.Initialized | ExecutionStateEnum.Suspended;
+					ExecutionStateEnum executionState = ExecutionStateEnum.Started | ExecutionStateEnum.NotStarted | ExecutionStateEnum.Suspended;
 					DataObjectUtility.AddParameter( cmd, "@mExecutionState", SqlDbType.Int, 0, (int)executionState );
 				}
 				// @rootsOnly is always sent, defaulting to false when neither RootsOnly nor

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using GALDALOR.BRIX.Basis;
 using Oracle.DataAccess.Client;
-using DSWorkflow = GALDALOR.BRIX.Workflow.Secure;
+using DSWorkflow = GALDALOR.BRIX.Workflow.DSWorkflow;
 namespace GALDALOR.BRIX.Workflow.DA.Oracle {
     /// <summary>
     /// DataObject <code>AFlow</code> for accessing Oracle database

@@ -3,7 +3,7 @@ namespace GALDALOR.BRIX.Workflow.DA.Oracle
     using System;
     using System.Data;
     using System.Data.Common;
-    using Oracle.DataAccess.Client;
+    using global::Oracle.DataAccess.Client;
     using GALDALOR.BRIX.Basis;
     using DaUtils = GALDALOR.BRIX.Basis.DataObjectUtilityOracle;
     /// <summary>

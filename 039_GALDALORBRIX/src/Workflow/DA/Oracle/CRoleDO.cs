@@ -7,7 +7,7 @@ using System.Data;
 using global::Oracle.DataAccess;
 using global::Oracle.DataAccess.Client;
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.Basis.Exceptions;
+using GALDALOR.BRIX.Basis;
 using DSWorkFlow = DSWorkflow;
 
 

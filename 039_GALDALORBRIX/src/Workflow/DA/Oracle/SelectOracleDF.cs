@@ -3,7 +3,7 @@ using System.Data.OleDb;
 
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Security;
-using GALDALOR.BRIX.SecurityBF;
+using GALDALOR.BRIX.Security;
 
 
 namespace GALDALOR.BRIX.Workflow.DA.Oracle

@@ -1,10 +1,10 @@
 using System;
-using GALDALOR.SOLMEREX.Basis;
+using GALDALOR.BRIX.Basis;
 using System.Data;
 using Oracle.DataAccess.Client;
 using System.Text;
 
-namespace GALDALOR.SOLMEREX.Workflow.DA.Oracle
+namespace GALDALOR.BRIX.Workflow.DA.Oracle
 {
 	public class WorkflowDBDF : DataFacadeOracleBase
 	{

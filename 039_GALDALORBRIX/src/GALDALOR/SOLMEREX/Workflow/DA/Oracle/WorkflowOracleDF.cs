@@ -3,9 +3,9 @@ using System.Collections;
 using System.Data;
 using System.Diagnostics;
 using Oracle.DataAccess.Client;
-using GALDALOR.SOLMEREX.Basis;
+using GALDALOR.BRIX.Basis;
 
-namespace GALDALOR.SOLMEREX.Workflow.DA.Oracle
+namespace GALDALOR.BRIX.Workflow.DA.Oracle
 {
   /// <summary>
   /// Data facade for the Workflow component.
@@ -413,7 +413,7 @@ namespace GALDALOR.SOLMEREX.Workflow.DA.Oracle
       // from the comma-separated form.
       ContextPropertyCollection searchContext = new ContextPropertyCollection();
       string key = "RootsOnly";
-      searchContext[key] = new ContextProperty(key, true, PropertyType.T_BOOL);
+      searchContext[key] = new ContextProperty(key, true, PropertyType.Boolean);
       // andCondition is fixed to true here. isTemplate still selects between GetActivities and
       // GetTemplates.
       return GetActivities(searchContext.GetCommaSeparatedContext(), true, isTemplate);
@@ -1256,7 +1256,7 @@ namespace GALDALOR.SOLMEREX.Workflow.DA.Oracle
         if (searchContext.ContainsKey("ActiveJobs"))
         {
           rootsOnly = true;
-          ExecutionStateEnum activeJobs = ExecutionStateEnum.ES_Planned | ExecutionStateEnum.ES_Started | ExecutionStateEnum.ES_Paused;
+          ExecutionStateEnum activeJobs = ExecutionStateEnum.NotStarted | ExecutionStateEnum.Started | ExecutionStateEnum.Suspended;
           DataObjectUtilityOracle.AddParameter(cmd, "p_mExecutionState", OracleDbType.Int32, 0, (int)activeJobs);
         }
 
