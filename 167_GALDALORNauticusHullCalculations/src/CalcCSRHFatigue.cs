@@ -3,6 +3,7 @@ namespace GALDALOR.Nauticus.Hull.Calculations
     using GALDALOR.Nauticus.Hull.Basis;
     using GALDALOR.Nauticus.Hull.Calculations.CalculationsProperties;
     using GALDALOR.Nauticus.Hull.Calculations.CalculationsProperties.CSRH;
+    using RelativeDeflectionProperties = GALDALOR.Nauticus.Hull.Calculations.CalculationsProperties.CSRH.RelativeDeflectionProperties;
     using GALDALOR.Nauticus.Hull.CsisModel;
     using System;
     using System.Collections.Generic;

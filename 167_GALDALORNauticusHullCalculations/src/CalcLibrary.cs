@@ -15,9 +15,9 @@ namespace GALDALOR.Nauticus.Hull.Calculations
         private static List<Type> _allTaskCalculations;
 
         /// <summary>
-        /// The list is built once and cached; only types whose direct base is CalcBaseRuleService
-        /// are included, so classes on CalcBaseRuleServiceWithCommonProperties and EditInSecSca are
-        /// not.
+        /// The list is built once and cached; only non-abstract types whose direct base is
+        /// CalcBaseRuleService are included, so classes on CalcBaseRuleServiceWithCommonProperties
+        /// and EditInSecSca are not.
         /// </summary>
         public static IEnumerable<Type> AllTaskCalculations()
         {
@@ -28,7 +28,7 @@ namespace GALDALOR.Nauticus.Hull.Calculations
 
                 foreach (Type t in Assembly.GetExecutingAssembly().GetExportedTypes())
                 {
-                    if (t.BaseType == basic)
+                    if (t.BaseType == basic && !t.IsAbstract)
                     {
                         _allTaskCalculations.Add(t);
                     }
@@ -40,11 +40,11 @@ namespace GALDALOR.Nauticus.Hull.Calculations
 
         public static IEnumerable<Type> AvailableCalculations(CsisShipData shipData)
         {
-            // Categories below ShipsAndBargesWithExemption are raised to it, so every vessel is
+            // Categories below DNVmax are raised to it, so every vessel is
             // matched at that level at least.
             RuleCategories ruleCat = (RuleCategories)csisShipDataDSF.GetRuleCategory(shipData.DataSet);
-            if (ruleCat < RuleCategories.ShipsAndBargesWithExemption)
-                ruleCat = RuleCategories.ShipsAndBargesWithExemption;
+            if (ruleCat < RuleCategories.DNVmax)
+                ruleCat = RuleCategories.DNVmax;
             foreach (Type t in AllTaskCalculations())
             {
                 if (isValidCalc(t, ruleCat, shipData.RuleEdition))

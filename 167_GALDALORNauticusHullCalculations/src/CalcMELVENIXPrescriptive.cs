@@ -22,7 +22,7 @@ namespace GALDALOR.Nauticus.Hull.Calculations
     public const int VALID_RULE_EDITION_MIN = 201301;
     public const int VALID_RULE_EDITION_MAX = 999912;
 
-    public const RuleCategories VALID_RULE_SET = RuleCategories.NoLocalLoads;
+    public const RuleCategories VALID_RULE_SET = RuleCategories.DNVmax;
     #endregion
 
     #region Private Fields

@@ -49,7 +49,7 @@ namespace GALDALOR.Nauticus.Hull.Calculations
                 result.Add(new ResultDefinition
                 {
                     Name = "MELVENIX Prescriptive",
-                    Class = RuleCategories.Plating.ToString(),
+                    Class = RuleCategories.DNVmax.ToString(),
                     Nodes = new[]
                     {
                         new ResultTreeNode
@@ -265,7 +265,7 @@ namespace GALDALOR.Nauticus.Hull.Calculations
                 result.Add(new ResultDefinition()
                 {
                     Name = "UltimateStrengthCheck",
-                    Class = RuleCategories.Plating.ToString(),
+                    Class = RuleCategories.DNVmax.ToString(),
                     Nodes = new[]
                     {
                         new ResultTreeNode
@@ -316,7 +316,7 @@ namespace GALDALOR.Nauticus.Hull.Calculations
                 result.Add(new ResultDefinition
                 {
                     Name = "MELVENIX Prescriptive",
-                    Class = RuleCategories.Plating.ToString(),
+                    Class = RuleCategories.DNVmax.ToString(),
                     Nodes = new[]
                     {
                         new ResultTreeNode

@@ -1,4 +1,3 @@
-using System.Ext;
 
 namespace GALDALOR.Nauticus.Hull.Calculations.CalculationsProperties
 {
