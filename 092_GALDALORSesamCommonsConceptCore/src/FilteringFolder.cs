@@ -14,5 +14,10 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         protected FilteringFolder(CompositeConcept parent, string name) : base(parent, name)
         {
         }
+
+        public virtual bool AllowsSubFolders()
+        {
+            return true;
+        }
     }
 }

@@ -287,6 +287,16 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         }
 
         /// <summary>
+        /// Reads a value from the model's own view setting of type <typeparamref name="TSetting"/> held under this one,
+        /// or gives <paramref name="defaultValue"/> where there is none.
+        /// </summary>
+        public TValue GetModelSettingValue<TSetting, TValue>(TValue defaultValue, Func<TSetting, TValue> getValue)
+        {
+            var setting = Children.OfType<TSetting>().FirstOrDefault();
+            return setting == null ? defaultValue : getValue(setting);
+        }
+
+        /// <summary>
         /// Scales a unitless thickness by LineThicknessScale and returns metres; with the default
         /// scale of 0.1 m, a thickness of 2 gives 0.2.
         /// </summary>

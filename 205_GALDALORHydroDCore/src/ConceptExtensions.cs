@@ -1,4 +1,3 @@
-using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.IO;
 
@@ -12,7 +11,9 @@ namespace GALDALOR.HydroD.Core
     /// </summary>
     public static LisWriter CreateOutputWriter(this Concept concept, string headerDescription, string lisFilePath = null)
     {
-      return null;
+      var writer = new LisWriter(lisFilePath ?? concept.GetFilePath(concept.Name + ".lis"));
+      writer.WriteSesamHeader(concept.GetType().Assembly, headerDescription);
+      return writer;
     }
   }
 }

@@ -1,5 +1,4 @@
 using OBBEBEX.Sigma.ApplicationCore;
-using Res = GALDALOR.HydroD.Resources;
 
 namespace GALDALOR.HydroD.Core
 {

@@ -4,7 +4,7 @@ using GALDALOR.Sesam.Commons.ConceptCore;
 using QuantityTypes;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
-using Colors = OBBEBEX.One.Graphics.Colors;
+using GALDALOR.Commons.Graphics;
 
 namespace GALDALOR.HydroD.Core
 {
@@ -144,7 +144,7 @@ namespace GALDALOR.HydroD.Core
         /// </summary>
         public ViewSetting ViewSetting
         {
-            get { return Parent as ViewSetting; }
+            get { return GetParent() as ViewSetting; }
         }
         #endregion
         #region Constructor and Destructor
@@ -367,42 +367,32 @@ namespace GALDALOR.HydroD.Core
         public Fraction PanelShrinkFactor
         {
             get { return panelShrinkFactor; }
-            set
-            {
-            }
+            set { SetValue(ref panelShrinkFactor, value, "PanelShrinkFactor"); }
         }
 
         [ColorRequired, DataMember, Scriptable(true)]
         public Color PanelEdgeColor
         {
             get { return panelEdgeColor; }
-            set
-            {
-            }
+            set { SetValue(ref panelEdgeColor, value, "PanelEdgeColor"); }
         }
         [ValidNumber, GreaterThanZero, DataMember, Scriptable(true)]
         public double PanelEdgeThickness
         {
             get { return panelEdgeThickness; }
-            set
-            {
-            }
+            set { SetValue(ref panelEdgeThickness, value, "PanelEdgeThickness"); }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color PlateColor
         {
             get { return plateColor; }
-            set
-            {
-            }
+            set { SetValue(ref plateColor, value, "PlateColor"); }
         }
         [DataMember, Scriptable(true)]
         public bool SpecifyPlateBackColor
         {
             get { return specifyPlateBackColor; }
-            set
-            {
-            }
+            set { SetValue(ref specifyPlateBackColor, value, "SpecifyPlateBackColor"); }
         }
         /// <summary>
         /// This is shown for editing only while SpecifyPlateBackColor is true.
@@ -411,9 +401,7 @@ namespace GALDALOR.HydroD.Core
         public Color PlateBackColor
         {
             get { return plateBackColor; }
-            set
-            {
-            }
+            set { SetValue(ref plateBackColor, value, "PlateBackColor"); }
         }
         #endregion Panel Graphics
         #region Solid Panel Graphics
@@ -421,17 +409,13 @@ namespace GALDALOR.HydroD.Core
         public Color SolidColor
         {
             get { return solidColor; }
-            set
-            {
-            }
+            set { SetValue(ref solidColor, value, "SolidColor"); }
         }
         [DataMember, Scriptable(true)]
         public bool SpecifySolidBackColor
         {
             get { return specifySolidBackColor; }
-            set
-            {
-            }
+            set { SetValue(ref specifySolidBackColor, value, "SpecifySolidBackColor"); }
         }
         /// <summary>
         /// This is shown for editing only while SpecifySolidBackColor is true.
@@ -440,9 +424,7 @@ namespace GALDALOR.HydroD.Core
         public Color SolidBackColor
         {
             get { return solidBackColor; }
-            set
-            {
-            }
+            set { SetValue(ref solidBackColor, value, "SolidBackColor"); }
         }
         #endregion Solid Panel Graphics
         #region Hydro Pressure Load Graphics
@@ -450,26 +432,20 @@ namespace GALDALOR.HydroD.Core
         public Color HydroPressureLoadArrowColor
         {
             get { return hydroPressureLoadArrowColor; }
-            set
-            {
-            }
+            set { SetValue(ref hydroPressureLoadArrowColor, value, "HydroPressureLoadArrowColor"); }
         }
 
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length HydroPressureLoadArrowLength
         {
             get { return hydroPressureLoadArrowLength; }
-            set
-            {
-            }
+            set { SetValue(ref hydroPressureLoadArrowLength, value, "HydroPressureLoadArrowLength"); }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length HydroPressureLoadArrowDiameter
         {
             get { return hydroPressureLoadArrowDiameter; }
-            set
-            {
-            }
+            set { SetValue(ref hydroPressureLoadArrowDiameter, value, "HydroPressureLoadArrowDiameter"); }
         }
         /// <summary>
         /// The divisions must stay between 2 and 100 inclusive.
@@ -478,9 +454,7 @@ namespace GALDALOR.HydroD.Core
         public int HydroPressureLoadArrowDivisions
         {
             get { return hydroPressureLoadArrowDivisions; }
-            set
-            {
-            }
+            set { SetValue(ref hydroPressureLoadArrowDivisions, value, "HydroPressureLoadArrowDivisions"); }
         }
         #endregion Hydro Pressure Load Graphics
         #region Beam Graphics    
@@ -488,17 +462,13 @@ namespace GALDALOR.HydroD.Core
         public Color BeamColor
         {
             get { return beamColor; }
-            set
-            {
-            }
+            set { SetValue(ref beamColor, value, "BeamColor"); }
         }
         [ValidNumber, GreaterThanZero, DataMember, Scriptable(true)]
         public double BeamThickness
         {
             get { return beamThickness; }
-            set
-            {
-            }
+            set { SetValue(ref beamThickness, value, "BeamThickness"); }
         }
         /// <summary>
         /// The divisions must stay between 2 and 100 inclusive.
@@ -507,9 +477,7 @@ namespace GALDALOR.HydroD.Core
         public int BeamDivisions
         {
             get { return beamDivisions; }
-            set
-            {
-            }
+            set { SetValue(ref beamDivisions, value, "BeamDivisions"); }
         }
         #endregion Beam Graphics
         #region Mass Point Graphics
@@ -517,17 +485,13 @@ namespace GALDALOR.HydroD.Core
         public Color PointMassColor
         {
             get { return pointMassColor; }
-            set
-            {
-            }
+            set { SetValue(ref pointMassColor, value, "PointMassColor"); }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length PointMassDiameter
         {
             get { return pointMassDiameter; }
-            set
-            {
-            }
+            set { SetValue(ref pointMassDiameter, value, "PointMassDiameter"); }
         }
         /// <summary>
         /// The divisions must stay between 2 and 20 inclusive, a narrower range than beams and
@@ -537,9 +501,7 @@ namespace GALDALOR.HydroD.Core
         public int PointMassDivisions
         {
             get { return pointMassDivisions; }
-            set
-            {
-            }
+            set { SetValue(ref pointMassDivisions, value, "PointMassDivisions"); }
         }
         #endregion Mass Point Graphics
         #region Coordinate Systems and Lines Graphics
@@ -550,9 +512,7 @@ namespace GALDALOR.HydroD.Core
         public Color BaseLineColor
         {
             get { return baseLineColor; }
-            set
-            {
-            }
+            set { SetValue(ref baseLineColor, value, "BaseLineColor"); }
         }
 
         /// <summary>
@@ -562,9 +522,7 @@ namespace GALDALOR.HydroD.Core
         public Color KeelLineColor
         {
             get { return keelLineColor; }
-            set
-            {
-            }
+            set { SetValue(ref keelLineColor, value, "KeelLineColor"); }
         }
 
         /// <summary>
@@ -574,9 +532,7 @@ namespace GALDALOR.HydroD.Core
         public Length KeelLineDiameter
         {
             get { return keelLineDiameter; }
-            set
-            {
-            }
+            set { SetValue(ref keelLineDiameter, value, "KeelLineDiameter"); }
         }
 
         /// <summary>
@@ -586,34 +542,26 @@ namespace GALDALOR.HydroD.Core
         public Length PerpendicularHeight
         {
             get { return perpendicularHeight; }
-            set
-            {
-            }
+            set { SetValue(ref perpendicularHeight, value, "PerpendicularHeight"); }
         }
 
         [ColorRequired, DataMember, Scriptable(true)]
         public Color BuoyancyModelColor
         {
             get { return buoyancyModelColor; }
-            set
-            {
-            }
+            set { SetValue(ref buoyancyModelColor, value, "BuoyancyModelColor"); }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length GlobalCoordinateSystemSize
         {
             get { return globalCoordinateSystemSize; }
-            set
-            {
-            }
+            set { SetValue(ref globalCoordinateSystemSize, value, "GlobalCoordinateSystemSize"); }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length GlobalCoordinateSystemDiameter
         {
             get { return globalCoordinateSystemDiameter; }
-            set
-            {
-            }
+            set { SetValue(ref globalCoordinateSystemDiameter, value, "GlobalCoordinateSystemDiameter"); }
         }
         #endregion Coordinate Systems and Lines Graphics
         #region Compartment Model Graphics
@@ -621,17 +569,13 @@ namespace GALDALOR.HydroD.Core
         public Color CompartmentPlateColor
         {
             get { return compartmentPlateColor; }
-            set
-            {
-            }
+            set { SetValue(ref compartmentPlateColor, value, "CompartmentPlateColor"); }
         }
         [DataMember, Scriptable(true)]
         public bool SpecifyCompartmentPlateBackColor
         {
             get { return specifyCompartmentPlateBackColor; }
-            set
-            {
-            }
+            set { SetValue(ref specifyCompartmentPlateBackColor, value, "SpecifyCompartmentPlateBackColor"); }
         }
         /// <summary>
         /// This is shown for editing only while SpecifyCompartmentPlateBackColor is true.
@@ -640,33 +584,25 @@ namespace GALDALOR.HydroD.Core
         public Color CompartmentPlateBackColor
         {
             get { return compartmentPlateBackColor; }
-            set
-            {
-            }
+            set { SetValue(ref compartmentPlateBackColor, value, "CompartmentPlateBackColor"); }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color CompartmentDeckTankColor
         {
             get { return compartmentDeckTankColor; }
-            set
-            {
-            }
+            set { SetValue(ref compartmentDeckTankColor, value, "CompartmentDeckTankColor"); }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color CompartmentDamageColor
         {
             get { return compartmentDamageColor; }
-            set
-            {
-            }
+            set { SetValue(ref compartmentDamageColor, value, "CompartmentDamageColor"); }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color CompartmentFloodedByOpeningColor
         {
             get { return compartmentFloodedByOpeningColor; }
-            set
-            {
-            }
+            set { SetValue(ref compartmentFloodedByOpeningColor, value, "CompartmentFloodedByOpeningColor"); }
         }
         /// <summary>
         /// The limit must lie between 0 and 180 degrees inclusive, and its default is 45 degrees.
@@ -675,9 +611,7 @@ namespace GALDALOR.HydroD.Core
         public Angle CompartmentSharpEdgeLimit
         {
             get { return compartmentSharpEdgeLimit; }
-            set
-            {
-            }
+            set { SetValue(ref compartmentSharpEdgeLimit, value, "CompartmentSharpEdgeLimit"); }
         }
         /// <summary>
         /// Unlike the other colours, this one carries no ColorRequired check.
@@ -686,105 +620,79 @@ namespace GALDALOR.HydroD.Core
         public Color CompartmentEdgeColor
         {
             get { return compartmentEdgeColor; }
-            set
-            {
-            }
+            set { SetValue(ref compartmentEdgeColor, value, "CompartmentEdgeColor"); }
         }
         [GreaterThanZero, ValidNumber, DataMember, Scriptable(true)]
         public double CompartmentEdgeThickness
         {
             get { return compartmentEdgeThickness; }
-            set
-            {
-            }
+            set { SetValue(ref compartmentEdgeThickness, value, "CompartmentEdgeThickness"); }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length LoadCrossSectionArrowLength
         {
             get { return loadCrossSectionArrowLength; }
-            set
-            {
-            }
+            set { SetValue(ref loadCrossSectionArrowLength, value, "LoadCrossSectionArrowLength"); }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length LoadCrossSectionArrowDiameter
         {
             get { return loadCrossSectionArrowDiameter; }
-            set
-            {
-            }
+            set { SetValue(ref loadCrossSectionArrowDiameter, value, "LoadCrossSectionArrowDiameter"); }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length LoadCrossSectionPointSize
         {
             get { return loadCrossSectionPointSize; }
-            set
-            {
-            }
+            set { SetValue(ref loadCrossSectionPointSize, value, "LoadCrossSectionPointSize"); }
         }
         [ValidNumber, GreaterThanZero, DataMember, Scriptable(true)]
         public double LoadCrossSectionFrameThickness
         {
             get { return loadCrossSectionFrameThickness; }
-            set
-            {
-            }
+            set { SetValue(ref loadCrossSectionFrameThickness, value, "LoadCrossSectionFrameThickness"); }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color LoadCrossSectionFrameColor
         {
             get { return loadCrossSectionFrameColor; }
-            set
-            {
-            }
+            set { SetValue(ref loadCrossSectionFrameColor, value, "LoadCrossSectionFrameColor"); }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length MarkerDiameter
         {
             get { return markerDiameter; }
-            set
-            {
-            }
+            set { SetValue(ref markerDiameter, value, "MarkerDiameter"); }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color MarkerColor
         {
             get { return markerColor; }
-            set
-            {
-            }
+            set { SetValue(ref markerColor, value, "MarkerColor"); }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length OpeningDiameter
         {
             get { return openingDiameter; }
-            set
-            {
-            }
+            set { SetValue(ref openingDiameter, value, "OpeningDiameter"); }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color UnprotectedOpeningColor
         {
             get { return unprotectedOpeningColor; }
-            set
-            {
-            }
+            set { SetValue(ref unprotectedOpeningColor, value, "UnprotectedOpeningColor"); }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color WeathertightOpeningColor
         {
             get { return weathertightOpeningColor; }
-            set
-            {
-            }
+            set { SetValue(ref weathertightOpeningColor, value, "WeathertightOpeningColor"); }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color WatertightOpeningColor
         {
             get { return watertightOpeningColor; }
-            set
-            {
-            }
+            set { SetValue(ref watertightOpeningColor, value, "WatertightOpeningColor"); }
         }
         /// <summary>
         /// Unlike most lengths here, this one carries no greater-than-zero check.
@@ -793,25 +701,19 @@ namespace GALDALOR.HydroD.Core
         public Length DeckEdgePointSize
         {
             get { return deckEdgePointSize; }
-            set
-            {
-            }
+            set { SetValue(ref deckEdgePointSize, value, "DeckEdgePointSize"); }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length ThrusterForceRadius
         {
             get { return thrusterForceRadius; }
-            set
-            {
-            }
+            set { SetValue(ref thrusterForceRadius, value, "ThrusterForceRadius"); }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color ThrusterForceColor
         {
             get { return thrusterForceColor; }
-            set
-            {
-            }
+            set { SetValue(ref thrusterForceColor, value, "ThrusterForceColor"); }
         }
         #endregion Compartment Model Graphics
     }
