@@ -6,7 +6,6 @@ using System.ComponentModel;
 
 using GALDALOR.BRIX.Win;
 using GALDALOR.BRIX.BRUM;
-using GALDALOR.BRIX.BRUM.BusinessObjects;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.BRIX.FileHandler;
 using GALDALOR.BRIX.Basis;
@@ -552,7 +551,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
     public IconLibraryItem(Protocol p) : base()
     {
       _protocol = p;
-      Attachment att = Attachment;
+      GALDALOR.BRIX.BRUM.Attachment att = Attachment;
       if(att != null)
         _icon = new Icon(new MemoryStream(att.BLOB));
     }
@@ -568,7 +567,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         Byte[] fileBytes = new Byte[fs.Length];
         // A single Read may return fewer bytes than requested, and the stream is not closed here.
         fs.Read(fileBytes, 0, (int)fs.Length);
-        Attachment a = new Attachment(_bt.UnitOfWork)
+        GALDALOR.BRIX.BRUM.Attachment a = new GALDALOR.BRIX.BRUM.Attachment(_bt.UnitOfWork)
         {
           BLOB = fileBytes,
           Path = Path.GetDirectoryName(file),
@@ -616,14 +615,14 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
     {
       get
       {
-        Attachment att = Attachment;
+        GALDALOR.BRIX.BRUM.Attachment att = Attachment;
         if(att == null)
           return "";
         return att.FileName;
       }
       set
       {
-        Attachment att = Attachment;
+        GALDALOR.BRIX.BRUM.Attachment att = Attachment;
         if(att != null)
         att.FileName = value;
       }
@@ -647,7 +646,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
       }
     }
 
-    private Attachment Attachment
+    private GALDALOR.BRIX.BRUM.Attachment Attachment
     {
       get
       {
@@ -669,7 +668,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
     /// </summary>
     public void ReplaceIcon(string file)
     {
-      Attachment att = Attachment;
+      GALDALOR.BRIX.BRUM.Attachment att = Attachment;
       if(att != null)
       {
         try
@@ -677,7 +676,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
 
         // Any failure here is swallowed, and fields already set before the failure keep their new
         // values.
-        byte[] b = File.ReadAllBytes(file);
+        byte[] b = System.IO.File.ReadAllBytes(file);
         att.BLOB = b;
         att.Path = Path.GetDirectoryName(file);
         att.FileName = Path.GetFileName(file);

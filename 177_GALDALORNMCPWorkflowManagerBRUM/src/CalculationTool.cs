@@ -79,7 +79,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
 				Guid fileGuid = Guid.NewGuid();
 				int newRev = 1;
 				FileSearch fileNameSearch = new FileSearch();
-				fileNameSearch.type = "CalculationToolType";
+				fileNameSearch.types = new[] { "CalculationToolType" };
 				fileNameSearch.nameOriginal = Path.GetFileName(f);
 				File[] searchResult = _fileHandlerFacade.SearchFiles(fileNameSearch);
 			
@@ -110,7 +110,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
 					fileExtension = Path.GetExtension(f),
 					created = fi.CreationTime,
 					lastModified = fi.LastWriteTime,
-					origin = enumOrigin.CALCULATED,  //first time file is loaded into DB it has to be calculated
+					origin = enumOrigin.Other,  //first time file is loaded into DB it has to be calculated
 					group = fileGuid,
 					type = "CalculationToolType",
 					size = (long)fileBytes.Length,
@@ -431,7 +431,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
 			if (!CheckOutStatus)
 			{
 				FileSearch fs = new FileSearch();
-				fs.type = "CalculationToolType";
+				fs.types = new[] { "CalculationToolType" };
 				fs.nameOriginal = Path.GetFileName(FullName);
 				File[] result = _fileHandlerFacade.SearchFiles(fs);
 
@@ -789,7 +789,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
 		private int VersionLatestRevision()
 		{
 			FileSearch fs = new FileSearch();
-			fs.type = "CalculationToolType";
+			fs.types = new[] { "CalculationToolType" };
 			fs.nameOriginal = Path.GetFileName(FullName);
 			File[] result = _fileHandlerFacade.SearchFiles(fs);
 

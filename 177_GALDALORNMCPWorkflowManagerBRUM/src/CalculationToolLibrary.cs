@@ -93,11 +93,11 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
             try
             {
                 FileSearch fileSearch = new FileSearch();
-                fileSearch.type = "CalculationToolType";
+                fileSearch.types = new[] { "CalculationToolType" };
                 fileSearch.name = tool.Name;
                 // Searching only version 1 gives one hit per stored tool group. Each hit then
                 // leads to deleting that whole group.
-                fileSearch.versionNumber = 1;
+                fileSearch.versionNumberFrom = fileSearch.versionNumberTo = 1;
                 File[] files = _fileHandlerFacade.SearchFiles(fileSearch);
                 foreach (File file in files)
                 {
@@ -138,10 +138,10 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         public CalculationToolsFromLibrary GetToolsFromLibrary(string toolType, string toolName)
         {
             FileSearch fileSearch = new FileSearch();
-            fileSearch.type = "CalculationToolType";
+            fileSearch.types = new[] { "CalculationToolType" };
             // Only the first revision of each tool is listed here; use GetVersions for the later
             // ones.
-            fileSearch.versionNumber = 1;
+            fileSearch.versionNumberFrom = fileSearch.versionNumberTo = 1;
             File[] files = _fileHandlerFacade.SearchFiles(fileSearch);
 
             List<CalculationTool> allTools = new List<CalculationTool>();
@@ -496,7 +496,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
             {
                 List<int> versionNumbers = new List<int>();
                 FileSearch fileSearch = new FileSearch();
-                fileSearch.type = "CalculationToolType";
+                fileSearch.types = new[] { "CalculationToolType" };
                 // Revisions are found by the original file name, not by group, so any tool stored
                 // from a file of the same name is included.
                 fileSearch.nameOriginal = System.IO.Path.GetFileName(calc.OriginalPath);

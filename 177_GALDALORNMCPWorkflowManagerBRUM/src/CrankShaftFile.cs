@@ -36,7 +36,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
             AddAttribute("LastModifiedDate");
 
             // Every wrapped record is marked as coming from the database.
-            this._file.origin = enumOrigin.DATABASE;
+            this._file.origin = enumOrigin.Other;
 
             if (file.attributes == null)
             {

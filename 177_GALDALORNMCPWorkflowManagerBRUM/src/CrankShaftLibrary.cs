@@ -160,7 +160,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         public void GetCrankshaftFileFromDataBase()
         {
             var trackTime = DateTime.Now;
-            var fileSearch = new FileSearch() { type = FileType };
+            var fileSearch = new FileSearch() { types = new[] { FileType } };
             var crankShaftFiles = _fileHandlerFacade.SearchFiles(fileSearch);
             var sortedManSetFiles = new List<CrankShaftFile>();
 

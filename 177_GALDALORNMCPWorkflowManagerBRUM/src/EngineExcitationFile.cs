@@ -57,8 +57,8 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
 
             // Both files are marked as file-origin, including files passed in by the caller, whose
             // origin is overwritten.
-            _file.origin = enumOrigin.file;
-            _originalFile.origin = enumOrigin.file;
+            _file.origin = enumOrigin.Other;
+            _originalFile.origin = enumOrigin.Other;
 
             // A new file gets all eight empty attributes. Otherwise only the known types are taken
             // from the stored file, and missing ones stay as blank placeholders that the file's

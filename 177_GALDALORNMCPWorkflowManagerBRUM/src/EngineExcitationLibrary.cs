@@ -218,9 +218,9 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         {
             DateTime start = DateTime.Now;
             // Converted files and originals share one file type and differ only by name.
-            FileSearch eNSearch = new FileSearch { type = FileType, name = FileName };
+            FileSearch eNSearch = new FileSearch { types = new[] { FileType }, name = FileName };
             File[] eNFiles = _fileHandlerFacade.SearchFiles(eNSearch);
-            FileSearch originalSearch = new FileSearch { type = FileType, name = FileNameOriginal };
+            FileSearch originalSearch = new FileSearch { types = new[] { FileType }, name = FileNameOriginal };
             File[] originalFiles = _fileHandlerFacade.SearchFiles(originalSearch);
             // With no converted files, any originals are ignored and the cache is emptied.
             if (eNFiles.Length == 0)

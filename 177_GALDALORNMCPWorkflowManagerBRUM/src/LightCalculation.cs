@@ -41,6 +41,13 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
 
         public LightCalculation(Calculation calc) { _calc = calc; }
 
+        /// <summary>Stores the file as the calculation's attachment; does nothing without a calculation.</summary>
+        public void SetAttachment(string file)
+        {
+            if (_calc != null)
+                _calc.SetAttachment(file);
+        }
+
         /// <summary>
         /// Only elements named exactly "Attachment" or "Calculation" are kept; any other name
         /// leaves every field null, so all getters fall back to their defaults.

@@ -188,7 +188,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         {
             DateTime start = DateTime.Now;
             // Unlike excitation files, no name filter is used: every file of this type is loaded.
-            var meSearch = new FileSearch() { type = FileType };
+            var meSearch = new FileSearch() { types = new[] { FileType } };
             File[] eNFiles = _fileHandlerFacade.SearchFiles(meSearch);
 
             List<MANMassElasticFile> massElasticFiles = new List<MANMassElasticFile>();

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
-using GALDALOR.BRIX.Components.Win;
 using GALDALOR.BRIX.FileHandler;
 using GALDALOR.NMCP.Common.Core;
 using File = GALDALOR.BRIX.FileHandler.File;
@@ -52,7 +51,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                  
             // Every wrapped record is marked as coming from the database, whatever origin it had
             // before.
-            this._file.origin = enumOrigin.DATABASE;
+            this._file.origin = enumOrigin.Other;
 
             if (file.attributes == null)
             {

@@ -189,7 +189,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         }
 
         #region Attachments
-        private Attachment BRUMAttachment
+        private GALDALOR.BRIX.BRUM.Attachment BRUMAttachment
         {
             get
             {
@@ -213,7 +213,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                 // A new attachment is only created when the part has none; later saves overwrite
                 // its BLOB.
                 var attachmentFileName = _nauticusCalculationPrefix + _part.Oid + ".xml";
-                attachment = new Attachment(_part.UnitOfWork);
+                attachment = new GALDALOR.BRIX.BRUM.Attachment(_part.UnitOfWork);
                 _part.AddAttachment(attachment);
                 attachment.FileName = attachmentFileName;
                 attachment.FileExtension = "xml";

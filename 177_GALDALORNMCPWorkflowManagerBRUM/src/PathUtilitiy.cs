@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Xml;
 using GALDALOR.BRIX.Basis;
-using BXC = GALDALOR.BRIX.Components;
 
 namespace GALDALOR.NMCP.WorkflowManager.BRUM
 {

@@ -11,9 +11,6 @@ using ICSharpCode.SharpZipLib.Zip;
 
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.BRUM;
-using GALDALOR.BRIX.Components;
-using GALDALOR.BRIX.Components.Win;
-using GALDALOR.BRIX.FileHandler.Client;
 using System.Text;
 using System.IO;
 using System.Security.Cryptography;
@@ -246,7 +243,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         /// </summary>
         /// <param name="att">Instance of an attachment</param>
         /// <returns>boolean</returns>
-        public static bool AttachmentIsDrawing(Attachment att)
+        public static bool AttachmentIsDrawing(GALDALOR.BRIX.BRUM.Attachment att)
         {
             // FileExtension is compared with the literal "Drawing", case-sensitive.
             if (att == null || att.FileExtension != "Drawing")
@@ -860,7 +857,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
 
                     // Cast the IBusinesObject-list to Person-list
                     IEnumerable<Person> persons = responsibleList.Cast<Party>()
-                        .Where(p => p is Person && !p.IsHistorical);
+                        .Where(p => p is Person && !p.IsHistorical).Cast<Person>();
 
                     // Get the list of initials
                     List<string> employeeSigns = persons.Select(p => p.ShortName).ToList();

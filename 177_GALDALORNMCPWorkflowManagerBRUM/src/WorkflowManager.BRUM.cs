@@ -7,7 +7,7 @@ using System.Globalization;
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Workflow;
-using GALDALOR.BRIX.Workflow.DSWorkflow;
+using static GALDALOR.BRIX.Workflow.DSWorkflow;
 
 namespace GALDALOR.NMCP.WorkflowManager.BRUM
 {

@@ -205,7 +205,7 @@ namespace GALDALOR.NMCP.Server.EF.DataMigration
             DateTime startTime = DateTime.Now;
             try
             {
-                dm.Migrate(BRUMReader.GetEngineExcitationLibrary(), ExcitationLibraryType.Engine);
+                dm.Migrate(BRUMReader.GetEngineExcitationLibrary(), ExcitationLibraryType.EngineExcitation);
             }
             catch (Exception ex)
             {
@@ -219,7 +219,7 @@ namespace GALDALOR.NMCP.Server.EF.DataMigration
             startTime = DateTime.Now;
             try
             {
-                dm.Migrate(BRUMReader.GetManMassElasticLibrary(), ExcitationLibraryType.QVasMassElastic);
+                dm.Migrate(BRUMReader.GetManMassElasticLibrary(), ExcitationLibraryType.MANMassElastic);
             }
             catch (Exception ex)
             {
@@ -233,7 +233,7 @@ namespace GALDALOR.NMCP.Server.EF.DataMigration
             startTime = DateTime.Now;
             try
             {
-                dm.Migrate(BRUMReader.GetCrankShaftLibrary(), ExcitationLibraryType.QVerCrankShaft);
+                dm.Migrate(BRUMReader.GetCrankShaftLibrary(), ExcitationLibraryType.CrankShaft);
             }
             catch (Exception ex)
             {

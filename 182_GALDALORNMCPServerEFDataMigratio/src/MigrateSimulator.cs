@@ -44,9 +44,9 @@ namespace GALDALOR.NMCP.Server.EF.DataMigration
             this.Migrate(BRUMReader.GetToolLibrary());
             // Arguments are passed through to BRUMReader unchanged.
             this.Migrate(BRUMReader.GetAllProjects(true, 300));
-            // The crankshaft library is printed as ShaftSystem, so each file is cast to
+            // The crankshaft library is printed as CrankShaft, so each file is cast to
             // ICrankShaftFile in the excitation overload.
-            this.Migrate(BRUMReader.GetCrankShaftLibrary(), ExcitationLibraryType.ShaftSystem);
+            this.Migrate(BRUMReader.GetCrankShaftLibrary(), ExcitationLibraryType.CrankShaft);
             
         }
 
@@ -188,15 +188,15 @@ namespace GALDALOR.NMCP.Server.EF.DataMigration
                     // A type with no case prints only the two common lines.
                     switch (excitationType)
                     {
-                        case ExcitationLibraryType.DieselEngine:
+                        case ExcitationLibraryType.EngineExcitation:
                             IEngineExcitationFile de = item as IEngineExcitationFile;
                             PrintProgressInfo("\t[" + de.EngineFamily + "] [" + de.EngineMark + "] [" + de.EngineType + "] [" + de.FiringType + "]");
                             break;
-                        case ExcitationLibraryType.ShaftSystem:
+                        case ExcitationLibraryType.CrankShaft:
                             ICrankShaftFile cskf = item as ICrankShaftFile;
                             PrintProgressInfo("\t[" + cskf.CrankShaftType + "] [" + cskf.DrawingNo + "]");
                             break;
-                        case ExcitationLibraryType.MANLibrary:
+                        case ExcitationLibraryType.MANMassElastic:
                             IMANMassElasticFile mel = item as IMANMassElasticFile;
                             PrintProgressInfo("\t[" + mel.CrankpinBore + "] [" + mel.CrankThrow + "] [" + mel.Cylinders + "] [" + mel.FiringId + "]");
                             break;

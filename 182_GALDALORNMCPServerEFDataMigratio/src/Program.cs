@@ -164,8 +164,8 @@ namespace GALDALOR.NMCP.Server.EF.DataMigration
                 else
                 {
                     // When the name is not duplicated, no choice is needed, so the project
-                    // migrates with the None option.
-                    dataMigrator.MigrateProjects(parser.ProjectName, DuplicateNameMigrateOptions.None);
+                    // migrates with the Omitted option.
+                    dataMigrator.MigrateProjects(parser.ProjectName, DuplicateNameMigrateOptions.Omitted);
                 }
 
             }

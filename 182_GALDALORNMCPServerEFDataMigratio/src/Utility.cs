@@ -428,9 +428,9 @@ namespace GALDALOR.NMCP.Server.EF.DataMigration
                 xcalculation.Add(new XAttribute("name", calculation.CalculationName));
                 switch (calculation.ToolType)
                 {
-                    case ToolType.NAUTICUS: xcalculation.Add(new XAttribute("type", "Nauticus")); nc++; break;
-                    case ToolType.LIBRARY: xcalculation.Add(new XAttribute("type", "Library")); lc++; break;
-                    case ToolType.ATTACHMENT: xcalculation.Add(new XAttribute("type", "Attachment")); ac++; break;
+                    case ToolType.Nauticus: xcalculation.Add(new XAttribute("type", "Nauticus")); nc++; break;
+                    case ToolType.Library: xcalculation.Add(new XAttribute("type", "Library")); lc++; break;
+                    case ToolType.Attachment: xcalculation.Add(new XAttribute("type", "Attachment")); ac++; break;
                     default: xcalculation.Add(new XAttribute("type", "Other")); others++; break;
                 }
                 xcalculations.Add(xcalculation);

@@ -15,8 +15,6 @@ using MassElastic = GALDALOR.NMCP.WorkflowManager.EntityFramework.MANMassElastic
 using EngineLibrary = GALDALOR.NMCP.WorkflowManager.BRUM.EngineExcitationLibrary;
 using CrankShaft = GALDALOR.NMCP.WorkflowManager.EntityFramework.CrankShaftEntity;
 using System.Data.Entity;
-using GALDALOR.NMCP.WorkflowManager.EntityFramework.Tools;
-using GALDALOR.NMCP.WorkflowManager.Customization;
 
 namespace GALDALOR.NMCP.Server.DataMigration
 {
@@ -365,10 +363,10 @@ namespace GALDALOR.NMCP.Server.DataMigration
         {
             switch (excitationType)
             {
-                case ExcitationLibraryType.Engine:
+                case ExcitationLibraryType.EngineExcitation:
                     MigrateEngineLibrary(library);
                     break;
-                case ExcitationLibraryType.ManMassElastic:
+                case ExcitationLibraryType.MANMassElastic:
                     MigrateManMassElastic(library);
                     break;
                 case ExcitationLibraryType.CrankShaft:
@@ -413,7 +411,7 @@ namespace GALDALOR.NMCP.Server.DataMigration
                     // The reader is not disposed.
                     string calc = new StreamReader(library.ExportNauticusFileContent(item)).ReadToEnd();
                     efExcitation.CopyPropertiesFrom(item, dataContent, calc);
-                    new EngineExcitationServices().SaveEngineExcitation(efExcitation, SavingType.Insert);
+                    new EngineExcitationServices().SaveEngineExcitation(efExcitation, SavingType.Add);
                     cnt++;
                     MigrateProgressInfo(String.Format("Engine Excitation {0} ({1}) is migrated.", item.FileName, item.ID));
                 }
@@ -430,7 +428,7 @@ namespace GALDALOR.NMCP.Server.DataMigration
         private void MigrateCrankShaft(IExcitationLibrary library)
         {
             DateTime start = DateTime.Now;
-            CrankShaftLibrary efLibrary = new CrankShaftLibrary();
+            GALDALOR.NMCP.WorkflowManager.EntityFramework.CrankShaftLibrary efLibrary = new GALDALOR.NMCP.WorkflowManager.EntityFramework.CrankShaftLibrary();
             library.GetFilesFromDataBase();
             int cnt = 0;
             foreach (IToolFile item in library.Files)
@@ -442,7 +440,7 @@ namespace GALDALOR.NMCP.Server.DataMigration
                     // from that path on disk.
                     byte[] dataContent = File.ReadAllBytes(Encoding.UTF8.GetString(library.ExportOriginalFileContent(item, null)));
                     efCrankShaft.CopyPropertiesFrom(item, dataContent);
-                    new CrankShaftServices().SaveCrankShaft(efCrankShaft, SavingType.Insert);
+                    new CrankShaftServices().SaveCrankShaft(efCrankShaft, SavingType.Add);
                     cnt++;
                     MigrateProgressInfo("Crank Shaft model " + item.FileName + " is migrated.");
                 }
@@ -457,7 +455,7 @@ namespace GALDALOR.NMCP.Server.DataMigration
         private void MigrateManMassElastic(IExcitationLibrary library)
         {
             DateTime start = DateTime.Now;
-            MANMassElasticLibrary efLibrary = new MANMassElasticLibrary();
+            GALDALOR.NMCP.WorkflowManager.EntityFramework.MANMassElasticLibrary efLibrary = new GALDALOR.NMCP.WorkflowManager.EntityFramework.MANMassElasticLibrary();
             library.GetFilesFromDataBase();
             int cnt = 0;
             foreach (IToolFile item in library.Files)
@@ -467,7 +465,7 @@ namespace GALDALOR.NMCP.Server.DataMigration
                     MassElastic efMassElastic = new MANMassElasticServices().CreateMANMassElastic(); 
                     byte[] dataContent = library.ExportOriginalFileContent(item, null);
                     efMassElastic.CopyPropertiesFrom(item, dataContent);
-                    new MANMassElasticServices().SaveMANMassElastic(efMassElastic, SavingType.Insert);
+                    new MANMassElasticServices().SaveMANMassElastic(efMassElastic, SavingType.Add);
                     cnt++;
                     MigrateProgressInfo(String.Format("Man Mass Elastic {0} ({1}) is migrated.", item.FileName, item.ID));
                 }

@@ -47,9 +47,9 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
     {
       get {
         CalculationStatus statusValue;
-        // Parsing ignores case, so "underdevelopment" maps to UnderDevelopment. An empty, null or
-        // unknown stored status reads as UnderDevelopment instead of throwing.
-        return Enum.TryParse<CalculationStatus>(base.Status, true, out statusValue) ? statusValue : CalculationStatus.UnderDevelopment; }
+        // Parsing ignores case, so "draft" maps to Draft. An empty, null or
+        // unknown stored status reads as Draft instead of throwing.
+        return Enum.TryParse<CalculationStatus>(base.Status, true, out statusValue) ? statusValue : CalculationStatus.Draft; }
       set { base.Status = value.ToString(); }
     }
 

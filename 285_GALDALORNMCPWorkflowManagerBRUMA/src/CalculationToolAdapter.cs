@@ -21,27 +21,27 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
     /// </summary>
     public CalculationToolAdapter(CalculationTool calc) : base(calc.OID) { InitProperties(); }
 
-    ActionType ICalculationTool.RevisionAction
+    Models.ActionType ICalculationTool.RevisionAction
     {
       get
       {
         // Matching ignores case. Any text other than the four known actions, including "Unknown",
-        // reads as NoAction. RevisionAction must not be null.
+        // reads as Unknown. RevisionAction must not be null.
         if (RevisionAction.Equals("Add", StringComparison.OrdinalIgnoreCase))
-          return ActionType.Adding;
+          return Models.ActionType.Add;
         if (RevisionAction.Equals("Delete", StringComparison.OrdinalIgnoreCase))
-          return ActionType.Delete;
+          return Models.ActionType.Delete;
         if (RevisionAction.Equals("Edit file", StringComparison.OrdinalIgnoreCase))
-          return ActionType.EditFile;
+          return Models.ActionType.EditFile;
         if (RevisionAction.Equals("Edit information", StringComparison.OrdinalIgnoreCase))
-          return ActionType.EditInformation;
-        return ActionType.NoAction;
+          return Models.ActionType.EditInformation;
+        return Models.ActionType.Unknown;
       }
       set
       {
-        // Only Adding is stored as a recognised action. Every other value is written as "Unknown",
-        // which reads back as NoAction.
-        if (value == ActionType.Adding)
+        // Only Add is stored as a recognised action. Every other value is written as "Unknown",
+        // which reads back as Unknown.
+        if (value == Models.ActionType.Add)
           RevisionAction = "Add";
         else
           RevisionAction = "Unknown";

@@ -88,6 +88,9 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
             set { LastModifiedBy = value; }
         }
 
+        /// <summary>Not held in the BRUM store; kept for the model only.</summary>
+        public string FuelMode { get; set; }
+
         DateTime IEngineExcitationFile.LastModifiedDate
         {
             get { return LastModifiedDate; }

@@ -40,8 +40,8 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
     {
       get {
         CalculationStatus statusValue;
-        // Parsing ignores case. An unknown or empty status falls back to UnderDevelopment.
-        return System.Enum.TryParse<CalculationStatus>(base.Status, true, out statusValue) ? statusValue : CalculationStatus.UnderDevelopment; }
+        // Parsing ignores case. An unknown or empty status falls back to Draft.
+        return System.Enum.TryParse<CalculationStatus>(base.Status, true, out statusValue) ? statusValue : CalculationStatus.Draft; }
       set { base.Status = value.ToString(); }
     }
     public GALDALOR.NMCP.WorkflowManager.Models.ToolType ToolType

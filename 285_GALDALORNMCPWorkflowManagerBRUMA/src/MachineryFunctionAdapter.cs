@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.BRIX.BRUM;
-using GALDALOR.BRIX.BRUM.BusinessObjects;
 
 namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
 {

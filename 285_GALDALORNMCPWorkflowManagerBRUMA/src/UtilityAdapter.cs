@@ -48,6 +48,25 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
             return new LightProjectsProxyAdapter(LightProject.FindAllProjectsProxy());
         }
 
+        /// <summary>
+        /// Projects from startIndex to endIndex, both included, counted from 0 in the order
+        /// FindAllProjectsProxy gives them.
+        /// </summary>
+        public static ILightProjectsProxy FindProjectsProxy(int startIndex, int endIndex)
+        {
+            return new LightProjectsProxyAdapter(LightProject.FindAllProjectsProxy().Skip(startIndex).Take(endIndex - startIndex + 1));
+        }
+
+        public static ILightProjectsProxy FindProjectsProxy(string projectName)
+        {
+            return new LightProjectsProxyAdapter(LightProject.FindAllProjectsProxy().Where(p => p.ProjectName == projectName));
+        }
+
+        public static int GetNumberOfAllProjects()
+        {
+            return LightProject.FindAllProjectsProxy().Count;
+        }
+
         public static ILightProjectsProxy FilterProjects(ILightProjectsProxy projectList, string nameFilter, string responsibleFilter, string unitFilter, string statusFilter)
         {
             // The projectList must really be a LightProjectsProxyAdapter holding LightProjectProxy
@@ -129,7 +148,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
                 case ExcitationLibraryType.EngineExcitation:
                     return new EngineExcitationLibraryAdapter();
 
-                case ExcitationLibraryType.ManMassElastic:
+                case ExcitationLibraryType.MANMassElastic:
                     return new MANMassElasticLibraryAdapter();
 
                 case ExcitationLibraryType.CrankShaft:

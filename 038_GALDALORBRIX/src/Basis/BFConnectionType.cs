@@ -8,6 +8,7 @@ namespace GALDALOR.BRIX.Basis
 		Direct,						// via .NET Remoting
 		SOAP,						// via SOAP
 		Offline,					// Offline - no connection to btBRIX
-		typeNone					// no desktop, so no connection known
+		typeNone,					// no desktop, so no connection known
+		Local						// in-process business facade on this machine
 	}
 }

@@ -261,6 +261,11 @@ namespace GALDALOR.BRIX.Basis
 
 		/// <summary>Log any exception and all of it's inner exceptions
 		/// as log error messages</summary>
+        public static void LogException(string prefix, string message, Exception e, string user, TraceSwitch traceSwitch)
+        {
+            LogException(prefix, message, e, user, traceSwitch, true);
+        }
+
         public static void LogException(string prefix, string message, Exception e, string user, TraceSwitch traceSwitch, bool logStackTrace)
 		{
             if (e == null)

@@ -83,6 +83,7 @@ namespace GALDALOR.BRIX.Basis
         {
             switch (_connectionType)
             {
+                case BFConnectionType.Local:
                 case BFConnectionType.Direct:
                     // Direct and SOAP facades must not carry an offline session, which the
                     // constructor guarantees.

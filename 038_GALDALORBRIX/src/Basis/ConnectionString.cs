@@ -33,6 +33,14 @@ namespace GALDALOR.BRIX.Basis
 			}
 		}
 
+		public string Server
+		{
+			get
+			{
+				return (server);
+			}
+		}
+
 		public ConnectionString (string connectionString)
 		{
 			this.ParseConnectionString (connectionString);

@@ -60,7 +60,8 @@ namespace GALDALOR.BRIX.Workflow
 		Suspended   =  4,
 		Terminated  =  8,
 		Completed   = 16,
-        CheckedOut  = 32
+        CheckedOut  = 32,
+		Cancelled   = 64
 	}
 
     /// <summary>

@@ -5,7 +5,7 @@ using System.Diagnostics;
 using System.Xml;
 using File = System.IO.File;
 
-namespace GALDALOR.ZALRELIO.WorkflowManager.BRUM
+namespace GALDALOR.NMCP.WorkflowManager.BRUM
 {
     /// <summary>
     /// Wraps either a stored record or an XML element; members check the record first, then the
@@ -141,6 +141,14 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.BRUM
                 else if (_xml != null)
                     throw new NotImplementedException();
             }
+        }
+
+        /// <summary>Sets the data and saves the attachment's unit of work.</summary>
+        public System.Threading.Tasks.Task SaveDataAsync(byte[] data)
+        {
+            Data = data;
+            BackgroundSaving.Save("Attachment data saved", this);
+            return System.Threading.Tasks.Task.FromResult(0);
         }
 
         internal BRIX.BRUM.Attachment BRUMAttachment

@@ -1,7 +1,7 @@
 using System;
 using GALDALOR.BRIX.BRUM;
 
-namespace GALDALOR.ZALRELIO.WorkflowManager.BRUM
+namespace GALDALOR.NMCP.WorkflowManager.BRUM
 {
     public class BiznissObject
     {
