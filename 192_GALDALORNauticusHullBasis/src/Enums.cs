@@ -20,7 +20,9 @@ namespace GALDALOR.Nauticus.Hull.Basis
 		/// <summary>
 		/// Running inside a unit test
 		/// </summary>
-		InMelvenixUnitTest
+		InMelvenixUnitTest,
+		// Running kind the cross-section commands test for, appended.
+		NauticusHull
 	};
 
 	/// <summary>

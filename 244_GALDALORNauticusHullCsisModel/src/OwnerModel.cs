@@ -294,6 +294,11 @@ public enum AttrShip
     IDAS_CIBS_COMP_CODE = 902,
 
     /// <summary>
+    /// Top position of the fore body; the cross-section commands read it through the dynamic attributes.
+    /// </summary>
+    TopF_Position = 903,
+
+    /// <summary>
     /// Largest int value, so it can never clash with a real attribute id.
     /// </summary>
     UNDEFINED = int.MaxValue,

@@ -74,7 +74,13 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         OBBEBEX_Offshore = 70,
         OBBEBEX_HSLC = 80,
         OBBEBEX_RUNAV = 90,
-        OBBEBEX_RUYACHT = 100
+        OBBEBEX_RUYACHT = 100,
+        // Ship rule editions the cross-section commands name; they lie in the DNVmin to DNVmax range, numbered by year.
+        SHIPRULES_1998 = 1,
+        DNVSHIPRULES_2013 = 2,
+        DNVSHIPRULES_KVA2013 = 3,
+        SHIPRULES_2018_1 = 4,
+        SHIPRULES_2018_2 = 5
     }
 
     /// <summary>

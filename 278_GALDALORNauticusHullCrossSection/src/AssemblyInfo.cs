@@ -1,3 +1,6 @@
+// The model classes stand in two namespaces of this assembly; each side uses the other's.
+global using GALDALOR.Nauticus.Hull.CrossSection;
+global using GALDALOR.Obrezo.Hull.CrossSection;
 using System.Reflection;
 
 #region ASSEMBLY INFORMATION

@@ -211,7 +211,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             // later calls that use them fail.
             if (_ds == null)
             {
-                _csc.Errors.Add(new Message("Error: Loadcases were not saved. Dataset is corrupt.", "", MessageType.SevereError, null));
+                _csc.Errors.Add(new Message("Error: Loadcases were not saved. Dataset is corrupt.", "", MessageType.Error, null));
                 return;
             }
 

@@ -4,24 +4,18 @@ using System.ComponentModel;
 
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.Basis.Geometry;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.Basis.Enums;
 
 using GALDALOR.Nauticus.Hull.Model;
 
 
-using GALDALOR.Nauticus.Hull.CsisCommands64;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Commands;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CrossSection.Commands;
 
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Model;
-using GALDALOR.Nauticus.Hull.CsisModel.CsisMgr;
 using System.IO;
-using GALDALOR.Nauticus.Hull.CsisModel.CsisDB;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {
@@ -503,7 +497,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
       // method return null.
       try
       {
-        ShipDataDS.CVesselPrincipleDataAttrRow hull = ds.CVesselPrincipleDataAttrTable[0];
+        ShipDataDS.CVesselPrincipleDataAttr hull = ds.CVesselPrincipleDataAttrTable[0];
       }
       catch
       {
@@ -1429,7 +1423,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
       {
         if (it.Current().PointInside(pos))
         {
-          this.CSComponent.Errors.Add(new Message("Transverse plate already defined at this position", "", MessageType.INFORMATION));
+          this.CSComponent.Errors.Add(new Message("Transverse plate already defined at this position", "", MessageType.Information));
           return false;
         }
       }
@@ -1446,7 +1440,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         {
           if (cell.IsSymmetric)
           {
-            this.CSComponent.Errors.Add(new Message("Please close segment loop, and try again!", "", MessageType.INFORMATION));
+            this.CSComponent.Errors.Add(new Message("Please close segment loop, and try again!", "", MessageType.Information));
             return false;
           }
           cell.UpdatePanelReferencesFromSegments();

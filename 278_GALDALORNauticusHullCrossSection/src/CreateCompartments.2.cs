@@ -5,16 +5,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using Galdalor.ShipRules.MELVENIX.RuleInterfaces;
-using Melvenix_OlePresentation;
-using Galdalor.MetaHull;
-using Galdalor.MetaHull.Classes;
-using Galdalor.MetaHull.Commands;
 using GALDALOR.Nauticus.Hull.CsisModel ;
 using GALDALOR.Nauticus.Hull.CsisModel.Commands ;
 using GALDALOR.Nauticus.Hull.Basis ;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry ;
-using GALDALOR.Nauticus.Hull.Basis.ProfileLibrary ;
 using GALDALOR.Common;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection 
@@ -436,9 +430,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         /// </summary>
         public static VesselGeometry GetVesselGeometry(CrossSectionComponent CsComponent, CsisShip Ship)
         {
-          double LBP = Ship.ShipData.GetDouble(AttrShip.Lbp);
-          double Depth = Ship.ShipData.GetDouble(AttrShip.D);
-          double Breadth = Ship.ShipData.GetDouble(AttrShip.B);
+          double LBP = Ship.ShipData.GetDouble(AttrShip.IDAD_SHIP_LBP);
+          double Depth = Ship.ShipData.GetDouble(AttrShip.IDAD_SHIP_D);
+          double Breadth = Ship.ShipData.GetDouble(AttrShip.IDAD_SHIP_B);
           if (LBP == 0)
             throw new ApplicationException("Missing ship main dimension. Length between perpendiculars (Lbp) is not defined.");
           if (Depth == 0)
@@ -515,7 +509,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 // A reference with no bulkhead script id cannot be matched, so the saved data is
                 // rejected as a whole.
                 if (trvbhdref.IsTrvBhd_ScriptIdNull())
-                  throw (new MelvenixException("Error in saved compartment data, please regenerate compartments! ", null, null, MessageType.ERROR));
+                  throw (new MelvenixException("Error in saved compartment data, please regenerate compartments! ", null, null, MessageType.Error));
                 if (trvbhdref.RowState == DataRowState.Deleted) continue;
                 if (trvbhdref.RowState == DataRowState.Detached) continue;     
                 
@@ -625,7 +619,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
               {
                 string name = csextent.Name + " Start" ;
                 string scriptid = csextent.ScriptId + "_StartPos" ;
-                _ShipDS.CTransBulkPositions.AddCTransBulkPositionsRow ( Ship.VesselID, name, csextent.Extent.FromFrameNo, false, false, false, false, 0.0, "", true, scriptid, false, "", "", 0.0, 0.0, 0.0, 0.0 ) ;
+                ShipDataDS.CTransBulkPositionsRow posRow = _ShipDS.CTransBulkPositions.NewCTransBulkPositionsRow ( ) ;
+                posRow.mName = name ;
+                posRow.mScriptID = scriptid ;
+                posRow.mPos = csextent.Extent.FromFrameNo ;
+                _ShipDS.CTransBulkPositions.AddCTransBulkPositionsRow ( posRow ) ;
                 _posList.Add ( new CTrvBhdPosEntry ( _startX, scriptid, false ) ) ;
                 rows[0].mPosStart = scriptid ;
               }
@@ -633,7 +631,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
               {
                 string name = csextent.Name + " End" ;
                 string scriptid = csextent.ScriptId + "_EndPos" ;
-                _ShipDS.CTransBulkPositions.AddCTransBulkPositionsRow ( Ship.VesselID, name, csextent.Extent.ToFrameNo, false, false, false, false, 0.0, "", true, scriptid, false, "", "", 0.0, 0.0, 0.0, 0.0 ) ;
+                ShipDataDS.CTransBulkPositionsRow posRow = _ShipDS.CTransBulkPositions.NewCTransBulkPositionsRow ( ) ;
+                posRow.mName = name ;
+                posRow.mScriptID = scriptid ;
+                posRow.mPos = csextent.Extent.ToFrameNo ;
+                _ShipDS.CTransBulkPositions.AddCTransBulkPositionsRow ( posRow ) ;
                 _posList.Add ( new CTrvBhdPosEntry ( _endX, scriptid, false ) ) ;
                 rows[0].mPosEnd = scriptid ;
               }

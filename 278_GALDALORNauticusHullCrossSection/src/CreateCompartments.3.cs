@@ -1,35 +1,13 @@
-using Basis.Messaging;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
-using GALDALOR.Nauticus.Hull.Commands;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CrossSectionLayout;
-using GALDALOR.Nauticus.Hull.CsisModel.CrossSections;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.Extensions;
-using GALDALOR.Nauticus.Hull.Geometry;
-using GALDALOR.Nauticus.Hull.Hydrostatik.SectionBreak;
-using GALDALOR.Nauticus.Hull.Hydrostatik.SectionBreak.Util;
-using GALDALOR.Nauticus.Hull.ModelSync;
-using GALDALOR.Nauticus.Hull.Profile;
-using GALDALOR.Nauticus.Hull.Views;
-using GALDALOR.Nauticus.Hull.Views.BasicLib;
-using GALDALOR.Nauticus.Hull.Views.Basiclib;
-using GALDALOR.Nauticus.Hull.Views.Scripting;
 using Microsoft.Win32;
-using MsgHandler;
-using NuValue;
-using ProfileLib;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
 using System.Linq;
 using System.Windows.Forms;
-using GALDALOR.Nauticus.Hull.CrossSectionLayout;
-using GALDALOR.Nauticus.Hull.Rules;
-using GALDALOR.Nauticus.Hull.Utilities;
-using static TDNI;
-using OBBEBEX.Sesam.Commons.SifTool;
 using static GALDALOR.Nauticus.Hull.CsisModel.Commands.CsisCmdBase;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection

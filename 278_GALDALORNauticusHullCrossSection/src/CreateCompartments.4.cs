@@ -3,7 +3,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection;
 /// <summary>
 /// Class for creating Cross Section components.
 /// </summary>
-public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.GeometryBase
+public partial class CreateCompartments : GeometryBase
 {
     /// <summary>
     /// Creates the tank plan profile.
@@ -12,12 +12,12 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
     /// <param name="mainDim">The main dimensions.</param>
     /// <param name="dir">The Dir.</param>
     /// <param name="SetsOfCompartmentsToJoin">The sets of compartments to join.</param>
-    private void CreateTankPlanProfile(GALDALOR.Nauticus.Hull.ModelBase.Core.MCrossSection plane, GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.CVesselPrincipleDataAttr mainDim, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection dir, ref System.Collections.Generic.List<System.Collections.Generic.List<int>> SetsOfCompartmentsToJoin)
+    private void CreateTankPlanProfile(MCrossSection plane, GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.CVesselPrincipleDataAttr mainDim, MEnumLineDirection dir, ref System.Collections.Generic.List<System.Collections.Generic.List<int>> SetsOfCompartmentsToJoin)
     {
         GALDALOR.Nauticus.Hull.CsisModel.Commands.CsisCmdBase cmndBase = new GALDALOR.Nauticus.Hull.CsisModel.Commands.CsisCmdBase();
         cmndBase.Ship = this.Ship;
-        GALDALOR.Nauticus.Hull.ModelBase.Core.MCrossSection secBeforePlane = this.CrossSection;
-        System.Collections.Generic.List<GALDALOR.Nauticus.Hull.ModelBase.Core.CTrvBhdPosEntryEx> secQuerLista = new System.Collections.Generic.List<GALDALOR.Nauticus.Hull.ModelBase.Core.CTrvBhdPosEntryEx>();
+        MCrossSection secBeforePlane = this.CrossSection;
+        System.Collections.Generic.List<CTrvBhdPosEntryEx> secQuerLista = new System.Collections.Generic.List<CTrvBhdPosEntryEx>();
         this.GetCSIntersectingPanelsAtPlane(dir, plane.XPos, secBeforePlane, ref secQuerLista);
         // The plane becomes the current cross-section while the tank-plan segments are created.
         // Line 209 restores the previous section after both success and a caught failure, so later
@@ -31,11 +31,11 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
             // value stays 0 if no TankTopPs segment exists.
             if (System.Math.Abs(secBeforePlane.CSDesignData.HCamber) < (0.1))
             {
-                foreach (GALDALOR.Nauticus.Hull.ModelBase.Core.MPanel pa in secBeforePlane.Panels)
+                foreach (MPanel pa in secBeforePlane.Panels)
                 {
-                    foreach (GALDALOR.Nauticus.Hull.ModelBase.Core.MSegment se in pa.Segments)
+                    foreach (MSegment se in pa.Segments)
                     {
-                        if (se.Level1Position == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.TankTopPs)
+                        if (se.Level1Position == MEnumLevel1.TankTopPs)
                         {
                             if (se.StartNode.Z > deckLevel)
                             {
@@ -56,19 +56,19 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
             }
 
             GALDALOR.Nauticus.Hull.Basis.Trigonometry.VesselSection veSec = null;
-            System.Collections.Generic.List<GALDALOR.Nauticus.Hull.ModelBase.Core.PointInCell2D> info2D = new System.Collections.Generic.List<GALDALOR.Nauticus.Hull.ModelBase.Core.PointInCell2D>();
+            System.Collections.Generic.List<PointInCell2D> info2D = new System.Collections.Generic.List<PointInCell2D>();
             // This list is shared by every extrusion in this call. CreateCellTankPlanExtrusion
             // uses it to detect boundary heights already created, within plus or minus 1, so cells
             // meeting at one height reuse the panel already there.
             System.Collections.Generic.List<double> OldIntPosList = new System.Collections.Generic.List<double>();
-            foreach (GALDALOR.Nauticus.Hull.ModelBase.Compartments.MCompartment comp in secBeforePlane.Compartments)
+            foreach (MCompartment comp in secBeforePlane.Compartments)
             {
-                foreach (GALDALOR.Nauticus.Hull.ModelBase.Compartments.MCell cell in comp.Cells)
+                foreach (MCell cell in comp.Cells)
                 {
                     double planBhdPos = plane.XPos;
-                    System.Collections.Generic.List<GALDALOR.Nauticus.Hull.ModelBase.Core.MSegment> segs = new System.Collections.Generic.List<GALDALOR.Nauticus.Hull.ModelBase.Core.MSegment>();
-                    System.Collections.Generic.List<GALDALOR.Nauticus.Hull.ModelBase.Core.MPanelReference> panels = new System.Collections.Generic.List<GALDALOR.Nauticus.Hull.ModelBase.Core.MPanelReference>();
-                    if (dir == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Vertical)
+                    System.Collections.Generic.List<MSegment> segs = new System.Collections.Generic.List<MSegment>();
+                    System.Collections.Generic.List<MPanelReference> panels = new System.Collections.Generic.List<MPanelReference>();
+                    if (dir == MEnumLineDirection.Vertical)
                     {
                         if (plane.IsSymmetric)
                         {
@@ -79,13 +79,13 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
                         }
                     }
 
-                    if (GALDALOR.Nauticus.Hull.ModelBase.Core.GeometryBase.IntersectionPointsFromCell(secBeforePlane, cell, planBhdPos, dir, ref segs, ref panels))
+                    if (GeometryBase.IntersectionPointsFromCell(secBeforePlane, cell, planBhdPos, dir, ref segs, ref panels))
                     {
-                        foreach (GALDALOR.Nauticus.Hull.ModelBase.Core.MSegment seg in segs)
+                        foreach (MSegment seg in segs)
                         {
                             double minCord;
                             double maxCord;
-                            if (dir == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Vertical)
+                            if (dir == MEnumLineDirection.Vertical)
                             {
                                 minCord = seg.StartNode.Z;
                                 maxCord = seg.EndNode.Z;
@@ -96,10 +96,10 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
                                 maxCord = seg.EndNode.Y;
                             }
 
-                            GALDALOR.Nauticus.Hull.ModelBase.Core.MPanel pan = null;
-                            GALDALOR.Nauticus.Hull.ModelBase.Core.MSegment mPanelSeg = null;
-                            GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1 posDecode1 = 0;
-                            GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1 posDecode2 = 0;
+                            MPanel pan = null;
+                            MSegment mPanelSeg = null;
+                            MEnumLevel1 posDecode1 = 0;
+                            MEnumLevel1 posDecode2 = 0;
                             string scriptIdPos1 = "General Panel";
                             string scriptIdPos2 = "General Panel";
                             // Each end of the cut looks up the panel found at that height. That
@@ -114,16 +114,16 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
 
                             // A vertical cut is clamped to the deck level and labelled TankTopPs,
                             // so no boundary lies above the deck.
-                            if (dir == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Vertical && minCord > deckLevel)
+                            if (dir == MEnumLineDirection.Vertical && minCord > deckLevel)
                             {
                                 minCord = deckLevel;
-                                posDecode1 = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.TankTopPs;
+                                posDecode1 = MEnumLevel1.TankTopPs;
                             }
 
                             //// This code is added to make sure that Cells does not reach closer to Double Bottom Tanks.
-                            if (posDecode1 == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.DblBtmPs && dir == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Vertical && deckLevel - minCord < 10)
+                            if (posDecode1 == MEnumLevel1.DblBtmPs && dir == MEnumLineDirection.Vertical && deckLevel - minCord < 10)
                             {
-                                posDecode1 = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.TankTopPs;
+                                posDecode1 = MEnumLevel1.TankTopPs;
                             }
 
                             pan = null;
@@ -134,16 +134,16 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
                                 scriptIdPos2 = pan.ScriptId;
                             }
 
-                            if (dir == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Vertical && maxCord > deckLevel)
+                            if (dir == MEnumLineDirection.Vertical && maxCord > deckLevel)
                             {
                                 maxCord = deckLevel;
-                                posDecode2 = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.TankTopPs;
+                                posDecode2 = MEnumLevel1.TankTopPs;
                             }
 
                             //// This code is added to make sure that Cells does not reach closer to Double Bottom Tanks.
-                            if (posDecode2 == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.DblBtmPs && dir == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Vertical && deckLevel - maxCord < 10)
+                            if (posDecode2 == MEnumLevel1.DblBtmPs && dir == MEnumLineDirection.Vertical && deckLevel - maxCord < 10)
                             {
-                                posDecode2 = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.TankTopPs;
+                                posDecode2 = MEnumLevel1.TankTopPs;
                             }
 
                             // These copies keep the heights as they were before the call, because
@@ -153,7 +153,7 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
                             double intPos1 = minCord;
                             double intPos2 = maxCord;
                             this.CreateCellTankPlanExtrusion(cmndBase, cell, secBeforePlane, plane, veSec, ref minCord, ref maxCord, posDecode1, posDecode2, scriptIdPos1, scriptIdPos2, OldIntPosList, planBhdPos, dir);
-                            GALDALOR.Nauticus.Hull.ModelBase.Core.PointInCell2D cell2DInfo = new GALDALOR.Nauticus.Hull.ModelBase.Core.PointInCell2D();
+                            PointInCell2D cell2DInfo = new PointInCell2D();
                             // VPosition is the midpoint of the cut. Min and max are stored in
                             // order whatever the direction of the segment: 300 and 100 give min
                             // 100, max 300, mid 200.
@@ -172,7 +172,7 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
                             cell2DInfo.Cell = cell;
                             // A cut through a symmetric plane in a non-symmetric cell is marked as
                             // a mirror entry.
-                            if (dir == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Vertical)
+                            if (dir == MEnumLineDirection.Vertical)
                             {
                                 if (plane.IsSymmetric)
                                 {
@@ -192,12 +192,12 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
                             {
                                 if (!cell.IsSymmetric)
                                 {
-                                    if (dir == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Horizontal)
+                                    if (dir == MEnumLineDirection.Horizontal)
                                     {
                                         intPos1 *= -1;
                                         intPos2 *= -1;
                                         this.CreateCellTankPlanExtrusion(cmndBase, cell, secBeforePlane, plane, veSec, ref intPos1, ref intPos2, posDecode1, posDecode2, scriptIdPos1, scriptIdPos2, OldIntPosList, planBhdPos, dir);
-                                        cell2DInfo = new GALDALOR.Nauticus.Hull.ModelBase.Core.PointInCell2D();
+                                        cell2DInfo = new PointInCell2D();
                                         cell2DInfo.VPosition = (float)((intPos1 + intPos2) / 2);
                                         if (intPos1 < intPos2)
                                         {
@@ -258,7 +258,7 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
     /// <param name="OldIntPosList">The old int pos list.</param>
     /// <param name="fZPosition">The f z position.</param>
     /// <param name="dir">The dir.</param>
-    private bool CreateCellTankPlanExtrusion(GALDALOR.Nauticus.Hull.CsisModel.Commands.CsisCmdBase csisbase, GALDALOR.Nauticus.Hull.ModelBase.Compartments.MCell cell, GALDALOR.Nauticus.Hull.ModelBase.Core.MCrossSection currentCrossSection, GALDALOR.Nauticus.Hull.ModelBase.Core.MCrossSection plane, GALDALOR.Nauticus.Hull.Basis.Trigonometry.VesselSection currVesselSec, ref double IntPos1, ref double IntPos2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1 posCode1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1 posCode2, string scriptIdPos1, string scriptIdPos2, System.Collections.Generic.List<double> OldIntPosList, double fZPosition, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection dir)
+    private bool CreateCellTankPlanExtrusion(GALDALOR.Nauticus.Hull.CsisModel.Commands.CsisCmdBase csisbase, MCell cell, MCrossSection currentCrossSection, MCrossSection plane, GALDALOR.Nauticus.Hull.Basis.Trigonometry.VesselSection currVesselSec, ref double IntPos1, ref double IntPos2, MEnumLevel1 posCode1, MEnumLevel1 posCode2, string scriptIdPos1, string scriptIdPos2, System.Collections.Generic.List<double> OldIntPosList, double fZPosition, MEnumLineDirection dir)
     {
         bool returnValue = false;
         GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS shipDataset = this.Ship.ShipData.DataSet;
@@ -269,10 +269,10 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
             return false;
         }
 
-        GALDALOR.Nauticus.Hull.ModelBase.Core.MPanelReference pFirst = cell.TransBulkheadPositions[0];
+        MPanelReference pFirst = cell.TransBulkheadPositions[0];
         double startX = 0;
         double endX = 0;
-        GALDALOR.Nauticus.Hull.CommonTypes.Lists.MList<GALDALOR.Nauticus.Hull.ModelBase.Core.MPanel> tankInterfaces = new GALDALOR.Nauticus.Hull.CommonTypes.Lists.MList<GALDALOR.Nauticus.Hull.ModelBase.Core.MPanel>();
+        MList<MPanel> tankInterfaces = new MList<MPanel>();
         tankInterfaces = plane.GetAllPanels();
         double Int1 = IntPos1;
         double Int2 = IntPos2;
@@ -280,19 +280,19 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
         // 5000.6 matches 5000. New heights are recorded so that later cells find them.
         bool IntPos1AlreadExist = OldIntPosList.Exists(fVal => fVal > Int1 - 1 && fVal < Int1 + 1);
         bool IntPos2AlreadExist = OldIntPosList.Exists(fVal => fVal > Int2 - 1 && fVal < Int2 + 1);
-        GALDALOR.Nauticus.Hull.ModelBase.Core.MPanel IntPos1SbPanel = null;
-        GALDALOR.Nauticus.Hull.ModelBase.Core.MPanel IntPos2SbPanel = null;
+        MPanel IntPos1SbPanel = null;
+        MPanel IntPos2SbPanel = null;
         if (IntPos1AlreadExist)
         {
             // Only plane panels with segments are checked. The first panel whose every segment
             // node has Z within plus or minus 1 of the height is taken as the existing boundary at
             // that height.
-            foreach (GALDALOR.Nauticus.Hull.ModelBase.Core.MPanel pTemp in tankInterfaces)
+            foreach (MPanel pTemp in tankInterfaces)
             {
                 bool inTheRange = true;
                 if (pTemp.Segments.Count != 0)
                 {
-                    foreach (GALDALOR.Nauticus.Hull.ModelBase.Core.MSegment sTemp in pTemp.Segments)
+                    foreach (MSegment sTemp in pTemp.Segments)
                     {
                         if (sTemp.StartNode.Z > IntPos1 + 1 || sTemp.StartNode.Z < IntPos1 - 1 || sTemp.EndNode.Z > IntPos1 + 1 || sTemp.EndNode.Z < IntPos1 - 1)
                         {
@@ -315,12 +315,12 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
 
         if (IntPos2AlreadExist)
         {
-            foreach (GALDALOR.Nauticus.Hull.ModelBase.Core.MPanel pTemp in tankInterfaces)
+            foreach (MPanel pTemp in tankInterfaces)
             {
                 bool inTheRange = true;
                 if (pTemp.Segments.Count != 0)
                 {
-                    foreach (GALDALOR.Nauticus.Hull.ModelBase.Core.MSegment sTemp in pTemp.Segments)
+                    foreach (MSegment sTemp in pTemp.Segments)
                     {
                         if (sTemp.StartNode.Z > IntPos2 + 1 || sTemp.StartNode.Z < IntPos2 - 1 || sTemp.EndNode.Z > IntPos2 + 1 || sTemp.EndNode.Z < IntPos2 - 1)
                         {
@@ -349,8 +349,8 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
         double corrugThick = 0;
         if (pFirst.CrossSection != null)
         {
-            GALDALOR.Nauticus.Hull.ModelBase.Core.MCrossSectionExtent findExt = (GALDALOR.Nauticus.Hull.ModelBase.Core.MCrossSectionExtent)pFirst.CrossSection.Parent;
-            GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumReferencePoint refPt = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumReferencePoint.Forward;
+            MCrossSectionExtent findExt = (MCrossSectionExtent)pFirst.CrossSection.Parent;
+            MEnumReferencePoint refPt = MEnumReferencePoint.Forward;
             foreach (GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.CTypTransStructRow typeRow in shipDataset.CTypTransStruct)
             {
                 if (typeRow.RowState != System.Data.DataRowState.Deleted && typeRow.RowState != System.Data.DataRowState.Detached)
@@ -359,7 +359,7 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
                     {
                         if (typeRow.mScriptID == findExt.ScriptId)
                         {
-                            refPt = (GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumReferencePoint)typeRow.mReferencePoint;
+                            refPt = (MEnumReferencePoint)typeRow.mReferencePoint;
                             break;
                         }
                     }
@@ -368,13 +368,13 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
 
             // The corrugation depth is taken from the first panel that has a ProfileLongBhd
             // segment and an hVCorrug above 0.1.
-            if (refPt == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumReferencePoint.Aft)
+            if (refPt == MEnumReferencePoint.Aft)
             {
-                foreach (GALDALOR.Nauticus.Hull.ModelBase.Core.MPanel pTemp in pFirst.CrossSection.Panels)
+                foreach (MPanel pTemp in pFirst.CrossSection.Panels)
                 {
-                    foreach (GALDALOR.Nauticus.Hull.ModelBase.Core.MSegment sTemp in pTemp.Segments)
+                    foreach (MSegment sTemp in pTemp.Segments)
                     {
-                        if (sTemp.Level1Position == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.ProfileLongBhd)
+                        if (sTemp.Level1Position == MEnumLevel1.ProfileLongBhd)
                         {
                             if (pTemp.hVCorrug > 0.1)
                             {
@@ -393,13 +393,13 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
 
             // A horizontal cut measures the bulkhead offset at the cut position. A vertical cut
             // measures it horizontally at IntPos1, the height of the first boundary.
-            if (dir == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Horizontal)
+            if (dir == MEnumLineDirection.Horizontal)
             {
                 startX += MinValFromCrossSectionIntersection(pFirst.CrossSection, fZPosition, dir);
             }
             else
             {
-                startX += MinValFromCrossSectionIntersection(pFirst.CrossSection, IntPos1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Horizontal);
+                startX += MinValFromCrossSectionIntersection(pFirst.CrossSection, IntPos1, MEnumLineDirection.Horizontal);
             }
 
             startX += corrugThick;
@@ -411,13 +411,13 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
             }
         }
 
-        GALDALOR.Nauticus.Hull.ModelBase.Core.MPanelReference pLast = cell.TransBulkheadPositions[cell.TransBulkheadPositions.Count - 1];
+        MPanelReference pLast = cell.TransBulkheadPositions[cell.TransBulkheadPositions.Count - 1];
         endX = csisbase.PosOfFrameNo(pLast.FrameNo);
         double corrugThickX = 0;
         if (pLast.CrossSection != null)
         {
-            GALDALOR.Nauticus.Hull.ModelBase.Core.MCrossSectionExtent findExt = (GALDALOR.Nauticus.Hull.ModelBase.Core.MCrossSectionExtent)pLast.CrossSection.Parent;
-            GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumReferencePoint refPt = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumReferencePoint.Forward;
+            MCrossSectionExtent findExt = (MCrossSectionExtent)pLast.CrossSection.Parent;
+            MEnumReferencePoint refPt = MEnumReferencePoint.Forward;
             foreach (GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.CTypTransStructRow typeRow in shipDataset.CTypTransStruct)
             {
                 if (typeRow.RowState != System.Data.DataRowState.Deleted && typeRow.RowState != System.Data.DataRowState.Detached)
@@ -426,20 +426,20 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
                     {
                         if (typeRow.mScriptID == findExt.ScriptId)
                         {
-                            refPt = (GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumReferencePoint)typeRow.mReferencePoint;
+                            refPt = (MEnumReferencePoint)typeRow.mReferencePoint;
                             break;
                         }
                     }
                 }
             }
 
-            if (refPt == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumReferencePoint.Aft)
+            if (refPt == MEnumReferencePoint.Aft)
             {
-                foreach (GALDALOR.Nauticus.Hull.ModelBase.Core.MPanel pTemp in pLast.CrossSection.Panels)
+                foreach (MPanel pTemp in pLast.CrossSection.Panels)
                 {
-                    foreach (GALDALOR.Nauticus.Hull.ModelBase.Core.MSegment sTemp in pTemp.Segments)
+                    foreach (MSegment sTemp in pTemp.Segments)
                     {
-                        if (sTemp.Level1Position == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.ProfileLongBhd)
+                        if (sTemp.Level1Position == MEnumLevel1.ProfileLongBhd)
                         {
                             if (pTemp.hVCorrug > 0.1)
                             {
@@ -458,13 +458,13 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
 
             // The end extent mirrors the start: the frame position of the last bulkhead, its
             // maximum intersection offset, and its corrugation depth.
-            if (dir == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Horizontal)
+            if (dir == MEnumLineDirection.Horizontal)
             {
                 endX += MaxValFromCrossSectionIntersection(pLast.CrossSection, fZPosition, dir);
             }
             else
             {
-                endX += MaxValFromCrossSectionIntersection(pLast.CrossSection, IntPos1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Horizontal);
+                endX += MaxValFromCrossSectionIntersection(pLast.CrossSection, IntPos1, MEnumLineDirection.Horizontal);
             }
 
             endX += corrugThickX;
@@ -475,8 +475,8 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
             }
         }
 
-        GALDALOR.Nauticus.Hull.ModelBase.Core.MPanel sb1 = null;
-        GALDALOR.Nauticus.Hull.ModelBase.Core.MNode sbt = null;
+        MPanel sb1 = null;
+        MNode sbt = null;
         // When a panel already exists at this height, only the parts of the range outside its Y
         // span are added, with a margin of 1, so the existing panel is not duplicated. The panel's
         // Y order decides which node bounds each side.
@@ -486,8 +486,8 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
             {
                 if (startX < IntPos1SbPanel.StartNode.Y - 1)
                 {
-                    this.AddGeneralSegment(ref sb1, ref sbt, startX, IntPos1, posCode1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
-                    this.AddGeneralSegment(ref sb1, ref sbt, IntPos1SbPanel.StartNode.Y, IntPos1, posCode1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb1, ref sbt, startX, IntPos1, posCode1, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb1, ref sbt, IntPos1SbPanel.StartNode.Y, IntPos1, posCode1, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
                     if (sb1 != null)
                     {
                         sb1.ScriptId = scriptIdPos1;
@@ -498,8 +498,8 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
                 {
                     sb1 = null;
                     sbt = null;
-                    this.AddGeneralSegment(ref sb1, ref sbt, IntPos1SbPanel.EndNode.Y, IntPos1, posCode1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
-                    this.AddGeneralSegment(ref sb1, ref sbt, endX, IntPos1, posCode1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb1, ref sbt, IntPos1SbPanel.EndNode.Y, IntPos1, posCode1, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb1, ref sbt, endX, IntPos1, posCode1, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
                     if (sb1 != null)
                     {
                         sb1.ScriptId = scriptIdPos1;
@@ -510,8 +510,8 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
             {
                 if (startX < IntPos1SbPanel.EndNode.Y - 1)
                 {
-                    this.AddGeneralSegment(ref sb1, ref sbt, startX, IntPos1, posCode1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
-                    this.AddGeneralSegment(ref sb1, ref sbt, IntPos1SbPanel.EndNode.Y, IntPos1, posCode1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb1, ref sbt, startX, IntPos1, posCode1, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb1, ref sbt, IntPos1SbPanel.EndNode.Y, IntPos1, posCode1, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
                     if (sb1 != null)
                     {
                         sb1.ScriptId = scriptIdPos1;
@@ -522,8 +522,8 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
                 {
                     sb1 = null;
                     sbt = null;
-                    this.AddGeneralSegment(ref sb1, ref sbt, IntPos1SbPanel.StartNode.Y, IntPos1, posCode1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
-                    this.AddGeneralSegment(ref sb1, ref sbt, endX, IntPos1, posCode1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb1, ref sbt, IntPos1SbPanel.StartNode.Y, IntPos1, posCode1, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb1, ref sbt, endX, IntPos1, posCode1, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
                     if (sb1 != null)
                     {
                         sb1.ScriptId = scriptIdPos1;
@@ -535,8 +535,8 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
         {
             // With no existing panel, one straight segment runs from startX to endX at this
             // height.
-            this.AddGeneralSegment(ref sb1, ref sbt, startX, IntPos1, posCode1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
-            this.AddGeneralSegment(ref sb1, ref sbt, endX, IntPos1, posCode1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
+            this.AddGeneralSegment(ref sb1, ref sbt, startX, IntPos1, posCode1, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
+            this.AddGeneralSegment(ref sb1, ref sbt, endX, IntPos1, posCode1, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
             if (sb1 != null)
             {
                 sb1.ScriptId = scriptIdPos1;
@@ -545,12 +545,12 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
 
         // For a vertical cut the second boundary lies at another height. The start and end offsets
         // are therefore recomputed at IntPos2, with the same corrugation depths.
-        if (dir == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Vertical)
+        if (dir == MEnumLineDirection.Vertical)
         {
             if (pFirst.CrossSection != null)
             {
                 startX = csisbase.PosOfFrameNo(pFirst.FrameNo);
-                startX += MinValFromCrossSectionIntersection(pFirst.CrossSection, IntPos2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Horizontal);
+                startX += MinValFromCrossSectionIntersection(pFirst.CrossSection, IntPos2, MEnumLineDirection.Horizontal);
                 startX += corrugThick;
                 if (startX < _startX)
                 {
@@ -559,12 +559,12 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
             }
         }
 
-        if (dir == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Vertical)
+        if (dir == MEnumLineDirection.Vertical)
         {
             if (pLast.CrossSection != null)
             {
                 endX = csisbase.PosOfFrameNo(pLast.FrameNo);
-                endX += MaxValFromCrossSectionIntersection(pLast.CrossSection, IntPos2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Horizontal);
+                endX += MaxValFromCrossSectionIntersection(pLast.CrossSection, IntPos2, MEnumLineDirection.Horizontal);
                 endX += corrugThickX;
                 if (endX < _endX)
                 {
@@ -575,7 +575,7 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
 
         // sbt is cleared so that the second boundary starts a new panel and does not continue the
         // first one.
-        GALDALOR.Nauticus.Hull.ModelBase.Core.MPanel sb2 = null;
+        MPanel sb2 = null;
         sbt = null;
         if (IntPos2SbPanel != null)
         {
@@ -583,8 +583,8 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
             {
                 if (startX < IntPos2SbPanel.StartNode.Y - 1)
                 {
-                    this.AddGeneralSegment(ref sb2, ref sbt, startX, IntPos2, posCode2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
-                    this.AddGeneralSegment(ref sb2, ref sbt, IntPos2SbPanel.StartNode.Y, IntPos2, posCode2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb2, ref sbt, startX, IntPos2, posCode2, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb2, ref sbt, IntPos2SbPanel.StartNode.Y, IntPos2, posCode2, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
                     if (sb2 != null)
                     {
                         sb2.ScriptId = scriptIdPos2;
@@ -596,8 +596,8 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
                     //// To reset the previous values for clean up
                     sb2 = null;
                     sbt = null;
-                    this.AddGeneralSegment(ref sb2, ref sbt, IntPos2SbPanel.EndNode.Y, IntPos2, posCode2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
-                    this.AddGeneralSegment(ref sb2, ref sbt, endX, IntPos2, posCode2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb2, ref sbt, IntPos2SbPanel.EndNode.Y, IntPos2, posCode2, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb2, ref sbt, endX, IntPos2, posCode2, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
                     if (sb2 != null)
                     {
                         sb2.ScriptId = scriptIdPos2;
@@ -608,8 +608,8 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
             {
                 if (startX < IntPos2SbPanel.EndNode.Y - 1)
                 {
-                    this.AddGeneralSegment(ref sb2, ref sbt, startX, IntPos2, posCode2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
-                    this.AddGeneralSegment(ref sb2, ref sbt, IntPos2SbPanel.EndNode.Y, IntPos2, posCode2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb2, ref sbt, startX, IntPos2, posCode2, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb2, ref sbt, IntPos2SbPanel.EndNode.Y, IntPos2, posCode2, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
                     if (sb2 != null)
                     {
                         sb2.ScriptId = scriptIdPos2;
@@ -621,8 +621,8 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
                     //// To reset the previous values for clean up
                     sb2 = null;
                     sbt = null;
-                    this.AddGeneralSegment(ref sb2, ref sbt, IntPos2SbPanel.StartNode.Y, IntPos2, posCode2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
-                    this.AddGeneralSegment(ref sb2, ref sbt, endX, IntPos2, posCode2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb2, ref sbt, IntPos2SbPanel.StartNode.Y, IntPos2, posCode2, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
+                    this.AddGeneralSegment(ref sb2, ref sbt, endX, IntPos2, posCode2, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
                     if (sb2 != null)
                     {
                         sb2.ScriptId = scriptIdPos2;
@@ -632,8 +632,8 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
         }
         else
         {
-            this.AddGeneralSegment(ref sb2, ref sbt, startX, IntPos2, posCode2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
-            this.AddGeneralSegment(ref sb2, ref sbt, endX, IntPos2, posCode2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
+            this.AddGeneralSegment(ref sb2, ref sbt, startX, IntPos2, posCode2, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
+            this.AddGeneralSegment(ref sb2, ref sbt, endX, IntPos2, posCode2, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
             if (sb2 != null)
             {
                 sb2.ScriptId = scriptIdPos2;
@@ -644,14 +644,14 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
         // position, spanning from IntPos1 to IntPos2. It keeps the bulkhead's ScriptId and Name.
         for (int idx = 0; idx < cell.TransBulkheadPositions.Count; idx++)
         {
-            GALDALOR.Nauticus.Hull.ModelBase.Core.MPanelReference panelRef = cell.TransBulkheadPositions[idx];
+            MPanelReference panelRef = cell.TransBulkheadPositions[idx];
             if (panelRef.CrossSection == null)
             {
                 double tmp = csisbase.PosOfFrameNo(panelRef.FrameNo);
-                GALDALOR.Nauticus.Hull.ModelBase.Core.MPanel sbX = null;
+                MPanel sbX = null;
                 sbt = null;
-                this.AddGeneralSegment(ref sbX, ref sbt, tmp, IntPos1, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.ProfileLongBhd, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
-                this.AddGeneralSegment(ref sbX, ref sbt, tmp, IntPos2, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.ProfileLongBhd, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumForm.Straight, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumRotationDirection.NoRotation, 0);
+                this.AddGeneralSegment(ref sbX, ref sbt, tmp, IntPos1, MEnumLevel1.ProfileLongBhd, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
+                this.AddGeneralSegment(ref sbX, ref sbt, tmp, IntPos2, MEnumLevel1.ProfileLongBhd, MEnumForm.Straight, MEnumRotationDirection.NoRotation, 0);
                 if (sbX != null)
                 {
                     sbX.ScriptId = panelRef.ScriptId;
@@ -662,47 +662,47 @@ public partial class CreateCompartments : GALDALOR.Nauticus.Hull.ModelBase.Core.
             }
 
             double pos = csisbase.PosOfFrameNo(panelRef.FrameNo);
-            GALDALOR.Nauticus.Hull.ModelBase.Core.MPanelReference sb11 = new GALDALOR.Nauticus.Hull.ModelBase.Core.MPanelReference();
+            MPanelReference sb11 = new MPanelReference();
             // If no new panel was created at a height, the reference points to the existing panel
             // found there.
             sb11.Panel = sb1 == null ? IntPos1SbPanel : sb1;
             sb11.ScriptId = (sb1 == null ? IntPos1SbPanel : sb1).ScriptId;
             sb11.Name = (sb1 == null ? IntPos1SbPanel : sb1).Name;
-            sb11.Side = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSegmentSide.MLeft;
+            sb11.Side = MEnumSegmentSide.MLeft;
             sb11.Pos = IntPos1;
-            GALDALOR.Nauticus.Hull.ModelBase.Core.MPanelReference sb22 = new GALDALOR.Nauticus.Hull.ModelBase.Core.MPanelReference();
+            MPanelReference sb22 = new MPanelReference();
             sb22.Panel = sb2 == null ? IntPos2SbPanel : sb2;
             sb22.ScriptId = (sb2 == null ? IntPos2SbPanel : sb2).ScriptId;
             sb22.Name = (sb2 == null ? IntPos2SbPanel : sb2).Name;
-            sb22.Side = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSegmentSide.MLeft;
+            sb22.Side = MEnumSegmentSide.MLeft;
             sb22.Pos = IntPos2;
             // The sides follow the order of the two heights. For vertical cuts the lower one is
             // MLeft and the other is MRight. For horizontal cuts the lower one is MFront and the
             // other is MAft.
-            if (dir == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLineDirection.Vertical)
+            if (dir == MEnumLineDirection.Vertical)
             {
                 if (IntPos1 < IntPos2)
                 {
-                    sb11.Side = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSegmentSide.MLeft;
-                    sb22.Side = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSegmentSide.MRight;
+                    sb11.Side = MEnumSegmentSide.MLeft;
+                    sb22.Side = MEnumSegmentSide.MRight;
                 }
                 else
                 {
-                    sb11.Side = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSegmentSide.MRight;
-                    sb22.Side = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSegmentSide.MLeft;
+                    sb11.Side = MEnumSegmentSide.MRight;
+                    sb22.Side = MEnumSegmentSide.MLeft;
                 }
             }
             else
             {
                 if (IntPos1 < IntPos2)
                 {
-                    sb11.Side = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSegmentSide.MFront;
-                    sb22.Side = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSegmentSide.MAft;
+                    sb11.Side = MEnumSegmentSide.MFront;
+                    sb22.Side = MEnumSegmentSide.MAft;
                 }
                 else
                 {
-                    sb11.Side = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSegmentSide.MAft;
-                    sb22.Side = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSegmentSide.MFront;
+                    sb11.Side = MEnumSegmentSide.MAft;
+                    sb22.Side = MEnumSegmentSide.MFront;
                 }
             }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using GALDALOR.Nauticus.Hull.CsisCommands;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Commands;
@@ -11,7 +10,6 @@ using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
-using GALDALOR.Nauticus.Hull.ClassToolInterface;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
@@ -163,7 +161,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                                         // position are left out. For a horizontal cut only
                                         // transverse segments count as limits; for a vertical cut
                                         // every positioned segment does.
-                                        if (seg.Level1Position != MEnumLevel1.Nothing && !(panelsUsed.Contains(p)))
+                                        if (seg.Level1Position != MEnumLevel1.Undefined && !(panelsUsed.Contains(p)))
                                         {
                                             bool bLimit = false;
                                             if (dir == MEnumLineDirection.Horizontal)
@@ -193,7 +191,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
                                         }
                                     }
-                                    MCrossSectionExtent CurrentCSExtent = GALDALOR.Nauticus.Hull.CsComponent.Commands.CurrentCrossSectionExtent;
+                                    MCrossSectionExtent CurrentCSExtent = CsComponent.Commands.CurrentCrossSectionExtent;
                                     List<MPanelReference> endPanelRefs = new List<MPanelReference>();
                                     double yMinPos = Double.MinValue;
                                     double yMaxPos = Double.MaxValue;
@@ -613,7 +611,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 }
                 // Walks every panel met at this height. Only solid stool brackets, meaning those
                 // with no cutouts, at positions not excluded above can become limits.
-                while (currentCrossSection.FindNextPanelAtHeight(MEnumLevel1.Nothing, hHalfHinnerBottom, ref y, ref foundPanel, ref segment))
+                while (currentCrossSection.FindNextPanelAtHeight(MEnumLevel1.Undefined, hHalfHinnerBottom, ref y, ref foundPanel, ref segment))
                 {
 
                     if (foundPanel.Cutouts.Count == 0 && segment.Level2Position == MEnumLevel2.Stool_Bracket)

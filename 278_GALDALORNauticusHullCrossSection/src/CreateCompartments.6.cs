@@ -6,12 +6,6 @@ using GALDALOR.Nauticus.Hull.Basis;
 using System.Data;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase;
-using GALDALOR.Nauticus.Hull.CsisModel.CompartmentsDSExtension;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDSExtension;
-using GALDALOR.Nauticus.Hull.CrossSection.PluginBase;
-using MIntPnt = GALDALOR.Nauticus.Hull.CrossSection.IntPnt;
-using MDblPnt = GALDALOR.Nauticus.Hull.CrossSection.DblPnt;
 
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
@@ -561,9 +555,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             if (iDepth > 3)
             {
                 if(CrossSection != null && !string.IsNullOrWhiteSpace(CrossSection.Name))
-                    throw new MelvenixException("CreateCompartment, Error in Crossection model '" + CrossSection.Name + "'.", null, null, MessageType.UserError);
+                    throw new MelvenixException("CreateCompartment, Error in Crossection model '" + CrossSection.Name + "'.", null, null, MessageType.Error);
                 else 
-                    throw new MelvenixException("CreateCompartment, Error in Crossection model! ", null, null, MessageType.UserError);
+                    throw new MelvenixException("CreateCompartment, Error in Crossection model! ", null, null, MessageType.Error);
             }
 
             if (CrossSection == null)
@@ -779,8 +773,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     MSegment xS = itSeg.Current();
 
                     // new test to identify freeend not structures
-                    GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1 level = xS.Level1Position;
-                    if (level != GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.TOP_FREE && level != GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.BOTTOM_FREE)
+                    MEnumLevel1 level = xS.Level1Position;
+                    if (level != MEnumLevel1.TOP_FREE && level != MEnumLevel1.BOTTOM_FREE)
                     {
                         int startNumSegs = xS.StartNode.Segments.GetItemsInContainer();
                         int endNumSegs = xS.EndNode.Segments.GetItemsInContainer();
@@ -883,9 +877,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         /// </summary>
         private void CompTravSegments(bool ifCompCell, MSegment aSegm)
         {
-            GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1 level = aSegm.Level1Position;
+            MEnumLevel1 level = aSegm.Level1Position;
 
-            if (level == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.TOP_FREE || level == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.BOTTOM_FREE)
+            if (level == MEnumLevel1.TOP_FREE || level == MEnumLevel1.BOTTOM_FREE)
                 return;
 
             if (aSegm.IsFreeEndSegm())

@@ -5,8 +5,6 @@ using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Core;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Enums;
 
 
 namespace GALDALOR.Nauticus.Hull.CrossSection

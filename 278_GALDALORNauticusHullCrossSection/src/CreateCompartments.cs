@@ -9,9 +9,7 @@ using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Commands;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.HullManager;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Profiles.ProfileLibrary;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
@@ -271,7 +269,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                             // section, so every compartment in that section is mapped at the same
                             // X.
                             if (mappingPoints.Length > 0 && comp.CSISCompID < 0 && comp.Cells.Count > 0 &&
-                                csComponent.Ship.FrameTable.TryEvaluateXPosString(crossSec.Extents[0].FromFrameNo, ref y, ref x, ref z))
+                                csComponent.Ship.FrameTable.TryEvaluateXPosString(crossSec.Extents[0].FromFrameNo, out y, out x, out z))
                             {
                                 // A cell area under 0.001 is treated as not yet calculated. If it
                                 // is still that small after CalcArea, an exception is thrown and
@@ -551,9 +549,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                         double tBottom = 0;
                         tb.InnerBottomAt(0, ref tBottom, ref bottomSide);
                         MPanel panel = null;
-                        while (CrossSection.FindNextPanelByType(MEnumLevel1.INTERNAL, MEnumLevel2.NONE, ref panel))
+                        while (CrossSection.FindNextPanelByType(MEnumLevel1.INTERNAL, MEnumLevel2.Undefined, ref panel))
                             foreach (MSegment seg in panel.Segments)
-                                if(seg.Level1Position == MEnumLevel1.INTERNAL && seg.Level2Position == MEnumLevel2.NONE)
+                                if(seg.Level1Position == MEnumLevel1.INTERNAL && seg.Level2Position == MEnumLevel2.Undefined)
                                 {
                                     double zStart = seg.StartNode.Z;
                                     double zEnd   = seg.EndNode.Z;
@@ -581,7 +579,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     {
                         foreach (MPanel panel in CrossSection.Panels)
                             foreach (MSegment seg in panel.Segments)
-                                if(seg.Level1Position == MEnumLevel1.STRENGTH_DECK && seg.Level2Position != MEnumLevel2.STRENCTH_DECK_STWL && seg.Level2Position != MEnumLevel2.STRENCTH_DECK_COAMING)
+                                if(seg.Level1Position == MEnumLevel1.STRDECK && seg.Level2Position != MEnumLevel2.STRENCTH_DECK_STWL && seg.Level2Position != MEnumLevel2.STRENCTH_DECK_COAMING)
                                 {
                                     if(seg.StartNode.Z > strengthDeck)
                                         strengthDeck = seg.StartNode.Z;

@@ -382,7 +382,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     }
                     if (selectedStiff == null)
                     {
-                        CsComponent.Errors.Add(new Message("Stiffener not found", String.Empty, MessageType.Exceclamation, null));
+                        CsComponent.Errors.Add(new Message("Stiffener not found", String.Empty, MessageType.Warning, null));
                         return false;
                     }
                     MPoint nodePos = selectedStiff.StartPoint;

@@ -152,7 +152,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                         // The panel and last node are passed by reference and written back
                         // afterwards, so the next segment continues from the new end node.
                         MSegment seg = base.AddGeneralSegment(ref gpanel,
-                            ref lastNode,xPos, yPos, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.PLATE_PANEL, MEnumForm.Straight, MEnumRotationDirection.NoRotation, -1.0, BInquire);
+                            ref lastNode,xPos, yPos, MEnumLevel1.PLATE_PANEL, MEnumForm.Straight, MEnumRotationDirection.NoRotation, -1.0, BInquire);
                         _yPos = seg.EndNode.Y;
                         _zPos = seg.EndNode.Z;
 

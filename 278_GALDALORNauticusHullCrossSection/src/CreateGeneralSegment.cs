@@ -108,7 +108,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                         MPanel gpanel = this.CrossSection.GeneralPanel;
                         MNode lastNode = this.CrossSection.lastNodeInGeneral;
                         MSegment seg = base.AddGeneralSegment(ref gpanel, 
-                            ref lastNode, xCoord, yCoord, GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.PLATE_PANEL, MEnumForm.Circular, MEnumRotationDirection.CounterClockwise, 0.0);
+                            ref lastNode, xCoord, yCoord, MEnumLevel1.PLATE_PANEL, MEnumForm.Circular, MEnumRotationDirection.CounterClockwise, 0.0);
 
                         this.CrossSection.GeneralPanel = gpanel;
                         this.CrossSection.lastNodeInGeneral = lastNode;

@@ -216,8 +216,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             string sGirder = "Girder" + iGirder;
             this.CrossSection.AddPanel(p, sGirder);
             MSegment sg = new MSegment(p, sp, ep, MEnumForm.Straight, 0, MEnumRotationDirection.NoRotation);
-            sg.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.DoubleBottomGirders);
-            sg.Level2Position = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel2.StructuralMemberGirder;
+            sg.SetLevel1Position(MEnumLevel1.DoubleBottomGirders);
+            sg.Level2Position = MEnumLevel2.StructuralMemberGirder;
             // clear out intersections 
             PanelIntersection(currentCrossSection, p);
             DeleteOverlapSegm(currentCrossSection, p, 1);

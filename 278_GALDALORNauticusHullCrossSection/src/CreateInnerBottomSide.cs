@@ -3,7 +3,7 @@ using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using static GALDALOR.Nauticus.Hull.CsisModel.MConst;
+using static GALDALOR.Nauticus.Hull.CrossSection.MConst;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {
@@ -192,7 +192,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 ep = AddNode(currentCrossSection, fModellWidth, fHeight);
             }
             MSegment s = new MSegment(p, sp, ep, MEnumForm.Straight, 0, MEnumRotationDirection.NoRotation);
-            s.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.InnerBottomOrSide);
+            s.SetLevel1Position(MEnumLevel1.InnerBottomOrSide);
             PanelIntersection(currentCrossSection, p);
             DeleteOverlapSegm(currentCrossSection, p, 1);
         }
@@ -278,7 +278,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                                             fInnerBtmHopperSide2Z, fInnerBtmHopperSide2Y);
                 MSegment s = new MSegment(p, sn, en, MEnumForm.Straight,
                                                         0, MEnumRotationDirection.NoRotation);
-                s.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.InnerBottomOrSide);
+                s.SetLevel1Position(MEnumLevel1.InnerBottomOrSide);
                 MNode en1;
                 MPanel outShell = currentCrossSection.GetOuterShell();
                 if (outShell != null)
@@ -297,7 +297,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 }
                 MSegment s1 = new MSegment(p, en, en1, MEnumForm.Straight,
                                                         0, MEnumRotationDirection.NoRotation);
-                s1.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.HopperKneeOrSide);
+                s1.SetLevel1Position(MEnumLevel1.HopperKneeOrSide);
                 PanelIntersection(currentCrossSection, p);
                 DeleteOverlapSegm(currentCrossSection, p, 1);
             }
@@ -430,12 +430,12 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 sn = AddNode(currentCrossSection, 0, innerBottomY);
                 en = AddNode(currentCrossSection, innerBottomZ, innerSideY);
                 MSegment s = new MSegment(p, sn, en, MEnumForm.Straight, 0, MEnumRotationDirection.NoRotation);
-                s.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.InnerBottomOrSide);
+                s.SetLevel1Position(MEnumLevel1.InnerBottomOrSide);
                 if (innerHopperZ > 0)
                 {
                     en1 = AddNode(currentCrossSection, innerHopperZ, innerHopperY);
                     MSegment sKnee = new MSegment(p, en, en1, MEnumForm.Straight, 0, MEnumRotationDirection.NoRotation);
-                    sKnee.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.HopperKneeOrSide);
+                    sKnee.SetLevel1Position(MEnumLevel1.HopperKneeOrSide);
                 }
                 else
                 {
@@ -484,7 +484,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 {
                     s1 = new MSegment(p, en, nsp, MEnumForm.Straight, 0, MEnumRotationDirection.NoRotation);
                 }
-                s1.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.OtherSide);
+                s1.SetLevel1Position(MEnumLevel1.OtherSide);
                 PanelIntersection(currentCrossSection, p);
                 DeleteOverlapSegm(currentCrossSection, p, 1);
             }

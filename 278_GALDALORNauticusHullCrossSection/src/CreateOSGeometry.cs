@@ -1,3 +1,6 @@
+using System;
+using GALDALOR.Common;
+using GALDALOR.Nauticus.Hull.CsisModel;
 namespace GALDALOR.Nauticus.Hull.CrossSection;
 
 public class CreateOSGeometry : GeometryBase
@@ -398,7 +401,7 @@ public class CreateOSGeometry : GeometryBase
 				continue;
 			}
 
-			int[]? osLevel1Positions = Export2DL.CalculateOSLevel1Position(Ship, polyLine3d.ToPolyLine2D(Basis.Trigonometry.Axis.X));
+			int[]? osLevel1Positions = GALDALOR.Nauticus.Hull.CsisModel.Commands.Export2DL.CalculateOSLevel1Position(Ship, polyLine3d.ToPolyLine2D(Basis.Trigonometry.Axis.X));
 			// Level-1 positions are only applied when there is exactly one per polyline point;
 			// otherwise the segments keep their default.
 			if (osLevel1Positions != null && osLevel1Positions.Length != polyLine3d.Count)
@@ -471,8 +474,8 @@ public class CreateOSGeometry : GeometryBase
 		if (!(null != outerShell)) return;
 		if (!(null != ship)) { throw (new Exception("Ship not defined.")); }
 		//----------------------------------------
-		double B = ship.GetDouble(AttrShip.B)* 1000;
-		ship.GetDouble(AttrShip.T);
+		double B = ship.GetDouble(AttrShip.IDAD_SHIP_B)* 1000;
+		ship.GetDouble(AttrShip.IDAD_SHIP_T);
 		double heightTopOfBilge = 3000;
 		GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.CVesselPrincipleDataAttr attr = ship.ShipData.CVesselPrincipleDataAttr;
 		// Top of bilge defaults to 3000 mm and is only overridden by a value in [0, B/2).

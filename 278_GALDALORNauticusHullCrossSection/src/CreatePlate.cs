@@ -1,3 +1,4 @@
+using System;
 namespace GALDALOR.Nauticus.Hull.CrossSection;
 
 /// <summary>
@@ -34,7 +35,7 @@ public class CreatePlate : GeometryBase
 	private double _sigmaF;
 	/// <summary>Material factor on yield</summary>
 	private double _f1;
-	private MEnumSteelType _steelType = MEnumSteelType.ORDINARY;
+	private MEnumSteelType _steelType = MEnumSteelType.STDSTEEL;
 	private MEnumDistRef _distRef = MEnumDistRef.DISTCURVE;
 	private double dist2Plate, panelLen;
 	/// <summary>Measure reference</summary>

@@ -1,3 +1,4 @@
+using GALDALOR.Common;
 namespace GALDALOR.Nauticus.Hull.CrossSection;
 
 public class CreatePlateTransverse : GeometryBase

@@ -1626,7 +1626,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         /// get its outline clipped to the IntPos range. Horizontal plans get one cross line per
         /// distinct cut point.
         /// </summary>
-        void InsertTransverseBulkHeadCrossSectionInTankPlan(MCrossSection plan, MPanelReference PanelRef, double fXPosition, MCrossSection TBhdCrossSection, MCrossSection currentCrossSection, double IntPos1, double IntPos2, MEnumLineDirection dir)
+        internal void InsertTransverseBulkHeadCrossSectionInTankPlan(MCrossSection plan, MPanelReference PanelRef, double fXPosition, MCrossSection TBhdCrossSection, MCrossSection currentCrossSection, double IntPos1, double IntPos2, MEnumLineDirection dir)
         {
 
             ShipDataDS shipDataDS = Ship.ShipData.DataSet;

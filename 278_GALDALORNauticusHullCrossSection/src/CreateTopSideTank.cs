@@ -2,7 +2,6 @@ using System;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Common;
-using GALDALOR.Nauticus.Hull.Model.NodeListUtil;
 using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection

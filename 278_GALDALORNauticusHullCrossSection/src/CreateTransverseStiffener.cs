@@ -1,5 +1,4 @@
 using GALDALOR.Common;
-using GALDALOR.Common.Geometry;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel;

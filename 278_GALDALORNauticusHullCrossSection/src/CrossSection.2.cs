@@ -125,6 +125,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         CutOut,
         TransStiffener,
         HotSpot,
+        // Name the commands use for no selection.
+        Default = Undefined
     }
 
     /// <summary>
@@ -410,7 +412,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         /// <summary>
         /// Loads for offshore ship scantling
         /// </summary>
-        OffshoreULS
+        OffshoreULS,
+        // Analysis kind the commands use that no copy holds, appended.
+        Efficiency
     }
     /// <summary>
     /// Type of line-line intersections 
@@ -702,7 +706,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
         /// <summary> Aft of corrugation </summary>
         [Basis.shortText("Aft of corrugation")]
-        Aft
+        Aft,
+        // Reference point not yet chosen, appended.
+        CS_REF_POINT_NOT_SET
     }
 
     public enum MEnumRotationDirection
@@ -713,7 +719,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         /// Multiplying by the value flips or zeroes an angle, for example 30 * Clockwise gives -30.
         /// </summary>
         Clockwise = -1,
-        CounterClockwise = 1
+        CounterClockwise = 1,
+        // Name the commands use for a straight segment.
+        StraightLine = NoRotation
     }
 
     /// <summary>
@@ -928,7 +936,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         /// </summary>
         Otherwise = 0,		// placement in segment
         AtTBHD = 1,		// placement in segment
-        SwashBHD = 2		// placement in segment
+        SwashBHD = 2,		// placement in segment
+        // Name the commands use for a placement at the bulkhead.
+        BulkheadYes = AtTBHD
     }
 
     public enum MEnumTopSideTank

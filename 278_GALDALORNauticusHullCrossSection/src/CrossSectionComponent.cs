@@ -7,6 +7,7 @@ using System.Data;
 using System.IO;
 using Microsoft.Win32;
 using System.Windows.Forms;
+using Message = GALDALOR.Common.Message;
 
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
@@ -14,7 +15,6 @@ using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Commands;
 using GALDALOR.Nauticus.Hull.CrossSection.OM;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.Model.ModelObjects;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.Model;
 

@@ -165,20 +165,19 @@ public class MStiffenerProperties : MPilotObject
     {
         get
         {
-            var profileType = GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue
-                (StType);
+            var profileType = GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined);
             var category = GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetCategoryFromType(profileType);
 
-            if (category == ProfileLibrary.ObjectModel.ProfileCategory.Flatbar)
+            if (category == ProfileLibrary.ObjectModel.ProfileCategory.FlatBarsCategory)
                 return MEnumStiffenerGroup.Flatbar;
 
-            if (category == ProfileLibrary.ObjectModel.ProfileCategory.Bulb)
+            if (category == ProfileLibrary.ObjectModel.ProfileCategory.BulbsCategory)
                 return MEnumStiffenerGroup.Bulb;
 
-            if (category == ProfileLibrary.ObjectModel.ProfileCategory.Angle)
+            if (category == ProfileLibrary.ObjectModel.ProfileCategory.LprofilesCategory)
                 return MEnumStiffenerGroup.Angle;
 
-            if (category == ProfileLibrary.ObjectModel.ProfileCategory.T)
+            if (category == ProfileLibrary.ObjectModel.ProfileCategory.TprofilesCategory)
                 return MEnumStiffenerGroup.Tbar;
 
             return MEnumStiffenerGroup.Undefined;
@@ -187,7 +186,7 @@ public class MStiffenerProperties : MPilotObject
 
     [System.Xml.Serialization.XmlIgnore] 
     [Obsolete]
-    public char Form => GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileFormCode(GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType));
+    public char Form => GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileFormCode(GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined));
 
     [System.Xml.Serialization.XmlIgnore]
     [Obsolete]
@@ -196,7 +195,7 @@ public class MStiffenerProperties : MPilotObject
         get 
         {
             var manu = GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileManifactureCode(
-                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType));
+                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined));
             switch (manu)
             {
                 case 'R':
@@ -278,8 +277,8 @@ public class MStiffenerProperties : MPilotObject
         {
             var strProfileTypeName = "<No name found>";
             var profileTypeEnum =
-                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Custom);
-            foreach (var profileTypeDescription in GALDALOR.Nauticus.Hull.ProfileLibrary.Library.GetProfileTypeDescriptions())
+                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined);
+            foreach (GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeDescription profileTypeDescription in GALDALOR.Nauticus.Hull.ProfileLibrary.Library.GetProfileTypeDescriptions())
             {
                 if (profileTypeDescription.ProfileTypeNumber == profileTypeEnum)
                     strProfileTypeName = profileTypeDescription.LongDescription;
@@ -299,9 +298,9 @@ public class MStiffenerProperties : MPilotObject
         get
         {
             var category = GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetCategoryFromType(
-                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType));
+                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined));
 
-            if (category == ProfileLibrary.ObjectModel.ProfileCategory.Flatbar || category == ProfileLibrary.ObjectModel.ProfileCategory.Bulb)
+            if (category == ProfileLibrary.ObjectModel.ProfileCategory.FlatBarsCategory || category == ProfileLibrary.ObjectModel.ProfileCategory.BulbsCategory)
                 return h.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) + " x " +
                        tw.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
 

@@ -65,7 +65,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			if (allSegments.Count > 0)
 			{
 				// Passing both positions as undefined yields no segments at all from the scan.
-				if (level1Pos != MEnumLevel1.MEnumLevel1Undefined || level2Pos != MEnumLevel2.MEnumLevel2Undefined)
+				if (level1Pos != MEnumLevel1.Undefined || level2Pos != MEnumLevel2.Undefined)
 				{
 					foreach (MSegment segment in allSegments)
 					{
@@ -77,7 +77,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 						{
 							// An undefined level-1 position acts as a wildcard, so only level 2
 							// has to match.
-							if ((level1Pos == MEnumLevel1.MEnumLevel1Undefined) && (segment.Level2Position == level2Pos))
+							if ((level1Pos == MEnumLevel1.Undefined) && (segment.Level2Position == level2Pos))
 							{
 								//don't care of level1pos e.g. for stools
 								segments.Add(segment);
@@ -636,7 +636,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			//Bilge radius is obtained from segments directly.
 			double retval = 0;
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.BILGE, MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.BILGE, MEnumLevel2.Undefined, segments);
 			foreach (MSegment segment in segments)
 			{
 				retval = Math.Max(retval, GetCrossSectionSegmentRadius(segment));
@@ -660,7 +660,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			if (retval < 1E-6)
 			{
 				List<MSegment> segments = new List<MSegment>();
-				GetCrossSectionSegments(crossSection, MEnumLevel1.STRENGTHDECK, MEnumLevel2.MEnumLevel2Undefined, segments);
+				GetCrossSectionSegments(crossSection, MEnumLevel1.STRDECK, MEnumLevel2.Undefined, segments);
 				foreach (MSegment segment in segments)
 				{
 					double ymin = 0, zmin = 0, ymax = 0, zmax = 0;
@@ -686,7 +686,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			if (retval < tol)
 			{
 				List<MSegment> segments = new List<MSegment>();
-				GetCrossSectionSegments(crossSection, MEnumLevel1.STRENGTHDECK, MEnumLevel2.MEnumLevel2Undefined, segments);
+				GetCrossSectionSegments(crossSection, MEnumLevel1.STRDECK, MEnumLevel2.Undefined, segments);
 				// 9.999E100 marks that no knuckle candidate has been found yet. retval stays 0
 				// when every deck segment is close to horizontal.
 				double minVal = 9.999E100;
@@ -736,7 +736,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 
 			List<MSegment> deckSegments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.STRENGTHDECK, MEnumLevel2.MEnumLevel2Undefined,
+			GetCrossSectionSegments(crossSection, MEnumLevel1.STRDECK, MEnumLevel2.Undefined,
 				deckSegments);
 			double localMaxHeight = retval;
 			bool deckSegmentFound = false;
@@ -839,7 +839,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 
 			List<MSegment> weatherDeckSegments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.WEATHERDECK, MEnumLevel2.MEnumLevel2Undefined,
+			GetCrossSectionSegments(crossSection, MEnumLevel1.WEATHERDECK, MEnumLevel2.Undefined,
 				weatherDeckSegments);
 			double localMaxHeight = retval;
 			bool deckSegmentFound = false;
@@ -872,7 +872,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 			List<MSegment> segments = new List<MSegment>();
 			//Weather deck segments
-			GetCrossSectionSegments(crossSection, MEnumLevel1.WEATHERDECK, MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.WEATHERDECK, MEnumLevel2.Undefined, segments);
 			double retval = 0;
 			for (int i = 0; i < segments.Count; i++)
 			{
@@ -882,7 +882,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				retval = Math.Max(retval, Math.Max(carZSP, carZEP));
 			}
 			//Strength deck segments
-			GetCrossSectionSegments(crossSection, MEnumLevel1.STRENGTHDECK, MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.STRDECK, MEnumLevel2.Undefined, segments);
 			for (int i = 0; i < segments.Count; i++)
 			{
 				MSegment segment = segments[i];
@@ -912,8 +912,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.BOTTOM, MEnumLevel2.MEnumLevel2Undefined, segments);
-			GetCrossSectionSegments(crossSection, MEnumLevel1.BILGE, MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.GBOTTOM, MEnumLevel2.Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.BILGE, MEnumLevel2.Undefined, segments);
 			bool firstTime = true;
 			for (int i = 0; i < segments.Count; i++)
 			{
@@ -946,8 +946,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.BOTTOM, MEnumLevel2.MEnumLevel2Undefined, segments);
-			GetCrossSectionSegments(crossSection, MEnumLevel1.BILGE, MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.GBOTTOM, MEnumLevel2.Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.BILGE, MEnumLevel2.Undefined, segments);
 			//Remove SUB bottom
 			for (int i = 0; i < segments.Count; i++)
 			{
@@ -1007,7 +1007,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 			List<MSegment> segments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.WETDECK,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+				MEnumLevel2.Undefined, segments);
 			bool firstTime = true;
 			for (int i = 0; i < segments.Count; i++)
 			{
@@ -1035,7 +1035,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				return false;
 			}
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERBOTTOM, MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERBOTT, MEnumLevel2.Undefined, segments);
 			return (segments.Count > 0);
 		}
 
@@ -1058,8 +1058,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				y = Math.Abs(y);
 			}
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERBOTTOM,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERBOTT,
+				MEnumLevel2.Undefined, segments);
 			bool segmentFound = false;
 			for (int i = 0; i < segments.Count && !segmentFound; i++)
 			{
@@ -1089,8 +1089,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				y = Math.Abs(y);
 			}
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERBOTTOM,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERBOTT,
+				MEnumLevel2.Undefined, segments);
 			bool segmentFound = false;
 			for (int i = 0; i < segments.Count && !segmentFound; i++)
 			{
@@ -1148,8 +1148,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				y = Math.Abs(y);
 			}
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERBOTTOM,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERBOTT,
+				MEnumLevel2.Undefined, segments);
 			for (int i = 0; i < segments.Count; i++)
 			{
 				MSegment segment = segments[i];
@@ -1185,10 +1185,10 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				y = Math.Abs(y);
 			}
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERBOTTOM,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
-			GetCrossSectionSegments(crossSection, MEnumLevel1.HOPPER,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERBOTT,
+				MEnumLevel2.Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.HOPPERTANKTOP,
+				MEnumLevel2.Undefined, segments);
 			bool segmentFound = false;
 			for (int i = 0; i < segments.Count && !segmentFound; i++)
 			{
@@ -1216,8 +1216,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			double innerBottomMinY = 0;
 			double innerBottomMaxY = 0;
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERBOTTOM,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERBOTT,
+				MEnumLevel2.Undefined, segments);
 			for (int i = 0; i < segments.Count; i++)
 			{
 				MSegment segment = segments[i];
@@ -1258,7 +1258,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			{
 				// Only plating counts, because segments with a level-2 position such as stiffeners
 				// are skipped.
-				if (segment.Level2Position == MEnumLevel2.MEnumLevel2Undefined) //Only calc structural members
+				if (segment.Level2Position == MEnumLevel2.Undefined) //Only calc structural members
 				{
 					double p1y = 0, p1z = 0;
 					GetCrossSectionSegmentSP(segment, ref p1y, ref p1z);
@@ -1366,7 +1366,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				if (z1 > z2 && z2 >= minZ)
 				{
 					double zMid = z2 + (z1 - z2) * 0.5;
-					if (currSegment.Level2Position == MEnumLevel2.MEnumLevel2Undefined)
+					if (currSegment.Level2Position == MEnumLevel2.Undefined)
 					{
 						MPoint intersection = GetCrossSectionSegmentIntersectionZ(currSegment, zMid);
 						if (intersection != null)
@@ -1378,7 +1378,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				else if (z2 > z1 && z1 >= minZ)
 				{
 					maxZ = z1 + (z2 - z1) * 0.5;
-					if (currSegment.Level2Position == MEnumLevel2.MEnumLevel2Undefined)
+					if (currSegment.Level2Position == MEnumLevel2.Undefined)
 					{
 						MPoint intersection = GetCrossSectionSegmentIntersectionZ(currSegment, maxZ);
 						if (intersection != null)
@@ -1461,7 +1461,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				if (z1 > z2 && z2 >= minZ)
 				{
 					double zMid = z2 + (z1 - z2) * 0.5;
-					if (currSegment.Level2Position == MEnumLevel2.MEnumLevel2Undefined)
+					if (currSegment.Level2Position == MEnumLevel2.Undefined)
 					{
 						MPoint intersection = GetCrossSectionSegmentIntersectionZ(currSegment, zMid);
 						if (intersection != null)
@@ -1476,7 +1476,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				else if (z2 > z1 && z1 >= minZ)
 				{
 					maxZ = z1 + (z2 - z1) * 0.5;
-					if (currSegment.Level2Position == MEnumLevel2.MEnumLevel2Undefined)
+					if (currSegment.Level2Position == MEnumLevel2.Undefined)
 					{
 						MPoint intersection = GetCrossSectionSegmentIntersectionZ(currSegment, maxZ);
 						if (intersection != null)
@@ -1549,7 +1549,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				return 0;
 			}
 			List<MSegment> bottomSegments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.BOTTOM, MEnumLevel2.MEnumLevel2Undefined, bottomSegments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.GBOTTOM, MEnumLevel2.Undefined, bottomSegments);
 			//Remove SUB bottom
 			for (int i = 0; i < bottomSegments.Count; i++)
 			{
@@ -1592,7 +1592,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			List<MPoint> intersections = new List<MPoint>();
 			foreach (MSegment segment in bottomSegments)
 			{
-				if (segment.Level2Position == MEnumLevel2.MEnumLevel2Undefined)
+				if (segment.Level2Position == MEnumLevel2.Undefined)
 				{
 					MPoint intersection = GetCrossSectionSegmentIntersectionZ(segment, z015T);
 					if (intersection != null)
@@ -1631,8 +1631,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				return false;
 			}
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.HOPPER,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.HOPPERTANKTOP,
+				MEnumLevel2.Undefined, segments);
 			return (segments.Count > 0);
 		}
 
@@ -1644,8 +1644,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 			double retval = 0;
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.HOPPER,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.HOPPERTANKTOP,
+				MEnumLevel2.Undefined, segments);
 			foreach (MSegment segment in segments)
 			{
 				double carYSP = 0, carZSP = 0, carYEP = 0, carZEP = 0;
@@ -1663,8 +1663,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 			double retval = 0;
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.HOPPER,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.HOPPERTANKTOP,
+				MEnumLevel2.Undefined, segments);
 			foreach (MSegment segment in segments)
 			{
 				double carYSP = 0, carZSP = 0, carYEP = 0, carZEP = 0;
@@ -1692,8 +1692,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				return false;
 			}
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.HOPPER,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.HOPPERTANKTOP,
+				MEnumLevel2.Undefined, segments);
 			if (segments.Count <= 0)
 			{
 				return false;
@@ -1734,8 +1734,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				return false;
 			}
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.HOPPER,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.HOPPERTANKTOP,
+				MEnumLevel2.Undefined, segments);
 			if (segments.Count <= 0)
 			{
 				return false;
@@ -1780,7 +1780,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 			List<MSegment> segments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.LOWERSTOOLLONGBHD,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+				MEnumLevel2.Undefined, segments);
 			return (segments.Count > 0);
 		}
 
@@ -1800,7 +1800,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 			List<MSegment> segments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.LOWERSTOOLLONGBHD,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+				MEnumLevel2.Undefined, segments);
 			if (segments.Count <= 0)
 			{
 				return retVal;
@@ -1822,7 +1822,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 			List<MSegment> sideStoolSegments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.LOWERSTOOLSIDE,
-				MEnumLevel2.MEnumLevel2Undefined, sideStoolSegments);
+				MEnumLevel2.Undefined, sideStoolSegments);
 
 			MSegment closestSegmentLessThanY;
 			MSegment closestSegmentGreaterThanY;
@@ -1906,7 +1906,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 			List<MSegment> segments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.LOWERSTOOLLONGBHD,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+				MEnumLevel2.Undefined, segments);
 			if (segments.Count <= 0)
 			{
 				return 0;
@@ -1928,7 +1928,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 			List<MSegment> sideStoolSegments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.LOWERSTOOLSIDE,
-				MEnumLevel2.MEnumLevel2Undefined, sideStoolSegments);
+				MEnumLevel2.Undefined, sideStoolSegments);
 
 			MSegment closestSegmentLessThanY;
 			MSegment closestSegmentGreaterThanY;
@@ -1974,7 +1974,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 			List<MSegment> segments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.LOWERSTOOLLONGBHD,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+				MEnumLevel2.Undefined, segments);
 			if (segments.Count <= 0)
 			{
 				return;
@@ -2061,7 +2061,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 
 			List<MSegment> sideStoolSegments = new List<MSegment>();
-			GetCrossSectionSegments(node1, MEnumLevel1.LOWERSTOOLSIDE, MEnumLevel2.MEnumLevel2Undefined, null,
+			GetCrossSectionSegments(node1, MEnumLevel1.LOWERSTOOLSIDE, MEnumLevel2.Undefined, null,
 				sideStoolSegments);
 			// Side height and breadth are only read when exactly one stool-side segment meets the
 			// node. Otherwise they stay 0 and are filled from the other side below.
@@ -2072,7 +2072,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 
 			List<MSegment> sideStoolSegments2 = new List<MSegment>();
-			GetCrossSectionSegments(node2, MEnumLevel1.LOWERSTOOLSIDE, MEnumLevel2.MEnumLevel2Undefined, null,
+			GetCrossSectionSegments(node2, MEnumLevel1.LOWERSTOOLSIDE, MEnumLevel2.Undefined, null,
 				sideStoolSegments2);
 			if (sideStoolSegments2.Count == 1)
 			{
@@ -2131,7 +2131,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 			List<MSegment> segments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.UPPERSTOOLLONGBHD,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+				MEnumLevel2.Undefined, segments);
 			return (segments.Count > 0);
 		}
 
@@ -2181,7 +2181,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 			List<MSegment> segments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.UPPERSTOOLLONGBHD,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+				MEnumLevel2.Undefined, segments);
 			if (segments.Count <= 0)
 			{
 				return 0;
@@ -2201,7 +2201,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 			List<MSegment> sideStoolSegments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.UPPERSTOOLSIDE,
-				MEnumLevel2.MEnumLevel2Undefined, sideStoolSegments);
+				MEnumLevel2.Undefined, sideStoolSegments);
 
 			MSegment closestSegmentLessThanY;
 			MSegment closestSegmentGreaterThanY;
@@ -2245,7 +2245,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 			List<MSegment> segments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.UPPERSTOOLLONGBHD,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+				MEnumLevel2.Undefined, segments);
 			if (segments.Count <= 0)
 			{
 				return;
@@ -2333,7 +2333,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			h2 = h1;
 
 			List<MSegment> sideStoolSegments = new List<MSegment>();
-			GetCrossSectionSegments(node1, MEnumLevel1.UPPERSTOOLSIDE, MEnumLevel2.MEnumLevel2Undefined, null,
+			GetCrossSectionSegments(node1, MEnumLevel1.UPPERSTOOLSIDE, MEnumLevel2.Undefined, null,
 				sideStoolSegments);
 			if (sideStoolSegments.Count == 1)
 			{
@@ -2341,7 +2341,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 
 			List<MSegment> sideStoolSegments2 = new List<MSegment>();
-			GetCrossSectionSegments(node2, MEnumLevel1.UPPERSTOOLSIDE, MEnumLevel2.MEnumLevel2Undefined, null,
+			GetCrossSectionSegments(node2, MEnumLevel1.UPPERSTOOLSIDE, MEnumLevel2.Undefined, null,
 				sideStoolSegments2);
 			if (sideStoolSegments2.Count == 1)
 			{
@@ -2408,7 +2408,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			if (yHatch <= 0)
 			{
 				List<MSegment> hatchSegments = new List<MSegment>();
-				GetCrossSectionSegments(crossSection, MEnumLevel1.HATCH, MEnumLevel2.MEnumLevel2Undefined, 
+				GetCrossSectionSegments(crossSection, MEnumLevel1.HATCH, MEnumLevel2.Undefined, 
 					hatchSegments);
 				double maxVal = 0;
 				foreach (MSegment segment in hatchSegments)
@@ -2543,7 +2543,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 			List<MSegment> segments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERSIDE,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+				MEnumLevel2.Undefined, segments);
 			return (segments.Count > 0);
 		}
 
@@ -2557,7 +2557,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 			List<MSegment> segments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERSIDE,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+				MEnumLevel2.Undefined, segments);
 			foreach (MSegment segment in segments)
 			{
 				double carYSP = 0, carZSP = 0, carYEP = 0, carZEP = 0;
@@ -2597,7 +2597,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 			List<MSegment> segments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERSIDE,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+				MEnumLevel2.Undefined, segments);
 			if (segments.Count <= 0)
 			{
 				return false;
@@ -2636,7 +2636,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			bool retVal = false;
 			List<MSegment> segments = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.INNERSIDE,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
+				MEnumLevel2.Undefined, segments);
 			foreach (MSegment segment in segments)
 			{
 				double carMinY = 0, carMinZ = 0, carMaxY = 0, carMaxZ = 0;
@@ -2662,7 +2662,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				return false;
 			}
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.TOPWING, MEnumLevel2.MEnumLevel2Undefined,
+			GetCrossSectionSegments(crossSection, MEnumLevel1.TOPSIDE, MEnumLevel2.Undefined,
 				segments);
 			return (segments.Count > 0);
 		}
@@ -2676,7 +2676,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			double retval = 0;
 
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.TOPWING, MEnumLevel2.MEnumLevel2Undefined,
+			GetCrossSectionSegments(crossSection, MEnumLevel1.TOPSIDE, MEnumLevel2.Undefined,
 				segments);
 			foreach (MSegment segment in segments)
 			{
@@ -2710,7 +2710,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.TOPWING, MEnumLevel2.MEnumLevel2Undefined,
+			GetCrossSectionSegments(crossSection, MEnumLevel1.TOPSIDE, MEnumLevel2.Undefined,
 				segments);
 			if (crossSection.IsSymmetric == false)
 			{
@@ -2764,9 +2764,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			nodes.Add(node1);
 			nodes.Add(node2);
 			List<MSegment> attachedSegments = new List<MSegment>();
-			GetCrossSectionSegments(node2, MEnumLevel1.SIDES, MEnumLevel2.MEnumLevel2Undefined,
+			GetCrossSectionSegments(node2, MEnumLevel1.SIDES, MEnumLevel2.Undefined,
 				null, attachedSegments);
-			GetCrossSectionSegments(node2, MEnumLevel1.INNERSIDE, MEnumLevel2.MEnumLevel2Undefined,
+			GetCrossSectionSegments(node2, MEnumLevel1.INNERSIDE, MEnumLevel2.Undefined,
 				null, attachedSegments);
 			// Starting from the top segment's lower node, the walk follows linked top wing
 			// segments until it reaches a node that touches a side or inner side segment. The node
@@ -2775,7 +2775,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			while (loop)
 			{
 				List<MSegment> lnkSegments = new List<MSegment>();
-				GetCrossSectionSegments(node2, MEnumLevel1.TOPWING, MEnumLevel2.MEnumLevel2Undefined,
+				GetCrossSectionSegments(node2, MEnumLevel1.TOPSIDE, MEnumLevel2.Undefined,
 					startSegment, lnkSegments);
 
 				if (lnkSegments.Count > 0)
@@ -2793,9 +2793,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 					}
 					nodes.Add(node2);
 					attachedSegments.Clear();
-					GetCrossSectionSegments(node2, MEnumLevel1.SIDES, MEnumLevel2.MEnumLevel2Undefined, 
+					GetCrossSectionSegments(node2, MEnumLevel1.SIDES, MEnumLevel2.Undefined, 
 						null, attachedSegments);
-					GetCrossSectionSegments(node2, MEnumLevel1.INNERSIDE, MEnumLevel2.MEnumLevel2Undefined, null, 
+					GetCrossSectionSegments(node2, MEnumLevel1.INNERSIDE, MEnumLevel2.Undefined, null, 
 						attachedSegments);
 					loop = (attachedSegments.Count == 0);
 				}
@@ -2843,7 +2843,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			LineD line = new LineD(-100000, z*1000, 100000, z*1000);
 			foreach (MSegment segment in segments)
 			{
-				if (segment.Level2Position == MEnumLevel2.MEnumLevel2Undefined) //Only calc structural members
+				if (segment.Level2Position == MEnumLevel2.Undefined) //Only calc structural members
 				{
 					double p1y = 0, p1z = 0;
 					GetCrossSectionSegmentSP(segment, ref p1y, ref p1z);
@@ -3010,8 +3010,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				var tempOuterShell = crossSection.Panels.FirstOrDefault(p => p.Name == "temp Outer Shell port");
 				var tempPanel = crossSection.Panels.FirstOrDefault(p => p.Name == "temp panel");
 
-				MEnumLevel1 positionLevel1 = MEnumLevel1.MEnumLevel1Undefined;
-				MEnumLevel2 positionLevel2 = MEnumLevel2.MEnumLevel2Undefined;
+				MEnumLevel1 positionLevel1 = MEnumLevel1.Undefined;
+				MEnumLevel2 positionLevel2 = MEnumLevel2.Undefined;
 
 				if (tempOuterShell != null)
 				{
@@ -3020,12 +3020,12 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 						tempPanel.GetPositionCodes(0, ref positionLevel1, ref positionLevel2);
 					}
 
-					if (positionLevel2 == MEnumLevel2.MEnumLevel2Undefined 
-						&& (positionLevel1 == MEnumLevel1.STRENGTHDECK 
+					if (positionLevel2 == MEnumLevel2.Undefined 
+						&& (positionLevel1 == MEnumLevel1.STRDECK 
 						|| positionLevel1 == MEnumLevel1.WEATHERDECK 
 						|| positionLevel1 == MEnumLevel1.COAMINGDITCH 
-						|| positionLevel1 == MEnumLevel1.POOPDECK 
-						|| positionLevel1 == MEnumLevel1.FORECASTLEDECK 
+						|| positionLevel1 == MEnumLevel1.POOP_DECK 
+						|| positionLevel1 == MEnumLevel1.FCLE_DECK 
 						|| positionLevel1 == MEnumLevel1.CROSSDECK 
 						|| positionLevel1 == MEnumLevel1.QUARTERDECK)
 						&& !crossSection.DeckCornerOveriddenFromRuleCalculator)
@@ -3055,7 +3055,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			bool warnFlag = false;
 			List<MSegment> segmentsA = new List<MSegment>();
 			List<MSegment> sheerSegments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.SHEER, MEnumLevel2.MEnumLevel2Undefined, 
+			GetCrossSectionSegments(crossSection, MEnumLevel1.SHEER, MEnumLevel2.Undefined, 
 				sheerSegments);
 			bool sheerRadiusFlag = false;
 			foreach (MSegment segment in sheerSegments)
@@ -3074,9 +3074,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			if (segmentsA.Count == 0)
 			{
 				List<MSegment> sidesSegments = new List<MSegment>();
-				GetCrossSectionSegments(crossSection, MEnumLevel1.SIDES, MEnumLevel2.MEnumLevel2Undefined, 
+				GetCrossSectionSegments(crossSection, MEnumLevel1.SIDES, MEnumLevel2.Undefined, 
 					sidesSegments);
-				GetCrossSectionSegments(crossSection, MEnumLevel1.SUPERSTRUCTURESIDE, MEnumLevel2.MEnumLevel2Undefined, 
+				GetCrossSectionSegments(crossSection, MEnumLevel1.SUPERSTRUCTURESIDE, MEnumLevel2.Undefined, 
 					sidesSegments);
 				foreach (MSegment segment in sidesSegments)
 				{
@@ -3094,16 +3094,16 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			if (segmentsA.Count > 0)
 			{
 				List<MEnumLevel1> deckSegmentslevel1Types = new List<MEnumLevel1>();
-				deckSegmentslevel1Types.Add(MEnumLevel1.STRENGTHDECK);
+				deckSegmentslevel1Types.Add(MEnumLevel1.STRDECK);
 				deckSegmentslevel1Types.Add(MEnumLevel1.WEATHERDECK);
-				deckSegmentslevel1Types.Add(MEnumLevel1.FORECASTLEDECK);
-				deckSegmentslevel1Types.Add(MEnumLevel1.POOPDECK);
+				deckSegmentslevel1Types.Add(MEnumLevel1.FCLE_DECK);
+				deckSegmentslevel1Types.Add(MEnumLevel1.POOP_DECK);
 				int count = 0;
 				bool warnFlag1 = true;
 				foreach (MEnumLevel1 level1Type in deckSegmentslevel1Types)
 				{
 					List<MSegment> deckSegments = new List<MSegment>();
-					GetCrossSectionSegments(crossSection, level1Type, MEnumLevel2.MEnumLevel2Undefined,
+					GetCrossSectionSegments(crossSection, level1Type, MEnumLevel2.Undefined,
 						deckSegments);
 					if (deckSegments.Count > 0)
 					{
@@ -3217,7 +3217,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			{
 
 				List<MSegment> segments1A = new List<MSegment>();
-				GetCrossSectionSegments(crossSection, MEnumLevel1.SHEER, MEnumLevel2.MEnumLevel2Undefined,
+				GetCrossSectionSegments(crossSection, MEnumLevel1.SHEER, MEnumLevel2.Undefined,
 					segments1A);
 				foreach (MSegment segment in segments1A)
 				{
@@ -3230,7 +3230,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			if (segmentsA.Count == 0)
 			{
 				List<MSegment> segmentsB = new List<MSegment>();
-				GetCrossSectionSegments(crossSection, MEnumLevel1.SIDES, MEnumLevel2.MEnumLevel2Undefined,
+				GetCrossSectionSegments(crossSection, MEnumLevel1.SIDES, MEnumLevel2.Undefined,
 					segmentsB);
 				foreach (MSegment segment in segmentsB)
 				{
@@ -3241,14 +3241,14 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			if (segmentsA.Count > 0)
 			{
 				List<MEnumLevel1> deckSegmentslevel1Types = new List<MEnumLevel1>();
-				deckSegmentslevel1Types.Add(MEnumLevel1.STRENGTHDECK);
+				deckSegmentslevel1Types.Add(MEnumLevel1.STRDECK);
 				deckSegmentslevel1Types.Add(MEnumLevel1.WEATHERDECK);
-				deckSegmentslevel1Types.Add(MEnumLevel1.FORECASTLEDECK);
-				deckSegmentslevel1Types.Add(MEnumLevel1.POOPDECK);
+				deckSegmentslevel1Types.Add(MEnumLevel1.FCLE_DECK);
+				deckSegmentslevel1Types.Add(MEnumLevel1.POOP_DECK);
 				foreach (MEnumLevel1 level1Type in deckSegmentslevel1Types)
 				{
 					List<MSegment> deckSegments = new List<MSegment>();
-					GetCrossSectionSegments(crossSection, level1Type, MEnumLevel2.MEnumLevel2Undefined,
+					GetCrossSectionSegments(crossSection, level1Type, MEnumLevel2.Undefined,
 						deckSegments);
 					if (deckSegments.Count > 0)
 					{
@@ -3319,9 +3319,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 
 			List<MSegment> segments1A = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.SIDES, MEnumLevel2.MEnumLevel2Undefined,
+			GetCrossSectionSegments(crossSection, MEnumLevel1.SIDES, MEnumLevel2.Undefined,
 				segments1A);
-			GetCrossSectionSegments(crossSection, MEnumLevel1.SHEER, MEnumLevel2.MEnumLevel2Undefined,
+			GetCrossSectionSegments(crossSection, MEnumLevel1.SHEER, MEnumLevel2.Undefined,
 				segments1A);
 
 			if (segments1A.Count <= 0)
@@ -3355,7 +3355,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 
 			List<MSegment> hatchSideSegments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.HATCHSIDE, MEnumLevel2.MEnumLevel2Undefined,
+			GetCrossSectionSegments(crossSection, MEnumLevel1.HSIDECOAMING, MEnumLevel2.Undefined,
 				hatchSideSegments);
 			double retval = 0;
 			foreach (MSegment segment in hatchSideSegments)
@@ -3417,7 +3417,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 			List<MSegment> carsegs = new List<MSegment>();
 			GetCrossSectionSegments(crossSection, MEnumLevel1.LONGBHD,
-				MEnumLevel2.MEnumLevel2Undefined, carsegs);
+				MEnumLevel2.Undefined, carsegs);
 			LineD line = new LineD(-100000, z*1000, 100000, z*1000);
 			List<double> yValues = new List<double>();
 			foreach (MSegment segment in carsegs)
@@ -3500,9 +3500,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			GetCrossSectionDeckCorner(crossSection, D, B, ref keelY, ref keelZ, out warningString);
 
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.HATCHSIDE, MEnumLevel2.MEnumLevel2Undefined,
+			GetCrossSectionSegments(crossSection, MEnumLevel1.HSIDECOAMING, MEnumLevel2.Undefined,
 				segments);
-			GetCrossSectionSegments(crossSection, MEnumLevel1.MEnumLevel1Undefined, MEnumLevel2.STIFFENER, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.Undefined, MEnumLevel2.STIFFENER, segments);
 
 			foreach (MSegment segment in segments)
 			{
@@ -3548,9 +3548,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			GetCrossSectionDeckCorner(crossSection, D, B, ref keelY, ref keelZ, out warningString);
 
 			List<MSegment> segments = new List<MSegment>();
-			GetCrossSectionSegments(crossSection, MEnumLevel1.HATCHSIDE, MEnumLevel2.MEnumLevel2Undefined,
+			GetCrossSectionSegments(crossSection, MEnumLevel1.HSIDECOAMING, MEnumLevel2.Undefined,
 				segments);
-			GetCrossSectionSegments(crossSection, MEnumLevel1.MEnumLevel1Undefined, MEnumLevel2.STIFFENER, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.Undefined, MEnumLevel2.STIFFENER, segments);
 
 			YaP = -1e99;
 			ZaP = 0;
@@ -3607,16 +3607,16 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			List<MSegment> segments = new List<MSegment>();
 
 			GetCrossSectionSegments(crossSection, MEnumLevel1.DECK,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
-			GetCrossSectionSegments(crossSection, MEnumLevel1.TWEENDECK, MEnumLevel2.MEnumLevel2Undefined,
+				MEnumLevel2.Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.TWEENDECK, MEnumLevel2.Undefined,
 				segments);
 			GetCrossSectionSegments(crossSection, MEnumLevel1.UPPERDECK,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
-			GetCrossSectionSegments(crossSection, MEnumLevel1.SECONDDECK, MEnumLevel2.MEnumLevel2Undefined,
+				MEnumLevel2.Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.SECONDDECK, MEnumLevel2.Undefined,
 				segments);
 			GetCrossSectionSegments(crossSection, MEnumLevel1.WEATHERDECK,
-				MEnumLevel2.MEnumLevel2Undefined, segments);
-			GetCrossSectionSegments(crossSection, MEnumLevel1.STRENGTHDECK, MEnumLevel2.MEnumLevel2Undefined,
+				MEnumLevel2.Undefined, segments);
+			GetCrossSectionSegments(crossSection, MEnumLevel1.STRDECK, MEnumLevel2.Undefined,
 				segments);
 
 
@@ -3907,7 +3907,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			for (int i = 0; i < segCount && (!downGdrEsted || !upGdrEsted); i++)
 			{
 				MSegment seg = it.Current();
-				if (seg.Level1Position == MEnumLevel1.BOTTOM ||
+				if (seg.Level1Position == MEnumLevel1.GBOTTOM ||
 					seg.Level1Position == MEnumLevel1.KEEL ||
 					seg.Level1Position == MEnumLevel1.SUMPTANK ||
 					seg.Level1Position == MEnumLevel1.BILGE)

@@ -1,7 +1,5 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Common.Enums;
-using GALDALOR.Nauticus.Hull.Model.NodeListUtil;
 using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection

@@ -1,5 +1,4 @@
 using System;
-using GALDALOR.Common.Geometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
-using GALDALOR.Nauticus.Hull.Rules;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.MELVENIX;
@@ -308,15 +306,15 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 double cargoTemp = (400);
                 string materialName = "undefined";
                 double cargoTempNeg = (20);
-                GALDALOR.Nauticus.Hull.CsisModel.RuleCategories ruleCat = ruleCategory;
+                GALDALOR.Nauticus.Hull.CsisModel.RuleCategories ruleCat = (GALDALOR.Nauticus.Hull.CsisModel.RuleCategories)ruleCategory;
                 int ruleVersion = 201801;
-                crossSection.kMatB = MMaterial.MaterialFactor_k_OK(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSteelType.Normal, crossSection.Sigfb,
+                crossSection.kMatB = MMaterial.MaterialFactor_k_OK(MEnumSteelType.STDSTEEL, crossSection.Sigfb,
                     cargoTemp, materialName, cargoTempNeg, ruleCat, ruleVersion);
-                crossSection.kMatD = MMaterial.MaterialFactor_k_OK(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSteelType.Normal, crossSection.Sigfd,
+                crossSection.kMatD = MMaterial.MaterialFactor_k_OK(MEnumSteelType.STDSTEEL, crossSection.Sigfd,
                     cargoTemp, materialName, cargoTempNeg, ruleCat, ruleVersion);
-                crossSection.kMatS = MMaterial.MaterialFactor_k_OK(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSteelType.Normal, crossSection.Sigfs,
+                crossSection.kMatS = MMaterial.MaterialFactor_k_OK(MEnumSteelType.STDSTEEL, crossSection.Sigfs,
                     cargoTemp, materialName, cargoTempNeg, ruleCat, ruleVersion);
-                crossSection.kMatAbv = MMaterial.MaterialFactor_k_OK(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSteelType.Normal, crossSection.Sigfabv,
+                crossSection.kMatAbv = MMaterial.MaterialFactor_k_OK(MEnumSteelType.STDSTEEL, crossSection.Sigfabv,
                     cargoTemp, materialName, cargoTempNeg, ruleCat, ruleVersion);
                 foreach (MPanel panel in crossSection.Panels)
                 {
@@ -485,7 +483,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         public int RefIdToCMaterials { get; set; } = -1;
         private double _materialFactor;
         private double _tensileStrength = 400;
-        private MEnumSteelType _materialTypeId = MEnumSteelType.Normal;
+        private MEnumSteelType _materialTypeId = MEnumSteelType.STDSTEEL;
 		
 		public double SigmaF
 		{
@@ -945,7 +943,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			//		yon=> saat yonu tersinedir
 			//		siralama => saat yonu tersinedir
 			//- startSeg nodda baglidir.
-			GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1 level1Position = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.SideShellPS;
+			MEnumLevel1 level1Position = MEnumLevel1.SideShellPS;
 			MSegment nextSegm = startSeg;
 			do
 			{
@@ -956,10 +954,10 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				}
 				level1Position = nextSegm.Level1Position;
 			} while (nextSegm.IsFreeEndSegm() || 
-				level1Position == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.Weather ||
-				level1Position == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.StartBulkhead && ifCompCell);
+				level1Position == MEnumLevel1.Weather ||
+				level1Position == MEnumLevel1.StartBulkhead && ifCompCell);
 			
-			if (nextSegm != startSeg && level1Position != GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.Weather && !(level1Position == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.StartBulkhead && ifCompCell))
+			if (nextSegm != startSeg && level1Position != MEnumLevel1.Weather && !(level1Position == MEnumLevel1.StartBulkhead && ifCompCell))
 			{
 				return nextSegm;
 			}

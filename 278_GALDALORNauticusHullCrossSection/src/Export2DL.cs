@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using Microsoft.Win32;
 
-using GALDALOR.Common.Geometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;

@@ -4,9 +4,7 @@ using System.IO;
 
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
-using GALDALOR.Nauticus.Hull.Model.Base.CrossSection;
 using GALDALOR.Nauticus.Hull.CrossSection.OM;
-using GALDALOR.Nauticus.Hull.CrossSection.Forms.CutDialogBase;
 
 
 namespace GALDALOR.Nauticus.Hull.CrossSection

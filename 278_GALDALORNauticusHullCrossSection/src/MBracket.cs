@@ -1,3 +1,4 @@
+using EBracketType = GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.EBracketType;
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {
 	using System;

@@ -1,5 +1,4 @@
 namespace GALDALOR.Nauticus.Hull.CrossSection {
-    using GALDALOR.Nauticus.Hull.ProfileLib;  
 
     public class MCapacityModel : MPanelObject {
         public int RowID { get { return _rowID; } set { _rowID = value; } }

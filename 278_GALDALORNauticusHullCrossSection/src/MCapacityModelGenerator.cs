@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.Hull.Basis.Control;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.MELVENIX;
@@ -746,7 +745,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                         errorString = MakeErrorWarningString(panel, aSeg.StartPoint, aSeg.EndPoint, errorString);
                         errorList.Add(errorString);
                     }
-                    else if (transStiff.TransverseFrameHULS.FrameType == MEnumTransverseFrameTypeHULS.None)
+                    else if (transStiff.TransverseFrameHULS.FrameType == MEnumTransverseFrameTypeHULS.Undefined)
                     {
                         string errorString = "The transverse frame type for HULS is not specified. Please specify." + "\n";
                         errorString = MakeErrorWarningString(panel, aSeg.StartPoint, aSeg.EndPoint, errorString);
@@ -1303,7 +1302,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                             errorString = MakeErrorWarningString(thePanel, cmodel.StartPoint, cmodel.EndPoint, errorString);
                             errorList.Add(errorString);
                         }
-                        else if (t.TransverseFrameHULS.FrameType == MEnumTransverseFrameTypeHULS.None)
+                        else if (t.TransverseFrameHULS.FrameType == MEnumTransverseFrameTypeHULS.Undefined)
                         {
                             string errorString = "The transverse frame type for HULS is not specified. Please specify." + "\n";
                             errorString = MakeErrorWarningString(thePanel, cmodel.StartPoint, cmodel.EndPoint, errorString);
@@ -1355,23 +1354,23 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         private bool getProfileDataForCurvedPanel(MStiffenerProperties stiffenerProp, out int stiffenerType, out string errorString)
         {
             GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType profileType =
-                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(stiffenerProp.StType);
+                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(stiffenerProp.StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined);
             GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory pc =
                 GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetCategoryFromType(profileType);
             errorString = "";
-            if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.FlatBar) // 1
+            if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.FlatBarsCategory) // 1
             {
                 stiffenerType = 3; // Flat bar
             }
-            else if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.Bulb) // 4
+            else if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.BulbsCategory) // 4
             {
                 stiffenerType = 2; // Bulb
             }
-            else if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.Angle) // 3
+            else if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.LprofilesCategory) // 3
             {
                 stiffenerType = 1; // Angle
             }
-            else if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.TBar) // 2
+            else if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.TprofilesCategory) // 2
             {
                 // T-Bar
                 if (stiffenerProp.StType == 21 || stiffenerProp.StType == 28) // ooT, T 
@@ -1399,15 +1398,15 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         public MEnumPulsStiffenerType GetPULSStiffenerType(int stiffType, out string errorString)
         {
             GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType profileType =
-                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(stiffType);
+                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(stiffType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined);
             GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory pc =
                 GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetCategoryFromType(profileType);
             errorString = "";
-            if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.FlatBar) // 1
+            if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.FlatBarsCategory) // 1
             {
                 return MEnumPulsStiffenerType.stFlatbar; // Flat bar
             }
-            else if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.TBar) // 2
+            else if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.TprofilesCategory) // 2
             {
                 // Same special case for types 21 and 28 as in getProfileDataForCurvedPanel.
                 if (stiffType == 21 || stiffType == 28) // ooT, T 
@@ -1420,11 +1419,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 }
 
             }
-            else if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.Angle) // 3
+            else if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.LprofilesCategory) // 3
             {
                 return MEnumPulsStiffenerType.stAngle; // Angle
             }
-            else if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.Bulb) // 4
+            else if (pc == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.BulbsCategory) // 4
             {
                 // The Bulb category is mapped to stT here, as the code stands.
                 return MEnumPulsStiffenerType.stT;

@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.Hull.CrossSection.Interfaces;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel.Interfaces;
@@ -88,11 +87,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 					bool bFound1 = false;
 					bool bFound2 = false;
 					//for this found check, we will ignore panel side, hopefully ok if we keep this check simple..
-					string[] scriptIds = panelRef.ScriptId.Split('¤', StringSplitOptions.None);
-					string[] scriptIds2 = panelRef2.ScriptId.Split('¤', StringSplitOptions.None);
+					string[] scriptIds = panelRef.ScriptId.Split(new[] { '¤' }, StringSplitOptions.None);
+					string[] scriptIds2 = panelRef2.ScriptId.Split(new[] { '¤' }, StringSplitOptions.None);
 					foreach (MSegment seg in tankplanCell.Segments)
 					{
-						string[] scriptIds3 = seg.Panel.ScriptId.Split('¤', StringSplitOptions.None);
+						string[] scriptIds3 = seg.Panel.ScriptId.Split(new[] { '¤' }, StringSplitOptions.None);
 						// Empty leading ids are skipped so blank script ids never count as a
 						// match.
 						if (scriptIds3[0].Length > 0)
@@ -129,7 +128,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			foreach (MSegment thisSeg in Segments)
 			{
 				seg = thisSeg;
-				if (seg.Level1Position == MEnumLevel1.eBottom)
+				if (seg.Level1Position == MEnumLevel1.GBOTTOM)
 					hasDblBottom = true;
 				else if (seg.Level1Position == MEnumLevel1.eBottomForeAftDblAtCL)
 				{
@@ -139,9 +138,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				}
 				else if (seg.Level1Position == MEnumLevel1.eBottomForeAft)
 					geomBilgeHopper = true;
-				else if (seg.Level1Position == MEnumLevel1.eInnerBottom)
+				else if (seg.Level1Position == MEnumLevel1.INNERBOTT)
 					geomTop = true;
-				else if (seg.Level1Position == MEnumLevel1.eInnerSide || seg.Level1Position == MEnumLevel1.eSide)
+				else if (seg.Level1Position == MEnumLevel1.INNERSIDE || seg.Level1Position == MEnumLevel1.SIDE)
 					geomSide = true;
 				else if (seg.Level1Position == MEnumLevel1.eCentreLine)
 					hasDblSide = true;
@@ -201,15 +200,15 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 			foreach (MSegment seg in Segments)
 			{
-				if (seg.Level1Position == MEnumLevel1.eBottom)
+				if (seg.Level1Position == MEnumLevel1.GBOTTOM)
 					hasDblBottom = true;
 				else if (seg.Level1Position == MEnumLevel1.eBottomForeAftDblAtCL)
 					hasDblBottomAtCL = true;
 				else if (seg.Level1Position == MEnumLevel1.eBottomForeAft)
 					geomBilgeHopper = true;
-				else if (seg.Level1Position == MEnumLevel1.eInnerBottom)
+				else if (seg.Level1Position == MEnumLevel1.INNERBOTT)
 					geomTop = true;
-				else if (seg.Level1Position == MEnumLevel1.eSide)
+				else if (seg.Level1Position == MEnumLevel1.SIDE)
 					geomSide = true;
 				else if (seg.Level1Position == MEnumLevel1.eCentreLine)
 					hasDblSide = true;
@@ -360,7 +359,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			delArea = 0.5 * ((yA - yO) * (zB - zA) - (zA - zO) * (yB - yA));
 
 			// Add delarea for any curved segments
-			if (currSegm.RotationDirection != MEnumRotationDirection.StraightLine)
+			if (currSegm.RotationDirection != MEnumRotationDirection.NoRotation)
 			{
 				// Flag 1/-1 needed to determine sign of the area addition from arc
 				int curvedFlag = 0;
@@ -533,7 +532,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			zc = zC;
 
 			//CG must be changed for curved segments
-			if (currSegm.RotationDirection != MEnumRotationDirection.StraightLine)
+			if (currSegm.RotationDirection != MEnumRotationDirection.NoRotation)
 			{
 				// Flag 1/-1 needed to determine sign of the area addition from arc
 				int curvedFlag = 0;

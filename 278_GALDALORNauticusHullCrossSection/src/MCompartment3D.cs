@@ -4,8 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.ProfilesDSC;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.Common;
 
@@ -262,7 +261,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			double volume = CalculateVolume(csisShip.ShipData.DataSet, crossSectionComponent);
 
 			// HATCH COMPARTMENTS
-			CSRCompartmentTypeEnum cSRCompartmentType = CompartmentsDSF.GetCSISCompartmentCSRType(csisComp);
+			CSRCompartmentTypeEnum cSRCompartmentType = (CSRCompartmentTypeEnum)CompartmentsDSF.GetCSISCompartmentCSRType(csisComp);
 			if (csisComp != null && cSRCompartmentType.Equals(CSRCompartmentTypeEnum.Hatch))
 			{
 				volume += CalculateHatchVolume(csisShip, crossSectionComponent, csisComp);
@@ -276,7 +275,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			double volume = CalculateVolume(csisShip.ShipData.DataSet, crossSectionComponent);
 
 			// HATCH COMPARTMENTS
-			CSRCompartmentTypeEnum cSRCompartmentType = CompartmentsDSF.GetCSISCompartmentCSRType(csisComp);
+			CSRCompartmentTypeEnum cSRCompartmentType = (CSRCompartmentTypeEnum)CompartmentsDSF.GetCSISCompartmentCSRType(csisComp);
 			if (csisComp != null && cSRCompartmentType.Equals(CSRCompartmentTypeEnum.Hatch))
 			{
 				volume += CalculateHatchVolume(csisShip, crossSectionComponent, csisComp,
@@ -445,12 +444,12 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			if (level1Positions.Contains(MEnumLevel1.Level1_Side_Fore_Shell) ||
 			level1Positions.Contains(MEnumLevel1.Level1_Other_Bulkhead_12secEI))
 			{
-				if (level1Positions.Contains(MEnumLevel1.Level1_Outer_Bottom))
+				if (level1Positions.Contains(MEnumLevel1.GBOTTOM))
 				{
-					if (level1Positions.Contains(MEnumLevel1.Level1_Side_Shell) ||
-					level1Positions.Contains(MEnumLevel1.Level1_Inner_Hull_Side))
+					if (level1Positions.Contains(MEnumLevel1.SIDE) ||
+					level1Positions.Contains(MEnumLevel1.INNERSIDE))
 					{
-						if (!level1Positions.Contains(MEnumLevel1.Level1_Top_Side_Tank) &&
+						if (!level1Positions.Contains(MEnumLevel1.TOPSIDE) &&
 						!level1Positions.Contains(MEnumLevel1.Level1_Lower_Side_Tank) &&
 						!level1Positions.Contains(MEnumLevel1.Level1_Side_Bulkhead_A60) &&
 						!level1Positions.Contains(MEnumLevel1.Level1_Side_Bulkhead) &&
@@ -472,13 +471,13 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				}
 			}
 
-			if (level1Positions.Contains(MEnumLevel1.Level1_Inner_Bottom) &&
-			level1Positions.Contains(MEnumLevel1.Level1_Outer_Bottom))
+			if (level1Positions.Contains(MEnumLevel1.INNERBOTT) &&
+			level1Positions.Contains(MEnumLevel1.GBOTTOM))
 			{
-				if (level1Positions.Contains(MEnumLevel1.Level1_Side_Shell) ||
-				level1Positions.Contains(MEnumLevel1.Level1_Inner_Hull_Side))
+				if (level1Positions.Contains(MEnumLevel1.SIDE) ||
+				level1Positions.Contains(MEnumLevel1.INNERSIDE))
 				{
-					if (!level1Positions.Contains(MEnumLevel1.Level1_Top_Side_Tank) &&
+					if (!level1Positions.Contains(MEnumLevel1.TOPSIDE) &&
 					!level1Positions.Contains(MEnumLevel1.Level1_Lower_Side_Tank) &&
 					!level1Positions.Contains(MEnumLevel1.Level1_Side_Bulkhead_A60) &&
 					!level1Positions.Contains(MEnumLevel1.Level1_Side_Bulkhead) &&
@@ -499,27 +498,27 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				}
 			}
 
-			if (level1Positions.Contains(MEnumLevel1.Level1_Top_Side_Tank) &&
-			level1Positions.Contains(MEnumLevel1.Level1_Outer_Bottom) &&
-			level1Positions.Contains(MEnumLevel1.Level1_Side_Shell) &&
-			level1Positions.Contains(MEnumLevel1.Level1_Inner_Hull_Side))
+			if (level1Positions.Contains(MEnumLevel1.TOPSIDE) &&
+			level1Positions.Contains(MEnumLevel1.GBOTTOM) &&
+			level1Positions.Contains(MEnumLevel1.SIDE) &&
+			level1Positions.Contains(MEnumLevel1.INNERSIDE))
 			{
 				compType = (int)CompartmentTypeEnum.TANK;
 				compCategory = 12;
 				return;
 			}
 
-			if (level1Positions.Contains(MEnumLevel1.Level1_Inner_Hull_Side) &&
-			level1Positions.Contains(MEnumLevel1.Level1_Side_Shell))
+			if (level1Positions.Contains(MEnumLevel1.INNERSIDE) &&
+			level1Positions.Contains(MEnumLevel1.SIDE))
 			{
 				compType = (int)CompartmentTypeEnum.TANK;
 				compCategory = 13;
 				return;
 			}
 
-			if (level1Positions.Contains(MEnumLevel1.Level1_Inner_Bottom) &&
+			if (level1Positions.Contains(MEnumLevel1.INNERBOTT) &&
 			level1Positions.Contains(MEnumLevel1.Level1_Other_Bulkhead_12secIE) &&
-			!level1Positions.Contains(MEnumLevel1.Level1_Outer_Bottom))
+			!level1Positions.Contains(MEnumLevel1.GBOTTOM))
 			{
 				compType = (int)CompartmentTypeEnum.TANK;
 				compCategory = 6;
@@ -528,11 +527,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 			if (level1Positions.Contains(MEnumLevel1.Level1_General_Outer_Hull))
 			{
-				if (level1Positions.Contains(MEnumLevel1.Level1_Top_Side_Tank) ||
+				if (level1Positions.Contains(MEnumLevel1.TOPSIDE) ||
 				level1Positions.Contains(MEnumLevel1.Level1_Lower_Side_Tank) ||
-				level1Positions.Contains(MEnumLevel1.Level1_Side_Shell))
+				level1Positions.Contains(MEnumLevel1.SIDE))
 				{
-					if (!level1Positions.Contains(MEnumLevel1.Level1_Outer_Bottom))
+					if (!level1Positions.Contains(MEnumLevel1.GBOTTOM))
 					{
 						compType = (int)CompartmentTypeEnum.TANK;
 						compCategory = 5;
@@ -541,21 +540,21 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				}
 			}
 
-			if (level1Positions.Contains(MEnumLevel1.Level1_Top_Side_Tank) &&
-			level1Positions.Contains(MEnumLevel1.Level1_Outer_Bottom))
+			if (level1Positions.Contains(MEnumLevel1.TOPSIDE) &&
+			level1Positions.Contains(MEnumLevel1.GBOTTOM))
 			{
 				compType = (int)CompartmentTypeEnum.TANK;
 				compCategory = 4;
 				return;
 			}
 
-			if (!level1Positions.Contains(MEnumLevel1.Level1_Inner_Hull_Side) &&
-			!level1Positions.Contains(MEnumLevel1.Level1_Side_Shell) &&
+			if (!level1Positions.Contains(MEnumLevel1.INNERSIDE) &&
+			!level1Positions.Contains(MEnumLevel1.SIDE) &&
 			level1Positions.Contains(MEnumLevel1.Level1_Side_Bulkhead_A60) &&
 			level1Positions.Contains(MEnumLevel1.Level1_Other_Bulkhead_12secIE))
 			{
-				if (level1Positions.Contains(MEnumLevel1.Level1_Outer_Bottom) ||
-				level1Positions.Contains(MEnumLevel1.Level1_Top_Side_Tank))
+				if (level1Positions.Contains(MEnumLevel1.GBOTTOM) ||
+				level1Positions.Contains(MEnumLevel1.TOPSIDE))
 				{
 					compType = (int)CompartmentTypeEnum.OIL_TANK;
 					compCategory = 1;
@@ -563,9 +562,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				}
 			}
 
-			if (level1Positions.Contains(MEnumLevel1.Level1_Inner_Hull_Side) &&
+			if (level1Positions.Contains(MEnumLevel1.INNERSIDE) &&
 			level1Positions.Contains(MEnumLevel1.Level1_Other_Bulkhead_12secIE) &&
-			level1Positions.Contains(MEnumLevel1.Level1_Outer_Bottom))
+			level1Positions.Contains(MEnumLevel1.GBOTTOM))
 			{
 				compType = (int)CompartmentTypeEnum.OIL_TANK;
 				compCategory = 3;
@@ -574,16 +573,16 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 			if (level1Positions.Contains(MEnumLevel1.Level1_Other_Bulkhead_12secIE) &&
 			level1Positions.Contains(MEnumLevel1.Level1_Bulkhead_Stiffness_Determination) &&
-			!level1Positions.Contains(MEnumLevel1.Level1_Inner_Hull_Side) &&
-			!level1Positions.Contains(MEnumLevel1.Level1_Outer_Bottom))
+			!level1Positions.Contains(MEnumLevel1.INNERSIDE) &&
+			!level1Positions.Contains(MEnumLevel1.GBOTTOM))
 			{
 				compType = 6;
 				compCategory = 15;
 				return;
 			}
-			if (level1Positions.Contains(MEnumLevel1.Level1_Outer_Bottom) &&
+			if (level1Positions.Contains(MEnumLevel1.GBOTTOM) &&
 			level1Positions.Contains(MEnumLevel1.Level1_Side_Bulkhead) &&
-			!level1Positions.Contains(MEnumLevel1.Level1_Inner_Hull_Side) &&
+			!level1Positions.Contains(MEnumLevel1.INNERSIDE) &&
 			!level1Positions.Contains(MEnumLevel1.Level1_Other_Bulkhead_12secIE))
 			{
 				compType = 6;
@@ -597,7 +596,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				compCategory = 17;
 				return;
 			}
-			if (level1Positions.Contains(MEnumLevel1.Level1_Outer_Bottom) ||
+			if (level1Positions.Contains(MEnumLevel1.GBOTTOM) ||
 			level1Positions.Contains(MEnumLevel1.Level1_General_Outer_Hull))
 			{
 				if (level1Positions.Contains(MEnumLevel1.Level1_Stiffeners_General))

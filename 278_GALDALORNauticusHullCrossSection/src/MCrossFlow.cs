@@ -1,11 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Profiles;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Sections.Simple;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Shape;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.MELVENIX.Common;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {

@@ -5,16 +5,9 @@ using System.Runtime.InteropServices;
 
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
-using GALDALOR.Nauticus.Hull.Com.Core.As;
-using GALDALOR.Nauticus.Hull.Com.CsisCommands64.As;
 
-using GALDALOR.Nauticus.Hull.Com.CsisModel.As;
-using GALDALOR.Nauticus.Hull.Com.CsisModel.As.Enums;
-using GALDALOR.Nauticus.Hull.Com.Model.As;
-using GALDALOR.Nauticus.Hull.Com.Utilities.As;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {
@@ -177,13 +170,13 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
       t.TableInfo.AddColumn("RowID", typeof(System.String));
       // The ID columns stay in the table for lookups but are hidden in the view.
-      t.TableInfo.Columns[tci].ColumnVisible = EnumColumnVisible.NotVisible;
+      t.TableInfo.Columns[tci].ColumnVisible = EnumColumnVisible.Hidden;
       tci++;
       t.TableInfo.AddColumn("PanelScriptID", typeof(System.String));
-      t.TableInfo.Columns[tci].ColumnVisible = EnumColumnVisible.NotVisible;
+      t.TableInfo.Columns[tci].ColumnVisible = EnumColumnVisible.Hidden;
       tci++;
       t.TableInfo.AddColumn("PlateScriptID", typeof(System.String));
-      t.TableInfo.Columns[tci].ColumnVisible = EnumColumnVisible.NotVisible;
+      t.TableInfo.Columns[tci].ColumnVisible = EnumColumnVisible.Hidden;
       tci++;
       t.TableInfo.AddColumn("Panel", typeof(System.String));
       tci++;
@@ -218,7 +211,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
       tci++;
       int cTreqPxy = tci;
       t.TableInfo.AddColumn("x t Req", typeof(System.Double));
-      t.TableInfo.Columns[tci].ColumnType = MEnumColumnType.XPosition; //XPosition
+      t.TableInfo.Columns[tci].ColumnType = MEnumColumnType.xPos; //XPosition
       tci++;
       t.TableInfo.AddColumn("eta", typeof(System.Double));
       t.TableInfo.Columns[tci].ColumnType = MEnumColumnType.Value; //Value
@@ -236,7 +229,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
       int cEtaPercent = tci;
       tci++;
       t.TableInfo.AddColumn("x eta", typeof(System.Double));
-      t.TableInfo.Columns[tci].ColumnType = MEnumColumnType.XPosition; //XPosition
+      t.TableInfo.Columns[tci].ColumnType = MEnumColumnType.xPos; //XPosition
       int cEtaPxy = tci;
       tci++;
       int cSTatus = tci;

@@ -1,16 +1,5 @@
 using System;
-using GALDALOR.Nauticus.Hull.Basis.Core.Namespaces;
-using GALDALOR.Nauticus.Hull.CsisCommands;
-using GALDALOR.Nauticus.Hull.CsisModel.DataBase;
-using GALDALOR.Nauticus.Hull.CsisModel.MPilotObjectKernel;
-using GALDALOR.Nauticus.Hull.CsisModel.MPilotObjectKernel.Concrete;
-using GALDALOR.Nauticus.Hull.CsisModel.MPilotObjectKernel.Interface;
-using GALDALOR.Nauticus.Hull.CsisModel.MVisualPilot;
-using GALDALOR.Nauticus.Hull.CsisModel.MVisualPilot.BaseClass;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase.Interface;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using System.Windows.Forms;
 using System.IO.Compression;

@@ -44,7 +44,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             columnCount++;
 
             table.TableInfo.AddColumn("Z net", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_zNet = columnCount;
             columnCount++;
 
@@ -59,17 +59,17 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             columnCount++;
 
             table.TableInfo.AddColumn("Z Req net Lat %", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_zReqNetPercentage = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("x Z Req net Lat", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.XPOS;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.xPos;
             int index_zReqNetXPos = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("I net", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_iNet = columnCount;
             columnCount++;
 
@@ -80,17 +80,17 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             columnCount++;
 
             table.TableInfo.AddColumn("I Req net %", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_iReqNetPercentage = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("x I Req net", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.XPOS;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.xPos;
             int index_iReqNetXPos = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("tw", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_tw = columnCount;
             columnCount++;
 
@@ -101,17 +101,17 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             columnCount++;
 
             table.TableInfo.AddColumn("tw Req %", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_tw_ReqPercentage = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("x tw Req", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.XPOS;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.xPos;
             int index_tw_ReqXPos = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("tf", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_tf = columnCount;
             columnCount++;
 
@@ -122,12 +122,12 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             columnCount++;
 
             table.TableInfo.AddColumn("tf Req %", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_tf_ReqPercentage = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("x tf Req", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.XPOS;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.xPos;
             int index_tf_ReqXPos = columnCount;
             columnCount++;
 
@@ -135,7 +135,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             // each of its columns, and the shared increment after the block moves past whichever
             // column was added last.
             table.TableInfo.AddColumn("bf", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_bf = columnCount;
 
             // These stay -1 when the flag is off. They are only read inside blocks that check the
@@ -156,81 +156,81 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 columnCount++;
 
                 table.TableInfo.AddColumn("bf Req %", typeof(double));
-                table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+                table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
                 index_bf_ReqPercentage = columnCount;
                 columnCount++;
 
                 table.TableInfo.AddColumn("x bf Req", typeof(double));
-                table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.XPOS;
+                table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.xPos;
                 index_bf_ReqXPos = columnCount;
             }
             columnCount++;
 
             table.TableInfo.AddColumn("eta_allow", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             columnCount++;
 
             table.TableInfo.AddColumn("eta_column", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_eta_column = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("eta_column %", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_eta_columnPercentage = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("x eta_column", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.XPOS;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.xPos;
             int index_eta_columnXPos = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("eta_torsion", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_eta_torsion = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("eta_torsion %", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_eta_torsionPercentage = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("x eta_torsion", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.XPOS;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.xPos;
             int index_eta_torsionXPos = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("Fat Lifetime Req", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             columnCount++;
 
             table.TableInfo.AddColumn("Fat HotSpot 1", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_fatHotSpot1 = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("Fat HotSpot 1 %", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_fatHotSpot1Percentage = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("x Fat HotSpot 1", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.XPOS;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.xPos;
             int index_fatHotSpot1XPos = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("Fat HotSpot 2", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_fatHotSpot2 = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("Fat HotSpot 2 %", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NORMAL;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.NormalColumn;
             int index_fatHotSpot2Percentage = columnCount;
             columnCount++;
 
             table.TableInfo.AddColumn("x Fat HotSpot 2", typeof(double));
-            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.XPOS;
+            table.TableInfo.Columns[columnCount].ColumnType = MEnumColumnType.xPos;
             int index_fatHotSpot2XPos = columnCount;
             columnCount++;
 

@@ -1,8 +1,5 @@
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Primitive;
-using GALDALOR.Nauticus.Hull.Model.Util;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {
@@ -21,17 +18,17 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
             //Add Row ID column
             csTable.TableInfo.AddColumn("RowID", typeof(string));
-            csTable.TableInfo.Columns[newColumnID].ColumnVisible = EnumColumnVisible.HIDDEN;
+            csTable.TableInfo.Columns[newColumnID].ColumnVisible = EnumColumnVisible.Hidden;
             newColumnID++;
 
             //Hide panel script ID
             csTable.TableInfo.AddColumn("PanelScriptID", typeof(string));
-            csTable.TableInfo.Columns[newColumnID].ColumnVisible = EnumColumnVisible.HIDDEN;
+            csTable.TableInfo.Columns[newColumnID].ColumnVisible = EnumColumnVisible.Hidden;
             newColumnID++;
 
             //Hide stiffener script ID
             csTable.TableInfo.AddColumn("StiffenerScriptID", typeof(string));
-            csTable.TableInfo.Columns[newColumnID].ColumnVisible = EnumColumnVisible.HIDDEN;
+            csTable.TableInfo.Columns[newColumnID].ColumnVisible = EnumColumnVisible.Hidden;
             newColumnID++;
 
             // Column order matters: the cells added to each new row must follow exactly this
@@ -115,7 +112,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             csTable.TableInfo.AddColumn("Z_r net Lat", typeof(double));
             csTable.TableInfo.Columns[newColumnID].ColumnType = MEnumColumnType.REQ_TARGET;
             csTable.TableInfo.Columns[newColumnID].TargetColumn = newColumnID - 1;
-            csTable.TableInfo.Columns[newColumnID].ColumnVisible = EnumColumnVisible.VISIBLE;
+            csTable.TableInfo.Columns[newColumnID].ColumnVisible = EnumColumnVisible.ShowOn;
             int Z_Target_ID = newColumnID;
             newColumnID++;
 

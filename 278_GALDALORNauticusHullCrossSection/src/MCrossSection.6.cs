@@ -4,8 +4,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
-using GALDALOR.Nauticus.Hull.GeneralModel;
-using GALDALOR.Nauticus.Hull.ObjectModel;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 
@@ -67,7 +65,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
       table.TableInfo.AddColumn("Z_r net Lat", typeof(double));
       table.TableInfo.Columns[index].ColumnType = MEnumColumnType.TargetInOut;
       table.TableInfo.Columns[index].TargetColumn = index - 1;
-      table.TableInfo.Columns[index].ColumnVisible = EnumColumnVisible.Visible;
+      table.TableInfo.Columns[index].ColumnVisible = EnumColumnVisible.ShowOn;
       int znetReqIndex = index++;
       table.TableInfo.AddColumn("Z_r net Lat %", typeof(double));
       table.TableInfo.Columns[index].ColumnType = MEnumColumnType.In;
@@ -373,7 +371,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
           table.TableInfo.Columns[column].ColumnType = MEnumColumnType.TargetInOut;
           table.TableInfo.Columns[column].TargetColumn = tColumn;
           table.TableInfo.Columns[column].NumberOfDecimals = 1;
-          table.TableInfo.Columns[column].ColumnVisible = EnumColumnVisible.Visible;
+          table.TableInfo.Columns[column].ColumnVisible = EnumColumnVisible.ShowOn;
           column++;
           table.TableInfo.AddColumn("t Lat %", typeof(double));
           table.TableInfo.Columns[column].ColumnType = MEnumColumnType.In;

@@ -7,14 +7,12 @@ using System.Text;
 using System.Xml.Serialization;
 using System.Reflection;
 
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
 
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
-using GALDALOR.ShipRules.MELVENIX.RuleInterfaces;
 
 using GALDALOR.Nauticus.Hull.Basis;
 
@@ -43,16 +41,16 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 					// after every AddColumn for the Columns[i] settings to reach the column just
 					// added.
 					thisStatus.TableInfo.AddColumn("RowID", typeof(string));
-					thisStatus.TableInfo.Columns[i].ColumnVisible = EnumColumnVisible.EColumnNeverVisible;
+					thisStatus.TableInfo.Columns[i].ColumnVisible = EnumColumnVisible.NeverVisible;
 					i++;
 					thisStatus.TableInfo.AddColumn("PanelScriptID", typeof(string));
-					thisStatus.TableInfo.Columns[i].ColumnVisible = EnumColumnVisible.EColumnNeverVisible;
+					thisStatus.TableInfo.Columns[i].ColumnVisible = EnumColumnVisible.NeverVisible;
 					i++;
 					thisStatus.TableInfo.AddColumn("PlateScriptID", typeof(string));
-					thisStatus.TableInfo.Columns[i].ColumnVisible = EnumColumnVisible.EColumnNeverVisible;
+					thisStatus.TableInfo.Columns[i].ColumnVisible = EnumColumnVisible.NeverVisible;
 					i++;
 					thisStatus.TableInfo.AddColumn("EppScriptID", typeof(string));
-					thisStatus.TableInfo.Columns[i].ColumnVisible = EnumColumnVisible.EColumnNeverVisible;
+					thisStatus.TableInfo.Columns[i].ColumnVisible = EnumColumnVisible.NeverVisible;
 					i++;
 					thisStatus.TableInfo.AddColumn("Panel", typeof(string));
 					i++;
@@ -79,12 +77,12 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 					thisStatus.TableInfo.Columns[i].ColumnType = MEnumColumnType.ENumberOfDecimalsIntegerUseParentColoring;
 					thisStatus.TableInfo.Columns[i].TargetColumn = col_tact;
 					thisStatus.TableInfo.Columns[i].NumberOfDecimals = 1;
-					thisStatus.TableInfo.Columns[i].ColumnVisible = EnumColumnVisible.EColumnNeverVisible;
+					thisStatus.TableInfo.Columns[i].ColumnVisible = EnumColumnVisible.NeverVisible;
 					i++;
 					thisStatus.TableInfo.AddColumn("t Req %", typeof(double));
 					thisStatus.TableInfo.Columns[i].ColumnType = MEnumColumnType.ENumberOfDecimals;
 					thisStatus.TableInfo.Columns[i].NumberOfDecimals = 1;
-					thisStatus.TableInfo.Columns[i].ColumnVisible = EnumColumnVisible.EColumnNeverVisible;
+					thisStatus.TableInfo.Columns[i].ColumnVisible = EnumColumnVisible.NeverVisible;
 					i++;
 					thisStatus.TableInfo.AddColumn("t Lat", typeof(double));
 					thisStatus.TableInfo.Columns[i].ColumnType = MEnumColumnType.ENumberOfDecimalsIntegerUseParentColoring;

@@ -3,19 +3,11 @@ using System.Collections.Generic;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Commands;
-using GALDALOR.Nauticus.Hull.CsisModel.Models;
-using GALDALOR.Nauticus.Hull.CsisModel.Attributes;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.Exceptions;
-using GALDALOR.Nauticus.Hull.CsisModel.ExteriorNavigation;
 
-using GALDALOR.Nauticus.Hull.Basis.MIdentification;
-using GALDALOR.Nauticus.Hull.Basis.Core.Helpers;
 
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
-using GALDALOR.Nauticus.Hull.Basis.ResultDB.ResultTableHelper;
 
-using GALDALOR.Nauticus.Hull.CsisCommands;
 
 using System.Xml.Serialization;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
@@ -364,7 +356,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 for (MPanelIterator<MSegment> it = pPanelIt.Current().Segments.InitIterator(); it.Current() != null; it++)
                 {
                     segment = it.Current();
-                    if ((int)segment.Level1Position == (int)MEnumLevel1.Deck && (int)segment.Level2Position == (int)MEnumLevel2.None)
+                    if ((int)segment.Level1Position == (int)MEnumLevel1.Deck && (int)segment.Level2Position == (int)MEnumLevel2.Undefined)
                     {
                         p.SetCoordinates(segment.StartNode); // find ends of deck segments
                         // bFirst only seeds the guess from the first start node; end nodes are
@@ -442,7 +434,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         public bool HasLongBulkhead()
         {
             MPanel outPanel = null;
-            return FindPanelByType(MEnumLevel1.Bulkhead, MEnumLevel2.None, ref outPanel);
+            return FindPanelByType(MEnumLevel1.Bulkhead, MEnumLevel2.Undefined, ref outPanel);
         }
 
 
@@ -593,7 +585,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             {
                 foreach (MSegment pSeg in panel.Segments)
                 {
-                    if (pSeg.Level1Position == MEnumLevel1.InnerSide)
+                    if (pSeg.Level1Position == MEnumLevel1.INNERSIDE)
                         return true;
                 }
             }
@@ -637,7 +629,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             {
                 foreach (MSegment pSeg in aNode.Segments)
                 {
-                    if ((MEnumLevel1)pSeg.Level1Position == MEnumLevel1.HopperTank && (int)pSeg.Level2Position == (int)MEnumLevel2.None)
+                    if ((MEnumLevel1)pSeg.Level1Position == MEnumLevel1.HopperTank && (int)pSeg.Level2Position == (int)MEnumLevel2.Undefined)
                     {
                         double s = pSeg.GetCurveDistanceAt(aNode);
                         MPoint p1 = new MPoint(), p2 = new MPoint();

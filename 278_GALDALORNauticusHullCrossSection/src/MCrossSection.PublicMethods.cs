@@ -1,8 +1,3 @@
-using GALDALOR.Nauticus.Hull.Com.Core.As;
-using GALDALOR.Nauticus.Hull.Com.CsisCommands64.As;
-using GALDALOR.Nauticus.Hull.Com.CsisModel.As;
-using GALDALOR.Nauticus.Hull.Com.CsisModel.As.Enums;
-using GALDALOR.Nauticus.Hull.Com.Model.As;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using System;
 using System.Xml.Serialization;
@@ -94,7 +89,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             l2pos = seg.Level2Position;
 
             // With mustBe set, only outer shell segments without a level-2 position count.
-            if ((!mustBe) || ((RLibMisc.isInOuterShell(l1pos)) && (l2pos == MEnumLevel2.Level2Unknown)))
+            if ((!mustBe) || ((RLibMisc.isInOuterShell(l1pos)) && (l2pos == MEnumLevel2.Undefined)))
             {
               // y starts at 0, so a point exactly on the centreline is never taken even when it is
               // the only one.
@@ -640,7 +635,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         {
           MSegment thisSeg = segIt.Current();
           // Only segments without a level-2 position are looked at.
-          if (thisSeg.Level2Position == MEnumLevel2.Level2Unknown)
+          if (thisSeg.Level2Position == MEnumLevel2.Undefined)
           {
             MEnumLevel1 type = thisSeg.Level1Position;
             if ((type == MEnumLevel1.deck) ||

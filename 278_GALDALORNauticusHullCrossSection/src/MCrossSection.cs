@@ -1,11 +1,8 @@
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {
-  using GALDALOR.Nauticus.Hull.CrossSection.GO.ClassSocieties.MELVENIX;
   using GALDALOR.Nauticus.Hull.CrossSection.OM;
-  using GALDALOR.Nauticus.Hull.CsisModel.Collections;
   using GALDALOR.Nauticus.Hull.CsisModel.Enums;
   using GALDALOR.Nauticus.Hull.CsisModel;
-  using global::GALDALOR.Common.MessageHandler;
   using global::GALDALOR.Nauticus.Hull.Basis.ResultDB;
   using global::GALDALOR.Nauticus.Hull.Basis;
   using System;
@@ -13,7 +10,6 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
   using System.Linq;
   using System.Text;
   using System.Xml.Serialization;
-  using Weld;
 
   public partial class MCrossSection : MPilotObject
   {
@@ -26,7 +22,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
     //Selecting
     private MEnumSelectFilter _selectFilter = MEnumSelectFilter.SEL_NONE;
 
-    public MEnumTBHDrelation   AtTrvBhd                    = MEnumTBHDrelation.BulkheadYes;
+    public MEnumTBHDrelation   AtTrvBhd                    = MEnumTBHDrelation.AtTBHD;
 
     public  double          Combstress_b, Combstress_d;
 
@@ -269,9 +265,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         group.Add(seg);
 
         // Segments with a level 2 position are also grouped by that position alone
-        if (seg.Level2Position != MEnumLevel2.NULL)
+        if (seg.Level2Position != MEnumLevel2.Undefined)
         {
-          key = new Tuple<MEnumLevel1, MEnumLevel2>(MEnumLevel1.NULL, seg.Level2Position);
+          key = new Tuple<MEnumLevel1, MEnumLevel2>(MEnumLevel1.Undefined, seg.Level2Position);
           if (!SegmentsByPositionCode.TryGetValue(key, out group))
           {
             group = new List<MSegment>();
@@ -647,26 +643,26 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
     {
       MPanel foundPanel = null;
 
-      bool found = this.FindPanelByType(MEnumLevel1.SHELL, MEnumLevel2.NULL, ref foundPanel);
+      bool found = this.FindPanelByType(MEnumLevel1.SHELL, MEnumLevel2.Undefined, ref foundPanel);
       if (!found)
       {
-        found = this.FindPanelByType(MEnumLevel1.SHELL_DBL_SIDE, MEnumLevel2.NULL, ref foundPanel);
+        found = this.FindPanelByType(MEnumLevel1.SHELL_DBL_SIDE, MEnumLevel2.Undefined, ref foundPanel);
       }
       if (!found)
       {
-        found = this.FindPanelByType(MEnumLevel1.SHELL_DBL_BTTM, MEnumLevel2.NULL, ref foundPanel);
+        found = this.FindPanelByType(MEnumLevel1.SHELL_DBL_BTTM, MEnumLevel2.Undefined, ref foundPanel);
       }
       if (!found)
       {
-        found = this.FindPanelByType(MEnumLevel1.SHELL_TOP_SIDE, MEnumLevel2.NULL, ref foundPanel);
+        found = this.FindPanelByType(MEnumLevel1.SHELL_TOP_SIDE, MEnumLevel2.Undefined, ref foundPanel);
       }
       if (!found)
       {
-        found = this.FindPanelByType(MEnumLevel1.SHELL_DBL_SIDE_TRA, MEnumLevel2.NULL, ref foundPanel);
+        found = this.FindPanelByType(MEnumLevel1.SHELL_DBL_SIDE_TRA, MEnumLevel2.Undefined, ref foundPanel);
       }
       if (!found)
       {
-        found = FindPanelByType(MEnumLevel1.OUTER_SIDE, MEnumLevel2.NULL, ref foundPanel); // Parent shell panel(I.e. the panel with no parent). Not all cross sections have it. Select it by 'OuterSide' ShellType
+        found = FindPanelByType(MEnumLevel1.OUTER_SIDE, MEnumLevel2.Undefined, ref foundPanel); // Parent shell panel(I.e. the panel with no parent). Not all cross sections have it. Select it by 'OuterSide' ShellType
       }
       return foundPanel;
 
@@ -676,7 +672,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
     {
       MPanel foundPanel = null;
 
-      this.FindPanelByType(MEnumLevel1.INNERBOTTOM, MEnumLevel2.NULL, ref foundPanel);
+      this.FindPanelByType(MEnumLevel1.INNERBOTT, MEnumLevel2.Undefined, ref foundPanel);
 
       return foundPanel;
 
@@ -686,7 +682,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
     {
       MPanel foundPanel = null;
 
-      this.FindPanelByType(MEnumLevel1.LONGI_BULKHEAD, MEnumLevel2.NULL, ref foundPanel);
+      this.FindPanelByType(MEnumLevel1.LONGBHD, MEnumLevel2.Undefined, ref foundPanel);
 
       return foundPanel;
 
@@ -695,7 +691,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
     {
       MPanel foundPanel = null;
 
-      this.FindPanelByType(MEnumLevel1.DECK, MEnumLevel2.NULL, ref foundPanel);
+      this.FindPanelByType(MEnumLevel1.DECK, MEnumLevel2.Undefined, ref foundPanel);
 
       return foundPanel;
 
@@ -704,7 +700,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
     {
       MPanel foundPanel = null;
 
-      this.FindPanelByType(MEnumLevel1.INNERSHELL, MEnumLevel2.NULL, ref foundPanel);
+      this.FindPanelByType(MEnumLevel1.INNERSHELL, MEnumLevel2.Undefined, ref foundPanel);
 
       return foundPanel;
     }
@@ -833,7 +829,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
       {
         // Passing panel back resumes the search after the panel just scanned. The loop ends when
         // no further INNERBOTTOM panel exists.
-        if (this.FindNextPanelByType(MEnumLevel1.INNERBOTTOM, MEnumLevel2.NULL, ref panel))
+        if (this.FindNextPanelByType(MEnumLevel1.INNERBOTT, MEnumLevel2.Undefined, ref panel))
         {
           iSegs = panel.Segments.InitIterator();
           int nSegs = panel.Segments.GetItemsInContainer();
@@ -842,7 +838,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             MSegment seg = iSegs.Current();
             // Only the level 1 code is checked here. A panel is selected by its level 2 NULL
             // segments, but its other INNERBOTTOM segments still count.
-            if (seg.Level1Position == MEnumLevel1.INNERBOTTOM)
+            if (seg.Level1Position == MEnumLevel1.INNERBOTT)
             {
               stN = seg.StartNode;
               enN = seg.EndNode;
@@ -898,7 +894,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
       LowerStoolTankTopSegment = null;
       while (!exit)
       {
-        if (this.FindNextPanelByType(MEnumLevel1.BOTTOM_SIDE_TANK, MEnumLevel2.NULL, ref panel))
+        if (this.FindNextPanelByType(MEnumLevel1.BOTTOM_SIDE_TANK, MEnumLevel2.Undefined, ref panel))
         {
           iSegs = panel.Segments.InitIterator();
           int nSegs = panel.Segments.GetItemsInContainer();
@@ -958,7 +954,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			UpperStoolTankBottomSegment = null;
 			while (!exit)
 			{
-				if (this.FindNextPanelByType(MEnumLevel1.DECK_TRIPPING_BRACKET_TANK, MEnumLevel2.NULL, ref panel))
+				if (this.FindNextPanelByType(MEnumLevel1.DECK_TRIPPING_BRACKET_TANK, MEnumLevel2.Undefined, ref panel))
 				{
 					iSegs = panel.Segments.InitIterator();
 					int nSegs = panel.Segments.GetItemsInContainer();

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using System.Reflection;
 
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using System.Security.Principal;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;

@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.Hull.MacroLib;
 using System;
 using System.Linq;
 

@@ -4,13 +4,8 @@ using System.Collections.Concurrent;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
-using GALDALOR.Nauticus.Hull.Basis.Logging;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.ProfileRuleLibrary;
-using Sesam;
-using GALDALOR.ShipRules.Shared;
 using GALDALOR.ShipRules.Common;
 using System.Xml.Serialization;
 

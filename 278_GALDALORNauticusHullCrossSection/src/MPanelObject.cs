@@ -5,7 +5,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 {
 	[GuidAttribute("AAB408DB-2E67-4660-84E4-66B1C5693C69")]
 	[ClassInterface(ClassInterfaceType.AutoDual)] 	
-	[RuleInterfaceVisible("PanelObject", DataTypeName="object", ToFeedback=false, Description="The interface to Panelobjects")]
+	[RuleInterfaceVisible("PanelObject", "object", false, "The interface to Panelobjects")]
 	public class MPanelObject : MPilotObject
 	{
 		private MPoint		_position = new MPoint();
@@ -60,7 +60,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			set { messureAlong = value; }
 		}
 
-		[RuleInterfaceVisible("Position", DataTypeName="object", ToFeedback=false, Description="Position of the object")]
+		[RuleInterfaceVisible("Position", "object", false, "Position of the object")]
 		public virtual MPoint Position	
 		{ 
 			get { return _position; } 
@@ -305,7 +305,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			return Panel.Segments.getObjectAt(Panel.curLen(point), MEnumComparison.LEQ);
 		}
 
-		[RuleInterfaceVisible("LeftCompartment", DataTypeName="object", ToFeedback=false, Description="The left compartment at start point")]
+		[RuleInterfaceVisible("LeftCompartment", "object", false, "The left compartment at start point")]
 		public MCompartment3D LeftCompartment
 		{
 			get 
@@ -315,7 +315,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 		}
 
-		[RuleInterfaceVisible("RightCompartment", DataTypeName="object", ToFeedback=false, Description="The right compartment at start point")]
+		[RuleInterfaceVisible("RightCompartment", "object", false, "The right compartment at start point")]
 		public MCompartment3D RightCompartment
 		{
 			get 

@@ -3,7 +3,7 @@ using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {
-	[RuleInterfaceVisible("PanelReference", DataTypeName="object", ToFeedback=false, Description="PanelReference")]
+	[RuleInterfaceVisible("PanelReference", "object", false, "PanelReference")]
     public class MPanelReference: MPilotObject
 	{
 		private MPanel _panel;

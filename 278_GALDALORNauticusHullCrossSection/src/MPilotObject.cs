@@ -1,3 +1,6 @@
+using EHeelType = GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.EHeelType;
+using ESuppStiffener = GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.ESuppStiffener;
+using EWeldedTo = GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.EWeldedTo;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CrossSection.OM;
 using System;
@@ -12,7 +15,7 @@ using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {
-	[RuleInterfaceVisible("PilotObject", DataTypeName="object", ToFeedback=false, Description="The PilotObject")]
+	[RuleInterfaceVisible("PilotObject", "object", false, "The PilotObject")]
     public class MPilotObject : IReportable
 	{
 		private bool reportable = false;
@@ -78,7 +81,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			set => reportable = value;
 		}
 		
-		[RuleInterfaceVisible("ScriptId", DataTypeName="System.String", ToFeedback=false, Description="Unique Script Id of this object")]
+		[RuleInterfaceVisible("ScriptId", "System.String", false, "Unique Script Id of this object")]
 		public string ScriptId
 		{
 			get
@@ -100,7 +103,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			set { _parent = value; }
 		}
 
-		[RuleInterfaceVisible("Name", DataTypeName="System.String", ToFeedback=false, Description="Name of this object")]
+		[RuleInterfaceVisible("Name", "System.String", false, "Name of this object")]
 		public string Name
 		{
 			get { return _name; }
@@ -113,7 +116,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 		}
 
 		[XmlIgnore]
-		[RuleInterfaceVisible("AnalysisObjects", DataTypeName="MAnalysisObjects", ToFeedback=false, Description="Array of analysis objects")]
+		[RuleInterfaceVisible("AnalysisObjects", "MAnalysisObjects", false, "Array of analysis objects")]
 		public MAnalysisObjects AnalysisObjects
 		{
 			get { return _analysisObjects; }

@@ -374,7 +374,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             flgThickness    = 0;
             tAct  = 0;
 			breadthInput	= 0;
-			steelType		= MEnumSteelType.Mild;
+			steelType		= MEnumSteelType.STDSTEEL;
 			dimFixed		= false;
 
 			this._appCommentNos[0] = 0;
@@ -809,16 +809,16 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 		/// </summary>
 		public MEnumSteelType getSteelType(ref MEnumSteelType stainPl1, ref MEnumSteelType stainPl2)
 		{
-			stainPl1 = MEnumSteelType.Mild;
-			stainPl2 = MEnumSteelType.Mild;
-			MEnumSteelType retSteelType = MEnumSteelType.Mild;
+			stainPl1 = MEnumSteelType.STDSTEEL;
+			stainPl2 = MEnumSteelType.STDSTEEL;
+			MEnumSteelType retSteelType = MEnumSteelType.STDSTEEL;
 			// Stainless and HighTensile are copied to both sides. Any other type except Alloy
 			// leaves Mild on both.
-			if (steelType  == MEnumSteelType.Stainless)
+			if (steelType  == MEnumSteelType.STAINLESS)
 			{
-				stainPl1 = MEnumSteelType.Stainless;
-				stainPl2 = MEnumSteelType.Stainless;
-				retSteelType = MEnumSteelType.Stainless;
+				stainPl1 = MEnumSteelType.STAINLESS;
+				stainPl2 = MEnumSteelType.STAINLESS;
+				retSteelType = MEnumSteelType.STAINLESS;
 			}
 			else if (steelType == MEnumSteelType.HighTensile)
 			{
@@ -838,9 +838,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				if (stiff != null)
 				{
 					if (stiff.Side == MEnumSegmentSide.MRight)
-						stainPl1 = MEnumSteelType.Stainless;
+						stainPl1 = MEnumSteelType.STAINLESS;
 					else
-						stainPl2 = MEnumSteelType.Stainless;
+						stainPl2 = MEnumSteelType.STAINLESS;
 				}
 				else
 				{
@@ -848,9 +848,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 					if (stiff != null) 
 					{
 						if (stiff.Side == MEnumSegmentSide.MRight)
-							stainPl1 = MEnumSteelType.Stainless;
+							stainPl1 = MEnumSteelType.STAINLESS;
 						else
-							stainPl2 = MEnumSteelType.Stainless;				
+							stainPl2 = MEnumSteelType.STAINLESS;				
 					}
 				}		
 				retSteelType = MEnumSteelType.Alloy;

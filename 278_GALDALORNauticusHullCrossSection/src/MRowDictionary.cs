@@ -30,14 +30,14 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 mPlateToMRow = new Dictionary<string, MRow>();
                 //we need to check whether we are in ChangeDims mode. In that case first status (postloaded) will be empty.
                 if (mCrossSection.StatusList.Count == 0)
-                    throw new MelvenixException("Results were not correclty loaded. Make sure calculations for given cross section succeeded.", null, null, MessageType.err);
+                    throw new MelvenixException("Results were not correclty loaded. Make sure calculations for given cross section succeeded.", null, null, MessageType.Error);
                 // The loop stops after the first script instance and reads the frame position from
                 // the first row of its first status table. That value becomes the default frame
                 // for lookups that are given no frame position.
                 foreach (MStatus scriptInstance in mCrossSection.StatusList)
                 {
                     if (scriptInstance.StatusList.Count == 0)
-                        throw new MelvenixException("Results were not correclty loaded. Make sure calculations for given cross section succeeded.", null, null, MessageType.err);
+                        throw new MelvenixException("Results were not correclty loaded. Make sure calculations for given cross section succeeded.", null, null, MessageType.Error);
                     defaultFramePosition = GetFramePosString(scriptInstance.StatusList[0].StatusTable.Rows[0]);
                     break;
                 }
@@ -48,7 +48,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                         string key = GetKey(mRow);
                         // A key that appears twice in the results is treated as a corrupt file and
                         // raises an error, rather than letting one row overwrite the other.
-                        if (mPlateToMRow.ContainsKey(key)) throw new MelvenixException(key + " id duplicated. Result file is corrupt.", null, null, MessageType.err);
+                        if (mPlateToMRow.ContainsKey(key)) throw new MelvenixException(key + " id duplicated. Result file is corrupt.", null, null, MessageType.Error);
                         mPlateToMRow.Add(key, mRow);
                     }
                 }
@@ -61,7 +61,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     foreach (MRow mRow in scriptStatus.StatusTable.Rows)
                     {
                         string key = GetKey(mRow);
-                        if (mStiffenerToMRow.ContainsKey(key)) throw new MelvenixException(key + " id duplicated. Result file is corrupt.", null, null, MessageType.err);
+                        if (mStiffenerToMRow.ContainsKey(key)) throw new MelvenixException(key + " id duplicated. Result file is corrupt.", null, null, MessageType.Error);
                         mStiffenerToMRow.Add(key, mRow);
                     }
                 }

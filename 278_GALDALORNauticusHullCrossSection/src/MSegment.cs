@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {

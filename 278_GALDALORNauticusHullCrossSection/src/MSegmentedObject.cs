@@ -1,9 +1,4 @@
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.Basis.Geo2;
-using GALDALOR.Nauticus.Hull.Basis.KitCore;
-using GALDALOR.Nauticus.Hull.ToolkitBasis.Container;
 using System;
-using System.Collections.Immutable;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {

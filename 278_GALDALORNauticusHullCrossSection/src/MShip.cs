@@ -1,7 +1,3 @@
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.Basis.KitCore;
-using System.Collections.Immutable;
-using GALDALOR.Nauticus.Hull.ToolkitBasis.Container;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {

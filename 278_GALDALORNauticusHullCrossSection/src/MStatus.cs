@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.Basis.KitCore;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {

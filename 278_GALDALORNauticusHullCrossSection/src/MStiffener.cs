@@ -1,19 +1,14 @@
 using System;
-using GALDALOR.Shipbuilding.Hull.CsisCommands;
-using GALDALOR.Shipbuilding.Hull.CsisModel;
 using System.Runtime.InteropServices;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
-using GALDALOR.Nauticus.Hull.Basis.IceRule;
-using GALDALOR.Nauticus.Hull.CsisModel.Model.Interfaces;
 using GALDALOR.ShipRules.Common;
-using MEnumLevel1 = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1;
-using MEnumLevel2 = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel2;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {
@@ -801,7 +796,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             get
             {
                 if (Panel == null)
-                    return MEnumLevel1.MUndefinedShipPosition;
+                    return MEnumLevel1.Undefined;
                 else
                     return getSegment().Level1Position;
             }

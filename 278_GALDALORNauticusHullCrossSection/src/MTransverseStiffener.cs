@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
-using GALDALOR.Nauticus.Core.ExtensionMethods;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel.Interfaces;
 using GALDALOR.ShipRules.Common;
@@ -659,7 +658,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection {
                 return false;
             }
 
-            return _stiffenerSpans[^1] == span;
+            return _stiffenerSpans[_stiffenerSpans.Count - 1] == span;
         }
 
 

@@ -1,5 +1,4 @@
 using System;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.Common;
 

@@ -1,7 +1,6 @@
 using System;
 
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 

@@ -1,16 +1,6 @@
-using CISCoreInterfaces.Design;
-using CISCoreInterfaces.Core;
-using CISCoreInterfaces.HullStructure;
-using CISCoreInterfaces.Result;
-using CISCoreInterfaces.Script;
-using CISCoreInterfaces.Definition;
-using CISCoreInterfaces.Appearance;
 
-using GALDALOR.Nauticus.Hull.Model.ComponentBase;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisCommands64;
 
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection

@@ -11,6 +11,11 @@ namespace GALDALOR.Nauticus.Hull.Basis.ResultDB
         Hidden,
         HIDE = Hidden,
         CanBeToggled,
-        NeverVisible
+        NeverVisible,
+        // States the result tables of the cross-section commands use that no copy holds, numbered from 101.
+        EColumnNeverVisibleInTable = 101,
+        NoGraph = 102,
+        REPORTONLY = 103,
+        Required = 104,
     }
 }

@@ -29,7 +29,10 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
 		/// <summary>
 		/// Represents a situation where none of the other options are valid, e.g. input int is negative.
 		/// </summary>
-		Others = ((int)'O')
+		Others = ((int)'O'),
+		// Cell planes the cross-section commands name: the longitudinal direction and the transverse YZ plane.
+		L = ((int)'L'),
+		YZ = ((int)'Y' * 256 + (int)'Z')
 	}
 	#endregion Axis
 

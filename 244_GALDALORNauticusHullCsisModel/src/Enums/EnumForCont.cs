@@ -837,7 +837,16 @@ public enum TargetCalculationPositionEnumHBM
         HSLCPrescriptive = 33,
         HSLCFlooding = 34,
         RUNAVPrescriptive = 35,
-        RUNAVFlooding = 36
+        RUNAVFlooding = 36,
+        // Load condition kinds the cross-section commands use that no copy holds, numbered from 101.
+        CSR_B = 101,
+        CSR_H = 102,
+        CSR_T = 103,
+        Fatigue_Design = 104,
+        GALRETO = 105,
+        H = 106,
+        MELVENIX_1A1 = 107,
+        R = 108,
     }
 
     /// <summary>

@@ -54,6 +54,29 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         [shortText( "Lower bracket" )]
         LBRACKET = 211,
         [shortText( "Girder flange" )]
-        GIRDERFLG = 212
+        GIRDERFLG = 212,
+        // Names the cross-section commands use that no copy holds, numbered from 1001 so no stored code moves.
+        BasicFloor = 1001,
+        COLLISION = 1002,
+        ECrsSplit = 1003,
+        ECrsSplitFrame = 1004,
+        LEVEL2_CENTER_GIRDER = 1005,
+        LEVEL2_CENTER_GIRDER_ON_DOUBLE_BOTTOM = 1006,
+        LEVEL2_DECK_SEGMENT = 1007,
+        LEVEL2_GIRDER_WEB_SEGMENT = 1008,
+        MGenPosition = 1009,
+        MSMid = 1010,
+        MU = 1011,
+        OLDFLANGERING = 1012,
+        PERBULK = 1013,
+        STIFFENER = 1014,
+        STRBULK = 1015,
+        STRENCTH_DECK_COAMING = 1016,
+        STRENCTH_DECK_STWL = 1017,
+        STRSSL = 1018,
+        Stool_Bracket = 1019,
+        StructuralMemberGirder = 1020,
+        TankSideStringerOrLongStiffenerInWell = 1021,
+        WEB = 1022
 	};
 }

@@ -50,6 +50,16 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         /// </summary>
         [shortText("Aluminium")]
         [Description("Aluminium alloy")]
-        Aluminium = 5
+        Aluminium = 5,
+        // Materials the cross-section commands use that no copy holds, numbered from 101.
+        AH36 = 101,
+        Alloy = 102,
+        AluminiumETP = 104,
+        CCSA_CCSB = 105,
+        FRP = 106,
+        FRPGL30 = 107,
+        HighTensile = 108,
+        Intermediate = 109,
+        MAluminium = 110
 	}
 }

@@ -190,13 +190,13 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
             MPanel panel = new MPanel("Lower stool, aft plate");
             this.CrossSection.AddPanel(panel, "LowerStoolAftPlate");
             MSegment lsSegm0 = new MSegment(panel, node0, node1, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-            lsSegm0.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.LowerStoolPlate);
+            lsSegm0.SetLevel1Position(MEnumLevel1.LowerStoolPlate);
 
             //Top plate
             panel = new MPanel("Lower stool, top plate");
             this.CrossSection.AddPanel(panel, "LowerStoolTopPlate");
             MSegment lsSegm1 = new MSegment(panel, node1, node2, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-            lsSegm1.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.LowerStoolTankBoundary);
+            lsSegm1.SetLevel1Position(MEnumLevel1.LowerStoolTankBoundary);
 
             //Forward plate
             panel = new MPanel("Lower stool, fwd plate");
@@ -204,7 +204,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
             // The forward plate runs from node3 up to node2, so it shares node2 with the top
             // plate.
             MSegment lsSegm2 = new MSegment(panel, node3, node2, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-            lsSegm2.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.LowerStoolPlate);
+            lsSegm2.SetLevel1Position(MEnumLevel1.LowerStoolPlate);
 
 
             //Floor plates - if other than zero or tank top
@@ -216,15 +216,15 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                 panel = new MPanel("Aft floor");
                 this.CrossSection.AddPanel(panel, "AftFloor");
                 MSegment lsSegm3 = new MSegment(panel, floorNode0, node0, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-                lsSegm3.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.Floor);
-                lsSegm3.Level2Position = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel2.BasicFloor;
+                lsSegm3.SetLevel1Position(MEnumLevel1.Floor);
+                lsSegm3.Level2Position = MEnumLevel2.BasicFloor;
 
                 MNode floorNode1 = this.AddNode(CrossSection, node3.Y, 0);
                 panel = new MPanel("Forward floor");
                 this.CrossSection.AddPanel(panel, "ForwardFloor");
                 MSegment lsSegm4 = new MSegment(panel, floorNode1, node3, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-                lsSegm4.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.Floor);
-                lsSegm4.Level2Position = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel2.BasicFloor;
+                lsSegm4.SetLevel1Position(MEnumLevel1.Floor);
+                lsSegm4.Level2Position = MEnumLevel2.BasicFloor;
             }
 
 

@@ -133,7 +133,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                 {
                     foreach (MSegment segm in panel.Segments)
                     {
-                        if (segm.Level1Position == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.MainDeckline)
+                        if (segm.Level1Position == MEnumLevel1.MainDeckline)
                         {
                             if (segm.StartNode.Z > zDhCamber)
                                 zDhCamber = segm.StartNode.Z;
@@ -250,8 +250,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                     this.CrossSection.AddPanel(bhdPanel, "Floor");
                 }
                 MSegment flrSegm = new MSegment(bhdPanel, node1, dhNode1, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-                flrSegm.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.Floor);
-                flrSegm.Level2Position = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel2.BasicFloor;
+                flrSegm.SetLevel1Position(MEnumLevel1.Floor);
+                flrSegm.Level2Position = MEnumLevel2.BasicFloor;
 
                 if (hasCorrug)
                 {
@@ -262,8 +262,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                     this.CrossSection.AddPanel(bhdPanel, "AftFloor");
                     MSegment flrSegm0 = 
                         new MSegment(bhdPanel, dummyNode0, dummyNode1, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-                    flrSegm0.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.Floor);
-                    flrSegm0.Level2Position = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel2.BasicFloor;
+                    flrSegm0.SetLevel1Position(MEnumLevel1.Floor);
+                    flrSegm0.Level2Position = MEnumLevel2.BasicFloor;
                 }
 
                 if (hasCorrug)
@@ -278,7 +278,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                     this.CrossSection.AddPanel(bhdPanel, "Transverse_bulkhead");
                 }
                 MSegment bhdSegm = new MSegment(bhdPanel, dhNode1, node2, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-                bhdSegm.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.TransverseBulkhead);
+                bhdSegm.SetLevel1Position(MEnumLevel1.TRANSVBHD);
 
                 // The bulkhead is split against existing panels first, then overlapping segments
                 // are removed.
@@ -311,7 +311,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                     this.CrossSection.AddPanel(bhdPanel, "Transverse_bulkhead");
                 }
                 MSegment bhdSegm = new MSegment(bhdPanel, node1, node2, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-                bhdSegm.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.TransverseBulkhead);
+                bhdSegm.SetLevel1Position(MEnumLevel1.TRANSVBHD);
 
                 PanelIntersection(this.CrossSection, bhdPanel);
                 DeleteOverlapSegm(this.CrossSection, bhdPanel, 1);
@@ -334,7 +334,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
             bhdPanel = new MPanel("Bottom");
             this.CrossSection.AddPanel(bhdPanel, "Bottom");
             MSegment ibSegm0 = new MSegment(bhdPanel, sdln3, sdln0, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-            ibSegm0.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.Floor);
+            ibSegm0.SetLevel1Position(MEnumLevel1.Floor);
             PanelIntersection(this.CrossSection, bhdPanel);
             DeleteOverlapSegm(this.CrossSection, bhdPanel, 1);
 
@@ -342,13 +342,13 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
             bhdPanel = new MPanel("Forward end line");
             this.CrossSection.AddPanel(bhdPanel, "ForwardEndLine");
             MSegment fwdSegm = new MSegment(bhdPanel, sdln0, sdln1, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-            fwdSegm.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.CrossSectionEndLine);
+            fwdSegm.SetLevel1Position(MEnumLevel1.CrossSectionEndLine);
 
             //Main / Strength deck
             bhdPanel = new MPanel("Deck");
             this.CrossSection.AddPanel(bhdPanel, "Deck");
             MSegment dhSegm0 = new MSegment(bhdPanel, sdln1, sdln2, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-            dhSegm0.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.MainDeckline);
+            dhSegm0.SetLevel1Position(MEnumLevel1.MainDeckline);
             PanelIntersection(this.CrossSection, bhdPanel);
             DeleteOverlapSegm(this.CrossSection, bhdPanel, 1);
 
@@ -358,7 +358,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
             // panel just above.
             this.CrossSection.AddPanel(bhdPanel, "Deck");
             MSegment aftSegm = new MSegment(bhdPanel, sdln3, sdln2, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-            aftSegm.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.CrossSectionEndLine);
+            aftSegm.SetLevel1Position(MEnumLevel1.CrossSectionEndLine);
 
             //Inner bottom
             if (yIB > 0.5)
@@ -368,7 +368,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                 bhdPanel = new MPanel("Inner bottom");
                 this.CrossSection.AddPanel(bhdPanel, "InnerBottom");
                 MSegment ibSegm1 = new MSegment(bhdPanel, ibln0, ibln1, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-                ibSegm1.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.InnerBottom);
+                ibSegm1.SetLevel1Position(MEnumLevel1.INNERBOTT);
                 PanelIntersection(this.CrossSection, bhdPanel);
                 DeleteOverlapSegm(this.CrossSection, bhdPanel, 1);
             }

@@ -138,11 +138,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
             if (Math.Abs(xCSection.CSDesignData.HCamber) < 0.1)
             {
             //Get height of main panel from CSection
-                foreach (MPanel panel in xCSection.Panels)
+                foreach (MPanel deckPanel in xCSection.Panels)
                 {
-                    foreach (MSegment segm in panel.Segments)
+                    foreach (MSegment segm in deckPanel.Segments)
                     {
-                        if (segm.Level1Position == GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.MainDeckline)
+                        if (segm.Level1Position == MEnumLevel1.MainDeckline)
                         {
                             if (segm.StartNode.Z > zDhCamber)
                                 zDhCamber = segm.StartNode.Z;
@@ -185,20 +185,20 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
             MPanel panel = new MPanel("Upper stool, aft plate");
             this.CrossSection.AddPanel(panel, "UpperStoolAftPlate");
             MSegment usSegm0 = new MSegment(panel, node1, node0, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-            usSegm0.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.UpperStoolPlate);
+            usSegm0.SetLevel1Position(MEnumLevel1.UpperStoolPlate);
 
             //Bottom plate
             panel = new MPanel("Upper stool, bottom plate");
             this.CrossSection.AddPanel(panel, "UpperStoolBottomPlate");
             // This overload takes an extra 0.0 argument that the aft plate segment does not pass.
             MSegment usSegm1 = new MSegment(panel, node1, node2, 0.0, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-            usSegm1.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.UpperStoolTankBoundary);
+            usSegm1.SetLevel1Position(MEnumLevel1.UpperStoolTankBoundary);
 
             //Forward plate
             panel = new MPanel("Upper stool, fwd plate");
             this.CrossSection.AddPanel(panel, "UpperStoolForwardPlate");
             MSegment usSegm2 = new MSegment(panel, node2, node3, 0.0, MEnumForm.Straight, 0.0f, MEnumRotationDirection.NoRotation);
-            usSegm2.SetLevel1Position(GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.UpperStoolPlate);
+            usSegm2.SetLevel1Position(MEnumLevel1.UpperStoolPlate);
 
             return true;
         }//CreateGeometry 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using System.Windows.Forms;
 
-using h = GALDALOR.Nauticus.Hull.Basis.Core.Statics;
 using HullBasis=GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 namespace GALDALOR.Nauticus.Hull.CrossSection.Commands

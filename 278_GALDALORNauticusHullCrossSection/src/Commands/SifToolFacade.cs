@@ -1,6 +1,5 @@
 using System;
 using GALDALOR.Common;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Sesam.Commons.SifTool;

@@ -12,14 +12,14 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
         {
             switch (segment.Level1Position)
             {
-                case CsisModel.Enums.MEnumLevel1.B1: return true;
-                case CsisModel.Enums.MEnumLevel1.B2: return true;
-                case CsisModel.Enums.MEnumLevel1.B3: return true;
-                case CsisModel.Enums.MEnumLevel1.SIDE: return true;
-                case CsisModel.Enums.MEnumLevel1.SHEERSTRAKE: return true;
-                case CsisModel.Enums.MEnumLevel1.BILGE: return true;
-                case CsisModel.Enums.MEnumLevel1.WEATHER_DECK: return true;
-                case CsisModel.Enums.MEnumLevel1.BOTTOND: return true;
+                case MEnumLevel1.B1: return true;
+                case MEnumLevel1.B2: return true;
+                case MEnumLevel1.B3: return true;
+                case MEnumLevel1.SIDE: return true;
+                case MEnumLevel1.SHEER: return true;
+                case MEnumLevel1.BILGE: return true;
+                case MEnumLevel1.WEATHERDECK: return true;
+                case MEnumLevel1.BOTTOND: return true;
                 default: return false;
             }
         }
@@ -28,7 +28,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
         public static bool IsWeatherDeck(MSegment segment)
         {
             // Only plain segments count; any Level2 sub-position excludes the segment.
-            if (segment.Level2Position != CsisModel.Enums.MEnumLevel2.NONE)
+            if (segment.Level2Position != MEnumLevel2.Undefined)
                 return false;
 
             // A segment with cells on both sides is internal, so only boundary segments qualify as
@@ -38,13 +38,13 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
 
             switch (segment.Level1Position)
             {
-                case CsisModel.Enums.MEnumLevel1.WEATHER_DECK: return true;
-                case CsisModel.Enums.MEnumLevel1.CE: return true;
-                case CsisModel.Enums.MEnumLevel1.D1: return true;
-                case CsisModel.Enums.MEnumLevel1.D2: return true;
-                case CsisModel.Enums.MEnumLevel1.D3: return true;
-                case CsisModel.Enums.MEnumLevel1.D4: return true;
-                case CsisModel.Enums.MEnumLevel1.PLATFORM: return true;
+                case MEnumLevel1.WEATHERDECK: return true;
+                case MEnumLevel1.CE: return true;
+                case MEnumLevel1.D1: return true;
+                case MEnumLevel1.D2: return true;
+                case MEnumLevel1.D3: return true;
+                case MEnumLevel1.D4: return true;
+                case MEnumLevel1.PLATFORM: return true;
                 default: return false;
             }
         }
@@ -52,7 +52,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
 
         public static bool IsInnerBottom(MSegment segment)
         {
-            if ((segment.Level1Position == CsisModel.Enums.MEnumLevel1.UPPERBOTTOM) && (segment.Level2Position == CsisModel.Enums.MEnumLevel2.NONE))
+            if ((segment.Level1Position == MEnumLevel1.UPPERBOTTOM) && (segment.Level2Position == MEnumLevel2.Undefined))
                 return true;
             else
                 return false;
@@ -60,7 +60,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
 
         public static bool IsSide(MSegment segment)
         {
-            if ((segment.Level1Position == CsisModel.Enums.MEnumLevel1.SIDE) && (segment.Level2Position == CsisModel.Enums.MEnumLevel2.NONE))
+            if ((segment.Level1Position == MEnumLevel1.SIDE) && (segment.Level2Position == MEnumLevel2.Undefined))
                 return true;
             else
                 return false;
@@ -68,7 +68,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
 
         public static bool IsSheerStrake(MSegment segment)
         {
-            if ((segment.Level1Position == CsisModel.Enums.MEnumLevel1.SHEERSTRAKE) && (segment.Level2Position == CsisModel.Enums.MEnumLevel2.NONE))
+            if ((segment.Level1Position == MEnumLevel1.SHEER) && (segment.Level2Position == MEnumLevel2.Undefined))
                 return true;
             else
                 return false;
@@ -79,9 +79,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
         {
             switch (segment.Level1Position)
             {
-                case CsisModel.Enums.MEnumLevel1.B1: return true;
-                case CsisModel.Enums.MEnumLevel1.B2: return true;
-                case CsisModel.Enums.MEnumLevel1.B3: return true;
+                case MEnumLevel1.B1: return true;
+                case MEnumLevel1.B2: return true;
+                case MEnumLevel1.B3: return true;
                 default: return false;
             }
         }
@@ -92,12 +92,12 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
         /// </summary>
         public static bool IsBottomOfTank(MSegment segment)
         {
-            if (segment.Level1Position == CsisModel.Enums.MEnumLevel1.B3 ||
-                segment.Level1Position == CsisModel.Enums.MEnumLevel1.B1 ||
-                segment.Level1Position == CsisModel.Enums.MEnumLevel1.B2 ||
-                segment.Level1Position == CsisModel.Enums.MEnumLevel1.BOTTOND)
+            if (segment.Level1Position == MEnumLevel1.B3 ||
+                segment.Level1Position == MEnumLevel1.B1 ||
+                segment.Level1Position == MEnumLevel1.B2 ||
+                segment.Level1Position == MEnumLevel1.BOTTOND)
             {
-                if (segment.Level2Position == CsisModel.Enums.MEnumLevel2.NONE)
+                if (segment.Level2Position == MEnumLevel2.Undefined)
                     return true;
             }
 
@@ -106,10 +106,10 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
 
         public static bool IsLowerStool(MSegment segment)
         {
-            if (segment.Level1Position == CsisModel.Enums.MEnumLevel1.BLE ||
-                segment.Level1Position == CsisModel.Enums.MEnumLevel1.ABLE ||
-                segment.Level1Position == CsisModel.Enums.MEnumLevel1.LOWERBOTTOM ||
-                segment.Level1Position == CsisModel.Enums.MEnumLevel1.LOWERSIDE)
+            if (segment.Level1Position == MEnumLevel1.BLE ||
+                segment.Level1Position == MEnumLevel1.ABLE ||
+                segment.Level1Position == MEnumLevel1.LOWERBOTTOM ||
+                segment.Level1Position == MEnumLevel1.LOWERSIDE)
                 return true;
 
             return false;
@@ -128,7 +128,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
 
         public static bool IsFacePlateOfPSM(MSegment segment)
         {
-            if (segment.Level2Position == CsisModel.Enums.MEnumLevel2.OLDFLANGERING)
+            if (segment.Level2Position == MEnumLevel2.OLDFLANGERING)
                 return true;
 
             return false;
@@ -139,11 +139,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
         {
             switch (segment.Level1Position)
             {
-                case CsisModel.Enums.MEnumLevel1.BL:
-                case CsisModel.Enums.MEnumLevel1.ABL:
-                case CsisModel.Enums.MEnumLevel1.LOWERBULKHEAD:
-                case CsisModel.Enums.MEnumLevel1.BLE:
-                case CsisModel.Enums.MEnumLevel1.ABLE:
+                case MEnumLevel1.BL:
+                case MEnumLevel1.ABL:
+                case MEnumLevel1.LOWERBULKHEAD:
+                case MEnumLevel1.BLE:
+                case MEnumLevel1.ABLE:
                     return true;
 
                 default:
@@ -153,7 +153,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
 
         public static bool IsHopperTankTop(MSegment segment)
         {
-            if (segment.Level1Position == CsisModel.Enums.MEnumLevel1.HOPPER)
+            if (segment.Level1Position == MEnumLevel1.HOPPERTANKTOP)
                 return true;
 
             return false;
@@ -203,7 +203,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
             MSegment segSideIndex, segHopperIndex;
             // getSegmentsWithPos returns 0 while it keeps finding junctions, advancing node by
             // ref; for repeated hits on one side, the last junction wins.
-            while (cs.getSegmentsWithPos(CsisModel.Enums.MEnumLevel1.SIDE, CsisModel.Enums.MEnumLevel2.NONE, CsisModel.Enums.MEnumLevel1.HOPPER, CsisModel.Enums.MEnumLevel2.NONE, ref node, out segSideIndex, out segHopperIndex) == 0)
+            while (cs.getSegmentsWithPos(MEnumLevel1.SIDE, MEnumLevel2.Undefined, MEnumLevel1.HOPPERTANKTOP, MEnumLevel2.Undefined, ref node, out segSideIndex, out segHopperIndex) == 0)
             {
                 // Nodes within TOLERANCE of the centreline go to slot 0, matching the y >= 0 split
                 // below only away from zero.
@@ -215,7 +215,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
 
             node = null;
             MSegment segSide, segTopside;
-            while (cs.getSegmentsWithPos(CsisModel.Enums.MEnumLevel1.SIDE, CsisModel.Enums.MEnumLevel2.NONE, CsisModel.Enums.MEnumLevel1.TOPSIDE, CsisModel.Enums.MEnumLevel2.NONE, ref node, out segSide, out segTopside) == 0)
+            while (cs.getSegmentsWithPos(MEnumLevel1.SIDE, MEnumLevel2.Undefined, MEnumLevel1.TOPSIDE, MEnumLevel2.Undefined, ref node, out segSide, out segTopside) == 0)
             {
                 if (node.Y > MConst.TOLERANCE)
                     pNodeSideTopWing[1] = node;
@@ -242,7 +242,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
                         z2 = segment.EndNode.Z;
 
                         // Hopper.
-                        if ((segment.Level1Position == CsisModel.Enums.MEnumLevel1.HOPPER) && (segment.Level2Position == CsisModel.Enums.MEnumLevel2.NONE))
+                        if ((segment.Level1Position == MEnumLevel1.HOPPERTANKTOP) && (segment.Level2Position == MEnumLevel2.Undefined))
                         {
                             // Both ends of a segment are classified separately, so a segment
                             // crossing the centreline feeds both sides.
@@ -280,7 +280,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
                         }
 
                         // Topside Wing.
-                        if ((segment.Level1Position == CsisModel.Enums.MEnumLevel1.TOPSIDE) && (segment.Level2Position == CsisModel.Enums.MEnumLevel2.NONE))
+                        if ((segment.Level1Position == MEnumLevel1.TOPSIDE) && (segment.Level2Position == MEnumLevel2.Undefined))
                         {
                             // Orientation is converted to degrees; segments within 3 degrees of
                             // vertical, such as 90 +/- 3 and 270 +/- 3, are ignored.
@@ -481,8 +481,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.OM
             {
                 foreach (MSegment s in p.Segments)
                 {
-                    if (s.Level1Position == CsisModel.Enums.MEnumLevel1.UPPERBOTTOM
-                        && s.Level2Position == CsisModel.Enums.MEnumLevel2.NONE)
+                    if (s.Level1Position == MEnumLevel1.UPPERBOTTOM
+                        && s.Level2Position == MEnumLevel2.Undefined)
                     {
                         maxY = Math.Max(maxY, s.StartNode.Y);
                         maxY = Math.Max(maxY, s.EndNode.Y);

@@ -38,6 +38,8 @@ namespace GALDALOR.Nauticus.Hull.Basis
         //Not always relevant, can be used by the apps if needed
         MudTank = 25,
         Moonpool = 26,
-        SeaChest = 27
+        SeaChest = 27,
+        // Hatch space the cross-section commands name; appended.
+        Hatch = 28
     };
 }

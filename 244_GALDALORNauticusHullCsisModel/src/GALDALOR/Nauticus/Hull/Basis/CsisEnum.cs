@@ -91,6 +91,11 @@ namespace GALDALOR.Nauticus.Hull.Basis
         MachinerySpace = 105,
         // No evidence for these codes: appended after MachinerySpace.
         WeatherDeckArea = 106,
-        HoldArea = 107
+        HoldArea = 107,
+        // Kinds the cross-section compartments are sorted into (tank, hold, oil tank, liquid cargo hold); no copy holds them, numbered from 200.
+        TANK = 200,
+        HOLD = 201,
+        OIL_TANK = 202,
+        LIQUID_CARGO_HOLD = 203
     }
 }

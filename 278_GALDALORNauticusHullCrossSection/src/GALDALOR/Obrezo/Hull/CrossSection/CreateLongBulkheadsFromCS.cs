@@ -1,16 +1,17 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using GALDALOR.ShipRules.MELVENIX.RuleInterfaces;
 using System.Collections;
 
-using GALDALOR.Obrezo.Hull.Model;
 using GALDALOR.Obrezo.Hull.CrossSection;
 using GALDALOR.Common;
 using GALDALOR.Obrezo.Hull.CsisModel;
-using GALDALOR.Obrezo.Hull.CsisModel.Commands;
-using GALDALOR.Obrezo.Hull.CsisModel.Enums;
-using GALDALOR.Common.MessageHandler;
+
+using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.Nauticus.Hull.CsisModel.Commands;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
 
 namespace GALDALOR.Obrezo.Hull.CrossSection
 {
@@ -208,7 +209,7 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
                 // With an empty list the loop below does nothing, so the centreline bulkhead must
                 // be made here.
                 if (lWbhd.Count <= 0)
-                    CreateLongBulk(0, CrossSection, 0.0, "Centre bulkhead", MEnumLevel1.LONG_BHD, row, mainDim);
+                    CreateLongBulk(0, CrossSection, 0.0, "Centre bulkhead", MEnumLevel1.LONGBHD, row, mainDim);
 
                 // Tells the first pass of the loop to give index 0 to the centreline bulkhead.
                 cslw_has_zero = true;
@@ -233,18 +234,18 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
                     // second centre panel is made.
                     if (Math.Abs(csPosValue) < MConst.TOLERANCE)
                     {
-                        CreateLongBulk(0, CrossSection, csPosValue, PosName, MEnumLevel1.LONG_BHD, row, mainDim);
+                        CreateLongBulk(0, CrossSection, csPosValue, PosName, MEnumLevel1.LONGBHD, row, mainDim);
                     }
                     else
                     {
                         // Otherwise the centreline goes in first, and the first off-centre
                         // bulkhead shifts to index 1 while later ones keep i + 1.
-                        CreateLongBulk(0, CrossSection, 0.0, "Centre bulkhead", MEnumLevel1.LONG_BHD, row, mainDim);
-                        CreateLongBulk(1, CrossSection, csPosValue, PosName, MEnumLevel1.LONG_BHD, row, mainDim);
+                        CreateLongBulk(0, CrossSection, 0.0, "Centre bulkhead", MEnumLevel1.LONGBHD, row, mainDim);
+                        CreateLongBulk(1, CrossSection, csPosValue, PosName, MEnumLevel1.LONGBHD, row, mainDim);
                     }
                 }
                 else
-                    CreateLongBulk(i + 1, CrossSection, csPosValue, PosName, MEnumLevel1.LONG_BHD, row, mainDim);
+                    CreateLongBulk(i + 1, CrossSection, csPosValue, PosName, MEnumLevel1.LONGBHD, row, mainDim);
             }
 
             return true;
@@ -267,18 +268,18 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
 
             switch (type)
             {
-                case MEnumLevel1.LONG_BHD:
+                case MEnumLevel1.LONGBHD:
                     // Positions within tolerance of zero count as the centreline and get a fixed
                     // name instead of a number.
                     if (Math.Abs(fY) < MConst.TOLERANCE)//CL BHD
                         panel_name = "CL Bulkhead";
                     else
                         panel_name = "Long. Bulkhead " + ((long)(lw_xpos_val + 0.5)).ToString();
-                    panel_side = MEnumLevel1.LONG_BHD;
+                    panel_side = MEnumLevel1.LONGBHD;
                     break;
-                case MEnumLevel1.INNER_SIDE:
+                case MEnumLevel1.INNERSIDE:
                     panel_name = "Inner Side" + ((long)(lw_xpos_val + 0.5)).ToString();
-                    panel_side = MEnumLevel1.INNER_SIDE;
+                    panel_side = MEnumLevel1.INNERSIDE;
                     break;
                 default:
                     break;

@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.Obrezo.Hull.Model;
 using GALDALOR.Obrezo.Hull.CrossSection;
 using GALDALOR.Common;
 using System.Collections;
 using GALDALOR.Obrezo.Hull.CsisModel;
-using GALDALOR.Obrezo.Hull.CsisModel.Commands;
-using GALDALOR.Obrezo.Hull.CsisModel.Enums;
-using GALDALOR.Common.MessageHandler;
+
+using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
 
 namespace GALDALOR.Obrezo.Hull.CrossSection
 {
@@ -233,7 +234,7 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
                     CsComponent.Commands.CurrentPanel = p;
             }
             #region get mainDim
-            GALDALOR.Obrezo.Hull.CsisModel.ShipDataDS ds = Ship.ShipData.DataSet;
+            GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS ds = Ship.ShipData.DataSet;
             if (ds == null)
             {
                 _errorMsg.Append("Ship data not defined.");
@@ -241,7 +242,7 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
             }
 
             //get mainDim
-            GALDALOR.Obrezo.Hull.CsisModel.ShipDataDS.CVesselPrincipleDataAttr mainDim = null;
+            GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.CVesselPrincipleDataAttr mainDim = null;
             try
             { mainDim = ds.CVesselPrincipleDataAttrTable[0]; }
             catch

@@ -1,6 +1,8 @@
 using System.Globalization;
-using GALDALOR.Obrezo.Hull.Model;
-using GALDALOR.Common.MessageHandler;
+
+using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
 namespace GALDALOR.Obrezo.Hull.CrossSection
 {

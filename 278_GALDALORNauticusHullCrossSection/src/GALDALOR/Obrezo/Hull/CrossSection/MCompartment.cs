@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
 
+using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+
 namespace GALDALOR.Obrezo.Hull.CrossSection
 {
     public class MCompartment : MPilotObject
@@ -101,7 +106,7 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
         {
             // The outputs are reset first, so earlier caller values never leak through.
             compType = 0; compCategory = 0;
-            List<CsisModel.Enums.MEnumLevel1> positions = new List<CsisModel.Enums.MEnumLevel1>();
+            List<MEnumLevel1> positions = new List<MEnumLevel1>();
 
             foreach (MCell cell in Cells)
             {
@@ -119,26 +124,26 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
         /// changes the result. For example, a set with BOTTOM, SIDE_SHELL, VBHD and TTOP matches
         /// category 12 before the looser TTOP plus SIDE_SHELL rule for 13.
         /// </summary>
-        protected void GetCompartmentTypeFromLevel1Positions(List<CsisModel.Enums.MEnumLevel1> level1Positions
+        protected void GetCompartmentTypeFromLevel1Positions(List<MEnumLevel1> level1Positions
                                                             , ref Int32 compType, ref Int32 compCategory
                                                             , bool isContainerShip)
         {
             // A corrugated bulkhead or tank top with VBHD and shell or tank top gives type 12 on
             // container ships and type 2 otherwise, unless any bottom, side or longitudinal
             // bulkhead position is also present.
-            if ((level1Positions.Contains(CsisModel.Enums.MEnumLevel1.BHD_Corrugrated)
-                 || level1Positions.Contains(CsisModel.Enums.MEnumLevel1.TTOP_Corrugated))
+            if ((level1Positions.Contains(MEnumLevel1.BHD_Corrugrated)
+                 || level1Positions.Contains(MEnumLevel1.TTOP_Corrugated))
                  &&
-                 level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VBHD))
+                 level1Positions.Contains(MEnumLevel1.VBHD))
             {
-                if(level1Positions.Contains(CsisModel.Enums.MEnumLevel1.SIDE_SHELL)
-                || level1Positions.Contains(CsisModel.Enums.MEnumLevel1.TTOP))
+                if(level1Positions.Contains(MEnumLevel1.SIDE)
+                || level1Positions.Contains(MEnumLevel1.TTOP))
                 {
-                    if (!level1Positions.Contains(CsisModel.Enums.MEnumLevel1.BOTTOM)
-                        && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.SIDE_corrugated)
-                        && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.SIDE_LONG)
-                        && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.LongBhd)
-                        && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.LongWatertight))
+                    if (!level1Positions.Contains(MEnumLevel1.GBOTTOM)
+                        && !level1Positions.Contains(MEnumLevel1.SIDE_corrugated)
+                        && !level1Positions.Contains(MEnumLevel1.SIDE_LONG)
+                        && !level1Positions.Contains(MEnumLevel1.LONGBHD)
+                        && !level1Positions.Contains(MEnumLevel1.LongWatertight))
                     { 
                         if (isContainerShip)
                         {
@@ -155,17 +160,17 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
                 }
             }
             // The same outcome applies to a corrugated horizontal watertight boundary.
-            if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.HorizontalWatertight_corru) &&
-                    level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VBHD))
+            if (level1Positions.Contains(MEnumLevel1.HorizontalWatertight_corru) &&
+                    level1Positions.Contains(MEnumLevel1.VBHD))
             {
-                if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.SIDE_SHELL)
-                || level1Positions.Contains(CsisModel.Enums.MEnumLevel1.TTOP))
+                if (level1Positions.Contains(MEnumLevel1.SIDE)
+                || level1Positions.Contains(MEnumLevel1.TTOP))
                 {
-                    if (!level1Positions.Contains(CsisModel.Enums.MEnumLevel1.BOTTOM)
-                        && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.SIDE_corrugated)
-                        && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.SIDE_LONG)
-                        && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.LongBhd)
-                        && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.LongWatertight))
+                    if (!level1Positions.Contains(MEnumLevel1.GBOTTOM)
+                        && !level1Positions.Contains(MEnumLevel1.SIDE_corrugated)
+                        && !level1Positions.Contains(MEnumLevel1.SIDE_LONG)
+                        && !level1Positions.Contains(MEnumLevel1.LONGBHD)
+                        && !level1Positions.Contains(MEnumLevel1.LongWatertight))
                     {
                         if (isContainerShip)
                         {
@@ -181,37 +186,37 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
                     }
                 }
             }
-            if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.BOTTOM) &&
-                    level1Positions.Contains(CsisModel.Enums.MEnumLevel1.SIDE_SHELL)
-                    && level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VBHD) &&
-                    level1Positions.Contains(CsisModel.Enums.MEnumLevel1.TTOP))
+            if (level1Positions.Contains(MEnumLevel1.GBOTTOM) &&
+                    level1Positions.Contains(MEnumLevel1.SIDE)
+                    && level1Positions.Contains(MEnumLevel1.VBHD) &&
+                    level1Positions.Contains(MEnumLevel1.TTOP))
             {
                 compType = 1;
                 compCategory = 12;
                 return;
             }
-            if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.TTOP) && level1Positions.Contains(CsisModel.Enums.MEnumLevel1.SIDE_SHELL))
+            if (level1Positions.Contains(MEnumLevel1.TTOP) && level1Positions.Contains(MEnumLevel1.SIDE))
             {
                 compType = 1;
                 compCategory = 13;
                 return;
             }
-            if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.HorizontalWatertight_corru)
-                && level1Positions.Contains(CsisModel.Enums.MEnumLevel1.DeckWatertight)
-                && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VBHD))
+            if (level1Positions.Contains(MEnumLevel1.HorizontalWatertight_corru)
+                && level1Positions.Contains(MEnumLevel1.DeckWatertight)
+                && !level1Positions.Contains(MEnumLevel1.VBHD))
             {
                 compType = 1;
                 compCategory = 6;
                 return;
             }
 
-            if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VerticalWatertight))
+            if (level1Positions.Contains(MEnumLevel1.VerticalWatertight))
             {
-                if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.BOTTOM) ||
-                    level1Positions.Contains(CsisModel.Enums.MEnumLevel1.SIDE_corrugated) || 
-                    level1Positions.Contains(CsisModel.Enums.MEnumLevel1.SIDE_SHELL))
+                if (level1Positions.Contains(MEnumLevel1.GBOTTOM) ||
+                    level1Positions.Contains(MEnumLevel1.SIDE_corrugated) || 
+                    level1Positions.Contains(MEnumLevel1.SIDE))
                 {
-                    if (!level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VBHD))
+                    if (!level1Positions.Contains(MEnumLevel1.VBHD))
                     {
                         compType = 1;
                         compCategory = 5;
@@ -219,63 +224,63 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
                     }
                 }
             }
-            if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.BOTTOM)
-                && level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VBHD))
+            if (level1Positions.Contains(MEnumLevel1.GBOTTOM)
+                && level1Positions.Contains(MEnumLevel1.VBHD))
             {
                 compType = 1;
                 compCategory = 4;
                 return;
             }
-            if (!level1Positions.Contains(CsisModel.Enums.MEnumLevel1.TTOP) 
-                && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.SIDE_SHELL) 
-                && level1Positions.Contains(CsisModel.Enums.MEnumLevel1.SIDE_LONG)
-                && level1Positions.Contains(CsisModel.Enums.MEnumLevel1.DeckWatertight))
+            if (!level1Positions.Contains(MEnumLevel1.TTOP) 
+                && !level1Positions.Contains(MEnumLevel1.SIDE) 
+                && level1Positions.Contains(MEnumLevel1.SIDE_LONG)
+                && level1Positions.Contains(MEnumLevel1.DeckWatertight))
             {
-                if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VBHD) ||
-                    level1Positions.Contains(CsisModel.Enums.MEnumLevel1.BOTTOM))
+                if (level1Positions.Contains(MEnumLevel1.VBHD) ||
+                    level1Positions.Contains(MEnumLevel1.GBOTTOM))
                 {
                     compType = 3;
                     compCategory = 1;
                     return;
                 }
             }
-            if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.TTOP)
-                && level1Positions.Contains(CsisModel.Enums.MEnumLevel1.DeckWatertight)
-                && level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VBHD))
+            if (level1Positions.Contains(MEnumLevel1.TTOP)
+                && level1Positions.Contains(MEnumLevel1.DeckWatertight)
+                && level1Positions.Contains(MEnumLevel1.VBHD))
             {
                 compType = 3;
                 compCategory = 3;
                 return;
             }
-            if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.DeckWatertight)
-                && level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VoidInner)
-                && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.TTOP)
-                && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VBHD))
+            if (level1Positions.Contains(MEnumLevel1.DeckWatertight)
+                && level1Positions.Contains(MEnumLevel1.VoidInner)
+                && !level1Positions.Contains(MEnumLevel1.TTOP)
+                && !level1Positions.Contains(MEnumLevel1.VBHD))
             {
                 compType = 6;
                 compCategory = 15;
                 return;
             }
-            if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VBHD)
-                && level1Positions.Contains(CsisModel.Enums.MEnumLevel1.LongBhd)
-                && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.TTOP)
-                && !level1Positions.Contains(CsisModel.Enums.MEnumLevel1.DeckWatertight))
+            if (level1Positions.Contains(MEnumLevel1.VBHD)
+                && level1Positions.Contains(MEnumLevel1.LONGBHD)
+                && !level1Positions.Contains(MEnumLevel1.TTOP)
+                && !level1Positions.Contains(MEnumLevel1.DeckWatertight))
             {
                 compType = 6;
                 compCategory = 14;
                 return;
             }
-            if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.DeckWatertight)
-                && level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VoidTop))
+            if (level1Positions.Contains(MEnumLevel1.DeckWatertight)
+                && level1Positions.Contains(MEnumLevel1.VoidTop))
             {
                 compType = 6;
                 compCategory = 17;
                 return;
             }
-            if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VBHD)
-                || level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VerticalWatertight))
+            if (level1Positions.Contains(MEnumLevel1.VBHD)
+                || level1Positions.Contains(MEnumLevel1.VerticalWatertight))
             {
-                if (level1Positions.Contains(CsisModel.Enums.MEnumLevel1.VoidBot))
+                if (level1Positions.Contains(MEnumLevel1.VoidBot))
                 {
                     compType = 6;
                     compCategory = 16;

@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using GALDALOR.Obrezo.Hull.CsisModel;
-using GALDALOR.Obrezo.Hull.Model;
 
+
+using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
 namespace GALDALOR.Obrezo.Hull.CrossSection
 {

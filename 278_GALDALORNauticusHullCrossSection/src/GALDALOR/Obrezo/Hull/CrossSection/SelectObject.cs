@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using GALDALOR.Obrezo.Hull.CsisModel;
-using GALDALOR.Obrezo.Hull.Model;
 using GALDALOR.Obrezo.Hull.CrossSection;
+
+using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
 namespace GALDALOR.Obrezo.Hull.CrossSection
 {
@@ -14,7 +17,7 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
     {
         public CrossSectionComponent Component = null;
         public string ScriptID = "Undefined";
-        public EnumSelectType SelectType = EnumSelectType.Default;
+        public EnumSelectType SelectType = EnumSelectType.Undefined;
         /// <summary>
         /// Kept as text rather than bool; only a case-insensitive "true" raises the
         /// selection-changed notification.
@@ -64,7 +67,7 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
             if (Component.Commands == null)
                 return false;
 
-            if (this.SelectType == EnumSelectType.Default)
+            if (this.SelectType == EnumSelectType.Undefined)
                 return false;
 
             if (this.ScriptID == "Undefined")

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.Obrezo.Hull.Model;
+
+using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
 namespace GALDALOR.Obrezo.Hull.CrossSection
 {

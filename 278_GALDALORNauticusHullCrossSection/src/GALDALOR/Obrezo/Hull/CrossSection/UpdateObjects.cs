@@ -1,5 +1,8 @@
 using GALDALOR.Obrezo.Hull.CsisModel;
-using GALDALOR.Obrezo.Hull.Model;
+
+using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
 namespace GALDALOR.Obrezo.Hull.CrossSection
 {
