@@ -5,5 +5,8 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
     /// </summary>
     public interface IApplicationPreferences
     {
+        string DefaultWorkspaceFolder { get; }
+
+        string DefaultTemplateFolder { get; }
     }
 }

@@ -30,5 +30,12 @@ namespace GALDALOR.Sesam.Commons.PresentationCore
         {
             return true;
         }
+
+        /// <summary>
+        /// Called once the view has closed; a derived view model releases its handlers here.
+        /// </summary>
+        public virtual void OnClosed()
+        {
+        }
     }
 }

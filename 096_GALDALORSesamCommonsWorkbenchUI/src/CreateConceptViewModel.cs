@@ -164,7 +164,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
 
         public override void Close()
         {
-            if (DialogResult == DialogResult.Submit)
+            if (DialogResult == DialogResult.OK)
             {
                 // The concept is created only when the dialog closes with Submit, using the
                 // current type and parent; CanSubmit keeps both set and valid at that point.

@@ -13,7 +13,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
         public HydroDUndoRedoService(IScriptBuilder scriptBuilder, IJournalService journalService)
             : base(scriptBuilder, journalService)
         {
-            this.UndoCommandType = UndoCommandType.UnRunde;
+            this.UndoCommandType = UndoCommandType.RemoveCommand;
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using PropertyTools.DataAnnotations;
+using Browsable = System.ComponentModel.BrowsableAttribute;
 
 namespace GALDALOR.Sesam.Commons.Workbench.UI
 {

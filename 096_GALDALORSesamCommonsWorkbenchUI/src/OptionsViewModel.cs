@@ -3,7 +3,6 @@ using System.Linq;using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Sesam.Commons.PresentationCore;
-using GALDALOR.BRIX.Explorer;
 
 namespace GALDALOR.Sesam.Commons.Workbench.UI
 {

@@ -3,7 +3,6 @@ using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.PresentationCore;
 
-using GALDALOR.BRIX.Explorer;
 
 namespace GALDALOR.Sesam.Commons.Workbench.UI
 {

@@ -1,4 +1,3 @@
-using GALDALOR.BRIX.Explorer;
 using GALDALOR.Sesam.Commons.PresentationCore;
 
 namespace GALDALOR.Sesam.Commons.Workbench.UI

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using GALDALOR.Commons.Geometry;
+using Vector3D = OBBEBEX.One.Geometry.Vector3D;
 
 namespace GALDALOR.Sesam.Commons.Workbench.UI
 {
@@ -27,7 +27,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
                     formatString = "{0:" + formatString + "}";
                     return string.Format(culture, formatString, vector);
                 }
-                return vector.ToString(culture);
+                return vector.ToString(null, culture);
             }
             return System.Windows.DependencyProperty.UnsetValue;
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using GALDALOR.Commons.Geometry;
+using Vector = OBBEBEX.One.Geometry.Vector;
 
 namespace GALDALOR.Sesam.Commons.Workbench.UI
 {

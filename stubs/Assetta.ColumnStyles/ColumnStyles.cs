@@ -17,10 +17,31 @@ namespace Assetta.ColumnStyles
 		public ContentAlignment TextAlign { get { return _textAlign; } set { _textAlign = value; Invalidate(); } }
 		public bool WordWrap { get { return _wordWrap; } set { _wordWrap = value; Invalidate(); } }
 		public StringTrimming StringTrimming { get { return _trimming; } set { _trimming = value; Invalidate(); } }
+		/// <summary>With UsingDataForText off every row shows the fixed Text.</summary>
+		public bool UsingDataForText { get { return _usingDataForText; } set { _usingDataForText = value; Invalidate(); } }
+		public string Text { get { return _text; } set { _text = value ?? string.Empty; Invalidate(); } }
+		/// <summary>With UsingTableStyleColors off the cells are filled with BackColor.</summary>
+		public bool UsingTableStyleColors { get; set; } = true;
+		public Color BackColor { get; set; } = SystemColors.Window;
+		public Color ActiveBackColor { get; set; } = SystemColors.Window;
+		public Color ActiveForeColor { get; set; } = SystemColors.WindowText;
+		public ContextMenu ContextMenu { get; set; }
+		public bool DisabledWhenReadOnly { get; set; }
+		public bool RespectReadOnly { get; set; }
+		public bool SmoothScrolling { get; set; }
+
+		private bool _usingDataForText = true;
+		private string _text = string.Empty;
+
+		protected override object GetColumnValueAtRow(CurrencyManager source, int rowNum)
+		{
+			return _usingDataForText ? base.GetColumnValueAtRow(source, rowNum) : _text;
+		}
 
 		protected override void Paint(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum, Brush backBrush, Brush foreBrush, bool alignToRight)
 		{
-			g.FillRectangle(backBrush, bounds);
+			if (UsingTableStyleColors) g.FillRectangle(backBrush, bounds);
+			else using (Brush b = new SolidBrush(BackColor)) g.FillRectangle(b, bounds);
 			object value = GetColumnValueAtRow(source, rowNum);
 			string text = value == null ? string.Empty : value.ToString();
 			using (StringFormat format = new StringFormat())
@@ -52,20 +73,9 @@ namespace Assetta.ColumnStyles
 	{
 		private Color _linkColor = Color.Blue;
 		private Color _activeLinkColor = Color.Red;
-		private bool _usingDataForText = true;
-		private string _text = string.Empty;
-
 		public Color LinkColor { get { return _linkColor; } set { _linkColor = value; Invalidate(); } }
 		public Color ActiveLinkColor { get { return _activeLinkColor; } set { _activeLinkColor = value; } }
-		public bool UsingDataForText { get { return _usingDataForText; } set { _usingDataForText = value; Invalidate(); } }
-		public string Text { get { return _text; } set { _text = value ?? string.Empty; Invalidate(); } }
-
 		protected override Color TextColor { get { return _linkColor; } }
-
-		protected override object GetColumnValueAtRow(CurrencyManager source, int rowNum)
-		{
-			return _usingDataForText ? base.GetColumnValueAtRow(source, rowNum) : _text;
-		}
 	}
 
 	/// <summary>A text box column with a choice of one or many lines and a border.</summary>
@@ -96,6 +106,22 @@ namespace Assetta.ColumnStyles
 		public string TrueText { get { return _trueText; } set { _trueText = value ?? string.Empty; } }
 		public string FalseText { get { return _falseText; } set { _falseText = value ?? string.Empty; } }
 		public bool UsingTextForDisplay { get { return _usingTextForDisplay; } set { _usingTextForDisplay = value; } }
+		/// <summary>TriState lets the cell hold DBNull besides true and false.</summary>
+		public bool TriState { get { return AllowNull; } set { AllowNull = value; } }
+		public bool UsingTableStyleColors { get; set; } = true;
+		public bool UsingImageForDisplay { get; set; }
+		public ContentAlignment TextAlign { get; set; }
+		public StringTrimming StringTrimming { get; set; }
+		public PictureBoxSizeMode SizeMode { get; set; }
+		public Color ForeColor { get; set; } = SystemColors.WindowText;
+		public Color BackColor { get; set; } = SystemColors.Window;
+		public Color ActiveBackColor { get; set; } = SystemColors.Window;
+		public Color ActiveForeColor { get; set; } = SystemColors.WindowText;
+		public ContextMenu ContextMenu { get; set; }
+		public bool DisabledWhenReadOnly { get; set; }
+		public bool SmoothScrolling { get; set; }
+		public ULDataType DataType { get; set; }
+		public string CustomDataType { get; set; } = string.Empty;
 
 		protected override void Paint(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum, Brush backBrush, Brush foreBrush, bool alignToRight)
 		{
@@ -140,5 +166,71 @@ namespace Assetta.ColumnStyles
 		{
 			TextBox.PasswordChar = '*';
 		}
+	}
+}
+
+namespace Assetta.ColumnStyles
+{
+	/// <summary>A read-only column that draws an image from ImageList: the cell value is the image index
+	/// when UsingDataForImageIndex is on, else every row shows ImageIndex.</summary>
+	public class ImageColumn : DataGridColumnStyle
+	{
+		public ImageList ImageList { get; set; }
+		public int ImageIndex { get; set; } = -1;
+		public bool UsingDataForImageIndex { get; set; } = true;
+		public PictureBoxSizeMode SizeMode { get; set; }
+		public Color BackColor { get; set; } = SystemColors.Window;
+		public Color ActiveBackColor { get; set; } = SystemColors.Window;
+		public bool FillCellWithBackColor { get; set; }
+		public bool UsingTableStyleColors { get; set; } = true;
+		public bool AlwaysVisible { get; set; }
+		public ContextMenu ContextMenu { get; set; }
+		public bool RespectReadOnly { get; set; }
+		public bool ShowCellMargins { get; set; }
+		public bool SmoothScrolling { get; set; }
+		public bool VisibleInParentRow { get; set; }
+
+		/// <summary>The index of the image shown in a row, -1 for none.</summary>
+		public int GetImageIndex(CurrencyManager source, int rowNum)
+		{
+			if (!UsingDataForImageIndex) return ImageIndex;
+			object value = GetColumnValueAtRow(source, rowNum);
+			return value == null || value is System.DBNull ? -1 : System.Convert.ToInt32(value);
+		}
+
+		protected override void Paint(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum) { Paint(g, bounds, source, rowNum, false); }
+
+		protected override void Paint(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum, bool alignToRight)
+		{
+			Paint(g, bounds, source, rowNum, new SolidBrush(BackColor), Brushes.Black, alignToRight);
+		}
+
+		protected override void Paint(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum, Brush backBrush, Brush foreBrush, bool alignToRight)
+		{
+			if (UsingTableStyleColors || FillCellWithBackColor) g.FillRectangle(backBrush, bounds);
+			else using (Brush b = new SolidBrush(BackColor)) g.FillRectangle(b, bounds);
+			int index = GetImageIndex(source, rowNum);
+			if (ImageList == null || index < 0 || index >= ImageList.Images.Count) return;
+			Image image = ImageList.Images[index];
+			if (SizeMode == PictureBoxSizeMode.StretchImage) g.DrawImage(image, bounds);
+			else g.DrawImage(image, bounds.X, bounds.Y, image.Width, image.Height);
+		}
+
+		protected override int GetPreferredHeight(Graphics g, object value) { return ImageList == null ? 16 : ImageList.ImageSize.Height; }
+		protected override int GetMinimumHeight() { return GetPreferredHeight(null, null); }
+		protected override Size GetPreferredSize(Graphics g, object value) { return ImageList == null ? new Size(16, 16) : ImageList.ImageSize; }
+		protected override void Abort(int rowNum) { }
+		protected override bool Commit(CurrencyManager dataSource, int rowNum) { return true; }
+		protected override void Edit(CurrencyManager source, int rowNum, Rectangle bounds, bool readOnly, string displayText, bool cellIsVisible) { }
+	}
+}
+
+namespace Assetta.ColumnStyles
+{
+	/// <summary>The kind of data a column holds.</summary>
+	public enum ULDataType
+	{
+		Standard,
+		Boolean
 	}
 }

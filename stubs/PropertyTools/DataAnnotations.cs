@@ -122,4 +122,33 @@ namespace PropertyTools.DataAnnotations
 
         public bool CanRemove { get; }
     }
+
+    /// <summary>The property's text is written to the source at each keystroke, not when the editor loses focus.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class AutoUpdateTextAttribute : Attribute
+    {
+    }
+
+    /// <summary>The property is shown as a comment (its value as read-only text) in the grid.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class CommentAttribute : Attribute
+    {
+    }
+
+    /// <summary>The value must be larger than or equal to the given limit.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class LargerOrEqualToAttribute : System.ComponentModel.DataAnnotations.ValidationAttribute
+    {
+        public LargerOrEqualToAttribute(double value)
+        {
+            Value = value;
+        }
+
+        public double Value { get; }
+
+        public override bool IsValid(object value)
+        {
+            return value == null || Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture) >= Value;
+        }
+    }
 }

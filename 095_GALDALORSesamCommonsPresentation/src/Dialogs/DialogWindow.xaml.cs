@@ -34,6 +34,12 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Dialogs
             }
         }
 
+        protected override void OnClosed(System.EventArgs e)
+        {
+            base.OnClosed(e);
+            (DataContext as ViewModelBase)?.OnClosed();
+        }
+
         #region Explicit implementation of IDialogWindow
 
         /// <summary>
