@@ -35,6 +35,7 @@ namespace GALDALOR.Common
 		/// </summary>
 		Information,
 		Warning,
-		Error
+		Error,
+		Critical
 	}
 }

@@ -40,10 +40,10 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                             (name == "MELVENIX Prescriptive" ? limitXPositions.Contains(xPosMm, CSAnalysisType.PreProcessing) : true))
                         {
                             // find the correct Cross section pos
-                            MCrossSection cs = csc.GetCSAtPos(xPosMm, ref id);
+                            MCrossSection cs = csc.GetCSAtPos(xPosMm, out id);
                             if (cs != null)
                             {
-                                if (!LoadCSResult(cs, xPosMm, row.H5File, stiffenerMemberCalcs[name], reporter))
+                                if (!LoadCSResult(cs, xPosMm, calculationResult.H5File, stiffenerMemberCalcs[name], reporter))
                                 {
                                     // Returning null rather than the partly filled list tells the
                                     // caller a result definition was missing for this calculation.
@@ -53,7 +53,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                                 }
 
                                 // load messages into list
-                                LoadMessages(csc, cs, xPosMm, row.H5File, messageCalcs[name], reporter, errorList);
+                                LoadMessages(csc, cs, xPosMm, calculationResult.H5File, messageCalcs[name], reporter, errorList);
 
                             }
                         }
