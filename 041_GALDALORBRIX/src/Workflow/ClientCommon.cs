@@ -10,7 +10,7 @@ namespace GALDALOR.BRIX.Workflow
     {
       BFConnectionType connectionType = desktopController.ConnectionType;
       // A workflow desktop in Dynamic mode reports the mode it inherited instead of Dynamic.
-      if (connectionType == BFConnectionType.Dynamic && desktopController is IWorkflowDesktopController)
+      if (connectionType == BFConnectionType.Offline && desktopController is IWorkflowDesktopController)
         connectionType = ((IWorkflowDesktopController)desktopController).InheritedConnectionType;
       return connectionType;
     }
@@ -19,7 +19,7 @@ namespace GALDALOR.BRIX.Workflow
     public static IWorkflow CreateClientFacade(IDesktopController desktopController, OfflineModeEnum offlineMode)
     {
       BxAssert.ArgNotNull(desktopController, "desktopController");
-      BFConnectionType connectionType = BFConnectionType.Online;
+      BFConnectionType connectionType = BFConnectionType.Direct;
       bool res = true;
       switch (offlineMode)
       {
@@ -32,12 +32,12 @@ namespace GALDALOR.BRIX.Workflow
           connectionType = GetExplorerConnectionType(desktopController);
           // An explorer that is still Dynamic after inheriting cannot honour ForceOnline, so no
           // facade is created.
-          if (connectionType == BFConnectionType.Dynamic)
+          if (connectionType == BFConnectionType.Offline)
             res = false; 
           break;
         case OfflineModeEnum.ForceOffline:
           // Offline access is represented by the Dynamic connection type.
-          connectionType = BFConnectionType.Dynamic;
+          connectionType = BFConnectionType.Offline;
           break;
         default: res = false; break;
       }
@@ -58,7 +58,7 @@ namespace GALDALOR.BRIX.Workflow
       if (desktopController == null)
       {
         if (clientFacade == null)
-          clientFacade = new WorkflowCF(BFConnectionType.Online, BasisCommon.DefaultUserInfo, null);
+          clientFacade = new WorkflowCF(BFConnectionType.Direct, BasisCommon.DefaultUserInfo, null);
         return clientFacade;
       }
 
@@ -73,11 +73,11 @@ namespace GALDALOR.BRIX.Workflow
               clientFacade = desktopController as IWorkflow; 
               break;
             case OfflineModeEnum.ForceOnline: 
-              if(desktopController.ConnectionType != BFConnectionType.Dynamic)
+              if(desktopController.ConnectionType != BFConnectionType.Offline)
                 clientFacade = desktopController as IWorkflow; 
               break;
             case OfflineModeEnum.ForceOffline: 
-              if (desktopController.ConnectionType == BFConnectionType.Dynamic)
+              if (desktopController.ConnectionType == BFConnectionType.Offline)
                 clientFacade = desktopController as IWorkflow; 
               break;
           }

@@ -16,11 +16,7 @@ using System.Xml;
 
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win;
-using GALDALOR.BRIX.Win.Help;
 using GALDALOR.BRIX.Win.PLA;
-using GALDALOR.BRIX.Win.PLA.Bar;
-using GALDALOR.BRIX.Win.PLA.Tree;
-using GALDALOR.BRIX.Win.Sample;
 using GALDALOR.BRIX.Win.Toolbox;
 
 
@@ -238,12 +234,12 @@ using GALDALOR.BRIX.Win.Toolbox;
                 WorkflowCF wfCF = ClientFacade as WorkflowCF;
 
                 if (wfCF != null)
-                    return wfCF.ConnectionType == BFConnectionType.ForceOffline;
+                    return wfCF.ConnectionType == BFConnectionType.Offline;
 
                 IDesktopController dc = ClientFacade as IDesktopController;
 
                 if (dc != null)
-                    return dc.ConnectionType == BFConnectionType.ForceOffline;
+                    return dc.ConnectionType == BFConnectionType.Offline;
 
                 return false;
             }
@@ -257,7 +253,7 @@ using GALDALOR.BRIX.Win.Toolbox;
         {
             get
             {
-                return ClientCommon.GetExplorerConnectionType(DesktopController) == BFConnectionType.ForceOffline;
+                return ClientCommon.GetExplorerConnectionType(DesktopController) == BFConnectionType.Offline;
             }
         }
 
@@ -1348,7 +1344,7 @@ using GALDALOR.BRIX.Win.Toolbox;
 
                 // When online, jobs created offline are added to the worklist so they appear next
                 // to the server items.
-                if (DesktopController.ConnectionType != BFConnectionType.ForceOffline && OfflineMode != OfflineModeEnum.ForceOffline)
+                if (DesktopController.ConnectionType != BFConnectionType.Offline && OfflineMode != OfflineModeEnum.ForceOffline)
                 {
                     OfflineCacheManager.Instance.AddOfflineJobsCreatedOfflineToWorklist(processDs,DesktopController.UserInfo);
                 }
@@ -1557,7 +1553,7 @@ using GALDALOR.BRIX.Win.Toolbox;
             // context is left with none.
             ToolContext.Remove(key);
 
-            if (DesktopController.ConnectionType == BFConnectionType.ForceOffline || !BasisCommon.UseBrixSecurityAuth)
+            if (DesktopController.ConnectionType == BFConnectionType.Offline || !BasisCommon.UseBrixSecurityAuth)
                 return;
 
             if (serviceAlias != null)
@@ -2022,7 +2018,7 @@ using GALDALOR.BRIX.Win.Toolbox;
             ouName = "";
             ouAlias = "";
 
-            if (DesktopController.ConnectionType == BFConnectionType.ForceOffline ||  !BasisCommon.UseBrixSecurityUsers)
+            if (DesktopController.ConnectionType == BFConnectionType.Offline ||  !BasisCommon.UseBrixSecurityUsers)
                 return;
 
             if (SecurityIntegrator == null && BasisCommon.UseBrixSecurityUsers)
@@ -2040,7 +2036,7 @@ using GALDALOR.BRIX.Win.Toolbox;
         {
             StringBuilder sb = new StringBuilder();
 
-            if (DesktopController.ConnectionType == BFConnectionType.ForceOffline || !BasisCommon.UseBrixSecurityAuth)
+            if (DesktopController.ConnectionType == BFConnectionType.Offline || !BasisCommon.UseBrixSecurityAuth)
                 return sb.ToString();
 
             string[] services = SecurityIntegrator.GetServicesForUser(DesktopController.UserInfo.UserName);

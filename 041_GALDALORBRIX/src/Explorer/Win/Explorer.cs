@@ -7,7 +7,6 @@ namespace GALDALOR.BRIX.Explorer.Win
     using GALDALOR.BRIX.Win.Toolbox;
     using GALDALOR.BRIX.Win.PLA;
 	using GALDALOR.BRIX.Basis;
-	using GALDALOR.BRIX.Security.Client;
 
 	public class ExplorerController : ExplorerControllerBase
 	{

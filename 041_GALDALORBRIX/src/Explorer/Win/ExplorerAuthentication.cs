@@ -1,7 +1,6 @@
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.Components.Win;
-using GALDALOR.BRIX.Components.Win.BRIXSecurityLoginService;
-using GALDALOR.BRIX.Components.Win.BRIXSecurityServices;
+using GALDALOR.BRIX.Security.BRIXSecurityLoginService;
+using GALDALOR.BRIX.Security.BRIXSecurityWebService;
 using GALDALOR.BRIX.Security;
 using GALDALOR.BRIX.Security.Internal;
 using GALDALOR.BRIX.Win;

@@ -22,4 +22,36 @@ namespace GALDALOR.BRIX.Explorer.Win
 	/// </summary>
 	public delegate void ItemIdCancelEventHandler(object sender, ItemIdCancelEventArgs e);
 
+	/// <summary>
+	/// Event data for ItemSelected.
+	/// </summary>
+	public class ItemSelectedEventArgs : System.EventArgs
+	{
+	}
+
+	/// <summary>
+	/// Event data carrying the item the event is about.
+	/// </summary>
+	public class ItemEventArgs : System.EventArgs
+	{
+		public ItemEventArgs(object item)
+		{
+			Item = item;
+		}
+
+		public object Item { get; }
+	}
+
+	/// <summary>
+	/// Cancellable event data carrying the id of the selected item.
+	/// </summary>
+	public class ItemIdCancelEventArgs : System.ComponentModel.CancelEventArgs
+	{
+		public ItemIdCancelEventArgs(System.Guid itemId)
+		{
+			ItemId = itemId;
+		}
+
+		public System.Guid ItemId { get; }
+	}
 }

@@ -10,8 +10,6 @@ using GALDALOR.BRIX.Win;
 using GALDALOR.BRIX.Win.Toolbox;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.Components.Basis;
-using GALDALOR.BRIX.Components.Interfaces;
 
 namespace GALDALOR.BRIX.Explorer.Win
 {
@@ -282,12 +280,12 @@ namespace GALDALOR.BRIX.Explorer.Win
             // 
             // _explorerController
             // 
-            this._explorerController.ConnectionType = GALDALOR.BRIX.Basis.BFConnectionType.BFInvalid;
+            this._explorerController.ConnectionType = GALDALOR.BRIX.Basis.BFConnectionType.typeNone;
             this._explorerController.DebugToolCLRType = "";
             this._explorerController.WindowTitle = "";
             this._explorerController.ProfileChanged += new System.EventHandler (this._explorerController_ProfileChanged);
-            this._explorerController.ProfileToolActivated += new GALDALOR.BRIX.Win.PLA.ItemEventHandler (this._explorerController_ProfileToolActivated);
-            this._explorerController.EmbeddedResourceToolActivated += new GALDALOR.BRIX.Win.PLA.ItemEventHandler (this._explorerController_EmbeddedResourceToolActivated);
+            this._explorerController.ProfileToolActivated += new ItemEventHandler (this._explorerController_ProfileToolActivated);
+            this._explorerController.EmbeddedResourceToolActivated += new ItemEventHandler (this._explorerController_EmbeddedResourceToolActivated);
             this._explorerController.ToolContextSaved += new System.EventHandler (this._explorerController_ToolContextSaved);
             // 
             // statusBar
@@ -385,19 +383,19 @@ namespace GALDALOR.BRIX.Explorer.Win
             this.navigationMenu.DataSet = null;
             this.navigationMenu.Index = 2;
             this.navigationMenu.Text = "Navi&gation";
-            this.navigationMenu.ItemSelected += new GALDALOR.BRIX.Win.PLA.ItemIdCancelEventHandler (this.navigationMenu_ItemSelected);
+            this.navigationMenu.ItemSelected += new ItemIdCancelEventHandler (this.navigationMenu_ItemSelected);
             // 
             // actionMenu
             // 
             this.actionMenu.Index = 3;
             this.actionMenu.Text = "&Actions";
-            this.actionMenu.ItemSelected += new GALDALOR.BRIX.Win.PLA.ItemIdCancelEventHandler (this.actionMenu_ItemSelected);
+            this.actionMenu.ItemSelected += new ItemIdCancelEventHandler (this.actionMenu_ItemSelected);
             // 
             // resourcesMenu
             // 
             this.resourcesMenu.Index = 4;
             this.resourcesMenu.Text = "&Resources";
-            this.resourcesMenu.ItemSelected += new GALDALOR.BRIX.Win.PLA.ItemIdCancelEventHandler (this.resourcesMenu_ItemSelected);
+            this.resourcesMenu.ItemSelected += new ItemIdCancelEventHandler (this.resourcesMenu_ItemSelected);
             // 
             // helpMenu
             // 
@@ -498,7 +496,7 @@ namespace GALDALOR.BRIX.Explorer.Win
             this.navigatorBar.TabIndex = 4;
             this.navigatorBar.BeforeSelect += new System.ComponentModel.CancelEventHandler (this.navigatorBar_BeforeSelect);
             this.navigatorBar.RightClicked += new MouseEventHandler (this.navigatorBar_RightClicked);
-            this.navigatorBar.ContextPropertyValueChanged += new GALDALOR.BRIX.Win.PLA.ItemEventHandler (this.navigatorBar_ContextPropertyValueChanged);
+            this.navigatorBar.ContextPropertyValueChanged += new ItemEventHandler (this.navigatorBar_ContextPropertyValueChanged);
             // 
             // splitter1
             // 

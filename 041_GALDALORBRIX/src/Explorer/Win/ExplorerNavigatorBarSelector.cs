@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.Components.Database;
 using GALDALOR.BRIX.Win.PLA;
 
 namespace GALDALOR.BRIX.Explorer.Win
@@ -128,7 +127,7 @@ namespace GALDALOR.BRIX.Explorer.Win
     protected void OnSelectionChanged(GALDALOR.BRIX.Basis.ContextPropertyCollection context)
     {
       if (SelectionChanged != null )
-        SelectionChanged(this, new GALDALOR.BRIX.Basis.ItemEventArgs(context));
+        SelectionChanged(this, new ItemEventArgs(context));
     }
     #endregion
 

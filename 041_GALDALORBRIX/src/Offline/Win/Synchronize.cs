@@ -33,7 +33,7 @@ namespace GALDALOR.BRIX.Offline.Win
     private bool _doSuspend = false;
     int _currentTransIdx = 0;
     IOfflineProgress _progress = null;
-    BFConnectionType _connectionType = BFConnectionType.TwoTierFat;
+    BFConnectionType _connectionType = BFConnectionType.Local;
     #endregion
     
     /// <summary>

@@ -33,7 +33,7 @@ namespace GALDALOR.BRIX.Workflow.Win
         private static extern int SetScrollPos(IntPtr hWnd, int nBar, int nPos, bool bRedraw);
         #endregion
 
-        private BFConnectionType _connectionType = BFConnectionType._Unknow;
+        private BFConnectionType _connectionType = BFConnectionType.typeNone;
         private IUserInfo        _userInfo = null;
 
         public DataSetRenderer(BFConnectionType connectionType, IUserInfo userInfo)

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win.Toolbox;
-using GALDALOR.BRIX.DotNet.Workflow;
 using GALDALOR.BRIX.Workflow.Win.PM;
 using GALDALOR.BRIX.Preferences;
 
@@ -81,8 +80,8 @@ namespace GALDALOR.BRIX.Workflow.Win
 		private string		_rightToolCLRType				=		string.Empty;
 		private bool		_deactivateRightTool			=		true;
 
-		private BFConnectionType _connectionType            =       BFConnectionType.Connected;
-        private BFConnectionType _inheritedConnectionType    =       BFConnectionType.Connected;
+		private BFConnectionType _connectionType            =       BFConnectionType.Direct;
+        private BFConnectionType _inheritedConnectionType    =       BFConnectionType.Direct;
 
 		private DataSetRenderer	_dataSetRenderer			=		null;
 
@@ -411,7 +410,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 			{
 				// Setting the connection type also derives the session id from RootActivityOID, so
 				// RootActivityOID must be assigned first.
-				ConnectionType									=		BFConnectionType.Disconnected;
+				ConnectionType									=		BFConnectionType.Offline;
 			}
 			else if (enfOfflineMode != OfflineModeEnum.Inherit && enfOfflineMode != OfflineModeEnum.ForceOnline)
 				throw new ApplicationException("Workflow Explorer: Illegal offline mode: " + enfOfflineMode.ToString());
@@ -515,7 +514,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 			// When online, the flags are checked in a fixed order, so a state combining several
 			// flags takes the first match. InProgress is editable only for a user allowed to
 			// change the activity.
-			if (ConnectionType != BFConnectionType.Disconnected)
+			if (ConnectionType != BFConnectionType.Offline)
 			{
 				if ((executionState & ExecutionStateEnum.InProgress) > 0) 
 				{
@@ -564,7 +563,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 			bool enfExclExec			=		activity.mEnforceExclExec;
 			// When offline, exclusive execution is always enforced, so only the responsible user,
 			// compared without case, may edit.
-			if (ConnectionType == BFConnectionType.Disconnected) enfExclExec =			true; // must enforce offline
+			if (ConnectionType == BFConnectionType.Offline) enfExclExec =			true; // must enforce offline
 			if (enfExclExec) return string.Compare(UserInfo.UserName, activity.mResponsibleId, true) == 0;
 			return true;
 		}
@@ -1044,7 +1043,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 				// session.
 				BFConnectionType _old           =       _connectionType;
 				_connectionType                 =       value;
-				if (value == BFConnectionType.Disconnected)
+				if (value == BFConnectionType.Offline)
 					_sessionId					=		RootActivityOID.ToString();
 				else 
 					_sessionId					=		"";
@@ -1729,7 +1728,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 			if (proc.Length == 0) proc		=		"<no name>";
 			
 			bool isOffline					=		false;
-			if (ConnectionType == BFConnectionType.Disconnected) isOffline	=	true;
+			if (ConnectionType == BFConnectionType.Offline) isOffline	=	true;
 
 			string format					=		BxContext.GetStringValueFromAppSettings(WorkflowExplorerTitleFormatKey, DefaultTitleFormat);
 			string title					=		string.Format(
@@ -1887,7 +1886,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 
 		internal void MarkOfflineJobAsOpen()
 		{
-			if (ConnectionType == BFConnectionType.Disconnected)
+			if (ConnectionType == BFConnectionType.Offline)
 			{
 				if (_detectOpenOfflineJobs) 
 				{
@@ -1977,7 +1976,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 
 		public bool CanCheckOut(out string message)
 		{
-			if (InheritedConnectionType == BFConnectionType.Disconnected) 
+			if (InheritedConnectionType == BFConnectionType.Offline) 
 			{
 				message							=		"Cannot take offline since the Explorer is offline.";
 				return false;
@@ -1985,7 +1984,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 
 			// The job counts as already offline when this window is disconnected or when the local
 			// offline cache holds it for this user.
-			if (ConnectionType == BFConnectionType.Disconnected || OfflineCacheManager.Instance.IsCheckedOut(RootActivityOID, true, UserInfo))
+			if (ConnectionType == BFConnectionType.Offline || OfflineCacheManager.Instance.IsCheckedOut(RootActivityOID, true, UserInfo))
 			{
 				message							=		"The process is already taken offline.";
 				return false;
@@ -2006,7 +2005,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 			if (changes) 
 			{
 				// set connection type
-				ConnectionType					=		BFConnectionType.Disconnected;
+				ConnectionType					=		BFConnectionType.Offline;
 
 				// get an offline instance
 				_facade							=		new WorkflowCF(ConnectionType, UserInfo, _sessionId);
@@ -2024,13 +2023,13 @@ namespace GALDALOR.BRIX.Workflow.Win
 
 		public bool CanCheckIn(out string message)
 		{
-			if (InheritedConnectionType == BFConnectionType.Disconnected) 
+			if (InheritedConnectionType == BFConnectionType.Offline) 
 			{
 				message							=		"Cannot bring online since the Explorer is offline.";
 				return false;
 			}
 
-			if (ConnectionType != BFConnectionType.Disconnected || !OfflineCacheManager.Instance.IsCheckedOut(RootActivityOID, true, UserInfo))
+			if (ConnectionType != BFConnectionType.Offline || !OfflineCacheManager.Instance.IsCheckedOut(RootActivityOID, true, UserInfo))
 			{
 				message							=		"The process is not offline.";
 				return false;
@@ -2099,12 +2098,12 @@ namespace GALDALOR.BRIX.Workflow.Win
 
 		public bool CanDeleteProcess(out string message)
 		{
-			if (InheritedConnectionType == BFConnectionType.Disconnected) 
+			if (InheritedConnectionType == BFConnectionType.Offline) 
 			{
 				message							=		"Cannot delete the process since the Explorer is offline.";
 				return false;
 			}
-			if (ConnectionType == BFConnectionType.Disconnected || 
+			if (ConnectionType == BFConnectionType.Offline || 
 				OfflineCacheManager.Instance.IsCheckedOut(RootActivityOID, true, UserInfo))
 			{
 				message							=		"The process is taken offline and cannot be deleted.";

@@ -11,7 +11,6 @@ using GALDALOR.BRIX.Win;
 using GALDALOR.BRIX.Win.Toolbox;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.Shared.PMU;
 using GALDALOR.BRIX.Workflow.Win.PM;
 
 namespace GALDALOR.BRIX.Workflow.Win
@@ -105,7 +104,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 			// Configure the Desktop
 			//
 			_executionDC = new ExecutionDesktopController();
-            _executionDC.ConnectionType = BFConnectionType.CT_NORMAL;
+            _executionDC.ConnectionType = BFConnectionType.Direct;
             processTreeNavigator1.ExecutionDesktopController = _executionDC;
             _contextMenu.ExecutionDesktopController = _executionDC;
             toolContainer1.DesktopController = _executionDC;
@@ -586,7 +585,7 @@ namespace GALDALOR.BRIX.Workflow.Win
             this.workflowNavigator.AutoScroll = true;
             this.workflowNavigator.BackColor = System.Drawing.Color.White;
             this.workflowNavigator.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.workflowNavigator.ConnectionType = GALDALOR.BRIX.Basis.BFConnectionType.CT_NORMAL;
+            this.workflowNavigator.ConnectionType = GALDALOR.BRIX.Basis.BFConnectionType.Direct;
             this.workflowNavigator.DataSource = null;
             this.workflowNavigator.Dock = System.Windows.Forms.DockStyle.Left;
             this.workflowNavigator.Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -1141,7 +1140,7 @@ namespace GALDALOR.BRIX.Workflow.Win
             PMProcessController controller = (PMProcessController)processOverview.Controller;
             // Set offline status
             OfflineModeEnum offlineMode = OfflineModeEnum.ForceOnline;
-            if (_executionDC.ConnectionType == BFConnectionType.CT_OFFLINE)
+            if (_executionDC.ConnectionType == BFConnectionType.Offline)
                 offlineMode = OfflineModeEnum.ForceOffline;
             controller.OfflineMode = offlineMode;
 
@@ -1184,7 +1183,7 @@ namespace GALDALOR.BRIX.Workflow.Win
             PMProcessController controller = (PMProcessController)activityOverview.Controller;
             // Set offline status
             OfflineModeEnum offlineMode = OfflineModeEnum.ForceOnline;
-            if (_executionDC.ConnectionType == BFConnectionType.CT_OFFLINE)
+            if (_executionDC.ConnectionType == BFConnectionType.Offline)
                 offlineMode = OfflineModeEnum.ForceOffline;
             controller.OfflineMode = offlineMode;
 

@@ -8,7 +8,7 @@ using System.Text;
 
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win.Toolbox;
-using DSWorkflow = GALDALOR.BRIX.Workflow.DS.DSWorkflow;
+using DSWorkflow = GALDALOR.BRIX.Workflow.DSWorkflow;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Workflow.Win.PM;
 

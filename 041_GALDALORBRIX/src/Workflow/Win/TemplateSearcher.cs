@@ -6,13 +6,10 @@ namespace GALDALOR.BRIX.Workflow.Win
     using System.Text;
     using GALDALOR.BRIX.Win.PLA;
     using System;
-    using WWE = GALDALOR.BRIX.Basis.WWEConstants;
     using GALDALOR.BRIX.Basis;
     using GALDALOR.BRIX.Win;
     using System.Windows.Forms;
     using GALDALOR.BRIX.Win.Toolbox;
-    using GALDALOR.BRIX.Components.Client;
-    using GALDALOR.BRIX.Components;
 
 
 

@@ -1,7 +1,6 @@
 namespace GALDALOR.BRIX.Workflow.Win
 {
     using GALDALOR.BRIX.Basis;
-    using GALDALOR.BRIX.Components.Win.Properties;
     using GALDALOR.BRIX.Win.PLA;
     using GALDALOR.BRIX.Win.Toolbox;
     using System;
@@ -24,7 +23,7 @@ namespace GALDALOR.BRIX.Workflow.Win
         private DSWorkflow _ds = null;
         private Hashtable _renderState = null;
         private bool _showAllSubNodesBelow = false;
-        private BFConnectionType _connectionType = BFConnectionType.NotInitialized;
+        private BFConnectionType _connectionType = BFConnectionType.typeNone;
         private IUserInfo _userInfo = null;
         private System.ComponentModel.IContainer components = null;
 

@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using System.Text;
 using System.Collections;
 using System.Collections.Generic;
-using Lassalle.Flow;
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.Databasis;
 using GALDALOR.BRIX.Win;
 using GALDALOR.BRIX.Win.PLA;
 

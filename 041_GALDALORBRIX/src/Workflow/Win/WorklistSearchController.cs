@@ -4,8 +4,6 @@ namespace GALDALOR.BRIX.Workflow.Win
     using System.Data;
     using GALDALOR.BRIX.Win.PLA;
     using GALDALOR.BRIX.Win;
-    using GALDALOR.BRIX.Components.Client;
-    using GALDALOR.BRIX.Components;
     using System.Windows.Forms;
 
 

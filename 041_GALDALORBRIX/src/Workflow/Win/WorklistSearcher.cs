@@ -7,8 +7,6 @@ namespace GALDALOR.BRIX.Workflow.Win
     using GALDALOR.BRIX.Win;
     using GALDALOR.BRIX.Win.PLA;
     using GALDALOR.BRIX.Win.Toolbox;
-    using GALDALOR.BRIX.Components.Client;
-    using GALDALOR.BRIX.Components;
 
     #endregion
 

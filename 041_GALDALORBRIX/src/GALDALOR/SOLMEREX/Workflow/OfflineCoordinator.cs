@@ -1,13 +1,13 @@
 using System;
-using GALDALOR.SOLMEREX.Basis;
-using GALDALOR.SOLMEREX.Workflow;
-using GALDALOR.SOLMEREX.Offline;
-using GALDALOR.SOLMEREX.Security;
+using GALDALOR.BRIX.Basis;
+using GALDALOR.BRIX.Workflow;
+using GALDALOR.BRIX.Offline;
+using GALDALOR.BRIX.Security;
 
 
 
 
-namespace GALDALOR.SOLMEREX.Workflow
+namespace GALDALOR.BRIX.Workflow
 {
     /// <summary>
     /// Drives take-offline, bring-online and discard for one process, keyed by the root activity

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using GALDALOR.BRIX.Win.Workflow;
 using System.Data;
 using System.Collections;
 

@@ -5,28 +5,13 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.Basis.PI;
-using GALDALOR.BRIX.Methods;
-using GALDALOR.BRIX.Unit;
-using GALDALOR.BRIX.UnitHandler;
 using GALDALOR.BRIX.Win;
 using GALDALOR.BRIX.Win.PLA;
-using DSWorkflow;
-using GALDALOR.BRIX.Win.HrchyList;
-using DSCFramework;
-using Lassalle.Flow;
+using static GALDALOR.BRIX.Workflow.DSWorkflow;
 using System.Diagnostics.CodeAnalysis;
 using GALDALOR.BRIX.Security;
 using System.Runtime.InteropServices;
 using System.Windows.Forms.Design;
-using GALDALOR.BRIX.Win.Menu;
-using GALDALOR.BRIX.Win.ChildListView;
-using GALDALOR.BRIX.Win.Property;
-using GALDALOR.BRIX.Win.Buttons;
-using GALDALOR.BRIX.Win.DynamicForm;
-using GALDALOR.BRIX.Components;
-using Lassalle.PrnFlow;
-using Lassalle.PrnFlow.Win;
 
 namespace GALDALOR.BRIX.Workflow.Win.PM {
 	public class ActivityCommentTool : CtrlToolBase {

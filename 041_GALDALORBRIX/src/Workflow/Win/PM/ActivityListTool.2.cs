@@ -5,12 +5,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using Assetta.ColumnStyles;
-using Assetta.ColumnStyles.SI;
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Win.Toolbox;
-using GALDALOR.BRIX.Win.Toolbox.Configuration;
-using DSWorkflow;
+using static GALDALOR.BRIX.Workflow.DSWorkflow;
 
 #endregion
 

@@ -8,10 +8,9 @@ using System.Windows.Forms;
 
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win;
-using GALDALOR.BRIX.Win.Integration;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Win.Toolbox;
-using DSWorkflow = GALDALOR.BRIX.Workflow.Win.Data.DSWorkflow.DataLayer.API;
+using DSWorkflow = GALDALOR.BRIX.Workflow.DSWorkflow;
 
 namespace GALDALOR.BRIX.Workflow.Win.PM
 {

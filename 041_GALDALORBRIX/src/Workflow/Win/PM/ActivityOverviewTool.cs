@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Win.Toolbox;
-using DSWorkflow;
+using static GALDALOR.BRIX.Workflow.DSWorkflow;
 
 namespace GALDALOR.BRIX.Workflow.Win.PM
 {

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using GALDALOR.BRIX.Win.PLA;
-using DSWorkflow;
+using static GALDALOR.BRIX.Workflow.DSWorkflow;
 using GALDALOR.BRIX.Basis;
 namespace GALDALOR.BRIX.Workflow.Win.PM
 {

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Win.Toolbox;
 using GALDALOR.BRIX.Win;
-using GALDALOR.BRIX.Win.Search;
-using GALDALOR.BRIX.Win.Utilities;
 using GALDALOR.BRIX.Security;
 
 namespace GALDALOR.BRIX.Workflow.Win.PM

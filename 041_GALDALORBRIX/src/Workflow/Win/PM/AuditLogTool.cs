@@ -5,7 +5,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.Components;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Win.Toolbox;
 

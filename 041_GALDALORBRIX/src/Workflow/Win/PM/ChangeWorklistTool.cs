@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using GALDALOR.BRIX.Win.Toolbox;
 using GALDALOR.BRIX.Basis;
 using Assetta.ColumnStyles;
-using GALDALOR.BRIX.Win.Toolbox.Selector;
 using GALDALOR.BRIX.Win.PLA;
 
 namespace GALDALOR.BRIX.Workflow.Win.PM
@@ -15,7 +14,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 	{
 		#region private declarations
 		private GALDALOR.BRIX.Win.PLA.SearchItem _searchItem;
-		private GALDALOR.BRIX.Win.Toolbox.Selector.ResponsibleSelector responsibleSelector1;
+		private ResponsibleSelector responsibleSelector1;
 		private System.Windows.Forms.Label label1;
 		private GALDALOR.BRIX.Win.Toolbox.FunDataGrid funDataGrid1;
 		private System.Windows.Forms.Panel panel1;
@@ -76,7 +75,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 			this.funGuiStandard1 = new GALDALOR.BRIX.Win.Toolbox.FunGuiStandard(this.components);
 			this.panel2 = new System.Windows.Forms.Panel();
 			this.panel3 = new System.Windows.Forms.Panel();
-			this.responsibleSelector1 = new GALDALOR.BRIX.Win.Toolbox.Selector.ResponsibleSelector();
+			this.responsibleSelector1 = new ResponsibleSelector();
 			this.panel1.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.funDataGrid1)).BeginInit();
 			this.panel2.SuspendLayout();

@@ -10,10 +10,7 @@ using System.Xml.Serialization;
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win;
 using GALDALOR.BRIX.Win.PLA;
-using GALDALOR.BRIX.Win.DataControls;
 using GALDALOR.BRIX.Win.Toolbox;
-using GALDALOR.BRIX.Connexion;
-using GALDALOR.BRIX.Components.Client;
 
 namespace GALDALOR.BRIX.Workflow.Win.PM
 {

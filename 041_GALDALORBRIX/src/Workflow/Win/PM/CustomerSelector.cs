@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using AccessControl;
 
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win.Toolbox;

@@ -11,8 +11,6 @@ using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Win;
 using GALDALOR.BRIX.Win.Toolbox;
-using GALDALOR.BRIX.Win.Toolbox.Utilities;
-using GALDALOR.BRIX.Workflow.Client;
 
 namespace GALDALOR.BRIX.Workflow.Win.PM
 {

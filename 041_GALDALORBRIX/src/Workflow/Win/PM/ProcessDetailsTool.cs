@@ -4,8 +4,8 @@ using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Win.Toolbox;
 using System.Drawing;
-using CActivity = DSWorkflow.CActivity;
-using CProjectInfo = DSWorkflow.CProjectInfo;
+using CActivity = GALDALOR.BRIX.Workflow.DSWorkflow.CActivity;
+using CProjectInfo = GALDALOR.BRIX.Workflow.DSWorkflow.CProjectInfo;
 
 namespace GALDALOR.BRIX.Workflow.Win.PM
 {

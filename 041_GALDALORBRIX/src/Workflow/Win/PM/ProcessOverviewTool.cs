@@ -349,7 +349,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM {
 			DSWorkflow.CActivity[] aArr = new DSWorkflow.CActivity[]{ActivityDSF.FindRoot(_ctrl.WorkflowDataSet)};
 			EnabledOperations enabled = _ctrl.GetEnabledOperations(aArr);
 
-			_shortcutReassignProcess.Enabled=(enable && runtime && !offline && enabled.IsEnabled(EnabledOperations.MenuCatagories.ReassignJobResponsibility));
+			_shortcutReassignProcess.Enabled=(enable && runtime && !offline && enabled.IsEnabled(OperationsEnum.ReassignProcessResponsibility));
 		}
 
 		/// <summary>

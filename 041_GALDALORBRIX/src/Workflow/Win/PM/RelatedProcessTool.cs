@@ -8,8 +8,6 @@ using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Win.Toolbox;
 
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.Facade.Workflow;
-using GALDALOR.BRIX.Workflow.Common.PM;
 
 namespace GALDALOR.BRIX.Workflow.Win.PM
 {

@@ -2,11 +2,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using GALDALOR.BRIX.Win;
 using GALDALOR.BRIX.Win.Toolbox;
-using GALDALOR.BRIX.Win.Service;
-using GALDALOR.BRIX.Components.Win;
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.BrixUser;
-using GALDALOR.BRIX.ClientServer.Login;
 
 namespace GALDALOR.BRIX.Workflow.Win.PM {
 	/// <summary>

@@ -6,13 +6,12 @@ using System.Data;
 using System.Windows.Forms;
 using System.Drawing;
 
-using DXA = GALDALOR.BRIX.Base.DSWorkflow;
+using DXA = GALDALOR.BRIX.Workflow.DSWorkflow;
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Win.Toolbox;
-using GALDALOR.BRIX.Security.Client;
-using GALDALOR.BRIX.Licensing.Interface;
+using GALDALOR.BRIX.Licensing;
 
 namespace GALDALOR.BRIX.Workflow.Win.PM
 {
@@ -165,7 +164,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             this.activityListTool1.SpecifiedActivityId = new System.Guid("00000000-0000-0000-0000-000000000000");
             this.activityListTool1.TabIndex = 1;
             this.activityListTool1.TableStyleName = "tableStyleWorklist";
-            this.activityListTool1.Worklistmode = GALDALOR.BRIX.Win.PLA.ACActivityListController.WorkflowModeEnum.None;
+            this.activityListTool1.Worklistmode = WorkflowModeEnum.None;
             // 
             // activityInfoTool1
             // 
@@ -279,8 +278,8 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             ConfigureTool();
 
             // Requested Predefined search -> perform
-            ACActivityListController.WorkflowModeEnum predefinedSearch = PredefinedSearch;
-            if (predefinedSearch != ACActivityListController.WorkflowModeEnum.None)
+            WorkflowModeEnum predefinedSearch = PredefinedSearch;
+            if (predefinedSearch != WorkflowModeEnum.None)
             {
                 string fullItemNameField = "VesselID";
                 string actor = Controller.DesktopController.UserInfo.UserName;
@@ -541,16 +540,16 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 
         #region in-parameters
 
-        private ACActivityListController.WorkflowModeEnum _predefinedSearch = ACActivityListController.WorkflowModeEnum.None;
-        public ACActivityListController.WorkflowModeEnum PredefinedSearch
+        private WorkflowModeEnum _predefinedSearch = WorkflowModeEnum.None;
+        public WorkflowModeEnum PredefinedSearch
         {
             get
             {
                 // None means "not set", so it is re-read from the tool context on every get.
                 // Setting None does not suppress a context-configured search.
-                if (_predefinedSearch == ACActivityListController.WorkflowModeEnum.None)
+                if (_predefinedSearch == WorkflowModeEnum.None)
                 {
-                    _predefinedSearch = (ACActivityListController.WorkflowModeEnum)BxContext.GetEnumValueFromContext("PredefinedSearch", typeof(ACActivityListController.WorkflowModeEnum), Controller.ToolContext, ACActivityListController.WorkflowModeEnum.None);
+                    _predefinedSearch = (WorkflowModeEnum)BxContext.GetEnumValueFromContext("PredefinedSearch", typeof(WorkflowModeEnum), Controller.ToolContext, WorkflowModeEnum.None);
                 }
                 return _predefinedSearch;
             }

@@ -10,7 +10,6 @@ using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Security;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Win.Toolbox;
-using GALDALOR.Services.Oices.Opsys.Mda;
 
 
 namespace GALDALOR.BRIX.Workflow.Win.PM

@@ -3,7 +3,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using GALDALOR.BRIX.Basis;
-using GALDALOR.BRIX.Win.Classes;
 using GALDALOR.BRIX.Win.PLA;
 using System.Threading;
 

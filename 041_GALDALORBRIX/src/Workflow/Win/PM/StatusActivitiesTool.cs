@@ -10,7 +10,7 @@ using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Win.Toolbox;
-using GALDALOR.BRIX.Licensing.Interface;
+using GALDALOR.BRIX.Licensing;
 
 namespace GALDALOR.BRIX.Workflow.Win.PM
 {
@@ -346,14 +346,14 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
          // run first.
          this._shortcutDetails.Enabled = enable;
          if(_shortcutReassign!=null)
-            _shortcutReassign.Enabled = enable && toolActive && selection && !isOffline && eops.IsEnabled(EnabledOperationEnum.ReassignActivity);
+            _shortcutReassign.Enabled = enable && toolActive && selection && !isOffline && eops.IsEnabled(OperationsEnum.ReassignActivitySet);
          if(_shortcutChangeDueDate!=null)
-            _shortcutChangeDueDate.Enabled = enable && toolActive && selection && !isOffline && eops.IsEnabled(EnabledOperationEnum.ChangeDueDate);
+            _shortcutChangeDueDate.Enabled = enable && toolActive && selection && !isOffline && eops.IsEnabled(OperationsEnum.ChangeDueDate);
          if(_shortcutEditComment!=null)
-            _shortcutEditComment.Enabled =  enable  && toolActive && selection && !isOffline && eops.IsEnabled(EnabledOperationEnum.EditComment);
+            _shortcutEditComment.Enabled =  enable  && toolActive && selection && !isOffline && eops.IsEnabled(OperationsEnum.EditComment);
          // Enabled here depends only on the permitted operations; whether the item is shown at all
          // is decided in CreateShortcuts.
-         menuItemReassignJobResp.Enabled = eops.IsEnabled(EnabledOperationEnum.ReassignProcessOwnership);
+         menuItemReassignJobResp.Enabled = eops.IsEnabled(OperationsEnum.ReassignProcessResponsibility);
          this.menuItemDetails.Enabled = this._shortcutDetails.Enabled;
          // A null shortcut means configuration switched the command off, so its menu item is
          // hidden rather than just disabled.

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win.PLA;
-using GALDALOR.BRIX.Win.Classes;
 
 namespace GALDALOR.BRIX.Workflow.Win.PM
 {

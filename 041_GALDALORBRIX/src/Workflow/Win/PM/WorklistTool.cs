@@ -8,11 +8,10 @@ using System.Windows.Forms;
 using GALDALOR.BRIX.Win.PLA;
 using Toolbox = GALDALOR.BRIX.Win.Toolbox;
 using GALDALOR.BRIX.Basis;
-using DSWorkflow;
+using static GALDALOR.BRIX.Workflow.DSWorkflow;
 
 using System.Data;
 using System.Data.SqlClient;
-using GALDALOR.BRIX.Win.PM;
 using System.Diagnostics;
 using System.Collections.Generic;
 using System.Text;
@@ -591,7 +590,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
                     {
                         // _ctrl is non-null here, because the Controller getter used just above
                         // creates it on first access.
-                        if (this._ctrl.DesktopController.ConnectionType != BFConnectionType.LocalMachine &&
+                        if (this._ctrl.DesktopController.ConnectionType != BFConnectionType.Local &&
                             BasisCommon.UseBrixSecurityUsers)
                         {
                             ISecurityAuth securityAuth = Controller.DesktopController.Security;

@@ -1,4 +1,4 @@
-using MELVENIX.Sesam.SifApi.DataTypes;
+using OBBEBEX.Sesam.SifApi.DataTypes;
 
 namespace GALDALOR.Nauticus.Hull.LMLA
 {

@@ -4,8 +4,8 @@ using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.SifWrapper;
 using MELVENIX.Sesam.SifApi.Core;
-using MELVENIX.Sesam.SifApi.DataTypes;
-using Card = MELVENIX.Sesam.SifApi.DataTypes.Card;
+using OBBEBEX.Sesam.SifApi.DataTypes;
+using Card = OBBEBEX.Sesam.SifApi.DataTypes.Card;
 
 namespace GALDALOR.Nauticus.Hull.LMLA
 {

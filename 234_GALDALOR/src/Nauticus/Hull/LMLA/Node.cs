@@ -1,7 +1,7 @@
 using System;
 using GALDALOR.Nauticus.SifWrapper;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using MELVENIX.Sesam.SifApi.DataTypes;
+using OBBEBEX.Sesam.SifApi.DataTypes;
 
 namespace GALDALOR.Nauticus.Hull.LMLA
 {

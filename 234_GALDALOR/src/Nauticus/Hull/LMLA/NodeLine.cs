@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MELVENIX.Sesam.SifApi.DataTypes;
+using OBBEBEX.Sesam.SifApi.DataTypes;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 
 namespace GALDALOR.Nauticus.Hull.LMLA

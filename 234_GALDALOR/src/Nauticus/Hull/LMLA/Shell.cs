@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using MELVENIX.Sesam.SifApi.DataTypes;
+using OBBEBEX.Sesam.SifApi.DataTypes;
 using GALDALOR.Nauticus.SifWrapper;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using GALDALOR.Obrezo.Hull.Basis;
-using GALDALOR.Obrezo.Hull.Basis.Trigonometry;
+using GALDALOR.Nauticus.Hull.Basis;
+using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 
 namespace GALDALOR.Obrezo.Hull.LMLA
 {

@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using MELVENIX.Sesam.SifApi.HullDam;
-using GALDALOR.Obrezo.Hull.Basis;
-using GALDALOR.Obrezo.Hull.Basis.Trigonometry;
-using GALDALOR.Obrezo.SifWrapper;
+using GALDALOR.Nauticus.Hull.Basis;
+using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
+using GALDALOR.Nauticus.SifWrapper;
 
 namespace GALDALOR.Obrezo.Hull.LMLA
 {

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.Obrezo.Hull.Basis;
+using GALDALOR.Nauticus.Hull.Basis;
 using System.IO;
-using GALDALOR.Obrezo.Hull.Basis.Trigonometry;
-using GALDALOR.Obrezo.SifWrapper;
+using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
+using GALDALOR.Nauticus.SifWrapper;
 using System.Reflection;
 using System.Xml;
 using log4net.Config;

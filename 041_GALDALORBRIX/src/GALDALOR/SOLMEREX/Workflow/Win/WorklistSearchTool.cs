@@ -1,17 +1,16 @@
-using GALDALOR.SOLMEREX.Basis.Messaging;
-using GALDALOR.SOLMEREX.Win;
-using GALDALOR.SOLMEREX.Win.PLA;
-using GALDALOR.SOLMEREX.Win.Toolbox;
+using GALDALOR.BRIX.Win;
+using GALDALOR.BRIX.Win.PLA;
+using GALDALOR.BRIX.Win.Toolbox;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using GALDALOR.SOLMEREX.Workflow.Win.PM;
-using DSWorkflow = GALDALOR.SOLMEREX.Components.Client.DSWorkflow;
+using GALDALOR.BRIX.Workflow.Win.PM;
+using DSWorkflow = GALDALOR.BRIX.Workflow.DSWorkflow;
 
-namespace GALDALOR.SOLMEREX.Workflow.Win
+namespace GALDALOR.BRIX.Workflow.Win
 {
     public class WorklistSearchTool : CtrlToolBase
     {
@@ -46,12 +45,12 @@ namespace GALDALOR.SOLMEREX.Workflow.Win
         {
             this.components = new System.ComponentModel.Container();
             this.label1 = new System.Windows.Forms.Label();
-            this.responsibleSelector = new GALDALOR.SOLMEREX.Workflow.Win.PM.ResponsibleSelector();
-            this.funDataGrid1 = new GALDALOR.SOLMEREX.Win.Toolbox.FunDataGrid();
-            this.funDataGridTableStyle1 = new GALDALOR.SOLMEREX.Win.Toolbox.FunDataGridTableStyle();
+            this.responsibleSelector = new GALDALOR.BRIX.Workflow.Win.PM.ResponsibleSelector();
+            this.funDataGrid1 = new GALDALOR.BRIX.Win.Toolbox.FunDataGrid();
+            this.funDataGridTableStyle1 = new GALDALOR.BRIX.Win.Toolbox.FunDataGridTableStyle();
             this.labelColumn1 = new Assetta.ColumnStyles.LabelColumn();
             this.labelColumn2 = new Assetta.ColumnStyles.LabelColumn();
-            this.funGuiStandard = new GALDALOR.SOLMEREX.Win.Toolbox.FunGuiStandard(this.components);
+            this.funGuiStandard = new GALDALOR.BRIX.Win.Toolbox.FunGuiStandard(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.funDataGrid1)).BeginInit();
             this.SuspendLayout();
             // 
@@ -83,7 +82,7 @@ namespace GALDALOR.SOLMEREX.Workflow.Win
             this.responsibleSelector.TextID2 = "";
             this.responsibleSelector.TextName = "";
             this.responsibleSelector.ToolContext = null;
-            this.responsibleSelector.SearchIsInitiated += new GALDALOR.SOLMEREX.Win.Toolbox.Selector.SearchEventHandler(this.responsibleSelector_SearchIsInitiated);
+            this.responsibleSelector.SearchIsInitiated += new GALDALOR.BRIX.Win.Toolbox.Selector.SearchEventHandler(this.responsibleSelector_SearchIsInitiated);
             // 
             // funDataGrid1
             // 
@@ -198,7 +197,7 @@ namespace GALDALOR.SOLMEREX.Workflow.Win
         private Assetta.ColumnStyles.LabelColumn labelColumn1;
         private Assetta.ColumnStyles.LabelColumn labelColumn2;
         #endregion
-        public override GALDALOR.SOLMEREX.Win.PLA.IController Controller 
+        public override GALDALOR.BRIX.Win.PLA.IController Controller 
 		{
 			get
 			{
