@@ -1,13 +1,9 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.Basis.HullGeometry;
-using GALDALOR.Nauticus.Hull.DirectCalcLoadsComponent;
 using GALDALOR.Nauticus.Hull.Basis;
 
-using GALDALOR.Nauticus.Hull.Basis.Result;
-using GALDALOR.Nauticus.Hull.Basis.Core.Message;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
 using GALDALOR.ShipRules.Common;
 

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.Basis.Core.Message;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.DirectCalcLoadsComponent;
 
 namespace GALDALOR.Nauticus.Hull.Model
 {

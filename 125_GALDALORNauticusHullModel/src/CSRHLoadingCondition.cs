@@ -4,14 +4,12 @@ using System.Collections.Generic;
 using GALDALOR.ShipRules.Common;
 
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.Basis.HullGeometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.Basis.Core.Message;
 
 namespace GALDALOR.Nauticus.Hull.Model
 {
@@ -237,7 +235,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             double posToCheck = (sMinX + sMaxX) / 2.0;
 
             string rightmostOID = "";
-            MCrossSection crossSection = _ship.CrossSectionComponent.GetCSAtPosOrClosest(posToCheck * 1000.0, ref rightmostOID);
+            MCrossSection crossSection = _ship.CrossSectionComponent.GetCSAtPosOrClosest(posToCheck * 1000.0, out rightmostOID);
             if (crossSection != null)
             {
                 b0 = crossSection.BreadthOfInnerBottom();
@@ -377,7 +375,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     if (rightmostOID == "")
                     {
                         // If OID not calculated earlier, in this point, it can depent solely on xPos so calling it again can give a new result
-                        crossSection = this._ship.CrossSectionComponent.GetCSAtPosOrClosest(posToCheck * 1000.0, ref rightmostOID);
+                        crossSection = this._ship.CrossSectionComponent.GetCSAtPosOrClosest(posToCheck * 1000.0, out rightmostOID);
                     }
                     // First CH cannot have height zero
                     double holdNoPlusOneHeight = GetCompartmentHeightAt180_HSR(crossSection);

@@ -4,8 +4,6 @@ using System.Data;
 using System.IO;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
-using GALDALOR.Nauticus.Hull.CsisCommands;
-using GALDALOR.Nauticus.Hull.DirectCalcLoads;
 using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.Nauticus.Hull.Model

@@ -2,12 +2,13 @@ namespace GALDALOR.Nauticus.Hull.Model
 {
     using Nauticus.Hull.Basis;
     using Nauticus.Hull.CrossSection;
+    // MSegment positions are the cross-section enums, not the CSIS ones of the same name.
+    using MEnumLevel1 = Nauticus.Hull.CrossSection.MEnumLevel1;
     using Nauticus.Hull.CsisModel;
-    using Nauticus.Hull.CsisModel.CompAndLoadsDS;
+    using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
     using Nauticus.Hull.CsisModel.Commands;
     using Nauticus.Hull.CsisModel.Enums;
-    using Nauticus.Hull.CsisModel.ShipDataDS;
-    using Nauticus.Hull.DirectCalcLoadsComponent;
+    using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
     using Basis.Trigonometry;
     using GALDALOR.Common;
     using GALDALOR.ShipRules.Common;

@@ -790,6 +790,41 @@ namespace GALDALOR.Nauticus.Hull.Model
         }
 
         /// <summary>
+        /// Makes a List of MELVENIX1A1CompartmentData 
+        /// </summary>
+        [RuleInterfaceVisible("GetMELVENIX1A1CompartmentsAtFrames", "List", false, "List of MELVENIX-1A1 Compartments at []Frames")]
+        public List<MELVENIX1A1CompartmentData> GetMELVENIX1A1CompartmentsAtFrames(object[] FrameNos)
+        {
+            List<MELVENIX1A1CompartmentData> l = new List<MELVENIX1A1CompartmentData>();
+            List<string> checkOID = new List<string>();
+            foreach (object f in FrameNos)
+            {
+                string fs = f as string;
+                if (fs != null)
+                {
+                    double Xpos = this._ship.FrameTable.GetPosOfFrameNo(fs);
+                    foreach (CCompartment c in UtilityMethods.GetCompartmentsAtXpos(this._ship.CsisShip, Xpos))
+                    {
+                        try
+                        {
+                            if (!checkOID.Contains(c.C_OID))
+                            {
+                                l.Add(new MELVENIX1A1CompartmentData(this._ship, c, false));
+                                checkOID.Add(c.C_OID);
+                            }
+                        }
+                        catch (Exception ex) // this happens when user do not fill in the "mandatory" data on the Compartment
+                        {
+                            throw new Exception("Error generating MELVENIX1A1Compartments. " + ex.Message);
+                        }
+                    }
+                }
+            }
+            l.Sort(delegate(MELVENIX1A1CompartmentData x, MELVENIX1A1CompartmentData y) { return x.Name.CompareTo(y.Name); });
+            return l;
+        }
+
+        /// <summary>
         /// Makes a List of MELVENIX-RV5CompartmentsData 
         /// </summary>
         [RuleInterfaceVisible("DNVRV5CompartmentList", "List", false, "List of the MELVENIX-RV5 Compartments")]

@@ -68,7 +68,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             // for the section there.
             var xPos = 0.0;
             string errorMsg = null;
-            if (!_ship.CsisShip.FrameTable.GetPosOfFrameNo(xPosString, ref xPos, ref errorMsg))
+            if (!_ship.CsisShip.FrameTable.GetPosOfFrameNo(xPosString, out xPos, out errorMsg))
             {
                 // An unknown frame string throws instead of returning false, so false means only
                 // "no section at a valid position".
@@ -76,7 +76,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
 
             CrossSectionComponent cscObject = _ship.CrossSectionComponent;
-            scantlings = cscObject.GetCSAtPos(xPos, ref errorMsg);
+            scantlings = cscObject.GetCSAtPos(xPos, out errorMsg);
             // A miss is not cached, so the lookup is repeated on every later call for that
             // position.
             if (scantlings == null)
@@ -135,7 +135,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     // Reset each time so that a failed conversion leaves no stale value; failed
                     // frame strings are skipped silently.
                     xPos = 0.0;
-                    var converted = _ship.CsisShip.FrameTable.GetPosOfFrameNo(framePos, ref xPos, ref errorMsg);
+                    var converted = _ship.CsisShip.FrameTable.GetPosOfFrameNo(framePos, out xPos, out errorMsg);
                     if (converted)
                     {
                         framePositions.Add(xPos);
@@ -153,9 +153,9 @@ namespace GALDALOR.Nauticus.Hull.Model
                         foreach (var extent in crossSection.Extents)
                         {
                             // Extents whose frame numbers cannot be converted are skipped.
-                            if (_ship.CsisShip.FrameTable.GetPosOfFrameNo(extent.FromFrameNo, ref xPosFrom,
-                                ref errorMsg) &&
-                                _ship.CsisShip.FrameTable.GetPosOfFrameNo(extent.ToFrameNo, ref xPosTo, ref errorMsg))
+                            if (_ship.CsisShip.FrameTable.GetPosOfFrameNo(extent.FromFrameNo, out xPosFrom,
+                                out errorMsg) &&
+                                _ship.CsisShip.FrameTable.GetPosOfFrameNo(extent.ToFrameNo, out xPosTo, out errorMsg))
                             {
                                 foreach (var framePos in framePositions)
                                 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
@@ -233,7 +233,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             string planeId = "";
             // The section at the hold's mid-length supplies b0, the inner bottom breadth. If there
             // is no section, b0 stays 0 and the overlap width below is 0.
-            MCrossSection mCs = _ship.CrossSectionComponent.GetCSAtPosOrClosest(xCenter*1000,ref planeId);
+            MCrossSection mCs = _ship.CrossSectionComponent.GetCSAtPosOrClosest(xCenter*1000,out planeId);
             if (mCs != null)
             {
                 b0 = mCs.BreadthOfInnerBottom();
@@ -1879,7 +1879,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 // Without a horizontal area the load spans the x window of ±1,000,000 mm and the y
                 // test is skipped. Only the z level then selects the load.
                 if (!csisCompAndLoadsDSF.GetDeckLoadHorizontalApplicationArea(deckLoadRow,
-                    ref xMin, ref xMax, ref yMin, ref yMax))
+                    out xMin, out xMax, out yMin, out yMax))
                 {
                     xMin = -1000000;
                     xMax = 1000000;

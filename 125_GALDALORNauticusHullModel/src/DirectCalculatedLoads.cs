@@ -438,7 +438,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
 
             double value = 0.0;
-            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.M_WV, (HSRLoadCaseEnum)loadCase);
+            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.Mwv, (HSRLoadCaseEnum)loadCase);
             if (load != null)
             {
                 value = load.GetCurveValue(x);
@@ -457,7 +457,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// </summary>
         public double[] GetMwvCurvePointPositionsAsFractionOfL(LoadingTypeEnum condition, HSRLoadCaseEnum loadCase)
         {
-            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.M_WV, loadCase);
+            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.Mwv, loadCase);
             return GetCurvePointPositionsAsFractionOfL(load);
         }
 
@@ -473,7 +473,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
 
             double value = 0.0;
-            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.Q_WV, (HSRLoadCaseEnum)loadCase);
+            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.Qwv, (HSRLoadCaseEnum)loadCase);
             if (load != null)
             {
                 value = load.GetCurveValue(x);
@@ -488,7 +488,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double[] GetQwvCurvePointPositionsAsFractionOfL(LoadingTypeEnum condition, HSRLoadCaseEnum loadCase)
         {
-            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.Q_WV, loadCase);
+            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.Qwv, loadCase);
             return GetCurvePointPositionsAsFractionOfL(load);
         }
 
@@ -504,7 +504,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
 
             double value = 0.0;
-            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.M_WH, (HSRLoadCaseEnum)loadCase);
+            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.Mwh, (HSRLoadCaseEnum)loadCase);
             if (load != null)
             {
                 value = load.GetCurveValue(x);
@@ -519,7 +519,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double[] GetMwhCurvePointPositionsAsFractionOfL(LoadingTypeEnum condition, HSRLoadCaseEnum loadCase)
         {
-            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.M_WH, loadCase);
+            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.Mwh, loadCase);
             return GetCurvePointPositionsAsFractionOfL(load);
         }
 
@@ -535,7 +535,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
 
             double value = 0.0;
-            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.M_WT, (HSRLoadCaseEnum)loadCase);
+            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.Mwt, (HSRLoadCaseEnum)loadCase);
             if (load != null)
             {
                 value = load.GetCurveValue(x);
@@ -550,7 +550,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double[] GetMwtCurvePointPositionsAsFractionOfL(LoadingTypeEnum condition, HSRLoadCaseEnum loadCase)
         {
-            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.M_WT, loadCase);
+            DCLHullGirderLoad load = _loadModel.HullGirderLoads.GetCurve(_ship.Loads.CurrentCondition, HullGirderLoadTypeEnum.Mwt, loadCase);
             return GetCurvePointPositionsAsFractionOfL(load);
         }
 

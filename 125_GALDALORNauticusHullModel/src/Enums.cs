@@ -250,4 +250,39 @@ namespace GALDALOR.Nauticus.Hull.Model
         BulkShipWithHeavyCargoRuleGt202006 = 5,
         BulkShipWithOreCargoRuleGt202006 = 6
     }
+    /// <summary>
+    /// Application of a static flooding condition (CLoadCondition.mApplication): null or 0 is
+    /// general flooding, 1 transverse bulkhead flooding, as the RUNAV flooding lists read it.
+    /// </summary>
+    public enum StaticFloodingConditionApplication
+    {
+        Standard = 0,
+        TransverseBhd = 1
+    }
+
+    /// <summary>
+    /// RUNAV load case groups, compared with CLoadCondition.mType.
+    /// </summary>
+    public enum RUNAVLoadCaseGroupEnum
+    {
+        RULoadCase_FloodingGroup = GALDALOR.Nauticus.Hull.CsisModel.Enums.LoadConditionTypeEnum.RUNAVFlooding
+    }
+
+    /// <summary>
+    /// RUNAV loading types, compared with CLoadCondition.mLoadingType; no evidence for the codes.
+    /// </summary>
+    public enum RUNAVLoadingTypeEnum
+    {
+        DryFullHold = 1,
+        DryLightHold = 2
+    }
+
+    /// <summary>
+    /// Analysis type of a loading condition (CLoadCondition.mAnalysisType); no evidence for the codes.
+    /// </summary>
+    public enum LoadingAnalysisTypeEnum
+    {
+        Undefined = 0,
+        AccidentalOrFlooding = 1
+    }
 }

@@ -102,7 +102,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             string error = "";
             // Any error text from the lookup is ignored, so an unknown frame gives whatever
             // position the table leaves, normally 0.
-            _ship.CsisShip.FrameTable.GetPosOfFrameNo(frameNo, ref pos, ref error);
+            _ship.CsisShip.FrameTable.GetPosOfFrameNo(frameNo, out pos, out error);
             // The table works in millimetres; dividing by 1000 gives metres, e.g. 12500 mm becomes
             // 12.5 m.
             return pos/1000.0;
@@ -144,7 +144,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         {
             double pos = 0.0;
             string error = "";
-            _ship.CsisShip.FrameTable.GetPosOfFrameNo(frameNo, ref pos, ref error);
+            _ship.CsisShip.FrameTable.GetPosOfFrameNo(frameNo, out pos, out error);
             // Any lookup error is reported as 0.0, so callers cannot tell a failure from a frame
             // at the origin.
             if (error.Length > 0)
@@ -185,7 +185,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             frame = "";
             spacing = 0.0;
             // Outputs are reset first so a failed lookup still leaves defined values.
-            return _ship.CsisShip.FrameTable.GetFrameAndSpacingAtRow(row, ref frame, ref spacing, ref error);
+            return _ship.CsisShip.FrameTable.GetFrameAndSpacingAtRow(row, out frame, out spacing, out error);
         }
 
         [RuleInterfaceVisible("FramespaceList", "List", false, "Frame spacings: Frame, spacing [mm]")]
@@ -206,7 +206,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     {
                         // The error text is not checked, so rows whose lookup reports an error are
                         // still added.
-                        _ship.CsisShip.FrameTable.GetFrameAndSpacingAtRow(i, ref frame, ref space, ref error);
+                        _ship.CsisShip.FrameTable.GetFrameAndSpacingAtRow(i, out frame, out space, out error);
                         fpl.Add(new FramePosition(_ship, space, frame));
                     }
                     catch
@@ -225,7 +225,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
             try
             {
-                _ship.CsisShip.FrameTable.GetPosOfFrameNo(frame0, ref x, ref error);
+                _ship.CsisShip.FrameTable.GetPosOfFrameNo(frame0, out x, out error);
             }
             catch
             { }
@@ -239,7 +239,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         {
             string frame = "";
             string error = "";
-            _ship.CsisShip.FrameTable.GetFrameNoAtPos(xPos, ref frame, ref error);
+            _ship.CsisShip.FrameTable.GetFrameNoAtPos(xPos, out frame, out error);
 
             // N/A is returned when the position has no frame, so callers must test for it before
             // reading the text as a frame number.

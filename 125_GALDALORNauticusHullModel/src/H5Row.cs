@@ -80,7 +80,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     // "False".
                     if (kv.Value is bool)
                     {
-                        MTableInfoColumn c = mtable.TableInfo.AddColumn(kv.Key, System.Type.GetType("System.String"));
+                        MColumn c = mtable.TableInfo.AddColumn(kv.Key, System.Type.GetType("System.String"));
                         c.NumberCharactersInHDF5 = 5;// "False".Length;
                         mrow.AddCell(kv.Value.ToString());
                     }

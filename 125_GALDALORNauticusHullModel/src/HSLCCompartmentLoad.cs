@@ -1,11 +1,9 @@
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.CompartmentLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
-using DNVSF.Shared.Units;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 
 namespace GALDALOR.Nauticus.Hull.Model
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
@@ -449,7 +449,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 string angle = "";
                 // Positions are converted to millimetres for cross-section lookup, as for the
                 // compartment query above. The result is true only if a section is found here.
-                CrossSection.MCrossSection cs = _ship.CrossSectionComponent.GetCSAtPosOrClosest(underMidX * 1000.0, ref angle);
+                CrossSection.MCrossSection cs = _ship.CrossSectionComponent.GetCSAtPosOrClosest(underMidX * 1000.0, out angle);
                 if (cs != null)
                 {
                     ok = true;

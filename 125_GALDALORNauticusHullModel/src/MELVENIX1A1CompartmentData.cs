@@ -4,9 +4,12 @@ using System.Data;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CrossSection;
+// MSegment positions are the cross-section enums, not the CSIS ones of the same name.
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Commands;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.Common;
 using Trigonometry = GALDALOR.Nauticus.Hull.Basis.Trigonometry;
@@ -447,7 +450,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     string fromFrame = "";
                     string toFrame = "";
 
-                    if (_ship.CsisShip.FrameTable.GetFrameNoAtPos(x * 1000, ref fromFrame, ref toFrame))
+                    if (_ship.CsisShip.FrameTable.GetFrameNoAtPos(x * 1000, out fromFrame, out toFrame))
                     {
                         // The cross section is looked up at the frame at or before x, so segments
                         // are taken from that frame and not from the exact position.
@@ -870,7 +873,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
                 // The port-side type is read but not used; only the starboard type decides the
                 // result.
-                comp3DInner.GetCompartmentTypeFromPanelRefs(out comptypePortSB, out comptypeSB, _ship.ApplicableRules.IsContainerCarrier);
+                comp3DInner.GetCompartmentTypeFromPanelRefs(ref comptypePortSB, ref comptypeSB, _ship.ApplicableRules.IsContainerCarrier);
 
                 // Fore and aft peaks are accepted along with double bottom and double side.
                 return comptypeSB == (int)CSRCompartmentTypeEnum.ForePeak || comptypeSB == (int)CSRCompartmentTypeEnum.AftPeak || comptypeSB == (int)CSRCompartmentTypeEnum.DoubleBottom || comptypeSB == (int)CSRCompartmentTypeEnum.DoubleSide;

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.Nauticus.Hull.CrossSection;
 
 namespace GALDALOR.Nauticus.Hull.Model

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.Nauticus.Hull.Model
 {

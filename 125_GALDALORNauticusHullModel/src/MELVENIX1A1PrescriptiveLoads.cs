@@ -1,5 +1,5 @@
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.Nauticus.Hull.Model
 {

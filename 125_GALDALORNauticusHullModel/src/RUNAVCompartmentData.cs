@@ -6,9 +6,9 @@ using System.Xml.Linq;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.Nauticus.Hull.Model
@@ -69,7 +69,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: Is the compartment a Cargo Hold which is intended to be ballasted with water ballast in any Loading Condition?
         /// </summary>
-        [RuleInterfaceVisible(Description = "IsCargoHoldWithWaterBallastLoad", RuleVisible = false, RuleName = "IsCargoHoldWithWaterBallastLoad", Type = "bool")]
+        [RuleInterfaceVisible("IsCargoHoldWithWaterBallastLoad", "bool", false, "IsCargoHoldWithWaterBallastLoad")]
         public bool IsCargoHoldWithWaterBallastLoad(string analysisType)
         {
             // Only cargo holds can qualify; any other compartment type returns false without
@@ -180,7 +180,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: The testing load height taken from the upper edge of the longitudinal connection nearest to the deck of the considered structural member  [m]
         /// </summary>
-        [RuleInterfaceVisible(Description = "Testing load height [m]", Type = "double", RuleVisible = false, RuleName = "TestingLoadHeight")]
+        [RuleInterfaceVisible("TestingLoadHeight", "double", false, "Testing load height [m]")]
         public double TestingLoadHeight
         {
             get
@@ -198,7 +198,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: Vertical filling height for sloshing (h_fill), measured from the lowest point of the tank, not less than zero
         /// </summary>
-        [RuleInterfaceVisible(Description = "Filling height sloshing (h_fill)", Type = "double", RuleVisible = false, RuleName = "FillingHeightSloshing")]
+        [RuleInterfaceVisible("FillingHeightSloshing", "double", false, "Filling height sloshing (h_fill)")]
         public double FillingHeightSloshing
         {
             get
@@ -232,7 +232,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: Density for sloshing
         /// </summary>
-        [RuleInterfaceVisible(Description = "Density for sloshing (rho_slh)", Type = "double", RuleVisible = false, RuleName = "DensitySloshing")]
+        [RuleInterfaceVisible("DensitySloshing", "double", false, "Density for sloshing (rho_slh)")]
         public double DensitySloshing
         {
             get
@@ -252,7 +252,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: Maximum height of tank
         /// </summary>
-        [RuleInterfaceVisible(Description = "Maximum tank height (h_max)", Type = "double", RuleVisible = false, RuleName = "MaximumTankHeight")]
+        [RuleInterfaceVisible("MaximumTankHeight", "double", false, "Maximum tank height (h_max)")]
         public double MaximumTankHeight
         {
             get
@@ -283,7 +283,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: Highest points in heel, aft
         /// </summary>
-        [RuleInterfaceVisible(Description = "Highest points in Heel Aft", Type = "string", RuleVisible = false, RuleName = "HeelPointsAft")]
+        [RuleInterfaceVisible("HeelPointsAft", "string", false, "Highest points in Heel Aft")]
         public string HeelPointsAft
         {
             get
@@ -294,7 +294,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: Highest points in heel, forward
         /// </summary>
-        [RuleInterfaceVisible(Description = "Highest points in Heel Fwd", Type = "string", RuleVisible = false, RuleName = "HeelPointsFwd")]
+        [RuleInterfaceVisible("HeelPointsFwd", "string", false, "Highest points in Heel Fwd")]
         public string HeelPointsFwd
         {
             get
@@ -306,7 +306,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: Number of floors between tranverse bulkheads (n_fl) 1,2,3
         /// </summary>
-        [RuleInterfaceVisible(Description = "Number of floors between transverse bulkheads", Type = "int", RuleVisible = false, RuleName = "NumberOfFloors")]
+        [RuleInterfaceVisible("NumberOfFloors", "int", false, "Number of floors between transverse bulkheads")]
         override public int NumberOfFloors
         {
             get
@@ -322,7 +322,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: Number of longitudinal girders (only applicable to tanks with n_fl not equal to zero) 
         /// </summary>
-        [RuleInterfaceVisible(Description = "Number of longitudinal girders", Type = "int", RuleVisible = false, RuleName = "NumberOfLongitudinalGirders")]
+        [RuleInterfaceVisible("NumberOfLongitudinalGirders", "int", false, "Number of longitudinal girders")]
         public int NumberOfLongitudinalGirders
         {
             get
@@ -337,7 +337,7 @@ namespace GALDALOR.Nauticus.Hull.Model
          /// <summary>
         /// Attribute: Spacing of floors (s_fl)
         /// </summary>
-        [RuleInterfaceVisible(Description = "Spacing of floors [m]", Type = "double", RuleVisible = false, RuleName = "FloorSpacing")]
+        [RuleInterfaceVisible("FloorSpacing", "double", false, "Spacing of floors [m]")]
         public double FloorSpacing
         {
             get
@@ -354,7 +354,7 @@ namespace GALDALOR.Nauticus.Hull.Model
          /// <summary>
         /// Attribute: Number of transverse wash bulkheads
         /// </summary>
-        [RuleInterfaceVisible(Description = "Number of transverse wash bulkheads", Type = "int", RuleVisible = false, RuleName = "NumberOfWashBulkheads")]
+        [RuleInterfaceVisible("NumberOfWashBulkheads", "int", false, "Number of transverse wash bulkheads")]
         override public int NumberOfWashBulkheads
         {
             get
@@ -370,7 +370,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: Net area A*net*bhd to be taken as the summation of the net shear areas of vertically stiffened corrugations, in m2
         /// </summary>
-        [RuleInterfaceVisible(Description = "Net shear area of transverse wash bulkhead", Type = "double", RuleVisible = false, RuleName = "NetShearAreaWashBulkhead")]
+        [RuleInterfaceVisible("NetShearAreaWashBulkhead", "double", false, "Net shear area of transverse wash bulkhead")]
         public double NetShearAreaWashBulkhead
         {
             get
@@ -386,7 +386,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: Net shear area Anet of transverse primary supporting members 
         /// </summary>
-        [RuleInterfaceVisible(Description = "Net shear area of transverse PSM", Type = "double", RuleVisible = false, RuleName = "NetShearAreaTransversePSM")]
+        [RuleInterfaceVisible("NetShearAreaTransversePSM", "double", false, "Net shear area of transverse PSM")]
         public double NetShearAreaTransversePSM
         {
             get
@@ -402,7 +402,7 @@ namespace GALDALOR.Nauticus.Hull.Model
          /// <summary>
         /// Attribute: Net moment of inertia (I 'net) in cm4 of transverse primary supporting members 
         /// </summary>
-        [RuleInterfaceVisible(Description = "Net moment of inertia for transverse PSM [cm^4]", Type = "double", RuleVisible = false, RuleName = "NetMomentOfInertiaTransversePSM")]
+        [RuleInterfaceVisible("NetMomentOfInertiaTransversePSM", "double", false, "Net moment of inertia for transverse PSM [cm^4]")]
         public double NetMomentOfInertiaTransversePSM
         {
             get
@@ -418,7 +418,7 @@ namespace GALDALOR.Nauticus.Hull.Model
          /// <summary>
         /// Attribute: Mean span of transverse primary supporting members
         /// </summary>
-        [RuleInterfaceVisible(Description = "Mean span of transverse PSM [m]", Type = "double", RuleVisible = false, RuleName = "MeanSpanOfTransversePSM")]
+        [RuleInterfaceVisible("MeanSpanOfTransversePSM", "double", false, "Mean span of transverse PSM [m]")]
         public double MeanSpanOfTransversePSM
         {
             get
@@ -434,7 +434,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: TminFullSea
         /// </summary>
-        [RuleInterfaceVisible(Description = "Minimum seagoing draught with Mh [m]", Type = "double", RuleVisible = false, RuleName = "TminFullSea")]
+        [RuleInterfaceVisible("TminFullSea", "double", false, "Minimum seagoing draught with Mh [m]")]
         public double TminFullSea
         {
             get
@@ -449,7 +449,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: TmaxEmptySea
         /// </summary>
-        [RuleInterfaceVisible(Description = "Maximum seagoing draught with empty hold [m]", Type = "double", RuleVisible = false, RuleName = "TmaxEmptySea")]
+        [RuleInterfaceVisible("TmaxEmptySea", "double", false, "Maximum seagoing draught with empty hold [m]")]
         public double TmaxEmptySea
         {
             get
@@ -464,7 +464,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: TminFullHar
         /// </summary>
-        [RuleInterfaceVisible(Description = "Minimum harbour draught with Mh [m]", Type = "double", RuleVisible = false, RuleName = "TminFullHar")]
+        [RuleInterfaceVisible("TminFullHar", "double", false, "Minimum harbour draught with Mh [m]")]
         public double TminFullHar
         {
             get
@@ -479,7 +479,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: TmaxEmptyHar
         /// </summary>
-        [RuleInterfaceVisible(Description = "Maximum harbour draught with empty hold [m]", Type = "double", RuleVisible = false, RuleName = "TmaxEmptyHar")]
+        [RuleInterfaceVisible("TmaxEmptyHar", "double", false, "Maximum harbour draught with empty hold [m]")]
         public double TmaxEmptyHar
         {
             get
@@ -494,7 +494,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: Is the compartment in bow, midship or stern?
         /// </summary>
-        [RuleInterfaceVisible(Description = "VesselArea", Type = "VesselAreaEnum", RuleVisible = false, RuleName = "VesselArea")]
+        [RuleInterfaceVisible("VesselArea", "VesselAreaEnum", false, "VesselArea")]
         public override VesselAreaEnum VesselArea
         {
             get
@@ -671,7 +671,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: Is this a ballast duct?
         /// </summary>
-        [RuleInterfaceVisible(Description = "IsBallastDuct", Type = "bool", RuleVisible = false, RuleName = "IsBallastDuct")]
+        [RuleInterfaceVisible("IsBallastDuct", "bool", false, "IsBallastDuct")]
         public bool IsBallastDuct
         {
             get
@@ -690,7 +690,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>
         /// Attribute: Waterline height in damaged condition
         /// </summary>
-        [RuleInterfaceVisible(Description = "Waterline height in damaged condition [m]", Type = "double", RuleVisible = false, RuleName = "WaterlineHeightInDamagedCondition")]
+        [RuleInterfaceVisible("WaterlineHeightInDamagedCondition", "double", false, "Waterline height in damaged condition [m]")]
         public double WaterlineHeightInDamagedCondition
         {
             get
@@ -835,7 +835,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 _ship.Bulkheads.TrvBhds.GetTransverseBulkheadWebFramePositions(thisTransverseBulkhead, out framespace_minus_x, out framespace_plus_x, out flangeLength_minus_x, out flangeLength_plus_x);
 
                 List<CBhdStingersRow> stringerList = new List<CBhdStingersRow>();
-                this.TrvBhds.GetTransverseBulkheadStringers(thisTransverseBulkhead, stringerList);
+                TrvBhds.GetTransverseBulkheadStringers(thisTransverseBulkhead, stringerList);
 
                 for (int ii1=0; ii1 < stringerList.Count; ii1++)
                 {

@@ -1,6 +1,5 @@
 using System;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.CMaterialsTableAdapters;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.Nauticus.Hull.Model

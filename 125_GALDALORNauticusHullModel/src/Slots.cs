@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using System.Linq;
 using GALDALOR.ShipRules.Common;
 

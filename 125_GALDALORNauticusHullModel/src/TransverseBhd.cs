@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.Nauticus.Hull.Model

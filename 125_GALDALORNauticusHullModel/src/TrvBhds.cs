@@ -1,4 +1,4 @@
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CrossSection; // for CrossSectionComponent
+// MSegment positions are the cross-section enums, not the CSIS ones of the same name.
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
@@ -1772,7 +1775,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             {
                 warning = "";
                 if (ship.GeneralShipData.DeepestEqWLDamageProvider != null)
-                    return ship.GeneralShipData.DeepestEqWLDamageProvider.IsDeepestEquilibriumWaterlineInputOk_xPos(xPosInmm, ref warning);
+                    return ship.GeneralShipData.DeepestEqWLDamageProvider.IsDeepestEquilibriumWaterlineInputOk_xPos(xPosInmm, out warning);
                 else
                     return false;
             }

@@ -82,6 +82,9 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         IDAS_CIBS_FUNC_CODE,
         IDAS_CIBS_COMP_CODE,
         #endregion
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        Tillaeg
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 namespace GALDALOR.Nauticus.Hull.CsisModel
 {
     public partial class ShipDataDS
@@ -25,6 +26,11 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
             /// 2D compartments are prismatic holds; every other compartment is 3D.
             /// </summary>
             public bool Is3DCompartment => !CompartmentsDSF.GetCSISCompartmentPrismaticHold(this);
+
+            /// <summary>
+            /// The compartment's geometry attribute row (one per compartment), or null when there is none.
+            /// </summary>
+            public CCompGeometryAttr GetCCompGeometryAttr => GetCCompGeometryAttrRows().FirstOrDefault();
         }
 
         public partial class CCompGeometryAttr
@@ -32,6 +38,11 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
             public MemberInfoEnum GetMemberInfo(string memberName) => MemberInfoDSF.GetMemberInfo(this, memberName);
 
             public void SetMemberInfo(string memberName, MemberInfoEnum info) => MemberInfoDSF.SetMemberInfo(this, memberName, info);
+
+            /// <summary>
+            /// True when the user has entered a test height.
+            /// </summary>
+            public bool IsmTestHeightUserInpDefined => !IsmTestHeightUserInpNull();
         }
     }
 

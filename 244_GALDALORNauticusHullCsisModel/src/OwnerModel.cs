@@ -499,6 +499,10 @@ public enum AttrCompLoad
     IDAS_COMPLOAD_CONTAINER_ARR = 47,
     IDAS_COMPLOAD_LOADCOND_DBID = 50,
     IDAS_DBID = 900,
+
+    // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+    MinimumValue = 901,
+    Permeability = IDAD_COMPLOAD_PERMEABILITY
 }
 /// <summary>
 /// Types a dynamic attribute value can take. There are no explicit numbers, so String is 0 through
@@ -642,6 +646,26 @@ public enum CompLoadTypeEnum
     BCLIQ2 = 54,
     BCLIQ2_R = 55,
     BCLIQ1 = 56,
+
+    // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+    BALLAST = WB,
+    Ballast = WB,
+    BallastWithDryAirPockets = 57,
+    BulkGrain = 58,
+    BulkMixedAsymmetric = 59,
+    BulkMixedDoubleSymmetric = 60,
+    BulkMixedSingleSymmetric = 61,
+    BulkOre = 62,
+    CO2 = 63,
+    FluidTank = 64,
+    FluidTank_at_Density_1_025 = 65,
+    LFL = 66,
+    None = Undefined,
+    OilCargo = Oil,
+    SteelCoilTank_IncludingFixation = 67,
+    UniformLightship = 68,
+    UniformWater = 69,
+    WaterBallast = WB
 }
 /// <summary>
 /// Implicit numbering from PartOf = 0. Append new relations at the end, because inserting one

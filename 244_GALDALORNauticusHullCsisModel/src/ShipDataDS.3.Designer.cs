@@ -6,9 +6,9 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
     ///Represents a strongly typed in-memory cache of data.
     ///</summary>
     public partial class ShipDataDS : global::System.Data.DataSet {
-        public enum EBracketType { NOBRACKET, TRIANGULAR, CIRCULAR, BRACKETTYPENONE = NOBRACKET }
+        public enum EBracketType { NOBRACKET, TRIANGULAR, CIRCULAR, BRACKETTYPENONE = NOBRACKET, RADIUSBRACKET = 3, SOFTBRACKET = 4 }
 
-        public enum EHeelType { CONVENTIONAL, SOFTHEEL, TIGHTCOLLAR, RETURNEDHEEL }
+        public enum EHeelType { CONVENTIONAL, SOFTHEEL, TIGHTCOLLAR, RETURNEDHEEL, HARDHEEL }
 
         public enum EToeType { NONE, SOFTTOE, SCALLOP }
 

@@ -649,6 +649,60 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         outboardlongbhd = 1155,
         outersidelongbhd_1 = 1156,
         outersidelongbhd_2 = 1157,
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        Bilge = BILGE,
+        LevelExVWashBhdBall,
+        LevelExVWashBhdBallAC,
+        LevelExVWashBhdBallFC,
+        LevelExVoidWashBhdDCo,
+        LevelExWBGla,
+        LevelExterior,
+        LevelSLOtherNbxOtheLS,
+        LevelSLOtherObxOtheLS,
+        LevelSlBiBallastTank,
+        LevelSlOtherNbxOtheLs_4,
+        LevelSlOtherNbxOtheTs_5,
+        LevelSlOtherObxOtheLs_3,
+        LevelSlOtherObxOtheTs_4,
+        LevelSlbkBhdTank,
+        LevelSlbkFfStructure,
+        LevelSlbkIntWBPair,
+        LevelSlbkIntWBPairWSBhds,
+        LevelSlbkIntWashBhd,
+        LevelSlbkSloperBhdTank,
+        LevelSlbkWashBhdWBAlt,
+        LevelSlbkWashBhdWBPair,
+        LevelSlctCargoHoldBulkCarrier,
+        LevelSlctCargoHoldOreCarrier,
+        LevelSlctCargoMudTank,
+        LevelSlctCargoTank,
+        LevelSlctLsIntTank,
+        LevelSlctWashBhdDCo,
+        LevelSlctWashBhdDCo2,
+        LevelSlctWashBhdPairDCo2,
+        LevelSlftBiBall,
+        LevelSlftBottom,
+        LevelSlftDoubleBottomSloping,
+        LevelSlftLsBalCargoOilt,
+        LevelSlftLsBalLiquidMudTank,
+        LevelSlftLsBalMudTank,
+        LevelSlftLsBalSloperTank,
+        LevelSlftLsCargoOilTank,
+        LevelSlftLsCombo,
+        LevelSlftLsGbsTank,
+        LevelSlftNarSloperTank,
+        LevelSlftSideTank,
+        LevelSlftSloperTank,
+        LevelSlftTranston,
+        LevelSlftWashBhdBiBall,
+        LevelSlftWashBhdBiBallAc,
+        LevelSlftWashBhdBiBallFc,
+        LevelSlftWashBhdBiSp,
+        LevelSlftWashBhdWBPair,
+        LevelSlftWashBhdWdHow,
+        Side = SIDE,
+        Unknown = Undefined
     }
 
     #region MEnumLevel1Test
@@ -1102,6 +1156,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         StructuralMemberGirder = 1020,
         TankSideStringerOrLongStiffenerInWell = 1021,
         WEB = 1022,
+
+        // Alias of Undefined used by callers.
+        Unknown = Undefined
     }
 
     /// <summary>

@@ -490,5 +490,91 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             }
             return found;
         }
+
+        /// <summary>
+        /// The outermost y (mm) where the horizontal line at z (mm) cuts the compartment's cells in the
+        /// cross section at x (mm). False when no cell of the compartment is cut there.
+        /// </summary>
+        public bool GetCompartmentTransverseExtent(CsisModel.CompAndLoadsDS.CCompartment comp, double x, double z, out double yMin, out double yMax)
+        {
+            yMin = 0;
+            yMax = 0;
+            MSegment segMin = null, segMax = null;
+            return CutCompartment(comp, GetCrossSectionAtX(x), z, ref yMin, ref yMax, ref segMin, ref segMax);
+        }
+
+        /// <summary>As above in the first cross section holding the compartment; ymin/ymax stay as given when nothing is cut.</summary>
+        public void GetCompartmentTransverseExtent(CsisModel.CompAndLoadsDS.CCompartment comp, double z, ref double ymin, ref double ymax)
+        {
+            MSegment segMin = null, segMax = null;
+            CutCompartment(comp, null, z, ref ymin, ref ymax, ref segMin, ref segMax);
+        }
+
+        /// <summary>
+        /// As the (x, z) form for a 3D compartment (its cells in the extent holding x), giving the cut nearest
+        /// the centreline and the one nearest the side with the cell segments cut there.
+        /// </summary>
+        public bool GetCompartmentTransverseExtent(MCompartment3D comp, double x, double z, ref double yMidCL, ref double yMidSide, ref MSegment midCLSegment, ref MSegment midSideSegment)
+        {
+            MCrossSection cs = GetCrossSectionAtX(x);
+            MCrossSectionExtent extent = cs == null ? null : CsComponent.CrossSectionExtents.FirstOrDefault(e => e.CrossSections.Contains(cs));
+            double yMin = 0, yMax = 0;
+            MSegment segMin = null, segMax = null;
+            if (comp == null || extent == null
+                || !CutCells(comp.Cells3D.Where(c => extent.GetCellByCSISId(c.CSISCell3DID) == c), z, ref yMin, ref yMax, ref segMin, ref segMax))
+                return false;
+            bool minAtCL = Math.Abs(yMin) <= Math.Abs(yMax);
+            yMidCL = minAtCL ? yMin : yMax;
+            yMidSide = minAtCL ? yMax : yMin;
+            midCLSegment = minAtCL ? segMin : segMax;
+            midSideSegment = minAtCL ? segMax : segMin;
+            return true;
+        }
+
+        /// <summary>
+        /// Cuts the compartment's cells (its CCell rows, looked up in their extent) at z; only cells of the
+        /// extent holding cs, or of the first extent found when cs is null.
+        /// </summary>
+        private bool CutCompartment(CsisModel.CompAndLoadsDS.CCompartment comp, MCrossSection cs, double z, ref double yMin, ref double yMax, ref MSegment segMin, ref MSegment segMax)
+        {
+            if (comp == null || CsComponent == null)
+                return false;
+            MCrossSectionExtent extent = cs == null ? null : CsComponent.CrossSectionExtents.FirstOrDefault(e => e.CrossSections.Contains(cs));
+            if (cs != null && extent == null)
+                return false;
+            List<MCell3D> cells = new List<MCell3D>();
+            foreach (System.Data.DataRow row in comp.GetChildRows("FK_CCompartment_CCell"))
+            {
+                CsisModel.CompAndLoadsDS.CCellRow cellRow = (CsisModel.CompAndLoadsDS.CCellRow)row;
+                string extentId = cellRow.IsmExtentIDNull() ? null : cellRow.mExtentID;
+                if (extent == null)
+                    extent = CsComponent.CrossSectionExtents.FirstOrDefault(e => e.ScriptId == extentId);
+                MCell3D cell3D = extent != null && extent.ScriptId == extentId ? extent.GetCellByCSISId(cellRow.CCell_Id) : null;
+                if (cell3D != null)
+                    cells.Add(cell3D);
+            }
+            return CutCells(cells, z, ref yMin, ref yMax, ref segMin, ref segMax);
+        }
+
+        /// <summary>The lowest and highest y where the horizontal line at z cuts the cells' 2D segments, and the segments cut there.</summary>
+        private static bool CutCells(IEnumerable<MCell3D> cells, double z, ref double yMin, ref double yMax, ref MSegment segMin, ref MSegment segMax)
+        {
+            bool found = false;
+            foreach (MCell3D cell3D in cells)
+            {
+                if (cell3D.Cell2D == null)
+                    continue;
+                foreach (MSegment seg in cell3D.Cell2D.Segments)
+                {
+                    foreach (MPoint p in LineCuts(seg, MEnumLineDirection.Horizontal, z))
+                    {
+                        if (!found || p.Y < yMin) { yMin = p.Y; segMin = seg; }
+                        if (!found || p.Y > yMax) { yMax = p.Y; segMax = seg; }
+                        found = true;
+                    }
+                }
+            }
+            return found;
+        }
     }
 }

@@ -1064,6 +1064,17 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             }
         }
 
+        /// <summary>
+        /// A straight segment whose ends lie at the same height.
+        /// </summary>
+        public bool IsHorizontal
+        {
+            get
+            {
+                return Math.Abs(StartNode.Z - EndNode.Z) < MConst.TOLERANCE && Math.Abs(Radius) < MConst.TOLERANCE;
+            }
+        }
+
         public bool IsOnCL
         {
             get

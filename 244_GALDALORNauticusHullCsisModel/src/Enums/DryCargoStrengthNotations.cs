@@ -30,7 +30,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
             [Description("OC(M)")]
             OC_MULT,
             [Description("OC(H)")]
-            OC_HOM
+            OC_HOM,
+
+            // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+            None = none
         }
 
         private static readonly EnumDescriptionProvider _descriptionProvider;

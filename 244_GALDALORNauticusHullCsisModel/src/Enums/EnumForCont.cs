@@ -14,7 +14,11 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         /// </summary>
         Undefined = 0,
         Collision = 1,
-        HeeledDamage = 2
+        HeeledDamage = 2,
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        Flooding = 3,
+        None = Undefined
     }
 
     /// <summary>
@@ -153,7 +157,22 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         CargoArea = 1,
         MachinerySpace = 2,
         ForePart = 3,
-        AftPart = 4
+        AftPart = 4,
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        Aft = 5,
+        AfterBody = 6,
+        AfterPeak = 7,
+        Bow = 8,
+        Cargo = CargoArea,
+        Empty = 9,
+        EngineRoom = MachinerySpace,
+        ForeBody = 10,
+        ForwardPeak = 11,
+        Midship = 12,
+        NotSet = Undefined,
+        Parallel = 13,
+        Unknown = Undefined
     }
     /// <summary>
     /// Target.TM.Position
@@ -316,7 +335,13 @@ public enum TargetCalculationPositionEnumHBM
         Lowest = 1,
         Highest = 2,
         Density1p78 = 3,
-        Liquified = 4
+        Liquified = 4,
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        Homogeneous = 5,
+        MELVENIXStandardCondition = 6,
+        NA = Undefined,
+        Nominal = 7
     }
 
     /// <summary>
@@ -373,7 +398,10 @@ public enum TargetCalculationPositionEnumHBM
         /// </summary>
         Free = 1,
         AlongShip = 2,
-        AcrossShip = 3 
+        AcrossShip = 3,
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        LeftAndRight = 4
     }
 
     /// <summary>
@@ -474,7 +502,10 @@ public enum TargetCalculationPositionEnumHBM
         /// Zero is the default, so an unset field reads as WorldWide.
         /// </summary>
         WorldWide = 0,
-        NorthAtlatic = 1
+        NorthAtlatic = 1,
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        NOT_SET = 2
     }
     /// <summary>
     /// Cargo Area 
@@ -524,7 +555,20 @@ public enum TargetCalculationPositionEnumHBM
         OSA_2P = 20,
         OSA_1S = 21,
         OSA_2S = 22,
-        Static = 23
+        Static = 23,
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        COMB10H = 24,
+        DRAMG12H = 25,
+        DRAMG14H = 26,
+        DRAMG16H = 27,
+        DRAMG18H = 28,
+        DRAMG1H = 29,
+        DRAMG20H = 30,
+        DRAMG22H = 31,
+        DRAMG3H = 32,
+        DRAMG5H = 33,
+        DRAMG8H = 34
     }
     
     /// <summary>
@@ -586,7 +630,13 @@ public enum TargetCalculationPositionEnumHBM
         DC_GreatLakesBulkCarrier = 5,
         // No evidence for its code: appended after the last one.
         [Description("General cargo ship/FP")]
-        DC_GeneralCargoShip_FP = 6
+        DC_GeneralCargoShip_FP = 6,
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        DryCargo = 7,
+        OpenHatch = 8,
+        WaterOnDeck = 9,
+        WaterOnDeckShelter = 10
     }
 
     /// <summary>
@@ -847,6 +897,11 @@ public enum TargetCalculationPositionEnumHBM
         H = 106,
         MELVENIX_1A1 = 107,
         R = 108,
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        CombinedTorsionalAndHoldingDownAccelerationLoading = 109,
+        FloodingLoading = 110,
+        RUNAV = 111
     }
 
     /// <summary>
@@ -966,7 +1021,61 @@ public enum TargetCalculationPositionEnumHBM
         HOMOS_ALFA_FULL_LOAD = 21,
         HOMOS_BETA_FULL_LOAD = 22,
         SPECIAL1_HOMOS_ALFA_FULL_LOAD = 23,
-        SPECIAL1_HOMOS_BETA_FULL_LOAD = 24
+        SPECIAL1_HOMOS_BETA_FULL_LOAD = 24,
+
+        // Names the RUNAV, RV5 and HSLC loading conditions use; no evidence for their codes: appended.
+        NoHolds_LightSh_X_1035 = 25,
+        NoHolds_LightSh_Z_1085 = 26,
+        NoHolds_SagRule_X_1060 = 27,
+        NoHolds_GmaxDivN_X_1068 = 28,
+        NoHolds_HogRule_X_1040 = 29,
+        NoHolds_SagMid_SBM_1065 = 30,
+        UpShear_CargoEn_X_1030 = 31,
+        NoHolds_FepL_Z_1090 = 32,
+        Stim_NoHold_FpMid_1086 = 33,
+        Stim_NoHold_Hog_1082 = 34,
+        Stim_NoHold_GmaxdivN_1100 = 35,
+        Ballast_Hog_1080 = 36,
+        Ballast_Sag_1085 = 37,
+        Ballast_FepL_Z_1090 = 38,
+        Ballast_FpMid_1086 = 39,
+        Ballast_GmaxDivN_1100 = 40,
+        Ballast_Hog_FepL_1099 = 41,
+        Ballast_Sag_FpMid_1096 = 42,
+        Ice = 43,
+        BW_Exchange = 44,
+        BW_Exchange_2 = 45,
+        Exchange_2 = 46,
+        Homogenious = 47,
+        Fully_Loaded = 48,
+        Deadship_Transit = 49,
+        SpecialOperations = 50,
+        IGC_Filling_Condition = 51,
+        Harbour = 52,
+        Harbour580 = 53,
+        Harbour595 = 54,
+        Harbour585 = 55,
+        IntactStability = 56,
+        MaxReliant = 57,
+        Lightship = 58,
+        Flooding580 = 59,
+        Flooding595 = 60,
+        Flooding585 = 61,
+        LoadingStability = 62,
+        MaximumBendingMoment = 63,
+        MaximumShearForce = 64,
+        MaximumTorsionalMoment = 65,
+        MaximumTotalMoment = 66,
+        MinimumBendingMoment = 67,
+        MinimumShearForce = 68,
+        MinimumTorsionalMoment = 69,
+        MinimumTotalMoment = 70,
+        TryAndError = 71,
+        Sloshing_SL = 72,
+
+        // Aliases of Undefined used by callers.
+        None = Undefined,
+        NONE = Undefined
 
     };
 

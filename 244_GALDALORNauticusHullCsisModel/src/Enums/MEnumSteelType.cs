@@ -60,6 +60,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         FRPGL30 = 107,
         HighTensile = 108,
         Intermediate = 109,
-        MAluminium = 110
-	}
+        MAluminium = 110,
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        HSLCAlu = 111,
+        NavalHull = 112
+    }
 }

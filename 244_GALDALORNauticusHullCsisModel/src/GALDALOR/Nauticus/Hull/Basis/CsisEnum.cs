@@ -12,6 +12,11 @@ namespace GALDALOR.Nauticus.Hull.Basis
         NonCorrosive = 1,
         [shortText("Mixed")]
         Mixed = 2,
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        Ballast = 3,
+        Cargo = 4,
+        Void = 5
     }
 
     public enum CompartmentProtectionPeriodTypeEnum
@@ -25,7 +30,15 @@ namespace GALDALOR.Nauticus.Hull.Basis
         TventyYears = 5,
         ThirtyYears = 6,
         FiveYears = 7,
-        User = 4
+        User = 4,
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        DesignPrimarilyConsidered = 8,
+        Long = 9,
+        Medium = 10,
+        None = 11,
+        Short = 12,
+        UserSpecified = 13
     }
 
     public enum CompartmentPosCodeEnum 
@@ -96,6 +109,9 @@ namespace GALDALOR.Nauticus.Hull.Basis
         TANK = 200,
         HOLD = 201,
         OIL_TANK = 202,
-        LIQUID_CARGO_HOLD = 203
+        LIQUID_CARGO_HOLD = 203,
+
+        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        None = Undefined
     }
 }

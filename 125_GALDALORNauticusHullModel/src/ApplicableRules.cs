@@ -1,0 +1,81 @@
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.ShipRules.Common;
+
+namespace GALDALOR.Nauticus.Hull.Model
+{
+    /// <summary>
+    /// Tells rule scripts which rules apply to the ship. Every value is read from the ship's CSIS
+    /// ship data on each access.
+    /// </summary>
+    [RuleInterfaceVisible("ApplicableRules", "object", false, "The rules applicable to the ship")]
+    public class ApplicableRules
+    {
+        private readonly Ship _ship;
+
+        public ApplicableRules(Ship ship)
+        {
+            _ship = ship;
+        }
+
+        private CsisShipData Data => _ship.CsisShip.ShipData;
+        private ShipDataDS.CVesselClassNotationsAttr Notations => Data.CVesselClassNotationsAttr;
+
+        [RuleInterfaceVisible("RuleEdition", "int", false, "Rule edition, e.g. 201907")]
+        public int RuleEdition => Data.RuleEdition;
+
+        [RuleInterfaceVisible("IsGALRETO", "bool", false, "GALRETO rules apply")]
+        public bool IsGALRETO => Data.IsGALRETO();
+
+        [RuleInterfaceVisible("IsOBBEBEX_Offshore", "bool", false, "OBBEBEX offshore rules apply")]
+        public bool IsOBBEBEX_Offshore => Data.IsOBBEBEX_Offshore();
+
+        [RuleInterfaceVisible("IsOBBEBEX_RUNAV", "bool", false, "OBBEBEX naval rules apply")]
+        public bool IsOBBEBEX_RUNAV => Data.IsOBBEBEX_RUNAV();
+
+        [RuleInterfaceVisible("IsCSRBulk", "bool", false, "CSR bulk carrier")]
+        public bool IsCSRBulk => Data.IsCSRBulk();
+
+        [RuleInterfaceVisible("IsCSRCombinationCarrier", "bool", false, "CSR combination carrier")]
+        public bool IsCSRCombinationCarrier => Data.IsCSRCombinationCarrier;
+
+        [RuleInterfaceVisible("IsContainerCarrier", "bool", false, "Container carrier")]
+        public bool IsContainerCarrier => Data.IsContainer();
+
+        [RuleInterfaceVisible("IsDrillingUnit", "bool", false, "Offshore drilling unit")]
+        public bool IsDrillingUnit => Data.GetOBBEBEXOffshoreUnitType() == ObbeBexOffshoreUnitTypeEnum.DrillingUnit;
+
+        [RuleInterfaceVisible("IsWellInterventionUnit", "bool", false, "Offshore well intervention unit")]
+        public bool IsWellInterventionUnit => Data.GetOBBEBEXOffshoreUnitType() == ObbeBexOffshoreUnitTypeEnum.WellInterventionUnit;
+
+        [RuleInterfaceVisible("IsProductionAndStorageUnit", "bool", false, "Offshore production and storage unit")]
+        public bool IsProductionAndStorageUnit => Data.GetOBBEBEXOffshoreUnitType() == ObbeBexOffshoreUnitTypeEnum.ProductionAndStorageUnit;
+
+        [RuleInterfaceVisible("SpecialOperationsApplicable", "bool", false, "Special operations apply")]
+        public bool SpecialOperationsApplicable => Data.IsSpecialOperationsApplicable;
+
+        public bool IsOffshoreWorldwideOperation => IsOffshoreArea(ObbeBexOffshoreAreaOfOperationEnum.WorldwideOperation);
+        public bool IsOffshoreOBBEBEX_RU_SHIPandMODU => IsOffshoreArea(ObbeBexOffshoreAreaOfOperationEnum.OBBEBEX_RU_SHIPandMODU);
+        public bool IsOffshoreOBBEBEX_RU_SHIP => IsOffshoreArea(ObbeBexOffshoreAreaOfOperationEnum.OBBEBEX_RU_SHIP);
+        public bool IsOffshoreHarshEnvironment => IsOffshoreArea(ObbeBexOffshoreAreaOfOperationEnum.HarshEnvironment);
+        public bool IsOffshoreBenignUnrestrictedTransit => IsOffshoreArea(ObbeBexOffshoreAreaOfOperationEnum.BenignUnrestrictedTransit);
+        public bool IsOffshoreBenignRestictedTransit => IsOffshoreArea(ObbeBexOffshoreAreaOfOperationEnum.BenignRestrictedTransit);
+
+        /// <summary>
+        /// The area of operation counts only for OBBEBEX offshore units with the area set.
+        /// </summary>
+        private bool IsOffshoreArea(ObbeBexOffshoreAreaOfOperationEnum area)
+        {
+            return IsOBBEBEX_Offshore && !Notations.IsmObbeBexOffshoreAreaNull()
+                && Notations.mObbeBexOffshoreArea == (int)area;
+        }
+
+        public bool IsIgcLoadsToBeIncluded => !Notations.IsmAllowIGCLoadsNull() && Notations.mAllowIGCLoads;
+        public bool IsLFL => !Notations.IsmLFLNull() && Notations.mLFL;
+        public bool HasLongCentreCargoHold => !Notations.IsmLongCentreCargoHoldNull() && Notations.mLongCentreCargoHold;
+        public bool UseDirectCalculatedLoads => !Notations.IsmDirectCalculatedLoadsNull() && Notations.mDirectCalculatedLoads;
+
+        public DryCargoNotationsEnum DryCargoEnum => Data.GetDryCargoType();
+        public DryCargoStrengthNotations.Types DryCargoStrengthEnum => Data.GetDryCargoStrength();
+    }
+}
