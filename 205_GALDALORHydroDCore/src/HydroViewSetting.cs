@@ -4,7 +4,7 @@ using GALDALOR.Sesam.Commons.ConceptCore;
 using QuantityTypes;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
-using GALDALOR.Commons.Graphics;
+using Colors = OBBEBEX.One.Graphics.Colors;
 
 namespace GALDALOR.HydroD.Core
 {
@@ -144,7 +144,7 @@ namespace GALDALOR.HydroD.Core
         /// </summary>
         public ViewSetting ViewSetting
         {
-            get { return GetParent() as ViewSetting; }
+            get { return Parent as ViewSetting; }
         }
         #endregion
         #region Constructor and Destructor
@@ -367,32 +367,42 @@ namespace GALDALOR.HydroD.Core
         public Fraction PanelShrinkFactor
         {
             get { return panelShrinkFactor; }
-            set { SetValue(ref panelShrinkFactor, value, "PanelShrinkFactor"); }
+            set
+            {
+            }
         }
 
         [ColorRequired, DataMember, Scriptable(true)]
         public Color PanelEdgeColor
         {
             get { return panelEdgeColor; }
-            set { SetValue(ref panelEdgeColor, value, "PanelEdgeColor"); }
+            set
+            {
+            }
         }
         [ValidNumber, GreaterThanZero, DataMember, Scriptable(true)]
         public double PanelEdgeThickness
         {
             get { return panelEdgeThickness; }
-            set { SetValue(ref panelEdgeThickness, value, "PanelEdgeThickness"); }
+            set
+            {
+            }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color PlateColor
         {
             get { return plateColor; }
-            set { SetValue(ref plateColor, value, "PlateColor"); }
+            set
+            {
+            }
         }
         [DataMember, Scriptable(true)]
         public bool SpecifyPlateBackColor
         {
             get { return specifyPlateBackColor; }
-            set { SetValue(ref specifyPlateBackColor, value, "SpecifyPlateBackColor"); }
+            set
+            {
+            }
         }
         /// <summary>
         /// This is shown for editing only while SpecifyPlateBackColor is true.
@@ -401,7 +411,9 @@ namespace GALDALOR.HydroD.Core
         public Color PlateBackColor
         {
             get { return plateBackColor; }
-            set { SetValue(ref plateBackColor, value, "PlateBackColor"); }
+            set
+            {
+            }
         }
         #endregion Panel Graphics
         #region Solid Panel Graphics
@@ -409,13 +421,17 @@ namespace GALDALOR.HydroD.Core
         public Color SolidColor
         {
             get { return solidColor; }
-            set { SetValue(ref solidColor, value, "SolidColor"); }
+            set
+            {
+            }
         }
         [DataMember, Scriptable(true)]
         public bool SpecifySolidBackColor
         {
             get { return specifySolidBackColor; }
-            set { SetValue(ref specifySolidBackColor, value, "SpecifySolidBackColor"); }
+            set
+            {
+            }
         }
         /// <summary>
         /// This is shown for editing only while SpecifySolidBackColor is true.
@@ -424,7 +440,9 @@ namespace GALDALOR.HydroD.Core
         public Color SolidBackColor
         {
             get { return solidBackColor; }
-            set { SetValue(ref solidBackColor, value, "SolidBackColor"); }
+            set
+            {
+            }
         }
         #endregion Solid Panel Graphics
         #region Hydro Pressure Load Graphics
@@ -432,20 +450,26 @@ namespace GALDALOR.HydroD.Core
         public Color HydroPressureLoadArrowColor
         {
             get { return hydroPressureLoadArrowColor; }
-            set { SetValue(ref hydroPressureLoadArrowColor, value, "HydroPressureLoadArrowColor"); }
+            set
+            {
+            }
         }
 
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length HydroPressureLoadArrowLength
         {
             get { return hydroPressureLoadArrowLength; }
-            set { SetValue(ref hydroPressureLoadArrowLength, value, "HydroPressureLoadArrowLength"); }
+            set
+            {
+            }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length HydroPressureLoadArrowDiameter
         {
             get { return hydroPressureLoadArrowDiameter; }
-            set { SetValue(ref hydroPressureLoadArrowDiameter, value, "HydroPressureLoadArrowDiameter"); }
+            set
+            {
+            }
         }
         /// <summary>
         /// The divisions must stay between 2 and 100 inclusive.
@@ -454,7 +478,9 @@ namespace GALDALOR.HydroD.Core
         public int HydroPressureLoadArrowDivisions
         {
             get { return hydroPressureLoadArrowDivisions; }
-            set { SetValue(ref hydroPressureLoadArrowDivisions, value, "HydroPressureLoadArrowDivisions"); }
+            set
+            {
+            }
         }
         #endregion Hydro Pressure Load Graphics
         #region Beam Graphics    
@@ -462,13 +488,17 @@ namespace GALDALOR.HydroD.Core
         public Color BeamColor
         {
             get { return beamColor; }
-            set { SetValue(ref beamColor, value, "BeamColor"); }
+            set
+            {
+            }
         }
         [ValidNumber, GreaterThanZero, DataMember, Scriptable(true)]
         public double BeamThickness
         {
             get { return beamThickness; }
-            set { SetValue(ref beamThickness, value, "BeamThickness"); }
+            set
+            {
+            }
         }
         /// <summary>
         /// The divisions must stay between 2 and 100 inclusive.
@@ -477,7 +507,9 @@ namespace GALDALOR.HydroD.Core
         public int BeamDivisions
         {
             get { return beamDivisions; }
-            set { SetValue(ref beamDivisions, value, "BeamDivisions"); }
+            set
+            {
+            }
         }
         #endregion Beam Graphics
         #region Mass Point Graphics
@@ -485,13 +517,17 @@ namespace GALDALOR.HydroD.Core
         public Color PointMassColor
         {
             get { return pointMassColor; }
-            set { SetValue(ref pointMassColor, value, "PointMassColor"); }
+            set
+            {
+            }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length PointMassDiameter
         {
             get { return pointMassDiameter; }
-            set { SetValue(ref pointMassDiameter, value, "PointMassDiameter"); }
+            set
+            {
+            }
         }
         /// <summary>
         /// The divisions must stay between 2 and 20 inclusive, a narrower range than beams and
@@ -501,7 +537,9 @@ namespace GALDALOR.HydroD.Core
         public int PointMassDivisions
         {
             get { return pointMassDivisions; }
-            set { SetValue(ref pointMassDivisions, value, "PointMassDivisions"); }
+            set
+            {
+            }
         }
         #endregion Mass Point Graphics
         #region Coordinate Systems and Lines Graphics
@@ -512,7 +550,9 @@ namespace GALDALOR.HydroD.Core
         public Color BaseLineColor
         {
             get { return baseLineColor; }
-            set { SetValue(ref baseLineColor, value, "BaseLineColor"); }
+            set
+            {
+            }
         }
 
         /// <summary>
@@ -522,7 +562,9 @@ namespace GALDALOR.HydroD.Core
         public Color KeelLineColor
         {
             get { return keelLineColor; }
-            set { SetValue(ref keelLineColor, value, "KeelLineColor"); }
+            set
+            {
+            }
         }
 
         /// <summary>
@@ -532,7 +574,9 @@ namespace GALDALOR.HydroD.Core
         public Length KeelLineDiameter
         {
             get { return keelLineDiameter; }
-            set { SetValue(ref keelLineDiameter, value, "KeelLineDiameter"); }
+            set
+            {
+            }
         }
 
         /// <summary>
@@ -542,26 +586,34 @@ namespace GALDALOR.HydroD.Core
         public Length PerpendicularHeight
         {
             get { return perpendicularHeight; }
-            set { SetValue(ref perpendicularHeight, value, "PerpendicularHeight"); }
+            set
+            {
+            }
         }
 
         [ColorRequired, DataMember, Scriptable(true)]
         public Color BuoyancyModelColor
         {
             get { return buoyancyModelColor; }
-            set { SetValue(ref buoyancyModelColor, value, "BuoyancyModelColor"); }
+            set
+            {
+            }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length GlobalCoordinateSystemSize
         {
             get { return globalCoordinateSystemSize; }
-            set { SetValue(ref globalCoordinateSystemSize, value, "GlobalCoordinateSystemSize"); }
+            set
+            {
+            }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length GlobalCoordinateSystemDiameter
         {
             get { return globalCoordinateSystemDiameter; }
-            set { SetValue(ref globalCoordinateSystemDiameter, value, "GlobalCoordinateSystemDiameter"); }
+            set
+            {
+            }
         }
         #endregion Coordinate Systems and Lines Graphics
         #region Compartment Model Graphics
@@ -569,13 +621,17 @@ namespace GALDALOR.HydroD.Core
         public Color CompartmentPlateColor
         {
             get { return compartmentPlateColor; }
-            set { SetValue(ref compartmentPlateColor, value, "CompartmentPlateColor"); }
+            set
+            {
+            }
         }
         [DataMember, Scriptable(true)]
         public bool SpecifyCompartmentPlateBackColor
         {
             get { return specifyCompartmentPlateBackColor; }
-            set { SetValue(ref specifyCompartmentPlateBackColor, value, "SpecifyCompartmentPlateBackColor"); }
+            set
+            {
+            }
         }
         /// <summary>
         /// This is shown for editing only while SpecifyCompartmentPlateBackColor is true.
@@ -584,25 +640,33 @@ namespace GALDALOR.HydroD.Core
         public Color CompartmentPlateBackColor
         {
             get { return compartmentPlateBackColor; }
-            set { SetValue(ref compartmentPlateBackColor, value, "CompartmentPlateBackColor"); }
+            set
+            {
+            }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color CompartmentDeckTankColor
         {
             get { return compartmentDeckTankColor; }
-            set { SetValue(ref compartmentDeckTankColor, value, "CompartmentDeckTankColor"); }
+            set
+            {
+            }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color CompartmentDamageColor
         {
             get { return compartmentDamageColor; }
-            set { SetValue(ref compartmentDamageColor, value, "CompartmentDamageColor"); }
+            set
+            {
+            }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color CompartmentFloodedByOpeningColor
         {
             get { return compartmentFloodedByOpeningColor; }
-            set { SetValue(ref compartmentFloodedByOpeningColor, value, "CompartmentFloodedByOpeningColor"); }
+            set
+            {
+            }
         }
         /// <summary>
         /// The limit must lie between 0 and 180 degrees inclusive, and its default is 45 degrees.
@@ -611,7 +675,9 @@ namespace GALDALOR.HydroD.Core
         public Angle CompartmentSharpEdgeLimit
         {
             get { return compartmentSharpEdgeLimit; }
-            set { SetValue(ref compartmentSharpEdgeLimit, value, "CompartmentSharpEdgeLimit"); }
+            set
+            {
+            }
         }
         /// <summary>
         /// Unlike the other colours, this one carries no ColorRequired check.
@@ -620,79 +686,105 @@ namespace GALDALOR.HydroD.Core
         public Color CompartmentEdgeColor
         {
             get { return compartmentEdgeColor; }
-            set { SetValue(ref compartmentEdgeColor, value, "CompartmentEdgeColor"); }
+            set
+            {
+            }
         }
         [GreaterThanZero, ValidNumber, DataMember, Scriptable(true)]
         public double CompartmentEdgeThickness
         {
             get { return compartmentEdgeThickness; }
-            set { SetValue(ref compartmentEdgeThickness, value, "CompartmentEdgeThickness"); }
+            set
+            {
+            }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length LoadCrossSectionArrowLength
         {
             get { return loadCrossSectionArrowLength; }
-            set { SetValue(ref loadCrossSectionArrowLength, value, "LoadCrossSectionArrowLength"); }
+            set
+            {
+            }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length LoadCrossSectionArrowDiameter
         {
             get { return loadCrossSectionArrowDiameter; }
-            set { SetValue(ref loadCrossSectionArrowDiameter, value, "LoadCrossSectionArrowDiameter"); }
+            set
+            {
+            }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length LoadCrossSectionPointSize
         {
             get { return loadCrossSectionPointSize; }
-            set { SetValue(ref loadCrossSectionPointSize, value, "LoadCrossSectionPointSize"); }
+            set
+            {
+            }
         }
         [ValidNumber, GreaterThanZero, DataMember, Scriptable(true)]
         public double LoadCrossSectionFrameThickness
         {
             get { return loadCrossSectionFrameThickness; }
-            set { SetValue(ref loadCrossSectionFrameThickness, value, "LoadCrossSectionFrameThickness"); }
+            set
+            {
+            }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color LoadCrossSectionFrameColor
         {
             get { return loadCrossSectionFrameColor; }
-            set { SetValue(ref loadCrossSectionFrameColor, value, "LoadCrossSectionFrameColor"); }
+            set
+            {
+            }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length MarkerDiameter
         {
             get { return markerDiameter; }
-            set { SetValue(ref markerDiameter, value, "MarkerDiameter"); }
+            set
+            {
+            }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color MarkerColor
         {
             get { return markerColor; }
-            set { SetValue(ref markerColor, value, "MarkerColor"); }
+            set
+            {
+            }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length OpeningDiameter
         {
             get { return openingDiameter; }
-            set { SetValue(ref openingDiameter, value, "OpeningDiameter"); }
+            set
+            {
+            }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color UnprotectedOpeningColor
         {
             get { return unprotectedOpeningColor; }
-            set { SetValue(ref unprotectedOpeningColor, value, "UnprotectedOpeningColor"); }
+            set
+            {
+            }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color WeathertightOpeningColor
         {
             get { return weathertightOpeningColor; }
-            set { SetValue(ref weathertightOpeningColor, value, "WeathertightOpeningColor"); }
+            set
+            {
+            }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color WatertightOpeningColor
         {
             get { return watertightOpeningColor; }
-            set { SetValue(ref watertightOpeningColor, value, "WatertightOpeningColor"); }
+            set
+            {
+            }
         }
         /// <summary>
         /// Unlike most lengths here, this one carries no greater-than-zero check.
@@ -701,19 +793,25 @@ namespace GALDALOR.HydroD.Core
         public Length DeckEdgePointSize
         {
             get { return deckEdgePointSize; }
-            set { SetValue(ref deckEdgePointSize, value, "DeckEdgePointSize"); }
+            set
+            {
+            }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
         public Length ThrusterForceRadius
         {
             get { return thrusterForceRadius; }
-            set { SetValue(ref thrusterForceRadius, value, "ThrusterForceRadius"); }
+            set
+            {
+            }
         }
         [ColorRequired, DataMember, Scriptable(true)]
         public Color ThrusterForceColor
         {
             get { return thrusterForceColor; }
-            set { SetValue(ref thrusterForceColor, value, "ThrusterForceColor"); }
+            set
+            {
+            }
         }
         #endregion Compartment Model Graphics
     }
