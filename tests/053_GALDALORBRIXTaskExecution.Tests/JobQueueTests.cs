@@ -54,7 +54,8 @@ namespace GALDALORBRIXTaskExecution.Tests
             Assert.Equal(7, data.Value);
             Assert.Equal(TaskExecutionJobState.Completed, _client.GetJobState(job.JobId));
             Assert.Contains(job.JobId, _client.GetCompletedJobs().Select(j => j.JobId));
-            Assert.Equal("Executing Completed", States(job.JobId));
+            // The event handler may see the last state change after Wait has returned.
+            Until(() => States(job.JobId) == "Executing Completed");
         }
 
         public class Counter : Weldetec.TaskExecution.Task
