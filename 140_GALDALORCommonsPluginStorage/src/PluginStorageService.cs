@@ -284,6 +284,14 @@ namespace GALDALOR.Commons.Plugin.Storage
             return foundItems;
         }
 
+        /// <summary>
+        /// Searches the client root itself, with the same matching as FindInDepot.
+        /// </summary>
+        public Task<IList<IStorageItem>> FindOnClient(string searchString, SearchOptions searchOptions = SearchOptions.EndsWith)
+        {
+            return Task.Run<IList<IStorageItem>>(() => FindOnClient(string.Empty, searchString, searchOptions));
+        }
+
         public Task<List<IStorageItem>> FindOnClientAsync(string vesselFolder, string searchString,
             SearchOptions searchOptions = SearchOptions.EndsWith)
         {

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Principal;
 using Microsoft.Win32;
-using GALDALOR.Commons.Plugin.Model;
+using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Storage;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using Sesam.Hullshape.Translator.ApplicationMenu.Commands;

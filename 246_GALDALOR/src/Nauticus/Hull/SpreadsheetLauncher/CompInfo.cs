@@ -5,7 +5,8 @@ using System.Globalization;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using GALDALOR.Obrezo.Hull.SpreadsheetLauncher;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.SpreadsheetLauncher.Enums;
 
@@ -46,7 +47,7 @@ namespace GALDALOR.Nauticus.Hull.SpreadsheetLauncher
                 // items below are written as "0".
                 var fillingRatioCase = compLoads.DataSet.CLoadConditionTable.FirstOrDefault
                     (d => !d.IsmLoadingTypeNull()
-                          && d.mLoadingType == (int)LoadConditionEnum.FillingRatio
+                          && d.mLoadingType == (int)LoadingTypeEnum.IGC_Filling_Condition
                           && d.GetCCompLoadRows().Length != 0
                           && d.GetCCompLoadRows().Any(__ => __.rCompartment == comp.C_OID));
 

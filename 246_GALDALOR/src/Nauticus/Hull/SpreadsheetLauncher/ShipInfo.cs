@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Text;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Obrezo.Hull.SpreadsheetLauncher;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.SpreadsheetLauncher.Data_v1;
 using GALDALOR.Nauticus.Hull.SpreadsheetLauncher.Enums;
@@ -34,31 +35,31 @@ namespace GALDALOR.Nauticus.Hull.SpreadsheetLauncher
                             case Ship.L:
                                 // Numbers are written with the invariant format so the sheet
                                 // always sees a '.' decimal separator, whatever the user's locale.
-                                variable.Value = shipData.GetDouble(AttrShip.LENGTH).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_L).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.Lbp:
-                                variable.Value = shipData.GetDouble(AttrShip.LBP).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_LBP).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.Lll:
-                                variable.Value = shipData.GetDouble(AttrShip.LLL).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_LLL).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.B:
-                                variable.Value = shipData.GetDouble(AttrShip.BREADTH).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_B).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.Bwl:
-                                variable.Value = shipData.GetDouble(AttrShip.BWL).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_BWL).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.Bwl2:
-                                variable.Value = shipData.GetDouble(AttrShip.BWL2).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_BWL2).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.D:
-                                variable.Value = shipData.GetDouble(AttrShip.DEPTH).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_D).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.T:
-                                variable.Value = shipData.GetDouble(AttrShip.DRAFT).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_T).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.Tbal:
-                                variable.Value = shipData.GetDouble(AttrShip.BALLAST).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_TNBA).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.TFe:
                                 // Optional attributes are checked for null first. Empty text goes
@@ -67,24 +68,24 @@ namespace GALDALOR.Nauticus.Hull.SpreadsheetLauncher
                                 variable.Value = !shipData.CVesselShipDataAttr.IsmT_FeNull() ? shipData.CVesselShipDataAttr.mT_Fe.ToString(CultureInfo.InvariantCulture.NumberFormat) : string.Empty;
                                 break;
                             case Ship.Cb:
-                                variable.Value = shipData.GetDouble(AttrShip.CB).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_CB).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.CbHSLC:
-                                variable.Value = shipData.GetDouble(AttrShip.CB_HSLC).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_CBHSLC).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.Cwp:
-                                variable.Value = shipData.GetDouble(AttrShip.CWP).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_CWP).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.V:
-                                variable.Value = shipData.GetDouble(AttrShip.SHIP_SPEED_KT).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_V).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.NumDeck07:
-                                variable.Value = shipData.GetDouble(AttrShip.DECKS).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetDouble(AttrShip.IDAD_SHIP_DECKS).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.BilgeKeel:
                                 // A bool gives "True" or "False". The format provider has no
                                 // effect on that text.
-                                variable.Value = shipData.GetBool(AttrShip.BILGE_KEEL).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetBool(AttrShip.IDAB_SHIP_BILGE).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.DisplacementHSLC:
                                 if (shipData.IsOBBEBEX_HSLC() && !shipData.CVesselPrincipleDataAttr.IsmLruleNull() && !shipData.CVesselPrincipleDataAttr.IsmBwlNull() && !shipData.CVesselPrincipleDataAttr.IsmTNull() && !shipData.CVesselPrincipleDataAttr.IsmCbHSLCNull())
@@ -155,19 +156,19 @@ namespace GALDALOR.Nauticus.Hull.SpreadsheetLauncher
                                 variable.Value = !shipData.CVesselShipDataAttr.IsmAlatNull() && !shipData.CVesselClassNotationsAttr.IsmHSLCShipTypeNull() && shipData.CVesselClassNotationsAttr.mHSLCHullType == 6 ? shipData.CVesselShipDataAttr.mAlat.ToString(CultureInfo.InvariantCulture.NumberFormat) : string.Empty;
                                 break;
                             case Ship.Rule:
-                                variable.Value = shipData.GetLong(AttrShip.RULE).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetLong(AttrShip.IDAL_SHIP_RULE_CLASS_CODE).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.RuleVersion:
-                                variable.Value = shipData.GetLong(AttrShip.RULES_VERSION).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetLong(AttrShip.IDAL_SHIP_RULE_EDITION).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.ServiceRestrictions:
-                                variable.Value = shipData.GetLong(AttrShip.SERVICE_RESTRICTION).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetLong(AttrShip.IDAL_SHIP_SERVICE_CODE).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.ServiceRestrictionsLong:
                                 variable.Value = !shipData.CVesselClassNotationsAttr.IsmServiceCodeNull() ? shipData.ServiceCode.ToString() : string.Empty;
                                 break;
                             case Ship.HSLCServiceRestrictions:
-                                variable.Value = shipData.GetLong(AttrShip.HSLC_SERVICE_RESTRICTION).ToString(CultureInfo.InvariantCulture.NumberFormat);
+                                variable.Value = shipData.GetLong(AttrShip.IDAL_SHIP_HSLC_SERVICE_CODE).ToString(CultureInfo.InvariantCulture.NumberFormat);
                                 break;
                             case Ship.HSLCServiceRestrictionsLong:
                                 variable.Value = !shipData.CVesselClassNotationsAttr.IsmHSLCServiceCodeNull() ? shipData.HSLCServiceCode.ToString() : string.Empty;
@@ -178,8 +179,8 @@ namespace GALDALOR.Nauticus.Hull.SpreadsheetLauncher
                                 variable.Value = !shipData.CVesselClassNotationsAttr.IsmRuleCategoryNull() ? shipData.RuleCategoryEnum.ToString().Replace("_", " ") + " Rules" : string.Empty;
                                 break;
                             case Ship.RuleVersionLong:
-                                var ruleValue = shipData.GetLong(AttrShip.RULES_VERSION);
-                                // RULES_VERSION is read as digits where the first four are the
+                                var ruleValue = shipData.GetLong(AttrShip.IDAL_SHIP_RULE_EDITION);
+                                // The rule edition is read as digits where the first four are the
                                 // year and the next two are the month. The month is shown as its
                                 // name in the current culture, not the invariant one, and the text
                                 // gets a leading apostrophe. A value of zero or less gives an

@@ -1,10 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using GALDALOR.Obrezo.Hull.Basis;
+using GALDALOR.Nauticus.Hull.Basis;
 using System.Windows.Forms;
-using GALDALOR.Obrezo.Hull.SpreadsheetLauncher.Data_v1;
-using GALDALOR.Obrezo.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.SpreadsheetLauncher;
+using GALDALOR.Nauticus.Hull.SpreadsheetLauncher.Data_v1;
+using GALDALOR.Nauticus.Hull.CsisModel;
 using Microsoft.Win32;
 
 namespace GALDALOR.Obrezo.Hull.SpreadsheetLauncher
@@ -353,7 +354,7 @@ namespace GALDALOR.Obrezo.Hull.SpreadsheetLauncher
             }
         }
 
-        private bool UpdateVersion(GALDALOR.Obrezo.Hull.SpreadsheetLauncher.Data_v1.XLAnalysis ana)
+        private bool UpdateVersion(XLAnalysis ana)
         {
             var ver = VerNum.HullVerName();
             if (ana.Executer.NHversion != ver)
