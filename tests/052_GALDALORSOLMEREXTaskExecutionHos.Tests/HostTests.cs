@@ -85,6 +85,8 @@ namespace GALDALORSOLMEREXTaskExecutionHos.Tests
                     Assert.Equal(TaskExecutionJobState.Completed, async.Wait(job).JobState);
 #pragma warning restore 618
                     Assert.Contains("async", Mark.Runs);
+                    // The callback may see the last event after Wait has returned.
+                    for (var i = 0; i < 500 && !events.Received.Any(e => e.JobId == job.JobId && e.JobState == TaskExecutionJobState.Completed); i++) Thread.Sleep(20);
                     Assert.Contains(events.Received, e => e.JobId == job.JobId && e.JobState == TaskExecutionJobState.Completed);
                 }
                 finally

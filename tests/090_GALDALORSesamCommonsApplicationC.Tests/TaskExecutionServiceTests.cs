@@ -54,7 +54,9 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore.Tests
             var service = new TaskExecutionService { NumberOfProcessors = 1 };
             var aborted = 0;
             var secondRan = false;
-            var first = service.ExecuteTask(null, new DelegateTask((s, c) => { while (true) { s.CheckIfSuspendOrAbort(); Thread.Sleep(5); } }),
+            // The first holds the processor until the queued one has been aborted, or the processor could start it first.
+            var gate = new ManualResetEventSlim();
+            var first = service.ExecuteTask(null, new DelegateTask((s, c) => { gate.Wait(); while (true) { s.CheckIfSuspendOrAbort(); Thread.Sleep(5); } }),
                                             null, abortedAction: () => Interlocked.Increment(ref aborted));
             var second = service.ExecuteTask(null, new DelegateTask((s, c) => secondRan = true), null,
                                              abortedAction: () => Interlocked.Increment(ref aborted));
@@ -62,7 +64,9 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore.Tests
             Assert.Equal(ActivityStatus.Queued, second.Status);
 
             service.AbortRunningActivitiesAsync();
-            WaitUntil(() => first.IsStopped() && second.IsStopped());
+            WaitUntil(() => second.IsStopped());
+            gate.Set();
+            WaitUntil(() => first.IsStopped());
             Assert.Equal(ActivityStatus.Aborted, first.Status);
             Assert.Equal(ActivityStatus.Aborted, second.Status);
             Assert.False(secondRan);
