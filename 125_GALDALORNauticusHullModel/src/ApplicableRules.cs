@@ -33,6 +33,12 @@ namespace GALDALOR.Nauticus.Hull.Model
         [RuleInterfaceVisible("IsOBBEBEX_RUNAV", "bool", false, "OBBEBEX naval rules apply")]
         public bool IsOBBEBEX_RUNAV => Data.IsOBBEBEX_RUNAV();
 
+        [RuleInterfaceVisible("IsCSR", "bool", false, "CSR harmonised rules apply")]
+        public bool IsCSR => Data.IsCSR_H();
+
+        [RuleInterfaceVisible("IsESPVessel", "bool", false, "Enhanced survey programme vessel")]
+        public bool IsESPVessel => Data.GetBool(AttrShip.IDAB_SHIP_ESP);
+
         [RuleInterfaceVisible("IsCSRBulk", "bool", false, "CSR bulk carrier")]
         public bool IsCSRBulk => Data.IsCSRBulk();
 

@@ -393,6 +393,20 @@ namespace GALDALOR.Nauticus.Hull.Model
         }
 
         /// <summary>
+        /// Height of the hold compartment in the cross-section: deck height at centre line less the hold bottom height.
+        /// </summary>
+        private double GetCompartmentHeightAt180_HSR(MCrossSection crossSection)
+        {
+            if (crossSection == null)
+            {
+                return 0;
+            }
+            double d = this._ship.MainDimensions.D;
+            return CrossSectionUtils.GetCrossSectionDeckHeightCL(crossSection, d, this._ship.MainDimensions.B)
+                - CrossSectionUtils.GetCrossSectionHoldBottomHeight(crossSection, 0.0, d);
+        }
+
+        /// <summary>
         /// Reads the still water bending moment at xPos from the stored curves for the condition
         /// that the load scenario maps to.
         /// </summary>

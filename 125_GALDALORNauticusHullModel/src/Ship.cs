@@ -204,7 +204,7 @@ public class Ship
 
   public void CreateNew(string vesselId)
   {
-    CsisShip = new CsisShip();
+    CsisShip = new CsisShip(vesselId);
     CsisShip.ShipData.CVessel.mName = vesselId;
 
     Init();

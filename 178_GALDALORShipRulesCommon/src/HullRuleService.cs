@@ -14,12 +14,6 @@ namespace GALDALOR.ShipRules.Common
         /// </summary>
         private string VesselId = "";
         private string XPos = "";
-        
-        /// <summary>
-        /// Each call to ComputeStartupXML appends to this list, so commands from earlier calls stay
-        /// in it.
-        /// </summary>
-        private List<AppCommand> AppCommands = new List<AppCommand>();
 
         /// <summary>
         /// The context values must be set before RunScript, because the script's tasks read
@@ -74,20 +68,7 @@ namespace GALDALOR.ShipRules.Common
                 mScriptPath = scriptPathParam;
             
             // Run RuleService now for the specified rulebase path
-            base.RunScript(mScriptPath);
+            base.RunScriptFile(mScriptPath);
         }
-    }
-
-    public class AppCommand
-    {
-        public AppCommand()
-        {
-            Command = "";
-            Argument = "";
-        }
-
-        public string Command { get; set; }
-
-        public string Argument { get; set; }
     }
 }

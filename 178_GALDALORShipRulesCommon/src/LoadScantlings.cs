@@ -155,7 +155,7 @@ namespace GALDALOR.ShipRules.Common
                 callingContextCommand.Argument == "XPosListTool" &&
                 ship.HasChanges())
             {
-                RuleErrorList.Add(context, ("Ship has unsaved changes:"), (ship.GetChanges()), MessageType.Info);
+                RuleErrorList.Add(context, ("Ship has unsaved changes:"), (ship.GetChanges()), MessageType.Information);
             }
         }
     }

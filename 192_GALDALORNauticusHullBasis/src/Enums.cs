@@ -22,7 +22,9 @@ namespace GALDALOR.Nauticus.Hull.Basis
 		/// </summary>
 		InMelvenixUnitTest,
 		// Running kind the cross-section commands test for, appended.
-		NauticusHull
+		NauticusHull,
+		// Running rules from a rule service (set when a rule run loads the ship), appended.
+		RULE_RUN
 	};
 
 	/// <summary>

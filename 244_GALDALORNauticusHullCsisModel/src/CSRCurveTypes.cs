@@ -228,6 +228,9 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         /// <param name="stringEnum">The string enum</param>
         /// <returns>The result of the conversion</returns>
         public static implicit operator string(StringEnum stringEnum) { return stringEnum._value; }
+
+        /// <summary>The value, as string.Format and interpolation read it.</summary>
+        public override string ToString() { return _value; }
     }
 
     /// <summary>Spesialisert class for håndtering av kurvetyper</summary>

@@ -1,8 +1,4 @@
 using Weldetec.TaskExecution;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.ExchangeModel;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.HullModel.Exceptions;
 using System.Linq;
 
 namespace GALDALOR.ShipRules.Common.Model
