@@ -160,8 +160,6 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 lc_Attr.mAngleOfRepose = c.AngleOfResponse;
                 lc_Attr.mPermeability = c.Permeability;
                 lc_Attr.mBulkCargoMass = c.BulkCargoMass;
-
-                lc_Attr.mBulkCargoMass = c.FillingHeight;
                 lc_Attr.mFillingHeightTopOfHatch = c.FillingHeight;
             }
             else if (p is CompLoadHeavyBulk)
@@ -323,11 +321,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     {
                         if (ship.ShipData.IsCSR_H())
                         {
-                            return CsisModel.Enums.LoadConditionTypeEnum.IACS_CSR_HTanker_11___Scantling;
+                            return CsisModel.Enums.LoadConditionTypeEnum.HSRPrescriptive;
                         }
                         else if (ship.ShipData.IsGALRETO())
                         {
-                            return CsisModel.Enums.LoadConditionTypeEnum.GALRETO___ULS_Ultimate;
+                            return CsisModel.Enums.LoadConditionTypeEnum.DNVRV5Prescriptive;
                         }
 
                         throw new NotImplementedException();
@@ -337,11 +335,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     {
                         if (ship.ShipData.IsCSR_H())
                         {
-                            return CsisModel.Enums.LoadConditionTypeEnum.IACS_CSR_HTanker_11___Fatigue;
+                            return CsisModel.Enums.LoadConditionTypeEnum.HSRFatigue;
                         }
                         else if (ship.ShipData.IsGALRETO())
                         {
-                            return CsisModel.Enums.LoadConditionTypeEnum.GALRETO___FLS_Fatigue;
+                            return CsisModel.Enums.LoadConditionTypeEnum.DNVRV5Fatigue;
                         }
 
                         throw new NotImplementedException();
@@ -351,11 +349,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     {
                         if (ship.ShipData.IsCSR_H())
                         {
-                            return CsisModel.Enums.LoadConditionTypeEnum.IACS_CSR_HTanker_11___Accidental_Flooding;
+                            return CsisModel.Enums.LoadConditionTypeEnum.HSRFlooding;
                         }
                         else if (ship.ShipData.IsGALRETO())
                         {
-                            return CsisModel.Enums.LoadConditionTypeEnum.GALRETO___ALS_Accidental;
+                            return CsisModel.Enums.LoadConditionTypeEnum.DNVRV5Flooding;
                         }
 
                         throw new NotImplementedException();
@@ -364,7 +362,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 // Any other condition type maps to NotDefined rather than throwing.
                 default:
                     {
-                        return CsisModel.Enums.LoadConditionTypeEnum.NotDefined;
+                        return CsisModel.Enums.LoadConditionTypeEnum.Undefined;
                     }
             }
         }
@@ -373,15 +371,15 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         {
             switch (p)
             {
-                case HullModelLoadConditionLoadingType.FullLoad: return CsisModel.Enums.LoadingTypeEnum.FullLoad;
+                case HullModelLoadConditionLoadingType.FullLoad: return CsisModel.Enums.LoadingTypeEnum.Full;
                 case HullModelLoadConditionLoadingType.Ballast: return CsisModel.Enums.LoadingTypeEnum.Ballast;
-                case HullModelLoadConditionLoadingType.Homogeneous: return CsisModel.Enums.LoadingTypeEnum.Homogeneous;
+                case HullModelLoadConditionLoadingType.Homogeneous: return CsisModel.Enums.LoadingTypeEnum.Homogenous;
                 case HullModelLoadConditionLoadingType.Alternate: return CsisModel.Enums.LoadingTypeEnum.Alternate;
                 case HullModelLoadConditionLoadingType.Heavyballast: return CsisModel.Enums.LoadingTypeEnum.HeavyBallast;
                 case HullModelLoadConditionLoadingType.Steelcoil: return CsisModel.Enums.LoadingTypeEnum.SteelCoil;
                 // Undefined and any unlisted value both map to NotSet.
                 case HullModelLoadConditionLoadingType.Undefined:
-                default: return CsisModel.Enums.LoadingTypeEnum.NotSet;
+                default: return CsisModel.Enums.LoadingTypeEnum.Undefined;
             }
         }
     }
@@ -510,7 +508,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         {
             var panel = new MPanel(name);
             panel.Parent = mCrossSection;
-            panel.Form = MEnumForm.Flat;
+            panel.Form = MEnumForm.Straight;
             mCrossSection.Panels.Add(panel);
             return panel;
         }
@@ -524,7 +522,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             double radius)
         {
             MEnumRotationDirection rotationDirection = 0;
-            var form = MEnumForm.Flat;
+            var form = MEnumForm.Straight;
             if (Math.Abs(radius) > MConst.TOLERANCE)
             {
                 var angle = Math.Atan2(endNode.Z - startNode.Z, endNode.Y - startNode.Y);
@@ -540,13 +538,13 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 // which reverse the direction.
                 if (radius < MConst.TOLERANCE)
                 {
-                    rotationDirection = (counterClockwise ? MEnumRotationDirection.Clockwise : MEnumRotationDirection.Counterclockwise);
+                    rotationDirection = (counterClockwise ? MEnumRotationDirection.Clockwise : MEnumRotationDirection.CounterClockwise);
                 }
                 else
                 {
-                    rotationDirection = (counterClockwise ? MEnumRotationDirection.Counterclockwise : MEnumRotationDirection.Clockwise);
+                    rotationDirection = (counterClockwise ? MEnumRotationDirection.CounterClockwise : MEnumRotationDirection.Clockwise);
                 }
-                form = MEnumForm.Bilge;
+                form = MEnumForm.Circular;
             }
             // Only the magnitude of the radius is stored; the sign has been turned into the
             // rotation direction.
@@ -574,7 +572,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             // The web angle is given in degrees and converted to radians. The index is the current
             // stiffener count. The point is passed as Absolute, while MessureAlong keeps the
             // caller's reference.
-            var stiffener = new MStiffener(stiffName, mPanel.Stiffeners.Count, mPanel, webAngleDeg * Math.PI / 180.0, stiffType, H, BF, ref endPoint, MEnumDistRef.Absolute)
+            var stiffener = new MStiffener(stiffName, mPanel.Stiffeners.Count, mPanel, webAngleDeg * Math.PI / 180.0, stiffType, H, BF, ref endPoint, MEnumDistRef.DISTCURVE)
             {
                 MessureAlong = refCode,
                 Properties =
@@ -654,7 +652,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             int no = -1;
             var startPoint = new MPoint();
             // All span positions are absolute distances from the panel start.
-            var result = panel.curNewPoint(panel.StartPoint, startPos, MEnumDistRef.Absolute, startPoint, ref no);
+            var result = panel.curNewPoint(panel.StartPoint, startPos, MEnumDistRef.DISTCURVE, startPoint, ref no);
             if (result != 0)
             {
                 return null;
@@ -665,7 +663,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             // more than 0.0001. Otherwise it is a copy of the start point.
             if (Math.Abs(startPos - startPosFullSpan) > 0.0001)
             {
-                result = panel.curNewPoint(panel.StartPoint, startPosFullSpan, MEnumDistRef.Absolute, startPointFullSpan, ref no);
+                result = panel.curNewPoint(panel.StartPoint, startPosFullSpan, MEnumDistRef.DISTCURVE, startPointFullSpan, ref no);
                 if (result != 0)
                 {
                     return null;
@@ -674,7 +672,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
             var endPoint = new MPoint();
 
-            result = panel.curNewPoint(panel.StartPoint, endPos, MEnumDistRef.Absolute, endPoint, ref no);
+            result = panel.curNewPoint(panel.StartPoint, endPos, MEnumDistRef.DISTCURVE, endPoint, ref no);
             // As for the stiffener end point, result 2 or a negative result is accepted here.
             if (result != 2 && result > 0)
             {
@@ -686,7 +684,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             // endPosFullSpan differs by more than 0.0001.
             if (Math.Abs(endPos - endPosFullSpan) > 0.0001)
             {
-                result = panel.curNewPoint(panel.StartPoint, endPosFullSpan, MEnumDistRef.Absolute, endPointFullSpan, ref no);
+                result = panel.curNewPoint(panel.StartPoint, endPosFullSpan, MEnumDistRef.DISTCURVE, endPointFullSpan, ref no);
                 if (result != 2 && result > 0)
                 {
                     return null;

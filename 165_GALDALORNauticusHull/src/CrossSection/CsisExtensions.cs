@@ -1,11 +1,12 @@
 using GALDALOR.Nauticus.Hull.ExportImportHMX;
+using CompartmentType = GALDALOR.Nauticus.Hull.ExportImportHMX.CompartmentType;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Tankers;
+using static GALDALOR.Nauticus.Hull.CsisModel.Tankers;
 
 namespace GALDALOR.Nauticus.Hull.CrossSection
 {
@@ -115,6 +116,16 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 }
             }
 
+            // The exchange format carries no lengthening, so a new frame table is not lengthened.
+            if (frameTable.CFrametable.IsmIsLengthenedNull())
+            {
+                frameTable.CFrametable.mIsLengthened = false;
+                frameTable.CFrametable.mExFrameFromFrame = string.Empty;
+                frameTable.CFrametable.mExFrameFirstNo = string.Empty;
+                frameTable.CFrametable.mExFrameLastNo = string.Empty;
+                frameTable.CFrametable.mExFrameSpacing = 0.0;
+            }
+
             // Must run before the rows are added, or the imported rows would be appended to the
             // old ones.
             frameTable.DataSet.CFrameSectionTable.Clear();
@@ -126,16 +137,16 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     // Only frameNo and the spacing come from the file. All other row fields are
                     // filled with empty strings or zero.
                     frameTable.DataSet.CFrameSectionTable
-                        .AddCFrameSection(frameTable.CFrametable, // csisFrameTableCFrameTable frameTable
-                            string.Empty,                         // StringReadWrite comment
-                            string.Empty,                         // StringReadWrite creDate
-                            0,                                    // BooleanReadWrite enabled
-                            string.Empty,                         // StringReadWrite lastEditor
-                            s.FrameNo,                            // LongReadWrite frameNo
-                            (double)s.Spacing * 1000,             // DoubleReadWrite frameSpacing
-                            0,                                    // LongReadWrite frameType
-                            string.Empty,                         // StringReadWrite name
-                            string.Empty); // StringReadWrite surveyNo
+                        .AddCFrameSection(string.Empty,           // C_OID
+                            string.Empty,                         // mMOID
+                            string.Empty,                         // mShipID
+                            string.Empty,                         // mName
+                            0,                                    // mRuleCode
+                            string.Empty,                         // rContainedIn
+                            s.FrameNo,                            // mFrameNo
+                            (double)s.Spacing * 1000,             // mFrameSpacing
+                            0,                                    // mIndex
+                            frameTable.CFrametable);              // parent frame table
                 }
             }
 
@@ -278,8 +289,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             if (geo.mUseMaxPointHeel)
             {
                 // Each end is set in its own try, so a failure on one end does not prevent the
-                // other from being written. This block also relies on the HighestPointsInHeel
-                // object existing on a new CompartmentGeometry.
+                // other from being written.
+                geometry.HighestPointsInHeel = new HighestPointsInHeel();
                 try
                 {
                     var aftEnd = new HighestPointsInHeelAftEnd
@@ -583,9 +594,13 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
                     // Single quotes are doubled so that the id can be used inside a
                     // DataTable.Select filter string.
-                    var cdata = comps.DataSet.CCompartmentTable.Select($"mId = '{cl.rCompartment?.Replace("'", "''")}'")?.FirstOrDefault() as CompAndLoadsDS.CCompartment;
+                    // rCompartment holds the compartment's C_OID; the file names it by its Id.
+                    var cdata = comps.DataSet.CCompartmentTable.Select($"C_OID = '{cl.rCompartment?.Replace("'", "''")}'")?.FirstOrDefault() as CompAndLoadsDS.CCompartment;
                     if (cdata != null)
+                    {
+                        l.CompId = cdata.mId;
                         l.Info = cdata.mName;
+                    }
 
                     l.Item = mhxCompLoad(cl);
 
@@ -758,16 +773,16 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         internal static TankNotation TankNotationToHMX(this CsisShip ship)
         {
             // Throws for any tank type outside the four supported values, including an unset one.
-            var tankType = ship.ShipData.GetLong(AttrShip.mTankType);
+            var tankType = ship.ShipData.GetLong(AttrShip.IDAL_SHIP_TANKER);
             switch (tankType)
             {
-                case (int) Types.oil:
+                case (int) Types.Oil:
                     return TankNotation.oil;
-                case (int) Types.oilproduct:
+                case (int) Types.OilProducts:
                     return TankNotation.oilproduct;
-                case (int) Types.chemicalsandoil:
+                case (int) Types.ChemicalsAndOil:
                     return TankNotation.chemicalsandoil;
-                case (int) Types.chemicals:
+                case (int) Types.Chemicals:
                     return TankNotation.chemicals;
                 default:
                     throw new Exception("Unknown tank notation in csis: " + tankType);
@@ -782,15 +797,15 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             switch (notation)
             {
                 case TankNotation.oil:
-                    return Types.oil;
+                    return Types.Oil;
                 case TankNotation.oilproduct:
-                    return Types.oilproduct;
+                    return Types.OilProducts;
                 case TankNotation.chemicalsandoil:
-                    return Types.chemicalsandoil;
+                    return Types.ChemicalsAndOil;
                 case TankNotation.chemicals:
-                    return Types.chemicals;
+                    return Types.Chemicals;
                 default:
-                    return Types.NotSelected;
+                    return Types.none;
             }
         }
 
@@ -798,16 +813,16 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         {
             // Throws for an unsupported bulk notation, while the reverse mapping returns
             // NotSelected.
-            var bulkType = ship.ShipData.GetLong(AttrShip.mNotationBulk);
+            var bulkType = ship.ShipData.GetLong(AttrShip.IDAL_SHIP_BULKCARRIER);
             switch (bulkType)
             {
-                case (int) EnumClassNotationsBulk.BC_A:
+                case (int) EnumClassNotationsBulk.BULKCARRIER_BC_A:
                     return BulkNotation.BCA;
-                case (int) EnumClassNotationsBulk.BC_B:
+                case (int) EnumClassNotationsBulk.BULKCARRIER_BC_B:
                     return BulkNotation.BCB;
-                case (int) EnumClassNotationsBulk.BC_B1:
+                case (int) EnumClassNotationsBulk.BULKCARRIER_BC_BE:
                     return BulkNotation.BCB1;
-                case (int) EnumClassNotationsBulk.BC_C:
+                case (int) EnumClassNotationsBulk.BULKCARRIER_BC_C:
                     return BulkNotation.BCC;
                 default:
                     throw new Exception("Unknown bulk notation in csis: " + bulkType);
@@ -819,15 +834,15 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             switch (bulknot)
             {
                 case BulkNotation.BCA:
-                    return EnumClassNotationsBulk.BC_A;
+                    return EnumClassNotationsBulk.BULKCARRIER_BC_A;
                 case BulkNotation.BCB:
-                    return EnumClassNotationsBulk.BC_B;
+                    return EnumClassNotationsBulk.BULKCARRIER_BC_B;
                 case BulkNotation.BCB1:
-                    return EnumClassNotationsBulk.BC_B1;
+                    return EnumClassNotationsBulk.BULKCARRIER_BC_BE;
                 case BulkNotation.BCC:
-                    return EnumClassNotationsBulk.BC_C;
+                    return EnumClassNotationsBulk.BULKCARRIER_BC_C;
                 default:
-                    return EnumClassNotationsBulk.NotSelected;
+                    return EnumClassNotationsBulk.none;
             }
         }
 
@@ -866,7 +881,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             switch (hmx.ShipData.ShipType)
             {
                 case VesselType.Containercarrier:
-                    ship.ShipData.SetBool(AttrShip.mContainer, true);
+                    ship.ShipData.SetBool(AttrShip.IDAB_SHIP_CONTAINER, true);
                     break;
 
                 case VesselType.MPV:

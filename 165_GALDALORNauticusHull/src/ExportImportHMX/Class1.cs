@@ -1,3 +1,4 @@
+using GALDALOR.Nauticus.Hull.CsisModel;
 namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 {
     [System.Serializable()]

@@ -3,7 +3,6 @@ using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Xml.Serialization;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 
 namespace GALDALOR.Nauticus.Hull.ExportImportHMX;
 

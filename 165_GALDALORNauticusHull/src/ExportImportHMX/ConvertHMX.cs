@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using GALDALOR.Nauticus.Hull.CrossSection;
+using GALDALOR.Obrezo.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 

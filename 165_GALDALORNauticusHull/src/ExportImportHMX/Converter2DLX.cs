@@ -1,11 +1,14 @@
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 
 namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 {
@@ -101,9 +104,9 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 
 				var xPanel = xCrossSection.PANEL[panelIndex];
 
-				if (panel.Form == MEnumForm.DoubleHullHorizontalCorrugation)
+				if (panel.Form == MEnumForm.Corrugated)
 					xPanel.CORRUGATED = "HORIZONTAL";
-				else if (panel.Form == MEnumForm.DoubleHullVerticalCorrugation)
+				else if (panel.Form == MEnumForm.VerticalCorrugated)
 					xPanel.CORRUGATED = "VERTICAL";
 
 				// The shape is stored as the first segment's start node, followed by each
@@ -165,15 +168,15 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 					// the curve. AbsY and AbsZ give the end coordinate. RelY and RelZ give the
 					// absolute extent rounded to 2 decimals, so a plate from Z 3.50 to 1.25 is
 					// written as 2.25.
-					if (mPlate.MessureAlong == MEnumDistRef.Deck)
+					if (mPlate.MessureAlong == MEnumDistRef.DISTCURVE)
 						plate.Width = mPlate.Breadth;
-					else if (mPlate.MessureAlong == MEnumDistRef.AbsY)
+					else if (mPlate.MessureAlong == MEnumDistRef.GLOBALY)
 						plate.Width = Math.Round(panel.Plates[plateIndex].EndPoint.Y, 2);
-					else if (mPlate.MessureAlong == MEnumDistRef.AbsZ)
+					else if (mPlate.MessureAlong == MEnumDistRef.GLOBALZ)
 						plate.Width = Math.Round(panel.Plates[plateIndex].EndPoint.Z, 2);
-					else if (mPlate.MessureAlong == MEnumDistRef.RelY)
+					else if (mPlate.MessureAlong == MEnumDistRef.LOCALY)
 						plate.Width = Math.Abs(Math.Round(panel.Plates[plateIndex].EndPoint.Y - panel.Plates[plateIndex].StartPoint.Y, 2));
-					else if (mPlate.MessureAlong == MEnumDistRef.RelZ)
+					else if (mPlate.MessureAlong == MEnumDistRef.LOCALZ)
 						plate.Width = Math.Abs(Math.Round(mPlate.EndPoint.Z - mPlate.StartPoint.Z, 2));
 					else
 						throw new Exception("Sorry: Don't support plate with RefCode " + panel.Plates[plateIndex].MessureAlong.ToString() +
@@ -283,7 +286,7 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 					// Brackets are written only for main-frame transverse stiffeners that have
 					// frame data. On import they are read back only for that category, and field
 					// by field where flagged as specified.
-					if (transverse.ElementType == MEnumLevel3Element.FrameTransverseStiffener && transverse.MainFrameData != null)
+					if (transverse.ElementType == MEnumLevel3Element.MFRAME && transverse.MainFrameData != null)
 					{
 
 						// Localtransverse
@@ -369,7 +372,7 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 		/// <returns></returns>
 		static double RelativePosition(MPanel mPanel, MPoint preStiffPos, MPanelObject mPanelObject)
 		{
-			if (mPanelObject.MessureAlong == MEnumDistRef.Deck)
+			if (mPanelObject.MessureAlong == MEnumDistRef.DISTCURVE)
 			{
 				// With a Deck (curve) reference, the position is the curve length along the panel.
 				// A negative result means the point is not on the panel, and that aborts the
@@ -380,13 +383,13 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 
 				return pos;
 			}
-			else if (mPanelObject.MessureAlong == MEnumDistRef.AbsY)
+			else if (mPanelObject.MessureAlong == MEnumDistRef.GLOBALY)
 				return Math.Round(mPanelObject.Position.Y, 2);
-			else if (mPanelObject.MessureAlong == MEnumDistRef.AbsZ)
+			else if (mPanelObject.MessureAlong == MEnumDistRef.GLOBALZ)
 				return Math.Round(mPanelObject.Position.Z, 2);
-			else if (mPanelObject.MessureAlong == MEnumDistRef.RelY)
+			else if (mPanelObject.MessureAlong == MEnumDistRef.LOCALY)
 				return Math.Round(mPanelObject.Position.Y - preStiffPos.Y, 2);
-			else if (mPanelObject.MessureAlong == MEnumDistRef.RelZ)
+			else if (mPanelObject.MessureAlong == MEnumDistRef.LOCALZ)
 				return Math.Round(mPanelObject.Position.Z - preStiffPos.Z, 2);
 			else
 				throw new Exception("Sorry: Don't support plate with RefCode " + mPanelObject.MessureAlong.ToString() + 
@@ -461,7 +464,7 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 										SteelType        = ConvertMaterial(xPlate.Material),
 										BendingEfficiency = xPanel.BENDEFF,
 										ShearEfficiency = xPanel.SHEAREFF,
-										MaterialSide = xPlate.SideSpecified ? ConvertMaterialside(xPlate.Side) : MEnumMaterialSide.Undefined
+										MaterialSide = xPlate.SideSpecified ? ConvertMaterialside(xPlate.Side) : MEnumMaterialSide.Center
 										};
 
 							if (!string.IsNullOrWhiteSpace(xPlate.ExternalTag))
@@ -508,20 +511,20 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 								switch (xStiff.YZContinuation)
 								{
 									case StiffenerYZContinuation.Horizontal:
-										stiffener.DistRef = MEnumDistRef.AbsZ;
+										stiffener.DistRef = MEnumDistRef.GLOBALZ;
 										break;
 									case StiffenerYZContinuation.Vertical:
-										stiffener.DistRef = MEnumDistRef.AbsY;
+										stiffener.DistRef = MEnumDistRef.GLOBALY;
 										break;
 									case StiffenerYZContinuation.Constant:
 									default:
-										stiffener.DistRef = MEnumDistRef.Deck;
+										stiffener.DistRef = MEnumDistRef.DISTCURVE;
 										break;
 								}
 							}
 							else
 							{
-								stiffener.DistRef = MEnumDistRef.Deck;
+								stiffener.DistRef = MEnumDistRef.DISTCURVE;
 							}					
 
 							ConvertStiffenerFrameData(xStiff.AftFrame, true, ref stiffener);
@@ -571,7 +574,7 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 						{
 							var trvStiff = panel.AddTransverseStiffener(trv.Pos1, ConvertRefCode(trv.RefCode1), trv.Pos2, ConvertRefCode(trv.RefCode2),
 																		ConvertSideEnum(trv.Side), ConvertCategoryEnum(trv.Category), trv.Type, trv.H,
-																		trv.BF, trv.RusCode, trv.T, trv.TF, trv.Spacing, trv.Yield, trv.K);
+																		trv.BF, trv.RusCode, trv.T, trv.TF, trv.Spacing, trv.Yield, trv.K, false);
 							if (trvStiff == null)
 							{
 								warnings.Add("Fail to add transverse stiffener on panel " + xPanel.Name + ".");
@@ -583,7 +586,7 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 
 							trvStiff.Material.RefIdToCMaterials = trv.MaterialIdSpecified ? trv.MaterialId : -1;
 
-							if (trvStiff.ElementType == MEnumLevel3Element.FrameTransverseStiffener)
+							if (trvStiff.ElementType == MEnumLevel3Element.MFRAME)
 							{
 
 								if (trv.BRACKET1 != null)
@@ -683,12 +686,12 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 			// direction. A horizontal corrugation is not mapped back to the panel form.
 			if (xPanel.CORRUGATED == "VERTICAL")
 			{
-				panel.Form = MEnumForm.DoubleHullVerticalCorrugation;
+				panel.Form = MEnumForm.VerticalCorrugated;
 				panel.SpanCorrug = 0;
 				panel.S1VCorrug = 444;
 				panel.S2VCorrug = 111;
 				panel.hVCorrug = 222;
-				panel.VCorrugSide = MEnumSegmentSide.LEFT;
+				panel.VCorrugSide = MEnumSegmentSide.MLeft;
 			}
 
 			// AddNodeIfNotExist lets panels sharing an end point share one node.
@@ -795,9 +798,9 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 			try
 			{
 				// Without a ship, the 2014 rule category is used.
-				int iRC = (int) RuleCategories.RULE_YEAR_2014;
+				int iRC = (int) RuleCategories.DNVmax;
 				if (ship != null)
-					iRC = ship.GetLong(AttrShip.Rulechange);
+					iRC = ship.GetLong(AttrShip.IDAL_SHIP_RULE_CATEGORY);
 
 				mCrossSection.f1b = Rule32Wrapper.r_f1(mCrossSection.Sigfb);
 				mCrossSection.f1d = Rule32Wrapper.r_f1(mCrossSection.Sigfd);
@@ -805,19 +808,19 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 				mCrossSection.f1abv = Rule32Wrapper.r_f1(mCrossSection.Sigfabv);
 
 				const double maxYield = 400;
-				const string hullArea = MUtil.HULL_AREA_UNDEFINED;
+				const string hullArea = "undefined";
 				const double minThickness = 20;
 
 				// Section k factors assume standard steel, a 400 yield cap, an undefined hull area
 				// and a thickness of 20.
-				mCrossSection.kMatB = MMaterial.MaterialFactor_k_OK(MEnumSteelType.IUT_STD, mCrossSection.Sigfb, maxYield, hullArea, minThickness, 
-					(RuleCategories)iRC, rulechange2014: 201801);
-				mCrossSection.kMatD = MMaterial.MaterialFactor_k_OK(MEnumSteelType.IUT_STD, mCrossSection.Sigfd, maxYield, hullArea, minThickness, 
-					(RuleCategories)iRC, rulechange2014: 201801);
-				mCrossSection.kMatS = MMaterial.MaterialFactor_k_OK(MEnumSteelType.IUT_STD, mCrossSection.Sigfs, maxYield, hullArea, minThickness, 
-					(RuleCategories)iRC, rulechange2014: 201801);
-				mCrossSection.kMatAbv = MMaterial.MaterialFactor_k_OK(MEnumSteelType.IUT_STD, mCrossSection.Sigfabv, maxYield, hullArea, minThickness, 
-					(RuleCategories)iRC, rulechange2014: 201801);
+				mCrossSection.kMatB = MMaterial.MaterialFactor_k_OK(MEnumSteelType.STDSTEEL, mCrossSection.Sigfb, maxYield, hullArea, minThickness, 
+					(RuleCategories)iRC, ruleVersion: 201801);
+				mCrossSection.kMatD = MMaterial.MaterialFactor_k_OK(MEnumSteelType.STDSTEEL, mCrossSection.Sigfd, maxYield, hullArea, minThickness, 
+					(RuleCategories)iRC, ruleVersion: 201801);
+				mCrossSection.kMatS = MMaterial.MaterialFactor_k_OK(MEnumSteelType.STDSTEEL, mCrossSection.Sigfs, maxYield, hullArea, minThickness, 
+					(RuleCategories)iRC, ruleVersion: 201801);
+				mCrossSection.kMatAbv = MMaterial.MaterialFactor_k_OK(MEnumSteelType.STDSTEEL, mCrossSection.Sigfabv, maxYield, hullArea, minThickness, 
+					(RuleCategories)iRC, ruleVersion: 201801);
 
 				foreach (MPanel panel in mCrossSection.Panels)
 				{
@@ -825,7 +828,7 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 					{
 						// Categories up to RULE_PCN use f1. Later ones use kMat for the given
 						// category. This depends on the enum's numeric order.
-						if (iRC <= (int) RuleCategories.RULE_PCN)
+						if (iRC <= (int) RuleCategories.DNVmax)
 							plate.Material.MaterialFactor = Rule32Wrapper.r_f1(plate.Material.SigmaF);
 						else
 							plate.Material.MaterialFactor = Rule32Wrapper.r_kMat(iRC, plate.Material.SigmaF);
@@ -833,7 +836,7 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 
 					foreach (MStiffener stiff in panel.Stiffeners)
 					{
-						if (iRC <= (int) RuleCategories.RULE_PCN)
+						if (iRC <= (int) RuleCategories.DNVmax)
 							stiff.Material.MaterialFactor = Rule32Wrapper.r_f1(stiff.Material.SigmaF);
 						else
 							stiff.Material.MaterialFactor = Rule32Wrapper.r_kMat(iRC, stiff.Material.SigmaF);
@@ -862,18 +865,18 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 				{
 					// REDUNDAND: Cover old files that are not complete.
 					if (mCrossSection.HsHeightBott <= 0)
-						mCrossSection.HsHeightBott = ship.GetDouble(AttrShip.HsHeightBott);
+						mCrossSection.HsHeightBott = ship.GetDouble(AttrShip.IDAD_SHIP_HS_STEEL_BOTTOM);
 					if (mCrossSection.HsHeightDeck <= 0)
-						mCrossSection.HsHeightDeck = ship.GetDouble(AttrShip.HsHeightDeck);
+						mCrossSection.HsHeightDeck = ship.GetDouble(AttrShip.IDAD_SHIP_HS_STEEL_DECK);
 					if (mCrossSection.Sigfb <= 0)
-						mCrossSection.Sigfb = ship.GetDouble(AttrShip.YIELD_BOTTOM);
+						mCrossSection.Sigfb = ship.GetDouble(AttrShip.IDAD_SHIP_SIGMAF_BOTT);
 					if (mCrossSection.Sigfd <= 0)
-						mCrossSection.Sigfd = ship.GetDouble(AttrShip.YIELD_DECK);
+						mCrossSection.Sigfd = ship.GetDouble(AttrShip.IDAD_SHIP_SIGMAF_DECK);
 					if (mCrossSection.Sigfs <= 0)
-						mCrossSection.Sigfs = ship.GetDouble(AttrShip.YIELD_SHIP_SIDE);
+						mCrossSection.Sigfs = ship.GetDouble(AttrShip.IDAD_SHIP_SIGMAF_MID);
 					// The above-deck yield falls back to the ship-side yield.
 					if (mCrossSection.Sigfabv <= 0)
-						mCrossSection.Sigfabv = ship.GetDouble(AttrShip.YIELD_SHIP_SIDE);
+						mCrossSection.Sigfabv = ship.GetDouble(AttrShip.IDAD_SHIP_SIGMAF_MID);
 				}
 
 				MMinMax minMax = null;
@@ -961,18 +964,18 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 			// X-axis references have no file equivalent and always throw.
 			switch (mEnumDistRef)
 			{
-				case MEnumDistRef.Deck:
+				case MEnumDistRef.DISTCURVE:
 					return PosRefCodeTypes.CURVE;
-				case MEnumDistRef.AbsY:
+				case MEnumDistRef.GLOBALY:
 					return PosRefCodeTypes.ABS_Y;
-				case MEnumDistRef.AbsZ:
+				case MEnumDistRef.GLOBALZ:
 					return PosRefCodeTypes.ABS_Z;
-				case MEnumDistRef.RelY:
+				case MEnumDistRef.LOCALY:
 					return PosRefCodeTypes.REL_Y;
-				case MEnumDistRef.RelZ:
+				case MEnumDistRef.LOCALZ:
 					return PosRefCodeTypes.REL_Z;
-				case MEnumDistRef.AbsX:
-				case MEnumDistRef.RelX:
+				case MEnumDistRef.GLOBALX:
+				case MEnumDistRef.LOCALX:
 					throw new ApplicationException("Position reference to X axis is not inplemented. MEnumDistRef=" + mEnumDistRef.ToString());
 				default:
 					throw new ApplicationException("Enum is not implemented. MEnumDistRef=" + mEnumDistRef.ToString());
@@ -989,15 +992,15 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 			switch (distRef)
 			{
 				case PosRefCodeTypes.CURVE:
-					return MEnumDistRef.Deck;
+					return MEnumDistRef.DISTCURVE;
 				case PosRefCodeTypes.ABS_Y:
-					return MEnumDistRef.AbsY;
+					return MEnumDistRef.GLOBALY;
 				case PosRefCodeTypes.ABS_Z:
-					return MEnumDistRef.AbsZ;
+					return MEnumDistRef.GLOBALZ;
 				case PosRefCodeTypes.REL_Y:
-					return MEnumDistRef.RelY;
+					return MEnumDistRef.LOCALY;
 				case PosRefCodeTypes.REL_Z:
-					return MEnumDistRef.RelZ;
+					return MEnumDistRef.LOCALZ;
 				default:
 					throw new ApplicationException("Enum is not implemented. PosRefCodeTypes=" + distRef.ToString());
 			}
@@ -1012,13 +1015,13 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 		{
 			switch (mEnumLevel3Element)
 			{
-				case MEnumLevel3Element.FrameTransverseStiffener:
+				case MEnumLevel3Element.MFRAME:
 					return Section2DLXPANELTSTIFFCategory.MFRAME;
-				case MEnumLevel3Element.TransverseFrame:
+				case MEnumLevel3Element.TDFRAME:
 					return Section2DLXPANELTSTIFFCategory.TDFRAME;
-				case MEnumLevel3Element.TransverseStiffener:
+				case MEnumLevel3Element.TSTIF:
 					return Section2DLXPANELTSTIFFCategory.TSTIFF;
-				case MEnumLevel3Element.LongitudinalGirder:
+				case MEnumLevel3Element.TGIRDER:
 					return Section2DLXPANELTSTIFFCategory.GIRDER;
 				// Unknown model categories export as TSTIFF. The reverse mapping throws instead.
 				default:
@@ -1036,13 +1039,13 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 			switch (element)
 			{
 				case Section2DLXPANELTSTIFFCategory.MFRAME:
-					return MEnumLevel3Element.FrameTransverseStiffener;
+					return MEnumLevel3Element.MFRAME;
 				case Section2DLXPANELTSTIFFCategory.TDFRAME:
-					return MEnumLevel3Element.TransverseFrame;
+					return MEnumLevel3Element.TDFRAME;
 				case Section2DLXPANELTSTIFFCategory.TSTIFF:
-					return MEnumLevel3Element.TransverseStiffener;
+					return MEnumLevel3Element.TSTIF;
 				case Section2DLXPANELTSTIFFCategory.GIRDER:
-					return MEnumLevel3Element.LongitudinalGirder;
+					return MEnumLevel3Element.TGIRDER;
 				default:
 					throw new ApplicationException("Enum is not implemented. PosRefCodeTypes=" + element.ToString());
 			}
@@ -1055,15 +1058,13 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 		/// <returns></returns>
 		static Section2DLXPANELTSTIFFSide ConvertSideEnum(MEnumSegmentSide mEnumSegmentSide)
 		{
-			// Only LEFT and RIGHT are representable. DOWN and MID throw.
+			// Only left and right are representable; any other side throws.
 			switch (mEnumSegmentSide)
 			{
-				case MEnumSegmentSide.RIGHT:
+				case MEnumSegmentSide.MRight:
 					return Section2DLXPANELTSTIFFSide.RIGHT;
-				case MEnumSegmentSide.LEFT:
+				case MEnumSegmentSide.MLeft:
 					return Section2DLXPANELTSTIFFSide.LEFT;
-				case MEnumSegmentSide.DOWN:
-				case MEnumSegmentSide.MID:
 				default:
 					throw new ApplicationException("Inappropriate enum is used. MEnumSegmentSide=" + mEnumSegmentSide.ToString());
 			}
@@ -1079,9 +1080,9 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 			switch (side)
 			{
 				case Section2DLXPANELTSTIFFSide.LEFT:
-					return MEnumSegmentSide.LEFT;
+					return MEnumSegmentSide.MLeft;
 				case Section2DLXPANELTSTIFFSide.RIGHT:
-					return MEnumSegmentSide.RIGHT;
+					return MEnumSegmentSide.MRight;
 				default:
 					throw new ApplicationException("Enum is not implemented. Section2DLXPANELTSTIFFSide=" + side.ToString());
 			}
@@ -1098,16 +1099,15 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 		public static Materials ConvertMaterial(MEnumSteelType mEnumSteelType)
 		{
 			// The two ConvertMaterial overloads must remain exact inverses so that a round trip
-			// keeps the steel type. IUT_UNKNOWN cannot be exported.
+			// keeps the steel type. Any other steel type cannot be exported.
 			switch (mEnumSteelType)
 			{
-				case MEnumSteelType.IUT_ALUMINIUM:
+				case MEnumSteelType.CLADSTEEL:
 					return Materials.CLADSTEEL;
-				case MEnumSteelType.IUT_FERRITIC:
+				case MEnumSteelType.STAINLESS:
 					return Materials.STAINLESS;
-				case MEnumSteelType.IUT_STD:
+				case MEnumSteelType.STDSTEEL:
 					return Materials.STDSTEEL;
-                case MEnumSteelType.IUT_UNKNOWN:
                 default:
                     throw new ApplicationException("Enum is not implemented. MEnumSteelType=" + mEnumSteelType.ToString());
 			}
@@ -1125,11 +1125,11 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 			switch (mat)
 			{
 				case Materials.CLADSTEEL:
-					return MEnumSteelType.IUT_ALUMINIUM;
+					return MEnumSteelType.CLADSTEEL;
 				case Materials.STAINLESS:
-					return MEnumSteelType.IUT_FERRITIC;
+					return MEnumSteelType.STAINLESS;
 				case Materials.STDSTEEL:
-					return MEnumSteelType.IUT_STD;
+					return MEnumSteelType.STDSTEEL;
 				default:
 					throw new ApplicationException("Enum is not implemented. Materials=" + mat.ToString());
 			}
@@ -1143,11 +1143,11 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 		public static MEnumMaterialSide ConvertMaterialside(Section2DLXPANELPLATESide side)
 		{
 			// Any side other than LEFT or RIGHT, including CENTER, imports as Undefined.
-			MEnumMaterialSide csisSide = MEnumMaterialSide.Undefined;
+			MEnumMaterialSide csisSide = MEnumMaterialSide.Center;
 			if (side == Section2DLXPANELPLATESide.LEFT)
-				csisSide = MEnumMaterialSide.LEFT;
+				csisSide = MEnumMaterialSide.Left;
 			else if (side == Section2DLXPANELPLATESide.RIGHT)
-				csisSide = MEnumMaterialSide.RIGHT;
+				csisSide = MEnumMaterialSide.Right;
 
 			return csisSide;
 		}
@@ -1162,9 +1162,9 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 			// Undefined or any other side is exported as CENTER, and import maps that back to
 			// Undefined.
 			Section2DLXPANELPLATESide side = Section2DLXPANELPLATESide.CENTER;
-			if (materialside == MEnumMaterialSide.LEFT)
+			if (materialside == MEnumMaterialSide.Left)
 				side = Section2DLXPANELPLATESide.LEFT;
-			else if (materialside == MEnumMaterialSide.RIGHT)
+			else if (materialside == MEnumMaterialSide.Right)
 				side = Section2DLXPANELPLATESide.RIGHT;
 
 			return side;

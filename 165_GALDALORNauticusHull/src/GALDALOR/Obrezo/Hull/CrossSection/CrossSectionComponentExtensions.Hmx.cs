@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
-using GALDALOR.Obrezo.Hull.ExportImportHMX;
+using GALDALOR.Nauticus.Hull.CrossSection;
+using GALDALOR.Nauticus.Hull.ExportImportHMX;
 
 namespace GALDALOR.Obrezo.Hull.CrossSection
 {

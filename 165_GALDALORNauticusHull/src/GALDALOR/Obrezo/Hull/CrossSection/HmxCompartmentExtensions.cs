@@ -1,9 +1,11 @@
-using GALDALOR.Obrezo.Hull.Basis;
+using GALDALOR.Nauticus.Hull.Basis;
 using System;
 using System.Linq;
-using GALDALOR.Obrezo.Hull.CsisModel;
-using GALDALOR.Obrezo.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Obrezo.Hull.ExportImportHMX;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using GALDALOR.Nauticus.Hull.ExportImportHMX;
+using CompartmentType = GALDALOR.Nauticus.Hull.ExportImportHMX.CompartmentType;
 
 namespace GALDALOR.Obrezo.Hull.CrossSection
 {
@@ -45,11 +47,11 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
                 var mole = CompartmentsDSF.NewCMOLocation(comp);
 
                 // The three flags below follow from the mapped type, so an unmatched type maps to
-                // CSR_UNDEFINED and leaves all three false.
+                // Undefined and leaves all three false.
                 compAttr.mCSRCompartmentType = (int)ToCsis(xcomp.Type);
-                compAttr.mBulkCargo = compAttr.mCSRCompartmentType == (int)CSRCompartmentTypeEnum.CSR_BULK_CARGO;
-                compAttr.mWaterBallast = compAttr.mCSRCompartmentType == (int)CSRCompartmentTypeEnum.CSR_WATER_BALLAST;
-                compAttr.mOilCargo = compAttr.mCSRCompartmentType == (int)CSRCompartmentTypeEnum.CSR_OIL_CARGO;
+                compAttr.mBulkCargo = compAttr.mCSRCompartmentType == (int)CSRCompartmentTypeEnum.DryBulkCargoHold;
+                compAttr.mWaterBallast = compAttr.mCSRCompartmentType == (int)CSRCompartmentTypeEnum.BallastWaterTank;
+                compAttr.mOilCargo = compAttr.mCSRCompartmentType == (int)CSRCompartmentTypeEnum.OilCargoTank;
 
                 // General runs first and returns early if the attribute or geometry row is
                 // missing, so the child rows created above must already exist here.
@@ -116,19 +118,19 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
                 {
                     case CompartmentGeneralVesselArea.CargoArea:
                         //Cargo =1,
-                        compAttr.mVesselArea = (int)CSRVesselArea.CSR_CARGO;
+                        compAttr.mVesselArea = (int)VesselAreaEnum.CargoArea;
                         break;
                     case CompartmentGeneralVesselArea.MachinerySpace:
                         //Machinery =2,
-                        compAttr.mVesselArea = (int)CSRVesselArea.CSR_MACHINERY;
+                        compAttr.mVesselArea = (int)VesselAreaEnum.MachinerySpace;
                         break;
                     case CompartmentGeneralVesselArea.ForwardPart:
                         //ForwardPart =3,
-                        compAttr.mVesselArea = (int)CSRVesselArea.CSR_FORWARD;
+                        compAttr.mVesselArea = (int)VesselAreaEnum.ForePart;
                         break;
                     case CompartmentGeneralVesselArea.AftPart:
                         //AftPart =4,
-                        compAttr.mVesselArea = (int)CSRVesselArea.CSR_AFT;
+                        compAttr.mVesselArea = (int)VesselAreaEnum.AftPart;
                         break;
                 }
             }
@@ -336,14 +338,14 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
 
         /// <summary>
         /// Types are matched by enum member name, not by numeric value. A name with no counterpart
-        /// maps to CSR_UNDEFINED.
+        /// maps to Undefined.
         /// </summary>
         private static CSRCompartmentTypeEnum ToCsis(this CompartmentType xCompType)
         {
             if (Enum.TryParse(xCompType.ToString(), out CSRCompartmentTypeEnum csisEnum))
                 return csisEnum;
 
-            return CSRCompartmentTypeEnum.CSR_UNDEFINED;
+            return CSRCompartmentTypeEnum.Undefined;
         }
     }
 }
