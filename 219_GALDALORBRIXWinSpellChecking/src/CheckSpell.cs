@@ -8,16 +8,6 @@ using System.Collections.Specialized;
 
 namespace GALDALOR.BRIX.Win.SpellChecking
 { 
-    #region delegates
-
-    public delegate void WordMispelledHandler(object sender, WordMispelledEventArgs e);
-
-    public delegate void WordChangedHandler(object sender, WordChangedEventArgs e);
-
-    public delegate void OptionsChangedHandler(object sender, OptionsChangedEventArgs e);
-
-    #endregion
-
     #region SpellCheck
 
     /// <summary>

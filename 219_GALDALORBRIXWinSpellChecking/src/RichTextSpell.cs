@@ -200,7 +200,7 @@ namespace GALDALOR.BRIX.Win.SpellChecking {
                     result = sc.CheckSpelling(spelltext, SpellingOptionChangesUpdateDefaults, targetTextBox.FindForm(),sameinstance);
 
                 //Ask the user whether spell checking should continue with the remainder of the document
-                if (_selectionLengthSave > 0 && (result == SpellCheckResult.Succeeded || result == SpellCheckResult.NoMispelledWords) && MessageBox.Show(targetTextBox.FindForm(),
+                if (_selectionLengthSave > 0 && (result == SpellCheckResult.Complete || result == SpellCheckResult.NoMispelledWords) && MessageBox.Show(targetTextBox.FindForm(),
                     "Spell checking is complete on the selection.  Do you wish to check the remainder of the text?", "Spell Checking",
                     MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
@@ -227,7 +227,7 @@ namespace GALDALOR.BRIX.Win.SpellChecking {
 
             // On success the completion message is shown; after an exception result stays Failed,
             // so only the error box appears.
-            if (result == SpellCheckResult.Succeeded || result == SpellCheckResult.NoMispelledWords)
+            if (result == SpellCheckResult.Complete || result == SpellCheckResult.NoMispelledWords)
             {
                 MessageBox.Show(targetTextBox.FindForm(), "Spell checking is complete.",
                     "Spell Checking", MessageBoxButtons.OK, MessageBoxIcon.Information);

@@ -44,8 +44,10 @@ namespace GALDALOR.NMCP.Common.Win
         public Color BackgroundGradientEnd { get; set; }
         public Image BodyImage { get; set; }
         public Font BodyFont { get; set; }
+        public Color BodyForeColor { get; set; }
         public string BodyText { get; set; }
         public Font HeaderFont { get; set; }
+        public Color HeaderForeColor { get; set; }
         public string HeaderText { get; set; }
         public bool ShowHeader { get; set; }
         public bool ShowHeaderSeparator { get; set; }

@@ -9,5 +9,9 @@ namespace GALDALOR.NMCP.Common.Win
         Above = 1,
         Left = 2,
         Below = 3,
+        /// <summary>Label left where the designer put it (171's helix correction page).</summary>
+        Center = 4,
+        /// <summary>The control's initial alignment (082's dialogs): unit to the right.</summary>
+        Default = Right,
     }
 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using GALDALOR.NMCP.Common.Core;
+using GALDALOR.ZALRELIO.GearFaceloadDistribution.Win;
 namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 {
     [Serializable]

@@ -1,4 +1,5 @@
 using System;
+using GALDALOR.ZALRELIO.GearFaceloadDistribution.Win;
 
 namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 {
@@ -135,13 +136,13 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 			double bs, x;
 			double pm = pMS[0];
 			double wm = wMS[0];
-			if (_data.PinionGeometry.TIE == TFStates.Full)
+			if (_data.PinionGeometry.TIE == Direction.Right)
 			{
 				pm = 0.0;
 				for (i = 0; i < _polynomes; i++)
 					pm += pMS[i];
 			}
-			if (_data.WheelGeometry.TIE == TFStates.Full)
+			if (_data.WheelGeometry.TIE == Direction.Right)
 			{
 				wm = 0.0;
 				for (i = 0; i < _polynomes; i++)
@@ -532,7 +533,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 
 		/// <summary>
 		/// Running-in allowance from the excess peak, MaxLoad = 2 * (peak - mean). Example: peak 30
-		/// and mean 10 give MaxLoad 40. A soft gear then gets 0.15 * 40 = 6, which is the cap. The
+		/// and mean 10 give MaxLoad 40. A surface-hardened gear then gets 0.15 * 40 = 6, which is the cap. The
 		/// pinion and wheel allowances are averaged.
 		/// </summary>
 		private double CalculateRIA(double max)
@@ -541,7 +542,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 
 			double pRIA;
 			double pLimit = _data.PELimit;
-			if (_data.PType == SurfaceGearTypes.Soft)
+			if (_data.PType == SteelType.SurfaceHardened)
 			{
 				pRIA = 0.15 * MaxLoad;
 				if (pRIA > 6)
@@ -562,7 +563,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 
 			double wRIA;
 			double wLimit = _data.WELimit;
-			if (_data.WType == SurfaceGearTypes.Soft)
+			if (_data.WType == SteelType.SurfaceHardened)
 			{
 				wRIA = 0.15 * MaxLoad;
 				if (wRIA > 6)

@@ -6,6 +6,7 @@ using System.Reflection;
 
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.Common.Core;
+using GALDALOR.ZALRELIO.GearFaceloadDistribution.Win;
 
 namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 {

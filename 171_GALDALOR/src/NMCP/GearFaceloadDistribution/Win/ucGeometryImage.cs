@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
+using GALDALOR.ZALRELIO.GearFaceloadDistribution.Win;
 
 
 namespace GALDALOR.NMCP.GearFaceloadDistribution.Win

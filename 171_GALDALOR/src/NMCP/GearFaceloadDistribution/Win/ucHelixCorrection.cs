@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Win;
+using GALDALOR.ZALRELIO.GearFaceloadDistribution.Win;
 
 namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 {
