@@ -5,7 +5,6 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win {
     using System.Drawing;
     using GALDALOR.NMCP.ShaftFatigue.Solver;
     using Data = GALDALOR.NMCP.ShaftFatigue.Data;
-    using Common = GALDALOR.NMCP.ShaftFatigue.Win.CommonFunctions;
 
     /// <summary>
     /// Define u-notch.

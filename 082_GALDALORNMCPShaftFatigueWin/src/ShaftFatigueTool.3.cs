@@ -14,7 +14,6 @@ using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.ShaftFatigue.Data;
 using GALDALOR.NMCP.ShaftFatigue.Solver;
-using GALDALOR.NMCP.WorkflowManager.Win;
 
 namespace GALDALOR.NMCP.ShaftFatigue.Win
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using GALDALOR.NMCP.ShaftFatigue.Data.ShaftFatigueModel;
+using GALDALOR.NMCP.ShaftFatigue.Data;
 using GALDALOR.NMCP.Common.Win;
 
 

@@ -67,7 +67,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
         this.cmbMaterialType.Items.Clear();
         this.cmbMaterialType.Items.Add("Ordinary steel");
         // Stainless grades are offered only to VerIT users or for the plain detailed method.
-        if (PrivanixFunctions.IsVerITUser || this.WizardModel.CalculationMethod == "Detailed")
+        if (PrivanixFunctions.IsCaldeLioUser || this.WizardModel.CalculationMethod == "Detailed")
         {
           this.cmbMaterialType.Items.Add("Stainless steel I");
           this.cmbMaterialType.Items.Add("Stainless steel II");

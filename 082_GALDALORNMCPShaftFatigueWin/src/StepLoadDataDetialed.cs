@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace GALDALOR.NMCP.ShaftFatigue.Win
 {
-    public class StepLoadDataDetialed : GALDALOR.NMCP.Common.Win.WizardStep
+    public class StepLoadDataDetialed : WizardStep
     {
         public StepLoadDataDetialed()
         {

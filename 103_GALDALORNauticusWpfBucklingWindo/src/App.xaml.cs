@@ -30,6 +30,10 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
                 // input file and no export.
                 inputArgs = e.Args;
             }
+
+            // The window builds its layout in code (no BucklingWindow.xaml), so it is opened here
+            // once the arguments are stored.
+            new BucklingWindow().Show();
         }
 
         /// <summary>

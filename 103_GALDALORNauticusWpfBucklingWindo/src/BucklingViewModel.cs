@@ -45,7 +45,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
             {
                 RuleEditionComboBoxValue item = new RuleEditionComboBoxValue();
                 item.RuleEdition = (int)CsrRules[i];
-                item.RuleCategory = RuleCategories.CommonStructuralRules;
+                item.RuleCategory = RuleCategories.CSR_H;
                 item.RuleToolTip = "Common Structural Rules for Bulk Carriers and Oil Tankers. " + ((int)CsrRules[i]).ToString() + " rule edition.";
 
                 // Strictly greater: edition 202007 itself gets no slender-panel note.

@@ -10,7 +10,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows;
 /// <summary>
 /// Interaction logic for BucklingWindow.xaml
 /// </summary>
-public partial class BucklingWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector
+public partial class BucklingWindow : System.Windows.Window
 {
 
     /// <summary>

@@ -1,12 +1,5 @@
-using CsisIntermediaryStorage;
-using CsisIntermediaryStorage.Model;
-using CsisIntermediaryStorage.Model.Enums;
-using CsisIntermediaryStorage.Model.GeometryModel;
 using GALDALOR.Brix.Units;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Properties;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.UI.Attributes;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.UI.WpfAdapter;
 using log4net;
 using log4net.Repository.Hierarchy;
 using Microsoft.Office.Interop.Excel;
@@ -17,7 +10,6 @@ using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.UI.Diagrams;
 
 namespace GALDALOR.Nauticus.WpfBucklingWindows
 {

@@ -1,11 +1,5 @@
 using GALDALOR.Brix.Units;
-using GALDALOR.Nauticus.Hull.Core.w2d;
-using GALDALOR.Nauticus.Hull.CoreExt.BucklingCore;
-using GALDALOR.Nauticus.Hull.Csis;
-using GALDALOR.Nauticus.Hull.Csis.ExternalConnection.MainResources;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
-using GALDALOR.Nauticus.HullProfileTool;
-using GALDALOR.Nauticus.WpfBucklingWindows.ResourceFiles;
 using GALDALOR.Nauticus.WpfBucklingWindows.UserControls;
 using log4net;
 using Microsoft.Win32;
@@ -32,13 +26,13 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
       // no dimensions read.
       if (StiffenerSelection1.SelectedValue == null || StiffenerSelection1.SelectedValue.Equals(No_stiffener1) || StiffenerSelection1.SelectedValue.Equals(Un_stiffened1))
       {
-        Stiffener1 = new StiffenerProfile(ProfileType.Plate);
+        Stiffener1 = new StiffenerProfile(ProfileType.FlatBar);
       }
       else if (StiffenerSelection1.SelectedValue.Equals(GirderSelect1))
       {
         // A girder is modelled as a plate profile. Its height is the plate width and its web
         // thickness is the plate thickness. A field left empty stays at zero.
-        Stiffener1 = new StiffenerProfile(ProfileType.Plate);
+        Stiffener1 = new StiffenerProfile(ProfileType.FlatBar);
         try
         {
           Length PlateTotalWidth = new Length(0);
@@ -72,20 +66,20 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
         {
           // If the selection matches none of the known values, the type stays NONE and the flange
           // fields are read as in the general case.
-          ProfileType stiffType = ProfileType.NONE;
+          ProfileType stiffType = ProfileType.Undefined;
           IDimensionInterface stiffDim = new BasicDimensions();
           if (StiffenerSelection1.SelectedValue.Equals(FBarSelected1))
-            stiffType = ProfileType.Plate;
+            stiffType = ProfileType.FlatBar;
           else if (StiffenerSelection1.SelectedValue.Equals(BulbSelected1))
-            stiffType = ProfileType.Bulb;
+            stiffType = ProfileType.HpBulb;
           else if (StiffenerSelection1.SelectedValue.Equals(LBarSelected1))
-            stiffType = ProfileType.Lprofile;
+            stiffType = ProfileType.BuiltUpLbar;
           else if (StiffenerSelection1.SelectedValue.Equals(L2ProfSelect1))
-            stiffType = ProfileType.DoubleAsym;
+            stiffType = ProfileType.L2;
           else if (StiffenerSelection1.SelectedValue.Equals(L3ProfSelect1))
-            stiffType = ProfileType.Three;
+            stiffType = ProfileType.L3;
           else if (StiffenerSelection1.SelectedValue.Equals(U_ProfSelect1))
-            stiffType = ProfileType.U_Profile;
+            stiffType = ProfileType.UProfileUnderPlate;
 
           if (!string.IsNullOrEmpty(TotH1.Text))
           {
@@ -101,13 +95,13 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
 
           // Bulb and flat-bar profiles have no flange, so the flange width and thickness are
           // forced to zero whatever the flange fields hold.
-          if (stiffType == ProfileType.Bulb || stiffType == ProfileType.Plate)
+          if (stiffType == ProfileType.HpBulb || stiffType == ProfileType.FlatBar)
           {
             stiffDim.FlangeWidth = new Length(0);
             stiffDim.FlangeThickness = new Length(0);
 
           }
-          else if (stiffType == ProfileType.Three)
+          else if (stiffType == ProfileType.L3)
           {
             if (!string.IsNullOrEmpty(FlangeB1.Text))
             {
@@ -138,7 +132,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
           }
 
 
-          if (stiffType == ProfileType.U_Profile)
+          if (stiffType == ProfileType.UProfileUnderPlate)
           {
             // The U-profile takes its values from the generic fields: the entered flange width
             // becomes the lower width, the web thickness becomes the upper width, and the flange
@@ -166,22 +160,22 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
           // The weld overlap of 12 mm is only set when the created dimension object is a
           // DimensionsForLprofile. For DoubleAsym it goes on the flange-to-web overlap, and for
           // Three it goes on the on-web overlap.
-          if (stiffType == ProfileType.DoubleAsym || stiffType == ProfileType.Three)
+          if (stiffType == ProfileType.L2 || stiffType == ProfileType.L3)
           {
             var lProf = Stiffener1.Dimension as DimensionsForLprofile;
             if (lProf != null)
             {
-              if (stiffType == ProfileType.DoubleAsym)
+              if (stiffType == ProfileType.L2)
               {
                 lProf.WeldOverlapFlangeToWebInMillimeter = 12d;
               }
-              else if (stiffType == ProfileType.Three)
+              else if (stiffType == ProfileType.L3)
               {
                 lProf.WeldOverlapFlangeToWebOnWebInMillimeter = 12d;
               }
             }
           }
-          else if (stiffType == ProfileType.U_Profile)
+          else if (stiffType == ProfileType.UProfileUnderPlate)
           {
             // The U-profile geometry is flipped about the horizontal axis for every U-profile
             // built from entered dimensions.
@@ -213,7 +207,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
 
           if (!string.IsNullOrEmpty(FlangeB1.Text))
           {
-            if (Stiffener1.ProfileType == ProfileType.Three)
+            if (Stiffener1.ProfileType == ProfileType.L3)
             {
               // This uses the same Three-profile rule as when a profile is built: the flange width
               // is the entered width plus the current web thickness. Because of that, WebT1 is
@@ -252,12 +246,12 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
       {
         // "No stiffener" on side 2 gives a bare plate profile, but only when side 1 is neither
         // missing nor un-stiffened.
-        Stiffener2 = new StiffenerProfile(ProfileType.Plate);
+        Stiffener2 = new StiffenerProfile(ProfileType.FlatBar);
       }
       else if (StiffenerSelection2.SelectedValue.Equals(GirderSelect2))
       {
         // The girder on side 2 reads the same plate width and thickness fields as side 1.
-        Stiffener2 = new StiffenerProfile(ProfileType.Plate);
+        Stiffener2 = new StiffenerProfile(ProfileType.FlatBar);
         try
         {
           Length PlateTotalWidth = new Length(0);
@@ -286,20 +280,20 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
       {
         try
         {
-          ProfileType stiffType = ProfileType.NONE;
+          ProfileType stiffType = ProfileType.Undefined;
           IDimensionInterface stiffDim = new BasicDimensions();
           if (StiffenerSelection2.SelectedValue.Equals(FBarSelected2))
-            stiffType = ProfileType.Plate;
+            stiffType = ProfileType.FlatBar;
           else if (StiffenerSelection2.SelectedValue.Equals(BulbSelected2))
-            stiffType = ProfileType.Bulb;
+            stiffType = ProfileType.HpBulb;
           else if (StiffenerSelection2.SelectedValue.Equals(LBarSelected2))
-            stiffType = ProfileType.Lprofile;
+            stiffType = ProfileType.BuiltUpLbar;
           else if (StiffenerSelection2.SelectedValue.Equals(L2ProfSelect2))
-            stiffType = ProfileType.DoubleAsym;
+            stiffType = ProfileType.L2;
           else if (StiffenerSelection2.SelectedValue.Equals(L3ProfSelect2))
-            stiffType = ProfileType.Three;
+            stiffType = ProfileType.L3;
           else if (StiffenerSelection2.SelectedValue.Equals(U_ProfSelect2))
-            stiffType = ProfileType.U_Profile;
+            stiffType = ProfileType.UProfileUnderPlate;
 
           if (!string.IsNullOrEmpty(TotH2.Text))
           {
@@ -311,13 +305,13 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
             stiffDim.WebThickness = Length.Parse(WebT2.Text, _displayCulture);
           }
 
-          if (stiffType == ProfileType.Bulb || stiffType == ProfileType.Plate)
+          if (stiffType == ProfileType.HpBulb || stiffType == ProfileType.FlatBar)
           {
             stiffDim.FlangeWidth = new Length(0);
             stiffDim.FlangeThickness = new Length(0);
 
           }
-          else if (stiffType == ProfileType.Three)
+          else if (stiffType == ProfileType.L3)
           {
             if (!string.IsNullOrEmpty(FlangeB2.Text))
             {
@@ -347,7 +341,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
 
           }
 
-          if (stiffType == ProfileType.U_Profile)
+          if (stiffType == ProfileType.UProfileUnderPlate)
           {
             DimensionsForUProfile u_ProfStiffDim = new DimensionsForUProfile
             {
@@ -369,20 +363,20 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
 
           // A Three or DoubleAsym stiffener 2 whose dimension object is not a
           // DimensionsForLprofile ends the method here.
-          if (stiffType == ProfileType.DoubleAsym || stiffType == ProfileType.Three)
+          if (stiffType == ProfileType.L2 || stiffType == ProfileType.L3)
           {
             var lProf2 = Stiffener2.Dimension as DimensionsForLprofile;
             if (lProf2 == null) return;
-            if (stiffType == ProfileType.DoubleAsym)
+            if (stiffType == ProfileType.L2)
             {
               lProf2.WeldOverlapFlangeToWebInMillimeter = 12d;
             }
-            else if (stiffType == ProfileType.Three)
+            else if (stiffType == ProfileType.L3)
             {
               lProf2.WeldOverlapFlangeToWebOnWebInMillimeter = 12d;
             }
           }
-          else if (stiffType == ProfileType.U_Profile)
+          else if (stiffType == ProfileType.UProfileUnderPlate)
           {
             Stiffener2.FlipGeometryAboutHorizontalAxis = true;
           }
@@ -412,7 +406,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
 
           if (!string.IsNullOrEmpty(FlangeB2.Text))
           {
-            if (Stiffener2.ProfileType == ProfileType.Three)
+            if (Stiffener2.ProfileType == ProfileType.L3)
             {
               // As for stiffener 1, the flange width of a Three profile includes the web thickness
               // set just above. For example, 80 mm entered with a 10 mm web is stored as 90 mm.

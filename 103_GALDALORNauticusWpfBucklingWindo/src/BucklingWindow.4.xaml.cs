@@ -1,8 +1,6 @@
 using GALDALOR.Brix.Units;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
-using GALDALOR.Nauticus.Hull.ProfileWindows;
-using GALDALOR.Nauticus.Hull.ProfileWindows.Properties;
 using log4net;
 using System;
 using System.Globalization;
@@ -203,13 +201,13 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
 
             switch (stiff.Category)
             {
-                case ProfileCategory.Flat:
+                case ProfileCategory.FlatBarsCategory:
                     web = 22.0;
                     // A huge flange divisor makes tfReq practically zero, so profiles without a
                     // real flange never fail on flange thickness.
                     flange = 9e99;
                     break;
-                case ProfileCategory.HP:
+                case ProfileCategory.BulbsCategory:
                     web = 45.0;
                     flange = 9e99;
                     break;
@@ -255,14 +253,14 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
             // where no flange width check applies.
             bfReq = 0.25 * hw;
             var rule = RuleVersion.SelectedItem as RuleEditionComboBoxValue;
-            bool obbebex = rule?.RuleCategory == RuleCategories.ObbebexRules;
+            bool obbebex = rule?.RuleCategory == RuleCategories.GALRETO;
             bool rule2019 = (rule == null ? false : rule.RuleEdition >= 201907);
 
             // This is the web thickness at which the stricter divisor of 45 is met. Under the
             // ObbeBex rules from edition 201907 on, a web at least this thick waives the flange
             // width requirement.
             var twg0 = hw / 45.0 * Math.Sqrt(stiffYieldMPa / 235.0);
-            if (stiff.Category == ProfileCategory.HP || stiff.Category == ProfileCategory.Flat)
+            if (stiff.Category == ProfileCategory.BulbsCategory || stiff.Category == ProfileCategory.FlatBarsCategory)
             {   bfReq = 0.0;
             }
             else if (IsObbeBexRule() && stiff.NetWebThicknessInMilliMeter >= twg0 && obbebex && rule2019)
@@ -286,7 +284,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
             {
                 okTxt = "Not Ok!";
             }
-            else if (stiff.Category == ProfileCategory.L || stiff.Category == ProfileCategory.T)
+            else if (stiff.Category == ProfileCategory.LprofilesCategory || stiff.Category == ProfileCategory.TprofilesCategory)
             {
                 if (stiffTfResidual < tfReq || stiffBf < bfReq)
                     okTxt = "Not Ok!";

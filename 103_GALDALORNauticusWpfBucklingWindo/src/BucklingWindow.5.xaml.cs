@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.InteropServices.Marshalling;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using GALDALOR.Brix.Units;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Common;
 using GALDALOR.Nauticus.WpfBucklingWindows.UserControls;
 
 namespace GALDALOR.Nauticus.WpfBucklingWindows

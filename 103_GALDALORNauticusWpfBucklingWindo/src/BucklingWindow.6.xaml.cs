@@ -10,7 +10,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
     /// <summary>
     /// Interaction logic for BucklingWindow.xaml
     /// </summary>
-    public partial class BucklingWindow: Window, IComponentConnector
+    public partial class BucklingWindow: Window
     {
         #region EventHandling
         private void OpenInExcel(object sender, RoutedEventArgs e)
@@ -29,7 +29,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
                 // here only on first use, or after closing or unloading has cleared it.
                 if (_excelApp == null)
                 {
-                    _excelApp = new Microsoft.Office.Interop.Excel.Application();
+                    _excelApp = new Microsoft.Office.Interop.Excel.ApplicationClass();
                 }
 
                 // A new workbook is started when the sheet has not been kept from an earlier
@@ -39,7 +39,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
                 {
                     _excelApp.Workbooks.Add();
 
-                    _bucklingSheet = _excelApp.ActiveSheet;
+                    _bucklingSheet = (Microsoft.Office.Interop.Excel.Worksheet)_excelApp.ActiveSheet;
 
                     _nextRow = 2;
                 }

@@ -5,10 +5,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Serialization;
 using GALDALOR.Brix.Units;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
-using GALDALOR.Nauticus.Hull.ProfileWindows;
 using Microsoft.Win32;
 
 namespace GALDALOR.Nauticus.WpfBucklingWindows
@@ -217,7 +215,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
             // With no rule edition selected, or with the FebV5DcAccPanelBuck category, the
             // slenderness option comes from PlateSlenderCoeff; every other category reads
             // Rv5PlateSlenderCoeff. Only one of the two boxes is ever stored.
-            if (ruleEdition == null || ruleEdition.RuleCategory == RuleCategories.FebV5DcAccPanelBuck)
+            if (ruleEdition == null || ruleEdition.RuleCategory == RuleCategories.CSR_H)
             {
                 _storedSettings.PlateSlenderOpt = PlateSlenderCoeff.Text;
             }

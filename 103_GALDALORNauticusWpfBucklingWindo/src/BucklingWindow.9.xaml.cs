@@ -1,3 +1,4 @@
+using GALDALOR.Nauticus.Hull.ProfileWindows;
 using System;
 using System.Globalization;
 using System.IO.IsolatedStorage;
@@ -13,16 +14,9 @@ using System.Windows.Media.Imaging;
 using log4net;
 using log4net.Config;
 using GALDALOR.Brix.Units;
-using GALDALOR.Nauticus.Corf.Rules;
-using GALDALOR.Nauticus.Corf.Rules.Csrhpanelbuckling;
-using GALDALOR.Nauticus.CorfModel.GenericDataTypes;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
-using GALDALOR.Nauticus.Hull.ProfileWindows;
-using GALDALOR.Nauticus.HullModeller.BucklingWindows;
-using StiffenerPositionInPanel = GALDALOR.Nauticus.Corf.Rules.Csrhpanelbuckling.StiffenerPositionInPanel;
-using GALDALOR.Nauticus.HullModeller.BucklingWindows.Model;
 
 namespace GALDALOR.Nauticus.WpfBucklingWindows
 {
@@ -265,7 +259,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
             }
             // The slenderness option is written to a different control depending on whether the
             // restored rule edition is RV5. This must run after RuleVersion.SelectedItem is set.
-            if (RuleVersion.SelectedItem is RuleEditionComboBoxValue ruleEditionComboBoxValue && ruleEditionComboBoxValue.RuleCategory == RuleCategories.RuleSetRV5)
+            if (RuleVersion.SelectedItem is RuleEditionComboBoxValue ruleEditionComboBoxValue && ruleEditionComboBoxValue.RuleCategory == RuleCategories.CSR_H)
                 PlateSlenderCoeff.Text = CheckStoredText(_storedSettings.PlateSlenderOpt);
             else
             {
@@ -598,7 +592,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
             // True only for a rule edition item in category RuleSetRV60. No selection or any other
             // item gives false.
             if (RuleVersion.SelectedItem is RuleEditionComboBoxValue ruleEditionComboBoxValue
-                && ruleEditionComboBoxValue.RuleCategory == RuleCategories.RuleSetRV60)
+                && ruleEditionComboBoxValue.RuleCategory == RuleCategories.GALRETO)
             {
                 return true; 
             }

@@ -66,7 +66,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
             // Every category other than CSR_BCOT takes the MELVENIX branch. The same ruleEdition
             // number is cast to a different enum in each branch, so it only has meaning together
             // with its category.
-            if (ruleCat == RuleCategories.CSR_BCOT)
+            if (ruleCat == RuleCategories.CSR_H)
                 ruleVersion = "CSR BC &amp; OT, " + RuleEditionsCSR_H.ShortText((RuleEditionsCSR_HEnum)ruleEdition);
             else
                 ruleVersion = "MELVENIX rules, " + RuleEditionsGALRETO.ShortText((RuleEditionsGALRETO_HEnum)ruleEdition);

@@ -133,7 +133,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
                 }
 
                 if (uncorrodedCalcProfile != null) {
-                    uncorrodedCalcProfile.CalculationOption = CalculationOptions.RestHull;
+                    uncorrodedCalcProfile.CalculationOption = CalculationOptions.UseNewVbCode;
                     uncorrodedCalcProfile.RecalculateProperties();
                 }
 
@@ -162,7 +162,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
                 equivProfile.PlateSlopeAngle = stiffenerProfile.PlateSlopeAngle;
                 equivProfile.WebSlopeAngle = stiffenerProfile.WebSlopeAngle;
        
-                equivProfile.CalculationOption = CalculationOptions.RestHull;
+                equivProfile.CalculationOption = CalculationOptions.UseNewVbCode;
                 equivProfile.RecalculateProperties();
 
 

@@ -1444,12 +1444,12 @@ public static class RunBucklingCalc
             // context lines below.
             switch (selectedRule.RuleCategory)
             {
-                case GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.CSR_HSPM_HIS_HSM:
+                case GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.CSR_H:
                     PrintLine(fs, "    <AppCommand command=\"RulebasePath\" attribute = \"" + hullRulebaseDir + "\" />");
                     PrintLine(fs, "    <AppCommand command=\"RunService\" attribute=\"Exported\\CalculateCSR-H_BucklingForPlateArray_Startup\" />");
                     PrintLine(fs, "    <AppCommand command=\"AddContext(rev, int)\" attribute = \"" + rule + "\" />");
                     break;
-                case GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.HULL_GALRETO_2021:
+                case GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.GALRETO:
                     PrintLine(fs, "    <AppCommand command=\"RulebasePath\" attribute = \"" + pulsatingPressureRulebaseDir + "\" />");
                     PrintLine(fs, "    <AppCommand command=\"RunService\" attribute=\"Exported\\CalculateGALRETO_BucklingForPlateArray_Startup\" />");
                     PrintLine(fs, "    <AppCommand command=\"AddContext(rev, int)\" attribute = \"" + rule + "\" />");
@@ -2391,7 +2391,7 @@ public static class RunBucklingCalc
 
         // For this rule category, from edition RuleEditionForHoleDetails on, spm may be resized
         // through the ref call. The swap below works on the resized values.
-        if (selectedRule.RuleCategory == GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.HULL_GALRETO_2021
+        if (selectedRule.RuleCategory == GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.GALRETO
             && selectedRule.RuleEdition >= (int)RuleEditionForHoleDetails)
         {
             SubPanelRuleText.GetReducedSubPanelSizeForRendaFen(parentPanel, radi, ref spm);

@@ -1,6 +1,5 @@
 using System;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 
 namespace GALDALOR.Nauticus.WpfBucklingWindows
 {

@@ -1,20 +1,12 @@
+using GALDALOR.Nauticus.Hull.ProfileWindows;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using GALDALOR.Nauticus.Hull.CsisModel.Profile;
-using GALDALOR.Nauticus.Hull.CsisModel.Structure.Member;
-using GALDALOR.Nauticus.Hull.CsisModel.Structure.Modelling;
-using GALDALOR.Nauticus.Hull.CsisModel.Structure.Modelling.Grillage;
-using GALDALOR.Nauticus.Hull.ProfileWindows;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.ProfileWindows.MouseButton;
 using System.Windows.Controls.Primitives;
 using System.Xml.Serialization;
-using GALDALOR.ShipRules.CSRH.PanelBucklingCheck.RuleImplementation;
-using GALDALOR.ShipRules.CSRH.PanelBucklingCheck;
 using GALDALOR.Brix.Units;
-using GALDALOR.Nauticus.Hull.Basis.Core.Recommendation;
 using System.Net.Mail;
 using log4net;
 

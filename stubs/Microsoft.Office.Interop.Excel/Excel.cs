@@ -48,6 +48,11 @@ namespace Microsoft.Office.Interop.Excel
     {
         public Application Application { get; internal set; }
 
+        public Workbook Add()
+        {
+            return Add(null);
+        }
+
         public Workbook Add(object template)
         {
             var book = new Workbook();

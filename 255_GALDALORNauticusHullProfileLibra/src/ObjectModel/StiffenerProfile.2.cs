@@ -10,7 +10,9 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
     public enum ProfileCategory { AllProfilesCategory, FlatBarsCategory, BulbsCategory, LprofilesCategory,
                                   TprofilesCategory, HollowBoxCategory, CorrugatedBentCategory, CorrugatedWeldedCategory,
                                   CprofilesCategory, IprofilesCategory, CircularTubeCategory, SpecifiedPropCategory, UProfileCategory,
-                                  GeneralProfileCategory};
+                                  GeneralProfileCategory,
+                                  // Categories the buckling window (103) compares against; GetCategoryFromType gives none of them.
+                                  BuildIn, UserDefined, NonStandard, RigidGirder, SymmetricFlatBar};
 
     /// <summary>
     /// Numeric values are kept explicit because they identify the profile kind. Members without a
@@ -51,7 +53,9 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         SpecifiedProperties = 70,
         GeneralProfile = 1090,
         BulbWithAdditionalPlate = 1100, FbWithAdditionalPlate, AngleWithAdditionalPlate, TprofileWithAdditionalPlate,
-        BulbRX24 = 1110, BulbAngleRX30, Dp2side, DPAngle, DpAngleBulb, T
+        BulbRX24 = 1110, BulbAngleRX30, Dp2side, DPAngle, DpAngleBulb, T,
+        // The buckling window's L2 and L3 stiffeners and its non-standard girder.
+        L2 = 1120, L3 = 1121, GirderNonStandard = 1122
     };
 
     /// <summary>

@@ -1,11 +1,11 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using GALDALOR.ZALRELIO.Common.Win;
-using GALDALOR.ZALRELIO.ShaftFatigue.Data;
-using GALDALOR.ZALRELIO.ShaftFatigue.Solver;
+using GALDALOR.NMCP.Common.Win;
+using GALDALOR.NMCP.ShaftFatigue.Data;
+using GALDALOR.NMCP.ShaftFatigue.Solver;
 
-namespace GALDALOR.ZALRELIO.ShaftFatigue.Win
+namespace GALDALOR.NMCP.ShaftFatigue.Win
 {
     /// <summary>
     /// Dialog for a shaft notch of type longitudinal slot; edits a copy of the load case and passes
@@ -41,7 +41,7 @@ namespace GALDALOR.ZALRELIO.ShaftFatigue.Win
 
         public override void InitialForm()
         {
-            this.pictureBoxDrawing.Image = global::GALDALOR.ZALRELIO.ShaftFatigue.Win.Properties.Resources.NotchSlot;
+            this.pictureBoxDrawing.Image = global::GALDALOR.NMCP.ShaftFatigue.Win.Properties.Resources.NotchSlot;
             // Stored values are loaded only when the case already holds this notch type; otherwise
             // the fields keep their zero defaults.
             if (this._tempDm.NotchType == "Longitudinal Slot")
@@ -98,18 +98,18 @@ namespace GALDALOR.ZALRELIO.ShaftFatigue.Win
 
         private void InitializeComponent()
         {
-            this.lblR = new GALDALOR.ZALRELIO.Common.Win.ZALRELIOLabel();
-            this.txtSlotEndRadius = new GALDALOR.ZALRELIO.Common.Win.TextBoxNumeric();
-            this.lblSlotEndRadius = new GALDALOR.ZALRELIO.Common.Win.ZALRELIOLabel();
-            this.lblL = new GALDALOR.ZALRELIO.Common.Win.ZALRELIOLabel();
-            this.lblD0 = new GALDALOR.ZALRELIO.Common.Win.ZALRELIOLabel();
-            this.lblE = new GALDALOR.ZALRELIO.Common.Win.ZALRELIOLabel();
-            this.txtSlotWidth = new GALDALOR.ZALRELIO.Common.Win.TextBoxNumeric();
-            this.lbTotalLengthSlot = new GALDALOR.ZALRELIO.Common.Win.ZALRELIOLabel();
-            this.txtTotalLengthSlot = new GALDALOR.ZALRELIO.Common.Win.TextBoxNumeric();
-            this.txtMinorDiameter = new GALDALOR.ZALRELIO.Common.Win.TextBoxNumeric();
-            this.lblMinorDiameter = new GALDALOR.ZALRELIO.Common.Win.ZALRELIOLabel();
-            this.lblSlotWidth = new GALDALOR.ZALRELIO.Common.Win.ZALRELIOLabel();
+            this.lblR = new GALDALOR.NMCP.Common.Win.NMCPLabel();
+            this.txtSlotEndRadius = new GALDALOR.NMCP.Common.Win.TextBoxNumeric();
+            this.lblSlotEndRadius = new GALDALOR.NMCP.Common.Win.NMCPLabel();
+            this.lblL = new GALDALOR.NMCP.Common.Win.NMCPLabel();
+            this.lblD0 = new GALDALOR.NMCP.Common.Win.NMCPLabel();
+            this.lblE = new GALDALOR.NMCP.Common.Win.NMCPLabel();
+            this.txtSlotWidth = new GALDALOR.NMCP.Common.Win.TextBoxNumeric();
+            this.lbTotalLengthSlot = new GALDALOR.NMCP.Common.Win.NMCPLabel();
+            this.txtTotalLengthSlot = new GALDALOR.NMCP.Common.Win.TextBoxNumeric();
+            this.txtMinorDiameter = new GALDALOR.NMCP.Common.Win.TextBoxNumeric();
+            this.lblMinorDiameter = new GALDALOR.NMCP.Common.Win.NMCPLabel();
+            this.lblSlotWidth = new GALDALOR.NMCP.Common.Win.NMCPLabel();
             this.groupBoxOutput.SuspendLayout();
             this.groupBoxInput.SuspendLayout();
             this.SuspendLayout();
@@ -154,7 +154,7 @@ namespace GALDALOR.ZALRELIO.ShaftFatigue.Win
             // 
             // lblR
             // 
-            this.lblR.Adjustment = GALDALOR.ZALRELIO.Common.Win.TextAdjustment.Left;
+            this.lblR.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Left;
             this.lblR.Location = new System.Drawing.Point(165, 99);
             this.lblR.Name = "lblR";
             this.lblR.ShowToolTip = false;
@@ -188,13 +188,13 @@ namespace GALDALOR.ZALRELIO.ShaftFatigue.Win
             this.txtSlotEndRadius.StorageUnit = "";
             this.txtSlotEndRadius.TabIndex = 3;
             this.txtSlotEndRadius.Unit = "[mm]";
-            this.txtSlotEndRadius.UnitAlignment = GALDALOR.ZALRELIO.Common.Win.UnitAlignment.Left;
+            this.txtSlotEndRadius.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Left;
             this.txtSlotEndRadius.UnitOffset = 5;
             this.txtSlotEndRadius.Value = 0D;
             // 
             // lblSlotEndRadius
             // 
-            this.lblSlotEndRadius.Adjustment = GALDALOR.ZALRELIO.Common.Win.TextAdjustment.Left;
+            this.lblSlotEndRadius.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Left;
             this.lblSlotEndRadius.Location = new System.Drawing.Point(16, 99);
             this.lblSlotEndRadius.Name = "lblSlotEndRadius";
             this.lblSlotEndRadius.ShowToolTip = false;
@@ -206,7 +206,7 @@ namespace GALDALOR.ZALRELIO.ShaftFatigue.Win
             // 
             // lblL
             // 
-            this.lblL.Adjustment = GALDALOR.ZALRELIO.Common.Win.TextAdjustment.Left;
+            this.lblL.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Left;
             this.lblL.Location = new System.Drawing.Point(165, 46);
             this.lblL.Name = "lblL";
             this.lblL.ShowToolTip = false;
@@ -218,7 +218,7 @@ namespace GALDALOR.ZALRELIO.ShaftFatigue.Win
             // 
             // lblD0
             // 
-            this.lblD0.Adjustment = GALDALOR.ZALRELIO.Common.Win.TextAdjustment.Left;
+            this.lblD0.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Left;
             this.lblD0.Location = new System.Drawing.Point(165, 19);
             this.lblD0.Name = "lblD0";
             this.lblD0.ShowToolTip = false;
@@ -230,7 +230,7 @@ namespace GALDALOR.ZALRELIO.ShaftFatigue.Win
             // 
             // lblE
             // 
-            this.lblE.Adjustment = GALDALOR.ZALRELIO.Common.Win.TextAdjustment.Left;
+            this.lblE.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Left;
             this.lblE.Location = new System.Drawing.Point(165, 73);
             this.lblE.Name = "lblE";
             this.lblE.ShowToolTip = false;
@@ -264,13 +264,13 @@ namespace GALDALOR.ZALRELIO.ShaftFatigue.Win
             this.txtSlotWidth.StorageUnit = "";
             this.txtSlotWidth.TabIndex = 2;
             this.txtSlotWidth.Unit = "[mm]";
-            this.txtSlotWidth.UnitAlignment = GALDALOR.ZALRELIO.Common.Win.UnitAlignment.Left;
+            this.txtSlotWidth.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Left;
             this.txtSlotWidth.UnitOffset = 5;
             this.txtSlotWidth.Value = 0D;
             // 
             // lbTotalLengthSlot
             // 
-            this.lbTotalLengthSlot.Adjustment = GALDALOR.ZALRELIO.Common.Win.TextAdjustment.Left;
+            this.lbTotalLengthSlot.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Left;
             this.lbTotalLengthSlot.Location = new System.Drawing.Point(16, 46);
             this.lbTotalLengthSlot.Name = "lbTotalLengthSlot";
             this.lbTotalLengthSlot.ShowToolTip = false;
@@ -304,7 +304,7 @@ namespace GALDALOR.ZALRELIO.ShaftFatigue.Win
             this.txtTotalLengthSlot.StorageUnit = "";
             this.txtTotalLengthSlot.TabIndex = 1;
             this.txtTotalLengthSlot.Unit = "[mm]";
-            this.txtTotalLengthSlot.UnitAlignment = GALDALOR.ZALRELIO.Common.Win.UnitAlignment.Left;
+            this.txtTotalLengthSlot.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Left;
             this.txtTotalLengthSlot.UnitOffset = 5;
             this.txtTotalLengthSlot.Value = 0D;
             // 
@@ -332,13 +332,13 @@ namespace GALDALOR.ZALRELIO.ShaftFatigue.Win
             this.txtMinorDiameter.StorageUnit = "";
             this.txtMinorDiameter.TabIndex = 0;
             this.txtMinorDiameter.Unit = "[mm]";
-            this.txtMinorDiameter.UnitAlignment = GALDALOR.ZALRELIO.Common.Win.UnitAlignment.Left;
+            this.txtMinorDiameter.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Left;
             this.txtMinorDiameter.UnitOffset = 5;
             this.txtMinorDiameter.Value = 0D;
             // 
             // lblMinorDiameter
             // 
-            this.lblMinorDiameter.Adjustment = GALDALOR.ZALRELIO.Common.Win.TextAdjustment.Left;
+            this.lblMinorDiameter.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Left;
             this.lblMinorDiameter.Location = new System.Drawing.Point(16, 19);
             this.lblMinorDiameter.Name = "lblMinorDiameter";
             this.lblMinorDiameter.ShowToolTip = false;
@@ -350,7 +350,7 @@ namespace GALDALOR.ZALRELIO.ShaftFatigue.Win
             // 
             // lblSlotWidth
             // 
-            this.lblSlotWidth.Adjustment = GALDALOR.ZALRELIO.Common.Win.TextAdjustment.Left;
+            this.lblSlotWidth.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Left;
             this.lblSlotWidth.Location = new System.Drawing.Point(16, 73);
             this.lblSlotWidth.Name = "lblSlotWidth";
             this.lblSlotWidth.ShowToolTip = false;
@@ -372,18 +372,18 @@ namespace GALDALOR.ZALRELIO.ShaftFatigue.Win
         }
 
         private System.ComponentModel.IContainer components;
-        private ZALRELIOLabel lblR;
+        private NMCPLabel lblR;
         private TextBoxNumeric txtSlotEndRadius;
-        private ZALRELIOLabel lblSlotEndRadius;
-        private ZALRELIOLabel lblL;
-        private ZALRELIOLabel lblD0;
-        private ZALRELIOLabel lblE;
+        private NMCPLabel lblSlotEndRadius;
+        private NMCPLabel lblL;
+        private NMCPLabel lblD0;
+        private NMCPLabel lblE;
         private TextBoxNumeric txtSlotWidth;
-        private ZALRELIOLabel lbTotalLengthSlot;
+        private NMCPLabel lbTotalLengthSlot;
         private TextBoxNumeric txtTotalLengthSlot;
         private TextBoxNumeric txtMinorDiameter;
-        private ZALRELIOLabel lblMinorDiameter;
-        private ZALRELIOLabel lblSlotWidth;
+        private NMCPLabel lblMinorDiameter;
+        private NMCPLabel lblSlotWidth;
         #endregion
     }
 }
