@@ -5,5 +5,9 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
     /// </summary>
     public interface IConceptTemplate
     {
+        /// <summary>
+        /// Full name of the concept type the template was made from.
+        /// </summary>
+        string ConceptTypeName { get; }
     }
 }

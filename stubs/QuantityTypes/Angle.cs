@@ -65,6 +65,16 @@ namespace QuantityTypes
             return new Angle(x.value - y.value);
         }
 
+        public static bool operator ==(Angle x, Angle y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Angle x, Angle y)
+        {
+            return x.value != y.value;
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Angle)obj).value);

@@ -250,7 +250,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
 
             if (string.IsNullOrWhiteSpace(targetFolder))
             {
-                targetFolder = this.preferenceService.Get<string>(PreferenceKeys.UserTemplateFolder);
+                targetFolder = this.preferenceService.Get<string>(PreferenceKeys.UserTemplatesFolder);
             }
 
             if (string.IsNullOrWhiteSpace(targetFolder))
@@ -296,7 +296,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
         private IEnumerable<string> GetConceptTemplateFolders()
         {
             var dir = this.preferenceService.GetUserFolder(
-                PreferenceKeys.UserTemplateFolder,
+                PreferenceKeys.UserTemplatesFolder,
                 this.applicationConstants.UserFolder,
                 "Templates");
 
@@ -305,7 +305,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
                 yield return dir;
             }
 
-            dir = this.preferenceService.Get<string>(PreferenceKeys.SharedTemplateFolder);
+            dir = this.preferenceService.Get<string>(PreferenceKeys.SharedTemplatesFolder);
             if (!string.IsNullOrEmpty(dir))
             {
                 yield return dir;
