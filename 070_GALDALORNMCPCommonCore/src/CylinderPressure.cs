@@ -353,7 +353,7 @@ namespace GALDALOR.NMCP.Common.Core
         /// Collapses tabs and repeated spaces to single spaces so Split on ' ' yields one entry per
         /// value.
         /// </summary>
-        public static string FormatLine(string line)
+        public static string FormatLine(this string line)
         {
             //this function is used to transform "\t" and repeated " " to a single " "
 
@@ -370,6 +370,14 @@ namespace GALDALOR.NMCP.Common.Core
             line = new Localization().FormatDecimalSeparator(line);
 
             return line;
+        }
+
+        /// <summary>
+        /// Turns '.' or ',' into the decimal separator of the current culture.
+        /// </summary>
+        public static string FormatDecimalSeparator(this string line)
+        {
+            return new Localization().FormatDecimalSeparator(line);
         }
     }
 }

@@ -15,5 +15,10 @@ namespace GALDALOR.NMCP.Common.Core
         public NmcpException(string message, Exception innerException) : base(message, innerException)
         {
         }
+
+        /// <summary>
+        /// Caption for the message when it is shown, e.g. "Script error".
+        /// </summary>
+        public string Title { get; set; }
     }
 }

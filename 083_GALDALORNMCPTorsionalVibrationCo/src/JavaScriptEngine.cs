@@ -11,9 +11,9 @@ using GALDALOR.NMCP.Common.Core.Interface;
 using GALDALOR.NMCP.TorsionalVibration.Model;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using GALDALOR.NMCP.TorsionalVibration.Model.Exception;
-using GALDALOR.Brix.Scripting.Helpers;
 using GALDALOR.NMCP.Common.Core;
 using System.Diagnostics;
+using Element = GALDALOR.NMCP.TorsionalVibration.Model.DataModel.Element;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Controller
 {

@@ -30,7 +30,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
                 MaxSpeed = 1,
                 MinSpeed = 1,
                 StepSpeed = 1,
-                Type = LoadCaseSettingsEnum.Speed.Description(),
+                Type = Utility.LoadCaseSettings[0],
                 MaxPercent = 1.25,
                 MinPercent = 0.25,
                 StepValue = 0.06
@@ -47,7 +47,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
                 MaxSpeed = maxSpeed,
                 MinSpeed = 1,
                 StepSpeed = 1,
-                Type = LoadCaseSettingsEnum.Speed.Description(),
+                Type = Utility.LoadCaseSettings[0],
                 MaxPercent = 1.25,
                 MinPercent = 0.25,
                 StepValue = 0.06

@@ -11,7 +11,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
     using GALDALOR.NMCP.TorsionalVibration.Model;
     using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
     using GALDALOR.NMCP.TorsionalVibration.Model.Exception;
-    using GALDALOR.NMCP.TorsionalVibration.Model.Solver;
+    using static GALDALOR.NMCP.TorsionalVibration.Model.Solver;
     using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
 
     public class ViewController : BaseController
@@ -1148,7 +1148,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
 
             string inputPath = Path.Combine(tvcExecutablePath, "TVCInputfile.txt");
             this.Model.GenerateSolverInputFile(inputPath);
-            CommandCode commandCode = CommandCode.NoErrorCheck;
+            CommandCode commandCode = CommandCode.DataChecking;
             
             Solver solver = new Solver(inputPath, this.ResultFolder, commandCode);
             return solver.Execute(ref isException);

@@ -1,4 +1,3 @@
-using GALDALOR.BRIX.Rules.Model.Generators;
 using GALDALOR.NMCP.Common.Core.Interface;
 using GALDALOR.NMCP.TorsionalVibration.Model;
 using GALDALOR.NMCP.TorsionalVibration.Model.Exception;

@@ -19,7 +19,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model
         /// file list from the database straight away, so opening the dialog always costs a database
         /// read.
         /// </summary>
-        readonly IExcitationLibrary _engineLibrary = ObjectContainer.GenerateExcitationLibrary(WorkflowManager.Models.ExcitationLibraryType.Engine);
+        readonly IExcitationLibrary _engineLibrary = ObjectContainer.GenerateExcitationLibrary(WorkflowManager.Models.ExcitationLibraryType.EngineExcitation);
         private readonly bool _isNormalFiring;
         private List<IEngineExcitationFile> _normalFiringFiles = new List<IEngineExcitationFile>();
         private List<IEngineExcitationFile> _misFiringFiles = new List<IEngineExcitationFile>();
@@ -177,7 +177,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model
                             FileName = filePath;
                         }
                     }
-                    catch (Exception ex)
+                    catch (System.Exception ex)
                     {
                         MessageBox.Show("Failed to load excitation file from library.\r\n" + ex.Message, "Excitation Library", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;

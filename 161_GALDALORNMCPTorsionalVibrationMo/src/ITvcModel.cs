@@ -1,11 +1,11 @@
 using System.Collections.Generic;
-using GALDALOR.BRIX.Rules.Actions;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Core.Interface;
 using GALDALOR.NMCP.ShaftFatigue.Solver;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using GALDALOR.NMCP.TorsionalVibration.Model.Exception;
 using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
+using static GALDALOR.NMCP.TorsionalVibration.Model.Solver;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Model
 {

@@ -31,7 +31,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model
             CK_Simplified = 0;
 
             ((ICalculateSimplifiedCriteria3)csFunction).CalculateSimplifiedCriteria3(Dout, Din, Torque, StochasticBendingStress, SigmaB, ChkFfactor, Power, Speed, SpeedCaseRatio, ShaftType, DesignFeature, MaterialTypeSimple, out StressRank, out TorqueRank,
-                    out K_Simplified, out CK_Simplified, F_Simplified, out DminDirectCoupled_Simplified, out CD_Simplified, out ListTauC_Simplified, out ListTauT_Simplified, false);
+                    ref K_Simplified, ref CK_Simplified, F_Simplified, out DminDirectCoupled_Simplified, out CD_Simplified, out ListTauC_Simplified, out ListTauT_Simplified, false);
         }
 
         #endregion

@@ -1,4 +1,3 @@
-using GALDALOR.BRIX.Rules.Actions;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Core.Interface;
 using GALDALOR.NMCP.ShaftFatigue.Solver;

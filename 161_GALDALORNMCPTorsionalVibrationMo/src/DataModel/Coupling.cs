@@ -237,7 +237,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
 				{
 					stiffness = this._nominalStiffness;
 				}
-                else if(this.TvcDataModel.Current == null)
+                else if(TvcDataModel.Current == null)
                 {
                     return stiffness ;
                 }
@@ -651,13 +651,13 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                 
                 // Torque is only computed when this coupling is part of the current model; a
                 // detached coupling reports zero.
-                if (this.TvcDataModel.Current.GetElements<Stiffness>().Any(element => element.Oid == this.Oid))
+                if (TvcDataModel.Current.GetElements<Stiffness>().Any(element => element.Oid == this.Oid))
                 {
                     // Transferred power must be refreshed before TransferredMcrPower is read
                     // below.
-                    TvcDataModelHelper.SetTransferedPower(this.TvcDataModel.Current, this, true);
+                    TvcDataModelHelper.SetTransferedPower(TvcDataModel.Current, this, true);
 
-    	            PoweredInertia inertia = this.TvcDataModel.Current.GetReferenceMass();
+    	            PoweredInertia inertia = TvcDataModel.Current.GetReferenceMass();
     	            if (inertia == null)
                     {
                         this._mcrTorque = new MomentOfForce(0);

@@ -133,7 +133,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                 componentPart.AppendLine(relDampingString.PadRight(relDampingString.Length + 3));
                 return;
             }
-            if (damperStiffness.Type == DamperStiffnessType.SteelSpring)
+            if (damperStiffness.Type == DamperStiffnessType.Steel)
             {
                 componentPart.AppendLine("STEELSPRINGDAMPER".PadRight(20) + Index.ToString().PadRight(Index.ToString().Length + 3));
                 componentPart.Append(ring.Index.ToString().PadRight(ring.Index.ToString().Length + 3));

@@ -20,6 +20,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     using System.Text;
     using System.Windows.Forms;
     using System.Xml.Serialization;
+    using OfflineService = GALDALOR.NMCP.WorkflowManager.Models.OfflineService;
+    using ServiceContainer = GALDALOR.NMCP.Common.Core.ServiceContainer;
 
     /// <summary>
     /// DieselEngine object.
@@ -2791,7 +2793,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                                                 // and is online, so a declined or offline import is
                                                 // offered again next time.
                                                 listExcitationFile.Add(path.Trim());
-                                                IExcitationLibrary library = ObjectContainer.GenerateExcitationLibrary(ExcitationLibraryType.Database);
+                                                IExcitationLibrary library = ObjectContainer.GenerateExcitationLibrary(ExcitationLibraryType.EngineExcitation);
                                                 IEngineExcitationFile timefile = ServiceContainer.Current.GetObject<IEngineExcitationFile>();
                                                 timefile.LastModifiedDate = System.DateTime.Now;
                                                 timefile.LastModifiedBy = System.Environment.UserName;

@@ -22,7 +22,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
             get
             {
                 var listCoupling = new List<Coupling>();
-                foreach (var stiffness in TvcDataModel.Current.GetElements<Stiffness>())
+                foreach (Stiffness stiffness in TvcDataModel.Current.GetElements<Stiffness>())
                 {
                     var originalInertia = TvcDataModelHelper.FindElementByGuid(TvcDataModel.Current, stiffness.OriginalInertiaOid) as Inertia;
                     var destinationInertia = TvcDataModelHelper.FindElementByGuid(TvcDataModel.Current, stiffness.DestinationInertiaOid) as Inertia;

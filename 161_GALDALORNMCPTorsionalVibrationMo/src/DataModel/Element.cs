@@ -8,14 +8,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     using GALDALOR.NMCP.Common.Core;
     using GALDALOR.NMCP.Common.Core.Interface;
     using GALDALOR.NMCP.Common.MVVM;
-    using GALDALOR.NMCP.Common.Util;
-    using GALDALOR.NMCP.WorkflowManager.BL.MasterData;
     using GALDALOR.Brix.Units;
     using GALDALOR.NMCP.Common.Unit;
+    using Unit = GALDALOR.NMCP.TorsionalVibration.Model.Unit;
 
     using IO = System.IO;
 
-    using GALDALOR.NMCP.WorkflowManager.BL.Voyage;
 
     using EditorBrowsableAttribute = System.ComponentModel.EditorBrowsableAttribute;
     using EditorBrowsableState = System.ComponentModel.EditorBrowsableState;

@@ -10,6 +10,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     {
         AllEngaged = 0,
         PrimaryDisEngaged = 1,
-        SecondaryDisEngaged=2
+        SecondaryDisEngaged=2,
+        AllDisengaged = 3
     }
 }

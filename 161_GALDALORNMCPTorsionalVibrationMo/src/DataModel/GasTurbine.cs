@@ -5,6 +5,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     using System.Text;
     using GALDALOR.NMCP.Common.MVVM;
     using GALDALOR.NMCP.Common.Unit;
+    using Unit = GALDALOR.NMCP.TorsionalVibration.Model.Unit;
 
     /// <summary>
     /// Implementation of gas turbine, a gas turbine always drives the propeller with

@@ -34,7 +34,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
             {
                 TvcDataModelHelper.ScriptElements[this].Add(inertia);
             }
-            List<Inertia> list = TvcDataModelHelper.FindAllConnectedInertia(TvcDataModel.Current, inertia);
+            IList<Inertia> list = TvcDataModelHelper.FindAllConnectedInertia(TvcDataModel.Current, inertia);
             // A connected inertia already collected for this gear must be joined by a plain
             // Stiffness or a Mesh; any other stiffness subtype rejects the add, though the inertia
             // stays recorded in ScriptElements.

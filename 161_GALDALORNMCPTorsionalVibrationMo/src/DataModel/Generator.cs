@@ -77,8 +77,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
             componentPart.Append(Index.ToString().PadRight(Index.ToString().Length + 3));
             // Power goes out in kW and speed in rpm, using F3 and the US culture so the decimal
             // separator is always a dot, whatever the machine locale is.
-            componentPart.Append(((Power)PowerMCR).ConvertTo(RateOfEnergy.kW).ToString("F3", Utility.UsCulture).PadRight(((Power)PowerMCR).ConvertTo(RateOfEnergy.kW).ToString("F3", Utility.UsCulture).Length + 3));
-            componentPart.Append(((Frequency)SpeedMCR).ConvertTo(RotationalSpeed.rpm).ToString("F3", Utility.UsCulture).PadRight(((Frequency)SpeedMCR).ConvertTo(RotationalSpeed.rpm).ToString("F3", Utility.UsCulture).Length + 3));
+            componentPart.Append(PowerMCR.ConvertTo(RateOfEnergy.kW).ToString("F3", Utility.UsCulture).PadRight(PowerMCR.ConvertTo(RateOfEnergy.kW).ToString("F3", Utility.UsCulture).Length + 3));
+            componentPart.Append(SpeedMCR.ConvertTo(RotationalSpeed.rpm).ToString("F3", Utility.UsCulture).PadRight(SpeedMCR.ConvertTo(RotationalSpeed.rpm).ToString("F3", Utility.UsCulture).Length + 3));
             // Written as the literal string chosen in the grid, padded to 20 characters.
             componentPart.Append(ExcitationOrderNumber.PadRight(20));
             componentPart.AppendLine();

@@ -6,11 +6,9 @@ using System.Text;
 using System.Xml.Serialization;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
-using GALDALOR.NMCP.TorsionalVibration.Model.BasisCalculation;
 using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
 using GALDALOR.NMCP.Common.Unit;
 using MathNet.Numerics.LinearAlgebra;
-using GALDALOR.NMCP.TorsionalVibration.Model.NaturalFrequencyCalculation;
 using GALDALOR.Brix.Units;
 using Time = GALDALOR.Brix.Units.Time;
 
@@ -28,7 +26,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     [XmlInclude(typeof(SteamTurbine))]
     [XmlInclude(typeof(Cylinder))]
     [XmlInclude(typeof(Gear))]
-    [TypeConverter(typeof(DataModel.InertiaTypeConverter))]
+    [TypeConverter(typeof(InertiaTypeConverter))]
     public class Inertia : Element
     {
         /// <summary>

@@ -5,7 +5,6 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     using GALDALOR.NMCP.Common.Core.Interface;
     using GALDALOR.NMCP.Common.Unit;
     using GALDALOR.NMCP.TorsionalVibration.Model;
-    using GALDALOR.NMCP.TorsionalVibration.Model.Common;
     using GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain;
     using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
     using System;

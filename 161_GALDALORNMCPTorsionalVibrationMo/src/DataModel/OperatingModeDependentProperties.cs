@@ -37,6 +37,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
         public List<List<double>> EntrainedWaters { get; set; }
 
         /// <summary>
+        /// Fuel tuning of a dual-fuel engine in this mode; null for other engines.
+        /// </summary>
+        public EngineTuningModeSetting TuningModeSetting { get; set; }
+
+        /// <summary>
         /// Returns null only when no mode is given and no current model or current mode exists. A
         /// missing entry is created and added to the list, so a getter call can grow the list.
         /// </summary>

@@ -367,7 +367,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                 }
 
                 _isReferenceMass = true;
-                foreach (var inertia in TvcDataModel.Current.GetElements<PoweredInertia>())
+                foreach (PoweredInertia inertia in TvcDataModel.Current.GetElements<PoweredInertia>())
                 {
                     if (inertia != this)
                     {
@@ -380,7 +380,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                 // firing angles are measured from it.
                 if (this is Cylinder)
                 {
-                    foreach (var engine in TvcDataModel.Current.GetElements<DieselEngine>())
+                    foreach (DieselEngine engine in TvcDataModel.Current.GetElements<DieselEngine>())
                     {
                         if (engine.ListCylinder().Contains(this as Cylinder))
                             engine.PhaseAngle = ( 0 * Angle.Degree);

@@ -1,6 +1,7 @@
 namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
 {
     using System;
+    using UndoRedo = GALDALOR.NMCP.Common.Core.UndoRedo;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.IO;

@@ -1,7 +1,6 @@
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;
-using GALDALOR.NMCP.TorsionalVibration.Model.Table;
 using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
 using System;
 using System.ComponentModel;

@@ -576,7 +576,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                 }
                 _worstPhaseAngleCriteria = true;
                 var stiffnesses = TvcDataModel.Current.GetElements<Stiffness>();
-                foreach (var item in stiffnesses)
+                foreach (Stiffness item in stiffnesses)
                 {
                     if (item != this)
                     {

@@ -183,12 +183,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                         if (propeller != null && propeller.IsUsePitchRatioOm)
                         {
                             power = TvcDataModelHelper.GetPowerRpmWithPowerBalance(lc, currentSpeed,
-                                element as IPowered, 0, elementIsPropellerAndResGreaterThanLimit: false);
+                                element as IPowered, 0, neglectPowerLimit: false);
                         }
                         else
                         {
                             power = TvcDataModelHelper.GetPowerRpmWithPowerBalance(lc, speedUsePitchRatio,
-                                element as IPowered, currentSpeed, elementIsPropellerAndResGreaterThanLimit: false);
+                                element as IPowered, currentSpeed, neglectPowerLimit: false);
                         }
 
                         calculationResults.Append(power.ToString("E4", Utility.UsCulture)

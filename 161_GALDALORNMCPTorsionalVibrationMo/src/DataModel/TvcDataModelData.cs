@@ -7,9 +7,7 @@ using System.Xml.Serialization;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.TorsionalVibration.Model.Result;
 using GALDALOR.NMCP.WorkflowManager.BRUM;
-using GALDALOR.NMCP.WorkflowManager.Models.BL;
-using GALDALOR.NMCP.WorkflowManager.Models.WMP;
-using GALDALOR.NMCP.TorsionalVibration.Model.Solver;
+using static GALDALOR.NMCP.TorsionalVibration.Model.Solver;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
 {

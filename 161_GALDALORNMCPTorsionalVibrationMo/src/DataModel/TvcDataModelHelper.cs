@@ -531,7 +531,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                 }
                 return interpolateValue;
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 throw new NmcpException("Linear interpolate error, the custom load file format is not correct!");
             }
@@ -1372,7 +1372,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                     {
                         // Across an engaged clutch the state comes from the other half. A clutch
                         // disengaged on one side marks only that side.
-                        if (clutch.EngageSetting == EngageState.Engaged && !visitCache[inertia])
+                        if (clutch.EngageSetting == EngageState.AllEngaged && !visitCache[inertia])
                         {
                             visitCache[inertia] = IsDisEngaged(model, otherInertia, visitCache);
                         }

@@ -421,6 +421,16 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
             return interia != null && interia.IsSpeedSignalRefMass;
         }
 
+        /// <summary>
+        /// A dual-fuel engine carries a tuning mode setting in at least one operating mode; its
+        /// misfiring excitation then follows the tuning mode.
+        /// </summary>
+        public static bool IsDualFuelExcitationForMisfiring(DieselEngine engine)
+        {
+            return engine.OperatingModeDependentPropertieses != null &&
+                   engine.OperatingModeDependentPropertieses.Any(p => p.TuningModeSetting != null);
+        }
+
         public static bool IsIceClass(Propeller propeller)
         {
             return propeller != null && !string.IsNullOrEmpty(propeller.IceClass) && propeller.IceClass != IceClass[0];

@@ -64,7 +64,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
         {
             // Do nothing if it is not a Dissel engine.
             var engine = context.Instance as DieselEngine;
-            if (engine != null && engine.EngineType == DieselType.Line)
+            if (engine != null && engine.EngineType == DieselType.Inline)
             {
                 return true;
             }

@@ -17,7 +17,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 // Only the first selected engine decides whether this is a misfiring result; the
                 // other selected engines are not looked at.
                 var firstEngine = TvcDataModel.Current.Data.Diesels[context.SelectedEngines.ToList()[0].Key];
-                if (firstEngine.ExcitationMethod == ExcitationMethodEnum.Misfiring)
+                if (firstEngine.ExcitationMethod == ExcitationMethodType.Theoretical)
                 {
                     // When the first engine is not set to misfiring, IsMisfiring and the text
                     // results are left as the base class set them.

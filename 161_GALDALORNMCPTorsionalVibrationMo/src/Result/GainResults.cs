@@ -4,11 +4,10 @@ using System.Linq;
 using System.Text;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using GALDALOR.Brix.Units;
+using GALDALOR.NMCP.Common.Unit;
 using ChartFX.WinForms;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using GALDALOR.NMCP.TorsionalVibration.Model.Excitations;
-using GALDALOR.NMCP.TorsionalVibration.Model.Excitations.IceBallExcitation;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 {
@@ -284,7 +283,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             if (context.SelectedEngines.Count != 0)
             {
                 DieselEngine diesel = TvcDataModel.Current.Data.Diesels[context.SelectedEngines.ToList()[0].Key];
-                if (diesel.ExcitationMethod == ExcitationMethodType.Nauticus)
+                if (diesel.ExcitationMethod == ExcitationMethodType.Theoretical)
                 {
                     List<List<double>> cylinderPressuresMisfiring;
                     CylinderPressure = diesel.CalculateCylinderPressures(out cylinderPressuresMisfiring);
@@ -467,7 +466,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             if (context.SelectedEngines.Count != 0)
             {
                 DieselEngine diesel = TvcDataModel.Current.Data.Diesels[context.SelectedEngines.ToList()[0].Key];
-                if (diesel.ExcitationMethod == ExcitationMethodType.Nauticus)
+                if (diesel.ExcitationMethod == ExcitationMethodType.Theoretical)
                 {
                     List<List<double>> tmp2;
                     diesel.CalculateCylinderPressures(out tmp2);

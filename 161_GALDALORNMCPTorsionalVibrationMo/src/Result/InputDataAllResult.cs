@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
-using Solver;
+using static GALDALOR.NMCP.TorsionalVibration.Model.Solver;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 {

@@ -61,7 +61,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 strbInertia.AppendLine("".PadRight(6) + "".PadRight(17) + "[-]".PadRight(9) + string.Format("[{0}]", unitBase.GetUnitName<MassMomentOfInertia>()).PadRight(17) + string.Format("[{0}]", unitBase.GetUnitName<TvcDamping>()).PadRight(17) + string.Format("[{0}]", unitBase.GetUnitName<Angle>()).PadRight(10));
                 strbInertia.AppendLine(GetSepratorLine());
             }
-            foreach (var inertia in inertias)
+            foreach (Inertia inertia in inertias)
             {
                 var description = string.Empty;
                 if (inertia.Description != null)
@@ -151,7 +151,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             strbStiffness.AppendLine("No".PadRight(6) + "".PadRight(12) + "RATIO".PadRight(9) + "STIFFNESS".PadRight(17) + "see note".PadRight(17) + "OUTER".PadRight(8) + "INNER".PadRight(8) + "".PadRight(20));
             strbStiffness.AppendLine(" ".PadRight(6) + "".PadRight(12) + "[-]".PadRight(9) + string.Format("[{0}]", unitBase.GetUnitName<RotationalStiffness>()).PadRight(17) + string.Format("[{0}]", unitBase.GetUnitName<TvcDamping>()).PadRight(17) + string.Format("[{0}]", unitBase.GetUnitName<Length>()).PadRight(8) + string.Format("[{0}]", unitBase.GetUnitName<Length>()).PadRight(8) + "".PadRight(20));
             strbStiffness.AppendLine(GetSepratorLine());
-            foreach (var stiffness in TvcDataModel.Current.GetElements<Stiffness>())
+            foreach (Stiffness stiffness in TvcDataModel.Current.GetElements<Stiffness>())
             {
                 // Shaft damping shows relative damping rather than absolute damping, with the same
                 // minus sign marking a dynamic magnifier.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using System.Text;
-using GALDALOR.NMCP.TorsionalVibration.Model.Print;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using System.Xml.Serialization;
 using Element = GALDALOR.NMCP.TorsionalVibration.Model.DataModel.Element;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using System;
-using GALDALOR.NMCP.TorsionalVibration.Model.Print;
-using GALDALOR.NMCP.TorsionalVibration.Model.InputModel;
-using GALDALOR.NMCP.TorsionalVibration.Model.ResultIO;
-using GALDALOR.NMCP.TorsionalVibration.Model.Solver;
+using static GALDALOR.NMCP.TorsionalVibration.Model.Solver;
 using ChartFX.WinForms;
 using System.Drawing.Drawing2D;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using System;
 using System.Linq;
-using GALDALOR.NMCP.TorsionalVibration.Model.Print;
 using System.Drawing.Drawing2D;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Model.Result

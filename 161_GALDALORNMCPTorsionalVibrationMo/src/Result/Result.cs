@@ -4,20 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using GALDALOR.Brix.Units;
-using GALDALOR.BRIX.Basis.Helpers;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;
-using GALDALOR.NMCP.Common.Win.DataModel.Sel;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
-using GALDALOR.NMCP.TorsionalVibration.Model.Utilities;
-using GALDALOR.NMCP.WorkflowManager.BL.Structure;
-using GALDALOR.NMCP.WorkflowManager.Models.Module;
-using GALDALOR.NMCP.WorkflowManager.Models.Service;
-using GALDALOR.NMCP.WorkflowManager.Models.Structure;
-using DoubleRange = GALDALOR.NMCP.ShaftFatigue.Solver.DoubleRange;
-using FileHelper = GALDALOR.NMCP.Common.Win.DataModel.Sel.FileHelper;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 {
@@ -2850,8 +2841,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             return string.Empty;
         }
 
-        public string GetChartResultTitle(IResultContext context, bool isNeedLoadCass, bool isNeedElement,
-            bool hasDescription, bool isShaftResult)
+        public string GetChartResultTitle(IResultContext context, bool isNeedLoadCass = true, bool isNeedElement = true,
+            bool hasDescription = true, bool isShaftResult = false)
         {
             string title = context.SelectedCategory ?? string.Empty;
             string elementType = isShaftResult ? " - Shaft " : " - Mass ";
@@ -2990,7 +2981,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 context.SelectedOperatingMode.Name + Environment.NewLine, loadcase);
         }
 
-        public string GetTextResultTitle(IResultContext context, bool isNeedLoadCass, string title,
+        public string GetTextResultTitle(IResultContext context, bool isNeedLoadCass, string title = "",
             bool useComment = false)
         {
             IList<LoadCase> enabledLoadCaseList =

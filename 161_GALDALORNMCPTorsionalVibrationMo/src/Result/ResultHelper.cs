@@ -452,7 +452,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
         /// Convert double[] type data array to double[] type that consistent with the current display unit system. 
         /// </summary>
         /// <param name="array"></param>
-        public static void ConvertDoubleArray<T>(IList<double> array) where T : Quantity
+        public static void ConvertDoubleArray<T>(this IList<double> array) where T : Quantity
         {
             // SI results are already in display units. Otherwise each value is scaled by the ratio
             // of the two display-unit amounts, in place.

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.BRIX.Rules.Check;
-using GALDALOR.BRIX.Rules.Model;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 

@@ -273,7 +273,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 // The peak torque of the worst angle is checked against the engine shut-down
                 // condition. isFWR false tells the check that the key is a phase angle and not a
                 // speed.
-                if (IsShutDownEngine(timeDomainResult, worstPhaseAngle, torque, isFWR: false))
+                if (IsShutDownEngine(timeDomainResult, worstPhaseAngle, torque, isForSpeed: false))
                 {
                     shutDown = "- Engine shut down in this case!";
                 }
@@ -283,7 +283,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 {
                     var title = new TextResultBlock
                     {
-                        Title = GetTextResultTitle(context, isShowLoadCase: true, resultName: GetResultName().ToUpper()),
+                        Title = GetTextResultTitle(context, isNeedLoadCass: true, title: GetResultName().ToUpper()),
                         Content = string.Empty
                     };
                     blocks.Add(title);
@@ -396,7 +396,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 string shutDown = string.Empty;
                 // isFWR true tells the shut-down check that the key is a propeller speed in rpm
                 // and not a phase angle.
-                if (IsShutDownEngine(timeDomainResult, worstFwRpm, torque, isFWR: true))
+                if (IsShutDownEngine(timeDomainResult, worstFwRpm, torque, isForSpeed: true))
                 {
                     shutDown = "- Engine shut down in this case!";
                 }
@@ -406,7 +406,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
                 var title = new TextResultBlock
                 {
-                    Title = GetTextResultTitle(context, isShowLoadCase: true, resultName: GetResultName().ToUpper()),
+                    Title = GetTextResultTitle(context, isNeedLoadCass: true, title: GetResultName().ToUpper()),
                     Content = string.Empty
                 };
                 blocks.Add(title);
@@ -511,7 +511,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             var content = new StringBuilder();
             var title = new TextResultBlock
             {
-                Title = GetTextResultTitle(context, isShowLoadCase: true, resultName: GetResultName().ToUpper()),
+                Title = GetTextResultTitle(context, isNeedLoadCass: true, title: GetResultName().ToUpper()),
                 Content = string.Empty
             };
             blocks.Add(title);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using GALDALOR.BRIX.Rules.Model;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
@@ -78,7 +77,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             // count gives the points per stiffness. Example: 600 values and 4 stiffnesses give 150
             // points each.
             GetTorqueStressPowerlossSynthesisChartData(context.SelectedShafts.Values.ToList(), this.SynthesisTorque.Length / stiffnesses.Count, this.SynthesisTorque, 0, null, null, torqueUnit, ref serieNames, ref yData);
-            IList<string> axisTitle;
+            List<string> axisTitle;
             List<List<double>> xOrders = GetXData(context, stiffnesses, this.SynthesisTorque, xAxisUnit, out axisTitle);
 
             // Adjusts the Y axis before the criteria series are appended, so the axis scaling uses

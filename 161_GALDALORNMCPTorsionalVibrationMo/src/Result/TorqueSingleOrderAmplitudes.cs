@@ -93,7 +93,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
       // A null load case skips the table, and the method then returns one block with an empty
       // title and empty content rather than no blocks.
       LoadCase loadCase = Result.GetCurrentLoadcase(context);
-      IList<double> speedValue = context.SelectedSpeed.Values;
+      IList<double> speedValue = context.SelectedSpeed.Values.ToList();
       List<double> speedList = Enumerable.ToList(speedValue);
 
       if (loadCase != null)
@@ -254,7 +254,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
       SetStiffnessCriteria(ref yData, ref criteriaSeria, ref isCriteriaLines);
 
       // Unlike the stress charts, this chart passes needAxisY as false.
-      AdjustAxisY(yAxisUnit, needAxisY: false, yData);
+      AdjustAxisY(yAxisUnit, isStress: false, yData);
 
       return new ChartResultBlock
       {

@@ -141,7 +141,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
       System.Text.StringBuilder text = null;
 
       LoadCase loadCase = Result.GetCurrentLoadcase(context);
-      IList<double> speedValue = context.SelectedSpeed.Values;
+      IList<double> speedValue = context.SelectedSpeed.Values.ToList();
       List<double> speedList = Enumerable.ToList(speedValue);
       if (loadCase != null)
       {

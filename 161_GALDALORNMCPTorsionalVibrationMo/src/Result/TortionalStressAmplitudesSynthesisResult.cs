@@ -58,7 +58,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
       {
         // The text table uses the user-defined speed steps, which are resolved against the load
         // case, rather than a selected speed, which is why NeedSpeed is always No.
-        IList<double> speedValue = context.UserDefineSpeedStep;
+        double speedValue = context.UserDefineSpeedStep;
         List<double> speedList = this.GetSpeedList(loadCase, speedValue);
 
         var text = this.GetTorqueStressPowerlossSynthesis(

@@ -5,7 +5,6 @@ using ChartFX.WinForms;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain;
-using GALDALOR.NMCP.TorsionalVibration.Model.Settings;
 using GALDALOR.NMCP.Common.Unit;
 using System.Text;
 

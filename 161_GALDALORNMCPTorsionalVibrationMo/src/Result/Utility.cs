@@ -17,7 +17,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
         /// <summary>
         /// This result needs context with a single selection.
         /// </summary>
-        Single,
+        One,
         /// <summary>
         /// This result needs context that allows several selections at once.
         /// </summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using GALDALOR.NMCP.TorsionalVibration.Model.Result;
-using GALDALOR.NMCP.TorsionalVibration.Model.UserLog;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using MathNet.Numerics.LinearAlgebra;
 using System.Windows.Forms;
@@ -452,7 +451,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
             {
                 int i = 0;
                 int massAmount = _tvcTransientData.MassAmount;
-                foreach (Inertia p in TvcDataModel.Current.GetElements<Inertia>().OrderBy(element => element.Node).ToList())
+                foreach (Inertia p in TvcDataModel.Current.GetElements<Inertia>().Cast<Inertia>().OrderBy(element => element.Node).ToList())
                 {
                     double[] speedArray = new double[limitCount];
                     double[] filteredSpeedArray = new double[limitCount];
@@ -499,7 +498,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
                 double mcrSpeed = pro.SpeedMCR.ConvertTo(RotationalSpeed.rpm);
                 double proRatio = pro.RpmRatio;
 
-                foreach (Stiffness s in TvcDataModel.Current.GetElements<Stiffness>().OrderBy(element => element.Node).ToList())
+                foreach (Stiffness s in TvcDataModel.Current.GetElements<Stiffness>().Cast<Stiffness>().OrderBy(element => element.Node).ToList())
                 {
                     double[] elasticTorqueArray = new double[limitCount];
                     double[] shaftTorqueArray = new double[limitCount];

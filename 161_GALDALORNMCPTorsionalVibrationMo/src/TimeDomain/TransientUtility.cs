@@ -215,7 +215,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
                 pass = false;
             }
 
-            if (prop == null || !prop.IsIceClass())
+            if (prop == null || !Utility.IsIceClass(prop))
             {
                 message += "- Ice Class is not specified on the propeller! \n";
                 pass = false;

@@ -661,7 +661,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
                     VibrationModes.Add(i + 1, (Math.Sqrt(Math.Abs(frequencysqrt[i])) * ToRpm));
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             {
             }
         }

@@ -3,17 +3,15 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.Unit;
+using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
+using GALDALOR.NMCP.Common.Core;
 
-using GALDALOR.ZALRELIO.Common.Core;
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.Core;
 
 using Brix = GALDALOR.Brix.Units;
 using Brixc = GALDALOR.Brix.Common;
-using Brixu = GALDALOR.Brix.Units.Utilities;
 using System.Xml.Serialization;
 
-namespace GALDALOR.ZALRELIO.TorsionalVibration.Model.DataModel
+namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
 {
     /// <summary>
     /// define for all engine
@@ -101,7 +99,7 @@ namespace GALDALOR.ZALRELIO.TorsionalVibration.Model.DataModel
             // Validation fails for a component that has no resolvable inertia.
             if (IsOrphan(TvcDataModel.Current))
             {
-                throw new ZalrelioException(
+                throw new NmcpException(
                     string.Format("{0} contains no inertia",
                     ScriptableName));
             }

@@ -2,19 +2,17 @@ using System.Drawing.Drawing2D;
 
 using GALDALOR.Brix.Units;
 
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.DataModel;
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.Unit;
+using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
+using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
 using Brix = GALDALOR.Brix.Units;
 using Brixc = GALDALOR.Brix.Common;
-using Brixu = GALDALOR.Brix.Units.Utilities;
 
-using les = GALDALOR.ZALRELIO.ShaftFatigue.Solver.LoadEvent;
 using ChartFX.WinForms;
 
 using System.Linq;
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.TimeDomain;
+using GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain;
 
-namespace GALDALOR.ZALRELIO.TorsionalVibration.Model.Result
+namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 {
     /// <summary>
     /// Time chart of the dimensionless application factor for one selected shaft.

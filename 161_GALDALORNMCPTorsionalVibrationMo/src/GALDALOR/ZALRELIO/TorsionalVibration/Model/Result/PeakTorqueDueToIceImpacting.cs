@@ -2,22 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using GALDALOR.ZALRELIO.Common.Core;
-using GALDALOR.ZALRELIO.Common.EventAggregation;
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.Unit;
+using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
 using Brix = GALDALOR.Brix.Units;
 using Brixc = GALDALOR.Brix.Common;
-using Brixu = GALDALOR.Brix.Units.Utilities;
 using GALDALOR.Brix.Units;
 using ChartFX.WinForms;
 
-using GALDALOR.ZALRELIO.WorkflowManager.BL.Modului.ShaftFatigueOM;
 using System.Collections;
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.DataModel;
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.TimeDomain;
+using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
+using GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain;
 using System.Xml.Serialization;
 
-namespace GALDALOR.ZALRELIO.TorsionalVibration.Model.Result
+namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 {
     /// <summary>
     /// Text-only table of peak, minimum and amplitude torque for every stiffness element under the

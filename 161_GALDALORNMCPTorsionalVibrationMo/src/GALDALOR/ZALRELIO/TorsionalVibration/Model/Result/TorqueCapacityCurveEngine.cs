@@ -3,19 +3,18 @@ using System.Drawing.Drawing2D;
 
 using GALDALOR.Brix.Units;
 
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.DataModel;
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.Unit;
+using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
+using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
 
 using Brix = GALDALOR.Brix.Units;
 using Brixc = GALDALOR.Brix.Common;
-using Brixu = GALDALOR.Brix.Units.Utilities;
 
 using ChartFX.WinForms;
 
 using System.Linq;
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.TimeDomain;
+using GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain;
 
-namespace GALDALOR.ZALRELIO.TorsionalVibration.Model.Result
+namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 {
     /// <summary>
     /// Chart of torque ratio against speed ratio for one selected diesel engine, both

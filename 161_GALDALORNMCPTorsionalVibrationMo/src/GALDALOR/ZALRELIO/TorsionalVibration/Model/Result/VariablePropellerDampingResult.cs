@@ -7,16 +7,14 @@ using GALDALOR.Brix.Common;
 
 using Brix = GALDALOR.Brix.Units;
 using Brixc = GALDALOR.Brix.Common;
-using Brixu = GALDALOR.Brix.Units.Utilities;
 
 using ChartFX.WinForms;
 
-using GALDALOR.ZALRELIO.WorkflowManager.BL.Modului.ShaftFatigueOM;
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.Unit;
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.DataModel;
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.TimeDomain;
+using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
+using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
+using GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain;
 
-namespace GALDALOR.ZALRELIO.TorsionalVibration.Model.Result
+namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 {
     /// <summary>
     /// Chart of propeller dynamic magnifier percent against speed in percent of MCR, for a selected

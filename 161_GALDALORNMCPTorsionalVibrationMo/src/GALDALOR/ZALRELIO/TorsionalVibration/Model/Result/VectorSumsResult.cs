@@ -4,17 +4,16 @@ using System.Text;
 
 using GALDALOR.Brix.Units;
 
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.DataModel;
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.Unit;
+using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
+using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
 using Brix = GALDALOR.Brix.Units;
 using Brixc = GALDALOR.Brix.Common;
-using Brixu = GALDALOR.Brix.Units.Utilities;
 
 using ChartFX.WinForms;
 
-using GALDALOR.ZALRELIO.TorsionalVibration.Model.TimeDomain;
+using GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain;
 
-namespace GALDALOR.ZALRELIO.TorsionalVibration.Model.Result
+namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 {
     /// <summary>
     ///     Vector sums module for text result generating methods and data storage 

@@ -1,0 +1,55 @@
+using GALDALOR.NMCP.Common.Core.UndoRedo;
+using GALDALOR.NMCP.TorsionalVibration.Model;
+using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
+
+namespace GALDALOR.NMCP.TorsionalVibration.Controller.UndoRedo
+{
+    /// <summary>
+    /// Represents changing a cylinder's firing status in one load case; undo restores the status
+    /// and firing percent it had.
+    /// </summary>
+    public class EditFiringStatusAction : BaseUndoRedoAction
+    {
+        private readonly ITvcModel _dataModel;
+        private readonly OperatingMode _om;
+        private readonly LoadCase _lc;
+        private readonly Cylinder _cylinder;
+        private readonly string _bank;
+        private readonly string _firingStatus;
+        private readonly double _firingPercent;
+        private readonly string _oldFiringStatus;
+        private readonly double _oldFiringPercent;
+
+        public EditFiringStatusAction(ITvcModel dataModel, OperatingMode om, LoadCase lc, Cylinder cylinder, string bank, string firingStatus, double firingPercent)
+        {
+            _dataModel = dataModel;
+            _om = om;
+            _lc = lc;
+            _cylinder = cylinder;
+            _bank = bank;
+            _firingStatus = firingStatus;
+            _firingPercent = firingPercent;
+
+            var statuses = bank == "Bank B" ? cylinder.FiringStatusB : cylinder.FiringStatusA;
+            var old = statuses[dataModel.Data.OperatingModes.IndexOf(om)].ListCylinderFiringStatus[om.LoadCaseList.IndexOf(lc)];
+            _oldFiringStatus = old.FiringStatus;
+            _oldFiringPercent = old.FiringPercent;
+        }
+
+        public override void Undo()
+        {
+            _dataModel.EditCylinderFiringStatus(_om, _lc, _cylinder, _bank, _oldFiringStatus, _oldFiringPercent);
+        }
+
+        public override void Redo()
+        {
+            _dataModel.EditCylinderFiringStatus(_om, _lc, _cylinder, _bank, _firingStatus, _firingPercent);
+        }
+
+        public override string Script()
+        {
+            return string.Format("{0}.EditCylinderFiringStatus({1}, {2}, {3}, \"{4}\", \"{5}\", {6});", _dataModel.ScriptableName, _om.ScriptableName,
+                _lc.ScriptableName, _cylinder.ScriptableName, _bank, _firingStatus, _firingPercent);
+        }
+    }
+}
