@@ -12,7 +12,7 @@ namespace GALDALOR.NMCP.Common.Win
     /// </summary>
     public static class FlowDocumentReport
     {
-        public static Paragraph WriteText(FlowDocument doc, string text, bool bold, bool italic = false)
+        public static Paragraph WriteText(this FlowDocument doc, string text, bool bold = false, bool italic = false)
         {
             var p = new Paragraph(new Run(text));
             if (bold) p.FontWeight = FontWeights.Bold;
@@ -28,7 +28,7 @@ namespace GALDALOR.NMCP.Common.Win
             return p;
         }
 
-        public static void AppendLine(FlowDocument doc)
+        public static void AppendLine(this FlowDocument doc)
         {
             doc.Blocks.Add(new Paragraph());
         }
@@ -56,7 +56,7 @@ namespace GALDALOR.NMCP.Common.Win
         /// <summary>
         /// A check mark (green) for a criterion that is met, a cross (red) otherwise.
         /// </summary>
-        public static InlineUIContainer AddCriterionSymbol(bool ok, double width, double height, bool bold)
+        public static InlineUIContainer AddCriterionSymbol(bool ok, double width, double height, bool bold = false)
         {
             var text = new TextBlock { Text = ok ? "\u2714" : "\u2718", Foreground = ok ? Brushes.Green : Brushes.Red };
             if (bold) text.FontWeight = FontWeights.Bold;
@@ -150,7 +150,38 @@ namespace GALDALOR.NMCP.Common.Win
             return row;
         }
 
-        public static TableRow AddTableRow(Table table, params Paragraph[] cells)
+        /// <summary>
+        /// A paragraph in the given font size, bold where asked.
+        /// </summary>
+        public static Paragraph WriteText(FlowDocument doc, string text, double fontSize, bool bold)
+        {
+            var p = WriteText(doc, text, bold);
+            p.FontSize = fontSize;
+            return p;
+        }
+
+        /// <summary>
+        /// Adds a row of texts and the criterion symbol in one more cell after them.
+        /// </summary>
+        public static TableRow AddTableRow(Table table, string[] texts, Inline symbol)
+        {
+            var row = AddTableRow(table, texts);
+            row.Cells.Add(new TableCell(new Paragraph(symbol)));
+            return row;
+        }
+
+        /// <summary>
+        /// Adds a row of texts aligned as named ("Left", "Right", "Center", "Justify").
+        /// </summary>
+        public static TableRow AddTableRow(Table table, string[] texts, string[] alignments)
+        {
+            var cells = System.Array.ConvertAll(texts, t => new Paragraph(new Run(t)));
+            for (int i = 0; i < cells.Length && i < alignments.Length; i++)
+                cells[i].TextAlignment = (TextAlignment)System.Enum.Parse(typeof(TextAlignment), alignments[i]);
+            return AddTableRow(table, cells);
+        }
+
+        public static TableRow AddTableRow(this Table table, params Paragraph[] cells)
         {
             if (table.RowGroups.Count == 0)
                 table.RowGroups.Add(new TableRowGroup());

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Xml;
 using System.Xml.Serialization;
 
 namespace GALDALOR.NMCP.Common.Core
@@ -66,6 +67,38 @@ namespace GALDALOR.NMCP.Common.Core
             using (new IsSerializingScope())
             {
                 return (T)new XmlSerializer(typeof(T)).Deserialize(stream);
+            }
+        }
+
+        /// <summary>
+        /// Document reads XML text; Binary reads the same XML written in the binary XML encoding.
+        /// </summary>
+        public static T Load(string path, SerializedFormat format)
+        {
+            if (format == SerializedFormat.Document)
+            {
+                return Load(path);
+            }
+            using (var stream = File.OpenRead(path))
+            using (var reader = XmlDictionaryReader.CreateBinaryReader(stream, XmlDictionaryReaderQuotas.Max))
+            using (new IsSerializingScope())
+            {
+                return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
+            }
+        }
+
+        public static void Save(T serializableObject, string path, SerializedFormat format)
+        {
+            if (format == SerializedFormat.Document)
+            {
+                Save(serializableObject, path);
+                return;
+            }
+            using (var stream = File.Create(path))
+            using (var writer = XmlDictionaryWriter.CreateBinaryWriter(stream))
+            using (new IsSerializingScope())
+            {
+                new XmlSerializer(typeof(T)).Serialize(writer, serializableObject);
             }
         }
 

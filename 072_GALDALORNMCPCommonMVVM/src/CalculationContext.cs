@@ -27,6 +27,7 @@ namespace GALDALOR.NMCP.Common.MVVM
         public static bool IsSerializing
         {
             get { return ObjectXMLSerializerHelper.IsSerializing; }
+            set { ObjectXMLSerializerHelper.IsSerializing = value; }
         }
 
         public IStorageService Storage { get; private set; }
@@ -37,6 +38,23 @@ namespace GALDALOR.NMCP.Common.MVVM
         {
             object service;
             return _services.TryGetValue(typeof(T), out service) ? (T)service : default(T);
+        }
+
+        public void RegisterService<T>(T service)
+        {
+            _services[typeof(T)] = service;
+        }
+
+        /// <summary>
+        /// Sets the report header and footer of the calculation tool that owns this context (its storage).
+        /// </summary>
+        public void SetReportHeaderAndFooter(WordExport word, string toolName)
+        {
+            var tool = Storage as MvvmCalculationToolBase;
+            if (tool != null)
+            {
+                tool.SetReportHeaderAndFooter(word, toolName);
+            }
         }
 
         private IUnitService Units
@@ -62,6 +80,16 @@ namespace GALDALOR.NMCP.Common.MVVM
         public double? GetDisplayUnitAmount(Quantity quantity)
         {
             return Units.GetDisplayUnitAmount(quantity);
+        }
+
+        public string GetFullUnitName(Quantity quantity)
+        {
+            return Units.GetFullUnitName(quantity);
+        }
+
+        public string GetFullUnitName(Quantity quantity, string stringFormat)
+        {
+            return Units.GetFullUnitName(quantity, stringFormat);
         }
 
         public double GetDisplayUnitAmount2(Quantity quantity)

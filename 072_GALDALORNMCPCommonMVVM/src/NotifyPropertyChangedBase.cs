@@ -89,6 +89,15 @@ namespace GALDALOR.NMCP.Common.MVVM
         }
 
         /// <summary>
+        /// Raise property changed event for the property the expression names; valueChanged marks the
+        /// object dirty as isDataModel does.
+        /// </summary>
+        protected void OnPropertyChanged(Expression<Func<object>> expression, bool valueChanged)
+        {
+            OnPropertyChanged(expression.GetName(), valueChanged);
+        }
+
+        /// <summary>
         /// Set value of specified property and raise property changed event
         /// </summary>
         /// <param name="expression">Lambda expression</param>

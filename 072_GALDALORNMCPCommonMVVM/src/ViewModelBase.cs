@@ -1,7 +1,12 @@
 namespace GALDALOR.NMCP.Common.MVVM
 {
     using System;
+    using System.Collections.ObjectModel;
+    using System.Globalization;
+    using System.IO;
+    using System.Linq;
     using System.Linq.Expressions;
+    using System.Windows.Documents;
     using GALDALOR.Brix.Units;
     using GALDALOR.NMCP.Common.Core;
     using GALDALOR.NMCP.Common.Core.RTF;
@@ -74,6 +79,28 @@ namespace GALDALOR.NMCP.Common.MVVM
         protected virtual bool HasErrorInModel
         {
             get { return Model != null && Model.HasError; }
+        }
+
+        /// <summary>
+        /// The report documents (FlowDocument) of the screen, printed in this order. Typed object so that
+        /// view models and reflection over them work where WPF is absent.
+        /// </summary>
+        public ObservableCollection<object> FlowDocuments { get; } = new ObservableCollection<object>();
+
+        /// <summary>
+        /// Writes the report documents into one RTF file in the temp folder, with the tool's header and
+        /// footer, and opens it.
+        /// </summary>
+        [CommandDescription("Print")]
+        public virtual void Print()
+        {
+            var export = new WordExport();
+            if (CalculationContext != null)
+            {
+                CalculationContext.SetReportHeaderAndFooter(export, string.Empty);
+            }
+            var data = FlowDocuments.OfType<FlowDocument>().Select(WordExport.GetRTFData).Where(rtf => !string.IsNullOrEmpty(rtf)).ToList();
+            export.Open(data, Path.Combine(FileVisitor.GetTempPath(), "Report_" + DateTime.Now.ToString("yyyyMMdd_HHmmss", CultureInfo.InvariantCulture) + ".rtf"));
         }
 
         /// <summary>

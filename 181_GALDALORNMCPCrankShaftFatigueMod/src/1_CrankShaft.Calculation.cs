@@ -11,7 +11,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
     using GALDALOR.NMCP.Common.MVVM;
     using GALDALOR.NMCP.Common.Unit;
     using GALDALOR.NMCP.Common.Win;
-    using GALDALOR.NMCP.CrankShaftFatigue.Utility;
+    using static GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
     #endregion
     public partial class CalculationResult
     {

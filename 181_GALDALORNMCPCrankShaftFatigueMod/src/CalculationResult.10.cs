@@ -180,7 +180,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 }
                 // Journal fillet and oil bore factors are listed only for the Web crankthrow type.
                 // For any other type, only the crankpin fillet rows can appear.
-                if (Model.Geometry.Type == Utility.CrankthrowType.Web)
+                if (Model.Geometry.Type == Utility.CrankShaftType.SolidForged)
                 {
                     if (isJournalFilletSubsurfaceRelevant)
                     {
@@ -215,7 +215,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                     table.AddTableRow(new Paragraph(new Run("IACS SCF in crankpin fillet, bending")), AddTypographySymbol("α", "B_local", FontVariants.Subscript), new Paragraph(new Run(dAlfaB_Subsurface_CIMAC.ToString("F2"))));
                     table.AddTableRow(new Paragraph(new Run("IACS SCF in crankpin fillet, torsion")), AddTypographySymbol("α", "T_local", FontVariants.Subscript), new Paragraph(new Run(dAlfaT_Subsurface_CIMAC.ToString("F2"))));
                 }
-                if (Model.Geometry.Type == Utility.CrankthrowType.Web)
+                if (Model.Geometry.Type == Utility.CrankShaftType.SolidForged)
                 {
                     if (isJournalFilletSubsurfaceRelevant)
                     {

@@ -1,6 +1,5 @@
 using GALDALOR.NMCP.Common.Win;
-using GALDALOR.NMCP.CrankShaftFatigue.Model.Model.Dynamic;
-using GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
+using static GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
 using System;
 using System.Windows;
 using System.Windows.Documents;
@@ -359,7 +358,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 // Journal fillet criteria appear only for forged, machined shafts that are also
                 // flagged relevant. The strength table above checks relevance alone, so its
                 // journal rows can appear without a matching criterion row here.
-                if (Model.Geometry.Type == CrankThrowModel.ShaftType.ForgedMachined && isJournalFilletSubsurfaceRelevant == true)
+                if (Model.Geometry.Type == CrankShaftType.SolidForged && isJournalFilletSubsurfaceRelevant == true)
                 {
                     var check = dCritertiaLeftSideG_Subsurface_MELVENIX > 0 && Math.Round(dCritertiaLeftSideG_Subsurface_MELVENIX, 2) <= Math.Round(dCritertiaRightSideG_Subsurface_MELVENIX, 2);
                     FlowDocumentReport.AddTableRow(tableCriteria,
@@ -522,7 +521,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
 
                 // The same forged and machined condition as in the MELVENIX branch governs the IACS
                 // journal fillet row.
-                if (Model.Geometry.Type == CrankThrowModel.ShaftType.ForgedMachined && isJournalFilletSubsurfaceRelevant == true)
+                if (Model.Geometry.Type == CrankShaftType.SolidForged && isJournalFilletSubsurfaceRelevant == true)
                 {
                     var check = Math.Round(dQG_Subsurface_CIMAC, 2) >= Math.Round(1.15, 2);
                     FlowDocumentReport.AddTableRow(tableCriteria,

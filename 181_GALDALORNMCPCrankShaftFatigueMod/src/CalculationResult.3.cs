@@ -1,6 +1,5 @@
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.MVVM;
-using GALDALOR.NMCP.CrankShaftFatigue.Model.Constants;
 using System;
 
 namespace GALDALOR.NMCP.CrankShaftFatigue.Model
@@ -34,7 +33,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
 
             // The empty branch means Vee and Inline pass. Every other configuration value adds a
             // missing-input row.
-            if (Model.Engine.CylinderConfiguration == Utility.EngineCylinderConfiguration.Vee || Model.Engine.CylinderConfiguration == Utility.EngineCylinderConfiguration.Inline)
+            if (Model.Engine.CylinderConfiguration == Utility.EngineCylinderConfiguration.Vee || Model.Engine.CylinderConfiguration == Utility.EngineCylinderConfiguration.InLine)
             {
             }
             else
@@ -114,7 +113,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 InputValidationList.Add(nParaMissing);
             }
 
-            if (Model.Geometry.Type == GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.CrankShaftType.SemiBuilt || Model.Geometry.Type == GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.CrankShaftType.Built)
+            if (Model.Geometry.Type == GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.CrankShaftType.SemiBuilt || Model.Geometry.Type == GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.CrankShaftType.SolidForged)
             {
             }
             else
@@ -271,7 +270,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                     nParaMissing.CalculatedValue = " ";
                     InputValidationList.Add(nParaMissing);
                 }
-                if (Model.Geometry.Type == Utility.CrankShaftType.Built)
+                if (Model.Geometry.Type == Utility.CrankShaftType.SolidForged)
                 {
                     if (dJournalOilholeDiameter < 0)
                     {

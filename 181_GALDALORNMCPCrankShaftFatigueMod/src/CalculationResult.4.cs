@@ -304,7 +304,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
       // This is gated by the hardening type, not by IsSubsurfaceFatigueRelevant. It reads
       // subsurface fields that are filled only inside blocks gated by that flag; when the flag is
       // off, the fields keep whatever they already held.
-      if (Model.Material.SurfaceHardening != Utility.SurfaceHardening.None)
+      if (Model.Material.SurfaceHardening != Utility.SurfaceHardening.NoHardening)
       {
         Utility.CN41_3_Jan2009_CalculateAcceptabilityCriteria(UseVonMisesCriterionIACS, isFourStroke, isSemiBuilt,
         dSigmaDWH_Subsurface_CIMAC, dSigmaDWOH_Subsurface_CIMAC, dSigmaDWG_Subsurface_CIMAC, dTauFH_Subsurface_MELVENIX, dTauG_Subsurface_MELVENIX,
@@ -341,7 +341,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
 
       // Same gate and the same dependency on the subsurface fields as the subsurface acceptability
       // criteria call.
-      if (Model.Material.SurfaceHardening != Utility.SurfaceHardening.None)
+      if (Model.Material.SurfaceHardening != Utility.SurfaceHardening.NoHardening)
       {
         Utility.CalculateNominalAllowableStressesForTvcCIMAC(isFourStroke, isSemiBuilt, dSigmaDWH_Subsurface_CIMAC, dSigmaDWG_Subsurface_CIMAC,
         dSigmaDWOH_Subsurface_CIMAC,

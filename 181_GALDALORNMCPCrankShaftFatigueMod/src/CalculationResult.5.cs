@@ -7,7 +7,6 @@ using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.TorsionalVibration.Model;
-using GALDALOR.NMCP.TorsionalVibration.Model.ViewModels.Calculations;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
 
 namespace GALDALOR.NMCP.CrankShaftFatigue.Model
@@ -194,7 +193,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             FlowDocumentReport.AddTableRow(tableContent, new[] {"Cylinders per bank", cylindersPerBank, string.Empty});
 
             // Any interval value other than EvenFiring is reported as "Uneven".
-            var firingIntervals = Model.Engine.FiringIntervals == GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.FiringInterval.EvenFiring ? "Even" : "Uneven";
+            var firingIntervals = Model.Engine.FiringIntervals == GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.EngineFiringIntervals.EngineEqual ? "Even" : "Uneven";
             FlowDocumentReport.AddTableRow(tableContent, new[] {"Firing intervals", firingIntervals, string.Empty});
 
             // The firing order goes in its own two-column table, 180 + 440 = 620 wide, because the
@@ -327,7 +326,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 
                 // Oil-hole factors are shown only for Built crankshafts and only when oil-bore
                 // results are enabled. SemiBuilt and other types never get these rows.
-                if (Model.Geometry.Type == Utility.CrankShaftType.Built && Model.Geometry.ShowOilBoreResults)
+                if (Model.Geometry.Type == Utility.CrankShaftType.SolidForged && Model.Geometry.ShowOilBoreResults)
                 {
                     FlowDocumentReport.AddTableRow(tableContent, new[] {"Influence on oil hole, bending (Kh)", string.Empty, Model.Material.Kh.ToString("F2"), string.Empty});
                     FlowDocumentReport.AddTableRow(tableContent, new[] {"Surface roughness factor (oil hole)", string.Empty, Model.Material.FRa.ToString("F2"), string.Empty});
@@ -338,7 +337,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
 
             // The position and part rows appear for any hardening other than None. A position or
             // part value that none of the cases match leaves the cell empty.
-            if (Model.Material.SurfaceHardening != Utility.SurfaceHardening.None)
+            if (Model.Material.SurfaceHardening != Utility.SurfaceHardening.NoHardening)
             {
                 var surfaceTreatedPosition = string.Empty;
                 switch (Model.Material.SurfaceTreatedPosition)

@@ -1,8 +1,7 @@
-using GALDALOR.BRIX.Explorer.Core;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Unit;
 using GALDALOR.NMCP.Common.Win;
-using GALDALOR.NMCP.CrankShaftFatigue.Model.Geometry;
+using static GALDALOR.NMCP.CrankShaftFatigue.Model.Geometry;
 using System;
 using System.Windows;
 using System.Windows.Documents;
@@ -189,7 +188,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
 
                 // Journal and oil bore rows depend on the geometry type. The oil bore check sits
                 // inside this block, so ShowOilBoreResults alone never adds rows.
-                if (this.Model.Geometry.Type == TheSystemType.Journal)
+                if (this.Model.Geometry.Type == Utility.CrankShaftType.SolidForged)
                 {
                     FlowDocumentReport.AddTableRow(tableSCF, new Paragraph(new Run("MELVENIX SCF in journal fillet, bending")), FlowDocumentReport.AddTypographySymbol("β", "B", FontVariants.Subscript), new Paragraph(new Run(this.dBetaB_MELVENIX.ToString("F2"))));
                     FlowDocumentReport.AddTableRow(tableSCF, new Paragraph(new Run("MELVENIX SCF in journal fillet, compression")), FlowDocumentReport.AddTypographySymbol("β", "Q", FontVariants.Subscript), new Paragraph(new Run(this.dBetaQ_MELVENIX.ToString("F2"))));
@@ -210,7 +209,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 FlowDocumentReport.AddTableRow(tableSCF, new Paragraph(new Run("IACS SCF in crankpin fillet, bending")), FlowDocumentReport.AddTypographySymbol("α", "B", FontVariants.Subscript), new Paragraph(new Run(this.dAlfaB_CIMAC.ToString("F2"))));
                 FlowDocumentReport.AddTableRow(tableSCF, new Paragraph(new Run("IACS SCF in crankpin fillet, torsion")), FlowDocumentReport.AddTypographySymbol("α", "T", FontVariants.Subscript), new Paragraph(new Run(this.dAlfaT_CIMAC.ToString("F2"))));
-                if (this.Model.Geometry.Type == TheSystemType.Journal)
+                if (this.Model.Geometry.Type == Utility.CrankShaftType.SolidForged)
                 {
                     FlowDocumentReport.AddTableRow(tableSCF, new Paragraph(new Run("IACS SCF in journal fillet, bending")), FlowDocumentReport.AddTypographySymbol("β", "B", FontVariants.Subscript), new Paragraph(new Run(this.dBetaB_CIMAC.ToString("F2"))));
                     FlowDocumentReport.AddTableRow(tableSCF, new Paragraph(new Run("IACS SCF in journal fillet, compression")), FlowDocumentReport.AddTypographySymbol("β", "Q", FontVariants.Subscript), new Paragraph(new Run(this.dBetaQ_CIMAC.ToString("F2"))));

@@ -285,7 +285,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
 
                 // Journal fillet results are reported only for solid crank types. For other types
                 // the journal fillet row is left out of both tables.
-                if (Model.Geometry.Type == CrankType.Solid)
+                if (Model.Geometry.Type == Utility.CrankShaftType.SolidForged)
                 {
                     bool IsJourSuccess = (this.dCritertiaLeftSideG_MELVENIX > 0) && Math.Round((this.dCritertiaLeftSideG_MELVENIX), 2) <= Math.Round((this.dCritertiaRightSideG_MELVENIX), 2);
                     FlowDocumentReport.AddTableRow(table, new string[] { "MELVENIX Criteria in journal fillet", this.dCritertiaLeftSideG_MELVENIX.ToString("F2"), this.dCritertiaRightSideG_MELVENIX.ToString("F2") }, FlowDocumentReport.AddCriterionSymbol(IsJourSuccess));
@@ -352,7 +352,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 FlowDocumentReport.AddTableRow(table1, new string[] { string.Empty });
 
                 // As with MELVENIX, the journal fillet factor is reported only for solid crank types.
-                if (Model.Geometry.Type == CrankType.Solid)
+                if (Model.Geometry.Type == Utility.CrankShaftType.SolidForged)
                 {
                     bool IsJourSuccess = Math.Round((this.dQG_CIMAC), 2) >= Math.Round(1.15, 2);
                     FlowDocumentReport.AddTableRow(table, new string[] { "IACS Acceptability factor in journal fillet", this.dQG_CIMAC.ToString("F2"), 1.15.ToString() }, FlowDocumentReport.AddCriterionSymbol(IsJourSuccess));

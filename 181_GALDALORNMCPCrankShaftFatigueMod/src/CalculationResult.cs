@@ -1,5 +1,5 @@
 using GALDALOR.Brix.Units;
-using GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
+using static GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +12,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
     /// along with the warnings and input validation messages produced along the way. Fields are
     /// grouped by the rule set behind them (MELVENIX or CIMAC) and by surface or subsurface evaluation.
     /// </summary>
-    public class CalculationResult
+    public partial class CalculationResult
     {
         public double dMBOGmax;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using GALDALOR.Brix.Units;
-using GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
+using static GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
 using GALDALOR.NMCP.Common.MVVM;
 using System.Xml.Serialization;
 
@@ -64,7 +64,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _digitizedCylinderPressure != value ) {
                     _digitizedCylinderPressure = value;
-                    this.OnPropertyChanged("DigitizedCylinderPressure", isInputChanged:true);
+                    this.OnPropertyChanged("DigitizedCylinderPressure", isDataModel:true);
                 }
             }
         }
@@ -80,7 +80,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _cylinderPressure != value ) {
                     _cylinderPressure = value;
-                    this.OnPropertyChanged("CylinderPressure", isInputChanged:false);
+                    this.OnPropertyChanged("CylinderPressure", isDataModel:false);
                 }
             }
         }
@@ -98,7 +98,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _tangentialForce != value ) {
                     _tangentialForce = value;
-                    this.OnPropertyChanged("TangentialForce", isInputChanged:false);
+                    this.OnPropertyChanged("TangentialForce", isDataModel:false);
                 }
             }
         }
@@ -111,7 +111,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _tangentialMassForce != value ) {
                     _tangentialMassForce = value;
-                    this.OnPropertyChanged("TangentialMassForce", isInputChanged:false);
+                    this.OnPropertyChanged("TangentialMassForce", isDataModel:false);
                 }
             }
         }
@@ -124,7 +124,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _tangentialGasForce != value ) {
                     _tangentialGasForce = value;
-                    this.OnPropertyChanged("TangentialGasForce", isInputChanged:false);
+                    this.OnPropertyChanged("TangentialGasForce", isDataModel:false);
                 }
             }
         }
@@ -137,7 +137,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _radialForce != value ) {
                     _radialForce = value;
-                    this.OnPropertyChanged("RadialForce", isInputChanged:false);
+                    this.OnPropertyChanged("RadialForce", isDataModel:false);
                 }
             }
         }
@@ -150,7 +150,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _radialMassForce != value ) {
                     _radialMassForce = value;
-                    this.OnPropertyChanged("RadialMassForce", isInputChanged:false);
+                    this.OnPropertyChanged("RadialMassForce", isDataModel:false);
                 }
             }
         }
@@ -163,7 +163,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _radialGasForce != value ) {
                     _radialGasForce = value;
-                    this.OnPropertyChanged("RadialGasForce", isInputChanged:false);
+                    this.OnPropertyChanged("RadialGasForce", isDataModel:false);
                 }
             }
         }
@@ -181,7 +181,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _torsionalStress != value ) {
                     _torsionalStress = value;
-                    this.OnPropertyChanged("TorsionalStress", isInputChanged:false);
+                    this.OnPropertyChanged("TorsionalStress", isDataModel:false);
                 }
             }
         }
@@ -198,7 +198,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _minTorsStress != value ) {
                     _minTorsStress = value;
-                    this.OnPropertyChanged("MinTorsStress", isInputChanged:false);
+                    this.OnPropertyChanged("MinTorsStress", isDataModel:false);
                 }
             }
         }
@@ -211,7 +211,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _maxTorsStress != value ) {
                     _maxTorsStress = value;
-                    this.OnPropertyChanged("MaxTorsStress", isInputChanged:false);
+                    this.OnPropertyChanged("MaxTorsStress", isDataModel:false);
                 }
             }
         }
@@ -224,7 +224,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _ampTorsStress != value ) {
                     _ampTorsStress = value;
-                    this.OnPropertyChanged("AmpTorsStress", isInputChanged:false);
+                    this.OnPropertyChanged("AmpTorsStress", isDataModel:false);
                 }
             }
         }
@@ -237,7 +237,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _minTorque != value ) {
                     _minTorque = value;
-                    this.OnPropertyChanged("MinTorque", isInputChanged:false);
+                    this.OnPropertyChanged("MinTorque", isDataModel:false);
                 }
             }
         }
@@ -250,7 +250,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _maxTorque != value ) {
                     _maxTorque = value;
-                    this.OnPropertyChanged("MaxTorque", isInputChanged:false);
+                    this.OnPropertyChanged("MaxTorque", isDataModel:false);
                 }
             }
         }
@@ -263,7 +263,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _ampTorque != value ) {
                     _ampTorque = value;
-                    this.OnPropertyChanged("AmpTorque", isInputChanged:false);
+                    this.OnPropertyChanged("AmpTorque", isDataModel:false);
                 }
             }
         }
@@ -288,7 +288,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( this.importedCylinderPressureList != value ) {
                     this.importedCylinderPressureList = value;
-                    this.OnPropertyChanged("ImportedCylinderPressureList", isInputChanged: false);
+                    this.OnPropertyChanged("ImportedCylinderPressureList", isDataModel: false);
                 }
             }
         }
@@ -309,7 +309,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( this.importedMeanPressure != value ) {
                     this.importedMeanPressure = value;
-                    this.OnPropertyChanged("ImportedMeanPressure", isInputChanged: false);
+                    this.OnPropertyChanged("ImportedMeanPressure", isDataModel: false);
                 }
             }
         }
@@ -322,7 +322,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( importedManufacturer != value ) {
                     importedManufacturer = value;
-                    this.OnPropertyChanged("ImportedManufacturer", isInputChanged: false);
+                    this.OnPropertyChanged("ImportedManufacturer", isDataModel: false);
                 }
             }
         }
@@ -334,7 +334,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( importedEngineType != value ) {
                     importedEngineType = value;
-                    this.OnPropertyChanged("ImportedEngineType", isInputChanged: false);
+                    this.OnPropertyChanged("ImportedEngineType", isDataModel: false);
                 }
             }
         }
@@ -346,7 +346,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( importedStrokes != value ) {
                     importedStrokes = value;
-                    this.OnPropertyChanged("ImportedStrokes", isInputChanged: false);
+                    this.OnPropertyChanged("ImportedStrokes", isDataModel: false);
                 }
             }
         }

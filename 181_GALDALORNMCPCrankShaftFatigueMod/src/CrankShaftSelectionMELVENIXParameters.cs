@@ -28,7 +28,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 // quantity types decide whether re-assigning an equal value notifies.
                 if( mBRFmax != value ) {
                     mBRFmax = value;
-                    this.OnPropertyChanged("MBRFmax", isInputChanged: IsManualInput);
+                    this.OnPropertyChanged("MBRFmax", isDataModel: IsManualInput);
                 }
             }
         }
@@ -41,7 +41,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( mBRFmin != value ) {
                     mBRFmin = value;
-                    this.OnPropertyChanged("MBRFmin", isInputChanged: IsManualInput);
+                    this.OnPropertyChanged("MBRFmin", isDataModel: IsManualInput);
                 }
             }
         }
@@ -55,7 +55,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 if( qRFmax != value )
                 {
                     qRFmax = value;
-                    this.OnPropertyChanged("QRFmax", isInputChanged: IsManualInput);
+                    this.OnPropertyChanged("QRFmax", isDataModel: IsManualInput);
                 }
             }
         }
@@ -69,7 +69,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 if( qRFmin != value)
                 {
                     qRFmin = value;
-                    this.OnPropertyChanged("QRFmin", isInputChanged: IsManualInput);
+                    this.OnPropertyChanged("QRFmin", isDataModel: IsManualInput);
                 }
             }
         }
@@ -83,7 +83,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 if( rmax != value )
                 {
                     rmax = value;
-                    this.OnPropertyChanged("Rmax", isInputChanged: IsManualInput);
+                    this.OnPropertyChanged("Rmax", isDataModel: IsManualInput);
                 }
             }
         }
@@ -97,7 +97,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 if( rmin != value )
                 {
                     rmin = value;
-                    this.OnPropertyChanged("Rmin", isInputChanged: IsManualInput);
+                    this.OnPropertyChanged("Rmin", isDataModel: IsManualInput);
                 }
             }
         }
@@ -111,7 +111,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 if( mBOmax != value )
                 {
                     mBOmax = value;
-                    this.OnPropertyChanged("MBOmax", isInputChanged: IsManualInput);
+                    this.OnPropertyChanged("MBOmax", isDataModel: IsManualInput);
                 }
             }
         }
@@ -125,7 +125,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 if( mBOmin != value )
                 {
                     mBOmin = value;
-                    this.OnPropertyChanged("MBOmin", isInputChanged: IsManualInput);
+                    this.OnPropertyChanged("MBOmin", isDataModel: IsManualInput);
                 }
             }
         }
@@ -139,7 +139,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 if( mBOGmax != value )
                 {
                     mBOGmax = value;
-                    this.OnPropertyChanged("MBOGmax", isInputChanged: IsManualInput);
+                    this.OnPropertyChanged("MBOGmax", isDataModel: IsManualInput);
                 }
             }
         }
@@ -153,7 +153,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 if( mBOGmin != value )
                 {
                     mBOGmin = value;
-                    this.OnPropertyChanged("MBOGmin", isInputChanged: IsManualInput);
+                    this.OnPropertyChanged("MBOGmin", isDataModel: IsManualInput);
                 }
             }
         }
@@ -171,7 +171,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 if( mTmax != value)
                 {
                     mTmax = value;
-                    this.OnPropertyChanged("MTmax", isInputChanged: IsManualInput);
+                    this.OnPropertyChanged("MTmax", isDataModel: IsManualInput);
                 }
             }
         }
@@ -185,7 +185,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 if( mTmin != value )
                 {
                     mTmin = value;
-                    this.OnPropertyChanged("MTmin", isInputChanged: IsManualInput);
+                    this.OnPropertyChanged("MTmin", isDataModel: IsManualInput);
                 }
             }
         }
@@ -203,7 +203,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 if( taumax != value)
                 {
                     taumax = value;
-                    this.OnPropertyChanged("Taumax", isInputChanged: IsManualInput);
+                    this.OnPropertyChanged("Taumax", isDataModel: IsManualInput);
                 }
             }
         }
@@ -220,7 +220,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _isMELVENIXSelected != value ) {
                     _isMELVENIXSelected = value;
-                    this.OnPropertyChanged("IsMELVENIXSelected", isInputChanged: false);
+                    this.OnPropertyChanged("IsMELVENIXSelected", isDataModel: false);
                 }
             }
         }
@@ -234,7 +234,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             {
                 if( _isIACSSelected != value ) {
                     _isIACSSelected = value;
-                    this.OnPropertyChanged("IsIACSSelected", isInputChanged: false);
+                    this.OnPropertyChanged("IsIACSSelected", isDataModel: false);
                 }
             }
         }

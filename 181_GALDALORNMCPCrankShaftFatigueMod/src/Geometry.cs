@@ -1,10 +1,8 @@
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.MVVM;
-using GALDALOR.NMCP.Common.Unit.Converter;
-using GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
+using static GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
 using System;
 using System.Xml.Serialization;
-using GALDALOR.Brix.Units.Converters;
 
 namespace GALDALOR.NMCP.CrankShaftFatigue.Model
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Xml.Serialization;
-using GALDALOR.BRIX.Explorer.Core;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
@@ -113,6 +112,14 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Raises PropertyChanged for the project property the expression names.
+        /// </summary>
+        private void OnPropertyChanged(Expression<Func<Project, object>> expression, bool isDataModel)
+        {
+            OnPropertyChanged(expression.GetPropertyInfo().Name, isDataModel);
+        }
 
         public Project Clone()
         {

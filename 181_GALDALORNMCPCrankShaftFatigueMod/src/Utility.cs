@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using GALDALOR.Brix.Units;
 using GALDALOR.BRIX.Explorer;
+using GALDALOR.BRIX.Explorer.ModalDialogs;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;
 using GALDALOR.NMCP.TorsionalVibration.Model;
@@ -2517,7 +2518,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                             case Utility.OilHoleTransitionZone.TwoToThree:
                                 // The cut applies only when the fillet is a treated location and
                                 // the bearing surface is not.
-                                if (project.IsCrankpinFillet == false || project.IsCrankPinBearingSurface == true)
+                                if (project.IsCrankpinFillet != Visibility.Visible || project.IsCrankPinBearingSurface == Visibility.Visible)
                                 {
                                     // no need to do anything
                                 }
@@ -2530,7 +2531,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
 
                                 }
 
-                                if (project.IsJournalFillet == false || project.IsJournalBearingSurface == true)
+                                if (project.IsJournalFillet != Visibility.Visible || project.IsJournalBearingSurface == Visibility.Visible)
                                 {
                                     //no need to do anything
                                 }
@@ -2543,8 +2544,8 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                                 }
                                 break;
                             case Utility.OilHoleTransitionZone.OneToTwo:
-                                if ((project.IsCrankpinFillet == false)
-                                    || (project.IsCrankPinBearingSurface == true))
+                                if ((project.IsCrankpinFillet != Visibility.Visible)
+                                    || (project.IsCrankPinBearingSurface == Visibility.Visible))
                                 {
                                     // no need to do anything
                                 }
@@ -2555,7 +2556,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                                     dTauFH_MELVENIX = dTauFH_MELVENIX - dTauFH_MELVENIX * 0.12;
                                 }
 
-                                if (project.IsJournalFillet == false || project.IsJournalBearingSurface == true)
+                                if (project.IsJournalFillet != Visibility.Visible || project.IsJournalBearingSurface == Visibility.Visible)
                                 {
                                     //no change required
                                 }
@@ -2567,8 +2568,8 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                                 }
                                 break;
                             case Utility.OilHoleTransitionZone.ZeroToOne:
-                                if (project.IsCrankpinFillet == false
-                                   || project.IsCrankPinBearingSurface == true)
+                                if (project.IsCrankpinFillet != Visibility.Visible
+                                   || project.IsCrankPinBearingSurface == Visibility.Visible)
                                 {
                                     //no need to take account of that
                                 }
@@ -2579,7 +2580,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                                     dTauFH_MELVENIX = dTauFH_MELVENIX - dTauFH_MELVENIX * 0.2;
                                 }
 
-                                if (project.IsJournalFillet == false || project.IsJournalBearingSurface == true)
+                                if (project.IsJournalFillet != Visibility.Visible || project.IsJournalBearingSurface == Visibility.Visible)
                                 {
                                     //no need to change anything
                                 }

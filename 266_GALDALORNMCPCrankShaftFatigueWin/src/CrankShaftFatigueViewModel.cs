@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using GALDALOR.BRIX.Explorer;
+using GALDALOR.BRIX.Explorer.ModalDialogs;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;
@@ -335,10 +336,10 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
                 var lw = l3 - l2Left;
                 var firingAngle = Model.Engine.FiringAngleBetweenBanks.ConvertTo(Angle.Degree);
                 // staggered is true only for an inline cylinder configuration.
-                var staggered = Model.Engine.CylinderConfiguration == EngineCylinderConfiguration.Inline;
+                var staggered = Model.Engine.CylinderConfiguration == EngineCylinderConfiguration.InLine;
                 var fourstroke = Model.Engine.Type == EngineType.FourStroke;
-                // radialfromcrankpin is true only for an overhung crankshaft.
-                var radialfromcrankpin = Model.Geometry.Type == CrankShaftType.Overhung;
+                // radialfromcrankpin is passed as the semi-built flag and is true only for a semi-built crankshaft.
+                var radialfromcrankpin = Model.Geometry.Type == CrankShaftType.SemiBuilt;
 
                 List<ParameterList> lists = new List<ParameterList>();
 
@@ -355,9 +356,9 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
                               psihlower, speed, stroke, webWidth, webThickness, crankpinDiameter, crankpinBoreDiameter, journalDiameter, journalBoreDiameter,
                               mbogmax, mbogmin, l1Left, massCrank1, massCrank2, massCounterWeight1, massCounterWeight2, angleCounterWeight1, angleCounterWeight2, l3, lw, l2Left, firingAngle,
                               staggered, fourstroke, radialfromcrankpin, specialGas,
-                              out mbrogmax, out mbrogmin, out qrogmax, out qrogmin, out mbomax, out mbomin, out rmax, out rmin,
-                              out mbrfInTDCmax, out mbrfInTDCmin, out mbrfInRTCmax, out mbrfInRTCmin, out mbrfInBDCmax, out mbrfInBDCmin, out mbrfTDCmax, out mbrfTDCmin, out qrfTDCmax, out qrfTDCmin,
-                              out mbrfRTCmax, out mbrfRTCmin, out qrfRTCmax, out qrfRTCmin, out mbrfBDCmax, out mbrfBDCmin, out qrfBDCmax, out qrfBDCmin, out extraResultMax, out extraResultMin, out lists);
+                              ref mbrogmax, ref mbrogmin, ref qrogmax, ref qrogmin, ref mbomax, ref mbomin, ref rmax, ref rmin,
+                              ref mbrfInTDCmax, ref mbrfInTDCmin, ref mbrfInRTCmax, ref mbrfInRTCmin, ref mbrfInBDCmax, ref mbrfInBDCmin, ref mbrfTDCmax, ref mbrfTDCmin, ref qrfTDCmax, ref qrfTDCmin,
+                              ref mbrfRTCmax, ref mbrfRTCmin, ref qrfRTCmax, ref qrfRTCmin, ref mbrfBDCmax, ref mbrfBDCmin, ref qrfBDCmax, ref qrfBDCmin, ref extraResultMax, ref extraResultMin, ref lists);
                         break;
                     case "Import":
                         mtmax = this.CalculationContext.GetDisplayUnitAmount2(this.Model.ImportProject.MTmax);
@@ -367,13 +368,13 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
                               psihlower, speed, stroke, webWidth, webThickness, crankpinDiameter, crankpinBoreDiameter, journalDiameter, journalBoreDiameter,
                               mbogmax, mbogmin, l1Left, massCrank1, massCrank2, massCounterWeight1, massCounterWeight2, angleCounterWeight1, angleCounterWeight2, l3, lw, l2Left, firingAngle,
                               staggered, fourstroke, radialfromcrankpin, specialGas,
-                              out mbrogmax, out mbrogmin, out qrogmax, out qrogmin, out mbomax, out mbomin, out rmax, out rmin,
-                              out mbrfInTDCmax, out mbrfInTDCmin, out mbrfInRTCmax, out mbrfInRTCmin, out mbrfInBDCmax, out mbrfInBDCmin, out mbrfTDCmax, out mbrfTDCmin, out qrfTDCmax, out qrfTDCmin,
-                              out mbrfRTCmax, out mbrfRTCmin, out qrfRTCmax, out qrfRTCmin, out mbrfBDCmax, out mbrfBDCmin, out qrfBDCmax, out qrfBDCmin, out extraResultMax, out extraResultMin, out lists);
+                              ref mbrogmax, ref mbrogmin, ref qrogmax, ref qrogmin, ref mbomax, ref mbomin, ref rmax, ref rmin,
+                              ref mbrfInTDCmax, ref mbrfInTDCmin, ref mbrfInRTCmax, ref mbrfInRTCmin, ref mbrfInBDCmax, ref mbrfInBDCmin, ref mbrfTDCmax, ref mbrfTDCmin, ref qrfTDCmax, ref qrfTDCmin,
+                              ref mbrfRTCmax, ref mbrfRTCmin, ref qrfRTCmax, ref qrfRTCmin, ref mbrfBDCmax, ref mbrfBDCmin, ref qrfBDCmax, ref qrfBDCmin, ref extraResultMax, ref extraResultMin, ref lists);
                         break;
                     case "Manual input":
                         // For manual input, the user's values are converted to SI units and passed
-                        // in as the starting values. The out parameters of the same call then
+                        // in as the starting values. The ref parameters of the same call then
                         // overwrite mbrogmax through rmin.
                         specialGas = true;
                         mbogmax = this.Model.ManualInputProject.MBOGmax.ConvertTo(MomentOfForce.NewtonMeter);
@@ -393,9 +394,9 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
                               psihlower, speed, stroke, webWidth, webThickness, crankpinDiameter, crankpinBoreDiameter, journalDiameter, journalBoreDiameter,
                               mbogmax, mbogmin, l1Left, massCrank1, massCrank2, massCounterWeight1, massCounterWeight2, angleCounterWeight1, angleCounterWeight2, l3, lw, l2Left, firingAngle,
                               staggered, fourstroke, radialfromcrankpin, specialGas,
-                              out mbrogmax, out mbrogmin, out qrogmax, out qrogmin, out mbomax, out mbomin, out rmax, out rmin,
-                              out mbrfInTDCmax, out mbrfInTDCmin, out mbrfInRTCmax, out mbrfInRTCmin, out mbrfInBDCmax, out mbrfInBDCmin, out mbrfTDCmax, out mbrfTDCmin, out qrfTDCmax, out qrfTDCmin,
-                              out mbrfRTCmax, out mbrfRTCmin, out qrfRTCmax, out qrfRTCmin, out mbrfBDCmax, out mbrfBDCmin, out qrfBDCmax, out qrfBDCmin, out extraResultMax, out extraResultMin, out lists);
+                              ref mbrogmax, ref mbrogmin, ref qrogmax, ref qrogmin, ref mbomax, ref mbomin, ref rmax, ref rmin,
+                              ref mbrfInTDCmax, ref mbrfInTDCmin, ref mbrfInRTCmax, ref mbrfInRTCmin, ref mbrfInBDCmax, ref mbrfInBDCmin, ref mbrfTDCmax, ref mbrfTDCmin, ref qrfTDCmax, ref qrfTDCmin,
+                              ref mbrfRTCmax, ref mbrfRTCmin, ref qrfRTCmax, ref qrfRTCmin, ref mbrfBDCmax, ref mbrfBDCmin, ref qrfBDCmax, ref qrfBDCmin, ref extraResultMax, ref extraResultMin, ref lists);
                         break;
                     // For ImportFromTVC no calculation runs, so all four rows show 0.0.
                     case "ImportFromTVC":
@@ -953,7 +954,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
                 revolution = 360;
 
             #region TangentialForce and RadialForce
-            // These arrays are replaced by the out arguments; the sizes given here are not what
+            // These arrays are passed by ref to the calculation; the sizes given here are not what
             // the calculation returns.
             double[] TangentialForce = new double[1000];
             double[] TangentialMassForce = new double[1000];
@@ -977,12 +978,12 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
                 revolution,
                 modelInput.LoadProject.CylinderPressure,
                 modelInput.Engine.PressureBelowPiston.ConvertTo(Pressure.Pa),
-                out TangentialForce,
-                out TangentialMassForce,
-                out TangentialGasForce,
-                out RadialForce,
-                out RadialMassForce,
-                out RadialGasForce);
+                ref TangentialForce,
+                ref TangentialMassForce,
+                ref TangentialGasForce,
+                ref RadialForce,
+                ref RadialMassForce,
+                ref RadialGasForce);
 
             modelInput.LoadProject.TangentialForce = TangentialForce;
             modelInput.LoadProject.TangentialMassForce = TangentialMassForce;
@@ -1003,12 +1004,12 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
             // The torques through the cranks are built from the tangential force stored just
             // above, so this call must follow the force step.
             Utility.CN41_3_Jan2009_CalculateTorqueStress(
-                modelInput.Engine.Type == EngineType.FourStroke, modelInput.Engine.CylinderConfiguration == EngineCylinderConfiguration.Inline,
+                modelInput.Engine.Type == EngineType.FourStroke, modelInput.Engine.CylinderConfiguration == EngineCylinderConfiguration.InLine,
                     modelInput.Engine.CylindersPerBank, modelInput.Engine.Stroke.ConvertTo(Length.Meter), revolution,
                     modelInput.Engine.EngineFiringOrderBankA, modelInput.Engine.EngineFiringOrderBankB,
                     modelInput.Engine.EngineFiringOrderBankAAngle, modelInput.Engine.EngineFiringOrderBankBAngle,
                     modelInput.LoadProject.TangentialForce,
-                    out TorsionalStress);
+                    ref TorsionalStress);
             modelInput.LoadProject.TorsionalStress = TorsionalStress;
             #endregion
 
@@ -1025,12 +1026,12 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
                 modelInput.Engine.CylindersPerBank,
                 modelInput.Engine.CrankpinBoreDiameter.ConvertTo(Length.Meter), modelInput.Engine.CrankpinDiameter.ConvertTo(Length.Meter),
                 modelInput.LoadProject.TorsionalStress, revolution,
-                out MinTorsStress,
-                out MaxTorsStress,
-                out AmpTorsStress,
-                out MinTorque,
-                out MaxTorque,
-                out AmpTorque);
+                ref MinTorsStress,
+                ref MaxTorsStress,
+                ref AmpTorsStress,
+                ref MinTorque,
+                ref MaxTorque,
+                ref AmpTorque);
             modelInput.LoadProject.MinTorsStress = MinTorsStress;
             modelInput.LoadProject.MaxTorsStress = MaxTorsStress;
             modelInput.LoadProject.AmpTorsStress = AmpTorsStress;

@@ -11,9 +11,8 @@ using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Unit;
-using ModelResources = GALDALOR.NMCP.CrankShaftFatigue.Model.Properties.Resources;
 using GALDALOR.NMCP.CrankShaftFatigue.Model;
-using GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
+using static GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
 using Res = GALDALOR.NMCP.CrankShaftFatigue.Win.Properties.Resources;
 using System.Runtime.InteropServices;
 
@@ -153,7 +152,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
          TemplateReplace("<#SurfaceTreatment#>", Model.Material.SurfaceHardening.Description());
          
          // Materials
-         if (Model.Geometry.Type == CrankShaftType.Semi)
+         if (Model.Geometry.Type == CrankShaftType.SemiBuilt)
          {
             TemplateReplace("<#MatCrankpin#>", Model.Material.SemiCrankpinWebRef);
             TemplateReplace("<#MatJournal#>", Model.Material.SemiJournalRef);
@@ -167,7 +166,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
          TemplateReplace("<#SigmaBJournal#>", Model.Material.SigmaBJournal.ConvertTo(ForcePerUnitArea.Megapascal), 1);
          TemplateReplace("<#SigmaYCrankpin#>", Model.Material.SigmaYCrankpin.ConvertTo(ForcePerUnitArea.Megapascal), 1);
          TemplateReplace("<#SigmaYJournal#>", Model.Material.SigmaYJournal.ConvertTo(ForcePerUnitArea.Megapascal), 1);
-         TemplateReplace("<#DrawingNumber#>", Model.CrankshaftDrawingNumber.ToString(StringFormatHelper.DatasheetString));
+         TemplateReplace("<#DrawingNumber#>", Model.CrankshaftDrawingNumber.ToString(StringFormatHelper.RTF));
          
          // Calculate cylinder pressure for report (in SI units)
          double dPower_W = Model.Engine.Power.ConvertTo(RateOfEnergy.W);
@@ -319,7 +318,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
          {
             return false;
          }
-         if (Model.Geometry.Type == CrankShaftType.Solid && _calculationResult.dQG_CIMAC < 1.15) // journal fillet
+         if (Model.Geometry.Type == CrankShaftType.SolidForged && _calculationResult.dQG_CIMAC < 1.15) // journal fillet
          {
             return false;
          }
@@ -348,7 +347,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
                return false;
             }
          }
-         if (Model.Geometry.Type == CrankShaftType.Solid && Model.IsJournalFilletSubsurfaceRelevant)
+         if (Model.Geometry.Type == CrankShaftType.SolidForged && Model.IsJournalFilletSubsurfaceRelevant)
          {
             if(_calculationResult.dQG_Subsurface_CIMAC <= 1.15)
             {
@@ -389,7 +388,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
 
          if (CalculationContext != null)
          {
-            CalculationContext.SetReportHeaderAndFooter(export, ToolName);
+            CalculationContext.SetReportHeaderAndFooter(export, string.Empty);
          }
 
          List<string> data = new List<string>();
@@ -402,8 +401,8 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
                // datasheet format, prefixed with the RTF right-align control word.
                if (!string.IsNullOrEmpty(Model.CrankshaftDrawingNumber))
                {
-                  data.Add(rtf.Replace(Model.CrankshaftDrawingNumber.ToString(StringFormatHelper.Default),
-                     @"\qr " + Model.CrankshaftDrawingNumber.ToString(StringFormatHelper.DatasheetString)));
+                  data.Add(rtf.Replace(Model.CrankshaftDrawingNumber.ToString(StringFormatHelper.Unformatted),
+                     @"\qr " + Model.CrankshaftDrawingNumber.ToString(StringFormatHelper.RTF)));
                }
                else
                {

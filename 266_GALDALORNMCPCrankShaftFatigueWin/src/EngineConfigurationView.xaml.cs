@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using GALDALOR.NMCP.CrankShaftFatigue.Model;
 using GALDALOR.NMCP.Common.MVVM;
+using static GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
 using System.Windows.Data;
 
 namespace GALDALOR.NMCP.CrankShaftFatigue.Win

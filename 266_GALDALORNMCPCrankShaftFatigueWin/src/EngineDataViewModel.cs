@@ -2,7 +2,7 @@ using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.CrankShaftFatigue.Model;
-using GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
+using static GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
 using Microsoft.Win32;
 using Microsoft.Office.Interop.Excel;
 using System;
@@ -29,6 +29,15 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
         private bool _isFiringAngleBetweenBanks;
         private bool _isInputFiringOrderA;
         #endregion
+
+        /// <summary>
+        /// The four-stroke TCI engine type these inputs special-case is not one of this version's
+        /// EngineType values, so no engine takes those branches.
+        /// </summary>
+        private bool IsFourStrokeTci
+        {
+            get { return false; }
+        }
 
         #region public members
         [System.Runtime.InteropServices.DllImport("user32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto, ExactSpelling = true)]
@@ -68,8 +77,8 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
             this.ExhaustClose = this.Model.Engine.ExhaustClose;
             this.ChargeAirPressure = this.Model.Engine.ChargeAirPressure;
             // Firing intervals other than A all leave this flag false.
-            this.IsInputFiringOrderA = this.Model.Engine.FiringIntervals == EngineFiringIntervals.A;
-            if(this.Model.Engine.Type == EngineType.FourStrokeTCI)
+            this.IsInputFiringOrderA = this.Model.Engine.FiringIntervals == EngineFiringIntervals.EngineEqual;
+            if(IsFourStrokeTci)
             {
                 // For FourStrokeTCI the charge air field shows the pressure below the piston, and
                 // that value overwrites ChargeAirPressure in the model through the setter.
@@ -199,7 +208,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
                     this.Model.Engine.ChargeAirPressure = value;
                     // For FourStrokeTCI both model fields are kept equal, so the pressure below
                     // the piston follows every edit made here.
-                    if (this.Model.Engine.Type == EngineType.FourStrokeTCI)
+                    if (IsFourStrokeTci)
                         this.Model.Engine.PressureBelowPiston = value;
                     OnPropertyChanged("ChargeAirPressure");
                 }

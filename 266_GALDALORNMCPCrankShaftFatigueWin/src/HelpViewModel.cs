@@ -4,8 +4,7 @@ using GALDALOR.BRIX.Explorer;
 using GALDALOR.BRIX.Explorer.ModalDialogs;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.CrankShaftFatigue.Model;
-using Res = GALDALOR.NMCP.CrankShaftFatigue.Model.Properties.Resources;
-using GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
+using static GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
 using System.Runtime.InteropServices;
 
 namespace GALDALOR.NMCP.CrankShaftFatigue.Win

@@ -10,7 +10,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
     using GALDALOR.NMCP.Common.Unit;
     using GALDALOR.Brix.Units;
     using GALDALOR.NMCP.Common.Core;
-    using GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
+    using static GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
     using System.Runtime.InteropServices;
     using System.Windows;
 

@@ -93,7 +93,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
             {
                 // Column index 0 is used only when just the journal fillet is treated; every other
                 // treated-part choice gives 1.
-                return Model.Material.SurfaceTreatedPart != SurfaceTreatedPart.JournalFillet ? 1 : 0;
+                return Model.Material.SurfaceTreatedPart != SurfaceTreatedPart.Journal ? 1 : 0;
             }
         }
         public string ProductionMethodInfo1
@@ -1304,7 +1304,7 @@ Description = "For 'Nitriding' treatment, the empirical formula to calculate the
             {
                 // The oil-hole transition-zone option applies only to nitriding at the crankpin
                 // oil bore.
-                return Model.Material.SurfaceHardening == SurfaceHardening.Nitride && Model.Material.SurfaceTreatedPosition == SurfaceTreatedPosition.CrankpinOilbore;
+                return Model.Material.SurfaceHardening == SurfaceHardening.NitridingGas && Model.Material.SurfaceTreatedPosition == SurfaceTreatedPosition.BearingSurface;
             }
         }
         public Visibility HideSurfaceFatigueStrengthFieldCrankPin
@@ -1314,8 +1314,8 @@ Description = "For 'Nitriding' treatment, the empirical formula to calculate the
                 // Outside nitriding and induction hardening the crankpin field is always hidden.
                 // Under those two treatments it is hidden only when just the journal fillet is
                 // treated.
-                bool hide = Model.Material.SurfaceHardening != SurfaceHardening.Nitride && Model.Material.SurfaceHardening != SurfaceHardening.Induction
-                    ? true : Model.Material.SurfaceTreatedPart == SurfaceTreatedPart.JournalFillet;
+                bool hide = Model.Material.SurfaceHardening != SurfaceHardening.NitridingGas && Model.Material.SurfaceHardening != SurfaceHardening.InductionHardening
+                    ? true : Model.Material.SurfaceTreatedPart == SurfaceTreatedPart.Journal;
                 if (hide)
                     return Visibility.Collapsed;
                 return Visibility.Visible;
@@ -1328,8 +1328,8 @@ Description = "For 'Nitriding' treatment, the empirical formula to calculate the
             {
                 // This mirrors the crankpin rule: the journal field is hidden when the treatment
                 // is neither nitriding nor induction, or when only the crankpin fillet is treated.
-                bool hide = Model.Material.SurfaceHardening != SurfaceHardening.Nitride && Model.Material.SurfaceHardening != SurfaceHardening.Induction
-                    ? true : Model.Material.SurfaceTreatedPart == SurfaceTreatedPart.CrankpinFillet;
+                bool hide = Model.Material.SurfaceHardening != SurfaceHardening.NitridingGas && Model.Material.SurfaceHardening != SurfaceHardening.InductionHardening
+                    ? true : Model.Material.SurfaceTreatedPart == SurfaceTreatedPart.Crankpin;
                 if (hide)
                     return Visibility.Collapsed;
                 return Visibility.Visible;
@@ -1341,8 +1341,8 @@ Description = "For 'Nitriding' treatment, the empirical formula to calculate the
             {
                 // Surface strengths must be entered by hand only for a hardening method other than
                 // none, nitriding or induction, since no formula here covers those methods.
-                bool isManualInput = Model.Material.SurfaceHardening != SurfaceHardening.None && Model.Material.SurfaceHardening != SurfaceHardening.Nitride
-                    && Model.Material.SurfaceHardening != SurfaceHardening.Induction;
+                bool isManualInput = Model.Material.SurfaceHardening != SurfaceHardening.NoHardening && Model.Material.SurfaceHardening != SurfaceHardening.NitridingGas
+                    && Model.Material.SurfaceHardening != SurfaceHardening.InductionHardening;
 
                 return isManualInput ? Visibility.Visible : Visibility.Collapsed;
             }
@@ -1406,31 +1406,31 @@ Description = "For 'Nitriding' treatment, the empirical formula to calculate the
                     this.productionMethodInfo1 = "K=0.93 for cast steel crankshafts with cold rolling treatment in fillet area according to IACS M53";
                     this.productionMethodInfo2 = this.productionMethodInfo3 = this.productionMethodInfo4 = "";
                     break;
-                case GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.ProductionMethod.ForgedContinuousGrainFlow:
+                case GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.ProductionMethod.ContinuousGrainFlowForged:
                     this.productionMethodInfo1 ="Continuous grain flow forged means documented forging that results in a flow of segregations tangential to the main principipal stress direction in the web fillets.";
                     this.productionMethodInfo2 ="It does not apply to oil holes (where Kh=1). For IACS method calculation, K>1 is only applied to fatigue strength in fillet area. For oil bore area, using K=1.0";
                     this.productionMethodInfo3 ="The documentation is to be made on a Crankthrow that is cut in the Crank plane and etched in order to illustrate the grain flow. ";
                     this.productionMethodInfo4 ="It is essential that this is made with fillets in the finished condition. I.e. for recessed fillets, CGF may be difficult to obtain as the recess normally cuts the grain flow.";
                     break;
-                case GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.ProductionMethod.Freeform:
+                case GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.ProductionMethod.FreeFormForged:
                     this.productionMethodInfo1 = "Free form forging means all kinds of forging processes that are neither continuous grain flow nor slab forging.";
                     this.productionMethodInfo2 = this.productionMethodInfo3 = this.productionMethodInfo4 = "";
                     break;
-                case GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.ProductionMethod.Slab:
+                case GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.ProductionMethod.SlabForged:
                     this.productionMethodInfo1 = "Slab forging means processes where a forged slab is oxycut or machined to form Crankthrows, and then twisted into positions.";
                     this.productionMethodInfo2 = "All similar processes where material from the centre of the slab ends up in the web fillets fall into this category.";
                     this.productionMethodInfo3 = "This does not apply to oil holes provided that they are not a part that origins from the slab centre, i.e. normally Kh=1 for oil holes.";
                     this.productionMethodInfo4 = "";
                     break;
-                // The high-clean forged and high-clean free-form methods share the same
+                // The two clean-steel methods (cgf or free form, and slab) share the same
                 // explanatory text.
-                case GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.ProductionMethod.ForgedContinuousGrainFlowAndHighClean:
-                case GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.ProductionMethod.FreeformAndHighClean:
+                case GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.ProductionMethod.CleanSteelFreeFormForging:
+                case GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.ProductionMethod.CleanSteelSlabForging:
                     this.productionMethodInfo1 = "For steels with a especially high cleanliness the factors Kb=Kt=Kh=1.1 for web fillets and oil holes and apply for both CGF and free form forging.";
                     this.productionMethodInfo2 = "When clean steels are combined with slab forging, Kb=Kt=1.0 for web fillets and Kh=1.1 for oil hoels.";
                     this.productionMethodInfo3 = this.productionMethodInfo4 = "";
                     break;
-                case GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.ProductionMethod.FreeformAndSuperClean:
+                case GALDALOR.NMCP.CrankShaftFatigue.Model.Utility.ProductionMethod.SuperCleanForgedSteel:
 
                     this.productionMethodInfo1 = "For 'super' clean forged steel, factors will be decided on case-by-case basis.";
                     this.productionMethodInfo2 = this.productionMethodInfo3 = this.productionMethodInfo4 = "";
@@ -1452,7 +1452,7 @@ Description = "For 'Nitriding' treatment, the empirical formula to calculate the
             // Only for CrankPinAndWebIn does the journal copy the crankpin's tensile and yield
             // strengths. For every other type the journal values stay independent and can be
             // edited on their own.
-            if (Model.Material.Type == CrankShaftType.CrankPinAndWebIn)
+            if (Model.Material.Type == CrankShaftType.SolidForged)
             {
                 // Setting through the property, not the model field, runs the SigmaBJournal
                 // setter. That setter already recomputes the subsurface strengths, so a crankpin

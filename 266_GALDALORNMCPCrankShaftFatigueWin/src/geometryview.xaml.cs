@@ -1,6 +1,6 @@
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.CrankShaftFatigue.Model;
-using GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
+using static GALDALOR.NMCP.CrankShaftFatigue.Model.Utility;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -71,7 +71,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
             HideImage(result);
             // Every type other than Built, not only a semi-built value, takes the semi-built
             // branch.
-            if (result.Type == CrankShaftType.Built)
+            if (result.Type == CrankShaftType.SolidForged)
             {
                 result.ShowSemiBuilt = false;
                 result.ShowCrankDimensionsImage = true;
