@@ -82,6 +82,12 @@ namespace GALDALOR.Nauticus.Hull.Model
         public bool UseDirectCalculatedLoads => !Notations.IsmDirectCalculatedLoadsNull() && Notations.mDirectCalculatedLoads;
 
         public DryCargoNotationsEnum DryCargoEnum => Data.GetDryCargoType();
+
+        public bool IsTanker => Data.IsTanker();
+        public bool IsBulkCarrier => Data.IsBulkCarrier();
+        public bool IsDryCargo => Data.IsDryCargo();
+        public bool IsOreCarrier => !Notations.IsmOreNull() && Notations.mOre;
+        public GrabLoadingIBxTypes.Types GrabLoadingNotation => Notations.IsmGrabLoadingIBxNull() ? GrabLoadingIBxTypes.Types.undefined : (GrabLoadingIBxTypes.Types)Notations.mGrabLoadingIBx;
         public DryCargoStrengthNotations.Types DryCargoStrengthEnum => Data.GetDryCargoStrength();
     }
 }

@@ -18,9 +18,6 @@ using GALDALOR.Nauticus.Hull.Profiles.Model;
 namespace GALDALOR.ShipRules.Common {
 	public partial class FEMCommands_LoadConditions : FEMCommands_Parent {
 
-		protected RLOAD_SCENARIO_dummy _rlsdef;
-
-		protected virtual RuleInprocClient RuleClient { get; }
 
 		/// <summary>
 		/// Returns the wave torsional moment from rule MwtLC_OK at distance x from the aft

@@ -5,7 +5,7 @@ using GALDALOR.Nauticus.Hull.CsisModel.BasisDefNS;
 using GALDALOR.Nauticus.Hull.CsisModel.TechObjectsDS;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.Common.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.ShipRules.Common

@@ -13,24 +13,8 @@ using GALDALOR.Nauticus.Hull.ProfileLibrary;
 
 namespace GALDALOR.ShipRules.Common
 {
-    public class FEMCommands_LoadConditions : FEMCommands_Parent
+    public partial class FEMCommands_LoadConditions : FEMCommands_Parent
     {
-        protected List<string> _csisLoadConditionIDs;
-        protected LoadConditionType _xmlCurrentLC;
-
-        protected List<PointLoad> _pointLoads;
-        protected List<LineLoad> _lineLoads;
-        protected List<SurfaceLoad> _surfaceLoads;
-
-        protected double _pointLoadPosTolerance;
-        protected double _lineLoadPosTolerance;
-
-        protected Dictionary<string, Vector> _cachedLoadPoints;
-
-        public string FeAnalysisId { get; set; }
-        protected FEMCommands_Plates PlateCmd { get; set; }
-        protected FEMCommands_Stiffeners StiffCmd { get; set; }
-
         #region Point loads
 
         /// <summary>

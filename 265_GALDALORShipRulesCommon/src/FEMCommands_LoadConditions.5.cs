@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
@@ -18,22 +18,8 @@ using AltovaXML;
 
 namespace GALDALOR.ShipRules.Common
 {
-    public class FEMCommands_LoadConditions : FEMCommands_Parent
+    public partial class FEMCommands_LoadConditions : FEMCommands_Parent
     {
-        #region  Constants
-
-        /// <summary>
-        /// Default tolerance value for seeing if something is zero
-        /// </summary>
-        protected const double IsZeroTolerance = 0.000001;
-
-        #endregion
-
-        protected FEMCommands_Plates PlateCmd { get; set; }
-        protected FEMCommands_Stiffeners StiffCmd { get; set; }
-        protected FEMCommands_CrossSections CrossSecCmd { get; set; }
-        public double PointLoadPosTolerance { get; set; }
-
         #region Deck Arrangement
 
         /// <summary>

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Text;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.CompartmentTypeDS;
 using GALDALOR.Nauticus.Hull.CsisModel.NoteDS;
 using GALDALOR.Nauticus.Hull.CsisModel.SectionDS;

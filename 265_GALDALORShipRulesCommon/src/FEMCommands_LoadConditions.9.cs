@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.CrossSection.Utils;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel.HydrostaticLoadDistributionDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Utils;

@@ -13,7 +13,7 @@ using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 
 namespace GALDALOR.ShipRules.Common
 {
-    public class FEMCommands_LoadConditions : FEMCommands_Parent
+    public partial class FEMCommands_LoadConditions : FEMCommands_Parent
     {
         protected RLOAD_SCENARIO_dummy _rlsdef;
         protected RLOADS_dummy _lo;

@@ -1,5 +1,3 @@
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.Nauticus.Hull.HullModel;
 
 namespace GALDALOR.ShipRules.Common
 {

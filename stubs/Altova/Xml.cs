@@ -71,6 +71,29 @@ namespace Altova.Xml
             foreach (var node in Nodes()) yield return _create(node);
         }
 
+        /// <summary>Adds a new empty element of this name (in the parent's namespace) at the end and returns it.</summary>
+        public T Append()
+        {
+            var doc = _parent as XmlDocument ?? _parent.OwnerDocument;
+            var element = doc.CreateElement(_localName, _parent is XmlDocument ? "" : _parent.NamespaceURI);
+            _parent.AppendChild(element);
+            return _create(element);
+        }
+
+        /// <summary>The element at a zero-based index; throws when there is none.</summary>
+        public T At(int index)
+        {
+            var i = 0;
+            foreach (var node in Nodes()) if (i++ == index) return _create(node);
+            throw new ArgumentOutOfRangeException(nameof(index));
+        }
+
+        /// <summary>Removes the first element of this name.</summary>
+        public void Remove()
+        {
+            foreach (var node in Nodes()) { _parent.RemoveChild(node); return; }
+        }
+
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
