@@ -12,7 +12,7 @@ using GALDALOR.NMCP.TorsionalVibration.Controller;
 using GALDALOR.NMCP.TorsionalVibration.Model;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using GALDALOR.NMCP.TorsionalVibration.Model.Result;
-using GALDALOR.NMCP.TorsionalVibration.Model.Solver;
+using static GALDALOR.NMCP.TorsionalVibration.Model.Solver;
 using GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain;
 using Timer = System.Windows.Forms.Timer;
 

@@ -8,7 +8,7 @@ using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.TorsionalVibration.Controller;
 using GALDALOR.NMCP.TorsionalVibration.Model;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
-using GALDALOR.NMCP.TorsionalVibration.Model.Solver;
+using static GALDALOR.NMCP.TorsionalVibration.Model.Solver;
 using GALDALOR.NMCP.TorsionalVibration.Win.Controls;
 using GALDALOR.NMCP.TorsionalVibration.Win.Dialogs;
 using GALDALOR.NMCP.TorsionalVibration.Win.Properties;

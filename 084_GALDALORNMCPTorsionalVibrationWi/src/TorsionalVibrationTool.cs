@@ -24,7 +24,7 @@ using GALDALOR.NMCP.TorsionalVibration.Model.Exception;
 using GALDALOR.NMCP.TorsionalVibration.Model.Export;
 using GALDALOR.NMCP.TorsionalVibration.Model.Result;
 using GALDALOR.NMCP.TorsionalVibration.Model.Result.ReportExporter;
-using GALDALOR.NMCP.TorsionalVibration.Model.Solver;
+using static GALDALOR.NMCP.TorsionalVibration.Model.Solver;
 using GALDALOR.NMCP.TorsionalVibration.Model.Wizard;
 using GALDALOR.NMCP.TorsionalVibration.Win.Controls;
 using GALDALOR.NMCP.TorsionalVibration.Win.Controls.ManualEngine;

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Linq;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using GALDALOR.NMCP.TorsionalVibration.Model.Result;
-using GALDALOR.NMCP.TorsionalVibration.Model.Solver;
+using static GALDALOR.NMCP.TorsionalVibration.Model.Solver;
 using GALDALOR.NMCP.TorsionalVibration.Controller;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Core.RTF;

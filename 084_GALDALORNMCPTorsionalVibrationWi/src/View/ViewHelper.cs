@@ -7,7 +7,7 @@ using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.TorsionalVibration.Model;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using GALDALOR.NMCP.TorsionalVibration.Model.Result;
-using GALDALOR.NMCP.TorsionalVibration.Model.Solver;
+using static GALDALOR.NMCP.TorsionalVibration.Model.Solver;
 using GALDALOR.NMCP.TorsionalVibration.Win.Controls;
 using System;
 using System.Collections.Generic;

@@ -431,6 +431,23 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                    engine.OperatingModeDependentPropertieses.Any(p => p.TuningModeSetting != null);
         }
 
+        /// <summary>
+        /// The engine's harmonic excitation holds no misfiring harmonic component data.
+        /// </summary>
+        public static bool NoHarmonicDataForMisfiring(DieselEngine engine)
+        {
+            return engine.HarmonicsMethod == null || engine.HarmonicsMethod.MisfiringData == null ||
+                   engine.HarmonicsMethod.MisfiringData.Length == 0;
+        }
+
+        /// <summary>
+        /// Misfiring harmonic data is given, but not as dual-fuel excitation.
+        /// </summary>
+        public static bool IsSingleFuelExcitationForMisfiring(DieselEngine engine)
+        {
+            return !NoHarmonicDataForMisfiring(engine) && !IsDualFuelExcitationForMisfiring(engine);
+        }
+
         public static bool IsIceClass(Propeller propeller)
         {
             return propeller != null && !string.IsNullOrEmpty(propeller.IceClass) && propeller.IceClass != IceClass[0];
