@@ -42,6 +42,8 @@ namespace GALDALORSOLMEREXTaskExecutionHos.Tests
                 RedirectStandardOutput = true,
                 WorkingDirectory = dir,
             };
+            // On a two-core machine Mono's thread pool starts with two threads, and the host's WCF sessions can wait on each other.
+            info.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "16";
             var host = Process.Start(info);
             var opened = new ManualResetEvent(false);
             host.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.Contains("Service host opened successfully")) opened.Set(); };
@@ -60,6 +62,7 @@ namespace GALDALORSOLMEREXTaskExecutionHos.Tests
             // Off xunit's synchronization context, which would otherwise hold the test open until
             // the async client's background worker has closed its channel.
             SynchronizationContext.SetSynchronizationContext(null);
+            ThreadPool.SetMinThreads(32, 32);
             var host = StartHost();
             try
             {
