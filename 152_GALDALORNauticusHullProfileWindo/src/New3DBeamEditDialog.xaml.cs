@@ -55,7 +55,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows
                 DimensionsForIprofile ibeamDim = new DimensionsForIprofile(
                                     300, 150, 7.1, 10.7, 15.0, 0, 0);
                 StiffenerProfile newIbeamProf = new StiffenerProfile(
-                    ProfileType.IProfile, ibeamDim, string.Empty);
+                    ProfileType.Ibeam, ibeamDim, string.Empty);
                 newIbeamProf.RecalculateProperties();
                 ViewModel.OnIbeamSquareButtonSelect();
                 ViewModel.CurrentProfile = newIbeamProf;

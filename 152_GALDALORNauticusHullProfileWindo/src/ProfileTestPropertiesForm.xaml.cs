@@ -75,9 +75,9 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows
             // The profile line texts are rebuilt from the edited profile so that "Use this
             // profile" can recreate it later.
             profileNumber = (int)InputSetupAllProfiles.GetComboIndexFromProfileType(profNew.ProfileType);
-            dimensionText = edi.ViewModel.InputViewMod.TruncateProfileDims();
-            paramText = edi.ViewModel.InputViewMod.ParamString(edi.ViewModel.FlipYSelected, edi.ViewModel.FlipZSelected);
-            corrosionText = edi.ViewModel.InputViewMod.TruncateCorrosions();
+            dimensionText = New3DBeamProfManInputViewModel.TruncateProfileDims(edi.ViewModel.InputViewMod);
+            paramText = New3DBeamProfManInputViewModel.ParamString(edi.ViewModel.InputViewMod, edi.ViewModel.FlipYSelected, edi.ViewModel.FlipZSelected);
+            corrosionText = New3DBeamProfManInputViewModel.TruncateCorrosions(edi.ViewModel.InputViewMod);
             ProfNoTxt.Text = profileNumber.ToString();
             DimTxt.Text = dimensionText;
             ParamTxt.Text = paramText;
@@ -364,7 +364,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows
             profileZero.PlateTotalWidthInMillimeter = stiffenerPrimaryProfile.PlateTotalWidthInMillimeter;
             profileZero.PlateBruttoThickness = stiffenerPrimaryProfile.PlateBruttoThickness;
 
-            if (stiffenerPrimaryProfile.ProfileType == ProfileEnum.UKA864)
+            if (stiffenerPrimaryProfile.ProfileType == ProfileType.UProfileUnderPlate)
             {
                 // The positive-height check keeps the division in the slope below from dividing by
                 // zero. If it fails, the equivalent profile keeps its default flip setting.
@@ -446,7 +446,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows
                     dims.BulbSquareHeightA = ParseLength(THead.Text);
                 }
             }
-            else if (stiffenerPrimaryProfile.Category == ProfileCategory.LProfile)
+            else if (stiffenerPrimaryProfile.Category == ProfileCategory.LprofilesCategory)
             {
                 if (stiffenerPrimaryProfile.Dimension is DimensionsForLprofile dims)
                 {
@@ -457,7 +457,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows
                     dims.HeadWebThickness = ParseLength(THead.Text);
                 }
             }
-            else if (stiffenerPrimaryProfile.Category == ProfileCategory.TProfile)
+            else if (stiffenerPrimaryProfile.Category == ProfileCategory.TprofilesCategory)
             {
                 if (stiffenerPrimaryProfile.Dimension is DimensionsForTprofile dims)
                 {
@@ -503,7 +503,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows
                     THeadLabel.Text = "a-dim:";
                 }
             }
-            else if (stiffenerPrimaryProfile.Category == ProfileCategory.LProfile)
+            else if (stiffenerPrimaryProfile.Category == ProfileCategory.LprofilesCategory)
             {
                 if (stiffenerPrimaryProfile.Dimension is DimensionsForLprofile dims)
                 {
@@ -517,7 +517,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows
                     THeadLabel.Text = "T-head:";
                 }
             }
-            else if (stiffenerPrimaryProfile.Category == ProfileCategory.TProfile)
+            else if (stiffenerPrimaryProfile.Category == ProfileCategory.TprofilesCategory)
             {
                 if (stiffenerPrimaryProfile.Dimension is DimensionsForTprofile dims)
                 {

@@ -15,7 +15,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ProfileSelector
     public class ProfileGeometryPlotControl : UserControl
     {
         private readonly Canvas _drawingArea = new Canvas { ClipToBounds = true, MinHeight = 200 };
-        private StiffenerProfile _currentProfile, _unCorrodedProfile, _equivalentProfile, _nextProfile;
+        private StiffenerProfile _currentProfile, _unCorrodedProfile, _equivalentProfile, _nextProfile, _taperedMidProfile, _taperedEndProfile;
         private Length _curvedPlateRadius = new Length(0);
 
         public ProfileGeometryPlotControl()
@@ -28,6 +28,12 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ProfileSelector
         public StiffenerProfile UnCorrodedProfile { get { return _unCorrodedProfile; } set { _unCorrodedProfile = value; Redraw(); } }
         public StiffenerProfile EquivalentProfile { get { return _equivalentProfile; } set { _equivalentProfile = value; Redraw(); } }
         public StiffenerProfile NextProfile { get { return _nextProfile; } set { _nextProfile = value; Redraw(); } }
+        /// <summary>Middle and end sections of a tapered profile, drawn behind the start section.</summary>
+        public StiffenerProfile TaperedMidProfile { get { return _taperedMidProfile; } set { _taperedMidProfile = value; Redraw(); } }
+        public StiffenerProfile TaperedEndProfile { get { return _taperedEndProfile; } set { _taperedEndProfile = value; Redraw(); } }
+
+        /// <summary>The canvas the outlines are drawn on (rendered by the report).</summary>
+        public Canvas DrawingArea { get { return _drawingArea; } }
 
         /// <summary>Radius of a curved plate; zero for a flat plate.</summary>
         public Length CurvedPlateRadius { get { return _curvedPlateRadius; } set { _curvedPlateRadius = value; Redraw(); } }
@@ -44,6 +50,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ProfileSelector
                 var layers = new[]
                 {
                     Tuple.Create(_nextProfile, Brushes.LightGray),
+                    Tuple.Create(_taperedEndProfile, Brushes.Green),
+                    Tuple.Create(_taperedMidProfile, Brushes.LightGreen),
                     Tuple.Create(_unCorrodedProfile, Brushes.Gray),
                     Tuple.Create(_equivalentProfile, Brushes.Blue),
                     Tuple.Create(_currentProfile, Brushes.Black)

@@ -1,9 +1,7 @@
 using System;
 using GALDALOR.Nauticus.Hull.Basis.Interfaces;
-using GALDALOR.Nauticus.Hull.Basis.RuleCheck;
 using System.Windows.Controls;
 using System.Windows;
-using GALDALOR.Nauticus.Hull.Basis.Utility;
 using GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel;
 using GALDALOR.Nauticus.Hull.ProfileWindows.ProfileSelector;
 using GALDALOR.Nauticus.Hull.ProfileWindows.UserControls;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using GALDALOR.Nauticus.Hull.Basis.Interfaces.Data;
 using GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel;
 
 namespace GALDALOR.Nauticus.Hull.ProfileWindows.UserControls

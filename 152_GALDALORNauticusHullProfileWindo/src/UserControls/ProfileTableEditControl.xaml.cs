@@ -4,8 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
-using GALDALOR.Nauticus.Hull.Basis.Interfaces.Data;
-using GALDALOR.Nauticus.Profiles;
 using log4net;
 using GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel;
 

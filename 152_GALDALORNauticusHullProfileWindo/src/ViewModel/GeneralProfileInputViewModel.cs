@@ -446,7 +446,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
                 newDim.IxInputInCm4 = 1.0;
                 newDim.CwInputInCm6 = 1.0;
 
-                StiffenerProfile dummyProfile = new StiffenerProfile(ProfileType.GeneralProfile, newDim);
+                StiffenerProfile dummyProfile = new StiffenerProfile(ProfileType.GeneralProfile, newDim, "");
                 NewProfileSelected(dummyProfile);
             }
 
@@ -620,7 +620,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
                         if ((tempProf == null) || (tempDim == null))
                         {
                             tempDim = new DimensionsForGeneralProfile();
-                            GeneralProfile = new StiffenerProfile(ProfileType.GeneralProfile, tempDim);
+                            GeneralProfile = new StiffenerProfile(ProfileType.GeneralProfile, tempDim, "");
                         }
                         // At least three values are needed for Wx, Ix and Cw at indices 0 to 2. A
                         // four-element array sets only these.
@@ -657,7 +657,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
                     {
                         DimensionsForGeneralProfile tempDim = new DimensionsForGeneralProfile();
                         tempDim.OuterCircumferentialPoints.Add(new PlottingPoint(0.0, 0.0, 0.0));
-                        GeneralProfile = new StiffenerProfile(ProfileType.GeneralProfile, tempDim);
+                        GeneralProfile = new StiffenerProfile(ProfileType.GeneralProfile, tempDim, "");
                     }
                     bool flipAboutHorizontalAxis = false;
                     bool flipAboutVerticalAxis = false;

@@ -77,7 +77,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             try
             {
                 var dummyDim = new DimensionsForCircularTube(50, 10, 0, 0, 0, 0);
-                var dummyStiff = new StiffenerProfile(ProfileType.TubeOuterSize, dummyDim, "");
+                var dummyStiff = new StiffenerProfile(ProfileType.CircularTube, dummyDim, "");
                 _profileObjects.Add(dummyStiff);
                 var dummyMatInpItem = new MaterialInput { MaterialId = 1, ShearFy = 1.0, ShearFz = 1.0, IgnoreShC = false };
                 _materialInputs.Add(dummyMatInpItem);
@@ -1725,7 +1725,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             if ((listId >= 0) && (listId < _profileObjects.Count))
                 return _profileObjects[listId].ProfileType;
             else
-                return ProfileType.TubeOuterSize;
+                return ProfileType.CircularTube;
         }
 
         public void AddProfileItem(ProfileType libraryTypeNo, ProfileListItem nextItem)

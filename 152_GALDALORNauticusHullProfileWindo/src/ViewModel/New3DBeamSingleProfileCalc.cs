@@ -358,7 +358,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
 
                iPos = 4;
                string sMessage = null;
-               var vmps = vms.CreateStressPointArray(ref prof, ref sMessage);
+               var vmps = vms.CreateStressPointArray(ref prof, out sMessage);
 
                iPos = 5;
                if (!string.IsNullOrEmpty(sMessage))

@@ -5,8 +5,6 @@ using System.Globalization;
 using System.Reflection;
 using System.Windows;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.SupportingClasses;
-using GALDALOR.Nauticus.Hull.ProfileWindows.XmlInterface;
 using log4net;
 using log4net.Config;
 using Point = System.Windows.Point;

@@ -37,7 +37,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             // a type is selected. allProfiles keeps the full set for filtering.
             var library = Library.CreateLibraryFromFiles(onlyUseSelectedProfiles: true);
             allProfiles = library.AllProfiles;
-            foreach (var profile in library.AllProfiles)
+            foreach (StiffenerProfile profile in library.AllProfiles)
             {
                 if (profile != null)
                 {
@@ -76,7 +76,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             // Profiles gets the whole reloaded library, not only the current type, until the type
             // changes again.
             Profiles.Clear();
-            foreach (var profile in library.AllProfiles)
+            foreach (StiffenerProfile profile in library.AllProfiles)
             {
                 if (profile != null)
                 {
@@ -238,18 +238,18 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
                 // which the parsed type set next overrides.
                 switch (tmpProfile.Category)
                 {
-                    case ProfileCategory.FlatBar:
+                    case ProfileCategory.FlatBarsCategory:
                         // This will update the category to FlatBar
                         SelectFlatBarCommand.Execute(null);
                         break;
-                    case ProfileCategory.BulbBar:
+                    case ProfileCategory.BulbsCategory:
                         // This will update the category to BulbBar and invoke the combo box to be updated
                         SelectBulbBarCommand.Execute(null);
                         break;
-                    case ProfileCategory.LBar:
+                    case ProfileCategory.LprofilesCategory:
                         SelectLprofileCommand.Execute(null);
                         break;
-                    case ProfileCategory.TBar:
+                    case ProfileCategory.TprofilesCategory:
                         SelectTprofileCommand.Execute(null);
                         break;
                 }
@@ -671,7 +671,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
 
                 var culture = CultureInfo.InvariantCulture.NumberFormat;
 
-                var categoryType = ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(categoryNumber);
+                var categoryType = ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(categoryNumber, ProfileType.FlatBar);
 
                 LastUsedBulbType = ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(bulbProfile, ProfileType.BulbedFlat);
                 LastUsedLBarType = ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(lProfile, ProfileType.Angle);
@@ -796,13 +796,13 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             // have none.
             switch (currentCategory)
             {
-                case ProfileCategory.BulbBar:
+                case ProfileCategory.BulbsCategory:
                     LastUsedBulbType = currentType;
                     break;
-                case ProfileCategory.LBar:
+                case ProfileCategory.LprofilesCategory:
                     LastUsedLBarType = currentType;
                     break;
-                case ProfileCategory.TBar:
+                case ProfileCategory.TprofilesCategory:
                     LastUsedTBarType = currentType;
                     break;
             }
@@ -939,7 +939,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             // Update the LastType of the current figure
             SetLastUsedType();
 
-            SelectedCategory = ProfileCategory.FlatBar;
+            SelectedCategory = ProfileCategory.FlatBarsCategory;
         }
 
 
@@ -948,10 +948,10 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             // Update the LastType of the current figure
             SetLastUsedType();
 
-            SelectedCategory = ProfileCategory.BulbBar;
+            SelectedCategory = ProfileCategory.BulbsCategory;
             // Unknown means there is no remembered type, so the first type of the category, picked
             // by UpdateProfileTypeCombo, stays.
-            if (LastUsedBulbType != ProfileType.Unknown)
+            if (LastUsedBulbType != ProfileType.Undefined)
             {
                 SelectedProfType = LastUsedBulbType;
             }
@@ -963,8 +963,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             // Update the LastType of the current figure
             SetLastUsedType();
 
-            SelectedCategory = ProfileCategory.LBar;
-            if (LastUsedLBarType != ProfileType.Unknown)
+            SelectedCategory = ProfileCategory.LprofilesCategory;
+            if (LastUsedLBarType != ProfileType.Undefined)
             {
                 SelectedProfType = LastUsedLBarType;
             }
@@ -981,8 +981,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             // Update the LastType of the current figure
             SetLastUsedType();
 
-            SelectedCategory = ProfileCategory.TBar;
-            if (LastUsedTBarType != ProfileType.Unknown)
+            SelectedCategory = ProfileCategory.TprofilesCategory;
+            if (LastUsedTBarType != ProfileType.Undefined)
             {
                 SelectedProfType = LastUsedTBarType;
             }
@@ -998,18 +998,18 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
         {
             switch (currentCategory)
             {
-                case ProfileCategory.FlatBar:
+                case ProfileCategory.FlatBarsCategory:
                     break;
 
-                case ProfileCategory.BulbBar:
+                case ProfileCategory.BulbsCategory:
                     LastUsedBulbType = currentType;
                     break;
 
-                case ProfileCategory.LBar:
+                case ProfileCategory.LprofilesCategory:
                     LastUsedLBarType = currentType;
                     break;
 
-                case ProfileCategory.TBar:
+                case ProfileCategory.TprofilesCategory:
                     LastUsedTBarType = currentType;
                     break;
             }
@@ -1021,7 +1021,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             CurrentTypeDescriptions.Clear();
 
             // Then filter and populate the profile type combo box accordingly
-            foreach (var pair in allProfileTypes.FilterByCategory(currentSelectedCategory))
+            foreach (ProfileTypeDescription pair in allProfileTypes.FilterByCategory(currentSelectedCategory))
             {
                 // Descriptions added here take the current IsNeo value, because the IsNeo setter
                 // only updates those already listed.
@@ -1060,7 +1060,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             Profiles.Clear();
             isUpdatingSelection = false;
 
-            foreach (var profile in allProfiles.FilterByType(currentSelectedType))
+            foreach (StiffenerProfile profile in allProfiles.FilterByType(currentSelectedType))
             {
                 if (profile != null)
                 {
@@ -1142,7 +1142,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
         private void OnCheckIfFlangeInputIsVisible()
         {
             // Flange inputs are shown only for the L and T categories.
-            if (currentCategory == ProfileCategory.LBar || currentCategory == ProfileCategory.TBar)
+            if (currentCategory == ProfileCategory.LprofilesCategory || currentCategory == ProfileCategory.TprofilesCategory)
             {
                 IsFlangeInputVisible = Visibility.Visible;
             }
@@ -1228,13 +1228,13 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
 
             switch (objCategory)
             {
-                case ProfileCategory.FlatBar:
+                case ProfileCategory.FlatBarsCategory:
                     general = "Flatbar.png";
                     detail = string.Empty;
                     break;
 
                 // Several bulb types share one pair of figures. Types not listed get no figure.
-                case ProfileCategory.BulbBar:
+                case ProfileCategory.BulbsCategory:
                     {
                         switch (objPropType)
                         {
@@ -1271,7 +1271,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
                         }
                     }
                     break;
-                case ProfileCategory.LBar:
+                case ProfileCategory.LprofilesCategory:
                     {
                         // L and T types not listed here leave both names empty, which hides both
                         // figures.
@@ -1302,7 +1302,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
                     }
                     break;
 
-                case ProfileCategory.TBar:
+                case ProfileCategory.TprofilesCategory:
                     {
                         switch (objPropType)
                         {

@@ -10,9 +10,7 @@ using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using GALDALOR.Brix.Units;
-using GALDALOR.Brix.Units.Helpers;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.Nauticus.Hull.ProfileWindows.UserControls;
@@ -838,7 +836,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             if (!String.IsNullOrEmpty(SectModWithPlate))      // this is blank for Dev_Roll profile
             {
                 diffAbsolut = Convert.ToDouble(SectModWithPlate, culture);
-                foreach (var profile in lookup)
+                foreach (StiffenerProfile profile in lookup)
                 {
                     double zOfProfile = profile.Dimension.TableZmoduleWithStandardPlateInCubicMeter*1000000;
                     double diff = Math.Abs(diffAbsolut - zOfProfile);
@@ -886,7 +884,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
                     EquivProfProp5 = smalDiff.ToString("0.0", culture); 
                     EquivProfProp6 = SectModWithPlate;
                 }
-                else if (profType == ProfileCategory.Iprofile || profType == ProfileCategory.RoundBulb)
+                else if (profType == ProfileCategory.IprofilesCategory || profType == ProfileCategory.RoundBulb)
                 {
                     EquivProfTitle1 = "h [mm]";
                     EquivProfTitle2 = "t [mm]";

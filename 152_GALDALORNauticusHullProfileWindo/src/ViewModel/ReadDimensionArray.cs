@@ -42,7 +42,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel {
             // profiles with empty web height and thickness
             ProfileType pType = GetProfileTypeFromComboIndex(
                 (ComboBoxProfileTypeIndexNumbers)comboIndexTypeNo);
-            ProfileCategory pCategory = pType.GetCategoryFromType();
+            ProfileCategory pCategory = ProfileTypeEnums.GetCategoryFromType(pType);
 
             // Prevent continous recalculation of the profile properties
             profile.IsUpdatingProperties = true;
@@ -60,61 +60,61 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel {
             // --------------------------------------------
             // Read depending on new type
             switch (pCategory) {
-                case ProfileCategory.FlatBar:
+                case ProfileCategory.FlatBarsCategory:
                     ReadDimensionArrayForFlatBars(dims, ref dimObject, ref profile);
                     break;
 
-                case ProfileCategory.Bulb:
+                case ProfileCategory.BulbsCategory:
                     ReadDimensionArrayForBulbs(
                         comboIndexTypeNo, dims, ref dimObject, ref profile);
                     break;
 
-                case ProfileCategory.LBeam:
+                case ProfileCategory.LprofilesCategory:
                     ReadDimensionArrayForLProfile(
                         comboIndexTypeNo, dims, ref dimObject, ref profile);
                     break;
 
-                case ProfileCategory.TBeam:
+                case ProfileCategory.TprofilesCategory:
                     ReadDimensionArrayForTProfile(
                         comboIndexTypeNo, dims, ref dimObject, ref profile);
                     break;
 
-                case ProfileCategory.IBeam:
+                case ProfileCategory.IprofilesCategory:
                     ReadDimensionArrayForIProfile(
                         comboIndexTypeNo, dims, ref dimObject, ref profile);
                     break;
 
-                case ProfileCategory.CBeam:
+                case ProfileCategory.CprofilesCategory:
                     ReadDimensionArrayForChannel(
                         comboIndexTypeNo, dims, ref dimObject, ref profile);
                     break;
 
-                case ProfileCategory.CircularTube:
+                case ProfileCategory.CircularTubeCategory:
                     ReadDimensionArrayForCircularTube(
                         comboIndexTypeNo, dims, ref dimObject, ref profile);
                     break;
 
-                case ProfileCategory.CorrugatedBent:
+                case ProfileCategory.CorrugatedBentCategory:
                     ReadDimensionArrayForCorrugatedBent(
                         comboIndexTypeNo, dims, ref dimObject, ref profile);
                     break;
 
-                case ProfileCategory.CorrugatedWeld:
+                case ProfileCategory.CorrugatedWeldedCategory:
                     ReadDimensionArrayForCorrugatedWelded(
                         comboIndexTypeNo, dims, ref dimObject, ref profile);
                     break;
 
-                case ProfileCategory.HollowBox:
+                case ProfileCategory.HollowBoxCategory:
                     ReadDimensionArrayForHollowBox(
                         comboIndexTypeNo, dims, ref dimObject, ref profile);
                     break;
 
-                case ProfileCategory.SpecProp:
+                case ProfileCategory.SpecifiedPropCategory:
                     ReadDimensionArrayForSpecProp(
                         comboIndexTypeNo, dims, ref dimObject, ref profile);
                     break;
 
-                case ProfileCategory.UProfile:
+                case ProfileCategory.UProfileCategory:
                     ReadDimensionArrayForUProfile(
                         comboIndexTypeNo, dims, ref dimObject, ref profile);
                     break;

@@ -95,7 +95,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
                 AddFlatBarHeading(fileStream);
 
                 var allFlatBarProfiles = allProfiles.FilterByType(ProfileType.FlatBar);
-                foreach (var profile in allFlatBarProfiles)
+                foreach (StiffenerProfile profile in allFlatBarProfiles)
                 {
                     SaveFlatBarProfile(profile, fileStream);
                 }
@@ -107,16 +107,16 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             {
                 fileStream.Flush();
                 AddBulbHeading(fileStream);
-                SaveBulbTypeWithBulbProfiles(ProfileType.BulbPeak, allProfiles, descriptions, fileStream);
-                SaveBulbTypeWithBulbProfiles(ProfileType.BulbTopDoubleSide, allProfiles, descriptions, fileStream);
-                SaveBulbTypeWithBulbProfiles(ProfileType.BulbColville, allProfiles, descriptions, fileStream);
-                SaveBulbTypeWithBulbProfiles(ProfileType.BulbPeiner, allProfiles, descriptions, fileStream);
-                SaveBulbTypeWithBulbProfiles(ProfileType.BulbPolish, allProfiles, descriptions, fileStream);
-                SaveBulbTypeWithBulbProfiles(ProfileType.BulbJapanese, allProfiles, descriptions, fileStream);
-                SaveBulbTypeWithBulbProfiles(ProfileType.BulbRussianSingle, allProfiles, descriptions, fileStream);
-                SaveBulbTypeWithBulbProfiles(ProfileType.BulbRussianDouble, allProfiles, descriptions, fileStream);
-                SaveBulbTypeWithBulbProfiles(ProfileType.BulbBSRA, allProfiles, descriptions, fileStream);
-                SaveBulbTypeWithBulbProfiles(ProfileType.BulbInexaJumbo, allProfiles, descriptions, fileStream);
+                SaveBulbTypeWithBulbProfiles(ProfileType.HpBulb, allProfiles, descriptions, fileStream);
+                SaveBulbTypeWithBulbProfiles(ProfileType.Dp2SidedBulb, allProfiles, descriptions, fileStream);
+                SaveBulbTypeWithBulbProfiles(ProfileType.ColvilleBulb, allProfiles, descriptions, fileStream);
+                SaveBulbTypeWithBulbProfiles(ProfileType.PeinerBulb, allProfiles, descriptions, fileStream);
+                SaveBulbTypeWithBulbProfiles(ProfileType.PolishBulb, allProfiles, descriptions, fileStream);
+                SaveBulbTypeWithBulbProfiles(ProfileType.JapaneseBulb, allProfiles, descriptions, fileStream);
+                SaveBulbTypeWithBulbProfiles(ProfileType.RussianSingleBulb, allProfiles, descriptions, fileStream);
+                SaveBulbTypeWithBulbProfiles(ProfileType.RussianDoubleBulb, allProfiles, descriptions, fileStream);
+                SaveBulbTypeWithBulbProfiles(ProfileType.BsraBulb, allProfiles, descriptions, fileStream);
+                SaveBulbTypeWithBulbProfiles(ProfileType.InexaJumboBulb, allProfiles, descriptions, fileStream);
                 fileStream.Flush();
             }
 
@@ -124,30 +124,30 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             {
                 fileStream.Flush();
                 AddAngleHeading(fileStream);
-                SaveAngleTypeWithAngleProfiles(ProfileType.AngleBar, allProfiles, descriptions, fileStream);
-                SaveAngleTypeWithAngleProfiles(ProfileType.AngleHead, allProfiles, descriptions, fileStream);
-                SaveAngleTypeWithAngleProfiles(ProfileType.AngleWelded, allProfiles, descriptions, fileStream);
+                SaveAngleTypeWithAngleProfiles(ProfileType.RolledAngles, allProfiles, descriptions, fileStream);
+                SaveAngleTypeWithAngleProfiles(ProfileType.LheadOnSlab, allProfiles, descriptions, fileStream);
+                SaveAngleTypeWithAngleProfiles(ProfileType.WeldedAngle, allProfiles, descriptions, fileStream);
                 SaveAngleTypeWithAngleProfiles(ProfileType.AngleFlangeOnTop, allProfiles, descriptions, fileStream);
                 SaveAngleTypeWithAngleProfiles(ProfileType.AngleFlangeOnWeb, allProfiles, descriptions, fileStream);
-                SaveAngleTypeWithAngleProfiles(ProfileType.AngleJapanese, allProfiles, descriptions, fileStream);
-                SaveAngleTypeWithAngleProfiles(ProfileType.AngleInexa1, allProfiles, descriptions, fileStream);
-                SaveAngleTypeWithAngleProfiles(ProfileType.AngleInexa2, allProfiles, descriptions, fileStream);
-                SaveAngleTypeWithAngleProfiles(ProfileType.AngleFundia, allProfiles, descriptions, fileStream);
+                SaveAngleTypeWithAngleProfiles(ProfileType.JapaneseAngle, allProfiles, descriptions, fileStream);
+                SaveAngleTypeWithAngleProfiles(ProfileType.InexaNjaAngle, allProfiles, descriptions, fileStream);
+                SaveAngleTypeWithAngleProfiles(ProfileType.InexaLargeAngle, allProfiles, descriptions, fileStream);
+                SaveAngleTypeWithAngleProfiles(ProfileType.FundiaRolledAngle, allProfiles, descriptions, fileStream);
                 fileStream.Flush();
             }
 
             using (FileStream fileStream = File.OpenWrite(newTbarTextFile))
             {
                 AddTbarHeading(fileStream);
-                SaveTbarTypeWithTbarProfiles(ProfileType.TbarHead, allProfiles, descriptions, fileStream);
-                SaveTbarTypeWithTbarProfiles(ProfileType.TbarWelded, allProfiles, descriptions, fileStream);
-                SaveTbarTypeWithTbarProfiles(ProfileType.TbarInexa, allProfiles, descriptions, fileStream);
-                SaveTbarTypeWithTbarProfiles(ProfileType.TbarFundiaATB1, allProfiles, descriptions, fileStream);
-                SaveTbarTypeWithTbarProfiles(ProfileType.TbarFundiaATB2, allProfiles, descriptions, fileStream);
-                SaveTbarTypeWithTbarProfiles(ProfileType.TbarFundiaATB3, allProfiles, descriptions, fileStream);
-                SaveTbarTypeWithTbarProfiles(ProfileType.TbarFundiaATB4, allProfiles, descriptions, fileStream);
-                SaveTbarTypeWithTbarProfiles(ProfileType.TbarFundiaTB5, allProfiles, descriptions, fileStream);
-                SaveTbarTypeWithTbarProfiles(ProfileType.TbarFundiaTB6, allProfiles, descriptions, fileStream);
+                SaveTbarTypeWithTbarProfiles(ProfileType.TheadOnSlab, allProfiles, descriptions, fileStream);
+                SaveTbarTypeWithTbarProfiles(ProfileType.WeldedTbar, allProfiles, descriptions, fileStream);
+                SaveTbarTypeWithTbarProfiles(ProfileType.InexaTbar, allProfiles, descriptions, fileStream);
+                SaveTbarTypeWithTbarProfiles(ProfileType.FundiaAtb125X40, allProfiles, descriptions, fileStream);
+                SaveTbarTypeWithTbarProfiles(ProfileType.FundiaAtb125X45, allProfiles, descriptions, fileStream);
+                SaveTbarTypeWithTbarProfiles(ProfileType.FundiaTb160X40, allProfiles, descriptions, fileStream);
+                SaveTbarTypeWithTbarProfiles(ProfileType.FundiaTb160X45, allProfiles, descriptions, fileStream);
+                SaveTbarTypeWithTbarProfiles(ProfileType.FundiaTb200X45, allProfiles, descriptions, fileStream);
+                SaveTbarTypeWithTbarProfiles(ProfileType.FundiaTb200X50, allProfiles, descriptions, fileStream);
                 fileStream.Flush();
             }
 

@@ -12,7 +12,10 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                                   CprofilesCategory, IprofilesCategory, CircularTubeCategory, SpecifiedPropCategory, UProfileCategory,
                                   GeneralProfileCategory,
                                   // Categories the buckling window (103) compares against; GetCategoryFromType gives none of them.
-                                  BuildIn, UserDefined, NonStandard, RigidGirder, SymmetricFlatBar};
+                                  BuildIn, UserDefined, NonStandard, RigidGirder, SymmetricFlatBar,
+                                  // Categories the profile windows (152) compare against; GetCategoryFromType gives none of them.
+                                  AngleLeg, BuiltUpT, BulbAngle, BulbFlat, Channel, Corrugated, GenericAngle, GenericChannel, GenericZ8,
+                                  GenericZ9, ManualEntry, OmegaStiffenerFlatWeb, OpenProfileL, OpenProfileT, RoundBulb, Zgeneral};
 
     /// <summary>
     /// Numeric values are kept explicit because they identify the profile kind. Members without a
@@ -55,7 +58,17 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         BulbWithAdditionalPlate = 1100, FbWithAdditionalPlate, AngleWithAdditionalPlate, TprofileWithAdditionalPlate,
         BulbRX24 = 1110, BulbAngleRX30, Dp2side, DPAngle, DpAngleBulb, T,
         // The buckling window's L2 and L3 stiffeners and its non-standard girder.
-        L2 = 1120, L3 = 1121, GirderNonStandard = 1122
+        L2 = 1120, L3 = 1121, GirderNonStandard = 1122,
+        // Names the profile windows (152) use for library tables, figures and 3D beam items; none is
+        // given by GetCategoryFromType, so each falls to the all-profiles category.
+        Bar = 2001, Angle, AngleBar, AngleBulb, AngleBulb2, AngleBulb3, AngleBulb4, AngleFaceFlat, AngleFaceWide, AngleSharpEdge, AngleSmallFillet,
+        AsymmetricGutterBulb, AsymmetricGutterBulb2, BarFaceFlat, BuiltUpPanel, Bulb2, BulbedFlat, DBulb, DBulb2, DoubleBottom,
+        DoubleBottomPrimarySupportElement, Extruded, FA_4, FA_5, FA_6, FA_7, FA_TB_New, FA_TB_Old, FB, Flatbar, GeneralPurpose,
+        HalfRound, HalfRound2, HP, HullGirder, L_bulb, L_EQA, NotApplicable, NSA_235, PlateFlat, PlateType, RolledAngle,
+        RoundGutterBulb, RoundGutterBulb2, Russ_New, Russ_Old, SBulb, SBulb2, SpecialSection, Square, StifferType, T_Built_Up,
+        Tee, TeeSharpEdge, TG_4, TG_Old, TR, TR_4_hw_new, TR_AL, TR_EQV, TR_New, TRD_New, TRD_Old, Trunk_8, Trunk_12, Trunk_16,
+        Trunk_24, TwoSidedUnstiffened, UnevenAngle, UnevenBulbedFlat, UnevenBulbedFlat2, UnevenSharpEdgeAngle,
+        UnevenSmallFilletAngle, VerticalStiffenerOnTank
     };
 
     /// <summary>
@@ -83,6 +96,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         UseCircureferentialCode = 2,
         Default, UsePraacinCode, UseDefaultCalculations, UseRapidCalculations, UseNativeCode, UsePrelimCode,
         OnlyUsedOnNewVbMethodForAngleAndLFlipFlat, UseAlternateCode, ShouldNotHappen, UseOriginalCode, UseStandardCode,
+        // Options the profile test form (152) sets to compare the calculation codes.
+        SectionScantling, VbAndCsharp, Fortran,
     }
 
     /// <summary>
