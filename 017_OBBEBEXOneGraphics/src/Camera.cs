@@ -37,6 +37,32 @@ namespace OBBEBEX.One.Graphics
 
         public Vector3D UpDirection => this.CameraImplementor.UpDirection;
 
+        public bool Orthographic { get; private set; }
+
+        public double FieldOfView { get; private set; }
+
+        public double Width { get; private set; }
+
+        public double NearPlaneDistance { get; private set; }
+
+        public double FarPlaneDistance { get; private set; }
+
+        public void SetOrthographicProjection(double width, double nearPlaneDistance, double farPlaneDistance)
+        {
+            this.Orthographic = true;
+            this.Width = width;
+            this.NearPlaneDistance = nearPlaneDistance;
+            this.FarPlaneDistance = farPlaneDistance;
+        }
+
+        public void SetPerspectiveProjection(double fieldOfView, double nearPlaneDistance, double farPlaneDistance)
+        {
+            this.Orthographic = false;
+            this.FieldOfView = fieldOfView;
+            this.NearPlaneDistance = nearPlaneDistance;
+            this.FarPlaneDistance = farPlaneDistance;
+        }
+
         private ICameraImplementor CameraImplementor => (ICameraImplementor)this.Implementor;
 
         public void SetView(Point3D position, Vector3D lookDirection, Vector3D upDirection)

@@ -62,9 +62,13 @@ namespace OBBEBEX.One.Graphics
     /// <summary>
     /// Named colors, with the usual web color values.
     /// </summary>
-    public static class Colors
+    public static partial class Colors
     {
         public static readonly Color Black = Color.FromArgb(255, 0, 0, 0);
         public static readonly Color Transparent = Color.FromArgb(0, 255, 255, 255);
+        public static readonly Color AliceBlue = Color.FromArgb(255, 240, 248, 255);
+        public static readonly Color SteelBlue = Color.FromArgb(255, 70, 130, 180);
+        public static readonly Color DarkCyan = Color.FromArgb(255, 0, 139, 139);
+        public static readonly Color Wheat = Color.FromArgb(255, 245, 222, 179);
     }
 }

@@ -1,4 +1,5 @@
 using OBBEBEX.Sigma.ApplicationCore;
+using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
@@ -18,10 +19,10 @@ namespace GALDALOR.Commons.Plugin.Service
     {
         public static IUndoRedoService? Service { get; set; }
 
-        public NauticusHullUndoRedoService(IJournalService journalService, IScriptingService scriptingService) : base(journalService, scriptingService)
+        public NauticusHullUndoRedoService(IJournalService journalService, IScriptingService scriptingService) : base(new JavaScriptBuilder(scriptingService), journalService)
         {
             // Every undo command this service creates is journalised.
-            UndoCommandType = UndoCommandType.Journalized;
+            UndoCommandType = UndoCommandType.AppendCommand;
         }
 
         /// <summary>

@@ -9,28 +9,24 @@ using System.Windows;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.Sigma.ApplicationCore;
-using OBBEBEX.Sigma.ModelCore;
+using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Brix.Scripting;
 using GALDALOR.BRIX.Rules.CodeGen;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;
-using GALDALOR.BRIX.Rules.ExpressionParsing.Scripting;
 using GALDALOR.BRIX.Rules.Expressions;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.Drawing;
-using GALDALOR.Commons.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
-using GALDALOR.Commons.Plugin.NamingConvention;
-using GALDALOR.Commons.Plugin.Service.Drawing;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service.UndoRedo;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using log4net;
-using GALDALOR.Commons.DataFlowLibrary;
 using ApplicationServceBase = GALDALOR.Sesam.Commons.ApplicationCore.ApplicationServiceBase;
+using IWorkspace = GALDALOR.Commons.Plugin.Interfaces.IWorkspace;
+using WorkspaceChangeAction = GALDALOR.Commons.Plugin.Messages.WorkspaceChangeAction;
 
 namespace GALDALOR.Commons.Plugin.Service
 {

@@ -11,29 +11,24 @@ using System.Windows;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.Sigma.ApplicationCore;
-using OBBEBEX.Sigma.ModelCore;
+using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Brix.Scripting;
 using GALDALOR.BRIX.Scripting;
 using GALDALOR.BRIX.Rules.CodeGen;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;
-using GALDALOR.BRIX.Rules.ExpressionParsing.Scripting;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.Common;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.Drawing;
-using GALDALOR.Commons.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.NamingConvention;
-using GALDALOR.Commons.Plugin.Service.Drawing;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service.UndoRedo;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using log4net;
+using ScriptException = GALDALOR.BRIX.Scripting.ScriptException;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
-using GALDALOR.Commons.DataFlowLibrary;
 
 namespace GALDALOR.Commons.Plugin.Service
 {
@@ -335,6 +330,11 @@ namespace GALDALOR.Commons.Plugin.Service
 
         #region Execute methods
 
+        object IScriptingService.Execute(string command)
+        {
+            return Execute(command);
+        }
+
         /// <summary>
         /// Executes the specified command.
         /// </summary>
@@ -387,7 +387,7 @@ namespace GALDALOR.Commons.Plugin.Service
                 // the original error is kept as the inner exception.
                 if (e is ScriptException && e.Message.Contains("variable or symbol"))
                 {
-                    throw new ScriptException(GetVariableNotExistErrorMessage(preConvertedCommand), e);
+                    throw new ScriptException(GetVariableNotExistErrorMessage(preConvertedCommand), ((ScriptException)e).Line, 0, e);
                 }
                 // Writing "throw e" resets the stack trace to this line.
                 throw e;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using OBBEBEX.Sigma.ApplicationCore;
+using GALDALOR.Commons.ComponentModel;
 
 namespace GALDALOR.Commons.Plugin.Service
 {

@@ -6,27 +6,21 @@ using System.Windows;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.Sigma.ApplicationCore;
-using OBBEBEX.Sigma.ModelCore;
+using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Brix.Scripting;
 using GALDALOR.BRIX.Rules.CodeGen;
 using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;
-using GALDALOR.BRIX.Rules.ExpressionParsing.Scripting;
 using GALDALOR.BRIX.Rules.Expressions;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.Drawing;
-using GALDALOR.Commons.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.NamingConvention;
-using GALDALOR.Commons.Plugin.Service.Drawing;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service.UndoRedo;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using log4net;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
-using GALDALOR.Commons.DataFlowLibrary;
 using ApplicationServceBase = GALDALOR.Sesam.Commons.ApplicationCore.ApplicationServiceBase;
 
 namespace GALDALOR.Commons.Plugin.Service
@@ -48,7 +42,7 @@ namespace GALDALOR.Commons.Plugin.Service
         /// <param name="processService">The process service.</param>
         /// <param name="undeRedoService">The unde redo service.</param>
         public WpfApplicationService(IEventAggregator eventAggregator, IProcessService processService, IUndoRedoService undeRedoService)
-            : base(eventAggregator, processService, undeRedoService)
+            : base(eventAggregator)
         {
             // Application.Current is captured here, so the service must be built after the WPF
             // Application exists.

@@ -14,6 +14,16 @@ namespace OBBEBEX.One.Geometry
             Normal = normal;
         }
 
+        /// <summary>
+        /// The plane A*x + B*y + C*z + D = 0: normal (A, B, C), through the point of it nearest the origin.
+        /// </summary>
+        public Plane(double a, double b, double c, double d)
+        {
+            Normal = new Vector3D(a, b, c);
+            double scale = -d / (a * a + b * b + c * c);
+            Position = new Point3D(a * scale, b * scale, c * scale);
+        }
+
         public Point3D Position { get; set; }
         public Vector3D Normal { get; set; }
 

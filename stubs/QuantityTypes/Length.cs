@@ -69,6 +69,16 @@ namespace QuantityTypes
             return new Length(x.value + y.value);
         }
 
+        public static bool operator <(Length x, Length y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Length x, Length y)
+        {
+            return x.value > y.value;
+        }
+
         public static Length operator -(Length x, Length y)
         {
             return new Length(x.value - y.value);

@@ -1,15 +1,15 @@
 using System;
 using System.Linq;
 using OBBEBEX.Sigma.ApplicationCore;
-using OBBEBEX.Sigma.ModelCore;
+using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Scripting;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service.Services;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Geometry;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Sesam.Commons.ApplicationCore;
+using WorkspaceChangeAction = GALDALOR.Commons.Plugin.Messages.WorkspaceChangeAction;
 
 
 namespace GALDALOR.Commons.Plugin.Service.Commands

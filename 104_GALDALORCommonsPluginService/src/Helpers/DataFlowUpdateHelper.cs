@@ -20,12 +20,12 @@ namespace GALDALOR.Commons.Plugin.Service.Helpers
             List<MessageLog> messages = DataFlowService.Service.GetMessagesFromLastUpdate();
             if (messages.SelectMany(log => log).Any())
             {
-                LogService.ErrorMessage("Model update", "An unexpected error occurred while updating the model. Please archive the workspace and submit it to software support together with a description of the situation.", withMessageBox: false);
+                LogService.ErrorMessage("Model update", "An unexpected error occurred while updating the model. Please archive the workspace and submit it to software support together with a description of the situation.");
             }
 
             foreach (var item in messages.SelectMany(log => log))
             {
-                LogService.Error("Error in Data flow update: " + item.Text + " - " + item.Description, withMessageBox: false, declineCache: true);
+                LogService.Error("Error in Data flow update: " + item.Text + " - " + item.Description);
             }
         }
     }

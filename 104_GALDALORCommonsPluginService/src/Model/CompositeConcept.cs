@@ -5,6 +5,7 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.UndoRedo;
 using OBBEBEX.Sigma.ApplicationCore;
+using GALDALOR.Commons.ComponentModel;
 
 namespace GALDALOR.Commons.Plugin.Service.Model
 {
@@ -30,7 +31,7 @@ namespace GALDALOR.Commons.Plugin.Service.Model
 		{
 			// The list is created on first access, so a concept never read for children holds no
 			// list.
-			get { return children ?? (children = new RelationalList<Concept>(this, "Children", true)); }
+			get { return children ?? (children = new RelationalList<Concept>(this, () => Children, true)); }
 		}
 
 		#endregion Properties

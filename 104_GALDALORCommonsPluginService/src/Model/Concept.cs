@@ -6,6 +6,7 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using OBBEBEX.Sigma.ApplicationCore;
+using GALDALOR.Commons.ComponentModel;
 
 namespace GALDALOR.Commons.Plugin.Service.Model
 {

@@ -30,7 +30,7 @@ namespace GALDALOR.Commons.Plugin.Service.Model
             catch (Exception ex)
             {
                 LogService.Error(MethodBase.GetCurrentMethod()?.ToString() + " => " + ex.Message, true);
-                LogService.Error("Failed to sort panels. Possible circular reference", ex, addSentryFingerprint: true);
+                LogService.Error("Failed to sort panels. Possible circular reference", ex);
                 return new List<T>();
             }
         }
@@ -80,7 +80,7 @@ namespace GALDALOR.Commons.Plugin.Service.Model
             }
             catch (Exception ex)
             {
-                LogService.Error("Failed to sort panels. Possible circular reference", ex, addSentryFingerprint: true);
+                LogService.Error("Failed to sort panels. Possible circular reference", ex);
                 if (directedGraph != null)
                 {
                     // Objects are moved to the front as they get sorted, so the ones still marked

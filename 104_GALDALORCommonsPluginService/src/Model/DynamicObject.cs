@@ -45,7 +45,7 @@ namespace GALDALOR.Commons.Plugin.Service.Model
         /// Create a dynamic object.
         /// </summary>
         public DynamicObject(Concept parent = null)
-            : this(parent, null)
+            : this(parent, (string)null)
         {
         }
 
@@ -54,7 +54,7 @@ namespace GALDALOR.Commons.Plugin.Service.Model
         /// is attached.
         /// </summary>
         public DynamicObject(Concept parent, string dynamicName)
-            : base(parent)
+            : base(parent, null)
         {
             _dynamicName = dynamicName;
             if (parent != null)
@@ -92,7 +92,7 @@ namespace GALDALOR.Commons.Plugin.Service.Model
                     {
                         // SetValue returns false when nothing changed, and then no validation or
                         // journal entry follows.
-                        if (!SetValue(ref _dynamicName, value, "DynamicName", PropertyChangedFlags.SkipValidation))
+                        if (!SetValue(ref _dynamicName, value, "DynamicName", PropertyChangedFlags.NoValidation))
                             return;
                     }
                     // Validation errors for DynamicName are cleared before the name is checked
@@ -263,12 +263,12 @@ namespace GALDALOR.Commons.Plugin.Service.Model
         
         protected override IScriptingService GetScriptingService()
         {
-            return OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IScriptingService>();
+            return GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<IScriptingService>();
         }
 
         protected ScriptingService GetScriptingService2()
         {
-            return OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IScriptingService>() as ScriptingService;
+            return GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<IScriptingService>() as ScriptingService;
         }
 
         private void SetDynamicParentRelation()

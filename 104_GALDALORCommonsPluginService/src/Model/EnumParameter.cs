@@ -7,7 +7,7 @@ using GALDALOR.Commons.DataFlow;
 using System;
 using System.Collections.Generic;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Common.MessageHandler;
+using GALDALOR.Commons.ComponentModel;
 
 namespace GALDALOR.Commons.Plugin.Service.Model
 {
@@ -101,11 +101,11 @@ namespace GALDALOR.Commons.Plugin.Service.Model
             // them fails, the name is empty.
             if (TryGetMultiUpdateCommand(sources, out multiUpdateCommand))
             {
-                undoRedo.BeginUndoTransaction(multiUpdateCommand);
+                undoRedo.BeginUndoTransaction(new UndoDescription(multiUpdateCommand));
             }
             else
             {
-                undoRedo.BeginUndoTransaction(String.Empty);
+                undoRedo.BeginUndoTransaction(new UndoDescription(String.Empty));
             }
 
             if (postAction != null && undoRedo != null)

@@ -7,11 +7,10 @@ using System.Text;
 using System.Text.RegularExpressions;
 using log4net;
 using OBBEBEX.Sigma.ApplicationCore;
+using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlow.EntryClasses;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Service.Debug;
 
 namespace GALDALOR.Commons.Plugin.Service.Model
 {
@@ -239,7 +238,7 @@ namespace GALDALOR.Commons.Plugin.Service.Model
         {
             if (string.IsNullOrEmpty(ScriptableName))
             {
-                return GetParent() != null;
+                return this.GetParent() != null;
             }
             return true;
         }
@@ -288,11 +287,11 @@ namespace GALDALOR.Commons.Plugin.Service.Model
 
             if (TryGetMultiUpdateCommand(sources, out string command))
             {
-                undoRedoService.BeginUndoTransaction(command);
+                undoRedoService.BeginUndoTransaction(new UndoDescription(command));
             }
             else
             {
-                undoRedoService.BeginUndoTransaction("");
+                undoRedoService.BeginUndoTransaction(new UndoDescription(""));
             }
 
             try
@@ -440,7 +439,7 @@ namespace GALDALOR.Commons.Plugin.Service.Model
             return new List<string>(){variable};
         }
         #endregion
-        public void CopyFrom(ParameterWithScriptingExpression originalParameter, ICopyMappings mapping)
+        public void CopyFrom(ParameterWithScriptingExpression originalParameter, ICopyMappings mapping = null)
         {
             var newExpression = originalParameter.Expression;
             if (mapping == null)

@@ -10,6 +10,12 @@ namespace GALDALOR.Commons.Plugin.Service.Model
     /// </summary>
     internal sealed class SortableObject<T> where T : class, ISortableObject
     {
+        internal SortableObject(T modelObject)
+        {
+            ModelObject = modelObject;
+            GetSources = modelObject.GetSources;
+        }
+
         private List<SortableObject<T>> previousVertices;
 
         private List<SortableObject<T>> nextVertices;

@@ -1,5 +1,6 @@
 using System;
 using OBBEBEX.Sigma.ApplicationCore;
+using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.Plugin.Interfaces;
 
 namespace GALDALOR.Commons.Plugin.Service.Model

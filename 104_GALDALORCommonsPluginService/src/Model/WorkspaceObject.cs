@@ -4,6 +4,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using OBBEBEX.Sigma.ApplicationCore;
+using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
@@ -294,7 +295,7 @@ namespace GALDALOR.Commons.Plugin.Service.Model
         /// </summary>
         private static IUndoRedoService GetUndoRedoService_UsingStaticProperty()
         {
-            return NauticusHullUndoRedoService.Service ?? OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.TryResolve<IUndoRedoService>();
+            return NauticusHullUndoRedoService.Service ?? GALDALOR.Commons.ComponentModel.ServiceContainer.Current.TryResolve<IUndoRedoService>();
         }
 
         private static bool IsUndoRedoServiceSuspendedOrNull()
@@ -369,7 +370,7 @@ namespace GALDALOR.Commons.Plugin.Service.Model
                 var foundFeasibleObject = feasibleObjects.FirstOrDefault(s => s.Id == id);
 
                 propertyExpression(foundFeasibleObject);
-                field.Value?.AddReferrer(this);
+                ((IRelationalObject)field.Value)?.AddReferrer(this);
             }
         }
     }

@@ -6,9 +6,12 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Commons.Plugin.Helpers;
+using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Messages;
+using IWorkspace = GALDALOR.Commons.Plugin.Interfaces.IWorkspace;
+using WorkspaceChangeAction = GALDALOR.Commons.Plugin.Messages.WorkspaceChangeAction;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
 using System.Collections.Generic;
@@ -17,7 +20,6 @@ using System.Text;
 using System.Windows;
 using System.Reflection;
 using System.Threading.Tasks.Dataflow;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Commons.Plugin.Storage;
 using log4net;
 
@@ -476,9 +478,9 @@ namespace GALDALOR.Commons.Plugin.Service.Services
             _journalService.Clear();
             _journalService.CloseJournal();
             _undoRedoService.Clear();
-            _scriptingService.Clear();
+            (_scriptingService as ScriptingService)?.Clear();
             DataFlowService.Service.Clear();
-            ServiceContainer.Current.Resolve<IStatusBarService>().HideProgressBar();
+            ServiceContainer.Current.Resolve<IStatusBarService>().HideProgressBar(null);
 
             if (doDeleteTemporaryFiles)
             {

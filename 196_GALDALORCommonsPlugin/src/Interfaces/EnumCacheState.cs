@@ -19,6 +19,14 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         GeometryBuilt,
 
         /// <summary>ErrorLoading not OK.</summary>
-        ErrorLoading
+        ErrorLoading,
+
+        Updating,
+
+        Pending,
+
+        Local,
+
+        LoadedFromFile
     }
 }

@@ -10,7 +10,7 @@ namespace GALDALOR.Commons.Plugin.Interfaces
     /// </summary>
     public interface IModel3DFacade
     {
-        Model GraphicModel { get; }
+        OBBEBEX.One.Graphics.Model GraphicModel { get; }
 
         void DestroyGraphicModel();
 
@@ -20,7 +20,7 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         /// The view cases passed in select which representations are built for the given data-flow
         /// target.
         /// </summary>
-        Model Get3DGraphics(IDataFlowTarget target, IGraphicsFactory factory, ICollection<IViewCase> viewCases);
+        OBBEBEX.One.Graphics.Model Get3DGraphics(IDataFlowTarget target, IGraphicsFactory factory, ICollection<IViewCase> viewCases);
 
         IBoundingBox GetBoundingBox();
 

@@ -1,4 +1,5 @@
 using OBBEBEX.Sigma.ApplicationCore;
+using GALDALOR.Commons.ComponentModel;
 
 namespace GALDALOR.Commons.Plugin.Interfaces
 {

@@ -86,6 +86,10 @@ namespace GALDALOR.Commons.Plugin.Messages
     Saved,
     Modified,
     Created,
-    RuleBaseLoaded
+    RuleBaseLoaded,
+    New,
+    Save,
+    Close,
+    CloseComplete
   }
 }

@@ -8,7 +8,7 @@ namespace GALDALOR.Commons.Plugin.Messages
         Unknown, FrameTableImport, CrossSectionAdded, CrossSectionRemoved, UndoRedo,
         GlobalModelResourceAdded, GlobalModelCleared, GlobalModelModified,
         ScriptChangedDefault, ScriptChangedRegenTree,
-        CrossSectionOnGlobalModelRemoved
+        CrossSectionOnGlobalModelRemoved, None, RegenTree
     }
 
     /// <summary>
@@ -16,7 +16,7 @@ namespace GALDALOR.Commons.Plugin.Messages
     /// </summary>
     public enum CrossSectionChangeAction
     {
-        Moved, Modified, GeometryChanged, StructureChanged, OuterShellChanged, CrossectionLoaded
+        Moved, Modified, GeometryChanged, StructureChanged, OuterShellChanged, CrossectionLoaded, AutoGenerating
     }
 
     /// <summary>

@@ -89,7 +89,9 @@ namespace GALDALOR.Commons.Plugin.Model
   {
     Invisible = 0,
     Default = 1,
-    ScantlingsObjectName = 2
+    ScantlingsObjectName = 2,
+    Always = 3,
+    Never = 4
   }
 
   public enum PanelViewModeEnum
@@ -131,14 +133,44 @@ namespace GALDALOR.Commons.Plugin.Model
     CombinedSurface = 23,
     Connections = 24,
     Limits = 25,
-    TrvStiffenerSpanResults = 26
+    TrvStiffenerSpanResults = 26,
+    SecondaryStiffenersInterCell = 27,
+    TransverseBulkHeads = 28,
+    StiffenedBulkhead = 29,
+    LongitudinalBulkHeads = 30,
+    Panels = 31,
+    PanelRegions = 32,
+    PanelProfilesInterRegion = 33,
+    PointCloudProjectedStiffeners = 34,
+    Opening = 35,
+    LongitudinalMember = 36,
+    HCSMember = 37,
+    CofGDraft = 38,
+    HeadingCondition = 39,
+    StaticLoading = 40,
+    SeaState = 41,
+    SeaLoad = 42,
+    BulkCarrierLoadCase = 43,
+    SfBoundary = 44,
+    SfComponent = 45,
+    SfFePanel = 46,
+    SfStiffenedFePanel = 47,
+    SfHorizontalPOI = 48,
+    SfLoadCase = 49,
+    SfLoadingMap = 50,
+    SfLocalLoadCaseResult = 51,
+    SfMember = 52,
+    SfResult = 53
   }
 
   public enum SelectionModeEnum
   {
     SelectTouching = 0,
     SelectEnclosed = 1,
-    SelectAutomatic = 2
+    SelectAutomatic = 2,
+    WaterplaneArea = 3,
+    WaterlinePosition = 4,
+    Trim = 5
   }
 
   public enum TessellatorTypeEnum

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 using GALDALOR.Commons;
 using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.ComponentModel;
 
 namespace GALDALOR.Nauticus.CompAndLoads.Plugin
 {
@@ -56,6 +57,17 @@ namespace GALDALOR.Nauticus.CompAndLoads.Plugin
                 // another plugin's.
                 return "CompAndLoadsPlugin";
             }
+        }
+
+        /// <summary>
+        /// The plugin registers no services and keeps no session state.
+        /// </summary>
+        public void Initialize(IContainerFacade container)
+        {
+        }
+
+        public void InitializeSession()
+        {
         }
 
         #endregion

@@ -1,4 +1,3 @@
-using GALDALOR.Commons.Geometry.Projection;
 using System.Collections.Generic;
 
 namespace GALDALOR.Commons.Plugin.Interfaces.Projection2D

@@ -37,14 +37,4 @@ namespace GALDALOR.Commons.Plugin.Interfaces.Projection2D
        IPlate2DIntersect ConnectedPlateAtStart { get; set; }
        IPlate2DIntersect ConnectedPlateAtEnd { get; set; }
     }
-
-    /// <summary>
-    /// Which side of the moulded line the material lies on.
-    /// </summary>
-    public enum EnumMaterialSides2D
-    {
-        Centre,
-        MouldedLeft,
-        MouldedRight
-    }
 }

@@ -5,10 +5,8 @@ namespace GALDALOR.Commons.Plugin.Interfaces.Projection2D
     /// <summary>
     /// Point with a normal (Nx, Ny) and an edit mode.
     /// </summary>
-    public interface IPoint2D
+    public partial interface IPoint2D
     {
-        double X { get; set; }
-        double Y { get; set; }
         double Nx { get; set; }
         double Ny { get; set; }
 

@@ -7,7 +7,7 @@ namespace GALDALOR.Commons.Plugin.Interfaces.Projection2D
     /// <summary>
     /// Describe a two dimentniw point.
     /// </summary>
-    public interface IPoint2D
+    public partial interface IPoint2D
     {
         /// <summary>Gets or sets the x coordinate.</summary>
         double X { get; set; }

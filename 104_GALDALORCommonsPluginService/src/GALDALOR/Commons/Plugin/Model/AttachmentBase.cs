@@ -23,7 +23,7 @@ namespace GALDALOR.Commons.Plugin.Model
         /// </summary>
         protected Stream GetInputStream()
         {
-            var service = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current
+            var service = GALDALOR.Commons.ComponentModel.ServiceContainer.Current
                 .Resolve<Service.IWorkspaceService>();
 
             if (service?.CurrentWorkspace is PluginWorkspace pluginWorkspace)

@@ -1,0 +1,347 @@
+using System.IO;
+using System.Xml.Serialization;
+using GALDALOR.Common;
+using GALDALOR.Commons.ComponentModel;
+using GALDALOR.Commons.DataFlow;
+using GALDALOR.Commons.ModelCore;
+using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.Plugin.Messages;
+using GALDALOR.Commons.Plugin.Service;
+using GALDALOR.Commons.Plugin.Service.Model;
+using GALDALOR.Sesam.Commons.ApplicationCore;
+using IWorkspace = GALDALOR.Commons.Plugin.Interfaces.IWorkspace;
+
+namespace GALDALOR.Commons.Plugin.Model
+{
+    /// <summary>
+    /// The workspace of the plugin programs: the root of the model tree, its items and messages,
+    /// and the services that its objects use. It is stored in the folder
+    /// WorkspaceRoot\RelativePath: the workspace file FileName lists the items, and each item is
+    /// written to a file of its own beside it.
+    /// </summary>
+    public class PluginWorkspace : CompositeConcept, IWorkspace, IPluginWorkspaceMessageWindow
+    {
+        public const string AutoSaveExtention = ".autosave";
+        private const string JournalExtension = ".js";
+
+        private IScriptingService _scriptingService;
+        private IJournalService _journalService;
+        private IUndoRedoService _undoRedoService;
+        private IEventAggregator _eventAggregator;
+        private IDataFlowService _dataFlowService;
+        private IScriptBuilder _scriptBuilder;
+        private IGlobalGeometryAndRoomsService _geometryAndRoomsService;
+        private bool _checkedOut;
+        private bool _servicesInitialized;
+
+        /// <summary>
+        /// The workspace the workspace service has open, or null.
+        /// </summary>
+        public static PluginWorkspace CurrentInstance()
+        {
+            return ServiceContainer.Current?.TryResolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
+        }
+
+        public IList<IWorkspaceItem> Items { get; } = new List<IWorkspaceItem>();
+
+        public IList<IAttachment> Attachments { get; } = new List<IAttachment>();
+
+        public IWorkspaceItem CurrentItem { get; set; }
+
+        public IWorkspaceItem Current3DModel => Items.OfType<IModel3DFacade>().FirstOrDefault() as IWorkspaceItem
+                                                ?? Items.FirstOrDefault(i => i.ModelFacade is IModel3DFacade);
+
+        public EnumWorkspaceChangedItem LastChange { get; set; }
+
+        public string VesselId { get; set; }
+
+        public string RelativePath { get; set; }
+
+        public string RelativeVesselPath { get; set; }
+
+        public string FileName { get; set; }
+
+        public string WorkspaceRoot { get; set; }
+
+        public bool UseStorageService { get; set; }
+
+        public SelectionContext SelectionContext { get; } = new SelectionContext();
+
+        public MessageLog MessageLog { get; } = new MessageLog();
+
+        public bool SkipJournalFile { get; set; }
+
+        public string JournalSessionName { get; set; } = "Session";
+
+        private string WorkspaceFolder => Path.Combine(WorkspaceRoot ?? "", RelativePath ?? "");
+
+        /// <summary>
+        /// Takes the services from the container; the data-flow service becomes the one the
+        /// parameters use.
+        /// </summary>
+        public void InitializeWorkspace(IContainerFacade theContainerFacade)
+        {
+            _scriptingService = theContainerFacade?.TryResolve<IScriptingService>();
+            _journalService = theContainerFacade?.TryResolve<IJournalService>();
+            _undoRedoService = theContainerFacade?.TryResolve<IUndoRedoService>();
+            _eventAggregator = theContainerFacade?.TryResolve<IEventAggregator>();
+            _dataFlowService = theContainerFacade?.TryResolve<IDataFlowService>();
+            _scriptBuilder = theContainerFacade?.TryResolve<IScriptBuilder>();
+            _geometryAndRoomsService = theContainerFacade?.TryResolve<IGlobalGeometryAndRoomsService>();
+            if (_dataFlowService != null)
+            {
+                DataFlowService.Service = _dataFlowService;
+            }
+            _servicesInitialized = true;
+        }
+
+        public override bool AreServicesInitialized() => _servicesInitialized;
+
+        public new IScriptBuilder GetScriptBuilder() => _scriptBuilder;
+
+        public new IJournalService GetJournalService() => _journalService;
+
+        public new IScriptingService GetScriptingService() => _scriptingService;
+
+        public new IUndoRedoService GetUndoRedoService() => _undoRedoService;
+
+        public IEventAggregator GetEventAggregator() => _eventAggregator;
+
+        public new IDataFlowService GetDataFlowService() => _dataFlowService;
+
+        public new IGlobalGeometryAndRoomsService GetGeometryAndRoomsService() => _geometryAndRoomsService;
+
+        /// <summary>
+        /// The name itself when no variable, concept or item has it yet, else the name with the
+        /// first free number appended: "Plate" gives "Plate1" when "Plate" is taken.
+        /// </summary>
+        public string SuggestConceptName(string name)
+        {
+            bool IsTaken(string candidate) =>
+                (_scriptingService?.HasVariable(candidate) ?? false)
+                || this.GetDescendants<Concept>().Any(c => c.ScriptableName == candidate)
+                || Items.Any(i => i.ScriptableName == candidate);
+
+            if (!IsTaken(name))
+            {
+                return name;
+            }
+            int number = 1;
+            while (IsTaken(name + number))
+            {
+                number++;
+            }
+            return name + number;
+        }
+
+        #region Storage
+
+        /// <summary>
+        /// Writes the list of items to the workspace file and each item to its own file.
+        /// </summary>
+        public void Save(bool forceSaveUnchanged = false)
+        {
+            Directory.CreateDirectory(WorkspaceFolder);
+            var entries = new List<WorkspaceFileEntry>();
+            foreach (var item in Items)
+            {
+                if (string.IsNullOrEmpty(item.FileName))
+                {
+                    item.FileName = item.ScriptableName + ".xml";
+                }
+                using (var stream = File.Create(Path.Combine(WorkspaceFolder, item.FileName)))
+                {
+                    item.Save(stream);
+                }
+                entries.Add(new WorkspaceFileEntry { TypeName = item.GetType().AssemblyQualifiedName, Name = item.Name, ScriptableName = item.ScriptableName, FileName = item.FileName });
+            }
+            using (var stream = File.Create(Path.Combine(WorkspaceFolder, FileName)))
+            {
+                new XmlSerializer(typeof(List<WorkspaceFileEntry>)).Serialize(stream, entries);
+            }
+        }
+
+        /// <summary>
+        /// Reads the workspace file and opens each listed item from its file. Items of a type that
+        /// can't be loaded are reported and skipped.
+        /// </summary>
+        public bool Open(WorkspaceOpenProgressUpdate progessFunc = null)
+        {
+            var path = Path.Combine(WorkspaceFolder, FileName);
+            if (!File.Exists(path))
+            {
+                return false;
+            }
+            List<WorkspaceFileEntry> entries;
+            using (var stream = File.OpenRead(path))
+            {
+                entries = (List<WorkspaceFileEntry>)new XmlSerializer(typeof(List<WorkspaceFileEntry>)).Deserialize(stream);
+            }
+            int current = 0;
+            foreach (var entry in entries)
+            {
+                current++;
+                progessFunc?.Invoke(entries.Count, current, "", entry.Name, entry.FileName, "", "");
+                var type = Type.GetType(entry.TypeName);
+                if (type == null)
+                {
+                    AddMessage(MessageType.Error, "Workspace", $"Unknown item type '{entry.TypeName}' of {entry.Name}.");
+                    continue;
+                }
+                var item = (IWorkspaceItem)Activator.CreateInstance(type);
+                item.Name = entry.Name;
+                item.ScriptableName = entry.ScriptableName;
+                item.FileName = entry.FileName;
+                using (var stream = GetInputStream(entry.FileName))
+                {
+                    if (stream != null)
+                    {
+                        item.Open(stream);
+                    }
+                }
+                Items.Add(item);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The folder of an item below the storage root, after its storage level.
+        /// </summary>
+        public string GetItemRelativePath(IWorkspaceItem item)
+        {
+            switch (item.StorageLevel)
+            {
+                case StorageLevel.Root:
+                    return "";
+                case StorageLevel.Vessel:
+                    return RelativeVesselPath;
+                default:
+                    return RelativePath;
+            }
+        }
+
+        /// <summary>
+        /// The file of the workspace folder, or null when it does not exist.
+        /// </summary>
+        public Stream GetInputStream(string fileName)
+        {
+            var path = Path.Combine(WorkspaceFolder, fileName);
+            return File.Exists(path) ? File.OpenRead(path) : null;
+        }
+
+        /// <summary>
+        /// A new file for the item in the workspace folder, named after its file with the given
+        /// extension appended; null for an item without a file name.
+        /// </summary>
+        public Stream GetOutputStream(IWorkspaceItem workspaceItem, string extension)
+        {
+            if (string.IsNullOrEmpty(workspaceItem?.FileName))
+            {
+                return null;
+            }
+            Directory.CreateDirectory(WorkspaceFolder);
+            return File.Create(Path.Combine(WorkspaceFolder, workspaceItem.FileName + extension));
+        }
+
+        public void DeleteAutoSaveFiles()
+        {
+            if (!Directory.Exists(WorkspaceFolder))
+            {
+                return;
+            }
+            foreach (var file in Directory.GetFiles(WorkspaceFolder, "*" + AutoSaveExtention))
+            {
+                File.Delete(file);
+            }
+        }
+
+        public void DeleteJournalFile(string sessionName)
+        {
+            var path = Path.Combine(WorkspaceFolder, sessionName + JournalExtension);
+            if (File.Exists(path))
+            {
+                File.Delete(path);
+            }
+        }
+
+        /// <summary>
+        /// A workspace used by one session at a time: it can be checked out while no other session
+        /// holds it.
+        /// </summary>
+        public bool CanCheckOutWorkspace(out string message)
+        {
+            message = _checkedOut ? $"Workspace {VesselId}/{FileName} is already open in this session." : "";
+            return true;
+        }
+
+        public bool CheckOutWorkspace(out string message)
+        {
+            _checkedOut = true;
+            message = $"Workspace {VesselId}/{FileName} checked out.";
+            return true;
+        }
+
+        public bool CheckInWorkspace(out string message)
+        {
+            message = _checkedOut ? $"Workspace {VesselId}/{FileName} checked in." : "";
+            _checkedOut = false;
+            return true;
+        }
+
+        public void CheckInAllItems()
+        {
+        }
+
+        public void ReleaseFileChangedNotifications()
+        {
+        }
+
+        public void SaveOrLoadSharedData()
+        {
+        }
+
+        public void CheckUnload()
+        {
+        }
+
+        #endregion
+
+        #region Messages
+
+        /// <summary>
+        /// The category is kept as the message description, so a category can be cleared.
+        /// </summary>
+        public void AddMessage(MessageType type, string category, string message, Exception relatedException = null, object referenceObject = null)
+        {
+            MessageLog.Add(new Message(message, category, type, relatedException) { ReferenceObject = referenceObject });
+            NotifyMessageListChanged();
+        }
+
+        public void ClearMessageCategory(string category)
+        {
+            MessageLog.RemoveAll(m => m.Description == category);
+            NotifyMessageListChanged();
+        }
+
+        public void NotifyMessageListChanged()
+        {
+            _eventAggregator?.Publish(new MessagesListChanged());
+        }
+
+        #endregion
+
+        /// <summary>
+        /// One line of the workspace file.
+        /// </summary>
+        public class WorkspaceFileEntry
+        {
+            public string TypeName { get; set; }
+
+            public string Name { get; set; }
+
+            public string ScriptableName { get; set; }
+
+            public string FileName { get; set; }
+        }
+    }
+}

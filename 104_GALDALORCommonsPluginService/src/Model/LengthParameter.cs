@@ -1,0 +1,88 @@
+using System.Globalization;
+using System.Xml.Serialization;
+using QuantityTypes;
+
+namespace GALDALOR.Commons.Plugin.Service.Model
+{
+    /// <summary>
+    /// A length given by a script expression (for example "2.5m" or "Frame10 + 200mm"); setting
+    /// Value writes the value's text as the expression.
+    /// </summary>
+    public class LengthParameter : ParameterWithScriptingExpression
+    {
+        private Length value;
+
+        public LengthParameter()
+        {
+        }
+
+        public LengthParameter(ParameterServiceRegistration registerInServices)
+            : base(registerInServices)
+        {
+        }
+
+        public LengthParameter(ParameterServiceRegistration registerInServices, WorkspaceObject parent, bool notifyGeometryChanged, bool notifyStructurePropertiesChanged)
+            : base(registerInServices, parent, notifyGeometryChanged, notifyStructurePropertiesChanged)
+        {
+        }
+
+        [XmlIgnore]
+        public double ValueInMeter
+        {
+            get { return value.ConvertTo(Length.Metre); }
+            set { Value = value * Length.Metre; }
+        }
+
+        [XmlIgnore]
+        public Length Value
+        {
+            get { return value; }
+            set
+            {
+                SetValueUpdateCommand();
+                this.value = value;
+                SetExpressionWithoutUsingScriptingService(value.ToString());
+                ParameterChanged();
+            }
+        }
+
+        protected override void SetValue(object val)
+        {
+            if (val is Length length)
+                value = length;
+            else if (val is LengthParameter parameter)
+                value = parameter.Value;
+            else if (val is DynamicObject dynamicObject)
+                value = dynamicObject.GetValue();
+            else if (val is IGridLine gridLine)
+                value = gridLine.GetValue(0);
+            else
+                throw new InvalidOperationException("Cannot set the length from expression.");
+        }
+
+        protected override object GetValue()
+        {
+            return value;
+        }
+
+        protected override string ExpressionTryExecuteConverter(string expression)
+        {
+            return FrameExpression.ConvertExpression(expression);
+        }
+
+        protected override bool IsObjectValid(object val)
+        {
+            return val is Length
+                || val is ParameterBase
+                || (val is DynamicObject && (val as DynamicObject).DynamicValue is ParameterBase)
+                || val is IGridLine;
+        }
+
+        public override bool HasSimpleExpression()
+        {
+            var trimmedExpression = TrimAllWithInplaceCharArray(Expression);
+            return string.Equals(trimmedExpression, value.ConvertTo(Length.Metre).ToString(CultureInfo.InvariantCulture) + "m", StringComparison.InvariantCulture) ||
+                   string.Equals(trimmedExpression, value.ConvertTo(Length.Millimetre).ToString(CultureInfo.InvariantCulture) + "mm", StringComparison.InvariantCulture);
+        }
+    }
+}

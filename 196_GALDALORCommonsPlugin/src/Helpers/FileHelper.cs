@@ -1,0 +1,29 @@
+using System.IO;
+
+namespace GALDALOR.Commons.Plugin.Helpers
+{
+    public static class FileHelper
+    {
+        /// <summary>
+        /// The path of <paramref name="path"/> below <paramref name="root"/>, with or without its
+        /// file name: "C:\root\Vessels\V1\Hull\Hull.nhx" below "C:\root" gives
+        /// "Vessels\V1\Hull\Hull.nhx", or "Vessels\V1\Hull" without the file name. A path outside
+        /// the root, or no root, gives "Error".
+        /// </summary>
+        public static string GetRelativePath(string path, string root, bool inclFilename = false)
+        {
+            if (string.IsNullOrEmpty(root) || string.IsNullOrEmpty(path))
+            {
+                return "Error";
+            }
+            var fullPath = Path.GetFullPath(path);
+            var fullRoot = Path.GetFullPath(root).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            if (!fullPath.StartsWith(fullRoot, StringComparison.OrdinalIgnoreCase))
+            {
+                return "Error";
+            }
+            var relativePath = fullPath.Substring(fullRoot.Length);
+            return inclFilename ? relativePath : Path.GetDirectoryName(relativePath);
+        }
+    }
+}
