@@ -21,6 +21,17 @@ namespace GALDALOR.NMCP.Common.Win
             return p;
         }
 
+        /// <summary>
+        /// Adds a ready paragraph (text with typography symbols) to the document, bold or italic where asked.
+        /// </summary>
+        public static Paragraph WriteText(FlowDocument doc, Paragraph p, bool bold = false, bool italic = false)
+        {
+            if (bold) p.FontWeight = FontWeights.Bold;
+            if (italic) p.FontStyle = FontStyles.Italic;
+            doc.Blocks.Add(p);
+            return p;
+        }
+
         public static Paragraph WriteDecorationText(FlowDocument doc, string text, bool bold, bool italic, TextDecorationCollection decorations)
         {
             var p = WriteText(doc, text, bold, italic);
@@ -179,6 +190,29 @@ namespace GALDALOR.NMCP.Common.Win
             for (int i = 0; i < cells.Length && i < alignments.Length; i++)
                 cells[i].TextAlignment = (TextAlignment)System.Enum.Parse(typeof(TextAlignment), alignments[i]);
             return AddTableRow(table, cells);
+        }
+
+        /// <summary>
+        /// Adds a row of cells and the criterion symbol in one more cell after them, aligned as given.
+        /// </summary>
+        public static TableRow AddTableRow(Table table, Paragraph[] cells, Inline symbol, TextAlignment alignment)
+        {
+            var row = AddTableRow(table, cells);
+            row.Cells.Add(new TableCell(new Paragraph(symbol) { TextAlignment = alignment }));
+            return row;
+        }
+
+        /// <summary>
+        /// Adds a row led by the symbol in its own cell, then the cells aligned as given, in the font size and style given.
+        /// </summary>
+        public static TableRow AddTableRow(Table table, Inline symbol, Paragraph[] cells, TextAlignment alignment, double fontSize, bool bold, bool italic)
+        {
+            foreach (var cell in cells)
+                cell.TextAlignment = alignment;
+            var all = new Paragraph[cells.Length + 1];
+            all[0] = new Paragraph(symbol);
+            cells.CopyTo(all, 1);
+            return AddTableRow(table, all, fontSize, bold, italic);
         }
 
         public static TableRow AddTableRow(this Table table, params Paragraph[] cells)

@@ -259,7 +259,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         /// <param name="dVal">input double</param>
         /// <param name="iPrec">number of digits after the comma</param>
         /// <param name="iLen">maximum length (assume right adjust)</param>
-        public static string Fmt(double dVal, int iPrec, int iLen)
+        public static string Fmt(this double dVal, int iPrec, int iLen)
         {
             return Fmt(dVal, iPrec, iLen, true);
         }

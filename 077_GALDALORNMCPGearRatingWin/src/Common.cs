@@ -341,7 +341,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         public static int MeasureTextHeight(string text, Font font)
         {
             // Height depends only on the font; the text argument is not used.
-            return font.Height.GetScaledValue();
+            return ControlHelper.GetScaledValue(font.Height);
         }
 
         public static int GetRadioButtonGlyphWidth(RadioButton radioButton)

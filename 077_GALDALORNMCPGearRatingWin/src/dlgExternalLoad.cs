@@ -33,14 +33,14 @@ namespace GALDALOR.NMCP.GearRating.Win
 			InitializeComponent();
 			CellStyles.FormatDialog( this, true, true);
 			this.BackColor = Color.White;
-			if ( standard == CalculationStandard.ISO6336) nmcpLabel3.String = "usually negative, see ISO 6336-3";
+			if ( standard == CalculationStandard.Iso) nmcpLabel3.String = "usually negative, see ISO 6336-3";
 			LoadDescription Load = unit == DrivingMember.Pinion ? _commonClassNoteData.PLoadDescription : _commonClassNoteData.WLoadDescription;
-			if ( Load == LoadDescription.FullLoadBothDirections)
+			if ( Load == LoadDescription.IdlerPlanetUnequal)
 			{
 				this.Text = "Idler/planet, unequal load both directions";
 				this.txtStressRatio.Value = unit == DrivingMember.Pinion ? _commonClassNoteData.PStressRatio : _commonClassNoteData.WStressRatio;
 			}
-			else if ( Load == LoadDescription.FullLoadManyDirections)
+			else if ( Load == LoadDescription.OccasionalFullLoad)
 			{
 				this.Text = "Full load periodically both directions";
 				nmcpLabel2.Visible = false;
@@ -67,7 +67,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			if (_commonClassNoteData != null)
 			{
 				LoadDescription Load = this._unit == DrivingMember.Pinion ? _commonClassNoteData.PLoadDescription : _commonClassNoteData.WLoadDescription;
-				if (Load == LoadDescription.FullLoadBothDirections)
+				if (Load == LoadDescription.IdlerPlanetUnequal)
 				{ 
 					// The text box has range checking off, so the limit is applied here: 0.8 is
 					// stored as 0.5 and -2 as -1.2.
@@ -75,7 +75,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 					if (_unit == DrivingMember.Pinion ) _commonClassNoteData.PStressRatio = value;
 					else if (_unit == DrivingMember.Wheel) _commonClassNoteData.WStressRatio = value;
 				}
-				else if (Load == LoadDescription.FullLoadManyDirections)
+				else if (Load == LoadDescription.OccasionalFullLoad)
 				{
 					// This only warns; the count is still stored, even below 100.
 					if (this.txtStressRatio.Value < 100) MessageBox.Show("For less than 100 changes of direction:\r\nPlease change load description to 'Occasional full load in reversed direction'", "Gear Rating", MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -83,7 +83,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
 			this.BackColor = System.Drawing.Color.White;
 
-			if(gt == GearType.SpurGear_ExternalStraight || gt == GearType.HelicalGear_Single ||  gt == GearType.DoubleHelicalGear) 
+			if(gt == GearType.Cylindrical || gt == GearType.CylindricalInternal ||  gt == GearType.CylindricalDouble) 
 			{
 				lbRimThickness.String = "Average rim thickness, S|3R";
 				lbWebThickness.String = "Web thickness, b|3s";
@@ -93,7 +93,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 				txtPApproxMassInertia.Visible = false;
 				txtWApproxMassInertia.Visible = false;
 			}
-			else if(gt == GearType.BallGear || gt == GearType.BevelGear || gt == GearType.ScrewGear) 
+			else if(gt == GearType.KlingelnbergZycloPalloid || gt == GearType.KlingelnbergPalloid || gt == GearType.Gleason) 
 			{
 				lbRimThickness.String = "Outer diameter, d|3a1, w";
 				lbWebThickness.String = "Length of gearing, b|3p, w";
@@ -103,8 +103,8 @@ namespace GALDALOR.NMCP.GearRating.Win
 			picPinion.Visible = false;
 			picWheel.Visible = false;
 				lbMassInertias.String = "Mass inertias, I|3p";
-				cboMassInfo.AddEnumString("1. Pinion & Wheel without rigidly connected masses",MassInfo.NoRigidNoMass);
-				cboMassInfo.AddEnumString("2. Pinion & Wheel with rigidly connected masses",MassInfo.WithMass);
+				cboMassInfo.AddEnumString("1. Pinion & Wheel without rigidly connected masses",MassInfo.NoRigidlyConnectedMasses);
+				cboMassInfo.AddEnumString("2. Pinion & Wheel with rigidly connected masses",MassInfo.RigidlyConnectedMasses);
 				cboMassInfo.AddEnumString("3. Direct input of mass inertias",MassInfo.DirectInput);
 
 			// UpdateData sets the radio buttons and fields from the stored data. The call after it
@@ -182,13 +182,13 @@ namespace GALDALOR.NMCP.GearRating.Win
 			// When neither radio button is checked, the web state is stored as
 			// WebConnectedSections.
 			_commonClassNoteData.PInertiaGearWithWeb =
-				(this.rbPCentralWeb.Checked) ? GearWeb.WebConnected :
-				(this.rbPNoCentralWeb.Checked) ? GearWeb.NoWebConnected :
-				GearWeb.WebConnectedSections;
+				(this.rbPCentralWeb.Checked) ? GearWeb.Web :
+				(this.rbPNoCentralWeb.Checked) ? GearWeb.NoWeb :
+				GearWeb.Unknown;
 			_commonClassNoteData.WInertiaGearWithWeb =
-				(this.rbWCentralWeb.Checked) ? GearWeb.WebConnected :
-				(this.rbWNoCentralWeb.Checked) ? GearWeb.NoWebConnected :
-				GearWeb.WebConnectedSections;
+				(this.rbWCentralWeb.Checked) ? GearWeb.Web :
+				(this.rbWNoCentralWeb.Checked) ? GearWeb.NoWeb :
+				GearWeb.Unknown;
 
 			_commonClassNoteData.PInertiaWebThickness = txtPWebThickness.Value;
 			_commonClassNoteData.WInertiaWebThickness = txtWWebThickness.Value;
@@ -232,21 +232,21 @@ namespace GALDALOR.NMCP.GearRating.Win
 			bool b3 = true;
 
 			MassInfo selval = (MassInfo) cboMassInfo.GetSelectedValue();
-			if(_geartype == GearType.SpurGear_ExternalStraight ||
-				_geartype == GearType.HelicalGear_Single ||
-				_geartype == GearType.DoubleHelicalGear)
+			if(_geartype == GearType.Cylindrical ||
+				_geartype == GearType.CylindricalInternal ||
+				_geartype == GearType.CylindricalDouble)
 			{
-				if(selval == MassInfo.NoRigidNoMass) b1 = false;
-				else if(selval == MassInfo.WithMass)
+				if(selval == MassInfo.NoRigidlyConnectedMasses) b1 = false;
+				else if(selval == MassInfo.RigidlyConnectedMasses)
 				{
 					b1 = false;
 					b2 = false;
 				}
 				else if(selval == MassInfo.DirectInput) b3 = false;
 			}
-			else if(_geartype == GearType.BallGear || _geartype == GearType.BevelGear || _geartype == GearType.ScrewGear)
+			else if(_geartype == GearType.KlingelnbergZycloPalloid || _geartype == GearType.KlingelnbergPalloid || _geartype == GearType.Gleason)
 			{
-				if(selval == MassInfo.NoRigidNoMass || selval == MassInfo.WithMass)  b1 = false;
+				if(selval == MassInfo.NoRigidlyConnectedMasses || selval == MassInfo.RigidlyConnectedMasses)  b1 = false;
 				else if(selval == MassInfo.DirectInput) b3 = false;
 			}
 			SetEditFields(b1,b2,b3);
@@ -318,7 +318,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			ClassNote_41_2 cn = new ClassNote_41_2(_data);
 
 			MassInfo selval = (MassInfo) cboMassInfo.GetSelectedValue();
-			if(selval == MassInfo.NoRigidNoMass || selval == MassInfo.WithMass)
+			if(selval == MassInfo.NoRigidlyConnectedMasses || selval == MassInfo.RigidlyConnectedMasses)
 			{
 				if(unit == DrivingMember.Pinion)
 				{
@@ -335,7 +335,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 							txtPWebThickness.Value);
 					// With rigidly connected masses, a second body is added using the same
 					// three-argument Ip: average outer diameter, width and average inner diameter.
-					if(selval == MassInfo.WithMass)
+					if(selval == MassInfo.RigidlyConnectedMasses)
 					{
 						txtPMassInertia.Value = txtPMassInertia.Value + 
 							1e-6 * cn.Ip(txtPAvgOuterDiameter.Value,
@@ -353,7 +353,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 							cn.Ip(cn.GetReferenceDia_d(DrivingMember.Wheel),
 							_data.WRootFacewidth,txtWInnerDiameter.Value,
 							txtWWebThickness.Value);
-					if(selval == MassInfo.WithMass)
+					if(selval == MassInfo.RigidlyConnectedMasses)
 					{
 						txtWMassInertia.Value = txtWMassInertia.Value + 
 							1e-6 * cn.Ip(txtWAvgOuterDiameter.Value,
@@ -365,20 +365,20 @@ namespace GALDALOR.NMCP.GearRating.Win
 
 		private void UpdateData()
 		{
-			if(_geartype == GearType.BallGear || 
-				_geartype == GearType.BevelGear || 
-				_geartype == GearType.ScrewGear)
+			if(_geartype == GearType.KlingelnbergZycloPalloid || 
+				_geartype == GearType.KlingelnbergPalloid || 
+				_geartype == GearType.Gleason)
 			{
 				// These types are forced to no web, so the default-loading block below always runs
 				// for them.
-				_commonClassNoteData.PInertiaGearWithWeb = GearWeb.NoWebConnected;
-				_commonClassNoteData.WInertiaGearWithWeb = GearWeb.NoWebConnected;
+				_commonClassNoteData.PInertiaGearWithWeb = GearWeb.NoWeb;
+				_commonClassNoteData.WInertiaGearWithWeb = GearWeb.NoWeb;
 				cboMassInfo.Select((int)MassInfo.DirectInput);
 			}
 			// The defaults block is entered when the pinion is not WebConnected, and it reloads
 			// both pinion and wheel from the gear data. UpdateDataClass writes them back there on
 			// OK, so they round-trip.
-			if(_commonClassNoteData.PInertiaGearWithWeb != GearWeb.WebConnected)
+			if(_commonClassNoteData.PInertiaGearWithWeb != GearWeb.Web)
 			{
 				_commonClassNoteData.PInertiaInsideDiameter = _data.PDefaultInsideDiameter;
 				_commonClassNoteData.PInertiaRimDiameter = _data.PDefaultRimDiameter;
@@ -392,13 +392,13 @@ namespace GALDALOR.NMCP.GearRating.Win
 
 			// WebConnectedSections matches neither test, which leaves both buttons of that member
 			// unchecked.
-			if(_commonClassNoteData.PInertiaGearWithWeb == GearWeb.NoWebConnected)
+			if(_commonClassNoteData.PInertiaGearWithWeb == GearWeb.NoWeb)
 				rbPNoCentralWeb.Checked = true;
-			if(_commonClassNoteData.PInertiaGearWithWeb == GearWeb.WebConnected)
+			if(_commonClassNoteData.PInertiaGearWithWeb == GearWeb.Web)
 				rbPCentralWeb.Checked = true;
-			if(_commonClassNoteData.WInertiaGearWithWeb == GearWeb.NoWebConnected)
+			if(_commonClassNoteData.WInertiaGearWithWeb == GearWeb.NoWeb)
 				rbWNoCentralWeb.Checked = true;
-			if(_commonClassNoteData.WInertiaGearWithWeb == GearWeb.WebConnected)
+			if(_commonClassNoteData.WInertiaGearWithWeb == GearWeb.Web)
 				rbWCentralWeb.Checked = true;
 
 			if(rbPNoCentralWeb.Checked)

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.GearRating.Model;
-using GALDALOR.NMCP.WorkflowManager.Models.Calculation;
 using WM = GALDALOR.NMCP.WorkflowManager.Models;
 
 #endregion
@@ -67,7 +66,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // nmcpLabel1
             // 
-            this.nmcpLabel1.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Necessary_to_now;
+            this.nmcpLabel1.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
             this.nmcpLabel1.Location = new System.Drawing.Point(12, 12);
             this.nmcpLabel1.Name = "nmcpLabel1";
             this.nmcpLabel1.Size = new System.Drawing.Size(246, 21);
@@ -102,7 +101,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // nmcpLabel2
             // 
-            this.nmcpLabel2.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Necessary_to_now;
+            this.nmcpLabel2.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
             this.nmcpLabel2.Location = new System.Drawing.Point(25, 66);
             this.nmcpLabel2.Name = "nmcpLabel2";
             this.nmcpLabel2.Size = new System.Drawing.Size(150, 21);
@@ -112,7 +111,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // nmcpLabel3
             // 
-            this.nmcpLabel3.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Necessary_to_now;
+            this.nmcpLabel3.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
             this.nmcpLabel3.Location = new System.Drawing.Point(181, 39);
             this.nmcpLabel3.Name = "nmcpLabel3";
             this.nmcpLabel3.Size = new System.Drawing.Size(68, 21);
@@ -122,7 +121,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // nmcpLabel4
             // 
-            this.nmcpLabel4.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Necessary_to_now;
+            this.nmcpLabel4.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
             this.nmcpLabel4.Location = new System.Drawing.Point(255, 39);
             this.nmcpLabel4.Name = "nmcpLabel4";
             this.nmcpLabel4.Size = new System.Drawing.Size(68, 21);
@@ -178,7 +177,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbUnit
             // 
-            this.lbUnit.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Necessary_to_now;
+            this.lbUnit.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
             this.lbUnit.Location = new System.Drawing.Point(321, 66);
             this.lbUnit.Name = "lbUnit";
             this.lbUnit.Size = new System.Drawing.Size(57, 21);
@@ -235,7 +234,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         private void btnOK_Click(object sender, EventArgs e)
         {
             // Marks the inertias as entered directly. This is set only on OK.
-            _commonClassNoteDataBack.InertiaMassInfo = MassInfo.InertiaMass;
+            _commonClassNoteDataBack.InertiaMassInfo = MassInfo.DirectInput;
             // This reverses the constructor's scaling, so an entered 2.50 is stored as 2500000.
             _commonClassNoteDataBack.PMassInertia = txtPInertia.Value * 1000000;
             _commonClassNoteDataBack.WMassInertia = txtWInertia.Value * 1000000;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.GearRating.Model;
-using GALDALOR.NMCP.WorkflowManager.Models.Calculation;
 using WM = GALDALOR.NMCP.WorkflowManager.Models;
 
 #endregion
@@ -60,7 +59,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbFirst
             // 
-            this.lbFirst.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Necessary_to_now;
+            this.lbFirst.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
             this.lbFirst.Location = new System.Drawing.Point(12, 12);
             this.lbFirst.Name = "lbFirst";
             this.lbFirst.Size = new System.Drawing.Size(201, 21);
@@ -70,7 +69,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbSecond
             // 
-            this.lbSecond.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Necessary_to_now;
+            this.lbSecond.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
             this.lbSecond.Location = new System.Drawing.Point(12, 39);
             this.lbSecond.Name = "lbSecond";
             this.lbSecond.Size = new System.Drawing.Size(201, 21);
@@ -80,7 +79,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbThird
             // 
-            this.lbThird.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Necessary_to_now;
+            this.lbThird.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
             this.lbThird.Location = new System.Drawing.Point(12, 66);
             this.lbThird.Name = "lbThird";
             this.lbThird.Size = new System.Drawing.Size(201, 21);

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.GearRating.Model;
-using GALDALOR.NMCP.WorkflowManager.Models.Calculation;
 using WM = GALDALOR.NMCP.WorkflowManager.Models;
 
 #endregion
@@ -52,7 +51,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbComment1
             // 
-            this.lbComment1.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Necessary_to_now;
+            this.lbComment1.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
             this.lbComment1.Location = new System.Drawing.Point( 77, 12 );
             this.lbComment1.Name = "lbComment1";
             this.lbComment1.Size = new System.Drawing.Size( 250, 21 );
@@ -62,7 +61,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbComment2
             // 
-            this.lbComment2.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Necessary_to_now;
+            this.lbComment2.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
             this.lbComment2.Location = new System.Drawing.Point( 77, 39 );
             this.lbComment2.Name = "lbComment2";
             this.lbComment2.Size = new System.Drawing.Size( 250, 21 );
@@ -72,7 +71,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbCalculated
             // 
-            this.lbCalculated.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Necessary_to_now;
+            this.lbCalculated.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
             this.lbCalculated.Location = new System.Drawing.Point( 12, 66 );
             this.lbCalculated.Name = "lbCalculated";
             this.lbCalculated.Size = new System.Drawing.Size( 256, 21 );

@@ -97,10 +97,10 @@ namespace GALDALOR.NMCP.GearRating.Win
             {
                 case MaterialType.Unknown:
                     break;
-                case MaterialType.NitridedCore:
-                case MaterialType.NitridedSurfaceOnly:
-                case MaterialType.FlameOrInductionHardenedIncludingRootFillet:
-                case MaterialType.FlameOrInductionHardenedFlankOnly:
+                case MaterialType.CaseHardenedHighGrade:
+                case MaterialType.CaseHardenedApprovedProcess:
+                case MaterialType.CaseHardenedCrNiGenerally:
+                case MaterialType.CaseHardenedMnCrGenerally:
                     _set = 1;
                     Text = "Case hardening (1-4)";
                     lbLine1.String = "Depth to 550 HV, t|3550";
@@ -175,8 +175,8 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 // Only the a-column boxes of rows 1 to 3 are used in this set. txtLine3a holds
                 // core hardness here, not a depth.
-                case MaterialType.SoftNitrided:
-                case MaterialType.NitridingSteels:
+                case MaterialType.GasNitridedApprovedGrade:
+                case MaterialType.BathOrGasNitrided:
                     _set = 2;
                     Text = "Nitriding (5-6)";
                     lbLine1.String = "Surface hardness";
@@ -225,7 +225,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 // Rows 1 to 5 are used with the a-column only. txtLine5 holds core hardness here,
                 // and the copy methods map it the same way.
-                case MaterialType.Nitrocarburized:
+                case MaterialType.InductionHardenedRoot:
                     _set = 3;
                     Text = "Induction hardened (incl. root fillet) (7)";
                     lbLine1.String = "Surface hardness";
@@ -282,7 +282,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 // Rows 1 to 6 are used. txtLine5 and txtLine6 hold tensile and yield strength in
                 // N/mm², not surface hardness.
-                case MaterialType.NitridingPrehardenedSteels:
+                case MaterialType.InductionHardenedFlank:
                     _set = 4;
                     Text = "Induction hardened (flank only) (8)";
                     lbLine1.String = "Surface hardness";
@@ -345,7 +345,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 // Row 1 is hidden, so surface hardness sits in txtLine2a. The copy methods read it
                 // from there for this set.
                 case MaterialType.CarbonSteel:
-                case MaterialType.QuenchedAndTemperedSteel:
+                case MaterialType.QuenchedAndTempered:
                     _set = 5;
                     Text = "Quenched and tempered/Carbon steel (9-10)";
                     lbLine1.Visible = false;
@@ -584,10 +584,10 @@ namespace GALDALOR.NMCP.GearRating.Win
             double surfaceHard = 0;
             switch (type)
             {
-                case MaterialType.NitridedCore:
-                case MaterialType.NitridedSurfaceOnly:
-                case MaterialType.FlameOrInductionHardenedIncludingRootFillet:
-                case MaterialType.FlameOrInductionHardenedFlankOnly:
+                case MaterialType.CaseHardenedHighGrade:
+                case MaterialType.CaseHardenedApprovedProcess:
+                case MaterialType.CaseHardenedCrNiGenerally:
+                case MaterialType.CaseHardenedMnCrGenerally:
 
                     // Marks that surface hardness was already range-checked per stress type, so
                     // the general check after the switch is skipped.
@@ -622,8 +622,8 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                     // Flank hardness is checked against contact-stress ranges and fillet hardness
                     // against root-bending ranges. The returned texts are appended unchanged.
-                    bool bOutOfRange_dSurHard1 = SurfaceHardnessRangesObbebex.IsOutOfRange(type, dSurHard1, StressType.FlankContactStress, out var surHardnessMess1);
-                    bool bOutOfRange_dSurHard2 = SurfaceHardnessRangesObbebex.IsOutOfRange(type, dSurHard2, StressType.RootBendingStress, out var surHardnessMess2);
+                    bool bOutOfRange_dSurHard1 = SurfaceHardnessRangesObbebex.IsOutOfRange(type, dSurHard1, StressType.Contact, out var surHardnessMess1);
+                    bool bOutOfRange_dSurHard2 = SurfaceHardnessRangesObbebex.IsOutOfRange(type, dSurHard2, StressType.Bending, out var surHardnessMess2);
 
                     if (bOutOfRange_dSurHard1)
                     {
@@ -634,12 +634,12 @@ namespace GALDALOR.NMCP.GearRating.Win
                         mess2 += surHardnessMess2;
                     }
                     break;
-                case MaterialType.Nitrocarburized:
+                case MaterialType.InductionHardenedRoot:
                     if (!ConversionUtility.TransitionZoneOk(depthTo400min, surfaceHardness1)) mess2 += Common.HvMinOutRange;
                     surfaceHard = txtLine1a.Value;
                     break;
 
-                case MaterialType.NitridingPrehardenedSteels:
+                case MaterialType.InductionHardenedFlank:
                     if (!ConversionUtility.TransitionZoneOk(depthTo400min, coreHardness)) mess2 += Common.HvMinOutRange;
                     // A core hardness of 0, meaning empty, skips the core-to-tensile comparison.
                     if (coreHardness != 0 && !ConversionUtility.CoreAndTensileOk(coreHardness, surfaceHardness1)) mess2 += Common.MismatchCoreHardness2TensileStrength;
@@ -648,7 +648,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     break;
 
                 case MaterialType.CarbonSteel:
-                case MaterialType.QuenchedAndTemperedSteel:
+                case MaterialType.QuenchedAndTempered:
                     // In this layout coreHardness holds the yield strength from txtLine4. A 0
                     // there skips the surface-to-tensile comparison.
                     if (coreHardness != 0 && !ConversionUtility.CoreAndTensileOk(depthTo400min, depthTo300min)) mess2 += Common.MismatchSurHardness2TensileStrength;
@@ -656,8 +656,8 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                     surfaceHard = txtLine2a.Value;
                     break;
-                case MaterialType.SoftNitrided:
-                case MaterialType.NitridingSteels:
+                case MaterialType.GasNitridedApprovedGrade:
+                case MaterialType.BathOrGasNitrided:
                     surfaceHard = txtLine1a.Value;
                     break;
 
@@ -667,7 +667,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // and is still passed to the range check.
             if (!THH_ok)
             {
-                bool bOutOfRange = SurfaceHardnessRangesObbebex.IsOutOfRange(type, surfaceHard, StressType.Default, out string sMess);
+                bool bOutOfRange = SurfaceHardnessRangesObbebex.IsOutOfRange(type, surfaceHard, StressType.Common, out string sMess);
                 if (bOutOfRange)
                 {
                     mess2 += sMess;

@@ -63,7 +63,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
 			// Unless the stored shape is central web, the wheel inputs and the shape come from the
 			// defaults in _data. Rim thickness is not reset and keeps its stored value.
-			if (_commonClassNoteData.MeshGearWithWeb != GALDALOR.NMCP.GearRating.Model.GearWeb.CentralWeb)
+			if (_commonClassNoteData.MeshGearWithWeb != GALDALOR.NMCP.GearRating.Model.GearWeb.Web)
 			{
 				_commonClassNoteData.WMeshInsideDiameter = _data.WDefaultInsideDiameter;
 				_commonClassNoteData.WMeshRimDiameter = _data.WDefaultRimDiameter;
@@ -77,8 +77,8 @@ namespace GALDALOR.NMCP.GearRating.Win
 			txtWebThickness.Value = _commonClassNoteData.WMeshWebThickness;
 			
 
-			rbNoCentralWeb.Checked = ( _commonClassNoteData.MeshGearWithWeb == GALDALOR.NMCP.GearRating.Model.GearWeb.NoCentralWeb );
-			rbCentralWeb.Checked = ( _commonClassNoteData.MeshGearWithWeb == GALDALOR.NMCP.GearRating.Model.GearWeb.CentralWeb );
+			rbNoCentralWeb.Checked = ( _commonClassNoteData.MeshGearWithWeb == GALDALOR.NMCP.GearRating.Model.GearWeb.NoWeb );
+			rbCentralWeb.Checked = ( _commonClassNoteData.MeshGearWithWeb == GALDALOR.NMCP.GearRating.Model.GearWeb.Web );
 
             // Each calculation also writes the shape, diameters and web thickness into the _data
             // defaults, so these change even if the dialog is cancelled.
@@ -197,7 +197,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			// 
 			// lbInsideDiameter
 			// 
-			this.lbInsideDiameter.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.StyledText;
+			this.lbInsideDiameter.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
 			this.lbInsideDiameter.Location = new System.Drawing.Point(28, 66);
 			this.lbInsideDiameter.Name = "lbInsideDiameter";
 			this.lbInsideDiameter.Size = new System.Drawing.Size(236, 21);
@@ -272,7 +272,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			// 
 			// lbAvgInsideRimDiameter
 			// 
-			this.lbAvgInsideRimDiameter.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.StyledText;
+			this.lbAvgInsideRimDiameter.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
 			this.lbAvgInsideRimDiameter.Location = new System.Drawing.Point(28, 202);
 			this.lbAvgInsideRimDiameter.Name = "lbAvgInsideRimDiameter";
 			this.lbAvgInsideRimDiameter.Size = new System.Drawing.Size(236, 21);
@@ -308,7 +308,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			// 
 			// lbWebThickness
 			// 
-			this.lbWebThickness.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.StyledText;
+			this.lbWebThickness.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
 			this.lbWebThickness.Location = new System.Drawing.Point(28, 229);
 			this.lbWebThickness.Name = "lbWebThickness";
 			this.lbWebThickness.Size = new System.Drawing.Size(236, 27);
@@ -344,7 +344,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			// 
 			// lbAvgRimThickness
 			// 
-			this.lbAvgRimThickness.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.StyledText;
+			this.lbAvgRimThickness.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
 			this.lbAvgRimThickness.Location = new System.Drawing.Point(28, 256);
 			this.lbAvgRimThickness.Name = "lbAvgRimThickness";
 			this.lbAvgRimThickness.Size = new System.Drawing.Size(236, 21);
@@ -380,7 +380,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			// 
 			// lbMeanStiffness
 			// 
-			this.lbMeanStiffness.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.StyledText;
+			this.lbMeanStiffness.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
 			this.lbMeanStiffness.Location = new System.Drawing.Point(28, 345);
 			this.lbMeanStiffness.Name = "lbMeanStiffness";
 			this.lbMeanStiffness.Size = new System.Drawing.Size(236, 21);
@@ -415,7 +415,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			// 
 			// lbMaxStiffness
 			// 
-			this.lbMaxStiffness.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.StyledText;
+			this.lbMaxStiffness.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
 			this.lbMaxStiffness.Location = new System.Drawing.Point(28, 318);
 			this.lbMaxStiffness.Name = "lbMaxStiffness";
 			this.lbMaxStiffness.Size = new System.Drawing.Size(236, 27);
@@ -450,7 +450,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			// 
 			// nmcpLabel7
 			// 
-			this.nmcpLabel7.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.StyledText;
+			this.nmcpLabel7.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
 			this.nmcpLabel7.Location = new System.Drawing.Point(352, 345);
 			this.nmcpLabel7.Name = "nmcpLabel7";
 			this.nmcpLabel7.Size = new System.Drawing.Size(80, 21);
@@ -460,7 +460,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			// 
 			// nmcpLabel8
 			// 
-			this.nmcpLabel8.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.StyledText;
+			this.nmcpLabel8.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Normal;
 			this.nmcpLabel8.Location = new System.Drawing.Point(352, 318);
 			this.nmcpLabel8.Name = "nmcpLabel8";
 			this.nmcpLabel8.Size = new System.Drawing.Size(80, 27);
@@ -551,8 +551,8 @@ namespace GALDALOR.NMCP.GearRating.Win
 
 		private void UpdateDataClass()
 		{
-			_data.WDefaultGearWithWeb = _commonClassNoteData.MeshGearWithWeb = rbCentralWeb.Checked ? GALDALOR.NMCP.GearRating.Model.GearWeb.CentralWeb
-				: GALDALOR.NMCP.GearRating.Model.GearWeb.NoCentralWeb;
+			_data.WDefaultGearWithWeb = _commonClassNoteData.MeshGearWithWeb = rbCentralWeb.Checked ? GALDALOR.NMCP.GearRating.Model.GearWeb.Web
+				: GALDALOR.NMCP.GearRating.Model.GearWeb.NoWeb;
 
 			_data.WDefaultInsideDiameter = _commonClassNoteData.WMeshInsideDiameter = txtInsideDiameter.Value;
 			_data.WDefaultRimDiameter = _commonClassNoteData.WMeshRimDiameter = txtAvgInsideRimDiameter.Value;
@@ -644,7 +644,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			//The diameter is the same to all gears
 			//It is assumed that this function is not called when the pinion is the wheel to be calculated
 			
-			double ref_dia = new GALDALOR.NMCP.GearRating.Model.ClassNote_41_2(_data).GetReferenceDia_d(GALDALOR.NMCP.GearRating.Model.DrivingMember.Driven);
+			double ref_dia = new GALDALOR.NMCP.GearRating.Model.ClassNote_41_2(_data).GetReferenceDia_d(GALDALOR.NMCP.GearRating.Model.DrivingMember.Wheel);
 
 			// Example: reference diameter 200, module 4, tool addendum 1.25 and modification
 			// coefficient 0.25 give 200 - 2*4*(1.25 - 0.25) = 192.

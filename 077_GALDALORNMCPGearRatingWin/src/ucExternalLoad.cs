@@ -26,30 +26,30 @@ namespace GALDALOR.NMCP.GearRating.Win
             this.Text = "External";
             InitializeComponent();
             cboPLoadDescription.AddEnumString(
-                "1. Unidirectional load", LoadDescription.Case1);
+                "1. Unidirectional load", LoadDescription.Unidirectional);
             cboPLoadDescription.AddEnumString(
-                "2. Idler/planet, equal load both directions", LoadDescription.Case2);
+                "2. Idler/planet, equal load both directions", LoadDescription.IdlerPlanetEqual);
             cboPLoadDescription.AddEnumString(
-                "3. Idler/planet, unequal load both directions", LoadDescription.Case3);
+                "3. Idler/planet, unequal load both directions", LoadDescription.IdlerPlanetUnequal);
             cboPLoadDescription.AddEnumString(
-                "4. Full load periodically both directions", LoadDescription.Case4);
+                "4. Full load periodically both directions", LoadDescription.FullLoad);
             cboPLoadDescription.AddEnumString(
-                "5. Occasional full load in reversed direction", LoadDescription.Case5);
+                "5. Occasional full load in reversed direction", LoadDescription.OccasionalFullLoad);
             cboPLoadDescription.AddEnumString(
-                "6. Direct input of Y_M", LoadDescription.Case6);
+                "6. Direct input of Y_M", LoadDescription.DirectInput);
 
             cboWLoadDescription.AddEnumString(
-                "1. Unidirectional load", LoadDescription.Case1);
+                "1. Unidirectional load", LoadDescription.Unidirectional);
             cboWLoadDescription.AddEnumString(
-                "2. Idler/planet, equal load both directions", LoadDescription.Case2);
+                "2. Idler/planet, equal load both directions", LoadDescription.IdlerPlanetEqual);
             cboWLoadDescription.AddEnumString(
-                "3. Idler/planet, unequal load both directions", LoadDescription.Case3);
+                "3. Idler/planet, unequal load both directions", LoadDescription.IdlerPlanetUnequal);
             cboWLoadDescription.AddEnumString(
-                "4. Full load periodically both directions", LoadDescription.Case4);
+                "4. Full load periodically both directions", LoadDescription.FullLoad);
             cboWLoadDescription.AddEnumString(
-                "5. Occasional full load in reversed direction", LoadDescription.Case5);
+                "5. Occasional full load in reversed direction", LoadDescription.OccasionalFullLoad);
             cboWLoadDescription.AddEnumString(
-                "6. Direct input of Y_M", LoadDescription.Case6);
+                "6. Direct input of Y_M", LoadDescription.DirectInput);
 
             cboPeakTorqueDuration.AddEnumString("No", YesNo.No);
             cboPeakTorqueDuration.AddEnumString("Yes", YesNo.Yes);
@@ -124,13 +124,13 @@ namespace GALDALOR.NMCP.GearRating.Win
             LoadDescription loadDescription;
             _commonClassNoteData.PLoadDescription =
                 loadDescription = (LoadDescription)cboPLoadDescription.GetSelectedValue();
-            btnSpecifyPinionY_M.Enabled = loadDescription == LoadDescription.Case3 ||
-                                          loadDescription == LoadDescription.Case4;
+            btnSpecifyPinionY_M.Enabled = loadDescription == LoadDescription.IdlerPlanetUnequal ||
+                                          loadDescription == LoadDescription.FullLoad;
 
-            txtPMeanStressInfluenceFactor.ReadOnly = !(loadDescription == LoadDescription.Case6);
+            txtPMeanStressInfluenceFactor.ReadOnly = !(loadDescription == LoadDescription.DirectInput);
             // Cases 3 and 4 need extra input, so the dialog opens as soon as either is chosen. The
             // other cases, except 6, get Y_M computed directly.
-            if (loadDescription == LoadDescription.Case3 || loadDescription == LoadDescription.Case4)
+            if (loadDescription == LoadDescription.IdlerPlanetUnequal || loadDescription == LoadDescription.FullLoad)
             {
                 // Passing null arguments reuses the button logic, including its guard for an empty
                 // selection.
@@ -147,12 +147,12 @@ namespace GALDALOR.NMCP.GearRating.Win
             LoadDescription loadDescription;
             _commonClassNoteData.WLoadDescription =
                 loadDescription = (LoadDescription)cboWLoadDescription.GetSelectedValue();
-            btnSpecifyWheelY_M.Enabled = loadDescription == LoadDescription.Case3
-                                         || loadDescription == LoadDescription.Case4;
+            btnSpecifyWheelY_M.Enabled = loadDescription == LoadDescription.IdlerPlanetUnequal
+                                         || loadDescription == LoadDescription.FullLoad;
 
-            txtWMeanStressInfluenceFactor.ReadOnly = !(loadDescription == LoadDescription.Case6);
+            txtWMeanStressInfluenceFactor.ReadOnly = !(loadDescription == LoadDescription.DirectInput);
 
-            if (loadDescription == LoadDescription.Case3 || loadDescription == LoadDescription.Case4)
+            if (loadDescription == LoadDescription.IdlerPlanetUnequal || loadDescription == LoadDescription.FullLoad)
             {
                 btnSpecifyWheelY_M_Click(null, null);
             }
@@ -201,7 +201,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         {
             // Case 6 means Y_M is typed in by hand, so it is never recomputed here and the user's
             // value is kept.
-            if ((unit == DrivingMember.Pinion ? _commonClassNoteData.PLoadDescription : _commonClassNoteData.WLoadDescription) != LoadDescription.Case6)
+            if ((unit == DrivingMember.Pinion ? _commonClassNoteData.PLoadDescription : _commonClassNoteData.WLoadDescription) != LoadDescription.DirectInput)
             {
                 var classNote = new ClassNote_41_2(_data);
                 var Y_M = classNote.Y_M_factor(unit, _loaddata, false);
@@ -501,15 +501,15 @@ namespace GALDALOR.NMCP.GearRating.Win
 
         private void ToggleForCalcType()
         {
-            // Tooth-type calculations with a non-custom safety factor fill in the load cycles
+            // Ice class calculations with a non-custom safety factor fill in the load cycles
             // themselves. The cycle fields become read-only, the copy button is disabled, and the
             // ice inputs are shown.
-            bool cylhelp = _data.CalculationType == CalculationType.Tooth &&
+            bool cylhelp = _data.CalculationType == CalculationType.GeneralWithIceClass &&
                            _data.SafetyFactorType != "Custom";
             txtPLoadCycles.ReadOnly = txtWLoadCycles.ReadOnly = cylhelp;
 
-            bool classnote41 = _data.CalculationStandard == CalculationStandard.ISO && _data.IsIsoAndObbebexClass;
-            bool notCylGear = _data.CalculationStandard == CalculationStandard.ISO && !DataUtility.IsCylGear(_data.GearType);
+            bool classnote41 = _data.CalculationStandard == CalculationStandard.Iso && _data.IsIsoAndObbebexClass;
+            bool notCylGear = _data.CalculationStandard == CalculationStandard.Iso && !DataUtility.IsCylGear(_data.GearType);
             // For an ISO class-note case, or for a gear that is not cylindrical under ISO, the
             // load description is fixed to the first entry and the hoop-stress inputs are locked.
             if (classnote41 | notCylGear)
@@ -530,15 +530,15 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             lblIceTorqueDuration.Visible = cboIceTorqueDuration.Visible = cylhelp;
             btnCopyLoadCycleCount.Enabled = !cylhelp;
-            btnSpecifyPinionY_M.Enabled = _loaddata.CommonClassNoteData.PLoadDescription == LoadDescription.Case3 ||
-                                          _loaddata.CommonClassNoteData.PLoadDescription == LoadDescription.Case4;
+            btnSpecifyPinionY_M.Enabled = _loaddata.CommonClassNoteData.PLoadDescription == LoadDescription.IdlerPlanetUnequal ||
+                                          _loaddata.CommonClassNoteData.PLoadDescription == LoadDescription.FullLoad;
 
-            btnSpecifyWheelY_M.Enabled = _loaddata.CommonClassNoteData.WLoadDescription == LoadDescription.Case3 ||
-                                         _loaddata.CommonClassNoteData.WLoadDescription == LoadDescription.Case4;
+            btnSpecifyWheelY_M.Enabled = _loaddata.CommonClassNoteData.WLoadDescription == LoadDescription.IdlerPlanetUnequal ||
+                                         _loaddata.CommonClassNoteData.WLoadDescription == LoadDescription.FullLoad;
 
-            txtPMeanStressInfluenceFactor.ReadOnly = !(_loaddata.CommonClassNoteData.PLoadDescription == LoadDescription.Case6);
+            txtPMeanStressInfluenceFactor.ReadOnly = !(_loaddata.CommonClassNoteData.PLoadDescription == LoadDescription.DirectInput);
 
-            txtWMeanStressInfluenceFactor.ReadOnly = !(_loaddata.CommonClassNoteData.WLoadDescription == LoadDescription.Case6);
+            txtWMeanStressInfluenceFactor.ReadOnly = !(_loaddata.CommonClassNoteData.WLoadDescription == LoadDescription.DirectInput);
 
             lbIceApplicationFactor.String =
                 _loaddata.ICEApplicationFactor > _loaddata.ApplicationFactor ?

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Forms;
 using System.Windows.Media;
-using ChartFX.WinForms;
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.GearRating.Model;
 using FontFamily = System.Windows.Media.FontFamily;
@@ -19,14 +18,14 @@ namespace GALDALOR.NMCP.GearRating.Win
         {
             var load = _data.GetLoadData(iLc);
 
-            if (_data.CalculationStandard == CalculationStandard.ISO6336_2006) return;
+            if (_data.CalculationStandard == CalculationStandard.Iso) return;
 
-            // Enum order matters here: every type at or after CrSi counts as a prototype material.
+            // Enum order matters here: every type at or after QuenchedAndTempered counts as through-hardened.
             // The method returns only when both gears are such types. If just one of them is,
             // output still continues.
-            if (_data.PMaterialType >= MaterialType.CrSi && _data.WMaterialType >= MaterialType.CrSi)
+            if (_data.PMaterialType >= MaterialType.QuenchedAndTempered && _data.WMaterialType >= MaterialType.QuenchedAndTempered)
             {
-                //INFO: SubSurface Results  are not valid for CrSi type prototype materials.
+                //INFO: SubSurface Results  are not valid for through-hardened materials.
                 return;
             }
 
@@ -185,8 +184,8 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             // The rows are chosen from the pinion material alone. That is enough here, because
             // this method is reached only when both gears share one material type. Types before
-            // CrNiMoAlloy_DIN list margins at t550, t400, optionally t300, and at 0.5 aH.
-            if (_data.PMaterialType < MaterialType.CrNiMoAlloy_DIN)
+            // GasNitridedApprovedGrade (the case-hardened ones) list margins at t550, t400, optionally t300, and at 0.5 aH.
+            if (_data.PMaterialType < MaterialType.GasNitridedApprovedGrade)
             {
                 FlowDocumentReport.AddTableRow(table, new[] {
                     FlowDocumentReport.AddTypographySymbol("Hardness margin at t", "550", FontVariants.Subscript), new Paragraph(new Run(pDel550.ToString("F2"))), new Paragraph(new Run()), new Paragraph(new Run(wDel550.ToString("F2"))), new Paragraph(new Run("HV"))
@@ -208,7 +207,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     FlowDocumentReport.AddTypographySymbol("Hardness margin at t", "z", FontVariants.Subscript, "= 0.5 a", "H", FontVariants.Subscript, ""), new Paragraph(new Run(pDelHVsurf.ToString("F2"))), new Paragraph(new Run()), new Paragraph(new Run(wDelHVsurf.ToString("F2"))), new Paragraph(new Run("HV"))
                 });
             }
-            else if (_data.PMaterialType < MaterialType.CrNiMoAlloy_ASTM)
+            else if (_data.PMaterialType < MaterialType.InductionHardenedRoot)
             {
                 FlowDocumentReport.AddTableRow(table, new[] {
                     FlowDocumentReport.AddTypographySymbol("Hardness margin at t", "400", FontVariants.Subscript), new Paragraph(new Run(pDel400.ToString("F2"))), new Paragraph(new Run()), new Paragraph(new Run(wDel400.ToString("F2"))), new Paragraph(new Run("HV"))

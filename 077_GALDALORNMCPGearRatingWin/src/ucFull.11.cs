@@ -2,9 +2,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Windows.Documents;
 using System.Windows;
-using Chart = ChartFX.WinForms.Chart;
-using ChartFX.WinForms;
-using ChartFX.WinForms.Adornments;
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.GearRating.Model;
 
@@ -52,13 +49,13 @@ namespace GALDALOR.NMCP.GearRating.Win
             #region Structer tables
 
             // Main table structure
-            if ((iPw == 0) && (materialType < MaterialType.PlasmaGasNitriding))
+            if ((iPw == 0) && (materialType < MaterialType.QuenchedAndTempered))
             {
                 FlowDocumentReport.AddTableRow(tab,
                         "Pinion:");
             }
             else
-                if (materialType < MaterialType.PlasmaGasNitriding)
+                if (materialType < MaterialType.QuenchedAndTempered)
                 {
                     FlowDocumentReport.AddTableRow(tab,
                         "Wheel:");
@@ -66,11 +63,11 @@ namespace GALDALOR.NMCP.GearRating.Win
 
 
             // These branches depend on the declared order of MaterialType. Types below
-            // InductionHardenedDirectHardeningSteel get the depth rows. Types below Carburized get
-            // only t400. Types below PlasmaGasNitriding get HVmin and the surface row. Types at or
-            // above PlasmaGasNitriding get no rows, so the table stays empty. Reordering the enum
+            // GasNitridedApprovedGrade get the depth rows. Types below InductionHardenedRoot get
+            // only t400. Types below QuenchedAndTempered get HVmin and the surface row. Types at or
+            // above QuenchedAndTempered get no rows, so the table stays empty. Reordering the enum
             // changes which rows appear.
-            if (materialType < MaterialType.InductionHardenedDirectHardeningSteel)
+            if (materialType < MaterialType.GasNitridedApprovedGrade)
             {
                 if (iPw == 0)
                 {
@@ -154,7 +151,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 }
 
             }
-            else if (materialType < MaterialType.Carburized)
+            else if (materialType < MaterialType.InductionHardenedRoot)
             {
                 if (iPw == 0)
                 {
@@ -178,7 +175,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
 
             }
-            else if (materialType < MaterialType.PlasmaGasNitriding)
+            else if (materialType < MaterialType.QuenchedAndTempered)
             {
                 if (iPw == 0)
                 {
@@ -228,12 +225,12 @@ namespace GALDALOR.NMCP.GearRating.Win
             {
 
 
-                if (iPw == 0 && _data.PMaterialType < MaterialType.PlasmaGasNitriding)
+                if (iPw == 0 && _data.PMaterialType < MaterialType.QuenchedAndTempered)
                 {
                     // Write image to document
                     FlowDocumentReport.AddPicture(doc, pHardnessImage);
                 }
-                if (iPw == 1 && _data.WMaterialType < MaterialType.PlasmaGasNitriding)
+                if (iPw == 1 && _data.WMaterialType < MaterialType.QuenchedAndTempered)
                 {
                     // Write image to document
                     FlowDocumentReport.AddPicture(doc, wHardnessImage);

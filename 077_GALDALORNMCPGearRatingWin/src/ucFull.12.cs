@@ -1,4 +1,3 @@
-using ChartFX.WinForms;
 using System;
 using System.Windows.Forms;
 using System.Windows.Documents;
@@ -68,7 +67,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // The ice basis only applies to the simple ice class with the standard calculation
             // type and a positive ice application factor. A zero factor falls back to the peak or
             // plain basis.
-            if (isOldIceClass && _data.CalculationType == CalculationType.Standard && loadData.ICEApplicationFactor > 0)
+            if (isOldIceClass && _data.CalculationType == CalculationType.GeneralWithIceClass && loadData.ICEApplicationFactor > 0)
             {
                 bDefaultApplication = 2;
             }
@@ -165,7 +164,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 case LubricationType.Submerged:
                     strTemp = "Fully submerged";
                     break;
-                case LubricationType.Cooling:
+                case LubricationType.AdditionalSpray:
                     strTemp = "Additional spray for cooling";
                     break;
             }
@@ -560,8 +559,8 @@ namespace GALDALOR.NMCP.GearRating.Win
                            });
 
             // The adequacy flags and the note on the allowed Cae range are only written for the
-            // Standard calculation standard.
-            if (_data.CalculationStandard == CalculationStandard.Standard)
+            // ISO standard.
+            if (_data.CalculationStandard == CalculationStandard.Iso)
             {
                 string strAdequateModProfPinion = adequateProfileModificationPinion[0] ? "Y" : "N";
                 string strAdequateModProfWheel = adequateProfileModificationWheel[0] ? "Y" : "N";
@@ -597,7 +596,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             // The ISO standard shows the total contact ratio; otherwise cylindrical gears show the
             // overlap ratio, and other gears show neither.
-            if (_data.CalculationStandard == CalculationStandard.ISO)
+            if (_data.CalculationStandard == CalculationStandard.Obbebex)
             {
                 FlowDocumentReport.AddTableRow(table,
                                      new Paragraph[]
@@ -808,7 +807,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             FlowDocumentReport.AddTableRow(table, new string[] { "Parameters on the line of action:" }, 12, true);
 
-            if (_data.CalculationStandard == CalculationStandard.ISO)
+            if (_data.CalculationStandard == CalculationStandard.Obbebex)
             {
                 FlowDocumentReport.AddTableRow(table, new string[] { strDescr });
 
@@ -1036,7 +1035,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                                new Paragraph(new Run("-"))
                            });
 
-            if (_data.CalculationStandard == CalculationStandard.Standard)
+            if (_data.CalculationStandard == CalculationStandard.Iso)
             {
                 FlowDocumentReport.AddTableRow(table,
                  new Paragraph[]
@@ -1256,9 +1255,9 @@ namespace GALDALOR.NMCP.GearRating.Win
                 FlowDocumentReport.AddTableRow(table, new string[] { "" });
             }
 
-            // The Standard calculation standard warns above 150 for the bulk temperature; other
+            // The ISO standard warns above 150 for the bulk temperature; other
             // standards use 120 together with a material check.
-            if (_data.CalculationStandard == CalculationStandard.Standard)
+            if (_data.CalculationStandard == CalculationStandard.Iso)
             {
                 if (thetaMb > 150)
                 {
@@ -1274,8 +1273,8 @@ namespace GALDALOR.NMCP.GearRating.Win
             {
                 if (thetaMb > 120)
                 {
-                    if ((_data.PMaterialType != MaterialType.StlCementedCarbonCasehard && _data.PMaterialType != MaterialType.StlHardenedNitrided) ||
-                        (_data.WMaterialType != MaterialType.StlCementedCarbonCasehard && _data.WMaterialType != MaterialType.StlHardenedNitrided))
+                    if ((_data.PMaterialType != MaterialType.CaseHardenedHighGrade && _data.PMaterialType != MaterialType.GasNitridedApprovedGrade) ||
+                        (_data.WMaterialType != MaterialType.CaseHardenedHighGrade && _data.WMaterialType != MaterialType.GasNitridedApprovedGrade))
                     {
                         FlowDocumentReport.AddTableRow(table,
                             new Paragraph[]

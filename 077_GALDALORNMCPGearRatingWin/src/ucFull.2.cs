@@ -21,7 +21,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             // The "Main Class Results" heading and blank line are written only before the first
             // load case, so they appear once in a multi-load-case report.
-            if (_data.CalculationType == CalculationType.ISOTransmissionQuality)
+            if (_data.CalculationType == CalculationType.GeneralWithIceClass)
             {
                 if (iLc == 1)
                 {
@@ -55,12 +55,12 @@ namespace GALDALOR.NMCP.GearRating.Win
                     FlowDocumentReport.AddCriterionSymbol(Math.Round(_safetyFactorH[0], 2) >= Math.Round(_data.Hinp, 2)
                     && Math.Round(_safetyFactorH[1], 2) >= Math.Round(_data.Hinp, 2), 0, 0, false), System.Windows.TextAlignment.Center);
 
-            if (_data.CalculationStandard == CalculationStandard.OBBEBEX)
+            if (_data.CalculationStandard == CalculationStandard.Obbebex)
             {
                 // The subsurface fatigue rows appear when at least one gear has a material type
-                // ordered before Nitriding in the enum. This relies on the enum order, so
+                // ordered before GasNitridedApprovedGrade in the enum. This relies on the enum order, so
                 // reordering MaterialType changes which gears get the rows.
-                if (_data.PMaterialType < MaterialType.Nitriding || _data.WMaterialType < MaterialType.Nitriding)
+                if (_data.PMaterialType < MaterialType.GasNitridedApprovedGrade || _data.WMaterialType < MaterialType.GasNitridedApprovedGrade)
                 {
                     // The required subsurface value is Hinp, the same input used as the required
                     // contact safety factor.
@@ -102,9 +102,9 @@ namespace GALDALOR.NMCP.GearRating.Win
             // In the ISO-with-OBBEBEX-class case the scuffing mark is replaced by a warning symbol,
             // so the row shows a value but never a pass or fail. The same condition below adds the
             // explanatory note, so the two checks must stay in step.
-            if (_data.CalculationStandard == CalculationStandard.ISO && _data.IsIsoAndObbebexClass)
+            if (_data.CalculationStandard == CalculationStandard.Iso && _data.IsIsoAndObbebexClass)
             {
-                scuffingValueSymbol = FlowDocumentReport.AddCriterionSymbol(validation: false, warningValue: double.NaN);
+                scuffingValueSymbol = FlowDocumentReport.AddExclamationMark();
             }
 
             FlowDocumentReport.AddTableRow(mainResulttable,
@@ -121,12 +121,12 @@ namespace GALDALOR.NMCP.GearRating.Win
                     new Paragraph(new Run(string.Empty))},
                      scuffingValueSymbol, System.Windows.TextAlignment.Center);
 
-            if (_data.CalculationStandard == CalculationStandard.ISO && _data.IsIsoAndObbebexClass)
+            if (_data.CalculationStandard == CalculationStandard.Iso && _data.IsIsoAndObbebexClass)
             {
                 // The ISO scuffing note goes in its own table placed after the main table, not in
                 // the main table itself.
                 Table table8A2Iso = AddTableScuffingCalculationDescriptionForISO(doc);
-                InlineUIContainer scuffingValueSymbol1 = FlowDocumentReport.AddCriterionSymbol(validation: false, warningValue: double.NaN);
+                InlineUIContainer scuffingValueSymbol1 = FlowDocumentReport.AddExclamationMark();
                 FlowDocumentReport.AddTableRow(table8A2Iso, scuffingValueSymbol1,
                     new[] { new Paragraph(new Run(": Scuffing calculation is not required according to MELVENIX Rules Pt.4 Ch.4 Sec.2[2.1.2], only for reference!")) },
                         TextAlignment.Left, 14, true, false);
@@ -137,7 +137,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // The ice class scuffing pair is written only once, on the first load case, because
             // SafetyFactorScuffingIceClassSimple is one value for the whole output and not per
             // load case. A zero or negative ICEApplicationFactor leaves it out.
-            if (DataUtility.ScuffingIsAvailableIce(_data) && _data.CalculationType == CalculationType.ISO && iLc == 1 && load.ICEApplicationFactor > 0)
+            if (DataUtility.ScuffingIsAvailableIce(_data) && _data.CalculationType == CalculationType.GeneralWithIceClass && iLc == 1 && load.ICEApplicationFactor > 0)
             {
 
                 FlowDocumentReport.AddTableRow(mainResulttable,
@@ -186,7 +186,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // and not combined with the OBBEBEX class, and only when at least one gear is surface
             // hardened by a process other than flame or induction hardening. Each gear then gets
             // its own block guarded by its own flag.
-            if (!_data.IsIsoAndObbebexClass && _output.IsISO10300 == false && _data.CalculationStandard == CalculationStandard.ISO && (_output.IsIsoSurfaceHardenedMaterialNotIncludeFlameOrInductionHardened[0] || _output.IsIsoSurfaceHardenedMaterialNotIncludeFlameOrInductionHardened[1]))
+            if (!_data.IsIsoAndObbebexClass && _output.IsISO10300 == false && _data.CalculationStandard == CalculationStandard.Iso && (_output.IsIsoSurfaceHardenedMaterialNotIncludeFlameOrInductionHardened[0] || _output.IsIsoSurfaceHardenedMaterialNotIncludeFlameOrInductionHardened[1]))
             {
                 FlowDocumentReport.AppendLine(doc);
                 Table table = AddTableISOSurfaceHardness(doc);
@@ -208,7 +208,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         if (_data.PFlankHardeningDepth <= 0 && _data.PFilletHardeningDepth <= 0)
                         {
                             FlowDocumentReport.AddTableRow(table, new[]{
-                            FlowDocumentReport.AddTypographySymbol(_hardnessWarning, "", FontVariants.Normal)}, msdescent: 13, isBold: true, parallelogramSign: false);
+                            FlowDocumentReport.AddTypographySymbol(_hardnessWarning, "", FontVariants.Normal)}, 13, true, false);
                         }
                         else
                         {
@@ -230,7 +230,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                                 // the word with this exact casing.
                                 string flankHardeningNotSatisfyMessage = _hardnessWarning.Replace("Hardening", "Flank hardening");
                                 FlowDocumentReport.AddTableRow(table, new[]{
-                            FlowDocumentReport.AddTypographySymbol(flankHardeningNotSatisfyMessage, "", FontVariants.Normal)}, msdescent: 13, isBold: true, parallelogramSign: false);
+                            FlowDocumentReport.AddTypographySymbol(flankHardeningNotSatisfyMessage, "", FontVariants.Normal)}, 13, true, false);
                             }
 
                             if (_data.PFilletHardeningDepth > 0)
@@ -346,7 +346,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         else
                         {
                             FlowDocumentReport.AddTableRow(table, new[]{
-                            FlowDocumentReport.AddTypographySymbol(_hardnessWarning, "", FontVariants.Normal)}, msdescent: 13, isBold: true, parallelogramSign: false);
+                            FlowDocumentReport.AddTypographySymbol(_hardnessWarning, "", FontVariants.Normal)}, 13, true, false);
                         }
 
                         // A zero or negative NHD_Max is taken as no recommended nitriding range,
@@ -409,7 +409,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         if (_data.WFlankHardeningDepth <= 0 && _data.WFilletHardeningDepth <= 0)
                         {
                             FlowDocumentReport.AddTableRow(table, new[]{
-                            FlowDocumentReport.AddTypographySymbol(_hardnessWarning, "", FontVariants.Normal)}, msdescent: 13, isBold: true, parallelogramSign: false);
+                            FlowDocumentReport.AddTypographySymbol(_hardnessWarning, "", FontVariants.Normal)}, 13, true, false);
                         }
                         else
                         {
@@ -428,7 +428,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                             {
                                 string wheelFlankHardeningNotSatisfyMessage = _hardnessWarning.Replace("Hardening", "Flank hardening");
                                 FlowDocumentReport.AddTableRow(table, new[]{
-                            FlowDocumentReport.AddTypographySymbol(wheelFlankHardeningNotSatisfyMessage, "", FontVariants.Normal)}, msdescent: 13, isBold: true, parallelogramSign: false);
+                            FlowDocumentReport.AddTypographySymbol(wheelFlankHardeningNotSatisfyMessage, "", FontVariants.Normal)}, 13, true, false);
                             }
 
                             if (_data.WFilletHardeningDepth > 0)
@@ -446,7 +446,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                             {
                                 string wheelFilletHardeningNotSatisfyMessage = _hardnessWarning.Replace("Hardening", "Fillet hardening");
                                 FlowDocumentReport.AddTableRow(table, new[]{
-                            FlowDocumentReport.AddTypographySymbol(wheelFilletHardeningNotSatisfyMessage, "", FontVariants.Normal)}, msdescent: 13, isBold: true, parallelogramSign: false);
+                            FlowDocumentReport.AddTypographySymbol(wheelFilletHardeningNotSatisfyMessage, "", FontVariants.Normal)}, 13, true, false);
                             }
 
                         }
@@ -538,7 +538,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         else
                         {
                             FlowDocumentReport.AddTableRow(table, new[]{
-                            FlowDocumentReport.AddTypographySymbol(_hardnessWarning, "", FontVariants.Normal)}, msdescent: 13, isBold: true, parallelogramSign: false);
+                            FlowDocumentReport.AddTypographySymbol(_hardnessWarning, "", FontVariants.Normal)}, 13, true, false);
                         }
                         // As for the pinion, a zero or negative NHD_Max suppresses the recommended
                         // nitriding range.

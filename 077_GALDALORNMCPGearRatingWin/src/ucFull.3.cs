@@ -1,37 +1,15 @@
-using GALDALOR.NMCP.Common.Win.MessageBoxes;
 using System.Windows.Controls;
-using _Noncgs = GALDALOR.NMCP.GearRating.Model.Utility.UnitConvert;
 using System.Windows;
-using Common = GALDALOR.NMCP.Common.Utility.Common;
 using _Math = System.Math;
-using ChartFX.WinForms;
-using ChartFX.WinForms.DataSourcing;
 using System;
-using GALDALOR.NMCP.Common.Core.Utility;
-using GALDALOR.NMCP.Common.Win.Controls;
 using System.Windows.Media;
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.GearRating.Model;
-using GALDALOR.NMCP.Common.Utility;
 using System.Windows.Documents;
-using GALDALOR.NMCP.Common.Win.CommandBindings;
 using System.Windows.Media.TextFormatting;
-using ChartFX.WinForms.DataSources;
-using ChartFX.WinForms.Base;
-using ChartFX.WinForms.Adornments;
 using GALDALOR.NMCP.GearRating.Model.Calculation;
-using GALDALOR.NMCP.SeriesEditor.Win;
 using GALDALOR.NMCP.Common.Core;
-using GALDALOR.NMCP.Common.Model.Results;
-using GALDALOR.NMCP.Common.Win.UserControls;
-using GALDALOR.NMCP.Common.Win.CustomizedDataGrid;
-using GALDALOR.NMCP.Common.Win.Transfer;
-using GALDALOR.NMCP.Chart.Win;
 using System.Reflection;
-using ChartFX.WinForms.Annotation;
-using ChartFX.WinForms.DataSources.DataCursor;
-using Shape = ChartFX.WinForms.Annotation.Shape;
-using ChartFX.WinForms.Markers;
 
 namespace GALDALOR.NMCP.GearRating.Win
 {
@@ -124,9 +102,9 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 FlowDocumentReport.AddTableRow(t, new[] { "Centre distance - calculated and used, a", string.Empty, _output.CentreDistance_a.ToString("F3"), string.Empty, "mm" });
 
-                // Internal/external spur pairs report face widths that sum the halves and include
+                // Double helix pairs report face widths that sum the halves and include
                 // the centre gap. All other cylindrical types report a single common width.
-                if (_data.GearType == GearType.IntExtSpur)
+                if (_data.GearType == GearType.CylindricalDouble)
                 {
                     FlowDocumentReport.AddTableRow(t, new[] { "Sum of common face width at pitch dia.(excl. cent. gap), b", string.Empty, _data.CommonFacewidth.ToString("F3"), string.Empty, "mm" });
 
@@ -173,10 +151,10 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 FlowDocumentReport.AddTableRow(t, new[] { "Addendum modification coefficient, x", _data.PAddendumModificationCoefficient.ToString("F3"), string.Empty, _data.WAddendumModificationCoefficient.ToString("F3"), "-" });
 
-                // The xEmin row appears only for ISO6336_2019, and only when the rule version is
-                // at least _cLast. Older rule versions and other standards skip it, along with its
+                // The xEmin row appears only for ISO, and only when the rule version is
+                // at least Edition2019. Older rule versions and other standards skip it, along with its
                 // warning.
-                if (_data.CalculationStandard == CalculationStandard.ISO6336_2019 && _data.ISO6336RuleVersion >= VerISO6336._cLast)
+                if (_data.CalculationStandard == CalculationStandard.Iso && _data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019)
                 {
                     FlowDocumentReport.AddTableRow(t, new[] { "Smallest generating profile shift, xEmin", _data.PSmallestGeneratingProfileShift.ToString("F3"), string.Empty, _data.WSmallestGeneratingProfileShift.ToString("F3"), "-" });
 
@@ -236,9 +214,9 @@ namespace GALDALOR.NMCP.GearRating.Win
                     FlowDocumentReport.AddTypographySymbol("", "o", System.Windows.FontVariants.Superscript)
                 });
 
-                // Face gears leave out the tip cone angle. The angle modification row further down
+                // Gleason gears leave out the tip cone angle. The angle modification row further down
                 // is left out for them as well.
-                if (_data.GearType != GearType.FaceGear)
+                if (_data.GearType != GearType.Gleason)
                 {
                     FlowDocumentReport.AddTableRow(t, new[]
                     {
@@ -259,7 +237,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     FlowDocumentReport.AddTypographySymbol("", "o", System.Windows.FontVariants.Superscript)
                 });
 
-                if (_data.GearType != GearType.FaceGear)
+                if (_data.GearType != GearType.Gleason)
                 {
                     FlowDocumentReport.AddTableRow(t, new[]
                     {
@@ -345,7 +323,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 // Only face gears add the outer cone angle and the addendum at the outer end. The
                 // wheel value is read from WAddendumouterEnd.
-                if (_data.GearType == GearType.FaceGear)
+                if (_data.GearType == GearType.Gleason)
                 {
                     FlowDocumentReport.AddTableRow(t, new[]
                     {
@@ -501,11 +479,11 @@ namespace GALDALOR.NMCP.GearRating.Win
                     });
                 }
 
-                if (_data.CalculationStandard == CalculationStandard.ISO6336_2019)
+                if (_data.CalculationStandard == CalculationStandard.Iso)
                 {
                     // Every method other than Hob is printed as "Shaper cutter".
-                    var S_PGeneratedMethod = _data.PGeneratedMethod == ToolGeneratedMethod.Hob ? "Hob" : "Shaper cutter";
-                    var S_WGeneratedMethod = _data.WGeneratedMethod == ToolGeneratedMethod.Hob ? "Hob" : "Shaper cutter";
+                    var S_PGeneratedMethod = _data.PGeneratedMethod == ToolGeneratedMethod.GeneratedWithHob ? "Hob" : "Shaper cutter";
+                    var S_WGeneratedMethod = _data.WGeneratedMethod == ToolGeneratedMethod.GeneratedWithHob ? "Hob" : "Shaper cutter";
                     FlowDocumentReport.AddTableRow(t, new[]
                     {
                         new Paragraph(new Run("Generating method")),
@@ -563,9 +541,9 @@ namespace GALDALOR.NMCP.GearRating.Win
                     new Paragraph(new Run("μm"))
                 });
 
-                // The non-generated flag appears only under ISO6336_2019 and prints as Y or N in
+                // The non-generated flag appears only under ISO and prints as Y or N in
                 // the middle cell.
-                if (_data.CalculationStandard == CalculationStandard.ISO6336_2019)
+                if (_data.CalculationStandard == CalculationStandard.Iso)
                 {
                     var isNonGeneratedGear = _data.IsNonGeneratedGear ? "Y" : "N";
                     FlowDocumentReport.AddTableRow(t, new[]
@@ -579,9 +557,9 @@ namespace GALDALOR.NMCP.GearRating.Win
                 }
             }
 
-            // For a RackPinion the cutter data fills only the middle cell of the row. WCutterTeeth
+            // For an internal gear the cutter data fills only the middle cell of the row. WCutterTeeth
             // is printed only when SingleToothCutter is false.
-            if (_data.GearType == GearType.RackPinion)
+            if (_data.GearType == GearType.CylindricalInternal)
             {
                 if (!_data.SingleToothCutter)
                 {
@@ -649,7 +627,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     // Each member is tested only if its rim flag is set. One failing member is
                     // enough to show the single warning. Example: S_R = 5 mm with m_n = 3 mm gives
                     // 1.67, which is at or below 1.75 and triggers the row.
-                    if(_data.CalculationStandard == CalculationStandard.FVABerechnung && _data.GearType.IsCylGear())
+                    if(_data.CalculationStandard == CalculationStandard.Iso && DataUtility.IsCylGear(_data.GearType))
                     {
                         if ((_data.withPinionRimThicknessFacotr && (_data.PRimThickness / _data.Module) <= 1.75)
                     || (_data.withWheelRimThicknessFacotr && (_data.WRimThickness / _data.Module) <= 1.75))
@@ -658,9 +636,9 @@ namespace GALDALOR.NMCP.GearRating.Win
                         }
                     }
 
-                    // This uses the same S_R/m_n <= 1.75 test as the FVA branch, but only for a
-                    // RackPinion under ISO6336_2019, and it prints a different message.
-                    if (_data.CalculationStandard == CalculationStandard.ISO6336_2019 && _data.GearType == GearType.RackPinion)
+                    // This uses the same S_R/m_n <= 1.75 test as the ISO branch, but only for a
+                    // cylindrical gear under MELVENIX, and it prints a different message.
+                    if (_data.CalculationStandard == CalculationStandard.Obbebex && _data.GearType == GearType.Cylindrical)
                     {
                         if ((_data.withPinionRimThicknessFacotr && (_data.PRimThickness / _data.Module) <= 1.75)
                             || (_data.withWheelRimThicknessFacotr && (_data.WRimThickness / _data.Module <= 1.75)))
@@ -669,12 +647,12 @@ namespace GALDALOR.NMCP.GearRating.Win
                         }
                     }
 
-                    // An IntExtSpur pair is checked against the tooth-height ratio under any
-                    // calculation standard. Spur is checked only under ISO6336_2019.
+                    // A Klingelnberg palloid pair is checked against the tooth-height ratio under any
+                    // calculation standard. Klingelnberg zyclo-palloid is checked only under MELVENIX.
                     // ToothHeight[0] belongs to the pinion and ToothHeight[1] to the wheel.
                     // Example: S_R = 4 mm with h = 9 mm gives 0.44, which raises the warning.
-                    if ((_data.CalculationStandard == CalculationStandard.ISO6336_2019 && _data.GearType == GearType.Spur) ||
-                        _data.GearType == GearType.IntExtSpur)
+                    if ((_data.CalculationStandard == CalculationStandard.Obbebex && _data.GearType == GearType.KlingelnbergZycloPalloid) ||
+                        _data.GearType == GearType.KlingelnbergPalloid)
                     {
                         if ((_data.withPinionRimThicknessFacotr && ((_data.PRimThickness / _output.ToothHeight[0]) <= 0.5))
                                || (_data.withWheelRimThicknessFacotr && ((_data.WRimThickness / _output.ToothHeight[1]) <= 0.5)))
@@ -1030,13 +1008,13 @@ namespace GALDALOR.NMCP.GearRating.Win
                          FlowDocumentReport.AddTypographySymbol("WARNING! Undercut exists on wheel! Unreliable results for r","soi",System.Windows.FontVariants.Subscript," and ε", "α",System.Windows.FontVariants.Subscript , "!"), }, 13, true, false);
                 }
 
-                // Each member starts out acceptable. Only a case-hardened member of a Spur pair
+                // Each member starts out acceptable. Only a case-hardened member of a single helix pair
                 // takes its ActiveFlankOk result, so every other gear type and every
                 // non-case-hardened member always passes this check.
                 bool[] S_IsAcceptableInvolute = new bool[2] { true, true };
                 for (int i = 0; i < 2; ++i)
                 {
-                    if (_data.GearType == GearType.Spur && _output.IsCaseHardened[i])
+                    if (_data.GearType == GearType.Cylindrical && _output.IsCaseHardened[i])
                     {
                         S_IsAcceptableInvolute[i] = _output.ActiveFlankOk[i];
                     }

@@ -1,4 +1,3 @@
-using ChartFX.WinForms;
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.GearRating.Model;
 using System;
@@ -87,7 +86,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 // Only ISO6336 uses the manufacturing and type lists above. Every other standard,
                 // OBBEBEX included, goes to the else branch.
-                if (_data.CalculationStandard == CalculationStandard.ISO6336)
+                if (_data.CalculationStandard == CalculationStandard.Obbebex)
                 {
                     // Throws IndexOutOfRange if the method enum is 0 or beyond the array. Both
                     // lookups assume 1-based enum values.
@@ -130,7 +129,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         // values declared at or after NitridingHardnessGreaterOrEqual550 get a
                         // Treatment row, so reordering the enum changes which treatments are
                         // printed.
-                        if (treatmentIso[i] >= Model.TreatmentIso.NitridingHardnessGreaterOrEqual550)
+                        if (treatmentIso[i] >= Model.TreatmentIso.NitridingSteels)
                         {
                             FlowDocumentReport.AddTableRow(table, 
                                 new string[] { $"Treatment", 
@@ -148,8 +147,8 @@ namespace GALDALOR.NMCP.GearRating.Win
                     {
                         // This tests the ISO material type even when the Obbebex class is active,
                         // so the unit follows PMaterialTypeIso in both cases.
-                        if (_data.PMaterialTypeIso == MaterialTypeIso.CarburisedSuperficialHardenedNitridedCalorisedCarburisedAndNitrocarburised ||
-                            _data.PMaterialTypeIso == MaterialTypeIso.Nitrided)
+                        if (_data.PMaterialTypeIso == MaterialTypeIso.CaseHardenedWroughtSteel ||
+                            _data.PMaterialTypeIso == MaterialTypeIso.NitridedWroughtSteelsOrNitridingSteelsOrThroughHardeningSteelsNitride)
                         {
                             unit = "HB";
                         }
@@ -165,9 +164,9 @@ namespace GALDALOR.NMCP.GearRating.Win
                         // Flank hardness is checked against the contact-stress range. The warning
                         // shows the default minimum and maximum for this member from the same
                         // call.
-                        if (DataUtility.IsOutOfRange(_data.PMinFlankSurfaceHardness, _data, dm, StressType.ContactStress))
+                        if (DataUtility.IsOutOfRange(_data.PMinFlankSurfaceHardness, _data, dm, StressType.Contact))
                         {
-                            string msg = $"WARNING! Minimum flank surface hardness is out of range [{DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.ContactStress, MaxOrMin.Min)}, {DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.ContactStress, MaxOrMin.Max)}]!";
+                            string msg = $"WARNING! Minimum flank surface hardness is out of range [{DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.Contact, MaxOrMin.Min)}, {DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.Contact, MaxOrMin.Max)}]!";
                             FlowDocumentReport.AddTableRow(table1, new Paragraph[] { 
                                 FlowDocumentReport.AddTypographySymbol(msg) }, 
                                 13, true, false);
@@ -184,9 +183,9 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                         // Fillet hardness is checked against the root-bending range rather than
                         // the contact range.
-                        if (DataUtility.IsOutOfRange(_data.PFilletSurfaceHardness, _data, dm, StressType.RootBendingStress))
+                        if (DataUtility.IsOutOfRange(_data.PFilletSurfaceHardness, _data, dm, StressType.Bending))
                         {
-                            string msg = $"WARNING! Minimum fillet surface hardness is out of range [{DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.RootBendingStress, MaxOrMin.Min)}, {DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.RootBendingStress, MaxOrMin.Max)}]!";
+                            string msg = $"WARNING! Minimum fillet surface hardness is out of range [{DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.Bending, MaxOrMin.Min)}, {DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.Bending, MaxOrMin.Max)}]!";
                             FlowDocumentReport.AddTableRow(table1, new Paragraph[] {
                                 FlowDocumentReport.AddTypographySymbol(msg) },
                                 13, true, false);
@@ -196,8 +195,8 @@ namespace GALDALOR.NMCP.GearRating.Win
                     {
                         // Wheel counterpart of the pinion block above, using the same unit rule
                         // and range checks with the wheel fields.
-                        if (_data.WMaterialTypeIso == MaterialTypeIso.CarburisedSuperficialHardenedNitridedCalorisedCarburisedAndNitrocarburised ||
-                        _data.WMaterialTypeIso == MaterialTypeIso.Nitrided)
+                        if (_data.WMaterialTypeIso == MaterialTypeIso.CaseHardenedWroughtSteel ||
+                        _data.WMaterialTypeIso == MaterialTypeIso.NitridedWroughtSteelsOrNitridingSteelsOrThroughHardeningSteelsNitride)
                         {
                             unit = "HB";
                         }
@@ -210,9 +209,9 @@ namespace GALDALOR.NMCP.GearRating.Win
                                 new Paragraph(new Run(unit))
                             });
 
-                        if (DataUtility.IsOutOfRange(_data.WMinFlankSurfaceHardness, _data, dm, StressType.ContactStress))
+                        if (DataUtility.IsOutOfRange(_data.WMinFlankSurfaceHardness, _data, dm, StressType.Contact))
                         {
-                            string msg = $"WARNING! Minimum flank surface hardness is out of range [{DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.ContactStress, MaxOrMin.Min)}, {DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.ContactStress, MaxOrMin.Max)}]!";
+                            string msg = $"WARNING! Minimum flank surface hardness is out of range [{DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.Contact, MaxOrMin.Min)}, {DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.Contact, MaxOrMin.Max)}]!";
                             FlowDocumentReport.AddTableRow(table1, new Paragraph[] {
                                 FlowDocumentReport.AddTypographySymbol(msg) },
                                 13, true, false);
@@ -227,9 +226,9 @@ namespace GALDALOR.NMCP.GearRating.Win
                                 new Paragraph(new Run(unit)),
                             });
 
-                        if (DataUtility.IsOutOfRange(_data.WFilletSurfaceHardness, _data, dm, StressType.RootBendingStress))
+                        if (DataUtility.IsOutOfRange(_data.WFilletSurfaceHardness, _data, dm, StressType.Bending))
                         {
-                            string msg = $"WARNING! Minimum fillet surface hardness is out of range [{DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.RootBendingStress, MaxOrMin.Min)}, {DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.RootBendingStress, MaxOrMin.Max)}]!";
+                            string msg = $"WARNING! Minimum fillet surface hardness is out of range [{DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.Bending, MaxOrMin.Min)}, {DataUtility.DefaultSurfaceHardnessIso(_data, dm, StressType.Bending, MaxOrMin.Max)}]!";
                             FlowDocumentReport.AddTableRow(table1, new Paragraph[] {
                                 FlowDocumentReport.AddTypographySymbol(msg) },
                                 13, true, false);
@@ -249,8 +248,8 @@ namespace GALDALOR.NMCP.GearRating.Win
                     // && binds tighter than ||, so exactly one side applies. When the Obbebex
                     // class is active the Obbebex type is tested; otherwise the ISO type is
                     // tested. Shot peening is only reported for surface-induction materials.
-                    if (_data.IsIsoAndObbebexClass && ((i == 0 ? _data.PMaterialTypeIsoObbebex : _data.WMaterialTypeIsoObbebex) == MaterialTypeIsoObbebex.SurfaceInduction) ||
-                        !_data.IsIsoAndObbebexClass && ((i == 0 ? _data.PMaterialTypeIso : _data.WMaterialTypeIso) == MaterialTypeIso.SurfaceInductionHardened))
+                    if (_data.IsIsoAndObbebexClass && ((i == 0 ? _data.PMaterialTypeIsoObbebex : _data.WMaterialTypeIsoObbebex) == MaterialTypeIsoObbebex.AlloyedSteelInductionHardened) ||
+                        !_data.IsIsoAndObbebexClass && ((i == 0 ? _data.PMaterialTypeIso : _data.WMaterialTypeIso) == MaterialTypeIso.FlameOrInductionHardenedWroughtAndCastSteels))
                     {
                         FlowDocumentReport.AddTableRow(table1, new Paragraph[] {
                                 FlowDocumentReport.AddTypographySymbol("Shot peened"),
@@ -315,14 +314,14 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 // The rows in this section depend on the ISO6336 material type. Types not listed
                 // in any branch print no hardness rows at all.
-                if (_data.CalculationStandard == CalculationStandard.ISO6336)
+                if (_data.CalculationStandard == CalculationStandard.Obbebex)
                 {
                     // Case-hardened and nitrided types are reported with depths to 550, 400 and
                     // 300 HV, each as a min and max pair.
                     if (materialTypesEnum[i] == MaterialType.CaseHardenedHighGrade ||
                         materialTypesEnum[i] == MaterialType.CaseHardenedApprovedProcess ||
-                        materialTypesEnum[i] == MaterialType.GasNitrided ||
-                        materialTypesEnum[i] == MaterialType.BathOrGasNitridedQAndT)
+                        materialTypesEnum[i] == MaterialType.CaseHardenedCrNiGenerally ||
+                        materialTypesEnum[i] == MaterialType.CaseHardenedMnCrGenerally)
                     {
                         // For the depth rows, the min value goes in the second column and the max
                         // in the fourth, unlike most rows, which use only the third column.
@@ -369,7 +368,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         double hardness = i == 0 ? _data.PFilletSurfaceHardness : _data.WFilletSurfaceHardness;
                         // On a range failure, msg holds the text to show, and "WARNING! " is put
                         // in front of it.
-                        if (SurfaceHardnessRangesObbebex.IsOutOfRange(materialTypesEnum[i], hardness, StressType.RootBendingStress, out string msg))
+                        if (SurfaceHardnessRangesObbebex.IsOutOfRange(materialTypesEnum[i], hardness, StressType.Bending, out string msg))
                         {
                             msg = $"WARNING! " + msg;
                             FlowDocumentReport.AddTableRow(table1, new Paragraph[] {
@@ -387,7 +386,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         });
 
                         hardness = i == 0 ? _data.PMinFlankSurfaceHardness : _data.WMinFlankSurfaceHardness;
-                        if (SurfaceHardnessRangesObbebex.IsOutOfRange(materialTypesEnum[i], hardness, StressType.ContactStress, out msg))
+                        if (SurfaceHardnessRangesObbebex.IsOutOfRange(materialTypesEnum[i], hardness, StressType.Contact, out msg))
                         {
                             msg = $"WARNING! " + msg;
                             FlowDocumentReport.AddTableRow(table1, new Paragraph[] {
@@ -404,8 +403,8 @@ namespace GALDALOR.NMCP.GearRating.Win
                             new Paragraph(new Run("-")),
                         });
                     }
-                    else if (materialTypesEnum[i] == MaterialType.InductionHardenedIncludingRootFillet ||
-                        materialTypesEnum[i] == MaterialType.InductionHardenedFlankOnly)
+                    else if (materialTypesEnum[i] == MaterialType.GasNitridedApprovedGrade ||
+                        materialTypesEnum[i] == MaterialType.BathOrGasNitrided)
                     {
                         // Induction-hardened types check surface hardness against the
                         // rolling-contact-fatigue range, not the contact or bending ranges.
@@ -418,7 +417,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         });
 
                         double hardness = i == 0 ? _data.PSurfaceHardness : _data.WSurfaceHardness;
-                        if (SurfaceHardnessRangesObbebex.IsOutOfRange(materialTypesEnum[i], hardness, StressType.RollingContactFatigue, out string msg))
+                        if (SurfaceHardnessRangesObbebex.IsOutOfRange(materialTypesEnum[i], hardness, StressType.Contact, out string msg))
                         {
                             msg = $"WARNING! " + msg;
                             FlowDocumentReport.AddTableRow(table1, new Paragraph[] {
@@ -443,7 +442,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                             new Paragraph(new Run("HV")),
                         });
                     }
-                    else if (materialTypesEnum[i] == MaterialType.QT )
+                    else if (materialTypesEnum[i] == MaterialType.InductionHardenedRoot )
                     {
                         // QT, forgings and induction types all run the same
                         // rolling-contact-fatigue range check on surface hardness.
@@ -456,7 +455,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         });
 
                         double hardness = i == 0 ? _data.PSurfaceHardness : _data.WSurfaceHardness;
-                        if (SurfaceHardnessRangesObbebex.IsOutOfRange(materialTypesEnum[i], hardness, StressType.RollingContactFatigue, out string msg))
+                        if (SurfaceHardnessRangesObbebex.IsOutOfRange(materialTypesEnum[i], hardness, StressType.Contact, out string msg))
                         {
                             msg = $"WARNING! " + msg;
                             FlowDocumentReport.AddTableRow(table1, new Paragraph[] {
@@ -506,7 +505,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                                 13, true, false);
                         }
                     }
-                    else if (materialTypesEnum[i] == MaterialType.Forgings)
+                    else if (materialTypesEnum[i] == MaterialType.InductionHardenedFlank)
                     {
                         FlowDocumentReport.AddTableRow(table1, new Paragraph[] {
                             FlowDocumentReport.AddTypographySymbol("Surface hardness, HV", "surf", FontVariants.Subscript),
@@ -517,7 +516,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         });
 
                         double hardness = i == 0 ? _data.PSurfaceHardness : _data.WSurfaceHardness;
-                        if (SurfaceHardnessRangesObbebex.IsOutOfRange(materialTypesEnum[i], hardness, StressType.RollingContactFatigue, out string msg))
+                        if (SurfaceHardnessRangesObbebex.IsOutOfRange(materialTypesEnum[i], hardness, StressType.Contact, out string msg))
                         {
                             msg = $"WARNING! " + msg;
                             FlowDocumentReport.AddTableRow(table1, new Paragraph[] {
@@ -595,8 +594,8 @@ namespace GALDALOR.NMCP.GearRating.Win
                                 13, true, false);
                         }
                     }
-                    else if (materialTypesEnum[i] == MaterialType.Castings ||
-                        materialTypesEnum[i] == MaterialType.Wrought)
+                    else if (materialTypesEnum[i] == MaterialType.QuenchedAndTempered ||
+                        materialTypesEnum[i] == MaterialType.CarbonSteel)
                     {
                         FlowDocumentReport.AddTableRow(table1, new Paragraph[] {
                             FlowDocumentReport.AddTypographySymbol("Surface hardness, HV"),
@@ -656,7 +655,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 // The static contact strengths at 10^3 and 10^5 cycles are only reported for
                 // ISO6336.
-                if (_data.CalculationStandard == CalculationStandard.ISO6336)
+                if (_data.CalculationStandard == CalculationStandard.Obbebex)
                 {
                     FlowDocumentReport.AddTableRow(table1, new Paragraph[] {
                         FlowDocumentReport.AddTypographySymbol("Static strength for contact stresses, σ", "H10", FontVariants.Subscript,"","3",FontVariants.Superscript,""),
@@ -675,7 +674,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 }
                 // This is a separate if, not an else. For OBBEBEX the static life factors are
                 // added after σHlim and before Z N1E10.
-                if (_data.CalculationStandard == CalculationStandard.OBBEBEX)
+                if (_data.CalculationStandard == CalculationStandard.Iso)
                 {
                     double zn10Static = i == 0 ? _data.ZnStaticPinion : _data.ZnStaticWheel;
                     FlowDocumentReport.AddTableRow(table1, new Paragraph[] {
@@ -736,7 +735,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 // When OBBEBEX uses the Obbebex class, the root endurance limit comes from input
                 // and is labelled σFlim. In all other cases it comes from the computed σFE.
-                if (_data.CalculationStandard == CalculationStandard.OBBEBEX && _data.IsIsoAndObbebexClass)
+                if (_data.CalculationStandard == CalculationStandard.Iso && _data.IsIsoAndObbebexClass)
                 {
                     var ys = (i == 0 ? _data.PToothRootFatigueEnduranceLimitIsoAndObbebex : _data.WToothRootFatigueEnduranceLimitIsoAndObbebex);
 
@@ -769,7 +768,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 // static Y factor handled in between.
                 double ynValue = i == 0 ? _data.PToothRootStressesLifeFactor : _data.WToothRootStressesLifeFactor;
 
-                if (_data.CalculationStandard == CalculationStandard.OBBEBEX)
+                if (_data.CalculationStandard == CalculationStandard.Iso)
                 {
                     double yn10Static = i == 0 ? _data.YnStaticPinion : _data.YnStaticWheel;
                     FlowDocumentReport.AddTableRow(table1, new Paragraph[] {

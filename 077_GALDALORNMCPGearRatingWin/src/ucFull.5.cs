@@ -210,7 +210,7 @@ namespace GALDALOR.NMCP.GearRating.Win {
       });
 
       // Appl factor for ice
-      if (_data.CalculationType == CalculationType.Ice_Class_ISO_10300 && d.ICEApplicationFactor > 0) {
+      if (_data.CalculationType == CalculationType.GeneralWithIceClass && d.ICEApplicationFactor > 0) {
         FlowDocumentReport.AddTableRow(table, new Paragraph[] {
           FlowDocumentReport.AddTypographySymbol("Application factor for ice, K", "AIce", FontVariants.Subscript),
           new Paragraph(new Run(string.Empty)),
@@ -242,7 +242,7 @@ namespace GALDALOR.NMCP.GearRating.Win {
 
       // This warning is printed only when the VDI estimation method was chosen and the results
       // report that the simple K_v does not apply.
-      if ((d.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.Romax_VDI)
+      if ((d.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.Simple)
         && (!_output.LoadCaseResults[iLc - 1].K_v_Simple)) {
         FlowDocumentReport.AddTableRow(table, new Paragraph[] {
             FlowDocumentReport.AddTypographySymbol(" NOTE! This simplified value of K", "v", FontVariants.Subscript, " is not applicable because v * z1 > 300!"),
@@ -398,7 +398,7 @@ namespace GALDALOR.NMCP.GearRating.Win {
         // The hoop stress row is left out for ISO 10300 calculations, and also for the ISO 6336
         // standard when IsIsoAndObbebexClass is set. Pinion and wheel prestress go in columns 2
         // and 4.
-        if (!(_data.IsIsoAndObbebexClass && _data.CalculationStandard == CalculationStandard.ISO6336)) {
+        if (!(_data.IsIsoAndObbebexClass && _data.CalculationStandard == CalculationStandard.Iso)) {
           FlowDocumentReport.AddTableRow(table, new Paragraph[] {
             FlowDocumentReport.AddTypographySymbol("Nominal tangential (hoop) stress, σ", "hoop", FontVariants.Subscript),
             new Paragraph(new Run(d.CommonClassNoteData.PTangShrinkfitPrestress.ToString("F2"))),

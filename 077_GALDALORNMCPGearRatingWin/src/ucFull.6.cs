@@ -4,8 +4,6 @@ using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.GearRating.Model;
 
-using ChartFX.WinForms;
-using ChartFX.WinForms.Adornments;
 using System.Windows.Documents;
 using System.Windows.Controls;
 using Table = System.Windows.Documents.Table;
@@ -25,10 +23,10 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             Table t1 = AddTable(doc);
             // A row with one empty cell separates this section from the previous output.
-            t1.AddTableRow(new[] { "" });
+            FlowDocumentReport.AddTableRow(t1, new[] { "" });
             // Only the heading is added with 13 and true. The force rows use the default row
             // style.
-            t1.AddTableRow(new[] { "Nominal tooth forces" }, 13, true);
+            FlowDocumentReport.AddTableRow(t1, new[] { "Nominal tooth forces" }, 13, true);
             if (_output.IsCylGear)
             {
                 // All the t, t2, t3 and t4 aliases refer to the same table, so the force rows are
@@ -36,7 +34,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 Table t = t1;
                 t.AddTableRow(new[]
                 {
-                    "Tangential force at reference diameter, F".AddTypographySymbol("t", FontVariants.Subscript),
+                    FlowDocumentReport.AddTypographySymbol("Tangential force at reference diameter, F", "t", FontVariants.Subscript),
                     new Paragraph(new Run()),
                     new Paragraph(new Run((_output.LoadCaseResults[iLc - 1].F_t_TangentLoad/1000).ToString("F2"))),
                     new Paragraph(new Run()),
@@ -45,7 +43,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 Table t2 = t1;
                 t2.AddTableRow(new[]
                 {
-                    "Tangential force at base diameter, F".AddTypographySymbol("bt", FontVariants.Subscript),
+                    FlowDocumentReport.AddTypographySymbol("Tangential force at base diameter, F", "bt", FontVariants.Subscript),
                     new Paragraph(new Run()),
                     new Paragraph(new Run((_output.LoadCaseResults[iLc - 1].F_bt_TangBaseLoad/1000).ToString("F2"))),
                     new Paragraph(new Run()),
@@ -54,7 +52,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 Table t3 = t1;
                 t3.AddTableRow(new[]
                 {
-                    "Radial force, F".AddTypographySymbol("r", FontVariants.Subscript),
+                    FlowDocumentReport.AddTypographySymbol("Radial force, F", "r", FontVariants.Subscript),
                     new Paragraph(new Run()),
                     new Paragraph(new Run((_output.LoadCaseResults[iLc - 1].F_r_RadialForce/1000).ToString("F2"))),
                     new Paragraph(new Run()),
@@ -63,7 +61,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 Table t4 = t1;
                 t4.AddTableRow(new[]
                 {
-                    "Axial force, F".AddTypographySymbol("a", FontVariants.Subscript),
+                    FlowDocumentReport.AddTypographySymbol("Axial force, F", "a", FontVariants.Subscript),
                     new Paragraph(new Run()),
                     new Paragraph(new Run((_output.LoadCaseResults[iLc - 1].F_a_AxialForce/1000).ToString("F2"))),
                     new Paragraph(new Run()),
@@ -123,7 +121,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 Table t = t1;
                 t.AddTableRow(new[]
                 {
-                    "Tangential force at mid section, F".AddTypographySymbol("mt", FontVariants.Subscript),
+                    FlowDocumentReport.AddTypographySymbol("Tangential force at mid section, F", "mt", FontVariants.Subscript),
                     new Paragraph(new Run()),
                     new Paragraph(new Run((_output.LoadCaseResults[iLc - 1].F_t_TangentLoad/1000).ToString("F2"))),
                     new Paragraph(new Run()),
@@ -132,7 +130,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 Table t2 = t1;
                 t2.AddTableRow(new[]
                 {
-                    "Tangential force at mid section, base diameter, F".AddTypographySymbol("mbt", FontVariants.Subscript),
+                    FlowDocumentReport.AddTypographySymbol("Tangential force at mid section, base diameter, F", "mbt", FontVariants.Subscript),
                     new Paragraph(new Run()),
                     new Paragraph(new Run((_output.LoadCaseResults[iLc - 1].F_bt_TangBaseLoad/1000).ToString("F2"))),
                     new Paragraph(new Run()),
@@ -145,7 +143,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     Table t3 = t1;
                     t3.AddTableRow(new[]
                     {
-                        "Nominal normal force of the virtual cylindrical, F".AddTypographySymbol("n", FontVariants.Subscript),
+                        FlowDocumentReport.AddTypographySymbol("Nominal normal force of the virtual cylindrical, F", "n", FontVariants.Subscript),
                         new Paragraph(new Run()),
                         new Paragraph(new Run((_output.LoadCaseResults[iLc - 1].F_n/1000).ToString("F2"))),
                         new Paragraph(new Run()),

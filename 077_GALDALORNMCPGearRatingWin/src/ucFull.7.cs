@@ -1,7 +1,5 @@
 using GALDALOR.NMCP.Common.Core;
-using GALDALOR.NMCP.Common.Core.UIUtils;
 using GALDALOR.NMCP.Common.Win;
-using GALDALOR.NMCP.Common.Win.UserControls;
 using GALDALOR.NMCP.GearRating.Model;
 using GALDALOR.NMCP.GearRating.Win.Properties;
 using System.Windows;
@@ -42,9 +40,9 @@ namespace GALDALOR.NMCP.GearRating.Win
             {
                 // The load characteristics block is skipped when the Obbebex class is combined
                 // with ISO 6336-2. It is written in every other non-ISO 10300 case.
-                if ((!_data.IsIsoAndObbebexClass) || (_data.CalculationStandard != CalculationStandard.ISO6336_2))
+                if ((!_data.IsIsoAndObbebexClass) || (_data.CalculationStandard != CalculationStandard.Iso))
                 {
-                    if (localLoadData.CommonClassNoteData.PLoadDescription == LoadDescription.FreeWrite)
+                    if (localLoadData.CommonClassNoteData.PLoadDescription == LoadDescription.OccasionalFullLoad)
                     {
                         // FreeWrite shows the last label followed by "Y" with subscript "M", so
                         // the text reads "Direct input of Y" with "M" as the subscript, and the
@@ -62,7 +60,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     // Only the unequal idler/planet case has a stress ratio, and only occasional
                     // reversal has a count of direction changes. Every other description adds no
                     // extra row.
-                    if (localLoadData.CommonClassNoteData.PLoadDescription == LoadDescription.ReverserIdlerUnequal)
+                    if (localLoadData.CommonClassNoteData.PLoadDescription == LoadDescription.IdlerPlanetUnequal)
                     {
                         FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Stress ratio: σ", "min", FontVariants.Subscript, "/σ", "max", FontVariants.Subscript), new Paragraph(new Run()), new Paragraph(new Run(localLoadData.CommonClassNoteData.PStressRatio.ToString("F2"))), new Paragraph(new Run()), new Paragraph(new Run("-")) });
                     }
@@ -72,7 +70,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     }
                     // The wheel rows mirror the pinion rows above and are chosen from the wheel's
                     // own description, so the pinion and wheel may show different extra rows.
-                    if (localLoadData.CommonClassNoteData.WLoadDescription == LoadDescription.FreeWrite)
+                    if (localLoadData.CommonClassNoteData.WLoadDescription == LoadDescription.OccasionalFullLoad)
                     {
                         FlowDocumentReport.AddTableRow(t, new Paragraph[] { new Paragraph(new Run("Load characteristics, wheel")), new Paragraph(new Run()), FlowDocumentReport.AddTypographySymbol((lblLoadDescriptions[(int)localLoadData.CommonClassNoteData.WLoadDescription - 1] + "Y"), "M", FontVariants.Subscript), new Paragraph(new Run()), new Paragraph(new Run("")) });
                     }
@@ -81,7 +79,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         FlowDocumentReport.AddTableRow(t, new Paragraph[] { new Paragraph(new Run("Load characteristics, wheel")), new Paragraph(new Run()), new Paragraph(new Run(lblLoadDescriptions[(int)localLoadData.CommonClassNoteData.WLoadDescription - 1])) });
                     }
 
-                    if (localLoadData.CommonClassNoteData.WLoadDescription == LoadDescription.ReverserIdlerUnequal)
+                    if (localLoadData.CommonClassNoteData.WLoadDescription == LoadDescription.IdlerPlanetUnequal)
                     {
                         FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Stress ratio: σ", "min", FontVariants.Subscript, "/σ", "max", FontVariants.Subscript), new Paragraph(new Run()), new Paragraph(new Run(localLoadData.CommonClassNoteData.WStressRatio.ToString("F2"))), new Paragraph(new Run()), new Paragraph(new Run("-")) });
                     }
@@ -116,21 +114,21 @@ namespace GALDALOR.NMCP.GearRating.Win
             FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Mean mesh stiffness, c", "γ", FontVariants.Subscript), new Paragraph(new Run()), new Paragraph(new Run(localLoadData.CommonClassNoteData.MeanMeshStiffness.ToString("F3"))), new Paragraph(new Run()), new Paragraph(new Run("N/mm μm")) });
 
             // A method other than the four handled here adds no dynamic factor rows.
-            if (localLoadData.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.ManualInput)
+            if (localLoadData.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.Direct)
             {
                 FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Manual input of the dynamic factor K", "v", FontVariants.Subscript), new Paragraph(new Run()), new Paragraph(new Run("")) });
             }
-            else if (localLoadData.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.SimpleManual)
+            else if (localLoadData.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.Simple)
             {
                 FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Simple approximation of the dynamic factor K", "v", FontVariants.Subscript), new Paragraph(new Run()), new Paragraph(new Run("")) });
             }
-            else if (localLoadData.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.ExactMethod)
+            else if (localLoadData.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.General)
             {
                 FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Parameters used for the dynamic factor K", "v", FontVariants.Subscript), new Paragraph(new Run()), new Paragraph(new Run("")) });
 
                 // With a given mass inertia, only the inertias and the resonance speed from the
                 // results are shown. The geometry used to derive the inertia is left out.
-                if (localLoadData.CommonClassNoteData.InertiaMassInfo == MassInfo.GivenMi)
+                if (localLoadData.CommonClassNoteData.InertiaMassInfo == MassInfo.DirectInput)
                 {
                     // The stored inertias are divided by 1,000,000 to print kg·m². Dividing by 1e6
                     // converts kg·mm² to kg·m², for example 2,500,000 becomes 2.50.
@@ -145,7 +143,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     if (localLoadData.CommonClassNoteData.PInertiaGearWithWeb == localLoadData.CommonClassNoteData.WInertiaGearWithWeb)
                     {
                         // Same Web, no need to display left and right columns
-                        if (localLoadData.CommonClassNoteData.PInertiaGearWithWeb == GearWeb.Without)
+                        if (localLoadData.CommonClassNoteData.PInertiaGearWithWeb == GearWeb.NoWeb)
                         {
                             FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Inside diameter, d", "i", FontVariants.Subscript), new Paragraph(new Run(localLoadData.CommonClassNoteData.PInertiaInsideDiameter.ToString("F2"))), new Paragraph(new Run()), new Paragraph(new Run(localLoadData.CommonClassNoteData.WInertiaInsideDiameter.ToString("F2"))), FlowDocumentReport.AddTypographySymbol("mm") });
                         }
@@ -165,7 +163,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         // Only two web values are handled here: the pinion is either Without or it
                         // is not. The else branch therefore assumes the pinion has a web and the
                         // wheel does not.
-                        if (localLoadData.CommonClassNoteData.PInertiaGearWithWeb == GearWeb.Without)
+                        if (localLoadData.CommonClassNoteData.PInertiaGearWithWeb == GearWeb.NoWeb)
                         {
                             FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Inside diameter, d", "i", FontVariants.Subscript), new Paragraph(new Run(localLoadData.CommonClassNoteData.PInertiaInsideDiameter.ToString("F2"))), new Paragraph(new Run()), new Paragraph(new Run("0.0")), FlowDocumentReport.AddTypographySymbol("mm") });
                             FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Average inside diameter of rim, d", "irim", FontVariants.Subscript), new Paragraph(new Run("0.0")), new Paragraph(new Run()), new Paragraph(new Run(localLoadData.CommonClassNoteData.WInertiaRimDiameter.ToString("F2"))), FlowDocumentReport.AddTypographySymbol("mm") });
@@ -185,7 +183,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                     // The connected mass dimensions are listed only for ConnectedMass. Any other
                     // non-given mass info shows just the gear geometry.
-                    if (localLoadData.CommonClassNoteData.InertiaMassInfo == MassInfo.ConnectedMass)
+                    if (localLoadData.CommonClassNoteData.InertiaMassInfo == MassInfo.RigidlyConnectedMasses)
                     {
                         FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Rigidly connected masses:") });
                         FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Average outer diameter, d", "oavg", FontVariants.Subscript), new Paragraph(new Run(localLoadData.CommonClassNoteData.PMassOuterDiameter.ToString("F2"))), new Paragraph(new Run()), new Paragraph(new Run(localLoadData.CommonClassNoteData.WMassOuterDiameter.ToString("F2"))), FlowDocumentReport.AddTypographySymbol("mm") });
@@ -199,7 +197,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Lowest resonance speed, n", "E1", FontVariants.Subscript), new Paragraph(new Run()), new Paragraph(new Run(localLoadData.CommonClassNoteData.ResonanceSpeed.ToString("F2"))), new Paragraph(new Run()), FlowDocumentReport.AddTypographySymbol("rpm") });
                 }
             }
-            else if (localLoadData.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.FemForced)
+            else if (localLoadData.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.Input)
             {
                 FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Parameters used for the dynamic factor K", "v", FontVariants.Subscript) });
                 FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("1st mode critical speed, n", "E1", FontVariants.Subscript), new Paragraph(new Run()), new Paragraph(new Run(localLoadData.CommonClassNoteData.FirstOrderCS.ToString("F1"))), new Paragraph(new Run()), FlowDocumentReport.AddTypographySymbol("rpm") });
@@ -226,7 +224,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 // MeshGearWithWeb is a single setting for the pair, yet the rows beneath it still
                 // show the pinion and wheel values side by side.
-                if (localLoadData.CommonClassNoteData.MeshGearWithWeb == GearWeb.Without)
+                if (localLoadData.CommonClassNoteData.MeshGearWithWeb == GearWeb.NoWeb)
                 {
                     FlowDocumentReport.AddTableRow(t, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Gear without central web.") });
                 }

@@ -6,12 +6,9 @@ using GALDALOR.NMCP.GearRating;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.GearRating.Model;
 using GALDALOR.NMCP.Common.Win;
-using GALDALOR.NMCP.GearRating.Resources;
-using ChartFX.WinForms.Adornments;
 using System.Windows.Documents;
 using System.Security;
 using System.Windows;
-using GALDALOR.NMCP.Common.Core.Resources;
 
 namespace GALDALOR.NMCP.GearRating.Win
 {
@@ -86,7 +83,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Size factor, Z", "X", System.Windows.FontVariants.Subscript), new Paragraph(new Run(_output.LoadCaseResults[iLc - 1].PinionResults.Z_X_factor.ToString("F3"))), new Paragraph(new Run()), new Paragraph(new Run(_output.LoadCaseResults[iLc - 1].WheelResults.Z_X_factor.ToString("F3"))), new Paragraph(new Run("-")) });
 
                 //calculated with PDepthTo550HV
-                if (_data.CalculationStandard == Model.CalculationStandard.Std_ISO && _output.LoadCaseResults[iLc-1].IsOutTheLimitDepthTo550Hv)
+                if (_data.CalculationStandard == Model.CalculationStandard.Obbebex && _output.LoadCaseResults[iLc-1].IsOutTheLimitDepthTo550Hv)
                 {
                     // Case depth check: the maximum depth to 550 HV is compared with one third of
                     // the top land thickness S_an. Example: S_an = 1.5 mm gives a limit of 0.5 mm,
@@ -111,9 +108,9 @@ namespace GALDALOR.NMCP.GearRating.Win
                 if (_output.IsCylGear)
                 {
                     // The smallest generating profile shift row is printed only for ISO 6336 at
-                    // rule version Y2025 or later. Older rule versions and other standards skip
+                    // rule version Edition2019 or later. Older rule versions and other standards skip
                     // it.
-                    if (_output.IsISO6336 && _data.ISO6336RuleVersion >= ISORuleVersion.Y2025)
+                    if (_output.IsISO6336 && _data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019)
                     {
                         FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Calculated with smallest generating profile shift, x", "Emin", System.Windows.FontVariants.Subscript), new Paragraph(new Run(_output.LoadCaseResults[iLc - 1].PinionResults.X_Emin.ToString("F3"))), new Paragraph(new Run()), new Paragraph(new Run(_output.LoadCaseResults[iLc - 1].WheelResults.X_Emin.ToString("F3"))), new Paragraph(new Run("-")) });
                     }
@@ -164,7 +161,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Size factor, Y", "X", System.Windows.FontVariants.Subscript), new Paragraph(new Run(_output.LoadCaseResults[iLc - 1].PinionResults.Y_X_factor.ToString("F3"))), new Paragraph(new Run()), new Paragraph(new Run(_output.LoadCaseResults[iLc - 1].WheelResults.Y_X_factor.ToString("F3"))), new Paragraph(new Run("-")) });
                 // Both case depth factors are printed only for the ISO standard. Y_C comes from
                 // the load case, but Y_Cst comes from the load-independent [0]/[1] array.
-                if (_data.CalculationStandard == CalculationStandard.Std_ISO)
+                if (_data.CalculationStandard == CalculationStandard.Obbebex)
                 {
                     FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Case depth factor for endurance limit, Y", "C", System.Windows.FontVariants.Subscript), new Paragraph(new Run(_output.LoadCaseResults[iLc - 1].PinionResults.Y_C_factor.ToString("F3"))), new Paragraph(new Run()), new Paragraph(new Run(_output.LoadCaseResults[iLc - 1].WheelResults.Y_C_factor.ToString("F3"))), new Paragraph(new Run("-")) });
                     FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Case depth factor for static strength, Y", "Cst", System.Windows.FontVariants.Subscript), new Paragraph(new Run(_output.Y_C_factor[0].ToString("F3"))), new Paragraph(new Run()), new Paragraph(new Run(_output.Y_C_factor[1].ToString("F3"))), new Paragraph(new Run("-")) });

@@ -75,7 +75,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         {
             var tbl = AddTableCalculationMethod(doc);
             tbl.RowGroups.Add(new System.Windows.Documents.TableRowGroup());
-            if (_data.CalculationStandard == CalculationStandard.ObbebexStandard)
+            if (_data.CalculationStandard == CalculationStandard.Obbebex)
             {
                 FlowDocumentReport.AddTableRow(tbl, new[] { Common.ObbebexStandard }, 14d, true);
             }
@@ -139,9 +139,9 @@ namespace GALDALOR.NMCP.GearRating.Win
         {
             var ld = _data.GetLoadData(iLc);            
             OutputScuffing(doc, iLc, false, loadShareImage, flashImage);
-            // A second scuffing check is added only for planetary sets with an engine application
+            // A second scuffing check is added only for ice class runs with an ice application
             // factor above zero. A factor of 0 or below gives just the standard check.
-            if (_data.CalculationType == CalculationType.Planetary && ld.ICEApplicationFactor > 0.0)
+            if (_data.CalculationType == CalculationType.GeneralWithIceClass && ld.ICEApplicationFactor > 0.0)
                 OutputScuffing(doc, iLc, true, loadShareImage, flashImage);
         }
     }

@@ -49,22 +49,22 @@ namespace GALDALOR.NMCP.GearRating.Win
             InitializeComponent();
 
             DetachSelectedChangedEvent();
-            cboGearType.AddEnumString(EnumHelper.Description(GearType.Pinion), GearType.Pinion);
-            cboGearType.AddEnumString(EnumHelper.Description(GearType.InternalGear), GearType.InternalGear);
-            cboGearType.AddEnumString(EnumHelper.Description(GearType.DoubleHelix), GearType.DoubleHelix);
-            cboGearType.AddEnumString(EnumHelper.Description(GearType.BevelGear), GearType.BevelGear);
-            cboGearType.AddEnumString(EnumHelper.Description(GearType.SpurGear), GearType.SpurGear);
+            cboGearType.AddEnumString(EnumHelper.Description(GearType.Cylindrical), GearType.Cylindrical);
+            cboGearType.AddEnumString(EnumHelper.Description(GearType.CylindricalInternal), GearType.CylindricalInternal);
+            cboGearType.AddEnumString(EnumHelper.Description(GearType.CylindricalDouble), GearType.CylindricalDouble);
+            cboGearType.AddEnumString(EnumHelper.Description(GearType.KlingelnbergZycloPalloid), GearType.KlingelnbergZycloPalloid);
+            cboGearType.AddEnumString(EnumHelper.Description(GearType.KlingelnbergPalloid), GearType.KlingelnbergPalloid);
             // This raises cboGearType_SelectedIndexChanged, which sets _data.GearType to the first
             // item and refreshes the image and safety factor list before UpdateFromData restores
             // the stored type.
             cboGearType.SelectedIndex = 0;
 
-            cboCalculationType.AddEnumString(EnumHelper.Description(CalculationType.Speed), CalculationType.Speed);
-            cboCalculationType.AddEnumString(EnumHelper.Description(CalculationType.Pitch), CalculationType.Pitch);
-            cboCalculationType.AddEnumString(EnumHelper.Description(CalculationType.Ice), CalculationType.Ice);
+            cboCalculationType.AddEnumString(EnumHelper.Description(CalculationType.Simplified), CalculationType.Simplified);
+            cboCalculationType.AddEnumString(EnumHelper.Description(CalculationType.General), CalculationType.General);
+            cboCalculationType.AddEnumString(EnumHelper.Description(CalculationType.GeneralWithIceClass), CalculationType.GeneralWithIceClass);
 
-            cmbStandard.AddEnumString(EnumHelper.Description(CalculationStandard.MelvenixRuPt4), CalculationStandard.MelvenixRuPt4);
-            cmbStandard.AddEnumString(EnumHelper.Description(CalculationStandard.ISO6336), CalculationStandard.ISO6336);
+            cmbStandard.AddEnumString(EnumHelper.Description(CalculationStandard.Obbebex), CalculationStandard.Obbebex);
+            cmbStandard.AddEnumString(EnumHelper.Description(CalculationStandard.Iso), CalculationStandard.Iso);
 
             // Item order matters: index 0 and 1 are set by module size in _data_MnChanged and
             // cboSafetyFactors_SelectedIndexChanged, and the text must match the strings compared
@@ -73,11 +73,11 @@ namespace GALDALOR.NMCP.GearRating.Win
             cboBoundaryConditions.Items.Add("Module mn > 16");
             cboBoundaryConditions.Items.Add("Two independent systems up to an input torque 8kNm");
 
-            cmbRuleVersion.AddEnumString(EnumHelper.Description(ISO6336RuleVersion.ISO2019_DNVRUShip_RuleVersion), ISO6336RuleVersion.ISO2019_DNVRUShip_RuleVersion);
-            cmbRuleVersion.AddEnumString(EnumHelper.Description(ISO6336RuleVersion.ISO2006_RuleVersion), ISO6336RuleVersion.ISO2006_RuleVersion);
+            cmbRuleVersion.AddEnumString(EnumHelper.Description(ISO6336RuleVersion.Edition2019), ISO6336RuleVersion.Edition2019);
+            cmbRuleVersion.AddEnumString(EnumHelper.Description(ISO6336RuleVersion.Edition2006), ISO6336RuleVersion.Edition2006);
             // The 2019 edition is the default; the combo box stays locked until "Use old rule
             // version" is ticked.
-            cmbRuleVersion.SelectedValue = ISO6336RuleVersion.ISO2019_DNVRUShip_RuleVersion;
+            cmbRuleVersion.SelectedValue = ISO6336RuleVersion.Edition2019;
             cmbRuleVersion.Enabled = false;
             ckbUseOldRuleVersion.Checked = false;
 
@@ -166,10 +166,10 @@ namespace GALDALOR.NMCP.GearRating.Win
             int ctrLeft = cmbStandard.Location.X;
             // Rule version row shows only for ISO 6336 with cylindrical gear types; bevel, spur
             // and hypoid gears hide it.
-            if (_data.CalculationStandard == CalculationStandard.ISO6336 &&
-                _data.GearType != GearType.HypoidGear &&
-                _data.GearType != GearType.BevelGear &&
-                _data.GearType != GearType.SpurGear)
+            if (_data.CalculationStandard == CalculationStandard.Iso &&
+                _data.GearType != GearType.Gleason &&
+                _data.GearType != GearType.KlingelnbergZycloPalloid &&
+                _data.GearType != GearType.KlingelnbergPalloid)
             {
                 lblRuleVersion.Location = new Point(left, top);
                 lblRuleVersion.Size = new Size(ControlHelper.GetScaledValue(120), ControlHelper.GetScaledValue(20));
@@ -206,7 +206,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             }
 
 
-            if (_data.CalculationStandard == CalculationStandard.ISO6336)
+            if (_data.CalculationStandard == CalculationStandard.Iso)
             {
                 lblIsObbebexClass.Visible = btnQuestion.Visible = chkIsObbebexClass.Visible = true;
                 lblIsObbebexClass.Location = new Point(left, top);
@@ -220,7 +220,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             top += heightCbo;
             // The boundary row exists only for ISO with the ship propulsion factor set; the string
             // must match the item text exactly.
-            if (_data.CalculationStandard == CalculationStandard.ISO6336 && _data.SafetyFactorType == "Ship propulsion / generator drive / DP")
+            if (_data.CalculationStandard == CalculationStandard.Iso && _data.SafetyFactorType == "Ship propulsion / generator drive / DP")
             {
                 lblBoundaryConditions.Visible = cboBoundaryConditions.Visible = true;
                 lblBoundaryConditions.Location = new Point(left, top);
@@ -231,7 +231,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // txtSFToothRootIce.
             int ctrLeft2 = txtSFToothRootIce.Location.X;
             //ice
-            if (_data.CalculationType == CalculationType.Ice)
+            if (_data.CalculationType == CalculationType.GeneralWithIceClass)
             {
                 lblIceClass.Visible = lblMainClass.Visible = true;
                 txtSFToothRootIce.Visible = txtSFContactStressesIce.Visible = txtSFScuffingIce.Visible = true;
@@ -259,7 +259,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             txtSFScuffingIce.Location = new Point(ctrLeft2, top);
             top += heightTxt;
 
-            if (_data.CalculationStandard == CalculationStandard.ISO6336 && _data.IsIsoAndObbebexClass)
+            if (_data.CalculationStandard == CalculationStandard.Iso && _data.IsIsoAndObbebexClass)
             {
                 lblNoteSFScuffing.Visible = true;
                 lblNoteSFScuffing.Location = new Point(left, top);
@@ -268,10 +268,10 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             picGear.Location = new Point(left, top);
             // Bevel and spur gears under ISO show the ISO 10300 description instead of ISO 6336.
-            lblStandardDesc.Text = _data.CalculationStandard == CalculationStandard.ISO6336 ? Common.ISO6336 : Common.MelvenixCG0036;
-            if (_data.GearType == GearType.BevelGear || _data.GearType == GearType.SpurGear)
+            lblStandardDesc.Text = _data.CalculationStandard == CalculationStandard.Iso ? Common.ISO6336 : Common.MelvenixCG0036;
+            if (_data.GearType == GearType.KlingelnbergZycloPalloid || _data.GearType == GearType.KlingelnbergPalloid)
             {
-                if (_data.CalculationStandard == CalculationStandard.ISO6336)
+                if (_data.CalculationStandard == CalculationStandard.Iso)
                 {
                     lblStandardDesc.Text = Common.ISO10300;
                 }
@@ -312,7 +312,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             txtSFToothRoot.Value = _data.Finp;
             txtSFScuffingFree.Value = _data.Sinp;
             txtSFContactStresses.Value = _data.Hinp;
-            if (_data.CalculationType == CalculationType.Ice)
+            if (_data.CalculationType == CalculationType.GeneralWithIceClass)
             {
                 txtSFContactStressesIce.ReadOnly = txtSFScuffingIce.ReadOnly = txtSFToothRootIce.ReadOnly = (cboSafetyFactors.SelectedIndex > 0);
                 txtSFToothRootIce.Value = _data.Finp_IceExtension;
@@ -322,7 +322,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             // Re-picks the module-based boundary condition unless the torque option was chosen,
             // which the user keeps.
-            if (_data.CalculationStandard == CalculationStandard.ISO6336 && _data.SafetyFactorType == "Ship propulsion / generator drive / DP" && _data.BoundaryConditionType != "Two independent systems up to an input torque 8kNm")
+            if (_data.CalculationStandard == CalculationStandard.Iso && _data.SafetyFactorType == "Ship propulsion / generator drive / DP" && _data.BoundaryConditionType != "Two independent systems up to an input torque 8kNm")
             {
                 if (_data.Module < 16)
                 {
@@ -343,7 +343,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         /// </summary>
         private void cboBoundaryConditions_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (_data.CalculationStandard == CalculationStandard.ISO6336 && _data.SafetyFactorType == "Ship propulsion / generator drive / DP")
+            if (_data.CalculationStandard == CalculationStandard.Iso && _data.SafetyFactorType == "Ship propulsion / generator drive / DP")
             {
                 _data.BoundaryConditionType = cboBoundaryConditions.SelectedItem.ToString();
                 txtSFToothRoot.Value = _data.Finp;
@@ -372,13 +372,13 @@ namespace GALDALOR.NMCP.GearRating.Win
         {
             switch (_data.GearType)
             {
-                case GearType.Pinion:
+                case GearType.Cylindrical:
                     picGear.Image = Properties.Resources.SingleHelix;
                     break;
-                case GearType.InternalGear:
+                case GearType.CylindricalInternal:
                     picGear.Image = Properties.Resources.InternalGear;
                     break;
-                case GearType.DoubleHelix:
+                case GearType.CylindricalDouble:
                     picGear.Image = Properties.Resources.DoubleHelix;
                     break;
                 // Spur, bevel and any other type share the bevel image.
@@ -401,9 +401,9 @@ namespace GALDALOR.NMCP.GearRating.Win
             // factor type.
             if (!_loading)
             {
-                if (_data.CalculationStandard == CalculationStandard.MelvenixRuPt4)
+                if (_data.CalculationStandard == CalculationStandard.Obbebex)
                 {
-                    if (_data.CalculationType == CalculationType.Ice)
+                    if (_data.CalculationType == CalculationType.GeneralWithIceClass)
                     {
                         InitialCboSafetyFactors(true);
                         // A user-entered "Custom" choice survives a switch between ice and
@@ -443,7 +443,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         {
             cboSafetyFactors.Items.Clear();
             cboSafetyFactors.Items.Add("Custom");
-            if (_data.CalculationStandard == CalculationStandard.MelvenixRuPt4)
+            if (_data.CalculationStandard == CalculationStandard.Obbebex)
             {
                 if (isIce)
                 {
@@ -461,7 +461,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 // ISO bevel and spur gears without MELVENIX class get only the ISO10300 preset; all
                 // others get the four ship sets.
                 if (_data.IsIsoAndObbebexClass ||
-                    (_data.GearType != GearType.BevelGear && _data.GearType != GearType.SpurGear))
+                    (_data.GearType != GearType.KlingelnbergZycloPalloid && _data.GearType != GearType.KlingelnbergPalloid))
                 {
                     cboSafetyFactors.Items.Add("Ship propulsion / generator drive / DP");
                     cboSafetyFactors.Items.Add("Auxiliary drive subjected to dynamic loads");
@@ -570,7 +570,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             _data.CalculationStandard = (CalculationStandard)cmbStandard.GetSelectedValue();
             _data.IsIsoAndObbebexClass = chkIsObbebexClass.Checked;
             _data.UseOldRuleVersion = ckbUseOldRuleVersion.Checked;
-            if (_data.CalculationType == CalculationType.Ice)
+            if (_data.CalculationType == CalculationType.GeneralWithIceClass)
             {
                 _data.Sinp_IceExtension = txtSFScuffingIce.Value;
                 _data.Hinp_IceExtension = txtSFContactStressesIce.Value;
@@ -611,7 +611,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             // LoadCases must be between 1 and 10, or this index is out of range.
             cboLoadCases.SelectedIndex = _data.LoadCases - 1;
-            if (_data.CalculationStandard == CalculationStandard.MelvenixRuPt4)
+            if (_data.CalculationStandard == CalculationStandard.Obbebex)
             {
                 // Maps older stored safety factor names onto the current MELVENIX item texts.
                 if (_data.SafetyFactorType.Contains("MainPropulsion"))
@@ -628,7 +628,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             {
                 // The list is rebuilt only when a file is loaded; page switches keep the current
                 // list.
-                InitialCboSafetyFactors(_data.CalculationType == CalculationType.Ice);
+                InitialCboSafetyFactors(_data.CalculationType == CalculationType.GeneralWithIceClass);
             }
             cboBoundaryConditions.Text = _data.BoundaryConditionType;
             _loading = false;
@@ -681,20 +681,20 @@ namespace GALDALOR.NMCP.GearRating.Win
         {
             if (!_loading)
             {
-                if (_data.CalculationType == CalculationType.Ice)
+                if (_data.CalculationType == CalculationType.GeneralWithIceClass)
                 {
                     InitialCboSafetyFactors(true);
                     if (_data.SafetyFactorType != "Custom")
                     {
                         cboSafetyFactors.SelectedIndex = 1;
-                        if (_data.CalculationStandard == CalculationStandard.MelvenixRuPt4)
+                        if (_data.CalculationStandard == CalculationStandard.Obbebex)
                         {
                             _data.SafetyFactorType = "Main propulsion ice";
                         }
                         else
                         {
                             if (!_data.IsIsoAndObbebexClass &&
-                                (_data.GearType == GearType.BevelGear || _data.GearType == GearType.SpurGear))
+                                (_data.GearType == GearType.KlingelnbergZycloPalloid || _data.GearType == GearType.KlingelnbergPalloid))
                             {
                                 _data.SafetyFactorType = "ISO10300";
                             }
@@ -714,7 +714,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     if (_data.SafetyFactorType != "Custom")
                     {
                         cboSafetyFactors.SelectedIndex = 1;
-                        if (_data.CalculationStandard == CalculationStandard.MelvenixRuPt4)
+                        if (_data.CalculationStandard == CalculationStandard.Obbebex)
                         {
                             if (_data.SafetyFactorType == "Main propulsion ice")
                             {
@@ -724,7 +724,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         else
                         {
                             if (!_data.IsIsoAndObbebexClass &&
-                                (_data.GearType == GearType.BevelGear || _data.GearType == GearType.SpurGear))
+                                (_data.GearType == GearType.KlingelnbergZycloPalloid || _data.GearType == GearType.KlingelnbergPalloid))
                             {
                                 _data.SafetyFactorType = "ISO10300";
                             }
@@ -743,11 +743,11 @@ namespace GALDALOR.NMCP.GearRating.Win
         {
             if (!_loading)
             {
-                if (_data.GearType == GearType.InternalGear)
+                if (_data.GearType == GearType.CylindricalInternal)
                 {
-                    if (_data.CalculationStandard == CalculationStandard.ISO6336 && _data.ISO6336RuleVersion >= ISO6336RuleVersion.ISO2019_DNVRUShip_RuleVersion)
+                    if (_data.CalculationStandard == CalculationStandard.Iso && _data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019)
                     {
-                        _data.WGeneratedMethod = ToolGeneratedMethod.UserInput;
+                        _data.WGeneratedMethod = ToolGeneratedMethod.GeneratedWithShapperCutter;
                     }
                 }
             }
@@ -755,9 +755,9 @@ namespace GALDALOR.NMCP.GearRating.Win
         //Quality class
         void ResetQualityClass()
         {
-            if (_data.GearType == GearType.Pinion || _data.GearType == GearType.InternalGear || _data.GearType == GearType.DoubleHelix)
+            if (_data.GearType == GearType.Cylindrical || _data.GearType == GearType.CylindricalInternal || _data.GearType == GearType.CylindricalDouble)
             {
-                if (_data.CalculationStandard == CalculationStandard.ISO6336 && _data.ISO6336RuleVersion >= ISO6336RuleVersion.ISO2019_DNVRUShip_RuleVersion)
+                if (_data.CalculationStandard == CalculationStandard.Iso && _data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019)
                 {
                     _data.PQualityClass = Math.Min(11, _data.PQualityClass);
                     _data.WQualityClass = Math.Min(11, _data.WQualityClass);

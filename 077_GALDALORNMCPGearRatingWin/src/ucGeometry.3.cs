@@ -2,14 +2,6 @@
 
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Win;
-using GALDALOR.NMCP.Drawing;
-using GALDALOR.NMCP.GearRating.BLL;
-using GALDALOR.NMCP.GearRating.BLL.Managers;
-using GALDALOR.NMCP.GearRating.BLL.ViewModels;
-using GALDALOR.NMCP.GearRating.Model.Entities;
-using GALDALOR.NMCP.GearRating.Model.EnumClasses;
-using GALDALOR.NMCP.Win;
-using GALDALOR.NMCP.WorkflowManager.Drawing;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using System;
 using System.ComponentModel;

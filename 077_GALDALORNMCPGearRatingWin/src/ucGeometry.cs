@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Win;
-using GALDALOR.NMCP.Common.Win.PlotControl;
 using GALDALOR.NMCP.GearRating.Model;
 using static GALDALOR.NMCP.GearRating.Model.DataUtility;
 using GALDALOR.NMCP.WorkflowManager.Models;

@@ -42,9 +42,9 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             // factor fzca
             cmbFactorFzca.Items.Clear();
-            cmbFactorFzca.AddEnumString(EnumHelper.Description(FactorFzCaOptions.PA_vt), FactorFzCaOptions.PA_vt);
-            cmbFactorFzca.AddEnumString(EnumHelper.Description(FactorFzCaOptions.FP_vt), FactorFzCaOptions.FP_vt);
-            cmbFactorFzca.AddEnumString(EnumHelper.Description(FactorFzCaOptions.FP_01), FactorFzCaOptions.FP_01);
+            cmbFactorFzca.AddEnumString(EnumHelper.Description(FactorFzCaOptions.ModificationBasedOn3DProgram), FactorFzCaOptions.ModificationBasedOn3DProgram);
+            cmbFactorFzca.AddEnumString(EnumHelper.Description(FactorFzCaOptions.ModificationAccordingToExperience), FactorFzCaOptions.ModificationAccordingToExperience);
+            cmbFactorFzca.AddEnumString(EnumHelper.Description(FactorFzCaOptions.WithoutModification), FactorFzCaOptions.WithoutModification);
 
             // A change of gear type must re-run the layout, because the relief rows appear or
             // disappear.
@@ -68,29 +68,29 @@ namespace GALDALOR.NMCP.GearRating.Win
         void UpateQualityClass()
         {
             int count = 12;
-            if (_data.GearType == GearType.Bevel || _data.GearType == GearType.Hyperbolic || _data.GearType == GearType.Worm)
+            if (_data.GearType == GearType.KlingelnbergZycloPalloid || _data.GearType == GearType.KlingelnbergPalloid || _data.GearType == GearType.Gleason)
             {
                 lbQualityClass.String = "Quality Class acc. to DIN 3965 teil 2 (1986)";
-                if(_data.CalculationStandard == CalculationStandard.ISO)
+                if(_data.CalculationStandard == CalculationStandard.Iso)
                 {
                     lbQualityClass.String = "Quality Class acc. to ISO 17485 (2006)";
                 }
             }
             else
             {
-                if (_data.CalculationStandard == CalculationStandard.DIN)
+                if (_data.CalculationStandard == CalculationStandard.Obbebex)
                 {                    
                     lbQualityClass.String = "Quality Class acc. to ISO 1328-1 1995 (E)";
                 }
                 else
-                if (_data.CalculationStandard == CalculationStandard.ISO)
+                if (_data.CalculationStandard == CalculationStandard.Iso)
                 {
-                    if (_data.ISO6336RuleVersion == ISO6336RuleVersion.Y2006)
+                    if (_data.ISO6336RuleVersion == ISO6336RuleVersion.Edition2006)
                     {
                         lbQualityClass.String = "Quality Class acc. to ISO 1328-1 1995 (E)";
                     }
                     else
-                    if (_data.ISO6336RuleVersion >= ISO6336RuleVersion.Y2019)
+                    if (_data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019)
                     {
                         // From the 2019 rules on, the list stops at grade 11, so a stored index of
                         // 12 has no matching item after this change.
@@ -130,7 +130,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			Common.PositionObject(null, lblP, lblW, start); start += diff;
             // Bevel, hypoid and worm gears have no tip or root relief rows. Those rows are hidden
             // and skipped, so every later row moves up.
-            if (_data.GearType == GearType.Bevel || _data.GearType == GearType.Hyperbolic || _data.GearType == GearType.Worm)
+            if (_data.GearType == GearType.KlingelnbergZycloPalloid || _data.GearType == GearType.KlingelnbergPalloid || _data.GearType == GearType.Gleason)
 			{
                 lbTipRelief.Visible = txtPTipRelief.Visible = txtWTipRelief.Visible = false;
                 lbRootRelief.Visible = txtPRootRelief.Visible = txtWRootRelief.Visible = false;
@@ -515,7 +515,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             UpdateUI();            
             lbWarning.Visible = !DataUtility.AllGeometryParams(_data);
 
-            if (_data.CalculationStandard == CalculationStandard.ISO && !DataUtility.IsCylGear(_data.GearType))
+            if (_data.CalculationStandard == CalculationStandard.Iso && !DataUtility.IsCylGear(_data.GearType))
             {
                 lblProfileCrowning.Visible = cmbProfileCrowning.Visible = picISO10300Table3.Visible = true;
 
@@ -531,7 +531,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 lblProfileCrowning.Visible = cmbProfileCrowning.Visible = picISO10300Table3.Visible = false;
             }
 
-            if (_data.CalculationStandard == CalculationStandard.ISO && DataUtility.IsCylGear(_data.GearType) && _data.ISO6336RuleVersion > ISO6336RuleVersion.Y2006)
+            if (_data.CalculationStandard == CalculationStandard.Iso && DataUtility.IsCylGear(_data.GearType) && _data.ISO6336RuleVersion > ISO6336RuleVersion.Edition2006)
             {
                 lblFactorFzCa.Visible = cmbFactorFzca.Visible = picFactorFzca.Visible = true;
 

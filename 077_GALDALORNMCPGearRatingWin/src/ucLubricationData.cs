@@ -11,7 +11,7 @@ namespace GALDALOR.NMCP.GearRating.Win {
     /// UpdateFromData and UpdateToData when the page is shown or hidden. The Tag bindings set up in
     /// InitializeComponent use the same _data through dataBindingSource.
     /// </summary>
-    public class ucLubricationData : GALDALOR.NMCP.Common.Win.TabPageBaseClass {
+    public class ucLubricationData : GALDALOR.NMCP.GearRating.Win.TabPageBaseClass {
         private GALDALOR.NMCP.GearRating.Model.Data _data;
         private bool _valueHandlersAttached;
 

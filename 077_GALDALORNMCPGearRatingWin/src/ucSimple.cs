@@ -86,58 +86,58 @@ namespace GALDALOR.NMCP.GearRating.Win
             string sSpace = "  ";
 
             // load cases
-            WriteText(doc, AddSummary("Load case", "", (double)(startLoadcase+1),  (double)(startLoadcase + 2), (double)(startLoadcase + 3), (double)(startLoadcase +4), (double)(startLoadcase + 5), 0, loadcases), false);
+            FlowDocumentReport.WriteText(doc, AddSummary("Load case", "", (double)(startLoadcase+1),  (double)(startLoadcase + 2), (double)(startLoadcase + 3), (double)(startLoadcase +4), (double)(startLoadcase + 5), 0, loadcases), false);
 
-            AppendLine(doc);
+            FlowDocumentReport.AppendLine(doc);
 
             // User inputs
-            WriteText(doc, "INPUT:", true, false);
+            FlowDocumentReport.WriteText(doc, "INPUT:", true, false);
 
             // P Power
-            WriteText(doc, AddSummary("P", "kW", _LC1.MaxNominalRatedPower, _LC2.MaxNominalRatedPower, _LC3.MaxNominalRatedPower,_LC4.MaxNominalRatedPower,_LC5.MaxNominalRatedPower, 1, loadcases), false);
+            FlowDocumentReport.WriteText(doc, AddSummary("P", "kW", _LC1.MaxNominalRatedPower, _LC2.MaxNominalRatedPower, _LC3.MaxNominalRatedPower,_LC4.MaxNominalRatedPower,_LC5.MaxNominalRatedPower, 1, loadcases), false);
 
             // n Speed
-            WriteText(doc, AddSummary("n", "RPM", _LC1.NominalRatedSpeed, _LC2.NominalRatedSpeed, _LC3.NominalRatedSpeed, _LC4.NominalRatedSpeed, _LC5.NominalRatedSpeed, 1, loadcases), false);
+            FlowDocumentReport.WriteText(doc, AddSummary("n", "RPM", _LC1.NominalRatedSpeed, _LC2.NominalRatedSpeed, _LC3.NominalRatedSpeed, _LC4.NominalRatedSpeed, _LC5.NominalRatedSpeed, 1, loadcases), false);
 
             //  T torq
-            WriteText(doc, AddSummary("T", "Nm", _LC1.MaxNominalTorque, _LC2.MaxNominalTorque, _LC3.MaxNominalTorque, _LC4.MaxNominalTorque, _LC5.MaxNominalTorque, 0, loadcases), false);
+            FlowDocumentReport.WriteText(doc, AddSummary("T", "Nm", _LC1.MaxNominalTorque, _LC2.MaxNominalTorque, _LC3.MaxNominalTorque, _LC4.MaxNominalTorque, _LC5.MaxNominalTorque, 0, loadcases), false);
 
             // Subscript N
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("N", "L1", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "L1".Length)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("N", "L1", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "L1".Length)
                                          + AddSummary((_LC1.PLoadCycles).ToString("E3") + " ", (_LC2.PLoadCycles).ToString("E3") + " ", (_LC3.PLoadCycles).ToString("E3") + " ", (_LC4.PLoadCycles).ToString("E3") + " ", (_LC5.PLoadCycles).ToString("E3") + " ", loadcases)), false);
 
 
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("N", "L2", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "L2".Length)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("N", "L2", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "L2".Length)
                              + AddSummary((_LC1.WLoadCycles).ToString("E3") + " ", (_LC2.WLoadCycles).ToString("E3") + " ", (_LC3.WLoadCycles).ToString("E3") + " ", (_LC4.WLoadCycles).ToString("E3") + " ", (_LC5.WLoadCycles).ToString("E3") + " ", loadcases)), false);
 
             // Subscript K (application factor)
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "A", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "A".Length)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "A", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "A".Length)
                             + AddSummary(_LC1.ApplicationFactor, _LC2.ApplicationFactor, _LC3.ApplicationFactor, _LC4.ApplicationFactor, _LC5.ApplicationFactor, 2, loadcases)), false);
 
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "AP", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "AP".Length)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "AP", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "AP".Length)
                                         + AddSummary(_LC1.PeakApplicationFactor, _LC2.PeakApplicationFactor, _LC3.PeakApplicationFactor, _LC4.PeakApplicationFactor, _LC5.PeakApplicationFactor, 2, loadcases)), false);
 
             // The ice application factor row appears only for a main-class-only run when the first
             // load case has a positive ice factor. The same test decides whether ice scuffing is
             // added at the end.
-            if (_data.CalculationType == CalculationType.MainClassOnly && _LC1.ICEApplicationFactor > 0)
+            if (_data.CalculationType == CalculationType.Simplified && _LC1.ICEApplicationFactor > 0)
             {
                 // Subscript K (application factor)
-                WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Aice", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Aice".Length)
+                FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Aice", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Aice".Length)
                              + AddSummary(_LC1.ICEApplicationFactor, _LC2.ICEApplicationFactor, _LC3.ICEApplicationFactor, _LC4.ICEApplicationFactor, _LC5.ICEApplicationFactor, 2, loadcases)), false);
             }
 
             // Subscript gamma sharing factor
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "γ", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "γ".Length)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "γ", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "γ".Length)
                                         + AddSummary(_LC1.CommonClassNoteData.LoadSharingFactor, _LC2.CommonClassNoteData.LoadSharingFactor, _LC3.CommonClassNoteData.LoadSharingFactor, _LC4.CommonClassNoteData.LoadSharingFactor, _LC5.CommonClassNoteData.LoadSharingFactor, 2, loadcases)), false);
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "v", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "v".Length)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "v", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "v".Length)
                             + AddSummary(_LC1.CommonClassNoteData.DynamicFactor, _LC2.CommonClassNoteData.DynamicFactor, _LC3.CommonClassNoteData.DynamicFactor, _LC4.CommonClassNoteData.DynamicFactor, _LC5.CommonClassNoteData.DynamicFactor, 2, loadcases)), false);
 
 
             // The full per-gear table with damage ratios is written unless a main-class-only run
             // has an ice factor larger than the application factor. In that case the else branch
             // writes the single-case simplified results instead.
-            if (_data.CalculationType == CalculationType.IceClassOnly || _data.CalculationType == CalculationType.SimplifiedAndIceClass
+            if (_data.CalculationType == CalculationType.General || _data.CalculationType == CalculationType.GeneralWithIceClass
                     || _LC[0].ICEApplicationFactor <= _LC[0].ApplicationFactor)
             {
             // Pinion and wheel
@@ -187,27 +187,27 @@ namespace GALDALOR.NMCP.GearRating.Win
             // Pinion
             iC = 0;
                     iP = 0;
-                    WriteText(doc, FlowDocumentReport.AddTypographySymbol("Y", "M", FontVariants.Subscript, " Pinion" + Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "M Pinion".Length)
+                    FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("Y", "M", FontVariants.Subscript, " Pinion" + Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "M Pinion".Length)
                                    + AddSummary(vals[iP, 0, iC], vals[iP, 1, iC], vals[iP, 2, iC], vals[iP, 3, iC], vals[iP, 4, iC], 2, loadcases)), false);
             // Wheel
             iP = 1;
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("Y", "M", FontVariants.Subscript, " Wheel" + Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "M Wheel".Length)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("Y", "M", FontVariants.Subscript, " Wheel" + Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "M Wheel".Length)
                             + AddSummary(vals[iP, 0, iC], vals[iP, 1, iC], vals[iP, 2, iC], vals[iP, 3, iC], vals[iP, 4, iC], 2, loadcases)), false);
 
             // Subscript K face load factors
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Hβ", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Hβ".Length)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Hβ", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Hβ".Length)
                              + AddSummary(_LC1.KHb, _LC2.KHb, _LC3.KHb, _LC4.KHb, _LC5.KHb, 2, loadcases)), false);
 
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Fβ", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Fβ".Length)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Fβ", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Fβ".Length)
                              + AddSummary(_LC1.KFb, _LC2.KFb, _LC3.KFb, _LC4.KFb, _LC5.KFb, 2, loadcases)), false);
 
             iP = 0;
             iC++;
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Hα", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Hα".Length)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Hα", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Hα".Length)
                             + AddSummary(vals[iP, 0, iC], vals[iP, 1, iC], vals[iP, 2, iC], vals[iP, 3, iC], vals[iP, 4, iC], 2, loadcases)), false);
 
             iC++;
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Fα", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Fα".Length)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Fα", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Fα".Length)
                             + AddSummary(vals[iP, 0, iC], vals[iP, 1, iC], vals[iP, 2, iC], vals[iP, 3, iC], vals[iP, 4, iC], 2, loadcases)), false);
             // Keeps the row index of KFα (2) so each gear's block restarts its stress rows at σH
             // (3).
@@ -216,15 +216,15 @@ namespace GALDALOR.NMCP.GearRating.Win
             // Row
                     for (iP = 0; iP < 2; iP++)
                     {
-                        AppendLine(doc);
+                        FlowDocumentReport.AppendLine(doc);
 
                         if (iP == 0)
                         {
-                            WriteText(doc, "PINION:", true, false);
+                            FlowDocumentReport.WriteText(doc, "PINION:", true, false);
                         }
                         else
                         {
-                            WriteText(doc, "WHEEL:", true, false);
+                            FlowDocumentReport.WriteText(doc, "WHEEL:", true, false);
                         }
 
                         // Row
@@ -234,15 +234,15 @@ namespace GALDALOR.NMCP.GearRating.Win
                 iC++;
 						// Subscript sigma (H)
 						// Sigma pinion    
-						WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "H", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "H".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
+						FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "H", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "H".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
                                        + AddSummary(vals[iP, 0, iC], vals[iP, 1, iC], vals[iP, 2, iC], vals[iP, 3, iC], vals[iP, 4, iC], 2, loadcases)), false);
                         // Subscript sigma (HP)
                         iC++;
-                        WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "HP", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "HP".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
+                        FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "HP", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "HP".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
                                        + AddSummary(vals[iP, 0, iC], vals[iP, 1, iC], vals[iP, 2, iC], vals[iP, 3, iC], vals[iP, 4, iC], 2, loadcases)), false);
                         // Subscript S (H)
                         iC++;
-                        WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "H", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "H".Length)
+                        FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "H", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "H".Length)
                                                             + AddSummary(vals[iP, 0, iC], vals[iP, 1, iC], vals[iP, 2, iC], vals[iP, 3, iC], vals[iP, 4, iC], 2, loadcases)), false);
 
                         // Subscript S super subsurface
@@ -251,9 +251,9 @@ namespace GALDALOR.NMCP.GearRating.Win
                         // ductile or malleable material. iC is still advanced, so σF stays at row
                         // 7 whether or not the row is shown.
                         var pw = iP == 0 ? _data.PMaterialType : _data.WMaterialType;
-                        if (_data.CalculationStandard == CalculationStandard.MELVENIX && pw != MaterialType.Ductile && pw != MaterialType.Malleable)
+                        if (_data.CalculationStandard == CalculationStandard.Obbebex && pw != MaterialType.QuenchedAndTempered && pw != MaterialType.CarbonSteel)
                         {
-                            WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "Hss", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Hss".Length + 1)
+                            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "Hss", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Hss".Length + 1)
                                                             + AddSummary(vals[iP, 0, iC], vals[iP, 1, iC], vals[iP, 2, iC], vals[iP, 3, iC], vals[iP, 4, iC], 2, loadcases)), false);
                         }
 
@@ -265,7 +265,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         string sae = ((_output.DratioH[startLoadcase + 2, iP] >= 0) ? _output.DratioH[startLoadcase + 2, iP].ToString("E3") + sSpace : "N/A" + sSpace);
                         string saf = ((_output.DratioH[startLoadcase + 3, iP] >= 0) ? _output.DratioH[startLoadcase + 3, iP].ToString("E3") + sSpace : "N/A" + sSpace);
                         string sag = ((_output.DratioH[startLoadcase + 4, iP] >= 0) ? _output.DratioH[startLoadcase + 4, iP].ToString("E3") : "N/A" + sSpace);
-                        WriteText(doc, AddSummary("DamH", "", sac, sad, sae, saf, sag, loadcases), false);
+                        FlowDocumentReport.WriteText(doc, AddSummary("DamH", "", sac, sad, sae, saf, sag, loadcases), false);
 
    
                         if (iP == 0)
@@ -285,27 +285,27 @@ namespace GALDALOR.NMCP.GearRating.Win
                         if (loadcases > 1)
                         {
                             string val = (_output.SumD[0, iP]) >= 0 ? _output.SumD[0, iP].ToString("E3") : "N/A";
-                            WriteText(doc, AddSummary("Sum_DamH", "", val, "", "", "", "", 1), false);
+                            FlowDocumentReport.WriteText(doc, AddSummary("Sum_DamH", "", val, "", "", "", "", 1), false);
 
                             // The accumulated safety factor is printed only when it is positive.
                             if(_output.Sact[0, iP] > 0)
                             {
-                                WriteText(doc, AddSummary("SH_accumulated", "", (_output.Sact[0, iP]), 0.0, 0.0, 0.0, 0.0, 2, 1), false);
+                                FlowDocumentReport.WriteText(doc, AddSummary("SH_accumulated", "", (_output.Sact[0, iP]), 0.0, 0.0, 0.0, 0.0, 2, 1), false);
                             }
                         }
 
                         // Subscript sigma (F)
                         iC++;
                         // Sigma pinion    
-                        WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "F", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "F".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
+                        FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "F", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "F".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
                                        + AddSummary(vals[iP, 0, iC], vals[iP, 1, iC], vals[iP, 2, iC], vals[iP, 3, iC], vals[iP, 4, iC], 2, loadcases)), false);
                         // Subscript sigma (FP)
                         iC++;
-                        WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "FP", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "FP".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
+                        FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "FP", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "FP".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
                                        + AddSummary(vals[iP, 0, iC], vals[iP, 1, iC], vals[iP, 2, iC], vals[iP, 3, iC], vals[iP, 4, iC], 2, loadcases)), false);
                         // Subscript S (F)
                         iC++;
-                        WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "F", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "F".Length)
+                        FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "F", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "F".Length)
                                                             + AddSummary(vals[iP, 0, iC], vals[iP, 1, iC], vals[iP, 2, iC], vals[iP, 3, iC], vals[iP, 4, iC], 2, loadcases)), false);
                         // Same rule as DamH: a negative ratio prints "N/A", and the sum row
                         // follows below.
@@ -314,7 +314,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                         sae = ((_output.DratioF[startLoadcase + 2, iP] >= 0) ? _output.DratioF[startLoadcase + 2, iP].ToString("E3") + sSpace : "N/A" + sSpace);
                         saf = ((_output.DratioF[startLoadcase + 3, iP] >= 0) ? _output.DratioF[startLoadcase + 3, iP].ToString("E3") + sSpace : "N/A" + sSpace);
                         sag = ((_output.DratioF[startLoadcase + 4, iP] >= 0) ? _output.DratioF[startLoadcase + 4,  iP].ToString("E3") : "N/A" + sSpace);
-                        WriteText(doc, AddSummary("DamF", "", sac, sad, sae, saf, sag, loadcases), false);
+                        FlowDocumentReport.WriteText(doc, AddSummary("DamF", "", sac, sad, sae, saf, sag, loadcases), false);
 
                         if (iP == 0)
                         {
@@ -331,16 +331,16 @@ namespace GALDALOR.NMCP.GearRating.Win
                         if (loadcases > 1)
                         {
                             string val = (_output.SumD[1, iP]) >= 0 ? _output.SumD[1, iP].ToString("E3") : "N/A";
-                            WriteText(doc, AddSummary("Sum_DamF", "", val, "", "", "", "", 1), false);
+                            FlowDocumentReport.WriteText(doc, AddSummary("Sum_DamF", "", val, "", "", "", "", 1), false);
 
 							if (_output.Sact[1, iP] > 0)
 							{
-								WriteText(doc, AddSummary("SF_accumulated", "", (_output.Sact[1, iP]), 0.0, 0.0, 0.0, 0.0, 2, 1), false);
+								FlowDocumentReport.WriteText(doc, AddSummary("SF_accumulated", "", (_output.Sact[1, iP]), 0.0, 0.0, 0.0, 0.0, 2, 1), false);
 							}
 						}
 
             }
-            AppendLine(doc);
+            FlowDocumentReport.AppendLine(doc);
 
             }
             else
@@ -368,29 +368,29 @@ namespace GALDALOR.NMCP.GearRating.Win
                 // Pinion
                 ic = 0;
                 ip = 0;
-                WriteText(doc, FlowDocumentReport.AddTypographySymbol("Y", "M", FontVariants.Subscript, " Pinion" + Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "M Pinion".Length)
+                FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("Y", "M", FontVariants.Subscript, " Pinion" + Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "M Pinion".Length)
                                + AddSummary(vals[ip, 0, ic], vals[ip, 1, ic], vals[ip, 2, ic], vals[ip, 3, ic], vals[ip, 4, ic], 2, loadcases)), false);
                 // Wheel
                 ip = 1;
                 // The padding uses the length of "M Pinion" even for the wheel row, so this row
                 // ends one space further right than the pinion row.
-                WriteText(doc, FlowDocumentReport.AddTypographySymbol("Y", "M", FontVariants.Subscript, " Wheel" + Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "M Pinion".Length)
+                FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("Y", "M", FontVariants.Subscript, " Wheel" + Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "M Pinion".Length)
                                + AddSummary(vals[ip, 0, ic], vals[ip, 1, ic], vals[ip, 2, ic], vals[ip, 3, ic], vals[ip, 4, ic], 2, loadcases)), false);
 
                 // Subscript K face load factors
-                WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Hβ", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Hβ".Length)
+                FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Hβ", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Hβ".Length)
                                  + AddSummary(_LC1.KHb, _LC2.KHb, _LC3.KHb, _LC4.KHb, _LC5.KHb, 2, loadcases)), false);
 
-                WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Fβ", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Fβ".Length)
+                FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Fβ", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Fβ".Length)
                                  + AddSummary(_LC1.KFb, _LC2.KFb, _LC3.KFb, _LC4.KFb, _LC5.KFb, 2, loadcases)), false);
 
                 ip = 0;
                 ic++;
-                WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Hα", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Hα".Length)
+                FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Hα", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Hα".Length)
                                 + AddSummary(vals[ip, 0, ic], vals[ip, 1, ic], vals[ip, 2, ic], vals[ip, 3, ic], vals[ip, 4, ic], 2, loadcases)), false);
 
                 ic++;
-                WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Fα", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Fα".Length)
+                FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("K", "Fα", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Fα".Length)
                                 + AddSummary(vals[ip, 0, ic], vals[ip, 1, ic], vals[ip, 2, ic], vals[ip, 3, ic], vals[ip, 4, ic], 2, loadcases)), false);
 
                 // For each gear, either block or both may be written, depending on the two output
@@ -411,15 +411,15 @@ namespace GALDALOR.NMCP.GearRating.Win
                 }
 
             }
-            AppendLine(doc);
+            FlowDocumentReport.AppendLine(doc);
 
             // scuffing
             AddScuffing(doc, startLoadcase, loadcases, false);
 
             // scuffing for SimpleIceClass
-            if (_data.CalculationType == CalculationType.MainClassOnly && (_LC1.ICEApplicationFactor > 0))
+            if (_data.CalculationType == CalculationType.Simplified && (_LC1.ICEApplicationFactor > 0))
             {
-                AppendLine(doc);
+                FlowDocumentReport.AppendLine(doc);
                 AddScuffing(doc, startLoadcase, loadcases, true);
             }
 
@@ -438,8 +438,8 @@ namespace GALDALOR.NMCP.GearRating.Win
 
 
             // put number of load cycles and K(application factor) to a result page
-            AppendLine(doc);
-            WriteText(doc, sPW, true, false);
+            FlowDocumentReport.AppendLine(doc);
+            FlowDocumentReport.WriteText(doc, sPW, true, false);
             string line = "RESULTS BASED ON: K";
             // The header quotes the first load case's cycles and application factor. The ice
             // variant always states 1E6 cycles and the ice application factor.
@@ -459,11 +459,11 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             if (simplifiedIceClass)
             {
-                WriteText(doc, FlowDocumentReport.AddTypographySymbol(line, "Aice", FontVariants.Subscript, sub), false);
+                FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol(line, "Aice", FontVariants.Subscript, sub), false);
             }
             else
             {
-                WriteText(doc, FlowDocumentReport.AddTypographySymbol(line, "A", FontVariants.Subscript, sub), false);
+                FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol(line, "A", FontVariants.Subscript, sub), false);
             }
             
             // Row
@@ -514,22 +514,22 @@ namespace GALDALOR.NMCP.GearRating.Win
             }
 
             // Subscript sigma (H)  Sigma pinion
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "H", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "H".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "H", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "H".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
                 + AddSummary(vals[0], dNone, dNone, dNone, dNone, 2, loadcases)), false);
 
             // Subscript sigma (HP)
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "HP", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "HP".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "HP", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "HP".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
                 + AddSummary(vals[1], dNone, dNone, dNone, dNone, 2, loadcases)), false);
 
             // Subscript S (H)
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "H", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "H".Length)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "H", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "H".Length)
                             + AddSummary(vals[2], dNone, dNone, dNone, dNone, 2, loadcases)), false);
 
             // Subscript S super subsurface
             var pw = iPW == 0 ? _data.PMaterialType : _data.WMaterialType;
-            if (_data.CalculationStandard == CalculationStandard.MELVENIX && pw != MaterialType.Ductile && pw != MaterialType.Malleable)
+            if (_data.CalculationStandard == CalculationStandard.Obbebex && pw != MaterialType.QuenchedAndTempered && pw != MaterialType.CarbonSteel)
             {
-                WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "Hss", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Hss".Length + 1)
+                FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "Hss", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "Hss".Length + 1)
                                 + AddSummary(vals[3], dNone, dNone, dNone, dNone, 2, loadcases)), false);
             }
 
@@ -542,20 +542,20 @@ namespace GALDALOR.NMCP.GearRating.Win
                 sab = ((_output.DamageRatioHIceClassSimple[iPW] >= 0) ? _output.DamageRatioHIceClassSimple[iPW].ToString("E3") : "N/A");
             }
 
-            WriteText(doc, AddSummary("DamH", "", sab, "", "", "", "", loadcases), false);
+            FlowDocumentReport.WriteText(doc, AddSummary("DamH", "", sab, "", "", "", "", loadcases), false);
 
 
             // Subscript sigma (F)
             // Sigma pinion
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "F", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "F".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "F", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "F".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
                 + AddSummary(vals[4], dNone, dNone, dNone, dNone, 2, loadcases)), false);
 
             // Subscript sigma (FP)
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "FP", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "F".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("σ", "FP", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES - "F".Length - 2) + "N/mm", "2", FontVariants.Superscript, Utilities.GetSpacedString(SUMMARY_SPACES / 2 - 2)
                 + AddSummary(vals[5], dNone, dNone, dNone, dNone, 2, loadcases)), false);
 
             // Subscript S (F)
-            WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "F", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "F".Length)
+            FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "F", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "F".Length)
                             + AddSummary(vals[6], dNone, dNone, dNone, dNone, 2, loadcases)), false);
 
             sab = ((_output.DratioF[0, iPW] >= 0) ? _output.DratioF[0, iPW].ToString("E3") : "N/A");
@@ -563,7 +563,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             {
                 sab = ((_output.DamageRatioFIceClassSimple[iPW] >= 0) ? _output.DamageRatioFIceClassSimple[iPW].ToString("E3") : "N/A");
             }
-            WriteText(doc, AddSummary("DamF", "", sab, "", "", "", "", loadcases), false);
+            FlowDocumentReport.WriteText(doc, AddSummary("DamF", "", sab, "", "", "", "", loadcases), false);
         }
 
         void OutputToothStressSummary(FlowDocument doc)
@@ -585,7 +585,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             // MELVENIX prints a single method line. The ISO paths add the ISO scuffing line after
             // the gear rating method.
-            if (_data.CalculationStandard == CalculationStandard.MELVENIX)
+            if (_data.CalculationStandard == CalculationStandard.Obbebex)
             {
                 // calculation method
                 AddTableRow(tCalcMethod, new string[] { Common.ObbebexStandard }, 14.0, true);
@@ -629,14 +629,14 @@ namespace GALDALOR.NMCP.GearRating.Win
                 }
             }
 
-            AppendLine(doc);
+            FlowDocumentReport.AppendLine(doc);
 
             // load cases
             String sTitle;
               
             // Only the combined simplified and ice class run labels these tables as the main class
             // results.
-            if (_data.CalculationType == CalculationType.SimplifiedAndIceClass)
+            if (_data.CalculationType == CalculationType.GeneralWithIceClass)
             {
              sTitle = "MAIN CLASS RESULTS SUMMARY: LOAD CASES";
                 
@@ -647,7 +647,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			}
 
 			
-            WriteText(doc, sTitle, true, false);
+            FlowDocumentReport.WriteText(doc, sTitle, true, false);
 
 			// Counts the cases in the current group. It is reset to 0 after each table is printed.
 			int loadCaseCount = 0;
@@ -667,7 +667,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 {
                     //Start to calculate the `every-5th` loadcase group
                         OutputToothStressSummary(doc, i-loadCaseCount, loadCaseCount);
-                    AppendLine(doc);
+                    FlowDocumentReport.AppendLine(doc);
                     loadCaseCount = 0;
                 }
             }
@@ -686,7 +686,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // only write scuffing when available
             if (scuffIsAvailable)
             {
-                WriteText(doc, sText, true, false);
+                FlowDocumentReport.WriteText(doc, sText, true, false);
 
                 // Subscript S presentation
                 double[] vals = new double[5];
@@ -705,7 +705,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     }
                 }
 
-                WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "S", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "S".Length)
+                FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "S", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "S".Length)
                                 + AddSummary(vals[0], vals[1], vals[2], vals[3], vals[4], 2, loadcases)), false);
             }
         }

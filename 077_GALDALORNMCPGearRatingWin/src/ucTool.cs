@@ -51,8 +51,8 @@ namespace GALDALOR.NMCP.GearRating.Win
             // for the shaving and grinding rack types, and 0 for every other type. Later branches
             // test it with "< 2" and ">= 2", so classes 0 and 1 share the cutter-tool layout and
             // only class 2 gets the rack layout.
-            int upn  = this._data.GearType == GearType.ExternalCylindricalGear ? 1 : (this._data.GearType == GearType.ExternalShavingRack || 
-                this._data.GearType == GearType.ExternalGrindingRack || this._data.GearType==GearType.InternalShavingRack) ? 2 : 0;
+            int upn  = this._data.GearType == GearType.CylindricalInternal ? 1 : (this._data.GearType == GearType.KlingelnbergZycloPalloid || 
+                this._data.GearType == GearType.KlingelnbergPalloid || this._data.GearType==GearType.Gleason) ? 2 : 0;
 
             // hide calc/mean calling buttons
             this.btnUseCalculated.Visible = this.btnUseCalculated.Enabled = this.btnUseMean.Visible = this.btnUseMean.Enabled = upn == 2;
@@ -89,27 +89,27 @@ namespace GALDALOR.NMCP.GearRating.Win
                 Common.PositionObject(lbRootFilletGrindingNotch, chkPRootFilletGrindingNotch, chkWRootFilletGrindingNotch, y); y += step;
                 Common.PositionObject(lbGrindingNotchDepth, txtPGrindNotchDepth, txtWGrindNotchDepth, y); y += step;
                 Common.PositionObject(lbGrindingNotchRadius, txtPGrindNotchRadius, txtWGrindNotchRadius, y); y += step;
-                if (this._data.GearType == GearType.ExternalCylindricalGear || this._data.GearType == GearType.ExternalFormHob ||
-                    this._data.GearType == GearType.InternalCylindricalGear)
+                if (this._data.GearType == GearType.CylindricalInternal || this._data.GearType == GearType.CylindricalDouble ||
+                    this._data.GearType == GearType.Cylindrical)
                 {
-                    if (this._data.CalculationStandard == CalculationStandard.ISO_21771)
+                    if (this._data.CalculationStandard == CalculationStandard.Obbebex)
                     {
-                        if (this._data.GearType == GearType.ExternalCylindricalGear)
+                        if (this._data.GearType == GearType.CylindricalInternal)
                         {
                             Common.PositionObject(this.lbCutterTeeth, this.chkSingleToothCutter, txtGearCutterTeeth, y); y += step;
                             Common.PositionObject(this.lbCutterAddendum, null, this.txtGearCutterAddMod, y); y += step;
                         }
                     }
-                    else if (this._data.CalculationStandard == CalculationStandard.ISO_6336_2019)
+                    else if (this._data.CalculationStandard == CalculationStandard.Iso)
                     {
-                        if (this._data.ISO6336RuleVersion == ISO6336RuleVersion.Pre2006 && this._data.GearType == GearType.ExternalCylindricalGear)
+                        if (this._data.ISO6336RuleVersion == ISO6336RuleVersion.Edition2006 && this._data.GearType == GearType.CylindricalInternal)
                         {
                             Common.PositionObject(this.lbCutterTeeth, this.chkSingleToothCutter, this.txtGearCutterTeeth, y); y += step;
                             Common.PositionObject(this.lbCutterAddendum, null, this.txtGearCutterAddMod, y); y += step;
                         }
-                        else if (this._data.ISO6336RuleVersion >= ISO6336RuleVersion.Post2006 &&
-                            (this._data.GearType == GearType.ExternalCylindricalGear || this._data.GearType == GearType.ExternalFormHob ||
-                                this._data.GearType == GearType.InternalCylindricalGear))
+                        else if (this._data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019 &&
+                            (this._data.GearType == GearType.CylindricalInternal || this._data.GearType == GearType.CylindricalDouble ||
+                                this._data.GearType == GearType.Cylindrical))
                         {
                             Common.PositionObject(this.lbGeneratingMethod, this.cmbPGeneratingMethod, this.cmbWGeneratingMethod, y, true);
                             // The generating-method combos get an extra 5 scaled pixels below
@@ -134,9 +134,9 @@ namespace GALDALOR.NMCP.GearRating.Win
                     btnUseCalculated, y); y += step;
                 Common.PositionObject(lbMeanCalculated, txtPMeanCalculatedC_aeq, txtWMeanCalculatedC_aeq, btnUseMean, y); y += step;
                 Common.PositionObject(lbEquivalentRelief, txtPEqTipRelief, txtWEqTipRelief, y); y += step;
-                if (this._data.CalculationStandard == CalculationStandard.ISO_6336_2019)
+                if (this._data.CalculationStandard == CalculationStandard.Iso)
                 {
-                    if (this._data.GearType == GearType.ExternalShavingRack || this._data.GearType == GearType.InternalShavingRack)
+                    if (this._data.GearType == GearType.KlingelnbergZycloPalloid || this._data.GearType == GearType.Gleason)
                     {
                         Common.PositionObject(lbIsNonGeneratedWheel, null, chkIsNonGeneratedGear, y); y += step;
                         // The warning label is drawn two rows below the current row, but y
@@ -176,23 +176,23 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             if (!isInternalGear)
             {
-                enumComboBox.AddEnumString(GALDALOR.NMCP.Common.Core.EnumHelper.Description(ToolGeneratedMethod.Milling),
-                    ToolGeneratedMethod.Milling);
+                enumComboBox.AddEnumString(GALDALOR.NMCP.Common.Core.EnumHelper.Description(ToolGeneratedMethod.GeneratedWithHob),
+                    ToolGeneratedMethod.GeneratedWithHob);
             }
 
-            enumComboBox.AddEnumString(GALDALOR.NMCP.Common.Core.EnumHelper.Description(ToolGeneratedMethod.Shaping),
-                    ToolGeneratedMethod.Shaping);
+            enumComboBox.AddEnumString(GALDALOR.NMCP.Common.Core.EnumHelper.Description(ToolGeneratedMethod.GeneratedWithShapperCutter),
+                    ToolGeneratedMethod.GeneratedWithShapperCutter);
         }
 
     
 		private void cboPToolStandard_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			this._data.PToolStandard = ToolStandard.USER;
+			this._data.PToolStandard = ToolStandard.NA;
 		}
 
 		private void cboWToolStandard_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-            this._data.PToolStandard = ToolStandard.USER;
+            this._data.PToolStandard = ToolStandard.NA;
 		}
 
 		private void chkPRootFilletGrindingNotch_CheckedChanged(object sender, System.EventArgs e)
@@ -312,9 +312,9 @@ namespace GALDALOR.NMCP.GearRating.Win
         {
             if (this._data.PToolAddendum != this._data.DedendumFactor || this._data.WToolAddendum!=this._data.DedendumFactor)
             {
-                if (this._data.CalculationStandard == CalculationStandard.ISO_6336_2019)
+                if (this._data.CalculationStandard == CalculationStandard.Iso)
                 {
-                    if (this._data.GearType == GearType.ExternalShavingRack || this._data.GearType == GearType.InternalShavingRack)
+                    if (this._data.GearType == GearType.KlingelnbergZycloPalloid || this._data.GearType == GearType.Gleason)
                     {
                         this.lblHa0Warning.Visible = true;
                         return;
@@ -527,10 +527,10 @@ namespace GALDALOR.NMCP.GearRating.Win
             // The combo lists must be filled before Select runs below, or there would be no item
             // to select.
             this.InitializeGeneratingMethod(cmbPGeneratingMethod, false);
-            this.InitializeGeneratingMethod(cmbWGeneratingMethod, this._data.GearType == GearType.ExternalCylindricalGear);
+            this.InitializeGeneratingMethod(cmbWGeneratingMethod, this._data.GearType == GearType.CylindricalInternal);
 
-            if (this._data.GearType == GearType.ExternalShavingRack ||
-                this._data.GearType == GearType.ExternalGrindingRack || this._data.GearType == GearType.InternalShavingRack )
+            if (this._data.GearType == GearType.KlingelnbergZycloPalloid ||
+                this._data.GearType == GearType.KlingelnbergPalloid || this._data.GearType == GearType.Gleason )
             {
                 if (this._data.PToolAddendum == 0)
                 {
@@ -585,9 +585,9 @@ namespace GALDALOR.NMCP.GearRating.Win
             this.cboToolModule.Text = this._data.ToolModule.ToString("N2");
             this.txtPGrindNotchDepth.ReadOnly = this.txtPGrindNotchRadius.ReadOnly = !this._data.PGrindNotch;
             this.txtWGrindNotchDepth.ReadOnly = this.txtWGrindNotchRadius.ReadOnly = !this._data.WGrindNotch;
-            // The single-tooth checkbox locks the wheel cutter teeth only under ISO 21771. Under
+            // The single-tooth checkbox locks the wheel cutter teeth only under the MELVENIX standard. Under
             // other standards the field stays editable.
-            this.txtGearCutterTeeth.ReadOnly = this._data.CalculationStandard == CalculationStandard.ISO_21771 ?
+            this.txtGearCutterTeeth.ReadOnly = this._data.CalculationStandard == CalculationStandard.Obbebex ?
                 this._data.SingleToothCutter : false;
             this.UpdateCalculated();
         }
@@ -643,19 +643,19 @@ namespace GALDALOR.NMCP.GearRating.Win
         /// </summary>
         private void UpdateUIAccessibility()
         {
-            if (_data.CalculationStandard == CalculationStandard.ISO_6336_2019)
+            if (_data.CalculationStandard == CalculationStandard.Iso)
             {
-                if (_data.ISO6336RuleVersion >= ISO6336RuleVersion.Post2006)
+                if (_data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019)
                 {
-                    if (_data.GearType == GearType.ExternalCylindricalGear || _data.GearType == GearType.InternalCylindricalGear ||
-                        _data.GearType == GearType.ExternalFormHob)
+                    if (_data.GearType == GearType.CylindricalInternal || _data.GearType == GearType.Cylindrical ||
+                        _data.GearType == GearType.CylindricalDouble)
                     {
-                        this.lbCutterTeeth.Visible = this.lbCutterAddendum.Visible = (this.cmbPGeneratingMethod.GetSelectedValue() == (int)ToolGeneratedMethod.Shaping
-                            || this.cmbWGeneratingMethod.GetSelectedValue() == (int)ToolGeneratedMethod.Shaping);
+                        this.lbCutterTeeth.Visible = this.lbCutterAddendum.Visible = (this.cmbPGeneratingMethod.GetSelectedValue() == (int)ToolGeneratedMethod.GeneratedWithShapperCutter
+                            || this.cmbWGeneratingMethod.GetSelectedValue() == (int)ToolGeneratedMethod.GeneratedWithShapperCutter);
                         this.txtPGearCutterTeeth.Visible = this.txtPGearCutterAddMod.Visible =
-                            this.cmbPGeneratingMethod.GetSelectedValue() == (int)ToolGeneratedMethod.Shaping;
+                            this.cmbPGeneratingMethod.GetSelectedValue() == (int)ToolGeneratedMethod.GeneratedWithShapperCutter;
                         this.txtGearCutterTeeth.Visible = this.txtGearCutterAddMod.Visible =
-                            this.cmbWGeneratingMethod.GetSelectedValue() == (int)ToolGeneratedMethod.Shaping;
+                            this.cmbWGeneratingMethod.GetSelectedValue() == (int)ToolGeneratedMethod.GeneratedWithShapperCutter;
                         this.txtGearCutterTeeth.ReadOnly = false;
                     }
                 }
@@ -668,8 +668,8 @@ namespace GALDALOR.NMCP.GearRating.Win
         /// </summary>
         private void UpdateLabels()
         {
-            if (this._data.GearType == GearType.InternalShavingRack || this._data.GearType == GearType.ExternalShavingRack ||
-                this._data.GearType == GearType.ExternalGrindingRack)
+            if (this._data.GearType == GearType.Gleason || this._data.GearType == GearType.KlingelnbergZycloPalloid ||
+                this._data.GearType == GearType.KlingelnbergPalloid)
             {
                 this.lbToolAddendum.String = "Addendum of tool, h|3a0|1 (ref. to m|3nm|1)";
                 this.lbToolTipRadius.String = "Tip radius of tool, |2r|3a0/m0|1 (ref. to tool module m|30|1)";
@@ -680,27 +680,27 @@ namespace GALDALOR.NMCP.GearRating.Win
                 this.lbToolTipRadius.String = "Tip radius of tool, |2r|3a0|1 (ref. to m|3n|1)";
             }
 
-            if (this._data.GearType == GearType.ExternalCylindricalGear || this._data.GearType == GearType.ExternalFormHob ||
-                this._data.GearType == GearType.InternalCylindricalGear)
+            if (this._data.GearType == GearType.CylindricalInternal || this._data.GearType == GearType.CylindricalDouble ||
+                this._data.GearType == GearType.Cylindrical)
             {
-                if (this._data.CalculationStandard == CalculationStandard.ISO_21771)
+                if (this._data.CalculationStandard == CalculationStandard.Obbebex)
                 {
-                    if (this._data.GearType == GearType.ExternalCylindricalGear)
+                    if (this._data.GearType == GearType.CylindricalInternal)
                     {
                         this.lbCutterTeeth.String = "Number of teeth of gear cutter, z|30";
                         this.lbCutterAddendum.String = "Addendum modification of gear cutter, x|30";
                     }
                 }
-                else if (this._data.CalculationStandard == CalculationStandard.ISO_6336_2019)
+                else if (this._data.CalculationStandard == CalculationStandard.Iso)
                 {
-                    if (this._data.ISO6336RuleVersion == ISO6336RuleVersion.Pre2006 && this._data.GearType == GearType.ExternalCylindricalGear)
+                    if (this._data.ISO6336RuleVersion == ISO6336RuleVersion.Edition2006 && this._data.GearType == GearType.CylindricalInternal)
                     {
                         this.lbCutterTeeth.String = "Number of teeth of gear cutter, z|30";
                         this.lbCutterAddendum.String = "Addendum modification of gear cutter, x|30";
                     }
-                    else if (this._data.ISO6336RuleVersion >= ISO6336RuleVersion.Post2006 &&
-                            (this._data.GearType == GearType.ExternalCylindricalGear || this._data.GearType == GearType.ExternalFormHob ||
-                                this._data.GearType == GearType.InternalCylindricalGear))
+                    else if (this._data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019 &&
+                            (this._data.GearType == GearType.CylindricalInternal || this._data.GearType == GearType.CylindricalDouble ||
+                                this._data.GearType == GearType.Cylindrical))
                     {
                         this.lbCutterTeeth.String = "Number of teeth of the tool, z|30";
                         this.lbCutterAddendum.String = "Profile shift coefficient of the tool, x|30";

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace ChartFX.WinForms
 {
-    public class Chart
+    public partial class Chart
     {
         public Axis AxisY { get; } = new Axis();
 
@@ -13,7 +13,7 @@ namespace ChartFX.WinForms
         public ChartData Data { get; } = new ChartData();
     }
 
-    public class Axis
+    public partial class Axis
     {
         public double Min { get; set; }
 
@@ -25,7 +25,7 @@ namespace ChartFX.WinForms
         public string Text { get; set; }
     }
 
-    public class ChartData
+    public partial class ChartData
     {
         public PointValues X { get; } = new PointValues();
 
@@ -33,7 +33,7 @@ namespace ChartFX.WinForms
     }
 
     /// <summary>Values by series and point index; unset points read as 0.</summary>
-    public class PointValues
+    public partial class PointValues
     {
         private readonly Dictionary<(int, int), double> _values = new Dictionary<(int, int), double>();
 

@@ -38,7 +38,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
             cboShotPeened.Items.Add("Yes");
             // Assigned before InitMaterialType because the layout methods read it. It is captured
             // once, so a later change of CalculationType does not relayout an open dialog.
-            _isIceClass = _data.CalculationType == CalculationType.IceClass;
+            _isIceClass = _data.CalculationType == CalculationType.GeneralWithIceClass;
 
             InitMaterialType();
         }
@@ -57,19 +57,19 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
         {
             // On null data or no gear, the dialog keeps the designer layout with every row
             // visible, zero values and no shot peening selection.
-            if (_data == null || _unit == DrivingMember.none) return;
+            if (_data == null || _unit == DrivingMember.Unknown) return;
 
             if (_data.IsIsoAndObbebexClass)
             {
-                MaterialTypeIsoObbebex mat = _unit == DrivingMember.pinion ? _data.PMaterialTypeIsoObbebex : _data.WMaterialTypeIsoObbebex;
+                MaterialTypeIsoObbebex mat = _unit == DrivingMember.Pinion ? _data.PMaterialTypeIsoObbebex : _data.WMaterialTypeIsoObbebex;
 
                 // Only the flank and fillet surface fields switch unit, and core hardness keeps
                 // the designer unit. HV is the default, and the listed types change it to HB.
                 txtFilletSurhardness.Unit = txtFlankSurHardness.Unit = "HV";
 
-                if (mat == MaterialTypeIsoObbebex.NitrocarburisedSteels
-                    || mat == MaterialTypeIsoObbebex.NitriodingSteels
-                    || mat == MaterialTypeIsoObbebex.CastIronHB)
+                if (mat == MaterialTypeIsoObbebex.StructuralSteel
+                    || mat == MaterialTypeIsoObbebex.CastSteel
+                    || mat == MaterialTypeIsoObbebex.NodularCastIron)
                 {
                     txtFilletSurhardness.Unit = txtFlankSurHardness.Unit = "HB";
                 }
@@ -78,12 +78,12 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
             }
             else
             {
-                MaterialTypeIso mat = _unit == DrivingMember.pinion ? _data.PMaterialTypeIso : _data.WMaterialTypeIso;
-                TreatmentIso treatment = _unit == DrivingMember.pinion ? _data.PTreatmentIso : _data.WTreatmentIso;
+                MaterialTypeIso mat = _unit == DrivingMember.Pinion ? _data.PMaterialTypeIso : _data.WMaterialTypeIso;
+                TreatmentIso treatment = _unit == DrivingMember.Pinion ? _data.PTreatmentIso : _data.WTreatmentIso;
 
                 txtFilletSurhardness.Unit = txtFlankSurHardness.Unit = "HV";
 
-                if (mat == MaterialTypeIso.NormalizedSteels || mat == MaterialTypeIso.NodularCastIron)
+                if (mat == MaterialTypeIso.NormalizedLowCarbonSteelOrCastSteel || mat == MaterialTypeIso.CastIronMaterials)
                 {
                     txtFilletSurhardness.Unit = txtFlankSurHardness.Unit = "HB";
                 }
@@ -91,9 +91,9 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
                 AdjustUiIso(mat, treatment);
             }
 
-            // Values load after the layout, and the early return keeps DrivingMember.none out of
+            // Values load after the layout, and the early return keeps DrivingMember.Unknown out of
             // this step.
-            if (_unit == DrivingMember.pinion)
+            if (_unit == DrivingMember.Pinion)
             {
                 txtFlankSurHardness.Value = _data.PMinFlankSurfaceHardness;
                 txtFilletSurhardness.Value = _data.PFilletSurfaceHardness;
@@ -104,7 +104,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
                 cboShotPeened.SelectedIndex = _data.PShotPeened ? 1 : 0;
                 chkLimitedPitting.Checked = _data.LimitedPittingPinion;
             }
-            else if (_unit == DrivingMember.wheel)
+            else if (_unit == DrivingMember.Wheel)
             {
                 txtFlankSurHardness.Value = _data.WMinFlankSurfaceHardness;
                 txtFilletSurhardness.Value = _data.WFilletSurfaceHardness;
@@ -128,7 +128,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
             int lineHeight = lblMinCorehardness.Location.Y;
             int marginY = lineHeight - lblFilletSurfaceHardness.Location.Y;
 
-            if (mat == MaterialTypeIso.ThroughHardeningSteels)
+            if (mat == MaterialTypeIso.CaseHardenedWroughtSteel)
             {
                 SetCaseHardeningDepthVisible(true);
                 SetNitridingHardeningDepthVisible(false);
@@ -179,7 +179,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
                 btnCancel.Location = new Point(btnOK.Location.X + btnOK.Width + 10, btnApply.Bottom - btnCancel.Height);
 
             }
-            else if (mat == MaterialTypeIso.NitridingSteels || mat == MaterialTypeIso.NitrocarburisingSteels)
+            else if (mat == MaterialTypeIso.NitridedWroughtSteelsOrNitridingSteelsOrThroughHardeningSteelsNitride || mat == MaterialTypeIso.WroughtSteelsNitrocarburized)
             {
                 SetCaseHardeningDepthVisible(false);
                 SetNitridingHardeningDepthVisible(true);
@@ -195,10 +195,10 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
                 btnOK.Location = new Point(btnApply.Location.X + btnApply.Width + 30, btnApply.Bottom - btnOK.Height);
                 btnCancel.Location = new Point(btnOK.Location.X + btnOK.Width + 10, btnApply.Bottom - btnCancel.Height);
             }
-            else if (mat == MaterialTypeIso.NormalizedSteels
-                || (mat == MaterialTypeIso.NodularCastIron && (treatment == TreatmentIso.Annealed
-                    || treatment == TreatmentIso.Normalized || treatment == TreatmentIso.ferriticPerlitic))
-                || (mat == MaterialTypeIso.AusferriticDuctileCastIron || mat == MaterialTypeIso.PearliticPerliticFerriticMalleableCastIron || mat == MaterialTypeIso.FlameInductionHardeningSteels))
+            else if (mat == MaterialTypeIso.NormalizedLowCarbonSteelOrCastSteel
+                || (mat == MaterialTypeIso.CastIronMaterials && (treatment == TreatmentIso.BlackMalleaCastIron
+                    || treatment == TreatmentIso.NodularCastIronPerlitic || treatment == TreatmentIso.NodularCastIronFerritic))
+                || (mat == MaterialTypeIso.ThroughHardenedWroughtSteel || mat == MaterialTypeIso.ThroughHardendedCastSteel || mat == MaterialTypeIso.FlameOrInductionHardenedWroughtAndCastSteels))
             {
                 // Reached for normalized steels, for nodular cast iron only when annealed,
                 // normalized or ferritic-perlitic, and for the other three listed materials.
@@ -258,7 +258,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
 
             SetCaseHardeningDepthVisible(false);
             SetNitridingHardeningDepthVisible(false);
-            if (mat == MaterialTypeIsoObbebex.ThroughHardeningSteels)
+            if (mat == MaterialTypeIsoObbebex.AlloyedSteel)
             {
                 SetShotPeenedVisible(true);
 
@@ -288,11 +288,11 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
                 btnOK.Location = new Point(btnApply.Location.X + btnApply.Width + 30, btnApply.Bottom - btnOK.Height);
                 btnCancel.Location = new Point(btnOK.Location.X + btnOK.Width + 10, btnApply.Bottom - btnCancel.Height);
             }
-            else if (mat == MaterialTypeIsoObbebex.CarburisingSteels
-                      || mat == MaterialTypeIsoObbebex.InductionAndFlameHardenedSteels
-                      || mat == MaterialTypeIsoObbebex.ConventionalNitridingSteels
-                      || mat == MaterialTypeIsoObbebex.NitrocarburisedSteels
-                      || mat == MaterialTypeIsoObbebex.NitriodingSteels)
+            else if (mat == MaterialTypeIsoObbebex.CasehardeningCaseHarden
+                      || mat == MaterialTypeIsoObbebex.AlloyedSteelInductionHardened
+                      || mat == MaterialTypeIsoObbebex.NitridingSteelGasNitrided
+                      || mat == MaterialTypeIsoObbebex.AlloyedSteelNitrided
+                      || mat == MaterialTypeIsoObbebex.AlloyedSteelNitrided)
             {
                 SetShotPeenedVisible(false);
 
@@ -371,13 +371,13 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
 
         /// <summary>
         /// Every text box is written, visible or not, so a hidden field stores back the value
-        /// InitMaterialType loaded into it. DrivingMember.none writes nothing.
+        /// InitMaterialType loaded into it. DrivingMember.Unknown writes nothing.
         /// </summary>
         private void CopyValuesToData(DrivingMember dvm)
         {
             switch (dvm)
             {
-                case DrivingMember.pinion:
+                case DrivingMember.Pinion:
                     _data.PFilletSurfaceHardness = txtFilletSurhardness.Value;
                     _data.PMinFlankSurfaceHardness = txtFlankSurHardness.Value;
                     _data.PCoreHardness = txtMinCoreHardness.Value;
@@ -387,7 +387,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
                     _data.PShotPeened = cboShotPeened.SelectedIndex == 1;
                     _data.LimitedPittingPinion = chkLimitedPitting.Checked;
                     break;
-                case DrivingMember.wheel:
+                case DrivingMember.Wheel:
                     _data.WFilletSurfaceHardness = txtFilletSurhardness.Value;
                     _data.WMinFlankSurfaceHardness = txtFlankSurHardness.Value;
                     _data.WCoreHardness = txtMinCoreHardness.Value;
@@ -411,8 +411,8 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
             var error = CheckSurfaceHardness(true);
             if (error != "") System.Windows.Forms.MessageBox.Show(error);
 
-            CopyValuesToData(DrivingMember.pinion);
-            CopyValuesToData(DrivingMember.wheel);
+            CopyValuesToData(DrivingMember.Pinion);
+            CopyValuesToData(DrivingMember.Wheel);
             DialogResult = DialogResult.Yes;
             Close();
         }
@@ -428,7 +428,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
             var core = txtMinCoreHardness.Value;
 
             var tensile = _data.PBaseMaterialTensileStrength;
-            if (_unit == DrivingMember.wheel)
+            if (_unit == DrivingMember.Wheel)
             {
                 tensile = _data.WBaseMaterialTensileStrength;
             }
@@ -446,7 +446,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
 
             // The trailing space makes "{0}= " read "of pinion = ...". Apply drops the gear name
             // because the values go to both gears.
-            var gear = _unit == DrivingMember.pinion ? "of pinion " : "of wheel ";
+            var gear = _unit == DrivingMember.Pinion ? "of pinion " : "of wheel ";
             if (fromApply)
             {
                 gear = string.Empty;
@@ -454,33 +454,33 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
 
             // Read from the ISO fields first. For the ISO and Obbebex class, all three are
             // replaced by the conversion below.
-            MaterialTypeIso materialType = _unit == DrivingMember.pinion
+            MaterialTypeIso materialType = _unit == DrivingMember.Pinion
                 ? _data.PMaterialTypeIso
                 : _data.WMaterialTypeIso;
-            MaterialQualityIso materialQuality = _unit == DrivingMember.pinion
+            MaterialQualityIso materialQuality = _unit == DrivingMember.Pinion
                 ? _data.PMaterialQualityIso
                 : _data.WMaterialQualityIso;
-            TreatmentIso treatment = _unit == DrivingMember.pinion
+            TreatmentIso treatment = _unit == DrivingMember.Pinion
                 ? _data.PTreatmentIso
                 : _data.WTreatmentIso;
 
             if (_data.IsIsoAndObbebexClass)
             {
                 ConversionUtility.GetEquivalentIsoMaterialTableFromIsoWithObbebex(
-                    _unit == DrivingMember.pinion ? _data.PMaterialTypeIsoObbebex : _data.WMaterialTypeIsoObbebex,
+                    _unit == DrivingMember.Pinion ? _data.PMaterialTypeIsoObbebex : _data.WMaterialTypeIsoObbebex,
                     out materialType, out treatment, out materialQuality);
             }
 
             // Flank hardness is checked against the FlankStress range, and fillet hardness against
             // the BendingFatigue range.
             double min = (SurfaceHardnessRangesIso6336.GetMinHardness(materialType, materialQuality, treatment,
-                StressType.FlankStress));
+                StressType.Contact));
             double max = (SurfaceHardnessRangesIso6336.GetMaxHardness(materialType, materialQuality, treatment,
-                StressType.FlankStress));
+                StressType.Contact));
             double min2 = (SurfaceHardnessRangesIso6336.GetMinHardness(materialType, materialQuality, treatment,
-                StressType.BendingFatigue));
+                StressType.Bending));
             double max2 = (SurfaceHardnessRangesIso6336.GetMaxHardness(materialType, materialQuality, treatment,
-                StressType.BendingFatigue));
+                StressType.Bending));
 
             // A NaN bound means no range applies, and the check is skipped. Bounds are inclusive:
             // with a range of [500, 600], both 500 and 600 pass.

@@ -34,9 +34,9 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
 
             BackColor = Color.White;
 
-            cboSystemInfo.AddEnumString("1. Normal gear pair with external teeth", MassInfoIso.NormalGearPair);
-            cboSystemInfo.AddEnumString("2. Planet gear with rigid ring gear", MassInfoIso.PlanetGearRingRigid);
-            cboSystemInfo.AddEnumString("3. planet gear with rotating ring gear", MassInfoIso.PlanetGearRingRotating);
+            cboSystemInfo.AddEnumString("1. Normal gear pair with external teeth", MassInfoIso.NormalGearPairWithExternalTeeth);
+            cboSystemInfo.AddEnumString("2. Planet gear with rigid ring gear", MassInfoIso.PlanetRigidRingGear);
+            cboSystemInfo.AddEnumString("3. planet gear with rotating ring gear", MassInfoIso.PlanetRotatingRingGear);
 
             // This must run after the combo box is filled, so the stored arrangement has an item
             // to select.
@@ -71,7 +71,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
         private void UpdateUi()
         {
             // Root and inner diameters can be edited only for a normal gear pair.
-            if(_commonClassNoteData.MassInforIso != MassInfoIso.NormalGearPair)
+            if(_commonClassNoteData.MassInforIso != MassInfoIso.NormalGearPairWithExternalTeeth)
             {
                 txtPdi.Enabled = txtWdi.Enabled = txtWdf.Enabled = txtPdf.Enabled = false;
             }

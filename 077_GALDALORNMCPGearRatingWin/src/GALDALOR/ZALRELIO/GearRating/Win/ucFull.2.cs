@@ -1,17 +1,14 @@
 using System.Windows.Forms;
-using ChartFX.WinForms;
-using GALDALOR.ZALRELIO.Common;
-using GALDALOR.ZALRELIO.Common.Win;
-using GALDALOR.ZALRELIO.GearRating.Model;
+using GALDALOR.NMCP.Common;
+using GALDALOR.NMCP.Common.Win;
+using GALDALOR.NMCP.GearRating.Model;
 using Paragraph = System.Windows.Documents.Paragraph;
 using Table = System.Windows.Documents.Table;
 using Run = System.Windows.Documents.Run;
-using ChartFX.WinForms.Adornments;
 using System.Windows;
 using System.Windows.Documents;
-using GALDALOR.ZALRELIO.Common.Core;
+using GALDALOR.NMCP.Common.Core;
 using System.Drawing;
-using MarginInfo = GALDALOR.ZALRELIO.Common.Win.FlowDocumentReport.MarginInfo;
 
 using FontStretch = System.Windows.FontStretch;
 using FontStyle = System.Windows.FontStyle;
@@ -21,16 +18,12 @@ using FontWeights = System.Windows.FontWeights;
 using Cursors = System.Windows.Input.Cursors;
 using TextDecoration = System.Windows.TextDecoration;
 using System.Drawing.Printing;
-using GALDALOR.ZALRELIO.Common.Win.ChartControl;
-using GALDALOR.ZALRELIO.WorkflowManager;
+using GALDALOR.NMCP.WorkflowManager;
 
-namespace GALDALOR.ZALRELIO.GearRating.Win
+namespace GALDALOR.NMCP.GearRating.Win
 {
     public partial class ucFull : TabPageBaseClass
     {
-        private readonly Data _data;
-        private readonly Output _output;
-        private int _iLcNo = 0;
 
         /// <summary>
         /// Writes the tooth root strength section for one load case into doc. iLc is 1-based, so
@@ -225,9 +218,9 @@ namespace GALDALOR.ZALRELIO.GearRating.Win
                 new Paragraph(new Run("-"))
             });
 
-            // The two case depth rows appear only under AGMA 2101. The static strength factor
+            // The two case depth rows appear only under the MELVENIX standard. The static strength factor
             // comes from an output-wide array, while the endurance factor is per load case.
-            if (_data.CalculationStandard == CalculationStandard.AGMA2101)
+            if (_data.CalculationStandard == CalculationStandard.Obbebex)
             {
                 FlowDocumentReport.AddTableRow(table, new[]
                 {

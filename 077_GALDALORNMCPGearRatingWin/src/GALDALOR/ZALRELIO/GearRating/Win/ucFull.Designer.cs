@@ -1,4 +1,4 @@
-namespace GALDALOR.ZALRELIO.GearRating.Win
+namespace GALDALOR.NMCP.GearRating.Win
 {
     partial class ucFull : TabPageBaseClass
     {
@@ -18,7 +18,7 @@ namespace GALDALOR.ZALRELIO.GearRating.Win
         /// </summary>
         private void InitializeComponent()
         {
-            this.fwdMainClassResult = new GALDALOR.ZALRELIO.Common.Win.FlowDocumentReportWapper();
+            this.fwdMainClassResult = new GALDALOR.NMCP.Common.Win.FlowDocumentReportWapper();
             this.SuspendLayout();
             // 
             // fwdMainClassResult

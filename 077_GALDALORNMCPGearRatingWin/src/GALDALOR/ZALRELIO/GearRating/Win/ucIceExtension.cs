@@ -4,10 +4,10 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using GALDALOR.ZALRELIO.GearRating.Model;
-using GALDALOR.ZALRELIO.Common.Win;
+using GALDALOR.NMCP.GearRating.Model;
+using GALDALOR.NMCP.Common.Win;
 
-namespace GALDALOR.ZALRELIO.GearRating.Win
+namespace GALDALOR.NMCP.GearRating.Win
 {
     public partial class ucIceExtension : TabPageBaseClass
     {
