@@ -80,8 +80,10 @@ namespace OBBEBEX.One.Graphics
         }
     }
 
-    public abstract class PanPinchRotateGestureHandler : GestureHandler
+    public class PanPinchRotateGestureHandler : GestureHandler
     {
+        public bool IsInertiaEnabled { get; set; }
+
         public virtual void Starting(IVisualizationView sender, Args args)
         {
         }

@@ -27,6 +27,8 @@ namespace OBBEBEX.One.Graphics.GestureManager
     {
         public MouseButton Button { get; set; }
 
+        public ModifierKeys ModifierKeys { get; set; }
+
         public Point Position { get; set; }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using OBBEBEX.One.Geometry;
 
 namespace OBBEBEX.One.Graphics
 {
@@ -21,6 +22,27 @@ namespace OBBEBEX.One.Graphics
         /// Whether hit tests may return this model.
         /// </summary>
         public bool IsSelectable { get; set; } = true;
+
+        /// <summary>
+        /// The composite model this model was added to; null for a root.
+        /// </summary>
+        public CompositeModel Parent { get; internal set; }
+
+        /// <summary>
+        /// Free data of the caller, such as the id of the object the model shows.
+        /// </summary>
+        public object Tag { get; set; }
+
+        private Matrix3D transform = Matrix3D.Identity;
+
+        /// <summary>
+        /// Placement of the model relative to its parent.
+        /// </summary>
+        public Matrix3D Transform
+        {
+            get { return this.transform; }
+            set { this.SetValue(ref this.transform, value, nameof(this.Transform)); }
+        }
 
         public void BeginInit()
         {
@@ -77,19 +99,51 @@ namespace OBBEBEX.One.Graphics
     /// </summary>
     public class CompositeModel : Model
     {
+        private readonly List<Model> children = new List<Model>();
+
         public CompositeModel(IGraphicsFactory factory)
             : base(typeof(ICompositeModelImplementor), factory)
         {
         }
 
+        public CompositeModel(IGraphicsFactory factory, IEnumerable<Model> children)
+            : this(factory)
+        {
+            foreach (var child in children)
+            {
+                this.Add(child);
+            }
+        }
+
+        public CompositeModel(IGraphicsFactory factory, params Model[] children)
+            : this(factory, (IEnumerable<Model>)children)
+        {
+        }
+
+        public IEnumerable<Model> Children => this.children;
+
         public void Add(Model model)
         {
             ((ICompositeModelImplementor)this.Implementor).Add(model);
+            this.children.Add(model);
+            model.Parent = this;
+        }
+
+        public void Remove(Model model)
+        {
+            if (this.children.Remove(model))
+            {
+                model.Parent = null;
+                ((ICompositeModelImplementor)this.Implementor).Clear();
+                this.children.ForEach(((ICompositeModelImplementor)this.Implementor).Add);
+            }
         }
 
         public void Clear()
         {
             ((ICompositeModelImplementor)this.Implementor).Clear();
+            this.children.ForEach(c => c.Parent = null);
+            this.children.Clear();
         }
     }
 }

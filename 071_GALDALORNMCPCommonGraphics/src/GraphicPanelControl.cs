@@ -1,6 +1,6 @@
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
-using GALDALOR.NMCP.Common.Graphics.Commands;
+using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Graphics.Events;
 using GALDALOR.NMCP.Common.Graphics.Materials;
 using GALDALOR.NMCP.Common.Graphics.Models;
@@ -23,6 +23,16 @@ namespace GALDALOR.NMCP.Common.Graphics
     {
         private readonly GraphicPanelViewModel _viewModel;
         public ElementModel ShrinkFitShell;
+
+        /// <summary>
+        /// Draws the control, as shown now, into an image of the given size.
+        /// </summary>
+        public override System.Drawing.Image Get2DShaftImage(int width, int height)
+        {
+            var image = new Bitmap(width, height);
+            this.DrawToBitmap(image, new System.Drawing.Rectangle(0, 0, width, height));
+            return image;
+        }
         private double _rotationAngleZ;
         private bool _isHitAnyModel;
         private readonly ILogger log = new Logger.Logger();
@@ -387,7 +397,7 @@ namespace GALDALOR.NMCP.Common.Graphics
 
             var shrinkFit = _viewModel.AddCompositeModel(ShaftObjectType.ShrinkFit, tag);
 
-            var materialType = isOpen ? MaterialType.OpenShrinkFit : MaterialType.ShrinkFit;
+            var materialType = isOpen ? MaterialType.ShrinkFitOpen : MaterialType.ShrinkFit;
             var material = this._viewModel.GetMaterials(materialType);
 
             var element = _viewModel.CreateConeModel(ShaftObjectType.ShrinkFit, material, x, len, outer, previousShaftOuterDiameter, outer, previousShaftOuterDiameter, tag);

@@ -1,7 +1,7 @@
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
 using OBBEBEX.One.Graphics.Desktop;
-using GALDALOR.NMCP.Common.Graphics.Commands;
+using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Graphics.Events;
 using GALDALOR.NMCP.Common.Graphics.Materials;
 using GALDALOR.NMCP.Common.Graphics.Models;

@@ -134,6 +134,7 @@ namespace GALDALOR.NMCP.Common.Graphics
         Everything,
         OnlyBearings,
         OnlyShafts,
+        All,
     }
 
     public enum PropellerSkew
@@ -143,6 +144,7 @@ namespace GALDALOR.NMCP.Common.Graphics
         /// </summary>
         High,
         Medium,
-        Low
+        Low,
+        Normal
     }
 }

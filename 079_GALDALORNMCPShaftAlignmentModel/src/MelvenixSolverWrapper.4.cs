@@ -17,9 +17,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
 {
     public partial class MelvenixSolverWrapper
     {
-        private readonly ISaSolverLogger _logger;
 
-        private bool _is2DShaftAlignment;
 
         private void MeshShaft(DataModel dataModel, GALDALOR.NMCP.ShaftAlignment.Model.Shaft shaft
             , double verticalLoadOffset, double verticalLoad, double verticalMoment

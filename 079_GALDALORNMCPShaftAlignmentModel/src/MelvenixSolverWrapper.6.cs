@@ -15,12 +15,8 @@ using GALDALOR.NMCP.ShaftAlignment.Solver;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Model
 {
-    public class MelvenixSolverWrapper
+    public partial class MelvenixSolverWrapper
     {
-        #region Fields
-
-        private readonly WhirlignAxialSolver _whirlingAxialSolver;
-        #endregion Fields
 
         #region Private methods
         /// <summary>

@@ -11,6 +11,7 @@ namespace OBBEBEX.One.Graphics.Shared.C3DC
         DepthPeeling,
         DepthPeelingFront,
         WeightedAverage,
-        Simple
+        Simple,
+        None
     }
 }

@@ -154,6 +154,30 @@ namespace OBBEBEX.One.Geometry
             return new Matrix3D(r1.x, r1.y, r1.z, 0, r2.x, r2.y, r2.z, 0, r3.x, r3.y, r3.z, 0, o.x, o.y, o.z, 1);
         }
 
+        /// <summary>
+        /// The rotation the quaternion stands for (points are row vectors, as in <see cref="Transform(Point3D)"/>).
+        /// </summary>
+        public static Matrix3D Rotation(Quaternion q)
+        {
+            double x = q.X, y = q.Y, z = q.Z, w = q.W;
+            return new Matrix3D(
+                1 - 2 * (y * y + z * z), 2 * (x * y + w * z), 2 * (x * z - w * y), 0,
+                2 * (x * y - w * z), 1 - 2 * (x * x + z * z), 2 * (y * z + w * x), 0,
+                2 * (x * z + w * y), 2 * (y * z - w * x), 1 - 2 * (x * x + y * y), 0,
+                0, 0, 0, 1);
+        }
+
+        /// <summary>
+        /// Moves this transform by <paramref name="offset"/> after it, and returns it.
+        /// </summary>
+        public Matrix3D Translate(Vector3D offset)
+        {
+            offsetX += offset.X;
+            offsetY += offset.Y;
+            offsetZ += offset.Z;
+            return this;
+        }
+
         public static Matrix3D Multiply(Matrix3D a, Matrix3D b)
         {
             return a * b;

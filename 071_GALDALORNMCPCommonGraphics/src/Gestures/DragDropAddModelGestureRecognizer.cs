@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows.Forms;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
+using GestureManager = OBBEBEX.One.Graphics.GestureManager;
 using GALDALOR.NMCP.Common.Graphics.Events;
 using GALDALOR.NMCP.Common.Graphics.Models;
 using Control = System.Windows.Controls.Control;

@@ -1,4 +1,5 @@
 using OBBEBEX.One.Graphics;
+using GestureManager = OBBEBEX.One.Graphics.GestureManager;
 using System.Windows.Controls;
 using System.Windows.Forms;
 

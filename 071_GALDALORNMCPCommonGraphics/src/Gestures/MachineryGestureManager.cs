@@ -7,7 +7,7 @@ namespace GALDALOR.NMCP.Common.Graphics.Gestures
     /// Builds a fixed set of mouse recognizers. Left-button click and drag do selection, the middle
     /// button pans, and the right-button handlers depend on the camera mode chosen in Update.
     /// </summary>
-    public class MachineryGestureManager : Graphics.GestureManager
+    public class MachineryGestureManager : Graphics.GestureManager.GestureManager
     {
         public MachineryGestureManager() : base()
         {

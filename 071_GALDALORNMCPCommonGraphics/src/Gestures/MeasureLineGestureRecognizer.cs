@@ -1,4 +1,5 @@
 using OBBEBEX.One.Graphics;
+using GestureManager = OBBEBEX.One.Graphics.GestureManager;
 using GALDALOR.NMCP.Common.Graphics.Models;
 using GALDALOR.NMCP.Common.Graphics.Utilities;
 using GALDALOR.NMCP.Common.Unit;

@@ -96,7 +96,7 @@ namespace GALDALOR.NMCP.Common.Graphics.Gestures
           {
             HitTestOptions options = new HitTestOptions
             {
-              RectangleHitMode = RectangleHitMode.Contained
+              RectangleHitMode = RectangleHitMode.Enclosed
             };
 
             // Only parts fully inside the box count. Bearing groups pass the filter even when they

@@ -1,6 +1,7 @@
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
+using GestureManager = OBBEBEX.One.Graphics.GestureManager;
 using OBBEBEX.One.Graphics.GestureManager;
 
 namespace GALDALOR.NMCP.Common.Graphics.Gestures

@@ -31,6 +31,8 @@ namespace GALDALOR.NMCP.Common.Graphics.Materials
         ShrinkFitOpen,
         InWater,
         InOil,
-        ShaftGenerator
+        ShaftGenerator,
+        HorizontalPointLoad,
+        VerticalPointLoad
     }
 }

@@ -33,6 +33,8 @@ namespace GALDALOR.NMCP.Common.Graphics.Models
 
         public ElementModel ElementModel { get; set; }
 
+        public bool IsEyeLiftSet { get; set; }
+
         /// <summary>
         /// Gets or sets the center of the bottom ellipse.
         /// </summary>

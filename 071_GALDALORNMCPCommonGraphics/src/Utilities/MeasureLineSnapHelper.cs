@@ -14,7 +14,7 @@ namespace GALDALOR.NMCP.Common.Graphics.Utilities
         /// Non shrink-fit parts snap to the cone bottom; shrink fits snap to the middle, or to the
         /// nearest section end under the hover point.
         /// </summary>
-        public static double GetMeasureXPosition(ConeModel2 cone, ShaftObjectType type, GraphicPanelViewModel viewModel, double hoverX = double.NaN)
+        public static double GetMeasureXPosition(this ConeModel2 cone, ShaftObjectType type, GraphicPanelViewModel viewModel, double hoverX = double.NaN)
         {
             if (cone == null)
             {

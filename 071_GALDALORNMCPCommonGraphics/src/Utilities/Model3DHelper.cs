@@ -210,9 +210,7 @@ namespace GALDALOR.NMCP.Common.Graphics.Utilities
             for (int i = 0; i < PointsPerSection; i++)
             {
                 Vector3D norm = new Vector3D(points[i].X, points[i].Y, points[i].Z);
-                // The result of Normalized is not assigned, so this line only has an effect if the
-                // call changes norm in place.
-                norm.Normalized();
+                norm = norm.Normalized();
                 norm *= (float)hubDiameter / 2.0f;
                 points[i] = new Point3D(norm.X, norm.Y, norm.Z);
             }
@@ -253,7 +251,7 @@ namespace GALDALOR.NMCP.Common.Graphics.Utilities
                     // The normal is the cross product of the radial difference and the loop
                     // tangent, each a central difference.
                     Vector3D normal = Vector3D.CrossProduct(a - b, c - d);
-                    normal.Normalized();
+                    normal = normal.Normalized();
                     normal *= 0.5;
                     normals[R * PointsPerSection + i] = normal;
                 }

@@ -8,17 +8,17 @@ namespace GALDALOR.NMCP.Common.Graphics.Utilities
         /// <summary>
         /// Throws on a null tag; text that is not a valid GUID gives Guid.Empty.
         /// </summary>
-        public static Guid ParseGuid(object tag)
+        public static Guid ParseGuid(this object tag)
         {
             return Guid.TryParse(tag.ToString(), out Guid Id) ? Id : Guid.Empty;
         }
 
-        public static Point3D MovePoint(Point3D basePoint, Vector3D vector)
+        public static Point3D MovePoint(this Point3D basePoint, Vector3D vector)
         {
             return new Point3D(basePoint.X + vector.X, basePoint.Y + vector.Y, basePoint.Z + vector.Z);
         }
 
-        public static bool IsShaftLikeModel(ShaftObjectType type)
+        public static bool IsShaftLikeModel(this ShaftObjectType type)
         {
             return type == ShaftObjectType.Flange || type == ShaftObjectType.Shaft || type == ShaftObjectType.ShrinkFit || type == ShaftObjectType.Spacerring;
         }
@@ -29,7 +29,7 @@ namespace GALDALOR.NMCP.Common.Graphics.Utilities
         /// <param name="ray">The ray.</param>
         /// <param name="axis">The plane to get the position on.</param>
         /// <returns>The position assuming the axis is on axis.</returns>
-        public static double GetPositionFromPixel(Ray3D ray, Axis axis = Axis.X)
+        public static double GetPositionFromPixel(this Ray3D ray, Axis axis = Axis.X)
         {
             if (axis == Axis.X)
             {

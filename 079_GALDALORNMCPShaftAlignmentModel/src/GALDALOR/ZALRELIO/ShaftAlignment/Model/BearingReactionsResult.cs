@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Text;
 using System.Globalization;
 using GALDALOR.Brix.Units;
-using GALDALOR.ZALRELIO.Common.Unit;
+using GALDALOR.NMCP.Common.Unit;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.Model
+namespace GALDALOR.NMCP.ShaftAlignment.Model
 {
     /// <summary>
     ///  Class to hold the result of the bearing loads proccess.

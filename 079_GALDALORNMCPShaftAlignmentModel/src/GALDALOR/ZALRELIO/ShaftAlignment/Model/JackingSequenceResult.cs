@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Brix.Units;
-using GALDALOR.ZALRELIO.Common.Unit;
-using GALDALOR.ZALRELIO.ShaftAlignment.Solver;
+using GALDALOR.NMCP.Common.Unit;
+using GALDALOR.NMCP.ShaftAlignment.Solver;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.Model
+namespace GALDALOR.NMCP.ShaftAlignment.Model
 {
     /// <summary>
     /// Collects jack-up rows for one operating condition and renders them as a plain-text report

@@ -1,6 +1,6 @@
 using System.Text;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.Model
+namespace GALDALOR.NMCP.ShaftAlignment.Model
 {
     /// <summary>
     /// Wraps oil film text that has already been prepared, adding the condition header and an

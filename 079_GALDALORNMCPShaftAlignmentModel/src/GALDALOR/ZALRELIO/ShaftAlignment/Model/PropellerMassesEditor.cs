@@ -5,9 +5,9 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 using System.Xml.Serialization;
 using System.Drawing.Drawing2D;
-using GALDALOR.ZALRELIO.Common.Core.Interface;
+using GALDALOR.NMCP.Common.Core.Interface;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.Model
+namespace GALDALOR.NMCP.ShaftAlignment.Model
 {
     #region PropellerMassesEditor
     /// <summary>
@@ -31,7 +31,7 @@ namespace GALDALOR.ZALRELIO.ShaftAlignment.Model
             Propeller prop = context.Instance as Propeller;
             if (prop != null)
             {
-                NumberFormats numberFormats = new NumberFormats(GALDALOR.ZALRELIO.ShaftAlignment.Model.Properties.Settings.Default.NumberFormats);
+                NumberFormats numberFormats = new NumberFormats(GALDALOR.NMCP.ShaftAlignment.Model.Properties.Settings.Default.NumberFormats);
                 if (prop.DataModel != null)
                 {
                     DlgPropeller dlg = new DlgPropeller(prop, prop.DataModel, numberFormats);
@@ -66,7 +66,7 @@ namespace GALDALOR.ZALRELIO.ShaftAlignment.Model
             Bearing bea = context.Instance as Bearing;
             if (bea != null)
             {
-                NumberFormats numberFormats = new NumberFormats(GALDALOR.ZALRELIO.ShaftAlignment.Model.Properties.Settings.Default.NumberFormats);
+                NumberFormats numberFormats = new NumberFormats(GALDALOR.NMCP.ShaftAlignment.Model.Properties.Settings.Default.NumberFormats);
                 if (bea.DataModel != null)
                 {
                     DlgConditionDependent dlg = new DlgConditionDependent(
@@ -96,7 +96,7 @@ namespace GALDALOR.ZALRELIO.ShaftAlignment.Model
                         return string.Empty;
                     }
                 }
-                NumberFormats numberFormats = new NumberFormats(GALDALOR.ZALRELIO.ShaftAlignment.Model.Properties.Settings.Default.NumberFormats);
+                NumberFormats numberFormats = new NumberFormats(GALDALOR.NMCP.ShaftAlignment.Model.Properties.Settings.Default.NumberFormats);
                 // Only the first bearing's data model is used for the whole selection. An empty
                 // array makes this index throw.
                 Bearing bearing = objects[0] as Bearing;
@@ -173,7 +173,7 @@ namespace GALDALOR.ZALRELIO.ShaftAlignment.Model
             Shaft shaft = context.Instance as Shaft;
             if (shaft != null)
             {
-                NumberFormats numberFormats = new NumberFormats(GALDALOR.ZALRELIO.ShaftAlignment.Model.Properties.Settings.Default.NumberFormats);
+                NumberFormats numberFormats = new NumberFormats(GALDALOR.NMCP.ShaftAlignment.Model.Properties.Settings.Default.NumberFormats);
                 if (shaft.DataModel != null)
                 {
                     DlgConditionDependent dlg = new DlgConditionDependent(
@@ -197,7 +197,7 @@ namespace GALDALOR.ZALRELIO.ShaftAlignment.Model
                         return string.Empty;
                     }
                 }
-                NumberFormats numberFormats = new NumberFormats(GALDALOR.ZALRELIO.ShaftAlignment.Model.Properties.Settings.Default.NumberFormats);
+                NumberFormats numberFormats = new NumberFormats(GALDALOR.NMCP.ShaftAlignment.Model.Properties.Settings.Default.NumberFormats);
                 // The first shaft's data model is used for all selected shafts. An empty array
                 // makes this index throw.
                 Shaft shaftMulti = objects[0] as Shaft;

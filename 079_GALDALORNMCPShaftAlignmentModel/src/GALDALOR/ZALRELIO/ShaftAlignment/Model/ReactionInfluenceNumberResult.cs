@@ -1,10 +1,10 @@
 using System;
 using GALDALOR.Brix.Units;
-using GALDALOR.ZALRELIO.Common.Unit;
+using GALDALOR.NMCP.Common.Unit;
 using System.Collections.Generic;
 using System.Text;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.Model
+namespace GALDALOR.NMCP.ShaftAlignment.Model
 {
     /// <summary>
     /// Builds a reaction influence number table. Rows are support points, and columns are shown in

@@ -6,23 +6,14 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using GALDALOR.Brix.Units;
-using GALDALOR.ZALRELIO.Common.Core;
-using GALDALOR.ZALRELIO.Common.Graphics;
-using GALDALOR.ZALRELIO.Common.Unit;
-using GALDALOR.ZALRELIO.ShaftAlignment.Model.Properties;
-using GALDALOR.ZALRELIO.ShaftAlignment.Solver;
+using GALDALOR.NMCP.Common.Core;
+using GALDALOR.NMCP.Common.Graphics;
+using GALDALOR.NMCP.Common.Unit;
+using GALDALOR.NMCP.ShaftAlignment.Model.Properties;
+using GALDALOR.NMCP.ShaftAlignment.Solver;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.Model
+namespace GALDALOR.NMCP.ShaftAlignment.Model
 {
-    public enum ShaftTypeEnum
-    {
-        Flange,
-        Shaft,
-        Joint,
-        ShrinkFit,
-        Spacerring,
-    };
-
     [XmlInclude(typeof(Flange))]
     [XmlInclude(typeof(Joint))]
     [XmlInclude(typeof(ShrinkFit))]

@@ -7,9 +7,9 @@ using System.Drawing.Design;
 using System.Linq;
 using System.Globalization;
 using System.Collections.Generic;
-using GALDALOR.ZALRELIO.ShaftAlignment.Solver;
+using GALDALOR.NMCP.ShaftAlignment.Solver;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.Model
+namespace GALDALOR.NMCP.ShaftAlignment.Model
 {
     /// <summary>
     /// The class has a wide range of properties to get or set the unit symbols and the unit conversion methods.

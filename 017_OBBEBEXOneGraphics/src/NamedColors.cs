@@ -1,0 +1,38 @@
+namespace OBBEBEX.One.Graphics
+{
+    public static partial class Colors
+    {
+        public static readonly Color Red = Color.FromArgb(255, 255, 0, 0);
+        public static readonly Color Yellow = Color.FromArgb(255, 255, 255, 0);
+        public static readonly Color PapayaWhip = Color.FromArgb(255, 255, 239, 213);
+        public static readonly Color DarkKhaki = Color.FromArgb(255, 189, 183, 107);
+        public static readonly Color Aquamarine = Color.FromArgb(255, 127, 255, 212);
+        public static readonly Color Blue = Color.FromArgb(255, 0, 0, 255);
+        public static readonly Color Cyan = Color.FromArgb(255, 0, 255, 255);
+        public static readonly Color Pink = Color.FromArgb(255, 255, 192, 203);
+        public static readonly Color OrangeRed = Color.FromArgb(255, 255, 69, 0);
+        public static readonly Color LightBlue = Color.FromArgb(255, 173, 216, 230);
+        public static readonly Color DarkGoldenrod = Color.FromArgb(255, 184, 134, 11);
+        public static readonly Color Bisque = Color.FromArgb(255, 255, 228, 196);
+        public static readonly Color Aqua = Color.FromArgb(255, 0, 255, 255);
+        public static readonly Color YellowGreen = Color.FromArgb(255, 154, 205, 50);
+        public static readonly Color Violet = Color.FromArgb(255, 238, 130, 238);
+        public static readonly Color Turquoise = Color.FromArgb(255, 64, 224, 208);
+        public static readonly Color PaleGreen = Color.FromArgb(255, 152, 251, 152);
+        public static readonly Color Ivory = Color.FromArgb(255, 255, 255, 240);
+        public static readonly Color HotPink = Color.FromArgb(255, 255, 105, 180);
+        public static readonly Color Honeydew = Color.FromArgb(255, 240, 255, 240);
+        public static readonly Color GreenYellow = Color.FromArgb(255, 173, 255, 47);
+        public static readonly Color Green = Color.FromArgb(255, 0, 128, 0);
+        public static readonly Color GhostWhite = Color.FromArgb(255, 248, 248, 255);
+        public static readonly Color Gainsboro = Color.FromArgb(255, 220, 220, 220);
+        public static readonly Color DarkGreen = Color.FromArgb(255, 0, 100, 0);
+        public static readonly Color DarkBlue = Color.FromArgb(255, 0, 0, 139);
+        public static readonly Color BlueViolet = Color.FromArgb(255, 138, 43, 226);
+
+        /// <summary>
+        /// No color: all channels zero, the value of an unset <see cref="Color"/>.
+        /// </summary>
+        public static readonly Color Undefined = default(Color);
+    }
+}
