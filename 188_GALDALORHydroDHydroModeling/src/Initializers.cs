@@ -258,7 +258,7 @@ namespace GALDALOR.HydroD.HydroModeling
     /// <summary>
     /// Key names are used as identifiers, so they are kept out of localization.
     /// </summary>
-    [GALDALOR.Sesam.Commons.NotLocalized]
+    [GALDALOR.Sesam.Commons.ApplicationCore.NotLocalized]
     public enum HydroModelingPreferenceKeys
     {
       /// <summary>
@@ -310,7 +310,7 @@ namespace GALDALOR.HydroD.HydroModeling
     /// <summary>
     /// Interface for concepts that can provide a list of cosine spreading functions for use in definition of direction sets or region rose sets.
     /// </summary>
-    public interface ICosineSpreadingFunctionProvider : GALDALOR.Sesam.Commons.ConceptCore.IConcept, GALDALOR.Sesam.Commons.ConceptCore.IWorkspaceObject, GALDALOR.Commons.ModelCore.IRelationalObject
+    public interface ICosineSpreadingFunctionProvider : GALDALOR.Sesam.Commons.ApplicationCore.IConcept, GALDALOR.Sesam.Commons.ApplicationCore.IWorkspaceObject, GALDALOR.Commons.ModelCore.IRelationalObject
     {
       /// <summary>
       /// Supplies the spreading functions offered when defining direction sets or region rose sets.
@@ -321,7 +321,7 @@ namespace GALDALOR.HydroD.HydroModeling
     /// <summary>
     /// Interface for concepts that can provide a list of damage cases for use in compartment calculation.
     /// </summary>
-    public interface IDamageCaseProvider : GALDALOR.Sesam.Commons.ConceptCore.IConcept, GALDALOR.Sesam.Commons.ConceptCore.IWorkspaceObject, GALDALOR.Commons.ModelCore.IRelationalObject
+    public interface IDamageCaseProvider : GALDALOR.Sesam.Commons.ApplicationCore.IConcept, GALDALOR.Sesam.Commons.ApplicationCore.IWorkspaceObject, GALDALOR.Commons.ModelCore.IRelationalObject
     {
       /// <summary>
       /// Supplies the damage cases considered by the compartment calculation.
@@ -344,7 +344,7 @@ namespace GALDALOR.HydroD.HydroModeling
     /// <summary>
     /// Interface for concepts that can provide a list of direction sets for use in small amplitude motion analysis.
     /// </summary>
-    public interface IDirectionSetProvider : GALDALOR.Sesam.Commons.ConceptCore.IConcept, GALDALOR.Sesam.Commons.ConceptCore.IWorkspaceObject, GALDALOR.Commons.ModelCore.IRelationalObject
+    public interface IDirectionSetProvider : GALDALOR.Sesam.Commons.ApplicationCore.IConcept, GALDALOR.Sesam.Commons.ApplicationCore.IWorkspaceObject, GALDALOR.Commons.ModelCore.IRelationalObject
     {
       System.Collections.Generic.IEnumerable<GALDALOR.HydroD.HydroModeling.DirectionSet> GetDirectionSets();
     }
@@ -408,7 +408,7 @@ namespace GALDALOR.HydroD.HydroModeling
     /// Combines the element model contract with workspace, relational and validation behaviour so
     /// it can be edited and shown with its errors.
     /// </summary>
-    public interface IElementModelConcept : IElementModel, GALDALOR.Commons.ModelCore.IReferencable<System.Guid>, GALDALOR.Sesam.Commons.ConceptCore.IConcept, GALDALOR.Sesam.Commons.ConceptCore.IWorkspaceObject, GALDALOR.Commons.ModelCore.IRelationalObject, System.ComponentModel.INotifyDataErrorInfo
+    public interface IElementModelConcept : IElementModel, GALDALOR.Commons.ModelCore.IReferencable<System.Guid>, GALDALOR.Sesam.Commons.ApplicationCore.IConcept, GALDALOR.Sesam.Commons.ApplicationCore.IWorkspaceObject, GALDALOR.Commons.ModelCore.IRelationalObject, System.ComponentModel.INotifyDataErrorInfo
     {
       /// <summary>
       /// Name of the file if provided.
@@ -454,7 +454,7 @@ namespace GALDALOR.HydroD.HydroModeling
     /// <summary>
     /// Interface for concepts that can provide a list of frequency sets for use in small amplitude motion analysis.
     /// </summary>
-    public interface IFrequencySetProvider : GALDALOR.Sesam.Commons.ConceptCore.IConcept, GALDALOR.Sesam.Commons.ConceptCore.IWorkspaceObject, GALDALOR.Commons.ModelCore.IRelationalObject
+    public interface IFrequencySetProvider : GALDALOR.Sesam.Commons.ApplicationCore.IConcept, GALDALOR.Sesam.Commons.ApplicationCore.IWorkspaceObject, GALDALOR.Commons.ModelCore.IRelationalObject
     {
       System.Collections.Generic.IEnumerable<GALDALOR.HydroD.HydroModeling.FrequencySet> GetFrequencySets();
     }
@@ -476,7 +476,7 @@ namespace GALDALOR.HydroD.HydroModeling
     /// <summary>
     /// Interface for concepts that can provide a list of loading conditions for use in Push over analysis and later sectional analysis.
     /// </summary>
-    public interface ILoadingConditionProvider : GALDALOR.Sesam.Commons.ConceptCore.IConcept, GALDALOR.Sesam.Commons.ConceptCore.IWorkspaceObject, GALDALOR.Commons.ModelCore.IRelationalObject
+    public interface ILoadingConditionProvider : GALDALOR.Sesam.Commons.ApplicationCore.IConcept, GALDALOR.Sesam.Commons.ApplicationCore.IWorkspaceObject, GALDALOR.Commons.ModelCore.IRelationalObject
     {
       System.Collections.Generic.IEnumerable<GALDALOR.HydroD.HydroModeling.LoadingCondition> GetLoadingConditions();
     }
@@ -492,6 +492,6 @@ namespace GALDALOR.HydroD.HydroModeling
       /// The optional plane lets the mass matrix be given relative to a chosen plane; with no plane
       /// the implementation picks its own reference.
       /// </summary>
-      GALDALOR.Sesam.Commons.MassMatrix GetMassMatrix(OBBEBEX.One.Geometry.Plane? plane = null);
+      GALDALOR.Sesam.Commons.ElementModel.MassMatrix GetMassMatrix(OBBEBEX.One.Geometry.Plane? plane = null);
     }
 }

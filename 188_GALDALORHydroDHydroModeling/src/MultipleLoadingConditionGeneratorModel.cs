@@ -95,7 +95,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     // Waterline height and trim are copied only for waterline conditions, and
                     // drafts only for draft conditions; the other pair keeps the new concept's
                     // defaults.
-                    if (loadingCondition.LoadingConditionType == LoadingConditionType.WaterLine)
+                    if (loadingCondition.LoadingConditionType == LoadingConditionType.WaterlineTrim)
                     {
                         loadingCondition.WaterLineZ = model.WaterLineZ;
                         loadingCondition.TrimAngle = model.TrimAngle;
