@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using GALDALOR.BRIX.Explorer;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.PresentationCore;
 using GALDALOR.Sesam.Commons.PresentationCore.Actipro;
