@@ -36,6 +36,9 @@ namespace GALDALOR.Nauticus.Hull.Model
         [RuleInterfaceVisible("IsCSR", "bool", false, "CSR harmonised rules apply")]
         public bool IsCSR => Data.IsCSR_H();
 
+        /// <summary>IACS common structural rules (CSR-H) apply; the HSR and CSR-H calculators ask it by this name.</summary>
+        public bool IsCsr_IACS => IsCSR;
+
         [RuleInterfaceVisible("IsESPVessel", "bool", false, "Enhanced survey programme vessel")]
         public bool IsESPVessel => Data.GetBool(AttrShip.IDAB_SHIP_ESP);
 

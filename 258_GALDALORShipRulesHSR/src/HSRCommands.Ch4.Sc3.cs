@@ -5,9 +5,7 @@ namespace GALDALOR.ShipRules.HSR
 {   
     #region Chapter 4 Global Strength
 
-    [System.Runtime.InteropServices.Guid("B79CA6D0-52DD-4A31-8A50-14EAAB1812F4")]
-	[System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
-	public class HSRCommands_Ch4_Sc3_HullGirderLoads : ShipRules.Common.CommonCommand_HullGirderLoads
+	public partial class HSRCommands_Ch4_Sc3_HullGirderLoads : ShipRules.Common.CommonCommand_HullGirderLoads
 	{
         /// <summary>
         /// Flooding curves are removed for the HSR ship type regardless of still water or wave;

@@ -1,9 +1,5 @@
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.HSR.Rules;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.HullModel;
 
 namespace GALDALOR.ShipRules.HSR
 {

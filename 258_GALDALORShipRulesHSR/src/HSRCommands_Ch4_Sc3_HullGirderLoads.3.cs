@@ -1,12 +1,6 @@
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.HSR;
-using GALDALOR.ShipRules.HSR.Calculators;
-using GALDALOR.ShipRules.HSR.Model;
-using GALDALOR.ShipRules.HSR.Validation;
-using GALDALOR.ShipRules.Services.Contracts;
-using GALDALOR.ShipRules.Shared.Contracts;
-using GALDALOR.ShipRules.Shared.Models;
 
 
 namespace GALDALOR.ShipRules.HSR

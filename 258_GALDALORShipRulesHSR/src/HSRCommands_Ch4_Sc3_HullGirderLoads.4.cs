@@ -1,7 +1,5 @@
-using GALDALOR.ShipRules.RuleService;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.HSR;
-using LRFDFormulatorCalc;
 
 namespace GALDALOR.ShipRules.HSR
 {

@@ -1,27 +1,13 @@
 using System.ComponentModel.Design;
 using System.Security.Cryptography;
-using System.Windows.Forms;
 
-using GALDALOR.Nauticus.Framework;
 using GALDALOR.Nauticus.Hull;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.GeneralCommand;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.UI.Common;
-using GALDALOR.Nauticus.UI.Common.WinForm;
-using GALDALOR.Nauticus.UI.Common.WinForm.Extended;
 
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.FEM.Commands;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
-using ShipRulesServices.Constants;
-using ShipRulesServices.Model;
 
-using methodOfCalculations = GALDALOR.ShipRules.HSR.Rules.LocationVariables;
-using GALDALOR.FrameWork.Rules.Csr;
-using ShipRulesServices.Extentions;
 using Microsoft.CSharp.RuntimeBinder;
 
 namespace GALDALOR.ShipRules.HSR

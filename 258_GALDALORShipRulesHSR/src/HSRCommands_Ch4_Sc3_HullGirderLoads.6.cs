@@ -1,38 +1,12 @@
 using System;
 using System.Runtime.InteropServices;
 
-using GALDALOR.Nauticus.GeneralInterfaces;
-using GALDALOR.Nauticus.GeneralInterfaces.IUI;
-using GALDALOR.Nauticus.ErrorHandling;
-using GALDALOR.Nauticus.Hull.Basis.Core.Extensibility;
-using GALDALOR.Nauticus.Hull.Basis.Template;
-using GALDALOR.Nauticus.Hull.Basis.TableModel;
-using GALDALOR.Nauticus.Hull.Basis.UI;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.LoadCase;
-using GALDALOR.Nauticus.Hull.TankComponent;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.HSR.Rules;
-using IUIModule = GALDALOR.Nauticus.GeneralInterfaces.IUI.IUIModule;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using System.Runtime.InteropServices.ComTypes;
-using GALDALOR.Nauticus.Data;
 using System.Data;
-using LongData_CrossSection;
 using LambdaExpression = System.Linq.Expressions.LambdaExpression;
-using CSRBulkCarriers;
-using GALDALOR.Nauticus.ExcelWrapper;
-using GALDALOR.Nauticus.Hull.CSRTank;
-using GALDALOR.Nauticus.Hull.CsisAdapter;
-using GALDALOR.Nauticus.Hull.CsisEventing;
-using GALDALOR.Nauticus.Hull.CsisStrengthCheck;
-using GALDALOR.Nauticus.Hull.LoadCase.PressureModel;
-using GALDALOR.Nauticus.Hull.Measures;
-using GALDALOR.Nauticus.InputValidation.StrengthFunctionEventArgs;
 using System.Windows;
-using GALDALOR.Nauticus.Hull.Basis.Figure;
 
 namespace GALDALOR.ShipRules.HSR
 {
@@ -40,9 +14,7 @@ namespace GALDALOR.ShipRules.HSR
     /// COM-visible command with a fixed GUID. Its AutoDual interface is generated from the public
     /// members, so changing the class's public surface also changes what COM clients see.
     /// </summary>
-    [ClassInterface(ClassInterfaceType.AutoDual)]
-    [Guid("B79CA6D0-52DD-4A31-8A50-14EAAB1812F4")]
-    public class HSRCommands_Ch4_Sc3_HullGirderLoads : CommonCommand_HullGirderLoads
+    public partial class HSRCommands_Ch4_Sc3_HullGirderLoads : CommonCommand_HullGirderLoads
     {
         // HSR curve dervied class
 

@@ -1,5 +1,4 @@
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.HSR.ExternalFunctions;
 
 namespace GALDALOR.ShipRules.HSR
 {

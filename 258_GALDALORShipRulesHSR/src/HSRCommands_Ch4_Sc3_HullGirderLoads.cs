@@ -4,9 +4,6 @@ using System.IO;
 
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.Basis.Units;
 
 using GALDALOR.ShipRules.Common;
 using HSRCommon = GALDALOR.ShipRules.HSR;
