@@ -51,7 +51,18 @@ namespace GALDALOR.ShipRules.Common
         CurrentRuleService = 6,
         // The names the PULS tasks (223) give a context input and output.
         IN = InputFromContext,
-        OUT = OutputToContext
+        OUT = OutputToContext,
+        // The names the ice class tasks (229) give a context input and a context input/output.
+        LongData = InputFromContext,
+        ShortData = InputAndOutputContext,
+        // The names the hull girder tasks (267) give context inputs and outputs.
+        In = InputFromContext,
+        Input = InputFromContext,
+        InWithin = InputFromContext,
+        Out = OutputToContext,
+        Output = OutputToContext,
+        OUTPUT = OutputToContext,
+        InOut = InputAndOutputContext
     }
 
     public enum EnumUiType
@@ -62,6 +73,12 @@ namespace GALDALOR.ShipRules.Common
         Double = 3,
         Combobox = 4,
         STRING = String,
+        Literal = String,
+        // UI types the hull girder tasks (267) name; each is shown as text.
+        RuleDataBrowser = String,
+        TaskParameter = String,
+        Unfiltered = String,
+        VIRTUAL = String,
     }
 
     public enum EnumOptimizeMethod

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Sesam.Commons.IO.SifLib.BasicData;
 using GALDALOR.Sesam.Commons.IO.SifLib.Cards;
-using GALDALOR.Sesam.Commons.IO.SifLib.Cards.Geometry;
 using GALDALOR.Sesam.Commons.IO.SifLib.Cards.Loads;
 using GALDALOR.Sesam.Commons.IO.SifLib.IO;
-using GALDALOR.Nauticus.Hull.Basis.Core.Utils;
 using System.Linq;
 using System.IO;
-using GALDALOR.Sesam.Commons.IO.SifLib.Cards.SolutionControl;
 
 
 namespace GALDALOR.Nauticus.Hull.TSCF

@@ -138,8 +138,8 @@ namespace GALDALOR.Nauticus.Hull.TSCF {
 			setCargoTanks = "";
 			// -1 stands for not given. If the input file lacks a value it fails the check below.
 			minFrictionCoeff = -1;
-			if (!FEMCommands_TSCF.ReadTSCFInputFile(tscfInputFile, ref cargoHoldModelFEMFile, ref cargoHoldModelSINFileStep1, ref cargoHoldModelSEMFileStep2,
-					ref setSupports, ref setCargoTanks, ref minFrictionCoeff)) {
+			if (!FEMCommands_TSCF.ReadTSCFInputFile(tscfInputFile, out cargoHoldModelFEMFile, out cargoHoldModelSINFileStep1, out cargoHoldModelSEMFileStep2,
+					out setSupports, out setCargoTanks, out minFrictionCoeff)) {
 						return false;
 			}
 

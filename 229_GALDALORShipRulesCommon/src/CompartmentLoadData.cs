@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.Hull.BasisObjectModel;
 using GALDALOR.Nauticus.Hull.CsisModel;
 
 namespace GALDALOR.ShipRules.Common

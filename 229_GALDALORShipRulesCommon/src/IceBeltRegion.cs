@@ -1,5 +1,4 @@
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.BasisObjectModel;
 
 namespace GALDALOR.ShipRules.Common
 {

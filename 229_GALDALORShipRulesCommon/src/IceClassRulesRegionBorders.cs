@@ -1345,7 +1345,7 @@ namespace GALDALOR.ShipRules.Common
 
     public static bool CheckIfIceBreaker(CsisShipData csisMod)
     {
-      return (csisMod.CVesselClassNotationsAttr.IsmShipTypeNotationNull() ? 0 : csisMod.CVesselClassNotationsAttr.mShipTypeNotation) == (int)ShipTypeNotation.IceBreaker;
+      return (csisMod.CVesselClassNotationsAttr.IsmShipTypeNotationNull() ? 0 : csisMod.CVesselClassNotationsAttr.mShipTypeNotation) == (int)GALDALOR.Nauticus.Hull.CsisModel.Enums.ShipTypeNotationsRV5.Types.IceBreaker;
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ namespace GALDALOR.ShipRules.Common
             switch (ruleCategory)
             {
                 // Both CSR categories share the same client type and prescriptive client.
-                case RuleCategories.DNVGLCSR:
+                case RuleCategories.GALRETO:
                 case RuleCategories.DNVGLCSR_INERT:
                 {
                     var client = (OBBEBEXClient)ruleClient;
@@ -37,7 +37,7 @@ namespace GALDALOR.ShipRules.Common
                     var client = (OBBEBEX_RUYACHTClient)ruleClient;
                     return client.PrescriptiveClient;
                 }
-                case RuleCategories.CSRH:
+                case RuleCategories.CSR_H:
                 {
                     var client = (CSRHClient) ruleClient;
                     return client.PrescriptiveClient;

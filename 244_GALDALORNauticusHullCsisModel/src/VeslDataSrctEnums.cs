@@ -81,13 +81,9 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         DNVSHIPRULES_KVA2013 = 3,
         SHIPRULES_2018_1 = 4,
         SHIPRULES_2018_2 = 5,
-        // Names the ship rules commands (229) give categories: the harmonised CSR is CSR_H, the
-        // DNVGL CSR is served by the GALRETO client; its inert variant is a category of its own.
-        CSRH = CSR_H,
-        DNVGLCSR = GALRETO,
-        DNVGLCSR_INERT = 61,
-        // The HSR commands (258) name the harmonised CSR category HSR.
-        HSR = CSR_H
+        // The inert variant of the DNVGL CSR that the rule client factory (229) names; no client
+        // provider serves it.
+        DNVGLCSR_INERT = 61
     }
 
     /// <summary>

@@ -42,7 +42,7 @@ namespace GALDALOR.ShipRules.HSR
                 // edition. The edition is therefore fixed by whatever it is at that first call.
                 if (_ruleClient == null)
                 {
-                    _ruleClient = RuleClientFactory.GetRuleInprocClient(RuleCategories.HSR, base.ShipHM.ApplicableRules.RuleEdition); 
+                    _ruleClient = RuleClientFactory.GetRuleInprocClient(RuleCategories.CSR_H, base.ShipHM.ApplicableRules.RuleEdition); 
                 }
 
                 return _ruleClient;

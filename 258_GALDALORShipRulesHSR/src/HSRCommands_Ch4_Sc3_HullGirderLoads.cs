@@ -77,7 +77,7 @@ namespace GALDALOR.ShipRules.HSR
             {
                 if (_ruleClient == null)
                 {
-                    _ruleClient = GALDALOR.ShipRules.Common.RuleClientFactory.GetRuleInprocClient(RuleCategories.HSR, this.ShipHM.ApplicableRules.RuleEdition);
+                    _ruleClient = GALDALOR.ShipRules.Common.RuleClientFactory.GetRuleInprocClient(RuleCategories.CSR_H, this.ShipHM.ApplicableRules.RuleEdition);
                 }
 
                 return _ruleClient;

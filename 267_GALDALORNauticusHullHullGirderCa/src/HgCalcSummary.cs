@@ -2,13 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.BasicDS;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.HullModel;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
@@ -44,8 +41,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
             set { _mTransverseStiffenerSpan = value; }
         }
 
-        [RuleInterfaceVisible("HgTransverseStiffenerPart", "System.Collections.ArrayList", Settable: false,
-            Doc: "List with plate parts")]
+        [RuleInterfaceVisible("HgTransverseStiffenerPart", "System.Collections.ArrayList", false,
+            "List with plate parts")]
         public List<HgTransverseStiffenerPart> HgTransverseStiffenerParts
         {
             get { return _hgTransverseStiffenerParts; }
@@ -189,8 +186,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
             set { _mTransverseStiffener = value; }
         }
 
-        [RuleInterfaceVisible("HgTransverseStiffenerPart", "System.Collections.ArrayList", Settable: false,
-            Doc: "List with plate parts")]
+        [RuleInterfaceVisible("HgTransverseStiffenerPart", "System.Collections.ArrayList", false,
+            "List with plate parts")]
         public List<HgTransverseStiffenerPart> HgTransverseStiffenerParts
         {
             get { return _hgTransverseStiffenerParts; }

@@ -21,6 +21,12 @@ namespace GALDALOR.Sesam.Commons.IO.SifLib.IO
 
         public ILogger Logger { get; set; } = new NullLogger();
 
+        /// <summary>
+        /// Set by programs that ask the toolkit to skip its licence check. This library checks no
+        /// licence, so the value is kept and nothing reads it.
+        /// </summary>
+        public static string SuppressLicenceCheck { get; set; }
+
         public DirectAccessFile OpenDirectAccess(string path, bool readOnly = false)
         {
             return Open(new DirectAccess(++lastFileId, Existing(path), readOnly, Logger));

@@ -1,10 +1,8 @@
 using System;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.BasisObjectModel;
 
 using Weldetec.TaskExecution;
-using Weldetec.Core;
 
 namespace GALDALOR.ShipRules.Common.Tasks
 {

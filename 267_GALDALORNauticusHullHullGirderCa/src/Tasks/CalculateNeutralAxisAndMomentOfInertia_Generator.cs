@@ -1,16 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Nauticus.Hull.Common.ExceptionHelpers;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CrossSection.MPilot;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
-using GALDALOR.Nauticus.Hull.HullModel.Common;
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ExtensionMethods;
 using Weldetec.TaskExecution;
-using Weldetec.TaskExecution.Tools;
 
 namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 {

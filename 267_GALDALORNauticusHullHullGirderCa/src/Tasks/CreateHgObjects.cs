@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Weldetec.Core;
 using Weldetec.TaskExecution;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.Model;

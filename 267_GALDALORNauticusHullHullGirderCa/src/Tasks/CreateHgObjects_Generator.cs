@@ -1,14 +1,7 @@
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CrossSection.CsisObjectAccess.CrossSectionModel;
 using GALDALOR.Nauticus.Hull.CrossSection.OM;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.Materials.Steel;
-using GALDALOR.Nauticus.Hull.Model.DomainData;
-using GALDALOR.Nauticus.Hull.Model.DomainData.CalcDatabase.Entry;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Table.ProfileShape;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Table.ProfileShape.Basic;
 using GALDALOR.ShipRules.Common;
 using System;
 using System.Collections.Generic;

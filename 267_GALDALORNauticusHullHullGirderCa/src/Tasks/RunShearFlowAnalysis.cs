@@ -1,14 +1,11 @@
 using System;
 
 using Weldetec.TaskExecution;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.Common.FEMCommands;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using GALDALOR.Nauticus.Hull.CrossSection;
-using SFBase = GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel.SfBasis;
 using SFCell = GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel.SfCell;
 using SFCrossSect = GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel.SfCrossSection;
 using SFNode = GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel.SfNode;

@@ -1,7 +1,6 @@
 using Weldetec.TaskExecution;
 using GALDALOR.Brix.Units;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.OneTauAndShearFlow.ObjectModel;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFFacade;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel;
 using GALDALOR.Nauticus.Hull.Model;
