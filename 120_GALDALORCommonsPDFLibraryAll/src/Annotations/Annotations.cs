@@ -103,4 +103,12 @@ namespace GALDALOR.Commons.PDFLibraryAll.Annotations
         /// </summary>
         UpdatedContent = ModifyExistingContent | 4,
     }
+
+    /// <summary>
+    /// Marks the method that raises PropertyChanged for the member named by its caller.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute
+    {
+    }
 }

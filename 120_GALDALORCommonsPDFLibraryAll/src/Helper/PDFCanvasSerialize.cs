@@ -9,7 +9,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using Plugin.Service;
+using GALDALOR.Commons.Plugin.Service;
 using System.Xml;
 
 /// <summary>
