@@ -33,6 +33,18 @@ namespace GALDALOR.Nauticus.Hull.Model
         [RuleInterfaceVisible("IsOBBEBEX_RUNAV", "bool", false, "OBBEBEX naval rules apply")]
         public bool IsOBBEBEX_RUNAV => Data.IsOBBEBEX_RUNAV();
 
+        /// <summary>OBBEBEX high speed and light craft rules apply; the GALRETO hull girder commands ask it by this name.</summary>
+        public bool IsOBBEBEX_HSLC => Data.IsOBBEBEX_HSLC();
+
+        /// <summary>OBBEBEX yacht rules apply.</summary>
+        public bool IsOBBEBEX_RUYACHT => Data.IsOBBEBEX_RUYACHT();
+
+        /// <summary>The restricted service code of the OBBEBEX naval rules.</summary>
+        public RUNAVRestrictedServiceTypes RUNAVServiceCode => Data.RUNAVServiceCode;
+
+        /// <summary>The class notations say the ship has large deck openings.</summary>
+        public bool HasLargeDeckOpening => !Notations.IsmLargeDeckOpeningsNull() && Notations.mLargeDeckOpenings;
+
         [RuleInterfaceVisible("IsCSR", "bool", false, "CSR harmonised rules apply")]
         public bool IsCSR => Data.IsCSR_H();
 

@@ -34,7 +34,3 @@ public class DraughtProvider
         return _ship.MainDimensions.T;
     }
 }
-
-public partial class GALRETOCommand_PrescriptiveLoads : CommonCommand_PrescriptiveLoads
-{
-}

@@ -1,5 +1,4 @@
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.ShipRules.Common.Commands;
 using GALDALOR.ShipRules.GALRETO.EffectiveSpan;
 
 

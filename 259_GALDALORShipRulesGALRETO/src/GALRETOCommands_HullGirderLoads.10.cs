@@ -1,5 +1,4 @@
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.GALDALOR.ShipRules.RuleServiceLibrary.Classification;
 
 namespace GALDALOR.ShipRules.GALRETO
 {

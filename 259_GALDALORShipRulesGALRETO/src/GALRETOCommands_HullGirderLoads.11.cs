@@ -1,34 +1,7 @@
 using System.Linq;
 using GALDALOR.Common;
-using GALDALOR.Nauticus.CrossSection.Component.Extensions;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Conditions;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.CrossSectionRuleSetDefinitions;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Definitions;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Extensions;
-using GALDALOR.Nauticus.Hull.Interfaces.HullComponents;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.HullGirderLoading;
-using GALDALOR.Nauticus.Hull.Model.Spacing;
-using GALDALOR.Nauticus.Data.ApplicableRules;
-using GALDALOR.Nauticus.Hull.Model.Conditions;
-using GALDALOR.Nauticus.Hull.Model.Primitives;
-using GALDALOR.Nauticus.Hull.Model.Materials;
-using GALDALOR.Nauticus.Hull.Model.Components;
-using GALDALOR.Nauticus.Hull.Model.GeneralShipData;
-using GALDALOR.Nauticus.Hull.Model.HullGirderLoading.BuoyancyAreacurve;
-using GALDALOR.Nauticus.Hull.Model.HullGirderLoading.LoadConditions;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary.RuleUnitDefinition;
-using GALDALOR.ShipRules.Common.Conditions;
-using GALDALOR.ShipRules.Common.Extensions.CrossSection;
-using GALDALOR.ShipRules.RuleServiceLibrary.Extensions;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Data.ApplicableRules.Interfaces;
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Nauticus.ServiceLibrary;
-using GALDALOR.Nauticus.Hull.Model.ReferenceSystem;
-using GALDALOR.Nauticus.Hull.Model.Masses;
 
 namespace GALDALOR.ShipRules.GALRETO
 {

@@ -96,7 +96,7 @@ namespace GALDALOR.ShipRules.GALRETO
             dynamic rlsdef = Getrlsdef();
             // For this rule set, rlsdef is rebuilt from the main-dimension draught, displacement
             // and waterplane area instead of the default one.
-            if (ShipHM.ApplicableRules.IsMelvenix_IACS)
+            if (ShipHM.ApplicableRules.IsCsr_IACS)
             {
                 var T_DEFAULT     = ShipHM.MainDimensions.T;
                 var Disp_DEFAULT  = ShipHM.MainDimensions.Displacement;

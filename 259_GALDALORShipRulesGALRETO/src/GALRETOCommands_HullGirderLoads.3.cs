@@ -1,5 +1,4 @@
 #region Using directives
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using HM = GALDALOR.Nauticus.Hull.Model;
 using CSM = GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.Common;

@@ -4,10 +4,6 @@ using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Enums;
-using GALDALOR.ShipRules.Common.FEMCommands;
-using GALDALOR.ShipRules.Common.FEMCommands.Enums;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.ShipRules.GALRETO {
 public partial class GALRETOCommands_HullGirderLoads : CommonCommand_HullGirderLoads
@@ -80,7 +76,7 @@ public partial class GALRETOCommands_HullGirderLoads : CommonCommand_HullGirderL
         TransferInputParams(distFromAP, (int)sagOrHog, (int)loadScenario, (int)assessmentType, (int)loadingCondition);
 
         // For FAT SAG/HOG:
-        if (ShipHM.ApplicableRules.IsMelvenix_IACS && assessmentType == AssessmentTypeEnum.Fatigue)
+        if (ShipHM.ApplicableRules.IsCsr_IACS && assessmentType == AssessmentTypeEnum.Fatigue)
         {
             if (sagOrHog == SagOrHogEnum.Sagging)
             {
@@ -112,7 +108,7 @@ public partial class GALRETOCommands_HullGirderLoads : CommonCommand_HullGirderL
         var aToUse = _draughtProvider.GetDraughtForVerticalWaveBendingMoment(assessmentType, loadingCondition);
 
         dynamic rlsdef = Getrlsdef(aToUse);
-        if (ShipHM.ApplicableRules.IsMelvenix_IACS)
+        if (ShipHM.ApplicableRules.IsCsr_IACS)
         {
             var displacement = ShipHM.MainDimensions.Displacement;
             var awp = ShipHM.FlareArea.AreaOfWaterplaneAtTSC_Aw;

@@ -47,7 +47,7 @@ namespace GALDALOR.ShipRules.GALRETO
             TransferInputParams(XfromAp, Sag0Hog1, Harb1Sea2BWE3Flood4, Life0Fatigue1, Full0Bal1Hbal2Homo3Alt4);
 
             dynamic rlsdef = Getrlsdef();
-            if (this.ShipHM.ApplicableRules.IsMelvenix_IACS)
+            if (this.ShipHM.ApplicableRules.IsCsr_IACS)
             {
                 double T = this.ShipHM.MainDimensions.T;
                 double Displacement = this.ShipHM.MainDimensions.Displacement;
@@ -109,7 +109,7 @@ namespace GALDALOR.ShipRules.GALRETO
             dynamic rlsdef = Getrlsdef();
             // Same rule-definition selection as in GetSWShearForX, so both commands use the same
             // definitions for a given ship.
-            if (this.ShipHM.ApplicableRules.IsMelvenix_IACS)
+            if (this.ShipHM.ApplicableRules.IsCsr_IACS)
             {
                 double T = this.ShipHM.MainDimensions.T;
                 double Displacement = this.ShipHM.MainDimensions.Displacement;

@@ -36,7 +36,7 @@ namespace GALDALOR.ShipRules.GALRETO
 				dynamic rlsdef = this.Getrlsdef(T);
 				// Under the IACS rule set, rlsdef is rebuilt from displacement and waterplane area
 				// as well as draught, replacing the draught-only one.
-				if (this.ShipHM.ApplicableRules.IsMelvenix_IACS)
+				if (this.ShipHM.ApplicableRules.IsCsr_IACS)
 				{
 					double Displacement = ShipHM.MainDimensions.Displacement;
 					double AreaOfWaterplaneAtTSC_Aw = ShipHM.FlareArea.AreaOfWaterplaneAtTSC_Aw;
@@ -64,7 +64,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
 				double T = this.ShipHM.MainDimensions.T;
 				dynamic rlsdef = this.Getrlsdef(T);
-				if (this.ShipHM.ApplicableRules.IsMelvenix_IACS)
+				if (this.ShipHM.ApplicableRules.IsCsr_IACS)
 				{
 					double Displacement = ShipHM.MainDimensions.Displacement;
 					double AreaOfWaterplaneAtTSC_Aw = ShipHM.FlareArea.AreaOfWaterplaneAtTSC_Aw;

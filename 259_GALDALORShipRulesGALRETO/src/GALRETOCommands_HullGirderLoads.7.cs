@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.HullModel.Structure;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
-    public class GALRETOCommands_HullGirderLoads : CommonCommand_HullGirderLoads
+    public partial class GALRETOCommands_HullGirderLoads : CommonCommand_HullGirderLoads
     {
         #region Public Methods
 		public override bool IsUserValuesApplicable(string bendingOrShear, string stillOrWave, string seagoingOrHarbour, string hoggOrSagg)

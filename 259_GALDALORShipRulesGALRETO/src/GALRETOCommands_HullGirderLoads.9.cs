@@ -1,6 +1,5 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using System;
 
 namespace GALDALOR.ShipRules.GALRETO

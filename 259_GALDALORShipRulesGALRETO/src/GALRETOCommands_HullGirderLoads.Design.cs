@@ -3,17 +3,8 @@ namespace GALDALOR.ShipRules.GALRETO
 {
     using GALDALOR.ShipRules.Common;
     using GALDALOR.Nauticus.Hull;
-    using GALDALOR.ShipRules.RuleServiceLibrary;
-    using GALDALOR.Nauticus.Hull.Basis.Core;
     using GALDALOR.Nauticus.Hull.Model;
     using GALDALOR.Nauticus.Hull.CsisModel;
-    using Calculation = GALDALOR.Nauticus.Hull.Model.Calculation;
-    using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-    using HullGirderLoad = GALDALOR.Nauticus.Hull.Model.HullGirderLoad;
-    using LoadCase = GALDALOR.Nauticus.Hull.Model.LoadCase;
-    using GALDALOR.Nauticus.Hull.HullModel.EnumTypes;
-    using GALDALOR.Nauticus.Hull.HullModel.ExternalGeometryTypes;
-    using WaveParams = GALDALOR.ShipRules.GALRETO.RVIS_waveIntegration.WaveParams;
     
     public partial class GALRETOCommands_HullGirderLoads :
         CommonCommand_HullGirderLoads

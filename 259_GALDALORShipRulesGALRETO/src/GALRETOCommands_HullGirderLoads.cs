@@ -2,12 +2,10 @@ using System.Windows;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.Model;
 using System.Xml.XPath;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.ShipRules.FEMCommon.Commands;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
-    public class GALRETOCommands_HullGirderLoads : CommonCommand_HullGirderLoads
+    public partial class GALRETOCommands_HullGirderLoads : CommonCommand_HullGirderLoads
     {
         #region GALRETO Consts
         /// <summary>
@@ -186,21 +184,21 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 // The rule client is built once on first use and cached; the rule set is fixed by
                 // the first check that matches, so HSLC wins over RUNAV, then RUYACHT, with
-                // RVRULES when none match. Later changes to the applicable rules do not switch the
+                // GALRETO when none match. Later changes to the applicable rules do not switch the
                 // cached client.
                 if (_ruleClient == null)
                 {
                            if (this.ShipHM.ApplicableRules.IsOBBEBEX_HSLC)
-                                _ruleClient = GALDALOR.ShipRules.Common.RuleClientFactory.GetRuleInprocClient(GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.HSLCRULES,
+                                _ruleClient = GALDALOR.ShipRules.Common.RuleClientFactory.GetRuleInprocClient(GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.OBBEBEX_HSLC,
                                 ShipHM.ApplicableRules.RuleEdition);
                             else if (this.ShipHM.ApplicableRules.IsOBBEBEX_RUNAV)
-                                _ruleClient = GALDALOR.ShipRules.Common.RuleClientFactory.GetRuleInprocClient(GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.RUNAVRULES,
+                                _ruleClient = GALDALOR.ShipRules.Common.RuleClientFactory.GetRuleInprocClient(GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.OBBEBEX_RUNAV,
                                 ShipHM.ApplicableRules.RuleEdition);
                             else if (this.ShipHM.ApplicableRules.IsOBBEBEX_RUYACHT)
-                                _ruleClient = GALDALOR.ShipRules.Common.RuleClientFactory.GetRuleInprocClient(GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.RUYACHTRULES,
+                                _ruleClient = GALDALOR.ShipRules.Common.RuleClientFactory.GetRuleInprocClient(GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.OBBEBEX_RUYACHT,
                                 ShipHM.ApplicableRules.RuleEdition);
                             else
-                                _ruleClient = GALDALOR.ShipRules.Common.RuleClientFactory.GetRuleInprocClient(GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.RVRULES,
+                                _ruleClient = GALDALOR.ShipRules.Common.RuleClientFactory.GetRuleInprocClient(GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.GALRETO,
                                 ShipHM.ApplicableRules.RuleEdition);
                        
                 }

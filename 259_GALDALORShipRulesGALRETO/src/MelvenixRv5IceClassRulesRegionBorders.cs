@@ -1,6 +1,6 @@
-using GALDALOR.ShipRules.Rule.MELVENIX.Common.Commands.CsisData;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using System;
+using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.ShipRules.GALRETO
 {

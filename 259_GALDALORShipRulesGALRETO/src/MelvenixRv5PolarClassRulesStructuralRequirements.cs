@@ -1,9 +1,6 @@
 using System;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleService;
 using System.Linq;
 
 // This line is regenerated every time the T4 template is used. Do not modify anything above this line.

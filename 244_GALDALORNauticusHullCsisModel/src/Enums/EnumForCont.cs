@@ -1072,6 +1072,12 @@ public enum TargetCalculationPositionEnumHBM
         MinimumTotalMoment = 70,
         TryAndError = 71,
         Sloshing_SL = 72,
+        /// <summary>
+        /// MELVENIX RV5 hull girder loads: the wave bending moment of a ballast condition is taken
+        /// on the actual loading, every other condition on the design loading.
+        /// </summary>
+        Actual = 73,
+        Design = 74,
 
         // Aliases of Undefined used by callers.
         None = Undefined,

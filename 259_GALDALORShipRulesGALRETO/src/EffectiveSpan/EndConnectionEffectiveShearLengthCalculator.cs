@@ -2,6 +2,8 @@ namespace GALDALOR.ShipRules.GALRETO.EffectiveSpan;
 
 using GALDALOR.Nauticus.Hull.CrossSection;
 using System;
+using EBracketType = GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.EBracketType;
+using ESuppStiffener = GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.ESuppStiffener;
 
 public class EndConnectionEffectiveShearLengthCalculator : IEffectiveBracketLengthCalculator
 {
@@ -40,13 +42,13 @@ public class EndConnectionEffectiveShearLengthCalculator : IEffectiveBracketLeng
 
     private static double GetEffectiveLengthAft(MEndConnection endConnection)
     {
-        // Only the Barton variants are handled on the aft side. Any other support stiffener value
+        // Only the aft web stiffener and tripping bracket are handled on the aft side. Any other support stiffener value
         // falls through to the plain bracket length.
         switch (endConnection.SupportStiffener)
         {
-            case ESuppStiffener.eBartonStiffenerOn:
+            case ESuppStiffener.SUPPWEBSTIFFAFT:
                 return GetWebStiffenerEffectiveLengthAft(endConnection);
-            case ESuppStiffener.eBartonTrippingBracketOn:
+            case ESuppStiffener.TRIBRACKETAFT:
                 return GetTrippingBracketEffectiveLength(endConnection);
         }
 
@@ -57,11 +59,11 @@ public class EndConnectionEffectiveShearLengthCalculator : IEffectiveBracketLeng
     {
         switch (endConnection.SupportStiffener)
         {
-            // Only the ABarton variants are handled on the forward side. Other values fall through
+            // Only the forward web stiffener and tripping bracket are handled on the forward side. Other values fall through
             // to the plain bracket length.
-            case ESuppStiffener.eABartonStiffenerOn:
+            case ESuppStiffener.SUPPWEBSTIFFFWD:
                 return GetWebStiffenerEffectiveLengthFwd(endConnection);
-            case ESuppStiffener.eABartonTrippingBracketOn:
+            case ESuppStiffener.TRIBRACKETFWD:
                 return GetTrippingBracketEffectiveLength(endConnection);
         }
 
@@ -124,11 +126,11 @@ public class EndConnectionEffectiveShearLengthCalculator : IEffectiveBracketLeng
     {
         switch (endConnection.BracketTypeAft)
         {
-            case EBracketType.Straight:
+            case EBracketType.TRIANGULAR:
                 return endConnection.BracketLenghtAft;
-            case EBracketType.Circular:
+            case EBracketType.CIRCULAR:
                 return CircularBracket.GetEffectiveLength(endConnection.BracketLenghtAft, ToeHeight, endConnection.BracketRadiusAft);
-            // Bracket types other than Straight and Circular contribute no length.
+            // Bracket types other than triangular and circular contribute no length.
             default:
                 return 0;
         }
@@ -138,9 +140,9 @@ public class EndConnectionEffectiveShearLengthCalculator : IEffectiveBracketLeng
     {
         switch (endConnection.BracketTypeFwd)
         {
-            case EBracketType.Straight:
+            case EBracketType.TRIANGULAR:
                 return endConnection.BracketLenghtFwd;
-            case EBracketType.Circular:
+            case EBracketType.CIRCULAR:
                 return CircularBracket.GetEffectiveLength(endConnection.BracketLenghtFwd, ToeHeight, endConnection.BracketRadiusFwd);
             default:
                 return 0;

@@ -1,12 +1,11 @@
 using System;
 
-using Weldetec.Core;
 using Weldetec.TaskExecution;
 
 using GALDALOR.Common;
+using Weldetec.TaskExecution;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
 using GALDALOR.ShipRules.GALRETO;
 
 namespace GALDALOR.ShipRules.GALRETO.Tasks
@@ -17,35 +16,35 @@ namespace GALDALOR.ShipRules.GALRETO.Tasks
     /// </summary>
     public class GetIceBeltRegionForPoint : Task
     {
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.TextBox, "IceRegionBorders")]
+        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "IceRegionBorders")]
         public string IceRegionBorders
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.TextBox, "PosX")]
+        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "PosX")]
         public string CrossSectionFramePositionInMeter
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.TextBox, "PointToCheck")]
+        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "PointToCheck")]
         public string PointToCheck
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.TextBox, "IceBeltRegion")]
+        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.String, "IceBeltRegion")]
         public string IceBeltRegion
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.TextBox, "ErrorList")]
+        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.String, "ErrorList")]
         public string ErrorList
         {
             get;

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 
-using Weldetec.Core;
 using Weldetec.TaskExecution;
 
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
 using GALDALOR.ShipRules.GALRETO;
 
 namespace GALDALOR.ShipRules.GALRETO.Tasks
@@ -18,42 +16,42 @@ namespace GALDALOR.ShipRules.GALRETO.Tasks
     /// </summary>
     public class GetIceClassRegionBorders : Task
     {
-        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.TextBox, "IceRegionBorders")]
+        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.String, "IceRegionBorders")]
         public string IceRegionBorders
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.TextBox, "CsisShipData")]
+        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "CsisShipData")]
         public string ShipData
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.TextBox, "PlateOrFrameType")]
+        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "PlateOrFrameType")]
         public string PlateOrFrameType
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.TextBox, "SternAndBowAdditionalExtend")]
+        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "SternAndBowAdditionalExtend")]
         public string SternAndBowAdditionalExtend
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.TextBox, "PolarClassBottomRegionUpperZ")]
+        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "PolarClassBottomRegionUpperZ")]
         public string PolarClassBottomRegionUpperZ
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.TextBox, "ErrorList")]
+        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.String, "ErrorList")]
         public string ErrorList
         {
             get;

@@ -8,17 +8,17 @@ using System.Threading;
 using System.Windows.Input;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.PresentationCore;
-using GALDALOR.Sesam.Commons.Workbench.UI.Visualization;
+using GALDALOR.Belvara.Commons.ApplicationCore;
+using GALDALOR.Belvara.Commons.ConceptCore;
+using GALDALOR.Belvara.Commons.PresentationCore;
+using GALDALOR.Belvara.Commons.Workbench.UI.Visualization;
 using OBBEBEX.One.Graphics;
 using OBBEBEX.Sigma.ApplicationCore;
 using QuantityTypes;
 using Color = OBBEBEX.One.Graphics.Color;
 using Colors = OBBEBEX.One.Graphics.Colors;
 
-namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization
+namespace GALDALOR.Belvara.Commons.Workbench.UI.Visualization
 {
 	public abstract partial class VisualizationViewModel : DocumentViewModel, IViewSettingsProvider
 	{

@@ -10,7 +10,7 @@ using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.ConceptCore.Reporting;
 using GALDALOR.Sesam.Commons.PresentationCore;
-using GALDALOR.Sesam.Commons.PresentationCore.Actipro;
+using GALDALOR.Sesam.Commons.PresentationCore.Ribbon;
 
 namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization
 {
@@ -97,7 +97,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization
     /// Builds one contextual tab group holding a single tab. Groups appear left to right in the
     /// order they are added below.
     /// </summary>
-    public override ObservableObject CreateContextualTabs()
+    public override ContextualTabGroupViewModel CreateContextualTabs()
     {
       // The group is active as soon as it is created, so the tab shows without the host having to
       // switch it on.
