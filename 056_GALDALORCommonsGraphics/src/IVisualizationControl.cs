@@ -112,7 +112,11 @@ namespace GALDALOR.Commons.Graphics
         /// <summary>
         /// Named for a well-known navigation style; behavior is up to the control.
         /// </summary>
-        Rhino
+        Rhino,
+        /// <summary>
+        /// The right button does nothing.
+        /// </summary>
+        None
     }
 
     /// <summary>

@@ -17,6 +17,27 @@ namespace GALDALOR.Commons.Graphics
         public IModelImplementor Implementor { get; private set; }
 
         /// <summary>
+        /// The composite model holding this model; set when it is added to one.
+        /// </summary>
+        public Model Parent { get; internal set; }
+
+        /// <summary>
+        /// Object the model stands for (a concept or one of its parts), read back when it is picked.
+        /// </summary>
+        public object Tag { get; set; }
+
+        private OBBEBEX.One.Geometry.Matrix3D transform = OBBEBEX.One.Geometry.Matrix3D.Identity;
+
+        /// <summary>
+        /// Placement of the model relative to its parent; handed on to the implementor.
+        /// </summary>
+        public OBBEBEX.One.Geometry.Matrix3D Transform
+        {
+            get { return transform; }
+            set { Implementor.Transform = transform = value; }
+        }
+
+        /// <summary>
         /// Stores a changed value and updates the model; an equal value changes nothing.
         /// </summary>
         protected void SetValue<T>(ref T field, T value, string propertyName, PropertyChangeFlags flags = PropertyChangeFlags.None)

@@ -2,6 +2,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
 
     public static class EnumerableExtensions
     {
@@ -12,6 +13,19 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
             {
                 action(item);
             }
+        }
+
+        /// <summary>True when the sequence is null or holds no item.</summary>
+        public static bool IsNullOrEmpty<T>(IEnumerable<T> source)
+        {
+            return source == null || !source.Any();
+        }
+
+        /// <summary>The only item of the sequence, or the default when it holds none or more than one.</summary>
+        public static T ExactlyOneOrDefault<T>(this IEnumerable<T> source)
+        {
+            var items = source.Take(2).ToList();
+            return items.Count == 1 ? items[0] : default(T);
         }
     }
 }

@@ -15,6 +15,7 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.PresentationCore;
+using OBBEBEX.One.Geometry;
 
 using QuantityTypes;
 
@@ -25,6 +26,8 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization
 {
     using Color = GALDALOR.Commons.Graphics.Color;
     using Colors = GALDALOR.Commons.Graphics.Colors;
+    using RenderOptions = GALDALOR.Sesam.Commons.ConceptCore.RenderOptions;
+    using Point = System.Windows.Point;
 
     public abstract class VisualizationViewModel : DocumentViewModel,
        IViewSettingsProvider
@@ -185,10 +188,10 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization
 
         public bool IsInertiaEnabled
         {
-            get { return PreferencesService.Get(PreferenceKeys.VisualizationUseIntertia, false); }
+            get { return PreferencesService.Get(PreferenceKeys.IsInertiaEnabled, false); }
             set
             {
-                PreferencesService.Set(PreferenceKeys.VisualizationUseIntertia, value);
+                PreferencesService.Set(PreferenceKeys.IsInertiaEnabled, value);
                 RaisePropertyChanged(() => IsInertiaEnabled);
             }
         }
@@ -703,7 +706,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization
                 if (picture == null)
                     return;
 
-                picture.PictureSource = PictureSource.Local;
+                picture.PictureSource = PictureSource.UserSpecified;
                 picture.Caption = "HydroDSnapShot";
                 picture.FileName = pictureFileFullPath;
             }
@@ -966,7 +969,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization
 
             switch (message.Action)
             {
-                case WorkspaceChangeAction.Close:
+                case WorkspaceChangeAction.Closed:
                     Cleanup();
                     break;
             }

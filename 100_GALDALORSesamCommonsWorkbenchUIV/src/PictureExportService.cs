@@ -13,6 +13,9 @@ using GALDALOR.Sesam.Commons.ConceptCore;
 using HelixToolkit.Wpf;
 using QuantityTypes;
 using Color = GALDALOR.Commons.Graphics.Color;
+using Colors = System.Windows.Media.Colors;
+using PerspectiveCamera = System.Windows.Media.Media3D.PerspectiveCamera;
+using RenderOptions = GALDALOR.Sesam.Commons.ConceptCore.RenderOptions;
 
 namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization.Wpf
 {

@@ -1,19 +1,15 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
-using GALDALOR.BRIX.Explorer;
 using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.Graphics.Wpf;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.ConceptCore.Conceptual.SelectionManagement;
 using GALDALOR.Sesam.Commons.PresentationCore;
 using GALDALOR.Sesam.Commons.PresentationCore.Actipro;
 using GALDALOR.Sesam.Commons.Workbench.UI;
 using GALDALOR.Sesam.Commons.Workbench.UI.Visualization;
 using Model = GALDALOR.Commons.Graphics.Model;
-using GALDALOR.Commons.Graphics.Renderer;
-using GALDALOR.Sesam.Commons.ConceptCore.Conceptual.RenderMethods;
 
 namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization.Wpf
 {
@@ -99,7 +95,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization.Wpf
 		{
 			get
 			{
-				return this.PreferencesService.Get<bool>(PreferenceKeys.Visualization_RotateAroundMouseDownPoint);
+				return this.PreferencesService.Get<bool>(PreferenceKeys.RotateAroundPoint);
 			}
 		}
 
@@ -110,7 +106,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization.Wpf
 				// Any stored value other than Turntable reads back as Trackball, and Turntable is
 				// used when nothing has been stored yet. The preference and graphics enums are two
 				// separate types, so they are mapped explicitly rather than cast.
-				return this.PreferencesService.Get<GALDALOR.Sesam.Commons.Workbench.UI.RotationMode>(PreferenceKeys.Visualization_RotationMode, GALDALOR.Sesam.Commons.Workbench.UI.RotationMode.Turntable) != GALDALOR.Sesam.Commons.Workbench.UI.RotationMode.Turntable ? GALDALOR.Commons.Graphics.RotationMode.Trackball : GALDALOR.Commons.Graphics.RotationMode.Turntable;
+				return this.PreferencesService.Get<GALDALOR.Sesam.Commons.Workbench.UI.RotationMode>(PreferenceKeys.RotationMode, GALDALOR.Sesam.Commons.Workbench.UI.RotationMode.Turntable) != GALDALOR.Sesam.Commons.Workbench.UI.RotationMode.Turntable ? GALDALOR.Commons.Graphics.RotationMode.Trackball : GALDALOR.Commons.Graphics.RotationMode.Turntable;
 			}
 
 			set
@@ -119,7 +115,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization.Wpf
 				// other value becomes Trackball. The value is written straight to preferences, so
 				// the getter picks up the new mode on its next read.
 				var rotationMode = value == GALDALOR.Commons.Graphics.RotationMode.Turntable ? GALDALOR.Sesam.Commons.Workbench.UI.RotationMode.Turntable : GALDALOR.Sesam.Commons.Workbench.UI.RotationMode.Trackball;
-				this.PreferencesService.Set(PreferenceKeys.Visualization_RotationMode, rotationMode);
+				this.PreferencesService.Set(PreferenceKeys.RotationMode, rotationMode);
 				this.RaisePropertyChanged(() => this.RotationMode);
 			}
 		}
@@ -149,7 +145,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization.Wpf
 		{
 			get
 			{
-				return this.PreferencesService.Get<bool>(PreferenceKeys.Visualization_ZoomAroundMouseDownPoint);
+				return this.PreferencesService.Get<bool>(PreferenceKeys.ZoomAroundPoint);
 			}
 		}
 
@@ -710,7 +706,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization.Wpf
         private IList<MenuItemViewModel> CreateContextMenuItems()
 		{
 			var menu = new MenuItemViewModel(this, this);
-			if (this.PreferencesService.Get<bool>(PreferenceKeys.Visualization_ShowVisibilityCommands))
+			if (this.PreferencesService.Get<bool>(PreferenceKeys.ShowVisualizationContextMenuVisibilityItems))
 			{
 				menu.Add(LocalizationKeys.ShowAll, VisibilityCommands.ShowAll);
 				menu.Add(LocalizationKeys.HideAll, VisibilityCommands.HideAll);
@@ -718,7 +714,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization.Wpf
 				menu.Add(LocalizationKeys.ShowSelectionOnly, VisibilityCommands.ShowSelectionOnly);
 				menu.Add(LocalizationKeys.HideSelection, VisibilityCommands.HideSelection);
 			}
-			if (this.PreferencesService.Get<bool>(PreferenceKeys.Visualization_ShowSelectionCommands))
+			if (this.PreferencesService.Get<bool>(PreferenceKeys.ShowVisualizationContextMenuSelectionItems))
 			{
 				// This separates the selection commands from the visibility commands when both
 				// sections are present.

@@ -143,6 +143,19 @@ namespace OBBEBEX.One.Geometry
         }
 
         /// <summary>
+        /// Two matrices are equal when all their cells are.
+        /// </summary>
+        public static bool operator ==(Matrix3D a, Matrix3D b)
+        {
+            return a.Equals(b);
+        }
+
+        public static bool operator !=(Matrix3D a, Matrix3D b)
+        {
+            return !a.Equals(b);
+        }
+
+        /// <summary>
         /// The transform applying a first, then b.
         /// </summary>
         public static Matrix3D operator *(Matrix3D a, Matrix3D b)
