@@ -15,7 +15,7 @@ namespace GALDALOR.Nauticus.ProfileEditor.Plugin.Model
                 get { return this.height; }
                 set
                 {
-                    this.SetValue(ref this.height, value, PropertyChangedFlags.None, "H");
+                    this.SetValue(ref this.height, value, "H", PropertyChangedFlags.None);
                 }
             }
         }

@@ -96,16 +96,16 @@ namespace GALDALOR.Nauticus.ProfileEditor.Plugin.Model
 				// category nodes have none.
 				switch (prof.Category)
 				{
-					case ProfileCategory.FlatBar:
+					case ProfileCategory.FlatBarsCategory:
 						flat_bars.Children.Add(child);
 						break;
-					case ProfileCategory.Bulb:
+					case ProfileCategory.BulbsCategory:
 						Bulbs.Children.Add(child);
 						break;
-					case ProfileCategory.L_Angle:
+					case ProfileCategory.LprofilesCategory:
 						L_Angles.Children.Add(child);
 						break;
-					case ProfileCategory.T_bar:
+					case ProfileCategory.TprofilesCategory:
 						T_bars.Children.Add(child);
 						break;
 				}

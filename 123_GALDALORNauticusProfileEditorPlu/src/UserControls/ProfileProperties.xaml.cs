@@ -18,11 +18,7 @@ namespace GALDALOR.Nauticus.ProfileEditor.Plugin.UserControls
 	using GALDALOR.Nauticus.Hull.ProfileLibrary;
 	using GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations;
 	using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
-	using GALDALOR.Nauticus.ProfileEditor.Plugin.Commands;
-	using GALDALOR.Nauticus.ProfileEditor.Plugin.Enrichment;
-	using GALDALOR.Nauticus.ProfileEditor.Plugin.Ribbons;
 	using GALDALOR.Nauticus.Hull.ProfileWindows.ProfileSelector;
-	using GALDALOR.Nauticus.ProfileEditor.Plugin.Report;
 
     /// <summary>
  /// Interaction logic for ProfileProperties.xaml
@@ -107,7 +103,7 @@ namespace GALDALOR.Nauticus.ProfileEditor.Plugin.UserControls
 				     // The properties panel is looked up through the plugin service instead of
 				     // using this instance, so the control registered for StiffenerProfile gets
 				     // the new values even when it is a different instance.
-				     PluginService service = (OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Interfaces.IPluginService>()) as GALDALOR.Commons.Plugin.Service.PluginService;
+				     PluginService service = (GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Interfaces.IPluginService>()) as GALDALOR.Commons.Plugin.Service.PluginService;
 				     position = 11;
 				     if (service != null && service.CurrentCategory != null)
 				     {

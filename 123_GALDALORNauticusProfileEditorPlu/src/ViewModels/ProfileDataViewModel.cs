@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using OBBEBEX.Sigma.ApplicationCore;
+using ServiceContainer = GALDALOR.Commons.ComponentModel.ServiceContainer;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;

@@ -41,6 +41,18 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ProfileSelector
         /// <summary>Text of the last drawing failure, empty when the last drawing succeeded.</summary>
         public string ErrorMessage { get; private set; } = string.Empty;
 
+        private Brush _profileStroke = Brushes.Black;
+        private double _profileThickness = 1;
+
+        /// <summary>Sets the plot background and the stroke and line thickness of the current profile.</summary>
+        public void MakeNEOConfiguration(Brush background, Brush profileStroke, double profileThickness)
+        {
+            _drawingArea.Background = background;
+            _profileStroke = profileStroke;
+            _profileThickness = profileThickness;
+            Redraw();
+        }
+
         private void Redraw()
         {
             _drawingArea.Children.Clear();
@@ -49,12 +61,12 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ProfileSelector
             {
                 var layers = new[]
                 {
-                    Tuple.Create(_nextProfile, Brushes.LightGray),
-                    Tuple.Create(_taperedEndProfile, Brushes.Green),
-                    Tuple.Create(_taperedMidProfile, Brushes.LightGreen),
-                    Tuple.Create(_unCorrodedProfile, Brushes.Gray),
-                    Tuple.Create(_equivalentProfile, Brushes.Blue),
-                    Tuple.Create(_currentProfile, Brushes.Black)
+                    Tuple.Create<StiffenerProfile, Brush>(_nextProfile, Brushes.LightGray),
+                    Tuple.Create<StiffenerProfile, Brush>(_taperedEndProfile, Brushes.Green),
+                    Tuple.Create<StiffenerProfile, Brush>(_taperedMidProfile, Brushes.LightGreen),
+                    Tuple.Create<StiffenerProfile, Brush>(_unCorrodedProfile, Brushes.Gray),
+                    Tuple.Create<StiffenerProfile, Brush>(_equivalentProfile, Brushes.Blue),
+                    Tuple.Create<StiffenerProfile, Brush>(_currentProfile, _profileStroke)
                 };
                 double minX = double.MaxValue, minY = double.MaxValue, maxX = double.MinValue, maxY = double.MinValue;
                 foreach (var layer in layers)
@@ -70,7 +82,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ProfileSelector
                 double scale = 0.9 * Math.Min(width / Math.Max(maxX - minX, 1e-9), height / Math.Max(maxY - minY, 1e-9));
                 foreach (var layer in layers)
                 {
-                    var line = new Polygon { Stroke = layer.Item2, StrokeThickness = 1 };
+                    var line = new Polygon { Stroke = layer.Item2, StrokeThickness = layer.Item1 == _currentProfile ? _profileThickness : 1 };
                     foreach (var p in OuterPoints(layer.Item1))
                     {
                         // Screen y grows downwards, so the profile's y is flipped.

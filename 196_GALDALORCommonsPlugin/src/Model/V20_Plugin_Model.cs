@@ -102,7 +102,9 @@ namespace GALDALOR.Commons.Plugin.Model
     Compartments = 3,
     Results = 4,
     ImportDiagnostics = 5,
-    FiniteElementMesh = 6
+    FiniteElementMesh = 6,
+    // The data view of table plugins such as the profile editor (123).
+    Data = 7
   }
 
   public enum SelectionFilterEnum

@@ -68,7 +68,9 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         RoundGutterBulb, RoundGutterBulb2, Russ_New, Russ_Old, SBulb, SBulb2, SpecialSection, Square, StifferType, T_Built_Up,
         Tee, TeeSharpEdge, TG_4, TG_Old, TR, TR_4_hw_new, TR_AL, TR_EQV, TR_New, TRD_New, TRD_Old, Trunk_8, Trunk_12, Trunk_16,
         Trunk_24, TwoSidedUnstiffened, UnevenAngle, UnevenBulbedFlat, UnevenBulbedFlat2, UnevenSharpEdgeAngle,
-        UnevenSmallFilletAngle, VerticalStiffenerOnTank
+        UnevenSmallFilletAngle, VerticalStiffenerOnTank,
+        // The profile editor (123) keys saved selections of these by the dimension's Russian code too.
+        Prolife = 2101, Longlife
     };
 
     /// <summary>
@@ -98,6 +100,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         OnlyUsedOnNewVbMethodForAngleAndLFlipFlat, UseAlternateCode, ShouldNotHappen, UseOriginalCode, UseStandardCode,
         // Options the profile test form (152) sets to compare the calculation codes.
         SectionScantling, VbAndCsharp, Fortran,
+        // Option the profile editor's properties panel (123) sets before reading the results.
+        Simple,
     }
 
     /// <summary>
