@@ -19,7 +19,7 @@ using Acceleration = QuantityTypes.Acceleration;
 using Density = QuantityTypes.Density;
 using Fraction = QuantityTypes.Fraction;
 using Mass = QuantityTypes.Mass;
-using Position3D = QuantityTypes.Position3D;
+using Position3D = GALDALOR.Sesam.Commons.Quantities.Position3D;
 
 namespace GALDALOR.HydroD.Hydrostatics
 {

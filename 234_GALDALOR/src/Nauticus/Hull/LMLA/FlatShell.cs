@@ -12,7 +12,7 @@ namespace GALDALOR.Nauticus.Hull.LMLA
     /// </summary>
     public class FlatShell : Shell
     {
-        public FlatShell(SifApiReader reader, MELVENIX.Sesam.SifApi.DataTypes.Gelmnt1 gelmnt1)
+        public FlatShell(SifApiReader reader, OBBEBEX.Sesam.SifApi.DataTypes.Gelmnt1 gelmnt1)
             : base(reader, gelmnt1)
         {
         }

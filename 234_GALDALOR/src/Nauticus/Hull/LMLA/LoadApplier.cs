@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
+using GALDALOR.Obrezo.Hull.LMLA;
 using GALDALOR.Nauticus.SifWrapper;
 using MELVENIX.Sesam.SifApi.Core;
 using OBBEBEX.Sesam.SifApi.DataTypes;
@@ -1014,15 +1015,15 @@ namespace GALDALOR.Nauticus.Hull.LMLA
                     var localP5Idx = idxZeroValues[0];
                     var localP6Idx = idxZeroValues[1];
 
-                    var localP1 = new Vector(cornerNodesLS[localP1Idx].x, cornerNodesLS[localP1Idx].y,
+                    var absP1 = new Vector(cornerNodesLS[localP1Idx].x, cornerNodesLS[localP1Idx].y,
                         Math.Abs(pressures[localP1Idx]));
-                    var localP2 = new Vector(cornerNodesLS[localP2Idx].x, cornerNodesLS[localP2Idx].y,
+                    var absP2 = new Vector(cornerNodesLS[localP2Idx].x, cornerNodesLS[localP2Idx].y,
                         Math.Abs(pressures[localP2Idx]));
                     var localP5 = new Vector(cornerNodesLS[localP5Idx].x, cornerNodesLS[localP5Idx].y, 0.0);
                     var localP6 = new Vector(cornerNodesLS[localP6Idx].x, cornerNodesLS[localP6Idx].y, 0.0);
 
-                    var p1p2p5 = new Plane(localP1, localP2, localP5);
-                    var p1p2p6 = new Plane(localP1, localP2, localP6);
+                    var p1p2p5 = new Plane(absP1, absP2, localP5);
+                    var p1p2p6 = new Plane(absP1, absP2, localP6);
 
                     var plane1TestPressure = p1p2p6.CalculateZ(cornerNodesLS[localP5Idx].x, cornerNodesLS[localP5Idx].y);
                     var plane2TestPressure = p1p2p5.CalculateZ(cornerNodesLS[localP6Idx].x, cornerNodesLS[localP6Idx].y);

@@ -1,6 +1,7 @@
 using System;
 using GALDALOR.Nauticus.SifWrapper;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
+using GALDALOR.Obrezo.Hull.LMLA;
 using OBBEBEX.Sesam.SifApi.DataTypes;
 
 namespace GALDALOR.Nauticus.Hull.LMLA

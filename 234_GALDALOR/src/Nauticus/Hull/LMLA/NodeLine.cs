@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using OBBEBEX.Sesam.SifApi.DataTypes;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
+using GALDALOR.Obrezo.Hull.LMLA;
 
 namespace GALDALOR.Nauticus.Hull.LMLA
 {

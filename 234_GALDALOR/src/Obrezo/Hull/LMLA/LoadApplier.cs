@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using MELVENIX.Sesam.SifApi.HullDam;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.SifWrapper;

@@ -4,6 +4,7 @@ using GALDALOR.Nauticus.Hull.Basis;
 using System.IO;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.SifWrapper;
+using GALDALOR.Nauticus.Hull.LMLA;
 using System.Reflection;
 using System.Xml;
 using log4net.Config;
