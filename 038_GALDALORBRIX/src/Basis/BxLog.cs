@@ -363,5 +363,29 @@ namespace GALDALOR.BRIX.Basis
             TimeSpan ts = DateTime.Now.Subtract(before);
             LogTimeSpan(prefix, ts, user, connectionType, traceSwitch);
         }
+
+        /// <summary>Log an error trace message, unfiltered and without stack trace.</summary>
+        public static void LogError(string prefix, string message, string user, BFConnectionType connectionType)
+        {
+            LogError(prefix, message, user, connectionType, null, false);
+        }
+
+        /// <summary>Log an info trace message without stack trace.</summary>
+        public static void LogInfo(string prefix, string message, string user, BFConnectionType connectionType, TraceSwitch traceSwitch)
+        {
+            LogInfo(prefix, message, user, connectionType, traceSwitch, false);
+        }
+
+        /// <summary>Log a verbose trace message without stack trace.</summary>
+        public static void LogVerbose(string prefix, string message, string user, BFConnectionType connectionType, TraceSwitch traceSwitch)
+        {
+            LogVerbose(prefix, message, user, connectionType, traceSwitch, false);
+        }
+
+        /// <summary>Log an exception, unfiltered and without stack trace.</summary>
+        public static void LogException(string prefix, string message, Exception e, string user, BFConnectionType connectionType)
+        {
+            LogException(prefix, message, e, user, connectionType, null, false);
+        }
     }
 }

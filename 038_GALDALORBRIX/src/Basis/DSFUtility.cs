@@ -104,5 +104,31 @@ namespace GALDALOR.BRIX.Basis
 					target[column.ColumnName] = src[column];
 			}
 		}
+
+		/// <summary>
+		/// The value a dotted expression names on a row: each leading part is a typed-row property
+		/// leading to a related row (for example rCProjectInfo), the last part a column or
+		/// property. Null when a part is missing or the value is null.
+		/// </summary>
+		public static object ParseObjectExpression(string expression, DataRow row)
+		{
+			object current = row;
+			foreach (string part in expression.Trim().Split('.'))
+			{
+				if (current == null)
+					return null;
+				DataRow currentRow = current as DataRow;
+				if (currentRow != null && currentRow.Table.Columns.Contains(part))
+				{
+					current = currentRow.IsNull(part) ? null : currentRow[part];
+					continue;
+				}
+				System.Reflection.PropertyInfo property = current.GetType().GetProperty(part);
+				if (property == null)
+					return null;
+				current = property.GetValue(current, null);
+			}
+			return current;
+		}
 	}
 }

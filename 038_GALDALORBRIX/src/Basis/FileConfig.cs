@@ -57,5 +57,17 @@ namespace GALDALOR.BRIX.Basis
 		{
 			return Path.Combine(GetOfflineSessionFolder(), userName);
 		}
+
+		/// <summary>The user's preferences file of the given name.</summary>
+		public static string GetPreferencesFile(string fileName)
+		{
+			return Path.Combine(Root, "Preferences", fileName);
+		}
+
+		/// <summary>The folder the program runs from.</summary>
+		public static string GetInstallationPath()
+		{
+			return AppDomain.CurrentDomain.BaseDirectory;
+		}
 	}
 }

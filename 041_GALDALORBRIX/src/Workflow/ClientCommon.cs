@@ -52,6 +52,11 @@ namespace GALDALOR.BRIX.Workflow
     /// Reuses the caller's facade when already set; otherwise assigns the result back through the
     /// ref, which stays null when no mode fits.
     /// </summary>
+    public static IWorkflow ResolveClientFacade(ref IWorkflow clientFacade, IDesktopController desktopController)
+    {
+      return ResolveClientFacade(ref clientFacade, desktopController, true, OfflineModeEnum.Inherit);
+    }
+
     public static IWorkflow ResolveClientFacade(ref IWorkflow clientFacade, IDesktopController desktopController, bool useDesktopController, OfflineModeEnum offlineMode)
     {
       // Without a desktop, falls back to an online facade for the default user.

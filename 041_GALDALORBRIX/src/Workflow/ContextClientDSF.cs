@@ -51,7 +51,7 @@ namespace GALDALOR.BRIX.Workflow
             ContextPropertyCollection userConfiguredContext = new ContextPropertyCollection();
 
             // For the Tools type, resourceTool must not be null, or this throws.
-            if (type == ContextTypeEnum.Tools)
+            if (type == ContextTypeEnum.ResourceToolContext)
                 // static parameters are always appended.
                 userConfiguredContext.Add(
                     new ContextProperty("PLAResourceToolId", resourceTool.C_OID));
@@ -264,7 +264,7 @@ namespace GALDALOR.BRIX.Workflow
                     if (staticPreferences.ContainsKey(dataItemName) && contextItem.ValueAsString == staticPreferences[dataItemName].ValueAsString)
                         updatedContext = processPreferences.DeletePreference(toolId, contextItem.Key);
                     else
-					    updatedContext = processPreferences.SetPreferenceValue(toolId, contextItem, ContextType.User); 
+					    updatedContext = processPreferences.SetPreferenceValue(toolId, contextItem, 1); 
 				}
 
 				// Preference results count as changes too, so anyChanges can be true while

@@ -19,7 +19,11 @@ namespace GALDALOR.BRIX.Workflow
 		Enclosure,
 		Split,
 		Merge,
-		Move
+		Move,
+		CheckOut,
+		CheckIn,
+		Discard,
+		ForceDiscard
 	}
 
 	/// <summary>
@@ -43,6 +47,14 @@ namespace GALDALOR.BRIX.Workflow
 		public bool IsEnabled(OperationsEnum operation)
 		{
 			return !_disabled.Contains(operation);
+		}
+
+		/// <summary>
+		/// An offline operation is enabled unless the operation of the same name is disabled.
+		/// </summary>
+		public bool IsEnabled(PMOfflineController.OperationEnum operation)
+		{
+			return IsEnabled((OperationsEnum)System.Enum.Parse(typeof(OperationsEnum), operation.ToString()));
 		}
 
 		public void MergeOperations(EnabledOperations other)

@@ -53,6 +53,12 @@ using GALDALOR.BRIX.Win.Toolbox;
         public const string OperationStatusColumnName = "operationStatus";
         public const string ResponsibleRoleColumnName = "responsibleRole";
 
+        /// <summary>The table styles of the activity grid, by mapping name.</summary>
+        public enum TableStyleLayoutEnum
+        {
+            tableStyleSearchActivities
+        }
+
         protected DSWorkflow _ds = null;
 
         #region ImageList
@@ -780,7 +786,7 @@ using GALDALOR.BRIX.Win.Toolbox;
                 case WorkflowModeEnum.OfflineWorklist:
                     if (searchMode == WorkflowModeEnum.Worklist || searchMode == WorkflowModeEnum.OfflineWorklist)
                     {
-                        contextProperty = new ContextProperty("DisplayWorkitems", id, PropertyType.WorkListType, name);
+                        contextProperty = new ContextProperty("DisplayWorkitems", id, PropertyType.String, name);
                         searchCriteria.Add("DisplayWorkitems", contextProperty);
                     }
                     else
@@ -860,7 +866,7 @@ using GALDALOR.BRIX.Win.Toolbox;
                     break;
                 case WorkflowModeEnum.OfflineJobs:
                     ExecutionStateEnum myExecutionState = ExecutionStateEnum.CheckedOut;
-                    contextProperty = new ContextProperty("CActivity.mExecutionState", (int)myExecutionState, PropertyType.WorklistCheckedOut, "");
+                    contextProperty = new ContextProperty("CActivity.mExecutionState", (int)myExecutionState, PropertyType.Int, "");
                     searchCriteria.Add("CActivity.mExecutionState", contextProperty);
                     contextProperty = new ContextProperty("AdvancedSearch", true);
                     searchCriteria.Add("AdvancedSearch", contextProperty);
@@ -1154,7 +1160,7 @@ using GALDALOR.BRIX.Win.Toolbox;
                             DSWorkflow processCompleteInfo = _facade.GetProcess(rootActivity.C_OID, false);
                             DSWorkflow.CActivity completeActivity = processCompleteInfo.CActivityTable.FindByC_OID(rootActivity.C_OID);
 
-                            ContextPropertyCollection behaviourToolContext = ContextClientDSF.CreateContext(ContextTypeEnum.ClientFacade, completeActivity);
+                            ContextPropertyCollection behaviourToolContext = ContextClientDSF.CreateContext(ContextTypeEnum.ClientBehaviourContext, completeActivity);
 
                             behaviourClient.InitialiseContext(DesktopController, completeActivity, behaviourToolContext, null);
                             OK = behaviourClient.BeforeDeleteProcess();
@@ -1771,44 +1777,44 @@ using GALDALOR.BRIX.Win.Toolbox;
             if (!ds.CProjectInfoTable.Columns.Contains(ProjectInfoIconIndexColumnName))
                 ds.CProjectInfoTable.Columns.Add(ProjectInfoIconIndexColumnName, typeof(int));
 
-            // Expression columns depend on the relations CActivity_DefaultRole and
-            // CActivity_ProjectInfo. Renaming either relation makes Columns.Add throw when the
+            // Expression columns depend on the relations CActivity_rDefaultRole and
+            // CActivity_rProjectInfo. Renaming either relation makes Columns.Add throw when the
             // dataset is merged.
             if (!ds.CActivityTable.Columns.Contains(ResponsibleRoleColumnName))
-                ds.CActivityTable.Columns.Add(ResponsibleRoleColumnName, typeof(string), "Parent(CActivity_DefaultRole).mName");
+                ds.CActivityTable.Columns.Add(ResponsibleRoleColumnName, typeof(string), "Parent(CActivity_rDefaultRole).mName");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoIconIndexColumnName))
                 ds.CActivityTable.Columns.Add(ProjectInfoIconIndexColumnName, typeof(int));
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoIdColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoIdColumnName, typeof(string), "Parent(CActivity_ProjectInfo).mId");
+                ds.CActivityTable.Columns.Add(ProjectInfoIdColumnName, typeof(string), "Parent(CActivity_rProjectInfo).mId");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoNameColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoNameColumnName, typeof(string), "Parent(CActivity_ProjectInfo).mName");
+                ds.CActivityTable.Columns.Add(ProjectInfoNameColumnName, typeof(string), "Parent(CActivity_rProjectInfo).mName");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoResponsibleIdColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoResponsibleIdColumnName, typeof(string), "Parent(CActivity_ProjectInfo).mResponsibleId");
+                ds.CActivityTable.Columns.Add(ProjectInfoResponsibleIdColumnName, typeof(string), "Parent(CActivity_rProjectInfo).mResponsibleId");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoResponsibleNameColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoResponsibleNameColumnName, typeof(string), "Parent(CActivity_ProjectInfo).mResponsibleName");
+                ds.CActivityTable.Columns.Add(ProjectInfoResponsibleNameColumnName, typeof(string), "Parent(CActivity_rProjectInfo).mResponsibleName");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoResponsibleUnitIdColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoResponsibleUnitIdColumnName, typeof(string), "Parent(CActivity_ProjectInfo).mResponsibleUnitId");
+                ds.CActivityTable.Columns.Add(ProjectInfoResponsibleUnitIdColumnName, typeof(string), "Parent(CActivity_rProjectInfo).mResponsibleUnitId");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoResponsibleUnitNameColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoResponsibleUnitNameColumnName, typeof(string), "Parent(CActivity_ProjectInfo).mResponsibleUnitName");
+                ds.CActivityTable.Columns.Add(ProjectInfoResponsibleUnitNameColumnName, typeof(string), "Parent(CActivity_rProjectInfo).mResponsibleUnitName");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoTargetNameColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoTargetNameColumnName, typeof(string), "Parent(CActivity_ProjectInfo).mTargetName");
+                ds.CActivityTable.Columns.Add(ProjectInfoTargetNameColumnName, typeof(string), "Parent(CActivity_rProjectInfo).mTargetName");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoStatusColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoStatusColumnName, typeof(string), "Parent(CActivity_ProjectInfo).mStatus");
+                ds.CActivityTable.Columns.Add(ProjectInfoStatusColumnName, typeof(string), "Parent(CActivity_rProjectInfo).mStatus");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoDescriptionColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoDescriptionColumnName, typeof(string), "Parent(CActivity_ProjectInfo).mDescription");
+                ds.CActivityTable.Columns.Add(ProjectInfoDescriptionColumnName, typeof(string), "Parent(CActivity_rProjectInfo).mDescription");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoTargetIdColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoTargetIdColumnName, typeof(string), "Parent(CActivity_ProjectInfo).mTargetId");
+                ds.CActivityTable.Columns.Add(ProjectInfoTargetIdColumnName, typeof(string), "Parent(CActivity_rProjectInfo).mTargetId");
 
             if (!ds.CActivityTable.Columns.Contains(SelectedColumnName))
                 ds.CActivityTable.Columns.Add(SelectedColumnName, typeof(Boolean));
@@ -1828,34 +1834,34 @@ using GALDALOR.BRIX.Win.Toolbox;
             }
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoCreatedDate))
-                ds.CActivityTable.Columns.Add(ProjectInfoCreatedDate, typeof(DateTime), "Parent(CActivity_ProjectInfo).mCreatedDate");
+                ds.CActivityTable.Columns.Add(ProjectInfoCreatedDate, typeof(DateTime), "Parent(CActivity_rProjectInfo).mCreatedDate");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoStartDate))
-                ds.CActivityTable.Columns.Add(ProjectInfoStartDate, typeof(DateTime), "Parent(CActivity_ProjectInfo).mStartDate");
+                ds.CActivityTable.Columns.Add(ProjectInfoStartDate, typeof(DateTime), "Parent(CActivity_rProjectInfo).mStartDate");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoCompletionDate))
-                ds.CActivityTable.Columns.Add(ProjectInfoCompletionDate, typeof(DateTime), "Parent(CActivity_ProjectInfo).mCompletionDate");
+                ds.CActivityTable.Columns.Add(ProjectInfoCompletionDate, typeof(DateTime), "Parent(CActivity_rProjectInfo).mCompletionDate");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoVerificationDate))
-                ds.CActivityTable.Columns.Add(ProjectInfoVerificationDate, typeof(DateTime), "Parent(CActivity_ProjectInfo).mVerificationDate");
+                ds.CActivityTable.Columns.Add(ProjectInfoVerificationDate, typeof(DateTime), "Parent(CActivity_rProjectInfo).mVerificationDate");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoTemplateName))
-                ds.CActivityTable.Columns.Add(ProjectInfoTemplateName, typeof(string), "Parent(CActivity_ProjectInfo).mTemplateName");
+                ds.CActivityTable.Columns.Add(ProjectInfoTemplateName, typeof(string), "Parent(CActivity_rProjectInfo).mTemplateName");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoOnHoldColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoOnHoldColumnName, typeof(bool), "Parent(CActivity_ProjectInfo).mOnHold");
+                ds.CActivityTable.Columns.Add(ProjectInfoOnHoldColumnName, typeof(bool), "Parent(CActivity_rProjectInfo).mOnHold");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoOnHoldNoteColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoOnHoldNoteColumnName, typeof(string), "IIF(Parent(CActivity_ProjectInfo).mOnHold,Parent(CActivity_ProjectInfo).mOnHoldNote,'')");
+                ds.CActivityTable.Columns.Add(ProjectInfoOnHoldNoteColumnName, typeof(string), "IIF(Parent(CActivity_rProjectInfo).mOnHold,Parent(CActivity_rProjectInfo).mOnHoldNote,'')");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoSentDateColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoSentDateColumnName, typeof(DateTime), "Parent(CActivity_ProjectInfo).mSentDate");
+                ds.CActivityTable.Columns.Add(ProjectInfoSentDateColumnName, typeof(DateTime), "Parent(CActivity_rProjectInfo).mSentDate");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoSentFromIdColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoSentFromIdColumnName, typeof(string), "Parent(CActivity_ProjectInfo).mSentFromId");
+                ds.CActivityTable.Columns.Add(ProjectInfoSentFromIdColumnName, typeof(string), "Parent(CActivity_rProjectInfo).mSentFromId");
 
             if (!ds.CActivityTable.Columns.Contains(ProjectInfoSentFromNameColumnName))
-                ds.CActivityTable.Columns.Add(ProjectInfoSentFromNameColumnName, typeof(string), "Parent(CActivity_ProjectInfo).mSentFromName");
+                ds.CActivityTable.Columns.Add(ProjectInfoSentFromNameColumnName, typeof(string), "Parent(CActivity_rProjectInfo).mSentFromName");
 
         }
 

@@ -52,4 +52,11 @@ namespace GALDALOR.BRIX.Workflow
 		ShowCurrentUserRoles,
 		ReassignCurrentUserRoles
 	}
+
+	/// <summary>Which tool the Reassign Activities command opens.</summary>
+	public enum ReassignActivitiesOptionEnum
+	{
+		UseReassignActivitiesTool,
+		UseSendJobsTool
+	}
 }

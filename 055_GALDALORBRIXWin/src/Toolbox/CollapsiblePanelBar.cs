@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using GALDALOR.BRIX.Win.PLA;
 
 namespace GALDALOR.BRIX.Win.Toolbox
 {
@@ -10,7 +11,16 @@ namespace GALDALOR.BRIX.Win.Toolbox
 	public class CollapsiblePanelBar : Panel
 	{
 		/// <summary>Space around and between the panels.</summary>
-		public const int Spacing = 8;
+		private int _spacing = 8;
+
+		/// <summary>
+		/// The gap around and between the panels, 8 unless set.
+		/// </summary>
+		public int Spacing
+		{
+			get { return _spacing; }
+			set { _spacing = value; }
+		}
 
 		private string _skinPrefix;
 
@@ -42,6 +52,26 @@ namespace GALDALOR.BRIX.Win.Toolbox
 					if (panel != null) panels.Add(panel);
 				}
 				return panels.ToArray();
+			}
+		}
+
+		/// <summary>
+		/// The navigation items inside the bar's panels, panel by panel in order.
+		/// </summary>
+		public NavigationItem[] NavigationItems
+		{
+			get
+			{
+				List<NavigationItem> items = new List<NavigationItem>();
+				foreach (CollapsiblePanel panel in CollapsiblePanels)
+				{
+					foreach (Control c in panel.Controls)
+					{
+						NavigationItem item = c as NavigationItem;
+						if (item != null) items.Add(item);
+					}
+				}
+				return items.ToArray();
 			}
 		}
 

@@ -27,5 +27,22 @@ namespace GALDALOR.BRIX.Win.Toolbox
 			get { return _itemId; }
 			set { _itemId = value; }
 		}
+
+		/// <summary>
+		/// The icon menu item with the given id anywhere below the menu, or null.
+		/// </summary>
+		public static MenuItem FindMenuItem(Menu menu, Guid itemId)
+		{
+			foreach (MenuItem item in menu.MenuItems)
+			{
+				IconMenuItem iconItem = item as IconMenuItem;
+				if (iconItem != null && iconItem.ItemId == itemId)
+					return item;
+				MenuItem found = FindMenuItem(item, itemId);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
 	}
 }

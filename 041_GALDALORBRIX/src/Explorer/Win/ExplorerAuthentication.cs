@@ -136,7 +136,7 @@ namespace GALDALOR.BRIX.Explorer.Win
         private delegate void LogonUserDelegate(bool canChangeUser, string[] commandLineArguments);
         private void Authenticate(bool canChangeUser, string[] commandLineArguments)
         {
-            if (_connectionType == BFConnectionType.Server)
+            if (_connectionType == BFConnectionType.typeNone)
                 return;
 
             if (!BasisCommon.UseBrixSecurityUsers)  // Do not authenticate anything - Just let is "in"
@@ -660,7 +660,7 @@ namespace GALDALOR.BRIX.Explorer.Win
                 if (_brixSecurityService == null)
                 {
                     _brixSecurityService = new BRIXServices();
-                    _brixSecurityService.BRIXAuthenticationHeaderValue = new BRIXAuthenticationHeader();
+                    _brixSecurityService.BRIXAuthenticationHeaderValue = new GALDALOR.BRIX.Security.BRIXSecurityWebService.BRIXAuthenticationHeader();
                     _brixSecurityService.Url = BxContext.GetStringValueFromAppSettings(ExplorerSecurityServiceUrlKey, string.Empty);
                     if (string.IsNullOrEmpty(_brixSecurityService.Url))
                     {

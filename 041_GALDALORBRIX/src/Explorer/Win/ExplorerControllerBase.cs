@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Preferences;
+using GALDALOR.BRIX.Licensing;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Win.Toolbox;
 using System.Collections.Specialized;
@@ -283,10 +284,10 @@ namespace GALDALOR.BRIX.Explorer.Win
             else if (contentsId == Guid.Empty) return false;
 
             // Activate form
-            object form = ShowCachedForm(contentsId, string.Empty, ToolStateEnum.Enabled, desktopContext, _createdForms, true);
+            object form = ShowCachedForm(contentsId, string.Empty, ToolStateEnum.ReadWrite, desktopContext, _createdForms, true);
             if (form == null)
             {
-                form = CreateForm(string.Empty, contentsId, formCLRType, string.Empty, ToolStateEnum.Enabled, desktopContext, _createdForms);
+                form = CreateForm(string.Empty, contentsId, formCLRType, string.Empty, ToolStateEnum.ReadWrite, desktopContext, _createdForms);
                 Form f = form as Form;
                 Window w = form as System.Windows.Window;
                 if (f != null) f.Show();
@@ -311,7 +312,7 @@ namespace GALDALOR.BRIX.Explorer.Win
                 if (contentsId == Guid.Empty)
                     return;
                 
-                ShowCachedForm(contentsId, string.Empty, ToolStateEnum.Enabled, desktopContext, _createdForms, false);
+                ShowCachedForm(contentsId, string.Empty, ToolStateEnum.ReadWrite, desktopContext, _createdForms, false);
             }
         }
 
@@ -456,7 +457,7 @@ namespace GALDALOR.BRIX.Explorer.Win
         /// <returns>A <see cref="ToolStateEnum"/>.</returns>
         public ToolStateEnum GetToolState(bool readOnly, bool disabledWhenOffline)
         {
-            ToolStateEnum toolState = ToolStateEnum.Enabled;
+            ToolStateEnum toolState = ToolStateEnum.ReadWrite;
             // Offline disabling wins over read-only: a read-only tool that is disabled when
             // offline is Disabled, not ReadOnly, when offline.
             if ( disabledWhenOffline && this.ConnectionType == BFConnectionType.Offline )
@@ -776,7 +777,7 @@ namespace GALDALOR.BRIX.Explorer.Win
                 ToolStateEnum toolState = this.GetToolState( resourceTool.mReadOnly, resourceTool.mDisabledWhenOffline );
 
                 // We should not change the original context!
-                if (resourceTool.mType == (int)ResourceToolType.Modal || resourceTool.mType == (int)ResourceToolType.Windowed)
+                if (resourceTool.mType == (int)ResourceToolTypeEnum.ModalForm || resourceTool.mType == (int)ResourceToolTypeEnum.ModelessForm)
                 {
                     ContextPropertyCollection tempContext = new ContextPropertyCollection();
                     tempContext.AddCommaSeparatedContext(resourceTool.mConfig);
@@ -784,7 +785,7 @@ namespace GALDALOR.BRIX.Explorer.Win
                     // Expand the fields in the command/script with the actual context
                     foreach (ContextProperty prop in tempContext.Values)
                     {
-                        if (prop.Type != PropertyType.TypeRich)
+                        if (prop.Type != PropertyType.String)
                             continue;
 
                         string expandedValue = toolContext.Expand(prop.ValueAsString, false);
@@ -797,9 +798,9 @@ namespace GALDALOR.BRIX.Explorer.Win
                     toolContext = tempContext;
                 }
 
-                switch ((ResourceToolType)resourceTool.mType)
+                switch ((ResourceToolTypeEnum)resourceTool.mType)
                 {
-                    case ResourceToolType.Modal:
+                    case ResourceToolTypeEnum.ModalForm:
                         // Must be a form or window
                         object form = CreateForm( resourceTool.mServiceId, resourceTool.C_OID, clrType,
                             resourceTool.mName, toolState, toolContext, null );
@@ -824,7 +825,7 @@ namespace GALDALOR.BRIX.Explorer.Win
                             formAsWindow.Close();
                         }
                         break;
-                    case ResourceToolType.Editor: // Open legacy type from Brix 10!
+                    case ResourceToolTypeEnum.ModalControl: // Open legacy type from Brix 10!
                         ToolForm toolForm = new ToolForm(this);
 
                         toolForm.Name = resourceTool.mName;
@@ -876,7 +877,7 @@ namespace GALDALOR.BRIX.Explorer.Win
                         // Dispose form
                         toolForm.Dispose();
                         break;
-                    case ResourceToolType.Embedded:
+                    case ResourceToolTypeEnum.EmbeddedControl:
                         // Activate/Deactivate embedded resource tool
                         if (_toolContainer.ActiveToolId == resourceToolId) return;
                         if (!DeactivateCurrentItem()) return;
@@ -891,7 +892,7 @@ namespace GALDALOR.BRIX.Explorer.Win
                         if (_toolContainer.ActiveTool != null && !_toolContainer.ActiveTool.ContainsFocus)
                             _toolContainer.ActiveTool.Focus();
                         break;
-                    case ResourceToolType.ModeLess:
+                    case ResourceToolTypeEnum.ModelessControl:
                         object lessForm = ShowCachedForm(resourceTool.C_OID, resourceTool.mName, toolState, toolContext, _resourceWindows, true);
 
                         if (lessForm == null)
@@ -916,7 +917,7 @@ namespace GALDALOR.BRIX.Explorer.Win
                             lessToolForm.Show();
                         }
                         break;
-                    case ResourceToolType.Windowed:
+                    case ResourceToolTypeEnum.ModelessForm:
                         lessForm = ShowCachedForm(resourceTool.C_OID, resourceTool.mName, toolState, toolContext, _resourceWindows, true);
                         if (lessForm == null)
                         {
@@ -938,7 +939,7 @@ namespace GALDALOR.BRIX.Explorer.Win
                             }
                         }
                         break;
-                    case ResourceToolType.CommandLine:
+                    case ResourceToolTypeEnum.ShellInvoke:
                         ProcessStartInfo psi = new ProcessStartInfo();
                         psi.UseShellExecute = true;
                         // For command-line tools, mCLRType holds the executable or document, with
@@ -955,7 +956,7 @@ namespace GALDALOR.BRIX.Explorer.Win
             }
             catch ( Exception e )
             {
-                PLACommon.LogException( "ExplorerControllerBase.ActivateResourceTool", string.Empty, e, this );
+                PLACommon.LogException( "ExplorerControllerBase.ActivateResourceTool", string.Empty, e, this, null, true );
                 ErrorDialog.Show( ExplorerForm,
                     "Cannot activate the resource tool due to an internal error.", "Resource Tool Activation" );
             }
@@ -1056,7 +1057,7 @@ namespace GALDALOR.BRIX.Explorer.Win
             {
                 ContextPropertyCollection toolContext = PropertyDSF.CreateToolContext( _profilePreferences,
                     ProfileDSF.GetProfile( _explorerDs ), string.Empty, string.Empty, this.UserInfo.UserName );
-                success = _rightToolContainer.ActivateTool( _rightToolId, ToolStateEnum.Enabled, _rightToolCLRType,
+                success = _rightToolContainer.ActivateTool( _rightToolId, ToolStateEnum.ReadWrite, _rightToolCLRType,
                     toolContext, null );
 
                 if ( !success )
@@ -1609,8 +1610,8 @@ namespace GALDALOR.BRIX.Explorer.Win
             {
                 try
                 {
-                    ExplorerDataSet tempDS = Facade.SearchProfiles( name, MatchType.Exact, string.Empty, MatchType.None, 
-                        string.Empty, MatchType.None, true, MatchType.Exact );
+                    ExplorerDataSet tempDS = Facade.SearchProfiles( name, MatchType.Exact, string.Empty, MatchType.NotUsed, 
+                        string.Empty, MatchType.NotUsed, true, MatchType.Exact );
                     
                     Guid oid = Guid.Empty;
                     // Several versions may share a name; the one with the highest version wins,

@@ -558,7 +558,7 @@ namespace GALDALOR.BRIX.Explorer.Win
             this.explorerResourcesToolBar1.ProfileTool = null;
             this.explorerResourcesToolBar1.RightAligned = false;
             this.explorerResourcesToolBar1.Shortcuts = null;
-            this.explorerResourcesToolBar1.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.SCVE_Default;
+            this.explorerResourcesToolBar1.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.FlatHorizontalToolBar;
             this.explorerResourcesToolBar1.Size = new Size (499, 26);
             this.explorerResourcesToolBar1.TabIndex = 15;
             // 
@@ -1015,7 +1015,7 @@ namespace GALDALOR.BRIX.Explorer.Win
         private void EnableDisableResourceBarsMenus(ToolStateEnum toolState)
         {
             // The resource toolbar accepts input only while the active tool is ready.
-            bool enable = toolState == ToolStateEnum.TSReady;
+            bool enable = toolState == ToolStateEnum.ReadWrite;
 
             explorerResourcesToolBar1.EnableToolBar = enable;
         }
@@ -1032,13 +1032,13 @@ namespace GALDALOR.BRIX.Explorer.Win
                 ICtrlTool ctrlTool = toolContainer.ActiveTool as ICtrlTool;
 
                 if (simpleTool == null && ctrlTool == null)
-                    return ToolStateEnum.TSReady;
+                    return ToolStateEnum.ReadWrite;
                 else if (simpleTool != null)
                     return simpleTool.ToolState;
                 else if (ctrlTool != null)
                     return ctrlTool.Controller.ToolState;
                 else
-                    return ToolStateEnum.TSReady;
+                    return ToolStateEnum.ReadWrite;
             }
         }
 
@@ -1104,7 +1104,7 @@ namespace GALDALOR.BRIX.Explorer.Win
         {
             // get the shortcuts from the profiletooltool
             NavigationItem [] shortcuts = null;
-            ShortCutVisualisationEnum visualisation = ShortCutVisualisationEnum.SCVE_Default;
+            ShortCutVisualisationEnum visualisation = ShortCutVisualisationEnum.FlatHorizontalToolBar;
             // Old shortcuts and hot keys are cleared before new ones are assigned, so keys from
             // the previous tool never stay registered.
             explorerResourcesToolBar1.Shortcuts = null;

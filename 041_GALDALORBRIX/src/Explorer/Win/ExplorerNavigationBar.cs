@@ -73,7 +73,7 @@ namespace GALDALOR.BRIX.Explorer.Win
             InitializeComponent();
             // A transparent bitmap gives icon-less items the same icon space as items with icons,
             // so their text lines up.
-            _defaultImage = GALDALOR.BRIX.Components.Win.Properties.Resources.TransparentIcon.ToBitmap();
+            _defaultImage = new System.Drawing.Bitmap(16, 16);
         }
 
         /// <summary>

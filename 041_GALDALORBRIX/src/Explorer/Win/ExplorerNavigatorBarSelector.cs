@@ -411,14 +411,14 @@ namespace GALDALOR.BRIX.Explorer.Win
       // Text typed without picking a list item is searched when focus leaves, with a dialog on
       // failure.
       if (SelectedItem == null && (comboBox.Items.Count > 0 || comboBox.Text.Trim().Length > 0))
-        Search(comboBox.Text, ShowDialogEnum.AlwaysOnFailure);
+        Search(comboBox.Text, ShowDialogEnum.IfNotExact);
       ResetAcceptButton();
     }
 
     private void button_Click(object sender, EventArgs e)
     {
       // Free text shows a dialog only on failure. A chosen history item always shows the dialog.
-      ShowDialogEnum showDialog = SelectedItem == null ? ShowDialogEnum.AlwaysOnFailure : ShowDialogEnum.Always;
+      ShowDialogEnum showDialog = SelectedItem == null ? ShowDialogEnum.IfNotExact : ShowDialogEnum.Always;
       Search(comboBox.Text, showDialog);
     }
 

@@ -342,7 +342,7 @@ namespace GALDALOR.BRIX.Explorer.Win
 			// A null controller counts as disabled.
 			bool isEnabled = ( _ctrl != null && _ctrl.IsEnabled );
 			// Idle requires an enabled controller whose ToolState is Idle.
-			bool idle = ( isEnabled && _ctrl.ToolState == ToolStateEnum.Idle );
+			bool idle = ( isEnabled && _ctrl.ToolState == ToolStateEnum.ReadWrite );
 			bool selected = ( profileSearchTool.SelectedProfile != null );
             
 			_shortcutImport.Enabled						= idle;

@@ -200,12 +200,12 @@ namespace GALDALOR.BRIX.Offline.Win
           // earlier run, is sent again.
           switch (trans._status)
           {
-            case TransactionStatusEnum.Synchronized: break;
-            case TransactionStatusEnum.New:
-            case TransactionStatusEnum.SynchronizationAborted: SynchronizeTransaction(trans); break;
-            case TransactionStatusEnum.SynchronizationInProgress:
-            case TransactionStatusEnum.SynchronizationTerminated: SynchronizeTransaction(trans); break;
-            default: BxAssert.Assert(false); break;
+            case TransactionStatusEnum.Synchronised: break;
+            case TransactionStatusEnum.NotSynchronised:
+            case TransactionStatusEnum.Failed: SynchronizeTransaction(trans); break;
+            case TransactionStatusEnum.BeingSynchronised:
+            case TransactionStatusEnum.Suspended: SynchronizeTransaction(trans); break;
+            default: BxAssert.Assert(false, "Unknown transaction status"); break;
           }
           // Check if we should suspend processing
           if (this._doSuspend || (this._progress != null && _progress.Cancel))
@@ -264,7 +264,7 @@ namespace GALDALOR.BRIX.Offline.Win
       DSOffline.CTransactionInfo retVal = null;
       foreach (TransactionInfo transactionInfo in this._transactions)
       {
-        if (transactionInfo._status == TransactionStatusEnum.Synchronized)
+        if (transactionInfo._status == TransactionStatusEnum.Synchronised)
           continue;
         retVal = GetTransRow(transactionInfo);
         break;
@@ -281,7 +281,7 @@ namespace GALDALOR.BRIX.Offline.Win
         byte[] serializedTransaction = null;
         byte[][] serializedRows = null;
         // Update transaction status to show current status          
-        this.UpdateTransactionStatus(trans, TransactionStatusEnum.SynchronizationInProgress, null);
+        this.UpdateTransactionStatus(trans, TransactionStatusEnum.BeingSynchronised, null);
 
         operations = this._session.GetAllTransactionOperations(trans);
         serializedRows = new byte[operations.Length][];
@@ -296,12 +296,12 @@ namespace GALDALOR.BRIX.Offline.Win
         // blocks below record why.
         syncSrv.ProcessTransaction(serializedTransaction, serializedRows, serializedRows.Length);
         // if we get here it's ok
-        this.UpdateTransactionStatus(trans, TransactionStatusEnum.Synchronized, null);
+        this.UpdateTransactionStatus(trans, TransactionStatusEnum.Synchronised, null);
       }
       catch (ThreadAbortException)
       {
         // User irrupted thread, update status in db and terminate
-        this.UpdateTransactionStatus(trans, TransactionStatusEnum.SynchronizationTerminated, null);
+        this.UpdateTransactionStatus(trans, TransactionStatusEnum.Suspended, null);
         // A thread abort is recorded as terminated and not aborted, so the two causes can be told
         // apart; both are retried on the next run.
         throw;
@@ -309,7 +309,7 @@ namespace GALDALOR.BRIX.Offline.Win
       catch (Exception e)
       {
         // We got an error, update transaction status in db, but let the caller handle exception
-        this.UpdateTransactionStatus(trans, TransactionStatusEnum.SynchronizationAborted, e);
+        this.UpdateTransactionStatus(trans, TransactionStatusEnum.Failed, e);
         // The message is saved with the aborted status, then the exception is rethrown so
         // Synchronize stops at this transaction.
         throw;

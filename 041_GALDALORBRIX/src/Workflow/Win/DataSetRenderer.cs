@@ -115,7 +115,7 @@ namespace GALDALOR.BRIX.Workflow.Win
                 if (!ExecutionDesktopController.RenderActivity(activity.C_OID, renderState))
                     continue;
 
-                IconMenuItem mi = new IconMenuItem();
+                IconMenuItem mi = new IconMenuItem(activity.mName, string.Empty, false);
                 mi.Text = activity.mName;
                 mi.ItemId = activity.C_OID;
                 menu.MenuItems.Add(mi);
@@ -348,7 +348,7 @@ namespace GALDALOR.BRIX.Workflow.Win
             node.ForeColor = Color.Black;
             // On an app server connection, greying depends only on whether the activity is checked
             // out.
-            if (ConnectionType == BFConnectionType._AppServerConnection)
+            if (ConnectionType == BFConnectionType.Offline)
             {
                 if (! ActivityDSF.IsCheckedOut(activity))
                     node.ForeColor = Color.Gray;                
@@ -360,7 +360,7 @@ namespace GALDALOR.BRIX.Workflow.Win
                 ExecutionErrorTypeEnum errorType;
                 // An ongoing activity is never greyed. Any other activity is greyed when it cannot
                 // be started for the current user.
-                if (activity.mExecutionState != (int)ExecutionStateEnum._OngoingState &&
+                if (activity.mExecutionState != (int)ExecutionStateEnum.Started &&
                     !ExecuteDSF.CanStart(activity, UserInfo.UserName, null, false, false, out reason, out errorType))
                 {
                     node.ForeColor = Color.Gray;
@@ -372,16 +372,16 @@ namespace GALDALOR.BRIX.Workflow.Win
             node.Text = activity.mName;
             switch ((ExecutionStateEnum)activity.mExecutionState)
             {
-                case ExecutionStateEnum._OngoingState:
+                case ExecutionStateEnum.Started:
                     node.Text = "[o] " + node.Text;
                     break;
-                case ExecutionStateEnum._CompleteState:
+                case ExecutionStateEnum.Completed:
                     node.Text = "[v] " + node.Text;
                     break;
-                case ExecutionStateEnum._FinishedState:
+                case ExecutionStateEnum.Terminated:
                     node.Text = "[ø] " + node.Text;
                     break;
-                case ExecutionStateEnum._InitializedState:
+                case ExecutionStateEnum.NotStarted:
                     node.Text = "[x] " + node.Text;
                     break;
             }

@@ -12,6 +12,7 @@ using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Win.Toolbox;
 using GALDALOR.BRIX.Workflow.Win.PM;
 using GALDALOR.BRIX.Preferences;
+using GALDALOR.BRIX.Licensing;
 
 namespace GALDALOR.BRIX.Workflow.Win
 {
@@ -504,7 +505,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 			// Returns editable if readonly = false, readonly otherwise.
 			// Service accesses are not checked here
 			ToolStateEnum toolState				=		ToolStateEnum.ReadOnly;
-			if (!readOnly) toolState			=		ToolStateEnum.Editable;
+			if (!readOnly) toolState			=		ToolStateEnum.ReadWrite;
 			return toolState;
 		}
 
@@ -516,16 +517,16 @@ namespace GALDALOR.BRIX.Workflow.Win
 			// change the activity.
 			if (ConnectionType != BFConnectionType.Offline)
 			{
-				if ((executionState & ExecutionStateEnum.InProgress) > 0) 
+				if ((executionState & ExecutionStateEnum.Started) > 0) 
 				{
-					toolState								=		ToolStateEnum.Editable;
+					toolState								=		ToolStateEnum.ReadWrite;
 					if (!CanUserChange(activity)) toolState	=		ToolStateEnum.ReadOnly;
 				} 
-				else if ((executionState & ExecutionStateEnum.OpenNotRunning) > 0)
+				else if ((executionState & ExecutionStateEnum.NotStarted) > 0)
 				{
 					toolState								=		ToolStateEnum.ReadOnly;
 				}
-				else if ((executionState & ExecutionStateEnum.ClosedTerminated) > 0) 
+				else if ((executionState & ExecutionStateEnum.Terminated) > 0) 
 				{
 					toolState					=		ToolStateEnum.ReadOnly;
 				}
@@ -533,11 +534,11 @@ namespace GALDALOR.BRIX.Workflow.Win
 				{
 					toolState					=		ToolStateEnum.ReadOnly;
 				}
-				else if ((executionState & ExecutionStateEnum.ClosedCompleted) > 0)
+				else if ((executionState & ExecutionStateEnum.Completed) > 0)
 				{
 					toolState					=		ToolStateEnum.ReadOnly;
 				}
-				else if ((executionState & ExecutionStateEnum.CompletedForRework) > 0)
+				else if ((executionState & ExecutionStateEnum.Completed) > 0)
 				{
 					toolState					=		ToolStateEnum.ReadOnly;
 				}
@@ -549,8 +550,8 @@ namespace GALDALOR.BRIX.Workflow.Win
 			else
 			{
 				// offline
-				if (executionState == ExecutionStateEnum.CompletedForRework && CanUserChange(activity)) 
-					toolState			=		ToolStateEnum.Editable;
+				if (executionState == ExecutionStateEnum.Completed && CanUserChange(activity)) 
+					toolState			=		ToolStateEnum.ReadWrite;
 				else
 					toolState			=		ToolStateEnum.ReadOnly;
 			}
@@ -601,7 +602,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 				DSWorkflow.CResourceTool resTool			= 		ProcessDataSet.CResourceToolTable.FindByC_OID(resourceToolId);
 				if (resTool == null) throw new ApplicationException("The specified resource tool does not exist in the process.");
 
-                ContextPropertyCollection toolContext		= 		ContextClientDSF.CreateContext(ContextTypeEnum.ResourceTool, 
+                ContextPropertyCollection toolContext		= 		ContextClientDSF.CreateContext(ContextTypeEnum.ResourceToolContext, 
 					CurrentActivity, resTool, _processPreferences, _sessionId);
 
 				// Activate resource tool
@@ -621,7 +622,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 						window.ShowDialog();
 						window.Dispose();
 						break;
-					case (int)ResourceToolTypeEnum.ModalColumns:
+					case (int)ResourceToolTypeEnum.ModalControl:
 						toolWindow						=		new ToolForm(this);
 						toolWindow.Name					=		resTool.mName;
 						toolWindow.Text					=		resTool.mName;
@@ -684,7 +685,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 							_parentForm.Close();
 						}
 						break;
-					case (int)ResourceToolTypeEnum.EmbedColumns:
+					case (int)ResourceToolTypeEnum.EmbeddedControl:
 						// Selecting the resource tool that is already embedded does nothing and
 						// keeps its unsaved state.
 						if (_toolContainer.ActiveToolId == resourceToolId) return;
@@ -698,7 +699,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 						if (_toolContainer.ActiveTool != null && !_toolContainer.ActiveTool.ContainsFocus)
 							_toolContainer.ActiveTool.Focus();
 						break;
-					case (int)ResourceToolTypeEnum.ModelessColumns:
+					case (int)ResourceToolTypeEnum.ModelessControl:
 						// Modeless windows are cached per resource tool id. A second request
 						// brings the existing window forward instead of opening a duplicate.
 						if (!ShowCachedResourceForm(resourceToolId))
@@ -721,7 +722,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 							_resourceWindows.Add(resTool.C_OID, window);
 						}
 						break;
-					case (int)ResourceToolTypeEnum.ExternalApplication:
+					case (int)ResourceToolTypeEnum.ShellInvoke:
 						ProcessStartInfo psi			=		new ProcessStartInfo();
 						psi.UseShellExecute				=		true;
 						// For external applications the CLR type field holds the program or
@@ -833,7 +834,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 			// must refetch the record since a save to middletier might have taken place!!!
 			activity							=		ProcessDataSet.CActivityTable.FindByC_OID(toolId);
 			if (activity == null) throw new ApplicationException("The specified activity does not exist in the process.");
-			ContextPropertyCollection toolContext =		ContextClientDSF.CreateContext(ContextTypeEnum.Activity, 
+			ContextPropertyCollection toolContext =		ContextClientDSF.CreateContext(ContextTypeEnum.ActivityToolContext, 
 				activity, null, _processPreferences, _sessionId);
 			
 			bool wasIgnoreActivate				=		_ignoreActivate;
@@ -919,8 +920,8 @@ namespace GALDALOR.BRIX.Workflow.Win
 			{
 				// Activate resource tool
 				ContextPropertyCollection toolContext		= 		ContextClientDSF.CreateContext(
-					ContextTypeEnum.Activity, activity, null, _processPreferences, _sessionId);
-				retval							=		_rightToolContainer.ActivateTool(_rightToolId, ToolStateEnum.Editable, _rightToolCLRType, toolContext, null);
+					ContextTypeEnum.ActivityToolContext, activity, null, _processPreferences, _sessionId);
+				retval							=		_rightToolContainer.ActivateTool(_rightToolId, ToolStateEnum.ReadWrite, _rightToolCLRType, toolContext, null);
 				if (!retval) return false;
 			}
 
@@ -1248,17 +1249,17 @@ namespace GALDALOR.BRIX.Workflow.Win
 
 		public int Start(Guid activityId, out DSWorkflow changes)
 		{
-			return Transition(TransitionTypeEnum.Activate, ExecutionStateEnum.InProgress, activityId, out changes);
+			return Transition(TransitionTypeEnum.Activate, ExecutionStateEnum.Started, activityId, out changes);
 		}
 
 		public int Complete(Guid activityId, out DSWorkflow changes)
 		{
-			return Transition(TransitionTypeEnum.Complete, ExecutionStateEnum.ClosedCompleted, activityId, out changes);
+			return Transition(TransitionTypeEnum.Complete, ExecutionStateEnum.Completed, activityId, out changes);
 		}
 
 		public int Unstart(Guid activityId, out DSWorkflow changes)
 		{
-			return Transition(TransitionTypeEnum.Unstart, ExecutionStateEnum.OpenNotRunning, activityId, out changes);
+			return Transition(TransitionTypeEnum.Unstart, ExecutionStateEnum.NotStarted, activityId, out changes);
 		}
 
 		public int Suspend(Guid activityId, out DSWorkflow changes)
@@ -1268,12 +1269,12 @@ namespace GALDALOR.BRIX.Workflow.Win
 
 		public int Resume(Guid activityId, out DSWorkflow changes)
 		{
-			return Transition(TransitionTypeEnum.Resume, ExecutionStateEnum.InProgress, activityId, out changes);
+			return Transition(TransitionTypeEnum.Resume, ExecutionStateEnum.Started, activityId, out changes);
 		}
 
 		public int Terminate(Guid activityId, out DSWorkflow changes)
 		{
-			return Transition(TransitionTypeEnum.Terminate, ExecutionStateEnum.ClosedTerminated, activityId, out changes);
+			return Transition(TransitionTypeEnum.Terminate, ExecutionStateEnum.Terminated, activityId, out changes);
 		}
 
 		public bool StartHierarchy(Guid activityOID, bool startNotStarted, bool startCompleted, bool startTerminated, out string errorMsg)
@@ -2125,7 +2126,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 			if (_clientBehaviour != null)
 			{
 				ContextPropertyCollection toolContext	=		ContextClientDSF.CreateContext
-					(ContextTypeEnum.Activity, RootActivity, null, _processPreferences, _sessionId);
+					(ContextTypeEnum.ActivityToolContext, RootActivity, null, _processPreferences, _sessionId);
 				_clientBehaviour.InitialiseContext(this, RootActivity, toolContext, null);
 				if (!_clientBehaviour.BeforeDeleteProcess()) 
 				{
@@ -2185,7 +2186,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 
 		private void RenderResources(ToolStateEnum toolstate)
 		{
-			ShortCutVisualisationEnum visualisation	=	ShortCutVisualisationEnum.ShowNothing;
+			ShortCutVisualisationEnum visualisation	=	ShortCutVisualisationEnum.FlatHorizontalToolBar;
 
 			// tool shortcuts
 			_toolShortcuts						=		null;
@@ -2219,7 +2220,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 		{
 			// Only the Editable state enables actions. ReadOnly and any other state disable the
 			// resource bar and the actions menu.
-			bool setEnabled						=		toolState == ToolStateEnum.Editable ? true : false;
+			bool setEnabled						=		toolState == ToolStateEnum.ReadWrite ? true : false;
 
 			_resourceToolBar.EnableToolBar		=		setEnabled;
 			_menuActions.Enabled				=		setEnabled;
@@ -2522,7 +2523,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 			// Context
 			CActivity activity					=		ProcessDataSet.CActivityTable.FindByC_OID(this._currentActivityOID);
 			ContextPropertyCollection toolContext	=		ContextClientDSF.CreateContext
-				(ContextTypeEnum.Activity, activity, null, _processPreferences, _sessionId);
+				(ContextTypeEnum.ActivityToolContext, activity, null, _processPreferences, _sessionId);
 
 			// tool server callback
 			ITool tool							=		_toolContainer.ActiveTool as ITool;

@@ -527,7 +527,7 @@ namespace GALDALOR.BRIX.Workflow.Win
             this.workflowResourcesToolBar1.Name = "workflowResourcesToolBar1";
             this.workflowResourcesToolBar1.RightAligned = true;
             this.workflowResourcesToolBar1.Shortcuts = null;
-            this.workflowResourcesToolBar1.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.BigIcon;
+            this.workflowResourcesToolBar1.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.FlatHorizontalToolBar;
             this.workflowResourcesToolBar1.Size = new System.Drawing.Size(427, 22);
             this.workflowResourcesToolBar1.TabIndex = 5;
             // 
@@ -562,7 +562,7 @@ namespace GALDALOR.BRIX.Workflow.Win
             this.workflowResourcesToolBar2.Name = "workflowResourcesToolBar2";
             this.workflowResourcesToolBar2.RightAligned = false;
             this.workflowResourcesToolBar2.Shortcuts = null;
-            this.workflowResourcesToolBar2.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.BigIcon;
+            this.workflowResourcesToolBar2.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.FlatHorizontalToolBar;
             this.workflowResourcesToolBar2.Size = new System.Drawing.Size(105, 34);
             this.workflowResourcesToolBar2.TabIndex = 5;
             // 
@@ -1131,7 +1131,7 @@ namespace GALDALOR.BRIX.Workflow.Win
             DSWorkflow.CActivity activity = _executionDC.CurrentActivity;
             if (activity == null) return;
 
-            ContextProperty processProp = new ContextProperty("PLAItemId", activity.C_OID, PropertyType.OBJECTID, "");
+            ContextProperty processProp = new ContextProperty("PLAItemId", activity.C_OID, PropertyType.Guid, "");
             ContextPropertyCollection toolContext = new ContextPropertyCollection();
             toolContext.Add("PLAItemId", processProp);
 
@@ -1176,7 +1176,7 @@ namespace GALDALOR.BRIX.Workflow.Win
             if (activity == null) return;
 
             // Create Context for Control
-            ContextPropertyCollection context = ContextClientDSF.CreateContext(ContextTypeEnum.ActivityDetails, activity);
+            ContextPropertyCollection context = ContextClientDSF.CreateContext(ContextTypeEnum.ActivityToolContext, activity);
 
             // Create Process overview control
             ActivityOverviewTool activityOverview = new ActivityOverviewTool();

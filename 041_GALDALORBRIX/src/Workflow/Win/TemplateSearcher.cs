@@ -190,7 +190,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 
             ToolForm form = new ToolForm(base.DesktopController);
             // The context is shared, not copied, so changes made by the dialog reach the caller.
-            form.SetToolChild(tool, ToolContext);
+            form.SetToolChild(tool, ToolContext, null);
             form.StartPosition = FormStartPosition.CenterParent;
             form.Text = "Select Template";
             form.ShowButtons = true;

@@ -32,7 +32,7 @@ namespace GALDALOR.BRIX.Workflow.Win
             this.InitializeComponent();
             // Items whose activity has no icon get this transparent bitmap, so their text lines up
             // with items that do have icons.
-            this._defaultImage = Resources.TransparentIcon.ToBitmap();
+            this._defaultImage = new System.Drawing.Bitmap(16, 16);
             // The same "WF" prefix is passed to every panel and item, so the bar and its children
             // pick up one skin.
             base.SkinPrefix = "WF";
@@ -563,7 +563,7 @@ namespace GALDALOR.BRIX.Workflow.Win
             // items that may have been disabled earlier.
             itm.ItemStatus = ItemStatus.Enabled;
 
-            if (ConnectionType == BFConnectionType.Remote)
+            if (ConnectionType == BFConnectionType.Offline)
             {
                 // In remote mode dont allow the running of activities not checked out for the user.
                 if (!ActivityDSF.IsCheckedOut(activity))
@@ -575,7 +575,7 @@ namespace GALDALOR.BRIX.Workflow.Win
                 ExecutionErrorTypeEnum errorType;
                 // Activities in the INSTALL state skip the CanStart check and stay enabled in
                 // non-remote mode.
-                if (activity.mExecutionState != (int)ExecutionStateEnum.INSTALL)
+                if (activity.mExecutionState != (int)ExecutionStateEnum.NotStarted)
                 {
                     if (!ExecuteDSF.CanStart(activity, UserInfo.UserName, null, false, false, out error, out errorType))
                     {
@@ -589,17 +589,17 @@ namespace GALDALOR.BRIX.Workflow.Win
 
             switch ((ExecutionStateEnum)activity.mExecutionState)
             {
-                case ExecutionStateEnum.INSTALL:
-                    itm.ItemDecoration = ItemDecoration.New;
+                case ExecutionStateEnum.NotStarted:
+                    itm.ItemDecoration = ItemDecoration.None;
                     break;
-                case ExecutionStateEnum.SUSPENDED:
-                    itm.ItemDecoration = ItemDecoration.Away;
+                case ExecutionStateEnum.Suspended:
+                    itm.ItemDecoration = ItemDecoration.None;
                     break;
-                case ExecutionStateEnum.COMPLETED:
-                    itm.ItemDecoration = ItemDecoration.Finished;
+                case ExecutionStateEnum.Completed:
+                    itm.ItemDecoration = ItemDecoration.Completed;
                     break;
-                case ExecutionStateEnum.RUNNING:
-                    itm.ItemDecoration = ItemDecoration.InProgress;
+                case ExecutionStateEnum.Started:
+                    itm.ItemDecoration = ItemDecoration.Edit;
                     break;
             }
         }

@@ -155,7 +155,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 					rootId = act.IsmRootOIDNull() ? act.C_OID : act.mRootOID;					
 					// The offline icon replaces the project icon when the activity is itself
 					// offline, or when the flag is set and its root job is checked out.
-					if ((act.mExecutionState == (int)ExecutionStateEnum.stateJobOffline) ||
+					if ((act.mExecutionState == (int)ExecutionStateEnum.CheckedOut) ||
 						(showAllAsOfflineIfJobOffline && OfflineCacheManager.Instance.IsCheckedOut(rootId, true, userInfo)))
 					{//job is offline or all jobs worked on offline are to be logged as offline
 						iconToUse = act.rCProjectInfo.mOfflineIcon;
@@ -193,7 +193,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 				}
 				// All missing icons are logged together in one entry after the loop rather than
 				// once per activity.
-				BxLog.LogError("WorkflowToolsUtil.UpdateIconIndices", "Missing icons in icon resource files: " + sb.ToString(), userInfo.UserName, Tracing2.Operation, false);
+				BxLog.LogError("WorkflowToolsUtil.UpdateIconIndices", "Missing icons in icon resource files: " + sb.ToString(), userInfo.UserName, GALDALOR.BRIX.Workflow.Tracing.Operation, false);
 			}
 		}
 		
@@ -348,7 +348,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 			DSWorkflow savedResultDs;
 			// Creates the item as persistent data with empty defaults. The row is read from the
 			// returned dataset, not from ds.
-			Guid newOID = wf.AddDataItem(activityOID, key, "", UsageTypeEnum.PersistentData, false, false, false, "", "", Guid.Empty, out savedResultDs);
+			Guid newOID = wf.AddDataItem(activityOID, key, "", UsageTypeEnum.Internal, false, false, false, "", "", Guid.Empty, out savedResultDs);
 			d = savedResultDs.CDataItemTable.FindByC_OID(newOID);
 			return d;
 		}

@@ -123,7 +123,7 @@ namespace GALDALOR.BRIX.Workflow.Win
             // Each property also carries the item name as its display text.
             ContextPropertyCollection ctx = new ContextPropertyCollection(3);
 
-            ctx.Add(WorklistOIDKey, new ContextProperty(WorklistOIDKey, item.OID, PropertyType.Oid, item.Name));
+            ctx.Add(WorklistOIDKey, new ContextProperty(WorklistOIDKey, item.OID, PropertyType.Guid, item.Name));
             ctx.Add(WorklistIDKey, new ContextProperty(WorklistIDKey, item.ID, PropertyType.String, item.Name));
             ctx.Add(WorklistNameKey, new ContextProperty(WorklistNameKey, item.Name, PropertyType.String, item.Name));
 
@@ -149,7 +149,7 @@ namespace GALDALOR.BRIX.Workflow.Win
 			form.StartPosition = FormStartPosition.CenterParent;
 			form.Text = "Select Responsible";
             // The dialog receives a copy, so edits inside it do not alter this searcher's context.
-            form.SetToolChild(tool, ToolContext.Copy());
+            form.SetToolChild(tool, ToolContext.Copy(), null);
 
  			tool.ButtonOK = form.ButtonOK;
             tool.ButtonCancel = form.ButtonCancel;

@@ -98,7 +98,7 @@ namespace GALDALOR.BRIX.Workflow
             if (!IsCheckOutEnabled(offlineBehaviour, rootActivity.C_OID, out errorMessage))
                 return false;
 
-            ContextPropertyCollection context = ContextClientDSF.CreateContext(ContextTypeEnum.OfflineBringOnline, rootActivity);
+            ContextPropertyCollection context = ContextClientDSF.CreateContext(ContextTypeEnum.OfflineContext, rootActivity);
             if (!offlineBehaviour.CanCheckOut(ds, rootActivity.C_OID, context, out errorMessage))
                 return false;
 
@@ -231,7 +231,7 @@ namespace GALDALOR.BRIX.Workflow
 			DSWorkflow.CActivity rootActivity = ds.CActivityTable.FindByC_OID(rootActivityOID);
 
             string offlineKey = rootActivity.C_OID.ToString();
-            ContextPropertyCollection context = ContextClientDSF.CreateContext(ContextTypeEnum.OfflineBringOnline, rootActivity);
+            ContextPropertyCollection context = ContextClientDSF.CreateContext(ContextTypeEnum.OfflineContext, rootActivity);
             if (!offlineBehaviour.CanCheckIn(offlineKey, ds, rootActivity.C_OID, context, out errorMessage))
                 return false;
 
@@ -298,7 +298,7 @@ namespace GALDALOR.BRIX.Workflow
             DSWorkflow ds = OfflineCacheManager.Instance.GetProcessFromCache(rootActivityOID, true, UserInfo, out isOlder);
 			DSWorkflow.CActivity rootActivity = ds.CActivityTable.FindByC_OID(rootActivityOID);
             string offlineKey = rootActivity.C_OID.ToString();
-            ContextPropertyCollection context = ContextClientDSF.CreateContext(ContextTypeEnum.OfflineBringOnline, rootActivity);
+            ContextPropertyCollection context = ContextClientDSF.CreateContext(ContextTypeEnum.OfflineContext, rootActivity);
 
             if (!offlineBehaviour.CanCheckIn(offlineKey, ds, rootActivity.C_OID, context, out errorMessage))
                 return false;
@@ -357,7 +357,7 @@ namespace GALDALOR.BRIX.Workflow
             DSWorkflow ds = OfflineCacheManager.Instance.GetProcessFromCache(rootActivityOID, true, UserInfo, out isOlder);
             DSWorkflow.CActivity rootActivity = ds.CActivityTable.FindByC_OID(rootActivityOID);
             string offlineKey = rootActivity.C_OID.ToString();
-            ContextPropertyCollection context = ContextClientDSF.CreateContext(ContextTypeEnum.OfflineBringOnline, rootActivity);
+            ContextPropertyCollection context = ContextClientDSF.CreateContext(ContextTypeEnum.OfflineContext, rootActivity);
 
             offlineBehaviour.Discard(offlineKey, ds, rootActivityOID, context, progress, out errorMessage);
             OfflineCacheManager.Instance.DeleteProcessFromCache(rootActivityOID, UserInfo);

@@ -160,21 +160,21 @@ namespace GALDALOR.BRIX.Workflow.Win.Editor
 
                 // External items count as an internal input when some activity produces them, and
                 // otherwise as an external input.
-                if (di.mUsageType == (int)DSWorkflow.CDataItem.UsageTypeEnum.External)
+                if (di.mUsageType == (int)UsageTypeEnum.External)
                 {
                     if (di.rRProducingSet().Length > 0)
                         type = TempDataItemType.InternalIn;
                     else
                         type = TempDataItemType.ExternalIn;
                 }
-                else if (di.mUsageType == (int)DSWorkflow.CDataItem.UsageTypeEnum.Internal)
+                else if (di.mUsageType == (int)UsageTypeEnum.Internal)
                 {
                     if (di.rRUsingSet().Length > 0)
                         type = TempDataItemType.InternalOut;
                     else
                         type = TempDataItemType.ExternalOut;
                 }
-                else if (di.mUsageType == (int)DSWorkflow.CDataItem.UsageTypeEnum.InternalInOut)
+                else if (di.mUsageType == (int)UsageTypeEnum.InOut)
                 {
                     bool producing = (di.rRProducingSet().Length > 0);
                     bool using_ = (di.rRUsingSet().Length > 0);
@@ -189,11 +189,11 @@ namespace GALDALOR.BRIX.Workflow.Win.Editor
                     else
                         type = TempDataItemType.ExternalInExternalOut;
                 }
-                else if (di.mUsageType == (int)DSWorkflow.CDataItem.UsageTypeEnum.Input)
+                else if (di.mUsageType == (int)UsageTypeEnum.In)
                 {
                     type = TempDataItemType.InternalInOut;
                 }
-                else if (di.mUsageType == (int)DSWorkflow.CDataItem.UsageTypeEnum.Output )
+                else if (di.mUsageType == (int)UsageTypeEnum.Out )
                 {
                     type = TempDataItemType.ExternalInExternalOut;
                 }

@@ -59,7 +59,7 @@ namespace GALDALOR.BRIX.Workflow.Win.Editor
 			// initialisation still updates the caption.
 			_controller.FileNameChanged += new System.EventHandler(_controller_FileNameChanged);
 			//initialise conmtroller
-			_controller.Initialise(Guid.NewGuid(), ToolStateEnum.Maximised, null, desktopController);
+			_controller.Initialise(Guid.NewGuid(), ToolStateEnum.ReadWrite, null, desktopController);
 			//Set child control and controller in PLA layer
 			base.SetToolChild(new ProcessTemplateTool(), null, _controller);
         }
@@ -85,7 +85,7 @@ namespace GALDALOR.BRIX.Workflow.Win.Editor
 			_controller = new ProcessTemplateController(fileName);
 			_controller.FileNameChanged += new System.EventHandler(_controller_FileNameChanged);
 			//initialise controller
-			_controller.Initialise(Guid.NewGuid(), ToolStateEnum.Maximised, null, desktopController);
+			_controller.Initialise(Guid.NewGuid(), ToolStateEnum.ReadWrite, null, desktopController);
 			//Set child control and controller in PLA layer
 			base.SetToolChild(new ProcessTemplateTool(), null, _controller);
 

@@ -18,6 +18,12 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
     {
         #region Enumerations
 
+        /// <summary>Occurs after an operation changed the listed jobs.</summary>
+        public event EventHandler OperationsWereCompleted;
+
+        /// <summary>Occurs when another activity becomes the selected one.</summary>
+        public event EventHandler SelectionChanged;
+
         public enum ActivityFilterEnum
         {
             MandatoryActivities,
@@ -197,14 +203,14 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             // Only the first and only selected activity's OID is passed; the handler works out its
             // job from that.
             bool success = behaviourHandler.SplitProcess(Controller.DesktopController, selectedActivities[0].C_OID);
-            // The cc event fires only when the operation reported success, so listeners refresh
+            // The OperationsWereCompleted event fires only when the operation reported success, so listeners refresh
             // the list only when something changed.
             if (success)
             {
-                if (cc != null)
+                if (OperationsWereCompleted != null)
                 {
                     if (success)
-                        cc(this, new EventArgs());
+                        OperationsWereCompleted(this, new EventArgs());
                 }
             }
             return success;
@@ -230,10 +236,10 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             bool success = behaviourHandler.MergeProcesses(Controller.DesktopController, processes);
             if (success)
             {
-                if (cc != null)
+                if (OperationsWereCompleted != null)
                 {
                     if (success)
-                        cc(this, new EventArgs());
+                        OperationsWereCompleted(this, new EventArgs());
                 }
             }
             return success;
@@ -253,7 +259,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
                 return false;
             }
 
-            // Unlike split, merge and move, this operation does not raise cc, so the list is not
+            // Unlike split, merge and move, this operation does not raise OperationsWereCompleted, so the list is not
             // refreshed after a date change.
             return behaviourHandler.SetEnclosureReceiveDate(Controller.DesktopController, selectedActivities[0].C_OID);
         }
@@ -275,10 +281,10 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             bool success = behaviourHandler.MoveProcess(Controller.DesktopController, selectedActivities[0].C_OID);
             if (success)
             {
-                if (cc != null)
+                if (OperationsWereCompleted != null)
                 {
                     if (success)
-                        cc(this, new EventArgs());
+                        OperationsWereCompleted(this, new EventArgs());
                 }
             }
             return success;
@@ -305,10 +311,10 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             if (!success)
                 MessageBox.Show(errMessage, "Error deleting job(s)");
 
-            // cc is raised even when deletion failed, so the list reloads either way and shows
+            // OperationsWereCompleted is raised even when deletion failed, so the list reloads either way and shows
             // whatever was actually removed.
-            if (cc != null)
-                cc(this, new EventArgs());
+            if (OperationsWereCompleted != null)
+                OperationsWereCompleted(this, new EventArgs());
         }
 
         /// <summary>
@@ -330,8 +336,8 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             manager.Position = 0;
             funDataGrid1.Select(0);
 
-            if (bz != null)
-                bz(this, new EventArgs());
+            if (SelectionChanged != null)
+                SelectionChanged(this, new EventArgs());
         }
 
         /// <summary>
@@ -376,8 +382,8 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 
                 // The selection event is raised only when the position actually moved, so
                 // selecting the row that is already current stays silent.
-                if (position != manager.Position && bz != null)
-                    bz(this, new EventArgs());
+                if (position != manager.Position && SelectionChanged != null)
+                    SelectionChanged(this, new EventArgs());
             }
         }
 

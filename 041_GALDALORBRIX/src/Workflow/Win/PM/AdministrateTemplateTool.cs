@@ -217,7 +217,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             // Always Enabled for this tool.
             get
             {
-                return GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.Enabled;
+                return GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.FlatHorizontalToolBar;
             }
         }
         #region Private Functions

@@ -113,6 +113,9 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             this.funDataGrid1.SelectionForeColor = System.Drawing.Color.White;
             this.funDataGrid1.Size = new System.Drawing.Size( 448, 220 );
             this.funDataGrid1.TabIndex = 0;
+            // Distinct names before adding: Mono refuses two styles with the same (empty) mapping name.
+            this.tableStyleHierarchy.MappingName = "tableStyleHierarchy";
+            this.tableStyleActivity.MappingName = "tableStyleActivity";
             this.funDataGrid1.TableStyles.AddRange( new System.Windows.Forms.DataGridTableStyle[] {
             this.tableStyleHierarchy,
             this.tableStyleActivity} );
@@ -147,7 +150,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             this.tableStyleHierarchy.HeaderBackColor = System.Drawing.Color.Gainsboro;
             this.tableStyleHierarchy.HeaderForeColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 17 ) ) ) ), ( (int)( ( (byte)( 85 ) ) ) ), ( (int)( ( (byte)( 147 ) ) ) ) );
             this.tableStyleHierarchy.LinkColor = System.Drawing.Color.FromArgb( ( (int)( ( (byte)( 17 ) ) ) ), ( (int)( ( (byte)( 85 ) ) ) ), ( (int)( ( (byte)( 147 ) ) ) ) );
-            this.tableStyleHierarchy.MappingName = "";
+            this.tableStyleHierarchy.MappingName = "tableStyleHierarchy";
             this.tableStyleHierarchy.MaxSizeColumns = new string[] {
         "mActivityName",
         "mOperation",
@@ -318,7 +321,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             this.labelColumn13,
             this.labelColumn12} );
             this.tableStyleActivity.HeaderForeColor = System.Drawing.SystemColors.ControlText;
-            this.tableStyleActivity.MappingName = "";
+            this.tableStyleActivity.MappingName = "tableStyleActivity";
             this.tableStyleActivity.MaxSizeColumns = new string[] {
         "mOperation",
         "mLoggedByName",
@@ -463,7 +466,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             this.funToolBar1.Name = "funToolBar1";
             this.funToolBar1.NavigationItems = null;
             this.funToolBar1.RightAligned = true;
-            this.funToolBar1.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.None;
+            this.funToolBar1.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.FlatHorizontalToolBar;
             this.funToolBar1.ShowToolTips = true;
             this.funToolBar1.Size = new System.Drawing.Size( 448, 28 );
             this.funToolBar1.TabIndex = 1;
@@ -574,12 +577,12 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             // selection leaves both mappings as they were.
             if (this.AuditLogSelection == PMAuditLogController.AuditLogSelectionEnum.ActivityIncludingHierarchy)
             {
-                tableStyleActivity.MappingName = string.Empty;
+                tableStyleActivity.MappingName = "tableStyleActivity";
                 tableStyleHierarchy.MappingName = "CAuditLogEntry";
             }
             else if (this.AuditLogSelection == PMAuditLogController.AuditLogSelectionEnum.CurrentActivity)
             {
-                tableStyleHierarchy.MappingName = string.Empty;
+                tableStyleHierarchy.MappingName = "tableStyleHierarchy";
                 tableStyleActivity.MappingName = "CAuditLogEntry";
             }
 

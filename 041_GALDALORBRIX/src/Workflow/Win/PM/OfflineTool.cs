@@ -619,7 +619,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 				
 				// only enable when the tool is on top
 				// otherwise the OperationControllerBase was not reset properly
-				return ctrl.ToolState == ToolStateEnum.Top;
+				return ctrl.ToolState == ToolStateEnum.ReadWrite;
 			}
 		}
 

@@ -750,7 +750,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 			// Fields are editable only while the tool is executing, the controller is enabled and
 			// read-only mode is off.
 			bool updateAllowed =
-				_abc.ToolState == ToolStateEnum.Execute	&&
+				_abc.ToolState == ToolStateEnum.ReadWrite	&&
 				_abc.IsEnabled &&
 				ShowProjectDetailsReadOnly==false;
 

@@ -257,7 +257,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM {
 		/// Get the visualisation of shortcut items.
 		/// </summary>
 		public override ShortCutVisualisationEnum ShortcutsVisualisation {
-			get{return ShortCutVisualisationEnum.Default;}
+			get{return ShortCutVisualisationEnum.FlatHorizontalToolBar;}
 		}
 
 		public override bool Initialise() {
@@ -281,13 +281,13 @@ namespace GALDALOR.BRIX.Workflow.Win.PM {
 
 			// Job Id for related jobs and history
 			DSWorkflow.CActivity root = ActivityDSF.FindRoot(_ctrl.WorkflowDataSet);
-			ContextProperty cp = new ContextProperty("PLARootItemId", root.C_OID, PropertyType.Number, "");
+			ContextProperty cp = new ContextProperty("PLARootItemId", root.C_OID, PropertyType.Guid, "");
 			// Both tools are keyed on the root activity's id, found after base.EnterTool has
 			// loaded the job.
 			relatedProcessTool1.Controller.ToolContext.Add("PLARootItemId", cp);
 
 			// Job Id for Audit Log (only activities can have audit logs)
-			cp = new ContextProperty("PLAItemId", root.C_OID, PropertyType.Number, "");
+			cp = new ContextProperty("PLAItemId", root.C_OID, PropertyType.Guid, "");
 			auditLogTool1.Controller.ToolContext.Add("PLAItemId", cp);
 
 			// Show/hide related tabs
@@ -343,7 +343,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM {
 
 			// The shortcut is enabled only at runtime, when the controller is enabled, online and
 			// allows reassignment for the root activity.
-			bool runtime = (_ctrl.ToolState==ToolStateEnum.Runtime && _ctrl.IsEnabled);
+			bool runtime = (_ctrl.ToolState==ToolStateEnum.ReadWrite && _ctrl.IsEnabled);
 			bool offline = (_ctrl.IsOffline);
 
 			DSWorkflow.CActivity[] aArr = new DSWorkflow.CActivity[]{ActivityDSF.FindRoot(_ctrl.WorkflowDataSet)};

@@ -323,7 +323,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
          this.funToolBar1.Name = "funToolBar1";
          this.funToolBar1.NavigationItems = null;
          this.funToolBar1.RightAligned = false;
-         this.funToolBar1.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.Popup;
+         this.funToolBar1.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.HorizontalToolBarUsingDropDownMenu;
          this.funToolBar1.ShowToolTips = true;
          this.funToolBar1.Size = new System.Drawing.Size(600, 28);
          this.funToolBar1.TabIndex = 2;

@@ -552,7 +552,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 
         private bool HasActivitiesOffline()
         {
-            long[] ids = OfflineDSF.GetOfflineIds(_ctrl.WorkflowDataSet);
+            Guid[] ids = OfflineDSF.GetOfflineIds(_ctrl.WorkflowDataSet);
             // Any offline id counts, whichever role it belongs to.
             if (ids.Length > 0)
                 return true;
@@ -791,7 +791,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
         private void UpdateUI()
         {
             PMActivityListController ctrl = Controller as PMActivityListController;
-            bool singleCtrl = ctrl.ToolState == ToolStateEnum.Single && ctrl.IsEnabled;
+            bool singleCtrl = ctrl.ToolState == ToolStateEnum.ReadWrite && ctrl.IsEnabled;
             bool inProgressWOSubset = ctrl.IsOffline;
             // Get if a responsible is valid
             DSWorkflow.CRole sr = SelectedRole;

@@ -310,7 +310,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 
         public override ShortCutVisualisationEnum ShortcutsVisualisation
         {
-            get { return ShortCutVisualisationEnum.InMenu; }
+            get { return ShortCutVisualisationEnum.HorizontalToolBarUsingDropDownMenu; }
         }
 
         private void CreateShortcutsAndConfigureTool()
@@ -338,7 +338,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             }
             
             NavigationItem[] shortcuts = activityListTool1.CreateShortcutsAndConfigureTool(reassignActivitiesName, reassignActivitiesOption, reassignRolesName, roleMappingOption, reassignJobResponsibilityName,
-                showEditComment, showChangeDueDate, showCompleteProcess, showTerminateProcess, showDeleteJob, showEditOnHold, false, false);
+                showCompleteProcess, showChangeDueDate, showEditComment, showTerminateProcess, showDeleteJob, showEditOnHold, false, false);
             
             System.Collections.ArrayList nicShortcuts = new System.Collections.ArrayList();
             nicShortcuts.AddRange(shortcuts);
@@ -447,7 +447,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
         {
             PMActivityListController ctrl = Controller as PMActivityListController;
             // Operations are enabled only while the tool is entered and the controller is enabled.
-            bool isEnabled = ctrl.ToolState == ToolStateEnum.Entered && ctrl.IsEnabled;
+            bool isEnabled = ctrl.ToolState == ToolStateEnum.ReadWrite && ctrl.IsEnabled;
             bool isMultipleActivitiesSelected = activityListTool1.MultipleActivitiesSelected;
             bool isActivitySelected = false;
             bool isExplorerOffline = ctrl.IsExplorerOffline;

@@ -616,13 +616,13 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 
 			if (chbActive.Checked)
 			{
-				exStateEnum = exStateEnum | ExecutionStateEnum.Suspended | ExecutionStateEnum.Active | ExecutionStateEnum.Initiated | ExecutionStateEnum.Completed;
+				exStateEnum = exStateEnum | ExecutionStateEnum.Suspended | ExecutionStateEnum.Started | ExecutionStateEnum.NotStarted | ExecutionStateEnum.Completed;
 
 				sbExState.Append("Active");
 			}
 			if (chbHistoric.Checked)
 			{
-				exStateEnum = exStateEnum | ExecutionStateEnum.Historic;
+				exStateEnum = exStateEnum | (ExecutionStateEnum.Completed | ExecutionStateEnum.Terminated);
 				if (sbExState.Length != 0)
 					sbExState.Append(" OR ");
 				sbExState.Append("Historic");
@@ -652,13 +652,13 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 		private void SetLastExecutionStateQuery(int queryID)
 		{
 			ExecutionStateEnum queryExState = ExecutionStateEnum.Suspended |
-				ExecutionStateEnum.Initiated | ExecutionStateEnum.Active;
+				ExecutionStateEnum.NotStarted | ExecutionStateEnum.Started;
 			// Each box is ticked only when every bit of its group is set in the stored value; a
 			// value holding only part of the Active group leaves Active unticked.
 			this.chbActive.Checked = ((queryID & (int)queryExState) == (int)queryExState);
 			queryExState = ExecutionStateEnum.Terminated;
 			this.chbTerminated.Checked = ((queryID & (int)queryExState) == (int)queryExState);
-			queryExState = ExecutionStateEnum.Historic;
+			queryExState = (ExecutionStateEnum.Completed | ExecutionStateEnum.Terminated);
 			this.chbHistoric.Checked = ((queryID & (int)queryExState) == (int)queryExState);
 		}
 

@@ -45,7 +45,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             this.commentTextBox = new System.Windows.Forms.TextBox();
             this.panel1 = new System.Windows.Forms.Panel();
             this.panel2 = new System.Windows.Forms.Panel();
-            this.responsibleSelector = new GALDALOR.BRIX.Workflow.Win.ResponsibleSelector();
+            this.responsibleSelector = new GALDALOR.BRIX.Workflow.Win.PM.ResponsibleSelector();
             this.splitter1 = new System.Windows.Forms.Splitter();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView)).BeginInit();
             this.panel1.SuspendLayout();

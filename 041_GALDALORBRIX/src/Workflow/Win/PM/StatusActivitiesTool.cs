@@ -116,7 +116,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
          this.activityListTool1.Name = "activityListTool1";
          this.activityListTool1.SpecifiedActivityId = new System.Guid("00000000-0000-0000-0000-000000000000");
          this.activityListTool1.TableStyleName = "tableStyleWorklist";
-         this.activityListTool1.Worklistmode = GALDALOR.BRIX.Workflow.Win.PM.WorkflowModeEnum.None;
+         this.activityListTool1.Worklistmode = GALDALOR.BRIX.Workflow.WorkflowModeEnum.None;
          this.activityListTool1.Size = new System.Drawing.Size(688, 99);
          this.activityListTool1.TabIndex = 2;
          // 
@@ -212,7 +212,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
          this.funToolBar1.Name = "funToolBar1";
          this.funToolBar1.NavigationItems = null;
          this.funToolBar1.RightAligned = true;
-         this.funToolBar1.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.IconAndIconText;
+         this.funToolBar1.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.FlatHorizontalToolBar;
          this.funToolBar1.ShowToolTips = true;
          this.funToolBar1.Size = new System.Drawing.Size(688, 28);
          this.funToolBar1.TabIndex = 14;
@@ -318,7 +318,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
       {
          PMActivityListController ctrl = Controller as PMActivityListController;
          // The tool counts as active only when it is open and enabled.
-         bool toolActive = ctrl.ToolState == ToolStateEnum.Open && ctrl.IsEnabled; 
+         bool toolActive = ctrl.ToolState == ToolStateEnum.ReadWrite && ctrl.IsEnabled; 
          bool selection = false;
          bool multipleSelection = activityListTool1.MultipleActivitiesSelected;
          bool isOffline = ctrl.IsOffline;

@@ -59,7 +59,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
                 properties.Add("CProjectInfo.mTemplateName", new ContextProperty("CProjectInfo.mTemplateName", "%"));
                 // Only active templates are requested. The list is sorted by template name before
                 // the names are copied.
-                properties.Add("ActiveTemplatesOnly", new ContextProperty("ActiveTemplatesOnly", true, PropertyType.PreferenceFilter, ""));
+                properties.Add("ActiveTemplatesOnly", new ContextProperty("ActiveTemplatesOnly", true, PropertyType.Boolean, ""));
                 DSWorkflow wds = c.GetActivities(properties.GetCommaSeparatedContext(), true, true);
 
                 DataView dv = new DataView(wds.CProjectInfoTable);

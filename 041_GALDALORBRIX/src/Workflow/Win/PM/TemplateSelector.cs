@@ -88,7 +88,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 				// Values set before ToolContext exists are silently dropped, so these setters must
 				// run after the context is assigned.
 				if (ToolContext != null)
-					ToolContext.Add("ActiveTemplatesOnly", new ContextProperty("ActiveTemplatesOnly", value, PropertyType.ptBoolean, ""));
+					ToolContext.Add("ActiveTemplatesOnly", new ContextProperty("ActiveTemplatesOnly", value, PropertyType.Boolean, ""));
 			}
 		}
 
@@ -102,7 +102,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 			{
 				// The "Filter" argument ties this flag to the filter lookup.
 				if (ToolContext != null)
-					ToolContext.Add("FilterTemplates", new ContextProperty("FilterTemplates", value, PropertyType.ptBoolean, "Filter"));
+					ToolContext.Add("FilterTemplates", new ContextProperty("FilterTemplates", value, PropertyType.Boolean, "Filter"));
 			}
 		}
 		/// <summary>
@@ -110,7 +110,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 		/// </summary>
 		public bool DisplayActiveTemplateCheckbox
 		{
-			set { if (ToolContext != null) ToolContext.Add("DisplayCHBActiveTemplates", new ContextProperty("DisplayCHBActiveTemplates", value, PropertyType.ptBoolean, "")); }
+			set { if (ToolContext != null) ToolContext.Add("DisplayCHBActiveTemplates", new ContextProperty("DisplayCHBActiveTemplates", value, PropertyType.Boolean, "")); }
 		}
 
         public bool UseSearcher

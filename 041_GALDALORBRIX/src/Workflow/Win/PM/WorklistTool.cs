@@ -278,7 +278,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             this.funToolBar1.Name = "funToolBar1";
             this.funToolBar1.NavigationItems = null;
             this.funToolBar1.RightAligned = false;
-            this.funToolBar1.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.NoVisualisation;
+            this.funToolBar1.ShortcutsVisualisation = GALDALOR.BRIX.Win.PLA.ShortCutVisualisationEnum.FlatHorizontalToolBar;
             this.funToolBar1.ShowToolTips = true;
             this.funToolBar1.Size = new System.Drawing.Size(77, 26);
             this.funToolBar1.TabIndex = 3;
@@ -533,7 +533,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 
         public override ShortCutVisualisationEnum ShortcutsVisualisation
         {
-            get { return ShortCutVisualisationEnum.UseNaviBar; }
+            get { return ShortCutVisualisationEnum.FlatHorizontalToolBar; }
         }
         #endregion
 
@@ -865,10 +865,10 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 
                 if (chbActiveJobs.Checked)
                     excludefilter = excludefilter
-                        | ExecutionStateEnum.Created
+                        | ExecutionStateEnum.NotStarted
                         | ExecutionStateEnum.Started
                         | ExecutionStateEnum.Suspended
-                        | ExecutionStateEnum.Undeterminate;
+                        | ExecutionStateEnum.Unknown;
 
                 if (chbCompletedJobs.Checked)
                     excludefilter |= ExecutionStateEnum.Completed;
@@ -895,7 +895,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 
             // Every shortcut and menu entry below needs the controller both started (AfterStart)
             // and enabled.
-            bool enabled = _pmActivityListController.ToolState == ToolStateEnum.AfterStart
+            bool enabled = _pmActivityListController.ToolState == ToolStateEnum.ReadWrite
                 && _pmActivityListController.IsEnabled;
 
             bool multipleActivitiesSelected = activityListTool1.MultipleActivitiesSelected;
