@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using System.Collections.Generic;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.Basis;
 using System.Globalization;
 

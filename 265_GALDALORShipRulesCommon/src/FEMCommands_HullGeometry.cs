@@ -3,15 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using GALDALOR.Nauticus.Hull.Basis.Auxiliary;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Functions;
-using GALDALOR.Nauticus.Hull.CsisModel.CriticalRegions;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary.CalculationSetupHandler.Data;
-using GALDALOR.ShipRules.RuleServiceLibrary.CalculationSetupHandler;
 
 namespace GALDALOR.ShipRules.Common
 {
@@ -167,7 +161,7 @@ namespace GALDALOR.ShipRules.Common
             if (curve == null)
             {
                 //NOTE: IT IS IMPORTANT THAT THE DECK CORNER CURVE IS ADDED FIRST
-                curve = CreateCurve("DeckCorner", HullGeometryCurveTypeEnum.Deck, D);
+                curve = CreateCurve("DeckCorner", HullGeometryCurveTypeEnum.DeckCorner, D);
                 curves.Add(curve);
 
                 //Add curve point
@@ -232,7 +226,7 @@ namespace GALDALOR.ShipRules.Common
             HullGeometryCurveTypeEnum type = GetCurveType(sourceCurve);
             // A copy of the deck curve becomes a waterline. GetDeckCornerCurve returns the first
             // deck curve it finds, so a second deck curve would never be used.
-            if (type == HullGeometryCurveTypeEnum.Deck)
+            if (type == HullGeometryCurveTypeEnum.DeckCorner)
                 type = HullGeometryCurveTypeEnum.Waterline;
 
             HullGeometryDS.CHullGeometryCurveRow destinationCurve = CreateCurve("Copy of " + GetCurveName(sourceCurve), type, GetCurveZ(sourceCurve));
@@ -316,7 +310,7 @@ namespace GALDALOR.ShipRules.Common
             HullGeometryDS.CHullGeometryCurveRow curve = null;
             for (int x = 0; x < curves.Count && curve == null; x++)
             {
-                if (GetCurveType(curves[x]) == HullGeometryCurveTypeEnum.Deck)
+                if (GetCurveType(curves[x]) == HullGeometryCurveTypeEnum.DeckCorner)
                     curve = curves[x];
             }
 
@@ -635,7 +629,7 @@ namespace GALDALOR.ShipRules.Common
                 return;
 
             //Only do waterlines (deck cure is totally dependent on waterline curve points
-            if (GetCurveType(curve) == HullGeometryCurveTypeEnum.Deck)
+            if (GetCurveType(curve) == HullGeometryCurveTypeEnum.DeckCorner)
                 return;
 
             //Find all points in the curve and update them all if needed
@@ -737,7 +731,7 @@ namespace GALDALOR.ShipRules.Common
             double z = 0;
             // For any curve that is not the deck curve, a point's Z is taken from its parent curve
             // and the point's own mZ is ignored. Only deck points use their stored Z.
-            if ((curvePoint.CHullGeometryCurveRow != null) && (GetCurveType(curvePoint.CHullGeometryCurveRow) != HullGeometryCurveTypeEnum.Deck))
+            if ((curvePoint.CHullGeometryCurveRow != null) && (GetCurveType(curvePoint.CHullGeometryCurveRow) != HullGeometryCurveTypeEnum.DeckCorner))
                 z = GetCurveZ(curvePoint.CHullGeometryCurveRow);
             else if (!curvePoint.IsmZNull())
                 z = curvePoint.mZ / 1000.0;

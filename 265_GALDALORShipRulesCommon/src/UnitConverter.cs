@@ -109,5 +109,8 @@ namespace GALDALOR.ShipRules.Common
 
         public static double ConvertDensity(double value, MassUnit fromMass, LengthUnit fromLength, ForceUnit toForce, TimeUnit toTime, LengthUnit toLength)
             => value * (Kilograms(fromMass) / Math.Pow(Metres(fromLength), 3)) / (Kilograms(toForce, toTime, toLength) / Math.Pow(Metres(toLength), 3));
+
+        public static double ConvertDensity(double value, ForceUnit fromForce, TimeUnit fromTime, LengthUnit fromLength, ForceUnit toForce, TimeUnit toTime, LengthUnit toLength)
+            => value * (Kilograms(fromForce, fromTime, fromLength) / Math.Pow(Metres(fromLength), 3)) / (Kilograms(toForce, toTime, toLength) / Math.Pow(Metres(toLength), 3));
     }
 }

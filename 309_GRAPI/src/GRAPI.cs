@@ -75,7 +75,7 @@ namespace GRAPI
         public AttributeValue<string> time => Attribute("time", s => s);
     }
 
-    public class SystemType : TypeBase
+    public partial class SystemType : TypeBase
     {
         public SystemType(XmlNode node) : base(node) { }
         public ElementList<MainDimensionsType> MainDimensions => Elements("MainDimensions", n => new MainDimensionsType(n));

@@ -88,6 +88,9 @@ namespace Altova.Xml
             throw new ArgumentOutOfRangeException(nameof(index));
         }
 
+        /// <summary>The element at a zero-based index, as At.</summary>
+        public T this[int index] => At(index);
+
         /// <summary>Removes the first element of this name.</summary>
         public void Remove()
         {
