@@ -46,10 +46,11 @@ namespace GALDALOR.ShipRules.Common
         doCheck = false;
         LogFileText("Was not able to load XML file: " + _xmlFileName2);
       }
-      // If either file fails to load, this return skips LogFileClose, so the log writer is never
-      // closed or flushed here.
       if (!doCheck)
+      {
+        LogFileClose();
         return;
+      }
       // One exception ends every check that comes after it. The message is logged and the log is
       // still closed below.
       try

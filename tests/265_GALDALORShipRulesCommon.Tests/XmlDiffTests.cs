@@ -31,5 +31,17 @@ namespace GALDALORShipRulesCommon.Tests
             Assert.Contains("PL9 was not found in XML file 2", lines);
             Assert.Equal(3, lines.Length);
         }
+
+        [Fact]
+        public void MissingFileIsReportedInTheLog()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            string log = Path.Combine(dir, "diff.log");
+
+            new XMLDiff(Path.Combine(dir, "none.xml"), Path.Combine(dir, "none.xml"), log).CheckDifferences();
+
+            Assert.Contains("Was not able to load XML file: " + Path.Combine(dir, "none.xml"), File.ReadAllLines(log));
+        }
     }
 }
