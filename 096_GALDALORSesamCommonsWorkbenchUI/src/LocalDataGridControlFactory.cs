@@ -266,9 +266,9 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
 
     private void HandleWorkspaceChanged(WorkspaceChangedMessage message)
     {
-      // Only a workspace becoming selected changes the formatting; other workspace events keep the
+      // Only an opened workspace changes the formatting; other workspace events keep the
       // current formatter.
-      if (message.Action != WorkspaceChangeAction.GotSelected)
+      if (message.Action != WorkspaceChangeAction.Opened)
       {
         return;
       }

@@ -47,7 +47,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI {
             // Save and close command
             string title = this.GetLocalizedString(LocalizationKeys.SaveAndClose);
             AddDialogCommand(LocalizationKeys.SaveAndClose,
-                new DialogCommand(title, SaveAndClose, CanSaveAndClose, true));
+                new DialogCommand(title, SaveAndClose, CanSaveAndClose, true, false));
 
             // Save command
             AddDialogCommand(LocalizationKeys.Save,

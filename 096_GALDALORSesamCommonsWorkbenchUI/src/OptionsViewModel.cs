@@ -51,7 +51,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
 				preferenceModel.ErrorsChanged += this.RaiseCanExecuteChanged;
 			}
 
-			this.AddDialogCommand(LocalizationKeys.Reset, this.Reset);
+			this.AddDialogCommand(LocalizationKeys.Reset, this.Reset, null);
 		}
 
 		public List<PreferenceModel> PreferenceModels { get; set; }

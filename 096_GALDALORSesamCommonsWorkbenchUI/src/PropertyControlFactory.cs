@@ -16,8 +16,10 @@ using GALDALOR.Sesam.Commons.PresentationCore;
 using PropertyTools.Wpf;
 using Application = System.Windows.Application;
 using ColumnDefinition = PropertyTools.Wpf.ColumnDefinition;
-using Vector = GALDALOR.Commons.Geometry.Vector;
-using Vector3D = GALDALOR.Commons.Geometry.Vector3D;
+using Vector = OBBEBEX.One.Geometry.Vector;
+using Vector3D = OBBEBEX.One.Geometry.Vector3D;
+using HorizontalAlignment = System.Windows.HorizontalAlignment;
+using VerticalAlignment = System.Windows.VerticalAlignment;
 namespace GALDALOR.Sesam.Commons.Workbench.UI
 {
     /// <summary>
@@ -331,7 +333,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
             var workspace = this.WorkspaceService.GetCurrentWorkspace();
             var dialog = this.DialogService.ShowDialog<CreateConceptViewModel>(
                 (CreateConceptViewModel v) => v.Initialize(workspace, rpi.GetConceptType(), parent), true);
-            if (dialog.DialogResult == DialogResult.Ok)
+            if (dialog.DialogResult == DialogResult.OK)
             {
                 // The property's declared type is built with the new concept as its single
                 // constructor argument, so reference types need such a constructor.

@@ -9,6 +9,7 @@ using GALDALOR.Commons.Geometry;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
+using GALDALOR.Sesam.Commons.ConceptCore.Localization;
 using GALDALOR.Sesam.Commons.Quantities;
 using PropertyTools.Wpf;
 using PropertyTools.DataAnnotations;
@@ -16,6 +17,8 @@ using QuantityTypes;
 using WorkspaceBase = GALDALOR.Sesam.Commons.ConceptCore.WorkspaceBase;
 using Tab = PropertyTools.Wpf.Tab;
 using Group = PropertyTools.Wpf.Group;
+using TableColumn = GALDALOR.Sesam.Commons.ApplicationCore.TableColumn;
+using Vector3D = OBBEBEX.One.Geometry.Vector3D;
 
 namespace GALDALOR.Sesam.Commons.Workbench.UI
 {
