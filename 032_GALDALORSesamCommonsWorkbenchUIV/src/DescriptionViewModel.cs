@@ -111,7 +111,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 
     private void HandleWorkspaceChanged(WorkspaceChangedMessage msg)
     {
-      if (msg.Action == WorkspaceChangeAction.Clear)
+      if (msg.Action == WorkspaceChangeAction.Closed)
       {
         SelectedConcepts = null;
       }
@@ -119,7 +119,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 
     private void HandlePropertyChanged(PropertyChangedMessage message)
     {
-      if (ExpressionUtilities.Equals<Concept, string>(message.PropertyName, x => x.Description))
+      if (ExpressionUtilities.Equals<Concept, string>(message.Arguments.PropertyName, x => x.Description))
       {
         // Refreshes the editor when any Concept's description changes elsewhere, for example
         // through undo.

@@ -7,6 +7,7 @@ using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.PresentationCore;
 using PropertyTools.Wpf;
+using ConceptModel = GALDALOR.Sesam.Commons.ConceptCore.ConceptModel;
 
 namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 {
