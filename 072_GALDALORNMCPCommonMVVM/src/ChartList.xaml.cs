@@ -97,6 +97,7 @@ namespace GALDALOR.NMCP.Common.MVVM
                     ChartField element = new ChartField();
 
                     element.DataContext = dataItem;
+                    element.LoadDataInternal(dataItem);
 
                     list.Items.Add(element);
                 }

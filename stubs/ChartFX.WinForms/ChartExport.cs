@@ -11,7 +11,10 @@ namespace ChartFX.WinForms
     {
         Bitmap,
         Metafile,
-        EnhancedMetafile
+        EnhancedMetafile,
+        Bmp,
+        Emf,
+        Text
     }
 
     public partial class Axis
@@ -23,13 +26,11 @@ namespace ChartFX.WinForms
 
     public partial class Chart
     {
-        public Axis AxisX { get; } = new Axis();
+        public Axis AxisX { get; }
 
-        public Background Background { get; set; }
+        public IBackgroundAdornment Background { get; set; }
 
-        public Border Border { get; set; }
-
-        public Size Size { get; set; }
+        public IBorderAdornment Border { get; set; }
 
         public Size ExportImageSize { get; set; }
 
@@ -39,11 +40,21 @@ namespace ChartFX.WinForms
         /// </summary>
         public void Export(FileFormat format, Stream stream)
         {
+            if (format == FileFormat.Text)
+            {
+                ExportText(stream);
+                return;
+            }
             var size = ExportImageSize.IsEmpty ? Size : ExportImageSize;
             using (var bmp = new Bitmap(System.Math.Max(size.Width, 1), System.Math.Max(size.Height, 1)))
             using (var g = Graphics.FromImage(bmp))
             {
                 g.Clear(Color.White);
+                // An axis without a range scales to the data when it scales automatically, as on screen.
+                if (AxisX.Max <= AxisX.Min)
+                    AxisX.AdjustScale();
+                if (AxisY.Max <= AxisY.Min)
+                    AxisY.AdjustScale();
                 double dx = AxisX.Max - AxisX.Min, dy = AxisY.Max - AxisY.Min;
                 if (dx > 0 && dy > 0)
                 {
@@ -81,11 +92,19 @@ namespace ChartFX.WinForms
 
 namespace ChartFX.WinForms.Adornments
 {
-    public class Background
+    public interface IBackgroundAdornment
     {
     }
 
-    public class Border
+    public interface IBorderAdornment
+    {
+    }
+
+    public class Background : IBackgroundAdornment
+    {
+    }
+
+    public class Border : IBorderAdornment
     {
     }
 }

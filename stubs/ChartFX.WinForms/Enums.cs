@@ -10,6 +10,9 @@ namespace ChartFX.WinForms
 
     public enum DockArea
     {
-        Right
+        Right,
+        Left,
+        Top,
+        Bottom
     }
 }

@@ -33,6 +33,18 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win.Tests
         }
 
         [Fact]
+        public void ResultPage_ExportsLoadDistributionChartForReport()
+        {
+            using (var page = new ucResult(Calculate(MakeGearPair()), "Face load"))
+            using (var image = page.GetLoadDistribution())
+            {
+                image.Position = 0;
+                using (var picture = System.Drawing.Image.FromStream(image))
+                    Assert.Equal(new System.Drawing.Size(1024, 768), picture.Size);
+            }
+        }
+
+        [Fact]
         public void CalculateKHb_ManufacturingMisalignment_RaisesFaceLoadFactor()
         {
             var aligned = Calculate(MakeGearPair());

@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using ChartFX.WinForms;
 using ChartFX.WinForms.Annotation;
-using GALDALOR.Framework.Windows;
 using StringAlignment = System.Drawing.StringAlignment;
 
 namespace GALDALOR.NMCP.Common.Win

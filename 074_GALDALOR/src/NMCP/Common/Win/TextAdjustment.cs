@@ -18,5 +18,7 @@ namespace GALDALOR.NMCP.Common.Win
         Default = 0,
         /// <summary>Centred both ways.</summary>
         Middle = CenterX | CenterY,
+        /// <summary>Centred both ways (171's result page): the same as Middle.</summary>
+        Center = Middle,
     }
 }

@@ -59,4 +59,18 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 		Correction,
 		Result
 	}
+
+	/// <summary>
+	/// Which result curve a graph page of the result tab draws.
+	/// </summary>
+	public enum CurveType
+	{
+		PinionElasticShaft,
+		PinionElasticMesh,
+		WheelElasticShaft,
+		WheelElasticMesh,
+		Deflections,
+		Load,
+		Single
+	}
 }

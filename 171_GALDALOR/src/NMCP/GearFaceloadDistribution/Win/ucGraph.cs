@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Linq;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Win;
+using GALDALOR.ZALRELIO.GearFaceloadDistribution.Win;
 
 namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 {

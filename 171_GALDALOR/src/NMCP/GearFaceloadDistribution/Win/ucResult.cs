@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using GALDALOR.NMCP.Common.Win;
 using System.Drawing;
 using GALDALOR.NMCP.Common.Core;
+using ucContainer = GALDALOR.NMCP.GearRating.Win.ucContainer;
 
 namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 {
