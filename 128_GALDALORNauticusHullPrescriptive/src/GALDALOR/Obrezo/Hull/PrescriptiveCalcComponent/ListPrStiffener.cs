@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace GALDALOR.Obrezo.Hull.PrescriptiveCalcComponent;
+namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 
 
 /// <summary>

@@ -1,19 +1,19 @@
 using CrossSectionGUI;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Brix.Units;
-using GALDALOR.Obrezo.Hull.Basis;
-using GALDALOR.Obrezo.Hull.CsisModel;
-using GALDALOR.Obrezo.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Obrezo.Hull.CsisModel.Enums;
-using GALDALOR.Obrezo.Hull.Model;
-using GALDALOR.Obrezo.Hull.PrescriptiveCalcComponent.Helpers;
-using GALDALOR.Obrezo.Hull.PrescriptiveCalcComponent.ModDescriptors;
-using GALDALOR.Obrezo.Hull.PrescriptiveCalcComponent.Results;
+using GALDALOR.Nauticus.Hull.Basis;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Helpers;
+using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.ModDescriptors;
+using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Results;
 using GALDALOR.ShipRules.Common.FEMCommands;
 using System;
 using System.Linq;
 
-namespace GALDALOR.Obrezo.Hull.PrescriptiveCalcComponent;
+namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 
 /// <summary>
 /// PSM - PrStiffener, supporting a rectangular plate panel on one side 

@@ -1,9 +1,9 @@
 using OBBEBEX.ShipRules.PanelCalcComponent;
-using GALDALOR.Obrezo.Hull.Model;
+using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common.FEMCommands;
 using System;
 
-namespace GALDALOR.Obrezo.Hull.PrescriptiveCalcComponent;
+namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 
 public class PrRuleCalculatorSettings : IPcRuleCalculatorSettings
 {
