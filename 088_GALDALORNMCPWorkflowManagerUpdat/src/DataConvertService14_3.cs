@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using GALDALOR.NMCP.GearRating.Model;
-using GALDALOR.NMCP.PropellerBlade.Model;
 
 namespace GALDALOR.NMCP.WorkflowManager.Update
 {

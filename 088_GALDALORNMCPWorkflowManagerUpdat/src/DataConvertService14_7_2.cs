@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Xml;
 using GALDALOR.NMCP.GearRating.Model;
-using GALDALOR.NMCP.PropellerBlade.Model;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.Common.Core;
 
