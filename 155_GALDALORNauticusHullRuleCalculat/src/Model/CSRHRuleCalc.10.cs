@@ -1,10 +1,8 @@
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Nauticus.Hull.Basis.Core.Logger;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public class CSRHRuleCalc : CommonRuleCalc
+    public partial class CSRHRuleCalc : CommonRuleCalc
     {
 
         

@@ -5,14 +5,13 @@ using System.Data;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.UseCaseInterface;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     /// <summary>
     /// This is Rule Calculator to Common Structural Rules For Bulk Carriers and Oil Tankers
     /// </summary>
-    public class CSRHRuleCalc : CommonRuleCalc
+    public partial class CSRHRuleCalc : CommonRuleCalc
     {
         #region PSM
         /// <summary>

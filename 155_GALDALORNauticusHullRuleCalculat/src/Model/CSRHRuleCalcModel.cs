@@ -1,7 +1,5 @@
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.ShipRules.Rules;
-using PanelCalcComponent;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,6 +1,5 @@
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    using GALDALOR.ShipRules.RuleServiceLibrary;
     using System.Windows;
     using GALDALOR.Nauticus.Hull.CsisModel;
     using GALDALOR.Nauticus.Hull.Model;

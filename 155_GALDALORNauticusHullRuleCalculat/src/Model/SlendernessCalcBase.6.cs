@@ -1,7 +1,3 @@
-using Weldetec.Common.ExpressionParser;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Config;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Report;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Utils;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
@@ -12,7 +8,6 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         /// Every Invoke method dereferences this client, so it must be assigned before any of them
         /// is called.
         /// </summary>
-        protected RuleInprocClient _ruleClient;
 
        /// <summary>
        ///  Calculate the correction addition (tk) for a stiffener

@@ -1,6 +1,5 @@
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.ShipRules.Common;
-using ShipRule;
 using System;
 using System.Data;
 using System.Linq;

@@ -12,9 +12,8 @@ using System.Windows.Media;
 using System.Linq;
 using System.Xml.Linq;
 using log4net;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 {

@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 {

@@ -1,6 +1,5 @@
 using GALDALOR.Nauticus.Hull.ProfileWindows.ProfileSelector;
 using GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel;
-using GALDALOR.Nauticus.Hull.RuleCalculator.ShOut;
 using System;
 using System.Windows;
 using System.Windows.Controls;

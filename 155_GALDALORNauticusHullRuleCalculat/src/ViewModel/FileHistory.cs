@@ -27,7 +27,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
                 // load.
                 if (_fileHistory == null)
                 {
-                    _fileHistory = new List<string>(UserSettings.GetSetting(FILEID, FHKEY,string.Empty)
+                    _fileHistory = new List<string>(Basis.UserSettings.GetSetting(FILEID, FHKEY,string.Empty)
                         .Split(new[] {';'}, StringSplitOptions.RemoveEmptyEntries));
                     // Iterates backwards so RemoveAt does not shift entries not yet checked.
                     for (int i = _fileHistory.Count - 1; i >= 0; i--)
@@ -75,7 +75,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
                 sg.Append(';');
             }
 
-            UserSettings.TrySaveSetting(FILEID, FHKEY, sg.ToString());
+            Basis.UserSettings.TrySaveSetting(FILEID, FHKEY, sg.ToString());
         }
 
     }

@@ -1,6 +1,7 @@
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 using log4net;
 using System;
+using GALDALOR.Commons.Plugin.Commands;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;

@@ -1,11 +1,10 @@
-using GALDALOR.Obrezo.Hull.CsisModel.Enums;
-using GALDALOR.Obrezo.Hull.Model;
-using GALDALOR.ShipRules.CSRH.PanelBucklingCheck;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.Nauticus.Hull.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace GALDALOR.Obrezo.Hull.RuleCalculator.Model
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
 	/// <summary>
 	/// Base Level for pressure calculations.

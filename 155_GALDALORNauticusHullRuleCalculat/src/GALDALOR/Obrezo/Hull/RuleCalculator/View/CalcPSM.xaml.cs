@@ -6,9 +6,9 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
-using GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel;
+using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 
-namespace GALDALOR.Obrezo.Hull.RuleCalculator.View {
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.View {
     /// <summary>
     /// Interaction logic for CalcPSM.xaml
     /// </summary>
