@@ -1,4 +1,4 @@
-using GALDALOR.Commons.PluginInterfaces;
+using GALDALOR.Commons.Plugin.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-using OBBEBEX.Commons.Mathematics;
+using GALDALOR.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
 using System;
 using System.Collections.Generic;

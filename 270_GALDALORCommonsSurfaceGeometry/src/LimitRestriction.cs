@@ -1,3 +1,4 @@
+using System;
 using GALDALOR.Commons.SurfaceGeometry;
 
 namespace GALDALOR.Commons.SurfaceGeometry;

@@ -1,5 +1,6 @@
+using System;
+using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Hull;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 
 

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace GALDALOR.Commons.SurfaceGeometry;
 
 public static class SurfaceLimitExtensions

@@ -7,7 +7,8 @@ namespace GALDALOR.Commons.Plugin.Model
   {
     None,
     Free,
-    AnyOtherTypeWhichFits
+    AnyOtherTypeWhichFits,
+    EditOff
   }
 
   public enum EnumBrowserNodeType

@@ -1,4 +1,3 @@
-using Weldetec.Mathlib.LinearAlgebra;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.SurfaceGeometry.Extensions;

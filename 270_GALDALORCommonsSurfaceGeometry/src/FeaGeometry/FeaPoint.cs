@@ -5,7 +5,6 @@ using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using static GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaPoint;
 
 namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using GALDALOR.Commons.GeometryCore;
 using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Helpers

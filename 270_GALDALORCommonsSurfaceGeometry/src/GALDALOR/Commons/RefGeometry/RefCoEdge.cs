@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Util;
 
 namespace GALDALOR.Commons.RefGeometry
 {

@@ -1,0 +1,40 @@
+using System;
+using OBBEBEX.One.Geometry;
+
+namespace GALDALOR.Commons.SurfaceGeometry
+{
+	/// <summary>
+	/// A serialisable value copy of Matrix3D that converts implicitly in both directions.
+	/// Built from axis vectors, its rows are the axes, so local (1, 0, 0) maps to the first one.
+	/// </summary>
+	[Serializable]
+	public struct Matrix3DS
+	{
+		private Matrix3D matrix;
+
+		public static Matrix3DS Identity => new Matrix3DS { matrix = Matrix3D.Identity };
+
+		public Matrix3DS(Vector3D u, Vector3D v) : this(u, v, Vector3D.CrossProduct(u, v))
+		{
+		}
+
+		public Matrix3DS(Vector3D u, Vector3D v, Vector3D w)
+		{
+			matrix = Matrix3D.FromVectorsAndOffset(u, v, w, new Vector3D(0, 0, 0));
+		}
+
+		public double OffsetX { get => matrix.OffsetX; set => matrix.OffsetX = value; }
+		public double OffsetY { get => matrix.OffsetY; set => matrix.OffsetY = value; }
+		public double OffsetZ { get => matrix.OffsetZ; set => matrix.OffsetZ = value; }
+
+		public Point3D Transform(Point3D p) => matrix.Transform(p);
+
+		public Vector3D Transform(Vector3D v) => matrix.Transform(v);
+
+		public Matrix3DS Inverse() => new Matrix3DS { matrix = matrix.Inverse() };
+
+		public static implicit operator Matrix3D(Matrix3DS m) => m.matrix;
+
+		public static implicit operator Matrix3DS(Matrix3D m) => new Matrix3DS { matrix = m };
+	}
+}
