@@ -253,6 +253,31 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 			/// <summary>
 			/// Maximum number of digits to the right of the decimal point in scientific notation.
 			/// </summary>
-			NumberOfDigits
+			NumberOfDigits,
+
+			/// <summary>
+			/// String, the default template folder.
+			/// </summary>
+			DefaultTemplateFolder,
+
+			/// <summary>
+			/// String, the path of the template file marked as default for new workspaces.
+			/// </summary>
+			DefaultTemplateFile,
+
+			/// <summary>
+			/// String, the path of the input unit definition file marked as default for new workspaces.
+			/// </summary>
+			DefaultInputUnitDefinitionFile,
+
+			/// <summary>
+			/// String, the folder models and concept templates were last saved to.
+			/// </summary>
+			SaveModelPath,
+
+			/// <summary>
+			/// String, a user-chosen folder of concept templates.
+			/// </summary>
+			UserDefinedUINodeFolder
 		}
 }

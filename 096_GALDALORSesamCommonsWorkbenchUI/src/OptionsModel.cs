@@ -357,7 +357,7 @@ public override void Reset()
     this.RotateAroundPoint = false;
     this.ZoomAroundPoint = false;
     this.IsInertiaEnabled = false;
-    this.CsvCultureLocal = Culture.UserCulture;
+    this.CsvCultureLocal = Culture.Local;
     this.NumberOfLocalExecutionThreads = PreferenceDefaults.NumberOfLocalExecutionThreads;
 
     this.BrowserIndentation = 16;
@@ -389,15 +389,15 @@ public override void Save()
         shellWindowScale = 4.0;
     }
 
-    // The window scale is kept under the ViewportExtent key; Initialize reads the same key and
+    // The window scale is kept under the ShellWindowScale key; Initialize reads the same key and
     // multiplies by 100.
-    this.Set(PreferenceKeys.ViewportExtent, shellWindowScale);
+    this.Set(PreferenceKeys.ShellWindowScale, shellWindowScale);
 
     this.Set(PreferenceKeys.BrowserIndentation, this.BrowserIndentation);
     this.Set(PreferenceKeys.CsvCultureLocal, this.CsvCultureLocal);
     this.Set(PreferenceKeys.RotationMode, this.RotationMode);
     this.Set(PreferenceKeys.RotateAroundPoint, this.RotateAroundPoint);
-    this.Set(PreferenceKeys.Inertia, this.IsInertiaEnabled);
+    this.Set(PreferenceKeys.IsInertiaEnabled, this.IsInertiaEnabled);
     this.Set(PreferenceKeys.ZoomAroundPoint, this.ZoomAroundPoint);
     this.Set(PreferenceKeys.NumberOfLocalExecutionThreads, this.NumberOfLocalExecutionThreads);
     this.Set(PreferenceKeys.ConceptMenuMaximumAddConceptItems, this.ConceptMenuMaximumAddConceptItems);
@@ -451,12 +451,12 @@ private void Initialize()
     this.StartupAction = this.Get(PreferenceKeys.StartupAction, StartupAction.OpenRecentWorkspace);
 
     // The stored value is a factor; 1.0 becomes 100 here for display.
-    this.ShellWindowScale = this.Get(PreferenceKeys.ViewportExtent, 1.0)*100;
-    this.CsvCultureLocal = this.Get(PreferenceKeys.CsvCultureLocal, Culture.UserCulture);
+    this.ShellWindowScale = this.Get(PreferenceKeys.ShellWindowScale, 1.0)*100;
+    this.CsvCultureLocal = this.Get(PreferenceKeys.CsvCultureLocal, Culture.Local);
     this.RotationMode = this.Get(PreferenceKeys.RotationMode, RotationMode.Turntable);
     this.RotateAroundPoint = this.Get(PreferenceKeys.RotateAroundPoint, false);
     this.ZoomAroundPoint = this.Get(PreferenceKeys.ZoomAroundPoint, false);
-    this.IsInertiaEnabled = this.Get(PreferenceKeys.Inertia, false);
+    this.IsInertiaEnabled = this.Get(PreferenceKeys.IsInertiaEnabled, false);
 
     this.NumberOfLocalExecutionThreads = this.Get(PreferenceKeys.NumberOfLocalExecutionThreads, PreferenceDefaults.NumberOfLocalExecutionThreads);
 

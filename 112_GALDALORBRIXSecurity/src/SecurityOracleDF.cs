@@ -124,7 +124,7 @@
 					// time and child rows can load before their parents; turning them back on
 					// checks all relations at once and throws if any row breaks a key.
 					dS.EnforceConstraints = false;
-					this.FillDS(tables, dS, cmd, aO);
+					FillDS(tables, dS, cmd, aO);
 					dS.EnforceConstraints = true;
 				}
 				catch(Exception e) 
@@ -262,7 +262,7 @@
 					// Constraints are suspended while the ten tables are loaded in sequence and
 					// checked once at the end.
 					dS.EnforceConstraints = false;
-					this.FillDS(tables, dS, cmd, aO);
+					FillDS(tables, dS, cmd, aO);
 					dS.EnforceConstraints = true;
 				}
 				catch(Exception e) 
@@ -396,7 +396,7 @@
 					// Constraints are suspended while the ten tables are loaded in sequence and
 					// checked once at the end.
 					dS.EnforceConstraints = false;
-					this.FillDS(tables, dS, cmd, aO);
+					FillDS(tables, dS, cmd, aO);
 					dS.EnforceConstraints = true;
 				}
 				catch(Exception e) 

@@ -18,6 +18,12 @@ namespace Oracle.DataAccess.Client
         Varchar2,
         Date,
         NClob,
+        Boolean,
+        Clob,
+        Int16,
+        Byte,
+        Guid,
+        Double,
     }
 
     public class OracleConnection : DbConnection
@@ -80,11 +86,11 @@ namespace Oracle.DataAccess.Client
         public ParameterDirection Direction { get; set; } = ParameterDirection.Input;
     }
 
-    public class OracleParameterCollection : List<OracleParameter>
+    public partial class OracleParameterCollection : List<OracleParameter>
     {
     }
 
-    public class OracleCommand : IDisposable
+    public partial class OracleCommand : IDisposable
     {
         public OracleConnection Connection { get; set; }
         public CommandType CommandType { get; set; }
@@ -118,11 +124,11 @@ namespace Oracle.DataAccess.Client
     }
 
     /// <summary>Never handed out, since no connection opens; present so that readers can be typed.</summary>
-    public abstract class OracleDataReader : DbDataReader
+    public abstract partial class OracleDataReader : DbDataReader
     {
     }
 
-    public class OracleDataAdapter
+    public partial class OracleDataAdapter
     {
         public OracleDataAdapter() { }
 
@@ -156,3 +162,4 @@ namespace Oracle.DataAccess.Types
     {
     }
 }
+

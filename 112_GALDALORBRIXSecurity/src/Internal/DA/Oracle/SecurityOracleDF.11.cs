@@ -57,7 +57,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
                     // without failing keys or relations partway through.
                     result.EnforceConstraints = false;
 
-                    this.FillDS(tableName, result, cmdt, adapter); 
+                    FillDS(tableName, result, cmdt, adapter); 
                     
                     // Turning constraints back on checks every loaded row. A violation throws
                     // ConstraintException and leaves RowError set on the offending rows, and the
@@ -130,7 +130,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 
                     result.EnforceConstraints = false;
 
-                    this.FillDS(tableName, result, cmdt, adapter);
+                    FillDS(tableName, result, cmdt, adapter);
 
                     result.EnforceConstraints = true;               
                 }
@@ -193,7 +193,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
                     result.EnforceConstraints = false;
 
                     // The single cursor cv_1 fills CAuditLog through the "Table" mapping.
-                    this.FillDS(tableName, result, cmdt, adapter);
+                    FillDS(tableName, result, cmdt, adapter);
 
                     result.EnforceConstraints = true;                
                 }
@@ -455,7 +455,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 
                     // The same constraint handling as above applies, so the relation rows may load
                     // before or after the role and domain rows they refer to.
-                    this.FillDS(tableNames, result, cmdt, adapter);
+                    FillDS(tableNames, result, cmdt, adapter);
 
                     result.EnforceConstraints = true;                
                 }
@@ -547,7 +547,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
                                        
                     // Turning constraints back on afterwards checks the relations across all nine
                     // tables together.
-                    this.FillDS(tableNames, result, cmdt, adapter);
+                    FillDS(tableNames, result, cmdt, adapter);
 
                     result.EnforceConstraints = true;               
                 }

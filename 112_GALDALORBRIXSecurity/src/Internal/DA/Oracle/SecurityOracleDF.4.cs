@@ -146,7 +146,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					cmd.CommandText = "Security_SPBMR_GetOrgUnits";
 					da.SelectCommand = cmd;
 
-					this.AddOrgUnitQueryParams(cmd, aliasLike, nameLike, descriptionLike, stationLike, 
+					AddOrgUnitQueryParams(cmd, aliasLike, nameLike, descriptionLike, stationLike, 
 						regionLike, countryLike, domainLike, externalSourceLike, externalIdLike, categoryAlias,
 						roleAlias, serviceAlias, signatureLike, null);
 
@@ -226,7 +226,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					cmd.CommandText = "Security_SPBMR_GetOrgUnits";
 					da.SelectCommand = cmd;
 
-					this.AddOrgUnitQueryParams(cmd, aliasLike, nameLike, descriptionLike, stationLike, 
+					AddOrgUnitQueryParams(cmd, aliasLike, nameLike, descriptionLike, stationLike, 
 						regionLike, countryLike, domainLike, externalSourceLike, externalIdLike, categoryAlias,
 						roleAlias, serviceAlias, signatureLike, null);
 
@@ -308,7 +308,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 
 					// Every filter is null and only the last argument, the domain alias, is given,
 					// so that alias alone picks the orgunits.
-					this.AddOrgUnitQueryParams(cmd, null, null, null, null, 
+					AddOrgUnitQueryParams(cmd, null, null, null, null, 
 						null, null, null, null, null, null,
 						null, null, null, domainAlias);
 

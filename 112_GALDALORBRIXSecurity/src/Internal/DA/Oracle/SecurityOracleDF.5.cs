@@ -40,10 +40,10 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					selectCommand.CommandText = "Security_SPBMR_GetGroups";
 					dataAdapter.SelectCommand = selectCommand;
 
-					base.AddGroupQueryParams(selectCommand, aliasLike, nameLike, descriptionLike, responsibleLike);
+					AddGroupQueryParams(selectCommand, aliasLike, nameLike, descriptionLike, responsibleLike);
 
-					this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_includeUsers", OracleDbType.Boolean, 0, includeUsers);
-					this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_andCondition", OracleDbType.Boolean, 0, andCondition);
+					DataObjectUtilityOracle.AddParameter(selectCommand, "p_includeUsers", OracleDbType.Boolean, 0, includeUsers);
+					DataObjectUtilityOracle.AddParameter(selectCommand, "p_andCondition", OracleDbType.Boolean, 0, andCondition);
 
 					// The procedure returns one ref cursor per result set. The adapter reads them
 					// in parameter order as Table, Table1, Table2 and so on, so the cursor order
@@ -74,7 +74,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					ds.EnforceConstraints = false;
 					// Rows are loaded with constraints off, so child rows may arrive before their
 					// parents.
-					base.FillDS(tableNames, ds, selectCommand, dataAdapter);
+					FillDS(tableNames, ds, selectCommand, dataAdapter);
 					// Turning constraints back on checks every loaded row at once. A violation
 					// throws here and marks the offending rows with a RowError, which the catch
 					// block reads.
@@ -143,19 +143,19 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					// procedure then has to select by alias. The size of 16 matches the 16 bytes
 					// of a Guid.
 					if(roleId != Guid.Empty)
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, roleId);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, roleId);
 					else 
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, null);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, null);
 
 					// A null alias is sent as NULL. The declared size is 20, so longer aliases
 					// should not be expected to match.
 					if(alias!=null)
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, alias);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, alias);
 					else
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, null);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, null);
 
 					// Lets the procedure return the related concept tables as well as the groups.
-					this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_includeRelated", OracleDbType.Boolean, 0, includeRelatedConcepts);
+					DataObjectUtilityOracle.AddParameter(selectCommand, "p_includeRelated", OracleDbType.Boolean, 0, includeRelatedConcepts);
 					
 					dataAdapter.SelectCommand = selectCommand;
 
@@ -177,7 +177,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 
 					// disable the referential integrety check so we can insert related tables at the same time
 					ds.EnforceConstraints = false;
-					base.FillDS(tableNames, ds, selectCommand, dataAdapter);
+					FillDS(tableNames, ds, selectCommand, dataAdapter);
 					ds.EnforceConstraints = true;
 
 				}
@@ -235,16 +235,16 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 
 					// Guid.Empty is sent as NULL, as in the other lookups.
 					if(serviceId != Guid.Empty)
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, serviceId);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, serviceId);
 					else 
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, null);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, null);
 
 					if(alias!=null)
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, alias);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, alias);
 					else
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, null);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, null);
 
-					this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_includeRelated", OracleDbType.Boolean, 0, includeRelatedConcepts);
+					DataObjectUtilityOracle.AddParameter(selectCommand, "p_includeRelated", OracleDbType.Boolean, 0, includeRelatedConcepts);
 					dataAdapter.SelectCommand = selectCommand;
 					// Seven cursors are declared, one for each name in tableNames.
 					selectCommand.Parameters.Add("cv_1", OracleDbType.RefCursor).Direction = ParameterDirection.Output;
@@ -269,7 +269,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 
 					// disable the referential integrety check so we can insert related tables at the same time
 					ds.EnforceConstraints = false;
-					base.FillDS(tableNames, ds, selectCommand, dataAdapter);
+					FillDS(tableNames, ds, selectCommand, dataAdapter);
 					ds.EnforceConstraints = true;
 
 				}
@@ -325,14 +325,14 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					OracleDataAdapter dataAdapter = new OracleDataAdapter();    
 					selectCommand.CommandText = "Security_SPBMR_GetRole";
 					if(roleId != Guid.Empty)
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, roleId);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, roleId);
 					else 
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, null);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, null);
 
 					if(alias!=null)
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, alias);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, alias);
 					else
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, null);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, null);
 
 					// A single cursor, mapped to the default "Table" result set.
 					selectCommand.Parameters.Add("cv_1", OracleDbType.RefCursor).Direction = ParameterDirection.Output;
@@ -345,7 +345,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					// disable the referential integrety check so we can insert related tables at the same time
 					ds.EnforceConstraints = false;
 					// This overload of FillDS takes one table name instead of an array.
-					base.FillDS(tableName, ds, selectCommand, dataAdapter);
+					FillDS(tableName, ds, selectCommand, dataAdapter);
 					ds.EnforceConstraints = true;
 
 				}
@@ -398,16 +398,16 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					OracleDataAdapter dataAdapter = new OracleDataAdapter();    
 					selectCommand.CommandText = "Security_SPBMR_GetRolesForServ";
 					if(serviceId != Guid.Empty)
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, serviceId);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, serviceId);
 					else 
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, null);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, null);
 
 					if(alias!=null)
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, alias);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, alias);
 					else
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, null);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, null);
 
-					this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_includeRelated", OracleDbType.Boolean, 0, includeRelatedConcepts);
+					DataObjectUtilityOracle.AddParameter(selectCommand, "p_includeRelated", OracleDbType.Boolean, 0, includeRelatedConcepts);
 					dataAdapter.SelectCommand = selectCommand;
 					// Three cursors, matched in order to CRole, CService and RService_hasRole.
 					selectCommand.Parameters.Add("cv_1", OracleDbType.RefCursor).Direction = ParameterDirection.Output;
@@ -424,7 +424,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 
 					// disable the referential integrety check so we can insert related tables at the same time
 					ds.EnforceConstraints = false;
-					base.FillDS(tableNames, ds, selectCommand, dataAdapter);
+					FillDS(tableNames, ds, selectCommand, dataAdapter);
 					ds.EnforceConstraints = true;
 				
 				}
@@ -481,23 +481,23 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					OracleDataAdapter dataAdapter = new OracleDataAdapter();    
 					selectCommand.CommandText = "Security_SPBMR_GetRolesForOr_6";
 					if(orgUnitId != Guid.Empty)
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, orgUnitId);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, orgUnitId);
 					else 
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, null);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_C_OID", OracleDbType.Raw, 16, null);
 
 					if(alias!=null)
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, alias);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, alias);
 					else
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, null);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_mAlias", OracleDbType.Varchar2, 20, null);
 
 					// The domain alias is sent alongside the unit alias, and is NULL when not
 					// given. Any of the three filters may be NULL.
 					if(domainAlias!=null)
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_mDomainAlias", OracleDbType.Varchar2, 20, domainAlias);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_mDomainAlias", OracleDbType.Varchar2, 20, domainAlias);
 					else
-						this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_mDomainAlias", OracleDbType.Varchar2, 20, null);
+						DataObjectUtilityOracle.AddParameter(selectCommand, "p_mDomainAlias", OracleDbType.Varchar2, 20, null);
 
-					this.DataObjectUtilityOracle.AddParameter(selectCommand, "p_includeRelated", OracleDbType.Boolean, 0, includeRelatedConcepts);
+					DataObjectUtilityOracle.AddParameter(selectCommand, "p_includeRelated", OracleDbType.Boolean, 0, includeRelatedConcepts);
 					dataAdapter.SelectCommand = selectCommand;
 					// Four cursors, matched in order to CRole, CDomain, COrgUnit and
 					// RRole_assignedToOU.
@@ -517,7 +517,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 
 					// disable the referential integrety check so we can insert related tables at the same time
 					ds.EnforceConstraints = false;
-					base.FillDS(tableNames, ds, selectCommand, dataAdapter);
+					FillDS(tableNames, ds, selectCommand, dataAdapter);
 					ds.EnforceConstraints = true;
 
 				}

@@ -306,7 +306,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 
 						// With BindByName set, parameters match the procedure by name, so the
 						// order in which they are added does not matter.
-						this.AddUserOfOUAndRoleQueryParams(myCommand, OUAliasLike, OUStationLike, roleAliasLike, signatureLike, lastNameLike, firstNameLike, descriptionLike, emailLike, externalSourceLike, externalIdLike);
+						AddUserOfOUAndRoleQueryParams(myCommand, OUAliasLike, OUStationLike, roleAliasLike, signatureLike, lastNameLike, firstNameLike, descriptionLike, emailLike, externalSourceLike, externalIdLike);
 
 						DataObjectUtilityOracle.AddParameter(myCommand, "p_includeGroups", OracleDbType.Boolean, 0, includeGroups);
 						DataObjectUtilityOracle.AddParameter(myCommand, "p_includeGroupsAndRoles", OracleDbType.Boolean, 0, includeGroupsAndRoles);

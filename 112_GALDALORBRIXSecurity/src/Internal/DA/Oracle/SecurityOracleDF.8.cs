@@ -46,7 +46,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle {
                     // can arrive before the rows they refer to in another cursor. They are checked
                     // in one go when EnforceConstraints is set back to true.
                     ds.EnforceConstraints = false;
-                    this.FillDS(tableName, ds, cmd, adapter);
+                    FillDS(tableName, ds, cmd, adapter);
                     // Turning constraints back on validates every filled table at once. A broken
                     // relation or duplicate key throws here, and the row that failed is then
                     // reported by the catch block.
@@ -145,7 +145,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle {
                     adapter.MissingSchemaAction = MissingSchemaAction.Error;
 
                     ds.EnforceConstraints = false;
-                    this.FillDS(tableNames, ds, cmd, adapter);
+                    FillDS(tableNames, ds, cmd, adapter);
                     ds.EnforceConstraints = true;
                 }
                 catch (Exception e) {
@@ -243,7 +243,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle {
                     adapter.MissingSchemaAction = MissingSchemaAction.Error;
 
                     ds.EnforceConstraints = false;
-                    this.FillDS(tableNames, ds, cmd, adapter);
+                    FillDS(tableNames, ds, cmd, adapter);
                     ds.EnforceConstraints = true;
                 }
                 catch (Exception e) {
@@ -351,7 +351,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle {
                     adapter.MissingSchemaAction = MissingSchemaAction.Error;
 
                     ds.EnforceConstraints = false;
-                    this.FillDS(tableNames, ds, cmd, adapter);
+                    FillDS(tableNames, ds, cmd, adapter);
                     ds.EnforceConstraints = true;
                 }
                 catch (Exception e) {
@@ -496,7 +496,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle {
                     adapter.MissingSchemaAction = MissingSchemaAction.Error;
 
                     ds.EnforceConstraints = false;
-                    this.FillDS(tableNames, ds, cmd, adapter);
+                    FillDS(tableNames, ds, cmd, adapter);
                     ds.EnforceConstraints = true;
                 }
                 catch (Exception e) {

@@ -398,7 +398,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					// the rows they point to. Turning them back on checks every constraint at once
 					// and throws if any row breaks one.
 					dsSecurity.EnforceConstraints = false;
-                    this.FillDS(names, dsSecurity, cmdQuery, da);
+                    FillDS(names, dsSecurity, cmdQuery, da);
 					dsSecurity.EnforceConstraints = true;
 				}
 				catch (Exception ex)
@@ -484,7 +484,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					da.MissingSchemaAction = MissingSchemaAction.Error;
 
 					dsSecurity.EnforceConstraints = false;
-                    this.FillDS(names, dsSecurity, cmdQuery, da);
+                    FillDS(names, dsSecurity, cmdQuery, da);
 					dsSecurity.EnforceConstraints = true;
 
 				}
@@ -566,7 +566,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					da.MissingSchemaAction = MissingSchemaAction.Error;
 
 					dsSecurity.EnforceConstraints = false;
-                    this.FillDS(names, dsSecurity, cmdQuery, da);
+                    FillDS(names, dsSecurity, cmdQuery, da);
 					dsSecurity.EnforceConstraints = true;
 
 				}
