@@ -16,6 +16,14 @@ namespace GALDALOR.NMCP.Common.Core
         }
 
         /// <summary>
+        /// Folder under the NMCP data path where deleted calculations are rescued; created when missing.
+        /// </summary>
+        public static string GetRecycleFolderPath()
+        {
+            return Directory.CreateDirectory(Path.Combine(GetNMCPDataPath(), "Recycle")).FullName;
+        }
+
+        /// <summary>
         /// Clears the read-only attribute so the file can be overwritten or deleted.
         /// </summary>
         public static void MakeFileWritable(string file)

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Windows.Threading;
 using System.Xml;
 using GALDALOR.NMCP.Common.Core;
-using GALDALOR.NMCP.WorkflowManager.BL.Utility;
+using static GALDALOR.NMCP.WorkflowManager.BL.Utility;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Models.Behaviors;
 using GALDALOR.NMCP.Common.Logger;

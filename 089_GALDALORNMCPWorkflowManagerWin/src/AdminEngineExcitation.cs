@@ -20,7 +20,7 @@ using GALDALOR.NMCP.ShaftAlignment.Model;
 using GALDALOR.NMCP.ShaftAlignment.Win;
 using GALDALOR.NMCP.WorkflowManager.BL;
 using GALDALOR.NMCP.WorkflowManager.BL.Properties;
-using GALDALOR.NMCP.WorkflowManager.BL.Utility;
+using static GALDALOR.NMCP.WorkflowManager.BL.Utility;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Models.Behaviors;
 using GALDALOR.NMCP.WorkflowManager.Update;

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using GALDALOR.BRIX.Basis;
 using GALDALOR.NMCP.Common.Win;
-using GALDALOR.NMCP.WorkflowManager.BL.Utility;
+using static GALDALOR.NMCP.WorkflowManager.BL.Utility;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using System.ComponentModel;
 

@@ -157,7 +157,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     var img = Image.FromFile(list[0]);
                     // The image is shown only if AllowDrawing accepts the file. ImageDrop is
                     // raised only after it is shown.
-                    if (img != null && Common.Win.Util.AllowDrawing(list[0], true))
+                    if (img != null && Common.Win.Util.AllowDrawing(list[0], true, WorkflowManager.BL.Utility.GetMaximumDrawingSize(), WorkflowManager.BL.Utility.GetDenyWarn()))
                     {
                         BackgroundImage = img;
                         OnImageDrop(e);
@@ -260,10 +260,10 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     y -= w / 2.0f;
                     if (pt.Y >= y - _fuzzy && pt.Y <= y + w + _fuzzy && pt.X >= x - _fuzzy && pt.X <= x + w + _fuzzy)
                         if (pt.Y >= y + w / 2f - _fuzzy && pt.Y <= y + w / 2f + _fuzzy && pt.X >= x + w - _fuzzy)
-                            return HitLocation.Right;
+                            return HitLocation.CenterRight;
                         else
                             return HitLocation.Inside;
-                    return HitLocation.Nowhere;
+                    return HitLocation.Outside;
                 }
 
                 // A Pin or Arrow has a handle at each end. The Inside test allows either sign of
@@ -311,14 +311,14 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                             else if (pt.X >= x + w - _fuzzy)
                                 return HitLocation.BottomRight;
                             else if (pt.X >= x + w / 2f - _fuzzy && pt.X <= x + w / 2f + _fuzzy)
-                                return HitLocation.Bottom;
+                                return HitLocation.BottomCenter;
                             else
                                 return HitLocation.Inside;
                         else if (pt.Y >= y + h / 2f - _fuzzy && pt.Y <= y + h / 2f + _fuzzy)
                             if (pt.X <= x + _fuzzy)
                                 return HitLocation.Left;
                             else if (pt.X >= x + w - _fuzzy)
-                                return HitLocation.Right;
+                                return HitLocation.CenterRight;
                             else
                                 return HitLocation.Inside;
                         else
@@ -326,7 +326,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 }
             }
 
-            return HitLocation.Nowhere;
+            return HitLocation.Outside;
         }
 
         /// <summary>
@@ -336,7 +336,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
         private CalculationNode GetNodeAtPoint(Point pt, bool acceptlocked)
         {
             foreach (CalculationNode node in _nodes)
-                if ((!node.Locked || acceptlocked) && node.Visible && HitTest(pt, node) != HitLocation.Nowhere)
+                if ((!node.Locked || acceptlocked) && node.Visible && HitTest(pt, node) != HitLocation.Outside)
                     return node;
             return null;
         }
@@ -356,7 +356,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             if (current != null)
                 _selected.Selected = true;
             var num = HitTest(e.Location, _selected); //test to see if the current node is hit
-            if (num == HitLocation.Nowhere)
+            if (num == HitLocation.Outside)
             {
                 //this means a new node was selected (if not null)
                 if (_selected != null)
@@ -385,7 +385,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 num = HitTest(e.Location, _selected);
             }
 
-            if (num != HitLocation.Nowhere)
+            if (num != HitLocation.Outside)
             {
                 _pt = e.Location;
                 // A locked node gets selected and reported, but neither moving nor sizing is
@@ -473,7 +473,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                             }
 
                             break;
-                        case HitLocation.Right:
+                        case HitLocation.CenterRight:
                             if (_selected != null)
                             {
                                 // Only the right edge of a circle moves while the centre stays
@@ -497,7 +497,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                             }
 
                             break;
-                        case HitLocation.Bottom:
+                        case HitLocation.BottomCenter:
                             if (_selected != null)
                             {
                                 _selected.Height -= num2;
@@ -541,13 +541,13 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                                 case HitLocation.Left:
                                     Cursor = Cursors.SizeWE;
                                     break;
-                                case HitLocation.Right:
+                                case HitLocation.CenterRight:
                                     Cursor = Cursors.SizeWE;
                                     break;
                                 case HitLocation.BottomLeft:
                                     Cursor = Cursors.SizeNESW;
                                     break;
-                                case HitLocation.Bottom:
+                                case HitLocation.BottomCenter:
                                     Cursor = Cursors.SizeNS;
                                     break;
                                 case HitLocation.BottomRight:
@@ -729,7 +729,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                         if (node.Type == CalculationNodeType.Circle)
                         {
                             // A circle has a single handle, at the right end of its horizontal
-                            // diameter. This matches HitLocation.Right in HitTest.
+                            // diameter. This matches HitLocation.CenterRight in HitTest.
                             e.Graphics.FillRectangle(Brushes.White, num + num3 - 1f, num2 + num3 / 2f - 1f, 2f, 2f);
                             e.Graphics.DrawRectangle(pen3, num + num3 - 2f, num2 + num3 / 2f - 2f, 3f, 3f);
                         }
@@ -851,13 +851,13 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 var img = Image.FromStream(new System.IO.MemoryStream(data));
                 switch (orientation)
                 {
-                    case Models.DrawingOrientation.RotateCW:
+                    case Models.DrawingOrientation.Rot90:
                         img.RotateFlip(RotateFlipType.Rotate90FlipNone);
                         break;
-                    case Models.DrawingOrientation.Rotate180:
+                    case Models.DrawingOrientation.Rot180:
                         img.RotateFlip(RotateFlipType.Rotate180FlipNone);
                         break;
-                    case Models.DrawingOrientation.RotateAntiCW:
+                    case Models.DrawingOrientation.Rot270:
                         img.RotateFlip(RotateFlipType.Rotate270FlipNone);
                         break;
                 }

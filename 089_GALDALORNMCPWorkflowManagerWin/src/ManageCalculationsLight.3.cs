@@ -17,7 +17,7 @@ using GALDALOR.NMCP.WorkflowManager.BL;
 using GALDALOR.NMCP.Common.MVVM;
 using AttachmentType = GALDALOR.NMCP.WorkflowManager.Models.AttachmentType;
 using CalculationType = GALDALOR.NMCP.WorkflowManager.Models.CalculationType;
-using GALDALOR.NMCP.WorkflowManager.BL.Utility;
+using static GALDALOR.NMCP.WorkflowManager.BL.Utility;
 using GALDALOR.NMCP.Common.Logger;
 
 namespace GALDALOR.NMCP.WorkflowManager.Win

@@ -9,7 +9,7 @@ using System.Linq;
 using System.Windows.Forms;
 using GALDALOR.NMCP.WorkflowManager.BL;
 using GALDALOR.NMCP.WorkflowManager.BL.Properties;
-using GALDALOR.NMCP.WorkflowManager.BL.Utility;
+using static GALDALOR.NMCP.WorkflowManager.BL.Utility;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using GALDALOR.NMCP.WorkflowManager.Sqlite;

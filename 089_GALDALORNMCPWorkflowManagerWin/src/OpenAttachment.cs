@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Xml;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Logger;
-using GALDALOR.NMCP.WorkflowManager.BL.Utility;
+using static GALDALOR.NMCP.WorkflowManager.BL.Utility;
 using GALDALOR.NMCP.WorkflowManager.Models;
 
 namespace GALDALOR.NMCP.WorkflowManager.Win

@@ -171,13 +171,13 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             ToolType toolType = calc.ToolType;
             string progID = calc.ProgID;
             CalculationTools calcTools = null;
-            if (toolType == ToolType.FromNauticus)
+            if (toolType == ToolType.Nauticus)
             {
                 this.rbToolFromNauticus.Checked = true;
                 calcTools = _toollibrary.ToolsFromNauticus;
                 this.bindTools.DataSource = calcTools;
             }
-            else if (toolType == ToolType.FromLibrary)
+            else if (toolType == ToolType.Library)
             {
                 this.rbToolFromLibrary.Checked = true;
                 calcTools = _toollibrary.ToolsFromLibrary;
@@ -240,7 +240,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 Util.UnlockOpenFileDialog(fileDialog);
 
                 // If the file is refused, the previous attachment path is kept.
-                if (!Util.AllowAttachment(fileDialog.FileName, true))
+                if (!Util.AllowAttachment(fileDialog.FileName, true, WorkflowManager.BL.Utility.GetMaximumAttachmentSize(), WorkflowManager.BL.Utility.GetDenyWarn()))
                     return;
 
                 this.txtAttachment.Text = fileDialog.FileName;
@@ -318,11 +318,11 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             get
             {
                 if (this.rbToolFromNauticus.Checked)
-                    return ToolType.FromNauticus;
+                    return ToolType.Nauticus;
                 else if (this.rbToolFromLibrary.Checked)
-                    return ToolType.FromLibrary;
+                    return ToolType.Library;
                 else
-                    return ToolType.FromAttachment;
+                    return ToolType.Attachment;
             }
         }
 

@@ -17,7 +17,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
         {
             InitializeComponent();
 
-            CellStyles.FormatDialog(this);
+            CellStyles.FormatDialog(this, true, true);
 
             foreach(var icon in icons)
             {

@@ -18,7 +18,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
         {
             InitializeComponent();
 
-            CellStyles.FormatDialog(this);
+            CellStyles.FormatDialog(this, true, true);
 
             // The default entry's key "DefaultFunction" equals the getter's fallback, so a
             // function stored with the default key selects this item again.

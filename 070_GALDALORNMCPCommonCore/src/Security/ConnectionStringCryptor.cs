@@ -34,6 +34,12 @@ namespace GALDALOR.NMCP.Common.Core.Security
 
         public string ConnectionString => _builder == null ? _text : _builder.Decrypt(_text, Key);
 
+        /// <summary>
+        /// True when the text decrypts with this cryptor, that is, it is stored encrypted
+        /// (the builders return an empty string for text they cannot decrypt).
+        /// </summary>
+        public bool IsEncrypted => _builder != null && !string.IsNullOrEmpty(_text) && !string.IsNullOrEmpty(_builder.Decrypt(_text, Key));
+
         public string Encrypt() => _builder == null ? _text : _builder.Encrypt(_text, Key);
     }
 }

@@ -1,7 +1,6 @@
 using System;
 
 using GALDALOR.NMCP.WorkflowManager.Models;
-using GALDALOR.NMCP.WorkflowManager.Models.Extensions;
 
 namespace GALDALOR.NMCP.Explorer.Services
 {

@@ -38,18 +38,18 @@ namespace GALDALOR.NMCP.Explorer.Services
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             string stringValue = value as string;
-            // Null or empty text maps to NotStarted.
-            if (string.IsNullOrEmpty(stringValue)) return WorkflowManager.Models.CalculationStatus.NotStarted;
+            // Null or empty text maps to Draft.
+            if (string.IsNullOrEmpty(stringValue)) return WorkflowManager.Models.CalculationStatus.Draft;
 
             CalculationStatus result;
             // Case-sensitive parse that also accepts numeric text; anything unparseable falls back
-            // to NotStarted.
+            // to Draft.
             if (Enum.TryParse(stringValue, out result))
             {
                 return result;
             }
 
-            return WorkflowManager.Models.CalculationStatus.NotStarted;
+            return WorkflowManager.Models.CalculationStatus.Draft;
         }
     }
 }

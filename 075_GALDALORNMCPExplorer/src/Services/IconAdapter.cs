@@ -62,7 +62,7 @@ namespace GALDALOR.NMCP.Explorer.Services
             {
                 // Each read converts the icon again, so cache the result when it is used
                 // repeatedly.
-                return (BitmapImage)new IconConverter().Convert(Icon, typeof(BitmapImage), null, null);
+                return (BitmapImage)new GALDALOR.NMCP.Common.MVVM.Converters.IconConverter().Convert(Icon, typeof(BitmapImage), null, null);
             }
         }
 

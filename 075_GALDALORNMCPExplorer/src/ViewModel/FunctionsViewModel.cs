@@ -9,7 +9,7 @@ using GALDALOR.NMCP.Explorer.View;
 using GALDALOR.NMCP.Explorer.ViewModel.ProjectsAndCalculations.Tree;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.WorkflowManager.Models;
-using GALDALOR.NMCP.WorkflowManager.BL.Utility;
+using static GALDALOR.NMCP.WorkflowManager.BL.Utility;
 
 namespace GALDALOR.NMCP.Explorer.ViewModel
 {

@@ -1,6 +1,6 @@
 namespace GALDALOR.NMCP.WorkflowManager.BL.Properties
 {
-    internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase
+    public sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
     {
         private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
 

@@ -42,8 +42,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel.ProjectsAndCalculations.Tree
                 }
             }
 
-            // refreshed is passed to GetFunctions and decides how the function list is fetched.
-            var functions = ((ITreeObject)scope).GetFunctions(refreshed);
+            var functions = ((ITreeObject)scope).Functions;
             if (scope != null && functions != null)
             {
                 foreach (var m in functions)
@@ -86,6 +85,15 @@ namespace GALDALOR.NMCP.Explorer.ViewModel.ProjectsAndCalculations.Tree
         public override void AddDrawing(IDrawing drawing)
         {
             ((ITreeObject)Scope).AddAttachment(drawing);
+        }
+
+        public override void RemoveFunction(IMachineryFunction function)
+        {
+            // As in MachineryFunctionNode: the calculations are rescued before the function is removed.
+            var calcs = GetAllCalculations(function);
+            Util.RescueDeletedCalculationsToRecycleFolder(this.Tree.ScopeName, calcs);
+            ((ITreeObject)Scope).RemoveComponent(function.OID);
+            this.Nodes.Remove(Nodes.FirstOrDefault(n => n.TreeObject == function));
         }
     }
 }

@@ -203,7 +203,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel.ProjectsAndCalculations.Tree
             {
                 try
                 {
-                    var lc = ServiceContainer.Current.GetObject<ILightCalculation>(calc);
+                    var lc = ServiceContainer.Current.GetObject<ILightCalculation>(new object[] { calc });
                     if(lc != null)
                     {
                         // ProjectName and Status are copied onto each light calculation so that
@@ -294,7 +294,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel.ProjectsAndCalculations.Tree
 
             // Prefers the model's existing light calculation and only builds a new one from the
             // service container when none is found.
-            var lightCalc = TreeObject.LightCalculations?.FirstOrDefault(lc => lc.Calculation.OID == calculation.OID) ?? ServiceContainer.Current.GetObject<ILightCalculation>(calculation);
+            var lightCalc = TreeObject.LightCalculations?.FirstOrDefault(lc => lc.Calculation.OID == calculation.OID) ?? ServiceContainer.Current.GetObject<ILightCalculation>(new object[] { calculation });
 
             if (lightCalc != null)
             {

@@ -6,16 +6,16 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using GALDALOR.ZALRELIO.Common.Core;
-using GALDALOR.ZALRELIO.Common.MVVM;
-using GALDALOR.ZALRELIO.Explorer.Services;
-using GALDALOR.ZALRELIO.Explorer.View;
-using GALDALOR.ZALRELIO.WorkflowManager.BL;
-using GALDALOR.ZALRELIO.WorkflowManager.BL.Properties;
-using GALDALOR.ZALRELIO.WorkflowManager.Models;
+using GALDALOR.NMCP.Common.Core;
+using GALDALOR.NMCP.Common.MVVM;
+using GALDALOR.NMCP.Explorer.Services;
+using GALDALOR.NMCP.Explorer.View;
+using GALDALOR.NMCP.WorkflowManager.BL;
+using GALDALOR.NMCP.WorkflowManager.BL.Properties;
+using GALDALOR.NMCP.WorkflowManager.Models;
 using OpenFileDialog = Microsoft.Win32.OpenFileDialog;
 
-namespace GALDALOR.ZALRELIO.Explorer.ViewModel
+namespace GALDALOR.NMCP.Explorer.ViewModel
 {
     public class SettingsViewModel : SimpleNotifyPropertyChangeBase
     {
@@ -685,14 +685,14 @@ namespace GALDALOR.ZALRELIO.Explorer.ViewModel
         {
             // LogoPath is cleared first, so if assigning the new file throws, no logo path stays
             // set.
-            GALDALOR.ZALRELIO.Common.Win.ZALRELIOCalculationToolBase.LogoPath = string.Empty;
+            GALDALOR.NMCP.Common.Win.ZALRELIOCalculationToolBase.LogoPath = string.Empty;
             var logoFile = Settings.Default.LogoFile;
             if (File.Exists(logoFile))
             {
                 LogoIconFile = logoFile;
                 try
                 {
-                    GALDALOR.ZALRELIO.Common.Win.ZALRELIOCalculationToolBase.LogoPath = logoFile;
+                    GALDALOR.NMCP.Common.Win.ZALRELIOCalculationToolBase.LogoPath = logoFile;
                 }
                 catch (Exception)
                 {
@@ -777,7 +777,7 @@ namespace GALDALOR.ZALRELIO.Explorer.ViewModel
             }
 
             // Start the licence manager
-            GALDALOR.ZALRELIO.Common.Win.NorvevoLMDaemon.StartLicenceManager(false, () => { _isActivateLicensesAccessible = true; });
+            GALDALOR.NMCP.Common.Win.NorvevoLMDaemon.StartLicenceManager(false, () => { _isActivateLicensesAccessible = true; });
         }
 
         #region CanExecute

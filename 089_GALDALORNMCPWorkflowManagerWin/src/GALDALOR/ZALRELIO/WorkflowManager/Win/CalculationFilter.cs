@@ -1,7 +1,7 @@
 using System;
-using GALDALOR.ZALRELIO.Common.Core;
+using GALDALOR.NMCP.Common.Core;
 
-namespace GALDALOR.ZALRELIO.WorkflowManager.Win
+namespace GALDALOR.NMCP.WorkflowManager.Win
 {
   /// <summary>
   /// Item for a calculation filter list: the display text comes from ToString and the filter type
@@ -14,8 +14,8 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
     /// including null.
     /// </summary>
     private readonly string _text = "";
-    private readonly GALDALOR.ZALRELIO.WorkflowManager.Models.ToolType _type = GALDALOR.ZALRELIO.WorkflowManager.Models.ToolType.All;
-    public CalculationFilter(string text, GALDALOR.ZALRELIO.WorkflowManager.Models.ToolType type)
+    private readonly GALDALOR.NMCP.WorkflowManager.Models.ToolType _type = GALDALOR.NMCP.WorkflowManager.Models.ToolType.Undefined;
+    public CalculationFilter(string text, GALDALOR.NMCP.WorkflowManager.Models.ToolType type)
     {
       _text = text;
       _type = type;
@@ -24,7 +24,7 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
     {
       return _text;
     }
-    public GALDALOR.ZALRELIO.WorkflowManager.Models.ToolType Type
+    public GALDALOR.NMCP.WorkflowManager.Models.ToolType Type
     {
       get { return _type; }
     }

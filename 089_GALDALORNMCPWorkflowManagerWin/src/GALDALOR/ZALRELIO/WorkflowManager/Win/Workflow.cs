@@ -5,14 +5,15 @@ using GALDALOR.BRIX.Workflow.Win;
 using GALDALOR.BRIX.Win.PLA;
 using GALDALOR.BRIX.Workflow;
 using System.Windows.Forms;
-using GALDALOR.ZALRELIO.Common.Core;
-using GALDALOR.ZALRELIO.WorkflowManager.Models;
-using GALDALOR.ZALRELIO.WorkflowManager.BL;
+using GALDALOR.NMCP.Common.Core;
+using GALDALOR.NMCP.Common.Core.Security;
+using GALDALOR.NMCP.WorkflowManager.Models;
+using GALDALOR.NMCP.WorkflowManager.BL;
 using System.Xml;
-using GALDALOR.ZALRELIO.Common.Logger;
+using GALDALOR.NMCP.Common.Logger;
 using static GALDALOR.BRIX.Workflow.DSWorkflow;
 
-namespace GALDALOR.ZALRELIO.WorkflowManager.Win
+namespace GALDALOR.NMCP.WorkflowManager.Win
 {
 
     /// <summary>
@@ -56,8 +57,8 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
 
         public static bool IsCalculationNonDraftStatus(ICalculation cal)
         {
-            // Non-draft status only matters for VerIT users; for anyone else this is always false.
-            return BL.Utility.IsVerITUser && cal.Status != CalculationStatus.Draft;
+            // Non-draft status only matters for CaldeLio users; for anyone else this is always false.
+            return BL.Utility.IsCaldeLioUser && cal.Status != CalculationStatus.Draft;
         }
 
 
@@ -118,7 +119,7 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
                         // The new activity is due one day from now and sits under the parent of
                         // the current activity.
                         collabActivity = ActivityDSF.Create(ds, "New Activity", "Active Calculations", "", "Tools,MachineryIcons", false, true, false,
-                            "GALDALOR.ZALRELIO.WorkflowManager.Win.CalculationContainerTool,GALDALOR.ZALRELIO.WorkflowManager.Win", "", "", emp.FullName, emp.Signature,
+                            "GALDALOR.NMCP.WorkflowManager.Win.CalculationContainerTool,GALDALOR.NMCP.WorkflowManager.Win", "", "", emp.FullName, emp.Signature,
                             System.DateTime.Now.AddDays(1), parent, null);
 
                         DSWorkflow completeDS;
@@ -311,7 +312,7 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
             Guid scopeId = scope.OID;
             string projectFolder = project.Folder;
             string scopePath = scope.JobTitle;
-            string statusStart = ExecutionStateEnum.Running.ToString();
+            string statusStart = ExecutionStateEnum.Started.ToString();
             if (dc != null)
             {
                 dc.UpdateProjectInfo(pi.C_OID,projectFolder, scopePath, project.FolderDescription, project.Folder, scopeId,
@@ -498,15 +499,15 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
         /// </summary>
         public static ConnectionTypeEnum GetConnectionStatus()
         {
-            if (BL.ObjectContainer.CurrentMode == BL.ConnectionMode.Invalid)
+            if (BL.ObjectContainer.CurrentMode == BL.ConnectionMode.NoConnection)
             {
                 return ConnectionTypeEnum.Offline;
             }
 
-            if (BL.ObjectContainer.CurrentMode == BL.ConnectionMode.NetworkDB)
+            if (BL.ObjectContainer.CurrentMode == BL.ConnectionMode.EntityFramework)
             {
                 ConnectionString conn = new ConnectionString(new ConnectionStringCryptor(ConfigurationHelper.
-                                            GetEFConnectionString(false), GALDALOR.ZALRELIO.Common.Core.Security.CryptorEnum.Rijndael).ConnectionString);
+                                            GetEFConnectionString(false), GALDALOR.NMCP.Common.Core.Security.CryptorEnum.AES).ConnectionString);
                 // Contains matches a substring, so a server named "PC1-SQL" counts as local on a
                 // machine named "PC1". MachineName is normally upper case, which is why the server
                 // name is upper-cased first.
@@ -537,10 +538,10 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
             }
             else
             {
-                string dbFile = GALDALOR.ZALRELIO.Common.Core.ConfigurationHelper.GetAppSettingFromMachineryConfig<string>("SqliteConnectionString", string.Empty);
+                string dbFile = GALDALOR.NMCP.Common.Core.ConfigurationHelper.GetAppSettingFromMachineryConfig<string>("SqliteConnectionString", string.Empty);
                 // A blank or unusable Sqlite setting is replaced by the default database and
                 // written back to the config, so this check can change the config file.
-                if (string.IsNullOrWhiteSpace(dbFile) || string.IsNullOrEmpty(GALDALOR.ZALRELIO.WorkflowManager.Sqlite.Utility.GetSqliteDatabaseFile(dbFile)))
+                if (string.IsNullOrWhiteSpace(dbFile) || string.IsNullOrEmpty(GALDALOR.NMCP.WorkflowManager.Sqlite.Utility.GetSqliteDatabaseFile(dbFile)))
                 {
                     //--Fallback to default local Sqlite database
                     dbFile = BL.Properties.Settings.Default.DefaultSqliteDbConnection;

@@ -5,18 +5,19 @@ using System.Windows.Forms;
 using System.Xml;
 using GALDALOR.BRIX.Workflow;
 using GALDALOR.BRIX.Workflow.Win;
-using GALDALOR.ZALRELIO.Common.Core;
-using GALDALOR.ZALRELIO.Common.Logger;
-using GALDALOR.ZALRELIO.WorkflowManager.BL;
-using GALDALOR.ZALRELIO.WorkflowManager.Models;
-using GALDALOR.ZALRELIO.WorkflowManager.Win.View;
-using GALDALOR.ZALRELIO.WorkflowManager.Win.ViewModel;
-using GALDALOR.ZALRELIO.Common.Win;
+using GALDALOR.NMCP.Common.Core;
+using GALDALOR.NMCP.Common.Core.Security;
+using GALDALOR.NMCP.Common.Logger;
+using GALDALOR.NMCP.WorkflowManager.BL;
+using GALDALOR.NMCP.WorkflowManager.Models;
+using GALDALOR.NMCP.WorkflowManager.Win.View;
+using GALDALOR.NMCP.WorkflowManager.Win.ViewModel;
+using GALDALOR.NMCP.Common.Win;
 using GALDALOR.BRIX.Win.PLA;
-using GALDALOR.ZALRELIO.WorkflowManager.Sqlite;
+using GALDALOR.NMCP.WorkflowManager.Sqlite;
 
 
-namespace GALDALOR.ZALRELIO.WorkflowManager.Win
+namespace GALDALOR.NMCP.WorkflowManager.Win
 {
     /// <summary>
     /// Static helpers run at startup and by the tools: licence check, crash recovery, logon user
@@ -32,7 +33,7 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
         /// </summary>
         public static void FixCalculationTreeIcon(TreeNode node, ICalculation calc)
         {
-            if (calc.ToolType == ToolType.MachineryInterface)
+            if (calc.ToolType == ToolType.Nauticus)
             {
                 string name = calc.ProgID;
                 name = name.ToUpper();
@@ -70,17 +71,17 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
                         
         /// <summary>
         /// Builds the employee for the Windows user name and saves it. Who gets admin rights
-        /// depends on whether this is a VerIT user.
+        /// depends on whether this is a CaldeLio user.
         /// </summary>
         public static void CreateNewLogonUser()
         {
             // The count is read before this user is saved, so it reflects only the employees that
             // already exist.
-            int empCount = GALDALOR.ZALRELIO.WorkflowManager.BL.Utility.GetEmployeeNumbers();
+            int empCount = GALDALOR.NMCP.WorkflowManager.BL.Utility.GetEmployeeNumbers();
             IEmployee emp = ServiceContainer.Current.GetObject<IEmployee>(new object[] { System.Environment.UserName });
-            // Outside VerIT every logon user becomes both org and tool admin, and the Windows user
+            // Outside CaldeLio every logon user becomes both org and tool admin, and the Windows user
             // name stands in as the last name.
-            if (PrivanixFunctions.IsVerITUser == false)
+            if (PrivanixFunctions.IsCaldeLioUser == false)
             {
                 emp.IsOrgAdmin = true;
                 emp.IsToolAdmin = true;
@@ -88,7 +89,7 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
             }
             else
             {
-                // Under VerIT only the first employee registered (count zero) gets admin rights.
+                // Under CaldeLio only the first employee registered (count zero) gets admin rights.
                 emp.IsOrgAdmin = empCount == 0;
                 emp.IsToolAdmin = empCount == 0;
             }
@@ -96,7 +97,7 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
             // throws; the exception then still propagates to the caller.
             try
             {
-                if (PrivanixFunctions.IsVerITUser)
+                if (PrivanixFunctions.IsCaldeLioUser)
                 {
                     DNVemployee melvenixEmp = PrivanixFunctions.GetEmployeeBySignature(emp.Signature);
                     if (melvenixEmp != null)
@@ -138,11 +139,11 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
                         string dbFile = "C:\\MELVENIX\\Machinery\\MachineryData.db";
                         try
                         {
-                            GALDALOR.ZALRELIO.Common.Core.ConfigurationHelper.SetDataSourceType(DataSourceType.Sqlite);
-                            GALDALOR.ZALRELIO.Common.Core.ConfigurationHelper.WriteSqliteConnectionString(dbFile);
+                            GALDALOR.NMCP.Common.Core.ConfigurationHelper.SetDataSourceType(DataSourceType.Sqlite);
+                            GALDALOR.NMCP.Common.Core.ConfigurationHelper.WriteSqliteConnectionString(dbFile);
                             // The data source change is only picked up after a restart, so the
                             // restart comes after both config writes.
-                            GALDALOR.ZALRELIO.WorkflowManager.BL.Utility.Restart();
+                            GALDALOR.NMCP.WorkflowManager.BL.Utility.Restart();
                         }
                         catch(Exception ex)
                         {
@@ -238,8 +239,8 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
         {
             get
             {
-                // Checks whether the stored EF string is in Rijndael-encrypted form.
-                ConnectionStringCryptor cr = new ConnectionStringCryptor(ConfigurationHelper.GetEFConnectionString(false), GALDALOR.ZALRELIO.Common.Core.Security.CryptorEnum.Rijndael);
+                // Checks whether the stored EF string is in AES-encrypted form.
+                ConnectionStringCryptor cr = new ConnectionStringCryptor(ConfigurationHelper.GetEFConnectionString(false), GALDALOR.NMCP.Common.Core.Security.CryptorEnum.AES);
                 return cr.IsEncrypted;
             }
         }
@@ -256,7 +257,7 @@ namespace GALDALOR.ZALRELIO.WorkflowManager.Win
                 // Both an invalid connection mode and the offline flag block the tool. The message
                 // is shown on every read that fails, so each read of this property can open a
                 // dialog.
-                if (BL.ObjectContainer.CurrentMode == ConnectionMode.Invalid || OfflineService.IsOffline)
+                if (BL.ObjectContainer.CurrentMode == ConnectionMode.NoConnection || OfflineService.IsOffline)
                 {
                     MessageBox.Show("Database does not exist or is inaccessible. \r\n\r\nPlease check your 'Settings -> Database connection' and try again,\r\nor contact your system administrator if the problem persists.",
                                     "Nauticus Machinery", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-namespace GALDALOR.ZALRELIO.WorkflowManager.Win.ViewModel
+namespace GALDALOR.NMCP.WorkflowManager.Win.ViewModel
 {
     /// <summary>
     /// Shows the details from the failed licence check. The expected order is server, client, then
