@@ -47,6 +47,18 @@ namespace GALDALOR.Commons.ModelCore
             return !HasFlag(e, PropertyChangedFlags.NoValidation);
         }
 
+        /// <summary>
+        /// The changed property's new value: carried by a PropertyChangedEventArgsEx, else read from the sender.
+        /// </summary>
+        public static object GetNewValue(this PropertyChangedEventArgs e, object sender)
+        {
+            var ex = e as PropertyChangedEventArgsEx;
+            if (ex != null)
+                return ex.NewValue;
+            var property = sender?.GetType().GetProperty(e.PropertyName ?? string.Empty);
+            return property?.GetValue(sender, null);
+        }
+
         private static bool HasFlag(PropertyChangedEventArgs e, PropertyChangedFlags flag)
         {
             var ex = e as PropertyChangedEventArgsEx;

@@ -3,6 +3,7 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Container.Helpers;
 using GALDALOR.Commons.Plugin.Model;
+using Observable = GALDALOR.Commons.ModelCore.Observable;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Sesam.Commons.ApplicationCore;

@@ -7,8 +7,16 @@ using ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives;
 
 namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
 {
+    /// <summary>A ribbon button: a mouse click raises Click.</summary>
     public class Button : ButtonBase
     {
+        public event System.EventHandler<ExecuteRoutedEventArgs> Click;
+
+        protected override void OnMouseLeftButtonUp(System.Windows.Input.MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonUp(e);
+            Click?.Invoke(this, new ExecuteRoutedEventArgs());
+        }
     }
 
     /// <summary>Button that minimizes or restores the ribbon.</summary>

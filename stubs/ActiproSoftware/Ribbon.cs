@@ -16,12 +16,15 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
     /// <summary>A window hosting a ribbon.</summary>
     public class RibbonWindow : Window
     {
+        /// <summary>The application name shown in the title bar beside the title.</summary>
+        public string ApplicationName { get; set; }
     }
 
     /// <summary>
     /// The ribbon: its tabs, contextual tab groups, tab panel items, application menu and quick
     /// access toolbar.
     /// </summary>
+    [System.Windows.Markup.ContentProperty("Tabs")]
     public class Ribbon : Control
     {
         public Ribbon()

@@ -15,6 +15,9 @@ namespace QuantityTypes
         [Unit("kg/m^3", true)]
         public static Density KilogramPerCubicMetre { get { return new Density(1); } }
 
+        [Unit("t/m^3")]
+        public static Density TonnePerCubicMetre { get { return new Density(1000); } }
+
         [Unit("g/mL")]
         public static Density GramPerMillilitre { get { return new Density(1000); } }
 

@@ -34,7 +34,7 @@ namespace QuantityTypes
     {
         CultureInfo Culture { get; }
 
-        bool TryParse<T>(string input, IFormatProvider provider, out T quantity) where T : IQuantity<T>;
+        bool TryParse<T>(string input, IFormatProvider provider, out T quantity) where T : IQuantity;
 
         string Format<T>(string format, IFormatProvider provider, T quantity) where T : IQuantity<T>;
 
@@ -82,5 +82,11 @@ namespace QuantityTypes
         public string Name { get; private set; }
 
         public bool IsDefault { get; private set; }
+
+        /// <summary>The unit's symbol, as given.</summary>
+        public string Symbol => Name;
+
+        /// <summary>Whether the unit is its quantity's default display unit.</summary>
+        public bool IsDefaultDisplayUnit => IsDefault;
     }
 }

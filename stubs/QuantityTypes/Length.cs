@@ -44,6 +44,32 @@ namespace QuantityTypes
             return result;
         }
 
+        /// <summary>Parses with the default unit provider.</summary>
+        public static Length Parse(string input)
+        {
+            return Parse(input, UnitProvider.Default);
+        }
+
+        public static bool operator ==(Length x, Length y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Length x, Length y)
+        {
+            return x.value != y.value;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Length other && other.value == value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
+        }
+
         public static Length operator *(double x, Length y)
         {
             return new Length(x * y.value);

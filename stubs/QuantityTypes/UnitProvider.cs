@@ -110,7 +110,7 @@ namespace QuantityTypes
             return true;
         }
 
-        public bool TryParse<T>(string input, IFormatProvider provider, out T quantity) where T : IQuantity<T>
+        public bool TryParse<T>(string input, IFormatProvider provider, out T quantity) where T : IQuantity
         {
             IQuantity result;
             var parsed = TryParse(typeof(T), input, provider, out result);
@@ -191,14 +191,19 @@ namespace QuantityTypes
 
         public bool TrySetDisplayUnit<T>(string name) where T : IQuantity
         {
+            return TrySetDisplayUnit(typeof(T), name);
+        }
+
+        public bool TrySetDisplayUnit(Type type, string name)
+        {
             lock (units)
             {
-                if (name == null || !Units(typeof(T)).ContainsKey(name))
+                if (name == null || !Units(type).ContainsKey(name))
                 {
                     return false;
                 }
 
-                displayUnits[typeof(T)] = name;
+                displayUnits[type] = name;
                 return true;
             }
         }

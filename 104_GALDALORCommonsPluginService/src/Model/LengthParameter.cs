@@ -34,6 +34,22 @@ namespace GALDALOR.Commons.Plugin.Service.Model
         }
 
         [XmlIgnore]
+        public double ValueInMillimeter
+        {
+            get { return value.ConvertTo(Length.Millimetre); }
+            set { Value = value * Length.Millimetre; }
+        }
+
+        /// <summary>
+        /// True when the expression runs in the scripting service and gives a value a length can be set from.
+        /// </summary>
+        public bool IsExpressionValid(string expression)
+        {
+            var result = GetObjectFromExpression(expression);
+            return result != null && IsObjectValid(result);
+        }
+
+        [XmlIgnore]
         public Length Value
         {
             get { return value; }

@@ -1,16 +1,13 @@
 using System;
 using System.IO;
 using System.Windows;
-using GALDALOR.Commons.Plugin.Controls.Views;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.DataModel;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Commons.Plugin.Conflicts;
 using System.Diagnostics;
 using GALDALOR.Commons.Plugin.Storage.Model;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
@@ -23,7 +20,6 @@ using GALDALOR.Commons.Plugin.Container.Helpers;
 using File = System.IO.File;
 using GALDALOR.Commons.Plugin.Container.UserControls;
 using GALDALOR.Commons.Plugin.Storage;
-using GALDALOR.Commons.Plugin.Interactions;
 
 namespace GALDALOR.Commons.Plugin.Container.Commands
 {

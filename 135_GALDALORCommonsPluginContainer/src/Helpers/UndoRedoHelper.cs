@@ -6,7 +6,6 @@ using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Model.Events;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 

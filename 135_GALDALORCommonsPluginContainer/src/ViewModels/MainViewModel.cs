@@ -1,12 +1,12 @@
 using OBBEBEX.One.Graphics;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlowLibrary;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Container.Helpers;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
+using Observable = GALDALOR.Commons.ModelCore.Observable;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using System;

@@ -2,7 +2,6 @@ using GALDALOR.Common;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Project;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using System;

@@ -1,6 +1,5 @@
 using ActiproSoftware.Windows.Extensions;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Commons.DataFlow.DataFlowService;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Container.Commands;
 using GALDALOR.Commons.Plugin.Container.Helpers;
@@ -9,6 +8,7 @@ using GALDALOR.Commons.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
+using Observable = GALDALOR.Commons.ModelCore.Observable;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Commands;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -29,7 +29,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GALDALOR.Commons.Plugin.Service.Model.Disciplines;
 
 namespace GALDALOR.Commons.Plugin.Container.ViewModels
 {

@@ -105,7 +105,10 @@ namespace GALDALOR.Commons.Plugin.Model
     ImportDiagnostics = 5,
     FiniteElementMesh = 6,
     // The data view of table plugins such as the profile editor (123).
-    Data = 7
+    Data = 7,
+    // Panel views showing one panel or the panel's family (colour-coding options, 224).
+    Individual = 8,
+    Family = 9
   }
 
   public enum SelectionFilterEnum

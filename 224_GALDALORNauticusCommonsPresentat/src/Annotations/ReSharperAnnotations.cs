@@ -231,4 +231,12 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Annotations
 
         public string Format { get; private set; }
     }
+
+    /// <summary>
+    /// Marks the method that raises PropertyChanged for the member named by its caller.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute
+    {
+    }
 }

@@ -7,11 +7,9 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.PresentationUtils;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils.GlobalParameterEditorConverters;
 using QuantityTypes;
-using QuantityTypes.EngineeringQuantities;
 
 namespace GALDALOR.Nauticus.Commons.PresentationCore.UserControls
 {

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using GALDALOR.Nauticus.Commons.PresentationCore.Annotations;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils.GlobalParameterEditorConverters;
 using QuantityTypes;
-using QuantityTypes.EngineeringQuantities;
 
 namespace GALDALOR.Nauticus.Commons.PresentationCore.UserControls
 {

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.PluginInterfaces.Framework;
 
 namespace GALDALOR.Nauticus.Commons.PresentationCore.UserControls
 {

@@ -31,7 +31,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.UserControls
                 var stringValue = GetBoundValue(value) as string;
                 if (stringValue != null)
                 {
-                    var lengthParameter = new LengthParameter(stringValue);
+                    var lengthParameter = new DatagridLengthParameter(stringValue);
                     var intputValue = lengthParameter.ValueInMillimeter;
                     if (IsErrorValue(intputValue))
                     {

@@ -17,7 +17,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
             return new SolidColorBrush(InvertColor(solidBrush.Color));
         }
 
-        public static Color GammaCorrection(Color color, double gamma)
+        public static Color GammaCorrection(this Color color, double gamma)
         {
             // A gamma within tolerance of 1 returns the colour unchanged. Otherwise ScR 0.25 with
             // gamma 2 becomes 0.0625.

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Windows;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Model;
+using Observable = GALDALOR.Commons.ModelCore.Observable;
 
 namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 

@@ -78,8 +78,8 @@ public class ControlStateWrapper : ContentControl
             return;
 
         // Case-insensitive, so both "Label" and "label" match. Anything other than a label change,
-        // or a change carrying a non-null new value, returns here.
-        if (!string.Equals(e.PropertyName, "label", StringComparison.InvariantCultureIgnoreCase) || e.GetNewValue(sender) != null)
+        // or a change to a null label, returns here.
+        if (!string.Equals(e.PropertyName, "label", StringComparison.InvariantCultureIgnoreCase) || e.GetNewValue(sender) == null)
             return;
 
         SetLabelInControl(userControl, state);

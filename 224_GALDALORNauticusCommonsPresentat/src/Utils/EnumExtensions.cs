@@ -33,6 +33,12 @@ public static class EnumExtensions
         return attrs.Length > 0 ? (T) attrs[0] : null;
     }
 
+    public static T GetAttribute<T>(this Type type) where T : Attribute
+    {
+        var attrs = type.GetCustomAttributes(typeof (T), false);
+        return attrs.Length > 0 ? (T) attrs[0] : null;
+    }
+
     public static string ToName(this Enum value)
     {
         var attribute = value.GetAttribute<DescriptionAttribute>();

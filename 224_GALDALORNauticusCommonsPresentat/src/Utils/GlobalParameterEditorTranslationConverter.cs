@@ -21,7 +21,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
             // place of the editor object.
             if (value is GlobalParameterEditor globalParameterEditor)
             {
-                value = globalParameterEditor.DisplayedUnitText;
+                value = globalParameterEditor.State.DisplayedUnitText;
             }
 
             // A null value becomes empty text, which reaches the empty case below.

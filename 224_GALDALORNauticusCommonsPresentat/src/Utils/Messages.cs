@@ -1,8 +1,4 @@
-using ApplicationCore.Utils;
-using OBBEBEX.VeracityAPI.Metadata;
-using GALDALOR.MOPC.API.PostProcessing.BasicTypes;
 using System.Collections.Generic;
-using TypeSafeServiceEventBroker;
 
 namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils {
     #region Common Services

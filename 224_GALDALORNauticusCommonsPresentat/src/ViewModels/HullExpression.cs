@@ -7,6 +7,7 @@ using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
+using Observable = GALDALOR.Commons.ModelCore.Observable;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
@@ -167,7 +168,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.ViewModels
                     else if (obj is IGridLine igl1)
                     {
                         Expression = value;
-                        ValueInMillimeter = igl1.GetValue().ConvertTo(Length.Millimetre);
+                        ValueInMillimeter = igl1.GetValue(0).ConvertTo(Length.Millimetre);
                         _expressionUI = value;
                     }
                     else

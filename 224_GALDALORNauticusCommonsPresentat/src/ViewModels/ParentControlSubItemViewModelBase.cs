@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Windows.Threading;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Model;
+using Observable = GALDALOR.Commons.ModelCore.Observable;
 using System.Linq;
 
 namespace GALDALOR.Nauticus.Commons.PresentationCore.ViewModels

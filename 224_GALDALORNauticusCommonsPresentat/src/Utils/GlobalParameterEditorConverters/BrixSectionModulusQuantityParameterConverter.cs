@@ -7,7 +7,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils.GlobalParameterEditor
     /// <summary>
     /// Section modulus is carried by QuantityTypes as a volume quantity.
     /// </summary>
-    public class BrixSectionModulusQuantityParameterConverter : BrixQuantityParameterConverter<SectionModulus, global::QuantityTypes.Volume>
+    public class BrixSectionModulusQuantityParameterConverter : BrixQuantityParameterConverter<GALDALOR.Brix.Units.SectionModulus, global::QuantityTypes.Volume>
     {
     }
 }

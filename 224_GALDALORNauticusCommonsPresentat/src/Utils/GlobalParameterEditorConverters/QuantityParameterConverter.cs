@@ -282,6 +282,22 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils.GlobalParameterEditor
             throw new NotSupportedException();
         }
 
+        /// <summary>
+        /// Display text of a value given in InternalUnit: the number in DisplayUnit, rounded as configured.
+        /// </summary>
+        protected string ToDisplay(double internalValue, CultureInfo culture)
+        {
+            return ValueToText(InternalUnit.MultiplyBy(internalValue).ConvertTo(DisplayUnit), culture);
+        }
+
+        /// <summary>
+        /// The number of InternalUnit a parsed quantity holds; the typed text and the state stay as they are.
+        /// </summary>
+        protected double ConvertToInternalUnit(IQuantity quantity, string value, GlobalParameterEditorState state)
+        {
+            return quantity.ConvertTo(InternalUnit);
+        }
+
         protected void CleanDisplayedUnitText(GlobalParameterEditorState? state)
         {
             state.UpdateDisplayUnitText(string.Empty);

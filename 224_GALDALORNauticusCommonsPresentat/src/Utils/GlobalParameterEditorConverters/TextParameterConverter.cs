@@ -1,6 +1,5 @@
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
-using GALDALOR.Wpf.Common.Presentation.UserControls.ExpressionEditor;
 using System;
 using System.Globalization;
 using System.Windows;

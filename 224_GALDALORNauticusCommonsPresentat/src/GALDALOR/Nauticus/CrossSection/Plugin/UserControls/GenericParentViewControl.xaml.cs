@@ -8,6 +8,7 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using OBBEBEX.Sigma.ApplicationCore;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 using GALDALOR.Nauticus.Commons.PresentationCore;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 

@@ -1,4 +1,5 @@
 using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
+using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,6 +1,7 @@
 using System.Windows.Media;
 using System.Collections.Generic;
 using System.Linq;
+using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 
 namespace GALDALOR.Obrezo.Commons.PresentationCore.Utils
 {

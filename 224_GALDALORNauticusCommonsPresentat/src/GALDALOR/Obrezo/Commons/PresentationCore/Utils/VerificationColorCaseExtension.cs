@@ -1,5 +1,6 @@
 using System;
 using GALDALOR.Commons.Plugin.Model;
+using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 
 namespace GALDALOR.Obrezo.Commons.PresentationCore.Utils
 {

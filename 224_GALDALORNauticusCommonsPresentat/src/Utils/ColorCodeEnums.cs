@@ -1,0 +1,73 @@
+namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
+{
+    /// <summary>What a colour plot of the structure colours by (checks, properties, results).</summary>
+    public enum VerificationColorCase
+    {
+        Default,
+        BendingEffectiveness,
+        BendingSpan,
+        ConstructionType,
+        Continuity,
+        EndConnections,
+        EndFixity,
+        GeometrySide,
+        Lock,
+        Material,
+        PSMWebAngle,
+        PanelName,
+        PlateBendingEffectiveness,
+        PlateName,
+        PlateShearEffectiveness,
+        PlateWatertight,
+        PositionCode,
+        Profile,
+        ProfileAndMaterial,
+        RestoreDefault,
+        ShearConnections,
+        ShearEffectiveness,
+        ShearSpan,
+        Spacing,
+        SpacingForCrossSection,
+        Span,
+        SteelType,
+        StiffenerConnectionBackingBracket,
+        StiffenerConnectionDetail,
+        StiffenerPenetrationSlotAndLug,
+        Thickness,
+        ThicknessAndMaterial,
+        Watertight,
+        WebAngle,
+        WeldLengthBrktAndAttachment,
+        WeldLengthEndConnections,
+        WeldLengthPenetration,
+        WeldLengthShearConnections,
+        WeldTgap
+    }
+
+    /// <summary>How a colour plot colours the elements.</summary>
+    public enum ElementColorCase
+    {
+        None
+    }
+
+    /// <summary>Which structural parts a colour plot covers.</summary>
+    public enum ColorCodeStructuralPartMode
+    {
+        CrossSectionPartOnly,
+        GlobalModel,
+        GlobalModelCrossSectionPartOnly,
+        GlobalModelInPlaneOnly
+    }
+
+    /// <summary>The colour table a ColorTable is built from.</summary>
+    public enum ColorTableStyle
+    {
+        Percent,
+        Pressure,
+        RootNoRoot,
+        Steeltype,
+        V20,
+        Watertight,
+        YesNo
+    }
+}
