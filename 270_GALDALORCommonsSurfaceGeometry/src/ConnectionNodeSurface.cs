@@ -3,6 +3,7 @@ using GALDALOR.Commons.Plugin.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GALDALOR.Commons.Entities.Concepts;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

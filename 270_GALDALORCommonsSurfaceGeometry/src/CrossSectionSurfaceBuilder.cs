@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using OBBEBEX.Sesam.Commons.MathLib;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

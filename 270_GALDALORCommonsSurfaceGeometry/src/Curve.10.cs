@@ -4,9 +4,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
+using GALDALOR.Commons.FlowLibrary.Serialization;
+using GALDALOR.Commons.Plugin.Interfaces.Attributes;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Commons.Mathematics;
+using OBBEBEX.Commons.Mathematics;
+using OBBEBEX.Commons.Mathematics.CoordinateSystems;
+using OBBEBEX.One.Utilities;
+using GALDALOR.Commons.EventLog;
 using GALDALOR.Commons.Plugin.Interfaces;
 
 namespace GALDALOR.Commons.SurfaceGeometry

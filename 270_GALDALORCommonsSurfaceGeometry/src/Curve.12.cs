@@ -1,13 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Commons.Mathematics;
+using weldetec;
+using BaseAlgorithms;
+using OBBEBEX.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.Plugin.Interfaces;
+using OBBEBEX.One.Metadata;
+using OBBEBEX.Sigma.ModelCore;
+using GALDALOR.Commons.DataFlowLibrary;
+using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
+using Intersection = GALDALOR.Nauticus.Hull.CrossSectionComponent.Intersection;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
-using Projection2D = GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Projection2D;
+using Projection2D = GALDALOR.Nauticus.Hull.CrossSectionComponent.Projection2D;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

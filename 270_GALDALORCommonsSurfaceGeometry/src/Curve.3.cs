@@ -7,6 +7,7 @@ using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using System.Linq;
 using Weldetec;
 using GALDALOR.Commons.SurfaceGeometry.Extensions;
+using NumericVector2 = Weldetec.NumericVector2;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

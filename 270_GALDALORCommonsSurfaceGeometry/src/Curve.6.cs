@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.Commons.Mathematics;
-using GALDALOR.Sesam.Commons.Geometry.Evaluation;
+using OBBEBEX.Commons.Mathematics;
+using OBBEBEX.One.Geometry.Extensions;
+using OBBEBEX.One.Geometry.IntersectionExtensions;
+using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
@@ -10,6 +12,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 {
     using System.Linq;
     using OBBEBEX.One.Geometry;
+    using GALDALOR.Commons.JsonGeometry;
 
     public partial class Curve : IEditable2D, IIntersection2D, ICurve
     {
@@ -193,6 +196,65 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Describes one point where the curves touch: where it lies on each curve's ends, its
+        /// tangent directions, and its place on curve1 (segIndex1, t1) used for sorting.
+        /// </summary>
+        private class OverlapPointInfo
+        {
+            public CurvePoint OverlapPoint { get; set; } = null;
+            public bool Curve1OnStart { get; set; } = false;
+            public bool Curve1OnEnd { get; set; } = false;
+            public bool Curve2OnStart { get; set; } = false;
+            public bool Curve2OnEnd { get; set; } = false;
+
+            public List<Vector3D> Curve1DirectionsFromPrevPoint { get; set; } = null;
+            public List<Vector3D> Curve1DirectionsWithPrevPoint { get; set; } = null;
+            public List<Vector3D> Curve2DirectionsWithPrevPoint { get; set; } = null;
+            public List<Vector3D> Curve2DirectionsFromPrevPoint { get; set; } = null;
+            public List<Vector3D> Curve1DirectionsFromNextPoint { get; set; } = null;
+            public List<Vector3D> Curve1DirectionsWithNextPoint { get; set; } = null;
+            public List<Vector3D> Curve2DirectionsWithNextPoint { get; set; } = null;
+            public List<Vector3D> Curve2DirectionsFromNextPoint { get; set; } = null;
+
+            public Vector3D? Curve1DirectionBackward = null;
+            public Vector3D? Curve1DirectionForward = null;
+            public Vector3D? Curve2DirectionBackward = null;
+            public Vector3D? Curve2DirectionForward = null;
+
+            public bool IsFromTriangle { get; set; } = false;
+
+            /// <summary>
+            /// Find the internal segment index on curve1 corresponding to this overlap point.
+            /// </summary>
+            public int segIndex1 = -1;
+
+            /// <summary>
+            /// Offset on curve1 to this overlap point from start of internal segment
+            /// </summary>
+            public double t1 = -1;
+
+            public bool DirectionBackwardMaybeIgnore = false;
+
+            public bool DirectionForwardMaybeIgnore = false;
+
+            /// <summary>
+            /// Swaps every curve1/curve2 field so that a point found from curve2 can be stored as
+            /// if found from curve1. segIndex1 and t1 are not swapped.
+            /// </summary>
+            public void SwitchCurves()
+            {
+                (Curve1OnStart, Curve2OnStart) = (Curve2OnStart, Curve1OnStart);
+                (Curve1OnEnd, Curve2OnEnd) = (Curve2OnEnd, Curve1OnEnd);
+                (Curve1DirectionsWithPrevPoint, Curve2DirectionsWithPrevPoint) = (Curve2DirectionsWithPrevPoint, Curve1DirectionsWithPrevPoint);
+                (Curve1DirectionsWithNextPoint, Curve2DirectionsWithNextPoint) = (Curve2DirectionsWithNextPoint, Curve1DirectionsWithNextPoint);
+                (Curve1DirectionsFromPrevPoint, Curve2DirectionsFromPrevPoint) = (Curve2DirectionsFromPrevPoint, Curve1DirectionsFromPrevPoint);
+                (Curve1DirectionsFromNextPoint, Curve2DirectionsFromNextPoint) = (Curve2DirectionsFromNextPoint, Curve1DirectionsFromNextPoint);
+                (Curve1DirectionBackward, Curve2DirectionBackward) = (Curve2DirectionBackward, Curve1DirectionBackward);
+                (Curve1DirectionForward, Curve2DirectionForward) = (Curve2DirectionForward, Curve1DirectionForward);
+            }
         }
 
         /// <summary>

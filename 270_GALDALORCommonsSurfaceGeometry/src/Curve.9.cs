@@ -1,5 +1,6 @@
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
+using GALDALOR.Commons.SurfaceGeometry.Evaluation;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,7 @@
-using System;
-using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.Plugins;
+using GALDALOR.Commons.Plugins.Logging;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 
 namespace GALDALOR.Commons.SurfaceGeometry;

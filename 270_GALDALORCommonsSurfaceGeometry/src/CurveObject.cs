@@ -7,11 +7,13 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
+using GALDALOR.Nauticus.Hull.SurfaceGeo.Interface;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {
     using GALDALOR.Commons.SurfaceGeometry.Model;
 
+    using Math.Math;
 
     /// <summary>
     /// A directed curve: a sliding ordered list of points each with direction vectors

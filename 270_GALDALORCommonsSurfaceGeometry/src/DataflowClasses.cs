@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using GALDALOR.Commons.DataFlow;
-using OBBEBEX.One.Geometry;
+using GALDALOR.Commons.Geometry;
 using GALDALOR.Commons.Plugin.Service;
 using System.Xml.Serialization;
 using GALDALOR.Commons.SurfaceGeometry.Model.Actions;

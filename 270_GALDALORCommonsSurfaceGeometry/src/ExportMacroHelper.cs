@@ -2,6 +2,7 @@ using OBBEBEX.One.Geometry;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using GALDALOR.Commons.Mathematics.Geometry;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

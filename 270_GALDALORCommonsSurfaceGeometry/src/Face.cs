@@ -6,6 +6,7 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.RefGeometry;
+using GALDALOR.Commons.SurfaceGeometry.Evaluation;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;

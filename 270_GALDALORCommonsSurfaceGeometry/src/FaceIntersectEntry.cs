@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
+using GALDALOR.Commons.SurfaceGeometry.ErrorHandling;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
 
 namespace GALDALOR.Commons.SurfaceGeometry

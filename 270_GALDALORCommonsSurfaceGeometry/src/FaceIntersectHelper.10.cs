@@ -1,4 +1,4 @@
-using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.PluginInterfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Sesam.Commons.Geometry.Evaluation;
+using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
+using OBBEBEX.Sigma.ModelCore.Helpers;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

@@ -1,4 +1,4 @@
-using GALDALOR.Commons.Mathematics;
+using OBBEBEX.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
 using System;
 using System.Collections.Generic;

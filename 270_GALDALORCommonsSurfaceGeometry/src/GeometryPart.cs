@@ -123,7 +123,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
             return false;
         }
-        public bool FindPoint(OBBEBEX.One.Geometry.Point3D p3D, out PointObject pointObj)
+        public bool FindPoint(Geometry.Point3D p3D, out PointObject pointObj)
         {
             pointObj = null;
             foreach (PointObject point in Points)

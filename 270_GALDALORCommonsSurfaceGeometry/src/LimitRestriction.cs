@@ -1,4 +1,3 @@
-using System;
 using GALDALOR.Commons.SurfaceGeometry;
 
 namespace GALDALOR.Commons.SurfaceGeometry;

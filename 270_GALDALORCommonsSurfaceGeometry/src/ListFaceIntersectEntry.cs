@@ -1,7 +1,14 @@
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
+using GALDALOR.NauticusModel.CsisModel;
+using GALDALOR.NauticusModel.CsisModel.CoordinateGeometry;
+using GALDALOR.NauticusModel.CsisModel.FunctionsAndCombinations;
+using GALDALOR.NauticusModel.CsisModel.NURBS;
+using GALDALOR.NauticusModel.CsisModel.PluginInterfaces.FaceEditor;
+using GALDALOR.NauticusModel.CsisModel.SurfaceTrimming;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
+using GALDALOR.NauticusModel.CsisModel.ThicknessSurvey;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
-using System;
-using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
+using OBBEBEX.One.Hull;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 
 

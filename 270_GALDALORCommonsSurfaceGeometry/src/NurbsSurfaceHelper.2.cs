@@ -4,11 +4,14 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading.Tasks;
+using Weldetec.Mathlib.Common;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
+using GALDALOR.Commons.Plugin.Service.Model.Utils;
 using GALDALOR.Commons.SurfaceGeometry.Extensions;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
+using GALDALOR.Commons.SurfaceGeometry.Model.Api;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

@@ -2,10 +2,15 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Commons.Mathematics;
+using OBBEBEX.Commons.Mathematics;
 using OBBEBEX.One;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Sesam.Commons.Geometry.Evaluation;
+using OBBEBEX.One.GpRepairing;
+using OBBEBEX.One.Utilities;
+using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
+using GALDALOR.Commons.SurfaceGeometry.CurveGenerator;
+using GALDALOR.Commons.SurfaceGeometry.Json;
+using GALDALOR.Commons.SurfaceGeometry.Types;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

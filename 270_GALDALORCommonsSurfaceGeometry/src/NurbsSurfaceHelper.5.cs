@@ -7,7 +7,7 @@ using Tuple = System.Tuple;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using System.Text.Json;
 using GALDALOR.Commons.SurfaceGeometryJson;
-using GALDALOR.Sesam.Commons.Geometry.Evaluation;
+using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
 using System.Threading.Tasks;
 
 namespace GALDALOR.Commons.SurfaceGeometry

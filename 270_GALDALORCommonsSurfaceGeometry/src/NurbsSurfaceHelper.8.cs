@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Weldetec.Mathlib.LinAlg;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Sesam.Commons.Geometry.Evaluation;
+using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Commons.SurfaceGeometryJson;
 
 namespace GALDALOR.Commons.SurfaceGeometry

@@ -7,11 +7,16 @@ using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.SurfaceGeometry.Core;
+using GALDALOR.Commons.SurfaceGeometry.DataAccess;
+using GALDALOR.Commons.SurfaceGeometry.Exchange;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
 using GALDALOR.Commons.SurfaceGeometryJson;
+using GALDALOR.Commons.SurfaceGeometryJson.SurfaceGeometryCodeGenModels;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using ErrorEventArgs = GALDALOR.Commons.SurfaceGeometry.Helpers.ErrorEventArgs;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

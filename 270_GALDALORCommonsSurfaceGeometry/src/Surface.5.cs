@@ -2,11 +2,13 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
+using GALDALOR.SesamSurfaceGeometry.Model.Basic;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using GALDALOR.Commons.Plugin.Service;
+using GALDALOR.Commons.SurfaceGeometry.Model.Basic;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

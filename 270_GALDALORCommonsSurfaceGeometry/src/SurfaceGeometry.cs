@@ -3,11 +3,18 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Text.Json.Serialization;
 using System.Text.RegularExpressions;
-using GALDALOR.Commons.Mathematics;
+using Weldetec.Mathlib.Common;
+using MELVENIX.Common.Mathlib.Log;
+using OBBEBEX.Commons.Exceptions;
+using OBBEBEX.Commons.Mathematics;
+using OBBEBEX.Commons.Mathematics.Transformationlib;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Sesam.Commons.Geometry.Evaluation;
+using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Commons.Plugin;
 using GALDALOR.Commons.Plugin.Scripting;
+using GALDALOR.Commons.RestrictedValidation;
+using GALDALOR.Commons.RestrictedValidation.ValidationRules;
+using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
 
 namespace GALDALOR.Commons.SurfaceGeometry
@@ -380,7 +387,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         PLATFORM = 153,         //,    /* Platform deck in engine room */
         [Description("Wet deck, between multihulls")]
         [Group("Longitudinal")]
-        [Ruleset(rulesetName: "OBBEBEX_HSLC")]
+        [Ruleset(rulesetFileName: "OBBEBEX_HSLC")]
         WETDECK = 160,         //,    /* Wet deck, between multihulls */
         /// <summary>
         /// Members in the "Exclude" group are left out of groupings made by the Group attribute.

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 namespace GALDALOR.Commons.SurfaceGeometry;
 
 public static class SurfaceLimitExtensions

@@ -5,6 +5,8 @@ using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
+using GALDALOR.Commons.SurfaceGeometry.Util;
+using GALDALOR.Commons.SurfaceGeometryJson.Json;
 using GALDALOR.Commons.Plugin.Interfaces;
 
 namespace GALDALOR.Commons.SurfaceGeometry

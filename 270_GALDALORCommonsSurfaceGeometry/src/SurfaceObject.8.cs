@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using OBBEBEX.One.Geometry;
+using OBBEBEX.Sesam.Commons.Geometry.Surface.Type.Nurbs;
 
 
 namespace GALDALOR.Commons.SurfaceGeometry

@@ -7,9 +7,14 @@ using System.Threading.Tasks;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
+using GALDALOR.Commons.SurfaceGeometry.Intersections;
+using GALDALOR.Commons.SurfaceGeometry.Intersections.CurveIntersections;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.ErrorHandling;
+using GALDALOR.Commons.SurfaceGeometry.Model.GraphicsMesh;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
+using GALDALOR.Commons.SurfaceGeometry.Model.Queues;
+using GALDALOR.Commons.SurfaceGeometry.Operations;
 using log4net;
 using log4net.Repository.Hierarchy;
 

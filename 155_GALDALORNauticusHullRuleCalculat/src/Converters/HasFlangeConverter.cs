@@ -3,8 +3,10 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 
+using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDSTableAdapters;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
+using OBBEBEX.ShipRules.PanelCalcComponent;
 
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Converters

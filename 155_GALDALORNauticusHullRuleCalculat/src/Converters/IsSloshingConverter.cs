@@ -4,6 +4,7 @@ using System.Windows.Data;
 using System.Data;
 
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDSTableAdapters;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Converters
 {

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Data;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDSTableAdapters;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Converters

@@ -6,6 +6,8 @@ using System.Reflection;
 
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.CsrH;
+using GALDALOR.Nauticus.Hull.CsisModel.Common;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,8 +1,10 @@
 using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Common.MessageHandler;
+using GALDALOR.Nauticus.Hull.Basis.Core.Logger;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public partial class CSRHRuleCalc : CommonRuleCalc
+    public class CSRHRuleCalc : CommonRuleCalc
     {
 
         

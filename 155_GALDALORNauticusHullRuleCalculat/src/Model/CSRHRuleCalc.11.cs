@@ -1,4 +1,5 @@
 using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.ShipRules.RuleServiceLibrary;
 using System;
 using System.Reflection;
 using System.Windows;

@@ -1,6 +1,7 @@
 using System;
 
 using GALDALOR.Nauticus.Hull.Basis;
+using GALDALOR.Nauticus.Hull.BasisClr;
 using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model

@@ -1,4 +1,6 @@
+using OBBEBEX.ShipRules.Rule;
 using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.ShipRules.RuleServiceLibrary;
 using System;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model

@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 
+using GALDALOR.ShipRules.RuleServiceLibrary; //extension for ship model
 using GALDALOR.Nauticus.Hull.Model;
 
 using log4net;

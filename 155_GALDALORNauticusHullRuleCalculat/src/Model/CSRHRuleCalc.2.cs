@@ -5,13 +5,14 @@ using System.Data;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.UseCaseInterface;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     /// <summary>
     /// This is Rule Calculator to Common Structural Rules For Bulk Carriers and Oil Tankers
     /// </summary>
-    public partial class CSRHRuleCalc : CommonRuleCalc
+    public class CSRHRuleCalc : CommonRuleCalc
     {
         #region PSM
         /// <summary>

@@ -1,5 +1,8 @@
+using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.Utility;
+using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

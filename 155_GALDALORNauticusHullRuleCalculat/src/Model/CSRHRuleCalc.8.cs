@@ -4,12 +4,22 @@ using System.Windows;
 
 using log4net;
 
+using GALDALOR.Common.MessageHandler.InMemory;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Basis;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Controllers;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Setting;
 
+using OBBEBEX.Nauticus.Hull.RuleCalc.CSRHRules.Server;
 using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.Bulwark;
+using GALDALOR.Nauticus.Hull.Adjustable;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.Nauticus.Hull.ProfileLibrary.Model;
+using GALDALOR.Nauticus.Hull.VerticalMember;
+using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,5 +1,7 @@
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.ShipRules.Rules;
+using PanelCalcComponent;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using GALDALOR.Nauticus.Hull.CsisModel.BendingMomentAndShearForceWindow;
+using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

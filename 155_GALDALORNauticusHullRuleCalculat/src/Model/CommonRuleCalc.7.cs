@@ -2,10 +2,18 @@ using System;
 using GALDALOR.Nauticus.Hull.Model;
 using log4net;
 using System.Reflection;
+using GALDALOR.Nauticus.Hull.Model.Component;
+using GALDALOR.Nauticus.Hull.Model.Environment;
+using GALDALOR.Nauticus.Hull.Model.Material;
+using GALDALOR.Nauticus.Hull.RuleCalculator.StiffenerCalc;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using Stiffener = GALDALOR.Nauticus.Hull.Model.Component.Stiffener;
 using System.Windows.Media.TextFormatting;
+using GALDALOR.Nauticus.Hull.Model.Bonjean.BonjeanEntities;
+using Operator = GALDALOR.Nauticus.Hull.Model.Environment.Operator;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
+using GALDALOR.Nauticus.Hull.Model.BonjeanEntity;
 
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model

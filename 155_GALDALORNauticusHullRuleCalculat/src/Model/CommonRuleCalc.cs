@@ -1,8 +1,9 @@
 using GALDALOR.ShipRules.Common;
+using GALDALOR.Nauticus.Hull.Basis.Core;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public partial class CommonRuleCalc
+    public class CommonRuleCalc
     {
         protected RuleInprocClient _ruleClient = null;
         protected RuleInprocClient _ruleClientFatigue = null;

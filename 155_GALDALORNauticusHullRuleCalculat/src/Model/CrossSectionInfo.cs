@@ -1,8 +1,12 @@
 using System;
 using System.Windows;
+using GALDALOR.Nauticus.Hull.CalcStrategy.Snape;
+using GALDALOR.Nauticus.Hull.Calculation;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.OpenGL.HullView3D;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
+using static PressCalcDS;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,8 +1,8 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 
 using System.Collections.Generic;
 using System.Linq;
-using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,11 +1,14 @@
 using Microsoft.CSharp.RuntimeBinder;
 using System;
 using System.Runtime.CompilerServices;
+using GALDALOR.Nauticus.Hull.Basis.Definitions.Core.Utilities;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Forms;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.ProfileWindows;
+using OBBEBEX.ShipRules.PanelCalcComponent;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

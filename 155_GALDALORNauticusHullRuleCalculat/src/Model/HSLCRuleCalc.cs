@@ -1,4 +1,5 @@
 using GALDALOR.Nauticus.Hull.Basis;
+using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
@@ -9,7 +10,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using log4net;
+using GALDALOR.Nauticus.Hull.Basis.CrossSectionUtilities;
+using GALDALOR.Nauticus.Hull.CrossSectionComponent.CrossSectionSaver;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
+using GALDALOR.Nauticus.Hull.Routines.Common.Routines;
+using GALDALOR.ShipRules.Common.Utilities;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,7 +1,13 @@
 #region Using
 
 using GALDALOR.Nauticus.Hull.CrossSection;
+using GALDALOR.Nauticus.Hull.CrossSection.AnalysisObject.Core;
+using GALDALOR.Nauticus.Hull.CrossSection.Interfaces_EnvelopeTask;
+using GALDALOR.Nauticus.Hull.CrossSection.Model;
+using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
+using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
@@ -10,6 +16,7 @@ using GALDALOR.ShipRules.Common;
 using System.Windows;
 using System.Collections.Generic;
 using GALDALOR.Common;
+using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Results;
 using System;
 using System.Collections;
 using System.Data;
@@ -17,10 +24,6 @@ using System.Linq;
 using Point = System.Windows.Point;
 using System.Reflection;
 using System.Globalization;
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks;
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Results;
-using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 #endregion Using
 

@@ -3,17 +3,23 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
+using Weldetec.Core;
 using Weldetec.TaskExecution;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CrossSection;
+using GALDALOR.Nauticus.Hull.CrossSectionComponent;
+using GALDALOR.Nauticus.Hull.CrossSectionComponent.Operations;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.RuleCalculator.View;
-using GALDALOR.ShipRules.Common;
-using log4net;
 using GALDALOR.Nauticus.Hull.ExportImportHMX.ApplicationSpecific;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks;
+using GALDALOR.Nauticus.Hull.ProfileLibrary;
+using GALDALOR.Nauticus.Hull.ProfileWindows.Windows;
+using GALDALOR.Nauticus.Hull.RuleCalculator.PL;
+using GALDALOR.Nauticus.Hull.RuleCalculator.View;
+using GALDALOR.ShipRules.Common;
+using GALDALOR.ShipRules.PanelBucklingCheck.Messages;
+using log4net;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -7,17 +7,19 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using Weldetec.TaskExecution;
+using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
+using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks;
-using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

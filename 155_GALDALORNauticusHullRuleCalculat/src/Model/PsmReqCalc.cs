@@ -4,10 +4,12 @@ using System.Linq;
 using System.Data;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CrossSection;
+using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.ShipRules.RV5CSRTankerHullRuleCalcClient;
 using GALDALOR.ShipRules.Common;
+using OBBEBEX.ShipRules.PanelCalcComponent;
 using System.Reflection;
-using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -7,13 +7,13 @@ using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.R3DB;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Converters;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 using Vector = GALDALOR.Nauticus.Hull.Basis.Trigonometry.Vector;
-using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

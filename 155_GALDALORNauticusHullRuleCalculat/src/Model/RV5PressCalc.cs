@@ -8,6 +8,7 @@ using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Converters;
+using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model

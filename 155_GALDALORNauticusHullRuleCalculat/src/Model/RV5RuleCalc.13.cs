@@ -1,7 +1,11 @@
 using GALDALOR.Nauticus.Hull.Basis;
 using System;
+using GALDALOR.ShipRules.RuleServiceLibrary;
+using OBBEBEX.Shared;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Basis;
+using MessageRetriever = GALDALOR.Common.MessageHandler.Processor.MessageRetriever;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,5 +1,6 @@
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
+    using GALDALOR.ShipRules.RuleServiceLibrary;
     using System.Windows;
     using GALDALOR.Nauticus.Hull.CsisModel;
     using GALDALOR.Nauticus.Hull.Model;

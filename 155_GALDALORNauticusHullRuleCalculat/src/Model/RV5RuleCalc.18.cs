@@ -1,6 +1,9 @@
+using DNVC.Common.Hull.Model;
+using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Model;
 using log4net;
+using RuleAdapter.ShipClassRule;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,10 +1,14 @@
 using System;
+using ShipRules;
 using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.Component;
 using System.Reflection;
+using GALDALOR.Common.MessageHandler;
+using GALDALOR.Nauticus.Hull.MessageHandler;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public partial class RV5RuleCalc : CommonRuleCalc
+    public class RV5RuleCalc : CommonRuleCalc
     {
         #region HSR Method
 

@@ -1,5 +1,7 @@
 using System;
 using System.Reflection;
+using System.Reflection.Metadata;
+using Weldetec.Core;
 using GALDALOR.Nauticus.Hull.Model;
 using System.Runtime.Serialization.Json;
 using System.Xml.Serialization;
@@ -12,7 +14,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
     /// Wraps class-rule engine calls for acceleration values; each method sets the engine's inputs
     /// on a dynamic rule object, then reads the result.
     /// </summary>
-    public partial class RV5RuleCalc : CommonRuleCalc
+    public class RV5RuleCalc : CommonRuleCalc
     {
         /// <summary>
         /// for fatigue check only

@@ -1,7 +1,11 @@
 using System;
 using GALDALOR.Nauticus.Hull.Model;
 
+using GALDALOR.Nauticus.Hull.RuleCalculator.Interfaces;
+using GALDALOR.ShipRules.RuleServiceInterface;
 using System.Reflection;
+using GALDALOR.ShipRules.Utility;
+using GALDALOR.Nauticus.Hull.Plugin;
 using GALDALOR.Nauticus.Hull.Basis;
 using System.IO.Compression;
 

@@ -1,14 +1,18 @@
 using System;
+using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.Hull.Basis;
+using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.RuleCalculator.ClassExtensionLibrary;
 using System.Windows;
 using MELVENIX.Nauticus.Hull.Entitlement;
 using GALDALOR.ShipRules;
-using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
+using GALDALOR.ShipRules.Code;
 using GALDALOR.Nauticus.Hull.ExportImportHMX;
+using GALDALOR.Nauticus.Hull.ProfileLibrary;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

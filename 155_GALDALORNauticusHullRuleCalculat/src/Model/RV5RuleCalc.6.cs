@@ -2,9 +2,18 @@ using System;
 using System.Linq;
  
 using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Nauticus.Hull.Model.Primitive;
+using GALDALOR.Nauticus.Hull.Model.Calculation;
+using GALDALOR.Nauticus.Hull.CsisModel.Model;
+using GALDALOR.Nauticus.Hull.CsisModel.Cache;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using MessageHandler;
+using GALDALOR.ShipRules.RuleServices;
 using System.Runtime.CompilerServices;
+using GALDALOR.Nauticus.Hull.CrossSectionComponent;
+using GALDALOR.Nauticus.Hull.CrossSectionComponent.Implementation;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.FatigueRuleCalc;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -4,7 +4,7 @@ using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public partial class RV5RuleCalc: CommonRuleCalc
+    public class RV5RuleCalc: CommonRuleCalc
     {
         private void StaticInternalPressureForLoadCase(Ship theShip, DNVRV5LoadingCondition loadingCondition, CSRHLoadCaseEnum loadCase, CSRHLoadScenarioEnum loadScenario, DNVRV5CompartmentData csrhCompartment,
             DNVRV5CompartmentLoad compLoad, string frameNo, double y, double z, double zInnerBottom_CL,  MEnumLevel1 position, MEnumLevel2 girder, double slope, bool isWatertight,double yDeckCorner, double zDeckCorner,

@@ -8,6 +8,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         /// The rules client must be assigned before any Invoke method runs, or the first access
         /// throws.
         /// </summary>
+        protected ShipRules.Common.RuleInprocClient _ruleClient;
 
         #region Invoke Shiprule
         /// <summary>

@@ -5,6 +5,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     public abstract partial class SlendernessCalcBase : CalcBase
     {
+        protected RuleInprocClient _ruleClient;
 
         /// <summary>
         /// Passes gross stiffener dimensions, yield strengths and applied corrosion additions to

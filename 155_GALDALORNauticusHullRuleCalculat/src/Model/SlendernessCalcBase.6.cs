@@ -1,3 +1,7 @@
+using Weldetec.Common.ExpressionParser;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Config;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Report;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Utils;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
@@ -8,6 +12,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         /// Every Invoke method dereferences this client, so it must be assigned before any of them
         /// is called.
         /// </summary>
+        protected RuleInprocClient _ruleClient;
 
        /// <summary>
        ///  Calculate the correction addition (tk) for a stiffener

@@ -1,7 +1,10 @@
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
+    using GALDALOR.Common.MessageHandler;
     using GALDALOR.ShipRules.Common;
+    using GALDALOR.Nauticus.Hull.CrossSectionComponent;
     using GALDALOR.Nauticus.Hull.CsisModel;
+    using GALDALOR.Nauticus.Hull.HullModel;
 
     /// <summary>
     /// Properties structure and calculation of SlendernessCalc
@@ -11,6 +14,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         /// <summary>
         /// Reference to RuleInprocClient instance
         /// </summary>
+        protected RuleInprocClient _ruleClient;
 
         /// <summary>
         /// Invokes the RuleCalculator to calculate the gross slenderness check parameters

@@ -1,17 +1,13 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
+using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using System;
-using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public abstract partial class SlendernessCalcBase : CalcBase
+    public abstract class SlendernessCalcBase : CalcBase
     {
-        /// <summary>
-        /// Not set in this class; every Invoke method dereferences it, so a derived class must assign it
-        /// before calling any of them, otherwise the first call throws NullReferenceException.
-        /// </summary>
         protected RuleInprocClient _ruleClient;
         
         private CsisShip _ship;

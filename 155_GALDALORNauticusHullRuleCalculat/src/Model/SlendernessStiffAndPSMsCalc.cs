@@ -4,13 +4,20 @@ using System.Linq;
 using log4net;
 using System.Reflection;
 using GALDALOR.Nauticus.Hull.Model;
+using OBBEBEX.Nauticus.Hull.Model.CrossSections;
 using GALDALOR.ShipRules.Common;
+using PressCalcDS = GALDALOR.Nauticus.Hull.RuleCalculator.Model.CalculationsDataset;
+using GALDALOR.Nauticus.Hull.ProfileLibrary.ViewModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
+using static GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ExportImport;
 using static System.Net.Mime.MediaTypeNames;
+using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using System.ComponentModel;
 using System.Windows;
+using GALDALOR.ShipRules.RuleService;
 using Microsoft.Win32;
+using GALDALOR.Common.MessageHandler;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

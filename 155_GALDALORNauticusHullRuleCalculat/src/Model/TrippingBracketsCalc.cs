@@ -1,5 +1,6 @@
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.ShipRules.Common;
+using ShipRule;
 using System;
 using System.Data;
 using System.Linq;

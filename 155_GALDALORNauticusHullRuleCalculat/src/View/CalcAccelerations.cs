@@ -7,6 +7,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
+using GALDALOR.Nauticus.Hull.Basis.WpfControls;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 using log4net;
 

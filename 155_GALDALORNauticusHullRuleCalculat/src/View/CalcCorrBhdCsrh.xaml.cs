@@ -13,8 +13,10 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
+using GALDALOR.Nauticus.Hull.Basis.WpfControls;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
+using CorrBhdViewModel = GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel.CorrBhdViewModel;
 
 #endregion
 

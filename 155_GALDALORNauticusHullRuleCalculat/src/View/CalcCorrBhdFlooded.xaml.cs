@@ -9,8 +9,9 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
+using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
-using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 {
     /// <summary>

@@ -12,8 +12,10 @@ using System.Data;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Threading;
+using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Model.LsmCalcDS;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
-using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 {

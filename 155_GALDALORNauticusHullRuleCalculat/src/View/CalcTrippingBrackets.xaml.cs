@@ -1,3 +1,5 @@
+using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 using System;
 using System.ComponentModel;
@@ -10,7 +12,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Console = System.Console;
-using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 {

@@ -12,8 +12,9 @@ using System.Windows.Media;
 using System.Linq;
 using System.Xml.Linq;
 using log4net;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
-using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
+using GALDALOR.Nauticus.Hull.Basis.WpfControls;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 {

@@ -1,3 +1,4 @@
+using GALDALOR.Nauticus.Hull.Basis.WpfControls;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 {

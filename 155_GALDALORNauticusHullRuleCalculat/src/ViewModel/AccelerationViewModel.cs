@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using GALDALOR.Nauticus.Hull.Basis.WpfControls;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
 {

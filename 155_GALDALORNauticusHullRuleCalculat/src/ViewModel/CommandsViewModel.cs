@@ -15,6 +15,7 @@ using GALDALOR.Nauticus.Hull.RuleCalculator.View;
 using Microsoft.Win32;
 using GALDALOR.Nauticus.Hull.Basis;    
 using GALDALOR.Nauticus.Hull.RuleCalculator.Properties;
+using GALDALOR.Nauticus.Hull.ProfileLibrary.LibraryData;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
 {

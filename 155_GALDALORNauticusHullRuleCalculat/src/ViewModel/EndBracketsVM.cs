@@ -1,6 +1,10 @@
+using GALDALOR.Nauticus.Hull.Basis.WpfControls;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
+using GALDALOR.Nauticus.Hull.CSR_Check;
+using GALDALOR.Nauticus.Hull.PSR_Check;
+using GALDALOR.Nauticus.Hull.ShipRules.ResultsFor3D;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,8 +8,10 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
+using GALDALOR.Nauticus.Hull.Basis.WpfControls;
 using GALDALOR.Nauticus.Hull.Model;
 using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
+using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel

@@ -1,3 +1,4 @@
+using Weldetec.Mathlib.LinearAlgebra;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.SurfaceGeometry.Extensions;

@@ -5,6 +5,7 @@ using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers;
 using GALDALOR.Commons.SurfaceGeometry.Model;
+using static GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaPoint;
 
 namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry
 {

@@ -7,6 +7,7 @@ using System.IO;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometryJson;
 using GALDALOR.Commons.SurfaceGeometryJson.Model;
+using GALDALOR.Commons.SurfaceGeometryJson.Helpers;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Helpers
   {

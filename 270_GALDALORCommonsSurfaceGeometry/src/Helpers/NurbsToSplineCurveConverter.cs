@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GALDALOR.Commons.SurfaceGeometry.Mathlib;
+using GALDALOR.Commons.SurfaceGeometry.Parserdata.Csis;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 {

@@ -12,7 +12,9 @@ using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
+using GALDALOR.Commons.SurfaceGeometry.Model.SurfaceRepair.TopologyUVMap;
 using GALDALOR.Commons.SurfaceGeometry.RefGeometry;
+using GALDALOR.Commons.SurfaceGeometry.Utils;
 using GALDALOR.Commons.ModelCore;
 
 // ReSharper disable CompareOfFloatsByEqualityOperator

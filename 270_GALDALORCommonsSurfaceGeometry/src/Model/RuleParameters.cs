@@ -1,3 +1,4 @@
+using GALDALOR.Commons.PluginInterfaces.Services;
 
 
 namespace GALDALOR.Commons.SurfaceGeometry.Model

@@ -483,7 +483,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.NurbsLib {
         public Point4D FirstDn(double u, int span) {
             Point4D p = FirstD(u, span);
 
-            Point4D n = new Point4D(p.x, p.y, p.z, 0);
+            Point4D n = new Point4D();
             double w = p.w;
 
             p = HpointAt(u, span);

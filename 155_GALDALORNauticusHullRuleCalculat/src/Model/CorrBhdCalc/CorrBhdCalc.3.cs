@@ -1,3 +1,5 @@
+using GALDALOR.ShipRules.PressCalcLib;
+using GALDALOR.ShipRules.PressCalcLib.PressCalc;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc
 {

@@ -1,4 +1,6 @@
 using System;
+using GALDALOR.Nauticus.Hull.HullModel;
+using GALDALOR.Nauticus.Hull.Framework;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc
 {

@@ -6,6 +6,10 @@ using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
+using Weldetec.Applications.RuleCalculator.Core.SnpCalc;
+using GALDALOR.Nauticus.Hull.HullModel;
+using DebugUtility;
+using PressCalcDS;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc
 {

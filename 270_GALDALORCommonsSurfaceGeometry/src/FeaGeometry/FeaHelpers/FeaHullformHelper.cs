@@ -1,5 +1,7 @@
 using OBBEBEX.One.Geometry;
+using GALDALOR.Commons.PhysicalHull;
 using GALDALOR.Commons.RefGeometry;
+using GALDALOR.Nauticus.Hull.CsisModel.Shape;
 using System;
 using System.Collections.Generic;
 using System.Linq;

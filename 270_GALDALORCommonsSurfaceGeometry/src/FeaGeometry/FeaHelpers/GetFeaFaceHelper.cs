@@ -8,6 +8,7 @@ using Weldetec.Mathlib;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.RefGeometry;
+using GALDALOR.Commons.RefGeometry.RefHelpers;
 
 namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
 {

@@ -64,10 +64,6 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.Actions
                 DataFlowEntry.AddReference(source);
         }
 
-        public void PerformActionOnException(IDataFlowSource[] sourceArray)
-        {
-        }
-
         public void PerformAction(IDataFlowSource[] sourceArray)
         {
             // Only the first source that supplies a point is copied into the base point; any later

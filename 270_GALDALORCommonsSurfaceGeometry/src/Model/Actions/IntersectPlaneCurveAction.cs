@@ -131,10 +131,6 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.Actions
                 DataFlowEntry.AddReference(source);
         }
 
-        public void PerformActionOnException(IDataFlowSource[] sourceArray)
-        {
-        }
-
         public void PerformAction(IDataFlowSource[] sourceArray)
         {
             if (CanExecute())

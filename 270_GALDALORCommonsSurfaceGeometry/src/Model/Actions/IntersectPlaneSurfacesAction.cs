@@ -120,10 +120,6 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.Actions
                 DataFlowEntry.AddReference(source);
         }
 
-        public void PerformActionOnException(IDataFlowSource[] sourceArray)
-        {
-        }
-
         public void PerformAction(IDataFlowSource[] sourceArray)
         {
             if (CanExecute())

@@ -139,10 +139,6 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.Actions
         /// Noen har meldt om noe nytt, oppdater informasjon over alle referanseobjektene.
         /// </summary>
         /// <param name="sourceArray">Alle objektene som har referert til dette objektet</param>
-        public void PerformActionOnException(IDataFlowSource[] sourceArray)
-        {
-        }
-
         public void PerformAction(IDataFlowSource[] sourceArray)
         {
             // Rebuilds the points the same way as CreatePlane but does not re-register the

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry;
+using GALDALOR.Commons.SurfaceGeometry.Util;
 
 namespace GALDALOR.Commons.RefGeometry
 {

@@ -9,6 +9,7 @@ namespace GALDALOR.Commons.RefGeometry
 	using GALDALOR.Commons.Plugin.Service;
 	using GALDALOR.Commons.SurfaceGeometry;
 	using GALDALOR.Commons.SurfaceGeometry.Helpers;
+	using GALDALOR.Commons.SurfaceGeometry.Json.CrossSectionSplitUtility.Serialization;
 	using GALDALOR.Commons.SurfaceGeometry.Model;
 	using GALDALOR.Commons.SurfaceGeometry.Model.FaceFinder;
 	using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
@@ -20,6 +21,7 @@ namespace GALDALOR.Commons.RefGeometry
 	using System.Reflection;
 	using System.Runtime.CompilerServices;
 	using System.Threading.Tasks;
+	using Sigma.Core.Monitors;
 
 	#endregion
 

@@ -1,16 +1,16 @@
 using GALDALOR.Obrezo.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Converters;
+using GALDALOR.Obrezo.Hull.CsisModel.CompAndLoadsDS;
+using GALDALOR.Obrezo.Hull.CsisModel.Enums;
+using GALDALOR.Obrezo.Hull.Model;
+using GALDALOR.Obrezo.Hull.RuleCalculator.Converters;
 using GALDALOR.ShipRules.Common;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
-using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
-namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
+namespace GALDALOR.Obrezo.Hull.RuleCalculator.Model
 {
     /// <summary>
     /// Calculation of PressCalc for HSLC (High Speed and Light Craft).

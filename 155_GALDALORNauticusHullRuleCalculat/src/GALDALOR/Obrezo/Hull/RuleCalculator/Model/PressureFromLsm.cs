@@ -1,10 +1,11 @@
-using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Obrezo.Hull.CsisModel.Enums;
+using GALDALOR.Obrezo.Hull.Model;
+using GALDALOR.ShipRules.CSRH.PanelBucklingCheck;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
+namespace GALDALOR.Obrezo.Hull.RuleCalculator.Model
 {
 	/// <summary>
 	/// Base Level for pressure calculations.

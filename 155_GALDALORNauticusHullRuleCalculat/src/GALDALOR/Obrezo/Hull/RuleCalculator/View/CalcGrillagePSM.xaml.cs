@@ -5,13 +5,13 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
-using GALDALOR.Nauticus.Hull.RuleCalculator.View;
+using GALDALOR.Obrezo.Hull.Basis;
+using GALDALOR.Obrezo.Hull.CsisModel.Enums;
+using GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel;
+using GALDALOR.Obrezo.Hull.RuleCalculator.View;
 using Microsoft.Win32;
 
-namespace GALDALOR.Nauticus.Hull.RuleCalculator.View {
+namespace GALDALOR.Obrezo.Hull.RuleCalculator.View {
     
     
     /// <summary>

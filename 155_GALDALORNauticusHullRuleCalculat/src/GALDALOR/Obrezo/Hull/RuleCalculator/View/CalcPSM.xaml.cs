@@ -6,9 +6,9 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
-using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
+using GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel;
 
-namespace GALDALOR.Nauticus.Hull.RuleCalculator.View {
+namespace GALDALOR.Obrezo.Hull.RuleCalculator.View {
     /// <summary>
     /// Interaction logic for CalcPSM.xaml
     /// </summary>

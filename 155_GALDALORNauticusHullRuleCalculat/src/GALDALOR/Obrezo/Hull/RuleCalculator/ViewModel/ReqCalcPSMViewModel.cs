@@ -9,19 +9,25 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Input;
 using log4net;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
+using GALDALOR.Obrezo.Hull.Basis.WpfControls;
+using GALDALOR.Obrezo.Hull.RuleCalculator.Model;
+using GALDALOR.Obrezo.Hull.RuleCalculator.Dal;
 using GALDALOR.Obrezo.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.ShipRules.PanelCalc;
+using GALDALOR.ShipRules.PanelCalc.Config;
+using GALDALOR.Obrezo.Hull.CsisModel.Enums;
 using System.Windows.Controls;
-using GALDALOR.Nauticus.Hull.RuleCalculator.View;
-using GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
-using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.Model;
-using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using GALDALOR.Obrezo.Hull.RuleCalculator.View;
+using GALDALOR.Obrezo.Hull.ProfileWindows.ViewModel;
+using GALDALOR.Obrezo.Hull.ProfileLibrary.ObjectModel;
+using GALDALOR.Obrezo.Hull.Basis;
+using GALDALOR.Obrezo.Hull.Model;
+using GALDALOR.Obrezo.Hull.CsisReader;
+using OBBEBEX.ShipRules.PanelCalcComponent;
+using GALDALOR.Obrezo.Hull.CsisModel.CompAndLoadsDS;
 #endregion
 
-namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
+namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel
 {
     /// <summary>
     /// Screen model for the PSM checks. The ReqCalcPSM rows live in the main view model's dataset.
