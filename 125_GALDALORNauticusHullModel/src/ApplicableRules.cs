@@ -51,6 +51,56 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>IACS common structural rules (CSR-H) apply; the HSR and CSR-H calculators ask it by this name.</summary>
         public bool IsCsr_IACS => IsCSR;
 
+        /// <summary>The society's own IACS-harmonised ship rules (the GALRETO rule set) apply; the FE load scripts ask it by this name.</summary>
+        public bool IsMelvenix_IACS => IsGALRETO;
+
+        /// <summary>The restricted service code of the class notations.</summary>
+        public RestrictedServiceTypes ServiceCode => Data.ServiceCode;
+
+        /// <summary>CSR for oil tankers applies.</summary>
+        public bool IsCSRTank => Data.IsCSRTank();
+
+        /// <summary>The society's main class rules (1A1) apply.</summary>
+        public bool Is1A1 => Data.Is1A1();
+
+        /// <summary>The bulk carrier notation code of the class notations (BulkTypes, 0 when none).</summary>
+        public int Bulkcarrier => Notations.IsmBulkCarrierNull() ? 0 : Notations.mBulkCarrier;
+
+        /// <summary>The ship type notation is a container ship built to IACS UR S11A.</summary>
+        public bool IsContainerWithS11A => !Notations.IsmShipTypeNotationNull() && Notations.mShipTypeNotation == (int)ShipTypeNotationsRV5.Types.ContainerShip;
+
+        /// <summary>The ship type notation is a container ship not built to IACS UR S11A.</summary>
+        public bool IsContainerWithoutS11A => !Notations.IsmShipTypeNotationNull() && Notations.mShipTypeNotation == (int)ShipTypeNotationsRV5.Types.ContainerShipWithoutS11A;
+
+        private bool IsShipType(ShipTypeNotationsRV5.Types type) => !Notations.IsmShipTypeNotationNull() && Notations.mShipTypeNotation == (int)type;
+
+        private bool IsGasTankerOf(ShipTypeNotationsRV5.AdditionalNotations tankType) => IsTankerForLiquefiedGasSubnotation
+            && !Notations.IsmAdditionalNotationNull() && Notations.mAdditionalNotation == (int)tankType;
+
+        /// <summary>The ship type notation is a tanker for liquefied gas.</summary>
+        public bool IsTankerForLiquefiedGasSubnotation => IsShipType(ShipTypeNotationsRV5.Types.TankerForLiquefiedGas);
+
+        /// <summary>A liquefied gas tanker whose cargo tanks are prismatic type A or B.</summary>
+        public bool IsGasTanker_PrismaticAandB => IsGasTankerOf(ShipTypeNotationsRV5.AdditionalNotations.PrismaticAB);
+
+        /// <summary>A liquefied gas tanker whose cargo tanks are cylindrical.</summary>
+        public bool IsGasTanker_Cylindrical => IsGasTankerOf(ShipTypeNotationsRV5.AdditionalNotations.Cylindrical);
+
+        /// <summary>A liquefied gas tanker whose cargo tanks are spherical.</summary>
+        public bool IsGasTanker_Spherical => IsGasTankerOf(ShipTypeNotationsRV5.AdditionalNotations.Spherical);
+
+        /// <summary>The ship type notation is a ro-ro ship.</summary>
+        public bool IsRoRo => IsShipType(ShipTypeNotationsRV5.Types.ROROShip);
+
+        /// <summary>The ship type notation is a passenger ship.</summary>
+        public bool IsPassenger => IsShipType(ShipTypeNotationsRV5.Types.PassengerShip);
+
+        /// <summary>The ship may carry bulk cargoes that may liquefy (BCLIQ).</summary>
+        public bool IsBCLIQ => !Notations.IsmBCLIQNull() && Notations.mBCLIQ;
+
+        /// <summary>BCLIQ for category 1 cargoes.</summary>
+        public bool IsBCLIQCat1 => IsBCLIQ && !Notations.IsmBCLIQCategoryNull() && Notations.mBCLIQCategory == 1;
+
         [RuleInterfaceVisible("IsESPVessel", "bool", false, "Enhanced survey programme vessel")]
         public bool IsESPVessel => Data.GetBool(AttrShip.IDAB_SHIP_ESP);
 

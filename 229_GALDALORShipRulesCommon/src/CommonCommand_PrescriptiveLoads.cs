@@ -9,8 +9,6 @@ using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary.DataClasses;
 using GALDALOR.Common;
 
 namespace GALDALOR.ShipRules.Common
@@ -451,7 +449,7 @@ namespace GALDALOR.ShipRules.Common
 
         protected virtual CompLoadTypeEnum GetCSISCompartmentContent(CCompartment csisComp)
         {
-            return CompLoadTypeEnum.NONE;
+            return CompLoadTypeEnum.Undefined;
         }
 
         protected static string GetCSISCompartmentName(CCompartment csisComp)
@@ -523,7 +521,7 @@ namespace GALDALOR.ShipRules.Common
             return breadth * 1000;
         }
 
-        protected double GetCrossSectionInnerBottomHeight(double x, double y)
+        protected double GetCrossSectionInnerBottomHeight(double x, double y = 0.0)
         {
             double h = crossSecCmd.GetCrossSectionInnerBottomHeight(crossSecCmd.GetScantlingsAtX(x / 1000), y / 1000);
             return h * 1000;
@@ -696,11 +694,11 @@ namespace GALDALOR.ShipRules.Common
             // but plain STEEL_COILS does not.
             List<CompLoadTypeEnum> bulkLoads = new List<CompLoadTypeEnum>()
             {
-                CompLoadTypeEnum.BULK_CARGO,
+                CompLoadTypeEnum.Bulk,
                 CompLoadTypeEnum.SNOW,
                 CompLoadTypeEnum.COAL_DUST,
-                CompLoadTypeEnum.GRAIN,
-                CompLoadTypeEnum.BULK_CARGO_DENSE,
+                CompLoadTypeEnum.BulkGrain,
+                CompLoadTypeEnum.HeavyBulk,
                 CompLoadTypeEnum.STEEL_COILS_BULK,
                 CompLoadTypeEnum.STEEL_COILS_SADDLE,
                 CompLoadTypeEnum.STEEL_COILS_SKIDS,
@@ -2138,12 +2136,12 @@ namespace GALDALOR.ShipRules.Common
         /// </summary>
         protected void CreateMessage(string text)
         {
-            CreateMessage(MessageType.Message, text, null);
+            CreateMessage(MessageType.Information, text, null);
         }
 
         protected void CreateMessage(string text, object referenceObject)
         {
-            CreateMessage(MessageType.Message, text, referenceObject);
+            CreateMessage(MessageType.Information, text, referenceObject);
         }
         protected void CreateWarning(string text)
         {
@@ -2257,7 +2255,7 @@ namespace GALDALOR.ShipRules.Common
                     continue;
                 if (message.ReferenceObject != referenceObject)
                     continue;
-                if ((message.Type == MessageType.Message) && deleteMessages &&
+                if ((message.Type == MessageType.Information) && deleteMessages &&
                     !deleteTheseMessages.Contains(message))
                     deleteTheseMessages.Add(message);
                 if ((message.Type == MessageType.Warning) && deleteWarnings &&
@@ -2403,7 +2401,7 @@ namespace GALDALOR.ShipRules.Common
                     }
                     else
                     {
-                        if (!UpdateMessage(null, _messageLifeTimeFractionPrevious, text, MessageType.Message))
+                        if (!UpdateMessage(null, _messageLifeTimeFractionPrevious, text, MessageType.Information))
                             CreateMessage(text);
                     }
                 }
@@ -2425,7 +2423,7 @@ namespace GALDALOR.ShipRules.Common
                     }
                     else
                     {
-                        if (!UpdateMessage(null, _messageLifeTimeFractionFuture, text, MessageType.Message))
+                        if (!UpdateMessage(null, _messageLifeTimeFractionFuture, text, MessageType.Information))
                             CreateMessage(text);
                     }
                 }
@@ -2533,7 +2531,7 @@ namespace GALDALOR.ShipRules.Common
                     bool isIllegalCoilTierNo = false;
                     foreach (CCompLoad compLoad in compLoads)
                     {
-                        if (GetCSISCompartmentLoadType(compLoad) == CompLoadTypeEnum.STEEL_COILS)
+                        if (GetCSISCompartmentLoadType(compLoad) == CompLoadTypeEnum.SteelCoil)
                         {
                             double coilTierNo = GetCSISCompartmentLoadSteelCoilTierNo(compLoad);
                             // Valid tiers are whole numbers 0 and up, or 1.5, within

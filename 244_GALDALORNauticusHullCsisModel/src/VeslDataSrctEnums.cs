@@ -83,7 +83,9 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         SHIPRULES_2018_2 = 5,
         // The inert variant of the DNVGL CSR that the rule client factory (229) names; no client
         // provider serves it.
-        DNVGLCSR_INERT = 61
+        DNVGLCSR_INERT = 61,
+        // Names the GALRETO prescriptive load commands (259) use, numbered on from the last code.
+        Loading = 101
     }
 
     /// <summary>

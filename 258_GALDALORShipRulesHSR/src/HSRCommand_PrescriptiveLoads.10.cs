@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.ShipRules.HSR
 {

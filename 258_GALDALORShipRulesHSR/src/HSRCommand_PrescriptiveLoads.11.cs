@@ -24,8 +24,8 @@ namespace GALDALOR.ShipRules.HSR {
       double hopperValue5;
       double hopperValue6;
       double hopperValue7;
-      double topSideBottomY;
-      double topSideBottomZ;
+      double topSideBottomY = 0;
+      double topSideBottomZ = 0;
       double topSideValue3;
       double topSideValue4;
       double topSideValue5;

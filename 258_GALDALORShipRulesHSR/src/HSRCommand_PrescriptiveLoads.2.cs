@@ -4,8 +4,8 @@ using System.Linq;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using csis = GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.ShipRules.HSR
@@ -80,7 +80,7 @@ namespace GALDALOR.ShipRules.HSR
                         // These types are dry cargo placed in a hold: they get bulk density, mass,
                         // angle of repose and permeability. Plain steel coil goes its own way
                         // below.
-                        if ((loadType == CompLoadTypeEnum.ctHSRLightBulk) || (loadType == CompLoadTypeEnum.ctHSRHeavyBulk) 
+                        if ((loadType == CompLoadTypeEnum.ctHSRLightBulk) || (loadType == CompLoadTypeEnum.HeavyBulk) 
                             || (loadType == CompLoadTypeEnum.ctHSRHeavyBulkDensity3to5t) || (loadType == CompLoadTypeEnum.ctHSRBulkAlternativeCargoDensity) 
                             || (loadType == CompLoadTypeEnum.ctHSRSteelCoilDunnage))
                         {
@@ -89,7 +89,7 @@ namespace GALDALOR.ShipRules.HSR
                                 GetDefaultAngleOfRepose(loadType), GetDefaultPermeability(loadType) );
                             CheckCargoHoldAttributes( compartment, compartmentLoad, loadType, conditionType );
                         }
-                        else if (loadType == CompLoadTypeEnum.ctHSRSteelCoil)
+                        else if (loadType == CompLoadTypeEnum.SteelCoil)
                         {
                             compartmentLoad = CreateSteelCoilCompartmentLoad( loadingCondition, compartment );
                         }
@@ -100,7 +100,7 @@ namespace GALDALOR.ShipRules.HSR
                             // carrier in ballast conditions before or after construction. There it
                             // follows the combination carrier flag; everywhere else it stays
                             // false.
-                            if ((ShipHM?.ApplicableRules?.IsBulkCarrier == true) && (loadType == CompLoadTypeEnum.ctHSRWaterBallast))
+                            if ((ShipHM?.ApplicableRules?.IsBulkCarrier == true) && (loadType == CompLoadTypeEnum.WB))
                             {
                                 if ((loadingCondition.mLoadingType == (int)LoadingTypeEnum.LTBallastPreCons) || (loadingCondition.mLoadingType == (int)LoadingTypeEnum.LTBallastPostCons))
                                 {
@@ -156,7 +156,7 @@ namespace GALDALOR.ShipRules.HSR
 
                     // Types that are not in the dry bulk set, including no load, go to the liquid
                     // branch here.
-                    if ((loadType == CompLoadTypeEnum.ctHSRLightBulk) || (loadType == CompLoadTypeEnum.ctHSRHeavyBulk) || (loadType == CompLoadTypeEnum.ctHSRHeavyBulkDensity3to5t)
+                    if ((loadType == CompLoadTypeEnum.ctHSRLightBulk) || (loadType == CompLoadTypeEnum.HeavyBulk) || (loadType == CompLoadTypeEnum.ctHSRHeavyBulkDensity3to5t)
                         || (loadType == CompLoadTypeEnum.ctHSRBulkAlternativeCargoDensity) || (loadType == CompLoadTypeEnum.ctHSRSteelCoilDunnage))
                     {
                         compartmentLoad = CreateDryBulkCompartmentLoad(loadingCondition, compartment, loadType,
@@ -167,7 +167,7 @@ namespace GALDALOR.ShipRules.HSR
                     else
                     {
                         bool pressureValve = false;
-                        if ((ShipHM?.ApplicableRules?.IsBulkCarrier == true) && (loadType == CompLoadTypeEnum.ctHSRWaterBallast))
+                        if ((ShipHM?.ApplicableRules?.IsBulkCarrier == true) && (loadType == CompLoadTypeEnum.WB))
                         {
                             if ((loadingCondition.mLoadingType == (int)LoadingTypeEnum.LTBallastPreCons) || (loadingCondition.mLoadingType == (int)LoadingTypeEnum.LTBallastPostCons))
                             {
@@ -239,7 +239,7 @@ namespace GALDALOR.ShipRules.HSR
                 // Cargo height to be set to "double bottom"
                 CalculateLightBulkLoadFillingHeight(ref cargoHeight);
             }
-            else if ((loadType == CompLoadTypeEnum.ctHSRHeavyBulk) || (loadType == CompLoadTypeEnum.ctHSRHeavyBulkDensity3to5t))
+            else if ((loadType == CompLoadTypeEnum.HeavyBulk) || (loadType == CompLoadTypeEnum.ctHSRHeavyBulkDensity3to5t))
             {
                 base.CalculateHeavyBulkLoadFillingHeight( newLoad, ref cargoHeight );
             }
@@ -262,12 +262,12 @@ namespace GALDALOR.ShipRules.HSR
 
             CompartmentLoadData compLoadData = new CompartmentLoadData();
 
-            compLoadData.loadType = CompLoadTypeEnum.ctHSRSteelCoil;
-            compLoadData.density = GetDefaultLiquidDensity(CompLoadTypeEnum.ctHSRSteelCoil, ConditionTypeEnum.ctLoading);
+            compLoadData.loadType = CompLoadTypeEnum.SteelCoil;
+            compLoadData.density = GetDefaultLiquidDensity(CompLoadTypeEnum.SteelCoil, ConditionTypeEnum.ctLoading);
             compLoadData.fillingHeight = this.GetCSISCompartmentDefaultFillingHeight(compartment);
             compLoadData.bulkCargoMass = 0;
-            compLoadData.angleOfRepose = GetDefaultAngleOfRepose(CompLoadTypeEnum.ctHSRSteelCoil);
-            compLoadData.permeability = GetDefaultPermeability(CompLoadTypeEnum.ctHSRSteelCoil); 
+            compLoadData.angleOfRepose = GetDefaultAngleOfRepose(CompLoadTypeEnum.SteelCoil);
+            compLoadData.permeability = GetDefaultPermeability(CompLoadTypeEnum.SteelCoil); 
 
             csis.CompAndLoadsDS.CCompLoad newLoad = base.CreateCompartmentLoad( loadingCondition, compartment, compLoadData );
 
@@ -338,7 +338,7 @@ namespace GALDALOR.ShipRules.HSR
                 // Bulk carrier ship
                 if (conditionType == ConditionTypeEnum.ctServiceError)
                 {
-                    conditions.Add(LoadingTypeEnum.LTBallast);
+                    conditions.Add(LoadingTypeEnum.Ballast);
                     if (base.ClassNotationBulkCarrier == 13)
                     {
                         conditions.Add(LoadingTypeEnum.LTDeepTankFilling); // 5 is "Heavy Grain Cargo Loading Condition"
@@ -348,7 +348,7 @@ namespace GALDALOR.ShipRules.HSR
                 }
                 else if (conditionType == ConditionTypeEnum.ctLoading)
                 {
-                    conditions.Add(LoadingTypeEnum.LTBallast);
+                    conditions.Add(LoadingTypeEnum.Ballast);
                     if (base.ClassNotationBulkCarrier == 13)
                     {
                         conditions.Add(LoadingTypeEnum.LTDeepTankFilling); // 5 is "Heavy Grain Cargo Loading Condition"
@@ -365,7 +365,7 @@ namespace GALDALOR.ShipRules.HSR
                 else if (conditionType == ConditionTypeEnum.ctSeaError)
                 {
                     conditions.Add(LoadingTypeEnum.LTArrival);
-                    conditions.Add(LoadingTypeEnum.LTBallast);
+                    conditions.Add(LoadingTypeEnum.Ballast);
                     if (base.ClassNotationBulkCarrier == 13)
                     {
                         conditions.Add(LoadingTypeEnum.LTDeepTankFilling); // 5 is "Heavy Grain Cargo Loading Condition, added for buker only
@@ -505,7 +505,7 @@ namespace GALDALOR.ShipRules.HSR
                         }
                     }
                 }
-                else if (singleCondition == LoadingTypeEnum.LTBallast)
+                else if (singleCondition == LoadingTypeEnum.Ballast)
                 {
                     if (conditionType == ConditionTypeEnum.ctServiceError)
                     {

@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.ShipRules.HSR.Rules;
 
 namespace GALDALOR.ShipRules.HSR
 {
@@ -43,13 +42,13 @@ namespace GALDALOR.ShipRules.HSR
 						case LoadingTypeEnum.Loaded:
 							// Only homogeneous density uses the lower factor. Every other density
 							// type takes the heterogeneous value.
-							if (densityType == HSRDensityTypeEnum.Homogenous)
+							if (densityType == HSRDensityTypeEnum.Homogeneous)
 								ret = GetFractionOfB(0.35);
 							else
 								ret = GetFractionOfB(0.42);
 							break;
 						case LoadingTypeEnum.Partial:
-							if (densityType == HSRDensityTypeEnum.Homogenous)
+							if (densityType == HSRDensityTypeEnum.Homogeneous)
 								ret = GetFractionOfB(0.35);
 							else
 								ret = GetFractionOfB(0.40);
@@ -157,13 +156,13 @@ namespace GALDALOR.ShipRules.HSR
 						case LoadingTypeEnum.Alt_Partial:
 							break;
 						case LoadingTypeEnum.Loaded:
-							if (densityType == HSRDensityTypeEnum.Homogenous)
+							if (densityType == HSRDensityTypeEnum.Homogeneous)
 								ret = GetFractionOfB(0.12);
 							else
 								ret = GetFractionOfB(0.25);
 							break;
 						case LoadingTypeEnum.Partial:
-							if (densityType == HSRDensityTypeEnum.Homogenous)
+							if (densityType == HSRDensityTypeEnum.Homogeneous)
 								ret = GetFractionOfB(0.12);
 							else
 								ret = GetFractionOfB(0.20);
@@ -299,7 +298,7 @@ namespace GALDALOR.ShipRules.HSR
 							// Before the 2017 edition, Ballast and Alt_Loaded each get 0.15
 							// whether or not ballast holds exist, which together with Loaded at
 							// 0.7 gives 1.0.
-							if (ShipHM.ApplicableRules.RuleEdition < (int)ShipRuleEdition.Edition_201701_Jan_2017)
+							if (ShipHM.ApplicableRules.RuleEdition < (int)RuleEditionsCSR_HEnum.January2017)
 								ret = 0.15;
 							else
 							{
@@ -313,7 +312,7 @@ namespace GALDALOR.ShipRules.HSR
 							}
 							break;
                         case LoadingTypeEnum.Alt_Loaded:
-							if (ShipHM.ApplicableRules.RuleEdition < (int)ShipRuleEdition.Edition_201701_Jan_2017)
+							if (ShipHM.ApplicableRules.RuleEdition < (int)RuleEditionsCSR_HEnum.January2017)
 								ret = 0.15;
 							else
 							{
@@ -424,7 +423,7 @@ namespace GALDALOR.ShipRules.HSR
 				standard = false;
 				switch (csrCompType)
 				{
-					case CSRCompartmentTypeEnum.Cargo_Hold:
+					case CSRCompartmentTypeEnum.CargoHold:
 						ret = CompLoadTypeEnum.Cargo;
 						break;
 					case CSRCompartmentTypeEnum.Cofferdam:
@@ -436,13 +435,13 @@ namespace GALDALOR.ShipRules.HSR
 					case CSRCompartmentTypeEnum.Wing_Tank:
 						ret = CompLoadTypeEnum.WingTank;
 						break;
-					case CSRCompartmentTypeEnum.Double_Side_Tank:
+					case CSRCompartmentTypeEnum.DoubleSide:
 						ret = CompLoadTypeEnum.DoubleSideTank;
 						break;
-					case CSRCompartmentTypeEnum.Double_Bottom:
+					case CSRCompartmentTypeEnum.DoubleBottom:
 						ret = CompLoadTypeEnum.DoubleBottom;
 						break;
-					case CSRCompartmentTypeEnum.Void:
+					case CSRCompartmentTypeEnum.VoidSpace:
 						ret = CompLoadTypeEnum.Ballast;
 						break;
 					case CSRCompartmentTypeEnum.Combination_Tank:
@@ -499,7 +498,7 @@ namespace GALDALOR.ShipRules.HSR
 
 			// Both hold lists are filled only for cargo holds. For any other compartment they stay
 			// empty, so the Contains checks below are false.
-			if (csrCompType == CSRCompartmentTypeEnum.Cargo_Hold)
+			if (csrCompType == CSRCompartmentTypeEnum.CargoHold)
 			{
 				GetEmptyHoldsForAlternateCondition(loadingCondition, emptyHolds);
 				GetHoldsAssignedAsBallastHoldsSeagoing(ballastSeagoingHolds);
@@ -510,7 +509,7 @@ namespace GALDALOR.ShipRules.HSR
 				case LoadingTypeEnum.Loaded:
 					switch (csrCompType)
 					{
-						case CSRCompartmentTypeEnum.Cargo_Hold:
+						case CSRCompartmentTypeEnum.CargoHold:
 							if (density == HSRDensityTypeEnum.Heterogenous)
 							{
 								ret = CompLoadTypeEnum.CargoAndBallast;
@@ -525,11 +524,11 @@ namespace GALDALOR.ShipRules.HSR
 								standard = true;
 							}
 							break;
-						case CSRCompartmentTypeEnum.Double_Side_Tank:
+						case CSRCompartmentTypeEnum.DoubleSide:
 							ret = CompLoadTypeEnum.DoubleSideTank;
 							standard = true;
 							break;
-						case CSRCompartmentTypeEnum.Double_Bottom:
+						case CSRCompartmentTypeEnum.DoubleBottom:
 							ret = CompLoadTypeEnum.DoubleBottom;
 							standard = false;
 							break;
@@ -548,7 +547,7 @@ namespace GALDALOR.ShipRules.HSR
 				case LoadingTypeEnum.Partial:
 					switch (csrCompType)
 					{
-						case CSRCompartmentTypeEnum.Cargo_Hold:
+						case CSRCompartmentTypeEnum.CargoHold:
 							if (density == HSRDensityTypeEnum.Heterogenous)
 							{
 								ret = CompLoadTypeEnum.CargoAndBallast;
@@ -563,11 +562,11 @@ namespace GALDALOR.ShipRules.HSR
 							if (!emptyHolds.Contains(holdNumber))
 								standard = true;
 							break;
-						case CSRCompartmentTypeEnum.Double_Side_Tank:
+						case CSRCompartmentTypeEnum.DoubleSide:
 							ret = CompLoadTypeEnum.DoubleSideTank;
 							standard = true;
 							break;
-						case CSRCompartmentTypeEnum.Double_Bottom:
+						case CSRCompartmentTypeEnum.DoubleBottom:
 							ret = CompLoadTypeEnum.DoubleBottom;
 							standard = false;
 							break;
@@ -588,15 +587,15 @@ namespace GALDALOR.ShipRules.HSR
 							ret = CompLoadTypeEnum.Ballast;
 							standard = true;
 							break;
-						case CSRCompartmentTypeEnum.Cargo_Hold:
+						case CSRCompartmentTypeEnum.CargoHold:
 							ret = CompLoadTypeEnum.Ballast;
 							standard = false;
 							break;
-						case CSRCompartmentTypeEnum.Double_Side_Tank:
+						case CSRCompartmentTypeEnum.DoubleSide:
 							ret = CompLoadTypeEnum.DoubleSideTank;
 							standard = true;
 							break;
-						case CSRCompartmentTypeEnum.Double_Bottom:
+						case CSRCompartmentTypeEnum.DoubleBottom:
 							ret = CompLoadTypeEnum.DoubleBottom;
 							standard = false;
 							break;
@@ -608,7 +607,7 @@ namespace GALDALOR.ShipRules.HSR
 							ret = CompLoadTypeEnum.WingTank;
 							standard = false;
 							break;
-						case CSRCompartmentTypeEnum.Void:
+						case CSRCompartmentTypeEnum.VoidSpace:
 							ret = CompLoadTypeEnum.Ballast;
 							// A void counts as standard ballast only when the compartment is also
 							// identified as a double side tank.
@@ -624,18 +623,18 @@ namespace GALDALOR.ShipRules.HSR
 							ret = CompLoadTypeEnum.Ballast;
 							standard = true;
 							break;
-						case CSRCompartmentTypeEnum.Cargo_Hold:
+						case CSRCompartmentTypeEnum.CargoHold:
 							ret = CompLoadTypeEnum.Ballast;
 							// In the alternate loaded condition, a cargo hold is taken as ballast.
 							// It is standard only if it is assigned as a seagoing ballast hold.
 							if (ballastSeagoingHolds.Contains(holdNumber))
 								standard = true;
 							break;
-						case CSRCompartmentTypeEnum.Double_Side_Tank:
+						case CSRCompartmentTypeEnum.DoubleSide:
 							ret = CompLoadTypeEnum.DoubleSideTank;
 							standard = true;
 							break;
-						case CSRCompartmentTypeEnum.Double_Bottom:
+						case CSRCompartmentTypeEnum.DoubleBottom:
 							ret = CompLoadTypeEnum.DoubleBottom;
 							standard = false;
 							break;
@@ -647,7 +646,7 @@ namespace GALDALOR.ShipRules.HSR
 							ret = CompLoadTypeEnum.WingTank;
 							standard = false;
 							break;
-						case CSRCompartmentTypeEnum.Void:
+						case CSRCompartmentTypeEnum.VoidSpace:
 							ret = CompLoadTypeEnum.Ballast;
 							if (IsCSISCompartmentDoubleSideTank(compartment))
 								standard = true;
@@ -657,15 +656,15 @@ namespace GALDALOR.ShipRules.HSR
 				case LoadingTypeEnum.HeavyLoad:
 					switch (csrCompType)
 					{
-						case CSRCompartmentTypeEnum.Cargo_Hold:
+						case CSRCompartmentTypeEnum.CargoHold:
 							ret = CompLoadTypeEnum.HeavyLoad;
 							standard = true;
 							break;
-						case CSRCompartmentTypeEnum.Double_Side_Tank:
+						case CSRCompartmentTypeEnum.DoubleSide:
 							ret = CompLoadTypeEnum.DoubleSideTank;
 							standard = false;
 							break;
-						case CSRCompartmentTypeEnum.Double_Bottom:
+						case CSRCompartmentTypeEnum.DoubleBottom:
 							ret = CompLoadTypeEnum.DoubleBottom;
 							standard = false;
 							break;
@@ -689,15 +688,15 @@ namespace GALDALOR.ShipRules.HSR
 							// with standard set to false.
 							case CSRCompartmentTypeEnum.Other:
 								break;
-							case CSRCompartmentTypeEnum.Double_Side_Tank:
+							case CSRCompartmentTypeEnum.DoubleSide:
 								ret = CompLoadTypeEnum.DoubleSideTank;
 								standard = true;
 								break;
-							case CSRCompartmentTypeEnum.Double_Bottom:
+							case CSRCompartmentTypeEnum.DoubleBottom:
 								ret = CompLoadTypeEnum.DoubleBottom;
 								standard = false;
 								break;
-							case CSRCompartmentTypeEnum.Cargo_Hold:
+							case CSRCompartmentTypeEnum.CargoHold:
 								ret = CompLoadTypeEnum.Void;
 								standard = true;
 								break;
@@ -716,15 +715,15 @@ namespace GALDALOR.ShipRules.HSR
 						{
 							case CSRCompartmentTypeEnum.Other:
 								break;
-							case CSRCompartmentTypeEnum.Double_Side_Tank:
+							case CSRCompartmentTypeEnum.DoubleSide:
 								ret = CompLoadTypeEnum.DoubleSideTank;
 								standard = true;
 								break;
-							case CSRCompartmentTypeEnum.Double_Bottom:
+							case CSRCompartmentTypeEnum.DoubleBottom:
 								ret = CompLoadTypeEnum.DoubleBottom;
 								standard = false;
 								break;
-							case CSRCompartmentTypeEnum.Cargo_Hold:
+							case CSRCompartmentTypeEnum.CargoHold:
 								// Cargo holds are empty (Void) in these conditions and still count
 								// as standard.
 								ret = CompLoadTypeEnum.Void;

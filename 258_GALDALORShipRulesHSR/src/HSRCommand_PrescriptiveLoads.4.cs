@@ -8,7 +8,7 @@ using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.HSR;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.ShipRules.HSR
 {
@@ -57,15 +57,15 @@ namespace GALDALOR.ShipRules.HSR
                          standard = true;
                          break;
                      case CSRCompartmentTypeEnum.DoubleBottom:
-                         loadType = CompLoadTypeEnum.Fuel;
+                         loadType = CompLoadTypeEnum.FuelOil;
                          standard = true;
                          break;
-                     case CSRCompartmentTypeEnum.LubOil:
-                         loadType = CompLoadTypeEnum.LubOil;
+                     case CSRCompartmentTypeEnum.LubricationOilTank:
+                         loadType = CompLoadTypeEnum.LubeOil;
                          standard = true;
                          break;
-                     case CSRCompartmentTypeEnum.CargoTank:
-                         loadType = CompLoadTypeEnum.Fuel;
+                     case CSRCompartmentTypeEnum.CargoOilTank:
+                         loadType = CompLoadTypeEnum.FuelOil;
                          standard = true;
                          break;
                      case CSRCompartmentTypeEnum.Deep:
@@ -83,15 +83,15 @@ namespace GALDALOR.ShipRules.HSR
                              standard = true;
                          break;
                      case CSRCompartmentTypeEnum.DoubleBottom:
-                         loadType = CompLoadTypeEnum.Fuel;
+                         loadType = CompLoadTypeEnum.FuelOil;
                          standard = true;
                          break;
-                     case CSRCompartmentTypeEnum.LubOil:
-                         loadType = CompLoadTypeEnum.LubOil;
+                     case CSRCompartmentTypeEnum.LubricationOilTank:
+                         loadType = CompLoadTypeEnum.LubeOil;
                          standard = true;
                          break;
-                     case CSRCompartmentTypeEnum.CargoTank:
-                         loadType = CompLoadTypeEnum.Fuel;
+                     case CSRCompartmentTypeEnum.CargoOilTank:
+                         loadType = CompLoadTypeEnum.FuelOil;
                          standard = true;
                          break;
                      case CSRCompartmentTypeEnum.Deep:
@@ -100,7 +100,7 @@ namespace GALDALOR.ShipRules.HSR
                          break;
                  }
                  break;
-             case LoadingTypeEnum.BallastExchange:
+             case LoadingTypeEnum.BW_Exchange:
                  switch (compType)
                  {
                      case CSRCompartmentTypeEnum.Ballast:
@@ -114,15 +114,15 @@ namespace GALDALOR.ShipRules.HSR
                          standard = false;
                          break;
                      case CSRCompartmentTypeEnum.DoubleBottom:
-                         loadType = CompLoadTypeEnum.Fuel;
+                         loadType = CompLoadTypeEnum.FuelOil;
                          standard = true;
                          break;
-                     case CSRCompartmentTypeEnum.LubOil:
-                         loadType = CompLoadTypeEnum.LubOil;
+                     case CSRCompartmentTypeEnum.LubricationOilTank:
+                         loadType = CompLoadTypeEnum.LubeOil;
                          standard = true;
                          break;
-                     case CSRCompartmentTypeEnum.CargoTank:
-                         loadType = CompLoadTypeEnum.Fuel;
+                     case CSRCompartmentTypeEnum.CargoOilTank:
+                         loadType = CompLoadTypeEnum.FuelOil;
                          standard = true;
                          break;
                      case CSRCompartmentTypeEnum.Deep:
@@ -146,15 +146,15 @@ namespace GALDALOR.ShipRules.HSR
                              standard = true;
                          break;
                      case CSRCompartmentTypeEnum.DoubleBottom:
-                         loadType = CompLoadTypeEnum.Fuel;
+                         loadType = CompLoadTypeEnum.FuelOil;
                          standard = true;
                          break;
-                     case CSRCompartmentTypeEnum.LubOil:
-                         loadType = CompLoadTypeEnum.LubOil;
+                     case CSRCompartmentTypeEnum.LubricationOilTank:
+                         loadType = CompLoadTypeEnum.LubeOil;
                          standard = true;
                          break;
-                     case CSRCompartmentTypeEnum.CargoTank:
-                         loadType = CompLoadTypeEnum.Fuel;
+                     case CSRCompartmentTypeEnum.CargoOilTank:
+                         loadType = CompLoadTypeEnum.FuelOil;
                          standard = true;
                          break;
                      case CSRCompartmentTypeEnum.Deep:
@@ -168,7 +168,7 @@ namespace GALDALOR.ShipRules.HSR
                  // compartment stays 0.
                  if ((ShipHM.ApplicableRules.IsCSRCombinationCarrier) && (compType == CSRCompartmentTypeEnum.CargoHold))
                  {
-                     loadType = CompLoadTypeEnum.Crude;
+                     loadType = CompLoadTypeEnum.Oil;
                      standard = true;
                  }
                  break;
@@ -210,15 +210,15 @@ namespace GALDALOR.ShipRules.HSR
 
          if (loadConditionApplication == HSRLoadApplicationEnum.BulkCargoGeneralCase) // general case
          {
-            loadType = CompLoadTypeEnum.Flooding;
+            loadType = CompLoadTypeEnum.Flooded;
             // Only void, hold, cofferdam, duct, interbarrier and dry spaces are standard for
             // flooding; tanks keep the flooding type but are not standard.
             switch (compType)
             {
-                case CSRCompartmentTypeEnum.Void:
+                case CSRCompartmentTypeEnum.VoidSpace:
                 case CSRCompartmentTypeEnum.CargoHold:
                 case CSRCompartmentTypeEnum.Cofferdam:
-                case CSRCompartmentTypeEnum.PipeDuct:
+                case CSRCompartmentTypeEnum.PipeTunnel:
                 case CSRCompartmentTypeEnum.Interbarrier:
                 case CSRCompartmentTypeEnum.DrySpace:
                     standard = true;
@@ -319,20 +319,20 @@ namespace GALDALOR.ShipRules.HSR
              case ConditionTypeEnum.Homogeneous:
                  switch (condLoadType)
                  {
-                     case LoadingTypeEnum.BallastExchange:
+                     case LoadingTypeEnum.BW_Exchange:
                          switch (compType)
                          {
                              // Cargo tanks and holds get no default in ballast exchange, so they
                              // keep 0 and standard false.
-                             case CSRCompartmentTypeEnum.CargoTank:
+                             case CSRCompartmentTypeEnum.CargoOilTank:
                              case CSRCompartmentTypeEnum.CargoHold:
                                  break;
                              case CSRCompartmentTypeEnum.DoubleBottom:
-                                 loadType = CompLoadTypeEnum.Fuel;
+                                 loadType = CompLoadTypeEnum.FuelOil;
                                  standard = true;
                                  break;
-                             case CSRCompartmentTypeEnum.LubOil:
-                                 loadType = CompLoadTypeEnum.LubOil;
+                             case CSRCompartmentTypeEnum.LubricationOilTank:
+                                 loadType = CompLoadTypeEnum.LubeOil;
                                  standard = true;
                                  break;
                              case CSRCompartmentTypeEnum.Deep:
@@ -347,9 +347,9 @@ namespace GALDALOR.ShipRules.HSR
                          break;
                      case LoadingTypeEnum.Harbour:
                      case LoadingTypeEnum.TankTest:
-                         if (compType == CSRCompartmentTypeEnum.CargoTank)
+                         if (compType == CSRCompartmentTypeEnum.CargoOilTank)
                          {
-                             loadType = CompLoadTypeEnum.Crude;
+                             loadType = CompLoadTypeEnum.Oil;
                              standard = true;
                          }
                          break;
@@ -360,7 +360,7 @@ namespace GALDALOR.ShipRules.HSR
              case ConditionTypeEnum.Heavy_Ballast:
                  switch (condLoadType)
                  {
-                     case LoadingTypeEnum.BallastExchange:
+                     case LoadingTypeEnum.BW_Exchange:
                          if (compType == CSRCompartmentTypeEnum.Ballast)
                          {
                              loadType = CompLoadTypeEnum.Ballast;
@@ -369,9 +369,9 @@ namespace GALDALOR.ShipRules.HSR
                          break;
                      case LoadingTypeEnum.Harbour:
                      case LoadingTypeEnum.TankTest:
-                         if (compType == CSRCompartmentTypeEnum.CargoTank)
+                         if (compType == CSRCompartmentTypeEnum.CargoOilTank)
                          {
-                             loadType = CompLoadTypeEnum.Crude;
+                             loadType = CompLoadTypeEnum.Oil;
                              standard = true;
                          }
                          break;
@@ -380,10 +380,10 @@ namespace GALDALOR.ShipRules.HSR
                  }
                  break;
              case ConditionTypeEnum.Light_Ballast:
-                 loadType = CompLoadTypeEnum.Flooding;
-                 if ((compType == CSRCompartmentTypeEnum.Void) ||
+                 loadType = CompLoadTypeEnum.Flooded;
+                 if ((compType == CSRCompartmentTypeEnum.VoidSpace) ||
                      (compType == CSRCompartmentTypeEnum.Cofferdam) ||
-                     (compType == CSRCompartmentTypeEnum.PipeDuct) ||
+                     (compType == CSRCompartmentTypeEnum.PipeTunnel) ||
                      (compType == CSRCompartmentTypeEnum.Interbarrier) ||
                      (compType == CSRCompartmentTypeEnum.DrySpace))
                      standard = true;
@@ -518,7 +518,7 @@ namespace GALDALOR.ShipRules.HSR
              case CompLoadTypeEnum.CargoMh:
              // Hold flooding uses the bulk cargo density path, not the liquid one, like the two
              // cargo load types.
-             case CompLoadTypeEnum.Hold_Flooding:
+             case CompLoadTypeEnum.Flooded:
                  density = GetDefaultBulkCargoDensity(comp, lc, conditionType);
                  break;
              default:
@@ -693,7 +693,7 @@ namespace GALDALOR.ShipRules.HSR
       {
          double density = 1.025; // default
          // Every liquid is 1.025 except crude in heavy ballast, which is 0.9.
-         if ((conditionType == ConditionTypeEnum.Heavy_Ballast)  && (loadType == CompLoadTypeEnum.Crude ))
+         if ((conditionType == ConditionTypeEnum.Heavy_Ballast)  && (loadType == CompLoadTypeEnum.Oil ))
             density = 0.9;
 
          return density;
@@ -717,10 +717,10 @@ namespace GALDALOR.ShipRules.HSR
          // valve setting.
          if (isCombinationCarrier && compType == CSRCompartmentTypeEnum.CargoHold)
          {
-            compType = CSRCompartmentTypeEnum.CargoTank;
+            compType = CSRCompartmentTypeEnum.CargoOilTank;
          }
 
-         if (compType == CSRCompartmentTypeEnum.CargoTank)
+         if (compType == CSRCompartmentTypeEnum.CargoOilTank)
          {
             // Only cargo tanks, including holds remapped above, get a nonzero setting; all other
             // types return 0.0.
@@ -748,7 +748,7 @@ namespace GALDALOR.ShipRules.HSR
             {
                CSRCompartmentTypeEnum compType = GetCSISCompartmentCSRType(comp);
 
-               if ((compType == CSRCompartmentTypeEnum.DoubleBottom) || (compType == CSRCompartmentTypeEnum.Deep) || (compType == CSRCompartmentTypeEnum.LubOil))
+               if ((compType == CSRCompartmentTypeEnum.DoubleBottom) || (compType == CSRCompartmentTypeEnum.Deep) || (compType == CSRCompartmentTypeEnum.LubricationOilTank))
                {
                   // Double bottom, deep and lube oil compartments take the default filling height
                   // with the 0.5 argument; every other type keeps the plain default.

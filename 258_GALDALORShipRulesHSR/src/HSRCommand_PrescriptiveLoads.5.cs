@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.StandardAppInterface;
-using GALDALOR.Nauticus.Hull.StandardAppInterface.Helpers;
 
 using GALDALOR.ShipRules.Common;
 
@@ -51,7 +48,7 @@ namespace GALDALOR.ShipRules.HSR
 
             var defaultFillingHeight = base.GetCSISCompartmentDefaultFillingHeight(csisComp);
 
-            if (GetCSISCompartmentCSRType(csisComp) == CSRCompartmentTypeEnum.CARGO_HOLD)
+            if (GetCSISCompartmentCSRType(csisComp) == CSRCompartmentTypeEnum.CargoHold)
             {
                 defaultFillingHeight = System.Math.Max(defaultFillingHeight, GetCSISCompartmentTopOfHatch(csisComp));
             }
@@ -147,7 +144,7 @@ namespace GALDALOR.ShipRules.HSR
                         }
 
                         // Mhd is required for a bulk hold only in an alternate loading condition.
-                        if (loadingCondType == LoadingTypeEnum.ALTERNATE)
+                        if (loadingCondType == LoadingTypeEnum.Alternate)
                         {
                             if (GetCSISCompartmentMhd(comp) < 1e-06)
                             {
@@ -261,7 +258,7 @@ namespace GALDALOR.ShipRules.HSR
         /// </summary>
         protected override CompLoadTypeEnum GetCSISCompartmentContent(CCompartment csisComp)
         {
-            CompLoadTypeEnum retVal = CompLoadTypeEnum.NONE;
+            CompLoadTypeEnum retVal = CompLoadTypeEnum.Undefined;
 
             if (csisComp == null)
             {
@@ -270,17 +267,17 @@ namespace GALDALOR.ShipRules.HSR
 
             switch (GetCSISCompartmentCSRType(csisComp))
             {
-                case CSRCompartmentTypeEnum.BALLAST:
+                case CSRCompartmentTypeEnum.BallastWaterTank:
                     {
                         retVal = CompLoadTypeEnum.BALLAST;
                     }
                     break;
-                case CSRCompartmentTypeEnum.CARGO_HOLD:
+                case CSRCompartmentTypeEnum.CargoHold:
                     {
                         retVal = CompLoadTypeEnum.BULK_HOLD;
                     }
                     break;
-                case CSRCompartmentTypeEnum.CARGO_TANK:
+                case CSRCompartmentTypeEnum.CargoOilTank:
                     {
                         retVal = CompLoadTypeEnum.CARGO_TANK;
                     }
@@ -290,7 +287,7 @@ namespace GALDALOR.ShipRules.HSR
                         retVal = CompLoadTypeEnum.DOUBLE_HULL_VOID;
                     }
                     break;
-                case CSRCompartmentTypeEnum.DOUBLE_BOTTOM:
+                case CSRCompartmentTypeEnum.DoubleBottom:
                     {
                         retVal = CompLoadTypeEnum.DOUBLE_BOTTOM_TANK;
                     }
@@ -302,7 +299,7 @@ namespace GALDALOR.ShipRules.HSR
                     break;
                 default:
                     {
-                        retVal = CompLoadTypeEnum.NONE;
+                        retVal = CompLoadTypeEnum.Undefined;
                     }
                     break;
             }
@@ -331,7 +328,7 @@ namespace GALDALOR.ShipRules.HSR
             {
                 return;
             }
-            if (loadingCondition.mLoadingType != (int)LoadingTypeEnum.ALTERNATE)
+            if (loadingCondition.mLoadingType != (int)LoadingTypeEnum.Alternate)
             {
                 return;
             }
@@ -380,9 +377,9 @@ namespace GALDALOR.ShipRules.HSR
             }
 
             List<CLoadCondition> conditions = new List<CLoadCondition>();
-            GetLoadingConditions((int)CompLoadConditionTypeEnum.SEA_GOING_CONDITION, conditions);
-            GetLoadingConditions((int)CompLoadConditionTypeEnum.HOMOGENOUS_FULL_CONDITION, conditions);
-            GetLoadingConditions((int)CompLoadConditionTypeEnum.MIXED_CONDITION, conditions);
+            GetLoadingConditions((int)LoadConditionTypeEnum.SEA_GOING_CONDITION, conditions);
+            GetLoadingConditions((int)LoadConditionTypeEnum.HOMOGENOUS_FULL_CONDITION, conditions);
+            GetLoadingConditions((int)LoadConditionTypeEnum.MIXED_CONDITION, conditions);
             count = conditions.Count;
             if (count <= 0)
             {
@@ -494,8 +491,8 @@ namespace GALDALOR.ShipRules.HSR
 
             // Only the homogeneous full condition computes the compartment filling height, which
             // brings in the lower bounding-box level and drops Mh for lower hoppers.
-            bool calculateCompartmentFillingHeight = loadCondition.mType == (int)CompLoadConditionTypeEnum.HOMOGENOUS_FULL_CONDITION;
-            DensityTypeEnum densityType = GetCSISLoadConditionDensityType(loadCondition);
+            bool calculateCompartmentFillingHeight = loadCondition.mType == (int)LoadConditionTypeEnum.HOMOGENOUS_FULL_CONDITION;
+            HSRDensityTypeEnum densityType = GetCSISLoadConditionDensityType(loadCondition);
             LoadingTypeEnum loadingCond = GetCSISLoadConditionCondition(loadCondition);
 
             switch (compLoadTypeEnum)
@@ -507,7 +504,7 @@ namespace GALDALOR.ShipRules.HSR
                         compAttributes.Add("mTopOfHatch");
                         compAttributes.Add("mLengthOfHatch");
                         compAttributes.Add("mBreadthOfHatch");
-                        if (loadingCond == LoadingTypeEnum.ALTERNATE)
+                        if (loadingCond == LoadingTypeEnum.Alternate)
                         {
                             compAttributes.Add("mMhd");
                         }
@@ -520,7 +517,7 @@ namespace GALDALOR.ShipRules.HSR
                     {
                         compAttributes.Add("mMh");
                         compAttributes.Add("mLowerStoolVolume");
-                        if (loadingCond == LoadingTypeEnum.ALTERNATE)
+                        if (loadingCond == LoadingTypeEnum.Alternate)
                         {
                             compAttributes.Add("mMhd");
                         }
@@ -548,7 +545,7 @@ namespace GALDALOR.ShipRules.HSR
                         compAttributes.Add("mHeel");
                         compAttributes.Add("mUseMaxPointHeel");
 
-                        if (compartmentTypeEnum == CSRCompartmentTypeEnum.CARGO_HOLD)
+                        if (compartmentTypeEnum == CSRCompartmentTypeEnum.CargoHold)
                         {
                             compAttributes.Add("mTopOfHatch");
                         }
@@ -572,7 +569,7 @@ namespace GALDALOR.ShipRules.HSR
                 // A moon pool load depends on no compartment attribute.
                 case CompLoadTypeEnum.UNLADEN_MOON_POOL:
                     break;
-                case CompLoadTypeEnum.NONE:
+                case CompLoadTypeEnum.Undefined:
                 case CompLoadTypeEnum.APPLIED:
                 case CompLoadTypeEnum.DISTRIBUTED:
                 case CompLoadTypeEnum.DRY_SPACE:
@@ -610,9 +607,9 @@ namespace GALDALOR.ShipRules.HSR
             // All three condition types are gathered into one list, so loads from every condition
             // are recalculated in a single pass.
             List<CLoadCondition> conditions = new List<CLoadCondition>();
-            GetLoadingConditions((int)CompLoadConditionTypeEnum.SEA_GOING_CONDITION, conditions);
-            GetLoadingConditions((int)CompLoadConditionTypeEnum.HOMOGENOUS_FULL_CONDITION, conditions);
-            GetLoadingConditions((int)CompLoadConditionTypeEnum.MIXED_CONDITION, conditions);
+            GetLoadingConditions((int)LoadConditionTypeEnum.SEA_GOING_CONDITION, conditions);
+            GetLoadingConditions((int)LoadConditionTypeEnum.HOMOGENOUS_FULL_CONDITION, conditions);
+            GetLoadingConditions((int)LoadConditionTypeEnum.MIXED_CONDITION, conditions);
             count = conditions.Count;
             if (count <= 0)
             {
@@ -690,13 +687,13 @@ namespace GALDALOR.ShipRules.HSR
             ConditionTypeEnum condition = ConditionTypeEnum.SEAGOING;
             switch (loadCondition.mType)
             {
-                case (int)CompLoadConditionTypeEnum.SEA_GOING_CONDITION:
+                case (int)LoadConditionTypeEnum.SEA_GOING_CONDITION:
                     condition = ConditionTypeEnum.SEAGOING;
                     break;
-                case (int)CompLoadConditionTypeEnum.HOMOGENOUS_FULL_CONDITION:
+                case (int)LoadConditionTypeEnum.HOMOGENOUS_FULL_CONDITION:
                     condition = ConditionTypeEnum.HOMOGENOUS_FULL_LOAD;
                     break;
-                case (int)CompLoadConditionTypeEnum.MIXED_CONDITION:
+                case (int)LoadConditionTypeEnum.MIXED_CONDITION:
                     condition = ConditionTypeEnum.MIXED;
                     break;
                 default:
@@ -827,7 +824,7 @@ namespace GALDALOR.ShipRules.HSR
                             checkFillingHeight = true;
                         }
 
-                        if (compartmentTypeEnum == CSRCompartmentTypeEnum.CARGO_HOLD && compAttributesChanged.Contains("mTopOfHatch"))
+                        if (compartmentTypeEnum == CSRCompartmentTypeEnum.CargoHold && compAttributesChanged.Contains("mTopOfHatch"))
                         {
                             checkFillingHeight = true;
                         }

@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.HSR.Rules;
 
 namespace GALDALOR.ShipRules.HSR
 {
@@ -21,7 +20,7 @@ namespace GALDALOR.ShipRules.HSR
             fillingHeight = 0;
 
             List<CCompartment> cargoHolds = new List<CCompartment>();
-            compCmd.GetCSISCompartments(cargoHolds, (int)CompArrangeCasTypeEnum.ALL_CARGO_HOLDS);
+            compCmd.GetCSISCompartments(cargoHolds, (int)GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold);
             if (cargoHolds.Count <= 0) return false;       
 
             // Reference point is Lbp - L + L/2 in metres, scaled by 1000 to match the millimetre

@@ -1,22 +1,12 @@
-using GALDALOR.Nauticus.Hull.Utility.Log;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 
-using GALDALOR.Nauticus.Hull.Basis.Core.UnitConversion;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.EmbeddedShipDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDSF;
-using GALDALOR.Nauticus.Hull.CsisModel.EmbeddedShipDSF;
-using GALDALOR.Nauticus.Hull.CsisModel.HullGirderDS;
 
 using GALDALOR.Nauticus.Hull.Model;
 
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.CommonRules.CommonBendingRules;
-using GALDALOR.ShipRules.CommonRules.CommonColumnBucklingMemberRules;
-using GALDALOR.ShipRules.CommonRules.CommonChainElementCapacity;
-using GALDALOR.ShipRules.CommonRules.CommonSupportMemberCheckRules;
 
 
 namespace GALDALOR.ShipRules.HSR

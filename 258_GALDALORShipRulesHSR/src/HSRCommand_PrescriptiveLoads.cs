@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.ShipRules.HSR
 {
-    public class HSRCommand_PrescriptiveLoads : CommonCommand_PrescriptiveLoads
+    public partial class HSRCommand_PrescriptiveLoads : CommonCommand_PrescriptiveLoads
     {
         private string _ruleProjDir;
         private RuleInprocClient _ruleClient;
@@ -52,7 +50,7 @@ namespace GALDALOR.ShipRules.HSR
         /// <summary>
         /// Do Standard Loading Conditions exist
         /// </summary>
-        /// <param name="conditionType">Type of condition (HSRLoadingCommandControl.ConditionTypeEnum.Strength, HSRLoadingCommandControl.ConditionTypeEnum.Fatigue, HSRLoadingCommandControl.ConditionTypeEnum.Accidental) </param>
+        /// <param name="conditionType">Type of condition (HSRLoadingCommandControl.ConditionTypeEnum.Strength, HSRLoadingCommandControl.ConditionTypeEnum.Fatigue, HSRLoadingCommandControl.ConditionTypeEnum.Flooding) </param>
         /// <returns>true if Loading Conditions exist</returns>
         public bool StandardLoadingConditionsExist(ConditionTypeEnum conditionType)
         {
@@ -80,7 +78,7 @@ namespace GALDALOR.ShipRules.HSR
         /// <summary>
         /// Do Standard Loading Conditions exist
         /// </summary>
-        /// <param name="conditionType">Type of condition (HSRLoadingCommandControl.ConditionTypeEnum.Strength, HSRLoadingCommandControl.ConditionTypeEnum.Fatigue, HSRLoadingCommandControl.ConditionTypeEnum.Accidental) </param>
+        /// <param name="conditionType">Type of condition (HSRLoadingCommandControl.ConditionTypeEnum.Strength, HSRLoadingCommandControl.ConditionTypeEnum.Fatigue, HSRLoadingCommandControl.ConditionTypeEnum.Flooding) </param>
         /// <returns>true if Loading Conditions exist</returns>
         private bool StandardLoadingConditionsBulkExist(ConditionTypeEnum conditionType)
         {
@@ -121,14 +119,14 @@ namespace GALDALOR.ShipRules.HSR
 
             switch (conditionType)
             {
-                case ConditionTypeEnum.Accidental:
-                    GetLoadingConditions((int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Accidental_Cargo, loadingConditions);
+                case ConditionTypeEnum.Flooding:
+                    GetLoadingConditions((int)LoadConditionTypeEnum.HSRFlooding, loadingConditions);
                     break;
                 case ConditionTypeEnum.Strength:
-                    GetLoadingConditions((int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Strength_Cargo, loadingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.HSRPrescriptive, loadingConditions);
                     break;
                 case ConditionTypeEnum.Fatigue:
-                    GetLoadingConditions((int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Fatigue_Cargo, loadingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.HSRFatigue, loadingConditions);
                     break;
             }
 
@@ -177,7 +175,7 @@ namespace GALDALOR.ShipRules.HSR
         /// <summary>
         /// Do Standard Loading Conditions exist
         /// </summary>
-        /// <param name="conditionType">Type of condition (HSRLoadingCommandControl.ConditionTypeEnum.Strength, HSRLoadingCommandControl.ConditionTypeEnum.Fatigue, HSRLoadingCommandControl.ConditionTypeEnum.Accidental) </param>
+        /// <param name="conditionType">Type of condition (HSRLoadingCommandControl.ConditionTypeEnum.Strength, HSRLoadingCommandControl.ConditionTypeEnum.Fatigue, HSRLoadingCommandControl.ConditionTypeEnum.Flooding) </param>
         /// <returns>true if Loading Conditions exist</returns>
         private bool StandardLoadingConditionsTankExist(ConditionTypeEnum conditionType)
         {
@@ -194,14 +192,14 @@ namespace GALDALOR.ShipRules.HSR
 
             switch (conditionType)
             {
-                case ConditionTypeEnum.Accidental:
-                    GetLoadingConditions((int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Accidental_Cargo, loadingConditions);
+                case ConditionTypeEnum.Flooding:
+                    GetLoadingConditions((int)LoadConditionTypeEnum.HSRFlooding, loadingConditions);
                     break;
                 case ConditionTypeEnum.Strength:
-                    GetLoadingConditions((int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Strength_Cargo, loadingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.HSRPrescriptive, loadingConditions);
                     break;
                 case ConditionTypeEnum.Fatigue:
-                    GetLoadingConditions((int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Fatigue_Cargo, loadingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.HSRFatigue, loadingConditions);
                     break;
             }
 
@@ -306,17 +304,17 @@ namespace GALDALOR.ShipRules.HSR
                     numAlternate++;
             }
 
-            int kLC = (int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Strength_Cargo;
+            int kLC = (int)LoadConditionTypeEnum.HSRPrescriptive;
             switch (conditionType)
             {
-                case ConditionTypeEnum.Accidental:
-                    kLC = (int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Accidental_Cargo;
+                case ConditionTypeEnum.Flooding:
+                    kLC = (int)LoadConditionTypeEnum.HSRFlooding;
                     break;
                 case ConditionTypeEnum.Strength:
-                    kLC = (int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Strength_Cargo;
+                    kLC = (int)LoadConditionTypeEnum.HSRPrescriptive;
                     break;
                 case ConditionTypeEnum.Fatigue:
-                    kLC = (int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Fatigue_Cargo;
+                    kLC = (int)LoadConditionTypeEnum.HSRFatigue;
                     break;
             }
 
@@ -358,13 +356,13 @@ namespace GALDALOR.ShipRules.HSR
 
                     switch (condition)
                     {
-                        case LoadingTypeEnum.Homogeneous:
+                        case LoadingTypeEnum.Homogenous:
                             nameLC = "Homogeneous";
-                            if (densityType == HSRDensityTypeEnum.High)
+                            if (densityType == HSRDensityTypeEnum.Highest)
                                 nameLC += " HD";
-                            else if (densityType == HSRDensityTypeEnum.Low)
+                            else if (densityType == HSRDensityTypeEnum.Lowest)
                                 nameLC += " LD";
-                            if (conditionType == ConditionTypeEnum.Accidental)
+                            if (conditionType == ConditionTypeEnum.Flooding)
                             {
                                 nameLC += " - flooding";
                             }
@@ -375,18 +373,18 @@ namespace GALDALOR.ShipRules.HSR
                                 storedWarnings.Add("Draught moulded, T, specified in ship data is less or equal to zero. This may result in incorrect loading conditions");
 
                             if(conditionType == ConditionTypeEnum.Fatigue)
-                                fatiguePartOfTime = GetDefaultFatiguePartOfTimeBulk(LoadingTypeEnum.Homogeneous);
+                                fatiguePartOfTime = GetDefaultFatiguePartOfTimeBulk(LoadingTypeEnum.Homogenous);
 
                             break;
                         case LoadingTypeEnum.Alternate:
                             nameLC = "Alternate";
-                            if (densityType == HSRDensityTypeEnum.High)
+                            if (densityType == HSRDensityTypeEnum.Highest)
                                 nameLC += " HD";
-                            else if (densityType == HSRDensityTypeEnum.Low)
+                            else if (densityType == HSRDensityTypeEnum.Lowest)
                                 nameLC += " LD";
                             else if (densityType == HSRDensityTypeEnum.PointEightToPoinSeventEight)
                                 nameLC += " 1.78";
-                            if (conditionType == ConditionTypeEnum.Accidental)
+                            if (conditionType == ConditionTypeEnum.Flooding)
                                 nameLC += " - flooding";
 
                             //if no number for numAlternate, then do not add the empty holds string.
@@ -400,7 +398,7 @@ namespace GALDALOR.ShipRules.HSR
                                 if (numAlternate > 1)
                                     nameLC = nameLC + " (" + emptyHolds + " empty)";
                             }
-                            else if (conditionType == ConditionTypeEnum.Accidental)
+                            else if (conditionType == ConditionTypeEnum.Flooding)
                             {
                                 // For accidental case:
                                 // If CDMI is less than 1.78, EMPTY is included as a CargoDensityType, so we need to shift
@@ -442,7 +440,7 @@ namespace GALDALOR.ShipRules.HSR
                             if (conditionType == ConditionTypeEnum.Fatigue)
                                 fatiguePartOfTime = GetDefaultFatiguePartOfTimeBulk(LoadingTypeEnum.HeavyBallast);
                             break;
-                        case LoadingTypeEnum.FullLoad:
+                        case LoadingTypeEnum.Full:
                             // The flooding full-load draught is taken from the damaged draught.
                             // Its warning refers to the freeboard deck because that input is what
                             // the warning reports as missing.
@@ -451,7 +449,7 @@ namespace GALDALOR.ShipRules.HSR
                             if (T < 0.000001)
                                 storedWarnings.Add("Freeboard deck specified in ship data is less or equal to zero. This may result in incorrect loading conditions");
                             break;
-                        case LoadingTypeEnum.SteelCoils:
+                        case LoadingTypeEnum.SteelCoil:
                             nameLC = "Steel coils";
                             T = base.GetMouldedDraught();
                             if (T < 0.000001)
@@ -518,17 +516,17 @@ namespace GALDALOR.ShipRules.HSR
             List<LoadingTypeEnum> standardLoadingTypes = new List<LoadingTypeEnum>();
             GetStandardConditionsTank(conditionType, standardLoadingTypes);
 
-            int kLC = (int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Strength_Cargo;
+            int kLC = (int)LoadConditionTypeEnum.HSRPrescriptive;
             switch (conditionType)
             {
-                case ConditionTypeEnum.Accidental:
-                    kLC = (int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Accidental_Cargo;
+                case ConditionTypeEnum.Flooding:
+                    kLC = (int)LoadConditionTypeEnum.HSRFlooding;
                     break;
                 case ConditionTypeEnum.Strength:
-                    kLC = (int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Strength_Cargo;
+                    kLC = (int)LoadConditionTypeEnum.HSRPrescriptive;
                     break;
                 case ConditionTypeEnum.Fatigue:
-                    kLC = (int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Fatigue_Cargo;
+                    kLC = (int)LoadConditionTypeEnum.HSRFatigue;
                     break;
             }
 
@@ -560,8 +558,8 @@ namespace GALDALOR.ShipRules.HSR
 
                     switch (condition)
                     {
-                        case LoadingTypeEnum.FullLoad:
-                            if (conditionType == ConditionTypeEnum.Accidental)
+                        case LoadingTypeEnum.Full:
+                            if (conditionType == ConditionTypeEnum.Flooding)
                             {
                                 nameLC = "Full load - flooding";
                                 T = base.GetDamagedDraught();
@@ -576,9 +574,9 @@ namespace GALDALOR.ShipRules.HSR
                                     storedWarnings.Add("Draught moulded, T, specified in ship data is less or equal to zero. This may result in incorrect loading conditions");
                             }
                             if (conditionType == ConditionTypeEnum.Fatigue)
-                                fatiguePartOfTime = GetDefaultFatiguePartOfTimeTank(LoadingTypeEnum.FullLoad);
+                                fatiguePartOfTime = GetDefaultFatiguePartOfTimeTank(LoadingTypeEnum.Full);
                             break;
-                        case LoadingTypeEnum.PartialLoad:
+                        case LoadingTypeEnum.Partial:
                             nameLC = "Partial load";
                             // The partial-load draught is 60% of the moulded draught. For example,
                             // T = 20 m gives 12 m.
@@ -641,7 +639,7 @@ namespace GALDALOR.ShipRules.HSR
             if (conditionType == ConditionTypeEnum.Fatigue)
                 return null;
 
-            int kLC = (int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Strength_Cargo;
+            int kLC = (int)LoadConditionTypeEnum.HSRPrescriptive;
             string nameLC = "New LC";
             CompAndLoadsDS.CLoadCondition newLC = null;
 
@@ -651,17 +649,17 @@ namespace GALDALOR.ShipRules.HSR
             switch (conditionType)
             {
                 case ConditionTypeEnum.Strength:
-                    kLC = (int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Strength_Cargo;
+                    kLC = (int)LoadConditionTypeEnum.HSRPrescriptive;
                     newLC = csisCompAndLoadsDSF.CreateLoadCondition(_csisDSCompAndLoads, Guid.NewGuid(), _vesselID, kLC, nameLC, _csisDataVersion);
                     newLC.mLoadingType = (int)LoadingTypeEnum.Ballast;
-                    newLC.mDensityType = (int)HSRDensityTypeEnum.High;
+                    newLC.mDensityType = (int)HSRDensityTypeEnum.Highest;
                     break;
-                case ConditionTypeEnum.Accidental:
-                    kLC = (int)CompAndLoadsDS.CLoadCondition.PropertyLoadGenus.HSR_Accidental_Cargo;
+                case ConditionTypeEnum.Flooding:
+                    kLC = (int)LoadConditionTypeEnum.HSRFlooding;
                     newLC = csisCompAndLoadsDSF.CreateLoadCondition(_csisDSCompAndLoads, Guid.NewGuid(), _vesselID, kLC, nameLC, _csisDataVersion);
-                    newLC.mLoadingType = (int)LoadingTypeEnum.FullLoad;
+                    newLC.mLoadingType = (int)LoadingTypeEnum.Full;
                     newLC.mApplication = 0;
-                    newLC.mDensityType = (int)HSRDensityTypeEnum.Low;
+                    newLC.mDensityType = (int)HSRDensityTypeEnum.Lowest;
                     break;
             }
 
@@ -699,7 +697,7 @@ namespace GALDALOR.ShipRules.HSR
                     match = (GetCSISLoadConditionCondition(lc) == condition && GetCSISLoadConditionDensityType(lc) == densityType);
                 }
             }
-            else if (conditionType == ConditionTypeEnum.Accidental)
+            else if (conditionType == ConditionTypeEnum.Flooding)
             {
                 // For accidental conditions, ballast, full load and steel coils match on loading
                 // type alone. Alternate and homogeneous conditions also require the same density.
@@ -723,7 +721,7 @@ namespace GALDALOR.ShipRules.HSR
                         match = match && (GetCSISLoadConditionDensityType(lc) == densityType);
                     }
                 }
-                else if (condition == LoadingTypeEnum.Homogeneous)
+                else if (condition == LoadingTypeEnum.Homogenous)
                 {
                     match = match && (GetCSISLoadConditionDensityType(lc) == densityType);
                 }

@@ -1,25 +1,20 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary.GALRETO;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompartmentsDSF;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
-  public class GALRETOCommand_PrescriptiveLoads : CommonCommand_PrescriptiveLoads
+  public partial class GALRETOCommand_PrescriptiveLoads : CommonCommand_PrescriptiveLoads
   {
     // Loat tolerance for zero comparison use: (a > zl) OR (a
     // < - zl)
     //  zl is used when the value being compared is typically
     //  zero
-    private const double ZeroTol = 0.000001;
 
     #region Override_Methods
 
@@ -82,7 +77,7 @@ namespace GALDALOR.ShipRules.GALRETO
             // Mhd is checked for a filled dry bulk hold only when the ship has a bulk cargo
             // notation and the condition is alternate loading.
             if (bulkCargoNotation &&
-                (loadConditionMCondition == LoadingTypeEnum.AlternateLoading) &&
+                (loadConditionMCondition == LoadingTypeEnum.Alternate) &&
                 (GetCSISCompartmentMhd(comp) < ZeroTol))
             {
               CreateWarning("Design bulk cargo mass, Mhd, for cargo hold " + compartmentName +
@@ -254,7 +249,7 @@ namespace GALDALOR.ShipRules.GALRETO
             compLoadType = CompLoadTypeEnum.FloodableDryBulkHoldFilled;
             break;
           }
-        case CSRCompartmentTypeEnum.Voidspace:
+        case CSRCompartmentTypeEnum.VoidSpace:
           {
             compLoadType = CompLoadTypeEnum.WaterBallastHoldEmptyHolds;
             break;
@@ -309,7 +304,7 @@ namespace GALDALOR.ShipRules.GALRETO
       }
       // Only alternate loading conditions have empty holds; for every other condition the list is
       // left unchanged.
-      if (loadingCondition.mLoadingType != (int)LoadingTypeEnum.AlternateLoading)
+      if (loadingCondition.mLoadingType != (int)LoadingTypeEnum.Alternate)
       {
         return;
       }
@@ -368,14 +363,14 @@ namespace GALDALOR.ShipRules.GALRETO
       // port still water conditions into one list.
       if (ShipHM.ApplicableRules.IsOBBEBEX_HSLC)
       {
-        GetLoadingConditions((int)CondStateLoadCollectorEnum.StillWaterCondition,
+        GetLoadingConditions((int)LoadConditionTypeEnum.StillWaterCondition,
           allLoadingConditions);
       }
       else
       {
-        GetLoadingConditions((int)CondStateLoadCollectorEnum.StillWaterExtremeCondition,
+        GetLoadingConditions((int)LoadConditionTypeEnum.StillWaterExtremeCondition,
           allLoadingConditions);
-        GetLoadingConditions((int)CondStateLoadCollectorEnum.StillWaterPortCondition,
+        GetLoadingConditions((int)LoadConditionTypeEnum.StillWaterPortCondition,
           allLoadingConditions);
       }
       if (allLoadingConditions.Count <= 0)
@@ -492,7 +487,7 @@ namespace GALDALOR.ShipRules.GALRETO
       // LoadConditionTypeEnum, while the condition below comes from GetCSISLoadConditionCondition;
       // each switch case uses one or the other.
       bool alternateCondition = (loadingCondition.mType == (int)LoadConditionTypeEnum.AlternateLoading);
-      DensityTypeEnum densityType = GetCSISLoadConditionDensityType(loadingCondition);
+      HSRDensityTypeEnum densityType = GetCSISLoadConditionDensityType(loadingCondition);
       LoadingTypeEnum condition = GetCSISLoadConditionCondition(loadingCondition);
 
       // The CSR type is always added because it decides the fill load type, and so a change to it
@@ -511,7 +506,7 @@ namespace GALDALOR.ShipRules.GALRETO
             compAttributes.Add("mBreadthOfHatch");
             // Mhd matters for these loads only in alternate loading, which matches the warning
             // checks above.
-            if (condition == LoadingTypeEnum.AlternateLoading)
+            if (condition == LoadingTypeEnum.Alternate)
             {
               compAttributes.Add("mMhd");
             }
@@ -620,14 +615,14 @@ namespace GALDALOR.ShipRules.GALRETO
       List<CLoadCondition> allLoadingConditions = new List<CLoadCondition>();
       if (ShipHM.ApplicableRules.IsOBBEBEX_HSLC)
       {
-        GetLoadingConditions((int)CondStateLoadCollectorEnum.StillWaterCondition,
+        GetLoadingConditions((int)LoadConditionTypeEnum.StillWaterCondition,
           allLoadingConditions);
       }
       else
       {
-        GetLoadingConditions((int)CondStateLoadCollectorEnum.StillWaterExtremeCondition,
+        GetLoadingConditions((int)LoadConditionTypeEnum.StillWaterExtremeCondition,
           allLoadingConditions);
-        GetLoadingConditions((int)CondStateLoadCollectorEnum.StillWaterPortCondition,
+        GetLoadingConditions((int)LoadConditionTypeEnum.StillWaterPortCondition,
           allLoadingConditions);
       }
       if (allLoadingConditions.Count <= 0)

@@ -1,6 +1,6 @@
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.Common;
 using System;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.FEMCommands;
-using GALDALOR.ShipRules.RuleServices.Common;
-using GALDALOR.ShipRules.RuleServices;
 using System;
 namespace GALDALOR.ShipRules.GALRETO
 {
@@ -14,9 +11,8 @@ namespace GALDALOR.ShipRules.GALRETO
     ///  A class containing commands that would be used by Prescriptive Loads.
     ///  For any MELVENIX RV5 piping rule commands specific to prescriptive loads feature, this is the file to have the new commands added.
     /// </summary>
-    public class GALRETOCommand_PrescriptiveLoads : CommonCommand_PrescriptiveLoads
+    public partial class GALRETOCommand_PrescriptiveLoads : CommonCommand_PrescriptiveLoads
     {
-        private RuleInprocClient RuleClient { get; }
         /// <summary>
         /// Returns false with fillingHeight 0 when no cargo hold is found; otherwise true.
         /// </summary>
@@ -27,7 +23,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
             // Get all cargo holds
             List<CCompartment> compList = new();
-            compCmd.GetCSISCompartments(compList, (int)MELVENIXCompartmentType.CargoHold);
+            compCmd.GetCSISCompartments(compList, (int)GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CargoHold);
 
             // just read the data directly from the compList structure
             if (compList.Count <= 0) return false;

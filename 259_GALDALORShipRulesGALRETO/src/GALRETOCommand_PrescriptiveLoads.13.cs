@@ -1,7 +1,6 @@
 using System;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using System.Runtime.CompilerServices;
 using Microsoft.CSharp.RuntimeBinder;
 using GALDALOR.Nauticus.Hull.Model;

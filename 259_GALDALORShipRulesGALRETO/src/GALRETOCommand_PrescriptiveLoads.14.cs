@@ -1,7 +1,6 @@
 using System;
 
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
 
@@ -12,7 +11,7 @@ using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
-    public class GALRETOCommand_PrescriptiveLoads : CommonCommand_PrescriptiveLoads
+    public partial class GALRETOCommand_PrescriptiveLoads : CommonCommand_PrescriptiveLoads
     {
         /// <summary>
         /// Finds the bulk cargo mass whose rule cargo surface height hc matches the load's filling

@@ -1,21 +1,12 @@
 using GALDALOR;
 using GALDALOR.Common;
-using GALDALOR.Common.MessageHandler;
 
 using GALDALOR.Nauticus.Hull;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.ShipRules.Common.FEMCommands;
 
 using CSIS = GALDALOR.Nauticus.Hull.CsisModel;
-using MathUtility = GALDALOR.Nauticus.Hull.Basis.MathUtility;
-using Status = GALDALOR.ShipRules.RuleServiceLibrary.Status;
 
 namespace GALDALOR.ShipRules.GALRETO
 {

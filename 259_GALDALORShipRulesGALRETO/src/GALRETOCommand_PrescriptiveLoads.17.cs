@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.HullModel;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
@@ -136,7 +135,7 @@ namespace GALDALOR.ShipRules.GALRETO
                         // The search for the sloped inner side starts 100 mm past the centre
                         // position.
                         if (GetCrossSectionUpperPointOfSlopedInnerSide(xmid, ctrLongit * 1000 + 100,
-                            ref xBilge, ref zBilge))
+                            out xBilge, out zBilge))
                         {
                             newDim.ZTopHopper = zBilge;
                         }

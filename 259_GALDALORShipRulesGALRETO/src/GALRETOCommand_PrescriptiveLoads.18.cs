@@ -1,17 +1,8 @@
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CSSModel.CrossSectionComponentDS;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.HullModelBasis;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Model;
 
-using NauticusStructures;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using static GALDALOR.ShipRules.Common.LogLevelUtil;
-using static GALDALOR.ShipRules.Common.CSISCompLoadUtil;
-using static GALDALOR.ShipRules.Common.DoubleUtil;
 
 namespace GALDALOR.ShipRules.GALRETO
 {

@@ -1,13 +1,7 @@
 using System.Dynamic;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.ShipRules.Common.Code.Extensions;
-using GALDALOR.ShipRules.Common.Code.Loads;
-using GALDALOR.ShipRules.Common.Code.Messages;
-using GALDALOR.ShipRules.RuleServiceLibrary.Builder.Code;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.ShipRules.Common.Code;
-using GALDALOR.Common.MessageHandler;
 
 namespace GALDALOR.ShipRules.GALRETO
 {

@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
-using GALDALOR.Nauticus.Hull.HullModel;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.ShipRules.Common.FEMCommands;
 
 
 namespace GALDALOR.ShipRules.GALRETO
@@ -41,13 +37,13 @@ namespace GALDALOR.ShipRules.GALRETO
 
       foreach (LoadingTypeEnum loadingType in loadingTypes)
       {
-        if (loadingType == LoadingTypeEnum.ALT)
+        if (loadingType == LoadingTypeEnum.Alternate)
         {
           number_of_alternate_loading_conditions++;
         }
       }
 
-      LoadConditionTypeEnum loadConditionType = this.GetCSISLoadingConditionType(conditionType);
+      LoadConditionTypeEnum loadConditionType = GetCSISLoadingConditionType(conditionType);
       List<CLoadCondition> existingLoadConditions = new List<CLoadCondition>();
       this.GetLoadingConditions((int)loadConditionType, existingLoadConditions);
 
@@ -82,7 +78,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
           switch (loadingType)
           {
-            case LoadingTypeEnum.HOMO:
+            case LoadingTypeEnum.Homogenous:
               name = "Homogeneous";
               if (densityType == HSRDensityTypeEnum.HD)
               {
@@ -104,7 +100,7 @@ namespace GALDALOR.ShipRules.GALRETO
               // The warning tests the moulded draught even in the fatigue case where the stored
               // draught is rescaled, because the rescaled value is also derived from it.
               if (this.GetMouldedDraught() < ZeroTol) { warnings.Add($"Draught moulded, T, specified in ship data is less or equal to zero. This may result in incorrect loading conditions"); }
-              if (conditionType == ConditionTypeEnum.FATIGUE)
+              if (conditionType == ConditionTypeEnum.Fatigue)
               {
                 // With useMPVFatData the fatigue draught is a fixed share of the moulded draught,
                 // for example 0.9 × 12.0 m = 10.8 m.
@@ -113,7 +109,7 @@ namespace GALDALOR.ShipRules.GALRETO
               }
               waveBendingMomentCurve = this.GetWaveBendingMomentCurve(CSRCurveCondition.Fatigue, CSRCurveHogOrSag.FullLoad);
               break;
-            case LoadingTypeEnum.ALT:
+            case LoadingTypeEnum.Alternate:
               name = "Alternate";
               if (densityType == HSRDensityTypeEnum.HD)
               {
@@ -134,7 +130,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 name += ballast_number_of_loading_conditions_set ? " HD-Cat1" : " LD-Cat2";
               }
               name = this.CreateLCName(name, conditionType);
-              if (conditionType == ConditionTypeEnum.FATIGUE)
+              if (conditionType == ConditionTypeEnum.Fatigue)
               {
                 // The "(... empty)" suffix is only needed to tell several alternate conditions
                 // apart. Fatigue adds it from two alternates upward, FLS from more than two (more
@@ -160,7 +156,7 @@ namespace GALDALOR.ShipRules.GALRETO
               }
               draught = this.GetMouldedDraught();
               if (this.GetMouldedDraught() < ZeroTol) { warnings.Add($"Draught moulded, T, specified in ship data is less or equal to zero. This may result in incorrect loading conditions"); }
-              if (conditionType == ConditionTypeEnum.FATIGUE)
+              if (conditionType == ConditionTypeEnum.Fatigue)
               {
                 if (this.useMPVFatData) { draught = 0.9 * this.GetMouldedDraught(); }
                 // The fatigue time share of alternate loading is split evenly over all alternate
@@ -171,11 +167,11 @@ namespace GALDALOR.ShipRules.GALRETO
               }
               waveBendingMomentCurve = this.GetWaveBendingMomentCurve(CSRCurveCondition.Fatigue, CSRCurveHogOrSag.FullLoad);
               break;
-            case LoadingTypeEnum.BALL:
+            case LoadingTypeEnum.Ballast:
               name = this.CreateLCName("Ballast", conditionType);
               draught = this.GetMinimumDesignDraughtAP();
               if (draught < ZeroTol) { warnings.Add($"Minimum normal ballst draught specified in ship data is less or equal to zero. This may result in incorrect loading conditions"); }
-              if (conditionType == ConditionTypeEnum.FATIGUE)
+              if (conditionType == ConditionTypeEnum.Fatigue)
               {
                 // The ballast fatigue draught uses 0.7 of the moulded draught, not of the ballast
                 // draught, so the warning above about the ballast draught no longer bears on the
@@ -185,7 +181,7 @@ namespace GALDALOR.ShipRules.GALRETO
               }
               waveBendingMomentCurve = this.GetWaveBendingMomentCurve(CSRCurveCondition.Fatigue, CSRCurveHogOrSag.Ballast);
               break;
-            case LoadingTypeEnum.HEAVYBALL:
+            case LoadingTypeEnum.HeavyBallast:
               name = this.CreateLCName("Heavy ballast", conditionType);
               draught = this.GetHeavyBallastDraughtAP();
               if (draught < ZeroTol) { warnings.Add($"Heavy ballast draught specified in ship data is less or equal to zero. This may result in incorrect loading conditions"); }
@@ -193,11 +189,11 @@ namespace GALDALOR.ShipRules.GALRETO
               break;
             // Full load keeps draught 0, gets no warning and leaves the wave bending moment curve
             // null.
-            case LoadingTypeEnum.FULL:
+            case LoadingTypeEnum.Full:
               name = this.CreateLCName("Full load", conditionType);
               draught = 0.0;
               break;
-            case LoadingTypeEnum.COIL:
+            case LoadingTypeEnum.SteelCoil:
               name = this.CreateLCName("Steel coils", conditionType);
               draught = this.GetMouldedDraught();
               if (draught < ZeroTol) { warnings.Add($"Draught moulded, T, specified in ship data is less or equal to zero. This may result in incorrect loading conditions"); }
@@ -222,7 +218,7 @@ namespace GALDALOR.ShipRules.GALRETO
             lc.mHeelAngle = 0.0;
             // The environmental factor, time share and SWBM fraction are set only for fatigue.
             // Other condition types keep whatever defaults the created condition carries.
-            if (conditionType == ConditionTypeEnum.FATIGUE)
+            if (conditionType == ConditionTypeEnum.Fatigue)
             {
               lc.mfe = this.GetDefaultEnvironmentalFactor(loadingType);
               lc.mFatiguePartOfTime = partoftime;
@@ -255,7 +251,7 @@ namespace GALDALOR.ShipRules.GALRETO
       List<LoadingTypeEnum> loadingTypes = new List<LoadingTypeEnum>();
       this.GetStandardConditionsTank(conditionType, loadingTypes);
 
-      LoadConditionTypeEnum loadConditionType = this.GetCSISLoadingConditionType(conditionType);
+      LoadConditionTypeEnum loadConditionType = GetCSISLoadingConditionType(conditionType);
       List<CLoadCondition> existingLoadConditions = new List<CLoadCondition>();
       this.GetLoadingConditions((int)loadConditionType, existingLoadConditions);
 
@@ -280,7 +276,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
           switch (loadingType)
           {
-            case LoadingTypeEnum.FULL:
+            case LoadingTypeEnum.Full:
               name = this.CreateLCName("Full load", conditionType);
               // For FLS the full load draught is left at 0 and no moulded draught warning is
               // raised.
@@ -293,15 +289,15 @@ namespace GALDALOR.ShipRules.GALRETO
                 draught = this.GetMouldedDraught();
                 if (this.GetMouldedDraught() < ZeroTol) { warnings.Add($"Draught moulded, T, specified in ship data is less or equal to zero. This may result in incorrect loading conditions"); }
               }
-              if (conditionType == ConditionTypeEnum.FATIGUE)
+              if (conditionType == ConditionTypeEnum.Fatigue)
               {
                 partoftime =this.GetDefaultFatiguePartOfTimeTank(loadingType);
               }
               waveBendingMomentCurve = this.GetWaveBendingMomentCurve(CSRCurveCondition.Fatigue, CSRCurveHogOrSag.FullLoad);
               break;
-            case LoadingTypeEnum.BALL:
+            case LoadingTypeEnum.Ballast:
               name = this.CreateLCName("Ballast", conditionType);
-              if (conditionType == ConditionTypeEnum.FATIGUE)
+              if (conditionType == ConditionTypeEnum.Fatigue)
               {
                 // Liquefied gas tankers use a ballast fatigue draught factor set by tank type. All
                 // other tankers use 0.7.
@@ -353,7 +349,7 @@ namespace GALDALOR.ShipRules.GALRETO
             lc.mGM = gm;
             lc.mWaveBMCurve = this.GetHullGirderLoadCurveTypeString(waveBendingMomentCurve);
             lc.mHeelAngle = 0.0;
-            if (conditionType == ConditionTypeEnum.FATIGUE)
+            if (conditionType == ConditionTypeEnum.Fatigue)
             {
               lc.mfe = this.GetDefaultEnvironmentalFactor(loadingType);
               lc.mFatiguePartOfTime = partoftime;
@@ -382,7 +378,7 @@ namespace GALDALOR.ShipRules.GALRETO
       List<LoadingTypeEnum> loadingTypes = new List<LoadingTypeEnum>();
       this.GetStandardConditionsContainer(conditionType, loadingTypes);
 
-      LoadConditionTypeEnum loadConditionType = this.GetCSISLoadingConditionType(conditionType);
+      LoadConditionTypeEnum loadConditionType = GetCSISLoadingConditionType(conditionType);
       List<CLoadCondition> existingLoadConditions = new List<CLoadCondition>();
       this.GetLoadingConditions((int)loadConditionType, existingLoadConditions);
 
@@ -407,7 +403,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
           switch (loadingType)
           {
-            case LoadingTypeEnum.FULL:
+            case LoadingTypeEnum.Full:
               name = this.CreateLCName("Full load", conditionType);
               if (conditionType == ConditionTypeEnum.FLS)
               {
@@ -423,7 +419,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
               waveBendingMomentCurve = null;
               break;
-            case LoadingTypeEnum.BALL:
+            case LoadingTypeEnum.Ballast:
               name = this.CreateLCName("Ballast", conditionType);
               draught = this.GetMinimumDesignDraughtAP();
               if (draught < ZeroTol) { warnings.Add($"Minimum normal ballst draught specified in ship data is less or equal to zero. This may result in incorrect loading conditions"); }
@@ -455,7 +451,7 @@ namespace GALDALOR.ShipRules.GALRETO
             lc.mGM = gm;
             lc.mWaveBMCurve = this.GetHullGirderLoadCurveTypeString(waveBendingMomentCurve);
             lc.mHeelAngle = 0.0;
-            if (conditionType == ConditionTypeEnum.FATIGUE)
+            if (conditionType == ConditionTypeEnum.Fatigue)
             {
               lc.mfe = this.GetDefaultEnvironmentalFactor(loadingType);
               lc.mFatiguePartOfTime = partoftime;
@@ -507,7 +503,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
           switch (loadingType)
           {
-            case LoadingTypeEnum.FULL:
+            case LoadingTypeEnum.Full:
               name = this.CreateLCName("Full load", conditionType);
               if (conditionType == ConditionTypeEnum.FLS)
               {
@@ -519,7 +515,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 if (this.GetMouldedDraught() < ZeroTol) { warnings.Add($"Draught moulded, T, specified in ship data is less or equal to zero. This may result in incorrect loading conditions"); }
               }
               break;
-            case LoadingTypeEnum.BALL:
+            case LoadingTypeEnum.Ballast:
               name = this.CreateLCName("Ballast", conditionType);
               draught = this.GetMinimumDesignDraughtAP();
               if (draught < ZeroTol) { warnings.Add($"Minimum normal ballst draught specified in ship data is less or equal to zero. This may result in incorrect loading conditions"); }

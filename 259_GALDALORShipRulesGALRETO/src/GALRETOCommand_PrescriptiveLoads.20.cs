@@ -1,5 +1,4 @@
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using GALDALOR.Nauticus.Hull.Model;
 
 
@@ -9,7 +8,6 @@ namespace GALDALOR.ShipRules.GALRETO
     {
         #region Implementation
 
-        private RuleInprocClient RuleClient { get; }
         /// <summary>
         /// Assigns all rule inputs before reading aSurge; isFatigue picks both the rlsdef variant
         /// and the assessment type, so one flag drives the whole fatigue or lifetime case.

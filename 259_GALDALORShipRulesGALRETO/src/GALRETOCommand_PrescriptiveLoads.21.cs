@@ -1,11 +1,5 @@
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Common.MessageHandler.Formatters;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.GALRETO_CSM;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.ShipRules.GALRETO
 {

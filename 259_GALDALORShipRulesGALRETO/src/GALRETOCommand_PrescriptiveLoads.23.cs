@@ -5,8 +5,6 @@ using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using RuleKeys = GALDALOR.ShipRules.RuleServiceLibrary.RuleKeys;
 
 namespace GALDALOR.ShipRules.GALRETO
 {

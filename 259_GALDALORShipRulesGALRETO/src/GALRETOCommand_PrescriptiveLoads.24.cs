@@ -1,21 +1,13 @@
-extern alias NTSRL;
 
 #region Using directives
 using System;
 
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.HullModel.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
 
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using NTSRL::GALDALOR.ShipRules.RuleServiceLibrary;
 using Ship = GALDALOR.Nauticus.Hull.Model.Ship;
 using System.Linq;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Enums;
 using static GALDALOR.ShipRules.Common.CommonCommand_PrescriptiveLoads;
 #endregion
 
@@ -214,7 +206,7 @@ namespace GALDALOR.ShipRules.GALRETO
         {
             // lc must not be null. Only its direct slaves are updated here, and a condition with
             // no slaves does nothing.
-            CompAndLoadsDS.CLoadCondition[] conditions = LoadConditionDSF.GetSlaveLoadingConditions(_csisDSCompAndLoads.CLoadConditionTable, lc.C_OID);
+            var conditions = LoadConditionDSF.GetSlaveLoadingConditions(_csisDSCompAndLoads.CLoadConditionTable, lc.C_OID);
 
             foreach( CompAndLoadsDS.CLoadCondition c in conditions)
             {
@@ -231,7 +223,7 @@ namespace GALDALOR.ShipRules.GALRETO
         {
             // The slaves get the same draught at aft and forward, so they end up at even keel
             // whatever trim the master has.
-            CompAndLoadsDS.CLoadCondition[] conditions = LoadConditionDSF.GetSlaveLoadingConditions(_csisDSCompAndLoads.CLoadConditionTable, lc.C_OID);
+            var conditions = LoadConditionDSF.GetSlaveLoadingConditions(_csisDSCompAndLoads.CLoadConditionTable, lc.C_OID);
 
             foreach (CompAndLoadsDS.CLoadCondition c in conditions)
             {
@@ -249,7 +241,7 @@ namespace GALDALOR.ShipRules.GALRETO
         {
             // Only the roll radius of gyration is copied. The other fields of the slaves are left
             // unchanged.
-            CompAndLoadsDS.CLoadCondition[] conditions = LoadConditionDSF.GetSlaveLoadingConditions(_csisDSCompAndLoads.CLoadConditionTable, lc.C_OID);
+            var conditions = LoadConditionDSF.GetSlaveLoadingConditions(_csisDSCompAndLoads.CLoadConditionTable, lc.C_OID);
 
             foreach (CompAndLoadsDS.CLoadCondition c in conditions)
             {
@@ -265,7 +257,7 @@ namespace GALDALOR.ShipRules.GALRETO
         public void OnGMChanged(CompAndLoadsDS.CLoadCondition lc, double GM)
         {
             // Only GM is copied. The other fields of the slaves are left unchanged.
-            CompAndLoadsDS.CLoadCondition[] conditions = LoadConditionDSF.GetSlaveLoadingConditions(_csisDSCompAndLoads.CLoadConditionTable, lc.C_OID);
+            var conditions = LoadConditionDSF.GetSlaveLoadingConditions(_csisDSCompAndLoads.CLoadConditionTable, lc.C_OID);
 
             foreach (CompAndLoadsDS.CLoadCondition c in conditions)
             {

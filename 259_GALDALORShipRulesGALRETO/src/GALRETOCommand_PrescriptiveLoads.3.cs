@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.FEMCommands;
 
 
 namespace GALDALOR.ShipRules.GALRETO
@@ -54,7 +53,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
                     switch (possibleLoading)
                     {
-                        case LoadingTypeEnum.FullLoad:
+                        case LoadingTypeEnum.Full:
                             lcName = CreateLCName("Full load", conditionType);
                             if (conditionType == ConditionTypeEnum.Flooding)
                                 T_Aft = 0.0;
@@ -166,7 +165,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
                     switch (possibleLoading)
                     {
-                        case LoadingTypeEnum.FullLoad:
+                        case LoadingTypeEnum.Full:
                             lcName = CreateLCName("Full load", conditionType);
                             if (conditionType == ConditionTypeEnum.Flooding)
                                 T_Aft = 0.0;
@@ -178,7 +177,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             }
                             if (conditionType == ConditionTypeEnum.Frequent)
                             {
-                                FatiguePartOfTime = GetDefaultFatiguePartOfTimeOther(LoadingTypeEnum.FullLoad);
+                                FatiguePartOfTime = GetDefaultFatiguePartOfTimeOther(LoadingTypeEnum.Full);
                             }
                             // The fatigue curve is chosen for every condition type, not only
                             // Frequent. Only the hog/sag choice follows the loading type.
@@ -294,7 +293,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     LC = csisCompAndLoadsDSF.CreateLoadCondition(this._csisDSCompAndLoads, Guid.NewGuid(), _vesselID, (int)csisLoadingConditionType, "New LC", _csisDataVersion);
                     LC.mLoadingType = (int)LoadingTypeEnum.Ballast;
                     if (ShipHM.ApplicableRules.IsOBBEBEX_RUNAV)
-                        LC.mLoadingType = (int)LoadingTypeEnum.FullLoad;
+                        LC.mLoadingType = (int)LoadingTypeEnum.Full;
                     LC.mDensityType = (int)HSRDensityTypeEnum.FullSeaWater;
                     // For offshore ships, two extra ballast conditions are created and linked to
                     // LC through mMasterC_OID. Only LC is returned, so callers reach the others
@@ -332,7 +331,7 @@ namespace GALDALOR.ShipRules.GALRETO
                         csisLoadingConditionType = LoadConditionTypeEnum.RULE_NAVAIDS_FLOODING_GALRETO;
 
                     LC = csisCompAndLoadsDSF.CreateLoadCondition(this._csisDSCompAndLoads, Guid.NewGuid(), _vesselID, (int)csisLoadingConditionType, "New LC", _csisDataVersion);
-                    LC.mLoadingType = (int)LoadingTypeEnum.FullLoad;
+                    LC.mLoadingType = (int)LoadingTypeEnum.Full;
                     // Flooding conditions get the air density type, unlike the sea water density
                     // used for extreme and special operation.
                     LC.mDensityType = (int)HSRDensityTypeEnum.Air;
@@ -373,7 +372,7 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 // For fatigue, part-load conditions with more than one alternate are told apart by
                 // the empty-holds text in the name.
-                if (condition == LoadingTypeEnum.PartLoad && numAlternate > 1)
+                if (condition == LoadingTypeEnum.Partial && numAlternate > 1)
                 {
                     ret = GetCSISLoadConditionCondition(lc) == condition && (GetCSISLoadConditionName(lc).IndexOf(emptyHoldsString) >= 0);
                 }
@@ -386,7 +385,7 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 // For extreme and special operation, the name is only checked from three
                 // alternates up, and density type must match in every case.
-                if (condition == LoadingTypeEnum.PartLoad && numAlternate > 2)
+                if (condition == LoadingTypeEnum.Partial && numAlternate > 2)
                 {
                     ret = GetCSISLoadConditionCondition(lc) == condition && GetCSISLoadConditionDensityType(lc) == densityType && (GetCSISLoadConditionName(lc).IndexOf(emptyHoldsString) >= 0);
                 }
@@ -414,7 +413,7 @@ namespace GALDALOR.ShipRules.GALRETO
         /// A condition matches only when both its loading type and its past-operation flag equal
         /// the requested ones.
         /// </summary>
-        private bool LoadingConditionMatch(CLoadCondition lc, LoadingTypeEnum condition, bool previousTrade)
+        private bool LoadingConditionMatch(CLoadCondition lc, LoadingTypeEnum condition, bool previousTrade = false)
         {
             if (lc == null) return false;
 

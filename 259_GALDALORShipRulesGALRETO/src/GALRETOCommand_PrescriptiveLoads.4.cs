@@ -1,20 +1,12 @@
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Dependency;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.ShipRules.Common.Fatigue;
-using GALDALOR.ShipRules.Common.DynamicSeaPressure;
-using GALDALOR.ShipRules.RuleService.Common;
 using System;
 using System.Collections.Generic;
 using GALDALOR.ShipRules.GALRETO;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.CsisModel.ProductionAndStorageUnitModule;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
@@ -182,11 +174,11 @@ namespace GALDALOR.ShipRules.GALRETO
                 // Special-case conditions override values computed above, so this block must stay
                 // after the rule accelerations are set or the overrides would be lost.
                 if (!loadingCondition.IsmAnalysisTypeNull()
-                    && loadingCondition.mAnalysisType == (int)LoadingConditionAnalysisTypeEnum.emSpecialCase)
+                    && loadingCondition.mAnalysisType == (int)HSRLoadScenarioEnum.emSpecialCase)
                 {
                     if (!loadingCondition.IsmAdditionalLoadTypeNull())
                     {
-                        if (loadingCondition.mAdditionalLoadType == (int)AdditionalLoadTypeEnum.emCollision)
+                        if (loadingCondition.mAdditionalLoadType == (int)AdditionalDesignLoadTypeEnum.Collision)
                         {
                             // A missing factor gives zero surge, not the rule surge computed
                             // above.
@@ -196,7 +188,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             // decimals.
                             acceleration.mSurge = 9.81 * collisionLongitudinalAccelerationFactor;
                         }
-                        else if (loadingCondition.mAdditionalLoadType == (int)AdditionalLoadTypeEnum.emHeelAngle)
+                        else if (loadingCondition.mAdditionalLoadType == (int)AdditionalDesignLoadTypeEnum.HeeledDamage)
                         {
                             // A missing heel angle gives a roll angle of zero, replacing the rule
                             // value.

@@ -1,6 +1,6 @@
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Basis;
 using System;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
@@ -496,7 +496,7 @@ namespace GALDALOR.ShipRules.GALRETO
             // 1.0, never lower it.
             double dblDefaultValue = 0.8;
 
-            if (ShipHM.GeneralShipData.Trading == TradingEnum.unrestricted)
+            if (ShipHM.GeneralShipData.Trading == TradingEnum.WorldWide)
             {
                 //default service factor FEf = 1.0 for unrestricted trading
                 dblDefaultValue = 1;
@@ -623,7 +623,7 @@ namespace GALDALOR.ShipRules.GALRETO
                         }
                         else
                         {
-                            defaultCompartmentLoadType = CompLoadTypeEnum.Empty;
+                            defaultCompartmentLoadType = CompLoadTypeEnum.EmptyHold;
                         }
                         break;
                     default:
@@ -665,9 +665,9 @@ namespace GALDALOR.ShipRules.GALRETO
                                 case CSRCompartmentTypeEnum.Fuo:
                                 case CSRCompartmentTypeEnum.MachineryCasingFuelOilTanks:
                                 case CSRCompartmentTypeEnum.Fan:
-                                case CSRCompartmentTypeEnum.pipe_tunnel:
+                                case CSRCompartmentTypeEnum.PipeTunnel:
                                 case CSRCompartmentTypeEnum.Misc_space:
-                                    defaultCompartmentLoadType = CompLoadTypeEnum.Empty;
+                                    defaultCompartmentLoadType = CompLoadTypeEnum.EmptyHold;
                                     standard = true;
                                     break;
                             }
@@ -708,7 +708,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                 case CSRCompartmentTypeEnum.Deck_Non_Exposed:
                                 case CSRCompartmentTypeEnum.Oil_Drizzle:
                                 case CSRCompartmentTypeEnum.Splash_Zone:
-                                    defaultCompartmentLoadType = CompLoadTypeEnum.Empty;
+                                    defaultCompartmentLoadType = CompLoadTypeEnum.EmptyHold;
                                     standard = true;
                                     break;
                                 default:
@@ -742,9 +742,9 @@ namespace GALDALOR.ShipRules.GALRETO
                                 case CSRCompartmentTypeEnum.Fuo:
                                 case CSRCompartmentTypeEnum.MachineryCasingFuelOilTanks:
                                 case CSRCompartmentTypeEnum.Fan:
-                                case CSRCompartmentTypeEnum.pipe_tunnel:
+                                case CSRCompartmentTypeEnum.PipeTunnel:
                                 case CSRCompartmentTypeEnum.Misc_space:
-                                    defaultCompartmentLoadType = CompLoadTypeEnum.Empty;
+                                    defaultCompartmentLoadType = CompLoadTypeEnum.EmptyHold;
                                     standard = true;
                                     break;
                                 default:

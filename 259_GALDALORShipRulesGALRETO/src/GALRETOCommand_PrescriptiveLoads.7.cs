@@ -6,8 +6,7 @@ using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.ProjDS;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 // Reference Shiprule Common Library
 using GALDALOR.ShipRules.Common;
@@ -223,7 +222,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 case LoadingTypeEnum.HSeag:
                     switch (compType)
                     {
-                        case CSRCompartmentTypeEnum.Void:
+                        case CSRCompartmentTypeEnum.VoidSpace:
                             loadType = CompLoadTypeEnum.VoidSpace;
                             standard = true;
                             break;
@@ -253,7 +252,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             loadType = CompLoadTypeEnum.Topside;
                             standard = false;
                             break;
-                        case CSRCompartmentTypeEnum.DoubleSideTank:
+                        case CSRCompartmentTypeEnum.DoubleSide:
                             // A double-side tank is VoidSpace here. It is flagged standard only if
                             // the base check confirms it as a double-side tank.
                             loadType = CompLoadTypeEnum.VoidSpace;
@@ -273,7 +272,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 case LoadingTypeEnum.MOnly:
                     switch (compType)
                     {
-                        case CSRCompartmentTypeEnum.Void:
+                        case CSRCompartmentTypeEnum.VoidSpace:
                             loadType = CompLoadTypeEnum.VoidSpace;
                             standard = true;
                             break;
@@ -299,14 +298,14 @@ namespace GALDALOR.ShipRules.GALRETO
                             break;
                         // All water-ballast-like tanks are taken as fully ballasted and flagged
                         // standard in these conditions.
-                        case CSRCompartmentTypeEnum.WaterBallastTank: // Water Ballast
+                        case CSRCompartmentTypeEnum.BallastWaterTank: // Water Ballast
                         case CSRCompartmentTypeEnum.DoubleBottomTank:
                         case CSRCompartmentTypeEnum.HopperTank:
                         case CSRCompartmentTypeEnum.PeakTank:
                             loadType = CompLoadTypeEnum.FullBallast;
                             standard = true;
                             break;
-                        case CSRCompartmentTypeEnum.DoubleSideTank:
+                        case CSRCompartmentTypeEnum.DoubleSide:
                             // The same base check decides the flag for double-side tanks in these
                             // conditions.
                             loadType = CompLoadTypeEnum.VoidSpace;
@@ -395,7 +394,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             break;
                         // A void space in full or alternate fatigue conditions keeps a load type
                         // but is not standard.
-                        case CSRCompartmentTypeEnum.Void:
+                        case CSRCompartmentTypeEnum.VoidSpace:
                             loadType = CompLoadTypeEnum.VoidSpace;
                             standard = false;
                             break;
@@ -430,7 +429,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             loadType = CompLoadTypeEnum.Topside;
                             standard = true;
                             break;
-                        case CSRCompartmentTypeEnum.Void:
+                        case CSRCompartmentTypeEnum.VoidSpace:
                             loadType = CompLoadTypeEnum.VoidSpace;
                             standard = false;
                             break;
@@ -441,7 +440,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 case LoadingTypeEnum.Tsea:
                     switch (compType)
                     {
-                        case CSRCompartmentTypeEnum.Void:
+                        case CSRCompartmentTypeEnum.VoidSpace:
                             loadType = CompLoadTypeEnum.VoidSpace;
                             standard = true;
                             break;
@@ -470,7 +469,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 case LoadingTypeEnum.HSeag:
                     switch (compType)
                     {
-                        case CSRCompartmentTypeEnum.Void:
+                        case CSRCompartmentTypeEnum.VoidSpace:
                             loadType = CompLoadTypeEnum.VoidSpace;
                             standard = true;
                             break;
@@ -548,14 +547,14 @@ namespace GALDALOR.ShipRules.GALRETO
                 loadType = CompLoadTypeEnum.UniformBallastWater;
                 switch (compType)
                 {
-                    case CSRCompartmentTypeEnum.WaterBallastTank: // Water Ballast
+                    case CSRCompartmentTypeEnum.BallastWaterTank: // Water Ballast
                     case CSRCompartmentTypeEnum.CentreTank:
-                    case CSRCompartmentTypeEnum.DoubleSideTank: // double side
+                    case CSRCompartmentTypeEnum.DoubleSide: // double side
                     case CSRCompartmentTypeEnum.FuelTank: // Fuel Oil
                     case CSRCompartmentTypeEnum.FreshWaterTank: // Fresh Water
                     case CSRCompartmentTypeEnum.FuelOilTank:  // Fuel Oil
                     case CSRCompartmentTypeEnum.ServiceTank: // Service
-                    case CSRCompartmentTypeEnum.LubOilTank:
+                    case CSRCompartmentTypeEnum.LubricationOilTank:
                     case CSRCompartmentTypeEnum.HeavyFuel:
                     case CSRCompartmentTypeEnum.DieselOil: // Fuel Diesel Tanks  
                     case CSRCompartmentTypeEnum.OtherTank:

@@ -1,15 +1,10 @@
-extern alias Common;
 
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.Core;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.Entities.Hull;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceTypes;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
@@ -24,7 +19,7 @@ namespace GALDALOR.ShipRules.GALRETO
         /// </summary>
         private CompLoadTypeEnum GetDefaultCompartmentLoadTypeTank(CLoadCondition loadingCondition, CCompartment compartment, ConditionTypeEnum conditionType, ref bool standard)
         {
-            CompLoadTypeEnum loadType = CompLoadTypeEnum.NONE;
+            CompLoadTypeEnum loadType = CompLoadTypeEnum.Undefined;
             // Cleared up front so the early null returns and every unmatched path report
             // non-standard.
             standard = false;
@@ -58,8 +53,8 @@ namespace GALDALOR.ShipRules.GALRETO
                                 loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST2;
                                 standard = true;
                             }
-                            else if ( compartmentOperationType == CSRCompartmentTypeEnum.VOID ||
-                                      compartmentOperationType == CSRCompartmentTypeEnum.CARGO_OIL_TANK ||
+                            else if ( compartmentOperationType == CSRCompartmentTypeEnum.VoidSpace ||
+                                      compartmentOperationType == CSRCompartmentTypeEnum.CargoOilTank ||
                                       compartmentOperationType == CSRCompartmentTypeEnum.CARGO_FUEL_OIL_TANK ||
                                       compartmentOperationType == CSRCompartmentTypeEnum.UPPER_WING_TANK_VOID_SPACE ||
                                       compartmentOperationType == CSRCompartmentTypeEnum.BALLAST_HOLD_SPACE ||
@@ -76,7 +71,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             // HATCH_VOID, leave loadType NONE and standard false.
                             switch (compartmentOperationType)
                             {
-                                case CSRCompartmentTypeEnum.DOUBLE_BOTTOM:
+                                case CSRCompartmentTypeEnum.DoubleBottom:
                                     loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST1;
                                     standard = true;
                                     break;
@@ -84,8 +79,8 @@ namespace GALDALOR.ShipRules.GALRETO
                                     loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST2;
                                     standard = true;
                                     break;
-                                case CSRCompartmentTypeEnum.VOID:
-                                case CSRCompartmentTypeEnum.CARGO_OIL_TANK:
+                                case CSRCompartmentTypeEnum.VoidSpace:
+                                case CSRCompartmentTypeEnum.CargoOilTank:
                                 case CSRCompartmentTypeEnum.CARGO_FUEL_OIL_TANK:
                                 case CSRCompartmentTypeEnum.PRODUCT_OIL_TANK:
                                 case CSRCompartmentTypeEnum.UPPER_WING_TANK_VOID_SPACE:
@@ -100,13 +95,13 @@ namespace GALDALOR.ShipRules.GALRETO
                                     loadType = CompLoadTypeEnum.LOW_FLUIDITY_LDST1;
                                     standard = true;
                                     break;
-                                case CSRCompartmentTypeEnum.LUBE_OIL_TANK:
+                                case CSRCompartmentTypeEnum.LubricationOilTank:
                                     loadType = CompLoadTypeEnum.LUBE_OIL_TK_LDST1;
                                     standard = true;
                                     break;
                                 // These types are grouped separately from the cargo group above,
                                 // but they map to the same LDST3 load type.
-                                case CSRCompartmentTypeEnum.ACCOMMODATION_SPACE:
+                                case CSRCompartmentTypeEnum.Accommodation:
                                 case CSRCompartmentTypeEnum.BOW_ANCHOR:
                                 case CSRCompartmentTypeEnum.HOUSING_CAVITY:
                                 case CSRCompartmentTypeEnum.BALLAST_HOLD_SPACE:
@@ -121,7 +116,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
                 // Fatigue covers only full-partial and full symmetric. FULLALT and FULLASYMALT
                 // give NONE here, although they are mapped under still water.
-                case ConditionTypeEnum.FATIGUE:
+                case ConditionTypeEnum.Fatigue:
 
                     switch (csisLoadingCondition)
                     {
@@ -131,8 +126,8 @@ namespace GALDALOR.ShipRules.GALRETO
                                 loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST2;
                                 standard = true;
                             }
-                            else if ( compartmentOperationType == CSRCompartmentTypeEnum.VOID ||
-                                      compartmentOperationType == CSRCompartmentTypeEnum.CARGO_OIL_TANK ||
+                            else if ( compartmentOperationType == CSRCompartmentTypeEnum.VoidSpace ||
+                                      compartmentOperationType == CSRCompartmentTypeEnum.CargoOilTank ||
                                       compartmentOperationType == CSRCompartmentTypeEnum.CARGO_FUEL_OIL_TANK ||
                                       compartmentOperationType == CSRCompartmentTypeEnum.UPPER_WING_TANK_VOID_SPACE ||
                                       compartmentOperationType == CSRCompartmentTypeEnum.BALLAST_HOLD_SPACE ||
@@ -145,7 +140,7 @@ namespace GALDALOR.ShipRules.GALRETO
                         case LoadingTypeEnum.FULLSYM: //FULL_SYM
                             // Under full symmetric fatigue, only the double bottom gets a load.
                             // Deep tanks and voids get none, unlike under full-partial fatigue.
-                            if (compartmentOperationType == CSRCompartmentTypeEnum.DOUBLE_BOTTOM)
+                            if (compartmentOperationType == CSRCompartmentTypeEnum.DoubleBottom)
                             {
                                 loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST1;
                                 standard = true;
@@ -162,15 +157,15 @@ namespace GALDALOR.ShipRules.GALRETO
                     switch (compartmentOperationType)
                     {
                         case CSRCompartmentTypeEnum.HOUSING_CAVITY:
-                        case CSRCompartmentTypeEnum.CARGO_HOLD:
-                        case CSRCompartmentTypeEnum.WATER_BALLAST_TANK:
-                        case CSRCompartmentTypeEnum.FRESH_WATER_TANK:
-                        case CSRCompartmentTypeEnum.FUEL_OIL_TANK:
+                        case CSRCompartmentTypeEnum.CargoHold:
+                        case CSRCompartmentTypeEnum.BallastWaterTank:
+                        case CSRCompartmentTypeEnum.FreshWaterTank:
+                        case CSRCompartmentTypeEnum.FuelOilTank:
                         case CSRCompartmentTypeEnum.CORRUGATED_BULKHEAD:
-                        case CSRCompartmentTypeEnum.VOID_SPACE:
+                        case CSRCompartmentTypeEnum.VoidSpace:
                         case CSRCompartmentTypeEnum.RESIDUAL_OIL_TANK:
                         case CSRCompartmentTypeEnum.MINI_BULK_STORAGE_AREA:
-                        case CSRCompartmentTypeEnum.CHAIN_LOCKER:
+                        case CSRCompartmentTypeEnum.ChainLocker:
                             standard = true;
                             break;
                         case CSRCompartmentTypeEnum.WASTE_TANK:
@@ -208,7 +203,7 @@ namespace GALDALOR.ShipRules.GALRETO
         /// </summary>
         private CompLoadTypeEnum GetDefaultCompartmentLoadTypeHSLC(CLoadCondition loadingCondition, CCompartment compartment, ConditionTypeEnum conditionType, ref bool standard)
         {
-            CompLoadTypeEnum loadType = CompLoadTypeEnum.NONE;
+            CompLoadTypeEnum loadType = CompLoadTypeEnum.Undefined;
             standard = false;
 
             if (loadingCondition == null)
@@ -232,7 +227,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             // tanker and other-ship methods treat full-partial separately.
                             switch (compartmentOperationType)
                             {
-                                case CSRCompartmentTypeEnum.DOUBLE_BOTTOM:
+                                case CSRCompartmentTypeEnum.DoubleBottom:
                                     loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST1;
                                     standard = true;
                                     break;
@@ -247,7 +242,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                     standard = true;
                                     break;
 
-                                case CSRCompartmentTypeEnum.LUBE_OIL_TANK:
+                                case CSRCompartmentTypeEnum.LubricationOilTank:
                                     loadType = CompLoadTypeEnum.LUBE_OIL_TK_LDST1;
                                     standard = true;
                                     break;
@@ -260,7 +255,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                     standard = true;
                                     break;
 
-                                case CSRCompartmentTypeEnum.ACCOMMODATION_SPACE:
+                                case CSRCompartmentTypeEnum.Accommodation:
                                 case CSRCompartmentTypeEnum.BOW_ANCHOR:
                                     loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST3;
                                     standard = true;
@@ -278,11 +273,11 @@ namespace GALDALOR.ShipRules.GALRETO
                     switch (compartmentOperationType)
                     {
                         case CSRCompartmentTypeEnum.HOUSING_CAVITY:
-                        case CSRCompartmentTypeEnum.CARGO_HOLD:
-                        case CSRCompartmentTypeEnum.WATER_BALLAST_TANK:
-                        case CSRCompartmentTypeEnum.FRESH_WATER_TANK:
-                        case CSRCompartmentTypeEnum.FUEL_OIL_TANK:
-                        case CSRCompartmentTypeEnum.VOID_SPACE:
+                        case CSRCompartmentTypeEnum.CargoHold:
+                        case CSRCompartmentTypeEnum.BallastWaterTank:
+                        case CSRCompartmentTypeEnum.FreshWaterTank:
+                        case CSRCompartmentTypeEnum.FuelOilTank:
+                        case CSRCompartmentTypeEnum.VoidSpace:
                         case CSRCompartmentTypeEnum.RESIDUAL_OIL_TANK:
                             standard = true;
                             break;
@@ -317,7 +312,7 @@ namespace GALDALOR.ShipRules.GALRETO
         private CompLoadTypeEnum GetDefaultCompartmentLoadTypeRUNAV(CLoadCondition loadingCondition, CCompartment compartment, ConditionTypeEnum conditionType, ref bool standard)
 		{
 			// Uses var, but the type is CompLoadTypeEnum, the same as in the sibling methods.
-			var loadType = CompLoadTypeEnum.NONE;
+			var loadType = CompLoadTypeEnum.Undefined;
 			standard = false;
 
 			if (loadingCondition == null)
@@ -340,7 +335,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             // change to one does not carry over to the other.
                             switch (compartmentOperationType)
                             {
-                                case CSRCompartmentTypeEnum.DOUBLE_BOTTOM:
+                                case CSRCompartmentTypeEnum.DoubleBottom:
                                     loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST1;
                                     standard = true;
                                     break;
@@ -352,7 +347,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                     loadType = CompLoadTypeEnum.LOW_FLUIDITY_LDST1;
                                     standard = true;
                                     break;
-                                case CSRCompartmentTypeEnum.LUBE_OIL_TANK:
+                                case CSRCompartmentTypeEnum.LubricationOilTank:
                                     loadType = CompLoadTypeEnum.LUBE_OIL_TK_LDST1;
                                     standard = true;
                                     break;
@@ -361,7 +356,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                     loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST3;
                                     standard = true;
                                     break;
-                                case CSRCompartmentTypeEnum.ACCOMMODATION_SPACE:
+                                case CSRCompartmentTypeEnum.Accommodation:
                                 case CSRCompartmentTypeEnum.BOW_ANCHOR:
                                     loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST3;
                                     standard = true;
@@ -380,11 +375,11 @@ namespace GALDALOR.ShipRules.GALRETO
                     switch (compartmentOperationType)
                     {
                         case CSRCompartmentTypeEnum.HOUSING_CAVITY:
-                        case CSRCompartmentTypeEnum.CARGO_HOLD:
-                        case CSRCompartmentTypeEnum.WATER_BALLAST_TANK:
-                        case CSRCompartmentTypeEnum.FRESH_WATER_TANK:
-                        case CSRCompartmentTypeEnum.FUEL_OIL_TANK:
-                        case CSRCompartmentTypeEnum.VOID_SPACE:
+                        case CSRCompartmentTypeEnum.CargoHold:
+                        case CSRCompartmentTypeEnum.BallastWaterTank:
+                        case CSRCompartmentTypeEnum.FreshWaterTank:
+                        case CSRCompartmentTypeEnum.FuelOilTank:
+                        case CSRCompartmentTypeEnum.VoidSpace:
                         case CSRCompartmentTypeEnum.RESIDUAL_OIL_TANK:
                             standard = true;
                             break;
@@ -433,14 +428,14 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 var fatigueCompartmentTypes = GetCSISCompartmentCSRType(compartment);
 
-                if (fatigueCompartmentTypes == CSRCompartmentTypeEnum.DOUBLE_BOTTOM)
+                if (fatigueCompartmentTypes == CSRCompartmentTypeEnum.DoubleBottom)
                 {
                     standard = true;
                     return CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST1;
                 }
             }
 
-            return CompLoadTypeEnum.NONE;
+            return CompLoadTypeEnum.Undefined;
         }
 
         /// <summary>
@@ -449,7 +444,7 @@ namespace GALDALOR.ShipRules.GALRETO
         /// </summary>
         private CompLoadTypeEnum GetDefaultCompartmentLoadTypeOther(CLoadCondition loadingCondition, CCompartment compartment, ConditionTypeEnum conditionType, ref bool standard)
         {
-            CompLoadTypeEnum loadType = CompLoadTypeEnum.NONE;
+            CompLoadTypeEnum loadType = CompLoadTypeEnum.Undefined;
             // Reset first, so the null guards and unmatched cases report non-standard.
             standard = false;
 
@@ -475,8 +470,8 @@ namespace GALDALOR.ShipRules.GALRETO
                                 loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST2;
                                 standard = true;
                             }
-                            else if (compartmentOperationType == CSRCompartmentTypeEnum.VOID ||
-                                      compartmentOperationType == CSRCompartmentTypeEnum.CARGO_OIL_TANK ||
+                            else if (compartmentOperationType == CSRCompartmentTypeEnum.VoidSpace ||
+                                      compartmentOperationType == CSRCompartmentTypeEnum.CargoOilTank ||
                                       compartmentOperationType == CSRCompartmentTypeEnum.CARGO_FUEL_OIL_TANK ||
                                       compartmentOperationType == CSRCompartmentTypeEnum.UPPER_WING_TANK_VOID_SPACE ||
                                       compartmentOperationType == CSRCompartmentTypeEnum.BALLAST_HOLD_SPACE)
@@ -490,7 +485,7 @@ namespace GALDALOR.ShipRules.GALRETO
                         case LoadingTypeEnum.FULLASYMALT: //FULL_ASYMALT
                             switch (compartmentOperationType)
                             {
-                                case CSRCompartmentTypeEnum.DOUBLE_BOTTOM:
+                                case CSRCompartmentTypeEnum.DoubleBottom:
                                     loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST1;
                                     standard = true;
                                     break;
@@ -498,8 +493,8 @@ namespace GALDALOR.ShipRules.GALRETO
                                     loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST2;
                                     standard = true;
                                     break;
-                                case CSRCompartmentTypeEnum.VOID:
-                                case CSRCompartmentTypeEnum.CARGO_OIL_TANK:
+                                case CSRCompartmentTypeEnum.VoidSpace:
+                                case CSRCompartmentTypeEnum.CargoOilTank:
                                 case CSRCompartmentTypeEnum.CARGO_FUEL_OIL_TANK:
                                 case CSRCompartmentTypeEnum.PRODUCT_OIL_TANK:
                                 // HOUSING_CAVITY and HATCH_VOID join the LDST3 cargo group here.
@@ -519,7 +514,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                     loadType = CompLoadTypeEnum.LOW_FLUIDITY_LDST1;
                                     standard = true;
                                     break;
-                                case CSRCompartmentTypeEnum.LUBE_OIL_TANK:
+                                case CSRCompartmentTypeEnum.LubricationOilTank:
                                     loadType = CompLoadTypeEnum.LUBE_OIL_TK_LDST1;
                                     standard = true;
                                     break;
@@ -527,7 +522,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                 // accommodation and bow anchor here rather than with the cargo
                                 // group. Both groups give the same LDST3 load type.
                                 case CSRCompartmentTypeEnum.UPPER_WING_TANK_VOID_SPACE:
-                                case CSRCompartmentTypeEnum.ACCOMMODATION_SPACE:
+                                case CSRCompartmentTypeEnum.Accommodation:
                                 case CSRCompartmentTypeEnum.BALLAST_HOLD_SPACE:
                                 case CSRCompartmentTypeEnum.BOW_ANCHOR:
                                     loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST3;
@@ -538,7 +533,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             break;
                     }
                     break;
-                case ConditionTypeEnum.FATIGUE:
+                case ConditionTypeEnum.Fatigue:
                     // Fatigue handles only full-partial and full symmetric. Other loading
                     // conditions return NONE.
                     switch (csisLoadingCondition)
@@ -549,8 +544,8 @@ namespace GALDALOR.ShipRules.GALRETO
                                 loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST2;
                                 standard = true;
                             }
-                            else if (compartmentOperationType == CSRCompartmentTypeEnum.VOID ||
-                                      compartmentOperationType == CSRCompartmentTypeEnum.CARGO_OIL_TANK ||
+                            else if (compartmentOperationType == CSRCompartmentTypeEnum.VoidSpace ||
+                                      compartmentOperationType == CSRCompartmentTypeEnum.CargoOilTank ||
                                       compartmentOperationType == CSRCompartmentTypeEnum.CARGO_FUEL_OIL_TANK ||
                                       compartmentOperationType == CSRCompartmentTypeEnum.UPPER_WING_TANK_VOID_SPACE ||
                                       compartmentOperationType == CSRCompartmentTypeEnum.BALLAST_HOLD_SPACE)
@@ -561,7 +556,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             break;
                         case LoadingTypeEnum.FULLSYM: //FULL_SYM
                             // Only the double bottom is loaded under full symmetric fatigue.
-                            if( compartmentOperationType == CSRCompartmentTypeEnum.DOUBLE_BOTTOM)
+                            if( compartmentOperationType == CSRCompartmentTypeEnum.DoubleBottom)
                             {
                                 loadType = CompLoadTypeEnum.HEAVY_BALLAST_FUEL_OIL_LDST1;
                                 standard = true;
@@ -576,15 +571,15 @@ namespace GALDALOR.ShipRules.GALRETO
                     switch (compartmentOperationType)
                     {
                         case CSRCompartmentTypeEnum.HOUSING_CAVITY:
-                        case CSRCompartmentTypeEnum.CARGO_HOLD:
-                        case CSRCompartmentTypeEnum.WATER_BALLAST_TANK:
-                        case CSRCompartmentTypeEnum.FRESH_WATER_TANK:
-                        case CSRCompartmentTypeEnum.FUEL_OIL_TANK:
+                        case CSRCompartmentTypeEnum.CargoHold:
+                        case CSRCompartmentTypeEnum.BallastWaterTank:
+                        case CSRCompartmentTypeEnum.FreshWaterTank:
+                        case CSRCompartmentTypeEnum.FuelOilTank:
                         case CSRCompartmentTypeEnum.CORRUGATED_BULKHEAD:
-                        case CSRCompartmentTypeEnum.VOID_SPACE:
+                        case CSRCompartmentTypeEnum.VoidSpace:
                         case CSRCompartmentTypeEnum.RESIDUAL_OIL_TANK:
                         case CSRCompartmentTypeEnum.MINI_BULK_STORAGE_AREA:
-                        case CSRCompartmentTypeEnum.CHAIN_LOCKER:
+                        case CSRCompartmentTypeEnum.ChainLocker:
                             standard = true;
                             break;
                         case CSRCompartmentTypeEnum.WASTE_TANK:

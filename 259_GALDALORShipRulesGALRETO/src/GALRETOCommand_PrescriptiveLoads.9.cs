@@ -1,9 +1,7 @@
-using GALDALOR.Common.MessageHandler.MessageData;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.HullModel.CrossSectionDS;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using System;
@@ -16,7 +14,7 @@ namespace GALDALOR.ShipRules.GALRETO
     /// compartment or its load condition (where one is needed) is missing, leaving the ref argument
     /// untouched.
     /// </summary>
-    public class GALRETOCommand_PrescriptiveLoads : CommonCommand_PrescriptiveLoads
+    public partial class GALRETOCommand_PrescriptiveLoads : CommonCommand_PrescriptiveLoads
     {
         /// <summary>
         /// Return the default bulk cargo mass according to the requirements in Ch.4 Sec.5, 2.5.4.
@@ -50,11 +48,11 @@ namespace GALDALOR.ShipRules.GALRETO
                 switch (condition)
                 {
                     // 4 is the constant for loading condition "HOMO"
-                    case LoadingTypeEnum.HOMO:
+                    case LoadingTypeEnum.Homogenous:
                         defaultMass = GetCSISCompartmentMh(comp);
                         break;
                     // 5 is the constant for loading condition "ALT"
-                    case LoadingTypeEnum.ALT:
+                    case LoadingTypeEnum.Alternate:
                         // SOLIDBULK takes 1.2 times the full mass. Every other notation takes the
                         // Mhd mass.
                         if (cargoStrengthType == DryCargoStrengthNotations.Types.SOLIDBULK)
@@ -75,7 +73,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 switch (condition)
                 {
                     // 4 is the constant for loading condition "HOMO"
-                    case LoadingTypeEnum.HOMO:
+                    case LoadingTypeEnum.Homogenous:
                         // 1 and 4 are the constants for density type "H"
                         switch (densityType)
                         {
@@ -103,7 +101,7 @@ namespace GALDALOR.ShipRules.GALRETO
                         }
                         break;
                     // 5 is the constant for loading condition "ALT"
-                    case LoadingTypeEnum.ALT:
+                    case LoadingTypeEnum.Alternate:
                         if (cargoStrengthType == DryCargoStrengthNotations.Types.BC_C)
                         {
                             // BC_C adds a tenth of the Mh mass to the Mhd mass. For example, 8000
@@ -136,11 +134,11 @@ namespace GALDALOR.ShipRules.GALRETO
                 switch (condition)
                 {
                     // 4 is the constant for loading condition "HOMO"
-                    case LoadingTypeEnum.HOMO:
+                    case LoadingTypeEnum.Homogenous:
                         defaultMass = GetCSISCompartmentMh(comp);
                         break;
                     // 5 is the constant for loading condition "ALT"
-                    case LoadingTypeEnum.ALT:
+                    case LoadingTypeEnum.Alternate:
                         switch (cargoStrengthType)
                         {
                             case DryCargoStrengthNotations.Types.SOLIDBULK:
@@ -319,7 +317,7 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 switch (condition)
                 {
-                    case LoadingTypeEnum.HOMO:
+                    case LoadingTypeEnum.Homogenous:
                         if (drycargoenum == DryCargoNotationsEnum.DRY_HOLD_1005)
                         {
                             // A fixed density of 3 is used here instead of dividing the
@@ -333,7 +331,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             defaultDensity = cshipForHomoDensity / compVolume;
                         }
                         break;
-                    case LoadingTypeEnum.ALT:
+                    case LoadingTypeEnum.Alternate:
                         if (cargoStrengthType == DryCargoStrengthNotations.Types.BC_C ||
                             cargoStrengthType == DryCargoStrengthNotations.Types.SOLIDBULK)
                         {
@@ -354,7 +352,7 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 switch (condition)
                 {
-                    case LoadingTypeEnum.HOMO:
+                    case LoadingTypeEnum.Homogenous:
                         switch (densityType)
                         {
                             case HSRDensityTypeEnum.H:
@@ -406,7 +404,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                 break;
                         }
                         break;
-                    case LoadingTypeEnum.ALT:
+                    case LoadingTypeEnum.Alternate:
                         switch (densityType)
                         {
                             case HSRDensityTypeEnum.H:
@@ -466,7 +464,7 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 switch (condition)
                 {
-                    case LoadingTypeEnum.HOMO:
+                    case LoadingTypeEnum.Homogenous:
                         switch (densityType)
                         {
                             // Only H is handled here. UR, which other condition types treat like
@@ -497,7 +495,7 @@ namespace GALDALOR.ShipRules.GALRETO
                         }
 
                         break;
-                    case LoadingTypeEnum.ALT:
+                    case LoadingTypeEnum.Alternate:
                         switch (densityType)
                         {
                             case HSRDensityTypeEnum.H:
@@ -566,7 +564,7 @@ namespace GALDALOR.ShipRules.GALRETO
             double defaultDensity = 1.025; // for sea water ballast
             // Fresh water gets 0.9 only in FLD conditions. In other conditions it falls back to
             // 1.025.
-            if (conditionType == ConditionTypeEnum.FLD && loadType == CompLoadTypeEnum.FRESH_WATER)
+            if (conditionType == ConditionTypeEnum.FLD && loadType == CompLoadTypeEnum.FreshWater)
             {
                 defaultDensity = 0.9; // for fresh water ballast
             }
@@ -745,7 +743,7 @@ namespace GALDALOR.ShipRules.GALRETO
             // See RV5-16212
             CSRCompartmentTypeEnum csrType = GetCSISCompartmentCSRType(csisComp);
             // Cargo holds are raised to at least the top of the hatch.
-            if (csrType == CSRCompartmentTypeEnum.CARGOHOLD)
+            if (csrType == CSRCompartmentTypeEnum.CargoHold)
             {
                 defaultFillingHeight = Math.Max(defaultFillingHeight, GetCSISCompartmentTopOfHatch(csisComp));
             }

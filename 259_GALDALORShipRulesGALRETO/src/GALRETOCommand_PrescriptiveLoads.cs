@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.ShipRules.GALRETO
@@ -13,7 +11,7 @@ namespace GALDALOR.ShipRules.GALRETO
     /// <summary>
     /// Prescriptive loads command
     /// </summary>
-    public class GALRETOCommand_PrescriptiveLoads : CommonCommand_PrescriptiveLoads
+    public partial class GALRETOCommand_PrescriptiveLoads : CommonCommand_PrescriptiveLoads
     {
         /// <summary>
         /// Rule installation dir
@@ -126,19 +124,19 @@ namespace GALDALOR.ShipRules.GALRETO
             switch (conditionType)
             {
                 case ConditionTypeEnum.Global:
-                    GetLoadingConditions((int)GloballoadingconditionsType.IntactsumjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.IntactsumjyType, existingConditions);
                     break;
                 case ConditionTypeEnum.LocalStrength:
-                    GetLoadingConditions((int)GloballoadingconditionsType.IntactltjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.IntactltjyType, existingConditions);
                     break;
                 case ConditionTypeEnum.Flooding:
-                    GetLoadingConditions((int)GloballoadingconditionsType.FloodkfjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.DNVRV5Flooding, existingConditions);
                     break;
-                case ConditionTypeEnum.OperatingCondition:
-                    GetLoadingConditions((int)GloballoadingconditionsType.Extremeyy1Type, existingConditions);
+                case ConditionTypeEnum.Operating:
+                    GetLoadingConditions((int)LoadConditionTypeEnum.DNVRV5Operating, existingConditions);
                     break;
-                case ConditionTypeEnum.SurvivalCondition:
-                    GetLoadingConditions((int)GloballoadingconditionsType.Extremeyy2Type, existingConditions);
+                case ConditionTypeEnum.Survival:
+                    GetLoadingConditions((int)LoadConditionTypeEnum.DNVRV5Survival, existingConditions);
                     break;
             }
 
@@ -204,16 +202,16 @@ namespace GALDALOR.ShipRules.GALRETO
             switch (conditionType)
             {
                 case ConditionTypeEnum.Global:
-                    GetLoadingConditions((int)GloballoadingconditionsType.IntactsumjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.IntactsumjyType, existingConditions);
                     break;
                 case ConditionTypeEnum.LocalStrength:
-                    GetLoadingConditions((int)GloballoadingconditionsType.IntactltjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.IntactltjyType, existingConditions);
                     break;
                 case ConditionTypeEnum.Special:
-                    GetLoadingConditions((int)GloballoadingconditionsType.SpshiptypejyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.SpshiptypejyType, existingConditions);
                     break;
                 case ConditionTypeEnum.Flooding:
-                    GetLoadingConditions((int)GloballoadingconditionsType.FloodkfjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.DNVRV5Flooding, existingConditions);
                     break;
             }
 
@@ -262,16 +260,16 @@ namespace GALDALOR.ShipRules.GALRETO
             switch (conditionType)
             {
                 case ConditionTypeEnum.Global:
-                    GetLoadingConditions((int)GloballoadingconditionsType.IntactsumjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.IntactsumjyType, existingConditions);
                     break;
                 case ConditionTypeEnum.LocalStrength:
-                    GetLoadingConditions((int)GloballoadingconditionsType.IntactltjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.IntactltjyType, existingConditions);
                     break;
                 case ConditionTypeEnum.Special:
-                    GetLoadingConditions((int)GloballoadingconditionsType.SpshiptypejyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.SpshiptypejyType, existingConditions);
                     break;
                 case ConditionTypeEnum.Flooding:
-                    GetLoadingConditions((int)GloballoadingconditionsType.FloodkfjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.DNVRV5Flooding, existingConditions);
                     break;
             }
 
@@ -315,10 +313,10 @@ namespace GALDALOR.ShipRules.GALRETO
             switch (conditionType)
             {
                 case ConditionTypeEnum.Global:
-                    GetLoadingConditions((int)GloballoadingconditionsType.IntactsumdnvJyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.IntactsumdnvJyType, existingConditions);
                     break;
                 case ConditionTypeEnum.Flooding:
-                    GetLoadingConditions((int)GloballoadingconditionsType.StjdnvJyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.StjdnvJyType, existingConditions);
                     break;
             }
 
@@ -362,10 +360,10 @@ namespace GALDALOR.ShipRules.GALRETO
             switch (conditionType)
             {
                 case ConditionTypeEnum.Global:
-                    GetLoadingConditions((int)GloballoadingconditionsType.IntactsumruJyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.IntactsumruJyType, existingConditions);
                     break;
                 case ConditionTypeEnum.Flooding:
-                    GetLoadingConditions((int)GloballoadingconditionsType.StjruJyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.StjruJyType, existingConditions);
                     break;
             }
 
@@ -408,16 +406,16 @@ namespace GALDALOR.ShipRules.GALRETO
             switch (conditionType)
             {
                 case ConditionTypeEnum.Global:
-                    GetLoadingConditions((int)GloballoadingconditionsType.IntactsumjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.IntactsumjyType, existingConditions);
                     break;
                 case ConditionTypeEnum.LocalStrength:
-                    GetLoadingConditions((int)GloballoadingconditionsType.IntactltjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.IntactltjyType, existingConditions);
                     break;
                 case ConditionTypeEnum.Special:
-                    GetLoadingConditions((int)GloballoadingconditionsType.SpshiptypejyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.SpshiptypejyType, existingConditions);
                     break;
                 case ConditionTypeEnum.Flooding:
-                    GetLoadingConditions((int)GloballoadingconditionsType.FloodkfjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.DNVRV5Flooding, existingConditions);
                     break;
             }
 
@@ -461,16 +459,16 @@ namespace GALDALOR.ShipRules.GALRETO
             switch (conditionType)
             {
                 case ConditionTypeEnum.Global:
-                    GetLoadingConditions((int)GloballoadingconditionsType.IntactsumjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.IntactsumjyType, existingConditions);
                     break;
                 case ConditionTypeEnum.LocalStrength:
-                    GetLoadingConditions((int)GloballoadingconditionsType.IntactltjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.IntactltjyType, existingConditions);
                     break;
                 case ConditionTypeEnum.Special:
-                    GetLoadingConditions((int)GloballoadingconditionsType.SpshiptypejyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.SpshiptypejyType, existingConditions);
                     break;
                 case ConditionTypeEnum.Flooding:
-                    GetLoadingConditions((int)GloballoadingconditionsType.FloodkfjyType, existingConditions);
+                    GetLoadingConditions((int)LoadConditionTypeEnum.DNVRV5Flooding, existingConditions);
                     break;
             }
 
@@ -600,7 +598,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     List<string> warnings = new List<string>();
                     switch (condition)
                     {
-                        case LoadingTypeEnum.FullLoad:
+                        case LoadingTypeEnum.Full:
                             name = "Full load";
                             switch (conditionType)
                             {
@@ -611,7 +609,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                     if (tDraught < ZeroTol)
                                         warnings.Add("Draught moulded, T, specified in ship data is less or equal to zero. This may result in incorrect loading conditions");
                                     break;
-                                case ConditionTypeEnum.SurvivalCondition:
+                                case ConditionTypeEnum.Survival:
                                     name += "-survival";
                                     tDraught = GetMouldedDraught();
                                     if (tDraught < ZeroTol)
@@ -631,7 +629,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                     tDraught = GetMouldedDraught();
                                     if (tDraught < ZeroTol)
                                         warnings.Add("Draught moulded, T, specified in ship data is less or equal to zero. This may result in incorrect loading conditions");
-                                    tFatiguePartOfTime = GetDefaultFatiguePartOfTimeOffshore(LoadingTypeEnum.FullLoad, pastOperation[i]);
+                                    tFatiguePartOfTime = GetDefaultFatiguePartOfTimeOffshore(LoadingTypeEnum.Full, pastOperation[i]);
                                     break;
                             }
                             // Full load and intermediate conditions both take the fatigue full
@@ -640,10 +638,10 @@ namespace GALDALOR.ShipRules.GALRETO
                             break;
                         case LoadingTypeEnum.Ballast:
                             name = "Ballast";
-                            if (conditionType == ConditionTypeEnum.OperatingCondition)
+                            if (conditionType == ConditionTypeEnum.Operating)
                                 name += "-operating";
                             else
-                                if (conditionType == ConditionTypeEnum.SurvivalCondition)
+                                if (conditionType == ConditionTypeEnum.Survival)
                                     name += "-survival";
                             // Ballast uses the minimum design draught at AP for every condition
                             // type, and warns when that draught is zero or negative.

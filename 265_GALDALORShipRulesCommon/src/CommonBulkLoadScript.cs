@@ -1,4 +1,5 @@
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using System;
@@ -82,16 +83,15 @@ namespace GALDALOR.ShipRules.Common
                     + " m)";
             }
 
-            // The HSR scenario is passed on unchanged as a CSR scenario, which relies on the
-            // implicit conversion between the two enum types.
-            CSRHLoadScenarioEnum loadScenario = loadScenarioHsr;
+            // The HSR scenario is passed on unchanged as a CSR scenario (same stored number).
+            CSRHLoadScenarioEnum loadScenario = (CSRHLoadScenarioEnum)loadScenarioHsr;
 
             double floAngleOfRepose = FEMCommands_LoadConditions.GetCSISCompartmentLoadAngleOfRepose(csisCompLoad);
             int typeCsisCompLoad = FEMCommands_LoadConditions.GetCSISCompartmentLoadType(csisCompLoad);
             bool isDynamicCompLoad = FEMCommands_LoadConditions.GetCSISLoadConditionIsDynamic(csisCompLoad.CLoadCondition);
             
             // From CCompLoadAttr:
-            HsrFillingHeightCalcEnum fillingHeightType = HsrFillingHeightCalcEnum.UseMaxUllage;
+            HsrFillingHeightCalcEnum fillingHeightType = HsrFillingHeightCalcEnum.NhDefault;
             // Stays 0 when no attribute row or value exists. In that case a top-of-hatch filling
             // height would emit "0 m - h_DB".
             double floadFillingHeightTopOfHatch = 0;
@@ -114,11 +114,11 @@ namespace GALDALOR.ShipRules.Common
 
 
             // The category comment is written only for liquefied cargo. Dry bulk types get no tag.
-            if (typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat1)
+            if (typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ1)
                 jsScript += "//    BCLIQ, Cat1\n";
-            else if (typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat2)
+            else if (typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ2)
                 jsScript += "//    BCLIQ, Cat2\n";
-            else if (typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat2Reduced)
+            else if (typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ2_R)
                 jsScript += "//    BCLIQ, Cat2R\n";
 
             jsScript += "// Gravity acceleration according to MELVENIX-RU-SHIP Pt.3 Ch.1 Sec.4 Table 1 and CSR Bc&Ot Pt.1 Ch.1 Sec.4 Table 1:\n";
@@ -200,7 +200,7 @@ namespace GALDALOR.ShipRules.Common
             double h_clLowerPart = 0;
             double h_HPU = 0;
 
-            if (typeCsisCompLoad == (int)HSRLoadTypeEnum.DryBulkCargoCatCFull)
+            if (typeCsisCompLoad == (int)CompLoadTypeEnum.Bulk)
             {
                 if (ok)
                 {
@@ -237,19 +237,19 @@ namespace GALDALOR.ShipRules.Common
             // Each of the three filling-height modes must leave h_c, h_DB and z_c defined in the
             // script. The blocks below split that work between them, so changing one block
             // requires checking the others.
-            if (fillingHeightType != HsrFillingHeightCalcEnum.UseMaxToTopOfBHD)
+            if (fillingHeightType != HsrFillingHeightCalcEnum.GenieCalc)
             {
-                if (fillingHeightType == HsrFillingHeightCalcEnum.UseMaxToTopOfHatch)
+                if (fillingHeightType == HsrFillingHeightCalcEnum.Specified)
                 {
                     jsScript += "// Definition of the specified filling height for upper surface of dry bulk cargo for fully or partially filled holds according to MELVENIX-RU-SHIP Pt.5 Ch.1 Sec.2 [3.3.2] and CSR BC&OT Pt.1 Ch.4 Sec.6 [2.3.2]:\n";
                     double fillingHeightTopOfHatch = floadFillingHeightTopOfHatch / 1000;
                     jsScript += "h_DB = " + h_clLowerPart.ToString("0.0###", System.Globalization.CultureInfo.InvariantCulture) + " m;\n";
-                    if (typeCsisCompLoad == (int)HSRLoadTypeEnum.DryBulkCargoCatCFull)
+                    if (typeCsisCompLoad == (int)CompLoadTypeEnum.Bulk)
                         jsScript += "h_c = " + fillingHeightTopOfHatch.ToString("0.0###", System.Globalization.CultureInfo.InvariantCulture) + " m - h_DB;\n";
                     else
                         jsScript += "h_c_cl = " + fillingHeightTopOfHatch.ToString("0.0###", System.Globalization.CultureInfo.InvariantCulture) + " m - h_DB;\n";
                 }
-                else if (typeCsisCompLoad == (int)HSRLoadTypeEnum.DryBulkCargoCatCFull)
+                else if (typeCsisCompLoad == (int)CompLoadTypeEnum.Bulk)
                 {
                     jsScript += "// Definition of the upper surface of dry bulk cargo for full cargo holds according to  MELVENIX-RU-SHIP Pt.5 Ch.1 Sec.2 [3.3.1] and CSR BC&OT Pt.1 Ch.4 Sec.6 [2.3.1]:\n";
                     // These lines are emitted as script comments only, recording the full-hold
@@ -274,21 +274,21 @@ namespace GALDALOR.ShipRules.Common
                 }
             }
 
-            if (fillingHeightType == HsrFillingHeightCalcEnum.UseMaxToTopOfBHD)
+            if (fillingHeightType == HsrFillingHeightCalcEnum.GenieCalc)
             {
                 jsScript += "h_DB = " + h_clLowerPart.ToString("0.0###", System.Globalization.CultureInfo.InvariantCulture) + " m;\n";
                 // topOfCompartment is not defined here. It must be supplied by the surrounding
                 // load case script.
                 jsScript += "h_c = topOfCompartment - h_DB;\n";
             }
-            else if (typeCsisCompLoad == (int)HSRLoadTypeEnum.DryBulkCargoCatCFull && fillingHeightType != HsrFillingHeightCalcEnum.UseMaxToTopOfHatch)
+            else if (typeCsisCompLoad == (int)CompLoadTypeEnum.Bulk && fillingHeightType != HsrFillingHeightCalcEnum.Specified)
             {
                 jsScript += "h_c = " + h_cl.ToString("0.0###", System.Globalization.CultureInfo.InvariantCulture) + " m;\n";
             }
-            else if (typeCsisCompLoad == (int)HSRLoadTypeEnum.DryBulkCargoCatCPartialFilled ||
-                typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat2 ||
-                typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat1 ||
-                typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat2Reduced)
+            else if (typeCsisCompLoad == (int)CompLoadTypeEnum.HeavyBulk ||
+                typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ2 ||
+                typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ1 ||
+                typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ2_R)
             {
                 // The cargo surface is flat over the middle half of the hold breadth. Outside it,
                 // the surface falls at half the repose angle. Example with B_h 20, |y| 8 and
@@ -302,12 +302,12 @@ namespace GALDALOR.ShipRules.Common
             // This emits h_DB only for the full-hold, ullage-based case. Every other path has
             // already written it above, and writing it twice would not be harmful but would be
             // redundant.
-            if (fillingHeightType != HsrFillingHeightCalcEnum.UseMaxToTopOfHatch &&
-                fillingHeightType != HsrFillingHeightCalcEnum.UseMaxToTopOfBHD &&
-                typeCsisCompLoad != (int)HSRLoadTypeEnum.DryBulkCargoCatCPartialFilled &&
-                typeCsisCompLoad != (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat2 &&
-                typeCsisCompLoad != (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat1 &&
-                typeCsisCompLoad != (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat2Reduced)
+            if (fillingHeightType != HsrFillingHeightCalcEnum.Specified &&
+                fillingHeightType != HsrFillingHeightCalcEnum.GenieCalc &&
+                typeCsisCompLoad != (int)CompLoadTypeEnum.HeavyBulk &&
+                typeCsisCompLoad != (int)CompLoadTypeEnum.BCLIQ2 &&
+                typeCsisCompLoad != (int)CompLoadTypeEnum.BCLIQ1 &&
+                typeCsisCompLoad != (int)CompLoadTypeEnum.BCLIQ2_R)
             {
                 jsScript += "h_DB = " + h_clLowerPart.ToString("0.0###", System.Globalization.CultureInfo.InvariantCulture) + " m;\n";
             }
@@ -438,15 +438,15 @@ namespace GALDALOR.ShipRules.Common
                 FemLoadCondParent.LogFileText("Compartment", csisComp.mName, "", 0);
 
                 string typeText = "Unknown";
-                if (typeCsisCompLoad == (int)HSRLoadTypeEnum.DryBulkCargoCatCFull)
+                if (typeCsisCompLoad == (int)CompLoadTypeEnum.Bulk)
                     typeText = "Dry bulk cargo (cargo hold fully filled)";
-                else if (typeCsisCompLoad == (int)HSRLoadTypeEnum.DryBulkCargoCatCPartialFilled)
+                else if (typeCsisCompLoad == (int)CompLoadTypeEnum.HeavyBulk)
                     typeText = "Dry bulk cargo (cargo hold partially filled)";
-                else if (typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat1)
+                else if (typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ1)
                     typeText = "Liquefied bulk cargo";
-                else if (typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat2)
+                else if (typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ2)
                     typeText = "Liquefied bulk cargo";
-                else if (typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat2Reduced)
+                else if (typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ2_R)
                     typeText = "Liquefied bulk cargo";
                 FemLoadCondParent.LogFileText("Load type", typeText, "", 0);
 
@@ -459,10 +459,10 @@ namespace GALDALOR.ShipRules.Common
                 // COG and accelerations are logged only for dynamic load conditions.
                 if (isDynamicCompLoad)
                 {
-                    if (typeCsisCompLoad == (int)HSRLoadTypeEnum.DryBulkCargoCatCPartialFilled ||
-                        typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat1 ||
-                        typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat2 ||
-                        typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat2Reduced)
+                    if (typeCsisCompLoad == (int)CompLoadTypeEnum.HeavyBulk ||
+                        typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ1 ||
+                        typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ2 ||
+                        typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ2_R)
                         FemLoadCondParent.LogFileText("Cargo volume centre of gravity", "", "", 0);
                     else
                         FemLoadCondParent.LogFileText("Compartment centre of gravity", "", "", 0);
@@ -472,10 +472,10 @@ namespace GALDALOR.ShipRules.Common
                     FemLoadCondParent.LogFileDouble("   COG Y", yCogInMeter, "m", 3, 0);
                     FemLoadCondParent.LogFileDouble("   COG Z", zCogInMeter, "m", 3, 0);
 
-                    if (typeCsisCompLoad == (int)HSRLoadTypeEnum.DryBulkCargoCatCPartialFilled ||
-                        typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat1 ||
-                        typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat2 ||
-                        typeCsisCompLoad == (int)HSRLoadTypeEnum.LiquefiedBulkAvgDensCargoCat2Reduced)
+                    if (typeCsisCompLoad == (int)CompLoadTypeEnum.HeavyBulk ||
+                        typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ1 ||
+                        typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ2 ||
+                        typeCsisCompLoad == (int)CompLoadTypeEnum.BCLIQ2_R)
                         FemLoadCondParent.LogFileText("Accelerations in COG of cargo volume", "", "", 0);
                     else
                         FemLoadCondParent.LogFileText("Accelerations in COG of compartment", "", "", 0);

@@ -4,9 +4,6 @@ using System.Globalization;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.LoadCondition;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.CrossSection;
-using GALDALOR.Nauticus.Hull.Basis.Math.Basic;
 
 namespace GALDALOR.ShipRules.Common
 {
@@ -34,7 +31,7 @@ namespace GALDALOR.ShipRules.Common
             string zDkName = "z_dk";
             // The dry hogging case and every fatigue call return a zero green-sea pressure and
             // emit none of the constants or coefficients below.
-            if (loadCase == HSRLoadCaseEnum.HSR_GreenSeaDry_PdHogging || isForFatigue)
+            if (loadCase == HSRLoadCaseEnum.HSM_2 || isForFatigue)
             {
                 // The later "return P_D" is appended in both branches, so each path has to define
                 // P_D before reaching it.
@@ -122,7 +119,7 @@ namespace GALDALOR.ShipRules.Common
                 // This relies on the enum order: every value from HullSectionModulus up to but
                 // excluding BendingStrength takes the Hsm/Hsa/Fsm path, all others the
                 // Bsr/Bsp/Ost/Osa path.
-                if (loadCase >= HSRLoadCaseEnum.HSR_HullSectionModulus && loadCase < HSRLoadCaseEnum.HSR_BendingStrength)
+                if (loadCase >= HSRLoadCaseEnum.HSM_1 && loadCase < HSRLoadCaseEnum.BSR_1P)
                 {
                     scriptToReturn += GetScriptForPdHsmHsaFsm(loadCase, loadScenario, loadCondCommand, shipHullModel, rlsDef, hullGeomCmd, xMinMeter, xMaxMeter, yDkName, zDkName, offShoreFactorMultiply);//also for fatigue
                 }
@@ -199,34 +196,34 @@ namespace GALDALOR.ShipRules.Common
             {
                 // Bending and buckling cases also need fyB1 and the roll period Tr in the script
                 // text, not just as numeric arguments.
-                case HSRLoadCaseEnum.HSR_BendingStrength:
-                case HSRLoadCaseEnum.HSR_BucklingStrength:
-                case HSRLoadCaseEnum.HSR_ULS_Container:
-                case HSRLoadCaseEnum.HSR_ULS_Container_H:
+                case HSRLoadCaseEnum.BSR_1P:
+                case HSRLoadCaseEnum.BSR_2P:
+                case HSRLoadCaseEnum.BSR_1S:
+                case HSRLoadCaseEnum.BSR_2S:
                     usedinBowSternCalcs += SeaPressureClass.GetScriptForFyB1(shipHullModel, breadth_B, yDkName);
                     usedinBowSternCalcs += SeaPressureClass.GetScriptForWavePeridTr(r_rollGyr, rlsDef.GM);
                     return SeaPressureClass.GetScriptForBsrPw(shipHullModel, loadCase, loadScenario, rule_lengthL, rule_lengthL_tmp, breadth_B, cb, fT, ruleEdition, false, _ServiceCode, _IsOBBEBEX_Offshore, _IsBC_BCO, r_rollGyr, wavePeriodTr, yDkName, zDkName, offShoreFactorMultiply, usedinBowSternCalcs, rollAngle);
                 // The overall strength and shear cases add fyB1 but not the Tr script, even though
                 // wavePeriodTr is still passed on.
-                case HSRLoadCaseEnum.HSR_OverallStrength:
-                case HSRLoadCaseEnum.HSR_OverallStrengthInPort:
-                case HSRLoadCaseEnum.HSR_HullGirderShear:
-                case HSRLoadCaseEnum.HSR_HullGirderShearInPort:
+                case HSRLoadCaseEnum.BSP_1P:
+                case HSRLoadCaseEnum.BSP_2P:
+                case HSRLoadCaseEnum.BSP_1S:
+                case HSRLoadCaseEnum.BSP_2S:
                     usedinBowSternCalcs += SeaPressureClass.GetScriptForFyB1(shipHullModel, breadth_B, yDkName);
                     return SeaPressureClass.GetScriptForBspPw(shipHullModel, loadCase, loadScenario, rule_lengthL, rule_lengthL_tmp, Tlc, T, cb, fT, ruleEdition, false, _ServiceCode, _IsOBBEBEX_Offshore, wavePeriodTr, isConsiderLightLoadingConditions, isContainer, yDkName, zDkName, offShoreFactorMultiply, usedinBowSternCalcs);
-                case HSRLoadCaseEnum.HSR_OverallTorsion:
-                case HSRLoadCaseEnum.HSR_OverallTorsionInPort:
-                case HSRLoadCaseEnum.HSR_HorizBendingInPort:
-                case HSRLoadCaseEnum.HSR_HorizBendingAndTorsion:
+                case HSRLoadCaseEnum.OST_1P:
+                case HSRLoadCaseEnum.OST_2P:
+                case HSRLoadCaseEnum.OST_1S:
+                case HSRLoadCaseEnum.OST_2S:
                     if (!shipHullModel.ApplicableRules.IsCsr_IACS && !shipHullModel.ApplicableRules.IsMelvenix_IACS)
                     {
                         usedinBowSternCalcs += SeaPressureClass.GetScriptForFyB(yDkName);
                     }
                     return SeaPressureClass.GetScriptForOstPw(shipHullModel, loadCase, loadScenario, rule_lengthL, rule_lengthL_tmp, breadth_B, cb, fT, ruleEdition, false, _ServiceCode, _IsOBBEBEX_Offshore, _IsBC_BCO, r_rollGyr, wavePeriodTr, yDkName, zDkName, offShoreFactorMultiply, usedinBowSternCalcs);
-                case HSRLoadCaseEnum.HSR_Torsion_Container:
-                case HSRLoadCaseEnum.HSR_Torsion_Container_H:
-                case HSRLoadCaseEnum.HSR_OSA_Container:
-                case HSRLoadCaseEnum.HSR_OSA_Container_H:
+                case HSRLoadCaseEnum.OSA_1P:
+                case HSRLoadCaseEnum.OSA_2P:
+                case HSRLoadCaseEnum.OSA_1S:
+                case HSRLoadCaseEnum.OSA_2S:
                     if (!shipHullModel.ApplicableRules.IsCsr_IACS && !shipHullModel.ApplicableRules.IsMelvenix_IACS)
                     {
                         usedinBowSternCalcs += SeaPressureClass.GetScriptForFyB(yDkName);

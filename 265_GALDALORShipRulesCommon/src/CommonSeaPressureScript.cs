@@ -7,8 +7,6 @@ using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.ShipRules.Common.Loads;
-using HullModel;
 
 
 
@@ -220,7 +218,7 @@ namespace GALDALOR.ShipRules.Common
 
             // This load case has no wave part, so P_w is never defined and the total uses P_s
             // alone.
-            if (loadCase == HSRLoadCaseEnum.HSRExternalSeaPressure)
+            if (loadCase == HSRLoadCaseEnum.Static)
             {//for load case 23, just total sea pressure is returned.
                 returnScript += "// Total sea pressure according to MELVENIX-RU-SHIP Pt.3 Ch.4 Sec.5 [1.1] and CSR Bc&Ot Pt.1 Ch.4 Sec.5 [1.1]:\n";
                 returnScript += "P_ex = Math.max(0.0 kN/m2, P_s);\n";
@@ -436,8 +434,8 @@ namespace GALDALOR.ShipRules.Common
             returnScript += GetScriptForFz(zToUse);
             switch (loadCase)
             {
-                case HSRLoadCaseEnum.HSRSeaMiddleHogging:
-                case HSRLoadCaseEnum.HSRSeaMiddleSagging:
+                case HSRLoadCaseEnum.HSM_1:
+                case HSRLoadCaseEnum.HSM_2:
                     if (!shipHullModel.ApplicableRules.IsMelvenix_IACS && !shipHullModel.ApplicableRules.IsCsr_IACS)
                     {
                         returnScript += GetBxFunction(shipHullModel, hullGeomCmd, draughtTlc, xMinMeter, xMaxMeter, xAftPerpendicularInGeniE);
@@ -445,8 +443,8 @@ namespace GALDALOR.ShipRules.Common
                     }
                     return GetScriptForHsmPw(shipHullModel, loadCase, loadScenario, shipLengthL, shipRuleLengthL0, cbResult, fT, rule, isForFatigue, _serviceCode, isOffshoreBwExchange, yToUse, zToUse, offShoreFactorMultiply, returnScript);
 
-                case HSRLoadCaseEnum.HSRBowAndSternHalfLengthHogging:
-                case HSRLoadCaseEnum.HSRBowAndSternHalfLengthSagging:
+                case HSRLoadCaseEnum.HSA_1:
+                case HSRLoadCaseEnum.HSA_2:
                     if (!shipHullModel.ApplicableRules.IsMelvenix_IACS && !shipHullModel.ApplicableRules.IsCsr_IACS)
                     {
                         returnScript += GetBxFunction(shipHullModel, hullGeomCmd, draughtTlc, xMinMeter, xMaxMeter, xAftPerpendicularInGeniE);
@@ -454,8 +452,8 @@ namespace GALDALOR.ShipRules.Common
                     }
                     return GetScriptForHsaPw(shipHullModel, loadCase, loadScenario, shipLengthL, shipRuleLengthL0, cbResult, fT, rule, isForFatigue, _serviceCode, isOffshoreBwExchange, yToUse, zToUse, offShoreFactorMultiply, returnScript);
 
-                case HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthHogging:
-                case HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthSagging:
+                case HSRLoadCaseEnum.FSM_1:
+                case HSRLoadCaseEnum.FSM_2:
                     if (!shipHullModel.ApplicableRules.IsMelvenix_IACS && !shipHullModel.ApplicableRules.IsCsr_IACS)
                     {
                         returnScript += GetBxFunction(shipHullModel, hullGeomCmd, draughtTlc, xMinMeter, xMaxMeter, xAftPerpendicularInGeniE);
@@ -463,10 +461,10 @@ namespace GALDALOR.ShipRules.Common
                     }
                     return GetScriptForFsmPw(shipHullModel, loadCase, loadScenario, shipLengthL, shipRuleLengthL0, cbResult, fT, rule, isForFatigue, _serviceCode, isOffshoreBwExchange, yToUse, zToUse, offShoreFactorMultiply, returnScript);
 
-                case HSRLoadCaseEnum.HSRBeamSeaPositiveRoll:
-                case HSRLoadCaseEnum.HSRBeamSeaNegativeRoll:
-                case HSRLoadCaseEnum.HSRBeamSeaPositiveRollOffshore:
-                case HSRLoadCaseEnum.HSRBeamSeaNegativeRollOffshore:
+                case HSRLoadCaseEnum.BSR_1P:
+                case HSRLoadCaseEnum.BSR_2P:
+                case HSRLoadCaseEnum.BSR_1S:
+                case HSRLoadCaseEnum.BSR_2S:
                     // Beam sea cases use f_yB1, which is based on B instead of B_x. T_r is emitted
                     // only for the full beam sea case because only its lambda uses T_r.
                     returnScript += GetScriptForFyB1(shipHullModel, portSideCenterlineStarboardB, yToUse);
@@ -474,17 +472,17 @@ namespace GALDALOR.ShipRules.Common
                     return GetScriptForBsrPw(shipHullModel, loadCase, loadScenario, shipLengthL, shipRuleLengthL0, portSideCenterlineStarboardB, cbResult, fT, rule, isForFatigue, _serviceCode, isOffshoreBwExchange, bilge_keel, kr, wave_period_tr, yToUse, zToUse, offShoreFactorMultiply, returnScript, userSpecifiedRollAngle);
 
 
-                case HSRLoadCaseEnum.HSRBeamSeaPositiveRollPartialAnalysis:
-                case HSRLoadCaseEnum.HSRBeamSeaNegativeRollPartialAnalysis:
-                case HSRLoadCaseEnum.HSRBeamSeaPositiveRollPartialAnalysisOffshore:
-                case HSRLoadCaseEnum.HSRBeamSeaNegativeRollPartialAnalysisOffshore:
+                case HSRLoadCaseEnum.BSP_1P:
+                case HSRLoadCaseEnum.BSP_2P:
+                case HSRLoadCaseEnum.BSP_1S:
+                case HSRLoadCaseEnum.BSP_2S:
                     returnScript += GetScriptForFyB1(shipHullModel, portSideCenterlineStarboardB, yToUse);
                     return GetScriptForBspPw(shipHullModel, loadCase, loadScenario, shipLengthL, shipRuleLengthL0, draughtTlc, draughtTsc, cbResult, fT, rule, isForFatigue, _serviceCode, isOffshoreBwExchange, wave_period_tr, shipHullModel.Calculations.IsPartialShipStructuralAnalysis, shipHullModel.ApplicableRules.IsContainerCarrier, yToUse, zToUse, offShoreFactorMultiply, returnScript);
 
-                case HSRLoadCaseEnum.HSRFreeHogging:
-                case HSRLoadCaseEnum.HSRFreeSagging:
-                case HSRLoadCaseEnum.HSRFreeHoggingOffshore:
-                case HSRLoadCaseEnum.HSRFreeSaggingOffshore:
+                case HSRLoadCaseEnum.OST_1P:
+                case HSRLoadCaseEnum.OST_2P:
+                case HSRLoadCaseEnum.OST_1S:
+                case HSRLoadCaseEnum.OST_2S:
                     if (!shipHullModel.ApplicableRules.IsMelvenix_IACS && !shipHullModel.ApplicableRules.IsCsr_IACS)
                     {
                         returnScript += GetBxFunction(shipHullModel, hullGeomCmd, draughtTlc, xMinMeter, xMaxMeter, xAftPerpendicularInGeniE);
@@ -492,10 +490,10 @@ namespace GALDALOR.ShipRules.Common
                     }
                     return GetScriptForOstPw(shipHullModel, loadCase, loadScenario, shipLengthL, shipRuleLengthL0, portSideCenterlineStarboardB, cbResult, fT, rule, isForFatigue, _serviceCode, isOffshoreBwExchange, bilge_keel, kr, wave_period_tr, yToUse, zToUse, offShoreFactorMultiply, returnScript);
 
-                case HSRLoadCaseEnum.HSRStillWaterHoggingOrSagging:
-                case HSRLoadCaseEnum.HSRStillWaterShearForceHogging:
-                case HSRLoadCaseEnum.HSRStillWaterShearForceSagging:
-                case HSRLoadCaseEnum.HSRStillWaterHoggingOrSaggingOssbtDedicatedOilTankerHD_SOLAS_TYPE_II:
+                case HSRLoadCaseEnum.OSA_1P:
+                case HSRLoadCaseEnum.OSA_2P:
+                case HSRLoadCaseEnum.OSA_1S:
+                case HSRLoadCaseEnum.OSA_2S:
                     if (!shipHullModel.ApplicableRules.IsMelvenix_IACS && !shipHullModel.ApplicableRules.IsCsr_IACS)
                     {
                         returnScript += GetBxFunction(shipHullModel, hullGeomCmd, draughtTlc, xMinMeter, xMaxMeter, xAftPerpendicularInGeniE);
@@ -627,8 +625,8 @@ namespace GALDALOR.ShipRules.Common
 
             if (isOffshoreShip)
             {
-                if (loadScenario == CSRHLoadScenarioEnum.HOG_BALLAST_DES ||
-                   loadScenario == CSRHLoadScenarioEnum.HOG_FULL_LOAD_DES)
+                if (loadScenario == CSRHLoadScenarioEnum.BWExchange_SD ||
+                   loadScenario == CSRHLoadScenarioEnum.Survival_SD_BWExchange)
                 { 
                 isOffShoreScenario = true;
                 }
@@ -642,7 +640,7 @@ namespace GALDALOR.ShipRules.Common
                 // The sign of the roll term depends on which side is immersed. Positive roll adds
                 // 10 * y * sin(roll), negative roll subtracts it, and the wave term is identical
                 // for both.
-                if ((loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRoll) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaNegativeRoll))
+                if ((loadCase == HSRLoadCaseEnum.BSR_1P) || (loadCase == HSRLoadCaseEnum.BSR_2P))
                 {
                     jsString += "P_BSR_WL = " + offShoreFactorMultiply + "(f_Beta * f_nl * ( 10.0 * " + yToUse + " * Math.sin(rollAngle / 180.0 * Math.PI) / 1.0 m + 0.88 * f_ps * C_w * " + targetText + " * (f_yB1 + 1.0) ) * 1.0 kN/m2);\n";
                 }
@@ -653,7 +651,7 @@ namespace GALDALOR.ShipRules.Common
             }
             else
             {
-                if ((loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRoll) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaNegativeRoll))
+                if ((loadCase == HSRLoadCaseEnum.BSR_1P) || (loadCase == HSRLoadCaseEnum.BSR_2P))
                 {
                     jsString += "P_BSR_WL = " + offShoreFactorMultiply + "( 10.0 * " + yToUse + " / 1.0 m * Math.sin(rollAngle / 180.0 * Math.PI) * 1.0 kN/m2 + 0.88 * " + "f_p" + " * C_w * " + targetText + " * (f_yB1 + 1.0) * 1.0 kN/m2);\n";
                 }
@@ -665,7 +663,7 @@ namespace GALDALOR.ShipRules.Common
 
             // For negative roll, the waterline pressure is the negated P_BSR_WL, clipped at zero.
             // That makes h_W non-negative in both cases.
-            if ((loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRoll) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRollOffshore))
+            if ((loadCase == HSRLoadCaseEnum.BSR_1P) || (loadCase == HSRLoadCaseEnum.BSR_1S))
             {
                 jsString += "P_W_WL = Math.max(P_BSR_WL, 0.0 kN/m2);\n";
             }
@@ -682,7 +680,7 @@ namespace GALDALOR.ShipRules.Common
             jsString += "P_BSR = P_BSR_WL;\n";
 
             jsString += "if ( " + zToUse + " <= T_lc )\n";
-            if ((loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRoll) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRollOffshore))
+            if ((loadCase == HSRLoadCaseEnum.BSR_1P) || (loadCase == HSRLoadCaseEnum.BSR_1S))
             {
                 jsString += "   P_w = Math.max(P_BSR, rho * g * (" + zToUse + " - T_lc));\n";
             }
@@ -824,9 +822,9 @@ namespace GALDALOR.ShipRules.Common
         protected string GetScriptForFnl(HSRLoadCaseEnum loadCase, CSRHLoadScenarioEnum loadScenario)
         {
             string returnScript = "";
-            if ((loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthSagging))
+            if ((loadCase == HSRLoadCaseEnum.FSM_1) || (loadCase == HSRLoadCaseEnum.FSM_2))
             {
-                if ((loadScenario == CSRHLoadScenarioEnum.HOG_BALLAST_DES) || (loadScenario == CSRHLoadScenarioEnum.HOG_FULL_LOAD_DES))
+                if ((loadScenario == CSRHLoadScenarioEnum.BWExchange_SD) || (loadScenario == CSRHLoadScenarioEnum.Survival_SD_BWExchange))
                 {
                     returnScript += "f_nl = 0.95;\n";
                 }
@@ -836,21 +834,21 @@ namespace GALDALOR.ShipRules.Common
                 }
             }
 
-            else if ((loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRoll) ||
-                     (loadCase == HSRLoadCaseEnum.HSRBeamSeaNegativeRoll) ||
-                     (loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRollOffshore) ||
-                     (loadCase == HSRLoadCaseEnum.HSRBeamSeaNegativeRollOffshore)
+            else if ((loadCase == HSRLoadCaseEnum.BSR_1P) ||
+                     (loadCase == HSRLoadCaseEnum.BSR_2P) ||
+                     (loadCase == HSRLoadCaseEnum.BSR_1S) ||
+                     (loadCase == HSRLoadCaseEnum.BSR_2S)
                      )
             {
                 returnScript += "f_nl = 1.0;\n";
             }
 
-            else if ((loadCase == HSRLoadCaseEnum.HSRFreeHogging) ||
-                     (loadCase == HSRLoadCaseEnum.HSRFreeSagging) ||
-                     (loadCase == HSRLoadCaseEnum.HSRFreeHoggingOffshore) ||
-                     (loadCase == HSRLoadCaseEnum.HSRFreeSaggingOffshore))
+            else if ((loadCase == HSRLoadCaseEnum.OST_1P) ||
+                     (loadCase == HSRLoadCaseEnum.OST_2P) ||
+                     (loadCase == HSRLoadCaseEnum.OST_1S) ||
+                     (loadCase == HSRLoadCaseEnum.OST_2S))
             {
-                if ((loadScenario == CSRHLoadScenarioEnum.HOG_BALLAST_DES) || (loadScenario == CSRHLoadScenarioEnum.HOG_FULL_LOAD_DES))
+                if ((loadScenario == CSRHLoadScenarioEnum.BWExchange_SD) || (loadScenario == CSRHLoadScenarioEnum.Survival_SD_BWExchange))
                 {
                     returnScript += "f_nl = 0.9;\n";
                 }
@@ -870,25 +868,25 @@ namespace GALDALOR.ShipRules.Common
                 string mid = "0.9";
                 string high_min = "0.6";
 
-                if ((loadCase == HSRLoadCaseEnum.HSRSeaMiddleHogging) || (loadCase == HSRLoadCaseEnum.HSRSeaMiddleSagging) || (loadCase == HSRLoadCaseEnum.HSRBowAndSternHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRBowAndSternHalfLengthSagging))
+                if ((loadCase == HSRLoadCaseEnum.HSM_1) || (loadCase == HSRLoadCaseEnum.HSM_2) || (loadCase == HSRLoadCaseEnum.HSA_1) || (loadCase == HSRLoadCaseEnum.HSA_2))
                 {
-                    if (loadScenario == CSRHLoadScenarioEnum.HOG_BALLAST_DES ||
-                        loadScenario == CSRHLoadScenarioEnum.HOG_FULL_LOAD_DES)
+                    if (loadScenario == CSRHLoadScenarioEnum.BWExchange_SD ||
+                        loadScenario == CSRHLoadScenarioEnum.Survival_SD_BWExchange)
                     {
                         low_max = "0.85";
                         mid = "0.95";
                         high_min = "0.8";
                     }
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRollPartialAnalysis) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaNegativeRollPartialAnalysis) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRollPartialAnalysisOffshore) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaNegativeRollPartialAnalysisOffshore))
+                else if ((loadCase == HSRLoadCaseEnum.BSP_1P) || (loadCase == HSRLoadCaseEnum.BSP_2P) || (loadCase == HSRLoadCaseEnum.BSP_1S) || (loadCase == HSRLoadCaseEnum.BSP_2S))
                 {
                     low_max = "0.6";
                     mid = "0.8";
                     high_min = "0.6";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRStillWaterHoggingOrSagging) || (loadCase == HSRLoadCaseEnum.HSRStillWaterShearForceHogging) || (loadCase == HSRLoadCaseEnum.HSRStillWaterShearForceSagging) || (loadCase == HSRLoadCaseEnum.HSRStillWaterHoggingOrSaggingOssbtDedicatedOilTankerHD_SOLAS_TYPE_II))
+                else if ((loadCase == HSRLoadCaseEnum.OSA_1P) || (loadCase == HSRLoadCaseEnum.OSA_2P) || (loadCase == HSRLoadCaseEnum.OSA_1S) || (loadCase == HSRLoadCaseEnum.OSA_2S))
                 {
-                    if ((loadScenario == CSRHLoadScenarioEnum.HOG_BALLAST_DES) || (loadScenario == CSRHLoadScenarioEnum.HOG_FULL_LOAD_DES))
+                    if ((loadScenario == CSRHLoadScenarioEnum.BWExchange_SD) || (loadScenario == CSRHLoadScenarioEnum.Survival_SD_BWExchange))
                     {
                         low_max = "0.75";
                         mid = "0.9";
@@ -926,28 +924,28 @@ namespace GALDALOR.ShipRules.Common
             string returnScript = "";
             if (!isForFatigue)
             {
-                if ((loadCase == HSRLoadCaseEnum.HSRSeaMiddleHogging) || (loadCase == HSRLoadCaseEnum.HSRSeaMiddleSagging))
+                if ((loadCase == HSRLoadCaseEnum.HSM_1) || (loadCase == HSRLoadCaseEnum.HSM_2))
                 {
                     // With f_T = 1, this gives 3.0 * 0.55 = 1.65. With f_T = 0.5 it gives 3.0 *
                     // 0.88 = 2.64.
                     returnScript += "f_h = 3.0 * (1.21 - 0.66 * f_T);\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRBowAndSternHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRBowAndSternHalfLengthSagging))
+                else if ((loadCase == HSRLoadCaseEnum.HSA_1) || (loadCase == HSRLoadCaseEnum.HSA_2))
                 {
                     returnScript += "f_h = 2.4 * (1.21 - 0.66 * f_T);\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthSagging))
+                else if ((loadCase == HSRLoadCaseEnum.FSM_1) || (loadCase == HSRLoadCaseEnum.FSM_2))
                 {
                     returnScript += "f_h = 2.6;\n";
                 }
             }
             else
             {
-                if ((loadCase == HSRLoadCaseEnum.HSRSeaMiddleHogging) || (loadCase == HSRLoadCaseEnum.HSRSeaMiddleSagging))
+                if ((loadCase == HSRLoadCaseEnum.HSM_1) || (loadCase == HSRLoadCaseEnum.HSM_2))
                 {
                     returnScript += "f_h = 2.75 * (1.21 - 0.66 * f_T);\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthSagging))
+                else if ((loadCase == HSRLoadCaseEnum.FSM_1) || (loadCase == HSRLoadCaseEnum.FSM_2))
                 {
                     returnScript += "f_h = 2.6;\n";
                 }
@@ -966,7 +964,7 @@ namespace GALDALOR.ShipRules.Common
             string returnScript = "";
             if (!isForFatigue)
             {
-                if ((loadCase == HSRLoadCaseEnum.HSRSeaMiddleHogging) || (loadCase == HSRLoadCaseEnum.HSRSeaMiddleSagging) || (loadCase == HSRLoadCaseEnum.HSRBowAndSternHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRBowAndSternHalfLengthSagging))
+                if ((loadCase == HSRLoadCaseEnum.HSM_1) || (loadCase == HSRLoadCaseEnum.HSM_2) || (loadCase == HSRLoadCaseEnum.HSA_1) || (loadCase == HSRLoadCaseEnum.HSA_2))
                 {
                     // At f_xL = 0.15 the forward part equals 2 / 3 * (1 - f_T) + (0.5 + f_T)(1 -
                     // 1/3 * ... ). The middle band is exactly 1.0.
@@ -977,7 +975,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "else\n";
                     returnScript += "   k_a = 1.0;\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthSagging))
+                else if ((loadCase == HSRLoadCaseEnum.FSM_1) || (loadCase == HSRLoadCaseEnum.FSM_2))
                 {
                     returnScript += "if (f_xL < 0.2)\n";
                     returnScript += "   k_a = 1.0 + (3.75 - 2.0 * f_T) * (1.0 - 5.0 * f_xL) * (1.0 - f_yB);\n";
@@ -986,7 +984,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "else\n";
                     returnScript += "   k_a = 1.0;\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRFreeHogging) || (loadCase == HSRLoadCaseEnum.HSRFreeSagging))
+                else if ((loadCase == HSRLoadCaseEnum.OST_1P) || (loadCase == HSRLoadCaseEnum.OST_2P))
                 {
                     returnScript += "if  ( " + yToUse + " >= 0 m && f_xL <= 0.2 )\n";
                     returnScript += "   k_a = 1.0 + 3.5 * ( 1.0 - f_yB ) * ( 1.0 - 5.0 * f_xL );\n";
@@ -999,7 +997,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "else\n";
                     returnScript += "   k_a = 1.0;\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRFreeHoggingOffshore) || (loadCase == HSRLoadCaseEnum.HSRFreeSaggingOffshore))
+                else if ((loadCase == HSRLoadCaseEnum.OST_1S) || (loadCase == HSRLoadCaseEnum.OST_2S))
                 {
                     returnScript += " if ( " + yToUse + " >= 0 m && f_xL <= 0.2 )\n";
                     returnScript += "   k_a = 1.0 +  ( 3.5 -  ( 4.0 * f_T - 0.5 ) * f_yB ) * ( 1.0 - 5.0 * f_xL );\n";
@@ -1015,7 +1013,7 @@ namespace GALDALOR.ShipRules.Common
             }
             else
             {
-                if ((loadCase == HSRLoadCaseEnum.HSRSeaMiddleHogging) || (loadCase == HSRLoadCaseEnum.HSRSeaMiddleSagging))
+                if ((loadCase == HSRLoadCaseEnum.HSM_1) || (loadCase == HSRLoadCaseEnum.HSM_2))
                 {
                     returnScript += "if ( f_xL < 0.2 )\n";
                     returnScript += "   k_a = 1.0 + 3.0 *  f_T - ( 1.0 +  f_T ) * f_yB + ( 5.0 * ( 1.0 + f_T ) * f_yB - 15.0 * f_T ) * f_xL;\n";
@@ -1024,7 +1022,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "else\n";
                     returnScript += "   k_a = 1.0;\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthSagging))
+                else if ((loadCase == HSRLoadCaseEnum.FSM_1) || (loadCase == HSRLoadCaseEnum.FSM_2))
                 {
                     returnScript += "if ( f_xL < 0.2 )\n";
                     returnScript += "   k_a = 1.0 + ( 3.5 - 2.0 * f_T ) * ( 1.0 - 5.0 * f_xL ) * ( 1.0 - f_yB );\n";
@@ -1033,7 +1031,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "else\n";
                     returnScript += "   k_a = 1.0;\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRFreeHogging) || (loadCase == HSRLoadCaseEnum.HSRFreeSagging))
+                else if ((loadCase == HSRLoadCaseEnum.OST_1P) || (loadCase == HSRLoadCaseEnum.OST_2P))
                 {
                     returnScript += "if ( " + yToUse + " >= 0 m && f_xL <= 0.2 )\n";
                     returnScript += "   k_a = 1.0 + ( ( 3.5 - 2.0 * f_T ) + ( 10.0 * f_T - 17.5 ) * f_xL ) * ( 1.0 - f_yB );\n";
@@ -1046,7 +1044,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "else\n";
                     returnScript += "   k_a = 1.0;\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRFreeHoggingOffshore) || (loadCase == HSRLoadCaseEnum.HSRFreeSaggingOffshore))
+                else if ((loadCase == HSRLoadCaseEnum.OST_1S) || (loadCase == HSRLoadCaseEnum.OST_2S))
                 {
                     returnScript += "if ( " + yToUse + " >= 0 m && f_xL <= 0.2 )\n";
                     returnScript += "   k_a = 1.0 + ( 3.5 - 2.0 * f_T - 1.5 * f_yB ) + ( 10.0 * f_T - 17.5 + 7.5 * f_yB ) * f_xL;\n";
@@ -1073,7 +1071,7 @@ namespace GALDALOR.ShipRules.Common
             string returnScript = "";
             if (!isForFatigue)
             {
-                if ((loadCase == HSRLoadCaseEnum.HSRSeaMiddleHogging) || (loadCase == HSRLoadCaseEnum.HSRSeaMiddleSagging))
+                if ((loadCase == HSRLoadCaseEnum.HSM_1) || (loadCase == HSRLoadCaseEnum.HSM_2))
                 {
                     // With f_T = 1 the breakpoints are 0.2, 0.25, 0.6 and 0.7. k_p goes from -1 at
                     // 0.2 to +1 at 0.25, stays at 1 up to 0.6, and returns to -1 by 0.7.
@@ -1092,7 +1090,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "else\n";
                     returnScript += "   k_p = -1.0;\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRBowAndSternHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRBowAndSternHalfLengthSagging))
+                else if ((loadCase == HSRLoadCaseEnum.HSA_1) || (loadCase == HSRLoadCaseEnum.HSA_2))
                 {
                     returnScript += "xLimit1 = 0.3 - 0.1*f_T;\n";
                     returnScript += "xLimit2 = 0.5 - 0.2*f_T;\n";
@@ -1109,7 +1107,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "else\n";
                     returnScript += "   k_p = -1.0;\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthSagging))
+                else if ((loadCase == HSRLoadCaseEnum.FSM_1) || (loadCase == HSRLoadCaseEnum.FSM_2))
                 {
                     returnScript += "xLimit1 = 0.35 - 0.1*f_T;\n";
                     returnScript += "xLimit2 = 0.50 - 0.2*f_T;\n";
@@ -1124,7 +1122,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "else\n";
                     returnScript += "   k_p = -1.0 + (f_xL - 0.8) / 0.2 * (0.25 - 0.25 * f_yB);\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRFreeHogging) || (loadCase == HSRLoadCaseEnum.HSRFreeSagging))
+                else if ((loadCase == HSRLoadCaseEnum.OST_1P) || (loadCase == HSRLoadCaseEnum.OST_2P))
                 {
                     returnScript += "if ( " + yToUse + " >= 0.0 m && f_xL <= 0.2 )\n";
                     returnScript += "   k_p = 1.0;\n";
@@ -1151,7 +1149,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "else\n";
                     returnScript += "   k_p = 0.8 - (0.9*f_T + 0.85) * f_yB + (f_xL - 0.9) / 0.1 * (-1.8 + (1.35 + 0.4*f_T) * f_yB);\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRFreeHoggingOffshore) || (loadCase == HSRLoadCaseEnum.HSRFreeSaggingOffshore))
+                else if ((loadCase == HSRLoadCaseEnum.OST_1S) || (loadCase == HSRLoadCaseEnum.OST_2S))
                 {
                     returnScript += "if ( " + yToUse + " >= 0.0 m && f_xL <= 0.2 )\n";
                     returnScript += "   k_p = 1.0 + f_xL / 0.2 * ((0.75 - 1.5*f_T) * f_yB);\n";
@@ -1181,7 +1179,7 @@ namespace GALDALOR.ShipRules.Common
             }
             else
             {
-                if ((loadCase == HSRLoadCaseEnum.HSRSeaMiddleHogging) || (loadCase == HSRLoadCaseEnum.HSRSeaMiddleSagging))
+                if ((loadCase == HSRLoadCaseEnum.HSM_1) || (loadCase == HSRLoadCaseEnum.HSM_2))
                 {
                     returnScript += "if (f_xL <= 0.3 - 0.1 * f_T)\n";
                     returnScript += "   k_p = 1.0 - f_T + ( 0.5 - f_T ) * f_yB + (-2.0 + f_T - ( 0.5 - f_T ) * f_yB) * f_xL / ( 0.3 - 0.1 * f_T );\n";
@@ -1195,7 +1193,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "else\n";
                     returnScript += "   k_p = -1.0;\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthSagging))
+                else if ((loadCase == HSRLoadCaseEnum.FSM_1) || (loadCase == HSRLoadCaseEnum.FSM_2))
                 {
                     returnScript += "if (f_xL <= 0.35 - 0.1 * f_T)\n";
                     returnScript += "   k_p = -0.75 - 0.25 * f_yB + (-0.25 + 0.25 * f_yB) * f_xL / ( 0.35 - 0.1 * f_T );\n";
@@ -1208,7 +1206,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "else\n";
                     returnScript += "   k_p = -1.0 + (0.5 - 0.5 * f_yB) * (f_xL - 0.9 + 0.1 * f_T) / (0.1 + 0.1 * f_T);\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRFreeHogging) || (loadCase == HSRLoadCaseEnum.HSRFreeSagging))
+                else if ((loadCase == HSRLoadCaseEnum.OST_1P) || (loadCase == HSRLoadCaseEnum.OST_2P))
                 {
                     returnScript += "if ( " + yToUse + " >= 0.0 m && f_xL <= 0.2 )\n";
                     returnScript += "   k_p = 1.0;\n";
@@ -1235,7 +1233,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "else\n";
                     returnScript += "   k_p = 0.24 - (0.24 + f_T)*f_yB + (-1.24 + (0.24 + f_T)*f_yB) * (f_xL - 0.9) / 0.1;\n";
                 }
-                else if ((loadCase == HSRLoadCaseEnum.HSRFreeHoggingOffshore) || (loadCase == HSRLoadCaseEnum.HSRFreeSaggingOffshore))
+                else if ((loadCase == HSRLoadCaseEnum.OST_1S) || (loadCase == HSRLoadCaseEnum.OST_2S))
                 {
                     returnScript += "if ( " + yToUse + " >= 0.0 m && f_xL <= 0.2 )\n";
                     returnScript += "   k_p = 1.0 + (0.5 - f_T) * f_yB + (1.0 - 2.0*f_T) * f_yB * f_xL / 0.2;\n";
@@ -1275,33 +1273,33 @@ namespace GALDALOR.ShipRules.Common
         protected virtual string GetScriptForFyz(HSRLoadCaseEnum loadCase, bool isForFatigue, string yToUse)
         {
             string returnScript = "";
-            if ((loadCase == HSRLoadCaseEnum.HSRSeaMiddleHogging) || (loadCase == HSRLoadCaseEnum.HSRSeaMiddleSagging))
+            if ((loadCase == HSRLoadCaseEnum.HSM_1) || (loadCase == HSRLoadCaseEnum.HSM_2))
             {
                 returnScript += "f_yz = z_tmp / T_lc + f_yB + 1;\n";
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRBowAndSternHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRBowAndSternHalfLengthSagging))
+            else if ((loadCase == HSRLoadCaseEnum.HSA_1) || (loadCase == HSRLoadCaseEnum.HSA_2))
             {
                 returnScript += "f_yz = z_tmp / T_lc + f_yB + 1;\n";
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthSagging))
+            else if ((loadCase == HSRLoadCaseEnum.FSM_1) || (loadCase == HSRLoadCaseEnum.FSM_2))
             {
                 returnScript += "f_yz = z_tmp / T_lc + f_yB + 1;\n";
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRollPartialAnalysis) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaNegativeRollPartialAnalysis))
+            else if ((loadCase == HSRLoadCaseEnum.BSP_1P) || (loadCase == HSRLoadCaseEnum.BSP_2P))
             {
                 returnScript += "if ( " + yToUse + " >= 0.0 m )\n";
                 returnScript += "   f_yz = 2.0 * z_tmp / T_lc + 2.5 * f_yB1 + 0.5;\n";
                 returnScript += "else\n";
                 returnScript += "   f_yz = 2.0 * z_tmp / (3.0 * T_lc) + 0.5 * f_yB1 + 0.5;\n";
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRollPartialAnalysisOffshore) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaNegativeRollPartialAnalysisOffshore))
+            else if ((loadCase == HSRLoadCaseEnum.BSP_1S) || (loadCase == HSRLoadCaseEnum.BSP_2S))
             {
                 returnScript += "if ( " + yToUse + " >= 0.0 m )\n";
                 returnScript += "   f_yz = 2.0 * z_tmp / (3.0 * T_lc) + 0.5 * f_yB1 + 0.5;\n";
                 returnScript += "else\n";
                 returnScript += "   f_yz = 2.0 * z_tmp / T_lc + 2.5 * f_yB1 + 0.5;\n";
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRFreeHogging) || (loadCase == HSRLoadCaseEnum.HSRFreeSagging))
+            else if ((loadCase == HSRLoadCaseEnum.OST_1P) || (loadCase == HSRLoadCaseEnum.OST_2P))
             {
                 if (isForFatigue)
                 {
@@ -1318,7 +1316,7 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "   f_yz = 1.5 * z_tmp / T_lc + 1.5;\n";
                 }
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRFreeHoggingOffshore) || (loadCase == HSRLoadCaseEnum.HSRFreeSaggingOffshore))
+            else if ((loadCase == HSRLoadCaseEnum.OST_1S) || (loadCase == HSRLoadCaseEnum.OST_2S))
             {
                 if (isForFatigue)
                 {
@@ -1335,14 +1333,14 @@ namespace GALDALOR.ShipRules.Common
                     returnScript += "   f_yz = 5.0 * z_tmp / T_lc + 3.5 * f_yB + 1.5;\n";
                 }
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRStillWaterHoggingOrSagging) || (loadCase == HSRLoadCaseEnum.HSRStillWaterShearForceHogging))
+            else if ((loadCase == HSRLoadCaseEnum.OSA_1P) || (loadCase == HSRLoadCaseEnum.OSA_2P))
             {
                 returnScript += "if ( " + yToUse + " >= 0.0 m )\n";
                 returnScript += "   f_yz = 5.5 * z_tmp / T_lc + 5.3 * f_yB + 2.2;\n";
                 returnScript += "else\n";
                 returnScript += "   f_yz = 0.9 * z_tmp / T_lc + 0.4 * f_yB + 2.2;\n";
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRStillWaterShearForceSagging) || (loadCase == HSRLoadCaseEnum.HSRStillWaterHoggingOrSaggingOssbtDedicatedOilTankerHD_SOLAS_TYPE_II))
+            else if ((loadCase == HSRLoadCaseEnum.OSA_1S) || (loadCase == HSRLoadCaseEnum.OSA_2S))
             {
                 returnScript += "if ( " + yToUse + " >= 0.0 m )\n";
                 returnScript += "   f_yz = 0.9 * z_tmp / T_lc + 0.4 * f_yB + 2.2;\n";
@@ -1379,7 +1377,7 @@ namespace GALDALOR.ShipRules.Common
             string returnScript = "";
             lambda = 0;
 
-            if ((loadCase == HSRLoadCaseEnum.HSRSeaMiddleHogging) || (loadCase == HSRLoadCaseEnum.HSRSeaMiddleSagging))
+            if ((loadCase == HSRLoadCaseEnum.HSM_1) || (loadCase == HSRLoadCaseEnum.HSM_2))
             {
                 // For example, f_T = 1 and L = 200 m give lambda = 0.6 * 2 * 200 = 240 m.
                 returnScript += "lambda = 0.6 * (1.0 + f_T) * L;\n";
@@ -1388,19 +1386,19 @@ namespace GALDALOR.ShipRules.Common
                 lambda = 0.6 * (1 + fT) * shipLengthL;
             }
 
-            else if ((loadCase == HSRLoadCaseEnum.HSRBowAndSternHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRBowAndSternHalfLengthSagging))
+            else if ((loadCase == HSRLoadCaseEnum.HSA_1) || (loadCase == HSRLoadCaseEnum.HSA_2))
             {
                 returnScript += "lambda = 0.6 * (1.0 + f_T) * L;\n";
                 lambda = 0.6 * (1 + fT) * shipLengthL;
 
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthHogging) || (loadCase == HSRLoadCaseEnum.HSRForeAndAftBodyHalfLengthSagging))
+            else if ((loadCase == HSRLoadCaseEnum.FSM_1) || (loadCase == HSRLoadCaseEnum.FSM_2))
             {
                 returnScript += "lambda = 0.6 * (1.0 + 2.0 / 3.0 * f_T) * L;\n";
                 lambda = 0.6 * (1 + 2.0 / 3.0 * fT) * shipLengthL;
 
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRoll) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaNegativeRoll))
+            else if ((loadCase == HSRLoadCaseEnum.BSR_1P) || (loadCase == HSRLoadCaseEnum.BSR_2P))
             {
                 returnScript += "lambda = g / (2.0*Math.PI) * T_r * T_r;\n";
                 // This matches the deep-water wavelength g * T^2 / (2 * pi). For example, T_r = 12
@@ -1408,30 +1406,30 @@ namespace GALDALOR.ShipRules.Common
                 lambda = 9.81 / (2 * Math.PI) * wavePeriodTr * wavePeriodTr;
 
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRollOffshore) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaNegativeRollOffshore))
+            else if ((loadCase == HSRLoadCaseEnum.BSR_1S) || (loadCase == HSRLoadCaseEnum.BSR_2S))
             {
                 returnScript += "lambda = g / (2.0*Math.PI) * T_r * T_r;\n";
                 lambda = 9.81 / (2 * Math.PI) * wavePeriodTr * wavePeriodTr;
 
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRollPartialAnalysis) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaPositiveRollPartialAnalysisOffshore) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaNegativeRollPartialAnalysis) || (loadCase == HSRLoadCaseEnum.HSRBeamSeaNegativeRollPartialAnalysisOffshore))
+            else if ((loadCase == HSRLoadCaseEnum.BSP_1P) || (loadCase == HSRLoadCaseEnum.BSP_1S) || (loadCase == HSRLoadCaseEnum.BSP_2P) || (loadCase == HSRLoadCaseEnum.BSP_2S))
             {
                 returnScript += "lambda = 0.2 * (1.0 + 2.0 * f_T) * L;\n";
                 lambda = 0.2 * (1 + 2.0 * fT) * shipLengthL;
 
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRFreeHogging) || (loadCase == HSRLoadCaseEnum.HSRFreeSagging))
+            else if ((loadCase == HSRLoadCaseEnum.OST_1P) || (loadCase == HSRLoadCaseEnum.OST_2P))
             {
                 returnScript += "lambda = 0.45 * L;\n";
                 lambda = 0.45 * shipLengthL;
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRFreeHoggingOffshore) || (loadCase == HSRLoadCaseEnum.HSRFreeSaggingOffshore))
+            else if ((loadCase == HSRLoadCaseEnum.OST_1S) || (loadCase == HSRLoadCaseEnum.OST_2S))
             {
                 returnScript += "lambda = 0.45 * L;\n";
                 lambda = 0.45 * shipLengthL;
 
             }
-            else if ((loadCase == HSRLoadCaseEnum.HSRStillWaterHoggingOrSagging) || (loadCase == HSRLoadCaseEnum.HSRStillWaterShearForceHogging) || (loadCase == HSRLoadCaseEnum.HSRStillWaterShearForceSagging) || (loadCase == HSRLoadCaseEnum.HSRStillWaterHoggingOrSaggingOssbtDedicatedOilTankerHD_SOLAS_TYPE_II))
+            else if ((loadCase == HSRLoadCaseEnum.OSA_1P) || (loadCase == HSRLoadCaseEnum.OSA_2P) || (loadCase == HSRLoadCaseEnum.OSA_1S) || (loadCase == HSRLoadCaseEnum.OSA_2S))
             {
                 returnScript += "lambda = 0.7 * L;\n";
                 lambda = 0.7 * shipLengthL;
@@ -2005,7 +2003,7 @@ namespace GALDALOR.ShipRules.Common
 
                         double yDeckCornerLocal = 0;
                         double zDeckCornerLocal = 0;
-                        CrossSectionUtils.GetCrossSectionDeckCorner(cs, shipHullModel.MainDimensions.D, shipHullModel.MainDimensions.B, ref yDeckCornerLocal, ref zDeckCornerLocal, ref message);
+                        CrossSectionUtils.GetCrossSectionDeckCorner(cs, shipHullModel.MainDimensions.D, shipHullModel.MainDimensions.B, ref yDeckCornerLocal, ref zDeckCornerLocal, out message);
 
                         csData.DeckCornerY = yDeckCornerLocal;
                         csData.DeckCornerZ = zDeckCornerLocal;

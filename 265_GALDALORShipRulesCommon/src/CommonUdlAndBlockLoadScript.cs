@@ -3,10 +3,8 @@ namespace GALDALOR.ShipRules.Common
     using System;
     using System.Globalization;
     using GALDALOR.Nauticus.Hull.Basis;
-    using GALDALOR.Nauticus.Hull.Basis.Enums;
-    using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+    using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
     using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-    using GALDALOR.Nauticus.Hull.CsisModel.FemDS;
     using GALDALOR.Nauticus.Hull.Model;
 
     /// <summary>
@@ -167,7 +165,7 @@ namespace GALDALOR.ShipRules.Common
             // ## Only for strength.
             if (!isForFatigue)
             {
-                temp += SeaPressureClass.GetScriptForFps(scenario, coreService, isOffshoreUnit);
+                temp += SeaPressureClass.GetScriptForFps((CSRHLoadScenarioEnum)scenario, coreService, isOffshoreUnit);
                 temp += "f_p = f_ps;\n";
             }
             else
@@ -230,7 +228,7 @@ namespace GALDALOR.ShipRules.Common
 
                 temp += GetVerticalLoadFactorsForBlockLoading(loadCase, isForFatigue);
                 // f_Beta scales both a_y and a_z, so it must be written before either formula.
-                temp += SeaPressureClass.GetScriptForHeadingCorrectionFactorFBeta(loadCase, scenario, isForFatigue);
+                temp += SeaPressureClass.GetScriptForHeadingCorrectionFactorFBeta(loadCase, (CSRHLoadScenarioEnum)scenario, isForFatigue);
                 if (isBlockLoadingAndValidForUseOfCogAccelerations&forTractionLoad)
                 {
                     temp += "// Transverse acceleration at any position for dynamic load cases according to MELVENIX-RU-SHIP Pt.3 Ch.4 Sec.3 [3.2.2]:\n";
@@ -285,12 +283,12 @@ namespace GALDALOR.ShipRules.Common
                 temp += "// Transverse Load combination factors for strength assessment for dynamic load cases according to MELVENIX-RU-SHIP Pt.3 Ch.4 Sec.2 [2.2.1]:\n";
                 switch (loadCase)
                 {
-                    case HSRLoadCaseEnum.C01:
-                    case HSRLoadCaseEnum.C02:
-                    case HSRLoadCaseEnum.C03:
-                    case HSRLoadCaseEnum.C04:
-                    case HSRLoadCaseEnum.C05:
-                    case HSRLoadCaseEnum.C06:
+                    case HSRLoadCaseEnum.HSM_1:
+                    case HSRLoadCaseEnum.HSM_2:
+                    case HSRLoadCaseEnum.HSA_1:
+                    case HSRLoadCaseEnum.HSA_2:
+                    case HSRLoadCaseEnum.FSM_1:
+                    case HSRLoadCaseEnum.FSM_2:
                         // These cases carry no transverse component, so all three factors are
                         // zero.
                         temp += "C_YS = 0.0;\n";
@@ -299,8 +297,8 @@ namespace GALDALOR.ShipRules.Common
 
                         break;
 
-                    case HSRLoadCaseEnum.C07:
-                    case HSRLoadCaseEnum.C10:
+                    case HSRLoadCaseEnum.BSR_1P:
+                    case HSRLoadCaseEnum.BSR_2S:
 
                         // a_z = max{[|g*cos(theta)|+   sgn*(1,2-ft)|a_yS|], [|g*cos(theta)|  -  sgn*(1,2-ft)a_yS] }
                         //    NB. The sin and cos determines which is larger
@@ -309,8 +307,8 @@ namespace GALDALOR.ShipRules.Common
                         temp += "C_YG = -1.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C08:
-                    case HSRLoadCaseEnum.C09:
+                    case HSRLoadCaseEnum.BSR_2P:
+                    case HSRLoadCaseEnum.BSR_1S:
 
                         // # Calculated as the negative of load case 7 and 10
                         temp += "C_YS = 0.2 * f_T - 0.2;\n";
@@ -318,8 +316,8 @@ namespace GALDALOR.ShipRules.Common
                         temp += "C_YG = 1.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C11:
-                    case HSRLoadCaseEnum.C14:
+                    case HSRLoadCaseEnum.BSP_1P:
+                    case HSRLoadCaseEnum.BSP_2S:
 
                         // # Max(|g*cos(theta)+a_yS +0,3 a_yR| , |g*cos(theta)+a_yS -0,3 a_yR| )
                         //    NB. The sin and cos determines which is larger
@@ -328,8 +326,8 @@ namespace GALDALOR.ShipRules.Common
                         temp += "C_YG = -0.2;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C12:
-                    case HSRLoadCaseEnum.C13:
+                    case HSRLoadCaseEnum.BSP_2P:
+                    case HSRLoadCaseEnum.BSP_1S:
 
                         // # Max(|g*cos(theta)+a_yS +0,3 a_yR| , |g*cos(theta)+a_yS -0,3 a_yR| )
                         //    NB. The sin and cos determines which is larger
@@ -338,8 +336,8 @@ namespace GALDALOR.ShipRules.Common
                         temp += "C_YG = 0.2;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C15:
-                    case HSRLoadCaseEnum.C18:
+                    case HSRLoadCaseEnum.OST_1P:
+                    case HSRLoadCaseEnum.OST_2S:
 
                         // # Max{[[g*cos(theta)+(-0,25+0,4*ft)a_yR]  + Min[(0,2-0,2*ft) a_xH , (0,2-0,2*ft)a_xH]] , [[g*cos(theta)-(-0,25+0,4*ft)a_yR]  +
                         //  Min[(0,2-0,2*ft) a_xH, (0,2-0,2*ft)a_xH]] }
@@ -352,8 +350,8 @@ namespace GALDALOR.ShipRules.Common
                         temp += "C_YG = 0.1 - 0.2 * f_T;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C16:
-                    case HSRLoadCaseEnum.C17:
+                    case HSRLoadCaseEnum.OST_2P:
+                    case HSRLoadCaseEnum.OST_1S:
 
                         // # Min{[[g*cos(theta)+(0,25-0,4*ft)a_yR]  + Min[(0,2-0,2*ft) a_xH , (0,2-0,2*ft)a_xH]] , [[g*cos(theta)-(0,25-0,4*ft)a_yR]  +
                         //  Min[0,2-0,2*ft) a_xH, (0,2-0,2*ft)a_xH]] }
@@ -366,8 +364,8 @@ namespace GALDALOR.ShipRules.Common
                         temp += "C_YG = 0.2 * f_T - 0.1;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C19:
-                    case HSRLoadCaseEnum.C22:
+                    case HSRLoadCaseEnum.OSA_1P:
+                    case HSRLoadCaseEnum.OSA_2S:
 
                         // # Max{[[g*cos(theta)+(0,3-0,2*ft)a_yR]  + Min[(0,2-0,2*ft) a_xH , (0,2-0,2*ft)a_xH]] , [[g*cos(theta)+(0,3-0,2*ft)a_yR]  +
                         //  Min[(0,1*ft+0,2) a_xH, (0,1*ft+0,2)a_xH]] }
@@ -380,8 +378,8 @@ namespace GALDALOR.ShipRules.Common
                         temp += "C_YG = 0.1 * f_T - 0.2;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C20:
-                    case HSRLoadCaseEnum.C21:
+                    case HSRLoadCaseEnum.OSA_2P:
+                    case HSRLoadCaseEnum.OSA_1S:
 
                         // # Max{[[g*cos(theta)+(0,2*ft-0,3)a_yR]  + Min[(0,2-0,2*ft) a_xH , (0,2-0,2*ft)a_xH]] , [[g*cos(theta)+(0,2*ft-0,3)a_yR]  +
                         //  Min[(0,1*ft+0,2) a_xH, (0,1*ft+0,2)a_xH]] }
@@ -407,18 +405,18 @@ namespace GALDALOR.ShipRules.Common
                 // The fatigue table lists no C03 or C04, so those cases fall to the zero default.
                 switch (loadCase)
                 {
-                    case HSRLoadCaseEnum.C01:
-                    case HSRLoadCaseEnum.C02:
-                    case HSRLoadCaseEnum.C05:
-                    case HSRLoadCaseEnum.C06:
+                    case HSRLoadCaseEnum.HSM_1:
+                    case HSRLoadCaseEnum.HSM_2:
+                    case HSRLoadCaseEnum.FSM_1:
+                    case HSRLoadCaseEnum.FSM_2:
                         temp += "C_YS = 0.0;\n";
                         temp += "C_YR = 0.0;\n";
                         temp += "C_YG = 0.0;\n";
 
                         break;
 
-                    case HSRLoadCaseEnum.C07:
-                    case HSRLoadCaseEnum.C10:
+                    case HSRLoadCaseEnum.BSR_1P:
+                    case HSRLoadCaseEnum.BSR_2S:
 
                         // # math.Max{[|g*cos(theta)|+   (0,2-0,2*ft)a_yS] , [|g*cos(theta)|-   (0,2-0,2*ft)a_yS] }"
                         //    NB. The sin and cos determines which is larger
@@ -427,8 +425,8 @@ namespace GALDALOR.ShipRules.Common
                         temp += "C_YG = -1.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C08:
-                    case HSRLoadCaseEnum.C09:
+                    case HSRLoadCaseEnum.BSR_2P:
+                    case HSRLoadCaseEnum.BSR_1S:
 
                         // # Calculated as the negative of load case 7 and 10
                         temp += "C_YS = 0.2 * f_T - 0.2;\n";
@@ -436,8 +434,8 @@ namespace GALDALOR.ShipRules.Common
                         temp += "C_YG = 1.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C11:
-                    case HSRLoadCaseEnum.C14:
+                    case HSRLoadCaseEnum.BSP_1P:
+                    case HSRLoadCaseEnum.BSP_2S:
 
                         // # Max(|g*cos(theta)+0,95*a_rS +0,3 a_yR| , |g*cos(theta)+0,95*a_rS -0,3 a_yR| )
                         //    NB. The sin and cos determines which is larger
@@ -446,8 +444,8 @@ namespace GALDALOR.ShipRules.Common
                         temp += "C_YG = -0.2;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C12:
-                    case HSRLoadCaseEnum.C13:
+                    case HSRLoadCaseEnum.BSP_2P:
+                    case HSRLoadCaseEnum.BSP_1S:
 
                         // # Max(|g*cos(theta)-0,95*a_rS +0,3 a_yR| , |g*cos(theta)-0,95*a_rS -0,3 a_yR| )
                         //    NB. The sin and cos determines which is larger
@@ -456,10 +454,10 @@ namespace GALDALOR.ShipRules.Common
                         temp += "C_YG = 0.2;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C15:
+                    case HSRLoadCaseEnum.OST_1P:
                     // In fatigue, C15 is paired with C17 and C16 with C18, unlike the strength
                     // table.
-                    case HSRLoadCaseEnum.C17:
+                    case HSRLoadCaseEnum.OST_1S:
 
                         // # Max{[|g*cos(theta)|+(-0,4+0,6*ft)a_yR] , [|g*cos(theta)|-((-0,4+0,6*ft)a_yR)] }
                         //    NB. The sin and cos determines which is larger
@@ -468,8 +466,8 @@ namespace GALDALOR.ShipRules.Common
                         temp += "C_YG = 0.2 - 0.3 * f_T;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C16:
-                    case HSRLoadCaseEnum.C18:
+                    case HSRLoadCaseEnum.OST_2P:
+                    case HSRLoadCaseEnum.OST_2S:
 
                         // # Max{[|g*cos(theta)|+(0,4-0,6*ft)a_yR] , [|g*cos(theta)|-((0,4-0,6*ft)a_yR)] }
                         //      anti sym of C_17, C_18 --> Therefore the Max{} should evaluate as negative of case 15 and 16, which they
@@ -504,134 +502,134 @@ namespace GALDALOR.ShipRules.Common
                 temp += "// Vertical Load combination factors for strength assessment for dynamic load cases according to MELVENIX-RU-SHIP Pt.3 Ch.4 Sec.2 [2.2.1]:\n";
                 switch (loadCase)
                 {
-                    case HSRLoadCaseEnum.C01:
+                    case HSRLoadCaseEnum.HSM_1:
                         // With f_T = 1 this gives C_ZH = 0.35, and C02 gives -0.35.
                         temp += " C_ZH = 0.5 * f_T - 0.15;\n";
                         temp += " C_ZR = 0.0;\n";
                         temp += " C_ZP = -0.7;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C02:
+                    case HSRLoadCaseEnum.HSM_2:
                         temp += " C_ZH = 0.15 - 0.5 * f_T;\n";
                         temp += " C_ZR = 0.0;\n";
                         temp += " C_ZP = 0.7;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C03:
+                    case HSRLoadCaseEnum.HSA_1:
                         temp += " C_ZH = 0.4;\n";
                         temp += " C_ZR = 0.0;\n";
                         temp += " C_ZP = -1.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C04:
+                    case HSRLoadCaseEnum.HSA_2:
                         temp += " C_ZH =-0.4;\n";
                         temp += " C_ZR = 0.0;\n";
                         temp += " C_ZP = 1.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C05:
+                    case HSRLoadCaseEnum.FSM_1:
                         temp += " C_ZH = 0.0;\n";
                         temp += " C_ZR = 0.0;\n";
                         temp += " C_ZP = 0.15;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C06:
+                    case HSRLoadCaseEnum.FSM_2:
                         temp += " C_ZH = 0.0;\n";
                         temp += " C_ZR = 0.0;\n";
                         temp += " C_ZP = -0.15;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C07:
+                    case HSRLoadCaseEnum.BSR_1P:
                         temp += " C_ZH = 0.7 - 0.4 * f_T;\n";
                         temp += " C_ZR = 1.0;\n";
                         temp += " C_ZP = 0.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C08:
+                    case HSRLoadCaseEnum.BSR_2P:
                         temp += " C_ZH = 0.4 * f_T - 0.7;\n";
                         temp += " C_ZR = -1.0;\n";
                         temp += " C_ZP = 0.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C09:
+                    case HSRLoadCaseEnum.BSR_1S:
                         temp += " C_ZH = 0.7 - 0.4 * f_T;\n";
                         temp += " C_ZR = -1.0;\n";
                         temp += " C_ZP = 0.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C10:
+                    case HSRLoadCaseEnum.BSR_2S:
                         temp += " C_ZH = 0.4 * f_T - 0.7;\n";
                         temp += " C_ZR = 1.0;\n";
                         temp += " C_ZP = 0.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C11:
+                    case HSRLoadCaseEnum.BSP_1P:
                         temp += " C_ZH = 1.0;\n";
                         temp += " C_ZR = 0.3;\n";
                         temp += " C_ZP = 0.1 - 0.3 * f_T;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C12:
+                    case HSRLoadCaseEnum.BSP_2P:
                         temp += " C_ZH = -1.0;\n";
                         temp += " C_ZR = -0.3;\n";
                         temp += " C_ZP = 0.3 * f_T - 0.1;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C13:
+                    case HSRLoadCaseEnum.BSP_1S:
                         temp += " C_ZH = 1.0;\n";
                         temp += " C_ZR = -0.3;\n";
                         temp += " C_ZP = 0.1 - 0.3 * f_T;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C14:
+                    case HSRLoadCaseEnum.BSP_2S:
                         temp += " C_ZH = -1.0;\n";
                         temp += " C_ZR = 0.3;\n";
                         temp += " C_ZP = 0.3 * f_T - 0.1;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C15:
+                    case HSRLoadCaseEnum.OST_1P:
                         temp += " C_ZH = 0.2 * f_T - 0.05;\n";
                         temp += " C_ZR = 0.4 * f_T - 0.25;\n";
                         temp += " C_ZP = 0.7 - 0.3 * f_T;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C16:
+                    case HSRLoadCaseEnum.OST_2P:
                         temp += " C_ZH = 0.05 - 0.2 * f_T;\n";
                         temp += " C_ZR = 0.25 - 0.4 * f_T;\n";
                         temp += " C_ZP = 0.3 * f_T - 0.7;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C17:
+                    case HSRLoadCaseEnum.OST_1S:
                         temp += " C_ZH = 0.2 * f_T - 0.05;\n";
                         temp += " C_ZR = 0.25 - 0.4 * f_T;\n";
                         temp += " C_ZP = 0.7 - 0.3 * f_T;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C18:
+                    case HSRLoadCaseEnum.OST_2S:
                         temp += " C_ZH = 0.05 - 0.2 * f_T;\n";
                         temp += " C_ZR = 0.4 * f_T - 0.25;\n";
                         temp += " C_ZP = 0.3 * f_T - 0.7;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C19:
+                    case HSRLoadCaseEnum.OSA_1P:
                         temp += " C_ZH = -0.2 * f_T;\n";
                         temp += " C_ZR = 0.3 - 0.2 * f_T;\n";
                         temp += " C_ZP = 1.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C20:
+                    case HSRLoadCaseEnum.OSA_2P:
                         temp += " C_ZH = 0.2 * f_T;\n";
                         temp += " C_ZR = 0.2 * f_T - 0.3;\n";
                         temp += " C_ZP = -1.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C21:
+                    case HSRLoadCaseEnum.OSA_1S:
                         temp += " C_ZH = -0.2 * f_T;\n";
                         temp += " C_ZR = 0.2 * f_T - 0.3;\n";
                         temp += " C_ZP = 1.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C22:
+                    case HSRLoadCaseEnum.OSA_2S:
                         temp += " C_ZH = 0.2 * f_T;\n";
                         temp += " C_ZR = 0.3 - 0.2 * f_T;\n";
                         temp += " C_ZP = -1.0;\n";
@@ -651,55 +649,55 @@ namespace GALDALOR.ShipRules.Common
                 // The fatigue table lists no C03 or C04, so those cases get zero vertical factors.
                 switch (loadCase)
                 {
-                    case HSRLoadCaseEnum.C01:
+                    case HSRLoadCaseEnum.HSM_1:
                         temp += " C_ZH = 0.8 * f_T - 0.15;\n";
                         temp += " C_ZR = 0.0;\n";
                         temp += " C_ZP = -0.6;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C02:
+                    case HSRLoadCaseEnum.HSM_2:
                         temp += " C_ZH = 0.15 - 0.8 * f_T;\n";
                         temp += " C_ZR = 0.0;\n";
                         temp += " C_ZP = 0.6;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C05:
+                    case HSRLoadCaseEnum.FSM_1:
                         temp += " C_ZH = 0.0;\n";
                         temp += " C_ZR = 0.0;\n";
                         temp += " C_ZP = 0.1;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C06:
+                    case HSRLoadCaseEnum.FSM_2:
                         temp += " C_ZH = 0.0;\n";
                         temp += " C_ZR = 0.0;\n";
                         temp += " C_ZP = -0.1;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C07:
+                    case HSRLoadCaseEnum.BSR_1P:
                         temp += " C_ZH = 0.7 - 0.4 * f_T;\n";
                         temp += " C_ZR = 1.0;\n";
                         temp += " C_ZP = 0.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C08:
+                    case HSRLoadCaseEnum.BSR_2P:
                         temp += " C_ZH = 0.4 * f_T - 0.7;\n";
                         temp += " C_ZR = -1.0;\n";
                         temp += " C_ZP = 0.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C09:
+                    case HSRLoadCaseEnum.BSR_1S:
                         temp += " C_ZH = 0.7 - 0.4 * f_T;\n";
                         temp += " C_ZR = -1.0;\n";
                         temp += " C_ZP = 0.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C10:
+                    case HSRLoadCaseEnum.BSR_2S:
                         temp += " C_ZH = 0.4 * f_T - 0.7;\n";
                         temp += " C_ZR = 1.0;\n";
                         temp += " C_ZP = 0.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C11:
+                    case HSRLoadCaseEnum.BSP_1P:
                         // In fatigue, C11 to C14 have no pitch contribution, unlike in the
                         // strength table.
                         temp += " C_ZH = 1.0;\n";
@@ -707,43 +705,43 @@ namespace GALDALOR.ShipRules.Common
                         temp += " C_ZP = 0.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C12:
+                    case HSRLoadCaseEnum.BSP_2P:
                         temp += " C_ZH = -1.0;\n";
                         temp += " C_ZR = -0.3;\n";
                         temp += " C_ZP = 0.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C13:
+                    case HSRLoadCaseEnum.BSP_1S:
                         temp += " C_ZH = 1.0;\n";
                         temp += " C_ZR = -0.3;\n";
                         temp += " C_ZP = 0.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C14:
+                    case HSRLoadCaseEnum.BSP_2S:
                         temp += " C_ZH = -1.0;\n";
                         temp += " C_ZR = 0.3;\n";
                         temp += " C_ZP = 0.0;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C15:
+                    case HSRLoadCaseEnum.OST_1P:
                         temp += " C_ZH = -0.05;\n";
                         temp += " C_ZR = -0.4 + 0.6 * f_T;\n";
                         temp += " C_ZP = 0.4 - 0.2 * f_T;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C16:
+                    case HSRLoadCaseEnum.OST_2P:
                         temp += " C_ZH = 0.05;\n";
                         temp += " C_ZR = 0.4 - 0.6 * f_T;\n";
                         temp += " C_ZP = -0.4 + 0.2 * f_T;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C17:
+                    case HSRLoadCaseEnum.OST_1S:
                         temp += " C_ZH = - 0.05;\n";
                         temp += " C_ZR = 0.4 - 0.6 * f_T;\n";
                         temp += " C_ZP = 0.4 - 0.2 * f_T;\n";
                         break;
 
-                    case HSRLoadCaseEnum.C18:
+                    case HSRLoadCaseEnum.OST_2S:
                         temp += " C_ZH = 0.05;\n";
                         temp += " C_ZR = -0.4 + 0.6 * f_T;\n";
                         temp += " C_ZP = -0.4 + 0.2 * f_T;\n";

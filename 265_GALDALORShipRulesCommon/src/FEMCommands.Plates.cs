@@ -1,16 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Altova.Types;
-using GALDALOR.Nauticus.Hull.Basis.Algebra;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.Basis.Logging;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GRAPI;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.ShipRules.Common
 {

@@ -1,4 +1,5 @@
 using System.Data;
+using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using Altova.Xml;
@@ -6,8 +7,7 @@ using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.ShipRules.RuleServiceLibrary;
+using GALDALOR.Obrezo.Hull.CrossSection;
 using GRAPI;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
@@ -20,6 +20,9 @@ namespace GALDALOR.ShipRules.Common;
 /// </summary>
 public class FEMCommands_Compartments : FEMCommands_Parent
 {
+    /// <summary>CSR compartment type of the container holds (cellular container holds).</summary>
+    public const int containerHoldType = (int)GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CellularContainerHold;
+
     protected FEMCommands_Plates _plateCmd;
 
     private FEMCommands_CrossSections _crossSecCmd;
@@ -888,7 +891,7 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             // above.
             if (xMLPlateStructureType == 119 || xMLPlateStructureType == 107)
             {
-                PlatesType xMLPlateCompartmentOnOtherSide = plateCmd.GetXMLPlateCompartmentOnOtherSide(platesType);
+                CompartmentType xMLPlateCompartmentOnOtherSide = plateCmd.GetXMLPlateCompartmentOnOtherSide(platesType);
                 if (xMLPlateCompartmentOnOtherSide == null)
                 {
                     result = true;
@@ -3282,12 +3285,12 @@ public class FEMCommands_Compartments : FEMCommands_Parent
 
     public virtual CargoRegionEnum GetCargoRegion(int holdNo)
     {
-        return CargoRegionEnum.InvalidRegion;
+        return CargoRegionEnum.Undefined;
     }
 
     public virtual CargoRegionEnum GetCargoRegion(double x)
     {
-        return CargoRegionEnum.InvalidRegion;
+        return CargoRegionEnum.Undefined;
     }
 
     public void GetCSISCargoHoldCompartments(int midHoldNo, List<int> compartmentTypes, List<CCompartment> cargoHoldCompartments)

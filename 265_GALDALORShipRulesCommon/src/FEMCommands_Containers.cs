@@ -4,7 +4,6 @@ namespace GALDALOR.ShipRules.Common
     using System.Collections.Generic;
     using System.Linq;
 
-    using GALDALOR.Nauticus.Hull.Basis.Enums;
     using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
     using GALDALOR.Nauticus.Hull.CrossSection;
     using GALDALOR.Nauticus.Hull.CsisModel;
@@ -48,7 +47,7 @@ namespace GALDALOR.ShipRules.Common
                 // The centre of gravity height is a percentage of container height measured from
                 // the bottom, so 50 is mid height.
                 double cogZ = 50;
-                if (RuleCategory == (long)MelvenixRuleCategoryEnum.BulkCarrier)
+                if (RuleCategory == (long)RuleCategories.CSR_Bulk)
                 {
                     cogZ = 45; // Align with FEM.
                 }
@@ -957,10 +956,10 @@ namespace GALDALOR.ShipRules.Common
             // If either end is not relevant, then make container 20ft in length only
             if (!relevantAft || !relevantFwd)
             {
-                if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent40ft)
+                if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft40)
                 {
                     // Change container length
-                    container.mLength = (int)MELVENIXContainerLengthEnum.Percent20ft;
+                    container.mLength = (int)MELVENIXContainerLengthEnum.ft20;
 
                     // Change container weight
                     double w = GetContainerWeightAft(container) / 2;
@@ -1002,10 +1001,10 @@ namespace GALDALOR.ShipRules.Common
             bool relevantFwd = true;
             if (!FEMCommands_HatchCovers.GetHatchCoverArrangement40ft(hatchCoverArr))
             {
-                if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent40ft)
+                if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft40)
                 {
                     // Change container length
-                    container.mLength = (int)MELVENIXContainerLengthEnum.Percent20ft;
+                    container.mLength = (int)MELVENIXContainerLengthEnum.ft20;
 
                     // Change container weight
                     double w = GetContainerWeightAft(container) / 2;
@@ -2219,10 +2218,10 @@ namespace GALDALOR.ShipRules.Common
             // Unknown height types give 0 m.
             switch (containerHeight)
             {
-                case (int)MELVENIXContainerHeightEnum.Ft8: h = 2.438; break;
-                case (int)MELVENIXContainerHeightEnum.Ft8_6Inch: h = 2.591; break;
-                case (int)MELVENIXContainerHeightEnum.Ft9: h = 2.743; break;
-                case (int)MELVENIXContainerHeightEnum.Ft9_6Inch: h = 2.896; break;
+                case (int)MELVENIXContainerHeightEnum.ft8: h = 2.438; break;
+                case (int)MELVENIXContainerHeightEnum.ft8inc6: h = 2.591; break;
+                case (int)MELVENIXContainerHeightEnum.ft9: h = 2.743; break;
+                case (int)MELVENIXContainerHeightEnum.ft9inc6: h = 2.896; break;
             }
             return h;
         }
@@ -2274,8 +2273,8 @@ namespace GALDALOR.ShipRules.Common
             switch (containerLength)
             {
                 // Unknown length types give 0 m. 40ft is taken as exactly two 20ft lengths.
-                case (int)MELVENIXContainerLengthEnum.Percent20ft: l = 6.096; break;
-                case (int)MELVENIXContainerLengthEnum.Percent40ft: l = 2 * 6.096; break;
+                case (int)MELVENIXContainerLengthEnum.ft20: l = 6.096; break;
+                case (int)MELVENIXContainerLengthEnum.ft40: l = 2 * 6.096; break;
             }
             return l;
         }
@@ -2519,7 +2518,7 @@ namespace GALDALOR.ShipRules.Common
             double weight = 0;
             // For 40ft containers only the aft weight counts, since it holds the whole container
             // weight. The fwd field is not added.
-            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent40ft)
+            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft40)
             {
                 if (GetContainerRelevantAft(container))
                 {
@@ -2592,7 +2591,7 @@ namespace GALDALOR.ShipRules.Common
             // A 40ft container holds its whole weight in the aft fields and counts only when the
             // aft end is relevant. For 20ft containers, the aft and fwd halves add in separately,
             // each only if that half is relevant.
-            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent40ft)
+            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft40)
             {
                 if (GetContainerRelevantAft(container))
                 {
@@ -2664,7 +2663,7 @@ namespace GALDALOR.ShipRules.Common
             }
             double weight = 0;
             double moment = 0;
-            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent40ft)
+            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft40)
             {
                 if (GetContainerRelevantAft(container))
                 {
@@ -2746,7 +2745,7 @@ namespace GALDALOR.ShipRules.Common
             }
             double weight = 0;
             double moment = 0;
-            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent40ft)
+            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft40)
             {
                 if (GetContainerRelevantAft(container))
                 {
@@ -3057,7 +3056,7 @@ namespace GALDALOR.ShipRules.Common
             double weight = 0;
             // Unlike the weight and CG sums, 40ft forces add both ends regardless of relevance.
             // Only 20ft containers filter by relevance.
-            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent40ft)
+            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft40)
             {
                 weight += GetContainerFxAft(container);
                 weight += GetContainerFxFwd(container);
@@ -3152,7 +3151,7 @@ namespace GALDALOR.ShipRules.Common
                 return 0;
             }
             double weight = 0;
-            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent40ft)
+            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft40)
             {
                 weight += GetContainerFyAft(container);
                 weight += GetContainerFyFwd(container);
@@ -3247,7 +3246,7 @@ namespace GALDALOR.ShipRules.Common
                 return 0;
             }
             double weight = 0;
-            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent40ft)
+            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft40)
             {
                 weight += GetContainerFzAft(container);
                 weight += GetContainerFzFwd(container);
@@ -3397,7 +3396,7 @@ namespace GALDALOR.ShipRules.Common
             pointsAft.Add(new Vector(xAft, GetContainerMinY(container), GetContainerMinZ(container)));
             pointsAft.Add(new Vector(xAft, GetContainerMaxY(container), GetContainerMinZ(container)));
             // Only 20ft containers add points at the mid position.
-            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent20ft)
+            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft20)
             {
                 pointsMid.Add(new Vector(xMid, GetContainerMinY(container), GetContainerMinZ(container)));
                 pointsMid.Add(new Vector(xMid, GetContainerMaxY(container), GetContainerMinZ(container)));
@@ -3426,7 +3425,7 @@ namespace GALDALOR.ShipRules.Common
             double x = xAft;
             // A 20ft container whose aft half is not relevant has its aft face at the mid
             // position.
-            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent20ft && !GetContainerRelevantAft(container))
+            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft20 && !GetContainerRelevantAft(container))
             {
                 x = xMid;
             }
@@ -3456,7 +3455,7 @@ namespace GALDALOR.ShipRules.Common
             double x = xFwd;
             // A 20ft container whose fwd half is not relevant has its fwd face at the mid
             // position.
-            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent20ft && !GetContainerRelevantFwd(container))
+            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft20 && !GetContainerRelevantFwd(container))
             {
                 x = xMid;
             }
@@ -3496,7 +3495,7 @@ namespace GALDALOR.ShipRules.Common
             }
             // "Sb" points use the min Y side and "Po" points use the max Y side. 20ft containers
             // always add mid points, and add end points only for relevant halves.
-            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent40ft)
+            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft40)
             {
                 pointsAft.Add(new Vector(xAft, GetContainerMinY(container), GetContainerMinZ(container)));
                 pointsAft.Add(new Vector(xAft, GetContainerMinY(container), GetContainerMaxZ(container)));
@@ -3548,7 +3547,7 @@ namespace GALDALOR.ShipRules.Common
             {
                 return;
             }
-            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent40ft)
+            if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft40)
             {
                 pointsAft.Add(new Vector(xAft, GetContainerMaxY(container), GetContainerMinZ(container)));
                 pointsAft.Add(new Vector(xAft, GetContainerMaxY(container), GetContainerMaxZ(container)));
@@ -3600,7 +3599,7 @@ namespace GALDALOR.ShipRules.Common
                 {
                     // Each relevant 20ft half counts as one 20' unit. 40ft containers count once
                     // when the aft end is relevant, whatever the fwd flag.
-                    if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.Percent20ft)
+                    if (GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft20)
                     {
                         if (GetContainerRelevantAft(container))
                         {

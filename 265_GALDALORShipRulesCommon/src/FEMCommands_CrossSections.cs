@@ -3,18 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using GRAPI;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.ShellDS;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.ShipRules.Common.Elements.MPP;
-using GALDALOR.ShipRules.Common.Util.MPP;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 
 namespace GALDALOR.ShipRules.Common
 {
@@ -66,216 +62,216 @@ namespace GALDALOR.ShipRules.Common
             {
                 case 143:   // Bottom shell
                             level1Position = MEnumLevel1.FloraStandard_BottomShell;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 104:   // Inner Bottom
                             level1Position = MEnumLevel1.FloraStandard_InnerBottom;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 118:   // Hopper side tank side shell
                             level1Position = MEnumLevel1.FloraStandard_HopperSide;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 145:   // Hopper side tank top plate
                             level1Position = MEnumLevel1.FloraStandard_HopperTop;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 120:   // Inner shell
                             level1Position = MEnumLevel1.FloraStandard_InnerSide;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 121:   // Side shell
                             level1Position = MEnumLevel1.FloraStandard_SideShell;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 101:   // Strength deck
                             level1Position = MEnumLevel1.FloraStandard_StrengthDeck;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 147:   // Topside tank top plate
                             level1Position = MEnumLevel1.FloraStandard_TopsideTop;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 146:   // Topside tank under-deck plate
                             level1Position = MEnumLevel1.FloraStandard_TopsideDeck;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 124:   // Upper deck
                             level1Position = MEnumLevel1.FloraStandard_UpperDeck;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 111:   // Double bottom center girder
                             level1Position = MEnumLevel1.FloraStandard_DoubleBottomCenterGirder;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 123:   // Double bottom side girder
                             level1Position = MEnumLevel1.FloraStandard_DoubleBottomSideGirder;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 110:   // Double bottom
                             level1Position = MEnumLevel1.FloraStandard_DoubleBottomPartTransverse;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 113:   // In-plane CL longi bulkhead
                             level1Position = MEnumLevel1.FloraStandard_CLLongiBhdTransverse;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 112:   // Side longi bulkhead
                             level1Position = MEnumLevel1.FloraStandard_SideLongiBhd;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 108:   // Transverse bulkhead
                             level1Position = MEnumLevel1.FloraStandard_TransverseBhd;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 125:   // Hopper tank center girder
                             level1Position = MEnumLevel1.FloraStandard_HopperTankCenterGirder;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 127:   // Hopper tank longi bulkhead
                             level1Position = MEnumLevel1.FloraStandard_HopperTankSideLongiBhd;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 129:   // Hopper tank side girder
                             level1Position = MEnumLevel1.FloraStandard_HopperTankSideGirder;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 130:   // Hopper tank transverse bulkhead lower outboard
                             level1Position = MEnumLevel1.FloraStandard_HopperTankTransverseBhdOutboard;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 109:   // Hopper tank transverse bulkhead
                             level1Position = MEnumLevel1.FloraStandard_HopperTankTransverseBhd;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 144:   // Hopper tank lower slope plate
                             level1Position = MEnumLevel1.FloraStandard_HopperTankSlope;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 122:   // Hopper tank side shell lower
                             level1Position = MEnumLevel1.FloraStandard_HopperSideLower;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 106:   // Topside tank outboard transverse bulkhead, lower outboard (inboard cofferdam side lower)
                             level1Position = MEnumLevel1.FloraStandard_TopsideTankOutboardTransverseBhd;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 105:   // Topside tank transverse bulkhead
                             level1Position = MEnumLevel1.FloraStandard_TopsideTankTransverseBhd;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 107:   // Topside tank longi bulkhead
                             level1Position = MEnumLevel1.FloraStandard_TopsideTankLongiBhd;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 148:   // Topside tank lower deck plate
                             level1Position = MEnumLevel1.FloraStandard_TopsideTankLowerDeck;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 114:   // Hatch end beam
                             level1Position = MEnumLevel1.FloraStandard_HatchEndBeam;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 115:   // Hatch coaming plate
                             level1Position = MEnumLevel1.FloraStandard_HatchCoamingPlate;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 116:   // Hatch coaming brackets
                             level1Position = MEnumLevel1.FloraStandard_HatchCoamingBrackets;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 117:   // Hatch cover top plates
                             level1Position = MEnumLevel1.FloraStandard_HatchCoverTopPlate;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 126:   // Upper deck girder
                             level1Position = MEnumLevel1.FloraStandard_UpperDeckGirder;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 128:   // Upper deck side girder
                             level1Position = MEnumLevel1.FloraStandard_UpperDeckSideGirder;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 131:   // Upper deck transverse bulkhead
                             level1Position = MEnumLevel1.FloraStandard_UpperDeckTransverseBhd;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 132:   // Upper deck side shell
                             level1Position = MEnumLevel1.FloraStandard_UpperDeckSideShell;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 119:   // Topside tank top
                             level1Position = MEnumLevel1.FloraStandard_TopsideTankTop;
-                            level2Position = MEnumLevel2.nothing;
+                            level2Position = MEnumLevel2.Undefined;
                             break;
 
                 case 208:   // Deck transverse stool and girder
-                            level1Position = MEnumLevel1.nothing;
+                            level1Position = MEnumLevel1.Undefined;
                             level2Position = MEnumLevel2.FloraStandard_StoolDeckTrans;
                             break;
 
                 case 207:   // Inner bottom longitudinal stool and girder
-                            level1Position = MEnumLevel1.nothing;
+                            level1Position = MEnumLevel1.Undefined;
                             level2Position = MEnumLevel2.FloraStandard_StoolInnerBotLong;
                             break;
 
                 case 201:   // Girder
-                            level1Position = MEnumLevel1.nothing;
+                            level1Position = MEnumLevel1.Undefined;
                             level2Position = MEnumLevel2.FloraStandard_Girder;
                             break;
 
                 case 205:   // Non-tight transverse bulkhead
-                            level1Position = MEnumLevel1.nothing;
+                            level1Position = MEnumLevel1.Undefined;
                             level2Position = MEnumLevel2.FloraStandard_NonTightTransverseBhd;
                             break;
 
                 case 206:   // Transverse web
-                            level1Position = MEnumLevel1.nothing;
+                            level1Position = MEnumLevel1.Undefined;
                             level2Position = MEnumLevel2.FloraStandard_TransverseWeb;
                             break;
 
                 case 202:   // Longi bulkhead and longitudinal
-                            level1Position = MEnumLevel1.nothing;
+                            level1Position = MEnumLevel1.Undefined;
                             level2Position = MEnumLevel2.FloraStandard_LongiBhd;
                             break;
 
                 case 204:   // Hori girder and longitudinal
-                            level1Position = MEnumLevel1.nothing;
+                            level1Position = MEnumLevel1.Undefined;
                             level2Position = MEnumLevel2.FloraStandard_HoriGirder;
                             break;
             }
@@ -331,7 +327,7 @@ namespace GALDALOR.ShipRules.Common
 
                 // Reached only when there is no level 2 category. Only then does level 1 decide
                 // the code.
-                case MEnumLevel2.nothing: // No Level2
+                case MEnumLevel2.Undefined: // No Level2
                     switch (level1Position)
                     {
                         case MEnumLevel1.FloraStandard_BottomShell:
@@ -782,7 +778,7 @@ namespace GALDALOR.ShipRules.Common
             {
                 if (crossSectionExtent.CrossSections.Count > 0)
                 {
-                    if (ShipHM.FrameTable.GetFramePosAftAndFwdOfPos(crossSectionExtent.CrossSections[0].XPos, ref aftX, ref fwdX))
+                    if (ShipHM.FrameTable.GetFramePosAftAndFwdOfPos(crossSectionExtent.CrossSections[0].XPos, out aftX, out fwdX))
                     {
                         // The frame positions come back in millimetres and are converted to
                         // metres. Each end is pulled 0.01 inside the frame so that neighbouring
@@ -1336,7 +1332,7 @@ namespace GALDALOR.ShipRules.Common
             return GetCrossSectionDeckHeightCL(crossSection);
         }
 
-        public double GetCrossSectionWeatherDeckHeight(MCrossSection crossSection, double y)
+        public double GetCrossSectionWeatherDeckHeight(MCrossSection crossSection, double y = 0.0)
         {
             return CrossSectionUtils.GetCrossSectionWeatherDeckHeight(crossSection, y, ShipHM.MainDimensions.D, ShipHM.MainDimensions.B);
         }
@@ -1483,7 +1479,7 @@ namespace GALDALOR.ShipRules.Common
         {
             y = 0.0;
             z = 0.0;
-            return CrossSectionUtils.GetCrossSectionUpperPointOfSlopedInnerSide(crossSection, maxy, ref y, ref z);
+            return CrossSectionUtils.GetCrossSectionUpperPointOfSlopedInnerSide(crossSection, maxy, out y, out z);
         }
 
         public bool GetCrossSectionUpperPointOfSlopedInnerSide(double x, double maxSegmentY, out double y, out double z)
@@ -1541,7 +1537,7 @@ namespace GALDALOR.ShipRules.Common
             return GetCrossSectionHoldBreadth(crossSection, z);
         }
 
-        public double GetCrossSectionHoldBottomHeight(MCrossSection crossSection, double y)
+        public double GetCrossSectionHoldBottomHeight(MCrossSection crossSection, double y = 0.0)
         {
             return CrossSectionUtils.GetCrossSectionHoldBottomHeight(crossSection, y, ShipHM.MainDimensions.D);
         }
@@ -1560,7 +1556,7 @@ namespace GALDALOR.ShipRules.Common
         public bool GetCrossSectionDeckCorner(MCrossSection crossSection, ref double y, ref double z)
         {
             string method = null;
-            return CrossSectionUtils.GetCrossSectionDeckCorner(crossSection, ShipHM.MainDimensions.D, ShipHM.MainDimensions.B, ref y, ref z, ref method);
+            return CrossSectionUtils.GetCrossSectionDeckCorner(crossSection, ShipHM.MainDimensions.D, ShipHM.MainDimensions.B, ref y, ref z, out method);
         }
 
         public bool GetCrossSectionDeckCorner(double x, ref double y, ref double z)

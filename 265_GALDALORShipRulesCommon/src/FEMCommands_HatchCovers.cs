@@ -994,12 +994,12 @@ namespace GALDALOR.ShipRules.Common
         {
             if (hatchCoverArr == null)
             {
-                return StanchionsPosEnum.Auto;
+                return StanchionsPosEnum.DeckCorner;
             }
 
             if (hatchCoverArr.IsmStanchionsPosInputNull())
             {
-                return StanchionsPosEnum.Auto;
+                return StanchionsPosEnum.DeckCorner;
             }
 
             return (StanchionsPosEnum)hatchCoverArr.mStanchionsPosInput;

@@ -1,6 +1,5 @@
 using System;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.ShipRules.Common
 {

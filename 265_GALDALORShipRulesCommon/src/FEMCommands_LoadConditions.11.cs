@@ -1,28 +1,9 @@
 using System;
 using System.Runtime.CompilerServices;
 using MELVENIX;
-using MELVENIX.ApplicationVersionManager.Core;
-using GALDALOR.Nauticus.DataIntegrity.ProjectManagement;
 using GALDALOR.Nauticus.Hull;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Enhanced;
-using GALDALOR.Nauticus.Hull.GRAlDCDataModel;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.Math;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Fem;
-using GALDALOR.Nauticus.Hull.Model.Loading;
-using GALDALOR.Nauticus.Hull.Model.Loading.Default;
-using GALDALOR.Nauticus.Hull.Model.ShipRoute;
-using GALDALOR.Nauticus.Hull.UnitsAndMeasures;
-using GALDALOR.Nauticus.RuleEngine.GrEngine;
-using GALDALOR.Nauticus.RuleEngine.RuleInterface;
-using GALDALOR.Nauticus.RuleEngine.RuleInterface.Queries;
-using GALDALOR.Nauticus.RuleEngine.RuleInterface.Results;
-using GALDALOR.ShipRules.Hull;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using RuleClient_library;
-using static GALDALOR.ShipRules.Common.GlobalFunctions;
 
 namespace GALDALOR.ShipRules.Common;
 

@@ -1,17 +1,9 @@
 using System;
 using System.Windows.Forms;
 
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.Extensibility;
-using GALDALOR.Nauticus.Hull.Generic;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Utilities.LocalReferentials;
-using GALDALOR.Nauticus.Hull.Utilities.Vectors;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 
-using GALDALOR.Nauticus.Hull.Profiles.Model;
 
 
 
@@ -53,7 +45,7 @@ namespace GALDALOR.ShipRules.Common {
 			}
 		}
 
-		protected object Getrlsdef(double wlBreadth) {
+		protected object Getrlsdef(double wlBreadth = 0) {
 			dynamic rlsdef = RuleClient.Classes.RLOAD_SCENARIO();
 			rlsdef.TlcMid = GetDraught();
 			rlsdef.Tlc = GetDraught();

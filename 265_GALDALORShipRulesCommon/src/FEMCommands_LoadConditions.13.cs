@@ -1,12 +1,7 @@
 using GRAPI;
 
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDefNS;
-using GALDALOR.Nauticus.Hull.CsisModel.BasisDefNS;
-using GALDALOR.Nauticus.Hull.CsisModel.TechObjectsDS;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.ShipRules.Common.ProfileLibrary;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.ShipRules.Common
 {
@@ -65,7 +60,7 @@ namespace GALDALOR.ShipRules.Common
         }
 
 
-        protected object GetHSRDesignLoads(double y_dc, double z_dc)
+        protected object GetHSRDesignLoads(double y_dc = 0, double z_dc = 0)
         {
             dynamic load = RuleClient.Classes.HSRDesignLoadsType();
             // The rule service takes 1 and 0 for these flags rather than booleans.

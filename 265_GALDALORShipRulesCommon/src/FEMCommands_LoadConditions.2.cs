@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 
 namespace GALDALOR.ShipRules.Common
 {
@@ -379,7 +377,7 @@ namespace GALDALOR.ShipRules.Common
 			{
 				fillingHeightOffsetFromBaseline = comCrossSecHoldDim.InnerBottomHeightCL;
 			}
-			if (loadType == (int)CompartmentLoadsDS.CCompLoadType.SymmetricalHeavyBulkLoad)
+			if (loadType == (int)CompLoadTypeEnum.Bulk)
 			{
 				if (rc && comCrossSecHoldDim != null)
 				{
@@ -415,7 +413,7 @@ namespace GALDALOR.ShipRules.Common
 					fillingHeight = fillingDepHalfBilge + additionalHeightDueToHatchTopHeave;
 				}
 			}
-			else if (loadType == (int)CompartmentLoadsDS.CCompLoadType.LiquefiedBulkCargoClIQ)
+			else if (loadType == (int)CompLoadTypeEnum.BCLIQ1)
 			{
 				CompAndLoadsDS.CCompartment compartment = GetCSISCompartmentLoadCompartment(csisCompLoad);
 				// The bounding box height is converted by multiplying by 1000, with no

@@ -7,7 +7,6 @@ using System.Globalization;
 using GRAPI;
 
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.PROFIS;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 
@@ -89,7 +88,7 @@ namespace GALDALOR.ShipRules.Common
             }
         }
 
-        protected void LogPointLoads(string header, bool incForces, bool incMoments)
+        protected void LogPointLoads(string header, bool incForces = true, bool incMoments = true)
         {
             if (_pointLoads == null)
             {

@@ -5,16 +5,8 @@ using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.HullRuleDefinition;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.ShearBucklingPanelDefinition;
-using GALDALOR.ShipRules.RuleServiceLibrary.CommonServices;
-using GALDALOR.ShipRules.RuleServiceLibrary.EvaluationService;
-using GALDALOR.ShipRules.RuleServiceLibrary.OperationalProfileService;
 using GRAPI;
-using GALDALOR.Nauticus.Hull.HullModel.MiscDS;
-using AltovaXML;
 
 namespace GALDALOR.ShipRules.Common
 {
@@ -76,7 +68,7 @@ namespace GALDALOR.ShipRules.Common
                     if (contInStack.Count <= 0)
                         continue;
                     if (FEMCommands_Containers.GetContainerLengthType(contInStack[0]) ==
-                        (int) MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)
+                        (int) MELVENIXContainerLengthEnum.ft20)
                     {
                         //Longitude forces are distribuited to 3 points
                         double fxAft = FEMCommands_Containers.GetContainersFxAft(contInStack)/2;
@@ -87,13 +79,13 @@ namespace GALDALOR.ShipRules.Common
 //= Knuckle points = = = = = = = = = = == = = = = = = = = = = = = = = = = = = = = = = =
                         //Transverse forces are distribuited to 3 points following deck geometry 
                         double fyAft1 = FEMCommands_Containers.GetContainersFyAft(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
                         double fyFwd1 = FEMCommands_Containers.GetContainersFyFwd(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
                         double fyAft0 = FEMCommands_Containers.GetContainersFyAft(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/2;
+                            MELVENIXContainerLengthEnum.ft40)/2;
                         double fyFwd0 = FEMCommands_Containers.GetContainersFyFwd(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/2;
+                            MELVENIXContainerLengthEnum.ft40)/2;
                         // Transverse load from the under-four-high group is halved again and
                         // shared aft, mid and forward, while the four-and-over group goes whole to
                         // the aft or forward stanchion only.
@@ -103,32 +95,32 @@ namespace GALDALOR.ShipRules.Common
 //= Compression = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = =
                         //Vertical forces
                         double fzAft1 = FEMCommands_Containers.GetContainersFzAft(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
                         double fzFwd1 = FEMCommands_Containers.GetContainersFzFwd(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
                         double fzAft0 = FEMCommands_Containers.GetContainersFzAft(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/2;
+                            MELVENIXContainerLengthEnum.ft40)/2;
                         double fzFwd0 = FEMCommands_Containers.GetContainersFzFwd(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/2;
+                            MELVENIXContainerLengthEnum.ft40)/2;
                         // - Secure upper
                         double fzlAftSec1 = FEMCommands_Containers.GetContainersFzlAft(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
                         double fzlFwdSec1 = FEMCommands_Containers.GetContainersFzlFwd(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
                         double fzlAftSec0 = FEMCommands_Containers.GetContainersFzlAft(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/2;
+                            MELVENIXContainerLengthEnum.ft40)/2;
                         double fzlFwdSec0 = FEMCommands_Containers.GetContainersFzlFwd(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/2;
+                            MELVENIXContainerLengthEnum.ft40)/2;
 
                         // - reaction force from lower
                         double fztAftRect1 = FEMCommands_Containers.GetContainersFztAft(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/(1.0*curStacksOutside.Count);
+                            MELVENIXContainerLengthEnum.ft20)/(1.0*curStacksOutside.Count);
                         double fztFwdRect1 = FEMCommands_Containers.GetContainersFztFwd(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/(1.0*curStacksOutside.Count);
+                            MELVENIXContainerLengthEnum.ft20)/(1.0*curStacksOutside.Count);
                         double fztAftRect0 = FEMCommands_Containers.GetContainersFztAft(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/(1.0*curStacksOutside.Count);
+                            MELVENIXContainerLengthEnum.ft40)/(1.0*curStacksOutside.Count);
                         double fztFwdRect0 = FEMCommands_Containers.GetContainersFztFwd(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/(1.0*curStacksOutside.Count);
+                            MELVENIXContainerLengthEnum.ft40)/(1.0*curStacksOutside.Count);
 
 
                         // The aft and forward stanchions also take the upper securing forces of
@@ -221,7 +213,7 @@ namespace GALDALOR.ShipRules.Common
                     // values. Math.Abs with the side's sign keeps each value on the correct side
                     // whatever sign was entered. The z values from the deck corner are kept.
                     if (FEMCommands_HatchCovers.GetHatchCoverArrangementStanchionsPosInput(hatchCoverArr) ==
-                        StanchionsPosEnum.POS_AT_D) //POS_AT_D
+                        StanchionsPosEnum.UserSpecified) //POS_AT_D
                     {
                         switch (i)
                         {
@@ -377,13 +369,13 @@ namespace GALDALOR.ShipRules.Common
             CrossSecCmd.GetCrossSectionDeckCorner((xAft + xFwd)/2, ref rYMax, ref rZMax);
 
             // The fallback box height is 45 and is used only when the cross-section min/max search
-            // does not return E_MESH_CONTENT_NONE.
+            // does not succeed.
             double cHeight = 45;
 
             MMinMax minMax = new MMinMax();
             double loc = (xAft + xFwd)/2;
-            CDataCrossSection location = CrossSecCmd.GetCrossSectionAtX(loc);
-            if (location.FindMinMax(ref minMax) == MEnumError.E_MESH_CONTENT_NONE)
+            MCrossSection location = CrossSecCmd.GetCrossSectionAtX(loc);
+            if (location.FindMinMax(ref minMax) == MEnumError.MSuccess)
                 cHeight = minMax.maxZ/1000.0;
 
             //= Get the xml helpers for locating where to add the loads
@@ -426,7 +418,7 @@ namespace GALDALOR.ShipRules.Common
 
                     // Get the coordinate of the stack
                     if (FEMCommands_Containers.GetContainerLengthType(contInStack[0]) ==
-                        (int) MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)
+                        (int) MELVENIXContainerLengthEnum.ft20)
                     {
                         //2.2.1 When 3-high and above containers are to be stowed, the longitudinal forces are to be distributed to 3 points.
                         force = new[]
@@ -452,13 +444,13 @@ namespace GALDALOR.ShipRules.Common
 
                         //Transverse forces are distribuited to 3 points following deck geometry 
                         double fyAft1 = FEMCommands_Containers.GetContainersFyAft(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
                         double fyFwd1 = FEMCommands_Containers.GetContainersFyFwd(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
                         double fyAft0 = FEMCommands_Containers.GetContainersFyAft(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/2;
+                            MELVENIXContainerLengthEnum.ft40)/2;
                         double fyFwd0 = FEMCommands_Containers.GetContainersFyFwd(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/2;
+                            MELVENIXContainerLengthEnum.ft40)/2;
 
                         force[0].y += (fyAft1)/2 + fyAft0;
                         force[1].y += (fyAft1 + fyFwd1)/2;
@@ -471,35 +463,35 @@ namespace GALDALOR.ShipRules.Common
                         //= Compression = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = =
                         //Vertical forces
                         double fzAft1 = FEMCommands_Containers.GetContainersFzAft(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
                         double fzFwd1 = FEMCommands_Containers.GetContainersFzFwd(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
                         double fzAft0 = FEMCommands_Containers.GetContainersFzAft(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/2;
+                            MELVENIXContainerLengthEnum.ft40)/2;
                         double fzFwd0 = FEMCommands_Containers.GetContainersFzFwd(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/2;
+                            MELVENIXContainerLengthEnum.ft40)/2;
                         // - Secure upper
                         double fzlAftSec1 = FEMCommands_Containers.GetContainersFzlAft(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
                         double fzlFwdSec1 = FEMCommands_Containers.GetContainersFzlFwd(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
                         double fzlAftSec0 = FEMCommands_Containers.GetContainersFzlAft(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/2;
+                            MELVENIXContainerLengthEnum.ft40)/2;
                         double fzlFwdSec0 = FEMCommands_Containers.GetContainersFzlFwd(contInStack,
-                            MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER)/2;
+                            MELVENIXContainerLengthEnum.ft40)/2;
 
                         // - reaction force from lower
                         double fztAftRect1 = FEMCommands_Containers.GetContainersFztAft(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
                         double fztFwdRect1 = FEMCommands_Containers.GetContainersFztFwd(contInStack,
-                            MELVENIXContainerLengthEnum.THREE_CAR_AND_UNDER)/2;
+                            MELVENIXContainerLengthEnum.ft20)/2;
 
                         double fztAftRect0Fond =
                             FEMCommands_Containers.GetContainersFztAft(contInStack,
-                                MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER);
+                                MELVENIXContainerLengthEnum.ft40);
                         double fztFwdRect0Fond =
                             FEMCommands_Containers.GetContainersFztFwd(contInStack,
-                                MELVENIXContainerLengthEnum.FOUR_CAR_AND_OVER);
+                                MELVENIXContainerLengthEnum.ft40);
 
                         force[0].z += (fzAft1)/2 + fzAft0 + fzlAftSec1 + fzlAftSec0;
                         force[1].z += (fzAft1 + fzFwd1)/2;

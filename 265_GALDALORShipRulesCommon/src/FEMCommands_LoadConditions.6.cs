@@ -338,7 +338,7 @@ namespace GALDALOR.ShipRules.Common
                 }
 
                 bool isTractionLoad = false;
-                bool isFatigueAssessment = loadScenarioHsr == HSRLoadScenarioEnum.FatigueFFrontWall;
+                bool isFatigueAssessment = loadScenarioHsr == HSRLoadScenarioEnum.Fatigue;
                 string loadScriptP = udlScriptCreator.GetScriptForUdlPressureP(loadCase, loadScenarioHsr, this, ShipHM, deckLoad, this._rlsdef, HgCmd, isFatigueAssessment, isTractionLoad);
 
                 // create object for the block load

@@ -5,11 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using GRAPI;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using MELVENIX.ApplicationVersionManager.Core;
 using Vector = GALDALOR.Nauticus.Hull.Basis.Trigonometry.Vector;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 

@@ -3,16 +3,12 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Collections.Generic;
 using System.Text;
+using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.CompartmentTypeDS;
-using GALDALOR.Nauticus.Hull.CsisModel.NoteDS;
-using GALDALOR.Nauticus.Hull.CsisModel.SectionDS;
-using GALDALOR.Nauticus.Hull.CsisModel.ValuesDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using System.Linq;
-using GALDALOR.Nauticus.Hull.Basis.Basis.DataReferences;
 using GALDALOR.Nauticus.Hull.Model;
 
 
@@ -225,11 +221,11 @@ namespace GALDALOR.ShipRules.Common
             int loadType = GetCSISCompartmentLoadType(compLoad);
             // Only the bulk-type load kinds listed here get the heap-shaped CoG. All others keep
             // the geometric CoG of the compartment.
-            if ((loadType != (int)HSRCompartmentTypeEnum.Ore) &&
-                (loadType != (int)HSRCompartmentTypeEnum.OBO) &&
-                (loadType != (int)HSRCompartmentTypeEnum.Heavy) &&
-                (loadType != (int)HSRCompartmentTypeEnum.MaterialTweendecks) &&
-                (loadType != (int)HSRCompartmentTypeEnum.Carrier))
+            if ((loadType != (int)CompLoadTypeEnum.Ore) &&
+                (loadType != (int)CompLoadTypeEnum.Bulk) &&
+                (loadType != (int)CompLoadTypeEnum.HeavyBulk) &&
+                (loadType != (int)CompLoadTypeEnum.HeavyBulkHoldsEmpty) &&
+                (loadType != (int)CompLoadTypeEnum.HeavyBulkAnyHoldsEmpty))
             {
                 return zUnloaded;
             }
@@ -421,7 +417,7 @@ namespace GALDALOR.ShipRules.Common
             csDimensions = null;
 
             List<CCompartment> csisLowerCargoHolds = new List<CCompartment>();
-            compCmd.GetCSISCompartments(csisLowerCargoHolds, (int)HSRCompartmentCategoryEnum.CargoHoldLower);
+            compCmd.GetCSISCompartments(csisLowerCargoHolds, (int)CSRCompartmentTypeEnum.DryBulkCargoHold);
             if (csisLowerCargoHolds.Count <= 0)
             {
                 return false;

@@ -1,15 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Nauticus.Hull.CrossSection.Utils;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.HydrostaticLoadDistributionDS;
-using GALDALOR.Nauticus.Hull.CsisModel.Utils;
-using GALDALOR.Nauticus.Hull.CsisModel.ValidationProcess;
-using GALDALOR.ShipRules.Common.ModelExtensions;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.ShipRules.Common
 {
@@ -23,12 +17,12 @@ namespace GALDALOR.ShipRules.Common
         {
             if (csisLoadCondition == null)
             {
-                return TargetCalculationPositionEnum.None;
+                return TargetCalculationPositionEnum.Undefined;
             }
 
             if (csisLoadCondition.IsmTargetCalcPosHBMNull())
             {
-                return TargetCalculationPositionEnum.None;
+                return TargetCalculationPositionEnum.Undefined;
             }
 
             return (TargetCalculationPositionEnum)csisLoadCondition.mTargetCalcPosHBM;
@@ -38,12 +32,12 @@ namespace GALDALOR.ShipRules.Common
         {
             if (csisLoadCondition == null)
             {
-                return TargetTMPositionEnum.None;
+                return TargetTMPositionEnum.Undefined;
             }
 
             if (csisLoadCondition.IsmTargetCalcPosTMNull())
             {
-                return TargetTMPositionEnum.None;
+                return TargetTMPositionEnum.Undefined;
             }
 
             return (TargetTMPositionEnum)csisLoadCondition.mTargetCalcPosTM;
@@ -117,12 +111,12 @@ namespace GALDALOR.ShipRules.Common
         {
             if (csisLoadCondition == null)
             {
-                return HSRLoadScenarioEnum.None;
+                return HSRLoadScenarioEnum.Undefined;
             }
 
             if (csisLoadCondition.IsmAnalysisTypeNull())
             {
-                return HSRLoadScenarioEnum.None;
+                return HSRLoadScenarioEnum.Undefined;
             }
 
             return (HSRLoadScenarioEnum)csisLoadCondition.mAnalysisType;
@@ -132,11 +126,11 @@ namespace GALDALOR.ShipRules.Common
         {
             if (csisLoadCondition == null)
             {
-                return TargetSFBulkheadEnum.None;
+                return TargetSFBulkheadEnum.Undefined;
             }
 
             // Starts at None so that a null stored value maps to None.
-            TargetSFBulkheadEnum e = TargetSFBulkheadEnum.None;
+            TargetSFBulkheadEnum e = TargetSFBulkheadEnum.Undefined;
             if (!csisLoadCondition.IsmTargetSFBulkheadNull())
             {
                 e = (TargetSFBulkheadEnum) csisLoadCondition.mTargetSFBulkhead;
@@ -260,7 +254,7 @@ namespace GALDALOR.ShipRules.Common
             // Only automatically adjusted targets are recomputed and compared. Manual ones are
             // left as the user entered them. VBM, HBM and TM compare strings exactly, so
             // formatting must match how the targets were stored.
-            if (adjustmentVBM == HSRMomentCorrectionEnum.Automatic)
+            if (adjustmentVBM == HSRMomentCorrectionEnum.Yes)
             {
                 string tmp = CalculateTargetVBM(loadingCondition);
                 if (GetCSISLoadConditionTargetVBMstr(loadingCondition) != tmp)
@@ -271,7 +265,7 @@ namespace GALDALOR.ShipRules.Common
 
             // VSF is checked for every setting except Manual. This differs from the moment checks,
             // which run only for Automatic.
-            if (adjustmentVSF != HSRShearForceCorrectionEnum.Manual)
+            if (adjustmentVSF != HSRShearForceCorrectionEnum.No)
             {
                 double VSFAftPos, VSFAftNeg, VSFFwdPos, VSFFwdNeg;
 
@@ -288,7 +282,7 @@ namespace GALDALOR.ShipRules.Common
                 }
             }
 
-            if (adjustmentHBM == HSRMomentCorrectionEnum.Automatic)
+            if (adjustmentHBM == HSRMomentCorrectionEnum.Yes)
             {
                 string tmp = CalculateTargetHBM(loadingCondition);
                 if (GetCSISLoadConditionTargetHBMstr(loadingCondition) != tmp)
@@ -297,7 +291,7 @@ namespace GALDALOR.ShipRules.Common
                 }
             }
 
-            if (adjustmentTM == HSRMomentCorrectionEnum.Automatic)
+            if (adjustmentTM == HSRMomentCorrectionEnum.Yes)
             {
                 string tmp = CalculateTargetTM(loadingCondition);
                 if (GetCSISLoadConditionTargetTMstr(loadingCondition) != tmp)
@@ -359,7 +353,7 @@ namespace GALDALOR.ShipRules.Common
             List<double> Mwvlc = new();
             CalculateTargetVBM(loadingCondition, Mvtarg, positions, Msw, Mwvlc);
             string ret = "";
-            if (FEMCommands_LoadConditions.GetCSISLoadConditionTargetCalculationPositionVBM(loadingCondition) == TargetCalculationPositionEnum.FrameNo)
+            if (FEMCommands_LoadConditions.GetCSISLoadConditionTargetCalculationPositionVBM(loadingCondition) == TargetCalculationPositionEnum.AtAllWFandBHDPositions)
             {
                 ret = CreatePositionsAndTargetsString(positions, Mvtarg);
             }
@@ -516,13 +510,13 @@ namespace GALDALOR.ShipRules.Common
             TargetCalculationPositionEnum targchoice = GetCSISLoadConditionTargetCalculationPositionHBM(loadingCondition);
             // For FrameNo, positions come from the stored target string. Its parsed targets are
             // then discarded so that Mhtarg holds only freshly calculated values.
-            if (targchoice == TargetCalculationPositionEnum.FrameNo)
+            if (targchoice == TargetCalculationPositionEnum.AtAllWFandBHDPositions)
             {
                 string position_x = GetCSISLoadConditionTargetHBMstr(loadingCondition);
                 ParsePositionsAndTargetsString(position_x, positions, Mhtarg);
                 Mhtarg.Clear();
             }
-            else if (TargetCalculationPositionEnum.Holds == targchoice)
+            else if (TargetCalculationPositionEnum.AtMiddleOfHold == targchoice)
             {
                 double aftBhdXPos;
                 double fwdBhdXPos;
@@ -545,7 +539,7 @@ namespace GALDALOR.ShipRules.Common
             }
             // Outside FrameNo mode, only the value with the largest magnitude is kept, with its
             // sign. For example, 200 and -350 reduce to -350. An empty list gives 0.
-            if (targchoice != TargetCalculationPositionEnum.FrameNo)
+            if (targchoice != TargetCalculationPositionEnum.AtAllWFandBHDPositions)
             {
                 double maxWHBM = 0;
                 for (int i = 0; i < Mhtarg.Count; i++)
@@ -571,7 +565,7 @@ namespace GALDALOR.ShipRules.Common
             List<double> Mwhlc = new();
             CalculateTargetHBM(loadingCondition, Mhtarg, positions, Mwhlc);
             string ret = "";
-            if (FEMCommands_LoadConditions.GetCSISLoadConditionTargetCalculationPositionHBM(loadingCondition) == TargetCalculationPositionEnum.FrameNo)
+            if (FEMCommands_LoadConditions.GetCSISLoadConditionTargetCalculationPositionHBM(loadingCondition) == TargetCalculationPositionEnum.AtAllWFandBHDPositions)
             {
                 ret = CreatePositionsAndTargetsString(positions, Mhtarg);
             }
@@ -601,12 +595,12 @@ namespace GALDALOR.ShipRules.Common
             string result = "0.0";
             switch (position_Calc_b)
             {
-                case TargetTMPositionEnum.AFTPerp:
-                case TargetTMPositionEnum.FWDPerp:
+                case TargetTMPositionEnum.AftBhd:
+                case TargetTMPositionEnum.FwdBhd:
                     valueAt0 = Math.Round(GetWaveTorsionalMoment(Mttarg_positions[0]), 0, MidpointRounding.AwayFromZero);
                     result = valueAt0.ToString();
                     break;
-                case TargetTMPositionEnum.FrameNo:
+                case TargetTMPositionEnum.Calculate:
                     double first_XFrame = Math.Round(GetWaveTorsionalMoment(Mttarg_positions[0]), 0, MidpointRounding.AwayFromZero);
                     double second_XFrame = Math.Round(GetWaveTorsionalMoment(Mttarg_positions[1]), 0, MidpointRounding.AwayFromZero);
                     result = mToFrameNo(Mttarg_positions[0]) + ":" + first_XFrame.ToString() + ";" + mToFrameNo(Mttarg_positions[1]) + ":" + second_XFrame.ToString();

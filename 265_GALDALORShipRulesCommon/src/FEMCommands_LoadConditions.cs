@@ -285,7 +285,7 @@ namespace GALDALOR.ShipRules.Common
                         xmlLiquidCargoLoad.TypeOfLiquid.Value = "FuelOil";
                         break;
                     }
-                case CompLoadTypeEnum.Gas:
+                case CompLoadTypeEnum.FuelGas:
                     {
                         xmlLiquidCargoLoad.TypeOfLiquid.Value = "Liquid";
                         break;
@@ -319,7 +319,7 @@ namespace GALDALOR.ShipRules.Common
                                                      out HsrReferencePointCalcEnum refPointSelection,
                                                      out double refPointX, out double refPointY, out double refPointZ)
         {
-            refPointSelection = HsrReferencePointCalcEnum.Tank;
+            refPointSelection = HsrReferencePointCalcEnum.GenieCalc;
             refPointX = 0.0;
             refPointY = 0.0;
             refPointZ = 0.0;
@@ -335,13 +335,13 @@ namespace GALDALOR.ShipRules.Common
 
             // Tank-based reference points need Genie 8.11 or later. If that is not installed, the
             // rule-requirement point is used instead and a warning is logged.
-            if (refPointSelection == HsrReferencePointCalcEnum.Tank)
+            if (refPointSelection == HsrReferencePointCalcEnum.GenieCalc)
             {
                 string oldGenieVersion;
                 bool hasOlgGenieVersionInstalled;
                 if (!FEMCommands_RunPrograms.IsCorrectMinimumVersionInstalled(GenieName, "8.11", out oldGenieVersion, out hasOlgGenieVersionInstalled))
                 {
-                    refPointSelection = HsrReferencePointCalcEnum.RuleRequirement;
+                    refPointSelection = HsrReferencePointCalcEnum.NhDefault;
                     // The wording differs depending on whether an older Genie exists and just
                     // isn't the default, or no usable Genie is installed at all.
                     if(hasOlgGenieVersionInstalled)

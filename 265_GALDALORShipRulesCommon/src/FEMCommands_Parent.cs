@@ -562,7 +562,7 @@ namespace GALDALOR.ShipRules.Common
         }
 
         // ------- Log Header-1 -------- 
-        protected void LogFileHeader1( string header, int newLines)
+        protected void LogFileHeader1( string header, int newLines = 1)
         {
             List<string> lines = new List<string>();
             lines.Add("----------------------------------------------------");
@@ -603,7 +603,7 @@ namespace GALDALOR.ShipRules.Common
         }
 
         // ------- Log New Lines -------- 
-        public void LogFileNewLine( int newLines)
+        public void LogFileNewLine( int newLines = 1)
         {
             List<string> lines = new List<string>();
             for (int i = 0; i < newLines; i++)
@@ -640,7 +640,7 @@ namespace GALDALOR.ShipRules.Common
             }
         }
 
-        protected void LogFileText(string text, int newLines)
+        protected void LogFileText(string text, int newLines = 0)
         {
             List<string> lines = new List<string>();
             char[] separators = { '\n' };

@@ -15,5 +15,18 @@ namespace GALDALOR.ShipRules.Common
         {
             File.WriteAllLines(fileName, new[] { "INAM  " + iPrefix, "RNAM  " + rPrefix + " NORSAM" });
         }
+
+        /// <summary>
+        /// Whether the given FE program is installed (as the default version) in at least the given
+        /// version; installedVersion gets the version found, and olderVersionInstalled tells whether
+        /// only an older version is there. The application version manager that knows the installed
+        /// programs stands in no part, so here no program counts as installed.
+        /// </summary>
+        public static bool IsCorrectMinimumVersionInstalled(string programName, string minimumVersion, out string installedVersion, out bool olderVersionInstalled)
+        {
+            installedVersion = "";
+            olderVersionInstalled = false;
+            return false;
+        }
     }
 }

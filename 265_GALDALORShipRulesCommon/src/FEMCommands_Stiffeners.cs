@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
+using GALDALOR.Obrezo.Hull.CrossSection;
 
 // SECTION: USING_DIRECTIVES
 

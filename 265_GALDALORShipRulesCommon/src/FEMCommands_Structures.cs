@@ -9,6 +9,8 @@ using GALDALOR.Nauticus.Hull.CsisModel;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using Trigonometry = GALDALOR.Nauticus.Hull.Basis.Trigonometry;
+using CompartmentType = GRAPI.CompartmentType;
+using GALDALOR.Obrezo.Hull.CrossSection;
 
 namespace GALDALOR.ShipRules.Common
 {
@@ -1505,7 +1507,7 @@ namespace GALDALOR.ShipRules.Common
             if(xmlPlate == null)
                 return false;
 
-            if (compType != CSRCompartmentTypeEnum.CTYPE_HOLD)
+            if (compType != CSRCompartmentTypeEnum.DryBulkCargoHold)
                 return false;
 
             if (!plateCmd.IsXMLPlateOfType(xmlPlate, 204))
@@ -1561,7 +1563,7 @@ namespace GALDALOR.ShipRules.Common
             if (xmlStiffener == null)
                 return false;
 
-            if (compType != CSRCompartmentTypeEnum.CTYPE_HOLD)
+            if (compType != CSRCompartmentTypeEnum.DryBulkCargoHold)
                 return false;
 
             if (!stiffCmd.IsXMLStiffenerOfType(xmlStiffener, 204))

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.HullModel;
 
 namespace GALDALOR.ShipRules.Common
 {
@@ -320,7 +319,7 @@ namespace GALDALOR.ShipRules.Common
                 refPoint = transStructRow.mReferencePoint;
             }
             double returnVal = 0.0;
-            if (refPoint == (int)MCrossSection.TransRefPoint.CmnTransRefPointBottomCenter)
+            if (refPoint == (int)MEnumReferencePoint.Aft)
             {
                 returnVal = GetTransBulkheadCorrugationHeight(transBhdPos);
             }

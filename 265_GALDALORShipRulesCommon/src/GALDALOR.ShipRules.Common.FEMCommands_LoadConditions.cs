@@ -4,10 +4,9 @@ using System.Data;
 using GRAPI;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
+using GALDALOR.Nauticus.Hull.CsisModel;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.PropertyClasses;
 
 namespace GALDALOR.ShipRules.Common
 {
@@ -310,7 +309,7 @@ namespace GALDALOR.ShipRules.Common
 
             foreach (CCompLoad row in _csisCompAndLoadsDS.CCompLoadTable)
             {
-                if (row != null && row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached && GetCSISCompartmentLoadType(row) == (int)ECompLoadType.ContainerArr)
+                if (row != null && row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached && GetCSISCompartmentLoadType(row) == (int)CompLoadTypeEnum.ContainerLoad)
                 {
                     CContainerArr toBeUpdateArr = GetCSISCompartmentLoadContainerArr(row);
 
@@ -430,7 +429,7 @@ namespace GALDALOR.ShipRules.Common
             // bay id exclude nothing.
             foreach (CCompLoad tempCompLoad in loads)
             {
-                if (GetCSISCompartmentLoadType(tempCompLoad) == (int)ECompLoadType.ContainerArr)
+                if (GetCSISCompartmentLoadType(tempCompLoad) == (int)CompLoadTypeEnum.ContainerLoad)
                 {
                     string containerBayID = GetCSISCompartmentLoadContainerBayId(tempCompLoad);
 

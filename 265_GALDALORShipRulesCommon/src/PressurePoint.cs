@@ -16,5 +16,8 @@ namespace GALDALOR.ShipRules.Common
         public Vector Position { get; set; }
 
         public double Pressure { get; set; }
+
+        /// <summary>The traction there, for loads that act along the surface.</summary>
+        public double Traction { get; set; }
     }
 }

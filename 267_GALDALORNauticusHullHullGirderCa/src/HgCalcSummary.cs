@@ -120,12 +120,12 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
 
             // Only MAIN_FRAME element types set the flag. Every other element type leaves it at
             // its default of false.
-            if (_mTransverseStiffenerSpan.ElementType == MEnumElementType.MAIN_FRAME)
+            if (_mTransverseStiffenerSpan.ElementType == MEnumLevel3Element.MFRAME)
                 _isMainFrame = true;
 
             _hgMainFrame = new HgMainFrame(stiffener);
-            _hgCrossSection = _mTransverseStiffenerSpan.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.MTKS_HG) as HgCrossSection;
-            AnalysisObjectType = MEnumAnalysisObjectType.MTKS_HG;
+            _hgCrossSection = _mTransverseStiffenerSpan.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
+            AnalysisObjectType = MEnumAnalysisObjectType.HullGirderCalc;
             // Registers this wrapper on the model span. Constructing a second one for the same
             // span adds a second entry.
             mTransverseStiffenerSpan.AnalysisObjects.Add(this);
@@ -154,8 +154,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
         {
             StiffenerProfile sp = Library.GetProfile(new IdentificationData((ProfileType)this._mTransverseStiffenerSpan.Properties.StType, this._mTransverseStiffenerSpan.Properties.RussianCode,
                 this._mTransverseStiffenerSpan.Properties.h, this._mTransverseStiffenerSpan.Properties.bf, this._mTransverseStiffenerSpan.Properties.tw, this._mTransverseStiffenerSpan.Properties.tf));
-            flangeBreadth = sp.Property.EquivFlangeWidth * 1000d;
-            flangeThickness = sp.Property.EquivFlangeThick * 1000d;
+            flangeBreadth = sp.Property.EquivFlangeWidth.Amount * 1000d;
+            flangeThickness = sp.Property.EquivFlangeThick.Amount * 1000d;
         }
     }
 
@@ -263,12 +263,12 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
         {
             _mTransverseStiffener = mTransverseStiffener;
 
-            if (_mTransverseStiffener.ElementType == MEnumElementType.MAIN_FRAME)
+            if (_mTransverseStiffener.ElementType == MEnumLevel3Element.MFRAME)
                 _isMainFrame = true;
 
             _hgMainFrame = new HgMainFrame(this);
-            _hgCrossSection = _mTransverseStiffener.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.MTKS_HG) as HgCrossSection;
-            AnalysisObjectType = MEnumAnalysisObjectType.MTKS_HG;
+            _hgCrossSection = _mTransverseStiffener.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
+            AnalysisObjectType = MEnumAnalysisObjectType.HullGirderCalc;
             mTransverseStiffener.AnalysisObjects.Add(this);
         }
 
@@ -291,8 +291,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
 
             StiffenerProfile sp = Library.GetProfile(new IdentificationData((ProfileType)this._mTransverseStiffener.Properties.StType, this._mTransverseStiffener.Properties.RussianCode,
                 this._mTransverseStiffener.Properties.h, this._mTransverseStiffener.Properties.bf, this._mTransverseStiffener.Properties.tw, this._mTransverseStiffener.Properties.tf));
-            flangeBreadth = sp.Property.EquivFlangeWidth * 1000d;
-            flangeThickness = sp.Property.EquivFlangeThick * 1000d;
+            flangeBreadth = sp.Property.EquivFlangeWidth.Amount * 1000d;
+            flangeThickness = sp.Property.EquivFlangeThick.Amount * 1000d;
         }
     }
 
@@ -477,8 +477,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
             MPoint startPoint)
         {
             _hgTransverseStiffener = hgTransverseStiffener;
-            _hgCrossSection = _hgTransverseStiffener.MTransverseStiffener.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.MTKS_HG) as HgCrossSection;
-            _hgPanel = _hgTransverseStiffener.MTransverseStiffener.Panel.GetAnalysisObject(MEnumAnalysisObjectType.MTKS_HG) as HgPanel;
+            _hgCrossSection = _hgTransverseStiffener.MTransverseStiffener.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
+            _hgPanel = _hgTransverseStiffener.MTransverseStiffener.Panel.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPanel;
             _curveDistance = curveDistance;
             _startPoint = startPoint;
         }
@@ -487,8 +487,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
             double breadth, MPoint startPoint, MPoint endPoint)
         {
             _hgTransverseStiffener = hgTransverseStiffener;
-            _hgCrossSection = _hgTransverseStiffener.MTransverseStiffener.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.MTKS_HG) as HgCrossSection;
-            _hgPanel = _hgTransverseStiffener.MTransverseStiffener.Panel.GetAnalysisObject(MEnumAnalysisObjectType.MTKS_HG) as HgPanel;
+            _hgCrossSection = _hgTransverseStiffener.MTransverseStiffener.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
+            _hgPanel = _hgTransverseStiffener.MTransverseStiffener.Panel.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPanel;
             _curveDistance = curveDistance;
             _breadth = breadth;
             _startPoint = startPoint;
@@ -510,11 +510,11 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
             {
                 int compId = -1;
                 MPanel panel = _hgTransverseStiffener.MTransverseStiffener.Panel;
-                if (_hgTransverseStiffener.MTransverseStiffener.PanelSide == MEnumSegmentSide.MSS_LEFT)
+                if (_hgTransverseStiffener.MTransverseStiffener.PanelSide == MEnumSegmentSide.MLeft)
                 {
                     compId = panel.GetLeftCsisCompartmentId(_curveDistance + _breadth / 2.0);
                 }
-                else if (_hgTransverseStiffener.MTransverseStiffener.PanelSide == MEnumSegmentSide.MSS_RIGHT)
+                else if (_hgTransverseStiffener.MTransverseStiffener.PanelSide == MEnumSegmentSide.MRight)
                 {
                     compId = panel.GetRightCsisCompartmentId(_curveDistance + _breadth / 2.0);
                 }
@@ -537,11 +537,11 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
             {
                 int compId = -1;
                 MPanel panel = _hgTransverseStiffener.MTransverseStiffener.Panel;
-                if (_hgTransverseStiffener.MTransverseStiffener.PanelSide == MEnumSegmentSide.MSS_LEFT)
+                if (_hgTransverseStiffener.MTransverseStiffener.PanelSide == MEnumSegmentSide.MLeft)
                 {
                     compId = panel.GetRightCsisCompartmentId(_curveDistance + _breadth / 2.0);
                 }
-                else if (_hgTransverseStiffener.MTransverseStiffener.PanelSide == MEnumSegmentSide.MSS_RIGHT)
+                else if (_hgTransverseStiffener.MTransverseStiffener.PanelSide == MEnumSegmentSide.MRight)
                 {
                     compId = panel.GetLeftCsisCompartmentId(_curveDistance + _breadth / 2.0);
                 }
@@ -576,7 +576,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
             {
                 throw new NotImplementedException("MELVENIX 1A1 Rules are no longer supported");
             }
-            return CSRCompartmentTypeEnum.None;
+            return CSRCompartmentTypeEnum.Undefined;
         }
 
         public CSRCompartmentTypeEnum GetAdjacentCompartmentType()
@@ -597,7 +597,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
                 throw new NotImplementedException("MELVENIX 1A1 Rules are no longer supported");
             }
 
-            return CSRCompartmentTypeEnum.None;
+            return CSRCompartmentTypeEnum.Undefined;
         }
 
         public bool IsWithinCorrosionZoneBelowDeck()
@@ -672,8 +672,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
             switch (GetCurrentCompartmentType())
             {
                 case CSRCompartmentTypeEnum.CargoOilTank:
-                case CSRCompartmentTypeEnum.HFOTank:
-                case CSRCompartmentTypeEnum.WaterBallastTank:
+                case CSRCompartmentTypeEnum.FuelOilTank:
+                case CSRCompartmentTypeEnum.BallastWaterTank:
                     ret = _hgPanel.IsLowerPart(StartPoint.Y/1000.0, z);
                     break;
                 default:

@@ -30,8 +30,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
 
         public HgPanel(MPanel mPanel) {
             this._mPanel = mPanel;
-            this._hgCrossSection = mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HG_AnalysisObject) as HgCrossSection;
-            this.AnalysisObjectType = MEnumAnalysisObjectType.HG_AnalysisObject;
+            this._hgCrossSection = mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
+            this.AnalysisObjectType = MEnumAnalysisObjectType.HullGirderCalc;
             mPanel.AnalysisObjects.Add(this);
         }
         public MPanel mPanel {
@@ -94,7 +94,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
         /// cross-section has no HG analysis object.
         /// </summary>
         public bool IsWithinCorrosionZoneBelowWeatherDeck(double curveDistance) {
-            HgCrossSection hgCrossSection = this.mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HG_AnalysisObject) as HgCrossSection;
+            HgCrossSection hgCrossSection = this.mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
             if(hgCrossSection == null) {
                 return false;
             }
@@ -113,8 +113,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
                         // segment end still match.
                         if(segment.StartPoint.Y < segment.EndPoint.Y) {
                             if(probePoint.Y + tol >= segment.StartPoint.Y && probePoint.Y - tol <= segment.EndPoint.Y) {
-                                MEnumIntersect retEnum = segment.cirxLine(MEnumLineDirection.positive_Y, probePoint.Y, ref intersectionPoint1, ref intersectionPoint2);
-                                if(retEnum == MEnumIntersect.intersect || retEnum == MEnumIntersect.tangent) {
+                                MEnumIntersect retEnum = segment.cirxLine(MEnumLineDirection.Vertical, probePoint.Y, ref intersectionPoint1, ref intersectionPoint2);
+                                if(retEnum == MEnumIntersect.CIRX1 || retEnum == MEnumIntersect.CIRX2A) {
                                     // The deck Z is in mm and CorrosionZoneBelowDeck in m, so the
                                     // zone is scaled by 1000. For example, with deck Z 20000 and a
                                     // zone of 1.5 the limit is 18500. The first weather deck
@@ -129,8 +129,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
                             }
                         } else {
                             if(probePoint.Y + tol >= segment.EndPoint.Y && probePoint.Y - tol <= segment.StartPoint.Y) {
-                                MEnumIntersect retEnum = segment.cirxLine(MEnumLineDirection.positive_Y, probePoint.Y, ref intersectionPoint1, ref intersectionPoint2);
-                                if(retEnum == MEnumIntersect.intersect || retEnum == MEnumIntersect.tangent) {
+                                MEnumIntersect retEnum = segment.cirxLine(MEnumLineDirection.Vertical, probePoint.Y, ref intersectionPoint1, ref intersectionPoint2);
+                                if(retEnum == MEnumIntersect.CIRX1 || retEnum == MEnumIntersect.CIRX2A) {
                                     if(probePoint.Z >= intersectionPoint1.Z - hgCrossSection.CorrosionZoneBelowDeck * 1000.0) {
                                         return true;
                                     } else {
@@ -159,7 +159,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
             return false;
         }
         public bool IsBoundary2HeatedOilTank(CCompartment comp1, CCompartment comp2) {
-            HgCrossSection hgCrossSection = this._mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HG_AnalysisObject)
+            HgCrossSection hgCrossSection = this._mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc)
                 as HgCrossSection;
             if(hgCrossSection == null) {
                 return false;
@@ -176,12 +176,12 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
                     // The second compartment is looked at only when the first is not a product or
                     // LNG tank. So if the first is an unheated product tank, a heated second
                     // compartment is never checked.
-                    if((csrComp1.Type == CSRCompartmentTypeEnum.CSR_TankProductLiquid || csrComp1.Type == CSRCompartmentTypeEnum.CSR_TankProductSolid ||
-                        csrComp1.Type == CSRCompartmentTypeEnum.CSR_TankLngCargo)) {
+                    if((csrComp1.Type == CSRCompartmentTypeEnum.OilCargoTank || csrComp1.Type == CSRCompartmentTypeEnum.DryBulkCargoHold ||
+                        csrComp1.Type == CSRCompartmentTypeEnum.LiquefiedGasTank)) {
                         if(csrComp1.IsHeated)
                             return true;
-                    } else if((csrComp2.Type == CSRCompartmentTypeEnum.CSR_TankProductLiquid || csrComp2.Type == CSRCompartmentTypeEnum.CSR_TankProductSolid ||
-                               csrComp2.Type == CSRCompartmentTypeEnum.CSR_TankLngCargo)) {
+                    } else if((csrComp2.Type == CSRCompartmentTypeEnum.OilCargoTank || csrComp2.Type == CSRCompartmentTypeEnum.DryBulkCargoHold ||
+                               csrComp2.Type == CSRCompartmentTypeEnum.LiquefiedGasTank)) {
                         if(csrComp2.IsHeated)
                             return true;
                     }
@@ -196,7 +196,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
         /// be null, and only liquid product tanks count.
         /// </summary>
         public bool IsBoundary2HeatedCargoOilTank(CCompartment comp1, CCompartment comp2) {
-            HgCrossSection hgCrossSection = this._mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HG_AnalysisObject) as HgCrossSection;
+            HgCrossSection hgCrossSection = this._mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
             if(hgCrossSection == null) {
                 return false;
             }
@@ -205,12 +205,12 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
                 || this._hgCrossSection.HullModelShip.ApplicableRules.IsOBBEBEX_RUNAV || hgCrossSection.HullModelShip.ApplicableRules.IsCSRTank) {
                 if(comp1 != null) {
                     CSRHCompartmentData csrComp1 = hgCrossSection.HullModelShip.Compartments.GetCSRHCompartmentDataSimpleFromCsisComp(comp1);
-                    if(csrComp1.Type == CSRCompartmentTypeEnum.CSR_TankProductLiquid && csrComp1.IsHeated)
+                    if(csrComp1.Type == CSRCompartmentTypeEnum.OilCargoTank && csrComp1.IsHeated)
                         return true;
                 }
                 if(comp2 != null) {
                     CSRHCompartmentData csrComp2 = hgCrossSection.HullModelShip.Compartments.GetCSRHCompartmentDataSimpleFromCsisComp(comp2);
-                    if(csrComp2.Type == CSRCompartmentTypeEnum.CSR_TankProductLiquid && csrComp2.IsHeated)
+                    if(csrComp2.Type == CSRCompartmentTypeEnum.OilCargoTank && csrComp2.IsHeated)
                         return true;
                 }
             } else if(hgCrossSection.HullModelShip.ApplicableRules.Is1A1) {
@@ -219,7 +219,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
             return false;
         }
 		public bool IsBoundary2BallastWaterTank(CCompartment comp1, CCompartment comp2) {
-            HgCrossSection hgCrossSection = this._mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HG_AnalysisObject) as HgCrossSection;
+            HgCrossSection hgCrossSection = this._mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
             if(hgCrossSection == null) {
                 return false;
             }
@@ -228,12 +228,12 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
                 || this._hgCrossSection.HullModelShip.ApplicableRules.IsOBBEBEX_RUNAV || hgCrossSection.HullModelShip.ApplicableRules.IsCSRTank) {
                 if(comp1 != null) {
                     CSRHCompartmentData csrComp1 = hgCrossSection.HullModelShip.Compartments.GetCSRHCompartmentDataSimpleFromCsisComp(comp1);
-                    if(csrComp1.Type == CSRCompartmentTypeEnum.CSR_TankBallast)
+                    if(csrComp1.Type == CSRCompartmentTypeEnum.BallastWaterTank)
                         return true;
                 }
                 if(comp2 != null) {
                     CSRHCompartmentData csrComp2 = hgCrossSection.HullModelShip.Compartments.GetCSRHCompartmentDataSimpleFromCsisComp(comp2);
-                    if(csrComp2.Type == CSRCompartmentTypeEnum.CSR_TankBallast)
+                    if(csrComp2.Type == CSRCompartmentTypeEnum.BallastWaterTank)
                         return true;
                 }
             } else if(hgCrossSection.HullModelShip.ApplicableRules.Is1A1) {
@@ -243,7 +243,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
         }
 		
 		public bool IsTankHeated(CCompartment comp) {
-            HgCrossSection hgCrossSection = this._mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HG_AnalysisObject)
+            HgCrossSection hgCrossSection = this._mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc)
                 as HgCrossSection;
             if(comp == null || hgCrossSection == null) {
                 return false;
@@ -260,12 +260,12 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
                 return false;
             }
             bool retval = false;
-            HgCrossSection _hgCrossSection = this._mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HG_AnalysisObject) as HgCrossSection;
+            HgCrossSection _hgCrossSection = this._mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
             if(_hgCrossSection == null) {
                 return retval;
             }
             CSRHCompartmentData compData = _hgCrossSection.HullModelShip.Compartments.GetCSRHCompartmentDataSimpleFromCsisComp(compartment);
-            if(compData.Type == CSRCompartmentTypeEnum.CSR_TankChainLocker) {
+            if(compData.Type == CSRCompartmentTypeEnum.ChainLocker) {
                 // Z and MinZ are in mm, so 3000 is 3 m measured above the locker bottom. Only
                 // compartments of chain locker type can return true.
                 retval = currentPoint.Z - compData.MinZ < 3000.0;
@@ -281,8 +281,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
             double yTopside = 0.0;
             // The same variable is passed to every output that is not needed, so only
             // zTopsideBottom (in m) matters afterwards.
-            bool gotData = CompartmentsDSF.GetCSISCompartmentTopSideTankGeometry(csisCompartment, ref yTopside, ref zTopsideBottom, 
-                ref yTopside, ref yTopside, ref yTopside, ref yTopside, ref yTopside, ref yTopside);
+            bool gotData = CompartmentsDSF.GetCSISCompartmentTopSideTankGeometry(csisCompartment, out yTopside, out zTopsideBottom, 
+                out yTopside, out yTopside, out yTopside, out yTopside, out yTopside, out yTopside);
             // When there is no topside tank geometry, the section's top wing bottom height (in m)
             // is used instead. With neither, 0 makes the static overload use the two-thirds rule.
             if(!gotData && CrossSection.CrossSectionUtils.GetCrossSectionTopWing(this._mPanel.CrossSection)) {
@@ -296,7 +296,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
             return IsInUpperPartOfCargoHold(compData, zTopsideBottom * 1000.0, currentPoint.Z);
         }
 		public bool IsInUpperPartOfCargoHold(MCompartment3D compartment, MPoint currentPoint) {
-            HgCrossSection _hgCrossSection = this._mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HG_AnalysisObject) as HgCrossSection;
+            HgCrossSection _hgCrossSection = this._mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
             if(_hgCrossSection == null) {
                 return false;
             }
@@ -358,8 +358,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
             }
             double zHopperTop = 0.0;
             double z0 = 0.0;
-            if(!CompartmentsDSF.GetCSISCompartmentHopperGeometry(csisCompartment, ref z0, 
-                ref z0, ref z0, ref zHopperTop, ref z0, ref z0, ref z0)) {
+            if(!CompartmentsDSF.GetCSISCompartmentHopperGeometry(csisCompartment, out z0, 
+                out z0, out z0, out zHopperTop, out z0, out z0, out z0)) {
                 zHopperTop = 0.0;
             }
             // zHopperTop is in m and is scaled to mm. If the hopper lookup fails, only points at
@@ -428,7 +428,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
             // lower.
             double z_minushatch = 1.5; // 1.5 m for normal cargo holds
             if(this._hgCrossSection.HullModelShip.ApplicableRules.IsGALRETO || this._hgCrossSection.HullModelShip.ApplicableRules.IsOBBEBEX_Offshore) {
-                if(this._hgCrossSection.HullModelShip.ApplicableRules.GrabLoadingNotation == GrabLoadingIBxTypes.Types.Grab_II) {
+                if(this._hgCrossSection.HullModelShip.ApplicableRules.GrabLoadingNotation == GrabLoadingIBxTypes.Types.IB2) {
                     z_minushatch = 3.0;
                 }
             }
@@ -440,10 +440,10 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
         //NOTE : ub = gjennomsnittlig verpningskonstant (warping constant)
         public bool GetUnitWarping(double pl, double sl, double el, out double unitWarping) {
 	        unitWarping = 0.0;
-			MEnumAnalysisObjectType mEnumAnalysisObjectType = MEnumAnalysisObjectType.HG_SegWarping;
+			MEnumAnalysisObjectType mEnumAnalysisObjectType = MEnumAnalysisObjectType.ShearFlow;
 			// S11A sections store their warping under a separate analysis object type.
 			if(this._hgCrossSection.IsS11A) { 
-				mEnumAnalysisObjectType = MEnumAnalysisObjectType.S11A_SegWarping;
+				mEnumAnalysisObjectType = MEnumAnalysisObjectType.ShearFlowS11A;
 			}
 			if(this.mPanel == null) { 
             	return false;

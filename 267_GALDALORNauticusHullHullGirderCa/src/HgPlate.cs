@@ -20,7 +20,7 @@ public class HgPlate : MAnalysisObject
     public HgPlate(MPlate plate)
     {
         _mPlate = plate;
-        AnalysisObjectType = MEnumAnalysisObjectType.maotHullGirder;
+        AnalysisObjectType = MEnumAnalysisObjectType.HullGirderCalc;
         // The plate keeps a reference to this analysis object, so constructing one registers it on
         // the plate.
         plate.AnalysisObjects.Add(this);
@@ -40,7 +40,7 @@ public class HgPlate : MAnalysisObject
 
     public double Get_t_net(double corrosionFraction, MPoint position)
     {
-        Ship ship = (MPlate.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.maotHullGirder) as HgCrossSection).HullModelShip;
+        Ship ship = (MPlate.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection).HullModelShip;
         if (ship.ApplicableRules.Is1A1 || ship.ApplicableRules.IsGALRETO || ship.ApplicableRules.IsOBBEBEX_Offshore || ship.ApplicableRules.IsOBBEBEX_RUNAV)
         {
             double pos = MPlate.Panel.curLen(position);
@@ -103,7 +103,7 @@ public class HgPlate : MAnalysisObject
 
     public double GetCorrosionAddition(MPoint point)
     {
-        Ship ship = (MPlate.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.maotHullGirder) as HgCrossSection).HullModelShip;
+        Ship ship = (MPlate.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection).HullModelShip;
 
         if (ship.ApplicableRules.Is1A1 || ship.ApplicableRules.IsGALRETO || ship.ApplicableRules.IsOBBEBEX_Offshore || ship.ApplicableRules.IsOBBEBEX_RUNAV)
         {
@@ -143,7 +143,7 @@ public class HgPlate : MAnalysisObject
     public double GetEfficiency()
     {
         // Any efficiency type other than bending falls through to shear efficiency.
-        if ((MPlate.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.maotHullGirder) as HgCrossSection).EfficiencyType == EEfficiencyType.eeBending)
+        if ((MPlate.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection).EfficiencyType == MEnumEfficiencyType.Bending)
         {
             return MPlate.BendingEfficiency;
         }

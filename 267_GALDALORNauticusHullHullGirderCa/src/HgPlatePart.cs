@@ -8,6 +8,8 @@ using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 
 namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
 {
@@ -30,8 +32,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
             Type = type;
             StartPoint = startPoint;
             EndPoint = endPoint;
-            _hgCrossSection = HgPlate.MPlate.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.AOT_CRSCT_DISPL) as HgCrossSection;
-            _hgPanel = hgPlate.MPlate.Panel.GetAnalysisObject(MEnumAnalysisObjectType.AOT_CRSCT_DISPL) as HgPanel;
+            _hgCrossSection = HgPlate.MPlate.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
+            _hgPanel = hgPlate.MPlate.Panel.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPanel;
         }
 
         /// <summary>
@@ -46,8 +48,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
             CurveDistance = curveDistance;
             StartPoint = startPoint;
             Type = HgPlatePartType.None;
-            _hgCrossSection = HgPlate.MPlate.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.AOT_CRSCT_DISPL) as HgCrossSection;
-            _hgPanel = hgPlate.MPlate.Panel.GetAnalysisObject(MEnumAnalysisObjectType.AOT_CRSCT_DISPL) as HgPanel;
+            _hgCrossSection = HgPlate.MPlate.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
+            _hgPanel = hgPlate.MPlate.Panel.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPanel;
         }
 
         /// <summary>
@@ -594,8 +596,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
              {
                  var leftComartment = GetLeftCompartmentType();
                  var rightCompartment = GetRightCompartmentType();
-                 if (leftComartment == CSRCompartmentTypeEnum.ACLockerEntrance ||
-                     rightCompartment == CSRCompartmentTypeEnum.ACLockerEntrance)
+                 if (leftComartment == CSRCompartmentTypeEnum.External ||
+                     rightCompartment == CSRCompartmentTypeEnum.External)
                  {
                      if (leftComartment != rightCompartment)
                      {
@@ -708,7 +710,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
                  return false;
              }
 
-             if (MSegment.Level2Position != MEnumLevel2.L2_NOT_USED)
+             if (MSegment.Level2Position != MEnumLevel2.Undefined)
              {
                  return false;
              }
@@ -1047,7 +1049,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
 
              // && binds tighter than ||, so the stringer checks count even when the level-1 list
              // does not match.
-             if (deckLevele1.Contains(MSegment.Level1Position) && MSegment.Level2Position == MEnumLevel2.L2_NOT_USED || IsStringerInDoubleHullConstruction() || IsStringerInDoubleBulkheadConstruction())
+             if (deckLevele1.Contains(MSegment.Level1Position) && MSegment.Level2Position == MEnumLevel2.Undefined || IsStringerInDoubleHullConstruction() || IsStringerInDoubleBulkheadConstruction())
              {
                  var yDist = Math.Abs(MSegment.EndPoint.Y - MSegment.StartPoint.Y);
                  var zDist = Math.Abs(MSegment.EndPoint.Z - MSegment.StartPoint.Z);
@@ -1074,7 +1076,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
                  MEnumLevel1.L1_SIDE_SUSPPORING_STIFFENER, MEnumLevel1.L1_CROSS_DECK_MID_UPPER, MEnumLevel1.L1_LONGITUDINAL_GIRDER,
                  MEnumLevel1.L1_HOPPER_SIDE_GIRDER, MEnumLevel1.L1_HATCH_COAMING_ADDITIONAL_WIDE, MEnumLevel1.L1_HOPPER_SIDE_PLATING };
 
-             if (deckLevele1.Contains(MSegment.Level1Position) && MSegment.Level2Position == MEnumLevel2.L2_NOT_USED || IsStringerInDoubleHullConstruction() || IsStringerInDoubleBulkheadConstruction())
+             if (deckLevele1.Contains(MSegment.Level1Position) && MSegment.Level2Position == MEnumLevel2.Undefined || IsStringerInDoubleHullConstruction() || IsStringerInDoubleBulkheadConstruction())
              {
                  var yDist = Math.Abs(MSegment.EndPoint.Y - MSegment.StartPoint.Y);
                  var zDist = Math.Abs(MSegment.EndPoint.Z - MSegment.StartPoint.Z);
@@ -1101,7 +1103,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
                  MEnumLevel1.L1_SIDE_SUSPPORING_STIFFENER, MEnumLevel1.L1_CROSS_DECK_MID_UPPER, MEnumLevel1.L1_LONGITUDINAL_GIRDER,
                  MEnumLevel1.L1_HOPPER_SIDE_GIRDER, MEnumLevel1.L1_HATCH_COAMING_ADDITIONAL_WIDE, MEnumLevel1.L1_HOPPER_SIDE_PLATING };
 
-             if (deckLevele1.Contains(MSegment.Level1Position) && MSegment.Level2Position == MEnumLevel2.L2_NOT_USED || IsStringerInDoubleHullConstruction() || IsStringerInDoubleBulkheadConstruction())
+             if (deckLevele1.Contains(MSegment.Level1Position) && MSegment.Level2Position == MEnumLevel2.Undefined || IsStringerInDoubleHullConstruction() || IsStringerInDoubleBulkheadConstruction())
              {
                  var yDist = Math.Abs(MSegment.EndPoint.Y - MSegment.StartPoint.Y);
                  var zDist = Math.Abs(MSegment.EndPoint.Z - MSegment.StartPoint.Z);
@@ -1131,7 +1133,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
                  MEnumLevel1.L1_SIDE_SUSPPORING_STIFFENER, MEnumLevel1.L1_CROSS_DECK_MID_UPPER, MEnumLevel1.L1_LONGITUDINAL_GIRDER,
                  MEnumLevel1.L1_HOPPER_SIDE_GIRDER, MEnumLevel1.L1_HATCH_COAMING_ADDITIONAL_WIDE, MEnumLevel1.L1_HOPPER_SIDE_PLATING };
 
-             if (deckLevele1.Contains(MSegment.Level1Position) && MSegment.Level2Position == MEnumLevel2.L2_NOT_USED || IsStringerInDoubleHullConstruction() || IsStringerInDoubleBulkheadConstruction())
+             if (deckLevele1.Contains(MSegment.Level1Position) && MSegment.Level2Position == MEnumLevel2.Undefined || IsStringerInDoubleHullConstruction() || IsStringerInDoubleBulkheadConstruction())
              {
                  var yDist = Math.Abs(MSegment.EndPoint.Y - MSegment.StartPoint.Y);
                  var zDist = Math.Abs(MSegment.EndPoint.Z - MSegment.StartPoint.Z);
@@ -1151,7 +1153,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
          /// <returns></returns>
          private bool IsStringerInDoubleHullConstruction()
          {
-             if (MSegment.Level2Position != MEnumLevel2.L2_STRINGER)
+             if (MSegment.Level2Position != MEnumLevel2.STRINGER)
                  return false;
              
              var stringerParentL1 = new List<MEnumLevel1>();
@@ -1176,7 +1178,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
          /// <returns></returns>
          private bool IsStringerInDoubleBulkheadConstruction()
          {
-             if (MSegment.Level2Position != MEnumLevel2.L2_STRINGER)
+             if (MSegment.Level2Position != MEnumLevel2.STRINGER)
                  return false;
              
              var stringerParentL1 = new List<MEnumLevel1>();
@@ -1330,7 +1332,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
         public bool Cirdat(double corrosionFraction, MPoint startPoint, MPoint endPoint, ref double area, ref MPoint centroid, ref double Iy, ref double Iz, ref double Iyz, ref MPoint staticMoment)
         {
             double radius = 0;
-            MEnumRotationDirection rotationDirection = MEnumRotationDirection.RD_CLOCKWISE;
+            MEnumRotationDirection rotationDirection = MEnumRotationDirection.CounterClockwise;
             if (MSegment != null)
             {
                 radius = MSegment.Radius;
@@ -1340,10 +1342,10 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
                 // clockwise.
                 if (radius > 0
                     && ActualMoldedSegment != null
-                    && HgPlate.MPlate.MaterialSide != MEnumMaterialSide.MS_MOLDED_LINE)
+                    && HgPlate.MPlate.MaterialSide != MEnumMaterialSide.Center)
                 {
                     radius = ActualMoldedSegment.Radius;
-                    if (ActualMoldedSegment.RotationDirection == MEnumRotationDirection.RD_CLOCKWISE)
+                    if (ActualMoldedSegment.RotationDirection == MEnumRotationDirection.CounterClockwise)
                     {
                         rotationDirection = ActualMoldedSegment.RotationDirection;    
                     }
@@ -1381,12 +1383,12 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
                 // parameterless Cirdat sets Cn to MSegment.Centre before calling, so any other
                 // caller must do the same or the angle and centroid come out wrong.
                 double centralArcAngle = centroid.VectorAng(startPoint, endPoint);
-                if (rotationDirection < MEnumRotationDirection.RD_CLOCKWISE)
+                if (rotationDirection < MEnumRotationDirection.CounterClockwise)
                 {
                     // For arcs turning the other way the measured angle is the complement, 2π
                     // minus the angle. A result of nearly 2π is set to zero so that the half-angle
                     // check below rejects it.
-                    centralArcAngle = MUtil.uniqueAngle(MEnumAngMode.ENUM_ANGMODE_ZEROPI_OR_PLUSMINUSPI, 2 * MConst.PI - centralArcAngle);
+                    centralArcAngle = MUtil.uniqueAngle(MEnumAngMode.RADIANS, 2 * MConst.PI - centralArcAngle);
                     if (centralArcAngle > 2 * MConst.PI - MConst.TOLERANCE)
                     {
                         centralArcAngle = 0;
@@ -1410,9 +1412,9 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
                 double sinCentralArcAngle = Math.Sin(centralArcAngle);
                 double cosCentralArcAngle = Math.Cos(centralArcAngle);
                 startTangent = endPoint.VectorAng(new MPoint(endPoint.Y + 100, endPoint.Z), startPoint);
-                if (rotationDirection < MEnumRotationDirection.RD_CLOCKWISE)
+                if (rotationDirection < MEnumRotationDirection.CounterClockwise)
                 {
-                    startTangent = MUtil.uniqueAngle(MEnumAngMode.ENUM_ANGMODE_ZEROPI_OR_PLUSMINUSPI, (startTangent - MConst.PI));
+                    startTangent = MUtil.uniqueAngle(MEnumAngMode.RADIANS, (startTangent - MConst.PI));
                 }
 
                 // Distance from the arc centre to the centroid of a circular arc, r·sinα/α with α

@@ -98,7 +98,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
 						{
 							var stiffenerPos = new MPoint();
 							var segIndex = 0;
-							theSegments[0].Panel.curNewPoint(theSegments[0].StartNode, stiffenCurveDist, MEnumDistRef.StartOfCurve, stiffenerPos, ref segIndex);
+							theSegments[0].Panel.curNewPoint(theSegments[0].StartNode, stiffenCurveDist, MEnumDistRef.DISTCURVE, stiffenerPos, ref segIndex);
 							return stiffenerPos;
 						}
 					}
@@ -355,9 +355,9 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
 			// The cross-section and panel analysis objects must already exist when this is
 			// constructed. If either is missing, the fields stay null and most members throw
 			// later. Registering this object in AnalysisObjects is a side effect of construction.
-			_hgCrossSection = _mStiffener.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HgLibrary) as HgCrossSection;
-			_hgPanel = _mStiffener.Panel.GetAnalysisObject(MEnumAnalysisObjectType.HgLibrary) as HgPanel;
-			AnalysisObjectType = MEnumAnalysisObjectType.HgLibrary;
+			_hgCrossSection = _mStiffener.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
+			_hgPanel = _mStiffener.Panel.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPanel;
+			AnalysisObjectType = MEnumAnalysisObjectType.HullGirderCalc;
 			mStiffener.AnalysisObjects.Add(this);
 			_centroid = new MPoint();
 			_unitWarping = 0;
@@ -411,7 +411,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
 		public void GetMomentOfInertia(double corrosionFraction, double plateBreadth, out double momentOfInertia, out double neutralAxis)
 		{
 			var bruttoPlateThickness = 0.0;
-			var hgPlate = _mStiffener.GetPlate().GetAnalysisObject(MEnumAnalysisObjectType.HgLibrary) as HgPlate;
+			var hgPlate = _mStiffener.GetPlate().GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPlate;
 			// When the plate has no hull girder analysis object, the brutto thickness stays zero,
 			// and so does the plate corrosion addition.
 			if (hgPlate != null) bruttoPlateThickness = hgPlate.MPlate.Thickness;
@@ -437,7 +437,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
 			stiffenerProfile.CorrosionAdditionFlangeInMilliMeter = corrosionFraction / 100 * CorrosionAdditionFlange;
 			stiffenerProfile.CorrosionAdditionWebInMilliMeter = corrosionFraction / 100 * CorrosionAdditionWeb;
 			stiffenerProfile.WebSlopeAngleInDegrees = _mStiffener.webPlateAngle();
-			var hgPlate = _mStiffener.GetPlate().GetAnalysisObject(MEnumAnalysisObjectType.HgLibrary) as HgPlate;
+			var hgPlate = _mStiffener.GetPlate().GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPlate;
 			if (hgPlate != null) stiffenerProfile.CorrosionAdditionPlateInMilliMeter = corrosionFraction / 100 * hgPlate.GetCorrosionAddition(_mStiffener.Position);
 			stiffenerProfile.PlateBruttoThicknessInMilliMeter = plateThickness;
 			stiffenerProfile.PlateTotalWidthInMillimeter = plateBreadth;
@@ -831,7 +831,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
 				return 0.0;
 			// The cross-section's efficiency type decides whether bending or shear efficiency is
 			// returned.
-			return _hgCrossSection.EfficiencyType == HgCrossSection.EfficiencyTypes.Bending ? attachedPlate.BendingEfficiency : attachedPlate.ShearEfficiency;
+			return _hgCrossSection.EfficiencyType == MEnumEfficiencyType.Bending ? attachedPlate.BendingEfficiency : attachedPlate.ShearEfficiency;
 		}
 
 		#endregion

@@ -270,7 +270,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
       _mCrossSection         = mCrossSection;
       _xPos                  = _mCrossSection.XPos;
       _hullModelShip         = hullModelShip;
-      AnalysisObjectType     = MEnumAnalysisObjectType.HgAnalysis;
+      AnalysisObjectType     = MEnumAnalysisObjectType.HullGirderCalc;
       // Registers this object on the cross section, so GetAnalysisObject(HgAnalysis) on the
       // section can find it. HgMainFrame looks it up this way.
       _mCrossSection.AnalysisObjects.Add(this);
@@ -374,14 +374,14 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
     {
       if (_mCrossSection == null)
             return;
-      var sfSection = _mCrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HgShearFlowS11A) as MShearFlowSection;
+      var sfSection = _mCrossSection.GetAnalysisObject(MEnumAnalysisObjectType.ShearFlowS11A) as MShearFlowSection;
       if (sfSection != null)
         sfSection.AnalysisObjectType = MEnumAnalysisObjectType.HgNewAnalysisS11A;
       foreach (var panel in _mCrossSection.Panels)
       {
         foreach (var segment in panel.Segments)
         {
-          var sfPoint = segment.GetAnalysisObject(MEnumAnalysisObjectType.HgShearFlowS11A) as MShearFlowPoints;
+          var sfPoint = segment.GetAnalysisObject(MEnumAnalysisObjectType.ShearFlowS11A) as MShearFlowPoints;
           if (sfPoint != null)
             sfPoint.AnalysisObjectType = MEnumAnalysisObjectType.HgNewAnalysisS11A;
         }

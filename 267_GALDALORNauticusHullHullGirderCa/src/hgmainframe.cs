@@ -22,8 +22,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
       _hgTransverseStiffener = hgTransverseStiffener;
       // Both lookups return null if the analysis objects were not registered beforehand, and later
       // calls would then fail on the null.
-      _hgCrossSection = hgTransverseStiffener.MTransverseStiffener.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HgAnalysis) as HgCrossSection;
-      _hgPanel = _hgTransverseStiffener.MTransverseStiffener.Panel.GetAnalysisObject(MEnumAnalysisObjectType.HgAnalysis) as HgPanel;
+      _hgCrossSection = hgTransverseStiffener.MTransverseStiffener.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
+      _hgPanel = _hgTransverseStiffener.MTransverseStiffener.Panel.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPanel;
     }
     public double CorrosionAdditionUpperBracket
     {

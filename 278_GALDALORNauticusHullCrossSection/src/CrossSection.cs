@@ -1918,6 +1918,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         ShearFlow,
         Fatigue,
         ShearFlowS11A,
+        // The hull girder calculation's tag for S11A shear flow objects it has taken over (267).
+        HgNewAnalysisS11A
     }
 
     /// <summary>
@@ -2306,7 +2308,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         GUSSETPLATE ,	// Diagonal instead of a vertical end connection
         UBRACKET_MFRAME,// Upper bracket for transverse web frames
 
-        LBRACKET_MFRAME // Lower bracket for transverse web frames
+        LBRACKET_MFRAME, // Lower bracket for transverse web frames
+        // Transverse member kind the hull girder calculation (267) leaves out of the section.
+        TrackLineBracket
     }
 
     /// <summary>

@@ -15,6 +15,10 @@ namespace GRAPI
     public class BeamsType : TypeBase
     {
         public BeamsType(XmlNode node) : base(node) { }
+        public ElementList<BeamLineType> BeamLine => Elements("BeamLine", n => new BeamLineType(n));
+        public ElementList<BoundingBoxType> BoundingBox => Elements("BoundingBox", n => new BoundingBoxType(n));
+        public AttributeValue<int> FacePlate => Attribute("FacePlate", XsParse.Int);
+        public ElementList<UnitVector2Type> UnitNormalVector => Elements("UnitNormalVector", n => new UnitVector2Type(n));
         public ElementList<BeamCurveType> BeamCurve => Elements("BeamCurve", n => new BeamCurveType(n));
         public AttributeValue<string> BeamID => Attribute("BeamID", s => s);
         public AttributeValue<double> CorrosionAddition => Attribute("CorrosionAddition", XsParse.Double);
@@ -43,6 +47,12 @@ namespace GRAPI
     public class CompartmentType : TypeBase
     {
         public CompartmentType(XmlNode node) : base(node) { }
+        public ElementList<BoundingBoxType> BoundingBox => Elements("BoundingBox", n => new BoundingBoxType(n));
+        public AttributeValue<string> CompartmentID => Attribute("CompartmentID", s => s);
+        public ElementList<CompartmentVolumeType> CompartmentVolume => Elements("CompartmentVolume", n => new CompartmentVolumeType(n));
+        public AttributeValue<double> CorrosionAddition => Attribute("CorrosionAddition", XsParse.Double);
+        public ElementList<PointsType> Points => Elements("Points", n => new PointsType(n));
+        public AttributeValue<string> UpdateName => Attribute("UpdateName", s => s);
         public ElementList<BeamsType> Beams => Elements("Beams", n => new BeamsType(n));
         public AttributeValue<string> CompartmentName => Attribute("CompartmentName", s => s);
         public ElementList<PlatesType> Plates => Elements("Plates", n => new PlatesType(n));
@@ -93,6 +103,7 @@ namespace GRAPI
     public class GeneralProfileType : TypeBase
     {
         public GeneralProfileType(XmlNode node) : base(node) { }
+        public AttributeValue<double> Area2 => Attribute("Area", XsParse.Double);
         public AttributeValue<double> Ix => Attribute("Ix", XsParse.Double);
         public AttributeValue<double> Iy => Attribute("Iy", XsParse.Double);
         public AttributeValue<double> Iyz => Attribute("Iyz", XsParse.Double);
@@ -141,6 +152,7 @@ namespace GRAPI
     public class LiquidCargoLoadType : TypeBase
     {
         public LiquidCargoLoadType(XmlNode node) : base(node) { }
+        public ElementList<PointType> AccelerationVector => Elements("AccelerationVector", n => new PointType(n));
         public AttributeValue<double> Density2 => Attribute("Density", XsParse.Double);
         public ElementList<LoadFunctionType> NormalPressure => Elements("NormalPressure", n => new LoadFunctionType(n));
         public ElementList<PlateLoadType> PlateLoad => Elements("PlateLoad", n => new PlateLoadType(n));
@@ -159,6 +171,9 @@ namespace GRAPI
     public class LoadConditionType : TypeBase
     {
         public LoadConditionType(XmlNode node) : base(node) { }
+        public AttributeValue<string> Description => Attribute("Description", s => s);
+        public AttributeValue<string> LoadConditionID => Attribute("LoadConditionID", s => s);
+        public ElementList<SurfaceTractionLoadType> SurfaceTractionLoad => Elements("SurfaceTractionLoad", n => new SurfaceTractionLoadType(n));
         public ElementList<CompartmentLoadType> CompartmentLoad => Elements("CompartmentLoad", n => new CompartmentLoadType(n));
         public AttributeValue<string> DesignCondition => Attribute("DesignCondition", s => s);
         public AttributeValue<double> Draught => Attribute("Draught", XsParse.Double);
@@ -206,6 +221,9 @@ namespace GRAPI
     public class PlatesType : TypeBase
     {
         public PlatesType(XmlNode node) : base(node) { }
+        public ElementList<BoundingBoxType> BoundingBox => Elements("BoundingBox", n => new BoundingBoxType(n));
+        public ElementList<PointsType> Points => Elements("Points", n => new PointsType(n));
+        public ElementList<UnitVector2Type> UnitNormalVector => Elements("UnitNormalVector", n => new UnitVector2Type(n));
         public AttributeValue<double> CorrosionAddition => Attribute("CorrosionAddition", XsParse.Double);
         public AttributeValue<string> PlateID => Attribute("PlateID", s => s);
         public AttributeValue<int> StructureType => Attribute("StructureType", XsParse.Int);
@@ -268,6 +286,8 @@ namespace GRAPI
     public class SurfacePressureLoadType : TypeBase
     {
         public SurfacePressureLoadType(XmlNode node) : base(node) { }
+        public ElementList<JSPressureFunctionType> JSFunction => Elements("JSFunction", n => new JSPressureFunctionType(n));
+        public ElementList<WetSurfacesType> WetSurfaces => Elements("WetSurfaces", n => new WetSurfacesType(n));
         public ElementList<PlatesType2> Plates => Elements("Plates", n => new PlatesType2(n));
         public ElementList<PolygonType> Polygon => Elements("Polygon", n => new PolygonType(n));
     }
@@ -514,6 +534,7 @@ namespace GRAPI
     public class JSPressureFunctionType : TypeBase
     {
         public JSPressureFunctionType(XmlNode node) : base(node) { }
+        public AttributeValue<string> Encoding => Attribute("encoding", s => s);
     }
 
     public partial class SystemType

@@ -124,6 +124,12 @@ namespace Altova.Xml
 
         public string Value => Find()?.Value;
 
+        /// <summary>Removes the attribute when it is there.</summary>
+        public void Remove()
+        {
+            var a = Find();
+            if (a != null) Owner.Attributes.Remove(a);
+        }
     }
 
     /// <summary>An attribute read as a typed value (xs:boolean, xs:double, ...).</summary>

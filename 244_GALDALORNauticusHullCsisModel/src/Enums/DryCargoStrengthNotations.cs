@@ -33,7 +33,23 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
             OC_HOM,
 
             // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
-            None = none
+            None = none,
+            // Names the GALRETO prescriptive load commands (259) use, numbered on from the last code.
+            ESP = 8,
+            BulkCGrabCF = 9,
+            BulkGrabCF = 10,
+            BulkC = 11,
+            BulkF = 12,
+            BulkCF_ATC = 13,
+            BulkCF = 14,
+            BulkC_ATC = 15,
+            BC_C = 16,
+            SOLIDBULK = 17,
+            DRY_C = 18,
+            DRY_D = 19,
+            BC_A = 20,
+            BC_B = 21,
+            DRY_B = 22
         }
 
         private static readonly EnumDescriptionProvider _descriptionProvider;

@@ -341,7 +341,39 @@ public enum TargetCalculationPositionEnumHBM
         Homogeneous = 5,
         MELVENIXStandardCondition = 6,
         NA = Undefined,
-        Nominal = 7
+        Nominal = 7,
+        // Names the HSR prescriptive load commands (258) use, numbered on from the last code.
+        ctDensityNotSpecified = 8,
+        ctDensityLess3 = 9,
+        ctDensityGreater3to5 = 10,
+        ctDensityAlternative = 11,
+        Heterogenous = 12,
+        User = 13,
+        Full = 14,
+        Maximum = 15,
+        PointEightToPoinSeventEight = 16,
+        // Names the GALRETO prescriptive load commands (259) use, numbered on from the last code.
+        HD = 17,
+        LD = 18,
+        LD178 = 19,
+        CATEG = 20,
+        FullSeaWater = 21,
+        Air = 22,
+        Cat1 = 23,
+        Cargo1p025 = 24,
+        Cargo1p78 = 25,
+        CargoLiquifiedCargo = 26,
+        Cargo1p030 = 27,
+        ConstantDensityGreaterThanPointFiveTDividedByB = 28,
+        ConstantDensityLessThanPointConstA1 = 29,
+        ConstantDensityFromPointConstA1ToPointFiveTDividedByB = 30,
+        Mailing = 31,
+        Ore = 32,
+        Fuel = 33,
+        H = 34,
+        UR = 35,
+        MN = 36,
+        STD = 37
     }
 
     /// <summary>
@@ -350,6 +382,14 @@ public enum TargetCalculationPositionEnumHBM
     public enum HSRLoadApplicationEnum {
         General = 0,
         TrvBhd = 1,
+        // Names the HSR prescriptive load commands (258) use, numbered on from the last code.
+        ctServiceApp = 2,
+        ctLoadingApp = 3,
+        BulkCargoGeneralCase = 4,
+        // Names the GALRETO prescriptive load commands (259) use, numbered on from the last code.
+        Complete = 5,
+        Half = 6,
+        Manuals = 7
     }
 
     /// <summary>
@@ -491,6 +531,10 @@ public enum TargetCalculationPositionEnumHBM
         LoadOnDeckArea = -1,    // BlockLoadUdl
         ContainerLoad = 0,      // ContainerLoadUdl
         BlockLoading = 1,       // BlockLoadingUdl
+        // Names the FE hatch-cover load commands use, numbered on from the last code.
+        UDL = 2,
+        UDLOnLoadArea = 3,
+        ONLY_WEIGHT_EXCEPT_CERTAIN_HATCH_COVERS = 4
     }
 
     /// <summary>
@@ -594,6 +638,8 @@ public enum TargetCalculationPositionEnumHBM
         SpecialOperation_S = 14,
         SpecialOperation_SD = 15,
         Overfilling = 16,
+        // Analysis type of the GALRETO prescriptive load commands (259), numbered on from the last code.
+        emSpecialCase = 17
     }
     
     /// <summary>
@@ -607,7 +653,58 @@ public enum TargetCalculationPositionEnumHBM
       Flooding = 3,
       Operating = 4,
       Survival = 5,
-      SpecialOperation = 6
+      SpecialOperation = 6,
+      // Names the HSR prescriptive load commands (258) use, numbered on from the last code.
+      ctLoading = 7,
+      ctServiceError = 8,
+      ctSeaError = 9,
+      Homogeneous = 10,
+      Heavy_Ballast = 11,
+      Light_Ballast = 12,
+      HOMOGENOUS_FULL_LOAD = 13,
+      SEAGOING = 14,
+      MIXED = 15,
+      Strength = 16,
+      // Names the GALRETO prescriptive load commands (259) use, numbered on from the last code.
+      Loaded = 17,
+      Design = 18,
+      FLS = 19,
+      MinGMForBC_ABLX = 20,
+      MinGMForBC_ABLXLCC = 21,
+      HighStabilityGrain = 22,
+      PSpaceBCI = 23,
+      Frequent = 24,
+      Extreme = 25,
+      Temporary_Repair = 26,
+      GetHome_After_Collision = 27,
+      emFatigueCondition = 28,
+      emHomogeneousLoadingCondition = 29,
+      emGroundingDockingASLoadingCondition = 30,
+      emPortLoaded = 31,
+      emStarboardLoaded = 32,
+      emNonHomogeneousLoadingCondition = 33,
+      WaveInducedFatigueLoad = 34,
+      VibrationAnalysis = 35,
+      GlobalStrengthUlsSagging = 36,
+      GlobalStrengthUlsHogging = 37,
+      LocalStrengthSea = 38,
+      CSR_Seagoing_Homogeneous = 39,
+      CSR_Seagoing_Reduced_NonHomogeneous = 40,
+      CSR_Restricted_Seagoing_Service = 41,
+      CSR_Fatigue = 42,
+      OperationalHeavyBallast = 43,
+      OperationalTransit = 44,
+      Reserved = 45,
+      HARBOUR = 46,
+      STILLWATER = 47,
+      HSLC = 48,
+      BULKER = 49,
+      FLD = 50,
+      RBC = 51,
+      BLST = 52,
+      Global = 53,
+      LocalStrength = 54,
+      Special = 55
     }
 
     /// <summary>
@@ -636,7 +733,19 @@ public enum TargetCalculationPositionEnumHBM
         DryCargo = 7,
         OpenHatch = 8,
         WaterOnDeck = 9,
-        WaterOnDeckShelter = 10
+        WaterOnDeckShelter = 10,
+        // Names the FE load-condition commands use, numbered on from the last code.
+        TANKER = 11,
+        // Names the GALRETO prescriptive load commands (259) use, numbered on from the last code.
+        NoDryCargoNotation = 12,
+        LongitudinalBulkhead = 13,
+        OreFeature = 14,
+        Bulk = 15,
+        BulkOnly = 16,
+        BCC = 17,
+        BCDRY = 18,
+        PrismaticCargoShip = 19,
+        DRY_HOLD_1005 = 20
     }
 
     /// <summary>
@@ -901,7 +1010,47 @@ public enum TargetCalculationPositionEnumHBM
         // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
         CombinedTorsionalAndHoldingDownAccelerationLoading = 109,
         FloodingLoading = 110,
-        RUNAV = 111
+        RUNAV = 111,
+        // Fatigue load conditions the prescriptive load commands (229) skip, numbered on from the last code.
+        FATIGUE_STILLWATER = 112,
+        FATIGUE_SEA_LOADCASES = 113,
+        // Names the HSR prescriptive load commands (258) use, numbered on from the last code.
+        StrengthFatigueMooringLoad = 114,
+        // Loading condition kinds of the HSR prescriptive load commands (258), numbered on from the last code.
+        SEA_GOING_CONDITION = 115,
+        HOMOGENOUS_FULL_CONDITION = 116,
+        MIXED_CONDITION = 117,
+        // Names the GALRETO prescriptive load commands (259) use, numbered on from the last code.
+        AlternateLoading = 118,
+        Prescriptive = 119,
+        SpecialOperation = 120,
+        Fatigue = 121,
+        Flooding = 122,
+        CargoHoldLoads = 123,
+        FatigueAndFirstYield = 124,
+        SHIP_FATIGUE = 125,
+        BULK_CARGO_HOLD = 126,
+        RULE_HS_EXC_NAV_GALRETO_EXTREME = 127,
+        RULE_HS_EXC_NAV_GALRETO_FATIGUE = 128,
+        RULE_HS_EXC_NAV_GALRETO_SPECIAL_OPERATION = 129,
+        RULE_HS_EXC_NAV_GALRETO_FLOODING = 130,
+        RULE_HS_EXC_NAV_GALRETO_TEMPORARY_REPAIR = 131,
+        RULE_HS_EXC_NAV_GALRETO_NOT_SPECIFIED = 132,
+        RULE_NAVAIDS_GALRETO = 133,
+        RULE_HSLC_EXT_GALRETO = 134,
+        RULE_NAVAIDS_FLOODING_GALRETO = 135,
+        RULE_HSLC_FLO_GALRETO = 136,
+        // Loading condition kinds of the GALRETO prescriptive load commands (259), numbered on from the last code.
+        IntactsumjyType = 137,
+        IntactltjyType = 138,
+        IntactsumdnvJyType = 139,
+        IntactsumruJyType = 140,
+        SpshiptypejyType = 141,
+        StjdnvJyType = 142,
+        StjruJyType = 143,
+        StillWaterCondition = 144,
+        StillWaterExtremeCondition = 145,
+        StillWaterPortCondition = 146
     }
 
     /// <summary>
@@ -1081,7 +1230,89 @@ public enum TargetCalculationPositionEnumHBM
 
         // Aliases of Undefined used by callers.
         None = Undefined,
-        NONE = Undefined
+        NONE = Undefined,
+        // Names the FE load-condition commands use, numbered on from the last code.
+        SBD = 75,
+        // Names the HSR prescriptive load commands (258) use, numbered on from the last code.
+        LTBallastPostCons = 76,
+        LTBallastPreCons = 77,
+        LTDeepTankFilling = 78,
+        LTDeepTankFillPostCons = 79,
+        LTPortOpendorf = 80,
+        LTArrival = 81,
+        LTBallastSlowSteaming = 82,
+        Cargo = 83,
+        Alt_Cargo = 84,
+        Alt_Partial = 85,
+        Loaded = 86,
+        Alt_Loaded = 87,
+        HeavyLoad = 88,
+        BallastVoyage = 89,
+        MaximumCargoDensity = 90,
+        MaximumMassCargo = 91,
+        TankTest = 92,
+        // Names the GALRETO prescriptive load commands (259) use, numbered on from the last code.
+        FULL1 = 93,
+        BALL1 = 94,
+        FULL2 = 95,
+        BALL2 = 96,
+        Special = 97,
+        emDP1Homo_ConditionFatigue_SeaGoing = 98,
+        emCOLL_Homo_DP1_ConditionFatigue_SeaGoing = 99,
+        emDeep_DP1Homo_ConditionFatigue_SeaGoing = 100,
+        emTurnAround_ConditionFatigue_MinOperating = 101,
+        emAbnormalTurnAround_ConditionFatigue_MinOperating = 102,
+        emDP1Homo_Condition_SeaGoing = 103,
+        emCOLL_Homo_DP1_Condition_SeaGoing = 104,
+        emASGroundingDock_DP1Condition_SeaGoing_P = 105,
+        emNB_OH_ConditionFatigue_SeaGoing = 106,
+        emNBA_OH_ConditionFatigue_SeaGoing = 107,
+        emHB_OH_ConditionFatigue_SeaGoing = 108,
+        emNB_OH_Condition_SeaGoing = 109,
+        emNBA_OH_Condition_SeaGoing = 110,
+        emHB_OH_Condition_SeaGoing = 111,
+        emHB_OH_2m3_per_t_Condition_SeaGoing = 112,
+        emNB_OH_SteelCoil_Condition_SeaGoing = 113,
+        emNB_ASGroundingDock_Condition_SeaGoing = 114,
+        emHB_ASGroundingDock_Condition_SeaGoing = 115,
+        emNBA_ASGroundingDock_Condition_SeaGoing = 116,
+        C = 117,
+        C7 = 118,
+        B = 119,
+        B1 = 120,
+        E6 = 121,
+        E7 = 122,
+        E8 = 123,
+        E9 = 124,
+        D2 = 125,
+        D3 = 126,
+        A = 127,
+        SSD_Partially_Filled_2 = 128,
+        SSD_Heavy_Ballast = 129,
+        SSD_CBA_or_NoPreference_FullLoad = 130,
+        SSD_CBA_or_NoPreference_Ballast = 131,
+        SSD_All = 132,
+        SSD_Light_Ship = 133,
+        Transit_Heavy_Ballast = 134,
+        SSD_Partially_Filled_1 = 135,
+        Fully_Loaded_Homogeneous = 136,
+        Fully_Loaded_All = 137,
+        In_Ballast_Holds_empty = 138,
+        In_Ballast_All = 139,
+        Block_Cargo = 140,
+        SSD_Normal_Ballast = 141,
+        HSeag = 142,
+        Tsea = 143,
+        LLim = 144,
+        MOnly = 145,
+        FULLPART = 146,
+        FULLSYM = 147,
+        FULLPART_BALLAST_SR24 = 148,
+        FULLALT_BALLAST_SR24 = 149,
+        FULLALT = 150,
+        FULLASYMALT = 151,
+        FullLoadAlternate = 152,
+        IntermediateRCond = 153
 
     };
 

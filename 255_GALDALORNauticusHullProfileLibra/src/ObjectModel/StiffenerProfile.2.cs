@@ -102,6 +102,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         SectionScantling, VbAndCsharp, Fortran,
         // Option the profile editor's properties panel (123) sets before reading the results.
         Simple,
+        // Option the FE cargo block loading (265) sets for the hatch-cover beam profiles.
+        Analytical
     }
 
     /// <summary>

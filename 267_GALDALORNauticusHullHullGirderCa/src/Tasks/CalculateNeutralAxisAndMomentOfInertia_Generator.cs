@@ -6,6 +6,8 @@ using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using Weldetec.TaskExecution;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 
 namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 {
@@ -30,7 +32,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
       HgCrossSection hgCrossSection = null;
       if (mCrossSection != null)
       {
-        hgCrossSection = mCrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgCrossSection;
+        hgCrossSection = mCrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
       }
       else
       {
@@ -62,7 +64,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
         hgCrossSection.NeutralAxisZoneMaxZ = ship.MainDimensions.D * 0.9 * 1000;
         hgCrossSection.NeutralAxisZoneMinZ = Double.MinValue;
 
-        Tuple<MEnumLevel1, MEnumLevel2> positionCodeBottomShell = new Tuple<MEnumLevel1, MEnumLevel2>(MEnumLevel1.O, MEnumLevel2.LowestPossible);
+        Tuple<MEnumLevel1, MEnumLevel2> positionCodeBottomShell = new Tuple<MEnumLevel1, MEnumLevel2>(MEnumLevel1.GBOTTOM, MEnumLevel2.Undefined);
         if (mCrossSection.SegmentsByPositionCode.Keys.Contains(positionCodeBottomShell))
         {
           foreach (var segment in mCrossSection.SegmentsByPositionCode[positionCodeBottomShell])
@@ -75,7 +77,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
           }
         }
 
-        Tuple<MEnumLevel1, MEnumLevel2> positionCodeBtmCarlings = new Tuple<MEnumLevel1, MEnumLevel2>(MEnumLevel1.N, MEnumLevel2.LowestPossible);
+        Tuple<MEnumLevel1, MEnumLevel2> positionCodeBtmCarlings = new Tuple<MEnumLevel1, MEnumLevel2>(MEnumLevel1.N, MEnumLevel2.Undefined);
         if (mCrossSection.SegmentsByPositionCode.Keys.Contains(positionCodeBtmCarlings))
         {
           foreach (var segment in mCrossSection.SegmentsByPositionCode[positionCodeBtmCarlings])
@@ -103,12 +105,12 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
         // This count is the default number of instances for every part of the panel. The steps
         // below override it for centreline parts and damage.
         var symmetryFactor = mPanel.NoOfInstances(!mCrossSection.IsSymmetric);
-        var hgPanel = mPanel.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgPanel;
+        var hgPanel = mPanel.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPanel;
 
         // Calculate Plates
         foreach (MPlate mPlate in mPanel.Plates)
         {
-          var hgPlate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgPlate;
+          var hgPlate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPlate;
           if (hgPlate != null)
           {
             foreach (HgPlatePart hgPlatePart in hgPlate.HgPlateParts)
@@ -177,7 +179,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
         // Calculate Transverse stiffeners
         foreach (var mTransverseStiffener in mPanel.TransverseStiffeners)
         {
-          var hgTransverseStiffener = mTransverseStiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgTransverseStiffener;
+          var hgTransverseStiffener = mTransverseStiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgTransverseStiffener;
           if (hgTransverseStiffener != null)
           {
             foreach (var hgTransverseStiffenerPart in hgTransverseStiffener.HgTransverseStiffenerParts)
@@ -313,7 +315,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 
       foreach (MPanel mPanel in hgCrossSection.MCrossSection.Panels)
       {
-        var hgPanel = mPanel.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgPanel;
+        var hgPanel = mPanel.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPanel;
         if (hgPanel != null)
         {
           hgPanel.PlateArea = 0;
@@ -324,7 +326,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 
           foreach (MPlate mPlate in mPanel.Plates)
           {
-            var hgPlate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgPlate;
+            var hgPlate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPlate;
             if (hgPlate != null)
             {
               foreach (var hgPlatePart in hgPlate.HgPlateParts)
@@ -341,7 +343,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 
           foreach (var mStiffener in mPanel.Stiffeners)
           {
-            var hgStiffener = mStiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgStiffener;
+            var hgStiffener = mStiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgStiffener;
             if (hgStiffener != null)
             {
               hgStiffener.Area = 0;
@@ -358,7 +360,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 
           foreach (var mTransverseStiffener in mPanel.TransverseStiffeners)
           {
-            var hgTransverseStiffener = mTransverseStiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgTransverseStiffener;
+            var hgTransverseStiffener = mTransverseStiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgTransverseStiffener;
             if (hgTransverseStiffener != null)
             {
               foreach (var hgTransverseStiffenerPart in hgTransverseStiffener.HgTransverseStiffenerParts)
@@ -515,7 +517,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
       int symmetryFactor)
     {
       // Get profile for stiffener
-      var hgStiffener = mStiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgStiffener;
+      var hgStiffener = mStiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgStiffener;
       if (hgStiffener == null)
       {
         return;
@@ -678,7 +680,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 
       // Track line brackets are left out of the transverse weight totals and the per-material
       // summary.
-      if (mTransverseStiffener.ElementType != ETransverseMemberType.TrackLineBracket)
+      if (mTransverseStiffener.ElementType != MEnumLevel3Element.TrackLineBracket)
       {
         hgPanel.TransverseStiffenerWeight += weight;
         hgCrossSection.WeightTransverse += weight;
@@ -705,7 +707,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 
         foreach (MPlate mPlate in mPanel.Plates)
         {
-          var hgPlate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgPlate;
+          var hgPlate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPlate;
           if (hgPlate != null)
           {
             foreach (var hgPlatePart in hgPlate.HgPlateParts)
@@ -795,7 +797,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
           }
 
           var hgStiffener =
-            mStiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgStiffener;
+            mStiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgStiffener;
           if (hgStiffener != null)
           {
             var z = hgStiffener.Centroid.Z - hgCrossSection.Centroid.Z;
@@ -852,7 +854,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 
       // The result of the line-circle intersection decides which sub-span of the part is passed to
       // Cirdat. The moment is then read from the Y of upperZ or lowerZ.
-      var check = MCurLib.cirxLine(p1, p2, cpt, radius, MEnumLineDirection.LeftAndDown, 0.0, ref ps1, ref ps2);
+      var check = MCurLib.cirxLine(p1, p2, cpt, radius, MEnumLineDirection.Horizontal, 0.0, ref ps1, ref ps2);
 
       double ys1 = 0.0;
       double zs1 = 0.0;
@@ -865,7 +867,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 
       switch (check)
       {
-        case MEnumIntersect.Inside:
+        case MEnumIntersect.CIRX1:
           // When only one end lies above the axis, the span runs from the intersection point to
           // that upper end.
           if (hgPlatePart.EndPoint.Z > hgPlatePart.StartPoint.Z)
@@ -877,17 +879,17 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
             hgPlatePart.Cirdat(CA, p1, ps1, ref ys1, ref cpt, ref zs1, ref zs2, ref ys2, ref upperZ);
           }
           break;
-        case MEnumIntersect.TwoIntersect:
+        case MEnumIntersect.CIRX2B:
           hgPlatePart.Cirdat(CA, ps1, ps2, ref ys1, ref cpt, ref zs1, ref zs2, ref ys2, ref lowerZ);
           break;
-        case MEnumIntersect.BothInside:
+        case MEnumIntersect.CIRX2A:
           hgPlatePart.Cirdat(CA, ps1, ps2, ref ys1, ref cpt, ref zs1, ref zs2, ref ys2, ref upperZ);
           hgPlatePart.Cirdat(CA, ps1, ps2, ref ys1, ref cpt, ref zs1, ref zs2, ref ys2, ref lowerZ);
           break;
-        case MEnumIntersect.Outside:
+        case MEnumIntersect.CIRX0A:
           hgPlatePart.Cirdat(CA, p1, p2, ref ys1, ref cpt, ref zs1, ref zs2, ref ys2, ref upperZ);
           break;
-        case MEnumIntersect.Touch:
+        case MEnumIntersect.CIRX0B:
           break;
         case MEnumIntersect.Undefined:
           break;
@@ -897,7 +899,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 
       // A segment that only touches the axis adds no moment. Undefined results add nothing either,
       // because the points are still at zero.
-      if (check != MEnumIntersect.Touch)
+      if (check != MEnumIntersect.CIRX0B)
       {
         smmc = (upperZ.Y + temp.Y + lowerZ.Y);
       }
@@ -1031,7 +1033,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
       // with the panel. The curve length at the cut point becomes curLenSplit, which the caller
       // uses to divide the area.
       var naLine = new MSegment(new MPanel(), new MNode(0, hgCrossSection.NeutralAxisZoneMinZ),
-        new MNode(maxX, hgCrossSection.NeutralAxisZoneMinZ), MEnumForm.StraightLine);
+        new MNode(maxX, hgCrossSection.NeutralAxisZoneMinZ), MEnumForm.Straight, 0.0, MEnumRotationDirection.NoRotation);
       var naSegObj = new MSegmentedObject();
       naSegObj.Segments.Add(naLine);
       var cutPoint = new MPoint();

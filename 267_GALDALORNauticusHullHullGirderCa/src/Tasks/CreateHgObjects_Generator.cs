@@ -6,6 +6,7 @@ using GALDALOR.ShipRules.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
 
 namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 {
@@ -104,7 +105,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
             double nextDamageIntersection = 0;
             foreach (MPlate mPlate in mPanel.Plates)
             {
-                HgPlate hgPlate = mPlate.GetAnalysisObject() as HgPlate;
+                HgPlate hgPlate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPlate;
                 // A plate without an HgPlate ends processing of the whole panel, not only this
                 // plate.
                 if (hgPlate == null) return;
@@ -277,7 +278,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
             double nextDamageIntersection = 0;
             foreach (MTransverseStiffener mPlate in mPanel.TransverseStiffeners)
             {
-                HgTransverseStiffener hgTransverseStiffener = mPlate.GetAnalysisObject() as HgTransverseStiffener;
+                HgTransverseStiffener hgTransverseStiffener = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgTransverseStiffener;
                 // A transverse stiffener without its analysis object ends processing of the whole
                 // panel.
                 if (hgTransverseStiffener == null) return;
@@ -558,7 +559,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
         private bool GetNextDamageIntersection(MPanel mPanel, double curveDistance, out double intersection)
         {
             intersection = 0.0;
-            HgCrossSection hgCrossSection = ((MCrossSection)mPanel.CrossSection).GetAnalysisObject() as HgCrossSection;
+            HgCrossSection hgCrossSection = ((MCrossSection)mPanel.CrossSection).GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
             if (hgCrossSection.HgDamageList == null)
                 return false;
             foreach (HgDamage damage in hgCrossSection.HgDamageList)
@@ -713,7 +714,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 
                             corrosionZonePanelTmp.Segments.Add(dummySegment);
                         }
-                        else if (segment.Level1Position == MEnumLevel1.Deck_Edge && Math.Abs(segment.Radius) > MConst.TOLERANCE)
+                        else if (segment.Level1Position == MEnumLevel1.SHEER && Math.Abs(segment.Radius) > MConst.TOLERANCE)
                         {
                             double deckPointY = 0;
                             double deckPointZ = 0;
@@ -780,7 +781,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
         /// <param name="hgPlatePart">The hg plate part.</param>
         private void setHgPlatePartIsDamageProperty(MPanel mPanel, HgPlatePart hgPlatePart)
         {
-            HgCrossSection hgCrossSection = ((MCrossSection)mPanel.CrossSection).GetAnalysisObject() as HgCrossSection;
+            HgCrossSection hgCrossSection = ((MCrossSection)mPanel.CrossSection).GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
             if (hgCrossSection.HgDamageList != null)
             {
                 foreach (HgDamage damage in hgCrossSection.HgDamageList)

@@ -105,7 +105,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
                 Dictionary<CrossSection.MSegment, SfSegment> crSectSegmentsRef;
                 Dictionary<SfSegment, SfSegment> copyOfReferenceSegments;
                 //Sets up basic values for shear flow calculation.
-                SfCrossSection shearFlowCrSect = SfFacade.SfDataTransfer.SetUpShearFlowCalc(ship, crSect, out crSectSegmentsRef, out copyOfReferenceSegments, ref errorList);
+                SfCrossSection shearFlowCrSect = ShearFlow.SfFacade.SfDataTransfer.SetUpShearFlowCalc(ship, crSect, out crSectSegmentsRef, out copyOfReferenceSegments, ref errorList);
 
                 var crsDataAfter = new CrossSectionalData
                 {
@@ -191,7 +191,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
                 #endregion Calculate shear flow scantlings
 
                 string reportsTypeTitle = "Shear Flow";
-                HgCrossSection hgCrossSection = crSect.GetAnalysisObject(GALDALOR.Nauticus.Hull.CrossSection.MEnumAnalysisObjectType.HgCrossSection) as HgCrossSection;
+                HgCrossSection hgCrossSection = crSect.GetAnalysisObject(GALDALOR.Nauticus.Hull.CrossSection.MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
                 if (hgCrossSection != null)
                 {
                     // CorrosionFraction values in the range (49.9, 50.1) are labelled as t_n50.

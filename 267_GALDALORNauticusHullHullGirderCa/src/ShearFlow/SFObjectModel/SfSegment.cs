@@ -103,7 +103,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel
         /// Included angle 2*asin(c/2R); e.g. chord 1 m, radius 1 m gives about 1.047 rad. A chord
         /// of at least the diameter gives zero.
         /// </summary>
-        public SfAngleValue ArcAngle => RotationDirection == MEnumRotationDirection.None
+        public SfAngleValue ArcAngle => RotationDirection == MEnumRotationDirection.NoRotation
             ? 0.0 : 2.0 * Radius <= CordLength
                 ? 0.0 : Math.Asin(CordLength / (2.0 * Radius)) * 2.0;
 

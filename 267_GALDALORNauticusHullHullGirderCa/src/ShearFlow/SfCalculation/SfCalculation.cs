@@ -360,7 +360,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
                                 var segmEndCd = curSegmCL.EndCurveDistance;
                                 curSegmCL.ShearFlowIsCalculated = false;
                                 var stepSeg = step;
-                                if (curSegmCL.RotationDirection != MEnumRotationDirection.NOT_SET && curSegmCL.Radius.ValueInMillimeter > IsZeroTolerance)
+                                if (curSegmCL.RotationDirection != MEnumRotationDirection.NoRotation && curSegmCL.Radius.ValueInMillimeter > IsZeroTolerance)
                                 {
                                     // Arcs are stepped at no more than a tenth of the radius so
                                     // that the chord stays close to the arc. For example, R = 2 m
@@ -473,8 +473,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
                                         // Otherwise the walk advances one full step, or less when
                                         // the next boundary is nearer.
                                         diffCd = (SFObjectModel.SfLengthValue)Math.Min(stepSeg, diffCd);
-                                        midCD = (SFObjectModel.SfLengthValue)startCD + 0.5 * diffCd;
-                                        startCD = (SFObjectModel.SfLengthValue)startCD + diffCd;
+                                        midCD = (double)startCD + 0.5 * diffCd;
+                                        startCD = (double)startCD + (double)diffCd;
                                     }
                                     // A NaN curve distance would loop forever, so stepping stops
                                     // for this segment.
@@ -1812,7 +1812,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
                     p1.Qts = (SFObjectModel.SfShearFlowValue)(prevThickness * prevThickness / tors);
                     var n = curSegm.ShearFlowPoints.Count();
                     // Segment is arced segment
-                    var arcAllowedToModifyForces = curSegm.RotationDirection != MEnumRotationDirection.NOT_SET && curSegm.Radius.ValueInMillimeter > IsZeroTolerance;
+                    var arcAllowedToModifyForces = curSegm.RotationDirection != MEnumRotationDirection.NoRotation && curSegm.Radius.ValueInMillimeter > IsZeroTolerance;
                     for (var k = 1; k < n; k++)
                     {
                         var p2 = curSegm.ShearFlowPoints.Item(k);
@@ -1917,7 +1917,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
                     {
                         var freeEndNode = false;
                         SFObjectModel.SfLengthValue cornerRadius = 0;
-                        if (curSegment.RotationDirection != MEnumRotationDirection.NOT_SET && curSegment.Radius.ValueInMillimeter > IsZeroTolerance)
+                        if (curSegment.RotationDirection != MEnumRotationDirection.NoRotation && curSegment.Radius.ValueInMillimeter > IsZeroTolerance)
                         {
                             freeEndNode = true;
                             cornerRadius = curSegment.Radius.ValueInMeter;

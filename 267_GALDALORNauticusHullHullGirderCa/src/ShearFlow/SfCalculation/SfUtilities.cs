@@ -216,7 +216,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
             double endZp = currSegm.EndNode.GetZ.ValueInMeter;
             double currRadius = currSegm.Radius.ValueInMeter;
             double segmLength;
-            if ((currSegm.RotationDirection == MEnumRotationDirection.Undefined) || (currRadius <= IsZeroTolerance))
+            if ((currSegm.RotationDirection == MEnumRotationDirection.NoRotation) || (currRadius <= IsZeroTolerance))
             {
                //
                // Simple, normal part
@@ -244,7 +244,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
             // segment and not the next one.
             if (segmLength >= (distanceRest - IsZeroTolerance))
             {
-               if ((currSegm.RotationDirection == MEnumRotationDirection.Undefined) 
+               if ((currSegm.RotationDirection == MEnumRotationDirection.NoRotation) 
                   || (currRadius <= IsZeroTolerance))
                {
                   //
@@ -281,7 +281,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
                   // Arc length divided by radius gives the swept angle; a negative rotation
                   // direction sweeps clockwise from the start angle.
                   double alfa3 = distanceRest / currRadius;
-                  if (currSegm.RotationDirection == MEnumRotationDirection.Negative)
+                  if (currSegm.RotationDirection == MEnumRotationDirection.Clockwise)
                   {
                      alfa2 = alfa1 - alfa3;
                   }
@@ -323,7 +323,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
       {
          double vectorY;
          double vectorZ;
-         if ((currSegm.RotationDirection == MEnumRotationDirection.Undefined)
+         if ((currSegm.RotationDirection == MEnumRotationDirection.NoRotation)
             || ((double)currSegm.Radius <= IsZeroTolerance))
          {
             //
@@ -347,7 +347,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
             // Now calculate the vector pointing 90 degree up from this position '
             // This is done by just changing place on the coordinates and change sign on one of them
             //
-            if (currSegm.RotationDirection == MEnumRotationDirection.Negative)
+            if (currSegm.RotationDirection == MEnumRotationDirection.Clockwise)
             {
                vectorY = vecOrigZ;
                vectorZ = -vecOrigY;

@@ -405,7 +405,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfDebugPlot
                                     //---we mark the borderlines between "panels " that belongs to the same segment
                                     //---that is to say : the nodepoints of a panel are not necessary the same as nodes in the segment
 
-                                    if (shflSegm.RotationDirection == MEnumRotationDirection.Straight)
+                                    if (shflSegm.RotationDirection == MEnumRotationDirection.NoRotation)
                                     {
                                         DrawStraightSegment(objGraphic, useSegmPen, shflSegm);
                                     }

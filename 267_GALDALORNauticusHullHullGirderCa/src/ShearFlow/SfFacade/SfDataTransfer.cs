@@ -4,6 +4,7 @@ using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFFacade;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel;
 using GALDALOR.Nauticus.Hull.Model;
+using GALDALOR.Obrezo.Hull.CrossSection;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -193,7 +194,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
             long buckStiff = 0;
             long badLiner = 0;
 
-            HgCrossSection hgCrossSection = crossSection.GetAnalysisObject(MEnumAnalysisObjectType.OneTauAndShearFlow) as HgCrossSection;
+            HgCrossSection hgCrossSection = crossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
 
             foreach (var currentPanel in crossSection.Panels)
             {
@@ -204,8 +205,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
                     panelName = panelScriptId;
                 }
                 //Some panels will not be taken into account at all in the shear flow, just ignore them
-                if (currentPanel.StartSegment.Level1Position == CsisModel.Enums.MEnumLevel1.SideShellPort ||
-                    currentPanel.StartSegment.Level1Position == CsisModel.Enums.MEnumLevel1.SideShellStarboard)
+                if (currentPanel.StartSegment.Level1Position == MEnumLevel1.SideShellPort ||
+                    currentPanel.StartSegment.Level1Position == MEnumLevel1.SideShellStarboard)
                 {
                     continue;
                 }
@@ -233,7 +234,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
                 foreach (var currentSegment in currentPanel.Segments)
                 {
                     //To fix updated to not have so high shear stress on delatted horizontal strakes.(May 2014)
-                    if (currentSegment.Level1Position == CsisModel.Enums.MEnumLevel1.DelettedFlats
+                    if (currentSegment.Level1Position == MEnumLevel1.DelettedFlats
                         && shearFlowPanel.ShearEfficiency > IsZeroTolerance)
                     {
                         shearFlowPanel.ShearEfficiency = 0;
@@ -306,7 +307,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
                     {
                         //we dont need to consider the curvature anymore and will use pythagorean if the segment is very very big.
                         shearFlowSegment.Radius = 0;
-                        shearFlowSegment.RotationDirection = MEnumRotationDirection.NoCurvature;
+                        shearFlowSegment.RotationDirection = MEnumRotationDirection.NoRotation;
                     }
 
                     shearFlowPanel.AddSegment(shearFlowSegment);
@@ -356,7 +357,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
                         plateShearEff = 0.0001;
                     }
 
-                    HgPlate hgPlate = currentPlate.GetAnalysisObject(MEnumAnalysisObjectType.OneTauAndShearFlow) as HgPlate;
+                    HgPlate hgPlate = currentPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPlate;
 
                     if (hgPlate != null)
                     {
@@ -728,7 +729,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
             subtractedCutOuts = false;
 
 
-            HgCrossSection hgCrossSection = currentCrossSection.GetAnalysisObject(MEnumAnalysisObjectType.OneTauAndShearFlow) as HgCrossSection;
+            HgCrossSection hgCrossSection = currentCrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
 
             SfAreaValue csAreaForFacadeAndNA = (SfAreaValue)0.0;
             SfLengthValue gravityCentreYForMidLineShearTest = (SfLengthValue)0.0;
@@ -833,7 +834,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
             yInsert.ValueInMillimeter = hullModelNode.Y;
             zInsert.ValueInMillimeter = hullModelNode.Z;
 
-            var shearFlowNode = new SfNode(yInsert, zInsert);
+            var shearFlowNode = new SfNode(yInsert, zInsert, null);
             nodeMappingArray.Add(hullModelNode, shearFlowNode);
             return shearFlowNode;
         }
@@ -919,7 +920,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
                 }
             }
 
-            var rootSegmStartTurretDeck = new SfNode((SfLengthValue)0.0, shearFlowCrossSection.GravityCentreZ);
+            var rootSegmStartTurretDeck = new SfNode((SfLengthValue)0.0, shearFlowCrossSection.GravityCentreZ, null);
 
             shearFlowCrossSection.NodesInCentreLine.AddAtTail(rootSegmStartTurretDeck);
 
@@ -989,12 +990,12 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
 
             foreach (MSegment hullModelSegment in hullModelNode.Segments)
             {
-                CsisModel.Enums.MEnumLevel1 level1Position = hullModelSegment.Level1Position;
+                MEnumLevel1 level1Position = hullModelSegment.Level1Position;
                 // These segment types are excluded here just as their panels are excluded, or
                 // skipped for efficiency, in the setup.
-                if (level1Position == CsisModel.Enums.MEnumLevel1.DelettedFlats ||
-                    level1Position == CsisModel.Enums.MEnumLevel1.SideShellPort ||
-                    level1Position == CsisModel.Enums.MEnumLevel1.SideShellStarboard)
+                if (level1Position == MEnumLevel1.DelettedFlats ||
+                    level1Position == MEnumLevel1.SideShellPort ||
+                    level1Position == MEnumLevel1.SideShellStarboard)
                 {
                     continue;
                 }
@@ -1090,7 +1091,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
 
             curveDistanceLocal.ValueInMillimeter = stiff.getEndCurveDistance();
 
-            HgStiffener hgStiffener = stiff.GetAnalysisObject(MEnumAnalysisObjectType.OneTauAndShearFlow) as HgStiffener;
+            HgStiffener hgStiffener = stiff.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgStiffener;
 
             if (hgStiffener != null)
             {
