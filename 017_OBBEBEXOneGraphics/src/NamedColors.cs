@@ -34,5 +34,7 @@ namespace OBBEBEX.One.Graphics
         /// No color: all channels zero, the value of an unset <see cref="Color"/>.
         /// </summary>
         public static readonly Color Undefined = default(Color);
+
+        public static readonly Color White = Color.FromArgb(255, 255, 255, 255);
     }
 }

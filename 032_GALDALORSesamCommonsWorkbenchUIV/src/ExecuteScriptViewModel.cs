@@ -6,7 +6,6 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.PresentationCore;
-using GALDALOR.Sesam.Commons.Workbench.UI.Options;
 using OBBEBEX.Sigma.ApplicationCore;
 
 namespace GALDALOR.Sesam.Commons.Workbench.UI.Views

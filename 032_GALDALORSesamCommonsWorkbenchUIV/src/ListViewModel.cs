@@ -15,7 +15,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
     using GALDALOR.Sesam.Commons.ConceptCore;
     using GALDALOR.Sesam.Commons.ConceptCore.Localization;
     using GALDALOR.Sesam.Commons.PresentationCore;
-    using GALDALOR.Sesam.Commons.Workbench.UI.Controls;
+    using TableColumn = GALDALOR.Sesam.Commons.ApplicationCore.TableColumn;
 
     using global::PropertyTools.DataAnnotations;
     using global::PropertyTools.Wpf;
@@ -137,7 +137,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
         {
             // Colour properties are shown as a 12 by 12 swatch instead of text; the converter
             // turns the concept colour into a brush for Fill.
-            if (propertyType == typeof(Sesam.Commons.ConceptCore.Color))
+            if (propertyType == typeof(GALDALOR.Commons.Graphics.Color))
             {
                 FrameworkElementFactory rectangleElementFactory = new FrameworkElementFactory(typeof(Rectangle));
                 rectangleElementFactory.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
@@ -243,14 +243,14 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
         {
             switch (msg.Action)
             {
-                // Only stopping the workspace clears the list; start, add and remove leave the
-                // current items as they are.
-                case WorkspaceChangeAction.Stop:
+                // Only closing the workspace clears the list; opening, modifying and removing leave
+                // the current items as they are.
+                case WorkspaceChangeAction.Closed:
                     this.SetItems(null);
                     break;
-                case WorkspaceChangeAction.Start:
-                case WorkspaceChangeAction.Add:
-                case WorkspaceChangeAction.Remove:
+                case WorkspaceChangeAction.Opened:
+                case WorkspaceChangeAction.Modified:
+                case WorkspaceChangeAction.Removed:
                     break;
             }
         }

@@ -32,7 +32,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
             // The navigator's CanBack and CanForward decide whether the commands are enabled.
             this.BackCommand = new DelegateCommand(this.Back, this.conceptNavigator.CanBack);
             this.ForwardCommand = new DelegateCommand(this.Forward, this.conceptNavigator.CanForward);
-            this.PropertyItemFactory = new LocalPropertyGridOperator(localizationService, workspaceService, PropertyViewType.Properties);
+            this.PropertyItemFactory = new PropertyItemFactory(localizationService, workspaceService, PropertyViewType.PropertiesView);
         }
 
         public ICommand BackCommand { get; private set; }
@@ -61,10 +61,10 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
             base.OnWorkspaceChanged(msg);
             switch (msg.Action)
             {
-                // After a delete or a redo the stored history can point at concepts that no longer
-                // match the workspace, so it is cleared.
-                case WorkspaceChangeAction.Delete:
-                case WorkspaceChangeAction.Redo:
+                // After a change of the workspace (a delete or a redo modifies it) or its closing the
+                // stored history can point at concepts that no longer match, so it is cleared.
+                case WorkspaceChangeAction.Modified:
+                case WorkspaceChangeAction.Closed:
                     this.conceptNavigator.Reset();
                     break;
                 // Other workspace changes leave the history as it is.

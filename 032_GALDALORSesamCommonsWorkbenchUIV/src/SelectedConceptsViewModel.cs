@@ -10,9 +10,10 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
     using GALDALOR.Sesam.Commons.ApplicationCore;
     using GALDALOR.Sesam.Commons.ConceptCore;
     using GALDALOR.Sesam.Commons.PresentationCore;
-    using GALDALOR.Sesam.Commons.Workbench.UI.Controls;
 
     using PropertyTools.Wpf;
+
+    using DelegateCommand = GALDALOR.Sesam.Commons.PresentationCore.DelegateCommand;
 
     /// <summary>
     /// Base for panels that follow the workspace selection, show its icon and name, and allow
@@ -43,7 +44,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 
             this.scriptingEnvironment = scriptingEnvironment;
             this.messageBoxService = messageBoxService;
-            this.PropertyControlFactory = new LocalPropertyGridControlFactory(localizationService, dialogService, workspaceService, eventAggregator, messageBoxService);
+            this.PropertyControlFactory = new PropertyControlFactory(localizationService, dialogService, workspaceService, eventAggregator, messageBoxService);
 #pragma warning disable 618
             // Starts from the current selection so the panel is filled as soon as it opens.
             this.SelectedConcepts = workspaceService.GetSelectedConcepts().ToList();
@@ -125,7 +126,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                     this.messageBoxService.Show(
                         this.FormatLocalizedString(LocalizationKeys.InvalidConceptName, exception.Message),
                         this.GetLocalizedString(LocalizationKeys.ConceptRenameErrorTitle),
-                        MessageBoxButtons.Ok,
+                        MessageBoxButtons.OK,
                         MessageBoxIcon.Warning);
                 }
             }
@@ -152,9 +153,9 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
             }
         }
 
-        public IPropertyGridControlFactory PropertyControlFactory { get; private set; }
+        public PropertyControlFactory PropertyControlFactory { get; private set; }
 
-        public IPropertyGridOperator PropertyItemFactory { get; protected set; }
+        public PropertyItemFactory PropertyItemFactory { get; protected set; }
 
         public ICommand RenameCommand { get; private set; }
 
@@ -220,7 +221,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
             {
                 // This property is bound to presentation and needs to be updated. Other bound properties would have to be updated
                 // in the same way
-                if (msg.PropertyName.Equals<IConcept, string>(x => x.Name))
+                if (msg.Arguments.PropertyName.Equals<IConcept, string>(x => x.Name))
                 {
                     this.RaisePropertyChanged("ConceptName");
                 }
@@ -243,13 +244,13 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
         {
             switch (msg.Action)
             {
-                case WorkspaceChangeAction.Add:
-                case WorkspaceChangeAction.Start:
+                case WorkspaceChangeAction.Opened:
+                case WorkspaceChangeAction.Modified:
                     break;
                 // Removing anything from the workspace clears the selection, since a selected
                 // concept may be gone.
-                case WorkspaceChangeAction.Remove:
-                case WorkspaceChangeAction.Stop:
+                case WorkspaceChangeAction.Removed:
+                case WorkspaceChangeAction.Closed:
                     this.SelectedConcepts = null;
                     break;
             }

@@ -48,6 +48,15 @@ namespace GALDALOR.NMCP.Common.Core
             return Path.GetTempFileName();
         }
 
+        /// <summary>
+        /// Deletes the file if it is there.
+        /// </summary>
+        public static void DeleteFile(string file)
+        {
+            if (File.Exists(file))
+                File.Delete(file);
+        }
+
         public static string GetTempPath()
         {
             return Path.GetTempPath();

@@ -145,6 +145,10 @@ namespace GALDALOR.NMCP.Common.Graphics
         High,
         Medium,
         Low,
-        Normal
+        Normal,
+        Generic,
+        RotatoryPosNormal,
+        RH,
+        LH
     }
 }

@@ -122,7 +122,10 @@ namespace GALDALOR.NMCP.GearRating.Model
         [System.ComponentModel.Description("Klingelnberg, palloid")]
         KlingelnbergPalloid,
         [System.ComponentModel.Description("Gleason")]
-        Gleason
+        Gleason,
+        METAL_GEAR_CALC,
+        PLASTIC_GEAR_CALC,
+        WORM_GEAR_CALC
     };
 
     /// <summary>
@@ -267,7 +270,8 @@ namespace GALDALOR.NMCP.GearRating.Model
         [System.ComponentModel.Description("Generated with a hob")]
         GeneratedWithHob,
         [System.ComponentModel.Description("Generated with a shaper cutter")]
-        GeneratedWithShapperCutter
+        GeneratedWithShapperCutter,
+        M2
     }
 
     /// <summary>
@@ -375,7 +379,8 @@ namespace GALDALOR.NMCP.GearRating.Model
         [System.ComponentModel.Description("MELVENIX Standard")]
         Obbebex,
         [System.ComponentModel.Description("ISO Standard")]
-        Iso
+        Iso,
+        UGKAT_ISO_63364
     };
 
     public enum ISO6336RuleVersion

@@ -23,7 +23,11 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
         [ParameterDescription(DisplayName = "Fixed pitch, open, driven by turbine of electric motor")]
         FixedPitchOpenMotor = 6,
         [ParameterDescription(DisplayName = "Fixed pitch, ducted, driven by turbine of electric motor")]
-        FixedPitchDuctedMotor = 7
+        FixedPitchDuctedMotor = 7,
+        KortNozzle,
+        NakashimaPropeller,
+        LipsPropeller,
+        ConventionalGP
     }
 
 }

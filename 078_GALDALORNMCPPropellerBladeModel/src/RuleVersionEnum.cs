@@ -17,6 +17,8 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
         Edition2021July = 1,
         [ParameterDescription(DisplayName = "Edition July 2025")]
         [Description("Edition July 2025")]
-        Edition2025July = 2
+        Edition2025July = 2,
+        RULE_VERSION_3_1,
+        RULE_VERSION_3_2
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using GALDALOR.NMCP.ShaftAlignment.Common;
 using GALDALOR.NMCP.Common.Core;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Model

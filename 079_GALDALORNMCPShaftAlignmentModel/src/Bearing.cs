@@ -927,7 +927,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
             {
                 // Only users for whom IsVerITUser is true see the stored value. All others always
                 // read true.
-                return PrivanixFunctions.IsVerITUser ? _defineSlope : true;
+                return PrivanixFunctions.IsCaldeLioUser ? _defineSlope : true;
             }
             set
             {

@@ -111,13 +111,13 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         {
                             // With V=3 and H=4 this gives atan(4/3) = 53.13 degrees.
                             resultantReactionAngle =
-                                System.Math.Round(new Quantity(System.Math.Atan((_horizontalLoads[i] /
+                                System.Math.Round((System.Math.Atan((_horizontalLoads[i] /
                                     _verticalLoads[i])) * Angle.Radian).ConvertTo(Angle.Degree), 2).ToString("F2");
                         }
                         else if (_verticalLoads[i] < 0)
                         {
                             resultantReactionAngle =
-                                (180.0 + System.Math.Round(new Quantity(System.Math.Atan(
+                                (180.0 + System.Math.Round((System.Math.Atan(
                                     (_horizontalLoads[i] / _verticalLoads[i])) * Angle.Radian).ConvertTo(Angle.Degree),
                                     2)).ToString("F2");
                         }
@@ -132,7 +132,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         if (_verticalLoads[i] > 0)
                         {
                             resultantReactionAngle =
-                                System.Math.Round(new Quantity(System.Math.Atan((_horizontalLoads[i] /
+                                System.Math.Round((System.Math.Atan((_horizontalLoads[i] /
                                     _verticalLoads[i])) * Angle.Radian).ConvertTo(Angle.Degree), 2).ToString("F2");
                         }
                         else if (_verticalLoads[i] < 0)
@@ -140,7 +140,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                             // In the third quadrant 180 is subtracted, keeping the result
                             // negative. For example, V=-3 and H=-4 gives 53.13 - 180 = -126.87.
                             resultantReactionAngle =
-                                (-180.0 + System.Math.Round(new Quantity(System.Math.Atan(
+                                (-180.0 + System.Math.Round((System.Math.Atan(
                                     (_horizontalLoads[i] / _verticalLoads[i])) * Angle.Radian).ConvertTo(Angle.Degree),
                                     2)).ToString("F2");
                         }

@@ -51,7 +51,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
 
                 // Users other than VerIT users get the same list without "DefineSlope" and
                 // "BearingDeformRatio".
-                if (!PrivanixFunctions.IsVerITUser)
+                if (!PrivanixFunctions.IsCaldeLioUser)
                 {
                     // 含有DefineSlope属性的代码，属于研假开发代码，在正确的正式代码中，不应显示
                     propNames = new string[]

@@ -22,9 +22,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         {
             _m = message;
             if (errors)
-                _progressMessagetype = ProgressMessageType.Errors;
+                _progressMessagetype = ProgressMessageType.Error;
             else
-                _progressMessagetype = ProgressMessageType.General;
+                _progressMessagetype = ProgressMessageType.Information;
         }
 
         public CalculationProgressChangedEventArgs(string message, ProgressMessageType progressMessageType)

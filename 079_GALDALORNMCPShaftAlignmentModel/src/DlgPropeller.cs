@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using GALDALOR.NMCP.Common.Win;
-using GALDALOR.NMCP.ShaftAlignment.Model.Dialogues;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Core;
 
@@ -82,7 +81,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 }
             }
 
-            CellStyles.FormatDialog(this, true, true);
+            NMCP.Common.Win.CellStyles.FormatDialog(this, true, true);
             NMCPDataGridView.FormatDataGridViewTwoRowHeader(dgvConditionDependentProperties, false, true, false);
             
             CellStyles.FormatNumericInputFields(this, m.UnitQuantity, formats);

@@ -82,7 +82,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         public void CopyConditionInputFrom(Shaft s)
         {
             foreach (var c in s.ConditionInputBase)
-                conditionalInput.Add(c);
+                conditionalInput.Add((ConditionDependentPropertiesShaft)c);
         }
         #region Public properties
 

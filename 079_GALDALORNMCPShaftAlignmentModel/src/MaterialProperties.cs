@@ -18,7 +18,10 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         {
             InAir = 1,
             InWater = 2,
-            InOil = 3
+            InOil = 3,
+            NA,
+            Semisubmersible,
+            Submersible
         }
 
         private const string DefaultType = "Steel";

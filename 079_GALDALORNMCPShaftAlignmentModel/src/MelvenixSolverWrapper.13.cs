@@ -6,6 +6,7 @@ using System.Security;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver;
 using GALDALOR.NMCP.ShaftAlignment.Solver;
+using DoubleHelper = GALDALOR.NMCP.ShaftAlignment.Solver.DoubleHelper;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Model
 {
@@ -276,9 +277,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                             // either one is missing, the section is silently omitted from the
                             // output.
                             Node NodeAft = solver.BeamList.FirstOrDefault(
-                                beam => this.IsSamePosition(beam.EndNode.Coordinate.X, positionAft))?.EndNode;
+                                beam => IsSamePosition(beam.EndNode.Coordinate.X, positionAft))?.EndNode;
                             Node NodeFwd = solver.BeamList.FirstOrDefault(
-                                beam => this.IsSamePosition(beam.StartNode.Coordinate.X, positionFwd))?.StartNode;
+                                beam => IsSamePosition(beam.StartNode.Coordinate.X, positionFwd))?.StartNode;
                             
 
                             if (NodeAft != null && NodeFwd != null)

@@ -1,6 +1,8 @@
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver;
 using GALDALOR.NMCP.ShaftAlignment.Solver;
+using Density = GALDALOR.Brix.Units.MassDensity;
+using DoubleHelper = GALDALOR.NMCP.ShaftAlignment.Solver.DoubleHelper;
 using System;
 using System.Linq;
 

@@ -1,9 +1,7 @@
 using GALDALOR.Brix.Units;
-using GALDALOR.NMCP.Common.Graphics.HydroCalcGraphics;
-using GALDALOR.NMCP.Common.Graphics.Utility.GraphObjectDrawer;
-using GALDALOR.NMCP.Common.Unit.Header;
 using GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver;
 using GALDALOR.NMCP.ShaftAlignment.Solver;
+using DoubleHelper = GALDALOR.NMCP.ShaftAlignment.Solver.DoubleHelper;
 using GALDALOR.NMCP.ShaftAlignment.SolverCommon;
 using MathNet.Numerics.LinearAlgebra.Double;
 using System;

@@ -1,12 +1,7 @@
 using System.IO;
 using GALDALOR.Brix.Units;
-using GALDALOR.NMCP.Common.Core.Log;
 using GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver;
-using GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver.BearingCorrelation;
 using System.Xml.Serialization;
-using GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver.JackingAndShimOptimalAdjustments;
-using GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver.Results;
-using GALDALOR.NMCP.ShaftAlignment.DataInput;
 using System.Linq;
 using System.Globalization;
 using System.Security;
@@ -128,7 +123,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                     // once per match, so duplicates are possible.
                     foreach (Shaft e in this._dataModel.Elements)
                     {
-                        if (this.IsSamePosition(s.BeamPointCoordinate[0].X, e.Position.Amount))
+                        if (IsSamePosition(s.BeamPointCoordinate[0].X, e.Position.Amount))
                         {
                             // In the horizontal plane, deflection is DeltaZ and slope is SlopeY.
                             // Moment, shear force, stress and shear stress are all negated to give
@@ -154,7 +149,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
 
                         // This test is independent of the aft one, so a single element can add
                         // both its aft and its forward section from the same beam.
-                        if (this.IsSamePosition(s.BeamPointCoordinate[i].X, e.PositionFwd.Amount))
+                        if (IsSamePosition(s.BeamPointCoordinate[i].X, e.PositionFwd.Amount))
                         {
                             w.WriteLine(@"<Load Position=""" + s.BeamPointCoordinate[i].X.ToString(CultureInfo.InvariantCulture)
                                         + @""" Deflection=""" + s.BeamPointDisplacement[i].DeltaZ.ToString(CultureInfo.InvariantCulture)
@@ -214,8 +209,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         // example, Position 2.0 and AftLength 0.3 make a beam end at 2.3 match as
                         // well.
                         ShrinkFit shrinkFit = e as ShrinkFit;
-                        if (this.IsSamePosition(s.BeamPointCoordinate[0].X, e.Position.Amount) 
-                            || (shrinkFit!=null && this.IsSamePosition(s.BeamPointCoordinate[0].X, shrinkFit.Position.Amount + shrinkFit.AftLength.Amount)))
+                        if (IsSamePosition(s.BeamPointCoordinate[0].X, e.Position.Amount) 
+                            || (shrinkFit!=null && IsSamePosition(s.BeamPointCoordinate[0].X, shrinkFit.Position.Amount + shrinkFit.AftLength.Amount)))
                         {
                             // In the vertical plane, deflection is DeltaY and slope is SlopeZ.
                             // Moment and stress keep the solver's sign, while shear force and
@@ -242,8 +237,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
 
                         // The shrink-fit point is checked against the forward end as well, so it
                         // is picked up whichever end of a beam lands on it.
-                        if (this.IsSamePosition(s.BeamPointCoordinate[i].X, e.PositionFwd.Amount) 
-                            || (shrinkFit != null && this.IsSamePosition(s.BeamPointCoordinate[i].X, shrinkFit.Position.Amount + shrinkFit.AftLength.Amount)))
+                        if (IsSamePosition(s.BeamPointCoordinate[i].X, e.PositionFwd.Amount) 
+                            || (shrinkFit != null && IsSamePosition(s.BeamPointCoordinate[i].X, shrinkFit.Position.Amount + shrinkFit.AftLength.Amount)))
                         {
                             w.WriteLine(@"<Load Position=""" + s.BeamPointCoordinate[i].X.ToString(CultureInfo.InvariantCulture)
                                         + @""" Deflection=""" + s.BeamPointDisplacement[i].DeltaY.ToString(CultureInfo.InvariantCulture)
@@ -295,7 +290,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                     // The flange position is converted to meters before comparing, because node
                     // coordinates are compared in meters. If more than one beam starts there, the
                     // last match in BeamList wins.
-                    if (this.IsSamePosition(s.StartNode.Coordinate.X, flange.Position.ConvertTo(Length.Meter)))
+                    if (IsSamePosition(s.StartNode.Coordinate.X, flange.Position.ConvertTo(Length.Meter)))
                     {
                         // The load is the negated vertical shear at the beam start plus the
                         // turning wheel's weight. For example, an Amount of 500 with G = 9.81 adds

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver;
 using GALDALOR.NMCP.ShaftAlignment.Solver;
+using DoubleHelper = GALDALOR.NMCP.ShaftAlignment.Solver.DoubleHelper;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Model
 {

@@ -4,6 +4,8 @@ using MathNet.Numerics.LinearAlgebra.Double;
 using GALDALOR.NMCP.ShaftAlignment.SolverCommon;
 using GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver;
 using GALDALOR.NMCP.ShaftAlignment.Solver;
+using Force = GALDALOR.Brix.Units.Force;
+using DoubleHelper = GALDALOR.NMCP.ShaftAlignment.Solver.DoubleHelper;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

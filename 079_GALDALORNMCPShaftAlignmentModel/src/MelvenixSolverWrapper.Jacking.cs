@@ -8,6 +8,7 @@ using System.Linq;
 using GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.ShaftAlignment.Solver;
+using DoubleHelper = GALDALOR.NMCP.ShaftAlignment.Solver.DoubleHelper;
 using MathNet.Numerics.LinearAlgebra;
 
 public partial class MelvenixSolverWrapper
@@ -128,7 +129,7 @@ public partial class MelvenixSolverWrapper
                             var beam2 = solver.BeamList.FirstOrDefault(b => b.StartNode == originalNode);
                             // The node is replaced by one with negative stiffness. Id 10001 marks
                             // it as inserted.
-                            var newNode1 = new NodeWithRadialGap(new Coordinate(shaft.PositionFwd.Amount, 0, 0), 0, CoordinateAxis.Cartesian, upmValue, upmValue, currentRotorDis, 0);
+                            var newNode1 = new NodeWithRadialGap(new Coordinate(shaft.PositionFwd.Amount, 0, 0), 0, CoordinateAxis.X, upmValue, upmValue, currentRotorDis, 0);
                             newNode1.Id = 10001;
                             // Swapping the node in the same list slot keeps the index in
                             // dicMagneticForceNode valid.
@@ -645,7 +646,7 @@ public partial class MelvenixSolverWrapper
                                 // The rotor is pinned at the stator position with zero stiffness.
                                 // Half the magnetic force is applied as an external load in the
                                 // direction of contact.
-                                var newNode1 = new NodeWithRadialGap(new Coordinate(magneticNode.Coordinate.X, 0, 0), 0, CoordinateAxis.Cartesian, 0, 0, ratorDisNew, 0);
+                                var newNode1 = new NodeWithRadialGap(new Coordinate(magneticNode.Coordinate.X, 0, 0), 0, CoordinateAxis.X, 0, 0, ratorDisNew, 0);
                                 newNode1.Id = 10001;
 
                                 var dicMagneticForce = magneticForceOfUpperProcess.FirstOrDefault(stator => stator.Key == dicMagneticForceNode.ElementAt(jacIndex).Key).Value;
@@ -1020,7 +1021,7 @@ public partial class MelvenixSolverWrapper
                     while (!chosenMagneticReachBottomLast);
 
                     // Reset the boundary condition of the jacking node.
-                    jackingNode.BoundaryCondition[1].UC = BoundaryConditionType.None;
+                    jackingNode.BoundaryCondition[1].UC = BoundaryConditionType.Free;
 
                     if (jackUpRecord.Count > 0 && valid[iJ])
                     {

@@ -1,4 +1,4 @@
-using lpsolve;
+using static lpsolve;
 using MathNet.Numerics.LinearAlgebra.Double;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Model

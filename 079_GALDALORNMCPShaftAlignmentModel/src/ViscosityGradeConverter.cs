@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using GALDALOR.NMCP.ShaftAlignment.Common;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.ShaftAlignment.Solver;
 

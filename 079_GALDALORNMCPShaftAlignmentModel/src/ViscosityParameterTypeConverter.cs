@@ -4,11 +4,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 
 using GALDALOR.Brix.Units;
-using GALDALOR.Brix.Units.Serialization;
 
-using GALDALOR.NMCP.Common.Win.Extensions;
-using GALDALOR.NMCP.Common.Win.Converters;
-using GALDALOR.NMCP.ShaftAlignment.Common;
 using GALDALOR.NMCP.ShaftAlignment.Solver;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Model

@@ -1,6 +1,5 @@
 using ChartFX.WPF;
 using ChartFX.WPF.Galleries;
-using ChartFX.WPF.Internal;
 using GALDALOR.NMCP.Common.Unit;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using GALDALOR.NMCP.ShaftAlignment.Model;
-using GALDALOR.NMCP.WorkflowManager.BL.DomainObjects;
 using System.Xml.Serialization;
 
 namespace GALDALOR.NMCP.WorkflowManager.Update
@@ -434,6 +433,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
             get { return _slopeBored; }
             set { _slopeBored = value; }
         }
+
+        private bool _enabled = true;
 
         public bool Enabled
         {

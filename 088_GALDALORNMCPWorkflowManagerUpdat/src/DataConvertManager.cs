@@ -4,7 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using GALDALOR.NMCP.Common.Core;
-using GALDALOR.NMCP.WorkflowManager.BL.Utility;
+using static GALDALOR.NMCP.WorkflowManager.BL.Utility;
+using IDataConvertManager = GALDALOR.NMCP.WorkflowManager.BRUM.IDataConvertManager;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Models.Behaviors;
 

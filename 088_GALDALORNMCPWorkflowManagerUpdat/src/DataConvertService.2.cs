@@ -1,17 +1,13 @@
 using System;
 using System.Linq;
 using System.Xml;
-using GALDALOR.NMCP.ShaftAlignment.Model.CoreModel;
-using GALDALOR.NMCP.WorkflowManager.Models.CoreModel;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.TorsionalVibration.Model;
 using GALDALOR.NMCP.TorsionalVibration.Controller;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using System.Xml.Serialization;
 using Element = GALDALOR.NMCP.TorsionalVibration.Model.DataModel.Element;
-using GALDALOR.NMCP.PropellerBladePlugin.Model;
 using GALDALOR.NMCP.WorkflowManager.BL;
-using GALDALOR.NMCP.Common.Core.Serialisation;
 namespace GALDALOR.NMCP.WorkflowManager.Update
 {
     /// <summary>

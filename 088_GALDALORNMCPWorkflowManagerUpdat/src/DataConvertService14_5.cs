@@ -56,7 +56,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
                     {
                         if (inpuTypeEleNode.InnerXml == InputTypeEnum.IntroductionGeometry.ToString())
                         {
-                            string tTypeString = ThrusterTypeEnum.CpPropeller.ToString();
+                            string tTypeString = ThrusterTypeEnum.ControllablePitch.ToString();
 
                             if (propellerTypeEleNode.InnerXml == PropellerTypeEnum.KortNozzle.ToString() ||
                                 propellerTypeEleNode.InnerXml == PropellerTypeEnum.NakashimaPropeller.ToString() ||
@@ -64,7 +64,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
                                 propellerTypeEleNode.InnerXml == PropellerTypeEnum.ConventionalGP.ToString()
                                 )
                             {
-                                tTypeString = ThrusterTypeEnum.NormalPropeller.ToString();
+                                tTypeString = ThrusterTypeEnum.FixedPitch.ToString();
                             }
 
                             // An existing ThrusterType is overwritten; when it is absent, it is

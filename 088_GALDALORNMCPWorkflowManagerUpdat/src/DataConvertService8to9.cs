@@ -6,7 +6,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Core;
-using GALDALOR.NMCP.Common.Core.Domain.Constants;
 using GALDALOR.NMCP.Common.Core.UndoRedo;
 using GALDALOR.NMCP.Common.Unit;
 using GALDALOR.NMCP.GearRating.Model;
@@ -17,6 +16,7 @@ using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 using GALDALOR.NMCP.TorsionalVibration.Model.Exception;
 using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
 using LoadCase = GALDALOR.NMCP.TorsionalVibration.Model.DataModel.LoadCase;
+using Propeller = GALDALOR.NMCP.TorsionalVibration.Model.DataModel.Propeller;
 
 namespace GALDALOR.NMCP.WorkflowManager.Update
 {
@@ -338,7 +338,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
 				// A zero angle between banks means an in-line engine. Any other angle means a V
 				// engine with that angle in degrees.
 				diesel.Vangle = angles * Angle.Degree;
-				diesel.EngineType = angles == 0 ? DieselType.InLine : DieselType.VType;
+				diesel.EngineType = angles == 0 ? DieselType.Inline : DieselType.Vee;
 				// The engine is keyed by its group OID, not its own OID, so the component group
 				// loop below finds it already present and does not create a second element.
 				allElements.Add(degGroup, diesel);

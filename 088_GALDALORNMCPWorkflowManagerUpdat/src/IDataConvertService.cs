@@ -36,6 +36,10 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
         Flange,
         SpacerRing,
         Joint,
-        ShrinkFit
+        ShrinkFit,
+        [System.ComponentModel.Description("Propeller shafts (aft of inboard seal)")]
+        PropellerShaftAft,
+        [System.ComponentModel.Description("Propeller shafts (fwd of inboard seal)")]
+        PropellerShaftForward
     }
 }

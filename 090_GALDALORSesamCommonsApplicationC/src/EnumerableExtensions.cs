@@ -27,5 +27,14 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
             var items = source.Take(2).ToList();
             return items.Count == 1 ? items[0] : default(T);
         }
+
+        /// <summary>Removes each of the items from the collection.</summary>
+        public static void Remove<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items)
+            {
+                collection.Remove(item);
+            }
+        }
     }
 }

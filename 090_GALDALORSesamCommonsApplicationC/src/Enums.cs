@@ -61,7 +61,11 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
         /// <summary>
         /// All entries were removed, so listeners should reset any view of the output.
         /// </summary>
-        Cleared
+        Cleared,
+        /// <summary>
+        /// An error was traced to the output (after its text was added).
+        /// </summary>
+        Error
     }
 
 

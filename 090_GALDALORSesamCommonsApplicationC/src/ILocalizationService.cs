@@ -4,7 +4,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
 
     public interface ILocalizationService
     {
-        string CurrentCulture { get; }
+        string CurrentCulture { get; set; }
 
         string GetString(string key, Type type = null);
     }

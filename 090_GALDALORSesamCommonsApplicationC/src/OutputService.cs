@@ -276,6 +276,15 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
             {
                 this.outputService.AppendOutputLine(message);
             }
+
+            public override void TraceEvent(TraceEventCache eventCache, string source, TraceEventType eventType, int id, string message)
+            {
+                base.TraceEvent(eventCache, source, eventType, id, message);
+                if (eventType == TraceEventType.Error)
+                {
+                    this.outputService.PublishChangedMessage(OutputChangeType.Error);
+                }
+            }
         }
     }
 }

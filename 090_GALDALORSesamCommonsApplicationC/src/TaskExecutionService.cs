@@ -16,6 +16,17 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
         private readonly List<Activity> queue = new List<Activity>();
         private int numberOfProcessors = Environment.ProcessorCount;
         private int running;
+        private readonly IEventAggregator eventAggregator;
+
+        public TaskExecutionService()
+        {
+        }
+
+        /// <summary>Creates the service that announces each queued activity (<see cref="ActivityAddedMessage"/>).</summary>
+        public TaskExecutionService(IEventAggregator eventAggregator)
+        {
+            this.eventAggregator = eventAggregator;
+        }
 
         public int NumberOfProcessors
         {
@@ -83,6 +94,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
                 activities.Add(activity);
                 queue.Add(activity);
             }
+            eventAggregator?.Publish(new ActivityAddedMessage(activity));
             StartQueued();
             return activity;
         }

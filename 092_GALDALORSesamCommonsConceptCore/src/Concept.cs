@@ -676,6 +676,15 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// </param>
         protected virtual void Update(IEnumerable<IChangeable> sources, System.Threading.CancellationToken cancellationToken)
         {
+            Update(cancellationToken);
+        }
+
+        /// <summary>
+        /// Should update this instance after one of its dependencies (see GetDependencies) has changed,
+        /// or when it is updated directly.
+        /// </summary>
+        protected virtual void Update(System.Threading.CancellationToken cancellationToken)
+        {
         }
         #endregion
 
@@ -702,6 +711,8 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 // computes its state once.
                 changeNotificationService.RequestUpdate(this);
             }
+
+            OnAttachedOverride();
         }
 
         /// <summary>
@@ -710,6 +721,11 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// <param name="changeNotificationService"></param>
         protected virtual void RegisterDependencies(IChangeNotificationService changeNotificationService)
         {
+            // Only concepts that name dependencies are registered; they are asked for when a change
+            // is seen, so they may change over time.
+            var getDependencies = GetType().GetMethod(nameof(GetDependencies), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            if (getDependencies != null && getDependencies.DeclaringType != typeof(WorkspaceObject))
+                changeNotificationService.RegisterDependency(this, typeof(IChangeable), c => GetDependencies().Contains(c));
         }
 
         /// <summary>

@@ -104,7 +104,25 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
         #region Methods
 
-        protected abstract void UpdateCore(IEnumerable<IChangeable> sources, CancellationToken ct);
+        protected virtual void UpdateCore(IEnumerable<IChangeable> sources, CancellationToken ct)
+        {
+            UpdateCore(ct);
+        }
+
+        /// <summary>
+        /// Updates the concept's own state when its inputs have changed.
+        /// </summary>
+        protected virtual void UpdateCore(CancellationToken ct)
+        {
+        }
+
+        /// <summary>
+        /// Whether the files of the working directory are deleted before the concept executes (they are by default).
+        /// </summary>
+        protected virtual bool IsDeleteFilesBeforeExecution()
+        {
+            return true;
+        }
 
         protected abstract void GetExecutionModel(out IExecutableTask task, out object context, bool throwException = true);
 
@@ -242,7 +260,8 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         protected virtual void ExecutionStarting(object context)
         {
             // Removes every file left by an earlier run before the new run writes its results.
-            this.DeleteFiles("*.*");
+            if (this.IsDeleteFilesBeforeExecution())
+                this.DeleteFiles("*.*");
             this.TraceLocalizedLine(typeof(ExecutableConcept), LocalizationKeys.ExecutionStartedFormatString, this.Name);
         }
 

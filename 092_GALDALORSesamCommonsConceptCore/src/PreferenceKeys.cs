@@ -278,6 +278,16 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 			/// <summary>
 			/// String, a user-chosen folder of concept templates.
 			/// </summary>
-			UserDefinedUINodeFolder
+			UserDefinedUINodeFolder,
+
+			/// <summary>
+			/// Bool, if true the browser's context menu leaves out the selection submenu (the ribbon holds it).
+			/// </summary>
+			SelectionMenuInContextMenu,
+
+			/// <summary>
+			/// Bool, if true the browser's context menu holds the visible-model submenu.
+			/// </summary>
+			VisibleModelMenuInContextMenu
 		}
 }

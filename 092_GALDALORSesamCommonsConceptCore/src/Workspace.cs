@@ -94,6 +94,18 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 true);
         }
 
+        public Workspace()
+        {
+        }
+
+        /// <summary>
+        /// The form the object factory creates concepts with; a new workspace has no parent.
+        /// </summary>
+        public Workspace(CompositeConcept parent, string name)
+        {
+            Name = name;
+        }
+
         [Browsable(false)]
         public IEnumerable<Concept> DefaultModelFolders
         {

@@ -55,6 +55,23 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
         public virtual void OnReferenceStateChanged(Concept source)
         {
+            OnReferenceStateChanged((WorkspaceObject)source);
+        }
+
+        /// <summary>
+        /// Called when an object this one refers to has changed state (attached, detached or deleted).
+        /// </summary>
+        public virtual void OnReferenceStateChanged(WorkspaceObject source)
+        {
+        }
+
+        /// <summary>
+        /// Groups the changes made until the transaction is disposed into one undo step, with change
+        /// notifications held until then.
+        /// </summary>
+        public ModelTransaction BeginTransaction(string scriptCommand = null)
+        {
+            return new ModelTransaction(GetUndoRedoService(), GetChangeNotificationService(), scriptCommand);
         }
 
         /// <summary>
@@ -204,6 +221,36 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         }
 
         protected virtual void OnDetached(IWorkspaceObject oldParent)
+        {
+            OnDetachedOverride(oldParent);
+        }
+
+        /// <summary>
+        /// Called once the object and its children are attached to a workspace.
+        /// </summary>
+        protected virtual void OnAttachedOverride()
+        {
+        }
+
+        /// <summary>
+        /// Called once the object has been detached from its old parent.
+        /// </summary>
+        protected virtual void OnDetachedOverride(IWorkspaceObject oldParent)
+        {
+        }
+
+        /// <summary>
+        /// The objects whose changes this one updates on (see Update(CancellationToken)).
+        /// </summary>
+        protected virtual IEnumerable<object> GetDependencies()
+        {
+            yield break;
+        }
+
+        /// <summary>
+        /// Called after a property change has been raised and published.
+        /// </summary>
+        protected virtual void RaisePropertyChangedOverride(PropertyChangedEventArgs e)
         {
         }
 
@@ -409,6 +456,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             var eventAggregator = this.GetEventAggregator();
             if (eventAggregator != null)
                 eventAggregator.Publish(new PropertyChangedMessage(this, e));
+            RaisePropertyChangedOverride(e);
         }
 
         protected virtual void OnTablePropertyChanged(object sender, NotifyTableChangedEventArgs e)

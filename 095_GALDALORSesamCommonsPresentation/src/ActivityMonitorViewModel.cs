@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
-using GALDALOR.BRIX.Explorer;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Sesam.Commons.PresentationCore
@@ -318,7 +317,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore
         /// <param name="msg">The message.</param>
         private void HandleWorkspaceChanged(WorkspaceChangedMessage msg)
         {
-            if (msg.Action == WorkspaceChangeAction.Clear)
+            if (msg.Action == WorkspaceChangeAction.Closed)
             {
                 // A snapshot is taken before aborting, in case aborting changes an activity's
                 // status or the collection.

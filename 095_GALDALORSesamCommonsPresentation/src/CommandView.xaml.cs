@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GALDALOR.BRIX.Explorer;
 
 namespace GALDALOR.Sesam.Commons.PresentationCore
 {

@@ -1,8 +1,9 @@
 using System;
-using GALDALOR.BRIX.Explorer;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Scripting.AutoCompletion;
 using GALDALOR.Sesam.Commons.ApplicationCore;
+using GALDALOR.Sesam.Commons.Workbench.UI.Views;
+using OBBEBEX.Sigma.ApplicationCore;
 
 namespace GALDALOR.Sesam.Commons.PresentationCore
 {
@@ -20,6 +21,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore
         /// </summary>
         public CommandViewModel(
             ILocalizationService localizationService,
+            IWorkspaceService workspaceService,
             IScriptingService scriptingService,
             IUndoRedoService undoRedoService,
             IEventAggregator eventAggregator,
@@ -27,8 +29,9 @@ namespace GALDALOR.Sesam.Commons.PresentationCore
             IOutputService outputService,
             IJournalService journalService,
             IAutoCompletionProvider autoCompletionProvider,
-            IChangeNotificationService changeNotificationService)
-            : base(localizationService, scriptingService, undoRedoService, eventAggregator, outputService, presentationPreferences, changeNotificationService)
+            IChangeNotificationService changeNotificationService,
+            IExceptionService exceptionService)
+            : base(localizationService, workspaceService, scriptingService, undoRedoService, eventAggregator, outputService, presentationPreferences, changeNotificationService, exceptionService)
         {
             this.journalService = journalService;
             AutoCompletionProvider = autoCompletionProvider;

@@ -4,9 +4,10 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Windows.Data;
 using System.Windows.Input;
-using GALDALOR.BRIX.Explorer;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
+using GALDALOR.Sesam.Commons.ConceptCore;
+using GALDALOR.Sesam.Commons.Workbench.UI.Views;
 
 namespace GALDALOR.Sesam.Commons.PresentationCore;
 
@@ -129,7 +130,7 @@ if (SelectedItem is null)
 	}
 
 	// Jumps to the error by selecting the item's concept, with this view model as the sender.
-	this.workspaceService.SetSelectedConcepts(this, SelectedItem.Concept);
+	this.workspaceService.SetSelectedConcepts(this, new[] { SelectedItem.Concept });
 }
 
 /// <summary>
@@ -225,9 +226,9 @@ private void WorkspaceChanged(WorkspaceChangedMessage m)
 {
 switch (m.Action)
 	{
-		// Only Unset and None rebuild the list; other actions are ignored here.
-		case WorkspaceChangeAction.Unset:
-		case WorkspaceChangeAction.None:
+		// Only Closed and Opened rebuild the list; other actions are ignored here.
+		case WorkspaceChangeAction.Closed:
+		case WorkspaceChangeAction.Opened:
 			Update();
 			break;
 	}

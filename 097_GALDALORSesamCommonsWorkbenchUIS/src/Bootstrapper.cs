@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Windows.Threading;
 using ActiproSoftware.Windows.Controls.Docking;
 using OBBEBEX.Commons.CrashReporting.Wpf;
-using GALDALOR.BRIX.Explorer.Core;
 using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Scripting.AutoCompletion;
@@ -15,6 +14,7 @@ using QuantityTypes;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ApplicationCore.Brix;
 using GALDALOR.Sesam.Commons.ConceptCore;
+using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.PresentationCore;
 using GALDALOR.Sesam.Commons.Workbench.UI.Views;
 using System.Windows;
@@ -171,7 +171,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 			{
 				// Culture is set first so that all later localized trace output uses the user's
 				// culture; "en-GB" applies when no preference is stored.
-				LocalizationService.CurrentCulture = preferencesService.Get(PreferenceKeys.UserCultureName, "en-GB");
+				LocalizationService.CurrentCulture = preferencesService.Get(PreferenceKeys.LocalizationCulture, "en-GB");
 
 				// Missing preferences are filled before anything reads them, in particular before
 				// extensions or workspaces are opened.
@@ -409,16 +409,16 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 				return;
 
 			// With no stored preference the most recently opened workspace is reopened.
-			var startupAction = preferencesService.Get(PreferenceKeys.StartupAction, StartupAction.OpenLastClosedWorkspace);
+			var startupAction = preferencesService.Get(PreferenceKeys.StartupAction, StartupAction.OpenRecentWorkspace);
 			switch (startupAction)
 			{
 				case StartupAction.NewWorkspace:
 					presentationWorkspaceService.Create();
 					break;
-				case StartupAction.OpenExistingWorkspace:
+				case StartupAction.OpenWorkspace:
 					presentationWorkspaceService.Open();
 					break;
-				case StartupAction.OpenLastClosedWorkspace:
+				case StartupAction.OpenRecentWorkspace:
 					RecentWorkspaceItem recentWorkspace =
 						recentWorkspacesService.GetRecentWorkspaceItems(false).OrderByDescending(x => x.LastOpenedTime).FirstOrDefault();
 					if (recentWorkspace != null)
@@ -434,7 +434,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 			if (commandLineResult.ShowHelp)
 			{
 				var messageBoxService = Container.Resolve<IMessageBoxService>();
-				messageBoxService.Show(CommandLineParser.GetUsage(), "Usage", MessageBoxButtons.OK, MessageBoxIcon.Info);
+				messageBoxService.Show(CommandLineParser.GetUsage(), "Usage", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
 
@@ -525,28 +525,28 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 			}
 
 			// Fallback to default Input Unit if no Input Unit has been set.
-			string unitFile = preferencesService.Get<string>(PreferenceKeys.MetricUnitFile, null);
+			string unitFile = preferencesService.Get<string>(PreferenceKeys.DefaultInputUnitDefinitionFile, null);
 			if (string.IsNullOrWhiteSpace(unitFile))
 			{
-				preferencesService.Set(PreferenceKeys.MetricUnitFile, GetDefaultInputUnit(preferencesService, applicationConstants));
+				preferencesService.Set(PreferenceKeys.DefaultInputUnitDefinitionFile, GetDefaultInputUnit(preferencesService, applicationConstants));
 				dirty = true;
 			}
 			
 			// Fallback to current directory if no default workspace folder has been set
-			string workspaceFolder = preferencesService.Get<string>(PreferenceKeys.FolderPath, null);
+			string workspaceFolder = preferencesService.Get<string>(PreferenceKeys.DefaultWorkspaceFolder, null);
 			if (string.IsNullOrWhiteSpace(workspaceFolder))
 			{
 				// The working directory at startup becomes the default workspace folder.
-				preferencesService.Set(PreferenceKeys.FolderPath, Directory.GetCurrentDirectory());
+				preferencesService.Set(PreferenceKeys.DefaultWorkspaceFolder, Directory.GetCurrentDirectory());
 				dirty = true;
 			}
 
 			// Fallback to default local template folder if no local templates folder has been set
-			string localTemplateFolder = preferencesService.Get<string>(PreferenceKeys.UserTemplateFolder, null);
+			string localTemplateFolder = preferencesService.Get<string>(PreferenceKeys.UserTemplatesFolder, null);
 			if (string.IsNullOrWhiteSpace(localTemplateFolder))
 			{
 				var defaultUserTemplateFolder = WorkspaceHelper.GetDefaultUserTemplateFolder(applicationConstants);
-				preferencesService.Set(PreferenceKeys.UserTemplateFolder, defaultUserTemplateFolder);
+				preferencesService.Set(PreferenceKeys.UserTemplatesFolder, defaultUserTemplateFolder);
 				dirty = true;
 			}
 

@@ -11,7 +11,6 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 	using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 	using ActiproSoftware.Windows.Extensions;
 
-	using GALDALOR.BRIX.Explorer;
 	using GALDALOR.Commons.ModelCore;
 	using GALDALOR.Sesam.Commons.ApplicationCore;
 	using GALDALOR.Sesam.Commons.ConceptCore;
@@ -70,8 +69,8 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 			{
 				// The state is stored as an enum name. A missing or unparsable value keeps the
 				// Normal state set above.
-				this.IsAlwaysOnTop = preferencesService.Get(PreferenceKeys.IsAlwaysOnTop, false);
-				string stringValue = preferencesService.Get(PreferenceKeys.LatestWindowState, WindowState.Normal.ToString());
+				this.IsAlwaysOnTop = preferencesService.Get(PreferenceKeys.ShellWindowIsAlwaysOnTop, false);
+				string stringValue = preferencesService.Get(PreferenceKeys.ShellWindowState, WindowState.Normal.ToString());
 				if (Enum.TryParse(stringValue, out WindowState windowState))
 					this.WindowState = windowState;
 			}
@@ -188,8 +187,8 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 		{
 			List<string> folders = new List<string>();
 
-			var addInFolders = this.preferencesService.Get<string>(PreferenceKeys.AddInsPaths, null);
-			var workspaceAddInsPath = this.preferencesService.GetUserFolder(PreferenceKeys.UserAddInsPaths, this.applicationConstants.UserFolder, "AddIns");
+			var addInFolders = this.preferencesService.Get<string>(PreferenceKeys.SharedAddInsFolder, null);
+			var workspaceAddInsPath = this.preferencesService.GetUserFolder(PreferenceKeys.UserAddInsFolder, this.applicationConstants.UserFolder, "AddIns");
 
 			if (!string.IsNullOrWhiteSpace(addInFolders))
 			{
@@ -1215,7 +1214,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 	        // the next view change.
 	        switch (msg.Action)
 	        {
-	            case WorkspaceChangeAction.Close:
+	            case WorkspaceChangeAction.Closed:
 	                this.ContextualTabGroups.Clear();
 	                break;
 	        }

@@ -12,12 +12,12 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using ActiproSoftware.Windows.Controls.Docking;
-using GALDALOR.BRIX.Explorer;
 using GALDALOR.Commons.ModelCore;
 using Microsoft.Win32;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.PresentationCore;
+using GALDALOR.Sesam.Commons.Workbench.UI.Views;
 using DialogResult = GALDALOR.Sesam.Commons.ApplicationCore.DialogResult;
 using MessageBoxButtons = GALDALOR.Sesam.Commons.ApplicationCore.MessageBoxButtons;
 using MessageBoxIcon = GALDALOR.Sesam.Commons.ApplicationCore.MessageBoxIcon;
@@ -265,9 +265,9 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 				// they are not reopened in the next session.
 				SaveRibbonQatState();
 				SaveWindowLayout();
-				preferencesService.Set(PreferenceKeys.WindowState, RibbonViewModel.WindowState.ToString());
-				preferencesService.Set(PreferenceKeys.WindowScale, WindowScale); 
-				preferencesService.Set(PreferenceKeys.IsWindowPinnedOnTop, RibbonViewModel.IsAlwaysOnTop);
+				preferencesService.Set(PreferenceKeys.ShellWindowState, RibbonViewModel.WindowState.ToString());
+				preferencesService.Set(PreferenceKeys.ShellWindowScale, WindowScale); 
+				preferencesService.Set(PreferenceKeys.ShellWindowIsAlwaysOnTop, RibbonViewModel.IsAlwaysOnTop);
 				// Save is already called inside SaveRibbonQatState and SaveWindowLayout; this call
 				// writes the window state, scale and pinned flag set just above.
 				preferencesService.Save();
@@ -283,9 +283,9 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 		{
 			// Goes through the WindowScale setter, so a stored value is clamped and, if changed,
 			// written back to presentationPreferences.
-			WindowScale = preferencesService.Get(PreferenceKeys.WindowScale, 1.0);
+			WindowScale = preferencesService.Get(PreferenceKeys.ShellWindowScale, 1.0);
 			// Falls back to "en-GB" when no language preference is stored.
-			LocalizationService.CurrentCulture = preferencesService.Get(PreferenceKeys.Language, "en-GB");
+			LocalizationService.CurrentCulture = preferencesService.Get(PreferenceKeys.LocalizationCulture, "en-GB");
 			RibbonViewModel.InitializeRibbonMenu(); 
 		}
 
@@ -445,14 +445,14 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 		private void RestoreRibbonQatState()
 		{
 			// A missing toolbar preference is passed on as null to the ribbon loader.
-			string layout = preferencesService.Get(PreferenceKeys.QuickAccessToolBar, (string)null);
+			string layout = preferencesService.Get(PreferenceKeys.RibbonQuickAccessToolbar, (string)null);
 			RibbonViewModel.LoadQuickAccessToolBarFromString(layout);
 		}
 
 		private void SaveRibbonQatState()
 		{
 			string layout = RibbonViewModel.SaveQuickAccessBarToString();
-			preferencesService.Set(PreferenceKeys.QuickAccessToolBar, layout);
+			preferencesService.Set(PreferenceKeys.RibbonQuickAccessToolbar, layout);
 			preferencesService.Save();
 		}
 		

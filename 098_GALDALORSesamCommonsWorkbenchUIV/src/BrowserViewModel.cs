@@ -182,7 +182,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
             // stay hidden for multiple selections.
             var singleSelectedConcept = selectedConcepts.Count == 1 ? selectedConcepts[0] : null;
             var singleSelectedConceptViewModel = selectedConceptViewModels.Count == 1 ?  selectedConceptViewModels[0] : null;
-            var menu = new MenuItemViewModel(this);
+            var menu = new MenuItemViewModel(this, this);
 
             CreateContextMenuForConceptActions(menu, commonType, selectedConcepts);
 
@@ -213,7 +213,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                 menu.Add(LocalizationKeys.GoToReference, () => GoToReference(), () => CanGoToReference());
             }
 
-            var renameEnabled = preferencesService.Get(PreferenceKeys.EnableRename, true);
+            var renameEnabled = preferencesService.Get(PreferenceKeys.ShowConceptMenuRename, true);
             if (renameEnabled && singleSelectedConceptViewModel != null)
             {
                 menu.Add(LocalizationKeys.Rename, singleSelectedConceptViewModel.Rename, singleSelectedConceptViewModel.CanRename);
@@ -354,7 +354,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
             {
                 // Actions with an empty group go straight into the parent menu; each named group
                 // gets its own submenu.
-                var submenu = string.IsNullOrEmpty(g.Key) ? parentMenu : parentMenu.Add(LocalizationService.GetString(g.First().Group, conceptType), null);
+                var submenu = string.IsNullOrEmpty(g.Key) ? parentMenu : parentMenu.Add(LocalizationService.GetString(g.First().Group, conceptType), (Action)null);
                 foreach (var ca in g)
                 {
                     // Actions limited to one concept are left out when more than one concept is
@@ -435,7 +435,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 
             // Types go into a submenu only when there are more of them than the preference allows
             // (6 by default); only then do their items get the formatted "add" header.
-            var useSubmenu = types.Count > preferencesService.Get(PreferenceKeys.NumberOfAddConceptMenus, 6);
+            var useSubmenu = types.Count > preferencesService.Get(PreferenceKeys.ConceptMenuMaximumAddConceptItems, 6);
             var submenu = useSubmenu
                 ? menu.Add(LocalizationKeys.AddConceptMenu)
                 : menu;
@@ -498,7 +498,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 
         private void CreateAddFilteringFoldersMenuItems(MenuItemViewModel menu)
         {
-            var addFilteringFolders = preferencesService.Get(PreferenceKeys.AddFilteringFolders, false);
+            var addFilteringFolders = preferencesService.Get(PreferenceKeys.ShowAddFilteringFolder, false);
             if (!addFilteringFolders)
             {
                 return;
@@ -599,7 +599,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 
         private void CreateCutCopyPasteMenuItems(MenuItemViewModel parentMenu, Concept concept)
         {
-            var enableCutCopyPaste = preferencesService.Get(PreferenceKeys.EnableCutCopyPaste, true);
+            var enableCutCopyPaste = preferencesService.Get(PreferenceKeys.ShowConceptMenuCutCopyPaste, true);
             if (!enableCutCopyPaste)
             {
                 return;
@@ -700,7 +700,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
             parentMenu.Add(LocalizationKeys.ShowInExplorer, ShowInExplorer, null, Key.E, ModifierKeys.Control);
             // The command-shell item appears only when enabled in preferences; it is off by
             // default.
-            var enableCommandShell = preferencesService.Get(PreferenceKeys.OpenInCommandShellEnabled, false);
+            var enableCommandShell = preferencesService.Get(PreferenceKeys.ShowConceptMenuOpenCommandShell, false);
             if (enableCommandShell)
             {
                 parentMenu.Add(LocalizationKeys.OpenInCommandShell, OpenCommandShell);
@@ -851,7 +851,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                 {
                     // The indentation is saved to preferences only when the value actually
                     // changes.
-                    preferencesService.Set(PreferenceKeys.ConceptIndentation, indentation);
+                    preferencesService.Set(PreferenceKeys.BrowserIndentation, indentation);
                 }
             }
         }
@@ -964,7 +964,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
         private void HandlePreferencesChanged()
         {
             // 16.0 is the indentation used when no preference is stored.
-            Indentation = preferencesService.Get(PreferenceKeys.ConceptIndentation, 16.0);
+            Indentation = preferencesService.Get(PreferenceKeys.BrowserIndentation, 16.0);
         }
 
         private void HandleSelectionChanged(SelectionChangedMessage m)
@@ -999,7 +999,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 
         private void HandleWorkspaceChanged(WorkspaceChangedMessage msg)
         {
-            if (msg != null && msg.Action == WorkspaceChangeAction.CloseWorkspace)
+            if (msg != null && msg.Action == WorkspaceChangeAction.Closed)
             {
                 // View models of the closing workspace are cleaned up before they are replaced or
                 // cleared.
@@ -1115,7 +1115,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                 newConceptVm.IsSelected = true;
                 // Starting in-place rename right away is controlled by a preference that is off by
                 // default.
-                var renameInPlace = preferencesService.Get(PreferenceKeys.RenameInPlace, false);
+                var renameInPlace = preferencesService.Get(PreferenceKeys.RenameNewConcepts, false);
                 if (renameInPlace)
                 {
                     newConceptVm.Rename();
@@ -1127,7 +1127,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
         {
             // The Any check is needed because All is true on an empty selection.
             return GetSelectedConcepts().Any()
-                   && preferencesService.Get(PreferenceKeys.EnableCutCopyPaste, true)
+                   && preferencesService.Get(PreferenceKeys.ShowConceptMenuCutCopyPaste, true)
                    && GetSelectedConcepts().All(CanCutPredicate())
                    && GetSelectedConcepts().All(c => c.CanDelete());
         }
@@ -1169,14 +1169,14 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
         private bool CanCopy()
         {
             return GetSelectedConcepts().Count() == 1
-                   && preferencesService.Get(PreferenceKeys.EnableCutCopyPaste, true)
+                   && preferencesService.Get(PreferenceKeys.ShowConceptMenuCutCopyPaste, true)
                    && GetSelectedConcepts().All(CanCutPredicate());
         }
 
         private bool CanCut()
         {
             return GetSelectedConcepts().Count() == 1
-                   && preferencesService.Get(PreferenceKeys.EnableCutCopyPaste, true)
+                   && preferencesService.Get(PreferenceKeys.ShowConceptMenuCutCopyPaste, true)
                    && GetSelectedConcepts().All(CanCutPredicate())
                    && CanDelete();
         }
@@ -1227,7 +1227,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
             saveFileDialogService.DefaultExtension = fileExtension;
             saveFileDialogService.Filter = string.Format(this.GetLocalizedString(LocalizationKeys.TemplateFileFilter), fileExtension);
             saveFileDialogService.InitialDirectory =
-                preferencesService.Get(PreferenceKeys.ApplicationData, Directory.GetCurrentDirectory());
+                preferencesService.Get(PreferenceKeys.SaveModelPath, Directory.GetCurrentDirectory());
             var result = saveFileDialogService.ShowDialog();
             // A null dialog result counts as cancelled.
             if (result ?? false)
@@ -1294,7 +1294,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
             saveFileDialogService.DefaultExtension = fileExtension;
             saveFileDialogService.Filter = string.Format(this.GetLocalizedString(LocalizationKeys.TemplateFileFilter), fileExtension);
             saveFileDialogService.InitialDirectory =
-                preferencesService.Get(PreferenceKeys.ApplicationData, Directory.GetCurrentDirectory());
+                preferencesService.Get(PreferenceKeys.SaveModelPath, Directory.GetCurrentDirectory());
             var result = saveFileDialogService.ShowDialog();
             if (result ?? false)
             {

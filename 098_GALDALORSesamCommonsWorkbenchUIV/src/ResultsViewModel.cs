@@ -1,4 +1,3 @@
-using GALDALOR.BRIX.Explorer;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -212,7 +211,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 		public ResultsViewModel(ILocalizationService localizationService, IEventAggregator eventAggregator, IWorkspaceService workspaceService, IScriptingEnvironment scriptingEnvironment, IDialogService dialogService, IMessageBoxService messageBoxService) : base(localizationService, eventAggregator, workspaceService, scriptingEnvironment, dialogService, messageBoxService)
 		{
 			this.Title = this.GetLocalizedString(ResultsViewModel.LocalizationKeys.Title);
-			this.PropertyItemFactory = new PropertyItemFactory(localizationService, workspaceService, PropertyViewType.Results);
+			this.PropertyItemFactory = new PropertyItemFactory(localizationService, workspaceService, PropertyViewType.ResultsView);
 			this.GenerateTableCommand = new DelegateCommand(new Action(this.GenerateTables), new Func<bool>(this.CanGenerateTable));
 			this.workspaceService = workspaceService;
 			this.GenerateTableImage = IconProvider.GetIcon(base.GetType().Assembly, "GenerateTable");

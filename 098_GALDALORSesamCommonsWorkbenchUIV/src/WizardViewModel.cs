@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using GALDALOR.BRIX.Explorer;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
@@ -227,7 +226,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                 IConcept parentConcept = selectedWizardStep.Concept.Value.GetParent(); // this is more specific than IProvidesWizard
                 // When the parent hides its children in the tree, the child has no node to select,
                 // so the parent is focused instead.
-                var invisibleChildren = TypeExtensions.GetAttribute<InvisibleChildrenAttribute>(parentConcept.GetType());
+                var invisibleChildren = GALDALOR.Sesam.Commons.ConceptCore.TypeExtensions.GetAttribute<InvisibleChildrenAttribute>(parentConcept.GetType());
                 if (invisibleChildren == null)
                     SelectConcept(selectedWizardStep.Concept.Value, selectedWizardStep.TabId);
                 else
@@ -324,14 +323,14 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
             {
                 WizardStep step = model.WizardSteps.FirstOrDefault(c => c.Concept.Value == concept);
                 if (step != null)
-                    step.Concept = (Concept)null;
+                    step.Concept = default(Reference<Concept>);
             }
         }
 
         private void HandleWorkspaceChange(WorkspaceChangedMessage message)
         {
             // A released workspace makes the wizard's concepts invalid, so the dialog closes.
-            if (message.Action == WorkspaceChangeAction.Release)
+            if (message.Action == WorkspaceChangeAction.Closed)
                 Close();
         }
     }

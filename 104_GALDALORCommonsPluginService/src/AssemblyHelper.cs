@@ -37,6 +37,47 @@ namespace GALDALOR.Commons.Plugin.Service
             return FindLoadedAssembly(assemblyName)?.GetTypes().FirstOrDefault(t => t.FullName == name || t.Name == name);
         }
 
+        /// <summary>
+        /// The type of a copied part from its clipboard text ("workspace id;&lt;?xml ...?&gt;&lt;TypeName ...&gt;"):
+        /// the loaded class named as the root element of the XML, or null when the text holds no
+        /// such XML or no loaded class has that name.
+        /// </summary>
+        public static Type GetComponentTypeFromXml(string xmlText)
+        {
+            int start = xmlText?.IndexOf("<?xml", StringComparison.Ordinal) ?? -1;
+            if (start < 0)
+            {
+                return null;
+            }
+            string rootName;
+            try
+            {
+                rootName = System.Xml.Linq.XDocument.Parse(xmlText.Substring(start)).Root.Name.LocalName;
+            }
+            catch (System.Xml.XmlException)
+            {
+                return null;
+            }
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try
+                {
+                    types = assembly.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    types = e.Types.Where(t => t != null).ToArray();
+                }
+                var type = types.FirstOrDefault(t => t.Name == rootName && t.IsClass && !t.IsAbstract);
+                if (type != null)
+                {
+                    return type;
+                }
+            }
+            return null;
+        }
+
         private static Assembly FindLoadedAssembly(string assemblyName)
         {
             var simpleName = Path.GetFileNameWithoutExtension(assemblyName);

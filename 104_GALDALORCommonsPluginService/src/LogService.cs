@@ -108,6 +108,12 @@ namespace GALDALOR.Commons.Plugin.Service
         /// logAsError raises only the log level; the workspace still lists the message as a
         /// warning.
         /// </summary>
+        /// <summary>A warning without a related exception.</summary>
+        public static void Warning(string category, string error)
+        {
+            Warning(category, error, null);
+        }
+
         public static void Warning(string category, string error, Exception? ex, bool doWriteConsole = true, bool suppressMessages = false, bool logAsError = false, object? referenceObject = null)
         {
             AddPrefix(category, ref error);
@@ -158,6 +164,19 @@ namespace GALDALOR.Commons.Plugin.Service
             }
             Log.Error(error);
         }
+        /// <summary>
+        /// Logs the error as the overload without a category does, and with ShowMessageBox also
+        /// shows it to the user.
+        /// </summary>
+        public static void Error(string error, bool? ShowMessageBox)
+        {
+            Error(error);
+            if (ShowMessageBox == true)
+            {
+                System.Windows.MessageBox.Show(error, "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+            }
+        }
+
         public static void Error(Exception ex, bool doWriteConsole = true, bool suppressMessages = false)
         {
             if (doWriteConsole) Console.WriteLine(ex.Message);

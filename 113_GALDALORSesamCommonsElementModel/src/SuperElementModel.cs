@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using OBBEBEX.One.Geometry;
 
@@ -43,6 +44,39 @@ namespace GALDALOR.Sesam.Commons.ElementModel
         public void TraverseSuperElements(Action<SuperElementHierarchyNode, SuperElement, Matrix3D> action)
         {
             Traverse(Hierarchy, Matrix3D.Identity, action);
+        }
+
+        /// <summary>
+        /// The mass of the placed elements (panels and solids as point masses at their centres,
+        /// nodal masses at their nodes) and its centre; with a cross section, only what lies below it.
+        /// </summary>
+        public MassMatrix GetMassMatrix(Plane? crossSection, double? density)
+        {
+            var mass = 0d;
+            var moment = new Vector3D();
+            TraverseSuperElements((node, superElement, transform) =>
+            {
+                foreach (var panel in superElement.Elements.OfType<Panel>())
+                {
+                    var m = panel.GetMassMatrix(superElement, null, density).Transform(transform);
+                    if (crossSection == null || crossSection.Value.DistanceTo(m.Center) <= 0)
+                    {
+                        mass += m.Mass;
+                        moment += m.Mass * (Vector3D)m.Center;
+                    }
+                }
+                foreach (var n in superElement.Nodes.Where(n => n.Mass != null && n.Mass.Length > 0))
+                {
+                    var p = transform.Transform(n.Position);
+                    if (crossSection == null || crossSection.Value.DistanceTo(p) <= 0)
+                    {
+                        mass += n.Mass[0];
+                        moment += n.Mass[0] * (Vector3D)p;
+                    }
+                }
+            });
+            var center = mass != 0 ? (Point3D)(moment / mass) : Point3D.Origin;
+            return new MassMatrix(mass, center, 0, 0, 0, 0, 0, 0);
         }
 
         private void Traverse(SuperElementHierarchyNode node, Matrix3D parentTransform, Action<SuperElementHierarchyNode, SuperElement, Matrix3D> action)

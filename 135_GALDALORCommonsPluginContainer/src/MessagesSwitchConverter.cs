@@ -96,7 +96,7 @@ namespace GALDALOR.Commons.Plugin.Container
 
         /// <summary>
         /// Only "Warning" and "Error" are recognised, case-sensitively; any other string, null
-        /// included, maps to MessageType.Message.
+        /// included, maps to MessageType.Information.
         /// </summary>
         private MessageType WhenTypeFromString(string message)
         {
@@ -107,7 +107,7 @@ namespace GALDALOR.Commons.Plugin.Container
                 case "Error":
                     return MessageType.Error;
                 default:
-                    return MessageType.Message;
+                    return MessageType.Information;
             }
         }
 

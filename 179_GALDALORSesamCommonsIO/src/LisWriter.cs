@@ -10,8 +10,27 @@ namespace GALDALOR.Sesam.Commons.IO
     /// </summary>
     public class LisWriter : StreamWriter
     {
+        private readonly DateTime started = DateTime.Now;
+
         public LisWriter(string fileName) : base(fileName)
         {
+        }
+
+        /// <summary>
+        /// If set, the time from the writer's creation to its closing is written last.
+        /// </summary>
+        public bool WriteTotalExecutionTime { get; set; }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && WriteTotalExecutionTime && BaseStream != null)
+            {
+                WriteLine();
+                WriteLine("Total execution time: " + (DateTime.Now - started).TotalSeconds.ToString("0.00", CultureInfo.InvariantCulture) + " s");
+                WriteTotalExecutionTime = false;
+            }
+
+            base.Dispose(disposing);
         }
 
         /// <summary>

@@ -22,5 +22,13 @@ namespace GALDALOR.Nauticus.Hull.Basis
         {
             return Version.ToString();
         }
+
+        /// <summary>
+        /// Version as major.minor, the number licences are checked out for.
+        /// </summary>
+        public static float fVerno()
+        {
+            return float.Parse(Version.Major + "." + Version.Minor, System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

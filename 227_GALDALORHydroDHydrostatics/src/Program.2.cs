@@ -20,6 +20,7 @@ using Density = QuantityTypes.Density;
 using Fraction = QuantityTypes.Fraction;
 using Mass = QuantityTypes.Mass;
 using Position3D = GALDALOR.Sesam.Commons.Quantities.Position3D;
+using Vector3D = OBBEBEX.One.Geometry.Vector3D;
 
 namespace GALDALOR.HydroD.Hydrostatics
 {
@@ -32,7 +33,7 @@ namespace GALDALOR.HydroD.Hydrostatics
         /// </summary>
         public static LoadCase ReadLoadCase(string path)
         {
-            using (var reader = XmlReader.Create(File.OpenRead(path)))
+            using (var reader = XmlReader.Create(File.OpenRead(path), new XmlReaderSettings {CloseInput = true}))
             {
                 var lc = (LoadCase) Serializer.Deserialize(reader);
                 lc.Directory = Path.GetDirectoryName(path);
@@ -42,7 +43,7 @@ namespace GALDALOR.HydroD.Hydrostatics
 
         public static void SaveLoadCase(LoadCase lc, string path)
         {
-            using (var writer = XmlWriter.Create(File.Create(path), new XmlWriterSettings {Indent = true}))
+            using (var writer = XmlWriter.Create(File.Create(path), new XmlWriterSettings {Indent = true, CloseOutput = true}))
                 Serializer.Serialize(writer, lc);
         }
 
@@ -213,7 +214,7 @@ namespace GALDALOR.HydroD.Hydrostatics
             ct.AddColumn("Damaged", "Specifies if the compartment is damaged", c => c.IsDamaged ? "x" : string.Empty,
                 "");
             ct.AddColumn("Openings", "The openings connected to the compartment",
-                c => ((ICompartment) c.AnalysisCompartment).Openings.ListToString(", "), "");
+                c => ((ICompartment) c.GetAnalysisCompartment()).Openings.ListToString(", "), "");
             Console.WriteLine(ct.ToString());
         }
 
@@ -317,7 +318,7 @@ namespace GALDALOR.HydroD.Hydrostatics
                 lc.LoadFem(fem, "mass model");
                 var massMatrix = fem.GetModel().GetMassMatrix(null, null);
                 lc.DryMass = massMatrix.Mass*lc.MassUnit;
-                lc.DryCenterOfGravity = massMatrix.CenterOfGravity.ToPosition3D(lc.LengthUnit);
+                lc.DryCenterOfGravity = massMatrix.Center.ToPosition3D(lc.LengthUnit);
             }
 
             lc.WaterlineZ = waterlineZ;

@@ -254,7 +254,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// mid-height centre therefore gives a partial volume even when the free surface is above
         /// the top.
         /// </summary>
-        public double FluidVolume => volumeIntegrator.CenterOfBuoyancy.Z <= FreeSurfaceZ ? volumeIntegrator.Volume : GetPartVolumeIntegrator(new Plane(new OBBEBEX.One.Geometry.Vector3D(0, 0, 1), FreeSurfaceZ)).Volume;
+        public double FluidVolume => volumeIntegrator.CenterOfBuoyancy.Z <= FreeSurfaceZ ? volumeIntegrator.Volume : GetPartVolumeIntegrator(new Plane(new Point3D(0, 0, FreeSurfaceZ), new OBBEBEX.One.Geometry.Vector3D(0, 0, 1))).Volume;
 
         /// <summary>
         /// For example, 10 m³ of fluid at a density of 1.025 gives a mass of 10.25.
@@ -339,7 +339,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             // volume.
             mesh = mesh.EnsureCounterClockwise(new Point3D(), 1e-6, false);
 
-            volumeIntegrator.AddPart(mesh.Vertices, mesh.Elements, Point3D.Origo, 1);
+            volumeIntegrator.AddPart(mesh.Vertices, mesh.Elements, Point3D.Origin, 1);
 
             VolumeIntegrator = volumeIntegrator;
         }

@@ -194,6 +194,31 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// <summary>
         /// Gets the part volume integrator.
         /// </summary>
+        /// <summary>
+        /// The settings of the compartment this information is about.
+        /// </summary>
+        internal bool IsDamaged => Compartment?.IsDamaged ?? false;
+        internal bool IsAdjustable => (Compartment as CompartmentBase)?.IsAdjustable ?? false;
+        internal bool IsDeckTank => Compartment?.IsDeckTank ?? false;
+        internal double IntactPermeability => Compartment?.IntactPermeability ?? 1;
+        internal bool PlateThicknessCorrection => Compartment?.PlateThicknessCorrection ?? false;
+        internal Point3D CenterOfVolume => Compartment?.CenterOfVolume ?? Point3D.Undefined;
+        internal double IntactFluidDensity => (Compartment as CompartmentBase)?.IntactFluidDensity ?? 0;
+        internal double DamagedFluidDensity => (Compartment as CompartmentBase)?.DamagedFluidDensity ?? 0;
+
+        /// <summary>
+        /// The permeability of the compartment (its intact permeability; 1 without a compartment).
+        /// </summary>
+        internal double Permeability => Compartment?.IntactPermeability ?? 1;
+
+        /// <summary>
+        /// Calculates the volume of the compartment at its own permeability.
+        /// </summary>
+        internal VolumeIntegrationResult CalculateVolume(bool calculateStabilityProperties)
+        {
+            return CalculateVolume(Point3D.Origin, GetPartVolumeIntegrator(), Compartment?.GetVolumeIntegrator(), calculateStabilityProperties);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private IVolumeIntegrator GetPartVolumeIntegrator()
         {

@@ -1,4 +1,7 @@
+using System;
+using System.Linq;
 using System.Runtime.CompilerServices;
+using GALDALOR.Commons.Mathematics;
 using Weldetec.Mathlib;
 using OBBEBEX.One.Geometry;
 using JetBrains.Annotations;
@@ -8,6 +11,86 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
     [PublicAPI]
     public class DynamicHydrostaticSolver : HydrostaticSolverBase
     {
+        /// <summary>
+        /// Called after each step with its values; returning false stops the solver.
+        /// </summary>
+        public Func<Result, bool> PostStepCallback { get; set; }
+
+        /// <summary>
+        /// The most steps taken before the solver gives up.
+        /// </summary>
+        public int MaximumIterations { get; set; } = 50;
+
+        /// <summary>
+        /// Moves the load case (waterline, heel and trim; yaw is kept) until its displacement equals
+        /// its mass and its centre of buoyancy lies above its centre of gravity, by Newton steps on
+        /// the mass balance and alignment errors. The load case is left at the last position tried.
+        /// </summary>
+        /// <param name="loadCase">The load case to balance.</param>
+        /// <param name="fixedHeelAndTrim">If set, only the waterline is moved (mass balance only).</param>
+        /// <returns>True if equilibrium is found within the tolerances of the load case.</returns>
+        public bool FindEquilibrium(ILoadCase loadCase, bool fixedHeelAndTrim)
+        {
+            var info = new LoadCaseInfo(loadCase);
+            var bounds = loadCase.GetVolumeIntegrator().GetBounds();
+            var size = Math.Max(bounds.SizeX, Math.Max(bounds.SizeY, bounds.SizeZ));
+            var x = new[] { loadCase.WaterlineZ, loadCase.Heel, loadCase.Trim };
+            var steps = new[] { 1e-4 * size, 1e-2, 1e-2 };
+            var n = fixedHeelAndTrim ? 1 : 3;
+
+            double[] Residual(double[] v)
+            {
+                loadCase.InputToGlobalTransform = TransformationHelper.CreateInputToGlobalTransform(v[1], v[2], loadCase.Yaw, v[0]);
+                info.EvaluateLoadCase(Vector3D.UnitX);
+                return new[] { info.MassBalanceError, info.AlignmentError.Y, info.AlignmentError.X };
+            }
+
+            for (var iteration = 0; iteration < MaximumIterations; iteration++)
+            {
+                var r = Residual(x);
+                var converged = Math.Abs(info.RelativeMassBalanceError) <= loadCase.MassBalanceTolerance
+                                && (fixedHeelAndTrim || Math.Abs(info.AlignmentError.X) <= loadCase.AlignmentTolerance * size
+                                    && Math.Abs(info.AlignmentError.Y) <= loadCase.AlignmentTolerance * size);
+                if (converged)
+                    return true;
+
+                var jacobian = new Matrix(n, n);
+                for (var j = 0; j < n; j++)
+                {
+                    var v = (double[])x.Clone();
+                    v[j] += steps[j];
+                    var rj = Residual(v);
+                    for (var i = 0; i < n; i++)
+                        jacobian[i, j] = (rj[i] - r[i]) / steps[j];
+                }
+
+                var delta = new double[n];
+                if (!GaussLinearEquationsSolver.GaussSolveLinear(jacobian, r.Take(n).ToArray(), delta))
+                    return false;
+
+                // Steps of more than a tenth of the size or five degrees are cut down to that.
+                var scale = Math.Min(1, 0.1 * size / Math.Max(Math.Abs(delta[0]), 1e-300));
+                for (var j = 1; j < n; j++)
+                    scale = Math.Min(scale, 5 / Math.Max(Math.Abs(delta[j]), 1e-300));
+                for (var j = 0; j < n; j++)
+                    x[j] -= scale * delta[j];
+
+                loadCase.WaterlineZ = x[0];
+                loadCase.Heel = x[1];
+                loadCase.Trim = x[2];
+                loadCase.InitialFloatingPosition = new FloatingPosition(x[1], x[2], loadCase.Yaw, x[0]);
+                var cogDepth = -loadCase.InputToGlobalTransform.Transform(loadCase.DryCenterOfGravity).Z;
+                var result = new Result
+                {
+                    Zwl = x[0], Heel = x[1], Trim = x[2], Yaw = loadCase.Yaw, T = iteration + 1, COGDepth = cogDepth,
+                    DeltaCOGDepth = scale * delta[0], DeltaHeel = n > 1 ? scale * delta[1] : 0, DeltaTrim = n > 2 ? scale * delta[2] : 0
+                };
+                if (PostStepCallback != null && !PostStepCallback(result))
+                    return false;
+            }
+
+            return false;
+        }
        
         /// <summary>
         /// Values from one solver step: the current position and the change since the last step.

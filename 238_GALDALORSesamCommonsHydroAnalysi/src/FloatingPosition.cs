@@ -45,6 +45,24 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             set { waterlineZ = value; }
         }
 
+        /// <summary>
+        /// A rotation applied after heel, trim, yaw and waterline; none by default.
+        /// </summary>
+        public AxisRotation? AxisRotation { get; set; }
+
+        /// <summary>
+        /// The direction of the stern line in global coordinates; the X axis by default.
+        /// </summary>
+        public Vector3D GlobalSternLineDirection { get; set; } = Vector3D.UnitX;
+
+        /// <summary>
+        /// An upright position rotated by angle (degrees) about the axis through origin.
+        /// </summary>
+        public static FloatingPosition Create(Vector3D axis, double angle, Point3D origin)
+        {
+            return new FloatingPosition(0, 0, 0, 0) { AxisRotation = new AxisRotation(axis, angle, origin) };
+        }
+
         public Matrix3D GetInputToGlobalTransform()
         {
             // Whole turns of 0, 360, 720 and so on, together with a zero waterline, short-circuit

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Diagnostics;
 using OBBEBEX.One;
 using OBBEBEX.One.Geometry;
@@ -11,7 +14,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis;
 public abstract partial class LoadCaseBase : ICompartmentLoadCase
 {
     private LoadCaseInfo loadCaseInfo;
-    private Rect3D bounds;
+    private Rect3D? bounds;
 
     /// <inheritdoc />
     public bool NeedsUpdate { get; set; } = true;
@@ -45,7 +48,7 @@ public abstract partial class LoadCaseBase : ICompartmentLoadCase
     /// <summary>
     /// The load case bounds in input coordinates
     /// </summary>
-    protected Rect3D InputBounds { get; set; }
+    protected Rect3D? InputBounds { get; set; }
 
     /// <summary>
     /// Initializes this instance of the load case.
@@ -86,8 +89,8 @@ public abstract partial class LoadCaseBase : ICompartmentLoadCase
 
         // The rotation origin is a point perpendicular to the rotation axis, mapped from input to
         // global coordinates.
-        Point3D origin = rotationAxis.Perpendicular().ToPoint3DO().Transform(loadCaseInfo.InputToGlobal);
-        UpdateBuoyancyBody(FloatingPosition.Create(Vector3D.AxisY, angle, origin), rotationAxis);
+        Point3D origin = rotationAxis.Perpendicular().ToPoint3DO().Transform(loadCaseInfo.InputToGlobalTransform);
+        UpdateBuoyancyBody(FloatingPosition.Create(Vector3D.UnitY, angle, origin), rotationAxis);
 
         // Clearing the flag marks the case as current. Another Update call needs NeedsUpdate set
         // to true again, or the assert fails.
@@ -107,7 +110,7 @@ public abstract partial class LoadCaseBase : ICompartmentLoadCase
         // line direction.
         Vector3D rotationVector = InitialFloatingPosition.AxisRotation.HasValue
                                       ? InitialFloatingPosition.AxisRotation.Value.Vector
-                                      : new AxisRotation(InitialFloatingPosition.GlobalSternLineDirection).ToMatrix3D().Transform(Vector3D.AxisY);
+                                      : new AxisRotation(InitialFloatingPosition.GlobalSternLineDirection).ToMatrix3D().Transform(Vector3D.UnitY);
 
         UpdateBuoyancyBody(InitialFloatingPosition, rotationVector);
         NeedsUpdate = false;
@@ -253,11 +256,11 @@ public abstract partial class LoadCaseBase : ICompartmentLoadCase
         {
             // Without loadCaseInfo, for example on a clone, the bounds stay in input coordinates.
             // The result is cached until Initialize clears it.
-            Matrix3D loadCaseToGlobal = loadCaseInfo?.InputToGlobal ?? Matrix3D.Identity;
-            bounds = InputBounds.Transform(loadCaseToGlobal);
+            Matrix3D loadCaseToGlobal = loadCaseInfo?.InputToGlobalTransform ?? Matrix3D.Identity;
+            bounds = Rect3D.Transform(InputBounds.Value, loadCaseToGlobal);
         }
 
-        return bounds;
+        return bounds.Value;
     }
 
     /// <inheritdoc />

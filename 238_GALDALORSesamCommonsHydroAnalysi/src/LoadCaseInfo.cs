@@ -417,7 +417,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return loadCase; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            private set {  }
+            private set { loadCase = value; }
         }
 
         /// <summary>
@@ -889,7 +889,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double Project(Vector3D pa, double[,] tensor, Vector3D pb)
         {
-            return 0;
+            var sum = 0.0;
+            var n = tensor.GetLength(0);
+            for (var i = 0; i < n; i++)
+                for (var j = 0; j < n; j++)
+                    sum += pa[i] * tensor[i, j] * pb[j];
+            return sum;
         }
 
         /// <summary>
@@ -898,6 +903,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void EvaluateLoadCase(Vector3D rotationAxis)
         {
+            EvaluateLoadCase(true, rotationAxis);
         }
 
         /// <summary>
@@ -906,6 +912,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void EvaluateLoadCase()
         {
+            EvaluateLoadCase(true, Vector3D.UnitX);
         }
 
         /// <summary>
@@ -927,7 +934,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected OrientedPlane GetWaterPlane()
         {
-            return null;
+            // The global plane z = 0, brought into input coordinates.
+            var globalToInput = inputToGlobalTransform.Inverse();
+            return new OrientedPlane(globalToInput.Transform(Point3D.Origin), globalToInput.Transform(Vector3D.UnitZ).Normalized());
         }
 
         /// <summary>
@@ -939,6 +948,20 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void EvaluateLoadCase(bool calculateStabilityProperties, Vector3D rotationAxis)
         {
+            Reset();
+            var lc = loadCase;
+            inputToGlobalTransform = lc.InputToGlobalTransform;
+            heel = lc.Heel;
+            trim = lc.Trim;
+            yaw = lc.Yaw;
+            waterlineZ = lc.WaterlineZ;
+            this.rotationAxis = rotationAxis;
+            mass = lc.DryMass;
+            centerOfGravity = lc.DryCenterOfGravity;
+
+            var volumeResults = CalculateVolume(calculateStabilityProperties);
+            CalculateStabilityProperties(lc, volumeResults, calculateStabilityProperties, rotationAxis);
+            CalculateErrors();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -950,40 +973,130 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         private VolumeIntegrationResult CalculateVolume(bool calculateStabilityProperties)
         {
-            return null;
+            var waterPlane = GetWaterPlane();
+            var result = GetVolumeIntegrator().Integrate(waterPlane, new VolumeIntegrationOptions
+            {
+                CalculateArea = true,
+                CalculateBoundsOfIntegratedVolume = true,
+                CorrectForSurfaceThickness = loadCase.PlateThicknessCorrection,
+            });
+            displacementVolume = result.Volume;
+            displacement = result.Volume * loadCase.WaterDensity;
+            centerOfBuoyancy = result.CenterOfVolume;
+            waterlineArea = result.Area;
+            centerOfFlotation = result.CenterOfArea;
+            _boundsOfIntegratedVolume = result.BoundsOfIntegratedVolume;
+            if (calculateStabilityProperties && waterlineArea != 0)
+            {
+                // Second moments of the waterplane about its own centre.
+                var about = GetVolumeIntegrator().Integrate(waterPlane, new VolumeIntegrationOptions
+                {
+                    CalculateArea = true,
+                    CalculateSecondMoment = true,
+                    CenterOfIntegration = centerOfFlotation,
+                    CorrectForSurfaceThickness = loadCase.PlateThicknessCorrection,
+                });
+                result.SecondMomentOfArea = about.SecondMomentOfArea;
+            }
+            return result;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private IVolumeIntegrator GetVolumeIntegrator()
         {
-           return null;
+            return volumeIntegrator ?? (volumeIntegrator = crossSection.HasValue ? loadCase.GetPartVolumeIntegrator(crossSection.Value) : loadCase.GetVolumeIntegrator());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private IVolumeIntegrator GetPartVolumeIntegrator(Plane section)
         {
-            return null;
+            return loadCase.GetPartVolumeIntegrator(section);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CalculateErrors()
         {
+            massBalanceError = displacement - mass;
+            relativeMassBalanceError = mass != 0 ? massBalanceError / mass : 0;
+            if (Point3D.IsUndefined(centerOfBuoyancy))
+                return;
+            // The horizontal distance from the centre of gravity to the centre of buoyancy, in global axes.
+            var d = inputToGlobalTransform.Transform(centerOfBuoyancy) - inputToGlobalTransform.Transform(centerOfGravity);
+            alignmentError = new Vector(d.X, d.Y);
+            var size = Math.Max(_boundsOfIntegratedVolume.SizeX, _boundsOfIntegratedVolume.SizeY);
+            relativeAlignmentError = size > 0 ? new Vector(d.X / size, d.Y / size) : new Vector(0, 0);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CalculateMetacenters(Matrix3D globalToInput)
         {
+            var up = GetWaterPlane().Normal;
+            var heightOfBuoyancy = Vector3D.DotProduct(centerOfBuoyancy - centerOfGravity, up);
+            var weight = displacement * loadCase.Gravity;
+            Point3D Metacentre(double secondMoment) => centerOfBuoyancy + secondMoment / displacementVolume * up;
+            double Height(double secondMoment) => heightOfBuoyancy + secondMoment / displacementVolume;
+
+            metacenter = Metacentre(transverseSecondMomentOfFlotationArea);
+            metacentricHeight = Height(transverseSecondMomentOfFlotationArea);
+            longitudinalMetacenter = Metacentre(longitudinalSecondMomentOfFlotationArea);
+            longitudinalMetacentricHeight = Height(longitudinalSecondMomentOfFlotationArea);
+            strongMetacenter = Metacentre(strongSecondMomentOfFlotationArea);
+            strongMetacentricHeight = Height(strongSecondMomentOfFlotationArea);
+            weakMetacenter = Metacentre(weakSecondMomentOfFlotationArea);
+            weakMetacentricHeight = Height(weakSecondMomentOfFlotationArea);
+            transverseRotationalStiffness = weight * metacentricHeight;
+            strongRotationalStiffness = weight * strongMetacentricHeight;
+            weakRotationalStiffness = weight * weakMetacentricHeight;
+            rotationalStiffness = new Matrix(new[,] { { transverseRotationalStiffness, 0 }, { 0, weight * longitudinalMetacentricHeight } });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CalculateStabilityProperties(Vector3D nx, Vector3D ny, double[,] secondMomentOfFlotationAreaTensor, Vector3D rotationAxis, double[,] smaTensor, double potential,
             double rotationalStiffnessEps)
         {
+            // The tensor holds the moment about the plane's x axis first ([0,0], of the y
+            // coordinates) and about its y axis last ([1,1]).
+            var t = secondMomentOfFlotationAreaTensor;
+            secondMomentOfArea = new Matrix(new[,] { { t[0, 0], t[0, 1] }, { t[1, 0], t[1, 1] } });
+            transverseSecondMomentOfFlotationArea = t[0, 0];
+            longitudinalSecondMomentOfFlotationArea = t[1, 1];
+            // Principal moments and axes of the waterplane.
+            var mean = (t[0, 0] + t[1, 1]) / 2;
+            var radius = Math.Sqrt((t[0, 0] - t[1, 1]) * (t[0, 0] - t[1, 1]) / 4 + t[0, 1] * t[0, 1]);
+            var angle = 0.5 * Math.Atan2(2 * t[0, 1], t[1, 1] - t[0, 0]);
+            strongSecondMomentOfFlotationArea = mean + radius;
+            weakSecondMomentOfFlotationArea = mean - radius;
+            weakAxis = (Math.Cos(angle) * nx + Math.Sin(angle) * ny).Normalized();
+            strongAxis = (-Math.Sin(angle) * nx + Math.Cos(angle) * ny).Normalized();
+            transverseSecondMomentOfAreaFs = transverseSecondMomentOfFlotationArea;
+            longitudinalSecondMomentOfFlotationAreaFs = longitudinalSecondMomentOfFlotationArea;
+            strongSecondMomentOfAreaFs = strongSecondMomentOfFlotationArea;
+            weakSecondMomentOfAreaFs = weakSecondMomentOfFlotationArea;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CalculateStabilityProperties(ILoadCase loadCase, VolumeIntegrationResult volumeResults, bool calculateStabilityProperties, Vector3D rotationAxis)
         {
+            if (displacementVolume == 0 || Point3D.IsUndefined(centerOfBuoyancy))
+                return;
+            var up = GetWaterPlane().Normal;
+            var globalToInput = inputToGlobalTransform.Inverse();
+            // Righting moment of the buoyancy (acting up at the centre of buoyancy) about the centre of gravity.
+            var arm = inputToGlobalTransform.Transform(centerOfBuoyancy) - inputToGlobalTransform.Transform(centerOfGravity);
+            var weight = displacement * loadCase.Gravity;
+            var axis = inputToGlobalTransform.Transform(rotationAxis).Normalized();
+            rightingMoment = Vector3D.CrossProduct(arm, new Vector3D(0, 0, weight));
+            rightingArm = Vector3D.DotProduct(Vector3D.CrossProduct(arm, Vector3D.UnitZ), axis);
+            hydrostaticPotential = weight * Vector3D.DotProduct(centerOfGravity - centerOfBuoyancy, up);
+            if (!calculateStabilityProperties || waterlineArea == 0)
+                return;
+
+            // The waterplane tensor in the plane axes, then in input axes; nx and ny are the plane axes.
+            var plane = GetWaterPlane();
+            var nx = plane.LocalToGlobal.Transform(Vector3D.UnitX);
+            var ny = plane.LocalToGlobal.Transform(Vector3D.UnitY);
+            CalculateStabilityProperties(nx, ny, volumeResults.SecondMomentOfArea, rotationAxis, null, hydrostaticPotential, 0);
+            CalculateMetacenters(globalToInput);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -994,6 +1107,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Reset()
         {
+            volumeIntegrator = null;
+            centerOfBuoyancy = centerOfFlotation = Point3D.Undefined;
+            displacement = displacementVolume = waterlineArea = 0;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -2,11 +2,12 @@ using OBBEBEX.One.Geometry;
 using OCX_Schema;
 using OCX_Schema.ocx;
 using OcxConceptModel;
-using OcxConceptModel.Interfaces;
-using OcxConceptModel.OcxConceptModel;
-using OcxConceptModel.OcxConceptModel.Attributes;
-using OcxConceptModel.OcxConceptModel.Enums;
-using OcxReader300.Interfaces;
+using OcxReader.Interfaces;
+using OcxReader.OcxConceptModel;
+using OcxReader.OcxConceptModel.Attributes;
+using FunctionTypeEnum = OCX_Schema.ocx.functionTypeType.EnumValues;
+using TightnessType = OCX_Schema.ocx.tightnessType.EnumValues;
+using OcxReader.OcxSchemaReader;
 using System;
 using System.Collections.Generic;
 
@@ -64,10 +65,10 @@ namespace OcxReader300.OcxSchemaReader
                 PhysicaProperties = ReadFirstItem(ocxPanel.PhysicalProperties, _physicalPropertiesReader.ReadAction),
 
                 FunctionType = ocxPanel.functionType.Exists()
-                                ? new FunctionType(Enum.TryParse(ocxPanel.functionType.EnumerationValue.ToString(), out FunctionTypeEnum functionType) ? functionType : FunctionTypeEnum.Undefined, ocxPanel.functionType.Value)
+                                ? new FunctionType(Enum.TryParse(ocxPanel.functionType.EnumerationValue.ToString(), out FunctionTypeEnum functionType) ? functionType : FunctionTypeEnum.Invalid, ocxPanel.functionType.Value)
                                 : new FunctionType(),
                 Tightness = ocxPanel.tightness.Exists() 
-                    ? new Tightness(Enum.TryParse(ocxPanel.tightness.EnumerationValue.ToString(), out TightnessType tightness) ? tightness : TightnessType.Undefined, ocxPanel.tightness.Value)
+                    ? new Tightness(Enum.TryParse(ocxPanel.tightness.EnumerationValue.ToString(), out TightnessType tightness) ? tightness : TightnessType.Invalid, ocxPanel.tightness.Value)
                     : new Tightness()
             };
         }
@@ -82,7 +83,7 @@ namespace OcxReader300.OcxSchemaReader
             {
                 var FunnctionType = Enum.TryParse(ocxPanel.functionType.EnumerationValue.ToString(), out FunctionTypeEnum functionType)
                     ? functionType
-                    : FunctionTypeEnum.Undefined;
+                    : FunctionTypeEnum.Invalid;
 
                 return !Filtering.IsIncluded(FunnctionType);
             }

@@ -2,12 +2,12 @@ using OBBEBEX.One.Geometry;
 using OCX_Schema;
 using OCX_Schema.ocx;
 using OcxConceptModel;
-using OcxConceptModel.Interfaces;
-using OcxConceptModel.OcxConceptModel;
-using OcxConceptModel.OcxConceptModel.Attributes;
-using OcxConceptModel.OcxConceptModel.ConnectionConfigurations;
-using OcxConceptModel.OcxConceptModel.Enums;
-using OcxReader300.Interfaces;
+using OcxReader.Interfaces;
+using OcxReader.OcxConceptModel;
+using OcxReader.OcxConceptModel.Attributes;
+using OcxReader.OcxConceptModel.ConnectionConfigurations;
+using FunctionTypeEnum = OCX_Schema.ocx.functionTypeType.EnumValues;
+using OcxReader.OcxSchemaReader;
 using System;
 using System.Collections.Generic;
 
@@ -20,8 +20,8 @@ namespace OcxReader300.OcxSchemaReader
     public class PillarReader : DexEntityReaderBase<Pillar_T, Pillar>
     {
         private readonly PhysicalPropertiesReader _physicalPropertiesReader;
-        private readonly OcxSchemaReader.EndConnectionReaders.ConnectionConfigurationReader _connectionConfigurationReader;
-        private readonly OcxSchemaReader.EndConnectionReaders.PenetrationReader             _penetrationReader;
+        private readonly OcxReader.OcxSchemaReader.EndConnectionReaders.ConnectionConfigurationReader _connectionConfigurationReader;
+        private readonly OcxReader.OcxSchemaReader.EndConnectionReaders.PenetrationReader             _penetrationReader;
         private readonly SectionRefReader       _sectionRefReader;
         private readonly CutByReader            _cutByReader;
         private readonly LimitedByReader        _limitedByReader;
@@ -65,7 +65,7 @@ namespace OcxReader300.OcxSchemaReader
                 FunctionType      = ocxPillar.functionType.Exists()
                                   ? new FunctionType(Enum.TryParse(ocxPillar.functionType.EnumerationValue.ToString(), out FunctionTypeEnum functionType)
                                        ? functionType
-                                       : FunctionTypeEnum.Undefined,
+                                       : FunctionTypeEnum.Invalid,
                                        ocxPillar.functionType.Value)
                                   : new FunctionType(),
                 ExternalGeometryRef = ReadFirstItem(ocxPillar.ExternalGeometryRef, _externalGeometryRefReader.ReadAction),
@@ -106,8 +106,8 @@ namespace OcxReader300.OcxSchemaReader
         public PillarReader(IOcxDocumentContainer ocxDocumentContainer, IOcxReaderFactory factory) : base(ocxDocumentContainer, factory)
         {
             _physicalPropertiesReader = ReaderFactory.Create<PhysicalPropertiesReader>();
-            _connectionConfigurationReader = ReaderFactory.Create<OcxSchemaReader.EndConnectionReaders.ConnectionConfigurationReader>();
-            _penetrationReader             = ReaderFactory.Create<OcxSchemaReader.EndConnectionReaders.PenetrationReader>();
+            _connectionConfigurationReader = ReaderFactory.Create<OcxReader.OcxSchemaReader.EndConnectionReaders.ConnectionConfigurationReader>();
+            _penetrationReader             = ReaderFactory.Create<OcxReader.OcxSchemaReader.EndConnectionReaders.PenetrationReader>();
             _sectionRefReader       = ReaderFactory.Create<SectionRefReader>();
             _cutByReader            = ReaderFactory.Create<CutByReader>();
             _limitedByReader        = ReaderFactory.Create<LimitedByReader>();

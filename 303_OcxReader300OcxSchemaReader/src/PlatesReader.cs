@@ -1,10 +1,10 @@
 using OCX_Schema;
 using OCX_Schema.ocx;
 using OcxConceptModel;
-using OcxConceptModel.Interfaces;
-using OcxConceptModel.OcxConceptModel;
-using OcxConceptModel.OcxConceptModel.Enums;
-using OcxReader300.Interfaces;
+using OcxReader.Interfaces;
+using OcxReader.OcxConceptModel;
+using FunctionTypeEnum = OCX_Schema.ocx.functionTypeType.EnumValues;
+using OcxReader.OcxSchemaReader;
 using System;
 using System.Collections.Generic;
 
@@ -47,7 +47,7 @@ namespace OcxReader300.OcxSchemaReader
                 FunctionType      = ocxSchemaPlate.functionType.Exists()
                                   ? new FunctionType(Enum.TryParse(ocxSchemaPlate.functionType.EnumerationValue.ToString(), out FunctionTypeEnum functionType)
                                                   ? functionType 
-                                                  : FunctionTypeEnum.Undefined, 
+                                                  : FunctionTypeEnum.Invalid, 
                                                   ocxSchemaPlate.functionType.Value)
                                   : new FunctionType(),
                 CutBy = ReadGeo ? ReadFirstItem(ocxSchemaPlate.PlateCutBy, _cutByReader.ReadAction) : null,

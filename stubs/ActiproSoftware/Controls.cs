@@ -25,15 +25,22 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
     }
 
     /// <summary>Button showing its PopupContent when pressed.</summary>
-    public class PopupButton : ButtonBase
+    public class PopupButton : PopupButtonBase
     {
-        public static readonly DependencyProperty PopupContentProperty = DependencyProperty.Register("PopupContent", typeof(object), typeof(PopupButton));
+    }
 
-        public object PopupContent
-        {
-            get { return GetValue(PopupContentProperty); }
-            set { SetValue(PopupContentProperty, value); }
-        }
+    /// <summary>The size a ribbon control takes in its group.</summary>
+    public enum VariantSize
+    {
+        Collapsed,
+        Small,
+        Medium,
+        Large
+    }
+
+    /// <summary>The application menu of a ribbon.</summary>
+    public class ApplicationMenu : ItemsControl
+    {
     }
 
     /// <summary>A ribbon combo box with a screen tip.</summary>
@@ -50,6 +57,8 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
 
     public class Tab : ItemsControlBase
     {
+        /// <summary>Whether the tab is the selected one of its ribbon.</summary>
+        public bool IsSelected { get; set; }
     }
 
     public class Group : ItemsControlBase

@@ -96,3 +96,65 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
         }
     }
 }
+
+namespace ActiproSoftware.Windows.Themes
+{
+    /// <summary>
+    /// The current theme by name, or automatic themes chosen from the system settings (light,
+    /// dark or high contrast); the stand-in restyles nothing.
+    /// </summary>
+    public static class ThemeManager
+    {
+        private static string lightTheme, darkTheme, highContrastTheme, currentTheme;
+        private static int updateLevel;
+
+        public static bool HasAutomaticThemes
+        {
+            get { return lightTheme != null; }
+        }
+
+        public static string CurrentTheme
+        {
+            get
+            {
+                if (HasAutomaticThemes)
+                    return System.Windows.SystemParameters.HighContrast ? highContrastTheme : lightTheme;
+                return currentTheme ?? "MetroLight";
+            }
+            set { currentTheme = value; }
+        }
+
+        public static void RegisterAutomaticThemes(string lightThemeName, string darkThemeName, string highContrastThemeName)
+        {
+            lightTheme = lightThemeName;
+            darkTheme = darkThemeName;
+            highContrastTheme = highContrastThemeName;
+        }
+
+        public static void UnregisterAutomaticThemes()
+        {
+            lightTheme = darkTheme = highContrastTheme = null;
+        }
+
+        /// <summary>Whether controls take the operating system's native look where the theme allows it.</summary>
+        public static bool AreNativeThemesEnabled { get; set; }
+
+        /// <summary>The catalogs registered, in order; their themes are the ones that can be chosen.</summary>
+        public static System.Collections.Generic.List<ThemeCatalog> ThemeCatalogs { get; } = new System.Collections.Generic.List<ThemeCatalog>();
+
+        public static void RegisterThemeCatalog(ThemeCatalog catalog)
+        {
+            ThemeCatalogs.Add(catalog);
+        }
+
+        public static void BeginUpdate()
+        {
+            updateLevel++;
+        }
+
+        public static void EndUpdate()
+        {
+            updateLevel--;
+        }
+    }
+}

@@ -1,5 +1,8 @@
 // Stand-in for ActiproSoftware's WPF Ribbon (not served by a registry): base controls carrying the
 // ribbon properties (id, label, images, key tip, screen tip, command), only the members callers use.
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -52,6 +55,18 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives
         public static readonly DependencyProperty InputGestureTextProperty = DependencyProperty.Register("InputGestureText", typeof(string), typeof(ButtonBase));
     }
 
+    /// <summary>A ribbon button with popup content.</summary>
+    public class PopupButtonBase : ButtonBase
+    {
+        public static readonly DependencyProperty PopupContentProperty = DependencyProperty.Register("PopupContent", typeof(object), typeof(PopupButtonBase));
+
+        public object PopupContent
+        {
+            get { return GetValue(PopupContentProperty); }
+            set { SetValue(PopupContentProperty, value); }
+        }
+    }
+
     /// <summary>A ribbon container (tab, group, contextual tab group) holding the ribbon properties.</summary>
     public class ItemsControlBase : ItemsControl
     {
@@ -80,5 +95,40 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives
     /// <summary>An entry of a ribbon menu.</summary>
     public class MenuItem : ContentControl
     {
+    }
+
+    /// <summary>
+    /// Queries over the items of a ribbon container (a tab's groups, a group's controls), which
+    /// are ribbon containers themselves.
+    /// </summary>
+    public static class ItemCollectionExtensions
+    {
+        public static IEnumerable<ItemsControlBase> Where(this ItemCollection items, Func<ItemsControlBase, bool> predicate)
+        {
+            return items.OfType<ItemsControlBase>().Where(predicate);
+        }
+
+        public static bool All(this ItemCollection items, Func<ItemsControlBase, bool> predicate)
+        {
+            return items.OfType<ItemsControlBase>().All(predicate);
+        }
+
+        public static int Count(this ItemCollection items)
+        {
+            return items.Count;
+        }
+
+        /// <summary>Pairs each source element with each ribbon container among the items it selects.</summary>
+        public static IEnumerable<TResult> SelectMany<TSource, TResult>(this IEnumerable<TSource> source,
+            Func<TSource, ItemCollection> collectionSelector, Func<TSource, ItemsControlBase, TResult> resultSelector)
+        {
+            return source.SelectMany(s => collectionSelector(s).OfType<ItemsControlBase>(), resultSelector);
+        }
+
+        public static void AddRange(this ItemCollection items, IEnumerable<ItemsControlBase> newItems)
+        {
+            foreach (ItemsControlBase item in newItems)
+                items.Add(item);
+        }
     }
 }

@@ -18,6 +18,18 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
     {
         /// <summary>The application name shown in the title bar beside the title.</summary>
         public string ApplicationName { get; set; }
+
+        /// <summary>The name of the open document, shown in the title bar before the application name.</summary>
+        public string DocumentName
+        {
+            get { return documentName; }
+            set
+            {
+                documentName = value;
+                Title = string.IsNullOrEmpty(value) ? ApplicationName : value + " - " + ApplicationName;
+            }
+        }
+        private string documentName;
     }
 
     /// <summary>
@@ -29,14 +41,14 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
     {
         public Ribbon()
         {
-            Tabs = new ObservableCollection<Tab>();
+            Tabs = new TabCollection();
             ContextualTabGroups = new ObservableCollection<ContextualTabGroup>();
             TabPanelItems = new ObservableCollection<object>();
             QuickAccessToolBarCommonItems = new ObservableCollection<object>();
             QuickAccessToolBarItems = new ObservableCollection<object>();
         }
 
-        public ObservableCollection<Tab> Tabs { get; private set; }
+        public TabCollection Tabs { get; private set; }
 
         public ObservableCollection<ContextualTabGroup> ContextualTabGroups { get; private set; }
 
@@ -47,6 +59,27 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
         public ObservableCollection<object> QuickAccessToolBarItems { get; private set; }
 
         public FrameworkElement ApplicationMenu { get; set; }
+
+        public Tab SelectedTab { get; set; }
+
+        /// <summary>Whether the application menu (the backstage) is open.</summary>
+        public bool IsApplicationMenuOpen { get; set; }
+
+        /// <summary>The tabs that show: the ribbon's own, then those of the active contextual tab groups.</summary>
+        public IEnumerable<Tab> ActiveTabs
+        {
+            get { return Tabs.Concat(ContextualTabGroups.Where(g => (bool)g.GetValue(ContextualTabGroup.IsActiveProperty)).SelectMany(g => g.Items.OfType<Tab>())); }
+        }
+
+        /// <summary>Raised when the user selects another tab (this stand-in draws no tabs, so it is never raised).</summary>
+        public event EventHandler<PropertyChangedRoutedEventArgs<Tab>> SelectedTabChanged;
+
+        /// <summary>Whether only the tab row shows, the groups being hidden.</summary>
+        public bool IsMinimized { get; set; }
+
+        public bool IsQuickAccessToolBarCustomizeButtonVisible { get; set; }
+
+        public bool IsQuickAccessToolBarCustomizationEnabled { get; set; }
 
         /// <summary>The ids of the quick access toolbar items, one a line.</summary>
         public string SerializeQuickAccessToolBarItems()
@@ -64,6 +97,19 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
                 if (item != null)
                     QuickAccessToolBarItems.Add(UI.CloneService.CreateClone(item));
             }
+        }
+    }
+}
+
+namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
+{
+    /// <summary>The tabs of a ribbon, also found by label.</summary>
+    public class TabCollection : ObservableCollection<Tab>
+    {
+        /// <summary>The first tab with the label, or null.</summary>
+        public Tab this[string label]
+        {
+            get { return this.FirstOrDefault(t => t.Label == label); }
         }
     }
 }
@@ -144,9 +190,15 @@ namespace ActiproSoftware.Products.Ribbon
 
 namespace ActiproSoftware.Windows.Extensions
 {
-    /// <summary>Removal of the matching items of a list.</summary>
+    /// <summary>Removal of the matching items of a list, addition of several items.</summary>
     public static class CollectionExtensions
     {
+        public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (T item in items.ToList())
+                collection.Add(item);
+        }
+
         public static int RemoveAll<T>(this IList<T> list, Func<T, bool> predicate)
         {
             List<T> matches = list.Where(predicate).ToList();

@@ -1,4 +1,5 @@
-// Stand-in for the PropertyTools library (PropertyTools.Wpf.TypeHelper): the element type of a list type.
+// Stand-in for the PropertyTools library (PropertyTools.Wpf.TypeHelper): the element type of a list type and the most
+// derived type common to the items of a list.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,6 +40,28 @@ namespace PropertyTools.Wpf
         }
 
         /// <summary>Whether the type is, derives from or implements the other type (nullables by their underlying type).</summary>
+        /// <summary>The most derived type that every non-null item is an instance of; null for no items.</summary>
+        public static Type FindBiggestCommonType(IEnumerable items)
+        {
+            Type type = null;
+            foreach (var item in items)
+            {
+                if (item == null)
+                {
+                    continue;
+                }
+
+                var itemType = item.GetType();
+                type = type ?? itemType;
+                while (!type.IsAssignableFrom(itemType))
+                {
+                    type = type.BaseType;
+                }
+            }
+
+            return type;
+        }
+
         public static bool Is(Type type, Type other)
         {
             if (type == null || other == null)

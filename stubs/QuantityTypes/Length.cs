@@ -15,6 +15,8 @@ namespace QuantityTypes
         [Unit("m", true)]
         public static Length Metre { get { return new Length(1); } }
 
+        public static Length Zero { get { return new Length(0); } }
+
         [Unit("cm")]
         public static Length Centimetre { get { return new Length(0.01); } }
 

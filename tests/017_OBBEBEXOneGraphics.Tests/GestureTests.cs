@@ -3,6 +3,7 @@ using System.Threading;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
 using OBBEBEX.One.Graphics.GestureManager;
+using OBBEBEX.One.Graphics.Shared.C3DC;
 using Xunit;
 
 namespace OBBEBEXOneGraphics.Tests
@@ -57,7 +58,7 @@ namespace OBBEBEXOneGraphics.Tests
         [Fact]
         public void RectangleDragSelectsTheDistinctModelsHit()
         {
-            var model = new CompositeModel(new TestGraphicsFactory());
+            var model = new CompositeModel(new IxrivexGraphicsFactory());
             view.RectangleHits.AddRange(new[] { new HitTestResult { Model = model }, new HitTestResult { Model = model } });
             var recognizer = new MouseDragGestureRecognizer { Button = MouseButton.Left, ModifierKeys = ModifierKeys.Control, Handler = new RectangleSelectionHandler() };
 

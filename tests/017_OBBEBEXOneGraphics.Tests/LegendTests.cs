@@ -1,6 +1,7 @@
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
+using OBBEBEX.One.Graphics.Shared.C3DC;
 using Xunit;
 
 namespace OBBEBEXOneGraphics.Tests
@@ -10,7 +11,7 @@ namespace OBBEBEXOneGraphics.Tests
         [Fact]
         public void LegendItemBuildsColorBoxBorderAndTextOnceTheWindowIsKnown()
         {
-            var factory = new TestGraphicsFactory();
+            var factory = new IxrivexGraphicsFactory();
             var red = Color.FromArgb(255, 255, 0, 0);
             var legend = new LegendItemModel(factory);
             var children = ((CompositeModelImplementor)legend.Implementor).Children;
@@ -26,13 +27,17 @@ namespace OBBEBEXOneGraphics.Tests
 
             Assert.Equal(4, children.Count);
             var box = (MeshGeometryModel2DImplementor)children[0].Implementor;
-            Assert.Equal(red, ((ColorMaterialImplementor)box.Material.Implementor).Color);
-            var corners = ((VertexCollection2DImplementor)((Geometry2DImplementor)box.Geometry.Implementor).Vertices.Implementor).Positions;
-            Assert.Equal(new[] { 10.0, 10, 10, 30, 30, 30, 30, 10 }, corners.SelectMany(p => new[] { p.X, p.Y }));
+            var color = (ColorMaterialImplementor)box.Material.Implementor;
+            Assert.Equal(red, color.Target.ToColor(color.Opacity));
+            var corners = (VertexCollection2DImplementor)((MeshGeometry2DImplementor)box.Geometry.Implementor).Vertices.Implementor;
+            Assert.Equal(new[] { 10.0, 10, 10, 30, 30, 30, 30, 10 }, corners.Positions.SelectMany(p => new[] { p.X, p.Y }));
 
             var border = (LineModel2DImplementor)children[1].Implementor;
             Assert.False(children[1].IsSelectable);
-            Assert.Equal(300, ((VertexCollection2DImplementor)((Geometry2DImplementor)border.Geometry.Implementor).Vertices.Implementor).WindowHeight);
+            var frame = (VertexCollection2DImplementor)((LineGeometry2DImplementor)border.Geometry.Implementor).Vertices.Implementor;
+            Assert.Equal(300, frame.WindowHeight);
+            // The engine takes window positions from the bottom of the window up.
+            Assert.Equal(frame.Positions.Select(p => 300 - p.Y), frame.Target.Select(v => v.Y));
 
             // The text starts one padding right of the box; its backing rectangle is as large as the text.
             var text = (TextModel2DImplementor)children[3].Implementor;
@@ -40,7 +45,9 @@ namespace OBBEBEXOneGraphics.Tests
             Assert.Equal("Steel", item.Text);
             Assert.Equal(35, item.Position.X);
             var backing = (Rectangle2DModel)children[2];
-            Assert.Equal(new[] { 30.0, 12 }, new[] { backing.Width, backing.Height });
+            text.GetTextExtents("Steel", (int)legend.TextSize, out int width, out int height);
+            Assert.True(width > 0 && height > 0);
+            Assert.Equal(new double[] { width, height }, new[] { backing.Width, backing.Height });
 
             legend.BorderThickness = 0;
             Assert.Equal(3, children.Count);

@@ -6,13 +6,14 @@ using GALDALOR.NMCP.Common.Graphics.Materials;
 using GALDALOR.NMCP.Common.Graphics.Models;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
+using OBBEBEX.One.Graphics.Shared.C3DC;
 using Xunit;
 
 namespace GALDALORNMCPCommonGraphics.Tests
 {
     public class GraphicPanelViewModelTests
     {
-        private readonly GraphicPanelViewModel vm = new GraphicPanelViewModel(new TestGraphicsFactory());
+        private readonly GraphicPanelViewModel vm = new GraphicPanelViewModel(new IxrivexGraphicsFactory());
 
         private ElementModel AddShaft(double length, double diameter)
         {

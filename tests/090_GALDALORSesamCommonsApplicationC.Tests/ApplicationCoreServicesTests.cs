@@ -64,7 +64,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore.Tests
 
         private class KeyLocalizationService : ILocalizationService
         {
-            public string CurrentCulture => "en";
+            public string CurrentCulture { get; set; } = "en";
             public string GetString(string key, Type type = null) => type.Name + "." + key;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -71,6 +72,32 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore.Tests
                     Trace.Listeners.Remove(listener);
                 }
                 File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void Output_TracedErrorIsAddedAndAnnouncedAsError()
+        {
+            var console = Console.Out;
+            var events = new EventAggregator();
+            var changes = new List<OutputChangedMessage>();
+            events.Subscribe<OutputChangedMessage>(changes.Add);
+            try
+            {
+                var output = new OutputService(events);
+                Trace.TraceError("mesh failed");
+
+                Assert.Contains("mesh failed", output.Output);
+                Assert.Contains(changes, m => m.OutputChangeType == OutputChangeType.Error && m.ActivateOutputView);
+                Assert.True(changes.FindIndex(m => m.OutputChangeType == OutputChangeType.Added) < changes.FindIndex(m => m.OutputChangeType == OutputChangeType.Error));
+            }
+            finally
+            {
+                Console.SetOut(console);
+                foreach (var listener in Trace.Listeners.Cast<TraceListener>().Where(l => l.GetType().DeclaringType == typeof(OutputService)).ToList())
+                {
+                    Trace.Listeners.Remove(listener);
+                }
             }
         }
     }

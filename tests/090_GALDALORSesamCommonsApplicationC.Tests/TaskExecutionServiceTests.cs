@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using Xunit;
@@ -36,6 +37,20 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore.Tests
             Assert.Same(context, completedWith);
             Assert.Equal(100, activity.Progress);
             Assert.Contains(activity, service.GetActivities());
+        }
+
+        [Fact]
+        public void AnnouncesEachQueuedActivity()
+        {
+            var events = new EventAggregator();
+            var added = new List<IActivity>();
+            events.Subscribe<ActivityAddedMessage>(m => added.Add(m.Activity));
+            var service = new TaskExecutionService(events);
+
+            var activity = service.ExecuteAction<object>(null, (s, c) => { });
+            service.WaitForAllActivitiesToStop();
+
+            Assert.Same(activity, added.Single());
         }
 
         [Fact]

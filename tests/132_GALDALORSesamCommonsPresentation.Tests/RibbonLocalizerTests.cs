@@ -11,7 +11,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro.Tests
         private class RecordingService : ILocalizationService
         {
             public readonly List<string> Asked = new List<string>();
-            public string CurrentCulture => "nb";
+            public string CurrentCulture { get; set; } = "nb";
             public string GetString(string key, Type type = null)
             {
                 Asked.Add(type.Name + ":" + key);

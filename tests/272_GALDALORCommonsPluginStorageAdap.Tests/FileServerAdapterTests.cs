@@ -94,5 +94,28 @@ namespace GALDALOR.Commons.Plugin.Storage.Adapters.Tests
 
             Assert.Equal(DepotErrorCode.NoNewVer, _depot.GetFolderAsync("Missing").Result.ErrorCode);
         }
+
+        [Fact]
+        public void ClientAdapter_KeepsTheLocalCopiesBelowTheClientRoot()
+        {
+            var type = typeof(StorageItemHelper).Assembly.GetType("GALDALOR.Commons.Plugin.Storage.Adapters.FileClientAdapter");
+            var client = (IClientAdapter)Activator.CreateInstance(type);
+            client.ClientRoot = _root;
+
+            Assert.True(client.SaveStream(Item(), Content("v1")));
+            Assert.True(client.SetReadOnly(Item()));
+            // Getting the latest version over a checked-in (read-only) copy keeps it read-only.
+            Assert.True(client.SaveStream(Item(), Content("v2")));
+            Assert.True(client.GetStreamDetails(Item()).IsReadOnly);
+            using (var reader = new StreamReader(client.GetInputStream(Item())))
+            {
+                Assert.Equal("v2", reader.ReadToEnd());
+            }
+
+            var listed = client.GetFolderItems("Vessel1").Single();
+            Assert.Equal(new[] { "hull.sthx", "Vessel1" }, new[] { listed.FileName, listed.RelativePath });
+            Assert.False(client.SetWriteable(new StorageItem { FileName = "missing.sthx", RelativePath = "Vessel1" }));
+            Assert.Null(client.GetInputStream(new StorageItem { FileName = "missing.sthx", RelativePath = "Vessel1" }));
+        }
     }
 }

@@ -130,7 +130,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
                         // Project-level items resolve under the workspace path and all other items
                         // under the vessel path. The leading backslash is trimmed because
                         // Path.Combine discards the first part when the second one is rooted.
-                        if (Workspace.CurrentItem.StorageLevel == StorageLevel.Project)
+                        if (Workspace.CurrentItem.StorageLevel == StorageLevel.Workspace)
                         {
                             relativePath = Path.Combine(Workspace.RelativePath,
                                 Workspace.CurrentItem.RelativePath.TrimStart("\\".ToCharArray()));
@@ -157,7 +157,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
                             // A trailing working-copy entry means the file is already checked out,
                             // so only the message is sent and the storage check-out is not
                             // repeated.
-                            if (latestWorkingCopy[latestWorkingCopy.Count - 1].HistoryType != EnumHistoryType.WorkingCopy)
+                            if (latestWorkingCopy[latestWorkingCopy.Count - 1].HistoryType != EnumHistoryType.CheckOut)
                             {
                                 pluginStorage.CheckOut(storageItem);
                                 eventAggregator.Publish(new MultiUserMessage
@@ -202,7 +202,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
                         
                         // The project file is checked out only when it is not already a working
                         // copy; otherwise nothing is published.
-                        if (latestWorkingCopy[latestWorkingCopy.Count - 1].HistoryType != EnumHistoryType.WorkingCopy)
+                        if (latestWorkingCopy[latestWorkingCopy.Count - 1].HistoryType != EnumHistoryType.CheckOut)
                         {
                             pluginStorage.CheckOut(storageItem);
 
@@ -258,7 +258,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
                     {
                         // A history ending in a working copy means the file is checked out
                         // locally; otherwise the last entry is already a server version.
-                        if (history[history.Count - 1].HistoryType == EnumHistoryType.WorkingCopy)//comparing to version
+                        if (history[history.Count - 1].HistoryType == EnumHistoryType.CheckOut)//comparing to version
                         {
                             if (history.Count >= 2)
                             {
@@ -369,7 +369,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
                         {
                             // Only Root and Version entries are listed, so a local working copy
                             // never appears in the history window.
-                            if (item.HistoryType == EnumHistoryType.Version || item.HistoryType == EnumHistoryType.Root)
+                            if (item.HistoryType == EnumHistoryType.CheckIn || item.HistoryType == EnumHistoryType.Original)
                             {
                                 _histCtrl.lbHistory.Items.Add(item);
                             }
@@ -414,7 +414,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
                         {
                             foreach (var item in history)
                             {
-                                if (item.HistoryType == EnumHistoryType.Version || item.HistoryType == EnumHistoryType.Root)
+                                if (item.HistoryType == EnumHistoryType.CheckIn || item.HistoryType == EnumHistoryType.Original)
                                 {
                                     _histCtrl.lbHistory.Items.Add(item);
                                 }
@@ -439,7 +439,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
                         {
                             foreach (var item in history)
                             {
-                                if (item.HistoryType == EnumHistoryType.Version || item.HistoryType == EnumHistoryType.Root)
+                                if (item.HistoryType == EnumHistoryType.CheckIn || item.HistoryType == EnumHistoryType.Original)
                                 {
                                     _histCtrl.lbHistory.Items.Add(item);
                                 }
@@ -479,7 +479,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
 
                     if (history != null)
                     {
-                        if (history[history.Count - 1].HistoryType == EnumHistoryType.WorkingCopy)
+                        if (history[history.Count - 1].HistoryType == EnumHistoryType.CheckOut)
                         {
                             _fsCollection.Add(new FileSubmitEntry()
                             {
@@ -490,7 +490,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
 
                             });
                         }
-                        else if (history[history.Count - 1].HistoryType != EnumHistoryType.WorkingCopy)
+                        else if (history[history.Count - 1].HistoryType != EnumHistoryType.CheckOut)
                         {
                             _fsCollection.Add(new FileSubmitEntry()
                             {
@@ -533,7 +533,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
 
                         if (history != null)
                         {
-                            if (history[history.Count - 1].HistoryType == EnumHistoryType.WorkingCopy)
+                            if (history[history.Count - 1].HistoryType == EnumHistoryType.CheckOut)
                             {
                                 _fsCollection.Add(new FileSubmitEntry()
                                 {
@@ -543,7 +543,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
                                     IsChecked = true
                                 });
                             }
-                            else if (history[history.Count - 1].HistoryType != EnumHistoryType.WorkingCopy)
+                            else if (history[history.Count - 1].HistoryType != EnumHistoryType.CheckOut)
                             {
                                 _fsCollection.Add(new FileSubmitEntry()
                                 {
@@ -579,7 +579,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
 
                         if (history != null)
                         {
-                            if (history[history.Count - 1].HistoryType == EnumHistoryType.WorkingCopy)
+                            if (history[history.Count - 1].HistoryType == EnumHistoryType.CheckOut)
                             {
                                 _fsCollection.Add(new FileSubmitEntry()
                                 {
@@ -589,7 +589,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
                                     IsChecked = true
                                 });
                             }
-                            else if (history[history.Count - 1].HistoryType != EnumHistoryType.WorkingCopy)
+                            else if (history[history.Count - 1].HistoryType != EnumHistoryType.CheckOut)
                             {
                                 _fsCollection.Add(new FileSubmitEntry()
                                 {
@@ -659,7 +659,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
                 var history = pluginStorage.GetHistory(storageItem);
                 if (history != null)
                 {
-                    if (history[history.Count - 1].HistoryType == EnumHistoryType.WorkingCopy)
+                    if (history[history.Count - 1].HistoryType == EnumHistoryType.CheckOut)
                     {
                         if (history.Count >= 2)
                         {

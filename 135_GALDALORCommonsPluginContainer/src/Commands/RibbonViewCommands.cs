@@ -353,7 +353,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
             xmlData.AppendLine(layoutSerializer.SaveToString(mainDockSite));
 
             //only remember last category if it is not null. 
-            var pluginService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IPluginService>() as PluginService;
+            var pluginService = ServiceContainer.Current.Resolve<IPluginService>() as PluginService;
             // If the plugin service does not resolve as a PluginService, the cast gives null and
             // no category is written.
             PluginCategory currentCategory = pluginService?.CurrentCategory;

@@ -17,7 +17,6 @@ using GALDALOR.Sesam.Commons.ApplicationCore;
 using System.Text.RegularExpressions;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Service.Model.Events;
 
 namespace GALDALOR.Commons.Plugin.Container.Helpers
 {
@@ -53,7 +52,7 @@ namespace GALDALOR.Commons.Plugin.Container.Helpers
                 // The transaction is named with the stripped script text.
                 if (createUndoTransaction)
                 {
-                    undoRedoService?.BeginUndoTransaction(noEmoticoneScript);
+                    undoRedoService?.BeginUndoTransaction(new UndoDescription(noEmoticoneScript));
                 }
                 // TryResolve may give null, which is passed to the scope as is.
                 IGlobalGeometryAndRoomsService globalGeomService = ServiceContainer.Current.TryResolve<IGlobalGeometryAndRoomsService>();
@@ -212,7 +211,7 @@ namespace GALDALOR.Commons.Plugin.Container.Helpers
                         HtmlClassEntry htmlClassEntry = null;
                         StringBuilder functionString = new StringBuilder();
                         // if it is a class visible for scripting
-                        if (!type.GetCustomAttributes(typeof(ScriptingVisibleClass)).IsNullOrEmpty())
+                        if (!EnumerableExtensions.IsNullOrEmpty(type.GetCustomAttributes(typeof(ScriptingVisibleClass))))
                         {
                             // get the description
                             string typeDescription = type.GetSummary();

@@ -1,10 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Windows;
-using GALDALOR.Commons.Plugin.Container.Annotations;
-using GALDALOR.Commons.Plugin.Container.Factories;
 using GALDALOR.Commons.Plugin.Container.UserControls;
-using GALDALOR.Commons.Plugin.Features;
-using GALDALOR.Commons.Plugin.Features.Arguments;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using OBBEBEX.Sigma.ApplicationCore;

@@ -156,7 +156,7 @@ namespace GALDALOR.Commons.Plugin.Container.UserControls
 			var result = new List<DataFlowEntry>();
 			foreach (var source in entry.Sources)
 			{
-				result.Add(source.DataFlowObject.DataFlowEntry as DataFlowEntry);
+				result.Add(source.DataFlowEntry as DataFlowEntry);
 			}
 
 			return result;
@@ -167,7 +167,7 @@ namespace GALDALOR.Commons.Plugin.Container.UserControls
 			var result = new List<DataFlowEntry>();
 			foreach (var target in entry.Targets)
 			{
-				result.Add(target.DataFlowObject.DataFlowEntry as DataFlowEntry);
+				result.Add(target.DataFlowEntry as DataFlowEntry);
 			}
 
 			return result;

@@ -366,7 +366,7 @@ namespace GALDALOR.Commons.Plugin.Container.UserControls
 			{
 				journalService.Append("//" + message.Text);
 
-				if (message.Type == MessageType.Info)
+				if (message.Type == MessageType.Information)
 				{
 					LogService.InfoMessage("Scripting", message.Text);
 				}
@@ -415,7 +415,7 @@ namespace GALDALOR.Commons.Plugin.Container.UserControls
 					ClearPropertyContainer(GetPropertyContainer());
 					break;
 
-				case WorkspaceChangeAction.Switched:
+				case WorkspaceChangeAction.SwitchedWorkspace:
 					UpdateDocumentName(workspaceChanged.Workspace);
 					break;
 
@@ -1046,7 +1046,7 @@ namespace GALDALOR.Commons.Plugin.Container.UserControls
 						var ctr = base.Content as UserControl;
 						if (ctr?.Tag == null || (Type)ctr.Tag != t)
 						{
-							if ((_pluginService.CurrentCategory.GetMainView(t, ref mainViewTitle)) is UserControl mainViewContent)
+							if ((_pluginService.CurrentCategory.GetMainView(t, out mainViewTitle)) is UserControl mainViewContent)
 							{
 								SetMainView(mainViewTitle, mainViewContent, false);
 							}

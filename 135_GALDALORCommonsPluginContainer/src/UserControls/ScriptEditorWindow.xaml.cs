@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using ActiproSoftware.Text.Implementation;
-using OBBEBEX.Sigma.ApplicationCore.Interfaces;
 using GALDALOR.Commons.Plugin.Container.ViewModels;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Interfaces;

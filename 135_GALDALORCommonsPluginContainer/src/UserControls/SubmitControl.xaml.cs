@@ -119,7 +119,7 @@ namespace GALDALOR.Commons.Plugin.Container.UserControls
                             }
                         }
 
-                        else if (hist[hist.Count - 1].HistoryType != EnumHistoryType.CHECKOUT)
+                        else if (hist[hist.Count - 1].HistoryType != EnumHistoryType.CheckOut)
                         {
                             if (!checkInControl.isChecked)
                             {
@@ -174,7 +174,7 @@ namespace GALDALOR.Commons.Plugin.Container.UserControls
                             // submitted file.
                             List<IWorkspaceItem> itemGroup = new List<IWorkspaceItem>();
                             itemGroup.Add(workspace.CurrentItem);
-                            if (hist[hist.Count - 1].HistoryType == EnumHistoryType.CHECKOUT)
+                            if (hist[hist.Count - 1].HistoryType == EnumHistoryType.CheckOut)
                             {
                                 storageService.CheckIn(item, txtDescription.Text);
                                 eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.INVALIDATE, workspace));

@@ -268,7 +268,7 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                         // Reads the last history entry, so an empty history throws and the catch
                         // below drops the whole window. If the newest entry is a check-out, the
                         // file starts out ticked for submit.
-                        bool val = (history[history.Count - 1].HistoryType == EnumHistoryType.ItemCheckOut);
+                        bool val = (history[history.Count - 1].HistoryType == EnumHistoryType.CheckOut);
 
                         FileSubmitEntry entry = new FileSubmitEntry()
                         {
@@ -517,12 +517,12 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                 // If the concept refuses completion, or the paste did not reach Pasted, the
                 // placeholder item is removed again. This way a cancelled paste leaves no empty
                 // item in the workspace.
-                if (workspace != null && toPaste != null && toPaste.PasteStatus == EnumPasteStatus.Pasted)
+                if (workspace != null && toPaste != null && toPaste.PasteStatus == EnumPasteStatus.Completed)
                 {
                     if (toPaste.OnPasteCompleted())
                     {
                         (toPaste as CompositeConcept)?.SetObjectAsSelected();
-                        toPaste.PasteStatus = EnumPasteStatus.None;
+                        toPaste.PasteStatus = EnumPasteStatus.NotPasting;
                         eventAggregator.Publish<WorkspaceChanged>(new WorkspaceChanged(WorkspaceChangeAction.Changed, workspaceService.CurrentWorkspace));
                     }
                     else
@@ -555,7 +555,7 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
         {
             PasteCompleted pasteCompleted = PasteCompleted;
             // The status is reset first, so PasteCompleted only sees Pasted if this paste set it.
-            icp.PasteStatus = EnumPasteStatus.None;
+            icp.PasteStatus = EnumPasteStatus.NotPasting;
             try
             {
                 using (new InitializationScope(false,false))
@@ -1008,7 +1008,7 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                     {
                         ICopyPasteable copyPasteableitem = cpItem as ICopyPasteable;
                         //Don't show type info or empty types paste scenario...
-                        if (copyPasteableitem != null && copyPasteableitem.PasteStatus != EnumPasteStatus.None)
+                        if (copyPasteableitem != null && copyPasteableitem.PasteStatus != EnumPasteStatus.NotPasting)
                         {
                             continue;
                         }
@@ -1269,9 +1269,9 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                 // action. An empty non-null history throws here because index Count - 1 becomes
                 // -1. isMe, isCheckIn and isCreated are computed but feed nothing into the node.
                 bool isMe = (history[history.Count - 1].Signature.ToLower() == Environment.UserName.ToLower());
-                isCheckOut = (history[history.Count - 1].HistoryType == EnumHistoryType.ItemCheckOut);
-                bool isCheckIn = (history[history.Count - 1].HistoryType == EnumHistoryType.ItemCheckIn);
-                bool isCreated = (history[history.Count - 1].HistoryType == EnumHistoryType.ItemCreate);
+                isCheckOut = (history[history.Count - 1].HistoryType == EnumHistoryType.CheckOut);
+                bool isCheckIn = (history[history.Count - 1].HistoryType == EnumHistoryType.CheckIn);
+                bool isCreated = (history[history.Count - 1].HistoryType == EnumHistoryType.Original);
                 isLatest = true;
             }
 

@@ -9,6 +9,7 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
     using GALDALOR.Commons.Plugin.Model;
     using GALDALOR.Commons.Plugin.Service;
     using GALDALOR.Sesam.Commons.ApplicationCore;
+    using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
     /// <summary>
     /// Lists the theme names and applies the selected one through ThemeManager, adjusting viewer
@@ -94,7 +95,7 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                         if (ActiproSoftware.Windows.Themes.ThemeManager.CurrentTheme.Contains("Dark"))
                         {
                             // Set viewer (foreground) colors to Dark
-                            var viewerColor =  new OBBEBEX.One.Graphics.Color(255, 63, 63, 63);
+                            var viewerColor =  OBBEBEX.One.Graphics.Color.FromArgb(255, 63, 63, 63);
 
                             DisplayOptions.ViewerBottomColor = viewerColor;
                             DisplayOptions.ViewerTopColor = viewerColor;
@@ -108,7 +109,7 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                             if (DisplayOptions.ViewerTopColor.R < 128)
                             {
                                 // Set viewer (foreground) colors back to something reasonable
-                                var viewerColor = new OBBEBEX.One.Graphics.Color(255, 240, 248, 255);
+                                var viewerColor = OBBEBEX.One.Graphics.Color.FromArgb(255, 240, 248, 255);
 
                                 DisplayOptions.ViewerBottomColor = viewerColor;
                                 DisplayOptions.ViewerTopColor = viewerColor;

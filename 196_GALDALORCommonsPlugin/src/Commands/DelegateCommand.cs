@@ -31,5 +31,13 @@ namespace GALDALOR.Commons.Plugin.Commands
         {
             _execute();
         }
+
+        /// <summary>
+        /// Asks the commands to be queried again, so bound controls update their enabled state.
+        /// </summary>
+        public void RaiseCanExecuteChanged()
+        {
+            CommandManager.InvalidateRequerySuggested();
+        }
     }
 }

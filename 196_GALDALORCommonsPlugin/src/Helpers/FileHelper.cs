@@ -25,5 +25,15 @@ namespace GALDALOR.Commons.Plugin.Helpers
             var relativePath = fullPath.Substring(fullRoot.Length);
             return inclFilename ? relativePath : Path.GetDirectoryName(relativePath);
         }
+
+        public static string OpenTextFile(string fileName)
+        {
+            return File.ReadAllText(fileName);
+        }
+
+        public static void SaveTextFile(string fileName, string text)
+        {
+            File.WriteAllText(fileName, text);
+        }
     }
 }

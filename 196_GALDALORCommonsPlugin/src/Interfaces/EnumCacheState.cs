@@ -27,6 +27,12 @@ namespace GALDALOR.Commons.Plugin.Interfaces
 
         Local,
 
-        LoadedFromFile
+        LoadedFromFile,
+
+        /// <summary>Released by this user: no longer checked out.</summary>
+        Released,
+
+        /// <summary>Unloaded, and its local cache removed.</summary>
+        UnloadedRemoveCache
     }
 }

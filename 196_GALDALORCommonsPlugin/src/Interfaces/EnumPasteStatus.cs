@@ -8,6 +8,8 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         NotPasting,
         PasteStarted,
         Error,
-        Completed
+        Completed,
+        /// <summary>The item to paste into has been made; the paste has not run yet.</summary>
+        WorkItemCreated
     }
 }

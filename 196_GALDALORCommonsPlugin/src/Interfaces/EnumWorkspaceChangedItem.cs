@@ -18,6 +18,9 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         AllGeometry,
 
         /// <summary>Indicates that the browser tree was changed and needs a calculation update.</summary>
-        BrowserTree
+        BrowserTree,
+
+        /// <summary>No particular item.</summary>
+        None
     }
 }

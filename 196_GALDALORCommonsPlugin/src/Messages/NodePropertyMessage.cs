@@ -18,7 +18,10 @@ namespace GALDALOR.Commons.Plugin.Messages
     CheckedOut,
     CheckedIn,
     ClientUpdated,
-    BeforeCheckedIn
+    BeforeCheckedIn,
+    Locked,
+    Releases,
+    REVERTCHANGES
   }
 
   /// <summary>
@@ -30,6 +33,11 @@ namespace GALDALOR.Commons.Plugin.Messages
     /// Event should be sent to the project browser only
     /// </summary>
     ProjectBrowser = 0x01,
+
+    /// <summary>
+    /// Event should be sent to the tree views
+    /// </summary>
+    TreeView = 0x02,
 
     /// <summary>
     /// Event can be sent to any expertise
@@ -90,6 +98,19 @@ namespace GALDALOR.Commons.Plugin.Messages
     New,
     Save,
     Close,
-    CloseComplete
+    CloseComplete,
+    Checkout,
+    Activated,
+    ModelTransformed,
+    Clear,
+    ChildrenRemoved,
+    SwitchedWorkspace,
+    UpdatingNameOrVesselName,
+    INVALIDATE,
+    Changed,
+    Removed,
+    ProjectCreated,
+    ProjectOpened,
+    General
   }
 }

@@ -8,7 +8,9 @@ namespace GALDALOR.Commons.Plugin.Messages
         Unknown, FrameTableImport, CrossSectionAdded, CrossSectionRemoved, UndoRedo,
         GlobalModelResourceAdded, GlobalModelCleared, GlobalModelModified,
         ScriptChangedDefault, ScriptChangedRegenTree,
-        CrossSectionOnGlobalModelRemoved, None, RegenTree
+        CrossSectionOnGlobalModelRemoved, None, RegenTree,
+        FromUndoRedoUndo, ModelCleared, WorkspaceViewResetAndExpandSelected, Other,
+        OpenWorkspaceX, OpenWorkspaceY, OpenWorkspaceZ, WorkspaceIsDirty
     }
 
     /// <summary>
@@ -16,7 +18,7 @@ namespace GALDALOR.Commons.Plugin.Messages
     /// </summary>
     public enum CrossSectionChangeAction
     {
-        Moved, Modified, GeometryChanged, StructureChanged, OuterShellChanged, CrossectionLoaded, AutoGenerating
+        Moved, Modified, GeometryChanged, StructureChanged, OuterShellChanged, CrossectionLoaded, AutoGenerating, Changed
     }
 
     /// <summary>

@@ -185,6 +185,7 @@ namespace GALDALOR.Commons.Plugin.Model
     Acis,
     [Description("Triangle.NET")]
     Triangle,
+    SharedTopologyTessellator,
   }
 
   /// <summary>

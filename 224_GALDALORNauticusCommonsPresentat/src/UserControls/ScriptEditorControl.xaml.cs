@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Input;
 using ActiproSoftware.Text;
-using ActiproSoftware.Text.Addons.JavaScript.Implementation;
 using ActiproSoftware.Windows.Controls.SyntaxEditor;
 using ActiproSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt;
 using ActiproSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implementation;

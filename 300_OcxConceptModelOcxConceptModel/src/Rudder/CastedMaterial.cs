@@ -1,3 +1,4 @@
+using OcxReader.OcxConceptModel;
 namespace OcxConceptModel.OcxConceptModel.Rudder
 {
     public class CastedMaterial : Material

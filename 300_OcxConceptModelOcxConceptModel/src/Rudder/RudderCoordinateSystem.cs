@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
-using OcxConceptModel.OcxConceptModel.Attributes;
+using OcxReader.OcxConceptModel;
+using OcxReader.OcxConceptModel.Attributes;
 
 namespace OcxConceptModel.OcxConceptModel.Rudder
 {

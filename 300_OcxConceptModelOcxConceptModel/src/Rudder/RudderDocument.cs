@@ -1,3 +1,4 @@
+using OcxReader.OcxConceptModel;
 using System.Collections.Generic;
 
 namespace OcxConceptModel.OcxConceptModel.Rudder

@@ -1,5 +1,4 @@
-using OcxConceptModel.OcxConceptModel.Attributes;
-using OcxConceptModel.OcxConceptModel.Enums;
+using OcxReader.OcxConceptModel.Attributes;
 
 namespace OcxConceptModel.OcxConceptModel.Rudder
 {

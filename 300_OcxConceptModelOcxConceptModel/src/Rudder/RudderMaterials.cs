@@ -1,5 +1,6 @@
+using OcxReader.OcxConceptModel;
 using System.Collections.Generic;
-using OcxConceptModel.OcxConceptModel.Attributes;
+using OcxReader.OcxConceptModel.Attributes;
 
 namespace OcxConceptModel.OcxConceptModel.Rudder
 {

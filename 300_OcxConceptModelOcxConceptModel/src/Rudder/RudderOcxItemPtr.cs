@@ -1,5 +1,6 @@
-using OcxConceptModel.OcxConceptModel.Attributes;
-using OcxConceptModel.OcxConceptModel.Enums;
+using OcxReader.OcxConceptModel.Attributes;
+using OcxReader.OcxConceptModel;
+using RefType = OCX_Schema.ocx.refTypeType.EnumValues;
 
 namespace OcxConceptModel.OcxConceptModel.Rudder
 {

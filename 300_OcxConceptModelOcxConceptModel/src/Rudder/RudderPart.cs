@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using OcxConceptModel.OcxConceptModel.Attributes;
+using OcxReader.OcxConceptModel.Attributes;
 
 namespace OcxConceptModel.OcxConceptModel.Rudder
 {

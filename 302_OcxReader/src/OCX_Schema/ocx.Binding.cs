@@ -1245,6 +1245,8 @@ namespace OCX_Schema.ocx
         public ElementList<Quantity_T> Offset;
         public ElementList<CutBy_T> CutBy;
         public ElementList<ExternalGeometryRef_T> ExternalGeometryRef;
+        public ElementList<CutBy_T> PlateCutBy;
+        public ElementList<Quantity_T> NetArea;
 
         public Plate_T(XmlNode node) : base(node)
         {
@@ -1258,6 +1260,8 @@ namespace OCX_Schema.ocx
             Offset = Elements("Offset", n => new Quantity_T(n));
             CutBy = Elements("CutBy", n => new CutBy_T(n));
             ExternalGeometryRef = Elements("ExternalGeometryRef", n => new ExternalGeometryRef_T(n));
+            PlateCutBy = Elements("PlateCutBy", n => new CutBy_T(n));
+            NetArea = Elements("NetArea", n => new Quantity_T(n));
         }
     }
 

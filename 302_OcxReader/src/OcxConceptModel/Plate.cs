@@ -20,6 +20,10 @@ namespace OcxReader.OcxConceptModel
         public double OffsetInMilimeters { get; set; }
         public PlateMaterial PlateMaterial { get; set; }
         public CutBy CutBy { get; set; }
+        /// <summary>
+        /// This value may be used for presenting mass and center of gravity calculation results
+        /// </summary>
+        public double? NetAreaInM2 { get; set; }
 
     }
 }

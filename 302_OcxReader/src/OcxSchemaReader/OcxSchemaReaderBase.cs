@@ -19,6 +19,12 @@ namespace OcxReader.OcxSchemaReader
         protected static IFiltering Filtering;
         protected const double DefaultControlPointWeight = 1;
 
+        /// <summary>
+        /// Evaluated once per instance when it is constructed, so later changes to the import
+        /// option do not affect existing readers.
+        /// </summary>
+        protected readonly bool ReadGeo = !GALDALOR.Commons.Plugin.Model.ImportOptions.SkipGeometryData;
+
         protected OcxSchemaReaderBase(IOcxDocumentContainer dexDocumentContainer, IOcxReaderFactory readerFactory)
         {
             DexDocumentContainer = dexDocumentContainer;

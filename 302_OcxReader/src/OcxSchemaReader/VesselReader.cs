@@ -37,6 +37,11 @@ namespace OcxReader.OcxSchemaReader
         public const string SupportedOcxSchemaVersion = "2.8.6";
 
         /// <summary>
+        /// The schema version this reader reads; a reader of another version gives its own.
+        /// </summary>
+        protected virtual string SupportedVersion => SupportedOcxSchemaVersion;
+
+        /// <summary>
         /// Lower bound applied after reading; a tolerance below this (including the 0 default when
         /// none is given) is raised to it with a warning.
         /// </summary>
@@ -171,12 +176,12 @@ namespace OcxReader.OcxSchemaReader
         /// callers can enumerate without a check; the same holds for plates, stiffeners and
         /// brackets.
         /// </summary>
-        private List<OcxConceptModel.Panel> ReadPanels(Vessel_T ocxVessel)
+        protected virtual List<OcxConceptModel.Panel> ReadPanels(Vessel_T ocxVessel)
         {
             return Filtering.IncludeStructuralModel ? this.ReadCollection(ocxVessel.Panel, _panelReader.ReadAction) : new List<OcxConceptModel.Panel>();
         }
 
-        private List<OcxConceptModel.Plate> ReadPlates(Vessel_T ocxVessel)
+        protected virtual List<OcxConceptModel.Plate> ReadPlates(Vessel_T ocxVessel)
         {
             // Plates are filtered by function type before reading, so excluded plates never reach
             // the plates reader and take no unique name.
@@ -206,12 +211,12 @@ namespace OcxReader.OcxSchemaReader
 
         private void PrintInitInfo()
         {
-            OcxLogger.LogInfo($"Starting import of OCX model. Supported OCX schema version is {SupportedOcxSchemaVersion}");
+            OcxLogger.LogInfo($"Starting import of OCX model. Supported OCX schema version is {SupportedVersion}");
             var schemaVersion = DexDocumentContainer.OcxSchemaVersion;
-            if (schemaVersion != SupportedOcxSchemaVersion)
+            if (schemaVersion != SupportedVersion)
             {
                 OcxLogger.LogWarning($"OCX schema version defined in the model ({schemaVersion}) differs from " +
-                                       $"the version the import supports ({SupportedOcxSchemaVersion}).");
+                                       $"the version the import supports ({SupportedVersion}).");
             }
         }
 

@@ -12,6 +12,22 @@ namespace GALDALOR.NMCP.Common.Win
         /// Gives the dialog the control background and the dialog font; callers that want another
         /// background set it afterwards.
         /// </summary>
+        public static void FormatDialog(Form dialog)
+        {
+            FormatDialog(dialog, true, true);
+        }
+
+        /// <summary>
+        /// True for a grid column whose format is a .NET number format (N2, F3, E, 0.00 and the like).
+        /// </summary>
+        public static bool IsNumericDataGridViewColumn(string format)
+        {
+            if (string.IsNullOrEmpty(format))
+                return false;
+            char c = char.ToUpperInvariant(format[0]);
+            return "NFEGDCP".IndexOf(c) >= 0 && (format.Length == 1 || char.IsDigit(format[1])) || format[0] == '0' || format[0] == '#';
+        }
+
         public static void FormatDialog(Form dialog, bool setBackground, bool setFont)
         {
             if (setBackground) dialog.BackColor = SystemColors.Control;

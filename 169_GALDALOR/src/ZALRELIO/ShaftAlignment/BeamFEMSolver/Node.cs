@@ -24,6 +24,11 @@ namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
 
         public static readonly int NodeFreedoms = 6;
 
+        public Node()
+        {
+            InitializeBoundaryCondition();
+        }
+
         public Node(Coordinate corrdinate)
         {
             Coordinate = corrdinate;

@@ -423,11 +423,11 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 {
                     if (value.Amount <= 0)
                     {
-                        throw new ZalrelioException("Length should be greater than zero");
+                        throw new NmcpException("Length should be greater than zero");
                     }
                     else if (value >= (1000 * Length.Meter))
                     {
-                        throw new ZalrelioException("Length should be smaller than 1000 m");
+                        throw new NmcpException("Length should be smaller than 1000 m");
                     }
                 }
                 _length = value;
@@ -455,15 +455,15 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
 
                     if (value.Amount <= 0)
                     {
-                        throw new ZalrelioException("DiameterOuterAft should be greater than zero");
+                        throw new NmcpException("DiameterOuterAft should be greater than zero");
                     }
                     else if (value >= (1000 * Length.Meter))
                     {
-                        throw new ZalrelioException("DiameterOuterAft should be smaller than 1000 m");
+                        throw new NmcpException("DiameterOuterAft should be smaller than 1000 m");
                     }
                     else if (value <= _diameterInner)
                     {
-                        throw new ZalrelioException("DiameterOuterAft should be greater than DiameterInner");
+                        throw new NmcpException("DiameterOuterAft should be greater than DiameterInner");
                     }
 
                     if (_dataModel != null)
@@ -476,7 +476,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         {
                             if (value <= shaftBefore.DiameterInnerFwd)
                             {
-                                throw new ZalrelioException(
+                                throw new NmcpException(
                                     "DiameterOuterAft should be greater than DiameterInnerFwd of aft shaft.");
                             }
                         }
@@ -512,15 +512,15 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 {
                     if (value.Amount <= 0)
                     {
-                        throw new ZalrelioException("DiameterOuterFwd should be greater than zero");
+                        throw new NmcpException("DiameterOuterFwd should be greater than zero");
                     }
                     else if (value >= (1000 * Length.Meter))
                     {
-                        throw new ZalrelioException("DiameterOuterFwd should be smaller than 1000 m");
+                        throw new NmcpException("DiameterOuterFwd should be smaller than 1000 m");
                     }
                     else if (value <= _diameterInnerFwd)
                     {
-                        throw new ZalrelioException("DiameterOuterFwd should be greater than DiameterInnerFwd");
+                        throw new NmcpException("DiameterOuterFwd should be greater than DiameterInnerFwd");
                     }
 
                     if (_dataModel != null)
@@ -532,7 +532,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         {
                             if (value <= shaftFwd.DiameterInner)
                             {
-                                throw new ZalrelioException(
+                                throw new NmcpException(
                                     "DiameterOuterFwd should be greater than DiameterInner of fwd shaft.");
                             }
                         }
@@ -562,15 +562,15 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 {
                     if (value.Amount < 0)
                     {
-                        throw new ZalrelioException("DiameterInnerAft should be greater than or equal to zero");
+                        throw new NmcpException("DiameterInnerAft should be greater than or equal to zero");
                     }
                     else if (value >= (1000 * Length.Meter))
                     {
-                        throw new ZalrelioException("DiameterInnerAft should be smaller than 1000");
+                        throw new NmcpException("DiameterInnerAft should be smaller than 1000");
                     }
                     else if (value >= _diameterOuterAft)
                     {
-                        throw new ZalrelioException("DiameterInnerAft should be smaller than DiameterOuterAft");
+                        throw new NmcpException("DiameterInnerAft should be smaller than DiameterOuterAft");
                     }
 
                     if (_dataModel != null)
@@ -580,7 +580,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         {
                             if (value >= shaftBefore.DiameterOuterFwd)
                             {
-                                throw new ZalrelioException(
+                                throw new NmcpException(
                                     "DiameterInnerAft should be smaller than DiameterOuterFwd of aft shaft.");
                             }
                         }
@@ -615,15 +615,15 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 {
                     if (value.Amount < 0)
                     {
-                        throw new ZalrelioException("DiameterInnerFwd should be greater than or equal to zero");
+                        throw new NmcpException("DiameterInnerFwd should be greater than or equal to zero");
                     }
                     else if (value >= (1000 * Length.Meter))
                     {
-                        throw new ZalrelioException("DiameterInnerFwd should be smaller than 1000");
+                        throw new NmcpException("DiameterInnerFwd should be smaller than 1000");
                     }
                     else if (value >= _diameterOuterFwd)
                     {
-                        throw new ZalrelioException("DiameterInnerFwd should be smaller than DiameterOuterFwd");
+                        throw new NmcpException("DiameterInnerFwd should be smaller than DiameterOuterFwd");
                     }
 
                     if (_dataModel != null)
@@ -633,7 +633,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         {
                             if (value >= shaftFwd.DiameterOuterAft)
                             {
-                                throw new ZalrelioException(
+                                throw new NmcpException(
                                     "DiameterInnerFwd should be smaller than DiameterOuterAft of fwd shaft.");
                             }
                         }
@@ -942,7 +942,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 {
                     if (value < 0.0)
                     {
-                        throw new ZalrelioException("MaxSlope should be greater than or equal to zero");
+                        throw new NmcpException("MaxSlope should be greater than or equal to zero");
                     }
                     _maxSlope = value;
                     if (DataModel != null)
@@ -1130,7 +1130,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                     }
                     else
                     {
-                        throw new ZalrelioException("Unbalanced magnetic pull should be no less than 0.0.");
+                        throw new NmcpException("Unbalanced magnetic pull should be no less than 0.0.");
                     }
                 }
                 else
@@ -1186,7 +1186,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                     }
                     else
                     {
-                        throw new ZalrelioException("AirGap should be greater than 0.0.");
+                        throw new NmcpException("AirGap should be greater than 0.0.");
                     }
                 }
                 else
@@ -1546,12 +1546,12 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
             // were stored unchecked during loading or construction.
             if (DiameterOuterAft <= _diameterInner)
             {
-                throw new ZalrelioException("DiameterOuterAft should be greater than DiameterInner");
+                throw new NmcpException("DiameterOuterAft should be greater than DiameterInner");
             }
 
             if (DiameterOuterFwd <= _diameterInnerFwd)
             {
-                throw new ZalrelioException("DiameterOutFwd should be greater than DiameterInnerFwd");
+                throw new NmcpException("DiameterOutFwd should be greater than DiameterInnerFwd");
             }
         }
     }

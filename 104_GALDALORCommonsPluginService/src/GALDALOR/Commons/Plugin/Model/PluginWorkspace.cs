@@ -33,6 +33,8 @@ namespace GALDALOR.Commons.Plugin.Model
         private IGlobalGeometryAndRoomsService _geometryAndRoomsService;
         private bool _checkedOut;
         private bool _servicesInitialized;
+        private string _journalBefore = "";
+        private static bool _componentsLoaded;
 
         /// <summary>
         /// The workspace the workspace service has open, or null.
@@ -72,6 +74,122 @@ namespace GALDALOR.Commons.Plugin.Model
         public bool SkipJournalFile { get; set; }
 
         public string JournalSessionName { get; set; } = "Session";
+
+        /// <summary>
+        /// The rule category of the open model (for example "CSR", "HSLC"); empty until the
+        /// program sets it.
+        /// </summary>
+        public string CurrentRuleCategory { get; set; } = "";
+
+        /// <summary>
+        /// The name of the program running the plugins, set by its start before any view is made.
+        /// </summary>
+        public static string ActiveProgramName { get; set; }
+
+        public static bool IsActiveProgramNauticuHull => ActiveProgramName == "Nauticus Hull";
+
+        /// <summary>
+        /// Whether messages filed as "System Error" are shown in the message list.
+        /// </summary>
+        public static bool ShowSystemErrors { get; set; }
+
+        /// <summary>
+        /// Ship data and libraries are shared between the workspaces of the vessel.
+        /// </summary>
+        public bool UseSharedShipDataAndLibraries { get; set; }
+
+        /// <summary>
+        /// Set by SetNpsId: the workspace is run by the project server.
+        /// </summary>
+        public bool IsNPSMode { get; private set; }
+
+        /// <summary>
+        /// True while Open reads the workspace.
+        /// </summary>
+        public bool IsLoadingModel { get; private set; }
+
+        /// <summary>
+        /// Marks the plugin components as loaded, so a workspace can be opened.
+        /// </summary>
+        public static void SetComponentsLoaded()
+        {
+            _componentsLoaded = true;
+        }
+
+        /// <summary>
+        /// Whether the current workspace is to be opened now the components are loaded: it has a
+        /// workspace file to open.
+        /// </summary>
+        public static bool OpenWorkspaceAfterLoad()
+        {
+            var workspace = CurrentInstance();
+            return _componentsLoaded && workspace != null && !string.IsNullOrEmpty(workspace.FileName)
+                   && File.Exists(Path.Combine(workspace.WorkspaceFolder, workspace.FileName));
+        }
+
+        /// <summary>
+        /// Puts the workspace in project-server mode and gives each item without one its server id.
+        /// </summary>
+        public void SetNpsId()
+        {
+            IsNPSMode = true;
+            foreach (var item in Items.Where(i => i.NpsId == Guid.Empty))
+            {
+                item.NpsId = Guid.NewGuid();
+            }
+        }
+
+        /// <summary>
+        /// The view modes that can be selected are those the item supports.
+        /// </summary>
+        public void UpdateMode(IWorkspaceItem item)
+        {
+            SelectionContext.SetSelectableModes(item.SupportedModes);
+        }
+
+        public IEnumerable<IWorkspaceItem> GetItemsByCategory(string category)
+        {
+            return Items.Where(i => i.Category == category).ToList();
+        }
+
+        /// <summary>
+        /// Takes the item out of the workspace; its file goes with the next save.
+        /// </summary>
+        public void DeleteItem(IWorkspaceItem item)
+        {
+            Items.Remove(item);
+            if (CurrentItem == item)
+            {
+                CurrentItem = null;
+            }
+        }
+
+        public void DeleteCurrentItem()
+        {
+            if (CurrentItem != null)
+            {
+                DeleteItem(CurrentItem);
+            }
+        }
+
+        /// <summary>
+        /// Keeps journal text that is cleared from the journal service: it stays at the head of the
+        /// session's journal file.
+        /// </summary>
+        public void AppendToJournalFromFile(string journal)
+        {
+            _journalBefore += journal;
+        }
+
+        /// <summary>
+        /// Writes the kept and the current journal to the session's journal file
+        /// (sessionName.js in the workspace folder).
+        /// </summary>
+        public void UpdateJournalFile(string sessionName)
+        {
+            Directory.CreateDirectory(WorkspaceFolder);
+            File.WriteAllText(Path.Combine(WorkspaceFolder, sessionName + JournalExtension), _journalBefore + (_journalService?.Journal ?? ""));
+        }
 
         private string WorkspaceFolder => Path.Combine(WorkspaceRoot ?? "", RelativePath ?? "");
 
@@ -172,6 +290,19 @@ namespace GALDALOR.Commons.Plugin.Model
             {
                 return false;
             }
+            IsLoadingModel = true;
+            try
+            {
+                return OpenItems(path, progessFunc);
+            }
+            finally
+            {
+                IsLoadingModel = false;
+            }
+        }
+
+        private bool OpenItems(string path, WorkspaceOpenProgressUpdate progessFunc)
+        {
             List<WorkspaceFileEntry> entries;
             using (var stream = File.OpenRead(path))
             {

@@ -231,7 +231,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         {
             // The null-conditional means a compartment with no analysis compartment yields a null
             // geometry instead of throwing; callers must check the result.
-            TriangularMesh3D geometry = AnalysisCompartment?.Geometry;
+            TriangularMesh3D geometry = AnalysisCompartment?.GetGeometry();
             return geometry;
         }
 

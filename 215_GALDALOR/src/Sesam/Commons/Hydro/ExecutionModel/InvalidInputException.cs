@@ -6,7 +6,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
     /// <summary>
     /// Exception thrown by Stability evaluation if the input model fails validation.
     /// </summary>
-    public class InvalidInputException : HydroException
+    public partial class InvalidInputException : HydroException
     {
     }
 }

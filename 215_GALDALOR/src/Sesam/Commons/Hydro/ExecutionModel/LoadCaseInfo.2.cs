@@ -4,7 +4,7 @@ using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
-using LoadCase = GALDALOR.Sesam.Commons.Hydro.ExecutionModel.LoadCase.LoadCase;
+using LoadCase = GALDALOR.Sesam.Commons.Hydro.ExecutionModel.LoadCase;
 
 namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 {
@@ -12,7 +12,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
     /// This is raised for input that cannot be used in hydrostatic evaluation, and it can carry an
     /// inner cause.
     /// </summary>
-    public class InvalidInputException : HydroException
+    public partial class InvalidInputException : HydroException
     {
         public InvalidInputException(string message, Exception innerException = null) : base(message, innerException)
         {

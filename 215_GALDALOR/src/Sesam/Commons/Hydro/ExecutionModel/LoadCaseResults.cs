@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
@@ -86,15 +87,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         private double relativeXAlignmentError;
         private double relativeYAlignmentError;
         private Angle yaw;
-        /// <summary>
-        /// This value is only reachable from inside the class. The BlockCoefficient property
-        /// reports 0 instead of this value.
-        /// </summary>
         private double blockCoefficient = 0.98;
-        /// <summary>
-        /// This field starts at Length.Zero, and the public setter below does not change it, so
-        /// MeanMouldedDraft always reads as zero length.
-        /// </summary>
         private Length meanMouldedDraft = Length.Zero;
         private bool haveInvalidDraftCuttingPlane;
         private Length mouldedDraftAtMidsection;
@@ -148,14 +141,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// </summary>
         public IList<CompartmentResult> CompartmentResults
         {
-            // This getter always returns null, whatever is held in compartmentResults, so callers
-            // must handle a null list rather than an empty one before enumerating or using LINQ on
-            // it.
-            get => null;
+            get => compartmentResults;
 
-            // The setter is public but its body is empty, so an assigned list is discarded and the
-            // next read still yields null.
-            set {}
+            set => compartmentResults = value;
         }
         
          /// <summary>
@@ -276,10 +264,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// </summary>
         public double HydrostaticPotential
         {
-            // This getter always returns 0 and does not read hydrostaticPotential. The value
-            // carries no unit because, as the summary describes, its unit depends on how the force
-            // is applied.
-            get => 0;
+            get => hydrostaticPotential;
             private set {}
         }
 
@@ -289,9 +274,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// <value><c>true</c> if this instance is in equilibrium; otherwise, <c>false</c>.</value>
         public bool IsInEquilibrium
         {
-            // This getter always reports true and does not read isInEquilibrium, so a caller that
-            // branches on it always takes the equilibrium path.
-            get => true;
+            get => isInEquilibrium;
             private set {}
         }
 
@@ -301,8 +284,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// <value><c>true</c> if this instance is in stable equilibrium; otherwise, <c>false</c>.</value>
         public bool IsInStableEquilibrium
         {
-            // This getter always reports true and does not read isInStableEquilibrium.
-            get => true;
+            get => isInStableEquilibrium;
             private set {}
         }
 
@@ -387,9 +369,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// <value>The relative mass balance error.</value>
         public double RelativeMassBalanceError
         {
-            // This getter always returns 0 and does not read relativeMassBalanceError, even when
-            // MassBalanceError holds a value.
-            get => 0;
+            get => relativeMassBalanceError;
             private set {}
         }
 
@@ -478,9 +458,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// the vessel when rotating.</remarks>
         public Matrix RotationalStiffness
         {
-            // This getter always returns null, so callers must check for null before indexing the
-            // matrix.
-            get => null;
+            get => rotationalStiffness;
             private set {}
         }
         
@@ -489,9 +467,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// </summary>
         public Matrix SecondMomentOfArea
         {
-            // This getter always returns null, as RotationalStiffness does, so callers must check
-            // for null before using the matrix.
-            get => null;
+            get => secondMomentOfArea;
             private set {}
         }
 
@@ -603,8 +579,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// <value>The strong rotational stiffness.</value>
         public double StrongRotationalStiffness
         {
-            // This getter always returns 0 and does not read strongRotationalStiffness.
-            get => 0;
+            get => strongRotationalStiffness;
             private set {}
         }
 
@@ -692,8 +667,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// <value>The weak rotational stiffness.</value>
         public double WeakRotationalStiffness
         {
-            // This getter always returns 0 and does not read weakRotationalStiffness.
-            get => 0;
+            get => weakRotationalStiffness;
             private set {}
         }
 
@@ -723,8 +697,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// <value>The relative x alignment error.</value>
         public double RelativeXAlignmentError
         {
-            // This getter always returns 0 and does not read relativeXAlignmentError.
-            get => 0;
+            get => relativeXAlignmentError;
             private set {}
         }
 
@@ -734,8 +707,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// <value>The relative y alignment error.</value>
         public double RelativeYAlignmentError
         {
-            // This getter always returns 0 and does not read relativeYAlignmentError.
-            get => 0;
+            get => relativeYAlignmentError;
             private set {}
         }
 
@@ -757,11 +729,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// </summary>
         public double BlockCoefficient
         {
-            // This getter always returns 0 and never reads blockCoefficient, so the 0.98 stored in
-            // the field is never exposed through this property.
-            get => 0;
-            // Assignments are accepted but have no effect, and the next read still returns 0.
-            set {}
+            get => blockCoefficient;
+            set => blockCoefficient = value;
         }
 
 		/// <summary>
@@ -775,10 +744,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 		/// </remarks>
 		public Length MeanMouldedDraft
 		{
-			// The setter is public but its body is empty, so this getter always yields the initial
-			// Length.Zero.
 			get => meanMouldedDraft;
-			set {}
+			set => meanMouldedDraft = value;
 		}
 
 		/// <summary>
@@ -788,10 +755,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 		/// </summary>
 		public bool HaveInvalidDraftCuttingPlane
 		{
-			// This flag always reads as true. Assigning false has no effect because the setter
-			// body is empty.
-			get => true;
-			set {}
+			get => haveInvalidDraftCuttingPlane;
+			set => haveInvalidDraftCuttingPlane = value;
 		}
 
 		/// <summary>
@@ -849,6 +814,70 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// <param name="lengthUnit">The length unit the results should be presented in.</param>
         public LoadCaseResults(LoadCaseInfo loadCaseInfo, Vector3D rotationAxis, Mass massUnit, Length lengthUnit)
         {
+            var i = loadCaseInfo;
+            var areaUnit = Area.SquareMetre * (lengthUnit.ConvertTo(Length.Metre) * lengthUnit.ConvertTo(Length.Metre));
+            var volumeUnit = Volume.CubicMetre * (areaUnit.ConvertTo(Area.SquareMetre) * lengthUnit.ConvertTo(Length.Metre));
+            var secondMomentUnit = SecondMomentOfAreaOrIrregularMass.MetreToTheFourth * (areaUnit.ConvertTo(Area.SquareMetre) * areaUnit.ConvertTo(Area.SquareMetre));
+            Position3D P(Point3D p) => Point3D.IsUndefined(p) ? Position3D.Undefined : p.ToPosition3D(lengthUnit);
+
+            centerOfBuoyancy = P(i.CenterOfBuoyancy);
+            centerOfFlotation = P(i.CenterOfFlotation);
+            centerOfGravity = P(i.CenterOfGravity);
+            compartmentResults = i.Compartments?.Select(c => new CompartmentResult(c, massUnit, lengthUnit, i.InputToGlobalTransform, rotationAxis)).ToList()
+                                 ?? new List<CompartmentResult>();
+            displacement = i.Displacement * massUnit;
+            displacementVolume = i.DisplacementVolume * volumeUnit;
+            hullDisplacement = i.HullDisplacement * massUnit;
+            hullDisplacementVolume = i.HullDisplacementVolume * volumeUnit;
+            hullDisplacementCenterOfVolume = P(i.HullDisplacementCenterOfVolume);
+            beamDisplacement = i.BeamDisplacement * massUnit;
+            beamDisplacementVolume = i.BeamDisplacementVolume * volumeUnit;
+            beamDisplacementCenterOfVolume = P(i.BeamDisplacementCenterOfVolume);
+            heel = i.Heel * Angle.Degree;
+            trim = i.Trim * Angle.Degree;
+            yaw = i.Yaw * Angle.Degree;
+            waterlineZ = i.WaterlineZ * lengthUnit;
+            waterlineArea = i.WaterlineArea * areaUnit;
+            hydrostaticPotential = i.HydrostaticPotential;
+            mass = i.Mass * massUnit;
+            dryMass = i.DryMass * massUnit;
+            dryCenterOfGravity = P(i.DryCenterOfGravity);
+            massBalanceError = i.MassBalanceError * massUnit;
+            relativeMassBalanceError = i.RelativeMassBalanceError;
+            xAlignmentError = i.AlignmentError.X * lengthUnit;
+            yAlignmentError = i.AlignmentError.Y * lengthUnit;
+            relativeXAlignmentError = i.RelativeAlignmentError.X;
+            relativeYAlignmentError = i.RelativeAlignmentError.Y;
+            gravityToBuoyancyHeight = (i.CenterOfBuoyancy - i.CenterOfGravity).Length * lengthUnit;
+            transverseMetacenter = P(i.Metacenter);
+            transverseMetacentricHeight = i.MetacentricHeight * lengthUnit;
+            longitudinalMetacenter = P(i.LongitudinalMetacenter);
+            longitudinalMetacentricHeight = i.LongitudinalMetacentricHeight * lengthUnit;
+            strongMetacenter = P(i.StrongMetacenter);
+            strongMetacentricHeight = i.StrongMetacentricHeight * lengthUnit;
+            weakMetacenter = P(i.WeakMetacenter);
+            weakMetacentricHeight = i.WeakMetacentricHeight * lengthUnit;
+            strongAxis = i.StrongAxis;
+            weakAxis = i.WeakAxis;
+            strongRotationalStiffness = i.StrongRotationalStiffness;
+            weakRotationalStiffness = i.WeakRotationalStiffness;
+            strongSecondMomentOfFlotationArea = i.StrongSecondMomentOfFlotationArea * secondMomentUnit;
+            weakSecondMomentOfFlotationArea = i.WeakSecondMomentOfFlotationArea * secondMomentUnit;
+            strongSecondMomentOfAreaWithFreeSurfaceCorrection = i.StrongSecondMomentOfAreaWithFreeSurfaceCorrection * secondMomentUnit;
+            weakSecondMomentOfAreaWithFreeSurfaceCorrection = i.WeakSecondMomentOfAreaWithFreeSurfaceCorrection * secondMomentUnit;
+            rightingArm = i.RightingArm * lengthUnit;
+            rightingMoment = i.RightingMoment;
+            rotationalStiffness = i.RotationalStiffness;
+            secondMomentOfArea = i.SecondMomentOfArea;
+            isInEquilibrium = Math.Abs(i.RelativeMassBalanceError) < 1e-3 && Math.Abs(i.RelativeAlignmentError.X) < 1e-3 && Math.Abs(i.RelativeAlignmentError.Y) < 1e-3;
+            isInStableEquilibrium = isInEquilibrium && i.MetacentricHeight > 0 && i.LongitudinalMetacentricHeight > 0;
+            blockCoefficient = i.BlockCoefficient;
+            haveInvalidDraftCuttingPlane = i.HaveInvalidDraftCuttingPlane;
+            meanMouldedDraft = i.MeanMouldedDraft * lengthUnit;
+            mouldedDraftAtMidsection = i.MouldedDraftAtMidsection * lengthUnit;
+            mouldedBreadth = i.MouldedBreadth * lengthUnit;
+            waterlineBreadth = i.WaterlineBreadth * lengthUnit;
+            waterlineLength = i.WaterlineLength * lengthUnit;
         }
     }
 }

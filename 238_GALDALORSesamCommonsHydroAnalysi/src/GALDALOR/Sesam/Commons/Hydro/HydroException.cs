@@ -7,5 +7,12 @@ namespace GALDALOR.Sesam.Commons.Hydro
     /// </summary>
     public class HydroException : Exception
     {
+        public HydroException()
+        {
+        }
+
+        public HydroException(string message, Exception innerException = null) : base(message, innerException)
+        {
+        }
     }
 }

@@ -1,6 +1,11 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Xml.Serialization;
 using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.Quantities;
@@ -22,11 +27,14 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts
         [MethodImpl(MethodImplOptions.NoInlining)]
         public FemModel()
         {
+            lengthUnit = Length.Metre;
+            massUnit = Mass.Kilogram;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public FemModel(SuperElementModel model)
+        public FemModel(SuperElementModel model) : this()
         {
+            this.model = model;
         }
 
         public string FileName
@@ -34,11 +42,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return fileName;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                fileName = value;
             }
         }
 
@@ -47,14 +56,16 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return source;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                source = value;
             }
         }
 
+        [XmlIgnore]
         public Length LengthUnit
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -62,9 +73,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                lengthUnit = value;
             }
         }
 
+        [XmlIgnore]
         public Mass MassUnit
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -72,7 +85,28 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                massUnit = value;
             }
+        }
+
+        /// <summary>
+        /// The length unit as text, for serialization only.
+        /// </summary>
+        [XmlAttribute("LengthUnit")]
+        public string LengthUnitX
+        {
+            get => lengthUnit.ToString("R", CultureInfo.InvariantCulture);
+            set => lengthUnit = Length.Parse(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The mass unit as text, for serialization only.
+        /// </summary>
+        [XmlAttribute("MassUnit")]
+        public string MassUnitX
+        {
+            get => massUnit.ToString("R", CultureInfo.InvariantCulture);
+            set => massUnit = Mass.Parse(value, CultureInfo.InvariantCulture);
         }
 
         public Direction3D? Translation
@@ -80,77 +114,138 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return translation;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                translation = value;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Rectangle3D GetBounds()
         {
-            return default;
+            var bounds = OBBEBEX.One.Geometry.Rect3D.Empty;
+            model?.TraverseSuperElements((node, se, transform) =>
+                OBBEBEX.One.Geometry.Rect3D.Union(ref bounds, OBBEBEX.One.Geometry.Rect3D.Union(se.NodeCoordinates.Select(transform.Transform))));
+            return model == null ? default : new Rectangle3D(bounds, lengthUnit);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetHierarchy(string prefix, string indent = "")
         {
-            return null;
+            var b = new StringBuilder();
+            if (model != null)
+                AppendHierarchy(model.Hierarchy, b, prefix, indent);
+            return b.ToString();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Vector3D GetTranslation()
         {
-            return default;
+            return translation.HasValue && !Direction3D.IsUndefined(translation.Value)
+                ? new Vector3D(translation.Value.X.ConvertTo(lengthUnit), translation.Value.Y.ConvertTo(lengthUnit), translation.Value.Z.ConvertTo(lengthUnit))
+                : default;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SuperElementModel GetModel()
         {
-            return null;
+            return model;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetNumberOfElements()
         {
-            return 0;
+            return Count(se => se.Elements.Count);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetNumberOfNodes()
         {
-            return 0;
+            return Count(se => se.Nodes.Count);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetNumberOfPlates()
         {
-            return 0;
+            return Count(se => se.Elements.Count(e => e is Panel && !(e is Solid)));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetNumberOfSolids()
         {
-            return 0;
+            return Count(se => se.Elements.Count(e => e is Solid));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Load(string directory, Dictionary<string, SuperElementModel> models, string description, IResourceLocator resourceLocator = null)
         {
+            if (model != null)
+                return true;
+            if (string.IsNullOrEmpty(fileName))
+                return false;
+            var path = Path.GetFullPath(Path.Combine(directory ?? string.Empty, fileName));
+            if (!models.TryGetValue(path, out model))
+            {
+                model = SuperElementModel.Load(new FileProvider(path));
+                models[path] = model;
+            }
+            source = path;
             return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
-            return null;
+            return fileName ?? string.Empty;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AppendHierarchy(SuperElementHierarchyNode node, StringBuilder b, string prefix, string indent = "")
         {
+            b.Append(indent).Append(prefix).Append(node.SuperElementType).AppendLine();
+            foreach (var child in node.Children)
+                AppendHierarchy(child, b, prefix, indent + "  ");
+        }
+
+        /// <summary>
+        /// The count summed over the super elements as the hierarchy places them.
+        /// </summary>
+        private int Count(System.Func<SuperElement, int> count)
+        {
+            var n = 0;
+            model?.TraverseSuperElements((node, se, transform) => n += count(se));
+            return n;
+        }
+
+        /// <summary>
+        /// Serves the files of a super element model: the top level file named, the others beside it
+        /// under the same name with their type number (xxxT1.FEM, xxxT2.FEM, ...).
+        /// </summary>
+        private class FileProvider : ISuperElementProvider
+        {
+            private readonly string prefix;
+            private readonly string extension;
+            private readonly string path;
+
+            public FileProvider(string path)
+            {
+                this.path = path;
+                extension = Path.GetExtension(path);
+                var name = Path.Combine(Path.GetDirectoryName(path) ?? string.Empty, Path.GetFileNameWithoutExtension(path));
+                var match = Regex.Match(name, @"^(.*\D)(\d+)$");
+                prefix = match.Success ? match.Groups[1].Value : null;
+                TopLevelSuperElementNumber = match.Success ? int.Parse(match.Groups[2].Value, CultureInfo.InvariantCulture) : 1;
+            }
+
+            public int TopLevelSuperElementNumber { get; }
+
+            public Stream OpenElement(int superElementNumber) => File.OpenRead(GetLocation(superElementNumber));
+
+            public string GetLocation(int superElementNumber) =>
+                prefix == null || superElementNumber == TopLevelSuperElementNumber ? path : prefix + superElementNumber + extension;
         }
     }
 }
