@@ -113,7 +113,7 @@ namespace GALDALOR.Sesam.Hull.Translator
                 // access uses the same services.
                 DataFlowService.Service = service;
                 var undoRedoService = ServiceContainer.Current.Resolve<IUndoRedoService>();
-                UndoRedoHelper.Service = undoRedoService;
+                GALDALOR.Commons.Plugin.Service.NauticusHullUndoRedoService.Service = undoRedoService;
                 var storage = ServiceContainer.Current.Resolve<IPluginStorageService>();
                 // Storage reads the server ship folder as its root and the local ship folder as
                 // its client root.

@@ -45,7 +45,7 @@ namespace GALDALOR.Sesam.Hull.Translator
         private async void MainWindowLoaded(object sender, RoutedEventArgs e)
         {
             // The docked layout is restored before the saved size and maximised state.
-            await this.mainDockingViewControl.LoadWindowLayout();
+            this.mainDockingViewControl.LoadWindowLayout();
 
             this.LoadApplicationSize();
 
@@ -72,7 +72,7 @@ namespace GALDALOR.Sesam.Hull.Translator
                     var plugin = ServiceContainer.Current.Resolve <IPluginService>() as GALDALOR.Commons.Plugin.Service.PluginService;
                     if (plugin != null)
                     {
-                        var messenger = ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IMessagingService>();
+                        var messenger = ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>();
                         foreach (var category in plugin.Categories)
                         {
                             // Matching ignores case, but the category's own spelling is published;
