@@ -58,6 +58,14 @@ namespace GALDALOR.Commons.ModelCore
         }
 
         /// <summary>
+        /// Sets the field and reports the change with the flags given first (the property name defaults to the caller).
+        /// </summary>
+        protected bool SetValue<T>(ref T field, T value, PropertyChangedFlags flags, [CallerMemberName] string propertyName = null)
+        {
+            return SetValue(ref field, value, propertyName, flags);
+        }
+
+        /// <summary>
         /// Sets the field and reports the change under the name of the property the expression reads.
         /// </summary>
         protected bool SetValue<T>(ref T field, T value, Expression<Func<T>> propertyExpression, PropertyChangedFlags flags = PropertyChangedFlags.None)

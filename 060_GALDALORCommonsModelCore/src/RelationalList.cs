@@ -26,6 +26,15 @@ namespace GALDALOR.Commons.ModelCore
         }
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="RelationalList{T}"/> class with the member name given as text.
+        /// </summary>
+        public RelationalList(IRelationalObject parent, string name, bool propagatePropertyChangesToParent = true)
+            : base(parent, name)
+        {
+            this.propagatePropertyChangesToParent = propagatePropertyChangesToParent;
+        }
+
+        /// <summary>
         /// Removes all elements from the <see cref="T:System.Collections.ObjectModel.Collection`1" />.
         /// </summary>
         protected override void ClearItems()

@@ -181,6 +181,15 @@ namespace GALDALOR.Commons.ModelCore
         }
 
         /// <summary>
+        /// Sets the reference and reports the change with the flags given first (the property name defaults to the caller).
+        /// </summary>
+        protected bool SetReference<T>(ref Reference<T> field, Reference<T> value, PropertyChangedFlags flags, [CallerMemberName] string propertyName = null)
+            where T : class, IReferencable<Guid>
+        {
+            return SetReference(ref field, value, propertyName, flags);
+        }
+
+        /// <summary>
         /// Sets the reference.
         /// </summary>
         /// <typeparam name="T"></typeparam>

@@ -5,7 +5,7 @@ namespace GALDALOR.Commons.ModelCore
   /// <summary>
   /// This attribute can be applied to properties that can/should be managed from a script.
   /// </summary>
-  [AttributeUsage(AttributeTargets.Property, AllowMultiple = false)]
+  [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false)]
   public sealed class ScriptableAttribute : System.Attribute
   {
     #region Constructors
@@ -15,7 +15,8 @@ namespace GALDALOR.Commons.ModelCore
     /// </summary>
     public ScriptableAttribute(bool isScriptable = true, bool exportToScript = true,
       bool persistWhenNull = false, bool isNullRestoringState = false, bool showInTextView = false, bool hideInBrowser = false,
-      bool canRead = true, bool canWrite = true, bool scriptAttribute = false, bool ignoreExpression = false, bool isSettable = true)
+      bool canRead = true, bool canWrite = true, bool scriptAttribute = false, bool ignoreExpression = false, bool isSettable = true,
+      bool hide = false, bool transferOwnership = false)
     {
       IsScriptable = isScriptable;
       // A member can be scriptable yet still excluded from export.

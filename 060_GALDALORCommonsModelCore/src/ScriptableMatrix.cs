@@ -391,5 +391,13 @@ namespace GALDALOR.Commons.ModelCore
         /// Receives the cell position so implementations can report where a value failed to parse.
         /// </summary>
         protected abstract T Parse(string value, int i, int j, IFormatProvider formatProvider);
+
+        /// <summary>
+        /// Sets one cell from a value of the cell type, or from text read with the invariant culture.
+        /// </summary>
+        protected virtual void SetMatrixValue(int i, int j, object value)
+        {
+            this[i, j] = value is string text ? Parse(text, i, j, System.Globalization.CultureInfo.InvariantCulture) : (T)value;
+        }
     }
 }

@@ -36,6 +36,17 @@ namespace GALDALOR.Commons.Plugin.Service
             return (T)source.CreateConcept(typeof(T), parent, suggestedName, false);
         }
 
+        /// <summary> Creates the concept in the given workspace (a composite concept).</summary>
+        public static T CreateConcept<T>(this IWorkspaceService source, GALDALOR.Commons.Plugin.Interfaces.IWorkspace parent, string suggestedName = null) where T : Concept
+        {
+            return CreateConcept<T>(source, (CompositeConcept)parent, suggestedName);
+        }
+
+        public static T CreateConcept<T>(this IWorkspaceService source, PluginWorkspace parent, string suggestedName = null) where T : Concept
+        {
+            return CreateConcept<T>(source, (CompositeConcept)parent, suggestedName);
+        }
+
         public static T CreateConcept<T>(this IWorkspaceService source, CompositeConcept parent, string suggestedName, bool forceSuggestedName) where T : Concept
         {
             return (T)source.CreateConcept(typeof(T), parent, suggestedName, forceSuggestedName);

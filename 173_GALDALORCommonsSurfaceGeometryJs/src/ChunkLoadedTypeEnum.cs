@@ -8,5 +8,10 @@ public enum ChunkLoadedTypeEnum
   ChunkOfGeometryCompleted,
   GeometryCompleted,
   ChunkOfPanelsCompleted,
-  PanelsCompleted
+  PanelsCompleted,
+  // The stages the JSON importer reports: surfaces and panels seen from outside, then hidden ones.
+  SurfacesLoaded,
+  PanelsLoaded,
+  HiddenSurfacesLoaded,
+  HiddenPanelsLoaded
 }

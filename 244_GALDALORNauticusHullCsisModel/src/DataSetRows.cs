@@ -52,5 +52,33 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         {
             public double GetPosOfFrameNo(string frameNo) => csisFrameTableDSF.GetPosOfFrameNo(this, frameNo);
         }
+
+        public partial class CFrameSectionDataTable
+        {
+            /// <summary>
+            /// Adds a frame section under its frame table, with the values in the order the frame table
+            /// plugin gives them.
+            /// </summary>
+            public CFrameSection AddCFrameSection(CFrametable parentCFrametable, string mName, string mMOID, int mRuleCode,
+                string mShipID, string mFrameNo, double mFrameSpacing, int mIndex, string C_OID, string rContainedIn)
+            {
+                return AddCFrameSection(C_OID, mMOID, mShipID, mName, mRuleCode, rContainedIn, mFrameNo, mFrameSpacing, mIndex,
+                    parentCFrametable);
+            }
+
+            /// <summary>
+            /// Adds a frame section with the values in column order (written here, as the generator leaves out an
+            /// Add method whose name and count of arguments stand in this file).
+            /// </summary>
+            public CFrameSection AddCFrameSection(string C_OID, string mMOID, string mShipID, string mName, int mRuleCode,
+                string rContainedIn, string mFrameNo, double mFrameSpacing, int mIndex, CFrametable parentCFrametable)
+            {
+                var row = NewCFrameSection();
+                row.ItemArray = new object[] { C_OID, mMOID, mShipID, mName, mRuleCode, rContainedIn, mFrameNo, mFrameSpacing, mIndex,
+                    parentCFrametable?[CFrametable_IdColumn.ColumnName] };
+                Rows.Add(row);
+                return row;
+            }
+        }
     }
 }

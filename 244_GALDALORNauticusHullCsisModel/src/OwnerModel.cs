@@ -789,7 +789,21 @@ public enum CompLoadTypeEnum
     WBTANKOVERPRESSURISED = 186,
     PEAK_FORE = 187,
     PEAK_AFT = 188,
-    BALLAST_WATER = 189
+    BALLAST_WATER = 189,
+    // Names the HSR FE load-condition commands (109) use, numbered on from the last code.
+    NitrogenFilledTank = 190,
+    IGTank_PSValve25 = 191,
+    BoilerDrainChain = 192,
+    IGHold_RefriLoadOilTightness_Max = 193,
+    LiquidPressure = 194,
+    Tank100per = 195,
+    Tank98per = 196,
+    Tank50per = 197,
+    Tank10_20per = 198,
+    LqdLdADNV = 199,
+    LqdLdBDNV = 200,
+    Other = 201,
+    COMPLOAD_TYPE_TANK_COMP_CONDITION = 202
 }
 /// <summary>
 /// Implicit numbering from PartOf = 0. Append new relations at the end, because inserting one

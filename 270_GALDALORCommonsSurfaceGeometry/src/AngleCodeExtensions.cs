@@ -4,11 +4,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
     public static class AngleCodeExtensions
     {
         /// <summary>
-        /// Anything other than Undefined or Free counts as fixed.
+        /// Anything other than Slave (not set) or Free counts as fixed.
         /// </summary>
         public static bool IsFixed(this EnumAngleCode angleCode)
         {
-            return angleCode != EnumAngleCode.Undefined && angleCode != EnumAngleCode.Free;
+            return angleCode != EnumAngleCode.Slave && angleCode != EnumAngleCode.Free;
         }
 
         public static bool IsVectorGiven(this EnumAngleCode angleCode)

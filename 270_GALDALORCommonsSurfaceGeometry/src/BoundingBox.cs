@@ -424,6 +424,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// <param name="bb"></param>
         /// <param name="tolerance"></param>
         /// <returns></returns>
+        public bool IsOverlappingOrTouching(BoundingBox bb)
+        {
+            return IsOverlappingOrTouching(bb, Tolerance.Snap);
+        }
+
         public bool IsOverlappingOrTouching(BoundingBox bb, double tolerance)
         {
             // Separation on any one axis is enough to rule out contact; the tolerance widens the
@@ -641,6 +646,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// <param name="point"></param>
         /// <param name="tolerance"></param>
         /// <returns></returns>
+        public bool Includes(Point3D point)
+        {
+            return Includes(point, Tolerance.Snap);
+        }
+
         public bool Includes(Point3D point, double tolerance)
         {
             // Each face is pushed out by the tolerance, so a point up to that far outside still

@@ -3,24 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.OutputLog;
-using GALDALOR.Commons.Plugin.Database.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Service.Notification;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using Weldetec.Vec3;
 using System.Text.Json.Serialization;
-using OBBEBEX.Sigma.ModelCore.Plugin.Model.GeometryNet;
-using GALDALOR.Commons.Commands;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.PluginService;
-using GALDALOR.Commons.UI;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.ModelCore.Connector.Geometry;
 using OBBEBEX.Sigma.ApplicationCore;
+using GALDALOR.Commons.ComponentModel;
 
 namespace GALDALOR.Commons.SurfaceGeometry;
 
@@ -374,7 +366,7 @@ public class Compartment
         // top of air pipe - 0.76 m above the higher of tank top and ship's depth
         if (CompartmentsDSF.GetIfProgramAllowedToUpdateColumn(csisComp, "mTopOfAirPipe"))
         {
-            var depth = csisShip.ShipData.GetDouble(AttrShip.D);
+            var depth = csisShip.ShipData.GetDouble(AttrShip.IDAD_SHIP_D);
             // Example: with D = 20 m and a tank top at 18.5 m, the value written is 20.76.
             CompartmentsDSF.SetCSISCompartmentTopOfAirPipe(csisComp,
                 RoundTomm(Math.Max(depth, BoundingBox.MaxPoint.Z) + 0.76));
@@ -562,7 +554,7 @@ public class Compartment
             if (CompartmentsDSF.IsParentOfJoined(csisComp) && !parentsUpdated.Contains(csisComp) &&
                 oneModifiedCompartment.Simplified == !csisComp.Is3DCompartment)
             {
-                var csisDepth = csisShip.ShipData.GetDouble(AttrShip.D);
+                var csisDepth = csisShip.ShipData.GetDouble(AttrShip.IDAD_SHIP_D);
                 CompartmentsDSF.UpdateJoinCompartmentsFromChildren(csisComp, csisShip.FrameTable, csisDepth);
                 parentsUpdated.Add(csisComp);
             }
@@ -984,7 +976,7 @@ public class Compartment
                         !foundFunctionTypes.Contains(EnumSurfaceFunctionType.USTOOLBOT_LBHD))
                     {
                         if (csisShip.ShipData.IsContainer())
-                            estimatedType = CSRCompartmentTypeEnum.Container;
+                            estimatedType = CSRCompartmentTypeEnum.CellularContainerHold;
                         else
                             estimatedType = CSRCompartmentTypeEnum.CargoHold;
 
@@ -1002,7 +994,7 @@ public class Compartment
                     !foundFunctionTypes.Contains(EnumSurfaceFunctionType.USTOOLBOT_LBHD))
                 {
                     if (csisShip.ShipData.IsContainer())
-                        estimatedType = CSRCompartmentTypeEnum.Container;
+                        estimatedType = CSRCompartmentTypeEnum.CellularContainerHold;
                     else
                         estimatedType = CSRCompartmentTypeEnum.CargoHold;
 

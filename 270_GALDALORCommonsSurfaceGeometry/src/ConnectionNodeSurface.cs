@@ -3,7 +3,6 @@ using GALDALOR.Commons.Plugin.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Commons.Entities.Concepts;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

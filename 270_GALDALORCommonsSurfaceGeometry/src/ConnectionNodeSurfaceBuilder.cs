@@ -462,7 +462,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
         private static bool IsSnapping(List<Vertex> points)
         {
-            return points.TrueForAll(p => p.Point.ConnectionNodeSurfaceInfo != null && points[0].Point.ConnectionNodeSurfaceInfo != null && p.Point.ConnectionNodeSurfaceInfo.IntersectionAxis == points[0].Point.ConnectionNodeSurfaceInfo.IntersectionAxis && p.Point.ConnectionNodeSurfaceInfo.IntersectionStartEndAxis == points[0].Point.ConnectionNodeSurfaceInfo.IntersectionStartEndAxis && p.Point.ConnectionNodeSurfaceInfo.IntersectionAxis != EnumSnapPlane.None && p.Point.ConnectionNodeSurfaceInfo.IntersectingSurfaces.Count > 0 && points[0].Point.ConnectionNodeSurfaceInfo.IntersectingSurfaces.Count > 0);
+            return points.TrueForAll(p => p.Point.ConnectionNodeSurfaceInfo != null && points[0].Point.ConnectionNodeSurfaceInfo != null && p.Point.ConnectionNodeSurfaceInfo.IntersectionAxis == points[0].Point.ConnectionNodeSurfaceInfo.IntersectionAxis && p.Point.ConnectionNodeSurfaceInfo.IntersectionStartEndAxis == points[0].Point.ConnectionNodeSurfaceInfo.IntersectionStartEndAxis && p.Point.ConnectionNodeSurfaceInfo.IntersectionAxis != EnumSnapPlane.Undefined && p.Point.ConnectionNodeSurfaceInfo.IntersectingSurfaces.Count > 0 && points[0].Point.ConnectionNodeSurfaceInfo.IntersectingSurfaces.Count > 0);
         }
 
         private static void BuildSnapCurve(Curve scurve, int index, IReadOnlyList<Vertex> vertices1, IReadOnlyList<Vertex> vertices2)

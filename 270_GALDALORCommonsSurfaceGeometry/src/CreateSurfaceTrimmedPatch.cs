@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.RefGeometry;
 

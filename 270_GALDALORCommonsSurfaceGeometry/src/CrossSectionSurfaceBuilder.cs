@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using OBBEBEX.Sesam.Commons.MathLib;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {
@@ -208,7 +207,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             if (Math.Abs(intValueStart - intValueEnd) > Tolerance.Snap1D)
             {
-                if (startEndPlane == EnumIntersectPlane.None)
+                if (startEndPlane == EnumIntersectPlane.Undefined)
                     return null;
 
                 if (Math.Abs(startValue - endValue) < Tolerance.Snap1D)
@@ -288,7 +287,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 && point2.ConnectionNodeSurfaceInfo != null
                 && point1.ConnectionNodeSurfaceInfo.IntersectionAxis == point2.ConnectionNodeSurfaceInfo.IntersectionAxis
                 && point1.ConnectionNodeSurfaceInfo.IntersectionStartEndAxis == point2.ConnectionNodeSurfaceInfo.IntersectionStartEndAxis
-                && point1.ConnectionNodeSurfaceInfo.IntersectionAxis != EnumSnapPlane.None
+                && point1.ConnectionNodeSurfaceInfo.IntersectionAxis != EnumSnapPlane.Undefined
                 && point1.ConnectionNodeSurfaceInfo.IntersectingSurfaces.Count > 0
                 && point2.ConnectionNodeSurfaceInfo.IntersectingSurfaces.Count > 0)
             {

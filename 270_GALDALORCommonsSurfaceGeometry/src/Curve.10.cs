@@ -4,14 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.FlowLibrary.Serialization;
-using GALDALOR.Commons.Plugin.Interfaces.Attributes;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using OBBEBEX.Commons.Mathematics;
-using OBBEBEX.Commons.Mathematics.CoordinateSystems;
-using OBBEBEX.One.Utilities;
-using GALDALOR.Commons.EventLog;
+using GALDALOR.Commons.Mathematics;
 using GALDALOR.Commons.Plugin.Interfaces;
 
 namespace GALDALOR.Commons.SurfaceGeometry
@@ -23,7 +18,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// It will connect the end point to the startpoint by using curve points.
         /// </summary>
         internal bool TrimClosedCurve(CurvePoint pStart, CurvePoint pEnd, int iSegStart, int iSegEnd, double tStart,
-            double tEnd, int pointsPerSegment, bool trimIntersectionEntries = false)
+            double tEnd, int pointsPerSegment = 30, bool trimIntersectionEntries = false)
         {
             #region CalcSegments that need to be moved
 
@@ -600,7 +595,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 return points;
 
             List<VertexReference> vertices = points.Select(point => new VertexReference { Point = new CurvePoint(point) }).ToList();
-            CurveReference.SortVertices(this, ref vertices, sortEnds: true, curveSegmentIndices: segmentIndices);
+            CurveReference.SortVertices(this, ref vertices, segmentIndices: segmentIndices);
             return vertices.Select(vRef => vRef.Point.Point3D);
         }
         public IEnumerable<VertexReference> PointsToSortedList(List<CurvePoint> points)
@@ -608,7 +603,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             List<VertexReference> vertices = points.Select(point => new VertexReference { Point = point }).ToList();
             if (vertices.Count == 1)
                 return vertices;
-            CurveReference.SortVertices(this, ref vertices, sortEnds: true);
+            CurveReference.SortVertices(this, ref vertices);
             return vertices;
         }
 

@@ -225,14 +225,14 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 else
                     newNode = new Node2D((Point2D)newSegm.CurvePoints[0]);
                 newSegm.StartNode = newNode;
-                newSegm.StartNode.Point.EditableMode = EditModeEnum.Active;
+                newSegm.StartNode.Point.EditableMode = EditModeEnum.Free;
                 newNode.Segments.Add(newSegm);
                 if (segm != null)
                     newNode.Segments.Add(segm);
 
                 var endNode = new Node2D((Point2D)newSegm.CurvePoints[newSegm.CurvePoints.Count - 1]);
                 newSegm.EndNode = endNode;
-                newSegm.EndNode.Point.EditableMode = EditModeEnum.Active;
+                newSegm.EndNode.Point.EditableMode = EditModeEnum.Free;
                 endNode.Segments.Add(newSegm);
 
                 // Straight segments and segments with fewer than two points get no Bezier pieces
@@ -266,7 +266,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// <param name="addToPanelIntersection">add parent ranges between point0</param>
         /// <param name="useCurvePointsIfMany">if many curve point, create bezier based on the points.</param>
         public void CreateCurve2DFromTo(IPanelIntersection panel, CurvePoint edgeStart, CurvePoint edgeEnd, int iSegV1, double tV1, int iSegV2, double tV2, Matrix3DS pm,
-            List<ISegment2D> segmentList, bool addToPanelIntersection, bool useCurvePointsIfMany = false)
+            List<ISegment2D> segmentList, bool addToPanelIntersection = true, bool useCurvePointsIfMany = false)
         {
             // When both ends lie in the same segment, one 2D segment is built. Otherwise the range
             // is split into the tail of the first segment, every whole segment in between, and the

@@ -1,19 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using weldetec;
-using BaseAlgorithms;
-using OBBEBEX.Commons.Mathematics;
+using GALDALOR.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Metadata;
-using OBBEBEX.Sigma.ModelCore;
-using GALDALOR.Commons.DataFlowLibrary;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
-using Intersection = GALDALOR.Nauticus.Hull.CrossSectionComponent.Intersection;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
-using Projection2D = GALDALOR.Nauticus.Hull.CrossSectionComponent.Projection2D;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {
@@ -225,75 +217,6 @@ namespace GALDALOR.Commons.SurfaceGeometry
             new Tuple<Vector3D, EnumProjection>(new Vector3D(0, 0, 1), EnumProjection.XY)
         };
 
-        /// <summary>
-        /// Holds the state of one point where two curves overlap: the segment index, the parameter
-        /// t and the end flags for each curve, plus optional directions on both sides of the point.
-        /// </summary>
-        private class OverlapPointInfo
-        {
-            internal Curve Curve1 { get; set; }
-            internal Curve Curve2 { get; set; }
-            internal Vector3D? Curve1DirectionForward { get; set; }
-            internal Vector3D? Curve1DirectionBackward { get; set; }
-            internal Vector3D? Curve2DirectionForward { get; set; }
-            internal Vector3D? Curve2DirectionBackward { get; set; }
-            internal CurvePoint OverlapPoint { get; set; }
-            internal int segIndex1 { get; set; }
-            internal int segIndex2 { get; set; }
-            internal double t1 { get; set; }
-            internal double t2 { get; set; }
-
-            internal bool Curve1OnStart { get; set; }
-            internal bool Curve1OnEnd { get; set; }
-            internal bool Curve2OnStart { get; set; }
-            internal bool Curve2OnEnd { get; set; }
-
-            internal OverlapPointInfo(Curve curve1, Curve curve2, CurvePoint point)
-            {
-                Curve1 = curve1;
-                Curve2 = curve2;
-                OverlapPoint = point;
-                Curve1DirectionForward = null;
-                Curve1DirectionBackward = null;
-                Curve2DirectionForward = null;
-                Curve2DirectionBackward = null;
-            }
-
-            /// <summary>
-            /// Every field paired to curve 1 or curve 2 must be swapped together. A field added
-            /// later must also be swapped here, or the two sides get mixed up.
-            /// </summary>
-            internal void SwitchCurves()
-            {
-                var tmpCurve = Curve2;
-                var tmpDirection = Curve1DirectionForward;
-                Curve2 = Curve1;
-                Curve1 = tmpCurve;
-
-                Curve1DirectionForward = Curve2DirectionForward;
-                Curve2DirectionForward = tmpDirection;
-
-                tmpDirection = Curve1DirectionBackward;
-                Curve1DirectionBackward = Curve2DirectionBackward;
-                Curve2DirectionBackward = tmpDirection;
-
-                var tmpIndex = segIndex1;
-                segIndex1 = segIndex2;
-                segIndex2 = tmpIndex;
-
-                var tmpParam = t2;
-                t2 = t1;
-                t1 = tmpParam;
-
-                var tmpBool = Curve1OnStart;
-                Curve1OnStart = Curve2OnStart;
-                Curve2OnStart = tmpBool;
-
-                tmpBool = Curve1OnEnd;
-                Curve1OnEnd = Curve2OnEnd;
-                Curve2OnEnd = tmpBool;
-            }
-        }
 
         
 

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sigma.ModelCore.SpatialOperations;
 using GALDALOR.Commons.SurfaceGeometryJson;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
@@ -176,7 +174,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 {
                     // An undefined incoming code on the dropped point becomes Free rather than
                     // Undefined, which avoids an undefined state at the joint.
-                    if (lastPoint.AngleInCode == EnumAngleCode.Undefined)
+                    if (lastPoint.AngleInCode == EnumAngleCode.Slave)
                     {
                         curveCopy.CurvePoints[0].AngleInCode = EnumAngleCode.Free;
                     }
@@ -190,7 +188,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     }
                     // The outgoing side of the joint point is kept from the added curve. An
                     // undefined outgoing code is set to Free.
-                    if (curveCopy.CurvePoints[0].AngleOutCode == EnumAngleCode.Undefined)
+                    if (curveCopy.CurvePoints[0].AngleOutCode == EnumAngleCode.Slave)
                     {
                         curveCopy.CurvePoints[0].AngleOutCode = EnumAngleCode.Free;
                     }
@@ -202,7 +200,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
         //////////////////////////////////////////////////////////////////
         // Project point at any plane to the curve plane or projection plane
-        public bool ProjectPoint(ref CurvePoint point, bool projectToCurvePlane)
+        public bool ProjectPoint(ref CurvePoint point, bool projectToCurvePlane = false)
         {
             bool ok = false;
             if (point != null)
@@ -217,7 +215,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             return ok;
         }
 
-        public bool ProjectPoint(ref Point3DS point, bool projectToCurvePlane)
+        public bool ProjectPoint(ref Point3DS point, bool projectToCurvePlane = false)
         {
             // For a plane value the switch does not handle, ok stays true and the point is
             // unchanged.

@@ -7,7 +7,6 @@ using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using System.Linq;
 using Weldetec;
 using GALDALOR.Commons.SurfaceGeometry.Extensions;
-using NumericVector2 = Weldetec.NumericVector2;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {
@@ -844,10 +843,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 // Marks a best-fit run whose first point has only an out-angle and whose last has
                 // only an in-angle. If the sorter then swaps exactly those two ends, the in and
                 // out data of every point are swapped below.
-                if (sortCriterion == EnumSortCriterion.BestFit && firstPoint.AngleInCode == EnumAngleCode.Undefined)
+                if (sortCriterion == EnumSortCriterion.BestFit && firstPoint.AngleInCode == EnumAngleCode.Slave)
                 {
                     if ((firstPoint.AngleOutCode == EnumAngleCode.Fixed || firstPoint.AngleOutCode == EnumAngleCode.Free) &&
-                        lastPoint.AngleOutCode == EnumAngleCode.Undefined)
+                        lastPoint.AngleOutCode == EnumAngleCode.Slave)
                     {
                         if (lastPoint.AngleInCode == EnumAngleCode.Fixed || lastPoint.AngleInCode == EnumAngleCode.Free)
                             bReverse = true;
@@ -916,7 +915,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     // Once the previous segment has been built with a decided direction, an
                     // Undefined out-angle copies this point's DirectionIn, so the curve runs
                     // through the joint without a kink.
-                    if (bAnglesDecided && segment.StartPoint.AngleOutCode == EnumAngleCode.Undefined)
+                    if (bAnglesDecided && segment.StartPoint.AngleOutCode == EnumAngleCode.Slave)
                     {
                         segment.StartPoint.DirectionOut = segment.StartPoint.DirectionIn;
                     }
@@ -943,7 +942,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     // A segment is built in this pass only when its end direction is known. An
                     // Undefined end defers the segment to the backward pass, and the flag is
                     // cleared so the next start point does not inherit a direction.
-                    if (segment.EndPoint.AngleInCode != EnumAngleCode.Undefined)
+                    if (segment.EndPoint.AngleInCode != EnumAngleCode.Slave)
                     {
                         if (segment.EndPoint.AngleInCode == EnumAngleCode.Fixed)
                         {
@@ -992,7 +991,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 {
                     if (segment.Spline3D == null)
                     {
-                        if (bAnglesDecided && segment.EndPoint.AngleInCode == EnumAngleCode.Undefined)
+                        if (bAnglesDecided && segment.EndPoint.AngleInCode == EnumAngleCode.Slave)
                         {
                             segment.EndPoint.DirectionIn = PreventOvershooting(
                                 segment.EndPoint.DirectionOut, curvePlane, curvePoints, segment);
@@ -1036,17 +1035,17 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     // A side code is used only where the point has neither an in- nor an out-angle
                     // code. The second argument of VectorFromSideCode is true for the end point of
                     // the segment.
-                    if (segment.StartPoint.SideCode != EnumSideCode.NoSideCode &&
-                        segment.StartPoint.AngleInCode == EnumAngleCode.Undefined &&
-                        segment.StartPoint.AngleOutCode == EnumAngleCode.Undefined)
+                    if (segment.StartPoint.SideCode != EnumSideCode.Undefined &&
+                        segment.StartPoint.AngleInCode == EnumAngleCode.Slave &&
+                        segment.StartPoint.AngleOutCode == EnumAngleCode.Slave)
                     {
                         VectorFromSideCode(segment.StartPoint, false);
                         bReCompute = true;
                     }
 
-                    if (segment.EndPoint.SideCode != EnumSideCode.NoSideCode &&
-                        segment.EndPoint.AngleInCode == EnumAngleCode.Undefined &&
-                        segment.EndPoint.AngleOutCode == EnumAngleCode.Undefined)
+                    if (segment.EndPoint.SideCode != EnumSideCode.Undefined &&
+                        segment.EndPoint.AngleInCode == EnumAngleCode.Slave &&
+                        segment.EndPoint.AngleOutCode == EnumAngleCode.Slave)
                     {
                         VectorFromSideCode(segment.EndPoint, true);
                         bReCompute = true;

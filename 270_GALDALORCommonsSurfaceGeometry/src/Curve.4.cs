@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
-using GALDALOR.Commons.Datastructures;
 using log4net;
 using GALDALOR.Commons.SurfaceGeometryJson;
 

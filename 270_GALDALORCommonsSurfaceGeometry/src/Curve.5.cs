@@ -3,12 +3,9 @@ using System;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Mathematics;
 using System.Linq;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Nauticus.Hull.CsisModel.Plugins;
 using System.Reflection;
-using GALDALOR.Commons.SurfaceGeometry.Helper.DataTypes;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
 using Vector3D = OBBEBEX.One.Geometry.Vector3D;
 

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using OBBEBEX.Commons.Mathematics;
-using OBBEBEX.One.Geometry.Extensions;
-using OBBEBEX.One.Geometry.IntersectionExtensions;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
+using GALDALOR.Commons.Mathematics;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
@@ -12,7 +10,6 @@ namespace GALDALOR.Commons.SurfaceGeometry
 {
     using System.Linq;
     using OBBEBEX.One.Geometry;
-    using GALDALOR.Commons.JsonGeometry;
 
     public partial class Curve : IEditable2D, IIntersection2D, ICurve
     {
@@ -40,7 +37,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
             foreach (CurveSegment cg in Segments)
             {
-                if (cg.ICurvePointOnCurve(p, out t, Tolerance.Snap, ignoreExtraPoints: false))
+                if (cg.ICurvePointOnCurve(p, out t, Tolerance.Snap))
                 {
                     return cg;
                 }
@@ -157,7 +154,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // No point found on any segment internal points. Try using segment edges tolerances.
             for (int i = 0; i < Segments.Count; i++)
             {
-                if (Segments[i].ICurvePointOnCurve(p, out t, tolerance, ignoreExtraPoints: false))
+                if (Segments[i].ICurvePointOnCurve(p, out t, tolerance))
                 {
                     cgList.Add(i);
                     tList.Add(t);
@@ -190,7 +187,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             foreach (CurveSegment cg in ProjectionSegments)
             {
-                if (cg.ICurvePointOnCurve(pp, out t, Tolerance.Snap, ignoreExtraPoints: false))
+                if (cg.ICurvePointOnCurve(pp, out t, Tolerance.Snap))
                 {
                     return cg;
                 }
@@ -204,6 +201,18 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// </summary>
         private class OverlapPointInfo
         {
+            internal OverlapPointInfo(Curve curve1, Curve curve2, CurvePoint point)
+            {
+                Curve1 = curve1;
+                Curve2 = curve2;
+                OverlapPoint = point;
+            }
+
+            internal Curve Curve1 { get; set; }
+            internal Curve Curve2 { get; set; }
+            internal int segIndex2 { get; set; }
+            internal double t2 { get; set; }
+
             public CurvePoint OverlapPoint { get; set; } = null;
             public bool Curve1OnStart { get; set; } = false;
             public bool Curve1OnEnd { get; set; } = false;

@@ -1,9 +1,6 @@
 using Weldetec.Mathlib;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
-using OBBEBEX.One.BasicClasses;
-using GALDALOR.Commons.Plugin.Interfaces.Geometry;
-using GALDALOR.Commons.Plugin.Interfaces.Geometry.Evaluation;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using System.Collections.Generic;
 using System;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using OBBEBEX.Commons.Mathematics;
+using GALDALOR.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
@@ -405,7 +405,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// does not see.
         /// </summary>
         public void GetPointList3DKnucklePreserving(List<Point3D> pointList, List<Vector3D> directionVectors,
-            int indexP1, double tP1, int indexP2, double tP2, int nPoints, double minSegmentLength)
+            int indexP1, double tP1, int indexP2, double tP2, int nPoints, double minSegmentLength = 0)
         {
             GetPointList3DKnucklePreserving(pointList, directionVectors, new List<Vector3D>(), false, indexP1, tP1, indexP2, tP2, nPoints, minSegmentLength);
         }

@@ -1,6 +1,5 @@
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
-using GALDALOR.Commons.SurfaceGeometry.Evaluation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -857,7 +856,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             // If trimming moved the first point, a known outgoing direction is kept by marking it
             // as given.
-            if (cp.DistanceToSquared(oldCurveEndPoint) > Tolerance.SnapSquared && cp.AngleInCode != EnumAngleCode.Undefined && cp.AngleOutCode == EnumAngleCode.Undefined && cp.DirectionOut.LengthSquared > Tolerance.SnapSquared)
+            if (cp.DistanceToSquared(oldCurveEndPoint) > Tolerance.SnapSquared && cp.AngleInCode != EnumAngleCode.Slave && cp.AngleOutCode == EnumAngleCode.Slave && cp.DirectionOut.LengthSquared > Tolerance.SnapSquared)
             {
                cp.AngleOutCode = EnumAngleCode.VectorGiven;
             }
@@ -869,7 +868,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             cp.DirectionOut = default(Vector3DS);
             // If the last point moved, its known incoming direction is kept by marking it as
             // given.
-            if (cp.DistanceToSquared(oldCurveStartPoint) > Tolerance.SnapSquared && cp.AngleOutCode != EnumAngleCode.Undefined && cp.AngleInCode == EnumAngleCode.Undefined && cp.DirectionIn.LengthSquared > Tolerance.SnapSquared)
+            if (cp.DistanceToSquared(oldCurveStartPoint) > Tolerance.SnapSquared && cp.AngleOutCode != EnumAngleCode.Slave && cp.AngleInCode == EnumAngleCode.Slave && cp.DirectionIn.LengthSquared > Tolerance.SnapSquared)
             {
                cp.AngleInCode = EnumAngleCode.VectorGiven;
             }

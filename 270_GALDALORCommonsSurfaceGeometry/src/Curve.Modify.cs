@@ -2,16 +2,12 @@ using Weldetec.Mathlib;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.SurfaceGeometry.CurveFitting;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using OBBEBEX.One.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Point2D = GALDALOR.Commons.SurfaceGeometry.Plane2D.Point2D;
-using Vector2D = GALDALOR.Commons.SurfaceGeometry.Plane2D.Vector2D;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

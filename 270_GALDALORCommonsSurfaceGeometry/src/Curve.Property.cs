@@ -122,7 +122,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
                 // Only the first segment that crosses the plane counts. With no crossing at all,
                 // the total arc length is returned.
-                if (curveSegment.Spline3D.IntersectPlane(intersectPlane, value, out var tValue))
+                if (curveSegment.Spline3D.IntersectPlane(intersectPlane, value, out double tValue))
                 {
                     arcLength += curveSegment.Spline3D.GetLength(tValue);
                     return arcLength;

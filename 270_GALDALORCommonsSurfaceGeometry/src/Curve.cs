@@ -163,7 +163,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             // None and XYZ mean no projection. Any other plane also needs either projection points
             // or a three-point plane to define where it lies.
-            if (ProjectionPlane == EnumProjection.None ||
+            if (ProjectionPlane == EnumProjection.Undefined ||
                 ProjectionPlane == EnumProjection.XYZ)
             {
                 return false;
@@ -689,7 +689,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// <param name="insertPoint"></param>
         /// <param name="insertVertex"></param>
         /// <returns></returns>
-        public CurvePoint CreateCurvePointAtT(double t, bool insertPoint, bool insertVertex)
+        public CurvePoint CreateCurvePointAtT(double t, bool insertPoint = false, bool insertVertex = false)
         {
             // With no segments the total length is 0, the loop does nothing and null is returned.
             double fLength = 0.0;
@@ -971,7 +971,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         public void UpdatePointCoordinatesFromIntersectingCurve(Curve intCurve,
             CurvePoint curvePointToIntersect,
             CurvePoint cpExisting,
-            CurvePoint intCurvePointOnThis)
+            CurvePoint intCurvePointOnThis = null)
         {
             // Is cp existing on this curve  - when intersecting an open curve with a closed curve it may happen that cpExisting is a closed curve point and thereby cp
             if (cpExisting != null)

@@ -209,7 +209,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             var value = p.GetCoordinate(axis);
 
             tPoint = -1;
-            if (IntersectPlane(axis.ToEnumIntersectPlane(), value, tLow, tHigh, out var tValues))
+            if (IntersectPlane(axis.ToEnumIntersectPlane(), value, tLow, tHigh, out List<double> tValues))
             {
                 // Several crossings are possible, so each is verified and the first one accepted
                 // wins.

@@ -1,7 +1,5 @@
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugins;
-using GALDALOR.Commons.Plugins.Logging;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 
 namespace GALDALOR.Commons.SurfaceGeometry;

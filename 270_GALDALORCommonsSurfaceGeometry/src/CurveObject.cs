@@ -7,13 +7,11 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Nauticus.Hull.SurfaceGeo.Interface;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {
     using GALDALOR.Commons.SurfaceGeometry.Model;
 
-    using Math.Math;
 
     /// <summary>
     /// A directed curve: a sliding ordered list of points each with direction vectors
@@ -69,7 +67,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             double thisT; int iPointOnIntCurveThis, iSegOnIntCurveThis;
             if (intCurve.ICurvePointOnCurve(thisSeg.StartPoint, out thisT, out iPointOnIntCurveThis, out iSegOnIntCurveThis, tolerance))
             {
-                intersectionPoints.AddIfValueNotExisting(this.NewIntersectionCurvePoint(null, thisSeg.StartPoint));
+                intersectionPoints.AddIfValueNotExisting(this.NewIntersectionCurvePoint(null, (Point3D)thisSeg.StartPoint));
                 intersectionIPoints.AddIfValueNotExisting(thisSeg.StartPoint);
             }
 
@@ -80,7 +78,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             if (intCurve.ICurvePointOnCurve(thisSegLast.EndPoint, out thisT, out iSegOnIntCurveThis, out iPointOnIntCurveThis, tolerance))
             {
-                intersectionPoints.AddIfValueNotExisting(this.NewIntersectionCurvePoint(null, thisSegLast.EndPoint));
+                intersectionPoints.AddIfValueNotExisting(this.NewIntersectionCurvePoint(null, (Point3D)thisSegLast.EndPoint));
                 intersectionIPoints.AddIfValueNotExisting(thisSegLast.EndPoint);
             }
 
@@ -94,7 +92,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             if (this.ICurvePointOnCurve(intCurveSeg.StartPoint, out thisT, out iPointOnIntCurveThis, out iSegOnIntCurveThis, tolerance))
             {
-                intersectionPoints.AddIfValueNotExisting(this.NewIntersectionCurvePoint(null, intCurveSeg.StartPoint));
+                intersectionPoints.AddIfValueNotExisting(this.NewIntersectionCurvePoint(null, (Point3D)intCurveSeg.StartPoint));
                 intersectionIPoints.AddIfValueNotExisting(intCurveSeg.StartPoint);
             }
 
@@ -106,7 +104,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             int iPointOnIntCurveInt, iSegOnIntCurveInt;
             if (this.ICurvePointOnCurve(intCurveSegLast.EndPoint, out thisT, out iPointOnIntCurveInt, out iSegOnIntCurveInt, out _, tolerance))
             {
-                intersectionPoints.AddIfValueNotExisting(this.NewIntersectionCurvePoint(null, intCurveSegLast.EndPoint));
+                intersectionPoints.AddIfValueNotExisting(this.NewIntersectionCurvePoint(null, (Point3D)intCurveSegLast.EndPoint));
                 intersectionIPoints.AddIfValueNotExisting(intCurveSegLast.EndPoint);
             }
 
@@ -228,7 +226,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             CurvePoint intCurvePoint = new CurvePoint(p);
 
-            if (this.SideCode != EnumSideCode.None)
+            if (this.SideCode != EnumSideCode.Undefined)
             {
                 intCurvePoint.SideCode = this.SideCode;
                 intCurvePoint.SideNormal = this.GetSideNormal();
@@ -236,7 +234,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 intCurvePoint.SideTangentValue = this.SideTangentValue;
                 intCurvePoint.TangentFunction = this.TangentFunction;
             }
-            else if (intCurve != null && intCurve.SideCode != EnumSideCode.None)
+            else if (intCurve != null && intCurve.SideCode != EnumSideCode.Undefined)
             {
                 intCurvePoint.SideCode = intCurve.SideCode;
                 intCurvePoint.SideNormal = intCurve.GetSideNormal();
@@ -1085,7 +1083,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             EnumCoordinate coordinateDefinedByCurveLocation = this.ProjectionPlane.ToEnumCoordinate();
             // Matches only when the projection is defined by a single point on the same
             // coordinate, within Snap1D of value.
-            return coordinateDefinedByCurveLocation != EnumCoordinate.None && coordinateDefinedByCurveLocation == location && this.ProjectionPoints.Count == 1 && System.Math.Abs(this.ProjectionPoints[0].GetCoordinate(coordinateDefinedByCurveLocation) - value) < Tolerance.Snap1D;
+            return coordinateDefinedByCurveLocation != EnumCoordinate.Undefined && coordinateDefinedByCurveLocation == location && this.ProjectionPoints.Count == 1 && System.Math.Abs(this.ProjectionPoints[0].GetCoordinate(coordinateDefinedByCurveLocation) - value) < Tolerance.Snap1D;
         }
 
         #endregion

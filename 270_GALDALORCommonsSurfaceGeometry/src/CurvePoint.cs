@@ -724,7 +724,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             if (p == null)
                 return;
 
-            if (transInfo == null || transInfo.Modification == EnumBasicTransformation.None)
+            if (transInfo == null || transInfo.Modification == EnumTransformationType.Undefined)
             {
                 // Faster to just assign - no transformation need
                 _point3D = p._point3D;
@@ -1027,11 +1027,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// <summary>
         /// This check changes state: knuckle side codes force the angle codes to Free before it
         /// returns true. KnuckleLine frees both sides, and KnuckleLineFreeIn frees only the in
-        /// side. Only a point with both sides VectorGiven and no knuckle code returns false.
+        /// side. Only a point with both sides Slave (not set) and no knuckle code returns false.
         /// </summary>
         public bool IsFixedOrFree()
         {
-            if (AngleInCode != EnumAngleCode.VectorGiven || AngleOutCode != EnumAngleCode.VectorGiven)
+            if (AngleInCode != EnumAngleCode.Slave || AngleOutCode != EnumAngleCode.Slave)
                 return true;
 
             if (SideCode == EnumSideCode.KnuckleLine)

@@ -174,7 +174,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             // With no axis there is no distance to measure, so the first point is returned, or
             // null when the sequence is empty.
-            if (axis == EnumIntersectPlane.None)
+            if (axis == EnumIntersectPlane.Undefined)
                 return points.FirstOrDefault();
 
             return points.GetObjectWithMinValue(cp => cp.DistanceFromAxis(axis, value));

@@ -545,7 +545,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
       if (vRef == null)
         return -1;
 
-      return this.Curve.GetArcLengthAtPoint(vRef.IndexSegment, vRef.T, 0);
+      return this.Curve.GetArcLengthAtPoint(vRef.IndexSegment, vRef.T, 0, 0);
     }
 
     /// <summary>Searches for the point at intersection curve using fitting name.</summary>
@@ -1451,7 +1451,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             else
             {
               double _;
-              curve.ICurvePointOnCurve(vRef.Point, segmentIndices, out vRef.T, out vRef.Index, out vRef.IndexSegment, out _);
+              curve.ICurvePointOnCurve(vRef.Point, segmentIndices, out vRef.T, out vRef.Index, out vRef.IndexSegment, out _, Tolerance.Snap);
             }
           }
         }

@@ -2,15 +2,12 @@ using System.Data;
 using System.Resources;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceGeometryJson;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.SurfaceGeometry.DisplayClasses;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Commons.SurfaceGeometry.Model.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -148,7 +145,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 vectorStart = StartPoint.DirectionOut;
             }
             else if (StartPoint.AngleOutCode == EnumAngleCode.Free || StartPoint.AngleOutCode == EnumAngleCode.Fixed ||
-                     StartPoint.SideTangentAxis != EnumSurfaceTangentAxis.Undefined || StartPoint.AngleOutCode == EnumAngleCode.TangentFunction ||
+                     StartPoint.SideTangentAxis != EnumProjection.Undefined || StartPoint.AngleOutCode == EnumAngleCode.TangentFunction ||
                     StartPoint.AngleOutCode == EnumAngleCode.RoundFixed ||
                     (StartPoint.SideCode != EnumSideCode.Undefined && StartPoint.SideCode != EnumSideCode.KnuckleLine))
             {
@@ -175,7 +172,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
 
             if (EndPoint.AngleInCode == EnumAngleCode.Free || EndPoint.AngleInCode == EnumAngleCode.Fixed ||
-                EndPoint.SideTangentAxis != EnumSurfaceTangentAxis.Undefined || EndPoint.AngleInCode == EnumAngleCode.TangentFunction ||
+                EndPoint.SideTangentAxis != EnumProjection.Undefined || EndPoint.AngleInCode == EnumAngleCode.TangentFunction ||
                 EndPoint.AngleInCode == EnumAngleCode.RoundFixed || EndPoint.AngleInCode == EnumAngleCode.VectorGiven ||
                 (EndPoint.SideCode != EnumSideCode.Undefined && EndPoint.SideCode != EnumSideCode.KnuckleLine))
             {
@@ -1160,7 +1157,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// If the segment's own defining points outnumber nPoints, those are returned instead of
         /// samples.
         /// </summary>
-        public Point3DCollection GetPointList3DCollection(int nPoints, bool forcePointCount,
+        public Point3DCollection GetPointList3DCollection(int nPoints, bool forcePointCount = false,
             bool useCurvePointsIfMoreThanPointCount = false)
         {
             List<Point3D> pointList;
@@ -1594,7 +1591,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             return dv;
         }
 
-        public Vector3D GetDirectionVector(double t, Point3D p, bool normalize)
+        public Vector3D GetDirectionVector(double t, Point3D p, bool normalize = true)
         {
             var dv = GetDirectionVectorUnProjected(t, normalize);
             if (!DoNeedToProject())
@@ -1721,7 +1718,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             //Find intersection on the location segment when spline is intersecting the known plane 
             //and check found point in X
-            if (Spline3D.IntersectPlane(intersectionAxis.ToEnumIntersectPlane(), point.GetCoordinate(intersectionAxis), out var points))
+            if (Spline3D.IntersectPlane(intersectionAxis.ToEnumIntersectPlane(), point.GetCoordinate(intersectionAxis), out List<Tuple<double, Point3D>> points))
             {
                 foreach (var tp in points)
                 {
@@ -2717,7 +2714,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             /*
           * Default
           */
-            else if (projectTo == EnumProjectToPlane.Default)
+            else if (projectTo == EnumProjectToPlane.None)
             {
                 var intersectEntries = new List<IntersectEntry>();
 
@@ -2859,7 +2856,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     }
                 }
             }
-            else if (projectTo == EnumProjectToPlane.Default)
+            else if (projectTo == EnumProjectToPlane.None)
             {
                 if (Spline3D.IntersectPlane(axis, value, out t)) //root takes the first
                 {
@@ -2924,7 +2921,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         public bool Intersect(EnumIntersectPlane axis, double value, double tMin, double tMax, Func<Point3D, Point3D> projectPoint, out List<Tuple<double, Point3D>> intersectionPoints)
         {
 
-            if (Spline3D.IntersectPlane(axis, value, tMin, tMax, out var points))
+            if (Spline3D.IntersectPlane(axis, value, tMin, tMax, out List<Tuple<double, Point3D>> points))
             {
                 intersectionPoints = new List<Tuple<double, Point3D>>();
                 foreach (var tAndPoint in points)

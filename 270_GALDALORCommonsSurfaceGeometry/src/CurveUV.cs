@@ -68,7 +68,7 @@ public class CurveUV
     }
     else
     {
-      Curve nurbsSurface = Curve.CreateControlPointCurve((IEnumerable<Point3d>) p3Ds, degree);
+      Rhino.Geometry.Curve nurbsSurface = Rhino.Geometry.Curve.CreateControlPointCurve((IEnumerable<Point3d>) p3Ds, degree);
       if (nurbsSurface != null)
         this.SetNurbsData(nurbsSurface.ToNurbsCurve());
       else
@@ -78,7 +78,7 @@ public class CurveUV
 
   public void CreateNurbsCurve(Point3D[] points)
   {
-    this.SetNurbsData(Curve.CreateControlPointCurve(((IEnumerable<Point3D>) points).Select<Point3D, Point3d>(new Func<Point3D, Point3d>(CurveUV.Convert))).ToNurbsCurve());
+    this.SetNurbsData(Rhino.Geometry.Curve.CreateControlPointCurve(((IEnumerable<Point3D>) points).Select<Point3D, Point3d>(new Func<Point3D, Point3d>(CurveUV.Convert))).ToNurbsCurve());
   }
 
   public void CreateNurbsCircle(Point3D circleStartPoint, Point3D pointOnCircle1, Point3D pointOnCircle2)
@@ -88,7 +88,7 @@ public class CurveUV
 
   public void CreateNurbsCircumArc(double radius, Point3D center, double intervalStart, double intervalEnd, Vector3D normal)
   {
-    this.SetNurbsData(new Arc(new Circle(new Plane(CurveUV.Convert(center), new Vector3d(normal.X, normal.Y, normal.Z)), CurveUV.Convert(center), radius), new Interval(intervalStart, intervalEnd)).ToNurbsCurve());
+    this.SetNurbsData(new Arc(new Circle(new Rhino.Geometry.Plane(CurveUV.Convert(center), new Vector3d(normal.X, normal.Y, normal.Z)), CurveUV.Convert(center), radius), new Interval(intervalStart, intervalEnd)).ToNurbsCurve());
   }
 
   public void CreateNurbsCircumArc(Point3D intervalStart, Point3D interiorPoint, Point3D intervalEnd)
@@ -728,7 +728,7 @@ public class CurveUV
     if (discontinuities.Count <= 0)
       return new List<CurveUV>();
     List<CurveUV> uvs = new List<CurveUV>();
-    foreach (NurbsCurve nurbs in this._nurbsCurve.Split((IEnumerable<double>) discontinuities).Select<Curve, NurbsCurve>((Func<Curve, NurbsCurve>) (c => c.ToNurbsCurve())))
+    foreach (NurbsCurve nurbs in this._nurbsCurve.Split((IEnumerable<double>) discontinuities).Select<Rhino.Geometry.Curve, NurbsCurve>((Func<Rhino.Geometry.Curve, NurbsCurve>) (c => c.ToNurbsCurve())))
     {
       CurveUV fromCurve = new CurveUV();
       fromCurve.CopyPropertiesFrom(this);
@@ -829,7 +829,7 @@ public class CurveUV
     NurbsCurve nurbsCurve = this._nurbsCurve;
     if (nurbsCurve != null)
     {
-      Curve[] curveArray = nurbsCurve.Split(t);
+      Rhino.Geometry.Curve[] curveArray = nurbsCurve.Split(t);
       if (curveArray != null)
       {
         for (int index = 0; index < curveArray.Length; ++index)
@@ -856,12 +856,12 @@ public class CurveUV
     NurbsCurve nurbsCurve = this._nurbsCurve;
     if (nurbsCurve == null)
       return curveUvList;
-    Curve[] curveArray = nurbsCurve.Split(parameters);
+    Rhino.Geometry.Curve[] curveArray = nurbsCurve.Split(parameters);
     if (curveArray != null)
     {
       if (curveArray.Length != 0)
       {
-        foreach (Curve curve in curveArray)
+        foreach (Rhino.Geometry.Curve curve in curveArray)
         {
           NurbsCurve nurbsCurve1 = curve.ToNurbsCurve();
           if (nurbsCurve1 != null)

@@ -7,7 +7,6 @@ using System.Text;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Model.Standard_Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model;
@@ -186,7 +185,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             foreach (CurveSegment p in Segments)
             {
-                if (p.IntersectGeneralPlane(planeObj, Tolerance.Snap, out var points, out var tFound))
+                if (p.IntersectGeneralPlane(planeObj, Tolerance.Snap, out List<Point3D> points, out List<double> tFound))
                 {
                     if (points.Count == tFound.Count)
                     {

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Service;
 using System.Xml.Serialization;
-using GALDALOR.Commons.SurfaceGeometry.Model.Actions;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

@@ -514,7 +514,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // A single segment is judged by its own straightness. Several segments must have all
             // points on one line and all direction vectors along it.
             if (segmentsOnEdge?.Count == 1)
-                return segmentsOnEdge.All(s => s.IsSegmentStraight(acceptMissingOut: true, tolerance, toleranceAngle));
+                return segmentsOnEdge.All(s => s.IsSegmentStraight(allowMoreThan2Points: true, tolerance, toleranceAngle));
 
             if (segmentsOnEdge?.Count > 1)
                 return CurvePointListExtensions.ArePointsOnLine(GetCurvePointsOnEdge(), tolerance.Value) &&
@@ -2126,7 +2126,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
         }
 
-        public void GetMeshLineGeometry(MeshLine meshLine, Vertex v1, Vertex v2, bool bDirU)
+        public void GetMeshLineGeometry(MeshLine meshLine, Vertex v1, Vertex v2, bool bDirU = false)
         {
             if ((v1 == null) || (v2 == null))
                 return;
@@ -2444,7 +2444,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             foreach (MeshPoint p in meshLine.Points)
             {
-                p.Point = GetStartPoint();
+                p.Point = (Point3D)GetStartPoint();
                 p.Locked = true;
                 if (bDirU)
                     p.DirU = GetStartDirection();
@@ -2457,7 +2457,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             foreach (CurvePoint p in meshPoints)
             {
-                p.Point3D = GetStartPoint();
+                p.Point3D = (Point3D)GetStartPoint();
                 var v = GetStartDirection();
                 p.DirectionIn = v;
                 p.DirectionOut = v;

@@ -19,6 +19,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
         RoundFixed = 4,             // G
         VectorGiven = 5,            // V
         ForceSymmetric = 6,         // S
-        VectorDirectionGiven = 7    // W
+        VectorDirectionGiven = 7,   // W
+        Knuckle = 8,
+        G0 = 9
     }
 }

@@ -8,6 +8,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         Undefined = 0,
         X,
         Y,
-        Z
+        Z,
+        XY
     }
 }

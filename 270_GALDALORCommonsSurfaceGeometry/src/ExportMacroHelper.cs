@@ -2,7 +2,6 @@ using OBBEBEX.One.Geometry;
 using System.Globalization;
 using System.Linq;
 using System.Text;
-using GALDALOR.Commons.Mathematics.Geometry;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {
@@ -275,7 +274,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 // Only translations along the axis set on the component with a nonzero component
                 // are written; a zero shift or any other modification adds nothing, not even a
                 // separating space.
-                if (surf.Modification != EnumTransformationType.None)
+                if (surf.Modification != EnumTransformationType.Undefined)
                 {
                     if (surf.Modification == EnumTransformationType.Translation
                         && surf.Axis == EnumIntersectPlane.X && surf.TransformationVector.X > 0)
@@ -475,7 +474,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 builder.Append(plane.BoundaryCurve.Name);
             else
             {
-                if (plane.PlaneType == EnumPlaneType.ThreePoints)
+                if (plane.PlaneType == EnumPlaneType.ThreePoint)
                 {
 
                     // Undefined keeps all three coordinates for the points.

@@ -6,7 +6,6 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Evaluation;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
@@ -1388,8 +1387,6 @@ namespace GALDALOR.Commons.SurfaceGeometry
                                                                 toleranceInSurfacePlaneIntersections,
                                                                 tolerancePlaneBoundaryCheck, out var min,
                                                                 out var max, solMax,
-                                                                @break: false,
-                                                                all: false,
                                                                 acceptSolutionsOnEdge: acceptSolutionsOnEdge);
             }
 
@@ -1485,8 +1482,6 @@ namespace GALDALOR.Commons.SurfaceGeometry
                                                                             toleranceInSurfacePlaneIntersections,
                                                                             Tolerance.Snap, out var _,
                                                                             out var _, solMax,
-                                                                            @break: false,
-                                                                            all: false,
                                                                             acceptSolutionsOnEdge:
                                                                             acceptSolutionsOnEdge);
             }
@@ -1609,8 +1604,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             ListListFaceIntersectEntry listListEntryInfo = new ListListFaceIntersectEntry(entriesInList, "curve");
             listListEntryInfo.BuildEntryLists();
-            listListEntryInfo.BuildIntersectionCurves(intersectionPlane, null, null,
-                                                      EnumSortCriterion.Undefined, haveEntryWithEdge);
+            listListEntryInfo.BuildIntersectionCurves(intersectionPlane, (PlaneObject)null, null,
+                                                      EnumSortCriterion.Undefined, haveEntryWithEdge, false);
 
             // Create curve segments for all curves to display
             // this will be allow for more efficient reviews.
@@ -1784,7 +1779,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     // Two ends on the curve means the whole edge lies on the cut. Interior samples
                     // are added only for curved faces.
                     if (IsPlane is false && nInternalPoints > 0)
-                    { edge.GetGeometry(entryInfo.InternalPoints, nInternalPoints); }
+                    { edge.GetGeometry(entryInfo.InternalPoints, nInternalPoints, true); }
 
                     outInfo.Add(entryInfo);
                 }
@@ -1831,7 +1826,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                                 entryInfo.InternalPoints,
                                 entryInfo.EdgePoints[0].Point,
                                 secondPoint,
-                                nInternalPoints);
+                                nInternalPoints, true);
                         }
 
                         outInfo.Add(entryInfo);
@@ -1869,7 +1864,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                                 entryInfo.InternalPoints,
                                 firstPoint,
                                 secondPoint,
-                                nInternalPoints);
+                                nInternalPoints, true);
                         }
 
                         outInfo.Add(entryInfo);

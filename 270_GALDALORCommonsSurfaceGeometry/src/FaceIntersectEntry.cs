@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.SurfaceGeometry.ErrorHandling;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
 
 namespace GALDALOR.Commons.SurfaceGeometry
@@ -129,7 +128,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             edges.Add(edge);
         }
 
-        public void AddInPlaneEdgeInfo(Edge edge, bool partiallyEqual)
+        public void AddInPlaneEdgeInfo(Edge edge, bool partiallyEqual = false)
         {
             if (inPlaneEdgesInfo == null)
             {

@@ -1,4 +1,3 @@
-using GALDALOR.Commons.PluginInterfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

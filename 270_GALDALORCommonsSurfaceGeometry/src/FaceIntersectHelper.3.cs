@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using OBBEBEX.Sigma.ModelCore.Helpers;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {
@@ -248,7 +247,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             sortedListFaceIntersectionEntry.BuildEntryLists();
 
             sortedListFaceIntersectionEntry.BuildIntersectionCurves(
-                intersectionPlane, null, null, EnumSortCriterion.Undefined,
+                intersectionPlane, (PlaneObject)null, null, EnumSortCriterion.Undefined,
                 false, _intersectionOptions.IntersectEntriesIfExisting,
                 _intersectionOptions.ReturnExistingCurvesIfPossible);
 

@@ -441,7 +441,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             var intersectPoints = new List<FaceIntersectionPoint>();
 
             var helper = new FaceIntersectHelper(Face, _intersectionOptions);
-            helper.IntersectWithPlaneIterateAccuracy(planeObj, skipEdges, skipAlongEdges);
+            helper.IntersectWithPlaneIterateAccuracy(planeObj, skipEdges, skipAlongEdges, Tolerance.Snap);
 
             // A line needs two points. With fewer found, an empty list is returned when edges were
             // included in the search.

@@ -1,4 +1,4 @@
-using OBBEBEX.Commons.Mathematics;
+using GALDALOR.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
 using System;
 using System.Collections.Generic;
@@ -82,7 +82,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
 			#region Find complete restrictedPlane boundary. Some planes have some gaps.
 
-			foreach (var (boundarySegment, _) in restrictedPlaneBCSegmentsEdgesDic)
+			foreach (var (boundarySegment, _) in restrictedPlaneBCSegmentsEdgesDic.Select(kv => (kv.Key, kv.Value)))
 			{
 				var isQuadCircArc = boundarySegment.IsInPlane(out var axisAlignedModelPlaneSegment2D, out var axisAlignedModelPlaneXY);
 				List<CurvePoint> arcIntersections = null;
@@ -529,8 +529,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
 			_intersectPlane = plane1.GetPlane();
 			_limitPlane = plane2.GetPlane();
 
-			var uVStart = _intersectDirection == EnumIntersectDirection.UVLockVNotU ? found[0].V : found[0].U;
-			var uVEnd = _intersectDirection == EnumIntersectDirection.UVLockVNotU
+			var uVStart = _intersectDirection == EnumIntersectDirection.UDir ? found[0].V : found[0].U;
+			var uVEnd = _intersectDirection == EnumIntersectDirection.UDir
 				? found[found.Count - 1].V
 				: found[found.Count - 1].U;
 
@@ -570,7 +570,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 						continue;
 					}
 
-					if (_intersectDirection == EnumIntersectDirection.UVLockVNotU)
+					if (_intersectDirection == EnumIntersectDirection.UDir)
 					{
 						// With UVLockVNotU the locked value is V, so the point is evaluated as
 						// (second, first).

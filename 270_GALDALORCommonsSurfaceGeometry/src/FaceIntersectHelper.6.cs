@@ -1,18 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Weldetec.Mathlib.Algebraic;
-using Weldetec.Mathlib.Wrapper.Algebraic;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.SurfaceGeometry.Evaluation;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
-using GALDALOR.Commons.SurfaceGeometry.SurfaceEvaluators;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using log4net;
-using Face = GALDALOR.Commons.SurfaceGeometry.Model.Face;
+using Face = GALDALOR.Commons.SurfaceGeometry.Face;
 using System.Threading.Tasks;
-using GALDALOR.Commons.SurfaceGeometry.Geometry;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

@@ -101,7 +101,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 		/// With opposite set, the range's own entries are reversed too.
 		/// </summary>
 		private void AddUvRangeToFoundListUpdateIndexes(UVIntersectionRange existingUvIntersectionRange,
-			UVIntersectionRange uvIntersectionRange, bool atExistingStart, bool opposite)
+			UVIntersectionRange uvIntersectionRange, bool atExistingStart = false, bool opposite = false)
 		{
 			// An empty range is not inserted anywhere, so the range list holds only ranges that
 			// have entries.
@@ -592,7 +592,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 		/// signed squared distance of that point to the limit plane. A failed solve returns 500. A
 		/// root outside the limits returns a large value that grows with the overshoot.
 		/// </summary>
-		private double DiffSurfPlanePlane(double vImp, double toleranceSquared, bool forceUseFTolerance)
+		private double DiffSurfPlanePlane(double vImp, double toleranceSquared, bool forceUseFTolerance = false)
 		{
 			_uvLocked = vImp;
 			double result;

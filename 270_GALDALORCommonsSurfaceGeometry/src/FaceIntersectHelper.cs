@@ -16,8 +16,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
         private Face Face { get; }
         private EnumIntersectDirection _intersectDirection;
 
-        Plane _intersectPlane = null;
-        Plane _limitPlane = null;
+        Plane _intersectPlane;
+        Plane _limitPlane;
 
         double _uvLocked = 0; // The surface is locked in the opposite direction of the intersection
 
@@ -351,7 +351,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 }
 
                 // Evaluate internal points along a curve on the parent surface
-                internalCurves.AddRange(ComputeInternalIntersectionPoints(planeObj, isBaseIntersection: true));
+                internalCurves.AddRange(ComputeInternalIntersectionPoints(planeObj, skipEdges: true, skipAlongEdges: true));
 
                 // Need to remove points on the edge-intersection since there will already be one at start and end...
                 if (curvePointsPossibleCount == 2 && edgePoints.Count == 2 && !IsTrimmedNurbsPatch())
@@ -508,7 +508,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // what the entries use to work out direction at midpoints.
             if (Face.IsPlane)
             {
-                planeMidPoint = Face.CreatePlane(createBoundaryCurve: false);
+                planeMidPoint = Face.CreatePlane(restrictPlaneByEdges: false);
             }
 
             List<FaceIntersectEntry> result = CreateFaceIntersectionEntries(planeObj, planeMidPoint, sortedIntersectionPoints, knownIntDirections, boundaryEdgePoints, _removedInternalPoints.Values.ToList());
@@ -561,7 +561,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 }
 
                 // Evaluate internal points along a curve on the parent surface
-                hullPoints.AddRange(ComputeInternalIntersectionPoints(planeObj, isBaseIntersection: true));
+                hullPoints.AddRange(ComputeInternalIntersectionPoints(planeObj, skipEdges: true, skipAlongEdges: true));
 
                 // Need to remove points on the edge-intersection since there will already be one at start and end...
                 if (curvePointsPossibleCount == 2 && edgePoints.Count == 2 && !IsTrimmedNurbsPatch())
@@ -687,7 +687,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             PlaneObject planeMidPoint = null;
             if (Face.IsPlane)
             {
-                planeMidPoint = Face.CreatePlane(createBoundaryCurve: false);
+                planeMidPoint = Face.CreatePlane(restrictPlaneByEdges: false);
             }
 
             List<FaceIntersectEntry> result = CreateFaceIntersectionEntries(planeObj, planeMidPoint, sortedIntersectionPoints, knownIntDirections);

@@ -123,7 +123,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
             return false;
         }
-        public bool FindPoint(Geometry.Point3D p3D, out PointObject pointObj)
+        public bool FindPoint(OBBEBEX.One.Geometry.Point3D p3D, out PointObject pointObj)
         {
             pointObj = null;
             foreach (PointObject point in Points)
@@ -1392,7 +1392,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 List<Point3DS> compGeomPoints = new List<Point3DS>();
                 foreach (GALDALOR.Commons.RefGeometry.RefCell3D refCell in compartment.Cells)
                 {
-                    foreach (Geometry.Point3D p3d in refCell.GetGeometryPoints())
+                    foreach (OBBEBEX.One.Geometry.Point3D p3d in refCell.GetGeometryPoints())
                     {
                         compGeomPoints.Add(new Point3DS(p3d.X, p3d.Y, p3d.Z));
                     }

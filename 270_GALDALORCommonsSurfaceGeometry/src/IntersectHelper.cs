@@ -25,12 +25,12 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// The firstInstances list is built but not used. The result keeps a face once for each
         /// entry, so faces that repeat across entries appear more than once.
         /// </summary>
-        public static System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Face> IntersectPlaneSurfaces(GALDALOR.Commons.SurfaceGeometry.Model.Curve curve, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject plane, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject endPlane, bool computeSurfaceNormals, int nInternalPoints)
+        public static System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Face> IntersectPlaneSurfaces(GALDALOR.Commons.SurfaceGeometry.Curve curve, GALDALOR.Commons.SurfaceGeometry.PlaneObject plane, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy = GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion.Undefined, GALDALOR.Commons.SurfaceGeometry.PlaneObject startPlane = null, GALDALOR.Commons.SurfaceGeometry.PlaneObject endPlane = null, bool computeSurfaceNormals = false, int nInternalPoints = 16)
         {
-            GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListFaceIntersectEntry entries;
+            GALDALOR.Commons.SurfaceGeometry.ListFaceIntersectEntry entries;
             GALDALOR.Commons.SurfaceGeometry.IntersectHelper.IntersectPlaneSurfaces(curve, plane, surfaceList, sortBy, startPlane, endPlane, computeSurfaceNormals, nInternalPoints, out entries);
 
-            var firstInstances = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Face>();
+            var firstInstances = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Face>();
             foreach (var face in entries.Select(e => e.Face))
             {
                 if (!firstInstances.Contains(face))
@@ -48,10 +48,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// when there are no curves, when curve and face counts differ, or when every curve is
         /// degenerate.
         /// </summary>
-        public static System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Face> IntersectPlaneSurfaces(GALDALOR.Commons.SurfaceGeometry.Model.Curve curve, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject plane, GALDALOR.Commons.SurfaceGeometry.EnumIntersectPlane nearestAxis, double? nearestValue, GALDALOR.Commons.SurfaceGeometry.EnumIntersectPlane nearestAxis2, double? nearestValue2, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject endPlane, int nInternalPoints)
+        public static System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Face> IntersectPlaneSurfaces(GALDALOR.Commons.SurfaceGeometry.Curve curve, GALDALOR.Commons.SurfaceGeometry.PlaneObject plane, GALDALOR.Commons.SurfaceGeometry.EnumIntersectPlane nearestAxis, double? nearestValue, GALDALOR.Commons.SurfaceGeometry.EnumIntersectPlane nearestAxis2, double? nearestValue2, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.PlaneObject endPlane, int nInternalPoints)
         {
-            System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Face> retval = null;
-            var listCurve = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Curve>();
+            System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Face> retval = null;
+            var listCurve = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Curve>();
             var facelist = GALDALOR.Commons.SurfaceGeometry.IntersectHelper.IntersectPlaneSurfaces(listCurve, "", plane, surfaceList, sortBy, startPlane, endPlane, nInternalPoints);
             if (listCurve.Count <= 0)
             {
@@ -72,7 +72,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 {
                     if (listCurve[i].CurvePoints.Count > 1)
                     {
-                        curve.CopyFrom(listCurve[i], new GALDALOR.Commons.SurfaceGeometry.Model.TransformationInfo());
+                        curve.CopyFrom(listCurve[i], new GALDALOR.Commons.SurfaceGeometry.TransformationInfo());
                         return facelist[i];
                     }
                 }
@@ -82,8 +82,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
             System.Double distance = System.Double.MaxValue;
             for (int i = 0; i < facelist.Count; i++)
             {
-                System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Face> facelist2i = facelist[i];
-                GALDALOR.Commons.SurfaceGeometry.Model.Curve curvei = listCurve[i];
+                System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Face> facelist2i = facelist[i];
+                GALDALOR.Commons.SurfaceGeometry.Curve curvei = listCurve[i];
                 System.Double dist2i = curvei.AverageDistanceFromAxis(nearestAxis, nearestValue.Value);
                 if (nearestAxis2 != GALDALOR.Commons.SurfaceGeometry.EnumIntersectPlane.Undefined &&
                     nearestValue2 != null)
@@ -94,7 +94,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 {
                     retval = facelist2i;
                     distance = dist2i;
-                    curve.CopyFrom(curvei, new GALDALOR.Commons.SurfaceGeometry.Model.TransformationInfo());
+                    curve.CopyFrom(curvei, new GALDALOR.Commons.SurfaceGeometry.TransformationInfo());
                 }
             }
             return retval;
@@ -105,9 +105,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// no points it falls back to the first curve with more than one point, or to listCurve[0]
         /// if all curves are degenerate. curve is left unchanged when nothing is found.
         /// </summary>
-        public static void IntersectPlaneSurfaces(GALDALOR.Commons.SurfaceGeometry.Model.Curve curve, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject plane, System.Collections.Generic.IEnumerable<OBBEBEX.One.Geometry.Point3D>? nearestPoints, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject endPlane, int nInternalPoints)
+        public static void IntersectPlaneSurfaces(GALDALOR.Commons.SurfaceGeometry.Curve curve, GALDALOR.Commons.SurfaceGeometry.PlaneObject plane, System.Collections.Generic.IEnumerable<OBBEBEX.One.Geometry.Point3D>? nearestPoints, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.PlaneObject endPlane, int nInternalPoints)
         {
-            var listCurve = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Curve>();
+            var listCurve = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Curve>();
             var facelist = GALDALOR.Commons.SurfaceGeometry.IntersectHelper.IntersectPlaneSurfaces(listCurve, "", plane, surfaceList, sortBy, startPlane, endPlane, nInternalPoints);
             if (listCurve.Count <= 0)
             {
@@ -126,18 +126,18 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
 
                 //take first that have more than one point
-                GALDALOR.Commons.SurfaceGeometry.Model.Curve fistNonDegenerateCurve = listCurve.FirstOrDefault(ic => ic.CurvePoints.Count > 1) ?? listCurve[0];
-                curve.CopyFrom(fistNonDegenerateCurve, new GALDALOR.Commons.SurfaceGeometry.Model.TransformationInfo());
+                GALDALOR.Commons.SurfaceGeometry.Curve fistNonDegenerateCurve = listCurve.FirstOrDefault(ic => ic.CurvePoints.Count > 1) ?? listCurve[0];
+                curve.CopyFrom(fistNonDegenerateCurve, new GALDALOR.Commons.SurfaceGeometry.TransformationInfo());
                 return;
             }
 
             //Take curve closest to the nearest-point(s)
             listCurve.ForEach(c => c.CreateCurveSegments());
-            GALDALOR.Commons.SurfaceGeometry.Model.Curve leastDistanceCurve = listCurve.GetObjectWithMinValue(c => c.AverageDistanceFromPoints(nearestPointsList));
-            curve.CopyFrom(leastDistanceCurve, new GALDALOR.Commons.SurfaceGeometry.Model.TransformationInfo());
+            GALDALOR.Commons.SurfaceGeometry.Curve leastDistanceCurve = listCurve.GetObjectWithMinValue(c => c.AverageDistanceFromPoints(nearestPointsList));
+            curve.CopyFrom(leastDistanceCurve, new GALDALOR.Commons.SurfaceGeometry.TransformationInfo());
         }
 
-        public static void IntersectPlaneSurfaces(GALDALOR.Commons.SurfaceGeometry.Model.Curve curve, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject plane, GALDALOR.Commons.SurfaceGeometry.EnumIntersectPlane nearestAxis, double nearestValue, GALDALOR.Commons.SurfaceGeometry.EnumIntersectPlane nearestAxis2, double nearestValue2, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject endPlane, int nInternalPoints)
+        public static void IntersectPlaneSurfaces(GALDALOR.Commons.SurfaceGeometry.Curve curve, GALDALOR.Commons.SurfaceGeometry.PlaneObject plane, GALDALOR.Commons.SurfaceGeometry.EnumIntersectPlane nearestAxis, double nearestValue, GALDALOR.Commons.SurfaceGeometry.EnumIntersectPlane nearestAxis2, double nearestValue2, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.PlaneObject endPlane, int nInternalPoints)
         {
             GALDALOR.Commons.SurfaceGeometry.IntersectHelper.IntersectPlaneSurfaces(curve, plane, nearestAxis, nearestValue, nearestAxis2, nearestValue2, surfaceList, GetSortCriterionFromStartAndEndPlane(startPlane, endPlane), startPlane, endPlane, nInternalPoints);
         }
@@ -147,7 +147,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// axis, at values more than Snap1D apart. The direction runs from start to end. For
         /// example, X = 2 to X = 10 gives IncreasingX. Any other case gives Undefined.
         /// </summary>
-        private static GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion GetSortCriterionFromStartAndEndPlane(GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject endPlane)
+        private static GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion GetSortCriterionFromStartAndEndPlane(GALDALOR.Commons.SurfaceGeometry.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.PlaneObject endPlane)
         {
             if ((startPlane == null) || (endPlane == null))
             {
@@ -194,33 +194,33 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// list of the distinct faces each piece crosses, in first-hit order. An empty result means
         /// nothing was hit or the core intersection failed.
         /// </summary>
-        public static System.Collections.Generic.List<System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Face>> IntersectPlaneSurfaces(System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Curve> intCurves, string curveNameBase, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject plane, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject endPlane, int nInternalPoints)
+        public static System.Collections.Generic.List<System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Face>> IntersectPlaneSurfaces(System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Curve> intCurves, string curveNameBase, GALDALOR.Commons.SurfaceGeometry.PlaneObject plane, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.PlaneObject endPlane, int nInternalPoints)
         {
-            var facelist = new System.Collections.Generic.List<System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Face>>();
+            var facelist = new System.Collections.Generic.List<System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Face>>();
 
-            GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListListFaceIntersectEntry entries;
+            GALDALOR.Commons.SurfaceGeometry.ListListFaceIntersectEntry entries;
             GALDALOR.Commons.SurfaceGeometry.IntersectHelper.IntersectPlaneSurfaces(curveNameBase, plane, surfaceList, sortBy, startPlane, endPlane, nInternalPoints, out entries);
             if (entries == null)
             {
                 return facelist;
             }
 
-            foreach (GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListFaceIntersectEntry entry in entries)
+            foreach (GALDALOR.Commons.SurfaceGeometry.ListFaceIntersectEntry entry in entries)
             {
                 intCurves.Add(entry.Curve);
-                facelist.Add(new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Face>());
-                foreach (GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.FaceIntersectEntry fi in entry)
+                facelist.Add(new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Face>());
+                foreach (GALDALOR.Commons.SurfaceGeometry.FaceIntersectEntry fi in entry)
                 {
-                    if (!facelist.Last<System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Face>>().Contains(fi.Face))
+                    if (!facelist.Last<System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Face>>().Contains(fi.Face))
                     {
-                        facelist.Last<System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Face>>().Add(fi.Face);
+                        facelist.Last<System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Face>>().Add(fi.Face);
                     }
                 }
             }
             return facelist;
         }
 
-        public static void IntersectPlaneSurfaces(GALDALOR.Commons.SurfaceGeometry.Model.Curve curve, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject plane, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject endPlane, int nInternalPoints, out GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListFaceIntersectEntry entryList)
+        public static void IntersectPlaneSurfaces(GALDALOR.Commons.SurfaceGeometry.Curve curve, GALDALOR.Commons.SurfaceGeometry.PlaneObject plane, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.PlaneObject endPlane, int nInternalPoints, out GALDALOR.Commons.SurfaceGeometry.ListFaceIntersectEntry entryList)
         {
             GALDALOR.Commons.SurfaceGeometry.IntersectHelper.IntersectPlaneSurfaces(curve, plane, surfaceList, sortBy, startPlane, endPlane, false, nInternalPoints, out entryList);
         }
@@ -231,11 +231,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// multi-curve path below. Errors are logged, entryList is reset, and the exception is
         /// rethrown.
         /// </summary>
-        public static void IntersectPlaneSurfaces(GALDALOR.Commons.SurfaceGeometry.Model.Curve curve, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject plane, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject endPlane, bool computeSurfaceNormals, int nInternalPoints, out GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListFaceIntersectEntry entryList)
+        public static void IntersectPlaneSurfaces(GALDALOR.Commons.SurfaceGeometry.Curve curve, GALDALOR.Commons.SurfaceGeometry.PlaneObject plane, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.PlaneObject endPlane, bool computeSurfaceNormals, int nInternalPoints, out GALDALOR.Commons.SurfaceGeometry.ListFaceIntersectEntry entryList)
         {
             try
             {
-                entryList = new GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListFaceIntersectEntry(curve);
+                entryList = new GALDALOR.Commons.SurfaceGeometry.ListFaceIntersectEntry(curve);
 
                 var options = new SurfaceIntersectionOptions()
                 {
@@ -245,11 +245,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
                 foreach (var surface in surfaceList)
                 {
-                    Model.PlaneObject planeObject = surface as Model.PlaneObject;
+                    PlaneObject planeObject = surface as PlaneObject;
                     if (!surface.IsOwner &&
                         (planeObject == null || planeObject.BoundaryCurve != null))
                     {
-                        var faceEntryList = surface.IntersectPlane(global::GALDALOR.Commons.SurfaceGeometry.Model.Curve.CreateIntersectionCurve(), plane,
+                        var faceEntryList = surface.IntersectPlane(global::GALDALOR.Commons.SurfaceGeometry.Curve.CreateIntersectionCurve(), plane,
                                                                    options,
                                                                    out bool radial, out bool touching);
                         entryList.AddRange(faceEntryList);
@@ -267,7 +267,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             catch (System.Exception error)
             {
                 GALDALOR.Commons.Plugin.Service.LogService.ErrorFormat("Exception in:{0} => {1}", MethodBase.GetCurrentMethod(), error);
-                entryList = new GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListFaceIntersectEntry();
+                entryList = new GALDALOR.Commons.SurfaceGeometry.ListFaceIntersectEntry();
                 throw;
             }
         }
@@ -278,12 +278,12 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// entries are grouped into sorted entry lists without building curves. Any exception is
         /// swallowed and null is returned, so callers must check for null.
         /// </summary>
-        private static GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListListFaceIntersectEntry IntersectPlaneSurfaces(string curveNameBase, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject plane, System.Collections.Generic.IEnumerable<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, bool computeSurfaceNormalVectors, int nInternalPoints, bool allowIntersectingOwnerSurfaces = false)
+        private static GALDALOR.Commons.SurfaceGeometry.ListListFaceIntersectEntry IntersectPlaneSurfaces(string curveNameBase, GALDALOR.Commons.SurfaceGeometry.PlaneObject plane, System.Collections.Generic.IEnumerable<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, bool computeSurfaceNormalVectors, int nInternalPoints, bool allowIntersectingOwnerSurfaces = false)
         {
             try
             {
-                var entryList = new GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListFaceIntersectEntry();
-                var listIntersectionsGlobal = new GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListListFaceIntersectEntry(null, curveNameBase);
+                var entryList = new GALDALOR.Commons.SurfaceGeometry.ListFaceIntersectEntry();
+                var listIntersectionsGlobal = new GALDALOR.Commons.SurfaceGeometry.ListListFaceIntersectEntry(null, curveNameBase);
 
                 var options = new SurfaceIntersectionOptions()
                 {
@@ -293,7 +293,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
                 foreach (var surface in surfaceList)
                 {
-                    Model.PlaneObject planeObject = surface as Model.PlaneObject;
+                    PlaneObject planeObject = surface as PlaneObject;
                     if((planeObject == null || planeObject.BoundaryCurve == null) &&
                         (!surface.IsOwner || allowIntersectingOwnerSurfaces))
                     {
@@ -308,7 +308,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     return listIntersectionsGlobal;
                 }
 
-                listIntersectionsGlobal = new GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListListFaceIntersectEntry(
+                listIntersectionsGlobal = new GALDALOR.Commons.SurfaceGeometry.ListListFaceIntersectEntry(
                     entryList, curveNameBase);
 
                 listIntersectionsGlobal.BuildEntryLists(sortBy, false);
@@ -322,7 +322,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         }
 
 
-        public static void IntersectPlaneSurfaces(string curveNameBase, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject plane, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject endPlane, int nInternalPoints, out GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListListFaceIntersectEntry listIntersectionsGlobal)
+        public static void IntersectPlaneSurfaces(string curveNameBase, GALDALOR.Commons.SurfaceGeometry.PlaneObject plane, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.PlaneObject startPlane, GALDALOR.Commons.SurfaceGeometry.PlaneObject endPlane, int nInternalPoints, out GALDALOR.Commons.SurfaceGeometry.ListListFaceIntersectEntry listIntersectionsGlobal)
         {
             try
             {
@@ -337,12 +337,12 @@ namespace GALDALOR.Commons.SurfaceGeometry
             catch (System.Exception error)
             {
                 GALDALOR.Commons.Plugin.Service.LogService.ErrorFormat("Exception in:{0} => {1}", MethodBase.GetCurrentMethod(), error);
-                listIntersectionsGlobal = new GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListListFaceIntersectEntry(new GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListFaceIntersectEntry(), curveNameBase);
+                listIntersectionsGlobal = new GALDALOR.Commons.SurfaceGeometry.ListListFaceIntersectEntry(new GALDALOR.Commons.SurfaceGeometry.ListFaceIntersectEntry(), curveNameBase);
                 throw;
             }
         }
 
-        public static void IntersectPlaneSurfaces(string curveNameBase, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject plane, System.Collections.Generic.IEnumerable<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.Model.Curve startCurve, GALDALOR.Commons.SurfaceGeometry.Model.Curve endCurve, int nInternalPoints, out GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListListFaceIntersectEntry listIntersectionsGlobal)
+        public static void IntersectPlaneSurfaces(string curveNameBase, GALDALOR.Commons.SurfaceGeometry.PlaneObject plane, System.Collections.Generic.IEnumerable<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.Curve startCurve, GALDALOR.Commons.SurfaceGeometry.Curve endCurve, int nInternalPoints, out GALDALOR.Commons.SurfaceGeometry.ListListFaceIntersectEntry listIntersectionsGlobal)
         {
             // The public wrapper always computes surface normals.
             IntersectPlaneSurfaces(curveNameBase, plane, surfaceList, sortBy, startCurve, endCurve, nInternalPoints, true, out listIntersectionsGlobal);
@@ -352,11 +352,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// computeSurfaceNormalVectors is ignored, and true is always passed. If the core step
         /// rethrows, the exception goes to the caller.
         /// </summary>
-        public static System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Curve> IntersectPlaneSurfaces(string curveNameBase, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject plane, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.Model.Curve startCurve, GALDALOR.Commons.SurfaceGeometry.Model.Curve endCurve, int nInternalPoints, bool computeSurfaceNormalVectors)
+        public static System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Curve> IntersectPlaneSurfaces(string curveNameBase, GALDALOR.Commons.SurfaceGeometry.PlaneObject plane, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.Curve startCurve, GALDALOR.Commons.SurfaceGeometry.Curve endCurve, int nInternalPoints, bool computeSurfaceNormalVectors)
         {
-            GALDALOR.Commons.SurfaceGeometry.IntersectHelper.IntersectPlaneSurfaces(curveNameBase, plane, surfaceList, sortBy, startCurve, endCurve, nInternalPoints, true, out GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListListFaceIntersectEntry listIntersectionsGlobal);
-            var retVal = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Curve>();
-            foreach (GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListFaceIntersectEntry entry in listIntersectionsGlobal)
+            GALDALOR.Commons.SurfaceGeometry.IntersectHelper.IntersectPlaneSurfaces(curveNameBase, plane, surfaceList, sortBy, startCurve, endCurve, nInternalPoints, true, out GALDALOR.Commons.SurfaceGeometry.ListListFaceIntersectEntry listIntersectionsGlobal);
+            var retVal = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Curve>();
+            foreach (GALDALOR.Commons.SurfaceGeometry.ListFaceIntersectEntry entry in listIntersectionsGlobal)
             {
                 entry.Curve.CreateCurveSegments();
                 retVal.Add(entry.Curve);
@@ -364,7 +364,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             return retVal;
         }
 
-        private static void IntersectPlaneSurfaces(string curveNameBase, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject plane, System.Collections.Generic.IEnumerable<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.Model.Curve startCurve, GALDALOR.Commons.SurfaceGeometry.Model.Curve endCurve, int nInternalPoints, bool computeSurfaceNormalVectors, out GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListListFaceIntersectEntry listIntersectionsGlobal)
+        private static void IntersectPlaneSurfaces(string curveNameBase, GALDALOR.Commons.SurfaceGeometry.PlaneObject plane, System.Collections.Generic.IEnumerable<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, GALDALOR.Commons.SurfaceGeometry.Curve startCurve, GALDALOR.Commons.SurfaceGeometry.Curve endCurve, int nInternalPoints, bool computeSurfaceNormalVectors, out GALDALOR.Commons.SurfaceGeometry.ListListFaceIntersectEntry listIntersectionsGlobal)
         {
             try
             {
@@ -379,23 +379,23 @@ namespace GALDALOR.Commons.SurfaceGeometry
             catch (System.Exception error)
             {
                 GALDALOR.Commons.Plugin.Service.LogService.ErrorFormat("Exception in:{0} => {1}", MethodBase.GetCurrentMethod(), error);
-                listIntersectionsGlobal = new GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListListFaceIntersectEntry(new GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListFaceIntersectEntry(), curveNameBase);
+                listIntersectionsGlobal = new GALDALOR.Commons.SurfaceGeometry.ListListFaceIntersectEntry(new GALDALOR.Commons.SurfaceGeometry.ListFaceIntersectEntry(), curveNameBase);
                 throw;
             }
         }
 
-        public static System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Curve> IntersectPlaneSurfacesSplitAtFunctionTypeChange(string curveNameBase, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject plane, System.Collections.Generic.IEnumerable<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, int numInternalPoints, out System.Collections.Generic.Dictionary<GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment, GALDALOR.Commons.SurfaceGeometry.Model.CurveSegmentSurfaceInfo> segments, out GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListListFaceIntersectEntry listIntersectionsGlobal)
+        public static System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Curve> IntersectPlaneSurfacesSplitAtFunctionTypeChange(string curveNameBase, GALDALOR.Commons.SurfaceGeometry.PlaneObject plane, System.Collections.Generic.IEnumerable<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion sortBy, int numInternalPoints, out System.Collections.Generic.Dictionary<GALDALOR.Commons.SurfaceGeometry.CurveSegment, GALDALOR.Commons.SurfaceGeometry.CurveSegmentSurfaceInfo> segments, out GALDALOR.Commons.SurfaceGeometry.ListListFaceIntersectEntry listIntersectionsGlobal)
         {
             try
             {
                 // The plane overload is used with null start and end planes, so the curves are
                 // unbounded.
                 IntersectPlaneSurfaces(curveNameBase, plane, surfaceList, sortBy, null, null, numInternalPoints, out listIntersectionsGlobal);
-                var retVal = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Curve>();
+                var retVal = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Curve>();
                 segments = new System.Collections.Generic.Dictionary<CurveSegment, CurveSegmentSurfaceInfo>();
                 if (listIntersectionsGlobal != null)
                 {
-                    foreach (Model.Intersection3D.ListFaceIntersectEntry entries in listIntersectionsGlobal)
+                    foreach (ListFaceIntersectEntry entries in listIntersectionsGlobal)
                     {
                         entries.Curve.CreateCurveSegments();
                         SplitCurveAtFunctionTypeChange(entries, segments);
@@ -417,15 +417,15 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// without a face takes the previous segment's info. Segments before the first tagged one
         /// are left out of the dictionary. Each segment may be added only once.
         /// </summary>
-        private static void SplitCurveAtFunctionTypeChange(Model.Intersection3D.ListFaceIntersectEntry entries, System.Collections.Generic.Dictionary<GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment, GALDALOR.Commons.SurfaceGeometry.Model.CurveSegmentSurfaceInfo> segments)
+        private static void SplitCurveAtFunctionTypeChange(ListFaceIntersectEntry entries, System.Collections.Generic.Dictionary<GALDALOR.Commons.SurfaceGeometry.CurveSegment, GALDALOR.Commons.SurfaceGeometry.CurveSegmentSurfaceInfo> segments)
         {
-            GALDALOR.Commons.SurfaceGeometry.Model.CurveSegmentSurfaceInfo previusSurfaceInfo = null;
+            GALDALOR.Commons.SurfaceGeometry.CurveSegmentSurfaceInfo previusSurfaceInfo = null;
             foreach (var segment in entries.Curve.Segments)
             {
-                GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.FaceIntersectEntry entry = entries.FindLastEntryAtPointInSortedEntryList(segment.StartPoint);
+                GALDALOR.Commons.SurfaceGeometry.FaceIntersectEntry entry = entries.FindLastEntryAtPointInSortedEntryList(segment.StartPoint);
                 if (entry?.Face?.Surface != null)
                 {
-                    var info = new GALDALOR.Commons.SurfaceGeometry.Model.CurveSegmentSurfaceInfo
+                    var info = new GALDALOR.Commons.SurfaceGeometry.CurveSegmentSurfaceInfo
                     {
                         FunctionType = entry.Face.Surface.FunctionType,
                         FunctionTypeLevel2 = entry.Face.Surface.FunctionTypeLevel2,
@@ -452,7 +452,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// cuts each section with plane 2. Returns null when plane 1 hits nothing, and an empty
         /// list when plane 2 misses every section.
         /// </summary>
-        public static System.Collections.Generic.List<System.Tuple<CurvePoint, Face>> IntersectSurfacesWithTwoPlanes_WithFaceInfo(System.Collections.Generic.IEnumerable<GALDALOR.Commons.SurfaceGeometry.Model.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject intersectionPlane1, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject intersectionPlane2)
+        public static System.Collections.Generic.List<System.Tuple<CurvePoint, Face>> IntersectSurfacesWithTwoPlanes_WithFaceInfo(System.Collections.Generic.IEnumerable<GALDALOR.Commons.SurfaceGeometry.Surface> surfaceList, GALDALOR.Commons.SurfaceGeometry.PlaneObject intersectionPlane1, GALDALOR.Commons.SurfaceGeometry.PlaneObject intersectionPlane2)
         {
             var listlistentry = GALDALOR.Commons.SurfaceGeometry.IntersectHelper.IntersectPlaneSurfaces("", intersectionPlane1, surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion.Undefined,
                                                                                                    false, 0, true);
@@ -460,8 +460,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
                 return null;
             }
-            var retVal = new System.Collections.Generic.List<System.Tuple<GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint, GALDALOR.Commons.SurfaceGeometry.Model.Face>>();
-            foreach (GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D.ListFaceIntersectEntry intersectionsLocal in listlistentry)
+            var retVal = new System.Collections.Generic.List<System.Tuple<GALDALOR.Commons.SurfaceGeometry.CurvePoint, GALDALOR.Commons.SurfaceGeometry.Face>>();
+            foreach (GALDALOR.Commons.SurfaceGeometry.ListFaceIntersectEntry intersectionsLocal in listlistentry)
             {
                 var planePoints = intersectionsLocal.IntersectEntriesPlane(intersectionPlane2);
                 if (planePoints?.Count > 0)
@@ -472,9 +472,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
             return retVal;
         }
 
-        public static System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint> IntersectSurfaceWithTwoPlanes(GALDALOR.Commons.SurfaceGeometry.Model.Surface surface, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject intersectionPlane1, GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject intersectionPlane2)
+        public static System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.CurvePoint> IntersectSurfaceWithTwoPlanes(GALDALOR.Commons.SurfaceGeometry.Surface surface, GALDALOR.Commons.SurfaceGeometry.PlaneObject intersectionPlane1, GALDALOR.Commons.SurfaceGeometry.PlaneObject intersectionPlane2)
         {
-            return GALDALOR.Commons.SurfaceGeometry.IntersectHelper.IntersectSurfacesWithTwoPlanes(new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.Surface> { surface }, intersectionPlane1, intersectionPlane2);
+            return GALDALOR.Commons.SurfaceGeometry.IntersectHelper.IntersectSurfacesWithTwoPlanes(new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Surface> { surface }, intersectionPlane1, intersectionPlane2);
         }
 
         /// <summary>
@@ -482,7 +482,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// are handled once. Values without hits are absent from the dictionary, not mapped to an
         /// empty list.
         /// </summary>
-        public static System.Collections.Generic.Dictionary<System.Double, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint>> GetPointsAlongSurfacePlaneIntersection(System.Collections.Generic.IEnumerable<Surface> surfaceList, Model.PlaneObject intersectionPlane1, EnumCoordinate intersectionAxis2, System.Collections.Generic.IEnumerable<double> intersectionValues2)
+        public static System.Collections.Generic.Dictionary<System.Double, System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.CurvePoint>> GetPointsAlongSurfacePlaneIntersection(System.Collections.Generic.IEnumerable<Surface> surfaceList, PlaneObject intersectionPlane1, EnumCoordinate intersectionAxis2, System.Collections.Generic.IEnumerable<double> intersectionValues2)
         {
             var entries = GALDALOR.Commons.SurfaceGeometry.IntersectHelper.IntersectPlaneSurfaces("", intersectionPlane1, surfaceList, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion.Undefined,
                                                                                                false,0);
@@ -493,9 +493,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 {
                     if (!retVal.ContainsKey(pos2))
                     {
-                        foreach (Model.Intersection3D.ListFaceIntersectEntry entry in entries)
+                        foreach (ListFaceIntersectEntry entry in entries)
                         {
-                            System.Collections.Generic.List<CurvePoint> points = entry.IntersectEntriesPlane(new GALDALOR.Commons.SurfaceGeometry.Model.PlaneObject(intersectionAxis2, pos2)).Select(a => a.Item1).ToList();
+                            System.Collections.Generic.List<CurvePoint> points = entry.IntersectEntriesPlane(new GALDALOR.Commons.SurfaceGeometry.PlaneObject(intersectionAxis2, pos2)).Select(a => a.Item1).ToList();
                             if ((points.Count > 0) && retVal.ContainsKey(pos2))
                             {
                                 retVal[pos2].AddRange(points);
@@ -1010,7 +1010,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// as the Jacobian columns, with the second column negated because v enters with a minus
         /// sign.
         /// </summary>
-        private static bool NewtonIteration2D(GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment2,
+        private static bool NewtonIteration2D(GALDALOR.Commons.SurfaceGeometry.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.CurveSegment segment2,
                                                       GALDALOR.Commons.SurfaceGeometry.EnumProjection intersectionSpace, 
                                                       System.Double xLow, System.Double xHigh,
                                                       System.Double yLow, System.Double yHigh, System.Double xStart, System.Double yStart, double tolSquared,
@@ -1128,7 +1128,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         }
 
 
-        public static bool NewtonIteration2DNew(GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment2,
+        public static bool NewtonIteration2DNew(GALDALOR.Commons.SurfaceGeometry.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.CurveSegment segment2,
                                                         GALDALOR.Commons.SurfaceGeometry.EnumProjection intersectionSpace,
                                                         double xLow, double xHigh,
                                                         double yLow, double yHigh, double xStart, double yStart, double tolSquared, out double rootX, out double rootY)
@@ -1200,7 +1200,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// within 2 degrees of parallel (tangential contact), and 3 for a point clamped to a
         /// segment end that joins another segment of the same curve (a possible solution).
         /// </summary>
-        private static int NewtonIteration2DShortestDistIn3D(GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment2,
+        private static int NewtonIteration2DShortestDistIn3D(GALDALOR.Commons.SurfaceGeometry.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.CurveSegment segment2,
                                                       System.Double xLow, System.Double xHigh, System.Double yLow, System.Double yHigh, System.Double xStart, System.Double yStart, double tolSquared, out System.Double rootX, out System.Double rootY)
         {
             rootX = 0;
@@ -1560,8 +1560,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// 7x7 grid, and finally the midpoints between the sorted roots found so far.
         /// </summary>
         public static bool FindRoots2DShortestDistIn3D(
-            GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment1,
-                GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment2,
+            GALDALOR.Commons.SurfaceGeometry.CurveSegment segment1,
+                GALDALOR.Commons.SurfaceGeometry.CurveSegment segment2,
                 double xLow, double xHigh,
                 double yLow, double yHigh,
                 double tolSquared, int solMax,
@@ -1687,7 +1687,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             return true;
         }
 
-        private static System.Tuple<System.Collections.Generic.List<double>, System.Collections.Generic.List<double>> TryFindIterationStartPointsFromSegmentsBoundingBoxOverlap(Model.CurveSegment segment1, Model.CurveSegment segment2)
+        private static System.Tuple<System.Collections.Generic.List<double>, System.Collections.Generic.List<double>> TryFindIterationStartPointsFromSegmentsBoundingBoxOverlap(CurveSegment segment1, CurveSegment segment2)
         {
             return segment1.GetCurvePointsNearOtherSegmentInsideBoundingBoxes(segment2, 0.100);
         }
@@ -1698,7 +1698,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// stops once solMax roots are collected. It returns true if any run converged, even when
         /// that root was a duplicate.
         /// </summary>
-        public static bool FindRoots2D(GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment2,
+        public static bool FindRoots2D(GALDALOR.Commons.SurfaceGeometry.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.CurveSegment segment2,
                                               GALDALOR.Commons.SurfaceGeometry.EnumProjection intersectionSpace, 
                                               System.Double xLow, System.Double xHigh, System.Double yLow, System.Double yHigh, double tolSquared, int solMax,
                                               out System.Collections.Generic.List<System.Double> rootsX, out System.Collections.Generic.List<System.Double> rootsY)
@@ -1753,7 +1753,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             return found;
         }
 
-        static private bool NewtonIteration2D(Model.CurveSegment segment1, Model.CurveSegment segment2,
+        static private bool NewtonIteration2D(CurveSegment segment1, CurveSegment segment2,
                                                      EnumProjection intersectionSpace, Double xLow, Double xHigh, Double yLow, Double yHigh, Double tolSquared,
                                                      System.Collections.Generic.List<Double> rootsX, System.Collections.Generic.List<Double> rootsY, Int32 i, Int32 j)
         {
@@ -1785,7 +1785,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             return false;
         }
 
-        private static bool NewtonIteration2DShortestDistIn3D(GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment2,
+        private static bool NewtonIteration2DShortestDistIn3D(GALDALOR.Commons.SurfaceGeometry.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.CurveSegment segment2,
                                                                 double xLow, double xHigh, double yLow, double yHigh, double tolSquared,
                                                                 System.Collections.Generic.List<Tuple<double, double>> roots, System.Collections.Generic.List<Tuple<double, double>> rootsTan, System.Collections.Generic.List<System.Tuple<double, double>> rootsEnds, Int32 i, Int32 j)
         {
@@ -1814,7 +1814,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             return found;
         }
 
-        private static bool NewtonIteration2DShortestDistIn3D(GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment2,
+        private static bool NewtonIteration2DShortestDistIn3D(GALDALOR.Commons.SurfaceGeometry.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.CurveSegment segment2,
                                                                 double xLow, double xHigh, double yLow, double yHigh,
                                                                 double tolSquared,
                                                                 double xStart, double yStart,
@@ -1842,7 +1842,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             return found;
         }
 
-        private static void NewtonIteration2DShortestDistIn3D(GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.Model.CurveSegment segment2,
+        private static void NewtonIteration2DShortestDistIn3D(GALDALOR.Commons.SurfaceGeometry.CurveSegment segment1, GALDALOR.Commons.SurfaceGeometry.CurveSegment segment2,
                                                               double xLow, double xHigh, double yLow, double yHigh,
                                                               double xStart, double yStart,
                                                               double tolSquared,
@@ -1916,23 +1916,23 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// Wraps p1 to p2 in a temporary two-point straight curve so the curve-curve intersector
         /// can be reused with 20 and Tolerance.Snap.
         /// </summary>
-        public static bool IntersectLineCurve(Point3D p1, Point3D p2, GALDALOR.Commons.SurfaceGeometry.Model.Curve curve, out System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint> roots)
+        public static bool IntersectLineCurve(Point3D p1, Point3D p2, GALDALOR.Commons.SurfaceGeometry.Curve curve, out System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.CurvePoint> roots)
         {
-            roots = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint>();
+            roots = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.CurvePoint>();
             if(curve == null)
             {
                 return false;
             }
 
-            var curveLine = new global::GALDALOR.Commons.SurfaceGeometry.Model.Curve()
+            var curveLine = new global::GALDALOR.Commons.SurfaceGeometry.Curve()
             {
                 Name = "tempStraightCurve",
                 CurvePlane = GALDALOR.Commons.SurfaceGeometry.EnumProjection.XYZ,
                 ProjectionPlane = GALDALOR.Commons.SurfaceGeometry.EnumProjection.XYZ
             };
 
-            curveLine.AddCurvePoint(new GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint(p1));
-            curveLine.AddCurvePoint(new GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint(p2));
+            curveLine.AddCurvePoint(new GALDALOR.Commons.SurfaceGeometry.CurvePoint(p1));
+            curveLine.AddCurvePoint(new GALDALOR.Commons.SurfaceGeometry.CurvePoint(p2));
             curveLine.CreateCurveSegments();
 
             roots = curveLine.IntersectCurveCurve(curve, 20, Tolerance.Snap);
@@ -1940,23 +1940,23 @@ namespace GALDALOR.Commons.SurfaceGeometry
             return roots.Count > 0;
         }
 
-        public static bool IntersectLinePlane(Point3D p1, Point3D p2, PlaneObject plane, out System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint> roots)
+        public static bool IntersectLinePlane(Point3D p1, Point3D p2, PlaneObject plane, out System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.CurvePoint> roots)
         {
-            roots = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint>();
+            roots = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceGeometry.CurvePoint>();
             if (plane == null)
             {
                 return false;
             }
 
-            var curveLine = new global::GALDALOR.Commons.SurfaceGeometry.Model.Curve()
+            var curveLine = new global::GALDALOR.Commons.SurfaceGeometry.Curve()
             {
                 Name = "tempStraightCurve",
                 CurvePlane = GALDALOR.Commons.SurfaceGeometry.EnumProjection.XYZ,
                 ProjectionPlane = GALDALOR.Commons.SurfaceGeometry.EnumProjection.XYZ
             };
 
-            curveLine.AddCurvePoint(new GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint(p1));
-            curveLine.AddCurvePoint(new GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint(p2));
+            curveLine.AddCurvePoint(new GALDALOR.Commons.SurfaceGeometry.CurvePoint(p1));
+            curveLine.AddCurvePoint(new GALDALOR.Commons.SurfaceGeometry.CurvePoint(p2));
             curveLine.CreateCurveSegments();
 
             roots = curveLine.Intersect(plane);
@@ -1964,7 +1964,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             return roots.Count > 0;
         }
 
-        public static bool IntersectLineEdge(Point3D p1, Point3D p2, Surfaces.Edge edge, out System.Collections.Generic.List<CurvePoint> roots)
+        public static bool IntersectLineEdge(Point3D p1, Point3D p2, Edge edge, out System.Collections.Generic.List<CurvePoint> roots)
         {
             roots = new System.Collections.Generic.List<CurvePoint>();
             if (edge == null)
@@ -1972,20 +1972,20 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 return false;
             }
 
-            var curveLine = new global::GALDALOR.Commons.SurfaceGeometry.Model.Curve()
+            var curveLine = new global::GALDALOR.Commons.SurfaceGeometry.Curve()
             {
                 Name = "tempStraightCurve",
                 CurvePlane = GALDALOR.Commons.SurfaceGeometry.EnumProjection.XYZ,
                 ProjectionPlane = GALDALOR.Commons.SurfaceGeometry.EnumProjection.XYZ
             };
 
-            curveLine.AddCurvePoint(new GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint(p1));
-            curveLine.AddCurvePoint(new GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint(p2));
+            curveLine.AddCurvePoint(new GALDALOR.Commons.SurfaceGeometry.CurvePoint(p1));
+            curveLine.AddCurvePoint(new GALDALOR.Commons.SurfaceGeometry.CurvePoint(p2));
             curveLine.CreateCurveSegments();
 
             foreach (var pos in edge.Intersect(curveLine, false, 20))
             {
-                roots.Add(new GALDALOR.Commons.SurfaceGeometry.Model.CurvePoint(pos));
+                roots.Add(new GALDALOR.Commons.SurfaceGeometry.CurvePoint(pos));
             }
 
             return roots.Count > 0;
@@ -2251,7 +2251,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             // Uses the formula x = (d1(n2×n3) + d2(n3×n1) + d3(n1×n2)) / det[n1 n2 n3], where di =
             // ni·pi. Only an exact zero determinant returns Point3D.Undefined.
-            double D = OBBEBEX.One.Geometry.Matrix3D.FromVectors(normalplane1, normalplane2, normalplane3).Determinant;
+            double D = OBBEBEX.One.Geometry.Matrix3D.FromVectorsAndOffset(normalplane1, normalplane2, normalplane3, new Vector3D(0, 0, 0)).Determinant;
 
             if (D == 0)
             {
@@ -2266,7 +2266,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             Vector3D v2 = Vector3D.CrossProduct(normalplane3, normalplane1) * d2;
             Vector3D v3 = Vector3D.CrossProduct(normalplane1, normalplane2) * d3;
 
-            return (Point3D)(v1 + v2 + v3) / D;
+            return (Point3D)((v1 + v2 + v3) / D);
         }
     }
 }

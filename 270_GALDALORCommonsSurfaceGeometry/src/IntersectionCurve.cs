@@ -54,7 +54,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         public void Intersect(bool useCopyOfIntersectionCurve = true)
         {
             //-- Get all intersection curves between two surfaces
-            Curve[] intCurves = Surface1.GetIntersectionCurves(Surface2, true);
+            List<Curve> intCurves = Surface1.GetIntersectionCurves(Surface2, true);
             foreach (Curve intCurve in intCurves)
             {
                 SetCurve(intCurve, useCopyOfIntersectionCurve);
@@ -83,8 +83,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
         public void SetCurveIfAlreadyDefined(bool useCopyOfIntersectionCurve = true)
         {
-            List<Curve> currentCurve;
-            if(!Surface1.IsIntersectionCurveAlreadyDefined(Surface2, out currentCurve))
+            List<Curve> currentCurve = null;
+            if(!Surface1.IsIntersectionCurveAlreadyDefined(Surface2, ref currentCurve))
                 return;
             foreach (var intCurve in currentCurve)
             {

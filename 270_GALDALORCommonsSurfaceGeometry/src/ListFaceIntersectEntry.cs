@@ -1,14 +1,7 @@
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.NauticusModel.CsisModel;
-using GALDALOR.NauticusModel.CsisModel.CoordinateGeometry;
-using GALDALOR.NauticusModel.CsisModel.FunctionsAndCombinations;
-using GALDALOR.NauticusModel.CsisModel.NURBS;
-using GALDALOR.NauticusModel.CsisModel.PluginInterfaces.FaceEditor;
-using GALDALOR.NauticusModel.CsisModel.SurfaceTrimming;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.NauticusModel.CsisModel.ThicknessSurvey;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -451,16 +444,16 @@ namespace GALDALOR.Commons.SurfaceGeometry
         static bool IsKnuckle(EdgeCurvePointEntry point)
         {
             // A point counts as a knuckle only when both its in and out angle codes are set.
-            return point.Point.AngleInCode!=EnumAngleCode.Undefined && point.Point.AngleOutCode != EnumAngleCode.Undefined;
+            return point.Point.AngleInCode!=EnumAngleCode.Slave && point.Point.AngleOutCode != EnumAngleCode.Slave;
         }
 
         static void SetKnuckle(EdgeCurvePointEntry point)
         {
-            if (point.Point.AngleInCode == EnumAngleCode.Undefined)
+            if (point.Point.AngleInCode == EnumAngleCode.Slave)
             {
                 point.Point.AngleInCode = EnumAngleCode.Free;
             }
-            if (point.Point.AngleOutCode == EnumAngleCode.Undefined)
+            if (point.Point.AngleOutCode == EnumAngleCode.Slave)
             {
                 point.Point.AngleOutCode = EnumAngleCode.Free;
             }
@@ -994,8 +987,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
             else
             {
-                var curvePointDistance = entry.EdgePoints[0].Point3D.DistanceTo(previousCurvePoint);
-                var lastPointDistance = entry.EdgePoints[entry.EdgePoints.Count - 1].Point3D.DistanceTo(previousCurvePoint);
+                var curvePointDistance = entry.EdgePoints[0].Point3D.DistanceTo(previousCurvePoint.Point3D);
+                var lastPointDistance = entry.EdgePoints[entry.EdgePoints.Count - 1].Point3D.DistanceTo(previousCurvePoint.Point3D);
                 if (lastPointDistance < curvePointDistance)
                 {
                     result = true;
@@ -1795,7 +1788,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
         }
 
-        public List<Tuple<CurvePoint, Face>> IntersectEntriesPlane(PlaneObject plane, int solMax, int solMaxPerEntry, bool addIntersectionPointToCurve, Edge edge)
+        public List<Tuple<CurvePoint, Face>> IntersectEntriesPlane(PlaneObject plane, int solMax = int.MaxValue, int solMaxPerEntry = int.MaxValue, bool addIntersectionPointToCurve = false, Edge edge = null)
         {
             var foundIntersectionPoints = new List<CurvePoint>();
             var result = new List<Tuple<CurvePoint, Face>>();

@@ -14,7 +14,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// Keeps a reference to the source list, not a copy; BuildEntryLists removes entries from
         /// it as they are placed into curves.
         /// </summary>
-        public ListListFaceIntersectEntry(ListFaceIntersectEntry entries, string name)
+        public ListListFaceIntersectEntry(ListFaceIntersectEntry entries, string name = null)
         {
             _entryList = entries;
             _baseName = name;
@@ -25,7 +25,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// and FindNext never see it again and the outer loop ends once the list is empty or
         /// nothing more is found.
         /// </summary>
-        public void BuildEntryLists(EnumSortCriterion sortBy, bool splitOnOverlap = false)
+        public void BuildEntryLists(EnumSortCriterion sortBy = EnumSortCriterion.Undefined, bool splitOnOverlap = false)
         {
             // Create curves for each continuous sub-sets
             _entryList.InitCurveBuilding();

@@ -27,6 +27,15 @@ namespace GALDALOR.Commons.SurfaceGeometry
 		public double OffsetY { get => matrix.OffsetY; set => matrix.OffsetY = value; }
 		public double OffsetZ { get => matrix.OffsetZ; set => matrix.OffsetZ = value; }
 
+		public double M11 => matrix.M11;
+		public double M12 => matrix.M12;
+		public double M13 => matrix.M13;
+		public double M21 => matrix.M21;
+		public double M22 => matrix.M22;
+		public double M23 => matrix.M23;
+
+		public void Invert() => matrix.Invert();
+
 		public Point3D Transform(Point3D p) => matrix.Transform(p);
 
 		public Vector3D Transform(Vector3D v) => matrix.Transform(v);

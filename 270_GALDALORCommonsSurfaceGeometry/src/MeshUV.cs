@@ -1,5 +1,4 @@
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Hull;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 
 

@@ -441,7 +441,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             foreach (CurvePoint point in points)
             {
                 if (point.ConnectionNodeSurfaceInfo != null &&
-                    point.ConnectionNodeSurfaceInfo.IntersectionAxis != EnumSnapPlane.None &&
+                    point.ConnectionNodeSurfaceInfo.IntersectionAxis != EnumSnapPlane.Undefined &&
                     point.ConnectionNodeSurfaceInfo.IntersectingSurfaces.Count > 0)
                 {
                     List<Surface> intersectingSurface = new List<Surface>();
@@ -464,7 +464,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                         point.ConnectionNodeSurfaceInfo.NearestAxis2, point.ConnectionNodeSurfaceInfo.NearestValue2);
                     startingBaseCurve.CreateCurveSegments();
                     EnumIntersectPlane startEndAxis = point.ConnectionNodeSurfaceInfo.IntersectionStartEndAxis;
-                    if (startEndAxis == EnumIntersectPlane.None)
+                    if (startEndAxis == EnumIntersectPlane.Undefined)
                     {
                         // If no start and end axis is given, the location axis is used.
                         startEndAxis = location.ToEnumIntersection();
@@ -535,7 +535,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 return null;
             if (Math.Abs(intValueStart - intValueEnd) > Tolerance.Snap1D)
             {
-                if (startEndPlane == EnumIntersectPlane.None ||
+                if (startEndPlane == EnumIntersectPlane.Undefined ||
                     Math.Abs(startValue - endValue) < Tolerance.Snap1D)
                     return null;
             }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 
@@ -90,6 +92,20 @@ namespace GALDALOR.Commons.SurfaceGeometry
         public override bool IntersectPlane(EnumIntersectPlane plane, double value, out List<double> tValues)
         {
             return IntersectPlane(plane, value, tStart, tEnd, out tValues);
+        }
+
+        /// <summary>
+        /// Box around points sampled at 20 equal steps of t, as IntersectPlane samples the curve.
+        /// </summary>
+        public override BoundingBox GetBoundingBox()
+        {
+            int numberOfSegments = 20;
+            var points = new List<Point3D>();
+            for (int i = 0; i <= numberOfSegments; i++)
+            {
+                points.Add(GetPoint3D(tStart + i * (tEnd - tStart) / numberOfSegments));
+            }
+            return new BoundingBox(points);
         }
     }
 }

@@ -4,14 +4,11 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading.Tasks;
-using Weldetec.Mathlib.Common;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Model.Utils;
 using GALDALOR.Commons.SurfaceGeometry.Extensions;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Commons.SurfaceGeometry.Model.Api;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {
@@ -27,7 +24,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 		{
 			// A degree of one processes the faces one at a time, so the patch edits below never
 			// run concurrently even though Parallel.ForEach is used.
-			Parallel.ForEach(_surface.Faces, new SurfaceGeometryParallelOptions(parallelDegree: 1),
+			Parallel.ForEach(_surface.Faces, new SurfaceGeometryParallelOptions(maxDegreeOfParallelism: 1),
 				face =>
 				{
 					if (facesAndCurvesToAdjust.ContainsKey(face))
@@ -81,7 +78,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 			ChainAndCleanupEdgesAndVertices(_surface);
 			// The second pass runs after chaining and uses the larger repair tolerance, also
 			// removing faces that are negligible at that scale.
-			HandleCollapsedFaces(out facesToChange, _repairNurbsTolerance, adjustWithinTolerance: true);//Larger tolerance to remove visually negligible faces
+			HandleCollapsedFaces(out facesToChange, _repairNurbsTolerance);//Larger tolerance to remove visually negligible faces
 			
 			_patchesToRemove.UnionWith(facesToChange.Select(f => f.Geometry).OfType<SurfaceTrimmedPatch>());
 			_surface.Vertices.RemoveUnreferencedVertices();
@@ -180,7 +177,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 						Point3DS p = trimCurve.CtrlPts[i];
 						// The first and last control points are skipped because a curve that only
 						// starts or ends on the seam does not cross it.
-						if ( dirUV == EnumUVCoordinate.KNOT_U
+						if ( dirUV == EnumUVCoordinate.U
 							? Math.Abs(p.X - surfacePatch.UMax) < Tolerance.Default || 
 							  Math.Abs(p.X - surfacePatch.UMin) < Tolerance.Default
 							: Math.Abs(p.Y - surfacePatch.VMax) < Tolerance.Default || 
@@ -197,7 +194,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 						continue;
 
 					List<double> splitPositions = new List<double>();
-					if (dirUV == EnumUVCoordinate.KNOT_U)
+					if (dirUV == EnumUVCoordinate.U)
 					{
 						trimCurve.IntersectU(surfacePatch.UMin, Tolerance.Default, out var iUMin);
 						trimCurve.IntersectU(surfacePatch.UMax, Tolerance.Default, out var iUMax);
@@ -297,7 +294,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 				var pointsBetweenSegmentsMin = new List<Point3DS>();
 				var pointsBetweenSegmentsMax = new List<Point3DS>();
 
-				if ( dirUV == EnumUVCoordinate.KNOT_U)
+				if ( dirUV == EnumUVCoordinate.U)
 				{
 					foreach (var kvp in curvesSplit)
 					{
@@ -369,7 +366,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 						AngleInCode = EnumAngleCode.Free, AngleOutCode = EnumAngleCode.Free,
 						SurfaceNormalIn = (Vector3DS)eval1Nrml, SurfaceNormalOut = (Vector3DS)eval1Nrml
 					};
-					string nameProp = dirUV == EnumUVCoordinate.KNOT_U ? "MinU" : "MinV";
+					string nameProp = dirUV == EnumUVCoordinate.U ? "MinU" : "MinV";
 					var minIsoCurveV = new Curve
 					{
 						Name = surfacePatch.Face.Name + "_IsoCurve" + nameProp + "_" + surface.Name,
@@ -408,7 +405,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 						AngleInCode = EnumAngleCode.Free, AngleOutCode = EnumAngleCode.Free,
 						SurfaceNormalIn = (Vector3DS)eval1Nrml, SurfaceNormalOut = (Vector3DS)eval1Nrml
 					};
-					string nameProp = dirUV == EnumUVCoordinate.KNOT_U ? "MaxU" : "MaxV";
+					string nameProp = dirUV == EnumUVCoordinate.U ? "MaxU" : "MaxV";
 					var maxIsoCurveV = new Curve
 					{
 						Name = surfacePatch.Face.Name + "_IsoCurve" + nameProp + "_" + surface.Name,
@@ -432,8 +429,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
 					
 					var splitMinIsoValues = new List<Tuple<double, List<CurveUV>>>();
 					// add points for possible split bounds position
-					var minPos = dirUV == EnumUVCoordinate.KNOT_U ? surfacePatch.UMin : surfacePatch.VMin;
-					var maxPos = dirUV == EnumUVCoordinate.KNOT_U ? surfacePatch.UMax : surfacePatch.VMax;
+					var minPos = dirUV == EnumUVCoordinate.U ? surfacePatch.UMin : surfacePatch.VMin;
+					var maxPos = dirUV == EnumUVCoordinate.U ? surfacePatch.UMax : surfacePatch.VMax;
 					int i = 0;
 					foreach (var tup in kvp.Value)
 					{
@@ -509,7 +506,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 				
 				var curvesInFace = patchToSplit.Face != null && facesAndCurves.TryGetValue( patchToSplit.Face, out List<CurveReference> curveList) ? curveList : new List<CurveReference>();
 
-				if ( direction == EnumUVCoordinate.KNOT_U)
+				if ( direction == EnumUVCoordinate.U)
 				{
 					var patchLengthU = Math.Abs(patchToSplit.UMax - patchToSplit.UMin);
 					// A patch shorter than Snap1D in this direction is not split at all.
@@ -566,7 +563,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
 				if (splits.Count == 1) //Split failed
 				{
-					if (direction == EnumUVCoordinate.KNOT_U)
+					if (direction == EnumUVCoordinate.U)
 						LogService.Warning(Constants.LogServiceModellingCategory, $"Error splitting NURBS surface at discontinuity U value {splitParameters[i]}");
 					else
 						LogService.Warning(Constants.LogServiceModellingCategory, $"Error splitting NURBS surface at discontinuity V value {splitParameters[i]}");

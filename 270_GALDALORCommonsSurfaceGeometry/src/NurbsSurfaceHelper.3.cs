@@ -1,13 +1,6 @@
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.DataStructures;
-using OBBEBEX.Sigma.Geometry.CurveMesh;
-using GALDALOR.Commons.Matrix;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.SurfaceGeometry.Evaluate.Curves;
-using GALDALOR.Commons.SurfaceGeometry.Evaluate.Vertices;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Commons.SurfaceGeometry.Helpers.Extensions;
-using GALDALOR.Commons.SurfaceGeometry.Messaging;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,15 +2,10 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using OBBEBEX.Commons.Mathematics;
+using GALDALOR.Commons.Mathematics;
 using OBBEBEX.One;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.GpRepairing;
-using OBBEBEX.One.Utilities;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
-using GALDALOR.Commons.SurfaceGeometry.CurveGenerator;
-using GALDALOR.Commons.SurfaceGeometry.Json;
-using GALDALOR.Commons.SurfaceGeometry.Types;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

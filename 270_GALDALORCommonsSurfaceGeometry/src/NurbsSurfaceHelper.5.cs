@@ -7,7 +7,7 @@ using Tuple = System.Tuple;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using System.Text.Json;
 using GALDALOR.Commons.SurfaceGeometryJson;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using System.Threading.Tasks;
 
 namespace GALDALOR.Commons.SurfaceGeometry
@@ -346,7 +346,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     {
                         // Vertices are removed only where the curve bends less than 10 degrees.
                         // Only curves that actually changed are chained.
-                        if (cRef.RemoveUnnecessaryVertexReferences(removeAllStraight: false, toleranceInDegree: 10))
+                        if (cRef.RemoveUnnecessaryVertexReferences(angleInsertVertex: 10))
                         {
                             chainedCurves.Add(cRef);
                         }
@@ -376,7 +376,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 {
                     if (cRef.VertexReferences.Count > 2)
                     {
-                        if (cRef.RemoveUnnecessaryVertexReferences(removeAllStraight: false, toleranceInDegree: 10))
+                        if (cRef.RemoveUnnecessaryVertexReferences(angleInsertVertex: 10))
                         {
                             chainedCurves.Add(cRef);
                         }
@@ -526,7 +526,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                                                 // The removed edge's curve is split between the
                                                 // saved end points. Each piece becomes a new curve
                                                 // that keeps the old OnBoundary flag.
-                                                edgeInDoubleCurveToCompare.Curve.Split(startPoint, endPoint, out _, out var newLineCurveList, standardSplit: true);
+                                                edgeInDoubleCurveToCompare.Curve.Split(startPoint, endPoint, out _, out var newLineCurveList);
                                                 
                                                 foreach (var newLineCurve in newLineCurveList)
                                                 {
@@ -848,7 +848,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             // Extra points are needed only for a linear (degree 1) default trim curve on a
             // non-planar patch, since straight UV segments bend in 3D.
-            return nUvCurve != null && patch != null && nUvCurve.CurveType == EnumCurveType.Default &&
+            return nUvCurve != null && patch != null && nUvCurve.CurveType == EnumUVCurveType.IsUV &&
                    nUvCurve.Degree == 1 && !patch.IsPlane;
         }
 

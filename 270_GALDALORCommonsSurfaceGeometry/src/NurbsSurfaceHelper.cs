@@ -3,22 +3,10 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using OBBEBEX.Commons.Mathematics;
+using GALDALOR.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.BoundaryRepresentationTopology;
-using GALDALOR.Commons.Enums;
-using GALDALOR.Commons.GeometryClipper;
-using GALDALOR.Commons.Interfaces;
-using GALDALOR.Commons.NurbsCurve;
-using GALDALOR.Commons.Points;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.SurfacePatch;
-using GALDALOR.Commons.VertexGraph;
-using GALDALOR.Nauticus.Hull.CrossSection.DataTypes;
-using OBBEBEX.One.Commons;
-using Kernel.Mathlib;
 using log4net;
-using NurbsCurve = OBBEBEX.One.Geometry.NurbsCurve;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

@@ -133,7 +133,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 // The root tolerance is a tenth of Snap, squared. For example, a Snap of 0.01
                 // gives 0.001 squared, which is 1e-6.
                 double is1 = Tolerance.Snap / 10;
-                if (IntersectHelper.FindRoots(DistanceSquaredFromPlaneSigned, tMin, tMax, is1 * is1, out List<double> roots, iterations: 20))
+                if (IntersectHelper.FindRoots(DistanceSquaredFromPlaneSigned, tMin, tMax, is1 * is1, out List<double> roots, numberOfSearchIntervals: 20))
                 {
                     foreach (double t2 in roots)
                     {

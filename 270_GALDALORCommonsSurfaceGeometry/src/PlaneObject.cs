@@ -170,7 +170,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                         var geometryPointsForEdge = new List<CurvePoint>();
                         // The interior points of the edge are added between the start and end
                         // points of each coedge, which keeps the boundary in loop order.
-                        coEdge.GetGeometry(geometryPointsForEdge, includeEndpoints: true, includeAdjacentDirections: true);
+                        coEdge.GetGeometry(geometryPointsForEdge, skipEndPoints: false);
                         curve.AddCurvePoints(geometryPointsForEdge);
                     }
 
@@ -859,7 +859,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // However it is possible for a boundary curve to intersect itself at a point as a crossing and at other instances only touch the curve.
             // We need to make sure that intersections that only touch the boundary do not count
             List<CurvePoint> nrOfIntersections = curve
-                .IntersectCurveCurve(this.BoundaryCurve, checkBoundingBoxFirst: false, 100, -1, Tolerance.Intersect, tol, false, true).Where(i =>
+                .IntersectCurveCurve(this.BoundaryCurve, useProjectionCurve: false, 100, -1, Tolerance.Intersect, tol, false, true).Where(i =>
                     this.IsCurveCrossingLineAtIntersectionPoint(i, this.BoundaryCurve, lineDir)).ToList();
 
             //Check that the curve is_just_ touching the surface by checking the curve is as least 10% of the surface width

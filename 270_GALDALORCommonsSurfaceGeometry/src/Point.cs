@@ -19,7 +19,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// </summary>
         private double x, y, z;
 
-        public Point3DS(double x, double y, double z)
+        public Point3DS(double x, double y, double z = 0)
         {
             this.x = x;
             this.y = y;

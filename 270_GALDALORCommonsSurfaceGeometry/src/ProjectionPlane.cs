@@ -1,6 +1,6 @@
 using System;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

@@ -29,9 +29,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
           if (pPoint.RoundRadius > 0)
             bRetVal = true;
-          if (pPoint.AngleInCode == EnumAngleCode.Unknown)
+          if (pPoint.AngleInCode == EnumAngleCode.Slave)
             pPoint.AngleInCode = EnumAngleCode.Free;
-          if (pPoint.AngleOutCode == EnumAngleCode.Unknown)
+          if (pPoint.AngleOutCode == EnumAngleCode.Slave)
             pPoint.AngleOutCode = EnumAngleCode.Free;
         }
         else if (pPoint.RoundTypeOut == EnumRoundCode.CArc && iP < nPoints - 1)

@@ -5,7 +5,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
     /// <summary>
     /// S Projection Helper
     /// </summary>
-    public class SProjectionHelper
+    public static class SProjectionHelper
     {
         #region Methods
 
@@ -89,7 +89,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// <returns>
         /// EnumEllipseType
         /// </returns>
-        public static EnumEllipseType ToEnumEllipseType(EnumProjection proj)
+        public static EnumEllipseType ToEnumEllipseType(this EnumProjection proj)
         {
             // Letter order is ignored, so XY and YX both give CircleArcXY. Single axes and other
             // values give Undefined.
@@ -119,7 +119,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// <returns>
         /// EnumIntersection
         /// </returns>
-        public static EnumIntersectPlane ToEnumIntersection(EnumProjection proj)
+        public static EnumIntersectPlane ToEnumIntersection(this EnumProjection proj)
         {
             // Only single-axis projections map. Planes such as XY give Undefined here, though
             // GetNormal maps them to their normal axis.
@@ -196,7 +196,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// </summary>
         /// <param name="proj">The proj.</param>
         /// <returns></returns>
-        public static EnumProjection ToEnumProjection(EnumIntersectPlane proj)
+        public static EnumProjection ToEnumProjection(this EnumIntersectPlane proj)
         {
             // This is the inverse of ToEnumIntersection(EnumProjection) for X, Y and Z. Anything
             // else gives Undefined.
@@ -331,7 +331,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// </summary>
         /// <param name="projection">The projection.</param>
         /// <returns></returns>
-        public static EnumProjection GetCurvePlaneFromLocation(EnumProjection projection)
+        public static EnumProjection GetCurvePlaneFromLocation(this EnumProjection projection)
         {
             // Always returns the letter-sorted plane, so
             // GetCurvePlaneFromLocation(GetLocationFromCurvePlane(ZY)) gives YZ, not ZY.

@@ -372,7 +372,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
         public void SortCurvePointsByLocation(ref List<IntersectionPointDataUV> points)
         {
-            points.StableSortList(this.PointsComparerByLocation);
+            GALDALOR.Commons.Plugin.Service.Helpers.ListSortHelper.StableSortList(ref points, this.PointsComparerByLocation);
         }
 
         /// <summary>

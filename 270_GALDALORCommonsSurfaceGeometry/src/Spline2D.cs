@@ -9,7 +9,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
     public class Spline2D
     {
         private EnumSplineType _splineType = EnumSplineType.Hermite;
-        private EnumEllipseType _ellipseType = EnumEllipseType.None;
+        private EnumEllipseType _ellipseType = EnumEllipseType.Undefined;
 
         // data points
         int _n;

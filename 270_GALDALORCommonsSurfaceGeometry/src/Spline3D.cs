@@ -1,5 +1,4 @@
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model;

@@ -5,7 +5,6 @@ namespace GALDALOR.Commons.SurfaceGeometry
     using OBBEBEX.One.Geometry;
     using GALDALOR.Commons.ModelCore;
     using System.Linq;
-    using GALDALOR.Commons.ModelCore.IO;
 
     [Serializable]
     public class SplineUV

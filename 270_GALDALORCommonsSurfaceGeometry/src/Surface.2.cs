@@ -7,16 +7,11 @@ using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.SurfaceGeometry.Core;
-using GALDALOR.Commons.SurfaceGeometry.DataAccess;
-using GALDALOR.Commons.SurfaceGeometry.Exchange;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
 using GALDALOR.Commons.SurfaceGeometryJson;
-using GALDALOR.Commons.SurfaceGeometryJson.SurfaceGeometryCodeGenModels;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using ErrorEventArgs = GALDALOR.Commons.SurfaceGeometry.Helpers.ErrorEventArgs;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {
@@ -166,7 +161,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// <returns>Cutting intersect curve</returns>
         public virtual ListListFaceIntersectEntry CreateSplitCurve(string baseName, PlaneObject plane, EnumSortCriterion sortCurvePointsBy)
         {
-            return CreateSplitCurve(baseName, plane, null, null, new SurfaceIntersectionOptions() { SortBy = sortCurvePointsBy });
+            return CreateSplitCurve(baseName, plane, (PlaneObject)null, null, new SurfaceIntersectionOptions() { SortBy = sortCurvePointsBy });
         }
         
         /// <summary>
@@ -183,7 +178,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // instead of this surface's own faces.
             if (SurfacesToCombine.Count > 1)
             {
-                IntersectHelper.IntersectPlaneSurfaces(baseName, plane, SurfacesToCombine.Select(x => x.ProducedSurface).ToList(), options.SortBy,startCurve, endCurve, logLevel: 2, out entryListList);
+                IntersectHelper.IntersectPlaneSurfaces(baseName, plane, SurfacesToCombine.Select(x => x.ProducedSurface).ToList(), options.SortBy,startCurve, endCurve, IntersectHelper.DefaultNumberOfInternalIntersectionPoints, out entryListList);
             }
             else
             {
@@ -208,7 +203,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             if (SurfacesToCombine.Count > 1)
             {
-                IntersectHelper.IntersectPlaneSurfaces(baseName, plane, SurfacesToCombine.Select(x => x.ProducedSurface).ToList(), options.SortBy, startPlane, endPlane, logLevel: 2, out entryListList);
+                IntersectHelper.IntersectPlaneSurfaces(baseName, plane, SurfacesToCombine.Select(x => x.ProducedSurface).ToList(), options.SortBy, startPlane, endPlane, IntersectHelper.DefaultNumberOfInternalIntersectionPoints, out entryListList);
             }
             else
             {

@@ -4,15 +4,8 @@ using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.SurfaceGeometry.GeometryClasses;
-using GALDALOR.Commons.SurfaceGeometry.Geometry_DotNet_JMK;
-using OBBEBEX.One.Geometry.Intersection;
-using OBBEBEX.One.Geometry.Evaluate;
-using GALDALOR.Commons.SurfaceGeometry.GeometryClasses.FaceIntersection;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using OBBEBEX.One.Commons.Mathematics.Numerics;
-using GALDALOR.Commons.SurfaceGeometry.Evaluation;
 #pragma warning disable 618
 
 namespace GALDALOR.Commons.SurfaceGeometry

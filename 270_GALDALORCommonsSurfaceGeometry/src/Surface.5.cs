@@ -2,13 +2,11 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
-using GALDALOR.SesamSurfaceGeometry.Model.Basic;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.SurfaceGeometry.Model.Basic;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {
@@ -263,7 +261,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         public ListListFaceIntersectEntry IntersectFacetSurfaceSurface(string curveBaseName,
             Surface intersectSurface,
             EnumSortCriterion sortBy,
-            bool intersectEntriesIfExisting,
+            bool intersectEntriesIfExisting = false,
             int nInternalPoints = -1,
             bool splitOnOverlap = false
             )

@@ -350,7 +350,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             return result;
         }
 
-        public bool IsPointWithinCurveLoop(Point3D point, List<Curve> boundaryLoop, bool acceptPointOnBoundaryLoop, PointObject onBoundaryEndPoint = null)
+        public bool IsPointWithinCurveLoop(Point3D point, List<Curve> boundaryLoop, bool acceptPointOnBoundaryLoop = false, PointObject onBoundaryEndPoint = null)
         {
             return IsPointWithinCurveLoop(point, boundaryLoop, acceptPointOnBoundaryLoop, out _, onBoundaryEndPoint);
         }

@@ -7,25 +7,9 @@ using System.Reflection;
 using System.Threading.Tasks;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Interfaces.Service;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.CsisTools.IIOwrap;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Objects;
-using GALDALOR.Commons.SurfaceGeometry.CurveIntersect;
-using GALDALOR.Commons.SurfaceGeometry.Core;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Hull.ModelControl.HullRepresentation.Json.MetaData;
-using GALDALOR.Hull.ModelControl.HullRepresentation.Json.Nauticus.Json;
-using GALDALOR.Nauticus.Hull.CsisModel.Csis32;
-using GALDALOR.Hull.ModelControl.HullRepresentation.Json;
-using GALDALOR.Hull.ModelControl.HullRepresentation.Json.Attributes;
-using GALDALOR.Nauticus.Hull.CsisModel.Json;
-using GALDALOR.Nauticus.Hull.CsisModel.Json.HullLineAttributes;
-using GALDALOR.Hull.ModelControl.HullRepresentation.Core.Objects;
-using GALDALOR.Hull.ModelControl.HullRepresentation.Json.Object;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Interface;
-using GALDALOR.Nauticus.Hull.CsisModel.Interface;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
 using Vector3D = OBBEBEX.One.Geometry.Vector3D;
 
@@ -1031,7 +1015,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         private bool TryShouldFlipLocalOutside2D(out bool shouldFlip)
         {
             shouldFlip = false;
-            if (!Faces.Any() || Outside2D == OutsideDirections2D.NOT_DEFINED)
+            if (!Faces.Any() || Outside2D == OutsideDirections2D.Undefined)
             {
                 return false;
             }

@@ -107,7 +107,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             _subFunctionTypes.Clear();
             foreach (var type in types)
             {
-                if (type != EnumSurfaceFunctionType.None)
+                if (type != EnumSurfaceFunctionType.UNDEFINED)
                 {
                     _subFunctionTypes.Add(type);
                 }
@@ -116,7 +116,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
         public void AddSubFunctionType(EnumSurfaceFunctionType type)
         {
-            if (type != EnumSurfaceFunctionType.None)
+            if (type != EnumSurfaceFunctionType.UNDEFINED)
             {
                 _subFunctionTypes.Add(type);
             }
@@ -125,7 +125,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         private void UpdateSubFunctionTypes()
         {
             _subFunctionTypes.Clear();
-            if (FunctionType != EnumSurfaceFunctionType.None)
+            if (FunctionType != EnumSurfaceFunctionType.UNDEFINED)
             {
                 _subFunctionTypes.Add(FunctionType);
             }
@@ -134,14 +134,14 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 List<Surface> surfacesToCombine = _surfacesToCombine.Select(s => s.Surface).ToList();
                 foreach (Surface surf in surfacesToCombine)
                 {
-                    if (surf.FunctionType != EnumSurfaceFunctionType.None)
+                    if (surf.FunctionType != EnumSurfaceFunctionType.UNDEFINED)
                     {
                         _subFunctionTypes.Add(surf.FunctionType);
                     }
 
                     foreach (var t in surf.SubFunctionTypes)
                     {
-                        if (t != EnumSurfaceFunctionType.None)
+                        if (t != EnumSurfaceFunctionType.UNDEFINED)
                         {
                             _subFunctionTypes.Add(t);
                         }
@@ -531,7 +531,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             // With no intersection search the curve is added directly, with no duplicate check
             // beyond identity and no vertex updates.
-            if (findIntersectingCurves == ImplicitIntersectionOptions.None)
+            if (findIntersectingCurves == ImplicitIntersectionOptions.DoNotFind)
             {
                 CurveReference cr = AddCurve(curve);
                 cr.OnBoundary = addToBoundary;
@@ -592,7 +592,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     {
                         continue;
                     }
-                    SurfaceHelper.PostProcessImplicitCurveIntersectionsAddPoints(newReference.Curve, cr.Curve, existingCurves, out _, out _, toleranceEndToEndPointDistance ?? Tolerance.Snap, modifyNewCurveOption, modifyExistingCurvesOption, addNewCurvePoint : true, addSharedCurvePoint : true);
+                    SurfaceHelper.PostProcessImplicitCurveIntersectionsAddPoints(newReference.Curve, cr.Curve, existingCurves, out _, out _, toleranceEndToEndPointDistance ?? Tolerance.Snap, modifyNewCurveOption, modifyExistingCurvesOption);
                 }
             }
             else if(findIntersections == ImplicitIntersectionOptions.FindExact)

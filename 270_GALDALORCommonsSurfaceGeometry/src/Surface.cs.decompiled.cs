@@ -8,17 +8,11 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Xml.Serialization;
 using System.Xml.XPath;
-using OBBEBEX.Commons.Mathematics;
+using GALDALOR.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
-using OBBEBEX.Sigma.ModelCore;
-using GALDALOR.Commons.DataFlowLibrary;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.SharedComponents;
-using GALDALOR.Commons.SolidModeling;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CsisModel.Body;
 using log4net;
 
 namespace GALDALOR.Commons.SurfaceGeometry;
@@ -76,7 +70,7 @@ public partial class Surface : ISurface
 			{
 				return new List<Curve>();
 			}
-			AddCurve(splitCurveTuple.Item1, options.FindIntersections, useIsolatedInAddCondition: false, null, options.ModifyExistingCurvesOption, options.ModifySplitCurvesOption, tolerance);
+			AddCurve(splitCurveTuple.Item1, options.FindIntersections, addToBoundary: false, null, options.ModifyExistingCurvesOption, options.ModifySplitCurvesOption, tolerance);
 			foreach (KeyValuePair<Curve, List<Curve>> oldCurvesAlongIntersection in oldCurvesAlongIntersections)
 			{
 				AddIntersectionReferencesOnSplitCurveToOtherSplitCurvesInSameProcess(oldCurvesAlongIntersection.Key, splitCurveTuple.Item1);
@@ -153,7 +147,7 @@ public partial class Surface : ISurface
 						if (!otherSplitCurvesInSameProcess.Contains(overlappingCurve.Curve) || candidate == splitCurveTuple.Item1)
 						{
 							intersectionCurveOk = true;
-							if (options.KeepExistingCurveOptions == KeepExistingCurveOptions.KeepOriginalCurves || options.KeepExistingCurveOptions == KeepExistingCurveOptions.KeepExistingCurveWhenEqualToOrCoveringNewCurve)
+							if (options.KeepExistingCurveOptions == KeepExistingCurveOptions.TryKeepExistingCurveAlways || options.KeepExistingCurveOptions == KeepExistingCurveOptions.KeepExistingCurveWhenEqualToOrCoveringNewCurve)
 							{
 								evaluatedCurves.AddRange(ReturnEvaluatedSplitCurve(overlappingCurve.Curve));
 							}
@@ -227,7 +221,7 @@ public partial class Surface : ISurface
 									// definedPointsOnly limits the split to the existing curve's
 									// two ends, which gives at most three pieces: before, along
 									// and after the existing curve.
-									List<Curve> newCurveSplits = curveToEvaluate.Split(new List<Point3D> { existingStart, existingEnd }, definedPointsOnly: true);
+									List<Curve> newCurveSplits = curveToEvaluate.Split(new List<Point3D> { existingStart, existingEnd });
 									if (curveToEvaluate == splitCurveTuple.Item1 && !evaluatedCurves.Contains(splitCurveTuple.Item1))
 									{
 										(otherSplitCurves ?? (otherSplitCurves = new List<Curve>())).Add(splitCurveTuple.Item1);

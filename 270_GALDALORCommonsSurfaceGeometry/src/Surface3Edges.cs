@@ -350,7 +350,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             Vector3D n = new Vector3D();
             bool isOnSpline = false;
-            double tolerance = OBBEBEX.One.Geometry.Tolerance.Snap;
+            double tolerance = Tolerance.Snap;
             double parameter_t;
             double v = -1;
             double u = -1;

@@ -5,13 +5,12 @@ using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using Weldetec;
-using OBBEBEX.Commons.Mathematics;
+using GALDALOR.Commons.Mathematics;
 using OBBEBEX.One;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
 using Vector3D = OBBEBEX.One.Geometry.Vector3D;
@@ -97,7 +96,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // is filled with the apex vertex repeated.
             EdgeMaxUDir = CreateDegeneratedEdge(vertexMinVDirMin);
             EdgeMaxUDir.GetMeshLineGeometry(meshUV.MeshLinesUDir[countMeshV - 1], vertexMinVDirMin, vertexMinVDirMin,
-                reverse: true);
+                bDirU: true);
             _edgeSplineMaxUDir.Set(EdgeMaxUDir);
 
             meshUV.Interpolate();

@@ -5,13 +5,12 @@ using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using Weldetec;
-using OBBEBEX.Commons.Mathematics;
+using GALDALOR.Commons.Mathematics;
 using OBBEBEX.One;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
 using Vector3D = OBBEBEX.One.Geometry.Vector3D;
@@ -157,11 +156,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             EdgeMinVDir.GetMeshLineGeometry(meshUV.MeshLinesVDir[0], vertexMinUDirMinVDir, vertexMinVDirMin);
             EdgeMaxUDir.GetMeshLineGeometry(meshUV.MeshLinesUDir[countMeshV - 1], vertexMinVDirMin, vertexMinVDirMax,
-                reverse: true);
+                bDirU: true);
 
             SurfacePatchMultiEdgeHelper.GetMeshPointsFromEdgeList(meshUV.MeshLinesVDir[CountU - 1], vertexMinUDirMin, EdgeList, false);
             EdgeMinUDir.GetMeshLineGeometry(meshUV.MeshLinesUDir[0], vertexMinUDirMinVDir, vertexMinUDirMin,
-                reverse: true);
+                bDirU: true);
             meshUV.UpdateDirectionVectors();
 
             _edgeSplineMinVDir.Set(EdgeMinVDir, vertexMinUDirMinVDir, vertexMinVDirMin);

@@ -3,7 +3,6 @@ namespace GALDALOR.Commons.SurfaceGeometry
     using OBBEBEX.One.Geometry;
     using GALDALOR.Commons.Plugin.Interfaces;
     using GALDALOR.Commons.RefGeometry;
-    using GALDALOR.Commons.SurfaceGeometry.Geometries;
     using GALDALOR.Commons.SurfaceGeometry.Model;
     using GALDALOR.Commons.SurfaceGeometry.NurbsLib;
     using System.Collections.Generic;

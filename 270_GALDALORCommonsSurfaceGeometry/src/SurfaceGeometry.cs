@@ -3,18 +3,11 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Text.Json.Serialization;
 using System.Text.RegularExpressions;
-using Weldetec.Mathlib.Common;
-using MELVENIX.Common.Mathlib.Log;
-using OBBEBEX.Commons.Exceptions;
-using OBBEBEX.Commons.Mathematics;
-using OBBEBEX.Commons.Mathematics.Transformationlib;
+using GALDALOR.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Commons.Plugin;
 using GALDALOR.Commons.Plugin.Scripting;
-using GALDALOR.Commons.RestrictedValidation;
-using GALDALOR.Commons.RestrictedValidation.ValidationRules;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
 
 namespace GALDALOR.Commons.SurfaceGeometry
@@ -387,7 +380,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         PLATFORM = 153,         //,    /* Platform deck in engine room */
         [Description("Wet deck, between multihulls")]
         [Group("Longitudinal")]
-        [Ruleset(rulesetFileName: "OBBEBEX_HSLC")]
+        [Ruleset(rulesetName: "OBBEBEX_HSLC")]
         WETDECK = 160,         //,    /* Wet deck, between multihulls */
         /// <summary>
         /// Members in the "Exclude" group are left out of groupings made by the Group attribute.
@@ -402,6 +395,29 @@ namespace GALDALOR.Commons.SurfaceGeometry
         [Description("Top Wing")]
         [Group("Exclude")]
         TOPWING = 10004,     /* Temporary panel for hull decomposition */
+        StringCourse,
+        Stringer,
+        Girder,
+        Pillar,
+        Bulkhead,
+        Bulwark,
+        Ramp,
+        Expansion,
+        DeckGeneral,
+        Tank,
+        LoadingPlatformContainer,
+        FrameNesting,
+        LongitudinalNesting,
+        TransomFrame,
+        StiffenedPanel,
+        MovableBallastTank,
+        WebFrame,
+        Frame,
+        HalfFrame,
+        CentreGirder,
+        SternFrame,
+        Floor,
+        Bracket
     }
 
     /// <summary>
@@ -461,6 +477,18 @@ namespace GALDALOR.Commons.SurfaceGeometry
         [Description("Girder flange")]
         [Group("Transverse, Longitudinal")]
         GIRDERFLG = 212,      //      /* Girder flange */
+        TypeI,
+        TypeII,
+        TypeIII,
+        TypeIV,
+        TypeV,
+        TypeVI,
+        TypeVII,
+        TypeVIII,
+        TypeIX,
+        TypeX,
+        TypeXI,
+        TypeXII
     }
 
     /// <summary>
@@ -559,7 +587,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
     {
         Undefined,
         Hermite,
-        Cubic
+        Cubic,
+        Parabolic
     }
 
     /// <summary>
@@ -616,7 +645,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
     {
         DefinitionPoint = 0,
         RoundPoint = 1,
-        KnucklePoint = 2
+        KnucklePoint = 2,
+        None = 3
     }
 
     #endregion
@@ -765,7 +795,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Interfaces
 
     public interface ILimit
     {
-        void SetRestriction(GeometryRestrictions restriction, EnumCoordinate plane);
+        void SetRestriction(GeometryRestrictions restriction, EnumCoordinate plane = EnumCoordinate.Undefined);
         void AddAdditionalRestriction(GeometryRestrictions restriction, EnumCoordinate plane);
         bool HasUndefinedRestriction();
     }
@@ -906,7 +936,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
         Inside,
         Outside,
         RightSide,
-        LeftSide
+        LeftSide,
+        BottomWellOnly,
+        TopWellOnly
     }
 
     public enum OutsideDirections2D

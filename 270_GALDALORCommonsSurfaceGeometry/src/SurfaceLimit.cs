@@ -400,7 +400,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             CombinedSurface = null;
         }
 
-        public void SetRestriction(GeometryRestrictions restriction, EnumCoordinate plane)
+        public void SetRestriction(GeometryRestrictions restriction, EnumCoordinate plane = EnumCoordinate.Undefined)
         {
             Restriction = restriction;
             RestrictionPlane = plane.ToEnumIntersectPlane();

@@ -5,8 +5,6 @@ using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Commons.SurfaceGeometry.Util;
-using GALDALOR.Commons.SurfaceGeometryJson.Json;
 using GALDALOR.Commons.Plugin.Interfaces;
 
 namespace GALDALOR.Commons.SurfaceGeometry
@@ -36,7 +34,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
                 foreach (var intersectionCurve in getLimitIntersectionCurves(limit).Where(c => c != null) )
                 {
-                    var crefs = Surface.GetCommonIntersectionReferences(currentLimitCurve, intersectionCurve, null);
+                    var crefs = GetCommonIntersectionReferences(currentLimitCurve, intersectionCurve, null);
                     // An intersection curve only counts when it shares an intersection reference
                     // with the current limit curve right at the connected point. Touching the
                     // curve somewhere else is not enough.
@@ -521,7 +519,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // A null transInfo also counts as a modification here. The later call to
             // TransformSurfaceLimit in CopyLimits does not check for null, so this method needs a
             // non-null transInfo whenever the copy has limits.
-            if (transInfo?.Modification != TransformationEnum.None)
+            if (transInfo?.Modification != EnumTransformationType.Undefined)
             {
                 ownerSurface = surfObjToCopy.OwnerSurface.CreateCopy(transInfo);
             }

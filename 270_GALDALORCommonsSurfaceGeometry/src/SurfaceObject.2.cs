@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using OBBEBEX.Commons.Mathematics;
+using GALDALOR.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model.ErrorHandling;

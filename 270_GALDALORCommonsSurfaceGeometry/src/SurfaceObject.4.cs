@@ -158,7 +158,7 @@ public partial class SurfaceObject : Surface
                 }
                 else
                 {
-                    intersectionPoints = curveReference.Curve.IntersectCurveCurve(limitCurve);
+                    intersectionPoints = curveReference.Curve.IntersectCurveCurve(limitCurve, 100);
                     allIntersectionPoints = intersectionPoints.Select(it => it).ToList();
                 }
                 
@@ -174,7 +174,7 @@ public partial class SurfaceObject : Surface
                     curveReference.Curve.IncludeInGraphics = true;
                     // Only the direct intersection points are referenced; the additional points
                     // only affect the count test above.
-                    this.AddReferenceToCommonIntersectionPoints(intersectionPoints, limitCurve, curveReference.Curve);
+                    AddReferenceToCommonIntersectionPoints(intersectionPoints, limitCurve, curveReference.Curve);
                 }
             }
         }
@@ -203,7 +203,7 @@ public partial class SurfaceObject : Surface
                     this.AddCurve(curveReference.Curve).OnBoundary = curveReference.OnBoundary;
                 curveReference.Curve.IncludeInGraphics = true;
                 foreach (Tuple<CurvePoint, Curve> tuple in intersectionPointTuples)
-                    this.AddReferenceToCommonIntersectionPoints([tuple.Item1], tuple.Item2, curveReference.Curve);
+                    AddReferenceToCommonIntersectionPoints([tuple.Item1], tuple.Item2, curveReference.Curve);
             }
         }
     }

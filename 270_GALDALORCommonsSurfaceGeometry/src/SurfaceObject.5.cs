@@ -314,7 +314,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                                 var commonPointsIncludingToleranced = GetCommonIntersectionReferences(curveA, curveB, 2 * Tolerance.BoundingBoxTightness);
                                 if (commonPointsIncludingToleranced.Count > 0)
                                 {
-                                    var commonPoints = this.GetCommonIntersectionReferences(curveA, curveB);
+                                    var commonPoints = GetCommonIntersectionReferences(curveA, curveB);
                                     // Only acts when the tolerance-widened match finds more common
                                     // points than the exact one, i.e. some pairs lie close
                                     // together but are not identical.

@@ -573,7 +573,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             // 3. Exit if all valid limit curves have two intersection points (isClosedLoop)
             // ^ isClosedLoop = firstIntersection point = lastIntersectionPoint for each limit
-            if (this.AllLimitCurvesHaveTwoIntersectionPoints(limitCurves))
+            if (AllLimitCurvesHaveTwoIntersectionPoints(limitCurves))
             {
                 this._hasClosedLimitLoop = true;
                 foreach (var limitCurve in limitCurves)
@@ -593,7 +593,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 {
                     if (limitCurveTuples.Any(limitCurveTuple => limitCurveTuple.Item2.IsCurveLimit() && limitCurveTuple.Item1.IntersectionReferences.Count < 2))
                     {
-                        if (this.TryCloseGapsToFreeEdgeCurveLimits(limitCurveTuples))
+                        if (TryCloseGapsToFreeEdgeCurveLimits(limitCurveTuples))
                         {
                             this._hasClosedLimitLoop = true;
                             foreach (var limitCurve in limitCurves)
@@ -665,7 +665,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             this.GetLooseIntersectionReferences(out limitCurvesToRemove, out intersectionReferencesToRemove, true, null);
 
-            return this.AllLimitCurvesHaveTwoIntersectionPoints(
+            return AllLimitCurvesHaveTwoIntersectionPoints(
                 this.GetLimitCurvesAsCurveList(), limitCurvesToRemove, intersectionReferencesToRemove);
         }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sesam.Commons.Geometry.Surface.Type.Nurbs;
 
 
 namespace GALDALOR.Commons.SurfaceGeometry
@@ -539,15 +538,13 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     PlaneObject plane;
                     if (CurveHasIntersectionEntries(curve1) && CanIntersectIntersectionEntriesAndCurvePlane(curve2, curve1, out plane))
                     {
-                        intersectionPoints = curve1.IntersectionEntries.IntersectEntriesPlanarCurve(plane, curve2, extendFactor: 1000,
-                            scalePlaneToIntersectCurves: true);
+                        intersectionPoints = curve1.IntersectionEntries.IntersectEntriesPlanarCurve(plane, curve2, solMax: 10, addIntersectionPointToCurve: false);
                     }
                     else
                     {
                         if (CurveHasIntersectionEntries(curve2) && CanIntersectIntersectionEntriesAndCurvePlane(curve1, curve2, out plane))
                         {
-                            intersectionPoints = curve2.IntersectionEntries.IntersectEntriesPlanarCurve(plane, curve1, extendFactor: 1000,
-                                scalePlaneToIntersectCurves: true);
+                            intersectionPoints = curve2.IntersectionEntries.IntersectEntriesPlanarCurve(plane, curve1, solMax: 10, addIntersectionPointToCurve: false);
                         }
                         
                         else
@@ -602,7 +599,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                             // Each curve keeps the original point if it already lies on it,
                             // otherwise uses its own nearest point, and the two curves are moved
                             // to meet there.
-                            curve1.MakeTwoCurvesIntersectingByNearestPoints(
+                            SurfaceHelper.MakeTwoCurvesIntersectingByNearestPoints(curve1,
                                 curve2, snapPoint1, snapPoint2, null, ModifyCurveOptions.ModifyIfPossibleAndSegmentIsCurved, ModifyCurveOptions.ModifyIfPossibleAndSegmentIsCurved);
                         }
                     }

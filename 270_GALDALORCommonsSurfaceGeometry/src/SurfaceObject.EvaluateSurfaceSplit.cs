@@ -70,7 +70,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             // Both the covering-keep option and KeepOriginalCurvesInOverlap count as keeping on
             // equality.
-            return KeepExistingCurveOptions == KeepExistingCurveOptions.KeepOriginalCurvesInOverlap ||
+            return KeepExistingCurveOptions == KeepExistingCurveOptions.TryKeepExistingCurveAlways ||
                     KeepExistingCurveOptions == KeepExistingCurveOptions.KeepExistingCurveWhenEqualToOrCoveringNewCurve;
         }
         /// <summary>
@@ -84,7 +84,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             // Keeping on partial overlap also needs AllowSplittingOfNewCurve, so the compartments
             // defaults, which always take the new curve, return false.
-            return KeepExistingCurveOptions == KeepExistingCurveOptions.KeepOriginalCurvesInOverlap &&
+            return KeepExistingCurveOptions == KeepExistingCurveOptions.TryKeepExistingCurveAlways &&
                     AllowSplittingOfNewCurve;
         }
         /// <summary>

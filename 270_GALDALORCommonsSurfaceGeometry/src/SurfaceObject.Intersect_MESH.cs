@@ -6,8 +6,6 @@ namespace GALDALOR.Commons.SurfaceGeometry
     using System.ComponentModel.Design;
     using System.IO.Compression;
     using System.Linq;
-    using GALDALOR.Commons.DataFlowLibrary;
-    using GALDALOR.Commons.PluginService;
     using GALDALOR.Commons.SurfaceGeometry.Helpers;
 
     public partial class SurfaceObject

@@ -7,14 +7,9 @@ using System.Threading.Tasks;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Commons.SurfaceGeometry.Intersections;
-using GALDALOR.Commons.SurfaceGeometry.Intersections.CurveIntersections;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.ErrorHandling;
-using GALDALOR.Commons.SurfaceGeometry.Model.GraphicsMesh;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
-using GALDALOR.Commons.SurfaceGeometry.Model.Queues;
-using GALDALOR.Commons.SurfaceGeometry.Operations;
 using log4net;
 using log4net.Repository.Hierarchy;
 
@@ -362,7 +357,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
       {
         Modification = EnumTransformationType.Translation,
         Axis = EnumIntersectPlane.Undefined,
-        TransformationVector = new GALDALOR.Commons.SurfaceGeometry.Model.Vector3DS(scaledVector.X, scaledVector.Y, scaledVector.Z)
+        TransformationVector = new Vector3DS(scaledVector.X, scaledVector.Y, scaledVector.Z)
       };
     }
 
@@ -470,7 +465,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         Faces.Remove(face);
         // An edge is removed only if none of its curve references lies on a kept face, so edges
         // shared with the kept region stay.
-        foreach (var edge in face.Edges.Where(e => e.CurveReference.CurveReferences.All(r => !regionWithPoint.Contains(r.Face))))
+        foreach (var edge in face.Edges.Where(e => e.CurveReference.Edges.SelectMany(ce => ce.Faces).All(f => !regionWithPoint.Contains(f))))
         {
           Edges.Remove(edge);
         }
@@ -506,7 +501,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
           var f = stack.Pop();
           region.Add(f);
-          foreach (var neigborFace in faces.Where(of => f.Edges.Any(e => e.CurveReference.CurveReferences.Any(r => r.Face == of))).ToList())
+          foreach (var neigborFace in faces.Where(of => f.Edges.Any(e => e.CurveReference.Edges.Any(ce => ce.Faces.Contains(of)))).ToList())
           {
             faces.Remove(neigborFace);
             stack.Push(neigborFace);

@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
+using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using OBBEBEX.Sigma.GeometryCore;
 
 namespace GALDALOR.Commons.SurfaceGeometry {
     /// <summary>

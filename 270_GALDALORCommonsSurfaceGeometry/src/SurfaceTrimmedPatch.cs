@@ -9,20 +9,14 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Commons.SurfaceGeometry.MeshStructure;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry.NurbsLib;
 using Projection2D = GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Projection2D;
 using Point2D = GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Point2D;
-using GALDALOR.Commons.SurfaceGeometry.Helpers.Tessellation;
-using GALDALOR.Commons.DataFlow.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.SurfaceGeometry.Helpers.Tessellation.NurbsCurveTessellation;
 
-using GALDALOR.Nauticus.Hull.SurfaceGeometry.HelperClasses;
-using GALDALOR.Commons.SurfaceGeometry.JsonSerialization;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

@@ -56,6 +56,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
         public static double Progress = 1e-13;
 
+        // How far apart two bounding boxes may be and still count as touching.
+        public static double BoundingBoxTightness = SnapPlateSeam;
+
         // Absolutely max size of a surface networks grid
         public static double MaxSize = 500;
 

@@ -176,7 +176,7 @@ public class TransferFunctionProjection2D : TransformFunctionUv3D
         Projection.SetProjection(uDirection, vDirection, localOrigin);
     }
 
-    public TransferFunctionProjection2D(Intersection2D.Projection2D proj)
+    public TransferFunctionProjection2D(Model.Intersection2D.Projection2D proj)
     {
         Projection = proj;
     }
@@ -185,7 +185,7 @@ public class TransferFunctionProjection2D : TransformFunctionUv3D
     /// Get-only with an initializer, so the constructors that call SetProjection configure this
     /// default instance.
     /// </summary>
-    public Intersection2D.Projection2D Projection { get; } = new Intersection2D.Projection2D();
+    public Model.Intersection2D.Projection2D Projection { get; } = new Model.Intersection2D.Projection2D();
 
     /// <summary>
     /// A plane surface qualifies only if it lies within 1 degree of parallel to the projection

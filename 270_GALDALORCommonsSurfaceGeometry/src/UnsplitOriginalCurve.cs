@@ -1,6 +1,4 @@
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.Json;
-using GALDALOR.Commons.Plugin.Interfaces.Evaluation;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

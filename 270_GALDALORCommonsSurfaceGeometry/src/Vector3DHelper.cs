@@ -11,6 +11,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
     /// </summary>
     public static class Vector3DHelper
     {
+
         #region Public Functions
         /// <summary>
         /// Interpolates between vectors p0 and p1 (from p0 to p1) a proportion f (between 0 and 1)
@@ -191,7 +192,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// <param name="v">Vector3D</param>
         /// <param name="plane">The projection plane</param>
         /// <returns>Returns double value between 0 - 2PI</returns>
-        public static double Angle2D(Vector3D v, EnumProjection plane)
+        public static double Angle2D(this Vector3D v, EnumProjection plane)
         {
             switch (plane)
             {
@@ -777,7 +778,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// <param name="v">The vector</param>
         /// <param name="maxAngleWithAxis">The angle between a given axis and the vector where accepting the axis at a given angle</param>
         /// <returns></returns>
-        public static List<AxisAndDirection> GetAxesClosestToVector(Vector3D v, double maxAngleWithAxis)
+        public static List<AxisAndDirection> GetAxesClosestToVector(Vector3D v, double maxAngleWithAxis = 45)
         {
             var axesWithAngles = new List<Tuple<EnumCoordinate, double, bool>>();
             // Angles are in degrees. Each axis is accepted in at most one sense: within

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Interfaces;
-using HullCrossSection.Geometry;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {

@@ -1,7 +1,5 @@
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Interfaces;
-using HullCrossSection.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,12 +1,10 @@
 using OBBEBEX.One.Geometry;
-using HullCrossSection.Geometry;
 using log4net;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
-using CurvePoint = GALDALOR.Nauticus.Hull.CrossSectionComponent.Interfaces.CurvePoint;
 using Vertex = GALDALOR.Commons.SurfaceGeometry.Vertex;
 
 namespace GALDALOR.Commons.SurfaceGeometry

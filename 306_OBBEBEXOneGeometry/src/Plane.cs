@@ -24,6 +24,15 @@ namespace OBBEBEX.One.Geometry
             Position = new Point3D(a * scale, b * scale, c * scale);
         }
 
+        /// <summary>The plane through three points; the normal is (p1 - p0) x (p2 - p0).</summary>
+        public Plane(Point3D p0, Point3D p1, Point3D p2)
+            : this(p0, Vector3D.CrossProduct(p1 - p0, p2 - p0))
+        {
+        }
+
+        /// <summary>A plane with an undefined position and a zero normal.</summary>
+        public static Plane Undefined => new Plane(Point3D.Undefined, new Vector3D(0, 0, 0));
+
         public Point3D Position { get; set; }
         public Vector3D Normal { get; set; }
 
@@ -49,6 +58,21 @@ namespace OBBEBEX.One.Geometry
         public bool IsPointInPlane(Point3D point, double tolerance)
         {
             return Math.Abs(DistanceTo(point)) <= tolerance;
+        }
+
+        /// <summary>
+        /// Where the line through p1 and p2 crosses the plane; Point3D.Undefined when the line
+        /// runs parallel to it.
+        /// </summary>
+        public Point3D LineIntersection(Point3D p1, Point3D p2)
+        {
+            Vector3D direction = p2 - p1;
+            double denominator = Vector3D.DotProduct(Normal, direction);
+            if (denominator == 0)
+            {
+                return Point3D.Undefined;
+            }
+            return p1 + (Vector3D.DotProduct(Normal, Position - p1) / denominator) * direction;
         }
 
         public Point3D GetProjectedPoint(Point3D point)

@@ -41,6 +41,14 @@ namespace QuantityTypes
             return result;
         }
 
+        /// <summary>
+        /// A plain number is a fraction of one (0.1 is 10 %).
+        /// </summary>
+        public static implicit operator Fraction(double value)
+        {
+            return new Fraction(value);
+        }
+
         public static Fraction operator *(double x, Fraction y)
         {
             return new Fraction(x * y.value);

@@ -16,6 +16,14 @@ namespace GALDALOR.Commons.Plugin.Service.Model
         {
         }
 
+        /// <summary>
+        /// A length given by its expression (for example "Fr(12)" or "D"), evaluated by the scripting service.
+        /// </summary>
+        public LengthParameter(string expression)
+        {
+            Expression = expression;
+        }
+
         public LengthParameter(ParameterServiceRegistration registerInServices)
             : base(registerInServices)
         {

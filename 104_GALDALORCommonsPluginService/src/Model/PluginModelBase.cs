@@ -52,6 +52,14 @@ namespace GALDALOR.Commons.Plugin.Service.Model
             GetDataFlowService()?.Register(group, ScriptableName, this);
         }
 
+        /// <summary>
+        /// The object holding this one in the model tree, or null for a root.
+        /// </summary>
+        public IRelationalObject GetParent()
+        {
+            return RelationalObjectExtensions.GetParent(this);
+        }
+
         public PluginWorkspace GetWorkspace()
         {
             return this as PluginWorkspace

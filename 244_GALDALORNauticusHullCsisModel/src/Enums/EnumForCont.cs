@@ -42,6 +42,8 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         /// Forward bulkhead of the machinery space.
         /// </summary>
         FwdBhdOfMachinerySpace = 2,
+        // Names the HSR FE load-condition commands (109) use, numbered on from the last code.
+        MidHold = 3
     }
 
     /// <summary>
@@ -419,6 +421,11 @@ public enum TargetCalculationPositionEnumHBM
         GenieCalc = 0,
         NhDefault = 1,
         Specified = 2,
+        // Names the HSR FE load-condition commands (109) use, numbered on from the last code.
+        AccInOrigo = 3,
+        AverageInTank = 4,
+        CalculateEarthQuakeLoadReferencePoint = 5,
+        CalculateFlameArrestorReferencePoint = 6
     }
 
     /// <summary>
@@ -564,7 +571,13 @@ public enum TargetCalculationPositionEnumHBM
         AftRegion = 2,
         ForwardRegion = 3,
         AftmostCargoHold = 4,
-        ForemostCargoHold = 5
+        ForemostCargoHold = 5,
+        // Names the HSR FE load-condition commands (109) use, numbered on from the last code.
+        MidHolds = 6,
+        FP_and_AP = 7,
+        AFTER = 8,
+        Uniform70 = 9,
+        Uniform90 = 10
     }
 
     /// <summary>
@@ -612,7 +625,22 @@ public enum TargetCalculationPositionEnumHBM
         DRAMG22H = 31,
         DRAMG3H = 32,
         DRAMG5H = 33,
-        DRAMG8H = 34
+        DRAMG8H = 34,
+        // Names the HSR FE load-condition commands (109) use, numbered on from the last code.
+        ExDeckLoad0 = 35,
+        ExDeckLoad15 = 36,
+        ExDeckLoad30 = 37,
+        ExDeckLoad45 = 38,
+        ExDeckLoad60 = 39,
+        ExDeckLoad75 = 40,
+        HbmTrimmingCondition1 = 41,
+        HbmTrimmingCondition2 = 42,
+        HbmHeavyBallast1 = 43,
+        HbmHeavyBallast2 = 44,
+        HbmBallastExchange1 = 45,
+        HbmBallastExchange2 = 46,
+        HbmReservedCondition = 47,
+        HbmUserDefined = 48
     }
     
     /// <summary>
@@ -639,7 +667,22 @@ public enum TargetCalculationPositionEnumHBM
         SpecialOperation_SD = 15,
         Overfilling = 16,
         // Analysis type of the GALRETO prescriptive load commands (259), numbered on from the last code.
-        emSpecialCase = 17
+        emSpecialCase = 17,
+        // Names the HSR FE load-condition commands (109) use, numbered on from the last code.
+        Tank_Test_Pressure_Overflow = 18,
+        LocalLoad = 19,
+        Special = 20,
+        MinimumBending = 21,
+        Steel_Loading = 22,
+        Steel_Unloading = 23,
+        Slack_Tanks = 24,
+        Loading_Condition_P0_Or_Port_Loading_Condition = 25,
+        Ballast_Voyage = 26,
+        Port_Loading_For_Non_Bulkcarriers = 27,
+        full = 28,
+        half = 29,
+        partiallyLoaded = 30,
+        sumArrivalDepHC = 31
     }
     
     /// <summary>
@@ -1312,7 +1355,10 @@ public enum TargetCalculationPositionEnumHBM
         FULLALT = 150,
         FULLASYMALT = 151,
         FullLoadAlternate = 152,
-        IntermediateRCond = 153
+        IntermediateRCond = 153,
+        // Names the HSR FE load-condition commands (109) use, numbered on from the last code.
+        BulkCargoHold = 154,
+        BulkCargoDoubleDensityHold = 155
 
     };
 

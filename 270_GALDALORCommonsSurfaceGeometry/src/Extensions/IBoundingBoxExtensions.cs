@@ -1,4 +1,3 @@
-using Weldetec.Mathlib.LinearAlgebra;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.SurfaceGeometry.Extensions;
@@ -10,7 +9,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Extensions
         public static EnumSymmetry GetSymmetryForMappingOfGeneralPanel3d(this IBoundingBox boundingBox)
         {
             // A null bounding box is treated as having no symmetry.
-            if (boundingBox == null) return EnumSymmetry.NoSymmetry;
+            if (boundingBox == null) return EnumSymmetry.N;
             var pntMin = boundingBox.MinPoint.Y;
 
             var pntMax = boundingBox.MaxPoint.Y;
@@ -20,16 +19,16 @@ namespace GALDALOR.Commons.SurfaceGeometry.Extensions
             {
                 if (pntMax < Tolerance.Snap1D)
                 {
-                    return EnumSymmetry.NoSymmetry; // not good
+                    return EnumSymmetry.N; // not good
                 }
-                return EnumSymmetry.PositiveYOnly;
+                return EnumSymmetry.P;
             }
             // The box lies entirely on the negative-Y side.
             if (pntMax < Tolerance.Snap1D)
             {
-                return EnumSymmetry.NegativeYOnly;
+                return EnumSymmetry.S;
             }
-            return EnumSymmetry.NoSymmetry;
+            return EnumSymmetry.N;
         }
     }
 }

@@ -3,11 +3,6 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using GALDALOR.Commons.SurfaceGeometry.MeshGenerator;
-    using Hull.CsisModel;
-    using static Common;
-    using GALDALOR.Commons.PluginInterfaces;
-    using GALDALOR.Nauticus.Hull.CrossSectionComponent;
     using Commons.SurfaceGeometryJson;
     using GALDALOR.Commons.RefGeometry;
     using Point3 = OBBEBEX.One.Geometry.Point3D;

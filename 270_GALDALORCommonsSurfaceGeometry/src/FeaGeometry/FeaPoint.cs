@@ -90,7 +90,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry
         /// KeepJsName preserves a name that other generated code may already reference while JsCode
         /// still reflects the new coordinates.
         /// </summary>
-        public void SetPoint3D(Point3D point, bool KeepJsName)
+        public void SetPoint3D(Point3D point, bool KeepJsName = false)
         {
             var oldName = JsName;
             this.Point3D = point;

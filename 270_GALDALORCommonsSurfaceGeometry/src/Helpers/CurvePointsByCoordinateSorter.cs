@@ -7,7 +7,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 {
 	public static class CurvePointsByCoordinateSorter
 	{
-		public static void Sort(EnumCoordinate sortCoordinate, List<CurvePoint> curvePoints, bool isAtStarboardSide)
+		public static void Sort(EnumCoordinate sortCoordinate, List<CurvePoint> curvePoints, bool isAtStarboardSide = false)
 		{
 			switch (sortCoordinate)
 			{

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.SurfaceGeometry.SurfacePatch;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 {
@@ -348,7 +347,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
         /// every curved face followed by three volume totals: tetrahedron sum, Heron-based and
         /// Z-sort. Numbers use the current culture's ToString format. comp must not be null.
         /// </summary>
-        public static string GetTrianglesOnCSV(RefGeometry.Compartment? comp)
+        public static string GetTrianglesOnCSV(Compartment? comp)
         {
             var sb = new System.Text.StringBuilder();
             // The counter is shared between the compartment line and the cells, so cells are

@@ -12,6 +12,29 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
     public static class ListExtensionsNEO
     {
         /// <summary>
+        /// Adds the 2D point unless the collection holds one within tolerance of it (default
+        /// Tolerance.Snap); true when it was added.
+        /// </summary>
+        public static bool AddIfValueNotExisting<T>(this ICollection<T> list, T point, double? tolerance = null) where T : IPoint2D
+        {
+            double tol = tolerance ?? Tolerance.Snap;
+            if (list.Any(p => p.DistanceToSquared(point) < tol * tol))
+            {
+                return false;
+            }
+            list.Add(point);
+            return true;
+        }
+
+        public static void AddIfValueNotExisting<T>(this ICollection<T> list, IEnumerable<T> points, double? tolerance = null) where T : IPoint2D
+        {
+            foreach (T point in points)
+            {
+                list.AddIfValueNotExisting(point, tolerance);
+            }
+        }
+
+        /// <summary>
         /// Returns true, if list contains value which distancesquare is smaller than Tolerance.SnapSquare
         /// </summary>
         public static bool ContainsValue(this List<CurvePoint> cpList, CurvePoint cp)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.SurfaceGeometry.Parserdata.Csis;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 {

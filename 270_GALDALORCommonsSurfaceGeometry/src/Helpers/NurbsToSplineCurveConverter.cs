@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Commons.SurfaceGeometry.Mathlib;
-using GALDALOR.Commons.SurfaceGeometry.Parserdata.Csis;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 {
@@ -24,12 +22,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
         /// </summary>
         public static List<CurvePoint> GetSplineDefinitionPointsFrom3DNurbsCurve(CurveUV nurbsCurve)
         {
-            return GetNurbsPointsFrom3DNurbsCurve(nurbsCurve).Select(x => new CurvePoint(x.Point) {AngleInCode = x.IsKnuckle ? EnumAngleCode.Knuckle : EnumAngleCode.Automatic, AngleOutCode = x.IsKnuckle ? EnumAngleCode.Knuckle : EnumAngleCode.Automatic}).ToList();
+            return GetNurbsPointsFrom3DNurbsCurve(nurbsCurve).Select(x => new CurvePoint(x.Point) {AngleInCode = x.IsKnuckle ? EnumAngleCode.Knuckle : EnumAngleCode.Free, AngleOutCode = x.IsKnuckle ? EnumAngleCode.Knuckle : EnumAngleCode.Free}).ToList();
         }
 
         public static List<CurvePoint> GetSplineDefinitionPointsFromUVNurbsCurve(CurveUV nurbsCurve)
         {
-            return GetNurbsPointsFromUVNurbsCurve(nurbsCurve).Select(x => new CurvePoint(x.Point) { AngleInCode = x.IsKnuckle ? EnumAngleCode.Knuckle : EnumAngleCode.Automatic, AngleOutCode = x.IsKnuckle ? EnumAngleCode.Knuckle : EnumAngleCode.Automatic }).ToList();
+            return GetNurbsPointsFromUVNurbsCurve(nurbsCurve).Select(x => new CurvePoint(x.Point) { AngleInCode = x.IsKnuckle ? EnumAngleCode.Knuckle : EnumAngleCode.Free, AngleOutCode = x.IsKnuckle ? EnumAngleCode.Knuckle : EnumAngleCode.Free }).ToList();
         }
 
         /// <summary>

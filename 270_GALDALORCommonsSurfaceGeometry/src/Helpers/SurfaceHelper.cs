@@ -12,10 +12,9 @@ using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.SurfaceGeometry.Model.SurfaceRepair.TopologyUVMap;
 using GALDALOR.Commons.SurfaceGeometry.RefGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Utils;
 using GALDALOR.Commons.ModelCore;
+using GALDALOR.Commons.ComponentModel;
 
 // ReSharper disable CompareOfFloatsByEqualityOperator
 
@@ -891,7 +890,13 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
         /// resolve shared vertices. onBoundary is set by that test when the point lies on the loop.
         /// It stays null on early exit.
         /// </summary>
-        public static bool IsPointOnFace(Point3D point, Face face, out Point3D? onBoundary)
+        /// <summary>True when the point lies on one of the faces.</summary>
+        internal static bool IsPointOnFacesOnSurface(Point3D point, IEnumerable<Face> faces)
+        {
+            return faces.Any(face => IsPointOnFace(point, face));
+        }
+
+        public static bool IsPointOnFace(this Point3D point, Face face, out Point3D? onBoundary)
         {
             onBoundary = null;
             // The bounding-box reject runs first because the loop test builds a full temporary
@@ -1796,7 +1801,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
             var tolerantDistance = 4E-2;
             exactIntersections = curveToLoopOn.FindNearestPointsCurveCurve(curveToFindClosestPoint, turnRate, iterations, tolerance, tolerantDistance, 
                 toleranceEndToEndPointDistance??Tolerance.Snap, out var nearestPoints, out var nearestPointsOtherCurve, out _,
-                removeSolutionsCloseToCurvePoints, loopCurvePointsListsToFindCommonPoints, clearIntersectionCurveReferences: false);
+                removeSolutionsCloseToCurvePoints, loopCurvePointsListsToFindCommonPoints);
             
             
             foreach (var pointOnCurve1 in exactIntersections)
@@ -1874,7 +1879,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
             var tolerantDistance = 1.5E-2;
             var exactIntersections = curveToLoopOn.FindNearestPointsCurveCurve(curveToFindClosestPoint, turnRate, iterations, tolerance, tolerantDistance, 
                 Tolerance.Snap, out var nearestPoints, out var nearestPointsOtherCurve, out _,
-                true, true, clearIntersectionCurveReferences: false);
+                true, true);
             
             foreach (var exactIntersection in exactIntersections)
             {
@@ -2321,7 +2326,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
             }
             else
             {
-                limit.SetRestriction(normalOfLimitDotdirectionInside > 0 ? GeometryRestrictions.InsideSurface : GeometryRestrictions.OutsideSurface);
+                limit.SetRestriction(normalOfLimitDotdirectionInside > 0 ? GeometryRestrictions.Inside : GeometryRestrictions.Outside);
             }
         }
 
@@ -2688,7 +2693,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 
                 // A start point with an explicit outgoing direction but no angle code is given
                 // VectorGiven, so the direction is kept when the pieces are merged.
-                if (pairToBeMerged[0].CurvePoints[0].AngleOutCode == EnumAngleCode.None)
+                if (pairToBeMerged[0].CurvePoints[0].AngleOutCode == EnumAngleCode.Slave)
                 {
                     if (pairToBeMerged[0].CurvePoints[0].DirectionOut != default(Vector3DS))
                     {
@@ -2696,7 +2701,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
                     }
                 }
 
-                if (pairToBeMerged[1].CurvePoints[0].AngleOutCode == EnumAngleCode.None)
+                if (pairToBeMerged[1].CurvePoints[0].AngleOutCode == EnumAngleCode.Slave)
                 {
                     if (pairToBeMerged[1].CurvePoints[0].DirectionOut != default(Vector3DS))
                     {
@@ -2742,7 +2747,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 
                 // It is reversed when needed so the split parameters relative to the original run
                 // in one fixed order.
-                if (newCurve.GetUnsplitOriginal().SplitStart.LessThan(newCurve.GetUnsplitOriginal().SplitEnd))
+                if (newCurve.GetUnsplitOriginal().SplitStart.LessThan(newCurve.GetUnsplitOriginal().SplitEnd, Tolerance.Default))
                 {
                     newCurve.Reverse(true);
                 }

@@ -169,27 +169,27 @@ public static class SurfaceHelperTiming
         AppendLine(sb, "    GetUVAtPoint (uv inversion)", uvInversionMs, _uvInversionCalls);
         AppendLine(sb, "    IsMeshChordWithinTolerance", chordValidationMs, _chordValidationCalls);
         AppendLine(sb, "    AddTrimCurveUvPointsAdaptive (incl. its uv inversions)", adaptiveMs, _adaptiveCalls);
-        sb.AppendLine(string.Create(CultureInfo.InvariantCulture, $"  uv cache: {_uvCacheHits} hits / {lookups} requests ({hitPercent:F1}% hit rate)"));
-        sb.AppendLine(string.Create(CultureInfo.InvariantCulture, $"  adaptive fallbacks: {_adaptiveFallbacks} (cheap straight-uv candidate rejected)"));
-        sb.AppendLine(string.Create(CultureInfo.InvariantCulture, $"  RefineTrimCurveUvInterval nodes: {_refineNodes}"));
+        sb.AppendLine(FormattableString.Invariant($"  uv cache: {_uvCacheHits} hits / {lookups} requests ({hitPercent:F1}% hit rate)"));
+        sb.AppendLine(FormattableString.Invariant($"  adaptive fallbacks: {_adaptiveFallbacks} (cheap straight-uv candidate rejected)"));
+        sb.AppendLine(FormattableString.Invariant($"  RefineTrimCurveUvInterval nodes: {_refineNodes}"));
         // Maxed-out segments are shown against the fallback count, because only segments that fell
         // back to refinement can exhaust it.
-        sb.AppendLine(string.Create(CultureInfo.InvariantCulture, $"  adaptive segments maxed out (depth/deltaT exhausted while over tol): {_adaptiveSegmentsMaxedOut} of {_adaptiveFallbacks}"));
-        sb.AppendLine(string.Create(CultureInfo.InvariantCulture, $"    refine stops: depth-exhausted {_refineDepthExhausted}, deltaT-exhausted {_refineDeltaTExhausted}"));
-        sb.AppendLine(string.Create(CultureInfo.InvariantCulture, $"  tiny adaptive segments (<{TinyEdgeLimit:G} model units in 3D): {_tinyEdgeSegments}"));
-        sb.AppendLine(string.Create(CultureInfo.InvariantCulture, $"  worst single segment refine nodes: {_maxRefineNodesInSegment}"));
-        sb.AppendLine(string.Create(CultureInfo.InvariantCulture, $"  diminishing-returns bails (degenerate region, refinement stopped early): {_diminishingReturnsBails}"));
-        sb.AppendLine(string.Create(CultureInfo.InvariantCulture, $"  time outside SetFaceGeometry (face grouping etc.): {outsideMs:F1} ms"));
-        sb.AppendLine(string.Create(CultureInfo.InvariantCulture, $"  approx. non-uv work inside SetFaceGeometry: {residualMs:F1} ms"));
+        sb.AppendLine(FormattableString.Invariant($"  adaptive segments maxed out (depth/deltaT exhausted while over tol): {_adaptiveSegmentsMaxedOut} of {_adaptiveFallbacks}"));
+        sb.AppendLine(FormattableString.Invariant($"    refine stops: depth-exhausted {_refineDepthExhausted}, deltaT-exhausted {_refineDeltaTExhausted}"));
+        sb.AppendLine(FormattableString.Invariant($"  tiny adaptive segments (<{TinyEdgeLimit:G} model units in 3D): {_tinyEdgeSegments}"));
+        sb.AppendLine(FormattableString.Invariant($"  worst single segment refine nodes: {_maxRefineNodesInSegment}"));
+        sb.AppendLine(FormattableString.Invariant($"  diminishing-returns bails (degenerate region, refinement stopped early): {_diminishingReturnsBails}"));
+        sb.AppendLine(FormattableString.Invariant($"  time outside SetFaceGeometry (face grouping etc.): {outsideMs:F1} ms"));
+        sb.AppendLine(FormattableString.Invariant($"  approx. non-uv work inside SetFaceGeometry: {residualMs:F1} ms"));
         // Both conditions guard the average; checking _uvInversionCalls alone already prevents a
         // division by zero.
         if (lookups > 0 && _uvInversionCalls > 0)
         {
-            sb.AppendLine(string.Create(CultureInfo.InvariantCulture, $"  avg per uv inversion: {(uvInversionMs / _uvInversionCalls):F3} ms"));
+            sb.AppendLine(FormattableString.Invariant($"  avg per uv inversion: {(uvInversionMs / _uvInversionCalls):F3} ms"));
         }
         if (setFaceGeometryMs > 0)
         {
-            sb.AppendLine(string.Create(CultureInfo.InvariantCulture, $"  uv inversion share of SetFaceGeometry: {(100.0 * uvInversionMs / setFaceGeometryMs):F1}%"));
+            sb.AppendLine(FormattableString.Invariant($"  uv inversion share of SetFaceGeometry: {(100.0 * uvInversionMs / setFaceGeometryMs):F1}%"));
         }
         return sb.ToString();
     }
@@ -200,7 +200,7 @@ public static class SurfaceHelperTiming
     {
         // The width specifiers keep the columns aligned across rows. A zero call count prints 0
         // ms/call instead of dividing by zero.
-        sb.AppendLine(string.Create(CultureInfo.InvariantCulture, $"{label,-58} {ms,10:F1} ms   {calls,8} calls   {(calls > 0 ? ms / calls : 0.0),8:F3} ms/call"));
+        sb.AppendLine(FormattableString.Invariant($"{label,-58} {ms,10:F1} ms   {calls,8} calls   {(calls > 0 ? ms / calls : 0.0),8:F3} ms/call"));
     }
 
     /// <summary>
@@ -218,7 +218,7 @@ public static class SurfaceHelperTiming
             // The lock serialises appends from threads in this process only; other processes
             // writing the same file are not coordinated.
             lock (ReportFileLock)
-                File.AppendAllText(ReportFilePath, string.Create(CultureInfo.InvariantCulture, $"--- {(DateTime.Now):yyyy-MM-dd HH:mm:ss.fff} ---{Environment.NewLine}{report}{Environment.NewLine}"));
+                File.AppendAllText(ReportFilePath, FormattableString.Invariant($"--- {(DateTime.Now):yyyy-MM-dd HH:mm:ss.fff} ---{Environment.NewLine}{report}{Environment.NewLine}"));
         }
         catch (IOException)
         {

@@ -1,4 +1,3 @@
-using GALDALOR.Commons.PluginInterfaces.Services;
 
 
 namespace GALDALOR.Commons.SurfaceGeometry.Model

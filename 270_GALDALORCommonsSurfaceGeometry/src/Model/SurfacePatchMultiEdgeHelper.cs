@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Weldetec.MathLib;
-using GALDALOR.Commons.SurfaceGeometry.Errors;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Model
 {

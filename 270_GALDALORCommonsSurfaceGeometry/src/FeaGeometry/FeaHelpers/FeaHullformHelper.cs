@@ -1,7 +1,5 @@
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.PhysicalHull;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Nauticus.Hull.CsisModel.Shape;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using Weldetec.Mathlib;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.RefGeometry.RefHelpers;
 
 namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
 {
@@ -1026,7 +1025,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
             var planeY = new PlaneObject(EnumCoordinate.Y, 0.0);
 
             // An edge lying in the Y = 0 plane always ends a face.
-            if (refEdge.Edges.First().IsInPlane(planeY, null) == EnumIntersection.ParallelIdentical)
+            if (refEdge.Edges.First().IsInPlane(planeY, null) == EnumGeometryObjectComparisonResults.Equal)
                 return true;
 
             if (refEdge.CoEdges.Count == 2)

@@ -506,7 +506,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.FaceFinder
 					        Vector3D derivedNormalDir =
 						        Vector3D.CrossProduct(cross,
 							        edgeToFaceFinderEdgeMap[crossProdRef.Key].GetEdgeDirectionFromVertex(Vertex));
-					        avg3 += derivedNormalDir;
+					        avg3 += (Vector3DS)derivedNormalDir;
 				        }
 			        }
 			        

@@ -4,11 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Serialization;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.GeometryObjects;
 using GALDALOR.Commons.Plugin.Interfaces.Intersection2D;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.RefGeometry;
-using Vertex = GALDALOR.Commons.RefGeometry.Vertex;
+using Vertex = GALDALOR.Commons.SurfaceGeometry.Vertex;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D
 {

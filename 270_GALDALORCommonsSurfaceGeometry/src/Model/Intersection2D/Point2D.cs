@@ -1,4 +1,4 @@
-using OBBEBEX.Commons.Mathematics;
+using GALDALOR.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.Plugin.Model;
@@ -30,6 +30,9 @@ public class Point2D : IPoint2D
 	public double X { get; set; }
 
 	public double Y { get; set; }
+
+	/// <summary>The point on the local plane, z = 0.</summary>
+	public Point3D Get3DPoint() => new Point3D(X, Y, 0.0);
 
 	public EditModeEnum EditableMode { get; set; }
 

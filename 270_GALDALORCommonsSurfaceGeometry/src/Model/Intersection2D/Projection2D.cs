@@ -5,7 +5,6 @@ using System.Linq;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using System.Text.Json.Serialization;
 using OBBEBEX.One.Geometry;
-using Json.Geometry;
 using System.Collections.Generic;
 
 /// <summary>

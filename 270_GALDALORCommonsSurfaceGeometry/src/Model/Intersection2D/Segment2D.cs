@@ -1,14 +1,12 @@
+using GALDALOR.Commons.Plugin.Interfaces;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces.Intersection2D;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
-using GALDALOR.Commons.SurfaceGeometry.OneWrapper.Extensions;
-using GALDALOR.Commons.SurfaceGeometry.Projection2D;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Serialization;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
-using Polynomial = GALDALOR.Commons.Plugin.Interfaces.Projection2D.Polynomial;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D

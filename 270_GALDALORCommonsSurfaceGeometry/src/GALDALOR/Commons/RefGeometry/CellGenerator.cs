@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using GALDALOR.Commons.GeometryService.Reference;
 using GALDALOR.Commons.Plugin.Service;
 using System.Threading.Tasks;
 using System.Xml.Serialization;

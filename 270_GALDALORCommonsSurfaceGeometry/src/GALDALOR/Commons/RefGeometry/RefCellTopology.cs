@@ -4,11 +4,9 @@ using System.Linq;
 using System.Threading;
 using OBBEBEX.One.Geometry;
 
-using GALDALOR.Commons.Plugin.Model.MathHelpers;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Util;
 
 namespace GALDALOR.Commons.RefGeometry
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Util;
 
 namespace GALDALOR.Commons.RefGeometry
 {
@@ -410,7 +409,7 @@ namespace GALDALOR.Commons.RefGeometry
     {
       // The end points passed are this co-edge's oriented start and end, so sampled points follow
       // the co-edge direction.
-      SurfaceEdge.GetGeometry(curvePoints, directionVectors, normalVectors, GetStartPoint(), GetEndPoint(), count, skipEndPoints, EvaluateCurveMaxAccError: true, useCurvePointsIfMany);
+      SurfaceEdge.GetGeometry(curvePoints, directionVectors, normalVectors, GetStartPoint(), GetEndPoint(), count, skipEndPoints, allowUseOfMeshPoints: true, useCurvePointsIfMany);
     }
 
     public override string ToString()

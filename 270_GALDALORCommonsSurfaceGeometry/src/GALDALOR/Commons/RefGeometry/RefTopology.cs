@@ -9,7 +9,6 @@ namespace GALDALOR.Commons.RefGeometry
 	using GALDALOR.Commons.Plugin.Service;
 	using GALDALOR.Commons.SurfaceGeometry;
 	using GALDALOR.Commons.SurfaceGeometry.Helpers;
-	using GALDALOR.Commons.SurfaceGeometry.Json.CrossSectionSplitUtility.Serialization;
 	using GALDALOR.Commons.SurfaceGeometry.Model;
 	using GALDALOR.Commons.SurfaceGeometry.Model.FaceFinder;
 	using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
@@ -21,7 +20,6 @@ namespace GALDALOR.Commons.RefGeometry
 	using System.Reflection;
 	using System.Runtime.CompilerServices;
 	using System.Threading.Tasks;
-	using Sigma.Core.Monitors;
 
 	#endregion
 
@@ -3390,7 +3388,7 @@ namespace GALDALOR.Commons.RefGeometry
 		/// <param name="intersectCurves">returns the found intersection curves</param>
 		public List<Face> Intersect(PlaneObject intersectionPlane, EnumSortCriterion sortCriterion, bool computeSurfaceNormals, out List<Curve> intersectCurves)
 		{
-			intersectCurves = IntersectHelper.IntersectPlaneSurfaces("", intersectionPlane, this.GeometryPart.Surfaces, sortCriterion, null, null, TroubleShootMonitorLevel.Normalprotocol, computeSurfaceNormals);
+			intersectCurves = IntersectHelper.IntersectPlaneSurfaces("", intersectionPlane, this.GeometryPart.Surfaces, sortCriterion, null, null, IntersectHelper.DefaultNumberOfInternalIntersectionPoints, computeSurfaceNormals);
 			var intersectionFaces = new HashSet<Face>();
 			foreach (var curve in intersectCurves)
 			{

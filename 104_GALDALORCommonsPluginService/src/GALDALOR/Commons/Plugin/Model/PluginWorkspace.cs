@@ -435,6 +435,69 @@ namespace GALDALOR.Commons.Plugin.Model
         {
         }
 
+        /// <summary>
+        /// A workspace used by one session at a time is the current user's.
+        /// </summary>
+        public bool IsCheckedOutToCurrentUser(out string owner)
+        {
+            owner = Environment.UserName;
+            return true;
+        }
+
+        /// <summary>
+        /// The items of a workspace used by one session belong to it: an item is checked out to the
+        /// current user, its owner, unless it names another owner.
+        /// </summary>
+        public bool IsCheckedOutToCurrentUser(IWorkspaceItem item, out string owner)
+        {
+            owner = (item as IMultiUserItem)?.Owner;
+            if (string.IsNullOrEmpty(owner))
+            {
+                owner = Environment.UserName;
+            }
+            return owner == Environment.UserName;
+        }
+
+        /// <summary>
+        /// The last entry of the item's history (who, and what), or empty when it has none.
+        /// </summary>
+        public string LastHistoryInfo(IWorkspaceItem item)
+        {
+            var last = (item as IMultiUserItem)?.HistoryLocalCopy.LastOrDefault();
+            return last == null ? "" : $"{last.Signature}: {last.Description}";
+        }
+
+        /// <summary>
+        /// The groups of files shared between the workspaces of the vessel, with the items stored in each.
+        /// </summary>
+        public List<SharedStorageGroup> SharedStorageGroups { get; } = new List<SharedStorageGroup>();
+
+        /// <summary>
+        /// Files the item under the named shared group (for example "ShipData") and its file.
+        /// </summary>
+        public void AddToSharedStorageGroup(string groupName, string fileName, IWorkspaceItem item, bool notifyStorageItemChanged = true)
+        {
+            var group = SharedStorageGroups.FirstOrDefault(g => g.Name == groupName);
+            if (group == null)
+            {
+                SharedStorageGroups.Add(group = new SharedStorageGroup { Name = groupName });
+            }
+            var file = group.StorageItems.FirstOrDefault(s => s.FileName == fileName);
+            if (file == null)
+            {
+                group.StorageItems.Add(file = new StorageItemEntry { FileName = fileName, NotifyStorageItemChanged = notifyStorageItemChanged });
+            }
+            file.WorkspaceItemEntries.Add(new WorkspaceItemEntry { ScriptableName = item.ScriptableName, WorkspaceItem = item });
+        }
+
+        /// <summary>
+        /// The box around the workspace's geometry, from the global geometry service.
+        /// </summary>
+        public IBoundingBox GetBoundingBox()
+        {
+            return _geometryAndRoomsService?.GetBoundingBox();
+        }
+
         #endregion
 
         #region Messages

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
 
@@ -36,6 +37,14 @@ namespace GALDALOR.Commons.Plugin.Model
                 return Tuple.Create(x, facade);
             })
             .Where(t => t.Item2 != null);
+
+        /// <summary>
+        /// The descendants of the given type; no item of the workspace is excluded from the search.
+        /// </summary>
+        public static IEnumerable<T> GetDescendants<T>(this PluginWorkspace source, bool ignoreExcludedItems) where T : IRelationalObject
+        {
+            return source.GetDescendants<T>();
+        }
 
     }
 

@@ -168,6 +168,15 @@ namespace GALDALOR.Nauticus.Hull.Basis
         SBALLAST = 141,
         DBALLAST = 142,
         FUELOIL = 143,
-        FuelTank = 144
+        FuelTank = 144,
+        // Names the HSR FE load-condition commands (109) use, numbered on from the last code.
+        COMPTYPE_SLOPTK = 145,
+        COMPTYPE_FORCASTLETANK = 146,
+        COMPTYPE_SETTLINGTK = 147,
+        COMPTYPE_ACCESSENCE = 148,
+        COMP_TYPE_CSR_NONCARGOORWATERBALLAST = 149,
+        Tank_CargoSlops = 150,
+        CruciformArea = 151,
+        Bulkhead = 152
     };
 }
