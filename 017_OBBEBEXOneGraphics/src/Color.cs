@@ -7,7 +7,7 @@ namespace OBBEBEX.One.Graphics
     /// </summary>
     public struct Color : IEquatable<Color>
     {
-        private Color(byte a, byte r, byte g, byte b)
+        public Color(byte a, byte r, byte g, byte b)
         {
             this.A = a;
             this.R = r;
@@ -31,6 +31,26 @@ namespace OBBEBEX.One.Graphics
         public static Color FromArgb(byte a, byte r, byte g, byte b)
         {
             return new Color(a, r, g, b);
+        }
+
+        /// <summary>
+        /// Reads "#AARRGGBB" or "#RRGGBB" (opaque), the leading # optional.
+        /// </summary>
+        public static Color Parse(string value)
+        {
+            var hex = value.Trim().TrimStart('#');
+            if (hex.Length == 6)
+            {
+                hex = "FF" + hex;
+            }
+
+            if (hex.Length != 8)
+            {
+                throw new FormatException("Not a color: " + value);
+            }
+
+            var argb = uint.Parse(hex, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture);
+            return new Color((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb);
         }
 
         public bool Equals(Color other)

@@ -24,6 +24,11 @@ namespace OBBEBEX.One.Graphics
         public bool IsSelectable { get; set; } = true;
 
         /// <summary>
+        /// Whether the model counts when the view fits its bounds (marks and labels beside the model do not).
+        /// </summary>
+        public bool IncludeInBounds { get; set; } = true;
+
+        /// <summary>
         /// The composite model this model was added to; null for a root.
         /// </summary>
         public CompositeModel Parent { get; internal set; }
@@ -32,6 +37,30 @@ namespace OBBEBEX.One.Graphics
         /// Free data of the caller, such as the id of the object the model shows.
         /// </summary>
         public object Tag { get; set; }
+
+        /// <summary>
+        /// Name of the model, for the caller.
+        /// </summary>
+        public string Name { get; set; }
+
+        private bool isVisible = true;
+
+        /// <summary>
+        /// Whether the model is drawn.
+        /// </summary>
+        public bool IsVisible
+        {
+            get { return this.isVisible; }
+            set { this.SetValue(ref this.isVisible, value, nameof(this.IsVisible)); }
+        }
+
+        /// <summary>
+        /// The box around the points of the model; Empty when it has none.
+        /// </summary>
+        public virtual Rect3D GetBounds()
+        {
+            return Rect3D.Empty;
+        }
 
         private Matrix3D transform = Matrix3D.Identity;
 
@@ -122,11 +151,30 @@ namespace OBBEBEX.One.Graphics
 
         public IEnumerable<Model> Children => this.children;
 
+        public override Rect3D GetBounds()
+        {
+            var bounds = Rect3D.Empty;
+            foreach (var child in this.children)
+            {
+                Rect3D.Union(ref bounds, child.GetBounds());
+            }
+
+            return bounds;
+        }
+
         public void Add(Model model)
         {
             ((ICompositeModelImplementor)this.Implementor).Add(model);
             this.children.Add(model);
             model.Parent = this;
+        }
+
+        public void AddRange(IEnumerable<Model> models)
+        {
+            foreach (var model in models)
+            {
+                this.Add(model);
+            }
         }
 
         public void Remove(Model model)
@@ -136,6 +184,44 @@ namespace OBBEBEX.One.Graphics
                 model.Parent = null;
                 ((ICompositeModelImplementor)this.Implementor).Clear();
                 this.children.ForEach(((ICompositeModelImplementor)this.Implementor).Add);
+            }
+        }
+
+        /// <summary>
+        /// Makes the model and all models below it selectable or not.
+        /// </summary>
+        public void SetSelectabilityIncludingChildren(bool isSelectable)
+        {
+            this.IsSelectable = isSelectable;
+            foreach (var child in this.children)
+            {
+                if (child is CompositeModel composite)
+                {
+                    composite.SetSelectabilityIncludingChildren(isSelectable);
+                }
+                else
+                {
+                    child.IsSelectable = isSelectable;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows or hides the model and all models below it.
+        /// </summary>
+        public void SetVisibilityIncludingChildren(bool isVisible)
+        {
+            this.IsVisible = isVisible;
+            foreach (var child in this.children)
+            {
+                if (child is CompositeModel composite)
+                {
+                    composite.SetVisibilityIncludingChildren(isVisible);
+                }
+                else
+                {
+                    child.IsVisible = isVisible;
+                }
             }
         }
 

@@ -133,6 +133,20 @@ namespace OBBEBEX.One.Graphics
             }
         }
 
+        /// <summary>
+        /// Adds the segments joining each point to the next (open polyline).
+        /// </summary>
+        public void AddPolyline(IList<Point3D> points)
+        {
+            var first = this.positions.Count;
+            this.positions.AddRange(points);
+            for (var i = 0; i + 1 < points.Count; i++)
+            {
+                this.indices.Add(first + i);
+                this.indices.Add(first + i + 1);
+            }
+        }
+
         public LineGeometry ToLineGeometry(IGraphicsFactory factory)
         {
             return new LineGeometry(factory)
@@ -176,6 +190,17 @@ namespace OBBEBEX.One.Graphics
         {
             get { return this.backMaterial; }
             set { this.SetValue(ref this.backMaterial, value, nameof(this.BackMaterial)); }
+        }
+
+        public override Rect3D GetBounds()
+        {
+            var bounds = Rect3D.Empty;
+            foreach (var point in this.geometry?.Vertices?.Positions ?? new Point3D[0])
+            {
+                Rect3D.Union(ref bounds, point);
+            }
+
+            return bounds;
         }
 
         /// <summary>

@@ -36,5 +36,34 @@ namespace OBBEBEX.One.Graphics
         public static readonly Color Undefined = default(Color);
 
         public static readonly Color White = Color.FromArgb(255, 255, 255, 255);
+
+        /// <summary>
+        /// Chosen by the view: stands for a colour the renderer picks (for example one contrasting with the background).
+        /// </summary>
+        public static readonly Color Automatic = Color.FromArgb(0, 0, 0, 1);
+
+        public static readonly Color BurlyWood = Color.FromArgb(255, 222, 184, 135);
+        public static readonly Color CadetBlue = Color.FromArgb(255, 95, 158, 160);
+        public static readonly Color Coral = Color.FromArgb(255, 255, 127, 80);
+        public static readonly Color DarkGray = Color.FromArgb(255, 169, 169, 169);
+        public static readonly Color DarkOliveGreen = Color.FromArgb(255, 85, 107, 47);
+        public static readonly Color DarkOrange = Color.FromArgb(255, 255, 140, 0);
+        public static readonly Color Gray = Color.FromArgb(255, 128, 128, 128);
+        public static readonly Color IndianRed = Color.FromArgb(255, 205, 92, 92);
+        public static readonly Color LawnGreen = Color.FromArgb(255, 124, 252, 0);
+        public static readonly Color Navy = Color.FromArgb(255, 0, 0, 128);
+        public static readonly Color Orange = Color.FromArgb(255, 255, 165, 0);
+        public static readonly Color Orchid = Color.FromArgb(255, 218, 112, 214);
+        public static readonly Color PaleTurquoise = Color.FromArgb(255, 175, 238, 238);
+        public static readonly Color Purple = Color.FromArgb(255, 128, 0, 128);
+        public static readonly Color SandyBrown = Color.FromArgb(255, 244, 164, 96);
+        public static readonly Color SeaGreen = Color.FromArgb(255, 46, 139, 87);
+        public static readonly Color SkyBlue = Color.FromArgb(255, 135, 206, 235);
+        public static readonly Color SpringGreen = Color.FromArgb(255, 0, 255, 127);
+        public static readonly Color Teal = Color.FromArgb(255, 0, 128, 128);
+        public static readonly Color Thistle = Color.FromArgb(255, 216, 191, 216);
+        public static readonly Color Tomato = Color.FromArgb(255, 255, 99, 71);
+        public static readonly Color Indigo = Color.FromArgb(255, 75, 0, 130);
+        public static readonly Color Brown = Color.FromArgb(255, 165, 42, 42);
     }
 }

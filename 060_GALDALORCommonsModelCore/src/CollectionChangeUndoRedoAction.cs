@@ -30,6 +30,17 @@ namespace GALDALOR.Commons.ModelCore
       this.NewStartingIndex = newStartingIndex;
     }
 
+    public CollectionChangeUndoRedoAction(IUndoableList target, NotifyCollectionChangedAction action, IList newItems, IList oldItems, int newStartingIndex, int oldStartingIndex = -1, string command = null, System.Collections.Generic.Dictionary<string, object> oldVariableBindings = null)
+      : base(command, oldVariableBindings)
+    {
+      this.Target = target;
+      this.Action = action;
+      this.OldItems = oldItems;
+      this.NewItems = newItems;
+      this.OldStartingIndex = oldStartingIndex;
+      this.NewStartingIndex = newStartingIndex;
+    }
+
     public override UndoRedoActionBase Do()
     {
       switch (this.Action)

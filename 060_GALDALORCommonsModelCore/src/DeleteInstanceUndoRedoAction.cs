@@ -25,6 +25,16 @@ namespace GALDALOR.Commons.ModelCore
     /// Reinserts the deleted instance without journalling, then returns the matching create step as
     /// its inverse.
     /// </summary>
+    public DeleteInstanceUndoRedoAction(IScriptableObject parent, IUndoableList children, object target, int index, string instanceName, string command, System.Collections.Generic.Dictionary<string, object> oldVariableBindings = null)
+      : base(command, oldVariableBindings)
+    {
+      Parent = parent;
+      Children = children;
+      Target = target;
+      Index = index;
+      InstanceName = instanceName;
+    }
+
     public override UndoRedoActionBase Do()
     {
       using (JournalService.Suspend())

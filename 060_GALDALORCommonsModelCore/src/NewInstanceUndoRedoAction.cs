@@ -24,6 +24,16 @@ namespace GALDALOR.Commons.ModelCore
     /// <summary>
     /// Removes by stored index, so the list must still have the instance at that position.
     /// </summary>
+    public NewInstanceUndoRedoAction(IScriptableObject parent, IUndoableList children, object target, int index, string instanceName, string command, System.Collections.Generic.Dictionary<string, object> oldVariableBindings = null)
+      : base(command, oldVariableBindings)
+    {
+      Parent = parent;
+      Children = children;
+      Target = target;
+      Index = index;
+      InstanceName = instanceName;
+    }
+
     public override UndoRedoActionBase Do()
     {
       using (JournalService.Suspend())

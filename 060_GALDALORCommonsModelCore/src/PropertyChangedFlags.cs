@@ -140,6 +140,16 @@ namespace GALDALOR.Commons.ModelCore
         /// <summary>
         ///   No effects (as None).
         /// </summary>
-        Default = None
+        Default = None,
+
+        /// <summary>
+        ///   The change is not recorded for undo.
+        /// </summary>
+        NoUndo = 1 << 10,
+
+        /// <summary>
+        ///   The change is not written to the script journal.
+        /// </summary>
+        NonScriptable = 1 << 11
     }
 }

@@ -46,6 +46,16 @@ namespace GALDALOR.Commons.ModelCore
             get { return value != null; }
         }
 
+        public static implicit operator Reference<T>(T value)
+        {
+            return new Reference<T>(value);
+        }
+
+        public static implicit operator T(Reference<T> reference)
+        {
+            return reference.Value;
+        }
+
         public static Reference<T> Parse(Guid id)
         {
             return new Reference<T> { Id = id };

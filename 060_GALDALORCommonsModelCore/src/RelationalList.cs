@@ -9,7 +9,7 @@ namespace GALDALOR.Commons.ModelCore
     /// </summary>
     /// <typeparam name="T"></typeparam>
     /// <seealso cref="GALDALOR.Commons.ModelCore.ScriptableList{T}" />
-    public class RelationalList<T> : ScriptableList<T> where T : IRelationalObject
+    public partial class RelationalList<T> : ScriptableList<T> where T : IRelationalObject
     {
         readonly bool propagatePropertyChangesToParent;
 

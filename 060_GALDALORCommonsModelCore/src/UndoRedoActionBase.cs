@@ -19,6 +19,18 @@ namespace GALDALOR.Commons.ModelCore
       this.description = description;
     }
 
+    protected UndoRedoActionBase(string command, System.Collections.Generic.Dictionary<string, object> oldVariableBindings)
+      : this(command, (string)null)
+    {
+      OldVariableBindings = oldVariableBindings;
+    }
+
+    /// <summary>
+    /// The script variables as they were bound when the step was recorded; Do(scriptingService)
+    /// binds them again before applying the step.
+    /// </summary>
+    public System.Collections.Generic.Dictionary<string, object> OldVariableBindings { get; }
+
     /// <summary>
     /// Lazily computed and cached; a null result is recomputed on every access because the cache
     /// test is on null.
@@ -40,6 +52,15 @@ namespace GALDALOR.Commons.ModelCore
     public virtual UndoRedoActionBase Do()
     {
       return null;
+    }
+
+    /// <summary>
+    /// Applies the step with the scripting service that holds the script variables; steps that
+    /// rebind variables override it, the others apply as Do().
+    /// </summary>
+    public virtual UndoRedoActionBase Do(IScriptingService scriptingService)
+    {
+      return Do();
     }
 
     /// <summary>

@@ -20,6 +20,16 @@ namespace GALDALOR.Commons.ModelCore
             return validationResult.ErrorMessage;
         }
 
+        /// <summary>
+        /// The message of the first validation result of any property, or null when there is none.
+        /// </summary>
+        [CanBeNull]
+        public static string GetFirstErrorMessage([NotNull] this ValidatableObject source)
+        {
+            var validationResult = source.GetErrors().SelectMany(g => g).FirstOrDefault();
+            return validationResult == null ? null : validationResult.ErrorMessage;
+        }
+
         [CanBeNull]
         public static string GetFirstErrorMessage<TProperty>([NotNull] this ValidatableObject source,
             [NotNull] System.Linq.Expressions.Expression<System.Func<TProperty>> propertyExpression)

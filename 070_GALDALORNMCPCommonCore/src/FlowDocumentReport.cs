@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
@@ -12,11 +13,17 @@ namespace GALDALOR.NMCP.Common.Win
     /// </summary>
     public static class FlowDocumentReport
     {
-        public static Paragraph WriteText(this FlowDocument doc, string text, bool bold = false, bool italic = false)
+        /// <summary>
+        /// Adds a paragraph of the text; noLineAfter drops the space below it, so the next block
+        /// follows directly.
+        /// </summary>
+        public static Paragraph WriteText(this FlowDocument doc, string text, bool bold = false, bool italic = false, bool noLineAfter = false, bool isMainTitle = false)
         {
             var p = new Paragraph(new Run(text));
-            if (bold) p.FontWeight = FontWeights.Bold;
+            if (isMainTitle) p.FontSize = 16;
+            if (bold || isMainTitle) p.FontWeight = FontWeights.Bold;
             if (italic) p.FontStyle = FontStyles.Italic;
+            if (noLineAfter) p.Margin = new Thickness(p.Margin.Left, p.Margin.Top, p.Margin.Right, 0);
             doc.Blocks.Add(p);
             return p;
         }
@@ -65,13 +72,26 @@ namespace GALDALOR.NMCP.Common.Win
         }
 
         /// <summary>
-        /// A check mark (green) for a criterion that is met, a cross (red) otherwise.
+        /// Text with a subscript (or other variant) symbol, then text in the middle, a second symbol
+        /// and text after it, as the parts of the params form.
         /// </summary>
-        public static InlineUIContainer AddCriterionSymbol(bool ok, double width, double height, bool bold = false)
+        public static Paragraph AddTypographySymbol(string text, string symbol, FontVariants typographySymbolSubscript, string typilogrhySymbolMid = "",
+            string symbol2 = "", FontVariants typographySymbolSubscript2 = FontVariants.Normal, string textAfter = "")
+        {
+            return AddTypographySymbol(new object[] { text, symbol, typographySymbolSubscript, typilogrhySymbolMid, symbol2, typographySymbolSubscript2, textAfter });
+        }
+
+        /// <summary>
+        /// A check mark (green) for a criterion that is met, a cross (red) otherwise. The checked
+        /// value and its limit go into the tooltip; a value that is not a number (no result) gives
+        /// a dash instead of a mark.
+        /// </summary>
+        public static InlineUIContainer AddCriterionSymbol(bool ok, double value, double limit, bool bold = false)
         {
             var text = new TextBlock { Text = ok ? "\u2714" : "\u2718", Foreground = ok ? Brushes.Green : Brushes.Red };
             if (bold) text.FontWeight = FontWeights.Bold;
-            if (width > 0) text.FontSize = width;
+            if (double.IsNaN(value)) text.Text = "-";
+            else if (value != 0 || limit != 0) text.ToolTip = value + " / " + limit;
             return new InlineUIContainer(text);
         }
 
@@ -164,7 +184,7 @@ namespace GALDALOR.NMCP.Common.Win
         /// <summary>
         /// A paragraph in the given font size, bold where asked.
         /// </summary>
-        public static Paragraph WriteText(FlowDocument doc, string text, double fontSize, bool bold)
+        public static Paragraph WriteText(FlowDocument doc, string text, double fontSize, bool bold = false)
         {
             var p = WriteText(doc, text, bold);
             p.FontSize = fontSize;
@@ -213,6 +233,78 @@ namespace GALDALOR.NMCP.Common.Win
             all[0] = new Paragraph(symbol);
             cells.CopyTo(all, 1);
             return AddTableRow(table, all, fontSize, bold, italic);
+        }
+
+        /// <summary>
+        /// Adds a row of the first columns - 1 cells and the last cell (the unit), leaving out the
+        /// section cells a calculation with fewer sections does not use.
+        /// </summary>
+        public static TableRow AddTableRow(Table table, Paragraph[] cells, int columns)
+        {
+            if (columns <= 0 || columns >= cells.Length)
+                return AddTableRow(table, cells);
+            var shown = new Paragraph[columns];
+            System.Array.Copy(cells, shown, columns - 1);
+            shown[columns - 1] = cells[cells.Length - 1];
+            return AddTableRow(table, shown);
+        }
+
+        public static TableRow AddTableRow(Table table, Paragraph c0, Paragraph c1, Paragraph c2, Paragraph c3, Paragraph c4, Paragraph c5, int columns)
+        {
+            return AddTableRow(table, new[] { c0, c1, c2, c3, c4, c5 }, columns);
+        }
+
+        /// <summary>
+        /// Adds a row of the texts (limited to the columns as above) and puts each symbol into the
+        /// column its index names, aligned as given.
+        /// </summary>
+        public static TableRow AddTableRow(Table table, string[] texts, int columns, List<InlineUIContainer> symbols, List<int> columnIndex, double fontSize, bool bold, TextAlignment alignment)
+        {
+            return AddSymbols(AddTableRow(table, System.Array.ConvertAll(texts, t => new Paragraph(new Run(t))), columns), symbols, columnIndex, fontSize, bold, alignment);
+        }
+
+        public static TableRow AddTableRow(Table table, Paragraph[] cells, int columns, List<InlineUIContainer> symbols, List<int> columnIndex, double fontSize, bool bold, TextAlignment alignment)
+        {
+            return AddSymbols(AddTableRow(table, cells, columns), symbols, columnIndex, fontSize, bold, alignment);
+        }
+
+        public static TableRow AddTableRow(Table table, string[] texts, List<InlineUIContainer> symbols, List<int> columnIndex, double fontSize, bool bold, TextAlignment alignment)
+        {
+            return AddTableRow(table, texts, 0, symbols, columnIndex, fontSize, bold, alignment);
+        }
+
+        /// <summary>
+        /// Adds a row of the first text and then one cell per symbol, each spanning the number of
+        /// columns given for it.
+        /// </summary>
+        public static TableRow AddTableRow(Table table, string[] texts, List<InlineUIContainer> symbols, List<int> columnSpans)
+        {
+            var row = AddTableRow(table, new Paragraph(new Run(texts.Length > 0 ? texts[0] : string.Empty)));
+            for (int i = 0; i < symbols.Count; i++)
+                row.Cells.Add(new TableCell(new Paragraph(symbols[i])) { ColumnSpan = i < columnSpans.Count ? columnSpans[i] : 1 });
+            return row;
+        }
+
+        public static TableRow AddTableRow(Table table, Paragraph[] cells, List<InlineUIContainer> symbols, List<int> columnIndex, TextAlignment alignment)
+        {
+            var row = AddTableRow(table, cells);
+            return AddSymbols(row, symbols, columnIndex, row.FontSize, false, alignment);
+        }
+
+        private static TableRow AddSymbols(TableRow row, List<InlineUIContainer> symbols, List<int> columnIndex, double fontSize, bool bold, TextAlignment alignment)
+        {
+            row.FontSize = fontSize;
+            if (bold) row.FontWeight = FontWeights.Bold;
+            for (int i = 0; symbols != null && i < symbols.Count; i++)
+            {
+                int column = columnIndex != null && i < columnIndex.Count ? columnIndex[i] : i;
+                while (row.Cells.Count <= column)
+                    row.Cells.Add(new TableCell(new Paragraph()));
+                var p = (Paragraph)row.Cells[column].Blocks.FirstBlock;
+                p.Inlines.Add(symbols[i]);
+                p.TextAlignment = alignment;
+            }
+            return row;
         }
 
         public static TableRow AddTableRow(this Table table, params Paragraph[] cells)

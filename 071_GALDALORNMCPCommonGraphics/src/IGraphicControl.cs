@@ -124,6 +124,12 @@ namespace GALDALOR.NMCP.Common.Graphics
         /// every value that follows.
         /// </summary>
         MeasureLine,
+        None,
+        TemporarySupport,
+        CrankPin,
+        CrankWeb,
+        PinHole,
+        Spacer,
     }
 
     public enum SelectFilterMode
@@ -135,6 +141,9 @@ namespace GALDALOR.NMCP.Common.Graphics
         OnlyBearings,
         OnlyShafts,
         All,
+        HullModel,
+        Soft,
+        Shaft,
     }
 
     public enum PropellerSkew
@@ -149,6 +158,7 @@ namespace GALDALOR.NMCP.Common.Graphics
         Generic,
         RotatoryPosNormal,
         RH,
-        LH
+        LH,
+        Skewed
     }
 }

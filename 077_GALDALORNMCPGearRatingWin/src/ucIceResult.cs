@@ -50,7 +50,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             doc.Blocks.Clear();
 
             var header = "Ice class results";
-            if (_data.CalculationType != CalculationType.IceClass)
+            if (_data.CalculationType != CalculationType.GeneralWithIceClass)
                 return;
 
             // The leading blank line and the input-parameter table are only emitted for printing;
@@ -425,7 +425,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // Subsurface fatigue safety is reported only under the ISO standard. Row 0 of
             // SubSurfaceFatigue belongs to the pinion and row 1 to the wheel, with one column per
             // load block.
-            if (_data.CalculationStandard == CalculationStandard.ISO)
+            if (_data.CalculationStandard == CalculationStandard.Iso)
             {
                 FlowDocumentReport.AddTableRow(table, new[]
                 {
@@ -510,7 +510,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     new Paragraph(new Run(mdr)), new Paragraph(new Run("-"))
                 }, FlowDocumentReport.AddCriterionSymbol(criterion), TextAlignment.Center);
             }
-            if (_data.CalculationStandard == CalculationStandard.ISO)
+            if (_data.CalculationStandard == CalculationStandard.Iso)
             {
                 FlowDocumentReport.AddTableRow(table, new[]
                 {
@@ -654,7 +654,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // than data from an earlier run.
             iceChartResult.Series.Clear();
             iceChartResult.Data.Clear();
-            if (_data.CalculationType != CalculationType.IceClass)
+            if (_data.CalculationType != CalculationType.GeneralWithIceClass)
                 return;
 
             // Any NaN in either series aborts drawing, since the values are plotted on logarithmic

@@ -62,7 +62,7 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
                 {
                     this.iceCommonData.PropellerLocation = "Wing";
                 }
-                else if (this.dataModel.PropellerLocation == PropellerLocationEnum.LocationCentre)
+                else if (this.dataModel.PropellerLocation == PropellerLocationEnum.LocationSingleScrewCenter)
                 {
                     this.iceCommonData.PropellerLocation = "Centre";
                 }
@@ -77,7 +77,7 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
                 {
                     this.iceCommonData.PropellerLocation = "Wing";
                 }
-                else if (this.dataModel.PropellerLocationBaltic == PropellerLocationBalticEnum.LocationCentre)
+                else if (this.dataModel.PropellerLocationBaltic == PropellerLocationBalticEnum.LocationSingleScrewCenter)
                 {
                     this.iceCommonData.PropellerLocation = "Centre";
                 }
@@ -130,9 +130,9 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
         }
 
         /// <summary>
-        /// Rule versions ordered before NRUD2025JUL select the older formulas.
+        /// Rule versions ordered before Edition2025July select the older formulas.
         /// </summary>
-        private bool UsePreJuly2025Rules => this.dataModel.RuleVersion < RuleVersionEnum.NRUD2025JUL;
+        private bool UsePreJuly2025Rules => this.dataModel.RuleVersion < RuleVersionEnum.Edition2025July;
 
         /// <summary>
         /// Every public method runs Initialize first so the shared data matches the current model

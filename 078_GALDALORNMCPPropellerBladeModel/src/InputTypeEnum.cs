@@ -3,16 +3,14 @@ using GALDALOR.NMCP.Common.MVVM;
 namespace GALDALOR.NMCP.PropellerBlade.Model
 {
     /// <summary>
-    /// How the blade is given: by its main geometry (introduction), with more information (FEM
-    /// results at the critical sections), or position based (ice class fatigue by positions).
+    /// What the blade belongs to: a main propulsion propeller, or a tunnel thruster (stored as
+    /// IntroductionGeometry, the name the 14.5 file converter reads to add the thruster type).
     /// </summary>
     public enum InputTypeEnum
     {
-        [ParameterDescription(DisplayName = "Introduction geometry")]
-        IntroductionGeometry = 0,
-        [ParameterDescription(DisplayName = "More informed")]
-        MoreInformed = 1,
-        [ParameterDescription(DisplayName = "Position based")]
-        PositionBased = 2
+        [ParameterDescription(DisplayName = "Main propulsion")]
+        MainPropulsion = 0,
+        [ParameterDescription(DisplayName = "Tunnel thruster")]
+        IntroductionGeometry = 1
     }
 }

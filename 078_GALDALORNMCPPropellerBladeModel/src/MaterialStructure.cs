@@ -28,7 +28,7 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
         public double FatigueStrengthE8Polar { get; set; }
 
         /// <summary>
-        /// Used for both polar and Baltic classes from NRUD2025JUL on.
+        /// Used for both polar and Baltic classes from Edition2025July on.
         /// </summary>
         public double FatigueStrengthE8Polar2025July { get; set; }
         
@@ -160,9 +160,9 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
         public static double GetUTS(int mat, RuleVersionEnum ruleVersion, bool useOldRuleVersion)
         {
             double uts = GetMaterialStructure(mat).UTS;
-            // Material 2 differs from material 1 only by this override, used under NRUD2016 when
+            // Material 2 differs from material 1 only by this override, used under Edition2019July when
             // the old rule version is requested.
-            if (mat == 2 && ruleVersion == RuleVersionEnum.NRUD2016 && useOldRuleVersion)
+            if (mat == 2 && ruleVersion == RuleVersionEnum.Edition2019July && useOldRuleVersion)
             {
                 uts = 520;
             }
@@ -197,7 +197,7 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
 
         public static double GetFatigueStrengthE8Polar(int mat, RuleVersionEnum ruleVersion)
         {
-            if (ruleVersion < RuleVersionEnum.NRUD2025JUL)
+            if (ruleVersion < RuleVersionEnum.Edition2025July)
             {
                 return GetMaterialStructure(mat).FatigueStrengthE8Polar;
             }
@@ -210,7 +210,7 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
 
         public static double GetFatigueStrengthE8Baltic(int mat, RuleVersionEnum ruleVersion)
         {
-            if (ruleVersion < RuleVersionEnum.NRUD2025JUL)
+            if (ruleVersion < RuleVersionEnum.Edition2025July)
             {
                 return GetMaterialStructure(mat).FatigueStrengthE8Baltic;
             }

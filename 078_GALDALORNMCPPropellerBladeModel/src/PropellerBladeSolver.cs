@@ -42,7 +42,7 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
 
         private void Calculate(DataModel model, CalculationOutput output)
         {
-            if (model.InputType == PropellerTypeEnum.MainPropulsion)
+            if (model.InputType == InputTypeEnum.MainPropulsion)
             {
                 CalculateMainPropulsion(model, output);
 
@@ -200,7 +200,7 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
 
             model.NotifyPropertyChanged(() => model.H100);
 
-            if (model.IceClass != IceClassEnum.None)
+            if (model.IceClass != IceClassEnum.NotIceClass)
             {
                 // A NaN angle, for example from D = 0, falls back to the raw design pitch instead
                 // of writing NaN into PitchMcr.
@@ -427,7 +427,7 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
 
             output.Rf = r0;
 
-            if (model.IceClass != IceClassEnum.None)
+            if (model.IceClass != IceClassEnum.NotIceClass)
             {
                 double pitchIce25 = model.DesignedPitchIce25 == null ? 0 : model.DesignedPitchIce25 / Length.Meter;
                 double beta25 = 180 * Math.Atan(pitchIce25 / (D * Math.PI * 0.25)) / Math.PI + deltaa;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Documents;
 using GALDALOR.NMCP.Common.Win;
-using GALDALOR.NMCP.PropellerBlade.UI;
 
 namespace GALDALOR.NMCP.PropellerBlade.Model
 {
@@ -69,10 +68,10 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
                     FlowDocumentReport.AddTypographySymbol("M", "t", FontVariants.Subscript),
                     new Paragraph(new Run(_output.MtFactor.ToString("F3"))));
                 // The astern rows are printed only when the propeller type is neither
-                // ControllablePitchDucted nor FixedPitch. The same condition chooses the
+                // ControllablePitchDucted nor FixedPitchDucted. The same condition chooses the
                 // three-section layout of the sectional table below, so both tests must be changed
                 // together.
-                if (_model.PropellerType != PropellerTypeEnum.ControllablePitchDucted && _model.PropellerType != PropellerTypeEnum.FixedPitch)
+                if (_model.PropellerType != PropellerTypeEnum.ControllablePitchDucted && _model.PropellerType != PropellerTypeEnum.FixedPitchDucted)
                 {
                     FlowDocumentReport.AddTableRow(intermediateTable,
                     new Paragraph(new Run("Astern torque coefficient")),
@@ -118,7 +117,7 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
                 // This is the same propeller-type test as for the astern rows. In this branch
                 // every row carries three section values (root, 60% R and 80% R). In the else
                 // branch each row carries two values (root and 60% R).
-                if (_model.PropellerType != PropellerTypeEnum.ControllablePitchDucted && _model.PropellerType != PropellerTypeEnum.FixedPitch)
+                if (_model.PropellerType != PropellerTypeEnum.ControllablePitchDucted && _model.PropellerType != PropellerTypeEnum.FixedPitchDucted)
                 {
                     // The header row leaves the label and symbol cells empty, so the section names
                     // sit above the value columns. The root header is built as r with subscript
@@ -528,10 +527,10 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
                             new Paragraph(new Run(_model.GammaMSec3.ToString("F3"))),
                             new Paragraph(new Run("-")), _model.numOfColumns);
                         // The scatter-effect row is printed only for the Baltic ice class or for
-                        // rule versions from Jan2025Ice onward. This relies on the order of the
+                        // rule versions from Edition2025July onward. This relies on the order of the
                         // values in RuleVersionEnum, so adding a value in the middle of that enum
                         // changes which reports include the row.
-                        if (_model.IsBalticIceClass || _model.RuleVersion >= RuleVersionEnum.Jan2025Ice)
+                        if (_model.IsBalticIceClass || _model.RuleVersion >= RuleVersionEnum.Edition2025July)
                         {
                             FlowDocumentReport.AddTableRow(intermediateTable6, new Paragraph(new Run("Reduction factor due to scatter effect")),
                                 FlowDocumentReport.AddTypographySymbol("γ", "ε1", FontVariants.Subscript),
@@ -549,7 +548,7 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
                             new Paragraph(new Run("-")), _model.numOfColumns);
                         // The variable-amplitude row uses the same condition as the scatter-effect
                         // row, so the two rows always appear together or not at all.
-                        if (_model.IsBalticIceClass || _model.RuleVersion >= RuleVersionEnum.Jan2025Ice)
+                        if (_model.IsBalticIceClass || _model.RuleVersion >= RuleVersionEnum.Edition2025July)
                         {
                             FlowDocumentReport.AddTableRow(intermediateTable6, new Paragraph(new Run("Reduction factor for variable amplitude loading")),
                                 FlowDocumentReport.AddTypographySymbol("γ", "v", FontVariants.Subscript),

@@ -249,11 +249,11 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
             {
             }
 
-            // The FEM block runs only for MoreInformed input that also has FEM data. An exception
+            // The FEM block runs only for MainPropulsion input that also has FEM data. An exception
             // inside it leaves the ice class stage to run.
             try
             {
-                if (_model.InputType == InputTypeEnum.MoreInformed && _model.IsFEMInput)
+                if (_model.InputType == InputTypeEnum.MainPropulsion && _model.IsFEMInput)
                 {
                     GenerateFemOutputResult(flowDoc);
                 }

@@ -237,13 +237,13 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
 
         /// <summary>
         /// Picks the input summary that matches the model's input mode. Every mode other than
-        /// MainProperties is written with the tunnel thruster layout.
+        /// MainPropulsion is written with the tunnel thruster layout.
         /// </summary>
         private void GenerateInputDataResult()
         {
             try
             {
-                if (_model.InputType == InputType.MainProperties)
+                if (_model.InputType == InputTypeEnum.MainPropulsion)
                     GenerateInputDataResultMainProp();
                 else
                     GenerateInputDataResultTunnelThrust();

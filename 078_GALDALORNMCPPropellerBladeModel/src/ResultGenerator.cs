@@ -45,7 +45,7 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
             // The rule version message is written first, so it opens the report ahead of any
             // results.
             GenerateRuleVersionMessage();
-            if (_model.InputType == InputType.MainProp)
+            if (_model.InputType == InputTypeEnum.MainPropulsion)
             {
                 GenerateMainPropIntermediateCalcResult();
 

@@ -18,7 +18,11 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
         [ParameterDescription(DisplayName = "Edition July 2025")]
         [Description("Edition July 2025")]
         Edition2025July = 2,
-        RULE_VERSION_3_1,
-        RULE_VERSION_3_2
+        /// <summary>
+        /// Rule versions of files older than the editions; numbered below them so that every
+        /// ordering test takes them as older rules.
+        /// </summary>
+        RULE_VERSION_3_1 = -2,
+        RULE_VERSION_3_2 = -1
     }
 }

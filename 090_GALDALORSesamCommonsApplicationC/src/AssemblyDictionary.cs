@@ -18,7 +18,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
         /// One serializer for the type, made once and shared; the namespace given must match the
         /// one in the files it reads.
         /// </summary>
-        private static readonly XmlSerializer Serializer = new XmlSerializer(typeof(AssemblyDictionary), "http://software.example/2012/Sesam/Localization");
+        private static readonly XmlSerializer Serializer = new XmlSerializer(typeof(AssemblyDictionary), "http://www.vendor.example/software/2012/Sesam/Localization");
         /// <summary>
         /// Built lazily from TypeDictionaries on first access, then kept in step by Get. Items
         /// added to TypeDictionaries directly afterwards are not indexed.

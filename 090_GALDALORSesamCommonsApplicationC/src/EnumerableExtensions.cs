@@ -16,7 +16,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
         }
 
         /// <summary>True when the sequence is null or holds no item.</summary>
-        public static bool IsNullOrEmpty<T>(IEnumerable<T> source)
+        public static bool IsNullOrEmpty<T>(this IEnumerable<T> source)
         {
             return source == null || !source.Any();
         }

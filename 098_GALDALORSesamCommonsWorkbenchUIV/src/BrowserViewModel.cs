@@ -354,7 +354,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
             {
                 // Actions with an empty group go straight into the parent menu; each named group
                 // gets its own submenu.
-                var submenu = string.IsNullOrEmpty(g.Key) ? parentMenu : parentMenu.Add(LocalizationService.GetString(g.First().Group, conceptType), (Action)null);
+                var submenu = string.IsNullOrEmpty(g.Key) ? parentMenu : parentMenu.Add(LocalizationService.GetString(g.First().Group, conceptType), (Action)null, localized: false);
                 foreach (var ca in g)
                 {
                     // Actions limited to one concept are left out when more than one concept is
@@ -367,7 +367,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                     var combinedMenuHeader = LocalizationService.GetString(action.Name, action.LocalizationType ?? action.OwnerType);
                     var menuItem = submenu.Add(combinedMenuHeader,
                         () => ExecuteAction(action, selectedConcepts),
-                        () => CanExecuteAction(action, selectedConcepts));
+                        () => CanExecuteAction(action, selectedConcepts), localized: false);
                     if (ca.ShowIcon)
                     {
                         // The icon is taken from the first selected concept.
@@ -678,7 +678,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                     // "run__1.log".
                     var fileName = (Path.GetFileName(inputFile) ?? string.Empty).Replace("_", "__");
                     var filePath = concept.GetFilePath(inputFile);
-                    var menuItem = submenu.Add(fileName, filePath, OpenFile, true, CanOpenFile);
+                    var menuItem = submenu.Add(fileName, filePath, OpenFile, true, CanOpenFile, localized: false);
                     menuItem.Icon = IconProvider.GetFileIcon(filePath);
                 }
             }
@@ -693,7 +693,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                     }
                     var fileName = (Path.GetFileName(outputFile) ?? string.Empty).Replace("_", "__");
                     var filePath = concept.GetFilePath(outputFile);
-                    var menuItem = submenu.Add(fileName, filePath, OpenFile, true, CanOpenFile);
+                    var menuItem = submenu.Add(fileName, filePath, OpenFile, true, CanOpenFile, localized: false);
                     menuItem.Icon = IconProvider.GetFileIcon(filePath);
                 }
             }

@@ -4,9 +4,8 @@ using System.Linq;
 using System.Windows.Forms;
 
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.Common;
 
@@ -184,7 +183,7 @@ namespace GALDALOR.ShipRules.HSR
 
                 // Oil tanks are skipped unless their hold number is 0. Every other type counts as
                 // a hold compartment.
-                if (GetCSISCompartmentCSRType(comp) != (int)CsrTankTypeEnum.CSR_OIL || GetCSISCompartmentHoldNo(comp) == 0)  // comp is cargo hold compartment
+                if (GetCSISCompartmentCSRType(comp) != (int)Nauticus.Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank || GetCSISCompartmentHoldNo(comp) == 0)  // comp is cargo hold compartment
                 {
                     bool found = false;
                     for (int j = 0; j < holdNos.Count && !found; j++)
@@ -233,11 +232,11 @@ namespace GALDALOR.ShipRules.HSR
                 return;
 
             List<CCompartment> csisComps = new List<CCompartment>();
-            GetCSISCompartments(csisComps, (int)CsrTankTypeEnum.CSR_OIL);
+            GetCSISCompartments(csisComps, (int)Nauticus.Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank);
             // For combination carriers, dry holds are added so that bulk mode tanks fall into the
             // same three groups.
             if (createTankLoadForCombinationCarrier)
-                GetCSISCompartments(csisComps, (int)CsrTankTypeEnum.CSR_DRY);
+                GetCSISCompartments(csisComps, (int)Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold);
 
             // Slot 0 receives hold midTankNo + 1, which goes into the aft list. This is consistent
             // with hold numbers increasing towards the stern.
@@ -343,7 +342,7 @@ namespace GALDALOR.ShipRules.HSR
             GetCSISOilCargoCompartments(midTankNo, csisCompAfts, csisCompMids, csisCompFwds, createTankLoadForCombinationCarrier);
 
             List<CCompartment> csisCompBallasts = new List<CCompartment>();
-            GetCSISCompartments(csisCompBallasts, (int)CsrTankTypeEnum.CSR_WATER_BAL);
+            GetCSISCompartments(csisCompBallasts, (int)Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank);
 
             double[] xc = new double[3];
             double[] xf = new double[3];
@@ -412,7 +411,7 @@ namespace GALDALOR.ShipRules.HSR
             // Leftover ballast tanks fill the forward or aft group only when that end region is
             // asked for. They are compared against the mid group's x-span. If the mid group was
             // empty, that span stays 0.0.
-            if (cargoRegion == CargoRegionEnum.CARGO_REGION_SHIP_FORWARD)
+            if (cargoRegion == CargoRegionEnum.ForemostCargoHold)
             {
                 foreach (CCompartment compBallast in csisCompBallasts)
                 {
@@ -425,7 +424,7 @@ namespace GALDALOR.ShipRules.HSR
                         fwdBallastCompartments.Add(compBallast);
                 }
             }
-            else if (cargoRegion == CargoRegionEnum.CARGO_REGION_SHIP_AFT)
+            else if (cargoRegion == CargoRegionEnum.AftmostCargoHold)
             {
                 foreach (CCompartment compBallast in csisCompBallasts)
                 {
@@ -452,10 +451,10 @@ namespace GALDALOR.ShipRules.HSR
             {
                 _mainTransverseBHDPositions = new List<double>();
                 List<CCompartment> csisComps = new List<CCompartment>();
-                GetCSISCompartments(csisComps, (int)CsrTankTypeEnum.CSR_OIL);
+                GetCSISCompartments(csisComps, (int)Nauticus.Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank);
                 // Dry holds are included because tank loads in bulk mode also start and end at
                 // main bulkheads.
-                GetCSISCompartments(csisComps, (int)CsrTankTypeEnum.CSR_DRY); // include tank loads begins and ends at the main transverse bulkhead, e.g. Bulk Carrier mode in combined carrier
+                GetCSISCompartments(csisComps, (int)Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold); // include tank loads begins and ends at the main transverse bulkhead, e.g. Bulk Carrier mode in combined carrier
 
                 List<double> bhdXs = new List<double>();
                 transBhdCmd.GetTransBulkheadPositions(xmin, xmax, bhdXs);
@@ -499,7 +498,7 @@ namespace GALDALOR.ShipRules.HSR
 
                         // On tankers, compartments whose centre falls in the aft region are
                         // skipped, so they can never mark a bulkhead as interior.
-                        if (IsTanker && GetCargoRegion((minVector.x + maxVector.x) / 2) == CargoRegionEnum.CARGO_REGION_SHIP_AFT) // do not add the cofferdam at 9#/10#
+                        if (IsTanker && GetCargoRegion((minVector.x + maxVector.x) / 2) == CargoRegionEnum.AftmostCargoHold) // do not add the cofferdam at 9#/10#
                             continue;
 
                         if (bhdX > minVector.x && bhdX < maxVector.x)
@@ -533,16 +532,16 @@ namespace GALDALOR.ShipRules.HSR
 
         public override CargoRegionEnum GetCargoRegion(int holdNo)
         {
-            CargoRegionEnum region = CargoRegionEnum.CARGO_REGION_HOLD;
+            CargoRegionEnum region = CargoRegionEnum.MidshipCargoArea;
             List<CCompartment> csisComps = new List<CCompartment>();
 
             if (IsTanker)
             {
-                GetCSISCompartments(csisComps, (int)CsrTankTypeEnum.CSR_OIL);
+                GetCSISCompartments(csisComps, (int)Nauticus.Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank);
             }
             else
             {
-                GetCSISCompartments(csisComps, (int)CsrTankTypeEnum.CSR_DRY);
+                GetCSISCompartments(csisComps, (int)Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold);
             }
 
             if (IsTanker)
@@ -598,11 +597,11 @@ namespace GALDALOR.ShipRules.HSR
                 double minX = ShipHM.MainDimensions.Lbp - ShipHM.MainDimensions.L + 0.30 * ShipHM.MainDimensions.L;
                 double maxX = ShipHM.MainDimensions.Lbp - ShipHM.MainDimensions.L + 0.70 * ShipHM.MainDimensions.L;
                 if (vCOG.x >= minX && vCOG.x <= maxX)
-                    region = CargoRegionEnum.CARGO_REGION_HOLD;
+                    region = CargoRegionEnum.MidshipCargoArea;
                 else if (vCOG.x < minX)
-                    region = (holdNo == maxHoldNo ? CargoRegionEnum.CARGO_REGION_SHIP_AFT : CargoRegionEnum.CARGO_REGION_SHIP_MIDFORE);
+                    region = (holdNo == maxHoldNo ? CargoRegionEnum.AftmostCargoHold : CargoRegionEnum.AftRegion);
                 else if (vCOG.x > maxX)
-                    region = (holdNo == minHoldNo ? CargoRegionEnum.CARGO_REGION_SHIP_FORWARD : CargoRegionEnum.CARGO_REGION_SHIP_MIDAFT);
+                    region = (holdNo == minHoldNo ? CargoRegionEnum.ForemostCargoHold : CargoRegionEnum.ForwardRegion);
             }
             else
             {
@@ -610,9 +609,9 @@ namespace GALDALOR.ShipRules.HSR
                 // outside the known range. A number inside the range but absent stays
                 // CARGO_REGION_HOLD.
                 if (holdNo > maxHoldNo)
-                    region = CargoRegionEnum.CARGO_REGION_SHIP_AFT;
+                    region = CargoRegionEnum.AftmostCargoHold;
                 else if (holdNo < minHoldNo)
-                    region = CargoRegionEnum.CARGO_REGION_SHIP_FORWARD;
+                    region = CargoRegionEnum.ForemostCargoHold;
             }
 
             return region;

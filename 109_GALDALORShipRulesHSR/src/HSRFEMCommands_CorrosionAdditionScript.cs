@@ -6,7 +6,7 @@ using GALDALOR.Nauticus.Hull.CsisModel;
 using GRAPI;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Basis;
 
 namespace GALDALOR.ShipRules.HSR
@@ -72,9 +72,9 @@ namespace GALDALOR.ShipRules.HSR
             StringBuilder text = new StringBuilder();
             switch (corrAddJsParams.CompType)
             {
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK:
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_SLOPTK:
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_FORCASTLETANK:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.COMPTYPE_SLOPTK:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.COMPTYPE_FORCASTLETANK:
                     // Ballast, slop and forecastle tanks all share the ballast-water script. The
                     // heated-tank variant is used only when GeniE supports the heated-tank
                     // structure types.
@@ -83,36 +83,36 @@ namespace GALDALOR.ShipRules.HSR
                     else
                         text.Append(GetScript_BallastWaterTank(corrAddJsParams));
                     break;
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_CHAIN_LOCKER:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.ChainLocker:
                     text.Append(GetScript_ChainLocker(corrAddJsParams)); 
                     break;
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_OILTANK:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank:
                     text.Append(GetScript_CargoOilTank(corrAddJsParams)); 
                     break;
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_CARGOHOLD:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold:
                     text.Append(GetScript_DryBulkCargoHold(corrAddJsParams)); 
                     break;
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_FUELLUBETK:
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_SETTLINGTK:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.FuelOilTank:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.COMPTYPE_SETTLINGTK:
                     text.Append(GetScript_FuelLubeOilTank()); 
                     break;
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_FRESHWTK:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.FreshWaterTank:
                     text.Append(GetScript_FreshWaterTank()); 
                     break;
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_VOITNOTUSED:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.VoidSpace:
                     text.Append(GetScript_VoidSpaces()); 
                     break;
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_PIPETUNNEL:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.PipeTunnel:
                     text.Append(GetScript_PipeTunnel()); 
                     break;
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_DRYSPACE:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DrySpace:
                 // Access spaces share the dry-space value.
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_ACCESSENCE:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.COMPTYPE_ACCESSENCE:
                     text.Append(GetScript_DrySpaces()); 
                     break;
                 // Undefined compartments are reported in the log, while other unlisted types are
                 // skipped silently. In both cases nothing is added.
-                case Basis.CSRCompartmentTypeEnum.COMPTYPE_UNDEFINED:
+                case GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.Undefined:
                     this.MasterCommand.LogMessages.Add("No corrosion additions exported for compartment " + corrAddJsParams.CompJsName + " with Compartment type Undefined");
                     return;
                 default:
@@ -200,7 +200,7 @@ namespace GALDALOR.ShipRules.HSR
             // non-cargo type share a single script, while each cargo hold gets its own because its
             // hopper geometry differs.
             string res = "CorrAddType_" + parameters.CompType.ToString();
-            if (parameters.CompType == Basis.CSRCompartmentTypeEnum.COMPTYPE_CARGOHOLD)
+            if (parameters.CompType == GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold)
             {
                 res += "_" + parameters.CompJsName;
             }
@@ -217,10 +217,10 @@ namespace GALDALOR.ShipRules.HSR
             // compartment.mName is read before the null check in the chain-locker branch, so a
             // null compartment fails here first.
             parameters.CompJsName = compartment.mName;
-            parameters.CompType = (Basis.CSRCompartmentTypeEnum)FEMCommands_Compartments.GetCSISCompartmentCSRType(compartment);
+            parameters.CompType = (GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum)FEMCommands_Compartments.GetCSISCompartmentCSRType(compartment);
             parameters.ZKeelBottomInGeniE = zKeelBottomInGeniE;
 
-            if (parameters.CompType == Basis.CSRCompartmentTypeEnum.COMPTYPE_CHAIN_LOCKER)
+            if (parameters.CompType == GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.ChainLocker)
             {
                 // vectorMin starts at the origin. If the compartment is null, ChainLockerBtmZ
                 // becomes 0 and only a log message records the problem.
@@ -232,7 +232,7 @@ namespace GALDALOR.ShipRules.HSR
                     MasterCommand.LogMessages.Add("Bottom height of chainlocker is not read properly");
                 parameters.ChainLockerBtmZ = vectorMin.z;
             }
-            else if (parameters.CompType == Basis.CSRCompartmentTypeEnum.COMPTYPE_CARGOHOLD)
+            else if (parameters.CompType == GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold)
             {
                 double HPD = CompartmentsDSF.GetCSISCompartmentTopOfHatch(compartment);
 
@@ -268,11 +268,11 @@ namespace GALDALOR.ShipRules.HSR
 
         private string GetScript_BallastWaterTank(CsrCorrAddJsParameters corrAddJsParams)
         {
-            string tcOneSide = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM, TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
-            string tcOneSidePlaceHolding = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM });
+            string tcOneSide = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM, TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
+            string tcOneSidePlaceHolding = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM });
             // Outside face plates, only the zone flag separates the upper and lower values.
-            string tcDiffSide = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
-            string tcDiffSidePlaceHolding = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK, new List<TcBoolEnum_Plate> { });
+            string tcDiffSide = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
+            string tcDiffSidePlaceHolding = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, new List<TcBoolEnum_Plate> { });
             string zString = GetInputValueForZ(corrAddJsParams.ZKeelBottomInGeniE);
             StringBuilder corrAddInside = new StringBuilder();
             string dString;
@@ -303,22 +303,22 @@ namespace GALDALOR.ShipRules.HSR
 
         private string GetScript_BallastWaterTank_GenieHasHeatedTankStrctureType(CsrCorrAddJsParameters corrAddJsParams)
         {
-            string tcGeneric = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM, TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
-            string tcOneSideNoGenie = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM });
-            string tcOneSidePlaceHolding = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
-            string tcDiffSide = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK, new List<TcBoolEnum_Plate> { });
-            string tcCorzBtmWihGenie = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck, TcBoolEnum_Plate.isBoundary2HeatedCargoOilTank });
-            string tcCorzTocWihGenie = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isBoundary2HeatedCargoOilTank });
+            string tcGeneric = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM, TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
+            string tcOneSideNoGenie = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM });
+            string tcOneSidePlaceHolding = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
+            string tcDiffSide = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, new List<TcBoolEnum_Plate> { });
+            string tcCorzBtmWihGenie = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck, TcBoolEnum_Plate.isBoundary2HeatedCargoOilTank });
+            string tcCorzTocWihGenie = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isBoundary2HeatedCargoOilTank });
             string tcCorzTocWihGenieStiffener = GetTcString_Ballast_2HeatedTank_Stiffener(isCorrZoneBelowDeck: true);
             string tcTocWihGenieStiffener = GetTcString_Ballast_2HeatedTank_Stiffener(isCorrZoneBelowDeck: false);
 
-            double maxHeatedCOTspaceheightatcrowntank = GetTcDouble(Basis.CSRCompartmentTypeEnum.COMPTYPE_SETTLINGTK, new List<TcBoolEnum_Plate> { });
+            double maxHeatedCOTspaceheightatcrowntank = GetTcDouble(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.COMPTYPE_SETTLINGTK, new List<TcBoolEnum_Plate> { });
             // This is the extra addition for a heated oil tank bordering ballast, taken as a
             // difference of two settling-tank values. Example: heated boundary value 3.7 and
             // unheated value 2.0 give H_OT_CSn = 1.7.
-            double H_OT_CSn = GetTcDouble(Basis.CSRCompartmentTypeEnum.COMPTYPE_SETTLINGTK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isCurrentTankHeated, TcBoolEnum_Plate.isBoundary2BallastWaterTank }) - maxHeatedCOTspaceheightatcrowntank;
-            double tCOneSideBallast = GetTcDouble(Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
-            double tCDiffSideBallast = GetTcDouble(Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK, new List<TcBoolEnum_Plate> { });
+            double H_OT_CSn = GetTcDouble(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.COMPTYPE_SETTLINGTK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isCurrentTankHeated, TcBoolEnum_Plate.isBoundary2BallastWaterTank }) - maxHeatedCOTspaceheightatcrowntank;
+            double tCOneSideBallast = GetTcDouble(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
+            double tCDiffSideBallast = GetTcDouble(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, new List<TcBoolEnum_Plate> { });
             // The ballast value and the heated-oil-tank extra are summed here in C# and emitted as
             // one literal. Example: 2.0 + 1.7 gives 3.7 mm.
             string tCOneSideBallast_2heatedOT_string = DoubleInMmToString(tCOneSideBallast + H_OT_CSn);
@@ -375,10 +375,10 @@ namespace GALDALOR.ShipRules.HSR
         // Tc value of Chain locker = single chained cable Tc value + 1 mm (thicken at the lowest part)
         private string GetScript_ChainLocker(CsrCorrAddJsParameters corrAddJsParams)
         {
-            string tcOneSide = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_CHAIN_LOCKER, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM, TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
-            string tcOneSidePlaceHolding = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_CHAIN_LOCKER, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM });
-            string tcDiffSide = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_CHAIN_LOCKER, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
-            string tcDiffSidePlaceHolding = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_CHAIN_LOCKER, new List<TcBoolEnum_Plate> { });
+            string tcOneSide = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.ChainLocker, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM, TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
+            string tcOneSidePlaceHolding = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.ChainLocker, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM });
+            string tcDiffSide = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.ChainLocker, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
+            string tcDiffSidePlaceHolding = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.ChainLocker, new List<TcBoolEnum_Plate> { });
             string dString;
             // The bottom height and the depth must both pass validation. An empty string return
             // means no chain-locker type is created.
@@ -433,8 +433,8 @@ namespace GALDALOR.ShipRules.HSR
         /// </summary>
         private StringBuilder GetScript_ExposedToAtmostphere_Deck()
         {
-            string tcOnDeck = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_ATMOS_EXPOSED, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWeatherDeckPlating });
-            string tcOnPlace = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_ATMOS_EXPOSED, new List<TcBoolEnum_Plate> { });    
+            string tcOnDeck = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.External, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWeatherDeckPlating });
+            string tcOnPlace = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.External, new List<TcBoolEnum_Plate> { });    
 
             StringBuilder corrAddInside = new StringBuilder();
 
@@ -453,8 +453,8 @@ namespace GALDALOR.ShipRules.HSR
         /// </summary>
         private StringBuilder GetScript_ExposedToSeaWater_Os(double zKeelBottomInGeniE)
         {
-            string tcOn = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_ATMOS_EXPOSED, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isOutershellPlate, TcBoolEnum_Plate.isBetweenTscantAndTmin });
-            string tcOff = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_ATMOS_EXPOSED, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isOutershellPlate });
+            string tcOn = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.External, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isOutershellPlate, TcBoolEnum_Plate.isBetweenTscantAndTmin });
+            string tcOff = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.External, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isOutershellPlate });
 
             double T_BAL = this.MasterCommand.ShipHM.GeneralShipData.Tm; double T_SC = this.MasterCommand.ShipHM.MainDimensions.T;
             string zString = GetInputValueForZ(zKeelBottomInGeniE);
@@ -481,11 +481,11 @@ namespace GALDALOR.ShipRules.HSR
 
         private string GetScript_CargoOilTank(CsrCorrAddJsParameters corrAddJsParams)
         {
-            string tcBtm = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_OILTANK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isInnerBottomPlating });
-            string tcOneSide = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_OILTANK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM, TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
-            string tcOneSidePlaceHolding = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_OILTANK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM });
-            string tcDiffSide = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_OILTANK, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
-            string tcDiffSidePlaceHolding = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_OILTANK, new List<TcBoolEnum_Plate> { });
+            string tcBtm = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isInnerBottomPlating });
+            string tcOneSide = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM, TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
+            string tcOneSidePlaceHolding = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isFacePlateOfPSM });
+            string tcDiffSide = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isWithinCorrosionZoneBelowDeck });
+            string tcDiffSidePlaceHolding = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank, new List<TcBoolEnum_Plate> { });
 
             StringBuilder corrAddInside = new StringBuilder();
             string dString;
@@ -518,15 +518,15 @@ namespace GALDALOR.ShipRules.HSR
 
         private string GetScript_DryBulkCargoHold(CsrCorrAddJsParameters corrAddJsParams)
         {
-            string tcTransvBhdUpper = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_CARGOHOLD, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isTransvBHD, TcBoolEnum_Plate.isAtUpperPartOfHold });
-            string tcTransvBhdLower = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_CARGOHOLD, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isTransvBHD, TcBoolEnum_Plate.isAtLowerPartOfHold });
-            string tcTransvBhd = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_CARGOHOLD, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isTransvBHD });
-            string tcStool = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_CARGOHOLD, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isLowerStoolPlate });
-            string tcHopperTank = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_CARGOHOLD, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isSlopedHoppertankPlate });
+            string tcTransvBhdUpper = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isTransvBHD, TcBoolEnum_Plate.isAtUpperPartOfHold });
+            string tcTransvBhdLower = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isTransvBHD, TcBoolEnum_Plate.isAtLowerPartOfHold });
+            string tcTransvBhd = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isTransvBHD });
+            string tcStool = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isLowerStoolPlate });
+            string tcHopperTank = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isSlopedHoppertankPlate });
             string tcSideFrameBracketUpper = GetTcString_Drybulk_SideFrameBrackets(isUpper: true);
             string tcSideFrameBracketLower = GetTcString_Drybulk_SideFrameBrackets(isUpper: false);
-            string tcAbove = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_CARGOHOLD, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isAtUpperPartOfHold });
-            string tcBelow = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_CARGOHOLD, new List<TcBoolEnum_Plate> { });
+            string tcAbove = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isAtUpperPartOfHold });
+            string tcBelow = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold, new List<TcBoolEnum_Plate> { });
 
             StringBuilder corrAddInside = new StringBuilder();
 
@@ -591,26 +591,26 @@ namespace GALDALOR.ShipRules.HSR
         /// </summary>
         private string GetScript_FuelLubeOilTank()
         {
-            string tCFLnOT = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_FUELLUBETK, new List<TcBoolEnum_Plate> { });
+            string tCFLnOT = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.FuelOilTank, new List<TcBoolEnum_Plate> { });
             return GetReturnTcLine(tCFLnOT, 1);
         }
 
         private string GetScript_FreshWaterTank()
         {
-            string tCFW = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_FRESHWTK, new List<TcBoolEnum_Plate> { });
+            string tCFW = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.FreshWaterTank, new List<TcBoolEnum_Plate> { });
             return GetReturnTcLine(tCFW, 1);
         }
 
         private string GetScript_VoidSpaces()
         {
-            string tCVoid = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_VOITNOTUSED, new List<TcBoolEnum_Plate> { });
+            string tCVoid = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.VoidSpace, new List<TcBoolEnum_Plate> { });
             return GetReturnTcLine(tCVoid, 1);
         }
 
         private string GetScript_PipeTunnel()
         {
-            string tCOut = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_PIPETUNNEL, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isOutershellPlate });
-            string tCIn = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_PIPETUNNEL, new List<TcBoolEnum_Plate> { });
+            string tCOut = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.PipeTunnel, new List<TcBoolEnum_Plate> { TcBoolEnum_Plate.isOutershellPlate });
+            string tCIn = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.PipeTunnel, new List<TcBoolEnum_Plate> { });
 
             StringBuilder corrAddInside = new StringBuilder();
 
@@ -626,11 +626,11 @@ namespace GALDALOR.ShipRules.HSR
 
         private string GetScript_DrySpaces()
         {
-            string tCSpace = GetTcString(Basis.CSRCompartmentTypeEnum.COMPTYPE_DRYSPACE, new List<TcBoolEnum_Plate> { });
+            string tCSpace = GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DrySpace, new List<TcBoolEnum_Plate> { });
             return GetReturnTcLine(tCSpace, 1);
         }
 
-        private double GetTcDouble(Basis.CSRCompartmentTypeEnum compartmentType, List<TcBoolEnum_Plate> tcBoolEnums)
+        private double GetTcDouble(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum compartmentType, List<TcBoolEnum_Plate> tcBoolEnums)
         {
             HSRFEMCommands_CorrosionAdditions hsrFEMCommands_CorrAdd = MasterCommand as HSRFEMCommands_CorrosionAdditions;
             List<bool> tcBools = GetTcBoolsFromEnums(tcBoolEnums);
@@ -640,14 +640,14 @@ namespace GALDALOR.ShipRules.HSR
             // The second compartment type is always passed as COMPTYPE_UNDEFINED, so only
             // compartmentType and the flags select the value. The result is a thickness in
             // millimetres.
-            double T_c = hsrFEMCommands_CorrAdd.CalculateCorrosionAdditionPlate(compartmentType, Basis.CSRCompartmentTypeEnum.COMPTYPE_UNDEFINED,
+            double T_c = hsrFEMCommands_CorrAdd.CalculateCorrosionAdditionPlate(compartmentType, GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.Undefined,
                                                              tcBools[0], tcBools[1], tcBools[2], tcBools[3], tcBools[4], tcBools[5], tcBools[6],
                                                              tcBools[7], tcBools[8], tcBools[9], tcBools[10], tcBools[11], tcBools[12], tcBools[13],
                                                              tcBools[14], tcBools[15], tcBools[16], tcBools[17], tcBools[18]);
             return T_c;
         }
 
-        private string GetTcString(Basis.CSRCompartmentTypeEnum compartmentType, List<TcBoolEnum_Plate> tcBoolEnums)
+        private string GetTcString(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum compartmentType, List<TcBoolEnum_Plate> tcBoolEnums)
         {
             HSRFEMCommands_CorrosionAdditions hsrFEMCommands_CorrAdd = MasterCommand as HSRFEMCommands_CorrosionAdditions;
             List<bool> tcBools = GetTcBoolsFromEnums(tcBoolEnums);
@@ -656,7 +656,7 @@ namespace GALDALOR.ShipRules.HSR
             tcBools[(int)TcBoolEnum_Plate.isBC_AorBC_BandLge150] = hsrFEMCommands_CorrAdd.IsBC_AorBC_BandLge150();
             // The number is turned into a script literal with a millimetre unit, so it can be
             // returned directly from the generated function.
-            double T_c = hsrFEMCommands_CorrAdd.CalculateCorrosionAdditionPlate(compartmentType, Basis.CSRCompartmentTypeEnum.COMPTYPE_UNDEFINED,
+            double T_c = hsrFEMCommands_CorrAdd.CalculateCorrosionAdditionPlate(compartmentType, GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.Undefined,
                                                              tcBools[0], tcBools[1], tcBools[2], tcBools[3], tcBools[4], tcBools[5], tcBools[6],
                                                              tcBools[7], tcBools[8], tcBools[9], tcBools[10], tcBools[11], tcBools[12], tcBools[13],
                                                              tcBools[14], tcBools[15], tcBools[16], tcBools[17], tcBools[18]);
@@ -669,16 +669,16 @@ namespace GALDALOR.ShipRules.HSR
         private string GetTcString_Drybulk_SideFrameBrackets(bool isUpper)
         {
             HSRFEMCommands_CorrosionAdditions hsrFEMCommands_CorrAdd = MasterCommand as HSRFEMCommands_CorrosionAdditions;
-            double T_c = hsrFEMCommands_CorrAdd.CalculateCorrosionAdditionStiffener(Basis.CSRCompartmentTypeEnum.COMPTYPE_CARGOHOLD,
-                                                        isCorrZoneBelowDeck: false,
-                                                        isEdgeOfStiffener: false,
-                                                        isCorrZoneBelow2HTCOT: false,
+            double T_c = hsrFEMCommands_CorrAdd.CalculateCorrosionAdditionStiffener(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold,
+                                                        isWithinCorrosionZoneBelowDeck: false,
+                                                        isWithin3mAboveBottomInChainLocker: false,
+                                                        isOnBoundary2HeatedOilTank: false,
                                                         isBC_AorBC_BandLge150: hsrFEMCommands_CorrAdd.IsBC_AorBC_BandLge150(),
-                                                        isHeavyCargoHold: false,
-                                                        isUpper: isUpper,
-                                                        isLower: !isUpper,
-                                                        isMemberOfLowerStool: false,
-                                                        isHopperbracket: false);
+                                                        isAtUpperPartOfHold: false,
+                                                        isUpperBracketOnSideFrame: isUpper,
+                                                        isLowerBracketOnSideFrame: !isUpper,
+                                                        isOnBoundary2BallastWaterTank: false,
+                                                        isCurrentTankHeated: false);
             return DoubleInMmToString(T_c);
         }
 
@@ -689,16 +689,16 @@ namespace GALDALOR.ShipRules.HSR
         private string GetTcString_Ballast_2HeatedTank_Stiffener(bool isCorrZoneBelowDeck)
         {
             HSRFEMCommands_CorrosionAdditions hsrFEMCommands_CorrAdd = MasterCommand as HSRFEMCommands_CorrosionAdditions;
-            double T_c = hsrFEMCommands_CorrAdd.CalculateCorrosionAdditionStiffener(Basis.CSRCompartmentTypeEnum.COMPTYPE_BALLASTWATERTANK,
-                                                        isCorrZoneBelowDeck: isCorrZoneBelowDeck,
-                                                        isEdgeOfStiffener: false,
-                                                        isCorrZoneBelow2HTCOT: true,
+            double T_c = hsrFEMCommands_CorrAdd.CalculateCorrosionAdditionStiffener(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank,
+                                                        isWithinCorrosionZoneBelowDeck: isCorrZoneBelowDeck,
+                                                        isWithin3mAboveBottomInChainLocker: false,
+                                                        isOnBoundary2HeatedOilTank: true,
                                                         isBC_AorBC_BandLge150: hsrFEMCommands_CorrAdd.IsBC_AorBC_BandLge150(),
-                                                        isHeavyCargoHold: false,
-                                                        isUpper: false,
-                                                        isLower: false,
-                                                        isMemberOfLowerStool: false,
-                                                        isHopperbracket: false);
+                                                        isAtUpperPartOfHold: false,
+                                                        isUpperBracketOnSideFrame: false,
+                                                        isLowerBracketOnSideFrame: false,
+                                                        isOnBoundary2BallastWaterTank: false,
+                                                        isCurrentTankHeated: false);
             return DoubleInMmToString(T_c);
         }
 

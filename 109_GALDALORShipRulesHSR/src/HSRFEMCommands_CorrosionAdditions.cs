@@ -8,7 +8,7 @@ namespace GALDALOR.ShipRules.HSR
     using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
     using GALDALOR.Nauticus.Hull.CrossSection;
     using GALDALOR.Nauticus.Hull.CsisModel;
-    using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+    using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
     using GALDALOR.ShipRules.Common;
     using GALDALOR.ShipRules.Common.Clients;
     using System.Collections.Generic;
@@ -16,6 +16,8 @@ namespace GALDALOR.ShipRules.HSR
     using System.Text;
 
     using GRAPI;
+    using GALDALOR.Obrezo.Hull.CrossSection;
+    using CompartmentType = GRAPI.CompartmentType;
 
     public class HSRFEMCommands_CorrosionAdditions : FEMCommands_CorrosionAdditions
     {
@@ -81,7 +83,7 @@ namespace GALDALOR.ShipRules.HSR
                     // The client is created once, on first use, for the HSR category and the
                     // ship's rule edition. The cast assumes the provider returns a CSRHClient for
                     // HSR.
-                    IRuleCalculationsClient client = new RuleCalculationsClientProvider().GetClient(RuleCategories.HSR, this.ShipHM.ApplicableRules.RuleEdition);
+                    IRuleCalculationsClient client = new RuleCalculationsClientProvider().GetClient(RuleCategories.CSR_H, this.ShipHM.ApplicableRules.RuleEdition);
                     _ruleClient = ((CSRHClient)client).PrescriptiveClient;
                 }
                 return _ruleClient;
@@ -122,7 +124,7 @@ namespace GALDALOR.ShipRules.HSR
             allRules.thePlate = RuleClient.Classes.ICorrPlate();
             // The ship-wide S11 setting is passed on each call, so a change to it takes effect on
             // the next calculation.
-            allRules.useS11corrosions = ShipHM.ApplicableRules.UseS11corrosions;
+            allRules.useS11corrosions = ShipHM.ApplicableRules.IsContainerWithS11A;
             allRules.theStiffener = res;
 
             return allRules.tC1side;
@@ -179,7 +181,7 @@ namespace GALDALOR.ShipRules.HSR
 			var allRules = this.RuleClient.Rules.Get_tC1side;
             allRules.thisIsaPlate = true;
             allRules.thePlate = res;
-            allRules.useS11corrosions = this.ShipHM.ApplicableRules.UseS11corrosions;
+            allRules.useS11corrosions = this.ShipHM.ApplicableRules.IsContainerWithS11A;
             allRules.theStiffener = this.RuleClient.Classes.ICorrStiffener();
             
             return allRules.tC1side;
@@ -326,7 +328,7 @@ namespace GALDALOR.ShipRules.HSR
             {
                 CompartmentType xmlComp = xmlComps[compIndex];
 				CCompartment csisComp = this.compCmd.GetCSISCompartment(xmlComp);
-				CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Miscellaneous;
+				CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Misc_space;
 				if (csisComp != null)
 				{
 					compType = (CSRCompartmentTypeEnum)FEMCommands_Compartments.GetCSISCompartmentCSRType(csisComp);
@@ -373,7 +375,7 @@ namespace GALDALOR.ShipRules.HSR
 
                     bool isUpper = false;
                     bool isLower = false;
-					if (this.structCmd.IsMainFrameBracket(xmlPlate, compType, ref isUpper, ref isLower))
+					if (this.structCmd.IsMainFrameBracket(xmlPlate, compType, out isUpper, out isLower))
                     {
                         double corrAddMainFBracket = CalculateCorrosionAdditionMainFrameBracket(isUpper, isLower);
                         FEMCommands_Plates.AddCorrosionAdditionZone(xmlPlate, new Zone(min, max, corrAddMainFBracket));
@@ -426,9 +428,9 @@ namespace GALDALOR.ShipRules.HSR
                         bool hasContinuousWoodenCeiling = false;
                         bool isLowerStoolPlate = structType == 127 || structType == 130;
                         bool isSlopedHoppertankPlate = structType == 111;
-                        bool isTransvBHD = structType == 115 || (compType == CSRCompartmentTypeEnum.SideTank && (structType == 128 || structType == 132));
+                        bool isTransvBHD = structType == 115 || (compType == CSRCompartmentTypeEnum.WingTank && (structType == 128 || structType == 132));
                         bool isBoundary2HeatedCargoOilTank = adjCompType == CSRCompartmentTypeEnum.CargoOilTank && CompartmentHasHeatedOil(csisOtherComp);
-						bool isBoundary2BallastWaterTank = adjCompType == CSRCompartmentTypeEnum.WaterBallastTank;
+						bool isBoundary2BallastWaterTank = adjCompType == CSRCompartmentTypeEnum.BallastWaterTank;
                         bool isCurrentTankHeated = CompartmentHasHeatedOil(csisComp);
                         // The plate is split at the upper-part limit. This piece is the part above
                         // the limit, clamped to at least the limit. Example: a plate from 10 to 16
@@ -499,7 +501,7 @@ namespace GALDALOR.ShipRules.HSR
                 }
 
 				int structType = FEMCommands_Plates.GetXMLPlateStructureType(xmlPlate);
-                CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Miscellaneous;
+                CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Misc_space;
                 if (structType == 101 ||
                     structType == 104 ||
                     structType == 105 ||
@@ -520,7 +522,7 @@ namespace GALDALOR.ShipRules.HSR
                         if (structType == 128 ||
                             structType == 127)
                         {
-                            compType = CSRCompartmentTypeEnum.SideTank;
+                            compType = CSRCompartmentTypeEnum.WingTank;
                         }
                         else if (structType == 115 ||
                             structType == 204)
@@ -530,7 +532,7 @@ namespace GALDALOR.ShipRules.HSR
                     }
                 }
 
-                CSRCompartmentTypeEnum adjCompType = CSRCompartmentTypeEnum.Miscellaneous;
+                CSRCompartmentTypeEnum adjCompType = CSRCompartmentTypeEnum.Misc_space;
                 bool isWithinCorrosionZoneBelowDeck = false;
                 // The plate counts as being between the two drafts when it overlaps the band
                 // between Tma and T by more than 10 mm.
@@ -550,7 +552,7 @@ namespace GALDALOR.ShipRules.HSR
                 bool isLowerStoolPlate = structType == 127 || structType == 130;
                 bool isSlopedHoppertankPlate = structType == 111;
                 bool isTransvBHD = structType == 115 ||
-                                                  ((compType == CSRCompartmentTypeEnum.SideTank) &&
+                                                  ((compType == CSRCompartmentTypeEnum.WingTank) &&
                                                    ((structType == 128) ||
                                                     (structType == 132)));
 
@@ -660,7 +662,7 @@ namespace GALDALOR.ShipRules.HSR
 			{
 				CompartmentType xmlComp = xmlComps[compIndex];
 				CCompartment csisComp = this.compCmd.GetCSISCompartment(xmlComp);
-				CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Miscellaneous;
+				CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Misc_space;
 				if (csisComp != null)
 				{
 					compType = (CSRCompartmentTypeEnum)FEMCommands_Compartments.GetCSISCompartmentCSRType(csisComp);
@@ -717,7 +719,7 @@ namespace GALDALOR.ShipRules.HSR
 					
 					bool isUpper = false;
 					bool isLower = false;
-					if (this.structCmd.IsMainFrameBracket(xmlStiff, compType, ref isUpper, ref isLower))
+					if (this.structCmd.IsMainFrameBracket(xmlStiff, compType, out isUpper, out isLower))
 					{
 						double corrAddMainFBracket = CalculateCorrosionAdditionMainFrameBracket(isUpper, isLower);
 						FEMCommands_Stiffeners.AddCorrosionAdditionZone(xmlStiff, new Zone(zminStiff, zmaxStiff, corrAddMainFBracket));
@@ -766,7 +768,7 @@ namespace GALDALOR.ShipRules.HSR
 						bool isAtUpperPartOfHold = false;
 						bool isUpperBracketOnSideFrame = false;
 						bool isLowerBracketOnSideFrame = false;
-						bool isOnBoundary2BallastWaterTank = adjCompType == CSRCompartmentTypeEnum.WaterBallastTank;
+						bool isOnBoundary2BallastWaterTank = adjCompType == CSRCompartmentTypeEnum.BallastWaterTank;
 						bool isCurrentTankHeated = CompartmentHasHeatedOil(csisComp);
 						double maxPlateZ = Math.Max(zmaxStiff, cMaxUpper);
 						double minPlateZ = Math.Max(zminStiff, cMaxUpper);
@@ -815,7 +817,7 @@ namespace GALDALOR.ShipRules.HSR
 				}
 
 				int structType = FEMCommands_Stiffeners.GetXMLStiffenerStructureType(xmlStiff);
-				CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Miscellaneous;
+				CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Misc_space;
 				// Outside any compartment, stiffener types on shell or weather deck, or above the
 				// deck, are void space. All others stay Miscellaneous.
 				if (structType == 101 ||
@@ -902,7 +904,7 @@ namespace GALDALOR.ShipRules.HSR
             bool isLowerBracketOnSideFrame = isLowerBracket;
             bool isOnBoundary2BallastWaterTank = false;
             bool isCurrentTankHeated = false;
-            return CalculateCorrosionAdditionStiffener(CSRCompartmentTypeEnum.SideTank, isWithinCorrosionZoneBelowDeck,
+            return CalculateCorrosionAdditionStiffener(CSRCompartmentTypeEnum.WingTank, isWithinCorrosionZoneBelowDeck,
                     isWithin3mAboveBottomInChainLocker, isOnBoundary2HeatedOilTank,
                     isBCBulkCarrier, isAtUpperPartOfHold, isUpperBracketOnSideFrame, isLowerBracketOnSideFrame, isOnBoundary2BallastWaterTank, isCurrentTankHeated);
         }
@@ -1254,7 +1256,7 @@ namespace GALDALOR.ShipRules.HSR
             double tol = 0.000001;
             switch (FEMCommands_Compartments.GetCSISCompartmentCSRType(csisComp))
             {
-                case (int)CSRCompartmentTypeEnum.SideTank:
+                case (int)CSRCompartmentTypeEnum.WingTank:
 
                     {
                         zPos = this.crossSecCmd.GetCrossSectionTopWingBottomHeight(crossSection);
@@ -1270,7 +1272,7 @@ namespace GALDALOR.ShipRules.HSR
                         }
                         break;
                     }
-                case (int)CSRCompartmentTypeEnum.WaterBallastTank:
+                case (int)CSRCompartmentTypeEnum.BallastWaterTank:
                 case (int)CSRCompartmentTypeEnum.CargoOilTank:
                 case (int)CSRCompartmentTypeEnum.ChainLocker:
                     {
@@ -1311,7 +1313,7 @@ namespace GALDALOR.ShipRules.HSR
             // heating coils. A null compartment is never heated.
             if ((compCSsis == (int)CSRCompartmentTypeEnum.CargoOilTank) ||
                 (compCSsis == (int)CSRCompartmentTypeEnum.FuelTank) ||
-                (compCSsis == (int)CSRCompartmentTypeEnum.HFOTank))
+                (compCSsis == (int)CSRCompartmentTypeEnum.HeavyFuel))
             {
                 csisHasHeatedOil = FEMCommands_Compartments.GetCSISCompartmentHeatingCoils(csisComp);
             }
@@ -1447,7 +1449,7 @@ namespace GALDALOR.ShipRules.HSR
                     bool isSlopedHoppertankPlate = plateSegStructType == 111;
                     bool isTransvBHD = false;
 					bool isBoundary2HeatedCargoOilTank = adjCompStruct == CSRCompartmentTypeEnum.CargoOilTank && CompartmentHasHeatedOil(csisOppTCom);
-					bool isBoundary2BallastWaterTank = adjCompStruct == CSRCompartmentTypeEnum.WaterBallastTank;
+					bool isBoundary2BallastWaterTank = adjCompStruct == CSRCompartmentTypeEnum.BallastWaterTank;
 					bool isCurrentTankHeated = CompartmentHasHeatedOil(csisTCom);
 					// Unlike the FE loops, the cross-section segment is not split at the
 					// upper-part limit. The whole segment counts as upper part if either end is
@@ -1552,7 +1554,7 @@ namespace GALDALOR.ShipRules.HSR
             bool isAtUpperPartOfHold = false;
             bool isUpperBracketOnSideFrame = false;
             bool isLowerBracketOnSideFrame = false;
-            bool isOnBoundary2BallastWaterTank = adjCompStruct == CSRCompartmentTypeEnum.WaterBallastTank;
+            bool isOnBoundary2BallastWaterTank = adjCompStruct == CSRCompartmentTypeEnum.BallastWaterTank;
             bool isCurrentTankHeated = CompartmentHasHeatedOil(csniLCom);
             // Only the stiffener position is compared with the upper limit; the offset deck
             // connection point is used only for the void space test.

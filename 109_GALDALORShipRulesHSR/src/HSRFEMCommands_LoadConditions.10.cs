@@ -1,18 +1,9 @@
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Meshing;
 using GALDALOR.ShipRules.Common.Model;
-using GALDALOR.ShipRules.Common.Output;
 
 using GALDALOR.ShipRules.HSR;
 using Microsoft.Win32;
-using HSRCommands;
-using GALDALOR.ShipRules.Common.Commands;
-using Common.ThirdPartyFEM;
-using GALDALOR.ShipRules.Common.FEMCommands;
 using System.Linq.Expressions;
 
 namespace GALDALOR.ShipRules.HSR
@@ -20,7 +11,7 @@ namespace GALDALOR.ShipRules.HSR
     /// <summary>
     /// HSR specific load condition calculations
     /// </summary>
-    public class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
+    public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
     {
         /// <summary>
         /// Calculate accelerations for a global x,y,z location

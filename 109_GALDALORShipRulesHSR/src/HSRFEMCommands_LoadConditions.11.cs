@@ -1,19 +1,14 @@
 using System;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.ShipRules.HSR
 {
     /// <summary>
     /// Each value is read from a rule fed the same four shared inputs.
     /// </summary>
-    public class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
+    public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
     {
-        protected override RuleInprocClient RuleClient
-        {
-            get;
-        }
 
         private Double GetRollAmplitude()
         {

@@ -1,12 +1,6 @@
-extern alias HSRRules;
 using Csis = GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.Common;
 using GRAPI;
-using HSRRules.GALDALOR.ShipRules.HSR.Rules;
-using HSRRules.GALDALOR.ShipRules.HSR.Rules.Base;
-using HSRRules.GALDALOR.ShipRules.HSR.Rules.LoadProfiles;
-using HSRRules.GALDALOR.ShipRules.HSR.Rules.CrossSections;
-using HSRInput = HSRRules.GALDALOR.ShipRules.HSR.Rules.Base.Input;
 using System;
 using System.Collections.Generic;
 using WinForms = System.Windows.Forms;
@@ -16,35 +10,6 @@ namespace GALDALOR.ShipRules.HSR
     public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
     {
         #region Protected Properties
-        protected override GALDALOR.ShipRules.Common.RuleInprocClient RuleClient
-        {
-            get
-            {
-                // The client is created once, on first access, and cached; the rule set is chosen
-                // at that point, so later changes to ApplicableRules do not affect it.
-                if (this.ruleClient == null)
-                {
-                    List<string> ruleIds = new List<string>();
-                    if (this.ShipHM != null && this.ShipHM.ApplicableRules != null)
-                    {
-                        if (this.ShipHM.ApplicableRules.IsCsr_IACS)
-                        {
-                            ruleIds.Add(UgRules.CSR);
-                        }
-                        else
-                        {
-                            ruleIds.Add(UgRules.HSR);
-                        }
-                    }
-                    else
-                    {
-                        ruleIds.Add(UgRules.HSR);
-                    }
-                    this.ruleClient = new HSRRules.GALDALOR.ShipRules.HSR.Rules.Client(ruleIds);
-                }
-                return ruleClient;
-            }
-        }
         #endregion
 
         #region Public Methods
@@ -191,7 +156,7 @@ namespace GALDALOR.ShipRules.HSR
 
             switch (pos)
             {
-                case Csis.Enums.TargetCalculationPositionEnum.BetweenBulkheads:
+                case Csis.Enums.TargetCalculationPositionEnum.MaxWithinMidHold:
                     {
                         //Read tank bounderies
                         x = 0.0;
@@ -236,7 +201,7 @@ namespace GALDALOR.ShipRules.HSR
                         }
                         break;
                     }
-                case Csis.Enums.TargetCalculationPositionEnum.PropulsionUnit:
+                case Csis.Enums.TargetCalculationPositionEnum.MaxBetween03Land065L:
                     {
                         positions.Add(xfwdbhd);
                         positions.Add(xpeak2);
@@ -267,7 +232,7 @@ namespace GALDALOR.ShipRules.HSR
                         }
                         break;
                     }
-                case Csis.Enums.TargetCalculationPositionEnum.UserDefined:
+                case Csis.Enums.TargetCalculationPositionEnum.AtAllWFandBHDPositions:
                     {
                         string Mvtargstr = FEMCommands_LoadConditions.GetCSISLoadConditionTargetVBMstr(loadingCondition);
                         this.ParsePositionsAndTargetsString(Mvtargstr, positions, Mvtarg);
@@ -299,7 +264,7 @@ namespace GALDALOR.ShipRules.HSR
 
                 // The still-water-only case has no wave part, so the target is the factored
                 // still-water moment and the wave entry is zero to keep all lists the same length.
-                if (loadCase == (int)Csis.Enums.HSRLoadCaseEnum.StillWaterOnlyPositive15)
+                if (loadCase == (int)Csis.Enums.HSRLoadCaseEnum.Static)
                 {
                     Mvtarg.Add(mSW2 * sw);
                     Mwvlc.Add(0);
@@ -318,7 +283,7 @@ namespace GALDALOR.ShipRules.HSR
 
             // Outside user-defined mode only the single largest-magnitude target survives; its
             // sign is kept, so for targets of -900 and 700 the result is -900.
-            if (pos != Csis.Enums.TargetCalculationPositionEnum.UserDefined)
+            if (pos != Csis.Enums.TargetCalculationPositionEnum.AtAllWFandBHDPositions)
             {
                 double MvtargMax = 0.0;
                 for (int cnt = 0; cnt < Mvtarg.Count; cnt++)
@@ -355,7 +320,7 @@ namespace GALDALOR.ShipRules.HSR
             // User-defined mode gives a list of position and target pairs as the result; every
             // other mode gives the single governing value.
             if (FEMCommands_LoadConditions.GetCSISLoadConditionTargetCalculationPositionVBM(loadingCondition) ==
-                Csis.Enums.TargetCalculationPositionEnum.UserDefined)
+                Csis.Enums.TargetCalculationPositionEnum.AtAllWFandBHDPositions)
             {
                 ret = this.CreatePositionsAndTargetsString(positions, Mvtarg);
             }

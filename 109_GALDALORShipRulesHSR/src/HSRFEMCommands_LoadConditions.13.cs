@@ -1,16 +1,15 @@
 using System;
 using System.Linq;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.ShipRules.HSR
 {
-    public class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
+    public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
     {
 
         #region Fields and properties
-        public override FEMCommands_Compartments CompCmd { get; set; }
 
         #endregion Fields and properties
 

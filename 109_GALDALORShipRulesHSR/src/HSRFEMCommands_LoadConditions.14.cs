@@ -1,7 +1,5 @@
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
@@ -37,7 +35,7 @@ namespace GALDALOR.ShipRules.HSR
                 // example, z = 2.5 gives zl = 2500. x_dist is passed unscaled.
                 rule.yl = y * 1000;
                 rule.zl = z * 1000;
-                rule.level1Pos = (MEnumLevel1)((int)(MEnumLevel1.Shell | MEnumLevel1.Primary | MEnumLevel1.Plating));
+                rule.level1Pos = MEnumLevel1.SIDE;
                 rule.level2Pos = default(MEnumLevel2);
                 rule.rlsdef = rlsdef;
                 rule.HSRDesignLoads = HSRDesignLoads;

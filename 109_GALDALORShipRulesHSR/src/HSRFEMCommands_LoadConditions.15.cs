@@ -3,27 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Transformations.Kernel;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.ShipRules.Common.FEMCommands;
 
 namespace GALDALOR.ShipRules.HSR
 {
     public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
     {
-        /// <summary>
-        /// Gets the Rule client for the HSR rule service
-        /// </summary>
-        protected override RuleInprocClient RuleClient
-        {
-            get
-            {
-                if (ruleClient == null) { ruleClient = new RuleInprocClient("HSR", "HSRFEMCommands1"); }
-
-                return ruleClient;
-            }
-        }
 
         /// <summary>
         /// Appends one pressure per point to pressures, in point order; existing entries are kept.
@@ -51,8 +36,8 @@ namespace GALDALOR.ShipRules.HSR
                 dynamic hullPstrBoundary = RuleClient.Rules.pExternalPressure_OK;
                 hullPstrBoundary.shipHM = ShipHM;
                 hullPstrBoundary.HSRCommon = HSRCommon;
-                hullPstrBoundary.level1Pos = MEnumLevel1.SEASTATE_1;
-                hullPstrBoundary.level2Pos = MEnumLevel2.ML2_0;
+                hullPstrBoundary.level1Pos = MEnumLevel1.SIDE;
+                hullPstrBoundary.level2Pos = MEnumLevel2.Undefined;
                 hullPstrBoundary.HSRDesignLoads = HSRDesignLoads;
                 hullPstrBoundary.assessment = assessment;
                 hullPstrBoundary.superPartOfShell = false;

@@ -1,15 +1,9 @@
 namespace GALDALOR.ShipRules.HSR
 {
     using GALDALOR.Nauticus.Hull.Basis;
-    using GALDALOR.Nauticus.Hull.Basis.Enums;
     using GALDALOR.Nauticus.Hull.CsisModel.Enums;
     using GALDALOR.Nauticus.Hull.Model;
-    using GALDALOR.Nauticus.Hull.Utility;
     using GALDALOR.ShipRules.Common;
-    using GALDALOR.ShipRules.RuleServiceLibrary.DataTypes;
-    using GALDALOR.ShipRules.RuleServiceLibrary.DataTypes.Enums;
-    using GALDALOR.ShipRules.RuleServiceLibrary.Reporting;
-    using Document = AltovaXML.Document;
 
     public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
     {
@@ -39,8 +33,8 @@ namespace GALDALOR.ShipRules.HSR
                 dynamicUseRuleVersion.x_dist = x;
                 dynamicUseRuleVersion.yl = y * 1000d;
                 dynamicUseRuleVersion.zl = z * 1000d;
-                dynamicUseRuleVersion.level1Pos = MEnumLevel1.DECK_WEATHER;
-                dynamicUseRuleVersion.level2Pos = MEnumLevel2.DECK;
+                dynamicUseRuleVersion.level1Pos = MEnumLevel1.WEATHERDECK;
+                dynamicUseRuleVersion.level2Pos = MEnumLevel2.Undefined;
                 dynamicUseRuleVersion.rlsdef = rlsdef;
                 dynamicUseRuleVersion.HSRDesignLoads = hsrDesignLoads;
                 dynamicUseRuleVersion.assessment = assessment;

@@ -3,13 +3,11 @@ using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using System;
 using System.Collections.Generic;
-using GALDALOR.ShipRules.HSR.Rules;
 
 namespace GALDALOR.ShipRules.HSR
 {
     public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
     {
-        protected override RuleInprocClient RuleClient { get; } = new HSRRuleServiceToInprocHelper();
 
         private void GetExternalSeaPressuresOnExposedDeck(List<double> xPos, List<double> yPos, List<double> zPos, List<double> wlBreadth, List<double> yDC, List<double> zDC, List<double> pressures) 
         {
@@ -36,8 +34,8 @@ namespace GALDALOR.ShipRules.HSR
                 // Calc Pressures
                 rules.shipHM = ShipHM;
                 rules.HSRCommon = HSRCommon;
-                rules.level1Pos = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.SeaPressureExp;
-                rules.level2Pos = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel2.Lower;
+                rules.level1Pos = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1.SIDE;
+                rules.level2Pos = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel2.Undefined;
                 rules.assessment = assessment;
 
                 rules.superPartOfShell = false;

@@ -5,8 +5,8 @@ using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.Model;
+using CompartmentType = GRAPI.CompartmentType;
 
 namespace GALDALOR.ShipRules.HSR
 {

@@ -20,7 +20,7 @@ namespace GALDALOR.ShipRules.HSR
 
             GALDALOR.Nauticus.Hull.Model.CompartmentData compData;
             var compLoad = new GALDALOR.Nauticus.Hull.Model.CSRHCompartmentLoadFatigue();
-            compLoad.LoadType = CompLoadTypeEnum.csrhCargoFull;
+            compLoad.LoadType = CompLoadTypeEnum.FilledBulkHold;
             FEMCommands_LoadConditions.CrossSectionHoldDimensionClass cs;
             // Without the hold dimensions and compartment data the rule has no input, so the
             // method stops and leaves hC unchanged.

@@ -1,14 +1,12 @@
 using System;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.Common.Clients;
-using GALDALOR.ShipRules.Common.Commands;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.Factories;
 
 namespace GALDALOR.ShipRules.HSR
 {
-   public class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
+   public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
    {
       /// <summary>
       /// Declared but not read in this class.
@@ -60,7 +58,7 @@ namespace GALDALOR.ShipRules.HSR
                RuleCalculationsClientProvider rccp = new RuleCalculationsClientProvider();
                // The client is chosen by the rule edition of the ship, which is read when the
                // client is first built; a later edition change does not replace the cached client.
-               IRuleCalculationsClient ruleCalculationsClient = rccp.GetClient(RuleCategories.HSR, ShipHM.ApplicableRules.RuleEdition);
+               IRuleCalculationsClient ruleCalculationsClient = rccp.GetClient(RuleCategories.CSR_H, ShipHM.ApplicableRules.RuleEdition);
                // The cast assumes the provider returns a CSRHClient for the HSR category; any
                // other client type throws an InvalidCastException here.
                _ruleClient = ((CSRHClient)ruleCalculationsClient).PrescriptiveClient;
@@ -197,7 +195,7 @@ namespace GALDALOR.ShipRules.HSR
             {
                if (VFull > applicatedZero)
                {
-                  if (condition == LoadingTypeEnum.Homogeneous_design_cargo_density)
+                  if (condition == LoadingTypeEnum.Homogenous)
                   {
                      // In design conditions other than homogeneous-design-density, the density is
                      // MHD plus 10% of MH over the full hold volume, e.g. MHD 10000, MH 2000,
@@ -262,7 +260,7 @@ namespace GALDALOR.ShipRules.HSR
                                                             _csisCompAndLoadsDS,
                                                             loadConditionID,
                                                             _vesselID,
-                                                            (int)RuleCategoryFEMDataKeyIDEnum.HSR_FEMKeyID,
+                                                            (int)LoadConditionTypeEnum.HSRFEA,
                                                             name,
                                                             midHoldNo,
                                                             loadScenario,
@@ -287,11 +285,11 @@ namespace GALDALOR.ShipRules.HSR
          // Target bending-moment positions are written only when the target is given at positions
          // along the ship; for other target positions the string fields keep whatever the factory
          // set.
-         if (targetCalcPosVBM == TargetCalculationPositionEnum.Position_along_ship)
+         if (targetCalcPosVBM == TargetCalculationPositionEnum.AtAllWFandBHDPositions)
          {
             localLoadCondition.mTargetVBMstr = CreatePositionsAndZeroTargetsString(posTargetVBM);
          }
-         if (targetCalcPosHBM == TargetCalculationPositionEnum.Position_along_ship)
+         if (targetCalcPosHBM == TargetCalculationPositionEnum.AtAllWFandBHDPositions)
          {
             localLoadCondition.mTargetHBMstr = CreatePositionsAndZeroTargetsString(posTargetHBM);
          }
@@ -342,7 +340,7 @@ namespace GALDALOR.ShipRules.HSR
                                                                                  _csisCompAndLoadsDS,
                                                                                  loadConditionID,
                                                                                  _vesselID,
-                                                                                 (int)RuleCategoryFEMDataKeyIDEnum.HSR_FEMFatigueKeyID,
+                                                                                 (int)LoadConditionTypeEnum.HSRFEAFatigue,
                                                                                  name,
                                                                                  midHoldNo,
                                                                                  loadScenario,
@@ -366,11 +364,11 @@ namespace GALDALOR.ShipRules.HSR
          // The loading type is stored only on fatigue conditions; the design method never sets it.
          localLoadCondition.mLoadingType = ((int)condition);
 
-         if (targetCalcPosVBM == (TargetCalculationPositionEnum.Position_along_ship))
+         if (targetCalcPosVBM == (TargetCalculationPositionEnum.AtAllWFandBHDPositions))
          {
             localLoadCondition.mTargetVBMstr = CreatePositionsAndZeroTargetsString(posTargetVBM);
          }
-         if (targetCalcPosHBM == (TargetCalculationPositionEnum.Position_along_ship))
+         if (targetCalcPosHBM == (TargetCalculationPositionEnum.AtAllWFandBHDPositions))
          {
             localLoadCondition.mTargetHBMstr = CreatePositionsAndZeroTargetsString(posTargetHBM);
          }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Strength;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.ShipRules.HSR
@@ -82,8 +81,8 @@ namespace GALDALOR.ShipRules.HSR
 				xPositionMin = xAft;
 				xPositionMax = xFwd;
 
-				CrossSecCmd.GetCrossSectionsBoundingBoxYZ(xAft, xFwd, ref yPositionMax,
-					out yPositionMin, out zPositionMin, out zPositionMax);
+				CrossSecCmd.GetCrossSectionsBoundingBoxYZ(xAft, xFwd, out yPositionMin,
+					out zPositionMin, out yPositionMax, out zPositionMax);
 
 				// All four extremes are moved by 0.2 m; y values are shifted down and z values up,
 				// so the box is offset rather than grown symmetrically.
@@ -96,8 +95,8 @@ namespace GALDALOR.ShipRules.HSR
 			{
 				// Default length-based or height-based padded extremes
 
-				GetXMLModelBoundingBox(ref xPositionMin, ref yPositionMax, out yPositionMin,
-					out xPositionMax, out zPositionMin, out zPositionMax);
+				GetXMLModelBoundingBox(ref xPositionMin, ref yPositionMin, ref zPositionMin,
+					ref xPositionMax, ref yPositionMax, ref zPositionMax);
 			}
 
 			// The bilge radius is taken at the middle of the x range and used for the whole
@@ -297,8 +296,8 @@ namespace GALDALOR.ShipRules.HSR
 				xPositionMin = xAft;
 				xPositionMax = xFwd;
 
-				CrossSecCmd.GetCrossSectionsBoundingBoxYZ(xAft, xFwd, ref yPositionMax,
-					out yPositionMin, out zPositionMin, out zPositionMax);
+				CrossSecCmd.GetCrossSectionsBoundingBoxYZ(xAft, xFwd, out yPositionMin,
+					out zPositionMin, out yPositionMax, out zPositionMax);
 
 				// The exposed-deck box is padded by only 0.01, less than the outer-hull matrix,
 				// and duplicates are merged at matching fine tolerances.
@@ -311,8 +310,8 @@ namespace GALDALOR.ShipRules.HSR
 			{
 				// Default length-based or height-based padded extremes
 
-				GetXMLModelBoundingBox(ref xPositionMin, ref yPositionMax, out yPositionMin,
-					out xPositionMax, out zPositionMin, out zPositionMax);
+				GetXMLModelBoundingBox(ref xPositionMin, ref yPositionMin, ref zPositionMin,
+					ref xPositionMax, ref yPositionMax, ref zPositionMax);
 			}
 
 

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.WeightOnHullDS;
-using GALDALOR.Nauticus.Hull.CsisModel.MatDS;
-using GALDALOR.Nauticus.Hull.CsisModel.Util;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 using GALDALOR.ShipRules.Common;
 
@@ -105,8 +102,8 @@ namespace GALDALOR.ShipRules.HSR
 
             base.SetXMLLengthUnit(lengthUnit);
             base.SetXMLForceUnit(forceUnit);
-            base.SetXMLAngleUnit(AngleUnit.Deg);
-            base.SetXMLTimeUnit(TimeUnit.Sec);
+            base.SetXMLAngleUnit(AngleUnit.deg);
+            base.SetXMLTimeUnit(TimeUnit.s);
 
             this.GetVesselData();
 
@@ -211,7 +208,7 @@ namespace GALDALOR.ShipRules.HSR
                     height = zMax - zMin;
 
                     CCompLoad cLoad = null;
-                    if (compartmentType == (int)FEMCommands_Compartments.CSRCompartmentTypeEnum.Cargo)
+                    if (compartmentType == (int)Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CargoHold)
                     {
                         // cargo density is calculated using MC1 draft, for fatigue loading conditions
                         double Tm = FEMCommands_Compartments.GetCSISCompartmentMh(compartment);
@@ -284,11 +281,11 @@ namespace GALDALOR.ShipRules.HSR
                         int loadType = 1;
                         switch (compartmentType)
                         {
-                            case (int)FEMCommands_Compartments.CSRCompartmentTypeEnum.DbTank:
+                            case (int)Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DoubleBottomTank:
                                 loadType = 2;
                                 pvSetting = 25.0;
                                 break;
-                            case (int)FEMCommands_Compartments.CSRCompartmentTypeEnum.DuctTank:
+                            case (int)Nauticus.Hull.Basis.CSRCompartmentTypeEnum.PipeTunnel:
                                 loadType = 16;
                                 break;
                             default:
@@ -454,7 +451,7 @@ namespace GALDALOR.ShipRules.HSR
 
               switch (cargoRegion)
               {
-                  case GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.Hold:
+                  case GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.MidshipCargoArea:
                    // Aft end of the hold model: it starts at the model's aft end, then moves to
                    // the nearest bulkhead aft of the mid hold only if that bulkhead lies within
                    // 2.0 of the model end. minDiffDist tracks the closest one even beyond 2.0, so
@@ -506,7 +503,7 @@ namespace GALDALOR.ShipRules.HSR
                    // discarded into nextHoldBhd.
                    flagOk = flagOk && this.GetTransverseBulkheadPositionsForMidHold(midHoldNo - 1, out nextHoldBhd, out bhdForwardOfMidHold);
                   break;
-                  case GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.AP: //last hold
+                  case GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.AftmostCargoHold: //last hold
                       // Mirror of the Hold case for the forward end: the bulkhead forward of the
                       // mid hold is snapped to within 2.0 of the model's forward end.
                       if (bcCmd.GetFEModelExtent(ref xModelAft, ref xModelFwd))
@@ -613,7 +610,7 @@ namespace GALDALOR.ShipRules.HSR
             {
                 if (base.IsTanker)
                 {
-                    if (cc.GetCargoRegion(xMidTank) == CargoRegionEnum.Hold)
+                    if (cc.GetCargoRegion(xMidTank) == CargoRegionEnum.MidshipCargoArea)
                     {
                         // The hold found first in the list has no bulkhead aft of it, so it can
                         // never be merged this way.
@@ -720,11 +717,11 @@ namespace GALDALOR.ShipRules.HSR
         public static GALDALOR.Nauticus.Hull.CsisModel.Enums.TargetCalculationPositionEnum GetTargetCalcPosVBM(bool fatigue,
             GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum cargoRegion)
         {
-            TargetCalculationPositionEnum result = TargetCalculationPositionEnum.BulkheadForMidHold;
+            TargetCalculationPositionEnum result = TargetCalculationPositionEnum.AtBothTransverseBHDs;
             // Only the AP region targets the bulkhead. All other regions target the mid hold.
-            if (cargoRegion != CargoRegionEnum.AP)
+            if (cargoRegion != CargoRegionEnum.AftmostCargoHold)
             {
-                result = TargetCalculationPositionEnum.MidHold;
+                result = TargetCalculationPositionEnum.MaxWithinMidHold;
             }
             return result;
         }
@@ -732,7 +729,7 @@ namespace GALDALOR.ShipRules.HSR
         public static GALDALOR.Nauticus.Hull.CsisModel.Enums.TargetCalculationPositionEnum GetTargetCalcPosVSF(bool fatigue,
             GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum cargoRegion)
         {
-            TargetCalculationPositionEnum result = TargetCalculationPositionEnum.AllMidHolds;
+            TargetCalculationPositionEnum result = TargetCalculationPositionEnum.AtAllWFandBHDPositions;
 
             return result;
         }
@@ -741,10 +738,10 @@ namespace GALDALOR.ShipRules.HSR
             GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum cargoRegion)
         {
             //modified: no ui in HM, temporary modifie the target postions for HSR, only two possibilities including Fwd Bhd of MidHold, and MidHold
-            TargetCalculationPositionEnum result = TargetCalculationPositionEnum.FwdBulkheadForMidHold;
-            if (cargoRegion != CargoRegionEnum.AP)
+            TargetCalculationPositionEnum result = TargetCalculationPositionEnum.AtBothTransverseBHDs;
+            if (cargoRegion != CargoRegionEnum.AftmostCargoHold)
             {
-                result = TargetCalculationPositionEnum.MidHold;
+                result = TargetCalculationPositionEnum.AtMiddleOfHold;
             }
             return result;
         }
@@ -783,13 +780,13 @@ namespace GALDALOR.ShipRules.HSR
                             xAppPos = xMidAftHoldBhd; //target at bhd of AFT MID hord
                         }
                         break;
-                    case GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.Hold:
+                    case GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.MidshipCargoArea:
                         xAppPos = xMidFwdHoldBhd; //target at bhd of FORE MID hord
                         break;
-                    case GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.AP:
+                    case GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.AftmostCargoHold:
                         xAppPos = xMidAftHoldBhd; //target at bhd of AFT MID hord
                         break;
-                    case GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.FP:
+                    case GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.ForemostCargoHold:
                         xAppPos = xMidAftHoldBhd; 
                         break;
                     case GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.FP_and_AP:
@@ -813,7 +810,7 @@ namespace GALDALOR.ShipRules.HSR
             int midHoldNo,
             GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum loadCase)
         {
-            TargetTMPositionEnum result = TargetTMPositionEnum.LatgitudinalMidPosOfHold;
+            TargetTMPositionEnum result = TargetTMPositionEnum.MiddleOfHold;
             if (IsCalculationOfTargetTMApplicable(loadCase))
             {
                 if (cargoRegion == CargoRegionEnum.MidHolds)
@@ -824,16 +821,16 @@ namespace GALDALOR.ShipRules.HSR
                     double xThreePointSixTwo = this.ShipHM.MainDimensions.Lbp - this.ShipHM.MainDimensions.L + 0.531 * this.ShipHM.MainDimensions.L;
                     if (xMid < xThreePointSixTwo)
                     {
-                        result = TargetTMPositionEnum.FwdBhdOfHold;
+                        result = TargetTMPositionEnum.FwdBhd;
                     }
                     else
                     {
-                        result = TargetTMPositionEnum.AftBhdOfAdjacentHold;
+                        result = TargetTMPositionEnum.AftBhd;
                     }
                 }
                 else
                 {
-                    result = TargetTMPositionEnum.AftFwdBhdOfHold;                
+                    result = TargetTMPositionEnum.Calculate;                
                 }
             }
             return result;
@@ -853,14 +850,14 @@ namespace GALDALOR.ShipRules.HSR
 
             switch (GetCSISLoadConditionCalculationPositionTargetTM(loadingCondition))
             {
-                case TargetTMPositionEnum.FwdBhdOfHold:
+                case TargetTMPositionEnum.FwdBhd:
                     pos.Add(fwdBhd);
                     break;
-                case TargetTMPositionEnum.AftBhdOfAdjacentHold:
+                case TargetTMPositionEnum.AftBhd:
                     pos.Add(aftBhd);
                     break;
                 // AftFwdBhdOfHold adds both bulkheads. Any other option adds nothing.
-                case TargetTMPositionEnum.AftFwdBhdOfHold:
+                case TargetTMPositionEnum.Calculate:
                     pos.Add(fwdBhd);
                     pos.Add(aftBhd);
                     break;
@@ -875,14 +872,14 @@ namespace GALDALOR.ShipRules.HSR
 
             switch (loadCase)
             {
-                case HSRLoadCaseEnum.HbmTrimmingCondition1:
-                case HSRLoadCaseEnum.HbmTrimmingCondition2:
-                case HSRLoadCaseEnum.HbmHeavyBallast1:
-                case HSRLoadCaseEnum.HbmHeavyBallast2:
-                case HSRLoadCaseEnum.HbmBallastExchange1:
-                case HSRLoadCaseEnum.HbmBallastExchange2:
-                case HSRLoadCaseEnum.HbmReservedCondition:
-                case HSRLoadCaseEnum.HbmUserDefined:
+                case HSRLoadCaseEnum.OST_1P:
+                case HSRLoadCaseEnum.OST_2P:
+                case HSRLoadCaseEnum.OST_1S:
+                case HSRLoadCaseEnum.OST_2S:
+                case HSRLoadCaseEnum.OSA_1P:
+                case HSRLoadCaseEnum.OSA_2P:
+                case HSRLoadCaseEnum.OSA_1S:
+                case HSRLoadCaseEnum.OSA_2S:
                     return true;
                 default:
                     break;
@@ -912,9 +909,9 @@ namespace GALDALOR.ShipRules.HSR
             // use seagoing curves.
             switch (loadScenario)
             {
-                case HSRLoadScenarioEnum.MC1HarbourDisc:
-                case HSRLoadScenarioEnum.PruningSF:
-                case HSRLoadScenarioEnum.PruningBM:
+                case HSRLoadScenarioEnum.Harbour_S:
+                case HSRLoadScenarioEnum.Harbour_SD:
+                case HSRLoadScenarioEnum.Testing:
                     strCondition = (string)CSRCurveCondition.Harbour;
                     break;
                 default:

@@ -1,10 +1,9 @@
-using GALDALOR.Nauticus.Hull.Basis.Diagnostics;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.ShipRules.Common;
 using GRAPI;
 using System;
@@ -44,9 +43,9 @@ namespace GALDALOR.ShipRules.HSR
 
             switch (loadScenario)
             {
-                case HSRLoadScenarioEnum.MinimumBendingGreenWater:
-                case HSRLoadScenarioEnum.MinimumBendingBoomerWater:
-                case HSRLoadScenarioEnum.MinimumBendingSalvor:
+                case HSRLoadScenarioEnum.Harbour_S:
+                case HSRLoadScenarioEnum.Harbour_SD:
+                case HSRLoadScenarioEnum.Testing:
                     seaGoingOrHarbour = (string)(StringEnum)CSRCurveCondition.Harbour;
                     break;
                 default:
@@ -61,10 +60,10 @@ namespace GALDALOR.ShipRules.HSR
             {
                 switch (condition)
                 {
-                    case LoadingTypeEnum.FullLoadPreferred:
+                    case LoadingTypeEnum.Full:
                         hogOrSag = (string)(StringEnum)CSRCurveHogOrSag.Sagging;
                         break;
-                    case LoadingTypeEnum.BallastPreferred:
+                    case LoadingTypeEnum.Ballast:
                         hogOrSag = (string)(StringEnum)CSRCurveHogOrSag.Hogging;
                         break;
                     case LoadingTypeEnum.Homogenous:
@@ -108,9 +107,9 @@ namespace GALDALOR.ShipRules.HSR
 
             switch (loadScenario)
             {
-                case HSRLoadScenarioEnum.MinimumBendingGreenWater:
-                case HSRLoadScenarioEnum.MinimumBendingBoomerWater:
-                case HSRLoadScenarioEnum.MinimumBendingSalvor:
+                case HSRLoadScenarioEnum.Harbour_S:
+                case HSRLoadScenarioEnum.Harbour_SD:
+                case HSRLoadScenarioEnum.Testing:
                     seaGoingOrHarbour = (string)(StringEnum)CSRCurveCondition.Harbour;
                     break;
                 default:

@@ -1,6 +1,6 @@
 using System;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.ShipRules.HSR
 {
@@ -90,12 +90,12 @@ namespace GALDALOR.ShipRules.HSR
             HSRLoadScenarioEnum loadScenario = GetCSISLoadConditionLoadScenario(cLoadCondition);
             // Non-collision scenarios, or collision cases with no additional load type set, keep
             // the rule-computed values unchanged.
-            if (loadScenario != HSRLoadScenarioEnum.COLLISION_ACC 
+            if (loadScenario != HSRLoadScenarioEnum.emSpecialCase 
                 || cLoadCondition.IsmAdditionalLoadTypeNull()) return;
 
             // Only the three linear accelerations are overridden; pitch, roll and both amplitudes
             // keep their rule values.
-            if (cLoadCondition.mAdditionalLoadType == (int)COLLISION_ACCELERATION_ADDITIONAL_LOADS.COLLISION_ACCELERATION_ADDITIONAL_LOAD_TYPE_LONGITUDINAL)
+            if (cLoadCondition.mAdditionalLoadType == (int)AdditionalDesignLoadTypeEnum.Collision)
             {
                 //For 'Collision Acceleration' type of loadcases:
                 //Overwrite accelerations on given LC with user input from additional load panel
@@ -109,7 +109,7 @@ namespace GALDALOR.ShipRules.HSR
                 aSway = 0.0;
                 aHeave = 0.0;
             }
-            else if (cLoadCondition.mAdditionalLoadType == (int)COLLISION_ACCELERATION_ADDITIONAL_LOADS.COLLISION_ACCELERATION_ADDITIONAL_LOAD_TYPE_LATERAL)
+            else if (cLoadCondition.mAdditionalLoadType == (int)AdditionalDesignLoadTypeEnum.HeeledDamage)
             {
                 //For 'Collision Acceleration' type of loadcases:
                 //Overwrite accelerations on given LC with user input from additional load panel

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.ShipRules.Common.Commands;
 
 namespace GALDALOR.ShipRules.HSR
 {

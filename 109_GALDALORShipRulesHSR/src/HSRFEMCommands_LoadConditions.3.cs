@@ -113,7 +113,7 @@ namespace GALDALOR.ShipRules.HSR
                 double targetVBMmax = 0;
 
                 //extract target vertical loads in user specified positions
-                if (targetVBMextrPos == Hull.CsisModel.Enums.TargetCalculationPositionEnum.UserSpecified)
+                if (targetVBMextrPos == Hull.CsisModel.Enums.TargetCalculationPositionEnum.AtAllWFandBHDPositions)
                 {
                     // For user specified positions the string holds position and target pairs,
                     // parsed into two parallel lists. Otherwise it holds one single maximum target
@@ -134,7 +134,7 @@ namespace GALDALOR.ShipRules.HSR
                     // 100000 + 50000 = 130000 kNm.
                     this.LogFileDouble("Combined bending moment, CBM-LC * Msw + Mwv-LC", (CBMdefined * targVBMcalcPointSMList[j] + targVBMcalcPointWBMList[j]), "kNm", 0, 0);
 
-                    if (targetVBMextrPos == Hull.CsisModel.Enums.TargetCalculationPositionEnum.UserSpecified)
+                    if (targetVBMextrPos == Hull.CsisModel.Enums.TargetCalculationPositionEnum.AtAllWFandBHDPositions)
                     {
                         //check value
                         if (Math.Abs(targVBMcalcPointList[j] - targetVBMUser[j]) < 1.0)
@@ -146,7 +146,7 @@ namespace GALDALOR.ShipRules.HSR
                     this.LogFileNewLine(1);
                 }
 
-                if (targetVBMextrPos == Hull.CsisModel.Enums.TargetCalculationPositionEnum.UserSpecified)
+                if (targetVBMextrPos == Hull.CsisModel.Enums.TargetCalculationPositionEnum.AtAllWFandBHDPositions)
                 {
                     // For user specified positions, an empty calculated positions list is reported
                     // as an error in the log. Processing still goes on.
@@ -192,9 +192,9 @@ namespace GALDALOR.ShipRules.HSR
                 // The ref values return the calculated defaults at each bulkhead. The lists are
                 // read at index 0 for the aft bulkhead and index 1 for the forward one, so they
                 // must hold at least two entries.
-                this.CalculateTargetVSF(csisLC, ref tQswPosAFT, ref tQswNegAFT, ref tQswPosFWD,
-                    ref tQswNegFWD, ref fBeta, globalXvalues,
-                    targVSFdQsw, targVSFQswPos, targVSFQswNeg, targVSFQwvPos, targVSFQwvNeg, targVSFCQW);
+                this.CalculateTargetVSF(csisLC, out tQswPosAFT, out tQswNegAFT, out tQswPosFWD,
+                    out tQswNegFWD, out fBeta, globalXvalues,
+                    targVSFQswPos, targVSFQswNeg, targVSFQwvPos, targVSFQwvNeg, targVSFCQW);
 
                 //vertical shear force corrections
                 double dQswa = FEMCommands_LoadConditions.GetCSISLoadConditionVSFCorrectionAft(csisLC);
@@ -279,7 +279,7 @@ namespace GALDALOR.ShipRules.HSR
                 List<double> targetHBMUser = new List<double>();
                 double targetHBMmax = 0;
 
-                if (targetHBMextrPos == Hull.CsisModel.Enums.TargetCalculationPositionEnum.UserSpecified)
+                if (targetHBMextrPos == Hull.CsisModel.Enums.TargetCalculationPositionEnum.AtAllWFandBHDPositions)
                 {
                     this.ParsePositionsAndTargetsString(targetHBMstr, targetHBMCalcPos, targetHBMUser);
                 }
@@ -293,7 +293,7 @@ namespace GALDALOR.ShipRules.HSR
                     this.LogFileText("Longitudinal position", this.mToFrameNo(targHBMcalcPositionsList[j]), "", 0);
                     this.LogFileDouble("Wave bending moment, Mwh-LC", targHBMcalcPointWBMList[j], "kNm", 0, 0);
 
-                    if (targetHBMextrPos == Hull.CsisModel.Enums.TargetCalculationPositionEnum.UserSpecified)
+                    if (targetHBMextrPos == Hull.CsisModel.Enums.TargetCalculationPositionEnum.AtAllWFandBHDPositions)
                     {
                         // Unlike the vertical case, this checks the calculated list for entries
                         // before indexing it.
@@ -306,7 +306,7 @@ namespace GALDALOR.ShipRules.HSR
                     this.LogFileNewLine(1);
                 }
 
-                if (targetHBMextrPos == Hull.CsisModel.Enums.TargetCalculationPositionEnum.UserSpecified)
+                if (targetHBMextrPos == Hull.CsisModel.Enums.TargetCalculationPositionEnum.AtAllWFandBHDPositions)
                 {
                     if (targHBMcalcPositionsList.Count <= 0)
                     {
@@ -339,7 +339,7 @@ namespace GALDALOR.ShipRules.HSR
                 // lets exact string equality detect an untouched user input.
                 string tMwtLCstr = this.CalculateTargetTM(csisLC);
 
-                if (targetTMextrPos == Hull.CsisModel.Enums.TargetTMPositionEnum.UserSpecified)
+                if (targetTMextrPos == Hull.CsisModel.Enums.TargetTMPositionEnum.Calculate)
                 {
                     List<double> calcPos = new List<double>();
                     List<double> targUser = new List<double>();
@@ -403,7 +403,7 @@ namespace GALDALOR.ShipRules.HSR
                     {
                         // The oil tanker position type logs a different label depending on
                         // IsTanker. The value logged is the same.
-                        if (targetTMextrPos == Hull.CsisModel.Enums.TargetTMPositionEnum.OilTanker)
+                        if (targetTMextrPos == Hull.CsisModel.Enums.TargetTMPositionEnum.NA)
                         {
                             if (IsTanker)
                                 this.LogFileDouble("Target torsional moment for oil tanker", targetVal, "kNm", 0, 0);
@@ -474,7 +474,7 @@ namespace GALDALOR.ShipRules.HSR
             // conditionDraught read above.
             _xmlCurrentLC.Draught.Value = lengthRULEtoXML(GetDraught());
             //DesignCondition: Harbour, Inland or Seagoing
-            if (conditionLoadCase == (int)CsisModel.Enums.HSRLoadCaseEnum.Harbor)
+            if (conditionLoadCase == (int)CsisModel.Enums.HSRLoadCaseEnum.Static)
                 _xmlCurrentLC.DesignCondition.Value = "Harbour";
             else
                 _xmlCurrentLC.DesignCondition.Value = "Seagoing";
@@ -631,7 +631,7 @@ namespace GALDALOR.ShipRules.HSR
                 {
                     //new function is using HGLA adjuster - requires GeniE 8.12 or newer
                     AddLoadConditionHglaTargetsToXML_hglaAdjuster(_xmlCurrentLC.LoadConditionName.Value, transBHDandGirderLoadsOK, csisLC, fwdPos, aftPos, targetVBMcorr, targetVSFcorr, targetHBMcorr, targetTMcorr,
-                            targetVSFAftPos, targetVSFAftNeg, targetVSFFwdPos, targetVSFFwdNeg, targetVBMextrPos, targetHBMextrPos, targetTMextrPos,
+                            targetVSFAftPos, targetVSFAftNeg, targetVSFFwdPos, targetVSFFwdNeg, (Hull.CsisModel.Enums.TargetCalculationPositionEnumVBM)targetVBMextrPos, (Hull.CsisModel.Enums.TargetCalculationPositionEnumHBM)targetHBMextrPos, targetTMextrPos,
                             targetVBMstr, targetHBMstr, targetTMstr);
                 }
 
@@ -663,8 +663,8 @@ namespace GALDALOR.ShipRules.HSR
 
                     // Only Bulk and Intersole count as dry cargo. NotDefined is skipped, and every
                     // other type is written as liquid pressure.
-                    bool isDry = typeCatId == (int)Hull.CsisModel.Enums.LoadingCompartmentTypeEnum.Bulk ||
-                                 typeCatId == (int)Hull.CsisModel.Enums.LoadingCompartmentTypeEnum.Intersole;
+                    bool isDry = typeCatId == (int)Hull.CsisModel.CompLoadTypeEnum.Bulk ||
+                                 typeCatId == (int)Hull.CsisModel.CompLoadTypeEnum.HeavyBulk;
 
                     //dry tank: create block loads or bulk script, otherwise liquid pressure
                     if (isDry)
@@ -680,7 +680,7 @@ namespace GALDALOR.ShipRules.HSR
                             CreateXMLDryCargoLoad(iCCArow);
                         }
                     }
-                    else if (typeCatId != (int)Hull.CsisModel.Enums.LoadingCompartmentTypeEnum.NotDefined)
+                    else if (typeCatId != (int)Hull.CsisModel.CompLoadTypeEnum.Undefined)
                         CreateXMLLiquidLoad(iCCArow);
                 }
             }

@@ -4,16 +4,11 @@ using GRAPI;
 using System.Linq;
 using System.Windows.Forms;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.INauticusRuleInterface;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.Nauticus.Hull.CrossSection.Component;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 
 namespace GALDALOR.ShipRules.HSR
@@ -23,11 +18,9 @@ namespace GALDALOR.ShipRules.HSR
     /// current load condition of the XML model, reusing the load condition handling of the base
     /// class.
     /// </summary>
-    public class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
+    public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
     {
-        protected override RuleInprocClient RuleClient => base.RuleClient;
 
-        private FEMCommands_HullGeometry hgCmd { get; set; }
 
         /// <summary>
         /// Appends one load case entry to the hull girder load adjuster for this load condition. If
@@ -113,14 +106,14 @@ namespace GALDALOR.ShipRules.HSR
                 // The vertical target is written only when the adjustment is ON. In that case it
                 // is either a table of positions with moments or one constant, chosen by the
                 // calculation position.
-                if (adjustVBM == HSRMomentCorrectionEnum.ON)
+                if (adjustVBM == HSRMomentCorrectionEnum.Yes)
                 {
                     List<double> xPositionsFromFP = new List<double>();
                     List<double> targetVBMFX = new List<double>();
 
                     hglaLoadCase.calculationpositiontargetvbm.Value = targetCalcPosVBM.ToString().ToLower();
 
-                    if (targetCalcPosVBM == TargetCalculationPositionEnumVBM.Table)
+                    if (targetCalcPosVBM == TargetCalculationPositionEnumVBM.AtAllWFandBHDPositions)
                     {
                         GRAPI.target_bending_momentType target_bending_moment = hglaLoadCase.targetvbm.Append().target_bending_moment_table.Append().target_bending_moment.Append();
 
@@ -153,14 +146,14 @@ namespace GALDALOR.ShipRules.HSR
                 // "calculate" is the default. It is also kept when the bulkhead setting is neither
                 // AFT_BHD nor FWD_BHD, for example BOTH.
                 string strCalcPosTargetVSF = "calculate";
-                if (adjustVSF != HSRShearForceCorrectionEnum.DONT_ADJUST)
+                if (adjustVSF != HSRShearForceCorrectionEnum.No)
                 {
                     switch (GetCSISLoadConditionTargetSFBulkhead(csisLC))
                     {
-                        case TargetSFBulkheadEnum.AFT_BHD:
+                        case TargetSFBulkheadEnum.Aft:
                             strCalcPosTargetVSF = "aftbhd";
                             break;
-                        case TargetSFBulkheadEnum.FWD_BHD:
+                        case TargetSFBulkheadEnum.Forward:
                             strCalcPosTargetVSF = "fwdbhd";
                             break;
                     }
@@ -172,12 +165,12 @@ namespace GALDALOR.ShipRules.HSR
                 GRAPI.ITargetBendingMomentType targethbm = hglaLoadCase.targethbm.Append();
                 hglaLoadCase.calculationpositiontargethbm.Value = targetCalcPosHBM.ToString().ToLower();
 
-                if (adjustHBM == HSRMomentCorrectionEnum.ON)
+                if (adjustHBM == HSRMomentCorrectionEnum.Yes)
                 {
                     List<double> xPositionsFromFP = new List<double>();
                     List<double> targetHBMMZ = new List<double>();
 
-                    if (targetCalcPosHBM == TargetCalculationPositionEnumHBM.Table)
+                    if (targetCalcPosHBM == TargetCalculationPositionEnumHBM.AtAllWFandBHDPositions)
                     {
                         GRAPI.target_bending_momentType target_bending_moment = targethbm.target_bending_moment_table.Append().target_bending_moment.Append();
 
@@ -207,7 +200,7 @@ namespace GALDALOR.ShipRules.HSR
                     target_bending_moment_constant.target_bending_moment.Value = 0.0;
                 }
 
-                if (adjustTM == HSRMomentCorrectionEnum.ON)
+                if (adjustTM == HSRMomentCorrectionEnum.Yes)
                 {
 
                     List<double> xPositionsFromFP = new List<double>();
@@ -217,7 +210,7 @@ namespace GALDALOR.ShipRules.HSR
                     // target or calculation position is written for this load case.
                     hglaLoadCase.calculationpositiontargettm.Value = targetCalcPosTM.ToString().ToLower();
 
-                    if (targetCalcPosTM == TargetTMPositionEnum.Y_Table)
+                    if (targetCalcPosTM == TargetTMPositionEnum.Calculate)
                     {
                         GRAPI.target_bending_momentType target_bending_moment = hglaLoadCase.targettm.Append().target_bending_moment_table.Append().target_bending_moment.Append();
 
@@ -302,77 +295,77 @@ namespace GALDALOR.ShipRules.HSR
                     case 0: //fwd, positive  
                         targetForce = targetVSFFwdPos;
                         targetXPosition = xFwdBhd;
-                        if (adjustVSF == HSRShearForceCorrectionEnum.ON)
+                        if (adjustVSF == HSRShearForceCorrectionEnum.Yes)
                             switch (targetSfBulkhead)
                             {
-                                case TargetSFBulkheadEnum.AFT_BHD:
+                                case TargetSFBulkheadEnum.Aft:
                                     strTargetApplication = "Never";
                                     break;
-                                case TargetSFBulkheadEnum.BOTH:
+                                case TargetSFBulkheadEnum.Calculate:
                                     strTargetApplication = "Calculate";
                                     break;
-                                case TargetSFBulkheadEnum.FWD_BHD:
+                                case TargetSFBulkheadEnum.Forward:
                                     strTargetApplication = "Always";
                                     break;
                             }
-                        else if (adjustVSF == HSRShearForceCorrectionEnum.ON_IF_TARGET_EXCEEDED)
+                        else if (adjustVSF == HSRShearForceCorrectionEnum.OnlyIfTargetExceeded)
                             strTargetApplication = "IfTargetExceeded";
                         break;
                     case 1: //fwd, negative
                         targetForce = targetVSFFwdNeg;
                         targetXPosition = xFwdBhd;
-                        if (adjustVSF == HSRShearForceCorrectionEnum.ON)
+                        if (adjustVSF == HSRShearForceCorrectionEnum.Yes)
                             switch (targetSfBulkhead)
                             {
-                                case TargetSFBulkheadEnum.AFT_BHD:
+                                case TargetSFBulkheadEnum.Aft:
                                     strTargetApplication = "Never";
                                     break;
-                                case TargetSFBulkheadEnum.BOTH:
+                                case TargetSFBulkheadEnum.Calculate:
                                     strTargetApplication = "Calculate";
                                     break;
-                                case TargetSFBulkheadEnum.FWD_BHD:
+                                case TargetSFBulkheadEnum.Forward:
                                     strTargetApplication = "Always";
                                     break;
                             }
-                        else if (adjustVSF == HSRShearForceCorrectionEnum.ON_IF_TARGET_EXCEEDED)
+                        else if (adjustVSF == HSRShearForceCorrectionEnum.OnlyIfTargetExceeded)
                             strTargetApplication = "IfTargetExceeded";
                         break;
                     case 2: //aft, positive
                         targetForce = targetVSFAftPos;
                         targetXPosition = xAftBhd;
-                        if (adjustVSF == HSRShearForceCorrectionEnum.ON)
+                        if (adjustVSF == HSRShearForceCorrectionEnum.Yes)
                             switch (targetSfBulkhead) 
                             {
-                                case TargetSFBulkheadEnum.AFT_BHD:
+                                case TargetSFBulkheadEnum.Aft:
                                     strTargetApplication = "Always";
                                     break;
-                                case TargetSFBulkheadEnum.BOTH:
+                                case TargetSFBulkheadEnum.Calculate:
                                     strTargetApplication = "Calculate";
                                     break;
-                                case TargetSFBulkheadEnum.FWD_BHD:
+                                case TargetSFBulkheadEnum.Forward:
                                     strTargetApplication = "Never";
                                     break;
                             }
-                        else if (adjustVSF == HSRShearForceCorrectionEnum.ON_IF_TARGET_EXCEEDED)
+                        else if (adjustVSF == HSRShearForceCorrectionEnum.OnlyIfTargetExceeded)
                             strTargetApplication = "IfTargetExceeded";
                         break;				
                     case 3: //aft, negative
                         targetForce = targetVSFAftNeg;
                         targetXPosition = xAftBhd;
-                        if (adjustVSF == HSRShearForceCorrectionEnum.ON)
+                        if (adjustVSF == HSRShearForceCorrectionEnum.Yes)
                             switch (targetSfBulkhead)
                             {
-                                case TargetSFBulkheadEnum.AFT_BHD:
+                                case TargetSFBulkheadEnum.Aft:
                                     strTargetApplication = "Always";
                                     break;
-                                case TargetSFBulkheadEnum.BOTH:
+                                case TargetSFBulkheadEnum.Calculate:
                                     strTargetApplication = "Calculate";
                                     break;
-                                case TargetSFBulkheadEnum.FWD_BHD:
+                                case TargetSFBulkheadEnum.Forward:
                                     strTargetApplication = "Never";
                                     break;
                             }
-                        else if (adjustVSF == HSRShearForceCorrectionEnum.ON_IF_TARGET_EXCEEDED)
+                        else if (adjustVSF == HSRShearForceCorrectionEnum.OnlyIfTargetExceeded)
                             strTargetApplication = "IfTargetExceeded";
                         break;				
                     default:
@@ -395,7 +388,7 @@ namespace GALDALOR.ShipRules.HSR
             //
             //Add Target Vertical Bending Moment
             //
-            if (tagetCalcPosVBM == TargetCalculationPositionEnum.Table)
+            if (tagetCalcPosVBM == TargetCalculationPositionEnum.AtAllWFandBHDPositions)
             {
                 // multiple values applied in loop. 
                 List<double> xPositionsFromFP = new List<double>();
@@ -420,10 +413,10 @@ namespace GALDALOR.ShipRules.HSR
                     // value it is left unset.
                     switch (adjustVBM)
                     {
-                        case HSRMomentCorrectionEnum.DONT_ADJUST:
+                        case HSRMomentCorrectionEnum.No:
                             vbmTargetVal.ApplyTargetValue.Value = "Never";
                             break;
-                        case HSRMomentCorrectionEnum.ON:
+                        case HSRMomentCorrectionEnum.Yes:
                             vbmTargetVal.ApplyTargetValue.Value = "Always";
                             break;
                     }
@@ -444,10 +437,10 @@ namespace GALDALOR.ShipRules.HSR
 
                 switch (adjustVBM)
                 {
-                    case HSRMomentCorrectionEnum.DONT_ADJUST:
+                    case HSRMomentCorrectionEnum.No:
                         vbmTargetVal.ApplyTargetValue.Value = "Never";
                         break;
-                    case HSRMomentCorrectionEnum.ON:
+                    case HSRMomentCorrectionEnum.Yes:
                         vbmTargetVal.ApplyTargetValue.Value = "Always";
                         break;
                 }
@@ -470,7 +463,7 @@ namespace GALDALOR.ShipRules.HSR
             //
             // Add Target Horizontal Bending Moment
             //
-            if (tagetCalcPosHBM == TargetCalculationPositionEnum.Table)
+            if (tagetCalcPosHBM == TargetCalculationPositionEnum.AtAllWFandBHDPositions)
             {
                 // multiple values applied in loop. 
                 List<double> xPositionsFromFP = new List<double>();
@@ -492,10 +485,10 @@ namespace GALDALOR.ShipRules.HSR
 
                     switch (adjustHBM)
                     {
-                        case HSRMomentCorrectionEnum.DONT_ADJUST:
+                        case HSRMomentCorrectionEnum.No:
                             hbmTargetVal.ApplyTargetValue.Value = "Never";
                             break;
-                        case HSRMomentCorrectionEnum.ON:
+                        case HSRMomentCorrectionEnum.Yes:
                             hbmTargetVal.ApplyTargetValue.Value = "Always";
                             break;
                     }
@@ -513,10 +506,10 @@ namespace GALDALOR.ShipRules.HSR
 
                 switch (adjustHBM)
                 {
-                    case HSRMomentCorrectionEnum.DONT_ADJUST:
+                    case HSRMomentCorrectionEnum.No:
                         hbmTargetVal.ApplyTargetValue.Value = "Never";
                         break;
-                    case HSRMomentCorrectionEnum.ON:
+                    case HSRMomentCorrectionEnum.Yes:
                         hbmTargetVal.ApplyTargetValue.Value = "Always";
                         break;
                 }
@@ -529,7 +522,7 @@ namespace GALDALOR.ShipRules.HSR
             //
             // Add target torsional moments
             //
-            if(targetCalcPosTM == TargetTMPositionEnum.Y_Table && adjustTM == HSRMomentCorrectionEnum.ON)
+            if(targetCalcPosTM == TargetTMPositionEnum.Calculate && adjustTM == HSRMomentCorrectionEnum.Yes)
             {
                 List<double> xPositionsFromFP = new List<double>();
                 List<double> torsionalTargets = new List<double>();
@@ -569,10 +562,10 @@ namespace GALDALOR.ShipRules.HSR
 
                 switch(adjustTM)
                 {
-                    case HSRMomentCorrectionEnum.DONT_ADJUST:
+                    case HSRMomentCorrectionEnum.No:
                         l.ApplyTargetValue.Value = "Never";
                         break;
-                    case HSRMomentCorrectionEnum.ON:
+                    case HSRMomentCorrectionEnum.Yes:
                         l.ApplyTargetValue.Value = "Always";
                         break;
                 }
@@ -627,8 +620,8 @@ namespace GALDALOR.ShipRules.HSR
             if (FEMCommands_RunPrograms.IsCorrectMinimumVersionInstalled("GeniE", "8.5", out geniEVersion, out installerErrorLogged))
             {
                 // We have GeniE 8.5 or newer installed
-                CSRHLoadScenarioEnum loadScenario = loadScenarioHsr;
-                bool isFatigue = (loadScenarioHsr == HSRLoadScenarioEnum.FATIGUE);
+                CSRHLoadScenarioEnum loadScenario = (CSRHLoadScenarioEnum)loadScenarioHsr;
+                bool isFatigue = (loadScenarioHsr == HSRLoadScenarioEnum.Fatigue);
 
                 // The caller passes the same load element through ref, so the side/bottom and deck
                 // scripts of one load condition share it. It is created here on the first call.
@@ -643,7 +636,7 @@ namespace GALDALOR.ShipRules.HSR
 
                 if (isDeckPressure)
                 {
-                    if(loadScenario != CSRHLoadScenarioEnum.GreenSea)
+                    if(loadScenario != CSRHLoadScenarioEnum.ExtremeSea_SD)
                     {
                         return true;
                     }

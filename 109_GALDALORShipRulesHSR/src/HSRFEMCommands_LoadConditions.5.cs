@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndDoubleBottomDS;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.LoaDB;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 
@@ -15,11 +13,10 @@ namespace GALDALOR.ShipRules.HSR
     /// <summary>
     /// Creates Patran load conditions based on load conditions defined in HSR data set
     /// </summary>
-    public class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
+    public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
     {
         #region Properties
 
-        public override FEMCommands_Compartments CompCmd { get; set; }
 
         #endregion
 
@@ -112,10 +109,10 @@ namespace GALDALOR.ShipRules.HSR
                         CompLoadTypeEnum loadType = (CompLoadTypeEnum)GetCSISCompartmentLoadType(compLoad);
                         // Void and undefined compartments carry no liquid and are skipped;
                         // unspecified ones are skipped as well by the check below.
-                        if (loadType == CompLoadTypeEnum.Voids || loadType == CompLoadTypeEnum.Undefined)
+                        if (loadType == CompLoadTypeEnum.Void || loadType == CompLoadTypeEnum.Undefined)
                             continue;
 
-                        if (loadType != CompLoadTypeEnum.Unspecified)
+                        if (loadType != CompLoadTypeEnum.Undefined)
                         {
                             CreatePatranLiquidLoad(sessionFile, compLoad, csisLC);
                         }
@@ -158,7 +155,7 @@ namespace GALDALOR.ShipRules.HSR
             else
             {
                 //Exposed deck loads only for hull girder loads
-                if (loadScenario == HSRLoadScenarioEnum.HullGirderLoad)
+                if (loadScenario == HSRLoadScenarioEnum.Seagoing_Ex)
                 {
                     GetExternalSeaPressureOnExposedDeckMatrix(xPositions, yPositions, zPositions, xAft, xFwd);
                 }
@@ -314,11 +311,11 @@ namespace GALDALOR.ShipRules.HSR
 
             if (fatigue)
             {
-                loadingCondition.mAnalysisType = (int)HSRLoadScenarioEnum.FatigueHullGirder;
+                loadingCondition.mAnalysisType = (int)HSRLoadScenarioEnum.Fatigue;
             }
             else
             {
-                loadingCondition.mAnalysisType = (int)HSRLoadScenarioEnum.HullGirderLoad;
+                loadingCondition.mAnalysisType = (int)HSRLoadScenarioEnum.Seagoing_Ex;
             }
 
             // The loading type is only set for fatigue; otherwise the existing value is kept.
@@ -326,24 +323,24 @@ namespace GALDALOR.ShipRules.HSR
             {
                 if (IsBulkCarrier)
                 {
-                    loadingCondition.mLoadingType = (int)CargoTypeEnum.Ore;
+                    loadingCondition.mLoadingType = (int)LoadingTypeEnum.BulkCargoHold;
                 }
                 else
                 {
-                    loadingCondition.mLoadingType = (int)CargoTypeEnum.Homogeneous;
+                    loadingCondition.mLoadingType = (int)LoadingTypeEnum.Homogenous;
                 }
             }
 
             loadingCondition.mLoadCase = (int)HSRLoadCaseEnum.ExDeckLoad0;
 
             loadingCondition.mSaggingCondition = true;
-            loadingCondition.mBendingMomentAdjustment = (int)AdjustmentEnum.Adjusted;
-            loadingCondition.mTargetCalcPosVBM = (int)VBMPositionEnum.MidHold;
+            loadingCondition.mBendingMomentAdjustment = (int)HSRMomentCorrectionEnum.Yes;
+            loadingCondition.mTargetCalcPosVBM = (int)TargetCalculationPositionEnum.MaxWithinMidHold;
             loadingCondition.mFactorSWVBM = 1;
             loadingCondition.mTargetVBMstr = "0";
 
-            loadingCondition.mShearForceAdjustment = (int)AdjustmentEnum.AdjustedToTarget;
-            loadingCondition.mTargetSFBulkhead = (int)SFBulkheadPositionEnum.MaxAbsolute;
+            loadingCondition.mShearForceAdjustment = (int)HSRShearForceCorrectionEnum.Yes;
+            loadingCondition.mTargetSFBulkhead = (int)TargetSFBulkheadEnum.Calculate;
             loadingCondition.mAftBhdForAdjustmentOfSF = 0;
             loadingCondition.mFactorSWVSF = 1;
 
@@ -355,12 +352,12 @@ namespace GALDALOR.ShipRules.HSR
             loadingCondition.mTargetVSFFwdPos = 0;
             loadingCondition.mTargetVSFFwdNeg = 0;
 
-            loadingCondition.mHBendingMomentAdjustment = (int)AdjustmentEnum.Adjusted;
-            loadingCondition.mTargetCalcPosHBM = (int)HBMPositionEnum.MinTotMaxDiff;
+            loadingCondition.mHBendingMomentAdjustment = (int)HSRMomentCorrectionEnum.Yes;
+            loadingCondition.mTargetCalcPosHBM = (int)TargetCalculationPositionEnum.AtMiddleOfHold;
             loadingCondition.mTargetHBMstr = "0";
 
-            loadingCondition.mTorsionalMomentAdjustment = (int)AdjustmentEnum.Adjusted;
-            loadingCondition.mTargetCalcPosTM = (int)TMPositionEnum.AftOfMidPort;
+            loadingCondition.mTorsionalMomentAdjustment = (int)HSRMomentCorrectionEnum.Yes;
+            loadingCondition.mTargetCalcPosTM = (int)TargetTMPositionEnum.AftBhd;
             loadingCondition.mTargetTMstr = "0.0";
             loadingCondition.mTargetAppPosTM = 0;
         }
@@ -403,7 +400,7 @@ namespace GALDALOR.ShipRules.HSR
                 {
                     loadAttrs[0].mBulkCargoMass = 0;
                     loadAttrs[0].mAngleOfRepose = 0;
-                    loadAttrs[0].mPressureType = IsBDF ? (int)CompPressureTypeEnum.ImposedLoad : (int)CompPressureTypeEnum.Normal;
+                    loadAttrs[0].mPressureType = IsBDF ? (int)HsrFillingHeightCalcEnum.Specified : (int)HsrFillingHeightCalcEnum.NhDefault;
                 }
             }
             return load;

@@ -2,15 +2,12 @@ using System;
 using System.Globalization;
 using System.Linq;
 using GALDALOR.ShipRules.HSR;
-using GALDALOR.ShipRules.HSR.Rules;
-using GALDALOR.Nauticus.Hull.Rules;
 using GRAPI;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.HullProperties;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 
@@ -18,7 +15,6 @@ namespace GALDALOR.ShipRules.HSR;
 
 public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
 {
-    public override FEMCommands_Compartments CompCmd { get; set; }
 
     /// <summary>
     /// Create Compartment load
@@ -50,7 +46,7 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
         }
 
         // get and check the XML compartment
-        CompartmentType xmlCompartment = CompCmd.GetXMLCompartment(csisCompartment);
+        GRAPI.CompartmentType xmlCompartment = CompCmd.GetXMLCompartment(csisCompartment);
         if (xmlCompartment == null)
         {
             LogFileNewLine(2);
@@ -65,7 +61,7 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
         HSRLoadScenarioEnum csisLoadscenario = GetCSISLoadConditionLoadScenario(csisCompLoad.CLoadCondition);
 
         // Fatigue liquid loads take a separate path and write nothing here.
-        if (csisLoadscenario == HSRLoadScenarioEnum.FD_Liquid)
+        if (csisLoadscenario == HSRLoadScenarioEnum.Fatigue)
         {
             CreateXMLFatigueLiquidLoad(csisCompLoad, csisCompartment, xmlCompartment);
             return;
@@ -77,7 +73,7 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
         double ppv = Math.Max(GALDALOR.ShipRules.Common.FEMCommands_Compartments.GetCSISCompartmentOverpumpingPressure(csisCompartment), 25);
         // External pressure cases produce a load only for ballast tanks, and test pressure
         // overflow cases none at all.
-        if (csisLoadscenario == HSRLoadScenarioEnum.ExternalPressure && csrCompartmentType != CSRCompartmentTypeEnum.Tank_Ballast)
+        if (csisLoadscenario == HSRLoadScenarioEnum.Seagoing_Wb && csrCompartmentType != CSRCompartmentTypeEnum.BallastWaterTank)
         {
             return;
         }
@@ -121,7 +117,7 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
 
         // Only oil cargo tanks not carrying ballast get a valve setting; for every other tank it
         // stays 0 and no P_pv term is written.
-        if (csrCompartmentType == CSRCompartmentTypeEnum.Tank_Cargo_Oil && loadType != CompLoadTypeEnum.WaterBallast)
+        if (csrCompartmentType == CSRCompartmentTypeEnum.OilCargoTank && loadType != CompLoadTypeEnum.WaterBallast)
         {
             pvalveSetting = GetCSISCompartmentLoadPressureValveSettingS(csisCompLoad);
 
@@ -165,13 +161,13 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
 
         // Get reference point settings
         CCompLoadAttr csisCompLoadAttributes = csisCompLoad.GetCCompLoadAttrRows().FirstOrDefault();
-        GetCsisReferencePointSettings(csisCompLoadAttributes, ref referencePointOption, ref referencePointX, ref referencePointY, ref referencePointZ);
+        GetCsisReferencePointSettings(csisCompLoadAttributes, out referencePointOption, out referencePointX, out referencePointY, out referencePointZ);
 
         Vector referencePointCoordinates = new Vector(referencePointX, referencePointY, referencePointZ);
 
         // Liquid cargo and slop tanks with liquid loads always use the flame arrestor reference
         // point, overriding what the attributes asked for.
-        if (csrCompartmentType == CSRCompartmentTypeEnum.Tank_Cargo_Liquid || csrCompartmentType == CSRCompartmentTypeEnum.Tank_CargoSlops)
+        if (csrCompartmentType == CSRCompartmentTypeEnum.LiquidCargoTank || csrCompartmentType == CSRCompartmentTypeEnum.Tank_CargoSlops)
         {
             if (loadType == CompLoadTypeEnum.Liquid || loadType == CompLoadTypeEnum.LiquidPressure)
             {
@@ -205,7 +201,7 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
 
         // + create liquid load function
         double distance_from_top_of_air_pipe_to_deck_at_side = 0.0; //h_air
-        if (csrCompartmentType != CSRCompartmentTypeEnum.Tank_Cargo_PipeDuct)
+        if (csrCompartmentType != CSRCompartmentTypeEnum.PipeTunnel)
         {
             // The air pipe height above the tank top is clamped at zero so a pipe top below the
             // filling height never lowers the pressure.
@@ -213,7 +209,7 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
         }
 
         bool isWaterBallastExchangeAccordingToUR30 = false;
-        if (csisLoadscenario == HSRLoadScenarioEnum.ExternalPressure)
+        if (csisLoadscenario == HSRLoadScenarioEnum.Seagoing_Wb)
         {
             isWaterBallastExchangeAccordingToUR30 = GALDALOR.ShipRules.Common.FEMCommands_Compartments.GetCSISCompartmentBallastWaterExchangeByFlowThrough(csisCompartment);
         }
@@ -231,11 +227,11 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
 
         switch (csisLoadscenario)
         {
-            case HSRLoadScenarioEnum.Normal_Harbour:
+            case HSRLoadScenarioEnum.Harbour_S:
                 {
                     switch (csrCompartmentType)
                     {
-                        case CSRCompartmentTypeEnum.Tank_Ballast:
+                        case CSRCompartmentTypeEnum.BallastWaterTank:
                             {
                                 localPressureCoef[3] = fluidDensity * 9.81; //N/m^3
                                 localPressureCoef[4] = fluidDensity * 9.81 * distance_from_top_of_air_pipe_to_deck_at_side + ppv; //N/m^3 *m+kN/m^2
@@ -243,7 +239,7 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
                                 jsext = true;
                             }
                             break;
-                        case CSRCompartmentTypeEnum.Tank_Cargo_Oil:
+                        case CSRCompartmentTypeEnum.OilCargoTank:
                             {
                                 if (loadType == CompLoadTypeEnum.WaterBallast)
                                 {
@@ -269,18 +265,18 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
                     }
                 }
                 break;
-            case HSRLoadScenarioEnum.Overfilling_of_Tanks:
+            case HSRLoadScenarioEnum.Overfilling:
                 {
                     switch (csrCompartmentType)
                     {
-                        case CSRCompartmentTypeEnum.Tank_Ballast:
+                        case CSRCompartmentTypeEnum.BallastWaterTank:
                             {
                                 localPressureCoef[3] = fluidDensity * 9.81; //N/m^3
                                 localPressureCoef[4] = fluidDensity * 9.81 * 0.5 * distance_from_top_of_air_pipe_to_deck_at_side; //N/m^3 *m
                                 jsstatic = true;
                             }
                             break;
-                        case CSRCompartmentTypeEnum.Tank_Cargo_Oil:
+                        case CSRCompartmentTypeEnum.OilCargoTank:
                             {
                                 if (loadType == CompLoadTypeEnum.WaterBallast)
                                 {
@@ -513,7 +509,7 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
         SetXmlReferencePointToOriginForJavaScriptLoads(liqLoad);
 
         // CSR Bc&Ot Pt.1: Ch.4 Sec.6 [1.2.3] Hatch covers
-        if (csrCompartmentType == CSRCompartmentTypeEnum.Tank_Cargo_PipeDuct)
+        if (csrCompartmentType == CSRCompartmentTypeEnum.PipeTunnel)
         {
             ExcludePressureLoadsAtHatchCovers(xmlCompartment, liqLoad);
         }
@@ -548,8 +544,8 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
             case CompLoadTypeEnum.BoilerDrainChain:
                 loadTypeString = CompLoadType.ShortText(CompLoadTypeEnum.BoilerDrainChain);
                 break;
-            case CompLoadTypeEnum.FreshWaterTank:
-                loadTypeString = CompLoadType.ShortText(CompLoadTypeEnum.FreshWaterTank);
+            case CompLoadTypeEnum.FreshWater:
+                loadTypeString = CompLoadType.ShortText(CompLoadTypeEnum.FreshWater);
                 break;
             case CompLoadTypeEnum.IGHold_RefriLoadOilTightness_Max:
                 loadTypeString = CompLoadType.ShortText(CompLoadTypeEnum.IGHold_RefriLoadOilTightness_Max);

@@ -13,16 +13,13 @@ using System.Xml.Linq;
 using GRAPI;
 
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
+using CompartmentType = GRAPI.CompartmentType;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Model;
 
 using Altova.Xml;
@@ -106,12 +103,12 @@ namespace GALDALOR.ShipRules.HSR
             double referencePointX = 0.0;
             double referencePointY = 0.0;
             double referencePointZ = 0.0;
-            GetCsisReferencePointSettings(csisCCompLoadAttr, ref referencePoint, ref referencePointX, ref referencePointY, ref referencePointZ);
+            GetCsisReferencePointSettings(csisCCompLoadAttr, out referencePoint, out referencePointX, out referencePointY, out referencePointZ);
             Vector origo = new Vector(referencePointX, referencePointY, referencePointZ);
 
             // In cargo and ballast holds, the LqdLdADNV and LqdLdBDNV load types always use the
             // in-tank average reference point, whatever the attribute settings say.
-            if ((csrcomptype == CSRCompartmentTypeEnum.CargoHold) || (csrcomptype == CSRCompartmentTypeEnum.BallastHold))
+            if ((csrcomptype == CSRCompartmentTypeEnum.CargoHold) || (csrcomptype == CSRCompartmentTypeEnum.BALLAST_HOLD_SPACE))
             {
                 if ((csisLoadType == CompLoadTypeEnum.LqdLdADNV) || (csisLoadType == CompLoadTypeEnum.LqdLdBDNV))
                 {
@@ -349,14 +346,14 @@ namespace GALDALOR.ShipRules.HSR
                 case CompLoadTypeEnum.LqdLdBDNV:
                     loadType = CompLoadType.ShortText(CompLoadTypeEnum.LqdLdBDNV);
                     break;
-                case CompLoadTypeEnum.Waterballast:
-                    loadType = CompLoadType.ShortText(CompLoadTypeEnum.Waterballast);
+                case CompLoadTypeEnum.WB:
+                    loadType = CompLoadType.ShortText(CompLoadTypeEnum.WB);
                     break;
-                case CompLoadTypeEnum.Fueloil:
-                    loadType = CompLoadType.ShortText(CompLoadTypeEnum.Fueloil);
+                case CompLoadTypeEnum.FuelOil:
+                    loadType = CompLoadType.ShortText(CompLoadTypeEnum.FuelOil);
                     break;
-                case CompLoadTypeEnum.Freshwater:
-                    loadType = CompLoadType.ShortText(CompLoadTypeEnum.Freshwater);
+                case CompLoadTypeEnum.FreshWater:
+                    loadType = CompLoadType.ShortText(CompLoadTypeEnum.FreshWater);
                     break;
                 case CompLoadTypeEnum.Other:
                     loadType = CompLoadType.ShortText(CompLoadTypeEnum.Other);
@@ -464,7 +461,7 @@ namespace GALDALOR.ShipRules.HSR
             HSRLoadScenarioEnum csisLoadScenario = (HSRLoadScenarioEnum)GetCSISLoadConditionLoadScenario(csisCompLoad.CLoadCondition);
             // Fatigue scenarios are handled entirely by the fatigue writer, and none of the
             // strength logic below runs for them.
-            if (csisLoadScenario == HSRLoadScenarioEnum.liquidLoadFatigue)
+            if (csisLoadScenario == HSRLoadScenarioEnum.Fatigue)
             {
                 CreatePatranFatigueLiquidLoad(sessionFile, csisCompLoad, csisComp, csisLoadCondition);
                 return;
@@ -560,7 +557,7 @@ namespace GALDALOR.ShipRules.HSR
                 deltaz = Math.Max(FEMCommands_Compartments.GetCSISCompartmentTopOfAirPipe(csisComp) - fillingHeight, 0.0);
             }
 
-            double tankWBE_bf_flowThr = FEMCommands_Compartments.GetCSISCompartmentBallastWaterExchangeByFlowThrough(csisComp);
+            bool tankWBE_bf_flowThr = FEMCommands_Compartments.GetCSISCompartmentBallastWaterExchangeByFlowThrough(csisComp);
             
 
             //

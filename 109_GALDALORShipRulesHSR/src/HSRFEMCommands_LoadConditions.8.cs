@@ -4,7 +4,6 @@ using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.ModelRules;
 
 using GALDALOR.ShipRules.Common;
 using System.IO;
@@ -34,7 +33,7 @@ namespace GALDALOR.ShipRules.HSR
             CSRHLoadingCondition csrhLoadCond = new CSRHLoadingCondition(csisLoadCondition, this.ShipHM);
 
             int compType = FEMCommands_Compartments.GetCSISCompartmentCSRType(csisComp);
-            LoadCase loadCaseMeters = this.GetLoadCase();
+            short loadCaseMeters = this.GetLoadCase();
             bool isDynamic = FEMCommands_LoadConditions.GetCSISLoadConditionIsDynamic(csisCompLoad.CLoadCondition);
             double headingCorrectionFactor = this.GetHeadingCorrectionFactor();
 
@@ -287,7 +286,7 @@ namespace GALDALOR.ShipRules.HSR
                         csisCompLoadAttr[0].mStaticOverpressureSD = 0;
                         csisCompLoadAttr[0].mPressureValveSettingS = 0;
 
-                        csisCompLoadAttr[0].mDensityFactor = this.GetDensityFactor(compType, cargoHoldContent, cargoDensity);
+                        csisCompLoadAttr[0].mDensityFactor = GetDensityFactor(compType, cargoHoldContent, cargoDensity);
                         csisCompLoadAttr[0].mFillingHeightTopOfHatch = this.DefaultFemBulkCompartmentLoadFillingHeight(csisCompLoad);
                         // The pressure type is 1 when base.IsBDF is set, otherwise 0.
                         csisCompLoadAttr[0].mPressureType = base.IsBDF ? 1 : 0;
@@ -320,14 +319,14 @@ namespace GALDALOR.ShipRules.HSR
 
 
             HSRLoadScenarioEnum loadScenario = GetCSISLoadConditionLoadScenario(csisCompLoad.CLoadCondition);
-            if (loadScenario == HSRLoadScenarioEnum.Damaged1CompFlood || loadScenario == HSRLoadScenarioEnum.Damaged2CompFlood || loadScenario == HSRLoadScenarioEnum.DamagedConsequential)
+            if (loadScenario == HSRLoadScenarioEnum.Flooding_S || loadScenario == HSRLoadScenarioEnum.Flooding_S || loadScenario == HSRLoadScenarioEnum.Flooding_S)
             {
                 LogFileNewLine(1);
                 LogFileText("WARNING", "Bulk dry cargo load is specified for the load scenario: " + loadScenario.ToString() + " (This is not required according to the rules)", "", 0);
                 return;
             }
 
-            LoadCase loadCase = GetLoadCase();
+            short loadCase = GetLoadCase();
             bool isDynamicLoadCondition = FEMCommands_LoadConditions.GetCSISLoadConditionIsDynamic(csisCompLoad.CLoadCondition);
             double headingCorrectionFactor = GetHeadingCorrectionFactor();
 
@@ -389,7 +388,7 @@ namespace GALDALOR.ShipRules.HSR
                 double cargoHoldBelowTopWingTankVolume = 0;
                 double FwlSideTransvBH = 0;
                 double FulBottomTrans = 0;
-                if (CompCmd.GetCargoHoldVolumeBelowTopWingTank(csisComp, xmlComp, xmlPlates, ref cargoHoldBelowTopWingTankVolume, ref FwlSideTransvBH, ref FulBottomTrans))
+                if (CompCmd.GetCargoHoldVolumeBelowTopWingTank(csisComp, xmlComp, xmlPlates, out cargoHoldBelowTopWingTankVolume, out FwlSideTransvBH, out FulBottomTrans))
                 {
                     double hOB = 0;
                     this.CalculateBulkLoadFillingHeightFullyFilledHold(ref hOB);
@@ -405,10 +404,10 @@ namespace GALDALOR.ShipRules.HSR
                 else if (cargoDensity > 0)
                 {
                     double compVolume =  CompCmd.GetXMLCompartmentVolume(xmlComp);                  
-                    double hatchVolume = CompCmd.GetCSISCompartmentHatchVolume(csisComp);
+                    double hatchVolumeOfComp = CompCmd.GetCSISCompartmentHatchVolume(csisComp);
                     // Same reduction to mass / volume, here with the compartment volume less the
                     // hatch volume. This branch is only taken when the given density is positive.
-                    densityDry_t_per_m3 = (cargoMass / ((compVolume - hatchVolume) * cargoDensity)) * cargoDensity;                    
+                    densityDry_t_per_m3 = (cargoMass / ((compVolume - hatchVolumeOfComp) * cargoDensity)) * cargoDensity;                    
                 }
             }
 

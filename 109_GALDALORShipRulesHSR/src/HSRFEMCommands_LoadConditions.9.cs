@@ -3,23 +3,16 @@ namespace GALDALOR.ShipRules.HSR
     using System;
     using System.Collections.Generic;
     using System.Xml;
-    using GALDALOR.Nauticus.ApplicationLayer.Core;
     using GALDALOR.Nauticus.Hull.Model;
-    using GALDALOR.Nauticus.Hull.Basis.Core;
     using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-    using GALDALOR.Nauticus.Hull.DesignSpace.Model;
     using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-    using GALDALOR.Nauticus.Hull.DesignSpace.HSR;
     using GALDALOR.ShipRules.Common;
     using GALDALOR.ShipRules.HSR;
-    using HSRRules = GALDALOR.ShipRules.HSR.HSRRules;
     using GRAPI;
     using Altova.Xml;
     using GALDALOR.Nauticus.Hull.CsisModel;
-    using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-    using GALDALOR.Nauticus.ShipRules.Commands;
+    using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
     using System.Linq;
-    using GALDALOR.Nauticus.Hull.DesignSpace;
 
     // Handles all the compartments, blocks and load cases for HSR
     public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
@@ -92,7 +85,7 @@ namespace GALDALOR.ShipRules.HSR
             int csisCompFill = FEMCommands_LoadConditions.GetCSISCompartmentLoadType(csisCompLoad);
 
             // Calculate nodal loads for each node and load direction on the compartment
-            CommonBulkLoadScript.LoadDirectionEnum loadDirection = CommonBulkLoadScript.LoadDirectionEnum.Vertical;
+            CommonBulkLoadScript.LoadDirectionEnum loadDirection = CommonBulkLoadScript.LoadDirectionEnum.NormalPressure;
 
             // Get the compartment location
             double XG = 0;
@@ -102,7 +95,7 @@ namespace GALDALOR.ShipRules.HSR
             // For heavy bulk cargo, the vertical centre of gravity comes from the cargo mass and
             // not from the compartment geometry. Only ZG is replaced. XG and YG stay at the
             // compartment centre.
-            if (csisCompFill == (int)HSRCompartmentLoadTypeEnum.Heavy_bulk_cargo)
+            if (csisCompFill == (int)CompLoadTypeEnum.HeavyBulk)
             {
                 ZG = this.CalculateCogZHeavyBulkLoad(csisCompLoad, out _, out _);
             }
@@ -154,7 +147,7 @@ namespace GALDALOR.ShipRules.HSR
             // A zero or negative density writes a volume of 0, which avoids dividing by zero.
             dryCargoLoad.DryBulkCargoVolume.Value = cargoDensty > 0 ? volumeRULEtoXML(cargoMass / cargoDensty) : 0;
             string cargoType;
-            if (csisCompFill == (int)HSRCompartmentLoadTypeEnum.NOT_Full)
+            if (csisCompFill == (int)CompLoadTypeEnum.FilledBulkHold)
             {
                 dryCargoLoad.PartlyFilledVolume.Value = "no";
                 cargoType = "fully filled";
@@ -177,7 +170,7 @@ namespace GALDALOR.ShipRules.HSR
                                                 compartmentName, useSimpleBulkLoad);
 
             // Shear traction and block
-            loadDirection = CommonBulkLoadScript.LoadDirectionEnum.NegX;
+            loadDirection = CommonBulkLoadScript.LoadDirectionEnum.VerticalTraction;
             bulkScript = hullUtilCS.GetScriptForBulkCompartmentLoad(loadCase, loadScenario, shipParent, csisCargoHold, csisCompLoad, loadingCondition, this,
                                   useSimpleBulkLoad, loadDirection, XG, YG, ZG, accx, accy, accz, headingCorrectionFactor, edition);
 
@@ -192,7 +185,7 @@ namespace GALDALOR.ShipRules.HSR
             // Shear traction and block
             if (Math.Abs(accx) > 0.001)
             {
-                loadDirection = CommonBulkLoadScript.LoadDirectionEnum.PosX;
+                loadDirection = CommonBulkLoadScript.LoadDirectionEnum.LongitudinalTraction;
                 bulkScript = hullUtilCS.GetScriptForBulkCompartmentLoad(loadCase, loadScenario, shipParent, csisCargoHold, csisCompLoad, loadingCondition, this,
                                       useSimpleBulkLoad, loadDirection, XG, YG, ZG, accx, accy, accz, headingCorrectionFactor, edition);
 
@@ -206,7 +199,7 @@ namespace GALDALOR.ShipRules.HSR
             // acceleration is above 0.001 in magnitude.
             if (Math.Abs(accy) > 0.001)
             {
-                loadDirection = CommonBulkLoadScript.LoadDirectionEnum.NegY;
+                loadDirection = CommonBulkLoadScript.LoadDirectionEnum.TransverseTraction;
                 bulkScript = hullUtilCS.GetScriptForBulkCompartmentLoad(loadCase, loadScenario, shipParent, csisCargoHold, csisCompLoad, loadingCondition, this,
                           useSimpleBulkLoad, loadDirection, XG, YG, ZG, accx, accy, accz, headingCorrectionFactor, edition);
 
@@ -247,7 +240,7 @@ namespace GALDALOR.ShipRules.HSR
             // after the loop.
             ClearLineLoads();
             List<CCompartment> hatchCoamings = new List<CCompartment>();
-            CompCmd.GetCSISCompartments(hatchCoamings, (int)HSRCompartmentTypeEnum.Hatch_coaming);
+            CompCmd.GetCSISCompartments(hatchCoamings, (int)Nauticus.Hull.Basis.CSRCompartmentTypeEnum.Hatch);
             foreach (CCompartment csisHatchCoaming in hatchCoamings)
             {
                 CompartmentType xmlHatchCoaming = CompCmd.GetXMLCompartment(csisHatchCoaming);
@@ -264,7 +257,7 @@ namespace GALDALOR.ShipRules.HSR
                 bool useAcross = false;
 
                 // Get hatch coaming bounding box
-                if (!CompCmd.GetCompartmentHatcDimensions(csisHatchCoaming, xmlHatchCoaming, ref XminC, ref X1, ref XmaxC, ref Y1, ref Y2, ref Y3, ref zInner, ref useAcross))
+                if (!CompCmd.GetCompartmentHatcDimensions(csisHatchCoaming, xmlHatchCoaming, out XminC, out X1, out XmaxC, out Y1, out Y2, out Y3, out zInner, out useAcross))
                 {
                     continue;
                 }
@@ -458,7 +451,7 @@ namespace GALDALOR.ShipRules.HSR
                 // Set pressure for decl loads
                 foreach (SurfaceLoad surfaceLoad in _surfaceLoads)
                 {
-                    double csisLoad = csisCompAndLoadsDSF.GetDeckLoadIntensity(surfaceLoad.CsisDeckLoad);
+                    double csisLoad = csisCompAndLoadsDSF.GetDeckLoadIntensity(surfaceLoad.DeckLoad);
                     foreach (PressurePoint point in surfaceLoad.ApplicationAreaPolygon)
                     {
                         GetDistributedDeckLoad(point.Position.x, point.Position.y, csisLoad, out double dssWeight, out double cargoLoad);
@@ -612,11 +605,11 @@ namespace GALDALOR.ShipRules.HSR
             // 23 = Harbor
             SetLoadCase((short)csisLoadCase);
             // Only load case 23 is flagged as a harbour condition.
-            SetIsHarbourCondition(csisLoadCase == (int)HSRLoadCaseEnum.PORTLC23);
+            SetIsHarbourCondition(csisLoadCase == (int)HSRLoadCaseEnum.Static);
 
             // Damage conditions use the damage probability level. Every other condition type uses
             // ANY.
-            if (FEMCommands_LoadConditions.GetCSISLoadConditionType(csisLC) == (int)HSRLoadConditionTypeEnum.DAMAGE_CONDITION)
+            if (FEMCommands_LoadConditions.GetCSISLoadConditionType(csisLC) == (int)LoadConditionTypeEnum.HSRFlooding)
                 // 21=Damage condition
                 SetProbLevel((int)SupplLoadCaseProbLevelEnum.DAMAGE);
             else

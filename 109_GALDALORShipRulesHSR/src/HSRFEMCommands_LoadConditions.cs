@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
 namespace GALDALOR.ShipRules.HSR
@@ -105,14 +105,14 @@ namespace GALDALOR.ShipRules.HSR
             retval += base.SeaPressureClass.GetZDeckFunction(shipHullModel, hullGeomCmd, xMinMeter, xMaxMeter, yDk);
             // The Bx function is only emitted for these listed load cases. The generated script
             // for any other case has no Bx definition.
-            if ((loadCase == HSRLoadCaseEnum.OverTopOfBow_Scenario1_HBM_Harmonic) ||
-                (loadCase == HSRLoadCaseEnum.OverTopOfBow_Scenario1_VBM_Harmonic) ||
-                (loadCase == HSRLoadCaseEnum.QuasiStatic_Scenario1_HBM) ||
-                (loadCase == HSRLoadCaseEnum.QuasiStatic_Scenario1_VBM) ||
-                (loadCase == HSRLoadCaseEnum.Springing_Scenario1_Cyclic) ||
-                (loadCase == HSRLoadCaseEnum.Springing_Scenario1_Nonlinear) ||
-                (loadCase == HSRLoadCaseEnum.Whipping_TransverseImpulse) ||
-                (loadCase == HSRLoadCaseEnum.Whipping_VerticalImpulse))
+            if ((loadCase == HSRLoadCaseEnum.OST_1P) ||
+                (loadCase == HSRLoadCaseEnum.OST_2P) ||
+                (loadCase == HSRLoadCaseEnum.OST_1S) ||
+                (loadCase == HSRLoadCaseEnum.OST_2S) ||
+                (loadCase == HSRLoadCaseEnum.OSA_1P) ||
+                (loadCase == HSRLoadCaseEnum.OSA_2P) ||
+                (loadCase == HSRLoadCaseEnum.OSA_1S) ||
+                (loadCase == HSRLoadCaseEnum.OSA_2S))
             {
                 //------------------
                 retval += CommonSeaPressureScript.GetBxFunction(shipHullModel, hullGeomCmd, T_lc, xMinMeter, xMaxMeter, yDk);
@@ -344,7 +344,7 @@ namespace GALDALOR.ShipRules.HSR
                     x = ((modelX1 + modelX2) / 2.0);
                 }
             }
-            CargoRegionEnum region = CargoRegionEnum.Midship;
+            CargoRegionEnum region = CargoRegionEnum.MidshipCargoArea;
             // A region reported by the boundary condition command takes precedence. Otherwise the
             // region is derived from the hold x or the model centre x.
             if (!bcCmd.GetCargoRegion(ref region))
@@ -353,11 +353,11 @@ namespace GALDALOR.ShipRules.HSR
             }
             switch(region)
             {
-                case CargoRegionEnum.Midship: retval = "midship"; break;
-                case CargoRegionEnum.Region_AftOfMidship: retval = "aft"; break;
-                case CargoRegionEnum.Region_ForwOfMidship: retval = "forward"; break;
-                case CargoRegionEnum.Region_RefAtLastHold: retval = "aftmostCargoHold"; break;
-                case CargoRegionEnum.Region_RefAt1stHold: retval = "foremostCargoHold"; break;
+                case CargoRegionEnum.MidshipCargoArea: retval = "midship"; break;
+                case CargoRegionEnum.AftRegion: retval = "aft"; break;
+                case CargoRegionEnum.ForwardRegion: retval = "forward"; break;
+                case CargoRegionEnum.AftmostCargoHold: retval = "aftmostCargoHold"; break;
+                case CargoRegionEnum.ForemostCargoHold: retval = "foremostCargoHold"; break;
                 // Any unmapped region falls back to "midship".
                 default: retval = "midship"; break;
             }

@@ -94,9 +94,9 @@ namespace GALDALOR.ShipRules.HSR
             // P_W_WL and h_W are never negative.
             switch (loadCase)
             {
-                case HSM1:
-                case HSA1:
-                case FSM1:
+                case HSM_1:
+                case HSA_1:
+                case FSM_1:
                     jsString += $"P_W_WL = Math.max(-P_HS_WL, 0.0 kN/m2);\n";
                     break;
                 default:
@@ -126,9 +126,9 @@ namespace GALDALOR.ShipRules.HSR
             jsString += $"if ( {zToUse} <= T_lc )\n";
             switch (loadCase)
             {
-                case HSM1:
-                case HSA1:
-                case FSM1:
+                case HSM_1:
+                case HSA_1:
+                case FSM_1:
                     jsString += $"   P_w = Math.max(-P_HS, rho * g * ({zToUse} - T_lc));\n";
                     break;
                 default:
@@ -221,7 +221,7 @@ namespace GALDALOR.ShipRules.HSR
             // Only the odd sc cases keep the positive sign of P_BSP. Every other BSP case,
             // including all bs cases, uses -P_BSP. The same choice is repeated for P_w below and
             // must stay consistent with it.
-            if (loadCase == BSPsc1Odd || loadCase == BSPsc2Odd)
+            if (loadCase == BSP_1P || loadCase == BSP_1S)
                 jsString += $"P_W_WL = Math.max(P_BSP_WL, 0.0 kN/m2);\n";
             else
                 jsString += $"P_W_WL = Math.max(-P_BSP_WL, 0.0 kN/m2);\n";
@@ -238,7 +238,7 @@ namespace GALDALOR.ShipRules.HSR
                 jsString += $"P_BSP = {offShoreFactorMultiply}4.5 * {pfp} * f_yz * C_w * {sq} * 1.0 kN/m2;\n";
 
             jsString += $"if ( {zToUse} <= T_lc )\n";
-            if (loadCase == BSPsc1Odd || loadCase == BSPsc2Odd)
+            if (loadCase == BSP_1P || loadCase == BSP_1S)
                 jsString += $"   P_w = Math.max(P_BSP, rho * g * ({zToUse} - T_lc));\n";
             else
                 jsString += $"   P_w = Math.max(-P_BSP, rho * g * ({zToUse} - T_lc));\n";
@@ -315,7 +315,7 @@ namespace GALDALOR.ShipRules.HSR
 
             // OSTstn1 and OSTstn3 take P_OST as positive. stn2 and stn4 take the negated value,
             // and the same split is repeated for P_w.
-            if (loadCase == OSTstn1 || loadCase == OSTstn3)
+            if (loadCase == OST_1P || loadCase == OST_1S)
                 jsString += $"P_W_WL = Math.max(P_OST_WL, 0.0 kN/m2);\n";
             else
                 jsString += $"P_W_WL = Math.max(-P_OST_WL, 0.0 kN/m2);\n";
@@ -332,7 +332,7 @@ namespace GALDALOR.ShipRules.HSR
                 jsString += $"P_OST = {offShoreFactorMultiply}1.38 * {pfp} * k_a * k_p * f_yz * C_w * {sq} * 1.0 kN/m2;\n";
             jsString += $"if ( {zToUse} <= T_lc )\n";
 
-            if (loadCase == OSTstn1 || loadCase == OSTstn3)
+            if (loadCase == OST_1P || loadCase == OST_1S)
                 jsString += $"   P_w = Math.max(P_OST, rho * g * ({zToUse} - T_lc));\n";
             else
                 jsString += $"   P_w = Math.max(-P_OST, rho * g * ({zToUse} - T_lc));\n";
@@ -400,7 +400,7 @@ namespace GALDALOR.ShipRules.HSR
             // pressure by 1.5.
             jsString += $"P_OSA_WL = {offShoreFactorMultiply}0.81 * f_ps * f_nl * k_a * k_p * f_yz * C_w * {sq} * (1.0 + 0.5*f_T) * 1.0 kN/m2;\n";
             // OSAstn1 and OSAstn3 keep the positive sign. stn2 and stn4 negate it.
-            if (loadCase == OSAstn1 || loadCase == OSAstn3)
+            if (loadCase == OSA_1P || loadCase == OSA_1S)
                 jsString += $"P_W_WL = Math.max(P_OSA_WL, 0.0 kN/m2);\n";
             else
                 jsString += $"P_W_WL = Math.max(-P_OSA_WL, 0.0 kN/m2);\n";
@@ -413,7 +413,7 @@ namespace GALDALOR.ShipRules.HSR
             jsString += GetScriptForFyz(loadCase, isForFatigue, yToUse);
             jsString += $"P_OSA = {offShoreFactorMultiply}0.81 * f_ps * f_nl * k_a * k_p * f_yz * C_w * {sq} * (1.0 + 0.5*f_T) * 1.0 kN/m2;\n";
             jsString += $"if ( {zToUse} <= T_lc )\n";
-            if (loadCase == OSAstn1 || loadCase == OSAstn3)
+            if (loadCase == OSA_1P || loadCase == OSA_1S)
                 jsString += $"   P_w = Math.max(P_OSA, rho * g * ({zToUse} - T_lc));\n";
             else
                 jsString += $"   P_w = Math.max(-P_OSA, rho * g * ({zToUse} - T_lc));\n";
@@ -452,26 +452,26 @@ namespace GALDALOR.ShipRules.HSR
             // The default branch covers every case not listed, including HSM, HSA, FSM and OSA.
             switch (loadCase)
             {
-                case BSPbs1Odd:
-                case BSPbs1Even:
-                case BSPbs2Odd:
-                case BSPbs2Even:
+                case BSR_1P:
+                case BSR_2P:
+                case BSR_1S:
+                case BSR_2S:
                     // For example, f_T = 1 and B = 32 m give 0.25 - 10*32*0.0001 = 0.218, and
                     // 0.218*0.9 is about 0.196.
                     jsS += "f_p = f_fa * (0.21 + 0.04 * f_T - (12.0 * f_T - 2.0) * B * 0.0001 / 1.0 m);\n";
                     break;
-                case BSPsc1Odd:
-                case BSPsc1Even:
-                case BSPsc2Odd:
-                case BSPsc2Even:
+                case BSP_1P:
+                case BSP_2P:
+                case BSP_1S:
+                case BSP_2S:
                     // For example, f_T = 1 gives 0.2 + 0.024 = 0.224, and 0.224*0.9 is about
                     // 0.202.
                     jsS += "f_p = f_fa * (0.2 + (8.0 + 16.0 * f_T) * 0.001);\n";
                     break;
-                case OSTstn1:
-                case OSTstn2:
-                case OSTstn3:
-                case OSTstn4:
+                case OST_1P:
+                case OST_2P:
+                case OST_1S:
+                case OST_2S:
                     jsS += "f_p = f_fa * ((0.25 - 0.02 * f_T) + (12.0 * f_T - 9.0) * B * 0.0001 / 1.0 m);\n";
                     break;
                 default:
@@ -530,17 +530,17 @@ namespace GALDALOR.ShipRules.HSR
 
             // 1.05 applies only to HSM and FSM in the FsMax scenario, and 0.8 only to BSP cases in
             // FsMax.
-            if ((HSM1 == loadCase || HSM2 == loadCase || FSM1 == loadCase || FSM2 == loadCase) && loadScenario == CSRHLoadScenarioEnum.FsMax)
+            if ((HSM_1 == loadCase || HSM_2 == loadCase || FSM_1 == loadCase || FSM_2 == loadCase) && loadScenario == CSRHLoadScenarioEnum.ExtremeSea_SD)
             {
                 f_Beta = 1.05;
             }
-            else if ((BSPbs1Odd == loadCase || BSPbs1Even == loadCase || BSPbs2Odd == loadCase || BSPbs2Even == loadCase
-                || BSPsc1Odd == loadCase || BSPsc1Even == loadCase || BSPsc2Odd == loadCase || BSPsc2Even == loadCase)
-                && loadScenario == CSRHLoadScenarioEnum.FsMax)
+            else if ((BSR_1P == loadCase || BSR_2P == loadCase || BSR_1S == loadCase || BSR_2S == loadCase
+                || BSP_1P == loadCase || BSP_2P == loadCase || BSP_1S == loadCase || BSP_2S == loadCase)
+                && loadScenario == CSRHLoadScenarioEnum.ExtremeSea_SD)
             {
                 f_Beta = 0.8;
             }
-            else if ((HSA1 == loadCase || HSA2 == loadCase || loadScenario == CSRHLoadScenarioEnum.TfMin || loadScenario == CSRHLoadScenarioEnum.FsMin || loadScenario == CSRHLoadScenarioEnum.BalMin)
+            else if ((HSA_1 == loadCase || HSA_2 == loadCase || loadScenario == CSRHLoadScenarioEnum.BWExchange_SD || loadScenario == CSRHLoadScenarioEnum.Harbour_SD || loadScenario == CSRHLoadScenarioEnum.BWExchange_SD)
                 )
             {
                 f_Beta = 1.0;
@@ -576,23 +576,20 @@ namespace GALDALOR.ShipRules.HSR
         /// <param name="serviceCode"></param>
         /// <param name="isOffshore"></param>
         /// <returns></returns>
-        public override string GetScriptForFps(CSRHLoadScenarioEnum loadScenario, RestrictedServiceTypes serviceCode = RestrictedServiceTypes.None, bool isOffshore = false)
+        public override string GetScriptForFps(CSRHLoadScenarioEnum loadScenario, RestrictedServiceTypes serviceCode = RestrictedServiceTypes.none, bool isOffshore = false)
         {
             string jsP = "// Coefficient for strength assessment according to CSR Bc&Ot Pt.1 Ch.4 Sec.3 Symbols:\n";
 
             // Unlisted scenarios fall back to 1.0, the same value as FsMax.
             switch (loadScenario)
             {
-                case CSRHLoadScenarioEnum.FsMax:
+                case CSRHLoadScenarioEnum.ExtremeSea_SD:
                     jsP += "f_ps = 1.0;\n";
                     break;
-                case CSRHLoadScenarioEnum.TfMin:
-                case CSRHLoadScenarioEnum.BalMin:
+                case CSRHLoadScenarioEnum.BWExchange_SD:
                     jsP += "f_ps = 0.8;\n";
                     break;
-                case CSRHLoadScenarioEnum.FsMin:
-                case CSRHLoadScenarioEnum.TfMax:
-                case CSRHLoadScenarioEnum.BalMax:
+                case CSRHLoadScenarioEnum.Harbour_SD:
                     jsP += "f_ps = 0.4;\n";
                     break;
                 default:
@@ -611,7 +608,7 @@ namespace GALDALOR.ShipRules.HSR
         {
             if (!isForFatigue)
             {
-                if ((loadCase == OSAstn1) || (loadCase == OSAstn2) || (loadCase == OSAstn3) || (loadCase == OSAstn4))
+                if ((loadCase == OSA_1P) || (loadCase == OSA_2P) || (loadCase == OSA_1S) || (loadCase == OSA_2S))
                 {
                     string jsP = "";
 
@@ -621,7 +618,7 @@ namespace GALDALOR.ShipRules.HSR
                     // stn1/stn2 and stn3/stn4 use the same formulas with the sides swapped. A
                     // branch for y >= 0 in one group matches the y < 0 branch in the other. Edits
                     // must be mirrored.
-                    if (loadCase == OSAstn1 || loadCase == OSAstn2)
+                    if (loadCase == OSA_1P || loadCase == OSA_2P)
                     {
                         // Branch order matters because every y >= 0 test comes before the
                         // unguarded f_xL tests. The later branches are reached only when y < 0.
@@ -689,7 +686,7 @@ namespace GALDALOR.ShipRules.HSR
             // k_p.
             if (!isForFatigue)
             {
-                if ((loadCase == OSAstn1) || (loadCase == OSAstn2) || (loadCase == OSAstn3) || (loadCase == OSAstn4))
+                if ((loadCase == OSA_1P) || (loadCase == OSA_2P) || (loadCase == OSA_1S) || (loadCase == OSA_2S))
                 {
                     string jsP = "";
 
@@ -697,7 +694,7 @@ namespace GALDALOR.ShipRules.HSR
                     // segment starts at the value where the previous one ends. For example, the
                     // first formula at f_xL = 0.2 gives f_T - 0.25 + (1.25 - f_T)*f_yB, which is
                     // the start of the next segment.
-                    if (loadCase == OSAstn1 || loadCase == OSAstn2)
+                    if (loadCase == OSA_1P || loadCase == OSA_2P)
                     {
                         jsP += $"if ({yToUse} >= 0 m && f_xL <= 0.2 )\n";
                         jsP += $"   k_p = 0.75 - 0.5 * f_yB + (f_T - 1.0 + ( 1.75 - f_T) * f_yB) * f_xL / 0.2;\n";

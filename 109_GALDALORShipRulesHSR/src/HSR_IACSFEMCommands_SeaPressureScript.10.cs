@@ -228,7 +228,7 @@ namespace GALDALOR.ShipRules.HSR
 
             // Roll pressure is built first so P_Roll and P_RollWL exist in the script before the
             // P_Waterline and P_w lines that use them for the BSR cases.
-            if (loadCase == HSRLoadCaseEnum.BSR1P || loadCase == HSRLoadCaseEnum.BSR1S || loadCase == HSRLoadCaseEnum.BSR2P || loadCase == HSRLoadCaseEnum.BSR2S)
+            if (loadCase == HSRLoadCaseEnum.BSR_1P || loadCase == HSRLoadCaseEnum.BSR_1S || loadCase == HSRLoadCaseEnum.BSR_2P || loadCase == HSRLoadCaseEnum.BSR_2S)
             {
                 // BSR1P, BSR1S, BSR2P, BSR2S
                 double rollAngle, CYG;
@@ -251,10 +251,10 @@ namespace GALDALOR.ShipRules.HSR
             }
 
             if (loadCase == HSRLoadCaseEnum.HSM_1 || loadCase == HSRLoadCaseEnum.HSA_1
-                    || loadCase == HSRLoadCaseEnum.FSM_1 || loadCase == HSRLoadCaseEnum.OSA1P
-                    || loadCase == HSRLoadCaseEnum.OSA2P || loadCase == HSRLoadCaseEnum.OST1P
-                    || loadCase == HSRLoadCaseEnum.OST2P || loadCase == HSRLoadCaseEnum.BSP1P
-                    || loadCase == HSRLoadCaseEnum.BSP2P)
+                    || loadCase == HSRLoadCaseEnum.FSM_1 || loadCase == HSRLoadCaseEnum.OSA_1P
+                    || loadCase == HSRLoadCaseEnum.OSA_2P || loadCase == HSRLoadCaseEnum.OST_1P
+                    || loadCase == HSRLoadCaseEnum.OST_2P || loadCase == HSRLoadCaseEnum.BSP_1P
+                    || loadCase == HSRLoadCaseEnum.BSP_2P)
             {
                 // Plain assignment, not +=, so the water-head comment lines written above are
                 // discarded for these cases; only the BSR cases keep the heading text and the roll
@@ -262,20 +262,20 @@ namespace GALDALOR.ShipRules.HSR
                 tempScriptSeaNorm = "P_Waterline = P_WL;\n";
             }
             else if (loadCase == HSRLoadCaseEnum.HSM_2 || loadCase == HSRLoadCaseEnum.HSA_2
-                    || loadCase == HSRLoadCaseEnum.FSM_2 || loadCase == HSRLoadCaseEnum.OSA1S
-                    || loadCase == HSRLoadCaseEnum.OSA2S || loadCase == HSRLoadCaseEnum.OST1S
-                    || loadCase == HSRLoadCaseEnum.OST2S || loadCase == HSRLoadCaseEnum.BSP1S
-                    || loadCase == HSRLoadCaseEnum.BSP2S)
+                    || loadCase == HSRLoadCaseEnum.FSM_2 || loadCase == HSRLoadCaseEnum.OSA_1S
+                    || loadCase == HSRLoadCaseEnum.OSA_2S || loadCase == HSRLoadCaseEnum.OST_1S
+                    || loadCase == HSRLoadCaseEnum.OST_2S || loadCase == HSRLoadCaseEnum.BSP_1S
+                    || loadCase == HSRLoadCaseEnum.BSP_2S)
             {
                 // The cases ending in 2 or S use the mirrored wave, so the waterline pressure and
                 // P_EDW below change sign.
                 tempScriptSeaNorm = "P_Waterline = -P_WL;\n";
             }
-            else if (loadCase == HSRLoadCaseEnum.BSR1P || loadCase == HSRLoadCaseEnum.BSR2P)
+            else if (loadCase == HSRLoadCaseEnum.BSR_1P || loadCase == HSRLoadCaseEnum.BSR_2P)
             {
                 tempScriptSeaNorm += "P_Waterline = (P_WL + P_RollWL);\n";
             }
-            else if (loadCase == HSRLoadCaseEnum.BSR1S || loadCase == HSRLoadCaseEnum.BSR2S)
+            else if (loadCase == HSRLoadCaseEnum.BSR_1S || loadCase == HSRLoadCaseEnum.BSR_2S)
             {
                 tempScriptSeaNorm += "P_Waterline = (-P_WL + P_RollWL);\n";
             }
@@ -288,10 +288,10 @@ namespace GALDALOR.ShipRules.HSR
             tempScriptSeaNorm += "if ( " + zToUse + " <= T_lc )\n";
 
             if (loadCase == HSRLoadCaseEnum.HSM_1 || loadCase == HSRLoadCaseEnum.HSA_1
-                    || loadCase == HSRLoadCaseEnum.FSM_1 || loadCase == HSRLoadCaseEnum.OSA1P
-                    || loadCase == HSRLoadCaseEnum.OSA2P || loadCase == HSRLoadCaseEnum.OST1P
-                    || loadCase == HSRLoadCaseEnum.OST2P || loadCase == HSRLoadCaseEnum.BSP1P
-                    || loadCase == HSRLoadCaseEnum.BSP2P)
+                    || loadCase == HSRLoadCaseEnum.FSM_1 || loadCase == HSRLoadCaseEnum.OSA_1P
+                    || loadCase == HSRLoadCaseEnum.OSA_2P || loadCase == HSRLoadCaseEnum.OST_1P
+                    || loadCase == HSRLoadCaseEnum.OST_2P || loadCase == HSRLoadCaseEnum.BSP_1P
+                    || loadCase == HSRLoadCaseEnum.BSP_2P)
             {
                 // Below the draught the hydrodynamic pressure is bounded from below by rho·g·(z −
                 // T_lc), which is zero at T_lc and negative further down, so the total static plus
@@ -299,14 +299,14 @@ namespace GALDALOR.ShipRules.HSR
                 tempScriptSeaNorm += "   P_w = Math.max(P_EDW, rho * g * (" + zToUse + " - T_lc));\n";
             }
             else if (loadCase == HSRLoadCaseEnum.HSM_2 || loadCase == HSRLoadCaseEnum.HSA_2
-                    || loadCase == HSRLoadCaseEnum.FSM_2 || loadCase == HSRLoadCaseEnum.OSA1S
-                    || loadCase == HSRLoadCaseEnum.OSA2S || loadCase == HSRLoadCaseEnum.OST1S
-                    || loadCase == HSRLoadCaseEnum.OST2S || loadCase == HSRLoadCaseEnum.BSP1S
-                    || loadCase == HSRLoadCaseEnum.BSP2S)
+                    || loadCase == HSRLoadCaseEnum.FSM_2 || loadCase == HSRLoadCaseEnum.OSA_1S
+                    || loadCase == HSRLoadCaseEnum.OSA_2S || loadCase == HSRLoadCaseEnum.OST_1S
+                    || loadCase == HSRLoadCaseEnum.OST_2S || loadCase == HSRLoadCaseEnum.BSP_1S
+                    || loadCase == HSRLoadCaseEnum.BSP_2S)
             {
                 tempScriptSeaNorm += "   P_w = Math.max(-P_EDW, rho * g * (" + zToUse + " - T_lc));\n";
             }
-            else if (loadCase == HSRLoadCaseEnum.BSR1P || loadCase == HSRLoadCaseEnum.BSR2P)
+            else if (loadCase == HSRLoadCaseEnum.BSR_1P || loadCase == HSRLoadCaseEnum.BSR_2P)
             {
                 tempScriptSeaNorm += "   P_w = Math.max(P_EDW + P_Roll, rho * g * (" + zToUse + " - T_lc));\n";
             }
@@ -543,24 +543,24 @@ namespace GALDALOR.ShipRules.HSR
 
             switch (loadCase)
             {
-                case HSRLoadCaseEnum.BSR1P:
-                case HSRLoadCaseEnum.BSR1S:
-                case HSRLoadCaseEnum.BSR2P:
-                case HSRLoadCaseEnum.BSR2S:
+                case HSRLoadCaseEnum.BSR_1P:
+                case HSRLoadCaseEnum.BSR_1S:
+                case HSRLoadCaseEnum.BSR_2P:
+                case HSRLoadCaseEnum.BSR_2S:
                     // Worked number: with f_T = 1 and B = 32 m, f_p = 0.9·(0.21 + 0.04 −
                     // 10·32·0.0001) = 0.9·0.218 ≈ 0.196.
                     jsString += "f_p = f_fa * (0.21 + 0.04 * f_T - (12.0 * f_T - 2.0) * B * 0.0001 / 1.0 m);\n";
                     break;
-                case HSRLoadCaseEnum.BSP1P:
-                case HSRLoadCaseEnum.BSP1S:
-                case HSRLoadCaseEnum.BSP2P:
-                case HSRLoadCaseEnum.BSP2S:
+                case HSRLoadCaseEnum.BSP_1P:
+                case HSRLoadCaseEnum.BSP_1S:
+                case HSRLoadCaseEnum.BSP_2P:
+                case HSRLoadCaseEnum.BSP_2S:
                     jsString += "f_p = f_fa * (0.2 + (8.0 + 16.0 * f_T) * 0.001);\n";
                     break;
-                case HSRLoadCaseEnum.OST1P:
-                case HSRLoadCaseEnum.OST1S:
-                case HSRLoadCaseEnum.OST2P:
-                case HSRLoadCaseEnum.OST2S:
+                case HSRLoadCaseEnum.OST_1P:
+                case HSRLoadCaseEnum.OST_1S:
+                case HSRLoadCaseEnum.OST_2P:
+                case HSRLoadCaseEnum.OST_2S:
                     jsString += "f_p = f_fa * ((0.25 - 0.02 * f_T) + (12.0 * f_T - 9.0) * B * 0.0001 / 1.0 m);\n";
                     break;
                 default:
@@ -598,12 +598,12 @@ namespace GALDALOR.ShipRules.HSR
 
             //
             //load collectives
-            if (loadScenario == CSRHLoadScenarioEnum.StaticF)
+            if (loadScenario == CSRHLoadScenarioEnum.ExtremeSea_SD)
             {
-                if (loadCase == HSRLoadCaseEnum.BSR1P || loadCase == HSRLoadCaseEnum.BSR1S ||
-                    loadCase == HSRLoadCaseEnum.BSR2P || loadCase == HSRLoadCaseEnum.BSR2S ||
-                    loadCase == HSRLoadCaseEnum.BSP1P || loadCase == HSRLoadCaseEnum.BSP1S ||
-                    loadCase == HSRLoadCaseEnum.BSP2P || loadCase == HSRLoadCaseEnum.BSP2S)
+                if (loadCase == HSRLoadCaseEnum.BSR_1P || loadCase == HSRLoadCaseEnum.BSR_1S ||
+                    loadCase == HSRLoadCaseEnum.BSR_2P || loadCase == HSRLoadCaseEnum.BSR_2S ||
+                    loadCase == HSRLoadCaseEnum.BSP_1P || loadCase == HSRLoadCaseEnum.BSP_1S ||
+                    loadCase == HSRLoadCaseEnum.BSP_2P || loadCase == HSRLoadCaseEnum.BSP_2S)
                 {
                     FBeta = 0.95;
                 }
@@ -637,7 +637,7 @@ namespace GALDALOR.ShipRules.HSR
         /// The base-class factors below also return empty strings, so the generated script never
         /// defines them.
         /// </summary>
-        public override string GetScriptForFps(CSRHLoadScenarioEnum loadScenario, RestrictedServiceTypes serviceCode = RestrictedServiceTypes.Unrestricted,
+        public override string GetScriptForFps(CSRHLoadScenarioEnum loadScenario, RestrictedServiceTypes serviceCode = RestrictedServiceTypes.none,
             bool isOffshore = false)
         {
             return ""; //NA

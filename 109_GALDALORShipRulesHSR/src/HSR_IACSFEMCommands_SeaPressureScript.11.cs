@@ -2,8 +2,6 @@ using System;
 using System.Globalization;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.FEMCommands;
-using GALDALOR.ShipRules.HSR.Rules;
 
 
 namespace GALDALOR.ShipRules.HSR

@@ -1,7 +1,5 @@
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.UserInput;
-using GALDALOR.ShipRules.Rules;
 using System.Globalization;
 
 namespace GALDALOR.ShipRules.HSR

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using GALDALOR.ShipRules.HSR;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.ShipRules.HSR.Commands;
 
 #endregion
 

@@ -1,20 +1,10 @@
 using System.Windows.Forms;
 using Microsoft.CSharp;
 using Microsoft.VisualBasic;
-using Microsoft.VisualBasic.CompilerServices;
 using GRAPI;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Builder;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.HSR.Commands;
-using GALDALOR.ShipRules.HSR.Rules;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.ShipRules.Common.FEMCommands;
 
 
 namespace GALDALOR.ShipRules.HSR

@@ -2,16 +2,10 @@ using System.Windows;
 
 using GRAPI;
 
-using GALDALOR.Nauticus.Hull.HM;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Core;
-using GALDALOR.Nauticus.Hull.Geo;
-using GALDALOR.Nauticus.Hull.CSIS;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.HSR;
 
-using RuleServiceLibrary;
 
 
 namespace GALDALOR.ShipRules.HSR

@@ -1,10 +1,6 @@
-using GALDALOR.ShipRules.HSR.Rules;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using System.Windows.Forms;
 using System.Linq.Expressions;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using AltovaXML;
 
 namespace GALDALOR.ShipRules.HSR
 {

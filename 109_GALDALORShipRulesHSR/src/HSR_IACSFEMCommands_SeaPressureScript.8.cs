@@ -2,12 +2,9 @@ using System.Xml.Xsl;
 using System.Security.Cryptography;
 
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using GALDALOR.ShipRules.Common;
 
 
-using GrlLib = GRAPI.GrlLib;
-using PolyLineDef = GRAPI.GrlLib.PolylineDef;
 
 namespace GALDALOR.ShipRules.HSR
 {

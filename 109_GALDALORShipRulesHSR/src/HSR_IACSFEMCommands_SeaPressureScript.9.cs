@@ -1,20 +1,10 @@
 using System.Windows.Forms;
 
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Enums;
-using GALDALOR.Nauticus.Hull.Model.Interfaces;
-using GALDALOR.Nauticus.Hull.Model.Shared;
-using GALDALOR.Nauticus.Hull.Model.Geometry;
-using GALDALOR.Nauticus.Hull.Model.Structure;
-using GALDALOR.Nauticus.Hull.Model.Utility;
-using GALDALOR.Nauticus.Hull.Model.ComponentProperties;
 
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 using GALDALOR.ShipRules.Common; //For shared services / input enum types
-using GALDALOR.ShipRules.Common.Commands; //For CommonDesignLoadsScript, CommonAssessmentScript
 
-using GALDALOR.ShipRules.HSR.Rules; //For enum definitions, service types
 namespace GALDALOR.ShipRules.HSR
 {
     #region Seapressures

@@ -1,24 +1,13 @@
 using GALDALOR.Common;
-using GALDALOR.Nauticus.Hull.Basis.Model;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Util;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
-using GRAPI.Api.Client;
-using GRAPI.Api.Predicates;
-using GRAPI.CommonClasses;
-using GRAPI.GRAPIProxy;
-using GRAPI.GRAPIProxy.GRAPIOperations;
-using GRAPI.GRAPIProxy.GRAPIOperations.Interfaces;
-using GRAPI.Utility;
 using System.Globalization;
 using System.Windows.Forms;
-using xmlMesh;
 
 
 namespace GALDALOR.ShipRules.HSR
 {
-	class HSR_IACSFEMCommands_SeaPressureScript : CommonSeaPressureScript
+	partial class HSR_IACSFEMCommands_SeaPressureScript : CommonSeaPressureScript
 	{
 		#region Overrides
 		/// <summary>

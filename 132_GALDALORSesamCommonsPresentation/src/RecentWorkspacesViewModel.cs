@@ -116,13 +116,13 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
 
             string pinCommandText = LocalizationService.GetString(SelectedItem.IsPinned ? LocalizationKeys.UnpinFromList : LocalizationKeys.PinToList,
                                                                   typeof(RecentWorkspacesViewModel));
-            MenuItemViewModel pinCommand = list.Add(pinCommandText, TogglePinStatusCommand);
+            MenuItemViewModel pinCommand = list.Add(pinCommandText, TogglePinStatusCommand, localized: false);
             // The selection at build time is fixed as the parameter, so the command acts on that
             // entry even if the selection moves later.
             pinCommand.CommandParameter = SelectedItem;
 
             string removeCommandText = LocalizationService.GetString(LocalizationKeys.RemoveFromList, typeof(RecentWorkspacesViewModel));
-            MenuItemViewModel removeCommand = list.Add(removeCommandText, RemoveWorkspaceCommand);
+            MenuItemViewModel removeCommand = list.Add(removeCommandText, RemoveWorkspaceCommand, localized: false);
             removeCommand.CommandParameter = SelectedItem;
             return list.Items;
         }

@@ -7,8 +7,6 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.ComponentModel;
-using OBBEBEX.One.Geometry.Curve.SplineCurve;
-using OBBEBEX.Sigma.ModelCore.DriftingObjectDefinitions;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.GameshaWrapper;
 using GALDALOR.Commons.Plugin.Interfaces;
@@ -20,14 +18,9 @@ using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Services.Acis;
 using GALDALOR.Commons.SurfaceGeometry.Services.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Services.Triangle;
-using GeometryUtility = GALDALOR.Commons.Plugin.Service.GeometryUtility;
-using Surface = GALDALOR.Commons.SurfaceGeometry.Services.Acis.Surface;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using Vertex = GALDALOR.Commons.SurfaceGeometry.Services.Acis.Vertex;
-using GALDALOR.Commons.TriangleTessellator;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using Line = GALDALOR.Commons.SurfaceGeometry.Services.Acis.Line;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Services
 {
@@ -946,10 +939,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services
 
             bool differentRestrictionPlanes = false;
 
-            var ifYZPlaneInRestriction = first.RestrictionPlane == EnumIntersectPlane.IfRestrictionPlaneYZ;
-            var ifXZPlaneInRestriction = first.RestrictionPlane == EnumIntersectPlane.IfRestrictionPlaneXZ;
-            var ifXYPlaneInRestriction = first.RestrictionPlane == EnumIntersectPlane.IfRestrictionPlaneXY;
-            var wellGeometryRestriction = GeometryRestrictions.NoRestriction;
+            var ifYZPlaneInRestriction = first.RestrictionPlane == EnumIntersectPlane.X;
+            var ifXZPlaneInRestriction = first.RestrictionPlane == EnumIntersectPlane.Y;
+            var ifXYPlaneInRestriction = first.RestrictionPlane == EnumIntersectPlane.Z;
+            var wellGeometryRestriction = GeometryRestrictions.Undefined;
             for (var i = 1; i < restrictionList.Count; i++)
             {
                 var curr = restrictionList[i];
@@ -959,15 +952,15 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services
                     differentRestrictionPlanes = true;
                 }
 
-                if (curr.RestrictionPlane == EnumIntersectPlane.IfRestrictionPlaneYZ)
+                if (curr.RestrictionPlane == EnumIntersectPlane.X)
                 {
                     ifYZPlaneInRestriction = true;
                 }
-                else if (curr.RestrictionPlane == EnumIntersectPlane.IfRestrictionPlaneXZ)
+                else if (curr.RestrictionPlane == EnumIntersectPlane.Y)
                 {
                     ifXZPlaneInRestriction = true;
                 }
-                else if (curr.RestrictionPlane == EnumIntersectPlane.IfRestrictionPlaneXY)
+                else if (curr.RestrictionPlane == EnumIntersectPlane.Z)
                 {
                     ifXYPlaneInRestriction = true;
                     wellGeometryRestriction = curr.Restriction;
@@ -1000,11 +993,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services
                 var faceNormalDotX = Math.Abs(OBBEBEX.One.Geometry.Vector3D.DotProduct(facePlaneNormal, x));
                 if (faceNormalDotX > 0.85)
                 {
-                    planeAlongNormal = EnumIntersectPlane.IfRestrictionPlaneYZ;
+                    planeAlongNormal = EnumIntersectPlane.X;
                 }
                 if (faceNormalDotX < 0.15)
                 {
-                    firstPlaneInFace = EnumIntersectPlane.IfRestrictionPlaneYZ;
+                    firstPlaneInFace = EnumIntersectPlane.X;
                 }
             }
             if (ifXZPlaneInRestriction)
@@ -1012,17 +1005,17 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services
                 var faceNormalDotY = Math.Abs(OBBEBEX.One.Geometry.Vector3D.DotProduct(facePlaneNormal, y));
                 if (faceNormalDotY > 0.85)
                 {
-                    planeAlongNormal = EnumIntersectPlane.IfRestrictionPlaneXZ;
+                    planeAlongNormal = EnumIntersectPlane.Y;
                 }
                 if (faceNormalDotY < 0.15)
                 {
                     if (firstPlaneInFace == default)
                     {
-                        firstPlaneInFace = EnumIntersectPlane.IfRestrictionPlaneXZ;
+                        firstPlaneInFace = EnumIntersectPlane.Y;
                     }
                     else
                     {
-                        secondPlaneInFace = EnumIntersectPlane.IfRestrictionPlaneXZ;
+                        secondPlaneInFace = EnumIntersectPlane.Y;
                     }
                 }
             }
@@ -1050,7 +1043,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services
                 {
                     if (faceNormalDotZ2 > 0.85)
                     {
-                        planeAlongNormal = EnumIntersectPlane.IfRestrictionPlaneXY;
+                        planeAlongNormal = EnumIntersectPlane.Z;
                     }
                 }
                 else
@@ -1058,11 +1051,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services
                     wellGeometryInFacePlane = true;
                     if (firstPlaneInFace == default)
                     {
-                        firstPlaneInFace = EnumIntersectPlane.IfRestrictionPlaneXY;
+                        firstPlaneInFace = EnumIntersectPlane.Z;
                     }
                     else if (secondPlaneInFace == default)
                     {
-                        secondPlaneInFace = EnumIntersectPlane.IfRestrictionPlaneXY;
+                        secondPlaneInFace = EnumIntersectPlane.Z;
                     }
                 }
             }
@@ -1085,7 +1078,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services
                 for (var i = restrictionList.Count - 1; i > -1; i--)
                 {
                     var restriction = restrictionList[i];
-                    if (restriction.RestrictionPlane == EnumIntersectPlane.IfRestrictionPlaneXY)
+                    if (restriction.RestrictionPlane == EnumIntersectPlane.Z)
                     {
                         restrictionList.Remove(restriction);
                     }

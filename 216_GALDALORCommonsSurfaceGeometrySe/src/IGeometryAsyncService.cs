@@ -1,12 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
-using OBBEBEX.One.Model.GeometryEngine;
-using OBBEBEX.Sigma.ApplicationCore.Model;
-using OBBEBEX.Sigma.ApplicationCore.Services.GeomInfo;
-using OBBEBEX.Sigma.ApplicationCore.Services.Settings;
-using OBBEBEX.Sigma.ApplicationCore.Services;
-using GALDALOR.Commons.TriangleTessellator;
 using GALDALOR.Commons.SurfaceGeometry.Services.Helpers;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Services

@@ -4,11 +4,7 @@ using GALDALOR.ShipRules.Common;
 using NUnit.Framework;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.GeneralGeometryDS;
-using GALDALOR.Nauticus.Hull.CsisModel.StdDS;
-using GALDALOR.Nauticus.Hull.SNCurveAcceptNorm;
-using CsisShipEditor;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace MT_HsrFemCommands.RuleServiceCallTest
 {
@@ -613,7 +609,7 @@ namespace MT_HsrFemCommands.RuleServiceCallTest
             ccompGeometryAttr.mTopOfHatch = 25.5;
             // The double hopper type selects which of the hopper and top side corner points above
             // are used for the hold shape.
-            compartment.GetCCompAttr.mCSRCompartmentType = (int)CSRCompartmentTypeUI.DoubleHopper;
+            compartment.GetCCompAttr.mCSRCompartmentType = (int)GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold;
 
 
             // The load condition is built only after the compartment and its geometry exist, in

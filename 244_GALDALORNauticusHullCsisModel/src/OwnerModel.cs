@@ -555,6 +555,8 @@ public enum RestrictedServiceTypes
     R3 = 13,
     R4 = 14,
     RE = 15,
+    // Names the GALRETO FE load-condition commands (172) use, numbered on from the last code.
+    Offshore = 16
 }
 /// <summary>
 /// There is no none member, so the default value 0 is not a named member.
@@ -803,7 +805,24 @@ public enum CompLoadTypeEnum
     LqdLdADNV = 199,
     LqdLdBDNV = 200,
     Other = 201,
-    COMPLOAD_TYPE_TANK_COMP_CONDITION = 202
+    COMPLOAD_TYPE_TANK_COMP_CONDITION = 202,
+    // Names the GALRETO FE load-condition commands (172) use, numbered on from the last code.
+    BALLAST_WATER_IN_HOLDS = 203,
+    CHEMICAL_CARGO = 204,
+    DIESEL_OIL = 205,
+    DOUBLE_BOTTOM_LIQUID = 206,
+    DOUBLE_BOTTOM_LIQUID_MUD_RVB_SHIPS = 207,
+    Equipment = 208,
+    GasCargo = 209,
+    GasCarrierFlooded = 210,
+    Homogenous = 211,
+    Homogenous2 = 212,
+    Hydrostatic = 213,
+    IGCCargo = 214,
+    OreCargoTestLoad = 215,
+    PERIODIC_GENERAL_CARGO = 216,
+    SWASH_BULKHEAD_BETWEEN_HOLDS = 217,
+    TRANSVERSE_WATERTIGHT_BULKHEAD_BETWEEN_HOLDS = 218
 }
 /// <summary>
 /// Implicit numbering from PartOf = 0. Append new relations at the end, because inserting one

@@ -236,7 +236,7 @@ namespace GALDALOR.ShipRules.HSR
         {
             // sagHog + 1 is cast to CSRHSagHogEnum, so 0 and 1 become enum values 1 and 2.
             double stillWaterBM = UtilityMethods.GetStillWaterBendingMomentSA(_csisShip,
-                                                CSRHLoadScenarioEnum.HarborInService, (CSRHSagHogEnum)(sagHog + 1), Lx);
+                                                CSRHLoadScenarioEnum.Flooding_SD, (CSRHSagHogEnum)(sagHog + 1), Lx);
             double vertWaveBM = 0;
             // The wave part always uses sea mode with the life case and loading 0, whatever the
             // stillwater scenario.
@@ -252,7 +252,7 @@ namespace GALDALOR.ShipRules.HSR
         private double GetShearForcesStillwaterPlusWaveAtX(double Lx, int sagHog)
         {
             // Any non-zero sagHog is passed as true here.
-            double stillWaterSF = UtilityMethods.GetStillWaterShearForceSA(_csisShip, CSRHLoadScenarioEnum.HarborInService, sagHog != 0, Lx);
+            double stillWaterSF = UtilityMethods.GetStillWaterShearForceSA(_csisShip, CSRHLoadScenarioEnum.Flooding_SD, sagHog != 0, Lx);
             double waveShear = 0;
 
             waveShear = GetWaveShearForX(Lx, sagHog, (int)HarborSeaOrFloodingMode.Sea, 0, 0);           
@@ -275,128 +275,128 @@ namespace GALDALOR.ShipRules.HSR
             AttrShip curveType2 = csisShipDataDSF.GetMidshipMomentAttributeForCurve(curve);
             switch (curveType2)
             {
-                case AttrShip.Deg0SaggingSymmetricUnitMidship:
+                case AttrShip.IDAD_SHIP_SWSAG:
                     result = GetSWMomentForX(x, 0, (int)HarborSeaOrFloodingMode.Sea, 0, 0);
                     break;
-                case AttrShip.DegV90HoggingSymmetricUnitMidship:
+                case AttrShip.IDAD_SHIP_SWHOG:
                     result = GetSWMomentForX(x, 1, (int)HarborSeaOrFloodingMode.Sea, 0, 0);
                     break;
-                case AttrShip.Deg0SaggingSymTest_LifeUnitMidship:
+                case AttrShip.IDAD_SHIP_SWSAG_HARBOUR:
                     result = GetSWMomentForX(x, 0, (int)HarborSeaOrFloodingMode.Harbor, 0, 0);
                     break;
-                case AttrShip.DegV90HoggingSymTest_LifeUnitMidship:
+                case AttrShip.IDAD_SHIP_SWHOG_HARBOUR:
                     result = GetSWMomentForX(x, 1, (int)HarborSeaOrFloodingMode.Harbor, 0, 0);
                     break;
-                case AttrShip.Sag0SymByScenariogUnitMidship:
+                case AttrShip.IDAD_SHIP_SW_FLOOD_SAG:
                     result = GetSWMomentForX(x, 0, (int)HarborSeaOrFloodingMode.HarborInService, 0, 0);
                     break;
-                case AttrShip.Hog90SymByScenariogUnitMidship:
+                case AttrShip.IDAD_SHIP_SW_FLOOD_HOG:
                     result = GetSWMomentForX(x, 1, (int)HarborSeaOrFloodingMode.HarborInService, 0, 0);
                     break;
-                case AttrShip.Deg0SaggingSymFatigueUnitMidship:
+                case AttrShip.IDAD_SHIP_SWFAT_BALLAST:
                     result = GetSWMomentForX(x, 1, (int)HarborSeaOrFloodingMode.Sea, 1, 1);
                     break;
-                case AttrShip.DegV90HoggingSymFatigueUnitMidship:
+                case AttrShip.IDAD_SHIP_SWFAT_HBALLAST:
                     result = GetSWMomentForX(x, 1, (int)HarborSeaOrFloodingMode.Sea, 1, 2);
                     break;
-                case AttrShip.Deg180SaggingWaterBallFatigueUnitMidship:
+                case AttrShip.IDAD_SHIP_SWFAT_HOMO:
                     result = GetSWMomentForX(x, 0, (int)HarborSeaOrFloodingMode.Sea, 1, 3);
                     break;
-                case AttrShip.DegV90HoggingWaterBallFatigueUnitMidship:
+                case AttrShip.IDAD_SHIP_SWFAT_ALTERNATE:
                     result = GetSWMomentForX(x, 0, (int)HarborSeaOrFloodingMode.Sea, 1, 4);
                     break;
-                case AttrShip.Deg180SaggingShearUnitMidship:
+                case AttrShip.IDAD_SHEAR_STILLWATER_POS:
                     result = GetDefaultSWShearForX(x, 1, (int)HarborSeaOrFloodingMode.Sea, 0, 0, 2);
                     break;
-                case AttrShip.Deg0HoggingShearUnitMidship:
+                case AttrShip.IDAD_SHEAR_STILLWATER_NEG:
                     result = GetDefaultSWShearForX(x, 0, (int)HarborSeaOrFloodingMode.Sea, 0, 0, 2);
                     break;
-                case AttrShip.DegV180SaggingShear_TestLifeUnitMidship:
+                case AttrShip.IDAD_SHEAR_STILLWATER_POS_HARBOUR:
                     result = GetSWShearForX(x, 1, (int)HarborSeaOrFloodingMode.Harbor, 0, 0);
                     break;
-                case AttrShip.Deg0HoggingShear_TestLifeUnitMidship:
+                case AttrShip.IDAD_SHEAR_STILLWATER_NEG_HARBOUR:
                     result = GetSWShearForX(x, 0, (int)HarborSeaOrFloodingMode.Harbor, 0, 0);
                     break;
-                case AttrShip.Deg180SaggingShearST_FatUnitMidship:
+                case AttrShip.IDAD_SHEAR_STILLWATER_POS_FLOOD:
                     result = GetDefaultSWShearForX(x, 1, (int)HarborSeaOrFloodingMode.HarborInService, 0, 0, 2);
                     break;
-                case AttrShip.Deg0HoggingShearST_FatUnitMidship:
+                case AttrShip.IDAD_SHEAR_STILLWATER_NEG_FLOOD:
                     result = GetDefaultSWShearForX(x, 0, (int)HarborSeaOrFloodingMode.HarborInService, 0, 0, 2);
                     break;
 
-                case AttrShip.Deg0SaggingSymUnitMidship:
+                case AttrShip.IDAD_SHIP_WMSAG:
                     result = GetVertWaveMomentForX(x, 0, (int)HarborSeaOrFloodingMode.Sea, 0, 0);
                     break;
-                case AttrShip.DegV90HoggingSymUnitMidship:
+                case AttrShip.IDAD_SHIP_WMHOG:
                     result = GetVertWaveMomentForX(x, 1, (int)HarborSeaOrFloodingMode.Sea, 0, 0);
                     break;
-                case AttrShip.Deg180SaggingStillProbUnitMidship:
+                case AttrShip.IDAD_SHIP_SWPLUSWMSAG:
                     result = GetStillwaterPlusWaveMomentsAtX(x, 0);
                     break;
-                case AttrShip.DegV90HoggingStillProbUnitMidship:
+                case AttrShip.IDAD_SHIP_SWPLUSWMHOG:
                     result = GetStillwaterPlusWaveMomentsAtX(x, 1);
                     break;
-                case AttrShip.Deg90SagHorSymMomUnitMidship:
+                case AttrShip.IDAD_SHIP_HORIZONTAL_WAVE:
                     result = GetHorWaveMomentForX(x, 0, (int)HarborSeaOrFloodingMode.Sea, 0, 0);
                     break;
-                case AttrShip.Deg180TorsSymMomUnitMidship:
+                case AttrShip.IDAD_SHIP_WAVE_TORSION:
                     result = GetTorsMomentForX(x, 0, (int)HarborSeaOrFloodingMode.Sea, 0, 0);
                     break;
-                case AttrShip.Deg0SaggingSymTest_LifeMean:
+                case AttrShip.IDAD_SHIP_WAVE_HARBOUR_SAG:
                     result = GetVertWaveMomentForX(x, 0, (int)HarborSeaOrFloodingMode.Harbor, 0, 0);
                     break;
-                case AttrShip.DegV90HoggingSymTest_LifeMean:
+                case AttrShip.IDAD_SHIP_WAVE_HARBOUR_HOG:
                     result = GetVertWaveMomentForX(x, 1, (int)HarborSeaOrFloodingMode.Harbor, 0, 0);
                     break;
-                case AttrShip.Sag0SymByScenariogMean:
+                case AttrShip.IDAD_SHIP_WAVE_FLOOD_SAG:
                     result = GetVertWaveMomentForX(x, 0, (int)HarborSeaOrFloodingMode.HarborInService, 0, 0);
                     break;
-                case AttrShip.Hog90SymByScenariogMean:
+                case AttrShip.IDAD_SHIP_WAVE_FLOOD_HOG:
                     result = GetVertWaveMomentForX(x, 1, (int)HarborSeaOrFloodingMode.HarborInService, 0, 0);
                     break;
-                case AttrShip.Deg0SaggingSymFatigueMean:
+                case AttrShip.IDAD_SHIP_WAVE_FAT_BALLAST:
                     result = GetVertWaveMomentForX(x, 0, (int)HarborSeaOrFloodingMode.Sea, 1, 1);
                     break;
-                case AttrShip.Deg180SaggingSymFatigueMean:
+                case AttrShip.IDAD_SHIP_WAVE_FAT_SAG:
                     result = GetVertWaveMomentForX(x, 0, (int)HarborSeaOrFloodingMode.Sea, 1, 0);
                     break;
-                case AttrShip.DegV90HoggingSymFatigueMean:
+                case AttrShip.IDAD_SHIP_WAVE_FAT_HOG:
                     result = GetVertWaveMomentForX(x, 1, (int)HarborSeaOrFloodingMode.Sea, 1, 1);
                     break;
-                case AttrShip.Deg90SagHorSymFatMean:
+                case AttrShip.IDAD_SHIP_WAVE_FAT_HORIZONTAL:
                     result = GetHorWaveMomentForX(x, 0, (int)HarborSeaOrFloodingMode.Sea, 1, 0);
                     break;
-                case AttrShip.Deg180TorsSymFatMean:
+                case AttrShip.IDAD_SHIP_WAVE_FAT_TORSION:
                     result = GetTorsMomentForX(x, 0, (int)HarborSeaOrFloodingMode.Sea, 1, 0);
                     break;
-                case AttrShip.Deg180SaggingWaveShearUnitMidship:
+                case AttrShip.IDAD_SHEAR_WAVE_POS:
                     result = GetWaveShearForX(x, 1, (int)HarborSeaOrFloodingMode.Sea, 0, 0);
                     break;
-                case AttrShip.Deg0HoggingWaveShearUnitMidship:
+                case AttrShip.IDAD_SHEAR_WAVE_NEG:
                     result = GetWaveShearForX(x, 0, (int)HarborSeaOrFloodingMode.Sea, 0, 0);
                     break;
-                case AttrShip.Deg180SaggingProb_lCsrhShearUnitMidship:
+                case AttrShip.IDAD_SHEAR_SWPLUSWAVE_POS:
                     result = GetShearForcesStillwaterPlusWaveAtX(x, 1);
                     break;
-                case AttrShip.Deg0HoggingProb_lCsrhShearUnitMidship:
+                case AttrShip.IDAD_SHEAR_SWPLUSWAVE_NEG:
                     result = GetShearForcesStillwaterPlusWaveAtX(x, 0);
                     break;
-                case AttrShip.DegV180SaggingWaveShearST_FatUnitMidship:
+                case AttrShip.IDAD_SHEAR_WAVE_POS_HARBOUR:
                     result = GetWaveShearForX(x, 1, (int)HarborSeaOrFloodingMode.Harbor, 0, 0);
                     break;
-                case AttrShip.Deg0HoggingWaveShearST_FatUnitMidship:
+                case AttrShip.IDAD_SHEAR_WAVE_NEG_HARBOUR:
                     result = GetWaveShearForX(x, 0, (int)HarborSeaOrFloodingMode.Harbor, 0, 0);
                     break;
-                case AttrShip.Deg180SaggingWaveShearMean:
+                case AttrShip.IDAD_SHEAR_WAVE_POS_FLOOD:
                     result = GetWaveShearForX(x, 1, (int)HarborSeaOrFloodingMode.HarborInService, 0, 0);
                     break;
-                case AttrShip.Deg0HoggingWaveShearMean:
+                case AttrShip.IDAD_SHEAR_WAVE_NEG_FLOOD:
                     result = GetWaveShearForX(x, 0, (int)HarborSeaOrFloodingMode.HarborInService, 0, 0);
                     break;
                 // An unknown or unmapped curve raises an assert, and the method then returns 0.
-                case AttrShip.UnknowCurve:
+                case AttrShip.UNDEFINED:
                     Trace.Assert(false, "Not found: ", 
-                        AttrShip.UnknowCurve.ToString());
+                        AttrShip.UNDEFINED.ToString());
                     break;
                 default:
                     {
@@ -421,14 +421,14 @@ namespace GALDALOR.ShipRules.HSR
             if (curve.mCondition == (string)CSRCurveCondition.Seagoing
                 && curve.mBendingOrShear == (string)CSRCurveBendingOrShear.Bending
                 && curve.mStillWaterOrWave == (string)CSRCurveStillwaterOrWave.Stillwater
-                && CurveExist(_csisShip.ShipData.DataSet, CsisShipDataDS.ShipType.UserCurve.ToString(),
+                && CurveExist(_csisShip.ShipData.DataSet, (string)CSRCurveShipType.UserCurve,
                 (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater,
                 (string)CSRCurveCondition.FloodingSea, curve.mHogOrSag) == false)
             {
                 // The new curve gets a fresh GUID key and keeps the description, type and hog/sag
                 // of the source curve. Only its condition changes to flooding sea.
                 ShipDataDS.CMomentAndShearForceCurves newCurve = _csisShip.ShipData.DataSet.CMomentAndShearForceCurvesTable.AddCMomentAndShearForceCurves(Guid.NewGuid().ToString(),
-                   CsisShipDataDS.ShipType.UserCurve.ToString(),
+                   (string)CSRCurveShipType.UserCurve,
                    curve.mBendingOrShear, curve.mStillWaterOrWave, (string)CSRCurveCondition.FloodingSea, curve.mHogOrSag,
                    curve.mDescription, curve.mCurveType, true, 1, true, false);
 
@@ -461,7 +461,7 @@ namespace GALDALOR.ShipRules.HSR
             {
                 // The filter matches on index and curve type as well, so only the counterpart that
                 // belongs to this curve is selected. Only the first match is updated.
-                string sFilter = "mShipType = '" + CsisShipDataDS.ShipType.UserCurve.ToString()
+                string sFilter = "mShipType = '" + (string)CSRCurveShipType.UserCurve
                     + "' AND mCondition = '" + (string)CSRCurveCondition.FloodingSea
                     + "' AND mHogOrSag = '" + curve.mHogOrSag + "' AND mBendingOrShear = '" + curve.mBendingOrShear
                     + "' AND mCurveType = '" + curve.mCurveType + "' AND mIndex = '" + curve.mIndex

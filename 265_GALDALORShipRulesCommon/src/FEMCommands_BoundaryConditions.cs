@@ -1,6 +1,8 @@
 using System.Globalization;
 using System.IO;
+using System.Xml;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
 namespace GALDALOR.ShipRules.Common
 {
@@ -13,6 +15,66 @@ namespace GALDALOR.ShipRules.Common
         public FEMCommands_BoundaryConditions(CsisShip csisShip)
             : base(csisShip)
         {
+        }
+
+        private static readonly string[] DofNames = { "x", "y", "z", "rx", "ry", "rz" };
+
+        private FEMCommands_CrossSections _crossSecCmd;
+
+        /// <summary>The cross-section command, created on first use.</summary>
+        protected FEMCommands_CrossSections crossSecCmd => _crossSecCmd ?? (_crossSecCmd = new FEMCommands_CrossSections(this));
+
+        /// <summary>One boundary-condition line of the data file: the six degree-of-freedom codes of <paramref name="name"/>.</summary>
+        protected static string WriteBoundaryConditionsToXML(string name, int[] bc)
+        {
+            string line = "\t<" + name;
+            for (int i = 0; i < DofNames.Length; i++)
+                line += " " + DofNames[i] + "=\"" + bc[i] + "\"";
+            return line + "></" + name + ">\n";
+        }
+
+        /// <summary>
+        /// Reads the rule set's data file written by its WriteXML: model extent, cargo region, neutral axis and the five
+        /// boundary-condition sets. The four trailing strings are inputs the file does not hold; they keep their values.
+        /// Returns false when the file is missing or unreadable.
+        /// </summary>
+        protected bool ReadXML(ref string aftPos, ref string fwdPos, ref CargoRegionEnum cargoRegion, ref double nay, ref double naz,
+                               int[] bcIndependentAft, int[] bcIndependentFwd, int[] bcLongitudinalAft, int[] bcLongitudinalFwd, int[] bcPointCLFwd,
+                               ref string input1, ref string input2, ref string input3, ref string input4)
+        {
+            string path = Path.Combine(GetDataDirectory(), _dataFile);
+            if (!File.Exists(path))
+                return false;
+            var doc = new XmlDocument();
+            try
+            {
+                doc.Load(path);
+                XmlElement root = doc.DocumentElement;
+                var extent = (XmlElement)root["ModelExtent"];
+                aftPos = extent.GetAttribute("aft");
+                fwdPos = extent.GetAttribute("fwd");
+                cargoRegion = (CargoRegionEnum)int.Parse(extent.GetAttribute("region"));
+                var axis = (XmlElement)root["NeutralAxis"];
+                nay = double.Parse(axis.GetAttribute("y"));
+                naz = double.Parse(axis.GetAttribute("z"));
+                ReadBoundaryConditions(root, "IndependentAft", bcIndependentAft);
+                ReadBoundaryConditions(root, "IndependentFwd", bcIndependentFwd);
+                ReadBoundaryConditions(root, "LongitudinalAft", bcLongitudinalAft);
+                ReadBoundaryConditions(root, "LongitudinalFwd", bcLongitudinalFwd);
+                ReadBoundaryConditions(root, "PointCLFwd", bcPointCLFwd);
+                return true;
+            }
+            catch (System.Exception)
+            {
+                return false;
+            }
+        }
+
+        private static void ReadBoundaryConditions(XmlElement root, string name, int[] bc)
+        {
+            var element = (XmlElement)root[name];
+            for (int i = 0; i < DofNames.Length; i++)
+                bc[i] = int.Parse(element.GetAttribute(DofNames[i]));
         }
 
         /// <summary>Writes the CUTRES input for the model's results; the rule sets read their model ends from their data file.</summary>

@@ -871,6 +871,26 @@ namespace GALDALOR.ShipRules.Common
             }
         }
 
+        /// <summary>The end points (x, y, z in m) of the segments of the cross section at x; empty when none stands there.</summary>
+        public List<Vector> GetCrossSectionHullProfilePoints(double x)
+        {
+            var points = new List<Vector>();
+            MCrossSection crossSection = GetCrossSectionAtX(x);
+            if (crossSection == null)
+                return points;
+            var segments = new List<MSegment>();
+            GetCrossSectionSegments(crossSection, segments);
+            foreach (MSegment segment in segments)
+            {
+                double y1 = 0, z1 = 0, y2 = 0, z2 = 0;
+                GetCrossSectionSegmentSP(segment, ref y1, ref z1);
+                GetCrossSectionSegmentEP(segment, ref y2, ref z2);
+                points.Add(new Vector(x, y1, z1));
+                points.Add(new Vector(x, y2, z2));
+            }
+            return points;
+        }
+
         public static void GetCrossSectionSegments(MCrossSection crossSection, List<MSegment> segments)
         {
             CrossSectionUtils.GetCrossSectionSegments(crossSection, segments);

@@ -7,6 +7,16 @@ namespace GALDALOR.ShipRules.Common
     // own draughts, bulkheads and curves; the common command has none of these and gives neutral values.
     public partial class FEMCommands_LoadConditions
     {
+        /// <summary>This command as the hull girder beam command the HSR commands name: it holds the target positions.</summary>
+        protected FEMCommands_LoadConditions BeamCmd => this;
+
+        /// <summary>x (m) just aft of target bulkhead <paramref name="bulkhead"/> (1 aft, 2 forward) of the current load condition.</summary>
+        public double GetTargetBeamPositionMinusEpsilon(int bulkhead)
+        {
+            GetTargetTransverseBulkheadPositionsForLoadCondition(ShipHM?.Loads?.CurrentLoadingCondition?.CsisLoadingCondition, out double xAft, out double xFwd);
+            return (bulkhead == 1 ? xAft : xFwd) - 0.001;
+        }
+
         /// <summary>Sets the rule values (draught, roll radius, GM, ...) of the given load condition.</summary>
         public virtual void SetLoadingConditionData(CLoadCondition csisLC)
         {

@@ -584,7 +584,7 @@ namespace GALDALOR.ShipRules.Common
 
 
         // ------- Log Header-2 -------- 
-        public void LogFileHeader2(string header, int newLines)
+        public void LogFileHeader2(string header, int newLines = 1)
         {
             List<string> lines = new List<string>();
             lines.Add("------ " + header + " ------");
@@ -622,7 +622,7 @@ namespace GALDALOR.ShipRules.Common
 
 
         // ------- Log Text -------- 
-        public void LogFileText(string description, string textValue, string units, int newLines)
+        public void LogFileText(string description, string textValue, string units = "", int newLines = 0)
         {
             List<string> lines = new List<string>();
             lines.Add(description + ": " + textValue + " " + units);
@@ -660,7 +660,7 @@ namespace GALDALOR.ShipRules.Common
         }
 
         // ------- Log Double -------- 
-        public void LogFileDouble(string description, double doubleValue, string units, int precision, int newLines)
+        public void LogFileDouble(string description, double doubleValue, string units, int precision = 3, int newLines = 0)
         {
             List<string> lines = new List<string>();
             // Builds a fixed-point format from precision. For example precision 3 gives "F03",
@@ -2276,7 +2276,18 @@ namespace GALDALOR.ShipRules.Common
 
             // COTs
             HeatedCOTSlopTankBoundaryToWBTPlateSurface = 400,
-            HeatedCOTSlopTankBoundaryToWBTStiffener = 401
+            HeatedCOTSlopTankBoundaryToWBTStiffener = 401,
+            // Names the GALRETO FE load-condition commands (172) use, numbered on from the last code.
+            BulkCargoHopperSideDoubleHullOrInnerHullOuterHullAftWTBSheerStrakeShellPlates = 402,
+            BulkCargoHopperSideDoubleHullOrInnerHullOuterHullForeWTBSheerStrakeShellPlates = 403,
+            BulkheadSlopingAboveDeckForWatertightAccess = 404,
+            ShedderOrSlopingPlate = 405,
+            ShedderOrSlopingPlateAboveDeckForWatertightAccess = 406,
+            SlopingPlateAboveDeckForWatertightAccess = 407,
+            StepInBulkheadAboveDeckForWatertightAccessAft = 408,
+            StepInBulkheadAboveDeckForWatertightAccessFore = 409,
+            StepInBulkheadBelowDeckForWatertightAccess = 410,
+            WatertightAccessAboveDeck = 411
         };
     }
 }

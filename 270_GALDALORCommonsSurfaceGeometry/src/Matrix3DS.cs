@@ -14,6 +14,15 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
 		public static Matrix3DS Identity => new Matrix3DS { matrix = Matrix3D.Identity };
 
+		/// <summary>
+		/// Rotation by angle (radians) about the axis through centre.
+		/// </summary>
+		public static Matrix3DS Rotation(Vector3D axis, double angle, Point3D centre)
+		{
+			var rotation = Matrix3D.Rotation(new Quaternion(axis, angle * 180.0 / Math.PI));
+			return new Matrix3DS { matrix = Matrix3D.Translation(-centre.X, -centre.Y, -centre.Z) * rotation * Matrix3D.Translation(centre.X, centre.Y, centre.Z) };
+		}
+
 		public Matrix3DS(Vector3D u, Vector3D v) : this(u, v, Vector3D.CrossProduct(u, v))
 		{
 		}

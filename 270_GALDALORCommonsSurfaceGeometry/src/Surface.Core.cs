@@ -30,6 +30,25 @@ namespace GALDALOR.Commons.SurfaceGeometry
         private SurfacePrepareOptions _prepareOptions = new SurfacePrepareOptions(24, 24, true, true, true);
 
         public List<CurveReference> CurveReferences { get; } = new List<CurveReference>();
+
+        /// <summary>
+        /// One surface covering overlapping surfaces of one plane: built from all their curves, keeping the faces
+        /// that lie on one of them. Null when no face is left.
+        /// </summary>
+        public static Surface Join(IEnumerable<Surface> surfaces)
+        {
+            var sources = surfaces.Where(s => s != null).ToList();
+            var joined = new Surface();
+            joined.AddCurves(sources.SelectMany(s => s.CurveReferences.Select(c => c.Curve)).Distinct().ToList());
+            joined.PrepareOptions = new SurfacePrepareOptions(0, 0, false, true, false, false);
+            joined.Prepare();
+            foreach (var face in joined.Faces.ToList())
+            {
+                if (!face.TryGetAnyInteriorPoint(out var point) || !sources.Any(s => s.IsPointOnSurface(point, false)))
+                    joined.DeleteFace(face);
+            }
+            return joined.Faces.Count > 0 ? joined : null;
+        }
         public List<Face> Faces { get; } = new List<Face>();
         public List<Edge> Edges { get; } = new List<Edge>();
         public VertexCollection Vertices { get; } = new VertexCollection();

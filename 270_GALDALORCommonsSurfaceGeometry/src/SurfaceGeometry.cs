@@ -488,7 +488,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
         TypeIX,
         TypeX,
         TypeXI,
-        TypeXII
+        TypeXII,
+        EquivalentSubmergedPlanarSurface,
+        Internal_71_1_Tint
     }
 
     /// <summary>
@@ -761,7 +763,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 
 namespace GALDALOR.Commons.SurfaceGeometry.Interfaces
 {
-    public interface ICurveConcept : DataFlow.IDataFlowSource
+    public interface ICurveConcept : DataFlow.IDataFlowSource, ModelCore.IRelationalObject, ModelCore.IReferencable<Guid>
     {
         string Name { get; }
         Curve Curve { get; }
@@ -785,7 +787,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Interfaces
         void AddUpdate(DataFlow.IDataFlowSource source);
     }
 
-    public interface IPlateSeam : DataFlow.IDataFlowSource, Plugin.Interfaces.ISupportsBoundingBox
+    public interface IPlateSeam : DataFlow.IDataFlowSource, Plugin.Interfaces.ISupportsBoundingBox, ModelCore.IRelationalObject
     {
         string Name { get; }
         string ScriptableName { get; }
@@ -807,7 +809,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Interfaces
         double Z { get; set; }
     }
 
-    public interface IPointConcept : DataFlow.IDataFlowSource
+    public interface IPointConcept : DataFlow.IDataFlowSource, ModelCore.IRelationalObject
     {
         string Name { get; }
         CurvePoint Point { get; }
@@ -868,7 +870,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Interfaces
         Compartment Compartment { get; }
     }
 
-    public interface IGeometryPartConcept : Plugin.Interfaces.IGeometryPart
+    public interface IGeometryPartConcept : Plugin.Interfaces.IGeometryPart, ModelCore.IRelationalObject
     {
         Plugin.Interfaces.ISurfaceConcept FindSurfaceConcept(string scriptableName);
         Plugin.Interfaces.ISurfaceConcept FindTransformedSurface(string scriptableName);

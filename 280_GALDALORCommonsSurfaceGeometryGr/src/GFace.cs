@@ -9,7 +9,6 @@ using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Graphics;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
-using GALDALOR.Commons.SurfaceGeometry.Graphics.Model.Utilities;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Graphics
 {
@@ -221,14 +220,14 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
                 return;
             }
 
-            Geometry.BoundingBox bb = refFace.GetBoundingBox();
+            BoundingBox bb = refFace.GetBoundingBox();
             Point3D centre = new Point3D((bb.MinPoint.X + bb.MaxPoint.X) / 2,
                                          (bb.MinPoint.Y + bb.MaxPoint.Y) / 2,
                                          (bb.MinPoint.Z + bb.MaxPoint.Z) / 2);
 
             string labelText = refFace.Faces[0].Name;
 
-            SurfaceCore.Geometry.BoundingBox normalVectorBox = new SurfaceCore.Geometry.BoundingBox();
+            BoundingBox normalVectorBox = new BoundingBox();
             normalVectorBox.Reset();
             normalVectorBox.Update(centre.X, centre.Y, centre.Z);
 
@@ -250,7 +249,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
                 return;
             }
 
-            Geometry.BoundingBox bb = refFace.GetBoundingBox();
+            BoundingBox bb = refFace.GetBoundingBox();
             Point3D centre = new Point3D((bb.MinPoint.X + bb.MaxPoint.X) / 2,
                                          (bb.MinPoint.Y + bb.MaxPoint.Y) / 2,
                                          (bb.MinPoint.Z + bb.MaxPoint.Z) / 2);
@@ -289,7 +288,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
                 if (v.Edges.Count > 0)
                 {
                     Point3D vertex = ((PointObject)v.Point).Point3D;
-                    SurfaceCore.Geometry.BoundingBox bb = new SurfaceCore.Geometry.BoundingBox();
+                    BoundingBox bb = new BoundingBox();
                     bb.Reset();
                     bb.Update(vertex.X, vertex.Y, vertex.Z);
 

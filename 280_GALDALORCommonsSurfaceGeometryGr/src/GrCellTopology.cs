@@ -12,7 +12,6 @@ using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Graphics;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
-using GALDALOR.Commons.SurfaceGeometry.Graphics.Model.Utilities;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils.Converters;
 
@@ -146,7 +145,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
                 List<RefEdge> refEdges = new List<RefEdge>();
                 refEdges.AddRange(f.RefEdges);
 
-                SurfaceCore.Geometry.BoundingBox bb = f.GetBoundingBox();
+                BoundingBox bb = f.GetBoundingBox();
                 Point3D faceCentre = new Point3D((bb.MinPoint.X + bb.MaxPoint.X) / 2,
                                                  (bb.MinPoint.Y + bb.MaxPoint.Y) / 2,
                                                  (bb.MinPoint.Z + bb.MaxPoint.Z) / 2);
@@ -168,7 +167,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
 
                             coedgesHandled.Add(coedge);
 
-                            SurfaceCore.Geometry.BoundingBox coedgeBoundingBox = coedge.Wire.Face.GetBoundingBox();
+                            BoundingBox coedgeBoundingBox = coedge.Wire.Face.GetBoundingBox();
                             Point3D wireCentre = new Point3D((coedgeBoundingBox.MinPoint.X + coedgeBoundingBox.MaxPoint.X) / 2,
                                                              (coedgeBoundingBox.MinPoint.Y + coedgeBoundingBox.MaxPoint.Y) / 2,
                                                              (coedgeBoundingBox.MinPoint.Z + coedgeBoundingBox.MaxPoint.Z) / 2);
@@ -179,7 +178,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
                             Point3D cetrePnt = OffsetPointAgainstCentre(edgeCentre, wireCentre, 0.1d);
                             Point3D centreTip = cetrePnt + coedge.FaceNormal * 0.3d;
 
-                            SurfaceCore.Geometry.BoundingBox normalVectorBox = new SurfaceCore.Geometry.BoundingBox();
+                            BoundingBox normalVectorBox = new BoundingBox();
                             normalVectorBox.Reset();
                             normalVectorBox.Update(centreTip.X, centreTip.Y, centreTip.Z);
 
@@ -207,7 +206,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
 
                     // The edge's co-edge count is written at the edge midpoint, and is repeated
                     // for each face that shares the edge.
-                    SurfaceCore.Geometry.BoundingBox normalVectorBox2 = new SurfaceCore.Geometry.BoundingBox();
+                    BoundingBox normalVectorBox2 = new BoundingBox();
                     normalVectorBox2.Reset();
                     normalVectorBox2.Update(edgeCentre.X, edgeCentre.Y, edgeCentre.Z);
 
@@ -233,7 +232,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
                     Colors.DarkRed, 1.0d));
 
                 string labelText3 = f.Faces[0].Name;
-                SurfaceCore.Geometry.BoundingBox normalVectorBox3 = new SurfaceCore.Geometry.BoundingBox();
+                BoundingBox normalVectorBox3 = new BoundingBox();
                 normalVectorBox3.Reset();
                 normalVectorBox3.Update(faceCentre.X, faceCentre.Y, faceCentre.Z);
 
@@ -247,7 +246,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
             foreach (RefVertex refV in _topology.Vertices)
             {
                 Point3D p = ((PointObject)(refV.Vertex.Point)).Point3D;
-                SurfaceCore.Geometry.BoundingBox meshBb = new SurfaceCore.Geometry.BoundingBox();
+                BoundingBox meshBb = new BoundingBox();
                 meshBb.Reset();
                 meshBb.Update(p.X, p.Y, p.Z);
                 string labelText = "(" + p.X.ToString("F1") + ", " + p.Y.ToString("F1") + ", " + p.Z.ToString("F1") + ")";

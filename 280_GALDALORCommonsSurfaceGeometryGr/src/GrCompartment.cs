@@ -149,12 +149,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
             List<Vector3D> normals = new();
             List<int> indices = new();
 
-            GeometryMeshHelper.CreateMeshVertexAndIndices(mesh, vertices, normals, indices, useByte: true, refFace.IsReversed, coFace.IsReversed);
+            GeometryMeshHelper.CreateMeshVertexAndIndices(mesh, vertices, normals, indices, turnNormalInside: false, refFace.IsReversed, coFace.IsReversed);
 
             // The unshifted vertices are kept for the mesh lines below, so those follow the
             // original surface.
             var offsetPoints = DisplayOptions.ShowShrunkObjects ? OffsetPointsTowardsCentre(vertices, centre, moveFractionTowardsCentre) : vertices;
-            VertexCollection vertexCollection = new VertexCollection(_factory)
+            OBBEBEX.One.Graphics.VertexCollection vertexCollection = new OBBEBEX.One.Graphics.VertexCollection(_factory)
             {
                 Positions = offsetPoints,
                 Normals = normals
@@ -246,7 +246,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
         private Color ColorFromCompartmentType()
         {
             // Alpha 155 of 255 keeps the surfaces partly see-through.
-            int alpha = 155;
+            byte alpha = 155;
 
             switch (_compartment.GetCompartmentType())
             {

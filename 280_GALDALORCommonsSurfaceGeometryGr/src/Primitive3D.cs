@@ -10,7 +10,6 @@ using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Helper;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils.Converters;
-using Geometry.Commons;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
 using Color = OBBEBEX.One.Graphics.Color;
@@ -52,7 +51,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
         protected abstract void CreateViewCaseValues(ICollection<IViewCase> viewCases, IGraphicsFactory factory);
         public bool RegenOnViewcaseChanged { get; set; }
 
-        public virtual bool IsResultVisible(Model child)
+        public virtual bool IsResultVisible(OBBEBEX.One.Graphics.Model child)
         {
             return false;
         }
@@ -678,7 +677,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
             return IsDark(DisplayOptions.ViewerBottomColor);
         }
 
-        protected static Model CreateBillboardTextModel(IGraphicsFactory factory, Point3D labelPoint, string label, string tag = null)
+        protected static OBBEBEX.One.Graphics.Model CreateBillboardTextModel(IGraphicsFactory factory, Point3D labelPoint, string label, string tag = null)
         {
             Color foregroundColor = GetLabelForegroundColor();            
             
@@ -706,7 +705,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
         /// along the normal, so that one faces each side. In billboard mode, the label sits at the
         /// box centre.
         /// </summary>
-        protected static Model CreateTextModel(IGraphicsFactory factory, IBoundingBox boundingBox, Vector3D averageNormal, string label, bool useOrientedTextLabel, string tag = null)
+        protected static OBBEBEX.One.Graphics.Model CreateTextModel(IGraphicsFactory factory, IBoundingBox boundingBox, Vector3D averageNormal, string label, bool useOrientedTextLabel = false, string tag = null)
         {
             if (Vector3D.IsUndefined(averageNormal) || averageNormal.Equals(Vector3D.Zero))
                 return null;
@@ -1167,7 +1166,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
             }
         }
 
-        public void AssignStyleLine(Color color, double? thickness, bool isSelected)
+        public void AssignStyleLine(Color color, double? thickness, bool isSelected = false)
         {            
             foreach (var child in Children)
             {

@@ -22,6 +22,7 @@ namespace GRAPI
         public ElementList<BeamCurveType> BeamCurve => Elements("BeamCurve", n => new BeamCurveType(n));
         public AttributeValue<string> BeamID => Attribute("BeamID", s => s);
         public AttributeValue<double> CorrosionAddition => Attribute("CorrosionAddition", XsParse.Double);
+        public AttributeValue<string> CorrosionAdditionRef => Attribute("CorrosionAdditionRef", s => s);
         public AttributeValue<string> MaterialRef => Attribute("MaterialRef", s => s);
         public AttributeValue<string> SectionRef => Attribute("SectionRef", s => s);
         public AttributeValue<int> StructureType => Attribute("StructureType", XsParse.Int);
@@ -39,6 +40,7 @@ namespace GRAPI
     {
         public CompartmentLoadType(XmlNode node) : base(node) { }
         public ElementList<DryCargoLoadType> DryCargoLoad => Elements("DryCargoLoad", n => new DryCargoLoadType(n));
+        public ElementList<TemperatureCargoLoadType> TemperatureCargoLoad => Elements("TemperatureCargoLoad", n => new TemperatureCargoLoadType(n));
         public ElementList<LiquidCargoLoadType> LiquidCargoLoad => Elements("LiquidCargoLoad", n => new LiquidCargoLoadType(n));
         public AttributeValue<string> LoadType => Attribute("LoadType", s => s);
         public ElementList<PointType> PointInCompartment => Elements("PointInCompartment", n => new PointType(n));
@@ -51,6 +53,7 @@ namespace GRAPI
         public AttributeValue<string> CompartmentID => Attribute("CompartmentID", s => s);
         public ElementList<CompartmentVolumeType> CompartmentVolume => Elements("CompartmentVolume", n => new CompartmentVolumeType(n));
         public AttributeValue<double> CorrosionAddition => Attribute("CorrosionAddition", XsParse.Double);
+        public AttributeValue<string> CorrosionAdditionRef => Attribute("CorrosionAdditionRef", s => s);
         public ElementList<PointsType> Points => Elements("Points", n => new PointsType(n));
         public AttributeValue<string> UpdateName => Attribute("UpdateName", s => s);
         public ElementList<BeamsType> Beams => Elements("Beams", n => new BeamsType(n));
@@ -68,6 +71,7 @@ namespace GRAPI
         public ElementList<LoadFunctionType> NormalPressure => Elements("NormalPressure", n => new LoadFunctionType(n));
         public AttributeValue<string> PartlyFilledVolume => Attribute("PartlyFilledVolume", s => s);
         public ElementList<PlateLoadType> PlateLoad => Elements("PlateLoad", n => new PlateLoadType(n));
+        public ElementList<DryTractionType> ShearTraction => Elements("ShearTraction", n => new DryTractionType(n));
         public AttributeValue<double> TopBreadthRatio => Attribute("TopBreadthRatio", XsParse.Double);
     }
 
@@ -86,6 +90,7 @@ namespace GRAPI
     {
         public DryTractionType(XmlNode node) : base(node) { }
         public ElementList<LoadDirectionType> LoadDirection => Elements("LoadDirection", n => new LoadDirectionType(n));
+        public AttributeValue<string> TractionType => Attribute("TractionType", s => s);
     }
 
     public class ForceTargetValueTankType : TypeBase
@@ -126,6 +131,12 @@ namespace GRAPI
         public ElementList<BulkheadPositionsType> BulkheadPositions => Elements("BulkheadPositions", n => new BulkheadPositionsType(n));
         public AttributeValue<string> ShipRegion => Attribute("ShipRegion", s => s);
         public AttributeValue<double> TorsionalReferenceZ => Attribute("TorsionalReferenceZ", XsParse.Double);
+        public ElementList<hglaloadcasesType> hglaloadcases => Elements("hglaloadcases", n => new hglaloadcasesType(n));
+        public AttributeValue<double> mlpp => Attribute("mlpp", XsParse.Double);
+        public AttributeValue<double> mlrule => Attribute("mlrule", XsParse.Double);
+        public AttributeValue<string> bending_efficient_members_subset => Attribute("bending_efficient_members_subset", s => s);
+        public AttributeValue<string> shear_efficient_members_subset => Attribute("shear_efficient_members_subset", s => s);
+        public AttributeValue<string> transverse_members_subset => Attribute("transverse_members_subset", s => s);
     }
 
     public class LineLoadType : TypeBase
@@ -218,13 +229,14 @@ namespace GRAPI
         public AttributeValue<string> PlateId => Attribute("PlateId", s => s);
     }
 
-    public class PlatesType : TypeBase
+    public partial class PlatesType : TypeBase
     {
         public PlatesType(XmlNode node) : base(node) { }
         public ElementList<BoundingBoxType> BoundingBox => Elements("BoundingBox", n => new BoundingBoxType(n));
         public ElementList<PointsType> Points => Elements("Points", n => new PointsType(n));
         public ElementList<UnitVector2Type> UnitNormalVector => Elements("UnitNormalVector", n => new UnitVector2Type(n));
         public AttributeValue<double> CorrosionAddition => Attribute("CorrosionAddition", XsParse.Double);
+        public AttributeValue<string> CorrosionAdditionRef => Attribute("CorrosionAdditionRef", s => s);
         public AttributeValue<string> PlateID => Attribute("PlateID", s => s);
         public AttributeValue<int> StructureType => Attribute("StructureType", XsParse.Int);
         public AttributeValue<string> WetSurface => Attribute("WetSurface", s => s);
@@ -391,6 +403,8 @@ namespace GRAPI
     {
         public GridPressurePointBasisType(XmlNode node) : base(node) { }
         public ElementList<PressurePointType> PressurePoint => Elements("PressurePoint", n => new PressurePointType(n));
+        public ElementList<GridType> Grid => Elements("Grid", n => new GridType(n));
+        public ElementList<JSPressureFunctionType> JSFunction => Elements("JSFunction", n => new JSPressureFunctionType(n));
     }
 
     public class ExternalSeaPressureLoadType : TypeBase

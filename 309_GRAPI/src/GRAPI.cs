@@ -40,6 +40,16 @@ namespace GRAPI
         public ElementList<GRAPIType> GRAPI3 => new ElementList<GRAPIType>(Document, "GRAPI", n => new GRAPIType(n));
     }
 
+    /// <summary>A new GRAPI document holding only its empty root element.</summary>
+    public class GRAPIDef
+    {
+        private readonly GRAPI2 _doc = GRAPI2.LoadFromString("<GRAPI/>");
+
+        public GRAPI2 doc() => _doc;
+
+        public GRAPIType root() => _doc.GRAPI3.First;
+    }
+
     public class GRAPIType : TypeBase
     {
         public GRAPIType(XmlNode node) : base(node) { }

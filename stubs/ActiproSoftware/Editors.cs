@@ -1,5 +1,5 @@
 // Stand-in for ActiproSoftware's WPF Ribbon and Shared library (not served by a registry): the ribbon text box,
-// split button and color gallery, the animated progress bar and the theme asset keys, only the members callers use.
+// split button and color gallery, the animated progress bar, the popup button and the theme asset keys, only the members callers use.
 using System;
 using System.Windows;
 using System.Windows.Input;
@@ -23,6 +23,18 @@ namespace ActiproSoftware.Windows.Controls
     /// <summary>A plain WPF progress bar.</summary>
     public class AnimatedProgressBar : System.Windows.Controls.ProgressBar
     {
+    }
+
+    /// <summary>A shared-library button showing its PopupContent when pressed.</summary>
+    public class PopupButton : System.Windows.Controls.Button
+    {
+        public static readonly DependencyProperty PopupContentProperty = DependencyProperty.Register("PopupContent", typeof(object), typeof(PopupButton));
+
+        public object PopupContent
+        {
+            get { return GetValue(PopupContentProperty); }
+            set { SetValue(PopupContentProperty, value); }
+        }
     }
 }
 

@@ -59,11 +59,34 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives
     public class PopupButtonBase : ButtonBase
     {
         public static readonly DependencyProperty PopupContentProperty = DependencyProperty.Register("PopupContent", typeof(object), typeof(PopupButtonBase));
+        public static readonly DependencyProperty IsPopupOpenProperty = DependencyProperty.Register("IsPopupOpen", typeof(bool), typeof(PopupButtonBase));
 
         public object PopupContent
         {
             get { return GetValue(PopupContentProperty); }
             set { SetValue(PopupContentProperty, value); }
+        }
+
+        /// <summary>Whether the popup shows; a click opens it (after PopupOpening, which can cancel) or closes it.</summary>
+        public bool IsPopupOpen
+        {
+            get { return (bool)GetValue(IsPopupOpenProperty); }
+            set { SetValue(IsPopupOpenProperty, value); }
+        }
+
+        public event EventHandler<ActiproSoftware.Windows.CancelRoutedEventArgs> PopupOpening;
+
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonUp(e);
+            if (IsPopupOpen)
+            {
+                IsPopupOpen = false;
+                return;
+            }
+            var args = new ActiproSoftware.Windows.CancelRoutedEventArgs();
+            PopupOpening?.Invoke(this, args);
+            IsPopupOpen = !args.Cancel;
         }
     }
 

@@ -102,6 +102,19 @@ namespace PropertyTools.DataAnnotations
     [AttributeUsage(AttributeTargets.Property)]
     public class InputFilePathAttribute : Attribute
     {
+        public InputFilePathAttribute()
+        {
+        }
+
+        public InputFilePathAttribute(string defaultExtension, string filter)
+        {
+            DefaultExtension = defaultExtension;
+            Filter = filter;
+        }
+
+        public string DefaultExtension { get; }
+
+        public string Filter { get; }
     }
 
     [AttributeUsage(AttributeTargets.Property)]

@@ -15,6 +15,11 @@ namespace QuantityTypes
         [Unit("m/s^2", true)]
         public static Acceleration MetrePerSecondSquared { get { return new Acceleration(1); } }
 
+        /// <summary>
+        /// Standard acceleration of gravity, 9.80665 m/s².
+        /// </summary>
+        public static Acceleration StandardGravity { get { return new Acceleration(9.80665); } }
+
         public double Value
         {
             get { return value; }
@@ -62,6 +67,42 @@ namespace QuantityTypes
             return new Acceleration(x.value - y.value);
         }
 
+
+        public static bool operator ==(Acceleration x, Acceleration y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Acceleration x, Acceleration y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Acceleration x, Acceleration y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Acceleration x, Acceleration y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Acceleration x, Acceleration y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Acceleration x, Acceleration y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Acceleration operator -(Acceleration x)
+        {
+            return new Acceleration(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Acceleration)obj).value);
@@ -101,6 +142,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Acceleration other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

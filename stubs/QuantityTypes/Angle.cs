@@ -23,6 +23,12 @@ namespace QuantityTypes
             get { return value; }
         }
 
+        /// <summary>Parses with the default unit provider.</summary>
+        public static Angle Parse(string input)
+        {
+            return Parse(input, UnitProvider.Default);
+        }
+
         public static Angle Parse(string input, IFormatProvider provider)
         {
             var unitProvider = provider as IUnitProvider ?? UnitProvider.Default;
@@ -73,6 +79,32 @@ namespace QuantityTypes
         public static bool operator !=(Angle x, Angle y)
         {
             return x.value != y.value;
+        }
+
+
+        public static bool operator <(Angle x, Angle y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Angle x, Angle y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Angle x, Angle y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Angle x, Angle y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Angle operator -(Angle x)
+        {
+            return new Angle(-x.value);
         }
 
         public int CompareTo(object obj)

@@ -65,6 +65,42 @@ namespace QuantityTypes
             return new AngularFrequency(x.value - y.value);
         }
 
+
+        public static bool operator ==(AngularFrequency x, AngularFrequency y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(AngularFrequency x, AngularFrequency y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(AngularFrequency x, AngularFrequency y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(AngularFrequency x, AngularFrequency y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(AngularFrequency x, AngularFrequency y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(AngularFrequency x, AngularFrequency y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static AngularFrequency operator -(AngularFrequency x)
+        {
+            return new AngularFrequency(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((AngularFrequency)obj).value);
@@ -104,6 +140,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is AngularFrequency other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

@@ -65,6 +65,52 @@ namespace QuantityTypes
             return new Area(x.value - y.value);
         }
 
+
+        public static bool operator ==(Area x, Area y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Area x, Area y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Area x, Area y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Area x, Area y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Area x, Area y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Area x, Area y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Area operator -(Area x)
+        {
+            return new Area(-x.value);
+        }
+
+        public static Volume operator *(Area x, Length y)
+        {
+            return new Volume(x.Value * y.Value);
+        }
+
+        public static Length operator /(Area x, Length y)
+        {
+            return new Length(x.Value / y.Value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Area)obj).value);
@@ -104,6 +150,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Area other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

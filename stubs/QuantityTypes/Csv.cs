@@ -8,6 +8,14 @@ using System.Reflection;
 
 namespace QuantityTypes.Csv
 {
+    public static class CsvExtensions
+    {
+        public static void Save<T>(this IEnumerable<T> items, TextWriter writer, IFormatProvider provider)
+        {
+            Csv.Save(items, writer, provider);
+        }
+    }
+
     public static class Csv
     {
         public static void Save<T>(IEnumerable<T> items, TextWriter writer, IFormatProvider provider)

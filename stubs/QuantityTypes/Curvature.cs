@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new Curvature(x.value - y.value);
         }
 
+
+        public static bool operator ==(Curvature x, Curvature y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Curvature x, Curvature y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Curvature x, Curvature y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Curvature x, Curvature y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Curvature x, Curvature y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Curvature x, Curvature y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Curvature operator -(Curvature x)
+        {
+            return new Curvature(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Curvature)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Curvature other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

@@ -74,6 +74,47 @@ namespace QuantityTypes
             return new Density(x.value - y.value);
         }
 
+
+        public static bool operator ==(Density x, Density y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Density x, Density y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Density x, Density y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Density x, Density y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Density x, Density y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Density x, Density y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Density operator -(Density x)
+        {
+            return new Density(-x.value);
+        }
+
+        public static Mass operator *(Density x, Volume y)
+        {
+            return new Mass(x.Value * y.Value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Density)obj).value);
@@ -113,6 +154,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Density other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

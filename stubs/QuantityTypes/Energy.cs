@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new Energy(x.value - y.value);
         }
 
+
+        public static bool operator ==(Energy x, Energy y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Energy x, Energy y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Energy x, Energy y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Energy x, Energy y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Energy x, Energy y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Energy x, Energy y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Energy operator -(Energy x)
+        {
+            return new Energy(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Energy)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Energy other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new FirstMomentOfArea(x.value - y.value);
         }
 
+
+        public static bool operator ==(FirstMomentOfArea x, FirstMomentOfArea y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(FirstMomentOfArea x, FirstMomentOfArea y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(FirstMomentOfArea x, FirstMomentOfArea y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(FirstMomentOfArea x, FirstMomentOfArea y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(FirstMomentOfArea x, FirstMomentOfArea y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(FirstMomentOfArea x, FirstMomentOfArea y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static FirstMomentOfArea operator -(FirstMomentOfArea x)
+        {
+            return new FirstMomentOfArea(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((FirstMomentOfArea)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is FirstMomentOfArea other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

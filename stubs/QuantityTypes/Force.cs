@@ -68,6 +68,42 @@ namespace QuantityTypes
             return new Force(x.value - y.value);
         }
 
+
+        public static bool operator ==(Force x, Force y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Force x, Force y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Force x, Force y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Force x, Force y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Force x, Force y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Force x, Force y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Force operator -(Force x)
+        {
+            return new Force(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Force)obj).value);
@@ -107,6 +143,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Force other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

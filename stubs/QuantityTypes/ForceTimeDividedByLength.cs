@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new ForceTimeDividedByLength(x.value - y.value);
         }
 
+
+        public static bool operator ==(ForceTimeDividedByLength x, ForceTimeDividedByLength y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(ForceTimeDividedByLength x, ForceTimeDividedByLength y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(ForceTimeDividedByLength x, ForceTimeDividedByLength y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(ForceTimeDividedByLength x, ForceTimeDividedByLength y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(ForceTimeDividedByLength x, ForceTimeDividedByLength y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(ForceTimeDividedByLength x, ForceTimeDividedByLength y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static ForceTimeDividedByLength operator -(ForceTimeDividedByLength x)
+        {
+            return new ForceTimeDividedByLength(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((ForceTimeDividedByLength)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is ForceTimeDividedByLength other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new ForceTimeLength(x.value - y.value);
         }
 
+
+        public static bool operator ==(ForceTimeLength x, ForceTimeLength y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(ForceTimeLength x, ForceTimeLength y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(ForceTimeLength x, ForceTimeLength y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(ForceTimeLength x, ForceTimeLength y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(ForceTimeLength x, ForceTimeLength y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(ForceTimeLength x, ForceTimeLength y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static ForceTimeLength operator -(ForceTimeLength x)
+        {
+            return new ForceTimeLength(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((ForceTimeLength)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is ForceTimeLength other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new ForceTimeSquaredDividedByLengthSquared(x.value - y.value);
         }
 
+
+        public static bool operator ==(ForceTimeSquaredDividedByLengthSquared x, ForceTimeSquaredDividedByLengthSquared y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(ForceTimeSquaredDividedByLengthSquared x, ForceTimeSquaredDividedByLengthSquared y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(ForceTimeSquaredDividedByLengthSquared x, ForceTimeSquaredDividedByLengthSquared y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(ForceTimeSquaredDividedByLengthSquared x, ForceTimeSquaredDividedByLengthSquared y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(ForceTimeSquaredDividedByLengthSquared x, ForceTimeSquaredDividedByLengthSquared y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(ForceTimeSquaredDividedByLengthSquared x, ForceTimeSquaredDividedByLengthSquared y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static ForceTimeSquaredDividedByLengthSquared operator -(ForceTimeSquaredDividedByLengthSquared x)
+        {
+            return new ForceTimeSquaredDividedByLengthSquared(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((ForceTimeSquaredDividedByLengthSquared)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is ForceTimeSquaredDividedByLengthSquared other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

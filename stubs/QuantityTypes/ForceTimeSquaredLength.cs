@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new ForceTimeSquaredLength(x.value - y.value);
         }
 
+
+        public static bool operator ==(ForceTimeSquaredLength x, ForceTimeSquaredLength y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(ForceTimeSquaredLength x, ForceTimeSquaredLength y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(ForceTimeSquaredLength x, ForceTimeSquaredLength y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(ForceTimeSquaredLength x, ForceTimeSquaredLength y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(ForceTimeSquaredLength x, ForceTimeSquaredLength y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(ForceTimeSquaredLength x, ForceTimeSquaredLength y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static ForceTimeSquaredLength operator -(ForceTimeSquaredLength x)
+        {
+            return new ForceTimeSquaredLength(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((ForceTimeSquaredLength)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is ForceTimeSquaredLength other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

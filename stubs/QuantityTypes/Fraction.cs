@@ -79,6 +79,42 @@ namespace QuantityTypes
             return new Fraction(x.value - y.value);
         }
 
+
+        public static bool operator ==(Fraction x, Fraction y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Fraction x, Fraction y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Fraction x, Fraction y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Fraction x, Fraction y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Fraction x, Fraction y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Fraction x, Fraction y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Fraction operator -(Fraction x)
+        {
+            return new Fraction(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Fraction)obj).value);
@@ -118,6 +154,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Fraction other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

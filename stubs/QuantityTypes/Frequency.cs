@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new Frequency(x.value - y.value);
         }
 
+
+        public static bool operator ==(Frequency x, Frequency y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Frequency x, Frequency y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Frequency x, Frequency y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Frequency x, Frequency y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Frequency x, Frequency y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Frequency x, Frequency y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Frequency operator -(Frequency x)
+        {
+            return new Frequency(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Frequency)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Frequency other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

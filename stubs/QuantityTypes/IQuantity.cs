@@ -64,6 +64,14 @@ namespace QuantityTypes
         {
             return quantity.HasValue ? quantity.Value.ConvertTo(unit) : defaultValue;
         }
+
+        /// <summary>
+        /// The quantity in the given unit; there must be a quantity.
+        /// </summary>
+        public static double ConvertTo<T>(this T? quantity, T unit) where T : struct, IQuantity<T>
+        {
+            return quantity.Value.ConvertTo(unit);
+        }
     }
 
     /// <summary>

@@ -65,6 +65,42 @@ namespace QuantityTypes
             return new KinematicViscosity(x.value - y.value);
         }
 
+
+        public static bool operator ==(KinematicViscosity x, KinematicViscosity y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(KinematicViscosity x, KinematicViscosity y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(KinematicViscosity x, KinematicViscosity y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(KinematicViscosity x, KinematicViscosity y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(KinematicViscosity x, KinematicViscosity y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(KinematicViscosity x, KinematicViscosity y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static KinematicViscosity operator -(KinematicViscosity x)
+        {
+            return new KinematicViscosity(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((KinematicViscosity)obj).value);
@@ -104,6 +140,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is KinematicViscosity other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

@@ -12,10 +12,26 @@ namespace QuantityTypes
             this.value = value;
         }
 
+        /// <summary>A length read from its text, e.g. "12mm", with the given or the default unit provider.</summary>
+        public Length(string value, IFormatProvider provider)
+            : this(Parse(value, provider).value)
+        {
+        }
+
         [Unit("m", true)]
         public static Length Metre { get { return new Length(1); } }
 
         public static Length Zero { get { return new Length(0); } }
+
+        /// <summary>
+        /// A length that is not a number (unset).
+        /// </summary>
+        public static Length NaN { get { return new Length(double.NaN); } }
+
+        public static bool IsNaN(Length length)
+        {
+            return double.IsNaN(length.value);
+        }
 
         [Unit("cm")]
         public static Length Centimetre { get { return new Length(0.01); } }
@@ -44,6 +60,12 @@ namespace QuantityTypes
             }
 
             return result;
+        }
+
+        /// <summary>Parses with the given unit provider (the format provider's, or the default one, when null).</summary>
+        public static bool TryParse(string input, IFormatProvider provider, IUnitProvider unitProvider, out Length result)
+        {
+            return (unitProvider ?? provider as IUnitProvider ?? UnitProvider.Default).TryParse(input, provider, out result);
         }
 
         /// <summary>Parses with the default unit provider.</summary>
@@ -118,6 +140,32 @@ namespace QuantityTypes
         public static double operator *(Length x, TypographicResolution y)
         {
             return x.value * y.Value;
+        }
+
+
+        public static bool operator <=(Length x, Length y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Length x, Length y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Length operator -(Length x)
+        {
+            return new Length(-x.value);
+        }
+
+        public static Area operator *(Length x, Length y)
+        {
+            return new Area(x.Value * y.Value);
+        }
+
+        public static Volume operator *(Length x, Area y)
+        {
+            return new Volume(x.Value * y.Value);
         }
 
         public int CompareTo(object obj)

@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new LengthSquaredTime(x.value - y.value);
         }
 
+
+        public static bool operator ==(LengthSquaredTime x, LengthSquaredTime y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(LengthSquaredTime x, LengthSquaredTime y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(LengthSquaredTime x, LengthSquaredTime y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(LengthSquaredTime x, LengthSquaredTime y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(LengthSquaredTime x, LengthSquaredTime y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(LengthSquaredTime x, LengthSquaredTime y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static LengthSquaredTime operator -(LengthSquaredTime x)
+        {
+            return new LengthSquaredTime(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((LengthSquaredTime)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is LengthSquaredTime other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

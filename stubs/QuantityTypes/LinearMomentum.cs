@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new LinearMomentum(x.value - y.value);
         }
 
+
+        public static bool operator ==(LinearMomentum x, LinearMomentum y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(LinearMomentum x, LinearMomentum y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(LinearMomentum x, LinearMomentum y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(LinearMomentum x, LinearMomentum y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(LinearMomentum x, LinearMomentum y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(LinearMomentum x, LinearMomentum y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static LinearMomentum operator -(LinearMomentum x)
+        {
+            return new LinearMomentum(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((LinearMomentum)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is LinearMomentum other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

@@ -32,6 +32,12 @@ namespace QuantityTypes
             get { return value; }
         }
 
+        /// <summary>Parses with the default unit provider.</summary>
+        public static Mass Parse(string input)
+        {
+            return Parse(input, UnitProvider.Default);
+        }
+
         public static Mass Parse(string input, IFormatProvider provider)
         {
             var unitProvider = provider as IUnitProvider ?? UnitProvider.Default;
@@ -74,6 +80,52 @@ namespace QuantityTypes
             return new Mass(x.value - y.value);
         }
 
+
+        public static bool operator ==(Mass x, Mass y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Mass x, Mass y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Mass x, Mass y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Mass x, Mass y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Mass x, Mass y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Mass x, Mass y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Mass operator -(Mass x)
+        {
+            return new Mass(-x.value);
+        }
+
+        public static Volume operator /(Mass x, Density y)
+        {
+            return new Volume(x.Value / y.Value);
+        }
+
+        public static Density operator /(Mass x, Volume y)
+        {
+            return new Density(x.Value / y.Value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Mass)obj).value);
@@ -113,6 +165,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Mass other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new MassLength(x.value - y.value);
         }
 
+
+        public static bool operator ==(MassLength x, MassLength y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(MassLength x, MassLength y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(MassLength x, MassLength y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(MassLength x, MassLength y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(MassLength x, MassLength y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(MassLength x, MassLength y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static MassLength operator -(MassLength x)
+        {
+            return new MassLength(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((MassLength)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is MassLength other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

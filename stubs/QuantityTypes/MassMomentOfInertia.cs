@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new MassMomentOfInertia(x.value - y.value);
         }
 
+
+        public static bool operator ==(MassMomentOfInertia x, MassMomentOfInertia y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(MassMomentOfInertia x, MassMomentOfInertia y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(MassMomentOfInertia x, MassMomentOfInertia y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(MassMomentOfInertia x, MassMomentOfInertia y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(MassMomentOfInertia x, MassMomentOfInertia y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(MassMomentOfInertia x, MassMomentOfInertia y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static MassMomentOfInertia operator -(MassMomentOfInertia x)
+        {
+            return new MassMomentOfInertia(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((MassMomentOfInertia)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is MassMomentOfInertia other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

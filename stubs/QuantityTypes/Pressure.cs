@@ -68,6 +68,42 @@ namespace QuantityTypes
             return new Pressure(x.value - y.value);
         }
 
+
+        public static bool operator ==(Pressure x, Pressure y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Pressure x, Pressure y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Pressure x, Pressure y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Pressure x, Pressure y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Pressure x, Pressure y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Pressure x, Pressure y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Pressure operator -(Pressure x)
+        {
+            return new Pressure(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Pressure)obj).value);
@@ -107,6 +143,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Pressure other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new RotationalStiffness(x.value - y.value);
         }
 
+
+        public static bool operator ==(RotationalStiffness x, RotationalStiffness y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(RotationalStiffness x, RotationalStiffness y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(RotationalStiffness x, RotationalStiffness y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(RotationalStiffness x, RotationalStiffness y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(RotationalStiffness x, RotationalStiffness y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(RotationalStiffness x, RotationalStiffness y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static RotationalStiffness operator -(RotationalStiffness x)
+        {
+            return new RotationalStiffness(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((RotationalStiffness)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is RotationalStiffness other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

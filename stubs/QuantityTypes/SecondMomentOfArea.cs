@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new SecondMomentOfArea(x.value - y.value);
         }
 
+
+        public static bool operator ==(SecondMomentOfArea x, SecondMomentOfArea y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(SecondMomentOfArea x, SecondMomentOfArea y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(SecondMomentOfArea x, SecondMomentOfArea y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(SecondMomentOfArea x, SecondMomentOfArea y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(SecondMomentOfArea x, SecondMomentOfArea y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(SecondMomentOfArea x, SecondMomentOfArea y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static SecondMomentOfArea operator -(SecondMomentOfArea x)
+        {
+            return new SecondMomentOfArea(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((SecondMomentOfArea)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is SecondMomentOfArea other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new SectionModulus(x.value - y.value);
         }
 
+
+        public static bool operator ==(SectionModulus x, SectionModulus y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(SectionModulus x, SectionModulus y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(SectionModulus x, SectionModulus y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(SectionModulus x, SectionModulus y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(SectionModulus x, SectionModulus y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(SectionModulus x, SectionModulus y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static SectionModulus operator -(SectionModulus x)
+        {
+            return new SectionModulus(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((SectionModulus)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is SectionModulus other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

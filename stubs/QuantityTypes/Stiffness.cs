@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new Stiffness(x.value - y.value);
         }
 
+
+        public static bool operator ==(Stiffness x, Stiffness y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Stiffness x, Stiffness y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Stiffness x, Stiffness y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Stiffness x, Stiffness y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Stiffness x, Stiffness y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Stiffness x, Stiffness y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Stiffness operator -(Stiffness x)
+        {
+            return new Stiffness(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Stiffness)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Stiffness other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

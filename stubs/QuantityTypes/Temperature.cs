@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new Temperature(x.value - y.value);
         }
 
+
+        public static bool operator ==(Temperature x, Temperature y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Temperature x, Temperature y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Temperature x, Temperature y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Temperature x, Temperature y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Temperature x, Temperature y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Temperature x, Temperature y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Temperature operator -(Temperature x)
+        {
+            return new Temperature(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Temperature)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Temperature other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

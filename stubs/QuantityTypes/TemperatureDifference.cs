@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new TemperatureDifference(x.value - y.value);
         }
 
+
+        public static bool operator ==(TemperatureDifference x, TemperatureDifference y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(TemperatureDifference x, TemperatureDifference y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(TemperatureDifference x, TemperatureDifference y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(TemperatureDifference x, TemperatureDifference y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(TemperatureDifference x, TemperatureDifference y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(TemperatureDifference x, TemperatureDifference y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static TemperatureDifference operator -(TemperatureDifference x)
+        {
+            return new TemperatureDifference(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((TemperatureDifference)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is TemperatureDifference other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

@@ -26,6 +26,12 @@ namespace QuantityTypes
             get { return value; }
         }
 
+        /// <summary>Parses with the default unit provider.</summary>
+        public static Time Parse(string input)
+        {
+            return Parse(input, UnitProvider.Default);
+        }
+
         public static Time Parse(string input, IFormatProvider provider)
         {
             var unitProvider = provider as IUnitProvider ?? UnitProvider.Default;
@@ -68,6 +74,42 @@ namespace QuantityTypes
             return new Time(x.value - y.value);
         }
 
+
+        public static bool operator ==(Time x, Time y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Time x, Time y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Time x, Time y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Time x, Time y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Time x, Time y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Time x, Time y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Time operator -(Time x)
+        {
+            return new Time(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Time)obj).value);
@@ -107,6 +149,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Time other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

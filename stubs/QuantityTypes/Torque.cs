@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new Torque(x.value - y.value);
         }
 
+
+        public static bool operator ==(Torque x, Torque y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Torque x, Torque y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Torque x, Torque y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Torque x, Torque y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Torque x, Torque y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Torque x, Torque y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Torque operator -(Torque x)
+        {
+            return new Torque(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Torque)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Torque other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

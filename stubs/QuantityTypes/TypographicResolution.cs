@@ -62,6 +62,42 @@ namespace QuantityTypes
             return new TypographicResolution(x.value - y.value);
         }
 
+
+        public static bool operator ==(TypographicResolution x, TypographicResolution y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(TypographicResolution x, TypographicResolution y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(TypographicResolution x, TypographicResolution y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(TypographicResolution x, TypographicResolution y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(TypographicResolution x, TypographicResolution y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(TypographicResolution x, TypographicResolution y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static TypographicResolution operator -(TypographicResolution x)
+        {
+            return new TypographicResolution(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((TypographicResolution)obj).value);
@@ -101,6 +137,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is TypographicResolution other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

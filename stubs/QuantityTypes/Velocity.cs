@@ -68,6 +68,42 @@ namespace QuantityTypes
             return new Velocity(x.value - y.value);
         }
 
+
+        public static bool operator ==(Velocity x, Velocity y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Velocity x, Velocity y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Velocity x, Velocity y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Velocity x, Velocity y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Velocity x, Velocity y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Velocity x, Velocity y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Velocity operator -(Velocity x)
+        {
+            return new Velocity(-x.value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Velocity)obj).value);
@@ -107,6 +143,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Velocity other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

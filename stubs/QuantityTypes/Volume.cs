@@ -65,6 +65,57 @@ namespace QuantityTypes
             return new Volume(x.value - y.value);
         }
 
+
+        public static bool operator ==(Volume x, Volume y)
+        {
+            return x.value == y.value;
+        }
+
+        public static bool operator !=(Volume x, Volume y)
+        {
+            return x.value != y.value;
+        }
+
+        public static bool operator <(Volume x, Volume y)
+        {
+            return x.value < y.value;
+        }
+
+        public static bool operator >(Volume x, Volume y)
+        {
+            return x.value > y.value;
+        }
+
+        public static bool operator <=(Volume x, Volume y)
+        {
+            return x.value <= y.value;
+        }
+
+        public static bool operator >=(Volume x, Volume y)
+        {
+            return x.value >= y.value;
+        }
+
+        public static Volume operator -(Volume x)
+        {
+            return new Volume(-x.value);
+        }
+
+        public static Mass operator *(Volume x, Density y)
+        {
+            return new Mass(x.Value * y.Value);
+        }
+
+        public static Area operator /(Volume x, Length y)
+        {
+            return new Area(x.Value / y.Value);
+        }
+
+        public static Length operator /(Volume x, Area y)
+        {
+            return new Length(x.Value / y.Value);
+        }
+
         public int CompareTo(object obj)
         {
             return value.CompareTo(((Volume)obj).value);
@@ -104,6 +155,16 @@ namespace QuantityTypes
         {
             var unitProvider = formatProvider as IUnitProvider ?? UnitProvider.Default;
             return unitProvider.Format(format, formatProvider, this);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Volume other && value == other.value;
+        }
+
+        public override int GetHashCode()
+        {
+            return value.GetHashCode();
         }
     }
 }

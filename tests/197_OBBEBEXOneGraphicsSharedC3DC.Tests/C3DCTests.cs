@@ -72,7 +72,7 @@ namespace OBBEBEXOneGraphicsSharedC3DC.Tests
                 Background = Color.FromArgb(0, 9, 9, 9)
             };
 
-            implementor.Items = new[] { new BillboardTextItem { Text = "N1", Position = new Point3D(1, 2, 3) } };
+            implementor.Items = new[] { new OBBEBEX.One.Graphics.BillboardTextItem("N1", new Point3D(1, 2, 3)) };
             implementor.Size = -1;
 
             Assert.Equal("N1", implementor.Target.Labels[0].Value);

@@ -53,6 +53,26 @@ namespace GALDALORShipRulesHSR.Tests
             Assert.False(cmd.IsUserValuesApplicable(shear, still, CSRCurveCondition.Fatigue, sag));
         }
 
+        [Fact]
+        public void NewSeagoingStillwaterUserCurveGetsAFloodingSeaCurveAtTenPercentMore()
+        {
+            var ship = new CsisShip("HsrTestVessel");
+            var ds = ship.ShipData.DataSet;
+            var cmd = new HSRCommands_Ch4_Sc3_HullGirderLoads(ship);
+            var curve = ds.CMomentAndShearForceCurvesTable.AddCMomentAndShearForceCurves(Guid.NewGuid().ToString(), (string)CSRCurveShipType.UserCurve,
+                CSRCurveBendingOrShear.Bending, CSRCurveStillwaterOrWave.Stillwater, CSRCurveCondition.Seagoing, CSRCurveHogOrSag.Hogging,
+                "user", "Curve", true, 1, false, false);
+            ds.CCurveValuesTable.AddCCurveValues(curve, "50", 0.5, 0, 0, 200000.0, true);
+
+            var flooding = cmd.OnNewUserCurveCreated(curve);
+
+            Assert.Equal((string)CSRCurveCondition.FloodingSea, flooding.mCondition);
+            Assert.Equal(CSRCurveHogOrSag.Hogging, flooding.mHogOrSag);
+            Assert.Equal(220000.0, flooding.GetCCurveValuesRows().Single().mValueByUser, 6);
+            // a second seagoing curve of the same kind finds the flooding-sea curve and adds none
+            Assert.Null(cmd.OnNewUserCurveCreated(curve));
+        }
+
         private class RemovingCommands : HSRCommands_Ch4_Sc3_HullGirderLoads
         {
             public RemovingCommands(CsisShip ship) : base(ship) { }

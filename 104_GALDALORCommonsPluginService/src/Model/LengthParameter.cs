@@ -24,6 +24,14 @@ namespace GALDALOR.Commons.Plugin.Service.Model
             Expression = expression;
         }
 
+        /// <summary>
+        /// A length of the given number of metres.
+        /// </summary>
+        public LengthParameter(double valueInMeter)
+        {
+            ValueInMeter = valueInMeter;
+        }
+
         public LengthParameter(ParameterServiceRegistration registerInServices)
             : base(registerInServices)
         {
@@ -46,6 +54,40 @@ namespace GALDALOR.Commons.Plugin.Service.Model
         {
             get { return value.ConvertTo(Length.Millimetre); }
             set { Value = value * Length.Millimetre; }
+        }
+
+        /// <summary>
+        /// The value in metres kept for when the expression cannot be evaluated (for example when it
+        /// names an object that is not there): set after an expression that failed, it gives the
+        /// parameter that value.
+        /// </summary>
+        [XmlIgnore]
+        public double FallbackValueInMeter
+        {
+            get { return ValueInMeter; }
+            set
+            {
+                if (ErrorsContainer.HasErrors)
+                {
+                    this.value = value * Length.Metre;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Only an expression that names other objects needs its value kept beside it.
+        /// </summary>
+        public bool ShouldSerializeFallbackValueInMeter()
+        {
+            return !string.IsNullOrEmpty(Expression) && !HasSimpleExpression();
+        }
+
+        /// <summary>
+        /// A copy of other's expression (and value).
+        /// </summary>
+        public LengthParameter(LengthParameter other)
+            : this(other.Expression)
+        {
         }
 
         /// <summary>
@@ -107,6 +149,26 @@ namespace GALDALOR.Commons.Plugin.Service.Model
             var trimmedExpression = TrimAllWithInplaceCharArray(Expression);
             return string.Equals(trimmedExpression, value.ConvertTo(Length.Metre).ToString(CultureInfo.InvariantCulture) + "m", StringComparison.InvariantCulture) ||
                    string.Equals(trimmedExpression, value.ConvertTo(Length.Millimetre).ToString(CultureInfo.InvariantCulture) + "mm", StringComparison.InvariantCulture);
+        }
+
+        public static bool operator >(LengthParameter lp1, LengthParameter lp2)
+        {
+            return lp1.Value > lp2.Value;
+        }
+
+        public static bool operator <(LengthParameter lp1, LengthParameter lp2)
+        {
+            return lp1.Value < lp2.Value;
+        }
+
+        public static bool operator >(LengthParameter lp1, Length d2)
+        {
+            return lp1.Value > d2;
+        }
+
+        public static bool operator <(LengthParameter lp1, Length d2)
+        {
+            return lp1.Value < d2;
         }
     }
 }

@@ -590,5 +590,49 @@ namespace GALDALOR.Commons.Plugin.Service.Model
             sources = GetSources();
             return true;
         }
+
+        /// <summary>
+        /// Runs the expression again (the objects it names may have moved) and takes its value.
+        /// </summary>
+        public void ReEvaluateExpression()
+        {
+            var result = string.IsNullOrEmpty(_expression) ? null : GetObjectFromExpression(_expression);
+            if (result != null && IsObjectValid(result))
+            {
+                SetValue(result);
+                ParameterChanged();
+                RaisePropertyChanged("Expression");
+            }
+        }
+
+        /// <summary>
+        /// True when the expression still gives the value the parameter holds (a value stored beside
+        /// the expression may be older than the objects it names). isNullException is set when the
+        /// expression cannot be evaluated any more (it names an object that is not there).
+        /// </summary>
+        public bool IsExpressionInSyncWithValueInMeter(ref bool isNullException)
+        {
+            var result = string.IsNullOrEmpty(_expression) ? null : GetObjectFromExpression(_expression);
+            isNullException = result == null || !IsObjectValid(result);
+            if (isNullException)
+            {
+                return false;
+            }
+            var held = GetValue();
+            SetValue(result);
+            var evaluated = GetValue();
+            SetValue(held);
+            return Equals(held, evaluated);
+        }
+
+        /// <summary>
+        /// Replaces the expression by the value the parameter holds (its fallback value), so it no
+        /// longer depends on other objects.
+        /// </summary>
+        public void DeParameterizeToFallbackValue()
+        {
+            SetExpressionWithoutUsingScriptingService(Convert.ToString(GetValue(), System.Globalization.CultureInfo.InvariantCulture));
+            ParameterChanged();
+        }
     }
 }

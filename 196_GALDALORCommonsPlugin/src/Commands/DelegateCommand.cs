@@ -32,6 +32,12 @@ namespace GALDALOR.Commons.Plugin.Commands
             _execute();
         }
 
+        /// <summary>Runs the action (the command takes no parameter).</summary>
+        public void Execute()
+        {
+            _execute();
+        }
+
         /// <summary>
         /// Asks the commands to be queried again, so bound controls update their enabled state.
         /// </summary>

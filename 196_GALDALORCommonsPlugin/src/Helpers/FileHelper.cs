@@ -26,6 +26,19 @@ namespace GALDALOR.Commons.Plugin.Helpers
             return inclFilename ? relativePath : Path.GetDirectoryName(relativePath);
         }
 
+        /// <summary>
+        /// The storage file name of a plugin item: its name, with the characters a file name can't
+        /// hold replaced by '_', and the extension ("Design parameters", "xml" gives
+        /// "Design parameters.xml").
+        /// </summary>
+        public static string CreatePluginStorageFileName(string name, string extension)
+        {
+            var invalid = Path.GetInvalidFileNameChars();
+            var chars = (name ?? string.Empty).Select(c => Array.IndexOf(invalid, c) >= 0 ? '_' : c).ToArray();
+            var ext = (extension ?? string.Empty).TrimStart('.');
+            return ext.Length == 0 ? new string(chars) : new string(chars) + "." + ext;
+        }
+
         public static string OpenTextFile(string fileName)
         {
             return File.ReadAllText(fileName);

@@ -16,6 +16,10 @@ namespace GALDALOR.Commons.Plugin.Interfaces
 
         CloseToScantlingsObject,
 
-        UnderConstruction
+        UnderConstruction,
+
+        Warning,
+
+        Error
     }
 }

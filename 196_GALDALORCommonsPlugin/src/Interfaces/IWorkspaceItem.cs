@@ -16,7 +16,11 @@ namespace GALDALOR.Commons.Plugin.Interfaces
     {
         Workspace,
         Vessel,
-        Root
+        Root,
+        // shared between the workspaces of a vessel (ship data), defined by the workspace, the program's standard storage
+        Shared,
+        WorkspaceDefined,
+        Standard
     }
 
     /// <summary>

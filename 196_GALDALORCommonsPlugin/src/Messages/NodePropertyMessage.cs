@@ -21,7 +21,18 @@ namespace GALDALOR.Commons.Plugin.Messages
     BeforeCheckedIn,
     Locked,
     Releases,
-    REVERTCHANGES
+    REVERTCHANGES,
+    Subscribe,
+    UnSubscribe,
+    ActivateMultiUser,
+    DeactivateMultiUser,
+    Checkout,
+    CheckIn,
+    ForceCheckIn,
+    CheckedOutCompleted,
+    NotCheckedOut,
+    IsOnline,
+    IsOffline
   }
 
   /// <summary>
@@ -38,6 +49,11 @@ namespace GALDALOR.Commons.Plugin.Messages
     /// Event should be sent to the tree views
     /// </summary>
     TreeView = 0x02,
+
+    /// <summary>
+    /// Event should be sent to the frame table
+    /// </summary>
+    FrameTable = 0x04,
 
     /// <summary>
     /// Event can be sent to any expertise
@@ -111,6 +127,8 @@ namespace GALDALOR.Commons.Plugin.Messages
     Removed,
     ProjectCreated,
     ProjectOpened,
-    General
+    General,
+    UpdateSelected,
+    Open
   }
 }

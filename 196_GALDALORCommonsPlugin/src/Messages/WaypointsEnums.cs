@@ -10,7 +10,8 @@ namespace GALDALOR.Commons.Plugin.Messages
         ScriptChangedDefault, ScriptChangedRegenTree,
         CrossSectionOnGlobalModelRemoved, None, RegenTree,
         FromUndoRedoUndo, ModelCleared, WorkspaceViewResetAndExpandSelected, Other,
-        OpenWorkspaceX, OpenWorkspaceY, OpenWorkspaceZ, WorkspaceIsDirty
+        OpenWorkspaceX, OpenWorkspaceY, OpenWorkspaceZ, WorkspaceIsDirty,
+        ShipDataChanged, ClearRedoStack, ClearUndoStack, ClearWorkspaceAndItems, ItemRemoved
     }
 
     /// <summary>

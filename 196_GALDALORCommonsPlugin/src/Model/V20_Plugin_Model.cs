@@ -108,7 +108,13 @@ namespace GALDALOR.Commons.Plugin.Model
     Data = 7,
     // Panel views showing one panel or the panel's family (colour-coding options, 224).
     Individual = 8,
-    Family = 9
+    Family = 9,
+    // The 3D view of items drawn in the common scene (frame table).
+    Graphics3DView = 10,
+    // The edit view of table items (ship data).
+    Edit = 11,
+    // The live view of items edited in a grid whose changes apply at once (design parameters).
+    LIVE = 12
   }
 
   public enum SelectionFilterEnum
@@ -166,7 +172,8 @@ namespace GALDALOR.Commons.Plugin.Model
     SfLoadingMap = 50,
     SfLocalLoadCaseResult = 51,
     SfMember = 52,
-    SfResult = 53
+    SfResult = 53,
+    INNERPANEL = 54
   }
 
   public enum SelectionModeEnum

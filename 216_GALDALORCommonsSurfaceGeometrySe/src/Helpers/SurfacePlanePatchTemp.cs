@@ -1,6 +1,3 @@
-using OBBEBEX.Sigma.ApplicationCore.Model;
-using OBBEBEX.Sigma.ApplicationCore.Services.GeomInfo;
-using Gensoft.G3;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
 {

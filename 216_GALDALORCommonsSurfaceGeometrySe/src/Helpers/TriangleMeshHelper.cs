@@ -83,13 +83,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
                 patchType = "untrimmed nurbs";
             }
 
-            // The warning goes to the status line only, not to the error provider.
             LogService.Warning(Constants.LogServiceModellingCategory,
                 $"Failed to create graphics mesh for {patchType} surface patch - {patch.Face.Name} , {patch.Face.Surface?.Name}",
                 ex,
-                addToStatus: true,
-                addToErrorProvider: false,
-                logCall: true,
                 referenceObject: referenceObject);
         }
 
@@ -137,7 +133,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
             var errorInfo = new ErrorInfo("Graphics error: " + planePatch.Face.Name,
                 "Not able to create triangle mesh of plane patch")
             {
-                ErrorType = ErrorInfoType.Exception,
+                ErrorType = ErrorInfoType.GraphicMesh,
                 ControlPoints = planePatch.PointList3D.ConvertAll(x => (Point3D)x)
             };
             // A failing bounding box must not stop the error from being recorded.
@@ -216,7 +212,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
                         // still belong to the same object that the face list holds.
                         errorInfo.ControlPoints = trimmedPatch.GetControlPointsAsFlatList();
                         errorInfo.BoundingBox = trimmedPatch.GetControlPointsBoundingBox();
-                        errorInfo.ErrorType = ErrorInfoType.Exception;
+                        errorInfo.ErrorType = ErrorInfoType.GraphicMesh;
 
                         LogMeshError(trimmedPatch, null, errorInfo);
                         return;
@@ -336,7 +332,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
                                         ControlPoints = trimmedPatch.GetControlPointsAsFlatList(),
                                         BoundingBox = trimmedPatch.GetControlPointsBoundingBox(),
                                         TrimPoints = trimmedPatch.GetTrimCurvesControlPoints(),
-                                        ErrorType = ErrorInfoType.Exception,
+                                        ErrorType = ErrorInfoType.GraphicMesh,
                                     };
 
                                     if (trimmedPatch.Face.ErrorInfoList == null)
@@ -391,7 +387,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
                 {
                     ControlPoints = trimmedPatch.GetControlPointsAsFlatList(),
                     BoundingBox = trimmedPatch.GetControlPointsBoundingBox(),
-                    ErrorType = ErrorInfoType.Exception,
+                    ErrorType = ErrorInfoType.GraphicMesh,
                 };
 
                 if (trimmedPatch.Face.ErrorInfoList == null)
@@ -490,7 +486,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
             {
                 curvePoints.Add(new CurvePoint((Point3D)pt));
             }
-            CurvePointsBestFitSorter.Sort(EnumProjection.UV, EnumSortCriterion.ShortestDistance, curvePoints);
+            CurvePointsBestFitSorter.Sort(EnumProjection.XY, EnumSortCriterion.BestFit, curvePoints);
             
             pointList.Clear();
             foreach (var cpt in curvePoints)
@@ -696,7 +692,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
                 {
                     ControlPoints = trimmedPatch.GetControlPointsAsFlatList(),
                     BoundingBox = trimmedPatch.GetControlPointsBoundingBox(),
-                    ErrorType = ErrorInfoType.Exception
+                    ErrorType = ErrorInfoType.GraphicMesh
                 };
 
                 if (trimmedPatch.Face.ErrorInfoList == null)
@@ -1490,8 +1486,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
         {
             // XY could still have valid normal XZ or YZ
 
-            EnumCoordinate maxUCoord = EnumCoordinate.Undef;
-            EnumCoordinate maxVCoord = EnumCoordinate.Undef;
+            EnumCoordinate maxUCoord = EnumCoordinate.Undefined;
+            EnumCoordinate maxVCoord = EnumCoordinate.Undefined;
 
             double sizeOfBBMaxU = 0;
             double sizeOfBBMinU = 0;
@@ -1559,7 +1555,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
 
             // A side that could not be labelled takes the label opposite the other side, so U and
             // V always end up on different directions.
-            if (maxUCoord == EnumCoordinate.Undef)
+            if (maxUCoord == EnumCoordinate.Undefined)
             {
                 if (maxVCoord == EnumCoordinate.Z)
                 {
@@ -1570,7 +1566,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
                     maxUCoord = EnumCoordinate.Z;
                 }
             }
-            if (maxVCoord == EnumCoordinate.Undef)
+            if (maxVCoord == EnumCoordinate.Undefined)
             {
                 if (maxUCoord == EnumCoordinate.Z)
                 {
@@ -1623,8 +1619,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
         {
             // XZ could still have valid normal XY or YZ
 
-            EnumCoordinate maxUCoord = EnumCoordinate.Undef;
-            EnumCoordinate maxVCoord = EnumCoordinate.Undef;
+            EnumCoordinate maxUCoord = EnumCoordinate.Undefined;
+            EnumCoordinate maxVCoord = EnumCoordinate.Undefined;
 
             double sizeOfBBMaxU = 0;
             double sizeOfBBMinU = 0;
@@ -1686,7 +1682,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
                 return null;
             }
 
-            if (maxUCoord == EnumCoordinate.Undef)
+            if (maxUCoord == EnumCoordinate.Undefined)
             {
                 if (maxVCoord == EnumCoordinate.Z)
                 {
@@ -1697,7 +1693,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
                     maxUCoord = EnumCoordinate.Z;
                 }
             }
-            if (maxVCoord == EnumCoordinate.Undef)
+            if (maxVCoord == EnumCoordinate.Undefined)
             {
                 if (maxUCoord == EnumCoordinate.Z)
                 {
@@ -1745,8 +1741,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
         {
             // YZ could still have valid normal XY or XZ
 
-            EnumCoordinate maxUCoord = EnumCoordinate.Undef;
-            EnumCoordinate maxVCoord = EnumCoordinate.Undef;
+            EnumCoordinate maxUCoord = EnumCoordinate.Undefined;
+            EnumCoordinate maxVCoord = EnumCoordinate.Undefined;
 
             double sizeOfBBMaxU = 0;
             double sizeOfBBMinU = 0;
@@ -1808,7 +1804,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
                 return null;
             }
 
-            if (maxUCoord == EnumCoordinate.Undef)
+            if (maxUCoord == EnumCoordinate.Undefined)
             {
                 if (maxVCoord == EnumCoordinate.Z)
                 {
@@ -1819,7 +1815,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
                     maxUCoord = EnumCoordinate.Z;
                 }
             }
-            if (maxVCoord == EnumCoordinate.Undef)
+            if (maxVCoord == EnumCoordinate.Undefined)
             {
                 if (maxUCoord == EnumCoordinate.Z)
                 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GF = GameshaWrapper;
 using TriangleTessellator;
 using GeometryFace = GALDALOR.Commons.SurfaceGeometry.Face;
 using GALDALOR.Commons.Plugin;
@@ -11,6 +10,8 @@ using TriangleTessellator.Meshing;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle
 {
+    using Vertex = TriangleTessellator.Geometry.Vertex;
+
     /// <summary>
     /// Meshes one trimmed patch in scaled UV space and writes the result, or an empty mesh on
     /// failure, to Patch.Mesh.

@@ -7,6 +7,8 @@ using TriangleTessellator.Geometry;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle;
 
+using Vertex = TriangleTessellator.Geometry.Vertex;
+
 public class PatchHelper
 {
     /// <summary>
@@ -49,7 +51,7 @@ public class PatchHelper
             var cutoutPoints = RemoveEqualPoints(points, 1e-6);
             if (cutoutPoints?.Count > 2)
             {
-                var contour = new Contour(cutoutPoints.Select(p => new Model.Point3DS(p.X, p.Y, p.Z))
+                var contour = new Contour(cutoutPoints.Select(p => new Point3DS(p.X, p.Y, p.Z))
                                                       .Select(p => detector.ApplyProjectionMatrix(p))
                                                       .Select(p => new Vertex(p.X, p.Y)).ToList());
                 polygon.Add(contour);
@@ -74,7 +76,7 @@ public class PatchHelper
         merged.Add(points[0]);
         for (var i = 1; i < points.Count; i++)
         {
-            if (Model.Point3DExtensions.DistanceToSquared(points[i], points[i - 1]) < tolerance)
+            if (SurfaceGeometry.Model.Point3DExtensions.DistanceToSquared(points[i], points[i - 1]) < tolerance)
             {
                 continue;
             }
@@ -88,7 +90,7 @@ public class PatchHelper
     /// Scales each UV cutout by the patch's ScalingU and ScalingV so it matches the scaled outer
     /// contour. Cutouts with fewer than 3 points are skipped.
     /// </summary>
-    public static void AddCutouts(Polygon polygon, List<List<Model.Point3DS>> cutouts, PatchProperties patchProperties)
+    public static void AddCutouts(Polygon polygon, List<List<Point3DS>> cutouts, PatchProperties patchProperties)
     {
         if (cutouts == null)
         {
@@ -110,9 +112,9 @@ public class PatchHelper
     /// corner. For example, samplesPerEdge 2 gives 8 points. A samplesPerEdge of 0 divides zero by
     /// zero and yields NaN coordinates.
     /// </summary>
-    public static List<Model.Point3DS> GetBoundaryPoints(NurbsSurface surface, int samplesPerEdge)
+    public static List<Point3DS> GetBoundaryPoints(NurbsSurface surface, int samplesPerEdge)
     {
-        var points = new List<Model.Point3DS>();
+        var points = new List<Point3DS>();
         if (surface == null)
         {
             return points;
@@ -127,28 +129,28 @@ public class PatchHelper
         for (var i = 0; i <= samplesPerEdge; i++)
         {
             var u = uMin + (uMax - uMin) * i / (double)samplesPerEdge;
-            points.Add(new Model.Point3DS(u, vMin, 0.0));
+            points.Add(new Point3DS(u, vMin, 0.0));
         }
 
         // Right edge (u = uMax)
         for (var i = 1; i <= samplesPerEdge; i++)
         {
             var v = vMin + (vMax - vMin) * i / (double)samplesPerEdge;
-            points.Add(new Model.Point3DS(uMax, v, 0.0));
+            points.Add(new Point3DS(uMax, v, 0.0));
         }
 
         // Top edge (v = vMax), reversed to keep counter-clockwise winding
         for (var i = 1; i <= samplesPerEdge; i++)
         {
             var u = uMax - (uMax - uMin) * i / (double)samplesPerEdge;
-            points.Add(new Model.Point3DS(u, vMax, 0.0));
+            points.Add(new Point3DS(u, vMax, 0.0));
         }
 
         // Left edge (u = uMin), reversed to keep counter-clockwise winding
         for (var i = 1; i < samplesPerEdge; i++)
         {
             var v = vMax - (vMax - vMin) * i / (double)samplesPerEdge;
-            points.Add(new Model.Point3DS(uMin, v, 0.0));
+            points.Add(new Point3DS(uMin, v, 0.0));
         }
 
         return points;
@@ -167,7 +169,7 @@ public class PatchHelper
     /// Even-odd ray cast toward +X, with an early rejection using the bounding box. The patch
     /// argument is not read.
     /// </summary>
-    public static bool IsPointInsideTrimCurves(SurfaceTrimmedPatch patch, double u, double v, List<Model.Point3DS> trimCurvePoints, BoundingBox bbUv)
+    public static bool IsPointInsideTrimCurves(SurfaceTrimmedPatch patch, double u, double v, List<Point3DS> trimCurvePoints, BoundingBox bbUv)
     {
         if (trimCurvePoints == null || trimCurvePoints.Count < 3)
         {

@@ -64,7 +64,7 @@ public class PatchPropertiesProvider
     /// derives area, maximum curvature and a UV scaling that makes one UV unit cover about the same
     /// 3D length in U and V. Returns null for fewer than 3 trim points.
     /// </summary>
-    public static PatchProperties? GetProperties(SurfaceTrimmedPatch patch, List<Model.Point3DS> trimCurvePoints, int numSamplesU = 20, int numSamplesV = 20)
+    public static PatchProperties? GetProperties(SurfaceTrimmedPatch patch, List<Point3DS> trimCurvePoints, int numSamplesU = 20, int numSamplesV = 20)
     {
         if (trimCurvePoints == null || trimCurvePoints.Count < 3)
         {
@@ -123,7 +123,7 @@ public class PatchPropertiesProvider
     /// Flags grid columns and rows near a degenerate edge and marks which of the remaining nodes
     /// fall inside the trim. Samples run from the minimum up to one step short of the maximum.
     /// </summary>
-    private static UvSamplingGrid ComputePatchProperties(SurfaceTrimmedPatch patch, List<Model.Point3DS> trimCurvePoints, int numSamplesU, int numSamplesV)
+    private static UvSamplingGrid ComputePatchProperties(SurfaceTrimmedPatch patch, List<Point3DS> trimCurvePoints, int numSamplesU, int numSamplesV)
     {
         var bb = new BoundingBox(trimCurvePoints.Select(p => new Point3D(p.X, p.Y)).ToList());
         var uMin = bb.MinPoint.X;
@@ -196,7 +196,7 @@ public class PatchPropertiesProvider
     /// Treats a patch as collapsed when its 3D bounding-box diagonal is below the snap tolerance,
     /// or when the area is under 1e-6 times the square of that diagonal.
     /// </summary>
-    private static bool IsSurfaceCollapsedToCurve(SurfaceTrimmedPatch patch, double totalArea, List<Model.Point3DS> trimCurvePoints)
+    private static bool IsSurfaceCollapsedToCurve(SurfaceTrimmedPatch patch, double totalArea, List<Point3DS> trimCurvePoints)
     {
         if (patch.NurbsSurface == null)
         {

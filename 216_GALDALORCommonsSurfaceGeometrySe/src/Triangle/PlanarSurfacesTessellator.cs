@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin;
+using Service = GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceGeometry.Services.Helpers;
 using TriangleTessellator;
 using TriangleTessellator.Geometry;
@@ -10,6 +11,8 @@ using TriangleTessellator.Meshing;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle
 {
+    using Vertex = TriangleTessellator.Geometry.Vertex;
+
     /// <summary>
     /// Triangulates one patch in a 2D plane fitted to its boundary and maps the result back to 3D.
     /// Exactly one of the trimmed patch or the plane patch is expected to be set; the trimmed patch

@@ -1,12 +1,5 @@
 using System.Collections.Concurrent;
-using OBBEBEX.Sigma.ApplicationCore.Model;
-using OBBEBEX.Sigma.ApplicationCore.Services.GeomInfo;
-using OBBEBEX.Sigma.ApplicationCore.Services;
-using OBBEBEX.Sigma.ApplicationCore.Services.Settings;
-using OBBEBEX.One.Model.GeometryEngine;
-using GALDALOR.Commons.TriangleTessellator;
 using GALDALOR.Commons.SurfaceGeometry.Services.Triangle;
-using GALDALOR.Commons.SurfaceGeometry.Services.Polygon;
 using GALDALOR.Commons.SurfaceGeometry.Services.Helpers;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle

@@ -1,5 +1,6 @@
 using System;
 using GALDALOR.Commons.Plugin;
+using Service = GALDALOR.Commons.Plugin.Service;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.Plugin.Model;

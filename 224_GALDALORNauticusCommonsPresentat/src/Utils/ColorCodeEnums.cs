@@ -41,13 +41,20 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         WeldLengthEndConnections,
         WeldLengthPenetration,
         WeldLengthShearConnections,
-        WeldTgap
+        WeldTgap,
+        ColorPlotDataNoColorCoding
     }
 
     /// <summary>How a colour plot colours the elements.</summary>
     public enum ElementColorCase
     {
-        None
+        None,
+        ElementColor,
+        IntersectionColor,
+        DiscreteResults,
+        SpecialResultColumn,
+        SpecialResultColumnYesNo,
+        SpecialResultColumnRootNoRoot
     }
 
     /// <summary>Which structural parts a colour plot covers.</summary>
@@ -68,6 +75,9 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         Steeltype,
         V20,
         Watertight,
-        YesNo
+        YesNo,
+        Discrete,
+        Regular,
+        Rainbow_Blue2Red
     }
 }

@@ -632,15 +632,7 @@ public enum TargetCalculationPositionEnumHBM
         ExDeckLoad30 = 37,
         ExDeckLoad45 = 38,
         ExDeckLoad60 = 39,
-        ExDeckLoad75 = 40,
-        HbmTrimmingCondition1 = 41,
-        HbmTrimmingCondition2 = 42,
-        HbmHeavyBallast1 = 43,
-        HbmHeavyBallast2 = 44,
-        HbmBallastExchange1 = 45,
-        HbmBallastExchange2 = 46,
-        HbmReservedCondition = 47,
-        HbmUserDefined = 48
+        ExDeckLoad75 = 40
     }
     
     /// <summary>
@@ -682,7 +674,10 @@ public enum TargetCalculationPositionEnumHBM
         full = 28,
         half = 29,
         partiallyLoaded = 30,
-        sumArrivalDepHC = 31
+        sumArrivalDepHC = 31,
+        // Names the GALRETO FE load-condition commands (172) use, numbered on from the last code.
+        PS3 = 32,
+        Offshore = 33
     }
     
     /// <summary>
@@ -1358,7 +1353,9 @@ public enum TargetCalculationPositionEnumHBM
         IntermediateRCond = 153,
         // Names the HSR FE load-condition commands (109) use, numbered on from the last code.
         BulkCargoHold = 154,
-        BulkCargoDoubleDensityHold = 155
+        BulkCargoDoubleDensityHold = 155,
+        // Names the GALRETO FE load-condition commands (172) use, numbered on from the last code.
+        NoCargo = 156
 
     };
 

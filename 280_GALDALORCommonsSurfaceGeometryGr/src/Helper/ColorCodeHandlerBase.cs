@@ -2,6 +2,7 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases;
 using OBBEBEX.One.Graphics;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
+using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -21,9 +22,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Helper
 
         public ColorTable ColorTable { get; private set; }
 
-        protected readonly ColorTable _resultsColumnYesNoColorTable = new ColorTable(ColorTableStyle.Continuous);
+        protected readonly ColorTable _resultsColumnYesNoColorTable = new ColorTable(ColorTableStyle.YesNo);
         protected readonly ColorTable _resultsColumnColorTable = new ColorTable(ColorTableStyle.Discrete);
-        protected readonly ColorTable _resultsColumnRootNoRootColorTable = new ColorTable(ColorTableStyle.Table);
+        protected readonly ColorTable _resultsColumnRootNoRootColorTable = new ColorTable(ColorTableStyle.RootNoRoot);
 
         // Make mesh-objects that are not part of colorcoding a bit transparent to provide visual indication that the object is not part of the colorcoding (non-import color coding)
         private static readonly OBBEBEX.One.Graphics.Color ColorMeshNotPartOfColorCoding = new OBBEBEX.One.Graphics.Color(DefaultA, OBBEBEX.One.Graphics.Colors.LightGray.R, OBBEBEX.One.Graphics.Colors.LightGray.G, OBBEBEX.One.Graphics.Colors.LightGray.B);
@@ -249,7 +250,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Helper
             // When the used values exceed the discrete step limit they are compressed, and a
             // legend colour then no longer matches element colours exactly, so highlighting is
             // turned off.
-            bool compressed = LegendHelper.CompressUsedValues(ref colorTable.ColorMapper.UsedValues, _maxStepsDiscrete, colorTable.ColorMapper.Accuracy, refine: false);
+            bool compressed = LegendHelper.CompressUsedValues(ref colorTable.ColorMapper.UsedValues, _maxStepsDiscrete, colorTable.ColorMapper.Accuracy);
             CanHighlight = !compressed;
 
             // Create legend entries from colorTable.ColorMapper.UsedValues.
@@ -296,7 +297,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Helper
 
                 // Create legend entries from colorTable.ColorMapper.UsedValues.
                 var formatString = colorPlot.VerificationColorCase.DisplayFormat(colorPlot.LegendNumberOfDecimals);
-                bool compressed = LegendHelper.CompressUsedValues(ref colorTable.ColorMapper.UsedValues, _maxStepsDiscrete, colorTable.ColorMapper.Accuracy, refine: false);
+                bool compressed = LegendHelper.CompressUsedValues(ref colorTable.ColorMapper.UsedValues, _maxStepsDiscrete, colorTable.ColorMapper.Accuracy);
                 CanHighlight = !compressed;
                 foreach (var usedValue in colorTable.ColorMapper.UsedValues)
                 {
@@ -310,7 +311,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Helper
             // Each comma-separated step is "value colour", read in reverse; steps that are not
             // exactly two tokens or whose value is not an integer are skipped. Example: "0 Red,50
             // Green" adds ">= 50" green then ">= 0" red.
-            foreach (var item in UserdefinedLegendPercentSteps.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Reverse())
+            foreach (var item in UserdefinedLegendPercentSteps.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).AsEnumerable().Reverse())
             {
                 var tokens = item.Split(new char[] { ' ', '\t' });
                 if (tokens.Length == 2)

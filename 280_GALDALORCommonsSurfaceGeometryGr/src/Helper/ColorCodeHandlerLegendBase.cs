@@ -4,7 +4,6 @@ using System.Linq;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.SurfaceGeometry.Graphics.PaintingStyle;
 
 
 namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Helper

@@ -295,7 +295,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
 
         public override bool ApplyViewFilter(ViewFilterEntry viewFilterEntry)
         {
-            if (viewFilterEntry.ItemType == SelectionFilterEnum.Curves && IsUserDefined)
+            if (viewFilterEntry.ItemType == SelectionFilterEnum.Curve && IsUserDefined)
             {
                 // Returns false when nothing would change, telling the caller nothing happened.
                 if (IsVisible == viewFilterEntry.Visible && IsSelectable == viewFilterEntry.Selectable)
@@ -308,7 +308,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
 
                 return true;
             }            
-            else if (viewFilterEntry.ItemType == SelectionFilterEnum.Stiffeners && IsScantlingsCurve)
+            else if (viewFilterEntry.ItemType == SelectionFilterEnum.Stiffener && IsScantlingsCurve)
             {
                 if (IsVisible == viewFilterEntry.Visible)
                 {

@@ -2,6 +2,7 @@ using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
 using GALDALOR.Commons.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using System;
 using System.Collections.Generic;
@@ -50,7 +51,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
             {
                 LineGeometry lineGeometry = new LineGeometry(_factory)
                 {
-                    Vertices = new VertexCollection(_factory),
+                    Vertices = new OBBEBEX.One.Graphics.VertexCollection(_factory),
                     LineIndices = new IndexCollection(_factory)
                 };
 
@@ -58,7 +59,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
                 // points.
                 int numberOfPoints = _edge.IsEdgeStraight() ? 2 : 50;
                 List<CurvePoint> geometry = new List<CurvePoint>();
-                _edge.GetGeometry(geometry, numberOfPoints, includeStartPoint: false, includeEndPoint: true, ignoreTopology: false);
+                _edge.GetGeometry(geometry, numberOfPoints, false);
                 lineGeometry.Vertices.Positions = geometry.Select(cp => cp.Point3D).ToList();
 
                 List<int> lineIndices = new List<int>();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GALDALOR.Commons.DataFlow;
 
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Taskpool;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using OBBEBEX.One.Graphics;
 using OBBEBEX.One.Geometry;
@@ -193,7 +192,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
         /// </summary>
         public override bool ApplyViewFilter(ViewFilterEntry viewFilterEntry)
         {
-            if (viewFilterEntry.ItemType == SelectionFilterEnum.PointConcept)
+            if (viewFilterEntry.ItemType == SelectionFilterEnum.Point)
             {
                 SetVisibility(viewFilterEntry.Visible);
                 SetSelectability(viewFilterEntry.Selectable);

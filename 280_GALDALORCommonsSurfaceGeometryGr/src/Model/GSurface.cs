@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Graphics;
-using OBBEBEX.One.Graphics.Models;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
@@ -10,7 +9,6 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
-using GALDALOR.Nauticus.Commons.PresentationCore.Graphics;
 using Vector3D = OBBEBEX.One.Geometry.Vector3D;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
@@ -51,7 +49,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
             _boundingBox = new BoundingBox();
             _boundingBox.Reset();
             // if surface and original surface in concept the the ident from the SurfaceConcept is OK, if not we need a new one
-            _id = surface == concept.Surface ? concept.Id : Guid.NewGuid();
+            _id = surface == concept?.Surface ? concept.Id : Guid.NewGuid();
         }
 
         /// <summary>
@@ -84,7 +82,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
             // Callers may read others even when false is returned, so it is cleared first.
             others = null;
             // A null SurfaceConcept, as for limit surfaces, counts as not combined.
-            return SurfaceConcept?.IsPartOfCombined(ref others) == true;
+            return SurfaceConcept?.IsPartOfCombined(out others) == true;
         }
 
         /// <summary>
@@ -695,7 +693,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
         {
             // Limit surfaces follow both the visible and selectable settings; false means nothing
             // changed.
-            if (viewFilterEntry.ItemType == SelectionFilterEnum.SURFACESLIMITES)        // Special case SURFACESLIMITES
+            if (viewFilterEntry.ItemType == SelectionFilterEnum.Limits)        // Special case SURFACESLIMITES
             {
                 if (IsVisible == viewFilterEntry.Visible && IsSelectable == viewFilterEntry.Selectable)
                     return false;

@@ -65,7 +65,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
                 case EnumSurfaceFunctionTypeLevel2.TypeXII:
                     color = DisplayOptions.SurfaceColor;
                     break;
-                case EnumSurfaceFunctionTypeLevel2.Type_Undefined:
+                case EnumSurfaceFunctionTypeLevel2.UNDEFINED:
                     color = DisplayOptions.SurfaceColor;
                     break;
                 case EnumSurfaceFunctionTypeLevel2.TypeI:
@@ -102,7 +102,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
                 case EnumSurfaceFunctionType.MovableBallastTank:
                     color = Color.FromRgb(200, 230, 240);
                     break;
-                case EnumSurfaceFunctionType.Unspecified:
+                case EnumSurfaceFunctionType.UNDEFINED:
                 case EnumSurfaceFunctionType.WebFrame:
                 case EnumSurfaceFunctionType.Frame:
                 case EnumSurfaceFunctionType.HalfFrame:
@@ -165,7 +165,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
                 {
                     if (surface.IncludeInGraphics)
                     {
-                        var gs = new GSurface(target, factory, surface);
+                        var gs = new GSurface(target, factory, surface, (ISurfaceConcept)null);
                         gRep.Add(gs);
                         gs.Generate(viewCases);
                     }
@@ -178,7 +178,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
                         var surface = limit.Surface;
                         if (surface.IncludeInGraphics)
                         {
-                            var gs = new GSurface(target, factory, surface);
+                            var gs = new GSurface(target, factory, surface, (ISurfaceConcept)null);
                             gRep.Add(gs);
                             gs.Generate(viewCases);
                         }
@@ -474,7 +474,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
             }
         }
 
-        public static void CreateSurfaceBoundaryCurvesGraphics(CompositeModel gRep, IGraphicsFactory factory, ICollection<IViewCase> viewCases, Color color, ISurfaceConcept surface, bool isScantlingsBoundary)
+        public static void CreateSurfaceBoundaryCurvesGraphics(CompositeModel gRep, IGraphicsFactory factory, ICollection<IViewCase> viewCases, Color color, ISurfaceConcept surface, bool isScantlingsBoundary = false)
         { 
             // The surface boundary comes back as curves and edges, and both are drawn with the
             // boundary colour and thickness and cannot be selected.
@@ -781,14 +781,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
             {
                 LogService.Error(
                     "Failed to create missing compartment face meshes. " + e.Message,
-                    e,
-                    mustShow: true,
-                    doSendTlr: false
+                    e
                     );
             }
         }
 
-        public static int GetPointList3D(CurveSegment segment, VertexCollection vertexCollection)
+        public static int GetPointList3D(CurveSegment segment, OBBEBEX.One.Graphics.VertexCollection vertexCollection)
         {
             // Each segment is sampled as a fixed set of points with 50 passed as the count
             // argument; the returned count drives the line index pairs built by the caller.
@@ -883,7 +881,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
             }
             else
             {
-                Primitive3D.CreateLinesBoundaryEdgesColorFromParentCount(factory, parent, refL, shrinkCentroidP: 0);
+                Primitive3D.CreateLinesBoundaryEdgesColorFromParentCount(factory, parent, refL, moveFractionTowardsBbCentre: 0);
             }
 
             meshGeometryModel.Tag = new SurfaceTag(refFace.Faces[0]);
@@ -1004,7 +1002,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
             // caller-supplied list, which becomes the vertex normals here.
             GeometryMeshHelper.CreateMeshVertexAndIndices(mesh, vertexList, normals, indices);
 
-            VertexCollection vertexCollection;
+            OBBEBEX.One.Graphics.VertexCollection vertexCollection;
             IndexCollection indexCollection;
 
             // Shrinking moves every vertex towards the centre of the face bounding box, using 0.03
@@ -1018,7 +1016,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
             {
                 vertexListFiltered = vertexList;
             }
-            vertexCollection = new VertexCollection(factory)
+            vertexCollection = new OBBEBEX.One.Graphics.VertexCollection(factory)
             {
                 Positions = vertexListFiltered,
                 Normals = normals,
@@ -1069,7 +1067,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
                         pList.Add(meshLine.Points[i].Point);
                     }
                   
-                    var lg = new LineGeometry(factory) { Vertices = new VertexCollection(factory), LineIndices = new IndexCollection(factory) };
+                    var lg = new LineGeometry(factory) { Vertices = new OBBEBEX.One.Graphics.VertexCollection(factory), LineIndices = new IndexCollection(factory) };
                     lg.Vertices.Positions = pList;
 
                     var vCount = meshLine.Points.Count;
@@ -1095,7 +1093,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
                         pList.Add(meshLine.Points[i].Point);
                     }
                  
-                    var lg = new LineGeometry(factory) { Vertices = new VertexCollection(factory), LineIndices = new IndexCollection(factory) };
+                    var lg = new LineGeometry(factory) { Vertices = new OBBEBEX.One.Graphics.VertexCollection(factory), LineIndices = new IndexCollection(factory) };
                     lg.Vertices.Positions = pList;
 
                     var vCount = meshLine.Points.Count;
@@ -1140,7 +1138,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
 
                     var pList = new List<Point3D> { p1, p2, p3 };
 
-                    var lineGeometry = new LineGeometry(factory) { Vertices = new VertexCollection(factory), LineIndices = new IndexCollection(factory) };
+                    var lineGeometry = new LineGeometry(factory) { Vertices = new OBBEBEX.One.Graphics.VertexCollection(factory), LineIndices = new IndexCollection(factory) };
                     lineGeometry.Vertices.Positions = pList;
 
                     // Index pairs 0-1, 1-2, 2-0 close the triangle outline.
@@ -1166,7 +1164,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
                 {
                     var indexCollection = new IndexCollection(factory) { Indices = lineIndices };
 
-                    var lineGeometry = new LineGeometry(factory) { Vertices = new VertexCollection(factory), LineIndices = new IndexCollection(factory) };
+                    var lineGeometry = new LineGeometry(factory) { Vertices = new OBBEBEX.One.Graphics.VertexCollection(factory), LineIndices = new IndexCollection(factory) };
 
                     lineGeometry.LineIndices = indexCollection;
                     lineGeometry.Vertices.Positions = vertexList.Select(p => (Point3D) p).ToList();
@@ -1196,7 +1194,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
         public static LineGeometry CreateLineGeometry(IGraphicsFactory factory, IList<Point3D> positions, IList<int> indices)
         {
             var lg = new LineGeometry(factory);
-            lg.Vertices = new VertexCollection(factory) { Positions = positions };
+            lg.Vertices = new OBBEBEX.One.Graphics.VertexCollection(factory) { Positions = positions };
             lg.LineIndices = new IndexCollection(factory) {Indices = indices};
             return lg;
         }
@@ -1208,7 +1206,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
             // is never appended to from several threads.
             for (int ii = 0; ii < curve.Segments.Count; ii++)
             {
-                var lineGeometry = new LineGeometry(factory) { Vertices = new VertexCollection(factory), LineIndices = new IndexCollection(factory)};
+                var lineGeometry = new LineGeometry(factory) { Vertices = new OBBEBEX.One.Graphics.VertexCollection(factory), LineIndices = new IndexCollection(factory)};
                 lineGeometries.Add(lineGeometry);
             }
            // Each segment writes only its own pre-built geometry at index i, so the parallel

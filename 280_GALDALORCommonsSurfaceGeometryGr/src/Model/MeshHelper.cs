@@ -210,7 +210,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
                 // segment, and faceIndex is passed as its tag.
                 var lineGeometry = new LineGeometry(factory)
                 {
-                    Vertices = new VertexCollection(factory), LineIndices = new IndexCollection(factory)
+                    Vertices = new OBBEBEX.One.Graphics.VertexCollection(factory), LineIndices = new IndexCollection(factory)
                 };
                 lineGeometry.Vertices.Positions = lineVertex;
                 var lineIndices = new List<int>();

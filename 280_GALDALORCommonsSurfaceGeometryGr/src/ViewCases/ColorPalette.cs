@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GALDALOR.Commons.Graphics.Shading;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases
 {

@@ -1,4 +1,3 @@
-using GALDALOR.Commons.Graphics.Shading;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases
 {

@@ -16,12 +16,20 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases
     public class ViewCase : IViewCase
     {
         public string Name { get; set; }
+        public string DisplayName { get; set; }
+        public string Category { get; set; }
         public int Index { get; set; }
+        public bool IsDefault { get; set; }
         public double MinValue { get; set; }
         public double MaxValue { get; set; }
 
         public ColorPalette Palette { get; set; }
         public IColorFunction ColorFunction { get; set; }
+
+        public bool CategoryEquals(string category)
+        {
+            return ViewCaseHelper.CategoryEquals(this, category);
+        }
 
 
         /// <summary>

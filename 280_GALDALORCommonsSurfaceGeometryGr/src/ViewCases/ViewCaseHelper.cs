@@ -139,7 +139,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases
         /// </summary>
         public static PanelViewModeEnum GetPanelMode(IViewCase viewCase)
         {
-            PanelViewModeEnum panelMode = PanelViewModeEnum.Undefined;
+            PanelViewModeEnum panelMode = PanelViewModeEnum.Default;
             if (viewCase?.Category == ViewCaseCategoryEnum.Geometry.ToString())
             {
                 // Cell Topology shares the Compartments panel.
@@ -160,7 +160,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases
                 }
                 else if (viewCase.Name == ViewCaseNameEnum.ImportDiagnostics.ToString())
                 {
-                    panelMode = PanelViewModeEnum.ImportResults;
+                    panelMode = PanelViewModeEnum.ImportDiagnostics;
                 }
                 else
                 {
@@ -169,7 +169,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases
             }
             else if (viewCase?.Category == ViewCaseCategoryEnum.FiniteElements.ToString())
             {
-                panelMode = PanelViewModeEnum.FiniteElements;
+                panelMode = PanelViewModeEnum.FiniteElementMesh;
             }
 
             return panelMode;
@@ -188,9 +188,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases
                     return "Compartments";
                 case PanelViewModeEnum.Results:
                     return "Results";
-                case PanelViewModeEnum.ImportResults:
+                case PanelViewModeEnum.ImportDiagnostics:
                     return "Import Diagnostics";
-                case PanelViewModeEnum.FiniteElements:
+                case PanelViewModeEnum.FiniteElementMesh:
                     return "Mesh";
                 default:
                     return "Geometry";

@@ -10,14 +10,14 @@ namespace GALDALOR.NMCP.Common.Win
     /// (from AutoCompletionProvider) in a list; Enter or Tab inserts the chosen member, Escape closes
     /// the list. IsVisible tells whether the list is open.
     /// </summary>
-    public class AutoCompletionTextBox : TextBox
+    public class AutoCompletionTextBox : RichTextBox
     {
         private readonly ListBox _list = new ListBox { Visible = false, Height = 120, Width = 240, TabStop = false };
 
         public AutoCompletionTextBox()
         {
             Multiline = true;
-            ScrollBars = ScrollBars.Both;
+            ScrollBars = RichTextBoxScrollBars.Both;
             _list.DoubleClick += (s, e) => InsertSelected();
         }
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -26,6 +28,18 @@ namespace GALDALOR.NMCP.Common.Win
                 return false;
             char c = char.ToUpperInvariant(format[0]);
             return "NFEGDCP".IndexOf(c) >= 0 && (format.Length == 1 || char.IsDigit(format[1])) || format[0] == '0' || format[0] == '#';
+        }
+
+        /// <summary>
+        /// Fills the combo with the items in alphabetical order; with addEmpty an empty item (no
+        /// choice) comes first.
+        /// </summary>
+        public static void FillCombo(ToolStripComboBox combo, IEnumerable<string> items, bool addEmpty)
+        {
+            combo.Items.Clear();
+            if (addEmpty)
+                combo.Items.Add(string.Empty);
+            combo.Items.AddRange(items.Where(i => i != null).OrderBy(i => i).Cast<object>().ToArray());
         }
 
         public static void FormatDialog(Form dialog, bool setBackground, bool setFont)

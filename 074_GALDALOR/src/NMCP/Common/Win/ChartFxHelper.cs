@@ -603,7 +603,7 @@ namespace GALDALOR.NMCP.Common.Win
         /// <param name="yMin"></param>
         /// <param name="chartResult"></param>
         /// <param name="both"></param>
-        public static void AdjustYaxisScalesLogBase(double yMax, double yMin, Chart chartResult, bool both)
+        public static void AdjustYaxisScalesLogBase(double yMax, double yMin, Chart chartResult, bool both = false)
         {
             // The minimum is snapped down to a power of ten only when both is true. Values outside
             // 10..100000 fall back to auto scaling.

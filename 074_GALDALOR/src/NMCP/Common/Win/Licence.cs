@@ -74,6 +74,18 @@ namespace GALDALOR.NMCP.Common.Win
         }
 
         /// <summary>
+        /// The same check; a refusal is shown to the user.
+        /// </summary>
+        public static bool CheckCalculationToolLicence(XmlElement xmlcalc)
+        {
+            string message;
+            bool ok = CheckCalculationToolLicence(xmlcalc, out message);
+            if (!ok && !string.IsNullOrEmpty(message))
+                System.Windows.Forms.MessageBox.Show(message, "Licence", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+            return ok;
+        }
+
+        /// <summary>
         /// Releases the license for this calculation.
         /// </summary>
         /// <param name="calc">The calculation.</param>

@@ -21,7 +21,7 @@ namespace GALDALOR.NMCP.Common.Win
         /// <summary>
         /// Adds a message; with scrollToItem the list shows it.
         /// </summary>
-        public void AddItemToListView(string message, bool scrollToItem, ProgressMessageType type)
+        public void AddItemToListView(string message, bool scrollToItem, Core.ProgressMessageType type)
         {
             var item = new ListViewItem(new[] { type.ToString(), message }) { Tag = type };
             _list.Items.Add(item);
@@ -36,7 +36,7 @@ namespace GALDALOR.NMCP.Common.Win
         {
             for (int i = _list.Items.Count - 1; i >= 0; i--)
             {
-                if ((ProgressMessageType)_list.Items[i].Tag != ProgressMessageType.Information)
+                if ((Core.ProgressMessageType)_list.Items[i].Tag != Core.ProgressMessageType.Information)
                     _list.Items.RemoveAt(i);
             }
         }

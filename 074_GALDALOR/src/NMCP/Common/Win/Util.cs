@@ -21,6 +21,14 @@ namespace GALDALOR.NMCP.Common.Win
 			return CheckMaximumFileSize(max, file, denywarn) && CheckEmptyFileSize(file);
 		}
 
+		/// <summary>
+		/// The same check against the attachment size limit and warning of the workflow database.
+		/// </summary>
+		public static bool AllowAttachment(string file, bool report = true)
+		{
+			return AllowAttachment(file, report, WorkflowManager.BL.Utility.GetMaximumAttachmentSize(), WorkflowManager.BL.Utility.GetDenyWarn());
+		}
+
 
 		/// <summary>
 		/// Checks if the file size permits the using it as drawing (used when adding a file)

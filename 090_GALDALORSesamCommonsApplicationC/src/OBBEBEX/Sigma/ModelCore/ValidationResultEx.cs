@@ -19,6 +19,7 @@ namespace OBBEBEX.Sigma.ModelCore
     public enum Severity
     {
         Error,
-        Warning
+        Warning,
+        Info
     }
 }

@@ -31,7 +31,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
     /// </summary>
     public class SurfaceTag : GraphicTag<Face, ISurfaceConcept>
     {
-        public SurfaceTag(Face owner, ISurfaceConcept parent) : base(owner, parent) { }
+        public SurfaceTag(Face owner, ISurfaceConcept parent = null) : base(owner, parent) { }
     }
 
     /// <summary>

@@ -1,12 +1,11 @@
 using System.Windows;
 using System.Windows.Documents;
-using GALDALOR.Brix.Explorer.Infrastructure.Services;
 using GALDALOR.Brix.Units;
 using System.Linq.Expressions;
-using GALDALOR.ZALRELIO.Common.Win;
-using GALDALOR.ZALRELIO.Common.MVVM;
+using GALDALOR.NMCP.Common.Win;
+using GALDALOR.NMCP.Common.MVVM;
 
-namespace GALDALOR.ZALRELIO.PropellerBlade.Model {
+namespace GALDALOR.NMCP.PropellerBlade.Model {
     public partial class ResultGenerator {
 
 		/// <summary>
@@ -98,7 +97,7 @@ namespace GALDALOR.ZALRELIO.PropellerBlade.Model {
 
             // The SN-curve choice applies only to a common ice class with position-based input. In
             // every other case none of these rows are written.
-            if(_model.IsCommonIceClass && _model.InputType == InputTypeEnum.PositionBased)
+            if(_model.IsCommonIceClass && _model.InputType == InputTypeEnum.MainPropulsion)
             {
                 // This is written as four separate cells instead of through GetString, so it fills
                 // the same four columns as the other rows. The flag is printed as the fixed words

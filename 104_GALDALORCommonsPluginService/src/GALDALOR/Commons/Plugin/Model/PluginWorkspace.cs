@@ -99,6 +99,11 @@ namespace GALDALOR.Commons.Plugin.Model
         public bool UseSharedShipDataAndLibraries { get; set; }
 
         /// <summary>
+        /// The workspace's id on the project server; empty when it is not run by one.
+        /// </summary>
+        public Guid NpsId { get; set; }
+
+        /// <summary>
         /// Set by SetNpsId: the workspace is run by the project server.
         /// </summary>
         public bool IsNPSMode { get; private set; }
@@ -433,6 +438,14 @@ namespace GALDALOR.Commons.Plugin.Model
 
         public void CheckUnload()
         {
+        }
+
+        /// <summary>
+        /// Whether the item is checked out to the current user (see the overload giving the owner).
+        /// </summary>
+        public bool IsCheckedOutToCurrentUser(IWorkspaceItem item)
+        {
+            return IsCheckedOutToCurrentUser(item, out _);
         }
 
         /// <summary>

@@ -11,6 +11,16 @@ namespace GALDALOR.Commons.Plugin.Model
     public static class PluginWorkspaceExtensions
     {
         /// <summary>
+        /// True when the workspace's current item is a cross-section part; part is that item, or
+        /// null.
+        /// </summary>
+        public static bool CurrentItemIsCrossSectionCalculation(this PluginWorkspace workspace, out ICrossSectionPart part)
+        {
+            part = workspace?.CurrentItem as ICrossSectionPart;
+            return part != null;
+        }
+
+        /// <summary>
         /// Yields only the facades; workspace items with no 3D facade are dropped by the pairing
         /// below.
         /// </summary>

@@ -75,6 +75,15 @@ namespace GALDALOR.Obrezo.Commons.PresentationCore.Utils
                 AddColor(1.0, Color.FromArgb(255, 139, 241, 244));
                 CanReverse = false;
             }
+            else if (style == ColorTableStyle.Rainbow_Blue2Red)
+            {
+                AddColor(0.0, Color.FromArgb(255, 64, 64, 255));
+                AddColor(0.25, Color.FromArgb(255, 0, 255, 255));
+                AddColor(0.5, Color.FromArgb(255, 0, 255, 0));
+                AddColor(0.75, Color.FromArgb(255, 255, 255, 0));
+                AddColor(1.0, Color.FromArgb(255, 255, 64, 64));
+                CanReverse = true;
+            }
             else
             {
                 AddColor(0.0, Color.FromArgb(255, 255, 64, 64));

@@ -1,0 +1,76 @@
+using System.Xml.Serialization;
+
+namespace GALDALOR.Commons.Plugin.Service.Model
+{
+    /// <summary>
+    /// A yes/no value given by a script expression (for example "true" or "Deck.IsWaterTight");
+    /// setting Value writes "true" or "false" as the expression.
+    /// </summary>
+    public class BoolParameter : ParameterWithScriptingExpression
+    {
+        private bool value;
+
+        public BoolParameter()
+        {
+        }
+
+        public BoolParameter(bool value)
+        {
+            Value = value;
+        }
+
+        public BoolParameter(ParameterServiceRegistration registerInServices)
+            : base(registerInServices)
+        {
+        }
+
+        public BoolParameter(ParameterServiceRegistration registerInServices, WorkspaceObject parent, bool notifyGeometryChanged, bool notifyStructurePropertiesChanged)
+            : base(registerInServices, parent, notifyGeometryChanged, notifyStructurePropertiesChanged)
+        {
+        }
+
+        [XmlIgnore]
+        public bool Value
+        {
+            get { return value; }
+            set
+            {
+                SetValueUpdateCommand();
+                this.value = value;
+                SetExpressionWithoutUsingScriptingService(value ? "true" : "false");
+                ParameterChanged();
+            }
+        }
+
+        protected override void SetValue(object val)
+        {
+            if (val is bool b)
+                value = b;
+            else if (val is BoolParameter parameter)
+                value = parameter.Value;
+            else
+                throw new InvalidOperationException("Cannot set the bool from expression.");
+        }
+
+        protected override object GetValue()
+        {
+            return value;
+        }
+
+        protected override bool IsObjectValid(object val)
+        {
+            return val is bool || val is BoolParameter;
+        }
+
+        public static implicit operator BoolParameter(bool value)
+        {
+            return new BoolParameter(value);
+        }
+
+        public override bool HasSimpleExpression()
+        {
+            var trimmedExpression = TrimAllWithInplaceCharArray(Expression);
+            return string.Equals(trimmedExpression, value ? "true" : "false", StringComparison.OrdinalIgnoreCase);
+        }
+    }
+}
