@@ -14,7 +14,7 @@ namespace GALDALOR.Commons.ModelCore
     /// changes validate against the parent, record an undo/redo action, then raise TableChanged, in
     /// that order.
     /// </summary>
-    public class ObservableTable<T>
+    public partial class ObservableTable<T>
         : IList<ObservableCollection<T>>, IList, IRelationalContainer, IUndoableTable
         where T : new()
     {

@@ -92,6 +92,9 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>The ship type notation is a ro-ro ship.</summary>
         public bool IsRoRo => IsShipType(ShipTypeNotationsRV5.Types.ROROShip);
 
+        /// <summary>The ship type notation is a car carrier.</summary>
+        public bool IsCarCarrier => IsShipType(ShipTypeNotationsRV5.Types.CarCarrier);
+
         /// <summary>The ship type notation is a passenger ship.</summary>
         public bool IsPassenger => IsShipType(ShipTypeNotationsRV5.Types.PassengerShip);
 

@@ -25,7 +25,31 @@ namespace GALDALOR.Nauticus.Hull.Model
         Girder = 5,
         L2Profile = 6,
         L3Profile = 7,
-        UProfile = 8
+        UProfile = 8,
+        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
+        Angle = RolledAngles,
+        BulbPlate = Bulb,
+        Channel = UProfile,
+        FL = FlatBar,
+        HP = Bulb,
+        LAngle = RolledAngles,
+        LBar = L2Profile,
+        LBulb = 9,
+        LFlatBulb = 10,
+        None = Undefined,
+        OL = RolledAngles,
+        OT = TBar,
+        StiffenerType_Angle = RolledAngles,
+        StiffenerType_Bulb = Bulb,
+        StiffenerType_Chanel = UProfile,
+        StiffenerType_Flatbar = FlatBar,
+        StiffenerType_L = L2Profile,
+        StiffenerType_Tee = TBar,
+        StiffenerType_Undefined = Undefined,
+        Tslot = 11,
+        Unknown = Undefined,
+        UserDefined = 12,
+        StiffenerType_UserDefined = UserDefined
     }
     
     public enum EnumCSRHFatLoadCases
@@ -96,7 +120,10 @@ namespace GALDALOR.Nauticus.Hull.Model
         Survival_SD_BWExchange = 16,
         Survival_Harbour_S = 17,
         Survival_Flooding_S = 18,
-        Survival_Testing_S = 19
+        Survival_Testing_S = 19,
+        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
+        Harbour = Harbour_S,
+        Baseline = 0
     }
 
     /// <summary>
@@ -155,7 +182,9 @@ namespace GALDALOR.Nauticus.Hull.Model
         BowImpact_I = 10,
         BottomSlamming_I = 9,
         WetDeckSlamming_I = 11,
-        PitchSlamming_I = 12
+        PitchSlamming_I = 12,
+        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
+        Baseline = 0
     }
 
     public enum RUNAVLoadScenarioEnum
@@ -229,7 +258,13 @@ namespace GALDALOR.Nauticus.Hull.Model
         Adjacent = 2,
         Combined = 3,
         CombinedCurRed = 4,
-        CombinedAdjRed = 5
+        CombinedAdjRed = 5,
+        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
+        PrPress_Additional = Combined,
+        PrPress_AdditionalSem1 = CombinedCurRed,
+        PrPress_AdditionalSem2 = CombinedAdjRed,
+        PrPress_Adjacent = Adjacent,
+        PrPress_Current = Current
     }
 
     public enum WeldingType

@@ -1,3 +1,4 @@
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using GALDALOR.Commons.Plugin.Commands;
@@ -24,7 +25,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// A new curve starts with the Default spline type. The other enum fields start at their
         /// type's default value.
         /// </summary>
-        private EnumSplineType splineType = EnumSplineType.Default;
+        private EnumSplineType splineType = EnumSplineType.Cubic;
         private EnumSideCode sideCode;
         private bool sortProjectionPoints;
         private CurvePointConceptViewModel selectedProjectionPoint;

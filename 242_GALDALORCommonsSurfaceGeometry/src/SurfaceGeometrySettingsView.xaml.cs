@@ -255,7 +255,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
         }
 
-        private void CmbDefaultSettings_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void CmbDefaultSettings_OnSelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             try
             {

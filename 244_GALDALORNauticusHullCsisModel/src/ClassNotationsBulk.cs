@@ -16,7 +16,9 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
                 "Bulk Carrier BC-C",
                 "Bulk Carrier BC-B",
                 "Bulk Carrier BC-A",
-                "Bulk Carrier BC-B*"
+                "Bulk Carrier BC-B*",
+                "BC-B-H Grab",
+                "IBS Grab"
         };
 
         static Type EnumType

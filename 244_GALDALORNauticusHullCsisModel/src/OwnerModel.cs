@@ -302,6 +302,8 @@ public enum AttrShip
     /// Largest int value, so it can never clash with a real attribute id.
     /// </summary>
     UNDEFINED = int.MaxValue,
+    // Lpp, as the ship data plugin (226) names it
+    aLpp = IDAD_SHIP_LBP
 }
 
 /// <summary>
@@ -578,6 +580,9 @@ public enum EnumClassNotationsBulk
     BULKCARRIER_BC_B = 12,
     BULKCARRIER_BC_A = 13,
     BULKCARRIER_BC_BE = 14,
+    // grab notations the ship data plugin (226) lists, numbered on
+    BC_B_H_Grab = 15,
+    IBS_Grab = 16
 }
 
 /// <summary>

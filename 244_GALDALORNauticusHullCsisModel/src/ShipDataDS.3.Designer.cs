@@ -8,11 +8,17 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
     public partial class ShipDataDS : global::System.Data.DataSet {
         public enum EBracketType { NOBRACKET, TRIANGULAR, CIRCULAR, BRACKETTYPENONE = NOBRACKET, RADIUSBRACKET = 3, SOFTBRACKET = 4 }
 
-        public enum EHeelType { CONVENTIONAL, SOFTHEEL, TIGHTCOLLAR, RETURNEDHEEL, HARDHEEL }
+        public enum EHeelType { CONVENTIONAL, SOFTHEEL, TIGHTCOLLAR, RETURNEDHEEL, HARDHEEL,
+            // the heel names of the ship data plugin: a straight (slanted) heel is code 0, a round (holed) one code 1
+            Slanted = CONVENTIONAL, Round = SOFTHEEL, Unknown,
+            // the heel of the rule calculation: straight (code 0), or with a collar plate (a tight collar)
+            Straight = CONVENTIONAL, CollarPlate = TIGHTCOLLAR }
 
         public enum EToeType { NONE, SOFTTOE, SCALLOP }
 
-        public enum ESuppStiffener { NOWEBSTIFF, SUPPWEBSTIFFAFT, SUPPWEBSTIFFFWD, TRIBRACKETAFT, TRIBRACKETFWD, NONE = NOWEBSTIFF }
+        public enum ESuppStiffener { NOWEBSTIFF, SUPPWEBSTIFFAFT, SUPPWEBSTIFFFWD, TRIBRACKETAFT, TRIBRACKETFWD, NONE = NOWEBSTIFF,
+            // the names of the ship data plugin
+            Unknown = NOWEBSTIFF, WebStiffAft = SUPPWEBSTIFFAFT, WebStiffFwd = SUPPWEBSTIFFFWD, TriBracketAft = TRIBRACKETAFT, TriBracketFwd = TRIBRACKETFWD }
 
         public enum EWeldedTo { Undefined, STIFF_FLANGE, STIFF_WEB }
 

@@ -95,6 +95,18 @@ namespace GALDALOR.Commons.SurfaceConcepts
             }
         }
 
+        /// <summary>
+        /// The deleted surface leaves the combination; with no surface left the combined surface
+        /// is unused and is deleted, otherwise it is rebuilt from the rest.
+        /// </summary>
+        internal override void OnDeletingReferencedSurface(SurfaceConceptBase surfaceToDelete, List<SurfaceConceptBase> combinedTargetsOfSurfaceToDelete, bool keepShape, out bool deleteParent, out bool updateTargets)
+        {
+            var removed = Surfaces.Where(s => s.Surface.HasValue && s.Surface.Value == surfaceToDelete).ToList();
+            removed.ForEach(s => Surfaces.Remove(s));
+            deleteParent = Surfaces.Count == 0;
+            updateTargets = removed.Count > 0 && !deleteParent;
+        }
+
         internal override IEnumerable<ISortableObject> GetSources()
         {
             return Surfaces.Where(s => s.Surface.HasValue).Select(s => s.Surface.Value).ToList();
@@ -168,14 +180,14 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 return;
             }
             if (Surfaces.Count > 0 && Surfaces.Any(s => s.Surface.Value.FunctionType != Surfaces[0].Surface.Value.FunctionType))
-                surfaceConcept.FunctionType = EnumSurfaceFunctionType.Unspecified;
+                surfaceConcept.FunctionType = EnumSurfaceFunctionType.UNDEFINED;
             else if (Surfaces.Count > 0)
             {
                 if (surfaceConcept.FunctionType != Surfaces[0].Surface.Value.FunctionType)
                     surfaceConcept.FunctionType = Surfaces[0].Surface.Value.FunctionType;
             }
             if (Surfaces.Count > 0 && Surfaces.Any(s => s.Surface.Value.FunctionTypeLevel2 != Surfaces[0].Surface.Value.FunctionTypeLevel2))
-                surfaceConcept.FunctionTypeLevel2 = EnumSurfaceFunctionTypeLevel2.Unspecified;
+                surfaceConcept.FunctionTypeLevel2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED;
             else if (Surfaces.Count > 0)
             {
                 if (surfaceConcept.FunctionTypeLevel2 != Surfaces[0].Surface.Value.FunctionTypeLevel2)

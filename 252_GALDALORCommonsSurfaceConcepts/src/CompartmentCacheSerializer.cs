@@ -14,14 +14,14 @@ namespace GALDALOR.Commons.SurfaceConcepts
     /// </summary>
     public class CompartmentCacheSerializer
     {
-        public List<Intersection2D> Intersection2DList { get; set; }
+        public List<SurfaceGeometry.Model.Intersection2D.Intersection2D> Intersection2DList { get; set; }
         public GeometryPart GeometryPart { get; set; }
 
         /// <summary>
         /// A null stream writes nothing. The stream is always flushed and closed, even when
         /// serialization fails, so the caller must not use it afterwards.
         /// </summary>
-        public static void SerializeJson(Stream stream, GeometryPartConceptModel geomPartConcept, List<Intersection2D> intersection2DList)
+        public static void SerializeJson(Stream stream, GeometryPartConceptModel geomPartConcept, List<SurfaceGeometry.Model.Intersection2D.Intersection2D> intersection2DList)
         {
             if (stream == null)
                 return;
@@ -146,7 +146,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             public string Name { get; set; }
             public List<CompartmentJson> Compartments { get; set; }
             public BoundingBoxJson BoundingBox { get; set; }
-            public List<Intersection2D> Intersections { get; set; }
+            public List<SurfaceGeometry.Model.Intersection2D.Intersection2D> Intersections { get; set; }
         }
 
         public class CompartmentJson

@@ -4,7 +4,6 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 using OBBEBEX.One.Geometry;
 using System.Collections.Generic;
-using Attributes = GALDALOR.Commons.Plugin.Service.Model.Attributes;
 
 namespace GALDALOR.Commons.SurfaceConcepts
 {
@@ -43,13 +42,13 @@ namespace GALDALOR.Commons.SurfaceConcepts
             expression = null;
             switch (coordinate)
             {
-                case EnumCoordinate.XCoordinate:
+                case EnumCoordinate.X:
                     expression = ParentPoint?.X.Expression;
                     break;
-                case EnumCoordinate.YCoordinate:
+                case EnumCoordinate.Y:
                     expression = ParentPoint?.Y.Expression;
                     break;
-                case EnumCoordinate.ZCoordinate:
+                case EnumCoordinate.Z:
                     expression = ParentPoint?.Z.Expression;
                     break;
             }

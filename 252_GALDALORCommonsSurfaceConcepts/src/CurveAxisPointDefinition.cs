@@ -3,13 +3,10 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Utilities;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.LocationReferenceSystem;
 using OBBEBEX.One.Geometry;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using Attributes = GALDALOR.Commons.Plugin.Service.Model.Attributes;
 
 namespace GALDALOR.Commons.SurfaceConcepts
 {    
@@ -55,7 +52,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         public LengthParameter AxisValue
         {
             get => axisValue;
-            set => SetParameter(ref axisValue, value);
+            set => SetParameter(ref axisValue, value, nameof(AxisValue));
         }
 
         public LengthParameter AxisValueFromFrameNumber
@@ -77,18 +74,18 @@ namespace GALDALOR.Commons.SurfaceConcepts
             var parentCurve = this.GetParentCurveOfPoint();
             // The first attempt uses the stored sign. The fallbacks below apply only to XzPlane
             // and switch to Larger.
-            var point = Curve.Value.Curve.Intersect(AxisType, axisAsign, AxisValue.ValueInMeter, parentCurve);
+            var point = Curve.Value.Curve.Intersect(AxisType, axisAsign, AxisValue.ValueInMeter, parentCurve, true);
 
-            if (point == null && AxisType == EnumIntersectPlane.XzPlane)
+            if (point == null && AxisType == EnumIntersectPlane.X)
             {
-                point = Curve.Value.Curve.Intersect(AxisType, EnumIntersectAsign.Larger, AxisValue.ValueInMeter, parentCurve);
+                point = Curve.Value.Curve.Intersect(AxisType, EnumIntersectAsign.GreaterThan, AxisValue.ValueInMeter, parentCurve, true);
             }
 
             // Last resort: same Larger search, but at the frame-number value, which is skipped
             // when it is null.
-            if (point == null && AxisType == EnumIntersectPlane.XzPlane && AxisValueFromFrameNumber != null)
+            if (point == null && AxisType == EnumIntersectPlane.X && AxisValueFromFrameNumber != null)
             {
-                point = Curve.Value.Curve.Intersect(AxisType, EnumIntersectAsign.Larger, AxisValueFromFrameNumber.ValueInMeter, parentCurve);
+                point = Curve.Value.Curve.Intersect(AxisType, EnumIntersectAsign.GreaterThan, AxisValueFromFrameNumber.ValueInMeter, parentCurve, true);
             }
 
             point?.AddIntersectionCurve(Curve.Value.Curve);
@@ -102,7 +99,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
             // An axis coordinate is exact only when the sign is Equal. Larger or smaller
             // constraints give no fixed expression.
-            if (axisType.ToEnumCoordinate() == coordinate && axisAsign == EnumIntersectAsign.Equal)
+            if (axisType.ToEnumCoordinate() == coordinate && axisAsign == EnumIntersectAsign.Eqal)
             {
                 expression = axisValue.Expression;
                 return true;
@@ -115,10 +112,10 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             // Text has the form curve/axis, sign, value in meters. When there is no axis value or
             // the plane is NoPlane, only the curve name is shown.
-            if ((AxisValue != null) && AxisType != EnumIntersectPlane.NoPlane)
+            if ((AxisValue != null) && AxisType != EnumIntersectPlane.Undefined)
             {
                 return
-                    $"{(Curve.HasValue ? Curve.Value.ScriptableName : string.Empty)}/{AxisType}{axisAsign.EnumIntersectionAsignToString()}{AxisValue.ValueInMeter}";
+                    $"{(Curve.HasValue ? Curve.Value.ScriptableName : string.Empty)}/{AxisType}{IntersectHelper.EnumIntersectionAsignToString(axisAsign)}{AxisValue.ValueInMeter}";
             }
 
             //No valid definition found - name of curve only

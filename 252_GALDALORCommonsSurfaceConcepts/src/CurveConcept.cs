@@ -9,19 +9,13 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Scripting;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Rendering;
-using GALDALOR.Commons.Plugin.Service.Scripting;
 using GALDALOR.Commons.Plugin.Service.UndoRedo;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
-using GALDALOR.Commons.SurfaceConcepts.Graphics;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts.Surfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Nauticus.Commons.Extensions;
-using GALDALOR.Nauticus.Commons.GeometryCore;
-using GALDALOR.Commons.SurfaceConcepts.Calculations;
 using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Commons.SurfaceConcepts
@@ -69,7 +63,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         private EnumSideCode _sideCode;
         private EnumProjection _sideTangentAxis;
         private LengthParameter _sideTangentValue;
-        private EnumSplineType _splineType = EnumSplineType.Spline2;
+        private EnumSplineType _splineType = EnumSplineType.Cubic;
         private Curve _curve;
         private const int ggIgnore = 1;
         private const int ggSpline = 2;
@@ -292,8 +286,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 // Intersection results come in already ordered in 3D, so projection and
                 // curve-plane restrictions are switched off and sorting is disabled, which keeps
                 // the computed point order.
-                Curve.ProjectionPlane = EnumProjection.All;
-                Curve.CurvePlane = EnumProjection.All;
+                Curve.ProjectionPlane = EnumProjection.XYZ;
+                Curve.CurvePlane = EnumProjection.XYZ;
                 Curve.DoSortCurvePoints = false;
 
                 var surfaces = IntersectionSurfaces.Select(sur => sur.Value.Surface).ToList();
@@ -309,7 +303,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 else if (_intersectionPlane.Value == null && _intersectionAxisValue != null)
                     polane = new PlaneObject
                                  {
-                                     PlaneType = EnumPlaneType.PlaneAxis,
+                                     PlaneType = EnumPlaneType.IntersectAxis,
                                      Value = IntersectionAxisValue.ValueInMeter,
                                      Axis = _intersectionAxis
                                  };
@@ -324,7 +318,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     var nearestAxis = NearestAxis;
                     double nearestAxisValue = NearestAxisValue?.ValueInMeter ?? 0;
 
-                    if (_nearestAxis == EnumIntersectPlane.NoAxis)
+                    if (_nearestAxis == EnumIntersectPlane.Undefined)
                     {
                         // With no nearest axis given, one is derived from the start-to-end vector:
                         // its largest component picks the axis, and the value is the midpoint
@@ -336,9 +330,9 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         nearestAxisValue = IntersectionStartPoint.Value.GetCoordinate(coordinate) + endpoint.GetComponent(coordinate) / 2;
                     }
 
-                    intCurve.IntersectPlaneSurfaces(
+                    IntersectHelper.IntersectPlaneSurfaces(intCurve,
                         polane, nearestAxis, nearestAxisValue,
-                        EnumIntersectPlane.NoAxis, 0, surfaces);
+                        EnumIntersectPlane.Undefined, 0, surfaces, EnumSortCriterion.Undefined, null, null, 16);
 
                     // Check if we did not get any points while the intersection curve is short
                     if (!intCurve.Segments.Any())
@@ -378,17 +372,17 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
                     // This branch writes into _curve directly. The Curve getter has already
                     // created it earlier in this method, so it is not null here.
-                    _curve.IntersectPlaneSurfaces(polane, _nearestAxis, nearestAxisValue,
-                                                     EnumIntersectPlane.NoAxis, 0, surfaces, EnumSortCriterion.None, startPlane, stopPlane);
+                    IntersectHelper.IntersectPlaneSurfaces(_curve, polane, _nearestAxis, nearestAxisValue,
+                                                     EnumIntersectPlane.Undefined, 0, surfaces, EnumSortCriterion.Undefined, startPlane, stopPlane, 16);
                 }
             }
-            else if (IntersectionAxis != EnumIntersectPlane.NoAxis && IntersectionAxis2 != EnumIntersectPlane.NoAxis)
+            else if (IntersectionAxis != EnumIntersectPlane.Undefined && IntersectionAxis2 != EnumIntersectPlane.Undefined)
             {
                 // Intersect with two planes
 
-                var pl1 = new PlaneObject { PlaneType = EnumPlaneType.PlaneAxis, Value = IntersectionAxisValue.ValueInMeter, Axis = _intersectionAxis };
+                var pl1 = new PlaneObject { PlaneType = EnumPlaneType.IntersectAxis, Value = IntersectionAxisValue.ValueInMeter, Axis = _intersectionAxis };
                 pl1.Prepare();
-                var pl2 = new PlaneObject { PlaneType = EnumPlaneType.PlaneAxis, Value = IntersectionAxisValue2.ValueInMeter, Axis = _intersectionAxis2 };
+                var pl2 = new PlaneObject { PlaneType = EnumPlaneType.IntersectAxis, Value = IntersectionAxisValue2.ValueInMeter, Axis = _intersectionAxis2 };
 
 
                 // Start and stop planes are kept only if they fall within the first plane's
@@ -397,9 +391,9 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 FindStartAndStopPlanes(pl1.BoundingBox, out PlaneObject startPlane, out PlaneObject stopPlane);
 
                 Curve.DoSortCurvePoints = false;
-                Curve.ProjectionPlane = EnumProjection.All;
-                Curve.CurvePlane = EnumProjection.All;
-                pl1.IntersectPlane(Curve, pl2, startPlane, stopPlane);
+                Curve.ProjectionPlane = EnumProjection.XYZ;
+                Curve.CurvePlane = EnumProjection.XYZ;
+                pl1.IntersectPlane(Curve, pl2, startPlane, stopPlane, 16);
 
             }
             else
@@ -471,10 +465,10 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // The value must be below the maximum by less than Tolerance.Snap and above the
             // minimum by more than Tolerance.Snap, so a value sitting right on the lower bound is
             // rejected.
-            if (IntersectionStartAxis != EnumIntersectPlane.NoAxis && IntersectionStartAxisValue.ValueInMeter - maxPos < Tolerance.Snap && IntersectionStartAxisValue.ValueInMeter - minPos > Tolerance.Snap)
+            if (IntersectionStartAxis != EnumIntersectPlane.Undefined && IntersectionStartAxisValue.ValueInMeter - maxPos < Tolerance.Snap && IntersectionStartAxisValue.ValueInMeter - minPos > Tolerance.Snap)
                 startPlane = GetIntersectionStartPlane();
 
-            if (IntersectionStopAxis != EnumIntersectPlane.NoAxis && IntersectionStopAxisValue.ValueInMeter - maxPos < Tolerance.Snap && IntersectionStopAxisValue.ValueInMeter - minPos > Tolerance.Snap)
+            if (IntersectionStopAxis != EnumIntersectPlane.Undefined && IntersectionStopAxisValue.ValueInMeter - maxPos < Tolerance.Snap && IntersectionStopAxisValue.ValueInMeter - minPos > Tolerance.Snap)
                 stopPlane = GetIntersectionStopPlane();
         }
 
@@ -482,7 +476,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             PlaneObject stopPlane = null;
             if (IntersectionStopAxisValue != null)
-                stopPlane = new PlaneObject { PlaneType = EnumPlaneType.PlaneAxis, Value = IntersectionStopAxisValue.ValueInMeter, Axis = _intersectionStopAxis };
+                stopPlane = new PlaneObject { PlaneType = EnumPlaneType.IntersectAxis, Value = IntersectionStopAxisValue.ValueInMeter, Axis = _intersectionStopAxis };
             return stopPlane;
         }
 
@@ -490,26 +484,26 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             PlaneObject startPlane = null;
             if (IntersectionStartAxisValue != null)
-                startPlane = new PlaneObject { PlaneType = EnumPlaneType.PlaneAxis, Value = IntersectionStartAxisValue.ValueInMeter, Axis = _intersectionStartAxis };
+                startPlane = new PlaneObject { PlaneType = EnumPlaneType.IntersectAxis, Value = IntersectionStartAxisValue.ValueInMeter, Axis = _intersectionStartAxis };
             return startPlane;
         }
 
         public ProjectionPointConcept CreateProjectionPointConcept()
         {
-            var pp = CreateChild<ProjectionPointConcept>(ScriptableName + "_PP" + ProjectionPlanePoints.Count);
+            var pp = CreateChild<ProjectionPointConcept>(ScriptableName + "_PP" + ProjectionPlanePoints.Count, "Geometry");
             AddChildPoint(-1, pp);
             return pp;
         }
 
         public CurvePointConcept CreateCurvePointConcept()
         {
-            var cp = CreateChild<CurvePointConcept>(ScriptableName + "_CP" + CurvePlanePoints.Count);
+            var cp = CreateChild<CurvePointConcept>(ScriptableName + "_CP" + CurvePlanePoints.Count, "Geometry");
             AddChildPoint(-1, cp);
             return cp;
         }
         public CurvePointConcept CreateCurvePointConcept(double x, double y, double z)
         {
-            var cp = CreateChild<CurvePointConcept>(ScriptableName + "_CP" + CurvePlanePoints.Count);
+            var cp = CreateChild<CurvePointConcept>(ScriptableName + "_CP" + CurvePlanePoints.Count, "Geometry");
             cp.SetPoint(x, y, z);
             AddChildPoint(-1, cp);
             return cp;
@@ -517,14 +511,14 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
         public virtual void CreateCurvePointConcept(CurvePoint curvePoint)
         {
-            var cp = CreateChild<CurvePointConcept>(ScriptableName + "_CP" + CurvePlanePoints.Count);
+            var cp = CreateChild<CurvePointConcept>(ScriptableName + "_CP" + CurvePlanePoints.Count, "Geometry");
             cp.SetPoint(curvePoint);
             AddChildPoint(-1, cp);
         }
 
         public CurvePointConcept CreateCurvePointConcept(int index, double x, double y, double z)
         {
-            var cp = CreateChild<CurvePointConcept>(ScriptableName + "_CP" + CurvePlanePoints.Count);
+            var cp = CreateChild<CurvePointConcept>(ScriptableName + "_CP" + CurvePlanePoints.Count, "Geometry");
             cp.SetPoint(x, y, z);
             AddChildPoint(index, cp);
             return cp;
@@ -563,7 +557,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
         public IBrowserNode GetBrowserNode()
         {
-            var part = GetAncestor<GeometryPartConcept>(false);
+            var part = this.GetAncestor<GeometryPartConcept>(false);
 
             var node = new BrowserNode
             {
@@ -726,7 +720,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// </summary>
         public bool UpdatePointCoordinates(CurvePoint cp)
         {
-            if (ProjectionPlane != EnumProjection.NoProjection)
+            if (ProjectionPlane != EnumProjection.Undefined)
             {
                 if (ProjectionPlanePoints.Any() ||
                     GeneralLocationPlane.HasValue || GeneralLocationPlaneInline != null)
@@ -827,8 +821,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 return 0;
 
             if (
-                SortCriterion == EnumSortCriterion.KeepOrder
-                || SortCriterion == EnumSortCriterion.KeepOrderReverse)
+                SortCriterion == EnumSortCriterion.BestFit
+                || SortCriterion == EnumSortCriterion.BestFitKeepEnds)
             {
                 // With KeepOrder sorting the position comes from the list order, not geometric
                 // proximity, so the insertion point is fixed at the last index.
@@ -979,9 +973,9 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 ppConcept.SetPoint(pp.X, pp.Y, pp.Z);
                 ppConcept.AngleInCode = pp.AngleInCode;
                 ppConcept.AngleOutCode = pp.AngleOutCode;
-                if (pp.AngleInCode == EnumAngleCode.SetAngle)
+                if (pp.AngleInCode == EnumAngleCode.Fixed)
                     ppConcept.AngleIn = new LengthParameter(pp.AngleIn);
-                if (pp.AngleOutCode == EnumAngleCode.SetAngle)
+                if (pp.AngleOutCode == EnumAngleCode.Fixed)
                     ppConcept.AngleOut = new LengthParameter(pp.AngleOut);
                 // A round radius is stored only when it is positive; zero or a negative value
                 // leaves the concept's radius unset.
@@ -1024,10 +1018,10 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // Mirroring about the centreline reverses the order of transverse or longitudinal
             // KeepOrder curves, so such copies sort by absolute value instead. Other
             // transformations map the criterion through transInfo.
-            if (transInfo != null && originalCurve.SortCriterion == EnumSortCriterion.KeepOrder
+            if (transInfo != null && originalCurve.SortCriterion == EnumSortCriterion.BestFit
                 && transInfo.IsReflectionAboutCentreLine()
-                && (originalCurve.CurvePlane == EnumProjection.Transverse || originalCurve.CurvePlane == EnumProjection.Longitudinal))
-                SortCriterion = EnumSortCriterion.KeepOrderAbs;
+                && (originalCurve.CurvePlane == EnumProjection.X || originalCurve.CurvePlane == EnumProjection.Y))
+                SortCriterion = EnumSortCriterion.BestFitDecreasingY;
             else if (transInfo != null)
                 SortCriterion = transInfo.TransformSortCriterion(originalCurve.SortCriterion);
             else
@@ -1209,10 +1203,10 @@ namespace GALDALOR.Commons.SurfaceConcepts
             using (new InitializationScope(false))
             {
                 curve = geometryPartConceptModel.CreateCurveConcept(name);
-                curve.CurvePlane = EnumProjection.All;
-                curve.ProjectionPlane = EnumProjection.All;
+                curve.CurvePlane = EnumProjection.XYZ;
+                curve.ProjectionPlane = EnumProjection.XYZ;
                 curve.DoSortCurvePoints = new BoolParameter(false);
-                curve.SideCode = EnumSideCode.Sides;
+                curve.SideCode = EnumSideCode.Undefined;
 
                 if (points != null)
                 {
@@ -1242,7 +1236,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // A spline segment leaves the previous point's out-direction free, so the spline
             // continues smoothly into the new point.
             if (_lastggCurveType == sggSpline && CurvePlanePoints.Count > 0)
-                CurvePlanePoints.Last().AngleOutCode = EnumAngleCode.NoAngle;
+                CurvePlanePoints.Last().AngleOutCode = EnumAngleCode.Slave;
 
             var cp = CreateCurvePointConcept();
             var cpref = new PointReferencePointDefinition();
@@ -1251,8 +1245,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
             // A point reached by a spline gets a free in-direction; after a straight segment, its
             // direction comes from a vector.
-            cp.AngleInCode = _lastggCurveType == sggSpline ? EnumAngleCode.NoAngle : EnumAngleCode.Vector;
-            cp.AngleOutCode = EnumAngleCode.Vector;
+            cp.AngleInCode = _lastggCurveType == sggSpline ? EnumAngleCode.Slave : EnumAngleCode.Free;
+            cp.AngleOutCode = EnumAngleCode.Free;
 
             // Once startDeriv has been set, it is applied to every point added afterwards, not
             // only the first one.
@@ -1281,11 +1275,11 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             var cp = GetCurvePointConcept(index - 1);
             if (cp != null)
-                cp.AngleOutCode = ggCurveType == sggSpline ? EnumAngleCode.NoAngle : EnumAngleCode.Vector;
+                cp.AngleOutCode = ggCurveType == sggSpline ? EnumAngleCode.Slave : EnumAngleCode.Free;
 
             cp = GetCurvePointConcept(index);
             if (cp != null)
-                cp.AngleInCode = ggCurveType == sggSpline ? EnumAngleCode.NoAngle : EnumAngleCode.Vector;
+                cp.AngleInCode = ggCurveType == sggSpline ? EnumAngleCode.Slave : EnumAngleCode.Free;
         }
 
         [ScriptingVisible]

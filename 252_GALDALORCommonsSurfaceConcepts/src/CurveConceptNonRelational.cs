@@ -64,8 +64,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
             // Projection and curve plane are set before points are added, so the points go into a
             // full 3D curve.
-            Curve.ProjectionPlane = EnumProjection.eXYZ;
-            Curve.CurvePlane = EnumProjection.eXYZ;
+            Curve.ProjectionPlane = EnumProjection.XYZ;
+            Curve.CurvePlane = EnumProjection.XYZ;
 
             AddCurvePoints();
 

@@ -53,7 +53,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 
             // The name is ScriptableName plus "CP" plus the count before the add, so the points
             // come out as ...CP0, ...CP1 and so on; uniqueness is not checked.
-            curvePointConcept.SetNameDoNotCheckUniquness(ScriptableName + "CP" + CurvePoints.Count.ToString());
+            curvePointConcept.ScriptableName = ScriptableName + "CP" + CurvePoints.Count.ToString();
 
             CurvePoints.Add(curvePointConcept);
 
@@ -73,8 +73,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
             SetProperties();
 
-            Curve.ProjectionPlane = EnumProjection.eXYZ;
-            Curve.CurvePlane = EnumProjection.eXYZ;
+            Curve.ProjectionPlane = EnumProjection.XYZ;
+            Curve.CurvePlane = EnumProjection.XYZ;
 
             // Every point concept must be built before AddCurvePoints, which compares the built
             // positions of neighbours.

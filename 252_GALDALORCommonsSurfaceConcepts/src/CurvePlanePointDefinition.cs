@@ -44,7 +44,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             var parentCurve = this.GetParentCurveOfPoint();
             // Only an exact (Equal) crossing is sought. The parent curve is passed along,
             // presumably to choose among several hits.
-            var intersectionPoint = Curve.Value.Curve.IntersectGeneralPlane(Curve.Value.Curve.Segments, EnumIntersectAsign.Equal, Plane.Value.PlaneObject, parentCurve);
+            var intersectionPoint = Curve.Value.Curve.IntersectGeneralPlane(Curve.Value.Curve.Segments, EnumIntersectAsign.Eqal, Plane.Value.PlaneObject, parentCurve, true);
 
             // A null result is passed through, and the intersection curve is added only to a real
             // point.

@@ -1,7 +1,6 @@
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Interfaces.SpatialHierarchy;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 

@@ -155,7 +155,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 return;
 
             // Transform rotated axes
-            var typeOfCurve = EnumEllipseType.EllipseTypeNone;
+            var typeOfCurve = EnumEllipseType.Undefined;
             // Only a point whose parent is a curve supplies a curve plane; otherwise the angles
             // are transformed as EllipseTypeNone.
             if ((originalPoint.GetParent() as CurveConcept) is CurveConcept parentCurve)
@@ -193,18 +193,18 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
             // An angle is read only under AngleInFree, and both directions check DirectionIn;
             // under other codes the old parameter or vector is kept.
-            if (curvePoint.AngleInCode == EnumAngleCode.AngleInFree)
+            if (curvePoint.AngleInCode == EnumAngleCode.Fixed)
                 AngleIn = new LengthParameter(curvePoint.AngleIn);
 
-            if (curvePoint.AngleOutCode == EnumAngleCode.AngleInFree)
+            if (curvePoint.AngleOutCode == EnumAngleCode.Fixed)
                 AngleOut = new LengthParameter(curvePoint.AngleOut);
 
             // Copied component by component into a new vector so that this concept keeps its own
             // instance.
-            if (curvePoint.AngleInCode == EnumAngleCode.DirectionIn)
+            if (curvePoint.AngleInCode == EnumAngleCode.VectorGiven)
                 DirectionIn = new Vector3DS(curvePoint.DirectionIn.X, curvePoint.DirectionIn.Y, curvePoint.DirectionIn.Z);
 
-            if (curvePoint.AngleOutCode == EnumAngleCode.DirectionIn)
+            if (curvePoint.AngleOutCode == EnumAngleCode.VectorGiven)
                 DirectionOut = new Vector3DS(curvePoint.DirectionOut.X, curvePoint.DirectionOut.Y, curvePoint.DirectionOut.Z);
 
             // Zero or a negative radius counts as no rounding and leaves RoundRadius as it was.

@@ -1,16 +1,11 @@
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Service.ScriptingClient;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.LocationReferenceSystem;
-using GALDALOR.Commons.SurfaceGeometry.LocationReferenceSystem.Extensions;
 using OBBEBEX.One.Geometry;
 using SurfaceGeometryConcepts;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using Attributes = GALDALOR.Commons.Plugin.Service.Model.Attributes;
-using GALDALOR.Commons.Plugin.Service.Expression.SubclassResolve;
 using GALDALOR.Commons.Plugin.Service.Model;
 
 namespace GALDALOR.Commons.SurfaceConcepts

@@ -6,7 +6,6 @@ using OBBEBEX.One.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using Attributes = GALDALOR.Commons.Plugin.Service.Model.Attributes;
 
 namespace GALDALOR.Commons.SurfaceConcepts
 {

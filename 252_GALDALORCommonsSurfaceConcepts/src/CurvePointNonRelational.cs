@@ -78,9 +78,9 @@ namespace GALDALOR.Commons.SurfaceConcepts
             {
                 // Each coordinate is transformed against the plane normal to its own axis: X
                 // against YZ, Y against XZ, Z against XY.
-                X = transInfo.TransformCoordinate(otherPoint.X, EnumIntersectPlane.IntersectPlaneYZ);
-                Y = transInfo.TransformCoordinate(otherPoint.Y, EnumIntersectPlane.IntersectPlaneXZ);
-                Z = transInfo.TransformCoordinate(otherPoint.Z, EnumIntersectPlane.IntersectPlaneXY);
+                X = transInfo.TransformCoordinate(otherPoint.X, EnumIntersectPlane.X);
+                Y = transInfo.TransformCoordinate(otherPoint.Y, EnumIntersectPlane.Y);
+                Z = transInfo.TransformCoordinate(otherPoint.Z, EnumIntersectPlane.Z);
 
                 // Directions are transformed whatever the codes say; BuildGeometry drops any that
                 // the codes do not ask for.

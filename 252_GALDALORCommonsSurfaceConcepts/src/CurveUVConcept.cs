@@ -118,7 +118,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // The curve type is set only after creation.
             if (Is3D)
             {
-                CurveUV.CurveType = EnumUVCurveType.e3D;
+                CurveUV.CurveType = EnumUVCurveType.Is3D;
             }
         }
 

@@ -130,7 +130,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
             // The limit is built inside an initialization scope with automatic defaults turned
             // off, so only the properties set here are assigned.
-            using (new InitializationScope(suppressUpdates: false, automaticSetDefault: false))
+            using (new InitializationScope(false, false))
             {
                 newLimit = new GeneralPanelLimit()
                 {
@@ -195,9 +195,9 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     AddSurfaceLimit(limit.Surface.Value, limit.Restriction, limit.RestrictionPlane);
                     // Z-plane limits are not mirrored, because mirroring about the centre line
                     // leaves the Z coordinate unchanged.
-                    if (shouldCreateTempStarboardLimits && limit.RestrictionPlane != EnumIntersectPlane.ZPlane)
+                    if (shouldCreateTempStarboardLimits && limit.RestrictionPlane != EnumIntersectPlane.Z)
                     {
-                        if (limit.Surface.Value.Surface.IsAtPortSide(isRecursive: false))
+                        if (limit.Surface.Value.Surface.IsAtPortSide(allowSomeFacesInCentreLine: false))
                         {
                             // The mirrored copy is added as an extra limit on the surface only and
                             // is never stored in OppositeLimits, so it is not serialized or copied
@@ -232,7 +232,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             {
                 // A single limiting surface that is not fully on the port side turns the mirrored
                 // limits off for all limits.
-                if (!surface.Surface.IsAtPortSide(isRecursive: false))
+                if (!surface.Surface.IsAtPortSide(allowSomeFacesInCentreLine: false))
                 {
                     return false;
                 }

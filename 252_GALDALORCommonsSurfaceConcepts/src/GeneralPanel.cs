@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlowLibrary;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
@@ -153,7 +152,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		}
 
 		[XmlIgnore]
-		public bool IsDummy => UVSegments.All(s => (EnumSurfaceFunctionType)s.FunctionType.Value == EnumSurfaceFunctionType.EnumUnknown);
+		public bool IsDummy => UVSegments.All(s => (EnumSurfaceFunctionType)s.FunctionType.Value == EnumSurfaceFunctionType.DUMMY_PANEL);
 
 		public GeometryPartConceptModel ParentPart => this.GetAncestor<GeometryPartConceptModel>();
 
@@ -249,7 +248,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
 		public PlaneObject GetPlane()
 		{
-			if (LocationPlane == EnumProjection.Two_Point_Definition)
+			if (LocationPlane == EnumProjection.Plane)
 			{
 				return GetProjection()?.GetPlaneObject();
 			}
@@ -265,7 +264,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		/// </summary>
 		public Projection2D GetProjection()
 		{
-			if (LocationPlane == EnumProjection.Two_Point_Definition)
+			if (LocationPlane == EnumProjection.Plane)
 			{
 				var scantlingsPanel = GetAncestorScantlingsPanel();
 				var surface = scantlingsPanel?.GetSurfacesOnPanel().FirstOrDefault() as Surface;
@@ -301,14 +300,14 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		private Vector3D GetPlaneNormal()
 		{
 			// A location plane without a coordinate gives a zero normal.
-			if (LocationPlane == EnumProjection.Two_Point_Definition)
+			if (LocationPlane == EnumProjection.Plane)
 			{
 				return GetPlane().GetNormal();
 			}
 
 			switch (LocationPlane.ToEnumCoordinate())
 			{
-				case EnumCoordinate.None:
+				case EnumCoordinate.Undefined:
 					return new Vector3D();
 				case EnumCoordinate.X:
 					return Vector3D.UnitX;
@@ -323,7 +322,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		
 		public PointConcept NewReferencePoint()
 		{
-			var point = CreateChild<PointConcept>(ScriptableName + "_ReferencePoint" + PointReferences.Count.ToString());
+			var point = CreateChild<PointConcept>(ScriptableName + "_ReferencePoint" + PointReferences.Count.ToString(), "Geometry");
 			PointReferences.Add(point);
 			return point;
 		}
@@ -331,14 +330,14 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		private UVNode CreateUVNode(string scriptableNamePrefix = null)
 		{
 			scriptableNamePrefix = scriptableNamePrefix ?? ScriptableName;
-			var node = CreateChild<UVNode>(scriptableNamePrefix + "Node" + UVNodes.Count.ToString());
-			node.Validity = EnumValidation.Inprogress;
+			var node = CreateChild<UVNode>(scriptableNamePrefix + "Node" + UVNodes.Count.ToString(), "Geometry");
+			node.Validity = EnumValidation.UnderConstruction;
 			return node;
 		}
 
 		public UVSegment CreateUVSegment()
 		{
-			return CreateChild<UVSegment>(ScriptableName + "_Segment" + UVSegments.Count.ToString());
+			return CreateChild<UVSegment>(ScriptableName + "_Segment" + UVSegments.Count.ToString(), "Geometry");
 		}
 
 		public UVNode NewNode(bool addToAll, out UVSegment segment, string scriptableNamePrefix = null)
@@ -367,7 +366,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 					// collection-change events raised by AddSegment and UVNodes.Add do not start a
 					// geometry build. The build can only follow once the node is marked Ok and
 					// segments equal nodes minus one.
-					newNode.Validity = EnumValidation.Ok;
+					newNode.Validity = EnumValidation.Valid;
 					// Every panel on a surface must keep the same number of nodes. Siblings are
 					// therefore given a node too, with addToAll false so they do not recurse back.
 					if (addToAll && this.NodeSurface != null)
@@ -592,17 +591,17 @@ namespace GALDALOR.Commons.SurfaceConcepts
 					if (index == UVNodes.Count && UVNodes.Count > 0)
 					{
 						var nextNode = UVNodes.Last();
-						if (nextNode.CoordinateTypeU == EnumCoordinateType.Distance_To_End)
+						if (nextNode.CoordinateTypeU == EnumCoordinateType.FromNext)
 						{
-							nextNode.CoordinateTypeU = EnumCoordinateType.Distance_from_origin;
+							nextNode.CoordinateTypeU = EnumCoordinateType.Global;
 							// The node keeps its current position but becomes absolute, because
 							// the end it was measured from has changed.
 							nextNode.UPos.ValueInMeter = nextNode.X;
 						}
 
-						if (nextNode.CoordinateTypeV == EnumCoordinateType.Distance_To_End)
+						if (nextNode.CoordinateTypeV == EnumCoordinateType.FromNext)
 						{
-							nextNode.CoordinateTypeV = EnumCoordinateType.Distance_from_origin;
+							nextNode.CoordinateTypeV = EnumCoordinateType.Global;
 							nextNode.VPos.ValueInMeter = nextNode.Y;
 						}
 					}
@@ -612,15 +611,15 @@ namespace GALDALOR.Commons.SurfaceConcepts
 					if (index == 0 && UVNodes.Count > 0)
 					{
 						var firstNode = UVNodes.First();
-						if (firstNode.CoordinateTypeU == EnumCoordinateType.Distance_From_local_origin)
+						if (firstNode.CoordinateTypeU == EnumCoordinateType.FromPrevious)
 						{
-							firstNode.CoordinateTypeU = EnumCoordinateType.Distance_from_origin;
+							firstNode.CoordinateTypeU = EnumCoordinateType.Global;
 							firstNode.UPos.ValueInMeter = firstNode.X;
 						}
 
-						if (firstNode.CoordinateTypeV == EnumCoordinateType.Distance_From_local_origin)
+						if (firstNode.CoordinateTypeV == EnumCoordinateType.FromPrevious)
 						{
-							firstNode.CoordinateTypeV = EnumCoordinateType.Distance_from_origin;
+							firstNode.CoordinateTypeV = EnumCoordinateType.Global;
 							firstNode.VPos.ValueInMeter = firstNode.Y;
 						}
 					}
@@ -668,7 +667,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
 		private bool AreAllNodesFinished()
 		{
-			return UVNodes.All(n => n.Validity != EnumValidation.Inprogress);
+			return UVNodes.All(n => n.Validity != EnumValidation.UnderConstruction);
 		}
 
 		private bool HaveAllNodesParentPanel()
@@ -1298,7 +1297,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 				
 				CreateUnsafeSuspendInsertNodeUndoAction(index, newNode);
 
-				newNode.Validity = EnumValidation.Ok;
+				newNode.Validity = EnumValidation.Valid;
 				// Siblings receive the same points dictionary with addToAll false. This inserts at
 				// the same index on every panel without recursion.
 				if (addToAll)
@@ -1350,7 +1349,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 					}
 					changed = true;
 				}
-				else if (splitDef != null && splitDef.IsSegmentType(out var snapSegment, out var isForUAxis2) && isForUAxis2 && uvNode.GetReferenceableGeneralPanels().Contains(snapSegment.ParentPanel3D))
+				else if (splitDef != null && splitDef.IsSegmentType(out var snapSegment, out bool isForUAxis2) && isForUAxis2 && uvNode.GetReferenceableGeneralPanels().Contains(snapSegment.ParentPanel3D))
 				{
 					uvNode.SetMostSuitableSnapCoordinate(snapSegment.ParentPanel.NodeSurface);
 					foreach (var node in uvNode.OtherNodes)
@@ -1474,13 +1473,13 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		private void CreateUnsafeSuspendInsertSegmentUndoAction(int index, UVSegment newSegment)
 		{
 			NauticusHullUndoRedoService.AddUndoActionInUnsafeSuspend(new CollectionChangeUndoRedoAction(
-				UVSegments, NotifyCollectionChangedAction.Add, new[] { newSegment }, oldStartingIndex: index));
+				UVSegments, NotifyCollectionChangedAction.Add, new[] { newSegment }, null, index));
 		}
 
 		private void CreateUnsafeSuspendInsertNodeUndoAction(int index, UVNode newNode)
 		{
 			NauticusHullUndoRedoService.AddUndoActionInUnsafeSuspend(new CollectionChangeUndoRedoAction(
-				UVNodes, NotifyCollectionChangedAction.Add, new[] { newNode }, oldStartingIndex: index));
+				UVNodes, NotifyCollectionChangedAction.Add, new[] { newNode }, null, index));
 		}
 
 		private void CreateUnsafeSuspendAdjustSegmentStartNodeUndoAction(UVSegment segment, Reference<UVNode> newStartNode)
@@ -1543,16 +1542,16 @@ namespace GALDALOR.Commons.SurfaceConcepts
 			if (iNode == indexStartIncluding)
 			{
 				// Weird domain. Convert to global coordinates
-				if (node.CoordinateTypeU == EnumCoordinateType.Distance_From_local_origin)
+				if (node.CoordinateTypeU == EnumCoordinateType.FromPrevious)
 				{
-					node.CoordinateTypeU = EnumCoordinateType.Distance_from_origin;
+					node.CoordinateTypeU = EnumCoordinateType.Global;
 					var xy = node.GetActualUVFromXYZ();
 					node.UPos.ValueInMeter = xy.X;
 				}
 
-				if (node.CoordinateTypeV == EnumCoordinateType.Distance_From_local_origin)
+				if (node.CoordinateTypeV == EnumCoordinateType.FromPrevious)
 				{
-					node.CoordinateTypeV = EnumCoordinateType.Distance_from_origin;
+					node.CoordinateTypeV = EnumCoordinateType.Global;
 					var xy = node.GetActualUVFromXYZ();
 					node.VPos.ValueInMeter = xy.Y;
 				}
@@ -1560,16 +1559,16 @@ namespace GALDALOR.Commons.SurfaceConcepts
 			else if (iNode == indexEndExcluding - 1)
 			{
 				// Weird domain. Convert to global coordinates
-				if (node.CoordinateTypeU == EnumCoordinateType.Distance_To_End)
+				if (node.CoordinateTypeU == EnumCoordinateType.FromNext)
 				{
-					node.CoordinateTypeU = EnumCoordinateType.Distance_from_origin;
+					node.CoordinateTypeU = EnumCoordinateType.Global;
 					var xy = node.GetActualUVFromXYZ();
 					node.UPos.ValueInMeter = xy.X;
 				}
 
-				if (node.CoordinateTypeV == EnumCoordinateType.Distance_To_End)
+				if (node.CoordinateTypeV == EnumCoordinateType.FromNext)
 				{
-					node.CoordinateTypeV = EnumCoordinateType.Distance_from_origin;
+					node.CoordinateTypeV = EnumCoordinateType.Global;
 					var xy = node.GetActualUVFromXYZ();
 					node.VPos.ValueInMeter = xy.Y;
 				}
@@ -1625,23 +1624,23 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		{
 			switch (node.CoordinateTypeU)
 			{
-				case EnumCoordinateType.Distance_From_local_origin:
-					node.CoordinateTypeU = EnumCoordinateType.Distance_To_End;
+				case EnumCoordinateType.FromPrevious:
+					node.CoordinateTypeU = EnumCoordinateType.FromNext;
 					break;
 
-				case EnumCoordinateType.Distance_To_End:
-					node.CoordinateTypeU = EnumCoordinateType.Distance_From_local_origin;
+				case EnumCoordinateType.FromNext:
+					node.CoordinateTypeU = EnumCoordinateType.FromPrevious;
 					break;
 			}
 
 			switch (node.CoordinateTypeV)
 			{
-				case EnumCoordinateType.Distance_From_local_origin:
-					node.CoordinateTypeV = EnumCoordinateType.Distance_To_End;
+				case EnumCoordinateType.FromPrevious:
+					node.CoordinateTypeV = EnumCoordinateType.FromNext;
 					break;
 
-				case EnumCoordinateType.Distance_To_End:
-					node.CoordinateTypeV = EnumCoordinateType.Distance_From_local_origin;
+				case EnumCoordinateType.FromNext:
+					node.CoordinateTypeV = EnumCoordinateType.FromPrevious;
 					break;
 			}
 		}
@@ -1679,7 +1678,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 			EnumSurfaceFunctionType temporalFunctionType = default;
 			foreach (var segment in UVSegments)
 			{
-				if (EnumSurfaceFunctionTypeHelper.ShouldBeMigratedToNewValue(segment.FunctionType.Value, ref temporalFunctionType))
+				if (EnumSurfaceFunctionTypeHelper.ShouldBeMigratedToNewValue(segment.FunctionType.Value, out temporalFunctionType))
 				{
 					segment.FunctionType.Value = temporalFunctionType;
 				}
@@ -1850,7 +1849,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 					CurvePoint snapPoint;
 					// When a nearest axis is known, the intersection closest to that coordinate
 					// plane wins. Otherwise the one closest to the node wins.
-					if (node.CurvePoint.ConnectionNodeSurfaceInfo.NearestAxis != EnumIntersectPlane.Unknown)
+					if (node.CurvePoint.ConnectionNodeSurfaceInfo.NearestAxis != EnumIntersectPlane.Undefined)
 					{
 						snapPoint = intersectPoints.GetPointNearestCoordinatePlane(node.CurvePoint.ConnectionNodeSurfaceInfo.NearestAxis, node.CurvePoint.ConnectionNodeSurfaceInfo.NearestValue);
 					}
@@ -1902,7 +1901,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		{
 			// For two-point planes or projected panels, the full 3D point is used. Otherwise only
 			// U and V change, so the node stays on its location plane.
-			if ((LocationPlane == EnumProjection.Two_Point_Definition) | needsProjectingOntoPanel)
+			if ((LocationPlane == EnumProjection.Plane) | needsProjectingOntoPanel)
 			{
 				node.CurvePoint.Point3D = intersectionPoint.Point3D;
 				return;
@@ -1923,7 +1922,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 						: UVNodes.First();
 
 				// In-progress nodes are never passed as the neighbour.
-				if (previousNode != null && previousNode.Validity == EnumValidation.Inprogress)
+				if (previousNode != null && previousNode.Validity == EnumValidation.UnderConstruction)
 				{
 					previousNode = null;
 				}
@@ -2068,12 +2067,12 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		public void CreateNewInstanceUndoRedoAction(GeneralPanel panelToCopyFrom)
 		{
 			GetUndoRedoService().AddUndoRedoAction(new NewGeneralPanelUndoRedoAction(this.NodeSurface, this, this.NodeSurface.GeneralPanels.Count - 1, ScriptableName,
-				ScriptableName + " = AddGeneralPanel(new LengthParameter(" + LocationPlaneValue.Expression + ")," + panelToCopyFrom.ScriptableName + ");"));
+				ScriptableName + " = AddGeneralPanel(new LengthParameter(" + LocationPlaneValue.Expression + ")," + panelToCopyFrom.ScriptableName + ");", null));
 		}
 
 		public bool IsFirstCoordinateX()
 		{
-			return TryGetCoordinateAxisU(out var axis) && axis == EnumIntersectPlane.CoordinateX;
+			return TryGetCoordinateAxisU(out var axis) && axis == EnumIntersectPlane.X;
 		}
 
 		/// <summary>
@@ -2082,7 +2081,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		/// </summary>
 		public EnumCoordinate UAxis()
 		{
-			if (LocationPlane == EnumProjection.Local_XY_Plane)
+			if (LocationPlane == EnumProjection.X)
 			{
 				return EnumCoordinate.Y;
 			}
@@ -2092,7 +2091,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
 		public EnumCoordinate VAxis()
 		{
-			if (LocationPlane == EnumProjection.Local_XZ_Plane)
+			if (LocationPlane == EnumProjection.Z)
 			{
 				return EnumCoordinate.Y;
 			}
@@ -2138,54 +2137,54 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
 		public bool TryGetCoordinateAxisU(out EnumIntersectPlane axis)
 		{
-			axis = EnumIntersectPlane.Unknown;
-			if (LocationPlane == EnumProjection.Local_XY_Plane)
+			axis = EnumIntersectPlane.Undefined;
+			if (LocationPlane == EnumProjection.X)
 			{
-				axis = EnumIntersectPlane.CoordinateY;
+				axis = EnumIntersectPlane.Y;
 			}
-			else if (LocationPlane == EnumProjection.Local_YZ_Plane)
+			else if (LocationPlane == EnumProjection.Y)
 			{
-				axis = EnumIntersectPlane.CoordinateX;
+				axis = EnumIntersectPlane.X;
 			}
-			else if (LocationPlane == EnumProjection.Local_XZ_Plane)
+			else if (LocationPlane == EnumProjection.Z)
 			{
-				axis = EnumIntersectPlane.CoordinateX;
+				axis = EnumIntersectPlane.X;
 			}
 			else if (TryGetProjectionPlane(out Projection2D projection) && projection.TryGetCoordinateAxisU(out var axisByTMatrix))
 			{
 				axis = axisByTMatrix.ToEnumIntersectPlane();
 			}
 
-			return axis != EnumIntersectPlane.Unknown;
+			return axis != EnumIntersectPlane.Undefined;
 		}
 
 		public bool TryGetCoordinateAxisV(out EnumIntersectPlane axis)
 		{
-			axis = EnumIntersectPlane.Unknown;
-			if (LocationPlane == EnumProjection.Local_XY_Plane)
+			axis = EnumIntersectPlane.Undefined;
+			if (LocationPlane == EnumProjection.X)
 			{
-				axis = EnumIntersectPlane.CoordinateZ;
+				axis = EnumIntersectPlane.Z;
 			}
-			else if (LocationPlane == EnumProjection.Local_YZ_Plane)
+			else if (LocationPlane == EnumProjection.Y)
 			{
-				axis = EnumIntersectPlane.CoordinateZ;
+				axis = EnumIntersectPlane.Z;
 			}
-			else if (LocationPlane == EnumProjection.Local_XZ_Plane)
+			else if (LocationPlane == EnumProjection.Z)
 			{
-				axis = EnumIntersectPlane.CoordinateY;
+				axis = EnumIntersectPlane.Y;
 			}
 			else if (TryGetProjectionPlane(out Projection2D projection) && projection.TryGetCoordinateAxisV(out var axisByTMatrix))
 			{
 				axis = axisByTMatrix.ToEnumIntersectPlane();
 			}
 
-			return axis != EnumIntersectPlane.Unknown;
+			return axis != EnumIntersectPlane.Undefined;
 		}
 
 		private bool TryGetProjectionPlane(out Projection2D projection)
 		{
 			projection = null;
-			if (LocationPlane == EnumProjection.Two_Point_Definition)
+			if (LocationPlane == EnumProjection.Plane)
 			{
 				projection = this.GetProjection();
 			}
@@ -2297,17 +2296,17 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		/// </summary>
 		public CurvePoint Get3DPointFromUV(double u, double v)
 		{
-			if (LocationPlane == EnumProjection.Local_XY_Plane)
+			if (LocationPlane == EnumProjection.X)
 			{
 				return new CurvePoint(LocationPlaneValue.ValueInMeter, u, v);
 			}
 
-			if (LocationPlane == EnumProjection.Local_YZ_Plane)
+			if (LocationPlane == EnumProjection.Y)
 			{
 				return new CurvePoint(u, LocationPlaneValue.ValueInMeter, v);
 			}
 
-			if (LocationPlane == EnumProjection.Local_XZ_Plane)
+			if (LocationPlane == EnumProjection.Z)
 			{
 				return new CurvePoint(u, v, LocationPlaneValue.ValueInMeter);
 			}
@@ -2359,14 +2358,14 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		public Curve CreateTempCurveFromCurvePoints(IEnumerable<CurvePoint> curvePoints)
 		{
 			var newCurve = new Curve { ProjectionPlane = LocationPlane, DoSortCurvePoints = false };
-			if (LocationPlane == EnumProjection.Two_Point_Definition)
+			if (LocationPlane == EnumProjection.Plane)
 			{
 				newCurve.SetProjectionAndCurvePlaneFromPlaneObject(GetPlane());
 			}
 			else if (NeedsToBeProjectedOntoAncestorPanel())
 			{
-				newCurve.ProjectionPlane = EnumProjection.None;
-				newCurve.CurvePlane = EnumProjection.None;
+				newCurve.ProjectionPlane = EnumProjection.Undefined;
+				newCurve.CurvePlane = EnumProjection.Undefined;
 			}
 			else
 			{
@@ -2416,7 +2415,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 			var intersectingPoints = new List<Point3D> { p1, p2 };
 			var intersectingSurfaces = new List<Surface> { panelSurface };
 
-			IntersectHelper.IntersectPlaneSurfaces(this.Curve, intersectingPlane, intersectingPoints, intersectingSurfaces);
+			IntersectHelper.IntersectPlaneSurfaces(this.Curve, intersectingPlane, intersectingPoints, intersectingSurfaces, EnumSortCriterion.Undefined, null, null, 16);
 			Curve.Trim_KeepEndIfOnePointIsNotOnCurve(node1.CurvePoint,node2.CurvePoint);
 
 			if (Curve.CurvePoints.Count > 1)
@@ -2514,7 +2513,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
 		private ModelChangeMode GetChangeMode()
 		{
-			return this.NodeSurface == null ? ModelChangeMode.IndividualPanel : ModelChangeMode.WholeHull;
+			return this.NodeSurface == null ? ModelChangeMode.Geometry : ModelChangeMode.All;
 		}
 
 		internal IObjectSnappingContext GetSnapContext()
@@ -2524,7 +2523,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
 		public bool CanModelBilgeWithRadius(out int segIndexStart, out int segIndexEnd, out LengthParameter radius)
 		{
-			var radiusSegments = UVSegments.Where(s => s.FunctionType.Value == EnumSurfaceFunctionType.Bilge_Radius).ToList();
+			var radiusSegments = UVSegments.Where(s => s.FunctionType.Value == EnumSurfaceFunctionType.BILGE).ToList();
 			segIndexStart = -1;
 			segIndexEnd = -1;
 			radius = null;

@@ -151,7 +151,7 @@ public class GeneralPanel3D : GeneralPanel3DBase
             NodeSurface.Outside = Outside;
         }
         
-        if (Outside2D != OutsideDirections2D.None)
+        if (Outside2D != OutsideDirections2D.Undefined)
         {
             NodeSurface.Outside2D = Outside2D;
         }
@@ -281,6 +281,6 @@ public class GeneralPanel3D : GeneralPanel3DBase
                                                                                     GeneralPanels[0]
                                                                                         .IsCurvedDefault + ", " +
                                                                                     GeneralPanels[0]
-                                                                                        .IsOuterShellDefault + ");"));
+                                                                                        .IsOuterShellDefault + ");", null));
     }
 }

@@ -169,13 +169,13 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             // Default symmetry for new panels and for deserialization, which uses this
             // parameterless constructor.
-            Symmetry.Value = EnumSymmetry.PointSymmetry;
+            Symmetry.Value = EnumSymmetry.PandS;
         }
 
         protected GeneralPanel3DBase(CompositeConcept parent, string name)
             : base(parent, name)
         {
-            Symmetry.Value = EnumSymmetry.PointSymmetry;
+            Symmetry.Value = EnumSymmetry.PandS;
         }
 
         /// <summary>
@@ -262,21 +262,21 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 // One shared type and level-2 type on all segments become the surface type. For
                 // example, segments [Shell, Shell] give Shell. All outer-shell segments give
                 // Shell/na, and anything else gives na/na.
-                if (EnumSurfaceFunctionTypeHelper.GetTheOneAndOnlyType(firstSegmentTypes, ref surfaceTheOneAndOnlyFnType) &&
-                    EnumSurfaceFunctionTypeHelper.GetTheOneAndOnlyType(firstSegmentTypeLevel2, ref surfaceTheOneAndOnlyFnTypeLvl2))
+                if (EnumSurfaceFunctionTypeHelper.GetTheOneAndOnlyType(firstSegmentTypes, out surfaceTheOneAndOnlyFnType) &&
+                    EnumSurfaceFunctionTypeHelper.GetTheOneAndOnlyType(firstSegmentTypeLevel2, out surfaceTheOneAndOnlyFnTypeLvl2))
                 {
                     FunctionType = surfaceTheOneAndOnlyFnType;
                     FunctionTypeLevel2 = surfaceTheOneAndOnlyFnTypeLvl2;
                 }
                 else if (EnumSurfaceFunctionTypeHelper.AreAllTypesOuterShell(firstSegmentTypes, firstSegmentTypeLevel2))
                 {
-                    FunctionType = EnumSurfaceFunctionType.Shell;
-                    FunctionTypeLevel2 = EnumSurfaceFunctionTypeLevel2.na;
+                    FunctionType = EnumSurfaceFunctionType.OUTERSHELL;
+                    FunctionTypeLevel2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED;
                 }
                 else
                 {
-                    FunctionType = EnumSurfaceFunctionType.na;
-                    FunctionTypeLevel2 = EnumSurfaceFunctionTypeLevel2.na;
+                    FunctionType = EnumSurfaceFunctionType.UNDEFINED;
+                    FunctionTypeLevel2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED;
                 }
             }
 
@@ -466,12 +466,12 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         // it from using the reference surface, and point symmetry makes it use the
                         // reference surface again. Other values leave it as is.
                         var transformedPanel = ParentPart?.FindTransformedSurface(this) as IGeneralPanel3DTransformed;
-                        if (transformedPanel != null && value == EnumSymmetry.YZPlaneSymmetry)
+                        if (transformedPanel != null && value == EnumSymmetry.P)
                         {
                             transformedPanel.UseReferenceSurface.Value = false;
                         }
 
-                        if (transformedPanel != null && value == EnumSymmetry.PointSymmetry)
+                        if (transformedPanel != null && value == EnumSymmetry.PandS)
                         {
                             transformedPanel.UseReferenceSurface.Value = true;
                         }
@@ -610,7 +610,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             }
             else
             {
-                var ws = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
+                var ws = ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
                 if (ws == null)
                 {
                     return default(T);
@@ -719,17 +719,17 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
                 // Only the offset for the mirror plane is set: yz sets X, xz sets Y, xy sets Z.
                 // Other axes set none.
-                if (transInfo.Axis == EnumIntersectPlane.yz)
+                if (transInfo.Axis == EnumIntersectPlane.X)
                 {
                     newTransformedPanel.ReferencePanel.ValueX =
                         new LengthParameter(transInfo.TransformationValue);
                 }
-                else if (transInfo.Axis == EnumIntersectPlane.xz)
+                else if (transInfo.Axis == EnumIntersectPlane.Y)
                 {
                     newTransformedPanel.ReferencePanel.ValueY =
                         new LengthParameter(transInfo.TransformationValue);
                 }
-                else if (transInfo.Axis == EnumIntersectPlane.xy)
+                else if (transInfo.Axis == EnumIntersectPlane.Z)
                 {
                     newTransformedPanel.ReferencePanel.ValueZ =
                         new LengthParameter(transInfo.TransformationValue);
@@ -753,19 +753,19 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         origTransformedPanel.ReferencePanel.Modification;
                     newTransformedPanel.ReferencePanel.Panel = refPanel;
 
-                    if (origTransformedPanel.ReferencePanel.Axis == EnumIntersectPlane.yz)
+                    if (origTransformedPanel.ReferencePanel.Axis == EnumIntersectPlane.X)
                     {
                         // A new LengthParameter is built from the expression, so the copy does not
                         // share the original's parameter object.
                         newTransformedPanel.ReferencePanel.ValueX = new LengthParameter(
                             origTransformedPanel.ReferencePanel.ValueX.Expression);
                     }
-                    else if (origTransformedPanel.ReferencePanel.Axis == EnumIntersectPlane.xz)
+                    else if (origTransformedPanel.ReferencePanel.Axis == EnumIntersectPlane.Y)
                     {
                         newTransformedPanel.ReferencePanel.ValueY = new LengthParameter(
                             origTransformedPanel.ReferencePanel.ValueY.Expression);
                     }
-                    else if (origTransformedPanel.ReferencePanel.Axis == EnumIntersectPlane.xy)
+                    else if (origTransformedPanel.ReferencePanel.Axis == EnumIntersectPlane.Z)
                     {
                         newTransformedPanel.ReferencePanel.ValueZ = new LengthParameter(
                             origTransformedPanel.ReferencePanel.ValueZ.Expression);
@@ -1212,7 +1212,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     {
                         // Deleting a transformed panel sets its reference panel back to
                         // PointSymmetry.
-                        transformedPanel.ReferencePanel.Panel.Value.Symmetry.Value = EnumSymmetry.PointSymmetry;
+                        transformedPanel.ReferencePanel.Panel.Value.Symmetry.Value = EnumSymmetry.PandS;
                     }
                 }
 
@@ -1478,7 +1478,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 // need to switch between CCW and CW
                 var vector = Vector3D.CrossProduct(GeneralPanels[0].Curve.CurvePoints[1].Point3D - GeneralPanels[0].Curve.CurvePoints[0].Point3D, referenceNormal.Value);
                 var component = vector.GetComponent(GeneralPanels[0].LocationPlane.ToEnumCoordinate());
-                var currentOutsideDirection = component > 0 ? OutsideDirections2D.CW : OutsideDirections2D.CCW;
+                var currentOutsideDirection = component > 0 ? OutsideDirections2D.Right : OutsideDirections2D.Left;
                 Outside2D = currentOutsideDirection;
                 Surface.Outside2D = Outside2D;
 
@@ -1490,6 +1490,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         string ICrossSectionPanel.ScriptableName
         {
             // Setting the name through the interface writes the base ScriptableName.
+            get => base.ScriptableName;
             set => base.ScriptableName = value;
         }
     }

@@ -7,13 +7,11 @@ namespace GALDALOR.Commons.SurfaceConcepts
     using System.Xml.Serialization;
 
     using GALDALOR.Commons.DataFlow;
-    using GALDALOR.Commons.GraphicsModel.ScriptingQuantities;
     using GALDALOR.Commons.ModelCore;
     using GALDALOR.Commons.Plugin.Interfaces;
     using GALDALOR.Commons.Plugin.Model;
     using GALDALOR.Commons.Plugin.Service;
     using GALDALOR.Commons.Plugin.Service.Model;
-    using GALDALOR.Commons.SurfaceConcepts.Geometry;
     using GALDALOR.Commons.SurfaceConcepts.Interfaces;
     using GALDALOR.Commons.SurfaceGeometry;
     using GALDALOR.Commons.SurfaceGeometry.Graphics;

@@ -6,7 +6,6 @@ namespace GALDALOR.Commons.SurfaceConcepts
     using System.Runtime.Serialization;
     using System.Text.Json.Serialization;
 
-    using GALDALOR.Commons.GraphicsModel.ScriptingQuantities;
     using GALDALOR.Commons.ModelCore;
     using GALDALOR.Commons.Plugin.Interfaces;
     using GALDALOR.Commons.Plugin.Interfaces.Intersection2D;

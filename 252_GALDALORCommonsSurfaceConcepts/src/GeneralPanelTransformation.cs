@@ -1,10 +1,8 @@
 namespace GALDALOR.Commons.SurfaceConcepts
 {
     using System.Diagnostics.CodeAnalysis;
-    using IO;
 
     using GALDALOR.Commons.DataFlow;
-    using GALDALOR.Commons.GraphicsModel.ScriptingQuantities;
     using GALDALOR.Commons.ModelCore;
     using GALDALOR.Commons.Plugin.Model;
     using GALDALOR.Commons.Plugin.Service.Model;

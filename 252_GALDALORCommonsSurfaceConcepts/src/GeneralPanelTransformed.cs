@@ -106,15 +106,15 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
                     // Only the offset for the copy axis is taken from the original: XYPlane to X,
                     // XZPlane to Y, YZPlane to Z. The other offsets keep their current values.
-                    if (transInfo?.Axis == EnumIntersectPlane.XYPlane)
+                    if (transInfo?.Axis == EnumIntersectPlane.X)
                     {
                         this.ReferencePanel.ValueX = new LengthParameter() { Expression = orGenPanelTrans.ReferencePanel.ValueX.Expression };
                     }
-                    else if (transInfo?.Axis == EnumIntersectPlane.XZPlane)
+                    else if (transInfo?.Axis == EnumIntersectPlane.Y)
                     {
                         this.ReferencePanel.ValueY = new LengthParameter() { Expression = orGenPanelTrans.ReferencePanel.ValueY.Expression };
                     }
-                    else if (transInfo?.Axis == EnumIntersectPlane.YZPlane)
+                    else if (transInfo?.Axis == EnumIntersectPlane.Z)
                     {
                         this.ReferencePanel.ValueZ = new LengthParameter() { Expression = orGenPanelTrans.ReferencePanel.ValueZ.Expression };
                     }
@@ -130,15 +130,15 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 this.ReferencePanel.Modification = transInfo.Modification;
                 this.ReferencePanel.Panel = originalPanel;
 
-                if (transInfo.Axis == EnumIntersectPlane.XYPlane)
+                if (transInfo.Axis == EnumIntersectPlane.X)
                 {
                     this.ReferencePanel.ValueX = new LengthParameter(transInfo.TransformationValue);
                 }
-                else if (transInfo.Axis == EnumIntersectPlane.XZPlane)
+                else if (transInfo.Axis == EnumIntersectPlane.Y)
                 {
                     this.ReferencePanel.ValueY = new LengthParameter(transInfo.TransformationValue);
                 }
-                else if (transInfo.Axis == EnumIntersectPlane.YZPlane)
+                else if (transInfo.Axis == EnumIntersectPlane.Z)
                 {
                     this.ReferencePanel.ValueZ = new LengthParameter(transInfo.TransformationValue);
                 }

@@ -30,7 +30,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// Design is the only supported panel mode, and it is also the default.
         /// </summary>
         private readonly IEnumerable<PanelViewModeEnum> _supportedModes =
-            new List<PanelViewModeEnum> { PanelViewModeEnum.Design };
+            new List<PanelViewModeEnum> { PanelViewModeEnum.Geometry };
 
         private List<IGeometryPart> geometryParts;
 
@@ -67,7 +67,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
         public PanelViewModeEnum DefaultMode
         {
-            get { return PanelViewModeEnum.Design; }
+            get { return PanelViewModeEnum.Geometry; }
         }
 
         public bool IsModeSupported(PanelViewModeEnum mode)
@@ -261,11 +261,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             {
                 if (oldSurface.Definition is ThroughCurvesSurfaceDefinition)
                 {
-                    oldSurface.PrepOptions = new SurfacePrepareOptions(meshSettingU: 8,
-                                                                       meshSettingV: 8,
-                                                                       mergeDiscreteMesh: true,
-                                                                       insertSharpIntersections: true,
-                                                                       handleDuplicatedPatches: true);
+                    oldSurface.PrepOptions = new SurfacePrepareOptions(8, 8, true, true, true);
                 }
             }
         }
@@ -407,15 +403,23 @@ namespace GALDALOR.Commons.SurfaceConcepts
         #region IWorkspaceItem interface methods
 
         /// <summary>
-        /// This property can only be set. It writes through to the base scriptable name while a
-        /// model is loading.
+        /// It reads and writes the base scriptable name; the setter is used while a model is loading.
         /// </summary>
         string IWorkspaceItem.ScriptableName
-        { //only used for loading
+        {
+            get => base.ScriptableName;
+            //only used for loading
             set
             {
                 base.ScriptableName = value;
             }
+        }
+
+        /// <summary>
+        /// The part is set up by its constructor and by Open; the plugin interface's Initialize has nothing to add.
+        /// </summary>
+        void IWorkspaceItem.Initialize()
+        {
         }
 
         #endregion IWorkspaceItem interface methods

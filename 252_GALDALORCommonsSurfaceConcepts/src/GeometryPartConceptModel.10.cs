@@ -12,17 +12,13 @@ using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.PresentationCore;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
-using GALDALOR.Commons.SurfaceConcepts.CrossSection;
 using GALDALOR.Commons.SurfaceConcepts.Helpers;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts.UndoRedo;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Commons.SurfaceGeometry.Utilities;
-using GALDALOR.Commons.SurfaceGeometry.Wpf;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Commons.SurfaceConcepts;
@@ -39,7 +35,7 @@ public abstract partial class GeometryPartConceptModel : CompositeConcept, IGeom
         CreateGeneralPanelDeleter(panel, panel.GeneralPanels[0].UVSegments.ToList())?.BeforeDeletingGeneralPanel();
         panel.ManageNodeReferencesBeforeDeleting();
 
-        var helper = new DeleteGeometryConceptHelper(owner: this, geometryConcept: panel);
+        var helper = new DeleteGeometryConceptHelper(part: this, conceptToDelete: panel);
         // Evaluated before DeleteConcepts so the test sees the Surfaces collection as it was
         // before the panel was removed; only a panel that is not a surface of this model is then
         // looked for among the combined panels.
@@ -72,7 +68,7 @@ public abstract partial class GeometryPartConceptModel : CompositeConcept, IGeom
     public void OnDeleted(List<object> deletedObjects = null)
     {
         var eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
-        var workspace = ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
+        var workspace = ServiceContainer.Current.Resolve<Plugin.Service.IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
         // Selects this model before publishing, so the workspace shows the owner of the deleted
         // items.
         SetObjectAsSelected(this);
@@ -83,11 +79,11 @@ public abstract partial class GeometryPartConceptModel : CompositeConcept, IGeom
             // without them.
             if (this is ICrossSectionPart)
             {
-                PluginWorkspace.PublishModelChangedMessage(this, ModelChangeMode.ItemDeleted, null, deletedObjects);
+                PluginWorkspace.PublishModelChangedMessage(this, ModelChangeMode.All, null, deletedObjects);
             }
             else
             {
-                PluginWorkspace.PublishModelChangedMessage(this, ModelChangeMode.ItemDeleted);
+                PluginWorkspace.PublishModelChangedMessage(this, ModelChangeMode.All);
             }
         }
     }
@@ -365,7 +361,7 @@ public abstract partial class GeometryPartConceptModel : CompositeConcept, IGeom
         var result = !showMessageBox
                      || (V20MessageBox.Show(
                          (surfaceList.Count == 1 ? "Delete selected surface?" : "Delete selected surfaces?")
-                         + "\r\n\r\n" + GetWarningTextWhenDeleting(new DeleteGeometryConceptHelper(owner: this, geometryConcepts: surfaceList)
+                         + "\r\n\r\n" + GetWarningTextWhenDeleting(new DeleteGeometryConceptHelper(part: this, conceptsToDelete: surfaceList)
                          .GetAffectedSurfaces()),
                          "Delete", V20MessageBoxButton.YesNo,
                          V20MessageBoxImage.Question) == V20MessageBoxResult.Yes);
@@ -387,7 +383,7 @@ public abstract partial class GeometryPartConceptModel : CompositeConcept, IGeom
         if (IsDeletingCausingDiscontinuousCombinedSurface(surfacesToDelete, out var newContinuousClusters))
         {
             newContinuousClusters.ForEach(cluster =>
-                CreateScantlingsPanelCommand.CreateScantlingsPanelFromSurfaces(cluster, addToModel: false));
+                CreateScantlingsPanelCommand.CreateScantlingsPanelFromSurfaces(cluster, handleCombinedSurfaces: false));
         }
     }
 
@@ -420,7 +416,7 @@ public abstract partial class GeometryPartConceptModel : CompositeConcept, IGeom
         {
             // Only keys that are still combined surfaces are checked; others contribute no
             // clusters.
-            if (combinedSurface.Key.IsCombined(out var combinedSurfaceDefinition) &&
+            if (combinedSurface.Key.IsCombined(out CombineSurfacesSurfaceDefinition combinedSurfaceDefinition) &&
                 combinedSurfaceDefinition.IsDeletingCausingDiscontinuity(combinedSurface.Value, out var newSubClusters))
             {
                 newContinuousClusters.AddRange(newSubClusters);
@@ -534,7 +530,7 @@ public abstract partial class GeometryPartConceptModel : CompositeConcept, IGeom
         // The warning is built before deletion, while the references to the selected objects still
         // exist.
         var message = (deletableList.Count == 1 ? "Delete selected object?" : "Delete selected objects?")
-                      + "\r\n\r\n" + GetWarningTextWhenDeleting(new DeleteGeometryConceptHelper(owner: this, geometryConcepts: deletableList).GetAffectedSurfaces());
+                      + "\r\n\r\n" + GetWarningTextWhenDeleting(new DeleteGeometryConceptHelper(part: this, conceptsToDelete: deletableList).GetAffectedSurfaces());
 
         if (V20MessageBox.Show(message, "Delete", V20MessageBoxButton.YesNo, V20MessageBoxImage.Question) == V20MessageBoxResult.Yes)
         {
@@ -568,7 +564,7 @@ public abstract partial class GeometryPartConceptModel : CompositeConcept, IGeom
         }
 
         var message = (curvesToDelete.Count == 1 ? "Delete selected curve?" : "Delete selected curves?")
-                      + "\r\n\r\n" + GetWarningTextWhenDeleting(new DeleteGeometryConceptHelper(owner: this, geometryConcepts: curvesToDelete)
+                      + "\r\n\r\n" + GetWarningTextWhenDeleting(new DeleteGeometryConceptHelper(part: this, conceptsToDelete: curvesToDelete)
                         .GetAffectedSurfaces());
 
         if (V20MessageBox.Show(message, "Delete", V20MessageBoxButton.YesNo, V20MessageBoxImage.Question) ==

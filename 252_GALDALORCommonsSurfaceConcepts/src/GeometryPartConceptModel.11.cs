@@ -11,8 +11,6 @@ using OBBEBEX.One.Graphics;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.Geometry;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.PluginInterfaces;
-using GALDALOR.Commons.Plugin.Attributes;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
@@ -21,20 +19,13 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
 using GALDALOR.Commons.SurfaceConcepts.Helpers;
 using GALDALOR.Commons.SurfaceConcepts.Intersection2D;
-using GALDALOR.Commons.SurfaceConcepts.Serialization;
 using GALDALOR.Commons.SurfaceConcepts.Surfaces;
 using GALDALOR.Commons.SurfaceConcepts.UndoRedo;
-using GALDALOR.Commons.SurfaceConcepts.UVGridHandling;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
-using GALDALOR.Commons.SurfaceGeometry.Tools;
-using GALDALOR.Commons.SurfaceGeometryGraphics;
-using GALDALOR.Commons.SurfaceGeometryGraphics.Graphics;
 using GeometryPart = GALDALOR.Commons.Plugin.Interfaces.IGeometryPart;
-using CurveUV = GALDALOR.Commons.SurfaceGeometry.Curve2d;
 using System.Linq;
-using OBBEBEX.One.IntersectWin;
 
 namespace GALDALOR.Commons.SurfaceConcepts
 {
@@ -125,16 +116,16 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // healing and removal of invalid panels run only after that, in this order.
             foreach (PointConcept pointConcept in Points)
             {
-                pointConcept?.OnDeserialized();
+                (pointConcept as IRelationalObject)?.OnDeserialized();
             }
             foreach (CurveConcept curveConcept in Curves)
             {
-                curveConcept?.OnDeserialized();
+                (curveConcept as IRelationalObject)?.OnDeserialized();
             }
 
             foreach (SurfaceWizardProperties surfaceWizard in SurfaceWizardProperties)
             {
-                surfaceWizard?.OnDeserialized();
+                (surfaceWizard as IRelationalObject)?.OnDeserialized();
             }
             UpdateSurfaceRelations();
             HealSurfaces();
@@ -149,11 +140,11 @@ namespace GALDALOR.Commons.SurfaceConcepts
             {
                 foreach (MultiGeneralPanel3D comb in CombinedPanels)
                 {
-                    comb.OnDeserialized();
+                    (comb as IRelationalObject)?.OnDeserialized();
                 }
                 foreach (SurfaceConceptBase surfaceConcept in Surfaces)
                 {
-                    surfaceConcept.OnDeserialized();
+                    (surfaceConcept as IRelationalObject)?.OnDeserialized();
                 }
             }
             catch (Exception ex)
@@ -383,7 +374,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
             // Any existing compartment graphics are removed first, so repeated calls do not add
             // duplicates.
-            if (model.CompartmentsModel != null && model.Contains(model.CompartmentsModel))
+            if (model.CompartmentsModel != null && model.Children.Contains(model.CompartmentsModel))
             {
                 model.Remove(model.CompartmentsModel);
             }
@@ -447,7 +438,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 {
                     // For a cross-section part, a YZ plane's value is left out, along with the X
                     // coordinate of every point in the helper below.
-                    if (!(this is ICrossSectionPart && plane.Axis == EnumIntersectPlane.YZ))
+                    if (!(this is ICrossSectionPart && plane.Axis == EnumIntersectPlane.X))
                     {
                         modellingLengthParameters.Add(plane.PlaneValue);
                     }
@@ -509,7 +500,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // empty list.
             if (_parametersOutOfSyncFoundDuringDeserialization)
             {
-                if (this is ISupportLocalCache localCache && localCache.EnumCacheState == EnumCacheState.CrossSectionRecalculationNeeded2)
+                if (this is ISupportLocalCache localCache && localCache.EnumCacheState == EnumCacheState.Pending)
                 {
                     return false;
                 }

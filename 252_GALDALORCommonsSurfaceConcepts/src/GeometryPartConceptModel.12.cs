@@ -5,21 +5,15 @@ using System.Threading.Tasks;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlowLibrary.Helpers;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Model.History;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Commons.SurfaceConcepts.Diagnostics;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
-using GALDALOR.Commons.SurfaceConcepts.Models;
-using GALDALOR.Commons.SurfaceConcepts.Utils;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Commons.SurfaceGeometry.Utils;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using QuantityTypes;
 
@@ -67,7 +61,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
         public void DeParameterize()
         {
-            using (new InitializationScope(startHistoryScope: false, changeModelState: false))
+            using (new InitializationScope(false, false))
             {
                 foreach (var lengthParameter in GetModellingLengthParameters())
                 {
@@ -94,7 +88,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // once per length parameter.
             List<IModelParameter> gridLines = GetWorkspace().Items.OfType<IModelParameterContainer>()
                 .SelectMany(i => i.GetGlobalModelParameters()).ToList();
-            using (new InitializationScope(startHistoryScope: false, changeModelState: false))
+            using (new InitializationScope(false, false))
             {
                 foreach (LengthParameter lp in GetModellingLengthParameters())
                 {
@@ -102,7 +96,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     // The first grid line within Tolerance.Snap1D of the parameter's metre value
                     // wins; values are compared in metres on both sides.
                     var matchingGridLine = gridLines.OfType<IGridLineConcept>().FirstOrDefault(p =>
-                        Math.Abs(lp.ValueInMeter - p.GetValue().ConvertTo(Length.Metre)) < Tolerance.Snap1D);
+                        Math.Abs(lp.ValueInMeter - p.GetValue(0).ConvertTo(Length.Metre)) < Tolerance.Snap1D);
                     // A parameter with no matching grid line keeps its current expression.
                     if (matchingGridLine != null)
                     {
@@ -178,7 +172,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         public virtual string GetPositionAndWatertightString(UVSegment segment)
         {
             var resultString = segment.FunctionType.Value.ToName();
-            if (segment.FunctionTypeLevel2.Value != EnumSurfaceFunctionTypeLevel2.None)
+            if (segment.FunctionTypeLevel2.Value != EnumSurfaceFunctionTypeLevel2.UNDEFINED)
             {
                 resultString += ", " + segment.FunctionTypeLevel2.Value.ToName();
             }

@@ -3,18 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlow.Node;
-using GALDALOR.Commons.DataFlow.Node.Description;
-using GALDALOR.Commons.DataFlow.Node.Primitive;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Service.Helper;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts.GeneralPanels;
 using GALDALOR.Commons.SurfaceConcepts.Surfaces;
-using GALDALOR.Commons.SurfaceConcepts.SurfaceGeometryConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
+using SurfaceGeometryConcepts;
 
 namespace GALDALOR.Commons.SurfaceConcepts
 {
@@ -475,7 +471,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
                     switch (axis)
                     {
-                        case EnumCoordinate.x:
+                        case EnumCoordinate.Y:
                             foundPoints = segment.FindSplitPointsU(value);
                             // A split is skipped when the intersection point on this panel has Y <
                             // 0, unless intersectStarboardSide is set. The point is also skipped
@@ -506,7 +502,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                                 changedSurfaces.Add(existingSurface);
                             }
                             break;
-                        case EnumCoordinate.z:
+                        case EnumCoordinate.Z:
                             foundPoints = segment.FindSplitPointsV(value);
                             if (foundPoints != null && 
                                 foundPoints.Any() &&
@@ -577,12 +573,12 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
                     switch (axis)
                     {
-                        case EnumCoordinate.x:
+                        case EnumCoordinate.Y:
                             // Here only intersection points are computed, so unlike the split
                             // method nothing is modified and no undo scope is needed.
                             point = segment.IntersectU(value);
                             break;
-                        case EnumCoordinate.z:
+                        case EnumCoordinate.Z:
                             point = segment.IntersectV(value);
                             break;
                         default:
@@ -660,20 +656,20 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             switch (sortCriterion)
             {
-                case EnumSortCriterion.x:
+                case EnumSortCriterion.IncreasingX:
                     // Lowercase criteria sort ascending by the node's curve point coordinate, and
                     // the uppercase ones (X, Y, Z) sort descending. For example, nodes at X = 5,
                     // 2, 9 come back as 2, 5, 9 for x and as 9, 5, 2 for X.
                     return unsortedNodes.OrderBy(n => n.CurvePoint.X).ToList();
-                case EnumSortCriterion.y:
+                case EnumSortCriterion.IncreasingY:
                     return unsortedNodes.OrderBy(n => n.CurvePoint.Y).ToList();
-                case EnumSortCriterion.z:
+                case EnumSortCriterion.IncreasingZ:
                     return unsortedNodes.OrderBy(n => n.CurvePoint.Z).ToList();
-                case EnumSortCriterion.X:
+                case EnumSortCriterion.DecreasingX:
                     return unsortedNodes.OrderByDescending(n => n.CurvePoint.X).ToList();
-                case EnumSortCriterion.Y:
+                case EnumSortCriterion.DecreasingY:
                     return unsortedNodes.OrderByDescending(n => n.CurvePoint.Y).ToList();
-                case EnumSortCriterion.Z:
+                case EnumSortCriterion.DecreasingZ:
                     return unsortedNodes.OrderByDescending(n => n.CurvePoint.Z).ToList();
                 default:
                     throw new ArgumentOutOfRangeException(nameof(sortCriterion), sortCriterion, null);
@@ -681,7 +677,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 // SplitPanelsAndGetNodesSorted that passes NONE still splits the panels but gets
                 // no nodes back. This case sits after default, but switch order does not matter in
                 // C#, so NONE never throws.
-                case EnumSortCriterion.NONE:
+                case EnumSortCriterion.Undefined:
                     return new List<UVNode>();
             }
         }

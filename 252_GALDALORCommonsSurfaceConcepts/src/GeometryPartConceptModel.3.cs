@@ -13,7 +13,6 @@ using GALDALOR.Commons.Plugin.Service.UndoRedo;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
-using GALDALOR.Commons.SurfaceGeometry.Util;
 
 namespace GALDALOR.Commons.SurfaceConcepts
 {
@@ -30,19 +29,19 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             switch (sortCriterion)
             {
-                case EnumSortCriterion.XAscending:
+                case EnumSortCriterion.IncreasingX:
                     return unsortedSegmentPoints.OrderBy<Tuple<Point3D, UVSegment>, double>((Func<Tuple<Point3D, UVSegment>, double>)(n => n.Item1.X)).ToList<Tuple<Point3D, UVSegment>>();
-                case EnumSortCriterion.YAscending:
+                case EnumSortCriterion.IncreasingY:
                     return unsortedSegmentPoints.OrderBy<Tuple<Point3D, UVSegment>, double>((Func<Tuple<Point3D, UVSegment>, double>)(n => n.Item1.Y)).ToList<Tuple<Point3D, UVSegment>>();
-                case EnumSortCriterion.ZAscending:
+                case EnumSortCriterion.IncreasingZ:
                     return unsortedSegmentPoints.OrderBy<Tuple<Point3D, UVSegment>, double>((Func<Tuple<Point3D, UVSegment>, double>)(n => n.Item1.Z)).ToList<Tuple<Point3D, UVSegment>>();
-                case EnumSortCriterion.XDescending:
+                case EnumSortCriterion.DecreasingX:
                     return unsortedSegmentPoints.OrderByDescending<Tuple<Point3D, UVSegment>, double>((Func<Tuple<Point3D, UVSegment>, double>)(n => n.Item1.X)).ToList<Tuple<Point3D, UVSegment>>();
-                case EnumSortCriterion.YDescending:
+                case EnumSortCriterion.DecreasingY:
                     return unsortedSegmentPoints.OrderByDescending<Tuple<Point3D, UVSegment>, double>((Func<Tuple<Point3D, UVSegment>, double>)(n => n.Item1.Y)).ToList<Tuple<Point3D, UVSegment>>();
-                case EnumSortCriterion.ZDescending:
+                case EnumSortCriterion.DecreasingZ:
                     return unsortedSegmentPoints.OrderByDescending<Tuple<Point3D, UVSegment>, double>((Func<Tuple<Point3D, UVSegment>, double>)(n => n.Item1.Z)).ToList<Tuple<Point3D, UVSegment>>();
-                case EnumSortCriterion.None:
+                case EnumSortCriterion.Undefined:
                     return new List<Tuple<Point3D, UVSegment>>();
                 default:
                     // Any value outside the six directions and None ends up here, including values
@@ -408,7 +407,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                             if (uvNode3 != uvNode1)
                             {
                                 uvNode3.SetMasterNode(uvNode2, false, true);
-                                uvNode3.SetProperties((double[])null, (bool[])null);
+                                uvNode3.SetProperties();
                             }
                         }
                     }
@@ -429,8 +428,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// </summary>
         public void CopyFrom(GeometryPartConceptModel originalPart, ICopyMappings mapping)
         {
-            this.CopyPointsAndCurvesFrom(originalPart, mapping, (Predicate<PointConcept>)(p => true), (Predicate<CurveConcept>)(c => true), (Func<string, string>)null, "");
-            this.CopySurfacesFrom(originalPart, mapping, (Func<string, string>)null);
+            this.CopyPointsAndCurvesFrom(originalPart, mapping, (Predicate<PointConcept>)(p => true), (Predicate<CurveConcept>)(c => true), (TransformationInfo)null, "");
+            this.CopySurfacesFrom(originalPart, mapping, (TransformationInfo)null);
             GeometryPartConceptModel.UpdateMasterAndSlaveNodesAfterCopying(mapping);
             this.ReArrangeSurfaceListAfterCopying(originalPart, mapping);
             this.OnGeometryCopiedFrom(originalPart, mapping);

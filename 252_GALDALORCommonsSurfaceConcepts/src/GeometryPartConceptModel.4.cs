@@ -1,14 +1,10 @@
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Nauticus.Presentation.Service.Scripting;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Service.Dependency;
-using GALDALOR.Commons.Plugin.Service.Extensibility;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service.UndoRedo;
-using GALDALOR.Commons.Surface;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts.UndoRedo;
 using GALDALOR.Commons.SurfaceGeometry;
@@ -22,7 +18,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Xml.Serialization;
-using GALDALOR.Commons.SurfaceConcepts.Annotations;
 
 namespace GALDALOR.Commons.SurfaceConcepts
 {
@@ -286,7 +281,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             undoRedoService?.Clear();
 
             // prevent Cmd Union
-            using (new SuspendDataFlowServiceScope(editCommandStack: false))
+            using (new SuspendDataFlowServiceScope(false))
             {
                 using (var scope = BeginGeometryUndoScope($"{this.ScriptableName}.AddGeometry({part.ScriptableName});", "Copy geometry from part"))
                 {
@@ -352,7 +347,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 // Centre-line panels are updated before the mirrored panels are deleted.
                 UpdateCentreLinePanelsAfterUnMirroring();
 
-                Delete(newPanels: false, newCurvesAndPoints: true, args: centreLinePanels);
+                Delete(centreLinePanels, false, true);
 
                 scope.Complete();
             }
@@ -360,7 +355,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // The geometry update runs after the undo scope has closed, so it is not recorded as
             // part of the undo step.
             OnGeometryChanged(null);
-            DataFlow.DataFlowService.Service.BeginUpdate(nameof(ConceptConstants.AttributeCategories.Geometry));
+            DataFlow.DataFlowService.Service.BeginUpdate("Geometry");
 
         }
 
@@ -424,7 +419,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             }
 
             OnGeometryChanged(null);
-            DataFlow.DataFlowService.Service.BeginUpdate(nameof(ConceptConstants.AttributeCategories.Geometry));
+            DataFlow.DataFlowService.Service.BeginUpdate("Geometry");
         }
 
         protected virtual bool ShouldDeleteSurfaceWhenDeletingStarboard(SurfaceConceptBase surface)
@@ -513,6 +508,9 @@ namespace GALDALOR.Commons.SurfaceConcepts
             if (scriptCommand == null)
                 scriptCommand = $"{this.ScriptableName}.Mirror();";
 
+            List<PointConcept> newPoints;
+            List<CurveConcept> newCurves;
+            List<SurfaceConceptBase> newSurfaces;
             using (var scope = BeginGeometryUndoScope(scriptCommand, "Mirror"))
             {
                 MirrorPartSpecificReferences();
@@ -521,8 +519,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 // "A" becomes "AS".
                 CopyGeometryObjectsFrom(this, surfacesToMirror, copyMap,
                     CanMirrorPoint, CanMirrorCurve,
-                    out List<PointConcept> newPoints, out List<CurveConcept> newCurves,
-                    out List<SurfaceConceptBase> newSurfaces,
+                    out newPoints, out newCurves,
+                    out newSurfaces,
                     transInfo: TransformationInfo.CreateMirrorAboutCentreLineInfo(), nameExtension: "S");
 
                 MirrorPartSpecificContent(surfacesToMirror.ToListSortedByDependency(), copyMap);
@@ -538,7 +536,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             PublishWarningsForInvalidSurfaces();
 
             OnGeometryChanged(null);
-            DataFlow.DataFlowService.Service.BeginUpdate(nameof(ConceptConstants.AttributeCategories.Geometry));
+            DataFlow.DataFlowService.Service.BeginUpdate("Geometry");
         }
 
         private void PublishWarningsForInvalidSurfaces()

@@ -26,10 +26,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
         protected void AddMirrorUndoRedoAction(SurfaceConceptBase oldPanel, SurfaceConceptBase newPanel, MultiGeneralPanel3D newMultiPanel)
         {
-            var compositeUndoRedoAction = new CompositeUndoRedoAction
-            {
-                ToolTipText = $"{newPanel.ScriptableName} = {ScriptableName}.Mirror({oldPanel.ScriptableName});"
-            };
+            var compositeUndoRedoAction = new CompositeUndoRedoAction(
+                $"{newPanel.ScriptableName} = {ScriptableName}.Mirror({oldPanel.ScriptableName});", "Mirror");
             // A combined-panel result is recorded as a combined-panel addition, and any other
             // result as the single new panel. The index is read now, so the new object must
             // already be in its collection.
@@ -106,8 +104,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 return CreateGeneralPanelTransformed<GeneralPanel3DTransformed>(panel,
                                                                                                                 newScriptableName,
                                                                                                                 newName,
-                                                                                                                transformationInfo: null,
-                                                                                                                nodeMap: mapping);
+                                                                                                                transInfo: null,
+                                                                                                                mapping: mapping);
             }
 
             if (panel is GeneralPanel3D)
@@ -144,7 +142,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             {
                 // Each face gives one plane surface, prepared before it is returned. An empty face
                 // list gives an empty list.
-                var surface = Surface.CreatePlaneSurfaceFromFace(face);
+                var surface = face.CreatePlane(true);
                 newSurfaces.Add(surface);
                 surface.Prepare();
             }
@@ -367,7 +365,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 return true;
             }
 
-            var box = surf.GetBoundingBox(EnumSurfaceFunctionType.Surface);
+            var box = surf.GetBoundingBox(EnumSurfaceFunctionType.UNDEFINED);
             return box.MaxPoint.DistanceToSquared(box.MinPoint) < Tolerance.SnapSquared;
         }
 

@@ -5,7 +5,6 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.Enums;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
@@ -312,12 +311,12 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 {
                     // Flags from an earlier run are cleared before checking again, so a node that
                     // is no longer too close returns to Ok.
-                    if (n.Validity == EnumValidation.PenetrationEdit)
-                        n.Validity = EnumValidation.Ok;
+                    if (n.Validity == EnumValidation.CloseToGeometryObject)
+                        n.Validity = EnumValidation.Valid;
                 }
 
                 //we have to exclude central node on T-internals since they come with previously allocated coordinates
-                if (gp3d.FunctionTypeLevel2 != EnumFunctionTypeLevel2.Internal_71_1_Tint)
+                if (gp3d.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.Internal_71_1_Tint)
                     nodes.AddRange(currNodes);
             }
 
@@ -340,8 +339,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         if ((node1.CurvePoint.DistanceToSquared(node2.CurvePoint) > Tolerance.SnapSquared) ||
                             node1.ParentPanel == node2.ParentPanel)
                         {
-                            node1.Validity = EnumValidation.PenetrationEdit;
-                            node2.Validity = EnumValidation.PenetrationEdit;
+                            node1.Validity = EnumValidation.CloseToGeometryObject;
+                            node2.Validity = EnumValidation.CloseToGeometryObject;
                         }
                     }
                 }
@@ -390,7 +389,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 {
                     // The validity check is skipped here because these panels are already known to
                     // be invalid.
-                    Delete(panel, shouldKeepGraphicsIntact: false, checkIsValid: false);
+                    Delete(panel, false, false);
                 }
 
                 foreach (var panel in invalidMgp3Ds)

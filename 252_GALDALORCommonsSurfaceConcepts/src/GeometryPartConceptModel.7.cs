@@ -469,7 +469,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             List<SurfaceConceptBase> newPanels = new();
             newPanels.Add(newPanel);
-            var actions = GetCollectionChangedUndoRedoActions(added: newPanels);
+            var actions = GetCollectionChangedUndoRedoActions(null, newPanels, null, null, null);
             foreach (UndoRedoActionBase action in actions)
             {
                 GetUndoRedoService().AddUndoRedoAction(action);
@@ -488,7 +488,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             if (this is ICrossSectionPart part)
             {
-                ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>().Publish(new CrossSectionChanged(CrossSectionChangeAction.ChangeModified, CrossSectionChangeMode.FullModelUpdate, part));
+                ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>().Publish(new CrossSectionChanged(CrossSectionChangeAction.Modified, CrossSectionChangeMode.All, part));
             }
             else
             {
@@ -501,7 +501,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// </summary>
         protected virtual void PublishWorkspaceChanged()
         {
-            ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>().Publish(new WorkspaceChanged(WorkspaceChangeAction.GenericWorkspaceChange, (IWorkspace)GetWorkspace()));
+            ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>().Publish(new WorkspaceChanged(WorkspaceChangeAction.General, (IWorkspace)GetWorkspace()));
         }
 
         /// <summary>

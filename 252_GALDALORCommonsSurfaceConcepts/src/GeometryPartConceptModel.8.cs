@@ -5,7 +5,6 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.SurfaceConcepts.SurfaceGeometryConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
@@ -438,7 +437,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// </summary>
         /// <param name="type">flag for GeneralPanelBase type</param>
         /// <param name="type2">flag for GeneralPanelBase type2</param>
-        public GeneralPanel3DBase FindGeneralPanel(EnumSurfaceFunctionType type, EnumSurfaceFunctionTypeLevel2 type2 = EnumSurfaceFunctionTypeLevel2.Regular)
+        public GeneralPanel3DBase FindGeneralPanel(EnumSurfaceFunctionType type, EnumSurfaceFunctionTypeLevel2 type2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED)
         {
             // Returns the first match in descendant order, or null when none matches.
             return GetDescendantsOfTypeGeneralPanel3DBase().FirstOrDefault(x => x.IsSurfacePartlyOfType(type, type2));
@@ -450,7 +449,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// <param name="type">flag for GeneralPanelBase type</param>
         /// <param name="type2">flag for GeneralPanelBase type2</param>
         /// <returns>the collection</returns>
-        public List<GeneralPanel3DBase> FindAllGeneralPanels(EnumSurfaceFunctionType type, EnumSurfaceFunctionTypeLevel2 type2 = EnumSurfaceFunctionTypeLevel2.Regular)
+        public List<GeneralPanel3DBase> FindAllGeneralPanels(EnumSurfaceFunctionType type, EnumSurfaceFunctionTypeLevel2 type2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED)
         {
             return GetDescendantsOfTypeGeneralPanel3DBase().Where(x => x.IsSurfacePartlyOfType(type, type2)).ToList();
         }
@@ -500,8 +499,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // reassigned to the right side and the copy to the left.
             if (transInfo != null && transInfo.IsReflectionAboutCentreLine())
             {
-                origPanel.Symmetry.Value = EnumSymmetry.RightSide;
-                newPanel.Symmetry.Value = EnumSymmetry.LeftSide;
+                origPanel.Symmetry.Value = EnumSymmetry.P;
+                newPanel.Symmetry.Value = EnumSymmetry.S;
             }
             return newPanel;
         }

@@ -8,31 +8,23 @@ using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Parameters;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Intersection2D;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Service.Enums;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.NameGenerator;
 using GALDALOR.Commons.Plugin.Service.UndoRedo;
-using GALDALOR.Commons.PluginService;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
 using GALDALOR.Commons.SurfaceConcepts.Helpers;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts.Intersection2D;
-using GALDALOR.Commons.SurfaceConcepts.Parameters;
 using GALDALOR.Commons.SurfaceConcepts.UndoRedo;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Commons.SurfaceGeometryGraphics;
-using GALDALOR.Commons.SurfaceGeometryGraphics.PropertiesOfGeometry;
-using GALDALOR.Commons.SurfaceGeometryGraphics.TrackableShapes;
 
 
 namespace GALDALOR.Commons.SurfaceConcepts
@@ -53,7 +45,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// <returns>The created transformed panel</returns>
         public virtual MultiGeneralPanel3D CreateMultiGeneralPanelTransformed(MultiGeneralPanel3D origPanel, string scriptableName, string name, bool forceUseScriptableName = false, TransformationInfo transInfo = null, ICopyMappings multiPanelMap = null)
         {
-            var convertedPanel = CreateChild<MultiGeneralPanel3DTransformed>(scriptableName, forceUseScriptableName: forceUseScriptableName);
+            var convertedPanel = CreateChild<MultiGeneralPanel3DTransformed>(scriptableName, "Geometry", forceSuggestedName: forceUseScriptableName);
             convertedPanel.Name = name;
 
             //Check for a nested set. Only support one level in UI and therefore copy only one level
@@ -68,15 +60,15 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
                     // Only the value for the chosen plane is set; XY writes ValueX, XZ writes
                     // ValueY and YZ writes ValueZ, and any other axis leaves all three untouched.
-                    if (transInfo.Axis == EnumIntersectPlane.XY)
+                    if (transInfo.Axis == EnumIntersectPlane.X)
                     {
                         convertedPanel.ReferencePanel.ValueX = new LengthParameter(transInfo.TransformationValue);
                     }
-                    else if (transInfo.Axis == EnumIntersectPlane.XZ)
+                    else if (transInfo.Axis == EnumIntersectPlane.Y)
                     {
                         convertedPanel.ReferencePanel.ValueY = new LengthParameter(transInfo.TransformationValue);
                     }
-                    else if (transInfo.Axis == EnumIntersectPlane.YZ)
+                    else if (transInfo.Axis == EnumIntersectPlane.Z)
                     {
                         convertedPanel.ReferencePanel.ValueZ = new LengthParameter(transInfo.TransformationValue);
                     }
@@ -84,12 +76,12 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     // A reflection about the centre line turns the pair into an explicit mirror:
                     // the source stops being symmetric on its own and the new panel takes the
                     // mirrored role, so the side is not produced twice.
-                    if (TransformationInfoExtensions.IsReflectionAboutCentreLine(transInfo))
+                    if (SurfaceGeometry.TransformationInfoExtensions.IsReflectionAboutCentreLine(transInfo))
                     {
                         // This changes the source panel, not only the new one, so callers should
                         // expect origPanel to be modified.
-                        origPanel.Symmetry.Value = EnumSymmetry.None;
-                        convertedPanel.Symmetry.Value = EnumSymmetry.Mirrored;
+                        origPanel.Symmetry.Value = EnumSymmetry.P;
+                        convertedPanel.Symmetry.Value = EnumSymmetry.S;
                     }
                 }
 
@@ -111,7 +103,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     convertedPanel.ReferencePanel.Modification = multiPanelOrig.ReferencePanel.Modification;
                     convertedPanel.ReferencePanel.Axis = multiPanelOrig.ReferencePanel.Axis;
 
-                    if (multiPanelOrig.ReferencePanel.Axis == EnumIntersectPlane.XY)
+                    if (multiPanelOrig.ReferencePanel.Axis == EnumIntersectPlane.X)
                     {
                         // The scripting expression is carried over rather than the evaluated
                         // length, so the copy keeps tracking whatever the original expression
@@ -119,11 +111,11 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         // ParameterWithScriptingExpression.
                         convertedPanel.ReferencePanel.ValueX = new LengthParameter(((ParameterWithScriptingExpression)multiPanelOrig.ReferencePanel.ValueX).Expression);
                     }
-                    else if (multiPanelOrig.ReferencePanel.Axis == EnumIntersectPlane.XZ)
+                    else if (multiPanelOrig.ReferencePanel.Axis == EnumIntersectPlane.Y)
                     {
                         convertedPanel.ReferencePanel.ValueY = new LengthParameter(((ParameterWithScriptingExpression)multiPanelOrig.ReferencePanel.ValueY).Expression);
                     }
-                    else if (multiPanelOrig.ReferencePanel.Axis == EnumIntersectPlane.YZ)
+                    else if (multiPanelOrig.ReferencePanel.Axis == EnumIntersectPlane.Z)
                     {
                         convertedPanel.ReferencePanel.ValueZ = new LengthParameter(((ParameterWithScriptingExpression)multiPanelOrig.ReferencePanel.ValueZ).Expression);
                     }
@@ -159,8 +151,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 panel.Name = panelName;
                 // Both sub-panels use an X projection, so the start and end expressions are
                 // stations along the ship's length named Aft and Fwd.
-                var generalPanelAft = panel.CreateGeneralPanel(EnumProjection.X_PROJECTION, startExpression);
-                var generalPanelFwd = panel.CreateGeneralPanel(EnumProjection.X_PROJECTION, endExpression);
+                var generalPanelAft = panel.CreateGeneralPanel(EnumProjection.X, startExpression);
+                var generalPanelFwd = panel.CreateGeneralPanel(EnumProjection.X, endExpression);
                 generalPanelAft.IsCurvedDefault = isCurvedDefault;
                 generalPanelAft.IsOuterShellDefault = isOuterShellDefault;
                 generalPanelAft.Name = "Aft";
@@ -172,7 +164,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             panel.CreateNewInstanceUndoRedoAction();
             // Data flow updating is begun here and not ended in this method; the caller is left in
             // an update state.
-            DataFlowService.Service.BeginUpdate();
+            DataFlowService.Service.BeginUpdate("Geometry");
             return panel;
         }
 
@@ -210,7 +202,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         undoRedoActions.Add(new CollectionChangeUndoRedoActionNoCommand(list,
                                                                                         NotifyCollectionChangedAction.Add,
                                                                                         new List<SurfaceConceptBase>() { panel },
-                                                                                        index: list.IndexOf(panel)));
+                                                                                        null, index: list.IndexOf(panel)));
                     }
                 }
             }
@@ -222,7 +214,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     undoRedoActions.Add(new CollectionChangeUndoRedoActionNoCommand(CombinedPanels,
                                                                                      NotifyCollectionChangedAction.Add,
                                                                                      new List<MultiGeneralPanel3D>() { panel },
-                                                                                     index: CombinedPanels.IndexOf(panel)));
+                                                                                     null, index: CombinedPanels.IndexOf(panel)));
                 }
             }
 
@@ -245,7 +237,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         IUndoableList list = GetContainingList();
                         // Removals use the index captured before deletion, passed in as the
                         // dictionary key, because the item is no longer in the list.
-                        undoRedoActions.Add(new CollectionChangeUndoRedoActionNoCommand(list, NotifyCollectionChangedAction.Remove, oldItems: new List<SurfaceConceptBase>() { panelI.Value }, oldIndex: panelI.Key));
+                        undoRedoActions.Add(new CollectionChangeUndoRedoActionNoCommand(list, NotifyCollectionChangedAction.Remove, null, index: -1, oldItems: new List<SurfaceConceptBase>() { panelI.Value }, oldIndex: panelI.Key));
                     }
                 }
             }
@@ -254,7 +246,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             {
                 foreach (var panelI in removedMultiPanels)
                 {
-                    undoRedoActions.Add(new CollectionChangeUndoRedoActionNoCommand(CombinedPanels, NotifyCollectionChangedAction.Remove, oldItems: new List<MultiGeneralPanel3D>() { panelI.Value }, oldIndex: panelI.Key));
+                    undoRedoActions.Add(new CollectionChangeUndoRedoActionNoCommand(CombinedPanels, NotifyCollectionChangedAction.Remove, null, index: -1, oldItems: new List<MultiGeneralPanel3D>() { panelI.Value }, oldIndex: panelI.Key));
                 }
             }
 
@@ -519,7 +511,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     if (params3D is IMultiGeneralPanel3DTransformed transPanel)
                     {
                         if (transPanel.ReferencePanel.Panel.HasValue)
-                            transPanel.ReferencePanel.Panel.Value.Symmetry.Value = EnumSymmetry.Deleted;
+                            transPanel.ReferencePanel.Panel.Value.Symmetry.Value = EnumSymmetry.PandS;
                     }
                 }
 

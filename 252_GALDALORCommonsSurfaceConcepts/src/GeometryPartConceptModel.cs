@@ -7,29 +7,17 @@ using System.Xml.Serialization;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.Geometry;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.ModelManagement;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Scripting;
-using GALDALOR.Commons.Plugin.Service.Collections;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service.Properties;
-using GALDALOR.Commons.Plugin.Service.Utility;
 using GALDALOR.Commons.SurfaceConcepts.Diagnostics;
-using GALDALOR.Commons.SurfaceConcepts.Model;
 using GALDALOR.Commons.SurfaceConcepts.Surfaces;
 using GALDALOR.Commons.SurfaceConcepts.UndoRedo;
-using GALDALOR.Commons.SurfaceConcepts.Utility;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
-using GALDALOR.Commons.SurfaceGeometry.ModularConstructionConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Commons.SurfaceGeometry.Structure;
-using GALDALOR.Commons.SurfaceGeometryGraphics;
-using GALDALOR.Commons.SurfaceGeometryGraphics.Adapters;
-using DotNetHelper=GALDALOR.Commons.Plugin.Utility.DotNetHelper;
-using GALDALOR.Commons.ComposableGeometry;
 
 namespace GALDALOR.Commons.SurfaceConcepts
 {
@@ -150,7 +138,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             }
         }
 
-        private EnumSplineType _splineTypeDefault = EnumSplineType.SPLINE_LVE;
+        private EnumSplineType _splineTypeDefault = EnumSplineType.Cubic;
 
         public EnumSplineType SplineTypeDefault
         {
@@ -649,10 +637,10 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 {
                     if (panel.SplitSurfaces.Count > 0)
                     {
-                        foreach (var surface in panel.SplitSurfaces)
+                        foreach (var splitSurface in panel.SplitSurfaces)
                         {
-                            geoPart.Surfaces.Add(surface);
-                            surface.GeometryPart = geoPart;
+                            geoPart.Surfaces.Add(splitSurface);
+                            splitSurface.GeometryPart = geoPart;
                         }
                     }
                     else

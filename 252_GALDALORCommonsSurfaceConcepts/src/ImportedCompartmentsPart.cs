@@ -2,12 +2,8 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.ScriptingClient;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.LocationReferenceSystem;
 using OBBEBEX.One.Geometry;
-using Attributes = GALDALOR.Commons.Plugin.Service.Model.Attributes;
-using GALDALOR.Commons.SurfaceConceptsInternal;
 using System.Linq;
 
 namespace GALDALOR.Commons.SurfaceConcepts
@@ -40,7 +36,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             {
                 foreach (var roomLimit in compartment.RoomLimits)
                 {
-                    roomLimit?.OnDeserialized();
+                    (roomLimit as IRelationalObject)?.OnDeserialized();
 
                     // The lookup dereferences roomLimit and its Surface, so a null entry or a room
                     // limit without a surface is not skipped here.

@@ -2,11 +2,10 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlowLibrary;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts.Annotations;
+using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 
 namespace GALDALOR.Commons.SurfaceConcepts;

@@ -92,13 +92,13 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		{
 			// Set symmetry to X
 
-			Symmetry.Value = Plugin.Model.EnumSymmetry.X;
+			Symmetry.Value = Plugin.Model.EnumSymmetry.PandS;
 		}
 
 		protected MultiGeneralPanel3D(Plugin.Service.Model.CompositeConcept parent, string name)
 			: base(parent, name)
 		{
-			Symmetry.Value = Plugin.Model.EnumSymmetry.X;
+			Symmetry.Value = Plugin.Model.EnumSymmetry.PandS;
 		}
 
 		/// <summary>
@@ -130,12 +130,12 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
 						// XYZ turns off the reference surface on the transformed copy and X turns
 						// it on; any other value leaves it as it is.
-						if (transChild != null && value == Plugin.Model.EnumSymmetry.XYZ)
+						if (transChild != null && value == Plugin.Model.EnumSymmetry.P)
 						{
 							transChild.UseReferenceSurface.Value = false;
 						}
 
-						if (transChild != null && value == Plugin.Model.EnumSymmetry.X)
+						if (transChild != null && value == Plugin.Model.EnumSymmetry.PandS)
 						{
 							transChild.UseReferenceSurface.Value = true;
 						}
@@ -212,7 +212,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		/// </summary>
 		/// <param name="type">The function type (geometry or definition)</param>
 		/// <returns>A BoundingBox</returns>
-		public Commons.SurfaceGeometry.BoundingBox GetBoundingBox(Commons.SurfaceGeometry.EnumSurfaceFunctionType type = Commons.SurfaceGeometry.EnumSurfaceFunctionType.Geometry)
+		public Commons.SurfaceGeometry.BoundingBox GetBoundingBox(Commons.SurfaceGeometry.EnumSurfaceFunctionType type = Commons.SurfaceGeometry.EnumSurfaceFunctionType.UNDEFINED)
 		{
 			// Reset puts the box into its empty state before it grows; with no sub-panels the
 			// reset box is returned.
@@ -381,7 +381,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		protected virtual GeneralPanel3DTransformed CreateGeneralPanelTransformed(GeneralPanel3D origPanel, string newScriptableName, string newName, Commons.SurfaceGeometry.TransformationInfo transInfo, ICopyMappings mapping)
 		{
 			// Avoid bizarre created name "GeneralPanelTransformed_GeneralPanelTransformed_GeneralPanelTransformed_GeneralPanelTransformed1" in code for mirroring
-			GeneralPanel3DTransformed panel = CreateChild<GeneralPanel3DTransformed>(origPanel.ScriptableName + "S", "Geometry", createUniqueName: true);
+			GeneralPanel3DTransformed panel = CreateChild<GeneralPanel3DTransformed>(origPanel.ScriptableName + "S", "Geometry", forceSuggestedName: false);
 			// The requested newName is not used; the display name is always the original name plus
 			// " Starboard".
 			panel.Name = origPanel.Name + " Starboard";
@@ -396,7 +396,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		protected virtual GeneralLimitPanel3DTransformed CreateGeneralLimitPanelTransformed(GeneralLimitPanel3D origPanel, string newScriptableName, string newName, Commons.SurfaceGeometry.TransformationInfo transInfo, ICopyMappings mapping)
 		{
 			// Avoid bizarre created name "GeneralPanelTransformed_GeneralPanelTransformed_GeneralPanelTransformed_GeneralPanelTransformed1" in code for mirroring
-			GeneralLimitPanel3DTransformed panel = CreateChild<GeneralLimitPanel3DTransformed>(origPanel.ScriptableName + "S", "Geometry", createUniqueName: true);
+			GeneralLimitPanel3DTransformed panel = CreateChild<GeneralLimitPanel3DTransformed>(origPanel.ScriptableName + "S", "Geometry", forceSuggestedName: false);
 			panel.Name = origPanel.Name + " Starboard";
 			panel.CopyFrom(origPanel, transInfo, mapping);
 
@@ -453,8 +453,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
 			{
 				// After mirroring, the original gets XYZ and the copy gets Y, which shows that
 				// each side is now an explicit panel.
-				panel.Symmetry.Value = Plugin.Model.EnumSymmetry.XYZ;
-				senPanel.Symmetry.Value = Plugin.Model.EnumSymmetry.Y;
+				panel.Symmetry.Value = Plugin.Model.EnumSymmetry.P;
+				senPanel.Symmetry.Value = Plugin.Model.EnumSymmetry.S;
 			}
 
 			return senPanel;
@@ -521,11 +521,11 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		}
 
 		/// <summary>
-		/// Explicit interface setter that writes the base scriptable name; through this interface
-		/// it can only be set.
+		/// Explicit interface property that reads and writes the base scriptable name.
 		/// </summary>
 		string ICrossSectionPanel.ScriptableName
 		{
+			get { return base.ScriptableName; }
 			set { base.ScriptableName = value; }
 		}
 	}

@@ -11,7 +11,6 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometryGraphics;
 
 namespace GALDALOR.Commons.SurfaceConcepts
 {
@@ -122,13 +121,13 @@ namespace GALDALOR.Commons.SurfaceConcepts
 					patch.TrimCurves.Add(trimmingCurve.CurveUV);
 				}
 			}
-			else if (patch.IsClosed(EnumUVCoordinate.enumU))
+			else if (patch.IsClosed(EnumUVCoordinate.U))
 			{
-				GeometryPatches.AddRange(NurbsSurfaceHelper.SplitClosedPatch(patch, EnumUVCoordinate.enumU));
+				GeometryPatches.AddRange(NurbsSurfaceHelper.SplitClosedPatch(patch, EnumUVCoordinate.U));
 			}
-			else if (patch.IsClosed(EnumUVCoordinate.enumV))
+			else if (patch.IsClosed(EnumUVCoordinate.V))
 			{
-				GeometryPatches.AddRange(NurbsSurfaceHelper.SplitClosedPatch(patch, EnumUVCoordinate.enumV));
+				GeometryPatches.AddRange(NurbsSurfaceHelper.SplitClosedPatch(patch, EnumUVCoordinate.V));
 			}
 			else
 			{

@@ -74,7 +74,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // rewording those geometry messages disables the fallback.
             if (ParentConcept.SurfaceObject.HasOuterContour && ParentConcept.SurfaceObject.Messages.Count > 0 && ParentConcept.SurfaceObject.Messages.Any(m=>m.GetDetailedErrorMessage().StartsWith("Failed to find a closed") || m.GetDetailedErrorMessage().StartsWith("Failed to intersect limit")))
             {
-                LogService.WarningMessage("OCX import", $"Creating geometry of {ParentConcept?.ScantlingsPanel?.ExternalReference.GetInfo()} failed. Outer contour is used as limit to create the geometry (initial fallback method).", true, true);
+                LogService.WarningMessage("OCX import", $"Creating geometry of {(ParentConcept?.ScantlingsPanel?.GetExternalReference() as ExternalReference).GetInfo()} failed. Outer contour is used as limit to create the geometry (initial fallback method).", true, true);
                 
                 var limitConceptsAsModelObject = SurfaceLimits.Select(lim=>(object)lim).ToList();
                 
@@ -88,7 +88,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     ParentConcept.SurfaceObject.LimitSurfaces.Clear();
                     foreach (Curve curve in ParentConcept.OuterContour.CreateCurvesFromContour())
                     {
-                        ParentConcept.SurfaceObject.LimitSurfaces.Add(new SurfaceLimit(curve, GeometryRestrictions.None, EnumIntersectPlane.None,  "contour_limit"));
+                        ParentConcept.SurfaceObject.LimitSurfaces.Add(new SurfaceLimit(curve, GeometryRestrictions.Undefined, EnumIntersectPlane.Undefined,  "contour_limit"));
                     }
 
                     // Old messages are cleared so the check below only sees errors from the
@@ -108,7 +108,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         // follow.
                         foreach (Curve curve in ParentConcept.OuterContour.CreateCurvesFromContour())
                         {
-                            newContourLimitsFromFallbackMethod.Add(new SurfaceLimit(curve, GeometryRestrictions.None, EnumIntersectPlane.None,  "contour_limit_to_save"));
+                            newContourLimitsFromFallbackMethod.Add(new SurfaceLimit(curve, GeometryRestrictions.Undefined, EnumIntersectPlane.Undefined,  "contour_limit_to_save"));
                         }
                         
                         foreach (SurfaceLimit surfaceLimit in ParentConcept.SurfaceObject.LimitSurfaces)
@@ -151,7 +151,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         limit.Curve = null;
                         limit.Surface = null;
                         limit.Value = null;
-                        limit.RestrictionPlane = EnumIntersectPlane.None;
+                        limit.RestrictionPlane = EnumIntersectPlane.Undefined;
 
                         // A limit that produced no intersection curves is tagged by its own name;
                         // otherwise each curve's limit names are used. Duplicates are skipped, so
@@ -196,7 +196,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                                 // freshly created concept being new.
                                 CurveConcept newContourCurveConcept = Owner.Value.ParentPart.CreateCurveConcept(ParentConcept.Name + "_OuterContourLimit");
                                 newContourCurveConcept.SetFromCurve(curve,false);
-                                SurfaceLimitConcept limitConcept = CreateSurfaceLimit(newContourCurveConcept, GeometryRestrictions.None, EnumIntersectPlane.None);
+                                SurfaceLimitConcept limitConcept = CreateSurfaceLimit(newContourCurveConcept, GeometryRestrictions.Undefined, EnumIntersectPlane.Undefined);
                                 string newContourLimitName = limitConcept.GetLimitName();
                                 curve.LimitNames.Add(newContourLimitName);
                                 curve.LimitNames.AddRange(listOldLimitNames);
@@ -240,7 +240,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             // Only limits without a restriction take one over from the computed geometry, so an
             // explicit restriction is never overwritten.
-            foreach (SurfaceLimitConcept limitConcept in SurfaceLimits.Where(l=>l.Restriction == GALDALOR.Commons.SurfaceGeometry.GeometryRestrictions.None))
+            foreach (SurfaceLimitConcept limitConcept in SurfaceLimits.Where(l=>l.Restriction == GALDALOR.Commons.SurfaceGeometry.GeometryRestrictions.Undefined))
             {
                 var geometryLimit = GetGeometryLimits(limitConcept).FirstOrDefault();
                 // A limit with no matching geometry limit is skipped; its restriction stays None.
@@ -256,7 +256,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             if (ParentConcept == null || !Owner.HasValue) return;
             // The owner's function type is adopted only when the geometry service left it
             // undefined (NA).
-            if (ParentConcept.SurfaceObject.FunctionType == EnumSurfaceFunctionType.NA)// Takes the functiontype of OwnerLimitsSurfaceObjectDefinition just if it's not defined in the geometry service
+            if (ParentConcept.SurfaceObject.FunctionType == EnumSurfaceFunctionType.UNDEFINED)// Takes the functiontype of OwnerLimitsSurfaceObjectDefinition just if it's not defined in the geometry service
             {
                 ParentConcept.SurfaceObject.FunctionType = Owner.Value.FunctionType;
                 ParentConcept.FunctionType = Owner.Value.FunctionType;
@@ -556,8 +556,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 var freeEdgeCurveConcept = Owner.Value.ParentPart.CreateCurveConcept(ParentConcept.Name + "_FreeEdgeLimit");
                 freeEdgeCurveConcept.SetFromCurve(curves[0]);
                 limit.Curve = freeEdgeCurveConcept;
-                limit.RestrictionPlane = EnumIntersectPlane.None;
-                limit.Restriction = GeometryRestrictions.None;
+                limit.RestrictionPlane = EnumIntersectPlane.Undefined;
+                limit.Restriction = GeometryRestrictions.Undefined;
                 hasFreeEdge = true;
             }
             else if (curves != null && curves.Count > 1)
@@ -567,7 +567,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 {
                     CurveConcept freeEdgeCurveConcept = Owner.Value.ParentPart.CreateCurveConcept(ParentConcept.Name + "_FreeEdgeLimit");
                     freeEdgeCurveConcept.SetFromCurve(curve);
-                    CreateSurfaceLimit(freeEdgeCurveConcept, GeometryRestrictions.None, EnumIntersectPlane.None);
+                    CreateSurfaceLimit(freeEdgeCurveConcept, GeometryRestrictions.Undefined, EnumIntersectPlane.Undefined);
                 }
                 hasFreeEdge = true;
             }
@@ -578,12 +578,33 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 {
                     CurveConcept freeEdgeCurveConcept = Owner.Value.ParentPart.CreateCurveConcept(ParentConcept.Name + "_FreeEdgeLimit");
                     freeEdgeCurveConcept.SetFromCurve(curve);
-                    CreateSurfaceLimit(freeEdgeCurveConcept, GeometryRestrictions.None, EnumIntersectPlane.None);
+                    CreateSurfaceLimit(freeEdgeCurveConcept, GeometryRestrictions.Undefined, EnumIntersectPlane.Undefined);
                 }
             }
             return hasFreeEdge;
         }
         
+        /// <summary>
+        /// Deleting the owner deletes the surface object. A limit on the deleted surface (or on a
+        /// combined target it is part of) becomes free-edge curve limits when the shape is to be
+        /// kept; otherwise a limit on the deleted surface itself is dropped.
+        /// </summary>
+        internal override void OnDeletingReferencedSurface(SurfaceConceptBase surfaceToDelete, List<SurfaceConceptBase> combinedTargetsOfSurfaceToDelete, bool keepShape, out bool deleteParent, out bool updateTargets)
+        {
+            deleteParent = Owner.HasValue && Owner.Value == surfaceToDelete;
+            updateTargets = deleteParent;
+            if (deleteParent)
+                return;
+
+            foreach (var limit in GetLimits(surfaceToDelete, combinedTargetsOfSurfaceToDelete))
+            {
+                var curves = limit.IsCreatedByCombinedTarget ? limit.ActiveLimitCurvesOfCombinedTarget : limit.ActiveLimitCurves;
+                if (!(keepShape && ConvertSurfaceLimitToFreeEdgeLimit(limit.LimitConcept, curves)) && !limit.IsCreatedByCombinedTarget)
+                    SurfaceLimits.Remove(limit.LimitConcept);
+                updateTargets = true;
+            }
+        }
+
         private class LimitData
         {
             internal SurfaceLimitConcept LimitConcept { get; set; }

@@ -20,7 +20,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
 		public abstract void SetInput(DatagridLengthParameter pos, BoolParameter split,
 									  Commons.SurfaceGeometry.EnumSurfaceFunctionType functionType1,
-									  Commons.SurfaceGeometry.EnumSurfaceFunctionTypeLevel2 functionType2 = Commons.SurfaceGeometry.EnumSurfaceFunctionTypeLevel2.None,
+									  Commons.SurfaceGeometry.EnumSurfaceFunctionTypeLevel2 functionType2 = Commons.SurfaceGeometry.EnumSurfaceFunctionTypeLevel2.UNDEFINED,
 									  BoolParameter waterTight = null);
 
 		/// <summary>

@@ -234,15 +234,15 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // otherwise create and register empty parameters.
             if (originalPoint._x != null)
             {
-                this.X = SurfaceConceptHelper.CreateLengthParameterCopy(originalPoint.X, transInfo, EnumCoordinate.NX, mapping);
+                this.X = SurfaceConceptHelper.CreateLengthParameterCopy(originalPoint.X, transInfo, EnumCoordinate.X, mapping);
             }
             if (originalPoint._y != null)
             {
-                this.Y = SurfaceConceptHelper.CreateLengthParameterCopy(originalPoint.Y, transInfo, EnumCoordinate.NY, mapping);
+                this.Y = SurfaceConceptHelper.CreateLengthParameterCopy(originalPoint.Y, transInfo, EnumCoordinate.Y, mapping);
             }
             if (originalPoint._z != null)
             {
-                this.Z = SurfaceConceptHelper.CreateLengthParameterCopy(originalPoint.Z, transInfo, EnumCoordinate.NZ, mapping);
+                this.Z = SurfaceConceptHelper.CreateLengthParameterCopy(originalPoint.Z, transInfo, EnumCoordinate.Z, mapping);
             }
 
             // The definition copy is given this point as owner, so references inside it are

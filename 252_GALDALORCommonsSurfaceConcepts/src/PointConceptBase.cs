@@ -18,7 +18,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
     /// </summary>
     [XmlInclude(typeof(PointConcept))]
     [XmlInclude(typeof(PointConceptSimple))]
-    public abstract class PointConceptBase : Concept, IBrowserNodeProvider, IGeometryConcept
+    public abstract class PointConceptBase : Concept, IBrowserNodeProvider, IGeometryConcept, IPointConcept
     {
         /// <summary>
         /// Subclasses replace this instance in BuildGeometry, so callers must not cache Point
@@ -76,7 +76,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
         public virtual IBrowserNode GetBrowserNode()
         {
-            var gpart = GetAncestor<GeometryPartConcept>();
+            var gpart = this.GetAncestor<GeometryPartConcept>();
 
             BrowserNode node = new BrowserNode
             {

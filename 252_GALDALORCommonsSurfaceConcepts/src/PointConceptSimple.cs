@@ -126,9 +126,9 @@ namespace GALDALOR.Commons.SurfaceConcepts
             }
             else
             {
-                this.X = transInfo.TransformLength(originalPoint.X, EnumCoordinate.NX);
-                this.Y = transInfo.TransformLength(originalPoint.Y, EnumCoordinate.NY);
-                this.Z = transInfo.TransformLength(originalPoint.Z, EnumCoordinate.NZ);
+                this.X = transInfo.TransformLength(originalPoint.X, EnumCoordinate.X);
+                this.Y = transInfo.TransformLength(originalPoint.Y, EnumCoordinate.Y);
+                this.Z = transInfo.TransformLength(originalPoint.Z, EnumCoordinate.Z);
             }
 
             this.Point.Point3D = transInfo.TransformPoint(originalPoint.Point.Point3D);

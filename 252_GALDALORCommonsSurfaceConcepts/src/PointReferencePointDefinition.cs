@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlowLibrary;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts.Annotations;

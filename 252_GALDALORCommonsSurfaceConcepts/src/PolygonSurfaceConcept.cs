@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.Help.Service.Base;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
@@ -56,7 +55,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		{
 			// The child name includes the current count, for example Name_P3 for the fourth point.
 			// It is added to Points right after, so the next name goes up by one.
-			var pointConcept = CreateChild<PointConcept>($"{ScriptableName}_P{Points.Count}",MenuFolder.TreeMenuFolders.Geometry);
+			var pointConcept = CreateChild<PointConcept>($"{ScriptableName}_P{Points.Count}","Geometry");
             Points.Add(pointConcept);
             return pointConcept;
 		}

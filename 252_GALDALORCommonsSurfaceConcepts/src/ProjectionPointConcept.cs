@@ -1,3 +1,5 @@
+using GALDALOR.Commons.Plugin.Service.Model;
+
 namespace GALDALOR.Commons.SurfaceConcepts
 {
     /// <summary>

@@ -48,7 +48,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
       // The same offset goes into all three vector components; the transformed surface picks the
       // component matching Axis, so a 2.5 m value becomes (2.5, 2.5, 2.5).
       var transformedSurface = new TransformedSurface(this.Surface.Value.Surface)
-        { Axis = this.Axis, Modification = EnumTransformationType.Reflect, TransformationVector = (Vector3DS) new Vector3D(this.AxisValue.ValueInMeter, this.AxisValue.ValueInMeter, this.AxisValue.ValueInMeter) };
+        { Axis = this.Axis, Modification = EnumTransformationType.Reflection, TransformationVector = (Vector3DS) new Vector3D(this.AxisValue.ValueInMeter, this.AxisValue.ValueInMeter, this.AxisValue.ValueInMeter) };
       surf.AddSurfaceToCombine(transformedSurface);
       surf.Prepare();
     }
@@ -56,7 +56,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
     public TransformationInfo BuildTransformationInfo() => new ()
     {
       Axis = this.Axis,
-      Modification = EnumTransformationType.Reflect,
+      Modification = EnumTransformationType.Reflection,
       TransformationValue = this.AxisValue.ValueInMeter,
     };
 

@@ -47,7 +47,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
       this.ParentConcept.SurfaceObject.Clear();
       // The offset is repeated in every component; for example, 1.2 m gives (1.2, 1.2, 1.2).
       var transformedSurface = new TransformedSurface(this.Surface.Value.Surface)
-        { Axis = this.Axis, Modification = EnumTransformationType.Reflect, TransformationVector = (Vector3DS) new Vector3D(this.AxisValue.ValueInMeter, this.AxisValue.ValueInMeter, this.AxisValue.ValueInMeter) };
+        { Axis = this.Axis, Modification = EnumTransformationType.Reflection, TransformationVector = (Vector3DS) new Vector3D(this.AxisValue.ValueInMeter, this.AxisValue.ValueInMeter, this.AxisValue.ValueInMeter) };
       this.ParentConcept.SurfaceObject.AddSurfaceToCombine(transformedSurface);
       this.ParentConcept.SurfaceObject.Prepare();
     }
@@ -59,7 +59,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
     public TransformationInfo BuildTransformationInfo() => new ()
     {
       Axis = this.Axis,
-      Modification = EnumTransformationType.Reflect,
+      Modification = EnumTransformationType.Reflection,
       TransformationValue = this.AxisValue.ValueInMeter,
     };
 

@@ -299,7 +299,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         }
 
         public bool IsSurfacePartlyOfType(EnumSurfaceFunctionType type,
-            EnumSurfaceFunctionTypeLevel2 type2 = EnumSurfaceFunctionTypeLevel2.None)
+            EnumSurfaceFunctionTypeLevel2 type2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED)
         {
             // Returns true if the concept, the main surface or any split surface matches both
             // levels. Level 2 defaults to None, so a plain call matches only surfaces without a
@@ -326,11 +326,11 @@ namespace GALDALOR.Commons.SurfaceConcepts
         }
 
         [XmlIgnore]
-        public bool CannotExplode => FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.None &&
-            (FunctionType == EnumSurfaceFunctionType.OuterShell ||
-                FunctionType == EnumSurfaceFunctionType.CrossTiesForGirders ||
+        public bool CannotExplode => FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.UNDEFINED &&
+            (FunctionType == EnumSurfaceFunctionType.OUTERSHELL ||
+                FunctionType == EnumSurfaceFunctionType.Girder ||
                 FunctionType == EnumSurfaceFunctionType.Bracket ||
-                FunctionType == EnumSurfaceFunctionType.Arbitrary);
+                FunctionType == EnumSurfaceFunctionType.DUMMY_PANEL);
 
         /// <summary>
         /// Any one of the three conditions below is enough for true. The split-part condition needs
@@ -360,20 +360,20 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
         public bool ThisOrSplitSurfaceHasGirderCode()
         {
-            if (FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.None ||
-                Surface.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.None)
+            if (FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.UNDEFINED ||
+                Surface.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.UNDEFINED)
             {
                 return true;
             }
 
-            return SplitSurfaces.Any(s => s.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.None);
+            return SplitSurfaces.Any(s => s.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.UNDEFINED);
         }
 
-        public BoundingBox GetBoundingBox(EnumSurfaceFunctionType type = EnumSurfaceFunctionType.None)
+        public BoundingBox GetBoundingBox(EnumSurfaceFunctionType type = EnumSurfaceFunctionType.UNDEFINED)
         {
             // None means the whole surface box. Otherwise the box is the union of the matching
             // split surfaces, and stays in its reset state if none match.
-            if (Surface.FunctionType == type || type == EnumSurfaceFunctionType.None)
+            if (Surface.FunctionType == type || type == EnumSurfaceFunctionType.UNDEFINED)
                 return Surface.GetBoundingBox();
 
             var bbox = new BoundingBox();
@@ -575,7 +575,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             // Counts only as outer shell when the face's surface is outer shell with no level-2
             // function type.
-            return curve?.IntersectionEntries?.Any(e => e.Face?.Surface?.FunctionType == EnumSurfaceFunctionType.OuterShell && e.Face?.Surface.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.None) ?? false;
+            return curve?.IntersectionEntries?.Any(e => e.Face?.Surface?.FunctionType == EnumSurfaceFunctionType.OUTERSHELL && e.Face?.Surface.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.UNDEFINED) ?? false;
         }
 
         public static Point3D ExtendTwoPointsByDistance(Point3D startPoint, Point3D endPoint, double distance)
@@ -667,7 +667,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     if (ImportOptions.IsImporting)
                     {
                         ParentPart.AddImportWarning(new SurfaceWarning(this, new List<object>(), panelExternalReference,
-                            error.GetDetailedErrorMessage(), true, Name, EnumImportWarningCategory.PanelOverlap));
+                            error.GetDetailedErrorMessage(), true, Name, EnumImportWarningCategory.SurfaceErrorTwoLevels));
                     }
                 }
 
@@ -710,7 +710,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                             {
                                 ParentPart.AddImportWarning(new SurfaceWarning(rootObject.Surface.Value,
                                     new List<object>(), geomError.ExternalReference, geomError.GetDetailedErrorMessage(),
-                                    true, rootObject.Surface.Value.Name, EnumImportWarningCategory.Panel));
+                                    true, rootObject.Surface.Value.Name, EnumImportWarningCategory.SurfaceWarning));
                             }
                         }
                     }
@@ -726,27 +726,27 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     // inside the loop.
                     foreach (var errorInfo in Surface.ErrorInfoList.ToList())
                     {
-                        if (errorInfo.ErrorType == ErrorInfoType.SpecifiedSeaChest)
+                        if (errorInfo.ErrorType == ErrorInfoType.SurfaceNormal)
                         {
                             ParentPart.AddImportWarning(new SurfaceWarning(this, errorInfo.RelatedObjects,
                                 panelExternalReference, errorInfo.Description, true, Name,
-                                EnumImportWarningCategory.Panel));
+                                EnumImportWarningCategory.SurfaceWarning));
                             // Removed once reported, so a repeated call during the same import
                             // does not add the warning twice.
                             Surface.ErrorInfoList.Remove(errorInfo);
                         }
-                        else if (errorInfo.ErrorType == ErrorInfoType.SpecifiedSide)
+                        else if (errorInfo.ErrorType == ErrorInfoType.SurfaceNormalWithDetails)
                         {
                             ParentPart.AddImportWarning(new SurfaceWarning(this, errorInfo.RelatedObjects,
                                 panelExternalReference, errorInfo.Description, true, Name,
-                                EnumImportWarningCategory.PanelOverlap));
+                                EnumImportWarningCategory.SurfaceErrorTwoLevels));
                             Surface.ErrorInfoList.Remove(errorInfo);
                         }
-                        else if (errorInfo.ErrorType == ErrorInfoType.ShadowEdgeLoop)
+                        else if (errorInfo.ErrorType == ErrorInfoType.EdgeLoop)
                         {
                             ParentPart.AddImportWarning(new EdgeLoopWarning(this, errorInfo.RelatedObjects,
                                 panelExternalReference, errorInfo.Description, null, true, Name,
-                                EnumImportWarningCategory.TopologyCheck));
+                                EnumImportWarningCategory.EdgeLoopWarning));
                             Surface.ErrorInfoList.Remove(errorInfo);
                         }
                     }
@@ -758,11 +758,11 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     {
                         foreach (var errorInfo in face.ErrorInfoList.ToList())
                         {
-                            if (errorInfo.ErrorType == ErrorInfoType.ShadowEdgeLoop)
+                            if (errorInfo.ErrorType == ErrorInfoType.EdgeLoop)
                             {
                                 ParentPart.AddImportWarning(new EdgeLoopWarning(this, errorInfo.RelatedObjects,
                                     panelExternalReference, errorInfo.Description, face, true, face.Name,
-                                    EnumImportWarningCategory.TopologyCheck));
+                                    EnumImportWarningCategory.EdgeLoopWarning));
                                 face.ErrorInfoList.Remove(errorInfo);
                             }
                         }
@@ -982,7 +982,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         var panelExternalReference = ScantlingsPanel?.GetExternalReference() as ExternalReference;
                         ParentPart.AddImportWarning(new SurfaceWarning(this, null, panelExternalReference,
                             $"Failed to create geometry on surface {Name}", true, Name,
-                            EnumImportWarningCategory.SurfaceGeometry));
+                            EnumImportWarningCategory.SurfaceError));
                     }
                 }
             }
@@ -1116,12 +1116,12 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             get
             {
-                return FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.None && (FunctionType == EnumSurfaceFunctionType.CasingsAbove ||
-                        FunctionType == EnumSurfaceFunctionType.CasingsAboveForAftEnd ||
-                        FunctionType == EnumSurfaceFunctionType.CasingsAboveForFwdEnd ||
-                        FunctionType == EnumSurfaceFunctionType.CasingsAboveSuperstructure ||
-                        FunctionType == EnumSurfaceFunctionType.CasingsAboveForecastle ||
-                        FunctionType == EnumSurfaceFunctionType.PlatformDeckInEngineroom);
+                return FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.UNDEFINED && (FunctionType == EnumSurfaceFunctionType.CASING ||
+                        FunctionType == EnumSurfaceFunctionType.CASING ||
+                        FunctionType == EnumSurfaceFunctionType.CASING ||
+                        FunctionType == EnumSurfaceFunctionType.CASING ||
+                        FunctionType == EnumSurfaceFunctionType.CASING ||
+                        FunctionType == EnumSurfaceFunctionType.PLATFORM);
             }
         }
 
@@ -1376,7 +1376,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             {
                 if (!FunctionTypeConverters.TryGetPositionCode(FunctionType, out var pC))
                 {
-                    return PositionCodes.None;
+                    return PositionCodes.Undefined;
                 }
 
                 return pC;
@@ -1428,8 +1428,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
             {
                 // The getter refreshes the cached field from the function types, and the setter
                 // compares against that cache.
-                _outerShell = FunctionType == EnumSurfaceFunctionType.OuterShell &&
-                                FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.None;
+                _outerShell = FunctionType == EnumSurfaceFunctionType.OUTERSHELL &&
+                                FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.UNDEFINED;
                 return _outerShell;
             }
             set
@@ -1439,7 +1439,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 {
                     // Clearing sets the function type to None, and setting it leaves any level-2
                     // value as it is.
-                    FunctionType = (value ? EnumSurfaceFunctionType.OuterShell : EnumSurfaceFunctionType.None);
+                    FunctionType = (value ? EnumSurfaceFunctionType.OUTERSHELL : EnumSurfaceFunctionType.UNDEFINED);
                 }
                 SetValue(ref _outerShell, value, () => OuterShell);
             }

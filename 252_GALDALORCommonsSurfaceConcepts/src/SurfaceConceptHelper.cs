@@ -1,34 +1,17 @@
 using OBBEBEX.One.Geometry;
 using OBBEBEX.Sigma.ApplicationCore;
-using OBBEBEX.Sigma.ApplicationCore.ViewModel.Utilities;
-using OBBEBEX.Sigma.Wizards.Rules.Surface;
-using GALDALOR.Commons.Calculation;
-using GALDALOR.Commons.DataFlowLibrary;
-using GALDALOR.Commons.GeometryAsyncService;
-using GALDALOR.Commons.Items.PluginInterfaces;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Service.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Repository;
-using GALDALOR.Commons.PluginInterfaces.Parameters;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.SurfaceConcepts.Analysis;
-using GALDALOR.Commons.SurfaceConcepts.Areas;
 using GALDALOR.Commons.SurfaceConcepts.Diagnostics;
 using GALDALOR.Commons.SurfaceConcepts.Helpers;
-using GALDALOR.Commons.SurfaceConcepts.Reports;
 using GALDALOR.Commons.SurfaceConcepts.Surfaces;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.CurveNURBS;
-using GALDALOR.Commons.SurfaceGeometry.IntersectionBuilding;
-using GALDALOR.Commons.SurfaceGeometry.Polymesh;
 using GALDALOR.Commons.SurfaceGeometry.RefGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Trees;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Sesam.Workingmodel.Commands;
 using QuantityTypes;
 using System;
 using System.Collections;
@@ -143,7 +126,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             
             // If curve1 has a projection with a defined plane, the point on curve2 is slid into
             // curve1's projection. If that fails, curve1 is pinned and cannot be moved.
-            if (curve1.ProjectionPlane != EnumProjection.None &&  (curve1.ProjectionPlanePoints.Any() || curve1.GeneralLocationPlane.HasValue || curve1.GeneralLocationPlaneInline != null))
+            if (curve1.ProjectionPlane != EnumProjection.Undefined &&  (curve1.ProjectionPlanePoints.Any() || curve1.GeneralLocationPlane.HasValue || curve1.GeneralLocationPlaneInline != null))
             {
                 curve1ProjectionExist = true;
                 adjustedPointC2 = curve2.Curve.AdjustPointAlongCurveIntoOtherCurveProjection(pointOnCurve2.Point3D, curve1.Curve, onePercentOfCurveNaturalLength);
@@ -157,7 +140,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             
             // This is the same rule mirrored: curve2's projection decides whether curve1's point
             // is slid, and a failure pins curve2.
-            if (curve2.ProjectionPlane != EnumProjection.None && (curve2.ProjectionPlanePoints.Any() || curve2.GeneralLocationPlane.HasValue || curve2.GeneralLocationPlaneInline != null))
+            if (curve2.ProjectionPlane != EnumProjection.Undefined && (curve2.ProjectionPlanePoints.Any() || curve2.GeneralLocationPlane.HasValue || curve2.GeneralLocationPlaneInline != null))
             {
                 curve2ProjectionExist = true;
                 adjustedPointC1 = curve1.Curve.AdjustPointAlongCurveIntoOtherCurveProjection(pointOnCurve1.Point3D, curve2.Curve, onePercentOfCurveNaturalLength);
@@ -919,13 +902,13 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
             foreach (SurfaceConceptBase sConc in surfaces)
             {
-                combinedSurface.AddSurfaceToCombine(sConc.Surface);
+                combinedSurface.AddSurfaceToCombine(new TransformedSurface(sConc.Surface));
             }
 
             combinedSurface.Prepare();
 
             var rt = new RefTopology();
-            rt.Add(combinedSurface, null);
+            rt.Add(combinedSurface, (TransformationInfo)null);
             var faceList = new HashSet<RefFace>(rt.Faces);
             var faceGroups = GetFaceGroupsHelper.GetFaceGroups(rt.Faces, faceList);
             // A single face group means everything is connected, so the caller builds the
@@ -1010,7 +993,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             if (mirrorSuccess)
             {
                 ServiceContainer.Current.Resolve<IEventAggregator>()
-                    .Publish<WorkspaceChanged>(new WorkspaceChanged(WorkspaceChangeAction.ChangeLocationByRefGeometry, workspace, EnumWorkspaceChangedItem.Surface));
+                    .Publish<WorkspaceChanged>(new WorkspaceChanged(Plugin.Messages.WorkspaceChangeAction.ModelTransformed, workspace, EnumWorkspaceChangedItem.AllGeometry));
             }
         }
 
@@ -1041,7 +1024,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             }
 
             ServiceContainer.Current.Resolve<IEventAggregator>()
-                .Publish<WorkspaceChanged>(new WorkspaceChanged(WorkspaceChangeAction.ChangeLocationByRefGeometry, workspace, EnumWorkspaceChangedItem.Surface));
+                .Publish<WorkspaceChanged>(new WorkspaceChanged(Plugin.Messages.WorkspaceChangeAction.ModelTransformed, workspace, EnumWorkspaceChangedItem.AllGeometry));
         }
 
         /// <summary>
@@ -1077,7 +1060,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 var eInfoSurf = new ErrorInfo("Error surface", "", surfaceConcept.Id)
                 {
                     ParentSurfaceConcept = surfaceConcept,
-                    ErrorType = ErrorInfoType.Error,
+                    ErrorType = ErrorInfoType.ImportDiagnostics,
                 };
                 s.ErrorInfoList.Add(eInfoSurf);
 
@@ -1108,9 +1091,9 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 {
                     face.ErrorInfoList = new List<ErrorInfo>();
                 }
-                else if (face.ErrorInfoList.Any(e => e.ErrorType == ErrorInfoType.Error))
+                else if (face.ErrorInfoList.Any(e => e.ErrorType == ErrorInfoType.ImportDiagnostics))
                 {
-                    var fErrorInfoList = face.ErrorInfoList.First(e => e.ErrorType == ErrorInfoType.Error);
+                    var fErrorInfoList = face.ErrorInfoList.First(e => e.ErrorType == ErrorInfoType.ImportDiagnostics);
                     referencableDiagnosisObject.SetReference(fErrorInfoList.Guid());
 
                     if (Edges != null)
@@ -1139,7 +1122,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 var eInfoFace = new ErrorInfo("Error face", "", referencableDiagnosisObject.GetReference())
                 {
                     ParentSurfaceConcept = surfaceConcept,
-                    ErrorType = ErrorInfoType.Error,
+                    ErrorType = ErrorInfoType.ImportDiagnostics,
                     GraphicParent = referencableDiagnosisObject
                 };
 
@@ -1172,9 +1155,9 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 if (e.ErrorInfoList == null)
                 {
                     e.ErrorInfoList = new List<ErrorInfo>();                    
-                } else if (e.ErrorInfoList.Any(el => el.ErrorType == ErrorInfoType.Error))
+                } else if (e.ErrorInfoList.Any(el => el.ErrorType == ErrorInfoType.ImportDiagnostics))
                 {
-                    var e_errorlist = e.ErrorInfoList.First(el => el.ErrorType == ErrorInfoType.Error);
+                    var e_errorlist = e.ErrorInfoList.First(el => el.ErrorType == ErrorInfoType.ImportDiagnostics);
                     referencableDiagnosisObject.SetReference(e_errorlist.Guid());
                     return;
                 }
@@ -1182,7 +1165,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 var eError = new ErrorInfo("Error edge", "", referencableDiagnosisObject.GetReference())
                 {
                     ParentSurfaceConcept = surfaceConcept,
-                    ErrorType = ErrorInfoType.Error,
+                    ErrorType = ErrorInfoType.ImportDiagnostics,
                     GraphicParent = referencableDiagnosisObject
                 };
 

@@ -50,7 +50,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// <summary>
         /// Indicates which plane the restriction is pointing
         /// </summary>
-        public EnumIntersectPlane RestrictionPlane = EnumIntersectPlane.Unknown;
+        public EnumIntersectPlane RestrictionPlane = EnumIntersectPlane.Undefined;
 
 
         private RelationalList<LimitRestrictionConcept> additionalLimitRestrictions;
@@ -307,11 +307,11 @@ namespace GALDALOR.Commons.SurfaceConcepts
             {
                 // Branches are tried in order. A surface with no restriction shows only its name,
                 // and an unknown plane leaves the plane out of the text.
-                if (Surface.HasValue && Restriction == GeometryRestrictions.None)
+                if (Surface.HasValue && Restriction == GeometryRestrictions.Undefined)
                 {
                     return Surface.Value.ScriptableName;
                 }
-                else if (Surface.HasValue && RestrictionPlane == EnumIntersectPlane.UnknownPlane)
+                else if (Surface.HasValue && RestrictionPlane == EnumIntersectPlane.Undefined)
                 {
                     return Restriction.ToString() + " " + Surface.Value.ScriptableName;
                 }
@@ -323,13 +323,13 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 {
                     return "Limit curve: " + this.Curve.Value.ScriptableName;
                 }
-                else if (Restriction != GeometryRestrictions.None && RestrictionPlane != EnumIntersectPlane.UnknownPlane)
+                else if (Restriction != GeometryRestrictions.Undefined && RestrictionPlane != EnumIntersectPlane.Undefined)
                 {
                     // These branches read Value.Expression without a null check; the catch below
                     // falls back to the base text if that throws.
                     return RestrictionPlane.ToString() + " " + Restriction.ToString() + " " + Value.Expression;
                 }
-                else if (RestrictionPlane != EnumIntersectPlane.UnknownPlane)
+                else if (RestrictionPlane != EnumIntersectPlane.Undefined)
                 {
                     return RestrictionPlane.ToString() + " " + this.Value.Expression;
                 }
@@ -370,8 +370,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
             {
                 Restriction = originalLimit.Restriction.GetFlipped();
             }
-            else if (originalLimit.Restriction == GeometryRestrictions.Above ||
-                     originalLimit.Restriction == GeometryRestrictions.Below ||
+            else if (originalLimit.Restriction == GeometryRestrictions.GreaterThan ||
+                     originalLimit.Restriction == GeometryRestrictions.LessThan ||
                      isSurfaceLimit == false)
             {
                 Restriction = transInfo.TransformRelativeLimitRestriction(
@@ -476,7 +476,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         public bool HasPlane(out EnumCoordinate axis, out double valueInMeter)
         {
             // A plane limit needs both a known plane and a value.
-            if (RestrictionPlane != EnumIntersectPlane.UnknownPlane && Value != null)
+            if (RestrictionPlane != EnumIntersectPlane.Undefined && Value != null)
             {
                 axis = RestrictionPlane.ToEnumCoordinate();
                 valueInMeter = Value.ValueInMeter;

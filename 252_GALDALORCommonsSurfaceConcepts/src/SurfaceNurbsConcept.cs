@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlowLibrary;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -216,8 +215,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         foreach (CurveReference curveReference in facesAndCurves[nurbsTrimmedPatch.Face])
                         {
                             CurveUV curve = curveReference.Curve.NurbsCurveUV;
-                            if (curve is not null && (curve.CurveType == EnumUVCurveType.None ||
-                                                      (curve.CurveType == EnumUVCurveType.Composite && !convert3DToUV)) &&
+                            if (curve is not null && (curve.CurveType == EnumUVCurveType.IsUV ||
+                                                      (curve.CurveType == EnumUVCurveType.IsUVConverted && !convert3DToUV)) &&
                                 curveReference.Curve.CurvePoints.Count < 2)
                             {
                                 remove.Add(curveReference);

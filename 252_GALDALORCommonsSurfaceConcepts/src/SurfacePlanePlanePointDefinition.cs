@@ -145,14 +145,17 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // Intersects a single surface at a time, so the closest-point choice across surfaces
             // stays in Evaluate.
             IntersectHelper.IntersectPlaneSurfaces(
-                curve: planeCurve,
-                plane: plane1Object,
-                asign: nearestAxis,
-                asignValue: nearestValue?.ValueInMeter,
-                clipType: default(EnumIntersectPlane),
-                clipValue: 0,
-                surfaces: new List<Surface> { surface }
-                );
+                planeCurve,
+                plane1Object,
+                nearestAxis,
+                nearestValue?.ValueInMeter,
+                default(EnumIntersectPlane),
+                0,
+                new List<Surface> { surface },
+                EnumSortCriterion.Undefined,
+                null,
+                null,
+                0);
 
             // Segments are built here, before the caller intersects the curve with the second
             // plane.

@@ -89,7 +89,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 // below then relies on a match having been found.
                 var r = feasibleObjects.FirstOrDefault(s => s.Id == id);
                 propertyExpression(r);
-                field.Value.AddReferrer(this);
+                ((IRelationalObject)field.Value).AddReferrer(this);
             }
         }
 
@@ -174,8 +174,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		/// </summary>
 		public bool Equals(SurfaceTransformedConcept otherConcept)
 		{
-			return otherConcept != null && otherConcept.Modification == QSurface.EnumTransformationType.Mirroring &&
-				   this.Modification == QSurface.EnumTransformationType.Mirroring && this.Surface.Value == otherConcept.Surface.Value;
+			return otherConcept != null && otherConcept.Modification == QSurface.EnumTransformationType.Reflection &&
+				   this.Modification == QSurface.EnumTransformationType.Reflection && this.Surface.Value == otherConcept.Surface.Value;
 		}
 
 		#endregion Methods

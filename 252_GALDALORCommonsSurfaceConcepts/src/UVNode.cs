@@ -59,11 +59,11 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// </summary>
         private bool CanIgnoreValidityOnNode(EnumValidation validation)
         {
-            if (validation != EnumValidation.ValidateModel)
+            if (validation != EnumValidation.OutOfBounds)
                 return false;
-            if (EditableMode == EditModeEnum.EditableWithBracketIcon)
+            if (EditableMode == EditModeEnum.AnyOtherTypeWhichFits)
                 return true;
-            if (ParentPanel3D.FunctionTypeLevel2 == EnumFunctionType.EquivalentSubmergedPlanarSurface)
+            if (ParentPanel3D.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.EquivalentSubmergedPlanarSurface)
                 return true;
             return false;
         }
@@ -161,68 +161,68 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// </summary>
         public bool CanSetCoordinateType(EnumCoordinateType value)
         {
-            if (value == EnumCoordinateType.Default) return true;
+            if (value == EnumCoordinateType.Global) return true;
             if (ParentPanel == null) return false;
             // This holds the node's position in its panel (-1 if absent), not a panel.
             var panel = ParentPanel.UVNodes.IndexOf(this);
 
-            if (value == EnumCoordinateType.Continue && panel == 0)
+            if (value == EnumCoordinateType.FromPrevious && panel == 0)
                 return false;
-            if (value == EnumCoordinateType.Break && ParentPanel.UVNodes.IndexOf(this) == ParentPanel.UVNodes.Count - 1)
+            if (value == EnumCoordinateType.FromNext && ParentPanel.UVNodes.IndexOf(this) == ParentPanel.UVNodes.Count - 1)
                 return false;
 
-            if (value == EnumCoordinateType.Continue && panel > 0 &&
-                ParentPanel.UVNodes[panel - 1].EditableMode == EditModeEnum.EditableWithBracketIcon)
+            if (value == EnumCoordinateType.FromPrevious && panel > 0 &&
+                ParentPanel.UVNodes[panel - 1].EditableMode == EditModeEnum.AnyOtherTypeWhichFits)
                 return false;
-            if (value == EnumCoordinateType.Break && panel < ParentPanel.UVNodes.Count - 1 &&
-                ParentPanel.UVNodes[panel + 1].EditableMode == EditModeEnum.EditableWithBracketIcon)
+            if (value == EnumCoordinateType.FromNext && panel < ParentPanel.UVNodes.Count - 1 &&
+                ParentPanel.UVNodes[panel + 1].EditableMode == EditModeEnum.AnyOtherTypeWhichFits)
                 return false;
 
             // Continue is refused when the previous node is Continue, or when the next node is
             // Continue, since that next node would reference this relative node.
-            if (value == EnumCoordinateType.Continue && panel > 0)
+            if (value == EnumCoordinateType.FromPrevious && panel > 0)
             {
-                if (ParentPanel.UVNodes[panel - 1].CoordinateTypeUProperty.Value == EnumCoordinateType.Continue ||
-                    ParentPanel.UVNodes[panel - 1].CoordinateTypeVProperty.Value == EnumCoordinateType.Continue)
+                if (ParentPanel.UVNodes[panel - 1].CoordinateTypeUProperty.Value == EnumCoordinateType.FromPrevious ||
+                    ParentPanel.UVNodes[panel - 1].CoordinateTypeVProperty.Value == EnumCoordinateType.FromPrevious)
                     return false;
             }
 
-            if (value == EnumCoordinateType.Continue && panel < ParentPanel.UVNodes.Count - 1)
+            if (value == EnumCoordinateType.FromPrevious && panel < ParentPanel.UVNodes.Count - 1)
             {
-                if (ParentPanel.UVNodes[panel + 1].CoordinateTypeUProperty.Value == EnumCoordinateType.Continue ||
-                    ParentPanel.UVNodes[panel + 1].CoordinateTypeVProperty.Value == EnumCoordinateType.Continue)
+                if (ParentPanel.UVNodes[panel + 1].CoordinateTypeUProperty.Value == EnumCoordinateType.FromPrevious ||
+                    ParentPanel.UVNodes[panel + 1].CoordinateTypeVProperty.Value == EnumCoordinateType.FromPrevious)
                     return false;
             }
 
             // Continue is refused when the previous node is Break, since that node would reference
             // this one while this one references it.
-            if (value == EnumCoordinateType.Continue && panel > 0)
+            if (value == EnumCoordinateType.FromPrevious && panel > 0)
             {
-                if (ParentPanel.UVNodes[panel - 1].CoordinateTypeUProperty.Value == EnumCoordinateType.Break ||
-                    ParentPanel.UVNodes[panel - 1].CoordinateTypeVProperty.Value == EnumCoordinateType.Break)
+                if (ParentPanel.UVNodes[panel - 1].CoordinateTypeUProperty.Value == EnumCoordinateType.FromNext ||
+                    ParentPanel.UVNodes[panel - 1].CoordinateTypeVProperty.Value == EnumCoordinateType.FromNext)
                     return false;
             }
 
             // Break is refused when the next node is itself relative, or when the previous node is
             // Break and would reference this node.
-            if (value == EnumCoordinateType.Break && panel < ParentPanel.UVNodes.Count - 1)
+            if (value == EnumCoordinateType.FromNext && panel < ParentPanel.UVNodes.Count - 1)
             {
-                if (ParentPanel.UVNodes[panel + 1].CoordinateTypeUProperty.Value == EnumCoordinateType.Break ||
-                    ParentPanel.UVNodes[panel + 1].CoordinateTypeVProperty.Value == EnumCoordinateType.Break)
+                if (ParentPanel.UVNodes[panel + 1].CoordinateTypeUProperty.Value == EnumCoordinateType.FromNext ||
+                    ParentPanel.UVNodes[panel + 1].CoordinateTypeVProperty.Value == EnumCoordinateType.FromNext)
                     return false;
             }
 
-            if (value == EnumCoordinateType.Break && panel > 0)
+            if (value == EnumCoordinateType.FromNext && panel > 0)
             {
-                if (ParentPanel.UVNodes[panel - 1].CoordinateTypeUProperty.Value == EnumCoordinateType.Break ||
-                    ParentPanel.UVNodes[panel - 1].CoordinateTypeVProperty.Value == EnumCoordinateType.Break)
+                if (ParentPanel.UVNodes[panel - 1].CoordinateTypeUProperty.Value == EnumCoordinateType.FromNext ||
+                    ParentPanel.UVNodes[panel - 1].CoordinateTypeVProperty.Value == EnumCoordinateType.FromNext)
                     return false;
             }
 
-            if (value == EnumCoordinateType.Break && panel < ParentPanel.UVNodes.Count - 1)
+            if (value == EnumCoordinateType.FromNext && panel < ParentPanel.UVNodes.Count - 1)
             {
-                if (ParentPanel.UVNodes[panel + 1].CoordinateTypeUProperty.Value == EnumCoordinateType.Continue ||
-                    ParentPanel.UVNodes[panel + 1].CoordinateTypeVProperty.Value == EnumCoordinateType.Continue)
+                if (ParentPanel.UVNodes[panel + 1].CoordinateTypeUProperty.Value == EnumCoordinateType.FromPrevious ||
+                    ParentPanel.UVNodes[panel + 1].CoordinateTypeVProperty.Value == EnumCoordinateType.FromPrevious)
                     return false;
             }
 
@@ -598,7 +598,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // Expressions are shown as typed.
             get
             {
-                if (UGUI.IsExpressionValid() && VGUI.IsExpressionValid())
+                if (UGUI.IsExpressionValid(UGUI.Expression) && VGUI.IsExpressionValid(VGUI.Expression))
                 {
                     var uExpression = UGUI.Expression;
                     if (UGUI.HasSimpleExpression())
@@ -694,7 +694,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
             // The snap check runs on a throwaway copy of the panel before any undo scope is
             // opened, so a rejected edit leaves no trace.
-            if (!SnapPanelIntersectionVerified(uStringToUse, EnumCoordinateType.Default, vStringToUse, EnumCoordinateType.Default, true))
+            if (!SnapPanelIntersectionVerified(uStringToUse, EnumCoordinateType.Global, vStringToUse, EnumCoordinateType.Global, true))
             {
                 if (showMessageBox)
                     ShowNodeModellingMessageBox.IntersectionWithSnapPanelNotFound();
@@ -710,7 +710,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 {
                     using (var moveScope = new EditUVNodeUndoTransactionScope(this))
                     {
-                        using (new SuspendDataFlowServiceScope(suspendUndoAction: true))
+                        using (new SuspendDataFlowServiceScope(true))
                         {
                             // Rounded segments at this node lose their radius before the node
                             // moves, on this panel and on the matching segments of the other
@@ -728,7 +728,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                             // the typed coordinates are not written as well.
                             if (nodeToSnapTo == null)
                             {
-                                SetUAndV(uStringToUse, EnumCoordinateType.Default, vStringToUse, EnumCoordinateType.Default, true);
+                                SetUAndV(uStringToUse, EnumCoordinateType.Global, vStringToUse, EnumCoordinateType.Global, true);
                             }
                         }
 
@@ -1018,7 +1018,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
             if ((hasSnapU || hasSnapV) && VerifySnappingBeforeUpdate && OtherNodes.Count > 0)
             {
-                using (new InitializationScope(isInitializing: true, suspendAddAtSetParent: false))
+                using (new InitializationScope(true, false))
                 {
                     GeneralPanel3D tempParentPanel = new GeneralPanel3D();
                     try
@@ -1118,7 +1118,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
         internal void SetUAndVFromPoint(UVSegmentIntersectionPoint point, bool applyToAll)
         {
-            SetUAndV(point.U.Expression, EnumCoordinateType.Default, point.V.Expression, EnumCoordinateType.Default, applyToAll);
+            SetUAndV(point.U.Expression, EnumCoordinateType.Global, point.V.Expression, EnumCoordinateType.Global, applyToAll);
         }
 
         /// <summary>
@@ -1192,8 +1192,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             CurvePoint.ConnectionNodeSurfaceInfo = null;
             CurvePoint.ResetDirectionInOut();
-            CurvePoint.AngleInCode = IsKnuckle.Value ? EnumAngleCode.Knuckle : EnumAngleCode.Default;
-            CurvePoint.AngleOutCode = IsKnuckle.Value ? EnumAngleCode.Knuckle : EnumAngleCode.Default;
+            CurvePoint.AngleInCode = IsKnuckle.Value ? EnumAngleCode.Knuckle : EnumAngleCode.Slave;
+            CurvePoint.AngleOutCode = IsKnuckle.Value ? EnumAngleCode.Knuckle : EnumAngleCode.Slave;
             // The master's 3D point is projected onto this node's own location plane, so a slave
             // on a differently placed panel still lies in its plane.
             if (MasterNode.HasValue)
@@ -1204,8 +1204,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
             else
             {
                 CurvePoint.Point3D = GetInitialXYZFromUV();
-                if (CoordinateTypeUProperty.Value == EnumCoordinateType.Default
-                    && CoordinateTypeVProperty.Value == EnumCoordinateType.Default
+                if (CoordinateTypeUProperty.Value == EnumCoordinateType.Global
+                    && CoordinateTypeVProperty.Value == EnumCoordinateType.Global
                     && GeometryPart != null)
                 {
                     bool hasPanelU = SnapPanelUDefined();
@@ -1239,9 +1239,9 @@ namespace GALDALOR.Commons.SurfaceConcepts
                             // axis setup below.
                             if (!(snapUvObject is SurfaceConceptBase) && ArePanelsIntersecting(snappableCurve.GetAncestor<IPanel>(), this.GetAncestor<IPanel>(), CurvePoint.Point3D))
                             {
-                                if (ParentPanel.NeedsToBeProjectedOntoAncestorPanel() || ParentPanel.LocationPlane == EnumProjection.None)
+                                if (ParentPanel.NeedsToBeProjectedOntoAncestorPanel() || ParentPanel.LocationPlane == EnumProjection.Plane)
                                 {
-                                    CurvePoint.ConnectionNodeSurfaceInfo.IntersectionAxis = EnumSnapPlane.PanelPlane;
+                                    CurvePoint.ConnectionNodeSurfaceInfo.IntersectionAxis = EnumSnapPlane.Plane;
                                 }
                                 else
                                 {
@@ -1256,9 +1256,9 @@ namespace GALDALOR.Commons.SurfaceConcepts
                                     Point3D otherNodePoint = otherNode.GetInitialXYZFromUV();
                                     IStiffener parentStiffener = this.GetAncestor<IStiffener>();
                                     TryGetCoordinateAxisU(out var u);
-                                    EnumIntersectPlane intersectionAxisU = u?.Item1 ?? EnumIntersectPlane.None;
+                                    EnumIntersectPlane intersectionAxisU = u?.Item1 ?? EnumIntersectPlane.Undefined;
                                     TryGetCoordinateAxisV(out var v);
-                                    EnumIntersectPlane intersectionAxisV = v?.Item1 ?? EnumIntersectPlane.None;
+                                    EnumIntersectPlane intersectionAxisV = v?.Item1 ?? EnumIntersectPlane.Undefined;
 
                                     curve = stiffenerSnappableTo.GetCurveWithOffset(
                                         CurvePoint.Point3D,
@@ -1320,7 +1320,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         // meet. The nearest world axes of U and V are only given as hints.
                         if (hasPanelU && hasPanelV)
                         {
-                            CurvePoint.ConnectionNodeSurfaceInfo.IntersectionAxis = EnumSnapPlane.Free;
+                            CurvePoint.ConnectionNodeSurfaceInfo.IntersectionAxis = EnumSnapPlane.Undefined;
                             if (TryGetNearestXYZAxisToU(out var uAxis))
                             {
                                 CurvePoint.ConnectionNodeSurfaceInfo.NearestAxis = uAxis.Item1;
@@ -1344,7 +1344,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                             else
                             {
                                 // Fallback for tube type panels.
-                                CurvePoint.ConnectionNodeSurfaceInfo.IntersectionAxis = EnumSnapPlane.Free;
+                                CurvePoint.ConnectionNodeSurfaceInfo.IntersectionAxis = EnumSnapPlane.Undefined;
                             }
 
                             if (TryGetNearestXYZAxisToU(out var uAxis))
@@ -1364,7 +1364,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                             else
                             {
                                 // Fallback for tube type panels.
-                                CurvePoint.ConnectionNodeSurfaceInfo.IntersectionAxis = EnumSnapPlane.Free;
+                                CurvePoint.ConnectionNodeSurfaceInfo.IntersectionAxis = EnumSnapPlane.Undefined;
                             }
 
                             if (TryGetNearestXYZAxisToV(out var vAxis))
@@ -1384,7 +1384,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     // an offset along the world axis that U or V maps to. For example, on Plane23
                     // with the previous node at Y = 2.0 m and U = 0.5 m, this node gets Y = 2.5 m.
                     CurvePoint.ConnectionNodeSurfaceInfo = new ConnectionNodeSurfaceCurvePointInfo();
-                    if (CoordinateTypeUProperty.Value == EnumCoordinateType.Continue)
+                    if (CoordinateTypeUProperty.Value == EnumCoordinateType.FromPrevious)
                     {
                         int panel = ParentPanel.UVNodes.IndexOf(this);
                         // Returning here also skips the V handling below, so a Continue-in-U node
@@ -1397,7 +1397,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         if (refP != null)
                         {
                             CurvePoint.ConnectionNodeSurfaceInfo.RefPoint = refP;
-                            if (ParentPanel.LocationPlane == EnumProjection.Plane23)
+                            if (ParentPanel.LocationPlane == EnumProjection.X)
                             {
                                 CurvePoint.ConnectionNodeSurfaceInfo.YRelativeToRefPoint = UPos.ValueInMeter;
                                 CurvePoint.Y = refP.Y + UPos.ValueInMeter;
@@ -1409,7 +1409,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                             }
                         }
                     }
-                    else if (CoordinateTypeUProperty.Value == EnumCoordinateType.Break)
+                    else if (CoordinateTypeUProperty.Value == EnumCoordinateType.FromNext)
                     {
                         int panel = ParentPanel.UVNodes.IndexOf(this);
                         if (panel == ParentPanel.UVNodes.Count - 1)
@@ -1418,7 +1418,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         if (refP != null)
                         {
                             CurvePoint.ConnectionNodeSurfaceInfo.RefPoint = refP;
-                            if (ParentPanel.LocationPlane == EnumProjection.Plane23)
+                            if (ParentPanel.LocationPlane == EnumProjection.X)
                             {
                                 CurvePoint.ConnectionNodeSurfaceInfo.YRelativeToRefPoint = UPos.ValueInMeter;
                                 CurvePoint.Y = refP.Y + UPos.ValueInMeter;
@@ -1432,7 +1432,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     }
 
 
-                    if (CoordinateTypeVProperty.Value == EnumCoordinateType.Continue)
+                    if (CoordinateTypeVProperty.Value == EnumCoordinateType.FromPrevious)
                     {
                         int panel = ParentPanel.UVNodes.IndexOf(this);
                         if (panel == 0)
@@ -1442,7 +1442,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         {
                             CurvePoint.ConnectionNodeSurfaceInfo.RefPoint = refP;
                             // On Plane12, V maps to world Y. On every other plane it maps to Z.
-                            if (ParentPanel.LocationPlane == EnumProjection.Plane12)
+                            if (ParentPanel.LocationPlane == EnumProjection.Z)
                             {
                                 CurvePoint.ConnectionNodeSurfaceInfo.YRelativeToRefPoint = VPos.ValueInMeter;
                                 CurvePoint.Y = refP.Y + VPos.ValueInMeter;
@@ -1454,7 +1454,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                             }
                         }
                     }
-                    else if (CoordinateTypeVProperty.Value == EnumCoordinateType.Break)
+                    else if (CoordinateTypeVProperty.Value == EnumCoordinateType.FromNext)
                     {
                         int panel = ParentPanel.UVNodes.IndexOf(this);
                         if (panel == ParentPanel.UVNodes.Count - 1)
@@ -1463,7 +1463,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         if (refP != null)
                         {
                             CurvePoint.ConnectionNodeSurfaceInfo.RefPoint = refP;
-                            if (ParentPanel.LocationPlane == EnumProjection.Plane12)
+                            if (ParentPanel.LocationPlane == EnumProjection.Z)
                             {
                                 CurvePoint.ConnectionNodeSurfaceInfo.YRelativeToRefPoint = VPos.ValueInMeter;
                                 CurvePoint.Y = refP.Y + VPos.ValueInMeter;
@@ -1517,7 +1517,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             GeneralPanel parentPanel = ParentPanel;
             axis = null;
 
-            if (parentPanel.LocationPlane == EnumProjection.None)
+            if (parentPanel.LocationPlane == EnumProjection.Plane)
             {
                 var projection = parentPanel.GetProjection();
                 if (projection == null)
@@ -1529,7 +1529,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 var component = projection.GetUAxisVector().GetBiggestComponent();
                 axis = new Tuple<EnumIntersectPlane, double>(component.ToEnumIntersectPlane(),
                     CurvePoint.GetCoordinate(component));
-                return axis.Item1 != EnumIntersectPlane.None;
+                return axis.Item1 != EnumIntersectPlane.Undefined;
             }
 
             return TryGetCoordinateAxisU(out axis);
@@ -1539,7 +1539,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             GeneralPanel parentPanel = ParentPanel;
             axis = null;
-            if (parentPanel.LocationPlane == EnumProjection.None)
+            if (parentPanel.LocationPlane == EnumProjection.Plane)
             {
                 var projection = parentPanel.GetProjection();
                 if (projection == null)
@@ -1551,7 +1551,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 var component = projection.GetVAxisVector().GetBiggestComponent();
                 axis = new Tuple<EnumIntersectPlane, double>(component.ToEnumIntersectPlane(),
                     CurvePoint.GetCoordinate(component));
-                return axis.Item1 != EnumIntersectPlane.None;
+                return axis.Item1 != EnumIntersectPlane.Undefined;
             }
 
             return TryGetCoordinateAxisV(out axis);
@@ -1593,13 +1593,13 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// </summary>
         public Point3D GetXYZProjected(Point3D point)
         {
-            if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.Plane23)
+            if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.X)
                 return new Point3D(ParentPanel.LocationPlaneValue.ValueInMeter, point.Y, point.Z);
-            else if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.Plane13)
+            else if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.Y)
                 return new Point3D(point.X, ParentPanel.LocationPlaneValue.ValueInMeter, point.Z);
-            else if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.Plane12)
+            else if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.Z)
                 return new Point3D(point.X, point.Y, ParentPanel.LocationPlaneValue.ValueInMeter);
-            else if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.None)
+            else if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.Plane)
                 return ParentPanel.GetPlane().ProjectPoint(point);
             else
                 return new Point3D();
@@ -1611,11 +1611,11 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// </summary>
         public Point2D GetUVFromXYZ(Point3D point3D)
         {
-            if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.Plane23)
+            if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.X)
                 return new Point2D(point3D.Y, point3D.Z);
-            else if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.Plane13)
+            else if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.Y)
                 return new Point2D(point3D.X, point3D.Z);
-            else if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.Plane12)
+            else if (ParentPanel != null && ParentPanel.LocationPlane == EnumProjection.Z)
                 return new Point2D(point3D.X, point3D.Y);
             else if (TryGetProjectionPlaneFromParentPanel(out Projection2D projectionPlane))
             {
@@ -1630,7 +1630,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             GeneralPanel parentPanel = ParentPanel;
             projection = null;
-            if (parentPanel is { LocationPlane: EnumProjection.None })
+            if (parentPanel is { LocationPlane: EnumProjection.Plane })
                 projection = parentPanel.GetProjection();
 
             return projection != null;
@@ -1728,13 +1728,18 @@ namespace GALDALOR.Commons.SurfaceConcepts
             }
         }
 
+        /// <summary>
+        /// The node's point in the world, where its curve point lies.
+        /// </summary>
+        public Point3D Get3DPoint() => CurvePoint.Point3D;
+
         [XmlIgnore]
         public double Nx { get; set; }
 
         [XmlIgnore]
         public double Ny { get; set; }
 
-        private EditModeEnum _editableMode = EditModeEnum.EditableWithEditIcon;
+        private EditModeEnum _editableMode = EditModeEnum.Free;
         public EditModeEnum EditableMode
         {
             get => _editableMode;
@@ -1768,8 +1773,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
             SplitCommand = new DelegateCommand(SplitAtNode);
             using (new InitializationScope())
             {
-                CoordinateTypeUProperty.Value = EnumCoordinateType.Default;
-                CoordinateTypeVProperty.Value = EnumCoordinateType.Default;
+                CoordinateTypeUProperty.Value = EnumCoordinateType.Global;
+                CoordinateTypeVProperty.Value = EnumCoordinateType.Global;
                 UPos.PropertyChanged += OnUPosChanged;
                 VPos.PropertyChanged += OnVPosChanged;
                 IsKnuckle.Value = false;
@@ -1777,9 +1782,9 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
             CoordinateEnumTypes = new List<EnumCoordinateType>()
             {
-                EnumCoordinateType.Default,
-                EnumCoordinateType.Continue,
-                EnumCoordinateType.Break,
+                EnumCoordinateType.Global,
+                EnumCoordinateType.FromPrevious,
+                EnumCoordinateType.FromNext,
             };
         }
 
@@ -1908,7 +1913,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 return;
 
             MasterNode = master;
-            _masterNode.Value?.AddReferrer(this);
+            ((IRelationalObject)_masterNode.Value)?.AddReferrer(this);
         }
         protected override void OnAttached()
         {
@@ -2265,28 +2270,28 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// </summary>
         private void CopyUVFrom(UVNode originalNode, TransformationInfo transInfo, ICopyMappings mapping)
         {
-            Point2D actualUV = ParentPanel.LocationPlane == EnumProjection.None ? GetActualUVFromXYZ() : null;
+            Point2D actualUV = ParentPanel.LocationPlane == EnumProjection.Plane ? GetActualUVFromXYZ() : null;
 
-            if (originalNode.CoordinateTypeUProperty.Value == EnumCoordinateType.Break || originalNode.CoordinateTypeUProperty.Value == EnumCoordinateType.Continue)
+            if (originalNode.CoordinateTypeUProperty.Value == EnumCoordinateType.FromNext || originalNode.CoordinateTypeUProperty.Value == EnumCoordinateType.FromPrevious)
             {
-                TransformationInfoExtensions.CopyFromRelative(UPos, originalNode.UPos, ParentPanel.UAxis(), transInfo, mapping);
+                Helpers.TransformationInfoExtensions.CopyFromRelative(UPos, originalNode.UPos, ParentPanel.UAxis(), transInfo, mapping);
             }
             else if (TryGetCoordinateAxisU(out var uAxis))
             {
-                TransformationInfoExtensions.CopyFrom(UPos, originalNode.UPos, uAxis.Item1.ToEnumCoordinate(), transInfo, mapping);
+                Helpers.TransformationInfoExtensions.CopyFrom(UPos, originalNode.UPos, uAxis.Item1.ToEnumCoordinate(), transInfo, mapping);
             }
             else if (actualUV != null)
             {
                 UPos.ValueInMeter = actualUV.X;
             }
 
-            if (originalNode.CoordinateTypeVProperty.Value == EnumCoordinateType.Break || originalNode.CoordinateTypeVProperty.Value == EnumCoordinateType.Continue)
+            if (originalNode.CoordinateTypeVProperty.Value == EnumCoordinateType.FromNext || originalNode.CoordinateTypeVProperty.Value == EnumCoordinateType.FromPrevious)
             {
-                TransformationInfoExtensions.CopyFromRelative(VPos, originalNode.VPos, ParentPanel.VAxis(), transInfo, mapping);
+                Helpers.TransformationInfoExtensions.CopyFromRelative(VPos, originalNode.VPos, ParentPanel.VAxis(), transInfo, mapping);
             }
             else if (TryGetCoordinateAxisV(out var vAxis))
             {
-                TransformationInfoExtensions.CopyFrom(VPos, originalNode.VPos, vAxis.Item1.ToEnumCoordinate(), transInfo, mapping);
+                Helpers.TransformationInfoExtensions.CopyFrom(VPos, originalNode.VPos, vAxis.Item1.ToEnumCoordinate(), transInfo, mapping);
             }
             else if (actualUV != null)
             {
@@ -2564,8 +2569,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 VPos.Expression = master.VPos.Expression;
                 SnapPanelU = master.SnapPanelU;
                 SnapPanelV = master.SnapPanelV;
-                CoordinateTypeU = EnumCoordinateType.Default;
-                CoordinateTypeV = EnumCoordinateType.Default;
+                CoordinateTypeU = EnumCoordinateType.Global;
+                CoordinateTypeV = EnumCoordinateType.Global;
                 MasterNode = masterReference;
 
                 // A copy is iterated because relinking each slave removes it from this node's
@@ -3037,7 +3042,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// </summary>
         private ModelChangeMode GetChangeMode()
         {
-            return ParentPanel3D == null ? ModelChangeMode.Structure : ModelChangeMode.Shape;
+            return ParentPanel3D == null ? ModelChangeMode.Structure : ModelChangeMode.Geometry;
         }
 
         /// <summary>

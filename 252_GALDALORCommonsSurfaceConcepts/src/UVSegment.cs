@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlowLibrary;
+using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Service;
@@ -94,7 +94,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             get
             {
-                return GetAncestor<GeometryPartConceptModel>();
+                return this.GetAncestor<GeometryPartConceptModel>();
             }
         }
 
@@ -712,7 +712,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             {
                 command = ".SplitAtV(new LengthParameter(\"" + v.Expression + "\"));";
             }
-            else if (splitDef.IsSegmentType(out var segment, out _))
+            else if (splitDef.IsSegmentType(out var segment))
             {
                 command = ".SplitAtSegment(" + segment.ScriptableName + "));";
             }
@@ -775,13 +775,13 @@ namespace GALDALOR.Commons.SurfaceConcepts
             }
             else if (splitDef.IsUAxisType(out var u) && !IsSegmentConstantInU())
             {
-                return UVSegmentIntersectionPoint.Create(IntersectU(u), this, uExpression: u.Expression);
+                return UVSegmentIntersectionPoint.Create(IntersectU(u), this, u.Expression, null);
             }
             else if (splitDef.IsVAxisType(out var v) && !IsSegmentConstantInV())
             {
-                return UVSegmentIntersectionPoint.Create(IntersectV(v), this, vExpression: v.Expression);
+                return UVSegmentIntersectionPoint.Create(IntersectV(v), this, null, v.Expression);
             }
-            else if (splitDef.IsSegmentType(out var segment, out _) && !IsSegmentOverlappingWith(segment))
+            else if (splitDef.IsSegmentType(out var segment) && !IsSegmentOverlappingWith(segment))
             {
                 return UVSegmentIntersectionPoint.Create(IntersectSegment(segment.ParentPanel, segment.ParentPanel.UVSegments.IndexOf(segment)), this, intersectingSegment: segment);
 
@@ -792,7 +792,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             }
             else if (splitDef.IsTempSegmentType(out var tempSegment))
             {
-                return UVSegmentIntersectionPoint.Create(Intersect(tempSegment), this, intersectingTempSegment: tempSegment);
+                return UVSegmentIntersectionPoint.Create(Intersect(tempSegment), this, intersectingSegment: tempSegment);
             }
 
             return null;
@@ -1042,11 +1042,11 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// Copies this segment's state into GeometrySegment. With EnumProjection.None, the parent
         /// panel's location plane is used. Both nodes must have values.
         /// </summary>
-        public void SetProperties(EnumProjection locationPlane = EnumProjection.None)
+        public void SetProperties(EnumProjection locationPlane = EnumProjection.Undefined)
         {
-            if (locationPlane == EnumProjection.None)
+            if (locationPlane == EnumProjection.Undefined)
             {
-                locationPlane = ParentPanel?.LocationPlane ?? EnumProjection.None;
+                locationPlane = ParentPanel?.LocationPlane ?? EnumProjection.Undefined;
             }
 
             GeometrySegment.Start = StartNode.Value.CurvePoint;
@@ -1084,7 +1084,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
                 // The curve was mirrored -> a change in circle centre should be done as a workaround
                 if (panel != null && transInfo != null &&
-                    transInfo.Modification == EnumTransformationType.Mirror &&
+                    transInfo.Modification == EnumTransformationType.Reflection &&
                     panel.LocationPlane != transInfo.Axis.ToEnumProjection())
                 {
                     // Skipped when the mirror axis matches the panel's own location plane.
@@ -1320,7 +1320,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // this segment's box with a 0.5 margin.
             foreach (GeneralPanel3DBase panel in this.ParentPanel.ParentPart.GetDescendantsOfTypeGeneralPanel3DBase())
             {
-                if (panel != this.ParentPanel3D && bBox.IsOverlappingOrTouching(panel.GetBoundingBox(EnumSurfaceFunctionType.None), 0.5))
+                if (panel != this.ParentPanel3D && bBox.IsOverlappingOrTouching(panel.GetBoundingBox(EnumSurfaceFunctionType.UNDEFINED), 0.5))
                 {
                     intersectingPanels.Add(panel);
                 }
@@ -1582,7 +1582,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             Point3D p1 = end + transformedEnd;
 
             Point3D possibleCentre = default;
-            if (Poly3D.IntersectTwoInfiniteLines(start, new Point3D(start.X, p0.Y, p0.Z), end, new Point3D(end.X, p1.Y, p1.Z), Tolerance.Snap, ref possibleCentre))
+            if (Poly3D.IntersectTwoInfiniteLines(start, new Point3D(start.X, p0.Y, p0.Z), end, new Point3D(end.X, p1.Y, p1.Z), Tolerance.Snap, out possibleCentre))
             {
                 centre = possibleCentre;
                 return true;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.Sigma.ApplicationCore;
-using OBBEBEX.Sigma.IContainerFacadeExtensions;
 using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;

@@ -17,8 +17,8 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin
     /// Plugin entry point that registers design parameter types for scripting and serialization and
     /// supplies the grid and ribbon views.
     /// </summary>
-    public class DesignParametersPlugin : Commons.Plugin.Interfaces.IPluginComponent,
-                                       Commons.Plugin.Interfaces.IWinMDIGuiProvider
+    public class DesignParametersPlugin : GALDALOR.Commons.Plugin.Interfaces.IPluginComponent,
+                                       GALDALOR.Commons.Plugin.Interfaces.IWinMDIGuiProvider
     {
         [XmlIgnore]
         public string Name
@@ -38,8 +38,8 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin
         /// </summary>
         public void Initialize(IContainerFacade container)
         {
-            EditViewEntries = new List<Commons.Plugin.Interfaces.IControlEntry>();
-            PropertyControlEntries = new List<Commons.Plugin.Interfaces.IControlEntry>();
+            EditViewEntries = new List<GALDALOR.Commons.Plugin.Interfaces.IControlEntry>();
+            PropertyControlEntries = new List<GALDALOR.Commons.Plugin.Interfaces.IControlEntry>();
 
             var scriptBuilder = container.Resolve<IScriptBuilder>();
 
@@ -80,13 +80,13 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin
         public IUserControl EditView { get; private set; }
 
         [XmlIgnore]
-        public IList<Commons.Plugin.Interfaces.IControlEntry> PropertyControlEntries { get; private set; }
+        public IList<GALDALOR.Commons.Plugin.Interfaces.IControlEntry> PropertyControlEntries { get; private set; }
 
         [XmlIgnore]
-        public IList<Commons.Plugin.Interfaces.IControlEntry> EditViewEntries { get; private set; }
+        public IList<GALDALOR.Commons.Plugin.Interfaces.IControlEntry> EditViewEntries { get; private set; }
 
         [XmlIgnore]
-        public IList<Commons.Plugin.Interfaces.IUserControl> PropertyTabs { get { return null; } }
+        public IList<GALDALOR.Commons.Plugin.Interfaces.IUserControl> PropertyTabs { get { return null; } }
 
         [XmlIgnore]
         public IUserControl RibbonControl
@@ -96,9 +96,9 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin
         }
         
         [XmlIgnore]
-        public IList<Commons.Plugin.Interfaces.IControlEntry> OptionsControlEntries { get { return null; } }
+        public IList<GALDALOR.Commons.Plugin.Interfaces.IControlEntry> OptionsControlEntries { get { return null; } }
 
         [XmlIgnore]
-        public IList<Commons.Plugin.Interfaces.IUserControl> OutputPaneTabs { get { return null; } }
+        public IList<GALDALOR.Commons.Plugin.Interfaces.IUserControl> OutputPaneTabs { get { return null; } }
     }
 }

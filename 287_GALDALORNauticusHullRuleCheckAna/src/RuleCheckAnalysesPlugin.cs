@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Commons.Plugin.Container.AP;
 using GALDALOR.Commons.Plugin.Container.Helpers;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
@@ -44,6 +43,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCheckAnalysesPlugin
                 Commands = _commands,
             };
             EditViewEntries.Add(new ControlEntry(typeof(RuleCheckAnalyses), view));
+            // The browser lists each analysis under the item; selecting one shows the same view.
+            EditViewEntries.Add(new ControlEntry(typeof(SingleAnalysis), view));
             PropertyControlEntries.Add(new RCA_Properties());
 
             // A new main view per session; the previous one is not disposed here, so its selection

@@ -20,6 +20,11 @@ namespace OBBEBEX.One.Geometry
         public double X { get { return x; } set { x = value; } }
         public double Y { get { return y; } set { y = value; } }
 
+        public double DistanceTo(Point other)
+        {
+            return (this - other).Length;
+        }
+
         public static Vector operator -(Point a, Point b)
         {
             return new Vector(a.x - b.x, a.y - b.y);

@@ -9,6 +9,8 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
     /// <summary>An entry of a property grid; entries are listed by SortOrder, then by name.</summary>
     public interface IDataModel
     {
+        string Name { get; }
+
         string DisplayName { get; }
 
         int SortOrder { get; set; }
@@ -33,6 +35,8 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
     /// <summary>A property shown in a property grid.</summary>
     public class PropertyModel : DependencyObject, IDataModel
     {
+        public string Name { get; set; }
+
         public string DisplayName { get; set; }
 
         public int SortOrder { get; set; }
@@ -47,6 +51,8 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
     /// <summary>A category grouping properties.</summary>
     public class CategoryModel : IDataModel
     {
+        public string Name { get; set; }
+
         public string DisplayName { get; set; }
 
         public int SortOrder { get; set; }

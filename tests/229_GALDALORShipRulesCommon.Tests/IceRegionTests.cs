@@ -20,8 +20,8 @@ namespace GALDALORShipRulesCommon.Tests
             ShipDataDS.CIceClassDataAttrRow ice = ship.CIceClassDataAttr;
             foreach (double x in new[] { 0.0, 50.0, 100.0 })
             {
-                ship.DataSet.CUpperIceClassWaterLine.AddCUpperIceClassWaterLineRow(x, 8.0, ice);
-                ship.DataSet.CLowerIceClassWaterLine.AddCLowerIceClassWaterLineRow(x, 5.0, ice);
+                ship.DataSet.CUpperIceClassWaterLine.AddCUpperIceClassWaterLineRow(x, 8.0, ice, 0);
+                ship.DataSet.CLowerIceClassWaterLine.AddCLowerIceClassWaterLineRow(x, 5.0, ice, 0);
             }
             ice.mUiwlParallelAftX = 20;
             ice.mLiwlParallelAftX = 20;

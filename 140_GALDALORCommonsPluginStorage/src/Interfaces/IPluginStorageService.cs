@@ -21,6 +21,11 @@ namespace GALDALOR.Commons.Plugin.Storage.Interfaces
         void TurnOnNotification(IStorageItem item);
 
         void SetAdapters(IClientAdapter clientAdapter, IServerAdapter serverAdapter);
+
+        /// <summary>
+        /// A stream reading the file at the given path through the client adapter.
+        /// </summary>
+        System.IO.Stream GetClientInputStream(string fileNamePath);
         IStorageServiceSettings Settings { get; set; }
 
     }

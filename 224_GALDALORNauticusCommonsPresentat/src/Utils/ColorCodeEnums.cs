@@ -42,7 +42,12 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         WeldLengthPenetration,
         WeldLengthShearConnections,
         WeldTgap,
-        ColorPlotDataNoColorCoding
+        ColorPlotDataNoColorCoding,
+        // welding leg sizes of the direct and shear connections, at the aft and forward ends
+        AftDirectConnectionLegSize,
+        AftShearConnectionLegSize,
+        FwdDirectConnectionLegSize,
+        FwdShearConnectionLegSize
     }
 
     /// <summary>How a colour plot colours the elements.</summary>
@@ -63,7 +68,9 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         CrossSectionPartOnly,
         GlobalModel,
         GlobalModelCrossSectionPartOnly,
-        GlobalModelInPlaneOnly
+        GlobalModelInPlaneOnly,
+        /// <summary>Only the panels of transverse bulkheads.</summary>
+        TransverseBulkheadOnly
     }
 
     /// <summary>The colour table a ColorTable is built from.</summary>

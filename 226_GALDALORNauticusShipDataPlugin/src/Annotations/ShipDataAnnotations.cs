@@ -32,4 +32,34 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Annotations
         Members = 2,
         WithMembers = Itself | Members
     }
+
+    /// <summary>
+    /// Marks a member that is used without a visible caller (through bindings or reflection).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class UsedImplicitlyAttribute : Attribute
+    {
+        public UsedImplicitlyAttribute()
+            : this(ImplicitUseKindFlags.Default, ImplicitUseTargetFlags.Default)
+        {
+        }
+
+        public UsedImplicitlyAttribute(ImplicitUseKindFlags useKindFlags, ImplicitUseTargetFlags targetFlags)
+        {
+            UseKindFlags = useKindFlags;
+            TargetFlags = targetFlags;
+        }
+
+        public ImplicitUseKindFlags UseKindFlags { get; }
+
+        public ImplicitUseTargetFlags TargetFlags { get; }
+    }
+
+    /// <summary>
+    /// Marks the method that raises PropertyChanged for the property it is given.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute
+    {
+    }
 }

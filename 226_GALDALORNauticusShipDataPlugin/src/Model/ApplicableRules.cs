@@ -10,14 +10,12 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Scripting;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.XmlIO;
 using GALDALOR.Nauticus.Commons.PresentationCore;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Nauticus.FrameTable.Plugin.Utils;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.ModelCoreElements;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.Nauticus.ShipData.Plugin.Model.Enums;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 

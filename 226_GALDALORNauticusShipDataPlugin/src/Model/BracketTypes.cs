@@ -23,6 +23,20 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         [Description("Straight bracket, straight heel")]
         StraightSH = 0x20 + 0x01,
         [Description("Straight bracket, key hole")]
-        StraightKH = 0x20 + 0x02
+        StraightKH = 0x20 + 0x02,
+        // the alternative design of a tripping bracket's toe, and the shapes of backing brackets (curved or
+        // straight), each with a straight or soft toe
+        [Description("Straight bracket, alternative design")]
+        StraightBracketAlternativeDesign = 0x20 + 0x04,
+        [Description("Soft toe, straight bracket, alternative design")]
+        SoftStraightBracketAlternativeDesign = 0x10 + 0x20 + 0x04,
+        [Description("Straight toe, curved bracket")]
+        StraightCurvedCurved = 0x20 + 0x40,
+        [Description("Soft toe, curved bracket")]
+        SoftCurvedCurved = 0x10 + 0x40,
+        [Description("Straight toe, straight bracket")]
+        StraightStraightStraight = 0x20 + 0x80,
+        [Description("Soft toe, straight bracket")]
+        SoftStraightStraight = 0x10 + 0x80
     }
 }

@@ -4,7 +4,6 @@ using System.Data;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Nauticus.Model.Parameter;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using System.Xml.Serialization;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -51,7 +50,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                     if (_bracketList != null)
                         _bracketList.Clear();
                     else
-                        _bracketList = new RelationalList<BracketTemplate>(this, nameof(BracketList), mustDeleteChildren: true);
+                        _bracketList = new RelationalList<BracketTemplate>(this, nameof(BracketList), true);
                     // One template is built per row in CBracketTemplates, so the list and the
                     // table start with the same number of entries.
                     foreach (ShipDataDS.CBracketTemplatesRow row in ((ShipDataDS.CBracketTemplatesDataTable)csisShipData.DataSet.CBracketTemplates).Select( ))

@@ -1,6 +1,4 @@
-using GALDALOR.Commons.DataFlowLibrary;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Extensions;
 using System.Xml.Serialization;
 
 namespace GALDALOR.Nauticus.ShipData.Plugin.Model

@@ -3,21 +3,12 @@ using System.Diagnostics;
 using System.Linq;
 using System.Xml.Serialization;
 using OBBEBEX.One.Graphics;
-using GALDALOR.Commons.Equipment.ProfileDS;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Common;
-using GALDALOR.Nauticus.EditorService;
 using GALDALOR.Nauticus.Hull;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.Raw.AggregateMemberComponent;
-using GALDALOR.Nauticus.Hull.Raw.HullModel;
-using GALDALOR.Nauticus.Hull.Raw.Topology;
-using GALDALOR.Nauticus.Hull.RawTable;
-using GALDALOR.Nauticus.Hull.ClassRuleCalculatorInterface;
-using GALDALOR.Nauticus.ShipData.Plugin.ViewModel;
 
 
 namespace GALDALOR.Nauticus.ShipData.Plugin.Model

@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.ExportImportHMX;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using HmxEndConnection = GALDALOR.Nauticus.Hull.ExportImportHMX.EndConnection;

@@ -1,17 +1,11 @@
-using OBBEBEX.One.GeometryModel.Elements;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Model.PresentationAdapters;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.ShipData.Plugin.Model.Enums;
-using GALDALOR.Nauticus.ShipData.Plugin.Services;
-using GALDALOR.Nauticus.ShipData.Plugin.Services.Utils;
 using System;
+using System.Linq;
 using System.ComponentModel;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Services.OptionCheck;
-using OBBEBEX.One.Graphics.Math;
-using GALDALOR.ShipRules.Common.Commands.RuleCheck;
 using QuantityTypes;
 
 // Model (Source of data)

@@ -1,8 +1,6 @@
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.Extension;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Utilities;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using System;
 using System.Collections.Generic;
@@ -10,6 +8,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using GALDALOR.Nauticus.ShipData.Plugin.Model.Enums;
+using static GALDALOR.Sesam.Commons.ApplicationCore.EnumerableExtensions;
 
 namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 {

@@ -31,7 +31,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
     public class IceClassData : WorkspaceObject, IIceClassData
     {
         private bool _mUpdateShipPlotIfCalledFromUndo;
-        private FrameTable _frameTable;
+        private FrameTable.Plugin.Model.FrameTable _frameTable;
         private const int DecimalsInResults = 3;
         private CsisShipData _csisShipData;
         private IceClassInputControl _plotControl;
@@ -136,7 +136,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         
         public IceClassData()
         {
-            _frameTable = _workspaceService.CurrentWorkspace.Children.OfType<FrameTable>().FirstOrDefault();
+            _frameTable = _workspaceService.CurrentWorkspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
             // These expressions are placeholder seeds only. Assigning CsisShipData overwrites
             // every one of them from the stored rows, so changing them here affects only an
             // instance that never gets ship data.
@@ -3607,7 +3607,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 
             if (_frameTable == null)
             {
-                _frameTable = _workspaceService.CurrentWorkspace.Children.OfType<FrameTable>().FirstOrDefault();
+                _frameTable = _workspaceService.CurrentWorkspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
             }
 
             newValue = newValue.Trim();
@@ -3660,7 +3660,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         {
             if (_frameTable == null)
             {
-                _frameTable = _workspaceService.CurrentWorkspace.Children.OfType<FrameTable>().FirstOrDefault();
+                _frameTable = _workspaceService.CurrentWorkspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
             }
             if (_frameTable != null)
             {

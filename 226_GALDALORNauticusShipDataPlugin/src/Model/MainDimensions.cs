@@ -113,10 +113,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                     
                     // The frame table copies these lengths instead of following them, so every
                     // later change is pushed again in PerformAction.
-                    FrameTable.Lll = Lll.ValueInMeter;
-                    FrameTable.Lbp = Lbp.ValueInMeter;
-                    FrameTable.L = L.ValueInMeter;
-                    FrameTable.FwdXofLll = FwdXofLll.ValueInMeter;
+                    FrameTable.Plugin.Model.FrameTable.Lll = Lll.ValueInMeter;
+                    FrameTable.Plugin.Model.FrameTable.Lbp = Lbp.ValueInMeter;
+                    FrameTable.Plugin.Model.FrameTable.L = L.ValueInMeter;
+                    FrameTable.Plugin.Model.FrameTable.FwdXofLll = FwdXofLll.ValueInMeter;
 
                     csisFrameTableDSF.ShipLbp = Lbp.ValueInMeter;
             }
@@ -598,7 +598,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             {
                 csisShipData.CVesselPrincipleDataAttr.mLrule = this.L.ValueInMeter;
                 // The frame table keeps its own copy of L, so it must be updated here as well.
-                FrameTable.L = this.L.ValueInMeter;
+                FrameTable.Plugin.Model.FrameTable.L = this.L.ValueInMeter;
                 RaisePropertyChanged("Displacement");
                 RaisePropertyChanged("L_proxy");
                 if (this.IsHSLC == true)
@@ -613,18 +613,18 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 // The ship Lbp goes to both the data service and the frame table, matching what
                 // the CsisShipData setter does.
                 csisFrameTableDSF.ShipLbp = Lbp.ValueInMeter;
-                FrameTable.Lbp = this.Lbp.ValueInMeter;
+                FrameTable.Plugin.Model.FrameTable.Lbp = this.Lbp.ValueInMeter;
             }
 
             if (sourceArray.Contains(this.Lll))
             {
                 csisShipData.CVesselPrincipleDataAttr.mLll = this.Lll.ValueInMeter;
-                FrameTable.Lll = Lll.ValueInMeter;
+                FrameTable.Plugin.Model.FrameTable.Lll = Lll.ValueInMeter;
             }
             if (sourceArray.Contains(this.FwdXofLll))
             {
                 csisShipData.CVesselPrincipleDataAttr.mFwdXofLll = this.FwdXofLll.ValueInMeter;
-                FrameTable.FwdXofLll = FwdXofLll.ValueInMeter;
+                FrameTable.Plugin.Model.FrameTable.FwdXofLll = FwdXofLll.ValueInMeter;
             }
 
             if (sourceArray.Contains(this.B))

@@ -47,7 +47,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 
 		public Material()
 		{
-			IWorkspaceService service = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+			IWorkspaceService service = ServiceContainer.Current.Resolve<IWorkspaceService>();
 			if (service != null)
 			{
 				ShipData shipData = ((PluginWorkspace)service.CurrentWorkspace).Children.OfType<ShipData>().FirstOrDefault();
@@ -390,7 +390,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 			// rows are loaded before ShipData is attached.
 			GALDALOR.Nauticus.ShipData.Plugin.Model.Enums.RuleCategory ruleCategory = GALDALOR.Nauticus.ShipData.Plugin.Model.Enums.RuleCategory.GALRETO;
             int ruleVersion = 201807;
-            PluginWorkspace pluginWorkspace = (PluginWorkspace)OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace;
+            PluginWorkspace pluginWorkspace = (PluginWorkspace)ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace;
 			ShipData gShipData;
 			if (pluginWorkspace == null)
 			{

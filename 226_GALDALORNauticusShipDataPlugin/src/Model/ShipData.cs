@@ -300,6 +300,13 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         #region OpenInternal methods
 
         /// <summary>
+        /// The ship data is set up by LoadDefaultValues or Open; the plugin interface's Initialize has nothing to add.
+        /// </summary>
+        void IWorkspaceItem.Initialize()
+        {
+        }
+
+        /// <summary>
         /// Every sub-model receives the same CsisShipData instance, so all of them edit one shared
         /// data set; this must run again whenever CsisShipData is replaced, as LoadDefaultValues
         /// and Open do.

@@ -17,12 +17,12 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         /// <summary>
         /// Resolved once per instance, so later service swaps in the container are not seen here.
         /// </summary>
-        private readonly IWorkspaceService workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+        private readonly IWorkspaceService workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
         /// <summary>
         /// Used only to group the paired setters (mPos1and2HTop, mPos1and2HBot, mMat1and2,
         /// mPos1and2Thickness) into one undo step; every use tolerates null.
         /// </summary>
-        private IUndoRedoService UndoRedoService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IUndoRedoService>();
+        private IUndoRedoService UndoRedoService = ServiceContainer.Current.Resolve<IUndoRedoService>();
         private ShipDataDS.CSlotsRow _cSlotsRow;
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         /// </summary>
         public Slot()
         {
-            var svc = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+            var svc = ServiceContainer.Current.Resolve<IWorkspaceService>();
             if (svc != null)
             {
                 // Takes the first ShipData child of the workspace; the row is created in its data

@@ -10,7 +10,7 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 
 namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 {
@@ -31,7 +31,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 
         public Weldings()
         {
-            _workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+            _workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
         }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.UserControls
             BallastHoldsEnabled = true;
             // Subscribes so the grid's enabled state can follow later check-out and check-in
             // messages, not just the state read on Loaded.
-            OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>().Subscribe<MultiUserMessage>(MultiUserMessage);
+            ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>().Subscribe<MultiUserMessage>(MultiUserMessage);
         }
 
         public System.Windows.Input.ICommand BulkCarrierChanged
@@ -161,7 +161,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.UserControls
             }
             else
             {
-                var workspace = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>().CurrentWorkspace as GALDALOR.Commons.Plugin.Model.PluginWorkspace;
+                var workspace = ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>().CurrentWorkspace as GALDALOR.Commons.Plugin.Model.PluginWorkspace;
 
                 if (workspace.UseSharedShipDataAndLibraries)
                 {

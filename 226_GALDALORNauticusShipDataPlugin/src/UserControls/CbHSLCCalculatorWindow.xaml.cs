@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.ViewModels;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 
 namespace GALDALOR.Nauticus.ShipData.Plugin.UserControls
@@ -20,7 +19,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.UserControls
         /// </summary>
         private readonly Model.ShipData _shipData;
 
-        private readonly IWorkspaceService _workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+        private readonly IWorkspaceService _workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
 
 
         public DelegateCommand OkCommand { get; set; }

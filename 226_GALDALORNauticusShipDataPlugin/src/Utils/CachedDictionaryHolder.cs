@@ -11,7 +11,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Utils
     /// <summary>
     /// Observable list of key/name pairs rebuilt on demand from a supplied dictionary factory.
     /// </summary>
-    public class CachedDictionaryHolder<T> : ObservableCollection<KeyValuePair<T, string>>
+    public class CachedDictionaryHolder<T> : ObservableCollection<KeyValuePair<T, string>>, IEnumerable<KeyValuePair<T, string>>
     {
         private readonly Func<IDictionary<T, string>> _refreshDictionaryAction;
 

@@ -79,7 +79,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Utils
         /// </summary>
         public static string[] Read2DlxFromString(MCrossSection cs, string csString)
         {
-            var cross = csString.Read2DLXFromString();
+            var cross = MCrossSection2dlxExtensions.Read2DLXFromString(csString);
             var error = Converter2DLX.ConvertFrom2dlxObject(cross, cs, null);
 
             // A non-blank result means the section read from the text does not match cs, and the

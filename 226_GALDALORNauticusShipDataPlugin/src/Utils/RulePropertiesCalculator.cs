@@ -9,6 +9,7 @@ using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.ShipRules.GALRETO;
 using GALDALOR.ShipRules.HSR;
 using EndConnectionProperties = GALDALOR.ShipRules.GALRETO.EndConnectionProperties;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 
 namespace GALDALOR.Nauticus.ShipData.Plugin.Utils
 {

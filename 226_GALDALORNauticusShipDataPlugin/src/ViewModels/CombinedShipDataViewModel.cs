@@ -31,6 +31,14 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels
 
         public GeneralShipDataStateProvider StateProvider => this._stateProvider;
 
+        public GeneralShipData GeneralShipData => this.CombinedShipData?.GeneralShipData;
+
+        public MainDimensions MainDimensions => this.CombinedShipData?.MainDimensions;
+
+        public FlareArea FlareArea => this.CombinedShipData?.FlareArea;
+
+        public ApplicableRules ApplicableRules => this.CombinedShipData?.ApplicableRules;
+
         public bool IsMaxStaticTorsionalMomentGivenValue
         {
             get

@@ -3,6 +3,7 @@ using OBBEBEX.One.Graphics;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Graphics;
 namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel;
+using Model = OBBEBEX.One.Graphics.Model;
 
 /// <summary>
 /// Holds the outcome of a prioritized hit test in the view

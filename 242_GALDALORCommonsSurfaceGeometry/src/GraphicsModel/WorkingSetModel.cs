@@ -2,6 +2,8 @@ using OBBEBEX.One.Graphics;
 
 namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
 {
+    using Model = OBBEBEX.One.Graphics.Model;
+
     /// <summary>
     /// Pairs a picked model with the nearest composite model that owns it, which is the unit that
     /// gets shown or hidden.

@@ -26,6 +26,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model {
         public GeometryPart GeometryPart { get; set; }
 
         /// <summary>
+        /// The geometry part adds no entries to the view's context menu.
+        /// </summary>
+        public void CreateContextMenu(object contextMenu) { }
+
+        /// <summary>
         /// Needs GeometryPart to be set; every branch reads it.
         /// </summary>
         public void GetBrowserView(IBrowserNode parentNode, IWorkspaceItem wsItem) {

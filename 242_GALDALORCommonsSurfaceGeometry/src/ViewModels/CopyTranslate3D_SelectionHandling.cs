@@ -10,7 +10,6 @@ using GALDALOR.Commons.SurfaceConcepts.Helpers;
 using GALDALOR.Commons.SurfaceConcepts.Surfaces;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.Utilities;
 
 
 namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
@@ -35,7 +34,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 
             if (selectedList == null || selectedList.Count == 0)
             {
-                return EnumCoordinate.Invalid;
+                return EnumCoordinate.Undefined;
             }
             
             var allowedPanels = GetPanelsFromSelectedObjects(selectedList, allowPlates, out geometrySelected, out scantlingsSelected, out platesSelected, out var subSurfaceConceptsInSelection);
@@ -211,14 +210,14 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                     // and fails the check.
                     if (GetPanelOrientation(selectedPanel) != orientation || Math.Abs(value1 - PlaneValueOfPanel(selectedPanel, orientation)) > Tolerance.Default)
                     {
-                        return EnumCoordinate.Invalid;
+                        return EnumCoordinate.Undefined;
                     }
                 }
 
                 return orientation;
             }
 
-            return EnumCoordinate.Invalid;
+            return EnumCoordinate.Undefined;
         }
 
         private static EnumCoordinate GetOrientationOfSurfaces(List<SurfaceConceptBase> surfaceList)
@@ -233,14 +232,14 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 {
                     if (GetSurfaceOrientation(selectedSurface) != orientation || Math.Abs(value1 - PlaneValueOfSurface(selectedSurface, orientation)) > Tolerance.Default)
                     {
-                        return EnumCoordinate.Invalid;
+                        return EnumCoordinate.Undefined;
                     }
                 }
 
                 return orientation;
             }
 
-            return EnumCoordinate.Invalid;
+            return EnumCoordinate.Undefined;
         }
 
         /// <summary>
@@ -254,7 +253,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 return orientation;
             }
 
-            return EnumCoordinate.Invalid;
+            return EnumCoordinate.Undefined;
         }
 
         /// <summary>
@@ -298,7 +297,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 return orientation;
             }
 
-            return EnumCoordinate.Invalid;
+            return EnumCoordinate.Undefined;
         }
 
         /// <summary>

@@ -174,7 +174,11 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         Midship = 12,
         NotSet = Undefined,
         Parallel = 13,
-        Unknown = Undefined
+        Unknown = Undefined,
+        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
+        ENGINE_ROOM = MachinerySpace,
+        None = Undefined,
+        VesselAreaUnknown = Undefined
     }
     /// <summary>
     /// Target.TM.Position
@@ -448,7 +452,14 @@ public enum TargetCalculationPositionEnumHBM
         AcrossShip = 3,
 
         // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
-        LeftAndRight = 4
+        LeftAndRight = 4,
+        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
+        Both = Free,
+        Brake = 5,
+        BrakeAndDrive = 6,
+        Drive = 7,
+        Longitudinal = AlongShip,
+        Transverse = AcrossShip
     }
 
     /// <summary>
@@ -577,7 +588,12 @@ public enum TargetCalculationPositionEnumHBM
         FP_and_AP = 7,
         AFTER = 8,
         Uniform70 = 9,
-        Uniform90 = 10
+        Uniform90 = 10,
+        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
+        CargoRegion_ForemostRegion = ForwardRegion,
+        CargoRegion_Undefined = Undefined,
+        ForemostHold = ForemostCargoHold,
+        None = Undefined
     }
 
     /// <summary>
@@ -783,7 +799,10 @@ public enum TargetCalculationPositionEnumHBM
         BCC = 17,
         BCDRY = 18,
         PrismaticCargoShip = 19,
-        DRY_HOLD_1005 = 20
+        DRY_HOLD_1005 = 20,
+        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
+        SINGLE = 21,
+        SINGLEDECK = 22
     }
 
     /// <summary>
@@ -927,6 +946,11 @@ public enum TargetCalculationPositionEnumHBM
         /// </summary>
         [Description("Production and storage unit")]
         ProductionAndStorageUnit = 2,
+
+        // The names of the ship data plugin (226).
+        Self_Propelled_Drilling_Unit = DrillingUnit,
+        Well_Intervention_Unit = WellInterventionUnit,
+        FPSO_FSU = ProductionAndStorageUnit,
     }
 
     /// <summary>
@@ -974,7 +998,15 @@ public enum TargetCalculationPositionEnumHBM
         /// </summary>
         [Description("Benign w/ restricted transit")]
         [Category("ProductionAndStorageUnit")]
-        BenignRestrictedTransit = 5
+        BenignRestrictedTransit = 5,
+
+        // The areas the ship data plugin (226) lists, numbered on.
+        World_Wide = WorldwideOperation,
+        Maelstroem = 6,
+        OBBEBEX_RU = 7,
+        World_Wide_Excluding_Arctic_and_Antarctic = 8,
+        Self_Propelled = 9,
+        World_Wide_yellow = 10
     }
 
     /// <summary>

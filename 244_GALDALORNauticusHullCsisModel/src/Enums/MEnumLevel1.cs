@@ -313,6 +313,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         [shortText( "Inner bow door" )]
         Inner = 0,
         [shortText( "Outer bow door" )]
-        Outer = 1
+        Outer = 1,
+        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
+        NO = 2,
+        BowDoorTypeInner = Inner,
+        NoBowDoor = NO
 	};
 }

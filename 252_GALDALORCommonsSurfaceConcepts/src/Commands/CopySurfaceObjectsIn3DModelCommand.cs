@@ -34,10 +34,10 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
             // CopySurfaces does not notify the workspace, so callers must publish this event after
             // it returns.
             eventAggregator.Publish(new WorkspaceChanged(
-                WorkspaceChangeAction.ObjectsAdded,
+                Plugin.Messages.WorkspaceChangeAction.Changed,
                 PluginWorkspace.CurrentInstance(),
-                EnumWorkspaceChangedItem.Model,
-                ChangeIncidents.Generic));
+                EnumWorkspaceChangedItem.AllGeometry,
+                ChangeIncidents.Other));
         }
 
         public static void CopySurfacesToPlanesCommand(
@@ -444,12 +444,12 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 // An edge shared by two or more faces lies inside the surface and needs no limit
                 // of its own.
                 if (edge.NumberOfFaces > 1) continue; // Inner edge, limits already exists
-                if (edge.Curve.IntersectionEntries?.Any(e => e.Face.Surface.FunctionType == EnumSurfaceFunctionType.ThroughCurves) ?? false)
+                if (edge.Curve.IntersectionEntries?.Any(e => e.Face.Surface.FunctionType == EnumSurfaceFunctionType.OUTERSHELL) ?? false)
                     continue; // Should have been handeled by through curves check, but perhaps another step lies between the check.
                 // Edges lying on a through-curves limiting surface are left out, because that
                 // surface defines them.
                 if (linesToLimitingSurface.TryGetValue(edge.Curve, out var limitSurface) &&
-                    limitSurface.FunctionType == EnumSurfaceFunctionType.ThroughCurves)
+                    limitSurface.FunctionType == EnumSurfaceFunctionType.OUTERSHELL)
                     continue;
 
                 // If not lines on outer shell, then they must be constructed from bounding box planes
@@ -865,7 +865,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
             // A plane limit at 0 on the XZ plane is treated as the default centre-line limit and
             // is not counted as a free edge.
             return Math.Abs(limit.Value.ValueInMeter) < Tolerance.Snap1D
-                   && limit.RestrictionPlane == EnumIntersectPlane.XZ;
+                   && limit.RestrictionPlane == EnumIntersectPlane.Y;
         }
 
 
@@ -878,7 +878,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
             };
             foreach (var surface in surfaces)
             {
-                if (surface.IsCombined(out var subSurfaces))
+                if (surface.IsCombined(out List<SurfaceConceptBase> subSurfaces))
                 {
                     // Re-selecting a combined surface replaces its group's members with the
                     // current sub-surfaces, so the group never holds them twice.

@@ -23,7 +23,7 @@ public class CopyTranslateGeometryAlongVectorInput : CopyTranslateGeometryInput
         {
             Axis = Vector3DHelper.GetBiggestComponent(TranslationVector).ToEnumIntersectPlane(),
             TransformationVector = TranslationVector,
-            Modification = EnumTransformationType.Relative
+            Modification = EnumTransformationType.Translation
         };
     }
 
@@ -38,13 +38,13 @@ public class CopyTranslateGeometryAlongVectorInput : CopyTranslateGeometryInput
         Copy = true;
         switch (axis)
         {
-            case EnumCoordinate.U:
+            case EnumCoordinate.X:
                 TranslationVector = new Vector3D(delta, 0, 0);
                 break;
-            case EnumCoordinate.V:
+            case EnumCoordinate.Y:
                 TranslationVector = new Vector3D(0, delta, 0);
                 break;
-            case EnumCoordinate.W:
+            case EnumCoordinate.Z:
                 TranslationVector = new Vector3D(0, 0, delta);
                 break;
             default:

@@ -30,7 +30,7 @@ public class CopyTranslateGeometryToPlaneInput : CopyTranslateGeometryInput
             return new TransformationInfo()
             {
                 TransformationVector = CreateVector(deltaU, deltaV),
-                Modification = EnumTransformationType.Relative
+                Modification = EnumTransformationType.Translation
             };
         }
 
@@ -41,7 +41,7 @@ public class CopyTranslateGeometryToPlaneInput : CopyTranslateGeometryInput
             {
                 Axis = NewLocationCoordinate.ToEnumIntersectPlane(),
                 TransformationValue = NewLocationValue.ValueInMeter - PreviousLocationValue.ValueInMeter,
-                Modification = EnumTransformationType.Relative
+                Modification = EnumTransformationType.Translation
             };
 
         // With no previous location, the value is an absolute position, so NewLocationValue must
@@ -50,7 +50,7 @@ public class CopyTranslateGeometryToPlaneInput : CopyTranslateGeometryInput
         {
             Axis = NewLocationCoordinate.ToEnumIntersectPlane(),
             TransformationValue = NewLocationValue.ValueInMeter,
-            Modification = EnumTransformationType.Absolute
+            Modification = EnumTransformationType.MoveTo
         };
     }
 
@@ -74,13 +74,13 @@ public class CopyTranslateGeometryToPlaneInput : CopyTranslateGeometryInput
         // plane.
         switch (NewLocationCoordinate)
         {
-            case EnumCoordinate.U:
+            case EnumCoordinate.X:
                 to = "ToYZPlane";
                 break;
-            case EnumCoordinate.V:
+            case EnumCoordinate.Y:
                 to = "ToXZPlane";
                 break;
-            case EnumCoordinate.W:
+            case EnumCoordinate.Z:
                 to = "ToXYPlane";
                 break;
             default:

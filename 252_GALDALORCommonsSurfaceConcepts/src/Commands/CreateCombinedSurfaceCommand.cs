@@ -141,12 +141,12 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 
             foreach (SurfaceConceptBase surface in surfaces)
             {
-                if (surface.IsCombined(out var surfacesReferencingCombined))
+                if (surface.IsCombined(out List<SurfaceConceptBase> surfacesReferencingCombined))
                 {
                     surfacesWithCombinedReplacedBySubs.AddRange(surfacesReferencingCombined);
                     if (surface.IsOwner == false)
                     {
-                        part.Delete(surface, updateReferences: false, raiseGeometryEvents: true);
+                        part.Delete(surface, deleteSourcesIfPossible: false, keepShapeOnTargets: true);
                     }
                 }
                 else
@@ -184,7 +184,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                             // A target first kept and later found unused is taken out again, so
                             // deleted targets are never rebuilt.
                             foundRelatedSurfaces.Remove(target);
-                            part.Delete(target, updateReferences: false, raiseGeometryEvents: true);
+                            part.Delete(target, deleteSourcesIfPossible: false, keepShapeOnTargets: true);
                         }
                         else
                         {

@@ -76,16 +76,16 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 
 #pragma warning disable CS0618 // Type or member is obsolete
                 // With no projection plane the curve plane below is derived from NONE.
-                surface.BaseCurveInline.ProjectionPlane = noProjectionPlane ? EnumProjection.NONE : baseCurveLocationPlane.ToCurveLocationPlane();
+                surface.BaseCurveInline.ProjectionPlane = noProjectionPlane ? EnumProjection.Undefined : baseCurveLocationPlane.ToCurveLocationPlane();
 #pragma warning restore CS0618 // Type or member is obsolete
                 surface.BaseCurveInline.CurvePlane = SProjectionHelper.GetCurvePlaneFromLocation(surface.BaseCurveInline.ProjectionPlane);
 
                 // Using these defaults to mimic behavior for legacy layouts
                 surface.BaseCurveInline.DoSortCurvePoints = new BoolParameter(false);
-                surface.BaseCurveInline.SideCode = EnumSideCode.IN;
+                surface.BaseCurveInline.SideCode = EnumSideCode.Undefined;
 
                 // required when NoProjectionPlane: For this case it's not obvious what the axis should be if several points are on same plane, ie circle in XZ-plane
-                if (surface.BaseCurveInline.ProjectionPlane == EnumProjection.NONE)
+                if (surface.BaseCurveInline.ProjectionPlane == EnumProjection.Undefined)
                 {
                     // With no projection plane the axis starts at the first point and runs along
                     // the chosen coordinate by end minus start; e.g. start 2 m, end 5 m, first
@@ -125,8 +125,8 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                     SurfaceGeometryConceptsCommands.DefinePointConceptFromPointInput(curvePoint, pt);
                     // LINE angle codes on both sides make every segment straight, which makes the
                     // cylinder piecewise planar.
-                    curvePoint.AngleInCode = EnumAngleCode.LINE;
-                    curvePoint.AngleOutCode = EnumAngleCode.LINE;
+                    curvePoint.AngleInCode = EnumAngleCode.Free;
+                    curvePoint.AngleOutCode = EnumAngleCode.Free;
                 }
 
                 surface.MinValue = new LengthParameter(startValue);

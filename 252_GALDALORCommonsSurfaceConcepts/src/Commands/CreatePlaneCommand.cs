@@ -18,7 +18,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
             var planeTypeKeyword = "";
             switch (axis)
             {
-                case EnumCoordinate.NONE:
+                case EnumCoordinate.Undefined:
                     throw new InvalidEnumArgumentException();
                 case EnumCoordinate.X:
                     planeTypeKeyword = "XPlane3d";
@@ -62,7 +62,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
             {
                 plane.Axis = axis.ToEnumIntersectPlane();
                 plane.PlaneValue = new LengthParameter(value);
-                plane.PlaneType = EnumPlaneType.INVESTMENT;
+                plane.PlaneType = EnumPlaneType.IntersectAxis;
 
             }
 
@@ -97,7 +97,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 SetNewPoint(plane, point2);
                 SetNewPoint(plane, point3);
 
-                plane.PlaneType = EnumPlaneType.THREE_POINTS;
+                plane.PlaneType = EnumPlaneType.ThreePoint;
             }
 
             if (buildGeometry)
@@ -124,7 +124,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 SetNewPoint(plane, point1);
                 plane.Normal = normal;
 
-                plane.PlaneType = EnumPlaneType.POINT_NORMAL;
+                plane.PlaneType = EnumPlaneType.PointNormal;
             }
 
             if (buildGeometry)

@@ -6,9 +6,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
     using GALDALOR.Commons.Plugin.Service.UndoRedo;
     using GALDALOR.Commons.SurfaceGeometry;
     using GALDALOR.Commons.SurfaceConcepts;
-    using GALDALOR.Commons.SurfaceGeometry.Model.Interfaces;
     using GALDALOR.Commons.SurfaceGeometry.Services;
-    using GALDALOR.Commons.SurfaceGeometryGraphics.Design;
     using OBBEBEX.Sigma.ApplicationCore;
     using GALDALOR.Commons.Plugin.Service.Model;
 
@@ -188,7 +186,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 // Count - 1 takes the point to be the last item of part.Points, so this must run
                 // right after creation, before any other point is added.
                 undoService.AddUndoRedoAction(
-                    new NewInstanceUndoRedoActionWithCustomCommand(part, part.Points, point, part.Points.Count - 1,
+                    new NewInstanceUndoRedoAction(part, part.Points, point, part.Points.Count - 1,
                         point.ScriptableName, $@"{point.ScriptableName} = " +
                         $"{GeometryScriptCommandsBase.GetScriptCommand("Point", null, part, xPos, yPos, zPos, name)}"));
             }

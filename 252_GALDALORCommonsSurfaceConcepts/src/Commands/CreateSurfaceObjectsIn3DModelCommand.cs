@@ -182,7 +182,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
         private static bool IsCentreLineLimit(SurfaceObjectLimitData l)
         {
             return l.Plane == EnumCoordinate.Y &&
-                   l.Restriction == GeometryRestrictions.IfZBigger &&
+                   l.Restriction == GeometryRestrictions.GreaterThan &&
                    l.Coordinate != null &&
                    l.Surface == null &&
                    l.Curve == null &&
@@ -325,7 +325,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                         foreach (var curveFromLeftover in leftovers)
                         {
                             Point3D lPoint = curveFromLeftover.GetPointAtT(0.5);
-                            if (potentialDuplicateSurface.Surface.IsPointOnSurface(lPoint))
+                            if (potentialDuplicateSurface.Surface.IsPointOnSurface(lPoint, true))
                             {
                                 removedCurveReferences.Add(potentialDuplicateSurface.Surface.AddCurve(curveFromLeftover));
                             }
@@ -346,7 +346,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                         
                         surfacesOnOwner.RemoveAt(i);
                         allSurfaces.Remove(potentialDuplicateSurface);
-                        input.Part.Delete(potentialDuplicateSurface);
+                        input.Part.Delete(potentialDuplicateSurface, false, true);
                         toJoin.Add(result);
                     }
 
@@ -383,7 +383,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                         BaseName = input.Name,
                         InsertLimitAtCentreLine = ShouldInsertCentreLineLimit(input),
                         CentrePlaneLimit = ShouldInsertCentreLineLimit(input)
-                            ? CreateCentrePlaneLimitData(GeometryRestrictions.IfZBigger)
+                            ? CreateCentrePlaneLimitData(GeometryRestrictions.GreaterThan)
                             : null
                     };
 
@@ -453,7 +453,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 // owners. A single owner is always kept.
                 if (surfacesOnOwner.Count == 0 && owner.HasManyIndependentOwners(out _))
                 {
-                    input.Part.Delete(owningSurface, ignoreCombinedStatus: true);
+                    input.Part.Delete(owningSurface, deleteSourcesIfPossible: false, keepShapeOnTargets: false);
                 }
             }
             
@@ -634,7 +634,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                                 continue;
                             }
                             
-                            newSurface.ParentPart.Delete(newSurface);
+                            newSurface.ParentPart.Delete(newSurface, false, true);
                             joinedSurfaces.Item1.Clear();
                             joinedSurfaces.Item2.Clear();
                             return true;
@@ -718,7 +718,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                         }
                         
                         surface.ParentPart.OnSurfaceExploded(surface, explodedSurfaces);
-                        GetCurrentPart().Delete(surface, ignoreCombinedStatus: true);
+                        GetCurrentPart().Delete(surface, deleteSourcesIfPossible: false, keepShapeOnTargets: false);
                         result = true;
                     }
                     else
@@ -806,7 +806,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                         }
                         else if (surfaceIsTranslated && surface.ScantlingsPanel == null)
                         {
-                            surface.ParentPart.OnGeometryAdded(splitSurfaces);
+                            surface.ParentPart.OnGeometryAdded(splitSurfaces, null);
                         }
                     }
                     
@@ -848,7 +848,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                     describedCombinedSurface.OnDeletingReferencedSurface(explodedSurface, null, true, out var deleteTarget, out var rebuildTarget);
                     if (deleteTarget)
                     {
-                        GetCurrentPart().Delete(combinedTarget, ignoreCombinedStatus: true);
+                        GetCurrentPart().Delete(combinedTarget, deleteSourcesIfPossible: false, keepShapeOnTargets: false);
                     }
                     else if (rebuildTarget)
                     {
@@ -918,7 +918,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                             NauticusHullUndoRedoService.Service.AddUndoRedoAction(new PropertyChangeUndoRedoAction(splitParentSurface, nameof(SurfaceConceptBase.ScantlingsPanel), null, splitParentSurface.ScantlingsPanel));
                         }
                         
-                        GetCurrentPart().Delete(surface, ignoreCombinedStatus: true);
+                        GetCurrentPart().Delete(surface, deleteSourcesIfPossible: false, keepShapeOnTargets: false);
                         result = true;
                     }
 
@@ -951,8 +951,8 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 dataFlowService: DataFlowService.Service, 
                 journalService: null, 
                 geometryAsyncService: null,
-                compartmentsService: GetCompartmentsService(),
-                ignoreBrokenBindings: true);
+                globalGeometryService: GetCompartmentsService(),
+                blockDataFlowNotifyChanged: true);
         }
 
         private static void CreateSurfaceObjects(Global3DModelSurfaceWizardInput input, out List<SurfaceConceptBase> splitSurfacesPort, out List<SurfaceConceptBase> splitSurfacesSB) {
@@ -973,7 +973,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 BaseName = baseNamePort,
                 InsertLimitAtCentreLine = ShouldInsertCentreLineLimit(input),
                 CentrePlaneLimit = ShouldInsertCentreLineLimit(input)
-                    ? CreateCentrePlaneLimitData(GeometryRestrictions.IfZBigger)
+                    ? CreateCentrePlaneLimitData(GeometryRestrictions.GreaterThan)
                     : null,
                 leftoverCurvesMap = new Dictionary<Surface, List<Curve>>()
             };
@@ -1021,7 +1021,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 // The starboard side already has its limit given as CentrePlaneLimit with
                 // IfZSmaller, so the Y=0 cut is not added again.
                 localData.InsertLimitAtCentreLine = false;
-                localData.CentrePlaneLimit = CreateCentrePlaneLimitData(GeometryRestrictions.IfZSmaller);
+                localData.CentrePlaneLimit = CreateCentrePlaneLimitData(GeometryRestrictions.LessThan);
                 // If input.Symmetric and the port check pass but no owner was found,
                 // inputOwnerSurfaceMirrored is still null here.
                 CreateSurfaceObjects(inputOwnerSurfaceMirrored, input, localData, out splitSurfacesMapSb);
@@ -1078,7 +1078,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 // An explicit Y limit with IfZBigger already keeps the port side, so no automatic
                 // centre-line limit is added.
                 return !input.SuggestedLimits.Any(l => l.Plane == EnumCoordinate.Y &&
-                                                       l.Restriction == GeometryRestrictions.IfZBigger);
+                                                       l.Restriction == GeometryRestrictions.GreaterThan);
             }
 
             return false;
@@ -1195,7 +1195,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                     // re-creation, which would otherwise remove the owner being rebuilt.
                     if (createdSplits.Count <= 0 && validIndependentOwner == null)
                     {
-                        input.Part.Delete(currentOwner, ignoreCombinedStatus: true);
+                        input.Part.Delete(currentOwner, deleteSourcesIfPossible: false, keepShapeOnTargets: false);
                     }
                 }
             }
@@ -1220,7 +1220,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                     Owner = owner,
                     InsertLimitAtCentreLine = ShouldInsertCentreLineLimit(input),
                     CentrePlaneLimit = ShouldInsertCentreLineLimit(input)
-                        ? CreateCentrePlaneLimitData(GeometryRestrictions.IfZBigger)
+                        ? CreateCentrePlaneLimitData(GeometryRestrictions.GreaterThan)
                         : null
                 };
             }
@@ -1363,7 +1363,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 
             // With DoNotSplit, all faces become one object bounded by the outer boundary wire.
             // Otherwise there is one object per face.
-            if (tempSurface.Faces.Count > 0 && input.SplitAtIntersectingGeometry != SplitOptions.DoNotSplit)
+            if (tempSurface.Faces.Count > 0 && input.SplitAtIntersectingGeometry != SplitOptions.NoSplit)
             {
                 for (int i = 0; i < tempSurface.Faces.Count; i++)
                 {
@@ -1382,14 +1382,14 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                         // restriction is cleared before being set again from the face geometry.
                         if (limit.Item2.Curve != null && limit.Item2.Surface == null)
                         {
-                            limit.Item2.SetRestriction(GeometryRestrictions.None, EnumCoordinate.None);
+                            limit.Item2.SetRestriction(GeometryRestrictions.Undefined, EnumCoordinate.Undefined);
                         }
                     }
 
                     SetRestrictionsOnLimitsBasedOnFace(face, limits);
 
                     var uniqueName = " Temp " + i;
-                    var tempFaceSurface = CreateSurfaceObjectCommand.Create(input.Part, localData.BaseName + uniqueName, localData.Owner, limits.Select(l => l.Item2).ToList(), isExploding: true);
+                    var tempFaceSurface = CreateSurfaceObjectCommand.Create(input.Part, localData.BaseName + uniqueName, localData.Owner, limits.Select(l => l.Item2).ToList(), checkForCircularReference: true);
 
                     // More than one face means the full-length limits cut more than this face.
                     // Each limit is narrowed to the box of its own edges and the object is
@@ -1450,7 +1450,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
             {
                 // Faces with no interior point are kept, because there is no point to test them
                 // with.
-                if (face.TryGetAnyInteriorPoint(out var point, includeSeams: true) && !localDataJoinedSurfaceFromOverlap.IsPointOnSurface(point))
+                if (face.TryGetAnyInteriorPoint(out var point) && !localDataJoinedSurfaceFromOverlap.IsPointOnSurface(point, false))
                 {
                     tempSurface.DeleteFace(face);
                 }
@@ -1499,7 +1499,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
             if (!facePlane.HasValue)
             {
                 // If we know the plane of the face, and it is defined by one of the coordinate axes, we adjust the limits according to the face.
-                if (face.GetVertices().Select(v => v.Point).ArePointsInPlane(out var plane) 
+                if (face.GetVertices().Select(v => v.Point).ArePointsInPlane(out PlaneObject plane) 
                     && plane.HasConstantCoordinateValue(out var intersectPlane))
                 {
                     facePlane = intersectPlane.ToEnumCoordinate();
@@ -1508,7 +1508,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 
             if (!facePlane.HasValue)
             {
-                facePlane = EnumCoordinate.None;
+                facePlane = EnumCoordinate.Undefined;
             }
             
             SurfaceHelper.SetRestrictionOnUndefinedLimitsBasedOnFace(face, limits.Select(l => l.Item2), (l) => GetLimitEdgeOnTempSurfaceFace(face, l, limits), facePlane.Value);
@@ -1522,7 +1522,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
             }
             
             // If we know the plane of the face, and it is defined by one of the coordinate axes, we adjust the limits according to the face.
-            EnumCoordinate facePlane = EnumCoordinate.None;
+            EnumCoordinate facePlane = EnumCoordinate.Undefined;
             if (surface.IsPlane(out var plane) && plane.HasConstantCoordinateValue(out var intersectPlane))
             {
                 facePlane = intersectPlane.ToEnumCoordinate();
@@ -1603,7 +1603,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
             // SetSeamNameOnCurve only touches that intersection's curves.
             Parallel.ForEach(localData.IntersectionCurves, new SurfaceGeometryParallelOptions(), intersectionCurve =>
             {
-                intersectionCurve.Intersect(ignoreBounds: true);
+                intersectionCurve.Intersect(useCopyOfIntersectionCurve: true);
                 // The seam name is the other surface's scriptable name, which is how
                 // TryGetLimitSurfaceConceptFromLimitCurve maps a face edge back to its limit
                 // surface through NameToSurfaceMap.
@@ -1620,7 +1620,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 
         private static void CreateCentrePlaneIntersectionCurve(TempLocalData localData)
         {
-            var yzPlane = new PlaneObject(EnumIntersectPlane.YZ, 0.0);
+            var yzPlane = new PlaneObject(EnumIntersectPlane.X, 0.0);
             yzPlane.Prepare();
             var intersectionCurve = new IntersectionCurve(_centreLineLimitName, localData.Owner.Surface, yzPlane);
 
@@ -1679,12 +1679,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
             var tempSurface = new Surface();
             tempSurface.AddCurves(nonOverlappingCurves);
             bool joinedSurfaceIsNotNull = localData.JoinedSurfaceFromOverlap != null;
-            tempSurface.PrepareOptions = new SurfacePrepareOptions(trim: SurfaceTrim.NoTrim,
-                building: SurfaceTrim.NoTrim,
-                includeFreeEdges: false,
-                removeSmallEdgeSelfLoops: true,
-                strictCheck: false,
-                removeSmallFaces: joinedSurfaceIsNotNull);
+            tempSurface.PrepareOptions = new SurfacePrepareOptions(0, 0, false, true, false, joinedSurfaceIsNotNull);
             tempSurface.Prepare();
 
             // When the curves leftover (i.e. cut away) from a split operation are added back as holes, it should always be removed - unless the surface gets broken into multiple faces
@@ -1707,7 +1702,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 limitCurveConcept.CreateCurvePointConcept().SetPoint(point);
             }
 
-            limitCurveConcept.CurvePlane = EnumProjection.Any;
+            limitCurveConcept.CurvePlane = EnumProjection.XYZ;
             limitCurveConcept.IncludeInGraphics = false;
             limitCurveConcept.BuildGeometry();
 
@@ -1735,7 +1730,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                         // On starboard faces the shared centre-plane limit (IfZBigger) would keep
                         // the wrong side, so a new Y=0 limit with IfZSmaller is created for that
                         // face. The shared instance is left unchanged.
-                        limits.Add(new Tuple<Curve, SurfaceObjectLimitData>(curve, new SurfaceObjectLimitData("0m", GeometryRestrictions.IfZSmaller, EnumCoordinate.Y)));
+                        limits.Add(new Tuple<Curve, SurfaceObjectLimitData>(curve, new SurfaceObjectLimitData("0m", GeometryRestrictions.LessThan, EnumCoordinate.Y)));
                     }
                     else
                     {
@@ -1766,7 +1761,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 var surfaceLimit = CreateSurfaceLimitFromInputData(limit);
                 var limitIntersectionCurve = new IntersectionCurve("", localData.Owner.Surface, surfaceLimit.Surface);
 
-                limitIntersectionCurve.Intersect(ignoreBounds: true);
+                limitIntersectionCurve.Intersect(useCopyOfIntersectionCurve: true);
                 limitAndIntersectionCurveList.Add(new Tuple<SurfaceObjectLimitData, IntersectionCurve>(limit, limitIntersectionCurve));
 
                 if (surfaceLimit.Value.HasValue && input.AllowFreeEdges)
@@ -1883,7 +1878,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 }
 
                 if (!limitsDefinition.SurfaceLimits.Any(l =>
-                    l.Restriction == GeometryRestrictions.IfLowerOrHigherThanOrActsAsRelative &&
+                    l.Restriction == GeometryRestrictions.Inside &&
                     (l.Surface.Value?.IsOuterShell() ?? false)))
                 {
                     continue;

@@ -6,12 +6,10 @@ using System.Linq;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Plugins;
 using GALDALOR.Commons.Plugin.Scripting;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
-using GALDALOR.Commons.SurfaceConcepts.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model;
@@ -327,7 +325,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		public SurfaceObjectLimitData CreateSurfaceLimit(SurfaceConceptBase surf)
 		{
 			// The coordinate is the enum default, paired with Unrestricted.
-			return new SurfaceObjectLimitData(surf, GeometryRestrictions.Unrestricted, default(EnumCoordinate));
+			return new SurfaceObjectLimitData(surf, GeometryRestrictions.Undefined, default(EnumCoordinate));
 		}
 
 		[ScriptingVisible]
@@ -626,7 +624,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		/// creating a plane.
 		/// </summary>
 		private static void CreateGlobalModelPlane(string name, EnumCoordinate axis, object value, SplitOptions splitOption, bool allowFreeEdges, bool symmetric,
-			object initialLimits, bool waterTight = true, EnumSurfaceFunctionType functionType = EnumSurfaceFunctionType.Undefined, EnumSurfaceFunctionTypeLevel2 functionType2 = EnumSurfaceFunctionTypeLevel2.Undefined)
+			object initialLimits, bool waterTight = true, EnumSurfaceFunctionType functionType = EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2 functionType2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED)
 		{
 			var position = CoordinateConverter(value);
 			if (position == string.Empty)
@@ -1077,7 +1075,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		public SurfaceConceptBase[] GetSubSurfaces(SurfaceConceptBase surface)
 		{
 			// Returns null, not an empty array, for a null or non-combined surface.
-			if (surface != null && surface.IsCombined(out var subsurfaces))
+			if (surface != null && surface.IsCombined(out List<SurfaceConceptBase> subsurfaces))
 			{
 				return subsurfaces.ToArray();
 			}

@@ -88,15 +88,15 @@ public abstract class GeometryScriptCommandsBase
     protected static EnumCoordinate StringToEnumCoordinate(string str)
     {
         if (string.Equals(str, "x", StringComparison.OrdinalIgnoreCase))
-            return EnumCoordinate.AlongX;
+            return EnumCoordinate.X;
 
         if (string.Equals(str, "y", StringComparison.OrdinalIgnoreCase))
-            return EnumCoordinate.AlongY;
+            return EnumCoordinate.Y;
 
         if (string.Equals(str, "z", StringComparison.OrdinalIgnoreCase))
-            return EnumCoordinate.AlongZ;
+            return EnumCoordinate.Z;
 
-        return EnumCoordinate.None;
+        return EnumCoordinate.Undefined;
     }
 
     protected static GeometryRestrictions StringToEnumRestriction(string str)
@@ -107,7 +107,7 @@ public abstract class GeometryScriptCommandsBase
         if (string.Equals(str, "<"))
             return GeometryRestrictions.LessThan;
 
-        return GeometryRestrictions.None;
+        return GeometryRestrictions.Undefined;
     }
 
     /// <summary>

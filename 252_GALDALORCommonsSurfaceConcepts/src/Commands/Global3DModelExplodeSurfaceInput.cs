@@ -1,5 +1,3 @@
-using GALDALOR.Commons.SurfaceConcepts.Model;
-using GALDALOR.Commons.SurfaceConcepts.Services;
 using System.Collections.Generic;
 
 namespace GALDALOR.Commons.SurfaceConcepts.Commands

@@ -40,7 +40,7 @@ public class Global3DModelExtrudedSurfaceWizardInput : Global3DModelSurfaceWizar
             {
                 var cyl = CreateCylinderCommand.CreatePiecewisePlaneCylinder(Part,
                     GetUntrimmedOwnerName() + " " + i, BaseCurveLocationPlane, StartPosition,
-                    EndPosition, InputPoints.GetRange(i, 2), createOwnerSurface: false);
+                    EndPosition, InputPoints.GetRange(i, 2), buildGeometry: false);
                 untrimmedOwnerCylinders.Add(cyl);
             }
 
@@ -48,7 +48,7 @@ public class Global3DModelExtrudedSurfaceWizardInput : Global3DModelSurfaceWizar
             // them as the combined owner's sub-owners.
             var combinedOwner = CreateCombinedSurfaceCommand.Create(Part,
                 GetUntrimmedOwnerName(), untrimmedOwnerCylinders,
-                createOwnerSurface: false, deleteIndependentSurfaces: false);
+                buildGeometry: false, enableScantlingsModelling: false);
 
             SurfaceGeometryConceptsCommands.OnIndependentSurfacesCreated(Part, untrimmedOwnerCylinders, true);
 
@@ -62,7 +62,7 @@ public class Global3DModelExtrudedSurfaceWizardInput : Global3DModelSurfaceWizar
             {
                 var cyl = CreateCylinderCommand.CreatePiecewisePlaneCylinder(Part,
                     GetUntrimmedOwnerName() + " " + i, BaseCurveLocationPlane, StartPosition,
-                    EndPosition, InputPoints.GetRange(i, 2), createOwnerSurface: true);
+                    EndPosition, InputPoints.GetRange(i, 2), buildGeometry: true);
                 untrimmedOwnerCylinders.Add(cyl);
             }
 

@@ -23,7 +23,7 @@ public class Global3DModelFacetedSurfaceWizardInput : Global3DModelSurfaceWizard
         if (splittedPointTables.Count == 1)
         {
             var facet = CreateFacetSurfaceCommand.Create(Part, GetUntrimmedOwnerName(), PointTable,
-                createOwnerSurface: true);
+                buildGeometry: true);
             return Global3DModelOwnerSurface.CreateIndependentOwner(facet);
         }
 
@@ -37,12 +37,12 @@ public class Global3DModelFacetedSurfaceWizardInput : Global3DModelSurfaceWizard
                 var pointTable = splittedPointTables[i];
 
                 var facet = CreateFacetSurfaceCommand.Create(Part,
-                    GetUntrimmedOwnerName() + " " + i, pointTable, createOwnerSurface: false);
+                    GetUntrimmedOwnerName() + " " + i, pointTable, buildGeometry: false);
                 untrimmedOwnerFacets.Add(facet);
             }
 
             var combinedFacet = CreateCombinedSurfaceCommand.Create(Part,
-                GetUntrimmedOwnerName(), untrimmedOwnerFacets, createOwnerSurface: false, deleteIndependentSurfaces: false);
+                GetUntrimmedOwnerName(), untrimmedOwnerFacets, buildGeometry: false, enableScantlingsModelling: false);
             
             SurfaceGeometryConceptsCommands.OnIndependentSurfacesCreated(Part, untrimmedOwnerFacets, true);
 
@@ -59,7 +59,7 @@ public class Global3DModelFacetedSurfaceWizardInput : Global3DModelSurfaceWizard
                 // Unlike the extruded case, independent facets are created with createOwnerSurface
                 // false.
                 var facet = CreateFacetSurfaceCommand.Create(Part,
-                    GetUntrimmedOwnerName() + " " + i, facetTable, createOwnerSurface: false);
+                    GetUntrimmedOwnerName() + " " + i, facetTable, buildGeometry: false);
 
                 untrimmedOwnerFacets.Add(facet);
             }

@@ -39,6 +39,14 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
         /// GetScriptParametersString instead.
         /// </summary>
         protected override List<object> GetGeometryScriptParameters() => new List<object>();
+
+        /// <summary>
+        /// The outer shell built from the cross-section curves is the owner.
+        /// </summary>
+        private protected override Global3DModelOwnerSurface CreateUntrimmedOwnerGeometry()
+        {
+            return Global3DModelOwnerSurface.CreateIndependentOwner(new Helpers.CreateOuterShellHelper(this).CreateOuterShell());
+        }
         protected override List<object> GetScriptParametersString()
         {
             return new List<object> { Curves! };

@@ -26,12 +26,12 @@ public class Global3DModelPlanarSurfaceWizardInput : Global3DModelSurfaceWizardI
         {
             switch (Axis)
             {
-                case EnumCoordinate.AlongX:
+                case EnumCoordinate.X:
                     // The plane lies across the given axis: a position along X gives a YZ plane.
                     return "CreateYZPlane";
-                case EnumCoordinate.AlongY:
+                case EnumCoordinate.Y:
                     return "CreateXZPlane";
-                case EnumCoordinate.AlongZ:
+                case EnumCoordinate.Z:
                     return "CreateXYPlane";
             }
 

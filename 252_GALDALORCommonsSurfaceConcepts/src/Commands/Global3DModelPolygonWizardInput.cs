@@ -1,8 +1,6 @@
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.SurfaceConcepts.Model;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.UV;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 using System;
 using System.Collections.Generic;

@@ -107,7 +107,7 @@ public abstract class Global3DModelSurfaceWizardInput
         result.Add(IsWaterTight);
         // Codes without a mapping are written as None, not dropped, so the argument count never
         // changes.
-        result.Add(FunctionTypeConverters.TryGetPositionCode(FunctionType, out PositionCodes positionCode) ? positionCode : PositionCodes.None);
+        result.Add(FunctionTypeConverters.TryGetPositionCode(FunctionType, out PositionCodes positionCode) ? positionCode : PositionCodes.Undefined);
         result.Add(FunctionTypeConverters.TryGetGirderCode(FunctionType2, out GirderCodes girderCode)
             ? girderCode
             : GirderCodes.None);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.SurfaceConcepts.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
@@ -37,7 +36,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
         {
             // The scope is disposed at the end of the method, so all panel setup below runs inside
             // it.
-            using var _ = new InitializationScope(true, remember: false);
+            using var _ = new InitializationScope(true, suspendGlobalRoomsService: false);
             var generalPanel = new GeneralPanel();
             generalPanel.LocationPlane = Coordinate.ToCurveLocationPlane();
 

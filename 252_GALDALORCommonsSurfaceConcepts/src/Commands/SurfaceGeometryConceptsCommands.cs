@@ -5,19 +5,12 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.SurfaceConcepts.Model;
-using GALDALOR.Commons.SurfaceConcepts.Wrappers.Enums;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.CfdInterface;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Commons.SurfaceGeometry.SurfaceObject;
-using GALDALOR.Commons.SurfaceGeometry.UV;
-using GALDALOR.Nauticus.Commons.PresentationCore.Views.SnapshotControls;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 using Point = System.Windows.Point;
-using GALDALOR.Commons.Plugin.Wrappers.Enums.HullForm;
 using IPanel = GALDALOR.Commons.Plugin.Interfaces.IPanel;
 using System.Threading.Tasks;
 
@@ -25,7 +18,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 {
     public static class SurfaceGeometryConceptsCommands
     {
-        public static void OnSurfaceCreated(SurfaceConceptBase? surface, bool forceRebuild = true)
+        public static void OnSurfaceCreated(this SurfaceConceptBase? surface, bool forceRebuild = true)
         {
             // Without forceRebuild, a surface is rebuilt only when it has no faces yet.
             if (forceRebuild || (surface is not null && surface.Surface!.Faces.Count <= 0))
@@ -51,7 +44,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
             var surfArray = surfaces.ToArray();
             bool[] results = new bool[surfArray.Length];
 
-            var buildOptions = new BuildGeometryOptions(callGeneralPanelDuringGeometryBuild: false, buildAsCsm: false, buildCdb: false, null);
+            var buildOptions = new BuildGeometryOptions(adjustFreeEdgeLimitCurves: false, logErrorsImmediately: false, buildGirdersFromWizardProperties: false, null);
             // Intersection-reference updates on other surfaces are switched off while the builds
             // run in parallel, then handled one by one below. The finally block restores the flag
             // even if a build throws.
@@ -111,7 +104,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 concept.Z = input.Z;
             }
         }
-        internal static bool ArePointsOnPlanarSurfaceValid(IList<PointInput> pointsOnFacet, out string? error)
+        internal static bool ArePointsOnPlanarSurfaceValid(this IList<PointInput> pointsOnFacet, out string? error)
         {
             bool isPlanar = Point3DExtensions.ArePointsInPlane(pointsOnFacet.Select(p => (Point3D)p).ToArray(), out var plane, out var indexFaultyPoint);
             if (!isPlanar)

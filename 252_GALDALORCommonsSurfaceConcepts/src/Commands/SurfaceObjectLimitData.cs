@@ -1,4 +1,3 @@
-using GALDALOR.Commons.Plugin.Attributes;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
@@ -36,16 +35,16 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
         public SurfaceObjectLimitData(SurfaceConceptBase surf)
         {
             Surface = surf;
-            Restriction = GeometryRestrictions.None;
-            Plane = EnumCoordinate.None;
+            Restriction = GeometryRestrictions.Undefined;
+            Plane = EnumCoordinate.Undefined;
         }
 
         // snapping points
         public SurfaceObjectLimitData(SurfaceConceptBase surf, Point3D? start, Point3D? end)
         {
             Surface = surf;
-            Restriction = GeometryRestrictions.None;
-            Plane = EnumCoordinate.None;
+            Restriction = GeometryRestrictions.Undefined;
+            Plane = EnumCoordinate.Undefined;
             if (start.HasValue && end.HasValue)
             {
                 BoundingPoints = new BoundingPoints(start.Value, end.Value);
@@ -56,8 +55,8 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
         public SurfaceObjectLimitData(CurveConcept curve)
         {
             Curve = curve;
-            Restriction = GeometryRestrictions.None;
-            Plane = EnumCoordinate.None;
+            Restriction = GeometryRestrictions.Undefined;
+            Plane = EnumCoordinate.Undefined;
         }
 
         /// <summary>
@@ -153,7 +152,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
         {
             axis = Plane;
             valueInMeter = new LengthParameter(Coordinate).ValueInMeter;
-            return EnumCoordinate.None != axis;
+            return EnumCoordinate.Undefined != axis;
         }
 
         //When checking for intersection with a surface with surface objects, we need to use the surface instead..
@@ -179,18 +178,18 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
         /// </summary>
         public bool HasUndefinedRestriction()
         {
-            if (Restriction == GeometryRestrictions.None)
+            if (Restriction == GeometryRestrictions.Undefined)
             {
                 return true;
             }
             if (Surface != null)
             {
-                if (Restriction == GeometryRestrictions.InsideSurface || Restriction == GeometryRestrictions.OutsideSurface)
+                if (Restriction == GeometryRestrictions.Inside || Restriction == GeometryRestrictions.Outside)
                 {
                     return false;
                 }
             }
-            return Plane == EnumCoordinate.None;
+            return Plane == EnumCoordinate.Undefined;
         }
 
         #region Geometry restriction stuff
@@ -301,15 +300,15 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
         public string GetScriptCommand()
         {
             var ss = "CreateSurfaceLimit(";
-            if (Surface != null && Restriction == GeometryRestrictions.InsideSurface)
+            if (Surface != null && Restriction == GeometryRestrictions.Inside)
             {
                 ss += Surface.ScriptableName + ", true";
             }
-            else if (Surface != null && Restriction == GeometryRestrictions.OutsideSurface)
+            else if (Surface != null && Restriction == GeometryRestrictions.Outside)
             {
                 ss += Surface.ScriptableName + ", false";
             }
-            else if (Surface != null && Restriction == GeometryRestrictions.None)
+            else if (Surface != null && Restriction == GeometryRestrictions.Undefined)
             {
                 ss += Surface.ScriptableName;
             }

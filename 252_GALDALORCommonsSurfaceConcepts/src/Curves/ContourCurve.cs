@@ -78,7 +78,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Curves
                 // the curve begins at segment 1's second point.
                 if (i == 0)
                 {
-                    curve.AddCurvePoint(new CurvePoint(Segments[i].Points[0]) { AngleInCode = EnumAngleCode.Straight, AngleOutCode = EnumAngleCode.Straight });
+                    curve.AddCurvePoint(new CurvePoint(Segments[i].Points[0]) { AngleInCode = EnumAngleCode.Free, AngleOutCode = EnumAngleCode.Free });
                 }
 
                 for (int j = 1; j < Segments[i].Points.Count; ++j)
@@ -87,12 +87,12 @@ namespace GALDALOR.Commons.SurfaceConcepts.Curves
                     // Zero, so the curve runs smoothly between corners.
                     if (j == Segments[i].Points.Count - 1)
                     {
-                        curve.AddCurvePoint(new CurvePoint(Segments[i].Points[j]) { AngleInCode = EnumAngleCode.Straight, AngleOutCode = EnumAngleCode.Straight });
+                        curve.AddCurvePoint(new CurvePoint(Segments[i].Points[j]) { AngleInCode = EnumAngleCode.Free, AngleOutCode = EnumAngleCode.Free });
                     }
 
                     else
                     {
-                        curve.AddCurvePoint(new CurvePoint(Segments[i].Points[j]) { AngleInCode = EnumAngleCode.Zero, AngleOutCode = EnumAngleCode.Zero });
+                        curve.AddCurvePoint(new CurvePoint(Segments[i].Points[j]) { AngleInCode = EnumAngleCode.Slave, AngleOutCode = EnumAngleCode.Slave });
                     }
                 }
             }

@@ -79,7 +79,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Diagnostics
             {
                 // The face wrapper is the row's target, so selecting the row can lead to the face
                 // rather than the whole concept.
-                settings.Add(new System.Tuple<IImportWarningRecord, System.Tuple<IReferencable<System.Guid>, string, string, EnumImportWarningCategoryLevel2>>(WarningRecord, new System.Tuple<IReferencable<System.Guid>, string, string, EnumImportWarningCategoryLevel2>(ReferencedFace, WarningRecord.FaceID, WarningRecord.PanelScriptID, EnumImportWarningCategoryLevel2.NoDetailsAvailable)));
+                settings.Add(new System.Tuple<IImportWarningRecord, System.Tuple<IReferencable<System.Guid>, string, string, EnumImportWarningCategoryLevel2>>(WarningRecord, new System.Tuple<IReferencable<System.Guid>, string, string, EnumImportWarningCategoryLevel2>(ReferencedFace, WarningRecord.FaceID, WarningRecord.PanelScriptID, EnumImportWarningCategoryLevel2.None)));
                 // Add error info for graphics
                 if (GeometryConcept is ISurfaceConcept item)
                 {
@@ -90,7 +90,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Diagnostics
             }
             else
             {
-                settings.Add(new System.Tuple<IImportWarningRecord, System.Tuple<IReferencable<System.Guid>, string, string, EnumImportWarningCategoryLevel2>>(WarningRecord, new System.Tuple<IReferencable<System.Guid>, string, string, EnumImportWarningCategoryLevel2>(GeometryConcept, WarningRecord.FaceID, WarningRecord.PanelScriptID, EnumImportWarningCategoryLevel2.NoDetailsAvailable)));
+                settings.Add(new System.Tuple<IImportWarningRecord, System.Tuple<IReferencable<System.Guid>, string, string, EnumImportWarningCategoryLevel2>>(WarningRecord, new System.Tuple<IReferencable<System.Guid>, string, string, EnumImportWarningCategoryLevel2>(GeometryConcept, WarningRecord.FaceID, WarningRecord.PanelScriptID, EnumImportWarningCategoryLevel2.None)));
             }
 
             // Edge rows are added only for surface concepts, even when a face row was already
@@ -131,7 +131,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Diagnostics
                 var warningRecord = new EdgeLoopWarningRecord() { WarningMessage = Message, PanelScriptID = panelScriptID, FaceID = faceId, EdgeID = item.Name, OcxID = ExternalReference?.ID ?? string.Empty, OcxGuidID = ExternalReference?.GuidID?.ToString() ?? string.Empty, IsRootCause = "Yes", Name = Name }; ;
                 // Here the second and third strings are the edge name and face ID, unlike the face
                 // row, which uses the face ID and panel script ID.
-                return new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(warningRecord, new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(referencableDiagnosisObject, warningRecord.EdgeID, warningRecord.FaceID, EnumImportWarningCategoryLevel2.EdgeLoopError));
+                return new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(warningRecord, new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(referencableDiagnosisObject, warningRecord.EdgeID, warningRecord.FaceID, EnumImportWarningCategoryLevel2.EdgeLoopErrorLevel2));
             }
             return null;
 

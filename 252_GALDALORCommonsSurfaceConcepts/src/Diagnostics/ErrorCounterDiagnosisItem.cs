@@ -31,7 +31,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Diagnostics
         /// </summary>
         public List<Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>> CreateWarningRecordsWithConceptInfo()
         {
-            return new List<Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>>() { new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(WarningRecord, new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(null, "", "", EnumImportWarningCategoryLevel2.NoDetailsAvailable)) };
+            return new List<Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>>() { new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(WarningRecord, new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(null, "", "", EnumImportWarningCategoryLevel2.None)) };
         }
     }
 }

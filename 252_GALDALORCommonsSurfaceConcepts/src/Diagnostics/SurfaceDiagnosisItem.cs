@@ -112,7 +112,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Diagnostics
                 // The referencing object is the diagnosis child, not the concept, and the tuple
                 // puts ChildID first with SurfaceID after it.
                 return new Tuple<IImportWarningRecord, Tuple<Commons.ModelCore.IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(swr, new Tuple<Commons.ModelCore.IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(referencableDiagnosisObject,
-                    swr.ChildID, swr.SurfaceID, EnumImportWarningCategoryLevel2.EdgeCurveError));
+                    swr.ChildID, swr.SurfaceID, EnumImportWarningCategoryLevel2.SurfaceErrorLevel2));
             }
 
             if (referencableDiagnosisObject.ReferencedObject is Face)
@@ -134,7 +134,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Diagnostics
                 };
 
                 return new Tuple<IImportWarningRecord, Tuple<Commons.ModelCore.IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(swr, new Tuple<Commons.ModelCore.IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(referencableDiagnosisObject,
-                    swr.ChildID, swr.SurfaceID, EnumImportWarningCategoryLevel2.EdgeCurveError));
+                    swr.ChildID, swr.SurfaceID, EnumImportWarningCategoryLevel2.SurfaceErrorLevel2));
             }
 
             return null;

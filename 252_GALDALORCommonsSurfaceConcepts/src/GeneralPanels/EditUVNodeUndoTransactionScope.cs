@@ -28,7 +28,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.GeneralPanels
             // With an empty node list there is no scope, and Complete and Dispose do nothing to
             // it.
             scope = _nodesToEdit.FirstOrDefault()?.BeginUndoScope("");
-            undoRedoService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current?.Resolve<IUndoRedoService>();
+            undoRedoService = ServiceContainer.Current?.Resolve<IUndoRedoService>();
 
             //If an undo is triggered, the datalow must be recalculated, and updated in the gui
             NauticusHullUndoRedoService.SetPostUndoRedoClearDataFlowAction(true);
@@ -41,7 +41,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.GeneralPanels
         {
             _nodesToEdit = new List<UVNode>() { node };
             scope = _nodesToEdit.FirstOrDefault()?.BeginUndoScope("");
-            undoRedoService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current?.Resolve<IUndoRedoService>();
+            undoRedoService = ServiceContainer.Current?.Resolve<IUndoRedoService>();
 
             //If an undo is triggered, the datalow must be recalculated, and updated in the gui
             NauticusHullUndoRedoService.SetPostUndoRedoClearDataFlowAction(true);
@@ -80,7 +80,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.GeneralPanels
         public void Dispose()
         {
             // Disposing the scope must not trigger a data flow update.
-            using (new SuspendDataFlowServiceScope(updateDataFlow:false))
+            using (new SuspendDataFlowServiceScope(false))
             {
                 scope?.Dispose();
             }

@@ -1,4 +1,3 @@
-using GALDALOR.Commons.Type;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.Plugin.Interfaces;

@@ -22,14 +22,14 @@ namespace GALDALOR.Commons.SurfaceConcepts.GeneralPanels
         /// <param name="v">V, in meter if no units (can be expressions)</param>
         /// <param name="tryFindMaster">True to find master node for master/slave relation. False is default</param>
         public UVNodeCoordinateInputData(string u, string v, bool tryFindMaster = false)
-            : this(u, v, EnumCoordinateType.NotSet, EnumCoordinateType.NotSet, tryFindMaster)
+            : this(u, v, EnumCoordinateType.Global, EnumCoordinateType.Global, tryFindMaster)
         {
         }
 
         /// <param name="uInMeter">u in meter</param>
         /// <param name="vInMeter">v in meter</param>
         public UVNodeCoordinateInputData(double uInMeter, double vInMeter)
-            : this(uInMeter.ToString(CultureInfo.InvariantCulture) + " m", vInMeter.ToString(CultureInfo.InvariantCulture) + " m", EnumCoordinateType.NotSet, EnumCoordinateType.NotSet)
+            : this(uInMeter.ToString(CultureInfo.InvariantCulture) + " m", vInMeter.ToString(CultureInfo.InvariantCulture) + " m", EnumCoordinateType.Global, EnumCoordinateType.Global)
         {
         }
 
@@ -55,7 +55,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.GeneralPanels
             var foundMasterNode = _tryFindMaster? node.TrySnapToNode(_u, _v) : null;
             if (foundMasterNode == null)
             {
-                node?.SetUAndV(_u, _coordinateTypeU, _v, _coordinateTypeV);
+                node?.SetUAndV(_u, _coordinateTypeU, _v, _coordinateTypeV, true);
                 // Plain coordinates replace any snap panel. The default item clears it.
                 if (node?.SnapPanelUDefined() == true)
                 {

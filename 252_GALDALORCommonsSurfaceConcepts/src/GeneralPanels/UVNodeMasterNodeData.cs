@@ -1,7 +1,6 @@
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.ModelCore;
 using System.Collections.Generic;
-using GALDALOR.Commons.Plugin.Interaction.Service;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 

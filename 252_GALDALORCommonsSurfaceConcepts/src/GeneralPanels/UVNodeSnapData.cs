@@ -23,14 +23,14 @@ namespace GALDALOR.Commons.SurfaceConcepts.GeneralPanels
         /// <param name="u">U, in meter if no units (can be expressions)</param>
         /// <param name="v">V, in meter if no units (can be expressions)</param>
         public UVNodeSnapData(string u, string v, IObjectSnappableTo snapU, IObjectSnappableTo snapV)
-            : this(u, v, EnumCoordinateType.NotSet, EnumCoordinateType.NotSet, snapU, snapV)
+            : this(u, v, EnumCoordinateType.Global, EnumCoordinateType.Global, snapU, snapV)
         {
         }
 
         /// <param name="uInMeter">u, in meter</param>
         /// <param name="vInMeter">v, in meter</param>
         public UVNodeSnapData(double uInMeter, double vInMeter, IObjectSnappableTo snapU, IObjectSnappableTo snapV)
-            : this(uInMeter.ToString(CultureInfo.InvariantCulture) + " m", vInMeter.ToString(CultureInfo.InvariantCulture) + " m", EnumCoordinateType.NotSet, EnumCoordinateType.NotSet, snapU, snapV)
+            : this(uInMeter.ToString(CultureInfo.InvariantCulture) + " m", vInMeter.ToString(CultureInfo.InvariantCulture) + " m", EnumCoordinateType.Global, EnumCoordinateType.Global, snapU, snapV)
         {
         }
 
@@ -57,7 +57,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.GeneralPanels
         /// </summary>
         protected override void ApplyDefinitionToNode(UVNode node)
         {
-            node.SetUAndV(_u, _coordinateTypeU, _v, _coordinateTypeV);
+            node.SetUAndV(_u, _coordinateTypeU, _v, _coordinateTypeV, true);
 
             if (_snapObjectU != null)
             {

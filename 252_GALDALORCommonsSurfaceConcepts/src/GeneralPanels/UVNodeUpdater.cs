@@ -4,7 +4,6 @@ using GALDALOR.Commons.ModelCore;
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using GALDALOR.Commons.Plugin.Interaction.Service;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 

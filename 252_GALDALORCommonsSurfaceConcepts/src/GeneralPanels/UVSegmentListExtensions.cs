@@ -87,7 +87,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.GeneralPanels
             // mix of dummy and other panels offers nothing.
             if (countOfDummyPanels == countOfPanels && countOfDummyPanels > 0)
             {
-                return new List<EnumSurfaceFunctionType> { EnumSurfaceFunctionType.GenericPrincipalPanel };
+                return new List<EnumSurfaceFunctionType> { EnumSurfaceFunctionType.DUMMY_PANEL };
             }
 
             if (countOfDummyPanels != countOfPanels && countOfDummyPanels > 0)
@@ -98,14 +98,14 @@ namespace GALDALOR.Commons.SurfaceConcepts.GeneralPanels
             var result = new List<EnumSurfaceFunctionType>();
             foreach (var desc in uvs.FunctionTypeDescriptionList)
             {
-                result.Add(EnumAttributeHelper<EnumSurfaceFunctionType>.GetTypeFromDescription(desc));
+                result.Add((EnumSurfaceFunctionType)EnumAttributeHelper<EnumSurfaceFunctionType>.GetTypeFromDescription(desc));
             }
 
             // GenericPrincipalPanel is added only when every panel has all of its segments
             // selected.
             if (isWholePanel)
             {
-                result.Add(EnumSurfaceFunctionType.GenericPrincipalPanel);
+                result.Add(EnumSurfaceFunctionType.DUMMY_PANEL);
             }
 
             return result;

@@ -6,6 +6,7 @@ using OBBEBEX.One.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
+using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
 
 namespace GALDALOR.Commons.SurfaceConcepts.Helpers
 {

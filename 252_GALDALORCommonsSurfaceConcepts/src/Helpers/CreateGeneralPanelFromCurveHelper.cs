@@ -37,14 +37,14 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
         public static bool ShouldNodeBeKnuckle(CurvePoint curvePoint)
         {
             // A node is a knuckle only when both its incoming and outgoing angles are specified.
-            return curvePoint.AngleInCode == EnumAngleCode.Specified && curvePoint.AngleOutCode == EnumAngleCode.Specified;
+            return curvePoint.AngleInCode == EnumAngleCode.Free && curvePoint.AngleOutCode == EnumAngleCode.Free;
         }
 
         public static bool ShouldCreateStraightUVSegment(CurvePoint prevPoint, CurvePoint nextPoint)
         {
             // Specified angles on both ends of the span count as straight without checking the
             // curve geometry.
-            if (prevPoint.AngleOutCode == EnumAngleCode.Specified && nextPoint.AngleInCode == EnumAngleCode.Specified)
+            if (prevPoint.AngleOutCode == EnumAngleCode.Free && nextPoint.AngleInCode == EnumAngleCode.Free)
                 return true;
             var seg = prevPoint.Curve?.Segments.FirstOrDefault(s => s.StartPoint == prevPoint && s.EndPoint == nextPoint);
             // With no owning curve or no segment running from prevPoint to nextPoint, the span is

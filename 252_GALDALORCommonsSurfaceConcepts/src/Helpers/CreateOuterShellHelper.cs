@@ -58,7 +58,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
         {
             // The undo/redo clear action is set before and after, while data flow stays suspended
             // throughout.
-            NauticusHullUndoRedoService.SetPostUndoRedoClearDataFlowAction();
+            NauticusHullUndoRedoService.SetPostUndoRedoClearDataFlowAction(true);
             using (new SuspendDataFlowServiceScope(true))
             {
                 var crossSectionCurves = CreateCrossSectionCurves();
@@ -100,7 +100,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                 var createdSurface = CreateSurfaceConcept(curveConcepts);
 
 
-                NauticusHullUndoRedoService.SetPostUndoRedoClearDataFlowAction();
+                NauticusHullUndoRedoService.SetPostUndoRedoClearDataFlowAction(false);
                 return createdSurface;
             }
         }
@@ -121,7 +121,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
         private SurfaceConcept CreateSurfaceConcept(List<CurveConcept> curveConcepts)
         {
             var surfaceConcept = _input.Part.CreateSurfaceConcept(_input.Name);
-            surfaceConcept.FunctionType = EnumSurfaceFunctionType.FULL_BODY;
+            surfaceConcept.FunctionType = EnumSurfaceFunctionType.OUTERSHELL;
             surfaceConcept.IsWaterTight.Value = true;
             using (new InitializationScope())
             {
@@ -136,7 +136,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
 
             // Call PostSufaceCreateCommand to update notif for curves
             SurfaceGeometryConceptsCommands.OnSurfaceCreated(surfaceConcept, true);
-            _input.Part.OnGeometryAdded(new List<SurfaceConceptBase> { surfaceConcept });
+            _input.Part.OnGeometryAdded(new List<SurfaceConceptBase> { surfaceConcept }, null);
             return surfaceConcept;
         }
 
@@ -488,7 +488,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
 
         private static bool IsKnuckle(CurvePointConcept point)
         {
-            return point.Point.AngleInCode == EnumAngleCode.KNUCKLE && point.Point.AngleOutCode == EnumAngleCode.KNUCKLE;
+            return point.Point.AngleInCode == EnumAngleCode.Knuckle && point.Point.AngleOutCode == EnumAngleCode.Knuckle;
         }
 
         /// <summary>
@@ -611,7 +611,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                         double yDist = 0;
                         var closestGroup =
                                  knuckleYPointGroupsExceptFromMidPointOnFlatBottom.GetObjectWithMinValue(
-                                     g => getDistanceFromPointToGroup(g.Last(), point), ref yDist);
+                                     g => getDistanceFromPointToGroup(g.Last(), point), out yDist);
 
                         if (closestGroup != null && isPointOk(closestGroup.Last(), point))
                         {
@@ -775,7 +775,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
 
                 newCurve.ProjectionPlane = EnumProjection.XYZ;
                 newCurve.CurvePlane = EnumProjection.XYZ;
-                newCurve.SideCode = EnumSideCode.BOTH;
+                newCurve.SideCode = EnumSideCode.Undefined;
                 newCurve.DoSortCurvePoints = false;
 
                 foreach (var p in points)
@@ -869,7 +869,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                         {
                             Curve = point.CurveReference,
                             AxisType = EnumIntersectPlane.X,
-                            AxisAsign = EnumIntersectAsign.NONE,
+                            AxisAsign = EnumIntersectAsign.Nearest,
                             AxisValue = new LengthParameter(point.X)
                         };
                     }
@@ -894,7 +894,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                 // A curve ending on the baseline arrives tangent to +X.
                 if (Math.Abs(lastPoint.Z.ValueInMeter) < Tolerance.Snap1D)
                 {
-                    lastPoint.AngleInCode = EnumAngleCode.RADIUS;
+                    lastPoint.AngleInCode = EnumAngleCode.VectorGiven;
                     lastPoint.DirectionIn = new Vector3D(1, 0, 0);
                 }
             }
@@ -1142,7 +1142,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                             {
                                 Curve = sortedListIntersection.CurveReference,
                                 AxisType = plane.ToEnumIntersectPlane(),
-                                AxisAsign = EnumIntersectAsign.NONE,
+                                AxisAsign = EnumIntersectAsign.Nearest,
                                 AxisValue = new LengthParameter(sortedListIntersection.IntersectionPoint.Value.GetCoordinate(plane))
                             };
                         }
@@ -1167,19 +1167,19 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                         // parallel body.
                         if (xMin.HasValue && curve.CurvePlanePoints.Count == 1)
                         {
-                            createdPoint.AngleOutCode = EnumAngleCode.RADIUS;
+                            createdPoint.AngleOutCode = EnumAngleCode.VectorGiven;
                             createdPoint.DirectionOut = new Vector3D(1, 0, 0);
                         }
                         else if (_xMidshipEnd.HasValue && Math.Abs(sortedListIntersection.X - _xMidshipEnd.Value) < Tolerance.Snap1D)
                         {
-                            createdPoint.AngleOutCode = EnumAngleCode.RADIUS;
+                            createdPoint.AngleOutCode = EnumAngleCode.VectorGiven;
                             createdPoint.DirectionOut = new Vector3D(1, 0, 0);
                         }
 
                         //create sharp corner at XCurve of midship / EndOfParallelMidship
                         if (_xMidshipStart.HasValue && Math.Abs(sortedListIntersection.X - _xMidshipStart.Value) < Tolerance.Snap1D)
                         {
-                            createdPoint.AngleInCode = EnumAngleCode.RADIUS;
+                            createdPoint.AngleInCode = EnumAngleCode.VectorGiven;
                             createdPoint.DirectionIn = new Vector3D(1, 0, 0);
                         }
                     }
@@ -1192,7 +1192,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                     if (curve.CurvePlanePoints.Any())
                     {
                         var firstPoint = curve.CurvePlanePoints.First();
-                        firstPoint.AngleInCode = EnumAngleCode.RADIUS;
+                        firstPoint.AngleInCode = EnumAngleCode.VectorGiven;
                         firstPoint.DirectionIn = new Vector3D(1, 0, 0);
                     }
                 }
@@ -1309,11 +1309,11 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
             {
                 Curve = _clCurve,
                 AxisType = EnumIntersectPlane.X,
-                AxisAsign = EnumIntersectAsign.MINUS,
+                AxisAsign = EnumIntersectAsign.LessThan,
                 AxisValue = new LengthParameter(xMaxInMeter)
             };
 
-            createdPoint.AngleOutCode = EnumAngleCode.RADIUS;
+            createdPoint.AngleOutCode = EnumAngleCode.VectorGiven;
             createdPoint.DirectionOut = new Vector3DS(0, 1, 0);
         }
 
@@ -1327,11 +1327,11 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
             {
                 Curve = _clCurve,
                 AxisType = EnumIntersectPlane.X,
-                AxisAsign = EnumIntersectAsign.PLUS,
+                AxisAsign = EnumIntersectAsign.GreaterThan,
                 AxisValue = new LengthParameter(xMinInMeter)
             };
 
-            createdPoint.AngleOutCode = EnumAngleCode.RADIUS;
+            createdPoint.AngleOutCode = EnumAngleCode.VectorGiven;
             createdPoint.DirectionOut = new Vector3DS(0, -1, 0);
         }
 
@@ -1782,13 +1782,13 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                     // −Y arriving), so the curve meets Y=0 square.
                     if (flatBottomPoint == flatBottomPoints.First() && Math.Abs(flatBottomPoint.Y.ValueInMeter) < Tolerance.Snap1D)
                     {
-                        createdFlatBottomPoint.AngleOutCode = EnumAngleCode.RADIUS;
+                        createdFlatBottomPoint.AngleOutCode = EnumAngleCode.VectorGiven;
                         createdFlatBottomPoint.DirectionOut = new Vector3DS(0, 1, 0);
                     }
 
                     if (flatBottomPoint == flatBottomPoints.Last() && Math.Abs(flatBottomPoint.Y.ValueInMeter) < Tolerance.Snap1D)
                     {
-                        createdFlatBottomPoint.AngleInCode = EnumAngleCode.RADIUS;
+                        createdFlatBottomPoint.AngleInCode = EnumAngleCode.VectorGiven;
                         createdFlatBottomPoint.DirectionIn = new Vector3DS(0, -1, 0);
                     }
                 }
@@ -1934,9 +1934,9 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                                 {
                                     // A new start with no set tangent leaves along +Y, matching
                                     // the flat bottom it joins.
-                                    if (detectedPoint.AngleOutCode == EnumAngleCode.NONE)
+                                    if (detectedPoint.AngleOutCode == EnumAngleCode.Slave)
                                     {
-                                        detectedPoint.AngleOutCode = EnumAngleCode.RADIUS;
+                                        detectedPoint.AngleOutCode = EnumAngleCode.VectorGiven;
                                         detectedPoint.DirectionOut = new Vector3D(0, 1, 0);
                                     }
                                     updatedCurvePart.Add(partConceptParent);
@@ -2085,9 +2085,9 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                                 {
                                     // A new end with no set tangent arrives vertically, matching
                                     // the flat side.
-                                    if (detectedPoint.AngleInCode == EnumAngleCode.NONE)
+                                    if (detectedPoint.AngleInCode == EnumAngleCode.Slave)
                                     {
-                                        detectedPoint.AngleInCode = EnumAngleCode.RADIUS;
+                                        detectedPoint.AngleInCode = EnumAngleCode.VectorGiven;
                                         detectedPoint.DirectionIn = new Vector3D(0, 0, 1);
                                     }
 
@@ -2202,8 +2202,8 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
 
                     if (i == 0 && knuckleInMidship)
                     {
-                        createdCurvePoint.AngleInCode = EnumAngleCode.KNUCKLE;
-                        createdCurvePoint.AngleOutCode = EnumAngleCode.KNUCKLE;
+                        createdCurvePoint.AngleInCode = EnumAngleCode.Knuckle;
+                        createdCurvePoint.AngleOutCode = EnumAngleCode.Knuckle;
                     }
                 }
 
@@ -2368,14 +2368,14 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                     // set are kept.
                     if (i > 0)
                     {
-                        if (Math.Abs(curvePoints[i - 1].Point.GetCoordinate(coordinate)) < Tolerance.Snap && point.AngleInCode == EnumAngleCode.NONE)
+                        if (Math.Abs(curvePoints[i - 1].Point.GetCoordinate(coordinate)) < Tolerance.Snap && point.AngleInCode == EnumAngleCode.Slave)
                         {
                             affected = true;
-                            point.AngleInCode = EnumAngleCode.KNUCKLE;
+                            point.AngleInCode = EnumAngleCode.Knuckle;
                         }
-                        else if (point.AngleInCode == EnumAngleCode.NONE)
+                        else if (point.AngleInCode == EnumAngleCode.Slave)
                         {
-                            point.AngleInCode = EnumAngleCode.STRAIGHT;
+                            point.AngleInCode = EnumAngleCode.Free;
                             point.AngleIn = new LengthParameter();
                             affected = true;
                         }
@@ -2384,14 +2384,14 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
 
                     if (i < curvePoints.Count - 1)
                     {
-                        if (Math.Abs(curvePoints[i + 1].Point.GetCoordinate(coordinate)) < Tolerance.Snap && point.AngleOutCode == EnumAngleCode.NONE)
+                        if (Math.Abs(curvePoints[i + 1].Point.GetCoordinate(coordinate)) < Tolerance.Snap && point.AngleOutCode == EnumAngleCode.Slave)
                         {
-                            point.AngleOutCode = EnumAngleCode.KNUCKLE;
+                            point.AngleOutCode = EnumAngleCode.Knuckle;
                             affected = true;
                         }
-                        else if (point.AngleOutCode == EnumAngleCode.NONE)
+                        else if (point.AngleOutCode == EnumAngleCode.Slave)
                         {
-                            point.AngleOutCode = EnumAngleCode.STRAIGHT;
+                            point.AngleOutCode = EnumAngleCode.Free;
                             point.AngleOut = new LengthParameter();
                             affected = true;
                         }

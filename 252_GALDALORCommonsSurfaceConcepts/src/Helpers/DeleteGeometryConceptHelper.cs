@@ -112,7 +112,7 @@ public class DeleteGeometryConceptHelper
         // being removed, IsCombined may no longer report the original members.
         foreach (var affectedSurface in _surfacesAffected)
         {
-            if (affectedSurface.IsCombined(out var combinedList) && !_combinedSurfaces.ContainsKey(affectedSurface))
+            if (affectedSurface.IsCombined(out List<SurfaceConceptBase> combinedList) && !_combinedSurfaces.ContainsKey(affectedSurface))
             {
                 _combinedSurfaces.Add(affectedSurface, combinedList);
             }
@@ -138,6 +138,11 @@ public class DeleteGeometryConceptHelper
     {
         return _conceptsAboutToBeDeleted.ToList();
     }
+
+    /// <summary>
+    /// Deletes the concepts and keeps the shape of the surfaces built on them; their sources stay.
+    /// </summary>
+    public void DeleteConcepts() => DeleteConcepts(false, true);
 
     public void DeleteConcepts(bool deleteSourcesIfPossible, bool keepShapeOnTargets)
     {

@@ -2,8 +2,6 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.SurfaceConcepts.ShipConcepts.ConceptBasicModel;
-using GALDALOR.Commons.SurfaceConcepts.ShipConcepts.ConceptBasicModel.Generic;
 using GALDALOR.Commons.SurfaceGeometry;
 using System;
 using System.Collections;
@@ -133,7 +131,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
 
             // Tests only the X coordinate in effect, since the probe point sits at the centre of
             // the box in Y and Z.
-            var bbox = surface.GetBoundingBox(EnumSurfaceFunctionType.GeometryAbove15);
+            var bbox = surface.GetBoundingBox(EnumSurfaceFunctionType.UNDEFINED);
             return bbox.Includes(new Point3D(xPos.Value, (bbox.MinPoint.Y + bbox.MaxPoint.Y) / 2,
                 (bbox.MinPoint.Z + bbox.MaxPoint.Z) / 2), Tolerance.Snap);
         }

@@ -1,5 +1,4 @@
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.SurfaceConcepts.ShipConcepts.ConceptBasicModel;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,7 +1,6 @@
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.SurfaceConcepts.ShipConcepts.ConceptBasicModel;
 using GALDALOR.Commons.SurfaceGeometry;
 using System;
 using System.Collections.Generic;
@@ -26,8 +25,8 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
             var suggestedNumberPoints = GetSuggestedNumberOfPointsPerFace(allSurfaces, plane);
             // Horizontal cuts sort by trailing points, other cuts by outer points.
             var sortCriterion = coordinate == EnumCoordinate.Z
-                ? EnumSortCriterion.UseCurveTrailingPointsOnly
-                : EnumSortCriterion.UseCurveOuterPointsOnly;
+                ? EnumSortCriterion.BestFitKeepEnds
+                : EnumSortCriterion.BestFit;
             IntersectHelper.IntersectPlaneSurfaces(
                 string.Empty, plane, allSurfaces, sortCriterion, null, null,
                 suggestedNumberPoints, out var curves);
@@ -79,8 +78,8 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                     cp => cp.Y < -Tolerance.Snap1D))
             {
                 intersectCurve.Trim(
-                    EnumIntersectPlane.KeepAbovePlane, 0,
-                    GeometryRestrictions.PerpendicularToZAxis);
+                    EnumIntersectPlane.Y, 0,
+                    GeometryRestrictions.GreaterThan);
                 if (intersectCurve.CurvePoints.Last().Z <
                     intersectCurve.CurvePoints.First().Z)
                     intersectCurve.Reverse();
@@ -180,7 +179,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                     cp => Math.Abs(cp.Y - yFlatBottomMax.Value) < Tolerance.Snap);
                 if (cpLastOnBottom != null)
                 {
-                    cpLastOnBottom.AngleInCode = EnumAngleCode.Tangential;
+                    cpLastOnBottom.AngleInCode = EnumAngleCode.Free;
                     segementsCreated = true;
                 }
             }
@@ -195,7 +194,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                 // point 0 stays and becomes the exact start of the flat bottom.
                 var idxLastOnBottom = curve.CurvePoints.IndexOf(cpLastOnBottom) - 1;
 
-                cpLastOnBottom.AngleInCode = EnumAngleCode.Tangential;
+                cpLastOnBottom.AngleInCode = EnumAngleCode.Free;
 
                 // Remove all points before cpLastOnBottom, and set the first point to
                 // z = 0, and the angleOutCode to 2 (segment doesn't have a circular
@@ -203,7 +202,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                 for (var i = idxLastOnBottom; i > 0; i--)
                     curve.CurvePoints.RemoveAt(i);
                 curve.CurvePoints.First().Z = 0;
-                curve.CurvePoints.First().AngleOutCode = EnumAngleCode.Tangential;
+                curve.CurvePoints.First().AngleOutCode = EnumAngleCode.Free;
 
                 cpLastOnBottom.Z = 0;
                 segementsCreated = true;
@@ -247,11 +246,11 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                 // Set Y for the very last point based on rounding onto 3 decimals
                 // and set the angleInCode to 2 (segments doesn't have circular transition)
                 curve.CurvePoints.Last().Y = newY;
-                curve.CurvePoints.Last().AngleInCode = EnumAngleCode.Tangential;
+                curve.CurvePoints.Last().AngleInCode = EnumAngleCode.Free;
 
                 // Set Y for the point at flat side based on rounding onto 3 decimals
                 // and set the angleOutCode to 2 (segments doesn't have circular transition)
-                cpFirstOnFlat.AngleOutCode = EnumAngleCode.Tangential;
+                cpFirstOnFlat.AngleOutCode = EnumAngleCode.Free;
                 cpFirstOnFlat.Y = newY;
                 segementsCreated = true;
             }
@@ -361,7 +360,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
             {
                 // A point shared by two segments is deleted only if it has no recorded surface
                 // info or its incoming and outgoing info match, so property changes survive.
-                if (curve.GetSegmentsAtPoint(cp, ref segmentParameters)?.Count == 2)
+                if (curve.GetSegmentsAtPoint(cp, out segmentParameters)?.Count == 2)
                 {
                     if (curvePointProperties == null ||
                         !curvePointProperties.TryGetValue(

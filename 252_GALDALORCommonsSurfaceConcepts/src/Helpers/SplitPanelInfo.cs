@@ -1,4 +1,3 @@
-using GALDALOR.Commons.SurfaceConcepts.Panels;
 using System.Collections.Generic;
 
 namespace GALDALOR.Commons.SurfaceConcepts.Helpers

@@ -1,6 +1,5 @@
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.SurfaceConcepts.Panels;
 using GALDALOR.Commons.SurfaceConcepts.Surfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;

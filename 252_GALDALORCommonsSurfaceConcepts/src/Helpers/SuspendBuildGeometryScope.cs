@@ -1,5 +1,4 @@
 using System;
-using GALDALOR.Commons.SurfaceConcepts.Panels;
 
 namespace GALDALOR.Commons.SurfaceConcepts.Helpers
 {

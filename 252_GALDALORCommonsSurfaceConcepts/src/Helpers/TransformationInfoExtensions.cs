@@ -24,7 +24,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
 
             switch (info.Modification)
             {
-                case EnumTransformationType.TANameReflection:
+                case EnumTransformationType.Reflection:
                 {
                     if (info.Axis != axis.ToEnumIntersectPlane())
                         return length;
@@ -41,7 +41,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                     return length * -1 + 2.0 * (info.TransformationValue * Length.Metre);
                 }
 
-                case EnumTransformationType.TANamePosition:
+                case EnumTransformationType.MoveTo:
                 {
                     // Position replaces the length with the target coordinate in metres on the
                     // matching axis.
@@ -67,7 +67,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
             
             switch (info.Modification)
             {
-                case EnumTransformationType.TANameReflection:
+                case EnumTransformationType.Reflection:
                 {
                     if (info.Axis != axis.ToEnumIntersectPlane())
                         return oldParameter.Expression;
@@ -86,14 +86,14 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                     return $"({oldParameter.Expression}) * (-1) + 2 * ({info.TransformationValue} m)";
                 }
 
-                case EnumTransformationType.TANamePosition:
+                case EnumTransformationType.MoveTo:
                 {
                     return info.Axis != axis.ToEnumIntersectPlane()
                         ? oldParameter.Expression
                         : $"{info.TransformationValue} m";
                 }
                 
-                case EnumTransformationType.TANameTranslation:
+                case EnumTransformationType.Translation:
                 {
                     if (info.Axis != axis.ToEnumIntersectPlane())
                         return oldParameter.Expression;
@@ -127,7 +127,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
             if (info is null)
                 return oldParameter.Expression;
 
-            if (info.Modification != EnumTransformationType.TANameReflection ||
+            if (info.Modification != EnumTransformationType.Reflection ||
                 info.Axis != axis.ToEnumIntersectPlane())
                 return oldParameter.Expression;
    

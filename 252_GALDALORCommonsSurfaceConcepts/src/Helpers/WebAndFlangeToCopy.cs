@@ -3,19 +3,14 @@ using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Interfaces.DataHandler;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service.UndoRedo;
 using GALDALOR.Commons.SurfaceConcepts.GeneralPanels;
-using GALDALOR.Commons.SurfaceConcepts.Panels;
 using GALDALOR.Commons.SurfaceConcepts.Surfaces;
-using GALDALOR.Commons.SurfaceConcepts.Type;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Common.Geometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.SurfaceSetting;
 
 namespace GALDALOR.Commons.SurfaceConcepts.Helpers
 {
@@ -42,7 +37,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                     return false;
 
                 // A concept that is not combined counts as a list of one.
-                var combined = concept.IsCombined(out var list) ? list : new List<SurfaceConceptBase>() { concept };
+                var combined = concept.IsCombined(out List<SurfaceConceptBase> list) ? list : new List<SurfaceConceptBase>() { concept };
 
                 if (concept.WizardProperties.Value is ISingleSkinGirderWizardProperties girderProperties)
                 {

@@ -24,12 +24,12 @@ namespace GALDALOR.Commons.SurfaceConcepts.Interfaces
 					panel.Symmetry.Value = value;
 					// XSym turns the reference surface off and None turns it on; other symmetry
 					// values leave it unchanged.
-					if (panel.Symmetry.Value == EnumSymmetry.XSym)
+					if (panel.Symmetry.Value == EnumSymmetry.P)
 					{
 						panel.UseReferenceSurface.Value = false;
 						panel.ReferencePanel.UpdateDataFlowRelations();
 					}
-					else if (panel.Symmetry.Value == EnumSymmetry.None)
+					else if (panel.Symmetry.Value == EnumSymmetry.PandS)
 					{
 						panel.UseReferenceSurface.Value = true;
 						panel.ReferencePanel.UpdateDataFlowRelations();

@@ -27,11 +27,11 @@ namespace GALDALOR.Commons.SurfaceConcepts.Interfaces
 					{
 						// Assumes every child has a reference panel holding a value.
 						transformedPanel.ReferencePanel.Panel.Value.Symmetry.Value = value;
-						if (transformedPanel.Symmetry.Value == EnumSymmetry.XSym)
+						if (transformedPanel.Symmetry.Value == EnumSymmetry.P)
 						{
 							transformedPanel.UseReferenceSurface.Value = false;
 						}
-						else if (transformedPanel.Symmetry.Value == EnumSymmetry.None)
+						else if (transformedPanel.Symmetry.Value == EnumSymmetry.PandS)
 						{
 							transformedPanel.UseReferenceSurface.Value = true;
 						}

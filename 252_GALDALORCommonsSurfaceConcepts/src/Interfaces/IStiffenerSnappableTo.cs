@@ -1,3 +1,4 @@
+using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using OBBEBEX.One.Geometry;

@@ -43,7 +43,7 @@ namespace SurfaceGeometryConcepts
                 {
                     // Created empty on first access, so reading Points never yields null and an
                     // empty table means no rows yet.
-                    points = new ObservableTable<PointConcept>(0, 0, this, "Points");
+                    points = new ObservableTable<PointConcept>(0, 0, this, () => Points);
                 }
                 return points;
             }
@@ -191,7 +191,7 @@ namespace SurfaceGeometryConcepts
             {
                 // Each row becomes one definition list, keeping the grid shape of Points on the
                 // surface.
-                var lstPoints = Points[i].Select(cell => cell.Point).ToList();
+                var lstPoints = Points[i].Select(cell => (PointObject)cell.Point).ToList();
                 FacetSurface.AddDefinitionPointList(lstPoints);
             }
 

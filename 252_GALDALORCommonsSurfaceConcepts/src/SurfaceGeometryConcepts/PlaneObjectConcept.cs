@@ -11,7 +11,6 @@ using OBBEBEX.One.Geometry;
 
 namespace SurfaceGeometryConcepts
 {
-  using GALDALOR.Commons.Common.Misc;
   using GALDALOR.Commons.SurfaceConcepts;
 
   /// <summary>
@@ -410,7 +409,7 @@ namespace SurfaceGeometryConcepts
 
       // The global plane needs three coordinates and ignores any beyond the third. A shorter list
       // falls through and returns null.
-      if (PlaneType == EnumPlaneType.GlobalPlane && listOfPointsForAPlane.Count >= 3)
+      if (PlaneType == EnumPlaneType.ThreePoint && listOfPointsForAPlane.Count >= 3)
       {
         point.X = listOfPointsForAPlane[0];
         point.Y = listOfPointsForAPlane[1];
@@ -422,7 +421,7 @@ namespace SurfaceGeometryConcepts
       // Axis planes accept two or three coordinates. The coordinate on the axis is forced to 0,
       // because the plane's offset is carried by PlaneValue. For example, with Axis Y, [4, 7] and
       // [4, 9, 7] both give (4, 0, 7).
-      if (PlaneType == EnumPlaneType.X_ConstYZPlane || PlaneType == EnumPlaneType.Y_ConstEdgeOrCurveOrPlane)
+      if (PlaneType == EnumPlaneType.IntersectAxis || PlaneType == EnumPlaneType.ParallelAxisPointAngle)
       {
         if (listOfPointsForAPlane.Count == 2)
         {

@@ -20,6 +20,24 @@ namespace GALDALOR.Commons.SurfaceConcepts.Surfaces
         }
 
         /// <summary>
+        /// A surface made by the single-skin girder wizard (its wizard properties are a girder's).
+        /// </summary>
+        public static bool IsSingleSkinGirder(this SurfaceConceptBase surface)
+        {
+            return surface.WizardProperties.HasValue && surface.WizardProperties.Value is ISingleSkinGirderWizardProperties;
+        }
+
+        /// <summary>
+        /// A single-skin girder surface limited by the outer shell.
+        /// </summary>
+        public static bool IsSingleSkinGirderOnOuterShell(this SurfaceConceptBase surface)
+        {
+            return surface.IsSingleSkinGirder()
+                   && surface is SurfaceObjectConcept { Definition: OwnerLimitsSurfaceObjectDefinition limits }
+                   && limits.SurfaceLimits.Any(l => l.Surface.HasValue && l.Surface.Value.IsOuterShell());
+        }
+
+        /// <summary>
         /// Splits surfaces into girders on the outer shell, grouped by shared wizard properties,
         /// and every other surface; a girder on the outer shell whose wizard properties are not
         /// single-skin girder properties lands in neither list.

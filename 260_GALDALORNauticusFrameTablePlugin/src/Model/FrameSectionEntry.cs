@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Hull.CsisModel.FrameTableDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.FrameTableDS;
 
 
 namespace GALDALOR.Nauticus.FrameTable.Plugin.Model

@@ -253,7 +253,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
                     orderedItems[i].FrameSection.Index = i + 1;
                 }
 
-                var messagingService = ServiceContainer.Current.Resolve<IMessagingService>();
+                var messagingService = ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>();
                 messagingService.Publish(new RequestRefreshFrameSectionsMessage());
             }
         }

@@ -8,6 +8,10 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model;
 /// </summary>
 public class FrameTableParsingException : Exception
 {
+    public FrameTableParsingException(string message) : base(message)
+    {
+    }
+
     public FrameTableParsingException(string message, Exception exception) : base(message, exception)
     {
     }

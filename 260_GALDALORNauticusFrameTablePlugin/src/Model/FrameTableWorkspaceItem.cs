@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Xml.Serialization;
 using GALDALOR.Commons.ComponentModel;
@@ -37,6 +39,27 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
         {
             get { return "ShipData"; }
         }       
+
+        public Guid NpsId { get; set; }
+
+        public string ScriptableName { get; set; }
+
+        public StorageLevel StorageLevel { get; set; }
+
+        /// <summary>
+        /// The table has no panel view of its own: it supports the default mode only.
+        /// </summary>
+        public IEnumerable<PanelViewModeEnum> SupportedModes => new[] { PanelViewModeEnum.Default };
+
+        public PanelViewModeEnum DefaultMode => PanelViewModeEnum.Default;
+
+        public bool IsModeSupported(PanelViewModeEnum mode) => SupportedModes.Contains(mode);
+
+        [XmlIgnore]
+        public DateTime LastTimeActivated { get; set; }
+
+        [XmlIgnore]
+        public bool IsSupportingLateLoading { get; set; }
 
         /// <summary>
         /// Creates a new facade each time, dropping any table loaded before.

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore;
-using GALDALOR.Nauticus.Hull.CsisModel.FrameTableDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.FrameTableDS;
 
 namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
 {

@@ -1,7 +1,7 @@
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.FrameTableDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.FrameTableDS;
 
 namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
 {

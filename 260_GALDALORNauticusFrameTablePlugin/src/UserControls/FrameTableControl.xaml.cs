@@ -21,6 +21,7 @@ using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Nauticus.FrameTable.Plugin.ViewModels;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using EnumMultiUserAction = GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction;
 
 /// <summary>
 /// Interaction logic for FrameTableControl.xaml.

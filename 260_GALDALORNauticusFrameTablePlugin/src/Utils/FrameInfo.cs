@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using GALDALOR.Commons.Plugin.Interfaces.Widgets;
 
 namespace GALDALOR.Nauticus.FrameTable.Plugin.Utils
 {

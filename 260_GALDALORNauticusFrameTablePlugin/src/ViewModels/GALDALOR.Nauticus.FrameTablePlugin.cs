@@ -13,6 +13,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.ViewModels
     using System.Windows;
     using GALDALOR.Commons.Plugin.Model;
     using GALDALOR.Nauticus.Commons.PresentationCore;
+    using Observable = GALDALOR.Commons.Plugin.Model.Observable;
 
     /// <summary>
     /// Class FrameTableViewModel.

@@ -6,6 +6,7 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.Geometry;
+using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Nauticus.FrameTable.Plugin.ViewModels
 {

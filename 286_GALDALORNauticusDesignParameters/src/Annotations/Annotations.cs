@@ -130,4 +130,13 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin.Annotations
         /// <summary> Entity marked with attribute and all its members are considered used </summary>
         WithMembers = Itself | Members
     }
+
+    /// <summary>
+    /// The marked element is never null (a parameter, field, property or return value).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property |
+                    AttributeTargets.Delegate | AttributeTargets.Field)]
+    public sealed class NotNullAttribute : Attribute
+    {
+    }
 }

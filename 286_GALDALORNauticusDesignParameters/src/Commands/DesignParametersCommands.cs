@@ -16,6 +16,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Linq.Expressions;
+using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Nauticus.DesignParameters.Plugin.Annotations;
 using GALDALOR.Nauticus.DesignParameters.Plugin.Model;

@@ -31,6 +31,20 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin.Model
       {
           _name = name;
           designParameters.Children.Add(this);
+          BindInScripting();
+      }
+
+      /// <summary>
+      /// Makes the group a script variable under its scriptable name (DP_Name), so scripts read
+      /// its parameters as DP_Name.Parameter.
+      /// </summary>
+      internal void BindInScripting()
+      {
+          var scripting = ScriptingServiceOf(this);
+          if (scripting != null && !string.IsNullOrEmpty(ScriptableName))
+          {
+              scripting.BindVariable(ScriptableName, this);
+          }
       }
 
       private GALDALOR.Commons.ModelCore.RelationalList<DesignParameter> _children;
@@ -48,7 +62,14 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin.Model
                   SetValue(ref _name, value, () => Name);
                   using (GetJournalService().Suspend())
                   {
+                      // The script variable follows the name.
+                      var scripting = ScriptingServiceOf(this);
+                      if (scripting != null && !string.IsNullOrEmpty(ScriptableName) && scripting.HasVariable(ScriptableName))
+                      {
+                          scripting.UnbindVariable(ScriptableName);
+                      }
                       ScriptableName = CreateScriptableName(value);
+                      BindInScripting();
                   }
                   _.Complete();
               }
@@ -60,6 +81,16 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin.Model
       {
           // Created lazily on first access and bound back to this owner.
           get { return _children ?? (_children = new RelationalList<DesignParameter>(this, () => Children, true)); }
+      }
+
+      /// <summary>
+      /// The scripting service of the object's workspace, or the program's one for a model read
+      /// from a file and not (yet) in the workspace tree.
+      /// </summary>
+      internal static IScriptingService ScriptingServiceOf(DynamicObject model)
+      {
+          return ((IScriptableObject)model).GetScriptingService()
+                 ?? GALDALOR.Commons.ComponentModel.ServiceContainer.Current?.TryResolve<IScriptingService>();
       }
 
       /// <summary>

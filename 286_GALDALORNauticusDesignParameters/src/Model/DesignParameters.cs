@@ -34,8 +34,20 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin.Model
         /// <summary>
         /// Does nothing; loading goes through the import command's deserializer instead.
         /// </summary>
+        /// <summary>
+        /// Reads the groups written by <see cref="Save"/> (the workspace opens its items through
+        /// Open, so the file is read here with the registered serializer's format).
+        /// </summary>
         public  void Open(Stream stream)
         {
+            var loaded = (DesignParameters)new DesignParameterSerializer().Deserialize(stream);
+            Children.Clear();
+            foreach (var group in loaded.Children.ToList())
+            {
+                loaded.Children.Remove(group);
+                Children.Add(group);
+                group.BindInScripting();
+            }
         }
 
         public  void Save(Stream stream)
@@ -90,7 +102,14 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin.Model
         /// <summary>
         /// Explicit setter so the workspace can assign the scriptable name through the interface.
         /// </summary>
-        string IWorkspaceItem.ScriptableName { set { ScriptableName = value; } }
+        string IWorkspaceItem.ScriptableName { get { return ScriptableName; } set { ScriptableName = value; } }
+
+        public Guid NpsId { get; set; }
+
+        /// <summary>Nothing to prepare: the groups come with the file (see DesignParameterSerializer).</summary>
+        void IWorkspaceItem.Initialize()
+        {
+        }
 
         public DesignParameters(CompositeConcept parent, string name) : 
             base(parent, name)
@@ -103,7 +122,9 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin.Model
 
         private RelationalList<DesignParameterGroup> _children;
 
-        public RelationalList<DesignParameterGroup> Children
+        [XmlArray("Groups")]
+        [XmlArrayItem("Group")]
+        public new RelationalList<DesignParameterGroup> Children
         {
             get { return _children ?? (_children = new RelationalList<DesignParameterGroup>(this, () => Children, true)); }
         }

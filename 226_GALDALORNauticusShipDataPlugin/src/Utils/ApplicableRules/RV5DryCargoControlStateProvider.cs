@@ -86,54 +86,54 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Utils.ApplicableRules
                     // ballast-hold enable state cannot be changed.
                     if (shipNotation == ShipTypeRv5.OreCarrier)
                     {
-                        MaximumCargoDensity = new ControlState<double>(MinimumDefaultCargoDensity, allowModifyValue: true,
-                            allowModifyDisableStatus: true);
+                        MaximumCargoDensity = new ControlState<double>(MinimumDefaultCargoDensity, true,
+                            true);
                         BallastHolds = new ControlState<string>(string.Empty,
-                            allowModifyValue: false, allowModifyDisableStatus: false);
+                            false, false);
                     }
                     else if (shipNotation == ShipTypeRv5.Xcarrier)
                     {
-                        MaximumCargoDensity = new ControlState<double>(DefaultMaximumCargoDensity, allowModifyValue: true,
-                            allowModifyDisableStatus: true);
+                        MaximumCargoDensity = new ControlState<double>(DefaultMaximumCargoDensity, true,
+                            true);
                         BallastHolds = new ControlState<string>(string.Empty,
-                            allowModifyValue: false, allowModifyDisableStatus: true);
+                            false, true);
                     }
                     else if (shipNotation == ShipTypeRv5.DryCargoShip)
                     {
-                        MaximumCargoDensity = new ControlState<double>(DefaultMaximumCargoDensity, allowModifyValue: true,
-                            allowModifyDisableStatus: true);
+                        MaximumCargoDensity = new ControlState<double>(DefaultMaximumCargoDensity, true,
+                            true);
                         BallastHolds = new ControlState<string>(string.Empty,
-                            allowModifyValue: false, allowModifyDisableStatus: true);
+                            false, true);
                     }
                     else if (shipNotation == ShipTypeRv5.BulkCarrier)
                     {
-                        MaximumCargoDensity = new ControlState<double>(DefaultMaximumCargoDensity, allowModifyValue: true,
-                            allowModifyDisableStatus: true);
+                        MaximumCargoDensity = new ControlState<double>(DefaultMaximumCargoDensity, true,
+                            true);
                         BallastHolds = new ControlState<string>(string.Empty,
-                            allowModifyValue: false, allowModifyDisableStatus: true);
+                            false, true);
                     }
                     else if(shipNotation == ShipTypeRv5.MPVShip)
                     {
-                        MaximumCargoDensity = new ControlState<double>(DefaultMaximumCargoDensity, allowModifyValue: true,
-                            allowModifyDisableStatus: true);
+                        MaximumCargoDensity = new ControlState<double>(DefaultMaximumCargoDensity, true,
+                            true);
                         BallastHolds = new ControlState<string>(string.Empty,
-                            allowModifyValue: false, allowModifyDisableStatus: true);
+                            false, true);
                     }
                     else if(shipNotation == ShipTypeRv5.GreatLakesBulk)
                     {
-                        MaximumCargoDensity = new ControlState<double>(DefaultMaximumCargoDensity, allowModifyValue: true,
-                            allowModifyDisableStatus: true);
+                        MaximumCargoDensity = new ControlState<double>(DefaultMaximumCargoDensity, true,
+                            true);
                         BallastHolds = new ControlState<string>(string.Empty,
-                            allowModifyValue: false, allowModifyDisableStatus: true);
+                            false, true);
                     }
                     else
                     {
                         // Ship types not listed above get the 3.0 default, like the ore carrier,
                         // but their ballast-hold enable state can still be changed.
-                        MaximumCargoDensity = new ControlState<double>(MinimumDefaultCargoDensity, allowModifyValue: true,
-                            allowModifyDisableStatus: true);
+                        MaximumCargoDensity = new ControlState<double>(MinimumDefaultCargoDensity, true,
+                            true);
                         BallastHolds = new ControlState<string>(string.Empty,
-                            allowModifyValue: false, allowModifyDisableStatus: true);
+                            false, true);
                     }
 
                     // These two come from the parameterless constructor with Disable or SetValue
@@ -148,13 +148,13 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Utils.ApplicableRules
                     // HC-A keeps holds fully editable. NoMp stays false, but it can still be
                     // enabled or disabled.
                     MaximumCargoDensity = new ControlState<double>(MinimumDefaultCargoDensity,
-                        allowModifyValue: true, allowModifyDisableStatus: true);
+                        true, true);
 
-                    NoMp = new ControlState<bool>(false, allowModifyValue: false, allowModifyDisableStatus: true);
-                    Holds = new ControlState<string>(string.Empty, allowModifyValue: true,
-                        allowModifyDisableStatus: true);
+                    NoMp = new ControlState<bool>(false, false, true);
+                    Holds = new ControlState<string>(string.Empty, true,
+                        true);
                     BallastHolds = new ControlState<string>(string.Empty,
-                        allowModifyValue: false, allowModifyDisableStatus: true);
+                        false, true);
                 }
 
                 // HC-B
@@ -162,27 +162,27 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Utils.ApplicableRules
                 {
                     // HC-B differs from HC-A only in that holds are fully locked.
                     MaximumCargoDensity = new ControlState<double>(MinimumDefaultCargoDensity,
-                        allowModifyValue: true, allowModifyDisableStatus: true);
+                        true, true);
 
-                    NoMp = new ControlState<bool>(false, allowModifyValue: false, allowModifyDisableStatus: true);
-                    Holds = new ControlState<string>(string.Empty, allowModifyValue: false,
-                        allowModifyDisableStatus: false);
+                    NoMp = new ControlState<bool>(false, false, true);
+                    Holds = new ControlState<string>(string.Empty, false,
+                        false);
                     BallastHolds = new ControlState<string>(string.Empty,
-                        allowModifyValue: false, allowModifyDisableStatus: true);
+                        false, true);
                 }
 
                 // HC-BE
                 else if (dryCargoStrengthNotation == AdditionalNotation.HC_BE)
                 {
                     MaximumCargoDensity = new ControlState<double>(MinimumDefaultCargoDensity,
-                        allowModifyValue: true, allowModifyDisableStatus: true);
+                        true, true);
 
                     // HC-BE locks both NoMp and holds entirely.
-                    NoMp = new ControlState<bool>(false, allowModifyValue: false, allowModifyDisableStatus: false);
-                    Holds = new ControlState<string>(string.Empty, allowModifyValue: false,
-                        allowModifyDisableStatus: false);
+                    NoMp = new ControlState<bool>(false, false, false);
+                    Holds = new ControlState<string>(string.Empty, false,
+                        false);
                     BallastHolds = new ControlState<string>(string.Empty,
-                        allowModifyValue: false, allowModifyDisableStatus: true);
+                        false, true);
                 }
 
                 // HC-C
@@ -190,57 +190,57 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Utils.ApplicableRules
                 {
                     // HC-C uses a 1.0 density default. Holds are locked, while NoMp can still be
                     // enabled or disabled.
-                    MaximumCargoDensity = new ControlState<double>(1.0, allowModifyValue: true,
-                        allowModifyDisableStatus: true);
+                    MaximumCargoDensity = new ControlState<double>(1.0, true,
+                        true);
 
-                    NoMp = new ControlState<bool>(false, allowModifyValue: false, allowModifyDisableStatus: true);
-                    Holds = new ControlState<string>(string.Empty, allowModifyValue: false,
-                        allowModifyDisableStatus: false);
+                    NoMp = new ControlState<bool>(false, false, true);
+                    Holds = new ControlState<string>(string.Empty, false,
+                        false);
                     BallastHolds = new ControlState<string>(string.Empty,
-                        allowModifyValue: false, allowModifyDisableStatus: true);
+                        false, true);
                 }
 
                 // HC-M
                 else if (dryCargoStrengthNotation == AdditionalNotation.HC_M)
                 {
                     MaximumCargoDensity = new ControlState<double>(DefaultMaximumCargoDensity,
-                        allowModifyValue: true, allowModifyDisableStatus: true);
+                        true, true);
 
                     // HC-M locks NoMp. The holds value is fixed, but holds can still be enabled or
                     // disabled.
-                    NoMp = new ControlState<bool>(false, allowModifyValue: false, allowModifyDisableStatus: false);
-                    Holds = new ControlState<string>(string.Empty, allowModifyValue: false,
-                        allowModifyDisableStatus: true);
+                    NoMp = new ControlState<bool>(false, false, false);
+                    Holds = new ControlState<string>(string.Empty, false,
+                        true);
                     BallastHolds = new ControlState<string>(string.Empty,
-                        allowModifyValue: false, allowModifyDisableStatus: true);
+                        false, true);
                 }
 
                 // OC-H
                 else if (dryCargoStrengthNotation == AdditionalNotation.OC_H)
                 {
                     MaximumCargoDensity = new ControlState<double>(MinimumDefaultCargoDensity,
-                        allowModifyValue: true, allowModifyDisableStatus: true);
+                        true, true);
 
                     // OC-H leaves only the density editable. NoMp, holds and ballast holds are all
                     // locked.
-                    NoMp = new ControlState<bool>(false, allowModifyValue: false, allowModifyDisableStatus: false);
-                    Holds = new ControlState<string>(string.Empty, allowModifyValue: false,
-                        allowModifyDisableStatus: false);
+                    NoMp = new ControlState<bool>(false, false, false);
+                    Holds = new ControlState<string>(string.Empty, false,
+                        false);
                     BallastHolds = new ControlState<string>(string.Empty,
-                        allowModifyValue: false, allowModifyDisableStatus: false);
+                        false, false);
                 }
                 else if (dryCargoStrengthNotation == AdditionalNotation.OC_M)
                 {
                     MaximumCargoDensity = new ControlState<double>(MinimumDefaultCargoDensity,
-                        allowModifyValue: true, allowModifyDisableStatus: true);
+                        true, true);
 
                     // OC-M matches OC-H except that holds are editable and can be enabled or
                     // disabled.
-                    NoMp = new ControlState<bool>(false, allowModifyValue: false, allowModifyDisableStatus: false);
-                    Holds = new ControlState<string>(string.Empty, allowModifyValue: true,
-                        allowModifyDisableStatus: true);
+                    NoMp = new ControlState<bool>(false, false, false);
+                    Holds = new ControlState<string>(string.Empty, true,
+                        true);
                     BallastHolds = new ControlState<string>(string.Empty,
-                        allowModifyValue: false, allowModifyDisableStatus: false);
+                        false, false);
                 }
             }
             catch (Exception ex)

@@ -2,7 +2,6 @@ using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.ShipData.Plugin.Commands;
 using System.Xml.Serialization;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Nauticus.Hull.Basis.WinTools;
 using GALDALOR.Nauticus.ShipData.Plugin.Model.Enums;
 using GALDALOR.Nauticus.ShipData.Plugin.Utils;
 

@@ -24,6 +24,11 @@ namespace GALDALOR.Commons.Plugin.Model
         public const string AutoSaveExtention = ".autosave";
         private const string JournalExtension = ".js";
 
+        /// <summary>
+        /// The tank plan cache (the compartment sections of a part) is stored beside the part's file with this extension.
+        /// </summary>
+        public const string TankPlanCacheExtension = "tankplan";
+
         private IScriptingService _scriptingService;
         private IJournalService _journalService;
         private IUndoRedoService _undoRedoService;

@@ -215,6 +215,32 @@ namespace GALDALOR.Nauticus.Hull.Basis
         RefCargoI = 185,
         RefCargoO1 = 186,
         RefCargoO2 = 187,
-        NotFilled = 188
+        NotFilled = 188,
+        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
+        CARGO_HOLD = CargoHold,
+        CHAIN_LOCKER = ChainLocker,
+        CSRCompartmentType_Cargo = CargoHold,
+        CSRCompartmentType_ContainerWatertightHold = CellularContainerHold,
+        DBIsolated = 189,
+        DBT = DoubleBottomTank,
+        DBW = DoubleBottom,
+        DBWS = 190,
+        DECKAREA = 191,
+        DRY_CH = DryBulkCargoHold,
+        DoublesideSkin = DoubleSide,
+        DuPS = PipeTunnel,
+        FREEBOARDDECK = 192,
+        FuelOil = FuelOilTank,
+        NCMT_CONTAINER_HOLD = CellularContainerHold,
+        NCMT_DRY_CARGO_HOLD = DryCargoHold,
+        NCMT_LIQUID_CARGO_HOLD = LiquidCargoTank,
+        NONSTRENGTHDECK = 193,
+        OPEN = 194,
+        PUMP_ROOM = 195,
+        REGULARTWEENDECK = 196,
+        SEA_CHEST = SeaChest,
+        SHORT_SPAN_CARGO_HOLD = 197,
+        VOID_SPACE = VoidSpace,
+        WB = BallastWaterTank
     };
 }

@@ -264,10 +264,21 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Model
 
         string IWorkspaceItem.ScriptableName
         {
+            get
+            {
+                return ScriptableName;
+            }
             set
             {
                 ScriptableName = value;
             }
+        }
+
+        /// <summary>
+        /// The item is set up by LoadDefaultValues or Open; the plugin interface's Initialize has nothing to add.
+        /// </summary>
+        void IWorkspaceItem.Initialize()
+        {
         }
         #endregion
     }

@@ -3,13 +3,13 @@ using System.Linq;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.ModelCore;
 using System.ComponentModel;
-using GALDALOR.Obrezo.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Commons.Plugin.Service;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons;
 using System.Data;
 
-namespace GALDALOR.Obrezo.ShipData.Plugin.Model
+namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 {
     /// <summary>
     /// Wraps one CSlotTemplates row of the ship data set; every property setter writes through to

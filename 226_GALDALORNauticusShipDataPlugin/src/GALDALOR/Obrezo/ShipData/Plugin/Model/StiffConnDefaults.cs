@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Obrezo.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service;
@@ -11,7 +11,7 @@ using System.Data;
 using System.Xml.Serialization;
 using System.ComponentModel;
 
-namespace GALDALOR.Obrezo.ShipData.Plugin.Model
+namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 {
     /// <summary>
     /// Wraps one CStiffConnDefaults row; unlike SlotTemplate, it can rebuild its row after deletion

@@ -1,9 +1,9 @@
-namespace GALDALOR.Obrezo.ShipData.Plugin.Model;
+namespace GALDALOR.Nauticus.ShipData.Plugin.Model;
 
 using System.Linq;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Obrezo.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Commons.Plugin.Service;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons;
@@ -14,7 +14,7 @@ using GALDALOR.Commons;
 /// </summary>
 public class TemporaryCsisConnections
 {
-    private GALDALOR.Obrezo.Hull.CsisModel.ShipDataDS _tempDS = new ShipDataDS { DataSetName = "TemporaryCsisConnections" };
+    private GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS _tempDS = new ShipDataDS { DataSetName = "TemporaryCsisConnections" };
     public Hull.CsisModel.ShipDataDS.CEndConnectionsDataTable CEndConnections => _tempDS.CEndConnections;
     public Hull.CsisModel.ShipDataDS.CSlotsDataTable CSlots => _tempDS.CSlots;
 

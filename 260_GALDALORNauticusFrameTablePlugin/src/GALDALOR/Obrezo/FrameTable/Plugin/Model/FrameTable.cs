@@ -25,6 +25,7 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Storage.Model;
 
 using GALDALOR.Obrezo.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel;
 
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
@@ -35,7 +36,7 @@ using QuantityTypes;
 using DataFlow = GALDALOR.Commons.DataFlow;
 using Point = System.Windows.Point;
 
-namespace GALDALOR.Obrezo.FrameTable.Plugin.Model
+namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
 {
 	public class FrameTable : Concept, IModel3DFacade, IConceptCategory, IWorkspaceItem, IHasChanged, IFrameTableModel,
 		IFrameTable, IMultiUserItem, IModelParameter, IRelationalObject, IModelParameterContainer
@@ -804,7 +805,15 @@ namespace GALDALOR.Obrezo.FrameTable.Plugin.Model
 
 		string IWorkspaceItem.ScriptableName
 		{
+			get { return base.ScriptableName; }
 			set { base.ScriptableName = value; }
+		}
+
+		/// <summary>
+		/// The table is set up by LoadDefaultValues or Open; the plugin interface's Initialize has nothing to add.
+		/// </summary>
+		void IWorkspaceItem.Initialize()
+		{
 		}
 		#endregion // IWorkspaceItem Members
 

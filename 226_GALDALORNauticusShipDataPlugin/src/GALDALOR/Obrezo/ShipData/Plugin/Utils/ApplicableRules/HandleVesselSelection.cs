@@ -1,17 +1,17 @@
-using GALDALOR.Obrezo.ShipData.Plugin.Model;
-using GALDALOR.Obrezo.ShipData.Plugin.Model.Enums;
+using GALDALOR.Nauticus.ShipData.Plugin.Model;
+using GALDALOR.Nauticus.ShipData.Plugin.Model.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace GALDALOR.Obrezo.ShipData.Plugin.Utils.ApplicableRules
+namespace GALDALOR.Nauticus.ShipData.Plugin.Utils.ApplicableRules
 {
     public class HandleVesselSelection
     {
         /// <summary>
         /// 处理RV5 新增类型选择的默认显示
         /// </summary>
-        public static void Handle(ApplicableRules rv5Rule, IEnumerable<KeyValuePair<AdditionalNotation, string>> additionalNotationList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> roRoList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> containerList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> chemicalList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> liquefiedList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> compressedList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> passengerList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> nonSelfList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> fishList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> yachtList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> navalList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> specialList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> oilList, IEnumerable<KeyValuePair<AdditionalNotation, string>> offshoreList, IEnumerable<KeyValuePair<AdditionalNotation, string>> standbyList, IEnumerable<KeyValuePair<AdditionalNotation, string>> liquefiedAdditionalList)
+        public static void Handle(Model.ApplicableRules rv5Rule, IEnumerable<KeyValuePair<AdditionalNotation, string>> additionalNotationList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> roRoList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> containerList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> chemicalList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> liquefiedList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> compressedList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> passengerList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> nonSelfList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> fishList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> yachtList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> navalList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> specialList, IEnumerable<KeyValuePair<ShipTypeRv5, string>> oilList, IEnumerable<KeyValuePair<AdditionalNotation, string>> offshoreList, IEnumerable<KeyValuePair<AdditionalNotation, string>> standbyList, IEnumerable<KeyValuePair<AdditionalNotation, string>> liquefiedAdditionalList)
         {
             // Any exception in the steps below is only written to the console. Assignments made
             // before the failing step stay applied, so the rule can be left partly updated.

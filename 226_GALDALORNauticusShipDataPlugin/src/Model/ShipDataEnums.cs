@@ -1,0 +1,108 @@
+namespace GALDALOR.Nauticus.ShipData.Plugin.Model
+{
+    // Kinds of the ship data's template tables: slots, stiffener attachments, openings and the ice-class bow form.
+
+    /// <summary>Slot identifiers of the slot templates (the hull model numbers them the same way).</summary>
+    public enum SlotTypes
+    {
+        Unknown,
+        ID1,
+        ID2,
+        ID3,
+        ID4,
+        ID5,
+        ID6,
+        ID7,
+        ID8,
+        ID9
+    }
+
+    /// <summary>Primary slot types, stored by name in the stiffener connection defaults.</summary>
+    public enum PrimarySlotTypes
+    {
+        None,
+        WT,
+        D,
+        DL,
+        LL,
+        S
+    }
+
+    /// <summary>How a bracket template attaches to the stiffener (mAttachmentType).</summary>
+    public enum StiffenerAttachmentTypes
+    {
+        Undefined,
+        None,
+        TripBracket,
+        WebStiff,
+        BackingBracket
+    }
+
+    /// <summary>Shape of an opening template (mOpeningType).</summary>
+    public enum OpeningTypes
+    {
+        Standard,
+        TwoRadii
+    }
+
+    /// <summary>Bow form for the ice-class rules (mBluntOrWedgeBow).</summary>
+    public enum BluntOrWedgeBowEnum
+    {
+        Blunt,
+        Wedge
+    }
+
+    /// <summary>Islands of a high speed craft's superstructure (mNumberOfIslands): one, the default, or two.</summary>
+    public enum NumberOfIslands
+    {
+        [System.ComponentModel.Description("One")]
+        One = 1,
+        [System.ComponentModel.Description("Two")]
+        Two = 2
+    }
+
+    /// <summary>Bracket of an end connection on either side (mBracketTypeAft, mBracketTypeFwd).</summary>
+    public enum ELongBracketType
+    {
+        NoBracket = 0,
+        Straight = 1,
+        Curved = 2
+    }
+
+    /// <summary>
+    /// Additional notation codes (mAdditionalNotation) of offshore service vessels and standby vessels, as
+    /// AdditionalNotations numbers them.
+    /// </summary>
+    public enum AdditionalNotationShip
+    {
+        OffshoreServiceVesselsNoNotation = 0,
+        Plus = 8,
+        S = 9,
+        Sc = 10,
+        PlusS = 12
+    }
+
+    /// <summary>End of the stiffener a connection default applies to.</summary>
+    public enum StiffenerAttachmentOrientatations
+    {
+        [System.ComponentModel.Description("Head")]
+        Head,
+        [System.ComponentModel.Description("Tail")]
+        Tail
+    }
+
+    /// <summary>Construction the stiffener connection defaults apply to.</summary>
+    public enum StiffConConstructionTypes
+    {
+        [System.ComponentModel.Description("Single skin")]
+        SingleSkin,
+        [System.ComponentModel.Description("Double skin")]
+        DoubleSkin
+    }
+
+    /// <summary>Data-flow groups the ship data registers its parameters in.</summary>
+    public enum DataFlowChannel
+    {
+        Geometry
+    }
+}

@@ -1,0 +1,60 @@
+// Stand-in for ActiproSoftware's WPF Grids (not served by a registry): the property grid that views place in
+// XAML, with the object it shows and the filter it applies, and the data filter contract; it draws nothing itself.
+using System.Collections.Generic;
+using System.Windows.Controls;
+using System.Windows.Markup;
+using ActiproSoftware.Windows.Controls.Grids.PropertyData;
+using ActiproSoftware.Windows.Data.Filtering;
+
+[assembly: XmlnsDefinition("http://schemas.actiprosoftware.com/winfx/xaml/grids", "ActiproSoftware.Windows.Controls.Grids")]
+
+namespace ActiproSoftware.Windows.Controls.Grids
+{
+    /// <summary>Shows the properties of DataObject, filtered by DataFilter while IsFilterActive.</summary>
+    public class PropertyGrid : Control
+    {
+        public object DataObject { get; set; }
+
+        public IDataFilter DataFilter { get; set; }
+
+        public bool IsFilterActive { get; set; }
+
+        public PropertyExpandability PropertyExpandability { get; set; }
+    }
+}
+
+namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
+{
+    /// <summary>When the grid expands a property's children.</summary>
+    public enum PropertyExpandability
+    {
+        Default,
+        AutoExpandWhenLeaf
+    }
+
+    /// <summary>A category entry and the entries it groups.</summary>
+    public interface ICategoryModel : IDataModel
+    {
+        IList<IDataModel> Children { get; }
+    }
+}
+
+namespace ActiproSoftware.Windows.Data.Filtering
+{
+    public enum DataFilterResult
+    {
+        Included,
+        Excluded
+    }
+
+    /// <summary>Decides whether an entry is listed.</summary>
+    public interface IDataFilter
+    {
+        DataFilterResult Filter(object item, object context);
+    }
+
+    public abstract class DataFilterBase : IDataFilter
+    {
+        public abstract DataFilterResult Filter(object item, object context);
+    }
+}
