@@ -7,6 +7,18 @@ namespace GALDALOR.Commons.Graphics
     /// </summary>
     public class BillboardTextItem : TextItem
     {
+        public BillboardTextItem()
+        {
+        }
+
+        public BillboardTextItem(string text, Point3D position, double depthOffset = 0, double worldDepthOffset = 0)
+        {
+            Text = text;
+            Position = position;
+            DepthOffset = depthOffset;
+            WorldDepthOffset = worldDepthOffset;
+        }
+
         public string Text { get; set; }
 
         public Point3D Position { get; set; }

@@ -8,7 +8,12 @@ namespace GALDALOR.Commons.Graphics
     /// </summary>
     public struct Color : IEquatable<Color>
     {
-        private Color(byte a, byte r, byte g, byte b)
+        public Color(byte r, byte g, byte b)
+            : this(255, r, g, b)
+        {
+        }
+
+        public Color(byte a, byte r, byte g, byte b)
         {
             A = a;
             R = r;
@@ -32,6 +37,11 @@ namespace GALDALOR.Commons.Graphics
         public static Color FromArgb(byte a, byte r, byte g, byte b)
         {
             return new Color(a, r, g, b);
+        }
+
+        public static Color FromRgb(byte r, byte g, byte b)
+        {
+            return new Color(r, g, b);
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ namespace GALDALOR.Commons.Graphics
     /// <summary>
     /// Named colors, with the usual web color values.
     /// </summary>
-    public static class Colors
+    public static partial class Colors
     {
         public static readonly Color Black = Color.FromArgb(255, 0, 0, 0);
         public static readonly Color Blue = Color.FromArgb(255, 0, 0, 255);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Commons.Graphics
@@ -15,14 +16,14 @@ namespace GALDALOR.Commons.Graphics
         private readonly List<Point> textureCoordinates;
         private readonly List<int> triangleIndices = new List<int>();
 
-        public MeshGeometryBuilder(bool generateNormals, bool generateTextureCoordinates)
+        public MeshGeometryBuilder(bool hasNormals = true, bool hasTextureCoordinates = false)
         {
-            if (generateNormals)
+            if (hasNormals)
             {
                 normals = new List<Vector3D>();
             }
 
-            if (generateTextureCoordinates)
+            if (hasTextureCoordinates)
             {
                 textureCoordinates = new List<Point>();
             }
@@ -64,6 +65,84 @@ namespace GALDALOR.Commons.Graphics
         {
             Vector3D[,] gridNormals = normals != null ? GridNormals(points) : null;
             AddGrid(points, gridNormals, texCoords, closed0, closed1);
+        }
+
+        /// <summary>
+        /// Adds the quadrilaterals between neighbouring rows and columns of the points.
+        /// </summary>
+        public void AddRegularMesh(Point3D[,] points)
+        {
+            AddRegularMesh(points, null, false, false);
+        }
+
+        /// <summary>
+        /// Adds a flat polygon split into triangles by the method; the normal is that of its first three points.
+        /// </summary>
+        public void AddPolygon(IList<Point3D> points, IList<Point> texCoords, TriangulationMethod method)
+        {
+            int first = positions.Count;
+            AddVertices(points, texCoords);
+            int n = points.Count;
+            switch (method)
+            {
+                case TriangulationMethod.None:
+                    for (int i = 0; i + 2 < n; i += 3)
+                    {
+                        triangleIndices.AddRange(new[] { first + i, first + i + 1, first + i + 2 });
+                    }
+
+                    break;
+                case TriangulationMethod.TriangleStrip:
+                    for (int i = 0; i + 2 < n; i++)
+                    {
+                        triangleIndices.AddRange(i % 2 == 0 ? new[] { first + i, first + i + 1, first + i + 2 } : new[] { first + i + 1, first + i, first + i + 2 });
+                    }
+
+                    break;
+                case TriangulationMethod.CenteredTriangleFan:
+                    var center = new Point3D(points.Average(p => p.X), points.Average(p => p.Y), points.Average(p => p.Z));
+                    int centerIndex = positions.Count;
+                    AddVertices(new[] { center }, texCoords == null ? null : new[] { new Point(texCoords.Average(p => p.X), texCoords.Average(p => p.Y)) });
+                    for (int i = 0; i < n; i++)
+                    {
+                        triangleIndices.AddRange(new[] { centerIndex, first + i, first + ((i + 1) % n) });
+                    }
+
+                    break;
+                default:
+                    for (int i = 1; i + 1 < n; i++)
+                    {
+                        triangleIndices.AddRange(new[] { first, first + i, first + i + 1 });
+                    }
+
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Adds the triangles of a mesh (positions and three indices per triangle).
+        /// </summary>
+        public void Append(IList<Point3D> meshPositions, IList<int> meshTriangleIndices)
+        {
+            int first = positions.Count;
+            AddVertices(meshPositions, null);
+            triangleIndices.AddRange(meshTriangleIndices.Select(i => first + i));
+        }
+
+        private void AddVertices(IList<Point3D> points, IList<Point> uvs)
+        {
+            positions.AddRange(points);
+            if (normals != null)
+            {
+                var normal = points.Count >= 3 ? Vector3D.CrossProduct(points[1] - points[0], points[2] - points[0]) : new Vector3D(0, 0, 1);
+                normal.Normalize();
+                normals.AddRange(points.Select(p => normal));
+            }
+
+            if (textureCoordinates != null)
+            {
+                textureCoordinates.AddRange(uvs ?? points.Select(p => new Point(0, 0)).ToList());
+            }
         }
 
         public MeshGeometry ToMeshGeometry(IGraphicsFactory factory)

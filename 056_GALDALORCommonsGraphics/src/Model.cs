@@ -48,7 +48,41 @@ namespace GALDALOR.Commons.Graphics
             }
 
             field = value;
+            if (initCount > 0)
+            {
+                pendingUpdate = pendingUpdate ?? new UpdateModelArgs { ChangedProperties = new List<string>() };
+                pendingUpdate.ChangedProperties.Add(propertyName);
+                pendingUpdate.Flags |= flags;
+                return;
+            }
+
             UpdateModel(new UpdateModelArgs { ChangedProperties = new List<string> { propertyName }, Flags = flags });
+        }
+
+        private int initCount;
+        private UpdateModelArgs pendingUpdate;
+
+        /// <summary>
+        /// Holds back the updates of the property changes until the matching <see cref="EndInit"/>.
+        /// </summary>
+        public void BeginInit()
+        {
+            initCount++;
+        }
+
+        /// <summary>
+        /// Ends an initialization; the last one applies the changes made since the first BeginInit at once.
+        /// </summary>
+        public void EndInit()
+        {
+            if (initCount == 0 || --initCount > 0 || pendingUpdate == null)
+            {
+                return;
+            }
+
+            var args = pendingUpdate;
+            pendingUpdate = null;
+            UpdateModel(args);
         }
 
         protected virtual void UpdateModel(UpdateModelArgs args)

@@ -18,6 +18,11 @@ namespace GALDALOR.Commons.Graphics
         /// <summary>
         /// Use centered triangle fan
         /// </summary>
-        CenteredTriangleFan
+        CenteredTriangleFan,
+
+        /// <summary>
+        /// The points are taken three by three as triangles
+        /// </summary>
+        None
     }
 }

@@ -99,8 +99,14 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// </summary>
         /// <param name="childType">The child type to check for validity.</param>
         /// <param name="throwException">True to throw exception with attempts to add an invalid child.</param>
+        /// <param name="includeMultiplicityCheck">False to leave the number of instances (ConceptMultiplicity) unchecked.</param>
         /// <returns>True if the specified child type can be hosted by this Concept.</returns>
-        public virtual bool CanAdd(Type childType, bool throwException = false)
+        bool ICompositeConcept.CanAdd(Type childType, bool throwException)
+        {
+            return CanAdd(childType, throwException);
+        }
+
+        public virtual bool CanAdd(Type childType, bool throwException = false, bool includeMultiplicityCheck = true)
         {
             // Workspaces are rejected before any other rule, so no attribute on the child type can
             // make a workspace addable as a child.
@@ -118,7 +124,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
             var instanceCountAttribute = childType.GetAttribute<ConceptMultiplicityAttribute>();
 
-            if (instanceCountAttribute != null)
+            if (instanceCountAttribute != null && includeMultiplicityCheck)
             {
                 // Instances are counted under the first non-folder ancestor, with the workspace as
                 // the fallback, so children spread across nested folders share one count.

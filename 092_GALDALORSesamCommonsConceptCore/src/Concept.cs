@@ -247,7 +247,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             Update(sources, cancellationToken);
             Validate();
 
-            RaiseRenderRequest();
+            RaiseRenderRequestOnUpdate();
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// <returns>
         /// The parent concept of this instance, or <c>null</c> if no parent exists.
         /// </returns>
-        public CompositeConcept GetParent()
+        public new CompositeConcept GetParent()
         {
             return RelationalObjectExtensions.GetParent(this) as CompositeConcept;
         }
@@ -355,6 +355,34 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// The absolute physical path of the embedded files for this concept, or <c>null</c>
         /// if this object does not have an associated workspace.
         /// </returns>
+        /// <summary>
+        /// Renames the folder of the concept's files (under the workspace folder) from the old name to the new one; an
+        /// existing folder of the new name is kept unless <paramref name="overwrite"/>.
+        /// </summary>
+        protected void RenamePhysicalFolder(string oldName, string newName, bool overwrite)
+        {
+            var path = GetPhysicalPath();
+            if (path == null || oldName == null || newName == null || oldName == newName)
+            {
+                return;
+            }
+
+            var parent = Path.GetDirectoryName(path);
+            var oldPath = Path.Combine(parent, oldName);
+            var newPath = Path.Combine(parent, newName);
+            if (!Directory.Exists(oldPath) || (Directory.Exists(newPath) && !overwrite))
+            {
+                return;
+            }
+
+            if (Directory.Exists(newPath))
+            {
+                Directory.Delete(newPath, true);
+            }
+
+            Directory.Move(oldPath, newPath);
+        }
+
         public string GetPhysicalPath()
         {
             var workspace = GetWorkspace();
@@ -680,11 +708,12 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         }
 
         /// <summary>
-        /// Should update this instance after one of its dependencies (see GetDependencies) has changed,
-        /// or when it is updated directly.
+        /// Requests visualization after an update (see IUpdatable.Update); a concept whose updates change nothing drawn
+        /// overrides it with nothing.
         /// </summary>
-        protected virtual void Update(System.Threading.CancellationToken cancellationToken)
+        protected virtual void RaiseRenderRequestOnUpdate(bool isChildRequest = false)
         {
+            RaiseRenderRequest(isChildRequest);
         }
         #endregion
 
@@ -713,6 +742,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             }
 
             OnAttachedOverride();
+            GetEventAggregator()?.Publish(new ConceptModelsAttachedMessage(this));
         }
 
         /// <summary>
@@ -725,7 +755,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // is seen, so they may change over time.
             var getDependencies = GetType().GetMethod(nameof(GetDependencies), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             if (getDependencies != null && getDependencies.DeclaringType != typeof(WorkspaceObject))
-                changeNotificationService.RegisterDependency(this, typeof(IChangeable), c => GetDependencies().Contains(c));
+                changeNotificationService.RegisterDependency(this, typeof(IChangeable), c => GetDependencies().Contains(c) && !Ignore(c, (c as WorkspaceObject)?.ChangedPropertyName));
         }
 
         /// <summary>
@@ -992,13 +1022,42 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// <summary>
         /// Requests visualization.
         /// </summary>
-        protected override void RaiseRenderRequest()
+        protected override void RaiseRenderRequest(bool isChildRequest)
         {
             // Rendering is requested only for renderable concepts once the services are available,
             // so calls made during setup are ignored.
+            if (renderRequestSuspension > 0)
+            {
+                renderRequestPending = true;
+                return;
+            }
+
             if (this is IRenderable && AreServicesInitialized())
             {
                 RenderingService.RequestRendering(new RenderRequestMessage(this));
+            }
+        }
+
+        private int renderRequestSuspension;
+        private bool renderRequestPending;
+
+        /// <summary>
+        /// Holds back the render requests of this concept until the matching ResumeRenderRequests.
+        /// </summary>
+        internal void SuspendRenderRequests()
+        {
+            renderRequestSuspension++;
+        }
+
+        /// <summary>
+        /// Ends a SuspendRenderRequests; when the last ends, a request held back is made once.
+        /// </summary>
+        internal void ResumeRenderRequests()
+        {
+            if (--renderRequestSuspension == 0 && renderRequestPending)
+            {
+                renderRequestPending = false;
+                RaiseRenderRequest(false);
             }
         }
         /// <summary>
@@ -1683,6 +1742,50 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
         }
 
+        /// <summary>
+        /// Sets the value; a visual change also asks for the concept to be drawn again.
+        /// </summary>
+        protected bool SetValue<T>(ref T field, T value, bool visualChange, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+        {
+            return SetValue(ref field, value, visualChange ? PropertyChangedFlags.AffectsRender : PropertyChangedFlags.None, propertyName);
+        }
+
+        /// <summary>
+        /// Sets the reference; a visual change also asks for the concept to be drawn again.
+        /// </summary>
+        protected bool SetReference<T>(ref Reference<T> field, Reference<T> value, bool visualChange, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null) where T : class, IReferencable<Guid>
+        {
+            return SetReference(ref field, value, visualChange ? PropertyChangedFlags.AffectsRender : PropertyChangedFlags.None, propertyName);
+        }
+
+        protected Concept FindParent(Type parentType)
+        {
+            return FindParent(parentType, false);
+        }
+
+        /// <summary>
+        /// An error with the localized message of the key, formatted with the arguments.
+        /// </summary>
+        protected ValidationResult CreateLocalizedValidationResult(object key, params object[] args)
+        {
+            return LocalizationExtensions.CreateLocalizedValidationResult(this, key, args);
+        }
+
+        /// <summary>
+        /// A result of the given severity with the localized message of the key, formatted with the arguments.
+        /// </summary>
+        protected ValidationResult CreateLocalizedValidationResult(object key, OBBEBEX.Sigma.ModelCore.Severity severity, params object[] args)
+        {
+            if (key == null) throw new ArgumentNullException("key");
+
+            return new OBBEBEX.Sigma.ModelCore.ValidationResultEx(this.FormatLocalizedString(key, args), severity);
+        }
+
+        protected void TraceException(Exception e)
+        {
+            LocalizationExtensions.TraceException(this, e);
+        }
+
         protected Concept FindParent(Type parentType, bool includeThisConcept)
         {
             // This walk goes up the parent chain and returns the nearest ancestor that is an
@@ -2069,7 +2172,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// <returns>
         /// The <see cref="IWorkspaceService"/> used by this instance.
         /// </returns>
-        protected virtual IWorkspaceService GetWorkspaceService()
+        public virtual IWorkspaceService GetWorkspaceService()
         {
             var workspace = GetWorkspace();
             if (workspace == null)

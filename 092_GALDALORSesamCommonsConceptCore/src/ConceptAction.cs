@@ -73,6 +73,22 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             Register(typeof(TOwner), localizationKey, action, canExecuteAction, applyToMultipleConcepts, groupLocalizationKey, showIcon);
         }
 
+        /// <summary>
+        /// Registers an action that is given the selected concepts with the one it runs on. The view runs it (and
+        /// asks canExecute) for each selected concept, with that concept as the selection.
+        /// </summary>
+        public static void Register<TOwner>(object localizationKey, Action<TOwner, IEnumerable<Concept>> action, Func<TOwner, IEnumerable<Concept>, bool> canExecute = null, bool applyToMultipleConcepts = true, object groupLocalizationKey = null, bool showIcon = true, bool skipUndo = false, bool multipleSelection = false)
+            where TOwner : Concept
+        {
+            Register<TOwner>(
+                localizationKey,
+                x => action(x, new Concept[] { x }),
+                canExecute == null ? (Func<TOwner, bool>)null : x => canExecute(x, new Concept[] { x }),
+                applyToMultipleConcepts,
+                groupLocalizationKey,
+                showIcon);
+        }
+
         public static void Register<TOwner>(Type localizationType, object localizationKey, Action<TOwner> action, Func<TOwner, bool> canExecuteAction = null, bool applyToMultipleConcepts = true, object groupLocalizationKey = null, bool showIcon = true)
             where TOwner : Concept
         {

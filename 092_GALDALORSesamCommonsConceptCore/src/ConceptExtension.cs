@@ -11,6 +11,32 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
     /// </summary>
     public abstract class ConceptExtension : IExtension
     {
+        protected ConceptExtension()
+        {
+        }
+
+        /// <summary>
+        /// An extension that registers its concept types with the script builder (see RegisterType) and may add
+        /// namespaces to the scripting service.
+        /// </summary>
+        protected ConceptExtension(IScriptingService scriptingService, IScriptBuilder scriptBuilder)
+        {
+            ScriptingService = scriptingService;
+            ScriptBuilder = scriptBuilder;
+        }
+
+        protected IScriptingService ScriptingService { get; private set; }
+
+        protected IScriptBuilder ScriptBuilder { get; private set; }
+
+        /// <summary>
+        /// Registers the type with the script builder given to the constructor.
+        /// </summary>
+        protected void RegisterType<T>(Expression<Func<T, T>> newInstanceExpression)
+        {
+            ScriptBuilder.RegisterType(newInstanceExpression);
+        }
+
         /// <summary>
         /// Calls to this method are compiled in only when DEBUG is defined; the body is empty
         /// either way.

@@ -45,5 +45,26 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // Trim removes the trailing space when the unit name is empty.
             return (number + " " + unitName).Trim();
         }
+
+        /// <summary>
+        /// The number of the quantity in its display unit, formatted as Format does, without the unit name (for
+        /// headers and keys whose unit is given elsewhere); null when the type has no display unit.
+        /// </summary>
+        public static string FormatJs(
+            DoubleFormatter doubleFormatter,
+            CultureInfo culture,
+            IUnitProvider unitProvider,
+            IQuantity quantity)
+        {
+            IQuantity unit;
+            string unitName;
+            if (!unitProvider.TryGetDisplayUnit(quantity.GetType(), out unit, out unitName))
+            {
+                return null;
+            }
+
+            var val = quantity.ConvertTo(unit);
+            return doubleFormatter != null ? doubleFormatter.Format(culture, val) : val.ToString(culture);
+        }
     }
 }

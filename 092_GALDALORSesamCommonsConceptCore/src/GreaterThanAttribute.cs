@@ -16,9 +16,24 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             ValueMustBeGreaterThan = 0,
         }
 
+        private readonly bool acceptNull = true;
+
+        private readonly object messageKey;
+
         public GreaterThanAttribute(double limit)
         {
             this.limit = limit;
+        }
+
+        /// <summary>
+        /// With <paramref name="acceptNull"/> false a missing value fails too; the message is the validated object's
+        /// own text under <paramref name="messageKey"/>.
+        /// </summary>
+        public GreaterThanAttribute(double limit, bool acceptNull, object messageKey)
+        {
+            this.limit = limit;
+            this.acceptNull = acceptNull;
+            this.messageKey = messageKey;
         }
 
         protected override ValidationResult IsValid(object value, ValidationContext validationContext)
@@ -26,7 +41,12 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // Null counts as valid; use a required-value attribute to reject missing values.
             if (value == null)
             {
-                return ValidationResult.Success;
+                return acceptNull ? ValidationResult.Success : CreateContextLocalizedResult(validationContext, messageKey, "The value must be greater than {1}", validationContext.MemberName, limit);
+            }
+
+            if (messageKey != null && (value is IQuantity q ? q.Value : Convert.ToDouble(value)) <= limit)
+            {
+                return CreateContextLocalizedResult(validationContext, messageKey, "The value must be greater than {1}", validationContext.MemberName, limit);
             }
 
             var quantity = value as IQuantity;

@@ -169,7 +169,10 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             }
 
             CancelLoad();
-            PrepareLoading();
+            if (!PrepareLoading())
+            {
+                return;
+            }
 
             try
             {
@@ -205,7 +208,10 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             }
 
             CancelLoad();
-            PrepareLoading();
+            if (!PrepareLoading())
+            {
+                return;
+            }
 
             var backgroundWorkerService = BackgroundWorkerService;
             // PrepareLoading has already run at this point even if no worker service exists. In
@@ -241,6 +247,11 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// <summary>
         /// Reloads this instance.
         /// </summary>
+        public virtual void ReloadAsync()
+        {
+            Reload();
+        }
+
         public virtual void Reload()
         {
             isReloading = true;
@@ -280,9 +291,10 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         public abstract bool CanReload();
 
         /// <summary>
-        /// Prepares the concept for loating. Called just before loading is executed.
+        /// Prepares the concept for loating. Called just before loading is executed; false leaves the load undone (the
+        /// preparation has reported why).
         /// </summary>
-        protected abstract void PrepareLoading();
+        protected abstract bool PrepareLoading();
 
         protected abstract object LoadCore(CancellationToken token);
 

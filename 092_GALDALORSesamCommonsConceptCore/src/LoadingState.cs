@@ -33,6 +33,11 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 		/// <summary>
 		/// Load was cancelled
 		/// </summary>
-		LoadCanceled
+		LoadCanceled,
+
+		/// <summary>
+		/// Loading failed (as LoadFailed)
+		/// </summary>
+		Faulted = LoadFailed
 	}
 }

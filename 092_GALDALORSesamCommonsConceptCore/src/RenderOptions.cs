@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using GALDALOR.Commons.Geometry;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Quantities;
@@ -17,6 +18,12 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         }
 
         public ViewSetting ViewSettings { get; private set; }
+
+        /// <summary>
+        /// What the view shows besides the models (the workspace objects highlighted in it); null where there is no
+        /// view.
+        /// </summary>
+        public RenderState State { get; set; }
 
         public double Convert(Length length)
         {
@@ -43,5 +50,16 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         {
             return ViewSettings.Convert(direction);
         }
+    }
+
+    /// <summary>
+    /// The state of the view a render is made for.
+    /// </summary>
+    public class RenderState
+    {
+        /// <summary>
+        /// The workspace objects highlighted in the view (selected or pointed at).
+        /// </summary>
+        public IEnumerable<object> HighlightedWorkspaceObjects { get; set; }
     }
 }

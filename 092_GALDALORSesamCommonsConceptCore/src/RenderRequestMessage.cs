@@ -15,6 +15,15 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             Concept = concept;
         }
 
+        /// <summary>
+        /// A request for the concept, keeping the selection of the view when <paramref name="reservePreviousSelection"/>.
+        /// </summary>
+        public RenderRequestMessage(Concept concept, bool reservePreviousSelection)
+        {
+            Concept = concept;
+            ReservePreviousSelection = reservePreviousSelection;
+        }
+
         public Concept Concept { get; private set; }
 
         public bool ReservePreviousSelection { get; private set; }

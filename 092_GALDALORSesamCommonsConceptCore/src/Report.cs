@@ -225,11 +225,11 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// <param name="childType">new type of child</param>
         /// <param name="throwException">if true throws an exception</param>
         /// <returns>true if new child type is valid for this parent</returns>
-        public override bool CanAdd(System.Type childType, bool throwException = false)
+        public override bool CanAdd(System.Type childType, bool throwException = false, bool includeMultiplicityCheck = true)
         {
             // Folder types are refused before the base checks run, so a report can never hold a
             // folder even when attributes would otherwise allow it.
-            return !FolderType.IsAssignableFrom(childType) && base.CanAdd(childType, throwException);
+            return !FolderType.IsAssignableFrom(childType) && base.CanAdd(childType, throwException, includeMultiplicityCheck);
         }
 
         #endregion

@@ -113,12 +113,12 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             return GetChildren().Where(c => c is Section).Select(c => { if (!(c is Section)) return 0; return (c as Section).GetHeight(); }).Max() + 1; 
         }
 
-        public override bool CanAdd(Type childType, bool throwException = false)
+        public override bool CanAdd(Type childType, bool throwException = false, bool includeMultiplicityCheck = true)
         {
             // Folder types are refused before the base check runs, so this returns false without
             // throwing even when throwException is true.
             if (FolderType.IsAssignableFrom(childType)) { return false; }
-            return base.CanAdd(childType, throwException);
+            return base.CanAdd(childType, throwException, includeMultiplicityCheck);
         }
 
         #endregion

@@ -24,12 +24,30 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 		/// <param name="value">The value to validate.</param>
 		/// <param name="validationContext">Additional information about the validation operation.</param>
 		/// <returns>A generic success instance if validation was successful; otherwise, a generic failure instance. If the value conforms to the constraints imposed by this attribute, this method returns <see cref="ValidationResult.Success" />.</returns>
+		private readonly bool acceptNull = true;
+
+		private readonly object messageKey;
+
+		public ValidNumberAttribute()
+		{
+		}
+
+		/// <summary>
+		/// With <paramref name="acceptNull"/> false a missing value fails too; the message is the validated object's own
+		/// text under <paramref name="messageKey"/>.
+		/// </summary>
+		public ValidNumberAttribute( bool acceptNull, object messageKey )
+		{
+			this.acceptNull = acceptNull;
+			this.messageKey = messageKey;
+		}
+
 		protected override ValidationResult IsValid( object value, ValidationContext validationContext )
 		{
 			// Null passes, so an unset nullable number is not flagged as undefined.
 			if ( value == null )
 			{
-				return ValidationResult.Success;
+				return acceptNull ? ValidationResult.Success : CreateContextLocalizedResult( validationContext, messageKey, "The value must be defined.", validationContext.MemberName );
 			}
 
 			double val;
@@ -45,6 +63,11 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 			}
 
 			// Only NaN fails here; infinities count as defined.
+			if ( Double.IsNaN( val ) && messageKey != null )
+			{
+				return CreateContextLocalizedResult( validationContext, messageKey, "The value must be defined.", validationContext.MemberName );
+			}
+
 			if ( Double.IsNaN( val ) )
 			{
 				return CreateLocalizedResult( validationContext, LocalizationKeys.ValueMustBeDefined, "The value must be defined.", validationContext.MemberName );

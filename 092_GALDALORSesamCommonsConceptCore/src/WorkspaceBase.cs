@@ -482,7 +482,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// <returns>
         /// <c>true</c> if [the specified child] [the parent]; otherwise, <c>false</c>.
         /// </returns>
-        public override bool CanAdd(Type childType, bool throwException = false)
+        public override bool CanAdd(Type childType, bool throwException = false, bool includeMultiplicityCheck = true)
         {
             // Only types assignable to FilteringFolderType can be added directly. throwException
             // is not used, so a refusal always returns false.
@@ -1893,7 +1893,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             return undoRedoService;
         }
 
-        protected override IWorkspaceService GetWorkspaceService()
+        public override IWorkspaceService GetWorkspaceService()
         {
             return workspaceService;
         }

@@ -12,7 +12,7 @@ using GALDALOR.Sesam.Commons.IO;
 namespace GALDALOR.Sesam.Commons.ConceptCore
 {
     [ScriptableMode(ScriptableMode.All)]
-    public abstract class WorkspaceObject : ScriptableObject, IWorkspaceObject, IModifiableObject, IDataErrorInfo, IChangeable
+    public abstract partial class WorkspaceObject : ScriptableObject, IWorkspaceObject, IModifiableObject, IDataErrorInfo, IChangeable
     {
         private readonly List<SubscriptionToken> subscriptionTokens = new List<SubscriptionToken>();
 
@@ -349,7 +349,15 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             {
                 if (args.AffectsResults())
                 {
-                    RequestUpdate();
+                    ChangedPropertyName = args.PropertyName;
+                    try
+                    {
+                        RequestUpdate();
+                    }
+                    finally
+                    {
+                        ChangedPropertyName = null;
+                    }
                 }
 
                 if (args.AffectsRender())
@@ -370,14 +378,45 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
         protected virtual void RaiseRenderRequest()
         {
+            RaiseRenderRequest(false);
+        }
+
+        /// <summary>
+        /// Requests visualization; <paramref name="isChildRequest"/> tells that the request comes from a child drawn by
+        /// this object.
+        /// </summary>
+        protected virtual void RaiseRenderRequest(bool isChildRequest)
+        {
             // The nearest ancestor that is both IRenderable and a Concept receives the render
             // request; the true argument lets this object itself qualify.
             var scene = this.GetAncestor(x => x is IRenderable && x is Concept, true) as Concept;
             if (scene != null)
             {
-                scene.RaiseRenderRequest();
+                scene.RaiseRenderRequest(scene != this);
             }
         }
+
+        /// <summary>
+        /// Should update this instance after one of its dependencies (see GetDependencies) has changed,
+        /// or when it is updated directly.
+        /// </summary>
+        protected virtual void Update(System.Threading.CancellationToken cancellationToken)
+        {
+        }
+
+        /// <summary>
+        /// Whether a change of <paramref name="propertyName"/> on the dependency <paramref name="upstreamDependency"/>
+        /// (see GetDependencies) is to leave this object without an update.
+        /// </summary>
+        protected virtual bool Ignore(object upstreamDependency, string propertyName)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// The property whose change is being passed to the dependents (null when an update is requested otherwise).
+        /// </summary>
+        internal string ChangedPropertyName { get; private set; }
 
         protected void RequestUpdate()
         {
@@ -452,6 +491,11 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// </summary>
         protected override void RaisePropertyChanged(PropertyChangedEventArgs e)
         {
+            if (IsPropertyChangedSuspended)
+            {
+                return;
+            }
+
             base.RaisePropertyChanged(e);
             var eventAggregator = this.GetEventAggregator();
             if (eventAggregator != null)
@@ -469,7 +513,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// Tokens are kept if no aggregator can be found, so a later call with a workspace can
         /// still unsubscribe them.
         /// </summary>
-        private void UnsubscribeAllMessages()
+        protected void UnsubscribeAllMessages()
         {
             var aggregator = this.GetEventAggregator();
 

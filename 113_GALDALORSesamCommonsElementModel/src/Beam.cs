@@ -9,7 +9,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
     /// <summary>
     /// A beam element. Its section, local z axis and node eccentricities come from the GELREF1 card.
     /// </summary>
-    public class Beam : Element
+    public partial class Beam : Element
     {
         public BeamSection Section { get; private set; }
 

@@ -35,7 +35,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
     /// <summary>
     /// Subclasses supply the type name, the mesh geometry, scaling and outline area.
     /// </summary>
-    public abstract class BeamSection
+    public abstract partial class BeamSection
     {
         public abstract string TypeName { get; }
 

@@ -9,15 +9,15 @@ namespace GALDALOR.Sesam.Commons.ElementModel
     /// One finite element of a super element. NodeIndices are zero-based indices into the parent's
     /// NodeCoordinates, in the element's own node order.
     /// </summary>
-    public abstract class Element
+    public abstract partial class Element
     {
-        public int ElementNumber { get; internal set; }
+        public int ElementNumber { get; set; }
 
-        public int ExternalElementNumber { get; internal set; }
+        public int ExternalElementNumber { get; set; }
 
-        public ElementType ElementType { get; internal set; }
+        public ElementType ElementType { get; set; }
 
-        public int[] NodeIndices { get; internal set; }
+        public int[] NodeIndices { get; set; }
 
         public Material Material { get; internal set; }
 

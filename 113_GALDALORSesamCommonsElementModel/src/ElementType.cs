@@ -25,6 +25,18 @@ namespace GALDALOR.Sesam.Commons.ElementModel
         IPRI = 30,
         ITET = 31,
         TPRI = 32,
-        TETR = 33
+        TETR = 33,
+
+        /// <summary>Flat quadrilateral thin shell with 4 nodes (FQUS).</summary>
+        Sesam_Quadrilateral_4N = FQUS,
+
+        /// <summary>Subparametric curved quadrilateral shell with 8 nodes (SCQS).</summary>
+        Sesam_Quadrilateral_8N = SCQS,
+
+        /// <summary>Linear curved quadrilateral shell with 4 nodes (LCQS).</summary>
+        Sesam_Quadrilateral_4NC = 34,
+
+        /// <summary>One-node element marking an off-body point of a hydro panel model.</summary>
+        ELMTYPE_OFFBODYP = 99
     }
 }

@@ -8,21 +8,41 @@ namespace GALDALOR.Sesam.Commons.ElementModel
     /// </summary>
     public class MassMatrix
     {
-        public MassMatrix(double mass, Point3D center, double ix, double iy, double iz, double ixy, double ixz, double iyz)
+        /// <summary>
+        /// No mass (and nothing to add).
+        /// </summary>
+        public MassMatrix()
+        {
+        }
+
+        /// <summary>
+        /// A mass at its centre of gravity, with its radii of gyration about the axes through the origin and its
+        /// specific products of inertia (per unit mass, negated: -xy for a point mass at (x, y, z)).
+        /// </summary>
+        public MassMatrix(double mass, Point3D center, double rx, double ry, double rz, double rxy, double rxz, double ryz)
         {
             Mass = mass;
             Center = center;
-            Ix = ix;
-            Iy = iy;
-            Iz = iz;
-            Ixy = ixy;
-            Ixz = ixz;
-            Iyz = iyz;
+            Ix = mass * rx * rx;
+            Iy = mass * ry * ry;
+            Iz = mass * rz * rz;
+            Ixy = mass * rxy;
+            Ixz = mass * rxz;
+            Iyz = mass * ryz;
         }
 
         public double Mass { get; set; }
 
         public Point3D Center { get; set; }
+
+        /// <summary>
+        /// The centre of gravity (<see cref="Center"/>).
+        /// </summary>
+        public Point3D CenterOfGravity
+        {
+            get { return Center; }
+            set { Center = value; }
+        }
 
         public double Ix { get; set; }
 
@@ -51,9 +71,12 @@ namespace GALDALOR.Sesam.Commons.ElementModel
             {
                 center = new Point3D(m[1, 5] / mass, m[2, 3] / mass, m[0, 4] / mass);
             }
-            return new MassMatrix(mass, center,
-                n > 3 ? m[3, 3] : 0, n > 4 ? m[4, 4] : 0, n > 5 ? m[5, 5] : 0,
-                n > 4 ? m[3, 4] : 0, n > 5 ? m[3, 5] : 0, n > 5 ? m[4, 5] : 0);
+            return new MassMatrix
+            {
+                Mass = mass, Center = center,
+                Ix = n > 3 ? m[3, 3] : 0, Iy = n > 4 ? m[4, 4] : 0, Iz = n > 5 ? m[5, 5] : 0,
+                Ixy = n > 4 ? m[3, 4] : 0, Ixz = n > 5 ? m[3, 5] : 0, Iyz = n > 5 ? m[4, 5] : 0
+            };
         }
 
         /// <summary>
@@ -85,7 +108,49 @@ namespace GALDALOR.Sesam.Commons.ElementModel
                     result[i, j] = sum;
                 }
             }
-            return new MassMatrix(Mass, transform.Transform(Center), result[0, 0], result[1, 1], result[2, 2], result[0, 1], result[0, 2], result[1, 2]);
+            return new MassMatrix { Mass = Mass, Center = transform.Transform(Center), Ix = result[0, 0], Iy = result[1, 1], Iz = result[2, 2], Ixy = result[0, 1], Ixz = result[0, 2], Iyz = result[1, 2] };
+        }
+
+        /// <summary>
+        /// Adds another mass: the masses add, the centre of gravity is their weighted mean, and the inertias (about the
+        /// origin) add.
+        /// </summary>
+        public void Add(MassMatrix other)
+        {
+            var total = Mass + other.Mass;
+            if (total != 0)
+            {
+                Center = new Point3D(
+                    ((Mass * Center.X) + (other.Mass * other.Center.X)) / total,
+                    ((Mass * Center.Y) + (other.Mass * other.Center.Y)) / total,
+                    ((Mass * Center.Z) + (other.Mass * other.Center.Z)) / total);
+            }
+
+            Mass = total;
+            Ix += other.Ix;
+            Iy += other.Iy;
+            Iz += other.Iz;
+            Ixy += other.Ixy;
+            Ixz += other.Ixz;
+            Iyz += other.Iyz;
+        }
+
+        /// <summary>
+        /// The 6 x 6 rigid body mass matrix about the origin (surge, sway, heave, roll, pitch, yaw); the first moments
+        /// stand where <see cref="FromMatrix"/> reads them.
+        /// </summary>
+        public GALDALOR.Commons.Mathematics.Matrix ToMatrix()
+        {
+            double mx = Mass * Center.X, my = Mass * Center.Y, mz = Mass * Center.Z;
+            return new GALDALOR.Commons.Mathematics.Matrix(new[,]
+            {
+                { Mass, 0, 0, 0, mz, -my },
+                { 0, Mass, 0, -mz, 0, mx },
+                { 0, 0, Mass, my, -mx, 0 },
+                { 0, -mz, my, Ix, Ixy, Ixz },
+                { mz, 0, -mx, Ixy, Iy, Iyz },
+                { -my, mx, 0, Ixz, Iyz, Iz }
+            });
         }
     }
 }

@@ -11,7 +11,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
     /// A surface (shell or membrane) element. Its nodes run round its edge, so it has one face made
     /// of all its nodes. Solid overrides the face and line tables.
     /// </summary>
-    public class Panel : Element
+    public partial class Panel : Element
     {
         private readonly Dictionary<int, bool> positiveHydroPressure = new Dictionary<int, bool>();
 
@@ -37,7 +37,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
             positiveHydroPressure[llc] = load > 0;
         }
 
-        public virtual bool IsContainedInLoadCase(int llc)
+        public override bool IsContainedInLoadCase(int llc)
         {
             return positiveHydroPressure.ContainsKey(llc);
         }

@@ -20,7 +20,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
     /// <summary>
     /// One hull section of a patch: a named polyline of points.
     /// </summary>
-    public class Section
+    public partial class Section
     {
         public Section(string name, IList<Point3D> points)
         {

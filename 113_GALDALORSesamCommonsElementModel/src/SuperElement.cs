@@ -10,7 +10,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
     /// <summary>
     /// The finite element model of one super element file: nodes, elements and the data they refer to.
     /// </summary>
-    public class SuperElement
+    public partial class SuperElement
     {
         internal SuperElement(int superElementTypeNumber, SuperElementLoader loader)
         {
@@ -18,6 +18,8 @@ namespace GALDALOR.Sesam.Commons.ElementModel
             NodeCoordinates = loader.GetNodeCoordinates();
             var externalNodeNumbers = loader.GetExternalNodeNumbers();
             var masses = loader.GetNodeMasses();
+            ExternalNodeNumbers = externalNodeNumbers;
+            NodeMasses = masses;
             Nodes = externalNodeNumbers.Select((n, i) => new Node
             {
                 NodeNumber = i + 1,

@@ -8,7 +8,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
     /// One use of a super element in the hierarchy: its type number (the file it is read from)
     /// and its placement in the parent, p_parent = p * Transform.
     /// </summary>
-    public class SuperElementHierarchyNode
+    public partial class SuperElementHierarchyNode
     {
         private readonly List<SuperElementHierarchyNode> children = new List<SuperElementHierarchyNode>();
 

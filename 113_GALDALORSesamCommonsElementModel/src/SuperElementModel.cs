@@ -12,7 +12,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
     /// A model of super elements: each super element type read once, placed by the hierarchy of the
     /// top level file.
     /// </summary>
-    public class SuperElementModel
+    public partial class SuperElementModel
     {
         private SuperElementModel()
         {
@@ -115,6 +115,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
             loader.UpdateElements();
             loader.UpdateConcepts();
             SuperElements[superElementNumber] = new SuperElement(superElementNumber, loader);
+            (options as LoadingOptions)?.ReportLoaded(SuperElements.Count);
             return loader.GetHierarchy();
         }
     }

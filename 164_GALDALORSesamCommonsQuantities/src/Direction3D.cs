@@ -34,6 +34,13 @@ namespace GALDALOR.Sesam.Commons.Quantities
         }
 
         /// <summary>
+        ///     A direction of the numbers in the given unit.
+        /// </summary>
+        public Direction3D(double x, double y, double z, Length unit) : this(x * unit, y * unit, z * unit)
+        {
+        }
+
+        /// <summary>
         ///     Constructor.
         /// </summary>
         /// <param name="x"></param>
@@ -346,6 +353,11 @@ namespace GALDALOR.Sesam.Commons.Quantities
         /// <param name="translation"></param>
         /// <param name="unit"></param>
         /// <returns></returns>
+        public static Matrix3D ToTranslationMatrix3D(this Direction3D? translation)
+        {
+            return ToTranslationMatrix3D(translation, Length.Metre);
+        }
+
         public static Matrix3D ToTranslationMatrix3D(this Direction3D? translation, Length unit)
         {
             // A missing translation means no offset, so the identity matrix is returned.

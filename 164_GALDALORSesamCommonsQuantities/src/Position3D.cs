@@ -48,6 +48,13 @@ namespace GALDALOR.Sesam.Commons.Quantities
         }
 
         /// <summary>
+        ///     A position of the numbers in the given unit.
+        /// </summary>
+        public Position3D(double x, double y, double z, Length unit) : this(x * unit, y * unit, z * unit)
+        {
+        }
+
+        /// <summary>
         ///     Constructor.
         /// </summary>
         /// <param name="x"></param>

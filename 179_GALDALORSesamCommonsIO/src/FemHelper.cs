@@ -42,5 +42,13 @@ namespace GALDALOR.Sesam.Commons.IO
             directory = slash >= 0 ? path.Substring(0, slash) : string.Empty;
             return true;
         }
+
+        /// <summary>
+        /// The path of the FEM file of a super element: folder, prefix, "T", number and ".FEM".
+        /// </summary>
+        public static string CreatePath(string directory, string prefix, int number)
+        {
+            return System.IO.Path.Combine(directory ?? string.Empty, prefix + "T" + number.ToString(CultureInfo.InvariantCulture) + ".FEM");
+        }
     }
 }

@@ -33,6 +33,37 @@ namespace GALDALOR.Sesam.Commons.IO
             base.Dispose(disposing);
         }
 
+        private int indentLevel;
+
+        /// <summary>
+        /// Lines written after this are indented one step (two spaces) further.
+        /// </summary>
+        public void Indent()
+        {
+            indentLevel++;
+        }
+
+        public void Unindent()
+        {
+            indentLevel = Math.Max(0, indentLevel - 1);
+        }
+
+        /// <summary>
+        /// Writes a blank line and the header underlined, indented by the given number of steps.
+        /// </summary>
+        public void WriteHeader(string header, int indent = 0)
+        {
+            var margin = new string(' ', 2 * indent);
+            base.WriteLine();
+            base.WriteLine(margin + header);
+            base.WriteLine(margin + new string('-', header.Length));
+        }
+
+        public override void WriteLine(string value)
+        {
+            base.WriteLine(indentLevel > 0 ? new string(' ', 2 * indentLevel) + value : value);
+        }
+
         /// <summary>
         /// Writes the program's name, version and build number underlined, the description when one
         /// is given, the date and time of the run, and a blank line.

@@ -2,7 +2,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.GeometryModel;
 using QuantityTypes;
 
 namespace GALDALOR.HydroD.HydroModeling

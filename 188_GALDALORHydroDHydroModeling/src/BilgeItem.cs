@@ -1,6 +1,7 @@
 using System.Runtime.Serialization;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using QuantityTypes;
+using GALDALOR.Commons.ModelCore;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

@@ -130,7 +130,7 @@ namespace GALDALOR.HydroD.HydroModeling
         protected void CopyFile(string sourcePath, string destinationPath)
         {
             var elapsed = Stopwatch.StartNew();
-            ArgumentNullException.ThrowIfNull(sourcePath, nameof(sourcePath));
+            if (sourcePath == null) throw new ArgumentNullException(nameof(sourcePath));
 
             // A null destination means this item's own physical folder.
             if (destinationPath == null)

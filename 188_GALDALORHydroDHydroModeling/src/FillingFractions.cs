@@ -11,7 +11,7 @@ using QuantityTypes;
 using System.Collections.Specialized;
 using System.Runtime.Serialization;
 using QT = QuantityTypes;
-using Graphics = OBBEBEX.One.Graphics;
+using Graphics = GALDALOR.Commons.Graphics;
 using Color = GALDALOR.Sesam.Commons.ConceptCore.Color;
 
 namespace GALDALOR.HydroD.HydroModeling;
@@ -45,6 +45,8 @@ public class FillingFraction : Concept, IColorable
     [DataMember]
     [Scriptable(true)]
     public Color Color { get => color; set => SetValue(ref color, value, PropertyChangedFlags.Value); }
+
+    GALDALOR.Commons.Graphics.Color IColorable.Color => Color;
 
 }
     

@@ -7,7 +7,7 @@ using QT = QuantityTypes;
 using PropertyChangedFlags = GALDALOR.Commons.ModelCore.PropertyChangedFlags;
 using Color = GALDALOR.Sesam.Commons.ConceptCore.Color;
 
-using Graphics = OBBEBEX.One.Graphics;
+using Graphics = GALDALOR.Commons.Graphics;
 
 namespace GALDALOR.HydroD.HydroModeling;
 
@@ -47,4 +47,6 @@ public class Fluid : Concept, IColorable
     [DataMember]
     [Scriptable(true)]
     public Color Color { get => color; set => SetValue(ref color, value, PropertyChangedFlags.Value); }
+
+    GALDALOR.Commons.Graphics.Color IColorable.Color => Color;
 }

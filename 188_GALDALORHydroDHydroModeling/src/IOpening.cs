@@ -1,4 +1,3 @@
-using GALDALOR.HydroD.HydroModeling.Structural.ElementModel;
 using OBBEBEX.One.Geometry;
 using System.Collections.Generic;
 

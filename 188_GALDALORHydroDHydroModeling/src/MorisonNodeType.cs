@@ -7,6 +7,7 @@ namespace GALDALOR.HydroD.HydroModeling
         /// </summary>
         All,
         Beam,
-        MorisonBeamsOnly
+        MorisonBeamsOnly,
+        MorisonModelWithoutSubElements
     }
 }

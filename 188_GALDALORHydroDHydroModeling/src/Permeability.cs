@@ -12,7 +12,7 @@ using QT = QuantityTypes;
 using GALDALOR.Sesam.Commons.Quantities;
 using Color = GALDALOR.Sesam.Commons.ConceptCore.Color;
 using GALDALOR.HydroD.GraphicsModel;
-using Graphics = OBBEBEX.One.Graphics;
+using Graphics = GALDALOR.Commons.Graphics;
 
 namespace GALDALOR.HydroD.HydroModeling;
 
@@ -50,6 +50,8 @@ public class Permeability : Concept, IColorable
     [DataMember]
     [Scriptable(true)]
     public Color Color { get => color; set => SetValue(ref color, value, PropertyChangedFlags.Value); }
+
+    GALDALOR.Commons.Graphics.Color IColorable.Color => Color;
 }
 
 [RequiredParent(typeof(CompartmentPropertiesFolder))]

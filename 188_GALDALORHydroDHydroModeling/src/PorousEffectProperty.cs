@@ -2,8 +2,6 @@ using System.Runtime.Serialization;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.ConceptCore.Configuration;
-using GALDALOR.Sesam.Commons.ConceptCore.Dependencies;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

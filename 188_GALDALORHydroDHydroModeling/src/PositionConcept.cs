@@ -1,8 +1,7 @@
 using System.ComponentModel;
 using System.Xml.Serialization;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Sesam.Commons.Attributes;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;

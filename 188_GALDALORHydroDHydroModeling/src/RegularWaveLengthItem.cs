@@ -1,6 +1,7 @@
 using System.Runtime.Serialization;
 using GALDALOR.Commons.ModelCore;
 using QuantityTypes;
+using GALDALOR.Sesam.Commons.ConceptCore;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

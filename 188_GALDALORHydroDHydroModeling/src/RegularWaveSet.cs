@@ -1,18 +1,12 @@
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.ConceptCore.Collections;
-using GALDALOR.Sesam.Commons.ConceptCore.Editors;
-using GALDALOR.Sesam.Commons.ConceptCore.Editors.Model;
-using GALDALOR.Sesam.Commons.ConceptCore.Presentation;
-using GALDALOR.Sesam.Commons.ExecutionModel.HydroAnalysis;
 using System;
 using System.Collections.Generic;
 using Envir = GALDALOR.HydroD.Environment;
 using GALDALOR.Sesam.Commons.ConceptCore.Reporting;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
-using GALDALOR.Commons.ModelCore.Visitors;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
 using QuantityTypes;
 
@@ -124,7 +118,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 {
                     // Only the first item with errors is reported; one message covers the whole
                     // table.
-                    if (wave is ValidatableObject o && o.HasErrors)
+                    if (wave is ValidatableObject o && o.HasErrors())
                     {
                         return this.CreateLocalizedValidationResult(localizationKey);
                     }

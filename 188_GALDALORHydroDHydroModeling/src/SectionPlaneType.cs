@@ -11,6 +11,7 @@ namespace GALDALOR.HydroD.HydroModeling
     {
         XZ = 2,
         YZ = 1,
-        XY = 4
+        XY = 4,
+        Undefined = 0
     }
 }

@@ -129,7 +129,7 @@ namespace GALDALOR.HydroD.HydroModeling
         private bool isVisible;
         private string name;
         private int number;
-        private GALDALOR.Sesam.Commons.ConceptCore.Color color = OBBEBEX.One.Graphics.Colors.Purple;
+        private GALDALOR.Sesam.Commons.ConceptCore.Color color = GALDALOR.Commons.Graphics.Colors.Purple;
         #endregion Fields
     }
 }

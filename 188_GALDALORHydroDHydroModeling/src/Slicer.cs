@@ -4,6 +4,7 @@ using GALDALOR.Commons.ModelCore;
 using PropertyTools.DataAnnotations;
 using QuantityTypes;
 using OBBEBEX.One.Geometry;
+using GALDALOR.Sesam.Commons.ConceptCore;
 
 namespace GALDALOR.HydroD.HydroModeling;
 

@@ -13,7 +13,7 @@ using System.Runtime.Serialization;
 using QT = QuantityTypes;
 using PropertyChangedFlags = GALDALOR.Commons.ModelCore.PropertyChangedFlags;
 using Color = GALDALOR.Sesam.Commons.ConceptCore.Color;
-using Graphics = OBBEBEX.One.Graphics;
+using Graphics = GALDALOR.Commons.Graphics;
 
 namespace GALDALOR.HydroD.HydroModeling;
 
@@ -51,6 +51,8 @@ public class StructureReduction : Concept, IColorable
     [DataMember]
     [Scriptable(true)]
     public Color Color { get => color; set => SetValue(ref color, value, PropertyChangedFlags.RunChange); }
+
+    GALDALOR.Commons.Graphics.Color IColorable.Color => Color;
 }
 
 [RequiredParent(typeof(CompartmentPropertiesFolder))]

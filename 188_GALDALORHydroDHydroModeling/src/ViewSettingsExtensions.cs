@@ -1,8 +1,9 @@
 using GALDALOR.Sesam.Commons.ConceptCore;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.HydroD.GraphicsModel;
 using OBBEBEX.One.Geometry;
-using Color = OBBEBEX.One.Graphics.Color;
+using Color = GALDALOR.Commons.Graphics.Color;
+using GALDALOR.Sesam.Commons.ElementModel.Graphics;
 
 namespace GALDALOR.HydroD.HydroModeling;
 
@@ -21,11 +22,11 @@ public static class ViewSettingsExtensions
                 Foreground = viewSettings.LabelColor,
                 Background = (renderAsBillboard ? viewSettings.LabelBackground : Colors.Transparent),
                 BorderColor = (renderAsBillboard ? viewSettings.LabelBorderColor : Colors.Transparent),
-                Size = (renderAsBillboard? viewSettings.BillboardLabelHeight : ViewSetting.Convert(viewSettings.SpatialLabelHeight)),
+                Size = (renderAsBillboard? viewSettings.BillboardLabelHeight : viewSettings.Convert(viewSettings.SpatialLabelHeight)),
                 DepthOffset = 0.0001,
-                PinColor = viewSettings.LabelPinColor != null ? viewSettings.LabelPinColor : Colors.Gray,
+                PinColor = viewSettings.LabelPinColor != null ? viewSettings.LabelPinColor.Value : Colors.Gray,
                 BillboardOffset = viewSettings.LabelPinColor == null ? new Vector() : new Vector(10, 10),
-                WorldDepthOffset = ViewSetting.Convert(viewSettings.BillboardLabelDepthOffset),
+                WorldDepthOffset = viewSettings.Convert(viewSettings.BillboardLabelDepthOffset),
                 MaxNumberOfLabels = viewSettings.MaxNumberOfLabels
             };
 

@@ -211,5 +211,42 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
             }
             return numOfTriangles;
         }
+
+        /// <summary>
+        /// Whether the point lies in the plane of the (planar) polygon, within the tolerance, and inside it or on an
+        /// edge within the tolerance. The test is made in the coordinate plane the polygon's normal points most along.
+        /// </summary>
+        public static bool IsPointInPolygon( Point3D point, Point3D[] polygon, double tolerance ) {
+            if( polygon.Length < 3 ) {
+                return false;
+            }
+            var normal = GetNormal( polygon );
+            if( normal.Length > 0 ) {
+                normal.Normalize();
+                if( Math.Abs( Vector3D.DotProduct( point - polygon[0], normal ) ) > tolerance ) {
+                    return false;
+                }
+            }
+            // Drops the coordinate the normal points most along.
+            var ax = Math.Abs( normal.X );
+            var ay = Math.Abs( normal.Y );
+            var az = Math.Abs( normal.Z );
+            Func<Point3D, Point> project = ax >= ay && ax >= az ? p => new Point( p.Y, p.Z ) : ay >= az ? (Func<Point3D, Point>)( p => new Point( p.X, p.Z ) ) : p => new Point( p.X, p.Y );
+            var pt = project( point );
+            var inside = false;
+            for( int i = 0, j = polygon.Length - 1; i < polygon.Length; j = i++ ) {
+                var a = project( polygon[i] );
+                var b = project( polygon[j] );
+                var edge = b - a;
+                var t = edge.LengthSquared > 0 ? Math.Max( 0, Math.Min( 1, ( ( pt - a ).X * edge.X + ( pt - a ).Y * edge.Y ) / edge.LengthSquared ) ) : 0;
+                if( ( pt - new Point( a.X + t * edge.X, a.Y + t * edge.Y ) ).Length <= tolerance ) {
+                    return true;
+                }
+                if( ( a.Y > pt.Y ) != ( b.Y > pt.Y ) && pt.X < ( b.X - a.X ) * ( pt.Y - a.Y ) / ( b.Y - a.Y ) + a.X ) {
+                    inside = !inside;
+                }
+            }
+            return inside;
+        }
     } // class PolygonHelper
 } // namespace GALDALOR.Sesam.Commons.Geometry.Evaluation

@@ -4,7 +4,7 @@ using GALDALOR.Sesam.Commons.ConceptCore;
 using QuantityTypes;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
-using Colors = OBBEBEX.One.Graphics.Colors;
+using Colors = GALDALOR.Commons.Graphics.Colors;
 
 namespace GALDALOR.HydroD.Core
 {
@@ -144,13 +144,61 @@ namespace GALDALOR.HydroD.Core
         /// </summary>
         public ViewSetting ViewSetting
         {
-            get { return Parent as ViewSetting; }
+            get { return GetParent() as ViewSetting; }
         }
         #endregion
         #region Constructor and Destructor
         public HydroViewSetting() { }
 
-        public HydroViewSetting(CompositeConcept parent, string name) { }
+        public HydroViewSetting(CompositeConcept parent, string name) : base(parent, name)
+        {
+            panelShrinkFactor = DefaultPanelShrinkFactor;
+            panelEdgeColor = DefaultPanelEdgeColor;
+            panelEdgeThickness = DefaultPanelEdgeThickness;
+            plateColor = DefaultPlateColor;
+            plateBackColor = DefaultPlateBackColor;
+            solidColor = DefaultSolidColor;
+            solidBackColor = DefaultSolidBackColor;
+            hydroPressureLoadArrowColor = DefaultHydroPressureLoadArrowColor;
+            hydroPressureLoadArrowLength = DefaultHydroPressureLoadArrowLength;
+            hydroPressureLoadArrowDiameter = DefaultHydroPressureLoadArrowDiameter;
+            hydroPressureLoadArrowDivisions = DefaultHydroPressureLoadArrowDivisions;
+            beamColor = DefaultBeamColor;
+            beamThickness = DefaultBeamThickness;
+            beamDivisions = DefaultBeamDivisions;
+            pointMassColor = DefaultPointMassColor;
+            pointMassDiameter = DefaultPointMassDiameter;
+            pointMassDivisions = DefaultPointMassDivisions;
+            baseLineColor = DefaultBaseLineColor;
+            keelLineColor = DefaultKeelLineColor;
+            keelLineDiameter = DefaultKeelLineDiameter;
+            perpendicularHeight = DefaultPerpendicularHeight;
+            buoyancyModelColor = DefaultBuoyancyModelColor;
+            globalCoordinateSystemSize = DefaultGlobalCoordinateSystemSize;
+            globalCoordinateSystemDiameter = DefaultGlobalCoordinateSystemDiameter;
+            compartmentPlateColor = DefaultCompartmentPlateColor;
+            compartmentPlateBackColor = DefaultCompartmentPlateBackColor;
+            compartmentDeckTankColor = DefaultCompartmentDeckTankColor;
+            compartmentDamageColor = DefaultCompartmentDamageColor;
+            compartmentFloodedByOpeningColor = DefaultCompartmentFloodedByOpeningColor;
+            compartmentSharpEdgeLimit = DefaultCompartmentSharpEdgeLimit;
+            compartmentEdgeColor = DefaultCompartmentEdgeColor;
+            compartmentEdgeThickness = DefaultCompartmentEdgeThickness;
+            loadCrossSectionArrowLength = DefaultLoadCrossSectionArrowLength;
+            loadCrossSectionArrowDiameter = DefaultLoadCrossSectionArrowDiameter;
+            loadCrossSectionPointSize = DefaultLoadCrossSectionPointSize;
+            loadCrossSectionFrameThickness = DefaultLoadCrossSectionFrameThickness;
+            loadCrossSectionFrameColor = DefaultLoadCrossSectionFrameColor;
+            markerDiameter = DefaultMarkerDiameter;
+            markerColor = DefaultMarkerColor;
+            openingDiameter = DefaultOpeningDiameter;
+            unprotectedOpeningColor = DefaultUnprotectedOpeningColor;
+            weathertightOpeningColor = DefaultWeathertightOpeningColor;
+            watertightOpeningColor = DefaultWatertightOpeningColor;
+            deckEdgePointSize = DefaultDeckEdgePointSize;
+            thrusterForceRadius = DefaultThrusterForceRadius;
+            thrusterForceColor = DefaultThrusterForceColor;
+        }
         #endregion Constructor and Destructor
         #region Public Get Methods
         /// <summary>
@@ -347,7 +395,7 @@ namespace GALDALOR.HydroD.Core
         /// </summary>
         private double GetDiameter(double thickness)
         {
-            return (ViewSetting == null) ? thickness : thickness * (ViewSetting.GetScreenLength() / ViewSetting.MaximumSize);
+            return (ViewSetting == null) ? thickness : ViewSetting.GetDiameter(thickness);
         }
         /// <summary>
         /// The length is taken in metres before scaling, so 0.5 m becomes 0.5 units before the
@@ -355,7 +403,7 @@ namespace GALDALOR.HydroD.Core
         /// </summary>
         private double Convert(Length length)
         {
-            return GetDiameter(length.InMetres);
+            return GetDiameter(length.ConvertTo(Length.Metre));
         }
         #endregion Private Helper Methods
         #region Panel Graphics
@@ -369,6 +417,7 @@ namespace GALDALOR.HydroD.Core
             get { return panelShrinkFactor; }
             set
             {
+                SetValue(ref panelShrinkFactor, value, nameof(PanelShrinkFactor), PropertyChangedFlags.AffectsRender);
             }
         }
 
@@ -378,6 +427,7 @@ namespace GALDALOR.HydroD.Core
             get { return panelEdgeColor; }
             set
             {
+                SetValue(ref panelEdgeColor, value, nameof(PanelEdgeColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [ValidNumber, GreaterThanZero, DataMember, Scriptable(true)]
@@ -386,6 +436,7 @@ namespace GALDALOR.HydroD.Core
             get { return panelEdgeThickness; }
             set
             {
+                SetValue(ref panelEdgeThickness, value, nameof(PanelEdgeThickness), PropertyChangedFlags.AffectsRender);
             }
         }
         [ColorRequired, DataMember, Scriptable(true)]
@@ -394,6 +445,7 @@ namespace GALDALOR.HydroD.Core
             get { return plateColor; }
             set
             {
+                SetValue(ref plateColor, value, nameof(PlateColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [DataMember, Scriptable(true)]
@@ -402,6 +454,7 @@ namespace GALDALOR.HydroD.Core
             get { return specifyPlateBackColor; }
             set
             {
+                SetValue(ref specifyPlateBackColor, value, nameof(SpecifyPlateBackColor), PropertyChangedFlags.AffectsRender);
             }
         }
         /// <summary>
@@ -413,6 +466,7 @@ namespace GALDALOR.HydroD.Core
             get { return plateBackColor; }
             set
             {
+                SetValue(ref plateBackColor, value, nameof(PlateBackColor), PropertyChangedFlags.AffectsRender);
             }
         }
         #endregion Panel Graphics
@@ -423,6 +477,7 @@ namespace GALDALOR.HydroD.Core
             get { return solidColor; }
             set
             {
+                SetValue(ref solidColor, value, nameof(SolidColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [DataMember, Scriptable(true)]
@@ -431,6 +486,7 @@ namespace GALDALOR.HydroD.Core
             get { return specifySolidBackColor; }
             set
             {
+                SetValue(ref specifySolidBackColor, value, nameof(SpecifySolidBackColor), PropertyChangedFlags.AffectsRender);
             }
         }
         /// <summary>
@@ -442,6 +498,7 @@ namespace GALDALOR.HydroD.Core
             get { return solidBackColor; }
             set
             {
+                SetValue(ref solidBackColor, value, nameof(SolidBackColor), PropertyChangedFlags.AffectsRender);
             }
         }
         #endregion Solid Panel Graphics
@@ -452,6 +509,7 @@ namespace GALDALOR.HydroD.Core
             get { return hydroPressureLoadArrowColor; }
             set
             {
+                SetValue(ref hydroPressureLoadArrowColor, value, nameof(HydroPressureLoadArrowColor), PropertyChangedFlags.AffectsRender);
             }
         }
 
@@ -461,6 +519,7 @@ namespace GALDALOR.HydroD.Core
             get { return hydroPressureLoadArrowLength; }
             set
             {
+                SetValue(ref hydroPressureLoadArrowLength, value, nameof(HydroPressureLoadArrowLength), PropertyChangedFlags.AffectsRender);
             }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
@@ -469,6 +528,7 @@ namespace GALDALOR.HydroD.Core
             get { return hydroPressureLoadArrowDiameter; }
             set
             {
+                SetValue(ref hydroPressureLoadArrowDiameter, value, nameof(HydroPressureLoadArrowDiameter), PropertyChangedFlags.AffectsRender);
             }
         }
         /// <summary>
@@ -480,6 +540,7 @@ namespace GALDALOR.HydroD.Core
             get { return hydroPressureLoadArrowDivisions; }
             set
             {
+                SetValue(ref hydroPressureLoadArrowDivisions, value, nameof(HydroPressureLoadArrowDivisions), PropertyChangedFlags.AffectsRender);
             }
         }
         #endregion Hydro Pressure Load Graphics
@@ -490,6 +551,7 @@ namespace GALDALOR.HydroD.Core
             get { return beamColor; }
             set
             {
+                SetValue(ref beamColor, value, nameof(BeamColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [ValidNumber, GreaterThanZero, DataMember, Scriptable(true)]
@@ -498,6 +560,7 @@ namespace GALDALOR.HydroD.Core
             get { return beamThickness; }
             set
             {
+                SetValue(ref beamThickness, value, nameof(BeamThickness), PropertyChangedFlags.AffectsRender);
             }
         }
         /// <summary>
@@ -509,6 +572,7 @@ namespace GALDALOR.HydroD.Core
             get { return beamDivisions; }
             set
             {
+                SetValue(ref beamDivisions, value, nameof(BeamDivisions), PropertyChangedFlags.AffectsRender);
             }
         }
         #endregion Beam Graphics
@@ -519,6 +583,7 @@ namespace GALDALOR.HydroD.Core
             get { return pointMassColor; }
             set
             {
+                SetValue(ref pointMassColor, value, nameof(PointMassColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
@@ -527,6 +592,7 @@ namespace GALDALOR.HydroD.Core
             get { return pointMassDiameter; }
             set
             {
+                SetValue(ref pointMassDiameter, value, nameof(PointMassDiameter), PropertyChangedFlags.AffectsRender);
             }
         }
         /// <summary>
@@ -539,6 +605,7 @@ namespace GALDALOR.HydroD.Core
             get { return pointMassDivisions; }
             set
             {
+                SetValue(ref pointMassDivisions, value, nameof(PointMassDivisions), PropertyChangedFlags.AffectsRender);
             }
         }
         #endregion Mass Point Graphics
@@ -552,6 +619,7 @@ namespace GALDALOR.HydroD.Core
             get { return baseLineColor; }
             set
             {
+                SetValue(ref baseLineColor, value, nameof(BaseLineColor), PropertyChangedFlags.AffectsRender);
             }
         }
 
@@ -564,6 +632,7 @@ namespace GALDALOR.HydroD.Core
             get { return keelLineColor; }
             set
             {
+                SetValue(ref keelLineColor, value, nameof(KeelLineColor), PropertyChangedFlags.AffectsRender);
             }
         }
 
@@ -576,6 +645,7 @@ namespace GALDALOR.HydroD.Core
             get { return keelLineDiameter; }
             set
             {
+                SetValue(ref keelLineDiameter, value, nameof(KeelLineDiameter), PropertyChangedFlags.AffectsRender);
             }
         }
 
@@ -588,6 +658,7 @@ namespace GALDALOR.HydroD.Core
             get { return perpendicularHeight; }
             set
             {
+                SetValue(ref perpendicularHeight, value, nameof(PerpendicularHeight), PropertyChangedFlags.AffectsRender);
             }
         }
 
@@ -597,6 +668,7 @@ namespace GALDALOR.HydroD.Core
             get { return buoyancyModelColor; }
             set
             {
+                SetValue(ref buoyancyModelColor, value, nameof(BuoyancyModelColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
@@ -605,6 +677,7 @@ namespace GALDALOR.HydroD.Core
             get { return globalCoordinateSystemSize; }
             set
             {
+                SetValue(ref globalCoordinateSystemSize, value, nameof(GlobalCoordinateSystemSize), PropertyChangedFlags.AffectsRender);
             }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
@@ -613,6 +686,7 @@ namespace GALDALOR.HydroD.Core
             get { return globalCoordinateSystemDiameter; }
             set
             {
+                SetValue(ref globalCoordinateSystemDiameter, value, nameof(GlobalCoordinateSystemDiameter), PropertyChangedFlags.AffectsRender);
             }
         }
         #endregion Coordinate Systems and Lines Graphics
@@ -623,6 +697,7 @@ namespace GALDALOR.HydroD.Core
             get { return compartmentPlateColor; }
             set
             {
+                SetValue(ref compartmentPlateColor, value, nameof(CompartmentPlateColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [DataMember, Scriptable(true)]
@@ -631,6 +706,7 @@ namespace GALDALOR.HydroD.Core
             get { return specifyCompartmentPlateBackColor; }
             set
             {
+                SetValue(ref specifyCompartmentPlateBackColor, value, nameof(SpecifyCompartmentPlateBackColor), PropertyChangedFlags.AffectsRender);
             }
         }
         /// <summary>
@@ -642,6 +718,7 @@ namespace GALDALOR.HydroD.Core
             get { return compartmentPlateBackColor; }
             set
             {
+                SetValue(ref compartmentPlateBackColor, value, nameof(CompartmentPlateBackColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [ColorRequired, DataMember, Scriptable(true)]
@@ -650,6 +727,7 @@ namespace GALDALOR.HydroD.Core
             get { return compartmentDeckTankColor; }
             set
             {
+                SetValue(ref compartmentDeckTankColor, value, nameof(CompartmentDeckTankColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [ColorRequired, DataMember, Scriptable(true)]
@@ -658,6 +736,7 @@ namespace GALDALOR.HydroD.Core
             get { return compartmentDamageColor; }
             set
             {
+                SetValue(ref compartmentDamageColor, value, nameof(CompartmentDamageColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [ColorRequired, DataMember, Scriptable(true)]
@@ -666,6 +745,7 @@ namespace GALDALOR.HydroD.Core
             get { return compartmentFloodedByOpeningColor; }
             set
             {
+                SetValue(ref compartmentFloodedByOpeningColor, value, nameof(CompartmentFloodedByOpeningColor), PropertyChangedFlags.AffectsRender);
             }
         }
         /// <summary>
@@ -677,6 +757,7 @@ namespace GALDALOR.HydroD.Core
             get { return compartmentSharpEdgeLimit; }
             set
             {
+                SetValue(ref compartmentSharpEdgeLimit, value, nameof(CompartmentSharpEdgeLimit), PropertyChangedFlags.AffectsRender);
             }
         }
         /// <summary>
@@ -688,6 +769,7 @@ namespace GALDALOR.HydroD.Core
             get { return compartmentEdgeColor; }
             set
             {
+                SetValue(ref compartmentEdgeColor, value, nameof(CompartmentEdgeColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [GreaterThanZero, ValidNumber, DataMember, Scriptable(true)]
@@ -696,6 +778,7 @@ namespace GALDALOR.HydroD.Core
             get { return compartmentEdgeThickness; }
             set
             {
+                SetValue(ref compartmentEdgeThickness, value, nameof(CompartmentEdgeThickness), PropertyChangedFlags.AffectsRender);
             }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
@@ -704,6 +787,7 @@ namespace GALDALOR.HydroD.Core
             get { return loadCrossSectionArrowLength; }
             set
             {
+                SetValue(ref loadCrossSectionArrowLength, value, nameof(LoadCrossSectionArrowLength), PropertyChangedFlags.AffectsRender);
             }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
@@ -712,6 +796,7 @@ namespace GALDALOR.HydroD.Core
             get { return loadCrossSectionArrowDiameter; }
             set
             {
+                SetValue(ref loadCrossSectionArrowDiameter, value, nameof(LoadCrossSectionArrowDiameter), PropertyChangedFlags.AffectsRender);
             }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
@@ -720,6 +805,7 @@ namespace GALDALOR.HydroD.Core
             get { return loadCrossSectionPointSize; }
             set
             {
+                SetValue(ref loadCrossSectionPointSize, value, nameof(LoadCrossSectionPointSize), PropertyChangedFlags.AffectsRender);
             }
         }
         [ValidNumber, GreaterThanZero, DataMember, Scriptable(true)]
@@ -728,6 +814,7 @@ namespace GALDALOR.HydroD.Core
             get { return loadCrossSectionFrameThickness; }
             set
             {
+                SetValue(ref loadCrossSectionFrameThickness, value, nameof(LoadCrossSectionFrameThickness), PropertyChangedFlags.AffectsRender);
             }
         }
         [ColorRequired, DataMember, Scriptable(true)]
@@ -736,6 +823,7 @@ namespace GALDALOR.HydroD.Core
             get { return loadCrossSectionFrameColor; }
             set
             {
+                SetValue(ref loadCrossSectionFrameColor, value, nameof(LoadCrossSectionFrameColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
@@ -744,6 +832,7 @@ namespace GALDALOR.HydroD.Core
             get { return markerDiameter; }
             set
             {
+                SetValue(ref markerDiameter, value, nameof(MarkerDiameter), PropertyChangedFlags.AffectsRender);
             }
         }
         [ColorRequired, DataMember, Scriptable(true)]
@@ -752,6 +841,7 @@ namespace GALDALOR.HydroD.Core
             get { return markerColor; }
             set
             {
+                SetValue(ref markerColor, value, nameof(MarkerColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
@@ -760,6 +850,7 @@ namespace GALDALOR.HydroD.Core
             get { return openingDiameter; }
             set
             {
+                SetValue(ref openingDiameter, value, nameof(OpeningDiameter), PropertyChangedFlags.AffectsRender);
             }
         }
         [ColorRequired, DataMember, Scriptable(true)]
@@ -768,6 +859,7 @@ namespace GALDALOR.HydroD.Core
             get { return unprotectedOpeningColor; }
             set
             {
+                SetValue(ref unprotectedOpeningColor, value, nameof(UnprotectedOpeningColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [ColorRequired, DataMember, Scriptable(true)]
@@ -776,6 +868,7 @@ namespace GALDALOR.HydroD.Core
             get { return weathertightOpeningColor; }
             set
             {
+                SetValue(ref weathertightOpeningColor, value, nameof(WeathertightOpeningColor), PropertyChangedFlags.AffectsRender);
             }
         }
         [ColorRequired, DataMember, Scriptable(true)]
@@ -784,6 +877,7 @@ namespace GALDALOR.HydroD.Core
             get { return watertightOpeningColor; }
             set
             {
+                SetValue(ref watertightOpeningColor, value, nameof(WatertightOpeningColor), PropertyChangedFlags.AffectsRender);
             }
         }
         /// <summary>
@@ -795,6 +889,7 @@ namespace GALDALOR.HydroD.Core
             get { return deckEdgePointSize; }
             set
             {
+                SetValue(ref deckEdgePointSize, value, nameof(DeckEdgePointSize), PropertyChangedFlags.AffectsRender);
             }
         }
         [GreaterThanZero, DataMember, Scriptable(true)]
@@ -803,6 +898,7 @@ namespace GALDALOR.HydroD.Core
             get { return thrusterForceRadius; }
             set
             {
+                SetValue(ref thrusterForceRadius, value, nameof(ThrusterForceRadius), PropertyChangedFlags.AffectsRender);
             }
         }
         [ColorRequired, DataMember, Scriptable(true)]
@@ -811,6 +907,7 @@ namespace GALDALOR.HydroD.Core
             get { return thrusterForceColor; }
             set
             {
+                SetValue(ref thrusterForceColor, value, nameof(ThrusterForceColor), PropertyChangedFlags.AffectsRender);
             }
         }
         #endregion Compartment Model Graphics

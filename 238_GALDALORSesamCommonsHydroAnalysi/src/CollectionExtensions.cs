@@ -45,6 +45,21 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             return result;
         }
 
+        /// <summary>
+        /// The index of the first element that matches, or -1.
+        /// </summary>
+        public static int FindIndex<T>(this IEnumerable<T> elements, Func<T, bool> match)
+        {
+            var index = 0;
+            foreach (var e in elements)
+            {
+                if (match(e))
+                    return index;
+                index++;
+            }
+            return -1;
+        }
+
         public static T FindMaximum<T>(this IEnumerable<T> elements, Func<T, double> function)
         {
             // double.MinValue is the lowest finite value, so a sequence of only negative

@@ -1,5 +1,4 @@
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sigma.Quantities;
 using QuantityTypes;
 using System;
 
@@ -36,7 +35,7 @@ namespace GALDALOR.Sesam.Commons
         /// </summary>
         public static double ToDegrees(this Angle? angle)
         {
-            return angle == null ? default : angle.Value.Value;
+            return angle == null ? default : angle.Value.ConvertTo(Angle.Degree);
         }
 
         /// <summary>
@@ -44,17 +43,17 @@ namespace GALDALOR.Sesam.Commons
         /// </summary>
         public static double ToRadians(this Angle? angle)
         {
-            return angle == null ? default : angle.Value.Value * Math.PI / 180.0;
+            return angle == null ? default : angle.Value.ConvertTo(Angle.Radian);
         }
 
         public static double ToDegrees(this Angle angle)
         {
-            return angle.Value;
+            return angle.ConvertTo(Angle.Degree);
         }
 
         public static double ToRadians(this Angle angle)
         {
-            return angle.Value * Math.PI / 180.0;
+            return angle.ConvertTo(Angle.Radian);
         }
 
 
@@ -74,7 +73,7 @@ namespace GALDALOR.Sesam.Commons
         public static Vector ToAzimuthVector(this Angle? azimuthAngle)
         {
             var azimuth = azimuthAngle.ToRadians();
-            return new Vector(Math.Sin(azimuth), Math.Cos(azimuth), 0.0);
+            return new Vector(Math.Sin(azimuth), Math.Cos(azimuth));
         }
 
         /// <summary>
@@ -88,7 +87,7 @@ namespace GALDALOR.Sesam.Commons
             // Shift negative results into the range from 0 up to 360; for example -90 becomes 270.
             if (azimuth < 0.0)
                 azimuth += 360.0;
-            return new Angle(azimuth, AngleUnit.degree);
+            return azimuth * Angle.Degree;
         }
 
         /// <summary>
@@ -97,10 +96,10 @@ namespace GALDALOR.Sesam.Commons
         public static Angle ToAltitudeAngle(this Vector3D azimuthVector)
         {
             // Elevation of the vector above the XY plane, between -90 and 90 degrees.
-            var normalized = azimuthVector.Normalize();
-            var length = new Vector2D(normalized.X, normalized.Y).Magnitude();
+            var normalized = azimuthVector.Normalized();
+            var length = Math.Sqrt((normalized.X * normalized.X) + (normalized.Y * normalized.Y));
             var z = normalized.Z;
-            return new Angle(Math.Atan2(z, length) * 180.0 / Math.PI, AngleUnit.degree);
+            return Math.Atan2(z, length) * 180.0 / Math.PI * Angle.Degree;
         }
 
         /// <summary>

@@ -698,10 +698,10 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
       }
     }
 
-    public override bool CanAdd(Type childType, bool throwException = false)
+    public override bool CanAdd(Type childType, bool throwException = false, bool includeMultiplicityCheck = true)
     {
       //Folders cannot be added to a plot
-      return !CompositeConcept.FolderType.IsAssignableFrom(childType) && base.CanAdd(childType, throwException);
+      return !CompositeConcept.FolderType.IsAssignableFrom(childType) && base.CanAdd(childType, throwException, includeMultiplicityCheck);
     }
 
     public override void UpdateForDeletion(WorkspaceObject deletedObject, IConcept parent)

@@ -38,6 +38,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         [XmlAttribute]
         public string Name { get; set; }
 
+        [XmlAttribute]
+        public string Id { get; set; }
+
+        /// <summary>
+        /// A name to show instead of <see cref="Name"/> (the loading condition it was made for).
+        /// </summary>
+        [XmlAttribute]
+        public string InformationalName { get; set; }
+
         /// <summary>
         /// The folder that relative model file names are taken from.
         /// </summary>
@@ -130,6 +139,42 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             get => WaterDensity.ToString("R", CultureInfo.InvariantCulture);
             set => WaterDensity = Density.Parse(value, CultureInfo.InvariantCulture);
         }
+
+        [XmlIgnore]
+        public Density AirDensity { get; set; }
+
+        [XmlElement("AirDensity")]
+        public string AirDensityX
+        {
+            get => AirDensity.ToString("R", CultureInfo.InvariantCulture);
+            set => AirDensity = Density.Parse(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Relative tolerances of the equilibrium: mass balance, alignment of centres and rotational stiffness.
+        /// </summary>
+        [XmlIgnore]
+        public Fraction MassBalanceTolerance { get; set; } = 1e-3;
+
+        [XmlIgnore]
+        public Fraction AlignmentTolerance { get; set; } = 1e-3;
+
+        [XmlIgnore]
+        public Fraction RotationalStiffnessTolerance { get; set; } = 1e-3;
+
+        /// <summary>
+        /// Baseline and perpendiculars of the hull; where unset, the bounds of the hull are taken.
+        /// </summary>
+        [XmlIgnore]
+        public Length? BaselineZ { get; set; }
+
+        [XmlIgnore]
+        public Length? APx { get; set; }
+
+        [XmlIgnore]
+        public Length? FPx { get; set; }
+
+        public List<Opening> Openings { get; set; } = new List<Opening>();
 
         /// <summary>
         /// The length unit of the model files (and so of the analysis).
@@ -246,9 +291,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
                 WaterDensity = loadCase.WaterDensity.ConvertTo(Density.KilogramPerCubicMetre) * volumeUnit / massUnit.ConvertTo(QuantityTypes.Mass.Kilogram);
                 Gravity = loadCase.Gravity.ConvertTo(Acceleration.MetrePerSecondSquared) / lengthUnit.ConvertTo(Length.Metre);
                 PlateThicknessCorrection = loadCase.PlateThicknessCorrection;
-                MassBalanceTolerance = 1e-3;
-                AlignmentTolerance = 1e-3;
-                RotationalStiffnessTolerance = 1e-3;
+                MassBalanceTolerance = loadCase.MassBalanceTolerance.Value;
+                AlignmentTolerance = loadCase.AlignmentTolerance.Value;
+                RotationalStiffnessTolerance = loadCase.RotationalStiffnessTolerance.Value;
                 InitialFloatingPosition = new FloatingPosition(loadCase.Heel.ConvertTo(Angle.Degree), loadCase.Trim.ConvertTo(Angle.Degree), 0,
                     loadCase.WaterlineZ.ConvertTo(lengthUnit));
                 Heel = InitialFloatingPosition.Heel;
@@ -256,9 +301,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
                 WaterlineZ = InitialFloatingPosition.WaterlineZ;
                 var bounds = volumeIntegrator.GetBounds();
                 InputBounds = bounds;
-                APx = bounds.X;
-                FPx = bounds.X + bounds.SizeX;
-                BaselineZ = bounds.Z;
+                APx = loadCase.APx?.ConvertTo(lengthUnit) ?? bounds.X;
+                FPx = loadCase.FPx?.ConvertTo(lengthUnit) ?? bounds.X + bounds.SizeX;
+                BaselineZ = loadCase.BaselineZ?.ConvertTo(lengthUnit) ?? bounds.Z;
                 SetLoadCaseInfo(new LoadCaseInfo(this));
                 Initialize();
             }

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using GALDALOR.Sesam.Commons.ElementModel;
+using GALDALOR.Sesam.Commons.Hydro.Analysis.ElementModel;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts;
 
@@ -16,6 +18,16 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public MorisonModel(SuperElementModel model) : base(model)
         {
         }
+
+        /// <summary>
+        /// Sections whose beams give no buoyancy (handled as slender members).
+        /// </summary>
+        public List<MorionsSectionData> NonBuoyancySectionList { get; set; }
+
+        /// <summary>
+        /// Buoyant spheres added to the model.
+        /// </summary>
+        public List<SphereData> BuoyancySphereList { get; set; }
 
         /// <summary>
         /// Integrates the buoyancy of the beams, moved by the translation.

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using GALDALOR.Sesam.Commons.Quantities;
+
 namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 {
     /// <summary>
@@ -6,6 +9,23 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
     public class Opening
     {
         public string Name { get; set; }
+
+        public string Id { get; set; }
+
+        public Position3D Position { get; set; }
+
+        /// <summary>
+        /// A weathertight opening floods only when submerged (an unprotected one already when its compartment is not
+        /// intact).
+        /// </summary>
+        public bool IsWeathertight { get; set; }
+
+        /// <summary>
+        /// The numbers (load case numbers) of the compartments the opening leads into.
+        /// </summary>
+        public List<int> ConnectedCompartments { get; set; } = new List<int>();
+
+        public bool IsConnectedToIntactCompartment { get; set; }
 
         public override string ToString() => Name ?? string.Empty;
     }

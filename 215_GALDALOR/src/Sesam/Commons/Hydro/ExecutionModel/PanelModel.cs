@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts;
@@ -26,6 +27,13 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// True if the model is half of a structure symmetric about the yz plane.
         /// </summary>
         public bool SymmetryYZ { get; set; }
+
+        /// <summary>
+        /// The dipole (thin plate) elements; the entry at the same index of DipoleThicknesses is its thickness.
+        /// </summary>
+        public List<int> DipoleElementNumbers { get; set; }
+
+        public List<double> DipoleThicknesses { get; set; }
 
         /// <summary>
         /// Integrates the buoyancy of the wet surface, mirrored by the symmetry planes and moved by the translation.

@@ -27,5 +27,10 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
         public double WorldDepthOffset { get; set; }
 
         public int MaxNumberOfLabels { get; set; }
+
+        /// <summary>
+        /// Distance of a label from the point it names, along the normal there (negative: to the other side).
+        /// </summary>
+        public double Offset { get; set; }
     }
 }
