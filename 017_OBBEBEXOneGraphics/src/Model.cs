@@ -151,6 +151,11 @@ namespace OBBEBEX.One.Graphics
 
         public IEnumerable<Model> Children => this.children;
 
+        public bool Contains(Model model)
+        {
+            return this.children.Contains(model);
+        }
+
         public override Rect3D GetBounds()
         {
             var bounds = Rect3D.Empty;

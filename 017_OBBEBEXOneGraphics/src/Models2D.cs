@@ -131,6 +131,11 @@ namespace OBBEBEX.One.Graphics
             set { ((ITextModel2DImplementor)this.Implementor).Size = value; }
         }
 
+        /// <summary>
+        /// The colour behind the texts.
+        /// </summary>
+        public Color Background { get; set; }
+
         public Color Foreground
         {
             set { ((ITextModel2DImplementor)this.Implementor).Foreground = value; }

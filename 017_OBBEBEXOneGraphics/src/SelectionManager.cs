@@ -12,6 +12,11 @@ namespace OBBEBEX.One.Graphics
             this.Deselected = deselected;
         }
 
+        public SelectionChangedEventArgs(IEnumerable<Model> selected, IEnumerable<Model> deselected)
+            : this(selected?.ToList() ?? new List<Model>(), deselected?.ToList() ?? new List<Model>())
+        {
+        }
+
         public IList<Model> Selected { get; }
 
         public IList<Model> Deselected { get; }

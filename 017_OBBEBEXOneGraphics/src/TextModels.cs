@@ -11,6 +11,8 @@ namespace OBBEBEX.One.Graphics
         Color Foreground { get; set; }
 
         Color Background { get; set; }
+
+        bool IsVisible { get; set; }
     }
 
     /// <summary>

@@ -22,6 +22,12 @@ namespace GALDALOR.NMCP.Common.MVVM
 
         private static readonly Brush[] SeriesBrushes = { Brushes.Blue, Brushes.Red, Brushes.Green, Brushes.Orange, Brushes.Purple, Brushes.Black };
 
+        /// <summary>
+        /// The chart drawn by LoadDataInternal (this field before that); its size is the size of
+        /// the exported picture.
+        /// </summary>
+        public FrameworkElement Chart => Content as FrameworkElement ?? this;
+
         public void LoadDataInternal(ChartDataItem item)
         {
             var panel = new StackPanel { Background = Brushes.White };

@@ -11,6 +11,10 @@ namespace GALDALOR.NMCP.Common.MVVM
         private readonly Action _execute;
         private readonly Func<bool> _canExecute;
 
+        public DelegateCommand(Action execute) : this(execute, null)
+        {
+        }
+
         public DelegateCommand(Action execute, Func<bool> canExecute)
         {
             _execute = execute;

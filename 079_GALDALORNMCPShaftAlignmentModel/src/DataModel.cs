@@ -665,14 +665,14 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         #region Propeller
 
         /// <summary>
-        /// Puts the propeller on a shaft (taken off any other) and at the shaft's aft end.
+        /// Puts the propeller on a shaft (taken off any other); the propeller keeps its position
+        /// (the shaft's forward end, where the solver applies its mass).
         /// </summary>
         public void AssignPropeller(Propeller propeller, Shaft shaft)
         {
             foreach (var e in _elements.Where(e => e.Propeller != null))
                 e.Propeller = null;
             propeller.DataModel = this;
-            propeller.Position = new Length(shaft.Position.Amount);
             shaft.Propeller = propeller;
             Propeller = propeller;
             FireGeometryChange();
@@ -696,13 +696,13 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         /// where the condition asks for it), reports the solver messages and hands the results on
         /// with CalculationCompleted; the layout is suspended meanwhile.
         /// </summary>
-        public void Calculate(string calculationId, bool hasWhirlingAndAxialLicense, bool hasShaftAlignmentLicense)
+        public void Calculate(Guid calculationId, bool hasWhirlingAndAxialLicense, bool hasShaftAlignmentLicense)
         {
             FireSuspendLayout();
             try
             {
                 UpdateShaftProperties(false);
-                string resultFolder = Path.Combine(Path.GetTempPath(), "ShaftAlignmentSolverBatch", calculationId ?? string.Empty);
+                string resultFolder = Path.Combine(Path.GetTempPath(), "ShaftAlignmentSolverBatch", calculationId.ToString("N"));
                 if (Directory.Exists(resultFolder))
                     Directory.Delete(resultFolder, true);
                 var conditions = GetOperatingConditionsWithIndex().ToList();
@@ -771,7 +771,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 Propeller = propellerShaft.Propeller;
             else if (Propeller != null)
             {
-                var shaft = ElementsByPosition.FirstOrDefault(s => Math.Abs(s.Position.Amount - Propeller.Position.Amount) < 1e-6);
+                var shaft = ElementsByPosition.FirstOrDefault(s => Math.Abs(s.PositionFwd.Amount - Propeller.Position.Amount) < 1e-6);
                 if (shaft != null)
                     shaft.Propeller = Propeller;
             }

@@ -12,6 +12,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         /// must match that case.
         /// </summary>
         bearing,
-        propeller
+        propeller,
+        Bearing,
+        Propeller
     }
 }

@@ -1510,10 +1510,12 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
             {
                 res.SetnSeries(2);
 
-                // The bearing reactions are read again here so _bearingLoads has an entry for this
-                // condition even when this category is loaded alone. listReaction[0] takes the
-                // first entry stored for the condition.
-                LoadBearingReactionsAndDeflections(oc);
+                // The bearing reactions are read here when this category is loaded alone, so
+                // _bearingLoads has an entry for this condition; when they are loaded already they
+                // are not read (and listed) a second time. listReaction[0] takes the first entry
+                // stored for the condition.
+                if (!_bearingLoads.Any(bl => bl.OperatingCondition.Index == oc.Index))
+                    LoadBearingReactionsAndDeflections(oc);
 
                 List<BearingReactionsResult> listReaction = _bearingLoads.Where(bl => bl.OperatingCondition.Index == oc.Index).ToList();
                 if (listReaction.Count > 0)

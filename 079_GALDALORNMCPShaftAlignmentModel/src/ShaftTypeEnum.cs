@@ -16,6 +16,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         Flange,
         SpacerRing,
         Joint,
-        ShrinkFit
+        ShrinkFit,
+        Tube,
+        Cyclindrical,
+        Mobile
     }
 }

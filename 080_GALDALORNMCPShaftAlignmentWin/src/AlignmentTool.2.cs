@@ -15,6 +15,8 @@ using GALDALOR.NMCP.Common.Core.Interface;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Win
 {
+    using CellStyles = GALDALOR.NMCP.ShaftAlignment.Model.CellStyles;
+
     public partial class AlignmentTool : NMCPCalculationToolBase, IDataModelManager, INmcpDataModel, IDontDispose
     {
         /// <summary>

@@ -9,7 +9,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using ChartFX.WinForms;
-using GALDALOR.BRIX.Components;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Graphics;
 using GALDALOR.NMCP.Common.Core;
@@ -18,7 +17,7 @@ using GALDALOR.NMCP.Common.Core.UndoRedo;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.ShaftAlignment.Model;
-using GALDALOR.NMCP.ShaftAlignment.Model.MaterialProperties;
+using static GALDALOR.NMCP.ShaftAlignment.Model.MaterialProperties;
 using GALDALOR.NMCP.ShaftAlignment.SolverCommon;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Update;
@@ -28,6 +27,11 @@ using Settings = GALDALOR.NMCP.ShaftAlignment.Win.Properties.Settings;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Win
 {
+    using DataModel = GALDALOR.NMCP.ShaftAlignment.Model.DataModel;
+    using Shaft = GALDALOR.NMCP.ShaftAlignment.Model.Shaft;
+    using Bearing = GALDALOR.NMCP.ShaftAlignment.Model.Bearing;
+    using ShaftTypeEnum = GALDALOR.NMCP.ShaftAlignment.Model.ShaftTypeEnum;
+
     public partial class AlignmentTool : NMCPCalculationToolBase, IDataModelManager, INmcpDataModel, IDontDispose
     {
         /// <summary>

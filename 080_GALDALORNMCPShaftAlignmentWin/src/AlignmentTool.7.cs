@@ -1,33 +1,5 @@
-using GALDALOR.BRIX.Components.Controls.FGrid;
-using GALDALOR.BRIX.Components.ExtendedNodes.Common;
-using GALDALOR.BRIX.Components.WorkflowUpdate;
-using GALDALOR.Brix.Scripting.Helpers;
-using GALDALOR.BRIX.Rules;
-using GALDALOR.NMCP.Common.Calculation.Interface;
-using GALDALOR.NMCP.Common.Core.Diagnostics;
-using GALDALOR.NMCP.Common.Core.Interface;
-using GALDALOR.NMCP.Common.Graphics;
-using GALDALOR.NMCP.Common.Unit.Graphics;
-using GALDALOR.NMCP.Common.Unit.Units;
 using GALDALOR.NMCP.Common.Win;
-using GALDALOR.NMCP.Common.Win.CustomComponent;
-using GALDALOR.NMCP.Common.Win.Helpers;
-using GALDALOR.NMCP.Common.Win.NextGenCommonControl;
 using GALDALOR.NMCP.ShaftAlignment.Model;
-using GALDALOR.NMCP.ShaftAlignment.Model.Special;
-using GALDALOR.NMCP.ShaftAlignment.Win.CustomControls;
-using GALDALOR.NMCP.ShaftAlignment.Win.Graphs;
-using GALDALOR.NMCP.ShaftAlignment.Win.MVVM.View;
-using GALDALOR.NMCP.WorkflowManager.BL;
-using GALDALOR.NMCP.WorkflowManager.GlobalNode.Model;
-using GALDALOR.NMCP.WorkflowManager.Models;
-using GALDALOR.NMCP.WorkflowManager.Update;
-using GALDALOR.NMCP.WorkflowManager.Utils;
-using System.Windows.Forms;
-using Chart_WF = GALDALOR.NMCP.Common.Win.Chart_WF;
-using ChartControl = GALDALOR.NMCP.Common.Win.Chart_WF.Chart.ChartControl;
-using DataSeries = GALDALOR.NMCP.Common.Win.Chart_WF.Chart.DataSeries;
-using GALDALOR.Brix.Units;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Win
 {

@@ -14,13 +14,15 @@ using GALDALOR.NMCP.ShaftAlignment.Model;
 using GALDALOR.NMCP.ShaftAlignment.Win.Properties;
 using ChartFX.WinForms;
 using ChartFX.WinForms.Annotation;
-using ChartFX.WinForms.Data;
 using ChartFX.WinForms.DataProviders;
 using ChartFX.WinForms.Adornments;
 using System.IO;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Win
 {
+    using DoubleHelper = GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver.DoubleHelper;
+    using CellStyles = GALDALOR.NMCP.ShaftAlignment.Model.CellStyles;
+
     public partial class ChartResultCtrl : UserControl
     {
         /// <summary>

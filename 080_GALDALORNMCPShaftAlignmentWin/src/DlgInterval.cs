@@ -7,6 +7,8 @@ using GALDALOR.NMCP.ShaftAlignment.Model;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Win
 {
+    using CellStyles = GALDALOR.NMCP.Common.Win.CellStyles;
+
     public partial class DlgInterval : Form
     {
         private DataModel _dataModel;

@@ -7,6 +7,8 @@ using System.Windows.Forms;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Win
 {
+    using CellStyles = GALDALOR.NMCP.Common.Win.CellStyles;
+
     /// <summary>
     /// A form for entering material properties.
     /// </summary>

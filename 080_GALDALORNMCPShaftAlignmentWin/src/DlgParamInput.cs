@@ -1,5 +1,7 @@
 namespace GALDALOR.NMCP.ShaftAlignment.Win
 {
+    using CellStyles = GALDALOR.NMCP.Common.Win.CellStyles;
+
   using System;
   using System.Windows.Forms;
   using GALDALOR.NMCP.Common.Unit;

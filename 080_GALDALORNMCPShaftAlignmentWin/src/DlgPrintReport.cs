@@ -14,6 +14,8 @@ using GALDALOR.NMCP.ShaftAlignment.Win.Properties;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Win
 {
+    using CellStyles = GALDALOR.NMCP.Common.Win.CellStyles;
+
     public partial class DlgPrintReport : System.Windows.Forms.Form
     {
         private readonly Results _results;
@@ -661,9 +663,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 {
                     int[] iorders, iindex;
                     string[] labels;
-                    double[] fh, fv, al, left, middle, right, hlimit, rlimit;
-                    _results.GetResultantBearingForceResult(indices, out iorders, out labels, out fh, out fv, out al, out left, out middle, out right, out hlimit, out rlimit, out iindex);
-                    _resultantBearingForceChartCtrl.SetResultantBearingForce(iorders, labels, fh, fv, al, left, middle, right, hlimit, rlimit, iindex);
+                    double[] fh, fv, al, left, middle, right;
+                    _results.GetResultantBearingForceResult(indices, out iorders, out labels, out fh, out fv, out al, out left, out middle, out right, out iindex);
+                    _resultantBearingForceChartCtrl.SetResultantBearingForce(iorders, labels, fh, fv, al, left, middle, right, iindex);
                     _resultantBearingForceChartCtrl.GetPicture();
 
                     result.Image = new List<Stream>();

@@ -9,6 +9,8 @@ using GALDALOR.NMCP.ShaftAlignment.Model;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Win
 {
+	using CellStyles = GALDALOR.NMCP.Common.Win.CellStyles;
+
 	/// <summary>
 	/// Sets up a bearing as a single or double slope, checks the input and reports through its
 	/// properties whether the slope setup changed.

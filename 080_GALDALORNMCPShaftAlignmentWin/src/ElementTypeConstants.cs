@@ -18,5 +18,17 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
         /// </summary>
         public const string ShrinkFit = "ShrinkFit";
         public const string Spacerring = "Spacerring";
+        // The type names of the Excel template rows.
+        public const string TypeShaft = "Shaft";
+        public const string TypeFlange = "Flange";
+        public const string TypeSpacerRing = "SpacerRing";
+        public const string TypeBearing = "Bearing";
+        public const string TypeShrinkFit = "ShrinkFit";
+        public const string TypeJoint = "Joint";
+
+        public static string[] SupportedTypesInExcelTemplate
+        {
+            get { return new[] { TypeShaft, TypeFlange, TypeSpacerRing, TypeBearing, TypeShrinkFit, TypeJoint }; }
+        }
     }
 }

@@ -14,6 +14,7 @@ using System.Windows.Forms;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Win
 {
+	using DoubleHelper = GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver.DoubleHelper;
 	/// <summary>
 	/// Draws one aft-view diagram per bearing, five per row, with a headline above and a legend
 	/// below, either on screen or into a bitmap.
@@ -152,7 +153,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
 			int yAxisStartY = top;
 			int yAxisEndY = yAxisStartY + Diameter + 2 * RadiusExtension;
 			graphics.DrawLine(black, centerX, yAxisStartY, centerX, yAxisEndY);
-			if (!Brix.Rules.DoubleHelper.AreEqual(fh, 0.0) || !Brix.Rules.DoubleHelper.AreEqual(fv, 0.0))
+			if (!DoubleHelper.AreEqual(fh, 0.0) || !DoubleHelper.AreEqual(fv, 0.0))
 			{
 				const double loadDrawingScale = 1.7;
 				// With scale 1.7, the arrow is 0.85 * Diameter long and reaches past the circle's
@@ -189,12 +190,12 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
 					double dy = yLength - (Diameter / 2) * fv / forceLength;
 					double ArrowStartX = startx - xLength * (loadDrawingScale - 1) / loadDrawingScale;
 					double ArrowStartY = starty - yLength * (loadDrawingScale - 1) / loadDrawingScale;
-					if (!Brix.Rules.DoubleHelper.AreEqual(fh, 0.0))
+					if (!DoubleHelper.AreEqual(fh, 0.0))
 					{
                         graphics.DrawLine(black, (int)ArrowStartX, (int)ArrowStartY, (int)(ArrowStartX + dx), (int)ArrowStartY);
 						DecorateArrow(graphics, ArrowStartX + dx, ArrowStartY, xLength > 0 ? 1 : -1, 0);
 					}
-					if (!Brix.Rules.DoubleHelper.AreEqual(fv, 0.0))
+					if (!DoubleHelper.AreEqual(fv, 0.0))
 					{
 						graphics.DrawLine(black, (int)ArrowStartX, (int)ArrowStartY, (int)ArrowStartX, (int)(ArrowStartY + dy));
 						DecorateArrow(graphics, ArrowStartX, ArrowStartY + dy, 0, yLength > 0 ? 1 : -1);

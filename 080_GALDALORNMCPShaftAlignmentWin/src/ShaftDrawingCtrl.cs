@@ -13,6 +13,7 @@ using GALDALOR.NMCP.ShaftAlignment.Model;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Win
 {
+    using DoubleHelper = GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver.DoubleHelper;
     public class ShaftDrawingCtrl : UserControl
     {
         private IContainer components = null;

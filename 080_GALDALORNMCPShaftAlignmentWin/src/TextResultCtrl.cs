@@ -7,6 +7,8 @@ using GALDALOR.NMCP.Common.Win;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Win
 {
+    using CellStyles = GALDALOR.NMCP.ShaftAlignment.Model.CellStyles;
+
     /// <summary>
     /// Result in text.
     /// </summary>

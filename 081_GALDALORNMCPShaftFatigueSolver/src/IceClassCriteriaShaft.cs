@@ -11,8 +11,33 @@ namespace GALDALOR.NMCP.ShaftFatigue.Solver
     /// </summary>
     public class IceClassCriteriaShaft : IceClassCriteria
     {
+        private readonly IceClassDataShaft _data;
+
         public IceClassCriteriaShaft(IceClassDataShaft iceClassDataShaft) : base(iceClassDataShaft)
         {
+            _data = iceClassDataShaft;
+        }
+
+        /// <summary>
+        /// Blade failure load Fex [kN] of the blade failing at its critical section (radius
+        /// r = ratio·D/2): 0.3·c·t²·σref/(0.8·D − 2·r), chord length c and thickness t of the
+        /// section in mm, σref = 0.6·σ0.2 + 0.4·σu in N/mm², propeller diameter D in m.
+        /// </summary>
+        public void CalculateBladeFailureLoad()
+        {
+            var d = _data;
+            double r = d.PropellerTermRadiusRatio * d.PropellerDiameter / 2.0;
+            d.BladeFailureLoad = 0.3 * d.ChordLength * Math.Pow(d.BladeThickness, 2.0) * d.ReferenceStress / (1.0e6 * (0.8 * d.PropellerDiameter - 2.0 * r));
+        }
+
+        /// <summary>
+        /// Blade failure bending moment on the propeller shaft [kNm]: the failure load acting at
+        /// 0.75·R about the critical section, (0.75 − r/R)·R·Fex.
+        /// </summary>
+        public void CalcualteIceBendingMomentOnPropellerShaft()
+        {
+            var d = _data;
+            d.IceBendingMomentOnPropellerShaft = (0.75 - d.PropellerTermRadiusRatio) * d.PropellerDiameter / 2.0 * d.BladeFailureLoad;
         }
 
         /// <summary>

@@ -363,27 +363,27 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
         {
             switch (resultCategory)
             {
-                case ResultTypes.OriginalInputAll:
+                case ResultTypes.InputDataAll:
                 case ResultTypes.IceImpactingSetting:
                 case ResultTypes.ShortCircuitSetting:
-                case ResultTypes.OriginalInputMass:
-                case ResultTypes.NaturalFrequencyMode:
+                case ResultTypes.InputDataMassElasticListOnly:
+                case ResultTypes.NaturalFrequency:
                 case ResultTypes.LoadCaseSetting:
-                case ResultTypes.WorstPhaseAngle:
-                case ResultTypes.EngineFiringStatus:
+                case ResultTypes.WorstPhaseAngles:
+                case ResultTypes.Overview:
                 case ResultTypes.VectorSums:
                 case ResultTypes.AllowableTimePassingBSR:
                 case ResultTypes.BarredSpeedRangeSummary:
-                case ResultTypes.CylinderPressure:
+                case ResultTypes.CylinderPressures:
                 case ResultTypes.WorstMisfiringSummary:
-                case ResultTypes.TorqueAmplitudeStressMaximum:
+                case ResultTypes.TorsionalStressMaximumAmplitudes:
                 case ResultTypes.CylinderPressureMisfiring:
-                case ResultTypes.TorqueAmplitudeWithNominalStressMax:
-                case ResultTypes.IceExcitationHarmonicComponentData:
+                case ResultTypes.TorqueStressMaximumAmplitudesWithNominal:
+                case ResultTypes.IceExcitationData:
                 case ResultTypes.PeakTorqueDueToGen:
-                case ResultTypes.WorstFreeWaterRunningSpeeds:
+                case ResultTypes.WorstFreeRunningRpms:
                 case ResultTypes.PeakTorqueDueToIceImpacting:
-                case ResultTypes.RelativeShaftTorque:
+                case ResultTypes.RelativeTorques:
                     return true;
                 default:
                     return false;
@@ -543,47 +543,47 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
         {
             switch (resultCategory)
             {
-                case ResultTypes.ToolShaftSynthesizedTorqueAmpl:
-                case ResultTypes.ShaftElasticTorqueInTimeDomain:
-                case ResultTypes.TorqueVariationWithOrder:
-                case ResultTypes.ShaftSynthesizedStressAmpl:
-                case ResultTypes.ToolShaftElasticTorqueWithRelativeDisplacement:
-                case ResultTypes.TorsionalStressAmplitudeWithOrder:
-                case ResultTypes.ToolShaftDampingTorqueAmpl:
+                case ResultTypes.TorqueAmplitudesSynthesis:
+                case ResultTypes.ShaftTorqueInTimeDomain:
+                case ResultTypes.TorqueSingleOrderAmplitudes:
+                case ResultTypes.TorsionalStressSynthesisAmplitudes:
+                case ResultTypes.VibratoryTorqueWithRelDisplacement:
+                case ResultTypes.TorsionalStressSingleOrderAmplitudes:
+                case ResultTypes.DampingTorqueAmplitudesSynthesis:
                 case ResultTypes.ShaftTorqueAndGeneratorExcitation:
-                case ResultTypes.DampingTorqueAmplitudeWithOrder:
-                case ResultTypes.ShaftHeatDissipatedSyn:
-                case ResultTypes.ShaftElasticTorqueInTimeDomainIce:
+                case ResultTypes.DampingTorqueSingleOrderAmplitudes:
+                case ResultTypes.HeatDissipatedInShaft:
+                case ResultTypes.ElasticTorqueInTimeDomain:
                 case ResultTypes.ShaftTorqueAndIceImpact:
                 case ResultTypes.ShaftStressInTimeDomain:
-                case ResultTypes.ToolShaftSynthesizedTorqueAmplNominal:
-                case ResultTypes.ToolShaftSynthesizedStressAmpNominalStree:
+                case ResultTypes.NominalTorqueAmplitude:
+                case ResultTypes.NominalStressAmplitude:
                 case ResultTypes.ResultantTorqueAmplitude:
-                case ResultTypes.ApplicationFactorIceImpacting:
+                case ResultTypes.ApplicationFactorSteadyState:
                 case ResultTypes.ApplicationFactorInTimeDomain:
                     return ElementSelectionType.Shaft;
-                case ResultTypes.AngularVelocitySynthesized:
-                case ResultTypes.AngularVelocityWithOrder:
-                case ResultTypes.ToolVariableDamping:
+                case ResultTypes.AngularVelocityAmplitudesSynthesis:
+                case ResultTypes.AngularVelocityAmplitudes:
+                case ResultTypes.VariablePropellerDamping:
                 case ResultTypes.ShortCircuitTorqueInTimeDomain:
-                case ResultTypes.AngularDeflectionAmplitudeSynthesized:
-                case ResultTypes.AngularDeflectionAmplitudeWithOrder:
-                case ResultTypes.AngularAccelerationSynthesized:
-                case ResultTypes.AngularAccelerationWithOrder:
+                case ResultTypes.AngularDeflectionAmplitudesSynthesis:
+                case ResultTypes.AngularDeflectionAmplitudes:
+                case ResultTypes.AngularAccelerationAmplitudesSynthesis:
+                case ResultTypes.AngularAccelerationAmplitudes:
                 case ResultTypes.AngularVelocityInTimeDomain:
-                case ResultTypes.IceExciteTorqueInTimeDomain:
-                case ResultTypes.IceExciteTorqueInTimeDomainSequence:
+                case ResultTypes.IceTorqueInTimeDomain:
+                case ResultTypes.IceTorqueWithRotationalAngle:
                 case ResultTypes.PropellerCurve:
                     return ElementSelectionType.Mass;
                 case ResultTypes.ResultantVibrationAmplitudeAtRotors:
-                case ResultTypes.VibratoryInertiaTorqueAtRotors:
+                case ResultTypes.VibratoryInertiaTorqueAtRotor:
                     return ElementSelectionType.Generator;
                 case ResultTypes.MeanIndicatedPressureCurve:
-                case ResultTypes.TorqueCapacityCurve:
-                case ResultTypes.AbsoluteCylinderPressureAtMCR:
+                case ResultTypes.TorqueCapacityCurveEngine:
+                case ResultTypes.AbsoluteCylinderPressureAtMcr:
                     return ElementSelectionType.Engine;
-                case ResultTypes.ElectricMotorTorqueInTimeDomain:
-                case ResultTypes.TorqueCapacityOfElectricMotor:
+                case ResultTypes.MotorTorqueInTimeDomain:
+                case ResultTypes.TorqueCapacityCurveMotor:
                     return ElementSelectionType.Motor;
                 case ResultTypes.MassTorqueInTimeDomain:
                 case ResultTypes.GasTorqueInTimeDomain:

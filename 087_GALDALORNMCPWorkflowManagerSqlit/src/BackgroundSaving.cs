@@ -87,6 +87,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                                 "FileName, LastModified, ModifiedBy, Content) " +
                                 "VALUES (@AttachmentID, @CalculationID, @DisplayName, @Description, @FileName, @LastModified, @ModifiedBy, @Content);";
                     break;
+                case SavingType.PartialBoth:
                 case SavingType.Edit:
                     statement = "UPDATE Calculation " +
                                 "SET Name = @Name, " +

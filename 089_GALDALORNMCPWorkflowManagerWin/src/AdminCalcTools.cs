@@ -71,7 +71,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             lvMessages.Items.Clear();
             // Rights are checked only in network mode. In other modes the buttons keep whatever
             // enabled state they already had.
-            if (ObjectContainer.CurrentMode == ConnectionMode.Network)
+            if (ObjectContainer.CurrentMode == ConnectionMode.EntityFramework)
             {
                 if (Utility.LogonUser == null)
                 {
@@ -524,14 +524,14 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     tool.RuleReference = frmTool.RuleReference;
                     tool.Description = frmTool.Description;
                     tool.RevisionDateSort = DateTime.Now;
-                    tool.RevisionAction = ActionType.Save;
+                    tool.RevisionAction = ActionType.Add;
                     tool.ToolTypeDescription = frmTool.ToolType;
                     try
                     {
                         // The source file is set to read-only once it is in the library, so it is
                         // not edited outside check-out.
                         File.SetAttributes(frmTool.OriginalPath, FileAttributes.ReadOnly);
-                        Utility.BackgroundSaving.Save("Admin Calc Tools - Add tool", tool,SavingType.Insert);
+                        Utility.BackgroundSaving.Save("Admin Calc Tools - Add tool", tool,SavingType.Add);
                         bindTools.Add(tool);
                         UpdateToolCountText();
                         // The newly added tool is selected. Moving the current item through
@@ -645,7 +645,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                             // The refresh is deferred to the background save's callback, so the
                             // grids are reloaded only once the update has been saved.
                             save.CallBack = RefreshWhenCheckIn;
-                            save.Save("Admin Calc Tools - Check in tool", tool, SavingType.Update);
+                            save.Save("Admin Calc Tools - Check in tool", tool, SavingType.Edit);
                             AddMessage("Tool '" + tool.Name + "' checked in successfully", Status.Ok);
                         }
                         else
@@ -749,8 +749,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             // deleted above is not restored.
             if (tool.CheckOut(out message))
             {
-                tool.RevisionAction = ActionType.CheckOut;
-                Utility.BackgroundSaving.Save("Admin Calc Tools - Check out tool", tool, SavingType.Update);
+                tool.RevisionAction = ActionType.Checkout;
+                Utility.BackgroundSaving.Save("Admin Calc Tools - Check out tool", tool, SavingType.Edit);
                 bindTools.ResetBindings(false);
                 try
                 {
@@ -801,7 +801,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     mainProp.Description = frmTool.Description;
                     mainProp.RevisionDescription = frmTool.RevisionDescription;
                     mainProp.Name = frmTool.ToolName;
-                    Utility.BackgroundSaving.Save("Admin Calc Tools - Edit tool", mainProp, SavingType.Update);
+                    Utility.BackgroundSaving.Save("Admin Calc Tools - Edit tool", mainProp, SavingType.Edit);
                     bindTools.ResetCurrentItem();
                     ListRevisions();
                     bindRevisions.ResetBindings(false);
@@ -821,8 +821,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     if (frmTool.ShowDialog(this) == DialogResult.OK)
                     {
                         tool.RevisionDescription = frmTool.RevisionDescription;
-                        tool.RevisionAction = ActionType.RevisionEdit;
-                        Utility.BackgroundSaving.Save("Admin Calc Tools - Edit tool revision", tool,SavingType.Update);
+                        tool.RevisionAction = ActionType.EditRevisionInfo;
+                        Utility.BackgroundSaving.Save("Admin Calc Tools - Edit tool revision", tool,SavingType.Edit);
                         ListRevisions();
                         bindRevisions.ResetBindings(false);
                     }

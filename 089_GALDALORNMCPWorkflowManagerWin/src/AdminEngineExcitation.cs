@@ -9,8 +9,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
-using GALDALOR.BRIX.Collections;
-using GALDALOR.BRIX.Components.Win;
 using GALDALOR.BRIX.Workflow;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Graphics;
@@ -27,6 +25,8 @@ using GALDALOR.NMCP.WorkflowManager.Update;
 
 namespace GALDALOR.NMCP.WorkflowManager.Win
 {
+    using DataModel = GALDALOR.NMCP.ShaftAlignment.Model.DataModel;
+
     /// <summary>
     ///     Admin excitation control
     /// </summary>

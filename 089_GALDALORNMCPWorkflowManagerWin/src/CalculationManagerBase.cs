@@ -21,7 +21,7 @@ using Settings = GALDALOR.NMCP.WorkflowManager.BL.Properties.Settings;
 
 namespace GALDALOR.NMCP.WorkflowManager.Win
 {
-    public class CalculationManagerBase : NMCPToolBase
+    public class CalculationManagerBase : NMCPToolBase, ICalculationManager
     {
         private ILogger log;
 
@@ -38,7 +38,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
         {
             // No offline file is read on a local server or in online mode, so _offlineprojects
             // stays empty in those cases.
-            if (OfflineService.IsLocalServer || ObjectContainer.CurrentMode == ConnectionMode.Online)
+            if (OfflineService.IsLocalServer || ObjectContainer.CurrentMode == ConnectionMode.EntityFramework)
                 return;
             try
             {
@@ -187,7 +187,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 _calclist.Add(calc);
             }
 
-            if(!addtolist && ObjectContainer.CurrentMode == ConnectionMode.Online)
+            if(!addtolist && ObjectContainer.CurrentMode == ConnectionMode.EntityFramework)
             {
                 // In online mode the edited object may be a different instance from the list entry
                 // with the same OID. The list entry is updated so the bound grid shows the new
@@ -217,7 +217,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             // The callback is built before Save so it sees the list index at that moment. The
             // index is -1 if the OID is not in _calclist.
             backgroundSaving.CallBack = () => RefreshDatabase(true, IndexOfCalculation(calc), "Edit Calculation");
-            backgroundSaving.Save("Manage Calculations Tool - Set calculation data", calc, addtolist ? SavingType.Insert : SavingType.Update);
+            backgroundSaving.Save("Manage Calculations Tool - Set calculation data", calc, addtolist ? SavingType.Add : SavingType.Edit);
         }
 
         private int IndexOfCalculation(ICalculation calculation)

@@ -125,7 +125,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
 
             var ldGeo = GeometryHelper.CreateLineGeometry(factory, vertexPositions, vertexIndices);
 
-            model.Add(GeometryHelper.CreateLineModel(factory, ldGeo, false));
+            model.Add(GeometryHelper.CreateLineModel(factory, ldGeo, false, null, string.Empty, null, null));
         }
 
         protected override void CreateViewCaseValues(ICollection<IViewCase> viewCases, IGraphicsFactory factory)

@@ -12,10 +12,8 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Graphics;
-using GALDALOR.Commons.SurfaceGeometry.Graphics.Surfaces;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases;
 using DataFlow = GALDALOR.Commons.DataFlow;
-using OneMath = OBBEBEX.One.Math;
 using IPluginViewCase = GALDALOR.Commons.Plugin.Interfaces.IViewCase;
 
 namespace GALDALOR.Commons.StructuralModel.Graphics
@@ -306,38 +304,38 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
             {
                 // This is the same section dispatch as PreparePillarWebAndFlange, repeated inline
                 // with the pillar's own orientation vectors.
-                GrStiffener.PrepareStiffenerTube(profProperties, PanelSides.Both, FlangeOrientations.Both, pillar.ProfileOffset, meshCurvePoints, meshDirectionVectors,
+                GrStiffener.PrepareStiffenerTube(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, pillar.ProfileOffset, meshCurvePoints, meshDirectionVectors,
                     meshOrientationVector, vertexList, normals, indices);
             }
             else if (profProperties.IsHollowBox)
             {
-                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.Both, FlangeOrientations.Both, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                                        meshCurvePoints, meshDirectionVectors, -1, meshOrientationVector, vertexList, normals, indices);
-                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.Both, FlangeOrientations.Both, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                                        meshCurvePoints, meshDirectionVectors, 1, meshOrientationVector, vertexList, normals, indices);
-                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.Both, FlangeOrientations.Both, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                       meshCurvePoints, meshDirectionVectors, false, meshOrientationVector, vertexList, normals, indices);
-                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.Both, FlangeOrientations.Both, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                       meshCurvePoints, meshDirectionVectors, true, meshOrientationVector, vertexList, normals, indices);
             }
             else if (profProperties.IsChannelBar)
             {
-                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.Both, FlangeOrientations.Both, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                                        meshCurvePoints, meshDirectionVectors, -1, meshOrientationVector, vertexList, normals, indices);
-                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.Both, FlangeOrientations.Both, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                       meshCurvePoints, meshDirectionVectors, false, meshOrientationVector, vertexList, normals, indices);
-                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.Both, FlangeOrientations.Both, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                       meshCurvePoints, meshDirectionVectors, true, meshOrientationVector, vertexList, normals, indices);
             } else
             {
-                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.Both, FlangeOrientations.Both, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                        meshCurvePoints, meshDirectionVectors, 0, meshOrientationVector, vertexList, normals, indices);
-                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.Both, FlangeOrientations.Both, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                       meshCurvePoints, meshDirectionVectors, false, meshOrientationVector, vertexList, normals, indices);
 
                 if (profProperties.IsIBar)
                 {
-                    GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.Both, FlangeOrientations.Both, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                    GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, pillar.ProfileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                       meshCurvePoints, meshDirectionVectors, true, meshOrientationVector, vertexList, normals, indices);
                 }
             }
@@ -381,44 +379,44 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
 
             if (profProperties.IsCircularTube)
             {
-                GrStiffener.PrepareStiffenerTube(profProperties, PanelSides.Both, FlangeOrientations.Both, profileOffset, curvePoints, directionVectors,
+                GrStiffener.PrepareStiffenerTube(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, profileOffset, curvePoints, directionVectors,
                     normalVectors, vertexList, normals, indices);
             }
             else if (profProperties.IsHollowBox)
             {
                 // For a hollow box, two webs are built at side -1 and side +1, then two flanges,
                 // false and true, close the section.
-                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.Both, FlangeOrientations.Both, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                                        curvePoints, directionVectors, -1, normalVectors, vertexList, normals, indices);
-                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.Both, FlangeOrientations.Both, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                                        curvePoints, directionVectors, 1, normalVectors, vertexList, normals, indices);
-                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.Both, FlangeOrientations.Both, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                       curvePoints, directionVectors, false, normalVectors, vertexList, normals, indices);
-                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.Both, FlangeOrientations.Both, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                       curvePoints, directionVectors, true, normalVectors, vertexList, normals, indices);
             }
             else if (profProperties.IsChannelBar)
             {
                 // For a channel, there is a single web on side -1 plus both flanges, which leaves
                 // the section open on the +1 side.
-                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.Both, FlangeOrientations.Both, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                                        curvePoints, directionVectors, -1, normalVectors, vertexList, normals, indices);
-                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.Both, FlangeOrientations.Both, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                       curvePoints, directionVectors, false, normalVectors, vertexList, normals, indices);
-                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.Both, FlangeOrientations.Both, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                       curvePoints, directionVectors, true, normalVectors, vertexList, normals, indices);
             } else
             {
                 // For any other profile, one web is centred at side 0 with one flange. Only an
                 // I-bar gets the second flange below.
-                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.Both, FlangeOrientations.Both, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerWeb(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                        curvePoints, directionVectors, 0, normalVectors, vertexList, normals, indices);
-                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.Both, FlangeOrientations.Both, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                       curvePoints, directionVectors, false, normalVectors, vertexList, normals, indices);
 
                 if (profProperties.IsIBar)
                 {
-                    GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.Both, FlangeOrientations.Both, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
+                    GrStiffener.PrepareStiffenerFlange(profProperties, PanelSides.BothSides, FlangeOrientations.Undefined, profileOffset, profProperties.FlangeBreadth.ValueInMeter,
                                                       curvePoints, directionVectors, true, normalVectors, vertexList, normals, indices);
                 }
             }

@@ -15,7 +15,6 @@ using GALDALOR.Commons.StructuralModel.Graphics.Model;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Commons.PresentationCore.Drawing;
 using GeomPoint3D = OBBEBEX.One.Geometry.Point3D;
 using GeomVector3D = OBBEBEX.One.Geometry.Vector3D;
 using MeshGeometry = OBBEBEX.One.Graphics.MeshGeometry;
@@ -135,7 +134,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
                 stiffenerMeshGeometry.TriangleIndices = indexCollection;
 
                 stiffenerModel.Geometry = stiffenerMeshGeometry;
-                var lineModels = CreateLinesBoundaryEdges(_factory, this, indices, positions, false, Stiffener,
+                CreateLinesBoundaryEdges(_factory, this, indices, positions, false, Stiffener,
                     _viewCaseValues[projectViewCase.Index].LineColor, _boundaryLineThickness);
 
                 stiffenerModel.Tag = plate;
@@ -275,7 +274,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
 
                 // A Port panel side flips the web direction. The same sign is reused for every web
                 // normal below and is stored as WebFact.
-                var webFact = stiffener.PanelSideValue == PanelSides.Port ? -1.0 : 1.0;
+                var webFact = stiffener.PanelSideValue == PanelSides.BackSide ? -1.0 : 1.0;
                 // GetBracketPoint uses the normal from the end it is building. When useAtUpperEnd
                 // is set, the normal lists run from the other end, so Last and First are swapped.
                 var pxLower = TransverseStiffenerGeometry.GetBracketPoint(stiffener.Path.StartPoint,
@@ -389,7 +388,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
                 obj.WebFact = webFact;
                 // The flange breadth for the whole main frame stiffener, brackets and straight
                 // part alike, comes from the lower bracket rather than from the profile.
-                obj.FlangeFact = stiffener.FlangeOrientationValue == FlangeOrientations.Port ? -1.0 : 1.0;
+                obj.FlangeFact = stiffener.FlangeOrientationValue == FlangeOrientations.Left ? -1.0 : 1.0;
                 obj.WebHeight = webHeight;
                 obj.FlangeBreadth = stiffener.MainFrameEndBrackets.LowerBracketFlangeBreadth.ValueInMeter;
                 // The web must be built before the flange. PrepareMainFrameBracketsWeb rewrites
@@ -725,7 +724,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
             bool hasOffset = Math.Abs(offsetWeb) + Math.Abs(offsetFlange) > Tolerance.Snap;
 
             // Port panels flip the web normal.
-            var facPS = panelSides == PanelSides.Port ? -1.0 : 1.0;
+            var facPS = panelSides == PanelSides.BackSide ? -1.0 : 1.0;
 
             // A straight two-point path is drawn as a single 20-sided pipe with diameter equal to
             // the web height.
@@ -738,7 +737,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
 
                 // A Middle panel without offset keeps the tube axis on the path. Any other case
                 // lifts it by half the web height and applies the offset.
-                if (panelSides == PanelSides.Middle && !hasOffset)
+                if (panelSides == PanelSides.Centered && !hasOffset)
                 {
                     pntFrom = curvePoints[0].Point3D;
                     pntTo = curvePoints[1].Point3D;
@@ -761,7 +760,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
             var curvePointList = new List<GeomPoint3D>();
             var locWebDir = normalVectors[0] * facPS;
             var locFlgDir = GeomVector3D.CrossProduct(locWebDir, directionVectors[0]);
-            if (panelSides == PanelSides.Middle && !hasOffset)
+            if (panelSides == PanelSides.Centered && !hasOffset)
                 curvePointList.Add(curvePoints[0].Point3D);
             else
             {
@@ -781,7 +780,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
                 locWebDir = normalVectors[i] * facPS;
                 locFlgDir = GeomVector3D.CrossProduct(locWebDir, directionVectors[i]);
 
-                if (panelSides == PanelSides.Middle && !hasOffset)
+                if (panelSides == PanelSides.Centered && !hasOffset)
                     curvePointList.Add(curvePoints[i].Point3D);
                 else
                 {
@@ -830,7 +829,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
 
             var hasOffset = Math.Abs(offsetWeb) + Math.Abs(offsetFlange) > Tolerance.Snap;
 
-            var facPS = panelSides == PanelSides.Port ? -1.0 : 1.0;
+            var facPS = panelSides == PanelSides.BackSide ? -1.0 : 1.0;
             GeomPoint3D p7;
 
             var normalStart = normalVectors.First() * facPS;
@@ -842,7 +841,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
             int v6v7;
             // A Middle panel with no offset centres the web on the path. Otherwise the web starts
             // at the offset path point and rises one full web height.
-            if (panelSides == PanelSides.Middle && !hasOffset)
+            if (panelSides == PanelSides.Centered && !hasOffset)
             {
                 if (boxFact == 0)
                 {
@@ -901,7 +900,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
                 GeomPoint3D p0;
 
                 int v0v1;
-                if (panelSides == PanelSides.Middle && !hasOffset)
+                if (panelSides == PanelSides.Centered && !hasOffset)
                 {
                     if (boxFact == 0)
                     {
@@ -976,10 +975,10 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
             profileOffset.GetOffsetInFlangeDirection(flangeSide, out var offsetWeb, out var offsetFlange);
             var hasOffset = Math.Abs(offsetWeb) + Math.Abs(offsetFlange) > Tolerance.Snap;
 
-            var facPS = panelSides == PanelSides.Port ? -1.0 : 1.0;
+            var facPS = panelSides == PanelSides.BackSide ? -1.0 : 1.0;
 
 
-            var facFS = (flangeSide == FlangeOrientations.Port) && (!profileProperties.IsTBar && !profileProperties.IsIBar && !profileProperties.IsHollowBox) ? -1.0 : 1.0;
+            var facFS = (flangeSide == FlangeOrientations.Left) && (!profileProperties.IsTBar && !profileProperties.IsIBar && !profileProperties.IsHollowBox) ? -1.0 : 1.0;
 
             var normalStart = normalVectors.First() * facPS;
 
@@ -990,7 +989,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
 
             var flangeNormalStart = (GeomVector3D.CrossProduct(directionVectors.First(), normalStart) * facFS).Normalized();
 
-            if (panelSides == PanelSides.Middle && !hasOffset)
+            if (panelSides == PanelSides.Centered && !hasOffset)
             {
                 // flangeAtRoot places the flange at the web root. Otherwise it is placed at the
                 // web top, which is half the web height from the path when centred and one full
@@ -1041,7 +1040,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
                 var flangeNormalCurr = (GeomVector3D.CrossProduct(directionVectors[i], normalCurr) * facFS).Normalized();
 
                 GeomPoint3D p1, p0;
-                if (panelSides == PanelSides.Middle && !hasOffset)
+                if (panelSides == PanelSides.Centered && !hasOffset)
                 {
                     p1 = flangeAtRoot
                         ? curvePoints[i].Point3D - normalCurr * profileProperties.WebHeight.ValueInMeter / 2.0d
@@ -1117,14 +1116,14 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
 
             var profProperties = stiffener.ProfilePropertyEntries[0].Properties;
 
-            var facPS = stiffener.PanelSideValue == PanelSides.Port ? -1.0 : 1.0;
+            var facPS = stiffener.PanelSideValue == PanelSides.BackSide ? -1.0 : 1.0;
 
             GeomPoint3D p1, p0;
             GeomVector3D wbth;
             GeomVector3D pln;
             // Middle-side stiffeners centre the web on the path. This ignores ProfileOffset and,
             // unlike the other builders, skips no duplicate points.
-            if (stiffener.PanelSideValue == PanelSides.Middle)
+            if (stiffener.PanelSideValue == PanelSides.Centered)
             {
                 wbth = normalVectors[0] * facPS;
                 p1 = curvePoints[0].Point3D - wbth * profProperties.WebHeight.ValueInMeter / 2.0;
@@ -1149,7 +1148,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
 
             for (var i = 1; i < curvePoints.Count; i++)
             {
-                if (stiffener.PanelSideValue == PanelSides.Middle)
+                if (stiffener.PanelSideValue == PanelSides.Centered)
                 {
                     wbth = normalVectors[i] * facPS;
                     p1 = curvePoints[i].Point3D - wbth * profProperties.WebHeight.ValueInMeter / 2.0;
@@ -1184,12 +1183,12 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
 
             // flanges;
 
-            var facFS = stiffener.FlangeOrientationValue == FlangeOrientations.Port ? -1.0 : 1.0;
+            var facFS = stiffener.FlangeOrientationValue == FlangeOrientations.Left ? -1.0 : 1.0;
 
             p1 = curvePoints[0].Point3D;
             wbth = normalVectors[0] * facPS;
 
-            if (stiffener.PanelSideValue == PanelSides.Middle)
+            if (stiffener.PanelSideValue == PanelSides.Centered)
             {
                 p0 = curvePoints[0].Point3D + wbth * profProperties.WebHeight.ValueInMeter / 2.0;
             }
@@ -1230,7 +1229,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
             {
                 p1 = curvePoints[i].Point3D;
                 wbth = normalVectors[i] * facPS;
-                if (stiffener.PanelSideValue == PanelSides.Middle)
+                if (stiffener.PanelSideValue == PanelSides.Centered)
                 {
                     p0 = curvePoints[i].Point3D + wbth * profProperties.WebHeight.ValueInMeter / 2.0;
                 }
@@ -1291,11 +1290,11 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
         {
             // Transverse boundary stiffeners show N/A for profile and material. All others read
             // entry 0, which must exist.
-            var profileName = Stiffener.Type == StiffenerType.Transverse && Stiffener.Purpose == StiffenerPurpose.BoundaryStiffener
+            var profileName = Stiffener.Type == StiffenerType.Transverse && Stiffener.Purpose == StiffenerPurpose.Bulkhead
                 ? @"N/A"
                 : Stiffener.ProfilePropertyEntries[0].Properties.ProfileName;
 
-            var materialName = Stiffener.Type == StiffenerType.Transverse && Stiffener.Purpose == StiffenerPurpose.BoundaryStiffener
+            var materialName = Stiffener.Type == StiffenerType.Transverse && Stiffener.Purpose == StiffenerPurpose.Bulkhead
                 ? "N/A"
                 : GALDALOR.Nauticus.ShipData.Plugin.Model.Materials.GetNameFromId(Stiffener.MaterialId);
 
@@ -1354,7 +1353,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
 	        {
 		        if (Stiffener.ParentPart.IsGlobalModel)
 		        {
-			        if (viewFilterEntry.ItemType == SelectionFilterEnum.LongitudinalStiffener)
+			        if (viewFilterEntry.ItemType == SelectionFilterEnum.Stiffener)
 			        {
 				        SetVisibility(viewFilterEntry.Visible);
 				        SetSelectability(viewFilterEntry.Selectable);
@@ -1365,8 +1364,8 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
 		        else
 		        {
 			        bool isTransverse = IsTransverse(Stiffener);
-			        if ((viewFilterEntry.ItemType == SelectionFilterEnum.LongitudinalStiffener && !isTransverse) 
-			            || (viewFilterEntry.ItemType == SelectionFilterEnum.TransverseStiffener && isTransverse))
+			        if ((viewFilterEntry.ItemType == SelectionFilterEnum.Stiffener && !isTransverse) 
+			            || (viewFilterEntry.ItemType == SelectionFilterEnum.TrvStiffener && isTransverse))
 			        {
 				        SetVisibility(viewFilterEntry.Visible);
 				        SetSelectability(viewFilterEntry.Selectable);
@@ -1443,7 +1442,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
 	    {
 		    // Boundary stiffeners count as transverse whatever their Type.
 		    return stiffener.Type == StiffenerType.Transverse ||
-		           stiffener.Purpose == StiffenerPurpose.BoundaryStiffener;
+		           stiffener.Purpose == StiffenerPurpose.Bulkhead;
 	    }
 
 	    #endregion

@@ -369,7 +369,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
                                                                      mStffnEntry.ProfilePropertyEntries[0].Properties.FlangeThickness.ValueInMillimeter));
 
             // A forward flange is set at 90 degrees to the web, any other orientation at 270.
-            if (mStffnEntry.FlangeOrientationValue == FlangeOrientations.Forward)
+            if (mStffnEntry.FlangeOrientationValue == FlangeOrientations.Right)
             {
                 library.FlangeToWebAngleInDegrees = 90;
             }

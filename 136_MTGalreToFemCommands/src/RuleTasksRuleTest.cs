@@ -1,7 +1,7 @@
 using System;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.GALRETO;
@@ -20,7 +20,7 @@ public class RuleTasksRuleTest
             {
                 CVesselClassNotationsAttr =
                 {
-                    mRuleCategory = (int) ERuleCategory.CSR_OPEN_HOPPER
+                    mRuleCategory = (int) RuleCategories.GALRETO
                 },
                 CVesselPrincipleDataAttr =
                 {
@@ -454,7 +454,7 @@ public class RuleTasksRuleTest
         geometryAttribute1.mTankHeight = 0.123456789 + 23;
         geometryAttribute1.mTopOfHatch = 1.2333 + 24;
         
-        compartment.GetCCompAttr.mCSRCompartmentType = (short)TCSR_D_CompartmentType.VoidSpace;
+        compartment.GetCCompAttr.mCSRCompartmentType = (short)GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.VoidSpace;
         var loadCase = new GALRETOFEMCommands_LoadConditions(dummyShip);
         loadCase.SetLoadCase(10);
         loadCase.SetIsHarbourCondition(false);
@@ -476,7 +476,8 @@ public class RuleTasksRuleTest
         
         // The method returns true on success and gives the height through an out parameter; the
         // value is only asserted after the true result has been checked.
-        Assert.IsTrue(loadCase.CalculateBulkLoadFillingHeightFullyFilledHold(compartment, bulkDensity, out var fillingHeight));
+        double fillingHeight = 0;
+        Assert.IsTrue(loadCase.CalculateBulkLoadFillingHeightFullyFilledHold(ref fillingHeight));
         Assert.IsNotNull(fillingHeight);
         Assert.AreEqual(16.99650425, fillingHeight, 0.001);
     }
@@ -588,7 +589,7 @@ public class RuleTasksRuleTest
         double loadY = 0;
         double loadZ = 0;
         femCommandsLoadConditions.GetAccelerationsHeavyUnitEnvelope(bulkDensityOverride, x, y, z,
-            out loadX, out loadY, out loadZ);
+            ref loadX, ref loadY, ref loadZ);
         Assert.IsNotNull(loadX);
         // Under load case 18 the heavy-unit envelope is expected to give zero in all three
         // directions. Test25, which uses the same inputs, expects a nonzero X value.
@@ -647,7 +648,7 @@ public class RuleTasksRuleTest
         double loadY = 0;
         double loadZ = 0;
         femCommandsLoadConditions.GetAccelerationsEnvelope(bulkDensityOverride, x, y, z,
-            out loadX, out loadY, out loadZ);
+            ref loadX, ref loadY, ref loadZ);
         Assert.IsNotNull(loadX);
         Assert.AreEqual(0.9901929205499878, loadX, 0.001, nameof(loadX));
         Assert.AreEqual(0, loadY, 0.001, nameof(loadY));
@@ -693,8 +694,8 @@ public class RuleTasksRuleTest
         // The test height is stored in millimetres. Example: 12300 comes back as the expected 12.3
         // m, so the result follows this input ahead of the air pipe top of 17500.
         geometryAttr.mTestHeightUserInp = 12300;
-        compAttr.mVesselArea = (short)TVesselArea.BALLAST_TANKS;
-        compAttr.mCSRCompartmentType = (short)TCSR_D_CompartmentType.PortHalf;
+        compAttr.mVesselArea = (short)GALDALOR.Nauticus.Hull.CsisModel.Enums.VesselAreaEnum.CargoArea;
+        compAttr.mCSRCompartmentType = (short)GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank;
         geometryAttr.mTopOfAirPipe = 17500;
         
         CrossSectionComponent crossSectionComponent = new CrossSectionComponent();

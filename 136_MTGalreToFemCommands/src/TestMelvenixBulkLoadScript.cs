@@ -4,14 +4,11 @@ using NUnit.Framework;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel.Interfaces;
-using GALDALOR.Nauticus.Hull.CsisModel.Model_Derived;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.Enums.VesselPrinciples;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.GALRETO;
 
-using HullBasisCommon = GALDALOR.Nauticus.Hull.Basis.CommonDataStructures;
 
 namespace MT_GalreToFemCommands
 {
@@ -32,10 +29,10 @@ namespace MT_GalreToFemCommands
         public void GetScriptForBulkCompartmentLoad_Bulk_FullyFilledBranch()
         {
             var ctx = CreateContext();
-            var csisCompLoad = CreateCompLoad(ctx, CompLoadTypeEnum.CLOAD_BULK, HsrFillingHeightCalcEnum.HSR_FILLING_HEIGHT_TOP);
+            var csisCompLoad = CreateCompLoad(ctx, CompLoadTypeEnum.Bulk, HsrFillingHeightCalcEnum.Specified);
             // All three tests pass the same fixed numbers through BuildScript, so the expected
             // script text depends on both CreateCompLoad and these arguments.
-            var script = BuildScript(ctx, csisCompLoad, CommonBulkLoadScript.LoadDirectionEnum.DIRECTION_ALONG_SHIP);
+            var script = BuildScript(ctx, csisCompLoad, CommonBulkLoadScript.LoadDirectionEnum.LongitudinalTraction);
 
             Assert.Multiple(() =>
             {
@@ -59,15 +56,15 @@ namespace MT_GalreToFemCommands
         /// Partial and liquefied cargoes, light and heavy, all share the same transverse
         /// filling-height profile. The generated text must therefore be the same for every case.
         /// </summary>
-        [TestCase(CompLoadTypeEnum.CLOAD_BULK_PARTIAL_LIGHT)]
-        [TestCase(CompLoadTypeEnum.CLOAD_BULK_PARTIAL_HEAVY)]
-        [TestCase(CompLoadTypeEnum.CLOAD_BULK_LIQ_HEAVY)]
-        [TestCase(CompLoadTypeEnum.CLOAD_BULK_LIQ_LIGHT)]
+        [TestCase(CompLoadTypeEnum.HeavyBulk)]
+        [TestCase(CompLoadTypeEnum.BCLIQ2_R)]
+        [TestCase(CompLoadTypeEnum.BCLIQ1)]
+        [TestCase(CompLoadTypeEnum.BCLIQ2)]
         public void GetScriptForBulkCompartmentLoad_PartialOrLiquefied_UsesHcClAndYVariation(CompLoadTypeEnum loadType)
         {
             var ctx = CreateContext();
-            var csisCompLoad = CreateCompLoad(ctx, loadType, HsrFillingHeightCalcEnum.HSR_FILLING_HEIGHT_TOP);
-            var script = BuildScript(ctx, csisCompLoad, CommonBulkLoadScript.LoadDirectionEnum.DIRECTION_ALONG_SHIP);
+            var csisCompLoad = CreateCompLoad(ctx, loadType, HsrFillingHeightCalcEnum.Specified);
+            var script = BuildScript(ctx, csisCompLoad, CommonBulkLoadScript.LoadDirectionEnum.LongitudinalTraction);
 
             Assert.Multiple(() =>
             {
@@ -87,8 +84,8 @@ namespace MT_GalreToFemCommands
         public void GetScriptForBulkCompartmentLoad_BCLIQ1_GenieCalc_WritesTopOfCompartment()
         {
             var ctx = CreateContext();
-            var csisCompLoad = CreateCompLoad(ctx, CompLoadTypeEnum.CLOAD_BULK_LIQ_HEAVY, HsrFillingHeightCalcEnum.HSR_FILLING_HEIGHT_BY_GENIE_CALC);
-            var script = BuildScript(ctx, csisCompLoad, CommonBulkLoadScript.LoadDirectionEnum.DIRECTION_ALONG_SHIP);
+            var csisCompLoad = CreateCompLoad(ctx, CompLoadTypeEnum.BCLIQ1, HsrFillingHeightCalcEnum.GenieCalc);
+            var script = BuildScript(ctx, csisCompLoad, CommonBulkLoadScript.LoadDirectionEnum.LongitudinalTraction);
 
             Assert.Multiple(() =>
             {
@@ -114,8 +111,8 @@ namespace MT_GalreToFemCommands
 
             CreateDummyFrameTable(csisShip);
             csisShip.ShipData.CVesselPrincipleDataAttr.mB = 10;
-            csisShip.ShipData.CVesselClassNotationsAttr.mRuleCategory = (int)HSRClassNotationEnum.HSR_CLASS_NOTATION_DNVGLRULEPART3CH5;
-            csisShip.ShipData.CVesselPrincipleDataAttr.mRuleEdition = (int)CommonDataStructures.CSRRuleEdition.CSRRuleEdition_2025_07;
+            csisShip.ShipData.CVesselClassNotationsAttr.mRuleCategory = (int)RuleCategories.GALRETO;
+            csisShip.ShipData.CVesselPrincipleDataAttr.mRuleEdition = 202507;
 
             var femGeom = new FEMCommands_HullGeometry(csisShip, Path.GetTempPath());
             // The vessel ID is mapped to the temp folder, so any files the FEM commands write go
@@ -139,7 +136,7 @@ namespace MT_GalreToFemCommands
 
             var ds = csisShip.CompAndLoads.DataSet;
             var loadingCondition = ds.CLoadConditionTable.NewCLoadCondition();
-            loadingCondition.mLoadCase = (int)HSRLoadCaseEnum.HSR_LC_DESIGN_SEA;
+            loadingCondition.mLoadCase = (int)HSRLoadCaseEnum.HSM_1;
             ds.CLoadConditionTable.AddCLoadCondition(loadingCondition);
 
             var compartment = ds.CCompartmentTable.NewCCompartment();
@@ -155,7 +152,7 @@ namespace MT_GalreToFemCommands
             // The compartment type is set to CSR_CTYPE_DBS_INT before the bounding box exists. The
             // bounding box row has to be added before SetCSISCompartmentBoundingBox can fill in
             // its extents.
-            CompartmentsDSF.SetCSISCompartmentCSRType(compartment, CSRCompartmentTypeEnum.CSR_CTYPE_DBS_INT);
+            CompartmentsDSF.SetCSISCompartmentCSRType(compartment, CSRCompartmentTypeEnum.DryBulkCargoHold);
             var bb = ds.CBoundingBoxTable.NewCBoundingBox();
             bb.CCompartment = compartment;
             ds.CBoundingBoxTable.AddCBoundingBox(bb);
@@ -202,8 +199,8 @@ namespace MT_GalreToFemCommands
         private static string BuildScript(BulkScriptContext ctx, CompAndLoadsDS.CCompLoad csisCompLoad, CommonBulkLoadScript.LoadDirectionEnum loadDirection)
         {
             return ctx.ScriptGenerator.GetScriptForBulkCompartmentLoad(
-                HSRLoadCaseEnum.HSR_LC_LOADED_SEA,
-                HSRLoadScenarioEnum.HSR_LS_LIGHT,
+                HSRLoadCaseEnum.HSM_2,
+                HSRLoadScenarioEnum.Seagoing_Ex,
                 ctx.ShipHullModel,
                 ctx.Compartment,
                 csisCompLoad,
@@ -218,7 +215,7 @@ namespace MT_GalreToFemCommands
                 2.0,
                 3.0,
                 0.0,
-                (int)CommonDataStructures.CSRRuleEdition.CSRRuleEdition_2025_07);
+                202507);
         }
 
         /// <summary>
@@ -243,19 +240,19 @@ namespace MT_GalreToFemCommands
             FrameTableDS.CFrameSectionDataTable cFrameSectionDataTable = csisShip.FrameTable.DataSet.CFrameSectionTable;
 
             FrameTableDS.CFrameSection cFrameSection1 = cFrameSectionDataTable.NewCFrameSection();
-            cFrameSection1.mRuleCode = (int)CommonDataStructures.CSRHSRFrameEnum.ACTUAL_SPACING;
+            cFrameSection1.mRuleCode = 100005;
             cFrameSection1.mFrameNo = "Stern";
             cFrameSection1.mFrameSpacing = 1000.0;
-            cFrameSection1.mIndex = (int)CommonDataStructures.HullSide.Start;
+            cFrameSection1.mIndex = 0;
             cFrameSection1.CFrametable_Id = cFrameTable.CFrametable_Id;
 
             cFrameSectionDataTable.AddCFrameSection(cFrameSection1);
 
             FrameTableDS.CFrameSection cFrameSection2 = cFrameSectionDataTable.NewCFrameSection();
-            cFrameSection2.mRuleCode = (int)CommonDataStructures.CSRHSRFrameEnum.ACTUAL_SPACING;
+            cFrameSection2.mRuleCode = 100005;
             cFrameSection2.mFrameNo = "99";
             cFrameSection2.mFrameSpacing = 1000.0;
-            cFrameSection2.mIndex = (int)CommonDataStructures.HullSide.End;
+            cFrameSection2.mIndex = 1;
             cFrameSection2.CFrametable_Id = cFrameTable.CFrametable_Id;
 
             cFrameSectionDataTable.AddCFrameSection(cFrameSection2);

@@ -1,7 +1,7 @@
 #nullable enable
 
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.GALRETO;
@@ -21,11 +21,11 @@ namespace MT_GalreToFemCommands;
 [TestFixture]
 public class TestMelvenixLiquidLoadScript
 {
-    [TestCase(CompLoadTypeEnum.Fuel)]
+    [TestCase(CompLoadTypeEnum.FuelOil)]
     [TestCase(CompLoadTypeEnum.WaterBallast)]
-    [TestCase(CompLoadTypeEnum.DrillingMudReserveSupply)]
-    [TestCase(CompLoadTypeEnum.BallastWaterVariable)]
-    [TestCase(CompLoadTypeEnum.BallastWaterVariable2)]
+    [TestCase(CompLoadTypeEnum.DOUBLE_BOTTOM_LIQUID_MUD_RVB_SHIPS)]
+    [TestCase(CompLoadTypeEnum.BCLIQ2)]
+    [TestCase(CompLoadTypeEnum.BCLIQ2_R)]
     public void CreateXMLLiquidLoad_CreatesScript_ForLoadType(CompLoadTypeEnum loadType)
     {
         // Every test builds its own context and XML tree, so no state carries over from one test
@@ -48,7 +48,7 @@ public class TestMelvenixLiquidLoadScript
 
             // Only BallastWaterVariable2 puts x_cog in the script: 10 m is the middle of the box,
             // (0 + 20) / 2. No load type here gets the parameterised function signature.
-            if (loadType == CompLoadTypeEnum.BallastWaterVariable2)
+            if (loadType == CompLoadTypeEnum.BCLIQ2_R)
             {
                 Assert.That(script, Does.Not.Contain("function(x,y,z,x0,y0,z0,aX,aY,aZ)"));
                 Assert.That(script, Does.Contain("x_cog = 10 m;"));
@@ -68,14 +68,14 @@ public class TestMelvenixLiquidLoadScript
     /// ballast types included, is written as the generic "Liquid".
     /// </summary>
     [TestCase(CompLoadTypeEnum.WaterBallast, "WaterBallast")]
-    [TestCase(CompLoadTypeEnum.Fuel, "Liquid")]
-    [TestCase(CompLoadTypeEnum.DrillingMudReserveSupply, "Liquid")]
-    [TestCase(CompLoadTypeEnum.BallastWaterVariable, "Liquid")]
-    [TestCase(CompLoadTypeEnum.BallastWaterVariable2, "Liquid")]
+    [TestCase(CompLoadTypeEnum.FuelOil, "Liquid")]
+    [TestCase(CompLoadTypeEnum.DOUBLE_BOTTOM_LIQUID_MUD_RVB_SHIPS, "Liquid")]
+    [TestCase(CompLoadTypeEnum.BCLIQ2, "Liquid")]
+    [TestCase(CompLoadTypeEnum.BCLIQ2_R, "Liquid")]
     public void CreateXMLLiquidLoad_SetsExpectedTypeOfLiquid(CompLoadTypeEnum loadType, string expectedTypeOfLiquid)
     {
         var testContext = TestMelvenixBulkLoadScript.CreateContext();
-        SetLoadConditionScenario(testContext.LoadingCondition, HSRLoadCaseEnum.Longitudal, HSRLoadScenarioEnum.MaximumBendingMoment);
+        SetLoadConditionScenario(testContext.LoadingCondition, HSRLoadCaseEnum.Static, HSRLoadScenarioEnum.Seagoing_Ex);
         var compLoad = CreateLiquidCompLoad(testContext, loadType);
         var loadCmd = new GALRETOFEMCommands_LoadConditions(testContext.ShipHullModel.CsisShip);
         InitializeXmlLoadCase(loadCmd);
@@ -103,12 +103,12 @@ public class TestMelvenixLiquidLoadScript
     /// The box top is 14 m and the set fill height is 12 m, so a "z_top = 12 m;" can only come from
     /// the set fill height.
     /// </summary>
-    [TestCase(CompLoadTypeEnum.BallastWaterVariable)]
-    [TestCase(CompLoadTypeEnum.BallastWaterVariable2)]
+    [TestCase(CompLoadTypeEnum.BCLIQ2)]
+    [TestCase(CompLoadTypeEnum.BCLIQ2_R)]
     public void CreateXMLLiquidLoad_UsesSpecifiedFillHeight_ForBcliq2Variants(CompLoadTypeEnum loadType)
     {
         var testContext = TestMelvenixBulkLoadScript.CreateContext();
-        SetLoadConditionScenario(testContext.LoadingCondition, HSRLoadCaseEnum.Longitudal, HSRLoadScenarioEnum.MaximumBendingMoment);
+        SetLoadConditionScenario(testContext.LoadingCondition, HSRLoadCaseEnum.Static, HSRLoadScenarioEnum.Seagoing_Ex);
         var compLoad = CreateLiquidCompLoad(testContext, loadType, density: 0.8, fillingHeightInMeter: 12);
         var loadCmd = new GALRETOFEMCommands_LoadConditions(testContext.ShipHullModel.CsisShip);
         InitializeXmlLoadCase(loadCmd);
@@ -127,13 +127,13 @@ public class TestMelvenixLiquidLoadScript
     /// Same inputs as the fill-height test above, but regular liquid loads take z_top from the box
     /// top, 14 m, and ignore the set fill height.
     /// </summary>
-    [TestCase(CompLoadTypeEnum.Fuel)]
+    [TestCase(CompLoadTypeEnum.FuelOil)]
     [TestCase(CompLoadTypeEnum.WaterBallast)]
-    [TestCase(CompLoadTypeEnum.DrillingMudReserveSupply)]
+    [TestCase(CompLoadTypeEnum.DOUBLE_BOTTOM_LIQUID_MUD_RVB_SHIPS)]
     public void CreateXMLLiquidLoad_UsesBoundingBoxFillHeight_ForRegularLiquidLoads(CompLoadTypeEnum loadType)
     {
         var testContext = TestMelvenixBulkLoadScript.CreateContext();
-        SetLoadConditionScenario(testContext.LoadingCondition, HSRLoadCaseEnum.Longitudal, HSRLoadScenarioEnum.MaximumBendingMoment);
+        SetLoadConditionScenario(testContext.LoadingCondition, HSRLoadCaseEnum.Static, HSRLoadScenarioEnum.Seagoing_Ex);
         var compLoad = CreateLiquidCompLoad(testContext, loadType, density: 0.8, fillingHeightInMeter: 12);
         var loadCmd = new GALRETOFEMCommands_LoadConditions(testContext.ShipHullModel.CsisShip);
         InitializeXmlLoadCase(loadCmd);
@@ -157,8 +157,8 @@ public class TestMelvenixLiquidLoadScript
     public void CreateXMLLiquidLoad_Flooded_UsesFloodedScript()
     {
         var testContext = TestMelvenixBulkLoadScript.CreateContext();
-        SetLoadConditionScenario(testContext.LoadingCondition, HSRLoadCaseEnum.Longitudal, HSRLoadScenarioEnum.FloodedToSafeReturnToPort);
-        var compLoad = CreateLiquidCompLoad(testContext, CompLoadTypeEnum.SpecialReserveFuelTank);
+        SetLoadConditionScenario(testContext.LoadingCondition, HSRLoadCaseEnum.Static, HSRLoadScenarioEnum.Flooding_S);
+        var compLoad = CreateLiquidCompLoad(testContext, CompLoadTypeEnum.Flooded);
         var loadCmd = new GALRETOFEMCommands_LoadConditions(testContext.ShipHullModel.CsisShip);
         InitializeXmlLoadCase(loadCmd);
         AddXmlCompartment(loadCmd, testContext.Compartment, xmin: 0, ymin: -10, zmin: 0, xmax: 20, ymax: 10, zmax: 14);
@@ -342,9 +342,9 @@ public class TestMelvenixLiquidLoadScript
         // last CompartmentLoad.
         Assert.That(loadCmd.XmlCurrentLoadCase.CompartmentLoad.Count, Is.GreaterThan(0));
 
-        var compartmentLoad = loadCmd.XmlCurrentLoadCase.CompartmentLoad.Last;
+        var compartmentLoad = loadCmd.XmlCurrentLoadCase.CompartmentLoad.Last();
         Assert.That(compartmentLoad.LiquidCargoLoad.Count, Is.GreaterThan(0));
 
-        return compartmentLoad.LiquidCargoLoad.Last;
+        return compartmentLoad.LiquidCargoLoad.Last();
     }
 }

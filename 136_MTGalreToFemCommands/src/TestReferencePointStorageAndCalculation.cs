@@ -1,6 +1,6 @@
 #nullable enable
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.GALRETO;
@@ -54,16 +54,16 @@ internal class TestProtectedFunctions : GALRETOFEMCommands_LoadConditions
         HsrReferencePointCalcEnum referencePointCalcEnum = default;
         double xOffest = 0, yOffest = 0, zOffset = 0;
 
-        GetCsisReferencePointSettings(null, ref referencePointCalcEnum, ref xOffest, ref yOffest, ref zOffset);
+        GetCsisReferencePointSettings(null, out referencePointCalcEnum, out xOffest, out yOffest, out zOffset);
         HsrReferencePointCalcEnum expectedReferencePointCalcEnum =
-            HsrReferencePointCalcEnum.G3Optimized;
+            HsrReferencePointCalcEnum.GenieCalc;
         string errMsg;
         bool rightVersion;
         // The default expected depends on the installed GeniE version: G3Optimized from 8.11 up,
         // Default otherwise. So the result differs from one machine to another.
         if (!FEMCommands_RunPrograms.IsCorrectMinimumVersionInstalled("GeniE", "8.11", out errMsg, out rightVersion))
         {
-            expectedReferencePointCalcEnum = HsrReferencePointCalcEnum.Default;
+            expectedReferencePointCalcEnum = HsrReferencePointCalcEnum.NhDefault;
         }
         Assert.AreEqual(expectedReferencePointCalcEnum, referencePointCalcEnum);
         Assert.AreEqual(0, xOffest, 1e-3);
@@ -74,14 +74,14 @@ internal class TestProtectedFunctions : GALRETOFEMCommands_LoadConditions
         csisCompLoadAttr = _csisShip.CompAndLoads.DataSet.CCompLoadAttrTable.NewCCompLoadAttr();
         // A new attribute with no stored reference-point string must give the same defaults as
         // null.
-        GetCsisReferencePointSettings(csisCompLoadAttr, ref referencePointCalcEnum, ref xOffest, ref yOffest, ref zOffset);
+        GetCsisReferencePointSettings(csisCompLoadAttr, out referencePointCalcEnum, out xOffest, out yOffest, out zOffset);
 
         Assert.AreEqual(expectedReferencePointCalcEnum, referencePointCalcEnum);
         Assert.AreEqual(0, xOffest, 1e-3);
         Assert.AreEqual(0, yOffest, 1e-3);
         Assert.AreEqual(0, zOffset, 1e-3);
 
-        referencePointCalcEnum = HsrReferencePointCalcEnum.Custom;
+        referencePointCalcEnum = HsrReferencePointCalcEnum.Specified;
         xOffest = 1.1;
         yOffest = 2.2;
         zOffset = 3.3;
@@ -89,8 +89,8 @@ internal class TestProtectedFunctions : GALRETOFEMCommands_LoadConditions
         // string and must read back to within 1e-3.
         string storedString = HsrReferencePointCalculation.ReferencePointInputToStorageString(referencePointCalcEnum, xOffest, yOffest, zOffset);
         csisCompLoadAttr.mReferencePointLoadTop = storedString;
-        GetCsisReferencePointSettings(csisCompLoadAttr, ref referencePointCalcEnum, ref xOffest, ref yOffest, ref zOffset);
-        Assert.AreEqual(HsrReferencePointCalcEnum.Custom, referencePointCalcEnum);
+        GetCsisReferencePointSettings(csisCompLoadAttr, out referencePointCalcEnum, out xOffest, out yOffest, out zOffset);
+        Assert.AreEqual(HsrReferencePointCalcEnum.Specified, referencePointCalcEnum);
         Assert.AreEqual(1.1, xOffest, 1e-3);
         Assert.AreEqual(2.2, yOffest, 1e-3);
         Assert.AreEqual(3.3, zOffset, 1e-3);

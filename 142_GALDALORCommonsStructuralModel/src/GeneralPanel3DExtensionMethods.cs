@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 
 using OBBEBEX.One.Geometry;
+using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Commons.SurfaceConcepts.Virtual;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Helpers.Geometric;
-using GALDALOR.Commons.SurfaceGeometry.Helpers.PointStorageStructure;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 

@@ -22,10 +22,10 @@ namespace GALDALOR.Commons.StructuralModel
       if (segment2D == null)
         return;
 
-      ProjectionPlane = EnumProjection.Intersection2D;
+      ProjectionPlane = EnumProjection.Plane;
       // A single default projection point is added.
       ProjectionPoints.Add(new CurvePoint());
-      CurvePlane = EnumProjection.UV;
+      CurvePlane = EnumProjection.Plane;
       // Points keep segment order; sorting would change the intersection's shape.
       DoSortCurvePoints = false;
 
@@ -56,8 +56,8 @@ namespace GALDALOR.Commons.StructuralModel
       // lines, not splines.
       if (segment2D.IsStraight() && CurvePoints.Count == 2)
       {
-        CurvePoints[0].AngleOutCode = EnumAngleCode.Straight;
-        CurvePoints[CurvePoints.Count - 1].AngleInCode = EnumAngleCode.Straight;
+        CurvePoints[0].AngleOutCode = EnumAngleCode.Free;
+        CurvePoints[CurvePoints.Count - 1].AngleInCode = EnumAngleCode.Free;
       }
 
       CreateCurveSegments();

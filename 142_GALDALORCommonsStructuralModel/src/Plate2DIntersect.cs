@@ -205,15 +205,15 @@ namespace GALDALOR.Commons.StructuralModel
 	        ISegment2D tempSegment = null;
 	        foreach (var segment in Segments)
 	        {
-		        if (MaterialSide == EnumMaterialSides2D.Positive)
+		        if (MaterialSide == EnumMaterialSides2D.Centre)
 		        {
 			        tempSegment = segment;
 		        }
-		        else if (MaterialSide == EnumMaterialSides2D.Left)
+		        else if (MaterialSide == EnumMaterialSides2D.MouldedLeft)
 		        {
 			        tempSegment = segment.CreateParallelSegment(false, Plate.T.ValueInMeter / 2);
 		        }
-		        else if (MaterialSide == EnumMaterialSides2D.Right)
+		        else if (MaterialSide == EnumMaterialSides2D.MouldedRight)
 		        {
 			        tempSegment = segment.CreateParallelSegment(true, Plate.T.ValueInMeter / 2);
 		        }
@@ -294,7 +294,7 @@ namespace GALDALOR.Commons.StructuralModel
                 var subEnd = (i == index2) ? ptEnd : subSeg.GetEndPoint();
 
                 // Actual trim will occur here
-                subSeg.Trim(subStart, subEnd, ref subSegment);
+                subSeg.Trim(subStart, subEnd, out subSegment);
                 ActualSegments.Add(subSegment);
             }
         }

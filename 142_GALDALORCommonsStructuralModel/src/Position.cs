@@ -270,10 +270,10 @@ namespace GALDALOR.Commons.StructuralModel
             // it relies on DistanceReference having been copied above. The distance is passed
             // through the transform only when the reflection plane is normal to the axis the
             // distance is measured along.
-            if (transInfo != null && transInfo.Modification == EnumTransformationType.Reflect &&
+            if (transInfo != null && transInfo.Modification == EnumTransformationType.Reflection &&
                 IsReflectionMatchingPositionCoordinate(transInfo))
             {
-                DistanceValue.CopyFrom(otherPosition.DistanceValue, transInfo.Axis.ToEnumCoordinate(), transInfo);
+                DistanceValue.CopyFrom(otherPosition.DistanceValue, transInfo.Axis.ToEnumCoordinate(), transInfo, null);
             }
             else
             {
@@ -286,14 +286,14 @@ namespace GALDALOR.Commons.StructuralModel
             {
                 StartCoordinateReference = new LengthParameter();
                 StartCoordinateReference.CopyFrom(otherPosition.StartCoordinateReference,
-                    otherPosition.StructureReference.PositionAxis, transInfo);
+                    otherPosition.StructureReference.PositionAxis, transInfo, null);
             }
 
             if (otherPosition.StructureReference.PositionCoordinate != null)
             {
                 StructureReference.PositionCoordinate = new LengthParameter();
                 StructureReference.PositionCoordinate.CopyFrom(otherPosition.StructureReference.PositionCoordinate,
-                    otherPosition.StructureReference.PositionAxis, transInfo);
+                    otherPosition.StructureReference.PositionAxis, transInfo, null);
             }
 
             // A fresh point is created only when the source has one. An existing Point3D on this
@@ -301,7 +301,7 @@ namespace GALDALOR.Commons.StructuralModel
             if (otherPosition.IsDefinedAsCurvePoint)
             {
                 Point3D = new PointConcept();
-                Point3D.CopyFrom(otherPosition.Point3D, transInfo);
+                Point3D.CopyFrom(otherPosition.Point3D, transInfo, null);
             }
         }
 
@@ -332,13 +332,13 @@ namespace GALDALOR.Commons.StructuralModel
         /// </summary>
         private bool IsReflectionMatchingPositionCoordinate(TransformationInfo transInfo)
         {
-            if (transInfo.Modification == EnumTransformationType.Reflect)
-                if (transInfo.Axis == EnumIntersectPlane.YZ && DistanceReference.Value == EnumDistRef.GLOBALY ||
-                    transInfo.Axis == EnumIntersectPlane.XZ && DistanceReference.Value == EnumDistRef.GLOBALX ||
-                    transInfo.Axis == EnumIntersectPlane.XY && DistanceReference.Value == EnumDistRef.GLOBALZ ||
-                    transInfo.Axis == EnumIntersectPlane.YZ && DistanceReference.Value == EnumDistRef.LOCALY ||
-                    transInfo.Axis == EnumIntersectPlane.XZ && DistanceReference.Value == EnumDistRef.LOCALX ||
-                    transInfo.Axis == EnumIntersectPlane.XY && DistanceReference.Value == EnumDistRef.LOCALZ)
+            if (transInfo.Modification == EnumTransformationType.Reflection)
+                if (transInfo.Axis == EnumIntersectPlane.Y && DistanceReference.Value == EnumDistRef.GLOBALY ||
+                    transInfo.Axis == EnumIntersectPlane.X && DistanceReference.Value == EnumDistRef.GLOBALX ||
+                    transInfo.Axis == EnumIntersectPlane.Z && DistanceReference.Value == EnumDistRef.GLOBALZ ||
+                    transInfo.Axis == EnumIntersectPlane.Y && DistanceReference.Value == EnumDistRef.LOCALY ||
+                    transInfo.Axis == EnumIntersectPlane.X && DistanceReference.Value == EnumDistRef.LOCALX ||
+                    transInfo.Axis == EnumIntersectPlane.Z && DistanceReference.Value == EnumDistRef.LOCALZ)
                 {
                     return true;
                 }

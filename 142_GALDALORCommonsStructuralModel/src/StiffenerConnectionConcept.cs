@@ -17,7 +17,6 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Commons.SurfaceGeometry.CurveGeometry;
 using QuantityTypes;
 
 namespace GALDALOR.Commons.StructuralModel
@@ -130,7 +129,7 @@ namespace GALDALOR.Commons.StructuralModel
                     var masterStiff = WebStiffener.Value;
                     if (masterStiff != null)
                     {
-                        if (CurrentStiffenerAttachment() == StiffenerAttachmentTypes.WebStiffener)
+                        if (CurrentStiffenerAttachment() == StiffenerAttachmentTypes.WebStiff)
                         {
                             // Straight-line distance between the path ends, used below only to
                             // decide which half of the stiffener the connection sits in.
@@ -170,7 +169,7 @@ namespace GALDALOR.Commons.StructuralModel
                                         // Projects the position onto the master's path within the
                                         // search radius; dist2 receives the curve parameter and is
                                         // not used.
-                                        var pt = masterStiff.Path.GetCurve().NearestPointOnCurve(LogicalPosition, dist, ref dist2);
+                                        var pt = masterStiff.Path.GetCurve().NearestPointOnCurve(LogicalPosition, dist, out dist2);
                                         CreateMasterConnection(masterStiff, pt);
                                     }
                                 }
@@ -592,14 +591,14 @@ namespace GALDALOR.Commons.StructuralModel
             if (br != null)
             {
                 var att = CurrentStiffenerAttachment();
-                if (att == StiffenerAttachmentTypes.WebStiffener)
+                if (att == StiffenerAttachmentTypes.WebStiff)
                 {
                     // Validity depends on the current attachment: web stiffener, tripping bracket,
                     // or terminated end, checked in that order.
                     var yes = br.IsValidForWebStiffToe;
                     return yes; // both profile or flat
                 }
-                if (att == StiffenerAttachmentTypes.TrippingBracket)
+                if (att == StiffenerAttachmentTypes.TripBracket)
                 {
                     var yes = br.IsValidForTrippingBracketToe;
                     return yes;
@@ -623,13 +622,13 @@ namespace GALDALOR.Commons.StructuralModel
             }
 
             var type = CurrentStiffenerAttachment();
-            if (WebStiffener.HasValue && type == StiffenerAttachmentTypes.WebStiffener)
+            if (WebStiffener.HasValue && type == StiffenerAttachmentTypes.WebStiff)
             {
                 // Profile name of the web stiffener's first profile entry; null if it has none.
                 return WebStiffener.Value.ProfilePropertyEntries.FirstOrDefault()?.Properties.ProfileName;
             }
 
-            if (type == StiffenerAttachmentTypes.TrippingBracket)
+            if (type == StiffenerAttachmentTypes.TripBracket)
             {
                 return DefaultTrippingBracket()?.mName;
             }
@@ -656,7 +655,7 @@ namespace GALDALOR.Commons.StructuralModel
             }
 
             var type = CurrentStiffenerAttachment();
-            if (type == StiffenerAttachmentTypes.WebStiffener)
+            if (type == StiffenerAttachmentTypes.WebStiff)
             {
                 if (WebStiffener.HasValue)
                 {
@@ -700,7 +699,7 @@ namespace GALDALOR.Commons.StructuralModel
         }
         public BracketTemplate CurrentTrippingBracket()
         {
-            if (CurrentStiffenerAttachment() == StiffenerAttachmentTypes.TrippingBracket)
+            if (CurrentStiffenerAttachment() == StiffenerAttachmentTypes.TripBracket)
             {
                 // For tripping brackets the profile override holds the bracket table id as text.
                 var user = User_WSTBProfile; // Id for table
@@ -716,7 +715,7 @@ namespace GALDALOR.Commons.StructuralModel
                         var shipData = ShipData.CurrentInstance();
                         if (shipData != null)
                         {
-                            var tmp = shipData.BracketTemplates.BracketList.FirstOrDefault(p => p.mId == id && p.mAttachmentType == StiffenerAttachmentTypes.TrippingBracket);
+                            var tmp = shipData.BracketTemplates.BracketList.FirstOrDefault(p => p.mId == id && p.mAttachmentType == StiffenerAttachmentTypes.TripBracket);
                             return tmp;
                         }
                     }
@@ -731,7 +730,7 @@ namespace GALDALOR.Commons.StructuralModel
         public StiffConConstructionTypes CurrentConstructionType()
         {
             // A construction type override is honoured only for web stiffener attachments.
-            if (CurrentStiffenerAttachment() == StiffenerAttachmentTypes.WebStiffener && Enum.TryParse<StiffConConstructionTypes>(GetUserOverride(Overrideables.ConstructionType), out var constructionType))
+            if (CurrentStiffenerAttachment() == StiffenerAttachmentTypes.WebStiff && Enum.TryParse<StiffConConstructionTypes>(GetUserOverride(Overrideables.ConstructionType), out var constructionType))
             {
                 return constructionType;
             }
@@ -1064,12 +1063,12 @@ namespace GALDALOR.Commons.StructuralModel
 
         public PrimarySlotTypes DefaultSlotType()
         {
-            return PrimarySlotTypes.Butt;
+            return PrimarySlotTypes.None;
         }
 
         public StiffConConstructionTypes DefaultConstructionType()
         {
-            return StiffConConstructionTypes.Default;
+            return StiffConConstructionTypes.SingleSkin;
         }
 
         public StiffenerAttachmentTypes DefaultStiffenerAttachment()
@@ -1080,7 +1079,7 @@ namespace GALDALOR.Commons.StructuralModel
             {
                 return StiffenerAttachmentTypes.None;
             }
-            return StiffenerAttachmentTypes.WebStiffener;
+            return StiffenerAttachmentTypes.WebStiff;
         }
 
         public StiffenerAttachmentOrientatations DefaultStiffenerAttachmentOrientation()
@@ -1097,14 +1096,14 @@ namespace GALDALOR.Commons.StructuralModel
                     // this stiffener's direction; terminated connections are always left hand.
                     if (Vector3D.AngleBetween(v2, v1) > 90)
                     {
-                        return StiffenerAttachmentOrientatations.LeftHand;
+                        return StiffenerAttachmentOrientatations.Head;
                     }
 
-                    return StiffenerAttachmentOrientatations.RightHand;
+                    return StiffenerAttachmentOrientatations.Tail;
                 }
             }
 
-            return StiffenerAttachmentOrientatations.LeftHand;
+            return StiffenerAttachmentOrientatations.Head;
         }
 
         public BracketTemplate DefaultTrippingBracket()
@@ -1132,15 +1131,15 @@ namespace GALDALOR.Commons.StructuralModel
             }
 
             var att = CurrentStiffenerAttachment();
-            if (att == StiffenerAttachmentTypes.WebStiffener)
+            if (att == StiffenerAttachmentTypes.WebStiff)
             {
                 // Default toe bracket is the first toe bracket of the matching attachment type;
                 // other attachments get none.
-                return shipData.BracketTemplates.BracketList.FirstOrDefault(p => p.mAttachmentType == StiffenerAttachmentTypes.WebStiffener && p.mBracketType == BracketTypes.Brk_TOE);
+                return shipData.BracketTemplates.BracketList.FirstOrDefault(p => p.mAttachmentType == StiffenerAttachmentTypes.WebStiff && p.mBracketType == BracketTypes.StraightSH);
             }
-            if (att == StiffenerAttachmentTypes.TrippingBracket)
+            if (att == StiffenerAttachmentTypes.TripBracket)
             {
-                return shipData.BracketTemplates.BracketList.FirstOrDefault(p => p.mAttachmentType == StiffenerAttachmentTypes.TrippingBracket && p.mBracketType == BracketTypes.Brk_TOE);
+                return shipData.BracketTemplates.BracketList.FirstOrDefault(p => p.mAttachmentType == StiffenerAttachmentTypes.TripBracket && p.mBracketType == BracketTypes.StraightSH);
             }
             return null;
         }
@@ -1219,17 +1218,17 @@ namespace GALDALOR.Commons.StructuralModel
                     {
                         if (split[0].Contains("noweb"))
                         {
-                            iscriteria = CurrentStiffenerAttachment() != StiffenerAttachmentTypes.WebStiffener;
+                            iscriteria = CurrentStiffenerAttachment() != StiffenerAttachmentTypes.WebStiff;
                         }
                         else if (split[0].Contains("webstif"))
                         {
-                            iscriteria = CurrentStiffenerAttachment() == StiffenerAttachmentTypes.WebStiffener;
+                            iscriteria = CurrentStiffenerAttachment() == StiffenerAttachmentTypes.WebStiff;
                         }
                         else
                         {
                             // Unknown words leave the result as it was and show a message to the
                             // user.
-                            LogService.InfoMessage("Stiffener connection", "Unknown keyword: '" + split[0] + "'.", showToUser: true);
+                            LogService.InfoMessage("Stiffener connection", "Unknown keyword: '" + split[0] + "'.", doWriteConsole: true);
                         }
                     }
                 }
@@ -1937,35 +1936,35 @@ namespace GALDALOR.Commons.StructuralModel
 
                 var slotType = CurrentSlotType();
 
-                if (slotType == SlotTypes.Angular)
+                if (slotType == SlotTypes.ID1)
                 {
                     q = d1 + "," + d2;
                 }
-                else if (slotType == SlotTypes.Angular_Lug)
+                else if (slotType == SlotTypes.ID2)
                 {
                     q = d1 + "," + d2;
                 }
-                else if (slotType == SlotTypes.Lug)
+                else if (slotType == SlotTypes.ID3)
                 {
                     q = d1 + "," + d2 + "," + d3 + "," + d4;
                 }
-                else if (slotType == SlotTypes.Lug_Lug)
+                else if (slotType == SlotTypes.ID4)
                 {
                     q = d1 + "," + d2 + "," + d3 + "," + d4 + "," + d5;
                 }
-                else if (slotType == SlotTypes.Round)
+                else if (slotType == SlotTypes.ID5)
                 {
                     q = d1 + "," + d2;
                 }
-                else if (slotType == SlotTypes.Round_Lug)
+                else if (slotType == SlotTypes.ID6)
                 {
                     q = d1 + "," + d2 + "," + d3;
                 }
-                else if (slotType == SlotTypes.Square)
+                else if (slotType == SlotTypes.ID7)
                 {
                     q = d1 + "," + d2;
                 }
-                else if (slotType == SlotTypes.Square_Lug)
+                else if (slotType == SlotTypes.ID8)
                 {
                     q = d1 + "," + d2;
                 }
@@ -1976,17 +1975,17 @@ namespace GALDALOR.Commons.StructuralModel
         bool IsLug()
         {
             var slotType = CurrentSlotType();
-            if (slotType == SlotTypes.Angular ||
-                slotType == SlotTypes.Angular_Lug ||
-                slotType == SlotTypes.Square ||
-                slotType == SlotTypes.Square_Lug)
+            if (slotType == SlotTypes.ID1 ||
+                slotType == SlotTypes.ID2 ||
+                slotType == SlotTypes.ID7 ||
+                slotType == SlotTypes.ID8)
             {
                 return false;
             }
-            if (slotType == SlotTypes.Lug ||
-                slotType == SlotTypes.Lug_Lug ||
-                slotType == SlotTypes.Round ||
-                slotType == SlotTypes.Round_Lug)
+            if (slotType == SlotTypes.ID3 ||
+                slotType == SlotTypes.ID4 ||
+                slotType == SlotTypes.ID5 ||
+                slotType == SlotTypes.ID6)
             {
                 return true;
             }
@@ -2095,12 +2094,12 @@ namespace GALDALOR.Commons.StructuralModel
                     sb.Add("Plate: " + q);
                 }
 
-                if (attType == StiffenerAttachmentTypes.TrippingBracket)
+                if (attType == StiffenerAttachmentTypes.TripBracket)
                 {
                     sb.Add("Attachment: Tripping bracket");
                     attachmentFound = true;
                 }
-                else if (attType == StiffenerAttachmentTypes.WebStiffener)
+                else if (attType == StiffenerAttachmentTypes.WebStiff)
                 {
                     sb.Add("Attachment: Web stiffener");
                     attachmentFound = true;

@@ -8,12 +8,9 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Interfaces.IMO;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
-using GALDALOR.Commons.Plugin.Interfaces.Tables;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Model.BuiltIn;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.StructuralModel.Analyses;
 using GALDALOR.Commons.StructuralModel.Helpers;
@@ -80,7 +77,7 @@ namespace GALDALOR.Commons.StructuralModel
             panel.Name = name;
             // The index passed is Panels.Count - 1, which assumes CreateChild has already appended
             // the new panel through AddChild.
-            GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, (System.Collections.IList)Panels, panel, Panels.Count - 1, name, string.Empty));
+            GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, (IUndoableList)Panels, panel, Panels.Count - 1, name, string.Empty));
             return panel;
         }
 
@@ -88,7 +85,7 @@ namespace GALDALOR.Commons.StructuralModel
         {
             var panel = CreateChild<Panel>(name, "Geometry");
             panel.Name = name;
-            GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, (System.Collections.IList)Panels, panel, Panels.Count - 1, name, string.Empty));
+            GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, (IUndoableList)Panels, panel, Panels.Count - 1, name, string.Empty));
             return panel;
         }
 
@@ -108,7 +105,7 @@ namespace GALDALOR.Commons.StructuralModel
         {
             var pillar = CreateChild<Pillar>(name, "Geometry");
             pillar.Name = name;
-            GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, (System.Collections.IList)Pillars, pillar, Pillars.Count - 1, name, string.Empty));
+            GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, (IUndoableList)Pillars, pillar, Pillars.Count - 1, name, string.Empty));
             return pillar;
         }
 
@@ -318,7 +315,7 @@ namespace GALDALOR.Commons.StructuralModel
                         {
                             if (node.GetSnapObjectU() is ScantlingsObjectBase snapObject)
                             {
-                                var otherPanel = snapObject.GetAncestor<Panel>(includeSelf: false);
+                                var otherPanel = snapObject.GetAncestor<Panel>(includeSource: false);
                                 // Only snaps to a different panel that also failed to sort are
                                 // reported, since those may be part of a cycle.
                                 if (otherPanel != panel && objectsFailedToSort.Contains(otherPanel))
@@ -328,7 +325,7 @@ namespace GALDALOR.Commons.StructuralModel
                             }
                             if (node.GetSnapObjectV() is ScantlingsObjectBase sc)
                             {
-                                var otherPanel = sc.GetAncestor<Panel>(includeSelf: false);
+                                var otherPanel = sc.GetAncestor<Panel>(includeSource: false);
                                 if (otherPanel != panel && objectsFailedToSort.Contains(otherPanel))
                                 {
                                     badReferences.Add(new Tuple<IScantlingsObjectWithPathDefinition, Panel, ScantlingsObjectBase, Panel>(obj, panel, sc, otherPanel));

@@ -398,10 +398,10 @@ namespace GALDALOR.Commons.StructuralModel
             List<Panel> failedPanels = new List<Panel>();
             foreach (StructuralObject structu in StructuralObjects)
             {
-                structu.OnDeserialized();
+                ((IRelationalObject)structu).OnDeserialized();
                 foreach (Panel panel in structu.Panels)
                 {
-                    panel.OnDeserialized();
+                    ((IRelationalObject)panel).OnDeserialized();
                     if (panel.RefSurfaces.Any(rs => rs.Surface == null))
                     {
                         failedPanels.Add(panel);
@@ -416,7 +416,7 @@ namespace GALDALOR.Commons.StructuralModel
 
                 foreach (Pillar pillar in structu.Pillars)
                 {
-                    pillar.OnDeserialized();
+                    ((IRelationalObject)pillar).OnDeserialized();
                 }
             }
 
@@ -1092,7 +1092,7 @@ namespace GALDALOR.Commons.StructuralModel
             {
                 if (surface.CanAddScantlings())
                 {
-                    Panel panel = surface.IsCombined(out var subSurfaces)
+                    Panel panel = surface.IsCombined(out List<SurfaceConceptBase> subSurfaces)
                         ? CreateJoinedPanel(surface, subSurfaces)
                         : surface.CreateScantlingsPanel();
 
@@ -1442,7 +1442,7 @@ namespace GALDALOR.Commons.StructuralModel
                     LastModified = DateTime.Now;
                 }
 
-                PublishMessageAfterDeleting(null, ChangeIncidents.ModelUpdated);
+                PublishMessageAfterDeleting(null, ChangeIncidents.GlobalModelModified);
             }
         }
 
@@ -1456,7 +1456,7 @@ namespace GALDALOR.Commons.StructuralModel
             // categories.
             if (this is ICrossSectionPart)
             {
-                eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Update, CrossSectionChangeMode.Objects, this as ICrossSectionPart, null, deletedItems));
+                eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Changed, CrossSectionChangeMode.Structure, this as ICrossSectionPart, null, deletedItems));
             }
             else
             {
@@ -1468,7 +1468,7 @@ namespace GALDALOR.Commons.StructuralModel
 
                 // A value of 0 means the caller gave no flags, so the default is updated plus
                 // delete/remove.
-                if (changeInfo == 0) changeInfo = ChangeIncidents.ModelUpdated | ChangeIncidents.DeleteRemoveUpdate;
+                if (changeInfo == 0) changeInfo = ChangeIncidents.GlobalModelModified | ChangeIncidents.Other;
                 eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Changed, workspace, null,
                      deletedItems) { ChangeInfo = changeInfo });
                 LogService.ClearMessageCategory(@"Export");
@@ -1799,7 +1799,7 @@ namespace GALDALOR.Commons.StructuralModel
                         if (referencePanel.HasValue)
                         {
                             referencePanel= pTransformed.ReferencePanel.Panel;
-                            referencePanel.Value.SetSymmetryOnDescendants(EnumSymmetry.None);
+                            referencePanel.Value.SetSymmetryOnDescendants(EnumSymmetry.N);
                         }
                     }
                 }
@@ -2085,8 +2085,8 @@ namespace GALDALOR.Commons.StructuralModel
             // takes the original name with " S" appended.
             TransformationInfo transformationInfo = new TransformationInfo()
             {
-                Axis = EnumIntersectPlane.YPlane,
-                Modification = EnumTransformationType.Mirror,
+                Axis = EnumIntersectPlane.Y,
+                Modification = EnumTransformationType.Reflection,
                 TransformationValue = 0.0
             };
 
@@ -2102,8 +2102,8 @@ namespace GALDALOR.Commons.StructuralModel
 
             TransformationInfo transformationInfo = new TransformationInfo()
             {
-                Axis = EnumIntersectPlane.YPlane,
-                Modification = EnumTransformationType.Mirror,
+                Axis = EnumIntersectPlane.Y,
+                Modification = EnumTransformationType.Reflection,
                 TransformationValue = 0.0
             };
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
+using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;

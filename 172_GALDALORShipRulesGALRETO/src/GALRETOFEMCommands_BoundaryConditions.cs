@@ -7,11 +7,6 @@ namespace GALDALOR.ShipRules.GALRETO
     using GALDALOR.ShipRules.Common;
     using GALDALOR.Nauticus.Hull.CsisModel;
     using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-    using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-    using GALDALOR.Nauticus.Hull.CrossSectionComponent.Enums;
-    using GALDALOR.Nauticus.Hull.HullModel;
-    using GALDALOR.Nauticus.Hull.HullModel.Enums;
-    using GALDALOR.Nauticus.Hull.Basis.Core;
     using System.IO;
 
     //--------------------------------------------------------------------
@@ -140,7 +135,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
             // In the midship region the fourth code is set on the aft independent point; in every
             // other region it is set on the forward independent point instead.
-            if (cargoRegion == CargoRegionEnum.Midship_Section)
+            if (cargoRegion == CargoRegionEnum.MidshipCargoArea)
             {
                 bcIndependentPointAft[0] = 0;
                 bcIndependentPointAft[1] = 1;
@@ -311,7 +306,7 @@ public bool GetFEModelExtent(ref double xAft, ref double xFwd)
         string strZFwd = "";
 
         // The rest
-        CargoRegionEnum cargoRegion = CargoRegionEnum.Midship_Section;
+        CargoRegionEnum cargoRegion = CargoRegionEnum.MidshipCargoArea;
         double neutralAxisY = 0.0;
         double neutralAxisZ = 0.0;
         int[] bcIndependentAft = new int[6];
@@ -410,7 +405,7 @@ public override void CreateCutresInputFile(string cutresFileName,
     string strZFwd = "";
 
     // The rest
-    CargoRegionEnum cargoRegion = CargoRegionEnum.Midship_Section;
+    CargoRegionEnum cargoRegion = CargoRegionEnum.MidshipCargoArea;
     double neutralAxisY = 0.0;
     double neutralAxisZ = 0.0;
     int[] bcIndependentAft = new int[6];

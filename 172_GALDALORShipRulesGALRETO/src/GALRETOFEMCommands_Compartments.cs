@@ -1,7 +1,7 @@
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
@@ -111,22 +111,22 @@ namespace GALDALOR.ShipRules.GALRETO
             if (IsDryCargoShip) // Dry-cargo ship
             {
                 // Retrieve the cargo holds
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_CARGO_HOLD);
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.DryBulkCargoHold);
             }
             else if (IsContainerCarrier) // Container carrier
             {
                 // Retrieve the container holds
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_CONTAINER_HOLD);
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CellularContainerHold);
             }
             else if (IsTanker) // Tanker
             {
                 // Retrieve the cargo tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_TRUE); // Cargo tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_CRUDE); // Cargo tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_CRUDE_MUD); // Cargo tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_TRUE_SLOP); // Cargo tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_CRUD_SLOP); // Cargo tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_CRUD_MUD_SLOP); // Cargo tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.OilCargoTank); // Cargo tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CrudeOilTank); // Cargo tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CrudeOilTank); // Cargo tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.COMPTYPE_SLOPTK); // Cargo tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.COMPTYPE_SLOPTK); // Cargo tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.COMPTYPE_SLOPTK); // Cargo tanks
 
                 // Retrieve the ullage tanks
                 GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_ULLAGE); // Ullage tanks
@@ -134,7 +134,7 @@ namespace GALDALOR.ShipRules.GALRETO
             else // All other cases
             {
                 // Retrieve the ballast tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_DB_BALLAST); // Ballast tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.BallastWaterTank); // Ballast tanks
             }
 
             // Retrieve the compartment ond
@@ -195,7 +195,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
             // Retrieve the container hold compartments from the CSIS model
             List<CCompartment> containerHoldCompartments = new List<CCompartment>();
-            GetCSISCompartments(containerHoldCompartments, (int)CSRCompartmentTypeEnum.CSR_CONTAINER_HOLD);
+            GetCSISCompartments(containerHoldCompartments, (int)CSRCompartmentTypeEnum.CellularContainerHold);
 
             // Iterate through the compartments
             CCompartment csisCompAft = null;
@@ -259,28 +259,28 @@ namespace GALDALOR.ShipRules.GALRETO
             if (IsDryCargoShip) // Dry-cargo ship
             {
                 // Retrieve the cargo holds
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_CARGO_HOLD);
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.DryBulkCargoHold);
             }
             else if (IsContainerCarrier) // Container carrier
             {
                 // Retrieve the container holds
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_CONTAINER_HOLD);
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CellularContainerHold);
             }
             else if (IsTanker || ShipHM.ApplicableRules.IsOBBEBEX_Offshore) // Tanker
             {
                 // Retrieve the cargo tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_TRUE); // Cargo tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_CRUDE); // Cargo tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_CRUDE_MUD); // Cargo tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_TRUE_SLOP); // Cargo tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_CRUD_SLOP); // Cargo tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_CRUD_MUD_SLOP); // Cargo tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.OilCargoTank); // Cargo tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CrudeOilTank); // Cargo tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CrudeOilTank); // Cargo tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.COMPTYPE_SLOPTK); // Cargo tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.COMPTYPE_SLOPTK); // Cargo tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.COMPTYPE_SLOPTK); // Cargo tanks
                 GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_DRY_GAS); // Dry Gas tank
             }
             else // Other vessels
             {
                 // Retrieve the ballast tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_DB_BALLAST); // Ballast tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.BallastWaterTank); // Ballast tanks
             }
 
             // Falls back to double-bottom and slop oil tanks only when the ship-type search
@@ -288,8 +288,8 @@ namespace GALDALOR.ShipRules.GALRETO
             if (csisCompartments.Count <= 0)
             {
                 // Retrieve the double-bottom tanks and slop oil tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_DOUBLE_BOTTOM); // Double-bottom tanks
-                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.CSR_SLOP_OIL_TANK); // Slop oil tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.DoubleBottom); // Double-bottom tanks
+                GetCSISCompartments(csisCompartments, (int)CSRCompartmentTypeEnum.COMPTYPE_SLOPTK); // Slop oil tanks
             }
 
             // Initialize the number of compartments and the sum of the compartment X
@@ -420,7 +420,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     int compType = GetCSISCompartmentCSRType(csisComp);
 
                     // Check if it is a cargo hold compartment
-                    if (compType == (int)CSRCompartmentTypeEnum.CSR_CARGO_HOLD)
+                    if (compType == (int)CSRCompartmentTypeEnum.DryBulkCargoHold)
                     {
                         // Get the hold no of the compartment
                         int holdNo = GetCSISCompartmentHoldNo(csisComp);
@@ -691,7 +691,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
             // Get all tank top compartments
             List<CCompartment> ballastCompartments = new List<CCompartment> { };
-            GetCSISCompartments(ballastCompartments, (int)CSRCompartmentTypeEnum.CSR_DOUBLE_BOTTOM);
+            GetCSISCompartments(ballastCompartments, (int)CSRCompartmentTypeEnum.DoubleBottom);
 
             // Calculate X limits
             double[] tankXMin = new double[3];
@@ -844,7 +844,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
             // Get all tank top compartments
             List<CCompartment> fuelOilCompartments = new List<CCompartment> { };
-            GetCSISCompartments(fuelOilCompartments, (int)CSRCompartmentTypeEnum.CSR_SLOP_OIL_TANK);
+            GetCSISCompartments(fuelOilCompartments, (int)CSRCompartmentTypeEnum.COMPTYPE_SLOPTK);
 
             // Calculate X limits
             double[] tankXMin = new double[3];
@@ -1286,7 +1286,7 @@ namespace GALDALOR.ShipRules.GALRETO
             int type = GetCSISCompartmentCSRType(csisComp);
 
             //If HMIS tank type is CTg/HC
-            if ((type == (int)CSRCompartmentTypeEnum.CSR_CARGO_HOLD) || (type == (int)CSRCompartmentTypeEnum.CSR_CONTAINER_HOLD))
+            if ((type == (int)CSRCompartmentTypeEnum.DryBulkCargoHold) || (type == (int)CSRCompartmentTypeEnum.CellularContainerHold))
             {
                 // Default filling height.
                 filHeight = Math.Max(filHeight, GetCSISCompartmentTopOfHatch(csisComp));
@@ -1334,19 +1334,19 @@ namespace GALDALOR.ShipRules.GALRETO
 
                 // First get non-fueled tank transverse bulheads
                 List<CCompartment> transBhdCompartments = new List<CCompartment>();
-                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_TRUE);
-                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_CRUDE);
-                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_CRUD_MUD_SLOP);
-                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_CRUDE_MUD);
-                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_TRUE_SLOP);
-                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_CRUD_SLOP);
-                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.CSR_CONTAINER_HOLD);
-                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.CSR_CARGO_HOLD);
-                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.CSR_DB_BALLAST);
+                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.OilCargoTank);
+                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.CrudeOilTank);
+                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.COMPTYPE_SLOPTK);
+                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.CrudeOilTank);
+                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.COMPTYPE_SLOPTK);
+                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.COMPTYPE_SLOPTK);
+                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.CellularContainerHold);
+                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.DryBulkCargoHold);
+                GetCSISCompartments(transBhdCompartments, (int)CSRCompartmentTypeEnum.BallastWaterTank);
 
                 // Get double-bottom tanks transverse bulkheads
                 List<CCompartment> transBhdCompartments2 = new List<CCompartment>();
-                GetCSISCompartments(transBhdCompartments2, (int)CSRCompartmentTypeEnum.CSR_DOUBLE_BOTTOM);
+                GetCSISCompartments(transBhdCompartments2, (int)CSRCompartmentTypeEnum.DoubleBottom);
 
                 // Then get general transverse bulkheads positions
                 List<double> bhdPositions = new List<double>();
@@ -1470,7 +1470,7 @@ namespace GALDALOR.ShipRules.GALRETO
         public override CargoRegionEnum GetCargoRegion(int holdNo)
         {
             // Initialize the result to mid cargo region
-            CargoRegionEnum cargoRegion = CargoRegionEnum.MidCargoRegion;
+            CargoRegionEnum cargoRegion = CargoRegionEnum.MidshipCargoArea;
 
             // Get the relevant compartments
             List<CCompartment> csisHoldCompartments = new List<CCompartment>();
@@ -1479,16 +1479,16 @@ namespace GALDALOR.ShipRules.GALRETO
             if (IsTanker)
             {
                 // Retrieve the cargp tanks
-                GetCSISCompartments(csisHoldCompartments, (int)CSRCompartmentTypeEnum.CSR_OIL_TYPE_ACCEPTED_TRUE); // Cargo tanks
+                GetCSISCompartments(csisHoldCompartments, (int)CSRCompartmentTypeEnum.OilCargoTank); // Cargo tanks
             }
             else if (IsContainerCarrier)
             {
-                GetCSISCompartments(csisHoldCompartments, (int)CSRCompartmentTypeEnum.CSR_CONTAINER_HOLD);
+                GetCSISCompartments(csisHoldCompartments, (int)CSRCompartmentTypeEnum.CellularContainerHold);
             }
             else // Other ship types
             {
                 // Retrieve the cargo holds
-                GetCSISCompartments(csisHoldCompartments, (int)CSRCompartmentTypeEnum.CSR_CARGO_HOLD);
+                GetCSISCompartments(csisHoldCompartments, (int)CSRCompartmentTypeEnum.DryBulkCargoHold);
             }
 
             if (csisHoldCompartments.Count > 0)
@@ -1526,7 +1526,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
                     if (cogPt.x >= aftBoundary && cogPt.x <= foreBoundary)
                     {
-                        cargoRegion = CargoRegionEnum.MidCargoRegion;
+                        cargoRegion = CargoRegionEnum.MidshipCargoArea;
                     }
                     else if (cogPt.x < aftBoundary)
                     {
@@ -1541,7 +1541,7 @@ namespace GALDALOR.ShipRules.GALRETO
                         {
                             // With the ore carrier notation, holds outside the middle span that
                             // are not end holds still count as mid region.
-                            cargoRegion = ClassNotationOreCarrier ? CargoRegionEnum.MidCargoRegion : CargoRegionEnum.AftCargoRegion;
+                            cargoRegion = ClassNotationOreCarrier ? CargoRegionEnum.MidshipCargoArea : CargoRegionEnum.AftRegion;
                         }
                     }
                     else if (cogPt.x > foreBoundary)
@@ -1552,7 +1552,7 @@ namespace GALDALOR.ShipRules.GALRETO
                         }
                         else
                         {
-                            cargoRegion = ClassNotationOreCarrier ? CargoRegionEnum.MidCargoRegion : CargoRegionEnum.ForeCargoRegion;
+                            cargoRegion = ClassNotationOreCarrier ? CargoRegionEnum.MidshipCargoArea : CargoRegionEnum.ForwardRegion;
                         }
                     }
                 }
@@ -1603,7 +1603,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 var holdCompartment = containerHoldCompartments[i];
                 if (GetCSISCompartmentHoldNo(holdCompartment) == midHoldNo)
                 {
-                    GetCSISFuelOilCompartmentsInHold(holdCompartment, fuelOilCompartments, ref containerBay);
+                    GetCSISFuelOilCompartmentsInHold(holdCompartment, fuelOilCompartments, out containerBay);
                     if (fuelOilCompartments.Count > 0)
                     {
                         midHoldIndex = i;

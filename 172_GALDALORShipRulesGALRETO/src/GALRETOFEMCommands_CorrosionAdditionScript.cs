@@ -7,7 +7,7 @@ using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.ShipRules.GALRETO;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 using GRAPI;
 
@@ -351,7 +351,7 @@ namespace GALDALOR.ShipRules.GALRETO
         
         private bool HasGrab3XNotation()
         {
-            return MasterCommand.GrabLoadingIBxNotation == GrabLoadingIBxTypes.Types.GrabLoadingIBx;
+            return MasterCommand.GrabLoadingIBxNotation == GrabLoadingIBxTypes.Types.IB3;
         }
 
         /// <summary>

@@ -2,11 +2,11 @@ using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.Common.Clients;
 using GALDALOR.ShipRules.GALRETO;
-using GALDALOR.ShipRules.GALRETO.ParameterClasses;
+using GALDALOR.Obrezo.Hull.CrossSection;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,7 +53,7 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 if (_ruleClient == null)
                 {
-                    IRuleCalculationsClient ruleClient = new RuleCalculationsClientProvider().GetClient(RuleCategories.Prescriptive, ShipHM.ApplicableRules.RuleEdition);
+                    IRuleCalculationsClient ruleClient = new RuleCalculationsClientProvider().GetClient(RuleCategories.GALRETO, ShipHM.ApplicableRules.RuleEdition);
                     _ruleClient = ((OBBEBEXClient)ruleClient).PrescriptiveClient;
                 }
                 return _ruleClient;
@@ -105,7 +105,7 @@ namespace GALDALOR.ShipRules.GALRETO
             dynamic tC1sideCalc = RuleClient.Rules.Get_tC1side;
             tC1sideCalc.compType = compType;
             tC1sideCalc.isLowerPart = isLowerPart;
-            tC1sideCalc.isIB3Notation = (base.GrabLoadingIBxNotation == GrabLoadingIBxTypes.Types.IBx_88);
+            tC1sideCalc.isIB3Notation = (base.GrabLoadingIBxNotation == GrabLoadingIBxTypes.Types.IB3);
             tC1sideCalc.isUpperSurfaceOfDeck = false;
 
             return tC1sideCalc.tC1side;
@@ -123,7 +123,7 @@ namespace GALDALOR.ShipRules.GALRETO
             dynamic tC1sideCalc = RuleClient.Rules.Get_tC1side;
             tC1sideCalc.compType = compType;
             tC1sideCalc.isLowerPart = isLowerPart;
-            tC1sideCalc.isIB3Notation = (base.GrabLoadingIBxNotation == GrabLoadingIBxTypes.Types.IBx_88);
+            tC1sideCalc.isIB3Notation = (base.GrabLoadingIBxNotation == GrabLoadingIBxTypes.Types.IB3);
             tC1sideCalc.isUpperSurfaceOfDeck = isUpperSurfaceOfDeck;
 
             return tC1sideCalc.tC1side;
@@ -183,7 +183,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             // Independent LNG tanks are collected here so they can later point to
                             // the constant stainless addition, if a new enough GeniE is present.
                             CSRCompartmentTypeEnum csrCompType = (CSRCompartmentTypeEnum)GALRETOFEMCommands_Compartments.GetCSISCompartmentCSRType(csisComp);
-                            if (csrCompType == CSRCompartmentTypeEnum.IndependentLiquefiedNaturalGasCargoTank)
+                            if (csrCompType == CSRCompartmentTypeEnum.IndependentLiquefiedGasTank)
                             {
                                 corrAdd_IndependentLngTank_Compartments.Add(compartmentType);
                             }
@@ -214,7 +214,7 @@ namespace GALDALOR.ShipRules.GALRETO
                         GRAPI.CorrosionAdditionType corrAdditionType = corrAdditionsType.CorrosionAddition.Append();
                         corrAdditionType.Name.Value = corrAddType.Name;
 
-                        GRAPI.CorrosionAdditionJSType scriptType = corrAdditionType.CorrosionAdditionJS.Append();
+                        GRAPI.JSPressureFunctionType scriptType = corrAdditionType.CorrosionAdditionJS.Append();
                         // The script source is stored as base64 inside a CDATA section, and
                         // Encoding is set to match so the reader can decode it. The readable
                         // source goes only into an XML comment.
@@ -296,7 +296,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 CCompartment csisComp = compCmd.GetCSISCompartment(compartment);
 
                 // Compartment type.
-                CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Miscellaneous;
+                CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Misc_space;
                 if (csisComp != null)
                 {
                     compType = (CSRCompartmentTypeEnum)GALRETOFEMCommands_Compartments.GetCSISCompartmentCSRType(csisComp);
@@ -402,30 +402,30 @@ namespace GALDALOR.ShipRules.GALRETO
 
                 if ((plateMax.z - plateMin.z) < tol) plateMin.z -= tol;
 
-                int structureType = GALRETOFEMCommands_Plates.GetXMLPlateStructureType(plateNotIncludedInCompartment);
+                int structureType = FEMCommands_Plates.GetXMLPlateStructureType(plateNotIncludedInCompartment);
 
                 // Compartment type.
-                CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Miscellaneous;
+                CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Misc_space;
                 // A plate outside any compartment has no compartment to take its type from. Its
                 // type is derived from the structure type instead: watertight-boundary types and
                 // plates above deck count as Void, and the rest default to Miscellaneous. Dry
                 // cargo ships have a few exceptions.
                 switch (structureType)
                 {
-                    case (int)StructureTypeEnum.WeathertightOrWaterTightBulkhead:
-                    case (int)StructureTypeEnum.WatertightBulkhead: 
+                    case (int)StructureTypeEnum.LONGBHD:
+                    case (int)StructureTypeEnum.TRANSVBHD: 
                     case (int)StructureTypeEnum.BulkheadSlopingAboveDeckForWatertightAccess:
                     case (int)StructureTypeEnum.SlopingPlateAboveDeckForWatertightAccess:
                     case (int)StructureTypeEnum.StepInBulkheadAboveDeckForWatertightAccessFore:
                     case (int)StructureTypeEnum.StepInBulkheadAboveDeckForWatertightAccessAft:
                     case (int)StructureTypeEnum.StepInBulkheadBelowDeckForWatertightAccess:
                     case (int)StructureTypeEnum.WatertightAccessAboveDeck:
-                        compType = CSRCompartmentTypeEnum.Void;
+                        compType = CSRCompartmentTypeEnum.VoidSpace;
                         break;
                     default:
                         if (PlateCmd.IsPlateAboveDeck(plateNotIncludedInCompartment))
                         {
-                            compType = CSRCompartmentTypeEnum.Void;
+                            compType = CSRCompartmentTypeEnum.VoidSpace;
                         }
                         else
                         {
@@ -578,7 +578,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 CCompartment csisComp = compCmd.GetCSISCompartment(compartment);
 
                 // Compartment type.
-                CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Miscellaneous;
+                CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Misc_space;
                 if (csisComp != null)
                 {
                     compType = (CSRCompartmentTypeEnum)GALRETOFEMCommands_Compartments.GetCSISCompartmentCSRType(csisComp);
@@ -671,23 +671,23 @@ namespace GALDALOR.ShipRules.GALRETO
                 int structureType = FEMCommands_Stiffeners.GetXMLStiffenerStructureType(stiffenerNotIncludedInCompartment);
 
                 // Compartment type.
-                CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Miscellaneous;
+                CSRCompartmentTypeEnum compType = CSRCompartmentTypeEnum.Misc_space;
                 switch (structureType)
                 {
-                    case (int)StructureTypeEnum.WeathertightOrWaterTightBulkhead:
-                    case (int)StructureTypeEnum.WatertightBulkhead:
+                    case (int)StructureTypeEnum.LONGBHD:
+                    case (int)StructureTypeEnum.TRANSVBHD:
                     case (int)StructureTypeEnum.BulkheadSlopingAboveDeckForWatertightAccess:
                     case (int)StructureTypeEnum.SlopingPlateAboveDeckForWatertightAccess:
                     case (int)StructureTypeEnum.StepInBulkheadAboveDeckForWatertightAccessFore:
                     case (int)StructureTypeEnum.StepInBulkheadAboveDeckForWatertightAccessAft:
                     case (int)StructureTypeEnum.StepInBulkheadBelowDeckForWatertightAccess:
                     case (int)StructureTypeEnum.WatertightAccessAboveDeck:
-                        compType = CSRCompartmentTypeEnum.Void;
+                        compType = CSRCompartmentTypeEnum.VoidSpace;
                         break;
                     default:
                         if (StiffCmd.IsStiffenerAboveDeck(stiffenerNotIncludedInCompartment))
                         {
-                            compType = CSRCompartmentTypeEnum.Void;
+                            compType = CSRCompartmentTypeEnum.VoidSpace;
                         }                        
                         break;
                 }
@@ -1009,7 +1009,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 case (int)CSRCompartmentTypeEnum.Cargo: // Cargo tank
                     // Cargo holds with the IBx_88 notation use a lower part 3.0 m high above the
                     // compartment bottom. Other cargo holds and the listed tanks use 1.5 m.
-                    if (ShipHM.ApplicableRules.GrabLoadingNotation == GrabLoadingIBxTypes.Types.IBx_88)
+                    if (ShipHM.ApplicableRules.GrabLoadingNotation == GrabLoadingIBxTypes.Types.IB3)
                     {
                         lowerPartLimit = (boundingBoxLowerPart.z + 3.0);
                     }
@@ -1020,8 +1020,8 @@ namespace GALDALOR.ShipRules.GALRETO
                     break;
                 case (int)CSRCompartmentTypeEnum.BallastWaterTank: // Ballast water tank
                 case (int)CSRCompartmentTypeEnum.CrudeOilTank: // Cargo oil tank
-                case (int)CSRCompartmentTypeEnum.ProductOilTank: // Cargo oil tank
-                case (int)CSRCompartmentTypeEnum.HydrocarbonOilTank: // Hydrocarbon oil tank
+                case (int)CSRCompartmentTypeEnum.PRODUCT_OIL_TANK: // Cargo oil tank
+                case (int)CSRCompartmentTypeEnum.OilCargoTank: // Hydrocarbon oil tank
                     lowerPartLimit = (boundingBoxLowerPart.z + 1.5);
                     break;
                 default:
@@ -1051,7 +1051,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
             int csrType = GALRETOFEMCommands_Compartments.GetCSISCompartmentCSRType(csisComp);
             if (csrType == (int)CSRCompartmentTypeEnum.CargoOilTank ||
-                csrType == (int)CSRCompartmentTypeEnum.SlopTank ||
+                csrType == (int)CSRCompartmentTypeEnum.COMPTYPE_SLOPTK ||
                 csrType == (int)CSRCompartmentTypeEnum.CargoOilTankHorizontallySubdivided) // Cargo oil tank
             {
                 compartmentHasHeatedOil = GALRETOFEMCommands_Compartments.GetCSISCompartmentHeatingCoils(csisComp);
@@ -1168,15 +1168,15 @@ namespace GALDALOR.ShipRules.GALRETO
                     {
                         switch (structureType)
                         {
-                            case (int)StructureTypeEnum.WeathertightOrWaterTightBulkhead:
-                            case (int)StructureTypeEnum.WatertightBulkhead:
+                            case (int)StructureTypeEnum.LONGBHD:
+                            case (int)StructureTypeEnum.TRANSVBHD:
                             case (int)StructureTypeEnum.BulkheadSlopingAboveDeckForWatertightAccess:
                             case (int)StructureTypeEnum.SlopingPlateAboveDeckForWatertightAccess:
                             case (int)StructureTypeEnum.StepInBulkheadAboveDeckForWatertightAccessFore:
                             case (int)StructureTypeEnum.StepInBulkheadAboveDeckForWatertightAccessAft:
                             case (int)StructureTypeEnum.StepInBulkheadBelowDeckForWatertightAccess:
                             case (int)StructureTypeEnum.WatertightAccessAboveDeck:
-                                csrCompartmentType = CSRCompartmentTypeEnum.Void;
+                                csrCompartmentType = CSRCompartmentTypeEnum.VoidSpace;
                                 break;
                             default:
                                 break;
@@ -1238,15 +1238,15 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 switch (structureType)
                 {
-                    case (int)StructureTypeEnum.WeathertightOrWaterTightBulkhead:
-                    case (int)StructureTypeEnum.WatertightBulkhead:
+                    case (int)StructureTypeEnum.LONGBHD:
+                    case (int)StructureTypeEnum.TRANSVBHD:
                     case (int)StructureTypeEnum.BulkheadSlopingAboveDeckForWatertightAccess:
                     case (int)StructureTypeEnum.SlopingPlateAboveDeckForWatertightAccess:
                     case (int)StructureTypeEnum.StepInBulkheadAboveDeckForWatertightAccessFore:
                     case (int)StructureTypeEnum.StepInBulkheadAboveDeckForWatertightAccessAft:
                     case (int)StructureTypeEnum.StepInBulkheadBelowDeckForWatertightAccess:
                     case (int)StructureTypeEnum.WatertightAccessAboveDeck:
-                        compType = CSRCompartmentTypeEnum.Void;
+                        compType = CSRCompartmentTypeEnum.VoidSpace;
                         break;
                     default:
                         break;
@@ -1259,7 +1259,7 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 // If stiffener isn't on the deck, but is on another cs structure member
                 // Other members structure type isn't used anywhere, and LeftSideCompartment may be set to a wt bhd, hence:
-                compType = CSRCompartmentTypeEnum.Void;
+                compType = CSRCompartmentTypeEnum.VoidSpace;
             }
 
             double lowerPartLimit = GetCompartmentLowerPartLimit(cCompLeftSide, false);
@@ -1341,16 +1341,16 @@ namespace GALDALOR.ShipRules.GALRETO
 
             // Check for plate structure type.
             List<StructureTypeEnum> structTypesUpperDeck = new List<StructureTypeEnum>();
-            structTypesUpperDeck.Add(StructureTypeEnum.UpperHorizontalOfDoubleBottomAft);
-            structTypesUpperDeck.Add(StructureTypeEnum.UpperHorizontalOfDoubleBottomForwardOrCentrepart);
-            structTypesUpperDeck.Add(StructureTypeEnum.UpperHorizontalOfDoubleBottomALL);
-            structTypesUpperDeck.Add(StructureTypeEnum.UpperHorizontalOfDoubleUpperTank);
-            structTypesUpperDeck.Add(StructureTypeEnum.StrengthDeck);
+            structTypesUpperDeck.Add(StructureTypeEnum.INNERBOTT);
+            structTypesUpperDeck.Add(StructureTypeEnum.INNERBOTT);
+            structTypesUpperDeck.Add(StructureTypeEnum.INNERBOTT);
+            structTypesUpperDeck.Add(StructureTypeEnum.TOPSIDE);
+            structTypesUpperDeck.Add(StructureTypeEnum.STRDECK);
             structTypesUpperDeck.Add(StructureTypeEnum.StepInBulkheadAboveDeckForWatertightAccessFore);
-            structTypesUpperDeck.Add(StructureTypeEnum.WeathertightOrWaterTightBulkhead);
-            structTypesUpperDeck.Add(StructureTypeEnum.Deckplating1sttieraboveMaximumDraught);
-            structTypesUpperDeck.Add(StructureTypeEnum.BulkCargoHopperSlopingPlatesAftAndForeWTBSheerStrake);
-            GALRETOFEMCommands_Plates.StructureTypeEnum structureType = (GALRETOFEMCommands_Plates.StructureTypeEnum)GALRETOFEMCommands_Plates.GetXMLPlateStructureType(xmlPlate);
+            structTypesUpperDeck.Add(StructureTypeEnum.LONGBHD);
+            structTypesUpperDeck.Add(StructureTypeEnum.TWEENDECK);
+            structTypesUpperDeck.Add(StructureTypeEnum.SHEER);
+            FEMCommands_Plates.StructureTypeEnum structureType = (FEMCommands_Plates.StructureTypeEnum)FEMCommands_Plates.GetXMLPlateStructureType(xmlPlate);
             if (!structTypesUpperDeck.Contains(structureType))
                 return false;
 
@@ -1371,16 +1371,16 @@ namespace GALDALOR.ShipRules.GALRETO
 
             // Check for segment structure type.
             List<StructureTypeEnum> structTypesUpperDeck = new List<StructureTypeEnum>();
-            structTypesUpperDeck.Add(StructureTypeEnum.UpperHorizontalOfDoubleBottomAft);
-            structTypesUpperDeck.Add(StructureTypeEnum.UpperHorizontalOfDoubleBottomForwardOrCentrepart);
-            structTypesUpperDeck.Add(StructureTypeEnum.UpperHorizontalOfDoubleBottomALL);
-            structTypesUpperDeck.Add(StructureTypeEnum.UpperHorizontalOfDoubleUpperTank);
-            structTypesUpperDeck.Add(StructureTypeEnum.StrengthDeck);
+            structTypesUpperDeck.Add(StructureTypeEnum.INNERBOTT);
+            structTypesUpperDeck.Add(StructureTypeEnum.INNERBOTT);
+            structTypesUpperDeck.Add(StructureTypeEnum.INNERBOTT);
+            structTypesUpperDeck.Add(StructureTypeEnum.TOPSIDE);
+            structTypesUpperDeck.Add(StructureTypeEnum.STRDECK);
             structTypesUpperDeck.Add(StructureTypeEnum.StepInBulkheadAboveDeckForWatertightAccessFore);
-            structTypesUpperDeck.Add(StructureTypeEnum.WeathertightOrWaterTightBulkhead);
-            structTypesUpperDeck.Add(StructureTypeEnum.Deckplating1sttieraboveMaximumDraught);
-            structTypesUpperDeck.Add(StructureTypeEnum.BulkCargoHopperSlopingPlatesAftAndForeWTBSheerStrake);            
-            GALRETOFEMCommands_Plates.StructureTypeEnum structureType = (GALRETOFEMCommands_Plates.StructureTypeEnum)FEMCommands_CrossSections.GetCrossSectionSegmentStructureType(segment);
+            structTypesUpperDeck.Add(StructureTypeEnum.LONGBHD);
+            structTypesUpperDeck.Add(StructureTypeEnum.TWEENDECK);
+            structTypesUpperDeck.Add(StructureTypeEnum.SHEER);            
+            FEMCommands_Plates.StructureTypeEnum structureType = (FEMCommands_Plates.StructureTypeEnum)FEMCommands_CrossSections.GetCrossSectionSegmentStructureType(segment);
             if (!structTypesUpperDeck.Contains(structureType))
                 return false;
 
@@ -1402,16 +1402,16 @@ namespace GALDALOR.ShipRules.GALRETO
 
             // Check for segment structure type.
             List<StructureTypeEnum> structTypesUpperDeck = new List<StructureTypeEnum>();
-            structTypesUpperDeck.Add(StructureTypeEnum.UpperHorizontalOfDoubleBottomAft);
-            structTypesUpperDeck.Add(StructureTypeEnum.UpperHorizontalOfDoubleBottomForwardOrCentrepart);
-            structTypesUpperDeck.Add(StructureTypeEnum.UpperHorizontalOfDoubleBottomALL);
-            structTypesUpperDeck.Add(StructureTypeEnum.UpperHorizontalOfDoubleUpperTank);
-            structTypesUpperDeck.Add(StructureTypeEnum.StrengthDeck);
+            structTypesUpperDeck.Add(StructureTypeEnum.INNERBOTT);
+            structTypesUpperDeck.Add(StructureTypeEnum.INNERBOTT);
+            structTypesUpperDeck.Add(StructureTypeEnum.INNERBOTT);
+            structTypesUpperDeck.Add(StructureTypeEnum.TOPSIDE);
+            structTypesUpperDeck.Add(StructureTypeEnum.STRDECK);
             structTypesUpperDeck.Add(StructureTypeEnum.StepInBulkheadAboveDeckForWatertightAccessFore);
-            structTypesUpperDeck.Add(StructureTypeEnum.WeathertightOrWaterTightBulkhead);
-            structTypesUpperDeck.Add(StructureTypeEnum.Deckplating1sttieraboveMaximumDraught);
-            structTypesUpperDeck.Add(StructureTypeEnum.BulkCargoHopperSlopingPlatesAftAndForeWTBSheerStrake);
-            GALRETOFEMCommands_Plates.StructureTypeEnum structureType = (GALRETOFEMCommands_Plates.StructureTypeEnum)FEMCommands_CrossSections.GetCrossSectionSegmentStructureType(segment);
+            structTypesUpperDeck.Add(StructureTypeEnum.LONGBHD);
+            structTypesUpperDeck.Add(StructureTypeEnum.TWEENDECK);
+            structTypesUpperDeck.Add(StructureTypeEnum.SHEER);
+            FEMCommands_Plates.StructureTypeEnum structureType = (FEMCommands_Plates.StructureTypeEnum)FEMCommands_CrossSections.GetCrossSectionSegmentStructureType(segment);
             if (!structTypesUpperDeck.Contains(structureType))
                 return false;
 

@@ -89,15 +89,15 @@ namespace GALDALOR.ShipRules.GALRETO
             re += SeaPressureClass.GetYDeckFunction(shipHullModel, hullGeomCmd, xMinMeter, xMaxMeter, orgXMove);
             re += SeaPressureClass.GetZDeckFunction(shipHullModel, hullGeomCmd, xMinMeter, xMaxMeter, orgXMove);
             // The breadth function is emitted only for these load cases.
-            if (loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.BSR ||
-                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.OST ||
-                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.OSA ||
-                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.OSA_FP ||
-                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.OSA_AP ||
-                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.BSR_DS1 ||
-                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.BSR_DS2 ||
-                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.BSP_DS1 ||
-                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.BSP_DS2
+            if (loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.OST_2P ||
+                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.OST_1P ||
+                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.OSA_1P ||
+                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.OSA_2P ||
+                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.OSA_1S ||
+                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.OST_1S ||
+                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.OST_2S ||
+                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.OSA_2S ||
+                loadCase == GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.OSA_2S
                 )
             {
                 re += CommonSeaPressureScript.GetBxFunction(shipHullModel, hullGeomCmd, Tlc, xMinMeter, xMaxMeter, orgXMove);

@@ -182,7 +182,7 @@ namespace GALDALOR.ShipRules.GALRETO
             }
 
             
-            Nauticus.Hull.CsisModel.Enums.CargoRegionEnum region2 = Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.Midship;
+            Nauticus.Hull.CsisModel.Enums.CargoRegionEnum region2 = Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.MidshipCargoArea;
             // A region from the boundary conditions takes precedence. The compartment lookup at
             // xPos is used only when none is found.
             if (!bcCmd.GetCargoRegion(ref region2))
@@ -191,16 +191,16 @@ namespace GALDALOR.ShipRules.GALRETO
             }
             switch (region2)
             {
-                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.Midship:
+                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.MidshipCargoArea:
                     region = "midship";
                     break;
                 case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.AftmostCargoHold:
                     region = "aftmostCargoHold";
                     break;
-                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.Aft:
+                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.AftRegion:
                     region = "aft";
                     break;
-                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.Forward:
+                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.ForwardRegion:
                     region = "forward";
                     break;
                 case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.ForemostCargoHold:

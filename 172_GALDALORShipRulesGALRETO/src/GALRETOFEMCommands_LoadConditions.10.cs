@@ -1,7 +1,7 @@
 namespace GALDALOR.ShipRules.GALRETO
 {
     using System;
-    using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+    using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
     using GALDALOR.Nauticus.Hull.CsisModel.Enums;
     using GALDALOR.ShipRules.Common;
 
@@ -45,19 +45,19 @@ namespace GALDALOR.ShipRules.GALRETO
 
             // The harbour flag is taken from the load case code read above, not from a separate
             // field of the condition.
-            bool bHarborConditionTrue = (loadCaseType == (short)LOADCASE_TYPES.HARBOR);
+            bool bHarborConditionTrue = (loadCaseType == (short)HSRLoadCaseEnum.Static);
             base.SetIsHarbourCondition(bHarborConditionTrue);
 
             // InitialHkl conditions are checked at the severe probability level and all other
             // conditions at the normal level. The same type also decides below how loaded or
             // ballast is chosen.
-            if (GetCSISLoadConditionType(csisLC) == (int)LoadingConditionEnum.InitialHkl)
+            if (GetCSISLoadConditionType(csisLC) == (int)LoadConditionTypeEnum.DNVRV5Prescriptive)
             {
-                this.SetProbLevel((short)RendaFenProbLevelOption.Severe);
+                this.SetProbLevel((short)SupplLoadCaseProbLevelEnum.DAMAGE);
             }
             else
             {
-                this.SetProbLevel((short)RendaFenProbLevelOption.Normal);
+                this.SetProbLevel((short)SupplLoadCaseProbLevelEnum.ANY);
             }
 
             bool bHoggingCond = GetCSISLoadConditionSaggingCondition(csisLC);
@@ -70,62 +70,62 @@ namespace GALDALOR.ShipRules.GALRETO
             // place.
             switch (GetCSISLoadConditionLoadScenario(csisLC))
             {
-                case HSRLoadScenarioEnum.LowFreqLastingFull:
+                case HSRLoadScenarioEnum.Harbour_S:
                     {
                         this._rlsdef.loadScenario = 1;
                         break;
                     }
 
-                case HSRLoadScenarioEnum.LowFreqLastingHalf:
+                case HSRLoadScenarioEnum.Harbour_SD:
                     {
                         this._rlsdef.loadScenario = 5;
                         break;
                     }
 
-                case HSRLoadScenarioEnum.TotalFreqLoadAmidShip:
+                case HSRLoadScenarioEnum.Seagoing_Ex:
                     {
                         this._rlsdef.loadScenario = 2;
                         break;
                     }
 
-                case HSRLoadScenarioEnum.TotalFreqLoadAmidFPShip:
+                case HSRLoadScenarioEnum.Seagoing_Wb:
                     {
                         this._rlsdef.loadScenario = 3;
                         break;
                     }
 
-                case HSRLoadScenarioEnum.LowFreqLastingHarbour:
-                case HSRLoadScenarioEnum.LowFreqLastingHalfIncreaseSquare:
+                case HSRLoadScenarioEnum.Flooding_S:
+                case HSRLoadScenarioEnum.Testing:
                     {
                         this._rlsdef.loadScenario = 1;
                         break;
                     }
 
-                case HSRLoadScenarioEnum.CustomApplication:
+                case HSRLoadScenarioEnum.Undefined:
                     {
                         this._rlsdef.loadScenario = 0;
                         break;
                     }
 
-                case HSRLoadScenarioEnum.HighPerformanceHkl:
+                case HSRLoadScenarioEnum.Operating_SD:
                     {
                         this._rlsdef.loadScenario = 12;
                         break;
                     }
 
-                case HSRLoadScenarioEnum.HighPerformanceHkk:
+                case HSRLoadScenarioEnum.Survival_SD:
                     {
                         this._rlsdef.loadScenario = 13;
                         break;
                     }
 
-                case HSRLoadScenarioEnum.HighPerformanceHqq:
+                case HSRLoadScenarioEnum.SpecialOperation_S:
                     {
                         this._rlsdef.loadScenario = 14;
                         break;
                     }
 
-                case HSRLoadScenarioEnum.HighPerformanceDp:
+                case HSRLoadScenarioEnum.SpecialOperation_SD:
                     {
                         this._rlsdef.loadScenario = 15;
                         break;
@@ -134,7 +134,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
             // For InitialHkl the loaded or ballast choice comes straight from the condition. Any
             // value other than Ballast counts as loaded.
-            if (GetCSISLoadConditionType(csisLC) == (int)LoadingConditionEnum.InitialHkl)
+            if (GetCSISLoadConditionType(csisLC) == (int)LoadConditionTypeEnum.DNVRV5Prescriptive)
             {
                 if (GetCSISLoadConditionCondition(csisLC) == LoadingTypeEnum.Ballast)
                 {

@@ -1,17 +1,10 @@
 using System;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Enums;
-using GALDALOR.Nauticus.Hull.Model.Collections;
-using GALDALOR.Nauticus.Hull.Model.Loads;
-using GALDALOR.Nauticus.Hull.Model.Structures;
+using static GALDALOR.Nauticus.Hull.Model.Loads;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel.Commands;
-using GALDALOR.Nauticus.Hull.CsisModel.CsisLib;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.Model.Connectivities;
-using GALDALOR.ShipRules.GALRETO.Commands;
 using System.Windows.Forms;
 
 namespace GALDALOR.ShipRules.GALRETO
@@ -61,7 +54,7 @@ namespace GALDALOR.ShipRules.GALRETO
             CompAndLoadsDS.CLoadCondition cLoad = this.ShipHM.Loads.CurrentLoadingCondition.CsisLoadingCondition;
             // Rule values stand unless the scenario is GROUNDING with an additional load type set.
             // Any type other than 1 or 2 also keeps them.
-            if (GetCSISLoadConditionLoadScenario(cLoad)== HSRLoadScenarioEnum.GROUNDING && !cLoad.IsmAdditionalLoadTypeNull() )
+            if (GetCSISLoadConditionLoadScenario(cLoad)== HSRLoadScenarioEnum.emSpecialCase && !cLoad.IsmAdditionalLoadTypeNull() )
             {
                 if (cLoad.mAdditionalLoadType == 1)
                 {

@@ -4,7 +4,7 @@ using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
-    public class GALRETOFEMCommands_LoadConditions : GALDALOR.ShipRules.Common.FEMCommands_LoadConditions
+    public partial class GALRETOFEMCommands_LoadConditions : GALDALOR.ShipRules.Common.FEMCommands_LoadConditions
     {
         /// <summary>
         /// Environmental acceleration envelope in Y direction based on C19.4.3
@@ -28,7 +28,6 @@ namespace GALDALOR.ShipRules.GALRETO
             // Every input is assigned before aYenv is read.
             return rule.aYenv;
         }
-        protected override RuleInprocClient RuleClient { get; }
 
         /// <summary>
         /// Extreme accelleration in environment based on C19.4.1 and C19.4.2

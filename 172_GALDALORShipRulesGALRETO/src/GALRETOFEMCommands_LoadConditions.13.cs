@@ -1,9 +1,7 @@
 using System;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.ShipRules.GALRETO.LoadConditions;
-using GALDALOR.ShipRules.RuleLibrary.Common.FEMCommands;
 
 namespace GALDALOR.ShipRules.GALRETO;
 
@@ -77,7 +75,7 @@ public partial class GALRETOFEMCommands_LoadConditions : GALDALOR.ShipRules.Comm
         // Rule values stand unless the condition is Dynamic and an additional load type is set.
         // Then only surge, sway and heave are replaced; pitch, roll and both amplitudes keep their
         // rule values.
-        if (GALDALOR.ShipRules.Common.FEMCommands_LoadConditions.GetCSISLoadConditionLoadScenario(currentLoadingCondition) == HSRLoadScenarioEnum.Dynamic && !currentLoadingCondition.IsmAdditionalLoadTypeNull())
+        if (GALDALOR.ShipRules.Common.FEMCommands_LoadConditions.GetCSISLoadConditionLoadScenario(currentLoadingCondition) == HSRLoadScenarioEnum.emSpecialCase && !currentLoadingCondition.IsmAdditionalLoadTypeNull())
         {
             if (currentLoadingCondition.mAdditionalLoadType == 1)
             {

@@ -1,10 +1,7 @@
 using System;
 using GALDALOR.ShipRules.Common;
-using AltovaXML;
 using GALDALOR.Nauticus.Hull.Model;
-using HullDefs = GALDALOR.Nauticus.Hull.Model.Definitions;
 using System.Windows.Forms;
-using GALDALOR.ShipRules.Common.Commands;
 
 
 namespace GALDALOR.ShipRules.GALRETO

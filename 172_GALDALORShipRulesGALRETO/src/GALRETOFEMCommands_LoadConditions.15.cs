@@ -164,7 +164,7 @@ namespace GALDALOR.ShipRules.GALRETO
 			TargetCalculationPositionEnum targetVBMcalculationPosition = GetCSISLoadConditionTargetCalculationPositionVBM(loadingCondition);
 			switch(targetVBMcalculationPosition)
 			{
-				case TargetCalculationPositionEnum.TransverseBulkheadPositions:
+				case TargetCalculationPositionEnum.MaxWithinMidHold:
                     {
 						double position1 = 0;
 						double position2 = 0;
@@ -213,7 +213,7 @@ namespace GALDALOR.ShipRules.GALRETO
 						}
 					}
 					break;
-				case TargetCalculationPositionEnum.OffshorePositions:
+				case TargetCalculationPositionEnum.MaxBetween03Land065L:
 					{
 						// For offshore positions, the span is fixed at 0.3L to 0.7L instead of the
 						// bulkhead pair.
@@ -248,7 +248,7 @@ namespace GALDALOR.ShipRules.GALRETO
 						}
 					}
 					break;
-				case TargetCalculationPositionEnum.UserSpecifiedPositions:
+				case TargetCalculationPositionEnum.AtAllWFandBHDPositions:
 					{
 						// Get User Defined targets and positions
 						string TargetVBMstr = GetCSISLoadConditionTargetVBMstr(loadingCondition);
@@ -306,7 +306,7 @@ namespace GALDALOR.ShipRules.GALRETO
 			}
 			
 			// Keep only the target with the largest magnitude
-			if (targetVBMcalculationPosition != TargetCalculationPositionEnum.UserSpecifiedPositions)
+			if (targetVBMcalculationPosition != TargetCalculationPositionEnum.AtAllWFandBHDPositions)
 			{
 				// The search starts at 0 and keeps the sign of the winner, and the first of equal
 				// magnitudes wins. If there are no positions, or all targets are zero, the single

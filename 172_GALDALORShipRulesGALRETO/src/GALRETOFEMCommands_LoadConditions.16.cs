@@ -1,8 +1,7 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.GALRETO.Commands;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -11,20 +10,8 @@ using System.Linq.Expressions;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
-    public class GALRETOFEMCommands_LoadConditions : FEMCommands_LoadConditions
+    public partial class GALRETOFEMCommands_LoadConditions : FEMCommands_LoadConditions
     {
-        const double _rho_seawater = 1.025;
-
-        protected override RuleInprocClient RuleClient
-        {
-            get
-            {
-                return GALRETOFEMCommands_Rules.GetRuleClient(Model);
-            }
-        }
-
-        public override FEMCommands_Compartments CompCmd { get; set; }
-
         /// <summary>
         /// Sets every input on the deltaQ_mdf_OK rule through the dynamic binder and reads
         /// deltaQ_mdf back. Any failure, including a missing member, is logged and gives 0 rather
@@ -105,7 +92,7 @@ namespace GALDALOR.ShipRules.GALRETO
             if (cargoHoldNumberIndex == 0)
                 cargoRegionEnum = CargoRegionEnum.AftmostCargoHold;
             else if (cargoHoldNumberIndex == cargoHoldNumbers.Count - 1)
-                cargoRegionEnum = CargoRegionEnum.FormostCargoHold;
+                cargoRegionEnum = CargoRegionEnum.ForemostCargoHold;
 
             // Zeroed so that each value is definitely assigned when neither branch runs.
             double b0, l0, BH, lH, M, xAftBhd, xFwdBhd;
@@ -118,7 +105,7 @@ namespace GALDALOR.ShipRules.GALRETO
             xFwdBhd = 0.0;
             // The aft correction is skipped for the foremost hold and the forward correction for
             // the aftmost hold. The skipped output stays at 0.
-            if (cargoRegionEnum != CargoRegionEnum.FormostCargoHold)
+            if (cargoRegionEnum != CargoRegionEnum.ForemostCargoHold)
             {
                 // Region: Frame xAft ---> xFwd piece "4"
                 GetShearForceCorrectionDataBulkCarrier(lc, midHoldNo + 1, xAft, out M, out BH, out lH, out b0, out l0, out xAftBhd, out xFwdBhd);

@@ -1,9 +1,7 @@
 using System;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.Units;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.General;
 using GALDALOR.ShipRules.Common;
 using static System.Math;
 
@@ -43,8 +41,8 @@ namespace GALDALOR.ShipRules.GALRETO
                     sp_ok_class.zl = z * 1000;
 
                     // The position is always given as bottom and port, whatever the coordinates.
-                    sp_ok_class.level1Pos = MEnumLevel1.Bottom;
-                    sp_ok_class.level2Pos = MEnumLevel2.Port;
+                    sp_ok_class.level1Pos = MEnumLevel1.GBOTTOM;
+                    sp_ok_class.level2Pos = MEnumLevel2.Undefined;
                     sp_ok_class.rlsdef = rlsdef;
                     sp_ok_class.HSRDesignLoads = HSRDesignLoads;
                     sp_ok_class.assessment = assessment;
@@ -58,9 +56,9 @@ namespace GALDALOR.ShipRules.GALRETO
                 }
                 catch (Exception ex)
                 {
-                    LogFileNewLine(constNumberOfLines: 2);
+                    LogFileNewLine(2);
                     LogFileHeader1("Error in rule-call: GetExternalSeaPressure");
-                    LogFileText("ERROR", "Error in rule pExternalPressure_OK: " + ex.Message, "",constNumberOfLines: 2);
+                    LogFileText("ERROR", "Error in rule pExternalPressure_OK: " + ex.Message, "", 2);
                 }
             }
             else
@@ -79,9 +77,9 @@ namespace GALDALOR.ShipRules.GALRETO
                 }
                 catch (Exception ex)
                 {
-                    LogFileNewLine(constNumberOfLines: 2);
+                    LogFileNewLine(2);
                     LogFileHeader1("Error in rule-call: GetExternalSeaPressure");
-                    LogFileText("ERROR", "Error in rule ps_OK: " + ex.Message, "", constNumberOfLines: 2);
+                    LogFileText("ERROR", "Error in rule ps_OK: " + ex.Message, "", 2);
                 }
             }
             return pPex;

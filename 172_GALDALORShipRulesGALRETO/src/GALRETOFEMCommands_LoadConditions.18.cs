@@ -12,10 +12,8 @@ namespace GALDALOR.ShipRules.GALRETO
     /// <summary>
     /// RV5/RI5 implementation for FEM command class to get design load values.
     /// </summary>
-    public class GALRETOFEMCommands_LoadConditions : FEMCommands_LoadConditions
+    public partial class GALRETOFEMCommands_LoadConditions : FEMCommands_LoadConditions
     {
-        protected override RuleInprocClient RuleClient { get; } = new RuleInprocClient("GALDALOR.ShipRules.GALRETO.GetExternalPressure");
-
         private void GetExternalSeaPressures(List<double> xPos, List<double> yPos, List<double> zPos, List<double> wlBreadth, List<double> pressures)
         {
             // Null or unequal-length inputs add nothing to pressures and raise no error.
@@ -36,8 +34,8 @@ namespace GALDALOR.ShipRules.GALRETO
                     dynamic rulecall = this.RuleClient.Rules.pExternalPressure_OK;
                     rulecall.shipHM = this.ShipHM;
                     rulecall.HSRCommon = commods;
-                    rulecall.level1Pos = MEnumLevel1.SEA;
-                    rulecall.level2Pos = MEnumLevel2.SEA_GLOBAL;
+                    rulecall.level1Pos = MEnumLevel1.SIDE;
+                    rulecall.level2Pos = MEnumLevel2.Undefined;
                     rulecall.HSRDesignLoads = designloadsinp;
                     rulecall.assessment = assessment;
                     rulecall.isFEA = true;

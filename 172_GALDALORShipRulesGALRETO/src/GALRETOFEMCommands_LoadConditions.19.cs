@@ -5,11 +5,6 @@ using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CSISModel.MaterialPropertyTable;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.HullModel.HullExterior;
-using AltovaXML;
 using System.Collections.Generic;
 
 namespace GALDALOR.ShipRules.GALRETO
@@ -46,8 +41,8 @@ namespace GALDALOR.ShipRules.GALRETO
                     // loop.
                     pExternalPressure_OK.shipHM = ShipHM;
                     pExternalPressure_OK.HSRCommon = hsr;
-                    pExternalPressure_OK.level1Pos = MEnumLevel1.ExternalHull;
-                    pExternalPressure_OK.level2Pos = MEnumLevel2.Shell;
+                    pExternalPressure_OK.level1Pos = MEnumLevel1.SIDE;
+                    pExternalPressure_OK.level2Pos = MEnumLevel2.Undefined;
                     pExternalPressure_OK.assessment = assessment;
                     pExternalPressure_OK.isFEA = isFEA;
 

@@ -1,24 +1,11 @@
-using MIDE.Structure.FEA.Matrix;
 using System.Collections.Generic;
 using GALDALOR.ShipRules.Common;
 using System;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.ShipRules.Common.Commands;
 using GRAPI;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GDR;
-using GALDALOR.Nauticus.Hull.HullModel;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using CSM = GALDALOR.Nauticus.Hull.CsisModel;
-using EnBM = GALDALOR.ShipRules.Common.EnumBuilder_Misc;
-using EnCG = GALDALOR.ShipRules.Common.EnumBuilder_CargoTank_General;
-using EnCL = GALDALOR.ShipRules.Common.EnumBuilder_CargoTank_Loadcase;
 using EnCT = GALDALOR.ShipRules.Common.EnumBuilder_CommonCommands_Tank;
-using EnDW = GALDALOR.ShipRules.Common.EnumBuilder_DoubleWall;
-using EnHT = GALDALOR.ShipRules.Common.EnumBuilder_Hull;
-using EnLC = GALDALOR.ShipRules.Common.EnumBuilder_LoadCondition;
-using EnLO = GALDALOR.ShipRules.Common.EnumBuilder_LoadOut;
-using EnSC = GALDALOR.ShipRules.Common.EnumBuilder_SubCases;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
@@ -74,7 +61,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
                 // Only the aft bulkhead value decides the hog/sag flag. A negative value gives
                 // sagging; zero or positive gives hogging.
-                lcNew.hogsagwbm.Value = (vbm < 0) ? (CSM.Enums.HSRHogSagEnum.sagging).ToString().ToLower() : (CSM.Enums.HSRHogSagEnum.hogging).ToString().ToLower(); //hogsagwbm
+                lcNew.hogsagwbm.Value = (vbm < 0) ? (CSM.Enums.HSRHogSagEnum.Sag).ToString().ToLower() : (CSM.Enums.HSRHogSagEnum.Hog).ToString().ToLower(); //hogsagwbm
 
                 lcNew.adjustvbm.Value = adjustVBM.ToString().ToLower(); //adjustvbm
                 lcNew.adjustvsf.Value = adjustVSF.ToString().ToLower(); //adjustvsf
@@ -84,7 +71,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 //
                 // VBM
                 //
-                if (adjustVBM == CSM.Enums.HSRMomentCorrectionEnum.If_desired)
+                if (adjustVBM == CSM.Enums.HSRMomentCorrectionEnum.Yes)
                 {
                     List<double> x = new List<double>();
                     List<double> y = new List<double>();
@@ -93,7 +80,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     // If_desired. For any other setting the element is left out.
                     lcNew.calculationpositiontargetvbm.Value = targetCalcPosVBM.ToString().ToLower(); //calculationpositiontargetvbm
 
-                    if (targetCalcPosVBM == CSM.Enums.TargetCalculationPositionEnumVBM.At_defined_positions)
+                    if (targetCalcPosVBM == CSM.Enums.TargetCalculationPositionEnumVBM.AtAllWFandBHDPositions)
                     {
                         target_bending_momentType tmtNew = lcNew.targetvbm.Append().target_bending_moment_table.Append().target_bending_moment.Append();
 
@@ -131,14 +118,14 @@ namespace GALDALOR.ShipRules.GALRETO
                 // Falls back to "calculate" when no correction is requested, and also when the
                 // target bulkhead is neither aft nor forward.
                 string applyTargetVSF = "calculate";
-                if (adjustVSF != CSM.Enums.HSRShearForceCorrectionEnum.No_correction)
+                if (adjustVSF != CSM.Enums.HSRShearForceCorrectionEnum.No)
                 {
                     switch (GetCSISLoadConditionTargetSFBulkhead(csisLc))
                     {
-                        case CSM.Enums.TargetSFBulkheadEnum.Aft_bulkhead:
+                        case CSM.Enums.TargetSFBulkheadEnum.Aft:
                             applyTargetVSF = "aftbhd";
                             break;
-                        case CSM.Enums.TargetSFBulkheadEnum.Fwd_bulkhead:
+                        case CSM.Enums.TargetSFBulkheadEnum.Forward:
                             applyTargetVSF = "fwdbhd";
                             break;
                     }
@@ -153,12 +140,12 @@ namespace GALDALOR.ShipRules.GALRETO
                 // The HBM calculation position is written whatever adjustHBM is set to.
                 lcNew.calculationpositiontargethbm.Value = targetCalcPosHBM.ToString().ToLower(); //calculationpositiontargethbm [HGLA]
 
-                if (adjustHBM == CSM.Enums.HSRMomentCorrectionEnum.If_desired)
+                if (adjustHBM == CSM.Enums.HSRMomentCorrectionEnum.Yes)
                 {
                     List<double> x = new List<double>();
                     List<double> y = new List<double>();
 
-                    if (targetCalcPosHBM == CSM.Enums.TargetCalculationPositionEnumHBM.At_defined_positions)
+                    if (targetCalcPosHBM == CSM.Enums.TargetCalculationPositionEnumHBM.AtAllWFandBHDPositions)
                     {
                         target_bending_momentType tmNew = tmt.target_bending_moment_table.Append().target_bending_moment.Append();
 
@@ -189,7 +176,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 //
                 // TM
                 //
-                if (adjustTM == CSM.Enums.HSRMomentCorrectionEnum.If_desired)
+                if (adjustTM == CSM.Enums.HSRMomentCorrectionEnum.Yes)
                 {
                     List<double> x = new List<double>();
                     List<double> y = new List<double>();
@@ -198,7 +185,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     // adjustTM is If_desired.
                     lcNew.calculationpositiontargettm.Value = targetCalcPosTM.ToString().ToLower(); //calculationpositiontargettm
 
-                    if (targetCalcPosTM == CSM.Enums.TargetTMPositionEnum.At_defined_positions)
+                    if (targetCalcPosTM == CSM.Enums.TargetTMPositionEnum.Calculate)
                     {
                         target_bending_momentType tmNew = lcNew.targettm.Append().target_bending_moment_table.Append().target_bending_moment.Append();
 
@@ -268,27 +255,27 @@ namespace GALDALOR.ShipRules.GALRETO
                             SFTarget = targetVSFFwdPos;
                             SFTargetPosition = xFwdBhd;
 
-                            if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.Always_adjust)      // forced always adjust loads by hogging/sagging
+                            if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.Yes)      // forced always adjust loads by hogging/sagging
                             {
                                 // With Always_adjust, only the bulkhead chosen in the load
                                 // condition gets Always and the opposite one gets Never. None
                                 // gives Calculate at both bulkheads.
                                 switch (iSFTargetBhdLocation)
                                 {
-                                    case CSM.Enums.TargetSFBulkheadEnum.Aft_bulkhead:
+                                    case CSM.Enums.TargetSFBulkheadEnum.Aft:
                                         applyTargetValue = EnCT.EnumTargetValueApplication.Never.ToString();
                                         break;
-                                    case CSM.Enums.TargetSFBulkheadEnum.None:
+                                    case CSM.Enums.TargetSFBulkheadEnum.Undefined:
                                         applyTargetValue = EnCT.EnumTargetValueApplication.Calculate.ToString();
                                         break;
-                                    case CSM.Enums.TargetSFBulkheadEnum.Fwd_bulkhead:
+                                    case CSM.Enums.TargetSFBulkheadEnum.Forward:
                                         applyTargetValue = EnCT.EnumTargetValueApplication.Always.ToString();
                                         break;
                                     default:
                                         break;
                                 }
                             }
-                            else if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.If_target_exceeded)
+                            else if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.OnlyIfTargetExceeded)
                             { // target only in compartment below integrated loads curve check
                                 applyTargetValue = EnCT.EnumTargetValueApplication.IfTargetExceeded.ToString();
                             }
@@ -298,24 +285,24 @@ namespace GALDALOR.ShipRules.GALRETO
                             SFTarget = targetVSFFwdNeg;
                             SFTargetPosition = xFwdBhd;
 
-                            if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.Always_adjust)      // forced always adjust loads by hogging/sagging
+                            if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.Yes)      // forced always adjust loads by hogging/sagging
                             {
                                 switch (iSFTargetBhdLocation)
                                 {
-                                    case CSM.Enums.TargetSFBulkheadEnum.Aft_bulkhead:
+                                    case CSM.Enums.TargetSFBulkheadEnum.Aft:
                                         applyTargetValue = EnCT.EnumTargetValueApplication.Never.ToString();
                                         break;
-                                    case CSM.Enums.TargetSFBulkheadEnum.None:
+                                    case CSM.Enums.TargetSFBulkheadEnum.Undefined:
                                         applyTargetValue = EnCT.EnumTargetValueApplication.Calculate.ToString();
                                         break;
-                                    case CSM.Enums.TargetSFBulkheadEnum.Fwd_bulkhead:
+                                    case CSM.Enums.TargetSFBulkheadEnum.Forward:
                                         applyTargetValue = EnCT.EnumTargetValueApplication.Always.ToString();
                                         break;
                                     default:
                                         break;
                                 }
                             }
-                            else if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.If_target_exceeded)
+                            else if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.OnlyIfTargetExceeded)
                             { // target only in compartment below integrated loads curve check
                                 applyTargetValue = EnCT.EnumTargetValueApplication.IfTargetExceeded.ToString();
                             }
@@ -325,26 +312,26 @@ namespace GALDALOR.ShipRules.GALRETO
                             SFTarget = targetVSFAftPos;
                             SFTargetPosition = xAftBhd;
 
-                            if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.Always_adjust)      // forced always adjust loads by hogging/sagging
+                            if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.Yes)      // forced always adjust loads by hogging/sagging
                             {
                                 // At the aft bulkhead the roles are the mirror of the forward
                                 // cases: an Aft_bulkhead choice gives Always here.
                                 switch (iSFTargetBhdLocation)
                                 {
-                                    case CSM.Enums.TargetSFBulkheadEnum.Aft_bulkhead:
+                                    case CSM.Enums.TargetSFBulkheadEnum.Aft:
                                         applyTargetValue = EnCT.EnumTargetValueApplication.Always.ToString();
                                         break;
-                                    case CSM.Enums.TargetSFBulkheadEnum.None:
+                                    case CSM.Enums.TargetSFBulkheadEnum.Undefined:
                                         applyTargetValue = EnCT.EnumTargetValueApplication.Calculate.ToString();
                                         break;
-                                    case CSM.Enums.TargetSFBulkheadEnum.Fwd_bulkhead:
+                                    case CSM.Enums.TargetSFBulkheadEnum.Forward:
                                         applyTargetValue = EnCT.EnumTargetValueApplication.Never.ToString();
                                         break;
                                     default:
                                         break;
                                 }
                             }
-                            else if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.If_target_exceeded)
+                            else if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.OnlyIfTargetExceeded)
                             { // target only in compartment below integrated loads curve check
                                 applyTargetValue = EnCT.EnumTargetValueApplication.IfTargetExceeded.ToString();
                             }
@@ -354,24 +341,24 @@ namespace GALDALOR.ShipRules.GALRETO
                             SFTarget = targetVSFAftNeg;
                             SFTargetPosition = xAftBhd;
 
-                            if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.Always_adjust)      // forced always adjust loads by hogging/sagging
+                            if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.Yes)      // forced always adjust loads by hogging/sagging
                             {
                                 switch (iSFTargetBhdLocation)
                                 {
-                                    case CSM.Enums.TargetSFBulkheadEnum.Aft_bulkhead:
+                                    case CSM.Enums.TargetSFBulkheadEnum.Aft:
                                         applyTargetValue = EnCT.EnumTargetValueApplication.Always.ToString();
                                         break;
-                                    case CSM.Enums.TargetSFBulkheadEnum.None:
+                                    case CSM.Enums.TargetSFBulkheadEnum.Undefined:
                                         applyTargetValue = EnCT.EnumTargetValueApplication.Calculate.ToString();
                                         break;
-                                    case CSM.Enums.TargetSFBulkheadEnum.Fwd_bulkhead:
+                                    case CSM.Enums.TargetSFBulkheadEnum.Forward:
                                         applyTargetValue = EnCT.EnumTargetValueApplication.Never.ToString();
                                         break;
                                     default:
                                         break;
                                 }
                             }
-                            else if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.If_target_exceeded)
+                            else if (adjustVSF == CSM.Enums.HSRShearForceCorrectionEnum.OnlyIfTargetExceeded)
                             { // target only in compartment below integrated loads curve check
                                 applyTargetValue = EnCT.EnumTargetValueApplication.IfTargetExceeded.ToString();
                             }
@@ -392,7 +379,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 //
                 // VBM
                 //
-                if (tagetCalcPosVBM == CSM.Enums.TargetCalculationPositionEnum.At_defined_positions)
+                if (tagetCalcPosVBM == CSM.Enums.TargetCalculationPositionEnum.AtAllWFandBHDPositions)
                 {
                     List<double> x = new List<double>();
                     List<double> y = new List<double>();
@@ -417,10 +404,10 @@ namespace GALDALOR.ShipRules.GALRETO
                         // ApplyTargetValue unset on these rows.
                         switch (adjustVBM)
                         {
-                            case CSM.Enums.HSRMomentCorrectionEnum.No_correction:
+                            case CSM.Enums.HSRMomentCorrectionEnum.No:
                                 FTtype.ApplyTargetValue.Value = EnCT.EnumTargetValueApplication.Never.ToString();
                                 break;
-                            case CSM.Enums.HSRMomentCorrectionEnum.If_desired:
+                            case CSM.Enums.HSRMomentCorrectionEnum.Yes:
                                 FTtype.ApplyTargetValue.Value = EnCT.EnumTargetValueApplication.Always.ToString();
                                 break;
                         }
@@ -440,10 +427,10 @@ namespace GALDALOR.ShipRules.GALRETO
 
                     switch (adjustVBM)
                     {
-                        case CSM.Enums.HSRMomentCorrectionEnum.No_correction:
+                        case CSM.Enums.HSRMomentCorrectionEnum.No:
                             FTtype.ApplyTargetValue.Value = EnCT.EnumTargetValueApplication.Never.ToString();
                             break;
-                        case CSM.Enums.HSRMomentCorrectionEnum.If_desired:
+                        case CSM.Enums.HSRMomentCorrectionEnum.Yes:
                             FTtype.ApplyTargetValue.Value = EnCT.EnumTargetValueApplication.Always.ToString();
                             break;
                         default:
@@ -468,7 +455,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 //
                 // Session: HorizontalBendingMoment
                 //
-                if (tagetCalcPosHBM == CSM.Enums.TargetCalculationPositionEnum.At_defined_positions)
+                if (tagetCalcPosHBM == CSM.Enums.TargetCalculationPositionEnum.AtAllWFandBHDPositions)
                 {
                     List<double> x = new List<double>();
                     List<double> y = new List<double>();
@@ -489,10 +476,10 @@ namespace GALDALOR.ShipRules.GALRETO
 
                         switch (adjustHBM)
                         {
-                            case CSM.Enums.HSRMomentCorrectionEnum.No_correction:
+                            case CSM.Enums.HSRMomentCorrectionEnum.No:
                                 FTtype.ApplyTargetValue.Value = EnCT.EnumTargetValueApplication.Never.ToString();
                                 break;
-                            case CSM.Enums.HSRMomentCorrectionEnum.If_desired:
+                            case CSM.Enums.HSRMomentCorrectionEnum.Yes:
                                 FTtype.ApplyTargetValue.Value = EnCT.EnumTargetValueApplication.Always.ToString();
                                 break;
                         }
@@ -510,10 +497,10 @@ namespace GALDALOR.ShipRules.GALRETO
 
                     switch (adjustHBM)
                     {
-                        case CSM.Enums.HSRMomentCorrectionEnum.No_correction:
+                        case CSM.Enums.HSRMomentCorrectionEnum.No:
                             FTtype.ApplyTargetValue.Value = EnCT.EnumTargetValueApplication.Never.ToString();
                             break;
-                        case CSM.Enums.HSRMomentCorrectionEnum.If_desired:
+                        case CSM.Enums.HSRMomentCorrectionEnum.Yes:
                             FTtype.ApplyTargetValue.Value = EnCT.EnumTargetValueApplication.Always.ToString();
                             break;
                     }
@@ -526,7 +513,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
                 // Tabulated torsion targets need both At_defined_positions and If_desired. Any
                 // other combination falls back to one constant entry.
-                if (targetCalcPosTM == CSM.Enums.TargetTMPositionEnum.At_defined_positions && adjustTM == CSM.Enums.HSRMomentCorrectionEnum.If_desired)
+                if (targetCalcPosTM == CSM.Enums.TargetTMPositionEnum.Calculate && adjustTM == CSM.Enums.HSRMomentCorrectionEnum.Yes)
                 {
                     List<double> x = new List<double>();
                     List<double> y = new List<double>();
@@ -567,10 +554,10 @@ namespace GALDALOR.ShipRules.GALRETO
                     // ApplyTargetValue unset.
                     switch (adjustTM)
                     {
-                        case CSM.Enums.HSRMomentCorrectionEnum.No_correction:
+                        case CSM.Enums.HSRMomentCorrectionEnum.No:
                             FTtype.ApplyTargetValue.Value = EnCT.EnumTargetValueApplication.Never.ToString();
                             break;
-                        case CSM.Enums.HSRMomentCorrectionEnum.If_desired:
+                        case CSM.Enums.HSRMomentCorrectionEnum.Yes:
                             FTtype.ApplyTargetValue.Value = EnCT.EnumTargetValueApplication.Always.ToString();
                             break;
                     }

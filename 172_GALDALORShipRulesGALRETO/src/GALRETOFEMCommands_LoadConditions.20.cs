@@ -5,7 +5,7 @@ using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GRAPI;
 
 namespace GALDALOR.ShipRules.GALRETO
@@ -60,7 +60,7 @@ namespace GALDALOR.ShipRules.GALRETO
         protected override double GetHeadingCorrectionFactor()
         {
             // Still water carries no heading correction, so the rule is not called.
-            if (GetLoadCase() == (int)LoadCaseEnum.STILL_WATER)
+            if (GetLoadCase() == (int)GALDALOR.Nauticus.Hull.CsisModel.Enums.HSRLoadCaseEnum.Static)
                 return 0.0;
 
             Object rlsdef     = Getrlsdef(0.0);
@@ -259,13 +259,13 @@ namespace GALDALOR.ShipRules.GALRETO
         public static double GetDensityFactor(CSRCompartmentTypeEnum compartmentType, CompLoadTypeEnum loadType, double density, GALDALOR.Nauticus.Hull.Model.Ship shipHullModel)
         {
             // One (1) for liquefied gas
-            if (shipHullModel.ApplicableRules.IsTankerForLiquefiedGas)
+            if (shipHullModel.ApplicableRules.IsTankerForLiquefiedGasSubnotation)
                 return 1.0;
 
             double f = 1.0;
             // The reduction applies only when all three conditions hold: a dry deep tank, dry
             // cargo, and a density not above sea water.
-            if (compartmentType == CSRCompartmentTypeEnum.DEEP_TANK_DRY_DBHP && loadType == CompLoadTypeEnum.DRY_CARGO && density <= _rho_seawater)
+            if (compartmentType == CSRCompartmentTypeEnum.DEEP_TANK && loadType == CompLoadTypeEnum.Bulk && density <= _rho_seawater)
                 f = 0.88;
 
             return f;

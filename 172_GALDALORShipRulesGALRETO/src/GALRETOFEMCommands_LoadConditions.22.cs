@@ -7,17 +7,8 @@ using GALDALOR.Nauticus.Hull.CsisModel;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
-    public class GALRETOFEMCommands_LoadConditions : GALDALOR.ShipRules.Common.FEMCommands_LoadConditions
+    public partial class GALRETOFEMCommands_LoadConditions : GALDALOR.ShipRules.Common.FEMCommands_LoadConditions
     {
-
-        /// <summary>
-        /// This is taken from GALRETOFEMCommands, so every instance uses that same client.
-        /// </summary>
-        protected override GALDALOR.ShipRules.Common.RuleInprocClient RuleClient
-        {
-            get { return GALRETOFEMCommands.RuleClient; }
-        }
-        public override FEMCommands_Compartments CompCmd { get; set; }
 
         public bool CalculateBulkLoadFillingHeightFullyFilledHold(ref double hC)
         {
@@ -26,7 +17,7 @@ namespace GALDALOR.ShipRules.GALRETO
             ship.CsisShip = _csisShip;
             DNVRV5CompartmentLoad compLoad = new DNVRV5CompartmentLoad();
 
-            compLoad.LoadType = CompLoadTypeEnum.compLoadBulk;
+            compLoad.LoadType = CompLoadTypeEnum.FilledBulkHold;
 
             //calculate CS dimension of bulk hold
             CompartmentData compData;

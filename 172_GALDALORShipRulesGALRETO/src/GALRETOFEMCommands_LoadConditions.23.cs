@@ -70,7 +70,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
                 xMin = xAft;
                 yMax = xFwd;
-                CrossSecCmd.GetCrossSectionsBoundingBoxYZ(xAft, xFwd, ref ySeaMax, ref yMin, ref zMinDeckCornerForPatran, ref zMaxDeckCornerForPatran);
+                CrossSecCmd.GetCrossSectionsBoundingBoxYZ(xAft, xFwd, out yMin, out zMinDeckCornerForPatran, out ySeaMax, out zMaxDeckCornerForPatran);
                 // The Patran bounding box values are shifted by 0.2, outward for the y values and
                 // upward for the z values, so the sampling points sit just beyond the model edges.
                 ySeaMax -= 0.2;
@@ -80,7 +80,7 @@ namespace GALDALOR.ShipRules.GALRETO
             }
             else
             {
-                GetXMLModelBoundingBox(ref xMin, ref ySeaMax, ref yMin, ref yMax, ref zMinDeckCornerForPatran, ref zMaxDeckCornerForPatran);
+                GetXMLModelBoundingBox(ref xMin, ref yMin, ref zMinDeckCornerForPatran, ref yMax, ref ySeaMax, ref zMaxDeckCornerForPatran);
             }
 
             double bilgeRadius = CrossSecCmd.GetCrossSectionBilgeRadius((xMin + yMax) / 2);
@@ -345,7 +345,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
                 xMin = xAft;
                 yMax = xFwd;
-                CrossSecCmd.GetCrossSectionsBoundingBoxYZ(xAft, xFwd, ref ySeaMax, ref yMin, ref zMinDeckCornerForPatran, ref zMaxDeckCornerForPatran);
+                CrossSecCmd.GetCrossSectionsBoundingBoxYZ(xAft, xFwd, out yMin, out zMinDeckCornerForPatran, out ySeaMax, out zMaxDeckCornerForPatran);
                 // On the exposed deck the same shift is only 0.01, keeping points close to the
                 // deck corner.
                 ySeaMax -= 0.01;
@@ -355,7 +355,7 @@ namespace GALDALOR.ShipRules.GALRETO
             }
             else
             {
-                GetXMLModelBoundingBox(ref xMin, ref ySeaMax, ref yMin, ref yMax, ref zMinDeckCornerForPatran, ref zMaxDeckCornerForPatran);
+                GetXMLModelBoundingBox(ref xMin, ref yMin, ref zMinDeckCornerForPatran, ref yMax, ref ySeaMax, ref zMaxDeckCornerForPatran);
             }
 
             //Determine x-position on exposed deck

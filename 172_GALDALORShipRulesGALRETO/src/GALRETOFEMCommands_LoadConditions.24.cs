@@ -6,13 +6,12 @@ using System.Linq;
 using System.Windows.Forms;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.Basis.Definition;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.GALRETO;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using CompType = GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum;
 
 
 // ********************************************************************
@@ -475,8 +474,8 @@ namespace GALDALOR.ShipRules.GALRETO
             //Need to set units before anything else is done since bounding boxes for the compartments are calculated who needs the info
             SetXMLLengthUnit(lengthUnit);
             SetXMLForceUnit(forceUnit);
-            SetXMLAngleUnit(AngleUnit.Degree);
-            SetXMLTimeUnit(TimeUnit.Second);
+            SetXMLAngleUnit(AngleUnit.deg);
+            SetXMLTimeUnit(TimeUnit.s);
 
             GetVesselData();
             GetCommonData();
@@ -512,7 +511,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                 continue;
 
                             CompLoadTypeEnum loadType = (CompLoadTypeEnum)GetCSISCompartmentLoadType(csCompLoad);
-                            if ((loadType == CompLoadTypeEnum.Dry) || (loadType == CompLoadTypeEnum.DryAccOrHold))
+                            if ((loadType == CompLoadTypeEnum.Bulk) || (loadType == CompLoadTypeEnum.HeavyBulk))
                                 isBulkLoadCase = true;
                         }
                     }
@@ -595,7 +594,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 return;
 
             // Get the scenario for the loading condition ( some loads like LNG tank loads are not applicable for all scenarios )
-            LoadingScenarioEnum loadScenario = FEMCommands_LoadConditions.GetCSISLoadConditionLoadScenario(loadingCondition);
+            HSRLoadScenarioEnum loadScenario = FEMCommands_LoadConditions.GetCSISLoadConditionLoadScenario(loadingCondition);
 
             // Go for each compartment
             foreach (CCompartment comp in compartments)
@@ -620,7 +619,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     //
                     // Create Specialized (BC not liquid) loads with typical values
                     //
-                    case CompType.BC:
+                    case CompType.DryBulkCargoHold:
                         {
                             // Mh
                             double Mh = FEMCommands_Compartments.GetCSISCompartmentMh(comp); //get in t
@@ -650,23 +649,23 @@ namespace GALDALOR.ShipRules.GALRETO
                                         // cases and 7 for the Hold case. The third-to-last value
                                         // passed to the dry cargo load is 30.0 or 35.0 to match.
                                         cargoDensity = GetBulkCargoDensity(5, fatigue, loadType, Mh, Mhd, compNetVol, Mfull, compVolume, 0.0);
-                                        csCompLoad = CreateCSISDryCargoLoad(loadingCondition, comp, CompLoadTypeEnum.Dry, massCargo, cargoDensity, 30.0);
+                                        csCompLoad = CreateCSISDryCargoLoad(loadingCondition, comp, CompLoadTypeEnum.Bulk, massCargo, cargoDensity, 30.0);
                                         break;
-                                    case LoadingTypeEnum.Hold:
+                                    case LoadingTypeEnum.BulkCargoDoubleDensityHold:
                                         massCargo = Mhd;
                                         cargoDensity = GetBulkCargoDensity(7, fatigue, loadType, Mh, Mhd, compNetVol, Mfull, compVolume, 0.0);
-                                        csCompLoad = CreateCSISDryCargoLoad(loadingCondition, comp, CompLoadTypeEnum.DryAccOrHold, massCargo, cargoDensity, 35.0);
+                                        csCompLoad = CreateCSISDryCargoLoad(loadingCondition, comp, CompLoadTypeEnum.HeavyBulk, massCargo, cargoDensity, 35.0);
                                         break;
-                                    case LoadingTypeEnum.BallastOnly:
+                                    case LoadingTypeEnum.Ballast:
                                     case LoadingTypeEnum.NoCargo:
                                         // With no cargo or ballast only, the hold is loaded as sea
                                         // pressure filled up to the top of its bounding box.
-                                        csCompLoad = CreateCSISLiquidLoad(loadingCondition, comp, CompLoadTypeEnum.SeaPressure, cargoDensity, 0.0, zmax);
+                                        csCompLoad = CreateCSISLiquidLoad(loadingCondition, comp, CompLoadTypeEnum.Sea, cargoDensity, 0.0, zmax);
                                         break;
                                     default: // Just take homogenous as the default
                                         massCargo = Mh;
                                         cargoDensity = GetBulkCargoDensity(5, fatigue, loadType, Mh, Mhd, compNetVol, Mfull, compVolume, 0.0);
-                                        csCompLoad = CreateCSISDryCargoLoad(loadingCondition, comp, CompLoadTypeEnum.Dry, massCargo, cargoDensity, 30.0);
+                                        csCompLoad = CreateCSISDryCargoLoad(loadingCondition, comp, CompLoadTypeEnum.Bulk, massCargo, cargoDensity, 30.0);
                                         break;
                                 }
                             }
@@ -679,14 +678,14 @@ namespace GALDALOR.ShipRules.GALRETO
                                 // The load is the same whatever the condition type, so every
                                 // non-fatigue condition gets one constant density per hold.
                                 cargoDensity = GetBulkCargoDensity(5, fatigue, loadType, Mh, Mhd, compNetVol, Mfull, compVolume, Mfull);
-                                csCompLoad = CreateCSISDryCargoLoad(loadingCondition, comp, CompLoadTypeEnum.Dry, massCargo, cargoDensity, 30.0);
+                                csCompLoad = CreateCSISDryCargoLoad(loadingCondition, comp, CompLoadTypeEnum.Bulk, massCargo, cargoDensity, 30.0);
                             }
                             break;
                         }
                     //
                     // Container Loads
                     //
-                    case CompType.Container:
+                    case CompType.CellularContainerHold:
                         {
                             List<CContainerBay> csEmptyBays = new List<CContainerBay>();
                             GetEmptyContainerBays(loadingCondition, comp, csEmptyBays);
@@ -699,7 +698,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                 csCompLoad = CreateCSISContainerLoad(loadingCondition, comp, csEmptyBay, csContainerArr, fatigue);
                             }
                             else // We still need to create some load for the container compartment, so we go with seawater
-                                csCompLoad = CreateCSISLiquidLoad(loadingCondition, comp, CompLoadTypeEnum.SeaPressure, _rho_seawater, 0.0, zmax);
+                                csCompLoad = CreateCSISLiquidLoad(loadingCondition, comp, CompLoadTypeEnum.Sea, _rho_seawater, 0.0, zmax);
                             break;
                         }
                     default:
@@ -707,27 +706,27 @@ namespace GALDALOR.ShipRules.GALRETO
                             double pressureValeSetting = 0.0;
 
                             // Get default loaded density based on the compartment csr type
-                            CompLoadTypeEnum liquidLoadType = CompLoadTypeEnum.SeaPressure;
+                            CompLoadTypeEnum liquidLoadType = CompLoadTypeEnum.Sea;
                             // CSR types that are not handled here, and the RefCargo types, keep
                             // the SeaPressure load type.
                             switch ((CompType)csrType)
                             {
-                                case CompType.WaterBallast:
+                                case CompType.BallastWaterTank:
                                     liquidLoadType = CompLoadTypeEnum.Ballast;
                                     break;
-                                case CompType.FuelOil:
-                                case CompType.LubOil:
-                                case CompType.DryStoreAndCoffferdam:
+                                case CompType.FuelOilTank:
+                                case CompType.LubricationOilTank:
+                                case CompType.DrySpace:
                                 case CompType.Blank:
                                     liquidLoadType = CompLoadTypeEnum.Homogenous;
                                     break;
-                                case CompType.FreshWater:
+                                case CompType.FreshWaterTank:
                                 case CompType.LiquidMud:
-                                case CompType.TankStore:
+                                case CompType.StorageTanks:
                                 case CompType.MachinerySpace:
                                     liquidLoadType = CompLoadTypeEnum.Homogenous2;
                                     break;
-                                case CompType.LNGCargo:
+                                case CompType.LiquefiedGasTank:
                                     // Only applicable when IGC loads are to be included
                                     if (ShipHM?.ApplicableRules?.IsIgcLoadsToBeIncluded == true)
                                         liquidLoadType = CompLoadTypeEnum.IGCCargo;
@@ -740,10 +739,10 @@ namespace GALDALOR.ShipRules.GALRETO
                                     break;
                                 case CompType.RefCargoO2:
                                     break;
-                                case CompType.Voids:
-                                case CompType.CofferDam:
+                                case CompType.VoidSpace:
+                                case CompType.Cofferdam:
                                 case CompType.NotFilled:
-                                    liquidLoadType = CompLoadTypeEnum.SeaPressure;
+                                    liquidLoadType = CompLoadTypeEnum.Sea;
                                     break;
                                 default:
                                     break;
@@ -962,14 +961,14 @@ namespace GALDALOR.ShipRules.GALRETO
             else
             {
                 int csrType = FEMCommands_Compartments.GetCSISCompartmentCSRType(comp);
-                if ((CompType)csrType == CompType.Container)
+                if ((CompType)csrType == CompType.CellularContainerHold)
                 {
                     bool hasNonContainerLoad = false;
                     foreach (CCompLoad compLoad in compLoadsOfCompartment)
                     {
                         // A single non-container load blocks any further loads, even when empty
                         // bays remain.
-                        if (GetCSISCompartmentLoadType(compLoad) != (int)CompLoadTypeEnum.Container)
+                        if (GetCSISCompartmentLoadType(compLoad) != (int)CompLoadTypeEnum.ContainerLoad)
                             hasNonContainerLoad = true;
                     }
 

@@ -5,10 +5,6 @@ using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using CsisModel = GALDALOR.Nauticus.Hull.CsisModel;
 using CEnums = GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using CEntity = GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using CWeight = GALDALOR.Nauticus.Hull.CsisModel.WeightsDS;
-using CHM = GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using DD = GALDALOR.Nauticus.Hull.Basis.DynamicData;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.ShipRules.GALRETO
@@ -84,7 +80,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     double xFwdExtent = 0.0;
                     // Aft of the cargo space, the forward end of the FE model extent replaces the
                     // next bulkhead forward. In that case no fourth main bulkhead is needed.
-                    if (BcCmd.GetCargoRegion(ref cargoRegion) && (cargoRegion == CEnums.CargoRegionEnum.AftOfCargoSpace) && BcCmd.GetFEModelExtent(ref xAftExtent, ref xFwdExtent))
+                    if (BcCmd.GetCargoRegion(ref cargoRegion) && (cargoRegion == CEnums.CargoRegionEnum.AftmostCargoHold) && BcCmd.GetFEModelExtent(ref xAftExtent, ref xFwdExtent))
                     {
                         bhdPos.Add(xFwdExtent);
                     }
@@ -143,7 +139,7 @@ namespace GALDALOR.ShipRules.GALRETO
             if (IsContainerCarrier)
             {
                 List<CEntity.CCompartment> csisCargoTanks = new List<CEntity.CCompartment>();
-                CompCmd.GetCSISCompartments(csisCargoTanks, (int)CEnums.LoadPatternSpaceTypeEnum.Cargo);
+                CompCmd.GetCSISCompartments(csisCargoTanks, (int)GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CellularContainerHold);
                 bool first = true;
                 foreach (CEntity.CCompartment csisCargoTank in csisCargoTanks)
                 {
@@ -236,7 +232,7 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 switch (cargoRegion)
                 {
-                    case CEnums.CargoRegionEnum.Amidship:
+                    case CEnums.CargoRegionEnum.MidshipCargoArea:
                         // The reference x is the aft end offset (Lbp - L) plus 0.531·L. For
                         // example, Lbp 200 and L 195 give 5 + 103.545 = 108.545. Amidship holds
                         // whose midpoint lies aft of this use the aft bulkhead, otherwise the
@@ -248,10 +244,10 @@ namespace GALDALOR.ShipRules.GALRETO
                             targetTMPosition = xFwd;
                         break;
                     // Regions not listed keep the midpoint.
-                    case CEnums.CargoRegionEnum.Aft: targetTMPosition = xAft; break;
-                    case CEnums.CargoRegionEnum.Forward: targetTMPosition = xFwd; break;
-                    case CEnums.CargoRegionEnum.ForwardOfCargoSpace: targetTMPosition = xFwd; break;
-                    case CEnums.CargoRegionEnum.AftOfCargoSpace: targetTMPosition = xAft; break;
+                    case CEnums.CargoRegionEnum.AftRegion: targetTMPosition = xAft; break;
+                    case CEnums.CargoRegionEnum.ForwardRegion: targetTMPosition = xFwd; break;
+                    case CEnums.CargoRegionEnum.ForemostCargoHold: targetTMPosition = xFwd; break;
+                    case CEnums.CargoRegionEnum.AftmostCargoHold: targetTMPosition = xAft; break;
                 }
             }
             return targetTMPosition;
@@ -261,10 +257,10 @@ namespace GALDALOR.ShipRules.GALRETO
         {
             // The fatigue flag does not affect the result. Only the amidship region uses the
             // midship position.
-            CEnums.TargetCalculationPositionEnum targetBmCalcPosition = CEnums.TargetCalculationPositionEnum.Midship;
-            if (cargoRegion != CEnums.CargoRegionEnum.Amidship)
+            CEnums.TargetCalculationPositionEnum targetBmCalcPosition = CEnums.TargetCalculationPositionEnum.MaxWithinMidHold;
+            if (cargoRegion != CEnums.CargoRegionEnum.MidshipCargoArea)
             {
-                targetBmCalcPosition = CEnums.TargetCalculationPositionEnum.Target;
+                targetBmCalcPosition = CEnums.TargetCalculationPositionEnum.AtBothTransverseBHDs;
             }
             return targetBmCalcPosition;
         }
@@ -273,10 +269,10 @@ namespace GALDALOR.ShipRules.GALRETO
         {
             // The fatigue flag does not affect the result. The amidship region takes the maximum;
             // other regions use the target position.
-            CEnums.TargetCalculationPositionEnum targetCalcPosFYP = CEnums.TargetCalculationPositionEnum.Max;
-            if (cargoRegion != CEnums.CargoRegionEnum.Amidship)
+            CEnums.TargetCalculationPositionEnum targetCalcPosFYP = CEnums.TargetCalculationPositionEnum.AtMiddleOfHold;
+            if (cargoRegion != CEnums.CargoRegionEnum.MidshipCargoArea)
             {
-                targetCalcPosFYP = CEnums.TargetCalculationPositionEnum.Target;
+                targetCalcPosFYP = CEnums.TargetCalculationPositionEnum.AtBothTransverseBHDs;
             }
             return targetCalcPosFYP;
         }
@@ -288,11 +284,11 @@ namespace GALDALOR.ShipRules.GALRETO
         /// </summary>
         public CEnums.TargetTMPositionEnum GetTargetCalcPosTM(CEnums.CargoRegionEnum cargoRegion, int midHoldNo, CEnums.HSRLoadCaseEnum loadCase)
         {
-            CEnums.TargetTMPositionEnum torsionCalcPosition = CEnums.TargetTMPositionEnum.Target;
+            CEnums.TargetTMPositionEnum torsionCalcPosition = CEnums.TargetTMPositionEnum.NA;
             if (IsCalculationOfTargetTMApplicable(loadCase))
             {
-                torsionCalcPosition = CEnums.TargetTMPositionEnum.Max;
-                if (cargoRegion == CEnums.CargoRegionEnum.Amidship)
+                torsionCalcPosition = CEnums.TargetTMPositionEnum.Calculate;
+                if (cargoRegion == CEnums.CargoRegionEnum.MidshipCargoArea)
                 {
                     double xAft = 0.0;
                     double xFwd = 0.0;
@@ -305,10 +301,10 @@ namespace GALDALOR.ShipRules.GALRETO
 
         public CEnums.TargetTMPositionEnum GetTargetCalcPosTM(CEnums.CargoRegionEnum cargoRegion, double xAft, double xFwd, CEnums.HSRLoadCaseEnum loadCase)
         {
-            CEnums.TargetTMPositionEnum torsionCalcPosition = CEnums.TargetTMPositionEnum.Target;
+            CEnums.TargetTMPositionEnum torsionCalcPosition = CEnums.TargetTMPositionEnum.NA;
             if (IsCalculationOfTargetTMApplicable(loadCase))
             {
-                if (cargoRegion == CEnums.CargoRegionEnum.Amidship)
+                if (cargoRegion == CEnums.CargoRegionEnum.MidshipCargoArea)
                 {
                     double xMid = (xAft + xFwd) / 2.0;
                     // Uses the same reference x as GetDefaultTargetAppPosTM, so the chosen enum
@@ -316,16 +312,16 @@ namespace GALDALOR.ShipRules.GALRETO
                     double xMidMean = ShipHM.MainDimensions.Lbp - ShipHM.MainDimensions.L + 0.531 * ShipHM.MainDimensions.L;
                     if (xMid < xMidMean)
                     {
-                        torsionCalcPosition = CEnums.TargetTMPositionEnum.Aft;
+                        torsionCalcPosition = CEnums.TargetTMPositionEnum.AftBhd;
                     }
                     else
                     {
-                        torsionCalcPosition = CEnums.TargetTMPositionEnum.Forward;
+                        torsionCalcPosition = CEnums.TargetTMPositionEnum.FwdBhd;
                     }
                 }
                 else
                 {
-                    torsionCalcPosition = CEnums.TargetTMPositionEnum.Max;
+                    torsionCalcPosition = CEnums.TargetTMPositionEnum.Calculate;
                 }
             }
             return torsionCalcPosition;
@@ -351,10 +347,10 @@ namespace GALDALOR.ShipRules.GALRETO
             CEnums.TargetTMPositionEnum posType = GetCSISLoadConditionCalculationPositionTargetTM(loadingCondition);
             switch (posType)
             {
-                case CEnums.TargetTMPositionEnum.Aft: pos.Add(xAft); break;
-                case CEnums.TargetTMPositionEnum.Forward: pos.Add(xFwd); break;
+                case CEnums.TargetTMPositionEnum.AftBhd: pos.Add(xAft); break;
+                case CEnums.TargetTMPositionEnum.FwdBhd: pos.Add(xFwd); break;
                 // Max adds both bulkhead positions, aft first.
-                case CEnums.TargetTMPositionEnum.Max: pos.Add(xAft); pos.Add(xFwd); break;
+                case CEnums.TargetTMPositionEnum.Calculate: pos.Add(xAft); pos.Add(xFwd); break;
                 // A Target position adds nothing here.
                 default: break;
             }
@@ -374,14 +370,14 @@ namespace GALDALOR.ShipRules.GALRETO
                 // target torsion position.
                 switch (loadCase)
                 {
-                    case CEnums.HSRLoadCaseEnum.HSR15: // Harbour Mid
-                    case CEnums.HSRLoadCaseEnum.HSR16: // Harbour Full
-                    case CEnums.HSRLoadCaseEnum.HSR17: // Transit Mid
-                    case CEnums.HSRLoadCaseEnum.HSR18: // Transit Full
-                    case CEnums.HSRLoadCaseEnum.HSR19: // TR ALT I
-                    case CEnums.HSRLoadCaseEnum.HSR20: // TR ALT II
-                    case CEnums.HSRLoadCaseEnum.HSR21: // Hull Insp Bottom Mid
-                    case CEnums.HSRLoadCaseEnum.HSR22: // Hull Insp Bottom Full
+                    case CEnums.HSRLoadCaseEnum.OST_1P: // Harbour Mid
+                    case CEnums.HSRLoadCaseEnum.OST_2P: // Harbour Full
+                    case CEnums.HSRLoadCaseEnum.OST_1S: // Transit Mid
+                    case CEnums.HSRLoadCaseEnum.OST_2S: // Transit Full
+                    case CEnums.HSRLoadCaseEnum.OSA_1P: // TR ALT I
+                    case CEnums.HSRLoadCaseEnum.OSA_2P: // TR ALT II
+                    case CEnums.HSRLoadCaseEnum.OSA_1S: // Hull Insp Bottom Mid
+                    case CEnums.HSRLoadCaseEnum.OSA_2S: // Hull Insp Bottom Full
                         {
                             return true;
                         }
@@ -406,7 +402,7 @@ namespace GALDALOR.ShipRules.GALRETO
             if (loadingCondition.IsmStillWaterBMCurveNull() ||
                 string.IsNullOrEmpty(loadingCondition.mStillWaterBMCurve))
             {
-                if ((loadScenario == CEnums.HSRLoadScenarioEnum.Harbour) && ShipHM.HullGirderLoads.IsHarbourStillWaterLoadsApplicable)
+                if ((loadScenario == CEnums.HSRLoadScenarioEnum.Harbour_S) && ShipHM.HullGirderLoads.IsHarbourStillWaterLoadsApplicable)
                 {
                     curveCondition = (string)(CsisModel.CSRCurveCondition.Harbour);
                 }
@@ -414,11 +410,11 @@ namespace GALDALOR.ShipRules.GALRETO
                 {
                     curveCondition = (string)(CsisModel.CSRCurveCondition.Fatigue);
                 }
-                else if (loadScenario == CEnums.HSRLoadScenarioEnum.DamageCondition)
+                else if (loadScenario == CEnums.HSRLoadScenarioEnum.Survival_SD)
                 {
                     curveCondition = (string)(CsisModel.CSRCurveCondition.SeagoingSurvival);
                 }
-                else if (loadScenario == CEnums.HSRLoadScenarioEnum.HullInspection)
+                else if (loadScenario == CEnums.HSRLoadScenarioEnum.Operating_SD)
                 {
                     curveCondition = (string)(CsisModel.CSRCurveCondition.SeagoingOperating);
                 }
@@ -474,15 +470,15 @@ namespace GALDALOR.ShipRules.GALRETO
             string curveCondition = (string)(CsisModel.CSRCurveCondition.Seagoing);
             // Unlike the single-point variant, the fatigue scenario is handled further down, where
             // its curve depends on the loading type.
-            if ((loadScenario == CEnums.HSRLoadScenarioEnum.Harbour) && ShipHM.HullGirderLoads.IsHarbourStillWaterLoadsApplicable)
+            if ((loadScenario == CEnums.HSRLoadScenarioEnum.Harbour_S) && ShipHM.HullGirderLoads.IsHarbourStillWaterLoadsApplicable)
             {
                 curveCondition = (string)(CsisModel.CSRCurveCondition.Harbour);
             }
-            else if (loadScenario == CEnums.HSRLoadScenarioEnum.DamageCondition)
+            else if (loadScenario == CEnums.HSRLoadScenarioEnum.Survival_SD)
             {
                 curveCondition = (string)(CsisModel.CSRCurveCondition.SeagoingSurvival);
             }
-            else if (loadScenario == CEnums.HSRLoadScenarioEnum.HullInspection)
+            else if (loadScenario == CEnums.HSRLoadScenarioEnum.Operating_SD)
             {
                 curveCondition = (string)(CsisModel.CSRCurveCondition.SeagoingOperating);
             }
@@ -493,22 +489,22 @@ namespace GALDALOR.ShipRules.GALRETO
                 // Loading types not listed leave the curve name empty.
                 switch (condition)
                 {
-                    case (CEnums.LoadingTypeEnum.AlternateLoading):
+                    case (CEnums.LoadingTypeEnum.Alternate):
                         {
                             bmCurveNames = (string)(CsisModel.CSRCurveHogOrSag.Sagging);
                             break;
                         }
-                    case (CEnums.LoadingTypeEnum.BallastLoading):
+                    case (CEnums.LoadingTypeEnum.Ballast):
                         {
                             bmCurveNames = (string)(CsisModel.CSRCurveHogOrSag.Hogging);
                             break;
                         }
-                    case (CEnums.LoadingTypeEnum.HomogenousFullLoad):
+                    case (CEnums.LoadingTypeEnum.Homogenous):
                         {
                             bmCurveNames = (string)(CsisModel.CSRCurveHogOrSag.Homogenous);
                             break;
                         }
-                    case (CEnums.LoadingTypeEnum.HomogenousPartLoad):
+                    case (CEnums.LoadingTypeEnum.Partial):
                         {
                             // Homogeneous part loading is mapped to the Alternate curve.
                             bmCurveNames = (string)(CsisModel.CSRCurveHogOrSag.Alternate);
@@ -551,15 +547,15 @@ namespace GALDALOR.ShipRules.GALRETO
             // curves.
             string shipCalcType = (string)(CsisModel.CSRCurveShipType.GALRETO);
             string curveCondition = (string)(CsisModel.CSRCurveCondition.Seagoing);
-            if ((loadScenario == CEnums.HSRLoadScenarioEnum.Harbour) && ShipHM.HullGirderLoads.IsHarbourStillWaterLoadsApplicable)
+            if ((loadScenario == CEnums.HSRLoadScenarioEnum.Harbour_S) && ShipHM.HullGirderLoads.IsHarbourStillWaterLoadsApplicable)
             {
                 curveCondition = (string)(CsisModel.CSRCurveCondition.Harbour);
             }
-            else if (loadScenario == CEnums.HSRLoadScenarioEnum.DamageCondition)
+            else if (loadScenario == CEnums.HSRLoadScenarioEnum.Survival_SD)
             {
                 curveCondition = (string)(CsisModel.CSRCurveCondition.SeagoingSurvival);
             }
-            else if (loadScenario == CEnums.HSRLoadScenarioEnum.HullInspection)
+            else if (loadScenario == CEnums.HSRLoadScenarioEnum.Operating_SD)
             {
                 curveCondition = (string)(CsisModel.CSRCurveCondition.SeagoingOperating);
             }
@@ -579,10 +575,10 @@ namespace GALDALOR.ShipRules.GALRETO
         public int GetMaximumNamePrefixNumber(bool fatigue, int midHoldNo)
         {
             int maxNumber = 0;
-            int loadTypeEnum = ((int)CEnums.LoadingTypeEnum.ExtremeLoading);
+            int loadTypeEnum = ((int)CEnums.LoadConditionTypeEnum.DNVRV5FEA);
             if (fatigue)
             {
-                loadTypeEnum = ((int)CEnums.LoadingTypeEnum.FatigueLoading);
+                loadTypeEnum = ((int)CEnums.LoadConditionTypeEnum.DNVRV5FEAFatigue);
             }
             List<CEntity.CLoadCondition> extremeCdns = new List<CEntity.CLoadCondition>();
             GetCSISLoadingConditionsByType(loadTypeEnum, extremeCdns);
@@ -615,11 +611,11 @@ namespace GALDALOR.ShipRules.GALRETO
             }
             if (fatigue)
             {
-                GetCSISLoadingConditionsByType((int)CEnums.LoadingTypeEnum.FatigueLoading, loadingConditions);
+                GetCSISLoadingConditionsByType((int)CEnums.LoadConditionTypeEnum.DNVRV5FEAFatigue, loadingConditions);
             }
             else
             {
-                GetCSISLoadingConditionsByType((int)CEnums.LoadingTypeEnum.ExtremeLoading, loadingConditions);
+                GetCSISLoadingConditionsByType((int)CEnums.LoadConditionTypeEnum.DNVRV5FEA, loadingConditions);
             }
         }
 
@@ -635,11 +631,11 @@ namespace GALDALOR.ShipRules.GALRETO
             // scantling conditions.
             if (fatigue)
             {
-                GetCSISLoadingConditionsByType((int)CEnums.LoadingTypeEnum.SlammingLoading, loadingConditions);
+                GetCSISLoadingConditionsByType((int)CEnums.LoadConditionTypeEnum.DNVRV5Fatigue, loadingConditions);
             }
             else
             {
-                GetCSISLoadingConditionsByType((int)CEnums.LoadingTypeEnum.ScantlingsPrescrLoading, loadingConditions);
+                GetCSISLoadingConditionsByType((int)CEnums.LoadConditionTypeEnum.DNVRV5Prescriptive, loadingConditions);
             }
             loadingConditions.RemoveAll(x => x.IsmTAftNull());
             // List.Sort is unstable, so conditions with equal aft draughts may come out in any

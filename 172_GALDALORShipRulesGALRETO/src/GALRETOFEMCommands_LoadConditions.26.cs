@@ -8,27 +8,17 @@ using GRAPI;
 using GALDALOR.ShipRules.Common;
 using ATI = GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.Basis.CSharpExtensions;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.Basis.LoadCasePresentationTypes;
-using GALDALOR.Nauticus.Hull.Basis.Model;
-using GALDALOR.Nauticus.Hull.Basis.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using CrossSection = GALDALOR.Nauticus.Hull.Basis.CrossSection;
 
-using PersistLib;
-using PersistLibDS;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
 using GALDALOR.Nauticus.Hull.CrossSection;
 
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.HullModel.Curve;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
@@ -86,7 +76,7 @@ namespace GALDALOR.ShipRules.GALRETO
             // GetCSISCompartments.
             for (int i = 0; i < compsLtA.Count && (holdCo == null); i++)
             {
-                if (CompartmentsDSF.GetCSISCompartmentCSRType(compsLtA[i]) == (int)CSRCompartmentTypeEnum.CSR_CT_CARGOHOLD)
+                if (CompartmentsDSF.GetCSISCompartmentCSRType(compsLtA[i]) == (int)CSRCompartmentTypeEnum.DryBulkCargoHold)
                 {
                     holdCo = compsLtA[i];
                 }
@@ -178,9 +168,9 @@ namespace GALDALOR.ShipRules.GALRETO
             List<CCompartment> compsLtAbove = new List<CCompartment>();
             foreach (CCompartment comp in compsLtA)
             {
-                if (FEMCommands_Compartments.GetCSISCompartmentCSRType(comp) == (int)CSRCompartmentTypeEnum.CSR_CT_TOPSIDE_TANK
-                    || FEMCommands_Compartments.GetCSISCompartmentCSRType(comp) == (int)CSRCompartmentTypeEnum.CSR_CT_SIDE_TANK
-                    || FEMCommands_Compartments.GetCSISCompartmentCSRType(comp) == (int)CSRCompartmentTypeEnum.CSR_CT_BALLAST_CARGO_HOLD
+                if (FEMCommands_Compartments.GetCSISCompartmentCSRType(comp) == (int)CSRCompartmentTypeEnum.Topside
+                    || FEMCommands_Compartments.GetCSISCompartmentCSRType(comp) == (int)CSRCompartmentTypeEnum.WingTank
+                    || FEMCommands_Compartments.GetCSISCompartmentCSRType(comp) == (int)CSRCompartmentTypeEnum.BALLAST_HOLD_SPACE
                     )
                 {
                     Vector minvecA = new Vector();
@@ -202,8 +192,8 @@ namespace GALDALOR.ShipRules.GALRETO
             if (GetCompartmentLoads(lc, holdCo, compLoads) == 1)
             {
                 CCompLoad calo = compLoads[0];
-                if (GetCSISCompartmentLoadType(calo) == (int)CSRCargoStowageTypeEnum.CSR_CSTYPE_BULK_CARGO
-                    || GetCSISCompartmentLoadType(calo) == (int)CSRCargoStowageTypeEnum.CSR_CSTYPE_BULK_CARGO_DH)
+                if (GetCSISCompartmentLoadType(calo) == (int)CompLoadTypeEnum.Bulk
+                    || GetCSISCompartmentLoadType(calo) == (int)CompLoadTypeEnum.HeavyBulk)
                 {
                     M = GetCSISCompartmentLoadBulkCargoMass(calo);
                 }
@@ -224,10 +214,10 @@ namespace GALDALOR.ShipRules.GALRETO
                 if (GetCompartmentLoads(lc, comp, compLoads) == 1)
                 {
                     CCompLoad calo = compLoads[0];
-                    if (GetCSISCompartmentLoadType(calo) == (int)CSRCargoStowageTypeEnum.CSR_CSTYPE_LIQUID_CARGO
-                        || GetCSISCompartmentLoadType(calo) == (int)CSRCargoStowageTypeEnum.CSR_CSTYPE_BALLAST
-                        || GetCSISCompartmentLoadType(calo) == (int)CSRCargoStowageTypeEnum.CSR_CSTYPE_DEFINED_CONTENT
-                        || GetCSISCompartmentLoadType(calo) == (int)CSRCargoStowageTypeEnum.CSR_CSTYPE_FUEL_OIL)
+                    if (GetCSISCompartmentLoadType(calo) == (int)CompLoadTypeEnum.Liquid
+                        || GetCSISCompartmentLoadType(calo) == (int)CompLoadTypeEnum.WB
+                        || GetCSISCompartmentLoadType(calo) == (int)CompLoadTypeEnum.HeavyFuelOil
+                        || GetCSISCompartmentLoadType(calo) == (int)CompLoadTypeEnum.FuelOil)
                     {
                         double dens = GetCSISCompartmentLoadDensity(calo);
                         Vector minvecA = new Vector();
@@ -379,17 +369,17 @@ namespace GALDALOR.ShipRules.GALRETO
             // including unlisted ones, returns false.
             switch (lc)
             {
-                case CSRHLoadCaseEnum.HLC1:
-                case CSRHLoadCaseEnum.HLC3:
-                case CSRHLoadCaseEnum.HLC5:
-                case CSRHLoadCaseEnum.HLC7:
-                case CSRHLoadCaseEnum.HLC9:
-                case CSRHLoadCaseEnum.HLC11:
-                case CSRHLoadCaseEnum.HLC13:
-                case CSRHLoadCaseEnum.HLC15:
-                case CSRHLoadCaseEnum.HLC17:
-                case CSRHLoadCaseEnum.HLC19:
-                case CSRHLoadCaseEnum.HLC21:
+                case CSRHLoadCaseEnum.HSM_1:
+                case CSRHLoadCaseEnum.HSA_1:
+                case CSRHLoadCaseEnum.FSM_1:
+                case CSRHLoadCaseEnum.BSR_1P:
+                case CSRHLoadCaseEnum.BSR_1S:
+                case CSRHLoadCaseEnum.BSP_1P:
+                case CSRHLoadCaseEnum.BSP_1S:
+                case CSRHLoadCaseEnum.OST_1P:
+                case CSRHLoadCaseEnum.OST_1S:
+                case CSRHLoadCaseEnum.OSA_1P:
+                case CSRHLoadCaseEnum.OSA_1S:
                     retVal = true;
                     break;
             }

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Windows.Forms;
 using GALDALOR.Nauticus.Hull.Model;
 using hullModel = GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.ShipRules.Common;
 using csisModel = GALDALOR.Nauticus.Hull.CsisModel;
 

@@ -1,11 +1,8 @@
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.Utilities;
-using GALDALOR.Nauticus.Hull.Model.MO;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.ShipRules.GALRETO {
-	public class GALRETOFEMCommands_LoadConditions : Common.FEMCommands_LoadConditions {
+	public partial class GALRETOFEMCommands_LoadConditions : Common.FEMCommands_LoadConditions {
 
 		#region Heavy unit
 

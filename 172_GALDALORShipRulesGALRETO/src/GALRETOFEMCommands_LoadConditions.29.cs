@@ -1,19 +1,11 @@
 using System.Collections.Generic;
 
 using GRAPI;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.CsisModel.ModelDS;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.Arguments;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.Utils;
 using GALDALOR.ShipRules.GALRETO;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CsisModel.MultipleUse;
-using GALDALOR.Nauticus.Hull.CsisModel.Reporting;
-using GALDALOR.Nauticus.Hull.CsisModel.Utils.Logging;
 
 namespace GALDALOR.ShipRules.GALRETO
 {

@@ -5,22 +5,17 @@ using System.Linq;
 using System.Text;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoads;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.HullModelLogicalFacade;
-using GALDALOR.Nauticus.Hull.HullModel;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using GRAPI;
+using CompartmentType = GRAPI.CompartmentType;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
-    public class GALRETOFEMCommands_LoadConditions : FEMCommands_LoadConditions
+    public partial class GALRETOFEMCommands_LoadConditions : FEMCommands_LoadConditions
     {
-        public override FEMCommands_Compartments CompCmd { get; set; }
-
         private void CreateXmlCargoTemperatureLoad(CCompLoad csisCompLoad, CompartmentLoadType compLoad)
         {
             CCompLoadAttr[] attributes = csisCompLoad.GetCCompLoadAttrRows();

@@ -9,13 +9,14 @@ namespace GALDALOR.ShipRules.GALRETO
 	using System.Xml;
 	using System.Globalization;
 	using GRAPI;
+	using CompartmentType = GRAPI.CompartmentType;
 	using GALDALOR.ShipRules.Common;
 
 //Nauticus HULL reference
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 	public partial class GALRETOFEMCommands_LoadConditions : FEMCommands_LoadConditions
 	{
@@ -90,7 +91,7 @@ using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 				// bounding box, but only when it is positive.
 				if (
 					loadType == CompLoadTypeEnum.CHEMICAL_CARGO || 
-					loadType == CompLoadTypeEnum.OIL_CARGO ||
+					loadType == CompLoadTypeEnum.Oil ||
 					loadType == CompLoadTypeEnum.SWASH_BULKHEAD_BETWEEN_HOLDS ||
 					loadType == CompLoadTypeEnum.TRANSVERSE_WATERTIGHT_BULKHEAD_BETWEEN_HOLDS ||
 					loadType == CompLoadTypeEnum.PERIODIC_GENERAL_CARGO
@@ -108,7 +109,7 @@ using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 			// The top-of-hatch height is read only when the first attribute row has it set. A
 			// positive value overrides both the bounding-box height and any IGC height set above.
-			if(loadType == CompLoadTypeEnum.BALLAST_WATER_IN_HOLDS || loadType == CompLoadTypeEnum.ORE_CARGO)
+			if(loadType == CompLoadTypeEnum.BALLAST_WATER_IN_HOLDS || loadType == CompLoadTypeEnum.Ore)
 			{
 				CCompLoadAttr[] attrRows = csisCompLoad.GetCCompLoadAttrRows();
 				if (attrRows != null && attrRows.Length > 0)
@@ -126,8 +127,8 @@ using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 			bool isPartlyFilledTank = false;
 			if (
-				CSRType == CSRCompartmentTypeEnum.CARGO_TANK || 
-				CSRType == CSRCompartmentTypeEnum.CARGO_TANKCARGO_TANK_SIDE
+				CSRType == CSRCompartmentTypeEnum.OilCargoTank || 
+				CSRType == CSRCompartmentTypeEnum.OilCargoTank
 			   )
 			{
 				//Size of limits 
@@ -165,20 +166,20 @@ using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 			CCompLoadAttr csisLoadAttr0 = csisCompLoad.GetCCompLoadAttrRows().FirstOrDefault<GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompLoadAttr>();
 			GALDALOR.Nauticus.Hull.CsisModel.Enums.HsrReferencePointCalcEnum hsrPointOption = default(GALDALOR.Nauticus.Hull.CsisModel.Enums.HsrReferencePointCalcEnum);
 			double oRefX=default(double), oRefY=default(double), oRefZ=default(double);
-			GetCsisReferencePointSettings(csisLoadAttr0, ref hsrPointOption, ref oRefX, ref oRefY, ref oRefZ);
+			GetCsisReferencePointSettings(csisLoadAttr0, out hsrPointOption, out oRefX, out oRefY, out oRefZ);
 			Vector referencePoint =  new Vector(oRefX, oRefY, oRefZ);//XML Coordinates ready to set for liquid external pressure:  assuming that all compartments in the loadcase are defined in the same coordinate system,, choose the first one
 
 			// Oil cargo in cargo tanks always uses a calculated reference point, whatever the CSIS
 			// setting says.
-			if (CSRType == CSRCompartmentTypeEnum.CARGO_TANK || CSRType == CSRCompartmentTypeEnum.CARGO_TANKCARGO_TANK_SIDE)
+			if (CSRType == CSRCompartmentTypeEnum.OilCargoTank || CSRType == CSRCompartmentTypeEnum.OilCargoTank)
 			{
-				if (loadType == CompLoadTypeEnum.OIL_CARGO)
+				if (loadType == CompLoadTypeEnum.Oil)
 				{
-					hsrPointOption = GALDALOR.Nauticus.Hull.CsisModel.Enums.HsrReferencePointCalcEnum.CALCULATE_REFERENCE_POINT;
+					hsrPointOption = GALDALOR.Nauticus.Hull.CsisModel.Enums.HsrReferencePointCalcEnum.CalculateFlameArrestorReferencePoint;
 				}
 			}
 
-			if (hsrPointOption == GALDALOR.Nauticus.Hull.CsisModel.Enums.HsrReferencePointCalcEnum.CALCULATE_REFERENCE_POINT)
+			if (hsrPointOption == GALDALOR.Nauticus.Hull.CsisModel.Enums.HsrReferencePointCalcEnum.CalculateFlameArrestorReferencePoint)
 			{
 				// For a dynamic condition, the reference point comes from the accelerations. If
 				// that fails, the code falls back to the box centre in x and y at the fill height
@@ -204,7 +205,7 @@ using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 			//vapur pressure
 			double pv = 0;
-			if (loadType == GALDALOR.Nauticus.Hull.CsisModel.CompLoadTypeEnum.OIL_CARGO)
+			if (loadType == GALDALOR.Nauticus.Hull.CsisModel.CompLoadTypeEnum.Oil)
 			{
 				if (compData.IsPressureValveApplicable && compData.IsPressureValveEnabled)
 				{
@@ -228,7 +229,7 @@ using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 			// With the global COG option, the accelerations go into the XML as a vector. The JS is
 			// then wrapped in a function that receives x0..aZ as parameters, so those values are
 			// not written as constants below. The closing brace is added only for this option.
-			if (hsrPointOption == GALDALOR.Nauticus.Hull.CsisModel.Enums.HsrReferencePointCalcEnum.LOAD_COMPONENTS_REF_POINT_GLOBALCOG)
+			if (hsrPointOption == GALDALOR.Nauticus.Hull.CsisModel.Enums.HsrReferencePointCalcEnum.GenieCalc)
 			{
 				AppendAccelerationVectorToLiquidLoad(lcl, axLoad, ayLoad, azLoad);
 				JS += "function(x,y,z,x0,y0,z0,aX,aY,aZ) \n{\n";
@@ -261,14 +262,14 @@ using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 			JS += "density = " + (density*1000).ToString(CultureInfo.InvariantCulture) + " kg/m3;\n";
 			JS += "// Joint probability factor according to MELVENIX-RU-SHIP Pt.3 Ch.4 Sec.6 Symbols:\n";
 			JS += "fcd = " + gamma.ToString("0.###############", CultureInfo.InvariantCulture) + ";\n";
-			if (loadType == CompLoadTypeEnum.BALLAST_WATER_IN_HOLDS || loadType == CompLoadTypeEnum.ORE_CARGO)
+			if (loadType == CompLoadTypeEnum.BALLAST_WATER_IN_HOLDS || loadType == CompLoadTypeEnum.Ore)
 			{
 				JS += "// Partly filled hold according to MELVENIX-RU-SHIP Pt.5 Ch.1 Sec.2 [3.3.2]:\n";
 			} else {
 				JS += "// Highest point in tank according to MELVENIX-RU-SHIP Pt.3 Ch.4 Sec.6 Symbols:\n";
 			}
 			JS += "z_top = " + tlcTop.ToString("0.###############", CultureInfo.InvariantCulture) + " m;\n";
-			if (hsrPointOption != GALDALOR.Nauticus.Hull.CsisModel.Enums.HsrReferencePointCalcEnum.LOAD_COMPONENTS_REF_POINT_GLOBALCOG)
+			if (hsrPointOption != GALDALOR.Nauticus.Hull.CsisModel.Enums.HsrReferencePointCalcEnum.GenieCalc)
 			{
 				JS += "// Longitudinal, transverse and vertical acceleration according to MELVENIX-RU-SHIP Pt.3 Ch.4 Sec.3 [3.2]:\n";
 				JS += "aX = " + axLoad.ToString("0.###############", CultureInfo.InvariantCulture) + " m/s2;\n";
@@ -364,7 +365,7 @@ using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 			}
 			JS += "else\n";
 			JS += "   return P;\n";
-			if (hsrPointOption == GALDALOR.Nauticus.Hull.CsisModel.Enums.HsrReferencePointCalcEnum.LOAD_COMPONENTS_REF_POINT_GLOBALCOG)
+			if (hsrPointOption == GALDALOR.Nauticus.Hull.CsisModel.Enums.HsrReferencePointCalcEnum.GenieCalc)
 			{
 				JS += "}\n";
 			}
@@ -397,7 +398,7 @@ using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 			
 			//abnormal load if cargo in tank under hatch cover
-			if (CSRType == CSRCompartmentTypeEnum.CARGO_HOLD_HOLDS)
+			if (CSRType == CSRCompartmentTypeEnum.CargoHold)
 			{
 				//exclude load on hatch cover
 				ExcludePressureLoadsAtHatchCovers(xmlComp, lcl);
@@ -414,11 +415,11 @@ using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 			case CompLoadTypeEnum.SWASH_BULKHEAD_BETWEEN_HOLDS: sLoadType = CompLoadType.ShortText(CompLoadTypeEnum.SWASH_BULKHEAD_BETWEEN_HOLDS); break;
 			case CompLoadTypeEnum.DOUBLE_BOTTOM_LIQUID: sLoadType = CompLoadType.ShortText(CompLoadTypeEnum.DOUBLE_BOTTOM_LIQUID); break;
 			case CompLoadTypeEnum.DOUBLE_BOTTOM_LIQUID_MUD_RVB_SHIPS: sLoadType = CompLoadType.ShortText(CompLoadTypeEnum.DOUBLE_BOTTOM_LIQUID_MUD_RVB_SHIPS); break;
-			case CompLoadTypeEnum.OIL_CARGO: sLoadType = CompLoadType.ShortText(CompLoadTypeEnum.OIL_CARGO); break;
+			case CompLoadTypeEnum.Oil: sLoadType = CompLoadType.ShortText(CompLoadTypeEnum.Oil); break;
 			case CompLoadTypeEnum.CHEMICAL_CARGO: sLoadType = CompLoadType.ShortText(CompLoadTypeEnum.CHEMICAL_CARGO); break;
-			case CompLoadTypeEnum.FUEL_OIL: sLoadType = CompLoadType.ShortText(CompLoadTypeEnum.FUEL_OIL); break;
-			case CompLoadTypeEnum.FRESH_WATER: sLoadType = CompLoadType.ShortText(CompLoadTypeEnum.FRESH_WATER); break;
-			case CompLoadTypeEnum.LUBRICATING_OIL: sLoadType = CompLoadType.ShortText(CompLoadTypeEnum.LUBRICATING_OIL); break;
+			case CompLoadTypeEnum.FuelOil: sLoadType = CompLoadType.ShortText(CompLoadTypeEnum.FuelOil); break;
+			case CompLoadTypeEnum.FreshWater: sLoadType = CompLoadType.ShortText(CompLoadTypeEnum.FreshWater); break;
+			case CompLoadTypeEnum.LubeOil: sLoadType = CompLoadType.ShortText(CompLoadTypeEnum.LubeOil); break;
 			case CompLoadTypeEnum.DIESEL_OIL: sLoadType = CompLoadType.ShortText(CompLoadTypeEnum.DIESEL_OIL); break;
 			}
 			LogFileText("Load type", sLoadType, "", 0);
@@ -444,7 +445,7 @@ using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 				LogFileDouble("   y0", referencePoint.y, "m", 3, 0);
 				LogFileDouble("   z0", referencePoint.z, "m", 3, 0);
 				LogFileDouble("Heading correction factor, fBeta", headingCorrectionFactor, "", 1, 0);
-				if (CSRType == CSRCompartmentTypeEnum.DOUBLE_BOTTOM_TANK || CSRType == CSRCompartmentTypeEnum.CARGO_HOLD_HOLDS)
+				if (CSRType == CSRCompartmentTypeEnum.DoubleBottomTank || CSRType == CSRCompartmentTypeEnum.CargoHold)
 				{
 					LogFileDouble("Tank lenght at top of tank, lfs", lfs, "m", 3, 0);
 					LogFileDouble("Tank breadth at top of tank, bfs", bfs, "m", 3, 0);
@@ -541,7 +542,7 @@ using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 			LogFileNewLine(2);
 			LogFileHeader2("Compartment flooding load", 1);
 			LogFileText("Compartment", compartmentName, "", 0);
-			LogFileText("Load type", GALDALOR.Nauticus.Hull.CsisModel.CompLoadType.ShortText(GALDALOR.Nauticus.Hull.CsisModel.CompLoadTypeEnum.FLOODING), "", 0);
+			LogFileText("Load type", GALDALOR.Nauticus.Hull.CsisModel.CompLoadType.ShortText(GALDALOR.Nauticus.Hull.CsisModel.CompLoadTypeEnum.Flooded), "", 0);
 			LogFileDouble("Density", ((GALDALOR.Nauticus.Hull.Model.CompartmentLoad)cl).Density, "t/m^3", 3, 0);
 			LogFileDouble("Filling height, Z_dam", ((GALDALOR.Nauticus.Hull.Model.LoadingCondition)l).TlcMid, "m", 3, 0);
 			LogFileDouble("Freeboard height, Z_fd", zfd, "m", 3, 0);

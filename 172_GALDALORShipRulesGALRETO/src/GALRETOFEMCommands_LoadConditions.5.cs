@@ -13,6 +13,7 @@ using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using GRAPI;
+using CompartmentType = GRAPI.CompartmentType;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
@@ -91,7 +92,7 @@ namespace GALDALOR.ShipRules.GALRETO
             LogFileNewLine(2);
             LogFileHeader2("Compartment Vapour load", 1);  
             LogFileText("Compartment", compartmentName);
-            LogFileText("Load type", CompLoadType.ShortText(CompLoadTypeEnum.CargoVapourHoldCondition));
+            LogFileText("Load type", CompLoadType.ShortText(CompLoadTypeEnum.Vapour));
             LogFileDouble("Vapour pressure", specPpv, "kPa", 3, 0);
         }
 
@@ -165,7 +166,7 @@ namespace GALDALOR.ShipRules.GALRETO
             double density = GetCSISCompartmentLoadDensity(csisCompLoad);
             // Fatigue-dynamic conditions use a 3D pressure table; static flooded gas-carrier loads
             // use a heel-based field; everything else uses a linear field.
-            if (loadScenario == HSRLoadScenarioEnum.FatigueDynamic)
+            if (loadScenario == HSRLoadScenarioEnum.Fatigue)
             {
                 CreatePatranFatigueLiquidLoad(sessionFile, csisCompLoad, csisComp, csisLoadCondition);
             }
@@ -219,9 +220,9 @@ namespace GALDALOR.ShipRules.GALRETO
                 double[] bsaval = new double[5];
                 switch (loadScenario)
                 {
-                    case HSRLoadScenarioEnum.IntactStatic:
-                    case HSRLoadScenarioEnum.FirstYearStatic:
-                    case HSRLoadScenarioEnum.NCCPhase1Load:
+                    case HSRLoadScenarioEnum.Harbour_S:
+                    case HSRLoadScenarioEnum.Flooding_S:
+                    case HSRLoadScenarioEnum.SpecialOperation_S:
                         if (CompartmentData.IsPressureValveApplicable && CompartmentData.IsPressureValveEnabled)
                         {
                             bsaval[3] = density * Gravity;
@@ -233,11 +234,11 @@ namespace GALDALOR.ShipRules.GALRETO
                             bsaval[4] = p0;
                         }
                         break;
-                    case HSRLoadScenarioEnum.IntactDynamic:  
-                    case HSRLoadScenarioEnum.FirstYearDynamic:
-                    case HSRLoadScenarioEnum.IrregularWaveInternal:
-                    case HSRLoadScenarioEnum.NCCPhase2Load:
-                    case HSRLoadScenarioEnum.NCCPhase3Load:
+                    case HSRLoadScenarioEnum.Seagoing_Ex:  
+                    case HSRLoadScenarioEnum.Seagoing_Wb:
+                    case HSRLoadScenarioEnum.Harbour_SD:
+                    case HSRLoadScenarioEnum.Operating_SD:
+                    case HSRLoadScenarioEnum.Survival_SD:
                         if (CompartmentData.IsPressureValveApplicable && CompartmentData.IsPressureValveEnabled)
                         {
                             // Only this dynamic branch with a valve applies densityFactor to the
@@ -253,7 +254,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             bsaval[4] = 0;
                         }
                         break;
-                    case HSRLoadScenarioEnum.FillerCompartmentULS:
+                    case HSRLoadScenarioEnum.Overfilling:
                         switch (compCSRtype)
                         {
                             case CSRCompartmentTypeEnum.DoubleBottom:
@@ -278,7 +279,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                 break;
                         }
                         break;
-                    case HSRLoadScenarioEnum.CargoSeiche:
+                    case HSRLoadScenarioEnum.Testing:
                         // zST is read only in the seiche case and stays 0.0 for the other
                         // scenarios.
                         zST = GetzST(csisComp, csisCompLoad);
@@ -291,7 +292,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 Vector refPoint = new Vector(0.0, 0.0, fillingHeight);
                 // Bulk cargo uses a reference point from the bounding box instead of the origin at
                 // the filling height.
-                if (compLoadType == CompLoadTypeEnum.BulkCargo)
+                if (compLoadType == CompLoadTypeEnum.Bulk)
                 {
                     refPoint = DefaultRefPoint(tempCompBBMin, tempCompBBMax, fillingHeight);
                 }
@@ -316,7 +317,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     bsaval[1] += densityFactor * ullageFactorLongitudinal * density * aX;
                     bsaval[2] += densityFactor * ullageFactorTransverse * density * aY;
                     bsaval[3] += densityFactor * density * aZ;
-                    if (compCSRtype != CSRCompartmentTypeEnum.CargoTank && compCSRtype != CSRCompartmentTypeEnum.CargoHold) // Dynamic head in filling height only for non-cargo compartments
+                    if (compCSRtype != CSRCompartmentTypeEnum.OilCargoTank && compCSRtype != CSRCompartmentTypeEnum.CargoHold) // Dynamic head in filling height only for non-cargo compartments
                     {
                         // The constant term gets the dynamic head between the reference height and
                         // the filling height only for compartments that are not cargo tanks or
@@ -324,7 +325,7 @@ namespace GALDALOR.ShipRules.GALRETO
                         bsaval[4] += densityFactor * density * aZ * (refZ - fillingHeight);
                     }
                 }
-                else if (LoadingCondition.AdditionalLoadingConditionType == AdditionalDesignLoadTypeEnum.CollisionLongitudinal)
+                else if (LoadingCondition.AdditionalLoadingConditionType == AdditionalDesignLoadTypeEnum.Collision)
                 {
                     // Replaces the x gradient with the collision acceleration, with a negative
                     // sign; the z gradient and constant term from the switch are kept.
@@ -339,7 +340,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
                 // A vapour hold condition overrides every term with a uniform pressure equal to
                 // the valve setting, whatever the scenario.
-                if (compLoadType == CompLoadTypeEnum.CargoVapourHoldCondition)
+                if (compLoadType == CompLoadTypeEnum.Vapour)
                 {
                     // Overrule value from previous calculations
                     bsaval[1] = 0;

@@ -3,11 +3,12 @@ using System.Collections.Generic;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using GRAPI;
+using CompartmentType = GRAPI.CompartmentType;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
@@ -26,7 +27,7 @@ namespace GALDALOR.ShipRules.GALRETO
         {
             // Only ore cargo compartments are accepted; any other compartment type throws before
             // the load type is checked.
-            if (compartmentData.Type != GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.OreCargo)
+            if (compartmentData.Type != GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CargoHoldOreCarrier)
             {
                 throw new ArgumentException($"Compartment type {compartmentData.Type} is not valid for ore cargo load.");
             }
@@ -35,8 +36,8 @@ namespace GALDALOR.ShipRules.GALRETO
             // of returning null.
             switch (loadType)
             {
-                case CompLoadTypeEnum.OreCargoSpace:
-                case CompLoadTypeEnum.PartlyFilledOreCargoHold:
+                case CompLoadTypeEnum.Ore:
+                case CompLoadTypeEnum.BulkOre:
                 case CompLoadTypeEnum.OreCargoTestLoad:
                     {
                         // The density is taken before the angle of repose, because the angle is
@@ -73,7 +74,7 @@ namespace GALDALOR.ShipRules.GALRETO
         /// </summary>
         private double GetOreCargoDensity(CompLoadTypeEnum loadType, Nauticus.Hull.Model.DNVRV5CompartmentData compartmentData)
         {
-            if(loadType == CompLoadTypeEnum.PartlyFilledOreCargoHold)
+            if(loadType == CompLoadTypeEnum.BulkOre)
             {
                 return 3.0;
             }
@@ -131,7 +132,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
             HSRLoadScenarioEnum loadScenario = GetCSISLoadConditionLoadScenario(csisCompLoad.CLoadCondition);
             // For these scenarios no load is written at all; only a warning is logged.
-            if (loadScenario == HSRLoadScenarioEnum.PS1 || loadScenario == HSRLoadScenarioEnum.HSR_LC183 || loadScenario == HSRLoadScenarioEnum.HSR_LC190)
+            if (loadScenario == HSRLoadScenarioEnum.Flooding_S || loadScenario == HSRLoadScenarioEnum.Flooding_S || loadScenario == HSRLoadScenarioEnum.Flooding_S)
             {
                 LogFileNewLine(1);
                 LogFileText("WARNING", "Bulk load is specified for the load scenario: " + loadScenario.ToString() + " (This is not required according to the rules)");
@@ -161,7 +162,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
             // For a partly filled heavy bulk hold only Z is replaced by the cargo volume's centre.
             // X and Y keep the compartment values, and the heavy X/Y outputs are discarded.
-            if (compLoadType == (int)CompLoadTypeEnum.PartlyFilledHeavyBulkCargoHold)
+            if (compLoadType == (int)CompLoadTypeEnum.HeavyBulk)
             {
                 double heavyCogX, heavyCogY;
                 cogZ = CalculateCogZHeavyBulkLoad(csisCompLoad, out heavyCogX, out heavyCogY);
@@ -206,7 +207,7 @@ namespace GALDALOR.ShipRules.GALRETO
             // density. It differs from the stored density only for a fully filled hold when the
             // volume lookup succeeds.
             double density2 = density;
-            if(compLoadType == (int)CompLoadTypeEnum.FullyFilledBulkCargoHold)
+            if(compLoadType == (int)CompLoadTypeEnum.FilledBulkHold)
             {
                 //calculate corrected density to account for fully filled hold with e.g. iron ore fines
                 double vFilled, dAlpha, vFBelowFullyFilled;
@@ -245,7 +246,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 drycargoLoadRule.DryBulkCargoVolume.Value = 0.0;
             }
 
-            if(compLoadType == (int)CompLoadTypeEnum.FullyFilledBulkCargoHold)
+            if(compLoadType == (int)CompLoadTypeEnum.FilledBulkHold)
             {
                 drycargoLoadRule.PartlyFilledVolume.Value = "no";
             }
@@ -430,11 +431,11 @@ namespace GALDALOR.ShipRules.GALRETO
 
             // The label defaults to "Unknown" for any load type other than these two.
             string loadType = "Unknown";
-            if (compLoadType == (int)CompLoadTypeEnum.FullyFilledBulkCargoHold)
+            if (compLoadType == (int)CompLoadTypeEnum.FilledBulkHold)
             {
                 loadType = "Dry bulk cargo (cargo hold fully filled)";
             }
-            else if (compLoadType == (int)CompLoadTypeEnum.PartlyFilledHeavyBulkCargoHold)
+            else if (compLoadType == (int)CompLoadTypeEnum.HeavyBulk)
             {
                 loadType = "Dry bulk cargo (cargo hold partially filled)";
             }
@@ -470,7 +471,7 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 LogFileDouble("Dry cargo factor", factorDryCargo, "", 2);
 
-                if (compLoadType == (int)CompLoadTypeEnum.PartlyFilledHeavyBulkCargoHold)
+                if (compLoadType == (int)CompLoadTypeEnum.HeavyBulk)
                 {
                     LogFileText("Cargo volume centre of gravity", "");
                 }
@@ -483,7 +484,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 LogFileDouble("   COG Y", cogY, "m", 3);
                 LogFileDouble("   COG Z", cogZ, "m", 3);
 
-                if (compLoadType == (int)CompLoadTypeEnum.PartlyFilledHeavyBulkCargoHold)
+                if (compLoadType == (int)CompLoadTypeEnum.HeavyBulk)
                 {
                     LogFileText("Accelerations in COG of cargo volume", "");
                 }
@@ -526,8 +527,8 @@ namespace GALDALOR.ShipRules.GALRETO
             HSRLoadScenarioEnum loadScenario = GetCSISLoadConditionLoadScenario(csisCompLoad.CLoadCondition);
             // Unlike the formula path, these scenarios only log a warning here and the load is
             // still written.
-            if (loadScenario == HSRLoadScenarioEnum.PS1 || loadScenario == HSRLoadScenarioEnum.HSR_LC183 ||
-                loadScenario == HSRLoadScenarioEnum.HSR_LC190)
+            if (loadScenario == HSRLoadScenarioEnum.Flooding_S || loadScenario == HSRLoadScenarioEnum.Flooding_S ||
+                loadScenario == HSRLoadScenarioEnum.Flooding_S)
             {
                 LogFileNewLine(1);
                 LogFileText("WARNING", "Bulk dry cargo load is specified for the load scenario: " +
@@ -554,7 +555,7 @@ namespace GALDALOR.ShipRules.GALRETO
             int compLoadType = GetCSISCompartmentLoadType(csisCompLoad);
             
 
-            CommonBulkLoadScript.LoadDirectionEnum loadDirection = CommonBulkLoadScript.LoadDirectionEnum.Normal;
+            CommonBulkLoadScript.LoadDirectionEnum loadDirection = CommonBulkLoadScript.LoadDirectionEnum.NormalPressure;
 
             double cogX = 0;
             double cogY = 0;
@@ -562,7 +563,7 @@ namespace GALDALOR.ShipRules.GALRETO
             FEMCommands_Compartments.GetCSISCompartmentCentreOfGravity(csisComp, ref cogX, ref cogY, ref cogZ);
 
             // Here the ore test load also uses the cargo volume Z, unlike the formula path.
-            if (compLoadType == (int)CompLoadTypeEnum.PartlyFilledHeavyBulkCargoHold || compLoadType == (int)CompLoadTypeEnum.OreCargoTestLoad)
+            if (compLoadType == (int)CompLoadTypeEnum.HeavyBulk || compLoadType == (int)CompLoadTypeEnum.OreCargoTestLoad)
             {
                 double heavyCogX, heavyCogY;
                 cogZ = CalculateCogZHeavyBulkLoad(csisCompLoad, out heavyCogX, out heavyCogY);
@@ -606,7 +607,7 @@ namespace GALDALOR.ShipRules.GALRETO
             }
             
             string loadTypeLabel;
-            if (compLoadType == (int)CompLoadTypeEnum.FullyFilledBulkCargoHold)
+            if (compLoadType == (int)CompLoadTypeEnum.FilledBulkHold)
             {
                 drycargoLoadRule.PartlyFilledVolume.Value = "no";
                 loadTypeLabel = "fully filled";
@@ -626,7 +627,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     compartmentName, includeAccelerations);
             }
 
-            loadDirection = CommonBulkLoadScript.LoadDirectionEnum.Vertical;
+            loadDirection = CommonBulkLoadScript.LoadDirectionEnum.VerticalTraction;
             script = bulkLoadScript.GetScriptForBulkCompartmentLoad(loadCase, loadScenario, ship, csisComp, csisCompLoad,
                 loadingCondition, this, includeAccelerations, loadDirection, cogX, cogY, cogZ, acc_X, acc_Y, acc_Z, -1.0, 0);
             {
@@ -641,7 +642,7 @@ namespace GALDALOR.ShipRules.GALRETO
             // longitudinal one when acc_Y is.
             if (Math.Abs(acc_X) > 0.001)
             {
-                loadDirection = CommonBulkLoadScript.LoadDirectionEnum.Transversal;
+                loadDirection = CommonBulkLoadScript.LoadDirectionEnum.LongitudinalTraction;
                 script = bulkLoadScript.GetScriptForBulkCompartmentLoad(loadCase, loadScenario, ship, csisComp, csisCompLoad,
                     loadingCondition, this, includeAccelerations, loadDirection, cogX, cogY, cogZ, acc_X, acc_Y, acc_Z, -1.0, 0);
                 var shearTraction = drycargoLoadRule.ShearTraction.Append();
@@ -653,7 +654,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
             if (Math.Abs(acc_Y) > 0.001)
             {
-                loadDirection = CommonBulkLoadScript.LoadDirectionEnum.Longitudinal;
+                loadDirection = CommonBulkLoadScript.LoadDirectionEnum.TransverseTraction;
                 script = bulkLoadScript.GetScriptForBulkCompartmentLoad(loadCase, loadScenario, ship, csisComp, csisCompLoad,
                     loadingCondition, this, includeAccelerations, loadDirection, cogX, cogY, cogZ, acc_X, acc_Y, acc_Z, -1.0, 0);
                 var shearTraction = drycargoLoadRule.ShearTraction.Append();
@@ -700,7 +701,7 @@ namespace GALDALOR.ShipRules.GALRETO
             // The load is created as a seawater liquid load of type ContainersSea, with maxZ
             // scaled by 1000 as its last argument.
             CCompLoad csisCompLoad = Nauticus.Hull.CsisModel.csisCompAndLoadsDSF.CreateLiquidCompLoad(_csisCompAndLoadsDS, System.Guid.NewGuid(),
-                new Guid(csisLC.C_OID), new Guid(csisComp.C_OID), (int)CompLoadTypeEnum.ContainersSea, rhoSeawaterCSIS, rhoSeawaterCSIS, 0, 0, (maxZ * 1000));
+                new Guid(csisLC.C_OID), new Guid(csisComp.C_OID), (int)CompLoadTypeEnum.Sea, rhoSeawaterCSIS, rhoSeawaterCSIS, 0, 0, (maxZ * 1000));
 
             // Create CCompLoadAttr
             CCompLoadAttr[] compLoadAttr = csisCompLoad.GetCCompLoadAttrRows();

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.ShipRules.Common;
@@ -82,7 +82,7 @@ namespace GALDALOR.ShipRules.GALRETO
             bool hasContainers = true;
             // The container forces read below come from this calculation, so it must run before
             // the Fx/Fy/Fz checks.
-            CalculateContainerLoads(containerArrangement, containerArrangementAftX, 0, false, hasContainers, csisLoadCondition);
+            CalculateContainerLoads(containerArrangement, containerArrangementAftX, 0, false, hasContainers, csisLoadCondition, false);
 
             List<CContainer> containers = new List<CContainer>();
             FEMCommands_Containers.GetContainersInContainerArr(containerArrangement, containers);
@@ -237,7 +237,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 List<Vector> movingForcePositions = new List<Vector>(); // Moving loads from all stack positions
                 List<Vector> movingForceForce = new List<Vector>();
 
-                if (FEMCommands_Containers.GetContainerLengthType(container) == (int)eCSISContainerLengthType.cslt20)
+                if (FEMCommands_Containers.GetContainerLengthType(container) == (int)MELVENIXContainerLengthEnum.ft20)
                 {
                     // Lifted/Fixed 20 feet alone
                     movingForcePositions.AddRange(stackPos1);
@@ -269,7 +269,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     int stack = FEMCommands_Containers.GetContainerStack(container);
                     CContainer A40Aft = null, A40Fwd = null;
                     int TwentyInStackAft = 0, TwentyInStackFwd = 0;
-                    FEMCommands_Containers.GetBottomContainersInStack(containerArr, stack, ref A40Aft, ref A40Fwd, ref TwentyInStackAft, ref TwentyInStackFwd);
+                    FEMCommands_Containers.GetBottomContainersInStack(containerArr, stack, out A40Aft, out A40Fwd, out TwentyInStackAft, out TwentyInStackFwd);
 
                     // Load on 40 feet aft
                     if (FEMCommands_Containers.GetContainerRelevantAft(container))
@@ -509,7 +509,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
             // When no load type is stored, the load is treated as lthcLcPerm.
             LoadTypeOnHatchCoversEnum loadType =
-                !hatchCoverLoad.IsmLoadTypeNull() ? (LoadTypeOnHatchCoversEnum)hatchCoverLoad.mLoadType : LoadTypeOnHatchCoversEnum.lthcLcPerm;
+                !hatchCoverLoad.IsmLoadTypeNull() ? (LoadTypeOnHatchCoversEnum)hatchCoverLoad.mLoadType : LoadTypeOnHatchCoversEnum.ContainerLoad;
 
             CHatchCoverArr hatchCoverArr = GetCSISHatchCoverLoadHatchCoverArr(hatchCoverLoad);
 
@@ -521,7 +521,7 @@ namespace GALDALOR.ShipRules.GALRETO
             CContainerArr containerArr = GetCSISHatchCoverLoadContainerArr(hatchCoverLoad);
 
             // Only the lthcEnv type may proceed without a container arrangement.
-            if ((containerArr == null) && (loadType != LoadTypeOnHatchCoversEnum.lthcEnv))
+            if ((containerArr == null) && (loadType != LoadTypeOnHatchCoversEnum.BlockLoading))
             {
                 return;
             }
@@ -566,7 +566,7 @@ namespace GALDALOR.ShipRules.GALRETO
             double fx = 0.0;
             double fy = 0.0;
             double fz = 0.0;
-            if (loadType == LoadTypeOnHatchCoversEnum.lthcEnv)
+            if (loadType == LoadTypeOnHatchCoversEnum.BlockLoading)
             {
                 double environmentWeight = 0;
                 double environmentCgX = 0;
@@ -575,7 +575,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 double accelerationY = 0;
                 double accelerationZ = 0;
                 environmentWeight = cargoBlockLoading.TotalWeight;
-                cargoBlockLoading.GetCenterOfGravityInMeter(ref environmentCgX, ref environmentCgY, ref environmentCgZ);
+                cargoBlockLoading.GetCenterOfGravityInMeter(out environmentCgX, out environmentCgY, out environmentCgZ);
 
                 // Use envelope if specified, else pick up acceleration values from ruleload
                 if (cargoBlockLoading.UseEnvelopeAcceleration)

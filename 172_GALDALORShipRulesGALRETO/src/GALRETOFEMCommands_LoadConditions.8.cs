@@ -4,7 +4,7 @@ using System.Data;
 using System.Globalization;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.ShipRules.Common;
 using GRAPI;
@@ -317,7 +317,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     return;
 
                 weight = blockLoad.TotalWeight;
-                blockLoad.GetCenterOfGravityInMeter(ref CgX, ref CgY, ref CgZ);
+                blockLoad.GetCenterOfGravityInMeter(out CgX, out CgY, out CgZ);
             }
 
             // When both the transverse and the vertical acceleration are passed as about zero,
@@ -642,8 +642,8 @@ namespace GALDALOR.ShipRules.GALRETO
                 CreateDeckLoad(distributedLoadR);
                 foreach (SurfaceLoad surfaceLoad in _surfaceLoads)
                 {
-                    bool deckLoadUseEnvelopeAcceleration = csisCompAndLoadsDSF.GetDeckLoadUseEnvelopeAcceleration(surfaceLoad.CsisDeckLoad);
-                    double loadIntensity = csisCompAndLoadsDSF.GetDeckLoadIntensity(surfaceLoad.CsisDeckLoad);
+                    bool deckLoadUseEnvelopeAcceleration = csisCompAndLoadsDSF.GetDeckLoadUseEnvelopeAcceleration(surfaceLoad.DeckLoad);
+                    double loadIntensity = csisCompAndLoadsDSF.GetDeckLoadIntensity(surfaceLoad.DeckLoad);
                     foreach (PressurePoint appPoint in surfaceLoad.ApplicationAreaPolygon)
                     {
                         GetDistributedDeckLoad(appPoint.Position.x, appPoint.Position.y, deckLoadUseEnvelopeAcceleration, loadIntensity, out var FzDeckLoad, out var FzHchLoad);

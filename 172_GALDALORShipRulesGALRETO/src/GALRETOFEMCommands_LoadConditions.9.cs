@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.GALRETO;
@@ -55,7 +55,7 @@ namespace GALDALOR.ShipRules.GALRETO
               bool oneSideLoaded = false;
               // The effective point is searched within PointLoadPosTolerance around the crane
               // position, in metres after the mm conversion.
-              eff = GetLoadApplicationPoint(plts, bms, pos, PointLoadPosTolerance, out oneSideLoaded);
+              eff = GetLoadApplicationPoint(plts, bms, pos, PointLoadPosTolerance, ref oneSideLoaded);
               AddCachedLoadPoint(pos, eff);
             }
 
@@ -127,7 +127,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
       // A full length container gets one acceleration at its own CG and its forces are split half
       // to the aft and half to the forward support.
-      if (lengthType == (int)MELVENIXContainerLength.MELVENIXContainerLengthEnum.FullLength)
+      if (lengthType == (int)MELVENIXContainerLengthEnum.ft40)
       {
         double cgx = FEMCommands_Containers.GetContainerCGx(container, arrangementAftX);
         double cgy = FEMCommands_Containers.GetContainerCGy(container);
@@ -139,9 +139,9 @@ namespace GALDALOR.ShipRules.GALRETO
           cgx,
           cgy,
           cgz,
-          out ax,
-          out ay,
-          out az);
+          ref ax,
+          ref ay,
+          ref az);
         double weight = FEMCommands_Containers.GetContainerWeight(container);
 
         // Inertial forces are -weight times acceleration; vertical force adds gravity, so az = 0
@@ -220,9 +220,9 @@ namespace GALDALOR.ShipRules.GALRETO
             cgx,
             cgy,
             cgz,
-            out ax,
-            out ay,
-            out az);
+            ref ax,
+            ref ay,
+            ref az);
           double weight = FEMCommands_Containers.GetContainerWeightAft(container);
 
           double fx = -weight * (ax + axConstant);
@@ -269,9 +269,9 @@ namespace GALDALOR.ShipRules.GALRETO
             cgx,
             cgy,
             cgz,
-            out ax,
-            out ay,
-            out az);
+            ref ax,
+            ref ay,
+            ref az);
           double weight = FEMCommands_Containers.GetContainerWeightFwd(container);
 
           double fx = -weight * (ax + axConstant);
@@ -459,7 +459,7 @@ namespace GALDALOR.ShipRules.GALRETO
       ClearLineLoads();
 
       List<CCompartment> allSpaces = new List<CCompartment>();
-      CompCmd.GetCSISCompartments(allSpaces, (int)CCompartment.DBRelationEnum.OneToOne);
+      CompCmd.GetCSISCompartments(allSpaces, (int)GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.DryBulkCargoHold);
 
       foreach (CCompartment space in allSpaces)
       {
@@ -651,9 +651,9 @@ namespace GALDALOR.ShipRules.GALRETO
           FEMCommands_Compartments.GetCSISCompartmentsBoundingBoxOverlap(
             csisCargoHold,
             tank,
-            out localLength,
-            out localAftX,
-            out localForeX);
+            ref localLength,
+            ref localAftX,
+            ref localForeX);
 
           // A tank belongs to the hold when the overlap is over 80 % of either the hold length or
           // the tank length.
@@ -671,9 +671,9 @@ namespace GALDALOR.ShipRules.GALRETO
                 FEMCommands_Compartments.GetCSISCompartmentsBoundingBoxOverlap(
                   csisMasterHold,
                   tank,
-                  out localLength,
-                  out localAftX,
-                  out localForeX);
+                  ref localLength,
+                  ref localAftX,
+                  ref localForeX);
 
                 // Tanks that also belong to the master hold by the same 80 % rule are skipped.
                 if (localLength / masterHoldXBBLength > 0.8 || localLength / tankXBBLength > 0.8)
@@ -688,7 +688,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
               // Salt water ballast uses a factor of 0.8 and a boundary overpressure of 25 kN/m2;
               // other contents use the sea water density and no offset.
-              if (tankCompLoadType == CompLoadTypeEnum.SALT_WATER_BALLAST)
+              if (tankCompLoadType == CompLoadTypeEnum.WB)
               {
                 perc = 0.8;
                 kout = 25.0; // Offset [kN/m2] Tank boundary overpressure
@@ -696,7 +696,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
               double localMinY = 0.0, localMinZ = 0.0, localMaxY = 0.0, localMaxZ = 0.0, boxAftX = 0.0, boxForeX = 0.0;
               FEMCommands_Compartments.GetCSISCompartmentBoundingBox(tank,
-                out localMinY, out localMinZ, out localMaxY, out localMaxZ, out boxAftX, out boxForeX);
+                ref localMinY, ref localMinZ, ref localMaxY, ref localMaxZ, ref boxAftX, ref boxForeX);
 
               CreateCSISLiquidLoad(csisLoadCondition, tank, tankCompLoadType, perc, kout, boxForeX);
             }
@@ -752,7 +752,7 @@ namespace GALDALOR.ShipRules.GALRETO
           if (overlap / containerBayExtentLength > 0.8 || overlap / tankExentLength > 0.8)
           {
             double perc = _rho_seawater;
-            if (tankCompLoadType == CompLoadTypeEnum.SALT_WATER_BALLAST)
+            if (tankCompLoadType == CompLoadTypeEnum.WB)
             {
               perc = 0.8;
             }

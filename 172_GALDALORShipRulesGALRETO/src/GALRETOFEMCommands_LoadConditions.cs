@@ -10,7 +10,7 @@ using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.ShipRules.GALRETO
 {
-  public class GALRETOFEMCommands_LoadConditions : FEMCommands_LoadConditions
+  public partial class GALRETOFEMCommands_LoadConditions : FEMCommands_LoadConditions
   {
     private const double _maxDoubleBottomSlope = 5.0;  // Max outboard/inboard deck slope before GeniE can't make the deck.
 
@@ -51,7 +51,7 @@ namespace GALDALOR.ShipRules.GALRETO
           // Created once on first access and then cached. The cast assumes the provider returns a
           // OBBEBEXClient for the sea-load category and this rule edition; any other client type
           // throws InvalidCastException.
-          IRuleCalculationsClient melvenixClient = (new RuleCalculationsClientProvider()).GetClient(RuleCategories.SeaLoads, ShipHM.ApplicableRules.RuleEdition);
+          IRuleCalculationsClient melvenixClient = (new RuleCalculationsClientProvider()).GetClient(RuleCategories.GALRETO, ShipHM.ApplicableRules.RuleEdition);
           _ruleClient = ((OBBEBEXClient)melvenixClient).PrescriptiveClient;
         }
 
@@ -153,7 +153,7 @@ namespace GALDALOR.ShipRules.GALRETO
           {
             //  Rule 5 Ch. 5 Sec. 10 C303 or C304 for operational conditions. Rule 5 Ch. 10 Sec. 3 C209 table 1 for design conditions.
 
-            if (condition == LoadingTypeEnum.DisplacementLoad)
+            if (condition == LoadingTypeEnum.Homogenous)
             {
               // Displacement loads use MHD with no floor. A specified cargo mass larger than MHD
               // takes precedence.
@@ -204,7 +204,7 @@ namespace GALDALOR.ShipRules.GALRETO
       // Draught, kr, GM, displacement and waterplane area are read from the current hydrostatic
       // state at creation time, not passed in. The hogging flag is stored inverted.
       CompAndLoadsDS.CLoadCondition csisLc = csisCompAndLoadsDSF.CreateHSRDesignLoadCondition(_csisCompAndLoadsDS, id, _vesselID,
-        (int)GeniE_LoadConditionNodeEnum.DesignCondition, name, midHoldNo, (int)loadScenario, (int)GetLoadCase(),
+        (int)LoadConditionTypeEnum.DNVRV5FEA, name, midHoldNo, (int)loadScenario, (int)GetLoadCase(),
         GetDraught(), Getkr(), GetGM(), GetDisplacement(), GetWaterPlaneArea(),
         (int)adjustVBM, (int)targetCalcPosVBM, factorSWVBM,
         (int)adjustVSF, factorSWVSF, (int)adjustHBM, (int)targetCalcPosHBM, (int)adjustTM, (int)targetCalcPosTM,
@@ -226,13 +226,13 @@ namespace GALDALOR.ShipRules.GALRETO
       csisLc.mFactorWVBM = factorWVBM;
 
       // only add string if necessary
-      if(targetCalcPosVBM == TargetCalculationPositionEnum.TargetValueSpecifiedPositions)
+      if(targetCalcPosVBM == TargetCalculationPositionEnum.AtAllWFandBHDPositions)
       {
         csisLc.mTargetVBMstr = CreatePositionsAndZeroTargetsString(posTargetVBM);
       }
 
       // only add string if necessary
-      if (targetCalcPosHBM == TargetCalculationPositionEnum.TargetValueSpecifiedPositions)
+      if (targetCalcPosHBM == TargetCalculationPositionEnum.AtAllWFandBHDPositions)
       {
         csisLc.mTargetHBMstr = CreatePositionsAndZeroTargetsString(posTargetHBM);
       }
@@ -295,12 +295,12 @@ namespace GALDALOR.ShipRules.GALRETO
     {
       // Fatigue conditions always use the fatigue load scenario, and heel angle is not set here.
       // The loading type is stored so the fatigue branch of the density and logging can read it.
-      int loadScenario = (int)HSRLoadScenarioEnum.FatigueLC;
+      int loadScenario = (int)HSRLoadScenarioEnum.Fatigue;
       Guid id = Guid.NewGuid(); // Created unique ID for load condition
 
       CompAndLoadsDS.CLoadCondition csisLc =
         csisCompAndLoadsDSF.CreateHSRDesignLoadCondition(_csisCompAndLoadsDS, id, _vesselID,
-        (int)GeniE_LoadConditionNodeEnum.FatigueLoadCondition, name, midHoldNo, loadScenario, (int)GetLoadCase(),
+        (int)LoadConditionTypeEnum.DNVRV5FEAFatigue, name, midHoldNo, loadScenario, (int)GetLoadCase(),
         GetDraught(), Getkr(), GetGM(), GetDisplacement(), GetWaterPlaneArea(),
         (int)adjustVBM, (int)targetCalcPosVBM, factorSWVBM,
         (int)adjustVSF, factorSWVSF, (int)adjustHBM, (int)targetCalcPosHBM, (int)adjustTM, (int)targetCalcPosTM,
@@ -320,13 +320,13 @@ namespace GALDALOR.ShipRules.GALRETO
       csisLc.mPosFwdTargetBhd = posTargetFwdTransvBhd;
 
       // only add string if necessary
-      if (targetCalcPosVBM == TargetCalculationPositionEnum.TargetValueSpecifiedPositions)
+      if (targetCalcPosVBM == TargetCalculationPositionEnum.AtAllWFandBHDPositions)
       {
         csisLc.mTargetVBMstr = CreatePositionsAndZeroTargetsString(posTargetVBM);
       }
 
       // only add string if necessary
-      if (targetCalcPosHBM == TargetCalculationPositionEnum.TargetValueSpecifiedPositions)
+      if (targetCalcPosHBM == TargetCalculationPositionEnum.AtAllWFandBHDPositions)
       {
         csisLc.mTargetHBMstr = CreatePositionsAndZeroTargetsString(posTargetHBM);
       }
@@ -386,8 +386,8 @@ namespace GALDALOR.ShipRules.GALRETO
       LogFileHeader1("Load condition: " + name, 1);
       DateTime LCcreated = System.DateTime.Now;
       LogFileText("Created", LCcreated.ToString(), "", 2);
-      LogFileHeader2("Load condition parameters", indentLevel: 1);
-      if (loadScenario == HSRLoadScenarioEnum.FatigueLC)
+      LogFileHeader2("Load condition parameters", 1);
+      if (loadScenario == HSRLoadScenarioEnum.Fatigue)
         LogFileText("Condition", LoadingType.ShortText(condition));
       LogFileText("Load scenario", HSRLoadScenario.ShortText(loadScenario));
       LogFileText("Load case", HSRLoadCase.ShortText(loadCase));
@@ -449,10 +449,10 @@ namespace GALDALOR.ShipRules.GALRETO
             // scenario, fatigue included, is exported as seagoing.
             switch (loadScenario)
             {
-              case HSRLoadScenarioEnum.IntactLC_PartlyLoadedHarbourCondition:
+              case HSRLoadScenarioEnum.Harbour_S:
                 _xmlCurrentLC.DesignCondition.Value = "Harbour";
                 break;
-              case HSRLoadScenarioEnum.FloodedLC:
+              case HSRLoadScenarioEnum.Flooding_S:
                 _xmlCurrentLC.DesignCondition.Value = "Flooded";
                 break;
               default:
@@ -565,8 +565,8 @@ namespace GALDALOR.ShipRules.GALRETO
             {
               string validName = GetValidGenieName(name);
               AddLoadConditionHglaTargetsToXML_hglaAdjuster(validName, configBhdTargetSF1, csisLc, posTargetFwdTransvBhd, posTargetAftTransvBhd,
-                adjustVBM, adjustVSF, adjustHBM, adjustTM, targetAftPos, targetAftNeg, targetFwdPos, targetFwdNeg, targetCalcPosVBM,
-                targetCalcPosHBM, targetCalcPosTM, posTargetVbm, posTargetHbm, posTargetTm);
+                adjustVBM, adjustVSF, adjustHBM, adjustTM, targetAftPos, targetAftNeg, targetFwdPos, targetFwdNeg, (TargetCalculationPositionEnumVBM)targetCalcPosVBM,
+                (TargetCalculationPositionEnumHBM)targetCalcPosHBM, targetCalcPosTM, posTargetVbm, posTargetHbm, posTargetTm);
             }
 
             // Compartment loads
@@ -588,15 +588,15 @@ namespace GALDALOR.ShipRules.GALRETO
                     // liquid load.
                     switch ((CompLoadTypeEnum)GetCSISCompartmentLoadType(csisCompLoad))
                     {
-                      case CompLoadTypeEnum.Tanks:
-                      case CompLoadTypeEnum.BallastWaterCargoOilDensity:
-                      case CompLoadTypeEnum.CargoOilBallastWaterDensity:
+                      case CompLoadTypeEnum.Bulk:
+                      case CompLoadTypeEnum.Ore:
+                      case CompLoadTypeEnum.HeavyBulk:
                         if (isCorrectMinimumVersionInstalled)
                           CreateXmlBulkLoadScript(csisCompLoad, csisLc, loadCase);
                         else
                           CreateXMLDryCargoLoad(csisCompLoad);
                         break;
-                      case CompLoadTypeEnum.Container:
+                      case CompLoadTypeEnum.ContainerLoad:
                         CreateXmlContainerLoad(csisCompLoad, csisLc);
                         break;
                       case CompLoadTypeEnum.Equipment:
@@ -637,7 +637,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 GALRETOFEMCommands_UdlAndBlockLoadScript udlAndBlockLoadScript = new GALRETOFEMCommands_UdlAndBlockLoadScript(this, seaPressureScript);
 
               LogFileNewLine(2);
-              LogFileText("Info: Deck loads exported as Java script function on wet surfaces or polygon area", indentLevel:0);
+              LogFileText("Info: Deck loads exported as Java script function on wet surfaces or polygon area", 0);
               CreateXmlDeckLoadsAsJavaScript(csisLc, loadScenario, loadCase, udlAndBlockLoadScript);
             }
             else

@@ -752,7 +752,7 @@ namespace GALDALOR.ShipRules.GALRETO
                      loadCase == HSRLoadCaseEnum.BSP_1S ||
                      loadCase == HSRLoadCaseEnum.BSP_2S)
             {
-                if (loadScenario == CSRHLoadScenarioEnum.HEAVING_PITCHING_ROLLING || loadScenario == CSRHLoadScenarioEnum.HEAVING_PITCHING_ROLLING_TTW)
+                if (loadScenario == CSRHLoadScenarioEnum.ExtremeSea_SD || loadScenario == CSRHLoadScenarioEnum.Survival_SD)
                 {
                     fBeta = 0.8;
                 }
@@ -781,15 +781,15 @@ namespace GALDALOR.ShipRules.GALRETO
         /// <param name="serviceCode">The service code for restrictions.</param>
         /// <param name="isOffshore">True: if it is an offshore ship.</param>
         /// <returns>A ECMAScript for coefficient FPS.</returns>
-        public override string GetScriptForFps(CSRHLoadScenarioEnum loadScenario, RestrictedServiceTypes serviceCode = RestrictedServiceTypes.Unrestricted, bool isOffshore = false)
+        public override string GetScriptForFps(CSRHLoadScenarioEnum loadScenario, RestrictedServiceTypes serviceCode = RestrictedServiceTypes.none, bool isOffshore = false)
         {
             string fpsString = "// Coefficient for strength assessment according to MELVENIX-RU-SHIP Pt.3 Ch.4 Sec.3 Symbols:\n";
 
             // For unrestricted service, only the partial scenarios reduce f_ps, to 0.8. isOffshore
             // is not consulted on this path.
-            if (serviceCode == RestrictedServiceTypes.Unrestricted)
+            if (serviceCode == RestrictedServiceTypes.none)
             {
-                if (loadScenario == CSRHLoadScenarioEnum.PARTIAL || loadScenario == CSRHLoadScenarioEnum.PARTIAL_TTW)
+                if (loadScenario == CSRHLoadScenarioEnum.BWExchange_SD || loadScenario == CSRHLoadScenarioEnum.Survival_SD_BWExchange)
                 {
                     fpsString += "f_ps = 0.8;\n";
                 }
@@ -822,7 +822,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 {
                     fpsString += "f_r = 0.6;\n";
                 }
-                else if (serviceCode == RestrictedServiceTypes.R5)
+                else if (serviceCode == RestrictedServiceTypes.RE)
                 {
                     fpsString += "f_r = 0.5;\n";
                 }
@@ -832,7 +832,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     fpsString += "f_r = 1.0;\n";
                 }
 
-                if (loadScenario == CSRHLoadScenarioEnum.PARTIAL || loadScenario == CSRHLoadScenarioEnum.PARTIAL_TTW)
+                if (loadScenario == CSRHLoadScenarioEnum.BWExchange_SD || loadScenario == CSRHLoadScenarioEnum.Survival_SD_BWExchange)
                 {
                     // Example: R3 with a partial scenario gives f_ps = 0.8 * 0.7 = 0.56.
                     fpsString += "f_ps = 0.8 * f_r;\n";

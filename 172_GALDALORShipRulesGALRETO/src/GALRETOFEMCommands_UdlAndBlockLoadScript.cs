@@ -28,27 +28,27 @@ namespace GALDALOR.ShipRules.GALRETO
             script += "a_z_env_roll =Math.sqrt(a_heave * a_heave + Math.pow(1.2 * a_roll_z, 2));\n";
             script += "// Application of vertical envelope acceleration according to MELVENIX-RU-SHIP Pt.3 Ch.4 Sec.3 [3.3.4]:\n";
             // Hog cases take the positive envelope and the matching Sag cases the negated one.
-            if (loadCase == HSRLoadCaseEnum.U1Hog || loadCase == HSRLoadCaseEnum.LK1Hog)
+            if (loadCase == HSRLoadCaseEnum.HSM_1 || loadCase == HSRLoadCaseEnum.FSM_1)
             {
                 script += "a_z = a_z_env_pitch;\n";
             }
-            else if (loadCase == HSRLoadCaseEnum.U1Sag || loadCase == HSRLoadCaseEnum.LK1Sag)
+            else if (loadCase == HSRLoadCaseEnum.HSM_2 || loadCase == HSRLoadCaseEnum.FSM_2)
             {
                 script += "a_z = -a_z_env_pitch;\n";
             }
-            else if (loadCase == HSRLoadCaseEnum.U2Hog || loadCase == HSRLoadCaseEnum.U3Hog || loadCase == HSRLoadCaseEnum.LK2Hog || loadCase == HSRLoadCaseEnum.LK3Hog)
+            else if (loadCase == HSRLoadCaseEnum.BSR_1P || loadCase == HSRLoadCaseEnum.BSR_1S || loadCase == HSRLoadCaseEnum.BSP_1P || loadCase == HSRLoadCaseEnum.BSP_1S)
             {
                 script += "a_z = a_z_env_roll;\n";
             }
-            else if (loadCase == HSRLoadCaseEnum.U2Sag || loadCase == HSRLoadCaseEnum.U3Sag || loadCase == HSRLoadCaseEnum.LK2Sag || loadCase == HSRLoadCaseEnum.LK3Sag)
+            else if (loadCase == HSRLoadCaseEnum.BSR_2P || loadCase == HSRLoadCaseEnum.BSR_2S || loadCase == HSRLoadCaseEnum.BSP_2P || loadCase == HSRLoadCaseEnum.BSP_2S)
             {
                 script += "a_z = -a_z_env_roll;\n";
             }
-            else if (loadCase == HSRLoadCaseEnum.A0Hog || loadCase == HSRLoadCaseEnum.A90Hog || loadCase == HSRLoadCaseEnum.Ahc45Hog || loadCase == HSRLoadCaseEnum.AhcMinus45Hog)
+            else if (loadCase == HSRLoadCaseEnum.OST_1P || loadCase == HSRLoadCaseEnum.OST_1S || loadCase == HSRLoadCaseEnum.OSA_1P || loadCase == HSRLoadCaseEnum.OSA_1S)
             {
                 script += "a_z = a_z_env;\n";
             }
-            else if (loadCase == HSRLoadCaseEnum.A0Sag || loadCase == HSRLoadCaseEnum.A90Sag || loadCase == HSRLoadCaseEnum.Ahc45Sag || loadCase == HSRLoadCaseEnum.AhcMinus45Sag)
+            else if (loadCase == HSRLoadCaseEnum.OST_2P || loadCase == HSRLoadCaseEnum.OST_2S || loadCase == HSRLoadCaseEnum.OSA_2P || loadCase == HSRLoadCaseEnum.OSA_2S)
             {
                 script += "a_z = -a_z_env;\n";
             }

@@ -577,7 +577,7 @@ namespace GALDALOR.ShipRules.GALRETO
             else
             {
                 // Scenario of beam sea heading
-                if (loadScenario == CSRHLoadScenarioEnum.BeamSea)
+                if (loadScenario == CSRHLoadScenarioEnum.ExtremeSea_SD)
                 {
                     // f_Beta = 0.95 for BSR and BSP load cases
                     if ((loadCase == HSRLoadCaseEnum.BSR_1P) ||

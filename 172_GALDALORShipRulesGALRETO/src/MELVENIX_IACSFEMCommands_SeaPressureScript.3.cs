@@ -5,7 +5,7 @@ namespace GALDALOR.ShipRules.GALRETO
     /// <summary>
     /// A class for the script textual generation of sea pressure coefficients for FEM
     /// </summary>
-    internal class MELVENIX_IACSFEMCommands_SeaPressureScript : Common.CommonSeaPressureScript
+    internal partial class MELVENIX_IACSFEMCommands_SeaPressureScript : Common.CommonSeaPressureScript
     {
         public override string GetScriptForFps(GALDALOR.Nauticus.Hull.Model.CSRHLoadScenarioEnum loadScenario,
                                                  GALDALOR.Nauticus.Hull.CsisModel.RestrictedServiceTypes serviceCode = default(GALDALOR.Nauticus.Hull.CsisModel.RestrictedServiceTypes),

@@ -1,6 +1,4 @@
-using AltovaXML;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Model;
 using System.Linq.Expressions;

@@ -3,12 +3,11 @@ using System.Globalization;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.Basis;
-using GRAPI.Utilities;
 
 
 namespace GALDALOR.ShipRules.GALRETO
 {
-    class MELVENIX_IACSFEMCommands_SeaPressureScript : CommonSeaPressureScript
+    partial class MELVENIX_IACSFEMCommands_SeaPressureScript : CommonSeaPressureScript
     {
         public override string AddOffshoreFactor(double yCenterLineInGeniE, Ship shipHullModel, RLOAD_SCENARIO_dummy rlsDef, bool isForFatigue, string offshoreFactorName)
         {

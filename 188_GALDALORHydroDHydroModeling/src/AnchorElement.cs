@@ -5,8 +5,6 @@ using System.Runtime.Serialization;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.Elements;
-using GALDALOR.Sesam.Commons.Translations;
 using QuantityTypes;
 
 namespace GALDALOR.HydroD.HydroModeling

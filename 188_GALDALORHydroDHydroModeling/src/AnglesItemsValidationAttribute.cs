@@ -25,7 +25,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 return CreateLocalizedResult(validationContext, LocalizationKeys.Empty, "No angle intervals defined.");
             }
-            if (value2.Any((AngleInterval x) => x.HasErrors))
+            if (value2.Any((AngleInterval x) => x.HasErrors()))
             {
                 return CreateLocalizedResult(validationContext, LocalizationKeys.InvalidAngleIntervals, "Invalid angle intervals found.");
             }

@@ -15,8 +15,8 @@ using QuantityTypes;
 using System.Collections.Specialized;
 using System.Collections.ObjectModel;
 using GALDALOR.HydroD.HydroModeling;
-using OBBEBEX.One.Graphics;
-using Colors = OBBEBEX.One.Graphics.Colors;
+using GALDALOR.Commons.Graphics;
+using Colors = GALDALOR.Commons.Graphics.Colors;
 using Color = GALDALOR.Sesam.Commons.ConceptCore.Color;
 
 namespace GALDALOR.HydroD.HydroModeling

@@ -17,7 +17,7 @@ namespace GALDALOR.HydroD.HydroModeling
         static BretschneiderSpectrum()
         {
             ConceptAction.Register<BretschneiderSpectrum>(LocalizationKeys.OpenPlotView, x => x.Open(), x => true, true, null, true);
-            ConceptAction.Register<BretschneiderSpectrum>(LocalizationKeys.CreatePlot, x => x.CreatePlot(), x => !x.HasErrors, true, null, true);
+            ConceptAction.Register<BretschneiderSpectrum>(LocalizationKeys.CreatePlot, x => x.CreatePlot(), x => !x.HasErrors(), true, null, true);
         }
 
         public BretschneiderSpectrum()

@@ -51,7 +51,7 @@ public abstract class CombinedElementModelBase
     private Rect3D? bounds;
     private SuperElementModel model;
     private int topLevelSuperElementNumber;
-    private readonly Lock fileWriteLock = new();
+    private readonly object fileWriteLock = new();
     private HashSet<string> files;
     private string filename;
     private Length lengthUnit;
@@ -248,7 +248,7 @@ public abstract class CombinedElementModelBase
                 throw new InvalidOperationException("Invalid physical path detected: path is null or empty");
 
             // The lock keeps this write and ExportToFEM from writing the same file at once.
-            using (fileWriteLock.EnterScope())
+            lock (fileWriteLock)
             {
                 filename = Path.Combine(path, fileName);
 
@@ -312,7 +312,7 @@ public abstract class CombinedElementModelBase
 
         CreateDirectory();
 
-        using (fileWriteLock.EnterScope())
+        lock (fileWriteLock)
         {
             // Unlike GetFiles, this stores only the file name, not the full path, in the field.
             this.filename = string.Concat("T", this.topLevelSuperElementNumber.ToString(), ".FEM");
@@ -373,7 +373,7 @@ public abstract class CombinedElementModelBase
         }
     }
 
-    void IRenderable.Render(OBBEBEX.One.Graphics.IGraphicsFactory factory, RenderContext context, RenderOptions options)
+    void IRenderable.Render(GALDALOR.Commons.Graphics.IGraphicsFactory factory, RenderContext context, RenderOptions options)
     {
         var model = GetModel();
 
@@ -507,7 +507,7 @@ public abstract class CombinedElementModelBase
         foreach (var mt in base.Children.OfType<ModelTransformation>())
         {
             mt.Validate();
-            hasErrors = hasErrors || mt.HasErrors;
+            hasErrors = hasErrors || mt.HasErrors();
         }
 
         if (hasErrors)

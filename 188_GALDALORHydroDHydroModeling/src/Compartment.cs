@@ -226,6 +226,8 @@ namespace GALDALOR.HydroD.HydroModeling
         void IUpdatable.Invalidate()
         { }
 
+        void IUpdatable.Update(IEnumerable<IChangeable> sources, CancellationToken cancellationToken) => Update(cancellationToken);
+
         /// <inheritdoc />
         protected override void Update(CancellationToken cancellationToken)
         {

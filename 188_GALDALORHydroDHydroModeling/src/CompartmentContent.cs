@@ -9,6 +9,7 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml.Serialization;
 using System.ComponentModel;
+using GALDALOR.Sesam.Commons;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -349,6 +350,8 @@ namespace GALDALOR.HydroD.HydroModeling
         #region Update
 
         void IUpdatable.Invalidate() { }
+
+        void IUpdatable.Update(IEnumerable<IChangeable> sources, CancellationToken cancellationToken) => Update(cancellationToken);
 
         protected override void Update(CancellationToken cancellationToken)
         {

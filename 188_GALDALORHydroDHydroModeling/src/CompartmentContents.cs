@@ -7,15 +7,10 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation.Geometry;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation.ICalculator;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation.Topology;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
-using GALDALOR.HydroD.Geometry;
 using GALDALOR.HydroD.GraphicsModel;
 using GALDALOR.Sesam.Commons;
 using GALDALOR.Sesam.Commons.ApplicationCore;
@@ -24,13 +19,12 @@ using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
 using GALDALOR.Sesam.Commons.Quantities;
-using GALDALOR.HydroD.Core.ImportExport;
-using NuGet.Packaging;
 using QuantityTypes;
 using Color = GALDALOR.Sesam.Commons.ConceptCore.Color;
-using GraphicsColor = OBBEBEX.One.Graphics.Color;
+using GraphicsColor = GALDALOR.Commons.Graphics.Color;
 using Point = OBBEBEX.Sesam.Commons.Geometry.Evaluation.Geometry.Point;
 using AnalysisCompartmentGroup = GALDALOR.Sesam.Commons.Hydro.Analysis.CompartmentGroup;
+using OBBEBEX.Sesam.Commons.Geometry.Evaluation.Geometry;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -344,7 +338,7 @@ namespace GALDALOR.HydroD.HydroModeling
         {
             var loadingCondition = this.GetLoadingCondition();
 
-            if ( !loadingCondition.TryGetVisualInputToGlobalTransform( ViewSetting.LengthUnit, out var transform ) )
+            if ( !loadingCondition.TryGetVisualInputToGlobalTransform( options.ViewSettings.LengthUnit, out var transform ) )
             {
                 return;
             }
@@ -376,7 +370,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 var labelItems = new List<BillboardTextItem>();
                 // The view-unit orientation is read separately from the one applied to the load
                 // case above because the content mesh is built in view length units.
-                loadingCondition.TryGetVisualOrientation( ViewSetting.LengthUnit, out var heelU, out var trimU, out var zU );
+                loadingCondition.TryGetVisualOrientation( options.ViewSettings.LengthUnit, out var heelU, out var trimU, out var zU );
 
                 for ( var i = 0; i < loadingCondition.CompartmentResults.Count; i++ )
                 {

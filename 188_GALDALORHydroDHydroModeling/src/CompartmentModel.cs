@@ -12,7 +12,7 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using OBBEBEX.Sigma.ConceptCore;
 using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.Commons.ModelCore;
@@ -26,10 +26,11 @@ using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
-using Color = OBBEBEX.One.Graphics.Color;
+using Color = GALDALOR.Commons.Graphics.Color;
 using ConceptColor = GALDALOR.Sesam.Commons.ConceptCore.Color;
 using LoadCase = GALDALOR.Sesam.Commons.Hydro.ExecutionModel.LoadCase;
-using Plate = GALDALOR.Sesam.Commons.ElementModel.Plate;
+using GALDALOR.Sesam.Commons.Hydro.Analysis;
+using ConceptModel = GALDALOR.Sesam.Commons.ConceptCore.ConceptModel;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -244,10 +245,10 @@ namespace GALDALOR.HydroD.HydroModeling
             var compartmentsList = Compartments.ToArray();
             // Reports only the first compartment with errors, numbered from one. If its message is
             // empty, validation goes on to the load case checks.
-            if (compartmentsList.Any(c => c.HasErrors))
+            if (compartmentsList.Any(c => c.HasErrors()))
             {
-                var compartment = compartmentsList.First(c => c.HasErrors);
-                int index = compartmentsList.FindIndex(c => c.HasErrors);
+                var compartment = compartmentsList.First(c => c.HasErrors());
+                int index = compartmentsList.FindIndex(c => c.HasErrors());
                 string headerError = string.Format(this.GetLocalizedString(LocalizationKeys.CompartmentIndex), index + 1);
                 string compartmentError = compartment.GetFirstErrorMessage();
                 if (!string.IsNullOrEmpty(compartmentError))
@@ -653,7 +654,7 @@ namespace GALDALOR.HydroD.HydroModeling
             IGraphicsFactory factory,
             RenderContext context,
             RenderOptions options,
-            Matrix3D inputToGlobal = null)
+            Matrix3D? inputToGlobal = null)
         {
             if (!ElementModel.HasValue)
             {
@@ -965,7 +966,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return;
             }
 
-            if (LabelPlacement == CompartmentLabelPlacement.Central)
+            if (LabelPlacement == CompartmentLabelPlacement.CenterOfVolume)
             {
                 var mesh = compartment.GetGeometry();
                 // A central label needs a positive volume; compartments with no geometry or zero

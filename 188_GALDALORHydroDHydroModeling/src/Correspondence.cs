@@ -1,7 +1,7 @@
 namespace GALDALOR.HydroD.HydroModeling
 {
 	using OBBEBEX.One.Geometry;
-	using OBBEBEX.One.Graphics;
+	using GALDALOR.Commons.Graphics;
 	using GALDALOR.Sesam.Commons.ConceptCore;
 	using GALDALOR.Commons.ModelCore;
 	using System;

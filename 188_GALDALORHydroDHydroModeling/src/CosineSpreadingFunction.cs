@@ -4,6 +4,7 @@ using GALDALOR.Commons.Mathematics;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using QuantityTypes;
+using GALDALOR.Sesam.Commons;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

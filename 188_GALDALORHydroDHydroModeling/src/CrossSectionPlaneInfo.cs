@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Hydro.Core;
 using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.Quantities;
 using Length = QuantityTypes.Length;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

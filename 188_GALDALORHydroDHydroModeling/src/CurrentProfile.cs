@@ -98,7 +98,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return this.CreateLocalizedValidationResult(LocalizationKeys.Empty);
             }
 
-            if (Items.Any(x => x.HasErrors))
+            if (Items.Any(x => x.HasErrors()))
             {
                 return this.CreateLocalizedValidationResult(LocalizationKeys.InvalidCurrentProfileItem);
             }

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
 using GALDALOR.HydroD.GraphicsModel;
@@ -225,11 +225,11 @@ namespace GALDALOR.HydroD.HydroModeling
                 return;
             }
 
-            Dictionary<string, OBBEBEX.One.Graphics.Color> groupMap = null;
+            Dictionary<string, GALDALOR.Commons.Graphics.Color> groupMap = null;
             if (ColorCoding == DamageCaseColorCoding.Group)
             {
                 var groups = compartmentModel.Compartments.Select(c => c.Group ?? string.Empty).Distinct().ToArray();
-                groupMap = new Dictionary<string, OBBEBEX.One.Graphics.Color>();
+                groupMap = new Dictionary<string, GALDALOR.Commons.Graphics.Color>();
                 // One colour is taken per distinct group; a null group counts as the empty string
                 // here and in the lookup below, so the two keys always match.
                 var colors = ColorScheme.Rainbow.ToColors().Interpolate(groups.Length).Select(c => c.ChangeSaturation(0.4)).ToArray();

@@ -4,6 +4,7 @@ using System.Linq;
 using GALDALOR.HydroD.Core;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

@@ -7,7 +7,6 @@ namespace GALDALOR.HydroD.HydroModeling
     using System.ComponentModel.DataAnnotations;
     using System.Xml.Serialization;
 
-    using OBBEBEX.Commons.Mathematics;
     using OBBEBEX.One.Geometry;
     using OBBEBEX.Sigma.ModelCore;
 

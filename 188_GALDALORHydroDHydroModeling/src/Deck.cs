@@ -7,7 +7,7 @@ namespace GALDALOR.HydroD.HydroModeling
     using System.Xml.Serialization;
 
     using OBBEBEX.One.Geometry;
-    using OBBEBEX.One.Graphics;
+    using GALDALOR.Commons.Graphics;
 
     using GALDALOR.Commons.ModelCore;
     using GALDALOR.HydroD.Core;
@@ -165,7 +165,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 // (9.8, -0.2, 4.8) and each edge is 0.4.
                 pointMassModel.Rectangle = new Rect3D(pm.X - (size / 2), pm.Y - (size / 2), pm.Z - (size / 2), size, size, size);
                 // Deck edge markers reuse the point mass colour setting.
-                pointMassModel.Material = new ColorMaterial(factory, (OBBEBEX.One.Graphics.Color)options.GetHydroViewSetting(v => v.PointMassColor, HydroViewSetting.DefaultPointMassColor));
+                pointMassModel.Material = new ColorMaterial(factory, (GALDALOR.Commons.Graphics.Color)options.GetHydroViewSetting(v => v.PointMassColor, HydroViewSetting.DefaultPointMassColor));
 
                 context.AddModel(pointMassModel);
 

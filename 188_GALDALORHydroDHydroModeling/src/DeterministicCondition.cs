@@ -3,7 +3,6 @@ namespace GALDALOR.HydroD.HydroModeling
     using System.Collections.Generic;
     using System.Runtime.Serialization;
 
-    using OBBEBEX.Sigma.ConceptCore.Reporting;
 
     using GALDALOR.Commons.ModelCore;
     using GALDALOR.HydroD.Environment;

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using QuantityTypes;
 using System.Linq;
 using GALDALOR.HydroD.GraphicsModel;
-using GALDALOR.HydroD.HydroDatabase;
-using GALDALOR.HydroD.HydroModeling.Model;
-using GALDALOR.HydroD.HydroModeling.Results;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
 using System.ComponentModel.DataAnnotations;
@@ -14,11 +11,9 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
-using GALDALOR.Sesam.Commons.Hydro.Analysis.Other;
-using GALDALOR.Sesam.Commons.HydroD.HydroModeling.Other;
 using OBBEBEX.Sigma.ModelCore;
 using Concept = GALDALOR.Sesam.Commons.ConceptCore.Concept;
-using Range = GALDALOR.Sesam.Commons.ConceptCore.RangeAttribute;
+using GALDALOR.Sesam.Commons;
 
 namespace GALDALOR.HydroD.HydroModeling;
 
@@ -61,7 +56,7 @@ public class DirectionSet : AngleListBase<AngleInterval>
         }
 
         // Intervals that produce no directions at all are treated like intervals with errors.
-        if (relList.Any(x => x.HasErrors) || DistinctDirectionItems.IsNullOrEmpty())
+        if (relList.Any(x => x.HasErrors()) || DistinctDirectionItems.IsNullOrEmpty())
         {
             return this.CreateLocalizedValidationResult(LocalizationKeys.InvalidAngleIntervals);
         }

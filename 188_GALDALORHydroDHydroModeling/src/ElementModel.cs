@@ -1,9 +1,5 @@
-using MELVENIX.ApplicationVersionManager.Core.Utilities;
-using MELVENIX.Sesam.Commons.IO;
-using MELVENIX.Sesam.Commons.IO.Hydro.WamitFiles;
-using MELVENIX.Sesam.Telemetry.Logger;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
@@ -17,12 +13,7 @@ using GALDALOR.Sesam.Commons.ExecutionModel;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.IO;
-using GALDALOR.Sesam.Commons.IO.DXF;
-using GALDALOR.Sesam.Commons.IO.Hydro;
-using GALDALOR.Sesam.Commons.IO.NET;
-using GALDALOR.Sesam.Commons.IO.SifReader;
 using GALDALOR.Sesam.Commons.Quantities;
-using Eflib.NET;
 using QuantityTypes;
 using QuantityTypes.Csv;
 using System;
@@ -40,6 +31,7 @@ using System.Runtime.Versioning;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml.Serialization;
+using MELVENIX.Sesam.Commons.IO.Hydro.WamitFiles;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -253,7 +245,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 {
                     this.TraceLocalizedLine(typeof(ElementModel), LocalizationKeys.GenerateMeshPathError, Name, processName);
                 }
-                else if (meshExitCode is not (HydroMeshExitCode.MeshSuccess or HydroMeshExitCode.MeshSuccessWithWarning))
+                else if (meshExitCode is not (HydroMeshExitCode.Success or HydroMeshExitCode.MeshSuccessWithWarning))
                 {
                     this.TraceLocalizedLine(typeof(ElementModel), LocalizationKeys.GenerateMeshFailed, Name, processName);
                 }
@@ -262,7 +254,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     this.TraceLocalizedLine(typeof(ElementModel), LocalizationKeys.GenerateMeshWithWarning, Name, processName);
                 }
 
-                if (meshExitCode == HydroMeshExitCode.MeshSuccess || meshExitCode == HydroMeshExitCode.MeshSuccessWithWarning)
+                if (meshExitCode == HydroMeshExitCode.Success || meshExitCode == HydroMeshExitCode.MeshSuccessWithWarning)
                 {
                     // A section-model mesh always produces superelement 20 under the prefix. With
                     // prefix 73 the expected file is T7320.FEM.
@@ -550,7 +542,7 @@ namespace GALDALOR.HydroD.HydroModeling
         void IRenderable.Render(IGraphicsFactory factory, RenderContext context, RenderOptions options)
         {
             // A model with errors is not rendered.
-            if (HasErrors)
+            if (HasErrors())
             {
                 return;
             }
@@ -1096,7 +1088,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     outputWriter.WriteLine("Top level superelement: {0}", sourceFile);
                 }
 
-                var startingPoint = Environment.WorkingSet;
+                var startingPoint = System.Environment.WorkingSet;
 
                 // Load the model
                 var sw = Stopwatch.StartNew();
@@ -1136,7 +1128,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 var model = SuperElementModel.Load(superElementProvider, loadingOptions);
 
                 sw.Stop();
-                var memoryUsed = Environment.WorkingSet;
+                var memoryUsed = System.Environment.WorkingSet;
 
                 if (errorCounter > 0)
                 {
@@ -2209,10 +2201,10 @@ namespace GALDALOR.HydroD.HydroModeling
                     , now.ToString("HH:mm:ss", CultureInfo.InvariantCulture)
                     , mainAssemblyName?.Name
                     , mainAssemblyName?.Version?.ToString()
-                    , Environment.MachineName
-                    , Environment.OSVersion.Version.ToString()
-                    , Environment.UserName
-                    , Environment.UserDomainName
+                    , System.Environment.MachineName
+                    , System.Environment.OSVersion.Version.ToString()
+                    , System.Environment.UserName
+                    , System.Environment.UserDomainName
                 );
         }
 

@@ -1,10 +1,5 @@
 using System.ComponentModel;
-using GALDALOR.Commons.NotificationCore;
-using GALDALOR.Commons.NotificationCore.ErrorHandling;
-using GALDALOR.HydroD.HydroModeling.Entities.DataSources;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
-using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Framework;
-using GALDALOR.Sesam.Resources.ControlVariables;
 using QuantityTypes;
 
 namespace GALDALOR.HydroD.HydroModeling

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GALDALOR.HydroD.HydroModeling.Entities.DataSources;
 using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 
@@ -11,6 +10,14 @@ namespace GALDALOR.HydroD.HydroModeling
 		{
 			// Returns null when the element model has no loaded model.
 			return model.GetModel()?.GetLoadCaseName(loadCase);
+		}
+
+		/// <summary>
+		/// The model file as the execution model records its source: a file URI of the full path (null for no path).
+		/// </summary>
+		public static string GetResourceReference(this IElementModelConcept model, string path)
+		{
+			return string.IsNullOrEmpty(path) ? null : new System.Uri(System.IO.Path.GetFullPath(path)).AbsoluteUri;
 		}
 
 		public static IEnumerable<int> GetLoadCases(this IElementModel model)

@@ -1,31 +1,21 @@
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.HydroD.HydroModeling.Entities.Model;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.ConceptCore.XmlSerialization.Serializer;
 using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
-using GALDALOR.Sesam.Commons.IO.FRD;
-using GALDALOR.Sesam.Commons.Modelling;
 using GALDALOR.Sesam.Commons.Quantities;
 using OBBEBEX.One.Geometry;
 using QuantityTypes;
 using GALDALOR.Sesam.Commons.ExecutionModel;
-using GALDALOR.Sesam.Modelling.Components;
-using GALDALOR.Sesam.Modelling.Components.Wadam;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
 using static GALDALOR.Sesam.Commons.Geometry.Evaluation.PolygonHelper;
-using GALDALOR.Sesam.Commons.ElementModel.DirectEvaluation;
-using GALDALOR.Sesam.Commons.ElementModel.Evaluation;
 using GALDALOR.Sesam.Commons.ConceptCore.Reporting;
-using GALDALOR.Sesam.Commons.IO.DXF;
-using OBBEBEX.One.Graphics.Geometry;
-using GALDALOR.Sesam.Commons.ElementModel.Lumping;
 using System.Diagnostics.CodeAnalysis;
 using GALDALOR.Commons.IO;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -84,7 +74,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		/// Returns the external number of the first plate containing the target within a 0.1
 		/// tolerance, or -1 if none does.
 		/// </summary>
-		internal static int FindElementNumberTargetIsOn(IReadOnlyCollection<GALDALOR.Sesam.Commons.ElementModel.Plate> plates, IReadOnlyCollection<GALDALOR.Sesam.Commons.ElementModel.Node> nodes, Matrix3D translation, Point3D target)
+		internal static int FindElementNumberTargetIsOn(IReadOnlyCollection<GALDALOR.Sesam.Commons.ElementModel.Panel> plates, IReadOnlyCollection<GALDALOR.Sesam.Commons.ElementModel.Node> nodes, Matrix3D translation, Point3D target)
 		{
 			var transformedNodePositions = new Dictionary<int, Point3D>();
 
@@ -120,7 +110,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		/// Finds the nearest node(s), then among plates using them picks the one whose centre is
 		/// closest; returns 0 when there are no nodes.
 		/// </summary>
-		internal static int FindClosestElementNumber(IReadOnlyCollection<GALDALOR.Sesam.Commons.ElementModel.Plate> plates, IReadOnlyCollection<GALDALOR.Sesam.Commons.ElementModel.Node> nodes, Matrix3D translation, Point3D target)
+		internal static int FindClosestElementNumber(IReadOnlyCollection<GALDALOR.Sesam.Commons.ElementModel.Panel> plates, IReadOnlyCollection<GALDALOR.Sesam.Commons.ElementModel.Node> nodes, Matrix3D translation, Point3D target)
 		{
 			var transformedNodePositions = new Dictionary<int, Point3D>();
 			var minDistance = double.MaxValue;
@@ -148,7 +138,7 @@ namespace GALDALOR.HydroD.HydroModeling
 			if (closestPoints.Count > 0)
 			{
 				minDistance = double.MaxValue;
-				var platesWithClosestPoints = new List<GALDALOR.Sesam.Commons.ElementModel.Plate>();
+				var platesWithClosestPoints = new List<GALDALOR.Sesam.Commons.ElementModel.Panel>();
 				foreach (var nodeIndex in closestPoints)
 				{
 
@@ -157,7 +147,7 @@ namespace GALDALOR.HydroD.HydroModeling
 					platesWithClosestPoints.AddRange(plates.Where(p => p.NodeIndices.Contains(nodeIndex)));
 				}
 
-				foreach (GALDALOR.Sesam.Commons.ElementModel.Plate plate in platesWithClosestPoints)
+				foreach (GALDALOR.Sesam.Commons.ElementModel.Panel plate in platesWithClosestPoints)
 				{
 					var platePoints = plate.NodeIndices.Select(index => transformedNodePositions[index]).ToList();
 					var center = GetCenter(platePoints);

@@ -1,5 +1,5 @@
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
 using GALDALOR.HydroD.GraphicsModel;
@@ -7,6 +7,7 @@ using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.IO;
 using System.Runtime.Serialization;
+using System.Linq;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -189,7 +190,7 @@ namespace GALDALOR.HydroD.HydroModeling
             renderer.PlateStyle = options.GetHydroViewSetting(v => v.GetPlateStyle(ShowPlates, ShowPlateEdges, ShrinkPlates),
                 HydroViewSetting.GetDefaultPlateStyle(options.ViewSettings, ShowPlates, ShowPlateEdges, ShrinkPlates));
             // Only load case 1 is set for rendering.
-            renderer.SetLoadCase(1, null);
+            renderer.SetLoadCase(1);
 
             renderer.Transform = (transformationMatrix ?? Matrix3D.Identity) * transformMatrix;
             // Symmetry transforms are added after the main transform is assigned, so each mirrored
@@ -204,7 +205,7 @@ namespace GALDALOR.HydroD.HydroModeling
             // invariant culture.
             if (ShowPlateLabels)
             {
-                renderer.PlateStyle.LabelStyle = options.ViewSettings.GetLabelStyle(overlay: false);
+                renderer.PlateStyle.LabelStyle = options.ViewSettings.GetLabelStyle(false);
                 renderer.PlateStyle.LabelFunction = (hn, se, pl, f) => pl.ElementNumber.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 

@@ -311,7 +311,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // An item passes only when it has no errors and a nonzero step. A zero step fails
                 // even if the item itself reports no errors.
-                if ((item == null || !item.HasErrors) && item!.Step.Value != 0)
+                if ((item == null || !item.HasErrors()) && item!.Step.Value != 0)
                 {
                     continue;
                 }
@@ -338,7 +338,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Intervals with errors are left out silently, so invalid rows never reach the
                 // generator.
-                if (item.HasErrors)
+                if (item.HasErrors())
                 {
                     continue;
                 }
@@ -368,7 +368,7 @@ namespace GALDALOR.HydroD.HydroModeling
             var unit = Time.Second;
             foreach (var item in this.WavePeriodItems)
             {
-                if (item.HasErrors)
+                if (item.HasErrors())
                 {
                     continue;
                 }
@@ -397,7 +397,7 @@ namespace GALDALOR.HydroD.HydroModeling
             var unit = Length.Metre;
             foreach (var item in this.WaveLengthItems)
             {
-                if (item.HasErrors)
+                if (item.HasErrors())
                 {
                     continue;
                 }

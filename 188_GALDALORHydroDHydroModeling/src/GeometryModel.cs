@@ -1,6 +1,6 @@
 namespace GALDALOR.HydroD.HydroModeling
 {
-    using OBBEBEX.One.Graphics;
+    using GALDALOR.Commons.Graphics;
     using GALDALOR.Commons.ModelCore;
     using GALDALOR.Sesam.Commons.ConceptCore;
     using System.Collections.Generic;

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.HydroD.Core;
 using GALDALOR.HydroD.GraphicsModel;
 using StringExtensions = GALDALOR.Sesam.Commons.ApplicationCore.StringExtensions;
-using Color = OBBEBEX.One.Graphics.Color;
-using Colors = OBBEBEX.One.Graphics.Colors;
+using Color = GALDALOR.Commons.Graphics.Color;
+using Colors = GALDALOR.Commons.Graphics.Colors;
 
 namespace GALDALOR.HydroD.HydroModeling;
 

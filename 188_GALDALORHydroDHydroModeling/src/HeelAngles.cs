@@ -134,7 +134,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // A single invalid interval makes the whole collection invalid, so errors inside
             // intervals show up on Items too.
-            if (angleIntervals.Any(x => x.HasErrors))
+            if (angleIntervals.Any(x => x.HasErrors()))
             {
                 return CreateLocalizedResult(
                     validationContext,

@@ -4,9 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
-using MELVENIX.ApplicationVersionManager.Core;
 using OBBEBEX.One.Geometry;
-using GALDALOR.HydroD.Environment.Workspaces;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.ElementModel;
@@ -14,10 +12,8 @@ using GALDALOR.Sesam.Commons.ExecutionModel;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
 using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.Quantities;
-using GALDALOR.HydroD.Core.Abstraction;
-using GALDALOR.HydroD.Core.Abstraction.Editing;
-using GALDALOR.HydroD.Environment.FileIO;
 using QuantityTypes;
+using GALDALOR.ApplicationVersionManager.Core;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -64,6 +60,17 @@ namespace GALDALOR.HydroD.HydroModeling
 
             }
             return HydroMeshExitCode.PathError;
+        }
+
+        /// <summary>
+        /// Runs HydroMesh on the section model in the folder and waits for it to exit. HydroMesh runs on one thread
+        /// unless multi-threaded, reads the defaults file when asked, and gets the extra option (the super element
+        /// file to write) and the extra cards after its other arguments.
+        /// </summary>
+        public static HydroMeshExitCode StartHydroMeshForSectionModel(IProcessService processService, string path, bool multiThreaded, bool useDefaults, string meshExtraOption, string meshExtraCards)
+        {
+            var arguments = string.Join(" ", new[] { multiThreaded ? null : "-singlethread", useDefaults ? "-defaults" : null, meshExtraOption, meshExtraCards }.Where(a => !string.IsNullOrEmpty(a)));
+            return StartHydroMeshForSectionModel(processService, path, arguments: arguments, runSynchronously: true);
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
@@ -15,7 +15,6 @@ using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
-using MassMatrix = GALDALOR.Sesam.Commons.MassMatrix;
 using static GALDALOR.HydroD.HydroModeling.SectionModel;
 
 namespace GALDALOR.HydroD.HydroModeling
@@ -166,6 +165,18 @@ namespace GALDALOR.HydroD.HydroModeling
 
         public static readonly Length DefaultApX = 0.0 * Length.Metre;
         public static readonly Length DefaultFpX = 100.0 * Length.Metre;
+
+        /// <summary>
+        /// Keys of the models drawn for the perpendiculars, keel line and their labels.
+        /// </summary>
+        private enum RenderId
+        {
+            PerpendicularBottom,
+            PerpendicularApft,
+            PerpendicularFwd,
+            Keel,
+            Labels
+        }
 
         public enum LocalizationKeys
         {
@@ -738,7 +749,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public double GetTrimSign()
         {
             // Stem-down trim counts as positive and every other convention as negative.
-            return this.TrimConvention == TrimConvention.StemDown ? 1 : -1;
+            return this.TrimConvention == TrimConvention.Positive ? 1 : -1;
         }
 
         public BodyMotionPoints GetBodyMotionPoints()
@@ -811,7 +822,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
                 // Either the standard or the custom height coefficients are listed for a moment
                 // set, never both.
-                if (shapeCoefficientWindHeelingMoment.HeightCoefficientDefinition == HeightCoefficientDefinition.HeightCoefficient)
+                if (shapeCoefficientWindHeelingMoment.HeightCoefficientDefinition == HeightCoefficientDefinition.Standard)
                 {
                     var heightCoefficientItems = shapeCoefficientWindHeelingMoment.HeightCoefficients
                         .Select(s => new HeightCoefficientResult(shapeCoefficientWindHeelingMoment, s))
@@ -874,7 +885,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             var baseLineColor = options.GetHydroViewSetting(v => v.BaseLineColor, HydroViewSetting.DefaultBaseLineColor);
             // An automatic colour is replaced by one that contrasts with the background.
-            if ((OBBEBEX.One.Graphics.Color)baseLineColor == OBBEBEX.One.Graphics.Colors.Automatic)
+            if ((GALDALOR.Commons.Graphics.Color)baseLineColor == GALDALOR.Commons.Graphics.Colors.Automatic)
             {
                 baseLineColor = options.ViewSettings.GetBackgroundContrastColor();
             }
@@ -886,7 +897,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 var fp1 = options.Convert(new Position3D(this.FPx.Value, 0.0 * Length.Metre, this.BaselineZ.Value));
                 var fp2 = options.Convert(new Position3D(this.FPx.Value, 0.0 * Length.Metre, this.BaselineZ.Value + height));
 
-                var material = new ColorMaterial(factory, (OBBEBEX.One.Graphics.Color)baseLineColor);
+                var material = new ColorMaterial(factory, (GALDALOR.Commons.Graphics.Color)baseLineColor);
 
                 var ap = context.Create<PipeModel>(factory, RenderId.PerpendicularBottom);
                 ap.Material = material;
@@ -925,12 +936,12 @@ namespace GALDALOR.HydroD.HydroModeling
                 var s1 = options.Convert(new Position3D(this.APx.Value, 0.0 * Length.Metre, this.BaselineZ.Value));
                 var s2 = options.Convert(new Position3D(this.FPx.Value, 0.0 * Length.Metre, this.BaselineZ.Value));
                 var keelLineColor = options.GetHydroViewSetting(v => v.KeelLineColor, HydroViewSetting.DefaultKeelLineColor);
-                if ((OBBEBEX.One.Graphics.Color)keelLineColor == OBBEBEX.One.Graphics.Colors.Automatic)
+                if ((GALDALOR.Commons.Graphics.Color)keelLineColor == GALDALOR.Commons.Graphics.Colors.Automatic)
                 {
                     keelLineColor = options.ViewSettings.GetBackgroundContrastColor();
                 }
 
-                var material = new ColorMaterial(factory, (OBBEBEX.One.Graphics.Color)keelLineColor);
+                var material = new ColorMaterial(factory, (GALDALOR.Commons.Graphics.Color)keelLineColor);
 
                 var keelLine = context.Create<PipeModel>(factory, RenderId.Keel);
                 keelLine.Material = material;
@@ -961,7 +972,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 var labelModel = context.Create<BillboardTextModel>(factory, RenderId.Labels);
                 var labelColor = options.ViewSettings.SetLabelStyle(true, labelModel);
                 // All labels use the baseline colour, including the K labels.
-                labelModel.Foreground = (OBBEBEX.One.Graphics.Color)baseLineColor;
+                labelModel.Foreground = (GALDALOR.Commons.Graphics.Color)baseLineColor;
                 labelModel.Items = labels;
                 context.AddModel(labelModel, (Sesam.Commons.ConceptCore.Color)labelColor);
             }

@@ -1,10 +1,9 @@
 using System;
-using System.ComponentModel.Composition;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.HydroD.V3;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using IScriptingService = GALDALOR.Commons.ModelCore.IScriptingService;
+using System.ComponentModel.Composition;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

@@ -1,11 +1,9 @@
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.ExecutionModel.Utilities;
 using GALDALOR.Sesam.Commons;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Commons.ModelCore;
-using OBBEBEX.One.Commons.Utilities;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Hydro;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
@@ -19,7 +17,6 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml.Serialization;
 using QuantityTypes;
-using GALDALOR.Sesam.Commons.Geometry.Evaluation.Analysis;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

@@ -1,6 +1,7 @@
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Commons.ModelCore;
 using System.Collections.Generic;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

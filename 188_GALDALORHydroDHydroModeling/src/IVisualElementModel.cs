@@ -1,5 +1,4 @@
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.HydroD.HydroModeling.Compartments;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -7,7 +6,7 @@ namespace GALDALOR.HydroD.HydroModeling
     /// Read-only display settings for a structural element model; every flag and label choice comes
     /// from the enums in this namespace.
     /// </summary>
-    public interface IVisualElementModel : IElementModelConcept
+    public interface IVisualElementModel : IElementModelConcept, GALDALOR.Sesam.Commons.ConceptCore.IRenderable
     {
 		bool ShowPlates { get; }
 		bool ShowSolids { get; }

@@ -1,7 +1,6 @@
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
 using GALDALOR.HydroD.Core;
-using GALDALOR.Sesam.Commons.Hydro.Analysis.Hydrostatics;
 using QuantityTypes;
 
 namespace GALDALOR.HydroD.HydroModeling

@@ -238,6 +238,9 @@ namespace GALDALOR.HydroD.HydroModeling
       PathError = -200,
       InvalidArguments = -201,
       Pending = -300,
+      // the codes HydroMesh exits with when it cannot write its input or its output files
+      InputGenerationFailed = -2,
+      OutputGenerationFailed = -3,
     }
 
     public enum HydroModelType
@@ -363,6 +366,14 @@ namespace GALDALOR.HydroD.HydroModeling
       /// Returns some info about the model in a human readable format like "30 nodes, 20 elements".
       /// </summary>
       string GetModelInfo();
+
+      /// <summary>
+      /// The file the model is read from.
+      /// </summary>
+      string FileName
+      {
+        get;
+      }
 
       /// <summary>
       /// Axis-aligned box holding the whole model, in the model's own length unit as reported by

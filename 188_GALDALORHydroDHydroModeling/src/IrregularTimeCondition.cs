@@ -12,19 +12,18 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using GALDALOR.Commons.Mathematics;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.HydroD.Environment.Extensions;
-using GALDALOR.HydroD.HydroModeling.Extensions;
-using GALDALOR.HydroD.HydroModeling.ValidationMethods;
 using QuantityTypes;
 using Weldetec.Mathlib;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
+using GALDALOR.Sesam.Commons;
+using LineStyle = OxyPlot.LineStyle;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
     [RequiredParent(typeof(Location))]
-    public class IrregularTimeCondition : Concept, IPlottable
+    public class IrregularTimeCondition : Concept, IPlottable, IPlottableDataSourceProvider
     {
         protected enum LocalizationKeys
         {
@@ -146,7 +145,7 @@ namespace GALDALOR.HydroD.HydroModeling
             ConceptAction.Register<IrregularTimeCondition>(
                 LocalizationKeys.CreatePlot,
                 (IrregularTimeCondition x) => x.CreatePlot(),
-                (IrregularTimeCondition x) => !x.HasErrors,
+                (IrregularTimeCondition x) => !x.HasErrors(),
                 true,
                 null,
                 true);
@@ -790,7 +789,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 spreadingFunction.FindWeights(directions, spreadingFactors);
             }
 
-            if (algorithm == IrregularTimeConditionAlgorithm.GenerateWaveComponentsWithEvenDistribution)
+            if (algorithm == IrregularTimeConditionAlgorithm.GenerateWaveComponentsUniform)
             {
                 // Even distribution: equal-width frequency bins; e.g. range 0.3..1.3 rad/s with
                 // 100 bins gives 0.01 rad/s per bin.
@@ -822,7 +821,7 @@ namespace GALDALOR.HydroD.HydroModeling
                         var component = new WaveComponent(
                             amplitude: Math.Sqrt(energy*2),
                             omega: randomOmega,
-                            direction: (dir + direction.Angle).ToDegrees(),
+                            beta: (dir + direction.Angle).ToDegrees(),
                             phase: rand.Next(0, 360));
                         components.Add(component);
                     }
@@ -863,7 +862,7 @@ namespace GALDALOR.HydroD.HydroModeling
                         var component = new WaveComponent(
                             amplitude: Math.Sqrt(energy * 2),
                             omega: randomOmega,
-                            direction: (dir + direction.Angle).ToDegrees(),
+                            beta: (dir + direction.Angle).ToDegrees(),
                             phase: rand.Next(0, 360));
                         components.Add(component);
                     }
@@ -911,10 +910,8 @@ namespace GALDALOR.HydroD.HydroModeling
             // the edges are searched only up to lastOmega, so the search can run out before n bins
             // are found.
             var deltaEnergy = totalEnergy/numberOfComponents;
-            var solver = new BrentRootFindingMethod
-                             {
-                                 ShowErrorMessage = false
-                             };
+            // The library reports a failure by throwing (it shows no message), which the loop below catches.
+            var solver = new BrentRootFindingMethod();
             // The first edge is firstOmega; each solved edge becomes the start of the next bin, so
             // the list is increasing.
             var startOmega = firstOmega;
@@ -1018,7 +1015,7 @@ namespace GALDALOR.HydroD.HydroModeling
                                 };
             model.Axes.Add(elevationAxis);
 
-            if (!HasErrors)
+            if (!HasErrors())
             {
                 var series = new OxyPlot.Series.LineSeries();
                 // Anything that is not UserDefined is read from the file.
@@ -1080,7 +1077,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
         public IEnumerable<DataSource> GetPlottableDataSources()
         {
-            if (!HasErrors)
+            if (!HasErrors())
             {
                 var data = IsFromFileInputType
                                ? ReadTimeSeriesFromFile()

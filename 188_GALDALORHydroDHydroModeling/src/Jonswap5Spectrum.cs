@@ -47,7 +47,7 @@ namespace GALDALOR.HydroD.HydroModeling
             ConceptAction.Register<Jonswap5Spectrum>(LocalizationKeys.OpenPlotView, x => x.Open(), x => true, true, null, true);
             // Creating a plot is offered only while the spectrum has no validation errors, because
             // plotting evaluates the spectrum in the native library.
-            ConceptAction.Register<Jonswap5Spectrum>(LocalizationKeys.CreatePlot, x => x.CreatePlot(), x => !(x as ValidatableObject).HasErrors, true, null, true);
+            ConceptAction.Register<Jonswap5Spectrum>(LocalizationKeys.CreatePlot, x => x.CreatePlot(), x => !(x as ValidatableObject).HasErrors(), true, null, true);
         }
 
         public Jonswap5Spectrum(CompositeConcept parent, String name)

@@ -1,5 +1,5 @@
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
 using GALDALOR.Sesam.Commons.ApplicationCore;
@@ -250,7 +250,7 @@ public class LoadCrossSections : ResultsConcept, IRenderable, IDataSourceProvide
             {
                 // Points and arrows force full alpha so they stay visible when the plane colour is
                 // translucent.
-                var materialOpaque = new ColorMaterial(factory, ((OBBEBEX.One.Graphics.Color)Color).ChangeAlpha(255));
+                var materialOpaque = new ColorMaterial(factory, ((GALDALOR.Commons.Graphics.Color)Color).ChangeAlpha(255));
                 var sphere = context.Create<SphereModel>(factory, modelCounter + 2000);
                 sphere.Material = materialOpaque;
                 sphere.Center = xsectionPos;
@@ -269,7 +269,7 @@ public class LoadCrossSections : ResultsConcept, IRenderable, IDataSourceProvide
                 var arrowStart = ShowPoints ? xsectionPos + normal * (sphereRadius / 2) : xsectionPos;
                 var arrowEnd = arrowStart + normal * arrowLength;
 
-                var materialArrowOpaque = new ColorMaterial(factory, ((OBBEBEX.One.Graphics.Color)Color).ChangeGamma(0.8).ChangeAlpha(255));
+                var materialArrowOpaque = new ColorMaterial(factory, ((GALDALOR.Commons.Graphics.Color)Color).ChangeGamma(0.8).ChangeAlpha(255));
                 var arrow = context.Create<ArrowModel>(factory, modelCounter + 3000);
                 arrow.Material = materialArrowOpaque;
                 // Start and End are swapped, so the arrowhead sits on the plane and points back

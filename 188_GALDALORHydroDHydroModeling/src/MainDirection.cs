@@ -1,6 +1,5 @@
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.ModelCore;
 using QuantityTypes;
 
 namespace GALDALOR.HydroD.HydroModeling

@@ -4,13 +4,7 @@ using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.GeometryModel;
-using GALDALOR.Sesam.Commons.MetaData;
-using GALDALOR.Sesam.Commons.Translations;
-using GALDALOR.Sesam.Commons.Translations.PropertyCategoryLabels;
-using ImpliedPropertyCalculation;
 using QuantityTypes;
-using Type = GALDALOR.Sesam.Commons.ConceptCore.Type;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

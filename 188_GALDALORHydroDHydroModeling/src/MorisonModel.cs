@@ -9,7 +9,7 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
 using GALDALOR.HydroD.GraphicsModel;
@@ -870,7 +870,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     // Every segment of a beam uses the beam's first local Z. Local Y is built from
                     // local Z and the segment axis, so the frame stays right-handed when local Z
                     // is perpendicular to the segment.
-                    var localZ = beam.LocalZ[0].Normalized();
+                    var localZ = beam.LocalZ.Normalized();
                     var localY = Vector3D.CrossProduct(localZ, localX).Normalized();
                     // The rows hold the axes and the segment midpoint, forming a row-vector world
                     // transform for the coordinate system glyph.
@@ -1037,7 +1037,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
                 var highlighted = highlightContext.IsHighlighted(ae);
                 var mat = highlighted ? highlightMaterial : material;
-                var mainColor = highlighted ? Colors.Yellow : (OBBEBEX.One.Graphics.Color)AnchorElementColor;
+                var mainColor = highlighted ? Colors.Yellow : (GALDALOR.Commons.Graphics.Color)AnchorElementColor;
 
                 var alpha = ae.AnchorProperty.Value.AngleSeaSurface.ConvertTo(Angle.Radian);
                 var beta = ae.XaxisAngle.ConvertTo(Angle.Radian);
@@ -1118,7 +1118,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
                 var highlighted = highlightContext.IsHighlighted(tlpe);
                 var mat = highlighted ? highlightMaterial : material;
-                var mainColor = highlighted ? Colors.Yellow : (OBBEBEX.One.Graphics.Color)TLPElementColor;
+                var mainColor = highlighted ? Colors.Yellow : (GALDALOR.Commons.Graphics.Color)TLPElementColor;
 
                 double offsetXInM = tlpe.TLPProperty.Value.OffsetX.ConvertTo(lengthUnit);
                 double offsetYInM = tlpe.TLPProperty.Value.OffsetY.ConvertTo(lengthUnit);
@@ -1737,7 +1737,7 @@ namespace GALDALOR.HydroD.HydroModeling
             if (baseError != null)
             {
                 baseError.ErrorMessage =
-                    $"{baseError.ErrorMessage}{Environment.NewLine}{validationResult?.ErrorMessage}";
+                    $"{baseError.ErrorMessage}{System.Environment.NewLine}{validationResult?.ErrorMessage}";
             }
             else
             {

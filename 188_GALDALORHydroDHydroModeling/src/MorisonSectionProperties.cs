@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.HydroD.GraphicsModel.MorisonModeling.Graphics;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Environment;
@@ -271,13 +271,13 @@ namespace GALDALOR.HydroD.HydroModeling
                 var center = new Point3D(centerX, centerY, 0);
                 if (ShowFreeSurface)
                 {
-                    RenderSwl(factory, context, options, center, xWidth + swlLengthTotal, yWidth + swlWidthTotal, (OBBEBEX.One.Graphics.Color)color);
+                    RenderSwl(factory, context, options, center, xWidth + swlLengthTotal, yWidth + swlWidthTotal, (GALDALOR.Commons.Graphics.Color)color);
                 }
             }
         }
 
-        public void RenderSwl(IGraphicsFactory factory, RenderContext context, RenderOptions options, Point3D center,
-            double length, double width, OBBEBEX.One.Graphics.Color color)
+        public static void RenderSwl(IGraphicsFactory factory, RenderContext context, RenderOptions options, Point3D center,
+            double length, double width, GALDALOR.Commons.Graphics.Color color)
         {
             var material = new ColorMaterial(factory, color);
             var backMaterial = material;

@@ -1,4 +1,4 @@
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
 using System;
@@ -387,7 +387,7 @@ namespace GALDALOR.HydroD.HydroModeling
         /// multiBodyTranslation is null for a single body and is then treated as identity.
         /// </summary>
         private void TraverseElementModelToGetPanelCentersAndNormalsOnWaterLine(List<Position3D> panelCentersGlobal, List<Vector3D> panelNormalsGlobal,
-            List<Length> panelDimensions, PanelModel pm, SuperElementModel model, LoadingCondition lc, Matrix3D multiBodyTranslation = null)
+            List<Length> panelDimensions, PanelModel pm, SuperElementModel model, LoadingCondition lc, Matrix3D? multiBodyTranslation = null)
         {
             Length lengthUnit = Length.Metre;
 
@@ -404,7 +404,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 // placement. Changing the order puts panels in the wrong frame.
                 var totalTransformation = m * inputToGlobal * multiBodyTranslationMatrix;
 
-                foreach (GALDALOR.Sesam.Commons.ElementModel.Plate element in se.Elements.OfType<GALDALOR.Sesam.Commons.ElementModel.Plate>())
+                foreach (Plate element in se.Elements.OfType<Plate>())
                 {
                     // Dipole elements are left out, so they never cut points out of the grid.
                     if (pm.DipoleElements.Any(de => de.ElementNumbers.Contains(element.ElementNumber)))
@@ -597,7 +597,7 @@ namespace GALDALOR.HydroD.HydroModeling
             var mg = mb.ToMeshGeometry(factory);
             // Each render path creates its model with its own key (666, 777, 888, 889).
             var geometryModelOffbodyPoints = context.Create<MeshGeometryModel>(factory, 666);
-            geometryModelOffbodyPoints.Material = geometryModelOffbodyPoints.BackMaterial = new ColorMaterial(factory, (OBBEBEX.One.Graphics.Color)this.Color);
+            geometryModelOffbodyPoints.Material = geometryModelOffbodyPoints.BackMaterial = new ColorMaterial(factory, (GALDALOR.Commons.Graphics.Color)this.Color);
             geometryModelOffbodyPoints.Geometry = mg;
 
             context.AddModel(geometryModelOffbodyPoints, false);
@@ -640,7 +640,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
 
             var geometryModelOffbodyPoints = context.Create<MeshGeometryModel>(factory, 777);
-            geometryModelOffbodyPoints.Material = geometryModelOffbodyPoints.BackMaterial = new ColorMaterial(factory, (OBBEBEX.One.Graphics.Color)this.Color);
+            geometryModelOffbodyPoints.Material = geometryModelOffbodyPoints.BackMaterial = new ColorMaterial(factory, (GALDALOR.Commons.Graphics.Color)this.Color);
             geometryModelOffbodyPoints.Geometry = mb.ToMeshGeometry(factory);
 
             context.AddModel(geometryModelOffbodyPoints, false);
@@ -667,7 +667,7 @@ namespace GALDALOR.HydroD.HydroModeling
             var (builder, highlightBuilder) = BuildSpecifiedSpheres(options, globalToInputTransform, pointRadius, lc, highlightedObjects);
 
             var geometryModelOffbodyPoints = context.Create<MeshGeometryModel>(factory, 888);
-            geometryModelOffbodyPoints.Material = geometryModelOffbodyPoints.BackMaterial = new ColorMaterial(factory, (OBBEBEX.One.Graphics.Color)this.Color);
+            geometryModelOffbodyPoints.Material = geometryModelOffbodyPoints.BackMaterial = new ColorMaterial(factory, (GALDALOR.Commons.Graphics.Color)this.Color);
             geometryModelOffbodyPoints.Geometry = builder.ToMeshGeometry(factory);
             context.AddModel(geometryModelOffbodyPoints, false);
 
@@ -810,7 +810,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return this.CreateLocalizedValidationResult(LocalizationKeys.ElementModelNotSpecified);
             }
             var em = ElementModel.Value;
-            if (em.HasErrors)
+            if (em.HasErrors())
             {
                 return this.CreateLocalizedValidationResult(LocalizationKeys.ElementModelHasError);
             }
@@ -962,7 +962,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     // A plate is written only when all four corners survived the hull test.
                     if (!Position3D.IsUndefined(pnts[ix, iy]) && !Position3D.IsUndefined(pnts[ix + 1, iy]) && !Position3D.IsUndefined(pnts[ix, iy + 1]) && !Position3D.IsUndefined(pnts[ix + 1, iy + 1]))
                     {
-                        var plt = new GALDALOR.Sesam.Commons.ElementModel.Plate
+                        var plt = new Plate
                         {
                             ElementType = ElementType.ELMTYPE_OFFBODYP,
                             ElementNumber = elementNumber,

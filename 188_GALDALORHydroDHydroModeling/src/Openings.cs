@@ -5,14 +5,13 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
-using GALDALOR.Sesam.Commons.Attributes;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
-using Color = OBBEBEX.One.Graphics.Color;
+using Color = GALDALOR.Commons.Graphics.Color;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -60,7 +59,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
 		#endregion
 
-		public void RenderModel(IGraphicsFactory factory, RenderContext context, RenderOptions options, Matrix3D inputToGlobal = null)
+		public void RenderModel(IGraphicsFactory factory, RenderContext context, RenderOptions options, Matrix3D? inputToGlobal = null)
 		{
 			var visibleOpenings = OpeningsList.Where(x => x.Visible);
 
@@ -94,7 +93,7 @@ namespace GALDALOR.HydroD.HydroModeling
 			MissingCompartments
 		}
 
-		private static void RenderSingleOpening(SingleOpening opening, IGraphicsFactory factory, RenderContext context, RenderOptions options, Matrix3D inputToGlobal = null)
+		private static void RenderSingleOpening(SingleOpening opening, IGraphicsFactory factory, RenderContext context, RenderOptions options, Matrix3D? inputToGlobal = null)
 		{
 			const string hashString = "#";
 			// Checked again because this method may be called without the visibility filter that
@@ -112,8 +111,8 @@ namespace GALDALOR.HydroD.HydroModeling
 			// is supplied.
 			if (inputToGlobal != null)
 			{
-				axisDirection = inputToGlobal.Transform(axisDirection);
-				openingPosition = inputToGlobal.Transform(openingPosition);
+				axisDirection = inputToGlobal.Value.Transform(axisDirection);
+				openingPosition = inputToGlobal.Value.Transform(openingPosition);
 			}
 
 			switch (opening.OpeningType)

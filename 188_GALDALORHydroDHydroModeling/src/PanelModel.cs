@@ -9,20 +9,18 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
-using OBBEBEX.Sigma.ConceptCore.DataAnnotations;
+using GALDALOR.Commons.Graphics;
 using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
 using GALDALOR.HydroD.GraphicsModel;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.ConceptCore.Localizer;
 using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
 using Color = GALDALOR.Sesam.Commons.ConceptCore.Color;
-using Colors = OBBEBEX.One.Graphics.Colors;
+using Colors = GALDALOR.Commons.Graphics.Colors;
 using Element = GALDALOR.Sesam.Commons.ElementModel.Element;
 
 namespace GALDALOR.HydroD.HydroModeling;
@@ -296,7 +294,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
     {
         get
         {
-            return this.GetCandidateComposableElementModels<PanelModel>(_ => false);
+            return ElementModelHelper.GetCandidateComposableElementModels(this, _ => false);
         }
     }
 
@@ -1127,7 +1125,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         // The assembly transform is applied first, then the model translation. This matches the
         // non-multibody render order.
-        Matrix3D effectiveTransform = transform! * translationMatrix;
+        Matrix3D effectiveTransform = transform!.Value * translationMatrix;
         return PressurePanelHelper.GetMidPoint(plate, nodes, effectiveTransform);
     }
 

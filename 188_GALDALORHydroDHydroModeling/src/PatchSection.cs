@@ -8,8 +8,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows;
 using System.Windows.Threading;
-using OBBEBEX.One.Graphics;
-using OBBEBEX.Sigma.ConceptCore.DataAnnotations;
+using GALDALOR.Commons.Graphics;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
 

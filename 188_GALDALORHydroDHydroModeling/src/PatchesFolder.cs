@@ -1,8 +1,10 @@
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.ElementModel;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

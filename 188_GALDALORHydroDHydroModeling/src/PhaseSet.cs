@@ -1,6 +1,5 @@
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.ConceptCore.Collections;
 using QuantityTypes;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,7 +5,6 @@ using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.Quantities;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sigma.ModelCore.Utilities;
 using QuantityTypes;
 
 namespace GALDALOR.HydroD.HydroModeling

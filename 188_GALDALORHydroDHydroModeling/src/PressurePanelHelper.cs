@@ -88,7 +88,7 @@ public static class PressurePanelHelper
     // Contains logic to decide from transformation matrix where to look for target point based on hierarchy structure.
     public static int GetElementNumber(
             IReadOnlyCollection<Plate> plateList, IReadOnlyCollection<Node> nodeList, Point3D target,
-            Matrix3D matrix3D = null)
+            Matrix3D? matrix3D = null)
     {
         // A null matrix means plates are evaluated in their own coordinates.
         Matrix3D m = matrix3D ?? Matrix3D.Identity;
@@ -270,7 +270,7 @@ public static class PressurePanelHelper
         }
 
         // A translation that cannot be turned into a matrix is treated as no translation.
-        Matrix3D translationMatrix = panelModel.Translation.ToTranslationMatrix3D(Length.Metre) ?? Matrix3D.Identity;
+        Matrix3D translationMatrix = panelModel.Translation.ToTranslationMatrix3D(Length.Metre);
         if (translationMatrix.IsIdentity)
         {
             return targetPoint;

@@ -8,12 +8,10 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
 using GALDALOR.HydroD.GraphicsModel;
-using GALDALOR.HydroD.HydroModeling.ConceptRevision;
-using GALDALOR.HydroD.HydroModeling.Properties;
 using GALDALOR.Sesam.Commons;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
@@ -21,7 +19,6 @@ using GALDALOR.Sesam.Commons.ExecutionModel;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
-using GALDALOR.Sesam.Commons.Hydro.WaveLoad;
 using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
@@ -819,7 +816,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // A render is requested after success and after failure so the viewport always
             // reflects the current result state.
-            RaiseRenderRequest(includeChildren: false);
+            RaiseRenderRequest(false);
         }
 
         #endregion Update methods

@@ -18,6 +18,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Runtime.Serialization;
 using ModelCore = GALDALOR.Commons.ModelCore;
+using LineStyle = OxyPlot.LineStyle;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -64,7 +65,7 @@ namespace GALDALOR.HydroD.HydroModeling
             ConceptAction.Register<RollGZCurve>(
                 LocalizationKeys.CreatePlot,
                 x => x.CreatePlot(),
-                x => !x.HasErrors);
+                x => !x.HasErrors());
         }
 
         /// <inheritdoc/>
@@ -155,7 +156,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return ValidationResult.Success;
             }
 
-            if (GZCurveSpecified.Any(x => x.HasErrors))
+            if (GZCurveSpecified.Any(x => x.HasErrors()))
             {
                 return this.CreateLocalizedValidationResult(LocalizationKeys.InvalidRollGzCurveItem);
             }
@@ -407,7 +408,7 @@ namespace GALDALOR.HydroD.HydroModeling
         {
             // While errors exist no source is returned, so plots and tables built from this
             // provider show nothing.
-            if (!this.HasErrors)
+            if (!this.HasErrors())
             {
                 var gzCurveResults = this.GetGZCurveSpecifiedResults();
                 yield return new DataSource() { GroupItems = null, Items = gzCurveResults, Name = Name, Title = "Roll GZ Curve", CanPlot = true };
@@ -426,7 +427,7 @@ namespace GALDALOR.HydroD.HydroModeling
         /// <inheritdoc />
         public void Open()
         {
-            EventAggregator.Publish<OpenDocumentViewMessage>(new OpenDocumentViewMessage(this, null, null, false, false));
+            EventAggregator.Publish<OpenDocumentViewMessage>(new OpenDocumentViewMessage(this));
         }
         #endregion
 
@@ -484,7 +485,7 @@ namespace GALDALOR.HydroD.HydroModeling
             });
 
             // The axes are always added, so a curve with errors still opens as an empty plot.
-            if (!this.HasErrors)
+            if (!this.HasErrors())
             {
                 // Create stripData
                 var lineSeries = new OxyPlot.Series.LineSeries();

@@ -1,5 +1,5 @@
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
 using GALDALOR.Sesam.Commons.ConceptCore;
@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Runtime.Serialization;
+using GALDALOR.Sesam.Commons;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -48,7 +49,7 @@ namespace GALDALOR.HydroD.HydroModeling
             liftCoefficient = 4.5;
         }
 
-        public void Render(OBBEBEX.One.Graphics.IGraphicsFactory factory, RenderContext context, RenderOptions options)
+        public void Render(GALDALOR.Commons.Graphics.IGraphicsFactory factory, RenderContext context, RenderOptions options)
         {
             // Drawing size scales with the square root of the area value: 100 m² gives a = 1, a
             // height b of about 6.67 and a chord c of about 3.33.
@@ -84,7 +85,7 @@ namespace GALDALOR.HydroD.HydroModeling
             // reusing a key would make two models share one slot.
             RegularMeshModel cylinderModel = context.Create<RegularMeshModel>(factory, 1);
             cylinderModel.Geometry = cylinderGeometry;
-            cylinderModel.Material = new ColorMaterial(factory, new OBBEBEX.One.Graphics.Color(255, 255, 253, 175));
+            cylinderModel.Material = new ColorMaterial(factory, new GALDALOR.Commons.Graphics.Color(255, 255, 253, 175));
             context.AddModel(cylinderModel);
 
             // Triangle model
@@ -101,10 +102,10 @@ namespace GALDALOR.HydroD.HydroModeling
 
             RegularMeshModel meshModel2 = context.Create<RegularMeshModel>(factory, 2);
             meshModel2.Geometry = meshGeometry2;
-            meshModel2.Material = new ColorMaterial(factory, new OBBEBEX.One.Graphics.Color(150, 255, 253, 175));
+            meshModel2.Material = new ColorMaterial(factory, new GALDALOR.Commons.Graphics.Color(150, 255, 253, 175));
             context.AddModel(meshModel2);
 
-            OBBEBEX.One.Graphics.Color color = new OBBEBEX.One.Graphics.Color(255, 255, 253, 175);
+            GALDALOR.Commons.Graphics.Color color = new GALDALOR.Commons.Graphics.Color(255, 255, 253, 175);
             // Here the raw Value of MaxAngle is passed on and used directly by Math.Sin and
             // Math.Cos, while lines 60 and 61 convert with ToRadians first.
             double maxAngle = RudderCharacteristic.Value.MaxAngle.Value;
@@ -119,7 +120,7 @@ namespace GALDALOR.HydroD.HydroModeling
             context.AddModel(CreateLineModel(9, color, CreateArrowHorizontal(maxAngle, trianglePoint[0, 2]), factory, context));
         }
 
-        private LineModel CreateLineModel(int key, OBBEBEX.One.Graphics.Color color, List<Point3D> points, OBBEBEX.One.Graphics.IGraphicsFactory factory, RenderContext context)
+        private LineModel CreateLineModel(int key, GALDALOR.Commons.Graphics.Color color, List<Point3D> points, GALDALOR.Commons.Graphics.IGraphicsFactory factory, RenderContext context)
         {
             var curveModel = context.Create<LineModel>(factory, key);
             curveModel.Color = color;

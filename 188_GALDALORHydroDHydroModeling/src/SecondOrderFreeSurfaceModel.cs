@@ -1,4 +1,3 @@
-using OBBEBEX.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
@@ -6,6 +5,7 @@ using GALDALOR.Sesam.Commons.ElementModel;
 using QuantityTypes;
 using System.ComponentModel;
 using System.Runtime.Serialization;
+using System.Collections.Generic;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

@@ -273,7 +273,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
         private System.ComponentModel.DataAnnotations.ValidationResult? ValidateHalfCircleRadius(string propertyName, object? value)
         {
-            if (GenerationMethodType != GenerationMethodType.GenerateHalfCircle)
+            if (GenerationMethodType != GenerationMethodType.HalfCircle)
                 return System.ComponentModel.DataAnnotations.ValidationResult.Success;
 
             if (value is Length runtimeRadius)
@@ -291,7 +291,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
         private System.ComponentModel.DataAnnotations.ValidationResult? ValidateNumberOfCurvesOuterEdge(string propertyName, object? value)
         {
-            if (GenerationMethodType != GenerationMethodType.GenerateHalfCircle)
+            if (GenerationMethodType != GenerationMethodType.HalfCircle)
                 return System.ComponentModel.DataAnnotations.ValidationResult.Success;
 
             int curves;
@@ -325,7 +325,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
         private System.ComponentModel.DataAnnotations.ValidationResult? ValidateHalfCircleLocalXDirection(string propertyName, object? value)
         {
-            if (GenerationMethodType != GenerationMethodType.GenerateHalfCircle)
+            if (GenerationMethodType != GenerationMethodType.HalfCircle)
                 return System.ComponentModel.DataAnnotations.ValidationResult.Success;
 
             if (value is Vector3D xDirection)
@@ -342,7 +342,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
         private System.ComponentModel.DataAnnotations.ValidationResult? ValidateHalfCircleLocalYDirection(string propertyName, object? value)
         {
-            if (GenerationMethodType != GenerationMethodType.GenerateHalfCircle)
+            if (GenerationMethodType != GenerationMethodType.HalfCircle)
                 return System.ComponentModel.DataAnnotations.ValidationResult.Success;
 
             Vector3D yDirection;

@@ -12,21 +12,20 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml.Serialization;
 using Weldetec.Mathlib;
-using MELVENIX.Sesam.Commons.IO.DXF;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Environment;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.ConceptCore.Validation;
 using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.Quantities;
-using NuGet.Packaging;
 using QuantityTypes;
 using DataMemberAttribute = System.Runtime.Serialization.DataMemberAttribute;
 using File = System.IO.File;
 using Path = System.IO.Path;
+using Color = GALDALOR.Commons.Graphics.Color;
+using GALDALOR.Sesam.Commons.ConceptCore.Debouncing;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -36,6 +35,8 @@ namespace GALDALOR.HydroD.HydroModeling
     public partial class SectionModel : CompositeFileModel<GALDALOR.Sesam.Commons.ElementModel.SectionModel>, IRenderable, IDropFileHandler
     {
         private ObservableCollection<CutPlaneInfo> cutPlanesSlicerData = new ObservableCollection<CutPlaneInfo>();
+
+        private bool isLengthUnitEnabled;
         private readonly Dictionary<PatchesFolder, INotifyCollectionChanged> patchesFolderSubscriptions = new Dictionary<PatchesFolder, INotifyCollectionChanged>();
         private readonly HashSet<SectionModelPatch> patchNameChangeSubscriptions = new HashSet<SectionModelPatch>();
         private readonly Dictionary<PatchSelection, PropertyChangedEventHandler> patchSelectionSubscriptions = new Dictionary<PatchSelection, PropertyChangedEventHandler>();
@@ -105,18 +106,18 @@ namespace GALDALOR.HydroD.HydroModeling
         {
             get
             {
-                return this.aad;
+                return this.isLengthUnitEnabled;
             }
 
             private set
             {
                 // The change notification is raised only when the value really changes.
-                if (this.aad == value)
+                if (this.isLengthUnitEnabled == value)
                 {
                     return;
                 }
 
-                this.aad = value;
+                this.isLengthUnitEnabled = value;
                 this.RaisePropertyChanged(nameof(this.IsLengthUnitEnabled));
             }
         }
@@ -282,7 +283,7 @@ namespace GALDALOR.HydroD.HydroModeling
         }
 
         /// <inheritdoc />
-        protected override void PrepareLoading()
+        protected override bool PrepareLoading()
         {
             var fullFileName = this.GetFullFileName();
             if (!File.Exists(fullFileName))
@@ -292,6 +293,8 @@ namespace GALDALOR.HydroD.HydroModeling
                 this.model = null;
                 throw new FileNotFoundException(this.FormatLocalizedString(LocalizationKeys.FileNotFound, this.Name, fullFileName));
             }
+
+            return true;
         }
 
         /// <inheritdoc />

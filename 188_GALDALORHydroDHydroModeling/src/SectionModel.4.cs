@@ -5,32 +5,18 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
-using MELVENIX.Sesam.Telemetry.Logger;
-using OBBEBEX.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
+using GALDALOR.Commons.Graphics;
 using OBBEBEX.Sigma.ApplicationCore;
-using OBBEBEX.Sigma.ConceptCore.Reporting;
-using OBBEBEX.Sigma.ConceptCore.ViewSettings;
-using OBBEBEX.Sigma.PresentationCore;
-using OBBEBEX.Sigma.Quantities;
-using GALDALOR.Commons.Hydro.Concepts.Analysis;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.GraphicsModel;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.ConceptCore.Annotations;
-using GALDALOR.Sesam.Commons.ConceptCore.Conditions;
 using GALDALOR.Sesam.Commons.ConceptCore.Reporting;
-using GALDALOR.Sesam.Commons.ConceptCore.SignalSlotMessage;
-using GALDALOR.Sesam.Commons.ConceptCore.SignalSlotMessage.Hosting;
-using GALDALOR.Sesam.Commons.ConceptCore.ValidatorAttributes;
 using GALDALOR.Sesam.Commons.ElementModel;
-using GALDALOR.Sesam.Commons.Hydro.ModelCore.AnalysisResults.FileBasedResults;
 using GALDALOR.Sesam.Commons.PresentationCore;
-using GALDALOR.Sesam.Commons.PresentationCore.CommandModel;
-using NuGet.Packaging;
 using PropertyTools.Wpf;
+using Color = GALDALOR.Commons.Graphics.Color;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

@@ -9,17 +9,12 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using OBBEBEX.Sigma.ApplicationCore;
 using OBBEBEX.Sigma.ConceptCore;
-using OBBEBEX.Sigma.ConceptCore.Reporting;
 using OBBEBEX.Sigma.ModelCore;
-using OBBEBEX.Sigma.Quantities;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
-using OBBEBEX.Sesam.Commons.IO.NET.DXF;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
-using GALDALOR.HydroD.Core.Feedback;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.ConceptCore.Debouncing;
@@ -37,11 +32,6 @@ namespace GALDALOR.HydroD.HydroModeling
     /// underlying PLN file on the file system. When this model object is first loaded, the model is loaded into Sesam
     /// and the data is stored in the class representation for future queries. 
     /// </summary>
-    [RequiredParent(typeof(ModelsFolder))]
-    [ConceptIndex(3)]
-    [DropFileHandler(".PLN", ".DXF")]
-    [ThreeStateVisibility(false)]
-    [RenderableImplementation(RenderableImplementationKind.Directed)]
     public partial class SectionModel : CompositeFileModel<GALDALOR.Sesam.Commons.ElementModel.SectionModel>, IRenderable, IDropFileHandler
     {
         #region Generic Private/Protected methods
@@ -411,12 +401,6 @@ namespace GALDALOR.HydroD.HydroModeling
 
         #region Extent
 
-        /// <summary>
-        /// This is the cached bounding box, paired with the model it was computed from. A null
-        /// value means nothing is cached.
-        /// </summary>
-        Rect3D? bounds = null;
-        GALDALOR.Sesam.Commons.ElementModel.SectionModel lastBoundsModel = null;
 
         /// <summary>
         /// Gets the bounds of this concept.

@@ -11,6 +11,7 @@ using QuantityTypes;
 
 using BaseSectionModel = GALDALOR.Sesam.Commons.ElementModel.SectionModel;
 using Vector3D = OBBEBEX.One.Geometry.Vector3D;
+using Section = GALDALOR.Sesam.Commons.ElementModel.Section;
 
 namespace GALDALOR.HydroD.HydroModeling;
 
@@ -256,14 +257,6 @@ public partial class SectionModel : CompositeFileModel<BaseSectionModel>
 
     #endregion Public properties
 
-    /// <summary>
-    /// Internal record Equality comparer object for simplifying the creation of PatchCollections for comparing the patcherhs created from a file to generate and this SectionModel.
-    /// Could be reused if need for two collections of PatchTypeInfo, PatchMeshInfo and SectioNModelPatch would be better compared together in more contexts.
-    /// </summary>
-    /// <param name="PatchTypeInfos">A collection of type PatchTypeInfo created by considering all patches in the section model.</param>
-    /// <param name="PatchMeshInfos">A collection of type PatchMeshInfo.</param>
-    /// <param name="SectionModelPatches">Collection of patches in the section model.</param>
-    private record PatchCollections(List<PatchTypeInfo> PatchTypeInfos, List<PatchMeshInfo> PatchMeshInfos, List<SectionModelPatch> SectionModelPatches);
 
     /// <summary>
     /// Compares patch type infos by patch reference and patch type.

@@ -15,8 +15,9 @@ using GALDALOR.Sesam.Commons.Quantities;
 
 using QuantityTypes;
 
-using Color = OBBEBEX.One.Graphics.Color;
+using Color = GALDALOR.Commons.Graphics.Color;
 using ElementSectionModel = GALDALOR.Sesam.Commons.ElementModel.SectionModel;
+using GALDALOR.Sesam.Commons.ConceptCore.Debouncing;
 
 #endregion
 
@@ -292,8 +293,8 @@ namespace GALDALOR.HydroD.HydroModeling {
         [VisibleBy(nameof(GenerationMethodType), GenerationMethodType.FileModelSlicer)]
         [XmlIgnore]
         public ObservableCollection<CutPlaneInfo> CutPlanes {
-            get => aac;
-            set => SetValue(ref aac, value);
+            get => cutPlanesSlicerData;
+            set => SetValue(ref cutPlanesSlicerData, value);
         }
 
         [Browsable(false)]

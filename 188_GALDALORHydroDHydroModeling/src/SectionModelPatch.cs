@@ -1,6 +1,5 @@
-using OBBEBEX.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
 using GALDALOR.HydroD.GraphicsModel;
@@ -19,7 +18,7 @@ using System.Windows.Threading;
 using System.Xml.Serialization;
 using GALDALOR.Sesam.Commons.ElementModel;
 using Color = GALDALOR.Sesam.Commons.ConceptCore.Color;
-using GraphicsColor = OBBEBEX.One.Graphics.Color;
+using GraphicsColor = GALDALOR.Commons.Graphics.Color;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.HydroD.Core;
 using GALDALOR.HydroD.GraphicsModel;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
-using Color = OBBEBEX.One.Graphics.Color;
+using Color = GALDALOR.Commons.Graphics.Color;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
 using GALDALOR.HydroD.GraphicsModel;
@@ -1040,6 +1040,8 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
 
     [DataMember]
     [Scriptable(true)]
+    GALDALOR.Commons.Graphics.Color IColorable.Color => Color;
+
     public Color Color
     {
         get => color;

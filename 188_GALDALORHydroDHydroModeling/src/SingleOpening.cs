@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Sesam.Commons.Attributes;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;

@@ -11,6 +11,7 @@ using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
 using GALDALOR.Commons.Mathematics;
+using LineStyle = OxyPlot.LineStyle;
 namespace GALDALOR.HydroD.HydroModeling
 {
     /// <summary>
@@ -18,7 +19,7 @@ namespace GALDALOR.HydroD.HydroModeling
     /// steps and provides plotting and integration-range support.
     /// </summary>
     [RequiredParent(typeof(Water))]
-    public abstract class Spectrum : Concept, IConceptWithoutVisibilityControl, IPlottable
+    public abstract class Spectrum : Concept, IConceptWithoutVisibilityControl, IPlottable, IPlottableDataSourceProvider
     {
         protected Spectrum()
             : base()
@@ -72,7 +73,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // When there are errors the model keeps only its axes, so the view shows empty axes
             // instead of calling the native library with invalid input.
-            if (!this.HasErrors)
+            if (!this.HasErrors())
             {
                 var series = new OxyPlot.Series.LineSeries();
 
@@ -116,7 +117,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
         public IEnumerable<DataSource> GetPlottableDataSources()
         {
-            if (!this.HasErrors)
+            if (!this.HasErrors())
             {
                 var results = this.GetWaveSpectrumResults();
 

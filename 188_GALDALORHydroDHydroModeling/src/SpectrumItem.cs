@@ -28,7 +28,7 @@ namespace GALDALOR.HydroD.HydroModeling
             // Nothing to do here.
         }
 
-        void IUpdatable.Update(CancellationToken cancellationToken)
+        void IUpdatable.Update(IEnumerable<IChangeable> sources, CancellationToken cancellationToken)
         {
             // Updating this item only re-runs validation.
             Validate();

@@ -2,6 +2,7 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using System.ComponentModel.DataAnnotations;
+using System.Linq;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -27,7 +28,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 }
                 // Item errors are reported before ordering, so an invalid item hides any
                 // heading-order problem.
-                if (spectrumItems.Any((x) => x.HasErrors))
+                if (spectrumItems.Any((x) => x.HasErrors()))
                 {
                     return CreateLocalizedResult(validationContext,
                         LocalizationKeys.InvalidSpectrumItem, "Invalid spectrum items found.");

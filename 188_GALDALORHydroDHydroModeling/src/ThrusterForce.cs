@@ -3,13 +3,14 @@ using System.Runtime.Serialization;
 using System.Text;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Graphics;
+using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

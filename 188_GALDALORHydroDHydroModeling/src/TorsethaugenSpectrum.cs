@@ -3,8 +3,8 @@ using System.Runtime.Serialization;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using QuantityTypes;
-using OBBEBEX.Sesam.Eflib.Net.APIDLL;
 using System.ComponentModel.DataAnnotations;
+using OBBEBEX.Sesam.Eflib.Net.APIDLL;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -31,7 +31,7 @@ namespace GALDALOR.HydroD.HydroModeling
         static TorsethaugenSpectrum()
         {
             ConceptAction.Register<TorsethaugenSpectrum>(LocalizationKeys.OpenPlotView, x => x.Open(), x => true, true, null, true);
-            ConceptAction.Register<TorsethaugenSpectrum>(LocalizationKeys.CreatePlot, x => x.CreatePlot(), x => !(x as ValidatableObject).HasErrors, true, null, true);
+            ConceptAction.Register<TorsethaugenSpectrum>(LocalizationKeys.CreatePlot, x => x.CreatePlot(), x => !(x as ValidatableObject).HasErrors(), true, null, true);
         }
 
         public TorsethaugenSpectrum(CompositeConcept parent, String name)

@@ -6,8 +6,6 @@ namespace GALDALOR.HydroD.HydroModeling
     using Commons.ModelCore;
     using Sesam.Commons.Hydro.ExecutionModel;
     using QuantityTypes;
-    using Angle = Sesam.Commons.Quantities.Angle;
-    using Density = Sesam.Commons.Quantities.Density;
 
     public partial class UserDefinedWindHeelingMoments
     {

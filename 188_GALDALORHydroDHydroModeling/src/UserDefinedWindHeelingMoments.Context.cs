@@ -3,14 +3,12 @@ namespace GALDALOR.HydroD.HydroModeling
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Commons.ApplicationCore;
     using Sesam.Commons.ApplicationCore;
     using Sesam.Commons.ConceptCore;
     using Sesam.Commons.Geometry.Evaluation;
     using Sesam.Commons.Hydro.ExecutionModel;
     using Sesam.Commons.Quantities;
     using Commons.ModelCore;
-    using Result = Sesam.Commons.Reporting.Result;
     using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
     public partial class UserDefinedWindHeelingMoments

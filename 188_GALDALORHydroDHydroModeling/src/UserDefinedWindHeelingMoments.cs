@@ -1,19 +1,17 @@
 namespace GALDALOR.HydroD.HydroModeling
 {
     using System.Collections.Generic;
-    using Commons.ApplicationCore;
     using Sesam.Commons.ApplicationCore;
     using Sesam.Commons.ConceptCore;
     using Sesam.Commons.Geometry.Evaluation;
     using Sesam.Commons.Hydro.ExecutionModel;
     using Sesam.Commons.Quantities;
     using Commons.ModelCore;
-    using Result = Sesam.Commons.Reporting.Result;
     using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
     using QuantityTypes;
 
     [RequiredParent(typeof(HeelingForceModel))]
-    [ConceptMultiplicity(minCount: 0, maxCount: 1)]
+    [ConceptMultiplicity(0, 1)]
     public partial class UserDefinedWindHeelingMoments : UserDefinedWindHeelingBase
     {
         #region Constructors

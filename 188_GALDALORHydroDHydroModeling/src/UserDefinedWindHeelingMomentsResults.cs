@@ -1,6 +1,7 @@
 using System.Xml.Serialization;
 using PropertyTools.DataAnnotations;
 using QuantityTypes;
+using DescriptionAttribute = System.ComponentModel.DescriptionAttribute;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

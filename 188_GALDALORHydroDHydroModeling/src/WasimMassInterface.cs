@@ -10,6 +10,7 @@ using GALDALOR.Sesam.Commons;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.IO;
 using QuantityTypes;
+using Process = System.Diagnostics.Process;
 
 namespace GALDALOR.HydroD.HydroModeling
 {

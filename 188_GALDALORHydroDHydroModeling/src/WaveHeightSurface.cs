@@ -9,6 +9,7 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using QuantityTypes;
+using GALDALOR.Sesam.Commons;
 
 namespace GALDALOR.HydroD.HydroModeling
 {
@@ -360,8 +361,8 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // These observers tie the table's rows and columns to the period and heading lists.
             // They are kept in a field so they stay alive as long as this object.
-            this.tableDimensionObservers.Add(new ObservableTableDimension<T1, T>(rowList, table, DimensionType.Row, this));
-            this.tableDimensionObservers.Add(new ObservableTableDimension<T2, T>(columnList, table, DimensionType.Column, this));
+            this.tableDimensionObservers.Add(new ObservableTableDimension<T1, T>(rowList, table, DimensionType.Rows, this));
+            this.tableDimensionObservers.Add(new ObservableTableDimension<T2, T>(columnList, table, DimensionType.Columns, this));
         }
         
         #region Validation

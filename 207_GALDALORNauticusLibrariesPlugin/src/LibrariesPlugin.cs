@@ -11,21 +11,15 @@ using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.PluginStorageService.Interfaces;
-using GALDALOR.Nauticus.Hull.CsisModel.Model;
-using GALDALOR.Nauticus.Hull.CsisModel.Service;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.Nauticus.Libraries.Plugin.Commands;
-using GALDALOR.Nauticus.Libraries.Plugin.Messages;
 using GALDALOR.Nauticus.Libraries.Plugin.Model;
 using GALDALOR.Nauticus.Libraries.Plugin.UserControls;
 using GALDALOR.Nauticus.Libraries.Plugin.ViewModels;
 using GALDALOR.Nauticus.ProfileEditor.Plugin.UserControls;
 using GALDALOR.Nauticus.ProfileEditor.Plugin.ViewModels;
-using GALDALOR.Nauticus.ProfileEditor.Plugin.Views;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Nauticus.ShipData.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Commands;
 
 #endregion
@@ -141,7 +135,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin
                 }
                 else
                 {
-                    libraries.StorageLevel = StorageLevel.Private;
+                    libraries.StorageLevel = StorageLevel.Workspace;
                 }
                 // An empty file name marks a newly created concept with no stored file yet.
                 libraries.FileName = string.Empty;

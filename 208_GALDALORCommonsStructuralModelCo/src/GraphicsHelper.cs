@@ -16,7 +16,7 @@ using GALDALOR.Commons.StructuralModelConcept.Helpers;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases;
-using DataFlow = GALDALOR.Commons.DataFlow.IDataFlowTarget;
+using DataFlowTarget = GALDALOR.Commons.DataFlow.IDataFlowTarget;
 using static System.String;
 
 namespace GALDALOR.Commons.StructuralModelConcept
@@ -24,7 +24,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
     public class GraphicsHelper
     {
         private const string ErrorString = " CreateStructuralGraphics Error";
-        public static CompositeModel CreateStructuralGraphics(DataFlow target, IGraphicsFactory factory,
+        public static CompositeModel CreateStructuralGraphics(DataFlowTarget target, IGraphicsFactory factory,
                                                               StructuralPartModel part,
                                                               ICollection<IViewCase> viewCases)
         {
@@ -97,7 +97,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
         /// Refreshes an existing model in place and appends every graphic it creates to newModels.
         /// Does nothing on a null part or model, or when the scantlings view is off.
         /// </summary>
-        public static void UpdateStructuralGraphics(CompositeModel model, DataFlow target,
+        public static void UpdateStructuralGraphics(CompositeModel model, DataFlowTarget target,
                                                     IGraphicsFactory factory,
                                                     StructuralPartModel   part,
                                                     ICollection<IViewCase> viewCases,
@@ -126,12 +126,12 @@ namespace GALDALOR.Commons.StructuralModelConcept
                     {
                         // Primitives are unregistered from the data flow before removal, so the
                         // removed plate leaves nothing behind in the target.
-                        panelGr.UnRegisterPrimitivesFromDataFlow();
+                        GeometryHelper.UnRegisterPrimitivesFromDataFlow(panelGr);
                         model.Remove(panelGr);
                     }
                     else if (!panelGr.IsInSyncWithModel)
                     {
-                        panelGr.UnRegisterPrimitivesFromDataFlow();
+                        GeometryHelper.UnRegisterPrimitivesFromDataFlow(panelGr);
                         model.Remove(panelGr);
                         // Clearing the tag is what makes the rebuild loop below create a new plate
                         // for this panel.
@@ -144,7 +144,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
                 // enumerated.
                 foreach (var gPart in model.Children.OfType<GrPillar>().ToList())
                 {
-                    gPart.UnRegisterPrimitivesFromDataFlow();
+                    GeometryHelper.UnRegisterPrimitivesFromDataFlow(gPart);
                     model.Remove(gPart);
                 }
 
@@ -196,7 +196,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
             }
         }
 
-        private static Model CreatePlotGraphics(DataFlow target, IGraphicsFactory factory,
+        private static Model CreatePlotGraphics(DataFlowTarget target, IGraphicsFactory factory,
                                                 StructuralPartModel part,
                                                 ICollection<IViewCase> viewCases)
         {

@@ -37,22 +37,18 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases;
 using OBBEBEX.One.Graphics;
-using OBBEBEX.One.Graphics.Model;
-using GALDALOR.Commons.Plugin.Service.Enums;
-using GALDALOR.Commons.DataFlow.DataFlowService;
+using static OBBEBEX.One.Graphics.Model;
+using static GALDALOR.Commons.DataFlow.DataFlowService;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
+using BoundingBox = GALDALOR.Commons.SurfaceGeometry.BoundingBox;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Commons.RefGeometry.RefTopologyGeneration;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Commons.SurfaceGeometryJson.Model;
-using GALDALOR.Commons.ModelCore.Wrapper;
-using GALDALOR.Commons.StructuralModel.Model.Enums;
-using OBBEBEX.One.Graphics.RenderingCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Commons.StructuralModelConcept
@@ -93,7 +89,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
         {
             get
             {
-                return HasScantlingsObjects() ? PanelViewModeEnum.StructuralEditing : PanelViewModeEnum.GeometryEditing;
+                return HasScantlingsObjects() ? PanelViewModeEnum.Scantlings : PanelViewModeEnum.Geometry;
             }
         }
 
@@ -105,7 +101,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
         public IEnumerable<PanelViewModeEnum> SupportedModes { get; } =
             new List<PanelViewModeEnum>
             {
-                PanelViewModeEnum.GeometryEditing, PanelViewModeEnum.StructuralEditing, PanelViewModeEnum.Both
+                PanelViewModeEnum.Geometry, PanelViewModeEnum.Scantlings, PanelViewModeEnum.Default
             };
         #endregion
 
@@ -243,7 +239,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
             var surfacesToRemove = Surfaces.Where(s => !s.IsWaterTight.Value && !s.IsCombined() && !s.IsPartOfCombined(out _) && !s.IsOwner && (s.BoundingBox.MaxPoint.X < xMin || s.BoundingBox.MinPoint.X > xMax)).ToList();
             // Combined surfaces are removed only when all their children are non-watertight and
             // the combined box lies fully outside the range.
-            surfacesToRemove.AddRange(Surfaces.Where(s => { if (s.IsCombined(out var children)) { if (children.All(sub => !sub.IsWaterTight.Value)) { return s.BoundingBox.MaxPoint.X < xMin || s.BoundingBox.MinPoint.X > xMax; } } return false; }));
+            surfacesToRemove.AddRange(Surfaces.Where(s => { if (s.IsCombined(out List<SurfaceConceptBase> children)) { if (children.All(sub => !sub.IsWaterTight.Value)) { return s.BoundingBox.MaxPoint.X < xMin || s.BoundingBox.MinPoint.X > xMax; } } return false; }));
             Delete(surfacesToRemove);
 
             var subSurfaces = surfacesOwners.Where(s => !s.IsOwner);
@@ -282,7 +278,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
 
         protected override void PublishWorkspaceChanged()
         {
-            ServiceContainer.Current.Resolve<IEventAggregator>().Publish(new WorkspaceChanged(WorkspaceChangeAction.Create, GetWorkspace()));
+            ServiceContainer.Current.Resolve<IEventAggregator>().Publish(new WorkspaceChanged(WorkspaceChangeAction.Created, GetWorkspace()));
         }
 
         public bool AreJsonFilesSaved { get; set; }
@@ -533,12 +529,12 @@ namespace GALDALOR.Commons.StructuralModelConcept
                 LogService.InfoMessage("Json", "No geometry files available");
             }
 
-            if (loadedType == ChunkLoadedTypeEnum.Geometry)
+            if (loadedType == ChunkLoadedTypeEnum.GeometryCompleted)
             {
                 SetGeometryPartAndUpdateConcepts(_jsonFactory.GeometryPart);
             }
 
-            if (loadedType == ChunkLoadedTypeEnum.PlateChunk || loadedType == ChunkLoadedTypeEnum.AllChunks)
+            if (loadedType == ChunkLoadedTypeEnum.ChunkOfPanelsCompleted || loadedType == ChunkLoadedTypeEnum.PanelsCompleted)
             {
 
                 // Get list of keys.
@@ -580,7 +576,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
                 RunDataFlowUpdate(graphics);
             }
 
-            if (loadedType == ChunkLoadedTypeEnum.AllChunks)
+            if (loadedType == ChunkLoadedTypeEnum.PanelsCompleted)
             {
                 if (service != null)
                     service.HideProgressBar(_progressStringJsonOpen);
@@ -1236,7 +1232,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
             CompartmentsDSF.SetCSISCompartmentOverpressureFlowThroughBWE(csisCompartment, 25);
             CompartmentsDSF.SetCSISCompartmentOverpumpingPressure(csisCompartment, 25);
             CompartmentsDSF.SetCSISCompartmentDensitySloshing(csisCompartment, 1.025);
-            CompartmentsDSF.SetCSISCompartmentVesselArea(csisCompartment, VesselAreaEnum.InnerBottom_32);
+            CompartmentsDSF.SetCSISCompartmentVesselArea(csisCompartment, VesselAreaEnum.CargoArea);
             CompartmentsDSF.SetCSISCompartmentFrameNoAftEnd(csisCompartment, csisShip.FrameTable.GetFrameNoAtPos(minX * 1000));
             CompartmentsDSF.SetCSISCompartmentFrameNoFwdEnd(csisCompartment, csisShip.FrameTable.GetFrameNoAtPos(maxX * 1000));
             // The length is in millimetres with three decimals. For example, 12.3456789 m becomes
@@ -1312,7 +1308,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
         {
             var analyses = GetCurrentCalculationPart() as StructuralPartModel;
             var structuralObjects = analyses?.StructuralObjects;
-            return structuralObjects?.SingleOrDefault(structuralObject => structuralObject.Type == StructuralType.Plate);
+            return structuralObjects?.SingleOrDefault(structuralObject => structuralObject.Type == StructuralType.CrossSection);
         }
         #endregion
 
@@ -1526,7 +1522,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
                                 limit.BoundingPoints = null;
                                 if (limit.Surface.HasValue && surfaceObjectConcept.SurfaceObject.HasClosedLimitLoop)
                                 {
-                                    limit.Restriction = GeometryRestrictions.Exact;
+                                    limit.Restriction = GeometryRestrictions.Equal;
                                 }
                             }
                         }
@@ -1573,7 +1569,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
                 return false;
             }
 
-            if (symmetryCurrent == EnumSymmetry.Both)
+            if (symmetryCurrent == EnumSymmetry.PandS)
             {
                 // To adjust all panels at the same time, especially the plate side panels, we need a rather big code implementation.
                 // It is not worth it before we need it.
@@ -1596,13 +1592,13 @@ namespace GALDALOR.Commons.StructuralModelConcept
             var tolerance = Math.Abs(boundingBox.MaxPoint.Y - boundingBox.MinPoint.Y) / 50.0;
             if (boundingBox.MinPoint.Y > -tolerance)
             {
-                return EnumSymmetry.Port;
+                return EnumSymmetry.P;
             }
             if (boundingBox.MaxPoint.Y < tolerance)
             {
-                return EnumSymmetry.Starboard;
+                return EnumSymmetry.S;
             }
-            return EnumSymmetry.Both;
+            return EnumSymmetry.PandS;
         }
 
         public void ReplaceOuterShellUsingWizard(Global3DModelSurfaceWizardInput wizardInput)
@@ -1710,7 +1706,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
         {
             using (new InitializationScope(true, false))//to stop concept initialization and avoid adding panel to the workspace
             {
-                var panel = new Panel() { PlateStrakeDirection = EnumStrakeDirection.LongitudinalStrakes };
+                var panel = new Panel() { PlateStrakeDirection = EnumStrakeDirection.Longitudinal };
 
                 // Cache and reset scantlings panel to avoid affecting the existing panel
                 var oldScantlingsPanel = surface.ScantlingsPanel;
@@ -1814,7 +1810,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
 
             List<Model> scantlingsModels = new List<Model>();
 
-            Update3DGraphicsGeometry(GraphicModel, target, factory, viewCases, viewCaseValue, scantlingsModels);
+            Update3DGraphicsGeometry(gScantlingsPart, target, factory, viewCases, viewCaseValue, scantlingsModels);
             GraphicsHelper.UpdateStructuralGraphics(gScantlingsPart.ScantlingsModel, target, factory, this, viewCases, scantlingsModels);
 
             return scantlingsModels;
@@ -1924,10 +1920,18 @@ namespace GALDALOR.Commons.StructuralModelConcept
 
         string IWorkspaceItem.ScriptableName
         {
+            get => base.ScriptableName;
             set
             {
                 base.ScriptableName = value;
             }
+        }
+
+        /// <summary>
+        /// The part is set up by its constructor and by Open; the plugin interface's Initialize has nothing to add.
+        /// </summary>
+        void IWorkspaceItem.Initialize()
+        {
         }
 
         #endregion

@@ -11,10 +11,8 @@ namespace GALDALOR.ShipRules.Common
         Plates = 0,
         Frames = 1,
         IceStringers = 2,
-        WebFrames = 3,
-        // the names of the ship data plugin (226)
-        Plate = Plates,
-        Frame = Frames
+        WebFrames = 3
+
     }
 
    
@@ -43,21 +41,7 @@ namespace GALDALOR.ShipRules.Common
         SternLower = 14,
         SternBottom = 15,
         BowBottom = 16,
-        // The names of the ship data plugin's ice class data (226), and its special regions numbered on.
-        BowArea = Bow,
-        MidArea = Midbody,
-        SternArea = Stern,
-        IceBow = Bow,
-        IceMidbody = Midbody,
-        IceStern = Stern,
-        IceForeFoot = ForeFoot,
-        IceUpperBow = UpperBow,
-        IceBowIntermediateIceBelt = BowIntermediateIceBelt,
-        IceBowIntermediateLowerBow = BowIntermediateLower,
-        IceMidbodyIceBeltLower = MidbodyLower,
-        IceSternIceBeltLower = SternLower,
-        IceSternIntermediateIceBelt = SternIntermediateIceBelt,
-        IceSternIntermediateLower = SternIntermediateLower,
+        // The special regions of the ship data plugin's ice class data (226), numbered on.
         SpecialRegionBIC1BowAndBalticIce1AF = 17,
         SpecialRegionBIC1BowAndBalticIce1AF_LowerBow = 18,
         SpecialRegionBalticIce1AF1BC_SternBottom = 19,

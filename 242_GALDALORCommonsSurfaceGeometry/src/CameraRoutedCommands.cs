@@ -6,9 +6,9 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceGeometry.UserControls;
-using GALDALOR.Commons.SurfaceGeometry.Views;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using OBBEBEX.Sigma.ApplicationCore;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
 
 namespace GALDALOR.Commons.SurfaceGeometry

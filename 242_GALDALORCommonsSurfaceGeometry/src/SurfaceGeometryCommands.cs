@@ -1,7 +1,6 @@
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Commands;
-using GALDALOR.Commons.Plugin.Container.Extensions;
 using GALDALOR.Commons.Plugin.Container.Services;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
@@ -37,6 +36,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
+using Observable = GALDALOR.Commons.Plugin.Model.Observable;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
+using WorkspaceChangeAction = GALDALOR.Commons.Plugin.Messages.WorkspaceChangeAction;
 
 namespace GALDALOR.Commons.SurfaceGeometry
 {
@@ -472,7 +474,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             // Check if surface object or object with surface concept is selected
             if (SelectedSurfacesToJoinOrExplode.Count > 0)
-                return SelectedSurfacesToJoinOrExplode.All(s => s.IsCombined(out var _list) && _list.Count > 1);
+                return SelectedSurfacesToJoinOrExplode.All(s => s.IsCombined(out List<SurfaceConceptBase> _list) && _list.Count > 1);
 
             return false;
         }
@@ -590,7 +592,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     {
                         // The joined list is shared across iterations so that each attempt sees
                         // what earlier surfaces in the same loop produced.
-                        if(CreateSurfaceObjectsIn3DModelCommand.TryExplodeSurface(s, ref joined))
+                        if(CreateSurfaceObjectsIn3DModelCommand.TryExplodeSurface(s, out joined))
                             anyExploded = true;
                     }
                     // Complete is reached only when the loop does not throw. An exception disposes
@@ -649,7 +651,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     foreach (var s in SelectedSurfacesToJoinOrExplode)
                     {
                         // The false flag is passed for every surface in the loop.
-                        if(CreateSurfaceObjectsIn3DModelCommand.TrySplitSurface(s, ref joined, false))
+                        if(CreateSurfaceObjectsIn3DModelCommand.TrySplitSurface(s, out joined, false))
                             anySplit = true;
                     }
                     geometryUndoScope.Complete();

@@ -148,6 +148,12 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
             }
         }
 
+        public partial class CEndConnectionsDataTable
+        {
+            /// <summary>The id after the highest one in use (1 for an empty table).</summary>
+            public int NextFreeId() => Count == 0 ? 1 : this.Max(r => r.mId) + 1;
+        }
+
         public partial class CWeldingsDataTable
         {
             /// <summary>The id after the highest one in use (1 for an empty table).</summary>

@@ -60,6 +60,8 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
                 this.columnmKa2 = base.Columns["mKa2"];
                 this.columnmKb2 = base.Columns["mKb2"];
                 this.columnmType = base.Columns["mType"];
+                this.columnmWebStiffenerType = base.Columns["mWebStiffenerType"];
+                this.columnmTriBracketToeScallopType = base.Columns["mTriBracketToeScallopType"];
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -163,6 +165,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
                 base.Columns.Add(this.columnmKb2);
                 this.columnmType = new global::System.Data.DataColumn("mType", typeof(int), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnmType);
+                this.columnmWebStiffenerType = new global::System.Data.DataColumn("mWebStiffenerType", typeof(int), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnmWebStiffenerType);
+                this.columnmTriBracketToeScallopType = new global::System.Data.DataColumn("mTriBracketToeScallopType", typeof(int), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnmTriBracketToeScallopType);
                 // The unique constraint on mId is what FindBymId-style lookups depend on. The
                 // primary key flag true makes mId the table key.
                 this.Constraints.Add(new global::System.Data.UniqueConstraint("Constraint1", new global::System.Data.DataColumn[] {

@@ -12,6 +12,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
     {
         private string _name;
         public EnumCommandType Type;
+        public bool IsDefinitionCommand;
+        public bool IsFunctionCommand;
 
 
         public string Name

@@ -1919,7 +1919,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         Fatigue,
         ShearFlowS11A,
         // The hull girder calculation's tag for S11A shear flow objects it has taken over (267).
-        HgNewAnalysisS11A
+        HgNewAnalysisS11A,
     }
 
     /// <summary>
@@ -2063,6 +2063,17 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         CutOutTransvStiffenedWithSecStiff,
         CutOutU3,
         CutOutTransvStiffened,
+        // Hull element kinds the global ULS calculation (288) gives its clipped-efficiency tolerances by; appended.
+        BOTTOM,
+        BOTT_STIFF,
+        SIDE_STRAKE,
+        INNER_SIDE,
+        INNER_BOT,
+        SIDE_STIFF_WEBFB_MEDIUM,
+        DECK_STIFF_WEBFB_MEDIUM,
+        DECK,
+        SIDE_STIFF_BRACKET,
+        DECK_STIFF_BRACKET,
     }
     /// <summary>
     /// Number of end brackets
@@ -2145,7 +2156,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
         /// <summary> Vertical Corrugated </summary> 
         [Basis.shortText("Vertical Corrugated")]
-        VerticalCorrugated = 4
+        VerticalCorrugated = 4,
     }
 
     public enum MEnumFormGUI
@@ -2539,6 +2550,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         MFrontSide = MFront,
         [Basis.shortText("Aft")]
         MAftSide = MAft,
+        // Names the prescriptive model (128) uses; the deck side of a deck load appended.
+        DECK = 5,
     }
 
     public enum MEnumSelectFilter

@@ -33,6 +33,8 @@ public enum MEnumStiffenerGroup : int
     Bulb = 2,
     Angle = 3,
     Tbar = 4,
+    // Girders, which the global ULS calculation (288) groups apart; appended.
+    Girder = 5,
 }
 
 public enum MEnumStiffenerManufact : int

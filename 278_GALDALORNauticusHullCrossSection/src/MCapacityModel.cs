@@ -23,6 +23,10 @@ namespace GALDALOR.Nauticus.Hull.CrossSection {
 
         public double FrameNo { get { return XPosition; } set { XPosition = value; } }
 
+        /// <summary>Whether the model carries hull girder axial load: its hogging and its sagging results.</summary>
+        public bool IsInTension => HasHoggingLoads;
+        public bool IsInCompression => HasSaggingLoads;
+
         /// <summary>
         /// Moves the model to startDistance along the panel, then sets the breadth to the covered
         /// stretch, e.g. start 1.0 and end 3.5 give a breadth of 2.5.

@@ -18,7 +18,6 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.Plugin.Service.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Container;
 using GALDALOR.Commons.Plugin.Container.UserControls;
@@ -492,7 +491,7 @@ namespace GALDALOR.Commons.GenericDataControl
                     || item.PropertyType == DataEntry.EPropertyType.Comment
                     || item.PropertyType == DataEntry.EPropertyType.Notice
                     || item.PropertyType == DataEntry.EPropertyType.LengthParameter
-                    || item.PropertyType == DataEntry.EPropertyType.Decimal
+                    || item.PropertyType == DataEntry.EPropertyType.Numeric
                     || item.PropertyType == DataEntry.EPropertyType.RadioButton
                     || item.PropertyType == DataEntry.EPropertyType.Table
                     || item.PropertyType == DataEntry.EPropertyType.Text)

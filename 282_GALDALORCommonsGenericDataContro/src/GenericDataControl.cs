@@ -185,7 +185,7 @@ namespace GALDALOR.Commons.GenericDataControl
         {
             get
             {
-                return new GenericDataControlRelayCommand(x =>
+                return new RelayCommand(x =>
                 {
                     ((ItemsSource as IList<string>)).Remove((string)x);
                 }, null);
@@ -290,7 +290,7 @@ namespace GALDALOR.Commons.GenericDataControl
                         Grid grpGrid = new Grid();
 
                         //------------------------------ group title area ------------------------------//
-                        if (!string.IsNullOrEmpty(itemGroup.GroupHeader) && itemGroup.GroupSeparatorAppearance != ItemGroup.EGroupSeparatorAppearance.None)
+                        if (!string.IsNullOrEmpty(itemGroup.GroupHeader) && itemGroup.GroupSeparatorAppearance != ItemGroup.EGroupSeparatorAppearance.blank)
                         {
                             RowDefinition rowDef4 = new RowDefinition { Height = GridLength.Auto };
                             _gridContent.RowDefinitions.Add(rowDef4);
@@ -629,7 +629,7 @@ namespace GALDALOR.Commons.GenericDataControl
                                     if (itemr.DataTitle != null)
                                     {
                                         tStack = new StackPanel();
-                                        GenericTextBlock tageTitle = GenericTextBlock.Create(itemr.DataTitle.Caption.List, "SubTitle");
+                                        GenericTextBlock tageTitle = GenericTextBlock.Create(itemr.DataTitle.Caption.List, "SubTitle", false);
                                         tStack.Children.Add(tageTitle);
                                     }
 
@@ -3064,7 +3064,7 @@ namespace GALDALOR.Commons.GenericDataControl
                         // rules.
                         if (validateStatus == GenericDataControlValidate.ValidateStatus.Validate)
                             bindingExpression.ValidateWithoutUpdate();
-                        else if (validateStatus <= GenericDataControlValidate.ValidateStatus.Update)
+                        else if (validateStatus <= GenericDataControlValidate.ValidateStatus.UpdateSource)
                             bindingExpression.UpdateSource();
                     }
                         

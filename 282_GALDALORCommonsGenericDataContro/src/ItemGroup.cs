@@ -1,6 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using GALDALOR.Commons.ModelCore;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Commons.Plugin.Service.Model;
 
 namespace GALDALOR.Commons.GenericDataControl

@@ -1,5 +1,6 @@
 using System.Linq.Expressions;
 using GALDALOR.Commons.ModelCore;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Commons.Plugin.Service.Model;
 
 namespace GALDALOR.Commons.GenericDataControl

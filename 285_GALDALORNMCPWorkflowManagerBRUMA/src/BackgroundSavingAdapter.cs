@@ -15,6 +15,8 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
 
         }
 
+        public System.Action CallBack { get; set; }
+
         /// <summary>
         /// The callback is accepted but not stored or invoked.
         /// </summary>

@@ -11,5 +11,18 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
         /// kept between reads.
         /// </summary>
         IList<IIconLibraryItem> IIconLibrary.Icons => base.Icons.Select((icon) => new IconLibraryItemAdapter(icon.Protocol)).Cast<IIconLibraryItem>().ToList();
+
+        IIconLibraryItem IIconLibrary.AddIcon(string file)
+        {
+            var item = base.AddIcon(file);
+            return item == null ? null : new IconLibraryItemAdapter(item.Protocol);
+        }
+
+        void IIconLibrary.RemoveIcon(IIconLibraryItem item)
+        {
+            var libraryItem = item as IconLibraryItem;
+            if (libraryItem != null)
+                base.RemoveIcon(libraryItem);
+        }
     }
 }

@@ -16,5 +16,6 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
         string IIconLibraryItem.FileName { get => base.FileName; set => base.FileName = value; }
         System.Drawing.Icon IIconLibraryItem.Icon => base.Icon;
         string IIconLibraryItem.ImageKey => base.ImageKey;
+        void IIconLibraryItem.ReplaceIcon(string file) => base.ReplaceIcon(file);
     }
 }

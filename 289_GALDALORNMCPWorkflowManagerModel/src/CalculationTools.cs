@@ -389,6 +389,13 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
         public bool IsNormalFiring { get; set; }
         public double[] Pressures { get; set; }
         public string SerialNumber { get; set; }
+
+        /// <summary>
+        /// True for the excitation of an engine that runs on two fuels; not part of the stored
+        /// excitation format.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public bool IsDualFuel { get; set; }
     }
 
     /// <summary>

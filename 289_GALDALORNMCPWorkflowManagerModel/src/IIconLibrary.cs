@@ -8,5 +8,11 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
     public interface IIconLibrary
     {
         IList<IIconLibraryItem> Icons { get; }
+
+        IIconLibraryItem AddIcon(string file);
+
+        bool IconIsInLibrary(string file);
+
+        void RemoveIcon(IIconLibraryItem item);
     }
 }

@@ -10,5 +10,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
         string FileName { get; set; }
         Icon Icon { get; }
         string ImageKey { get; }
+
+        void ReplaceIcon(string file);
     }
 }

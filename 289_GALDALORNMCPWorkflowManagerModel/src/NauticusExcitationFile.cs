@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using GALDALOR.NMCP.Common.Core;
 
 namespace GALDALOR.NMCP.WorkflowManager.Models
 {
@@ -161,6 +162,115 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
 
             MessageBox.Show(message, "Excitation file", MessageBoxButtons.OK, MessageBoxIcon.Error);
             return false;
+        }
+
+        /// <summary>
+        /// Checks the file as above and keeps what it read: the excitation data, the data format of
+        /// the engine maker (DataFormatEnum description) and whether MAN data is held in the
+        /// Wartsila layout.
+        /// </summary>
+        public static bool CheckExcitationFile(string fileName, ref Excitation excitation, ref string engineMaker, ref bool isManDataInWartislaFormat)
+        {
+            var fi = new FileInfo(fileName);
+            var format = SupportedExciationFileFormat.FirstOrDefault(f => f.IsFile(fi));
+            string message = "The file format is not supported.";
+            var read = new Excitation();
+            if (format != null && format.ParseFile(fi, read))
+            {
+                read.CompleteExcitationData();
+                message = string.Empty;
+                if (read.IsExcitationDataCorrect(ref message))
+                {
+                    excitation = read;
+                    engineMaker = DataFormatOf(format).Description();
+                    isManDataInWartislaFormat = format.IsManDataInWartislaFormat;
+                    return true;
+                }
+            }
+
+            MessageBox.Show(message, "Excitation file", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return false;
+        }
+
+        private static DataFormatEnum DataFormatOf(ExcitationFile format)
+        {
+            if (format is MANBWExcitationFile || format is MANBw4StrokeExcitaitionFile)
+                return DataFormatEnum.MANDieselTurbo;
+            if (format is WartsilaSwitzerlandExcitationFile)
+                return DataFormatEnum.WartsilaSwitzerland;
+            if (format is MeasuredExcitationFile)
+                return DataFormatEnum.Measured;
+            return DataFormatEnum.Nauticus;
+        }
+
+        /// <summary>
+        /// Reads the engine type, crank throw and number of cylinders from the head of a MAN mass
+        /// elastic file ("label: value" or "label = value" lines). Returns the engine type, empty
+        /// when the file holds none.
+        /// </summary>
+        public static string ReadManEngineFile(string fileName, ref string engineType, ref string crankThrow, ref string cylinder)
+        {
+            if (!File.Exists(fileName))
+                return string.Empty;
+            foreach (var line in File.ReadLines(fileName))
+            {
+                int at = line.IndexOfAny(new[] { ':', '=' });
+                if (at <= 0)
+                    continue;
+                string label = line.Substring(0, at).Trim().ToUpperInvariant(), value = line.Substring(at + 1).Trim();
+                if (label.Contains("ENGINE TYPE") && engineType.Length == 0)
+                    engineType = value;
+                else if (label.Contains("CRANK THROW") && crankThrow.Length == 0)
+                    crankThrow = value;
+                else if (label.Contains("CYLINDER") && cylinder.Length == 0)
+                    cylinder = value;
+            }
+            return engineType;
+        }
+    }
+
+    /// <summary>
+    /// Firing of an excitation file: normal firing is the low excitation, misfiring the high.
+    /// </summary>
+    public enum FiringTypeEnum
+    {
+        [System.ComponentModel.Description("NORMAL FIRING")]
+        Low,
+        [System.ComponentModel.Description("MISFIRING")]
+        High
+    }
+
+    public enum ExcitationFileFuelModeEnum
+    {
+        [System.ComponentModel.Description("One fuel")]
+        OneFuel,
+        [System.ComponentModel.Description("Dual fuel")]
+        DualFuel
+    }
+
+    /// <summary>
+    /// The engine maker's data format an excitation file was read in.
+    /// </summary>
+    public enum DataFormatEnum
+    {
+        [System.ComponentModel.Description("Nauticus General Format")]
+        Nauticus,
+        [System.ComponentModel.Description("MAN Diesel & Turbo")]
+        MANDieselTurbo,
+        [System.ComponentModel.Description("Wartsila NSD Switzerland")]
+        WartsilaSwitzerland,
+        [System.ComponentModel.Description("Digitized cylinder pressure")]
+        Measured
+    }
+
+    public static class ExcitationLibraryExtensions
+    {
+        /// <summary>
+        /// The original content of a library file, exported to the library's default place.
+        /// </summary>
+        public static byte[] ExportOriginalFileContent(this IExcitationLibrary library, IToolFile file)
+        {
+            return library.ExportOriginalFileContent(file, null);
         }
     }
 }

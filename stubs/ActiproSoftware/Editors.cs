@@ -44,6 +44,7 @@ namespace ActiproSoftware.Windows.Themes
     public static class AssetResourceKeys
     {
         public static readonly ComponentResourceKey DocumentTextForegroundNormalBrushKey = new ComponentResourceKey(typeof(AssetResourceKeys), "DocumentTextForegroundNormalBrushKey");
+        public static readonly ComponentResourceKey PrimaryAccentBackgroundLowestBrushKey = new ComponentResourceKey(typeof(AssetResourceKeys), "PrimaryAccentBackgroundLowestBrushKey");
     }
 }
 
@@ -133,8 +134,15 @@ namespace ActiproSoftware.Windows.Themes
                     return System.Windows.SystemParameters.HighContrast ? highContrastTheme : lightTheme;
                 return currentTheme ?? "MetroLight";
             }
-            set { currentTheme = value; }
+            set
+            {
+                currentTheme = value;
+                CurrentThemeChanged?.Invoke(null, EventArgs.Empty);
+            }
         }
+
+        /// <summary>Raised when CurrentTheme is set.</summary>
+        public static event EventHandler CurrentThemeChanged;
 
         public static void RegisterAutomaticThemes(string lightThemeName, string darkThemeName, string highContrastThemeName)
         {

@@ -20,6 +20,9 @@ namespace ActiproSoftware.Windows.Controls.Grids
         public bool IsFilterActive { get; set; }
 
         public PropertyExpandability PropertyExpandability { get; set; }
+
+        /// <summary>Entries given in the view itself, listed besides those of DataObject.</summary>
+        public System.Collections.ObjectModel.ObservableCollection<object> Items { get; } = new System.Collections.ObjectModel.ObservableCollection<object>();
     }
 }
 

@@ -147,6 +147,14 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Input
     {
     }
 
+    /// <summary>A command parameter through which a handler reports whether a toggle control is checked.</summary>
+    public interface ICheckableCommandParameter
+    {
+        bool Handled { get; set; }
+
+        bool? IsChecked { get; set; }
+    }
+
     /// <summary>Parameter through which a command handler reports whether a toggle control is checked.</summary>
     public class CheckableCommandParameter
     {

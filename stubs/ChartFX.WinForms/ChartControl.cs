@@ -12,12 +12,22 @@ namespace ChartFX.WinForms
 {
     public enum MarkerShape
     {
-        None
+        None,
+        Rect,
+        Circle,
+        Triangle,
+        Marble,
+        Diamond,
+        Cross,
+        InvertedTriangle,
+        VerticalLine
     }
 
     public enum Gallery
     {
-        Lines
+        Lines,
+        Bar,
+        FastLines
     }
 
     public partial class Chart : ISupportInitialize
@@ -42,7 +52,7 @@ namespace ChartFX.WinForms
         }
     }
 
-    public class TitleDockable
+    public partial class TitleDockable
     {
         public TitleDockable()
         {
@@ -58,7 +68,7 @@ namespace ChartFX.WinForms
         public Font Font { get; set; }
     }
 
-    public class Margin
+    public partial class Margin
     {
         public int Left { get; set; }
 
@@ -69,7 +79,7 @@ namespace ChartFX.WinForms
         public int Bottom { get; set; }
     }
 
-    public class LegendBox
+    public partial class LegendBox
     {
         public Font Font { get; set; }
 
@@ -80,7 +90,7 @@ namespace ChartFX.WinForms
         public bool Visible { get; set; } = true;
     }
 
-    public class PointAttributes
+    public partial class PointAttributes
     {
         public Color Color { get; set; }
 
@@ -96,7 +106,7 @@ namespace ChartFX.WinForms
         public bool Visible { get; set; } = true;
     }
 
-    public class LineAttributes
+    public partial class LineAttributes
     {
         public DashStyle Style { get; set; }
 

@@ -14,7 +14,8 @@ namespace ChartFX.WinForms
         EnhancedMetafile,
         Bmp,
         Emf,
-        Text
+        Text,
+        EMF
     }
 
     public partial class Axis

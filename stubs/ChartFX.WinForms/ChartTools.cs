@@ -23,7 +23,7 @@ namespace ChartFX.WinForms
         public string Text { get; set; }
     }
 
-    public class GridLine
+    public partial class GridLine
     {
         public bool Visible { get; set; } = true;
     }
@@ -111,7 +111,7 @@ namespace ChartFX.WinForms
         public int ImageIndex { get; set; }
     }
 
-    public class CommandBar : List<Command>
+    public class CommandCollection : List<Command>
     {
         public Image Image { get; set; }
     }
@@ -131,7 +131,7 @@ namespace ChartFX.WinForms
     }
 
     /// <summary>The design-time data: its series count is the count of series the chart starts with.</summary>
-    public class RandomData
+    public partial class RandomData
     {
         private readonly Chart _chart;
 
@@ -147,7 +147,7 @@ namespace ChartFX.WinForms
         }
     }
 
-    public class Personalize
+    public partial class Personalize
     {
         public void Load()
         {
@@ -162,7 +162,7 @@ namespace ChartFX.WinForms
         }
     }
 
-    public class Printer
+    public partial class Printer
     {
         public void PrintDialog()
         {
@@ -180,7 +180,7 @@ namespace ChartFX.WinForms
 
         public DataSourceSettings DataSourceSettings => _dataSourceSettings ?? (_dataSourceSettings = new DataSourceSettings(this));
 
-        public CommandBar Commands { get; } = new CommandBar();
+        public CommandCollection Commands { get; } = new CommandCollection();
 
         public DataGrid DataGrid { get; } = new DataGrid();
 
@@ -198,7 +198,7 @@ namespace ChartFX.WinForms
 
         public Personalize Personalize { get; } = new Personalize();
 
-        public Printer Printer { get; } = new Printer();
+        public Printer Printer => _printer ?? (_printer = new Printer(this));
 
         public void ZoomToPercentage(int percentage)
         {

@@ -30,7 +30,7 @@ namespace GALDALORNMCPShaftAlignmentModel.Tests
             Results results = null;
             model.CalculationCompleted += r => results = r;
 
-            model.Calculate(Guid.NewGuid().ToString("N"), false, true);
+            model.Calculate(Guid.NewGuid(), false, true);
 
             var reactions = results.GetBearingLoadsForCondition(1).First(r => r.Name == "Bearing reactions in vertical").BearingLoads;
             double weight = model.Elements[0].MaterialProperties.Density.Amount * Math.PI / 4 * 0.4 * 0.4 * 4.0 * G;

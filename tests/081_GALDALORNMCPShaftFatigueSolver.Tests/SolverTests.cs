@@ -87,5 +87,26 @@ namespace GALDALORNMCPShaftFatigueSolver.Tests
             Assert.Equal(80, criteria.tauv_HC(100, 0, 0, 1.25));
             Assert.Equal(0, criteria.tauv_HC(100, 100, 90, 1.25));
         }
+    
+
+        [Fact]
+        public void IceBendingEstimate_FromTheBladeSectionGivesFailureLoadAndShaftBendingMoment()
+        {
+            // The estimate of the ice bending dialog: blade section 500 x 100 mm at 0.35·R of a
+            // 5 m propeller, blade steel 500/700 N/mm2 (reference stress 580).
+            var ice = new IceClassDataShaft
+            {
+                PropellerDiameter = 5.0, PropellerTermRadiusRatio = 0.35, ChordLength = 500, BladeThickness = 100,
+                YieldStrengthBlade = 500, TensileStrengthBlade = 700
+            };
+            var criteria = new IceClassCriteriaShaft(ice);
+
+            criteria.CalculateBladeFailureLoad();
+            criteria.CalcualteIceBendingMomentOnPropellerShaft();
+
+            // Fex = 0.3·500·100²·580 / (1e6·(0.8·5 − 2·0.875)) kN, Mex = (0.75 − 0.35)·2.5·Fex kNm.
+            Assert.Equal(386.667, ice.BladeFailureLoad, 3);
+            Assert.Equal(386.667, ice.IceBendingMomentOnPropellerShaft, 3);
+        }
     }
 }

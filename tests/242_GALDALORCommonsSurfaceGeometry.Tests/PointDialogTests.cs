@@ -1,38 +1,27 @@
-using System;
-using System.IO;
 using System.Linq;
-using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Storage;
-using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
 using Xunit;
-using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Tests
 {
     /// <summary>
-    /// The curve point dialog of a workspace in the program's container (one workspace: closing one asks the WPF
-    /// application, which Mono can't load).
+    /// The curve point dialog of a workspace in the program's container.
     /// </summary>
-    public class PointDialogTests : IDisposable
+    [Collection("Workspace")]
+    public class PointDialogTests
     {
-        private readonly string root = Path.Combine(Path.GetTempPath(), "surfacegeometry-" + Guid.NewGuid().ToString("N"));
+        private readonly Workspace workspace;
 
-        public void Dispose()
+        public PointDialogTests(Workspace workspace)
         {
-            PluginServiceConfig.RunSilent = false;
-            if (Directory.Exists(root)) Directory.Delete(root, true);
+            this.workspace = workspace;
         }
 
         [Fact]
         public void PointOnCurveAtAxisValue_ListsTheWorkspaceCurvesAndDefinesThePoint()
         {
-            var container = ProgramContainer.Get();
-            PluginServiceConfig.RunSilent = true;
-            ((PluginStorageService)container.Resolve<IPluginStorageService>()).ClientRoot = root;
-            var workspaces = container.Resolve<IWorkspaceService>();
-            workspaces.Create("Hull", "V1");
+            var workspaces = workspace.Service;
             var part = CreateGeometryPartCommand.Create("Hull form");
             var keel = part.CreateCurveConcept("Keel");
 
@@ -42,7 +31,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Tests
                 AxisAsign = EnumIntersectAsign.GreaterThan,
                 AxisValue = 12.0
             };
-            dialog.Curve = dialog.Curves.Single();
+            dialog.Curve = dialog.Curves.Single(c => c.Name == "Keel");
             var definition = (CurveAxisPointDefinition)dialog.CreatePointDefinition();
             dialog.InitializePointDefinition(definition);
 

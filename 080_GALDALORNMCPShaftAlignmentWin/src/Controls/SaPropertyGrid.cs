@@ -1,6 +1,4 @@
-using GALDALOR.BRIX.Components.Validation;
 using GALDALOR.NMCP.Common.Core.Interface;
-using GALDALOR.NMCP.Common.Win.CustomDialog;
 using GALDALOR.NMCP.ShaftAlignment.Model;
 using GALDALOR.NMCP.ShaftAlignment.Win.Controller;
 using System;

@@ -88,6 +88,11 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win.Properties
             get { return Load("NotchSquareGroove"); }
         }
 
+        internal static Bitmap NotchStepWithUndercut
+        {
+            get { return Load("NotchStepWithUndercut"); }
+        }
+
         internal static Bitmap Load(string name)
         {
             var stream = typeof(Resources).Assembly.GetManifestResourceStream("GALDALOR.NMCP.ShaftFatigue.Win.Properties.Images." + name + ".png");

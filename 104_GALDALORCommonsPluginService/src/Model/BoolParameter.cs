@@ -19,9 +19,14 @@ namespace GALDALOR.Commons.Plugin.Service.Model
             Value = value;
         }
 
+        /// <summary>
+        /// The parameter a concept creates for itself (CreateParameter): it starts at its default value, false, so
+        /// it has an expression when it joins the data flow.
+        /// </summary>
         public BoolParameter(ParameterServiceRegistration registerInServices)
             : base(registerInServices)
         {
+            Value = false;
         }
 
         public BoolParameter(ParameterServiceRegistration registerInServices, WorkspaceObject parent, bool notifyGeometryChanged, bool notifyStructurePropertiesChanged)

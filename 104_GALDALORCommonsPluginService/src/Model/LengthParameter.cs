@@ -32,9 +32,14 @@ namespace GALDALOR.Commons.Plugin.Service.Model
             ValueInMeter = valueInMeter;
         }
 
+        /// <summary>
+        /// The parameter a concept creates for itself (CreateParameter): it starts at its default value, 0 m, so
+        /// it has an expression when it joins the data flow.
+        /// </summary>
         public LengthParameter(ParameterServiceRegistration registerInServices)
             : base(registerInServices)
         {
+            ValueInMeter = 0;
         }
 
         public LengthParameter(ParameterServiceRegistration registerInServices, WorkspaceObject parent, bool notifyGeometryChanged, bool notifyStructurePropertiesChanged)

@@ -216,6 +216,30 @@ namespace GALDALOR.Commons.Plugin.Service.Model
 
 
         /// <summary>
+        /// The filters of the 3D view: the presets' entries and, visible and selectable, the kinds of objects the 3D
+        /// view draws (the combined surfaces are not selectable until that mode is chosen).
+        /// </summary>
+        public static ViewFilterContext Create3D()
+        {
+            var context = new ViewFilterContext();
+            foreach (var itemType in new[] { SelectionFilterEnum.Structure, SelectionFilterEnum.CombinedSurface, SelectionFilterEnum.StandardText3D,
+                SelectionFilterEnum.StandardText2D, SelectionFilterEnum.Plate, SelectionFilterEnum.Stiffener, SelectionFilterEnum.GirderLike,
+                SelectionFilterEnum.GirderUnit, SelectionFilterEnum.Intersection, SelectionFilterEnum.Weld, SelectionFilterEnum.Local,
+                SelectionFilterEnum.Load, SelectionFilterEnum.Hydrostatic, SelectionFilterEnum.ShellGroupLCSys })
+            {
+                context.Entries.Add(new ViewFilterEntry
+                {
+                    ItemType = itemType,
+                    LabelVisisbilityMode = LabelVisisbilityMode.Never,
+                    Selectable = itemType != SelectionFilterEnum.CombinedSurface,
+                    Visible = true
+                });
+            }
+
+            return context;
+        }
+
+        /// <summary>
         /// Returns the first entry whose type matches, so if a type appears twice the later
         /// duplicate is never found. Returns null when the type is absent, and callers that
         /// dereference the result directly will then throw NullReferenceException.

@@ -13,6 +13,7 @@ namespace GALDALOR.Nauticus.ProfileEditor.Plugin.UserControls
 
 	using ActiproSoftware.Windows.Controls.Ribbon;
 	using ActiproSoftware.Windows.Controls.Ribbon.Controls;
+	using CheckBox = System.Windows.Controls.CheckBox;
 	using ActiproSoftware.Windows.Controls.Ribbon.Input;
 	using GALDALOR.Commons.Plugin.Service;
 	using GALDALOR.Nauticus.Hull.ProfileLibrary;

@@ -312,7 +312,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Commands
             {
                 girdersAndBulkheads.YZGrid = grid;
                 // A grid that replaces the old one is given OnDeserialized before it is used.
-                girdersAndBulkheads.YZGrid.OnDeserialized();
+                ((IRelationalObject)girdersAndBulkheads.YZGrid).OnDeserialized();
             }
             else
             {

@@ -43,7 +43,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
         /// Sets IsDirty and refreshes at once without starting a data-flow update.
         /// </summary>
         public GirderPosition(string name, string xPosition, bool hasWebframe = false, bool hasBulkhead = false,
-            bool hasSupportBulkhead = false, bool hasSwashBulkhead = false, bool insertedByUser = false) : base(null)
+            bool hasSupportBulkhead = false, bool hasSwashBulkhead = false, bool insertedByUser = false) : base((Concept)null)
         {
             _stringers = new RelationalList<StringerPosition>(this, nameof(Stringers), true);
             Stringers.CollectionChanged += Stringers_CollectionChanged;
@@ -61,8 +61,8 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             RefreshValue(false);
         }
 
-        public GirderPosition(string name, string xPosition, bool hasWebframe = false, bool hasBulkhead = false,
-            bool insertedByUser = false) : base(null)
+        public GirderPosition(string name, string xPosition, bool hasWebframe, bool hasBulkhead,
+            bool insertedByUser) : base((Concept)null)
         {
             _stringers = new RelationalList<StringerPosition>(this, nameof(Stringers), true);
             Stringers.CollectionChanged += Stringers_CollectionChanged;
@@ -81,7 +81,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
         /// <summary>
         /// Used for serialization and copying. The position is empty, so no value is computed here.
         /// </summary>
-        public GirderPosition() : base(null)
+        public GirderPosition() : base((Concept)null)
         {
             _stringers = new RelationalList<StringerPosition>(this, nameof(Stringers), true);
             Stringers.CollectionChanged += Stringers_CollectionChanged;
@@ -181,7 +181,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 var girderPositions = this.GetParent() as GirderPositions;
                 if (girderPositions?.FrameTable == null)
                 {
-                    SetValue(ref _xPosition, value, () => XPosition, PropertyChangedFlags.AffectsExternalWorld);
+                    SetValue(ref _xPosition, value, () => XPosition, PropertyChangedFlags.AffectsResults);
                     _frameInfo = new FrameInfo(_xPosition);
                     RefreshValue(true);
                 }
@@ -189,7 +189,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 {
                     if (girderPositions.FrameTable.TryEvaluateXPosString(value, out string trimmed, out _, out _))
                     {
-                        SetValue(ref _xPosition, trimmed, () => XPosition, PropertyChangedFlags.AffectsExternalWorld);
+                        SetValue(ref _xPosition, trimmed, () => XPosition, PropertyChangedFlags.AffectsResults);
                         // Here the value is refreshed before FrameInfo is rebuilt, while the
                         // branch above rebuilds FrameInfo first; RefreshValue reads only
                         // _xPosition, so both orders give the same length.

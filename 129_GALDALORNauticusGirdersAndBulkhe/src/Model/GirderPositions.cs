@@ -5,6 +5,7 @@ using System.Windows;
 using ActiproSoftware.Windows.Extensions;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
@@ -17,12 +18,9 @@ using GALDALOR.Nauticus.ShipData.Plugin.Model.Interfaces;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using GALDALOR.Commons.PluginContainer.Deployment;
-using GALDALOR.Commons.PluginContainer.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.ShipData.Plugin.Utils.MainDimensionsCalculators;
 using log4net;
 
 namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
@@ -50,13 +48,13 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
         private bool _suspendEvents;
 
         public GirderPositions()
-            : base(null)
+            : base((Concept)null)
         {
             // The collection handler is attached for this object's lifetime and detached in
             // Dispose.
             Locations = new RelationalList<GirderPosition>(this, "Locations", true);
       
-            ((ObservableList<GirderPosition>)Locations).CollectionChanged += Locations_CollectionChanged;
+            Locations.CollectionChanged += Locations_CollectionChanged;
 
             _girderPositionModifierList = new List<IGirderPositionModifier>();
 
@@ -223,8 +221,8 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             _suspendEvents = true;
             try
             {
-                ((ObservableList<GirderPosition>)Locations).Clear();
-                ((ObservableList<GirderPosition>)Locations).AddRange(girderPositions);
+                Locations.Clear();
+                Locations.AddRange(girderPositions);
                 MarkGirderPositionsDirty();
 
                 UpdatePlotLines();
@@ -250,7 +248,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             XmlReader xmlReader = null;
             try
             {
-                ((ObservableList<GirderPosition>)Locations).Clear();
+                Locations.Clear();
                 reader = new StreamReader(filePath);
                 xmlReader = XmlReader.Create(reader);
                 xmlReader.MoveToContent();
@@ -268,7 +266,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                         XmlSerializer xmlSerializer = new XmlSerializer(typeof(GirderPosition));
                         GirderPosition deserialized = xmlSerializer.Deserialize(xmlReader) as GirderPosition;
                         if (deserialized != null)
-                            ((ObservableList<GirderPosition>)Locations).Add(deserialized);
+                            Locations.Add(deserialized);
                     }
                 }
             }
@@ -322,7 +320,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                     DynamicName = newname,
                     HasWebframe = true
                 };
-                ((ObservableList<GirderPosition>)Locations).Add(tmpGpos);
+                Locations.Add(tmpGpos);
                 tmpGpos.RefreshValue();
             }
             return tmpGpos;
@@ -527,7 +525,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             }
             if (disposing)
             {
-                ((ObservableList<GirderPosition>)Locations).CollectionChanged -= Locations_CollectionChanged;
+                Locations.CollectionChanged -= Locations_CollectionChanged;
                 PositionChanged = null;
             }
 

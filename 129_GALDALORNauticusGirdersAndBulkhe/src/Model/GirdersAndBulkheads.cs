@@ -14,14 +14,12 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Service.Annotations.Widgets;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service.Model.GridLines;
 using GALDALOR.Commons.Plugin.Service.Services;
 using GALDALOR.Commons.Plugin.Service.Utils;
 using GALDALOR.Commons.Plugin.Storage.Model;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Nauticus.Commons.PresentationCore.Icons;
 using GALDALOR.Nauticus.FrameTable.Plugin.Utils;
  using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.Interfaces;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils;
@@ -31,8 +29,6 @@ using GALDALOR.Nauticus.ShipData.Plugin.Utils;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.Plugin.Service.Annotations.Parameters;
-using GALDALOR.Commons.Plugin.Service.Attributes.TypeEditor;
 using GALDALOR.Nauticus.Commons.PresentationCore.Model;
 
 namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
@@ -109,7 +105,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             };
             // Items still at plugin default storage level get the standard icon whatever their
             // lock state.
-            if (StorageLevel == StorageLevel.PluginDefault)
+            if (StorageLevel == StorageLevel.Standard)
             {
                 node0.ImageUri = ICON_STD;
             }
@@ -137,7 +133,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 IsLatest = this.IsLatest,
                 IsStorageItem = true
             };
-            if (StorageLevel == StorageLevel.PluginDefault)
+            if (StorageLevel == StorageLevel.Standard)
             {
                 node.ImageUri = ICON_STD;
             }
@@ -170,7 +166,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 node1.WorkspaceItem = shipData;
                 node1.IsLatest = IsLatest;
                 node1.IsStorageItem = true;
-                if (StorageLevel == StorageLevel.PluginDefault)
+                if (StorageLevel == StorageLevel.Standard)
                 {
                     node1.ImageUri = ICON_STD;
                 }
@@ -196,7 +192,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 node2.WorkspaceItem = shipData;
                 node2.IsLatest = IsLatest;
                 node2.IsStorageItem = true;
-                if (StorageLevel == StorageLevel.PluginDefault)
+                if (StorageLevel == StorageLevel.Standard)
                 {
                     node2.ImageUri = ICON_STD;
                 }
@@ -612,9 +608,9 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
 
         public IEnumerable<PanelViewModeEnum> SupportedModes => _supportedModes;
 
-		public PanelViewModeEnum DefaultMode => PanelViewModeEnum.Editor;
+		public PanelViewModeEnum DefaultMode => PanelViewModeEnum.Edit;
 
-		private readonly IEnumerable<PanelViewModeEnum> _supportedModes = new List<PanelViewModeEnum> { PanelViewModeEnum.Editor };
+		private readonly IEnumerable<PanelViewModeEnum> _supportedModes = new List<PanelViewModeEnum> { PanelViewModeEnum.Edit };
 
 		public bool IsModeSupported(PanelViewModeEnum mode)
 		{
@@ -694,8 +690,13 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
 		}
 
 		/// <summary>
-		/// Explicit setter for the workspace item interface; it writes the base scriptable name.
+		/// Explicit accessors for the workspace item interface; they read and write the base scriptable name.
 		/// </summary>
-		string IWorkspaceItem.ScriptableName { set => base.ScriptableName = value; }
+		string IWorkspaceItem.ScriptableName { get => base.ScriptableName; set => base.ScriptableName = value; }
+
+		/// <summary>Nothing to prepare here: the plugin's InitializeSession links the parts to the ship data.</summary>
+		void IWorkspaceItem.Initialize()
+		{
+		}
 	}
 }

@@ -61,9 +61,14 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             return GetValue(x).ConvertTo(Length.Millimetre);
         }
 
+        /// <summary>The value at X = 0 (as AxisValue), in metres and in millimetres.</summary>
+        public double GetValueInMeter() => GetValueInMeter(0);
+
+        public double GetValueInMillimeter() => GetValueInMillimeter(0);
+
         public Length GetValue(double x)
         {
-            return this.GetValue(x, FwdAndAftDirections.Any);
+            return this.GetValue(x, FwdAndAftDirections.FwdAndAft);
         }
 
 
@@ -153,13 +158,13 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             GridLineInterval interval2)
         {
             // if on same position, return the value of "after girder" 
-            if (interval1.FwdAndAft == FwdAndAftDirections.AfterGirder)
+            if (interval1.FwdAndAft == FwdAndAftDirections.Aft)
             {
                 return interval2.Value.Value;
             }
 
             // if on same position, return the value of "before girder" 
-            if (interval2.FwdAndAft == FwdAndAftDirections.BeforeGirder)
+            if (interval2.FwdAndAft == FwdAndAftDirections.Fwd)
             {
                 return interval1.Value.Value;
             }
@@ -223,7 +228,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                     if (Math.Abs(ValuesAtX[i].XPos.ValueInMeter - pos.XPos.ValueInMeter) < 0.00001)
                     {
                         // same X-position
-                        if (ValuesAtX[i].FwdAndAft == FwdAndAftDirections.AfterGirder)
+                        if (ValuesAtX[i].FwdAndAft == FwdAndAftDirections.Aft)
                         {
                             ValuesAtX.Insert(i + 1, pos);
                         }

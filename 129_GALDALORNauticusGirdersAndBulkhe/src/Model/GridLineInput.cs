@@ -18,11 +18,11 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
         private LengthParameter _y;
         private LengthParameter _z;
 
-        private EnumSymmetry _symmetry=EnumSymmetry.Symmetric;
+        private EnumSymmetry _symmetry=EnumSymmetry.PandS;
 
         private LengthParameter _xPos;
 
-        private FwdAndAftDirections _fwdAndAft=FwdAndAftDirections.aft;
+        private FwdAndAftDirections _fwdAndAft=FwdAndAftDirections.Aft;
 
         private ReferentialList<GridLine> _gridLinesPort;
 
@@ -272,7 +272,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                     results.Add(input);
                 }
             }
-            else if(GridLinesSB.Count > 0 && Symmetry == EnumSymmetry.SBSymmetric)
+            else if(GridLinesSB.Count > 0 && Symmetry == EnumSymmetry.S)
             {
                 for (int i = 0; i < GridLinesSB.Count; i++)
                 {
@@ -313,11 +313,11 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             {
                 for (int i = oldCount; i < newCount; i++)
                 {
-                    if (Symmetry != EnumSymmetry.SBSymmetric)
+                    if (Symmetry != EnumSymmetry.S)
                     {
                         CreateGridLinePort(i);
                     }
-                    if (Symmetry != EnumSymmetry.PortSymmetric)
+                    if (Symmetry != EnumSymmetry.P)
                     {
                         CreateGridLineSB(i);
                     }
@@ -500,14 +500,14 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
 
             // Lines for the side that was previously absent are created first, then the side that
             // the new symmetry drops is removed.
-            if (oldSymmetry == EnumSymmetry.SBSymmetric)
+            if (oldSymmetry == EnumSymmetry.S)
             {
                 for (int i = 0; i < Count; i++)
                 {
                     CreateGridLinePort(i);
                 }
             }
-            else if (oldSymmetry == EnumSymmetry.PortSymmetric)
+            else if (oldSymmetry == EnumSymmetry.P)
             {
                 for (int i = 0; i < Count; i++)
                 {
@@ -515,14 +515,14 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 }
             }
 
-            if (newSymmetry == EnumSymmetry.SBSymmetric)
+            if (newSymmetry == EnumSymmetry.S)
             {
                 for (int i = GridLinesPort.Count - 1; i >= 0; i--)
                 {
                     RemoveGridLineValuePort(i);
                 }
             }
-            else if (newSymmetry == EnumSymmetry.PortSymmetric)
+            else if (newSymmetry == EnumSymmetry.P)
             {
                 for (int i = GridLinesSB.Count - 1; i >= 0; i--)
                 {
@@ -600,7 +600,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
         {
             // The loop bound uses whichever side the symmetry keeps filled; the remove methods
             // ignore indices past the end of the other side.
-            for (int i = (Symmetry == EnumSymmetry.SBSymmetric ? GridLinesSB.Count : GridLinesPort.Count) - 1; i >= 0; i--)
+            for (int i = (Symmetry == EnumSymmetry.S ? GridLinesSB.Count : GridLinesPort.Count) - 1; i >= 0; i--)
             {
                 RemoveGridLineValuePort(i);
                 RemoveGridLineValueSB(i);
@@ -893,7 +893,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 {
                     if (allInputCount != gl.Value.ValuesAtX.Count)
                     {
-                        gl.Value.AddXPositionSorted(x, GetExpression(), FwdAndAftDirections.aft).XPos.Expression = x;
+                        gl.Value.AddXPositionSorted(x, GetExpression(), FwdAndAftDirections.Aft).XPos.Expression = x;
                     }
                     else
                     {
@@ -908,7 +908,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 {
                     if (allInputCount != gl.Value.ValuesAtX.Count)
                     {
-                        gl.Value.AddXPositionSorted(x, GetExpression(true), FwdAndAftDirections.aft).XPos.Expression = x;
+                        gl.Value.AddXPositionSorted(x, GetExpression(true), FwdAndAftDirections.Aft).XPos.Expression = x;
                     }
                     else
                     {

@@ -3,7 +3,6 @@
 using System;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.WPF.Plugin.Utils;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 
@@ -17,7 +16,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model {
     public class GridLineInterval : WorkspaceObject {
         #region Private fields
 
-        private FwdAndAftDirections _fwdAndAft = FwdAndAftDirections.Combined;
+        private FwdAndAftDirections _fwdAndAft = FwdAndAftDirections.FwdAndAft;
 
         private RelationalProperty<LengthParameter> _xPos;
 
@@ -173,11 +172,11 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model {
 
         private static bool FwdAndAftOverlapping(FwdAndAftDirections fa1, FwdAndAftDirections fa2) {
             // Combined overlaps every side, including another Combined.
-            return fa1 == fa2 || (fa1 == FwdAndAftDirections.Combined || fa2 == FwdAndAftDirections.Combined);
+            return fa1 == fa2 || (fa1 == FwdAndAftDirections.FwdAndAft || fa2 == FwdAndAftDirections.FwdAndAft);
         }
 
         private bool FwdAndAftEqualsOrOnRightSide(FwdAndAftDirections fa) {
-            return FwdAndAft == fa || FwdAndAft == FwdAndAftDirections.Combined;
+            return FwdAndAft == fa || FwdAndAft == FwdAndAftDirections.FwdAndAft;
         }
 
         public override string ToString() {

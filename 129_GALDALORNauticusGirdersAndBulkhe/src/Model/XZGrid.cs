@@ -4,9 +4,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
     using System.Linq;
     using GALDALOR.Commons.ModelCore;
     using GALDALOR.Commons.Plugin.Service.Model;
-    using GALDALOR.Commons.ScriptingService;
     using GALDALOR.Commons.SurfaceGeometry;
-    using GALDALOR.Commons.Workspace.Service;
     using GALDALOR.Nauticus.FrameTable.Plugin.Utils;
     using System.Xml.Serialization;
 

@@ -4,7 +4,6 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
     using System.Linq.Expressions;
     using GALDALOR.Commons.SurfaceGeometry;
     using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-    using OBBEBEX.Sigma.ModelCore.XmlSerialization.Interface;
     using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture.Interfaces;
 
     /// <summary>

@@ -114,7 +114,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model {
             // Inputs get their own deserialization step after the base one, so they see a fully
             // restored grid.
             foreach (var input in GridLineInputs) {
-                input.OnDeserialized();
+                ((IRelationalObject)input).OnDeserialized();
             }
         }
 

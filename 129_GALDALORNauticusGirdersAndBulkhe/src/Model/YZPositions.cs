@@ -5,12 +5,10 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using GALDALOR.Commons.DataFlowLibrary;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service.Services;
-using GALDALOR.Commons.WPF.Plugin.Utils;
 using GALDALOR.Nauticus.ShipData.Plugin.Model.Interfaces;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using OBBEBEX.Sigma.ApplicationCore;
@@ -36,7 +34,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model {
     #region Members
 
     public YZPositions(CompositeConcept parent)
-      : base(parent) {
+      : base(parent, null) {
     }
 
     public void ImportXZGrid(XZGrid grid) {

@@ -4,10 +4,7 @@ using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Container.Helpers;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.SurfaceFromTable;
-using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.ExphaustDialog;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
-using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.TrueOffsethModel;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.UserControls

@@ -171,7 +171,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.UserControls
                 case EnumMultiUserAction.ForceCheckout: // Unavailable
                     this.gridYZGrid.IsEnabled = false;
                     break;
-                case EnumMultiUserAction.ForceCheckin:  // Available
+                case EnumMultiUserAction.ForceCheckIn:  // Available
                     this.gridYZGrid.IsEnabled = true;
                     break;
             }

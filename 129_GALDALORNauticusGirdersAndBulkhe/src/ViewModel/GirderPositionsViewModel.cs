@@ -13,9 +13,8 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.ViewModel {
     using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.Interfaces;
     using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils;
     using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.GirderPositions;
-    using GALDALOR.Nauticus.MainDimensions.Plugin.Model;
     using GALDALOR.Sesam.Commons.ApplicationCore;
-    using OBBEBEX.One.Hull;
+    using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
     using GALDALOR.Nauticus.ShipData.Plugin.Model;
     using System;
     using System.Collections.Generic;
@@ -29,9 +28,9 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.ViewModel {
         private readonly SubscriptionToken _frameTableRefreshSubscriptionToken;
         private ShipData _shipData;
         private object _currentItem;
-        private readonly IWorkspaceService _workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
-        private readonly IUndoRedoService _undoRedoService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IUndoRedoService>();
-        private readonly IJournalService _journalService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IJournalService>();
+        private readonly IWorkspaceService _workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
+        private readonly IUndoRedoService _undoRedoService = ServiceContainer.Current.Resolve<IUndoRedoService>();
+        private readonly IJournalService _journalService = ServiceContainer.Current.Resolve<IJournalService>();
         private bool _isFrameTableValid;
         private readonly IFrameTableProvider _frameTableProvider;
         private IGirderPositions _girderPositions;
@@ -275,7 +274,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.ViewModel {
             {
                 StringerVisibilityConverter.ShowStringers =
                     (this._shipData.ApplicableRules.IsCsrH && this._shipData.CsisShipData.IsTanker())
-                    || (this._shipData.ApplicableRules.IsObbeBexOffshore && this._shipData.ApplicableRules.ObbeBexOffshoreUnitType == VesselType.Tanker);
+                    || (this._shipData.ApplicableRules.IsObbeBexOffshore && this._shipData.ApplicableRules.ObbeBexOffshoreUnitType == (int)GALDALOR.Nauticus.Hull.CsisModel.Enums.ObbeBexOffshoreUnitTypeEnum.ProductionAndStorageUnit);
 
                 if (this._girderPositionsViewSource.View != null)
                 {
@@ -415,7 +414,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.ViewModel {
         public void MergeLocations(IList<GirderPosition> girderPositions, bool overwriteExisting) {
             // The left side of ?? is the list itself, so the live LocationList is used and rows
             // added in the loop below are also matched against later incoming rows.
-            IList<GirderPosition> currentGirderPositionList = this.GirderPositions.LocationList ?? this.GirderPositions.LocationList.ToList();
+            IList<GirderPosition> currentGirderPositionList = (IList<GirderPosition>)this.GirderPositions.LocationList ?? this.GirderPositions.LocationList.ToList();
             foreach (GirderPosition row in girderPositions) {
                 // Rows are matched on the exact XPosition text, so "#10" and "#10+0" count as
                 // different positions.

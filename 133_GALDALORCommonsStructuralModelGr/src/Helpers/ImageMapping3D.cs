@@ -1,5 +1,6 @@
 using OBBEBEX.One.Geometry;
 using System.Windows;
+using Point = System.Windows.Point;
 
 namespace GALDALOR.Commons.StructuralModel.Graphics.Helpers
 {
@@ -36,11 +37,11 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Helpers
       double _ym = y / 1000.0;
       switch (Projection)
       {
-        case SurfaceGeometry.EnumProjection.Xy:
+        case SurfaceGeometry.EnumProjection.XY:
           return new Point3D(PositionInMeter, _xm, _ym);
-        case SurfaceGeometry.EnumProjection.Xz:
+        case SurfaceGeometry.EnumProjection.XZ:
           return new Point3D(_xm, PositionInMeter, _ym);
-        case SurfaceGeometry.EnumProjection.Yz:
+        case SurfaceGeometry.EnumProjection.YZ:
           return new Point3D(_xm, _ym, PositionInMeter);
         default:
           return Point3D.Undefined;
@@ -60,11 +61,11 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Helpers
       {
         // For Xy the pixel X and Y go to model Y and Z, with X fixed at PositionInMeter, matching
         // SetPointModel.
-        case SurfaceGeometry.EnumProjection.Xy:
+        case SurfaceGeometry.EnumProjection.XY:
           return new Point3D(PositionInMeter, MapPointModel1.Y + xp * (MapPointModel2.Y - MapPointModel1.Y), MapPointModel1.Z + xm * (MapPointModel2.Z - MapPointModel1.Z));
-        case SurfaceGeometry.EnumProjection.Xz:
+        case SurfaceGeometry.EnumProjection.XZ:
           return new Point3D(MapPointModel1.X + xp * (MapPointModel2.X - MapPointModel1.X), PositionInMeter, MapPointModel1.Z + xm * (MapPointModel2.Z - MapPointModel1.Z));
-        case SurfaceGeometry.EnumProjection.Yz:
+        case SurfaceGeometry.EnumProjection.YZ:
           return new Point3D(MapPointModel1.X + xp * (MapPointModel2.X - MapPointModel1.X), MapPointModel1.Y + xm * (MapPointModel2.Y - MapPointModel1.Y), PositionInMeter);
         // Unknown projections return an undefined point instead of throwing.
         default:

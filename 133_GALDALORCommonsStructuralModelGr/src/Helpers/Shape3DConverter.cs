@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using Color = OBBEBEX.One.Graphics.Color;
+using Point = System.Windows.Point;
 
 namespace GALDALOR.Commons.StructuralModel.Graphics.Helpers
 {

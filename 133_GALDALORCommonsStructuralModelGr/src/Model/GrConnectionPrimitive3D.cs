@@ -251,7 +251,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
 			if (StiffenerConnectionConcept == null)
 				return base.ApplyViewFilter(viewFilterEntry);
 
-			if (viewFilterEntry.ItemType == SelectionFilterEnum.StiffenerConnection)
+			if (viewFilterEntry.ItemType == SelectionFilterEnum.Connections)
 			{
 				SetVisibility(viewFilterEntry.Visible);
 				SetSelectability(viewFilterEntry.Selectable);

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
+using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
 
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Commons.Plugin.Interfaces;
@@ -11,7 +12,6 @@ using GALDALOR.Commons.StructuralModel.Analyses;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Graphics;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
-using GALDALOR.Commons.SurfaceGeometry.Graphics.Notifications;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases;
 
 

@@ -10,10 +10,8 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using System.Text;
 using System.Linq;
-using OBBEBEX.One.Operations;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.StructuralModel.Model_New.Scantlings.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Graphics;
 
@@ -52,7 +50,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
 
 		protected virtual Color GetDefaultColor()
 		{
-			return null;
+			return Colors.Undefined;
 		}
 		protected ColorMaterial DefaultMaterialColor
 		{
@@ -105,7 +103,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
 			if (_cutOut == null)
 				return base.ApplyViewFilter(viewFilterEntry);
 
-			if (viewFilterEntry.ItemType == SelectionFilterEnum.Openings)
+			if (viewFilterEntry.ItemType == SelectionFilterEnum.Opening)
 			{
 				SetVisibility(viewFilterEntry.Visible);
 				SetSelectability(viewFilterEntry.Selectable);

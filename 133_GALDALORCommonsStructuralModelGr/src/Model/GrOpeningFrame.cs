@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using OBBEBEX.One.Commons.Mathematics;
 using OBBEBEX.One.Graphics;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.RefGeometry.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.Model.ModelTypes;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
@@ -45,7 +42,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
                 {
                     var lineGeom = lineGeometries[i];
 
-                    var points = frameCurve.Segments[i].GetPointList3D(lineGeom.Vertices);
+                    var points = GeometryHelper.GetPointList3D(frameCurve.Segments[i], lineGeom.Vertices);
 
                     var lineInd = new List<int>();
                     // Consecutive points form line segments, so n points give n-1 segments as

@@ -5,7 +5,6 @@ using OBBEBEX.One.Graphics;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.SurfaceGeometry.Graphics;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases;
-using GALDALOR.Commons.StructuralModel.Graphics.Common.Colouring;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.Plugin.Interfaces;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using OBBEBEX.One.Commons.Mathematics;
 using OBBEBEX.One.Graphics;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
@@ -110,7 +109,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
 
                 foreach (var surfaceConcept in Panel.GetSurfaceConceptsOnPanel())
                 {
-                    this.CreateSurfaceBoundaryCurvesGraphics(_factory, viewCases, Colors.Undefined, surfaceConcept);
+                    GeometryHelper.CreateSurfaceBoundaryCurvesGraphics(this, _factory, viewCases, Colors.Undefined, surfaceConcept);
                 }
             }
             else
@@ -148,7 +147,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
         /// <param name="viewFilterEntry">The view filter entry to be applied on this primitive.</param>
         public override bool ApplyViewFilter(ViewFilterEntry viewFilterEntry)
         {
-            if (viewFilterEntry.ItemType == SelectionFilterEnum.BoundaryCurves)
+            if (viewFilterEntry.ItemType == SelectionFilterEnum.Limits)
             {
                 // Boundary curves show only when both the display option and this filter allow
                 // them.
@@ -156,7 +155,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
 
                 foreach (var child in Children)
                 {
-                    ApplyFilterOnChild(child);
+                    ApplyFilterOnChild(child, visible);
                 }
 
                 return true;
@@ -164,7 +163,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
             
             return base.ApplyViewFilter(viewFilterEntry);
 
-            void ApplyFilterOnChild(OBBEBEX.One.Graphics.Model child)
+            void ApplyFilterOnChild(OBBEBEX.One.Graphics.Model child, bool visible)
             {
                 //Only apply this filter to 'panel mesh, not the lines'
                 if (child is MeshGeometryModel meshGeometryModel)

@@ -15,7 +15,6 @@ using GALDALOR.Commons.SurfaceGeometry.Graphics;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Commons.Utils;
 
 namespace GALDALOR.Commons.StructuralModel.Graphics.Model
 {
@@ -322,7 +321,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
             {
                 if (RemovePlateSeamGraphics(grPlateSeam))
                 {
-                    grPlateSeam.UnRegisterPrimitivesFromDataFlow();
+                    GeometryHelper.UnRegisterPrimitivesFromDataFlow(grPlateSeam);
                     Remove(grPlateSeam);
                     grPlateSeam.PlateSeam.TagForGraphicModel = null;
                 }
@@ -401,7 +400,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
             {
                 if (RemoveOpeningGraphics(grCutout))
                 {
-                    grCutout.UnRegisterPrimitivesFromDataFlow();
+                    GeometryHelper.UnRegisterPrimitivesFromDataFlow(grCutout);
                     Remove(grCutout);
                     grCutout.Tag = null;
                 }
@@ -444,7 +443,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
             {
                 if (RemoveStiffenerGraphics(grStiff))
                 {
-                    grStiff.UnRegisterPrimitivesFromDataFlow();
+                    GeometryHelper.UnRegisterPrimitivesFromDataFlow(grStiff);
                     Remove(grStiff);
                     grStiff.Stiffener.TagForGraphicModel = null;
 
@@ -453,7 +452,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
                     {
                         if (gConn.Stiffener == grStiff.Stiffener)
                         {
-                            gConn.UnRegisterPrimitivesFromDataFlow();
+                            GeometryHelper.UnRegisterPrimitivesFromDataFlow(gConn);
                             Remove(gConn);
                             gConn.StiffenerConnectionConcept.TagForGraphicModel = null;
                         }
@@ -608,7 +607,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
             removedGrPlates.AddRange(Children.OfType<GrPlate>());
             foreach (var grPlate in removedGrPlates)
             {
-                grPlate.UnRegisterPrimitivesFromDataFlow();
+                GeometryHelper.UnRegisterPrimitivesFromDataFlow(grPlate);
                 Remove(grPlate);
             }
 
@@ -727,7 +726,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
             {
                 if (RemoveEppGraphics(grEpp))
                 {
-                    grEpp.UnRegisterPrimitivesFromDataFlow();
+                    GeometryHelper.UnRegisterPrimitivesFromDataFlow(grEpp);
                     Remove(grEpp);
                     grEpp.EppPlateIntersection.GraphicModel = null;
                 }

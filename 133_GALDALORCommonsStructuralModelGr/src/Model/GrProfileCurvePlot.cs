@@ -243,7 +243,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
       {
         // Errors are shown to the user rather than rethrown, so a failed entry leaves a partly
         // filled mesh.
-        LogService.Error("", MethodBase.GetCurrentMethod(), ex, logger: false, showErrMessageBox: true);
+        LogService.Error("", MethodBase.GetCurrentMethod(), ex, doWriteConsole: false, suppressMessages: false);
       }
     }
 
@@ -301,7 +301,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
       }
       catch (System.Exception ex)
       {
-        LogService.Error("", MethodBase.GetCurrentMethod(), ex, logger: false, showErrMessageBox: true);
+        LogService.Error("", MethodBase.GetCurrentMethod(), ex, doWriteConsole: false, suppressMessages: false);
       }
 
     }
@@ -370,7 +370,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
       }
       catch (System.Exception ex)
       {
-        LogService.Error("", MethodBase.GetCurrentMethod(), ex, logger: false, showErrMessageBox: true);
+        LogService.Error("", MethodBase.GetCurrentMethod(), ex, doWriteConsole: false, suppressMessages: false);
       }
     }
 

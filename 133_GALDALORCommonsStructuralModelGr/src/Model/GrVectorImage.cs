@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Shapes;
+using Rectangle = System.Windows.Shapes.Rectangle;
 
 namespace GALDALOR.Commons.StructuralModel.Graphics.Model
 {
@@ -86,7 +87,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
       }
       catch (System.Exception ex)
       {
-        LogService.Error("", MethodBase.GetCurrentMethod(), ex, logger: false, showErrMessageBox: true);
+        LogService.Error("", MethodBase.GetCurrentMethod(), ex, doWriteConsole: false, suppressMessages: false);
       }
     }
 

@@ -479,7 +479,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
 
         public override bool ApplyViewFilter(ViewFilterEntry viewFilterEntry)
         {
-            if (viewFilterEntry.ItemType == SelectionFilterEnum.Plates)
+            if (viewFilterEntry.ItemType == SelectionFilterEnum.Plate)
             {
                 SetVisibility(viewFilterEntry.Visible);
                 SetSelectability(viewFilterEntry.Selectable);

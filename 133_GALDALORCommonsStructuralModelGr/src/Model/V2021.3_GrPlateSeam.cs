@@ -109,7 +109,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
 
         public override bool ApplyViewFilter(ViewFilterEntry viewFilterEntry)
         {
-            if (viewFilterEntry.ItemType == SelectionFilterEnum.CurveObjects && PlateSeam != null)
+            if (viewFilterEntry.ItemType == SelectionFilterEnum.Curve && PlateSeam != null)
             {
                 // Returns false when visibility and selectability already match, telling the
                 // caller that nothing changed.

@@ -3,14 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.Model;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.Model.Ship;
-using GALDALOR.Commons.StructuralModel.Model.Struct;
-using GALDALOR.Commons.StructuralModel.Model.Struct.HullComponents;
-using GALDALOR.Nauticus.Ship.Plugin.Model;
 
 namespace GALDALOR.Commons.StructuralModel.Analyses
 {

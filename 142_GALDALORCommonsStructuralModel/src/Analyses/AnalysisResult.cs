@@ -1,7 +1,5 @@
 using System;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.StructuralModel.Analyses.Capacity.UR;
-using GALDALOR.Commons.StructuralModel.Model.Struct.HullComponents;
 
 namespace GALDALOR.Commons.StructuralModel.Analyses
 {

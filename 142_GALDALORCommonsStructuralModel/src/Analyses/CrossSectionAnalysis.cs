@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.StructuralModel.Analyses.Capacity.UR;
 
 namespace GALDALOR.Commons.StructuralModel.Analyses
 {

@@ -1,5 +1,4 @@
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.StructuralModel.Analyses.Capacity.UR;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 

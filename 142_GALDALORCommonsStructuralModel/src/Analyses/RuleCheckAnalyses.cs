@@ -2,7 +2,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.Analyses.Capacity.UR;
 using System.Collections.Generic;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Nauticus.FrameTable.Plugin.Utils;

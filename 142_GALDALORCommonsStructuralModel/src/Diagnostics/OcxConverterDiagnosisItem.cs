@@ -51,7 +51,7 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
             {
                 new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(WarningRecord,
                     new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(null, WarningRecord.OcxGuidID, WarningRecord.OcxGuidID,
-                        EnumImportWarningCategoryLevel2.OtherStructure)),
+                        EnumImportWarningCategoryLevel2.None)),
             };
         }
     }

@@ -46,9 +46,9 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
             // branch on UsingContourBounds must keep this pairing.
             UsingContourBounds = version>2.99;
             if (UsingContourBounds)
-                Category = EnumImportWarningCategory.TSF_LimitFallBackToPanel30;
+                Category = EnumImportWarningCategory.LimitFallBackPanelWarning30;
             else
-                Category = EnumImportWarningCategory.TSF_LimitFallBackToPanel;
+                Category = EnumImportWarningCategory.LimitFallBackPanelWarning;
 
             if (limitFallBackWarning.Panel is Model.Panel panel)
             {
@@ -132,7 +132,7 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
                 }
 
                 warningRecords.Add(new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(WarningRecord,
-                    new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(GeometryConcept, Panel.ScriptableName, Panel.ScriptableName, EnumImportWarningCategoryLevel2.LimitFallBackToPanel)));
+                    new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(GeometryConcept, Panel.ScriptableName, Panel.ScriptableName, EnumImportWarningCategoryLevel2.LimitFallBackLimitWarning)));
 
                 // Marks every surface on the panel with one "Import error" entry so the graphics
                 // show it as failed.
@@ -142,16 +142,16 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
                     {
                         if (iSurface.ErrorInfoList == null)
                         {
-                            iSurface.ErrorInfoList = new List<ErrorInfo>() { new ErrorInfo("Import error") { ErrorType = ErrorInfoType.Error } };
+                            iSurface.ErrorInfoList = new List<ErrorInfo>() { new ErrorInfo { Name = "Import error", ErrorType = ErrorInfoType.ImportDiagnostics } };
                         }
                         else
                         {
                             // The condition is true when the list already has at least one Error
                             // entry. Such a surface is skipped, so repeated calls add no second
                             // error. Lists that hold only non-error entries get one Error added.
-                            if (iSurface.ErrorInfoList.Count > 0 && !iSurface.ErrorInfoList.All(e => e.ErrorType != ErrorInfoType.Error))
+                            if (iSurface.ErrorInfoList.Count > 0 && !iSurface.ErrorInfoList.All(e => e.ErrorType != ErrorInfoType.ImportDiagnostics))
                                 continue;
-                            iSurface.ErrorInfoList.Add(new ErrorInfo("Import error") { ErrorType = ErrorInfoType.Error });
+                            iSurface.ErrorInfoList.Add(new ErrorInfo { Name = "Import error", ErrorType = ErrorInfoType.ImportDiagnostics });
                         }
                     }
                 }
@@ -330,12 +330,12 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
                         if (UsingContourBounds)
                         {
                             warningRecords.Add(new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(invalidLimitPlateWarning,
-                                new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(plate, plate.ScriptableName, Panel.ScriptableName, EnumImportWarningCategoryLevel2.Limit2LimitFallbackToPanel)));
+                                new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(plate, plate.ScriptableName, Panel.ScriptableName, EnumImportWarningCategoryLevel2.LimitFallBackPlateToHide30)));
                         }
                         else
                         {
                             warningRecords.Add(new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(invalidLimitPlateWarning,
-                                new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(plate, plate.ScriptableName, Panel.ScriptableName, EnumImportWarningCategoryLevel2.Plate2LimitFallbackToPanel)));
+                                new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(plate, plate.ScriptableName, Panel.ScriptableName, EnumImportWarningCategoryLevel2.LimitFallBackPlateToHide)));
                         }
 
                     }
@@ -365,13 +365,13 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
                             {
                                 warningRecords.Add(new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(invalidPlateWarning,
                                     new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(plate, plate.ScriptableName, panel.ScriptableName,
-                                        EnumImportWarningCategoryLevel2.Limit2LimitFallbackToPanel)));
+                                        EnumImportWarningCategoryLevel2.LimitFallBackPlateToHide30)));
                             }
                             else
                             {
                                 warningRecords.Add(new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(invalidPlateWarning,
                                     new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(plate, plate.ScriptableName, panel.ScriptableName,
-                                        EnumImportWarningCategoryLevel2.Plate2LimitFallbackToPanel)));
+                                        EnumImportWarningCategoryLevel2.LimitFallBackPlateToHide)));
                             }
                         }
                     }
@@ -545,7 +545,7 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
                 }
 
                 return new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(limitFallBackWarningRecord,
-                    new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(geometryConcept, panel1.ScriptableName, panelScriptID, EnumImportWarningCategoryLevel2.Curve2LimitFallbackToPanel));
+                    new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(geometryConcept, panel1.ScriptableName, panelScriptID, EnumImportWarningCategoryLevel2.LimitFallBackLimitWarning30));
             }
 
             if (geometryConcept is Concept concept)
@@ -572,7 +572,7 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
 
                 return new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(limitFallBackWarningRecord,
                     new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(geometryConcept, geometryConcept.ScriptableName, panelScriptID,
-                        EnumImportWarningCategoryLevel2.Curve2LimitFallbackToPanel));
+                        EnumImportWarningCategoryLevel2.LimitFallBackLimitWarning30));
             }
 
             // valueLimit must be non-null here, because its Name is read. Only the
@@ -600,7 +600,7 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
                 }
 
                 return new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(limitFallBackWarningRecord,
-                    new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(geometryConcept, valueLimit.Name, panelScriptID, EnumImportWarningCategoryLevel2.Curve2LimitFallbackToPanel));
+                    new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(geometryConcept, valueLimit.Name, panelScriptID, EnumImportWarningCategoryLevel2.LimitFallBackLimitWarning30));
 
             }
             return null;
@@ -656,7 +656,7 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
                 }
 
                 return new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(limitFallBackWarningRecord,
-                    new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(geometryConcept, panel1.ScriptableName, panelScriptID, EnumImportWarningCategoryLevel2.PlateGroup2LimitFallbackToPanel));
+                    new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(geometryConcept, panel1.ScriptableName, panelScriptID, EnumImportWarningCategoryLevel2.LimitFallBackLimitWarning));
             }
 
             if (geometryConcept is Concept concept)
@@ -683,7 +683,7 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
 
                 return new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(limitFallBackWarningRecord,
                     new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(geometryConcept, geometryConcept.ScriptableName, panelScriptID,
-                        EnumImportWarningCategoryLevel2.PlateGroup2LimitFallbackToPanel));
+                        EnumImportWarningCategoryLevel2.LimitFallBackLimitWarning));
             }
 
             if (geometryConcept is SurfaceLimitConcept surfaceLimitConcept)
@@ -709,7 +709,7 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
                 }
 
                 return new Tuple<IImportWarningRecord, Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>>(limitFallBackWarningRecord,
-                    new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(geometryConcept, valueLimit.Name, panelScriptID, EnumImportWarningCategoryLevel2.PlateGroup2LimitFallbackToPanel));
+                    new Tuple<IReferencable<Guid>, string, string, EnumImportWarningCategoryLevel2>(geometryConcept, valueLimit.Name, panelScriptID, EnumImportWarningCategoryLevel2.LimitFallBackLimitWarning));
             }
             return null;
         }
@@ -792,7 +792,7 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
                             faceErrorInfo3 = surfaceConcept2.Surface.Faces[0];
                         }
 
-                        var errorInfo1 = new ErrorInfo("Additional curve graphics") { ParentSurfaceConcept = surfaceConcept1, ErrorType = ErrorInfoType.Error };
+                        var errorInfo1 = new ErrorInfo { Name = "Additional curve graphics", ParentSurfaceConcept = surfaceConcept1, ErrorType = ErrorInfoType.ImportDiagnostics };
 
                         faceErrorInfo3.ErrorInfoList.Add(errorInfo1);
                         errorInfo1.ErrorCurvesForGraphics = new List<ICurve>();
@@ -828,7 +828,7 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
                 {
                     if (curveConcept.Curve != null)
                     {
-                        var errorInfo1 = new ErrorInfo("Additional curve graphics") { ParentSurfaceConcept = surfaceConcept1, ErrorType = ErrorInfoType.Error };
+                        var errorInfo1 = new ErrorInfo { Name = "Additional curve graphics", ParentSurfaceConcept = surfaceConcept1, ErrorType = ErrorInfoType.ImportDiagnostics };
 
                         // The curve's error list is created when missing. The new entry is then
                         // added without any check for an existing one.
@@ -895,7 +895,7 @@ namespace GALDALOR.Commons.StructuralModel.Diagnostics
                         faceErrorInfo3 = valueLimit.Surface.Faces[0];
                     }
 
-                    var errorInfo1 = new ErrorInfo("Additional curve graphics") { ParentSurfaceConcept = surfaceConcept1, ErrorType = ErrorInfoType.Error };
+                    var errorInfo1 = new ErrorInfo { Name = "Additional curve graphics", ParentSurfaceConcept = surfaceConcept1, ErrorType = ErrorInfoType.ImportDiagnostics };
 
                     faceErrorInfo3.ErrorInfoList.Add(errorInfo1);
                     errorInfo1.ErrorCurvesForGraphics = new List<ICurve>();

@@ -35,7 +35,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 {
                     _stiffenerAtPanelIntersectionAction =
                                 value ?
-                                        EnumStiffenerAtPanelIntersectionAction.AddClipIfWebIntersectsOtherPanel :
+                                        EnumStiffenerAtPanelIntersectionAction.KeepAlways :
                                         EnumStiffenerAtPanelIntersectionAction.RemoveIfWebIntersectsOtherPanel;
                 }
             }

@@ -29,8 +29,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         /// </summary>
         public static void GetPanelIntersectionAxisAndSortCriterion(Panel panel, EnumScantlingsDirection scantlingsDirection, bool findOrthogonalDirection, bool isEndCurve, out EnumIntersectPlane axis, out EnumSortCriterion sortCriterion)
         {
-            axis = EnumIntersectPlane.None;
-            sortCriterion = EnumSortCriterion.None;
+            axis = EnumIntersectPlane.Undefined;
+            sortCriterion = EnumSortCriterion.Undefined;
             if (panel.RefSurfaces.Count == 0 || panel.RefSurfaces[0].Surface is null)
             {
                  return;
@@ -82,13 +82,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             switch (strakesDir)
             {
                 case EnumStrakeDirection.Undefined:
-                    return EnumScantlingsDirection.None;
+                    return EnumScantlingsDirection.Undefined;
                 case EnumStrakeDirection.Vertical:
                     return EnumScantlingsDirection.Vertical;
                 case EnumStrakeDirection.Longitudinal:
-                    return EnumScantlingsDirection.Horizontal;
+                    return EnumScantlingsDirection.Longitudinal;
                 case EnumStrakeDirection.Transverse:
-                    return EnumScantlingsDirection.Perpendicular;
+                    return EnumScantlingsDirection.Transverse;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(strakesDir), strakesDir, null);
             }
@@ -108,33 +108,33 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             {
                 case EnumProjection.XY:
                 case EnumProjection.YX:
-                    axisOne = EnumIntersectPlane.ProjectAlongY;
-                    sortCriterionOne = EnumSortCriterion.X;
-                    axisTwo = EnumIntersectPlane.ProjectAlongX;
-                    sortCriterionTwo = EnumSortCriterion.Y;
+                    axisOne = EnumIntersectPlane.Y;
+                    sortCriterionOne = EnumSortCriterion.IncreasingX;
+                    axisTwo = EnumIntersectPlane.X;
+                    sortCriterionTwo = EnumSortCriterion.IncreasingY;
                     return true;
                     
                 case EnumProjection.XZ:
                 case EnumProjection.ZX:
-                    axisOne = EnumIntersectPlane.ProjectAlongZ;
-                    sortCriterionOne = EnumSortCriterion.X;
-                    axisTwo = EnumIntersectPlane.ProjectAlongX;
-                    sortCriterionTwo = EnumSortCriterion.Z;
+                    axisOne = EnumIntersectPlane.Z;
+                    sortCriterionOne = EnumSortCriterion.IncreasingX;
+                    axisTwo = EnumIntersectPlane.X;
+                    sortCriterionTwo = EnumSortCriterion.IncreasingZ;
                     return true;
                     
                 case EnumProjection.YZ:
                 case EnumProjection.ZY:
-                    axisOne = EnumIntersectPlane.ProjectAlongZ;
-                    sortCriterionOne = EnumSortCriterion.Y;
-                    axisTwo = EnumIntersectPlane.ProjectAlongY;
-                    sortCriterionTwo = EnumSortCriterion.Z;
+                    axisOne = EnumIntersectPlane.Z;
+                    sortCriterionOne = EnumSortCriterion.IncreasingY;
+                    axisTwo = EnumIntersectPlane.Y;
+                    sortCriterionTwo = EnumSortCriterion.IncreasingZ;
                     return true;
                     
                 default:
-                    axisOne = EnumIntersectPlane.None;
-                    sortCriterionOne = EnumSortCriterion.None;
-                    axisTwo = EnumIntersectPlane.None;
-                    sortCriterionTwo = EnumSortCriterion.None;
+                    axisOne = EnumIntersectPlane.Undefined;
+                    sortCriterionOne = EnumSortCriterion.Undefined;
+                    axisTwo = EnumIntersectPlane.Undefined;
+                    sortCriterionTwo = EnumSortCriterion.Undefined;
                     return false;
             }
         }

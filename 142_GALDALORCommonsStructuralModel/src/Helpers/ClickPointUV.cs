@@ -51,7 +51,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 foreach (var p in part.GetFeasiblePanelsForUVSpace(_transformation, availablePanels))
                 {
                     var point3D = GetPoint3D(p);
-                    var createGeneralPlateGroupHelper = new CreateGeneralPlateGroupHelper(p);
+                    var createGeneralPlateGroupHelper = new CreateGeneralPlateGroupHelper(p, false);
                     List<PlateSeamLimit> panelSeams;
                     List<string> panelLimits;
                     bool isCovered;

@@ -1,13 +1,7 @@
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
-using GALDALOR.Commons.StructuralModel.PanelDependencyHandling;
 using System.Collections.Generic;
-using GALDALOR.Commons.SurfaceGeometry.Model.Geometry;
-using GALDALOR.Commons.StructuralModel.Analyses.Export.Helpers;
-using GALDALOR.Commons.SurfaceGeometry.Model.Intersection;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Commons.SurfaceConcepts.Analyze;
-using GALDALOR.Commons.StructuralModel.Tools;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 
 namespace GALDALOR.Commons.StructuralModel.Helpers

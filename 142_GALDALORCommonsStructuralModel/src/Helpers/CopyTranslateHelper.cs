@@ -483,7 +483,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             PlaneObject plane = GetTranslatedIntersectionPlane(panelToCopyFrom, sp, directionAtStartPoint, ep, directionAtEndPoint, translationVector,
                 translateInDirection, out Point3D newStartPoint, out Point3D newEndPoint, EnumCoordinate.Undefined, panelToCopyTo);
             // Only a real plane gives a usable cut; any other plane type gives no segment.
-            if (plane == null || plane.PlaneType != EnumPlaneType.Plane)
+            if (plane == null || plane.PlaneType != EnumPlaneType.ThreePoint)
                 return null;
 
             Curve curve = Curve.CreateIntersectionCurve();
@@ -576,7 +576,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 newEndPoint, panelToCopyTo.GetPanelNormal(newEndPoint), EnumSortCriterion.Undefined);
 
             // Returns null when the split plane is not a plane.
-            return splitPlane.PlaneType == EnumPlaneType.Plane ? splitPlane : null;
+            return splitPlane.PlaneType == EnumPlaneType.ThreePoint ? splitPlane : null;
         }
 
         public static CopyTranslateResult CopyTranslate(IEnumerable<IScantlingsObjectWithPathDefinition> scantlingsObjects, ICopyTranslate2DInput input, bool useUndoScope = true,
@@ -644,7 +644,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                                 {
                                     for (int i = 1; i <= input.NumberOfCopies; i++)
                                     {
-                                        Intersection2D.Vector2D translationVector = input.TranslationVector;
+                                        GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Vector2D translationVector = input.TranslationVector;
                                         // As in the 3D case, copy i is offset by i times the 2D
                                         // vector.
                                         translationVector *= i; //factor of current copy loop
@@ -760,7 +760,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         }
 
         private static IEnumerable<CopyTranslateResultObject> Translate(List<IScantlingsObjectWithPathDefinition> scantlingsObjects,
-            CopyTranslatePosition newLocation, Intersection2D.Vector2D translationVector, List<Panel> possiblePanels, bool isCopy)
+            CopyTranslatePosition newLocation, GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Vector2D translationVector, List<Panel> possiblePanels, bool isCopy)
         {
             bool isTranslate = !isCopy;
             if (scantlingsObjects == null || scantlingsObjects.Count <= 0)
@@ -794,7 +794,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 {
                     //move object back to give chance to restore it if needed, 
                     //and move geometry moved outside panel back inside to be able to attempt to snap etc
-                    Intersection2D.Vector2D translationMinusVector = translationVector * -1;
+                    GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Vector2D translationMinusVector = translationVector * -1;
                     // Failed objects are moved back by the negated vector, e.g. (2, -1) becomes
                     // (-2, 1), so in translate mode they return to their start instead of being
                     // deleted.
@@ -811,7 +811,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
                 if (isTranslate)
                 {
-                    Intersection2D.Vector2D translationMinusVector = translationVector * -1;
+                    GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Vector2D translationMinusVector = translationVector * -1;
                     // Overlapping objects are taken out of the working list before moving back so
                     // they are not re-tested against themselves and are not snapped or moved to a
                     // new panel.
@@ -1114,7 +1114,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
         #region 3DCurve - Translate and TranslatePath
 
-        private static void TranslatePathCoordinates(IEnumerable<IScantlingsObjectWithPathDefinition> scantlingsObjects, CopyTranslatePosition copyTranslatePosition, Intersection2D.Vector2D translationVector)
+        private static void TranslatePathCoordinates(IEnumerable<IScantlingsObjectWithPathDefinition> scantlingsObjects, CopyTranslatePosition copyTranslatePosition, GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Vector2D translationVector)
         {
             var projection = default(Projection2D?);
 
@@ -1195,7 +1195,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             return EnumCoordinate.Undefined;
         }
 
-        private static void TranslateUVNodeCoordinates(GeneralPanel panel, Intersection2D.Vector2D translationVector)
+        private static void TranslateUVNodeCoordinates(GeneralPanel panel, GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Vector2D translationVector)
         {
             if (panel == null)
                 return;
@@ -1269,7 +1269,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         }
 
         private static void Translate3DCoordinates(CurvePath curvePath, CopyTranslatePosition copyTranslatePosition,
-            Intersection2D.Vector2D uvVector)
+            GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Vector2D uvVector)
         {
             // Both the path and the position are required; the switch has no default, so an
             // Undefined axis leaves the points unchanged before the rebuild.
@@ -1321,7 +1321,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             return frameTable != null;
         }
 
-        private static void FindSnapObjects(IReadOnlyCollection<IScantlingsObjectWithPathDefinition> scantlingsObjects, Intersection2D.Vector2D translationVector,
+        private static void FindSnapObjects(IReadOnlyCollection<IScantlingsObjectWithPathDefinition> scantlingsObjects, GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Vector2D translationVector,
             out IObjectSnappingContext snappingContext)
         {
             snappingContext = null;
@@ -1353,7 +1353,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
         }
 
-        private static void GetCoordinateToKeepSnapObject(Intersection2D.Vector2D translationVector,
+        private static void GetCoordinateToKeepSnapObject(GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Vector2D translationVector,
             out bool keepU, out bool keepV)
         {
             // A coordinate with no offset larger than Snap1D keeps its current snap object, so
@@ -1390,7 +1390,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
         #region Plates
 
-        private static void CopyPlates(IEnumerable<Plate> plates, IEnumerable<Panel> possiblePanels, EnumCoordinate axis, Intersection2D.Vector2D uvTranslationVector, out HashSet<Panel> affectedPanels)
+        private static void CopyPlates(IEnumerable<Plate> plates, IEnumerable<Panel> possiblePanels, EnumCoordinate axis, GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Vector2D uvTranslationVector, out HashSet<Panel> affectedPanels)
         {
             affectedPanels = new HashSet<Panel>();
 

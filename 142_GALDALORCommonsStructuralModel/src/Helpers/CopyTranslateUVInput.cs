@@ -116,13 +116,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 // example (2, 5) on a plane constant in Y becomes (2, 0, 5).
                 switch (axis)
                 {
-                    case EnumIntersectPlane.ProjectAlongX:
+                    case EnumIntersectPlane.X:
                         translationVector = new Vector3D(0, TranslationVector.X, TranslationVector.Y);
                         break;
-                    case EnumIntersectPlane.ProjectAlongY:
+                    case EnumIntersectPlane.Y:
                         translationVector = new Vector3D(TranslationVector.X, 0, TranslationVector.Y);
                         break;
-                    case EnumIntersectPlane.ProjectAlongZ:
+                    case EnumIntersectPlane.Z:
                         translationVector = new Vector3D(TranslationVector.X, TranslationVector.Y, 0);
                         break;
                     default:

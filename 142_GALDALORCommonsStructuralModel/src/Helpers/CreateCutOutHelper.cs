@@ -3,7 +3,6 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.StructuralModel.DataFlowLibrary;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModel.UndoRedo;
 using GALDALOR.Commons.SurfaceConcepts;
@@ -351,7 +350,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             // Geometry builds are blocked while segment flags change. The caller rebuilds once,
             // and only if this method returns true.
-            using (new SuspendDataFlowServiceScope(blockBuildGeometry: true))
+            using (new SuspendDataFlowServiceScope(true))
             {
                 // Only the first general panel's segments are examined.
                 var bottomGeneralPanel = geoPanel.GeneralPanels[0];
@@ -367,12 +366,12 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
                     // A flag is written only when it actually changes, so ret reports whether a
                     // rebuild is needed.
-                    if (!segmentIsWaterTight && segment.IsWaterTight == true)
+                    if (!segmentIsWaterTight && segment.IsWaterTight.Value == true)
                     {
                         segment.IsWaterTightGUIExpression = false;
                         ret = true;
                     }
-                    else if (segmentIsWaterTight && segment.IsWaterTight == false)
+                    else if (segmentIsWaterTight && segment.IsWaterTight.Value == false)
                     {
                         segment.IsWaterTightGUIExpression = true;
                         ret = true;
@@ -495,7 +494,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 return cutoutName + "_" + panel.Name;
             }
 
-           return Utilities.GetSuggestedCutoutScriptableName(panel);
+           return Utilities.GetSuggestedCutoutScriptableName(panel, null);
         }
 
         public static ResultItem CreateGeneralCutOut(Panel panel, List<CurvePoint> curvePoints)
@@ -546,12 +545,12 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         var cutOutName = CreateCutOutName(panel, typeof(GeneralCutOut));
                         cutOut = panel.CreateGeneralCutOut(cutOutName, true);
 
-                        path.CreatePathCopy(cutOut);
+                        path.CreatePathCopy(cutOut, null, null);
                     }
 
                     var result = PrepareCutOut(panel, cutOut);
 
-                    panel.MapFacesToConcepts();
+                    panel.MapFacesToConcepts(new List<ResultItem>());
                     UpdateWatertight(panel, cutOut);
 
                     panel.NotifyUpdatedWithoutBuildingTopology();
@@ -595,7 +594,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
                     // Faces are mapped to concepts before the status is checked, so this runs even
                     // when preparation fails.
-                    panel.MapFacesToConcepts();
+                    panel.MapFacesToConcepts(new List<ResultItem>());
                     if (result.Status != ResultStatus.Completed)
                     {
                         return result;
@@ -697,7 +696,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     // projection. General cutouts may be projected, and the split is evaluated.
                     bool doNotSplit = cutOut is SimplifiedCutout;
                     // Simplified cutouts are always disconnected and always elliptical - no need for this
-                    if (!panel.PlateTopology.TryAddCurveAndSplit(cutOut.InternalBoundary, rebuildGeometry, doNotSplitIntoFaces: doNotSplit))
+                    if (!panel.PlateTopology.TryAddCurveAndSplit(cutOut.InternalBoundary, rebuildGeometry, false))
                     {
                         return new ResultItem()
                         {
@@ -720,7 +719,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         };
                     }
 
-                    if (!panel.PlateTopology.TryAddCurveAndEvaluateSplit(cutOut.InternalBoundary, rebuildGeometry))
+                    if (!panel.PlateTopology.TryAddCurveAndEvaluateSplit(cutOut.InternalBoundary, rebuildGeometry, false))
                     {
                         return new ResultItem()
                         {
@@ -850,7 +849,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
         public static void RegenCutoutFaces(Panel panel)
         {
-            var validCutouts = panel.CutOuts.Where(co => co.Validity != EnumValidation.Deleted);
+            var validCutouts = panel.CutOuts.Where(co => co.Validity != EnumValidation.Error);
             foreach (var cutout in validCutouts)
             {
                 SetMiddlePoint(cutout);
@@ -1099,12 +1098,12 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // add first corner point
             var list = new List<double> { u - cutout.Breadth.ValueInMeter / 2.0, v};
             var cp1 = cutout.InternalBoundary.CreateCurvePoint(list);
-            cp1.AngleInCode = EnumAngleCode.Spin;
+            cp1.AngleInCode = EnumAngleCode.Fixed;
             // Each point's in and out angles lie deltaAngle either side of the tangent direction.
             // Here that is 90 ± 0.9 degrees, so the spline turns smoothly through the point
             // instead of forming a corner.
             cp1.AngleIn = deltaAngle + 90;
-            cp1.AngleOutCode = EnumAngleCode.Spin;
+            cp1.AngleOutCode = EnumAngleCode.Fixed;
             cp1.AngleOut = -deltaAngle + 90;
 
             // add second corner point
@@ -1112,9 +1111,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             list.Add(u);
             list.Add(v + cutout.Breadth.ValueInMeter / 2.0);
             var cp2 = cutout.InternalBoundary.CreateCurvePoint(list);
-            cp2.AngleInCode = EnumAngleCode.Spin;
+            cp2.AngleInCode = EnumAngleCode.Fixed;
             cp2.AngleIn = deltaAngle;
-            cp2.AngleOutCode = EnumAngleCode.Spin;
+            cp2.AngleOutCode = EnumAngleCode.Fixed;
             cp2.AngleOut = -deltaAngle;
 
             // add third corner point
@@ -1122,9 +1121,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             list.Add(u + cutout.Breadth.ValueInMeter / 2.0);
             list.Add(v);
             var cp3 = cutout.InternalBoundary.CreateCurvePoint(list);
-            cp3.AngleInCode = EnumAngleCode.Spin;
+            cp3.AngleInCode = EnumAngleCode.Fixed;
             cp3.AngleIn = deltaAngle - 90;
-            cp3.AngleOutCode = EnumAngleCode.Spin;
+            cp3.AngleOutCode = EnumAngleCode.Fixed;
             cp3.AngleOut = -deltaAngle - 90;
 
             // add fourth corner point
@@ -1132,9 +1131,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             list.Add(u);
             list.Add(v - cutout.Breadth.ValueInMeter / 2.0);
             var cp4 = cutout.InternalBoundary.CreateCurvePoint(list);
-            cp4.AngleInCode = EnumAngleCode.Spin;
+            cp4.AngleInCode = EnumAngleCode.Fixed;
             cp4.AngleIn = deltaAngle - 180;
-            cp4.AngleOutCode = EnumAngleCode.Spin;
+            cp4.AngleOutCode = EnumAngleCode.Fixed;
             cp4.AngleOut = 180 - deltaAngle;
 
             // add back to starting point
@@ -1144,15 +1143,15 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // The fifth point repeats the first point's coordinates so the loop closes. Its angles
             // match cp1 so there is no kink at the join.
             var cp5 = cutout.InternalBoundary.CreateCurvePoint(list);
-            cp5.AngleInCode = EnumAngleCode.Spin;
+            cp5.AngleInCode = EnumAngleCode.Fixed;
             cp5.AngleIn = 90 + deltaAngle;
-            cp5.AngleOutCode = EnumAngleCode.Spin;
+            cp5.AngleOutCode = EnumAngleCode.Fixed;
             cp5.AngleOut = 90 - deltaAngle;
 
             // The curve segments are built only after all five points and the spline type are set.
             // DoSortCurvePoints was switched off earlier, so the points stay in the order they
             // were created here.
-            cutout.InternalBoundary.SplineType = EnumSplineType.Spline_100;
+            cutout.InternalBoundary.SplineType = EnumSplineType.Cubic;
             cutout.InternalBoundary.CreateCurveSegments();
 
             return new ResultItem
@@ -1165,15 +1164,15 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             switch (cutout.InternalBoundary.CurvePlane)
             {
-                case EnumProjection.XY_Plane:
+                case EnumProjection.XY:
                     U = middlePoint.X;
                     V = middlePoint.Y;
                     break;
-                case EnumProjection.XZ_Plane:
+                case EnumProjection.XZ:
                     U = middlePoint.X;
                     V = middlePoint.Z;
                     break;
-                case EnumProjection.YZ_Plane:
+                case EnumProjection.YZ:
                     U = middlePoint.Y;
                     V = middlePoint.Z;
                     break;

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.MathDotNet;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.StructuralModel.Analyses;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.SectionTable;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
@@ -16,8 +14,6 @@ using GALDALOR.Commons.SurfaceGeometry.Services;
 using QuantityTypes;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.StructuralModel.Analyses.StructuralObjectHelpers;
-using GALDALOR.Commons.StructuralModel.Model.StructuralPartModelHelpers;
 
 namespace GALDALOR.Commons.StructuralModel.Helpers
 {
@@ -251,7 +247,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         newCurve.Name = curve.Name + "_LooseEdgeStart";
                         newCurve.SeamNames.Add(newCurve.Name);
                         // sorted.First() throws if the limit has no intersection curves.
-                        newCurve.Trim(startPoint, new CurvePoint(sorted.First()), trimInsideCurve: false, keepOriginalCurve: true);
+                        newCurve.Trim(startPoint, new CurvePoint(sorted.First()), false, true);
                         // The outer vertex is kept so that later cleanup does not merge away the
                         // loose end point.
                         newCurve.CurvePoints[0].AlwaysKeepVertex = true;
@@ -271,7 +267,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         var newCurve = curve.CreateCopy();
                         newCurve.Name = curve.Name + "_LooseEdgeEnd";
                         newCurve.SeamNames.Add(newCurve.Name);
-                        newCurve.Trim(new CurvePoint(sorted.Last()), endPoint, trimInsideCurve: false, keepOriginalCurve: true);
+                        newCurve.Trim(new CurvePoint(sorted.Last()), endPoint, false, true);
                         newCurve.CurvePoints[newCurve.CurvePoints.Count - 1].AlwaysKeepVertex = true;
 
                         //Test for duplicate curves, logic should handle overlapping zones, but in case of shipbuilder model duplicate curves are present.
@@ -490,8 +486,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             return new PlaneObject
             {
                 BoundaryCurve = null,
-                PlaneType = EnumPlaneType.Surface,
-                Axis = EnumIntersectPlane.XPlane,
+                PlaneType = EnumPlaneType.IntersectAxis,
+                Axis = EnumIntersectPlane.X,
                 Value = xPosition,
                 GeometryPart = new GeometryPart()
             };

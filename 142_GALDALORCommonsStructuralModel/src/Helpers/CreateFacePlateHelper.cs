@@ -3,17 +3,14 @@ using System;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlow.Model;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Enums;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.SurfaceConstruction;
 
 namespace GALDALOR.Commons.StructuralModel.Helpers
 {
@@ -688,7 +685,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             curveReference.Edges.Add(edge);
             edge.CurveReference.SetSurfaceNormalCurveFromSurfaceGeometry();
 
-            var refEdge = Utilities.CreateDummyRefEdge(edge);
+            var refEdge = Utilities.CreateDummyRefEdge(edge, null);
 
             var trimmedCoEdge = new RefCoEdge
             {
@@ -817,8 +814,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
                     // Both vertices of the edge lie on the straight segment between the clicks.
                     // Several such edges may cover one segment and are collected to be ordered.
-                    if (Poly3D.IsPointOnLineSegment(edge.Vertex1.Vertex.Point.Point3D, start, end, tolerance, ref startCorrespondingParameter) &&
-                        Poly3D.IsPointOnLineSegment(edge.Vertex2.Vertex.Point.Point3D, start, end, tolerance, ref endCorrespondingParameter))
+                    if (Poly3D.IsPointOnLineSegment(edge.Vertex1.Vertex.Point.Point3D, start, end, tolerance, out startCorrespondingParameter) &&
+                        Poly3D.IsPointOnLineSegment(edge.Vertex2.Vertex.Point.Point3D, start, end, tolerance, out endCorrespondingParameter))
                     {
                         var curRefCoEdge = new RefCoEdge
                         {
@@ -886,7 +883,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             {
                 foreach (var surfaceEdge in curveReference.Edges)
                 {
-                    if (topology.TryGetRefEdge(surfaceEdge, ref refEdge))
+                    if (topology.TryGetRefEdge(surfaceEdge, out refEdge))
                     {
                         foundEdges.Add(refEdge);
                     }

@@ -294,9 +294,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         // The add undo action uses Count - 1 as index, so it must follow
                         // CreateGeneralPlate, which has already appended the plate.
                         CreateAddPlateUndoRedoAction(newPlate);
-                        using (new InitializationScope(initialized: false, createSuppressedByFunctionalityCommand: false))
+                        using (new InitializationScope())
                         {
-                            newPlate.CopyProperties(plate);
+                            newPlate.CopyProperties(plate, null);
                             UpdatePlateLimitNamesBasedOnFaces(newPlate, faceGroup);
                             newPlate.Faces.AddRange(faceGroup);
                         }
@@ -353,9 +353,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
                     GeneralPlate mergedPlate = plateGroup.CreateGeneralPlate(GetUniquePlateName(plateGroup));
                     CreateAddPlateUndoRedoAction(mergedPlate);
-                    using (new InitializationScope(initialized: false, createSuppressedByFunctionalityCommand: false))
+                    using (new InitializationScope())
                     {
-                        mergedPlate.CopyProperties(plateWithMinThickness);
+                        mergedPlate.CopyProperties(plateWithMinThickness, null);
                         UpdatePlateLimitNamesBasedOnFaces(mergedPlate, unMappedFaceGroup);
 
                         ICollection<FaceGroup> groups = FindAllFacesGroupsMatchingPlate(mergedPlate.SeamNames, mergedPlate.LimitNames);
@@ -507,7 +507,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             applicableSeamsAndLimits.UnionWith(plate.SeamNames.Select(s => s.Name));
             applicableSeamsAndLimits.UnionWith(plate.LimitNames);
 
-            List<RefFace> refFacesOnPlate = _availableFaceGroups.SelectMany(fg => fg).GetFaceGroup_BySeamOrLimitName(new HashSet<RefFace>(), applicableSeamsAndLimits, true, oldPlateFaces.GetBoundingBox());
+            List<RefFace> refFacesOnPlate = GetFaceGroupsHelper.GetFaceGroup_BySeamOrLimitName(_availableFaceGroups.SelectMany(fg => fg), new HashSet<RefFace>(), applicableSeamsAndLimits, true, oldPlateFaces.GetBoundingBox());
             var faceGroupsInternal = new HashSet<FaceGroup>();
             foreach (RefFace face in refFacesOnPlate)
             {
@@ -1181,8 +1181,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
         private static GeneralPlate[] GetGeneralPlates(IEnumerable<GeneralPlateGroup> plateGroups)
         {
-            // Only plates whose Validity is EMPTY count.
-            return plateGroups.SelectMany(x => x.Plates).Where(p => p.Validity == EnumValidation.EMPTY).OfType<GeneralPlate>().ToArray();
+            // Only valid plates count.
+            return plateGroups.SelectMany(x => x.Plates).Where(p => p.Validity == EnumValidation.Valid).OfType<GeneralPlate>().ToArray();
         }
 
         public GeneralPlate[] GetGeneralPlates()
@@ -1329,7 +1329,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     var message = "Error establishing plate boundary for " + GetPlateInfoString(plate, panelForPlate) + " , please check seam connectivity. "
                                   + Utilities.GenerateExternalReferenceStringForErrorMessages(panelForPlate);
                     ErrorInfo errorInfo = CreateErrorInfo(plate, expectedBoundingBox);
-                    LogService.Warning(Constants.LogServiceModellingCategory, message, null, errorInformation: errorInfo);
+                    LogService.Warning(Constants.LogServiceModellingCategory, message, null, referenceObject: errorInfo);
                 }
             }
             else if (facesGroupsOnPlate.Count == 1)
@@ -1736,7 +1736,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // Without a restriction any edge carrying the seam name counts; with one, only the
             // side of the seam the restriction points to counts, so two faces on either side of
             // one seam can be told apart.
-            if (restriction == EnumCoordinate.NONE)
+            if (restriction == EnumCoordinate.Undefined)
             {
                 // No restrictions, just return the first seam
                 edgeOnSeam = refEdGesOnSeam.FirstOrDefault();
@@ -1769,18 +1769,18 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // The restriction is only judged when the seam runs perpendicular to the axis and the
             // face's in-plane direction across the edge is nearly parallel to it; otherwise the
             // face is rejected.
-            if (Math.Abs((direction.DotProduct(coordinateVector))) < Tolerance.GeneralLimit &&
+            if (Math.Abs(Vector3D.DotProduct(direction, coordinateVector)) < Tolerance.DotProductSnap &&
                 face.GetFaceDirectionOnEdge(pointOnEdge, edge, out Vector3DS normalVector) &&
-                Math.Abs((normalVector.DotProduct(coordinateVector))) > (1 - Tolerance.GeneralLimit))
+                Math.Abs(Vector3D.DotProduct(normalVector, coordinateVector)) > (1 - Tolerance.DotProductSnap))
             {
-                if (seam.Restriction == GeometryRestrictions.LARGER_THAN)
+                if (seam.Restriction == GeometryRestrictions.GreaterThan)
                 {
                     // The sign of the normal's axis component decides the side: positive for
                     // LARGER_THAN, negative for SMALLER_THAN.
                     return normalVector.GetCoordinate(seam.RestrictionCoordinatePlane) > 0;
                 }
 
-                if (seam.Restriction == GeometryRestrictions.SMALLER_THAN)
+                if (seam.Restriction == GeometryRestrictions.LessThan)
                 {
                     return normalVector.GetCoordinate(seam.RestrictionCoordinatePlane) < 0;
                 }
@@ -2011,7 +2011,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     // Position-defined seams take a separate split path and return early, skipping
                     // loose-seam cleanup.
                     List<ResultItem> positionResults =
-                        CreateScantlingsObjectsIn3DModelHelper.SplitPanel_PathDefinedByPositions_WithoutStartAndEndCurve(panel, panel.PlateTopology, seams.ToList(), splitType: splitType);
+                        CreateScantlingsObjectsIn3DModelHelper.SplitPanel_PathDefinedByPositions_WithoutStartAndEndCurve(panel, panel.PlateTopology, seams.ToList(), splitType, false, true);
                     RemoveRefFacesOutsidePanelSurface(panel, panel.PlateTopology, seams);
                     return positionResults;
                 }

@@ -11,7 +11,6 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModel.UndoRedo;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
-using GALDALOR.Commons.SurfaceConcepts.Enumerations;
 using GALDALOR.Commons.SurfaceGeometry;
 using static GALDALOR.Commons.StructuralModel.Helpers.CreateScantlingsObjectsIn3DModelHelper;
 using static GALDALOR.Commons.StructuralModel.Helpers.Utilities;
@@ -40,7 +39,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         // before the new seams are built, so the overlap search below does not
                         // count them as existing seams.
                         var overlappingCheckOneLine = panel.GetAllPlateSeams()
-                            .Where(ps => ps.Validity == EnumValidation.Ok).ToList();
+                            .Where(ps => ps.Validity == EnumValidation.Valid).ToList();
                         //We must remove the plate seams so that they're not take into account while searching for existing seams, removing them
                         //From the topology before the new plate seams are added.
                         using (new InitializationScope())
@@ -260,7 +259,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             // The trim limits for both ends come from the helper curves and are not given by the
             // caller.
-            GetTrimPlanesFromPoints(curvesWithPoints, out var end1, out var end2);
+            GetTrimPlanesFromPoints<PlateSeamLimitObject>(curvesWithPoints, out var end1, out var end2);
 
             var results = AddPlateSeams(panel, 1, command,
                 s => { SetPaths(s, curvesWithPoints, end1, end2, OffsetOptions.None, startAtDirection); }, out _);
@@ -387,10 +386,10 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             switch (coordinate)
             {
-                case EnumCoordinate.X: return spacing < 0 ? EnumSortCriterion.ReverseSortAlongX : EnumSortCriterion.SortAlongX;
-                case EnumCoordinate.Y: return spacing < 0 ? EnumSortCriterion.ReverseSortAlongY : EnumSortCriterion.SortAlongY;
-                case EnumCoordinate.Z: return spacing < 0 ? EnumSortCriterion.ReverseSortAlongZ : EnumSortCriterion.SortAlongZ;
-                default: return EnumSortCriterion.None;
+                case EnumCoordinate.X: return spacing < 0 ? EnumSortCriterion.DecreasingX : EnumSortCriterion.IncreasingX;
+                case EnumCoordinate.Y: return spacing < 0 ? EnumSortCriterion.DecreasingY : EnumSortCriterion.IncreasingY;
+                case EnumCoordinate.Z: return spacing < 0 ? EnumSortCriterion.DecreasingZ : EnumSortCriterion.IncreasingZ;
+                default: return EnumSortCriterion.Undefined;
             }
         }
 
@@ -404,7 +403,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             curvesWithPoints = null;
             validationCurves = null;
-            startAtCurveDirection = EnumCoordinate.NONE;
+            startAtCurveDirection = EnumCoordinate.Undefined;
             try
             {
                 var sortCriterion = GetCoordinateDirection_AlongCurve(spacingDirection, spacingInMillimeter);
@@ -431,7 +430,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             out List<StiffenerLimitObjectIntersection> curvesWithPoints, out EnumCoordinate startAtCurveDirection)
         {
             curvesWithPoints = null;
-            startAtCurveDirection = EnumCoordinate.NONE;
+            startAtCurveDirection = EnumCoordinate.Undefined;
             try
             {
                 curvesWithPoints = GetTracelinePoints_TwoPoints(panel, end11, end12, end21, end22, out startAtCurveDirection);

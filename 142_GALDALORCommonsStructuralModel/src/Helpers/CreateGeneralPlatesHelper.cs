@@ -7,30 +7,21 @@ using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.PluginService.ModelBase;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.Model.Assemblies;
 using GALDALOR.Commons.StructuralModel.UndoRedo;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Model.Intersection;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry.RefGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Commons.SurfaceGeometry.SurfaceLimitCollection;
 using GALDALOR.Nauticus.CrossSection.Plugin.Helpers;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
-using GALDALOR.Commons.Utilities;
-using GALDALOR.Commons.Plugin.ExtensionMethods;
-using GALDALOR.Commons.StructuralModel.View.Common.Helpers;
-using DotnetExtensions = GALDALOR.Commons.Plugin.DataTypes.DotNetExtensions;
 
 using ModelPanel = GALDALOR.Commons.StructuralModel.Model.Panel;
-using SurfaceStructure = GALDALOR.Commons.StructuralModel.Model.Assemblies.SurfaceStructure;
 
 namespace GALDALOR.Commons.StructuralModel.Helpers
 {
@@ -204,7 +195,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     // Plates left without faces, for example from an earlier failed mapping, are
                     // removed before the new plate is added to the same group.
                     ModelPanel.RemovePlates(plateGroup.Plates.Where(p=> p.Faces.Count <= 0).ToList());
-                    plate = plateGroup.CreateGeneralPlate();
+                    plate = plateGroup.CreateGeneralPlate("PL" + (plateGroup.Plates.Count + 1));
                     // In the global model the scriptable name is used. Otherwise the name is made
                     // unique within the panel.
                     plate.Name = model.IsGlobalModel ? plate.ScriptableName : Utilities.GetUniqueName(plate, panel);
@@ -270,7 +261,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         private static string GetAddPlateScriptString(GeneralPlateInputData input)
         {
             var inputStrings = GetAddPlateScriptParametersString(input);
-            var name = Utilities.GetSuggestedPlateScriptableName(input.Panel);
+            var name = Utilities.GetSuggestedPlateScriptableName(input.Panel, null);
             var result = GeometryScriptCommandsBase.GetScriptCommand("AddPlate", name, inputStrings.ToArray());
             return result;
         }
@@ -368,7 +359,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         continue;
                     }
                     
-                    if (!face.TryGetAnyInteriorPoint(ref point))
+                    if (!face.TryGetAnyInteriorPoint(out point))
                     {
                         // When no interior point is found, the bounding box centre is used
                         // instead. On a non-convex face this point may lie outside the face
@@ -402,7 +393,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                                 var avgPlateZ = (plateBoundingBox.MinPoint.Z + plateBoundingBox.MaxPoint.Z) / 2;
                                 testPlatePoint = new Point3D(point.X - x, point.Y - y, avgPlateZ);
                                 break;
-                            case EnumCoordinate.None:
+                            case EnumCoordinate.Undefined:
                                 break;
                             default:
                                 throw new ArgumentOutOfRangeException(nameof(axis), axis, null);
@@ -482,7 +473,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                                         var avgPlateZ = (plateBoundingBox.MinPoint.Z + plateBoundingBox.MaxPoint.Z) / 2;
                                         testPoint = new Point3D(boundingBoxFaceCentre.X + x, boundingBoxFaceCentre.Y + y, avgPlateZ);
                                         break;
-                                    case EnumCoordinate.None:
+                                    case EnumCoordinate.Undefined:
                                         break;
                                     default:
                                         throw new ArgumentOutOfRangeException(nameof(axis), axis, null);

@@ -322,7 +322,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             using var suspendScope = new SuspendDataFlowServiceScope(false, false);
             // Structure types with no projection plane get no projections at all.
             EnumProjection projection = Utilities.ConvertStructuralTypeToEnumProjection(structure.Type);
-            if (projection == EnumProjection.None)
+            if (projection == EnumProjection.Undefined)
             {
                 return;
             }
@@ -376,21 +376,21 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             // YZ, None and Project2D compare X, XZ and ZXZ compare Y, and XY and YXY compare Z;
             // any other value never matches.
-            if (projPlane is EnumProjection.YZ or EnumProjection.None or EnumProjection.Project2D)
+            if (projPlane is EnumProjection.YZ or EnumProjection.Undefined or EnumProjection.Plane)
             {
                 if (Math.Abs(proj.P1.X - position) < Tolerance.Snap)
                 {
                     return true;
                 }
             }
-            else if (projPlane is EnumProjection.XZ or EnumProjection.ZXZ)
+            else if (projPlane is EnumProjection.XZ or EnumProjection.ZX)
             {
                 if (Math.Abs(proj.P1.Y - position) < Tolerance.Snap)
                 {
                     return true;
                 }
             }
-            else if (projPlane is EnumProjection.XY or EnumProjection.YXY)
+            else if (projPlane is EnumProjection.XY or EnumProjection.YX)
             {
                 if (Math.Abs(proj.P1.Z - position) < Tolerance.Snap)
                 {

@@ -215,7 +215,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // The edge exists only to carry the straight curve for the wire; its name is derived
             // from the pillar name plus "_DummyEdge".
             var surfaceEdge = new Edge { Name = pillar.Name + "_DummyEdge" };
-            surfaceEdge.Initialize(v0: deckVertex, v1: shellVertex);
+            surfaceEdge.Initialize(deckVertex, shellVertex);
             surfaceEdge.CurveReference = curveReference;
             // The curve reference lists the edge as well, so the two refer to each other.
             curveReference.Edges.Add(surfaceEdge);

@@ -5,7 +5,6 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.StructuralModel.Handlers;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 
@@ -186,7 +185,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     // are created. This way their seams do not take part in the split, and the
                     // deletion is undone together with the add.
                     List<PlateStrake> invalidStrakes =
-                        panel.GetAllPlateStrakes().Where(ps => ps.Validity == EnumValidation.Invalid).ToList();
+                        panel.GetAllPlateStrakes().Where(ps => ps.Validity == EnumValidation.Error).ToList();
 
                     //Remove the invalid strakes and re create this plates geometry topologies.
                     DeletePlatesHelper.DeleteStrakes(panel, invalidStrakes);
@@ -1783,7 +1782,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         // to.
                         if (pair.Key.Plates.Count == 1)
                         {
-                            pair.Key.Plates[0].CopyProperties(pair.Value);
+                            pair.Key.Plates[0].CopyProperties(pair.Value, null);
                         }
                     }
                 }
@@ -1890,13 +1889,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             if (splitDef.IsYType(out LengthParameter yParam))
             {
                 // All intersections of the curve with the Y plane are candidates.
-                circleAxisIntersections = curve.IntersectAxisAllSolutions(EnumIntersectPlane.YPlane, yParam.ValueInMeter);
+                circleAxisIntersections = curve.IntersectAxisAllSolutions(EnumIntersectPlane.Y, yParam.ValueInMeter);
             }
             else
             if (splitDef.IsZType(out LengthParameter zParam))
             {
                 // All intersections of the curve with the Z plane are candidates.
-                circleAxisIntersections = curve.IntersectAxisAllSolutions(EnumIntersectPlane.ZPlane, zParam.ValueInMeter);
+                circleAxisIntersections = curve.IntersectAxisAllSolutions(EnumIntersectPlane.Z, zParam.ValueInMeter);
             }
             else if (splitDef.IsClickPointType(out ClickData clickData, out clickPoint))
             {
@@ -1974,7 +1973,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
 
             // Logs the failure.
-            LogService.Error("Not able to find curve length at split point on plate group", System.Reflection.MethodBase.GetCurrentMethod());
+            LogService.Error("Not able to find curve length at split point on plate group: " + System.Reflection.MethodBase.GetCurrentMethod());
 
             // -1 marks that no split point was found. The point lookup that follows then fails and
             // throws.
@@ -2365,7 +2364,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             AxisAndSortCriterionHelper.GetPanelIntersectionAxisAndSortCriterion(panel, out EnumIntersectPlane axis, out EnumSortCriterion sortCriterion);
 
             // A panel without an intersection axis cannot be sliced into faces.
-            if (axis == EnumIntersectPlane.None)
+            if (axis == EnumIntersectPlane.Undefined)
             {
                 return null;
             }
@@ -2382,7 +2381,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 ListFaceIntersectEntry entryList = new ListFaceIntersectEntry();
                 // Every surface is cut by the plane, and the entries are split where they connect
                 // through another face.
-                IntersectHelper.IntersectPlaneSurfaces(Curve.CreateIntersectionCurve(), faceCurvePlane, topology.GeometryPart.Surfaces, sortCriterion, null, null, false, IntersectionCurveSplitTypes.If_connected_through_other_face, ref entryList);
+                IntersectHelper.IntersectPlaneSurfaces(Curve.CreateIntersectionCurve(), faceCurvePlane, topology.GeometryPart.Surfaces, sortCriterion, null, null, false, 16, out entryList);
 
                 // The strakes.
                 foreach (PlateStrake plateStrake in plateStrakes)
@@ -2462,31 +2461,31 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // Order by criterion.
             switch (sortCriterion)
             {
-                case EnumSortCriterion.PL_LoX:
+                case EnumSortCriterion.IncreasingX:
                     // Lo criteria pick the face with the smallest minimum coordinate. The other
                     // criteria pick the largest.
                     return faceBoundingBoxes.OrderBy(e => e.Item2.MinPoint.X).ToList()[0].Item1;
 
-                case EnumSortCriterion.PL_LoY:
+                case EnumSortCriterion.IncreasingY:
                     // LoY sorts by the smallest minimum Y.
                     return faceBoundingBoxes.OrderBy(e => e.Item2.MinPoint.Y).ToList()[0].Item1;
 
-                case EnumSortCriterion.PL_LoZ:
+                case EnumSortCriterion.IncreasingZ:
                     // LoZ sorts by the smallest minimum Z.
                     return faceBoundingBoxes.OrderBy(e => e.Item2.MinPoint.Z).ToList()[0].Item1;
 
-                case EnumSortCriterion.PL_XYZ:
+                case EnumSortCriterion.DecreasingX:
                     // XYZ sorts by the largest minimum X.
                     return faceBoundingBoxes.OrderByDescending(e => e.Item2.MinPoint.X).ToList()[0].Item1;
 
-                case EnumSortCriterion.PL_YXZ:
+                case EnumSortCriterion.DecreasingY:
                     // YXZ sorts by the largest minimum Y.
                     return faceBoundingBoxes.OrderByDescending(e => e.Item2.MinPoint.Y).ToList()[0].Item1;
 
-                case EnumSortCriterion.PL_ZXY:
+                case EnumSortCriterion.DecreasingZ:
                     // ZXY sorts by the largest minimum Z.
                     return faceBoundingBoxes.OrderByDescending(e => e.Item2.MinPoint.Z).ToList()[0].Item1;
-                case EnumSortCriterion.PL_TYPE:
+                case EnumSortCriterion.Undefined:
                     // PL_TYPE gives no face, so the plate pairing falls back to nothing.
                     return null;
                 default:
@@ -2732,9 +2731,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     HashSet<string> possibleSeamNames = new HashSet<string>();
 
                     // Only plates with seams contribute names.
-                    foreach (PlateStrakePlate plate in strake.Plates.OfType<PlateStrakePlate>().Where(p => p.SeamEnd != null))
+                    foreach (PlateStrakePlate strakePlate in strake.Plates.OfType<PlateStrakePlate>().Where(p => p.SeamEnd != null))
                     {
-                        possibleSeamNames.Add(plate.SeamEnd.Name);
+                        possibleSeamNames.Add(strakePlate.SeamEnd.Name);
                     }
 
                     GetSeamsFromFaceGroup(faceGroup, possibleSeamNames, out string seam1, out string seam2);

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading.Tasks;
-using GALDALOR.Commons.StructuralModel.Model.Intersections;
-using GALDALOR.Commons.StructuralModel.Model.Intersections.Surfaces;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
@@ -13,18 +11,13 @@ using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry.Services;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.Operations;
-using GALDALOR.Commons.StructuralModel.Operations.IntersectionPrompt;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Commons.SurfaceGeometry.Factories.CurveFactory;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Commons.StructuralModel.Model.Intersections.Curves;
-using OBBEBEX.One.Graphics.Shapes;
 
 namespace GALDALOR.Commons.StructuralModel.Helpers
 {
@@ -264,7 +257,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         internal static void CreateCurves<T>(Panel panel, IEnumerable<T> scantlingsObjects, List<StiffenerLimitObjectIntersection> curvesWithPoints, 
                             ScantlingsLimitObject end1, ScantlingsLimitObject end2, CreateGeneralPlateSeamHelper.OffsetOptions offsetOption, EnumCoordinate startAtDirection,
                             out Dictionary<T, Curve> objectToCurveList, out List<PlaneObject> intersectionPlanes)
-            where T : class, IScantlingsObjectWithPathDefinition
+            where T : class
         {
             objectToCurveList = new Dictionary<T, Curve>();
             intersectionPlanes = new List<PlaneObject>();
@@ -303,13 +296,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
                     PlaneObject splitPlane;
                     if (startInfo.Item1 != null && endInfo.Item1 != null)
-                        splitPlane = IntersectionUtilities.GetSplitPlane(startInfo.Item1.Value, localNormal1, endInfo.Item1.Value, localNormal2, EnumSortCriterion.XYZ);
+                        splitPlane = IntersectionUtilities.GetSplitPlane(startInfo.Item1.Value, localNormal1, endInfo.Item1.Value, localNormal2, EnumSortCriterion.Undefined);
                     else if (startInfo.Item1 == null && endInfo.Item1 != null) { //Create plane based on the end point and the point on the next curve
                         // The local is named prevCurve, but it reads the curve at c+1.
                         var prevCurve = curvesWithPoints[c + 1].StiffenerPointsAndNormals[i]; //Select next curve to create plane
                         if (prevCurve.Item1 == null)
                             throw NotAbleToDefineIntersectionPlaneException();
-                        splitPlane = IntersectionUtilities.GetSplitPlane(prevCurve.Item1.Value, prevCurve.Item2, endInfo.Item1.Value,localNormal2,EnumSortCriterion.XYZ);
+                        splitPlane = IntersectionUtilities.GetSplitPlane(prevCurve.Item1.Value, prevCurve.Item2, endInfo.Item1.Value,localNormal2,EnumSortCriterion.Undefined);
                     }
                     else if(endInfo.Item1 == null && startInfo.Item1 != null)
                     {
@@ -319,7 +312,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         if (nextCurve.Item1 == null)
                             throw NotAbleToDefineIntersectionPlaneException();
 
-                        splitPlane = IntersectionUtilities.GetSplitPlane(startInfo.Item1.Value,localNormal1,nextCurve.Item1.Value,nextCurve.Item2,EnumSortCriterion.XYZ);
+                        splitPlane = IntersectionUtilities.GetSplitPlane(startInfo.Item1.Value,localNormal1,nextCurve.Item1.Value,nextCurve.Item2,EnumSortCriterion.Undefined);
                     } else throw NotAbleToDefineIntersectionPlaneException();
 
                     // IsFirst is set on the first segment created for each stiffener, not on the
@@ -456,7 +449,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     {
                         // No snapping, so the trimmed start lies exactly on the limit and does not
                         // move to a nearby existing curve point.
-                        currentCurve.Trim(intersectPoint, currentCurve.CurvePoints.Last(), snapToExistingPointIfWithinTolerance: false);
+                        currentCurve.Trim(intersectPoint, currentCurve.CurvePoints.Last(), false);
                         curvesOnStiffener.RemoveRange(0, i);
                         break;
                     }
@@ -476,7 +469,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     Curve currentCurve = curvesOnStiffener[i];
                     if (end2.IsCurveCrossingLimit(currentCurve, panel, out CurvePoint intersectPoint))
                     {
-                        currentCurve.Trim(currentCurve.CurvePoints[0], intersectPoint, snapToExistingPointIfWithinTolerance: false);
+                        currentCurve.Trim(currentCurve.CurvePoints[0], intersectPoint, false);
                         curvesOnStiffener.RemoveRange(i+1, curvesOnStiffener.Count - i - 1);
                         break;
                     }
@@ -616,7 +609,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             // A sort criterion of XYZ means the limits give no direction, so it is taken from the
             // start curve's geometry. At this point startCurve has not yet been null-checked.
-            if (sortCriterion == EnumSortCriterion.XYZ)
+            if (sortCriterion == EnumSortCriterion.Undefined)
             {
                 startAtCurveDirection = startCurve.GetMainDirectionFromGeometry();
                 sortCriterion = ToSortCriterion(startAtCurveDirection);
@@ -778,7 +771,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             try
             {
-                startAtCurveDirection = EnumCoordinate.XYZ;
+                startAtCurveDirection = EnumCoordinate.Undefined;
 
                 if (!GetPointAtLimitIntersection(panel, end11, end12, out Point3D p1))
                     return null;
@@ -818,7 +811,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             Curve curveAtLimit = intersector.GetIntersectionCurve(panel, null, null, default, true);
             if (curveAtLimit != null)
             {
-                if (intersected.TryGetIntersectionPoint(curveAtLimit, panel, out CurvePoint intersectionCurvePoint))
+                if (intersected.TryGetIntersectionPoint(curveAtLimit, panel, out CurvePoint intersectionCurvePoint, null))
                 {
                     intersectionPoint = intersectionCurvePoint.Point3D;
                     return true;
@@ -841,7 +834,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             if (curvesWithPoints.Count == 2)
                 return true;
 
-            if (startAtCurveDirection == EnumCoordinate.XYZ)
+            if (startAtCurveDirection == EnumCoordinate.Undefined)
                 return true;
 
             //check if points are monotonic
@@ -932,7 +925,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             // The plane is snapped to a global coordinate plane if the direction has a close axis;
             // otherwise a general plane through the point is used.
-            EnumCoordinate? coord = ((Vector3D)dir).GetAxesClosestToVector(1)?.FirstOrDefault()?.Axis;
+            EnumCoordinate? coord = Vector3DHelper.GetAxesClosestToVector((Vector3D)dir, 1)?.FirstOrDefault()?.Axis;
             if (coord.HasValue)
                 return new PlaneObject(coord.Value, point.GetCoordinate(coord.Value));
             return new PlaneObject(new PointObject(point), dir);
@@ -962,17 +955,17 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             switch (sortCriterion)
             {
-                case EnumSortCriterion.XInc:
-                case EnumSortCriterion.XDec:
+                case EnumSortCriterion.IncreasingX:
+                case EnumSortCriterion.DecreasingX:
                     return EnumCoordinate.X;
-                case EnumSortCriterion.YInc:
-                case EnumSortCriterion.YDec:
+                case EnumSortCriterion.IncreasingY:
+                case EnumSortCriterion.DecreasingY:
                     return EnumCoordinate.Y;
-                case EnumSortCriterion.ZInc:
-                case EnumSortCriterion.ZDec:
+                case EnumSortCriterion.IncreasingZ:
+                case EnumSortCriterion.DecreasingZ:
                     return EnumCoordinate.Z;
                 default:
-                    return EnumCoordinate.XYZ;
+                    return EnumCoordinate.Undefined;
             }
         }
 
@@ -1075,14 +1068,14 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                             splitData.Curve = obj.GetCurve();
                         }
 
-                        if (splitType == IntersectionCurveSplitTypes.Curves && results.GetCompletedItems<Stiffener>().Any())
+                        if (splitType == IntersectionCurveSplitTypes.DoNotSplit && results.GetCompletedItems<Stiffener>().Any())
                         {
                             IntersectionHelper.InsertCurvesWithoutSplittingPanel(panel.StiffenerTopology, validSplitData, panel.EppTopology);
                         }
                         else
                         {
-                            IntersectionHelper.SplitPanel(panel, topology, validSplitData, panel.EppTopology, surfaceName: null,
-                                isOpeningSeam:false, splitType, markIntersectionSeam);
+                            IntersectionHelper.SplitPanel(panel, topology, validSplitData, panel.EppTopology, null,
+                                false, splitType, markIntersectionSeam);
                         }
                     }
                     else
@@ -1090,13 +1083,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         // NURBS patch mapping is on only while the plate topology is being split,
                         // and is turned off again afterwards.
                         if (topology == panel.PlateTopology)
-                            CreateGeneralPlateGroupHelper.SetNurbsPatchMapping(panel, isOn: true);
+                            CreateGeneralPlateGroupHelper.SetNurbsPatchMapping(panel, mapNurbs: true);
 
-                        IntersectionHelper.SplitPanel(panel, topology, multiSplitDataList, panel.EppTopology, surfaceName: null,
-                            isOpeningSeam:false, splitType, markIntersectionSeam);
+                        IntersectionHelper.SplitPanel(panel, topology, multiSplitDataList, panel.EppTopology, null,
+                            false, splitType, markIntersectionSeam);
 
                         if (topology == panel.PlateTopology)
-                            CreateGeneralPlateGroupHelper.SetNurbsPatchMapping(panel, isOn: false);
+                            CreateGeneralPlateGroupHelper.SetNurbsPatchMapping(panel, mapNurbs: false);
 
                         CheckForSplitErrors(results, multiSplitDataList);
                         CacheSplitCurve(results, multiSplitDataList);
@@ -1207,8 +1200,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 List<Tuple<IScantlingsObjectWithPathDefinition, MultiSplitData>> multiSplitDataList = new List<Tuple<IScantlingsObjectWithPathDefinition, MultiSplitData>>();
                 // Data flows and initialization are suspended while the paths are rewritten, so
                 // that each change does not trigger recalculation.
-                using (new SuspendDataFlowServiceScope(suspendProxyDataFlows: false, checkPreConditions: false))
-                using (new InitializationScope(finishInitialization: false, callOnLoadedOnFinish: false))
+                using (new SuspendDataFlowServiceScope())
+                using (new InitializationScope())
                 {
                     ConvertPathDefinitionFromLocalToGlobal(scantlingsObjects, isIncludeStart);
                     foreach (IScantlingsObjectWithPathDefinition scantlingsObject in scantlingsObjects)
@@ -1432,17 +1425,17 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 return ToSortCriterion(startPos.StructureReference.PositionAxis);
             }
 
-            if (startPos.StructureReference.PositionAxis != EnumCoordinate.XYZ)
+            if (startPos.StructureReference.PositionAxis != EnumCoordinate.Undefined)
             {
                 return ToSortCriterion(startPos.StructureReference.PositionAxis);
             }
 
-            if (endPos.StructureReference.PositionAxis != EnumCoordinate.XYZ)
+            if (endPos.StructureReference.PositionAxis != EnumCoordinate.Undefined)
             {
                 return ToSortCriterion(endPos.StructureReference.PositionAxis);
             }
 
-            return EnumSortCriterion.XYZ;
+            return EnumSortCriterion.Undefined;
         }
 
         private static EnumSortCriterion ToSortCriterion(EnumCoordinate coordinate)
@@ -1470,7 +1463,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 string name = "";
                 Surface targetSurface = panel?.GetSurfaceConceptsOnPanel()?.FirstOrDefault()?.Surface;
 
-                List<Curve> intersection = surfaceRef.IntersectFacetSurfaceSurface(name, targetSurface, EnumSortCriterion.XYZ).Select(e => e.Curve).ToList();
+                List<Curve> intersection = surfaceRef.IntersectFacetSurfaceSurface(name, targetSurface, EnumSortCriterion.Undefined).Select(e => e.Curve).ToList();
                 intersection.ForEach(c => c.CreateCurveSegments());
 
                 if (TryGetLimitPlaneFromIntersectingCurves(position, intersection, panel, splitPlane, out PlaneObject curvePlane))
@@ -1629,7 +1622,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         private static bool IsPanelInPlane(Panel panel, PlaneObject plane)
         { 
             Projection2D panelProj = new Projection2D();
-            if (plane.PlaneType == EnumPlaneType.Xyz)
+            if (plane.PlaneType == EnumPlaneType.IntersectAxis)
             {
                 panelProj.SetProjection(plane.Axis.ToEnumCoordinate(), plane.Value);
             }
@@ -1651,7 +1644,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     return Vector3D.UnitY;
                 case EnumCoordinate.Z:
                     return Vector3D.UnitZ;
-                case EnumCoordinate.XYZ:
+                case EnumCoordinate.Undefined:
                 default:
                     return default;
             }
@@ -1677,19 +1670,16 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             switch (GetSortCriterionFromPositions(path.StartPosition, path.EndPosition))
             {
-                case EnumSortCriterion.XYZ:
-                case EnumSortCriterion.XDecYZDec:
-                case EnumSortCriterion.YDecXZDec:
-                case EnumSortCriterion.ZDecYZDec:
-                    return EnumCoordinate.XYZ;
-                case EnumSortCriterion.XInc:
-                case EnumSortCriterion.XDec:
+                case EnumSortCriterion.Undefined:
+                    return EnumCoordinate.Undefined;
+                case EnumSortCriterion.IncreasingX:
+                case EnumSortCriterion.DecreasingX:
                     return EnumCoordinate.X;
-                case EnumSortCriterion.YInc:
-                case EnumSortCriterion.YDec:
+                case EnumSortCriterion.IncreasingY:
+                case EnumSortCriterion.DecreasingY:
                     return EnumCoordinate.Y;
-                case EnumSortCriterion.ZInc:
-                case EnumSortCriterion.ZDec:
+                case EnumSortCriterion.IncreasingZ:
+                case EnumSortCriterion.DecreasingZ:
                     return EnumCoordinate.Z;
                 default:
                     throw new ArgumentOutOfRangeException();

@@ -2,7 +2,6 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry;
 using System.Collections.Generic;
 using System.Linq;
-using Curve = GALDALOR.Commons.SurfaceGeometry.Curve;
 
 namespace GALDALOR.Commons.StructuralModel.Helpers
 {

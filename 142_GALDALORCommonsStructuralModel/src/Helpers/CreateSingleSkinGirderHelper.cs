@@ -5,13 +5,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.ModelCore.Structure;
-using GALDALOR.Commons.MultiLanguageText;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.StructuralModel.Extensions;
-using GALDALOR.Commons.StructuralModel.Mapping;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
@@ -445,7 +441,7 @@ public static class CreateSingleSkinGirderHelper
     {
         var removedLimits = new List<StiffenerLimitObject>();
         // For a combined web every part is checked; a side limit is removed if any part lacks it.
-        if (webSurfaceConcept.IsCombined(out var surfaceConcepts))
+        if (webSurfaceConcept.IsCombined(out List<SurfaceConceptBase> surfaceConcepts))
         {
             foreach (var surfaceConcept in surfaceConcepts)
             {
@@ -529,7 +525,7 @@ public static class CreateSingleSkinGirderHelper
         var trimEndAxis = trimEndDir.GetBiggestComponent();
 
         var flangeSurface = flangePanel.GetSurfaceConceptsOnPanel().First();
-        var isCombined = flangeSurface.IsCombined(out var surfaceConcepts);
+        var isCombined = flangeSurface.IsCombined(out List<SurfaceConceptBase> surfaceConcepts);
         var flangeSurfaces = isCombined ? surfaceConcepts! : [flangeSurface];
         List<CurveConcept>? curvesToTrim;
         if (removedSideLimits.Any())
@@ -576,9 +572,9 @@ public static class CreateSingleSkinGirderHelper
                     {
                         // The restriction keeps the side of the start plane the curve runs into,
                         // and the opposite one at the end.
-                        var axisPlaneRestriction = trimStartDir.GetComponent(trimStartAxis) > 0 ? GeometryRestrictions.GreaterOrEqual : GeometryRestrictions.LessOrEqual;
+                        var axisPlaneRestriction = trimStartDir.GetComponent(trimStartAxis) > 0 ? GeometryRestrictions.GreaterThan : GeometryRestrictions.LessThan;
                         objectDefinition.CreateSurfaceLimit(new LengthParameter(trimStartPoint.GetCoordinate(trimStartAxis)), axisPlaneRestriction, trimStartAxis.ToEnumIntersectPlane());
-                        axisPlaneRestriction = trimEndDir.GetComponent(trimEndAxis) < 0 ? GeometryRestrictions.GreaterOrEqual : GeometryRestrictions.LessOrEqual;
+                        axisPlaneRestriction = trimEndDir.GetComponent(trimEndAxis) < 0 ? GeometryRestrictions.GreaterThan : GeometryRestrictions.LessThan;
                         objectDefinition.CreateSurfaceLimit(new LengthParameter(trimEndPoint.GetCoordinate(trimEndAxis)), axisPlaneRestriction, trimEndAxis.ToEnumIntersectPlane());
                     }
                 }
@@ -587,7 +583,7 @@ public static class CreateSingleSkinGirderHelper
 
         // All parts are rebuilt before the combined surface, which depends on them, and topology
         // is built last.
-        flangeSurface.ParentPart.BuildAllGeometry(flangeSurfaces);
+        flangeSurface.ParentPart.BuildAllGeometry(flangeSurfaces, null);
         if (isCombined)
         {
             flangeSurface.BuildGeometry();
@@ -613,7 +609,7 @@ public static class CreateSingleSkinGirderHelper
                     // curve.
                     AddFlangeCoordinateLimit(flangeSurface, new LengthParameter(startPlanePoint.GetCoordinate(startAxis)), GeometryRestrictions.Undefined, startAxis.ToEnumIntersectPlane());
                 }
-                var axisPlaneRestriction = startPlaneNormal.GetComponent(startAxis) > 0 ? GeometryRestrictions.GreaterOrEqual : GeometryRestrictions.LessOrEqual;
+                var axisPlaneRestriction = startPlaneNormal.GetComponent(startAxis) > 0 ? GeometryRestrictions.GreaterThan : GeometryRestrictions.LessThan;
                 curveConcept.Curve.Trim(startAxis.ToEnumIntersectPlane(), startPlanePoint.GetCoordinate(startAxis), axisPlaneRestriction);
                 trimCurve = true;
             }
@@ -623,7 +619,7 @@ public static class CreateSingleSkinGirderHelper
                 {
                     AddFlangeCoordinateLimit(flangeSurface, new LengthParameter(endPlanePoint.GetCoordinate(endAxis)), GeometryRestrictions.Undefined, endAxis.ToEnumIntersectPlane());
                 }
-                var axisPlaneRestriction = endPlaneNormal.GetComponent(endAxis) < 0 ? GeometryRestrictions.GreaterOrEqual : GeometryRestrictions.LessOrEqual;
+                var axisPlaneRestriction = endPlaneNormal.GetComponent(endAxis) < 0 ? GeometryRestrictions.GreaterThan : GeometryRestrictions.LessThan;
                 curveConcept.Curve.Trim(endAxis.ToEnumIntersectPlane(), endPlanePoint.GetCoordinate(endAxis), axisPlaneRestriction);
                 trimCurve = true;
             }
@@ -657,7 +653,7 @@ public static class CreateSingleSkinGirderHelper
             if (!foundFirst)
             {
                 var firstLimit = definition.SurfaceLimits.FirstOrDefault(l => l.Curve.HasValue);
-                var firstCurve = firstLimit?.Curve?.Value;
+                var firstCurve = firstLimit?.Curve.Value;
                 if (firstCurve == null)
                     return false;
                 curves.Add(firstCurve);
@@ -665,7 +661,7 @@ public static class CreateSingleSkinGirderHelper
             }
 
             var lastLimit = definition.SurfaceLimits.LastOrDefault(l => l.Curve.HasValue);
-            var lastCurve = lastLimit?.Curve?.Value;
+            var lastCurve = lastLimit?.Curve.Value;
             if (lastCurve == null)
                 return false;
             curves.Add(lastCurve);
@@ -746,13 +742,13 @@ public static class CreateSingleSkinGirderHelper
 
         if (input.IsWebInCoordinatePlane(out var coordinate, out var value))
         {
-            planeOwner.PlaneType = EnumPlaneType.InCoordinatePlane;
+            planeOwner.PlaneType = EnumPlaneType.IntersectAxis;
             planeOwner.Axis = coordinate.ToEnumIntersectPlane();
             planeOwner.PlaneValue.Expression = value.Expression;
         }
         else
         {
-            planeOwner.PlaneType = EnumPlaneType.InPlane;
+            planeOwner.PlaneType = EnumPlaneType.PointNormal;
             planeOwner.Point1.SetPoint(intersectionPlane.P1.X, intersectionPlane.P1.Y, intersectionPlane.P1.Z);
             planeOwner.Normal = intersectionPlane.GetNormal();
         }
@@ -826,14 +822,14 @@ public static class CreateSingleSkinGirderHelper
         // The new points continue the end tangents outward, and circular angle codes keep the
         // joins smooth.
         var extendPoint1 = new CurvePoint(firstPoint.Point3D - dirOut * tolerance);
-        extendPoint1.AngleOutCode = EnumAngleCode.AngleDefinedCircular;
-        firstPoint.AngleInCode = EnumAngleCode.AngleDefinedCircular;
+        extendPoint1.AngleOutCode = EnumAngleCode.RoundFixed;
+        firstPoint.AngleInCode = EnumAngleCode.RoundFixed;
 
         var lastPoint = curve.CurvePoints.Last();
         var dirIn = lastPoint.DirectionIn;
         var extendPoint2 = new CurvePoint(lastPoint.Point3D + dirIn * tolerance);
-        extendPoint2.AngleInCode = EnumAngleCode.AngleDefinedCircular;
-        lastPoint.AngleOutCode = EnumAngleCode.AngleDefinedCircular;
+        extendPoint2.AngleInCode = EnumAngleCode.RoundFixed;
+        lastPoint.AngleOutCode = EnumAngleCode.RoundFixed;
 
         curve.InsertCurvePoint(0, extendPoint1);
         curve.AddCurvePoint(extendPoint2);
@@ -847,8 +843,8 @@ public static class CreateSingleSkinGirderHelper
 
     private static EnumSurfaceFunctionType GetEnumSurfaceFunctionType(EnumSurfaceFunctionType parentFunctionType)
     {
-        if (parentFunctionType == EnumSurfaceFunctionType.NotUsed)
-            return EnumSurfaceFunctionType.LocalStructures;
+        if (parentFunctionType == EnumSurfaceFunctionType.UNDEFINED)
+            return EnumSurfaceFunctionType.UNDEFINED;
         return parentFunctionType;
     }
 
@@ -861,7 +857,7 @@ public static class CreateSingleSkinGirderHelper
         if (firstSubPanel != null)
         {
             if (webNormalAxis == EnumCoordinate.X)
-                return EnumSurfaceFunctionTypeLevel2.GairderWeb;
+                return EnumSurfaceFunctionTypeLevel2.TGIRDER;
             if (webNormalAxis == EnumCoordinate.Y)
             {
                 // Ties between components and zero components fall through to
@@ -869,12 +865,12 @@ public static class CreateSingleSkinGirderHelper
                 if (Math.Abs(firstSubPanel.Surface.Outside.X) > 0)
                 {
                     if (Math.Abs(firstSubPanel.Surface.Outside.X) > Math.Abs(firstSubPanel.Surface.Outside.Z))
-                        return EnumSurfaceFunctionTypeLevel2.GirderHorizontalFlange;
+                        return EnumSurfaceFunctionTypeLevel2.GIRDERFLG;
                 }
                 if (Math.Abs(firstSubPanel.Surface.Outside.Z) > 0)
                 {
                     if (Math.Abs(firstSubPanel.Surface.Outside.Z) > Math.Abs(firstSubPanel.Surface.Outside.X))
-                        return EnumSurfaceFunctionTypeLevel2.GirderVerticalFlange;
+                        return EnumSurfaceFunctionTypeLevel2.GIRDERFLG;
                 }
             }
             if (webNormalAxis == EnumCoordinate.Z)
@@ -882,16 +878,16 @@ public static class CreateSingleSkinGirderHelper
                 if (Math.Abs(firstSubPanel.Surface.Outside.X) > 0)
                 {
                     if (Math.Abs(firstSubPanel.Surface.Outside.X) > Math.Abs(firstSubPanel.Surface.Outside.Y))
-                        return EnumSurfaceFunctionTypeLevel2.GirderDeckLowerFlange;
+                        return EnumSurfaceFunctionTypeLevel2.GIRDERFLG;
                 }
                 if (Math.Abs(firstSubPanel.Surface.Outside.Y) > 0)
                 {
                     if (Math.Abs(firstSubPanel.Surface.Outside.Y) > Math.Abs(firstSubPanel.Surface.Outside.X))
-                        return EnumSurfaceFunctionTypeLevel2.GirderVerticalFlange;
+                        return EnumSurfaceFunctionTypeLevel2.GIRDERFLG;
                 }
             }
         }
-        return EnumSurfaceFunctionTypeLevel2.UsedFunctionTypeLevel1Only;
+        return EnumSurfaceFunctionTypeLevel2.UNDEFINED;
     }
 
     private static SurfaceConceptBase? CreateGirderFlangePlate(GeometryPartConceptModel part, SingleSkinGirderWizardProperties wizardProperties, EnumSurfaceFunctionType webFunctionType,
@@ -909,7 +905,7 @@ public static class CreateSingleSkinGirderHelper
         var flange = CreateFlangeSurface(part, flangeName, flangeCurveConcepts, out var owner);
         flangeOwner = owner;
         flange.FunctionType = webFunctionType;
-        flange.FunctionTypeLevel2 = EnumSurfaceFunctionTypeLevel2.IndependentGirderStructures;
+        flange.FunctionTypeLevel2 = EnumSurfaceFunctionTypeLevel2.GIRDERFLG;
         RemoveDuplicatedSurfaces(owner, flange as SurfaceObjectConcept, out var wantedSurfaces);
         // Any change by overlap removal marks the flange as trimmed, so the web then ends on the
         // flange owner.
@@ -925,7 +921,7 @@ public static class CreateSingleSkinGirderHelper
             var flangeCurveConcepts2 = CreateCurveConceptsForFlange(part, flangeTraceLineCurveConcept, panelSide, inputData, sideLimit1, sideLimit2);
             var flange2 = CreateFlangeSurface(part, GetFlangeName(inputData) + "2", flangeCurveConcepts2, out var owner2);
             flange2.FunctionType = webFunctionType;
-            flange2.FunctionTypeLevel2 = EnumSurfaceFunctionTypeLevel2.IndependentGirderStructures;
+            flange2.FunctionTypeLevel2 = EnumSurfaceFunctionTypeLevel2.GIRDERFLG;
             RemoveDuplicatedSurfaces(owner2, flange2 as SurfaceObjectConcept, out var wantedFlangeSurfaces2);
             if (wantedFlangeSurfaces2.Count > 1 ||
                 (wantedFlangeSurfaces2.Count == 1 && wantedFlangeSurfaces2[0] != flange2))
@@ -943,7 +939,7 @@ public static class CreateSingleSkinGirderHelper
         {
             flangeSurface = CreateCombinedSurfaceCommand.Create(part, GetFlangeName(inputData), wantedSurfaces, true, true);
             flangeSurface.FunctionType = webFunctionType;
-            flangeSurface.FunctionTypeLevel2 = EnumSurfaceFunctionTypeLevel2.IndependentGirderStructures;
+            flangeSurface.FunctionTypeLevel2 = EnumSurfaceFunctionTypeLevel2.GIRDERFLG;
             flangeSurface.WizardProperties = wizardProperties;
         }
         else if (wantedSurfaces.Count == 1)
@@ -1071,7 +1067,7 @@ public static class CreateSingleSkinGirderHelper
                 }
             }
         }
-        GeometryPartConceptModel.BuildAllGeometry(null, null, changedSurfaces);
+        GeometryPartConceptModel.BuildAllGeometry(null, null, changedSurfaces, null);
     }
 
     private static void RemoveOldFreeEdgeLimits(OwnerLimitsSurfaceObjectDefinition surfaceObjectDef, out bool wasAny)
@@ -1107,7 +1103,7 @@ public static class CreateSingleSkinGirderHelper
         if (flangeSurface == null)
             return;
 
-        if (flangeSurface.IsCombined(out var surfaceConcepts))
+        if (flangeSurface.IsCombined(out List<SurfaceConceptBase> surfaceConcepts))
         {
             var webSurface = webPanel?.GetSurfaceConceptsOnPanel().FirstOrDefault()?.Surface;
             if (webSurface == null || !webSurface.Faces.Any())
@@ -1121,7 +1117,7 @@ public static class CreateSingleSkinGirderHelper
             {
                 if (surfaceConcept.Surface.Faces[0].TryGetAnyInteriorPoint(out var pickedPoint))
                 {
-                    var distanceSigned = webPlane.DistanceFromPlaneSigned(pickedPoint);
+                    var distanceSigned = webPlane.DistanceSquaredFromPlaneSigned(pickedPoint);
                     if (forward)
                     {
                         if ((panelSide == PanelSides.FrontSide && distanceSigned < 0) ||
@@ -1353,7 +1349,7 @@ public static class CreateSingleSkinGirderHelper
             var offsetPoint = offsetPointsWithoutLimits[i].OffsetPoint;
             // Interior offset points are kept only if they lie strictly inside the top line
             // trimmed to the flange end points, so points beyond a moved end are dropped.
-            if (trimmedCurve.IsCurvePointOnCurve(new CurvePoint(offsetPoint)) && !trimmedCurve.IsPointOnCurveStartOrEnd(offsetPoint))
+            if (trimmedCurve.IsCurvePointOnCurve(new CurvePoint(offsetPoint)) && !trimmedCurve.IsPointOnCurveStartOrEnd(new CurvePoint(offsetPoint)))
             {
                 curveConcept.CreateCurvePointConceptOffset(originalPoint, offsetPoint);
                 surfaceNormalsList.Add(offsetPointsWithoutLimits[i].OffsetVectorNormalized);
@@ -1379,8 +1375,8 @@ public static class CreateSingleSkinGirderHelper
                 if (cnt >= ratio)
                 {
                     cnt = 0;
-                    curveConcept.CurvePlanePoints[idx].AngleInCode = EnumAngleCode.AngleDefinedCircular;
-                    curveConcept.CurvePlanePoints[idx].AngleOutCode = EnumAngleCode.AngleDefinedCircular;
+                    curveConcept.CurvePlanePoints[idx].AngleInCode = EnumAngleCode.RoundFixed;
+                    curveConcept.CurvePlanePoints[idx].AngleOutCode = EnumAngleCode.RoundFixed;
                 }
             }
         }
@@ -1603,7 +1599,7 @@ public static class CreateSingleSkinGirderHelper
             var intersections = sideLimit.Surface.Surface.IntersectPlane(
                 "",
                 new PlaneObject(offsetAxis.ToEnumIntersectPlane(), offsetAxisValue.ValueInMeter),
-                null, null,
+                (PlaneObject)null, (PlaneObject)null,
                 null);
             Point3D? point2A = null;
             foreach (var se in intersections)
@@ -1763,7 +1759,7 @@ public static class CreateSingleSkinGirderHelper
             // tip line and CreateFlangeOwner treats the first and last as web top and flange tip.
             limits.Add(new GirderLimitHelperCurve(surfaceOnPanel));
 
-            if (inputData.IsWebOrientationNeeded() && inputData.Properties.WebOrientation == WebOrientations.InPlaneAgainstShellNormal)
+            if (inputData.IsWebOrientationNeeded() && inputData.Properties.WebOrientation == WebOrientations.Normal)
             {
                 var prevPoint = new Vector3D();
                 for (var i = 0; i < traceLine.CurvePoints.Count; i++)

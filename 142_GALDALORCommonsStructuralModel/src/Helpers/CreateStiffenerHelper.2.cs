@@ -72,7 +72,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // the stiffener is removed where its web hits another panel; otherwise the no-girder
             // default applies.
             if(stiffAtPanelIntersectionAction == EnumStiffenerAtPanelIntersectionAction.Undefined)
-                stiffAtPanelIntersectionAction = includeGirdersInNumbering ? EnumStiffenerAtPanelIntersectionAction.RemoveIfWebIntersectsOtherPanel : EnumStiffenerAtPanelIntersectionAction.DoNothingWithNoGirder;
+                stiffAtPanelIntersectionAction = includeGirdersInNumbering ? EnumStiffenerAtPanelIntersectionAction.RemoveIfWebIntersectsOtherPanel : EnumStiffenerAtPanelIntersectionAction.KeepAlways;
             List<Point3D> clickPointList = clickPoints.ToList();
             ResultItem validationResult = ValidateClickPoints(stiffenerValues, clickPointList);
             if (validationResult.Status == ResultStatus.Error)

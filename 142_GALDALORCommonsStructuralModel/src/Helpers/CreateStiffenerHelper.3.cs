@@ -421,7 +421,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         EndPlane = null,
                         SortCurvePointsBy = sortCriterion,
                         SplitPlane = splitPlane,
-                        ClickPoints = clickPointData.ClickPoints.ToListPoint3DS()
+                        ClickPoints = clickPointData.ClickPoints.Select(p => (Point3DS)p).ToList()
                     });
 
                     resultMessages.Add(new ResultItem {Status = ResultStatus.Completed, ObjectCreated = stiffener});

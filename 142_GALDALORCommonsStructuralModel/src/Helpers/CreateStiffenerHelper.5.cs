@@ -45,13 +45,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
 
             IntersectionHelper.GetPointOnCurve(panel.StiffenerTopology, startCurve, startPreviousLength, localSortCriterion,
-                pathPosition.StartPosition, startingPosition: true,
-                considerCurveEndpoints: false, previousIsOnPanel: previous != null, out startPoint, pathPosition.ClickPoint);
+                pathPosition.StartPosition, ignoreExisting: true,
+                ignoreZero: false, previousExists: previous != null, out startPoint, pathPosition.ClickPoint);
 
             // The end position is also searched with startingPosition set to true.
             IntersectionHelper.GetPointOnCurve(panel.StiffenerTopology, endCurve, endPreviousLength, localSortCriterion,
-                pathPosition.EndPosition, startingPosition: true,
-                considerCurveEndpoints: false, previousIsOnPanel: previous != null, out endPoint, pathPosition.ClickPoint);
+                pathPosition.EndPosition, ignoreExisting: true,
+                ignoreZero: false, previousExists: previous != null, out endPoint, pathPosition.ClickPoint);
 
             // Finding only one of the two points is accepted; the caller has to handle a null
             // start or end.
@@ -100,7 +100,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             IntersectingGeometryPosition otherObject;
             IntersectingGeometryPosition otherObject1;
-            if (stiffener.Type == StiffenerType.Regular)
+            if (stiffener.Type == StiffenerType.Longitudinal)
             {
                 //Currently colliding shell stiffener can only lead to a new intersection between shell and panel
                 if (numberingHelper.IsStiffenerCollidingWithOtherItem(stiffener, stiffenerAtPanelIntersectionAction, startPoint, out otherObject) &&
@@ -370,7 +370,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 // The reference node coordinate is read on the axis of the original distance
                 // reference and is 0 when there is no node, so a local offset then acts as a plain
                 // global value.
-                var refNodeValue = currentPos.StructureReference.ReferenceNode?.CurvePoint.GetCoordinate(position.DistanceReference.Value.ToEnumCoordinate()) ?? 0;
+                var refNodeValue = currentPos.StructureReference.ReferenceNode.Value?.CurvePoint.GetCoordinate(position.DistanceReference.Value.ToEnumCoordinate()) ?? 0;
 
                 // Only go from local to global
                 switch (originalDistRef)

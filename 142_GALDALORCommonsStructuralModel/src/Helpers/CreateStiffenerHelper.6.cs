@@ -41,11 +41,11 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             switch (currentPosition.StructureReference.ReferenceType)
             {
                 case StructureReferenceType.StartPanel:
-                        panel.GetPanelIntersectionAxisAndSortCriterion(type, false, out var panelIntersectionAxis, out var panelSortCriterion);
+                        AxisAndSortCriterionHelper.GetPanelIntersectionAxisAndSortCriterion(panel, type, false, out var panelIntersectionAxis, out var panelSortCriterion);
                         IntersectionHelper.FindLengthOnPanelStartEndCurve(panel.StiffenerTopology, direction, panelIntersectionAxis, panelSortCriterion, true, previous?.Name ?? string.Empty, out curve, out previousLength);
                     break;
                 case StructureReferenceType.EndPanel:
-                        panel.GetPanelIntersectionAxisAndSortCriterion(type, true, out panelIntersectionAxis, out panelSortCriterion);
+                        AxisAndSortCriterionHelper.GetPanelIntersectionAxisAndSortCriterion(panel, type, true, out panelIntersectionAxis, out panelSortCriterion);
                         IntersectionHelper.FindLengthOnPanelStartEndCurve(panel.StiffenerTopology, direction, panelIntersectionAxis, panelSortCriterion, false, previous?.Name ?? string.Empty, out curve, out previousLength);
                     break;
                 case StructureReferenceType.Stiffener:
@@ -99,22 +99,22 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         // Without a stiffener topology, the curve comes straight from the plate
                         // topology. The plane is filled only when the reference surface is planar.
                         var surface = currentPosition.StructureReference.ReferenceSurface.Value.Surface;
-                        panel.PlateTopology.Intersect_FindOneCurve(surface, EnumSortCriterion.DistanceFromStart, true, ref curve);
+                        panel.PlateTopology.Intersect_FindOneCurve(surface, EnumSortCriterion.BestFit, true, out curve);
                         surface.IsPlane(out plane);
                     }
                     break;
                 case StructureReferenceType.StartPanelPanelIntersection:
-                    panel.GetPanelIntersectionAxisAndSortCriterion(type, false, out panelIntersectionAxis, out panelSortCriterion);
+                    AxisAndSortCriterionHelper.GetPanelIntersectionAxisAndSortCriterion(panel, type, false, out panelIntersectionAxis, out panelSortCriterion);
                     curve = IntersectionHelper.GetCurve(panel.StiffenerTopology, panelIntersectionAxis, panelSortCriterion, true)?.Curve;
                     IntersectionHelper.FindLengthOnPanelIntersectPanel(panel, currentPosition.StructureReference, panel.StartCoordinate, curve, clickPoint, out previousLength, panelIntersectionAxis, panelSortCriterion, currentPosition.DistanceReferenceDirectionValue);
                     break;
                 case StructureReferenceType.EndPanelPanelIntersection:
-                    panel.GetPanelIntersectionAxisAndSortCriterion(type, true, out panelIntersectionAxis, out panelSortCriterion);
+                    AxisAndSortCriterionHelper.GetPanelIntersectionAxisAndSortCriterion(panel, type, true, out panelIntersectionAxis, out panelSortCriterion);
                     curve = IntersectionHelper.GetCurve(panel.StiffenerTopology, panelIntersectionAxis, panelSortCriterion, false)?.Curve;
                     IntersectionHelper.FindLengthOnPanelIntersectPanel(panel, currentPosition.StructureReference, panel.EndCoordinate, curve, clickPoint, out previousLength, panelIntersectionAxis, panelSortCriterion, currentPosition.DistanceReferenceDirectionValue);
                     break;
                 case StructureReferenceType.StartPanelNode:
-                        panel.GetPanelIntersectionAxisAndSortCriterion(type, false, out panelIntersectionAxis, out panelSortCriterion);
+                        AxisAndSortCriterionHelper.GetPanelIntersectionAxisAndSortCriterion(panel, type, false, out panelIntersectionAxis, out panelSortCriterion);
                         if (currentPosition.StructureReference.ReferenceNode.HasValue)
                         {
                             if (currentPosition.StructureReference.ReferenceNode.Value.ParentPanel != null)
@@ -137,7 +137,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         }
                     break;
                 case StructureReferenceType.EndPanelNode:
-                        panel.GetPanelIntersectionAxisAndSortCriterion(type, true, out panelIntersectionAxis, out panelSortCriterion);
+                        AxisAndSortCriterionHelper.GetPanelIntersectionAxisAndSortCriterion(panel, type, true, out panelIntersectionAxis, out panelSortCriterion);
                         if (currentPosition.StructureReference.ReferenceNode.HasValue)
                         {
                             if (currentPosition.StructureReference.ReferenceNode.Value.ParentPanel != null)
@@ -162,14 +162,14 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         // The seam name is built from the axis and coordinate. A later call with
                         // the same position finds the existing split curve by this name instead of
                         // splitting again.
-                        var positionName = $"IntersectionCurve_StiffenerPosition_{currentPosition.StructureReference.PositionAxis}{currentPosition.StructureReference.PositionCoordinate / 1000}";
+                        var positionName = $"IntersectionCurve_StiffenerPosition_{currentPosition.StructureReference.PositionAxis}{currentPosition.StructureReference.PositionCoordinate.ValueInMillimeter / 1000}";
                         if (!createStiffenerTopology)
                         {
                             plane = new PlaneObject(currentPosition.StructureReference.PositionAxis, currentPosition.StructureReference.PositionCoordinate.ValueInMeter);
-                            panel.PlateTopology.Intersect(plane,EnumSortCriterion.DistanceFromStart, true, out curve);
+                            panel.PlateTopology.Intersect(plane,EnumSortCriterion.BestFit, true, out curve);
                             curve.CreateCurveSegments();
                         }
-                        else if (type == StiffenerType.Long)
+                        else if (type == StiffenerType.Longitudinal)
                         {
                             var x = currentPosition.StructureReference.PositionCoordinate.ValueInMeter / 1000;
 
@@ -179,7 +179,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                             // so repeated calls never add a second split on the same plane.
                             if (curveRef?.Curve == null)
                             {
-                                panel.StiffenerTopology.Split(splitPlane, positionName, EnumSortCriterion.DistanceFromStart);
+                                panel.StiffenerTopology.Split(splitPlane, positionName, EnumSortCriterion.BestFit, null, null);
                                 curveRef = IntersectionHelper.FindCurveWithSeamName(panel.StiffenerTopology, positionName);
                                 curve = curveRef.Curve;
                             }
@@ -258,10 +258,10 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             RefEdge refEdge = default;
             // The same edge can appear on several surfaces. The RefId set makes sure it is added
             // only once.
-            foreach (var curveRef in panel.StiffenerTopology.GeometryPart.Surfaces.SelectMany(surface => surface.EdgeCurves).Where(curveRef => curveRef.SeamName.Equals(name))) {
+            foreach (var curveRef in panel.StiffenerTopology.GeometryPart.Surfaces.SelectMany(surface => surface.CurveReferences).Where(curveRef => curveRef.CurveName.Equals(name))) {
                 foreach (var edge in curveRef.Edges) {
                     // Edges with no matching ref edge in the topology are skipped.
-                    if (addedSurfaceEdges.Contains(edge.RefId) || !panel.StiffenerTopology.TryGetRefEdge(edge, ref refEdge)) continue;
+                    if (addedSurfaceEdges.Contains(edge.RefId) || !panel.StiffenerTopology.TryGetRefEdge(edge, out refEdge)) continue;
 
                     var refCoedge = new RefCoEdge {
                         SurfaceEdge = edge,
@@ -318,7 +318,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
             // Every begin is matched either by End after a successful rebuild or by Cancel in the
             // catch block.
-            NauticusHullUndoRedoService.Service.BeginUndoTransaction(GeometryScriptCommandsBase.GetScriptCommand(nameof(ModifyStiffenerPosition), null, stiffener, distance, distRef, previousNode));
+            NauticusHullUndoRedoService.Service.BeginUndoTransaction(new GALDALOR.Commons.ModelCore.UndoDescription(GeometryScriptCommandsBase.GetScriptCommand(nameof(ModifyStiffenerPosition), null, stiffener, distance, distRef, previousNode)));
             try
             {
                 using (new SuspendDataFlowServiceScope(false, false))
@@ -354,8 +354,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             {
                 return;
             }
-            NauticusHullUndoRedoService.Service.BeginUndoTransaction(GeometryScriptCommandsBase.GetScriptCommand(nameof(ModifySpacings), null, sortedStiffenersAlongOnePanel.ToArray(),
-                distanceToPreviousNode, spacingBetween, distRef, distRefDirection, previousNode));
+            NauticusHullUndoRedoService.Service.BeginUndoTransaction(new GALDALOR.Commons.ModelCore.UndoDescription(GeometryScriptCommandsBase.GetScriptCommand(nameof(ModifySpacings), null, sortedStiffenersAlongOnePanel.ToArray(),
+                distanceToPreviousNode, spacingBetween, distRef, distRefDirection, previousNode)));
             try
             {
                 using (new SuspendDataFlowServiceScope(false, false))
@@ -418,7 +418,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
 
             panelsToUpdate.AddRange(rootPanel.StructuralPart.GetPanels().Where(p => p != rootPanel &&
-                                                                                     p.GetAllStiffeners().Any(s => s.HasStiffenerReference(stiffeners))));
+                                                                                     p.GetAllStiffeners().Any(s => s.HasStiffenerReference(stiffeners, false))));
 
             panelsToUpdate.UpdateTopologies(false,false,false,false,true);
 
@@ -440,7 +440,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         static bool GetFromYZGrid(Stiffener previous, Curve curve, EnumDistRefDirection direction,
             out List<IGridLineConcept> gridLineYList, out List<IGridLineConcept> gridLineZList)
         {
-            var girdLineService = ((PluginWorkspace) OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current
+            var girdLineService = ((PluginWorkspace) ServiceContainer.Current
                 .Resolve<IWorkspaceService>().CurrentWorkspace).Children.OfType<IYZGridInterface>()
                 .FirstOrDefault();
             gridLineYList = new List<IGridLineConcept>();
@@ -459,7 +459,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         boundingBox = direction == EnumDistRefDirection.Forward ? splitCurves[0].BoundingBox : splitCurves[1].BoundingBox;
                     }
                 }
-                if (girdLineService.GetGridLinesInsideBox(boundingBox, ref gridLineYList, ref gridLineZList))
+                if (girdLineService.GetGridLinesInsideBox(boundingBox, out gridLineYList, out gridLineZList))
                 {
                     return true;
                 }
@@ -474,10 +474,10 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             yCount = 0;
             zCount = 0;
-            var girdLineService = ((PluginWorkspace) OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current
+            var girdLineService = ((PluginWorkspace) ServiceContainer.Current
                 .Resolve<IWorkspaceService>().CurrentWorkspace).Children.OfType<IYZGridInterface>()
                 .FirstOrDefault();
-            girdLineService?.GetGridLinesCount(ref yCount, ref zCount);
+            girdLineService?.GetGridLinesCount(out yCount, out zCount);
         }
 
         /// <summary>
@@ -492,47 +492,47 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             // Y grid lines are used for coordinate-system or global-Y references; Z lines follow
             // the same rule with global Z.
-            if (firstPath.StartPosition.DistanceReference.Value == EnumDistRef.COORDINATE_SYSTEM ||
+            if (firstPath.StartPosition.DistanceReference.Value == EnumDistRef.UNDEFINED ||
                 firstPath.StartPosition.DistanceReference.Value == EnumDistRef.GLOBALY) {
                 foreach (var gridLineY in gridLineYList) {
                     // The value at 0.0 is taken as the grid line's constant Y position for the
                     // plane cut.
                     var yPosition = gridLineY.GetValue(0.0).Value;
-                    var intersectionsY = curve.Intersect(EnumIntersectPlane.YConstant, yPosition);
+                    var intersectionsY = curve.Intersect(EnumIntersectPlane.Y, yPosition);
 
                     if (intersectionsY.Count > 0) {
                         // Only the first intersection of each grid line with the curve is used.
                         var intersection = intersectionsY.FirstOrDefault();
-                        var arcLengthY = curve.GetArcLengthAtPoint(intersection);
+                        var arcLengthY = curve.GetArcLengthAtPoint(intersection.Point3D);
                         // An intersection at the previous stiffener's start point is skipped so no
                         // second stiffener is placed on top of it.
-                        if (previous == null || previous.Path.StartPoint != intersection) {
+                        if (previous == null || previous.Path.StartPoint != intersection.Point3D) {
                             var intersect = new YZGridStiffenerIntersection();
                             intersect.Distance = arcLengthY;
                             intersect.GridLine = gridLineY;
                             intersect.DistRef = EnumDistRef.GLOBALY;
-                            intersect.IntersectionPoint = intersection;
+                            intersect.IntersectionPoint = intersection.Point3D;
                             intersect.GridLineLabel = gridLineY.GetLabel();
                             yzGridIntersectionList.Add(intersect);
                         }
                     }
                 }
             }
-            if (firstPath.StartPosition.DistanceReference.Value == EnumDistRef.COORDINATE_SYSTEM ||
+            if (firstPath.StartPosition.DistanceReference.Value == EnumDistRef.UNDEFINED ||
                 firstPath.StartPosition.DistanceReference.Value == EnumDistRef.GLOBALZ) {
                 foreach (var gridLineZ in gridLineZList) {
                     var zPosition = gridLineZ.GetValue(0.0).Value;
-                    var intersectionsZ = curve.Intersect(EnumIntersectPlane.ZConstant, zPosition);
+                    var intersectionsZ = curve.Intersect(EnumIntersectPlane.Z, zPosition);
 
                     if (intersectionsZ.Count > 0) {
                         var intersection = intersectionsZ.FirstOrDefault();
-                        var arcLengthZ = curve.GetArcLengthAtPoint(intersection);
-                        if (previous == null || previous.Path.StartPoint != intersection) {
+                        var arcLengthZ = curve.GetArcLengthAtPoint(intersection.Point3D);
+                        if (previous == null || previous.Path.StartPoint != intersection.Point3D) {
                             var intersect = new YZGridStiffenerIntersection();
                             intersect.Distance = arcLengthZ;
                             intersect.GridLine = gridLineZ;
                             intersect.DistRef = EnumDistRef.GLOBALZ;
-                            intersect.IntersectionPoint = intersection;
+                            intersect.IntersectionPoint = intersection.Point3D;
                             intersect.GridLineLabel = gridLineZ.GetLabel();
                             yzGridIntersectionList.Add(intersect);
                         }

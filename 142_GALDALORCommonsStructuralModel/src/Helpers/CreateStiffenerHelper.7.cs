@@ -3,13 +3,7 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.StructuralModel.Extensions;
-using GALDALOR.Commons.StructuralModel.Intersections;
-using GALDALOR.Commons.StructuralModel.Material;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.UI;
-using GALDALOR.Commons.StructuralModel.UI.UIClasses;
-using GALDALOR.Commons.StructuralModel.UI.UIClasses.TreeViewItemClasses;
 using GALDALOR.Commons.StructuralModel.UndoRedo;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceConcepts;
@@ -18,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using GALDALOR.Commons.Plugin.IDataSource;
 
 namespace GALDALOR.Commons.StructuralModel.Helpers
 {
@@ -186,7 +179,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                             stiff.PanelSide.Value = panelSide;
                             stiff.NotifyStructurePropertiesChanged();
 
-                            if (stiff.Type == StiffenerType.Stiffener)
+                            if (stiff.Type == StiffenerType.Longitudinal)
                             {
                                 stiff.Panel?.ValidateLongitudinalStiffenersAgainstDistance(DisplayOptions.MinScantlingsDistanceMm);
                             }
@@ -224,9 +217,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             double hBB = bbox.MaxPoint.Z - bbox.MinPoint.Z;
 
             if (hBB > lBB)
-                return EnumSortCriterion.HeightPosition;
+                return EnumSortCriterion.IncreasingZ;
 
-            return EnumSortCriterion.WidthPosition;
+            return EnumSortCriterion.IncreasingY;
         }
 
         /// <summary>
@@ -242,15 +235,15 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             if (Math.Abs(meanWidth) > Math.Abs(meanHeight))
             {
                 if (meanWidth > 0)
-                    return EnumSortCriterion.WidthPosition;
+                    return EnumSortCriterion.IncreasingY;
 
-                return EnumSortCriterion.WidthPosition2;
+                return EnumSortCriterion.DecreasingY;
             }
 
             if (meanHeight > 0)
-                return EnumSortCriterion.HeightPosition;
+                return EnumSortCriterion.IncreasingZ;
 
-            return EnumSortCriterion.HeightPosition2;
+            return EnumSortCriterion.DecreasingZ;
         }
     }
 }

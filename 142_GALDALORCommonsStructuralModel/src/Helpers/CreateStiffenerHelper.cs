@@ -9,10 +9,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using GALDALOR.Commons.SurfaceConcepts.Commands.Input;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.PropertyGrid;
 
 namespace GALDALOR.Commons.StructuralModel.Helpers
 {
@@ -107,7 +105,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         // deleted, so each call replaces the panel's stiffeners rather than adding
                         // to them. The list is kept because its count decides below whether
                         // relations must be rebuilt.
-                        List<Stiffener> stiffenersToDelete = panel.GetAllStiffeners().Where(ps => ps.Validity == EnumValidation.VALID).ToList();
+                        List<Stiffener> stiffenersToDelete = panel.GetAllStiffeners().Where(ps => ps.Validity == EnumValidation.Valid).ToList();
                         StiffenerGroup sg;
                         // In this method the deletion runs in its own initialization scope,
                         // separate from the scope that prepares and splits the new group.
@@ -194,7 +192,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // The script is generated before creation because the shared implementation uses it as
             // the undo scope command.
             string scriptCommand = GetEvenlyDistributedScriptCommand(panel, stiffenerProperties, firstId, increasingIds, includeGirdersInNumbering, numberOfStiffeners, startAt, endAt, end1, end2, numberOfReferenceCurves);
-            return AddStiffeners_EvenlyDistributed(panel, stiffenerProperties, firstId, increasingIds, includeGirdersInNumbering, numberOfStiffeners, startAt, endAt, EnumSortCriterion.NULL, null, end1, end2, out validationError, out minSpacing, out maxSpacing, scriptCommand, numberOfReferenceCurves, validateSpacing);
+            return AddStiffeners_EvenlyDistributed(panel, stiffenerProperties, firstId, increasingIds, includeGirdersInNumbering, numberOfStiffeners, startAt, endAt, EnumSortCriterion.Undefined, null, end1, end2, out validationError, out minSpacing, out maxSpacing, scriptCommand, numberOfReferenceCurves, validateSpacing);
         }
 
         /// <summary>
@@ -279,7 +277,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     // the two-point script command built above, even for global models.
                     using (UndoTransactionScope tr = panel.BeginUndoScope(scriptCommand))
                     {
-                        List<Stiffener> stiffenersToDelete = panel.GetAllStiffeners().Where(ps => ps.Validity == EnumValidation.VALID).ToList();
+                        List<Stiffener> stiffenersToDelete = panel.GetAllStiffeners().Where(ps => ps.Validity == EnumValidation.Valid).ToList();
                         DeleteStiffenerHelper.DeleteStiffeners(stiffenersToDelete);
                         StiffenerGroup sg;
                         // Prepare panel and stiffener group
@@ -443,23 +441,23 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     // X_COORDINATE and spacing -600 gives NEG_X_COORDINATE. The same rule applies
                     // to Y and Z.
                     if (!(spacing < 0))
-                        return EnumSortCriterion.X_COORDINATE;
+                        return EnumSortCriterion.IncreasingX;
 
-                    return EnumSortCriterion.NEG_X_COORDINATE;
+                    return EnumSortCriterion.DecreasingX;
                 case EnumCoordinate.Y:
                     if (!(spacing < 0))
-                        return EnumSortCriterion.Y_COORDINATE;
+                        return EnumSortCriterion.IncreasingY;
 
-                    return EnumSortCriterion.NEG_Y_COORDINATE;
+                    return EnumSortCriterion.DecreasingY;
                 case EnumCoordinate.Z:
                     if (!(spacing < 0))
-                        return EnumSortCriterion.Z_COORDINATE;
+                        return EnumSortCriterion.IncreasingZ;
 
-                    return EnumSortCriterion.NEG_Z_COORDINATE;
+                    return EnumSortCriterion.DecreasingZ;
                 default:
                     // Any coordinate other than X, Y or Z yields NULL, which is the same criterion
                     // the evenly distributed entry point passes when no direction applies.
-                    return EnumSortCriterion.NULL;
+                    return EnumSortCriterion.Undefined;
             }
         }
 
@@ -537,7 +535,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 {
                     using (UndoTransactionScope tr = panel.BeginUndoScope(scriptCommand))
                     {
-                        List<Stiffener> stiffenersToDelete = panel.GetAllStiffeners().Where(ps => ps.Validity == EnumValidation.VALID).ToList();
+                        List<Stiffener> stiffenersToDelete = panel.GetAllStiffeners().Where(ps => ps.Validity == EnumValidation.Valid).ToList();
                         DeleteStiffenerHelper.DeleteStiffeners(stiffenersToDelete);
 
                         StiffenerGroup sg;
@@ -563,7 +561,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                                 // validationError keeps 0.0 when validation is skipped.
                                 CreateScantlingsObjectsIn3DModelHelper.ValidateSpacing(sg.Stiffeners, surfaceCurves,
                                     spacingInMillimeter/1000, out validationError,
-                                    CreateGeneralPlateSeamHelper.OffsetOptions.AlongPanel);
+                                    CreateGeneralPlateSeamHelper.OffsetOptions.AlongPanel, EnumCoordinate.Undefined);
                             }
                         }
                         // Update relations on panel and notify Structure Service.
@@ -704,7 +702,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
             // One snapping context is created from the first stiffener's parent part and shared by
             // every stiffener in the list.
-            StructuralPartObjectSnappingContext snappingContext = new StructuralPartObjectSnappingContext(stiffenerList[0].ParentPart);
+            StructuralPartObjectSnappingContext snappingContext = new StructuralPartObjectSnappingContext(stiffenerList[0].ParentPart, stiffenerList);
             foreach (Stiffener stiffener in stiffenerList)
             {
                 // Stiffeners without a path are skipped.

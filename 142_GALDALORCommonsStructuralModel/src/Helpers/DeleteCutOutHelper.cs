@@ -1,3 +1,4 @@
+using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel.Model;
 using System;
 using System.Collections.Generic;

@@ -36,7 +36,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 return 0;
             // Positions on main stiffeners carry their own distance, and any structure reference
             // is ignored for them.
-            if (position.ParentStiffener.Type == StiffenerType.Main)
+            if (position.ParentStiffener.Type == StiffenerType.Longitudinal)
                 return position.DistanceFromPanelStartInMillimeter;
             if (position.StructureReference.ReferenceType == StructureReferenceType.Stiffener)
             {
@@ -243,7 +243,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         // Hidden stiffeners of the first stiffener's panel are added to the
                         // targets. Because of this, a group whose visible stiffeners are all
                         // selected also counts as fully targeted and is removed as a group.
-                        foreach (var stiff in stiffeners.First().ParentGroup.ParentPanel.GetAllStiffeners().Where(s => s.Validity == EnumValidation.Hidden))
+                        foreach (var stiff in stiffeners.First().ParentGroup.ParentPanel.GetAllStiffeners().Where(s => s.Validity == EnumValidation.Error))
                         {
                             if (groupsTargeted.TryGetValue(stiff.ParentGroup, out var remainingStiffs))
                             {

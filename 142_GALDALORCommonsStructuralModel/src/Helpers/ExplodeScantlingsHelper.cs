@@ -87,7 +87,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 // instead of being trimmed to the split.
                 explodedPanel.CreatePlateGroupIndexedFace(pg.Name + splitName)
                     .CreateIndexedPlate(pg.Plates.First().Name + splitName, 0)
-                    .CopyFrom(pg.Plates.First() as PlateIndexedFace);
+                    .CopyFrom(pg.Plates.First() as PlateIndexedFace, null, null);
                 return;
             }
 
@@ -147,7 +147,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // A zero tolerance vector is passed to the mapping.
             Vector2D tolerances = new Vector2D();
 
-            CreateGeneralPlatesHelper.TryMapPlateToPlateTopologyOfPanel(explodedPanel, originalGroup.Plates.ToList(), EnumCoordinate.UV, tolerances, validFaces);
+            CreateGeneralPlatesHelper.TryMapPlateToPlateTopologyOfPanel(explodedPanel, originalGroup.Plates.ToList(), EnumCoordinate.Undefined, tolerances, validFaces);
 
             // The set of panels to validate is collected by the helper but not used further here.
             HashSet<Panel> panelsToValidate = new HashSet<Panel>();
@@ -313,17 +313,17 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             foreach (var curve in panelBoundaryCurves)
             {
-                foreach (CurvePoint cp in curve.IntersectCurveCurve(stiffenerCurve))
+                foreach (CurvePoint cp in curve.IntersectCurveCurve(stiffenerCurve, 20))
                 {
                     if (cp != null)
                     {
                         double length = stiffenerCurve.GetTParameterLength(
                             stiffenerCurve.CurvePoints[0],
                             cp,
-                            ref baseKnotStart,
-                            ref baseKnotEnd,
-                            ref distancePercent,
-                            ref distanceInModelSpace);
+                            out baseKnotStart,
+                            out baseKnotEnd,
+                            out distancePercent,
+                            out distanceInModelSpace);
                         // Crossings closer than the default tolerance in length to one already
                         // kept are duplicates, for example where two boundary curves meet at a
                         // corner.
@@ -547,17 +547,17 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             foreach (var curve in panelBoundaryCurves)
             {
-                foreach (CurvePoint cp in curve.IntersectCurveCurve(seamCurve1))
+                foreach (CurvePoint cp in curve.IntersectCurveCurve(seamCurve1, 20))
                 {
                     if (cp != null)
                     {
                         double length = seamCurve1.GetTParameterLength(
                             seamCurve1.CurvePoints[0],
                             cp,
-                            ref baseKnotStart,
-                            ref baseKnotEnd,
-                            ref distancePercent,
-                            ref distanceInModelSpace);
+                            out baseKnotStart,
+                            out baseKnotEnd,
+                            out distancePercent,
+                            out distanceInModelSpace);
                         if (!intersectionPoints.Any(p => Math.Abs(p.Item1 - length) < Tolerance.Default))
                         {
                             intersectionPoints.Add(new Tuple<double, CurvePoint>(length, cp));

@@ -203,7 +203,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             // Unlike the temporary node, this preview is built with the temporary concept flag
             // turned off.
-            using (new InitializationScope(setTemporaryConceptFlag: false))
+            using (new InitializationScope())
             {
                 var previewPath = new GeneralPanel
                 {
@@ -211,8 +211,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 };
                 // The plane expression is copied as well as the plane value.
                 previewPath.LocationPlaneValue.Expression = path.GeneralPanel.LocationPlaneValue.Expression;
-                previewPath.CopyPropertiesFrom(path.GeneralPanel);
-                previewPath.CopyNodesAndSegmentsFrom(path.GeneralPanel);
+                previewPath.CopyPropertiesFrom(path.GeneralPanel, null);
+                previewPath.CopyNodesAndSegmentsFrom(path.GeneralPanel, null, null);
 
                 // The preview gets the new node from its U and V expressions, so its curve covers
                 // the path as it will be once the point is added.
@@ -226,14 +226,14 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
         private static bool IsPointOnPanel(Point3D point, Panel panel)
         {
-            return panel != null && panel.PlateTopology.GeometryPart.Surfaces.Any(surface => surface.IsPointOnSurface(point));
+            return panel != null && panel.PlateTopology.GeometryPart.Surfaces.Any(surface => surface.IsPointOnSurface(point, true));
         }
 
         private static void MoveSeam(PlateSeam seam, Panel newPanel, bool useInitializationScope)
         {
             // When no scope is requested, the using statement gets null and wraps nothing; the
             // caller then provides any scope.
-            using (useInitializationScope ? new InitializationScope(setTemporaryConceptFlag: false) : null)
+            using (useInitializationScope ? new InitializationScope() : null)
             {
                 if (useInitializationScope)
                 {
@@ -265,7 +265,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
         private static void MoveStiffener(Stiffener stiffener, Panel newPanel, bool useInitializationScope)
         {
-            using (useInitializationScope ? new InitializationScope(setTemporaryConceptFlag: false) : null)
+            using (useInitializationScope ? new InitializationScope() : null)
             {
                 if (useInitializationScope)
                 {
@@ -311,7 +311,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             // note: no need to update when adding since there is no API command for adding cutout to Panel
 
-            using (useInitializationScope ? new InitializationScope(setTemporaryConceptFlag: false) : null)
+            using (useInitializationScope ? new InitializationScope() : null)
             {
                 if (useInitializationScope)
                 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using GaldalorCommonsSurfaceConceptsAdditionalInterfaces = GALDALOR.Commons.SurfaceConcepts.AdditionalInterfaces;
 using GALDALOR.Commons.StructuralModel.Model;
 using GaldalorCommonsSurfaceConcepts = GALDALOR.Commons.SurfaceConcepts;
 using GaldalorCommonsSurfaceGeometry = GALDALOR.Commons.SurfaceGeometry;

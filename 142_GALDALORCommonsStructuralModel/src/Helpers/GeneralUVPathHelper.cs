@@ -108,7 +108,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         uvPath.GeneralPanel.DeleteUVNodes(nodes.Where(
                                        n => n.IsOutsidePanel && !n.Equals(lastNodeOnPath))
                         .Select(n => n.Node)
-                        .ToList());
+                        .ToList(), false);
 
                         TrySetSnapObject(pointOnBoundary, lastNodeOnPath, snappingContext);
                         // Trimming can leave fewer than two nodes, or two ends that meet. Such a
@@ -131,7 +131,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         uvPath.GeneralPanel.DeleteUVNodes(nodes.Where(
                                        n => n.IsOutsidePanel && !n.Equals(firstNodeOnPath))
                                                               .Select(n => n.Node)
-                                                              .ToList());
+                                                              .ToList(), false);
 
                         TrySetSnapObject(pointOnBoundary, firstNodeOnPath, snappingContext);
                         if (IsPathShortOrInvalid(uvPath))
@@ -162,7 +162,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                                 .Where(n => n.IsOutsidePanel && !n.Equals(firstNodeOnPath)
                                                              && !n.Equals(lastNodeOnPath))
                                 .Select(n => n.Node)
-                                .ToList());
+                                .ToList(), false);
                             TrySetSnapObject(firstPointOnBoundary, firstNodeOnPath, snappingContext);
                             TrySetSnapObject(secondPointOnBoundary, lastNodeOnPath, snappingContext);
                             uvPaths.Add(uvPath);
@@ -263,7 +263,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         // Intersect only with this
                         foreach (Curve intersectionCurve in limit.SurfaceLimit.IntersectionCurves)
                         {
-                            foreach (CurvePoint ip in intersectionCurve.IntersectCurveCurve(curve))
+                            foreach (CurvePoint ip in intersectionCurve.IntersectCurveCurve(curve, 20))
                             {
                                 if (!result.Any(i => ip.DistanceToSquared(i.Item1) < Tolerance.SnapSquared))
                                 {
@@ -288,7 +288,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     // surface.
                     if (!boundaryCurve.HasLimitName())
                     {
-                        foreach (CurvePoint ip in boundaryCurve.IntersectCurveCurve(curve))
+                        foreach (CurvePoint ip in boundaryCurve.IntersectCurveCurve(curve, 20))
                         {
                             if (!result.Any(i => ip.DistanceToSquared(i.Item1) < Tolerance.SnapSquared))
                             {
@@ -303,7 +303,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 {
                     if (!edge.Curve.HasLimitName())
                     {
-                        foreach (Point3D ip in edge.Intersect(curve))
+                        foreach (Point3D ip in edge.Intersect(curve, false))
                         {
                             if (!result.Any(i => ip.DistanceToSquared(i.Item1) < Tolerance.SnapSquared))
                             {
@@ -369,7 +369,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
 
             // Case 1) UV node is snapped to something outside of the panel but which is attached to the panel
-            IRelationalObject snapUVObject = node.MasterNode.Value ?? node.GetSnapUVObject();
+            IRelationalObject snapUVObject = (IRelationalObject)node.MasterNode.Value ?? node.GetSnapUVObject() as IRelationalObject;
             Panel panelAncestor = snapUVObject?.GetAncestor<Panel>();
             if (ReferenceEquals(panelAncestor, panel))
             {

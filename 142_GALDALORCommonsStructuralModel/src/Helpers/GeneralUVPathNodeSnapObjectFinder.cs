@@ -2,27 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.Sigma.Core.ModelCore;
-using GALDALOR.Commons.DataFlowLibrary;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.Service.SelectionHandling;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Commons.SurfaceConcepts.DependencyGraph;
 using GALDALOR.Commons.SurfaceConcepts.GeneralPanels;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
-using GALDALOR.Commons.SurfaceConcepts.IntersectionHandling;
-using GALDALOR.Commons.SurfaceConcepts.Plates;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Nauticus.StructuralModel.ProfileLibrary.Model;
-using QuantityTypes.Geometry;
-using Plane = GALDALOR.Commons.SurfaceGeometry.Plane;
-using Point2D = GALDALOR.Commons.SurfaceGeometry.Point2D;
 
 namespace GALDALOR.Commons.StructuralModel.Helpers
 {
@@ -264,7 +254,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 return false;
 
             if (node.GetSnapUVObject() is Stiffener stiffener &&
-                stiffener.Type == EnumStiffenerCurveType.OnCurveasMountPath)
+                stiffener.Type == StiffenerType.Undefined)
                 return true;
 
             return (!keepOldSnapUIfNoNewFound || !node.SnapPanelUDefined()) &&
@@ -304,7 +294,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // TryGetWebRootAndSnapPoint may move pointToSnap through ref, so later steps use the
             // adjusted point.
             if (panel == null ||
-                !_snappingContext.TryGetWebRootAndSnapPoint(longStiff, ref rootPointOfSnapObject,
+                !_snappingContext.TryGetWebRootAndSnapPoint(longStiff, out rootPointOfSnapObject,
                     ref pointToSnap))
                 return false;
 
@@ -326,7 +316,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 ClosestObject.Create(longStiff, curves, pointToSnap);
 
             var panelSurfaceConcepts = panel.GetSurfaceConceptsOnPanel().ToList()
-                .SelectMany(s => s.IsCombined(out var combined) ? combined : new List<SurfaceConceptBase> {s}).ToList();
+                .SelectMany(s => s.IsCombined(out List<SurfaceConceptBase> combined) ? combined : new List<SurfaceConceptBase> {s}).ToList();
 
             var snapCurves = panelSurfaceConcepts
                 .SelectMany(s => _snappingContext.GetIntersectionCurves(s, _currentPanel) ?? new List<Curve>())
@@ -664,7 +654,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 {
                     if (c.BoundingBox.Includes(InitialPoint, 1))
                     {
-                        dist = c.GetDistanceToPoint(InitialPoint, ref point);
+                        dist = c.GetDistanceToPoint(InitialPoint, out point);
                         if (dist < minDist)
                         {
                             minDist = dist;
@@ -710,7 +700,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             private static List<SurfaceConceptBase> GetAllSurfaceConceptsOnPanel(Panel panel)
             {
                 return panel.GetSurfaceConceptsOnPanel().ToList()
-                    .SelectMany(s => s.IsCombined(out var combined) ? combined : new List<SurfaceConceptBase> {s})
+                    .SelectMany(s => s.IsCombined(out List<SurfaceConceptBase> combined) ? combined : new List<SurfaceConceptBase> {s})
                     .ToList();
             }
 

@@ -45,7 +45,7 @@ internal class IntersectingGeometryPosition
         intersectingSurface = surface;
         Name = surface.DisplayName;
         //here the intersection point may fall outside the bounds of the surface due to ExtendSurfaceForStiffenerIntersections
-        SurfaceNormal = surface.GetSurfaceNormal(curve, point);
+        SurfaceNormal = surface.GetSurfaceNormal(point);
     }
 
     /// <summary>
@@ -112,7 +112,7 @@ internal class IntersectingGeometryPosition
         // The web points along the intersection normal, reversed when the stiffener sits on the
         // back side.
         Vector3DS webDirection =  stiffenerPointData.Normal * (stiffener.PanelSideValue == PanelSides.BackSide ? -1 : 1); 
-        Vector3DHelper.AdjustVectorToHorizontalOrVertical(webDirection, null, EnumIntersectPlane.XYPlane, stiffener.WebOrientationValue == WebOrientations.Horizontal, false, true);
+        Vector3DHelper.AdjustVectorToHorizontalOrVertical(webDirection, null, EnumIntersectPlane.Z, stiffener.WebOrientationValue == WebOrientations.Horizontal, false, true);
         // The test point is the intersection point shifted by the whole web-direction vector, so
         // its length sets how far off the panel the point is probed.
         Point3D webPositionPoint = new Point3D(stiffenerPointData.Point.X, stiffenerPointData.Point.Y, stiffenerPointData.Point.Z) + webDirection;

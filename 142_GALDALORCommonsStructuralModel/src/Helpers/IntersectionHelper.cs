@@ -15,7 +15,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
     public static class IntersectionHelper
     {
         private const double MinSizeDelta = 0.001; //mm
-        public static void SplitPanel(Model.Panel panel, RefTopology topology, List<MultiSplitData> splitData, RefTopology topologyToAddSplitDataTo = null, SectionTable sectionTable = null, bool skipGeneratePatchMesh = false, IntersectionCurveSplitTypes splitType = IntersectionCurveSplitTypes.None, bool recreateTopology = true)
+        public static void SplitPanel(Model.Panel panel, RefTopology topology, List<MultiSplitData> splitData, RefTopology topologyToAddSplitDataTo = null, SectionTable sectionTable = null, bool skipGeneratePatchMesh = false, IntersectionCurveSplitTypes splitType = IntersectionCurveSplitTypes.OptimizedPartialUpdate, bool recreateTopology = true)
         {
 
             // An empty split list leaves the topology untouched, and no patch mesh is generated
@@ -529,37 +529,37 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             switch (current)
             {
-                case EnumSortCriterion.ReverseX:
+                case EnumSortCriterion.DecreasingX:
                     if (endPoint.X > startPoint.X)
                     {
                         return true;
                     }
                     break;
-                case EnumSortCriterion.X:
+                case EnumSortCriterion.IncreasingX:
                     if (endPoint.X < startPoint.X)
                     {
                         return true;
                     }
                     break;
-                case EnumSortCriterion.ReverseY:
+                case EnumSortCriterion.DecreasingY:
                     if (endPoint.Y > startPoint.Y)
                     {
                         return true;
                     }
                     break;
-                case EnumSortCriterion.Y:
+                case EnumSortCriterion.IncreasingY:
                     if (endPoint.Y < startPoint.Y)
                     {
                         return true;
                     }
                     break;
-                case EnumSortCriterion.ReverseZ:
+                case EnumSortCriterion.DecreasingZ:
                     if (endPoint.Z > startPoint.Z)
                     {
                         return true;
                     }
                     break;
-                case EnumSortCriterion.Z:
+                case EnumSortCriterion.IncreasingZ:
                     if (endPoint.Z < startPoint.Z)
                     {
                         return true;
@@ -865,37 +865,37 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             switch (current)
             {
-                case EnumSortCriterion.ReverseX:
+                case EnumSortCriterion.DecreasingX:
                     if (endPoint.X > startPoint.X)
                     {
                         return true;
                     }
                     break;
-                case EnumSortCriterion.X:
+                case EnumSortCriterion.IncreasingX:
                     if (endPoint.X < startPoint.X)
                     {
                         return true;
                     }
                     break;
-                case EnumSortCriterion.ReverseY:
+                case EnumSortCriterion.DecreasingY:
                     if (endPoint.Y > startPoint.Y)
                     {
                         return true;
                     }
                     break;
-                case EnumSortCriterion.Y:
+                case EnumSortCriterion.IncreasingY:
                     if (endPoint.Y < startPoint.Y)
                     {
                         return true;
                     }
                     break;
-                case EnumSortCriterion.ReverseZ:
+                case EnumSortCriterion.DecreasingZ:
                     if (endPoint.Z > startPoint.Z)
                     {
                         return true;
                     }
                     break;
-                case EnumSortCriterion.Z:
+                case EnumSortCriterion.IncreasingZ:
                     if (endPoint.Z < startPoint.Z)
                     {
                         return true;
@@ -1130,14 +1130,14 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             var intersectionCurve = new Curve
             {
-                ProjectionPlane = EnumProjection.None,
-                CurvePlane = EnumProjection.None,
+                ProjectionPlane = EnumProjection.Undefined,
+                CurvePlane = EnumProjection.Undefined,
                 DoSortCurvePoints = false
             };
 
             // Only the first reference surface of the found panel is sectioned. Points on any
             // other surface of that panel are not considered.
-            found.RefSurfaces[0].Surface.IntersectPlane(intersectionCurve, plane);
+            found.RefSurfaces[0].Surface.IntersectPlane(intersectionCurve, plane, 0);
 
             // With fewer than two points there is no segment to extend, and indexing Count - 2
             // would fail.
@@ -1225,7 +1225,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         private static CurveReference GetCurve(Model.Panel panel,
             RefTopology topology, bool findCurveAtPanelStart, out EnumIntersectPlane axis, out EnumSortCriterion sortCriterion)
         {
-            var primaryDirection = EnumScantlingsDirection.X;
+            var primaryDirection = EnumScantlingsDirection.Longitudinal;
             var doesPanelGoOppositeToPanelSetDirection = false;
 
             AxisAndSortCriterionHelper.GetPanelIntersectionAxisAndSortCriterion(panel, primaryDirection,
@@ -1311,7 +1311,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 			        }
 
 			        //opposite handling
-			        if (axis != EnumIntersectPlane.YZ && surface.SubFunctionTypes.ContainsOuterShell() && surface.SubFunctionTypes.Contains(EnumSurfaceFunctionType.Port))
+			        if (axis != EnumIntersectPlane.X && surface.SubFunctionTypes.ContainsOuterShell() && surface.SubFunctionTypes.Contains(EnumSurfaceFunctionType.SIDE))
 			        {
 				        if (useStartCurve)
 				        {
@@ -1335,7 +1335,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 					        }
 				        }
 			        }
-			        else if (axis != EnumIntersectPlane.YZ && surface.SubFunctionTypes.Contains(EnumSurfaceFunctionType.CurvedInner) && surface.SubFunctionTypes.Contains(EnumSurfaceFunctionType.Port))
+			        else if (axis != EnumIntersectPlane.X && surface.SubFunctionTypes.Contains(EnumSurfaceFunctionType.INNERSIDE) && surface.SubFunctionTypes.Contains(EnumSurfaceFunctionType.SIDE))
 			        {
 				        if (useStartCurve)
 				        {
@@ -1368,7 +1368,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 					        }
 				        }
 			        }
-			        else if (axis != EnumIntersectPlane.YZ && surface.SubFunctionTypes.Contains(EnumSurfaceFunctionType.CurvedOuter))
+			        else if (axis != EnumIntersectPlane.X && surface.SubFunctionTypes.Contains(EnumSurfaceFunctionType.BILGE))
 			        {
 				        if (useStartCurve)
 				        {
@@ -1496,7 +1496,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             {
                 // Points are appended without duplicate checks, so shared end points between
                 // pieces stay in the joined curve.
-                jointCurve?.AddCurvePointsFromCurve(curveRefs[i].Curve, checkForDuplicatesWhenAddingEdges: false);
+                jointCurve?.AddCurvePointsFromCurve(curveRefs[i].Curve, false);
             }
             jointCurve?.CreateCurveSegments();
             return jointCurve;
@@ -1506,14 +1506,14 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             switch (sortCriterion)
             {
-                case EnumSortCriterion.X:
-                case EnumSortCriterion.ReverseX:
+                case EnumSortCriterion.IncreasingX:
+                case EnumSortCriterion.DecreasingX:
                     return current.MinPoint.X < candidate.MinPoint.X ? -1 : 1;
-                case EnumSortCriterion.Y:
-                case EnumSortCriterion.ReverseY:
+                case EnumSortCriterion.IncreasingY:
+                case EnumSortCriterion.DecreasingY:
                     return current.MinPoint.Y < candidate.MinPoint.Y ? -1 : 1;
-                case EnumSortCriterion.Z:
-                case EnumSortCriterion.ReverseZ:
+                case EnumSortCriterion.IncreasingZ:
+                case EnumSortCriterion.DecreasingZ:
                     return current.MinPoint.Z < candidate.MinPoint.Z ? -1 : 1;
                 default:
                     return 0;
@@ -1529,14 +1529,14 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             switch (sortCriterion)
             {
-                case EnumSortCriterion.X:
-                case EnumSortCriterion.ReverseX:
+                case EnumSortCriterion.IncreasingX:
+                case EnumSortCriterion.DecreasingX:
                     return Math.Abs(bb.MinPoint.X - bb.MaxPoint.X) > Tolerance.Snap;
-                case EnumSortCriterion.Y:
-                case EnumSortCriterion.ReverseY:
+                case EnumSortCriterion.IncreasingY:
+                case EnumSortCriterion.DecreasingY:
                     return Math.Abs(bb.MinPoint.Y - bb.MaxPoint.Y) > Tolerance.Snap;
-                case EnumSortCriterion.Z:
-                case EnumSortCriterion.ReverseZ:
+                case EnumSortCriterion.IncreasingZ:
+                case EnumSortCriterion.DecreasingZ:
                     return Math.Abs(bb.MinPoint.Z - bb.MaxPoint.Z) > Tolerance.Snap;
                 default:
                     return false;
@@ -1550,18 +1550,18 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             candidateSortingDelta = 0;
             switch (sortCriterion)
             {
-                case EnumSortCriterion.X:
-                case EnumSortCriterion.ReverseX:
+                case EnumSortCriterion.IncreasingX:
+                case EnumSortCriterion.DecreasingX:
                     currentSortingDelta = current.MaxPoint.X - current.MinPoint.X;
                     candidateSortingDelta = candidate.MaxPoint.X - candidate.MinPoint.X;
                     return;
-                case EnumSortCriterion.Y:
-                case EnumSortCriterion.ReverseY:
+                case EnumSortCriterion.IncreasingY:
+                case EnumSortCriterion.DecreasingY:
                     currentSortingDelta = current.MaxPoint.Y - current.MinPoint.Y;
                     candidateSortingDelta = candidate.MaxPoint.Y - candidate.MinPoint.Y;
                     return;
-                case EnumSortCriterion.Z:
-                case EnumSortCriterion.ReverseZ:
+                case EnumSortCriterion.IncreasingZ:
+                case EnumSortCriterion.DecreasingZ:
                     currentSortingDelta = current.MaxPoint.Z - current.MinPoint.Z;
                     candidateSortingDelta = candidate.MaxPoint.Z - candidate.MinPoint.Z;
                     return;
@@ -1577,15 +1577,15 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             minCurrent = 0;
             switch (axis)
             {
-                case EnumIntersectPlane.YZ:
+                case EnumIntersectPlane.X:
                     minCurrent = current.MinPoint.X;
                     minCandidate = candidate.MinPoint.X;
                     return;
-                case EnumIntersectPlane.XZ:
+                case EnumIntersectPlane.Y:
                     minCurrent = current.MinPoint.Y;
                     minCandidate = candidate.MinPoint.Y;
                     return;
-                case EnumIntersectPlane.XY:
+                case EnumIntersectPlane.Z:
                     minCurrent = current.MinPoint.Z;
                     minCandidate = candidate.MinPoint.Z;
                     return;
@@ -1601,15 +1601,15 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             maxCandidate = 0;
             switch (axis)
             {
-                case EnumIntersectPlane.YZ:
+                case EnumIntersectPlane.X:
                     maxCurrent = current.MaxPoint.X;
                     maxCandidate = candidate.MaxPoint.X;
                     break;
-                case EnumIntersectPlane.XZ:
+                case EnumIntersectPlane.Y:
                     maxCurrent = current.MaxPoint.Y;
                     maxCandidate = candidate.MaxPoint.Y;
                     break;
-                case EnumIntersectPlane.XY:
+                case EnumIntersectPlane.Z:
                     maxCurrent = current.MaxPoint.Z;
                     maxCandidate = candidate.MaxPoint.Z;
                     break;

@@ -137,7 +137,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
       Vector3D endNormal, EnumSortCriterion sortCriterion)
     {
       var planeObject = new PlaneObject
-        { Name = "splitPlane", PlaneType = EnumPlaneType.ThreePointPlane, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint) };
+        { Name = "splitPlane", PlaneType = EnumPlaneType.ThreePoint, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint) };
       Vector3D normal = new Vector3D();
       if (Vector3D.IsUndefined(startNormal) || Vector3D.IsUndefined(endNormal))
       {
@@ -173,20 +173,20 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
       // has any other value, and P3 stays unset.
       switch (sortCriterion)
       {
-        case EnumSortCriterion.AlwaysY:
-        case EnumSortCriterion.GeneralXY:
+        case EnumSortCriterion.IncreasingY:
+        case EnumSortCriterion.DecreasingY:
           planeObject.P3 = Math.Abs(normal.Z) > Math.Abs(normal.Y)
             ? new PointObject(planeObject.P1.X, planeObject.P1.Y, planeObject.P1.Z + 2)
             : new PointObject(planeObject.P1.X, planeObject.P1.Y + 2, planeObject.P1.Z);
           break;
-        case EnumSortCriterion.AlwaysX:
-        case EnumSortCriterion.GeneralYX:
+        case EnumSortCriterion.IncreasingX:
+        case EnumSortCriterion.DecreasingX:
           planeObject.P3 = Math.Abs(normal.Z) > Math.Abs(normal.X)
             ? new PointObject(planeObject.P1.X, planeObject.P1.Y, planeObject.P1.Z + 2)
             : new PointObject(planeObject.P1.X + 2, planeObject.P1.Y, planeObject.P1.Z);
           break;
-        case EnumSortCriterion.GeneralZXorZY:
-        case EnumSortCriterion.GeneralZYorZX:
+        case EnumSortCriterion.DecreasingZ:
+        case EnumSortCriterion.IncreasingZ:
           // When both points share Y, differ in Z, and both normals are dominated by Z, the plane
           // is spanned with the Y direction.
           if (Math.Abs(startPoint.Y - endPoint.Y) < Tolerance.Snap && Math.Abs(startPoint.Z - endPoint.Z) > Tolerance.Snap &&
@@ -263,13 +263,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
           if (Math.Abs(startPoint.X - endPoint.X) < Tolerance.Snap1D)
           {
             return new PlaneObject()
-              { Name = "splitPlane", PlaneType = EnumPlaneType.OffsetBasedOnCoordinate, Axis = EnumIntersectPlane.Y, Value = startPoint.X };
+              { Name = "splitPlane", PlaneType = EnumPlaneType.IntersectAxis, Axis = EnumIntersectPlane.Y, Value = startPoint.X };
           }
           else if (Math.Abs(startPoint.Y - endPoint.Y) < Math.Abs(startPoint.Z - endPoint.Z))
           {
             return new PlaneObject()
             {
-              Name = "splitPlane", PlaneType = EnumPlaneType.ThreePointPlane, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
+              Name = "splitPlane", PlaneType = EnumPlaneType.ThreePoint, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
               P3 = new PointObject(startPoint.X, startPoint.Y + 1, startPoint.Z)
             };
           }
@@ -277,7 +277,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
           {
             return new PlaneObject()
             {
-              Name = "splitPlane", PlaneType = EnumPlaneType.ThreePointPlane, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
+              Name = "splitPlane", PlaneType = EnumPlaneType.ThreePoint, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
               P3 = new PointObject(startPoint.X, startPoint.Y, startPoint.Z + 1)
             };
           }
@@ -286,13 +286,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
           if (Math.Abs(startPoint.Y - endPoint.Y) < Tolerance.Snap1D)
           {
             return new PlaneObject()
-              { Name = "splitPlane", PlaneType = EnumPlaneType.OffsetBasedOnCoordinate, Axis = EnumIntersectPlane.X, Value = startPoint.Y };
+              { Name = "splitPlane", PlaneType = EnumPlaneType.IntersectAxis, Axis = EnumIntersectPlane.X, Value = startPoint.Y };
           }
           else if (Math.Abs(startPoint.X - endPoint.X) < Math.Abs(startPoint.Z - endPoint.Z))
           {
             return new PlaneObject()
             {
-              Name = "splitPlane", PlaneType = EnumPlaneType.ThreePointPlane, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
+              Name = "splitPlane", PlaneType = EnumPlaneType.ThreePoint, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
               P3 = new PointObject(startPoint.X + 1, startPoint.Y, startPoint.Z)
             };
           }
@@ -300,7 +300,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
           {
             return new PlaneObject()
             {
-              Name = "splitPlane", PlaneType = EnumPlaneType.ThreePointPlane, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
+              Name = "splitPlane", PlaneType = EnumPlaneType.ThreePoint, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
               P3 = new PointObject(startPoint.X, startPoint.Y, startPoint.Z + 1)
             };
           }
@@ -309,13 +309,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
           if (Math.Abs(startPoint.Z - endPoint.Z) < Tolerance.Snap1D)
           {
             return new PlaneObject()
-              { Name = "splitPlane", PlaneType = EnumPlaneType.OffsetBasedOnCoordinate, Axis = EnumIntersectPlane.Z, Value = startPoint.Z };
+              { Name = "splitPlane", PlaneType = EnumPlaneType.IntersectAxis, Axis = EnumIntersectPlane.Z, Value = startPoint.Z };
           }
           else if (Math.Abs(startPoint.X - endPoint.X) < Math.Abs(startPoint.Y - endPoint.Y))
           {
             return new PlaneObject()
             {
-              Name = "splitPlane", PlaneType = EnumPlaneType.ThreePointPlane, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
+              Name = "splitPlane", PlaneType = EnumPlaneType.ThreePoint, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
               P3 = new PointObject(startPoint.X + 1, startPoint.Y, startPoint.Z)
             };
           }
@@ -323,7 +323,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
           {
             return new PlaneObject()
             {
-              Name = "splitPlane", PlaneType = EnumPlaneType.ThreePointPlane, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
+              Name = "splitPlane", PlaneType = EnumPlaneType.ThreePoint, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
               P3 = new PointObject(startPoint.X, startPoint.Y + 1, startPoint.Z)
             };
           }
@@ -336,7 +336,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
       {
         return new PlaneObject()
         {
-          Name = "splitPlane", PlaneType = EnumPlaneType.ThreePointPlane, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
+          Name = "splitPlane", PlaneType = EnumPlaneType.ThreePoint, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
           P3 = new PointObject(startPoint.X + 1, startPoint.Y, startPoint.Z)
         };
       }
@@ -344,7 +344,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
       {
         return new PlaneObject()
         {
-          Name = "splitPlane", PlaneType = EnumPlaneType.ThreePointPlane, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
+          Name = "splitPlane", PlaneType = EnumPlaneType.ThreePoint, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
           P3 = new PointObject(startPoint.X, startPoint.Y + 1, startPoint.Z)
         };
       }
@@ -352,14 +352,14 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
       {
         return new PlaneObject()
         {
-          Name = "splitPlane", PlaneType = EnumPlaneType.ThreePointPlane, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
+          Name = "splitPlane", PlaneType = EnumPlaneType.ThreePoint, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
           P3 = new PointObject(startPoint.X, startPoint.Y, startPoint.Z + 1)
         };
       }
 
       return new PlaneObject()
       {
-        Name = "splitPlane", PlaneType = EnumPlaneType.ThreePointPlane, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
+        Name = "splitPlane", PlaneType = EnumPlaneType.ThreePoint, P1 = new PointObject(startPoint), P2 = new PointObject(endPoint),
         P3 = new PointObject(startPoint.X, startPoint.Y + 1, startPoint.Z)
       };
     }
@@ -373,15 +373,15 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
       PlaneObject retVal;
       switch (sortCriterion)
       {
-        case EnumSortCriterion.AlwaysY:
+        case EnumSortCriterion.IncreasingY:
           // A normal mostly along Y means the point lies on a Y-facing surface, so the cut is
           // taken at its Z coordinate instead.
           retVal = Math.Abs(normal.Y) > Math.Abs(normal.Z) ? GetNextSplitPlaneGlobalZ(point.Z) : GetNextSplitPlaneGlobalY(point.Y);
           break;
-        case EnumSortCriterion.AlwaysX:
+        case EnumSortCriterion.IncreasingX:
           retVal = Math.Abs(normal.X) > Math.Abs(normal.Z) ? GetNextSplitPlaneGlobalZ(point.Z) : GetNextSplitPlaneGlobalX(point.X);
           break;
-        case EnumSortCriterion.GeneralZYorZX:
+        case EnumSortCriterion.IncreasingZ:
           retVal = Math.Abs(normal.Y) > Math.Abs(normal.X) ? GetNextSplitPlaneGlobalX(point.X) : GetNextSplitPlaneGlobalY(point.Y);
           break;
         default:
@@ -400,7 +400,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
     public static PlaneObject GetIntersectionPlaneForFace(EnumIntersectPlane axis, Face face)
     {
       var splitPlane = new PlaneObject();
-      splitPlane.PlaneType = EnumPlaneType.ThreePointPlane;
+      splitPlane.PlaneType = EnumPlaneType.ThreePoint;
 
       // With no geometry or a planar patch, the middle is the centre of the bounding box of the
       // edge start points. Otherwise it is the surface point at the middle of the parameter range.
@@ -561,7 +561,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
       // The int cast in the name truncates toward zero, so 12.7 gives "limitPlaneX12" and -0.4
       // gives "limitPlaneX0". Names of nearby planes can therefore coincide.
       var plane = new GeometryPart().CreatePlane("limitPlaneX" + ((int)distanceValue));
-      plane.PlaneType = EnumPlaneType.OffsetBasedOnCoordinate;
+      plane.PlaneType = EnumPlaneType.IntersectAxis;
       plane.Axis = EnumIntersectPlane.Y;
       plane.Value = distanceValue;
       return plane;
@@ -571,7 +571,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
     {
       // Unlike the double overload, this names the plane "splitPlaneX" rather than "limitPlaneX".
       var plane = new GeometryPart().CreatePlane("splitPlaneX" + ((int)start.Point.X));
-      plane.PlaneType = EnumPlaneType.OffsetBasedOnCoordinate;
+      plane.PlaneType = EnumPlaneType.IntersectAxis;
       plane.Axis = EnumIntersectPlane.Y;
       plane.Value = start.Point.X;
       return plane;
@@ -580,7 +580,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
     public static PlaneObject GetNextSplitPlaneGlobalY(double distanceValue)
     {
       var plane = new GeometryPart().CreatePlane("splitPlaneY" + ((int)distanceValue));
-      plane.PlaneType = EnumPlaneType.OffsetBasedOnCoordinate;
+      plane.PlaneType = EnumPlaneType.IntersectAxis;
       plane.Axis = EnumIntersectPlane.X;
       plane.Value = distanceValue;
       return plane;
@@ -589,7 +589,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
     private static PlaneObject GetNextSplitPlaneGlobalY(IntersectionPointData3D start)
     {
       var plane = new GeometryPart().CreatePlane("splitPlaneY" + ((int)start.Point.Y));
-      plane.PlaneType = EnumPlaneType.OffsetBasedOnCoordinate;
+      plane.PlaneType = EnumPlaneType.IntersectAxis;
       plane.Axis = EnumIntersectPlane.X;
       plane.Value = start.Point.Y;
       return plane;
@@ -598,7 +598,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
     public static PlaneObject GetNextSplitPlaneGlobalZ(double distanceValue)
     {
       var plane = new GeometryPart().CreatePlane("splitPlaneZ" + ((int)distanceValue));
-      plane.PlaneType = EnumPlaneType.OffsetBasedOnCoordinate;
+      plane.PlaneType = EnumPlaneType.IntersectAxis;
       plane.Axis = EnumIntersectPlane.Z;
       plane.Value = distanceValue;
       return plane;
@@ -607,7 +607,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
     private static PlaneObject GetNextSplitPlaneGlobalZ(IntersectionPointData3D start)
     {
       var plane = new GeometryPart().CreatePlane("splitPlaneZ" + ((int)start.Point.Z));
-      plane.PlaneType = EnumPlaneType.OffsetBasedOnCoordinate;
+      plane.PlaneType = EnumPlaneType.IntersectAxis;
       plane.Axis = EnumIntersectPlane.Z;
       plane.Value = start.Point.Z;
       return plane;

@@ -18,7 +18,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // mapped with it and the per-limit boxes are skipped.
             var workAroundSym = relevantFaces.GetBoundingBox().GetSymmetryForMappingOfGeneralPanel3d();
 
-            if (workAroundSym != EnumSymmetry.None)
+            if (workAroundSym != EnumSymmetry.N)
             {
                 return MapCurveNames(originalLimitNames, mapping, workAroundSym);
             }
@@ -66,7 +66,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     if (oneToMany.Value != null && oneToMany.Value.Count > 0)
                     {
                         // Without symmetry, one old name can expand to several new names.
-                        if (symmetry == EnumSymmetry.None)
+                        if (symmetry == EnumSymmetry.N)
                         {
                             newNames.AddRange(oneToMany.Value.Select(b=>b.GetLimitName()));
                             needsDefaultName = false;

@@ -2,26 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Common.API.Commands;
-using GALDALOR.Common.Core.Signals;
-using GALDALOR.Commons.GeometryAsyncService;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
-using GALDALOR.Commons.Plugin.Library.AppService;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.StructuralModel.Helpers.ScantlingsRepository;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Nauticus.ShipDataPlugin;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Sesam.Common.Presentation.UserControls;
-using GALDALOR.Sesam.Common.Presentation.UserControls.DataFlow;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Commons.StructuralModel.Helpers;
-using GALDALOR.Commons.StructuralModel.Model.ScantlingsLibrary;
 
 namespace GALDALOR.Commons.StructuralModel.Helpers
 {
@@ -107,7 +98,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             // A segment opens only when the first point lies on a cutout. The 3D Y and Z become
             // the 2D X and Y of the section plane.
-            Point2D startNode = cutOut == null ? null : new Point2D {X = firstCurvePoint.Y, Y = firstCurvePoint.Z, EditableMode = EditModeEnum.Locked};
+            Point2D startNode = cutOut == null ? null : new Point2D {X = firstCurvePoint.Y, Y = firstCurvePoint.Z, EditableMode = EditModeEnum.EditOff};
             for (int i = 1; i < intersectCurve.CurvePoints.Count; i++)
             {
                 var curvePoint = intersectCurve.CurvePoints[i];
@@ -118,7 +109,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     // segment closes only at the next point on the cutout that opened it.
                     if (startNode == null)
                     {
-                        startNode = new Point2D { X = curvePoint.Y, Y = curvePoint.Z, EditableMode = EditModeEnum.Locked };
+                        startNode = new Point2D { X = curvePoint.Y, Y = curvePoint.Z, EditableMode = EditModeEnum.EditOff };
                         cutOut = nextCutout;
                     }
                     else if (FindCutoutForIntersectName(cutOuts, curvePoint.IntersectSeamNames) == cutOut)
@@ -126,7 +117,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         ICutOut2DIntersect cutOut2DIntersect = new CutOut2DIntersect
                         {
                             StartNode = startNode,
-                            EndNode = new Point2D { X = curvePoint.Y, Y = curvePoint.Z, EditableMode = EditModeEnum.Locked },
+                            EndNode = new Point2D { X = curvePoint.Y, Y = curvePoint.Z, EditableMode = EditModeEnum.EditOff },
                             CutOut = cutOut
                         };
 
@@ -297,21 +288,21 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             cutOut2DIntersect = null;
             if (cutout.InternalBoundary == null) return false;
 
-            List<CurvePoint> intersectionPoints = cutout.InternalBoundary.IntersectAxisAllSolutions(EnumIntersectPlane.YZ, xInMeter, EnumProjectToPlane.YZ);
+            List<CurvePoint> intersectionPoints = cutout.InternalBoundary.IntersectAxisAllSolutions(EnumIntersectPlane.X, xInMeter, EnumProjectToPlane.ProjectionPlane);
             // A boundary crossed at more or fewer than two points is not turned into a segment,
             // since the start and end are taken as points 0 and 1.
             if (intersectionPoints == null || intersectionPoints.Count != 2)
             {
                 // With ShowIntersectionErrorMessages set, the warning goes to a message box.
                 // Otherwise it goes only to the log file.
-                LogService.Warning(Constants.LogServiceModellingCategory, $"Not able to intersect cutout {cutout.Name} on panel {cutout.Parent?.Name}", showMessageBox: ShowIntersectionErrorMessages, logToFile: !ShowIntersectionErrorMessages);
+                LogService.Warning(Constants.LogServiceModellingCategory, $"Not able to intersect cutout {cutout.Name} on panel {cutout.Parent?.Name}", null, doWriteConsole: ShowIntersectionErrorMessages);
                 return false;
             }
 
             cutOut2DIntersect = new CutOut2DIntersect
             {
-                StartNode = new Point2D { X = intersectionPoints[0].Point3D.Y, Y = intersectionPoints[0].Point3D.Z, EditableMode = EditModeEnum.Locked },
-                EndNode = new Point2D { X = intersectionPoints[1].Point3D.Y, Y = intersectionPoints[1].Point3D.Z, EditableMode = EditModeEnum.Locked },
+                StartNode = new Point2D { X = intersectionPoints[0].Point3D.Y, Y = intersectionPoints[0].Point3D.Z, EditableMode = EditModeEnum.EditOff },
+                EndNode = new Point2D { X = intersectionPoints[1].Point3D.Y, Y = intersectionPoints[1].Point3D.Z, EditableMode = EditModeEnum.EditOff },
                 CutOut = GetCutOutToReference(cutout)
             };
 
@@ -334,14 +325,14 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             var xInMeter = cutout.MiddlePoint.X;
             var midPointIntersectionPoints = cutout.InternalBoundary.IntersectAxisAllSolutions(
-                EnumIntersectPlane.YZ, xInMeter, EnumProjectToPlane.YZ);
+                EnumIntersectPlane.X, xInMeter, EnumProjectToPlane.ProjectionPlane);
 
             // When the mid X cut fails, the segment is left as it was cut at the section position.
             if (midPointIntersectionPoints == null || midPointIntersectionPoints.Count != 2)
             {
                 LogService.Warning(Constants.LogServiceModellingCategory,
                     $"Not able to intersect cutout {cutout.Name} on panel {cutout.Parent?.Name}",
-                    showMessageBox: ShowIntersectionErrorMessages, logToFile: !ShowIntersectionErrorMessages);
+                    null, doWriteConsole: ShowIntersectionErrorMessages);
                 return;
             }
 

@@ -4,14 +4,9 @@ using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.ModelInterface;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.StructuralModel.AnalysisModelHelpers;
-using GALDALOR.Commons.StructuralModel.Extensions;
 using GALDALOR.Commons.StructuralModel.Helpers.MouldedLine;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.PluginServices;
-using GALDALOR.Commons.StructuralModel.Services;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Commons.Plugin.Interfaces;
@@ -19,8 +14,6 @@ using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.Plugin.Model;
 
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.PluginService.Service;
-using GALDALOR.Nauticus.LibrariesPlugin.Commons;
 using Intersection2D = GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using Point2D = GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Point2D;
 using Vector2D = GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Vector2D;
@@ -281,7 +274,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             string preText;
             try
             {
-                if (!stiffener.Path.Wire.CoEdges.Any() || stiffener.Validity == EnumValidation.NotValid)
+                if (!stiffener.Path.Wire.CoEdges.Any() || stiffener.Validity == EnumValidation.Error)
                     return null;
 
                 for (int zz = 0; zz < stiffener.Path.Wire.CoEdges.Count; zz++)
@@ -525,7 +518,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             try
             {
-                if (!stiffener.Path.Wire.CoEdges.Any() || stiffener.Validity == EnumValidation.NotValid)
+                if (!stiffener.Path.Wire.CoEdges.Any() || stiffener.Validity == EnumValidation.Error)
                     return null;
 
                 // A stiffener that references the global model but has no parent part there is
@@ -608,7 +601,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             // The plane counts as a coordinate plane when the projection maps to one of the
             // coordinate directions.
-            return projection.Projection.ToEnumCoordinate() != EnumCoordinates.None;
+            return projection.Projection.ToEnumCoordinate() != EnumCoordinate.Undefined;
         }        
     }
 }

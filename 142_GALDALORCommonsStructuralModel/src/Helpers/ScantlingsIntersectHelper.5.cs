@@ -8,7 +8,6 @@ using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.SurfaceGeometry.SurfaceConcept;
 using GALDALOR.Commons.StructuralModel.Model;
 
 namespace GALDALOR.Commons.StructuralModel.Helpers;
@@ -225,13 +224,13 @@ public partial class ScantlingsIntersectHelper
 
             switch (limit.Axis)
             {
-                case EnumIntersectPlane.XPlanePositive:
+                case EnumIntersectPlane.X:
                     intersectProjection.SetXProjection(curveReferences[0].Curve.CurvePoints[0].Point3D.X);
                     break;
-                case EnumIntersectPlane.YPlanePositive:
+                case EnumIntersectPlane.Y:
                     intersectProjection.SetYProjection(curveReferences[0].Curve.CurvePoints[0].Point3D.Y);
                     break;
-                case EnumIntersectPlane.ZPlanePositive:
+                case EnumIntersectPlane.Z:
                     intersectProjection.SetZProjection(curveReferences[0].Curve.CurvePoints[0].Point3D.Z);
                     break;
             }
@@ -436,8 +435,8 @@ public partial class ScantlingsIntersectHelper
                 IntersectHelper.IntersectPlaneSurfacesSplitAtFunctionTypeChange(
                                                                                 surfaces[0].Name, planeObject, surfaces,
                                                                                 sortingCriterion,
-                                                                                numInternalPoint, ref ortThCache,
-                                                                                ref traversalCache
+                                                                                numInternalPoint, out ortThCache,
+                                                                                out traversalCache
                                                                                );
 
             // Unmatched panels are created on both sides when the part extends to starboard or
@@ -486,36 +485,36 @@ public partial class ScantlingsIntersectHelper
         Surface         surface,
         Projection2D projection)
     {
-        var sortingCriterion       = EnumSortCriterion.None;
+        var sortingCriterion       = EnumSortCriterion.Undefined;
         EnumCoordinate orientationCoordinate = default;
 
         // evaluate whether whereas to sort surfaces vertically or horizontally
         if (projection.Projection.IsX())
         {
-            surface.GetScantlingsAxisAndSortCriterion(EnumScantlingsDirection.Horizontal, false, false,
-                                                      ref orientationCoordinate,
-                                                      ref sortingCriterion);
+            surface.GetScantlingsAxisAndSortCriterion(EnumScantlingsDirection.Longitudinal, false, false,
+                                                      out orientationCoordinate,
+                                                      out sortingCriterion);
         }
         else if (projection.Projection.IsY())
         {
             var boundingBox = surface.BoundingBox;
-            sortingCriterion = EnumSortCriterion.Ascending;
+            sortingCriterion = EnumSortCriterion.IncreasingZ;
             // A surface whose height is under 0.4 in Z is treated as flat for sorting and uses
             // AscendingInversed.
             if (System.Math.Abs(boundingBox.MaxPoint.Z - boundingBox.MinPoint.Z) < 0.4)
             {
-                sortingCriterion = EnumSortCriterion.AscendingInversed;
+                sortingCriterion = EnumSortCriterion.IncreasingX;
             }
         }
         else if (projection.Projection.IsZ())
         {
             var boundingBox = surface.BoundingBox;
-            sortingCriterion = surface.IsAtStarBoardSide(false) ? EnumSortCriterion.DescendingInversed : EnumSortCriterion.Descending;
+            sortingCriterion = surface.IsAtStarBoardSide(false) ? EnumSortCriterion.IncreasingY : EnumSortCriterion.DecreasingY;
             // Likewise, a surface whose width is under 0.4 in Y overrides the starboard-based
             // choice with AscendingInversed.
             if (System.Math.Abs(boundingBox.MaxPoint.Y - boundingBox.MinPoint.Y) < 0.4)
             {
-                sortingCriterion = EnumSortCriterion.AscendingInversed;
+                sortingCriterion = EnumSortCriterion.IncreasingX;
             }
         }
 

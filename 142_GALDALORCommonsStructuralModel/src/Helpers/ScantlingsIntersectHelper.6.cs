@@ -2,18 +2,14 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 {
     using OBBEBEX.One.Geometry;
     using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
-    using GALDALOR.Commons.Plugin.LookUpRuleService;
     using GALDALOR.Commons.RefGeometry;
     using GALDALOR.Commons.Plugin.Service;
     using GALDALOR.Commons.Plugin.Service.Model;
     using GALDALOR.Commons.SurfaceGeometry;
-    using GALDALOR.Commons.Plugin.Hull.ProfileLibrary;
-    using GALDALOR.Commons.StructureModel;
     using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using static GALDALOR.Commons.Plugin.Plugin;
 
     public partial class ScantlingsIntersectHelper
     {
@@ -125,7 +121,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                             // start edge. If the edge does not cross the plane, an endpoint lying
                             // within a fixed 0.001 of curveP decides instead. In every other case
                             // the two edges are swapped.
-                            List<Point3D> intersections = edge1.Intersect(limit);
+                            List<Point3D> intersections = edge1.Intersect(limit, false);
 
                             if (intersections.Count > 0 && curveP.Point3D.DistanceTo(intersections[0]) < Tolerance.Snap)
                             {
@@ -195,7 +191,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                                 // it is a non-watertight built-up beam web with an end node at X
                                 // within Tolerance.Snap of zero. Segments left out of the panel
                                 // are still added to intersect2D and to the face map.
-                                if (!(segment2D.IsOnPosistiveSide() || isBothSides) && !(segment2D.SegmentInfo?.FunctionTypeLevel2 == FunctionTypeLevel3.BuiltUpBeamWebNonWT &&
+                                if (!(segment2D.IsOnPosistiveSide() || isBothSides) && !(segment2D.SegmentInfo?.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.GIRDERFLG &&
                                     (Math.Abs(segment2D.StartNode.Point.X) < Tolerance.Snap || Math.Abs(segment2D.EndNode.Point.X) < Tolerance.Snap)))
                                 {
 
@@ -315,7 +311,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
                                     if (segment2D.StartNode != null && segment2D.EndNode != null)
                                     {
-                                        if (!(segment2D.IsOnPosistiveSide() || isBothSides) && !(segment2D.SegmentInfo?.FunctionTypeLevel2 == FunctionTypeLevel3.BuiltUpBeamWebNonWT &&
+                                        if (!(segment2D.IsOnPosistiveSide() || isBothSides) && !(segment2D.SegmentInfo?.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.GIRDERFLG &&
                                             (Math.Abs(segment2D.StartNode.Point.X) < Tolerance.Snap || Math.Abs(segment2D.EndNode.Point.X) < Tolerance.Snap)))
                                         {
 
@@ -509,7 +505,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                                     // segment that is already added, which avoids adding it twice.
                                     if (extraEdge)
                                     {
-                                        if (!(segment2D.IsOnPosistiveSide() || isBothSides) && !(segment2D.SegmentInfo?.FunctionTypeLevel2 == FunctionTypeLevel3.BuiltUpBeamWebNonWT &&
+                                        if (!(segment2D.IsOnPosistiveSide() || isBothSides) && !(segment2D.SegmentInfo?.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.GIRDERFLG &&
                                             (Math.Abs(segment2D.StartNode.Point.X) < Tolerance.Snap || Math.Abs(segment2D.EndNode.Point.X) < Tolerance.Snap)))
                                         {
 

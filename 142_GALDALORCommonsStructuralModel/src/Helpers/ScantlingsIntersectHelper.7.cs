@@ -181,7 +181,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // At opposite normals or a knuckle the single side normal is used, out at a segment
             // start and in at a segment end, since averaging there would blur or cancel the
             // direction.
-            var normal = isOpposite || isKnuckle
+            Vector3D normal = isOpposite || isKnuckle
                 ? (atSegmentStart ? p3D.Point.SurfaceNormalOut : p3D.Point.SurfaceNormalIn)
                 : p3D.Point.GetSurfaceNormalAveraged();
 

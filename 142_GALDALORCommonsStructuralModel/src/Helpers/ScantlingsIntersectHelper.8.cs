@@ -6,11 +6,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
     using System.Linq;
     using System.Runtime.CompilerServices;
     using Analyses;
-    using DataFlowLibrary.Services;
     using Model;
     using Plugin.Interfaces;
     using RefGeometry;
-    using RefGeometry.GeometryExceptions;
     using SurfaceConcepts;
     using SurfaceGeometry;
     using SurfaceGeometry.Model.Intersection2D;
@@ -132,7 +130,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             // Only in TempProjection mode is the global model's stiffener preferred; in any other
             // mode, or without a reference, the stiffener passed in is used.
-            if (IntersectMode == IntersectMode.TempProjection)
+            if (IntersectMode == IntersectMode.CreateCrossSectionOn3DModel)
             {
                 if (stiffener.GlobalModelReference.HasValue)
                 {
@@ -151,7 +149,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             // Same rule as for stiffeners: the global model plate is used only in TempProjection
             // mode and only when a reference exists.
-            if (IntersectMode == IntersectMode.TempProjection)
+            if (IntersectMode == IntersectMode.CreateCrossSectionOn3DModel)
             {
                 if (plate.GlobalModelReference.HasValue)
                 {
@@ -163,7 +161,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         private static CutOut GetCutOutToReference(CutOut cutOut)
         {
             // The cut-out follows the same TempProjection rule as plates and stiffeners.
-            if (IntersectMode == IntersectMode.TempProjection)
+            if (IntersectMode == IntersectMode.CreateCrossSectionOn3DModel)
             {
                 if (cutOut.GlobalModelReference.HasValue)
                 {

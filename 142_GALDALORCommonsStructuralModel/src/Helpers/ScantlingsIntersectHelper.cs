@@ -34,7 +34,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             Projection2D proj2D = new Projection2D();
             Point3D projectionPoint = new Point3D(xPositionInMeters, 0.0, 0.0);
 
-            proj2D.SetProjection(EnumProjection.X_Projection, projectionPoint);
+            proj2D.SetProjection(EnumProjection.X, projectionPoint);
             return proj2D;
         }
 
@@ -119,7 +119,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 StructuralPart = structuralPart,
                 SurfacesNames = panel.RefSurfaces.Select(b => b.SurfaceName).ToList(),
                 Panel = panel,
-                PanelReference = panel.GetReference(),
+                PanelReference = ((GALDALOR.Commons.ModelCore.IReferencable<Guid>)panel).GetReference(),
                 Projection2D = projection,
                 BendingEfficiency = panel.BendingEfficiency,
                 ShearEfficiency = panel.ShearEfficiency,
@@ -237,8 +237,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         // The end node holds the width in both X and Y.
                         ICutOut2DIntersect cutOut2DIntersect = new CutOut2DIntersect()
                         {
-                            StartNode = new Point2D() { X = middlePointInMeter.Y, Y = middlePointInMeter.Z, EditableMode = EditModeEnum.ToOrigin_Only },
-                            EndNode = new Point2D() { X = cutWidthInMeter, Y = cutWidthInMeter, EditableMode = EditModeEnum.NoEdit_ToMoveWholeCutOut }
+                            StartNode = new Point2D() { X = middlePointInMeter.Y, Y = middlePointInMeter.Z, EditableMode = EditModeEnum.Free },
+                            EndNode = new Point2D() { X = cutWidthInMeter, Y = cutWidthInMeter, EditableMode = EditModeEnum.EditOff }
                         };
                         intersectionPanel.CutOuts.Add(cutOut2DIntersect);
                     }
@@ -364,7 +364,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // The projection counts as in-plane only when it is a coordinate plane and the panel
             // lies in it. In that case the other panels are projected in-plane and no underlying
             // panel is passed. Otherwise the other panels are cut against this panel.
-            bool standsingTheProjectionPlane = projection.IsCoordinatePlane(ref coordinate, ref valueInMeters) && panel.IsInProjection(projection);
+            bool standsingTheProjectionPlane = projection.IsCoordinatePlane(out coordinate, out valueInMeters) && panel.IsInProjection(projection);
 
             panelProjectionType = standsingTheProjectionPlane ? PanelProjectionTypes.InPlane : PanelProjectionTypes.Projection;
             underlyingPanel = standsingTheProjectionPlane ? null : panel;
@@ -504,7 +504,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // projection. The plane object to cut with comes from that same call.
             if (allowIntersection && panel.IncludeIntersectionInProjection(projection, out PlaneObject planeObject))
             {
-                List<Face> plateFaces = panel.IntersectPlateTopology(planeObject, out var moldedCurves);
+                List<Face> plateFaces = panel.IntersectPlateTopology(planeObject, out List<Curve> moldedCurves);
 
                 if (plateFaces.Count > 0)
                 {

@@ -136,7 +136,7 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
             PanelBoundaries.StartX or PanelBoundaries.EndX => EnumCoordinate.X,
             PanelBoundaries.StartY or PanelBoundaries.EndY => EnumCoordinate.Y,
             PanelBoundaries.StartZ or PanelBoundaries.EndZ => EnumCoordinate.Z,
-            _ => EnumCoordinate.None,
+            _ => EnumCoordinate.Undefined,
         };
     }
     private static bool IsPanelStart(PanelBoundaries panelBoundary)
@@ -149,7 +149,7 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
         };
     }
 
-    public Curve? GetIntersectionCurve(Panel panel, ScantlingsLimitObject? start, ScantlingsLimitObject? end, EnumSortCriterion sortCriterion = EnumSortCriterion.Unknown, bool doTrim = true, Point3D? approximateStartPoint = null)
+    public Curve? GetIntersectionCurve(Panel panel, ScantlingsLimitObject? start, ScantlingsLimitObject? end, EnumSortCriterion sortCriterion = EnumSortCriterion.Undefined, bool doTrim = true, Point3D? approximateStartPoint = null)
     {
         // Panel-boundary limits do not count as active. When neither end is active, the whole
         // untrimmed curve is returned.
@@ -209,13 +209,13 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
 
     private static Curve? GetTrimmedCurve(Curve curve, Panel panel,
         ScantlingsLimitObject? start, ScantlingsLimitObject? end, Point3D? approximateStartPoint = null, Point3D? approximateEndPoint = null,
-        EnumSortCriterion sortCriterion = EnumSortCriterion.Unknown)
+        EnumSortCriterion sortCriterion = EnumSortCriterion.Undefined)
     {
         // Find CurvePoints
         CurvePoint? pointStart = null, pointEnd = null;
 
         //Get default sort criterion
-        if (sortCriterion == EnumSortCriterion.Unknown)
+        if (sortCriterion == EnumSortCriterion.Undefined)
             sortCriterion = curve.GetMainDirectionFromGeometry().ToIncreasingSortCriterion();
 
         // When only the start is active, the curve is cut at the start point along the sort axis.
@@ -270,10 +270,10 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
     {
         return sortCriterion switch
         {
-            EnumSortCriterion.DecreasingX or EnumSortCriterion.IncreasingX => EnumIntersectPlane.YZ,
-            EnumSortCriterion.DecreasingY or EnumSortCriterion.IncreasingY => EnumIntersectPlane.XZ,
-            EnumSortCriterion.DecreasingZ or EnumSortCriterion.IncreasingZ => EnumIntersectPlane.XY,
-            _ => EnumIntersectPlane.None,
+            EnumSortCriterion.DecreasingX or EnumSortCriterion.IncreasingX => EnumIntersectPlane.X,
+            EnumSortCriterion.DecreasingY or EnumSortCriterion.IncreasingY => EnumIntersectPlane.Y,
+            EnumSortCriterion.DecreasingZ or EnumSortCriterion.IncreasingZ => EnumIntersectPlane.Z,
+            _ => EnumIntersectPlane.Undefined,
         };
     }
     private static GeometryRestrictions ToGeometryRestriction(EnumSortCriterion sortCriterion, bool isStartPoint)
@@ -285,13 +285,13 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
             case EnumSortCriterion.IncreasingZ:
                 // For an increasing sort, the start limit uses SmallestValue and the end limit
                 // uses LargestValue. A decreasing sort swaps the two.
-                return isStartPoint ? GeometryRestrictions.SmallestValue : GeometryRestrictions.LargestValue;
+                return isStartPoint ? GeometryRestrictions.GreaterThan : GeometryRestrictions.LessThan;
             case EnumSortCriterion.DecreasingX:
             case EnumSortCriterion.DecreasingY:
             case EnumSortCriterion.DecreasingZ:
-                return isStartPoint ? GeometryRestrictions.LargestValue : GeometryRestrictions.SmallestValue;
+                return isStartPoint ? GeometryRestrictions.LessThan : GeometryRestrictions.GreaterThan;
             default:
-                return GeometryRestrictions.None;
+                return GeometryRestrictions.Undefined;
         }
     }
 
@@ -312,7 +312,7 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
     private static void TrimCurveStart(Curve curve, Point3D startPoint, EnumCoordinate coordinateDirection)
     {
         var startCurvePoint = curve.NearestPointOnCurve(startPoint, Tolerance.Snap);
-        curve.Trim(new CurvePoint(startCurvePoint), coordinateDirection.ToEnumIntersectPlane(), GeometryRestrictions.SmallestValue);
+        curve.Trim(new CurvePoint(startCurvePoint), coordinateDirection.ToEnumIntersectPlane(), GeometryRestrictions.GreaterThan);
         // The start point must become the first curve point before it is overwritten.
         if (curve.CurvePoints.Last().DistanceToSquared(startCurvePoint) < curve.CurvePoints[0].DistanceToSquared(startCurvePoint))
             curve.Reverse();
@@ -323,7 +323,7 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
     private static void TrimCurveEnd(Curve curve, Point3D trimPoint, EnumCoordinate coordinateDirection)
     {
         var endCurvePoint = curve.NearestPointOnCurve(trimPoint, Tolerance.Snap);
-        curve.Trim(new CurvePoint(endCurvePoint), coordinateDirection.ToEnumIntersectPlane(), GeometryRestrictions.LargestValue);
+        curve.Trim(new CurvePoint(endCurvePoint), coordinateDirection.ToEnumIntersectPlane(), GeometryRestrictions.LessThan);
         // The trim point must become the last curve point before it is overwritten.
         if (curve.CurvePoints.Last().DistanceToSquared(endCurvePoint) > curve.CurvePoints[0].DistanceToSquared(endCurvePoint))
             curve.Reverse();
@@ -349,7 +349,7 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
             if (start.IsPlane(out startPlane) && end.IsPlane(out endPlane))
                 return true;
         }
-        else if(sortCriterion != EnumSortCriterion.Unknown)
+        else if(sortCriterion != EnumSortCriterion.Undefined)
         {
             if (start?.IsPlane(out startPlane) == true)
                 return true;
@@ -360,7 +360,7 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
     }
 
     private static Curve? GetIntersectionCurve(Panel panel, PlaneObject intersectionPlane, ScantlingsLimitObject? start, ScantlingsLimitObject? end, bool doTrim,
-        EnumSortCriterion sortCriterion = EnumSortCriterion.Unknown, Point3D? approximateStartPoint = null, Point3D? approximateEndPoint = null)
+        EnumSortCriterion sortCriterion = EnumSortCriterion.Undefined, Point3D? approximateStartPoint = null, Point3D? approximateEndPoint = null)
     {
         var points = new List<Point3D>();
         if (approximateStartPoint != null)
@@ -388,11 +388,11 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
 
             // With a known direction, touching the single given plane at the matching end is
             // enough.
-            if(sortCriterion != EnumSortCriterion.Unknown && !IsCurveStartingOrEndingInOneOfThePlanes(c, startPlane, endPlane))
+            if(sortCriterion != EnumSortCriterion.Undefined && !IsCurveStartingOrEndingInOneOfThePlanes(c, startPlane, endPlane))
                 return null;
             // With no direction, the curve must run from the start plane to the end plane within
             // Tolerance.Snap.
-            if (sortCriterion == EnumSortCriterion.Unknown && !IsCurveFromStartPlaneToEndPlane(c, startPlane, endPlane))
+            if (sortCriterion == EnumSortCriterion.Undefined && !IsCurveFromStartPlaneToEndPlane(c, startPlane, endPlane))
                 return null;
             return c;
         }
@@ -452,7 +452,7 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
         if (surface != null)
         {
             Curve c = Curve.CreateIntersectionCurve();
-            IntersectHelper.IntersectPlaneSurfaces(c, intersectionPlane, points, new List<Surface> { surface.Surface }, EnumSortCriterion.Unknown, null, null, _defaultNumberOfInternalPointsPerFace);
+            IntersectHelper.IntersectPlaneSurfaces(c, intersectionPlane, points, new List<Surface> { surface.Surface }, EnumSortCriterion.Undefined, null, null, _defaultNumberOfInternalPointsPerFace);
             if (c.Segments.Count < 1)
                 c.CreateCurveSegments();
             if (startPoint != null && endPoint != null)
@@ -477,7 +477,7 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
         if (surface != null)
         {
             Curve c = Curve.CreateIntersectionCurve();
-            IntersectHelper.IntersectPlaneSurfaces(c, intersectionPlane, points, new List<Surface> { surface.Surface }, EnumSortCriterion.Unknown, null, null, _defaultNumberOfInternalPointsPerFace);
+            IntersectHelper.IntersectPlaneSurfaces(c, intersectionPlane, points, new List<Surface> { surface.Surface }, EnumSortCriterion.Undefined, null, null, _defaultNumberOfInternalPointsPerFace);
             if (c.Segments.Count < 1)
                 c.CreateCurveSegments();
             if (IsActiveLimit(startLimit))
@@ -508,7 +508,7 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
         if (surface != null)
         {
             Curve c = Curve.CreateIntersectionCurve();
-            IntersectHelper.IntersectPlaneSurfaces(c, intersectionPlane, points, new List<Surface> { surface.Surface }, EnumSortCriterion.Unknown, null, null, _defaultNumberOfInternalPointsPerFace);
+            IntersectHelper.IntersectPlaneSurfaces(c, intersectionPlane, points, new List<Surface> { surface.Surface }, EnumSortCriterion.Undefined, null, null, _defaultNumberOfInternalPointsPerFace);
             if (c.Segments.Count < 1)
                 c.CreateCurveSegments();
             if (IsActiveLimit(endLimit))
@@ -703,13 +703,13 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
 
     public bool TryGetDirection(out EnumCoordinate direction)
     {
-        direction = EnumCoordinate.None;
+        direction = EnumCoordinate.Undefined;
         if (this._coordinate != null)
             direction = this._coordinate.Item1;
         else if (this._panelStartEnd != null)
             direction = this._panelStartEnd.Value.ToCoordinate();
         // Only coordinate and panel-boundary limits have a direction.
-        return direction != EnumCoordinate.None;
+        return direction != EnumCoordinate.Undefined;
     }
 
     /// <summary>
@@ -748,7 +748,7 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
             expression = this._coordinate.Item2;
             return true;
         }
-        coord = EnumCoordinate.None;
+        coord = EnumCoordinate.Undefined;
         expression = null;
         return false;
     }

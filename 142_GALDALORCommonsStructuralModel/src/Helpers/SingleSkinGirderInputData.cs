@@ -129,12 +129,12 @@ public sealed class SingleSkinGirderInputData
                     continue;
                 }
 
-                if (sl.Restriction == GeometryRestrictions.ToMinusSide && !properties.IsInsidePanel)
+                if (sl.Restriction == GeometryRestrictions.LeftSide && !properties.IsInsidePanel)
                 {
                     return true;
                 }
 
-                if (sl.Restriction == GeometryRestrictions.ToPlusSide && properties.IsInsidePanel)
+                if (sl.Restriction == GeometryRestrictions.RightSide && properties.IsInsidePanel)
                 {
                     return true;
                 }
@@ -227,9 +227,9 @@ public sealed class SingleSkinGirderInputData
         // A copy that stays in place must not end on surfaces of its own panel. Those surfaces are
         // therefore excluded only when there is no translation.
         Panel panelToAvoid = noTranslation ? originalPanel : null;
-        EnumCoordinate newEndCoordinate = EnumCoordinate.None;
+        EnumCoordinate newEndCoordinate = EnumCoordinate.Undefined;
 
-        if (originalWizardProperties.Coordinate != EnumCoordinate.None
+        if (originalWizardProperties.Coordinate != EnumCoordinate.Undefined
             && (noTranslation
                 || IsTranslationInGirderCoordinate(originalWizardProperties.Coordinate, transformationInfo)
                 || AreTranslationInEnd1AndEnd2Coordinate(originalWizardProperties, transformationInfo, out newEndCoordinate)))
@@ -243,7 +243,7 @@ public sealed class SingleSkinGirderInputData
             {
                 // When the move runs along both end-limit coordinates, the end directions are
                 // forced onto that axis so the translated end points slide along it.
-                if (newEndCoordinate != EnumCoordinate.None)
+                if (newEndCoordinate != EnumCoordinate.Undefined)
                 {
                     Vector3D directionOut = GetVector(newEndCoordinate);
                     point1.DirectionOut = directionOut;
@@ -262,7 +262,7 @@ public sealed class SingleSkinGirderInputData
         }
         else
         {
-            PlaneObject newIntersectionPlane = CopyTranslateHelper.GetTranslatedIntersectionPlane(originalPanel, point1.Point3D, point1.DirectionOut, point2.Point3D, point2.DirectionIn, transformationInfo.TransformationVector, null, out Point3D newPoint1, out Point3D newPoint2, EnumCoordinate.None, (Panel)originalConnectedTo);
+            PlaneObject newIntersectionPlane = CopyTranslateHelper.GetTranslatedIntersectionPlane(originalPanel, point1.Point3D, point1.DirectionOut, point2.Point3D, point2.DirectionIn, transformationInfo.TransformationVector, null, out Point3D newPoint1, out Point3D newPoint2, EnumCoordinate.Undefined, (Panel)originalConnectedTo);
             // The plane normal is made to agree with the web surface normal, so the side of the
             // copied girder matches the original.
             AlignPlaneNormalWithPanel(newIntersectionPlane, originalWeb);
@@ -311,11 +311,11 @@ public sealed class SingleSkinGirderInputData
         // points, which reverses the winding.
         if (Vector3D.AngleBetween(planeNormal, surfaceNormal) > 90)
         {
-            if (plane.PlaneType == EnumPlaneType.POINT_NORMAL)
+            if (plane.PlaneType == EnumPlaneType.PointNormal)
             {
                 plane.Normal = new Vector3DS(-plane.Normal.X, -plane.Normal.Y, -plane.Normal.Z);
             }
-            else if (plane.PlaneType == EnumPlaneType.TRIPLET_POINTS)
+            else if (plane.PlaneType == EnumPlaneType.ThreePoint)
             {
                 (plane.P2, plane.P3) = (plane.P3, plane.P2);
             }
@@ -328,7 +328,7 @@ public sealed class SingleSkinGirderInputData
     /// </summary>
     private bool AreTranslationInEnd1AndEnd2Coordinate(SingleSkinGirderWizardProperties originalWizardProperties, TransformationInfo transInfo, out EnumCoordinate limitCoordinateToTranslate)
     {
-        limitCoordinateToTranslate = EnumCoordinate.None;
+        limitCoordinateToTranslate = EnumCoordinate.Undefined;
         CopyTranslateHelper.GetDistRef(transInfo.TransformationVector, out EnumDistRef distRef, out _);
         if (IsCoordinate(originalWizardProperties.End1, distRef) || IsCoordinate(originalWizardProperties.End1_2, distRef))
         {
@@ -346,7 +346,7 @@ public sealed class SingleSkinGirderInputData
     {
         if (endLimit is null)
         {
-            coordinate = EnumCoordinate.None;
+            coordinate = EnumCoordinate.Undefined;
             return false;
         }
 
@@ -367,7 +367,7 @@ public sealed class SingleSkinGirderInputData
             }
         }
 
-        coordinate = EnumCoordinate.None;
+        coordinate = EnumCoordinate.Undefined;
         return false;
     }
 
@@ -709,7 +709,7 @@ public sealed class SingleSkinGirderInputData
 
         switch (coordinate)
         {
-            case EnumCoordinate.None:
+            case EnumCoordinate.Undefined:
                 return false;
             case EnumCoordinate.X:
                 return distRef == EnumDistRef.GLOBALX;
@@ -826,7 +826,7 @@ public sealed class SingleSkinGirderInputData
             return null;
         }
 
-        if (originalPlane.PlaneType == EnumPlaneType.INTERSECT_PLANE)
+        if (originalPlane.PlaneType == EnumPlaneType.IntersectAxis)
         {
             double copiedValue = transformationInfo.TransformCoordinate(originalPlane.Value, originalPlane.Axis);
             return new PlaneObject(originalPlane.Axis, copiedValue);
@@ -842,7 +842,7 @@ public sealed class SingleSkinGirderInputData
             return null;
         }
 
-        if (wizardProperties.Coordinate != EnumCoordinate.None)
+        if (wizardProperties.Coordinate != EnumCoordinate.Undefined)
         {
             return new PlaneObject(wizardProperties.Coordinate, wizardProperties.CoordinateValue.ValueInMeter);
         }

@@ -83,7 +83,7 @@ public class SingleSkinGirderInputData_CoordinatePlaneDefinition : SingleSkinGir
         // For a longitudinal web, the plane is spanned by the panel normal and the curve direction
         // at the first curve point. This is why the curve must have at least one point here. For
         // any other orientation, the web lies in the defining coordinate plane itself.
-        if (webOrientation == WebOrientations.WebInLongitudinalPlane)
+        if (webOrientation == WebOrientations.Normal)
         {
             var point = traceLineCurve.CurvePoints[0];
             var lateralDirection = Vector3D.CrossProduct(panel.GetPanelNormal(point.Point3D), point.DirectionOut);

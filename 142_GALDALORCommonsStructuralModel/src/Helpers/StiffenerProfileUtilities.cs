@@ -61,7 +61,7 @@ public static class StiffenerProfileUtilities
 
         // Returns null when there is no service, the workspace is not a PluginWorkspace, there is
         // no Libraries child, or the profile list is empty.
-        var pluginWorkspace = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
+        var pluginWorkspace = ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
         if (pluginWorkspace != null)
         {
             var libraries = pluginWorkspace.Children.OfType<Libraries>().FirstOrDefault();
@@ -98,7 +98,7 @@ public static class StiffenerProfileUtilities
             return;
         }
 
-        var pluginWorkspace = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
+        var pluginWorkspace = ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
         if (pluginWorkspace != null)
         {
             var libraries = pluginWorkspace.Children.OfType<Libraries>().FirstOrDefault();
@@ -194,7 +194,7 @@ public static class StiffenerProfileUtilities
         // The stored name is the caller's string, not one regenerated from the profile.
         profilePropertiesEntry.Properties.ProfileName = xProfileName;
         profilePropertiesEntry.Properties.ProfileType = (int)xSelProfile.ProfileType;
-        profilePropertiesEntry.Properties.IsTBar = xSelProfile.Category == ProfileCategory.TBar;
+        profilePropertiesEntry.Properties.IsTBar = xSelProfile.Category == ProfileCategory.TprofilesCategory;
     }
 
 }

@@ -2,7 +2,6 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.StructuralModel.Extension;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
@@ -104,7 +103,7 @@ public class StiffenerSpacingCache : IDisposable
         // Only non-rejected stiffeners with a PathPositions path take part. The values are
         // millimetres, despite the property name.
         var crossStiffenerDistances = panel.LongitudinalStiffeners.
-            Where(s => s.Validity != EnumValidation.Rejected).
+            Where(s => s.Validity != EnumValidation.Error).
             Where(s => s.Path is PathPositions).Select(s => new DistanceAndID
             {
                 // Intentional to not consider OffSet.

@@ -115,7 +115,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         /// forceCreate is passed both as the manual-trigger flag and as the flag that overrides the
         /// automatic-creation check.
         /// </summary>
-        public static void CreateSpansWithInitializationScope(IEnumerable<Stiffener> stiffeners, bool forceCreate, bool calculateSpacingOnGlobalModel = false,
+        public static void CreateSpansWithInitializationScope(IEnumerable<Stiffener> stiffeners, bool forceCreate = false, bool calculateSpacingOnGlobalModel = false,
             LengthParameter xPos = null)
         {
             var stiffenersGroupedByPanels = GetStiffenersGroupedByPanel(stiffeners);
@@ -601,7 +601,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
 
             var intersections = new List<Point3D>();
-            var tolerance = Tolerance.SnapTolerantSquared;
+            var tolerance = Tolerance.SnapTolerant * Tolerance.SnapTolerant;
 
             var coordinate = transverseStiffener.Path.StartPoint.X;
             var spacingPlane3 = new PlaneObject(EnumCoordinate.X, coordinate);
@@ -621,7 +621,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 if (point3d != null)
                 {
                     Point3D nearestPoint = Point3D.Origin;
-                    if (curve.GetDistanceSquaredToPoint(point3d.Value, ref nearestPoint) < tolerance)
+                    if (curve.GetDistanceSquaredToPoint(point3d.Value, out nearestPoint) < tolerance)
                     {
                         intersections.Add(nearestPoint);
                     }
@@ -1365,7 +1365,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             var outerShellSurfaces = new List<SurfaceConceptBase> { outerShellSurfaceConcept };
             // A combined surface counts as outer shell if any of its member surfaces does.
-            if (outerShellSurfaceConcept.IsCombined(out var combinedSurfaces))
+            if (outerShellSurfaceConcept.IsCombined(out List<SurfaceConceptBase> combinedSurfaces))
             {
                 outerShellSurfaces.AddRange(combinedSurfaces);
             }
@@ -1386,7 +1386,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
 
             otherSurfaces.Add(intersectingOuterShellSurfaceConcept);
-            if (intersectingOuterShellSurfaceConcept.IsCombined(out var combinedOtherSurfaces))
+            if (intersectingOuterShellSurfaceConcept.IsCombined(out List<SurfaceConceptBase> combinedOtherSurfaces))
             {
                 otherSurfaces.AddRange(combinedOtherSurfaces);
             }
@@ -1462,11 +1462,11 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     drawingPoints.AddRange(ptsatdist.Select(cp => cp.Point3D));
                 }
                 else if (limitCurve.GetDistanceSquaredToPoint(stiffenerCurve.CurvePoints[0].Point3D,
-                             ref nearestPoint) < 0.000025)
+                             out nearestPoint) < 0.000025)
                 {
                     drawingPoints.Add(stiffenerCurve.CurvePoints[0].Point3D);
                 }
-                else if (limitCurve.GetDistanceSquaredToPoint(stiffenerCurve.CurvePoints.Last().Point3D, ref nearestPoint) <
+                else if (limitCurve.GetDistanceSquaredToPoint(stiffenerCurve.CurvePoints.Last().Point3D, out nearestPoint) <
                          0.000025)
                 {
                     drawingPoints.Add(stiffenerCurve.CurvePoints.Last().Point3D);
@@ -1510,7 +1510,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
 
             var intersectingSurfaces = new List<SurfaceConceptBase> { intersectingSurfaceConcept };
-            if (intersectingSurfaceConcept.IsCombined(out var combinedSurfaces))
+            if (intersectingSurfaceConcept.IsCombined(out List<SurfaceConceptBase> combinedSurfaces))
             {
                 intersectingSurfaces.AddRange(combinedSurfaces);
             }
@@ -1551,9 +1551,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             {
                 if (plane1 != null)
                 {
-                    var safeIntersectPlane1 = EnumIntersectPlane.XYPlane;
+                    var safeIntersectPlane1 = EnumIntersectPlane.Z;
                     var safeValue = double.NegativeInfinity;
-                    if (plane1.HasConstantCoordinateValue(ref safeIntersectPlane1, ref safeValue))
+                    if (plane1.HasConstantCoordinateValue(out safeIntersectPlane1, out safeValue))
                     {
                         if (!planesToIgnore.Any(p => p.IsSamePlaneAs(plane1)))
                         {
@@ -1564,9 +1564,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
                 if (plane2 != null)
                 {
-                    var safeIntersectPlane1 = EnumIntersectPlane.XYPlane;
+                    var safeIntersectPlane1 = EnumIntersectPlane.Z;
                     var safeValue = double.NegativeInfinity;
-                    if (plane2.HasConstantCoordinateValue(ref safeIntersectPlane1, ref safeValue))
+                    if (plane2.HasConstantCoordinateValue(out safeIntersectPlane1, out safeValue))
                     {
                         if (!planesToIgnore.Any(p => p.IsSamePlaneAs(plane2)))
                         {
@@ -2866,13 +2866,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             var spacingPlane = new PlaneObject
             {
-                PlaneType = EnumPlaneType.Plane3Points,
+                PlaneType = EnumPlaneType.ThreePoint,
                 Normal = webDirection,
                 P1 = new PointObject(point)
             };
             var stiffenerPlane = new PlaneObject
             {
-                PlaneType = EnumPlaneType.Plane3Points,
+                PlaneType = EnumPlaneType.ThreePoint,
                 Normal = Vector3D.CrossProduct(webDirection, stiffenerPlateNormal),
                 P1 = new PointObject(point)
             };
@@ -3000,8 +3000,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             isPanelOnNegSide = false;
             isPanelOnPosSide = false;
-            if (spacingPlane.PlaneType != EnumPlaneType.Plane3Points ||
-                stiffenerPlane.PlaneType != EnumPlaneType.Plane3Points)
+            if (spacingPlane.PlaneType != EnumPlaneType.ThreePoint ||
+                stiffenerPlane.PlaneType != EnumPlaneType.ThreePoint)
             {
                 return;
             }
@@ -3081,7 +3081,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
                     
             var surfaceConceptsOnPanel1 = new List<SurfaceConceptBase>();
-            if (surfaceConcept1.IsCombined(out var combinedSurfaceConceptOnPanel1))
+            if (surfaceConcept1.IsCombined(out List<SurfaceConceptBase> combinedSurfaceConceptOnPanel1))
             {
                 surfaceConceptsOnPanel1.AddRange(combinedSurfaceConceptOnPanel1);
             }
@@ -3091,7 +3091,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
 
             var surfaceConceptsOnPanel2 = new List<SurfaceConceptBase>();
-            if (surfaceConcept2.IsCombined(out var combinedSurfaceConceptOnPanel2))
+            if (surfaceConcept2.IsCombined(out List<SurfaceConceptBase> combinedSurfaceConceptOnPanel2))
             {
                 surfaceConceptsOnPanel2.AddRange(combinedSurfaceConceptOnPanel2);
             }
@@ -3136,7 +3136,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 var assemblyFaceIntersectionOptions = new SurfaceIntersectionOptions
                     { iterateCurveAccuracy = false, NumberOfInternalFacePoints = 14 };
                 var intersectEntries = surface.IntersectPlane(string.Empty, spacingPlane,
-                    surfaceIntersectionOptions: assemblyFaceIntersectionOptions);
+                    options: assemblyFaceIntersectionOptions);
                 var minDist = GetClosestPointOnCurve(spacingPlane.P1.Point3D,
                     intersectEntries.Select(c => c.Curve));
                 panelsUncheckedList.Add(new Tuple<Panel, double>(panelToIntersect, minDist));

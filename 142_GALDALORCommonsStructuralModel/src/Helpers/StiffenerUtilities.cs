@@ -44,7 +44,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         /// Returns null when neither case applies. Callers use null to fall back to the older
         /// distribution-string connections.
         /// </summary>
-        public static StiffenerSpan GetStiffenerSpanForGeneration2Connections(Stiffener stiffener)
+        public static StiffenerSpan GetStiffenerSpanForGeneration2Connections(this Stiffener stiffener)
         {
             // A longitudinal stiffener viewed in a cross-section calculation takes its span at
             // that section's X. This check runs before the parent-part check, so the current
@@ -66,7 +66,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             return null;
         }
 
-        public static string GetEndConnectionString(Stiffener stiffener, string fwdAftStringDelimiter)
+        public static string GetEndConnectionString(this Stiffener stiffener, string fwdAftStringDelimiter)
         {
             var endConnList = EndConnectionDistribution.GetEndConIdArray(stiffener.Connections.Value.EndConnectionDistributionString);
             if (!endConnList.Any())
@@ -87,7 +87,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             return aft;
         }
 
-        public static string GetShearConnectionString(Stiffener stiffener, string fwdAftStringDelimiter)
+        public static string GetShearConnectionString(this Stiffener stiffener, string fwdAftStringDelimiter)
         {
             var slotsList = EndConnectionDistribution.GetEndConIdArray(stiffener.Connections.Value.SlotsAndLugsDistributionString);
             if (!slotsList.Any())
@@ -104,7 +104,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             return aft;
         }
 
-        public static double? GetAftLegLengthShear(Stiffener stiffener)
+        public static double? GetAftLegLengthShear(this Stiffener stiffener)
         {
             // The aft leg is the first parsed value. A single value counts as aft only.
             var weldLenght = GetDoubleDistributionStringArray(stiffener.Connections.Value.WeldingLegLengthShearConnDistributionString);
@@ -116,14 +116,14 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             return weldLenght.First();
         }
 
-        public static double? GetFwdLegLengthShear(Stiffener stiffener)
+        public static double? GetFwdLegLengthShear(this Stiffener stiffener)
         {
             var weldLenght = GetDoubleDistributionStringArray(stiffener.Connections.Value.WeldingLegLengthShearConnDistributionString);
             // The forward leg needs at least two values; "5" gives null, "5 6" gives 6.
             return weldLenght.Count <= 1 ? (double?)null : weldLenght.Last();
         }
 
-        public static double? GetAftLegLengthDirect(Stiffener stiffener)
+        public static double? GetAftLegLengthDirect(this Stiffener stiffener)
         {
             var weldLenght = GetDoubleDistributionStringArray(stiffener.Connections.Value.WeldingLegLengthDirectConnDistributionString);
             if (weldLenght.Count <= 0)
@@ -134,7 +134,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             return weldLenght.First();
         }
 
-        public static double? GetFwdLegLengthDirect(Stiffener stiffener)
+        public static double? GetFwdLegLengthDirect(this Stiffener stiffener)
         {
             var weldLenght = GetDoubleDistributionStringArray(stiffener.Connections.Value.WeldingLegLengthDirectConnDistributionString);
             return weldLenght.Count <= 1 ? (double?)null : weldLenght.Last();
@@ -143,22 +143,22 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         /// <summary>
         /// These span overloads return null when the span has no connection at that end.
         /// </summary>
-        public static double? GetAftLegLengthShear(StiffenerSpan span)
+        public static double? GetAftLegLengthShear(this StiffenerSpan span)
         {
             return span.Start_StiffenerConnection?.User_Slot_WeldLegLength;
         }
 
-        public static double? GetFwdLegLengthShear(StiffenerSpan span)
+        public static double? GetFwdLegLengthShear(this StiffenerSpan span)
         {
             return span.End_StiffenerConnection?.User_Slot_WeldLegLength;
         }
 
-        public static double? GetAftLegLengthDirect(StiffenerSpan span)
+        public static double? GetAftLegLengthDirect(this StiffenerSpan span)
         {
             return span.Start_StiffenerConnection?.User_Bracket_WeldLegLength;
         }
 
-        public static double? GetFwdLegLengthDirect(StiffenerSpan span)
+        public static double? GetFwdLegLengthDirect(this StiffenerSpan span)
         {
             return span.End_StiffenerConnection?.User_Bracket_WeldLegLength;
         }
@@ -167,7 +167,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         /// Returns null only when both legs are null. Otherwise a missing, zero or negative leg
         /// becomes 0, so (null, 4) gives (0, 4).
         /// </summary>
-        public static Tuple<double, double> GetWeldLengthFromDouble(double? legaft, double? legfwd)
+        public static Tuple<double, double> GetWeldLengthFromDouble(this double? legaft, double? legfwd)
         {
             if (legaft == null && legfwd == null)
             {
@@ -196,7 +196,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // is used.
             if (stiffener.Panel.IsOuterShell &&
                 !string.IsNullOrEmpty(stiffener.Connections.Value.SlotsAndLugsDistributionString) &&
-                stiffener.PSMWebOrientationAft.Value != PlateNormalOrientation.Unknown)
+                stiffener.PSMWebOrientationAft.Value != WebOrientations.Normal)
             {
                 var p = stiffener.Path.StartPoint;
                 var normal = WebAngleCalculator.GetNormalFromHullForm(p.X, p.Y, p.Z);
@@ -220,7 +220,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             double angle = StiffenerConnections.PSMWebAngleToAttachedPlateDefault;
             if (stiffener.Panel.IsOuterShell &&
                 !string.IsNullOrEmpty(stiffener.Connections.Value.SlotsAndLugsDistributionString) &&
-                stiffener.PSMWebOrientationFwd.Value != PlateNormalOrientation.Unknown)
+                stiffener.PSMWebOrientationFwd.Value != WebOrientations.Normal)
             {
                 var p = stiffener.Path.EndPoint;
                 var normal = WebAngleCalculator.GetNormalFromHullForm(p.X, p.Y, p.Z);
@@ -243,7 +243,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             return aft;
         }
 
-        public static string GetPSMWebAngleString(Stiffener stiffener, string format, string delimiter)
+        public static string GetPSMWebAngleString(this Stiffener stiffener, string format, string delimiter)
         {
             StiffenerSpan span = GetStiffenerSpanForGeneration2Connections(stiffener);
             if (span != null)
@@ -302,7 +302,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
         }
 
-        public static void GetNormalUpperLowerFromStiffener(Stiffener stiffener, out Vector3D normalUpper, out Vector3D normalLower)
+        public static void GetNormalUpperLowerFromStiffener(this Stiffener stiffener, out Vector3D normalUpper, out Vector3D normalLower)
         {
             // Both normals start from the path surface normal. Only transverse stiffeners replace
             // them with bow hull normals at the lower and upper points.
@@ -314,14 +314,14 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 GetStartEndPointFromTransverseStiffener(stiffener, out Point3D p, out Point3D p2);
                 // bowNormal is reused between the two calls. A null hull normal falls back to the
                 // vertical plane normal at that point.
-                bow.GetHullNormalVector(p.X, p.Y, p.Z, ref bowNormal);
+                bow.GetHullNormalVector(p.X, p.Y, p.Z, out bowNormal);
                 normalLower = bowNormal;
                 if (bowNormal == Vector3D.Null)
                 {
                     normalLower = bow.GetVerticalPlaneNormalVector(p.X, p.Y, p.Z);
                 }
 
-                bow.GetHullNormalVector(p2.X, p2.Y, p2.Z, ref bowNormal);
+                bow.GetHullNormalVector(p2.X, p2.Y, p2.Z, out bowNormal);
                 normalUpper = bowNormal;
                 if (bowNormal == Vector3D.Null)
                 {
@@ -330,7 +330,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
         }
 
-        public static double GetWebAngleInDegree(Stiffener stiffener, Vector3D normalUpper, Vector3D normalLower)
+        public static double GetWebAngleInDegree(this Stiffener stiffener, Vector3D normalUpper, Vector3D normalLower)
         {
             // A transverse stiffener that is not on the outer shell keeps 90 degrees.
             double angle = 90;
@@ -355,7 +355,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             // A vertical web returns 90 before any geometry is evaluated. A section X that misses
             // the curve also gives 90.
-            if (stiffener.WebOrientation.Value == GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.WebOrientation.Vertical)
+            if (stiffener.WebOrientation.Value == WebOrientations.Vertical)
                 return 90;
             var curvePoint = stiffener.Path.GetCurve().IntersectAxis(EnumIntersectPlane.X, x);
             if (curvePoint != null)
@@ -370,7 +370,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             return 90;
         }
 
-        public static string GetContructionTypeString(Stiffener stiffener, string delimiter)
+        public static string GetContructionTypeString(this Stiffener stiffener, string delimiter)
         {
             StiffenerSpan span = GetStiffenerSpanForGeneration2Connections(stiffener);
             if (span != null)
@@ -391,7 +391,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             return "Single skin";
         }
 
-        public static string GetStiffenerConnectionStringForStiffener(Stiffener stiffener, VerificationColorCase verificationColorCase, string delimiter)
+        public static string GetStiffenerConnectionStringForStiffener(this Stiffener stiffener, VerificationColorCase verificationColorCase, string delimiter)
         {
             StiffenerSpan span = GetStiffenerSpanForGeneration2Connections(stiffener);
             if (span != null)
@@ -419,11 +419,11 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             return string.Empty;
         }
 
-        public static string GetStiffenerConnectionString(StiffenerConnectionConcept stiffenerConnectionConcept, VerificationColorCase verificationColorCase)
+        public static string GetStiffenerConnectionString(this StiffenerConnectionConcept stiffenerConnectionConcept, VerificationColorCase verificationColorCase)
         {
             string stringValue = string.Empty;
             // Only the three listed cases produce text. Any other case returns an empty string.
-            if (verificationColorCase == VerificationColorCase.ScallopType)
+            if (verificationColorCase == VerificationColorCase.StiffenerPenetrationSlotAndLug)
             {
                 if (stiffenerConnectionConcept.IsPenetration)
                 {
@@ -442,7 +442,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     }
                 }
             }
-            else if (verificationColorCase == VerificationColorCase.ToeBracket)
+            else if (verificationColorCase == VerificationColorCase.StiffenerConnectionDetail)
             {
                 BracketTemplate bracket = stiffenerConnectionConcept.CurrentToeBracket();
                 if (bracket != null)
@@ -450,7 +450,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     stringValue = bracket.mName;
                 }
             }
-            else if (verificationColorCase == VerificationColorCase.BackingBracket)
+            else if (verificationColorCase == VerificationColorCase.StiffenerConnectionBackingBracket)
             {
                 BracketTemplate bracket = stiffenerConnectionConcept.CurrentBackingBracket();
                 if (bracket != null)
@@ -461,10 +461,10 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             // stringValue starts as empty and is only appended to, so the fallback applies only if
             // a bracket name is null.
-            return stringValue ?? PrimarySlotTypes.NO_PENETRATION.ToName();
+            return stringValue ?? PrimarySlotTypes.None.ToName();
         }
 
-        public static double GetWebAngleRounded(StiffenerSpan stiffenerSpan, int numberOfDecimals)
+        public static double GetWebAngleRounded(this StiffenerSpan stiffenerSpan, int numberOfDecimals)
         {
             if (stiffenerSpan.UserWebAnglePlate.HasValue)
             {

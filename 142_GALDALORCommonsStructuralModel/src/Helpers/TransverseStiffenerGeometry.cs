@@ -138,9 +138,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                                         continue;
                                     }
                                     var dirVector = u.CurvePoint.Curve.GetDirectionVector(((PointObject)u.CurvePoint).Point3D);
-                                    var angle = Vector3D.AngleBetween(perpendicularVector, dirVector);
+                                    var candidateAngle = Vector3D.AngleBetween(perpendicularVector, dirVector);
                                     var minusAngle = Vector3D.AngleBetween(perpendicularVector, -1 * dirVector);
-                                    outVectors.Add(new { Direction = dirVector, Angle = angle, IsCurveIntersection = false, Curve = u.CurvePoint.Curve });
+                                    outVectors.Add(new { Direction = dirVector, Angle = candidateAngle, IsCurveIntersection = false, Curve = u.CurvePoint.Curve });
                                     outVectors.Add(new { Direction = -1 * dirVector, Angle = minusAngle, IsCurveIntersection = false, Curve = u.CurvePoint.Curve });
                                 }
                             }
@@ -426,7 +426,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 // Straight edges need only their two end points.
                 if (coEdge.SurfaceEdge.IsEdgeStraight())
                 {
-                    coEdge.GetGeometry(cpoints, dirVectors, nVectors, 2);
+                    coEdge.GetGeometry(cpoints, dirVectors, nVectors, 2, false);
                 }
                 else
                 {
@@ -434,7 +434,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     // Short curved edges with a mesh use the mesh point count.
                     if (tParameterLength < 3.0 && coEdge.SurfaceEdge.GetNumberOfMeshPoints() > 0)
                     {
-                        coEdge.GetGeometry(cpoints, dirVectors, nVectors, coEdge.SurfaceEdge.GetNumberOfMeshPoints());
+                        coEdge.GetGeometry(cpoints, dirVectors, nVectors, coEdge.SurfaceEdge.GetNumberOfMeshPoints(), false);
                     }
                     else
                     {
@@ -449,13 +449,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         {
                             numPoints = 150;
                         }
-                        coEdge.GetGeometry(cpoints, dirVectors, nVectors, numPoints);
+                        coEdge.GetGeometry(cpoints, dirVectors, nVectors, numPoints, false);
                     }
                 }
                 CorrectStartAndEndPoint(cpoints, coEdge.SurfaceEdge.GetStartPoint(), coEdge.SurfaceEdge.GetEndPoint());
                 // Normals are turned to the stiffener's web orientation rule, in the same way as
                 // AdjustVectorToWebOrientation.
-                if (stiffener.Type == StiffenerType.Standard && (stiffener.WebOrientationValue == WebOrientations.Horizontal || stiffener.WebOrientationValue == WebOrientations.Vertical))
+                if (stiffener.Type == StiffenerType.Longitudinal && (stiffener.WebOrientationValue == WebOrientations.Horizontal || stiffener.WebOrientationValue == WebOrientations.Vertical))
                 {
                     for (int n = 0; n < nVectors.Count; n++)
                     {
@@ -544,7 +544,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         public static Vector3D AdjustVectorToWebOrientation(Stiffener stiffener, Vector3D v,
             Curve curve)
         {
-            if (stiffener.Type == StiffenerType.Standard && (stiffener.WebOrientationValue == WebOrientations.Horizontal || stiffener.WebOrientationValue == WebOrientations.Vertical))
+            if (stiffener.Type == StiffenerType.Longitudinal && (stiffener.WebOrientationValue == WebOrientations.Horizontal || stiffener.WebOrientationValue == WebOrientations.Vertical))
             {
                 v = Vector3DHelper.AdjustVectorToHorizontalOrVertical(v, curve,
                     stiffener.WebOrientationValue == WebOrientations.Horizontal, stiffener.WebOrientationValue == WebOrientations.Vertical, true);
@@ -732,7 +732,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
                 Point3D p1 = p0 + nVector * webHeight;
 
-                if (Poly3D.IntersectTwoLineSegments(p0, p1, start, startPoint, Tolerance.Snap, ref pPoint))
+                if (Poly3D.IntersectTwoLineSegments(p0, p1, start, startPoint, Tolerance.Snap, out pPoint))
                 {
                     // On a crossing, the end line is shortened to the web height, and this
                     // sample's normal is aimed at that end's web top. Later samples are then
@@ -740,7 +740,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     startPoint = start + (isReverse ? normalVectors.Last() : normalVectors.First()) * webOrientation * webHeight;
                     normalVectors[i] = (startPoint - p0) * webOrientation / webHeight;
                 }
-                else if (Poly3D.IntersectTwoLineSegments(p0, p1, end, endPoint, Tolerance.Snap, ref pPoint))
+                else if (Poly3D.IntersectTwoLineSegments(p0, p1, end, endPoint, Tolerance.Snap, out pPoint))
                 {
                     endPoint = end + (isReverse ? normalVectors.First() : normalVectors.Last()) * webOrientation * webHeight;
                     normalVectors[i] = (endPoint - p0) * webOrientation / webHeight;
@@ -852,7 +852,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             {
                 ProjectionPlane = EnumProjection.X,
                 DoSortCurvePoints = false,
-                SplineType = EnumSplineType.Linear,
+                SplineType = EnumSplineType.Cubic,
             };            
             List<double> projCoords = new List<double> { curve.BoundingBox.MaxPoint.X };
             curveOnX.CreateProjectionPoint(projCoords);
@@ -862,23 +862,23 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             //y,z coordiantes
             List<double> coordinateInPlaneOfThePath = new List<double> { middlePoint.Y + normalVector.X * radiusInMeter, middlePoint.Z + normalVector.Y * radiusInMeter };
             CurvePoint curvePoint = curveOnX.CreateCurvePoint(coordinateInPlaneOfThePath);
-            curvePoint.AngleInCode = EnumAngleCode.Parallel;
+            curvePoint.AngleInCode = EnumAngleCode.VectorGiven;
             curvePoint.DirectionIn = new Vector3D(0, direction.Y, direction.Z);
-            curvePoint.AngleOutCode = EnumAngleCode.Parallel;
+            curvePoint.AngleOutCode = EnumAngleCode.VectorGiven;
             curvePoint.DirectionOut = new Vector3D(0, direction.Y, direction.Z);
 
             List<double> coordinate2 = new List<double> { middlePoint.Y + direction.Y * radiusInMeter, middlePoint.Z + direction.Z * radiusInMeter };
             CurvePoint secondiCurvePoint = curveOnX.CreateCurvePoint(coordinate2);
-            secondiCurvePoint.AngleInCode = EnumAngleCode.Parallel;
+            secondiCurvePoint.AngleInCode = EnumAngleCode.VectorGiven;
             secondiCurvePoint.DirectionIn = new Vector3D(0, -normalVector.X, -normalVector.Y);
-            secondiCurvePoint.AngleOutCode = EnumAngleCode.Parallel;
+            secondiCurvePoint.AngleOutCode = EnumAngleCode.VectorGiven;
             secondiCurvePoint.DirectionOut = new Vector3D(0, -normalVector.X, -normalVector.Y);
 
             List<double> coordinate3 = new List<double> { middlePoint.Y - normalVector.X * radiusInMeter, middlePoint.Z - normalVector.Y * radiusInMeter };
             CurvePoint thirdCurvePoint = curveOnX.CreateCurvePoint(coordinate3);
-            thirdCurvePoint.AngleInCode = EnumAngleCode.Parallel;
+            thirdCurvePoint.AngleInCode = EnumAngleCode.VectorGiven;
             thirdCurvePoint.DirectionIn = new Vector3D(0, -direction.Y, -direction.Z);
-            thirdCurvePoint.AngleOutCode = EnumAngleCode.Parallel;
+            thirdCurvePoint.AngleOutCode = EnumAngleCode.VectorGiven;
             thirdCurvePoint.DirectionOut = new Vector3D(0, -direction.Y, -direction.Z);
             curveOnX.CreateCurveSegments();
             return curveOnX.IntersectCurveCurve(curve);

@@ -8,28 +8,18 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.StructuralModel.Analyses;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.Scripting;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry.Services;
 using GALDALOR.Nauticus.FrameTable.Plugin.Utils;
-using GALDALOR.Commons.MessageHandler.Contract;
-using GALDALOR.Commons.MessageHandler;
-using GALDALOR.Commons.StructuralModel.ItemReferenceModel;
-using static GALDALOR.Commons.StructuralModel.Model.ScantlingsObjectWithPathDefinitionExtensions;
-using GALDALOR.Commons.StructuralModel.Service.Execution;
-using GALDALOR.Commons.RefGeometry.Model;
+using static GALDALOR.Commons.StructuralModel.Model.IScantlingsObjectWithPathDefinitionExtensions;
 using System.Collections;
-using GALDALOR.Commons.StructuralModel.Scripting.Contract;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.SurfaceGeometry.RefGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Graphics;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
-using GALDALOR.Common.MessageHandler;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Commons.PluginService;
 using System.Text.RegularExpressions;
 
 namespace GALDALOR.Commons.StructuralModel.Helpers
@@ -764,7 +754,7 @@ and to have net web thickness not less than the net web thickness of the transve
         /// <param name="scantlingsObjects"></param>
         /// <param name="groupingOptions"></param>
         /// <returns></returns>
-        public static List<List<T>> GroupScantlingsObjects<T>(List<T> scantlingsObjects, StiffenerGroupingOptions groupingOptions) where T : class, IScantlingsObjectWithPathDefinition
+        public static List<List<T>> GroupScantlingsObjects<T>(this List<T> scantlingsObjects, StiffenerGroupingOptions groupingOptions) where T : class, IScantlingsObjectWithPathDefinition
         {
             // An empty list gives no groups. A single object always forms one group, whatever the
             // option.
@@ -774,9 +764,9 @@ and to have net web thickness not less than the net web thickness of the transve
             if (scantlingsObjects.Count == 1)
                 return new List<List<T>> { new List<T>{scantlingsObjects[0]}};
 
-            // NoGrouping puts every object, of every path kind, in a single group. The kind-based
+            // OneGroup puts every object, of every path kind, in a single group. The kind-based
             // split below is only used for the category option.
-            if (groupingOptions == StiffenerGroupingOptions.NoGrouping)
+            if (groupingOptions == StiffenerGroupingOptions.OneGroup)
                 return new List<List<T>> { scantlingsObjects.ToList() };
 
             if (groupingOptions == StiffenerGroupingOptions.OneGroupPerStiffener)
@@ -859,20 +849,20 @@ and to have net web thickness not less than the net web thickness of the transve
             AxisAndSortCriterionHelper.GetPanelIntersectionAxisAndSortCriterion(panel, out EnumIntersectPlane _, out EnumSortCriterion sortCriterion);
             switch (sortCriterion)
             {
-                case EnumSortCriterion.X:
-                case EnumSortCriterion.XInvers:
+                case EnumSortCriterion.IncreasingX:
+                case EnumSortCriterion.DecreasingX:
                     // Max and Min throw on an empty point list, so each stiffener must carry at
                     // least one click point.
                     double xVal = points.Max(p => p.X);
                     double xMin = points.Min(p => p.X);
                     return Math.Abs(xVal - xMin) < Tolerance.SnapClickPoint;
-                case EnumSortCriterion.Y:
-                case EnumSortCriterion.YInvers:
+                case EnumSortCriterion.IncreasingY:
+                case EnumSortCriterion.DecreasingY:
                     double yVal = points.Max(p => p.Y);
                     double yMin = points.Min(p => p.Y);
                     return Math.Abs(yVal - yMin) < Tolerance.SnapClickPoint;
-                case EnumSortCriterion.Z:
-                case EnumSortCriterion.ZInvers:
+                case EnumSortCriterion.IncreasingZ:
+                case EnumSortCriterion.DecreasingZ:
                     double zVal = points.Max(p => p.Z);
                     double zMin = points.Min(p => p.Z);
                     return Math.Abs(zVal - zMin) < Tolerance.SnapClickPoint;
@@ -918,7 +908,7 @@ and to have net web thickness not less than the net web thickness of the transve
             if (!stiffeners.Any(s => s.Path is PathPositions))
                 return groups;
 
-            if (groupingOptions == StiffenerGroupingOptions.NoGrouping)
+            if (groupingOptions == StiffenerGroupingOptions.OneGroup)
             {
                 groups.Add(stiffeners.Where(s => s.Path is PathPositions).ToList());
             }
@@ -1008,7 +998,7 @@ and to have net web thickness not less than the net web thickness of the transve
             if (stiffeners.Count == 0)
                 return groups;
 
-            if (groupingOptions == StiffenerGroupingOptions.NoGrouping)
+            if (groupingOptions == StiffenerGroupingOptions.OneGroup)
             {
                 groups.Add(stiffeners.Where(s => s.Path is PathClickData).ToList());
             }
@@ -1307,7 +1297,7 @@ and to have net web thickness not less than the net web thickness of the transve
         #endregion Grouping
 
         #region Checks
-        public static bool IsGlobalDistRef(EnumDistRef distRef)
+        public static bool IsGlobalDistRef(this EnumDistRef distRef)
         {
             return distRef == EnumDistRef.GLOBALX || distRef == EnumDistRef.GLOBALY || distRef == EnumDistRef.GLOBALZ;
         }
@@ -1326,30 +1316,30 @@ and to have net web thickness not less than the net web thickness of the transve
         /// </summary>
         public static EnumProjection ConvertStructuralTypeToEnumProjection(StructuralType type)
         {
-            EnumProjection projection = EnumProjection.undefined;
+            EnumProjection projection = EnumProjection.Undefined;
             switch (type)
             {
                 case StructuralType.CrossSection:
                 case StructuralType.OuterShell:
-                    projection = EnumProjection.projYZ;
+                    projection = EnumProjection.YZ;
                     break;
                 case StructuralType.Deck:
-                    projection = EnumProjection.projXY;
+                    projection = EnumProjection.XY;
                     break;
                 case StructuralType.Girder:
-                    projection = EnumProjection.projXZ;
+                    projection = EnumProjection.XZ;
                     break;
                 case StructuralType.LongitudinalBulkhead:
-                    projection = EnumProjection.projXZ;
+                    projection = EnumProjection.XZ;
                     break;
                 case StructuralType.StringerDeck:
-                    projection = EnumProjection.projXY;
+                    projection = EnumProjection.XY;
                     break;
                 case StructuralType.TransverseBulkhead:
-                    projection = EnumProjection.projYZ;
+                    projection = EnumProjection.YZ;
                     break;
                 case StructuralType.WebFrame:
-                    projection = EnumProjection.projYZ;
+                    projection = EnumProjection.YZ;
                     break;
             }
 
@@ -1594,17 +1584,17 @@ and to have net web thickness not less than the net web thickness of the transve
             switch (type)
             {
                 case StructuralType.Deck:
-                    return EnumSurfaceFunctionType.Plane_Deck;
+                    return EnumSurfaceFunctionType.DeckGeneral;
                 case StructuralType.Girder:
-                    return EnumSurfaceFunctionType.Contecture;
+                    return EnumSurfaceFunctionType.Girder;
                 case StructuralType.LongitudinalBulkhead:
-                    return EnumSurfaceFunctionType.Shell_long_bhd;
+                    return EnumSurfaceFunctionType.LONGBHD;
                 case StructuralType.StringerDeck:
-                    return EnumSurfaceFunctionType.Contecture;
+                    return EnumSurfaceFunctionType.Girder;
                 case StructuralType.TransverseBulkhead:
-                    return EnumSurfaceFunctionType.Shell_tran_bhd;
+                    return EnumSurfaceFunctionType.TRANSVBHD;
                 default:
-                    return EnumSurfaceFunctionType.undefined;
+                    return EnumSurfaceFunctionType.UNDEFINED;
             }
         }
 
@@ -1613,11 +1603,11 @@ and to have net web thickness not less than the net web thickness of the transve
             switch (type)
             {
                 case StructuralType.StringerDeck:
-                    return EnumSurfaceFunctionTypeLevel2.Stringer;
+                    return EnumSurfaceFunctionTypeLevel2.STRINGER;
                 case StructuralType.Girder:
-                    return EnumSurfaceFunctionTypeLevel2.Girder;
+                    return EnumSurfaceFunctionTypeLevel2.LGIRDER;
                 default:
-                    return EnumSurfaceFunctionTypeLevel2.undefined;
+                    return EnumSurfaceFunctionTypeLevel2.UNDEFINED;
             }
         }
         
@@ -1694,7 +1684,7 @@ and to have net web thickness not less than the net web thickness of the transve
                     Name = name,
                     StartPlane = null,
                     EndPlane = null,
-                    SortCurvePointsBy = EnumSortCriterion.NoSort,
+                    SortCurvePointsBy = EnumSortCriterion.Undefined,
                     SplitPlane = null,
                     ClickPoints = null,
                     PathPointsUV = null,
@@ -1710,7 +1700,7 @@ and to have net web thickness not less than the net web thickness of the transve
                     Name = name,
                     StartPlane = null,
                     EndPlane = null,
-                    SortCurvePointsBy = EnumSortCriterion.NoSort,
+                    SortCurvePointsBy = EnumSortCriterion.Undefined,
                     SplitPlane = null,
                     ClickPoints = null,
                     PathPointsUV = null,
@@ -2292,7 +2282,7 @@ and to have net web thickness not less than the net web thickness of the transve
             return newName;
         }
 
-        public static bool GetHighestItemNumber(IEnumerable<string> items, out int number)
+        public static bool GetHighestItemNumber(this IEnumerable<string> items, out int number)
         {
             // Only the first digit run in each name is read, and names without digits are skipped.
             var numbers = items.Select(item => Regex.Match(item, @"(\d+)")).Where(match => match.Success).Select(match => int.Parse(match.Groups[1].Value)).ToList();
@@ -2359,16 +2349,16 @@ and to have net web thickness not less than the net web thickness of the transve
         {
             if (epp == null || panel == null)
             {
-                posCode = EnumSurfaceFunctionType.undefined;
-                girderCode = EnumSurfaceFunctionTypeLevel2.undefined;
+                posCode = EnumSurfaceFunctionType.UNDEFINED;
+                girderCode = EnumSurfaceFunctionTypeLevel2.UNDEFINED;
                 return;
             }
             // The position code comes from one sub-surface only when the panel's surfaces disagree
             // on the code. Otherwise the first reference surface gives it.
             var s = GetSurface(panel, panel.EppTopology, epp.Faces, ArePositionCodesEqual);
 
-            posCode = s?.FunctionType ?? EnumSurfaceFunctionType.undefined;
-            girderCode = s?.FunctionTypeLevel2 ?? EnumSurfaceFunctionTypeLevel2.undefined;
+            posCode = s?.FunctionType ?? EnumSurfaceFunctionType.UNDEFINED;
+            girderCode = s?.FunctionTypeLevel2 ?? EnumSurfaceFunctionTypeLevel2.UNDEFINED;
         }
 
         public static void GetPositionCode(StiffenerSpan span, out EnumSurfaceFunctionType posCode, out EnumSurfaceFunctionTypeLevel2 girderCode)
@@ -2376,14 +2366,14 @@ and to have net web thickness not less than the net web thickness of the transve
             Panel panel = span?.ParentStiffener?.Panel;
             if (panel == null)
             {
-                posCode = EnumSurfaceFunctionType.undefined;
-                girderCode = EnumSurfaceFunctionTypeLevel2.undefined;
+                posCode = EnumSurfaceFunctionType.UNDEFINED;
+                girderCode = EnumSurfaceFunctionTypeLevel2.UNDEFINED;
                 return;
             }
 
             var s = GetSurface(panel, panel.EppTopology, span, ArePositionCodesEqual);
-            posCode = s?.FunctionType ?? EnumSurfaceFunctionType.undefined;
-            girderCode = s?.FunctionTypeLevel2 ?? EnumSurfaceFunctionTypeLevel2.undefined;
+            posCode = s?.FunctionType ?? EnumSurfaceFunctionType.UNDEFINED;
+            girderCode = s?.FunctionTypeLevel2 ?? EnumSurfaceFunctionTypeLevel2.UNDEFINED;
         }
 
         public static bool GetWatertight(Epp epp, Panel panel)
@@ -2624,7 +2614,7 @@ and to have net web thickness not less than the net web thickness of the transve
             return "";
         }
 
-        public static List<Panel> GetPanelsInPlane(StructuralPartModel part, EnumCoordinate planeAxis,
+        public static List<Panel> GetPanelsInPlane(this StructuralPartModel part, EnumCoordinate planeAxis,
             double planeValue)
         {
             if (part == null)
@@ -2771,7 +2761,7 @@ and to have net web thickness not less than the net web thickness of the transve
             
             foreach (T obj in existing)
             {
-                if (obj.Path.GetCurve().IsOverlapping(curve, overlapTolerance, Tolerance.Snap, out CurvePoint existingFirstPoint, out CurvePoint existingLastPoint, out bool overlapOverlap, out double overlap))
+                if (obj.Path.GetCurve().IsOverlapping(curve, overlapTolerance, Tolerance.Snap, out Point3D existingFirstPoint, out Point3D existingLastPoint, out bool overlapOverlap, out double overlap))
                 {
                     isOverlapping = true;
                     break;

@@ -168,7 +168,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             double value1 = Vector3D.AngleBetween(webPointingVector, normal);
             // Negate reverses the vector, so value2 equals 180 minus value1 and the minimum is at
             // most 90.
-            webPointingVector.Negate();
+            webPointingVector = -webPointingVector;
             double value2 = Vector3D.AngleBetween(webPointingVector, normal);
 
             return Math.Min(value1, value2);
@@ -213,7 +213,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             var webPointingVector = Vector3D.CrossProduct(parentStiffenerVector, stiffenerVector);
 
             double value1 = Vector3D.AngleBetween(webPointingVector, normal);
-            webPointingVector.Negate();
+            webPointingVector = -webPointingVector;
             double value2 = Vector3D.AngleBetween(webPointingVector, normal);
 
             return Math.Min(value1, value2);

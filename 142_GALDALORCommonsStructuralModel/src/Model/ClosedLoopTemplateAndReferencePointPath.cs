@@ -8,7 +8,6 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.StructureModel;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Helpers;
 using GALDALOR.Commons.SurfaceGeometry;
@@ -19,7 +18,6 @@ using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts.GeneralPanels;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Nauticus.StructuralModels.Helpers;
 
 #pragma warning disable 659
 
@@ -45,7 +43,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         {
         }
 
-        [Xml]
+        [XmlElement]
         public ClosedLoopTemplateDefinition Shape
         {
             get => _shape;
@@ -221,7 +219,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 // Rounded segments on a shrink-curve-rounding panel are sampled into straight
                 // pieces instead of being copied as radius segments.
                 if (shape.Curve.Segments.Any(s => s.HasRounding()) &&
-                    path.GeneralPanel.LocationPlane == EnumProjection.eOnShrinkCurveRounding)
+                    path.GeneralPanel.LocationPlane == EnumProjection.XYZ)
                 {
                     ConvertRadiusPathToSpline(shape, path);
                 }
@@ -238,7 +236,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                     // The location plane must be switched before the new plane concept is
                     // assigned, so that GeneralLocationPlane is what the dummy path uses from here
                     // on.
-                    path.GeneralPanel.LocationPlane = EnumProjection.eOnShrinkCurveRounding;
+                    path.GeneralPanel.LocationPlane = EnumProjection.XYZ;
 
                     var uAxis = originalProjection.GetUAxisVector();
 
@@ -513,7 +511,36 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// </summary>
         private static bool ShouldFlip(Projection2D projection)
         {
-            return Vector3DHelper.GetBiggestComponent(projection.Normal.ToVector3D()) == EnumCoordinate.x;
+            return Vector3DHelper.GetBiggestComponent(projection.Normal.ToVector3D()) == EnumCoordinate.X;
+        }
+
+        /// <summary>
+        /// This path is not trimmed at a split; it is left as it is and false is returned.
+        /// </summary>
+        public override bool TrimStart(ScantlingsSplitAtDefinition splitDefinition, CurvePoint trimPoint = null)
+        {
+            return false;
+        }
+
+        public override bool TrimEnd(ScantlingsSplitAtDefinition splitDefinition, CurvePoint trimPoint = null)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Equal when the other path is also a template opening with the same shape kind, size,
+        /// reference point, offsets and rotation.
+        /// </summary>
+        public override bool Equals(PathDefinition otherPath)
+        {
+            return otherPath is ClosedLoopTemplateAndReferencePointPath other
+                   && other.Shape?.GetType() == Shape?.GetType()
+                   && other.Shape?.GetHeight() == Shape?.GetHeight()
+                   && other.Shape?.GetWidth() == Shape?.GetWidth()
+                   && other.ReferencePointType == ReferencePointType
+                   && other.OffsetU.ValueInMeter == OffsetU.ValueInMeter
+                   && other.OffsetV.ValueInMeter == OffsetV.ValueInMeter
+                   && other.RotationInDegrees == RotationInDegrees;
         }
 
         public override void Clear()
@@ -538,7 +565,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // On shrink-curve-rounding panels the source centre is taken to world space and then
             // back into this panel's projection, so the opening keeps its world position even if
             // the local frames differ.
-            if (path.GeneralPanel.LocationPlane == EnumProjection.eOnShrinkCurveRounding)
+            if (path.GeneralPanel.LocationPlane == EnumProjection.XYZ)
             {
                 var otherPath2 = GeneralUVPath.CreateDummyPath(otherPath.Panel);
 
@@ -580,13 +607,13 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 var bestCoordinatePlane = GetBestCoordinatePlaneLocation();
 
                 var otherProjection = otherPath2.GeneralPanel.GetProjection();
-                otherPath2.GeneralPanel.LocationPlane = EnumProjection.eOnShrinkCurveRounding;
+                otherPath2.GeneralPanel.LocationPlane = EnumProjection.XYZ;
                 var worldSpace = otherProjection.LocalToWorld.Transform(new Point3D(otherInsertPoint.X, otherInsertPoint.Y, 0));
 
                 if (otherPlane != null)
                 {
                     var projection = path.GeneralPanel.GetProjection();
-                    path.GeneralPanel.LocationPlane = EnumProjection.eOnShrinkCurveRounding;
+                    path.GeneralPanel.LocationPlane = EnumProjection.XYZ;
 
                     var projectedInserPoint = projection.WorldToLocal.Transform(worldSpace);
                     InsertPointU.ValueInMeter = projectedInserPoint.X;
@@ -594,14 +621,14 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
                     switch (bestCoordinatePlane)
                     {
-                        case EnumCoordinate.undefined:
+                        case EnumCoordinate.Undefined:
                             InsertPointU.CopyFrom(otherTemplatePath.InsertPointU, mapping);
                             InsertPointV.CopyFrom(otherTemplatePath.InsertPointV, mapping);
                             OffsetU.ValueInMeter = otherTemplatePath.OffsetU.ValueInMeter;
                             OffsetV.ValueInMeter = otherTemplatePath.OffsetV.ValueInMeter;
                             RotationInDegrees = otherTemplatePath.RotationInDegrees;
                             return;
-                        case EnumCoordinate.y:
+                        case EnumCoordinate.Y:
                             ReferencePointType = otherTemplatePath.ReferencePointType;
                             break;
                         default:
@@ -617,14 +644,14 @@ namespace GALDALOR.Commons.StructuralModel.Model
                     // negated, on a Z panel it becomes 180 minus the angle, and on a Y panel it is
                     // unchanged. Example: 30 degrees becomes -30 on X and 150 on Z.
                     if (transformationInfo.IsReflectionAboutCentreLine() &&
-                        (bestCoordinatePlane != EnumCoordinate.y))
+                        (bestCoordinatePlane != EnumCoordinate.Y))
                     {
-                        if (bestCoordinatePlane == EnumCoordinate.x)
+                        if (bestCoordinatePlane == EnumCoordinate.X)
                         {
                             RotationInDegrees = -otherTemplatePath.RotationInDegrees;
 
                         }
-                        else if (bestCoordinatePlane == EnumCoordinate.z)
+                        else if (bestCoordinatePlane == EnumCoordinate.Z)
                         {
                             RotationInDegrees = 180 - otherTemplatePath.RotationInDegrees;
                         }
@@ -648,7 +675,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 // Off the shrink-curve path, insert points are mirrored per coordinate along with
                 // the offsets, and the shape is copied only after the placement has been set.
                 var plane = GetBestCoordinatePlaneLocation();
-                if (plane == EnumCoordinate.undefined)
+                if (plane == EnumCoordinate.Undefined)
                 {
                     InsertPointU.CopyFrom(otherTemplatePath.InsertPointU, mapping);
                     InsertPointV.CopyFrom(otherTemplatePath.InsertPointV, mapping);
@@ -658,7 +685,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 }
                 else
                 {
-                    if (plane == EnumCoordinate.y)
+                    if (plane == EnumCoordinate.Y)
                         ReferencePointType = otherTemplatePath.ReferencePointType;
                     else
                         CopyReferencePointType(otherTemplatePath, transformationInfo);
@@ -670,14 +697,14 @@ namespace GALDALOR.Commons.StructuralModel.Model
                     OffsetU.CopyFromRelative(otherTemplatePath.OffsetU, coordOne, transformationInfo, mapping);
                     OffsetV.CopyFromRelative(otherTemplatePath.OffsetV, coordTwo, transformationInfo, mapping);
 
-                    if (transformationInfo.IsReflectionAboutCentreLine() && (plane != EnumCoordinate.y))
+                    if (transformationInfo.IsReflectionAboutCentreLine() && (plane != EnumCoordinate.Y))
                     {
-                        if (plane == EnumCoordinate.x)
+                        if (plane == EnumCoordinate.X)
                         {
                             RotationInDegrees = -otherTemplatePath.RotationInDegrees;
 
                         }
-                        else if (plane == EnumCoordinate.z)
+                        else if (plane == EnumCoordinate.Z)
                         {
                             RotationInDegrees = 180 - otherTemplatePath.RotationInDegrees;
                         }
@@ -700,10 +727,10 @@ namespace GALDALOR.Commons.StructuralModel.Model
         private EnumCoordinate GetBestCoordinatePlaneLocation()
         {
             if (!Panel.TryGetDefaultProjection(out var projection))
-                return EnumCoordinate.undefined;
+                return EnumCoordinate.Undefined;
             EnumCoordinate coordinate = default;
             double distance = default;
-            if (projection.IsCoordinatePlane(ref coordinate, ref distance))
+            if (projection.IsCoordinatePlane(out coordinate, out distance))
             {
                 return coordinate;
             }
@@ -719,17 +746,17 @@ namespace GALDALOR.Commons.StructuralModel.Model
         {
             switch (plane)
             {
-                case EnumCoordinate.x:
-                    coord1 = EnumCoordinate.y;
-                    coord2 = EnumCoordinate.z;
+                case EnumCoordinate.X:
+                    coord1 = EnumCoordinate.Y;
+                    coord2 = EnumCoordinate.Z;
                     break;
-                case EnumCoordinate.y:
-                    coord1 = EnumCoordinate.x;
-                    coord2 = EnumCoordinate.z;
+                case EnumCoordinate.Y:
+                    coord1 = EnumCoordinate.X;
+                    coord2 = EnumCoordinate.Z;
                     break;
-                case EnumCoordinate.z:
-                    coord1 = EnumCoordinate.x;
-                    coord2 = EnumCoordinate.y;
+                case EnumCoordinate.Z:
+                    coord1 = EnumCoordinate.X;
+                    coord2 = EnumCoordinate.Y;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException("plane", plane, null);

@@ -10,7 +10,6 @@ using GALDALOR.Commons.SurfaceConcepts;
 
 using GALDALOR.Commons.SurfaceGeometry;
 
-using GALDALOR.Nauticus.ShipData.Enum;
 
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 

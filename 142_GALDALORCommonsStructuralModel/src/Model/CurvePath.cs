@@ -6,7 +6,6 @@ using System.Linq;
 
 using System.Xml.Serialization;
 
-using GALDALOR.Commons.ModelCore.Utilities;
 
 using GALDALOR.Commons.Plugin.Interfaces;
 
@@ -128,15 +127,15 @@ namespace GALDALOR.Commons.StructuralModel.Model
         {
             // Both planes are set to AllPlane so the path is neither projected nor bound to a
             // single plane.
-            Curve.ProjectionPlane = EnumProjection.AllPlane;
-            Curve.CurvePlane = EnumProjection.AllPlane;
+            Curve.ProjectionPlane = EnumProjection.P3D;
+            Curve.CurvePlane = EnumProjection.P3D;
             // The sort flag is set with data flow suspended, so the change does not trigger
             // dependent updates during initialization.
             using (new SuspendDataFlowServiceScope())
             {
                 Curve.DoSortCurvePoints = new BoolParameter(false);
             }
-            Curve.SplineType = EnumSplineType.SplineInterpolationType2;
+            Curve.SplineType = EnumSplineType.Cubic;
         }
 
 
@@ -172,7 +171,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // current curve.
             Clear();
 
-            Curve.CopyFrom(other.Curve, transformationInfo);
+            Curve.CopyFrom(other.Curve, transformationInfo, null);
             if (Curve.Curve.Segments.Count < 0)
             {
                 BuildGeometry();

@@ -20,7 +20,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
     /// </summary>
     [XmlInclude(typeof(GeneralCutOut))]
     [XmlInclude(typeof(SimplifiedCutout))]
-    public abstract class CutOut : ScantlingsObjectBase, IGraphicModelProvider, ICurveSnappableTo, ICutOut, IScantlingsObjectWithRubberbandSelection
+    public abstract class CutOut : ScantlingsObjectBase, IGraphicModelProvider, ICurveSnappableTo, ICutOut, IScantlingsObjectWithRubberbandSelection, ISnappable
     {
         private bool _isWaterTight;
         private Reference<CutOut> _globalModelReference;
@@ -96,6 +96,46 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 GlobalModelReference = (Reference<CutOut>)cutout.GlobalModelReference.Value;
         }
 
+        /// <summary>
+        /// Copies this cut-out's own settings into copyTo; the cut-out kinds with settings of their
+        /// own override it.
+        /// </summary>
+        public virtual void CopyTo(CutOut copyTo, TransformationInfo info)
+        {
+        }
+
+        /// <summary>
+        /// Sets a boundary distance of a copy: a distance to a global coordinate follows the
+        /// transformation, a local distance or one along the curve is kept as it is.
+        /// </summary>
+        protected static void SetDistanceValue(LengthParameter from, LengthParameter to, EnumParameter<EnumDistRef> distRef, TransformationInfo info)
+        {
+            switch (distRef.Value)
+            {
+                case EnumDistRef.GLOBALX:
+                    to.ValueInMeter = info.TransformCoordinate(from.ValueInMeter, EnumIntersectPlane.X);
+                    break;
+                case EnumDistRef.GLOBALY:
+                    to.ValueInMeter = info.TransformCoordinate(from.ValueInMeter, EnumIntersectPlane.Y);
+                    break;
+                case EnumDistRef.GLOBALZ:
+                    to.ValueInMeter = info.TransformCoordinate(from.ValueInMeter, EnumIntersectPlane.Z);
+                    break;
+                default:
+                    to.ValueInMillimeter = from.ValueInMillimeter;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The parameter held in property, created on first use.
+        /// </summary>
+        protected T GetParameter<T>(ref RelationalProperty<T> property, string name) where T : ParameterBase
+        {
+            property ??= new RelationalProperty<T>(this, name, CreateParameter<T>);
+            return property.Value;
+        }
+
         #endregion
 
         #region Public Methods
@@ -156,8 +196,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         {
             if (cutOut == null)
                 return;
-            StartNode = cutOut.StartNode;
-            EndNode = cutOut.EndNode;
+            StartNode = (Point2D)cutOut.StartNode;
+            EndNode = (Point2D)cutOut.EndNode;
         }
 
         #endregion

@@ -1,6 +1,5 @@
 using System;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.Plugin.FrameTable.StructuralModel.Interface;
 
 namespace GALDALOR.Commons.StructuralModel.Model
 {
@@ -118,18 +117,18 @@ namespace GALDALOR.Commons.StructuralModel.Model
             {
                 case EnumDistRef.LOCALX:
                 case EnumDistRef.GLOBALX:
-                    return EnumIntersectPlane.YZ_PLANE;
+                    return EnumIntersectPlane.X;
                 case EnumDistRef.LOCALY:
                 case EnumDistRef.GLOBALY:
-                    return EnumIntersectPlane.XZ_PLANE;
+                    return EnumIntersectPlane.Y;
                 case EnumDistRef.LOCALZ:
                 case EnumDistRef.GLOBALZ:
-                    return EnumIntersectPlane.XY_PLANE;
+                    return EnumIntersectPlane.Z;
                 // DISTCURVE and any unlisted value both give UV_PLANE.
                 case EnumDistRef.DISTCURVE:
-                    return EnumIntersectPlane.UV_PLANE;
+                    return EnumIntersectPlane.Undefined;
                 default:
-                    return EnumIntersectPlane.UV_PLANE;
+                    return EnumIntersectPlane.Undefined;
             }
         }
 
@@ -151,11 +150,11 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 case StiffenerType.Undefined:
                     return EnumScantlingsDirection.Undefined;
                 case StiffenerType.Vertical:
-                    return EnumScantlingsDirection.Z;
+                    return EnumScantlingsDirection.Vertical;
                 case StiffenerType.Longitudinal:
-                    return EnumScantlingsDirection.X;
+                    return EnumScantlingsDirection.Longitudinal;
                 case StiffenerType.Transverse:
-                    return EnumScantlingsDirection.Y;
+                    return EnumScantlingsDirection.Transverse;
                 default:
                     return EnumScantlingsDirection.Undefined;
             }

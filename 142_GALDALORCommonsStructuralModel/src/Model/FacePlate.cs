@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlow.Extensions;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.ModelCore.Resources;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Commons.StructuralModel.Model.PropertyGridCategories;
 using QuantityTypes;
 
 namespace GALDALOR.Commons.StructuralModel.Model
@@ -150,7 +147,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             {
                 T.Expression = fp.T.Expression;
                 MaterialId = fp.MaterialId;
-                StiffenerGroup.CopyFrom(fp.StiffenerGroup, transInfo);
+                StiffenerGroup.CopyFrom(fp.StiffenerGroup, transInfo, null);
             }
         }
         #endregion

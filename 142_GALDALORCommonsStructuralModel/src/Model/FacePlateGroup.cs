@@ -1,5 +1,4 @@
 using System.Linq;
-using GALDALOR.Commons.Diagnose;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.Plugin.Interfaces;
@@ -41,7 +40,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // The concept name is the plate name joined to this group's ScriptableName, so plates
             // with the same name in different groups get different concept names; Name keeps the
             // plain name.
-            FacePlate result = CreateChild<FacePlate>(name + "_" + ScriptableName, workspaceFolder: "Geometry");
+            FacePlate result = CreateChild<FacePlate>(name + "_" + ScriptableName, "Geometry");
             result.Name = name;
             result.ParentGroup = this;
             return result;

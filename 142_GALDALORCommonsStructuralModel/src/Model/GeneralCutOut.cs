@@ -15,7 +15,6 @@ using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry.Services;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Nauticus.Supports.ModelServices;
 using OpeningTemplate = GALDALOR.Nauticus.ShipData.Plugin.Model.OpeningTemplate;
 
 namespace GALDALOR.Commons.StructuralModel.Model
@@ -113,13 +112,13 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 if (!curvePath.Curve.Curve.CurvePoints.ArePointsInPlane(out plane, Tolerance.SnapTolerant))
                     plane = null;
                 SetLocationAndCurvePlaneOnCutoutCurve(InternalBoundary, plane);
-                InternalBoundary.CurvePlane = EnumProjection.Any;
+                InternalBoundary.CurvePlane = EnumProjection.P3D;
                 // The points are copied one by one into a new list, so later edits to the boundary
                 // do not change the path curve.
                 InternalBoundary.CurvePoints = new List<CurvePoint>(curvePath.Curve.Curve.CurvePoints.Count);
                 InternalBoundary.CurvePoints.AddRange(curvePath.Curve.Curve.CurvePoints.Select(cp => new CurvePoint(cp)));
                 // Linear spline: the boundary keeps straight segments between the copied points.
-                InternalBoundary.SplineType = EnumSplineType.Linear;
+                InternalBoundary.SplineType = EnumSplineType.Cubic;
                 InternalBoundary.CreateCurveSegments();
             }
             else if (Path != null)

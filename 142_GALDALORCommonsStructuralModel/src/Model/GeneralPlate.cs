@@ -34,7 +34,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // The box is only set from a valid outer contour; otherwise the earlier value stays.
             if (OuterContour != null && OuterContour.IsValid)
             {
-                ExpectedBoundingBox = OuterContour.GetBoundingBox();
+                ExpectedBoundingBox = (BoundingBox)OuterContour.GetBoundingBox();
             }
         }
 

@@ -39,7 +39,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // seam name.
             var namewithStructure = Utilities.GetSuggestedPlateSeamScriptName(ParentPanel,seamName);
 
-            PlateSeam plateSeam = CreateChild<PlateSeam>(namewithStructure, workspaceFolder: "Geometry");
+            PlateSeam plateSeam = CreateChild<PlateSeam>(namewithStructure, "Geometry");
 
             // The new seam is expected to be last in Seams after CreateChild, so its index is
             // Count - 1 for undo.
@@ -62,7 +62,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             var namewithStructure = Utilities.GetSuggestedPlateSeamScriptName(ParentPanel, seamName);
 
 
-            PlateSeam plateSeam = CreateChild<PlateSeam>(namewithStructure, workspaceFolder: "Geometry");
+            PlateSeam plateSeam = CreateChild<PlateSeam>(namewithStructure, "Geometry");
 
             this.GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, Seams, plateSeam, Seams.Count - 1,
                     seamName));
@@ -76,7 +76,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         {
             // The concept name combines the given name with the group's ScriptableName, while the
             // display name combines it with seamName.
-            PlateSeam plateSeam = CreateChild<PlateSeam>(GetCombinedName(name,ScriptableName), workspaceFolder: "Geometry");
+            PlateSeam plateSeam = CreateChild<PlateSeam>(GetCombinedName(name,ScriptableName), "Geometry");
 
             plateSeam.Name = GetCombinedName(name,seamName);
             plateSeam.CreatePath<T>();

@@ -1,7 +1,5 @@
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlowLibrary;
-using GALDALOR.Commons.GeometryAsyncService;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -9,15 +7,10 @@ using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.GeneralPanels;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
-using GALDALOR.Commons.SurfaceConcepts.Loads;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.SurfaceGeometry.Model.Offsets.Build;
-using GALDALOR.Commons.Units;
-using QuantityTypes.Basic;
-using QuantityTypes.General;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -164,14 +157,14 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 {
                     EnumCoordinate coordinate = default;
                     double location = default;
-                    if (projection2D.IsCoordinatePlane(ref coordinate, ref location))
+                    if (projection2D.IsCoordinatePlane(out coordinate, out location))
                     {
                         GeneralPanel.LocationPlane = coordinate.ToCurveLocationPlane();
                         GeneralPanel.LocationPlaneValue.ValueInMeter = location;
                     }
                     else
                     {
-                        GeneralPanel.LocationPlane = EnumProjection.Free;
+                        GeneralPanel.LocationPlane = EnumProjection.P3D;
                     }
                 }
             }
@@ -218,7 +211,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 // Topology is only updated when the path already had nodes before this one is
                 // added; the very first node cannot form a segment.
                 updatePanelTopology = updatePanelTopology && GeneralPanel.UVNodes.Count > 0;
-                GeneralPanel.CreateNode(inputData, isSegmentStraight: isSegmentStraight, fullSnapNamePrefix: GetNodeScriptableNamePrefix());
+                GeneralPanel.CreateNode(inputData, updateModel: false, isSegmentStraight: isSegmentStraight, scriptableNamePrefix: GetNodeScriptableNamePrefix());
                 // Runs after the new node exists so it can be checked, and inside the undo scope
                 // so any swap or cleared master reference is undone together with the node.
                 CheckAndCorrectCircularPanelDependencies(Panel, GeneralPanel.UVNodes, GetParent() as IScantlingsObjectWithPathDefinition);
@@ -343,7 +336,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 return;
             // A path created before it had a panel ancestor has no projection yet, so it is taken
             // from the panel at build time.
-            if (GeneralPanel.LocationPlane == EnumProjection.None)
+            if (GeneralPanel.LocationPlane == EnumProjection.Undefined)
                 SetProjectionFromPanel(this.GetAncestor<Panel>());
             GeneralPanel.BuildGeometry(true, snapContext);
             if (GeneralPanel.Curve?.CurvePoints.Count > 1)
@@ -520,7 +513,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 // new position, the trimmed node becomes its slave instead of snapping to the
                 // object.
                 if (IsExistingIntersectingNodeOnTheTrimPoint(objectToSplitAt, node, out intersectingNode))
-                    node.SetMasterNode(intersectingNode, skipUponDependencySetter: true, skipUponParentOrNameSetter: true);
+                    node.SetMasterNode(intersectingNode);
                 else if (scantlingsObject != null && scantlingsObject.CanReference(objectToSplitAt))
                 {
                     node.SnapPanelU = objectToSplitAt.ScriptableName;
@@ -558,7 +551,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             if (IsBuildGeometrySuspended)
                 return;
             var isStiffenerPath = GetParent() is Stiffener;
-            Panel.BuildTopology( new BuildTopologyOptions {ScantlingsChange = isStiffenerPath ? ScantlingsChange.StiffenersOnly : ScantlingsChange.Both, DeleteFailingObjects = false});
+            Panel.BuildTopology( new BuildTopologyOptions {ScantlingsChange = isStiffenerPath ? ScantlingsChange.StiffenersOnly : ScantlingsChange.Undefined, DeleteFailingObjects = false});
         }
 
         /// <summary>

@@ -14,6 +14,25 @@ public class GenericTemplateDefinition : ClosedLoopTemplateDefinition
         return _path.Value.GeneralPanel;
     }
 
+    public override double GetHeight()
+    {
+        return GetExtent(n => n.VPos.ValueInMeter);
+    }
+
+    public override double GetWidth()
+    {
+        return GetExtent(n => n.UPos.ValueInMeter);
+    }
+
+    /// <summary>
+    /// The spread of the path's nodes along V (height) or U (width); 0 without a path or nodes.
+    /// </summary>
+    private double GetExtent(System.Func<UVNode, double> position)
+    {
+        var nodes = _path?.Value?.GeneralPanel?.UVNodes;
+        return nodes == null || nodes.Count == 0 ? 0 : nodes.Max(position) - nodes.Min(position);
+    }
+
     public override void Clear()
     {
         _path.Value?.Clear();

@@ -6,7 +6,6 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Nauticus.LibrariesPlugin.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 
 namespace GALDALOR.Commons.StructuralModel.Model;
@@ -92,7 +91,7 @@ public class HeightWidthRadiusTemplateDefinition : ClosedLoopTemplateDefinition
         using (new InitializationScope())
         {
             var retVal = new GeneralPanel();
-            retVal.LocationPlane = EnumProjection.XY_Plane;
+            retVal.LocationPlane = EnumProjection.XY;
             retVal.LocationPlaneValue.ValueInMeter = 0;
             var h = height!.Value;
             var w = width!.Value;
@@ -124,7 +123,7 @@ public class HeightWidthRadiusTemplateDefinition : ClosedLoopTemplateDefinition
         using (new InitializationScope(true))
         {
             var retVal = new GeneralPanel();
-            retVal.LocationPlane = EnumProjection.XY_Plane;
+            retVal.LocationPlane = EnumProjection.XY;
             retVal.LocationPlaneValue.ValueInMeter = 0;
 
             // Outline starts at the bottom of the left side and runs up, across the top, down the
@@ -240,7 +239,7 @@ public class HeightWidthRadiusTemplateDefinition : ClosedLoopTemplateDefinition
         using (new InitializationScope(true))
         {
             var retVal = new GeneralPanel();
-            retVal.LocationPlane = EnumProjection.XY_Plane;
+            retVal.LocationPlane = EnumProjection.XY;
             retVal.LocationPlaneValue.ValueInMeter = 0;
 
             CreateNode(retVal, point3.X, point3.Y); //1
@@ -293,6 +292,14 @@ public class HeightWidthRadiusTemplateDefinition : ClosedLoopTemplateDefinition
         seg.Radius.ValueInMeter = r;
         seg.IsStraight.Value = false;
         seg.UseAlternativeRoundCentre.Value = true;
+    }
+
+    public override void Clear()
+    {
+        Height.ValueInMeter = 0;
+        Width.ValueInMeter = 0;
+        Radius = 0;
+        Type = default;
     }
 
     public override GeneralPanel GetCurve()

@@ -1,16 +1,9 @@
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.StructuralModel.PrescriptiveStrength;
-using GALDALOR.Commons.StructuralModel.Tools;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
-using GALDALOR.Commons.SurfaceGeometry.Model.Geometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.StructuralModel.Geometry;
-using GALDALOR.Commons.StructuralModel.SafeOp;
-using GALDALOR.Commons.StructuralModel.ObjectModel;
-using GALDALOR.Commons.StructuralModel.PanelDependencyHandling; 
 namespace GALDALOR.Commons.StructuralModel.Model
 {
     /// <summary>

@@ -4,10 +4,8 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel;
-using GALDALOR.Commons.StructuralModel.UndoRedoCommands.StructurePanel;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Commons.ModelCore.StaticPlus;
 
 namespace GALDALOR.Commons.StructuralModel.Model
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Plugin;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using System.Xml.Serialization;

@@ -3,29 +3,20 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using OBBEBEX.Sigma.ModelCore;
-using GALDALOR.Commons.Anchor;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.Navigation;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Methods;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Scripting;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
-using GALDALOR.Commons.SurfaceConcepts.SectionTable;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Extensions;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Nauticus.ShipDataPlugin.Interfaces;
 using QuantityTypes;
 using GALDALOR.Commons.RefGeometry;
-using static GALDALOR.Commons.RefGeometry.HelperMethods;
-using static GALDALOR.Commons.SurfaceGeometry.HelperMethods;
 using Enum = System.Enum;
-using GALDALOR.Commons.SurfaceConcepts.PanelConcepts;
 
 namespace GALDALOR.Commons.StructuralModel.Model
 {
@@ -448,7 +439,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 					{
 						// A curve with four-way symmetry takes every copied limit name, so one
 						// source name can grow into several entries.
-						if (symmetry == EnumSymmetry.FourSymmetry)
+						if (symmetry == EnumSymmetry.PandS)
 						{
 							names.AddRange(limitConceptMappingList.Value.Select(c => c.GetLimitName()));
 							add = false;
@@ -480,14 +471,14 @@ namespace GALDALOR.Commons.StructuralModel.Model
 		private static EnumSymmetry GetSymmetry(SurfaceLimitConcept limit)
 		{
 			if (limit == null)
-				return EnumSymmetry.No;
+				return EnumSymmetry.N;
 			var curve = limit.Curve.Value?.Curve;
 			if (curve != null)
 				return curve.BoundingBox.GetSymmetryForMappingOfGeneralPanel3d();
 			var surf = limit.SurfaceLimit?.Surface;
 			if (surf != null)
 				return surf.BoundingBox.GetSymmetryForMappingOfGeneralPanel3d();
-			return EnumSymmetry.No;
+			return EnumSymmetry.N;
 		}
 
 		/// <summary>

@@ -6,15 +6,11 @@ using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Common.Messaging;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Commons.SurfaceConcepts.Attachment;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.Services;
 using GALDALOR.Commons.StructuralModel.Helpers;
-using GALDALOR.Commons.StructuralModel.Model.Helpers.SectionTableGeneration;
 
 namespace GALDALOR.Commons.StructuralModel.Model
 {
@@ -27,7 +23,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 		/// </summary>
 		public List<Stiffener> GetAllValidStiffeners()
 		{
-			return StiffenerGroups.SelectMany(g => g.Stiffeners).Where(s => s.Validity != EnumValidation.Invalid).ToList();
+			return StiffenerGroups.SelectMany(g => g.Stiffeners).Where(s => s.Validity != EnumValidation.Error).ToList();
 		}
 
 		/// <summary>
@@ -37,7 +33,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 		/// </summary>
 		public List<Stiffener> GetAllValidFacePlateStiffeners()
 		{
-			return FacePlateGroups.SelectMany(g => g.FacePlates).SelectMany(fp => fp?.StiffenerGroup?.Stiffeners ?? Enumerable.Empty<Stiffener>()).Where(s => s.Validity != EnumValidation.Invalid).ToList();
+			return FacePlateGroups.SelectMany(g => g.FacePlates).SelectMany(fp => fp?.StiffenerGroup?.Stiffeners ?? Enumerable.Empty<Stiffener>()).Where(s => s.Validity != EnumValidation.Error).ToList();
 		}
 
 
@@ -139,7 +135,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 		public bool UseSectionTable(out EnumUVPlane uvPlane)
 		{
 			uvPlane = GetUVPlane();
-			return uvPlane != EnumUVPlane.NoUV;
+			return uvPlane != EnumUVPlane.Undefined;
 		}
 
 		/// <summary>
@@ -233,8 +229,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
 		{
 			return new List<SurfaceLimit>
 			{
-				new SurfaceLimit(EnumIntersectPlane.YZ, this.StartXPosition.ValueInMeter, GeometryRestrictions.StartPositionFixed),
-				new SurfaceLimit(EnumIntersectPlane.YZ, this.EndXPosition.ValueInMeter, GeometryRestrictions.EndPositionFixed)
+				new SurfaceLimit(EnumIntersectPlane.X, this.StartXPosition.ValueInMeter, GeometryRestrictions.GreaterThan),
+				new SurfaceLimit(EnumIntersectPlane.X, this.EndXPosition.ValueInMeter, GeometryRestrictions.LessThan)
 			};
 		}
 
@@ -282,7 +278,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 				EnumProjection projection = cnsSurf.LocationPlane.ToCurveLocationPlane();
 				// This flag is overwritten for each connection node surface checked, so the last
 				// such surface decides it; it is set only for surfaces in the XY location plane.
-				this.UseAcisIfPossible = projection == EnumProjection.PlaneXY;
+				this.UseAcisIfPossible = projection == EnumProjection.XY;
 				// A connection node surface counts as already trimmed only when it has at least
 				// two location plane curves and its first and last curves lie in the start and end
 				// planes.

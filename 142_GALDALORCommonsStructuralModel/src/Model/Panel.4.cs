@@ -5,13 +5,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 	using GALDALOR.Commons.Plugin.Service;
 	using GALDALOR.Commons.Plugin.Service.Model;
 	using GALDALOR.Commons.RefGeometry;
-	using GALDALOR.Commons.StructuralModel.Attributes;
-	using GALDALOR.Commons.StructuralModel.Defaults;
-	using GALDALOR.Commons.StructuralModel.Geometry;
-	using GALDALOR.Nauticus.Shipdata.Shared;
 	using GALDALOR.Commons.StructuralModel.Helpers;
-	using GALDALOR.Commons.StructuralModel.Libraries;
-	using GALDALOR.Commons.SurfaceConcepts.Concepts;
 	using GALDALOR.Commons.SurfaceConcepts.Diagnostics;
 	using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 	using GALDALOR.Commons.SurfaceGeometry;
@@ -24,11 +18,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
     using System.Linq;
     using System.Threading.Tasks;
     using System.Xml.Serialization;
-    using Model = Defaults.Model;
-    using Point = Defaults.Point;
-    using Seam = GALDALOR.Commons.RefGeometry.Seam;
     using Surface = GALDALOR.Commons.SurfaceGeometry.Surface;
-    using System.Runtime.Serialization;
 
 	public partial class Panel : CompositeConcept, IPanel, ISurfaceConceptProvider
 	{
@@ -51,7 +41,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 					{
 						ImportOptions.UpdateProgress("Updating OCX Panel", "");
 
-						if (FunctionTypesLevel2.Any(t => t == EnumSurfaceFunctionTypeLevel2._3350_Bracket))
+						if (FunctionTypesLevel2.Any(t => t == EnumSurfaceFunctionTypeLevel2.BRACKET))
 						{
 							ImportOptions.PostCountBracket++;
 						}
@@ -389,7 +379,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 				}));
 		}
 
-		public List<ResultItem> SplitPlateTopology(IEnumerable<PlateSeam> newSeams, IntersectionCurveSplitTypes splitType = IntersectionCurveSplitTypes.NoCurveSplitting)
+		public List<ResultItem> SplitPlateTopology(IEnumerable<PlateSeam> newSeams, IntersectionCurveSplitTypes splitType = IntersectionCurveSplitTypes.DoNotSplit)
 		{
 			var generalPlateGroup = GetAllGeneralPlateGroups().FirstOrDefault();
 			// A panel without a general plate group returns null, not an empty list.
@@ -401,7 +391,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 			if (generalPlateGroup.Seams.Any(s =>
 				!newSeamsArray.Contains(s) && s.IsValidAndHasLooseEnds()))
 			{
-				CreateScantlingsObjectsIn3DModelHelper.ConvertPathDefinitionFromLocalToGlobal(newSeamsArray);
+				CreateScantlingsObjectsIn3DModelHelper.ConvertPathDefinitionFromLocalToGlobal(newSeamsArray, true);
 				var badResultsTopology = new List<ResultItem>();
 				// Failing objects are kept so that each new seam can report its own status below.
 				// A seam that is not mentioned in the results counts as completed.
@@ -487,7 +477,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 					LogService.Warning(Constants.LogServiceModellingCategory,result.Message);
 					if (ImportOptions.IsImporting)
 					{
-						StructuralPart.AddImportWarning(new SurfaceWarning(this, new List<object>(), ExternalReference, result.Message, true, Name, EnumImportWarningCategory.NonCriticalIssue));
+						StructuralPart.AddImportWarning(new SurfaceWarning(this, new List<object>(), ExternalReference, result.Message, true, Name, EnumImportWarningCategory.SurfaceWarning));
 					}
 				}
 			}
@@ -558,7 +548,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 			var stiffeners = GetValidFacePlates(badResults);
 			foreach (var stiffener in stiffeners)
 			{
-				var result = CreateFacePlateHelper.BuildFacePlateGeometry(this, stiffener);
+				var result = CreateFacePlateHelper.BuildFacePlateGeometry(this, stiffener, 0.01);
 				if (result.Status == ResultStatus.Error)
 				{
 					badResults.Add(result);

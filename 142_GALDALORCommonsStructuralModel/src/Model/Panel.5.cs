@@ -7,31 +7,17 @@ using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Service.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.StructuralModel.Events;
-using GALDALOR.Commons.StructuralModel.GraphicsObjects;
 using GALDALOR.Commons.StructuralModel.Helpers;
-using GALDALOR.Commons.StructuralModel.Serializer;
-using GALDALOR.Commons.StructuralModel.SpecialOperations;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Helpers;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
-using GALDALOR.Commons.SurfaceConcepts.ModelObjects;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Commons.SurfaceGeometry.SpecialOperations;
-using GALDALOR.Commons.SurfaceGeometry.SpecialOperations.PropertyChangedHandlers;
-using GALDALOR.Commons.SurfaceGeometry.Utilities;
-using GALDALOR.Nauticus.FrameTablePlugin;
-using GALDALOR.Nauticus.FrameTablePlugin.Model;
-using GALDALOR.Nauticus.ShipDataPlugin;
-using GALDALOR.Nauticus.ShipDataPlugin.Abstractions;
 using Face = GALDALOR.Commons.SurfaceGeometry.Face;
 using KeyValuePairCI = System.Collections.Generic.KeyValuePair<
     string, object>;
-using Line = OBBEBEX.One.Geometry.Line;
 using Point = OBBEBEX.One.Geometry.Point;
 
 namespace GALDALOR.Commons.StructuralModel.Model;
@@ -61,7 +47,7 @@ public partial class Panel : CompositeConcept, IPanel
         var validStiffeners = new List<Stiffener>();
         foreach (var group in
                  StiffenerGroups
-                 .Where(g => stiffeners.Contains(g.Parent))
+                 .Where(g => stiffeners.Contains(g.GetParent() as Stiffener))
                      .Distinct()
                      .ToList())
         {
@@ -108,7 +94,7 @@ public partial class Panel : CompositeConcept, IPanel
             {
                 badResults.Add(validateItem);
                 stiffener.Validity =
-                    EnumValidation.Invalid;
+                    EnumValidation.Error;
             }
             else
             {
@@ -176,7 +162,7 @@ public partial class Panel : CompositeConcept, IPanel
         // If a Panel with vertical stiffeners as floor plates on the bulkheads exists, we don't want validation
         var isFloorPlate = FunctionTypesLevel2.Count == 1 &&
                            FunctionTypesLevel2[0] ==
-                           EnumSurfaceFunctionTypeLevel2.Floor;
+                           EnumSurfaceFunctionTypeLevel2.FLOOR;
 
         for (var i = 0; i < validationList.Count; i++)
         {
@@ -411,7 +397,7 @@ public partial class Panel : CompositeConcept, IPanel
                                              " removed, because last strake is already added.";
                             badResults.Add(result);
                             plateStrake.Validity =
-                                EnumValidation.Invalid;
+                                EnumValidation.Error;
                         }
                     }
                 }
@@ -492,7 +478,7 @@ public partial class Panel : CompositeConcept, IPanel
                             // the copy made before the split.
                             validPlates.Remove(plate);
                             plate.Validity =
-                                EnumValidation.Invalid;
+                                EnumValidation.Error;
                         }
                     }
                 }
@@ -745,7 +731,7 @@ public partial class Panel : CompositeConcept, IPanel
                 panel?.PlateTopology.GeometryPart.Surfaces
                     .FirstOrDefault(), FindSortCriterion(),
                 true,
-                ref intersectionCurves);
+                out intersectionCurves);
         }
         catch (Exception ex)
         {

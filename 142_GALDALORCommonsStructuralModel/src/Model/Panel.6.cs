@@ -15,9 +15,6 @@ namespace GALDALOR.Commons.StructuralModel.Model
     using GALDALOR.Commons.SurfaceConcepts.UndoRedo;
     using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
     using OBBEBEX.Sigma.ApplicationCore;
-    using Interfaces;
-    using Graphics = Commons.Plugin.Interfaces.Graphics;
-    using Nauticus.Hull.ProfileLibrary.Model;
 
     /// <summary>
     /// Partial class for panel, with functionality for removing plates, seams, strakes, stiffeners and openings

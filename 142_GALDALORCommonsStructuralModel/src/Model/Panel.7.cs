@@ -22,6 +22,17 @@ namespace GALDALOR.Commons.StructuralModel.Model
 {
     public partial class Panel : CompositeConcept, IPanel
     {
+        /// <summary>
+        /// A panel is outer shell when one of its surface concepts is outer shell.
+        /// </summary>
+        public bool IsOuterShell => GetSurfaceConceptsOnPanel().Any(s => s.IsOuterShell());
+
+        /// <summary>
+        /// The command of the undo step that replaces the panel's stiffeners: it has none of its
+        /// own, so the steps inside it journal their own script lines.
+        /// </summary>
+        public string GetCreateStiffenersUndoCommand() => null;
+
         #region Private Methods
 
         /// <summary>
@@ -280,7 +291,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
             // Several stiffeners can share one group, so the groups are made distinct and each one
             // is referenced once.
-            foreach (var stiffenerGroup in GetAllStiffeners().Select(s => s.StiffenerGroup).Distinct())
+            foreach (var stiffenerGroup in GetAllStiffeners().Select(s => s.ParentGroup).Distinct())
             {
                 AddReference(stiffenerGroup);
             }

@@ -12,9 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.Plugin.Interfaces.FrameTable;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Service.Graphics.Model.NodeModel;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 
 namespace GALDALOR.Commons.StructuralModel.Model
@@ -157,7 +155,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                     // Straight-line interpolation between the two curve points
                     var ratio = (double)j / numberOfInserts;
                     var newCurvePoint = new CurvePoint(curvePoint.Point3D + diff * ratio)
-                    { AngleInCode = EnumAngleCode.SMOOTH, AngleOutCode = EnumAngleCode.SMOOTH };
+                    { AngleInCode = EnumAngleCode.Slave, AngleOutCode = EnumAngleCode.Slave };
                     curve.CurvePoints.Insert(i + 1, newCurvePoint);
                 }
             }
@@ -177,12 +175,12 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
             // Only FREE directions are tangent-constrained; other codes keep their stored
             // direction. A zero-length direction is skipped so it cannot turn into a bogus one.
-            if (curvePoint.AngleInCode == EnumAngleCode.FREE && curvePoint.DirectionIn.LengthSquared > Tolerance.SnapSquared)
+            if (curvePoint.AngleInCode == EnumAngleCode.Free && curvePoint.DirectionIn.LengthSquared > Tolerance.SnapSquared)
             {
                 curvePoint.DirectionIn = ProjectVectorOntoPlane(curvePoint.DirectionIn, normalOnFace);
             }
 
-            if (curvePoint.AngleOutCode == EnumAngleCode.FREE && curvePoint.DirectionOut.LengthSquared > Tolerance.SnapSquared)
+            if (curvePoint.AngleOutCode == EnumAngleCode.Free && curvePoint.DirectionOut.LengthSquared > Tolerance.SnapSquared)
             {
                 curvePoint.DirectionOut = ProjectVectorOntoPlane(curvePoint.DirectionOut, normalOnFace);
             }
@@ -265,14 +263,14 @@ namespace GALDALOR.Commons.StructuralModel.Model
                         if (pt1.DistanceToSquared(point) < pt2.DistanceToSquared(point))
                         {
                             pt1.Point3D = point;
-                            pt1.AngleInCode = EnumAngleCode.SMOOTH;
-                            pt1.AngleOutCode = EnumAngleCode.SMOOTH;
+                            pt1.AngleInCode = EnumAngleCode.Slave;
+                            pt1.AngleOutCode = EnumAngleCode.Slave;
                         }
                         else
                         {
                             pt2.Point3D = point;
-                            pt2.AngleInCode = EnumAngleCode.SMOOTH;
-                            pt2.AngleOutCode = EnumAngleCode.SMOOTH;
+                            pt2.AngleInCode = EnumAngleCode.Slave;
+                            pt2.AngleOutCode = EnumAngleCode.Slave;
                         }
                     }
                     else
@@ -280,8 +278,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
                         // Insert interior crossing point
                         var knuckle = new CurvePoint(point)
                         {
-                            AngleInCode = EnumAngleCode.SMOOTH,
-                            AngleOutCode = EnumAngleCode.SMOOTH
+                            AngleInCode = EnumAngleCode.Slave,
+                            AngleOutCode = EnumAngleCode.Slave
                         };
                         // If the crossing carries no face, the knuckle takes the end face, or else
                         // the start face.
@@ -489,7 +487,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 {
                     surfaces.AddRange(surfaceConcept.SplitSurfaces);
                 }
-                else if(surfaceConcept.IsCombined(out var subSurfaces))
+                else if(surfaceConcept.IsCombined(out List<SurfaceConceptBase> subSurfaces))
                 {
                     surfaces.AddRange(subSurfaces.Select(subSur => subSur.Surface));
                 }
@@ -517,7 +515,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
         public IEnumerable<ISortableObject> GetSources()
         {
-            return GetGeneralUVPathSources();
+            return GetGeneralUVPathSources(null);
         }
     }
 }

@@ -63,7 +63,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             {
                 return false;
             }
-            return RefSurfaces[0].Surface.TryGetProjection(ref projection2D);
+            return RefSurfaces[0].Surface.TryGetProjection(out projection2D);
         }
 
         public bool IsInProjection(Projection2D projection)

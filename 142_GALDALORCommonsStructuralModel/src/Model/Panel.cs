@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.GeometryAsyncService;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Interfaces;
@@ -29,7 +28,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
     public partial class Panel : CompositeConcept, IPanel, ISurfaceConceptProvider, IGraphicModelTrackable
     {
         private List<SurfaceConceptBase>? _surfaceConcepts;
-        private Reference<Panel>? _globalModelReference;
+        private Reference<Panel> _globalModelReference;
         private EnumSortCriterion _sectionTableSortCriterion;
         private BoundingBox? _boundingBox;
         private RelationalList<PlateGroup>? _plateGroups;
@@ -97,7 +96,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         }
 
         [XmlIgnore]
-        public Reference<Panel>? GlobalModelReference
+        public Reference<Panel> GlobalModelReference
         {
             get => _globalModelReference;
             set => SetReference(ref _globalModelReference, value);
@@ -181,7 +180,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             (_facePlateGroups = new RelationalList<FacePlateGroup>(this, nameof(FacePlateGroups)));
 
         public bool HasScantlingsObjects => GetAllValidPlateGroups().Any() || GetAllValidStiffeners().Any() ||
-                                            CutOuts.Any(c => c.Validity == EnumValidation.VALID);
+                                            CutOuts.Any(c => c.Validity == EnumValidation.Valid);
 
         // Used from XML serializer to access the getter and setter.
         public string StartXPositionExpression
@@ -309,7 +308,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 // User-given positions are always X coordinates, so the location plane is forced
                 // to ePx. The plane returned by the helper is discarded and only its sort
                 // criterion is kept.
-                SectionTableLocationPlane = EnumIntersectPlane.ePx;
+                SectionTableLocationPlane = EnumIntersectPlane.X;
                 AxisAndSortCriterionHelper.GetPanelIntersectionAxisAndSortCriterion(this,
                     out var intersectPlane, out _sectionTableSortCriterion);
             }
@@ -333,15 +332,15 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // example, with ePy and a box from Y=-3 to Y=5, the start is -3 and the end is 5.
             switch (sectionTableLocation)
             {
-                case EnumIntersectPlane.ePx:
+                case EnumIntersectPlane.X:
                     StartCoordinate = bbox.MinPoint.X;
                     EndCoordinate = bbox.MaxPoint.X;
                     break;
-                case EnumIntersectPlane.ePy:
+                case EnumIntersectPlane.Y:
                     StartCoordinate = bbox.MinPoint.Y;
                     EndCoordinate = bbox.MaxPoint.Y;
                     break;
-                case EnumIntersectPlane.ePz:
+                case EnumIntersectPlane.Z:
                     StartCoordinate = bbox.MinPoint.Z;
                     EndCoordinate = bbox.MaxPoint.Z;
                     break;
@@ -358,13 +357,13 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 _sectionTableSortCriterion, uvPlane);
             // Without a common UV plane the table is built with an explicit count of 20; otherwise
             // the table's default is used.
-            if (uvPlane == EnumUVPlane.NA)
+            if (uvPlane == EnumUVPlane.Undefined)
             {
                 SectionTable.Create(StartCoordinate, EndCoordinate, 20);
             }
             else
             {
-                SectionTable.Create(StartCoordinate, EndCoordinate);
+                SectionTable.Create(StartCoordinate, EndCoordinate, 20);
             }
         }
 
@@ -373,14 +372,14 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // A panel with no surfaces gives None, the same result as surfaces that disagree.
             if (!RefSurfaces.Any())
             {
-                return EnumUVPlane.None;
+                return EnumUVPlane.Undefined;
             }
 
             var uvPlane = RefSurfaces.First().Surface?.GetSuitableAcisUVPlane();
 
-            if (uvPlane == null || uvPlane == EnumUVPlane.None)
+            if (uvPlane == null || uvPlane == EnumUVPlane.Undefined)
             {
-                return EnumUVPlane.None;
+                return EnumUVPlane.Undefined;
             }
 
             // Check if all surfaces have same UV plane:
@@ -392,7 +391,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                     continue;
                 }
 
-                return EnumUVPlane.None;
+                return EnumUVPlane.Undefined;
             }
 
             // We have set uvPlane != null when entering foreach:
@@ -422,7 +421,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
         public PlateStrake CreatePlateStrake(string name)
         {
-            var plateGroup = CreateChild<PlateStrake>($"{name}_{ScriptableName}");
+            var plateGroup = CreateChild<PlateStrake>($"{name}_{ScriptableName}", "Geometry");
             plateGroup.Name = name;
 
             var workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
@@ -442,7 +441,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
         public GeneralPlateGroup CreateGeneralPlateGroup(string name)
         {
-            var plateGroup = CreateChild<GeneralPlateGroup>($"{name}_{ScriptableName}");
+            var plateGroup = CreateChild<GeneralPlateGroup>($"{name}_{ScriptableName}", "Geometry");
             plateGroup.Name = name;
             plateGroup.ParentPanel = this;
             return plateGroup;
@@ -450,7 +449,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
         public PlateGroupIndexedFace CreatePlateGroupIndexedFace(string name)
         {
-            var plateGroup = CreateChild<PlateGroupIndexedFace>($"{name}_{ScriptableName}");
+            var plateGroup = CreateChild<PlateGroupIndexedFace>($"{name}_{ScriptableName}", "Geometry");
             plateGroup.Name = name;
             plateGroup.ParentPanel = this;
             return plateGroup;
@@ -467,7 +466,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
         public FacePlateGroup CreateFacePlateGroup(string name)
         {
-            var facePlateGroup = CreateChild<FacePlateGroup>($"{name}_{GetScriptableNameSuffix()}");
+            var facePlateGroup = CreateChild<FacePlateGroup>($"{name}_{GetScriptableNameSuffix()}", "Geometry");
             facePlateGroup.Name = name;
             facePlateGroup.ParentPanel = this;
             return facePlateGroup;
@@ -475,7 +474,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
         public StiffenerGroup CreateStiffenerGroup(string name)
         {
-            var stiffenerGroup = CreateChild<StiffenerGroup>($"{name}_{GetScriptableNameSuffix()}");
+            var stiffenerGroup = CreateChild<StiffenerGroup>($"{name}_{GetScriptableNameSuffix()}", "Geometry");
             stiffenerGroup.Name = name;
             stiffenerGroup.ParentPanel = this;
             return stiffenerGroup;
@@ -485,7 +484,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         {
             // The default name is built from the group count after CreateChild has added the new
             // group. With two existing groups, the count is 3 and the name is "Gr3".
-            var stiffenerGroup = CreateChild<StiffenerGroup>($"Gr{StiffenerGroups.Count}_{ScriptableName}");
+            var stiffenerGroup = CreateChild<StiffenerGroup>($"Gr{StiffenerGroups.Count}_{ScriptableName}", "Geometry");
             var name = $"Gr{StiffenerGroups.Count}";
             // The undo action records the index Count - 1, which is the new group's position at
             // the end of the list.
@@ -499,7 +498,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
         public SimplifiedCutout CreateSimplifiedCutout(string name)
         {
-            var cutOut = CreateChild<SimplifiedCutout>($"{name}_{ScriptableName}");
+            var cutOut = CreateChild<SimplifiedCutout>($"{name}_{ScriptableName}", "Geometry");
             cutOut.Name = name;
             cutOut.Parent = this;
             return cutOut;
@@ -510,7 +509,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // With applyExtension false, the caller's name is used unchanged as the workspace
             // concept name.
             var workspaceConceptName = applyExtension ? $"{name}_{ScriptableName}" : name;
-            var cutOut = CreateChild<GeneralCutOut>(workspaceConceptName);
+            var cutOut = CreateChild<GeneralCutOut>(workspaceConceptName, "Geometry");
             // This is registered for undo after the cut-out has been added to CutOuts, so Count -
             // 1 is its index.
             GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, CutOuts, cutOut,
@@ -562,8 +561,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // A mirror is a transform about the ePy plane at offset 0, which reflects Y to -Y.
             var transInfo = new TransformationInfo
             {
-                Axis = EnumIntersectPlane.ePy,
-                Modification = EnumTransformationType.eMirror,
+                Axis = EnumIntersectPlane.Y,
+                Modification = EnumTransformationType.Reflection,
                 TransformationValue = 0
             };
 
@@ -632,8 +631,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
             // Properties and child concepts are copied before the topology is rebuilt, so the
             // rebuild sees the copied children.
-            CopyPropertiesFrom(originalPanel as Panel);
-            CopyConceptsFrom(originalPanel as Panel);
+            CopyPropertiesFrom(originalPanel as Panel, null);
+            CopyConceptsFrom(originalPanel as Panel, true, null);
             OnPanelSplit();
         }
 

@@ -2,19 +2,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.DataFlowLibrary;
-using GALDALOR.Commons.DataFlowLibrary.DataFlowTypes;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Algorithms;
-using GALDALOR.Commons.SurfaceGeometry.Intersections;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Nauticus.LibrariesPlugin.Model;
-using GALDALOR.Nauticus.LibrariesPlugin.Services;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 
 namespace GALDALOR.Commons.StructuralModel.Model;
@@ -48,6 +42,19 @@ public class PathClickData : PathDefinition
     {
         ClickPoints = new List<Point3D>();
         ClickPoints2D = new List<Point3D>();
+    }
+
+    /// <summary>
+    /// This path is not trimmed at a split; it is left as it is and false is returned.
+    /// </summary>
+    public override bool TrimStart(ScantlingsSplitAtDefinition splitDefinition, CurvePoint trimPoint = null)
+    {
+        return false;
+    }
+
+    public override bool TrimEnd(ScantlingsSplitAtDefinition splitDefinition, CurvePoint trimPoint = null)
+    {
+        return false;
     }
 
     public override void Clear()

@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Graphics;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.Attributes;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.StructuralModel.Concepts;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Commons.SurfaceGeometry.Transformation;
-using GALDALOR.Common.MessageHandler;
-using GeometryResourceEnum = GALDALOR.Commons.GeometryResources.Enums.EnumGeometryResources;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
 
@@ -378,8 +373,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
             if (Positions.Count != 2)
                 return false;
 
-            StructuralPartModel part = GetAncestor<StructuralPartModel>(false);
-            Panel p = GetAncestor<Panel>(false);
+            StructuralPartModel part = this.GetAncestor<StructuralPartModel>(false);
+            Panel p = this.GetAncestor<Panel>(false);
             if (part == null || p == null)
                 return false;
 
@@ -501,7 +496,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 // Only planar surfaces with a constant coordinate give a plane; any other surface
                 // returns false.
                 if (position.StructureReference.ReferenceSurface.Value.Surface.IsPlane(out po))
-                    if (po.HasConstantCoordinateValue(ref plane, ref value))
+                    if (po.HasConstantCoordinateValue(out plane, out value))
                     {
                         axis = plane.ToEnumCoordinate();
                         return true;

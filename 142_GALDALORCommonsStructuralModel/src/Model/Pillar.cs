@@ -66,7 +66,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
       // The path is restored here as well, since it is held through a relational property rather
       // than as a plain member.
-      Path?.OnDeserialized();
+      ((IRelationalObject)Path)?.OnDeserialized();
     }
 
     protected override void OnDetaching()
@@ -75,6 +75,14 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
       // Graphic tags are cleared on detach so a detached pillar no longer points at drawn objects.
       TagForGraphicModel = null;
+    }
+
+    /// <summary>
+    /// Rebuilds the pillar's geometry and wire from its path, after the panels it stands on.
+    /// </summary>
+    public ResultItem BuildTopology(BuildTopologyOptions options)
+    {
+      return CreatePillarHelper.BuildTopology(this, options);
     }
 
     public IBoundingBox GetBoundingBox()
@@ -155,8 +163,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
       {
         // The sum of X, Y and Z must lie outside the snap tolerance; a direction such as (1, -1,
         // 0) sums to zero and counts as having none.
-        return _webOrientation != null && ((_webOrientation.Value.X + _webOrientation.Value.Y + _webOrientation.Value.Z).ValueInMeter > GALDALOR.Commons.SurfaceGeometry.Tolerance.Snap1D
-                  || (_webOrientation.Value.X + _webOrientation.Value.Y + _webOrientation.Value.Z).ValueInMeter < -GALDALOR.Commons.SurfaceGeometry.Tolerance.Snap1D);
+        return _webOrientation != null && ((_webOrientation.Value.X.ValueInMeter + _webOrientation.Value.Y.ValueInMeter + _webOrientation.Value.Z.ValueInMeter) > GALDALOR.Commons.SurfaceGeometry.Tolerance.Snap1D
+                  || (_webOrientation.Value.X.ValueInMeter + _webOrientation.Value.Y.ValueInMeter + _webOrientation.Value.Z.ValueInMeter) < -GALDALOR.Commons.SurfaceGeometry.Tolerance.Snap1D);
       }
     }
 
@@ -365,13 +373,13 @@ namespace GALDALOR.Commons.StructuralModel.Model
     private static EnumCoordinate GetStiffenerSortCriterionFromPositions(PathPositions path)
     {
       // The start position's axis wins; the end position is used only when the start is Auto.
-      if (path.StartPosition.StructureReference.PositionAxis != EnumCoordinate.Auto)
+      if (path.StartPosition.StructureReference.PositionAxis != EnumCoordinate.Undefined)
         return path.StartPosition.StructureReference.PositionAxis;
 
-      if (path.EndPosition.StructureReference.PositionAxis != EnumCoordinate.Auto)
+      if (path.EndPosition.StructureReference.PositionAxis != EnumCoordinate.Undefined)
         return path.EndPosition.StructureReference.PositionAxis;
 
-      return EnumCoordinate.Auto;
+      return EnumCoordinate.Undefined;
     }
 
     public static Pillar CreatePillarProperties(Pillar existingProperties = null)

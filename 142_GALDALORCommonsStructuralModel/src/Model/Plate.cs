@@ -245,8 +245,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // this plate its mirrored copy. Note that this also modifies the source plate.
             if (transInfo != null && transInfo.IsReflectionAboutCentreLine())
             {
-                plate.Symmetry.Value = EnumSymmetry.SYMMETRIC;
-                Symmetry.Value = EnumSymmetry.MIRRORED;
+                plate.Symmetry.Value = EnumSymmetry.P;
+                Symmetry.Value = EnumSymmetry.S;
             }
         }
 
@@ -276,7 +276,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 GALDALOR.Commons.Plugin.Model.ImportOptions.UpdateProgress("Creating Plate", "");
                 // Plates outside a panel, or in panels with no FRAME level-2 function type, add to
                 // the post-import plate count. Plates in frame panels are not counted.
-                if (this.Panel == null || this.Panel.FunctionTypesLevel2.All(t => t != EnumSurfaceFunctionTypeLevel2.FRAME))
+                if (this.Panel == null || this.Panel.FunctionTypesLevel2.All(t => t != EnumSurfaceFunctionTypeLevel2.WEBFRAME))
                     ImportOptions.PostCountPlate++;
             }
 
@@ -309,7 +309,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // input of its parent group, so thickness changes propagate upwards.
             AddReference(this.T);
 
-            this.GetParent()?.As<PlateGroup>()?.AddReference(this);
+            (this.GetParent() as PlateGroup)?.AddReference(this);
         }
 
         public string GetPanelAndPlateName(string delimiter)

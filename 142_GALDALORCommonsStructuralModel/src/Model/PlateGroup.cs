@@ -266,7 +266,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// </summary>
         public IEnumerable<Plate> GetValidPlates()
         {
-            return Plates.Where(p => p.Faces.Count > 0 && p.Validity != EnumValidation.Removed);
+            return Plates.Where(p => p.Faces.Count > 0 && p.Validity != EnumValidation.Error);
         }
     }
 }

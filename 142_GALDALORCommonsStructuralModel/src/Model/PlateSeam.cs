@@ -13,7 +13,7 @@ using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 
 namespace GALDALOR.Commons.StructuralModel.Model
 {
-    public class PlateSeam : ScantlingsObjectBase, IScantlingsObjectWithPathDefinition, ICurveSnappableTo,
+    public class PlateSeam : ScantlingsObjectBase, IScantlingsObjectWithPathDefinition, ICurveSnappableTo, ISnappable,
         IObjectSnappableTo, IScantlingsObjectWithRubberbandSelection, IPlateSeam, ISupportsBoundingBox
     {
         private RelationalProperty<PathDefinition> _pathProperty;
@@ -149,7 +149,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         {
             List<IObjectSnappableTo> list = new List<IObjectSnappableTo>();
             
-            context.GetSurfacesToSnapTo().ForEach(x => list.Add(x));
+            list.AddRange(context.GetSurfacesToSnapTo());
             Panel.GetAllValidPlateSeams().ForEach(x => list.Add(x));
             Panel.GetAllValidCutouts().ForEach(x => list.Add(x));
 

@@ -1,4 +1,5 @@
 using GALDALOR.Commons.ModelCore;
+using GALDALOR.Commons.Plugin.Interfaces;
 using System.Linq;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
@@ -109,7 +110,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // line. Every other case keeps the restriction as it is.
             if (RestrictionCoordinatePlane == EnumCoordinate.X && transInfo != null && transInfo.IsReflectionAboutCentreLine())
             {
-                copy.Restriction = transInfo.TransformRelativeLimitRestriction(Restriction);
+                copy.Restriction = transInfo.TransformRelativeLimitRestriction(Restriction, transInfo.Axis);
 
             }
             else

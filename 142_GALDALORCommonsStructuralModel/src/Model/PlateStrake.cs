@@ -3,16 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.Journal;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.StructuralModel.Model.Exceptions;
-using GALDALOR.Commons.StructuralModel.Model.Patterns;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Commons.UndoRedo.Interface;
 
 namespace GALDALOR.Commons.StructuralModel.Model
 {
@@ -90,7 +86,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         public bool IsAtPanelEnd { get; set; }
 
         [XmlIgnore]
-        public bool CanEvaluateSeamEnd => Validity != EnumValidation.Invalid && SeamEnd != null;
+        public bool CanEvaluateSeamEnd => Validity != EnumValidation.Error && SeamEnd != null;
 
         #endregion
 
@@ -197,8 +193,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
                     // strake as starboard.
                     if (transInfo.IsReflectionAboutCentreLine())
                     {
-                        group.Symmetry.Value = EnumSymmetry.PortMasterStarboardSlave;
-                        this.Symmetry.Value = EnumSymmetry.StarboardMasterPortSlave;
+                        group.Symmetry.Value = EnumSymmetry.P;
+                        this.Symmetry.Value = EnumSymmetry.S;
                     }
                 }
 

@@ -2,6 +2,7 @@ using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
+using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using System;
 using System.Xml.Serialization;
@@ -39,7 +40,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// Check if plate path definition is valid
         /// </summary>
         [XmlIgnore]
-        public bool CanEvaluateSeamEnd => Validity != EnumValidation.Invalid && SeamEnd != null;
+        public bool CanEvaluateSeamEnd => Validity != EnumValidation.Error && SeamEnd != null;
 
         /// <summary>
         /// Copy a plate 

@@ -1,9 +1,7 @@
 using System.Xml.Serialization;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.Journal;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.StructuralModel.Model.Patterns;
 
 namespace GALDALOR.Commons.StructuralModel.Model
 {

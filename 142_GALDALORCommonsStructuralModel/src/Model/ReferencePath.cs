@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.Attributes;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.StructuralModel.Concepts;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
@@ -91,6 +89,19 @@ namespace GALDALOR.Commons.StructuralModel.Model
         public void AddObjectReference(ReferencePathObject reference)
         {
             PathObjectReferences.Add(reference);
+        }
+
+        /// <summary>
+        /// This path is not trimmed at a split; it is left as it is and false is returned.
+        /// </summary>
+        public override bool TrimStart(ScantlingsSplitAtDefinition splitDefinition, CurvePoint trimPoint = null)
+        {
+            return false;
+        }
+
+        public override bool TrimEnd(ScantlingsSplitAtDefinition splitDefinition, CurvePoint trimPoint = null)
+        {
+            return false;
         }
 
         public override void Clear()

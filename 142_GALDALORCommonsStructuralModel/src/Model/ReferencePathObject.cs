@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using GALDALOR.Commons.GeometryResources.Enums;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.StructuralModel.Concepts;
 using GALDALOR.Commons.SurfaceGeometry;
 
 namespace GALDALOR.Commons.StructuralModel.Model

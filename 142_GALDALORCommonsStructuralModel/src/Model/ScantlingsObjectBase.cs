@@ -95,7 +95,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
          // a user change.
          using (new InitializationScope(false, false))
          {
-            Symmetry.Value = EnumSymmetry.NoSymmetry;
+            Symmetry.Value = EnumSymmetry.N;
             OuterContour = new Contour(false);
          }
       }
@@ -104,7 +104,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
       {
          using (new InitializationScope(false, false))
          {
-            Symmetry.Value = EnumSymmetry.NoSymmetry;
+            Symmetry.Value = EnumSymmetry.N;
             OuterContour = new Contour(false);
          }
       }

@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
@@ -190,8 +191,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // the upper half.
             if (transInfo != null && transInfo.IsReflectionAboutCentreLine())
             {
-                cutout.Symmetry.Value = EnumSymmetry.Lower;
-                Symmetry.Value = EnumSymmetry.Upper;
+                cutout.Symmetry.Value = EnumSymmetry.P;
+                Symmetry.Value = EnumSymmetry.S;
             }
 
             if (mapping != null)

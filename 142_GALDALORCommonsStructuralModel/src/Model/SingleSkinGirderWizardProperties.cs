@@ -371,7 +371,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                     {
                         // Limit surfaces with no surface are skipped; s is only a ref slot that
                         // the call fills.
-                        if (!limitLine.HasSurface(ref s))
+                        if (!limitLine.HasSurface(out s))
                             continue;
 
                         foreach (var limCurve in limitLine.IntersectionCurves)

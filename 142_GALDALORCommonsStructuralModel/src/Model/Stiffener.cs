@@ -25,7 +25,7 @@ using GALDALOR.Commons.SurfaceGeometry.Services;
 
 namespace GALDALOR.Commons.StructuralModel.Model
 {
-    public sealed class Stiffener : ScantlingsObjectBase, ISupportsBoundingBox, IScantlingsObjectWithPathDefinition, IStiffener, IStiffenerSnappableTo
+    public sealed class Stiffener : ScantlingsObjectBase, ISupportsBoundingBox, IScantlingsObjectWithPathDefinition, IStiffener, IStiffenerSnappableTo, ISnappable
     {
         public const double MaxHorizontalOrVerticalDistance = 0.05;
         private int _idNo;
@@ -776,7 +776,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         protected override void OnDeserialized()
         {
             base.OnDeserialized();
-            Path?.OnDeserialized();
+            ((IRelationalObject)Path)?.OnDeserialized();
             if (Path is PathPositions path)
             {
                 // Ensure that any position on a transverse has UsingForeignLDH==true
@@ -790,12 +790,12 @@ namespace GALDALOR.Commons.StructuralModel.Model
             }
             foreach (StiffenerSpan span in Spans)
             {
-                span.OnDeserialized();
+                ((IRelationalObject)span).OnDeserialized();
             }
 
             foreach (StiffenerConnectionConcept stiffenerConnection in StiffenerConnectionConcepts)
             {
-                stiffenerConnection.OnDeserialized();
+                ((IRelationalObject)stiffenerConnection).OnDeserialized();
             }
         }
 
@@ -854,7 +854,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 return false;
             }
 
-            Surface panelSurface = ParentPanel?.PlateTopology.GeometryPart.Surfaces.FirstOrDefault();
+            Surface panelSurface = ParentGroup?.ParentPanel?.PlateTopology.GeometryPart.Surfaces.FirstOrDefault();
             if (panelSurface == null)
             {
                 return false;
@@ -985,8 +985,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 {
                     // Reflecting about the centre line marks the source as not mirrored and the
                     // copy as reflected, so the source is changed as well.
-                    stiffener.Symmetry.Value = EnumSymmetry.NoMirroring;
-                    Symmetry.Value = EnumSymmetry.Reflected;
+                    stiffener.Symmetry.Value = EnumSymmetry.P;
+                    Symmetry.Value = EnumSymmetry.S;
                 }
                 Connections.Value.DistStiffEdgeAndFaceEndDistributionString = stiffener.Connections.Value.DistStiffEdgeAndFaceEndDistributionString;
                 Connections.Value.StressFactorDistributionString = stiffener.Connections.Value.StressFactorDistributionString;
@@ -1597,7 +1597,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             Vector3D panelNormal = this.GetAncestor<Panel>().GetPanelNormal(point);
 
             if (adjustToWebOrientation)
-                panelNormal = TransverseStiffenerGeometry.AdjustVectorToWebOrientation(this, panelNormal);
+                panelNormal = TransverseStiffenerGeometry.AdjustVectorToWebOrientation(this, panelNormal, GetCurve());
 
             webDirection = panelNormal;
 
@@ -1779,7 +1779,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // otherPoint along one axis, the points are snapped onto that coordinate and the web
             // vectors are made axis-aligned. This yields a straight horizontal or vertical offset
             // curve.
-            if (uAxis != EnumCoordinate.NONE && vAxis != EnumCoordinate.NONE) // Coordinate spaces are not undefined
+            if (uAxis != EnumCoordinate.Undefined && vAxis != EnumCoordinate.Undefined) // Coordinate spaces are not undefined
             {
                 // Check if adjustment for vertical/horizontal is needed, with use of the 
                 // distance to the closest point in the other stiffener.
@@ -2115,7 +2115,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                     }
 
                     string command = splitDef.GetSplitCommand(this);
-                    var updateType = useUndoScope ? PanelUpdateTypeInUndoTransaction.CrossSectionsUpdate : PanelUpdateTypeInUndoTransaction.None;
+                    var updateType = useUndoScope ? PanelUpdateTypeInUndoTransaction.BuildTopology : PanelUpdateTypeInUndoTransaction.None;
                     using (var undoScope = Panel.BeginScantlingsUndoScope(command, ScantlingsChange.StiffenersOnly, updateType))
                     {
                         // Two copies are created and the original is deleted afterwards. Each copy
@@ -2178,7 +2178,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 Panel panel = ParentGroup.ParentPanel;
 
                 string command = splitDef.GetTrimCommand(this, keepEnd);
-                var updateType = useUndoScope ? PanelUpdateTypeInUndoTransaction.CrossSectionsUpdate : PanelUpdateTypeInUndoTransaction.None;
+                var updateType = useUndoScope ? PanelUpdateTypeInUndoTransaction.BuildTopology : PanelUpdateTypeInUndoTransaction.None;
                 using (var undoScope = Panel.BeginScantlingsUndoScope(command, ScantlingsChange.StiffenersOnly, updateType))
                 {
                     // keepEnd keeps the part after the split point by trimming the start.
@@ -2426,17 +2426,17 @@ namespace GALDALOR.Commons.StructuralModel.Model
         private static EnumCoordinate GetStiffenerSortCriterionFromPositions(PathPositions path)
         {
             // The start position axis takes priority, then the end axis, then NONE.
-            if (path.StartPosition.StructureReference.PositionAxis != EnumCoordinate.NONE)
+            if (path.StartPosition.StructureReference.PositionAxis != EnumCoordinate.Undefined)
             {
                 return path.StartPosition.StructureReference.PositionAxis;
             }
 
-            if (path.EndPosition.StructureReference.PositionAxis != EnumCoordinate.NONE)
+            if (path.EndPosition.StructureReference.PositionAxis != EnumCoordinate.Undefined)
             {
                 return path.EndPosition.StructureReference.PositionAxis;
             }
 
-            return EnumCoordinate.NONE;
+            return EnumCoordinate.Undefined;
         }
 
         public static Stiffener CreateStiffenerProperties(Stiffener existingProperties = null)

@@ -59,7 +59,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 var shipDataModel = ws.Children.OfType<ShipData>().SingleOrDefault();
                 if (shipDataModel is not null)
                 {
-                    return shipDataModel.ApplicableRules.RuleCategory == RuleCategory.CSRH;
+                    return shipDataModel.ApplicableRules.RuleCategory == RuleCategory.CSR_H;
                 }
             }
 

@@ -1,10 +1,8 @@
-using OBBEBEX.Sigma.ModelCore.Expressions;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Scripting;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Resources;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.UndoRedo;
 using System;
@@ -12,12 +10,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
-using GALDALOR.Commons.Utilities;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Services;
 using SurfaceGeometryTransformationInfoExtensions = GALDALOR.Commons.SurfaceGeometry.TransformationInfoExtensions;
-using StructuralModelTransformationInfoExtensions = GALDALOR.Commons.StructuralModel.Helpers.TransformationInfoExtensions;
-using GALDALOR.Commons.StructuralModel.Model.SubWeb;
+using StructuralModelTransformationInfoExtensions = GALDALOR.Commons.StructuralModel.Model.TransformationInfoExtensions;
 
 namespace GALDALOR.Commons.StructuralModel.Model
 {

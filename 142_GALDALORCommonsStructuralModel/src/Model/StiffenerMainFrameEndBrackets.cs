@@ -5,7 +5,6 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Scripting;
-using GALDALOR.Commons.Plugin.Serialization;
 using GALDALOR.Commons.Plugin.Service.Model;
 
 namespace GALDALOR.Commons.StructuralModel.Model

@@ -8,7 +8,6 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using Attribute = GALDALOR.Commons.SurfaceGeometry.Attribute;
 
 namespace GALDALOR.Commons.StructuralModel.Model
 {
@@ -213,7 +212,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         private static List<SurfaceConceptBase> GetAllSurfaceConceptsOnPanel(Panel panel)
         {
             return panel.GetSurfaceConceptsOnPanel().SelectMany(s =>
-                s.IsCombined(out var surfaces) 
+                s.IsCombined(out List<SurfaceConceptBase> surfaces) 
                     ? surfaces 
                     : new List<SurfaceConceptBase> { s }).ToList();
         }

@@ -32,6 +32,11 @@ namespace GALDALOR.Commons.StructuralModel.UndoRedo
         {
         }
 
+        public override UndoRedoActionBase Do()
+        {
+            return Do(ServiceContainer.Current?.TryResolve<IScriptingService>());
+        }
+
         public override UndoRedoActionBase Do(IScriptingService scriptingService)
         {
             var action = new CompositeStiffenersCollectionChangedUndoRedoAction(Command, OldVariableBindings);

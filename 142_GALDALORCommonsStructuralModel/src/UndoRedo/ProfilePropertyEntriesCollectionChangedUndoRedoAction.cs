@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
-using GALDALOR.Commons.Correlation;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlow.Extensions;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.FrameTable.StrakeLibrary;
 using GALDALOR.Commons.StructuralModel.Model;
 
 namespace GALDALOR.Commons.StructuralModel.UndoRedo

@@ -41,6 +41,11 @@ namespace GALDALOR.Commons.StructuralModel.UndoRedo
             NewStartingIndex = newStartingIndex;
         }
 
+        public override UndoRedoActionBase Do()
+        {
+            return Do(ServiceContainer.Current?.TryResolve<IScriptingService>());
+        }
+
         public override UndoRedoActionBase Do(IScriptingService scriptingService)
         {
             // Old bindings are captured first so the returned action can restore the variable

@@ -137,7 +137,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
 
             // The estimation inputs need both the user flag and an applied servo pressure
             // estimate. If either is missing, the three ratio rows are omitted.
-            if (model.IsVerITUser == true && model.HasAppliedEstServoPressure)
+            if (model.IsCaldeLioUser == true && model.HasAppliedEstServoPressure)
             {
                 FlowDocumentReport.AddTableRow(t1, new Paragraph(new Run(string.Empty)), new Paragraph(new Run(string.Empty)), new Paragraph(new Run(string.Empty)), new Paragraph(new Run(string.Empty)));
                 FlowDocumentReport.AddTableRow(t1, new Paragraph(new Run("Servo pressure estimation input")), new Paragraph(new Run(string.Empty)), new Paragraph(new Run(string.Empty)), new Paragraph(new Run(string.Empty)));

@@ -258,5 +258,15 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
         /// Axis X Setting
         /// </summary>
         private AxisXSetting _globalAxisXSetting = new AxisXSetting();
+
+        /// <summary>
+        /// Chart settings of all result charts.
+        /// </summary>
+        public GlobalChartSettings GlobalChartSettings { get; set; } = new GlobalChartSettings();
+
+        /// <summary>
+        /// Width to height ratio of the report charts.
+        /// </summary>
+        public double AspectRatio { get; set; } = 1.6;
     }
 }

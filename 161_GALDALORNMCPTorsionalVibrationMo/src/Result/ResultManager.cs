@@ -66,6 +66,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 context.IsTimeDomainResult = false;
                 context.IsCommonResult = false;
                 _results.Add(new LoadCaseSettingResult(resultFolder, context));
+                _results.Add(new CampbellDiagram(resultFolder, context));
                 _results.Add(new AngularDeflectionAmplitudesSynthesisResult(resultFolder, context));
                 _results.Add(new AngularDeflectionAmplitudes(resultFolder, context));
                 _results.Add(new AngularVelocityAmplitudesSynthesisResult(resultFolder, context));

@@ -88,5 +88,32 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
         public const string ApplicationFactorInTimeDomain = "Application factor in time domain";
         public const string PeakTorqueDueToIceImpacting = "Peak torque due to ice impacting";
         public const string AllowableTimePassingBSR = "Allowable time passing BSR";
+        public const string CampbellDiagram = "Campbell diagram";
+        public const string BarredSpeedRangeSummary = "Barred speed range summary";
+        public const string WorstMisfiringSummary = "Worst Misfiring Summary";
+        public const string ShortCircuitSetting = "Short circuit setting";
+        public const string ShortCircuitTorqueInTimeDomain = "Short circuit torque in time domain";
+        public const string ShaftTorqueAndGeneratorExcitation = "Shaft torque and generator excitation";
+        public const string PeakTorqueDueToGen = "Peak torque due to generator excitation";
+        public const string MeanIndicatedPressureCurve = "Mean indicated pressure curve";
+        public const string ResultantTorqueAmplitude = "Resultant torque amplitude";
+
+        /// <summary>
+        /// The result category of a chart category: the chart variants name their single order
+        /// and synthesis result without the parenthesised part.
+        /// </summary>
+        public static string ResolveChartCategory(string chartCategory)
+        {
+            switch (chartCategory)
+            {
+                case TorqueSingleOrderAmplitudesChart: return TorqueSingleOrderAmplitudes;
+                case DampingTorqueSingleOrderAmplitudesChart: return DampingTorqueSingleOrderAmplitudes;
+                case TorsionalStressSingleOrderAmplitudesChart: return TorsionalStressSingleOrderAmplitudes;
+                case AngularAccelerationAmplitudesChart: return AngularAccelerationAmplitudes;
+                case AngularDeflectionAmplitudesChart: return AngularDeflectionAmplitudes;
+                case AngularVelocityAmplitudesChart: return AngularVelocityAmplitudes;
+                default: return chartCategory;
+            }
+        }
     }
 }

@@ -44,6 +44,12 @@ namespace GALDALOR.Commons.Plugin.Helpers
             return File.ReadAllText(fileName);
         }
 
+        public static string OpenTextFile(Stream stream)
+        {
+            using (var reader = new StreamReader(stream))
+                return reader.ReadToEnd();
+        }
+
         public static void SaveTextFile(string fileName, string text)
         {
             File.WriteAllText(fileName, text);

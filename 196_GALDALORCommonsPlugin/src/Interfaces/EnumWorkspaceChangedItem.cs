@@ -21,6 +21,9 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         BrowserTree,
 
         /// <summary>No particular item.</summary>
-        None
+        None,
+        SurfaceConceptModel,
+        EntireModel,
+        SeaSurface
     }
 }

@@ -10,7 +10,9 @@ namespace GALDALOR.Commons.Plugin.Messages
   {
     Geometry = 1,
     Structure = 2,
-    All = 3
+    All = 3,
+    ExistingEditingMode = 4,
+    BulkheadEditingMode = 5
   }
 
   public enum EnumMultiUserAction
@@ -32,7 +34,18 @@ namespace GALDALOR.Commons.Plugin.Messages
     CheckedOutCompleted,
     NotCheckedOut,
     IsOnline,
-    IsOffline
+    IsOffline,
+    // another user forced the check-out (girders and bulkheads plugin, 129)
+    ForceCheckout,
+    // the workspace locked, unlocked or unlocked by force, an item modified or not, checked out read-only or
+    // editable (libraries plugin, 207)
+    WorkspaceLocked,
+    WorkspaceUnlocked,
+    WorkspaceForceUnlocked,
+    Modified,
+    Unmodified,
+    CheckOutReadOnly,
+    CheckOutEditable
   }
 
   /// <summary>
@@ -129,6 +142,10 @@ namespace GALDALOR.Commons.Plugin.Messages
     ProjectOpened,
     General,
     UpdateSelected,
-    Open
+    Open,
+    // an item was added to the workspace (girders and bulkheads plugin, 129)
+    ItemInserted,
+    // an item of the workspace was replaced (generic data control, 282)
+    WorkspaceItemReplaced
   }
 }

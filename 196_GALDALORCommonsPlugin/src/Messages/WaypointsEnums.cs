@@ -11,7 +11,12 @@ namespace GALDALOR.Commons.Plugin.Messages
         CrossSectionOnGlobalModelRemoved, None, RegenTree,
         FromUndoRedoUndo, ModelCleared, WorkspaceViewResetAndExpandSelected, Other,
         OpenWorkspaceX, OpenWorkspaceY, OpenWorkspaceZ, WorkspaceIsDirty,
-        ShipDataChanged, ClearRedoStack, ClearUndoStack, ClearWorkspaceAndItems, ItemRemoved
+        ShipDataChanged, ClearRedoStack, ClearUndoStack, ClearWorkspaceAndItems, ItemRemoved,
+        // the girders and bulkheads plugin (129): a parametric change, a change of the structure
+        Parametric, StructureChange,
+        CreateShip,
+        GirdersGenerated,
+        Discarded
     }
 
     /// <summary>
@@ -19,7 +24,10 @@ namespace GALDALOR.Commons.Plugin.Messages
     /// </summary>
     public enum CrossSectionChangeAction
     {
-        Moved, Modified, GeometryChanged, StructureChanged, OuterShellChanged, CrossectionLoaded, AutoGenerating, Changed
+        Moved, Modified, GeometryChanged, StructureChanged, OuterShellChanged, CrossectionLoaded, AutoGenerating, Changed,
+        Delete,
+        Create,
+        BulkheadCommand
     }
 
     /// <summary>

@@ -114,7 +114,10 @@ namespace GALDALOR.Commons.Plugin.Model
     // The edit view of table items (ship data).
     Edit = 11,
     // The live view of items edited in a grid whose changes apply at once (design parameters).
-    LIVE = 12
+    LIVE = 12,
+    PostProcessing2d = 13,
+    CheckModel = 14,
+    Global = 15
   }
 
   public enum SelectionFilterEnum
@@ -173,7 +176,17 @@ namespace GALDALOR.Commons.Plugin.Model
     SfLocalLoadCaseResult = 51,
     SfMember = 52,
     SfResult = 53,
-    INNERPANEL = 54
+    INNERPANEL = 54,
+    Structure = 55,
+    StandardText3D = 56,
+    StandardText2D = 57,
+    GirderLike = 58,
+    GirderUnit = 59,
+    Intersection = 60,
+    Weld = 61,
+    Local = 62,
+    Hydrostatic = 63,
+    ShellGroupLCSys = 64
   }
 
   public enum SelectionModeEnum

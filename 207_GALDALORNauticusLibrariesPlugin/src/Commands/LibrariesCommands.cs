@@ -12,6 +12,7 @@ using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
+using Observable = GALDALOR.Commons.Plugin.Model.Observable;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Commands;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -19,7 +20,6 @@ using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Nauticus.Libraries.Plugin.Model;
 using GALDALOR.Nauticus.Libraries.Plugin.Utils;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Nauticus.ShipData.Plugin.States;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Nauticus.Libraries.Plugin.Commands

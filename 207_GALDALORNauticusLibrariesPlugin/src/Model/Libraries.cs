@@ -16,9 +16,6 @@ using GALDALOR.Nauticus.Commons.PresentationCore;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.Nauticus.ProfileEditor.Plugin.ViewModels;
-using GALDALOR.Nauticus.Requirements;
-using GALDALOR.Nauticus.Requirements.Model;
-using GALDALOR.Nauticus.ShipData.Plugin.Helpers;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Utils;
 
@@ -35,7 +32,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Model
 
 
         private readonly IWorkspaceService _workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
-        private readonly IEnumerable<PanelViewModeEnum> _supportedModes = new List<PanelViewModeEnum> { PanelViewModeEnum.Single };
+        private readonly IEnumerable<PanelViewModeEnum> _supportedModes = new List<PanelViewModeEnum> { PanelViewModeEnum.Edit };
         #region UpdateIcon
         /// <summary>
         /// Builds the Libraries subtree under the given browser node from the first ShipData in the
@@ -83,7 +80,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Model
             };
             // Icon priority: standard storage wins over ownership, then unlocked if owned by the
             // current user, else locked. Every storage node below repeats this rule.
-            if (ship.StorageLevel == StorageLevel.InStandardStorage)
+            if (ship.StorageLevel == StorageLevel.Standard)
             {
                 materialsNode.ImageUri = ICON_STD;
             }
@@ -132,7 +129,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Model
             endConnectionsNode.Object = ship.EndConnections;
             endConnectionsNode.WorkspaceItem = this;
             endConnectionsNode.ToolTip = (String.IsNullOrWhiteSpace(ownerInfo)) ? null : ownerInfo;
-            if (ship.StorageLevel == StorageLevel.InStandardStorage)
+            if (ship.StorageLevel == StorageLevel.Standard)
             {
                 endConnectionsNode.ImageUri = ICON_STD;
             }
@@ -156,7 +153,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Model
             shearConnectionsNode.Object = ship.Slots;
             shearConnectionsNode.WorkspaceItem = this;
             shearConnectionsNode.ToolTip = (String.IsNullOrWhiteSpace(ownerInfo)) ? null : ownerInfo;
-            if (ship.StorageLevel == StorageLevel.InStandardStorage)
+            if (ship.StorageLevel == StorageLevel.Standard)
             {
                 shearConnectionsNode.ImageUri = ICON_STD;
             }
@@ -188,7 +185,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Model
             slotsNode.Object = ship.Slots;
             slotsNode.WorkspaceItem = this;
             slotsNode.ToolTip = (String.IsNullOrWhiteSpace(ownerInfo)) ? null : ownerInfo;
-            if (ship.StorageLevel == StorageLevel.InStandardStorage)
+            if (ship.StorageLevel == StorageLevel.Standard)
             {
                 slotsNode.ImageUri = ICON_STD;
             }
@@ -211,7 +208,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Model
             bracketsNode.Object = ship.BracketTemplates;
             bracketsNode.WorkspaceItem = this;
             bracketsNode.ToolTip = (String.IsNullOrWhiteSpace(ownerInfo)) ? null : ownerInfo;
-            if (ship.StorageLevel == StorageLevel.InStandardStorage)
+            if (ship.StorageLevel == StorageLevel.Standard)
             {
                 bracketsNode.ImageUri = ICON_STD;
             }
@@ -233,7 +230,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Model
             tripBracketProfiles.Object = ship.TrippingBracketTemplates;
             tripBracketProfiles.WorkspaceItem = this;
             tripBracketProfiles.ToolTip = (String.IsNullOrWhiteSpace(ownerInfo)) ? null : ownerInfo;
-            if (ship.StorageLevel == StorageLevel.InStandardStorage)
+            if (ship.StorageLevel == StorageLevel.Standard)
             {
                 tripBracketProfiles.ImageUri = ICON_STD;
             }
@@ -257,7 +254,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Model
             weldingsNode.Object = ship.Weldings;
             weldingsNode.WorkspaceItem = this;
             weldingsNode.ToolTip = (String.IsNullOrWhiteSpace(ownerInfo)) ? null : ownerInfo;
-            if (ship.StorageLevel == StorageLevel.InStandardStorage)
+            if (ship.StorageLevel == StorageLevel.Standard)
             {
                 weldingsNode.ImageUri = ICON_STD;
             }
@@ -280,7 +277,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Model
             openingsNode.Object = ship.OpeningTemplates;
             openingsNode.WorkspaceItem = this;
             openingsNode.ToolTip = (String.IsNullOrWhiteSpace(ownerInfo)) ? null : ownerInfo;
-            if (ship.StorageLevel == StorageLevel.InStandardStorage)
+            if (ship.StorageLevel == StorageLevel.Standard)
             {
                 openingsNode.ImageUri = ICON_STD;
             }
@@ -392,7 +389,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Model
         public bool IsLatest { get; set; } = true;
 
         public IEnumerable<PanelViewModeEnum> SupportedModes { get { return _supportedModes; } }
-        public PanelViewModeEnum DefaultMode { get { return PanelViewModeEnum.Single; } }
+        public PanelViewModeEnum DefaultMode { get { return PanelViewModeEnum.Edit; } }
         public bool IsModeSupported(PanelViewModeEnum mode)
         {
             return SupportedModes.Contains(mode);
@@ -454,7 +451,12 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Model
         }
         #endregion
         #region injected methods
-        string IWorkspaceItem.ScriptableName { set => base.ScriptableName = value; }
+        string IWorkspaceItem.ScriptableName { get => base.ScriptableName; set => base.ScriptableName = value; }
+
+        /// <summary>Nothing to prepare: the libraries' contents belong to the ship data and the profile library.</summary>
+        void IWorkspaceItem.Initialize()
+        {
+        }
         #endregion
         #region｜ messages ｜
         void OnCategoryChanged(CategoryChanged obj)

@@ -4,8 +4,8 @@ using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Storage;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.Nauticus.Libraries.Plugin.ViewModels;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.Nauticus.ShipData.Plugin;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
@@ -81,7 +81,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             }
             else
             {
-                PluginWorkspace wks = ServiceContainer.Current.Resolve<Commons.Plugin.Service.IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
+                PluginWorkspace wks = ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
                 if (wks.UseSharedShipDataAndLibraries)
                 {
                     IWorkspaceItem item = GetShipDataWsItem();
@@ -202,7 +202,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
 
             if (sender == dgTripBrackets)
             {
-                BracketTemplate.CurrentDefaultAttachmentType = StiffenerAttachmentTypes.Tripping;
+                BracketTemplate.CurrentDefaultAttachmentType = StiffenerAttachmentTypes.TripBracket;
                 // Pasting into the tripping grid makes rows with bracket type None, which is the
                 // only kind Filter_TrippingBrackets shows there.
                 BracketTemplate.CurrentDefaultBracketType = BracketTypes.None; // Force reset default bracket type.
@@ -580,7 +580,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             {
                 e.NewItem = new BracketTemplate()
                 {
-                    mAttachmentType = StiffenerAttachmentTypes.Tripping,
+                    mAttachmentType = StiffenerAttachmentTypes.TripBracket,
                     mBracketType = BracketTypes.None,
                     mMaterialId = 1
                 };
@@ -600,7 +600,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
         private void Filter_WebStiffBrackets(object sender, FilterEventArgs e)
         {
             BracketTemplate bracketTemplate = e.Item as BracketTemplate;
-            e.Accepted = bracketTemplate != null && (bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.Stiffener);
+            e.Accepted = bracketTemplate != null && (bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.WebStiff);
         }
 
         /// <summary>
@@ -610,25 +610,25 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
         private void Filter_TrippingBracketDetails(object sender, FilterEventArgs e)
         {
             BracketTemplate bracketTemplate = e.Item as BracketTemplate;
-            e.Accepted = bracketTemplate != null && (bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.Tripping) && (bracketTemplate.mBracketType != BracketTypes.None);
+            e.Accepted = bracketTemplate != null && (bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.TripBracket) && (bracketTemplate.mBracketType != BracketTypes.None);
         }
 
         private void Filter_BackingBrackets(object sender, FilterEventArgs e)
         {
             BracketTemplate bracketTemplate = e.Item as BracketTemplate;
-            e.Accepted = bracketTemplate != null && (bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.Backing);
+            e.Accepted = bracketTemplate != null && (bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.BackingBracket);
         }
 
         private void Filter_ToeAndBrackets(object sender, FilterEventArgs e)
         {
             BracketTemplate bracketTemplate = e.Item as BracketTemplate;
-            e.Accepted = bracketTemplate != null && (bracketTemplate.mAttachmentType != StiffenerAttachmentTypes.Tripping);
+            e.Accepted = bracketTemplate != null && (bracketTemplate.mAttachmentType != StiffenerAttachmentTypes.TripBracket);
         }
 
         private void Filter_TrippingBrackets(object sender, FilterEventArgs e)
         {
             BracketTemplate bracketTemplate = e.Item as BracketTemplate;
-            e.Accepted = bracketTemplate != null && (bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.Tripping) && (bracketTemplate.mBracketType == BracketTypes.None);
+            e.Accepted = bracketTemplate != null && (bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.TripBracket) && (bracketTemplate.mBracketType == BracketTypes.None);
         }
 
         /// <summary>

@@ -105,205 +105,205 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                 switch ((item as EndConnection).EndConType)
                 {
                     // Toe cutout shapes take slots 01 to 04.
-                    case EndConTypes.ToeCutoutPlainNormal:
+                    case EndConTypes.ID1:
                         return ec01norm;
 
-                    case EndConTypes.ToeCutoutSniped1Normal:
+                    case EndConTypes.ID2:
                         return ec02norm;
 
-                    case EndConTypes.ToeCutoutSniped2Normal:
+                    case EndConTypes.ID3:
                         return ec03norm;
 
-                    case EndConTypes.ToeCutoutSoftNormal:
+                    case EndConTypes.ID4:
                         return ec04norm;
 
                     // Tripping on one side takes slots 05 to 08.
-                    case EndConTypes.TripPing1SidePlainNormal:
+                    case EndConTypes.ID5:
                         return ec05norm;
 
-                    case EndConTypes.TripPing1SideSniped1Normal:
+                    case EndConTypes.ID6:
                         return ec06norm;
 
-                    case EndConTypes.TripPing1SideSniped2Normal:
+                    case EndConTypes.ID7:
                         return ec07norm;
 
-                    case EndConTypes.TripPing1SideSoftNormal:
+                    case EndConTypes.ID8:
                         return ec08norm;
 
                     // Tripping on two sides takes slots 09 to 12.
-                    case EndConTypes.TripPing2SidesPlainNormal:
+                    case EndConTypes.ID9:
                         return ec09norm;
 
-                    case EndConTypes.TripPing2SidesSniped1Normal:
+                    case EndConTypes.ID10:
                         return ec10norm;
 
-                    case EndConTypes.TripPing2SidesSniped2Normal:
+                    case EndConTypes.ID11:
                         return ec11norm;
 
-                    case EndConTypes.TripPing2SidesSoftNormal:
+                    case EndConTypes.ID12:
                         return ec12norm;
 
                     // One sided shapes take slots 13 to 16.
-                    case EndConTypes.OneSidedPlainNormal:
+                    case EndConTypes.ID13:
                         return ec13norm;
 
-                    case EndConTypes.OneSidedSniped1Normal:
+                    case EndConTypes.ID14:
                         return ec14norm;
 
-                    case EndConTypes.OneSidedSniped2Normal:
+                    case EndConTypes.ID15:
                         return ec15norm;
 
-                    case EndConTypes.OneSidedSoftNormal:
+                    case EndConTypes.ID16:
                         return ec16norm;
 
                     // Two sided shapes take slots 17 to 20.
-                    case EndConTypes.TwoSidedPlainNormal:
+                    case EndConTypes.ID17:
                         return ec17norm;
 
-                    case EndConTypes.TwoSidedSniped1Normal:
+                    case EndConTypes.ID18:
                         return ec18norm;
 
-                    case EndConTypes.TwoSidedSniped2Normal:
+                    case EndConTypes.ID19:
                         return ec19norm;
 
-                    case EndConTypes.TwoSidedSoftNormal:
+                    case EndConTypes.ID20:
                         return ec20norm;
 
                     // Mixed shapes take slots 21 to 24.
-                    case EndConTypes.MixedPlainNormal:
+                    case EndConTypes.ID21:
                         return ec21norm;
 
-                    case EndConTypes.MixedSniped1Normal:
+                    case EndConTypes.ID22:
                         return ec22norm;
 
-                    case EndConTypes.MixedSniped2Normal:
+                    case EndConTypes.ID23:
                         return ec23norm;
 
-                    case EndConTypes.MixedSoftNormal:
+                    case EndConTypes.ID24:
                         return ec24norm;
 
                     // Double bottom triangular shapes take slots 25 to 28.
-                    case EndConTypes.DbTriangularPlainNormal:
+                    case EndConTypes.ID25:
                         return ec25norm;
 
-                    case EndConTypes.DbTriangularSniped1Normal:
+                    case EndConTypes.ID26:
                         return ec26norm;
 
-                    case EndConTypes.DbTriangularSniped2Normal:
+                    case EndConTypes.ID27:
                         return ec27norm;
 
-                    case EndConTypes.DbTriangularSoftNormal:
+                    case EndConTypes.ID28:
                         return ec28norm;
 
                     // Double bottom vertical shapes take slots 29 to 32.
-                    case EndConTypes.DbVerticalPlainNormal:
+                    case EndConTypes.ID29:
                         return ec29norm;
 
-                    case EndConTypes.DbVerticalSniped1Normal:
+                    case EndConTypes.ID30:
                         return ec30norm;
 
-                    case EndConTypes.DbVerticalSniped2Normal:
+                    case EndConTypes.ID31:
                         return ec31norm;
 
-                    case EndConTypes.DbVerticalSoftNormal:
+                    case EndConTypes.ID32:
                         return ec32norm;
 
                     // Flipped cases repeat the same slot order as the normal cases, so a new shape
                     // needs a matching case in both halves.
-                    case EndConTypes.ToeCutoutPlainFlipped:
+                    case EndConTypes.ID1F:
                         return ec01flip;
 
-                    case EndConTypes.ToeCutoutSniped1Flipped:
+                    case EndConTypes.ID2F:
                         return ec02flip;
 
-                    case EndConTypes.ToeCutoutSniped2Flipped:
+                    case EndConTypes.ID3F:
                         return ec03flip;
 
-                    case EndConTypes.ToeCutoutSoftFlipped:
+                    case EndConTypes.ID4F:
                         return ec04flip;
 
-                    case EndConTypes.TripPing1SidePlainFlipped:
+                    case EndConTypes.ID5F:
                         return ec05flip;
 
-                    case EndConTypes.TripPing1SideSniped1Flipped:
+                    case EndConTypes.ID6F:
                         return ec06flip;
 
-                    case EndConTypes.TripPing1SideSniped2Flipped:
+                    case EndConTypes.ID7F:
                         return ec07flip;
 
-                    case EndConTypes.TripPing1SideSoftFlipped:
+                    case EndConTypes.ID8F:
                         return ec08flip;
 
-                    case EndConTypes.TripPing2SidesPlainFlipped:
+                    case EndConTypes.ID9F:
                         return ec09flip;
 
-                    case EndConTypes.TripPing2SidesSniped1Flipped:
+                    case EndConTypes.ID10F:
                         return ec10flip;
 
-                    case EndConTypes.TripPing2SidesSniped2Flipped:
+                    case EndConTypes.ID11F:
                         return ec11flip;
 
-                    case EndConTypes.TripPing2SidesSoftFlipped:
+                    case EndConTypes.ID12F:
                         return ec12flip;
 
-                    case EndConTypes.OneSidedPlainFlipped:
+                    case EndConTypes.ID13F:
                         return ec13flip;
 
-                    case EndConTypes.OneSidedSniped1Flipped:
+                    case EndConTypes.ID14F:
                         return ec14flip;
 
-                    case EndConTypes.OneSidedSniped2Flipped:
+                    case EndConTypes.ID15F:
                         return ec15flip;
 
-                    case EndConTypes.OneSidedSoftFlipped:
+                    case EndConTypes.ID16F:
                         return ec16flip;
 
-                    case EndConTypes.TwoSidedPlainFlipped:
+                    case EndConTypes.ID17F:
                         return ec17flip;
 
-                    case EndConTypes.TwoSidedSniped1Flipped:
+                    case EndConTypes.ID18F:
                         return ec18flip;
 
-                    case EndConTypes.TwoSidedSniped2Flipped:
+                    case EndConTypes.ID19F:
                         return ec19flip;
 
-                    case EndConTypes.TwoSidedSoftFlipped:
+                    case EndConTypes.ID20F:
                         return ec20flip;
 
-                    case EndConTypes.MixedPlainFlipped:
+                    case EndConTypes.ID21F:
                         return ec21flip;
 
-                    case EndConTypes.MixedSniped1Flipped:
+                    case EndConTypes.ID22F:
                         return ec22flip;
 
-                    case EndConTypes.MixedSniped2Flipped:
+                    case EndConTypes.ID23F:
                         return ec23flip;
 
-                    case EndConTypes.MixedSoftFlipped:
+                    case EndConTypes.ID24F:
                         return ec24flip;
 
-                    case EndConTypes.DbTriangularPlainFlipped:
+                    case EndConTypes.ID25F:
                         return ec25flip;
 
-                    case EndConTypes.DbTriangularSniped1Flipped:
+                    case EndConTypes.ID26F:
                         return ec26flip;
 
-                    case EndConTypes.DbTriangularSniped2Flipped:
+                    case EndConTypes.ID27F:
                         return ec27flip;
 
-                    case EndConTypes.DbTriangularSoftFlipped:
+                    case EndConTypes.ID28F:
                         return ec28flip;
 
-                    case EndConTypes.DbVerticalPlainFlipped:
+                    case EndConTypes.ID29F:
                         return ec29flip;
 
-                    case EndConTypes.DbVerticalSniped1Flipped:
+                    case EndConTypes.ID30F:
                         return ec30flip;
 
-                    case EndConTypes.DbVerticalSniped2Flipped:
+                    case EndConTypes.ID31F:
                         return ec31flip;
 
-                    case EndConTypes.DbVerticalSoftFlipped:
+                    case EndConTypes.ID32F:
                         return ec32flip;
                 }
             }

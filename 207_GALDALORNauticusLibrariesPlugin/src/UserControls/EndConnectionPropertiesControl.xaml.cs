@@ -175,9 +175,9 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                 return;
 
             // A soft toe is any nonzero toe length or radius; both zero means a plain toe.
-            if (eC.SoftToeLength != 0 || eC.SoftToeRadius != 0)
+            if (eC.mSoftToeLength != 0 || eC.SoftToeRadius != 0)
                 isSoftToe = true;
-            else if (eC.SoftToeLength == 0 && eC.SoftToeRadius == 0)
+            else if (eC.mSoftToeLength == 0 && eC.SoftToeRadius == 0)
                 isSoftToe = false;
 
             // The check calls run before CheckAndDraw and before the labels are read, since they

@@ -20,10 +20,10 @@ using GALDALOR.Nauticus.Libraries.Plugin.ViewModels;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.Libraries.Plugin.Utils;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.ShipData.Plugin.PluginCommands;
 using Microsoft.Win32;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using System.Text.Json;
+using JsonSerializer = System.Text.Json.JsonSerializer;
 
 namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
 {
@@ -85,9 +85,9 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                     if (endConnectionsWizard.DialogResult != null)
                         if ((bool)endConnectionsWizard.DialogResult)
                         {
-                            if (this.mWorkspaceService.CurrentWorkspace is Commons.Plugin.Model.PluginWorkspace)
+                            if (this.mWorkspaceService.CurrentWorkspace is GALDALOR.Commons.Plugin.Model.PluginWorkspace)
                             {
-                                Commons.Plugin.Model.PluginWorkspace pluginWorkspace = this.mWorkspaceService.CurrentWorkspace as Commons.Plugin.Model.PluginWorkspace;
+                                GALDALOR.Commons.Plugin.Model.PluginWorkspace pluginWorkspace = this.mWorkspaceService.CurrentWorkspace as GALDALOR.Commons.Plugin.Model.PluginWorkspace;
                                 this.mShipData = pluginWorkspace.Children.OfType<ShipData.Plugin.Model.ShipData>().Single();
                             }
 
@@ -186,7 +186,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             var workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
             if (workspaceService.CurrentWorkspace == null)
                 return null;
-            return (workspaceService.CurrentWorkspace as Commons.Plugin.Model.PluginWorkspace).Children.OfType<ShipData.Plugin.Model.ShipData>().First();
+            return (workspaceService.CurrentWorkspace as GALDALOR.Commons.Plugin.Model.PluginWorkspace).Children.OfType<ShipData.Plugin.Model.ShipData>().First();
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
@@ -205,9 +205,9 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                 if (conn != null)
                 {
                     // A Collar heel type is stored as no heel with the collar plate flag set.
-                    if (conn.mHeelTypeEnumValue == ShipData.Plugin.Model.EndConnection.HeelType.Collar)
+                    if (conn.mHeelTypeEnumValue == GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.EHeelType.TIGHTCOLLAR)
                     {
-                        conn.mHeelType = (int)ShipData.Plugin.Model.EndConnection.HeelType.None;
+                        conn.mHeelType = (int)GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.EHeelType.CONVENTIONAL;
                         conn.mCollarPlate = true;
                     }
                 }
@@ -259,7 +259,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             else
             {
                 var workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
-                var ws = workspaceService.CurrentWorkspace as Commons.Plugin.Model.PluginWorkspace;
+                var ws = workspaceService.CurrentWorkspace as GALDALOR.Commons.Plugin.Model.PluginWorkspace;
                 if (ws.UseSharedShipDataAndLibraries)
                 {
                     IWorkspaceItem wsItem = GetShipDataWsItem();

@@ -58,7 +58,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                 WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
                 // The type is set explicitly so that OK before any selection uses NotSet. This
                 // does not depend on which member has value 0.
-                _currentEndConnection = EndConTypes.NotSet;
+                _currentEndConnection = EndConTypes.Unknown;
                 // Only the reference is kept here. The view model is not touched until OK.
                 _tmpEndConnectionViewModel = endConViewModel;
             }
@@ -66,7 +66,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             {
                 // The message goes to the log service together with the exception text, and
                 // construction still completes.
-                Commons.Plugin.Service.LogService.Error("Error on loading end connection wizard: " + e.Message, true);
+                GALDALOR.Commons.Plugin.Service.LogService.Error("Error on loading end connection wizard: " + e.Message, true);
             }
 
         }
@@ -116,7 +116,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                     // with value 0 and need not be NotSet, so the field is reset by hand. The name
                     // box and the OK button were already updated above. OK stays enabled and will
                     // build a connection of type NotSet.
-                    _currentEndConnection = EndConTypes.NotSet;
+                    _currentEndConnection = EndConTypes.Unknown;
                     return;
                 }
             }
@@ -210,7 +210,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID1c
-                        case EndConTypes.ID33:
+                        case EndConTypes.ID1F:
 
                             // ID33 is the same as ID1 except for support stiffener 2. This branch
                             // has no bracket, so there is nothing to move between ends.
@@ -268,7 +268,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID2c
-                        case EndConTypes.ID34:
+                        case EndConTypes.ID2F:
                             // ID34 is the same as ID2 except for support stiffener 2.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = true;
@@ -329,7 +329,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID3c
-                        case EndConTypes.ID35:
+                        case EndConTypes.ID3F:
                             // ID35 is the same as ID3 except for support stiffener 2.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = true;
@@ -388,7 +388,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID4c
-                        case EndConTypes.ID36:
+                        case EndConTypes.ID4F:
                             // ID36 is the same as ID4 except for support stiffener 2.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = true;
@@ -456,7 +456,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID5c
-                        case EndConTypes.ID37:
+                        case EndConTypes.ID5F:
                             // ID37 is ID5 with support stiffener 2 and the type 2 bracket moved
                             // from the forward end to the aft end. Its six extra members are
                             // therefore the aft ones.
@@ -529,7 +529,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID6c
-                        case EndConTypes.ID38:
+                        case EndConTypes.ID6F:
                             // ID38 is ID6 with support stiffener 2 and the type 1 bracket moved to
                             // the forward end. It also gets the four extra members without the
                             // heel pair.
@@ -596,7 +596,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID7c
-                        case EndConTypes.ID39:
+                        case EndConTypes.ID7F:
                             // ID39 is ID7 with support stiffener 2 and the type 1 bracket on the
                             // forward end.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
@@ -670,7 +670,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID8c
-                        case EndConTypes.ID40:
+                        case EndConTypes.ID8F:
                             // ID40 mirrors ID8. Both ends are type 1, but here the aft bracket
                             // gets the heel members and the forward one does not.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
@@ -744,7 +744,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID9c
-                        case EndConTypes.ID41:
+                        case EndConTypes.ID9F:
                             // ID41 is ID9 with support stiffener 2 and the type 2 bracket on the
                             // aft end.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
@@ -814,7 +814,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID10c
-                        case EndConTypes.ID42:
+                        case EndConTypes.ID10F:
                             // ID42 is ID10 with support stiffener 2 and the type 1 bracket, heel
                             // members included, on the aft end.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
@@ -885,7 +885,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID11c
-                        case EndConTypes.ID43:
+                        case EndConTypes.ID11F:
                             // ID43 is ID11 with support stiffener 2 and the type 1 bracket on the
                             // aft end.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
@@ -960,7 +960,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID12c
-                        case EndConTypes.ID44:
+                        case EndConTypes.ID12F:
                             // ID44 swaps ID12's ends. The aft bracket is type 2 with heel members
                             // and the forward bracket is type 1 without them.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
@@ -1029,7 +1029,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID13c
-                        case EndConTypes.ID45:
+                        case EndConTypes.ID13F:
                             // ID45 is the same as ID13 except for support stiffener 4.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = false;
@@ -1087,7 +1087,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID14c
-                        case EndConTypes.ID46:
+                        case EndConTypes.ID14F:
                             // ID46 is the same as ID14 except for support stiffener 4.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = false;
@@ -1151,7 +1151,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID15c
-                        case EndConTypes.ID47:
+                        case EndConTypes.ID15F:
                             // ID47 is ID15 with support stiffener 4 and the bracket, heel members
                             // included, on the aft end.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
@@ -1221,7 +1221,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID16c
-                        case EndConTypes.ID48:
+                        case EndConTypes.ID16F:
                             // ID48 is ID16 with support stiffener 4 and the type 2 bracket on the
                             // aft end.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
@@ -1285,7 +1285,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID17c
-                        case EndConTypes.ID49:
+                        case EndConTypes.ID17F:
                             // ID49 is the same as ID17 except for support stiffener 4.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = false;
@@ -1343,7 +1343,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID18c
-                        case EndConTypes.ID50:
+                        case EndConTypes.ID18F:
                             // ID50 is the same as ID18 except for support stiffener 4.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = false;
@@ -1407,7 +1407,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID19c
-                        case EndConTypes.ID51:
+                        case EndConTypes.ID19F:
                             // ID51 is ID19 with support stiffener 4 and the type 2 bracket on the
                             // aft end.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
@@ -1479,7 +1479,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID20c
-                        case EndConTypes.ID52:
+                        case EndConTypes.ID20F:
                             // ID52 is ID20 with support stiffener 4 and the type 1 bracket on the
                             // aft end.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
@@ -1545,7 +1545,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID21c
-                        case EndConTypes.ID53:
+                        case EndConTypes.ID21F:
                             // ID53 is the same as ID21 except for support stiffener 4.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = false;
@@ -1603,7 +1603,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID22c
-                        case EndConTypes.ID54:
+                        case EndConTypes.ID22F:
                             // ID54 is the same as ID22 except for support stiffener 4.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = false;
@@ -1667,7 +1667,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID23c
-                        case EndConTypes.ID55:
+                        case EndConTypes.ID23F:
                             // ID55 is ID23 with support stiffener 4 and the type 2 bracket on the
                             // aft end.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
@@ -1739,7 +1739,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID24c
-                        case EndConTypes.ID56:
+                        case EndConTypes.ID24F:
                             // ID56 is ID24 with support stiffener 4 and the type 1 bracket on the
                             // aft end.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
@@ -1806,7 +1806,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID25c
-                        case EndConTypes.ID57:
+                        case EndConTypes.ID25F:
                             // ID57 is the same as ID25 except for support stiffener 2.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = true;
@@ -1866,7 +1866,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID26c
-                        case EndConTypes.ID58:
+                        case EndConTypes.ID26F:
                             // ID58 is the same as ID26 except for support stiffener 2.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = true;
@@ -1929,7 +1929,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID27c
-                        case EndConTypes.ID59:
+                        case EndConTypes.ID27F:
                             // ID59 is ID27 with support stiffener 2 and the type 1 bracket on the
                             // forward end, still without heel members.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
@@ -1992,7 +1992,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID28c
-                        case EndConTypes.ID60:
+                        case EndConTypes.ID28F:
                             // ID60 is the same as ID28 except for support stiffener 4.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = false;
@@ -2051,7 +2051,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID29c
-                        case EndConTypes.ID61:
+                        case EndConTypes.ID29F:
                             // ID61 is the same as ID29 except for support stiffener 4.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = false;
@@ -2111,7 +2111,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID30c
-                        case EndConTypes.ID62:
+                        case EndConTypes.ID30F:
                             // ID62 is the same as ID30 except for support stiffener 4.
                             endcon.mDistStiffEdgeAndFaceEnd = 8.0;
                             endcon.mDoubleSkin = false;
@@ -2174,7 +2174,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
 
 
                         //ID31c
-                        case EndConTypes.ID63:
+                        case EndConTypes.ID31F:
                             // The only branches that change EndConType after creation are this one
                             // and the ID64 branch. This runs after GetUniqueName and
                             // SetmNameAndInit, so both of those ran with ID63 in place. The stored
@@ -2234,7 +2234,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             break;
 
                         //ID32c
-                        case EndConTypes.ID64:
+                        case EndConTypes.ID32F:
                             // This works like the ID63 branch. Naming and init saw ID64, and the
                             // connection leaves the wizard typed as ID32. The values below match
                             // the ID32 branch, so the two layouts leave the wizard identical apart

@@ -45,8 +45,8 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             {
 
                 if (webSt.IsChecked == true) return StiffenerAttachmentTypes.WebStiff;
-                if (trBr.IsChecked == true) return StiffenerAttachmentTypes.TripXsBr;
-                if (baBr.IsChecked == true) return StiffenerAttachmentTypes.BackBr;
+                if (trBr.IsChecked == true) return StiffenerAttachmentTypes.TripBracket;
+                if (baBr.IsChecked == true) return StiffenerAttachmentTypes.BackingBracket;
                 return StiffenerAttachmentTypes.BackPl;
             }
         }
@@ -59,10 +59,10 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
         {
             get
             {
-                if (toeNone.IsChecked == true) return straightHeel.IsChecked == true ? BracketTypes.toneNoneHSShortToe : BracketTypes.toneNoneHS;
-                if (toeStraight.IsChecked == true) return straightHeel.IsChecked == true ? BracketTypes.toneStraightShortToe : BracketTypes.toneStraight;
-                if (toeSoft.IsChecked == true) return straightHeel.IsChecked == true ? BracketTypes.toneSoftShortToe : BracketTypes.toneSoft;
-                return BracketTypes.none;
+                if (toeNone.IsChecked == true) return straightHeel.IsChecked == true ? BracketTypes.NoneSH : BracketTypes.NoneKH;
+                if (toeStraight.IsChecked == true) return straightHeel.IsChecked == true ? BracketTypes.StraightSH : BracketTypes.StraightKH;
+                if (toeSoft.IsChecked == true) return straightHeel.IsChecked == true ? BracketTypes.SoftSH : BracketTypes.SoftKH;
+                return BracketTypes.None;
             }
         }
 

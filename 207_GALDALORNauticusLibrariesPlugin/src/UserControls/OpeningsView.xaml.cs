@@ -1,4 +1,5 @@
 using OBBEBEX.Sigma.ApplicationCore;
+using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
@@ -30,7 +31,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
         private readonly IWorkspaceService _workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
 
         private GALDALOR.Commons.ModelCore.IUndoRedoService _undoRedoService
-            = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Commons.ModelCore.IUndoRedoService>();
+            = ServiceContainer.Current.Resolve<GALDALOR.Commons.ModelCore.IUndoRedoService>();
 
         private OpeningsViewModel _viewModel;
 
@@ -43,7 +44,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             try
             {
                 InitializeComponent();
-                var eventAggregator = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>();
+                var eventAggregator = ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>();
                 eventAggregator.Subscribe<MultiUserMessage>(MultiUserMessage);
             }
             catch (System.Exception ex)
@@ -68,7 +69,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
         /// </summary>
         private IWorkspaceItem GetShipDataWsItem()
         {
-            IWorkspaceService srv = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+            IWorkspaceService srv = ServiceContainer.Current.Resolve<IWorkspaceService>();
 
             // If there is no workspace yet, return null 
             if (srv.CurrentWorkspace == null) return null;
@@ -92,7 +93,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             {
                 // The cast yields null for a workspace that is not a PluginWorkspace, and the next
                 // access would then throw.
-                PluginWorkspace? ws = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>()
+                PluginWorkspace? ws = ServiceContainer.Current.Resolve<IWorkspaceService>()
                 .CurrentWorkspace as PluginWorkspace;
 
                 // If the ship date is from shared location, check out status apply
@@ -198,7 +199,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             }
             // Sets the type that new items get during the grid's own paste, so pasted rows appear
             // in the table they were pasted into.
-            OpeningTemplate.CurrentDefaultType = sender == dgTwoRadii ? OpeningTypes.TypeTwoRadii : OpeningTypes.TypeStandard;
+            OpeningTemplate.CurrentDefaultType = sender == dgTwoRadii ? OpeningTypes.TwoRadii : OpeningTypes.Standard;
         }
 
         private bool PasteFullRow(object sender, List<string[]> clipData)
@@ -208,7 +209,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             {
                 if (sender is DataGrid dataGrid)
                 {
-                    var undoRedoService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Commons.ModelCore.IUndoRedoService>();
+                    var undoRedoService = ServiceContainer.Current.Resolve<GALDALOR.Commons.ModelCore.IUndoRedoService>();
                     // All pasted rows form one undo step; any conversion error cancels the whole
                     // paste.
                     undoRedoService?.BeginUndoTransaction(string.Empty);
@@ -455,12 +456,12 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
         {
             if (sender == dgStandard)
             {
-                _viewModel.Openings.OpeningList.Add(new OpeningTemplate { mOpeningType = OpeningTypes.TypeStandard });
+                _viewModel.Openings.OpeningList.Add(new OpeningTemplate { mOpeningType = OpeningTypes.Standard });
                 e.Handled = true;
             }
             else if (sender == dgTwoRadii)
             {
-                _viewModel.Openings.OpeningList.Add(new OpeningTemplate { mOpeningType = OpeningTypes.TypeTwoRadii });
+                _viewModel.Openings.OpeningList.Add(new OpeningTemplate { mOpeningType = OpeningTypes.TwoRadii });
                 e.Handled = true;
             }
         }
@@ -495,11 +496,11 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
         {
             if (sender == dgStandard)
             {
-                e.NewItem = new OpeningTemplate { mOpeningType = OpeningTypes.TypeStandard };
+                e.NewItem = new OpeningTemplate { mOpeningType = OpeningTypes.Standard };
             }
             else if (sender == dgTwoRadii)
             {
-                e.NewItem = new OpeningTemplate { mOpeningType = OpeningTypes.TypeTwoRadii };
+                e.NewItem = new OpeningTemplate { mOpeningType = OpeningTypes.TwoRadii };
             }
         }
 
@@ -510,7 +511,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
         {
             // Each grid shows its own filtered view of one shared list, and each item appears in
             // at most one grid according to its type.
-            e.Accepted = e.Item is OpeningTemplate opening && opening.mOpeningType == OpeningTypes.TypeStandard;
+            e.Accepted = e.Item is OpeningTemplate opening && opening.mOpeningType == OpeningTypes.Standard;
         }
 
         /// <summary>
@@ -518,7 +519,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
         /// </summary>
         private void Filter_TwoRadii(object sender, FilterEventArgs e)
         {
-            e.Accepted = e.Item is OpeningTemplate opening && opening.mOpeningType == OpeningTypes.TypeTwoRadii;
+            e.Accepted = e.Item is OpeningTemplate opening && opening.mOpeningType == OpeningTypes.TwoRadii;
         }
 
         object IUserControl.Tag => this.Tag;

@@ -5,23 +5,20 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Text.Json;
+using JsonSerializer = System.Text.Json.JsonSerializer;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.Configuration;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Storage;
-using GALDALOR.Commons.SurfaceGeometry.Geometry;
 using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Libraries.Plugin.Base;
-using GALDALOR.Nauticus.Libraries.Plugin.Message;
 using GALDALOR.Nauticus.Libraries.Plugin.ViewModels;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
@@ -265,10 +262,10 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             {
                 switch (message.Action)
                 {
-                    case EnumMultiUserAction.COMMITED:
+                    case EnumMultiUserAction.CheckedIn:
                         this.SetReadOnly(true);
                         break;
-                    case EnumMultiUserAction.CHECKEDINTOCURRENTUSER:
+                    case EnumMultiUserAction.CheckedOut:
                         this.SetReadOnly(false);
                         break;
                 }

@@ -23,18 +23,18 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             {
                 switch (slot.SlotType)
                 {
-                    case SlotTypes.Watertight: return slot01;
-                    case SlotTypes.DirectWithoutLug: return slot02;
-                    case SlotTypes.DirectWithLug: return slot03;
-                    case SlotTypes.DoubleLug: return slot04;
-                    case SlotTypes.Slit: return slot05;
-                    case SlotTypes.DirectWithoutLugAsym: return slot06;
+                    case SlotTypes.ID1: return slot01;
+                    case SlotTypes.ID2: return slot02;
+                    case SlotTypes.ID3: return slot03;
+                    case SlotTypes.ID4: return slot04;
+                    case SlotTypes.ID5: return slot05;
+                    case SlotTypes.ID6: return slot06;
                     // Types 7 and 8 keep a separate picture for slots flagged
                     // IsOldUnsymetricalType_7_8, so both the old and new template must be
                     // supplied.
-                    case SlotTypes.DirectWithLugAsym: return slot.IsOldUnsymetricalType_7_8 ? slot07_old : slot07;
-                    case SlotTypes.DoubleLugAsym: return slot.IsOldUnsymetricalType_7_8 ? slot08_old : slot08;
-                    case SlotTypes.SlitAsym: return slot09;
+                    case SlotTypes.ID7: return slot.IsOldUnsymetricalType_7_8 ? slot07_old : slot07;
+                    case SlotTypes.ID8: return slot.IsOldUnsymetricalType_7_8 ? slot08_old : slot08;
+                    case SlotTypes.ID9: return slot09;
                 }
             }
             else if(item is SlotTemplate)
@@ -248,7 +248,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                     {
                         switch (slot.mProfType)
                         {
-                            case Slot.ProfileType.Hp:
+                            case Slot.ProfileType.HP:
                                 profileRdr.DrawBeziersForHp(slot);
                                 _drawCanvas.Children.Add(profileRdr.ProfilePath);
                                 _drawCanvas.Children.Add(profileRdr.HiglightPaths);
@@ -263,7 +263,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                             case Slot.ProfileType.T:
                             // Slots with no defined profile are drawn as a T profile, which is
                             // what the wizard gives the symmetric types.
-                            case Slot.ProfileType.NotDefined:
+                            case Slot.ProfileType.Undefined:
                                 profileRdr.DrawBeziersForT(slot);
                                 _drawCanvas.Children.Add(profileRdr.ProfilePath);
                                 _drawCanvas.Children.Add(profileRdr.HiglightPaths);

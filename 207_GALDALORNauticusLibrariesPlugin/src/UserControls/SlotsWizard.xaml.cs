@@ -49,39 +49,39 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                 {
                     case 1:
                         nameTextbox.Text = "Watertight";
-                        CurrentSlotType = SlotTypes.Watertight;
+                        CurrentSlotType = SlotTypes.ID1;
                         break;
                     case 2:
                         nameTextbox.Text = "Direct without lug";
-                        CurrentSlotType = SlotTypes.DirectWithoutLug;
+                        CurrentSlotType = SlotTypes.ID2;
                         break;
                     case 3:
                         nameTextbox.Text = "Direct with lug";
-                        CurrentSlotType = SlotTypes.DirectWithLug;
+                        CurrentSlotType = SlotTypes.ID3;
                         break;
                     case 4:
                         nameTextbox.Text = "Double lug";
-                        CurrentSlotType = SlotTypes.DoubleLug;
+                        CurrentSlotType = SlotTypes.ID4;
                         break;
                     case 5:
                         nameTextbox.Text = "Slit";
-                        CurrentSlotType = SlotTypes.Slit;
+                        CurrentSlotType = SlotTypes.ID5;
                         break;
                     case 6:
                         nameTextbox.Text = "Direct without lug asym";
-                        CurrentSlotType = SlotTypes.DirectWithoutLugAsym;
+                        CurrentSlotType = SlotTypes.ID6;
                         break;
                     case 7:
                         nameTextbox.Text = "Direct with lug asym";
-                        CurrentSlotType = SlotTypes.DirectWithLugAsym;
+                        CurrentSlotType = SlotTypes.ID7;
                         break;
                     case 8:
                         nameTextbox.Text = "Double lug asym";
-                        CurrentSlotType = SlotTypes.DoubleLugAsym;
+                        CurrentSlotType = SlotTypes.ID8;
                         break;
                     case 9:
                         nameTextbox.Text = "Slit asym";
-                        CurrentSlotType = SlotTypes.SlitAsym;
+                        CurrentSlotType = SlotTypes.ID9;
                         break;
                     // Only reached if the gallery holds more than nine items; the extra item falls
                     // back to the default slot type and a generic name.
@@ -144,62 +144,62 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                     // no direct connection.
                     switch (CurrentSlotType)
                     {
-                        case SlotTypes.Watertight:
+                        case SlotTypes.ID1:
                             newSlot.mPos1Conn = true;
                             newSlot.mPos2Conn = true;
                             newSlot.mPos1CollarPlate = true;
                             newSlot.mPos2CollarPlate = true;
                             break;
-                        case SlotTypes.DirectWithoutLug:
+                        case SlotTypes.ID2:
                             newSlot.mPos1Conn = true;
                             newSlot.mPos2Conn = false;
                             newSlot.mPos1CollarPlate = false;
                             newSlot.mPos2CollarPlate = false;
-                            newSlot.mProfType = Slot.ProfileType.NotDefined;
+                            newSlot.mProfType = Slot.ProfileType.Undefined;
                             break;
-                        case SlotTypes.DirectWithLug:
+                        case SlotTypes.ID3:
                             newSlot.mPos1Conn = true;
                             newSlot.mPos2Conn = false;
                             newSlot.mPos1CollarPlate = false;
                             newSlot.mPos2CollarPlate = true;
-                            newSlot.mProfType = Slot.ProfileType.NotDefined;
+                            newSlot.mProfType = Slot.ProfileType.Undefined;
                             break;
-                        case SlotTypes.DoubleLug:
+                        case SlotTypes.ID4:
                             newSlot.mPos1Conn = false;
                             newSlot.mPos2Conn = false;
                             newSlot.mPos1CollarPlate = true;
                             newSlot.mPos2CollarPlate = true;
-                            newSlot.mProfType = Slot.ProfileType.NotDefined;
+                            newSlot.mProfType = Slot.ProfileType.Undefined;
                             break;
-                        case SlotTypes.Slit:
+                        case SlotTypes.ID5:
                             newSlot.mPos1Conn = true;
                             newSlot.mPos2Conn = true;
                             newSlot.mPos1CollarPlate = false;
                             newSlot.mPos2CollarPlate = false;
-                            newSlot.mProfType = Slot.ProfileType.NotDefined;
+                            newSlot.mProfType = Slot.ProfileType.Undefined;
                             break;
-                        case SlotTypes.DirectWithoutLugAsym:
+                        case SlotTypes.ID6:
                             newSlot.mPos1Conn = true;
                             newSlot.mPos2Conn = false;
                             newSlot.mPos1CollarPlate = false;
                             newSlot.mPos2CollarPlate = false;
                             newSlot.mProfType = Slot.ProfileType.L;
                             break;
-                        case SlotTypes.DirectWithLugAsym:
+                        case SlotTypes.ID7:
                             newSlot.mPos1Conn = true;
                             newSlot.mPos2Conn = false;
                             newSlot.mPos1CollarPlate = false;
                             newSlot.mPos2CollarPlate = true;
                             newSlot.mProfType = Slot.ProfileType.L;
                             break;
-                        case SlotTypes.DoubleLugAsym:
+                        case SlotTypes.ID8:
                             newSlot.mPos1Conn = false;
                             newSlot.mPos2Conn = false;
                             newSlot.mPos1CollarPlate = true;
                             newSlot.mPos2CollarPlate = true;
                             newSlot.mProfType = Slot.ProfileType.L;
                             break;
-                        case SlotTypes.SlitAsym:
+                        case SlotTypes.ID9:
                             newSlot.mPos1Conn = true;
                             newSlot.mPos2Conn = true;
                             newSlot.mPos1CollarPlate = false;

@@ -109,7 +109,7 @@ public partial class StiffConnDefaultsView : UserControl, IUserControl
         {
             // A check-out reported by this message makes the grid read-only, and a check-in makes
             // it editable again.
-            case GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction.CheckOut:
+            case GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction.Checkout:
                 SetReadOnly(true);
                 break;
             case GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction.CheckIn:

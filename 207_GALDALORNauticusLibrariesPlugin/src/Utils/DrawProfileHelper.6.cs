@@ -1,5 +1,4 @@
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Nauticus.ProfileEditorPlugin.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 using GALDALOR.Commons.Plugin.Interfaces;

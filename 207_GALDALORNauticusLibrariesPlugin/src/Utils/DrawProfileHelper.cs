@@ -1,8 +1,5 @@
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Nauticus.Commons.PresentationCore.UI;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Profiles;
-using GALDALOR.Nauticus.Libraries.Plugin.Common;
 using System.Windows;
 using System.Windows.Shapes;
 

@@ -157,9 +157,9 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
         {
             // The type is captured before the swap, because the final step derives the new type
             // from the value prior to flipping.
-            ShipData.Plugin.Model.EndConTypes etype = eC.EndConType;
+            EndConTypes etype = eC.EndConType;
             //Special handling Hole-End and Hole-Tripping Bracket types before flip.
-            if (eC.EndConType == EndConTypes.HoleEnd || eC.EndConType == EndConTypes.HoleTripping)
+            if (eC.EndConType == EndConTypes.ID32 || eC.EndConType == EndConTypes.ID31)
             {
                 // Hole-end and hole-tripping types are returned untouched; no bracket or stiffener
                 // value is swapped.
@@ -237,10 +237,10 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
             
 
             // An unselected type is recomputed from the swapped values.
-            if (etype == EndConTypes.Unselected) { eC.EndConType = EndConnections.TypeOfEndConnection(eC); }
+            if (etype == EndConTypes.Unknown) { eC.EndConType = EndConnections.TypeOfEndConnection(eC); }
             
             //Special handling HoleFlatBar and HoleAngle Bracket types after flip.
-            else if (etype > EndConTypes.HoleEnd)
+            else if (etype > EndConTypes.ID32)
             {
                 // Types above HoleEnd step down by 32 and others step up by 32, so each flipped
                 // type pairs with its mirrored counterpart; flipping twice restores the first

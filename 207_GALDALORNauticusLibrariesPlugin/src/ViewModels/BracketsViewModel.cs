@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Nauticus.Hull.CsisModel.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 
 namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels

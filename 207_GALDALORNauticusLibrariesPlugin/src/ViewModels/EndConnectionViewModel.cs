@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Model;
+using Observable = GALDALOR.Commons.Plugin.Model.Observable;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.Libraries.Plugin.ViewModels;
@@ -424,7 +425,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
 
         public double SupportedStiffenerHeightBottom
         {
-            get => EndConnectionValueses.SupportedStiffenerHeightBottom;
+            get => EndConnectionValueses.mTriBracketBottom;
             set
             {
                 // The stored value is clamped to at least 0, while the preview receives the value
@@ -433,7 +434,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
                 {
                     return;
                 }
-                EndConnectionValueses.SupportedStiffenerHeightBottom = ConvertNegativeNumberToZero(value);
+                EndConnectionValueses.mTriBracketBottom = ConvertNegativeNumberToZero(value);
                 EndConnectionImages[EndConnectionSelected].SupportedStiffenerHeightBottom = value;
                 UpdateEndConnectionDrawing(EndConnectionSelected);
                 RaisePropertyChanged("SupportedStiffenerHeightBottom");
@@ -443,14 +444,14 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
 
         public double SupportedStiffenerHeightTop
         {
-            get => EndConnectionValueses.SupportedStiffenerHeightTop;
+            get => EndConnectionValueses.mTriBracketTop;
             set
             {
                 if (SupportedStiffenerHeightTop == value)
                 {
                     return;
                 }
-                EndConnectionValueses.SupportedStiffenerHeightTop = ConvertNegativeNumberToZero(value);
+                EndConnectionValueses.mTriBracketTop = ConvertNegativeNumberToZero(value);
                 EndConnectionImages[EndConnectionSelected].SupportedStiffenerHeightTop = value;
                 UpdateEndConnectionDrawing(EndConnectionSelected);
                 RaisePropertyChanged("SupportedStiffenerHeightTop");
@@ -459,14 +460,14 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
 
         public double SupportedStiffenerHeight
         {
-            get => EndConnectionValueses.SupportedStiffenerHeight;
+            get => EndConnectionValueses.mSuppStiffHeight;
             set
             {
                 if (SupportedStiffenerHeight == value)
                 {
                     return;
                 }
-                EndConnectionValueses.SupportedStiffenerHeight = ConvertNegativeNumberToZero(value);
+                EndConnectionValueses.mSuppStiffHeight = ConvertNegativeNumberToZero(value);
                 // Any positive height here clears ToeScallop. Setting the height to 0 or below
                 // leaves ToeScallop as it is.
                 if (value > 0)
@@ -482,7 +483,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
 
         public double SoftToeLength
         {
-            get => EndConnectionValueses.SoftToeLength;
+            get => EndConnectionValueses.mSoftToeLength;
             set
             {
                 // The stored value is clamped, but this check compares it with the raw input. A
@@ -501,7 +502,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
                 {
                     SoftToeRadius = ConvertNegativeNumberToZero(value);
                 }
-                EndConnectionValueses.SoftToeLength = ConvertNegativeNumberToZero(value);
+                EndConnectionValueses.mSoftToeLength = ConvertNegativeNumberToZero(value);
                 EndConnectionImages[EndConnectionSelected].SoftToeLength = value;
                 UpdateEndConnectionDrawing(EndConnectionSelected);
                 RaisePropertyChanged("SoftToeLength");
@@ -536,14 +537,14 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
 
         public double FwdBracketLength
         {
-            get => EndConnectionValueses.FwdBracketLength;
+            get => EndConnectionValueses.mBracketLengthFwd;
             set
             {
                 if (FwdBracketLength == value)
                 {
                     return;
                 }
-                EndConnectionValueses.FwdBracketLength = ConvertNegativeNumberToZero(value);
+                EndConnectionValueses.mBracketLengthFwd = ConvertNegativeNumberToZero(value);
                 EndConnectionImages[EndConnectionSelected].FwdBracketLength = value;
                 UpdateEndConnectionDrawing(EndConnectionSelected);
                 RaisePropertyChanged("FwdBracketLength");
@@ -553,7 +554,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
 
         public double FwdBracketRadius
         {
-            get => EndConnectionValueses.FwdBracketRadius;
+            get => EndConnectionValueses.mBracketRadiusFwd;
             set
             {
                 if (FwdBracketRadius == value)
@@ -561,7 +562,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
                     return;
                 }
                 // Unlike the length setters, this value is stored without clamping negatives to 0.
-                EndConnectionValueses.FwdBracketRadius = value;
+                EndConnectionValueses.mBracketRadiusFwd = value;
                 EndConnectionImages[EndConnectionSelected].FwdBracketRadius = value;
                 UpdateEndConnectionDrawing(EndConnectionSelected);
                 RaisePropertyChanged("FwdBracketRadius");
@@ -575,14 +576,14 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
         /// </summary>
         public double AftBracketLength
         {
-            get => EndConnectionValueses.AftBracketLength;
+            get => EndConnectionValueses.mBracketLengthAft;
             set
             {
                 if (AftBracketLength == value)
                 {
                     return;
                 }
-                EndConnectionValueses.AftBracketLength = value;
+                EndConnectionValueses.mBracketLengthAft = value;
                 EndConnectionImages[EndConnectionSelected].AftBracketLength = value;
                 UpdateEndConnectionDrawing(EndConnectionSelected);
                 RaisePropertyChanged("AftBracketLength");
@@ -593,14 +594,14 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
 
         public double AftBracketRadius
         {
-            get => EndConnectionValueses.AftBracketRadius;
+            get => EndConnectionValueses.mBracketRadiusAft;
             set
             {
                 if (AftBracketRadius == value)
                 {
                     return;
                 }
-                EndConnectionValueses.AftBracketRadius = value;
+                EndConnectionValueses.mBracketRadiusAft = value;
                 EndConnectionImages[EndConnectionSelected].AftBracketRadius = value;
                 UpdateEndConnectionDrawing(EndConnectionSelected);
                 RaisePropertyChanged("AftBracketRadius");
@@ -616,10 +617,10 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
         /// </summary>
         public bool ToeScallop
         {
-            get => EndConnectionValueses.ToeScallop;
+            get => EndConnectionValueses.mTriBracketToeScallop;
             set
             {
-                EndConnectionValueses.ToeScallop = value;
+                EndConnectionValueses.mTriBracketToeScallop = value;
                 EndConnectionImages[EndConnectionSelected].ToeScallop = value;
                 UpdateEndConnectionDrawing(EndConnectionSelected);
             }
@@ -631,10 +632,10 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
         /// </summary>
         public double DistStiffEdgeAndFaceEnd
         {
-            get => EndConnectionValueses.DistStiffEdgeAndFaceEnd;
+            get => EndConnectionValueses.mDistStiffEdgeAndFaceEnd;
             set
             {
-                EndConnectionValueses.DistStiffEdgeAndFaceEnd = value;
+                EndConnectionValueses.mDistStiffEdgeAndFaceEnd = value;
                 UpdateEndConnectionDrawing(EndConnectionSelected);
             }
         }

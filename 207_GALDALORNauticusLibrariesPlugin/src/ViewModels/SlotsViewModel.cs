@@ -44,11 +44,11 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
         public List<KeyValuePair<Slot.ProfileType, string>> ProfileTypes { get; set; } =
             new List<KeyValuePair<Slot.ProfileType, string>>
             {
-            new KeyValuePair<Slot.ProfileType, string>(Slot.ProfileType.NA, ""),
+            new KeyValuePair<Slot.ProfileType, string>(Slot.ProfileType.Undefined, ""),
             new KeyValuePair<Slot.ProfileType, string>(Slot.ProfileType.I, "I"),
             new KeyValuePair<Slot.ProfileType, string>(Slot.ProfileType.L, "L"),
             new KeyValuePair<Slot.ProfileType, string>(Slot.ProfileType.T, "T"),
-            new KeyValuePair<Slot.ProfileType, string>(Slot.ProfileType.Hp, "HP")
+            new KeyValuePair<Slot.ProfileType, string>(Slot.ProfileType.HP, "HP")
             };
 
         /// <summary>

@@ -7,6 +7,7 @@ using System.Windows.Media.Imaging;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Model;
+using Observable = GALDALOR.Commons.Plugin.Model.Observable;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;

@@ -2,14 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Commons.StructuralModel.Helpers;
-using GALDALOR.Commons.StructuralModel.Helpers.CopyTransform;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Utilities;
 using GALDALOR.Commons.SurfaceGeometry.ViewModels;
 
 namespace GALDALOR.Commons.StructuralModelConcept.Commands

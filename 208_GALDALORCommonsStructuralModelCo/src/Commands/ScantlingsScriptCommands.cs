@@ -51,7 +51,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
 
             // A failed command result becomes an exception, so a script stops here instead of
             // carrying on with a null plate.
-            if (result.Status == ResultStatus.Failure)
+            if (result.Status == ResultStatus.Error)
             {
                 throw new Exception(result.Message);
             }
@@ -74,7 +74,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
                 seam.Path is GeneralUVPath uvPath)
             {
                 scriptCommands = scriptCommands + seam.ScriptableName + " = " +
-                                 GetScriptCommand("InitializeGeneralSeam", paramList: new object[]
+                                 GetScriptCommand("InitializeGeneralSeam", null, new object[]
                           {
                                 Utilities.GetPanelObjectForScriptCommandInput(seam.Panel),
                                 seam.Name,
@@ -87,7 +87,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
                     // Each command after the first starts on its own line, using CRLF line
                     // endings.
                     scriptCommands += "\r\n";
-                    scriptCommands = scriptCommands + GetScriptCommand("AddPointToSeam", paramList: new object[]
+                    scriptCommands = scriptCommands + GetScriptCommand("AddPointToSeam", null, new object[]
                                     {
                                         seam,
                                         node.UPos.Expression,
@@ -222,7 +222,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
 
             if (createdSeam == null)
             {
-                if (result.FirstOrDefault()?.Status == ResultStatus.Failure)
+                if (result.FirstOrDefault()?.Status == ResultStatus.Error)
                 {
                     throw new Exception(result.FirstOrDefault()?.Message);
                 }
@@ -242,13 +242,13 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
             switch(coordinate)
             {
                 case EnumCoordinate.X:
-                    return EnumDistRef.FromStationPlane;
+                    return EnumDistRef.GLOBALX;
                 case EnumCoordinate.Y:
-                    return EnumDistRef.FromWaterlinePlane;
+                    return EnumDistRef.GLOBALY;
                 case EnumCoordinate.Z:
-                    return EnumDistRef.FromButtockPlane;
+                    return EnumDistRef.GLOBALZ;
                 case EnumCoordinate.Undefined:
-                    return EnumDistRef.FromFramePlane;
+                    return EnumDistRef.UNDEFINED;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(coordinate), coordinate, null);
 
@@ -439,7 +439,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
                         pos.DistanceReference.Value = ToDistRef(axis);
                         pos.DistanceValue.Expression = CoordinateConverter(value);
                         pos.StructureReference.PositionAxis = sortBy;
-                        pos.StructureReference.ReferenceType = StructureReferenceType.Frame;
+                        pos.StructureReference.ReferenceType = StructureReferenceType.Position;
                     }
 
                     // Ends given as anything other than a StiffenerLimitObject are ignored, and
@@ -553,15 +553,15 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
             switch(coordinate)
             {
                 case EnumCoordinate.X:
-                    return EnumDistRef.FromStationPlane;
+                    return EnumDistRef.GLOBALX;
                 case EnumCoordinate.Y:
-                    return EnumDistRef.FromWaterlinePlane;
+                    return EnumDistRef.GLOBALY;
                 case EnumCoordinate.Z:
-                    return EnumDistRef.FromButtockPlane;
+                    return EnumDistRef.GLOBALZ;
 
                 case EnumCoordinate.Undefined:
                 default:
-                    return EnumDistRef.FromFramePlane;
+                    return EnumDistRef.UNDEFINED;
             }
         }
 
@@ -1137,7 +1137,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
             var sourceAndTargetPlanes = GetListOfType<Panel>(objects);
             EnumCoordinate planeCoordinate = default;
             double distanceValue = default;
-            if (sourceAndTargetPlanes?.FirstOrDefault()?.TryGetDefaultProjection(out var uvPlane)==true && uvPlane.IsCoordinatePlane(ref planeCoordinate, ref distanceValue))
+            if (sourceAndTargetPlanes?.FirstOrDefault()?.TryGetDefaultProjection(out var uvPlane)==true && uvPlane.IsCoordinatePlane(out planeCoordinate, out distanceValue))
             {
                 distance = new LengthParameter(distanceValue);
             }

@@ -12,7 +12,6 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Commands;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.SeparableShape.PluginInterface;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Helpers.MouldedLine;
@@ -71,7 +70,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
             // The new part becomes the current item before its root structure object is created.
             workspace.CurrentItem = structuralModelPart;
             var structure = structuralModelPart.CreateStructuralObject("Structure");
-            structure.Type = StructuralType.globalModel;
+            structure.Type = StructuralType.GlobalModel;
             // Both version stamps are set to the newest XML version, so a freshly created model
             // never goes through version upgrades.
             structuralModelPart.CurrentXmlVersion = ModelVersion.NewestXmlVersion;
@@ -150,7 +149,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
             // user edit.
             using (new InitializationScope(true))
             {
-                input.Type = StiffenerType.gridline;
+                input.Type = StiffenerType.Undefined;
             }
 
             // The name is made unique within the target panel before the undo step opens, so the
@@ -189,9 +188,9 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
                 stiffener.ProfilePropertyEntries[0].Properties.FlangeBreadth.Expression = "0mm";
                 stiffener.ProfilePropertyEntries[0].Properties.FlangeThickness.Expression = "0mm";
                 stiffener.ProfilePropertyEntries[0].Properties.ProfileName = "FlatBar 100 x 10";
-                stiffener.FlangeOrientationValue = FlangeOrientations.right;
-                stiffener.WebOrientationValue = WebOrientations.toPort;
-                stiffener.PanelSideValue = PanelSides.both;
+                stiffener.FlangeOrientationValue = FlangeOrientations.Right;
+                stiffener.WebOrientationValue = WebOrientations.Normal;
+                stiffener.PanelSideValue = PanelSides.BothSides;
                 return stiffener;
             }
         }
@@ -217,9 +216,9 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
                 stiffener.ProfilePropertyEntries[0].Properties.WebThickness.Expression = nameAndDimension[2];
                 stiffener.ProfilePropertyEntries[0].Properties.FlangeBreadth.Expression = nameAndDimension[3];
                 stiffener.ProfilePropertyEntries[0].Properties.FlangeThickness.Expression = nameAndDimension[4];
-                stiffener.FlangeOrientationValue = FlangeOrientations.right;
-                stiffener.WebOrientationValue = WebOrientations.toPort;
-                stiffener.PanelSideValue = PanelSides.both;
+                stiffener.FlangeOrientationValue = FlangeOrientations.Right;
+                stiffener.WebOrientationValue = WebOrientations.Normal;
+                stiffener.PanelSideValue = PanelSides.BothSides;
                 return stiffener;
             }
         }
@@ -258,10 +257,10 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
                 stiffener.Path = pathPositions;
                 stiffener.Path.Name = "container";
                 var pathPositionStart = new Position { Name = "StartPosition" };
-                pathPositionStart.StructureReference.ReferenceType = StructureReferenceType.FramePlane;
+                pathPositionStart.StructureReference.ReferenceType = StructureReferenceType.Position;
                 pathPositions.Positions.Add(pathPositionStart);
                 var pathPositionEnd = new Position { Name = "EndPosition" };
-                pathPositionEnd.StructureReference.ReferenceType = StructureReferenceType.Panel;
+                pathPositionEnd.StructureReference.ReferenceType = StructureReferenceType.EndPanel;
                 pathPositions.Positions.Add(pathPositionEnd);
                 return pathPositions;
             }
@@ -401,7 +400,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
         {
             // The GUI is refreshed only when the command succeeded, a GUI update was requested,
             // and the plate belongs to a structural part model.
-            if (result.Status == ResultStatus.Success && updateGui && plate?.ParentPart is StructuralPartModel part)
+            if (result.Status == ResultStatus.Completed && updateGui && plate?.ParentPart is StructuralPartModel part)
             {
                 SetScantlingsMode();
                 PublishUpdateEvent(part);
@@ -482,7 +481,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
                         distVal, thickness.ValueInMillimeter, materialSide, numberOfPlates);
                     // Strakes are regenerated before cut-out faces, and only when at least one
                     // strake was added.
-                    if (results.Any(r => r.Status == ResultStatus.Success))
+                    if (results.Any(r => r.Status == ResultStatus.Completed))
                     {
                         CreatePlatesHelper.RegenStrakes(panel);
                         CreateCutOutHelper.RegenCutoutFaces(panel);
@@ -493,7 +492,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
                     {
                         foreach (var r in results)
                         {
-                            if (r.Status == ResultStatus.Success)
+                            if (r.Status == ResultStatus.Completed)
                             {
                                 if (r.ObjectCreated is PlateStrake strake)
                                 {
@@ -578,7 +577,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
                     {
                         foreach (var r in results)
                         {
-                            if (r.Status == ResultStatus.Success)
+                            if (r.Status == ResultStatus.Completed)
                             {
                                 MaterialUtilities.SetPlateMaterial(r.ObjectCreated as Plate, shipData,
                                     structuralPartModel, frameTable, material);
@@ -588,7 +587,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
 
                     // Regeneration and the update event happen only when at least one plate was
                     // added.
-                    if (results.Any(r => r.Status == ResultStatus.Success))
+                    if (results.Any(r => r.Status == ResultStatus.Completed))
                     {
                         CreatePlatesHelper.RegenStrakes(plateStrake.ParentPanel);
                         CreateCutOutHelper.RegenCutoutFaces(plateStrake.ParentPanel);
@@ -689,7 +688,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
 
         private static void PublishUpdateEvent(StructuralPartModel part)
         {
-            PluginWorkspace.PublishModelChangedMessage(part, ModelChangeMode.Edit);
+            PluginWorkspace.PublishModelChangedMessage(part, ModelChangeMode.Structure);
         }
 
         /// <summary>
@@ -732,7 +731,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
             var result = CreatePlatesHelper.AddPlateStrake(panel, clickData, clickPoint,
                 thickness.ValueInMillimeter, materialSide);
 
-            if (result.Status == ResultStatus.Success)
+            if (result.Status == ResultStatus.Completed)
             {
                 SetScantlingsMode();
                 CreatePlatesHelper.RegenStrakes(panel);
@@ -806,16 +805,16 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
 
             // The distance along the curve uses Y when the distance reference is Z, and Z in every
             // other case.
-            distance = (data.DistRef != EnumDistRef.Z) ? point.Z : point.Y;
+            distance = (data.DistRef != EnumDistRef.GLOBALZ) ? point.Z : point.Y;
             if (!(IntersectionHelper.GetPointOnCurve(panel.PlateTopology, curve.Curve, 0.0, sortDirection,
-                data.DistRef, EnumDistRefDirection.Start, distance.ValueInMeter, false, true, true, out var pointData,
+                data.DistRef, EnumDistRefDirection.Forward, distance.ValueInMeter, false, true, true, out var pointData,
                 point) == IntersectionResult.Success))
             {
                 return null;
             }
 
             var lengthInMillimeter = IntersectionHelper.GetLengthAtPointInModellingDirection(pointData.Point,
-                sortDirection, EnumDistRefDirection.Start, curve.Curve);
+                sortDirection, EnumDistRefDirection.Forward, curve.Curve);
             // Meters to millimeters, for example 2.5 becomes 2500, to match
             // DistanceFromPanelStartInMillimeter.
             lengthInMillimeter *= 1000;
@@ -1094,7 +1093,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
             var resultList = new List<CopyTranslateResult>();
             // All groups and girders are copied in one undo transaction, so a single undo removes
             // the whole copy.
-            using (var undoScope = new ScantlingsUndoTransactionScope(panel, geometryCommand, ScantlingsChange.GeometrySpace, PanelUpdateTypeInUndoTransaction.Patch))
+            using (var undoScope = new ScantlingsUndoTransactionScope(panel, geometryCommand, ScantlingsChange.Undefined, PanelUpdateTypeInUndoTransaction.BuildTopology))
             {
                 var panelsToRegenerate = new HashSet<Panel>();
                 // One shared mapping links originals to copies across groups and girders, so later
@@ -1121,7 +1120,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
                         foreach (var girderToCopy in panelGroup.Girders)
                         {
                             var parentConcepts = girderToCopy.Panels.SelectMany(p => p.GetSurfaceConceptsOnPanel()).ToList();
-                            panelsToRegenerate.AddRange(girderToCopy.Panels);
+                            panelsToRegenerate.UnionWith(girderToCopy.Panels);
                             part?.CreateGirderCopy(girderToCopy.Girder, parentConcepts, copyInput, matchingDictionary, true);
                         }
                     }
@@ -1260,9 +1259,9 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
 
             // The default sides pass through unchanged. Any other value needs the panel's
             // X-projection intersection, and the method throws when the panel has none.
-            if (materialSideCrossSection == EnumMaterialSides2D.MatDefSides)
+            if (materialSideCrossSection == EnumMaterialSides2D.Centre)
             {
-                return EnumMaterialSides.MatDefSides;
+                return EnumMaterialSides.Center;
             }
 
             var crossIntersection = panel.PanelIntersectionList.FirstOrDefault(pi =>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.PluginService;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.SurfaceGeometry;
@@ -14,8 +13,8 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Helper;
 using GALDALOR.Commons.Plugin;
-using GALDALOR.Nauticus.ErrorHandler;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
+using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Commons.StructuralModel.Graphics;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
@@ -24,11 +23,7 @@ using System.ComponentModel.Design;
 using System.Threading;
 using GALDALOR.Commons.SurfaceGeometry.ViewModels;
 using GALDALOR.Commons.SurfaceGeometry.Commands;
-using GALDALOR.Commons.StructuralFlowHandler;
 using OBBEBEX.One.Graphics;
-using GALDALOR.Nauticus.Commons.PresentationCore.GraphicsExtensions;
-using GALDALOR.Nauticus.ErrorHandler.Utils;
-using static GALDALOR.Nauticus.Hull.CsisModel.Logic.HullModelWrapper;
 
 namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 {
@@ -38,27 +33,27 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 	/// </summary>
 	public class ColorCodeHandlerStructuralPart : ColorCodeHandlerBase, IColorCodeHandler
 	{
-		private readonly ColorTable _positionCodeColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _bendingEffectivenessColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _shearEffectivenessColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _watertightColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _panelNameColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _materialColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _lockColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _plateNameColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _thicknessColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _steelTypeColorTable = new ColorTable(ColorTableStyle.Blues_8);
-		private readonly ColorTable _geometrySideColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _profileColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _stiffenerConnectionColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _webAngleColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _endConnectionsColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _shearConnectionsColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _psmWebAngleColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _constructionTypeColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _weldTgapColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _weldLengthColorTable = new ColorTable(ColorTableStyle.Default);
-		private readonly ColorTable _combinedColorTable = new ColorTable(ColorTableStyle.Default);
+		private readonly ColorTable _positionCodeColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _bendingEffectivenessColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _shearEffectivenessColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _watertightColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _panelNameColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _materialColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _lockColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _plateNameColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _thicknessColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _steelTypeColorTable = new ColorTable(ColorTableStyle.Steeltype);
+		private readonly ColorTable _geometrySideColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _profileColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _stiffenerConnectionColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _webAngleColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _endConnectionsColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _shearConnectionsColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _psmWebAngleColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _constructionTypeColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _weldTgapColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _weldLengthColorTable = new ColorTable(ColorTableStyle.Regular);
+		private readonly ColorTable _combinedColorTable = new ColorTable(ColorTableStyle.Regular);
 		private static bool _transvereBulkheadOnly;
 		private static string _displayFormat;
 		private static int _numberOfDecimals;
@@ -95,29 +90,29 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
             // The transverse bulkhead filter is also static and is read by every CanAssignColorTo*
             // check. It has to be set before the switch, or the check would use the mode left over
             // from the previous plot.
-            _transvereBulkheadOnly = (colorPlot.StructuralPartMode == ColorCodeStructuralPartMode.Structure);
+            _transvereBulkheadOnly = (colorPlot.StructuralPartMode == ColorCodeStructuralPartMode.TransverseBulkheadOnly);
             switch (colorPlot.ElementColorCase)
             {
-				case ElementColorCase.Discrete: 
+				case ElementColorCase.DiscreteResults: 
 					CreateLegendEntriesDiscreteResults(actualColorTable, colorcodeLegend);
 					break;
 
-				case ElementColorCase.ResultsColumn:
+				case ElementColorCase.SpecialResultColumn:
 					actualColorTable = _resultsColumnColorTable;
 					CreateLegendEntriesResultsColumn(colorPlot, actualColorTable, colorcodeLegend);
 					break;
 
-				case ElementColorCase.YesNoResultText:
+				case ElementColorCase.SpecialResultColumnYesNo:
 					actualColorTable = _resultsColumnYesNoColorTable;
 					CreateLegendEntriesResultsColumn(colorPlot, actualColorTable, colorcodeLegend);
 					break;
 
-				case ElementColorCase.YesNoRootResultText:
+				case ElementColorCase.SpecialResultColumnRootNoRoot:
 					actualColorTable = _resultsColumnRootNoRootColorTable;
 					CreateLegendEntriesResultsColumn(colorPlot, actualColorTable, colorcodeLegend);
 					break;
 
-				case ElementColorCase.Hide: 
+				case ElementColorCase.None: 
 
 					// The old legend and data are cleared first, so a case below that sets nothing
 					// leaves the plot empty rather than showing stale results.
@@ -136,8 +131,8 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 
 						case VerificationColorCase.BendingEffectiveness:
 						case VerificationColorCase.ShearEffectiveness:
-						case VerificationColorCase.GeometryBendingEffectiveness:
-						case VerificationColorCase.GeometryShearEffectiveness:
+						case VerificationColorCase.PlateBendingEffectiveness:
+						case VerificationColorCase.PlateShearEffectiveness:
 						{
 							SetEffectivenessColorPlotData(colorPlot, plotTargets);
 							// Only BendingEffectiveness uses the bending table; the Geometry
@@ -149,7 +144,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 							break;
 
 						case VerificationColorCase.Watertight:
-						case VerificationColorCase.GeometryWatertight:
+						case VerificationColorCase.PlateWatertight:
 						{
 							SetWatertightColorPlotData(colorPlot, plotTargets);
 							actualColorTable = _watertightColorTable;
@@ -181,7 +176,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 						}
 							break;
 
-						case VerificationColorCase.Plate:
+						case VerificationColorCase.PlateName:
 						{
 							SetPlateNameColorPlotData(colorPlot, plotTargets);
 							actualColorTable = _plateNameColorTable;
@@ -229,7 +224,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 						}
 							break;
 
-						case VerificationColorCase.StiffenerConnectionPenetrationSlotAndLug:
+						case VerificationColorCase.StiffenerPenetrationSlotAndLug:
 						case VerificationColorCase.StiffenerConnectionDetail:
 						case VerificationColorCase.StiffenerConnectionBackingBracket:
 						{
@@ -239,7 +234,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 						}
 							break;
 
-						case VerificationColorCase.EndConnection:
+						case VerificationColorCase.EndConnections:
 						{
 							SetEndConnectionsColorPlotData(colorPlot, plotTargets);
 							actualColorTable = _endConnectionsColorTable;
@@ -247,7 +242,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 						}
 							break;
 
-						case VerificationColorCase.ShearConnection:
+						case VerificationColorCase.ShearConnections:
 						{
 							SetShearConnectionsColorPlotData(colorPlot, plotTargets);
 							actualColorTable = _shearConnectionsColorTable;
@@ -271,7 +266,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 						}
 							break;
 
-						case VerificationColorCase.WeldGap:
+						case VerificationColorCase.WeldTgap:
 						{
 							SetWeldTgapColorPlotData(colorPlot, plotTargets);
 							actualColorTable = _weldTgapColorTable;
@@ -290,8 +285,8 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 						}
 							break;
 
-						case VerificationColorCase.CombinedThicknessAndMaterial:
-						case VerificationColorCase.CombinedProfileAndMaterial:
+						case VerificationColorCase.ThicknessAndMaterial:
+						case VerificationColorCase.ProfileAndMaterial:
 						{
 							SetCombinedColorPlotData(colorPlot, plotTargets);
 							actualColorTable = _combinedColorTable;
@@ -388,7 +383,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 		        var positionCode = surface.FunctionType.ToName();
 		        // An undefined second level is left off, giving just the first-level name rather
 		        // than a trailing "/".
-		        if (surface.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.Undefined)
+		        if (surface.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.UNDEFINED)
 		        {
 			        positionCode = positionCode + "/" + surface.FunctionTypeLevel2.ToName();
 		        }
@@ -436,10 +431,10 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
         {
 	        switch (verificationColorCase)
 	        {
-		        case VerificationColorCase.GeometryBendingEffectiveness:
+		        case VerificationColorCase.PlateBendingEffectiveness:
 			        return plate.BendingEffectiveness;
 
-		        case VerificationColorCase.GeometryShearEffectiveness:
+		        case VerificationColorCase.PlateShearEffectiveness:
 			        return plate.ShearEffectiveness;
 		        default:
 			        return -1.0;
@@ -517,13 +512,13 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 		        var surface = gSurface.GetSurface();
 		        // Surfaces are not put through the bulkhead filter here, unlike plates in the
 		        // branch below.
-		        return surface.IsWaterTight.ConvertWatertightBoolToString();
+		        return ColorCodeHelper.ConvertWatertightBoolToString(surface.IsWaterTight);
 	        }
 
 	        if (primitive3d is GrPlate gPlate && CanAssignColorToPlate(gPlate.Plate))
             {
                 var plate = gPlate.Plate;
-				return Utilities.GetWatertight(plate).ConvertWatertightBoolToString();
+				return ColorCodeHelper.ConvertWatertightBoolToString(StructuralModel.Helpers.Utilities.GetWatertight(plate));
 	        }
 
 	        return string.Empty;
@@ -624,13 +619,13 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 	        if (primitive3d is GrPlate gPlate && CanAssignColorToPlate(gPlate.Plate))
 	        {
 		        var p = gPlate.Plate;
-				return p.IsLockedForRecalculationsValue.ConvertLockBoolToString();
+				return ColorCodeHelper.ConvertLockBoolToString(p.IsLockedForRecalculationsValue);
             }
 
 	        if (primitive3d is GrStiffener gStiffener && CanAssignColorToStiffener(gStiffener.Stiffener))
 	        {
 		        var s = gStiffener.Stiffener;
-				return s.IsLockedForRecalculationsValue.ConvertLockBoolToString();
+				return ColorCodeHelper.ConvertLockBoolToString(s.IsLockedForRecalculationsValue);
 	        }
 
 	        return string.Empty;
@@ -720,7 +715,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 	        {
 		        // Floor stiffeners are grouped under one "Floor" label. All others use the name
 		        // from the first profile entry, so an empty entry list would throw.
-		        return grStiffener.Stiffener.Purpose == StiffenerPurpose.FloorStiffener ? "Floor" : grStiffener.Stiffener.ProfilePropertyEntries[0].Properties.ProfileName;
+		        return grStiffener.Stiffener.Purpose == StiffenerPurpose.Floor ? "Floor" : grStiffener.Stiffener.ProfilePropertyEntries[0].Properties.ProfileName;
 	        }
 
 	        return string.Empty;
@@ -741,12 +736,12 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 	        {
 		        // Only stiffeners of type Stiffener are labelled. Other types give an empty
 		        // string.
-		        return grStiffener.Stiffener.Type != StiffenerType.Stiffener ? string.Empty : grStiffener.Stiffener.GetStiffenerConnectionStringForStiffener(VerificationColorCase.StiffenerConnectionPenetrationSlotAndLug, " / ");
+		        return grStiffener.Stiffener.Type != StiffenerType.Longitudinal ? string.Empty : grStiffener.Stiffener.GetStiffenerConnectionStringForStiffener(VerificationColorCase.StiffenerPenetrationSlotAndLug, " / ");
 	        }
 
 	        if (primitive3d is GrConnectionPrimitive3D grConnectionPrimitive3D)
 	        {
-		        return grConnectionPrimitive3D.StiffenerConnectionConcept.GetStiffenerConnectionString(VerificationColorCase.StiffenerConnectionPenetrationSlotAndLug);
+		        return grConnectionPrimitive3D.StiffenerConnectionConcept.GetStiffenerConnectionString(VerificationColorCase.StiffenerPenetrationSlotAndLug);
 	        }
 
 	        return string.Empty;
@@ -756,7 +751,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
         {
 	        if (primitive3d is GrStiffener grStiffener && CanAssignColorToStiffener(grStiffener.Stiffener))
 	        {
-		        return grStiffener.Stiffener.Type != StiffenerType.Stiffener ? string.Empty : grStiffener.Stiffener.GetStiffenerConnectionStringForStiffener(VerificationColorCase.StiffenerConnectionDetail, " / ");
+		        return grStiffener.Stiffener.Type != StiffenerType.Longitudinal ? string.Empty : grStiffener.Stiffener.GetStiffenerConnectionStringForStiffener(VerificationColorCase.StiffenerConnectionDetail, " / ");
 	        }
 
 	        if (primitive3d is GrConnectionPrimitive3D grConnectionPrimitive3D)
@@ -772,7 +767,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 	        // Here the type check is part of the condition, so a stiffener of another type falls
 	        // through to the connection primitive test instead of returning empty at once.
 	        if (primitive3d is GrStiffener grStiffener && CanAssignColorToStiffener(grStiffener.Stiffener) &&
-	            grStiffener.Stiffener.Type == StiffenerType.Stiffener)
+	            grStiffener.Stiffener.Type == StiffenerType.Longitudinal)
 	        {
 		        return grStiffener.Stiffener.GetStiffenerConnectionStringForStiffener(VerificationColorCase.StiffenerConnectionBackingBracket, " / ");
 	        }
@@ -793,7 +788,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 		        default:
 			        return;
 
-		        case VerificationColorCase.StiffenerConnectionPenetrationSlotAndLug:
+		        case VerificationColorCase.StiffenerPenetrationSlotAndLug:
 			        SetStringColorPlotData(colorPlot, plotTargets, GetStiffenerPenetrationSlotAndLug);
 			        break;
 
@@ -832,7 +827,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 						webAngles.Add(item.GetWebAngleRounded(_numberOfDecimals));
 					}
 
-					return webAngles.SortedSetDoubleToString(_displayFormat);
+					return ColorCodeHelper.SortedSetDoubleToString(webAngles, _displayFormat, ", ");
 				}
 
 				if (grStiffener.Stiffener.HasWebAnglePlate)
@@ -890,7 +885,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 		{
 			if (primitive3d is GrStiffener grStiffener && CanAssignColorToStiffener(grStiffener.Stiffener))
 			{
-				if (grStiffener.Stiffener.Type != StiffenerType.Stiffener) { return string.Empty; }
+				if (grStiffener.Stiffener.Type != StiffenerType.Longitudinal) { return string.Empty; }
 				return grStiffener.Stiffener.GetPSMWebAngleString(_displayFormat, " / ");
 			}
 
@@ -1013,7 +1008,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 			colorPlot.LegendEntries = new List<string>();
 			foreach (var length in lengths.ToList())
 			{
-				colorPlot.LegendEntries.Add(length.GetWeldLengthString());
+				colorPlot.LegendEntries.Add(ColorCodeHelper.GetWeldLengthString(length));
 			}
 
 			// The data record
@@ -1028,7 +1023,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 				if (values is null) continue;
 
 				// Save weld length category index
-				var entryValue = values.GetWeldLengthString();
+				var entryValue = ColorCodeHelper.GetWeldLengthString(values);
 				// The lookup compares formatted strings, so the string built here must match the
 				// one built in the legend pass exactly.
 				var index = colorPlot.LegendEntries.FindIndex(s => s == entryValue);
@@ -1062,12 +1057,12 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 		/// </summary>
 		private static void SetCombinedColorPlotData(ColorPlotDataChanged colorPlot, List<ColorPlotTarget> plotTargets)
 		{
-			if (colorPlot.VerificationColorCase == VerificationColorCase.CombinedThicknessAndMaterial)
+			if (colorPlot.VerificationColorCase == VerificationColorCase.ThicknessAndMaterial)
 			{
 				SetStringColorPlotData(colorPlot, plotTargets, GetThicknessAndMaterialString);
 			}
 
-			if (colorPlot.VerificationColorCase == VerificationColorCase.CombinedProfileAndMaterial)
+			if (colorPlot.VerificationColorCase == VerificationColorCase.ProfileAndMaterial)
 			{
 				SetStringColorPlotData(colorPlot, plotTargets, GetProfileAndMaterialString);
 			}

@@ -59,7 +59,11 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         DiscreteResults,
         SpecialResultColumn,
         SpecialResultColumnYesNo,
-        SpecialResultColumnRootNoRoot
+        SpecialResultColumnRootNoRoot,
+        Utilization,
+        MaxUtilization,
+        FailureMode,
+        DistanceToUtilization
     }
 
     /// <summary>Which structural parts a colour plot covers.</summary>

@@ -62,4 +62,12 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Annotations
     public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute
     {
     }
+
+    /// <summary>
+    /// Marks a value that is never null (a parameter that must be given, a result that is always set).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Method | AttributeTargets.ReturnValue)]
+    public sealed class NotNullAttribute : Attribute
+    {
+    }
 }

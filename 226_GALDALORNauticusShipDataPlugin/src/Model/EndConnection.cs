@@ -59,6 +59,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         private double _mKbPointA_Rule;
         private double _mKaPointB_Rule;
         private double _mKbPointB_Rule;
+        private WebStiffenerType _mWebStiffenerType;
 
         /// <summary>
         /// A new end connection of the current ship data, on a row not yet in the table (the library adds it), with the
@@ -133,11 +134,8 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             _mFwdBracketRadiusHeel = _row.IsmFwdBracketRadiusHeelNull() ? 0 : _row.mFwdBracketRadiusHeel;
             _mFwdBracketHeightHeel = _row.IsmFwdBracketHeightHeelNull() ? 0 : _row.mFwdBracketHeightHeel;
             _mCollarPlate = _row.IsmHasCollarPlateNull() ? false : _row.mHasCollarPlate;
-            _mKaPointA_Rule = _row.IsmKa1Null() ? 0 : _row.mKa1;
-            _mKbPointA_Rule = _row.IsmKb1Null() ? 0 : _row.mKb1;
-            _mKaPointB_Rule = _row.IsmKa2Null() ? 0 : _row.mKa2;
-            _mKbPointB_Rule = _row.IsmKb2Null() ? 0 : _row.mKb2;
             _endConType = _row.IsmTypeNull() ? EndConTypes.Unknown : (EndConTypes)_row.mType;
+            _mWebStiffenerType = _row.IsmWebStiffenerTypeNull() ? 0 : (WebStiffenerType)_row.mWebStiffenerType;
         }
 
         /// <summary>
@@ -590,12 +588,12 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             }
         }
 
+        /// <summary>The Ka and Kb the rules give (see UpdateKaKbRuleValues); given values are mKaPointA and so on.</summary>
         public double mKaPointA_Rule
         {
             get { return _mKaPointA_Rule; }
             set
             {
-                _row.mKa1 = value;
                 SetValue(ref _mKaPointA_Rule, value, nameof(mKaPointA_Rule));
             }
         }
@@ -605,7 +603,6 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             get { return _mKbPointA_Rule; }
             set
             {
-                _row.mKb1 = value;
                 SetValue(ref _mKbPointA_Rule, value, nameof(mKbPointA_Rule));
             }
         }
@@ -615,7 +612,6 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             get { return _mKaPointB_Rule; }
             set
             {
-                _row.mKa2 = value;
                 SetValue(ref _mKaPointB_Rule, value, nameof(mKaPointB_Rule));
             }
         }
@@ -625,8 +621,146 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             get { return _mKbPointB_Rule; }
             set
             {
-                _row.mKb2 = value;
                 SetValue(ref _mKbPointB_Rule, value, nameof(mKbPointB_Rule));
+            }
+        }
+
+        /// <summary>
+        /// What the web stiffener of the end connection is: the kinds the libraries plugin draws (web, bulkhead web, side
+        /// girder web, tripping bracket) and those its flip command turns into the support stiffener code.
+        /// </summary>
+        public enum WebStiffenerType { Web, BulkHeadWeb, SideGirderWeb, TrippingBracket, TB, SH, IFBEAM, JBEAM }
+
+        /// <summary>Toe of a tripping bracket (mTriBracketToeScallopType).</summary>
+        public enum ToeType { NoScallop, Plain, ScallopAllRound }
+
+        public ToeType mTriBracketToeScallopType
+        {
+            get { return _row.IsmTriBracketToeScallopTypeNull() ? ToeType.NoScallop : (ToeType)_row.mTriBracketToeScallopType; }
+            set
+            {
+                _row.mTriBracketToeScallopType = (int)value;
+                RaisePropertyChanged(nameof(mTriBracketToeScallopType));
+            }
+        }
+
+        /// <summary>The heel (mHeelType) as its kind; a collar plate is stored as a tight collar.</summary>
+        public ShipDataDS.EHeelType mHeelTypeEnumValue => (ShipDataDS.EHeelType)mHeelType;
+
+        /// <summary>Which heel the end connection has; setting one makes it the heel, clearing one changes nothing.</summary>
+        public bool ConventionalHeel
+        {
+            get { return mHeelType == (int)ShipDataDS.EHeelType.CONVENTIONAL; }
+            set { if (value) mHeelType = (int)ShipDataDS.EHeelType.CONVENTIONAL; }
+        }
+
+        public bool SoftHeel
+        {
+            get { return mHeelType == (int)ShipDataDS.EHeelType.SOFTHEEL; }
+            set { if (value) mHeelType = (int)ShipDataDS.EHeelType.SOFTHEEL; }
+        }
+
+        public bool TightCollar
+        {
+            get { return mHeelType == (int)ShipDataDS.EHeelType.TIGHTCOLLAR; }
+            set { if (value) mHeelType = (int)ShipDataDS.EHeelType.TIGHTCOLLAR; }
+        }
+
+        /// <summary>
+        /// Whether the type is a flipped one (ID1F to ID32F, 32 above its unflipped form); flipping an end connection of
+        /// a known type moves it between the two forms.
+        /// </summary>
+        public bool EndConnectionFlipped
+        {
+            get { return EndConType >= EndConTypes.ID1F; }
+            set
+            {
+                if (value != EndConnectionFlipped && EndConType != EndConTypes.Unknown)
+                {
+                    EndConType += value ? 32 : -32;
+                }
+            }
+        }
+
+        /// <summary>The given Ka and Kb at points A and B (mKa1, mKb1, mKa2, mKb2); null where none is given.</summary>
+        public double? mKaPointA
+        {
+            get { return _row.IsmKa1Null() ? (double?)null : _row.mKa1; }
+            set { if (value.HasValue) _row.mKa1 = value.Value; else _row.SetmKa1Null(); RaisePropertyChanged(nameof(mKaPointA)); }
+        }
+
+        public double? mKbPointA
+        {
+            get { return _row.IsmKb1Null() ? (double?)null : _row.mKb1; }
+            set { if (value.HasValue) _row.mKb1 = value.Value; else _row.SetmKb1Null(); RaisePropertyChanged(nameof(mKbPointA)); }
+        }
+
+        public double? mKaPointB
+        {
+            get { return _row.IsmKa2Null() ? (double?)null : _row.mKa2; }
+            set { if (value.HasValue) _row.mKa2 = value.Value; else _row.SetmKa2Null(); RaisePropertyChanged(nameof(mKaPointB)); }
+        }
+
+        public double? mKbPointB
+        {
+            get { return _row.IsmKb2Null() ? (double?)null : _row.mKb2; }
+            set { if (value.HasValue) _row.mKb2 = value.Value; else _row.SetmKb2Null(); RaisePropertyChanged(nameof(mKbPointB)); }
+        }
+
+        /// <summary>The given dw and dwc at the aft and forward ends; null where none is given.</summary>
+        public double? mDwAft
+        {
+            get { return _row.IsmdwAftNull() ? (double?)null : _row.mdwAft; }
+            set { _row.DwAft = value; RaisePropertyChanged(nameof(mDwAft)); }
+        }
+
+        public double? mDwFwd
+        {
+            get { return _row.IsmdwFwdNull() ? (double?)null : _row.mdwFwd; }
+            set { _row.DwFwd = value; RaisePropertyChanged(nameof(mDwFwd)); }
+        }
+
+        public double? mDwcAft
+        {
+            get { return _row.IsmdwcAftNull() ? (double?)null : _row.mdwcAft; }
+            set { _row.DwcAft = value; RaisePropertyChanged(nameof(mDwcAft)); }
+        }
+
+        public double? mDwcFwd
+        {
+            get { return _row.IsmdwcFwdNull() ? (double?)null : _row.mdwcFwd; }
+            set { _row.DwcFwd = value; RaisePropertyChanged(nameof(mDwcFwd)); }
+        }
+
+        /// <summary>The dw and dwc the end connection's shape gives, used where none is given.</summary>
+        public double mDwAftRule => _row.GetdwAft();
+
+        public double mDwFwdRule => _row.GetdwFwd();
+
+        public double mDwcAftRule => _row.GetdwcAft();
+
+        public double mDwcFwdRule => _row.GetdwcFwd();
+
+        /// <summary>Works out the rule Ka and Kb of the end connection under the ship's rules.</summary>
+        public void UpdateKaKbRuleValues()
+        {
+            new Utils.RulePropertiesCalculator(this).SetRuleProperties();
+        }
+
+        /// <summary>Names the end connection and reloads its fields from its row.</summary>
+        public void SetmNameAndInit(string name)
+        {
+            _row.mName = name;
+            Init();
+        }
+
+        public WebStiffenerType mWebStiffenerType
+        {
+            get { return _mWebStiffenerType; }
+            set
+            {
+                _row.mWebStiffenerType = (int)value;
+                SetValue(ref _mWebStiffenerType, value, nameof(mWebStiffenerType));
             }
         }
     }

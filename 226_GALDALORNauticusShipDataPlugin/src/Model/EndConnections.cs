@@ -664,15 +664,15 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 
             switch ((ESuppStiffener)ec.mSupportStiffener)
             {
-                case ESuppStiffener.Unknown:
+                case ESuppStiffener.NOWEBSTIFF:
                     return EndConTypes.ID32;
-                case ESuppStiffener.WebStiffAft:
+                case ESuppStiffener.SUPPWEBSTIFFAFT:
                     return TypeOfEndConnection_SuppWebStiffAft(ec);
-                case ESuppStiffener.WebStiffFwd:
+                case ESuppStiffener.SUPPWEBSTIFFFWD:
                     return TypeOfEndConnection_SuppWebStiffFwd(ec);
-                case ESuppStiffener.TriBracketAft:
+                case ESuppStiffener.TRIBRACKETAFT:
                     return TypeOfEndConnection_TriBracketAft(ec);
-                case ESuppStiffener.TriBracketFwd:
+                case ESuppStiffener.TRIBRACKETFWD:
                     return TypeOfEndConnection_TriBracketFwd(ec);
                 default:
                     LogService.Error("Unknown end connection type (mSupportStiffener=" + ec.mSupportStiffener.ToString() + ")", true, false);
@@ -695,9 +695,9 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 
             switch ((ESuppStiffener)ec.mSupportStiffener)
             {
-                case ESuppStiffener.Unknown:
+                case ESuppStiffener.NOWEBSTIFF:
                     return EndConTypes.ID31;
-                case ESuppStiffener.WebStiffAft:
+                case ESuppStiffener.SUPPWEBSTIFFAFT:
                     if (ec.HasSoftToe) 
                     { 
                         return EndConTypes.ID26; 
@@ -708,7 +708,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                         return EndConTypes.ID27;
                     }
                     return EndConTypes.ID25;
-                case ESuppStiffener.WebStiffFwd:
+                case ESuppStiffener.SUPPWEBSTIFFFWD:
                     if (ec.HasSoftToe)
                     {
                         return EndConTypes.ID26F;
@@ -719,7 +719,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                         return EndConTypes.ID27F;
                     }
                     return EndConTypes.ID25F;
-                case ESuppStiffener.TriBracketAft:
+                case ESuppStiffener.TRIBRACKETAFT:
                     if (ec.HasSoftToe)
                     {
                         return EndConTypes.ID29;
@@ -730,7 +730,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                         return EndConTypes.ID30;
                     }
                     return EndConTypes.ID28;
-                case ESuppStiffener.TriBracketFwd:
+                case ESuppStiffener.TRIBRACKETFWD:
                     if (ec.HasSoftToe)
                     {
                         return EndConTypes.ID29F;
@@ -761,11 +761,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 {
                     if (ec.HasSoftToe)
                     {
-                        if (ec.mHeelType == (int)EHeelType.Slanted) //Heel type
+                        if (ec.mHeelType == (int)EHeelType.CONVENTIONAL) //Heel type
                         {
                             return EndConTypes.ID3;
                         }
-                        else if (ec.mHeelType == (int)EHeelType.Round)
+                        else if (ec.mHeelType == (int)EHeelType.SOFTHEEL)
                         {
                             return EndConTypes.ID4;
                         }
@@ -776,11 +776,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                     }
                     else
                     {
-                        if (ec.mHeelType == (int)EHeelType.Slanted)
+                        if (ec.mHeelType == (int)EHeelType.CONVENTIONAL)
                         {
                             return EndConTypes.ID1;
                         }
-                        else if (ec.mHeelType == (int)EHeelType.Round)
+                        else if (ec.mHeelType == (int)EHeelType.SOFTHEEL)
                         {
                             return EndConTypes.ID2;
                         }
@@ -820,11 +820,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 // A soft toe is not looked at once the aft bracket is straight.
                 if (ec.mBracketTypeFwd == (int)ELongBracketType.NoBracket)
                 {
-                    if (ec.mHeelType == (int)EHeelType.Slanted)
+                    if (ec.mHeelType == (int)EHeelType.CONVENTIONAL)
                     {
                         return EndConTypes.ID7;
                     }
-                    else if (ec.mHeelType == (int)EHeelType.Round)
+                    else if (ec.mHeelType == (int)EHeelType.SOFTHEEL)
                     {
                         return EndConTypes.ID6;
                     }
@@ -860,11 +860,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 {
                     if (ec.HasSoftToe)
                     {
-                        if (ec.mHeelType == (int)EHeelType.Slanted) //Heel type
+                        if (ec.mHeelType == (int)EHeelType.CONVENTIONAL) //Heel type
                         {
                             return EndConTypes.ID3F;
                         }
-                        else if (ec.mHeelType == (int)EHeelType.Round)
+                        else if (ec.mHeelType == (int)EHeelType.SOFTHEEL)
                         {
                             return EndConTypes.ID4F;
                         }
@@ -875,11 +875,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                     }
                     else
                     {
-                        if (ec.mHeelType == (int)EHeelType.Slanted)
+                        if (ec.mHeelType == (int)EHeelType.CONVENTIONAL)
                         {
                             return EndConTypes.ID1F;
                         }
-                        else if (ec.mHeelType == (int)EHeelType.Round)
+                        else if (ec.mHeelType == (int)EHeelType.SOFTHEEL)
                         {
                             return EndConTypes.ID2F;
                         }
@@ -918,11 +918,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             {
                 if (ec.mBracketTypeAft == (int)ELongBracketType.NoBracket)
                 {
-                    if (ec.mHeelType == (int)EHeelType.Slanted)
+                    if (ec.mHeelType == (int)EHeelType.CONVENTIONAL)
                     {
                         return EndConTypes.ID7F;
                     }
-                    else if (ec.mHeelType == (int)EHeelType.Round)
+                    else if (ec.mHeelType == (int)EHeelType.SOFTHEEL)
                     {
                         return EndConTypes.ID6F;
                     }
@@ -965,11 +965,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 {
                     if (ec.HasSoftToe)
                     {
-                        if (ec.mHeelType == (int)EHeelType.Slanted) //Heel type
+                        if (ec.mHeelType == (int)EHeelType.CONVENTIONAL) //Heel type
                         {
                             return EndConTypes.ID17;
                         }
-                        else if (ec.mHeelType == (int)EHeelType.Round)
+                        else if (ec.mHeelType == (int)EHeelType.SOFTHEEL)
                         {
                             return EndConTypes.ID18;
                         }
@@ -981,11 +981,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                     }
                     else if (ec.HasScallop)
                     {
-                        if (ec.mHeelType == (int)EHeelType.Slanted) //Heel type
+                        if (ec.mHeelType == (int)EHeelType.CONVENTIONAL) //Heel type
                         {
                             return EndConTypes.ID21;
                         }
-                        else if (ec.mHeelType == (int)EHeelType.Round)
+                        else if (ec.mHeelType == (int)EHeelType.SOFTHEEL)
                         {
                             return EndConTypes.ID22;
                         }
@@ -997,11 +997,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                     }
                     else
                     {
-                        if (ec.mHeelType == (int)EHeelType.Slanted) //Heel type
+                        if (ec.mHeelType == (int)EHeelType.CONVENTIONAL) //Heel type
                         {
                             return EndConTypes.ID13;
                         }
-                        else if (ec.mHeelType == (int)EHeelType.Round)
+                        else if (ec.mHeelType == (int)EHeelType.SOFTHEEL)
                         {
                             return EndConTypes.ID14;
                         }
@@ -1062,11 +1062,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 {
                     if (ec.HasSoftToe)
                     {
-                        if (ec.mHeelType == (int)EHeelType.Slanted) //Heel type
+                        if (ec.mHeelType == (int)EHeelType.CONVENTIONAL) //Heel type
                         {
                             return EndConTypes.ID17F;
                         }
-                        if (ec.mHeelType == (int)EHeelType.Round)
+                        if (ec.mHeelType == (int)EHeelType.SOFTHEEL)
                         {
                             return EndConTypes.ID18F;
                         }
@@ -1074,11 +1074,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                     }
                     else if (ec.HasScallop)
                     {
-                        if (ec.mHeelType == (int)EHeelType.Slanted) //Heel type
+                        if (ec.mHeelType == (int)EHeelType.CONVENTIONAL) //Heel type
                         {
                             return EndConTypes.ID21F;
                         }
-                        if (ec.mHeelType == (int)EHeelType.Round)
+                        if (ec.mHeelType == (int)EHeelType.SOFTHEEL)
                         {
                             return EndConTypes.ID22F;
                         }
@@ -1086,11 +1086,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                     }
                     else
                     {
-                        if (ec.mHeelType == (int)EHeelType.Slanted) //Heel type
+                        if (ec.mHeelType == (int)EHeelType.CONVENTIONAL) //Heel type
                         {
                             return EndConTypes.ID13F;
                         }
-                        if (ec.mHeelType == (int)EHeelType.Round)
+                        if (ec.mHeelType == (int)EHeelType.SOFTHEEL)
                         {
                             return EndConTypes.ID14F;
                         }

@@ -615,7 +615,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         /// openings; OnApplicableRulesPropertyChanged refreshes this when any of those inputs
         /// changes.
         /// </summary>
-        public bool NumberOfIslands_Enabled => csisShipData.RuleCategoryEnum == RuleCategories.HSLC
+        public bool NumberOfIslands_Enabled => csisShipData.RuleCategoryEnum == RuleCategories.OBBEBEX_HSLC
                                                && csisShipData.RuleEdition >= 202107
                                                && csisShipData.HasLargeDeckOpenings;
 

@@ -2438,7 +2438,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 double wlAngle_alfa = AlfaSubRegion1Aft;
                 double frameAngle_Betta = BettaSubRegion1Aft;
 
-                pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.BowArea, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, false);
+                pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.Bow, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, false);
                 FiSubregion1Aft = Math.Round(pressureData.IceForce, 3);
                 QiSubregion1Aft = Math.Round(pressureData.IceLineLoad, 3);
                 PiSubregion1Aft = Math.Round(pressureData.BowIcePressure, 3);
@@ -2470,7 +2470,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 double wlAngle_alfa = AlfaSubRegion2Aft;
                 double frameAngle_Betta = BettaSubRegion2Aft;
 
-                pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.BowArea, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, false);
+                pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.Bow, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, false);
                 FiSubregion2Aft = Math.Round(pressureData.IceForce, 3);
                 QiSubregion2Aft = Math.Round(pressureData.IceLineLoad, 3);
                 PiSubregion2Aft = Math.Round(pressureData.BowIcePressure, 3);
@@ -2499,7 +2499,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 double wlAngle_alfa = AlfaSubRegion3Aft;
                 double frameAngle_Betta = BettaSubRegion3Aft;
 
-                pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.BowArea, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, false);
+                pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.Bow, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, false);
                 FiSubregion3Aft = Math.Round(pressureData.IceForce, 3);
                 QiSubregion3Aft = Math.Round(pressureData.IceLineLoad, 3);
                 PiSubregion3Aft = Math.Round(pressureData.BowIcePressure, 3);
@@ -2528,7 +2528,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 double wlAngle_alfa = AlfaSubRegion4Aft;
                 double frameAngle_Betta = BettaSubRegion4Aft;
 
-                pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.BowArea, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, false);
+                pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.Bow, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, false);
                 FiSubregion4Aft = Math.Round(pressureData.IceForce, 3);
                 QiSubregion4Aft = Math.Round(pressureData.IceLineLoad, 3);
                 PiSubregion4Aft = Math.Round(pressureData.BowIcePressure, 3);
@@ -2565,7 +2565,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             if (iceClass > 12 && IsBowVertical)
                 frameAngle_Betta = 0.0;
 
-            PressureOutput pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.BowArea, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, hasBulb);
+            PressureOutput pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.Bow, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, hasBulb);
             FiSubregion1Fwd = Math.Round(pressureData.IceForce, 3);
             QiSubregion1Fwd = Math.Round(pressureData.IceLineLoad, 3);
             PiSubregion1Fwd = Math.Round(pressureData.BowIcePressure, 3);
@@ -2593,7 +2593,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             if (iceClass > 12 && IsBowVertical)
                 frameAngle_Betta = 0.0;
 
-            PressureOutput pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.BowArea, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, hasBulb);
+            PressureOutput pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.Bow, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, hasBulb);
             FiSubregion2Fwd = Math.Round(pressureData.IceForce, 3);
             QiSubregion2Fwd = Math.Round(pressureData.IceLineLoad, 3);
             PiSubregion2Fwd = Math.Round(pressureData.BowIcePressure, 3);
@@ -2619,7 +2619,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             if (iceClass > 12 && IsBowVertical)
                 frameAngle_Betta = 0.0;
 
-            PressureOutput pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.BowArea, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, hasBulb);
+            PressureOutput pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.Bow, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, hasBulb);
             FiSubregion3Fwd = Math.Round(pressureData.IceForce, 3);
             QiSubregion3Fwd = Math.Round(pressureData.IceLineLoad, 3);
             PiSubregion3Fwd = Math.Round(pressureData.BowIcePressure, 3);
@@ -2645,7 +2645,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             if (iceClass > 12 && IsBowVertical)
                 frameAngle_Betta = 0.0;
 
-            PressureOutput pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.BowArea, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, hasBulb);
+            PressureOutput pressureData = PolarClassRulesIcePressure.IcePressurePolarBow(iceClass, IceBeltRegion.Bow, shipDisplacement, nearestBowOrSternDist, shipLength, wlAngle_alfa, frameAngle_Betta, hasBulb);
             FiSubregion4Fwd = Math.Round(pressureData.IceForce, 3);
             QiSubregion4Fwd = Math.Round(pressureData.IceLineLoad, 3);
             PiSubregion4Fwd = Math.Round(pressureData.BowIcePressure, 3);
@@ -2667,11 +2667,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 SubRegionData data2 = new SubRegionData { NearestBowOrSternDist = XPosSubRegion2Aft.ValueInMeter, WlAngle_alfa = AlfaSubRegion2Aft, FrameAngle_Betta = BettaSubRegion2Aft };
                 SubRegionData data3 = new SubRegionData { NearestBowOrSternDist = XPosSubRegion3Aft.ValueInMeter + 12.0, WlAngle_alfa = AlfaSubRegion3Aft, FrameAngle_Betta = BettaSubRegion3Aft };
                 SubRegionData data4 = new SubRegionData { NearestBowOrSternDist = XPosSubRegion4Aft.ValueInMeter + 24.0, WlAngle_alfa = AlfaSubRegion4Aft, FrameAngle_Betta = BettaSubRegion4Aft };
-                pressureData = PolarClassRulesIcePressure.IcePressurePolarBowSubRegions(iceClass, IceBeltRegion.BowArea, shipDisplacement, shipL, hasBulb, false, data1, data2, data3, data4);
+                pressureData = PolarClassRulesIcePressure.IcePressurePolarBowSubRegions(iceClass, IceBeltRegion.Bow, shipDisplacement, shipL, hasBulb, false, data1, data2, data3, data4);
             }
             else
             {
-                pressureData = PolarClassRulesIcePressure.IcePressurePolarNonBow(iceClass, IceBeltRegion.SternArea, shipDisplacement);
+                pressureData = PolarClassRulesIcePressure.IcePressurePolarNonBow(iceClass, IceBeltRegion.Stern, shipDisplacement);
             }
             DesignLoadPatchAftW = Math.Round(pressureData.LoadPatchWidth, 3);
             DesignLoadPatchAftB = Math.Round(pressureData.LoadPatchHeight, 3);
@@ -2687,7 +2687,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             double shipLpp, shipLength, shipBreadth;
             double shipDisplacement = GetShipDisplacement(out iceClass, out shipLpp, out shipLength, out shipBreadth);
 
-            PressureOutput pressureData = PolarClassRulesIcePressure.IcePressurePolarNonBow(iceClass, IceBeltRegion.MidArea, shipDisplacement);
+            PressureOutput pressureData = PolarClassRulesIcePressure.IcePressurePolarNonBow(iceClass, IceBeltRegion.Midbody, shipDisplacement);
             DesignLoadPatchMidW = Math.Round(pressureData.LoadPatchWidth, 3);
             DesignLoadPatchMidB = Math.Round(pressureData.LoadPatchHeight, 3);
             DesignLoadPatchMidPavg = Math.Round(pressureData.AveragePatchPressure, 3);
@@ -2708,7 +2708,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             SubRegionData data3 = new SubRegionData { NearestBowOrSternDist = shipLpp - XPosSubRegion3Fwd.ValueInMeter, WlAngle_alfa = AlfaSubRegion3Fwd, FrameAngle_Betta = BettaSubRegion3Fwd };
             SubRegionData data4 = new SubRegionData { NearestBowOrSternDist = shipLpp - XPosSubRegion4Fwd.ValueInMeter, WlAngle_alfa = AlfaSubRegion4Fwd, FrameAngle_Betta = BettaSubRegion4Fwd };
 
-            pressureData = PolarClassRulesIcePressure.IcePressurePolarBowSubRegions(iceClass, IceBeltRegion.BowArea, shipDisplacement, shipLengthAtUiwl, hasBulb, isVertical, data1, data2, data3, data4);
+            pressureData = PolarClassRulesIcePressure.IcePressurePolarBowSubRegions(iceClass, IceBeltRegion.Bow, shipDisplacement, shipLengthAtUiwl, hasBulb, isVertical, data1, data2, data3, data4);
             
             DesignLoadPatchBowW = Math.Round(pressureData.LoadPatchWidth, 3);
             DesignLoadPatchBowB = Math.Round(pressureData.LoadPatchHeight, 3);

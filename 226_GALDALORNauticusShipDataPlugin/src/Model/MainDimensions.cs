@@ -99,7 +99,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                     
                     // Cwp cannot be edited under the yacht rule category. EnableCwp is a plain
                     // auto-property, so the change must be raised by hand for the view to see it.
-                    if (this.csisShipData.RuleCategoryEnum == RuleCategories.DNVRULE_RUYACHT)
+                    if (this.csisShipData.RuleCategoryEnum == RuleCategories.OBBEBEX_RUYACHT)
                     {
                         EnableCwp = false;
                         RaisePropertyChanged("EnableCwp");
@@ -480,7 +480,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 
                 // Dll is editable only for the rule categories listed here. Without a ship record
                 // it is always disabled.
-                if (csisShipData.RuleCategoryEnum == RuleCategories.DNVRULE_RUYACHT || csisShipData.RuleCategoryEnum == RuleCategories.DNVRULE_HULL_GRP || csisShipData.RuleCategoryEnum == RuleCategories.DNVRULE_HSCHF || csisShipData.RuleCategoryEnum == RuleCategories.DNVRULE_HSLC || csisShipData.RuleCategoryEnum == RuleCategories.DNVRULE_RUNAV)
+                if (csisShipData.RuleCategoryEnum == RuleCategories.OBBEBEX_RUYACHT || csisShipData.RuleCategoryEnum == RuleCategories.DNVRULE_HULL_GRP || csisShipData.RuleCategoryEnum == RuleCategories.DNVRULE_HSCHF || csisShipData.RuleCategoryEnum == RuleCategories.OBBEBEX_HSLC || csisShipData.RuleCategoryEnum == RuleCategories.OBBEBEX_RUNAV)
                     return true;
 
                 return false;
@@ -499,7 +499,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 if (csisShipData.RuleCategoryEnum == RuleCategories.DNVRULE_HSCHF)
                     return true;
                 
-                if (csisShipData.RuleCategoryEnum == RuleCategories.DNVRULE_HSLC)
+                if (csisShipData.RuleCategoryEnum == RuleCategories.OBBEBEX_HSLC)
                     return true;
                 
 

@@ -14,7 +14,16 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         ID6,
         ID7,
         ID8,
-        ID9
+        ID9,
+        // the slot template kinds the libraries plugin (207) adds on the main deck and the topside
+        MainDeckExpTank,
+        MainDeckLoadLine,
+        MainLnDeckLoadLine,
+        MainStrengthBulkhead,
+        TopsideExpTank,
+        TopsideLoadLine,
+        TopsideLnDeckLoadLine,
+        TopsideStrengthBulkhead
     }
 
     /// <summary>Primary slot types, stored by name in the stiffener connection defaults.</summary>
@@ -35,7 +44,9 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         None,
         TripBracket,
         WebStiff,
-        BackingBracket
+        BackingBracket,
+        // a backing plate (libraries plugin, 207)
+        BackPl
     }
 
     /// <summary>Shape of an opening template (mOpeningType).</summary>

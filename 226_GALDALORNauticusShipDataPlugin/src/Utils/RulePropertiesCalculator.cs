@@ -134,8 +134,8 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Utils
         {
             // A collar plate overrides the stored heel type; otherwise the stored integer is cast
             // straight to EHeelType, so both enums must keep matching values.
-            EHeelType mHeelType = EHeelType.Straight;
-            if (_endCon.mCollarPlate) { mHeelType = EHeelType.CollarPlate; }
+            EHeelType mHeelType = EHeelType.CONVENTIONAL;
+            if (_endCon.mCollarPlate) { mHeelType = EHeelType.TIGHTCOLLAR; }
             else { mHeelType = (EHeelType)_endCon.mHeelType; }
 
             MEndConnection mEndConnection = new MEndConnection();

@@ -1048,20 +1048,20 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels
             IceRegionPointCollection calcPoints;
             switch (iceBelt)
             {
-                case IceBeltRegion.IceBow:
+                case IceBeltRegion.Bow:
                     calcPoints = IceClassRulesRegionBorders.IceRegionBowForPlate(IceClassData.CsisShipData, 0);
                     break;
-                case IceBeltRegion.IceMidbody:
+                case IceBeltRegion.Midbody:
                     calcPoints = IceClassRulesRegionBorders.IceRegionMidbodyForPlate(IceClassData.CsisShipData);
                     break;
-                case IceBeltRegion.IceStern:
+                case IceBeltRegion.Stern:
                     calcPoints = IceClassRulesRegionBorders.IceRegionSternForPlate(IceClassData.CsisShipData, 0d);
                     break;
-                case IceBeltRegion.IceUpperBow:
-                    calcPoints = IceClassRulesRegionBorders.IceRegionUpperBow(IceClassData.CsisShipData, IceClassStructureType.Plate, 0d);
+                case IceBeltRegion.UpperBow:
+                    calcPoints = IceClassRulesRegionBorders.IceRegionUpperBow(IceClassData.CsisShipData, IceClassStructureType.Plates, 0d);
                     break;
-                case IceBeltRegion.IceForeFoot:
-                    calcPoints = IceClassRulesRegionBorders.IceRegionForeFoot(IceClassData.CsisShipData, IceClassStructureType.Plate);
+                case IceBeltRegion.ForeFoot:
+                    calcPoints = IceClassRulesRegionBorders.IceRegionForeFoot(IceClassData.CsisShipData, IceClassStructureType.Plates);
                     break;
 
                 default:
@@ -1088,20 +1088,20 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels
             IceRegionPointCollection calcPoints;
             switch (iceBelt)
             {
-                case IceBeltRegion.IceBow:
+                case IceBeltRegion.Bow:
                     calcPoints = IceClassRulesRegionBorders.IceRegionBowForFrame(IceClassData.CsisShipData, 0);
                     break;
-                case IceBeltRegion.IceMidbody:
+                case IceBeltRegion.Midbody:
                     calcPoints = IceClassRulesRegionBorders.IceRegionMidbodyForFrame(IceClassData.CsisShipData);
                     break;
-                case IceBeltRegion.IceStern:
+                case IceBeltRegion.Stern:
                     calcPoints = IceClassRulesRegionBorders.IceRegionSternForFrame(IceClassData.CsisShipData, 0d);
                     break;
-                case IceBeltRegion.IceUpperBow:
-                    calcPoints = IceClassRulesRegionBorders.IceRegionUpperBow(IceClassData.CsisShipData, IceClassStructureType.Frame, 0d);
+                case IceBeltRegion.UpperBow:
+                    calcPoints = IceClassRulesRegionBorders.IceRegionUpperBow(IceClassData.CsisShipData, IceClassStructureType.Frames, 0d);
                     break;
-                case IceBeltRegion.IceForeFoot:
-                    calcPoints = IceClassRulesRegionBorders.IceRegionForeFoot(IceClassData.CsisShipData, IceClassStructureType.Frame);
+                case IceBeltRegion.ForeFoot:
+                    calcPoints = IceClassRulesRegionBorders.IceRegionForeFoot(IceClassData.CsisShipData, IceClassStructureType.Frames);
                     break;
                 default:
                     calcPoints = new IceRegionPointCollection();
@@ -1167,39 +1167,39 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels
             IceRegionPointCollection calcPoints;
             switch (iceBelt)
             {
-                case IceBeltRegion.IceBow:
+                case IceBeltRegion.Bow:
                     regionDescription += "B";
                     calcPoints = IceClassRulesRegionBorders.PolarIceRegionBow(IceClassData.CsisShipData);
                     break;
-                case IceBeltRegion.IceBowIntermediateIceBelt:
+                case IceBeltRegion.BowIntermediateIceBelt:
                     regionDescription += "BI_i";
                     calcPoints = IceClassRulesRegionBorders.PolarIceRegionBowIntermediateIceBelt(IceClassData.CsisShipData);
                     break;
-                case IceBeltRegion.IceBowIntermediateLowerBow:
+                case IceBeltRegion.BowIntermediateLower:
                     regionDescription += "BI_L";
                     calcPoints = IceClassRulesRegionBorders.PolarIceRegionBowIntermediateLower(IceClassData.CsisShipData, 0);
                     break;
-                case IceBeltRegion.IceMidbody:
+                case IceBeltRegion.Midbody:
                     regionDescription += "M_i";
                     calcPoints = IceClassRulesRegionBorders.PolarIceRegionMidbodyIceBelt(IceClassData.CsisShipData);
                     break;
-                case IceBeltRegion.IceMidbodyIceBeltLower:
+                case IceBeltRegion.MidbodyLower:
                     regionDescription += "M_L";
                     calcPoints = IceClassRulesRegionBorders.PolarIceRegionMidbodyLower(IceClassData.CsisShipData, 0);
                     break;
-                case IceBeltRegion.IceSternIntermediateIceBelt:
+                case IceBeltRegion.SternIntermediateIceBelt:
                     regionDescription += "SI_i";
                     calcPoints = IceClassRulesRegionBorders.PolarIceRegionSternIntermediateIceBelt(IceClassData.CsisShipData);
                     break;
-                case IceBeltRegion.IceSternIntermediateLower:
+                case IceBeltRegion.SternIntermediateLower:
                     regionDescription += "SI_L";
                     calcPoints = IceClassRulesRegionBorders.PolarIceRegionSternIntermediateLower(IceClassData.CsisShipData, 0);
                     break;
-                case IceBeltRegion.IceStern:
+                case IceBeltRegion.Stern:
                     regionDescription += "S_i";
                     calcPoints = IceClassRulesRegionBorders.PolarIceRegionSternIceBelt(IceClassData.CsisShipData, 0d, 0);
                     break;
-                case IceBeltRegion.IceSternIceBeltLower:
+                case IceBeltRegion.SternLower:
                     regionDescription += "S_L";
                     calcPoints = IceClassRulesRegionBorders.PolarIceRegionSternLower(IceClassData.CsisShipData, 0d, 0);
                     break;

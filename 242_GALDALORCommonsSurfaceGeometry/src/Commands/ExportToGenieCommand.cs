@@ -1,10 +1,7 @@
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Geometry.Shapes.Edges;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.PluginInterfaces.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Sesam.Commons.ApplicationCore.Models.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Threading;
-using DataFlowLibrary;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
 using OBBEBEX.One.Graphics.Desktop.C3DC;
@@ -17,6 +16,8 @@ using GALDALOR.Commons.SurfaceGeometry.ViewModels;
 
 namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
 {
+    using Model = OBBEBEX.One.Graphics.Model;
+
     /// <summary>
     /// Holds back a single click for the system double-click time, so that a double click can
     /// replace it instead of following it.
@@ -71,7 +72,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
                 case SelectionModifier.Add:
                     view.HandleSelectedModelsCollectionChanged(sender, new SelectionChangedEventArgs(models, (IEnumerable<Model>)null));
                     break;
-                case SelectionModifier.Remove:
+                case SelectionModifier.Subtract:
                     view.HandleSelectedModelsCollectionChanged(sender, new SelectionChangedEventArgs((IEnumerable<Model>)null, models));
                     break;
                 case SelectionModifier.Toggle:

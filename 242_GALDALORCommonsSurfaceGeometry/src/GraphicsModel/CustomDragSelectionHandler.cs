@@ -31,7 +31,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
 
 			HitTestOptions hitTestOptions = new HitTestOptions
 			{
-				RectangleHitMode = SelectionUtils.GetHitMode(SelectionMode, Start, End)
+				RectangleHitMode = GetHitMode(SelectionMode, Start, End)
 			};
 
 			IEnumerable<OBBEBEX.One.Graphics.HitTestResult> hitTestResults = sender.HitTest(SelectionRectangle, hitTestOptions);

@@ -31,7 +31,7 @@ public class CustomGestureManager : DefaultGestureManager
 			customGestureRecognizers = custom;
 			if (customGestureRecognizers != null)
 			{
-				Recognizers.AddRange(customGestureRecognizers);
+				foreach (var gesture in customGestureRecognizers) Recognizers.Add(gesture);
 			}
 		}
 		

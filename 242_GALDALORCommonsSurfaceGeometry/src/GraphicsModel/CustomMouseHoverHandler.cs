@@ -16,10 +16,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Media3D;
-using System.Windows.Xps;
 
 namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
 {
+    using Model = OBBEBEX.One.Graphics.Model;
+
     /// <summary>
     /// Highlights the hovered model after 80 ms, shows its tooltip 600 ms later and hides the
     /// tooltip after a further 5000 ms; every timer is stopped again by Reset.

@@ -3,17 +3,17 @@ using System.Linq;
 using OBBEBEX.One.Graphics;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.ViewModel;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Diagnostics;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
-using GALDALOR.Commons.SurfaceConcepts.Storage;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.ViewModels;
 using Point = OBBEBEX.One.Geometry.Point;
 
 namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
 {
+    using Model = OBBEBEX.One.Graphics.Model;
+
     public static class GraphicsModelHelpers
     {
         static T[] GetObjectsFromSelection<T>(IEnumerable<object> objects)
@@ -44,7 +44,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
             var surfaceReferences = GetGlobalModelSurfaceReferences(taggableObjects, segments);
             var compartments = GetObjectsFromSelection<Compartment>(objectsArray);
             var faces = GetObjectsFromSelection<MeshGeometryModel>(objectsArray);
-            var errorInfos = GetObjectsFromSelection<Plugin.Service.ErrorInfo>(objectsArray);
+            var errorInfos = GetObjectsFromSelection<ErrorInfo>(objectsArray);
             // A candidate is kept if any selected category matches it; null candidates are
             // dropped. Each comparison checks for null first so a missing tag or panel never
             // matches another missing one.
@@ -88,7 +88,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
                     .Where(s => s != null)!);
 
             return surfaces
-                .SelectMany(s => s.IsCombined(out var combined) ? combined : new List<SurfaceConceptBase> { s })
+                .SelectMany(s => s.IsCombined(out List<SurfaceConceptBase> combined) ? combined : new List<SurfaceConceptBase> { s })
                 .ToList();
         }
 

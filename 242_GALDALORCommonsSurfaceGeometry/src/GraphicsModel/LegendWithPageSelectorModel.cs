@@ -4,6 +4,8 @@ using OBBEBEX.One.Graphics;
 
 namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
 {
+    using Model = OBBEBEX.One.Graphics.Model;
+
     /// <summary>
     /// Legend that, when it has more than one page, adds clickable back and forward arrows beside
     /// its heading so the user can page through entries.
@@ -38,29 +40,21 @@ namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
 
             int pageUpY;
 
-            // If the heading cannot be measured, no arrows are placed, because their positions
-            // depend on the heading width.
-            if (!new TextModel2D(Factory).GetTextExtents(Heading, (int)HeadingSize, out var width, out _))
-            {
-                return;
-            }
-
-            if (!new TextModel2D(Factory).GetTextExtents(_pageUpText, (int) HeadingSize, out var pageUpWidth, out pageUpY))
-            {
-                return;
-            }
+            // The arrows are placed from the measured heading width.
+            new TextModel2D(Factory).GetTextExtents(Heading, (int)HeadingSize, out var width, out _);
+            new TextModel2D(Factory).GetTextExtents(_pageUpText, (int) HeadingSize, out var pageUpWidth, out pageUpY);
 
             var headingModel = new TextModel2D(Factory)
                 { Name = _pageUpName, Size = HeadingSize, Foreground = TextColor };
 
             // Arrows share the heading's left edge; with right alignment they start where the
             // heading does, at Right - width - Padding.
-            var x = VerticalAlignment == LayoutVertical.Left ? Padding : (int)WindowRectangle.Right - width - Padding;
+            var x = HorizontalAlignment == LayoutHorizontal.Left ? Padding : (int)WindowRectangle.Right - width - Padding;
             var y = Padding + pageUpY;
             // For bottom placement, y is scaled by the row count plus two (heading and selector
             // line), e.g. Padding 5, text height 15, 3 rows gives y 20 and a top of Height - 100 -
             // 5.
-            var tmpY = HorizontalAlignment == LayoutHorizontal.Top ? y : (int)WindowRectangle.Height - y * (Rows.Count + 2) - Padding;
+            var tmpY = VerticalAlignment == LayoutVertical.Top ? y : (int)WindowRectangle.Height - y * (Rows.Count + 2) - Padding;
 
             var position = new Point(x, tmpY);
             headingModel.Items = new List<TextItem2D> { new TextItem2D(_pageUpText, position) };
@@ -210,13 +204,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
 
         public static double GetTextHeight(IGraphicsFactory factory, double size)
         {
-            // Measures a sample with an ascender and descender to get full line height; falls back
-            // to the point size if measuring fails.
-            if (new TextModel2D(factory).GetTextExtents("Tg", (int)size, out _, out var pageUpHeight))
-            {
-                return pageUpHeight;
-            }
-            return size;
+            // Measures a sample with an ascender and descender to get full line height.
+            new TextModel2D(factory).GetTextExtents("Tg", (int)size, out _, out var pageUpHeight);
+            return pageUpHeight;
         }
     }
 }

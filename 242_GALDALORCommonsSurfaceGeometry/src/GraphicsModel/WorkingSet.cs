@@ -11,6 +11,8 @@ using GALDALOR.Commons.SurfaceGeometry.GraphicsModel;
 
 namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
 {
+    using Model = OBBEBEX.One.Graphics.Model;
+
     /// <summary>
     /// Tracks which owning composite models are shown (active) or hidden (inactive) so
     /// selection-only, complement and show-all can be toggled and undone.

@@ -22,7 +22,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 		{
             // The try sits inside the using, so the suspend scope is disposed even when parsing
             // throws.
-            using (new SuspendDataFlowServiceScope(RawData: false))
+            using (new SuspendDataFlowServiceScope())
             {
 			    try
 			    {
@@ -42,7 +42,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 		/// </summary>
 		public static bool ParseMacroToConceptsUsingAcis(string macro, GeometryPartConcept part)
 		{
-            using (new SuspendDataFlowServiceScope(RawData: false))
+            using (new SuspendDataFlowServiceScope())
             {
 			    try
 			    {

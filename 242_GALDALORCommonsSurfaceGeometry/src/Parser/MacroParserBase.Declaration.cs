@@ -49,7 +49,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "From";
-            cmdTypeIndicator.Type = EnumCommandType.DefineFrom;
+            cmdTypeIndicator.Type = EnumCommandType.From;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
@@ -84,63 +84,63 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "XY";
-            cmdTypeIndicator.Type = EnumCommandType.XAxis;
+            cmdTypeIndicator.Type = EnumCommandType.XY;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "XYZ";
-            cmdTypeIndicator.Type = EnumCommandType.XYAxis;
+            cmdTypeIndicator.Type = EnumCommandType.XYZ;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "XZ";
-            cmdTypeIndicator.Type = EnumCommandType.XZAxis;
+            cmdTypeIndicator.Type = EnumCommandType.XZ;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "YX";
-            cmdTypeIndicator.Type = EnumCommandType.YAxis;
+            cmdTypeIndicator.Type = EnumCommandType.YX;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "YZ";
-            cmdTypeIndicator.Type = EnumCommandType.YZAxis;
+            cmdTypeIndicator.Type = EnumCommandType.YZ;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "ZX";
-            cmdTypeIndicator.Type = EnumCommandType.ZAxis;
+            cmdTypeIndicator.Type = EnumCommandType.ZX;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "ZY";
-            cmdTypeIndicator.Type = EnumCommandType.ZYAxis;
+            cmdTypeIndicator.Type = EnumCommandType.ZY;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "SC";
-            cmdTypeIndicator.Type = EnumCommandType.SC;
+            cmdTypeIndicator.Type = EnumCommandType.SideCondition;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "TGF";
-            cmdTypeIndicator.Type = EnumCommandType.TGF;
+            cmdTypeIndicator.Type = EnumCommandType.TangentFunction;
             cmdTypeIndicator.IsDefinitionCommand = true;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "XT";
-            cmdTypeIndicator.Type = EnumCommandType.XT;
+            cmdTypeIndicator.Type = EnumCommandType.TangentPlaneYZ;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "YT";
-            cmdTypeIndicator.Type = EnumCommandType.YT;
+            cmdTypeIndicator.Type = EnumCommandType.TangentPlaneXZ;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "ZT";
-            cmdTypeIndicator.Type = EnumCommandType.ZT;
+            cmdTypeIndicator.Type = EnumCommandType.TangentPlaneXY;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
@@ -156,24 +156,24 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "C";
-            cmdTypeIndicator.Type = EnumCommandType.Circle;
+            cmdTypeIndicator.Type = EnumCommandType.CArc;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "RN";
-            cmdTypeIndicator.Type = EnumCommandType.RN;
+            cmdTypeIndicator.Type = EnumCommandType.Rn;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "RP";
-            cmdTypeIndicator.Type = EnumCommandType.RP;
+            cmdTypeIndicator.Type = EnumCommandType.Rp;
             this.CommandTypes.Add(cmdTypeIndicator);
 
 
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "DP";
-            cmdTypeIndicator.Type = EnumCommandType.DP;
+            cmdTypeIndicator.Type = EnumCommandType.Dp;
             this.CommandTypes.Add(cmdTypeIndicator);
 
 
@@ -233,7 +233,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "GMTP";
-            cmdTypeIndicator.Type = EnumCommandType.Gmpt;
+            cmdTypeIndicator.Type = EnumCommandType.GMTP;
             cmdTypeIndicator.IsDefinitionCommand = true;
             this.CommandTypes.Add(cmdTypeIndicator);
 
@@ -244,7 +244,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "SO";
-            cmdTypeIndicator.Type = EnumCommandType.So;
+            cmdTypeIndicator.Type = EnumCommandType.SurfaceObject;
             cmdTypeIndicator.IsDefinitionCommand = true;
             this.CommandTypes.Add(cmdTypeIndicator);
 
@@ -268,19 +268,19 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "FCS";
-            cmdTypeIndicator.Type = EnumCommandType.Fcs;
+            cmdTypeIndicator.Type = EnumCommandType.FacetSurface;
             cmdTypeIndicator.IsDefinitionCommand = true;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "FAC";
-            cmdTypeIndicator.Type = EnumCommandType.Fac;
+            cmdTypeIndicator.Type = EnumCommandType.FacetSurfaceRow;
             cmdTypeIndicator.IsDefinitionCommand = false;
             this.CommandTypes.Add(cmdTypeIndicator);
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "CNS";
-            cmdTypeIndicator.Type = EnumCommandType.Cns;
+            cmdTypeIndicator.Type = EnumCommandType.CNS;
             cmdTypeIndicator.IsDefinitionCommand = true;
             this.CommandTypes.Add(cmdTypeIndicator);
 
@@ -292,7 +292,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "REDUCT";
-            cmdTypeIndicator.Type = EnumCommandType.ReDuct;
+            cmdTypeIndicator.Type = EnumCommandType.Reduct;
             cmdTypeIndicator.IsDefinitionCommand = false;
             this.CommandTypes.Add(cmdTypeIndicator);
 
@@ -304,7 +304,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
             cmdTypeIndicator = new CommandType();
             cmdTypeIndicator.Name = "SYM";
-            cmdTypeIndicator.Type = EnumCommandType.Sym;
+            cmdTypeIndicator.Type = EnumCommandType.Symmetric;
             cmdTypeIndicator.IsDefinitionCommand = false;
             this.CommandTypes.Add(cmdTypeIndicator);
 
@@ -435,7 +435,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
       int retval;
       var frame = default(string);
       string unit = null;
-      this._frameTable.GetFrameNoAtPos(xPos, ref frame, ref unit);
+      this._frameTable.GetFrameNoAtPos(xPos, out frame, out unit);
       // A frame string that does not parse as an integer, or a null string, leaves the result at
       // 0. A frame 0 result therefore cannot be told apart from a failed lookup.
       Int32.TryParse(frame, NumberStyles.Any, CultureInfo.InvariantCulture, out retval);
@@ -779,17 +779,17 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
               }
             }
           }
-          else if (firstToken.CommandType.Type == EnumCommandType.Gmpt)
+          else if (firstToken.CommandType.Type == EnumCommandType.GMTP)
           {
             // GMTP needs a second token. "spline" (case-insensitive) selects a natural cubic
             // spline, and any other value selects circular arcs.
             if (statement.Tokens[1].Value.ToLower() == "spline")
             {
-              this._curveSplineType = EnumSplineType.NaturalCubicSpline;
+              this._curveSplineType = EnumSplineType.Cubic;
             }
             else
             {
-              this._curveSplineType = EnumSplineType.CircularArc;
+              this._curveSplineType = EnumSplineType.Hermite;
             }
           }
         }
@@ -851,7 +851,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             if (def.Token != null && def.Token.TokenType == EnumTokenType.Room && statement.Tokens[0].TokenType == EnumTokenType.Command)
             {
               var cmdType = statement.Tokens[0].CommandType.Type;
-              if (cmdType == EnumCommandType.Limits || cmdType == EnumCommandType.ReDuct ||
+              if (cmdType == EnumCommandType.Limits || cmdType == EnumCommandType.Reduct ||
                 cmdType == EnumCommandType.Add)
               {
                 // In the LIMITS, REDUCT and ADD statements of a room, a bare "-" token is replaced

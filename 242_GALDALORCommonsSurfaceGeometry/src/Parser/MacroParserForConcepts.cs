@@ -19,7 +19,6 @@ using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Commons.SurfaceGeometry.Utility;
 using SurfaceGeometryConcepts;
 
 #endregion
@@ -89,7 +88,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             // The parser-level spline type overrides the model default only when a non-default
             // type was read; curves with no own spline type and a projection other than YZ later
             // take this model default.
-            if (this._curveSplineType != EnumSplineType.Default)
+            if (this._curveSplineType != EnumSplineType.Undefined)
             {
                 ((GeometryPartConceptModel) this.CurrentGeometry).SplineTypeDefault = this._curveSplineType;
             }
@@ -132,10 +131,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                             case EnumCommandType.Cylinder:
                                 statement = this.InitializeCylinder(definition, statement);
                                 break;
-                            case EnumCommandType.FaceSurfaceF:
+                            case EnumCommandType.FacetSurface:
                                 statement = this.InitializeFacetSurface(definition, statement);
                                 break;
-                            case EnumCommandType.DefineNewConnectionSurface:
+                            case EnumCommandType.CNS:
                                 statement = this.InitializeConnectionSurface(definition, statement);
                                 break;
                             case EnumCommandType.SurfaceObject:
@@ -177,7 +176,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 // surfaces when limiting compartments.
                 if (surface.Name.Contains("HULL") || surface.Name.Contains("hull") || surface.Name.StartsWith("s1", StringComparison.OrdinalIgnoreCase))
                 {
-                    surface.FunctionType = EnumSurfaceFunctionType.OuterShell;
+                    surface.FunctionType = EnumSurfaceFunctionType.OUTERSHELL;
                 }
             }
 
@@ -201,7 +200,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             // Without rooms, temporary cells are dropped and the method returns before any room
             // topology work; temporary cells come from reflect, mirror, reduct and add room
             // manipulations.
-            if (!this.ParserOptions.IncludeRooms)
+            if (!ParserOptions.IncludeRooms)
             {
                 // Room as surface is still kept and is part of surface distribution calculation. Rebuild using surface distribution seems hard to manage.
                 this.CurrentGeometry.Cells.RemoveAll(c => c.Room.IsTemporary);
@@ -238,7 +237,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             CompartmentSurfacesHelper surfaceHelper = new CompartmentSurfacesHelper();
             // The helper is filled by the service with per-surface limit and edge data; the
             // following step turns that data into surface concepts and surface objects.
-            GeometryAsyncService.CreateTopologyFromRooms(allRooms, this.CurrentGeometry.GetRoomArrangement(), surfaceHelper);
+            GeometryAsyncService.CreateTopologyFromRooms(allRooms, (GALDALOR.Commons.RefGeometry.RefCellTopology)this.CurrentGeometry.GetRoomArrangement(), surfaceHelper);
             this.CreateSurfacesFromCellTopology(surfaceHelper);
 
             // Removal runs backwards so RemoveAt does not shift the indices still to be visited.
@@ -412,11 +411,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     // boundary, the curve has no side code, the first topology edge is not a free
                     // edge of its surface, and the end point itself is defined on a curve without
                     // a side code.
-                    if( secondPoint.Definition.IsOnPlaneBoundary && curve.SideCode == EnumSideCode.None )
+                    if( secondPoint.Definition.IsOnPlaneBoundary && curve.SideCode == EnumSideCode.Undefined )
                     {
                         if( !IsFirstEdgeOnCurveEssentialToSurfaceTopology(curve, this.FindSurfaceReferencingCurve(curve)?.Surface) )
                         {
-                            if (firstPoint.Definition is CurvePointDefinition definition && definition.Curve.Value.SideCode == EnumSideCode.None) // Remove these if the curve is not boundary curve ..
+                            if (firstPoint.Definition is CurvePointDefinition definition && definition.Curve.Value.SideCode == EnumSideCode.Undefined) // Remove these if the curve is not boundary curve ..
                             {
                                 curve.CurvePlanePoints.Remove(firstPoint);
                             }
@@ -426,11 +425,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     // Same rule for the other end. If the first point was removed, the count has
                     // dropped by one but the last and second last points were read before the
                     // removal, so they still refer to the original ends.
-                    if (secondLastPoint.Definition.IsOnPlaneBoundary && curve.SideCode == EnumSideCode.None)
+                    if (secondLastPoint.Definition.IsOnPlaneBoundary && curve.SideCode == EnumSideCode.Undefined)
                     {
                         if (!IsLastEdgeOnCurveEssentialToSurfaceTopology(curve, this.FindSurfaceReferencingCurve(curve)?.Surface))
                         {
-                            if (lastPoint.Definition is CurvePointDefinition definition && definition.Curve.Value.SideCode == EnumSideCode.None) // Remove these if the curve is not boundary curve ..
+                            if (lastPoint.Definition is CurvePointDefinition definition && definition.Curve.Value.SideCode == EnumSideCode.Undefined) // Remove these if the curve is not boundary curve ..
                             {
                                 curve.CurvePlanePoints.Remove(lastPoint);
                             }
@@ -440,7 +439,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             }
 
             //Remove plane objects which are not used as location plane by any curve.
-            if (!this.ParserOptions.IncludeRooms)
+            if (!ParserOptions.IncludeRooms)
             {
                 // ToList takes a snapshot so surfaces can be removed from the live collection
                 // while iterating. Planes are removed only when rooms are excluded, because room
@@ -471,11 +470,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                         // to another curve.
                         if (firstVertRef == null || firstVertRef.Vertex.GetTolerantVertexReferences().Count <= 1)
                         {
-                            this.PostProcessCurveEndPoint(surface, curveRef, firstCurvePoint);
+                            PostProcessCurveEndPoint(surface, curveRef, firstCurvePoint);
                         }
                         if (lastVertRef == null || lastVertRef.Vertex.GetTolerantVertexReferences().Count <= 1)
                         {
-                            this.PostProcessCurveEndPoint(surface, curveRef, lastCurvePoint);
+                            PostProcessCurveEndPoint(surface, curveRef, lastCurvePoint);
                         }
                     }
                 }
@@ -545,17 +544,17 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     {
                         // The search uses the larger snap tolerance but a hit is accepted only
                         // within Tolerance.SnapSoldemex of the end point.
-                        Point3D nearestPt = curveDef.Value.Curve.NearestPointOnCurve(curvePoint.Point3D, Tolerance.Snap, ref u); //Tolerance snap is too high ..
+                        Point3D nearestPt = curveDef.Value.Curve.NearestPointOnCurve(curvePoint.Point3D, Tolerance.Snap, out u); //Tolerance snap is too high ..
                         if (nearestPt.DistanceTo(curvePoint.Point3D) < Tolerance.SnapSoldemex)
                         {
                             CurvePoint newPt = new CurvePoint(nearestPt);
-                            if (curveDef.Value.Curve.ICurvePointOnCurve(newPt, ref cu, ref pointIndexOnCurve, ref segmentIndex, Tolerance.Snap))
+                            if (curveDef.Value.Curve.ICurvePointOnCurve(newPt, out cu, out pointIndexOnCurve, out segmentIndex, Tolerance.Snap))
                             {
                                 int pointIndex = curveDef.Value.Curve.FindNextPointIndexAtPoint(segmentIndex, cu);
                                 // Only curves with a boundary or knuckle side code cause a new
                                 // point on the other curve; for other side codes nothing is
                                 // inserted and false is returned.
-                                if (curveRef.Curve.SideCode == EnumSideCode.AboveCurvePlane || curveRef.Curve.SideCode == EnumSideCode.KnuckleLine
+                                if (curveRef.Curve.SideCode == EnumSideCode.Plane || curveRef.Curve.SideCode == EnumSideCode.KnuckleLine
                                     || curveRef.Curve.SideCode == EnumSideCode.KnuckleLineFreeIn)
                                 {
                                     // Whichever side of the insert position holds fewer points
@@ -564,12 +563,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                                     // pointIndex 2, 7 follow, so the in direction becomes normal.
                                     int pointsAfterIndex = curveDef.Value.Curve.CurvePoints.Count - 1 - pointIndex;
                                     // Needs to be converted to geometry point
-                                    int index = curveDef.Value.DetectIndexFromGeometryCurveIndex(pointIndex, ref bIn);
+                                    int index = curveDef.Value.DetectIndexFromGeometryCurveIndex(pointIndex, out bIn);
                                     CurvePointConcept cpc = curveDef.Value.CreateCurvePointConcept(index, curvePoint.Point3D.X, curvePoint.Point3D.Y, curvePoint.Point3D.Z);
                                     if (pointsAfterIndex < pointIndex)
-                                        cpc.AngleOutCode = EnumAngleCode.Normal;
+                                        cpc.AngleOutCode = EnumAngleCode.Free;
                                     else
-                                        cpc.AngleInCode = EnumAngleCode.Normal;
+                                        cpc.AngleInCode = EnumAngleCode.Free;
 
                                     // The coordinates are formatted with the current culture, so
                                     // separators in the log depend on the machine settings.
@@ -622,10 +621,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                         {
                             string limitPlaneName = null;
                             string limitName = null;
-                            EnumIntersectPlane limitAxis = EnumIntersectPlane.None;
+                            EnumIntersectPlane limitAxis = EnumIntersectPlane.Undefined;
                             GeometryRestrictions restriction = default(GeometryRestrictions);
                             int restActive = 0;
-                            CompartmentSurfacesHelper.GetLimitAttribs(edges.surfaces[0], ref limitPlaneName, ref limitName, ref restriction, ref limitAxis, ref restActive);
+                            CompartmentSurfacesHelper.GetLimitAttribs(edges.surfaces[0], out limitPlaneName, out limitName, out restriction, out limitAxis, out restActive);
                             // The returned position is 0.0 rather than null when no room limit
                             // matches the name, so HasValue is true in the shown code and the else
                             // branch below does not run.
@@ -641,7 +640,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                                         ProjectionPlane = EnumProjection.YZ, // Setting projection to proper plane (e.g. STR and so on...) will give problems during intersection calculation
                                         CurvePlane = EnumProjection.YZ,
                                         DoSortCurvePoints = false,
-                                        SideCode = EnumSideCode.Normal
+                                        SideCode = EnumSideCode.MainFrame
                                     };
 
                                     aCurve.AddCurvePoint(new CurvePoint((Point3D)edges.StartPoint));
@@ -674,7 +673,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                                     ProjectionPlane = EnumProjection.YZ, // Setting projection to proper plane (e.g. STR and so on...) will give problems during intersection calculation
                                     CurvePlane = EnumProjection.YZ,
                                     DoSortCurvePoints = false,
-                                    SideCode = EnumSideCode.Normal
+                                    SideCode = EnumSideCode.MainFrame
                                 };
 
                                 aCurve.AddCurvePoint(new CurvePoint((Point3D)edges.StartPoint));
@@ -690,10 +689,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                             if (!extendedCurves.ContainsKey(curve.Curve))
                             {
                                 string limitName = null, limitPlaneName = null;
-                                EnumIntersectPlane limitPlaneAxis = EnumIntersectPlane.None;
+                                EnumIntersectPlane limitPlaneAxis = EnumIntersectPlane.Undefined;
                                 GeometryRestrictions implicitLimitRestriction = default(GeometryRestrictions);
                                 int implicitRestrictionActive = 0;
-                                CompartmentSurfacesHelper.GetLimitAttribs(edges.surfaces[0], ref limitPlaneName, ref limitName, ref implicitLimitRestriction, ref limitPlaneAxis, ref implicitRestrictionActive);
+                                CompartmentSurfacesHelper.GetLimitAttribs(edges.surfaces[0], out limitPlaneName, out limitName, out implicitLimitRestriction, out limitPlaneAxis, out implicitRestrictionActive);
                                 EnumIntersectPlane implicitlimitRestrictionPlane = GetRestrictionPlaneValuesFromRoomTopologySurface(limitName, out double? position);
                                 if (position.HasValue)
                                 {
@@ -778,7 +777,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     var links = linkIdToLimit.Value;
                     if (!links.IsConcave)
                     {
-                        var restrictionPlane = EnumIntersectPlane.None;
+                        var restrictionPlane = EnumIntersectPlane.Undefined;
                         if (links.limits.Count > 0)
                         {
                             var firstLinkRestriction = links.limits[0];
@@ -910,10 +909,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                                 string discard1 = null;
                                 string limitName = null;
                                 GeometryRestrictions dicard2 = default(GeometryRestrictions);
-                                EnumIntersectPlane discard3 = EnumIntersectPlane.None;
+                                EnumIntersectPlane discard3 = EnumIntersectPlane.Undefined;
                                 int priority = 0;
 
-                                var attribs = CompartmentSurfacesHelper.GetLimitAttribs(limit, ref discard1, ref limitName, ref dicard2, ref discard3, ref priority);
+                                var attribs = CompartmentSurfacesHelper.GetLimitAttribs(limit, out discard1, out limitName, out dicard2, out discard3, out priority);
                                 if (attribs.Length == 5)
                                 {
                                     // Five-field limits whose limit name has no entry in the
@@ -996,21 +995,21 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                                 aCurve.ProjectionPlane = EnumProjection.YZ; // Setting projection to proper plane (e.g. STR and so on...) will give problems during intersection calculation
                                 aCurve.CurvePlane = EnumProjection.YZ;
                                 aCurve.DoSortCurvePoints = new BoolParameter(false);
-                                aCurve.SideCode = EnumSideCode.Normal;
+                                aCurve.SideCode = EnumSideCode.MainFrame;
 
                                 var cPP1 = aCurve.CreateCurvePointConcept();
                                 cPP1.X = new LengthParameter(edges.StartPoint.X);
                                 cPP1.Y = new LengthParameter(edges.StartPoint.Y);
                                 cPP1.Z = new LengthParameter(edges.StartPoint.Z);
-                                cPP1.AngleInCode = EnumAngleCode.Normal;
-                                cPP1.AngleOutCode = EnumAngleCode.Normal;
+                                cPP1.AngleInCode = EnumAngleCode.Free;
+                                cPP1.AngleOutCode = EnumAngleCode.Free;
 
                                 var cPP2 = aCurve.CreateCurvePointConcept();
                                 cPP2.X = new LengthParameter(edges.EndPoint.X);
                                 cPP2.Y = new LengthParameter(edges.EndPoint.Y);
                                 cPP2.Z = new LengthParameter(edges.EndPoint.Z);
-                                cPP2.AngleInCode = EnumAngleCode.Normal;
-                                cPP2.AngleOutCode = EnumAngleCode.Normal;
+                                cPP2.AngleInCode = EnumAngleCode.Free;
+                                cPP2.AngleOutCode = EnumAngleCode.Free;
 
                                 aCurve.BuildGeometry();
                                 throughCurveDef.Curves.Add(aCurve);
@@ -1032,7 +1031,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                                 aCurve.ProjectionPlane = EnumProjection.YZ; // Setting projection to proper plane (e.g. STR and so on...) will give problems during intersection calculation
                                 aCurve.CurvePlane = EnumProjection.YZ;
                                 aCurve.DoSortCurvePoints = new BoolParameter(false);
-                                aCurve.SideCode = EnumSideCode.Normal;
+                                aCurve.SideCode = EnumSideCode.MainFrame;
                                 // The trimmed points are copied into a new curve concept because a
                                 // trimmed copy cannot be used directly as a concept.
                                 foreach (var point in ((Curve)copyCurve).CurvePoints)
@@ -1128,10 +1127,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                             string discard1 = null;
                             string limitName = null;
                             GeometryRestrictions restrictions1 = default(GeometryRestrictions);
-                            EnumIntersectPlane limitAxis = EnumIntersectPlane.None;
+                            EnumIntersectPlane limitAxis = EnumIntersectPlane.Undefined;
                             int priority = 0;
 
-                            var attribs = CompartmentSurfacesHelper.GetLimitAttribs(limit, ref discard1, ref limitName, ref restrictions1, ref limitAxis, ref priority);
+                            var attribs = CompartmentSurfacesHelper.GetLimitAttribs(limit, out discard1, out limitName, out restrictions1, out limitAxis, out priority);
                             if (attribs.Length == 5)
                             {
                                 if (!surfaceHelper.GetDictionary().ContainsKey(limitName))
@@ -1150,10 +1149,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             string limitPlaneName = null;
             string limitName = null;
             GeometryRestrictions restriction = default(GeometryRestrictions);
-            EnumIntersectPlane limitAxis = EnumIntersectPlane.None;
+            EnumIntersectPlane limitAxis = EnumIntersectPlane.Undefined;
             int priority = 0;
 
-            var limitInfo = CompartmentSurfacesHelper.GetLimitAttribs(limitInpString, ref limitPlaneName, ref limitName, ref restriction, ref limitAxis, ref priority);
+            var limitInfo = CompartmentSurfacesHelper.GetLimitAttribs(limitInpString, out limitPlaneName, out limitName, out restriction, out limitAxis, out priority);
             // Only five-field limits are renamed; anything else leaves the limit unchanged.
             if (limitInfo.Length != 5)
             {
@@ -1201,11 +1200,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                         foreach (var limitInpStr in limits)
                         {
                             GeometryRestrictions restriction1 = default(GeometryRestrictions);
-                            EnumIntersectPlane limitAxis1 = EnumIntersectPlane.None;
+                            EnumIntersectPlane limitAxis1 = EnumIntersectPlane.Undefined;
                             int priority1 = 0;
                             string limitName1 = null, limitPlaneName1 = null;
 
-                            string[] limitInfo1 = CompartmentSurfacesHelper.GetLimitAttribs(limitInpStr, ref limitPlaneName1, ref limitName1, ref restriction1, ref limitAxis1, ref priority1);
+                            string[] limitInfo1 = CompartmentSurfacesHelper.GetLimitAttribs(limitInpStr, out limitPlaneName1, out limitName1, out restriction1, out limitAxis1, out priority1);
                             if (limitInfo1.Length == 5)
                             {
                                 if (limitName1 == oldName && priority == priority1)
@@ -1255,13 +1254,13 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             {
                 string surfOtherName = null;
                 GeometryRestrictions restriction1 = default(GeometryRestrictions);
-                EnumIntersectPlane limitAxis1 = EnumIntersectPlane.None;
+                EnumIntersectPlane limitAxis1 = EnumIntersectPlane.Undefined;
                 int priority1 = 0;
                 string limitName1 = null;
 
                 // Here the second out argument receives the limit name, so surfOtherName holds the
                 // referenced surface's limit name.
-                string[] limitInfo1 = CompartmentSurfacesHelper.GetLimitAttribs(limitInpStr, ref limitName1, ref surfOtherName, ref restriction1, ref limitAxis1, ref priority1);
+                string[] limitInfo1 = CompartmentSurfacesHelper.GetLimitAttribs(limitInpStr, out limitName1, out surfOtherName, out restriction1, out limitAxis1, out priority1);
                 if (limitInfo1.Length == 5)
                 {
                     // if it has link and the link is not with itself.
@@ -1273,11 +1272,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                         {
                             string surfCurName = null;
                             GeometryRestrictions restriction2 = default(GeometryRestrictions);
-                            EnumIntersectPlane limitAxis2 = EnumIntersectPlane.None;
+                            EnumIntersectPlane limitAxis2 = EnumIntersectPlane.Undefined;
                             int priority2 = 0;
                             string discard1 = null;
 
-                            string[] limitInfo = CompartmentSurfacesHelper.GetLimitAttribs(limitInpStr2, ref discard1, ref surfCurName, ref restriction2, ref limitAxis2, ref priority2);
+                            string[] limitInfo = CompartmentSurfacesHelper.GetLimitAttribs(limitInpStr2, out discard1, out surfCurName, out restriction2, out limitAxis2, out priority2);
                             if (limitInfo.Length == 5)
                             {
                                 // Get the actual limitname before checking with 
@@ -1342,7 +1341,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                         {
                             SurfaceGeometryConcepts.PlaneObjectConcept aPlane = this.CurrentGeometry.CreatePlaneObjectConcept(surfaceName);
                             aPlane.PlaneType = pln.PlaneType;
-                            if (pln.PlaneType == EnumPlaneType.Through3Points)
+                            if (pln.PlaneType == EnumPlaneType.ThreePoint)
                             {
                                 var pp = aPlane.CreatePoint();
                                 pp.X = new LengthParameter(pln.P1.X);
@@ -1375,12 +1374,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
                                 aPlane.BuildGeometry();
                             }
-                            else if (pln.PlaneType == EnumPlaneType.PrincipalPlane)
+                            else if (pln.PlaneType == EnumPlaneType.IntersectAxis)
                             {
                                 aPlane.Axis = pln.Axis;
                                 // Only planes with axis XZ move when mirrored; the value is
                                 // negated, so a plane at 5 becomes -5.
-                                if (aPlane.Axis == EnumIntersectPlane.XZ && mirror)
+                                if (aPlane.Axis == EnumIntersectPlane.Y && mirror)
                                     aPlane.PlaneValue = new LengthParameter(pln.Value*-1);
                                 else
                                     aPlane.PlaneValue = new LengthParameter(pln.Value);
@@ -1397,7 +1396,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
         private EnumIntersectPlane GetRestrictionPlaneFromRoomTopologySurface(string surfaceName)
         {
-            EnumIntersectPlane ret = EnumIntersectPlane.None;
+            EnumIntersectPlane ret = EnumIntersectPlane.Undefined;
             foreach (var cell in this.CurrentGeometry.Cells)
             {
                 foreach (var limit in cell.Room.Limits)
@@ -1419,7 +1418,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
         private EnumIntersectPlane GetRestrictionPlaneValuesFromRoomTopologySurface(string surfaceName, out double? position)
         {
-            EnumIntersectPlane ret = EnumIntersectPlane.None;
+            EnumIntersectPlane ret = EnumIntersectPlane.Undefined;
             // Starts at 0.0 rather than null, so callers always see a value even when no limit
             // matches.
             position = 0.0;
@@ -1482,11 +1481,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     return ret;
 
                 var projection = CommandType.GetProjection(next.Tokens[0].CommandType.Type);
-                if (projection == EnumProjection.None)
+                if (projection == EnumProjection.Undefined)
                     return ret;
 
                 curve.ProjectionPlane = projection;
-                if (def.SplineType != EnumSplineType.Default)
+                if (def.SplineType != EnumSplineType.Undefined)
                 {
                     curve.SplineType = def.SplineType;
                 }
@@ -1525,7 +1524,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     return ret;
 
                 var projection2 = CommandType.GetProjection(next.Tokens[0].CommandType.Type);
-                if (projection2 == EnumProjection.None)
+                if (projection2 == EnumProjection.Undefined)
                     return ret;
 
                 curve.CurvePlane = projection2;
@@ -1537,7 +1536,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 // code is not read.
                 if (curve.CurvePlanePoints.Count == 1 && curve.CurvePlanePoints[0].Definition is CurvePointDefinition)
                 {
-                    curve.SortCriterion = EnumSortCriterion.BestFitByStart;
+                    curve.SortCriterion = EnumSortCriterion.BestFit;
                 }
                 else if (curve.CurvePlanePoints.Count < 2)
                 {
@@ -1551,7 +1550,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 // The side condition statement is optional; anything else is left for the outer
                 // loop.
                 if (next.Tokens[0].TokenType != EnumTokenType.Command ||
-                    next.Tokens[0].CommandType.Type != EnumCommandType.IntersectionFlags)
+                    next.Tokens[0].CommandType.Type != EnumCommandType.SideCondition)
                     return ret;
 
                 // Side condition, optional
@@ -1623,9 +1622,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             if (next.Tokens.Count != 2)
                 return;
 
-            plane.PlaneType = EnumPlaneType.PrincipalPlane;
-            if (token.CommandType.Type == EnumCommandType.XNWAY ||  token.CommandType.Type == EnumCommandType.YNWAY ||
-                token.CommandType.Type == EnumCommandType.ZNWAY)
+            plane.PlaneType = EnumPlaneType.IntersectAxis;
+            if (token.CommandType.Type == EnumCommandType.X ||  token.CommandType.Type == EnumCommandType.Y ||
+                token.CommandType.Type == EnumCommandType.Z)
             {
                 plane.Axis = SProjectionHelper.ToEnumIntersection(token.CommandType.Type);
             }
@@ -1646,11 +1645,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             var token = next.Tokens[1];
             if (token.TokenType == EnumTokenType.Command)
             {
-                if (token.CommandType.Type == EnumCommandType.XNWAY ||
-                    token.CommandType.Type == EnumCommandType.YNWAY ||
-                    token.CommandType.Type == EnumCommandType.ZNWAY)
+                if (token.CommandType.Type == EnumCommandType.X ||
+                    token.CommandType.Type == EnumCommandType.Y ||
+                    token.CommandType.Type == EnumCommandType.Z)
                 {
-                    plane.PlaneType = EnumPlaneType.Through2PointsHoldingAxis;
+                    plane.PlaneType = EnumPlaneType.ParallelAxisTwoPoints;
                     start = 2;
                     plane.Axis = SProjectionHelper.ToEnumIntersection(token.CommandType.Type);
                 }
@@ -1660,7 +1659,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 var curve = FindCurve(token.Value);
                 if (curve != null)
                 {
-                    plane.PlaneType = EnumPlaneType.ThroughCurve;
+                    plane.PlaneType = EnumPlaneType.ClosedPlaneCurve;
                     plane.BoundaryCurve = curve;
                 }
                 return;
@@ -1676,22 +1675,22 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     {
                         token.DoubleList.RemoveAt(0);
                         token.TokenType = EnumTokenType.Point2D;
-                        plane.PlaneType = EnumPlaneType.Through2PointsHoldingAxis;
-                        plane.Axis = EnumIntersectPlane.YZ;
+                        plane.PlaneType = EnumPlaneType.ParallelAxisTwoPoints;
+                        plane.Axis = EnumIntersectPlane.X;
                     }
                     else if (double.IsNaN(token.DoubleList[1]))
                     {
                         token.DoubleList.RemoveAt(1);
                         token.TokenType = EnumTokenType.Point2D;
-                        plane.PlaneType = EnumPlaneType.Through2PointsHoldingAxis;
-                        plane.Axis = EnumIntersectPlane.XZ;
+                        plane.PlaneType = EnumPlaneType.ParallelAxisTwoPoints;
+                        plane.Axis = EnumIntersectPlane.Y;
                     }
                     else if (double.IsNaN(token.DoubleList[2]))
                     {
                         token.DoubleList.RemoveAt(2);
                         token.TokenType = EnumTokenType.Point2D;
-                        plane.PlaneType = EnumPlaneType.Through2PointsHoldingAxis;
-                        plane.Axis = EnumIntersectPlane.XY;
+                        plane.PlaneType = EnumPlaneType.ParallelAxisTwoPoints;
+                        plane.Axis = EnumIntersectPlane.Z;
                     }
 
                     plane.SetPoint3D(token.DoubleList);
@@ -1712,7 +1711,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 {
                     // A bare value turns the plane into an axis value plane, overriding any type
                     // set from earlier tokens.
-                    plane.PlaneType = EnumPlaneType.AxisValue;
+                    plane.PlaneType = EnumPlaneType.IntersectAxis;
                     plane.PlaneValue = new LengthParameter(token.DoubleList[0]);
                 }
             }
@@ -1805,7 +1804,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     // FROM is not supported and throws, aborting the import.
                     this.ParseSurfaceFrom(surfCon, next);
                 }
-                else if (next.Tokens[0].CommandType.Type == EnumCommandType.REFLECTION)
+                else if (next.Tokens[0].CommandType.Type == EnumCommandType.Reflect)
                 {
                     surfCon = this.CurrentGeometry.CreateSurfaceConcept(name);
                     this.ParseSurfaceReflection(surfCon, next);
@@ -1829,7 +1828,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
                 // CommandType is read without checking the token type, so a non-command token with
                 // a null CommandType throws here.
-                if (next.Tokens[0].CommandType.Type == EnumCommandType.Outside)
+                if (next.Tokens[0].CommandType.Type == EnumCommandType.Out)
                 {
                     surfCon.Outside = (Vector3DS)SetOutsideVectorFromCommand(next.Tokens[1].CommandType);
                 }
@@ -1881,7 +1880,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 var name = def.Name;
                 CylinderSurfaceConcept cyl;
                 // Excluded cylinders are still parsed into a detached concept that is never built.
-                if (this.ParserOptions.IncludeCylinderSurface)
+                if (ParserOptions.IncludeCylinderSurface)
                 {
                     cyl = this.CurrentGeometry.CreateCylinderSurfaceConcept(name);
                 }
@@ -1897,7 +1896,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
                 Token nextToken = next.Tokens[0];
                 CurveConcept baseCurve = null;
-                if (nextToken.CommandType.Type == EnumCommandType.Along)
+                if (nextToken.CommandType.Type == EnumCommandType.Base)
                 {
                     nextToken = next.Tokens[1];
                     if (nextToken.TokenType == EnumTokenType.Curve)
@@ -1907,7 +1906,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                             return ret;
                     }
                 }
-                else if (nextToken.CommandType.Type == EnumCommandType.Longitudinal)
+                else if (nextToken.CommandType.Type == EnumCommandType.Axis)
                 {
                     if (next.Tokens.Count < 3)
                         return next;
@@ -1956,7 +1955,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     curveDef.Statements.Add(next);
                     next = GetNextStatement(def, next);
                     curveDef.Statements.Add(next);
-                    this.InitializeCurve(curveDef, curveDef.Statements[0], false, this.ParserOptions.IncludeCylinderSurface);
+                    this.InitializeCurve(curveDef, curveDef.Statements[0], false, ParserOptions.IncludeCylinderSurface);
                     baseCurve = this.CurrentGeometry.Curves.FirstOrDefault(x => x.Name.Equals(curveDef.Name));
                     if (baseCurve == null)
                         return ret;
@@ -1968,7 +1967,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
                 bool bUseRadiusDistance = false;
                 next = GetNextStatement(def, next);
-                if (next != null && next.Tokens[0].CommandType.Type == EnumCommandType.Radius)
+                if (next != null && next.Tokens[0].CommandType.Type == EnumCommandType.Form)
                 {
                     nextToken = next.Tokens[1];
                     if (nextToken != null)
@@ -1985,7 +1984,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     next = GetNextStatement(def, next);
                 }
 
-                if (next != null && next.Tokens[0].CommandType.Type == EnumCommandType.ClosedSurface)
+                if (next != null && next.Tokens[0].CommandType.Type == EnumCommandType.Close)
                 {
                     cyl.IsClosed = true;
                     next = GetNextStatement(def, next);
@@ -1995,7 +1994,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 {
                     // A radius replaces any base curve found earlier with a circle around the
                     // axis.
-                    baseCurve = CreateBaseCurveFromForm(name, cyl, this.ParserOptions.IncludeCylinderSurface);
+                    baseCurve = CreateBaseCurveFromForm(name, cyl, ParserOptions.IncludeCylinderSurface);
                     baseCurve.BuildGeometry();
                 }
 
@@ -2003,7 +2002,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     return ret;
                 cyl.BaseCurve = baseCurve;
 
-                if (next == null || next.Tokens.Count <= 2 || next.Tokens[0].CommandType.Type != EnumCommandType.IntersectVn)
+                if (next == null || next.Tokens.Count <= 2 || next.Tokens[0].CommandType.Type != EnumCommandType.In)
                     return ret;
 
                 // The intersection limits apply only when their axis matches the base curve
@@ -2027,7 +2026,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 if (next == null)
                     return ret;
 
-                if (next.Tokens[0].CommandType.Type == EnumCommandType.Outside)
+                if (next.Tokens[0].CommandType.Type == EnumCommandType.Out)
                 {
                     cyl.Outside = (Vector3DS)SetOutsideVectorFromCommand(next.Tokens[1].CommandType);
                 }
@@ -2052,7 +2051,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             ret.ProjectionPlane = EnumProjection.YZ; // Setting projection to proper plane (e.g. STR and so on...) will give problems during intersection calculation
             ret.CurvePlane = EnumProjection.YZ;
             ret.DoSortCurvePoints = new BoolParameter(false);
-            ret.SideCode = EnumSideCode.Normal;
+            ret.SideCode = EnumSideCode.MainFrame;
 
             Projection2D projection = new Projection2D();
 
@@ -2077,35 +2076,35 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             cuPoint1.X = new LengthParameter(p0.X);
             cuPoint1.Y = new LengthParameter(p0.Y);
             cuPoint1.Z = new LengthParameter(p0.Z);
-            cuPoint1.AngleInCode = EnumAngleCode.Normal;
-            cuPoint1.AngleOutCode = EnumAngleCode.Direction;
+            cuPoint1.AngleInCode = EnumAngleCode.Free;
+            cuPoint1.AngleOutCode = EnumAngleCode.VectorGiven;
             cuPoint1.DirectionOut = (Vector3DS)direction1;
             var cuPoint2 = ret.CreateCurvePointConcept();
             cuPoint2.X = new LengthParameter(p1.X);
             cuPoint2.Y = new LengthParameter(p1.Y);
             cuPoint2.Z = new LengthParameter(p1.Z);
-            cuPoint2.AngleInCode = EnumAngleCode.Off;
-            cuPoint2.AngleOutCode = EnumAngleCode.Off;
+            cuPoint2.AngleInCode = EnumAngleCode.Slave;
+            cuPoint2.AngleOutCode = EnumAngleCode.Slave;
             var cuPoint3 = ret.CreateCurvePointConcept();
             cuPoint3.X = new LengthParameter(p2.X);
             cuPoint3.Y = new LengthParameter(p2.Y);
             cuPoint3.Z = new LengthParameter(p2.Z);
-            cuPoint3.AngleInCode = EnumAngleCode.Off;
-            cuPoint3.AngleOutCode = EnumAngleCode.Off;
+            cuPoint3.AngleInCode = EnumAngleCode.Slave;
+            cuPoint3.AngleOutCode = EnumAngleCode.Slave;
             var cuPoint4 = ret.CreateCurvePointConcept();
             cuPoint4.X = new LengthParameter(p3.X);
             cuPoint4.Y = new LengthParameter(p3.Y);
             cuPoint4.Z = new LengthParameter(p3.Z);
-            cuPoint4.AngleInCode = EnumAngleCode.Off;
-            cuPoint4.AngleOutCode = EnumAngleCode.Off;
+            cuPoint4.AngleInCode = EnumAngleCode.Slave;
+            cuPoint4.AngleOutCode = EnumAngleCode.Slave;
             // The fifth point repeats the first to close the circle, with the in direction
             // matching the first point's out direction.
             var cuPoint5 = ret.CreateCurvePointConcept();
             cuPoint5.X = new LengthParameter(p0.X);
             cuPoint5.Y = new LengthParameter(p0.Y);
             cuPoint5.Z = new LengthParameter(p0.Z);
-            cuPoint5.AngleInCode = EnumAngleCode.Direction;
-            cuPoint5.AngleOutCode = EnumAngleCode.Normal;
+            cuPoint5.AngleInCode = EnumAngleCode.VectorGiven;
+            cuPoint5.AngleOutCode = EnumAngleCode.Free;
             cuPoint5.DirectionIn = (Vector3DS)direction1;
 
             return ret;
@@ -2127,7 +2126,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     return ret;
 
                 SurfaceGeometryConcepts.FacetSurfaceConcept facet;
-                if (this.ParserOptions.IncludeFacetSurface)
+                if (ParserOptions.IncludeFacetSurface)
                 {
                     facet = this.CurrentGeometry.CreateFacetSurfaceConcept(name);
                 }
@@ -2145,7 +2144,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     ++i;
 
                     if (next.Tokens[0].TokenType != EnumTokenType.Command || next.Tokens.Count <= 2 ||
-                        (next.Tokens[0].CommandType.Type != EnumCommandType.ControlPoints &&
+                        (next.Tokens[0].CommandType.Type != EnumCommandType.FacetSurfaceRow &&
                          next.Tokens[0].CommandType.Type != EnumCommandType.Through))
                     {
                         break;
@@ -2172,7 +2171,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     }
                 }
 
-                if (next.Tokens[0].CommandType.Type == EnumCommandType.Outside)
+                if (next.Tokens[0].CommandType.Type == EnumCommandType.Out)
                 {
                     facet.Outside = (Vector3DS)SetOutsideVectorFromCommand(next.Tokens[1].CommandType);
                 }
@@ -2199,7 +2198,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     return ret;
 
                 SurfaceGeometryConcepts.FacetSurfaceConcept facet;
-                if (this.ParserOptions.IncludeConnectionSurface)
+                if (ParserOptions.IncludeConnectionSurface)
                 {
                     facet = this.CurrentGeometry.CreateFacetSurfaceConcept(name);
                 }
@@ -2215,7 +2214,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 {
                     ++i;
                     if (next.Tokens[0].TokenType != EnumTokenType.Command || next.Tokens.Count <= 1 ||
-                        next.Tokens[0].CommandType.Type != EnumCommandType.Along)
+                        next.Tokens[0].CommandType.Type != EnumCommandType.Base)
                     {
                         break;
                     }
@@ -2232,7 +2231,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     }
                 }
 
-                if (next.Tokens[0].CommandType.Type == EnumCommandType.Outside)
+                if (next.Tokens[0].CommandType.Type == EnumCommandType.Out)
                 {
                     facet.Outside = (Vector3DS)SetOutsideVectorFromCommand(next.Tokens[1].CommandType);
                 }
@@ -2265,7 +2264,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 }
 
                 CellConcept cell;
-                if (this.ParserOptions.IncludeRooms)
+                if (ParserOptions.IncludeRooms)
                 {
                     cell = this.CurrentGeometry.CreateCellConcept(name);
                 }
@@ -2282,12 +2281,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 if (next.Tokens[0].TokenType != EnumTokenType.Command)
                     return ret;
 
-                if (next.Tokens[0].CommandType.Type == EnumCommandType.Limited)
+                if (next.Tokens[0].CommandType.Type == EnumCommandType.Limits)
                 {
                     if (!this.BuildRoomLimits(cell.Room, next))
                         return ret;
                 }
-                else if (next.Tokens[0].CommandType.Type == EnumCommandType.REFLECTION)
+                else if (next.Tokens[0].CommandType.Type == EnumCommandType.Reflect)
                 {
                     if (next.Tokens.Count <= 1)
                         return ret;
@@ -2315,10 +2314,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     {
                         switch (token.CommandType.Type)
                         {
-                            case EnumCommandType.REFLECTION:
+                            case EnumCommandType.Reflect:
                                 bSuccess = this.InitializeReflect(cell.Room, next);
                                 break;
-                            case EnumCommandType.MIRRORING:
+                            case EnumCommandType.Symmetric:
                                 bSuccess = this.InitializeMirror(cell.Room, next);
                                 break;
                             case EnumCommandType.Reduct:
@@ -2496,7 +2495,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     return ret;
 
                 SurfaceObjectConcept surfaceObj;
-                if (this.ParserOptions.IncludeSurfaceObject)
+                if (ParserOptions.IncludeSurfaceObject)
                 {
                     surfaceObj = this.CurrentGeometry.CreateSurfaceObjectConcept(name);
                 }
@@ -2509,11 +2508,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 if (next.Tokens[0].TokenType != EnumTokenType.Command)
                     return ret;
 
-                if (next.Tokens[0].CommandType.Type == EnumCommandType.LIMITED)
+                if (next.Tokens[0].CommandType.Type == EnumCommandType.In)
                 {
                     next = this.ParseSurfaceObjectLimits(def, surfaceObj, next);
                 }
-                else if (next.Tokens[0].CommandType.Type == EnumCommandType.REFLECTION)
+                else if (next.Tokens[0].CommandType.Type == EnumCommandType.Reflect)
                 {
                     this.ParseSurfaceReflection(surfaceObj, next);
                 }
@@ -2544,7 +2543,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             // throws.
             if (next.Tokens[0].TokenType != EnumTokenType.Command)
                 return next;
-            if (next.Tokens[0].CommandType.Type != EnumCommandType.Limited)
+            if (next.Tokens[0].CommandType.Type != EnumCommandType.Limits)
                 return next;
 
             if (next.Tokens.Count <= 1)
@@ -2562,7 +2561,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     {
                         // Plain surface limits always get less-or-equal restrictions in the XZ
                         // plane.
-                        mlimit.CreateSurfaceLimit(limit, GeometryRestrictions.AllowLess| GeometryRestrictions.Equal, EnumIntersectPlane.XZ);
+                        mlimit.CreateSurfaceLimit(limit, GeometryRestrictions.LessThan, EnumIntersectPlane.Y);
                     }
                 }
                 else if (token.TokenType == EnumTokenType.Limit)
@@ -2598,10 +2597,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             switch (token.TokenType)
             {
                 case EnumTokenType.SideCodeMainFrame:
-                    scurve.SideCode = EnumSideCode.Normal;
+                    scurve.SideCode = EnumSideCode.MainFrame;
                     break;
                 case EnumTokenType.SideCodePlane:
-                    scurve.SideCode = EnumSideCode.AboveCurvePlane;
+                    scurve.SideCode = EnumSideCode.Plane;
                     break;
                 case EnumTokenType.KnuckleLine:
                     scurve.SideCode = EnumSideCode.KnuckleLine;
@@ -2644,11 +2643,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             SurfaceGeometryConcepts.PlaneObjectConcept aplane = scurve.CreateInlineLocationPlane();
             if (token.TokenType == EnumTokenType.Command)
             {
-                if (token.CommandType.Type == EnumCommandType.XNWAY ||
-                    token.CommandType.Type == EnumCommandType.YNWAY ||
-                    token.CommandType.Type == EnumCommandType.ZNWAY)
+                if (token.CommandType.Type == EnumCommandType.X ||
+                    token.CommandType.Type == EnumCommandType.Y ||
+                    token.CommandType.Type == EnumCommandType.Z)
                 {
-                    aplane.PlaneType = EnumPlaneType.Through2PointsHoldingAxis;
+                    aplane.PlaneType = EnumPlaneType.ParallelAxisTwoPoints;
                     start = 2;
                     aplane.Axis = SProjectionHelper.ToEnumIntersection(token.CommandType.Type);
                 }
@@ -2658,18 +2657,18 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             {
                 if (double.IsNaN(token.DoubleList[0]))
                 {
-                    aplane.PlaneType = EnumPlaneType.Through2PointsHoldingAxis;
-                    aplane.Axis = EnumIntersectPlane.YZ;
+                    aplane.PlaneType = EnumPlaneType.ParallelAxisTwoPoints;
+                    aplane.Axis = EnumIntersectPlane.X;
                 }
                 else if (double.IsNaN(token.DoubleList[1]))
                 {
-                    aplane.PlaneType = EnumPlaneType.Through2PointsHoldingAxis;
-                    aplane.Axis = EnumIntersectPlane.XZ;
+                    aplane.PlaneType = EnumPlaneType.ParallelAxisTwoPoints;
+                    aplane.Axis = EnumIntersectPlane.Y;
                 }
                 else if (double.IsNaN(token.DoubleList[2]))
                 {
-                    aplane.PlaneType = EnumPlaneType.Through2PointsHoldingAxis;
-                    aplane.Axis = EnumIntersectPlane.XY;
+                    aplane.PlaneType = EnumPlaneType.ParallelAxisTwoPoints;
+                    aplane.Axis = EnumIntersectPlane.Z;
                 }
             }
 
@@ -2682,7 +2681,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 }
                 else if (token.TokenType == EnumTokenType.DoubleValue)
                 {
-                    aplane.PlaneType = EnumPlaneType.AxisValue;
+                    aplane.PlaneType = EnumPlaneType.IntersectAxis;
                     aplane.PlaneValue = new LengthParameter(token.DoubleList[0]);
                 }
                 else if (token.TokenType == EnumTokenType.Intersection)
@@ -2697,23 +2696,23 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
                     if (introCurve != null)
                     {
-                        if (token.CommandTypeIn == EnumCommandType.PointIndex)
+                        if (token.CommandTypeIn == EnumCommandType.Dp)
                         {
                             var defPoint = new CurvePointIndexPointDefinition();
                             pp.DefinitionProperty.Value = defPoint;
                             defPoint.Curve = introCurve;
-                            defPoint.ReferenceType = EnumPointIndexReferenceType.Geometry;
+                            defPoint.ReferenceType = EnumPointIndexReferenceType.None;
                             defPoint.Index = (int) token.CommandValue;
                         }
-                        else if (token.CommandTypeIn == EnumCommandType.Ref)
+                        else if (token.CommandTypeIn == EnumCommandType.Rp)
                         {
                             var defPoint = new CurvePointIndexPointDefinition();
                             pp.DefinitionProperty.Value = defPoint;
                             defPoint.Curve = introCurve;
-                            defPoint.ReferenceType = EnumPointIndexReferenceType.CurvePoint;
+                            defPoint.ReferenceType = EnumPointIndexReferenceType.RoundPoint;
                             defPoint.Index = (int) token.CommandValue;
                         }
-                        else if (token.IntersectPlane == EnumIntersectPlane.Curves)
+                        else if (token.IntersectPlane == EnumIntersectPlane.CurveCurve)
                         {
                             if (token.RefToken2 != null)
                             {
@@ -2724,7 +2723,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                                     pp.DefinitionProperty.Value = defPoint;
                                     defPoint.Curve1 = introCurve;
                                     defPoint.Curve2 = introCurve2;
-                                    if (token.IntersectRestriction != EnumIntersectPlane.None)
+                                    if (token.IntersectRestriction != EnumIntersectPlane.Undefined)
                                     {
                                         defPoint.AxisValue = new LengthParameter(token.IntersectValue);
                                         defPoint.AxisType = token.IntersectRestriction;
@@ -2756,7 +2755,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
         /// <param name="next">
         /// The statement
         /// </param>
-        private void ParseSurfaceFrom(SurfaceGeometryConcepts.SurfaceConcept surface, Statement next)
+        private void ParseSurfaceFrom(SurfaceConcept surface, Statement next)
         {
             // Always throws; the message takes the first statement of the first line.
             throw new Exception("Error! Not supported:\\n" + next.Lines[0].Statements[0]);
@@ -2771,7 +2770,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
         /// <param name="next">
         /// The statement.
         /// </param>
-        private void ParseSurfaceCurves(SurfaceGeometryConcepts.SurfaceConcept surface, Statement next)
+        private void ParseSurfaceCurves(SurfaceConcept surface, Statement next)
         {
             ThroughCurvesSurfaceDefinition def = new ThroughCurvesSurfaceDefinition();
             surface.Definition = def;
@@ -2799,13 +2798,13 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
         /// <param name="next">
         /// The statement
         /// </param>
-        private void ParseSurfaceReflection(SurfaceGeometryConcepts.SurfaceConcept surface, Statement next)
+        private void ParseSurfaceReflection(SurfaceConcept surface, Statement next)
         {
             ReflectSurfaceDefinition def = new ReflectSurfaceDefinition();
             surface.Definition = def;
 
             // Reflection is always about the XZ plane at 0, that is, Y mirrored.
-            def.Axis = EnumIntersectPlane.XZ;
+            def.Axis = EnumIntersectPlane.Y;
             def.AxisValue = new LengthParameter(0.0);
 
             if (next.Tokens.Count < 2)
@@ -2827,12 +2826,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
         /// <summary>
         /// Parse a reflection command.
         /// </summary>
-        private void ParseSurfaceReflection(SurfaceGeometryConcepts.SurfaceObjectConcept surface, Statement next)
+        private void ParseSurfaceReflection(SurfaceObjectConcept surface, Statement next)
         {
             ReflectSurfaceObjectDefinition def = new ReflectSurfaceObjectDefinition();
             surface.Definition = def;
 
-            def.Axis = EnumIntersectPlane.XZ;
+            def.Axis = EnumIntersectPlane.Y;
             def.AxisValue = new LengthParameter(0.0);
 
             if (next.Tokens.Count < 2)
@@ -2856,7 +2855,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
         /// <summary>
         /// Parses a combine command.
         /// </summary>
-        private void ParseSurfaceSurfaces(SurfaceGeometryConcepts.SurfaceConcept combSurf, Statement next)
+        private void ParseSurfaceSurfaces(SurfaceConcept combSurf, Statement next)
         {
             CombineSurfacesSurfaceDefinition def = new CombineSurfacesSurfaceDefinition();
             combSurf.Definition = def;
@@ -2869,7 +2868,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     var srf = this.FindSurface(token.Value);
                     if (srf != null)
                     {
-                        var surfTrans = new SurfaceTransformedConcept() { Surface = srf, Axis = EnumIntersectPlane.None, Modification = EnumTransformationType.None};
+                        var surfTrans = new SurfaceTransformedConcept() { Surface = srf, Axis = EnumIntersectPlane.Undefined, Modification = EnumTransformationType.Undefined};
                         def.Surfaces.Add(surfTrans);
 
                         // See if there is a translation or transformation
@@ -2930,7 +2929,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     lastCommandToken = token;
                     if (lastProjectionPointConcept != null)
                     {
-                        this.UpdateSPointCommand(lastProjectionPointConcept, lastCommandToken, false);
+                        UpdateSPointCommand(lastProjectionPointConcept, lastCommandToken, false);
                     }
                 }
 
@@ -2950,8 +2949,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
                     if (bKnuckles)
                     {
-                        lastProjectionPointConcept.AngleInCode = EnumAngleCode.Normal;
-                        lastProjectionPointConcept.AngleOutCode = EnumAngleCode.Normal;
+                        lastProjectionPointConcept.AngleInCode = EnumAngleCode.Free;
+                        lastProjectionPointConcept.AngleOutCode = EnumAngleCode.Free;
                     }
                 }
             }
@@ -2986,7 +2985,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     bIsUsingFrameSpacings = true;
             }
 
-            var goToNextToken = this.PreProcessCurvePointTokens(scurve, next);
+            var goToNextToken = PreProcessCurvePointTokens(scurve, next);
 
             foreach (var token in goToNextToken)
             {
@@ -2996,11 +2995,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 }
                 else if (token.TokenType == EnumTokenType.BestFitSorting)
                 {
-                    scurve.SortCriterion = EnumSortCriterion.BestFitByStart;
+                    scurve.SortCriterion = EnumSortCriterion.BestFit;
                 }
                 else if (token.TokenType == EnumTokenType.BestFitSortingKeepEnds)
                 {
-                    scurve.SortCriterion = EnumSortCriterion.BestFitByStartEnd;
+                    scurve.SortCriterion = EnumSortCriterion.BestFitKeepEnds;
                 }
                 else if (token.TokenType == EnumTokenType.KnucklePoints)
                 {
@@ -3034,7 +3033,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                         lastCurvePointConcept = null;
                     } else if (lastCurvePointConcept != null)
                     {
-                        this.UpdateSPointCommand(lastCurvePointConcept, lastCommandToken, false);
+                        UpdateSPointCommand(lastCurvePointConcept, lastCommandToken, false);
                     }
                 }
 
@@ -3057,8 +3056,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     }
                     if (bKnuckles)
                     {
-                        lastCurvePointConcept.AngleInCode = EnumAngleCode.Normal;
-                        lastCurvePointConcept.AngleOutCode = EnumAngleCode.Normal;
+                        lastCurvePointConcept.AngleInCode = EnumAngleCode.Free;
+                        lastCurvePointConcept.AngleOutCode = EnumAngleCode.Free;
                     }
 
                 }
@@ -3105,7 +3104,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                         dp = null;
                     }
                 }
-                else if (token.Value == "*" && (token.TokenType == EnumTokenType.Unknown ||
+                else if (token.Value == "*" && (token.TokenType == EnumTokenType.Undefined ||
                                       token.TokenType == EnumTokenType.SkipSorting) && scurve.CurvePlane == EnumProjection.YZ)
                 {
                     star = token;
@@ -3118,7 +3117,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 else if (token.Value == "/" && scurve.CurvePlane == EnumProjection.YZ && dp?.DoubleList != null && dp.DoubleList.Count == 3)
                 {
                     token.VectorIn = new Vector3D(dp.DoubleList[0],dp.DoubleList[1],dp.DoubleList[2]);
-                    token.AngleInCode = star != null ? EnumAngleCode.DirStRound : EnumAngleCode.Direction;
+                    token.AngleInCode = star != null ? EnumAngleCode.VectorDirectionGiven : EnumAngleCode.VectorGiven;
                     star = null;
                     dp = null;
                     ret.Add(token);
@@ -3140,7 +3139,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     {
                         // not start or end - slash means that this is an out value
                         slash.TokenType = EnumTokenType.AngleInOut;
-                        slash.AngleOutCode = star != null ? EnumAngleCode.DirStRound : EnumAngleCode.Direction;
+                        slash.AngleOutCode = star != null ? EnumAngleCode.VectorDirectionGiven : EnumAngleCode.VectorGiven;
                         slash.VectorOut = new Vector3D(token.DoubleList[0],token.DoubleList[1], token.DoubleList[2]);
                         if (star != null)
                         {
@@ -3218,23 +3217,23 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 if (introCurve == null)
                     return;
 
-                if (token.CommandTypeIn == EnumCommandType.PointIndex)
+                if (token.CommandTypeIn == EnumCommandType.Dp)
                 {
                     CurvePointIndexPointDefinition defPoint = new CurvePointIndexPointDefinition();
                     scurvepoint.Definition = defPoint;
                     defPoint.Curve = introCurve;
-                    defPoint.ReferenceType = EnumPointIndexReferenceType.Geometry;
+                    defPoint.ReferenceType = EnumPointIndexReferenceType.None;
                     defPoint.Index = (int)token.CommandValue;
                 }
-                else if (token.CommandTypeIn == EnumCommandType.Ref)
+                else if (token.CommandTypeIn == EnumCommandType.Rp)
                 {
                     CurvePointIndexPointDefinition defPoint = new CurvePointIndexPointDefinition();
                     scurvepoint.Definition = defPoint;
                     defPoint.Curve = introCurve;
-                    defPoint.ReferenceType = EnumPointIndexReferenceType.CurvePoint;
+                    defPoint.ReferenceType = EnumPointIndexReferenceType.RoundPoint;
                     defPoint.Index = (int)token.CommandValue;
                 }
-                else if (token.IntersectPlane == EnumIntersectPlane.Curves)
+                else if (token.IntersectPlane == EnumIntersectPlane.CurveCurve)
                 {
                     if (token.RefToken2 == null)
                         return;
@@ -3246,7 +3245,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                         scurvepoint.Definition = defPoint;
                         defPoint.Curve1 = introCurve;
                         defPoint.Curve2 = introCurve2;
-                        if (token.IntersectRestriction != EnumIntersectPlane.None)
+                        if (token.IntersectRestriction != EnumIntersectPlane.Undefined)
                         {
                             defPoint.AxisValue = new LengthParameter(token.IntersectValue);
                             defPoint.AxisType = token.IntersectRestriction;
@@ -3265,8 +3264,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                         }
                     }
                 }
-                else if ((token.IntersectAsign != EnumIntersectAsign.Equal && scurvepoint is CurvePointConcept) ||
-                         token.IntersectAsign == EnumIntersectAsign.Equal)
+                else if ((token.IntersectAsign != EnumIntersectAsign.Eqal && scurvepoint is CurvePointConcept) ||
+                         token.IntersectAsign == EnumIntersectAsign.Eqal)
                 {
                     CurveAxisPointDefinition defPoint = new CurveAxisPointDefinition();
                     scurvepoint.DefinitionProperty.Value = defPoint;
@@ -3274,16 +3273,16 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
                     // Frame numbers are used only for YZ intersections with a less-than sign when
                     // the curve uses frame spacings.
-                    if (token.IntersectPlane == EnumIntersectPlane.YZ && useFrameTableForIntersection &&
-                        token.IntersectAsign == EnumIntersectAsign.Less &&
+                    if (token.IntersectPlane == EnumIntersectPlane.X && useFrameTableForIntersection &&
+                        token.IntersectAsign == EnumIntersectAsign.Eqal &&
                         token.IsUsingFrameSpacings)
                     {
                         defPoint.AxisValue = new LengthParameter(token.IntersectValueFromFrameNumber);
                     }
                     else
                     {
-                        if (token.IntersectPlane == EnumIntersectPlane.YZ &&
-                            token.IntersectAsign == EnumIntersectAsign.Equal)
+                        if (token.IntersectPlane == EnumIntersectPlane.X &&
+                            token.IntersectAsign == EnumIntersectAsign.Eqal)
                         {
                             defPoint.AxisValue = new LengthParameter(token.IntersectValue);
                             defPoint.AxisValueFromFrameNumber =  new LengthParameter(token.IntersectValueFromFrameNumber);
@@ -3307,7 +3306,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     defPoint.Curve = curveConcept;
 
                     //If its a boundary curve mark it as a curve point -> Would be better to set this in design area only, but not good enough for Intersection calculation ..
-                    if (curveConcept.SideCode == EnumSideCode.AboveCurvePlane) // if boundary curve
+                    if (curveConcept.SideCode == EnumSideCode.Plane) // if boundary curve
                     {
                         scurvepoint.Definition.IsOnPlaneBoundary = true;
                     }
@@ -3325,7 +3324,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     return;
                 }
             }
-            else if (token.TokenType == EnumTokenType.Unknown && !(scurvepoint is CurvePointConcept) && !(scurvepoint is ProjectionPointConcept))
+            else if (token.TokenType == EnumTokenType.Undefined && !(scurvepoint is CurvePointConcept) && !(scurvepoint is ProjectionPointConcept))
             {
                 // A reference like "P1(x+2)" names a point and offsets; each offset becomes an
                 // expression on that point.
@@ -3379,9 +3378,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 Token token = next.Tokens[i];
                 if (token.TokenType == EnumTokenType.Command)
                 {
-                    if ((token.CommandType.Type == EnumCommandType.XNWAY ||
-                         token.CommandType.Type == EnumCommandType.YNWAY ||
-                         token.CommandType.Type == EnumCommandType.ZNWAY) && token.IntersectAsign == EnumIntersectAsign.Equal)
+                    if ((token.CommandType.Type == EnumCommandType.X ||
+                         token.CommandType.Type == EnumCommandType.Y ||
+                         token.CommandType.Type == EnumCommandType.Z) && token.IntersectAsign == EnumIntersectAsign.Eqal)
                     {
                         if (i + 1 < next.Tokens.Count && next.Tokens[i + 1].TokenType == EnumTokenType.Point2D)
                         {
@@ -3425,7 +3424,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     var plane = new Plane(new Point3D(point.X, point.Y, point.Z), normal);
                     list.Add(plane);
                 }
-                else if (token.TokenType == EnumTokenType.Unknown)
+                else if (token.TokenType == EnumTokenType.Undefined)
                 {
                     LogService.Error("Unknown token \"" + token.Value + "\" when reading Faceted surface \"" + fcs.Name + "\"!");
                     return;
@@ -3491,19 +3490,19 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
         private Plane GetPlaneFromAxisAndValue(EnumCommandType axis, double value)
         {
-            if (axis == EnumCommandType.XNWAY)
+            if (axis == EnumCommandType.X)
             {
                 Point3D points1 = new Point3D(value, 0, 0);
                 Vector3D vec1 = new Vector3D(1, 0, 0);
                 return new Plane(points1, vec1);
             }
-            if (axis == EnumCommandType.YNWAY)
+            if (axis == EnumCommandType.Y)
             {
                 Point3D points1 = new Point3D(0, value, 0);
                 Vector3D vec1 = new Vector3D(0, 1, 0);
                 return new Plane(points1, vec1);
             }
-            if (axis == EnumCommandType.ZNWAY)
+            if (axis == EnumCommandType.Z)
             {
                 Point3D points1 = new Point3D(0, 0, value);
                 Vector3D vec1 = new Vector3D(0, 0, 1);
@@ -3525,7 +3524,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             {
                 Token token = next.Tokens[i];
                 if (token.DoubleList != null || token.TokenType == EnumTokenType.Intersection ||
-                    token.TokenType == EnumTokenType.RefPoint || token.TokenType == EnumTokenType.Unknown)
+                    token.TokenType == EnumTokenType.RefPoint || token.TokenType == EnumTokenType.Undefined)
                 {
                     var cpp = fcs.CreateDefinitionPoint(row, i - 1);
                     this.ParsePointDefinitionFromToken(token, cpp, false);
@@ -3578,30 +3577,30 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             {
                 if (token.CommandTypeIn == EnumCommandType.Round)
                 {
-                    scurvepoint.RoundTypeIn = EnumRoundCode.Normal;
+                    scurvepoint.RoundTypeIn = EnumRoundCode.Round;
                 }
-                else if (token.CommandTypeIn == EnumCommandType.RoundIn)
+                else if (token.CommandTypeIn == EnumCommandType.Rn)
                 {
-                    scurvepoint.RoundTypeIn = EnumRoundCode.In;
+                    scurvepoint.RoundTypeIn = EnumRoundCode.RN;
                 }
-                else if (token.CommandTypeIn == EnumCommandType.RoundOut)
+                else if (token.CommandTypeIn == EnumCommandType.CArc)
                 {
-                    scurvepoint.RoundTypeIn = EnumRoundCode.Out;
+                    scurvepoint.RoundTypeIn = EnumRoundCode.CArc;
                 }
             }
             else
             {
                 if (token.CommandTypeOut == EnumCommandType.Round)
                 {
-                    scurvepoint.RoundTypeOut = EnumRoundCode.Normal;
+                    scurvepoint.RoundTypeOut = EnumRoundCode.Round;
                 }
-                else if (token.CommandTypeOut == EnumCommandType.RoundIn)
+                else if (token.CommandTypeOut == EnumCommandType.Rn)
                 {
-                    scurvepoint.RoundTypeOut = EnumRoundCode.In;
+                    scurvepoint.RoundTypeOut = EnumRoundCode.RN;
                 }
-                else if (token.CommandTypeOut == EnumCommandType.RoundOut)
+                else if (token.CommandTypeOut == EnumCommandType.CArc)
                 {
-                    scurvepoint.RoundTypeOut = EnumRoundCode.Out;
+                    scurvepoint.RoundTypeOut = EnumRoundCode.CArc;
                 }
             }
             if (token.HasCommandValue)
@@ -3615,33 +3614,33 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             {
                 if (token.CommandTypeIn == EnumCommandType.Round)
                 {
-                    scurvepoint.RoundTypeIn = EnumRoundCode.Normal;
+                    scurvepoint.RoundTypeIn = EnumRoundCode.Round;
                 }
-                else if (token.CommandTypeIn == EnumCommandType.RoundIn)
+                else if (token.CommandTypeIn == EnumCommandType.Rn)
                 {
-                    scurvepoint.RoundTypeIn = EnumRoundCode.In;
+                    scurvepoint.RoundTypeIn = EnumRoundCode.RN;
                 }
-                else if (token.CommandTypeIn == EnumCommandType.RoundOut)
+                else if (token.CommandTypeIn == EnumCommandType.CArc)
                 {
-                    scurvepoint.RoundTypeIn = EnumRoundCode.Out;
+                    scurvepoint.RoundTypeIn = EnumRoundCode.CArc;
                     // Outward rounding switches off the angle code on that side.
-                    scurvepoint.AngleInCode = EnumAngleCode.No;
+                    scurvepoint.AngleInCode = EnumAngleCode.Slave;
                 }
             }
             else
             {
                 if (token.CommandTypeOut == EnumCommandType.Round)
                 {
-                    scurvepoint.RoundTypeOut = EnumRoundCode.Normal;
+                    scurvepoint.RoundTypeOut = EnumRoundCode.Round;
                 }
-                else if (token.CommandTypeOut == EnumCommandType.RoundIn)
+                else if (token.CommandTypeOut == EnumCommandType.Rn)
                 {
-                    scurvepoint.RoundTypeOut = EnumRoundCode.In;
+                    scurvepoint.RoundTypeOut = EnumRoundCode.RN;
                 }
-                else if (token.CommandTypeOut == EnumCommandType.RoundOut)
+                else if (token.CommandTypeOut == EnumCommandType.CArc)
                 {
-                    scurvepoint.RoundTypeOut = EnumRoundCode.Out;
-                    scurvepoint.AngleOutCode = EnumAngleCode.No;
+                    scurvepoint.RoundTypeOut = EnumRoundCode.CArc;
+                    scurvepoint.AngleOutCode = EnumAngleCode.Slave;
                 }
             }
             if (token.HasCommandValue)
@@ -3664,7 +3663,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             tokens[1].TokenType = EnumTokenType.Variable;
             Token token = tokens[2];
             if (token.DoubleList != null || token.TokenType == EnumTokenType.Intersection ||
-                token.TokenType == EnumTokenType.RefPoint || token.TokenType == EnumTokenType.Unknown)
+                token.TokenType == EnumTokenType.RefPoint || token.TokenType == EnumTokenType.Undefined)
             {
                 scurvepoint = this.CurrentGeometry.CreatePointConcept(name);
                 this.ParsePointDefinitionFromToken(token, scurvepoint, false);

@@ -64,8 +64,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             // BSP_P and BSP_xP are definition commands but open no definition; the next branch
             // stops grouping for them instead.
             if (firstToken.CommandType.IsDefinitionCommand &&
-                firstToken.CommandType.Type != EnumCommandType.BSP_P &&
-                firstToken.CommandType.Type != EnumCommandType.BSP_xP)
+                firstToken.CommandType.Type != EnumCommandType.Frames &&
+                firstToken.CommandType.Type != EnumCommandType.GMTP)
             {
                 var definition = new Definition(
                     Parser,
@@ -85,8 +85,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 Parser.AddStatementToFunctionCommand = false;
             }
             else if (firstToken.CommandType.IsDefinitionCommand &&
-                      (firstToken.CommandType.Type == EnumCommandType.BSP_P ||
-                        firstToken.CommandType.Type == EnumCommandType.BSP_xP))
+                      (firstToken.CommandType.Type == EnumCommandType.Frames ||
+                        firstToken.CommandType.Type == EnumCommandType.GMTP))
             {
                 Parser.AddStatementToDefinition = false;
                 Parser.AddStatementToFunctionCommand = false;
@@ -95,7 +95,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             {
                 // A CYLSURF right after a cylinder or double cylinder definition continues that
                 // definition instead of starting a function command.
-                if (firstToken.CommandType.Type == EnumCommandType.CYLSURF &&
+                if (firstToken.CommandType.Type == EnumCommandType.Gen &&
                     Parser.LastAddedDefinition != null &&
                     (Parser.LastAddedDefinition.DefinitionType == EnumDefinitionType.Cylinder ||
                      Parser.LastAddedDefinition.DefinitionType == EnumDefinitionType.DoubleCylinder))
@@ -169,7 +169,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             if (firstToken.TokenType != EnumTokenType.Command)
                 return;
 
-            if (firstToken.CommandType.Type == EnumCommandType.CYLPREP)
+            if (firstToken.CommandType.Type == EnumCommandType.Prepare)
             {
                 var cylPrep = new FunctionCommand(Parser, EnumFunctionCommandType.Prepare, Tokens);
                 cylPrep.Statements.Add(this);

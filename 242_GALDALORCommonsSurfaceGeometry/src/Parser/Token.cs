@@ -33,7 +33,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
         public EnumIntersectPlane IntersectRestriction ;
         public EnumIntersectAsign IntersectAsign;
 
-        public EnumIntersectPlane IntersectPlane = EnumIntersectPlane.None;
+        public EnumIntersectPlane IntersectPlane = EnumIntersectPlane.Undefined;
 
         public double IntersectValue;
         public double IntersectValueFromFrameNumber;
@@ -41,10 +41,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
         public EnumProjection TangentAxis;
         public double TangentValue;
 
-        public GeometryRestrictions LimitRestriction = GeometryRestrictions.LargerZ;
+        public GeometryRestrictions LimitRestriction = GeometryRestrictions.LessThan;
 
         public double? LimitValue;
-        public EnumIntersectPlane LimitAxis = EnumIntersectPlane.Y0Y;
+        public EnumIntersectPlane LimitAxis = EnumIntersectPlane.Y;
 
         public MacroParserBase Parser { get; }
         public Definition Definition { get; }
@@ -209,13 +209,13 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             switch (text[0])
             {
                 case 'x':
-                    TangentAxis = EnumProjection.XProjection;
+                    TangentAxis = EnumProjection.X;
                     break;
                 case 'y':
-                    TangentAxis = EnumProjection.YProjection;
+                    TangentAxis = EnumProjection.Y;
                     break;
                 case 'z':
-                    TangentAxis = EnumProjection.ZProjection;
+                    TangentAxis = EnumProjection.Z;
                     break;
             }
         }
@@ -229,14 +229,14 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             var text = Value.ToLower();
             int startIndex = 1;
             if (text[0] == 'x')
-                LimitAxis = EnumIntersectPlane.X0X;
+                LimitAxis = EnumIntersectPlane.X;
             else if (text[0] == 'y')
-                LimitAxis = EnumIntersectPlane.Y0Y;
+                LimitAxis = EnumIntersectPlane.Y;
             else if (text[0] == 'z')
-                LimitAxis = EnumIntersectPlane.Z0Z;
+                LimitAxis = EnumIntersectPlane.Z;
             else
             {
-                LimitAxis = EnumIntersectPlane.Y0Y;
+                LimitAxis = EnumIntersectPlane.Y;
                 startIndex = 0;
             }
 
@@ -245,26 +245,26 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             var texts = Value.Split(" ".ToCharArray());
             if (startIndex == 0 && text[startIndex] == '<')
             {
-                LimitRestriction = GeometryRestrictions.LessThanSZ;
+                LimitRestriction = GeometryRestrictions.LessThan;
                 texts = Value.Split("<".ToCharArray());
             }
             else if (startIndex == 0 && text[startIndex] == '>')
             {
-                LimitRestriction = GeometryRestrictions.GreaterThanSZ;
+                LimitRestriction = GeometryRestrictions.GreaterThan;
                 texts = Value.Split(">".ToCharArray());
             }
             else if (startIndex == 1 && text[startIndex] == '<')
             {
-                LimitRestriction = GeometryRestrictions.LargerZ;
+                LimitRestriction = GeometryRestrictions.LessThan;
                 texts = Value.Split("<".ToCharArray());
             }
             else if (startIndex == 1 && text[startIndex] == '>')
             {
-                LimitRestriction = GeometryRestrictions.LessZ;
+                LimitRestriction = GeometryRestrictions.GreaterThan;
                 texts = Value.Split(">".ToCharArray());
             }
             else
-                LimitRestriction = GeometryRestrictions.LargerZ;
+                LimitRestriction = GeometryRestrictions.LessThan;
 
             if (texts.Length == 0)
                 return;
@@ -317,7 +317,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             else if (double.TryParse(_prefix, NumberStyles.Any, CultureInfo.InvariantCulture, out doubleValue))
             {
                 TokenType = EnumTokenType.AngleInOut;
-                AngleInCode = EnumAngleCode.Double;
+                AngleInCode = EnumAngleCode.Fixed;
                 AngleIn = doubleValue;
             }
             else if (_prefix[0] == '-')
@@ -328,7 +328,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             else if (_prefix[0] == '*')
             {
                 TokenType = EnumTokenType.AngleInOut;
-                AngleInCode = EnumAngleCode.Depend;
+                AngleInCode = EnumAngleCode.Slave;
             }
             else if (TokenTypeClass.GetTokenType(Parser, _prefix, out valueObject, out _isUsingFrameSpacings) == EnumTokenType.Command)
             {
@@ -368,7 +368,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     {
                         if (double.TryParse(_postfix, NumberStyles.Any, CultureInfo.InvariantCulture, out doubleValue))
                         {
-                            AngleOutCode = EnumAngleCode.Double;
+                            AngleOutCode = EnumAngleCode.Fixed;
                             AngleOut = doubleValue;
                         }
                         else if (_postfix[0] == '-')
@@ -377,7 +377,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                         }
                         else if (_postfix[0] == '*')
                         {
-                            AngleOutCode = EnumAngleCode.Depend;
+                            AngleOutCode = EnumAngleCode.Slave;
                         }
                         else if (TokenTypeClass.GetTokenType(Parser, _postfix, out valueObject, out _isUsingFrameSpacings) == EnumTokenType.Command)
                         {
@@ -444,12 +444,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     // A '#' value is read as a frame number without the '#'.
                     if (texts[1][0] == '#')
                     {
-                        IntersectAsign = EnumIntersectAsign.Fram;
+                        IntersectAsign = EnumIntersectAsign.Eqal;
                         Double.TryParse(texts[1].Substring(1), NumberStyles.Any, CultureInfo.InvariantCulture, out IntersectValue);
                     }
                     else
                     {
-                        IntersectAsign = EnumIntersectAsign.Fram;
+                        IntersectAsign = EnumIntersectAsign.Eqal;
                         Double.TryParse(texts[1], NumberStyles.Any, CultureInfo.InvariantCulture, out IntersectValue);
                     }
                     return;
@@ -460,7 +460,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 var texts = valueString.Split(">".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 if (texts.Length > 1)
                 {
-                    IntersectAsign = EnumIntersectAsign.Larger;
+                    IntersectAsign = EnumIntersectAsign.GreaterThan;
                     Double.TryParse(texts[1], NumberStyles.Any, CultureInfo.InvariantCulture, out IntersectValue);
                     return;
                 }
@@ -470,7 +470,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 var texts = valueString.Split("<".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 if (texts.Length > 1)
                 {
-                    IntersectAsign = EnumIntersectAsign.Smaller;
+                    IntersectAsign = EnumIntersectAsign.LessThan;
                     Double.TryParse(texts[1], NumberStyles.Any, CultureInfo.InvariantCulture, out IntersectValue);
                     return;
                 }
@@ -479,16 +479,16 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
         private bool IntersectionAxisDefined()
         {
-            return IntersectPlane == EnumIntersectPlane.X0X ||
-                   IntersectPlane == EnumIntersectPlane.Y0Y ||
-                   IntersectPlane == EnumIntersectPlane.Z0Z;
+            return IntersectPlane == EnumIntersectPlane.X ||
+                   IntersectPlane == EnumIntersectPlane.Y ||
+                   IntersectPlane == EnumIntersectPlane.Z;
         }
 
         private bool IntersectionRestrictionPlaneDefined()
         {
-            return IntersectRestriction == EnumIntersectPlane.X0X ||
-                   IntersectRestriction == EnumIntersectPlane.Y0Y ||
-                   IntersectRestriction == EnumIntersectPlane.Z0Z;
+            return IntersectRestriction == EnumIntersectPlane.X ||
+                   IntersectRestriction == EnumIntersectPlane.Y ||
+                   IntersectRestriction == EnumIntersectPlane.Z;
         }
 
         /// <summary>
@@ -511,10 +511,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     {
                         // Frame numbers are converted to positions only for the X plane; other
                         // planes keep the raw number.
-                        if (IntersectPlane == EnumIntersectPlane.X0X && texts[1][0] == '#')
+                        if (IntersectPlane == EnumIntersectPlane.X && texts[1][0] == '#')
                         {
                             _isUsingFrameSpacings = true;   // #1.23
-                            IntersectAsign = EnumIntersectAsign.Fram;
+                            IntersectAsign = EnumIntersectAsign.Eqal;
 
                             var text = texts[1];
                             // Fractional frames are interpolated: "#12.25" with frame 12 at 6.0
@@ -551,12 +551,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                         }
                         else if (texts[1][0] == '#')
                         {
-                            IntersectAsign = EnumIntersectAsign.Fram;
+                            IntersectAsign = EnumIntersectAsign.Eqal;
                             Double.TryParse(texts[1].Substring(1), NumberStyles.Any, CultureInfo.InvariantCulture, out IntersectValue);
                         }
                         else
                         {
-                            IntersectAsign = EnumIntersectAsign.Value;
+                            IntersectAsign = EnumIntersectAsign.Eqal;
                             Double.TryParse(texts[1], NumberStyles.Any, CultureInfo.InvariantCulture, out IntersectValue);
                         }
                         return;
@@ -567,7 +567,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     var texts = _postfix.Split(">".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     if (texts.Length > 1)
                     {
-                        IntersectAsign = EnumIntersectAsign.Larger;
+                        IntersectAsign = EnumIntersectAsign.GreaterThan;
                         Double.TryParse(texts[1], NumberStyles.Any, CultureInfo.InvariantCulture, out IntersectValue);
                         return;
                     }
@@ -577,7 +577,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     var texts = _postfix.Split("<".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     if (texts.Length > 1)
                     {
-                        IntersectAsign = EnumIntersectAsign.Smaller;
+                        IntersectAsign = EnumIntersectAsign.LessThan;
                         Double.TryParse(texts[1], NumberStyles.Any, CultureInfo.InvariantCulture, out IntersectValue);
                         return;
                     }
@@ -625,15 +625,15 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             {
                 case 'X':
                 case 'x':
-                    IntersectPlane = EnumIntersectPlane.X0X;
+                    IntersectPlane = EnumIntersectPlane.X;
                     break;
                 case 'Y':
                 case 'y':
-                    IntersectPlane = EnumIntersectPlane.Y0Y;
+                    IntersectPlane = EnumIntersectPlane.Y;
                     break;
                 case 'Z':
                 case 'z':
-                    IntersectPlane = EnumIntersectPlane.Z0Z;
+                    IntersectPlane = EnumIntersectPlane.Z;
                     break;
             }
         }
@@ -644,15 +644,15 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             {
                 case 'X':
                 case 'x':
-                    IntersectRestriction = EnumIntersectPlane.X0X;
+                    IntersectRestriction = EnumIntersectPlane.X;
                     break;
                 case 'Y':
                 case 'y':
-                    IntersectRestriction = EnumIntersectPlane.Y0Y;
+                    IntersectRestriction = EnumIntersectPlane.Y;
                     break;
                 case 'Z':
                 case 'z':
-                    IntersectRestriction = EnumIntersectPlane.Z0Z;
+                    IntersectRestriction = EnumIntersectPlane.Z;
                     break;
             }
         }

@@ -6,7 +6,6 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.SurfaceConcepts;
-using Point2D = OBBEBEX.One.Geometry.Point2D;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Parser
 {
@@ -432,12 +431,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             if (token.Contains('+'))
             {
                 splitChar = "+";
-                transData.Type = EnumTransformationType.Relative;
+                transData.Type = EnumTransformationType.Translation;
             }
             else if (token.Contains('-'))
             {
                 splitChar = "-";
-                transData.Type = EnumTransformationType.Relative;
+                transData.Type = EnumTransformationType.Translation;
             }
             else
             {
@@ -475,17 +474,17 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
             if (axis == "X")
             {
-                transData.Axis = EnumIntersectPlane.XPlane;
+                transData.Axis = EnumIntersectPlane.X;
                 transData.TransformationVector = new Vector3D(dValue, 0, 0);
             }
             else if (axis == "Y")
             {
-                transData.Axis = EnumIntersectPlane.YPlane;
+                transData.Axis = EnumIntersectPlane.Y;
                 transData.TransformationVector = new Vector3D(0, dValue, 0);
             }
             else if (axis == "Z")
             {
-                transData.Axis = EnumIntersectPlane.ZPlane;
+                transData.Axis = EnumIntersectPlane.Z;
                 transData.TransformationVector = new Vector3D(0, 0, dValue);
             }
             else

@@ -6,16 +6,12 @@ using System.Windows.Controls;
 using ActiproSoftware.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Grids;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Commons.DataGridControl;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.SurfaceGeometry.Declarations;
-using GALDALOR.Commons.SurfaceGeometry.Plugin.Model;
 using GALDALOR.Commons.SurfaceGeometry.ViewModels;
-using GALDALOR.Nauticus.Commons.PresentationCore.DataGridControl;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 

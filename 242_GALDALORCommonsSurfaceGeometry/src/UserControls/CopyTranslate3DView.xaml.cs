@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using GALDALOR.Commons.SurfaceGeometry.ViewModels;
-using GALDALOR.Commons.SurfaceGeometry.Views;
 
 namespace GALDALOR.Commons.SurfaceGeometry.UserControls
 {

@@ -1,15 +1,11 @@
-using ActiproSoftware.Windows.Controls.Grids.PropertyEditors;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Interfaces.AsyncServices;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Model.SelectionContext;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Helpers;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Commons.SurfaceConcepts.Enums;
 using GALDALOR.Commons.SurfaceConcepts.Helpers;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
@@ -20,6 +16,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.ComponentModel;
+using Observable = GALDALOR.Commons.Plugin.Model.Observable;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
 namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 {

@@ -7,7 +7,6 @@ using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using System.Collections;
 using System.ComponentModel;
 using System.Linq;
-using GALDALOR.Nauticus.ShipData.Plugin.Interfaces;
 
 namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 {

@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
 using OBBEBEX.One.Graphics;
-using GALDALOR.Analysis.Common.Model;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
@@ -22,44 +21,18 @@ using GALDALOR.Commons.SurfaceGeometry.Graphics;
 using GALDALOR.Commons.SurfaceGeometry.GraphicsModel;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Commons.SurfaceGeometry.Evaluators;
-using GALDALOR.Commons.SurfaceGeometry.Utils;
-using GALDALOR.Commons.SurfaceGeometry.ViewModels.Commands;
-using GALDALOR.Common.MessageHandler.Util.JsonExtension;
 using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Sesam.Commons.ApplicationCore.Model;
-using OBBEBEX.Analysis.Common;
-using OBBEBEX.Analysis.Common.Model;
 using OBBEBEX.Sigma.ApplicationCore;
-using OBBEBEX.Sigma.ModelCore.Cell;
-using GALDALOR.Commons.DataFlow.JsonConverters;
-using GALDALOR.Commons.GeometryAsyncService;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.Plugin.Service.ColorPlot;
-using GALDALOR.Commons.Plugin.Service.XmlExtensions;
-using GALDALOR.Commons.Plugin.Service.Service;
-using GALDALOR.Commons.PluginInterfaces;
-using GALDALOR.Commons.PluginInterfaces.PointComponent;
-using GALDALOR.Commons.PluginInterfaces.ValueComponent;
-using GALDALOR.Commons.PluginService;
-using GALDALOR.Commons.SurfaceConcepts.Graphics;
-using GALDALOR.Commons.SurfaceGeometry.Graphics.Preview;
-using GALDALOR.Commons.SurfaceGeometry.Model.Command;
-using GALDALOR.Commons.SurfaceGeometry.Model.Command.Generic;
-using GALDALOR.Commons.SurfaceGeometry.Utils.Extensions;
 using GALDALOR.Nauticus.Commons.PresentationCore;
-using GALDALOR.Nauticus.Commons.PresentationCore.Graphics;
-using GALDALOR.Nauticus.FrameTablePlugin.Graphics;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.ShipDataPlugin.ColorPlot;
 using Action = System.Action;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
+using Colors = System.Windows.Media.Colors;
 using Quaternion = OBBEBEX.One.Geometry.Quaternion;
 using CompartmentsRegeneratedMessage = GALDALOR.Commons.Plugin.Messages.CompartmentsRegenerated;
-using GALDALOR.Commons.SurfaceGeometry.Evaluators.Chamfer;
 
 namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 {
@@ -82,7 +55,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             // The compartment entries are only offered while help context "5" is active and the
             // Compartments view case is shown.
             if (Workspace.SelectionContext.CurrentHelpContext == "5" &&
-                SelectedViewCaseDisplayName == nameof(Compartments))
+                SelectedViewCaseDisplayName == "Compartments")
             {
                 var menuItems = new List<MenuItem>
                 {
@@ -118,7 +91,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
         {
             // Modelling operations are not offered in the Compartments view case, where the
             // compartment menu is used instead.
-            if (SelectedViewCaseDisplayName == nameof(Compartments))
+            if (SelectedViewCaseDisplayName == "Compartments")
                 return;
 
             var menuItems = new List<MenuItem>
@@ -192,7 +165,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 
         public SolidColorBrush Background { get; set; }
 
-        public IVisualizationView VisualizationView { get; internal set; }
+        public OBBEBEX.One.Graphics.Desktop.C3DC.VisualizationView VisualizationView { get; internal set; }
 
         public ISelectionManager SelectionManager => VisualizationView.SelectionManager;
 
@@ -217,7 +190,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             // Scantlings view cases; any other view case turns it off.
             if (viewCaseName != nameof(Geometry) &&
                 viewCaseName != "CellTopology" &&
-                viewCaseName != nameof(Compartments) &&
+                viewCaseName != "Compartments" &&
                 viewCaseName != "Scantlings")
                 IsFaceModeActive = false;
         }
@@ -462,7 +435,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                         var hiddenCompartments = workingSet.GetHiddenCompartments().ToList();
                         RefreshCompartmentsViewCase(GetObjectsIn3DOfType<GrCompartment>());
                         workingSet.ShowAll();
-                        workingSet.RemoveSelectionFromVisibleModel(hiddenCompartments);
+                        workingSet.RemoveSelectionFromVisibleModel(hiddenCompartments.Cast<object>().ToList());
                     }
                 }
                 catch (Exception e)
@@ -511,12 +484,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             // updateAll forces every model to rebuild rather than only the changed ones. The
             // update runs synchronously so the colour reset below sees the new graphics.
             updateAll = true;
-            UpdateModelsCore(runAsync: false, resetViewCases: true, force: false);
+            UpdateModelsCore(false, true, false);
 
             // Colour coding only depends on regenerated compartments in the Compartments and
             // CellTopology view cases, so other view cases skip the reset and redraw.
             if (DisplayContext?.ViewCases?.Count > 0 && (
-                DisplayContext?.SelectedViewCase?.DisplayName == nameof(Compartments) ||
+                DisplayContext?.SelectedViewCase?.DisplayName == "Compartments" ||
                 DisplayContext?.SelectedViewCase?.DisplayName == "CellTopology"
             ))
                 {

@@ -1,81 +1,25 @@
-#region
+﻿#region
 
-using OBBEBEX.One.Commands;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Geometry.Offset;
-using OBBEBEX.One.Geometry.TopologyExt;
 using OBBEBEX.One.Graphics;
 using OBBEBEX.One.Graphics.Desktop.C3DC;
-using OBBEBEX.Sigma.PluginCore;
-using GALDALOR.Commons.Container;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.GeometryAsync.AsyncGeometryBuilder;
-using GALDALOR.Commons.GeometryAsync.AsyncGeometryCreator;
 using GALDALOR.Commons.Plugin;
-using GALDALOR.Commons.Plugin.Enums;
-using GALDALOR.Commons.Plugin.Eventing;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.Plugin.Messages.Analysis;
-using GALDALOR.Commons.Plugin.Messages.Calculation;
-using GALDALOR.Commons.Plugin.Messages.Check;
-using GALDALOR.Commons.Plugin.Messages.Command;
-using GALDALOR.Commons.Plugin.Messages.Import;
-using GALDALOR.Commons.Plugin.Messages.Model;
-using GALDALOR.Commons.Plugin.Messages.Selection;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Commons.SurfaceConcepts.Calculation;
-using GALDALOR.Commons.SurfaceConcepts.Converter;
-using GALDALOR.Commons.SurfaceConcepts.Deformed;
 using GALDALOR.Commons.SurfaceConcepts.Diagnostics;
-using GALDALOR.Commons.SurfaceConcepts.Drawings;
-using GALDALOR.Commons.SurfaceConcepts.Exceptions;
-using GALDALOR.Commons.SurfaceConcepts.FiniteElementMethod;
 using GALDALOR.Commons.SurfaceConcepts.Helpers;
-using GALDALOR.Commons.SurfaceConcepts.Hull;
-using GALDALOR.Commons.SurfaceConcepts.Hull.Global;
-using GALDALOR.Commons.SurfaceConcepts.Hull.ShipData;
-using GALDALOR.Commons.SurfaceConcepts.Loads;
-using GALDALOR.Commons.SurfaceConcepts.Metadata;
-using GALDALOR.Commons.SurfaceConcepts.ModelValidation;
-using GALDALOR.Commons.SurfaceConcepts.Partitioning;
-using GALDALOR.Commons.SurfaceConcepts.Scantlings;
-using GALDALOR.Commons.SurfaceConcepts.Scantlings.Object;
-using GALDALOR.Commons.SurfaceConcepts.Scantlings.Object.FrameTable;
-using GALDALOR.Commons.SurfaceConcepts.Scantlings.Web;
-using GALDALOR.Commons.SurfaceConcepts.Scantlings.Web.GirderPanels;
-using GALDALOR.Commons.SurfaceConcepts.Scantlings.Web.ShellCalculation;
-using GALDALOR.Commons.SurfaceConcepts.Scantlings.Web.TransverseBulkhead;
-using GALDALOR.Commons.SurfaceConcepts.Scantlings.Web.TrvSupportingStructures;
-using GALDALOR.Commons.SurfaceConcepts.SectionCut;
-using GALDALOR.Commons.SurfaceConcepts.Section;
-using GALDALOR.Commons.SurfaceConcepts.Utilities;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Graphics;
-using GALDALOR.Commons.SurfaceGeometry.Graphics.Commands;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
 using GALDALOR.Commons.SurfaceGeometry.GraphicsModel;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases;
-using GALDALOR.Commons.SurfaceGeometry.Settings;
-using GALDALOR.Commons.SurfaceGeometry.Settings.IniFiles;
 using GALDALOR.Nauticus.Commons.PresentationCore;
-using GALDALOR.Nauticus.Commons.PresentationCore.SectionDrawing;
-using GALDALOR.Nauticus.Commons.PresentationCore.Services;
 using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
-using GALDALOR.Nauticus.FrameTablePlugin.Helper;
-using GALDALOR.Nauticus.GirdersAndBulkheadsPlugin.TrvBulkheadsGeometry;
 using GALDALOR.Nauticus.Hull;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Model;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Settings;
-using GALDALOR.Nauticus.Hull.CsisModel.Model;
-using GALDALOR.Nauticus.Hull.CsisModel.Settings;
-using GALDALOR.Nauticus.Hull.HullModel.Model;
-using GALDALOR.Nauticus.Hull.HullModel.Model.GeneralPart;
-using GALDALOR.Nauticus.Hull.HullModel.Model.Shell;
-using GALDALOR.Nauticus.Hull.HullModel.Settings;
-using GALDALOR.Nauticus.Hull.ShipData.Model;
 using Microsoft.Win32;
 using System;
 using System.Collections;
@@ -86,16 +30,14 @@ using System.Windows;
 using System.Windows.Media;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
 using Point = System.Windows.Point;
-using Point2D = OBBEBEX.One.Geometry.Point2D;
 using Vector3D = OBBEBEX.One.Geometry.Vector3D;
-using Vector2D = OBBEBEX.One.Geometry.Vector2D;
-using BoundingBox = OBBEBEX.One.Geometry.BoundingBox;
-using Box = OBBEBEX.One.Geometry.Box;
 
 #endregion
 
 namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 {
+    using Model = OBBEBEX.One.Graphics.Model;
+
     public partial class View3D : Observable, IDataFlowTarget, IMultiSelectViewModel
     {
         /// <summary>
@@ -295,11 +237,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 
                 // The panel mode comes from the selected view case; if no view case in the list
                 // has that mode, the mode falls back to None.
-                PanelViewModeEnum mode = workspace.DisplayContext.SelectedViewCase.GetPanelMode();
-                if (workspace.DisplayContext.ViewCases.Any(v => v.GetPanelMode() == mode) == false)
-                    mode = PanelViewModeEnum.None;
+                PanelViewModeEnum mode = ViewCaseHelper.GetPanelMode(workspace.DisplayContext.SelectedViewCase);
+                if (workspace.DisplayContext.ViewCases.Any(v => ViewCaseHelper.GetPanelMode(v) == mode) == false)
+                    mode = PanelViewModeEnum.Default;
 
-                if (mode == PanelViewModeEnum.Scantling)
+                if (mode == PanelViewModeEnum.Scantlings)
                 {
                     if (workspace.DisplayContext.SelectedViewCase == null || workspace.DisplayContext.SelectedViewCase.Category != "Scantlings")
                     {
@@ -315,7 +257,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                         UpdateViewCases();
                     }
                 }
-                else if (mode == PanelViewModeEnum.FiniteElements)
+                else if (mode == PanelViewModeEnum.FiniteElementMesh)
                 {
                     if (workspace.DisplayContext.SelectedViewCase == null || 
                         workspace.DisplayContext.SelectedViewCase.Category != "FiniteElements")
@@ -324,7 +266,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                         UpdateViewCases();
                     }
                 }
-                else if (mode == PanelViewModeEnum.None)
+                else if (mode == PanelViewModeEnum.Default)
                 {
                     // With no view cases, the list is rebuilt first; then the category's own case
                     // is chosen if it exists, otherwise the first case, otherwise Geometry.
@@ -398,7 +340,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
         /// </summary>
         public void ImportResultsCompleted(ImportModelCompleted importCompleted)
         {
-            var viewCaseName = ViewCaseHelper.GetViewCaseDisplayName(PanelViewModeEnum.ImportResults);
+            var viewCaseName = ViewCaseHelper.GetViewCaseDisplayName(PanelViewModeEnum.ImportDiagnostics);
             if (importCompleted.Part is GeometryPartConceptModel part)
             {
                 var importDiagnostics = part.ImportDiagnosticsList?.FirstOrDefault();
@@ -419,7 +361,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 // Nothing happens when result colour coding is unavailable, so the chosen view
                 // case is not switched to an empty result view.
                 if (IsResultColorcodingNotAvailable) return;
-                StoreViewCaseDependentSettings(PanelViewModeEnum.CalculationResults, null);
+                StoreViewCaseDependentSettings(PanelViewModeEnum.Results, null);
                 RefreshGraphics();
 
                 // With no root model after refresh, the current item's facade adds its view cases
@@ -427,7 +369,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 if (Root is null)
                     GetModel3DFacade(workspaceService.CurrentWorkspace.CurrentItem)?.AddViewCases(Workspace.DisplayContext.ViewCases);
 
-                SelectedViewCaseDisplayName = ViewCaseHelper.GetViewCaseDisplayName(PanelViewModeEnum.CalculationResults);
+                SelectedViewCaseDisplayName = ViewCaseHelper.GetViewCaseDisplayName(PanelViewModeEnum.Results);
                 }
             catch (Exception e)
             {
@@ -448,7 +390,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                     workingSet.RemoveDetachedObjectsFromWorkingSet();
                     ModifySettingsOnWorkspaceModified();
                     localSelectionContext.Reset();
-                    StoreViewCaseDependentSettings(PanelViewModeEnum.ImportResults, null);
+                    StoreViewCaseDependentSettings(PanelViewModeEnum.ImportDiagnostics, null);
                     RefreshGraphics();
                     SelectedViewCaseDisplayName = viewCaseName;
                 }
@@ -558,7 +500,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
         private void SelectionChanged(SelectionChanged message)
         {
             if (Workspace == null) return;
-            if (CompartmentsRegenerated.SuppressUIUpdates) return;
+            if (GALDALOR.Commons.Plugin.Messages.CompartmentsRegenerated.SuppressUIUpdates) return;
             // Selection messages published by a sender whose type is named FEMDataProvider are
             // dropped here, so the finite-element view does not reload itself from its own
             // selection.
@@ -569,7 +511,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 csp.CallOnDeserializedIfNotDone();
                 // A cross-section part whose cache is not Available cannot be drawn yet; the
                 // selection is ignored rather than showing a half-built model.
-                if (csp.EnumCacheState != EnumCacheState.Available) return;
+                if (csp.EnumCacheState != EnumCacheState.ModelLoaded) return;
             }
 
             // In the Scantlings category a calculation part only updates highlighting; no models
@@ -717,7 +659,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 
             if (changed)
             {
-                ReApplyColorCoding(DisplayContext.SelectedViewCase);
+                ReApplyColorCoding(DisplayContext.SelectedViewCase, true);
             }
         }
 
@@ -809,14 +751,14 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 
                 // A change event with nothing added and nothing removed means a click on empty
                 // space, which clears the local selection.
-                if (e.RemovedFromSelection != null && e.RemovedFromSelection.Count() == 0 && e.AddedToSelection != null && e.AddedToSelection.Count() == 0)
+                if (e.Deselected != null && e.Deselected.Count() == 0 && e.Selected != null && e.Selected.Count() == 0)
                 {
                     localSelectionContext.Clear();
                 }
 
-                if (e.RemovedFromSelection != null && e.RemovedFromSelection.Count() != 0)
+                if (e.Deselected != null && e.Deselected.Count() != 0)
                 {
-                    foreach (var m in e.RemovedFromSelection)
+                    foreach (var m in e.Deselected)
                     {
                         var tagOnSelectedModel = HandleSelectedModelsCollectionChangedGetTag(m);
                         if (tagOnSelectedModel != null)
@@ -824,9 +766,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                     }
                 }
 
-                if (e.AddedToSelection != null && e.AddedToSelection.Count() != 0)
+                if (e.Selected != null && e.Selected.Count() != 0)
                 {
-                    foreach (var m in e.AddedToSelection)
+                    foreach (var m in e.Selected)
                     {
                         var param = HandleSelectedModelsCollectionChangedGetTag(m);
                         if (param != null)
@@ -879,9 +821,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 // skipped and nothing is published when none are found.
                 var tagsOnSelectedModels = new List<object>();
 
-                if (e.AddedToSelection != null && e.AddedToSelection.Count() != 0)
+                if (e.Selected != null && e.Selected.Count() != 0)
                 {
-                    foreach (var m in e.AddedToSelection)
+                    foreach (var m in e.Selected)
                     {
                         var param = HandleSelectedModelsCollectionChangedGetTag(m);
                         if (param != null && !tagsOnSelectedModels.Contains(param))

@@ -7,67 +7,31 @@ using System.Linq;
 using System.Windows;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
-using OBBEBEX.One.Graphics.Rendering3D;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Commons.Interfaces;
-using GALDALOR.Commons.Plugin.Engine;
-using GALDALOR.Commons.Plugin.Interfaces.Messages;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.Plugin.Messages.Drawings;
-using GALDALOR.Commons.Plugin.Messages.GraphicalToolBars;
-using GALDALOR.Commons.Plugin.Messages.ProductStructureSelection;
-using GALDALOR.Commons.PluginService.Messages;
-using GALDALOR.Commons.ProgressPopup;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Commands;
-using GALDALOR.Commons.SurfaceGeometry.Drawings;
 using GALDALOR.Commons.SurfaceGeometry.Graphics;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases;
 using GALDALOR.Commons.SurfaceGeometry.GraphicsModel;
-using GALDALOR.Commons.SurfaceGeometry.Legend;
-using GALDALOR.Commons.SurfaceGeometry.Plugin;
 using GALDALOR.Commons.SurfaceGeometry.UserControls;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Utility;
-using GALDALOR.Commons.SurfaceGeometryGraphics.SurfaceGeometryViewModels;
-using GALDALOR.Nauticus.Commons.PresentationCore.Control;
 using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
-using GALDALOR.Nauticus.Commons.Selection;
-using GALDALOR.Nauticus.Commons.SelectionGraphics;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.PluginInterfacesExtension.Messages;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Interfaces;
-using GALDALOR.Nauticus.HullUtility.Services;
-using GALDALOR.Nauticus.Commons.Selection.ProductStructureIntersection;
-using GALDALOR.Nauticus.Hull.Common.Interfaces;
-using GALDALOR.Nauticus.Hull.Common.Support;
-using GALDALOR.Nauticus.Commons.SelectionGraphics.DataServices;
-using GALDALOR.Nauticus.HullUtility.Services.FibreGlass;
-using GALDALOR.Nauticus.HullUtility.Services.ObliqueHandling;
 
 #region
 
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Messages.Prompt;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.GeometryService;
-using GALDALOR.Commons.GeometryAlgorithms.Mesh;
-using GALDALOR.Commons.SurfaceGeometry.VisualizationViewExtension;
-using GALDALOR.Commons.SurfaceGeometry.Types;
-using GALDALOR.Commons.SurfaceGeometry.GraphicsModel.RenderingModel;
-using GALDALOR.Nauticus.Commons.PresentationCore.UserControls.DrawingsControl;
-using GALDALOR.Nauticus.Commons.SelectionGraphics.SelectionServices;
-using GALDALOR.Nauticus.PluginInterfacesExtension.Interfaces;
-using GALDALOR.Commons.SurfaceGeometry.UserControls.ProductStructure;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Commons.Selection.Helper;
 
 #endregion
 
 namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 {
+    using Model = OBBEBEX.One.Graphics.Model;
+
     public partial class View3D : Observable, IDataFlowTarget, IMultiSelectViewModel
     {
         #region Fields & Properties
@@ -80,8 +44,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 meshModels.OfType<MeshGeometryModel>()
                     .Select(m => m.Tag)
                     .OfType<SurfaceTag>()
-                    .Where(st => ((Face)st.Owner?.Geometry)?.Mesh is MeshTriangles)
-                    .SelectMany(st => ((MeshTriangles)((Face)st.Owner?.Geometry)?.Mesh).Triangles)
+                    .Where(st => (st.Owner?.Geometry)?.Mesh is MeshTriangles)
+                    .SelectMany(st => ((MeshTriangles)(st.Owner?.Geometry)?.Mesh).Triangles)
                     .Count();
             return numTriangles;
         }

@@ -691,7 +691,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 
             if (!_previewInProgress)
             {
-                RaiseRedrawRequest(forceHighQuality: false);
+                RaiseRedrawRequest(false);
             }
         }
 
@@ -706,7 +706,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             // During a build, the redraw is left to EndPreviewBuild.
             if (!_previewInProgress)
             {
-                RaiseRedrawRequest(forceHighQuality: false);
+                RaiseRedrawRequest(false);
             }
         }
 
@@ -720,7 +720,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             // The flag is cleared before the redraw, so the redraw happens once for the whole
             // batch.
             _previewInProgress = false;
-            RaiseRedrawRequest(forceHighQuality: false);
+            RaiseRedrawRequest(false);
         }
 
         private static void AddPoints(CompositeModel model, IGraphicsFactory factory, Point3D[,] points, Color color, bool? isSelectable = null)
@@ -753,7 +753,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 // Points that are tied to a point concept get no marker here. The other points are
                 // coloured by their selection state.
                 if (point.PointConcept == null)
-                    AddPoint(model, factory, point, point.IsSelected ? selectedPointColor : pointColor, isSelectable);
+                    AddPoint(model, factory, new Point3D(point.XinMeter, point.YinMeter, point.ZinMeter), point.IsSelected ? selectedPointColor : pointColor, isSelectable);
             }
         }
     }

@@ -1,4 +1,4 @@
-using OBBEBEX.One.Geometry;
+﻿using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.Plugin.Commands;
@@ -6,20 +6,15 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Utils;
-using GALDALOR.Commons.PluginInterfaces.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Commons.SurfaceConcepts.Model;
 using GALDALOR.Commons.SurfaceGeometry.Graphics;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.ViewCases;
 using GALDALOR.Commons.SurfaceGeometry.GraphicsModel;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Commons.SurfaceGeometry.Properties;
-using GALDALOR.Commons.SurfaceGeometry.Utils;
-using GALDALOR.Commons.SurfaceGeometryPlugin.Properties;
 using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
+using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using log4net;
 using System;
@@ -32,6 +27,8 @@ using ActiproSoftware.Windows.Controls.Grids;
 
 namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 {
+    using Model = OBBEBEX.One.Graphics.Model;
+
     public partial class View3D : Observable, IDataFlowTarget, IMultiSelectViewModel
     {
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -695,7 +692,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             var workingSetOwner = WorkingSet.FindWorkingSetOwner(targetModel);
             if (workingSetOwner != null)
             {
-                workingSet.AddToWorkingSet(workingSetOwner);
+                workingSet.AddToWorkingSet(workingSetOwner, true);
             }
         }
 
@@ -746,7 +743,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 
                             if (primitive.RegenOnViewcaseChanged)
                             {
-                                primitive.AssignStyleLineModel(lineModel, primitive.GetResultLineColor(viewCaseIndex), 0.0);
+                                primitive.AssignStyleLineModel(lineModel, primitive.GetResultLineColor(viewCaseIndex), 0.0, false);
                             }
                             else
                             {

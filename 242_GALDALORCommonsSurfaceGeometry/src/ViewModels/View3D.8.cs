@@ -1,4 +1,4 @@
-namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
+﻿namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 {
     using System;
     using System.ComponentModel;
@@ -15,19 +15,15 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
     using GALDALOR.Commons.SurfaceConcepts;
     using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
     using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
+    using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
 
-    using GALDALOR.Nauticus.FrameTablePlugin.Utils.FrameTable;
     using GALDALOR.Nauticus.ShipData.Plugin.Model;
-    using GALDALOR.Commons.PluginInterfaces.Verification;
-    using GALDALOR.Nauticus.Hull.HullModel.Model2;
 
     using OBBEBEX.Sigma.ApplicationCore;
 
-    using GALDALOR.Nauticus.Commons.PresentationCore.Typedefs;
     using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 
     using Point = OBBEBEX.One.Geometry.Point;
-    using SurfaceGeometry.Utils;
 
     /// <summary>
     /// The 3D-layer viewModel.
@@ -43,14 +39,14 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 // colours.
                 return new ColorPlotDataChanged(null)
                 {
-                    ElementColorCase = ElementColorCase.NONE,
+                    ElementColorCase = ElementColorCase.None,
                     VerificationColorCase = _selectedCase,
                     TableHeader = _selectedCase.GetLegendHeader(),
                     PlottedPropertyName = _selectedCase.GetPlottedPropertyName(DisplayTitle),
                     Unit = _selectedCase.GetUnit(),
                     Description = _selectedCase.GetDescription(DisplayTitle),
                     LegendNumberOfDecimals = _selectedCase.GetNumberNumberOfDecimals(),
-                    StructuralPartMode = _view.Workspace.CurrentItem?.Category == "TransverseBulkheads" ? ColorCodeStructuralPartMode.Bulkheads : ColorCodeStructuralPartMode.IncludeAll,
+                    StructuralPartMode = _view.Workspace.CurrentItem?.Category == "TransverseBulkheads" ? ColorCodeStructuralPartMode.TransverseBulkheadOnly : ColorCodeStructuralPartMode.GlobalModel,
                     Is3d = true,
                 };
             }

@@ -7,6 +7,8 @@ using VerificationColorCase = GALDALOR.Nauticus.Commons.PresentationCore.Utils.V
 
 namespace GALDALOR.Commons.SurfaceGeometry.ViewModels;
 
+using Model = OBBEBEX.One.Graphics.Model;
+
 public partial class View3D : GALDALOR.Commons.Plugin.Model.Observable,
     GALDALOR.Commons.DataFlow.IDataFlowTarget,
     GALDALOR.Commons.DataFlow.IDataFlowObject,

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -11,11 +11,9 @@ using System.Globalization;
 using System.Threading;
 using System.Timers;
 using ActiproSoftware.Windows.Controls.Docking;
-using GALDALOR.Commons.CrossSectionComponent.Model;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.PluginService;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Graphics;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
@@ -23,54 +21,31 @@ using GALDALOR.Nauticus.Commons.PresentationCore.Extensions;
 using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using log4net;
-using GALDALOR.Commons.Plugin.CommandManager;
-using GALDALOR.Commons.Plugin.Model.Operations;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.SurfaceConcepts.ConceptSchema;
-using GALDALOR.Commons.SurfaceConcepts.ConceptSchema.Model;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Commands;
-using GALDALOR.Commons.SurfaceConcepts.Operations;
-using GALDALOR.Commons.SurfaceGeometry.Graphics.Model.Helpers;
-using GALDALOR.Nauticus.Commons.PresentationCore.Controls;
-using GALDALOR.Nauticus.Commons.PresentationCore.CommandManager;
 using Thread = System.Threading.Thread;
 
 using OBBEBEX.One.Graphics;
-using GALDALOR.Sesam.Commons.Resources;
 using OBBEBEX.One.Graphics.Desktop.C3DC;
-using OBBEBEX.One.Graphics.Desktop.Rendering;
-using GALDALOR.Commons.CrossSectionComponent.Extensions;
-using GALDALOR.Commons.CrossSectionComponent.Messages;
-using GALDALOR.Commons.CrossSectionComponent.ViewModels;
-using GALDALOR.Commons.FrameTable.Model;
 using GALDALOR.Commons.Graphics;
-using GALDALOR.Commons.Graphics.Enums;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.ModelCore.Model.Geometry;
-using GALDALOR.Commons.Plugin.Behaviors;
-using GALDALOR.Commons.Plugin.Extensions;
-using GALDALOR.Commons.Plugin.Model.Commands;
-using GALDALOR.Commons.Plugin.Model.Exceptions;
-using GALDALOR.Commons.SurfaceConcepts.Tagging;
-using GALDALOR.Commons.SurfaceGeometry.ViewModels.Helpers;
-using GALDALOR.Nauticus.Commons.PresentationCore.Extensions.Actipro;
-using ActiproSoftware.Windows.Controls.Grids.Commands;
 using ActiproSoftware.Windows.Controls.Ribbon;
-using GALDALOR.Commons.DataFlowLibrary.GeneratedBlocks;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using Plane = OBBEBEX.One.Geometry.Plane;
-using View = ActiproSoftware.Windows.Controls.Docking.View;
+using Observable = GALDALOR.Commons.Plugin.Model.Observable;
+using SelectionChangedEventArgs = OBBEBEX.One.Graphics.SelectionChangedEventArgs;
+using MeshGeometryModel = OBBEBEX.One.Graphics.MeshGeometryModel;
+using CompositeModel = OBBEBEX.One.Graphics.CompositeModel;
+using IGraphicsFactory = OBBEBEX.One.Graphics.IGraphicsFactory;
 using Point = OBBEBEX.One.Geometry.Point;
 using Color = OBBEBEX.One.Graphics.Color;
-using GraphicsModel = OBBEBEX.One.Graphics.Model;
-using GALDALOR.Commons.Graphis.Model;
-using GALDALOR.Commons.GraphicsView;
-using GALDALOR.Commons.GraphicsView.CommandManager;
 
 namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 {
+    using GraphicsModel = OBBEBEX.One.Graphics.Model;
+
     public partial class View3D : Observable, IDataFlowTarget, IMultiSelectViewModel
     {
         private void HandleSelectedModelsCollectionChangedForFaceMode(object sender, SelectionChangedEventArgs e)
@@ -79,9 +54,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             {
                 CleanupLocalSelectionContext();
 
-                localSelectionContext.SelectedObjects.AddRange(e.AddedToSelection);
+                localSelectionContext.SelectedObjects.AddRange(e.Selected);
                 SelectionManager.ClearSelection();
-                SelectionManager.Select(e.AddedToSelection);
+                SelectionManager.Select(e.Selected);
                 RaiseRedrawRequest();
             }));
         }
@@ -291,7 +266,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                     }
                     else if (force || Workspace.Items.All(model => GetModel3DFacade(model) != graphicsModel.Tag))
                     {
-                        graphicsModel.UnRegisterPrimitivesFromDataFlow();
+                        GeometryHelper.UnRegisterPrimitivesFromDataFlow(graphicsModel);
                         if (!force)
                         {
                             modelsToRemove.Add(graphicsModel);
@@ -439,7 +414,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                             if (model3D.GraphicModel != null)
                             {
                                 Root?.Remove(model3D.GraphicModel);
-                                model3D.GraphicModel.UnRegisterPrimitivesFromDataFlow();
+                                GeometryHelper.UnRegisterPrimitivesFromDataFlow(model3D.GraphicModel);
                             }
                             else
                             {
@@ -448,7 +423,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                                 if (graphicsModel != null)
                                 {
                                     Root?.Remove(graphicsModel);
-                                    graphicsModel.UnRegisterPrimitivesFromDataFlow();
+                                    GeometryHelper.UnRegisterPrimitivesFromDataFlow(graphicsModel);
                                 }
                             }
 
@@ -677,7 +652,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                         // If the primitive (contained in CompositeModel) is already registered in buffer manager, unregister it to avoid memory issues
                         foreach (var model in primitive.Children)
                         {
-                            model.UnRegisterPrimitivesFromDataFlow();
+                            GeometryHelper.UnRegisterPrimitivesFromDataFlow(model);
                             workingSet.RemoveFromWorkingSet(model);
                         }
                     }

@@ -15,7 +15,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                                   BuildIn, UserDefined, NonStandard, RigidGirder, SymmetricFlatBar,
                                   // Categories the profile windows (152) compare against; GetCategoryFromType gives none of them.
                                   AngleLeg, BuiltUpT, BulbAngle, BulbFlat, Channel, Corrugated, GenericAngle, GenericChannel, GenericZ8,
-                                  GenericZ9, ManualEntry, OmegaStiffenerFlatWeb, OpenProfileL, OpenProfileT, RoundBulb, Zgeneral};
+                                  GenericZ9, ManualEntry, OmegaStiffenerFlatWeb, OpenProfileL, OpenProfileT, RoundBulb, Zgeneral,
+                                  };
 
     /// <summary>
     /// Numeric values are kept explicit because they identify the profile kind. Members without a
@@ -70,7 +71,10 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         Trunk_24, TwoSidedUnstiffened, UnevenAngle, UnevenBulbedFlat, UnevenBulbedFlat2, UnevenSharpEdgeAngle,
         UnevenSmallFilletAngle, VerticalStiffenerOnTank,
         // The profile editor (123) keys saved selections of these by the dimension's Russian code too.
-        Prolife = 2101, Longlife
+        Prolife = 2101, Longlife,
+        // Names the prescriptive model (128) uses; no evidence for their codes: appended.
+        L_Profile_With_LeftCollar = 2200,
+        L_Profile_With_RightCollar = 2201,
     };
 
     /// <summary>

@@ -2,7 +2,6 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Nauticus.ShipDataPlugin;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,10 +1,9 @@
-using GALDALOR.Nauticus.ShipDataPlugin.Interface;
 using System;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
-using GALDALOR.Commons.GenericDataControl.Model;
 using GALDALOR.Commons.ModelCore;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Commons.GenericDataControl.Helpers
 {

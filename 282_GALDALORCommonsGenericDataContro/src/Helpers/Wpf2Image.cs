@@ -4,9 +4,9 @@ using System.IO;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using GALDALOR.Commons.GenericDataControl.Model;
 using GALDALOR.Commons.GenericDataControl.UserControls;
 using GALDALOR.Commons.ModelCore;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Commons.GenericDataControl.Helpers
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using GALDALOR.Nauticus.ShipDataPlugin;
 
 namespace GALDALOR.Commons.GenericDataControl.PrintOut
 {

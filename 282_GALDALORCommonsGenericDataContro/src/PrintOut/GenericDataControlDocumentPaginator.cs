@@ -13,7 +13,7 @@ namespace GALDALOR.Commons.GenericDataControl.PrintOut
     {
         #region Properties
 
-        public ModelCore.ObservableList<ItemGroup> PropertyList { get; set; } = new ModelCore.ObservableList<ItemGroup>();
+        public GALDALOR.Sesam.Commons.ApplicationCore.ObservableList<ItemGroup> PropertyList { get; set; } = new GALDALOR.Sesam.Commons.ApplicationCore.ObservableList<ItemGroup>();
 
         #endregion Properties
 

@@ -6,6 +6,11 @@ namespace GALDALOR.NMCP.WorkflowManager.Models.Behaviors
     public interface IBackgroundSaving
     {
         /// <summary>
+        /// Called once a save has reached the database.
+        /// </summary>
+        System.Action CallBack { get; set; }
+
+        /// <summary>
         /// Save an object in the background.
         /// </summary>
         /// <param name="logmessage">The log message sent to the server.</param>
@@ -62,5 +67,5 @@ namespace GALDALOR.NMCP.WorkflowManager.Models.Behaviors
     /// Add, Edit and Delete decide what each Save overload does with its object; the overloads
     /// without this parameter take no saving type.
     /// </summary>
-    public enum SavingType { Add, Edit, Delete }
+    public enum SavingType { Add, Edit, Delete, PartialBoth }
 }

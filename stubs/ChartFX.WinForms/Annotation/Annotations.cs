@@ -7,7 +7,7 @@ using System.Drawing.Drawing2D;
 
 namespace ChartFX.WinForms.Annotation
 {
-    public class Annotations
+    public partial class Annotations
     {
         public List<AnnotationObject> List { get; } = new List<AnnotationObject>();
     }
@@ -21,7 +21,7 @@ namespace ChartFX.WinForms.Annotation
         public DashStyle Style { get; set; }
     }
 
-    public abstract class AnnotationObject
+    public abstract partial class AnnotationObject
     {
         public BorderAttributes Border { get; } = new BorderAttributes();
 
@@ -77,7 +77,7 @@ namespace ChartFX.WinForms.Annotation
         }
     }
 
-    public class AnnotationText : AnnotationObject
+    public partial class AnnotationText : AnnotationObject
     {
         public AnnotationText(string text)
         {

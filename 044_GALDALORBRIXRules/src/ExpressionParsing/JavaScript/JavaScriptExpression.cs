@@ -334,7 +334,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     e = new BinaryOperatorElement(token, BinaryOperator.Minus); break;
                 case RuleConstants.RULE_ADDITIVEEXPRESSION_MINUS3:
                 case RuleConstants.RULE_ADDITIVEEXPRESSION_MINUS4:
-                    e = new UnaryOperatorElement(token, UnaryOperator.Minus); break;
+                    e = new UnaryNegationElement(token); break;
                 case RuleConstants.RULE_RELATIONALEXPRESSION_LT:
                     e = new BinaryOperatorElement(token, BinaryOperator.LT); break;
                 case RuleConstants.RULE_RELATIONALEXPRESSION_GT:

@@ -4,7 +4,6 @@ using System.Linq;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.VariableStructure;
 using GALDALOR.Nauticus.Commons.PresentationCore;
 using GALDALOR.Nauticus.FrameTable.Plugin.Utils;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
@@ -41,7 +40,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.GirderPositions
                         name += row.mPos;
                     }
                 }
-                name = PluginWorkspace.ReplaceInvalidScriptChars(name);
+                name = GALDALOR.Nauticus.Hull.Basis.Misc.ReplaceInvalidScriptChars(name);
 
                 var girderPosition = new GirderPosition
                     {

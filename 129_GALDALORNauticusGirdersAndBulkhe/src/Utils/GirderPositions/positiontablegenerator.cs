@@ -8,6 +8,7 @@ using GALDALOR.Nauticus.FrameTable.Plugin.Utils;
 using GALDALOR.Nauticus.ShipData.Plugin.Annotations;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Utils.GirderPositions;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.GirderPositions {
   /// <summary>
@@ -75,7 +76,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.GirderPositions {
         if (!GirderPosition.IsUniqueName(roundName, positions)) {
           roundName = GirderPosition.SuggestNewElementName(roundName + "_", positions);
         }
-        var newPosition = new GirderPosition(roundName, "#" + frame, webFr, trvBhd, all: false, wl: false, fob: false);
+        var newPosition = new GirderPosition(roundName, "#" + frame, webFr, trvBhd, false, false, false);
         // Validation stays suspended until every position exists, so duplicate-name checks against
         // the growing list don't fire midway.
         newPosition.BeginSuspendValidation();

@@ -3,6 +3,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture
     using System;
     using System.Collections.Generic;
     using GALDALOR.Commons.ModelCore;
+    using GALDALOR.Sesam.Commons.ApplicationCore;
     using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture.Interfaces;
     using log4net;
 

@@ -37,13 +37,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers.MouldedLine
             // A segment with fewer than two points has no direction, so no side can be determined.
             if (segment is null || segment.CurvePoints.Count < 2)
             {
-                return EnumMaterialSides2D.None;
+                return EnumMaterialSides2D.Centre;
             }
 
             switch (materialSide3D)
             {
                 case EnumMaterialSides.Center:
-                    return EnumMaterialSides2D.None;
+                    return EnumMaterialSides2D.Centre;
                 case EnumMaterialSides.In:
                     // The panel normal points Out, so In uses the reversed normal.
                     var normal = GetOutsideNormalAtPoint(segment.GetPoint(tAtInternalPoint), projection, panel);
@@ -70,7 +70,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers.MouldedLine
                 // is returned.
                 case EnumMaterialSides.Forward:
                 case EnumMaterialSides.Aft:
-                    return EnumMaterialSides2D.None;
+                    return EnumMaterialSides2D.Centre;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(materialSide3D), materialSide3D, null);
             }
@@ -95,21 +95,21 @@ namespace GALDALOR.Commons.StructuralModel.Helpers.MouldedLine
 
             switch (materialSide2D)
             {
-                case EnumMaterialSides2D.None:
+                case EnumMaterialSides2D.Centre:
                     return EnumMaterialSides.Center;
-                case EnumMaterialSides2D.Left:
-                case EnumMaterialSides2D.Right:
+                case EnumMaterialSides2D.MouldedLeft:
+                case EnumMaterialSides2D.MouldedRight:
                 {
                     IVector2D left;
                     var normal = GetOutsideNormalAtPoint(segment.GetPoint(tAtInternalPoint), projection, panel);
-                    if (materialSide2D == EnumMaterialSides2D.Right)
+                    if (materialSide2D == EnumMaterialSides2D.MouldedRight)
                     {
                         // The chosen side is turned into a 2D vector perpendicular to the tangent.
-                        left = Vector2D.CreateOrthogonalVectorRight(segment.GetDerivative(tAtInternalPoint, true));
+                        left = Vector2D.CreateOrthogonalVectorRight(segment.GetDerivative(tAtInternalPoint, true), 1);
                     }
                     else
                     {
-                        left = Vector2D.CreateOrthogonalVectorLeft(segment.GetDerivative(tAtInternalPoint, true));
+                        left = Vector2D.CreateOrthogonalVectorLeft(segment.GetDerivative(tAtInternalPoint, true), 1);
                     }
                     // The side is Out when that vector lies within 90 degrees of the projected
                     // outside normal; exactly 90 counts as In.
@@ -130,7 +130,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers.MouldedLine
             // Only the first segment decides the side for the whole intersection.
             if (panelIntersection.Segments.Count <= 0)
             {
-                return EnumMaterialSides2D.None;
+                return EnumMaterialSides2D.Centre;
             }
 
             return MaterialSide3DTo2D(materialSide3D, panelIntersection.Segments[0],
@@ -154,7 +154,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers.MouldedLine
         {
             if (plateIntersection.Segments.Count <= 0)
             {
-                return EnumMaterialSides2D.None;
+                return EnumMaterialSides2D.Centre;
             }
 
             return MaterialSide3DTo2D(materialSide3D, plateIntersection.Segments[0],
@@ -182,10 +182,10 @@ namespace GALDALOR.Commons.StructuralModel.Helpers.MouldedLine
         {
             if (Vector2D.DoTheVectorsTurnClockwise(segment.GetDerivative(tAtInternalPoint, true), directionOfPlateThickness))
             {
-                return EnumMaterialSides2D.Right;
+                return EnumMaterialSides2D.MouldedRight;
             }
 
-            return EnumMaterialSides2D.Left;
+            return EnumMaterialSides2D.MouldedLeft;
         }
 
         private static Vector2D GetOutsideNormalAtPoint(IPoint2D point, Projection2D projection, IPanel panel)

@@ -157,14 +157,14 @@ public class MouldedLineHelper
                                 var offset = 0.0;
                                 switch (plateIntersect.MaterialSide)
                                 {
-                                    case EnumMaterialSides2D.Center:
+                                    case EnumMaterialSides2D.Centre:
                                         // Center material spreads half the thickness to each side.
                                         // Example: a 12 mm plate gives 0.006 m along the web
                                         // direction.
                                         offset = plateIntersect.Plate.T.ValueInMeter / 2;
                                         break;
-                                    case EnumMaterialSides2D.Left:
-                                    case EnumMaterialSides2D.Right:
+                                    case EnumMaterialSides2D.MouldedLeft:
+                                    case EnumMaterialSides2D.MouldedRight:
                                     {
                                         var directionVector = segment2D.GetDerivative(position2D);
                                         var side = GetMaterialSideForLongitudinalStiffener(normalProjected, directionVector);
@@ -210,13 +210,13 @@ public class MouldedLineHelper
         if (deltaTheta < 0)
             deltaTheta += 360;
 
-        var side = EnumMaterialSides2D.Center;
+        var side = EnumMaterialSides2D.Centre;
         // Zero or 180 degrees, a web parallel to the panel, stays Center. Example: panel at 0 and
         // web at 90 degrees gives 90, so Right; web at -90 gives 270, so Left.
         if (deltaTheta > 180 && deltaTheta < 360)
-            side = EnumMaterialSides2D.Left;
+            side = EnumMaterialSides2D.MouldedLeft;
         else if (deltaTheta > 0 && deltaTheta < 180)
-            side = EnumMaterialSides2D.Right;
+            side = EnumMaterialSides2D.MouldedRight;
         return side;
     }
 }

@@ -558,7 +558,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers.MouldedLine
         {
             ISegment2D intersectingSegment = null;
             conectedPlate = null;
-            if (BasePlate.MaterialSide == EnumMaterialSides2D.Centered)
+            if (BasePlate.MaterialSide == EnumMaterialSides2D.Centre)
             {
                 if (left)
                 {
@@ -571,12 +571,12 @@ namespace GALDALOR.Commons.StructuralModel.Helpers.MouldedLine
                     conectedPlate = RightPlate?.Plate;
                 }
             }
-            else if (BasePlate.MaterialSide == EnumMaterialSides2D.Right && left)
+            else if (BasePlate.MaterialSide == EnumMaterialSides2D.MouldedRight && left)
             {
                 intersectingSegment = GetThicknessOffsetSegment(LeftPlate);
                 conectedPlate = LeftPlate?.Plate;
             }
-            else if (BasePlate.MaterialSide == EnumMaterialSides2D.Left && !left)
+            else if (BasePlate.MaterialSide == EnumMaterialSides2D.MouldedLeft && !left)
             {
 
                 intersectingSegment = GetThicknessOffsetSegment(RightPlate);
@@ -646,18 +646,18 @@ namespace GALDALOR.Commons.StructuralModel.Helpers.MouldedLine
             // of 0.012, or 0.006 for a centered plate.
             var thickness = pair.Plate.ThicknessInMM / 1000d;
             var rightSide = IsBaseSegmentHittingRightSideOfIntersectingSegment(pair.Segment);
-            if (pair.Plate.MaterialSide == EnumMaterialSides2D.Centered)
+            if (pair.Plate.MaterialSide == EnumMaterialSides2D.Centre)
             {
 
                 // A centered plate is offset by half its thickness toward the side the base plate
                 // hits.
                 return pair.Segment.CreateParallelSegment(rightSide, thickness / 2);
             }
-            else if (rightSide && pair.Plate.MaterialSide == EnumMaterialSides2D.Left)
+            else if (rightSide && pair.Plate.MaterialSide == EnumMaterialSides2D.MouldedLeft)
             {
                 return pair.Segment.CreateParallelSegment(true, thickness);
             }
-            else if (!rightSide && pair.Plate.MaterialSide == EnumMaterialSides2D.Right)
+            else if (!rightSide && pair.Plate.MaterialSide == EnumMaterialSides2D.MouldedRight)
             {
                 return pair.Segment.CreateParallelSegment(false, thickness);
             }

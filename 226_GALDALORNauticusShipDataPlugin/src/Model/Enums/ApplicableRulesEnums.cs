@@ -16,7 +16,12 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model.Enums
         OBBEBEX_Offshore = 70,
         OBBEBEX_HSLC = 80,
         OBBEBEX_RUNAV = 90,
-        OBBEBEX_RUYACHT = 100
+        OBBEBEX_RUYACHT = 100,
+        // the categories the libraries plugin (207) tests for fatigue hot spots, numbered on
+        CSR = 110,
+        FINISHED = 120,
+        Rules2018 = 130,
+        Rules2020 = 140
     }
 
     /// <summary>Bulk carrier class notation (mBulkCarrier), coded as EnumClassNotationsBulk; NAN marks no selection.</summary>

@@ -22,7 +22,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Utils.ApplicableRules
             var attr = _shipData.CVesselClassNotationsAttr;
             bool isGalreTo = _shipData.IsGALRETO();
             int ruleVersion = _shipData.RuleEdition;
-            double shipL = _shipData.GetDouble(AttrShip.aLpp);
+            double shipL = _shipData.GetDouble(AttrShip.IDAD_SHIP_LBP);
 
             // A missing or near-zero Lpp is treated as 255, which falls in the highest length
             // band.

@@ -274,9 +274,9 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels.ApplicableRulesTabViewMod
 
             // Keys 0, 1 and 2 are the unit-type values that UpdateAreaTypeList tests; 0 and 2 are
             // matched directly and any other value is treated like 1.
-            _unitTypeList.Add(0, ObbeBexOffshoreUnitTypeEnum.Self_Propelled_Drilling_Unit.ToName());
-            _unitTypeList.Add(1, ObbeBexOffshoreUnitTypeEnum.Well_Intervention_Unit.ToName());
-            _unitTypeList.Add(2, ObbeBexOffshoreUnitTypeEnum.FPSO_FSU.ToName());
+            _unitTypeList.Add(0, ObbeBexOffshoreUnitTypeEnum.DrillingUnit.ToName());
+            _unitTypeList.Add(1, ObbeBexOffshoreUnitTypeEnum.WellInterventionUnit.ToName());
+            _unitTypeList.Add(2, ObbeBexOffshoreUnitTypeEnum.ProductionAndStorageUnit.ToName());
         }
 
         /// <summary>
@@ -301,7 +301,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels.ApplicableRulesTabViewMod
             }
 
             _areaTypeList_DrillingUnit.Clear();
-            _areaTypeList_DrillingUnit.Add(0, ObbeBexOffshoreAreaOfOperationEnum.World_Wide.ToName());
+            _areaTypeList_DrillingUnit.Add(0, ObbeBexOffshoreAreaOfOperationEnum.WorldwideOperation.ToName());
             // Keys are the stored area-of-operation values, so the same area keeps the same key in
             // every list, for example 4 and 5 in both the drilling and production lists.
             _areaTypeList_DrillingUnit.Add(4, ObbeBexOffshoreAreaOfOperationEnum.Maelstroem.ToName());

@@ -30,7 +30,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 
         public Vector GetVerticalPlaneNormalVector(double x, double y, double z)
         {
-            var foundPlane = new PlaneObject(EnumIntersectPlane.YEqual, y);
+            var foundPlane = new PlaneObject(EnumIntersectPlane.Y, y);
             return GeometryHelper.GetHullNormalVector(_service.StructuralModelParts, foundPlane, x, y, z);
         }
 
@@ -152,7 +152,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
         {
             // Bow impact angles use a horizontal section (Z = z), while
             // GetVerticalPlaneNormalVector uses a longitudinal section (Y = y).
-            var foundPlane = new PlaneObject(EnumIntersectPlane.ZEqual, z);
+            var foundPlane = new PlaneObject(EnumIntersectPlane.Z, z);
             
             // At a knuckle the default averages the normals of the two adjoining faces. Otherwise
             // both face normals are evaluated and the one giving the larger angles is returned.
@@ -239,7 +239,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 
         public void GetHullNormalVector(double x, double y, double z, out Vector normalVector)
         {
-            var foundPlane = new PlaneObject(EnumIntersectPlane.ZEqual, z);
+            var foundPlane = new PlaneObject(EnumIntersectPlane.Z, z);
 
             normalVector = GeometryHelper.GetHullNormalVector(_service.StructuralModelParts, foundPlane, x, y, z);
         }

@@ -66,7 +66,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
             // gave no usable points.
             if (surfaceList.Count <= 0) return null;
             ListListFaceIntersectEntry outEntry;
-            IntersectHelper.IntersectPlaneSurfaces("", new PlaneObject(EnumCoordinate.X, xInM), surfaceList, EnumSortCriterion.MaxYMaxZ, null, new PlaneObject(EnumCoordinate.Z, minZInM), (int)EnumIntersectionOption.GetCurvePoints, out outEntry);
+            IntersectHelper.IntersectPlaneSurfaces("", new PlaneObject(EnumCoordinate.X, xInM), surfaceList, EnumSortCriterion.DecreasingZ, null, new PlaneObject(EnumCoordinate.Z, minZInM), 4, out outEntry);
             var normals = new List<Vector3D>();
 
             List<CurvePoint> crvPoints = outEntry.SelectMany(p => p.Curve.CurvePoints).ToList();
@@ -79,7 +79,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
             // the intersection is redone bounded by the plane y = 0 instead of the z cut.
             if (crvPoints.Any(p => p.Y < Tolerance.Snap1D))
             {
-                IntersectHelper.IntersectPlaneSurfaces("", new PlaneObject(EnumCoordinate.X, xInM), surfaceList, EnumSortCriterion.MaxYMaxZ, null, new PlaneObject(EnumCoordinate.Y, 0), (int)EnumIntersectionOption.GetCurvePoints, out outEntry);
+                IntersectHelper.IntersectPlaneSurfaces("", new PlaneObject(EnumCoordinate.X, xInM), surfaceList, EnumSortCriterion.DecreasingZ, null, new PlaneObject(EnumCoordinate.Y, 0), 4, out outEntry);
                 crvPoints = outEntry.SelectMany(p => p.Curve.CurvePoints).ToList();
                 if (crvPoints.Count <= 0) return normals;
             }
@@ -130,7 +130,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
             var zMin = Math.Min(startPoint.Z, endPoint.Z);
             var zMax = Math.Max(startPoint.Z, endPoint.Z);
             var outList = IntersectHelper.IntersectPlaneSurfaces(curves, "", new PlaneObject(EnumCoordinate.X, xInM), surfaceList,
-                EnumSortCriterion.MaxYMinZ, new PlaneObject(EnumCoordinate.Z, zMin), new PlaneObject(EnumCoordinate.Z, zMax), (int)EnumIntersectionOption.GetCurvePoints);
+                EnumSortCriterion.IncreasingZ, new PlaneObject(EnumCoordinate.Z, zMin), new PlaneObject(EnumCoordinate.Z, zMax), 4);
             if (curves.Count <= 0) return null;
             // A mismatch between built curves and returned entries is treated as an unreliable
             // intersection and gives null.
@@ -174,7 +174,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
             List<Surface> surfaceList = GetOuterShellSurfacesAtX(parts, nearestPoint.X);
             if (surfaceList.Count <= 0) return null;
             PlaneObject plane = new PlaneObject(intersectionAxis, l);
-            List<CurvePoint> cp = surfaceList.IntersectSurfacesWithTwoPlanes(intersectionPlane, plane);
+            List<CurvePoint> cp = IntersectHelper.IntersectSurfacesWithTwoPlanes(surfaceList, intersectionPlane, plane);
             var sectionPoint = cp.GetObjectWithMinValue(p => p.DistanceToSquared(nearestPoint));
             return sectionPoint;
         }
@@ -185,8 +185,8 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
             var ooSurfaces = new List<Surface>();
             foreach (GeometryPartConceptModel conceptModel in parts)
             {
-                GeometryPartModel ooPartModel = conceptModel.GetGeometryPart();
-                foreach (Surface surface in ooPartModel.Surfaces.Where(s => s != null && s.FunctionType == EnumSurfaceFunctionType.Normal))
+                GeometryPart ooPartModel = conceptModel.GetGeometryPart();
+                foreach (Surface surface in ooPartModel.Surfaces.Where(s => s != null && s.FunctionType == EnumSurfaceFunctionType.OUTERSHELL))
                 {
                     BoundingBox aabb = surface.GetBoundingBox();
                     foreach (double x in xValues)
@@ -206,7 +206,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
             var curvePoints = new Dictionary<double, CurvePoint>();
             if (ooSurfaces.Count > 0)
             {
-                Dictionary<double, List<CurvePoint>> result = ooSurfaces.GetPointsAlongSurfacePlaneIntersection(waterlinePlane, EnumCoordinate.X, xValues);
+                Dictionary<double, List<CurvePoint>> result = IntersectHelper.GetPointsAlongSurfacePlaneIntersection(ooSurfaces, waterlinePlane, EnumCoordinate.X, xValues);
                 foreach (KeyValuePair<double, List<CurvePoint>> pair in result)
                 {
                     if (pair.Value.Count > 1)
@@ -289,11 +289,11 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
         private static Curve GetIntersectionCurveOfSurfaceWithPlane(Surface surface, Point3D planePoint, Vector3D planeNormal)
         {
             var plane = new PlaneObject(new PointObject(planePoint), planeNormal);
-            ListListFaceIntersectEntry curveEntries = surface.IntersectPlane("", plane, null, null, EnumSortCriterion.None, true, 6);
+            ListListFaceIntersectEntry curveEntries = surface.IntersectPlane("", plane, null, null, EnumSortCriterion.Undefined, true, 6);
             if (curveEntries.Count <= 0) return null;
             // Only the first intersection curve is used, even if the plane cuts the surface into
             // several pieces.
-            curveEntries.BuildIntersectionCurves(EnumSortCriterion.None);
+            curveEntries.BuildIntersectionCurves(EnumSortCriterion.Undefined);
             Curve curve = curveEntries[0].Curve;
             curve.CreateCurveSegments();
             return curve;

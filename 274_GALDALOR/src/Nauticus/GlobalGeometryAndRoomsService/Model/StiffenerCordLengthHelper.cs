@@ -20,7 +20,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 		/// </summary>
 		public bool GetChordLength_ConstantZ(double startY, double startZ, List<double> xVals, out List<double> chordLengths)
 		{
-			PlaneObject waterlinePlane = new PlaneObject(EnumIntersectPlane.WaterLine, startZ );
+			PlaneObject waterlinePlane = new PlaneObject(EnumIntersectPlane.Z, startZ );
 			return GetChordLength_InPlane(waterlinePlane, startY, startZ, xVals, out chordLengths);
 		}
 
@@ -29,7 +29,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 		/// </summary>
 		public bool GetChordLength_ConstantY(double startY, double startZ, List<double> xVals, out List<double> chordLengths)
 		{
-			PlaneObject waterlinePlane = new PlaneObject(EnumIntersectPlane.CenterLine, startY);
+			PlaneObject waterlinePlane = new PlaneObject(EnumIntersectPlane.Y, startY);
 			return GetChordLength_InPlane(waterlinePlane, startY, startZ, xVals, out chordLengths);
 		}
 

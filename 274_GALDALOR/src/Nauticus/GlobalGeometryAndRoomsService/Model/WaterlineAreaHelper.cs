@@ -27,7 +27,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 			var shellBodies = GeometryHelper.GetOuterShellSurfaces(_service.StructuralModelParts);
 
 			var intersectionCurve = Curve.CreateIntersectionCurve();
-			IntersectHelper.IntersectPlaneSurfaces(intersectionCurve, new PlaneObject(EnumCoordinate.Z, draught), shellBodies, EnumSortCriterion.Area, null, null, 16, out _);
+			IntersectHelper.IntersectPlaneSurfaces(intersectionCurve, new PlaneObject(EnumCoordinate.Z, draught), shellBodies, EnumSortCriterion.Undefined, null, null, 16, out _);
 
 			if (intersectionCurve.CurvePoints.Count <= 0)
 			{
@@ -58,7 +58,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 			var shellBodies = GeometryHelper.GetOuterShellSurfaces(_service.StructuralModelParts);
 
 			var intersectionCurve = Curve.CreateIntersectionCurve();
-			IntersectHelper.IntersectPlaneSurfaces(intersectionCurve, new PlaneObject(EnumCoordinate.Z, draught), shellBodies, EnumSortCriterion.None, null, null, 8, out _);
+			IntersectHelper.IntersectPlaneSurfaces(intersectionCurve, new PlaneObject(EnumCoordinate.Z, draught), shellBodies, EnumSortCriterion.Undefined, null, null, 8, out _);
 
 			if (intersectionCurve.CurvePoints.Count <= 0)
 			{
@@ -66,7 +66,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 			}
 			intersectionCurve.CreateCurveSegments();
 			// Only the part of the waterline forward of xPos is kept before the area is taken.
-			intersectionCurve.Trim(EnumIntersectPlane.LongitudinalX, xPos, GeometryRestrictions.Z_lowerThanStartPoint | GeometryRestrictions.Y_lowerThanStartPoint, true);
+			intersectionCurve.Trim(EnumIntersectPlane.X, xPos, GeometryRestrictions.GreaterThan, true);
 			bool allPointsOnPort = true;
 			bool allPointsOnSB = true;
 			var area = GetAreaFromCurve(intersectionCurve, ref allPointsOnPort, ref allPointsOnSB);
@@ -103,14 +103,14 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 			}
 
 			var intersectionCurve = Curve.CreateIntersectionCurve();
-			IntersectHelper.IntersectPlaneSurfaces(intersectionCurve, new PlaneObject(EnumCoordinate.Z, planeZ), shellBodies, EnumSortCriterion.None, null, null, 8, out _);
+			IntersectHelper.IntersectPlaneSurfaces(intersectionCurve, new PlaneObject(EnumCoordinate.Z, planeZ), shellBodies, EnumSortCriterion.Undefined, null, null, 8, out _);
 
 			if (intersectionCurve.CurvePoints.Count <= 0)
 			{
 				return 0;
 			}
 			intersectionCurve.CreateCurveSegments();
-			intersectionCurve.Trim(EnumIntersectPlane.LongitudinalX, xPos, GeometryRestrictions.Z_lowerThanStartPoint | GeometryRestrictions.Y_lowerThanStartPoint, true);
+			intersectionCurve.Trim(EnumIntersectPlane.X, xPos, GeometryRestrictions.GreaterThan, true);
 			bool allPointsOnPort = true;
 			bool allPointsOnSB = true;
 			var area = GetAreaFromCurve(intersectionCurve, ref allPointsOnPort, ref allPointsOnSB);
@@ -122,7 +122,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 			{
 				var planeZStern = dept - TOLERANCE;
 				var intersectionCurveStern = Curve.CreateIntersectionCurve();
-				IntersectHelper.IntersectPlaneSurfaces(intersectionCurveStern, new PlaneObject(EnumCoordinate.Z, planeZStern), shellBodies, EnumSortCriterion.None, null, null, 8, out _);
+				IntersectHelper.IntersectPlaneSurfaces(intersectionCurveStern, new PlaneObject(EnumCoordinate.Z, planeZStern), shellBodies, EnumSortCriterion.Undefined, null, null, 8, out _);
 
 				if (intersectionCurveStern.CurvePoints.Count <= 0)
 				{
@@ -136,10 +136,10 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 					// The hull is the blunt so we have to be careful...
 					// Find the restrictions points: that is the front- and back point of the deck curve at the deck volume and at the given stern limit.
 					var intDeckCurve =
-						intersectionCurveStern.IntersectAxisAllSolutions(EnumIntersectPlane.LongitudinalX,
+						intersectionCurveStern.IntersectAxisAllSolutions(EnumIntersectPlane.X,
 							intersectionCurve.BoundingBox.MinPoint.X);
 					var intDeckSternLimit =
-						intersectionCurveStern.IntersectAxisAllSolutions(EnumIntersectPlane.LongitudinalX, x02AftofFP);
+						intersectionCurveStern.IntersectAxisAllSolutions(EnumIntersectPlane.X, x02AftofFP);
 					// A closed deck curve must cross each x-position on exactly two sides, port
 					// and starboard; any other count gives zero.
 					if (intDeckCurve.Count != 2 || intDeckSternLimit.Count != 2)
@@ -149,8 +149,8 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 					}
 
 					// First trim of the most stern part that is not to account for in blunt hull scenario.
-					intersectionCurveStern.Trim(EnumIntersectPlane.LongitudinalX,
-						intersectionCurveStern.BoundingBox.MaxPoint.X - 1, GeometryRestrictions.Z_lowerThanStartPoint, false);
+					intersectionCurveStern.Trim(EnumIntersectPlane.X,
+						intersectionCurveStern.BoundingBox.MaxPoint.X - 1, GeometryRestrictions.LessThan, false);
 					// Then trim in the place where the deck curve is also included.
 					var restriction1P = intDeckCurve.GetObjectWithMaxValue(cp => cp.Y);
 					var restriction1S = intDeckSternLimit.GetObjectWithMaxValue(cp => cp.Y);
@@ -181,10 +181,10 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 					// Simply get the area and add it - a trimmed for the front area is still what we need to subtract.
 					// Find the restrictions points: that is the front- and back point of the deck curve at the deck volume and at the given stern limit.
 					var restriction1 =
-						intersectionCurveStern.IntersectAxis(EnumIntersectPlane.LongitudinalX,
+						intersectionCurveStern.IntersectAxis(EnumIntersectPlane.X,
 							intersectionCurve.BoundingBox.MinPoint.X);
 					var restriction2 =
-						intersectionCurveStern.IntersectAxis(EnumIntersectPlane.LongitudinalX, x02AftofFP);
+						intersectionCurveStern.IntersectAxis(EnumIntersectPlane.X, x02AftofFP);
 					intersectionCurveStern.Trim(restriction1, restriction2, false, true);
 					sternArea += GetAreaFromCurve(intersectionCurveStern, ref allPointsOnPort, ref allPointsOnSB);
 				}
@@ -251,7 +251,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 			var shellBodies = GeometryHelper.GetOuterShellSurfacesAtX(_service.StructuralModelParts, xPos);
 
 			var intersectionCurve = Curve.CreateIntersectionCurve();
-			IntersectHelper.IntersectPlaneSurfaces(intersectionCurve, new PlaneObject(EnumCoordinate.X, xPos), shellBodies, EnumSortCriterion.None, null, null, 0, out var entryList);
+			IntersectHelper.IntersectPlaneSurfaces(intersectionCurve, new PlaneObject(EnumCoordinate.X, xPos), shellBodies, EnumSortCriterion.Undefined, null, null, 0, out var entryList);
 
 			if (intersectionCurve.CurvePoints.Count <= 0)
 			{
@@ -284,7 +284,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 			var shellBodies = GeometryHelper.GetOuterShellSurfaces(_service.StructuralModelParts);
 
 			var intersectionCurve = Curve.CreateIntersectionCurve();
-			IntersectHelper.IntersectPlaneSurfaces(intersectionCurve, new PlaneObject(EnumCoordinate.Z, zPos - 0.001), shellBodies, EnumSortCriterion.None, null, null, 2, out _);
+			IntersectHelper.IntersectPlaneSurfaces(intersectionCurve, new PlaneObject(EnumCoordinate.Z, zPos - 0.001), shellBodies, EnumSortCriterion.Undefined, null, null, 2, out _);
 
 			if (intersectionCurve.CurvePoints.Count <= 0)
 			{

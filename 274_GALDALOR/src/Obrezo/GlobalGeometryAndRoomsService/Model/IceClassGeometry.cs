@@ -5,7 +5,7 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Obrezo.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel;
 using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
@@ -18,7 +18,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
     /// </summary>
     public class IceClassGeometry
     {
-        private readonly GlobalGeometryAndRoomsService _service;
+        private readonly Nauticus.GlobalGeometryAndRoomsService.GlobalGeometryAndRoomsService _service;
         private Curve _uiwlCurveFwd;
         private Curve _uiwlCurveAft; 
         private PlaneObject _upperWlPlaneFwd;
@@ -26,7 +26,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
         private Curve _liwlCurveFwd;
         private PlaneObject _lowerWlPlaneFwd;
 
-        public IceClassGeometry(GlobalGeometryAndRoomsService service)
+        public IceClassGeometry(Nauticus.GlobalGeometryAndRoomsService.GlobalGeometryAndRoomsService service)
         {
             _service = service;
         }
@@ -61,7 +61,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
 
                 foreach (var surface in part.Surfaces)
                 {
-                    if (surface == null || surface.FunctionType != EnumSurfaceFunctionType.PlaneSurface)
+                    if (surface == null || surface.FunctionType != EnumSurfaceFunctionType.OUTERSHELL)
                         continue;
                     var box = surface.GetBoundingBox();
                     if(box.Includes(new Point3D(xFramePosInMeter, (box.MinPoint.Y + box.MaxPoint.Y)*0.5, (box.MinPoint.Z + box.MaxPoint.Z)*0.5), Tolerance.Snap))
@@ -115,10 +115,10 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
 
             var waterlinePlane = GetHorisontalWaterlinePlane(xFramePosInMeter, draftUiwlAtXinMeter);
 
-            IntersectHelper.IntersectPlaneSurfaces(curve, waterlinePlane, surfaces, EnumSortCriterion.X, null, null, true, 4, out ListFaceIntersectEntry _);
+            IntersectHelper.IntersectPlaneSurfaces(curve, waterlinePlane, surfaces, EnumSortCriterion.IncreasingX, null, null, true, 4, out ListFaceIntersectEntry _);
             curve.CreateCurveSegments();
             ValidateCurve(curve);
-            var pnt = curve.Intersect(EnumIntersectPlane.XPlane, EnumIntersectAsign.Larger, xFramePosInMeter);
+            var pnt = curve.Intersect(EnumIntersectPlane.X, EnumIntersectAsign.GreaterThan, xFramePosInMeter, null, false);
             if (pnt == null)
                 return;
 
@@ -134,11 +134,11 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
 
             //Define normal plane through the found point with the direction normalDir
             var verticalPlane = GetVerticalNormalPlane(pnt, normalDir);
-            IntersectHelper.IntersectPlaneSurfaces(curve, verticalPlane, surfaces, EnumSortCriterion.Z, null, null, true, 4, out _);
+            IntersectHelper.IntersectPlaneSurfaces(curve, verticalPlane, surfaces, EnumSortCriterion.IncreasingZ, null, null, true, 4, out _);
             curve.CreateCurveSegments();
             ValidateCurve(curve);
 
-            pnt = curve.Intersect(EnumIntersectPlane.ZPlane, EnumIntersectAsign.Larger, draftUiwlAtXinMeter);
+            pnt = curve.Intersect(EnumIntersectPlane.Z, EnumIntersectAsign.GreaterThan, draftUiwlAtXinMeter, null, false);
             if (pnt == null)
                 return;
 
@@ -169,7 +169,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
             double halfB = csisShip.ShipData.CVesselPrincipleDataAttr.mB;
             if (_uiwlCurveFwd != null && _uiwlCurveFwd.IsValid())
             {
-                var points = _uiwlCurveFwd.Intersect(EnumIntersectPlane.YPlane, halfB / 4.0);
+                var points = _uiwlCurveFwd.Intersect(EnumIntersectPlane.Y, halfB / 4.0);
                 // Sorts by descending Y so that points[0] has the largest Y. This throws if the
                 // curve has no crossing at B/4.
                 points.Sort((p1, p2) => p1.Point3D.Y > p2.Point3D.Y ? -1 : 1);
@@ -179,7 +179,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
             }
             if (_liwlCurveFwd != null && _liwlCurveFwd.IsValid())
             {
-                var points = _liwlCurveFwd.Intersect(EnumIntersectPlane.YPlane, halfB / 4.0);
+                var points = _liwlCurveFwd.Intersect(EnumIntersectPlane.Y, halfB / 4.0);
                 points.Sort((p1, p2) => p1.Point3D.Y > p2.Point3D.Y ? -1 : 1);
                 var pnt = points[0];
                 _service.BowImpactGeometry.GetBowImpactAngles(pnt.X, pnt.Y, pnt.Z, out _, out var angleDegr);
@@ -355,7 +355,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
                 double x = xSubRegion1Fwd;
                 if (intersectSubRegionFwd)
                 {
-                    var points = _uiwlCurveFwd.Intersect(EnumIntersectPlane.XPlane, x);
+                    var points = _uiwlCurveFwd.Intersect(EnumIntersectPlane.X, x);
                     // points[0] is the first crossing at this x. It throws if the curve does not
                     // reach x.
                     _service.BowImpactGeometry.GetBowImpactAngles(x, points[0].Y, points[0].Z, out var alfa, out var beta);
@@ -368,7 +368,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
                 x = xSubRegion2Fwd;
                 if (intersectSubRegionFwd)
                 {
-                    var points = _uiwlCurveFwd.Intersect(EnumIntersectPlane.XPlane, x);
+                    var points = _uiwlCurveFwd.Intersect(EnumIntersectPlane.X, x);
                     _service.BowImpactGeometry.GetBowImpactAngles(x, points[0].Y, points[0].Z, out var alfa, out var beta);
                     iceClassData.AlfaSubRegion2Fwd = Math.Round(beta, 1, MidpointRounding.AwayFromZero); //Degr
                     iceClassData.BettaSubRegion2Fwd = Math.Round(alfa, 1, MidpointRounding.AwayFromZero); //Degr
@@ -377,7 +377,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
                 x = xSubRegion3Fwd;
                 if (intersectSubRegionFwd)
                 {
-                    var points = _uiwlCurveFwd.Intersect(EnumIntersectPlane.XPlane, x);
+                    var points = _uiwlCurveFwd.Intersect(EnumIntersectPlane.X, x);
                     _service.BowImpactGeometry.GetBowImpactAngles(x, points[0].Y, points[0].Z, out var alfa, out var beta);
                     iceClassData.AlfaSubRegion3Fwd = Math.Round(beta, 1, MidpointRounding.AwayFromZero); //Degr
                     iceClassData.BettaSubRegion3Fwd = Math.Round(alfa, 1, MidpointRounding.AwayFromZero); //Degr
@@ -386,7 +386,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
                 x = xSubRegion4Fwd;
                 if (intersectSubRegionFwd)
                 {
-                    var points = _uiwlCurveFwd.Intersect(EnumIntersectPlane.XPlane, x);
+                    var points = _uiwlCurveFwd.Intersect(EnumIntersectPlane.X, x);
                     _service.BowImpactGeometry.GetBowImpactAngles(x, points[0].Y, points[0].Z, out var alfa, out var beta);
                     iceClassData.AlfaSubRegion4Fwd = Math.Round(beta, 1, MidpointRounding.AwayFromZero); //Degr
                     iceClassData.BettaSubRegion4Fwd = Math.Round(alfa, 1, MidpointRounding.AwayFromZero); //Degr
@@ -410,7 +410,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
                 double x = xSubRegion1Aft;
                 if (intersectSubRegionAft)
                 {
-                    var points = _uiwlCurveAft.Intersect(EnumIntersectPlane.XPlane, x);
+                    var points = _uiwlCurveAft.Intersect(EnumIntersectPlane.X, x);
                     _service.BowImpactGeometry.GetBowImpactAngles(x, points[0].Y, points[0].Z, out var alfa, out var beta);
                     iceClassData.AlfaSubRegion1Aft = Math.Round(beta, 1, MidpointRounding.AwayFromZero); //Degr
                     iceClassData.BettaSubRegion1Aft = Math.Round(alfa, 1, MidpointRounding.AwayFromZero); //Degr
@@ -419,7 +419,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
                 x = xSubRegion2Aft;
                 if (intersectSubRegionAft)
                 {
-                    var points = _uiwlCurveAft.Intersect(EnumIntersectPlane.XPlane, x);
+                    var points = _uiwlCurveAft.Intersect(EnumIntersectPlane.X, x);
                     _service.BowImpactGeometry.GetBowImpactAngles(x, points[0].Y, points[0].Z, out var alfa, out var beta);
                     iceClassData.AlfaSubRegion2Aft = Math.Round(beta, 1, MidpointRounding.AwayFromZero); //Degr
                     iceClassData.BettaSubRegion2Aft = Math.Round(alfa, 1, MidpointRounding.AwayFromZero); //Degr
@@ -428,7 +428,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
                 x = xSubRegion3Aft;
                 if (intersectSubRegionAft)
                 {
-                    var points = _uiwlCurveAft.Intersect(EnumIntersectPlane.XPlane, x);
+                    var points = _uiwlCurveAft.Intersect(EnumIntersectPlane.X, x);
                     _service.BowImpactGeometry.GetBowImpactAngles(x, points[0].Y, points[0].Z, out var alfa, out var beta);
                     iceClassData.AlfaSubRegion3Aft = Math.Round(beta, 1, MidpointRounding.AwayFromZero); //Degr
                     iceClassData.BettaSubRegion3Aft = Math.Round(alfa, 1, MidpointRounding.AwayFromZero); //Degr
@@ -437,7 +437,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
                 x = xSubRegion4Aft;
                 if (intersectSubRegionAft)
                 {
-                    var points = _uiwlCurveAft.Intersect(EnumIntersectPlane.XPlane, x);
+                    var points = _uiwlCurveAft.Intersect(EnumIntersectPlane.X, x);
                     _service.BowImpactGeometry.GetBowImpactAngles(x, points[0].Y, points[0].Z, out var alfa, out var beta);
                     iceClassData.AlfaSubRegion4Aft = Math.Round(beta, 1, MidpointRounding.AwayFromZero); //Degr
                     iceClassData.BettaSubRegion4Aft = Math.Round(alfa, 1, MidpointRounding.AwayFromZero); //Degr
@@ -471,7 +471,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
             var x50 = 0.5 * (xFwd + xAft);
 
 
-            var curve = GetIntersectionCurve(x50, xAft, zAft, xFwd, zFwd, EnumSortCriterion.X, out _upperWlPlaneFwd);
+            var curve = GetIntersectionCurve(x50, xAft, zAft, xFwd, zFwd, EnumSortCriterion.IncreasingX, out _upperWlPlaneFwd);
             _uiwlCurveFwd = curve;// Save this curve for later use in bow angle calculations
 
             //From the curve edges find parallel intersection
@@ -558,7 +558,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
 
             x50 = 0.5 * (xFwd + xAft);
 
-             curve = GetIntersectionCurve(x50, xAft, zAft, xFwd, zFwd, EnumSortCriterion.X, out var planeObj);
+             curve = GetIntersectionCurve(x50, xAft, zAft, xFwd, zFwd, EnumSortCriterion.IncreasingX, out var planeObj);
             _uiwlCurveAft = curve;// Save this curve for later use in bow angle calculations
 
             //And from the curve edges find parallel intersection
@@ -618,7 +618,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
             var x50 = 0.5 * (xFwd + xAft);
 
 
-            var curve = GetIntersectionCurve(x50, xAft, zAft, xFwd, zFwd, EnumSortCriterion.X, out _lowerWlPlaneFwd);
+            var curve = GetIntersectionCurve(x50, xAft, zAft, xFwd, zFwd, EnumSortCriterion.IncreasingX, out _lowerWlPlaneFwd);
             _liwlCurveFwd = curve; //Save the curve for later use in bow impact angle calculation
 
             //And from the curve edges find parallel intersection
@@ -654,7 +654,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
 
             x50 = 0.5 * (xFwd + xAft);
 
-            curve = GetIntersectionCurve(x50, xAft, zAft, xFwd, zFwd, EnumSortCriterion.X, out var _);
+            curve = GetIntersectionCurve(x50, xAft, zAft, xFwd, zFwd, EnumSortCriterion.IncreasingX, out var _);
 
             //And from the curve edges find parallel intersection
             maxValue = Double.MaxValue;
@@ -718,7 +718,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
             if (surfaces.Count <= 0)
                 return curve;
 
-            IntersectHelper.IntersectPlaneSurfaces(curve, plane, surfaces, EnumSortCriterion.X, null, null, true, 4, out ListFaceIntersectEntry _);
+            IntersectHelper.IntersectPlaneSurfaces(curve, plane, surfaces, EnumSortCriterion.IncreasingX, null, null, true, 4, out ListFaceIntersectEntry _);
             curve.CreateCurveSegments();
             ValidateCurve(curve);
 
@@ -738,7 +738,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
             if (surfaces.Count <= 0)
                 return curve;
 
-            IntersectHelper.IntersectPlaneSurfaces(curve, plane, surfaces, EnumSortCriterion.X, null, null, true, 4, out ListFaceIntersectEntry _);
+            IntersectHelper.IntersectPlaneSurfaces(curve, plane, surfaces, EnumSortCriterion.IncreasingX, null, null, true, 4, out ListFaceIntersectEntry _);
             curve.CreateCurveSegments();
             ValidateCurve(curve);
 

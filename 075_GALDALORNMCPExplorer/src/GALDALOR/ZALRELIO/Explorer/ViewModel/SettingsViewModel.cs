@@ -141,14 +141,14 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
 
             // Upload limits and the deny or warn policy need a tool admin, and the company name
             // needs an org admin. Standalone mode skips both checks.
-            if (user.IsToolAdmin|| ObjectContainer.CurrentMode == ConnectionMode.StandAlone)
+            if (user.IsToolAdmin|| ObjectContainer.CurrentMode == ConnectionMode.Sqlite)
             {
                 Utility.SetMaximumAttachmentSize(MaximumAllowedAttachmentSize);
                 Utility.SetMaximumDrawingSize(MaximumAllowedDrawingSize);
                 Utility.SetDenyWarn(!IsDeny ? 1 : 0);
             }
 
-            if (user.IsOrgAdmin || ObjectContainer.CurrentMode == ConnectionMode.StandAlone)
+            if (user.IsOrgAdmin || ObjectContainer.CurrentMode == ConnectionMode.Sqlite)
             {
                 Utility.SetCompanyName(CompanyName);
             }
@@ -162,7 +162,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
             {
                 // Standalone is tested before the online check, so a standalone install counts as
                 // admin even while offline.
-                if (ObjectContainer.CurrentMode == ConnectionMode.StandAlone)
+                if (ObjectContainer.CurrentMode == ConnectionMode.Sqlite)
                 {
                    return true; 
                 }
@@ -374,7 +374,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
 
         public bool IsOnline => !OfflineService.IsOffline;
 
-        private ConnectionMode ConnectionMode => IsServerDatabase ? ConnectionMode.Database : ConnectionMode.StandAlone;
+        private ConnectionMode ConnectionMode => IsServerDatabase ? ConnectionMode.EntityFramework : ConnectionMode.Sqlite;
 
         public string CheckoutPathDescription
         {
@@ -584,7 +584,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
         public ICommand ActivateLicenseManagerCommand => _activateLicenseManagerCommand ?? (_activateLicenseManagerCommand = new DelegateCommand(ActivateLicenseManager));
         private void ShowIconLibraryDialog()
         {
-            var view = new EditIconLibraryView();
+            var view = new GALDALOR.NMCP.WorkflowManager.Win.AdminIcons();
             view.ShowDialog();
         }
 
@@ -685,14 +685,14 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
         {
             // LogoPath is cleared first, so if assigning the new file throws, no logo path stays
             // set.
-            GALDALOR.NMCP.Common.Win.ZALRELIOCalculationToolBase.LogoPath = string.Empty;
+            GALDALOR.NMCP.Common.Win.NMCPCalculationToolBase.LogoPath = string.Empty;
             var logoFile = Settings.Default.LogoFile;
             if (File.Exists(logoFile))
             {
                 LogoIconFile = logoFile;
                 try
                 {
-                    GALDALOR.NMCP.Common.Win.ZALRELIOCalculationToolBase.LogoPath = logoFile;
+                    GALDALOR.NMCP.Common.Win.NMCPCalculationToolBase.LogoPath = logoFile;
                 }
                 catch (Exception)
                 {

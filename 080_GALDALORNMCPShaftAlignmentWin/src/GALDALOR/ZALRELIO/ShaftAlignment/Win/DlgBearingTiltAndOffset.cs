@@ -3,17 +3,17 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using GALDALOR.ZALRELIO.Common.Unit;
-using GALDALOR.ZALRELIO.Common.Win;
-using GALDALOR.ZALRELIO.ShaftAlignment.Model;
+using GALDALOR.NMCP.Common.Unit;
+using GALDALOR.NMCP.Common.Win;
+using GALDALOR.NMCP.ShaftAlignment.Model;
 using GALDALOR.Brix.Units;
 using ChartFX.WinForms;
 using ChartFX.WinForms.Adornments;
 using ChartFX.WinForms.DataProviders;
-using GALDALOR.ZALRELIO.Common.MVVM;
+using GALDALOR.NMCP.Common.MVVM;
 using ChartFX.WinForms.Annotation;
 
-namespace GALDALOR.ZALRELIO.ShaftAlignment.Win
+namespace GALDALOR.NMCP.ShaftAlignment.Win
 {
     /// <summary>
     /// Dialog that sets the vertical offsets of a bearing group from a start offset and one or two
@@ -49,7 +49,7 @@ namespace GALDALOR.ZALRELIO.ShaftAlignment.Win
         private NumericUpDown numBearingOffset;
         private Label lblFirstSlopeUnit;
         private Label lblOffset;
-        private ZALRELIODataGridView dgvCalculatedOffset;
+        private NMCPDataGridView dgvCalculatedOffset;
         private Label lblBearingOffset;
         private Chart chart1;
         private BindingSource bearingBindingSource;
@@ -105,7 +105,7 @@ namespace GALDALOR.ZALRELIO.ShaftAlignment.Win
             SetChartResult(_bearingsFacade);
             bearingBindingSource.DataSource = _bearingsFacade;
             Common.Win.CellStyles.FormatDialog(this);
-            ZALRELIODataGridView.FormatDataGridViewTwoRowHeader(dgvCalculatedOffset);
+            NMCPDataGridView.FormatDataGridViewTwoRowHeader(dgvCalculatedOffset);
 
             dgvCalculatedOffset.Columns.Clear();
             dgvCalculatedOffset.Columns.Add(colIndex);
@@ -555,7 +555,7 @@ namespace GALDALOR.ZALRELIO.ShaftAlignment.Win
             this.numSecondSlope = new NumericUpDown();
             this.lblSecondSlopeUnit = new Label();
             this.lblSecondSlope = new Label();
-            this.dgvCalculatedOffset = new ZALRELIODataGridView();
+            this.dgvCalculatedOffset = new NMCPDataGridView();
             this.colIndex = new DataGridViewTextBoxColumn();
             this.colDescription = new DataGridViewTextBoxColumn();
             this.colPosition = new DataGridViewTextBoxColumn();

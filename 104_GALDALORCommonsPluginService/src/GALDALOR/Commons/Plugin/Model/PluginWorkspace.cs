@@ -87,6 +87,16 @@ namespace GALDALOR.Commons.Plugin.Model
         public string CurrentRuleCategory { get; set; } = "";
 
         /// <summary>
+        /// The view cases of the 3D view and the selected one.
+        /// </summary>
+        public DisplayContext DisplayContext { get; } = new DisplayContext();
+
+        /// <summary>
+        /// The visibility and selectability of the kinds of objects in the 3D view.
+        /// </summary>
+        public ViewFilterContext FilterContext3D { get; set; } = ViewFilterContext.Create3D();
+
+        /// <summary>
         /// The name of the program running the plugins, set by its start before any view is made.
         /// </summary>
         public static string ActiveProgramName { get; set; }

@@ -21,6 +21,41 @@ namespace GALDALOR.Commons.Plugin.Model
         }
 
         /// <summary>
+        /// True when the current item is the workspace's 3D model (the global model of the ship).
+        /// </summary>
+        public static bool CurrentItemIsGlobalModel(this PluginWorkspace workspace)
+        {
+            return workspace?.CurrentItem != null && workspace.CurrentItem == workspace.Current3DModel;
+        }
+
+        /// <summary>
+        /// Sets the 3D filters to the preset of a view mode (scantlings, results, compartments, finite elements, else
+        /// geometry).
+        /// </summary>
+        public static void UpdateFilterContext3D(this PluginWorkspace workspace, PanelViewModeEnum mode, bool transverseBulkhead)
+        {
+            var filters = workspace.FilterContext3D;
+            switch (mode)
+            {
+                case PanelViewModeEnum.Scantlings:
+                    filters.SetPredefinedScantlingsFilter(transverseBulkhead, true);
+                    break;
+                case PanelViewModeEnum.Results:
+                    filters.SetPredefinedResultsFilter(transverseBulkhead, true);
+                    break;
+                case PanelViewModeEnum.Compartments:
+                    filters.SetPredefinedCompartmentFilter(transverseBulkhead, true);
+                    break;
+                case PanelViewModeEnum.FiniteElementMesh:
+                    filters.SetPredefinedFiniteElementsFilter();
+                    break;
+                default:
+                    filters.SetPredefinedGeometryFilter(transverseBulkhead, true);
+                    break;
+            }
+        }
+
+        /// <summary>
         /// Yields only the facades; workspace items with no 3D facade are dropped by the pairing
         /// below.
         /// </summary>

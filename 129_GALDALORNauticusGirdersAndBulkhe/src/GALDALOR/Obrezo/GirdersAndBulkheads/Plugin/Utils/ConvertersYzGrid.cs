@@ -2,10 +2,10 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.Model;
+using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 using QuantityTypes;
 using Length = QuantityTypes.Length;
-namespace GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.Utils
+namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils
 {
     /// <summary>
     /// Returns false for a null value or a row whose symmetry is read-only, and true for anything

@@ -1,6 +1,10 @@
-using GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.Model;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GALDALOR.Commons.Plugin.Model;
+using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 
-namespace GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.Utils;
+namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils;
 
 public static class YZPositionsToYZGridConverter
 {
@@ -56,13 +60,13 @@ public static class YZPositionsToYZGridConverter
     static EnumSymmetry ConvertFromSymmetryString(String sym)
     {
         if (sym == "P")
-            return EnumSymmetry.Portside;
+            return EnumSymmetry.P;
         if (sym == "P+S")
-            return EnumSymmetry.Symmetrical;
+            return EnumSymmetry.PandS;
         if (sym == "S")
-            return EnumSymmetry.Starboard;
+            return EnumSymmetry.S;
         // Any code other than P, S or P+S, including null, maps to None.
-        return EnumSymmetry.None;
+        return EnumSymmetry.N;
     }
 
     static List<YZGridRow> GetGridRows(YZPositions yzPositions)

@@ -1,10 +1,10 @@
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Obrezo.FrameTable.Plugin.Model;
-using GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.Model;
+using GALDALOR.Nauticus.FrameTable.Plugin.Model;
+using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 
-namespace GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.ViewModel;
+namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.ViewModel;
 
 /// <summary>
 /// Options for filling girder positions from a frame range: from and to frame, step, an upper count

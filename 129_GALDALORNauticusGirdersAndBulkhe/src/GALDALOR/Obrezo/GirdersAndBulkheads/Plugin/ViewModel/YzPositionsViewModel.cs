@@ -1,22 +1,23 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Xml.Serialization;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.Model;
+using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
+using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Belvara.Commons.ApplicationCore;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 using ActiproSoftware.Windows;
-using WindowState = GALDALOR.Commons.Plugin.Messages.WindowState;
 
-namespace GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.ViewModel;
+namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.ViewModel;
 
 /// <summary>
 /// Exposes the grid line inputs of the first girders-and-bulkheads element in the workspace as
@@ -27,9 +28,9 @@ public class YZPositionsViewModel : ViewModelBase
     public List<KeyValuePair<EnumSymmetry, string>> SymmetryTypes { get; } =
         new()
         {
-            new (EnumSymmetry.Symmetrical, EnumSymmetry.Symmetrical.ToName()),
-            new (EnumSymmetry.Portside, EnumSymmetry.Portside.ToName()),
-            new (EnumSymmetry.Starboard, EnumSymmetry.Starboard.ToName())
+            new (EnumSymmetry.PandS, EnumSymmetry.PandS.ToName()),
+            new (EnumSymmetry.P, EnumSymmetry.P.ToName()),
+            new (EnumSymmetry.S, EnumSymmetry.S.ToName())
         };
 
     readonly IWorkspaceService _workspaceService =
@@ -162,7 +163,7 @@ public class YZPositionsViewModel : ViewModelBase
 
 public class GridLineInputViewModel : ViewModelBase
 {
-    FwdAndAftDirections _fwdAndAft = FwdAndAftDirections.Both;
+    FwdAndAftDirections _fwdAndAft = FwdAndAftDirections.FwdAndAft;
 
     public GridLineInputViewModel(GridLineInput modelInput)
     {
@@ -199,7 +200,7 @@ public class GridLineInputViewModel : ViewModelBase
         // Rows created by the grid editor start with count 1 and symmetrical placement; the model
         // is attached later when the collection reports the addition.
         Count = 1;
-        Symmetry = EnumSymmetry.Symmetrical;
+        Symmetry = EnumSymmetry.PandS;
     }
     
     public GridLineInput ModelInput { get; set; }

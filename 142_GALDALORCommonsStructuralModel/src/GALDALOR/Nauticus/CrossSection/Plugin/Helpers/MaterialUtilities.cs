@@ -113,8 +113,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
         var abDeck = false;
         // Only surfaces that are GeneralPanel3D count; the highest deck top, of either deck type,
         // becomes the threshold for the above-deck zone.
-        var abDeckList = part.FindAllSurfacesOfType(EnumSurfaceFunctionType.SuperstructureDeck, 0);
-        var decList = part.FindAllSurfacesOfType(EnumSurfaceFunctionType.Deck, 0);
+        var abDeckList = part.FindAllSurfacesOfType(EnumSurfaceFunctionType.SUPER_DECK, 0);
+        var decList = part.FindAllSurfacesOfType(EnumSurfaceFunctionType.DeckGeneral, 0);
         foreach (var surface in decList.Concat(abDeckList).ToList())
         {
           var bb = (surface as GeneralPanel3D)?.GetBoundingBox();

@@ -48,7 +48,7 @@ public class DeleteGeneralScantlingsPanel3DUndoRedoAction : DeleteGeneralPanel3D
     ScantlingsTarget = scantlingsTarget;
   }
 
-  public override UndoRedoActionBase Do(ModelCore.IScriptingService scriptingService)
+  public override UndoRedoActionBase Do(IScriptingService scriptingService)
   {
     // Journal is suspended so the reinsertions are not themselves recorded as new edits while the
     // undo stack is being replayed.

@@ -43,7 +43,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
       this.deletedPanels = deletedPanels;
     }
 
-    public override UndoRedoActionBase Do(ModelCore.IScriptingService scriptingService)
+    public override UndoRedoActionBase Do(IScriptingService scriptingService)
     {
       using (NauticusHullUndoRedoService.GetJournalService()?.Suspend())
       {
@@ -61,7 +61,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         Children?.Insert(Index, Target);
         // Spans are rebuilt with scantlings defaults off so restored panels keep their previous
         // scantlings instead of receiving new defaults.
-        using (new InitializationScope(applyScantlingsDefaults: false))
+        using (new InitializationScope())
         {
           // Spans are recreated after the combined panel is back in the part, since they are
           // derived from its geometry.

@@ -5,6 +5,7 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.Plugin.Service.UndoRedo;
+using GALDALOR.Commons.StructuralModel.UndoRedo;
 
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
@@ -84,7 +85,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
       action.AddToService();
     }
 
-    public override UndoRedoActionBase Do(ModelCore.IScriptingService scriptingService)
+    public override UndoRedoActionBase Do(IScriptingService scriptingService)
     {
       var action = new NewCompositeGeneralScantlingsPanel3DUndoRedoAction(_generalPanel3D, _part, _structure, GetCommand());
       //Reverse the created undo redo actions

@@ -36,7 +36,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
       _structure = structure;
     }
 
-    public override UndoRedoActionBase Do(ModelCore.IScriptingService scriptingService)
+    public override UndoRedoActionBase Do(IScriptingService scriptingService)
     {
       // Index is read before removal so the inverse action can reinsert the panel at the same
       // position.

@@ -7,6 +7,7 @@ using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
+using GALDALOR.Commons.Plugin.Service.Model;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 {
@@ -38,7 +39,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
       _structure = structure;
     }
 
-    public override UndoRedoActionBase Do(ModelCore.IScriptingService scriptingService)
+    public override UndoRedoActionBase Do(IScriptingService scriptingService)
     {
       List<Tuple<int, Panel>> lstDeletedPanels = new List<Tuple<int, Panel>>();     
 
@@ -47,7 +48,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         // Spans are rebuilt right after the combined panel leaves the part, before its scantlings
         // panels are removed.
         Children.RemoveAt(Index);
-        using (new InitializationScope(applyScantlingsDefaults: false))
+        using (new InitializationScope())
         {
           StiffenerSpansCreator.CreateSpansWhenGeometryDeleted(_part, this._newMultiGeneralPanel.Panels);
         }

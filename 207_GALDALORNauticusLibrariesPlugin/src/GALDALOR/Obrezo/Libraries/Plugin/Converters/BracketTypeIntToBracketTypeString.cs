@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Data;
 
-namespace GALDALOR.Obrezo.Libraries.Plugin.Converters
+namespace GALDALOR.Nauticus.Libraries.Plugin.Converters
 {
     /// <summary>
     /// Bracket type number 0, 1, 2 to display text and back; the two switches must stay in step.

@@ -1,30 +1,30 @@
-using GALDALOR.Obrezo.ShipData.Plugin.Model.EndConnection;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using System;
 using System.Windows.Data;
 
-namespace GALDALOR.Obrezo.Libraries.Plugin.Converters
+namespace GALDALOR.Nauticus.Libraries.Plugin.Converters
 {
     /// <summary>
-    /// Maps ToeType to a list index and back; the index order 0, 1, 2 must match the item order in
+    /// Maps EToeType to a list index and back; the index order 0, 1, 2 must match the item order in
     /// the list.
     /// </summary>
     public class ToeTypeEnumToInt : IValueConverter
     {
-        // convert from ToeType to int
+        // convert from EToeType to int
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Throws if the value is null or not a ToeType.
-            ToeType toeType = (ToeType)value;
+            // Throws if the value is null or not a EToeType.
+            EToeType toeType = (EToeType)value;
             int toeTypeInt = 0;
             switch (toeType)
             {
-                case ToeType.NONE:
+                case EToeType.NONE:
                     toeTypeInt = 0;
                     break;
-                case ToeType.SOFTTOE:
+                case EToeType.SOFTTOE:
                     toeTypeInt = 1;
                     break;
-                case ToeType.SCALLOP:
+                case EToeType.SCALLOP:
                     toeTypeInt = 2;
                     break;
             }
@@ -32,7 +32,7 @@ namespace GALDALOR.Obrezo.Libraries.Plugin.Converters
             return toeTypeInt;
         }
 
-        // convert from int to ToeType
+        // convert from int to EToeType
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // The value must be a boxed int; a selection index of -1 falls to default and gives
@@ -40,11 +40,11 @@ namespace GALDALOR.Obrezo.Libraries.Plugin.Converters
             switch ((int)value)
             {
                 case 0:
-                    return ToeType.NONE;
+                    return EToeType.NONE;
                 case 1:
-                    return ToeType.SOFTTOE;
+                    return EToeType.SOFTTOE;
                 case 2:
-                    return ToeType.SCALLOP;
+                    return EToeType.SCALLOP;
                 default:
                     return null;
             }

@@ -1,50 +1,50 @@
-using GALDALOR.Obrezo.ShipData.Plugin.Model.EndConnection;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using System;
 using System.Windows.Data;
 
-namespace GALDALOR.Obrezo.Libraries.Plugin.Converters
+namespace GALDALOR.Nauticus.Libraries.Plugin.Converters
 {
     /// <summary>
-    /// Maps ToeType to display text and back; the strings in both methods must stay identical or a
+    /// Maps EToeType to display text and back; the strings in both methods must stay identical or a
     /// round trip fails.
     /// </summary>
     public class ToeTypeEnumToToeTypeString : IValueConverter
     {
-        // convert from ToeType to ToeTypeString
+        // convert from EToeType to ToeTypeString
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // The value must be a boxed ToeType; null or another type throws here.
-            ToeType toeType = (ToeType)value;
+            // The value must be a boxed EToeType; null or another type throws here.
+            EToeType toeType = (EToeType)value;
             string toeTypeString = string.Empty;
             switch (toeType)
             {
-                case ToeType.NONE:
+                case EToeType.NONE:
                     toeTypeString = "None";
                     break;
-                case ToeType.SOFTTOE:
+                case EToeType.SOFTTOE:
                     toeTypeString = "Soft toe";
                     break;
-                case ToeType.SCALLOP:
+                case EToeType.SCALLOP:
                     toeTypeString = "Scallop";
                     break;
             }
-            // A ToeType outside the three cases yields an empty string.
+            // A EToeType outside the three cases yields an empty string.
             return toeTypeString;
         }
 
-        // convert from ToeTypeString to ToeType
+        // convert from ToeTypeString to EToeType
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             switch (value as string)
             {
                 case "None":
-                    return ToeType.NONE;
+                    return EToeType.NONE;
                 case "Soft toe":
-                    return ToeType.SOFTTOE;
+                    return EToeType.SOFTTOE;
                 case "Scallop":
-                    return ToeType.SCALLOP;
+                    return EToeType.SCALLOP;
                 default:
-                    // Unknown or null text yields null, so the bound ToeType is not set from it.
+                    // Unknown or null text yields null, so the bound EToeType is not set from it.
                     return null;
             }
         }

@@ -1,13 +1,13 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.Utils.ProfilePicture.Interfaces;
+using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture.Interfaces;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 
-namespace GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.Utils.ProfilePicture
+namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture
 {
     /// <summary>
     /// Regenerates the profile axes after element list or axis-element property changes. Changes

@@ -1,6 +1,6 @@
 using System.Windows;
 
-namespace GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.Utils.ProfilePicture
+namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture
 {
     /// <summary>
     /// Label and distance of one axis tick as shown in the profile picture.
