@@ -1,15 +1,44 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using GALDALOR.Commons.DataFlow;
+using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
+using GALDALOR.Commons.Plugin.Storage;
+using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using Xunit;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
 namespace GALDALOR.Commons.GenericDataControl.Tests
 {
     /// <summary>
+    /// An open workspace of the program: a form's length inputs are evaluated by the workspace's scripting service.
+    /// Closing a workspace asks the WPF application, so the tests share one workspace.
+    /// </summary>
+    public class OpenWorkspace : IDisposable
+    {
+        private readonly string root = Path.Combine(Path.GetTempPath(), "generic-data-" + Guid.NewGuid().ToString("N"));
+
+        public OpenWorkspace()
+        {
+            var container = ProgramContainer.Get();
+            PluginServiceConfig.RunSilent = true;
+            ((PluginStorageService)container.Resolve<IPluginStorageService>()).ClientRoot = root;
+            container.Resolve<IWorkspaceService>().Create("Hull", "V1");
+        }
+
+        public void Dispose()
+        {
+            PluginServiceConfig.RunSilent = false;
+            if (Directory.Exists(root)) Directory.Delete(root, true);
+        }
+    }
+
+    /// <summary>
     /// The inputs of a calculation form shown by the generic data control (its model derives from GenericDataBaseModel):
     /// the values the control writes as text by property name, and the form's defaults.
     /// </summary>
-    public class GenericDataModelTests
+    public class GenericDataModelTests : IClassFixture<OpenWorkspace>
     {
         /// <summary>A form with a count, a factor and a length, as the calculation plugins write theirs.</summary>
         private class PlateForm : GenericDataBaseModel.GenericDataBaseModel
@@ -41,8 +70,6 @@ namespace GALDALOR.Commons.GenericDataControl.Tests
 
             public void Reset() => SetDefaultValues();
         }
-
-        public GenericDataModelTests() { ProgramContainer.Get(); }
 
         [Fact]
         public void InputsWrittenAsTextByName_AreTakenInTheirTypes_AndTheDefaultsComeBack()
