@@ -19,7 +19,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 {
     /// <summary>
     /// The surface geometry plugin: the 3D view of the workspace's geometry (its main view, with the camera and
-    /// selection commands bound to it and the geometry commands), and the import of SOLDEMEX macro files offered to
+    /// selection commands bound to it and the geometry commands), the property grid of the selected surfaces, and the import of SOLDEMEX macro files offered to
     /// the import provider.
     /// </summary>
     public class SurfaceGeometryPlugin : IPluginComponent, IWinMDIGuiProvider, IContractClient
@@ -86,6 +86,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             view.Commands.ViewControl = MainView;
             CameraRoutedCommands.BindVisualizationCommands(MainView);
             SelectionRoutedCommands.BindVisualizationCommands(MainView, view);
+            PropertyControlEntries.Add(new ControlEntry(typeof(SurfaceConceptBase), new SurfaceConceptBaseProperties(new SurfaceConceptBasePropertiesViewModel())));
         }
 
         public bool CanOffer(string contractName)

@@ -52,7 +52,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
         [Description("ZT")]
         ZT = 14,
         [Description("XYZ")]
-        XYZ = 15
+        XYZ = 15,
+        X_To_Normal,
+        Y_To_Normal,
+        Z_To_Normal
     }
 }
 
@@ -235,7 +238,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
         WetDeck = 160,
         [GALDALOR.Commons.Plugin.Scripting.ScriptingVisible]
         [Description("Dummy panel")]
-        DummyPanel = 199
+        DummyPanel = 199,
+        // the positions of a transverse bulkhead part that the surface property grid (242) offers
+        L, LM, MP, R, RM, BA
     }
 
     /// <summary>
@@ -417,7 +422,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
         CentreGirder,
         SternFrame,
         Floor,
-        Bracket
+        Bracket,
+        GreatestDepthFunction,
+        LFrame
     }
 
     /// <summary>
@@ -624,7 +631,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
         DecreasingZ,
         BestFit,
         BestFitKeepEnds,
-        BestFitDecreasingY
+        BestFitDecreasingY,
+        PlaneNormalX,
+        PlaneNormalY,
+        PlaneNormalZ,
+        PositionY
     }
 
     public enum EnumTransformationType
@@ -698,7 +709,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
         Undefined = 0,
         Longitudinal = 1,
         Transverse = 2,
-        Vertical = 3
+        Vertical = 3,
+        F,
+        A
     }
 
     public interface IVertex
@@ -940,7 +953,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
         RightSide,
         LeftSide,
         BottomWellOnly,
-        TopWellOnly
+        TopWellOnly,
+        DoNothing,
+        ReverseSurfaceDirection,
+        ReverseCurveDirection
     }
 
     public enum OutsideDirections2D

@@ -10,7 +10,19 @@ namespace ActiproSoftware.Windows.Themes
     {
         Office2010Black,
         MetroDark,
-        Windows7
+        Windows7,
+        VistaAero,
+        SunkissedPink,
+        WhiteLotus,
+        EclipseBlueGlow,
+        EclipseGreenGlow,
+        EclipseOrangeGlow,
+        ForestInBloom,
+        Office2007Blue,
+        Office2007Silver,
+        Office2007Black,
+        Office2010Blue,
+        Office2010Silver
     }
 
     /// <summary>A set of themes that can be registered with the theme manager.</summary>

@@ -39,13 +39,19 @@ namespace GALDALOR.Commons.StructuralModelConcept.Tests
         }
     }
 
+    [CollectionDefinition("Model workspace")]
+    public class ModelWorkspaceCollection : ICollectionFixture<ModelWorkspace>
+    {
+    }
+
     /// <summary>
     /// A structural model made as the program's script commands make it: the global 3D model part
     /// with 20 m x 8 m decks (each test at its own height), their scantlings panels, stiffeners, a
     /// plate seam and two plates; queried by the model's helpers, changed and undone/redone through
     /// the undo service.
     /// </summary>
-    public class StructuralModelJobTests : IClassFixture<ModelWorkspace>
+    [Collection("Model workspace")]
+    public class StructuralModelJobTests
     {
         private readonly ScantlingsScriptCommands commands = new ScantlingsScriptCommands();
         private readonly StructuralPart part = StructuralModelCommands.Create3DModelPart();

@@ -30,7 +30,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Tests
             dialog.CopyToPlanesDefinition.To = "12; 14.5 x 16";
 
             Assert.True(dialog.IsInOnePlane);
-            Assert.Equal(EnumCoordinate.Z, dialog.Orientation);
+            Assert.Equal(EnumCoordinate.Z, dialog.PanelOrientation);
             Assert.Equal(10.0, dialog.FromValue, 9);
             Assert.Equal(new[] { 12.0, 14.5, 16.0 }, dialog.CopyToPlanesDefinition.Positions);
             Assert.True(dialog.CopyCommand.CanExecute(null));

@@ -27,13 +27,14 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller.UndoRedo
             _lc = lc;
             _cylinder = cylinder;
             _bank = bank;
-            _firingStatus = firingStatus;
-            _firingPercent = firingPercent;
+            // The firing-status grid edits the model through its binding and hands over the values it held before the edit.
+            _oldFiringStatus = firingStatus;
+            _oldFiringPercent = firingPercent;
 
             var statuses = bank == "Bank B" ? cylinder.FiringStatusB : cylinder.FiringStatusA;
-            var old = statuses[dataModel.Data.OperatingModes.IndexOf(om)].ListCylinderFiringStatus[om.LoadCaseList.IndexOf(lc)];
-            _oldFiringStatus = old.FiringStatus;
-            _oldFiringPercent = old.FiringPercent;
+            var edited = statuses[dataModel.Data.OperatingModes.IndexOf(om)].ListCylinderFiringStatus[om.LoadCaseList.IndexOf(lc)];
+            _firingStatus = edited.FiringStatus;
+            _firingPercent = edited.FiringPercent;
         }
 
         public override void Undo()

@@ -21,7 +21,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
         /// Only read to fill the controls; callers take the chosen values from the public
         /// properties.
         /// </summary>
-        private readonly ChartResultSetting _chartResultSetting;
+        private readonly DisplaySetting _chartResultSetting;
 
         private readonly bool _isBSRRelevant;
 
@@ -29,8 +29,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
         /// Initializes a new instance of the <see cref="DlgChartResultSetting"/> class.
         /// </summary>
         /// <param name="model">Reference of <see cref="ITvcModel"/></param>
-        /// <param name="chartResultSetting">Reference of <see cref="ChartResultSetting"/></param>
-        public DlgChartResultSetting(ITvcModel model, ChartResultSetting chartResultSetting)
+        /// <param name="chartResultSetting">Reference of <see cref="DisplaySetting"/></param>
+        public DlgChartResultSetting(ITvcModel model, DisplaySetting chartResultSetting)
         {
             this._model = model;
             this._chartResultSetting = chartResultSetting;

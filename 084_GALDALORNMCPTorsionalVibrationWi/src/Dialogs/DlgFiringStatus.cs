@@ -100,7 +100,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                     }
 
                     // Bank B rows are added only for V engines with two crankshaft couplings.
-                    if (diesel != null && diesel.EngineType == DieselType.VeeEngineTwoCrankShaftCouplings && omIndex <= cyl.FiringStatusB.Count - 1)
+                    if (diesel != null && diesel.EngineType == DieselType.Vee && omIndex <= cyl.FiringStatusB.Count - 1)
                     {
                         cylinderMisfirings.Add(cyl.FiringStatusB[omIndex].ListCylinderFiringStatus[lcIndex]);               //Bank B-STARBOARD
                     }

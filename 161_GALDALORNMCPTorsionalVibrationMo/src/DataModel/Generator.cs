@@ -322,6 +322,15 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
             get;
             set;
         }
+
+        /// <summary>
+        /// Gets or sets whether a short circuit of the generator is simulated in the time domain.
+        /// The transient simulation of this model computes no short circuit torque; the flag and
+        /// the load case's short circuit settings are only kept.
+        /// </summary>
+        [Browsable(false)]
+        public bool ShortCircuitSimulation { get; set; }
+
         #endregion
     }
 

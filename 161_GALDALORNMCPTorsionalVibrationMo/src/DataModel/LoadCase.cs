@@ -490,5 +490,15 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
 
         [XmlIgnore]
         public string LoadCaseFolderPath { get; set; }
+
+        [Browsable(false)]
+        public BSRSetting BSRSetting { get; set; } = new BSRSetting();
+
+        /// <summary>Display text of the barred speed ranges set, for example "[300, 350] rpm".</summary>
+        [Browsable(false)]
+        public string BSRDescrpition { get; set; }
+
+        [Browsable(false), XmlIgnore]
+        public BSRResult BSRResult { get; set; }
     }
 }

@@ -53,6 +53,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     public enum BarredSpeedMethodEnum
     {
         [Description("Standard clearance")]
-        StandardClearance
+        StandardClearance,
+        [Description("None")]
+        None,
+        [Description("Recommended")]
+        Recommended,
+        [Description("Manual")]
+        Manual
     }
 }

@@ -448,6 +448,25 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
             return !NoHarmonicDataForMisfiring(engine) && !IsDualFuelExcitationForMisfiring(engine);
         }
 
+        /// <summary>
+        /// The model holds a dual-fuel engine, one with a tuning mode setting.
+        /// </summary>
+        public static bool ContainDualFuelEngine()
+        {
+            return TvcDataModel.Current != null &&
+                   TvcDataModel.Current.GetElements<DieselEngine>().OfType<DieselEngine>().Any(IsDualFuelExcitationForMisfiring);
+        }
+
+        /// <summary>
+        /// The propeller data an ice class calculation needs are given: blade number, propeller and
+        /// boss diameter and pitch ratio (see PropellerDefineErrorMessage).
+        /// </summary>
+        public static bool IsValidIceClassSetting(Propeller propeller)
+        {
+            return propeller != null && propeller.BladeNumber > 0 && propeller.DiameterPropeller.Amount > 0 &&
+                   propeller.DiameterBoss.Amount > 0 && propeller.PitchRatio > 0;
+        }
+
         public static bool IsIceClass(Propeller propeller)
         {
             return propeller != null && !string.IsNullOrEmpty(propeller.IceClass) && propeller.IceClass != IceClass[0];

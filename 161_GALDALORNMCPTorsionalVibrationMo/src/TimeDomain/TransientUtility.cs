@@ -370,6 +370,28 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
         }
 
         /// <summary>
+        /// The model holds a progressive coupling; its speed-dependent stiffness leaves only the
+        /// dominating order damping method.
+        /// </summary>
+        public static bool ModelWithProgressiveCoupling()
+        {
+            return TvcDataModel.Current != null &&
+                   TvcDataModel.Current.Data.Elements.OfType<Coupling>().Any(c => c.Type == Utility.CouplingType[1]);
+        }
+
+        /// <summary>
+        /// Initial running speed of a transient simulation in rpm: the propeller's MCR speed for an
+        /// ice class calculation, else the first generator's; 0 when the model has neither.
+        /// </summary>
+        public static double GetDefaultInitialRunningSpeed(ITvcModel model, bool isIceClassCalculation)
+        {
+            PoweredInertia inertia = isIceClassCalculation
+                ? (PoweredInertia)model?.Data.Elements.OfType<Propeller>().FirstOrDefault()
+                : model?.Data.Elements.OfType<Generator>().FirstOrDefault();
+            return inertia == null ? 0 : inertia.SpeedMCR.ConvertTo(RotationalSpeed.rpm);
+        }
+
+        /// <summary>
         /// Sets model.IsDirty when the values differ. It never clears the flag. orgValue must not
         /// be null, and newValue must unbox to the same type. Doubles are compared with a tolerance
         /// of 1e-9. Any type not handled below always counts as changed.

@@ -98,6 +98,21 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
         [XmlIgnore]
         public List<DieselEngineExcitation> EngineExcitations { get; set; }
 
+        /// <summary>The load case's time domain simulation is a generator short circuit.</summary>
+        public bool IsShortCircuitSimulation { get; set; }
+
+        /// <summary>The load case's transient torque is the propeller's ice class excitation.</summary>
+        public bool IsIceClassCalculation { get; set; } = true;
+
+        /// <summary>The ice class calculation runs in the time domain.</summary>
+        public bool IsIceClassTimeDomainCalculation { get; set; } = true;
+
+        /// <summary>Revolutions run before the short circuit starts.</summary>
+        public int RevBeforeShortCircuit { get; set; }
+
+        /// <summary>Phase angle at which the short circuit starts, in degrees.</summary>
+        public double PhaseAngleShortCircuit { get; set; }
+
         private double _iceImpactingPhaseAngle;
         public double IceImpactingPhaseAngle
         {
@@ -626,6 +641,19 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// As InitialMatrixAndTimeStep; the initial running speed is the propeller's for an ice class
+        /// calculation and the generator's otherwise.
+        /// </summary>
+        public void InitialMatrixAndTimeStep(bool isIceClassCalculation)
+        {
+            if (FreeWaterRunningRpm <= 0 && TvcDataModel.Current != null)
+            {
+                FreeWaterRunningRpm = TransientUtility.GetDefaultInitialRunningSpeed(TvcDataModel.Current, isIceClassCalculation);
+            }
+            InitialMatrixAndTimeStep();
         }
 
         public void GenerateMassAndStiffnessMatrix()

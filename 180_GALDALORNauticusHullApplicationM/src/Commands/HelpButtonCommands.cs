@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using HelpProvider = GALDALOR.Commons.Plugin.Container.Helpers.HelpProvider;
 
 namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Commands
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using GALDALOR.Commons.Plugin.Container.ViewModels;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Nauticus.Commons.PresentationCore;
-using GALDALOR.Nauticus.Commons.Plugin.Service;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
@@ -17,8 +16,8 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
     /// </summary>
     public class ExportOcxViewModel : DialogViewModel
     {
-        private readonly IWorkspaceService _workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
-        private readonly FrameTable _frameTable;
+        private readonly IWorkspaceService _workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
+        private readonly FrameTable.Plugin.Model.FrameTable _frameTable;
 
         public bool BlockRegistrationToScriptingAndDataFlow { get; set; }
 
@@ -130,7 +129,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
 
             // Null when the workspace has no frame table. Both position setters then ignore all
             // input.
-            _frameTable = _workspaceService.CurrentWorkspace.Children.OfType<FrameTable>().FirstOrDefault();
+            _frameTable = _workspaceService.CurrentWorkspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
         }
 
         public string SourcePath { get; set; }

@@ -146,6 +146,8 @@ namespace GALDALOR.Commons.Plugin.Messages
     // an item was added to the workspace (girders and bulkheads plugin, 129)
     ItemInserted,
     // an item of the workspace was replaced (generic data control, 282)
-    WorkspaceItemReplaced
+    WorkspaceItemReplaced,
+    // items were added to the workspace from dropped files (the Nauticus Hull main window, 016)
+    AddNew
   }
 }

@@ -16,7 +16,9 @@ namespace GALDALOR.Commons.Plugin.Messages
         Parametric, StructureChange,
         CreateShip,
         GirdersGenerated,
-        Discarded
+        Discarded,
+        // the surface property grid (242): another part or model became the active one
+        ActivePart, ActiveModel
     }
 
     /// <summary>

@@ -83,7 +83,10 @@ namespace GALDALOR.Commons.Plugin.Model
   public enum ImportType
   {
     GlobalModel = 0,
-    Resources = 1
+    Resources = 1,
+    AllGeometries,
+    PartialGeometry,
+    Import
   }
 
   public enum LabelVisisbilityMode

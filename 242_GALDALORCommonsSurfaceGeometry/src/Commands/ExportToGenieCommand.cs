@@ -460,7 +460,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                 return;
             if (curves.Count <= 0)
                 return;
-            if (cutOptions.CutType == EnumCutType.KeelMin)
+            if (cutOptions.CutType == EnumCutType.DeckMin)
             { // Fint min of all the
                 double minZ = curves[0].CreateCurvePointAtT(1d).Z;
                 for (int i = 1; i < curves.Count; i++)
@@ -500,7 +500,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                 if (cp.Z > interesectVale)
                 {
                     // We are above decck. Trim curve.
-                    curve.Trim(EnumIntersectPlane.Z, interesectVale, GeometryRestrictions.OnlyTrimBegin);
+                    curve.Trim(EnumIntersectPlane.Z, interesectVale, KeepSide(curve, EnumIntersectPlane.Z, interesectVale, true));
                     // Curve lenghts might be diffrent at the keel than at the sides. In which case the curve will not actually
                     //  be cut at the dect as above. Here we force it to be cut at the deck by changing the lenth of the
                     //  actual vector (End cP).
@@ -519,12 +519,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                     // tangent angle. Other curves take the +Z direction instead.
                     if (curve.ProjectionPlane == EnumProjection.XZ && curve.CurvePlane == EnumProjection.YZ)
                     {
-                        projPoint.AngleInCode = EnumAngleCode.Angle;
+                        projPoint.AngleInCode = EnumAngleCode.Fixed;
                         projPoint.AngleIn = 90;
                     }
                     else
                     {
-                        projPoint.AngleInCode = EnumAngleCode.Direction;
+                        projPoint.AngleInCode = EnumAngleCode.VectorGiven;
                         projPoint.DirectionIn = (Vector3DS)new Vector3D(0, 0, 1);
                     }
                     curve.AddCurvePoint(projPoint);
@@ -532,6 +532,17 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                     curve.CreateCurveSegments();
                 }
             }
+        }
+
+        /// <summary>
+        /// The side of the plane to keep so that the part of the curve holding its first point (keepBegin) or its
+        /// last point stays.
+        /// </summary>
+        private static GeometryRestrictions KeepSide(Curve curve, EnumIntersectPlane axis, double value, bool keepBegin)
+        {
+            var point = keepBegin ? curve.CurvePoints[0] : curve.CurvePoints[curve.CurvePoints.Count - 1];
+            var coordinate = axis == EnumIntersectPlane.X ? point.X : axis == EnumIntersectPlane.Y ? point.Y : point.Z;
+            return coordinate < value ? GeometryRestrictions.LessThan : GeometryRestrictions.GreaterThan;
         }
 
         /// <summary>
@@ -641,7 +652,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                     {
                         var po = new PlaneObject
                         {
-                            PlaneType = EnumPlaneType.oxzRotation,
+                            PlaneType = EnumPlaneType.ParallelAxisPointAngle,
                             Axis = EnumIntersectPlane.Z,
                             Value = listFanAnglesAft[i],
                         };
@@ -662,7 +673,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                         curve.DoSortCurvePoints = false;
                         curve.ProjectionPlane = EnumProjection.XY;
                         curve.CurvePlane = EnumProjection.XY;
-                        curve.SplineType = EnumSplineType.OneSegment;
+                        curve.SplineType = EnumSplineType.Cubic;
                     }
                 }
                 #endregion
@@ -672,7 +683,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                 {
                     PlaneObject po = new PlaneObject
                     {
-                        PlaneType = EnumPlaneType.oyzPlane,
+                        PlaneType = EnumPlaneType.IntersectAxis,
                         Axis = EnumIntersectPlane.X,
                         Value = csPos,
                     };
@@ -690,7 +701,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                     String curveName = "vCurPos" + sName;
 
                     Curve curve = part.CreateCurve(curveName);
-                    curve.SplineType = EnumSplineType.OneSegment;
+                    curve.SplineType = EnumSplineType.Cubic;
                     curve.ProjectionPlane = EnumProjection.XZ;
                     curve.CurvePlane = EnumProjection.YZ;
                     curve.CreateProjectionPoint(new List<double>() { csPos });
@@ -706,7 +717,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                     {
                         var po = new PlaneObject
                         {
-                            PlaneType = EnumPlaneType.oxzRotation,
+                            PlaneType = EnumPlaneType.ParallelAxisPointAngle,
                             Axis = EnumIntersectPlane.Z,
                             Value = listFanAnglesFwd[i],
                         };
@@ -727,7 +738,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                         curve.DoSortCurvePoints = false;
                         curve.ProjectionPlane = EnumProjection.XY;
                         curve.CurvePlane = EnumProjection.XY;
-                        curve.SplineType = EnumSplineType.OneSegment;
+                        curve.SplineType = EnumSplineType.Cubic;
                     }
                 }
                 #endregion
@@ -737,16 +748,16 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                 {
                     var curve = part.Curves[i];
                     var po = planeList[i];
-                    EnumSortCriterion sortingCriterion = EnumSortCriterion.Z;
+                    EnumSortCriterion sortingCriterion = EnumSortCriterion.IncreasingZ;
                     // A fan plane at 0 degrees is sorted by X and one at 180 degrees by descending
                     // Z. Every other plane is sorted by Z.
-                    if (po.PlaneType == EnumPlaneType.oxzRotation && Math.Abs(po.Value) < Tolerance.Default)
+                    if (po.PlaneType == EnumPlaneType.ParallelAxisPointAngle && Math.Abs(po.Value) < Tolerance.Default)
                     {
-                        sortingCriterion = EnumSortCriterion.X;
+                        sortingCriterion = EnumSortCriterion.IncreasingX;
                     }
-                    else if (po.PlaneType == EnumPlaneType.oxzRotation && Math.Abs(po.Value - 180) < Tolerance.Default)
+                    else if (po.PlaneType == EnumPlaneType.ParallelAxisPointAngle && Math.Abs(po.Value - 180) < Tolerance.Default)
                     {
-                        sortingCriterion = EnumSortCriterion.Z_Negative;
+                        sortingCriterion = EnumSortCriterion.DecreasingZ;
                     }
                     CreateCurveVDir(curve, surfaces, po, sortingCriterion);
                 });
@@ -755,13 +766,13 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                 {
                     var curve = part.Curves[i];
                     var po = planeList[i];
-                    if (po.PlaneType == EnumPlaneType.oxzRotation && Math.Abs(po.Value - 180) < Tolerance.Default)
+                    if (po.PlaneType == EnumPlaneType.ParallelAxisPointAngle && Math.Abs(po.Value - 180) < Tolerance.Default)
                     {
-                        curve.Trim(EnumIntersectPlane.X, po.P1.X, GeometryRestrictions.OnlyTrimBegin);
+                        curve.Trim(EnumIntersectPlane.X, po.P1.X, KeepSide(curve, EnumIntersectPlane.X, po.P1.X, true));
                     }
-                    else if (po.PlaneType == EnumPlaneType.oxzRotation && Math.Abs(po.Value) < Tolerance.Default)
+                    else if (po.PlaneType == EnumPlaneType.ParallelAxisPointAngle && Math.Abs(po.Value) < Tolerance.Default)
                     {
-                        curve.Trim(EnumIntersectPlane.X, po.P1.X, GeometryRestrictions.OnlyTrimEnd);
+                        curve.Trim(EnumIntersectPlane.X, po.P1.X, KeepSide(curve, EnumIntersectPlane.X, po.P1.X, false));
                     }
                 }
                 // Walks backwards so removing a curve does not shift the curves still to be
@@ -795,8 +806,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
         public static Curve GetCenterLineCurve(List<Surface> surfaces)
         {
             var scurve = new Curve();
-            var plane = new PlaneObject { PlaneType = EnumPlaneType.oyzPlane, Axis = EnumIntersectPlane.Y, Value = 0 };
-            CreateCurveVDir(scurve, surfaces, plane, EnumSortCriterion.X);
+            var plane = new PlaneObject { PlaneType = EnumPlaneType.IntersectAxis, Axis = EnumIntersectPlane.Y, Value = 0 };
+            CreateCurveVDir(scurve, surfaces, plane, EnumSortCriterion.IncreasingX);
             return scurve;
         }
 

@@ -16,6 +16,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.ComponentModel;
+using ActiproSoftware.Windows.Controls.Grids.PropertyEditors;
 using Observable = GALDALOR.Commons.Plugin.Model.Observable;
 using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
@@ -69,7 +70,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 
         public SurfaceConceptBasePropertiesViewModel()
         {
-            eventAggregator = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IEventAggregator>();
+            eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
             if (eventAggregator != null)
             {
                 _selectionChangedToken = eventAggregator.Subscribe<SelectionChanged>(SelectionChanged);
@@ -77,7 +78,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             }
 
             workspaceService =
-                OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+                ServiceContainer.Current.Resolve<IWorkspaceService>();
         }
 
         #region Plugin properties
@@ -113,7 +114,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 
                 var selectedSurface = _selectedSurfacesWithPanels[0].Item1;
 
-                using (new SuspendDataFlowServiceScope(suspendDataFlow: true))
+                using (new SuspendDataFlowServiceScope())
                 {
                     using (var scope = Workspace.BeginUndoScope())
                     {
@@ -209,7 +210,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 
                 // Data flow is suspended for the whole undoable edit. The geometry notification is
                 // sent after the undo scope closes but before data flow resumes.
-                using (new SuspendDataFlowServiceScope(suspendDataFlow: true))
+                using (new SuspendDataFlowServiceScope())
                 {
                     using (var scope = Workspace.BeginUndoScope())
                     {
@@ -218,7 +219,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                             // Sub-surfaces are updated before the surface itself. Combined targets
                             // are then recomputed from their sub-surfaces, so the targets see the
                             // new values.
-                            if (selectedSurfaceConceptBase.IsCombined(out var subs))
+                            if (selectedSurfaceConceptBase.IsCombined(out List<SurfaceConceptBase> subs))
                             {
                                 foreach (var item in subs.Where(s=>s.OuterShell !=value))
                                 {
@@ -235,7 +236,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                                 // A combined target's OuterShell follows its subs only when they
                                 // all agree. If they disagree, the target keeps its previous
                                 // value.
-                                if (target.IsCombined(out var targetSubs)
+                                if (target.IsCombined(out List<SurfaceConceptBase> targetSubs)
                                     && targetSubs.Count > 0
                                     && targetSubs.All(s => s.OuterShell == targetSubs[0].OuterShell)
                                     && target.OuterShell != targetSubs[0].OuterShell)
@@ -267,9 +268,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             get
             {
                 if (_selectedSurfacesWithPanels == null || _selectedSurfacesWithPanels.Count <= 0)
-                    return PositionCodes.Unknown;
+                    return PositionCodes.Undefined;
                 if (_selectedSurfacesWithPanels[0].Item1 is null)
-                    return PositionCodes.Unknown;
+                    return PositionCodes.Undefined;
 
                 var functionType = _selectedSurfacesWithPanels[0].Item1.FunctionType;
                 // Mixed function types across the selection read as null. So does a function type
@@ -279,7 +280,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                     return null;
                 }
                 PositionCodes position = default;
-                if (FunctionTypeConverters.TryGetPositionCode(functionType, ref position))
+                if (FunctionTypeConverters.TryGetPositionCode(functionType, out position))
                 {
                     return position;
                 }
@@ -292,13 +293,13 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 if (!value.HasValue || value == Position) return;
                 if (_selectedSurfacesWithPanels == null || _selectedSurfacesWithPanels.Count == 0) return;
 
-                using (new SuspendDataFlowServiceScope(suspendDataFlow: true))
+                using (new SuspendDataFlowServiceScope())
                 {
                     using (var scope = Workspace.BeginUndoScope())
                     {
                         foreach (var selectedSurfaceConceptBase in SelectedSurfaces)
                         {
-                            if (selectedSurfaceConceptBase.IsCombined(out var subs))
+                            if (selectedSurfaceConceptBase.IsCombined(out List<SurfaceConceptBase> subs))
                             {
                                 foreach (var item in subs)
                                 {
@@ -311,7 +312,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                             var combinedTargets = selectedSurfaceConceptBase.GetCombinedTargets();
                             foreach (var target in combinedTargets)
                             {
-                                if (target.IsCombined(out var targetSubs))
+                                if (target.IsCombined(out List<SurfaceConceptBase> targetSubs))
                                 {
                                     // Unlike OuterShell, a target whose subs disagree is reset to
                                     // Unknown here.
@@ -321,7 +322,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                                     }
                                     else
                                     {
-                                        target.PositionCode = PositionCodes.Unknown;
+                                        target.PositionCode = PositionCodes.Undefined;
                                     }
                                 }
                             }
@@ -347,9 +348,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             get
             {
                 if (_selectedSurfacesWithPanels == null || _selectedSurfacesWithPanels.Count <= 0)
-                    return GirderCodes.Unknown;
+                    return GirderCodes.None;
                 if (_selectedSurfacesWithPanels[0].Item1 is null)
-                    return GirderCodes.Unknown;
+                    return GirderCodes.None;
 
                 var functionTypeLevel2 = _selectedSurfacesWithPanels[0].Item1.FunctionTypeLevel2;
 
@@ -359,7 +360,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 }
 
                 GirderCodes girder = default;
-                if (FunctionTypeConverters.TryGetGirderCode(functionTypeLevel2, ref girder))
+                if (FunctionTypeConverters.TryGetGirderCode(functionTypeLevel2, out girder))
                 {
                     return girder;
                 }
@@ -372,13 +373,13 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 if (!value.HasValue || value == Girder) return;
                 if (_selectedSurfacesWithPanels == null || _selectedSurfacesWithPanels.Count == 0) return;
 
-                using (new SuspendDataFlowServiceScope(suspendDataFlow: true))
+                using (new SuspendDataFlowServiceScope())
                 {
                     using (var scope = Workspace.BeginUndoScope())
                     {
                         foreach (var selectedSurfaceConceptBase in SelectedSurfaces)
                         {
-                            if (selectedSurfaceConceptBase.IsCombined(out var subs))
+                            if (selectedSurfaceConceptBase.IsCombined(out List<SurfaceConceptBase> subs))
                             {
                                 foreach (var item in subs)
                                 {
@@ -391,7 +392,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                             var combinedTargets = selectedSurfaceConceptBase.GetCombinedTargets();
                             foreach (var target in combinedTargets)
                             {
-                                if (target.IsCombined(out var targetSubs))
+                                if (target.IsCombined(out List<SurfaceConceptBase> targetSubs))
                                 {
                                     // Same agreement rule as Position: the target gets the common
                                     // girder code, or Unknown if its subs differ.
@@ -401,7 +402,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                                     }
                                     else
                                     {
-                                        target.GirderCode = GirderCodes.Unknown;
+                                        target.GirderCode = GirderCodes.None;
                                     }
                                 }
                             }
@@ -454,7 +455,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 {
                     foreach (var selectedSurfaceConceptBase in SelectedSurfaces)
                     {
-                        if (selectedSurfaceConceptBase.IsCombined(out var subs))
+                        if (selectedSurfaceConceptBase.IsCombined(out List<SurfaceConceptBase> subs))
                         {
                             foreach (var item in subs)
                             {
@@ -467,7 +468,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                         var combinedTargets = selectedSurfaceConceptBase.GetCombinedTargets();
                         foreach (var target in combinedTargets)
                         {
-                            if (target.IsCombined(out var targetSubs))
+                            if (target.IsCombined(out List<SurfaceConceptBase> targetSubs))
                             {
                                 // A combined target counts as watertight only if all of its
                                 // sub-surfaces are watertight. Because its subs were written
@@ -520,7 +521,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 {
                     foreach (var selectedSurfaceConceptBase in SelectedSurfaces)
                     {
-                        if (selectedSurfaceConceptBase.IsCombined(out var subs))
+                        if (selectedSurfaceConceptBase.IsCombined(out List<SurfaceConceptBase> subs))
                         {
                             foreach (var item in subs)
                             {
@@ -543,7 +544,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                         var combinedTargets = selectedSurfaceConceptBase.GetCombinedTargets();
                         foreach (var target in combinedTargets)
                         {
-                            if (target.IsCombined(out var targetSubs))
+                            if (target.IsCombined(out List<SurfaceConceptBase> targetSubs))
                             {
                                 if (target.RuleParameters == null)
                                 {
@@ -595,7 +596,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             get
             {
                 List<string> test = new List<string>();
-                if (SelectedCombinedSurface != null && SelectedCombinedSurface.IsCombined(out var subs))
+                if (SelectedCombinedSurface != null && SelectedCombinedSurface.IsCombined(out List<SurfaceConceptBase> subs))
                 {
                     foreach (var sub in subs)
                     {
@@ -636,7 +637,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                     return;
                 }
 
-                using (new SuspendDataFlowServiceScope(suspendDataFlow: true))
+                using (new SuspendDataFlowServiceScope())
                 {
                     // The journal text is passed to the undo scope. It names every selected
                     // surface, even though only the surfaces that have panels are changed.
@@ -680,7 +681,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                     return;
                 }
 
-                using (new SuspendDataFlowServiceScope(suspendDataFlow: true))
+                using (new SuspendDataFlowServiceScope())
                 {
                     using (var scope = Workspace.BeginUndoScope(GetShearJournal(value)))
                     {
@@ -765,7 +766,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 {
                     // subSurfs is reused across iterations. It is only read after IsPartOfCombined
                     // returns true for the current surface.
-                    if (surfaceConceptBase.IsPartOfCombined(ref subSurfs))
+                    if (surfaceConceptBase.IsPartOfCombined(out subSurfs))
                     {
                         if (subSurfs.All(a => selectedSurfaceConceptBase.Contains(a)))
                         {

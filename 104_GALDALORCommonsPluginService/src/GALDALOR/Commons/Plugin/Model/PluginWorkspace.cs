@@ -553,6 +553,33 @@ namespace GALDALOR.Commons.Plugin.Model
         #endregion
 
         /// <summary>
+        /// The type of the full name from the loaded assemblies (the plugins' among them); null when
+        /// none holds it, unless throwOnError asks for a TypeLoadException.
+        /// </summary>
+        public Type GetTypeFromTypeName(string typeName, bool throwOnError)
+        {
+            var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName, false)).FirstOrDefault(t => t != null);
+            if (type == null && throwOnError)
+            {
+                throw new TypeLoadException($"No loaded assembly holds the type '{typeName}'.");
+            }
+            return type;
+        }
+
+        /// <summary>
+        /// The name with every character that a script name or file name can't hold (spaces and . , ( ) [ ] < > & % # '
+        /// among them) replaced by '_'.
+        /// </summary>
+        public static string ReplaceInvalidScriptChars(string proposedString)
+        {
+            var invalid = (" .,()[]<>&%#'" + new string(Path.GetInvalidFileNameChars())).ToCharArray();
+            var chars = proposedString.ToCharArray();
+            for (var i = proposedString.IndexOfAny(invalid); i >= 0; i = proposedString.IndexOfAny(invalid, i + 1))
+                chars[i] = '_';
+            return new string(chars);
+        }
+
+        /// <summary>
         /// One line of the workspace file.
         /// </summary>
         public class WorkspaceFileEntry
