@@ -82,6 +82,12 @@ namespace GALDALOR.Commons.Mathematics
             return new Interpolation(list, validateOrdering, method);
         }
 
+        public static Interpolation Create<T>(IEnumerable<T> values, Func<T, double> xValueSelector, Func<T, double> yValueSelector,
+            bool validateOrdering = true)
+        {
+            return Create(values, xValueSelector, yValueSelector, InterpolationMethod.CubicSpline, validateOrdering);
+        }
+
         private void _Initialize(double[] xValues, double[] yValues, bool validateOrdering, InterpolationMethod m)
         {
             _method = m;

@@ -80,12 +80,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         public CompartmentInfo(LoadCaseInfo loadCaseInfo, ICompartment c, Plane? crossSection = null)
         {
+            this.loadCaseInfo = loadCaseInfo;
+            this.compartment = c;
+            this.crossSection = crossSection;
         }
 
         /// <summary>
         /// Gets the compartment.
         /// </summary>
-        public ICompartment Compartment { [MethodImpl(MethodImplOptions.NoInlining)] get => null; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        public ICompartment Compartment { [MethodImpl(MethodImplOptions.NoInlining)] get => this.compartment; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
         /// <summary>
         /// Gets the fluid center of gravity.
         /// </summary>
@@ -95,12 +98,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// The volume of fluid currently held in the compartment, computed together with
         /// FluidCenterOfGravity.
         /// </summary>
-        public double FluidVolume { [MethodImpl(MethodImplOptions.NoInlining)] get => 0; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        public double FluidVolume { [MethodImpl(MethodImplOptions.NoInlining)] get => this.fluidVolume; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
 
         /// <summary>
         /// Gets the free surface area of the fluid.
         /// </summary>
-        public double FreeSurfaceArea { [MethodImpl(MethodImplOptions.NoInlining)] get => 0; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        public double FreeSurfaceArea { [MethodImpl(MethodImplOptions.NoInlining)] get => this.freeSurfaceArea; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
         /// <summary>
         /// Gets the free surface center of the fluid.
         /// </summary>
@@ -108,25 +111,25 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// <summary>
         /// Gets the moment of the free surface about the origin.
         /// </summary>
-        public double[,] FreeSurfaceMoment { [MethodImpl(MethodImplOptions.NoInlining)] get => null; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        public double[,] FreeSurfaceMoment { [MethodImpl(MethodImplOptions.NoInlining)] get => this.freeSurfaceMoment; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
         /// <summary>
         /// Gets the moment of the free surface about the free surface area center.
         /// </summary>
-        public double[] FreeSurfaceMomentAboutAreaCenter { [MethodImpl(MethodImplOptions.NoInlining)] get => null; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        public double[] FreeSurfaceMomentAboutAreaCenter { [MethodImpl(MethodImplOptions.NoInlining)] get => this.freeSurfaceMomentAboutAreaCenter; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
         /// <summary>
         /// Gets the angle compensated Z-position of the free surface.
         /// This is the Z-position of the free surface in fixed horizontal
         /// level.
         /// </summary>
-        public double FreeSurfaceZ { [MethodImpl(MethodImplOptions.NoInlining)] get => 0; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        public double FreeSurfaceZ { [MethodImpl(MethodImplOptions.NoInlining)] get => this.freeSurfaceZ; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
         /// <summary>
         /// Gets the total mass correction.
         /// </summary>
-        internal double TotalMassCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => 0; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        internal double TotalMassCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => this.totalMassCorrection; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
         /// <summary>
         /// Gets the displacement volume correction.
         /// </summary>
-        internal double DisplacementVolumeCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => 0; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        internal double DisplacementVolumeCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => this.displacementVolumeCorrection; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
         /// <summary>
         /// Gets the total COG correction.
         /// </summary>
@@ -138,11 +141,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// <summary>
         /// Gets the tilt/heel correction.
         /// </summary>
-        internal double[,] SecondMomentOfAreaTensorCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => null; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        internal double[,] SecondMomentOfAreaTensorCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => this.secondMomentOfAreaTensorCorrection; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
         /// <summary>
         /// Gets the waterplane area correction.
         /// </summary>
-        internal double WaterplaneAreaCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => 0; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
+        internal double WaterplaneAreaCorrection { [MethodImpl(MethodImplOptions.NoInlining)] get => this.waterplaneAreaCorrection; [MethodImpl(MethodImplOptions.NoInlining)] private set { } }
         /// <summary>
         /// Gets the moment of area correction.
         /// </summary>
@@ -150,7 +153,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// <summary>
         /// Gets or sets a value indicating whether this instance is calculation done for fixed free surface.
         /// </summary>
-        private bool IsCalculationDoneForFixedFreeSurface { [MethodImpl(MethodImplOptions.NoInlining)] get => true; [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        private bool IsCalculationDoneForFixedFreeSurface { [MethodImpl(MethodImplOptions.NoInlining)] get => isCalculationDoneForFixedFreeSurface; [MethodImpl(MethodImplOptions.NoInlining)] set => isCalculationDoneForFixedFreeSurface = value; }
 
         /// <summary>
         /// Updates the compartment information.
@@ -164,7 +167,25 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void UpdateCompartmentInfo(VolumeIntegrationResult panelModelResult, bool calculateStabilityProperties, Vector3D[] perpendiculars, Point3D dryCog)
         {
+            ResetComputedProperties();
+            heel = loadCaseInfo.Heel;
+            trim = loadCaseInfo.Trim;
+            yaw = loadCaseInfo.Yaw;
+            var flooded = IsCompartmentFlooded();
+            // The lost waterplane of a flooded compartment is taken about the centre of flotation
+            // of the whole model, the free surface of a filled one about its own centre.
+            centerOfFlotation = panelModelResult?.CenterOfArea ?? Point3D.Undefined;
+            CalculateVolume(dryCog, GetPartVolumeIntegrator(), compartment.GetVolumeIntegrator(), calculateStabilityProperties);
+            CompleteUpdate(flooded);
         }
+
+        private Point3D centerOfFlotation;
+
+        /// <summary>
+        /// The permeability the compartment holds fluid with: the flooded permeability when it is
+        /// flooded through a submerged opening, else its intact permeability.
+        /// </summary>
+        private double ActualPermeability => IsCompartmentFlooded() && !compartment.IsDamaged ? compartment.FloodedPermeability : compartment.IntactPermeability;
 
         /// <summary>
         /// Completes the update.
@@ -173,6 +194,35 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CompleteUpdate(bool compartmentIsFlooded)
         {
+            if (compartmentIsFlooded)
+            {
+                // Open to the sea: the flooded volume no longer carries the vessel (lost buoyancy),
+                // and its waterplane is lost from the waterplane of the vessel.
+                displacementVolumeCorrection = -fluidVolume;
+                cobCorrection = fluidCenterOfGravity;
+                waterplaneAreaCorrection = -freeSurfaceArea;
+                momentOfAreaCorrection = freeSurfaceCenter;
+                secondMomentOfAreaTensorCorrection = Scale(freeSurfaceMoment, -1);
+                return;
+            }
+
+            // The fluid is carried as mass; its free surface lessens the stability by the
+            // second moment of the surface weighted with the density of the fluid over that of the water.
+            totalMassCorrection = fluidVolume * compartment.FluidDensity;
+            totalCogCorrection = fluidCenterOfGravity;
+            if (compartment.HasFreeSurface && freeSurfaceMoment != null && loadCaseInfo.LoadCase.WaterDensity != 0)
+                secondMomentOfAreaTensorCorrection = Scale(freeSurfaceMoment, -compartment.FluidDensity / loadCaseInfo.LoadCase.WaterDensity);
+        }
+
+        private static double[,] Scale(double[,] tensor, double factor)
+        {
+            if (tensor == null)
+                return null;
+            var scaled = (double[,])tensor.Clone();
+            for (var i = 0; i < scaled.GetLength(0); i++)
+                for (var j = 0; j < scaled.GetLength(1); j++)
+                    scaled[i, j] *= factor;
+            return scaled;
         }
 
         /// <summary>
@@ -188,7 +238,59 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         private VolumeIntegrationResult CalculateVolume(Point3D dryCog, IVolumeIntegrator partVolumeIntegrator, IVolumeIntegrator completeVolumeIntegrator,
             bool calculateStabilityProperties)
         {
-            return null;
+            if (partVolumeIntegrator == null || completeVolumeIntegrator == null)
+                return null;
+
+            var inputToGlobal = loadCaseInfo.InputToGlobalTransform;
+            var globalToInput = inputToGlobal.Inverse();
+            var options = new VolumeIntegrationOptions { CalculateArea = true, CorrectForSurfaceThickness = PlateThicknessCorrection };
+            OrientedPlane surface;
+            if (IsCompartmentFlooded())
+            {
+                // Flooded to the sea level outside.
+                surface = new OrientedPlane(globalToInput.Transform(Point3D.Origin), globalToInput.Transform(Vector3D.UnitZ).Normalized());
+                freeSurfaceZ = 0;
+            }
+            else
+            {
+                // The free surface is the horizontal level below which the compartment holds its filling.
+                var fraction = compartment.FillingFraction;
+                var whole = completeVolumeIntegrator.Integrate(null, options);
+                if (fraction <= 0 || whole.Volume <= 0)
+                    return null;
+                if (fraction >= 1)
+                {
+                    fluidVolume = ActualPermeability * whole.Volume;
+                    fluidCenterOfGravity = whole.CenterOfVolume;
+                    return whole;
+                }
+
+                freeSurfaceZ = Hydrostatics.GetCompartmentWaterline(completeVolumeIntegrator, fraction * whole.Volume, inputToGlobal, PlateThicknessCorrection);
+                surface = new OrientedPlane(new Point3D(0, 0, freeSurfaceZ), Vector3D.UnitZ).Transform(globalToInput);
+            }
+
+            var result = partVolumeIntegrator.Integrate(surface, options);
+            var permeability = ActualPermeability;
+            fluidVolume = permeability * result.Volume;
+            fluidCenterOfGravity = result.CenterOfVolume;
+            freeSurfaceArea = permeability * result.Area;
+            freeSurfaceCenter = result.CenterOfArea;
+            fixedSurface = surface;
+            if (calculateStabilityProperties && result.Area > 0)
+            {
+                var about = IsCompartmentFlooded() && !Point3D.IsUndefined(centerOfFlotation) ? centerOfFlotation : result.CenterOfArea;
+                var moments = partVolumeIntegrator.Integrate(surface, new VolumeIntegrationOptions
+                {
+                    CalculateArea = true,
+                    CalculateSecondMoment = true,
+                    CenterOfIntegration = about,
+                    CorrectForSurfaceThickness = PlateThicknessCorrection
+                });
+                freeSurfaceMoment = Scale(moments.SecondMomentOfArea, permeability);
+                freeSurfaceMomentAboutAreaCenter = new[] { freeSurfaceMoment[0, 0], freeSurfaceMoment[0, 1], freeSurfaceMoment[1, 1] };
+            }
+
+            return result;
         }
 
         /// <summary>
@@ -222,7 +324,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         private IVolumeIntegrator GetPartVolumeIntegrator()
         {
-            return null;
+            return compartmentPartVolumeIntegrator ??= crossSection.HasValue ? compartment?.GetPartVolumeIntegrator(crossSection.Value) : compartment?.GetVolumeIntegrator();
         }
 
         /// <summary>
@@ -231,6 +333,13 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ResetComputedProperties()
         {
+            fluidVolume = freeSurfaceArea = freeSurfaceZ = 0;
+            fluidCenterOfGravity = freeSurfaceCenter = Point3D.Undefined;
+            freeSurfaceMoment = null;
+            freeSurfaceMomentAboutAreaCenter = null;
+            totalMassCorrection = displacementVolumeCorrection = waterplaneAreaCorrection = 0;
+            totalCogCorrection = cobCorrection = momentOfAreaCorrection = Point3D.Undefined;
+            secondMomentOfAreaTensorCorrection = null;
         }
 
         /// <summary>
@@ -243,7 +352,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         internal bool IsCompartmentFlooded()
         {
             // This returns the flooded state that CompleteUpdate is driven by.
-            return true;
+            return compartment != null && compartment.IsCompartmentFlooded(loadCaseInfo.FloodSubmergedDeckTanks, loadCaseInfo.InputToGlobalTransform);
         }
     }
 }

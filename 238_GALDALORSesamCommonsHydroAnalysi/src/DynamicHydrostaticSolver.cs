@@ -31,12 +31,23 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// <returns>True if equilibrium is found within the tolerances of the load case.</returns>
         public bool FindEquilibrium(ILoadCase loadCase, bool fixedHeelAndTrim)
         {
+            return FindEquilibrium(loadCase, fixedHeelAndTrim, fixedHeelAndTrim);
+        }
+
+        /// <summary>
+        /// As above, with heel and trim held separately: a fixed heel and a free trim balance a body
+        /// heeled to a given angle (the GZ sampler).
+        /// </summary>
+        public bool FindEquilibrium(ILoadCase loadCase, bool fixedHeel, bool fixedTrim)
+        {
             var info = new LoadCaseInfo(loadCase);
             var bounds = loadCase.GetVolumeIntegrator().GetBounds();
             var size = Math.Max(bounds.SizeX, Math.Max(bounds.SizeY, bounds.SizeZ));
             var x = new[] { loadCase.WaterlineZ, loadCase.Heel, loadCase.Trim };
             var steps = new[] { 1e-4 * size, 1e-2, 1e-2 };
-            var n = fixedHeelAndTrim ? 1 : 3;
+            // The free unknowns (0 waterline, 1 heel, 2 trim); residual i balances unknown i.
+            var free = new[] { 0, 1, 2 }.Where(i => i == 0 || i == 1 && !fixedHeel || i == 2 && !fixedTrim).ToArray();
+            var n = free.Length;
 
             double[] Residual(double[] v)
             {
@@ -49,8 +60,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             {
                 var r = Residual(x);
                 var converged = Math.Abs(info.RelativeMassBalanceError) <= loadCase.MassBalanceTolerance
-                                && (fixedHeelAndTrim || Math.Abs(info.AlignmentError.X) <= loadCase.AlignmentTolerance * size
-                                    && Math.Abs(info.AlignmentError.Y) <= loadCase.AlignmentTolerance * size);
+                                && (fixedTrim || Math.Abs(info.AlignmentError.X) <= loadCase.AlignmentTolerance * size)
+                                && (fixedHeel || Math.Abs(info.AlignmentError.Y) <= loadCase.AlignmentTolerance * size);
                 if (converged)
                     return true;
 
@@ -58,14 +69,14 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
                 for (var j = 0; j < n; j++)
                 {
                     var v = (double[])x.Clone();
-                    v[j] += steps[j];
+                    v[free[j]] += steps[free[j]];
                     var rj = Residual(v);
                     for (var i = 0; i < n; i++)
-                        jacobian[i, j] = (rj[i] - r[i]) / steps[j];
+                        jacobian[i, j] = (rj[free[i]] - r[free[i]]) / steps[free[j]];
                 }
 
                 var delta = new double[n];
-                if (!GaussLinearEquationsSolver.GaussSolveLinear(jacobian, r.Take(n).ToArray(), delta))
+                if (!GaussLinearEquationsSolver.GaussSolveLinear(jacobian, free.Select(i => r[i]).ToArray(), delta))
                     return false;
 
                 // Steps of more than a tenth of the size or five degrees are cut down to that.
@@ -73,7 +84,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
                 for (var j = 1; j < n; j++)
                     scale = Math.Min(scale, 5 / Math.Max(Math.Abs(delta[j]), 1e-300));
                 for (var j = 0; j < n; j++)
-                    x[j] -= scale * delta[j];
+                    x[free[j]] -= scale * delta[j];
 
                 loadCase.WaterlineZ = x[0];
                 loadCase.Heel = x[1];
@@ -83,7 +94,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
                 var result = new Result
                 {
                     Zwl = x[0], Heel = x[1], Trim = x[2], Yaw = loadCase.Yaw, T = iteration + 1, COGDepth = cogDepth,
-                    DeltaCOGDepth = scale * delta[0], DeltaHeel = n > 1 ? scale * delta[1] : 0, DeltaTrim = n > 2 ? scale * delta[2] : 0
+                    DeltaCOGDepth = scale * delta[0], DeltaHeel = fixedHeel ? 0 : scale * delta[1], DeltaTrim = fixedTrim ? 0 : scale * delta[n - 1]
                 };
                 if (PostStepCallback != null && !PostStepCallback(result))
                     return false;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using OBBEBEX.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Sesam.Commons.Hydro.Analysis
@@ -9,7 +8,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
     /// <summary>
     /// A class to handle intact GZ analysis, including righting arms
     /// </summary>
-    public class GzSampler :HydrostaticsSampler
+    public partial class GzSampler :HydrostaticsSampler
     {
         /// <summary>
         /// Cutoff options for analysis
@@ -195,9 +194,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             {
                 // The rotation built from heel, trim and yaw maps input coordinates to body
                 // coordinates. Its inverse gives the input-to-global direction.
-                var inputToBody = MatrixFunctions.CreateRotationMatrix(Heel, Trim, Yaw);
+                var inputToBody = TransformationHelper.CreateRotationMatrix(new Vector3D(Heel, Trim, Yaw) * (Math.PI / 180));
 
-                return MatrixUtils.Invert(inputToBody);
+                return inputToBody.Inverse();
             }
         }
 
@@ -326,7 +325,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             {
                 // The area is taken under the righting arm diagram, not the moment diagram. The
                 // integral result is cast to double.
-                return (double)RightingArmFunction.Integral(fromAngle, toAngle);
+                return (double)RightingArmFunction.GetArea(fromAngle, toAngle);
             }
 
 
@@ -338,7 +337,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             /// <returns></returns>
             public double[] GetRightingArmZeroCrossings(double fromAngleDeg, double toAngleDeg)
             {
-                return RightingArmFunction.ZeroCrossings(fromAngleDeg, toAngleDeg);
+                return RightingArmFunction.GetZeroCrossingAngles(fromAngleDeg, toAngleDeg);
             }
 
             /// <summary>
@@ -351,12 +350,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             public double[] GetRightingHeelingMomentIntercepts(Func<double, double> heelingMomentCurve,
                 double fromAngleDeg, double toAngleDeg)
             {
-                // The heeling curve is sampled through AngularDataSet so that it can be crossed
-                // against the diagram.
-                var curve = AngularDataSet.Build(index => heelingMomentCurve(index));
                 // The intercepts are taken against the righting arm diagram, so the heeling curve
                 // must be given in the same units as the righting arm.
-                return RightingArmFunction.ZeroCrossings(fromAngleDeg, toAngleDeg, curve);
+                return RightingArmFunction.GetIntercepts(heelingMomentCurve, fromAngleDeg, toAngleDeg);
             }
 
             /// <summary>
@@ -367,7 +363,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             /// <returns></returns>
             public double GetRightingMomentArea(double fromAngle, double toAngle)
             {
-                return (double)RightingMomentFunction.Integral(fromAngle, toAngle);
+                return (double)RightingMomentFunction.GetArea(fromAngle, toAngle);
             }
 
             /// <summary>
@@ -378,7 +374,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             /// <returns></returns>
             public double[] GetRightingMomentZeroCrossings(double fromAngleDeg, double toAngleDeg)
             {
-                return RightingMomentFunction.ZeroCrossings(fromAngleDeg, toAngleDeg);
+                return RightingMomentFunction.GetZeroCrossingAngles(fromAngleDeg, toAngleDeg);
             }
 
             /// <summary>
@@ -389,7 +385,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             /// <returns></returns>
             public double[] GetDeckHeightZeroCrossings(double fromAngleDeg, double toAngleDeg)
             {
-                return DeckHeightFunction.ZeroCrossings(fromAngleDeg, toAngleDeg);
+                return DeckHeightFunction.GetZeroCrossingAngles(fromAngleDeg, toAngleDeg);
+            }
+
+            /// <summary>
+            /// The diagram of a value of the results that pass the filter, over their angles of rotation.
+            /// </summary>
+            private AngularDataSet<Result> BuildFunction(Func<Result, bool> filter, Func<Result, double> selector)
+            {
+                return new AngularDataSet<Result>(results.Where(filter).ToArray(), r => r.AngleOfRotation, selector);
             }
 
         }
@@ -452,24 +456,26 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// <returns></returns>
         public ResultSet Sample(ILoadCase loadCase, IList<double> angles, bool floodSubmergedDeckTanks = false)
         {
-            var inputToGlobal = loadCase.GetTransform();
+            var inputToGlobal = loadCase.InputToGlobalTransform;
             // An empty angle list gives a 0 to 0 range and a result set with no results.
             var minAngle = angles.Count() > 0 ? angles.Min() : 0.0;
             var maxAngle = angles.Count() > 0 ? angles.Max() : 0.0;
-            var centerOfGravity = loadCase.GetCenterOfGravity();
-            var maxNumberOfOpeningsWithDirectFlooding = loadCase.Hull.GetMaxNumberOfOpenings();
-            var hasOpeningsInDeckTanks = loadCase.Hull.OpeningsInSubmergedDeckTanksStatus;
+            var centerOfGravity = loadCase.DryCenterOfGravity;
+            var maxNumberOfOpeningsWithDirectFlooding = loadCase.Openings.Length;
+            var hasOpeningsInDeckTanks = loadCase.OpeningsInSubmergedDeckTanksStatus;
             {
                 var numberOfOpenings = maxNumberOfOpeningsWithDirectFlooding;
-                var openings = loadCase.Hull.Openings.ToArray();
-                var result = new ResultSet(loadCase, angles.Select(angle =>
+                var openings = loadCase.Openings.ToArray();
+                var initialCondition = new LoadCaseInfo(loadCase);
+                initialCondition.EvaluateLoadCase(GetRotationAxis());
+                var result = new ResultSet(initialCondition, angles.Select(angle =>
                     {
                         var input = new SampleInput
                         {
                             Angle = angle,
                             IsDamageStatistics = loadCase.IsDamageStatistics,
                             LoadCase = loadCase,
-                            RotationAxis = new Axis {Direction = inputToGlobal.Column1, Origin = centerOfGravity}
+                            RotationAxis = GetRotationAxis()
                         };
                         var tempResult = GetResult(input) as Result;
                         // Only these fields are copied. OpeningHeights and the minimum opening
@@ -528,7 +534,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
                     Angle = r.Heel,
                     IsDamageStatistics = loadCaseWithoutDeckTanks.IsDamageStatistics,
                     LoadCase = loadCaseWithoutDeckTanks,
-                    RotationAxis = new Axis { Direction = resultSet.InputToGlobalTransform.Column1, Origin = r.CenterOfGravity }
+                    RotationAxis = GetRotationAxis()
                 };
                 var tempResult = GetResult(input) as Result;
                 // Only the righting arm and moment are taken from the rerun. All other fields keep

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
@@ -50,9 +51,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             bool floodSubmergedDeckTanks,
             Matrix3D inputToGlobal)
         {
-            // Returns true whatever the flags and transform passed in, so every compartment counts
-            // as flooded here.
-            return true;
+            // A damaged compartment is open to the sea; an intact one is flooded through a submerged
+            // opening, a deck tank only when submerged deck tanks are flooded.
+            return compartment.IsDamaged
+                   || (!compartment.IsDeckTank || floodSubmergedDeckTanks) && compartment.Openings.Any(o => o.IsSubmerged(inputToGlobal));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -133,10 +135,22 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             bool plateThicknessCorrection = false,
             bool correctOppositeSideOfSurface = true)
         {
-            // The compartment is turned to the floating position (degrees, as in FloatingPosition);
-            // the waterline is the global height of the horizontal plane below which it holds the
-            // given volume, found between the lowest and highest corner of its bounds.
-            var inputToGlobal = TransformationHelper.CreateInputToGlobalTransform(heel, trim, yaw, 0);
+            // The compartment is turned to the floating position (degrees, as in FloatingPosition).
+            return GetCompartmentWaterline(volumeIntegrator, volume, TransformationHelper.CreateInputToGlobalTransform(heel, trim, yaw, 0),
+                plateThicknessCorrection, correctOppositeSideOfSurface);
+        }
+
+        /// <summary>
+        /// The global height of the horizontal plane below which the compartment, placed by the
+        /// transform, holds the given volume; found between the lowest and highest corner of its bounds.
+        /// </summary>
+        public static double GetCompartmentWaterline(
+            IVolumeIntegrator volumeIntegrator,
+            double volume,
+            Matrix3D inputToGlobal,
+            bool plateThicknessCorrection = false,
+            bool correctOppositeSideOfSurface = true)
+        {
             var globalToInput = inputToGlobal.Inverse();
             var bounds = volumeIntegrator.GetBounds();
             var minZ = double.MaxValue;

@@ -79,14 +79,14 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 
             public double AngleOfBalance
             {
-                get { return 0; }
-                set { }
+                get { return angleOfBalance; }
+                set { angleOfBalance = value; }
             }
 
             public double AngleOfRotation
             {
-                get { return 0; }
-                set { }
+                get { return angleOfRotation; }
+                set { angleOfRotation = value; }
             }
 
             public Vector3D AxisOfBalance { get; set; }
@@ -95,14 +95,14 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 
             public bool IsBalanced
             {
-                get { return true; }
-                set { }
+                get { return isBalanced; }
+                set { isBalanced = value; }
             }
 
             public ILoadCase LoadCase
             {
-                get { return null; }
-                set { }
+                get { return loadCase; }
+                set { loadCase = value; }
             }
 
             /// <summary>
@@ -146,37 +146,37 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 
         public bool FindBalanceAroundPerpendicularAxis
         {
-            get { return true; }
-            set {  }
+            get { return findBalanceAroundPerpendicularAxis; }
+            set { findBalanceAroundPerpendicularAxis = value; }
         }
 
         public double InitialAngleOfBalance
         {
-            get { return default(double); }
-            set {  }
+            get { return initialAngleOfBalance; }
+            set { initialAngleOfBalance = value; }
         }
 
         public double InitialBracketingStep
         {
-            get { return default(double); }
-            set {  }
+            get { return initialBracketingStep; }
+            set { initialBracketingStep = value; }
         }
 
         public bool IsCanceled
         {
-            get { return true; }
+            get { return cancellationTokenSource?.IsCancellationRequested ?? false; }
         }
 
         public BalanceMethod Method
         {
             get { return this.method; }
-            set {  }
+            set { method = value; }
         }
 
         public bool Parallelize
         {
-            get { return true; }
-            set {  }
+            get { return parallelize; }
+            set { parallelize = value; }
         }
 
         /// <summary>
@@ -193,8 +193,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 
         public bool UseFixedInitialValue
         {
-            get { return true; }
-            set {  }
+            get { return useFixedInitialValue; }
+            set { useFixedInitialValue = value; }
         }
 
         #endregion PROPERTIES
@@ -228,7 +228,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// Cancellation is cooperative. Sampling that is already running is expected to check
         /// IsCanceled rather than stop at once.
         /// </summary>
-        public void Cancel() { }
+        public void Cancel() { (cancellationTokenSource ??= new CancellationTokenSource()).Cancel(); }
 
         /// <summary>
         /// This samples from startAngle to endAngle in steps of angleStep. For example, 0 to 90

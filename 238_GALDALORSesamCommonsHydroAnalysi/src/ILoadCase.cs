@@ -92,5 +92,20 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// Returns a copy, so trial positions can be tried without changing this load case.
         /// </summary>
         ILoadCase Clone();
+
+        /// <summary>
+        /// Set for load cases of a damage statistics run.
+        /// </summary>
+        bool IsDamageStatistics { get; }
+
+        /// <summary>
+        /// Whether deck tanks of the load case are flooded through submerged openings.
+        /// </summary>
+        DeckTanksOpeningsStatus OpeningsInSubmergedDeckTanksStatus { get; }
+
+        /// <summary>
+        /// A copy of the load case in which no deck tank is flooded through submerged openings.
+        /// </summary>
+        ILoadCase WithDeckTanksNotFlooded();
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Sesam.Commons.Hydro.Analysis;
@@ -38,6 +39,24 @@ public abstract partial class LoadCaseBase
 
     /// <inheritdoc />
     public virtual ICargoTankLoadCaseInfo CargoTankInformation => null;
+
+    /// <inheritdoc />
+    public bool IsDamageStatistics { get; set; }
+
+    /// <inheritdoc />
+    public DeckTanksOpeningsStatus OpeningsInSubmergedDeckTanksStatus =>
+        FloodSubmergedDeckTanks && Compartments.Any(c => c.IsDeckTank && c.Openings.Any())
+            ? DeckTanksOpeningsStatus.HaveOpeningsInSubmergedDeckTank
+            : DeckTanksOpeningsStatus.NoOpeningsInSubmergedDeckTank;
+
+    /// <inheritdoc />
+    public ILoadCase WithDeckTanksNotFlooded()
+    {
+        var clone = (LoadCaseBase)Clone();
+        clone.loadCaseInfo = new LoadCaseInfo(clone);
+        clone.FloodSubmergedDeckTanks = false;
+        return clone;
+    }
 
     /// <summary>
     /// Gives the load case the evaluator that Initialize and Update work on.

@@ -296,7 +296,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         public double GravityToBuoyancyHeight
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return 0; }
+            get { return Point3D.IsUndefined(centerOfBuoyancy) ? 0 : Vector3D.DotProduct(inputToGlobalTransform.Transform(centerOfGravity) - inputToGlobalTransform.Transform(centerOfBuoyancy), Vector3D.UnitZ); }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set {  }
         }
@@ -340,7 +340,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return new Rect3D();
+                return extent ??= loadCase.GetBounds();
             }
         }
 
@@ -481,7 +481,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         public double TransverseMetacentricRadius
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return 0; }
+            get { return displacementVolume != 0 ? transverseSecondMomentOfFlotationArea / displacementVolume : 0; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set {  }
         }
@@ -492,7 +492,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         public double LongitudinalMetacentricRadius
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return 0; }
+            get { return displacementVolume != 0 ? longitudinalSecondMomentOfFlotationArea / displacementVolume : 0; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set {  }
         }
@@ -875,7 +875,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         public bool IsDamaged
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return true; }
+            get { return compartments != null && compartments.Any(c => c.IsCompartmentFlooded()); }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set {  }
         }
@@ -958,8 +958,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             this.rotationAxis = rotationAxis;
             mass = lc.DryMass;
             centerOfGravity = lc.DryCenterOfGravity;
+            floodSubmergedDeckTanks = (lc as ICompartmentLoadCase)?.FloodSubmergedDeckTanks ?? floodSubmergedDeckTanks;
 
             var volumeResults = CalculateVolume(calculateStabilityProperties);
+            EvaluateCompartments(volumeResults, calculateStabilityProperties);
             CalculateStabilityProperties(lc, volumeResults, calculateStabilityProperties, rotationAxis);
             CalculateErrors();
         }
@@ -1037,13 +1039,14 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             double Height(double secondMoment) => heightOfBuoyancy + secondMoment / displacementVolume;
 
             metacenter = Metacentre(transverseSecondMomentOfFlotationArea);
-            metacentricHeight = Height(transverseSecondMomentOfFlotationArea);
+            // The metacentric heights are those with the free surface correction.
+            metacentricHeight = Height(transverseSecondMomentOfAreaFs);
             longitudinalMetacenter = Metacentre(longitudinalSecondMomentOfFlotationArea);
-            longitudinalMetacentricHeight = Height(longitudinalSecondMomentOfFlotationArea);
+            longitudinalMetacentricHeight = Height(longitudinalSecondMomentOfFlotationAreaFs);
             strongMetacenter = Metacentre(strongSecondMomentOfFlotationArea);
-            strongMetacentricHeight = Height(strongSecondMomentOfFlotationArea);
+            strongMetacentricHeight = Height(strongSecondMomentOfAreaFs);
             weakMetacenter = Metacentre(weakSecondMomentOfFlotationArea);
-            weakMetacentricHeight = Height(weakSecondMomentOfFlotationArea);
+            weakMetacentricHeight = Height(weakSecondMomentOfAreaFs);
             transverseRotationalStiffness = weight * metacentricHeight;
             strongRotationalStiffness = weight * strongMetacentricHeight;
             weakRotationalStiffness = weight * weakMetacentricHeight;
@@ -1068,10 +1071,24 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             weakSecondMomentOfFlotationArea = mean - radius;
             weakAxis = (Math.Cos(angle) * nx + Math.Sin(angle) * ny).Normalized();
             strongAxis = (-Math.Sin(angle) * nx + Math.Cos(angle) * ny).Normalized();
-            transverseSecondMomentOfAreaFs = transverseSecondMomentOfFlotationArea;
-            longitudinalSecondMomentOfFlotationAreaFs = longitudinalSecondMomentOfFlotationArea;
-            strongSecondMomentOfAreaFs = strongSecondMomentOfFlotationArea;
-            weakSecondMomentOfAreaFs = weakSecondMomentOfFlotationArea;
+            // The free surfaces lessen each second moment by the correction tensor along that axis.
+            var fs = freeSurfaceCorrection;
+            double Along(Vector3D axis)
+            {
+                if (fs == null)
+                    return 0;
+                var a = new[] { Vector3D.DotProduct(axis, nx), Vector3D.DotProduct(axis, ny) };
+                return a[1] * a[1] * fs[0, 0] + 2 * a[0] * a[1] * fs[0, 1] + a[0] * a[0] * fs[1, 1];
+            }
+
+            transverseSecondMomentOfAreaFs = transverseSecondMomentOfFlotationArea - (fs == null ? 0 : fs[0, 0]);
+            longitudinalSecondMomentOfFlotationAreaFs = longitudinalSecondMomentOfFlotationArea - (fs == null ? 0 : fs[1, 1]);
+            strongSecondMomentOfAreaFs = strongSecondMomentOfFlotationArea - Along(strongAxis);
+            weakSecondMomentOfAreaFs = weakSecondMomentOfFlotationArea - Along(weakAxis);
+            transverseFreeSurfaceCorrection = (transverseSecondMomentOfFlotationArea - transverseSecondMomentOfAreaFs) / displacementVolume;
+            longitudinalFreeSurfaceCorrection = (longitudinalSecondMomentOfFlotationArea - longitudinalSecondMomentOfFlotationAreaFs) / displacementVolume;
+            strongFreeSurfaceCorrection = (strongSecondMomentOfFlotationArea - strongSecondMomentOfAreaFs) / displacementVolume;
+            weakFreeSurfaceCorrection = (weakSecondMomentOfFlotationArea - weakSecondMomentOfAreaFs) / displacementVolume;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1115,7 +1132,85 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         private CompartmentInfo GetCompartmentInfo(ICompartment c)
         {
-            return null;
+            return new CompartmentInfo(this, c, crossSection);
+        }
+
+        /// <summary>
+        /// Evaluates the compartments at the current position: the fluid of filled compartments is
+        /// added to the mass, the volume of flooded ones is taken from the displacement and their
+        /// waterplane from the waterplane, and the free surfaces give the free surface correction.
+        /// </summary>
+        private void EvaluateCompartments(VolumeIntegrationResult volumeResults, bool calculateStabilityProperties)
+        {
+            freeSurfaceCorrection = null;
+            var lc = loadCase as ICompartmentLoadCase;
+            if (lc == null || lc.Compartments == null || lc.Compartments.Count == 0)
+            {
+                compartments = new CompartmentInfo[0];
+                return;
+            }
+
+            compartments = lc.Compartments.Select(GetCompartmentInfo).ToArray();
+            var freeSurface = new double[2, 2];
+            var intactCenterOfFlotation = centerOfFlotation;
+            foreach (var ci in compartments)
+            {
+                ci.UpdateCompartmentInfo(volumeResults, calculateStabilityProperties, null, loadCase.DryCenterOfGravity);
+                if (ci.TotalMassCorrection != 0)
+                {
+                    var total = mass + ci.TotalMassCorrection;
+                    centerOfGravity = Weighted(centerOfGravity, mass, ci.TotalCogCorrection, ci.TotalMassCorrection, total);
+                    mass = total;
+                }
+
+                if (ci.DisplacementVolumeCorrection != 0)
+                {
+                    var total = displacementVolume + ci.DisplacementVolumeCorrection;
+                    centerOfBuoyancy = Weighted(centerOfBuoyancy, displacementVolume, ci.CobCorrection, ci.DisplacementVolumeCorrection, total);
+                    displacementVolume = total;
+                    displacement = displacementVolume * loadCase.WaterDensity;
+                }
+
+                if (ci.WaterplaneAreaCorrection != 0)
+                {
+                    var total = waterlineArea + ci.WaterplaneAreaCorrection;
+                    centerOfFlotation = Weighted(centerOfFlotation, waterlineArea, ci.MomentOfAreaCorrection, ci.WaterplaneAreaCorrection, total);
+                    waterlineArea = total;
+                }
+
+                var tensor = ci.SecondMomentOfAreaTensorCorrection;
+                if (tensor == null)
+                    continue;
+                // A lost waterplane changes the waterplane itself; a free surface is a correction of it.
+                var target = ci.IsCompartmentFlooded() ? volumeResults.SecondMomentOfArea : freeSurface;
+                if (target == null)
+                    continue;
+                for (var i = 0; i < 2; i++)
+                    for (var j = 0; j < 2; j++)
+                        target[i, j] += tensor[i, j];
+            }
+
+            // The waterplane moments were taken about the intact centre of flotation; a lost waterplane
+            // moves it, so they are carried to the new centre (parallel axes, diagonal terms).
+            var moments = volumeResults.SecondMomentOfArea;
+            if (moments != null && waterlineArea > 0 && !Point3D.IsUndefined(intactCenterOfFlotation) && !Point3D.IsUndefined(centerOfFlotation))
+            {
+                var toPlane = GetWaterPlane().InputToGlobal;
+                var d = toPlane.Transform(centerOfFlotation) - toPlane.Transform(intactCenterOfFlotation);
+                moments[0, 0] -= waterlineArea * d.Y * d.Y;
+                moments[1, 1] -= waterlineArea * d.X * d.X;
+            }
+
+            freeSurfaceCorrection = new Matrix(new[,] { { -freeSurface[0, 0], -freeSurface[0, 1] }, { -freeSurface[1, 0], -freeSurface[1, 1] } });
+        }
+
+        private static Point3D Weighted(Point3D a, double wa, Point3D b, double wb, double total)
+        {
+            if (total == 0)
+                return Point3D.Undefined;
+            if (Point3D.IsUndefined(a) || wa == 0)
+                return b;
+            return new Point3D((a.X * wa + b.X * wb) / total, (a.Y * wa + b.Y * wb) / total, (a.Z * wa + b.Z * wb) / total);
         }
     }
 }

@@ -45,6 +45,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
 		public void Invert() => matrix.Invert();
 
+		/// <summary>
+		/// Appends the rotation, as Matrix3D.Rotate does.
+		/// </summary>
+		public void Rotate(Quaternion quaternion) => matrix = matrix * Matrix3D.Rotation(quaternion);
+
 		public Point3D Transform(Point3D p) => matrix.Transform(p);
 
 		public Vector3D Transform(Vector3D v) => matrix.Transform(v);

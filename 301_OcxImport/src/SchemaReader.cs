@@ -1,12 +1,10 @@
-using OcxConceptModel.Interfaces;
-using OcxConceptModel.OcxConceptModel;
+using OcxReader.Interfaces;
+using OcxReader.OcxConceptModel;
 using OcxConceptModel.OcxConceptModel.Equipment;
 using OcxConceptModel.OcxConceptModel.Rudder;
 using OcxImport.Tools;
-using OcxReader287.OcxSchemaReader;
+using OcxReader.OcxSchemaReader;
 using OcxReader300.OcxSchemaReader.EquipmentReaders;
-using OcxReader300.OcxSchemaReader.Rudder;
-using OcxReader300.OcxSchemaReader.RudderWeightFunctionReader;
 
 namespace OcxImport
 {
@@ -48,8 +46,8 @@ namespace OcxImport
             }
 
             return _isSchema300 ? 
-                OcxSchemaReaderFactory.Create<OcxReader300.OcxSchemaReader.VesselReader>().Read(_filtering) : 
-                OcxSchemaReaderFactory.Create<OcxReader287.OcxSchemaReader.VesselReader>().Read(_filtering);
+                OcxSchemaReaderFactory.Create<OcxReader300.OcxSchemaReader.VesselReader>().Read(Logger, _filtering) : 
+                OcxSchemaReaderFactory.Create<OcxReader.OcxSchemaReader.VesselReader>().Read(Logger, _filtering);
         }
 
         /// <summary>

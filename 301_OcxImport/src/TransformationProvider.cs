@@ -1,13 +1,14 @@
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Commons.SurfaceGeometry.Tools;
+using GALDALOR.Commons.SurfaceGeometry;
 using System.Collections.Generic;
 
 namespace OcxImport
 {
     using System;
-    using OcxConceptModel.OcxConceptModel;
-    using OcxConceptModel.OcxConceptModel.Methods;
+    using OcxReader.OcxConceptModel;
+    using OcxReader.ExtensionMethods;
+    using OcxReader.Tools;
     using Vector3D = OBBEBEX.One.Geometry.Vector3D;
 
     /// <summary>

@@ -43,6 +43,12 @@ public class OcxSchemaReaderFactory : Interfaces . IOcxReaderFactory
 		return readerInstance ;
 	}
 
+	public bool HasOcxModel( )
+	{
+		var ocxXml = DexDocumentContainer . DexXmlDocument . ocxXML ;
+		return ocxXml . Exists && ocxXml . First . Vessel . Exists ;
+	}
+
 	private static object BuildInstance( Type type , object[] arguments )
 	{
 		return Activator . CreateInstance ( type , arguments ) ;

@@ -9,6 +9,9 @@ namespace GALDALOR.Sesam.Commons.Core
         HydrostaticBalancing,
 
         /// Hydrostatic analysis
-        HydrostaticAnalysis
+        HydrostaticAnalysis,
+
+        /// Hydro analyses (wind heeling and thruster forces)
+        Hydro
     }
 }

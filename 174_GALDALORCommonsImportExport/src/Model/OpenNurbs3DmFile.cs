@@ -6,6 +6,8 @@ namespace GALDALOR.Commons.ImportExport.Model
    using Rhino;
    using Rhino.FileIO;
    using Rhino.Geometry;
+   using Curve = Rhino.Geometry.Curve;
+   using Surface = Rhino.Geometry.Surface;
    using GALDALOR.Commons.Plugin.Interfaces;
    using GALDALOR.Commons.SurfaceConcepts;
    using GALDALOR.Commons.SurfaceGeometry;
@@ -386,11 +388,11 @@ namespace GALDALOR.Commons.ImportExport.Model
                      var trimCurve = new CurveUVConcept();
                      if (trimObj.Loop.LoopType == BrepLoopType.Outer)
                      {
-                        trimCurve.TrimType = EnumTrimType.OuterTrim;
+                        trimCurve.TrimType = EnumTrimType.Boundary;
                      }
                      else if (trimObj.Loop.LoopType == BrepLoopType.Inner)
                      {
-                        trimCurve.TrimType = EnumTrimType.InnerTrim;
+                        trimCurve.TrimType = EnumTrimType.Internal;
                      }
 
                      trimCurve.Name = "Trim" + trNo;

@@ -3,6 +3,7 @@ using GALDALOR.Commons.BitmapPlugin.ViewModel;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
+using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using System;
@@ -26,7 +27,7 @@ namespace GALDALOR.Commons.BitmapPlugin.Model {
     internal const string CATEGORY = "Geometry";
 
     public Guid NpsId { get; set; }
-    private IModelFacade modelFacade;
+    private BitmapModelFacade modelFacade;
     private string name;
 
     private const string _relativePath = "Drawings";
@@ -123,8 +124,14 @@ namespace GALDALOR.Commons.BitmapPlugin.Model {
       get { return CATEGORY; }
     }
 
-    public IModelFacade ModelFacade {
+    public BitmapModelFacade ModelFacade {
       get { return modelFacade; }
+    }
+
+    IModelFacade IWorkspaceItem.ModelFacade => modelFacade;
+
+    public void Initialize() {
+      CreateModelFacade();
     }
 
     public string Name {
@@ -137,6 +144,9 @@ namespace GALDALOR.Commons.BitmapPlugin.Model {
     }
 
     string IWorkspaceItem.ScriptableName {
+      get {
+        return base.ScriptableName;
+      }
       set {
         base.ScriptableName = value;
       }

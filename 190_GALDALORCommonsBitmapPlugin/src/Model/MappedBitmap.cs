@@ -89,7 +89,7 @@ namespace GALDALOR.Commons.BitmapPlugin.Model
             // case, or when the frame-table evaluation fails, the text must parse as a number,
             // first with the invariant culture and then with the current culture.
             if (Map.Plane != ImageMappingPlane.X || frametable == null || !Map.Position.StartsWith("#") ||
-                !frametable.TryEvaluateXPosString(Map.Position, ref prefix, ref pos, ref suffix))
+                !frametable.TryEvaluateXPosString(Map.Position, out prefix, out pos, out suffix))
             {
                 if (!(double.TryParse(Map.Position, NumberStyles.Any, CultureInfo.InvariantCulture, out pos)
                       || double.TryParse(Map.Position, out pos)))
@@ -235,16 +235,16 @@ namespace GALDALOR.Commons.BitmapPlugin.Model
             switch (Map.Plane)
             {
                 case ImageMappingPlane.X:
-                    projection = EnumProjection.Body;
-                    frametable?.TryEvaluateXPosString(Map.Position, ref prefix, ref positionInMeter, ref suffix);
+                    projection = EnumProjection.XY;
+                    frametable?.TryEvaluateXPosString(Map.Position, out prefix, out positionInMeter, out suffix);
                     positionInMeter = positionInMeter / 1000;
                     break;
                 case ImageMappingPlane.Y:
-                    projection = EnumProjection.Long;
+                    projection = EnumProjection.XZ;
                     positionInMeter = ToMeter(Map.Position);
                     break;
                 case ImageMappingPlane.Z:
-                    projection = EnumProjection.Plan;
+                    projection = EnumProjection.YZ;
                     positionInMeter = ToMeter(Map.Position);
                     break;
                 default:

@@ -9,6 +9,7 @@ namespace GALDALOR.Commons.BitmapPlugin.ViewModel
     using global::GALDALOR.Sesam.Commons.ApplicationCore;
     using System.Collections.ObjectModel;
     using System.ComponentModel;
+    using IWorkspaceService = global::GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
     public class BitmapCollectionPropertiesViewModel : Observable
     {

@@ -294,19 +294,19 @@ namespace GALDALOR.Commons.BitmapPlugin.ViewModel
                                 // selected for it.
                                 if (entry.Apply)
                                 {
-                                    if (entry.SelectedType == PDFRenderType.Image)
+                                    if (entry.SelectedType == PDFRenderType.None)
                                     {
-                                        string strFile = entry.EntryTypesMap[PDFRenderType.Image].Source;
+                                        string strFile = entry.EntryTypesMap[PDFRenderType.None].Source;
                                         // The chosen page file is removed from the helper's
                                         // cleanup list so it remains on disk while it is being
                                         // imported.
                                         pdfHelper.DeletefromCleanUpHash(strFile);
                                         AddBitmap(strFile);
                                     }
-                                    else if (entry.SelectedType == PDFRenderType.Vector)
+                                    else if (entry.SelectedType == PDFRenderType.EMF)
                                     {
-                                        pdfHelper.DeletefromCleanUpHash(entry.EntryTypesMap[PDFRenderType.Vector].Source);
-                                        AddEMF(entry.EntryTypesMap[PDFRenderType.Vector]);
+                                        pdfHelper.DeletefromCleanUpHash(entry.EntryTypesMap[PDFRenderType.EMF].Source);
+                                        AddEMF(entry.EntryTypesMap[PDFRenderType.EMF]);
                                     }
                                 }
                             }
@@ -401,7 +401,7 @@ namespace GALDALOR.Commons.BitmapPlugin.ViewModel
                         _selectedImage.Refresh();
                         i.ModelFacade.BitmapCollectionChanged();
 
-                        eventAggregator.Publish<WorkspaceChanged>(new WorkspaceChanged(WorkspaceChangeAction.Edited,
+                        eventAggregator.Publish<WorkspaceChanged>(new WorkspaceChanged(WorkspaceChangeAction.Changed,
                                        workspaceService.CurrentWorkspace));
                     }
                     catch (Exception ex)
@@ -419,7 +419,7 @@ namespace GALDALOR.Commons.BitmapPlugin.ViewModel
                 _selectedImage.Refresh();
                 i.ModelFacade.BitmapCollectionChanged();
 
-                eventAggregator.Publish<WorkspaceChanged>(new WorkspaceChanged(WorkspaceChangeAction.Edited,
+                eventAggregator.Publish<WorkspaceChanged>(new WorkspaceChanged(WorkspaceChangeAction.Changed,
                                workspaceService.CurrentWorkspace));
             }
         }
@@ -603,7 +603,7 @@ namespace GALDALOR.Commons.BitmapPlugin.ViewModel
                 // extension, which ties it to the canvas file.
                 if (mapFile == _tmpImageMapFile)
                 {
-                    mb.Map.Image = map.GetImageFileName(".xml");
+                    mb.Map.Image = MappedBitmapShort.GetImageFileName(map, ".xml");
                     mb.IsImageChanged = true;
                 }
 
@@ -630,7 +630,7 @@ namespace GALDALOR.Commons.BitmapPlugin.ViewModel
                     ws.CurrentItem = i;
                 }
 
-                eventAggregator.Publish<WorkspaceChanged>(new WorkspaceChanged(WorkspaceChangeAction.Edited,
+                eventAggregator.Publish<WorkspaceChanged>(new WorkspaceChanged(WorkspaceChangeAction.Changed,
                     workspaceService.CurrentWorkspace));
 
                 eventAggregator.Publish<SelectionChanged>(
@@ -695,7 +695,7 @@ namespace GALDALOR.Commons.BitmapPlugin.ViewModel
                 // GetImageFileName(".png").
                 if (mapFile == _tmpImageMapFile)
                 {
-                    mb.Map.Image = map.GetImageFileName(".png");
+                    mb.Map.Image = MappedBitmapShort.GetImageFileName(map, ".png");
                     mb.IsImageChanged = true;
                 }
 
@@ -718,7 +718,7 @@ namespace GALDALOR.Commons.BitmapPlugin.ViewModel
                     ws.CurrentItem = i;
                 }
 
-                eventAggregator.Publish<WorkspaceChanged>(new WorkspaceChanged(WorkspaceChangeAction.Edited,
+                eventAggregator.Publish<WorkspaceChanged>(new WorkspaceChanged(WorkspaceChangeAction.Changed,
                     workspaceService.CurrentWorkspace));
 
                 eventAggregator.Publish<SelectionChanged>(

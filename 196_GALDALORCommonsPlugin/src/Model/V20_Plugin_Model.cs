@@ -120,7 +120,9 @@ namespace GALDALOR.Commons.Plugin.Model
     LIVE = 12,
     PostProcessing2d = 13,
     CheckModel = 14,
-    Global = 15
+    Global = 15,
+    // The design view of the reference drawings (bitmap plugin, 190).
+    Design = 16
   }
 
   public enum SelectionFilterEnum

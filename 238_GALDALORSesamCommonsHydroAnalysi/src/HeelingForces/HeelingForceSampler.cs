@@ -20,6 +20,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected HeelingForceSampler(Action<TOut> callback)
         {
+            this.callback = callback;
         }
 
         /// <summary>
@@ -45,7 +46,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static double GetWindAzimuthAngle(double rotationAxisAzimuthAngle)
         {
-            return 0;
+            // The wind blows square to the rotation axis, to the side that heels the body to positive angles
+            // (degrees): about the x axis (azimuth 0) it blows towards -y.
+            return rotationAxisAzimuthAngle - 90;
         }
 
         /// <summary>
@@ -54,6 +57,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected void OnSampled(TOut sample)
         {
+            callback?.Invoke(sample);
         }
     }
 }

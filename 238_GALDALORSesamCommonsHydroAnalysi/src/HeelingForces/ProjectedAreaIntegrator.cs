@@ -20,6 +20,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void TraverseMeshes(Action<TriangularMesh3D, Matrix3D> action)
         {
+            action(mesh, Matrix3D.Identity);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
             Matrix3D inputToGlobalTransformation,
             Matrix3D xzToProjectionPlaneTransform)
         {
-            return null;
+            return integrator.Integrate(inputToGlobalTransformation * xzToProjectionPlaneTransform);
         }
 
         /// <summary>
@@ -29,7 +29,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
             Matrix3D inputToGlobalTransformation,
             double projectionAzimuth)
         {
-            return null;
+            // Turned about the global z axis so that the projection direction (degrees) lies along x.
+            return integrator.Integrate(inputToGlobalTransformation, Matrix3D.Identity.Rotate(Vector3D.UnitZ, -projectionAzimuth * System.Math.PI / 180));
         }
     }
 }

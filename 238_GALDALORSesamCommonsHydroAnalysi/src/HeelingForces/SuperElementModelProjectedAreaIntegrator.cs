@@ -2,6 +2,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
 
     using OBBEBEX.One.Geometry;
     using GALDALOR.Sesam.Commons.ElementModel;
@@ -35,6 +36,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
             this.model = model;
             panelMeshCache = new Dictionary<SuperElement, TriangularMesh3D>();
             beamMeshCache = new Dictionary<SuperElement, TriangularMesh3D>();
+            transform = Matrix3D.Identity;
         }
 
         public int PipeDivisions
@@ -57,6 +59,35 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void TraverseMeshes(Action<TriangularMesh3D, Matrix3D> action)
         {
+            foreach (var superElement in model.SuperElements.Values)
+            {
+                TriangularMesh3D panels, beams;
+                lock (panelMeshCache)
+                {
+                    if (!panelMeshCache.TryGetValue(superElement, out panels))
+                    {
+                        panels = new TriangularMesh3D(superElement.NodeCoordinates, superElement.Elements.OfType<Panel>().SelectMany(p => p.GetTriangles(0)));
+                        panelMeshCache.Add(superElement, panels);
+                    }
+
+                    if (!beamMeshCache.TryGetValue(superElement, out beams))
+                    {
+                        var builder = new TriangularMesh3DBuilder();
+                        foreach (var beam in superElement.Elements.OfType<Beam>())
+                        {
+                            var geometry = beam.GetOuterGeometry(superElement, new BeamMeshOptions());
+                            if (geometry != null)
+                                builder.Append(geometry);
+                        }
+
+                        beams = builder.ToMesh();
+                        beamMeshCache.Add(superElement, beams);
+                    }
+                }
+
+                action(panels, transform);
+                action(beams, transform);
+            }
         }
     }
 }

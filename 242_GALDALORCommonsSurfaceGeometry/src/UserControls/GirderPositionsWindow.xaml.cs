@@ -33,13 +33,13 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
         private readonly CollectionViewSource _clViewSourceCrossSections = new CollectionViewSource();
         private readonly GirdersAndBulkheads _girdersNBulkheads;
         private readonly CollectionViewSource _clViewSourceTransBulks = new CollectionViewSource();
-        private readonly IWorkspaceService _workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+        private readonly IWorkspaceService _workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
         private readonly ShipData _shipData;
         /// <summary>
         /// Resolved once at construction; every committed cell edit is wrapped in one undo
         /// transaction on this service.
         /// </summary>
-        private GALDALOR.Commons.ModelCore.IUndoRedoService _undoRedoService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IUndoRedoService>();
+        private GALDALOR.Commons.ModelCore.IUndoRedoService _undoRedoService = ServiceContainer.Current.Resolve<IUndoRedoService>();
         /// <summary>
         /// Never set here, so the Delete branch in the key handler always runs its check.
         /// </summary>

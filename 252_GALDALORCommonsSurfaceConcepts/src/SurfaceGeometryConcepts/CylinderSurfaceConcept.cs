@@ -269,6 +269,7 @@ namespace SurfaceGeometryConcepts
             // it keeps its default until this runs, and copies use it to convert the length
             // limits.
             Axis = baseCurve.ProjectionPlane.ToEnumIntersection();
+            Cylinder.Axis = Axis;
             Cylinder.UseOneGeneratedCurvePerPointOnBaseCurve = this.UseOneGeneratedCurvePerPointOnBaseCurve;
         }
 

@@ -1,5 +1,6 @@
-using OcxConceptModel.OcxConceptModel.Compartments;
-using OcxConceptModel.OcxConceptModel.Methods;
+using OcxReader.OcxConceptModel.Compartments;
+using OcxReader.ExtensionMethods;
+using OcxReader.Tools;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -15,7 +16,7 @@ namespace OcxImport.ExtensionMethods
         public static string GetCompositeSurfaceIdAndGuid(this CompartmentFace compartmentFace, ref string guidRef)
         {
             string result = string.Empty;
-            OcxConceptModel.OcxConceptModel.UnboundedGeometry compositeSurface = compartmentFace.Surface;
+            OcxReader.OcxConceptModel.UnboundedGeometry compositeSurface = compartmentFace.Surface;
             if (compositeSurface.NurbsSurface.Any())
             {
                 result += AggregateWithSpace(compositeSurface.NurbsSurface.Select(x => x.Id));

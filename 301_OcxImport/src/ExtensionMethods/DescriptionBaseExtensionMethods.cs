@@ -1,5 +1,6 @@
-using OcxConceptModel.OcxConceptModel.Attributes;
-using OcxConceptModel.OcxConceptModel.Methods;
+using OcxReader.OcxConceptModel.Attributes;
+using OcxReader.ExtensionMethods;
+using OcxReader.Tools;
 using System;
 
 namespace OcxImport.ExtensionMethods

@@ -1,6 +1,7 @@
 using GALDALOR.Commons.Plugin.Service.Model;
-using OcxConceptModel.OcxConceptModel.Attributes;
-using OcxConceptModel.OcxConceptModel.Methods;
+using OcxReader.OcxConceptModel.Attributes;
+using OcxReader.ExtensionMethods;
+using OcxReader.Tools;
 
 namespace OcxImport.ExtensionMethods
 {

@@ -1,9 +1,10 @@
 using System;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
-using OcxConceptModel.OcxConceptModel;
-using OcxConceptModel.OcxConceptModel.Attributes;
-using OcxConceptModel.OcxConceptModel.Methods;
+using OcxReader.OcxConceptModel;
+using OcxReader.OcxConceptModel.Attributes;
+using OcxReader.ExtensionMethods;
+using OcxReader.Tools;
 
 namespace OcxImport.ExtensionMethods
 {

@@ -1,6 +1,7 @@
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
-using OcxConceptModel.OcxConceptModel.Methods;
+using OcxReader.ExtensionMethods;
+using OcxReader.Tools;
 
 namespace OcxImport.ExtensionMethods
 {

@@ -1,5 +1,6 @@
-using OcxConceptModel.OcxConceptModel;
-using OcxConceptModel.OcxConceptModel.Enums;
+using OcxReader.OcxConceptModel;
+using OcxReader;
+using RefType = OCX_Schema.ocx.refTypeType.EnumValues;
 
 namespace OcxImport.ExtensionMethods
 {
@@ -7,33 +8,33 @@ namespace OcxImport.ExtensionMethods
     {
         public static bool IsPanelRef(this LimitingObject limitingObject)
         {
-            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.Panel;
+            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.eocx_Panel;
         }
 
         public static bool IsPlateRef(this LimitingObject limitingObject)
         {
-            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.Plate;
+            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.eocx_Plate;
         }
         
         public static bool IsSeamRef(this LimitingObject limitingObject)
         {
-            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.Seam;
+            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.eocx_Seam;
         }
 
         public static bool IsStiffenerRef(this LimitingObject limitingObject)
         {
-            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.Stiffener;
+            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.eocx_Stiffener;
         }
 
         public static bool IsGridRef(this LimitingObject limitingObject)
         {
             // Checks only the item type; RefPlane is not tested for null.
-            return limitingObject.ItemType == EnumLimitingObjectType.RefPlane;
+            return limitingObject.ItemType == EnumLimitingObjectType.GridRef;
         }
 
         public static bool IsEdgeReinforcementRef(this LimitingObject limitingObject)
         {
-            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.EdgeReinforcement;
+            return IsOcxItemPtr(limitingObject) && limitingObject.OcxItemPtr.RefType == RefType.eocx_EdgeReinforcement;
         }
 
         public static bool IsFreeEdgeCurve3DRef(this LimitingObject limitingObject)
@@ -49,12 +50,12 @@ namespace OcxImport.ExtensionMethods
 
         public static bool IsSurfaceRef(this LimitingObject limitingObject)
         {
-            return limitingObject.ItemType == EnumLimitingObjectType.OcxItemPtr && limitingObject.OcxItemPtr.RefType == RefType.Surface;
+            return limitingObject.ItemType == EnumLimitingObjectType.OcxItemPtr && limitingObject.OcxItemPtr.RefType == RefType.eocx_Surface;
         }
 
         public static bool IsHole2DRef(this LimitingObject limitingObject)
         {
-            return limitingObject.ItemType == EnumLimitingObjectType.OcxItemPtr && limitingObject.OcxItemPtr.RefType == RefType.Hole2D;
+            return limitingObject.ItemType == EnumLimitingObjectType.OcxItemPtr && limitingObject.OcxItemPtr.RefType == RefType.eocx_Hole2D;
         }
 
         /// <summary>

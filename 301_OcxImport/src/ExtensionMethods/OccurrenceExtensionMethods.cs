@@ -1,6 +1,6 @@
-using OcxConceptModel.OcxConceptModel;
-using OcxConceptModel.OcxConceptModel.DesignView;
-using OcxConceptModel.OcxConceptModel.Enums;
+using OcxReader.OcxConceptModel;
+using OcxReader.OcxConceptModel.DesignView;
+using RefType = OCX_Schema.ocx.refTypeType.EnumValues;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-using OcxConceptModel.OcxConceptModel;
+using OcxReader.OcxConceptModel;
 using System;
 using System.Collections.Generic;
 

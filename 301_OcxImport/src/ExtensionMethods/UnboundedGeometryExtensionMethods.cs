@@ -3,8 +3,8 @@ namespace OcxImport.ExtensionMethods
     using System.Collections.Generic;
     using System.Linq;
 
-    using OcxConceptModel.OcxConceptModel;
-    using OcxConceptModel.OcxConceptModel.Attributes;
+    using OcxReader.OcxConceptModel;
+    using OcxReader.OcxConceptModel.Attributes;
 
     /// <summary>
     /// Sorts an unbounded geometry's surface patches into single or composite shapes, names them

@@ -2,8 +2,8 @@ namespace OcxImport.ExtensionMethods
 {
     using System.Linq;
 
-    using OcxConceptModel.OcxConceptModel;
-    using OcxConceptModel.OcxConceptModel.Attributes;
+    using OcxReader.OcxConceptModel;
+    using OcxReader.OcxConceptModel.Attributes;
 
     public static class VesselExtensionMethods
     {

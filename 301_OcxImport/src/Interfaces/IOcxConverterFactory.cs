@@ -1,7 +1,7 @@
 namespace OcxImport.Interfaces
 {
-    using OcxConceptModel.Interfaces;
-    using OcxConceptModel.OcxConceptModel;
+    using OcxReader.Interfaces;
+    using OcxReader.OcxConceptModel;
 
     public interface IOcxConverterFactory
     {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using OcxConceptModel.OcxConceptModel;
+using OcxReader.OcxConceptModel;
 
 namespace OcxImport.Tools
 {

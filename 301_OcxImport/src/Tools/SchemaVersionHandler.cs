@@ -1,6 +1,6 @@
 using System;
 using System.Xml;
-using OcxConceptModel.Interfaces;
+using OcxReader.Interfaces;
 
 namespace OcxImport.Tools
 {

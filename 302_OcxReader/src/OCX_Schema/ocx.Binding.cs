@@ -30,6 +30,11 @@ namespace OCX_Schema.ocx
             eocx_Cell,
             eocx_Stiffener,
             eocx_Surface,
+            eocx_Panel,
+            eocx_Plate,
+            eocx_Seam,
+            eocx_EdgeReinforcement,
+            eocx_Hole2D,
         }
 
         public static EnumValues Parse(string text) => XsParse.Enum<EnumValues>(text);

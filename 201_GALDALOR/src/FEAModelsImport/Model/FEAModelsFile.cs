@@ -75,7 +75,7 @@ namespace FEAModelsImport.Model
 		private void CreateOuterShellSurfaceObject(StructuralPartModel part, ConceptEntry outerShellEntry, ConceptEntry upperDeckEntry)
 		{
 			var outerShellSurfaceObject = part.CreateSurfaceObjectConcept("OutershellSurfaceObject");
-			outerShellSurfaceObject.FunctionType = EnumSurfaceFunctionType.Hull;
+			outerShellSurfaceObject.FunctionType = EnumSurfaceFunctionType.OUTERSHELL;
 
 			var ownerLimitsSurfaceObjectDefinition = new OwnerLimitsSurfaceObjectDefinition();
 			ownerLimitsSurfaceObjectDefinition.Owner = outerShellEntry.SurfaceConcept;
@@ -216,7 +216,7 @@ namespace FEAModelsImport.Model
 			// Lofted through deck corner, centre line, sections, flat bottom and elevation curves,
 			// in that order.
 			var surface = CreateSurfaceThroughCurves(part, "Hull", curves);
-			surface.FunctionType = EnumSurfaceFunctionType.Hull;
+			surface.FunctionType = EnumSurfaceFunctionType.OUTERSHELL;
 
 			// update FEM -> Concept-link
 			foreach (var element in sheetElements)
@@ -326,7 +326,7 @@ namespace FEAModelsImport.Model
 			var p1 = new Point3D(xPos, 0.0, 0.0);
 			var p2 = new Point3D(xPos, extentY, 0.0);
 			// A line from Y 0 to extentY at this X, swept along Z from -1.0 to extentZ.
-			return CreateCylinderSurfaceConcept(part, surfaceName, p1, p2, EnumCoordinate.Z_Direction, -1.0, extentZ);
+			return CreateCylinderSurfaceConcept(part, surfaceName, p1, p2, EnumCoordinate.Z, -1.0, extentZ);
 		}
 
 
@@ -425,7 +425,7 @@ namespace FEAModelsImport.Model
 			// A line across the breadth at this height, swept along X from xMin to xMax.
 			var p1 = new Point3D(0.0, 0.0, zPos);
 			var p2 = new Point3D(0.0, extentY, zPos);
-			return CreateCylinderSurfaceConcept(part, surfaceName, p1, p2, EnumCoordinate.X_Direction, xPosMin, xPosMax);
+			return CreateCylinderSurfaceConcept(part, surfaceName, p1, p2, EnumCoordinate.X, xPosMin, xPosMax);
 		}
 
 		private List<ConceptEntry> CreateLongBulkheads(StructuralPartModel part, FemDataSource dataSource, CellGeneratorFEM generator, ConceptEntry outerShell, ConceptEntry upperDeckEntry)
@@ -523,7 +523,7 @@ namespace FEAModelsImport.Model
 			// A vertical line at this Y from zMin to zMax, swept along X.
 			var p1 = new Point3D(0.0, yPos, extentZMin);
 			var p2 = new Point3D(0.0, yPos, extentZMax);
-			return CreateCylinderSurfaceConcept(part, surfaceName, p1, p2, EnumCoordinate.X_Direction, xPosMin, xPosMax);
+			return CreateCylinderSurfaceConcept(part, surfaceName, p1, p2, EnumCoordinate.X, xPosMin, xPosMax);
 		}
 
 		/// <summary>
@@ -640,7 +640,7 @@ namespace FEAModelsImport.Model
 				var pointConcept = CreatePointCommand.Create(part, "p" + i.ToString(), xString, yString, zString);
 				pointConcepts.Add(pointConcept);
 			}
-			return CreateCylinderCommand.CreatePiecewisePlaneCylinder(part, ownerName, EnumCoordinate.X_Direction, xMinString, xMaxString, pointConcepts, true);
+			return CreateCylinderCommand.CreatePiecewisePlaneCylinder(part, ownerName, EnumCoordinate.X, xMinString, xMaxString, pointConcepts, true);
 		}
 
 
@@ -833,7 +833,7 @@ namespace FEAModelsImport.Model
 		private PlaneObjectConcept GetInterSectionPlane(StructuralPartModel part, Point3D p3D, EnumProjection projectionPlane)
 		{
 			var intersectionPlane = part.CreatePlaneObjectConcept("iplane");
-			intersectionPlane.PlaneType = EnumPlaneType.AlongAxis;
+			intersectionPlane.PlaneType = EnumPlaneType.IntersectAxis;
 			// X and its normal variant give a plane at constant X; Y gives one at constant Y; Z
 			// gives one at constant Z. Any other projection leaves the plane value and axis unset.
 			switch (projectionPlane)
@@ -934,7 +934,7 @@ namespace FEAModelsImport.Model
 			surfacePlane.Point1 = point;
 			// The normal is used as given, so its sign follows the first plate's top face.
 			surfacePlane.Normal = n;
-			surfacePlane.PlaneType = EnumPlaneType.NormalOnPoint;
+			surfacePlane.PlaneType = EnumPlaneType.PointNormal;
 			return surfacePlane;
 		}
 	}

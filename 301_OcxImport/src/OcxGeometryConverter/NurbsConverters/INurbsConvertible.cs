@@ -4,7 +4,7 @@ namespace OcxImport.OcxGeometryConverter.NurbsConverters
 
     using OBBEBEX.One.Geometry;
 
-    using OcxConceptModel.OcxConceptModel;
+    using OcxReader.OcxConceptModel;
 
     /// <summary>
     /// Turns the format's NURBS data into control points, knots and weights for the tool's

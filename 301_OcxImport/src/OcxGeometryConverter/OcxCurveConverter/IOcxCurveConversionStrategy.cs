@@ -5,7 +5,7 @@ namespace OcxImport.OcxGeometryConverter.OcxCurveConverter
     using GALDALOR.Commons.SurfaceConcepts;
     using GALDALOR.Commons.SurfaceGeometry;
 
-    using OcxConceptModel.Interfaces;
+    using OcxReader.Interfaces;
 
     /// <summary>
     /// Converts one boundary curve into curve points or UV curves for the structural model.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.StructuralModelConcept;
-using OcxConceptModel.OcxConceptModel;
+using OcxReader.OcxConceptModel;
 using OcxImport.Interfaces;
 
 namespace OcxImport.OcxGeometryConverter.ParametricHole2DConverters

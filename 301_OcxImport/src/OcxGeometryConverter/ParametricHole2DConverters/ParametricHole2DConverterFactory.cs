@@ -1,5 +1,5 @@
 using System;
-using OcxConceptModel.OcxConceptModel;
+using OcxReader.OcxConceptModel;
 using OcxImport.Interfaces;
 
 namespace OcxImport.OcxGeometryConverter.ParametricHole2DConverters

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.StructuralModelConcept;
-using OcxConceptModel.OcxConceptModel;
+using GALDALOR.Commons.SurfaceGeometry;
+using OcxReader.OcxConceptModel;
 using OcxImport.Interfaces;
 
 namespace OcxImport.OcxGeometryConverter.ParametricHole2DConverters
@@ -70,7 +71,7 @@ namespace OcxImport.OcxGeometryConverter.ParametricHole2DConverters
         private static Point3D RotatePointAroundZBy45(Point3D origin, Vector3D originToCentreShift)
         {
             var centre = origin + originToCentreShift;
-            var transMatrix = Matrix3D.Rotation(Vector3D.UnitZ, -45.0, centre);
+            var transMatrix = Matrix3DS.Rotation(Vector3D.UnitZ, -Math.PI / 4, centre);
             return transMatrix.Transform(origin);
         }
 

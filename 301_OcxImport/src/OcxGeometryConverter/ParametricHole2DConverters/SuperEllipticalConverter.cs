@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.StructuralModelConcept;
-using OcxConceptModel.OcxConceptModel;
+using OcxReader.OcxConceptModel;
 using OcxImport.Interfaces;
-using Tolerance = GALDALOR.Commons.Geometry.Evaluation.Tolerance;
 
 namespace OcxImport.OcxGeometryConverter.ParametricHole2DConverters
 {

@@ -95,7 +95,7 @@ public class DexImportShellProvider : IShellProvider
         // RoomLimits of null yields no faces. A null Surface chain makes SelectMany receive null,
         // and the later null filter applies to faces, not to that sequence.
         var faces = compartment.RoomLimits?
-            .SelectMany(x => x.Surface?.Value?.Surface?.Faces)
+            .SelectMany(x => x.Surface.Value?.Surface?.Faces)
             .Where(x => x != null) ?? Array.Empty<Face>();
         return ReadFacesMesh(geometry, faces);
     }

@@ -188,6 +188,18 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         [XmlIgnore]
         public Mass MassUnit { get; set; }
 
+        /// <summary>
+        /// The torque unit of the analysis: its mass unit times its length unit squared per second squared.
+        /// </summary>
+        [XmlIgnore]
+        public Torque TorqueUnit => MassUnit.ConvertTo(Mass.Kilogram) * Math.Pow(LengthUnit.ConvertTo(Length.Metre), 2) * Torque.NewtonMetre;
+
+        /// <summary>
+        /// The mass of the water the body displaces where it floats now.
+        /// </summary>
+        [XmlIgnore]
+        public Mass Displacement => GetResults().Displacement;
+
         public List<Compartment> Compartments { get; set; }
 
         /// <summary>

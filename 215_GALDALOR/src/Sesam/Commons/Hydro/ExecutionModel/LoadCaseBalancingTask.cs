@@ -24,6 +24,38 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// <param name="context">The context.</param>
         protected override void ExecuteTask(IScope scope, LoadCaseBalancingContext context)
         {
+            var loadCase = context.LoadCase;
+            using (var lis = new LisWriter(context.LisFilePath) { AutoFlush = true })
+            {
+                lis.WriteLine(context.StartupString);
+                if (loadCase.AnalysisLoadCase == null)
+                    loadCase.Initialize();
+
+                var analysisLoadCase = loadCase.AnalysisLoadCase;
+                if (context.EquilibriumTolerance > 0)
+                    analysisLoadCase.MassBalanceTolerance = analysisLoadCase.AlignmentTolerance = context.EquilibriumTolerance;
+
+                var solver = new DynamicHydrostaticSolver
+                {
+                    PostStepCallback = r =>
+                    {
+                        lis.WriteLine(string.Format(context.ProgressFormatString, context.Name, r.Heel, r.Trim));
+                        return true;
+                    }
+                };
+
+                // The waterline is found for the given heel and trim first, then heel, trim and waterline together.
+                var massBalanced = solver.FindEquilibrium(analysisLoadCase, true);
+                context.EquilibriumFound = massBalanced && solver.FindEquilibrium(analysisLoadCase, false);
+                var results = loadCase.GetResults();
+                context.HeelAngle = results.Heel;
+                context.TrimAngle = results.Trim;
+                context.WaterlineZ = results.WaterlineZ;
+                lis.WriteLine(context.EquilibriumFound ? context.EquilibriumFoundString
+                    : massBalanced ? context.EquilibriumNotFoundString : context.MassBalanceNotFoundString);
+                if (!context.EquilibriumFound)
+                    lis.WriteLine(context.FaultedString);
+            }
         }
 
         #endregion

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Mathematics;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces;
@@ -28,10 +30,17 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 
         protected UserDefinedWindHeelingContextBase()
         {
+            ContextAngleUnit = Angle.Degree;
+            ContextForceUnit = Force.Newton;
+            ContextTorqueUnit = Torque.NewtonMetre;
+            ContextLengthUnit = Length.Metre;
+            // The picture of the projected area is as fine as the calculator's (200 by 200).
+            resolution = 200;
         }
 
-        protected UserDefinedWindHeelingContextBase(UserDefinedWindHeelingMomentsType type)
+        protected UserDefinedWindHeelingContextBase(UserDefinedWindHeelingMomentsType type) : this()
         {
+            this.type = type;
         }
 
         /// <summary>
@@ -58,7 +67,28 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             Interpolation zwlInterpolation, double displacementWeight, Angle rotationAxisAzimuthAngle,
             Action<HeelingMomentResult> callback, double zwl0Heel, Angle heelAngle, Length lengthUnit)
         {
-            return null;
+            // The body in the attitude of the GZ curve at this heel angle; the wind blows square to the rotation axis.
+            var angle = heelAngle.ConvertTo(Angle.Degree);
+            var inputToGlobal = TransformationHelper.CreateInputToGlobalTransform(heelInterpolation.GetValueAt(angle), trimInterpolation.GetValueAt(angle),
+                yawInterpolation.GetValueAt(angle), zwlInterpolation.GetValueAt(angle));
+            var windAzimuth = HeelingForceSampler<HeelingForceResult>.GetWindAzimuthAngle(rotationAxisAzimuthAngle.ConvertTo(Angle.Degree));
+            var area = projectedAreaIntegrator.Integrate(inputToGlobal, windAzimuth);
+            var lateralResistance = inputToGlobal.Transform(area.CenterOfAreaBelow).ToPosition3D(lengthUnit);
+
+            // The tables are entered with the upright waterline of the loading condition.
+            var moment = Calculate(rotationAxisAzimuthAngle, zwl0Heel * lengthUnit, heelAngle, lateralResistance);
+            var result = new HeelingMomentResult
+            {
+                AngleOfRotation = heelAngle,
+                HeelingMoment = moment,
+                // Weights in newtons (kilograms and metres) give the arm in metres.
+                HeelingArm = moment.ConvertTo(Torque.NewtonMetre) / displacementWeight * Length.Metre,
+                CenterOfAreaBelow = area.CenterOfAreaBelow.ToPosition3D(lengthUnit),
+                CenterOfLateralResistanceGlobal = lateralResistance,
+                ProjectedAreaAbove = area.AreaAbove * lengthUnit.ConvertTo(Length.Metre) * lengthUnit.ConvertTo(Length.Metre) * Area.SquareMetre
+            };
+            callback?.Invoke(result);
+            return result;
         }
 
         /// <summary>
@@ -81,42 +111,45 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 
             public TableBase(Angle? azimuth, Length? waterlineZ, Angle? heelAngle)
             {
+                this.azimuth = azimuth;
+                this.waterlineZ = waterlineZ;
+                this.heelAngle = heelAngle;
             }
 
             public Angle? Azimuth
             {
-                get { return null; }
-                set { }
+                get { return azimuth; }
+                set { azimuth = value; }
             }
 
             public Length? WaterlineZ
             {
-                get { return null; }
-                set { }
+                get { return waterlineZ; }
+                set { waterlineZ = value; }
             }
 
             public Angle? HeelAngle
             {
-                get { return null; }
-                set { }
+                get { return heelAngle; }
+                set { heelAngle = value; }
             }
 
             public List<Length> Waterlines
             {
-                get { return null; }
-                set { }
+                get { return waterlines; }
+                set { waterlines = value; }
             }
 
             public List<Angle> Azimuths
             {
-                get { return null; }
-                set { }
+                get { return azimuths; }
+                set { azimuths = value; }
             }
 
             public List<Angle> HeelAngles
             {
-                get { return null; }
-                set { }
+                get { return heelAngles; }
+                set { heelAngles = value; }
             }
         }
 
@@ -141,7 +174,21 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             StructureModel structureModel, GzSampler.ResultSet gzResultSet, Length lengthUnit, Torque torqueUnit,
             bool parallelize, Action<HeelingMomentResult> callback)
         {
-            return null;
+            if (TableCount == 0)
+            {
+                throw new InvalidOperationException(NoTablesDefined);
+            }
+
+            var gzResults = gzResultSet.Results.Where(r => r != null).ToArray();
+            var heel = Interpolation.Create(gzResults, r => r.AngleOfRotation, r => r.Heel);
+            var trim = Interpolation.Create(gzResults, r => r.AngleOfRotation, r => r.Trim);
+            var yaw = Interpolation.Create(gzResults, r => r.AngleOfRotation, r => r.Yaw);
+            var zwl = Interpolation.Create(gzResults, r => r.AngleOfRotation, r => r.Zwl);
+            var integrator = new SuperElementModelProjectedAreaIntegrator(structureModel.GetModel(), resolution);
+            var angles = heelAngles.ToArray();
+            HeelingMomentResult SampleAt(Angle angle) => Sample(integrator, heel, trim, yaw, zwl, gzResults[0].DisplacementWeight, rotationAxisAzimuthAngle,
+                callback, gzResultSet.Zwl0Heel, angle, lengthUnit);
+            return parallelize ? angles.AsParallel().AsOrdered().Select(SampleAt).ToArray() : angles.Select(SampleAt).ToArray();
         }
 
         /// <summary>
@@ -156,7 +203,20 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public Torque Calculate(Angle rotationAxisAzimuthAngle, Length waterLineZ, Angle heelAngle,
             Position3D centerOflateralResistance)
         {
-            return default(Torque);
+            if (TableCount == 0)
+            {
+                throw new InvalidOperationException(NoTablesDefined);
+            }
+
+            switch (type)
+            {
+                case UserDefinedWindHeelingMomentsType.Azimuth:
+                    return CalculateMomentForAzimuthTableType(rotationAxisAzimuthAngle, waterLineZ, heelAngle, centerOflateralResistance);
+                case UserDefinedWindHeelingMomentsType.WaterlineZ:
+                    return CalculateMomentForWaterlineZTableType(rotationAxisAzimuthAngle, waterLineZ, heelAngle, centerOflateralResistance);
+                default:
+                    return CalculateMomentForHeelAngleTypeTableType(rotationAxisAzimuthAngle, waterLineZ, heelAngle, centerOflateralResistance);
+            }
         }
 
         /// <summary>
@@ -166,9 +226,57 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         protected static void FindLowerAndUpperBound(IList<double> unsortedList, double target, out int lowerIndex,
             out int upperIndex)
         {
-            lowerIndex = 0;
-            upperIndex = 0;
+            // The closest entry at or below the target and the closest at or above it; outside the
+            // range both are the nearest end.
+            lowerIndex = -1;
+            upperIndex = -1;
+            for (var i = 0; i < unsortedList.Count; i++)
+            {
+                var value = unsortedList[i];
+                if (value <= target && (lowerIndex < 0 || value > unsortedList[lowerIndex]))
+                    lowerIndex = i;
+                if (value >= target && (upperIndex < 0 || value < unsortedList[upperIndex]))
+                    upperIndex = i;
+            }
+
+            if (lowerIndex < 0)
+                lowerIndex = upperIndex;
+            if (upperIndex < 0)
+                upperIndex = lowerIndex;
         }
+
+        /// <summary>
+        /// A table value interpolated linearly between the two tables whose key brackets the value looked up, and
+        /// in each of them between the rows and columns that bracket it.
+        /// </summary>
+        protected static double Interpolate<TTable>(IList<TTable> tables, Func<TTable, double> key, double keyValue,
+            Func<TTable, List<double>> rowAxis, double rowValue, Func<TTable, List<double>> columnAxis, double columnValue,
+            Func<TTable, int, int, double> item)
+        {
+            FindLowerAndUpperBound(tables.Select(key).ToList(), keyValue, out var lower, out var upper);
+
+            double InTable(TTable table)
+            {
+                var rows = rowAxis(table);
+                var columns = columnAxis(table);
+                FindLowerAndUpperBound(rows, rowValue, out var r0, out var r1);
+                FindLowerAndUpperBound(columns, columnValue, out var c0, out var c1);
+                var v0 = LinearInterpolation(columnValue, columns[c0], columns[c1], item(table, r0, c0), item(table, r0, c1));
+                var v1 = LinearInterpolation(columnValue, columns[c0], columns[c1], item(table, r1, c0), item(table, r1, c1));
+                return LinearInterpolation(rowValue, rows[r0], rows[r1], v0, v1);
+            }
+
+            return LinearInterpolation(keyValue, key(tables[lower]), key(tables[upper]), InTable(tables[lower]), InTable(tables[upper]));
+        }
+
+        protected List<double> Lengths(IEnumerable<Length> values) => values.Select(v => v.ConvertTo(ContextLengthUnit)).ToList();
+
+        protected List<double> Angles(IEnumerable<Angle> values) => values.Select(v => v.ConvertTo(ContextAngleUnit)).ToList();
+
+        /// <summary>
+        /// Azimuths turned by whole turns to lie within half a turn of the one looked up.
+        /// </summary>
+        protected List<double> Azimuths(IEnumerable<Angle> values, Angle reference) => values.Select(v => AdjustAngle(v, reference).Value.ConvertTo(ContextAngleUnit)).ToList();
 
         /// <summary>
         /// Straight-line value at x between (x0, v0) and (x1, v1). With x0 = 0, x1 = 10, v0 = 100
@@ -176,7 +284,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// </summary>
         protected static double LinearInterpolation(double x, double x0, double x1, double v0, double v1)
         {
-            return 0;
+            return x1 == x0 ? v0 : v0 + (x - x0) / (x1 - x0) * (v1 - v0);
         }
 
         /// <summary>
@@ -185,7 +293,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// </summary>
         protected static Angle? AdjustAngle(Angle? angle, Angle? referenceAngle)
         {
-            return null;
+            if (angle == null || referenceAngle == null)
+            {
+                return null;
+            }
+
+            // Turned by whole turns to lie within half a turn of the reference.
+            var degrees = angle.Value.ConvertTo(Angle.Degree);
+            var reference = referenceAngle.Value.ConvertTo(Angle.Degree);
+            return (degrees - 360 * Math.Round((degrees - reference) / 360)) * Angle.Degree;
         }
     }
 }

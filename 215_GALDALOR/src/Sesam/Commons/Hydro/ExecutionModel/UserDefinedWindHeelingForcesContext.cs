@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Quantities;
@@ -30,7 +31,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         {
         }
 
-        public UserDefinedWindHeelingForcesContext(UserDefinedWindHeelingMomentsType type)
+        public UserDefinedWindHeelingForcesContext(UserDefinedWindHeelingMomentsType type) : base(type)
         {
         }
 
@@ -42,7 +43,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 
         protected override int TableCount
         {
-            get { return 0; }
+            get { return tables?.Count ?? 0; }
         }
 
         /// <summary>
@@ -82,6 +83,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
                 IEnumerable<IList<Length>> heelingForceCenterZItemsHeelAngle)
                 : base(azimuth, waterlineZ, heelAngle)
             {
+                Azimuths = azimuths?.ToList();
+                Waterlines = waterlines?.ToList();
+                HeelAngles = heelAngles?.ToList();
+                this.heelingForceItemsAzimuth = heelingForceItemsAzimuth?.Select(r => r.ToList()).ToList();
+                this.heelingForceCenterZItemsAzimuth = heelingForceCenterZItemsAzimuth?.Select(r => r.ToList()).ToList();
+                heelingForceItemsWaterlineZ = heelingForceItemsWaterline?.Select(r => r.ToList()).ToList();
+                heelingForceCenterZItemsWaterlineZ = heelingForceCenterZItemsWaterline?.Select(r => r.ToList()).ToList();
+                this.heelingForceItemsHeelAngle = heelingForceItemsHeelAngle?.Select(r => r.ToList()).ToList();
+                this.heelingForceCenterZItemsHeelAngle = heelingForceCenterZItemsHeelAngle?.Select(r => r.ToList()).ToList();
             }
 
             public List<List<Force>> HeelingForceItemsAzimuth
@@ -124,7 +134,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         protected override Torque CalculateMomentForHeelAngleTypeTableType(Angle rotationAxisAzimuthAngle, Length waterLineZ,
             Angle heelAngle, Position3D centerOflateralResistance)
         {
-            return default(Torque);
+            return CalculateMomentForHeelAngleTypeTableType(rotationAxisAzimuthAngle, waterLineZ, heelAngle, centerOflateralResistance, out _, out _);
         }
 
         /// <summary>
@@ -134,9 +144,20 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public Torque Calculate(Angle rotationAxisAzimuthAngle, Length waterLineZ, Angle heelAngle,
             Position3D centerOflateralResistance, out Force heelingForce, out Length heelingForceCenterZ)
         {
-            heelingForce = default(Force);
-            heelingForceCenterZ = default(Length);
-            return default(Torque);
+            if (TableCount == 0)
+            {
+                throw new InvalidOperationException(NoTablesDefined);
+            }
+
+            switch (Type)
+            {
+                case UserDefinedWindHeelingMomentsType.Azimuth:
+                    return CalculateMomentForAzimuthTableType(rotationAxisAzimuthAngle, waterLineZ, heelAngle, centerOflateralResistance, out heelingForce, out heelingForceCenterZ);
+                case UserDefinedWindHeelingMomentsType.WaterlineZ:
+                    return CalculateMomentForWaterlineZTableType(rotationAxisAzimuthAngle, waterLineZ, heelAngle, centerOflateralResistance, out heelingForce, out heelingForceCenterZ);
+                default:
+                    return CalculateMomentForHeelAngleTypeTableType(rotationAxisAzimuthAngle, waterLineZ, heelAngle, centerOflateralResistance, out heelingForce, out heelingForceCenterZ);
+            }
         }
 
         /// <summary>
@@ -146,15 +167,16 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public Torque CalculateMomentForHeelAngleTypeTableType(Angle rotationAxisAzimuthAngle, Length waterLineZ,
             Angle heelAngle, Position3D centerOfLateralResistance, out Force heelingForce, out Length heelinfForceCenterZ)
         {
-            heelingForce = default(Force);
-            heelinfForceCenterZ = default(Length);
-            return default(Torque);
+            // A table per heel angle, waterlines down and azimuths across.
+            return Lookup(t => t.HeelAngle.Value.ConvertTo(ContextAngleUnit), heelAngle.ConvertTo(ContextAngleUnit),
+                t => Lengths(t.Waterlines), waterLineZ.ConvertTo(ContextLengthUnit), t => Azimuths(t.Azimuths, rotationAxisAzimuthAngle), rotationAxisAzimuthAngle.ConvertTo(ContextAngleUnit),
+                t => t.HeelingForceItemsHeelAngle, t => t.HeelingForceCenterZItemsHeelAngle, centerOfLateralResistance, out heelingForce, out heelinfForceCenterZ);
         }
 
         protected override Torque CalculateMomentForWaterlineZTableType(Angle rotationAxisAzimuthAngle, Length waterLineZ,
             Angle heelAngle, Position3D centerOfLateralResistance)
         {
-            return default(Torque);
+            return CalculateMomentForWaterlineZTableType(rotationAxisAzimuthAngle, waterLineZ, heelAngle, centerOfLateralResistance, out _, out _);
         }
 
         /// <summary>
@@ -164,15 +186,16 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         private Torque CalculateMomentForWaterlineZTableType(Angle rotationAxisAzimuthAngle, Length waterLineZ,
             Angle heelAngle, Position3D centerOfLateralResistance, out Force heelingForce, out Length heelinfForceCenterZ)
         {
-            heelingForce = default(Force);
-            heelinfForceCenterZ = default(Length);
-            return default(Torque);
+            // A table per waterline, azimuths down and heel angles across.
+            return Lookup(t => t.WaterlineZ.Value.ConvertTo(ContextLengthUnit), waterLineZ.ConvertTo(ContextLengthUnit),
+                t => Azimuths(t.Azimuths, rotationAxisAzimuthAngle), rotationAxisAzimuthAngle.ConvertTo(ContextAngleUnit), t => Angles(t.HeelAngles), heelAngle.ConvertTo(ContextAngleUnit),
+                t => t.HeelingForceItemsWaterlineZ, t => t.HeelingForceCenterZItemsWaterlineZ, centerOfLateralResistance, out heelingForce, out heelinfForceCenterZ);
         }
 
         protected override Torque CalculateMomentForAzimuthTableType(Angle rotationAxisAzimuthAngle, Length waterLineZ, Angle heelAngle,
             Position3D centerOfLateralResistance)
         {
-            return default(Torque);
+            return CalculateMomentForAzimuthTableType(rotationAxisAzimuthAngle, waterLineZ, heelAngle, centerOfLateralResistance, out _, out _);
         }
 
         /// <summary>
@@ -182,9 +205,29 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         private Torque CalculateMomentForAzimuthTableType(Angle rotationAxisAzimuthAngle, Length waterLineZ,
             Angle heelAngle, Position3D centerOfLateralResistance, out Force heelingForce, out Length heelinfForceCenterZ)
         {
-            heelingForce = default(Force);
-            heelinfForceCenterZ = default(Length);
-            return default(Torque);
+            // A table per azimuth, waterlines down and heel angles across.
+            return Lookup(t => AdjustAngle(t.Azimuth, rotationAxisAzimuthAngle).Value.ConvertTo(ContextAngleUnit), rotationAxisAzimuthAngle.ConvertTo(ContextAngleUnit),
+                t => Lengths(t.Waterlines), waterLineZ.ConvertTo(ContextLengthUnit), t => Angles(t.HeelAngles), heelAngle.ConvertTo(ContextAngleUnit),
+                t => t.HeelingForceItemsAzimuth, t => t.HeelingForceCenterZItemsAzimuth, centerOfLateralResistance, out heelingForce, out heelinfForceCenterZ);
+        }
+
+        /// <summary>
+        /// The force and its centre height interpolated in the tables; the moment is the force times the height of
+        /// its centre over the centre of lateral resistance.
+        /// </summary>
+        private Torque Lookup(Func<HeelingForceTable, double> key, double keyValue,
+            Func<HeelingForceTable, List<double>> rowAxis, double rowValue, Func<HeelingForceTable, List<double>> columnAxis, double columnValue,
+            Func<HeelingForceTable, List<List<Force>>> forceItems, Func<HeelingForceTable, List<List<Length>>> centerZItems,
+            Position3D centerOfLateralResistance, out Force heelingForce, out Length heelingForceCenterZ)
+        {
+            double Between(Func<HeelingForceTable, int, int, double> item) =>
+                Interpolate(tables, key, keyValue, rowAxis, rowValue, columnAxis, columnValue, item);
+
+            var force = Between((t, i, j) => forceItems(t)[i][j].ConvertTo(ContextForceUnit));
+            var centerZ = Between((t, i, j) => centerZItems(t)[i][j].ConvertTo(ContextLengthUnit));
+            heelingForce = force * ContextForceUnit;
+            heelingForceCenterZ = centerZ * ContextLengthUnit;
+            return force * (centerZ - centerOfLateralResistance.Z.ConvertTo(ContextLengthUnit)) * ContextTorqueUnit;
         }
     }
 }
