@@ -54,6 +54,8 @@ namespace GALDALOR.Commons.StructuralModel
             GeoStressFactor_Kb_A,
             GeoStressFactor_Ka_B,
             GeoStressFactor_Kb_B,
+            WeldLegLength,
+            WeldLegLengthDirect,
         }
 
         /// <summary>
@@ -790,6 +792,10 @@ namespace GALDALOR.Commons.StructuralModel
                     return User_Slot_WeldLegLength;
                 case Overrideables.Bracket_WeldLegLength:
                     return User_Bracket_WeldLegLength;
+                // the stiffener weld leg lengths have no default: only a user override gives one
+                case Overrideables.WeldLegLength:
+                case Overrideables.WeldLegLengthDirect:
+                    return null;
                 // Overrideables without a case here, such as the connection lengths and stress
                 // factors, throw when asked for a non-overridden value.
                 default: throw new NotImplementedException();

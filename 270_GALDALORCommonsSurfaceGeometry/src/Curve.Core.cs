@@ -60,6 +60,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 return result;
             }
             AddCommonCurvePointsAsIntersectionPoints(curve, solMax, result);
+            // A negative count per segment sets no limit (the boundary test of a plane passes -1).
+            if (solMaxPerSegment < 0)
+            {
+                solMaxPerSegment = int.MaxValue;
+            }
             foreach (CurveSegment segment in segments)
             {
                 int foundOnSegment = 0;

@@ -1931,6 +1931,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 return;
 
             // Sort edgePoints
+            int firstDirection = directionVectors?.Count ?? 0;
             if (tryKeepKnucklePoints && iSegV1 != iSegV2 && numOfPoints > Math.Abs(iSegV2 - iSegV1) + 1) // #1509711
             {
                 CurveReference.Curve.GetPointList3DKnucklePreserving(pointOnSegment, directionVectors, iP1, tV1, iP2, tV2, numOfPoints);
@@ -1938,6 +1939,16 @@ namespace GALDALOR.Commons.SurfaceGeometry
             else
             {
                 CurveReference.Curve.GetPointList3D(pointOnSegment, directionVectors, iP1, tV1, iP2, tV2, numOfPoints);
+            }
+
+            // The curve gives its own tangents; against the curve direction they are turned, so that
+            // they point along the points, as from the curve points and mesh points.
+            if (directionVectors != null && !Curve.IsTIntervalInCurveDirection(iSegV1, tV1, iSegV2, tV2))
+            {
+                for (var i = firstDirection; i < directionVectors.Count; i++)
+                {
+                    directionVectors[i] = -directionVectors[i];
+                }
             }
 
             // Compute normal at all points along edge

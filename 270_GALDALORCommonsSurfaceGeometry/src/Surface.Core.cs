@@ -256,8 +256,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     return known;
                 }
             }
-            var entries = IntersectFacetSurfaceSurface(Name + "_" + intersectionSurface.Name, intersectionSurface, EnumSortCriterion.BestFit, false);
+            var entries = IntersectFacetSurfaceSurface(Name + "_" + intersectionSurface.Name, intersectionSurface, EnumSortCriterion.Undefined, false);
             var curves = entries.Select(e => e.Curve).Where(c => c != null && c.CurvePoints.Count > 1).ToList();
+            curves.ForEach(c => c.CreateCurveSegments());
             curves.AddRange(FindOverlappingCurves(intersectionSurface).Where(o => !curves.Any(c => c.IsEqualTo(o))));
             return curves;
         }

@@ -9,7 +9,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
     using GALDALOR.Commons.StructuralModel.Model;
     using GALDALOR.Commons.SurfaceGeometry;
     using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-    using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.EndConnectionDistribution;
+    using static GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.EndConnectionDistribution;
 
     /// <summary>
     /// Convert End connection mark positions (Frames, Floors...) to spans.
@@ -165,10 +165,10 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             var pro = new Projection2D();
             // The plane is placed at the X of the path start, so the hull surface is sampled at
             // the stiffener's start section.
-            pro.SetProjection(EnumProjection.XYPlane, new Point3D(stiffener.Path.StartPoint.X, 0, 0));
+            pro.SetProjection(EnumProjection.X, new Point3D(stiffener.Path.StartPoint.X, 0, 0));
 
             var plane = new PlaneObject();
-            plane.PlaneType = EnumPlaneType.Planar;
+            plane.PlaneType = EnumPlaneType.PointNormal;
             plane.P1 = new PointObject(pro.P1);
             plane.Normal = pro.Normal;
 

@@ -63,7 +63,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
 			// The path counts as reversed only when it runs toward smaller X by more than the snap
 			// tolerance. A reversed path swaps the forward and aft angles, for example forward
 			// gives 270 instead of 90.
-			bool flVersPlus = stiff.Stiffener.Path.EndPoint.X < stiff.Stiffener.Path.StartPoint.X - Commons.SurfaceGeometry.Tolerance.Snap;
+			bool flVersPlus = stiff.Stiffener.Path.EndPoint.X < stiff.Stiffener.Path.StartPoint.X - GALDALOR.Commons.SurfaceGeometry.Tolerance.Snap;
 
 			switch (stiff.Stiffener.FlangeOrientationValue)
 			{

@@ -3,6 +3,7 @@ using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.Plugin.Container;
 using GALDALOR.Commons.Plugin.Container.Services;
 using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.SurfaceGeometry.Services;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Tests
@@ -32,6 +33,26 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Tests
             protected override IContainerAdapter CreateContainer()
             {
                 return new WithoutWpfServices((IContainerAdapter)base.CreateContainer());
+            }
+
+            // The program's bootstrapper adds the geometry (meshing) service and this service, and
+            // initialises and publishes both after the others are set up.
+            protected override void ConfigureServices()
+            {
+                base.ConfigureServices();
+                Container.RegisterTypeIfMissing<IGeometryAsyncService, GeometryAsyncService>(ServiceLifetimeOption.Singleton);
+                Container.RegisterTypeIfMissing<IGlobalGeometryAndRoomsService, GlobalGeometryAndRoomsService>(ServiceLifetimeOption.Singleton);
+            }
+
+            protected override void RunCore()
+            {
+                base.RunCore();
+                var geometryAsyncService = (GeometryAsyncService)Container.Resolve<IGeometryAsyncService>();
+                geometryAsyncService.Initialize();
+                GeometryAsyncService.Service = geometryAsyncService;
+                var roomsService = (GlobalGeometryAndRoomsService)Container.Resolve<IGlobalGeometryAndRoomsService>();
+                roomsService.Initialize();
+                GlobalGeometryAndRoomsService.Service = roomsService;
             }
         }
 

@@ -13,6 +13,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         DISTCURVE,
         GLOBALX,
         GLOBALY,
-        GLOBALZ
+        GLOBALZ,
+        Frame,
+        Floor
     }
 }

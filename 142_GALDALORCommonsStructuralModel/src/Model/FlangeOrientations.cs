@@ -7,6 +7,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// </summary>
         Undefined,
         Left,
-        Right
+        Right,
+        Forward,
+        Aft
     }
 }

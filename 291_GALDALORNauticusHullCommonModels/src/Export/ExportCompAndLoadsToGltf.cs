@@ -87,7 +87,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Export
             List<int> compartmentIndices = new List<int>();
             foreach (GeometryPartConceptModel part in partsToUse)
             {
-                foreach (Commons.SurfaceGeometry.Compartment compartment in part.GetGeometryPart().Compartments)
+                foreach (GALDALOR.Commons.SurfaceGeometry.Compartment compartment in part.GetGeometryPart().Compartments)
                 {
                     // Outside compartments are skipped entirely, so they add no node, mesh or
                     // material.

@@ -28,7 +28,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Export
         public static void Export(List<GeometryPartConceptModel> partsToUse, string filePathGraphics)
         {
             
-            var jsonViewCase = new JsonViewCase() { Name = "Compartment types", Type = ViewCaseType.Compartment };
+            var jsonViewCase = new JsonViewCase() { Name = "Compartment types", Type = ViewCaseType.Categorical };
             
             CreateViewCaseEntriesForAllCompartmentTypes(jsonViewCase);
             

@@ -3,21 +3,17 @@ using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.CommonModels.Interfaces;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Helpers;
 using GALDALOR.Nauticus.Hull.CsisModel.Interfaces;
 using GALDALOR.Nauticus.Hull.ExportImportHMX;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using HullModel = GALDALOR.Nauticus.Hull.CommonModels.Interfaces;
 using INCsisModel = GALDALOR.Nauticus.Hull.CsisModel.Interfaces;
-using MBoundingBox = GALDALOR.Nauticus.Hull.CrossSection.MBoundingBox;
-using MContourLine = GALDALOR.Nauticus.Hull.CrossSection.MContourLine;
 using MCrossSection = GALDALOR.Nauticus.Hull.CrossSection.MCrossSection;
 using MPoint = GALDALOR.Nauticus.Hull.CrossSection.MPoint;
 using MSegmentedObject = GALDALOR.Nauticus.Hull.CrossSection.MSegmentedObject;
+using Point3D = OBBEBEX.One.Geometry.Point3D;
 
 namespace GALDALOR.Nauticus.Hull.CommonModels.Extensions
 {
@@ -203,7 +199,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Extensions
         {
             Point3D intersection = default;
 
-            if (!Poly3D.IntersectTwoLines2DIterative(GetStraightLine(point1, maxRadius), GetStraightLine(point2, maxRadius), tolerance, EnumProjection.XY, ref intersection))
+            if (!Poly3D.IntersectTwoLines2DIterative(GetStraightLine(point1, maxRadius), GetStraightLine(point2, maxRadius), tolerance, EnumProjection.XY, out intersection))
             {
                 return null;
             }
@@ -720,7 +716,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Extensions
             {
                 foreach (Segment2D segment in ((PanelIntersection)panel).Segments)
                 {
-                    if (segment.SegmentInfo.FunctionType == GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionType.SFT_INNERBOTTOM)
+                    if (segment.SegmentInfo.FunctionType == GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionType.INNERBOTT)
                     {
                         foreach (var point in segment.CurvePoints)
                         {

@@ -150,6 +150,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService
 
                 if (calculateVolume)
                 {
+                    GeometryAsyncService.CalculateCellVolume(geometryPart.RoomArrangement);
                     geometryPart.CalculateCompartmentsVolumeFromCells();
                 }
 

@@ -149,7 +149,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
         {
             var nearestPoint = new Point3D(x, y, zNearest);
             CurvePoint sectionPoint = GetIntersectionPoint(parts,
-                new PlaneObject(EnumIntersectPlane.X, x), EnumIntersectPlane.Z, nearestPoint);
+                new PlaneObject(EnumIntersectPlane.X, x), EnumIntersectPlane.Y, nearestPoint);
             // Returns 0.0 when no intersection point exists, which cannot be told apart from a
             // real height of zero.
             return sectionPoint?.Z ?? 0.0;
@@ -159,7 +159,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
         {
             var nearestPoint = new Point3D(x, yNearest, z);
             CurvePoint sectionPoint = GetIntersectionPoint(parts,
-                new PlaneObject(EnumIntersectPlane.X, x), EnumIntersectPlane.Y, nearestPoint);
+                new PlaneObject(EnumIntersectPlane.X, x), EnumIntersectPlane.Z, nearestPoint);
             return sectionPoint?.Y ?? 0.0;
         }
 
