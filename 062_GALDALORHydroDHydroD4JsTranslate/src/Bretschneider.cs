@@ -14,7 +14,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
             StringBuilder strBuilder = new StringBuilder();
             // Water folder creation script is added before the spectrum that references it.
             Translator.Workspace.AppendCreateScripts_Water(strBuilder);
-            strBuilder.AppendLine(conceptName + " = new BretschneiderSpectrum(" + this.Translator.Workspace.WaterFolder + ", \"" + conceptName + "\");");
+            strBuilder.AppendLine(conceptName + " = new BretschneiderSpectrum(" + Translator.Workspace.WaterFolder + ", \"" + conceptName + "\");");
             // Hs and Tp are copied verbatim as the first two parameters, with no unit translation.
             strBuilder.AppendLine(conceptName + ".Hs = " + strArray[0] + ";");
             strBuilder.AppendLine(conceptName + ".Tp = " + strArray[1] + ";");

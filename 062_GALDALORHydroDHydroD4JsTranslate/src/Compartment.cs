@@ -43,7 +43,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
             // The compartment model creation script is emitted only once per structure model.
             if (!Translator.Workspace.StructureModelToCompartmentModelDictionary.ContainsKey(structureModelName))
             {
-                this.Translator.Workspace.StructureModelToCompartmentModelDictionary.Add(structureModelName, compartModelName);
+                Translator.Workspace.StructureModelToCompartmentModelDictionary.Add(structureModelName, compartModelName);
                 // Indexer throws if no create script was registered for this compartment model
                 // name.
                 string createCompModelScripts = Translator.Workspace.CompartmentModelToItsCreateScriptsDictionary[compartModelName];
@@ -59,12 +59,12 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
             // The index is shared across all compartments, whatever their structure, and
             // incremented before use. It must match the order of the emitted Compartments.Add
             // calls.
-            this.Translator.HydroModel.CompartmentIndex++;
+            Translator.HydroModel.CompartmentIndex++;
             int cIndex = Translator.HydroModel.CompartmentIndex;
             // Add throws on a duplicate compartment name.
-            this.Translator.HydroModel.CompartmentNameToIndexDictionary.Add(conceptName, cIndex);//Position of the compartment in the CompartmentModel
-            this.Translator.HydroModel.CompartmentNameToItsStructureModelDictionary.Add(conceptName, structureModelName);
-            this.Translator.HydroModel.CompartmentNameToLoadCaseNumberDictionary.Add(conceptName, loadCaseNumber);
+            Translator.HydroModel.CompartmentNameToIndexDictionary.Add(conceptName, cIndex);//Position of the compartment in the CompartmentModel
+            Translator.HydroModel.CompartmentNameToItsStructureModelDictionary.Add(conceptName, structureModelName);
+            Translator.HydroModel.CompartmentNameToLoadCaseNumberDictionary.Add(conceptName, loadCaseNumber);
 
             strBuilder.AppendLine(compartModelName + ".Compartments.Add(new Compartment());");
             strBuilder.AppendLine(string.Format("{0}.Compartments[{1}].LoadCaseNumber = {2};", compartModelName, cIndex, loadCaseNumber));
@@ -85,9 +85,9 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
         {
             // Uses the latest compartment index, not this concept's stored index. The call is
             // assumed to follow its own constructor directly.
-            int compartmentPositionIndex = this.Translator.HydroModel.CompartmentIndex;//Position of the compartment in the CompartmentModel
+            int compartmentPositionIndex = Translator.HydroModel.CompartmentIndex;//Position of the compartment in the CompartmentModel
             // Throws if the compartment constructor was never translated.
-            string structureName = this.Translator.HydroModel.CompartmentNameToItsStructureModelDictionary[conceptName];
+            string structureName = Translator.HydroModel.CompartmentNameToItsStructureModelDictionary[conceptName];
             string compartmentModelName = StructureModel.GetCompartmentModelName(structureName);
             StringBuilder strBuilder = new StringBuilder();
             strBuilder.AppendLine(string.Format("{0}.Compartments[{1}].Permeability = {2};", compartmentModelName, compartmentPositionIndex, dataInfo));
@@ -108,13 +108,13 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
         /// <returns></returns>
         public string TranslateProperty_deckTank(string conceptName, string dataInfo, string cleanJsFilePath, string workspaceFolderPath)
         {
-            int compartmentPositionIndex = this.Translator.HydroModel.CompartmentIndex;//Position of the compartment in the CompartmentModel
-            string structureName = this.Translator.HydroModel.CompartmentNameToItsStructureModelDictionary[conceptName];
+            int compartmentPositionIndex = Translator.HydroModel.CompartmentIndex;//Position of the compartment in the CompartmentModel
+            string structureName = Translator.HydroModel.CompartmentNameToItsStructureModelDictionary[conceptName];
             string compartmentModelName = StructureModel.GetCompartmentModelName(structureName);
             // Unknown deck tank names yield no output.
-            if (this.Translator.Workspace.DeckTankDictionary.ContainsKey(dataInfo))
+            if (Translator.Workspace.DeckTankDictionary.ContainsKey(dataInfo))
             {
-                bool isDeckTank = this.Translator.Workspace.DeckTankDictionary[dataInfo];
+                bool isDeckTank = Translator.Workspace.DeckTankDictionary[dataInfo];
                 StringBuilder strBuilder = new StringBuilder();
                 // Lower-cased so the script receives true/false rather than True/False.
                 strBuilder.AppendLine(string.Format("{0}.Compartments[{1}].IsDeckTank = {2};", compartmentModelName, compartmentPositionIndex, isDeckTank.ToString().ToLower()));

@@ -50,31 +50,31 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 
             StringBuilder strBuilder = new StringBuilder();
             // Contents for compartments that were never translated are skipped entirely.
-            if (this.Translator.HydroModel.CompartmentNameToLoadCaseNumberDictionary.ContainsKey(compartment))
+            if (Translator.HydroModel.CompartmentNameToLoadCaseNumberDictionary.ContainsKey(compartment))
             {
                 string compartmentContentsName = GetCompartmentContentsName(loadingCondition);
                 // The contents list is created and cleared only on first use for a loading
                 // condition.
-                if (!this.Translator.HydroModel.LoadingConditionNameToCompartmentContentNameDictionary.ContainsKey(loadingCondition))
+                if (!Translator.HydroModel.LoadingConditionNameToCompartmentContentNameDictionary.ContainsKey(loadingCondition))
                 {
                     strBuilder.AppendLine(compartmentContentsName + " = new CompartmentContents(" + loadingCondition + ", \"" + compartmentContentsName + "\");");
-                    this.Translator.HydroModel.LoadingConditionNameToCompartmentContentNameDictionary.Add(loadingCondition, compartmentContentsName);
+                    Translator.HydroModel.LoadingConditionNameToCompartmentContentNameDictionary.Add(loadingCondition, compartmentContentsName);
                     strBuilder.AppendLine(string.Format("{0}.Contents.Clear();", compartmentContentsName));
                 }
 
                 // The index is shared across loading conditions and incremented before use, and
                 // must track the order of Contents.Add calls.
-                this.Translator.HydroModel.CompartmentContentIndex++;
-                int cIndex = this.Translator.HydroModel.CompartmentContentIndex;
-                if (!this.Translator.HydroModel.CompartmentContentToContentIndexDictionary.ContainsKey(conceptName))
+                Translator.HydroModel.CompartmentContentIndex++;
+                int cIndex = Translator.HydroModel.CompartmentContentIndex;
+                if (!Translator.HydroModel.CompartmentContentToContentIndexDictionary.ContainsKey(conceptName))
                 {
-                    this.Translator.HydroModel.CompartmentContentToContentIndexDictionary.Add(conceptName, cIndex);
+                    Translator.HydroModel.CompartmentContentToContentIndexDictionary.Add(conceptName, cIndex);
                 }
 
-                string loadCaseNumber = this.Translator.HydroModel.CompartmentNameToLoadCaseNumberDictionary[compartment];
+                string loadCaseNumber = Translator.HydroModel.CompartmentNameToLoadCaseNumberDictionary[compartment];
                 // Add throws if the same content name is translated twice.
-                this.Translator.HydroModel.CompartmentContentNameToHydroD5ReferenceDictionary.Add(conceptName, string.Format("{0}.Contents[{1}]", compartmentContentsName, cIndex));
-                this.Translator.HydroModel.CompartmentContentNameToCompartmentNameDictionary.Add(conceptName, compartment);
+                Translator.HydroModel.CompartmentContentNameToHydroD5ReferenceDictionary.Add(conceptName, string.Format("{0}.Contents[{1}]", compartmentContentsName, cIndex));
+                Translator.HydroModel.CompartmentContentNameToCompartmentNameDictionary.Add(conceptName, compartment);
                 //Body
                 strBuilder.AppendLine(compartmentContentsName + ".Contents.Add(new CompartmentContent());");//Add empty CompartmentContent instance
                 strBuilder.AppendLine(string.Format("{0}.Contents[{1}].LoadCaseNumber = {2};", compartmentContentsName, cIndex, loadCaseNumber));
@@ -95,9 +95,9 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
             string structureModelName = Translator.HydroModel.CompartmentContentNameToCompartmentNameDictionary[conceptName];
             
             //The following is moved from CompartmentContents constructor
-            if (this.Translator.HydroModel.CompartmentContentIndex == this.Translator.HydroModel.CompartmentNameToLoadCaseNumberDictionary.Count - 1)
+            if (Translator.HydroModel.CompartmentContentIndex == Translator.HydroModel.CompartmentNameToLoadCaseNumberDictionary.Count - 1)
             {
-                string compartmentModelName = StructureModel.GetCompartmentModelName(this.Translator.HydroModel.CompartmentNameToItsStructureModelDictionary[structureModelName]);
+                string compartmentModelName = StructureModel.GetCompartmentModelName(Translator.HydroModel.CompartmentNameToItsStructureModelDictionary[structureModelName]);
                 strBuilder.AppendLine("// ***********************************************************"); strBuilder.AppendLine("// Update Compartments" + ""); strBuilder.AppendLine("// ***********************************************************".Replace("\r\n", ""));
                 strBuilder.AppendLine(compartmentModelName + ".UpdateCompartments();");
             }
@@ -116,9 +116,9 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
         {
             StringBuilder strBuilder = new StringBuilder();
             // Unknown contents yield no output.
-            if (this.Translator.HydroModel.CompartmentContentNameToHydroD5ReferenceDictionary.ContainsKey(conceptName))
+            if (Translator.HydroModel.CompartmentContentNameToHydroD5ReferenceDictionary.ContainsKey(conceptName))
             {
-                string cCIndex = this.Translator.HydroModel.CompartmentContentNameToHydroD5ReferenceDictionary[conceptName];
+                string cCIndex = Translator.HydroModel.CompartmentContentNameToHydroD5ReferenceDictionary[conceptName];
                 strBuilder.AppendLine(cCIndex + ".IntactFluid = " + dataInfo + ";");
             }
             return strBuilder.ToString();
@@ -151,9 +151,9 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
         public string TranslateProperty_fillingFraction(string conceptName, string dataInfo, string cleanJsFilePath, string workspaceFolderPath)
         {
             StringBuilder strBuilder = new StringBuilder();
-            if (this.Translator.HydroModel.CompartmentContentNameToHydroD5ReferenceDictionary.ContainsKey(conceptName))
+            if (Translator.HydroModel.CompartmentContentNameToHydroD5ReferenceDictionary.ContainsKey(conceptName))
             {
-                string cCIndex = this.Translator.HydroModel.CompartmentContentNameToHydroD5ReferenceDictionary[conceptName];
+                string cCIndex = Translator.HydroModel.CompartmentContentNameToHydroD5ReferenceDictionary[conceptName];
                 strBuilder.AppendLine(cCIndex + ".FillingFraction = " + dataInfo + ";");
             }
             return strBuilder.ToString();
@@ -171,9 +171,9 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
         {
             // Both lookups throw when the flooded concept or content is unknown, unlike the
             // sibling properties.
-            bool isFlooded = this.Translator.HydroModel.FloodedDictionary[dataInfo];
+            bool isFlooded = Translator.HydroModel.FloodedDictionary[dataInfo];
             StringBuilder strBuilder = new StringBuilder();
-            string cCIndex = this.Translator.HydroModel.CompartmentContentNameToHydroD5ReferenceDictionary[conceptName];
+            string cCIndex = Translator.HydroModel.CompartmentContentNameToHydroD5ReferenceDictionary[conceptName];
             if(isFlooded)
             {
                 strBuilder.AppendLine(cCIndex + ".IsDamaged = true;");

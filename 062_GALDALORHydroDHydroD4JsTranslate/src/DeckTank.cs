@@ -20,7 +20,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
             string[] strArray = H4ConceptBase.GetParameters(dataInfo);
             // Only the exact text "true" counts as true. Add throws on a duplicate name.
             bool isDeckTank1 = strArray[1].Trim().Equals("true");
-            this.Translator.Workspace.DeckTankDictionary.Add(conceptName, isDeckTank1);
+            Translator.Workspace.DeckTankDictionary.Add(conceptName, isDeckTank1);
             return string.Empty;
         }
     }

@@ -14,7 +14,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
             StringBuilder strBuilder = new StringBuilder();
             // Directions folder creation script precedes the set that references it.
             Translator.Workspace.AppendCreateScripts_Directions(strBuilder);
-            strBuilder.AppendLine(conceptName + " = new DirectionSet(" + this.Translator.Workspace.DirectionsFolder + ", \"" + conceptName + "\");");
+            strBuilder.AppendLine(conceptName + " = new DirectionSet(" + Translator.Workspace.DirectionsFolder + ", \"" + conceptName + "\");");
             strBuilder.AppendLine(conceptName + ".Items.Add(new AngleInterval());");
             strBuilder.AppendLine(conceptName + ".Items[0].From = " + dataInfo + ";");
             strBuilder.AppendLine(conceptName + ".Items[0].To = " + dataInfo + ";");

@@ -15,7 +15,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
             string[] dataInfoSplit = dataInfo.Replace("Array(", "").Replace(")", "").Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
             StringBuilder strBuilder = new StringBuilder();
             Translator.Workspace.AppendCreateScripts_Directions(strBuilder);
-            strBuilder.AppendLine(conceptName + " = new DirectionSet(" + this.Translator.Workspace.DirectionsFolder + ", \"" + conceptName + "\");");
+            strBuilder.AppendLine(conceptName + " = new DirectionSet(" + Translator.Workspace.DirectionsFolder + ", \"" + conceptName + "\");");
             for (int i = 0; i < dataInfoSplit.Length; i++)
             {
                 string val = dataInfoSplit[i];

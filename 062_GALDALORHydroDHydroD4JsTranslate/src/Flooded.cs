@@ -13,7 +13,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
             //HydroD 4.0 only has two method, conceptName.setisdamaged(b:Boolean); and conceptName.bisdamaged(); HydroD 5.0: new Flooded(contents:Contents, name:String);                                                         
             bool flood = GetParameters(dataInfo)[1].Trim().Equals("true");
             // Add throws on a duplicate name.
-            this.Translator.HydroModel.FloodedDictionary.Add(conceptName, flood);
+            Translator.HydroModel.FloodedDictionary.Add(conceptName, flood);
 
             return string.Empty;
         }

@@ -1,17 +1,6 @@
 using System;
 using System.Text;
-using GALDALOR.HydroD.Analysis.Rao.APIsForJs;
-using GeometryHelpers = GALDALOR.HydroD.Analysis.Rao.APIsForJs.GeometryHelpers;
-using DampingBasedOnMotionAmplitude = GALDALOR.HydroD.Analysis.Rao.APIsForJs.DampingBasedOnMotionAmplitude;
-using WaveDriftDamping = GALDALOR.HydroD.Analysis.Rao.APIsForJs.WaveDriftDamping;
-using HydroDForceFieldInterpolator = GALDALOR.HydroD.Analysis.Rao.APIsForJs.HydroDForceFieldInterpolator;
 using GALDALOR.HydroD.Analysis;
-using Structure = GALDALOR.HydroD.HydroModeling.Domain.Structure;
-using OBBEBEX.Sesam.Commons.ElementModel;
-using ModelHelper = GALDALOR.HydroD.Analysis.TimeDomainModelHelper;
-using TimeDomainAnalysisHandler = GALDALOR.HydroD.Analysis.Rao.APIsForJs.TimeDomainAnalysisHandler;
-using FE_Results_Berth = GALDALOR.HydroD.Analysis.BerthingRuleProcessors.RuleProcessor.FE_Results;
-using GALDALOR.HydroD.HydroModeling.UnitsOfMeasure;
 using GALDALOR.HydroD.HydroModeling;
 
 namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept

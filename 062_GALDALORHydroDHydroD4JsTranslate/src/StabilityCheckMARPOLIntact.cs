@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Translator;
 
 namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 {

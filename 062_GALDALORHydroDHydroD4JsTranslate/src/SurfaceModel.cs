@@ -1,4 +1,3 @@
-using GALDALOR.HydroD.HydroD4JsTranslate.H4;
 using System;
 using System.Text;
 

@@ -1,4 +1,3 @@
-using GALDALOR.HydroD.HydroD4JsTranslate.H4;
 
 namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 {

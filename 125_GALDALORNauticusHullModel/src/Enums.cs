@@ -49,7 +49,9 @@ namespace GALDALOR.Nauticus.Hull.Model
         Tslot = 11,
         Unknown = Undefined,
         UserDefined = 12,
-        StiffenerType_UserDefined = UserDefined
+        StiffenerType_UserDefined = UserDefined,
+        // The other stiffener kind the rule calculator's slenderness check (155) turns away; no evidence for its code: appended.
+        Other = 13
     }
     
     public enum EnumCSRHFatLoadCases

@@ -448,12 +448,12 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             get
             {
                 double eccentricity = 0;
-                if (this.StiffenerType == StiffenerTypeEnum.OL || this.StiffenerType == StiffenerTypeEnum.FL)
+                if (this.StiffenerType == StiffenerTypeEnum.RolledAngles || this.StiffenerType == StiffenerTypeEnum.FlatBar)
                 {
                     //$Note:web flanges
                     eccentricity = (this.FlangeBreadth - this.WebThickness) / 2;
                 }
-                else if (this.StiffenerType == StiffenerTypeEnum.OT)
+                else if (this.StiffenerType == StiffenerTypeEnum.TBar)
                 {
                     //$Note:open profile with slot
                     eccentricity = (this.FlangeBreadth - this.WebThickness) / 2 - 12;
@@ -585,7 +585,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 stiffenerProfile = Library.CreateNewSimplifiedProfile(stiffenerIdentificationData);
             }
 
-            if ((stiffenerProfile != null) && (stiffenerProfile.ProfileType == ProfileType.U_Profile))
+            if ((stiffenerProfile != null) && (stiffenerProfile.ProfileType == ProfileType.UProfileUnderPlate))
             {
                 var dims = stiffenerProfile.Dimension as DimensionsForUProfile;
                 if (dims != null)
@@ -645,7 +645,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 // Bar profiles have no separate flange, so the web corrosion addition is used for
                 // the flange.
-                if ((Profile != null) && (Profile.Category == ProfileCategory.BarProfile))
+                if ((Profile != null) && (Profile.Category == ProfileCategory.FlatBarsCategory))
                 {
                     return CorrosionAdditionWeb;
                 }
@@ -833,7 +833,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 if ((_stiffenerType == null) || (_stiffenerType == null))
                 {
                     _stiffenerType = (StiffenerProperties == null)
-                                         ? StiffenerTypeEnum.Unknown
+                                         ? StiffenerTypeEnum.Undefined
                                          : PrUtils.GetStiffenerType(StiffenerProperties.StType);
                 }
                 return _stiffenerType.Value;
@@ -891,7 +891,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             get
             {
                 return StiffenerType == StiffenerTypeEnum.Bulb ||
-                      (StiffenerType == StiffenerTypeEnum.HP &&
+                      (StiffenerType == StiffenerTypeEnum.Bulb &&
                       (StiffenerProperties.Form == 'A' || StiffenerProperties.Form == 'Y'));
             }
         }
@@ -1067,7 +1067,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             double flangeWidth;
             double flangeThickness;
             double webArea = 0;
-            if (libProf.Category == ProfileCategory.BulbProfile)
+            if (libProf.Category == ProfileCategory.BulbsCategory)
             {
                 flangeWidth = section.EquivFlangeWidthInMillimeter;
                 flangeThickness = section.EquivFlangeThickInMillimeter;
@@ -1342,7 +1342,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             double flangeAddictionToNeutralAxisDistance = pr.WebHeightNet + pr.FlangeThicknessNet * 0.5;
 
             //$Note:Copied from 'WebFlanged'
-            if (StiffenerType == StiffenerTypeEnum.FL)
+            if (StiffenerType == StiffenerTypeEnum.FlatBar)
             {
                 flangeAddictionToNeutralAxisDistance -= 12; //$Note:absorb extremely low width difference between web and flange thickness!
                 domFlangeTop += 12;  //also effects height of web in getProfile() !

@@ -6,6 +6,8 @@ using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.Model;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 {
@@ -123,7 +125,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 // it.
                 if (_crossSection == null)
                     return 0.0;
-                var hgCrossSection = _crossSection.GetAnalysisObject(MEnumAnalysisObjectType.HG) as HgCrossSection;
+                var hgCrossSection = _crossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
                 if (hgCrossSection == null)
                     return 0.0;
                 return hgCrossSection.Area;
@@ -255,10 +257,10 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 var segments = new List<MSegment>();
                 // Keel, outer bottom and bilge segments all go into one list, so the scan below
                 // looks at them together rather than by type.
-                CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Keel, MEnumLevel2.Default, segments);
+                CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Keel, MEnumLevel2.Undefined, segments);
                 var lowestPlateZ = 0.01;
-                CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.OuterBottom, MEnumLevel2.Default, segments);
-                CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Bilge, MEnumLevel2.Default, segments);
+                CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.GBOTTOM, MEnumLevel2.Undefined, segments);
+                CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Bilge, MEnumLevel2.Undefined, segments);
 
                 // Only segments fully on the non-negative Y side are used, taken from the lowest
                 // start Z up, with ties broken by Y.
@@ -517,7 +519,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         public void GetLowerTurnOfBilgeCoords(bool isPortSide, out double y, out double z)
         {
             var outerBottomSegments = new List<MSegment>();
-            CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.OuterBottom, MEnumLevel2.Default, outerBottomSegments);
+            CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.GBOTTOM, MEnumLevel2.Undefined, outerBottomSegments);
             var outerBottomPoints = new List<MPoint>();
             foreach (var segment in outerBottomSegments)
             {
@@ -593,13 +595,13 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             List<MEnumLevel1> deckPos = new List<MEnumLevel1>
             {
-                MEnumLevel1.UpperDeck,
-                MEnumLevel1.WeatherDeck,
+                MEnumLevel1.UPPERDECK,
+                MEnumLevel1.WEATHERDECK,
                 MEnumLevel1.CentralDeckAfter,
                 MEnumLevel1.CentralDeckFwd,
                 MEnumLevel1.Tunnel,
                 MEnumLevel1.LowerDeck,
-                MEnumLevel1.MainDeck
+                MEnumLevel1.STRDECK
 
             };
 
@@ -616,7 +618,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 {
                     // prevSegment is passed in so the walk does not step back along the segment it
                     // just came from.
-                    CrossSectionUtils.GetCrossSectionSegments(startNode, position, MEnumLevel2.Default, prevSegment,
+                    CrossSectionUtils.GetCrossSectionSegments(startNode, position, MEnumLevel2.Undefined, prevSegment,
                         segmentDeck);
                     if (segmentDeck.Any())
                     {

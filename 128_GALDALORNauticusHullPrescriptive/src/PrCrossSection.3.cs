@@ -4,10 +4,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.ShipRules.PanelCalcComponent;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 
 /// <summary>
 /// This class represents a cross section as used by the prescriptive calcs.
@@ -32,13 +33,13 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
         double buoyancyMat = HullModelShip.MainDimensions.Dll * 1000d;
         List<MSegment> deckSegments = new List<MSegment>();
         List<MSegment> recessSegements = new List<MSegment>();
-        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.CROSSDECK, MEnumLevel2.NONE_LEVEL2, deckSegments);
-        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.DOUBLEBOTTOMTOP, MEnumLevel2.NONE_LEVEL2, deckSegments);
-        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.INTERMEDIATEDECKTOP, MEnumLevel2.NONE_LEVEL2, deckSegments);
-        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.INNERBOTTOMTOP, MEnumLevel2.NONE_LEVEL2, deckSegments);
-        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.INTERMEDIATEDECK, MEnumLevel2.NONE_LEVEL2, deckSegments);
-        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.OUTERSIDERECESS, MEnumLevel2.NONE_LEVEL2, deckSegments);
-        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.INNERHULLTOP, MEnumLevel2.NONE_LEVEL2, deckSegments);
+        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.CROSSDECK, MEnumLevel2.Undefined, deckSegments);
+        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.INNERBOTT, MEnumLevel2.Undefined, deckSegments);
+        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.INTERMEDIATEDECKTOP, MEnumLevel2.Undefined, deckSegments);
+        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.INNERBOTT, MEnumLevel2.Undefined, deckSegments);
+        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.TWEENDECK, MEnumLevel2.Undefined, deckSegments);
+        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.OUTERSIDERECESS, MEnumLevel2.Undefined, deckSegments);
+        CrossSectionUtils.GetCrossSectionSegments(CrossSection, MEnumLevel1.INNERHULLTOP, MEnumLevel2.Undefined, deckSegments);
         
         foreach (MSegment s in deckSegments)
         {
@@ -90,7 +91,7 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
         }
 
         // this is one side
-        PrPanel prPanel = (PrPanel)panel.GetAnalysisObject(MEnumAnalysisObjectType.BASIS_PRESCRIPTIVE_PANEL);
+        PrPanel prPanel = (PrPanel)panel.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc);
         List<MPlate> EPPs = new List<MPlate>();
         prPanel.GetPlates(minNode, maxNode, EPPs);
 
@@ -142,7 +143,7 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
         // tolerance. In both cases only the found side is flagged.
         if(mPanel != null)
         {
-            PrPanel prMirrorPanel = (PrPanel)mPanel.GetAnalysisObject(MEnumAnalysisObjectType.BASIS_PRESCRIPTIVE_PANEL);
+            PrPanel prMirrorPanel = (PrPanel)mPanel.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc);
             // Mirroring negates Y and keeps Z, so the mirror side's YRecessUppDeck below is
             // negative.
             MNode mirrorNodeMin = new MNode(-minNode.Y, minNode.Z);
@@ -191,7 +192,7 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
         {
             return;
         }
-        prPanel = (PrPanel)panel.GetAnalysisObject(MEnumAnalysisObjectType.BASIS_PRESCRIPTIVE_PANEL);
+        prPanel = (PrPanel)panel.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc);
         EPPs = new List<MPlate>();
         prPanel.GetPlates(minNode, maxNode, EPPs);
         foreach (MPlate p in EPPs)
@@ -238,7 +239,7 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
         mPanel = GetMirrorPanel(panel);
         if (mPanel != null)
         {
-            PrPanel prMirrorPanel = (PrPanel)mPanel.GetAnalysisObject(MEnumAnalysisObjectType.BASIS_PRESCRIPTIVE_PANEL);
+            PrPanel prMirrorPanel = (PrPanel)mPanel.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc);
             MNode mirrorNodeMin = new MNode(-minNode.Y, minNode.Z);
             MNode mirrorNodeMax = new MNode(-maxNode.Y, maxNode.Z);
             List<MPlate> mirrorEPPs = new List<MPlate>();
@@ -335,7 +336,7 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
                     _hullModelShip.MainDimensions.B,
                     ref _deckCornerY,
                     ref _deckCornerZ,
-                    ref marker))
+                    out marker))
             {
                 // A found corner is scaled by 1000. Otherwise the corner defaults to half breadth
                 // and depth; for example, B=32 and D=20 give (16000, 20000).
@@ -424,7 +425,7 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
         if (!_foreCastleDeckHeightCalculated)
         {
             TryGetHeightOfDeckIntersectionAtOuterShell(
-                MEnumLevel1.INTERMEDIATEDECK,
+                MEnumLevel1.TWEENDECK,
                 out double? heightPortSide,
                 out double? heightStarboardSide);
 
@@ -468,7 +469,7 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
         CrossSectionUtils.GetCrossSectionSegments(
             CrossSection,
             deckPosition,
-            MEnumLevel2.NONE_LEVEL2,
+            MEnumLevel2.Undefined,
             segments);
 
         heightPortSide = null;

@@ -9,6 +9,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 {
@@ -279,7 +281,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 foreach (MPlate plate in panel.Plates)
                 {
-                    PrPlate plateAnalysisObject = plate.GetAnalysisObject(MEnumAnalysisObjectType.Scantling) as PrPlate;
+                    PrPlate plateAnalysisObject = plate.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrPlate;
 
                     if (plateAnalysisObject == null) { continue; }
 
@@ -463,7 +465,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                                 // Any main side skin segment that borders a ballast, other-tank or
                                 // fuel-oil compartment on either side marks the section as single
                                 // skin, and the search stops at the first match.
-                                if (seg.LeftCompartment != null && (seg.LeftCompartment.CSRCompType == CSRCompartmentTypeEnum.BallastWaterTank || seg.LeftCompartment.CSRCompType == CSRCompartmentTypeEnum.OtherTank || seg.LeftCompartment.CSRCompType == CSRCompartmentTypeEnum.FuelOil) || seg.RightCompartment != null && (seg.RightCompartment.CSRCompType == CSRCompartmentTypeEnum.BallastWaterTank|| seg.RightCompartment.CSRCompType == CSRCompartmentTypeEnum.OtherTank || seg.RightCompartment.CSRCompType == CSRCompartmentTypeEnum.FuelOil))
+                                if (seg.LeftCompartment != null && (seg.LeftCompartment.CSRCompType == CSRCompartmentTypeEnum.BallastWaterTank || seg.LeftCompartment.CSRCompType == CSRCompartmentTypeEnum.OtherTank || seg.LeftCompartment.CSRCompType == CSRCompartmentTypeEnum.FuelOilTank) || seg.RightCompartment != null && (seg.RightCompartment.CSRCompType == CSRCompartmentTypeEnum.BallastWaterTank|| seg.RightCompartment.CSRCompType == CSRCompartmentTypeEnum.OtherTank || seg.RightCompartment.CSRCompType == CSRCompartmentTypeEnum.FuelOilTank))
                                 { // Segment between Segment and tank region considered to determine structural configuration
                                     _isSingleSkinConstruction = true;
                                     _isSingleSkinConstructionCalculated = true;
@@ -521,7 +523,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                                 subPath.Add((int)MEnumLevel1.StrHoppersideGirder);
                             break;
                         case 2: //long bhd                    
-                                subPath.Add((int)MEnumLevel1.StrLongBhdMain);
+                                subPath.Add((int)MEnumLevel1.LONGBHD);
                                 subPath.Add((int)MEnumLevel1.StrInnerBottomGirder);
                         		ignoreStools = true;
                             break;
@@ -559,7 +561,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                         // be filled in parallel.
                         for (int i = 0; i < plateList.Count; ++i)
                         {
-                            PrPlate plateAnalObj = plateList[i].GetAnalysisObject(MEnumAnalysisObjectType.Scantling) as PrPlate;
+                            PrPlate plateAnalObj = plateList[i].GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrPlate;
                             if (plateAnalObj != null)
                             {
                                 double netThicness_mm = 0;
@@ -568,7 +570,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                                 // its public static "Rules" property, so this method must be
                                 // called directly from that rules class; an extra wrapper in
                                 // between changes the frame inspected.
-                                if (RuleCategory == RuleCategories.HullGirderStrength_CSRH && UseMakeEquivalentPsThickness)
+                                if (RuleCategory == RuleCategories.CSR_H && UseMakeEquivalentPsThickness)
                                 {
                                     var rulesType = new System.Diagnostics.StackTrace().GetFrame(1).GetMethod().DeclaringType;
                                     dynamic callingRules = rulesType?.GetProperty("Rules", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public)?.GetValue(null);
@@ -644,7 +646,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                             subPath.Add((int)MEnumLevel1.StrSideSkinMainAbove);
                             break;
                         case 1: //long bhd
-                            subPath.Add((int)MEnumLevel1.StrLongBhdMain);
+                            subPath.Add((int)MEnumLevel1.LONGBHD);
                             subPath.Add((int)MEnumLevel1.StrInnerBottomLong);
                             subPath.Add((int)MEnumLevel1.StrInnerSideTank);
                             subPath.Add((int)MEnumLevel1.StrInnerBottomGirder);
@@ -665,7 +667,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                         FEMCommands_CrossSections.GetCrossSectionSegmentPlates(seg, plateList, thkMeanList, strtPosList, endPosList);
                         for (int i = 0; i < plateList.Count; ++i)
                         {
-                            PrPlate plateAnalObj = plateList[i].GetAnalysisObject(MEnumAnalysisObjectType.Scantling) as PrPlate;
+                            PrPlate plateAnalObj = plateList[i].GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrPlate;
                             if (plateAnalObj != null)
                             {
                                 double grossThicness_mm = 0;

@@ -3,11 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Nauticus.Hull.CrossSection;
+using GALDALOR.Obrezo.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
-using MEnumLevel1 = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1;
-using MEnumLevel2 = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel2;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 
@@ -44,7 +45,7 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
             // Stringers separate tiers only for this ship group under these rule sets. For all
             // other ships, only non-inner decks mark tier boundaries.
             var isCarCarrier = (HullModelShip.ApplicableRules.IsGALRETO || HullModelShip.ApplicableRules.IsOBBEBEX_Offshore) &&
-                               HullModelShip.ApplicableRules.ShipTypeNotationRV5Group == ShipTypeNotationsRV5.Groups.TaskGearCarrier;
+                               HullModelShip.ApplicableRules.IsCarCarrier;
 
             bool IsTierSegregation(MSegment segment)
             {
@@ -58,7 +59,7 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
                 .Select(panel => panel.Segments.Where(IsTierSegregation).ToList())
                 .Where(segments => segments.Any() && segments.Min(segment => Math.Min(segment.StartNode.Z, segment.EndNode.Z)) > HullModelShip.MainDimensions.Dll * 1000 + MConst.TOLERANCE)
                 .Select(segments => segments.Max(segment => Math.Max(segment.StartNode.Z, segment.EndNode.Z)))
-                .Select(Math.Round)
+                .Select(z => Math.Round(z))
                 .GroupBy(group => group)
                 .Select(group => @group.Key)
                 .OrderBy(height => height)
@@ -510,10 +511,10 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
         // superstructure and deckhouse walls.
         List<MSegment> wallSegments = new List<MSegment>();
         CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.ShellPlating, MEnumLevel2.Undefined, wallSegments);
-        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.TransverseBulkhead, MEnumLevel2.Undefined, wallSegments);
-        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.LongitudinalBulkHead, MEnumLevel2.Undefined, wallSegments);
-        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Platform, MEnumLevel2.Undefined, wallSegments);
-        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Trunk, MEnumLevel2.Undefined, wallSegments);
+        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.TRANSVBHD, MEnumLevel2.Undefined, wallSegments);
+        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.LONGBHD, MEnumLevel2.Undefined, wallSegments);
+        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.PLATFORM, MEnumLevel2.Undefined, wallSegments);
+        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.TRUNKDECK, MEnumLevel2.Undefined, wallSegments);
         CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Superstructure, MEnumLevel2.Undefined, wallSegments);
         CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Deckhouse, MEnumLevel2.Undefined, wallSegments);
         return GetBreadth(Tw, wallSegments);
@@ -539,10 +540,10 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
 
         List<MSegment> wallSegments = new List<MSegment>();
         CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.ShellPlating, MEnumLevel2.Undefined, wallSegments);
-        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.TransverseBulkhead, MEnumLevel2.Undefined, wallSegments);
-        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.LongitudinalBulkHead, MEnumLevel2.Undefined, wallSegments);
-        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Platform, MEnumLevel2.Undefined, wallSegments);
-        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Trunk, MEnumLevel2.Undefined, wallSegments);
+        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.TRANSVBHD, MEnumLevel2.Undefined, wallSegments);
+        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.LONGBHD, MEnumLevel2.Undefined, wallSegments);
+        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.PLATFORM, MEnumLevel2.Undefined, wallSegments);
+        CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.TRUNKDECK, MEnumLevel2.Undefined, wallSegments);
         CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Superstructure, MEnumLevel2.Undefined, wallSegments);
         CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Deckhouse, MEnumLevel2.Undefined, wallSegments);
 

@@ -237,7 +237,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                     {
                         // Only deck segments that are at the load's height and overlap the load's
                         // transverse range take part.
-                        if (ps.Level2Position != MEnumSegmentLevel2Position.DECK
+                        if (ps.Level2Position != GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2.DECK
                             || IsSegmentInDeckLoadAreaZ(ps, deckLoadZPos, deckLoadZPosTolerance) == false
                             || IsSegmentInDeckLoadAreaY(ps, yMin, yMax, horizontalApplicationAreaSpecified) == false)
                         {
@@ -637,11 +637,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                                             // The moving direction is unknown, so both
                                             // orientations of the footprint are added and each is
                                             // checked.
-                                            case CsisModel.Enums.WheelLoadMovingDirectionEnum.Both:
+                                            case CsisModel.Enums.WheelLoadMovingDirectionEnum.Free:
                                                 epp.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAcrossVehicle, wheelLoad.LoadAreaAlongVehicle));
                                                 epp.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAlongVehicle, wheelLoad.LoadAreaAcrossVehicle));
                                                 break;
-                                            case CsisModel.Enums.WheelLoadMovingDirectionEnum.Longitudinal:
+                                            case CsisModel.Enums.WheelLoadMovingDirectionEnum.AlongShip:
                                                 // For plate fields, which size comes first depends
                                                 // on the stiffening direction as well as on the
                                                 // moving direction.
@@ -654,7 +654,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                                                     epp.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAlongVehicle, wheelLoad.LoadAreaAcrossVehicle));
                                                 }
                                                 break;
-                                            case CsisModel.Enums.WheelLoadMovingDirectionEnum.Transverse:
+                                            case CsisModel.Enums.WheelLoadMovingDirectionEnum.AcrossShip:
                                                 if (epp.IsTransverselyStiffened == true)
                                                 {
                                                     epp.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAlongVehicle, wheelLoad.LoadAreaAcrossVehicle));
@@ -677,16 +677,16 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                                 {
                                     switch (wheelLoad.MovingDirection)
                                     {
-                                        case CsisModel.Enums.WheelLoadMovingDirectionEnum.Both:
+                                        case CsisModel.Enums.WheelLoadMovingDirectionEnum.Free:
                                             stiffener.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAcrossVehicle, wheelLoad.LoadAreaAlongVehicle));
                                             stiffener.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAlongVehicle, wheelLoad.LoadAreaAcrossVehicle));
                                             break;
-                                        case CsisModel.Enums.WheelLoadMovingDirectionEnum.Longitudinal:
+                                        case CsisModel.Enums.WheelLoadMovingDirectionEnum.AlongShip:
                                             // Longitudinal stiffeners use one fixed orientation
                                             // per moving direction.
                                             stiffener.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAlongVehicle, wheelLoad.LoadAreaAcrossVehicle));
                                             break;
-                                        case CsisModel.Enums.WheelLoadMovingDirectionEnum.Transverse:
+                                        case CsisModel.Enums.WheelLoadMovingDirectionEnum.AcrossShip:
                                             stiffener.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAcrossVehicle, wheelLoad.LoadAreaAlongVehicle));
                                             break;
                                         default:
@@ -702,17 +702,17 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                                 {
                                     switch (wheelLoad.MovingDirection)
                                     {
-                                        case CsisModel.Enums.WheelLoadMovingDirectionEnum.Both:
+                                        case CsisModel.Enums.WheelLoadMovingDirectionEnum.Free:
                                             trStiffener.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAcrossVehicle, wheelLoad.LoadAreaAlongVehicle));
                                             trStiffener.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAlongVehicle, wheelLoad.LoadAreaAcrossVehicle));
                                             break;
                                         // Transverse stiffeners and their spans use the opposite
                                         // orientation to longitudinal stiffeners for the same
                                         // moving direction.
-                                        case CsisModel.Enums.WheelLoadMovingDirectionEnum.Longitudinal:
+                                        case CsisModel.Enums.WheelLoadMovingDirectionEnum.AlongShip:
                                             trStiffener.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAcrossVehicle, wheelLoad.LoadAreaAlongVehicle));
                                             break;
-                                        case CsisModel.Enums.WheelLoadMovingDirectionEnum.Transverse:
+                                        case CsisModel.Enums.WheelLoadMovingDirectionEnum.AcrossShip:
                                             trStiffener.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAlongVehicle, wheelLoad.LoadAreaAcrossVehicle));
                                             break;
                                         default:
@@ -730,14 +730,14 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                                     {
                                         switch (wheelLoad.MovingDirection)
                                         {
-                                            case CsisModel.Enums.WheelLoadMovingDirectionEnum.Both:
+                                            case CsisModel.Enums.WheelLoadMovingDirectionEnum.Free:
                                                 span.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAcrossVehicle, wheelLoad.LoadAreaAlongVehicle));
                                                 span.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAlongVehicle, wheelLoad.LoadAreaAcrossVehicle));
                                                 break;
-                                            case CsisModel.Enums.WheelLoadMovingDirectionEnum.Longitudinal:
+                                            case CsisModel.Enums.WheelLoadMovingDirectionEnum.AlongShip:
                                                 span.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAcrossVehicle, wheelLoad.LoadAreaAlongVehicle));
                                                 break;
-                                            case CsisModel.Enums.WheelLoadMovingDirectionEnum.Transverse:
+                                            case CsisModel.Enums.WheelLoadMovingDirectionEnum.AcrossShip:
                                                 span.WheelLoads.Add(new PrWheelLoad(wheelLoad, wheelLoadArea, wheelLoad.LoadAreaAlongVehicle, wheelLoad.LoadAreaAcrossVehicle));
                                                 break;
                                             default:

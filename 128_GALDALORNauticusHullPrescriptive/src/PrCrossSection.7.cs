@@ -1,24 +1,13 @@
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using GALDALOR.Common.Util;
-using GALDALOR.MaestroModel;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.PanelCalcComponent;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.ShipRules.Common;
-using DotNetSteps;
-using GALDALOR.Nauticus.CommandRequests;
 using OBBEBEX.ShipRules.PanelCalcComponent;
-using GALDALOR.Nauticus.Hull.Basis.Log;
-using GALDALOR.Nauticus.Hull.CrossSection.CrossSectionNode;
-using GALDALOR.Nauticus.Hull.CrossSection.Inputs;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.Types;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.BeamOnElasticFoundation;
-using GALDALOR.Nauticus.Hull.Model.EvaluationResults;
 using Point = System.Drawing.Point;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using OBBEBEX.ShipRules.PanelCalcComponent;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
 

@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.ShipRules.Common;
 using OBBEBEX.ShipRules.PanelCalcComponent;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.Defs.PrescriptiveRules;
 using GALDALOR.Nauticus.Hull.Model;
 
 
@@ -24,7 +22,6 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
   using mbool = Boolean;
   using MEnumAnalysisObjectType = CrossSection.MEnumAnalysisObjectType;
   using MPilotObject = CrossSection.MPilotObject;
-  using MPoint3d = CrossSection.MPoint3d;
   using Math = System.Math;
   using HgCrossSection = HullGirderCalcComponent.HgCrossSection;
   using SFFacade = HullGirderCalcComponent.ShearFlow.SFFacade;
@@ -160,7 +157,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
       _crossSection = crossSection;
       _hullModelShip = hullModelShip;
 
-      AnalysisObjectType = MEnumAnalysisObjectType.Prescriptive;
+      AnalysisObjectType = MEnumAnalysisObjectType.PrescriptiveCalc;
       // The object registers itself with the cross section on construction, so GetAnalysisObject
       // lookups can find it.
       crossSection.AnalysisObjects.Add( this );
@@ -333,7 +330,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         // Tell the HgCrossSection to use S11 values
         if( _crossSection != null )
         {
-          var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirder ) as HgCrossSection;
+          var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirderCalc ) as HgCrossSection;
           if( hgcs != null )
           {
             hgcs.IsS11A = value;
@@ -393,10 +390,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
       {
         var pt = GALDALOR.Nauticus.Hull.CsisModel.csisShipDataDSF.GetRuleCategory(_hullModelShip.CsisShip.ShipData.DataSet);
         // The raw category number is clamped to the enum range. Zero or negative gives Undefined,
-        // and anything above OFFSH_REG_3 is capped to it.
+        // and a number past the last category (SelfElevatingDrilling, 216: the names this model
+        // adds to 244's enum are numbered on after OFFSH_REG_3) gives OFFSH_REG_3.
         if (pt <= 0)
-          return RuleCategories.Undefined;
-        if (pt > (int)RuleCategories.OFFSH_REG_3)
+          return RuleCategories.DNVmin;
+        if (pt > (int)RuleCategories.SelfElevatingDrilling)
           return RuleCategories.OFFSH_REG_3;
         return (RuleCategories)pt;
       }
@@ -417,7 +415,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         if( _crossSection == null )
           return 0.0;
 
-        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirder ) as HgCrossSection;
+        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirderCalc ) as HgCrossSection;
         if( hgcs == null )
           return 0.0;
 
@@ -435,7 +433,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         if( _crossSection == null )
           return 0.0;
 
-        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirder ) as HgCrossSection;
+        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirderCalc ) as HgCrossSection;
         if( hgcs == null )
           return 0.0;
 
@@ -450,7 +448,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         if( _crossSection == null )
           return 0.0;
 
-        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirder ) as HgCrossSection;
+        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirderCalc ) as HgCrossSection;
         if( hgcs == null )
           return 0.0;
 
@@ -465,7 +463,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         if( _crossSection == null )
           return 0.0;
 
-        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirder ) as HgCrossSection;
+        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirderCalc ) as HgCrossSection;
         if( hgcs == null )
           return 0.0;
 
@@ -480,7 +478,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         if( _crossSection == null )
           return 0.0;
 
-        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirder ) as HgCrossSection;
+        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirderCalc ) as HgCrossSection;
         if( hgcs == null )
           return 0.0;
 
@@ -494,9 +492,9 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
       {
         // The S11A flag selects which shear-flow analysis object supplies the torsion values. If
         // that object is absent, 0 is returned.
-        var sfManaged = MEnumAnalysisObjectType.ShearFlowManaged;
+        var sfManaged = MEnumAnalysisObjectType.ShearFlow;
         if( IsS11A )
-          sfManaged = MEnumAnalysisObjectType.ShearFlowManaged_S11A;
+          sfManaged = MEnumAnalysisObjectType.ShearFlowS11A;
 
         if( _crossSection == null )
           return 0.0;
@@ -517,9 +515,9 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         if( _crossSection == null )
           return 0.0;
 
-        var sfManaged = MEnumAnalysisObjectType.ShearFlowManaged;
+        var sfManaged = MEnumAnalysisObjectType.ShearFlow;
         if( IsS11A )
-          sfManaged = MEnumAnalysisObjectType.ShearFlowManaged_S11A;
+          sfManaged = MEnumAnalysisObjectType.ShearFlowS11A;
 
         var mShearFlowSection = _crossSection.GetAnalysisObject( sfManaged ) as SFFacade.MShearFlowSection;
         if( mShearFlowSection == null )
@@ -537,7 +535,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         if( _crossSection == null )
           return 0.0;
 
-        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirder ) as HgCrossSection;
+        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirderCalc ) as HgCrossSection;
         if( hgcs == null )
           return 0.0;
 
@@ -552,7 +550,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         if( _crossSection == null )
           return 0.0;
 
-        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirder ) as HgCrossSection;
+        var hgcs = _crossSection.GetAnalysisObject( MEnumAnalysisObjectType.HullGirderCalc ) as HgCrossSection;
         if( hgcs == null )
           return 0.0;
 

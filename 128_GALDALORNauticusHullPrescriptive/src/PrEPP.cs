@@ -2,18 +2,18 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Common;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.Basis.LoadingGenerator;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using System;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 {
@@ -185,7 +185,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             _corrosionAddition = 0;
             _corrosionAdditionLeft = 0;
             _corrosionAdditionRight = 0;
-            _longSideDirection = LongSideDirectionEnum.LONG_SIDE_IS_SHORTER;
+            _longSideDirection = LongSideDirectionEnum.Longitudinal;
 
             _prStiffener1 = null;
             _prStiffener2 = null;
@@ -265,8 +265,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             BoundaryAtLongSide2 = PlateBoundaryEnum.SimpleSupport;
             BoundaryAtShortSide1 = PlateBoundaryEnum.SimpleSupport;
             BoundaryAtShortSide2 = PlateBoundaryEnum.SimpleSupport;
-            _longSideStiffener1Type = StiffenerTypeEnum.FLAT_BAR;
-            _longSideStiffener2Type = StiffenerTypeEnum.FLAT_BAR;
+            _longSideStiffener1Type = StiffenerTypeEnum.FlatBar;
+            _longSideStiffener2Type = StiffenerTypeEnum.FlatBar;
 
             // Both end points within 1 of Y = 0 mark the EPP as centre-line structure.
             IsOnCentreLineStrucure = Math.Abs(StartPoint.Y) < 1 && Math.Abs(EndPoint.Y) < 1;
@@ -337,8 +337,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         private void InitializePrEppForFea(double longSideLength, double shortSideLength, double plateThickness, double corrosionAddition = 0,
             double longSideRadius = 0, double shortSideRadius = 0, double yieldStress = 235,
             double longSideStiffener1NetWebThickness = 0, double longSideStiffener2NetWebThickness = 0,
-            StiffenerTypeEnum longSideStiffener1Type = StiffenerTypeEnum.NONE, StiffenerTypeEnum longSideStiffener2Type = StiffenerTypeEnum.NONE, bool isBilgePlatingWithoutLongStiffening = false,
-            bool isTransFramedEppOfSingleSideBulkC = false, bool isStiffener1Continuous = true, bool isStiffener2Continuous = true, LongSideDirectionEnum longSideDirection = LongSideDirectionEnum.LONG_SIDE_IS_SHORTER,
+            StiffenerTypeEnum longSideStiffener1Type = StiffenerTypeEnum.Undefined, StiffenerTypeEnum longSideStiffener2Type = StiffenerTypeEnum.Undefined, bool isBilgePlatingWithoutLongStiffening = false,
+            bool isTransFramedEppOfSingleSideBulkC = false, bool isStiffener1Continuous = true, bool isStiffener2Continuous = true, LongSideDirectionEnum longSideDirection = LongSideDirectionEnum.Longitudinal,
             bool isSymmetric = false
             )
         {
@@ -373,8 +373,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             _staticSectorialMomentStart = null;
             _staticSectorialMomentEnd = null;
 
-            Level1Position = MEnumLevel1.UNKNOWN;
-            Level2Position = MEnumLevel2.UNKNOWN;
+            Level1Position = MEnumLevel1.Undefined;
+            Level2Position = MEnumLevel2.Undefined;
 
             _isVerticallyCorrugatedBhd = false;
             _isHorizontallyCorrugatedBhd = false;
@@ -409,8 +409,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             _longSideStiffener2NetWebThickness = longSideStiffener2NetWebThickness;
             // Flat bars and NONE do not count as stiffening here. Only other profile types make
             // the panel stiffened.
-            _isStiffened = ((longSideStiffener1Type != StiffenerTypeEnum.NONE) && (longSideStiffener1Type != StiffenerTypeEnum.FLAT_BAR)) ||
-                           ((longSideStiffener2Type != StiffenerTypeEnum.NONE) && (longSideStiffener2Type != StiffenerTypeEnum.FLAT_BAR));
+            _isStiffened = ((longSideStiffener1Type != StiffenerTypeEnum.Undefined) && (longSideStiffener1Type != StiffenerTypeEnum.FlatBar)) ||
+                           ((longSideStiffener2Type != StiffenerTypeEnum.Undefined) && (longSideStiffener2Type != StiffenerTypeEnum.FlatBar));
             _id = "EPP";
 
             _netThicknesses = new List<double>();
@@ -430,7 +430,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             // is clamped depends on whether the frames run along the long side or the short side.
             if (_isTransFramedEPPofSingleSideBC)
             {
-                if (_longSideDirection == LongSideDirectionEnum.LONG_SIDE_IS_SHORTER)
+                if (_longSideDirection == LongSideDirectionEnum.Longitudinal)
                 {
                     BoundaryAtLongSide1 = PlateBoundaryEnum.ClampedEdge;
                     BoundaryAtLongSide2 = PlateBoundaryEnum.ClampedEdge;
@@ -521,7 +521,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                     else
                     {
 
-                        HgPlate hgPlate = _prPlate.Plate.GetAnalysisObject(MEnumAnalysisObjectType.HULLGIRDER) as HgPlate;
+                        HgPlate hgPlate = _prPlate.Plate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPlate;
 
                         if (hgPlate == null) return 0;
 
@@ -566,7 +566,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                         {
                             int result = 0;
                             MPoint p1 = new MPoint();
-                            _prPlate.prPanel.Panel.curNewPoint(_prPlate.prPanel.Panel.StartNode, (startLength + endLength) / 2, MEnumDistRef.CURVE_START, p1, ref result);
+                            _prPlate.prPanel.Panel.curNewPoint(_prPlate.prPanel.Panel.StartNode, (startLength + endLength) / 2, MEnumDistRef.DISTCURVE, p1, ref result);
                             _corrosionAddition = hgPlate.GetCorrosionAddition(p1);
                         }
                     }
@@ -727,7 +727,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         /// </summary>
         public bool IsBottomGirder
         {
-            get { return ((Level1Position == MEnumLevel1.BOTTOM) && (Level2Position == MEnumLevel2.BOTTOM_GIRDER)); }
+            get { return ((Level1Position == MEnumLevel1.GBOTTOM) && (Level2Position == MEnumLevel2.LGIRDER)); }
         }
 
         /// <summary>
@@ -889,7 +889,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 // With transverse framing the transverse stiffener lies along both long sides, so
                 // both attached-stiffener getters return it.
-                if (_longSideDirection == LongSideDirectionEnum.SHORT_SIDE_IS_SHORTER)
+                if (_longSideDirection == LongSideDirectionEnum.Transverse)
                 {
                     if (_prTransverseStiffener != null)
                         return _prTransverseStiffener;
@@ -912,7 +912,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                if (_longSideDirection == LongSideDirectionEnum.SHORT_SIDE_IS_SHORTER)
+                if (_longSideDirection == LongSideDirectionEnum.Transverse)
                 {
                     if (_prTransverseStiffener != null)
                         return _prTransverseStiffener;
@@ -933,10 +933,10 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                var stiffenerType = StiffenerTypeEnum.NONE;
+                var stiffenerType = StiffenerTypeEnum.Undefined;
                 // Short-side types are the counterpart of the long-side types. The transverse
                 // stiffener bounds the short sides when the long side is the span.
-                if (_longSideDirection == LongSideDirectionEnum.LONG_SIDE_IS_SHORTER)
+                if (_longSideDirection == LongSideDirectionEnum.Longitudinal)
                 {
                     if (_prTransverseStiffener != null)
                         stiffenerType = _prTransverseStiffener.StiffenerType;
@@ -957,8 +957,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                var stiffenerType = StiffenerTypeEnum.NONE;
-                if (_longSideDirection == LongSideDirectionEnum.LONG_SIDE_IS_SHORTER)
+                var stiffenerType = StiffenerTypeEnum.Undefined;
+                if (_longSideDirection == LongSideDirectionEnum.Longitudinal)
                 {
                     if (_prTransverseStiffener != null)
                         stiffenerType = _prTransverseStiffener.StiffenerType;
@@ -980,7 +980,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             get
             {
                 var stiffenerType = _longSideStiffener1Type;
-                if (_longSideDirection == LongSideDirectionEnum.SHORT_SIDE_IS_SHORTER)
+                if (_longSideDirection == LongSideDirectionEnum.Transverse)
                 {
                     if (_prTransverseStiffener != null)
                         stiffenerType = _prTransverseStiffener.StiffenerType;
@@ -1010,7 +1010,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             get
             {
                 var stiffenerType = _longSideStiffener2Type;
-                if (_longSideDirection == LongSideDirectionEnum.SHORT_SIDE_IS_SHORTER)
+                if (_longSideDirection == LongSideDirectionEnum.Transverse)
                 {
                     if (_prTransverseStiffener != null)
                         stiffenerType = _prTransverseStiffener.StiffenerType;
@@ -1039,12 +1039,12 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                var stiffenerType = StiffenerTypeEnum.NONE;
+                var stiffenerType = StiffenerTypeEnum.Undefined;
                 if (_prTransverseStiffener != null)
                 {
                     // Always treat deep girders as flat bars!
                     if (_prTransverseStiffener.IsDeepGirder)
-                        stiffenerType = StiffenerTypeEnum.FLAT_BAR;
+                        stiffenerType = StiffenerTypeEnum.FlatBar;
                     else
                         stiffenerType = _prTransverseStiffener.StiffenerType;
                 }
@@ -1054,7 +1054,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                     // the transverse framing may be assumed to comply with the requirement for T- profiles
                     // For CSR H, IsTransverselyStiffened is only true for HTS in inner deck and bottom.
                     // (Transverse web frames, bulkheads and side do not qualify for IsTransverselyStiffened.)
-                    stiffenerType = StiffenerTypeEnum.FLAT_BAR;
+                    stiffenerType = StiffenerTypeEnum.FlatBar;
                 }
                 return stiffenerType;
             }
@@ -1069,7 +1069,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             get
             {
                 var continuous = _isStiffener1Continuous;
-                if (_longSideDirection == LongSideDirectionEnum.SHORT_SIDE_IS_SHORTER)
+                if (_longSideDirection == LongSideDirectionEnum.Transverse)
                 {
                     // Edges on a transverse stiffener are never treated as continuous.
                     if (_prTransverseStiffener != null)
@@ -1094,7 +1094,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             get
             {
                 var continuous = _isStiffener2Continuous;
-                if (_longSideDirection == LongSideDirectionEnum.SHORT_SIDE_IS_SHORTER)
+                if (_longSideDirection == LongSideDirectionEnum.Transverse)
                 {
                     if (_prTransverseStiffener != null)
                         continuous = false;
@@ -1116,7 +1116,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             get
             {
                 var netWeb = _longSideStiffener1NetWebThickness;
-                if (_longSideDirection == LongSideDirectionEnum.SHORT_SIDE_IS_SHORTER)
+                if (_longSideDirection == LongSideDirectionEnum.Transverse)
                 {
                     if (_prTransverseStiffener != null)
                         netWeb = _prTransverseStiffener.WebThickness - _prTransverseStiffener.CorrosionAdditionWeb;
@@ -1138,7 +1138,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             get
             {
                 var netWeb = _longSideStiffener2NetWebThickness;
-                if (_longSideDirection == LongSideDirectionEnum.SHORT_SIDE_IS_SHORTER)
+                if (_longSideDirection == LongSideDirectionEnum.Transverse)
                 {
                     if (_prTransverseStiffener != null)
                         netWeb = _prTransverseStiffener.WebThickness - _prTransverseStiffener.CorrosionAdditionWeb;
@@ -1170,7 +1170,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                return _longSideDirection == LongSideDirectionEnum.SHORT_SIDE_IS_SHORTER;
+                return _longSideDirection == LongSideDirectionEnum.Transverse;
             }
         }
 
@@ -1747,7 +1747,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                return IsBoundaryOf(CSRCompartmentTypeEnum.SHORT_SPAN_CARGO_HOLD, CSRCompartmentTypeEnum.CARGO_HOLD);
+                return IsBoundaryOf(CSRCompartmentTypeEnum.SHORT_SPAN_CARGO_HOLD, CSRCompartmentTypeEnum.CargoHold);
             }
         }
         /// <summary>
@@ -1797,11 +1797,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
                 List<int> drySpaceTypes = new List<int>();
 
-                drySpaceTypes.Add((int)CSRCompartmentTypeEnum.DRY_CH);
-                drySpaceTypes.Add((int)CSRCompartmentTypeEnum.DuPS);
+                drySpaceTypes.Add((int)CSRCompartmentTypeEnum.DryBulkCargoHold);
+                drySpaceTypes.Add((int)CSRCompartmentTypeEnum.PipeTunnel);
                 drySpaceTypes.Add((int)CSRCompartmentTypeEnum.PUMP_ROOM);
-                drySpaceTypes.Add((int)CSRCompartmentTypeEnum.CHAIN_LOCKER);
-                drySpaceTypes.Add((int)CSRCompartmentTypeEnum.VOID_SPACE);
+                drySpaceTypes.Add((int)CSRCompartmentTypeEnum.ChainLocker);
+                drySpaceTypes.Add((int)CSRCompartmentTypeEnum.VoidSpace);
 
                 if (drySpaceTypes.Contains(CompartmentsDSF.GetCSISCompartmentCSRType(compa)) &&
                     drySpaceTypes.Contains(CompartmentsDSF.GetCSISCompartmentCSRType(compb)))
@@ -1832,8 +1832,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
                             // Are these two compartments on each side of this EPP Water Ballast compartments?
                             if ((compa != null) && (compb != null))
-                                _isTransverseBoundaryBetweenWBTanks = ((CompartmentsDSF.GetCSISCompartmentCSRType(compa) == (int)CSRCompartmentTypeEnum.WB) &&
-                                                            (CompartmentsDSF.GetCSISCompartmentCSRType(compb) == (int)CSRCompartmentTypeEnum.WB));
+                                _isTransverseBoundaryBetweenWBTanks = ((CompartmentsDSF.GetCSISCompartmentCSRType(compa) == (int)CSRCompartmentTypeEnum.BallastWaterTank) &&
+                                                            (CompartmentsDSF.GetCSISCompartmentCSRType(compb) == (int)CSRCompartmentTypeEnum.BallastWaterTank));
                         }
                     }
                 }
@@ -1878,13 +1878,13 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                             if ((compa != null) && (compb != null))
                             {
                                 var cargoCHs = new List<int>();
-                                cargoCHs.Add((int)CSRCompartmentTypeEnum.DRY_CH);
+                                cargoCHs.Add((int)CSRCompartmentTypeEnum.DryBulkCargoHold);
                                 cargoCHs.Add((int)CSRCompartmentTypeEnum.SHORT_SPAN_CARGO_HOLD);
 
                                 _isLongitudinalBhdBetweenWBandDryCH =
-                                    ((CompartmentsDSF.GetCSISCompartmentCSRType(compa) == (int)CSRCompartmentTypeEnum.WB) &&
+                                    ((CompartmentsDSF.GetCSISCompartmentCSRType(compa) == (int)CSRCompartmentTypeEnum.BallastWaterTank) &&
                                      cargoCHs.Contains(CompartmentsDSF.GetCSISCompartmentCSRType(compb))) ||
-                                    ((CompartmentsDSF.GetCSISCompartmentCSRType(compb) == (int)CSRCompartmentTypeEnum.WB) &&
+                                    ((CompartmentsDSF.GetCSISCompartmentCSRType(compb) == (int)CSRCompartmentTypeEnum.BallastWaterTank) &&
                                     cargoCHs.Contains(CompartmentsDSF.GetCSISCompartmentCSRType(compa)));
                             }
                         }
@@ -2181,7 +2181,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             GetVesselAreas(_vesselAreas);
             // When neither side has a compartment, the EPP is placed in the engine room area.
             if (_vesselAreas.Count == 0)
-                _vesselAreas.Add(VesselAreaEnum.ENGINE_ROOM);
+                _vesselAreas.Add(VesselAreaEnum.MachinerySpace);
             return _vesselAreas;
         }
 
@@ -2508,7 +2508,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             int result = 0;
             MPoint newPoint = new MPoint();
-            _prPlate.prPanel.Panel.curNewPoint(_prPlate.prPanel.Panel.StartNode, (startLength + endLength) / 2, MEnumDistRef.CURVE_START, newPoint, ref result);
+            _prPlate.prPanel.Panel.curNewPoint(_prPlate.prPanel.Panel.StartNode, (startLength + endLength) / 2, MEnumDistRef.DISTCURVE, newPoint, ref result);
 
             return newPoint;
         }
@@ -2565,7 +2565,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             List<MSegment> segments = new List<MSegment>();
             double bilgePanelStartLength, bilgePanelEndLength;
 
-            int noOfSegmentsInBilgePanel = _prPlate.prPanel.GetSequenceOfSegments(MEnumLevel1.BILGE, MEnumLevel2.UNKNOWN, segments, out bilgePanelStartLength, out bilgePanelEndLength);
+            int noOfSegmentsInBilgePanel = _prPlate.prPanel.GetSequenceOfSegments(MEnumLevel1.BILGE, MEnumLevel2.Undefined, segments, out bilgePanelStartLength, out bilgePanelEndLength);
             if (noOfSegmentsInBilgePanel <= 0)
                 return;
 
@@ -2608,7 +2608,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             // sb is the side running along the bilge curve, which is whichever side is not the
             // span.
-            if (_longSideDirection == LongSideDirectionEnum.LONG_SIDE_IS_SHORTER)
+            if (_longSideDirection == LongSideDirectionEnum.Longitudinal)
             {
                 _sb = _longSideLength;
             }
@@ -2716,7 +2716,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         /// </summary>
         private void CalculateShortAndLongSides()
         {
-            _longSideDirection = LongSideDirectionEnum.LONG_SIDE_IS_SHORTER; // Default
+            _longSideDirection = LongSideDirectionEnum.Longitudinal; // Default
             if (_prPlate == null)
                 return;
 
@@ -2847,13 +2847,13 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             // SHORT_SIDE_IS_SHORTER.
             if (longSideLength > length)
             {
-                _longSideDirection = LongSideDirectionEnum.LONG_SIDE_IS_SHORTER;
+                _longSideDirection = LongSideDirectionEnum.Longitudinal;
                 _longSideLength = longSideLength;
                 _shortSideLength = length;
             }
             else
             {
-                _longSideDirection = LongSideDirectionEnum.SHORT_SIDE_IS_SHORTER;
+                _longSideDirection = LongSideDirectionEnum.Transverse;
                 _longSideLength = length;
                 _shortSideLength = longSideLength;
             }
@@ -2880,7 +2880,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             // The equivalent width only replaces the short side when the short side runs along the
             // panel curve. With transverse framing the plain short side length is kept.
-            if (_longSideDirection != LongSideDirectionEnum.LONG_SIDE_IS_SHORTER)
+            if (_longSideDirection != LongSideDirectionEnum.Longitudinal)
                 return;
 
             switch (_prPlate.prPanel.prCrossSection.RuleCategory)
@@ -3156,7 +3156,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             foreach (MPlate curPlate in overlappingPlates)
             {
-                PrPlate prCurPlate = curPlate.GetAnalysisObject(MEnumAnalysisObjectType.CROSS_SECTION) as PrPlate;
+                PrPlate prCurPlate = curPlate.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrPlate;
 
                 if (prCurPlate == null)
                     continue;
@@ -3206,7 +3206,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             foreach (MPlate curPlate in overlappingPlates)
             {
-                if (curPlate.GetAnalysisObject(MEnumAnalysisObjectType.CROSS_SECTION) as PrPlate == null)
+                if (curPlate.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrPlate == null)
                     continue;
 
                 double newGrossThickness = curPlate.Thickness;
@@ -3282,7 +3282,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             for (int i = 0; i < segments.Count; i++)
             {
                 MSegment seg = segments[i];
-                if (seg.Form == MEnumForm.CIRCULAR) // The segment must be a circular segment
+                if (seg.Form == MEnumForm.Circular) // The segment must be a circular segment
                 {
                     // A circular segment that comes after a non-circular one, once an arc has
                     // started, means the EPP holds two separate arcs. Only one contiguous arc is
@@ -3360,7 +3360,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 // Only arcs turning more than 20° (breadth / radius in radians) count towards the
                 // minimum radius.
-                if (curSeg.Form == MEnumForm.CIRCULAR && curSeg.Radius != 0 && curSeg.Breadth / curSeg.Radius > 20.0 * Math.PI / 180.0)
+                if (curSeg.Form == MEnumForm.Circular && curSeg.Radius != 0 && curSeg.Breadth / curSeg.Radius > 20.0 * Math.PI / 180.0)
                 {
                     retVal = Math.Min(retVal, curSeg.Radius);
                 }
@@ -3398,7 +3398,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             foreach (MSegment curSeg in segments)
             {
-                if (curSeg.Form == MEnumForm.CIRCULAR && curSeg.Radius > 0)
+                if (curSeg.Form == MEnumForm.Circular && curSeg.Radius > 0)
                 {
                     double segStartLen = _prPlate.prPanel.Panel.curLen(curSeg.StartPoint);
                     double segEndLen = _prPlate.prPanel.Panel.curLen(curSeg.EndPoint);
@@ -3853,7 +3853,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             if (midPointZ > hopperEndZ && midPointZ < wingtop_z_pipt)
             {
                 _isTransFramedEPPofSingleSideBC = true;
-                if (_longSideDirection == LongSideDirectionEnum.LONG_SIDE_IS_SHORTER)
+                if (_longSideDirection == LongSideDirectionEnum.Longitudinal)
                 {
                     BoundaryAtLongSide1 = PlateBoundaryEnum.ClampedEdge;
                     BoundaryAtLongSide2 = PlateBoundaryEnum.ClampedEdge;
@@ -4208,11 +4208,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 if (
                     (Level1Position == MEnumLevel1.DECK_STRINGER) ||
-                    (Level1Position == MEnumLevel1.DECK_SHEER_STRAKE) ||
+                    (Level1Position == MEnumLevel1.SHEER) ||
                     (Level1Position == MEnumLevel1.DECK_HATCH_SIDE)
                     )
                 {
-                    if (Level2Position == MEnumLevel2.UNKNOWN)
+                    if (Level2Position == MEnumLevel2.Undefined)
                     {
                         return this.IsCompartmentBoundary;
                     }
@@ -4252,7 +4252,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 // A sea chest side counts as a boundary only when the other side is a compartment
                 // that is neither a sea chest nor open. A missing or open neighbour means hull or
                 // open boundary, so it does not count.
-                if (this.GetCurrentCsisCompartment()?.GetCCompAttr.mCSRCompartmentType == (int)CSRCompartmentTypeEnum.SEA_CHEST)
+                if (this.GetCurrentCsisCompartment()?.GetCCompAttr.mCSRCompartmentType == (int)CSRCompartmentTypeEnum.SeaChest)
                 {
                     _currentIsSeaChest = true;
                     if (this.GetAdjacentCsisCompartment() == null)
@@ -4268,7 +4268,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 }
 
                 bool _adjacentIsSeaChest = false;
-                if (this.GetAdjacentCsisCompartment()?.GetCCompAttr.mCSRCompartmentType == (int)CSRCompartmentTypeEnum.SEA_CHEST)
+                if (this.GetAdjacentCsisCompartment()?.GetCCompAttr.mCSRCompartmentType == (int)CSRCompartmentTypeEnum.SeaChest)
                 {
                     _adjacentIsSeaChest = true;
                     if (this.GetCurrentCsisCompartment() == null)
@@ -4393,7 +4393,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             get
             {
                 // Bottom girder with constant Y
-                if ((this.Level1Position == MEnumLevel1.BOTTOM) && (this.Level2Position == MEnumLevel2.BOTTOM_GIRDER) && (Math.Abs(MaxY - MinY) < 1))
+                if ((this.Level1Position == MEnumLevel1.GBOTTOM) && (this.Level2Position == MEnumLevel2.LGIRDER) && (Math.Abs(MaxY - MinY) < 1))
                 {
                     return MinY;
                 }
@@ -4524,7 +4524,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             MNode node = theNode as MNode;
             foreach (MSegment segment in node.Segments)
             {
-                PrPanel prPanel = ((MPanel)(segment.Panel)).GetAnalysisObject(MEnumAnalysisObjectType.CROSS_SECTION) as PrPanel;
+                PrPanel prPanel = ((MPanel)(segment.Panel)).GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrPanel;
                 double curLen = segment.Panel.GetCurveLengthAtPoint(node) - offset;
                 double maxCurLen = segment.Panel.GetCurveLengthAtPoint(node) + offset;
 
@@ -4554,7 +4554,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return false;
 
             List<MSegment> segements = new List<MSegment>();
-            CrossSectionUtils.GetCrossSectionSegments(prCrossSection.CrossSection, MEnumLevel1.LONGITUDINAL_BULKHEAD, MEnumLevel2.UNKNOWN, segements);
+            CrossSectionUtils.GetCrossSectionSegments(prCrossSection.CrossSection, MEnumLevel1.LONGBHD, MEnumLevel2.Undefined, segements);
             if (segements.Count < 1)
                 return false;
             foreach (MSegment segment in segements)
@@ -4996,7 +4996,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         /// <summary>
         /// This method basically does:
-        /// if( LongSideDirection == LongSideDirectionEnum.LONG_SIDE_IS_SHORTER 
+        /// if( LongSideDirection == LongSideDirectionEnum.Longitudinal 
         ///    && TransverseStiffener is not NULL) 
         ///    TransverseStiffener.GetCurrentCsisCompartment();
         /// if( LongSideAttachedStiffener1 is not NULL 
@@ -5019,7 +5019,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             // With the span as the long side, the transverse stiffener decides the welded side
             // before any longitudinal does.
-            if (LongSideDirection == LongSideDirectionEnum.LONG_SIDE_IS_SHORTER && _prTransverseStiffener != null)
+            if (LongSideDirection == LongSideDirectionEnum.Longitudinal && _prTransverseStiffener != null)
             {
                 return _prTransverseStiffener.GetCurrentCsisCompartment();
             }
@@ -5055,7 +5055,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         /// <summary>
         /// This method basically does:
-        /// if( LongSideDirection == LongSideDirectionEnum.LONG_SIDE_IS_SHORTER 
+        /// if( LongSideDirection == LongSideDirectionEnum.Longitudinal 
         ///    && TransverseStiffener is not NULL) 
         ///    TransverseStiffener.GetAdjacentCsisCompartment();
         /// if( LongSideAttachedStiffener1 is not NULL 
@@ -5077,7 +5077,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         /// <returns></returns>
         public CCompartment NonWeldedSideCompartmentAtShortSide()
         {
-            if (this.LongSideDirection == LongSideDirectionEnum.LONG_SIDE_IS_SHORTER && this._prTransverseStiffener != null)
+            if (this.LongSideDirection == LongSideDirectionEnum.Longitudinal && this._prTransverseStiffener != null)
             {
                 return this._prTransverseStiffener.GetAdjacentCsisCompartment();
             }

@@ -1,35 +1,12 @@
 using System;
 using System.Collections.Generic;
-using OBBEBEX.MELVENIXShipStrengthInterfaces2006;
 using OBBEBEX.ShipRules.PanelCalcComponent;
-using OBBEBEX.ShipRules.PanelConfigurationComponent;
-using GALDALOR.Nauticus.Hull.Basis.ResultDataBase;
-using GALDALOR.Nauticus.Hull.BdfModel;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CrossSectionGUI;
-using GALDALOR.Nauticus.Hull.FeaModelGenerator;
-using GALDALOR.Nauticus.Hull.Girder;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.Interface;
-using GALDALOR.Nauticus.Hull.LoadModel;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.ShipRules.FeaModelGenerator;
-using GALDALOR.Nauticus.HullModelInterface;
-using GALDALOR.Nauticus.Hull.Model.ModelSections;
 
-using FemModelDefs;
-using StlVal   = FemModelDefs.STLValue_t;
-using StlStr   = FemModelDefs.STLString_t;
-using StlVec   = FemModelDefs.STLVector_STLValue;
-using StlVecV  = FemModelDefs.STLVector_STLValue__t;
-using StlVecVV = FemModelDefs.STLVector_STLVector_STLValue;
-using FemUtilsNamespace;
-using DUMMY_FEMComp;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 {
@@ -345,17 +322,17 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             switch (pressureSide)
             {
-                case PressureSideEnum.PrPress_Current:
+                case PressureSideEnum.Current:
                     pS = PCurrentS;
                     pD = PCurrentD;
                     PTot = PCurrentTot;
                     break;
-                case PressureSideEnum.PrPress_Adjacent:
+                case PressureSideEnum.Adjacent:
                     pS = PAdjacentS;
                     pD = PAdjacentD;
                     PTot = PAdjacentTot;
                     break;
-                case PressureSideEnum.PrPress_Additional:
+                case PressureSideEnum.Combined:
                     // Additional side is the net of adjacent over current for every component.
                     // Example: adjacent 30 static, 5 dynamic, 35 total against current 12, 2, 14
                     // gives 18, 3, 21.
@@ -367,7 +344,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 // static pressure, and the adjacent dynamic pressure passes through unchanged.
                 // Example: adjacent 30 static, 5 dynamic, 35 total with current reduced static 10
                 // gives 20, 5, 25.
-                case PressureSideEnum.PrPress_AdditionalSem1:
+                case PressureSideEnum.CombinedCurRed:
                     pS = PAdjacentS - PCurrentSred;
                     pD = PAdjacentD;
                     PTot = PAdjacentTot - PCurrentSred;
@@ -376,7 +353,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 // through its reduced static pressure, so the dynamic part is just the current
                 // dynamic pressure negated. Example: adjacent reduced static 25 with current 12
                 // static, 2 dynamic, 14 total gives 13, -2, 11.
-                case PressureSideEnum.PrPress_AdditionalSem2:
+                case PressureSideEnum.CombinedAdjRed:
                     pS = PAdjacentSred - PCurrentS;
                     pD = -PCurrentD;
                     PTot = PAdjacentSred - PCurrentTot;

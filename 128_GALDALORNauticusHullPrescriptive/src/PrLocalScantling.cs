@@ -5,9 +5,11 @@ using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using OBBEBEX.ShipRules.PanelCalcComponent;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 
@@ -295,7 +297,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
 
         // Level2 alone is not enough. The Level1 position must also be primary supporting,
         // default, or a (inner) longitudinal bulkhead before the panel is asked.
-        if ((Level1Position != MEnumLevel1.PRIMARYSUPPORTING && Level1Position != MEnumLevel1.DEFAULT &&
+        if ((Level1Position != MEnumLevel1.PRIMARYSUPPORTING && Level1Position != MEnumLevel1.Undefined &&
             Level1Position != MEnumLevel1.LONGBHD && Level1Position != MEnumLevel1.INNERLONGBHD))
             return false;
 
@@ -337,7 +339,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is a longitudinal bulkhead; otherwise, <c>false</c>.</value>
     public bool IsLongitudinalBulkhead
     {
-        get { return Level1Position == MEnumLevel1.LONGBHD && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.LONGBHD && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -373,7 +375,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is top of side tank side; otherwise, <c>false</c>.</value>
     public bool IsTopSideTankBottom
     {
-        get { return Level1Position == MEnumLevel1.INNERBOTTOM_WING && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.HOPPERTANKTOP && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -382,7 +384,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is hopper tank top; otherwise, <c>false</c>.</value>
     public bool IsHopperTankTop
     {
-        get { return Level1Position == MEnumLevel1.DOUBLESIDE_AND_DOUBLEBOTTOM && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.DOUBLESIDE_AND_DOUBLEBOTTOM && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -391,7 +393,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is inner bottom; otherwise, <c>false</c>.</value>
     public bool IsInnerBottom
     {
-        get { return Level1Position == MEnumLevel1.INNERBOTTOM_CENTRE && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.INNERBOTT && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -409,7 +411,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is a transverse bulkhead; otherwise, <c>false</c>.</value>
     public bool IsTransverseBulkhead
     {
-        get { return Level1Position == MEnumLevel1.TRANSBHD && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.TRANSVBHD && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -418,7 +420,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is a transverse wash bulkhead; otherwise, <c>false</c>.</value>
     public bool IsTransverseWashBulkhead
     {
-        get { return Level1Position == MEnumLevel1.TRANSWASHBHD && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.TWASHBHD && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -553,7 +555,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is a deck between hatches; otherwise, <c>false</c>.</value>
     public bool IsDeckBetweenHatches
     {
-        get { return Level1Position == MEnumLevel1.HATCHGIRDEROPENING && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.HATCHGIRDEROPENING && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -665,8 +667,8 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
         {
             // Both engine room and regular platform decks count, and only with the default Level2
             // position.
-            return (Level1Position == MEnumLevel1.PLATFORMDECK_ENGINEROOM && Level2Position == MEnumLevel2.DEFAULT) ||
-                   (Level1Position == MEnumLevel1.PLATFORMDECK_REGULAR && Level2Position == MEnumLevel2.DEFAULT);
+            return (Level1Position == MEnumLevel1.PLATFORM_ENG && Level2Position == MEnumLevel2.Undefined) ||
+                   (Level1Position == MEnumLevel1.PLATFORM && Level2Position == MEnumLevel2.Undefined);
         }
     }
 
@@ -684,7 +686,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is an inner deck; otherwise, <c>false</c>.</value>
     public bool IsInnerDeck
     {
-        get { return Level1Position == MEnumLevel1.INNERDECK_CENTRE && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.INNERDECK && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -693,7 +695,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is a tween deck; otherwise, <c>false</c>.</value>
     public bool IsTweenDeck
     {
-        get { return Level1Position == MEnumLevel1.TWEENDECK && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.TWEENDECK && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -702,7 +704,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is a deck for cargo; otherwise, <c>false</c>.</value>
     public bool IsDeckForCargo
     {
-        get { return Level1Position == MEnumLevel1.TANKTOPDECK && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.INNERBOTT && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -711,7 +713,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is an accommodation deck; otherwise, <c>false</c>.</value>
     public bool IsAccommodationDeck
     {
-        get { return Level1Position == MEnumLevel1.ACCOMMODATION_DECK && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.ACCOM_DECK && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -756,7 +758,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is lower stool top long bhd; otherwise, <c>false</c>.</value>
     public bool IsLowerStoolTopLongitudinalBhd
     {
-        get { return Level1Position == MEnumLevel1.LOWERSTOOL_INNERBHDANDINNERSIDE && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.LOWERSTOOL_INNERBHDANDINNERSIDE && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -765,7 +767,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is lower stool transverse bhd; otherwise, <c>false</c>.</value>
     public bool IsLowerStoolTransverseBhd
     {
-        get { return Level1Position == MEnumLevel1.LOWERSTOOLTRANSBHD && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.LSTOOL_TBHD && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -774,7 +776,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is lower stool top transverse bhd; otherwise, <c>false</c>.</value>
     public bool IsLowerStoolTopTransverseBhd
     {
-        get { return Level1Position == MEnumLevel1.LOWERSTOOL && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.LOWERSTOOL && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -792,7 +794,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is upper stool bottom long bhd; otherwise, <c>false</c>.</value>
     public bool IsUpperStoolBottomLongitudinalBhd
     {
-        get { return Level1Position == MEnumLevel1.UPPERSTOOLLONGBHD && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.UPPERSTOOLLONGBHD && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -801,7 +803,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is upper stool transverse bhd; otherwise, <c>false</c>.</value>
     public bool IsUpperStoolTransverseBhd
     {
-        get { return Level1Position == MEnumLevel1.UPPERSTOOL && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.UPPERSTOOL && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -810,7 +812,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is upper stool bottom transverse bhd; otherwise, <c>false</c>.</value>
     public bool IsUpperStoolBottomTransverseBhd
     {
-        get { return Level1Position == MEnumLevel1.UPPERSTOOLTRANSBHD && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.USTOOL_TBHD && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -821,7 +823,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     {
         // Side and end coamings are both accepted. A non-default Level2 position, such as a
         // stiffener on the coaming, excludes it.
-        get { return (Level1Position == MEnumLevel1.HATCHSIDECOAMING || Level1Position == MEnumLevel1.HATCHENDCOAMING) && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return (Level1Position == MEnumLevel1.HSIDECOAMING || Level1Position == MEnumLevel1.HENDCOAMING) && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -830,7 +832,7 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
     /// <value><c>true</c> if this instance is a casing; otherwise, <c>false</c>.</value>
     public bool IsCasing
     {
-        get { return Level1Position == MEnumLevel1.CASING && Level2Position == MEnumLevel2.DEFAULT; }
+        get { return Level1Position == MEnumLevel1.CASING && Level2Position == MEnumLevel2.Undefined; }
     }
 
     /// <summary>
@@ -871,20 +873,20 @@ public abstract class PrLocalScantling : MAnalysisObject, IPcLocalScantlings
 
         // The two lists are parallel. Entry i of enumLevels1 pairs with entry i of enumLevels2, so
         // both lists must always be added to together and kept the same length.
-        enumLevels1.Add(MEnumLevel1.DOUBLEBOTTOM);
-        enumLevels2.Add(MEnumLevel2.DEFAULT);
+        enumLevels1.Add(MEnumLevel1.DBOTTOM);
+        enumLevels2.Add(MEnumLevel2.Undefined);
 
-        enumLevels1.Add(MEnumLevel1.INNERBOTTOM_WING);
-        enumLevels2.Add(MEnumLevel2.DEFAULT);
+        enumLevels1.Add(MEnumLevel1.HOPPERTANKTOP);
+        enumLevels2.Add(MEnumLevel2.Undefined);
 
         enumLevels1.Add(MEnumLevel1.LONGBHD);
-        enumLevels2.Add(MEnumLevel2.DEFAULT);
+        enumLevels2.Add(MEnumLevel2.Undefined);
 
         enumLevels1.Add(MEnumLevel1.INNERLONGBHD);
-        enumLevels2.Add(MEnumLevel2.DEFAULT);
+        enumLevels2.Add(MEnumLevel2.Undefined);
 
-        enumLevels1.Add(MEnumLevel1.TOPSIDETANK_SLOPINGPLATE);
-        enumLevels2.Add(MEnumLevel2.DEFAULT);
+        enumLevels1.Add(MEnumLevel1.TOPSIDE);
+        enumLevels2.Add(MEnumLevel2.Undefined);
 
         double dist1, dummy1;
         // Both end points are measured and the nearer one decides, so a deck counts as close to a

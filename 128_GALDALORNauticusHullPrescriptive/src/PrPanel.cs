@@ -5,16 +5,14 @@ using GALDALOR.Brix.Units;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CrossSectionGUI.Controllers;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFFacade;
-using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.FlangeBuckling;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.FEMCommands;
-using GALDALOR.ShipRules.HSR.Common.FEMCommands.Carrier;
 using OBBEBEX.ShipRules.PanelCalcComponent;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 {
@@ -40,7 +38,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             _panel = panel;
             _prCrossSection = prCrossSection;
-            AnalysisObjectType = MEnumAnalysisObjectType.PrscriptiveAnalysis;
+            AnalysisObjectType = MEnumAnalysisObjectType.PrescriptiveCalc;
             // Registers this object on the panel it is created for, so the panel's analysis
             // objects can find it.
             panel.AnalysisObjects.Add(this);
@@ -303,7 +301,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 {
                     Text = "Model warning: Please verify panel '" + Name + "'",
                     Description = "Check generated EPPs towards start and end of panel.",
-                    Type = MessageType.WarningModel
+                    Type = MessageType.Warning
                 });
             }
 
@@ -468,7 +466,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             }
             int pointPos = 0;
             MPoint endOfCalculation = new MPoint();
-            segment.Panel.curNewPoint(segment.Panel.StartNode, ds, MEnumDistRef.PList_StartPoint, endOfCalculation, ref pointPos);
+            segment.Panel.curNewPoint(segment.Panel.StartNode, ds, MEnumDistRef.DISTCURVE, endOfCalculation, ref pointPos);
             // The X component is forced to 0, so vectors lie in the Y-Z section plane. The result
             // is normalised, so only its direction is used.
             var v = new Vector(0, endOfCalculation.Y - node.Y, endOfCalculation.Z - node.Z);
@@ -500,12 +498,12 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 p1 = pos;
                 p2 = new MPoint();
-                ((MSegmentedObject)_panel).curNewPoint(((MSegmentedObject) _panel).StartNode, pl + 10, MEnumDistRef.PList_StartPoint, p2, ref nRetCode);
+                ((MSegmentedObject)_panel).curNewPoint(((MSegmentedObject) _panel).StartNode, pl + 10, MEnumDistRef.DISTCURVE, p2, ref nRetCode);
             }
             else
             {
                 p1 = new MPoint();
-                ((MSegmentedObject)_panel).curNewPoint(((MSegmentedObject)_panel).StartNode, pl - 10, MEnumDistRef.PList_StartPoint, p1, ref nRetCode);
+                ((MSegmentedObject)_panel).curNewPoint(((MSegmentedObject)_panel).StartNode, pl - 10, MEnumDistRef.DISTCURVE, p1, ref nRetCode);
                 p2 = pos;
             }
             var v = new Vector(0, p2.Y - p1.Y, p2.Z - p1.Z);
@@ -1036,7 +1034,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             MSegment segment = GetSegment(pos);
             if (segment != null)
             {
-                if (segment.Form == MEnumForm.RADIUM)
+                if (segment.Form == MEnumForm.Circular)
                 {
                     radius = segment.Radius;
                 }
@@ -1052,7 +1050,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             MSegment segment = GetSegment(pl);
             if (segment != null)
             {
-                if (segment.Form == MEnumForm.RADIUM)
+                if (segment.Form == MEnumForm.Circular)
                 {
                     radius = segment.Radius;
                 }
@@ -1070,7 +1068,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             // type. Both lookups must use the same rule so they read from the same source.
             if (_prCrossSection.IsS11A)
             {
-                anType = MEnumAnalysisObjectType.S11AShearFlow;
+                anType = MEnumAnalysisObjectType.ShearFlowS11A;
             }
 
             if (Panel == null)
@@ -1182,10 +1180,10 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             bool found = false;
             // Unlike the shear-flow lookups this one does not check Panel for null first. It
             // returns false only when no cross-section analysis object is attached.
-            HgPanel hgPanel = Panel.GetAnalysisObject(MEnumAnalysisObjectType.CrossSectionAnalysis) as HgPanel;
+            HgPanel hgPanel = Panel.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPanel;
             if (hgPanel != null)
             {
-                found = hgPanel.GetUnitWarping(pl, sl, el, ref unitWarping);
+                found = hgPanel.GetUnitWarping(pl, sl, el, out unitWarping);
             }
 
             return found;
@@ -1213,7 +1211,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             MEnumAnalysisObjectType anType = MEnumAnalysisObjectType.ShearFlow;
             if (_prCrossSection.IsS11A)
             {
-                anType = MEnumAnalysisObjectType.S11AShearFlow;
+                anType = MEnumAnalysisObjectType.ShearFlowS11A;
             }
 
             if (Panel == null)
@@ -1533,8 +1531,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         public void CalculatePositionCodes(double sl, double el, out MEnumLevel1 level1Pos, out MEnumLevel2 level2Pos, out bool overlapsBilge)
         {
-            level1Pos = MEnumLevel1.Default;
-            level2Pos = MEnumLevel2.Default;
+            level1Pos = MEnumLevel1.Undefined;
+            level2Pos = MEnumLevel2.Undefined;
             overlapsBilge = false;
 
             if (_panel == null)
@@ -1621,9 +1619,9 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 prCrossSection.RuleCategory != RuleCategories.SelfElevatingDrilling;
             if (needsBottomGirderExceptionHandling)
             {
-                if (level1Pos == MEnumLevel1.Plane_Long || level1Pos == MEnumLevel1.Side_Inner)
+                if (level1Pos == MEnumLevel1.Plane_Long || level1Pos == MEnumLevel1.INNERSIDE)
                 {
-                    if (level2Pos == MEnumLevel2.Default)
+                    if (level2Pos == MEnumLevel2.Undefined)
                     {
                         MPoint p1 = new MPoint();
                         MPoint p2 = new MPoint();
@@ -1640,14 +1638,14 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                             // this case is for Double Bottom models, where the long. bhds in one part of the bottom are missing
                             AddBottomGirderOverrideWarning();
                             level1Pos = MEnumLevel1.BottomSide_Long;
-                            level2Pos = MEnumLevel2.Girder;
+                            level2Pos = MEnumLevel2.LGIRDER;
                         }
                     }
                 }
             }
             if (level1Pos == MEnumLevel1.BottomSide_Long)
             {
-                if (level2Pos == MEnumLevel2.Girder || level2Pos == MEnumLevel2.Side_LSide)
+                if (level2Pos == MEnumLevel2.LGIRDER || level2Pos == MEnumLevel2.Side_LSide)
                 {
                     // Exception: Assign as single bottom instead of double side
                     // this case is for models with a bottom girder ending at the side
@@ -1662,7 +1660,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                             if (level2Pos == MEnumLevel2.Side_LSide || zRuleInnerBottom < 1)
                             {
                                 AddSingleBottomGirderOverrideWarning();
-                                level1Pos = MEnumLevel1.BottomShell_Long;
+                                level1Pos = MEnumLevel1.GBOTTOM;
                             }
                         }
                     }
@@ -1691,7 +1689,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 Text = "Model warning: Position code overridden for panel '" + Name + "'",
                 Description = "The position code was changed to bottom girder because the panel lies below the inner bottom and is connected to bottom, bilge or side shell. Please verify the position code of this panel.",
-                Type = MessageType.WarningModel
+                Type = MessageType.Warning
             });
         }
 
@@ -1714,7 +1712,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 Text = "Model warning: Position code overridden for panel '" + Name + "'",
                 Description = "The position code was changed to single bottom girder because the panel has a girder flange or there is no inner bottom above the panel. Please verify the position code of this panel.",
-                Type = MessageType.WarningModel
+                Type = MessageType.Warning
             });
         }
 
@@ -1918,8 +1916,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return false;
             }
 
-            if (level1Pos != MEnumLevel1.Block_Long && level1Pos != MEnumLevel1.Default && level1Pos != MEnumLevel1.Plane_Long &&
-                level1Pos != MEnumLevel1.Side_Inner)
+            if (level1Pos != MEnumLevel1.Block_Long && level1Pos != MEnumLevel1.Undefined && level1Pos != MEnumLevel1.Plane_Long &&
+                level1Pos != MEnumLevel1.INNERSIDE)
             {
                 return false;
             }
@@ -1954,14 +1952,14 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             CalculatePositionCodes(sl, el, out level1Pos, out level2Pos, out overlapsBilge);
 
-            if (level2Pos != MEnumLevel2.Girder)
+            if (level2Pos != MEnumLevel2.LGIRDER)
             {
                 return false;
             }
 
-            if (level1Pos != MEnumLevel1.Block_Long && level1Pos != MEnumLevel1.Default && 
+            if (level1Pos != MEnumLevel1.Block_Long && level1Pos != MEnumLevel1.Undefined && 
                 level1Pos != MEnumLevel1.Deck_Long && level1Pos != MEnumLevel1.Platform_Long &&
-                level1Pos != MEnumLevel1.Trunk_Long && level1Pos != MEnumLevel1.InnerDeck_Long)
+                level1Pos != MEnumLevel1.TRUNKDECK && level1Pos != MEnumLevel1.INNERDECK)
             {
                 return false;
             }
@@ -2215,7 +2213,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             z = -1;
 
             List<MSegment> innerBottomSegments = new List<MSegment>();
-            CrossSectionUtils.GetCrossSectionSegments(panel.CrossSection, MEnumLevel1.InnerBottom_Long, MEnumLevel2.Default, innerBottomSegments);
+            CrossSectionUtils.GetCrossSectionSegments(panel.CrossSection, MEnumLevel1.INNERBOTT, MEnumLevel2.Undefined, innerBottomSegments);
             if (innerBottomSegments.Count == 0)
             {
                 return false;
@@ -2307,7 +2305,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 if (GetEPP(0.0)?.IsExposedDeck == true)
                 {
                     string corner = null;
-                    if (CrossSectionUtils.GetCrossSectionDeckCorner(prCrossSection.CrossSection, prCrossSection.HullModelShip.MainDimensions.D, prCrossSection.HullModelShip.MainDimensions.B, ref y, ref z, ref corner))
+                    if (CrossSectionUtils.GetCrossSectionDeckCorner(prCrossSection.CrossSection, prCrossSection.HullModelShip.MainDimensions.D, prCrossSection.HullModelShip.MainDimensions.B, ref y, ref z, out corner))
                     {
                         y *= 1000.0;
                         z *= 1000.0;
@@ -2354,7 +2352,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 if(GetEPP(0.0)?.IsExposedDeck == true)
                 {
                     string corner = null; 
-                    if(CrossSectionUtils.GetCrossSectionDeckCorner(prCrossSection.CrossSection, prCrossSection.HullModelShip.MainDimensions.D, prCrossSection.HullModelShip.MainDimensions.B, ref y, ref z, ref corner))
+                    if(CrossSectionUtils.GetCrossSectionDeckCorner(prCrossSection.CrossSection, prCrossSection.HullModelShip.MainDimensions.D, prCrossSection.HullModelShip.MainDimensions.B, ref y, ref z, out corner))
                     {
                         y *= 1000.0;
                         z *= 1000.0;
@@ -2429,7 +2427,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             double sl, el;
             List<MSegment> segments = new List<MSegment>();
-            if (GetSequenceOfSegments(MEnumLevel1.Bilge_Long, MEnumLevel2.Default, segments, out sl, out el) <= 0)
+            if (GetSequenceOfSegments(MEnumLevel1.BILGE, MEnumLevel2.Undefined, segments, out sl, out el) <= 0)
             {
                 _isBilgePlatingWithoutLongStiffening = false;
                 return;

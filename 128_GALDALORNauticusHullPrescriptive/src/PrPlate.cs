@@ -8,8 +8,11 @@ using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using OBBEBEX.ShipRules.PanelCalcComponent;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 {
@@ -74,7 +77,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             _plate = plate;
             this.prPanel = prPanel;
-            base.AnalysisObjectType = MEnumAnalysisObjectType.EPlate;
+            base.AnalysisObjectType = MEnumAnalysisObjectType.PrescriptiveCalc;
             plate.AnalysisObjects.Add(this);
 
             StartPoint = _plate.StartPoint;
@@ -241,7 +244,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                return IsBoundaryOf(CSRCompartmentTypeEnum.NCMT_LIQUID_CARGO_HOLD, CSRCompartmentTypeEnum.NCMT_DRY_CARGO_HOLD);
+                return IsBoundaryOf(CSRCompartmentTypeEnum.LiquidCargoTank, CSRCompartmentTypeEnum.DryCargoHold);
             }
         }
 
@@ -252,7 +255,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                return IsBoundaryOf(CSRCompartmentTypeEnum.NCMT_CONTAINER_HOLD);
+                return IsBoundaryOf(CSRCompartmentTypeEnum.CellularContainerHold);
             }
         }
 
@@ -730,7 +733,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                return Level2Position != MEnumLevel2.ESTR_NONE && IsWatertight;
+                return Level2Position != MEnumLevel2.Undefined && IsWatertight;
             }
         }
 
@@ -1392,8 +1395,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                     int prior = 0;
                     MPoint eppStartPoint = new MPoint();
                     MPoint eppEndPoint = new MPoint();
-                    this._plate.Panel.curNewPoint(this._plate.Panel.StartNode, from, MEnumDistRef.ENearestNormalCoord, eppStartPoint, ref prior);
-                    this._plate.Panel.curNewPoint(this._plate.Panel.StartNode, to, MEnumDistRef.ENearestNormalCoord, eppEndPoint, ref prior);
+                    this._plate.Panel.curNewPoint(this._plate.Panel.StartNode, from, MEnumDistRef.DISTCURVE, eppStartPoint, ref prior);
+                    this._plate.Panel.curNewPoint(this._plate.Panel.StartNode, to, MEnumDistRef.DISTCURVE, eppEndPoint, ref prior);
                     bool symmetric = false;
                     // Only the first and last candidate of the panel can sit at a panel end, so
                     // symmetry is tested on the start point of the first span and the end point of
@@ -1419,8 +1422,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                             // shorter than that.
                             createLCP = len >= 0.25 * result.GetSpacing() || len >= Math.Abs(end - start);
                             break;
-                        case RuleCategories.ECSR_Bulk:
-                        case RuleCategories.ECSR_Tanker:
+                        case RuleCategories.CSR_Bulk:
+                        case RuleCategories.CSR_Tank:
                         case RuleCategories.ECSR_Passenger:
                         case RuleCategories.ECSR_ContainerShips:
                         case RuleCategories.ECSR_RoRo:
@@ -1461,8 +1464,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             // CSR post-processing: a bilge EPP without longitudinal stiffening at one end of the
             // plate is dropped when the plate only touches it and the neighbouring EPP is
             // longitudinally stiffened.
-            if (prPanel.prCrossSection.RuleCategory == RuleCategories.ECSR_Bulk
-                        || prPanel.prCrossSection.RuleCategory == RuleCategories.ECSR_Tanker
+            if (prPanel.prCrossSection.RuleCategory == RuleCategories.CSR_Bulk
+                        || prPanel.prCrossSection.RuleCategory == RuleCategories.CSR_Tank
                         || prPanel.prCrossSection.RuleCategory == RuleCategories.ECSR_Passenger
                         || prPanel.prCrossSection.RuleCategory == RuleCategories.ECSR_ContainerShips
                         || prPanel.prCrossSection.RuleCategory == RuleCategories.ECSR_RoRo
@@ -1546,7 +1549,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             int prior = 0;
             MPoint halfTpoint = new MPoint();
-            prPanel.Panel.curNewPoint(prPanel.Panel.StartNode, (start + end) / 2, MEnumDistRef.ENearestNormalCoord, halfTpoint, ref prior);
+            prPanel.Panel.curNewPoint(prPanel.Panel.StartNode, (start + end) / 2, MEnumDistRef.DISTCURVE, halfTpoint, ref prior);
             return halfTpoint;
         }
 
@@ -1575,7 +1578,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 // flat side.
                 if (maxZ > deckCornerZ - 50)
                 {
-                    Level1Position = MEnumLevel1.ECOT_FlatsideDesc;
+                    Level1Position = MEnumLevel1.SIDE;
                 }
             }
         }
@@ -1776,7 +1779,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                     {
                         foreach (MSegment segment0 in segment.StartNode.Segments)
                         {
-                            if (segment0 != segment && segment0.Level2Position == MEnumLevel2.ESTR_GirderFlg)
+                            if (segment0 != segment && segment0.Level2Position == MEnumLevel2.GIRDERFLG)
                             {
                                 return true;
                             }
@@ -1792,7 +1795,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                     {
                         foreach (MSegment segment0 in segment.EndNode.Segments)
                         {
-                            if (segment0 != segment && segment0.Level2Position == MEnumLevel2.ESTR_GirderFlg)
+                            if (segment0 != segment && segment0.Level2Position == MEnumLevel2.GIRDERFLG)
                             {
                                 return true;
                             }
@@ -1817,16 +1820,16 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             List<MEnumLevel1> acceptedPosition = new List<MEnumLevel1>();
             acceptedPosition.Add(MEnumLevel1.ECOT_PlateKeel);
-            acceptedPosition.Add(MEnumLevel1.ECOT_Flatside);
+            acceptedPosition.Add(MEnumLevel1.SIDE);
             acceptedPosition.Add(MEnumLevel1.ECOT_KeelDesc);
-            acceptedPosition.Add(MEnumLevel1.ECOT_FlatsideDesc);
+            acceptedPosition.Add(MEnumLevel1.SIDE);
             acceptedPosition.Add(MEnumLevel1.ECOT_CurvedplateAff);
-            acceptedPosition.Add(MEnumLevel1.ECOT_Bilge);
-            acceptedPosition.Add(MEnumLevel1.ECOT_Sheerstrake);
+            acceptedPosition.Add(MEnumLevel1.BILGE);
+            acceptedPosition.Add(MEnumLevel1.SHEER);
             acceptedPosition.Add(MEnumLevel1.ECOT_CurvedplateAft);
-            acceptedPosition.Add(MEnumLevel1.ECOT_Sideplate);
+            acceptedPosition.Add(MEnumLevel1.SIDE);
             acceptedPosition.Add(MEnumLevel1.EDSL_Main);
-            acceptedPosition.Add(MEnumLevel1.ECOT_BottomPlate);
+            acceptedPosition.Add(MEnumLevel1.GBOTTOM);
             acceptedPosition.Add(MEnumLevel1.ETWD);
 
             if (!acceptedPosition.Contains(Level1Position))
@@ -1929,7 +1932,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             bool hasBhdAtStart = false;
             foreach (var segment in start.Segments)
             {
-                if (segment.Level2Position == MEnumLevel2.ESTR_NONE
+                if (segment.Level2Position == MEnumLevel2.Undefined
                     && acceptedPosition.Contains(segment.Level1Position))
                 {
                     hasBhdAtStart = true;
@@ -1938,7 +1941,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             bool hasBhdAtEnd = false;
             foreach (var segment in end.Segments)
             {
-                if (segment.Level2Position == MEnumLevel2.ESTR_NONE
+                if (segment.Level2Position == MEnumLevel2.Undefined
                     && acceptedPosition.Contains(segment.Level1Position))
                 {
                     hasBhdAtEnd = true;
@@ -2146,7 +2149,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         public double CalculateFreeFlangeForPSM()
         {
             double result = 0;
-            if (Level2Position != MEnumLevel2.ESTR_GirderFlg)
+            if (Level2Position != MEnumLevel2.GIRDERFLG)
             {
                 return result;
             }
@@ -2221,7 +2224,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             // An EPP-less plate reports the unknown area rather than an empty list.
             if (list.Count == 0)
             {
-                list.Add(VesselAreaEnum.VesselAreaUnknown);
+                list.Add(VesselAreaEnum.Undefined);
             }
             return list;
         }
@@ -2710,7 +2713,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return null;
             }
 
-            if (Level2Position != MEnumLevel2.ESTR_GirderFlg)
+            if (Level2Position != MEnumLevel2.GIRDERFLG)
             {
                 return null;
             }

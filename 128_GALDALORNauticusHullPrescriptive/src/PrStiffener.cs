@@ -5,17 +5,18 @@ using System.Globalization;
 using System.Linq;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Common;
-using GALDALOR.Nauticus.Hull.Basis.Core.Attributes;
-using GALDALOR.Nauticus.Hull.Basis.Core.Helper;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.ShipRules.Common;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using EBracketType = GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.EBracketType;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 {
@@ -133,7 +134,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             PanelForDirectStrengthAnalaysis = null;
             Stiffener = stiffener;
             prPanel = prescrPanel;
-            AnalysisObjectType = MEnumAnalysisObjectType.Prescriptive;
+            AnalysisObjectType = MEnumAnalysisObjectType.PrescriptiveCalc;
 
             // Register this analysis object with the underlying analysis object
             stiffener.AnalysisObjects.Add(this);
@@ -220,7 +221,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             // this is treated as a model error.
             if (plate == null) throw new NullReferenceException("The stiffener " + _stiffener.Name + " at panel " + prPanel.Name + " is disconnected from structure. Please check if any plate overlaps the stiffener attachment point.");
 
-            return plate.GetAnalysisObject(MEnumAnalysisObjectType.Prescriptive) as PrPlate;
+            return plate.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrPlate;
         }
 
         /// <summary>
@@ -459,7 +460,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 if (Stiffener == null) return 0;
                 switch (StiffenerType)
                 {
-                    case StiffenerTypeEnum.Unknown:
+                    case StiffenerTypeEnum.Undefined:
                         return 0;
                     case StiffenerTypeEnum.FlatBar:
                         return Height;
@@ -500,11 +501,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                             // negative web height.
                             return Math.Max(dimensions.ProfileHeightInMillimeter - (YSummetryAxis + YDueToAngle), 0);
                         }
-                    case StiffenerTypeEnum.Angle:
+                    case StiffenerTypeEnum.RolledAngles:
                     case StiffenerTypeEnum.TBar:
                         return Height - FlangeThickness;
-                    case StiffenerTypeEnum.LBar:
-                    case StiffenerTypeEnum.Channel:
+                    case StiffenerTypeEnum.L2Profile:
+                    case StiffenerTypeEnum.UProfile:
                         return Height - FlangeThickness;
                     case StiffenerTypeEnum.Girder:
                         return Height;
@@ -577,7 +578,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             if (IsCorrosionAdditionWebOverridden)
                 return CorrosionAdditionWebOverrideValue;
 
-            HgStiffener hgStiffener = _stiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgStiffener;
+            HgStiffener hgStiffener = _stiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgStiffener;
             if (hgStiffener == null)
                 return 0;
 
@@ -644,7 +645,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             if (IsCorrosionAdditionFlangeOverridden)
                 return CorrosionAdditionFlangeOverrideValue;
 
-            HgStiffener hgStiffener = _stiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgStiffener;
+            HgStiffener hgStiffener = _stiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgStiffener;
             if (hgStiffener == null)
                 return 0;
 
@@ -664,7 +665,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             if (IsCorrosionAdditionWebOverridden && IsCorrosionAdditionFlangeOverridden)
                 return Math.Max(CorrosionAdditionWebOverrideValue, CorrosionAdditionFlangeOverrideValue);
 
-            HgStiffener hgStiffener = _stiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgStiffener;
+            HgStiffener hgStiffener = _stiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgStiffener;
             if (hgStiffener == null)
                 return 0;
 
@@ -726,7 +727,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         public override bool IsValid(MessageLog messageLog)
         {
-            if (StiffenerType == StiffenerTypeEnum.Unknown)
+            if (StiffenerType == StiffenerTypeEnum.Undefined)
             {
                 messageLog.AddWarning("Cross Section:", string.Format("The profile type of stiffener {0} at {1} is Undefined.", _stiffener.Name, prPanel.Name), null);
                 return false;
@@ -859,11 +860,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                if (Level1Position == MEnumLevel1.LP_DOUBLE_BOTTOM ||
+                if (Level1Position == MEnumLevel1.DBOTTOM ||
                    Level1Position == MEnumLevel1.LP_L2 ||
                    Level1Position == MEnumLevel1.LP_L1)
                 {
-                    if (Level2Position == MEnumLevel2.LP_GIRDER)
+                    if (Level2Position == MEnumLevel2.LGIRDER)
                     {
                         // Within 0.1 of the centreline counts as the centreline girder.
                         return Math.Abs(LCP.Position.Y) < 0.1;
@@ -884,11 +885,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 if (IsDoubleBottomCenterlineGirder) return false;
 
-                if (Level1Position == MEnumLevel1.LP_DOUBLE_BOTTOM ||
+                if (Level1Position == MEnumLevel1.DBOTTOM ||
                    Level1Position == MEnumLevel1.LP_L2 ||
                    Level1Position == MEnumLevel1.LP_L1)
                 {
-                    return Level2Position == MEnumLevel2.LP_GIRDER;
+                    return Level2Position == MEnumLevel2.LGIRDER;
                 }
 
                 return false;
@@ -899,7 +900,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                return Level2Position == MEnumLevel2.LP_FLOOR;
+                return Level2Position == MEnumLevel2.FLOOR;
             }
         }
 
@@ -1299,7 +1300,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 // A buckling stiffener is taken as fixed at its ends, and any other stiffener as
                 // simply supported.
-                return _stiffener.IsBucklingStiffener ? EnumStiffenerEndFixity.FIXED : EnumStiffenerEndFixity.SIMPLY_SUPPORTED;
+                return _stiffener.IsBucklingStiffener ? EnumStiffenerEndFixity.BothEndsFixed : EnumStiffenerEndFixity.OneEndSimplySupported;
             }
         }
 
@@ -1314,13 +1315,13 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             // This checks the bracket on the forward side of the aft end connection and on the aft
             // side of the forward one, which are the sides facing this stiffener's span.
             if (Stiffener.EndConnectionAft != null &&
-                Stiffener.EndConnectionAft.BracketTypeFwd != EBracketType.NoBracket)
+                Stiffener.EndConnectionAft.BracketTypeFwd != EBracketType.NOBRACKET)
             {
                 isPolarClass = true;
             }
 
             if (Stiffener.EndConnectionFwd != null &&
-                Stiffener.EndConnectionFwd.BracketTypeAft != EBracketType.NoBracket)
+                Stiffener.EndConnectionFwd.BracketTypeAft != EBracketType.NOBRACKET)
             {
                 isPolarClass = true;
             }
@@ -1576,7 +1577,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                return _stiffener.Side == MEnumSegmentSide.RIGHT;
+                return _stiffener.Side == MEnumSegmentSide.MRight;
             }
         }
 
@@ -1906,8 +1907,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         private void CalculatePositionCodes()
         {
-            Level1Position = MEnumLevel1.LP_UNDEFINED;
-            Level2Position = MEnumLevel2.LP_UNDEFINED;
+            Level1Position = MEnumLevel1.Undefined;
+            Level2Position = MEnumLevel2.Undefined;
 
             if (_stiffener == null)
                 return;
@@ -1924,7 +1925,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             // Stiffeners on bottom plating with undefined level 2 position below the inner bottom height
             // are treated as double bottom girders.
-            if ((Level1Position == MEnumLevel1.LP_OUTER_BOTTOM_PLATE || Level1Position == MEnumLevel1.LP_INNER_BOTTOM_PLATE_OR_BHD_LWT) && Level2Position == MEnumLevel2.LP_UNDEFINED)
+            if ((Level1Position == MEnumLevel1.GBOTTOM || Level1Position == MEnumLevel1.INNERBOTT) && Level2Position == MEnumLevel2.Undefined)
             {
                 // A bottom stiffener below the inner bottom height, with no level 2 code, is
                 // reclassified as a double bottom girder.
@@ -1932,11 +1933,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
                 if (_stiffener.Position.Z < innerBottomHeight)
                 {
-                    Level1Position = MEnumLevel1.LP_DOUBLE_BOTTOM;
-                    Level2Position = MEnumLevel2.LP_GIRDER;
+                    Level1Position = MEnumLevel1.DBOTTOM;
+                    Level2Position = MEnumLevel2.LGIRDER;
                 }
             }
-            if (Level1Position == MEnumLevel1.LP_MAST && Level2Position == MEnumLevel2.LP_UNDEFINED)
+            if (Level1Position == MEnumLevel1.LP_MAST && Level2Position == MEnumLevel2.Undefined)
             {
                 // A stiffener on a mast segment takes its codes from the neighbouring segment 1
                 // unit before it, or failing that 1 unit after it, if that segment is a different
@@ -1964,7 +1965,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             get
             {
                 return Level1Position == MEnumLevel1.MEnumLevel1_DOUBLE_BOTTOM_INNER_BOARD &&
-                    Level2Position == MEnumLevel2.LP_UNDEFINED;
+                    Level2Position == MEnumLevel2.Undefined;
             }
         }
 
@@ -1972,7 +1973,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                if (Level1Position == MEnumLevel1.LP_DOUBLE_BOTTOM && Level2Position == MEnumLevel2.LP_UNDEFINED)
+                if (Level1Position == MEnumLevel1.DBOTTOM && Level2Position == MEnumLevel2.Undefined)
                 {
                     double innerBottomBreadth = prPanel.prCrossSection.GetInnerBottomBreadth();
 

@@ -2,7 +2,6 @@ using M = GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using System;
 using System.Collections.Generic;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using System.Globalization;
 using GALDALOR.Nauticus.Hull.Model;
@@ -15,8 +14,11 @@ using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.HSR;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Brix.Units;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 {
@@ -112,7 +114,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             this._requiredSectionModulusMainFrame = 0.0;
 
-            this._cargoRegion = CargoRegionEnum.CargoRegion_Undefined;
+            this._cargoRegion = CargoRegionEnum.Undefined;
 
             this._unitWarpingStart = 0.0;
             this._unitWarpingEnd = 0.0;
@@ -188,7 +190,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             this._requiredSectionModulusMainFrame = 0.0;
 
-            this._cargoRegion = CargoRegionEnum.CargoRegion_Undefined;
+            this._cargoRegion = CargoRegionEnum.Undefined;
 
             this._unitWarpingStart = 0.0;
             this._unitWarpingEnd = 0.0;
@@ -377,7 +379,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             var midPointOfStiffener = this.GetPointAtMiddleLength();
             var midPlateSegment = this.prPanel.GetPlate(midPointOfStiffener);
-            return midPlateSegment?.GetAnalysisObject(M.MEnumAnalysisObjectType.AnalysisObjectType_Plate) as PrPlate;
+            return midPlateSegment?.GetAnalysisObject(M.MEnumAnalysisObjectType.PrescriptiveCalc) as PrPlate;
         }
 
         /// <summary>
@@ -575,8 +577,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                     _dimension = StiffenerProperties.h.ToString("0.###", CultureInfo.InvariantCulture) + " x " +
                                  StiffenerProperties.tw.ToString("0.###", CultureInfo.InvariantCulture);
 
-                    if (StiffenerType != StiffenerTypeEnum.StiffenerType_Bulb &&
-                        StiffenerType != StiffenerTypeEnum.StiffenerType_Flatbar)
+                    if (StiffenerType != StiffenerTypeEnum.Bulb &&
+                        StiffenerType != StiffenerTypeEnum.FlatBar)
                     {
                         _dimension = _dimension + " x " + StiffenerProperties.bf.ToString("0.###", CultureInfo.InvariantCulture) +
                                      " x " + StiffenerProperties.tf.ToString("0.###", CultureInfo.InvariantCulture);
@@ -595,9 +597,9 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
                 switch (this.StiffenerType)
                 {
-                    case StiffenerTypeEnum.StiffenerType_Undefined: return 0.0;
-                    case StiffenerTypeEnum.StiffenerType_Flatbar: return Height;
-                    case StiffenerTypeEnum.StiffenerType_Bulb:
+                    case StiffenerTypeEnum.Undefined: return 0.0;
+                    case StiffenerTypeEnum.FlatBar: return Height;
+                    case StiffenerTypeEnum.Bulb:
                     {
                         var basicDimension = new IdentificationData((ProfileType)StiffenerProperties.StType, StiffenerProperties.RussianCode, Height, 0.0, WebThickness, 0.0);
                         if (basicDimension.FlangeWidth == null)
@@ -634,11 +636,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                         return Math.Max(bulbDimension.ProfileHeightInMillimeter - (distance1 + distance3), 0.0);
                     }
 
-                    case StiffenerTypeEnum.StiffenerType_Angle: return Height - FlangeThickness;
-                    case StiffenerTypeEnum.StiffenerType_Tee: return Height - FlangeThickness;
-                    case StiffenerTypeEnum.StiffenerType_L: return Height - FlangeThickness;
-                    case StiffenerTypeEnum.StiffenerType_Chanel: return Height - FlangeThickness;
-                    case StiffenerTypeEnum.StiffenerType_UserDefined: return Height;
+                    case StiffenerTypeEnum.RolledAngles: return Height - FlangeThickness;
+                    case StiffenerTypeEnum.TBar: return Height - FlangeThickness;
+                    case StiffenerTypeEnum.L2Profile: return Height - FlangeThickness;
+                    case StiffenerTypeEnum.UProfile: return Height - FlangeThickness;
+                    case StiffenerTypeEnum.UserDefined: return Height;
                     default: return 0.0;
                 }
             }
@@ -1144,7 +1146,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
                 var compartmentType = CompartmentsDSF.GetCSISCompartmentCSRType(existingCsisCompartment);
 
-                if (compartmentType == (int)GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CSRCompartmentType_Cargo)
+                if (compartmentType == (int)GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CargoHold)
                 {
                     return true;
                 }
@@ -1162,7 +1164,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 if (existingCsisCompartment != null)
                 {
                     var compartmentType = CompartmentsDSF.GetCSISCompartmentCSRType(existingCsisCompartment);
-                    if (compartmentType == (int)CSRCompartmentTypeEnum.CSRCompartmentType_ContainerWatertightHold)
+                    if (compartmentType == (int)CSRCompartmentTypeEnum.CellularContainerHold)
                     {
                         return true;
                     }
@@ -1173,7 +1175,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 if (existingAdjCsisCompartment != null)
                 {
                     var compartmentType = CompartmentsDSF.GetCSISCompartmentCSRType(existingAdjCsisCompartment);
-                    if (compartmentType == (int)CSRCompartmentTypeEnum.CSRCompartmentType_ContainerWatertightHold)
+                    if (compartmentType == (int)CSRCompartmentTypeEnum.CellularContainerHold)
                     {
                         return true;
                     }
@@ -1200,7 +1202,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 {
                     // The cargo region is resolved once from the hold number and then cached. If
                     // no compartment is found it stays Undefined and is retried on later calls.
-                    if (this._cargoRegion == CargoRegionEnum.CargoRegion_Undefined)
+                    if (this._cargoRegion == CargoRegionEnum.Undefined)
                     {
                         var existingCsisCompartment = this.GetCurrentCsisCompartment();
                         if (existingCsisCompartment != null)
@@ -1212,7 +1214,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                         }
                     }
 
-                    inForemostHold = this._cargoRegion == CargoRegionEnum.CargoRegion_ForemostRegion;
+                    inForemostHold = this._cargoRegion == CargoRegionEnum.ForwardRegion;
                 }
 
                 return inForemostHold;
@@ -1262,7 +1264,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                     return false;
                 }
 
-                return Stiffener.ElementType == CsisModel.Enums.MEnumStructure.STRUCTURE_MAIN_FRAME_STIFFENER_201;
+                return Stiffener.ElementType == GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel3Element.MFRAME;
             }
         }
 
@@ -1293,7 +1295,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 if (Stiffener == null) { return false; }
 
-                return Stiffener.ElementType == CsisModel.Enums.MEnumStructure.STRUCTURE_TWEEN_DECK_FRAME_CSR_H_16_4_1_3;
+                return Stiffener.ElementType == GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel3Element.TDFRAME;
             }
         }
 
@@ -1303,7 +1305,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 if (Stiffener == null) { return false; }
 
-                return Stiffener.ElementType == MEnumStructure.STRUCTURE_PRIMARY_SUPPORT_MEMBER_200;
+                return Stiffener.ElementType == GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel3Element.TGIRDER;
             }
         }
 
@@ -1774,7 +1776,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                return this.StiffenerType == StiffenerTypeEnum.StiffenerType_Flatbar;
+                return this.StiffenerType == StiffenerTypeEnum.FlatBar;
             }
         }
 
@@ -1782,7 +1784,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                return this.StiffenerType == StiffenerTypeEnum.StiffenerType_Flatbar &&
+                return this.StiffenerType == StiffenerTypeEnum.FlatBar &&
                        (Level1Position == MEnumLevel1.STRUCTURE_OTHER ||
                         Level1Position == MEnumLevel1.STRUCTURE_TANK_BOUNDARY ||
                         Level1Position == MEnumLevel1.STRUCTURE_SUPERSTRUCTURE ||
@@ -1874,18 +1876,18 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
                 bool symmetricalFlange = true;
 
-                if (this.StiffenerType == StiffenerTypeEnum.StiffenerType_Angle || this.StiffenerType == StiffenerTypeEnum.StiffenerType_L
-                   || this.StiffenerType == StiffenerTypeEnum.StiffenerType_UserDefined)
+                if (this.StiffenerType == StiffenerTypeEnum.RolledAngles || this.StiffenerType == StiffenerTypeEnum.L2Profile
+                   || this.StiffenerType == StiffenerTypeEnum.UserDefined)
                 {
                     symmetricalFlange = false;
                 }
 
-                else if (this.StiffenerType == StiffenerTypeEnum.StiffenerType_Bulb)
+                else if (this.StiffenerType == StiffenerTypeEnum.Bulb)
                 {
                     // For bulbs the result is true only for the asymmetric or other-profile bulb
                     // types. Every other bulb type gives false.
-                    symmetricalFlange = StiffenerProperties.StType == (int)MEnumSTBulbType.STBulbType_AsymmetricBulb
-                                        || StiffenerProperties.StType == (int)MEnumSTBulbType.STBulbType_OtherProfile;
+                    symmetricalFlange = StiffenerProperties.StType == (int)GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Dp2SidedBulb
+                                        || StiffenerProperties.StType == (int)GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.RussianDoubleBulb;
                 }
 
                 return symmetricalFlange;
@@ -2019,11 +2021,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 // The current compartment is taken on the side the stiffener sits on.
                 // GetAdjacentCsisCompartment reads the opposite side, so the two methods must swap
                 // Right and Left consistently.
-                if (Stiffener.PanelSide == M.MEnumSegmentSide.SegmentSide_Right)
+                if (Stiffener.PanelSide == M.MEnumSegmentSide.MRight)
                 {
                     compId = Stiffener.Panel.GetRightCsisCompartmentId(lcpPosLenphi);
                 }
-                else if (Stiffener.PanelSide == M.MEnumSegmentSide.SegmentSide_Left)
+                else if (Stiffener.PanelSide == M.MEnumSegmentSide.MLeft)
                 {
                     compId = Stiffener.Panel.GetLeftCsisCompartmentId(lcpPosLenphi);
                 }
@@ -2073,11 +2075,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
                 // Deliberately reads the side opposite to the stiffener's PanelSide; this is the
                 // compartment on the other face of the plating.
-                if (this.Stiffener.PanelSide == M.MEnumSegmentSide.SegmentSide_Right)
+                if (this.Stiffener.PanelSide == M.MEnumSegmentSide.MRight)
                 {
                     compId = this.Stiffener.Panel.GetLeftCsisCompartmentId(lcpPosLenphi);
                 }
-                else if (Stiffener.PanelSide == M.MEnumSegmentSide.SegmentSide_Left)
+                else if (Stiffener.PanelSide == M.MEnumSegmentSide.MLeft)
                 {
                     compId = this.Stiffener.Panel.GetRightCsisCompartmentId(lcpPosLenphi);
                 }
@@ -2100,7 +2102,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                return this.Stiffener.PanelSide == M.MEnumSegmentSide.SegmentSide_Right;
+                return this.Stiffener.PanelSide == M.MEnumSegmentSide.MRight;
             }
         }
 
@@ -2151,7 +2153,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             int intError = 0;
             var point = new M.MPoint();
-            this.prPanel.Panel.curNewPoint(this.prPanel.Panel.StartNode ,(this._curveLengthAtStart + this._curveLengthAtEnd) / 2.0, M.MEnumDistRef.DistRef_Length, point, ref intError);
+            this.prPanel.Panel.curNewPoint(this.prPanel.Panel.StartNode ,(this._curveLengthAtStart + this._curveLengthAtEnd) / 2.0, M.MEnumDistRef.DISTCURVE, point, ref intError);
             return point;
         }
 
@@ -2161,7 +2163,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             int intError = 0;
             var point = new M.MPoint();
-            this.prPanel.Panel.curNewPoint(this.prPanel.Panel.StartNode, (this._curveLengthAtStartFullSpan + this._curveLengthAtEndFullSpan) / 2.0, M.MEnumDistRef.DistRef_Length, point, ref intError);
+            this.prPanel.Panel.curNewPoint(this.prPanel.Panel.StartNode, (this._curveLengthAtStartFullSpan + this._curveLengthAtEndFullSpan) / 2.0, M.MEnumDistRef.DISTCURVE, point, ref intError);
             return point;
         }
 
@@ -2717,7 +2719,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return false;
             }
 
-            if (StiffenerType == StiffenerTypeEnum.StiffenerType_Undefined)
+            if (StiffenerType == StiffenerTypeEnum.Undefined)
             {
                 // Only warning, supposed to remain as it always has been after moving data..
                 string stiffenerName = _stiffenerSpan?.Name ?? Stiffener.Name;
@@ -2845,10 +2847,10 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 // Buckling stiffeners are treated as fixed-ended; all others as simply supported.
                 if (this.Stiffener.IsBucklingStiffener)
                 {
-                    return EnumStiffenerEndFixity.Fixed;
+                    return EnumStiffenerEndFixity.BothEndsFixed;
                 }
 
-                return EnumStiffenerEndFixity.Simply;
+                return EnumStiffenerEndFixity.OneEndSimplySupported;
             }
         }
 
@@ -2925,7 +2927,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         private HgTransverseStiffener GetHgAnalysisObject()
         {
-            return this.Stiffener.GetAnalysisObject(M.MEnumAnalysisObjectType.AnalysisObjectType_HgTransverseStiffener)
+            return this.Stiffener.GetAnalysisObject(M.MEnumAnalysisObjectType.HullGirderCalc)
                        as HgTransverseStiffener;
         }
     }

@@ -6,13 +6,16 @@ using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 using GALDALOR.ShipRules.Common;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 {
@@ -55,7 +58,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         private double _maxBucklingUtilisation = 0.0;
         private object _maxBucklingUtilisationRuleInterfaceObject = null;
         private object _maxBucklingUtilisationBucklingResultsObject = null;
-        private CargoRegionEnum _cargoRegion = CargoRegionEnum.None;
+        private CargoRegionEnum _cargoRegion = CargoRegionEnum.Undefined;
         private bool _currentCompartmentIsUnMapped = false;
         private bool _adjacentCompartmentIsUnMapped = false;
         private double? _bendingEfficiency = null;
@@ -72,7 +75,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             Stiffener = stiffener;
             this.prPanel = prPanel;
-            AnalysisObjectType = MEnumAnalysisObjectType.PrescriptiveCalcTransverseStiffner;
+            AnalysisObjectType = MEnumAnalysisObjectType.PrescriptiveCalc;
             // The wrapper registers itself on the model stiffener so that other components can
             // find it through GetAnalysisObject.
             stiffener.AnalysisObjects.Add(this);
@@ -94,7 +97,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             plateEffectiveWidth = 0.0;
             _dimension = "";
             _requiredSectionModulusMainFrame = 0;
-            _cargoRegion = CargoRegionEnum.None;
+            _cargoRegion = CargoRegionEnum.Undefined;
             _unitWarpingStart = 0.0;
             _unitWarpingEnd = 0.0;
             _unitWarpingMiddle = 0.0;
@@ -273,7 +276,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             if (attachedPlate == null) return null;
 
-            return attachedPlate.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalcTransverseStiffner) as PrPlate;
+            return attachedPlate.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrPlate;
         }
 
         public override double Span
@@ -479,7 +482,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 {
                     _dimension = _stiffener.Properties.h.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture)
                         + " x " + _stiffener.Properties.tw.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
-                    if ((StiffenerType != StiffenerTypeEnum.FlatBar) && (StiffenerType != StiffenerTypeEnum.BulbPlate))
+                    if ((StiffenerType != StiffenerTypeEnum.FlatBar) && (StiffenerType != StiffenerTypeEnum.Bulb))
                     {
                         _dimension += " x " + _stiffener.Properties.bf.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture)
                            + " x " + _stiffener.Properties.tf.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture); ;
@@ -496,7 +499,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 if (Stiffener == null) return 0.0;
                 switch (this.StiffenerType)
                 {
-                    case StiffenerTypeEnum.None:
+                    case StiffenerTypeEnum.Undefined:
                         {
                             return 0.0;
                         }
@@ -504,7 +507,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                         {
                             return Height;
                         }
-                    case StiffenerTypeEnum.BulbPlate:
+                    case StiffenerTypeEnum.Bulb:
                         {
                             // For bulbs, the library profile gives the bulb geometry. Its web
                             // height is the profile height minus the part taken by the bulb head.
@@ -552,7 +555,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                         {
                             return Height - FlangeThickness;
                         }
-                    case StiffenerTypeEnum.LAngle:
+                    case StiffenerTypeEnum.RolledAngles:
                         {
                             return Height - FlangeThickness;
                         }
@@ -588,7 +591,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 // Without an override, the value comes from the hull-girder analysis object of the
                 // same stiffener. If that object is absent, the value is 0.
-                HgTransverseStiffener hgTransStiff = _stiffener.GetAnalysisObject(GALDALOR.Nauticus.Hull.CrossSection.MEnumAnalysisObjectType.HullGirderCalcTransverseStiffner) as HgTransverseStiffener;
+                HgTransverseStiffener hgTransStiff = _stiffener.GetAnalysisObject(GALDALOR.Nauticus.Hull.CrossSection.MEnumAnalysisObjectType.HullGirderCalc) as HgTransverseStiffener;
                 if (hgTransStiff != null)
                 {
                     return hgTransStiff.CorrosionAdditionWeb;
@@ -609,7 +612,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             }
             else
             {
-                HgTransverseStiffener hgTransStiff = _stiffener.GetAnalysisObject(GALDALOR.Nauticus.Hull.CrossSection.MEnumAnalysisObjectType.HullGirderCalcTransverseStiffner) as HgTransverseStiffener;
+                HgTransverseStiffener hgTransStiff = _stiffener.GetAnalysisObject(GALDALOR.Nauticus.Hull.CrossSection.MEnumAnalysisObjectType.HullGirderCalc) as HgTransverseStiffener;
                 if (hgTransStiff != null)
                 {
                     return hgTransStiff.CorrosionAdditionFlange;
@@ -633,7 +636,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             }
             else
             {
-                HgTransverseStiffener hgTransStiff = _stiffener.GetAnalysisObject(GALDALOR.Nauticus.Hull.CrossSection.MEnumAnalysisObjectType.HullGirderCalcTransverseStiffner) as HgTransverseStiffener;
+                HgTransverseStiffener hgTransStiff = _stiffener.GetAnalysisObject(GALDALOR.Nauticus.Hull.CrossSection.MEnumAnalysisObjectType.HullGirderCalc) as HgTransverseStiffener;
                 if (hgTransStiff != null)
                 {
                     return hgTransStiff.CorrosionAdditionGeneral;
@@ -1194,7 +1197,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 {
                     // The cargo region is cached once resolved. If it resolves to None, it is
                     // looked up again on every read.
-                    if (_cargoRegion == CargoRegionEnum.None)
+                    if (_cargoRegion == CargoRegionEnum.Undefined)
                     {
                         CCompartment curComp = GetCurrentCsisCompartment();
                         if (curComp != null)
@@ -1206,7 +1209,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                             _cargoRegion = compartments.GetCargoRegion(csisHoldNo);
                         }
                     }
-                    inForemostHold = (_cargoRegion == CargoRegionEnum.ForemostHold);
+                    inForemostHold = (_cargoRegion == CargoRegionEnum.ForemostCargoHold);
                 }
                 return inForemostHold;
             }
@@ -1334,7 +1337,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 if (_corrosionAdditionUpperBracket <= 0.0)
                 {
                     if (_stiffener == null) return 0.0;
-                    HgTransverseStiffener hgTranssStiff = _stiffener.GetAnalysisObject(GALDALOR.Nauticus.Hull.CrossSection.MEnumAnalysisObjectType.HullGirderCalcTransverseStiffner) as HgTransverseStiffener;
+                    HgTransverseStiffener hgTranssStiff = _stiffener.GetAnalysisObject(GALDALOR.Nauticus.Hull.CrossSection.MEnumAnalysisObjectType.HullGirderCalc) as HgTransverseStiffener;
                     if (hgTranssStiff == null || hgTranssStiff.HgMainFrame == null) return 0.0;
                     _corrosionAdditionUpperBracket = hgTranssStiff.HgMainFrame.CorrosionAdditionUpperBracket;
                 }
@@ -1351,7 +1354,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 if (_corrosionAdditionLowerBracket <= 0.0)
                 {
                     if (_stiffener == null) return 0.0;
-                    HgTransverseStiffener hgTranssStiff = _stiffener.GetAnalysisObject(GALDALOR.Nauticus.Hull.CrossSection.MEnumAnalysisObjectType.HullGirderCalcTransverseStiffner) as HgTransverseStiffener;
+                    HgTransverseStiffener hgTranssStiff = _stiffener.GetAnalysisObject(GALDALOR.Nauticus.Hull.CrossSection.MEnumAnalysisObjectType.HullGirderCalc) as HgTransverseStiffener;
                     if (hgTranssStiff == null || hgTranssStiff.HgMainFrame == null) return 0.0;
                     _corrosionAdditionLowerBracket = hgTranssStiff.HgMainFrame.CorrosionAdditionLowerBracket;
                 }
@@ -1646,12 +1649,12 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 // T, angle and user-defined sections are treated as asymmetric. Other types
                 // default to symmetric.
                 if (StiffenerType == StiffenerTypeEnum.Tslot ||
-                    StiffenerType == StiffenerTypeEnum.LAngle ||
+                    StiffenerType == StiffenerTypeEnum.RolledAngles ||
                     StiffenerType == StiffenerTypeEnum.UserDefined)
                 {
                     isSymmetric = false;
                 }
-                else if (StiffenerType == StiffenerTypeEnum.BulbPlate)
+                else if (StiffenerType == StiffenerTypeEnum.Bulb)
                 {
                     // Bulb symmetry depends on the profile type code. Only the two listed codes
                     // count as symmetric.
@@ -1855,11 +1858,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             // The current compartment is the one on the stiffener's own panel side.
             // GetAdjacentCsisCompartment mirrors this choice, so the two methods always look at
             // opposite sides of the same position.
-            if (_stiffener.PanelSide == MEnumSegmentSide.Right)
+            if (_stiffener.PanelSide == MEnumSegmentSide.MRight)
             {
                 csisId = _stiffener.Panel.GetRightCsisCompartmentId(panelPosition);
             }
-            else if (_stiffener.PanelSide == MEnumSegmentSide.Left)
+            else if (_stiffener.PanelSide == MEnumSegmentSide.MLeft)
             {
                 csisId = _stiffener.Panel.GetLeftCsisCompartmentId(panelPosition);
             }
@@ -1893,11 +1896,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             // The sides are swapped relative to GetCurrentCsisCompartment: a stiffener on the left
             // side reads the right compartment as its adjacent one, and the reverse.
-            if (_stiffener.PanelSide == MEnumSegmentSide.Left)
+            if (_stiffener.PanelSide == MEnumSegmentSide.MLeft)
             {
                 csisId = _stiffener.Panel.GetRightCsisCompartmentId(panelPosition);
             }
-            else if (_stiffener.PanelSide == MEnumSegmentSide.Right)
+            else if (_stiffener.PanelSide == MEnumSegmentSide.MRight)
             {
                 csisId = _stiffener.Panel.GetLeftCsisCompartmentId(panelPosition);
             }
@@ -1934,7 +1937,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             get
             {
-                return Stiffener.PanelSide == MEnumSegmentSide.Right;
+                return Stiffener.PanelSide == MEnumSegmentSide.MRight;
             }
         }
 
@@ -1950,7 +1953,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         public VesselAreaEnum GetVesselArea()
         {
-            VesselAreaEnum vesselArea = VesselAreaEnum.None;
+            VesselAreaEnum vesselArea = VesselAreaEnum.Undefined;
             CCompartment curComp = this.GetCurrentCsisCompartment();
             if (curComp != null)
             {
@@ -1970,7 +1973,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             // along the panel, measured from the panel start node. For example, curve distances
             // 1200 and 3800 give a point at 2500 along the panel curve. Callers must handle a null
             // return when the stiffener, panel wrapper or panel is missing.
-            prPanel.Panel.curNewPoint(prPanel.Panel.StartNode, (startDistance + endDistance) / 2.0, MEnumDistRef.FromStart, aPoint, ref initfield);
+            prPanel.Panel.curNewPoint(prPanel.Panel.StartNode, (startDistance + endDistance) / 2.0, MEnumDistRef.DISTCURVE, aPoint, ref initfield);
             return aPoint;
         }
 
@@ -2492,7 +2495,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 return false;
             }
-            if (StiffenerType == StiffenerTypeEnum.None)
+            if (StiffenerType == StiffenerTypeEnum.Undefined)
             {
                 messageLog.AddWarning("Cross Section:", String.Format("The profile type of transverse stiffener {0} at {1} is Undefined.", Stiffener.Name, prPanel.Name), null);
                 return false;
@@ -2651,7 +2654,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             return false;
         }
 
-        OBBEBEX.ShipRules.PanelCalcComponent.IPcPoint OBBEBEX.ShipRules.PanelCalcComponent.IPcStiffenerSpan.GetPointAtMiddleLength()
+        MPoint OBBEBEX.ShipRules.PanelCalcComponent.IPcStiffenerSpan.GetPointAtMiddleLength()
         {
             throw new System.NotImplementedException();
         }
@@ -2669,10 +2672,10 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 // others have no end fixity.
                 if (Stiffener.IsBucklingStiffener)
                 {
-                    return EnumStiffenerEndFixity.EndFixedByPrimaryTrans;
+                    return EnumStiffenerEndFixity.BothEndsFixed;
                 }
 
-                return EnumStiffenerEndFixity.NoEndFixity;
+                return EnumStiffenerEndFixity.NonContinuousSimplySupportedEnds;
             }
         }
 

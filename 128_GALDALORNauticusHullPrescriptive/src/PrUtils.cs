@@ -10,6 +10,9 @@ using Weldetec.TaskExecution;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Sesam.Commons.SifTool;
 using GALDALOR.Common;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 {
@@ -30,7 +33,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             // This only matches the plating of a twofold bottom or inner bottom itself. Any level
             // 2 member, such as a girder or floor, is excluded.
-            return (_level1Pos == MEnumLevel1.TwofoldInnerBottom || _level1Pos == MEnumLevel1.TwofoldBottom) && _level2Pos == MEnumLevel2.NotApplicable;
+            return (_level1Pos == MEnumLevel1.DBOTTOM || _level1Pos == MEnumLevel1.DBOTTOM) && _level2Pos == MEnumLevel2.Undefined;
         }
 
         public static bool IsWetDeck(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
@@ -80,13 +83,13 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         public static bool IsSuperstructureFrontBulkhead(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
-            return _level1Pos == MEnumLevel1.SuperStructureFrontBulkhead && _level2Pos == MEnumLevel2.NotApplicable;
+            return _level1Pos == MEnumLevel1.SUPER_FRONT && _level2Pos == MEnumLevel2.Undefined;
         }
 
         /// <summary> Returns true if _level1Pos is SuperStructureAftEndBulkhead. </summary>
         public static bool IsSuperstructureAftEndBulkhead(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
-            return _level1Pos == MEnumLevel1.SuperStructureAftEndBulkhead && _level2Pos == MEnumLevel2.NotApplicable;
+            return _level1Pos == MEnumLevel1.SUPER_AFT && _level2Pos == MEnumLevel2.Undefined;
         }
 
         public static bool IsDeckhouseSide(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
@@ -118,12 +121,12 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         public static bool IsDeckhouseFrontBulkhead(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
-            return _level1Pos == MEnumLevel1.DeckhouseFrontBulkhead && _level2Pos == MEnumLevel2.NotApplicable;
+            return _level1Pos == MEnumLevel1.HOUSE_FRONT && _level2Pos == MEnumLevel2.Undefined;
         }
 
         public static bool IsDeckhouseAftEndBulkhead(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
-            return _level1Pos == MEnumLevel1.DeckHouseAftEndBulkhead && _level2Pos == MEnumLevel2.NotApplicable;
+            return _level1Pos == MEnumLevel1.HOUSE_AFT && _level2Pos == MEnumLevel2.Undefined;
         }
 
         public static bool IsSheerStrake(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
@@ -153,7 +156,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         public static bool IsFloor(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
             // Level 1 is ignored, so a floor under any level 1 position matches.
-            return _level2Pos == MEnumLevel2.Floor;
+            return _level2Pos == MEnumLevel2.FLOOR;
         }
 
         public static bool IsPoopDeck(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
@@ -180,7 +183,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         public static bool IsHatchCoaming(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
             // Side and end coamings both count. Stiffening members under level 2 are excluded.
-            return (_level1Pos == MEnumLevel1.HatchSideCoaming || _level1Pos == MEnumLevel1.HatchEndCoaming) && _level2Pos == MEnumLevel2.NotApplicable;
+            return (_level1Pos == MEnumLevel1.HSIDECOAMING || _level1Pos == MEnumLevel1.HENDCOAMING) && _level2Pos == MEnumLevel2.Undefined;
         }
 
         public static bool IsLongitudinalBulkhead(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
@@ -190,14 +193,14 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         public static bool IsLongitudinalWashBulkhead(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
-            return _level1Pos == MEnumLevel1.LongitudinalWashBulkhead && _level2Pos == MEnumLevel2.NotApplicable;
+            return _level1Pos == MEnumLevel1.LWASHBHD && _level2Pos == MEnumLevel2.Undefined;
         }
 
         public static bool IsLongitudinalGirder(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
             // Level 1 is ignored, so a longitudinal girder matches in any panel. Use
             // IsLongitudinalBottomGirder to restrict the match to the bottom.
-            return _level2Pos == MEnumLevel2.LongitudinalGirder;
+            return _level2Pos == MEnumLevel2.LGIRDER;
         }
 
         /// <summary> Returns true if the given segment is a longitudinal girder in a bottom or inner bottom panel. </summary>
@@ -205,12 +208,12 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             // This gives the same result as IsLongitudinalDoubleBottomGirder, since the two checks
             // differ only in the order of the terms.
-            return (_level1Pos == MEnumLevel1.TwofoldBottom || _level1Pos == MEnumLevel1.TwofoldInnerBottom) && _level2Pos == MEnumLevel2.LongitudinalGirder;
+            return (_level1Pos == MEnumLevel1.DBOTTOM || _level1Pos == MEnumLevel1.DBOTTOM) && _level2Pos == MEnumLevel2.LGIRDER;
         }
 
         public static bool IsLongitudinalDoubleBottomGirder(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
-            return (_level1Pos == MEnumLevel1.TwofoldInnerBottom || _level1Pos == MEnumLevel1.TwofoldBottom) && _level2Pos == MEnumLevel2.LongitudinalGirder;
+            return (_level1Pos == MEnumLevel1.DBOTTOM || _level1Pos == MEnumLevel1.DBOTTOM) && _level2Pos == MEnumLevel2.LGIRDER;
         }
 
         public static bool IsTopSideTankBottom(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
@@ -220,12 +223,12 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         public static bool IsTopOfDeckhouse(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
-            return _level1Pos == MEnumLevel1.TopOfDeckHouse && _level2Pos == MEnumLevel2.NotApplicable;
+            return _level1Pos == MEnumLevel1.HOUSE_TOP && _level2Pos == MEnumLevel2.Undefined;
         }
 
         public static bool IsDeckHouseSideBhd(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
-            return _level1Pos == MEnumLevel1.DeckhouseSideBulkhead && _level2Pos == MEnumLevel2.NotApplicable;
+            return _level1Pos == MEnumLevel1.HOUSE_SIDE && _level2Pos == MEnumLevel2.Undefined;
         }
 
         public static bool IsHopperTankTop(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
@@ -346,12 +349,12 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         public static bool IsUpperStoolLongitudinalBhd(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
-            return _level1Pos == MEnumLevel1.UpperStoolLongitudinalBhd && _level2Pos == MEnumLevel2.NotApplicable;
+            return _level1Pos == MEnumLevel1.USTOOL_LBHD && _level2Pos == MEnumLevel2.Undefined;
         }
 
         public static bool IsUpperStoolBottomLongitudinalBhd(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
-            return _level1Pos == MEnumLevel1.UpperStoolBottomLongitudinalBhd && _level2Pos == MEnumLevel2.NotApplicable;
+            return _level1Pos == MEnumLevel1.USTOOLBOT_LBHD && _level2Pos == MEnumLevel2.Undefined;
         }
 
         public static bool IsUpperStoolTransverseBhd(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
@@ -361,19 +364,19 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         public static bool IsUpperStoolBottomTransverseBhd(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
-            return _level1Pos == MEnumLevel1.UpperStoolBottomTransverseBhd && _level2Pos == MEnumLevel2.NotApplicable;
+            return _level1Pos == MEnumLevel1.USTOOLBOT_TBHD && _level2Pos == MEnumLevel2.Undefined;
         }
 
         public static bool IsCasing(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
-            return _level1Pos == MEnumLevel1.Casing && _level2Pos == MEnumLevel2.NotApplicable;
+            return _level1Pos == MEnumLevel1.CASING && _level2Pos == MEnumLevel2.Undefined;
         }
 
         public static bool IsStringer(MEnumLevel1 _level1Pos, MEnumLevel2 _level2Pos)
         {
             // Only stringers on the Side position match. Stringers on bulkheads or other level 1
             // positions return false.
-            return _level1Pos == MEnumLevel1.Side && _level2Pos == MEnumLevel2.Stringer;
+            return _level1Pos == MEnumLevel1.Side && _level2Pos == MEnumLevel2.STRINGER;
         }
 
         #endregion
@@ -390,17 +393,17 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             string posLong = "Undefined";
             switch (_level1Pos)
             {
-                case MEnumLevel1.Bottom:
+                case MEnumLevel1.GBOTTOM:
                     posShort = "Bottom";
                     posLong = "Bottom";
                     break;
-                case MEnumLevel1.SingleBottom:
+                case MEnumLevel1.SBOTTOM:
                     posShort = "S.Bott";
                     posLong = "S.Bottom";
                     break;
                 // TwofoldInnerBottom shares the plain "Bottom" text with Bottom. The two cannot be
                 // told apart from this string.
-                case MEnumLevel1.TwofoldInnerBottom:
+                case MEnumLevel1.DBOTTOM:
                     posShort = "Bottom";
                     posLong = "Bottom";
                     break;
@@ -412,191 +415,191 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                     posShort = "Side";
                     posLong = "Side";
                     break;
-                case MEnumLevel1.SheerStrake:
+                case MEnumLevel1.SHEER:
                     posShort = "Sheer";
                     posLong = "Sheer strake";
                     break;
-                case MEnumLevel1.StrengthDeck:
+                case MEnumLevel1.STRDECK:
                     posShort = "Strdk";
                     posLong = "Strength deck";
                     break;
-                case MEnumLevel1.LongitudinalBulkhead:
+                case MEnumLevel1.LONGBHD:
                     posShort = "Lbhd";
                     posLong = "Longitudinal bulkhead";
                     break;
-                case MEnumLevel1.LongitudinalWashBulkhead:
+                case MEnumLevel1.LWASHBHD:
                     posShort = "Lwbhd";
                     posLong = "Long. wash bulkhead";
                     break;
-                case MEnumLevel1.InnerBottom:
+                case MEnumLevel1.INNERBOTT:
                     posShort = "Inbot";
                     posLong = "Inner bottom";
                     break;
-                case MEnumLevel1.HopperTankTop:
+                case MEnumLevel1.HOPPERTANKTOP:
                     posShort = "Hoptk";
                     posLong = "Hopper tank top";
                     break;
-                case MEnumLevel1.InnerSide:
+                case MEnumLevel1.INNERSIDE:
                     posShort = "Insid";
                     posLong = "Inner side";
                     break;
-                case MEnumLevel1.InnerDeck:
+                case MEnumLevel1.INNERDECK:
                     posShort = "Indk";
                     posLong = "Inner deck";
                     break;
-                case MEnumLevel1.TopSideTankBottom:
+                case MEnumLevel1.TOPSIDE:
                     posShort = "Topst";
                     posLong = "Top side tank bottom";
                     break;
-                case MEnumLevel1.TransverseBulkhead:
+                case MEnumLevel1.TRANSVBHD:
                     posShort = "Tbhd";
                     posLong = "Transverse bulkhead";
                     break;
-                case MEnumLevel1.TransverseWashBulkhead:
+                case MEnumLevel1.TWASHBHD:
                     posShort = "Twbhd";
                     posLong = "Transverse wash bulkhead";
                     break;
-                case MEnumLevel1.TweenDeck:
+                case MEnumLevel1.TWEENDECK:
                     posShort = "'twdk";
                     posLong = "'tween deck";
                     break;
-                case MEnumLevel1.DeckForCargo:
+                case MEnumLevel1.CARGODECK:
                     posShort = "Cgodk";
                     posLong = "Deck for cargo";
                     break;
-                case MEnumLevel1.WeatherDeck:
+                case MEnumLevel1.WEATHERDECK:
                     posShort = "Wthdk";
                     posLong = "Weather deck";
                     break;
-                case MEnumLevel1.DeckBetweenHatches:
+                case MEnumLevel1.DECKHATCH:
                     posShort = "Dkbtwh";
                     posLong = "Deck between hatches";
                     break;
-                case MEnumLevel1.ForecastleDeck:
+                case MEnumLevel1.FCLE_DECK:
                     posShort = "Fcldk";
                     posLong = "Forecastle deck";
                     break;
-                case MEnumLevel1.PoopDeck:
+                case MEnumLevel1.POOP_DECK:
                     posShort = "Poopdk";
                     posLong = "Poop deck";
                     break;
-                case MEnumLevel1.HatchSideCoaming:
+                case MEnumLevel1.HSIDECOAMING:
                     posShort = "Sid coam";
                     posLong = "Hatch side coaming";
                     break;
-                case MEnumLevel1.HatchEndCoaming:
+                case MEnumLevel1.HENDCOAMING:
                     posShort = "End coam";
                     posLong = "Hatch end coaming";
                     break;
-                case MEnumLevel1.LowerStoolLongitudinalBhd:
+                case MEnumLevel1.LSTOOL_LBHD:
                     posShort = "Lowstool";
                     posLong = "Lower stool, Lbhd";
                     break;
-                case MEnumLevel1.UpperStoolLongitudinalBhd:
+                case MEnumLevel1.USTOOL_LBHD:
                     posShort = "Uppstool";
                     posLong = "Upper stool, Lbhd";
                     break;
-                case MEnumLevel1.LowerStoolTransverseBhd:
+                case MEnumLevel1.LSTOOL_TBHD:
                     posShort = "Lowstool";
                     posLong = "Lower stool, Tbhd";
                     break;
-                case MEnumLevel1.UpperStoolTransverseBhd:
+                case MEnumLevel1.USTOOL_TBHD:
                     posShort = "Uppstool";
                     posLong = "Upper stool, Tbhd";
                     break;
-                case MEnumLevel1.StoolTopLongitudinalBhd:
+                case MEnumLevel1.LSTOOLTOP_LBHD:
                     posShort = "Stooltop";
                     posLong = "Stool top, Lbhd";
                     break;
-                case MEnumLevel1.StoolTopTransverseBhd:
+                case MEnumLevel1.LSTOOLTOP_TBHD:
                     posShort = "Stooltop";
                     posLong = "Stool top, Tbhd";
                     break;
-                case MEnumLevel1.UpperStoolBottomLongitudinalBhd:
+                case MEnumLevel1.USTOOLBOT_LBHD:
                     posShort = "Stoolbot";
                     posLong = "Stool bottom, Lbhd";
                     break;
-                case MEnumLevel1.UpperStoolBottomTransverseBhd:
+                case MEnumLevel1.USTOOLBOT_TBHD:
                     posShort = "Stoolbot";
                     posLong = "Stool bottom, Tbhd";
                     break;
-                case MEnumLevel1.DeckhouseFrontBulkhead:
+                case MEnumLevel1.HOUSE_FRONT:
                     posShort = "Dhfront";
                     posLong = "Deck house front bhd.";
                     break;
-                case MEnumLevel1.DeckhouseSideBulkhead:
+                case MEnumLevel1.HOUSE_SIDE:
                     posShort = "Dhside";
                     posLong = "Deck house side bhd.";
                     break;
-                case MEnumLevel1.DeckHouseAftEndBulkhead:
+                case MEnumLevel1.HOUSE_AFT:
                     posShort = "Dhaft";
                     posLong = "Deck house aft bhd.";
                     break;
-                case MEnumLevel1.DeckInDeckHouse:
+                case MEnumLevel1.HOUSE_DECK:
                     posShort = "Dhdeck";
                     posLong = "Deck in deck house";
                     break;
-                case MEnumLevel1.TopOfDeckHouse:
+                case MEnumLevel1.HOUSE_TOP:
                     posShort = "Dhtop";
                     posLong = "Deck house top";
                     break;
-                case MEnumLevel1.SuperStructureFrontBulkhead:
+                case MEnumLevel1.SUPER_FRONT:
                     posShort = "Ssfrnt";
                     posLong = "Superstructure front bhd.";
                     break;
-                case MEnumLevel1.SuperStructureSide:
+                case MEnumLevel1.SUPER_SIDE:
                     posShort = "Ssside";
                     posLong = "Superstructure side";
                     break;
-                case MEnumLevel1.SuperStructureAftEndBulkhead:
+                case MEnumLevel1.SUPER_AFT:
                     posShort = "Ssaft";
                     posLong = "Superstructure aft bhd.";
                     break;
-                case MEnumLevel1.DeckInSuperStructure:
+                case MEnumLevel1.SUPER_DECK:
                     posShort = "Ssdeck";
                     posLong = "Deck in superstructure";
                     break;
-                case MEnumLevel1.TopOfSuperStructure:
+                case MEnumLevel1.SUPER_TOP:
                     posShort = "Sstop";
                     posLong = "Superstructure top";
                     break;
-                case MEnumLevel1.AccommodationDeck:
+                case MEnumLevel1.ACCOM_DECK:
                     posShort = "Accomdk";
                     posLong = "Accomodation deck";
                     break;
-                case MEnumLevel1.PlattformDeck:
+                case MEnumLevel1.PLATFORM_ENG:
                     posShort = "Pformdk";
                     posLong = "Platform deck in engine room";
                     break;
-                case MEnumLevel1.Casing:
+                case MEnumLevel1.CASING:
                     posShort = "Casing";
                     posLong = "Casing";
                     break;
-                case MEnumLevel1.HatchCoverOnWeatherDeck:
+                case MEnumLevel1.HATCHCOVER_WD:
                     posShort = "Hatchwd";
                     posLong = "Hatch cover on weather deck";
                     break;
-                case MEnumLevel1.HatchCoverOnShelteredDeck:
+                case MEnumLevel1.HATCHCOVER_SD:
                     posShort = "Hatchsd";
                     posLong = "Hatch cover on sheltered deck";
                     break;
-                case MEnumLevel1.StringerDeck:
+                case MEnumLevel1.STRINGER_DECK:
                     posShort = "Strdeck";
                     posLong = "Stringer deck";
                     break;
-                case MEnumLevel1.BoundaryLine:
+                case MEnumLevel1.BORDER_LINE:
                     posShort = "Boundary";
                     posLong = "Boundary line";
                     break;
-                case MEnumLevel1.Platform:
+                case MEnumLevel1.PLATFORM:
                     posShort = "Platform";
                     posLong = "Platform";
                     break;
-                case MEnumLevel1.WetDeck:
+                case MEnumLevel1.WETDECK:
                     posShort = "Wet deck";
                     posLong = "Wet deck. Bottom between multihulls";
                     break;
-                case MEnumLevel1.Dummy:
+                case MEnumLevel1.DUMMY_PANEL:
                     posShort = "Dummy";
                     posLong = "Dummy panel";
                     break;
@@ -607,62 +610,62 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             // Any level 2 other than NotApplicable gets " - " appended to the long text. A level 2
             // value not listed below therefore ends in a trailing " - ".
-            if (_level2Pos != MEnumLevel2.NotApplicable)
+            if (_level2Pos != MEnumLevel2.Undefined)
             {
                 posLong = posLong + " - ";
                 switch (_level2Pos)
                 {
-                    case MEnumLevel2.LongitudinalGirder:
+                    case MEnumLevel2.LGIRDER:
                         // In the short form, a level 2 text replaces the level 1 text entirely.
                         // Only a longitudinal girder still reflects level 1, by marking a
                         // double-bottom girder with "DBgird".
-                        if (_level1Pos == MEnumLevel1.TwofoldInnerBottom || _level1Pos == MEnumLevel1.TwofoldBottom)
+                        if (_level1Pos == MEnumLevel1.DBOTTOM || _level1Pos == MEnumLevel1.DBOTTOM)
                             posShort = "DBgird";
                         else
                             posShort = "Lgird";
                         posLong = posLong + "Long. girder";
                         break;
-                    case MEnumLevel2.TransverseGirder:
+                    case MEnumLevel2.TGIRDER:
                         posShort = "Tgird";
                         posLong = posLong + "Trv. girder";
                         break;
-                    case MEnumLevel2.VerticalGirder:
+                    case MEnumLevel2.VGIRDER:
                         posShort = "Vgird";
                         posLong = posLong + "Vert. girder";
                         break;
-                    case MEnumLevel2.TransverseWebFrame:
+                    case MEnumLevel2.TWEBFRAME:
                         posShort = "Twebfr";
                         posLong = posLong + "Trv. web frame";
                         break;
-                    case MEnumLevel2.LongitudinalWebFrame:
+                    case MEnumLevel2.LWEBFRAME:
                         posShort = "Lwebfr";
                         posLong = posLong + "Long. web frame";
                         break;
-                    case MEnumLevel2.Stringer:
+                    case MEnumLevel2.STRINGER:
                         posShort = "Strng";
                         posLong = posLong + "Stringer";
                         break;
-                    case MEnumLevel2.Floor:
+                    case MEnumLevel2.FLOOR:
                         posShort = "Floor";
                         posLong = posLong + "Floor";
                         break;
-                    case MEnumLevel2.CrossTie:
+                    case MEnumLevel2.CROSSTIE:
                         posShort = "Cr.tie";
                         posLong = posLong + "Cross tie";
                         break;
-                    case MEnumLevel2.Bracket:
+                    case MEnumLevel2.BRACKET:
                         posShort = "Brkt";
                         posLong = posLong + "Bracket";
                         break;
-                    case MEnumLevel2.UpperBracket:
+                    case MEnumLevel2.UBRACKET:
                         posShort = "Up.bkt";
                         posLong = posLong + "Upper bracket";
                         break;
-                    case MEnumLevel2.LowerBracket:
+                    case MEnumLevel2.LBRACKET:
                         posShort = "Lo.bkt";
                         posLong = posLong + "Lower bracket";
                         break;
-                    case MEnumLevel2.GirderFlange:
+                    case MEnumLevel2.GIRDERFLG:
                         posShort = "Flange";
                         posLong = posLong + "Girder flange";
                         break;
@@ -713,7 +716,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 {
                     // Check if the ship is running from NEO and the watertight compartment for the segment has no mirrored compartment
                     // (Seakeeping requirement, using results on CL)
-                    PrCrossSection prCS = segment.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.CrossSection) as PrCrossSection;
+                    PrCrossSection prCS = segment.Panel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrCrossSection;
                     // Without a PrCrossSection analysis object, or when not running from NEO, the
                     // false result from the id comparison stands.
                     if (prCS != null && prCS.IsRunningFromNEO)
@@ -745,7 +748,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 {
                     // This cutout check can only turn true into false. A segment found not
                     // watertight above is never promoted here.
-                    PrPanel pPrPanel = segment.Panel.GetAnalysisObject(MEnumAnalysisObjectType.CrossSection) as PrPanel;
+                    PrPanel pPrPanel = segment.Panel.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrPanel;
                     if (pPrPanel != null && segment.StartPoint != null && segment.EndPoint != null)
                     {
                         // Start and end are taken as curve lengths along the panel, and cutouts
@@ -879,7 +882,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         public static string SteelGrade(double sigmaF)
         {
             // Only the yield stress is known here, so the grade is looked up as normal steel.
-            return PcUtils.SteelGrade(MEnumSteelType.NormalSteel, sigmaF);
+            return PcUtils.SteelGrade(MEnumSteelType.STDSTEEL, sigmaF);
         }
 
         /// <summary>

@@ -79,6 +79,13 @@ namespace GALDALOR.ShipRules.Common
         TaskParameter = String,
         Unfiltered = String,
         VIRTUAL = String,
+        // A property the global ULS tasks (288) keep out of the task window.
+        Invisible = 5,
+        // UI types the report tasks (217) name: a fixed value, a class picker, a document child picker, a context item.
+        Static = 6,
+        Class = 7,
+        ChildOfAndIncludesSelfOnly = 8,
+        Item = 9,
     }
 
     public enum EnumOptimizeMethod

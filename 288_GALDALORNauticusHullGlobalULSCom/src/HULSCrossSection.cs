@@ -4,6 +4,8 @@ using System.Linq;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
 using GALDALOR.ShipRules.MELVENIX;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using Weldetec.TaskExecution;
@@ -11,7 +13,7 @@ using GALDALOR.Common;
 
 namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
 {
-    public class HULSCrossSection : MAnalysisObject
+    public partial class HULSCrossSection : MAnalysisObject
     {
         #region Member Variables
 
@@ -55,7 +57,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
             _xPosition = xPosition;
             SetInShipGenProperties(ship);
             crossSection.AnalysisObjects.Add(this);
-            AnalysisObjectType = MEnumAnalysisObjectType.HULS;
+            AnalysisObjectType = MEnumAnalysisObjectType.GlobalULS;
             _mCrossSection = crossSection;
 
             MContainerIterator<MPanel> panelIter;
@@ -530,7 +532,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
 
                      //iterating over stiffeners
                     foreach(MStiffener stiff in capModel.Stiffeners)
-                        ((HULSStiffener)stiff.GetAnalysisObject(MEnumAnalysisObjectType.HULS)).AddToEffectiveSection(HulsEffSagBuilt, HulsEffHogBuilt, capModel, HULSresults);
+                        ((HULSStiffener)stiff.GetAnalysisObject(MEnumAnalysisObjectType.GlobalULS)).AddToEffectiveSection(HulsEffSagBuilt, HulsEffHogBuilt, capModel, HULSresults);
                     
                     // Plating is added after the stiffeners of the same capacity model, for both
                     // the sagging and the hogging builds.
@@ -546,7 +548,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
         /// </summary>
         void CalculateEffectiveArea(HgCrossSectionalSelectedData HulsEffSagBuilt, HgCrossSectionalSelectedData HulsEffHogBuilt, MCapacityModel capModel, HULSresults HULSresults, RuleErrorList ErrorList)
         {
-            HULSPanel panel = (HULSPanel)capModel.Panel.GetAnalysisObject(MEnumAnalysisObjectType.HULS);
+            HULSPanel panel = (HULSPanel)capModel.Panel.GetAnalysisObject(MEnumAnalysisObjectType.GlobalULS);
             // The full plate strip of the capacity model is added with sign +1. Cutouts are then
             // removed with sign -1, so each cutout is subtracted once from the strip it overlaps.
             panel.AddVirtualPlateToEffectiveSection(1, capModel, capModel.CurveDistance, capModel.getEndCurveDistance(), HulsEffSagBuilt, HulsEffHogBuilt, HULSresults, ErrorList);
@@ -704,11 +706,12 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
                             // Bottom
                             switch (segment.Level1Position)
                             {
-                                case MEnumLevel1.BOTT:
+                                case MEnumLevel1.GBOTTOM:
+                                case MEnumLevel1.SBOTTOM:
                                 case MEnumLevel1.BILGE:
-                                case MEnumLevel1.BOTT_SD_L:
+                                case MEnumLevel1.DBOTTOM:
                                     {
-                                        if (segment.Level2Position == MEnumLevel2.HULL)
+                                        if (segment.Level2Position == MEnumLevel2.Undefined)
                                         {
                                             areaBott += dArea;
                                             areaBott1 += dArea * plate.Material.SigmaF;
@@ -719,20 +722,20 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
                             // Deck   
                             if (hasContinuousStrengthDeck)
                             {
-                                if ((segment.Level1Position == MEnumLevel1.HATCH_STRENGTHT || segment.Level1Position == MEnumLevel1.HATCH_EDGETT) && segment.Level2Position == MEnumLevel2.HULL)
+                                if ((segment.Level1Position == MEnumLevel1.STRDECK || segment.Level1Position == MEnumLevel1.DECKHATCH) && segment.Level2Position == MEnumLevel2.Undefined)
                                 {
                                     areaDeck += dArea;
                                     areaDeck1 += dArea * plate.Material.SigmaF;
                                 }
                             }
-                            else if (segment.Level1Position == MEnumLevel1.DECK && segment.Level2Position == MEnumLevel2.HULL)
+                            else if (segment.Level1Position == MEnumLevel1.DECK && segment.Level2Position == MEnumLevel2.Undefined)
                             {
                                 areaDeck += dArea;
                                 areaDeck1 += dArea * plate.Material.SigmaF;
                             }
 
                             // InnerBott
-                            if (segment.Level1Position == MEnumLevel1.INN_BOTT && segment.Level2Position == MEnumLevel2.HULL)
+                            if (segment.Level1Position == MEnumLevel1.INNERBOTT && segment.Level2Position == MEnumLevel2.Undefined)
                             {
                                 areaInnerBott += dArea;
                                 areaInnerBott1 += dArea * plate.Material.SigmaF;
@@ -752,10 +755,10 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
                         continue;
                     // Every other stiffener must have an HGA analysis object, because the cast is
                     // unchecked.
-                    HgStiffener aStiffener = (HgStiffener)stiff.GetAnalysisObject(MEnumAnalysisObjectType.HGA);
-                    if (aStiffener.MStiffener.Level1Position == MEnumLevel1.BOTT || aStiffener.MStiffener.Level1Position == MEnumLevel1.BILGE || aStiffener.MStiffener.Level1Position == MEnumLevel1.BOTT_SD_L)
+                    HgStiffener aStiffener = (HgStiffener)stiff.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc);
+                    if (aStiffener.MStiffener.Level1Position == MEnumLevel1.GBOTTOM || aStiffener.MStiffener.Level1Position == MEnumLevel1.BILGE || aStiffener.MStiffener.Level1Position == MEnumLevel1.DBOTTOM)
                     {
-                        if (aStiffener.MStiffener.Girder == MEnumLevel2.HULL)
+                        if (aStiffener.MStiffener.Girder == MEnumLevel2.Undefined)
                         {
                             double stiffArea = aStiffener.Area / 100;
                             areaBott += stiffArea;
@@ -764,14 +767,14 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
                     }
                     if (hasContinuousStrengthDeck)
                     {
-                        if ((aStiffener.MStiffener.Level1Position == MEnumLevel1.HATCH_STRENGTHT || aStiffener.MStiffener.Level1Position == MEnumLevel1.HATCH_EDGETT) && aStiffener.MStiffener.Girder == MEnumLevel2.HULL)
+                        if ((aStiffener.MStiffener.Level1Position == MEnumLevel1.STRDECK || aStiffener.MStiffener.Level1Position == MEnumLevel1.DECKHATCH) && aStiffener.MStiffener.Girder == MEnumLevel2.Undefined)
                         {
                             double stiffArea = aStiffener.Area / 100;
                             areaDeck += stiffArea;
                             areaDeck1 += stiffArea * aStiffener.MStiffener.Material.SigmaF;
                         }
                     }
-                    else if (aStiffener.MStiffener.Level1Position == MEnumLevel1.DECK && aStiffener.MStiffener.Girder == MEnumLevel2.HULL)
+                    else if (aStiffener.MStiffener.Level1Position == MEnumLevel1.DECK && aStiffener.MStiffener.Girder == MEnumLevel2.Undefined)
                     {
                         double stiffArea = aStiffener.Area / 100;
                         areaDeck += stiffArea;
@@ -779,7 +782,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
                     }
 
                     // InnerBott
-                    if (aStiffener.MStiffener.Level1Position == MEnumLevel1.INN_BOTT && aStiffener.MStiffener.Girder == MEnumLevel2.HULL)
+                    if (aStiffener.MStiffener.Level1Position == MEnumLevel1.INNERBOTT && aStiffener.MStiffener.Girder == MEnumLevel2.Undefined)
                     {
                         double stiffArea = aStiffener.Area / 100;
                         areaInnerBott += stiffArea;
@@ -866,7 +869,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
             {
                 foreach (MStiffener stiff in capModel.Stiffeners)
                 {
-                    HgStiffener aStiffener = (HgStiffener)stiff.GetAnalysisObject(MEnumAnalysisObjectType.HGA);
+                    HgStiffener aStiffener = (HgStiffener)stiff.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc);
                     area += aStiffener.Area;
                     area1 += aStiffener.Area * stiff.Material.SigmaF;
                 }
@@ -896,7 +899,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
                 {
                     MSegment segment = segIter.Current();
 
-                    if (segment.Level1Position == MEnumLevel1.DECK && segment.Level2Position == MEnumLevel2.HULL)
+                    if (segment.Level1Position == MEnumLevel1.DECK && segment.Level2Position == MEnumLevel2.Undefined)
                     {
                         var z1 = segment.StartNode.Z;
                         var z2 = segment.EndPoint.Z;
@@ -1019,7 +1022,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
                     }
                     MEnumLevel1 level1 = segment.Level1Position;
                     MEnumLevel2 level2 = segment.Level2Position;
-                    if (isInBottOrSide(level1) && level2 == MEnumLevel2.HULL)
+                    if (isInBottOrSide(level1) && level2 == MEnumLevel2.Undefined)
                     {
                         // POS_no 1 means wholly below the strip and 6 wholly above it. Values 2 to
                         // 5 mean the segment reaches into the strip, and only those are used.
@@ -1082,23 +1085,23 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
                                 MPoint second = new MPoint();
                                 // Trims the segment to the strip boundaries at z1 and z2. Ends
                                 // that do not cross a boundary keep their node coordinates.
-                                MEnumIntersect result = segment.cirxLine(MEnumLineDirection.X, z1, ref first, ref second);
+                                MEnumIntersect result = segment.cirxLine(MEnumLineDirection.Horizontal, z1, ref first, ref second);
                                 switch (result)
                                 {
-                                    case MEnumIntersect.ONE_POINT_CONNECTED:
-                                    case MEnumIntersect.ONE_POINT:
-                                    case MEnumIntersect.TWO_POINTS:
+                                    case MEnumIntersect.CIRX1:
+                                    case MEnumIntersect.CIRX2A:
+                                    case MEnumIntersect.CIRX2B:
                                         p1.SetCoordinates(first);
                                         break;
                                     default:
                                         break;
                                 }
-                                result = segment.cirxLine(MEnumLineDirection.X, z2, ref first, ref second);
+                                result = segment.cirxLine(MEnumLineDirection.Horizontal, z2, ref first, ref second);
                                 switch (result)
                                 {
-                                    case MEnumIntersect.ONE_POINT_CONNECTED:
-                                    case MEnumIntersect.ONE_POINT:
-                                    case MEnumIntersect.TWO_POINTS:
+                                    case MEnumIntersect.CIRX1:
+                                    case MEnumIntersect.CIRX2A:
+                                    case MEnumIntersect.CIRX2B:
                                         p2.SetCoordinates(first);
                                         break;
                                     default:
@@ -1111,7 +1114,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
                                 area += Cel.GetDelArea(sp, seg.StartNode, seg.EndNode, seg);
                                 if (Math.Abs(p1.Y) < Math.Abs(pMax.Y))
                                 {
-                                    if (level1 == MEnumLevel1.BOTT || level1 == MEnumLevel1.BILGE || level1 == MEnumLevel1.BOTT_SD_L || level1 == MEnumLevel1.SIDE)
+                                    if (level1 == MEnumLevel1.GBOTTOM || level1 == MEnumLevel1.BILGE || level1 == MEnumLevel1.DBOTTOM || level1 == MEnumLevel1.SIDE)
                                     {
                                         pMax.SetCoordinates(p1);
                                     }
@@ -1138,14 +1141,14 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
             {
                 p1.SetCoordinates(pMin);
                 p2.SetCoordinates(0, pMin.Z);
-                seg.cir2Points(p1, p2, 0, MEnumRotationDirection.NONE);
+                seg.cir2Points(p1, p2, 0, MEnumRotationDirection.NoRotation);
                 area += Cel.GetDelArea(sp, seg.StartNode, seg.EndNode, seg);
             }
             if (Math.Abs(pMax.Y) > 0.01)
             {
                 p1.SetCoordinates(0, pMax.Z);
                 p2.SetCoordinates(pMax);
-                seg.cir2Points(p1, p2, 0, MEnumRotationDirection.NONE);
+                seg.cir2Points(p1, p2, 0, MEnumRotationDirection.NoRotation);
                 area += Cel.GetDelArea(sp, seg.StartNode, seg.EndNode, seg);
             }
             // Doubles for the mirrored side, and dividing by 1e6 converts square millimetres to
@@ -1158,12 +1161,12 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
         {
             // Bottom, bilge and the three side positions count as wetted for sea pressure. The
             // deck and inner structure do not.
-            if (POS == MEnumLevel1.BOTT
+            if (POS == MEnumLevel1.GBOTTOM
             || POS == MEnumLevel1.BILGE
-            || POS == MEnumLevel1.BOTT_SD_L
+            || POS == MEnumLevel1.DBOTTOM
             || POS == MEnumLevel1.SIDE
-            || POS == MEnumLevel1.SIDE_MID
-            || POS == MEnumLevel1.SIDE_UPP)
+            || POS == MEnumLevel1.SIDE
+            || POS == MEnumLevel1.SHEER)
                 return true;
             return false;
         }

@@ -1,6 +1,8 @@
 using Weldetec.TaskExecution;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using System;
 
@@ -28,7 +30,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
 			_mPanel = mPanel;
 			_hgCrossSection = hgCrossSection;
 			mPanel.AnalysisObjects.Add(this);
-			AnalysisObjectType = MEnumAnalysisObjectType.HulsObject;
+			AnalysisObjectType = MEnumAnalysisObjectType.GlobalULS;
 
 			// AnalysisObjects
 			for (MPanelIterator<MStiffener> iter = _mPanel.Stiffeners.InitIterator(); iter.Current() != null; iter++)
@@ -176,7 +178,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
 			for (; plateIter.Current() != null && breakPlates == false; plateIter++)
 			{
 
-				HgPlate plate = (HgPlate)(plateIter.Current()).GetAnalysisObject(MEnumAnalysisObjectType.HGObject);
+				HgPlate plate = (HgPlate)(plateIter.Current()).GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc);
 				double plateStart = plate.MPlate.CurveDistance;
 				double plateEnd = plate.MPlate.getEndCurveDistance();
 				thickness = plate.MPlate.Thickness;

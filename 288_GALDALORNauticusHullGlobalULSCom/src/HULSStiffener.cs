@@ -20,7 +20,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
 			_mStiffener = stiffener;
 			this._hgPanel = hgPanel;
 			stiffener.AnalysisObjects.Add(this);
-			AnalysisObjectType = MEnumAnalysisObjectType.HulsObject;
+			AnalysisObjectType = MEnumAnalysisObjectType.GlobalULS;
 		}
 
 
@@ -57,7 +57,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
 			MPoint cg = new MPoint();
 
 
-			HgStiffener hgstiffener = (HgStiffener)_mStiffener.GetAnalysisObject(MEnumAnalysisObjectType.HGObject);
+			HgStiffener hgstiffener = (HgStiffener)_mStiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc);
 
 			// The division by 100 and the ×1e8 factor on the inertias put the stiffener values in
 			// the units that seca1 expects for the section sums.

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Data;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDSTableAdapters;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Converters

@@ -1,12 +1,9 @@
 using System;
 using OBBEBEX.ShipRules.PanelCalcComponent;
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.Model;
 using CsisShip = GALDALOR.Nauticus.Hull.CsisModel.CsisShip;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,12 +1,9 @@
 using System;
 using System.Windows;
-using GALDALOR.Nauticus.Hull.CalcStrategy.Snape;
-using GALDALOR.Nauticus.Hull.Calculation;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.OpenGL.HullView3D;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using static PressCalcDS;
+using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -6,150 +6,76 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model {
     /// <summary>
     ///Represents a strongly typed in-memory cache of data.
     ///</summary>
-    [global::System.Serializable()]
-    [global::System.ComponentModel.DesignerCategoryAttribute("code")]
-    [global::System.ComponentModel.ToolboxItem(true)]
-    [global::System.Xml.Serialization.XmlSchemaProviderAttribute("GetTypedDataSetSchema")]
-    [global::System.Xml.Serialization.XmlRootAttribute("PressCalcDS")]
-    [global::System.ComponentModel.Design.HelpKeywordAttribute("vs.data.DataSet")]
     public partial class PressCalcDS : global::System.Data.DataSet {
         /// <summary>
         ///Represents the strongly named DataTable class.
         ///</summary>
-        [global::System.Serializable()]
-        [global::System.Xml.Serialization.XmlSchemaProviderAttribute("GetTypedTableSchema")]
         public partial class GrillagePSMDataTable : global::System.Data.TypedTableBase<GrillagePSMRow> {
-            private global::System.Data.DataColumn columnPressCalc_Id;
             
-            private global::System.Data.DataColumn columnmBeamId;
             
-            private global::System.Data.DataColumn columnmBeamNo;
             
-            private global::System.Data.DataColumn columnmX1;
             
-            private global::System.Data.DataColumn columnmX2;
             
-            private global::System.Data.DataColumn columnmXPos1;
             
-            private global::System.Data.DataColumn columnmXPos2;
 
-            private global::System.Data.DataColumn columnmY1_1;
 
-            private global::System.Data.DataColumn columnmY1_2;
             
-            private global::System.Data.DataColumn columnmY1_1_hgs;
             
-            private global::System.Data.DataColumn columnmZ1_1;
             
-            private global::System.Data.DataColumn columnmZ1_2;
             
-            private global::System.Data.DataColumn columnmZ1_1_hgs;
 
-            private global::System.Data.DataColumn columnmY2_1;
             
-            private global::System.Data.DataColumn columnmY2_2;
             
-            private global::System.Data.DataColumn columnmY2_1_hgs;
             
-            private global::System.Data.DataColumn columnmZ2_1;
             
-            private global::System.Data.DataColumn columnmZ2_2;
             
-            private global::System.Data.DataColumn columnmZ2_1_hgs;
 
-            private global::System.Data.DataColumn columnmComp1OID;
             
-            private global::System.Data.DataColumn columnmComp2OID;
             
-            private global::System.Data.DataColumn columnmComp3OID;
 
-            private global::System.Data.DataColumn columnmDistributedDeckLoad;
             
-            private global::System.Data.DataColumn columnmConcentratedDeckLoad;
             
-            private global::System.Data.DataColumn columnmPosConcentratedDeckLoad;
 
-            private global::System.Data.DataColumn columnmLoadBreadth;
             
-            private global::System.Data.DataColumn columnmZInnerBottom_CL1;
             
-            private global::System.Data.DataColumn columnmZInnerBottom_CL2;
 
-            private global::System.Data.DataColumn columnmYDeckCorner1;
             
-            private global::System.Data.DataColumn columnmYDeckCorner2;
             
-            private global::System.Data.DataColumn columnmZDeckCorner1;
             
-            private global::System.Data.DataColumn columnmZDeckCorner2;
 
-            private global::System.Data.DataColumn columnmCsCentroidY1;
             
-            private global::System.Data.DataColumn columnmCsCentroidY2;
             
-            private global::System.Data.DataColumn columnmCsCentroidZ1;
             
-            private global::System.Data.DataColumn columnmCsCentroidZ2;
             
-            private global::System.Data.DataColumn columnmCsIy1;
             
-            private global::System.Data.DataColumn columnmCsIy2;
             
-            private global::System.Data.DataColumn columnmCsIz1;
             
-            private global::System.Data.DataColumn columnmCsIz2;
 
-            private global::System.Data.DataColumn columnmPositionLev1;
 
-            private global::System.Data.DataColumn columnmSlope;
             
-            private global::System.Data.DataColumn columnmOrientationPSM;
             
-            private global::System.Data.DataColumn columnmOrientationStiffeners;
             
-            private global::System.Data.DataColumn columnmInfo;
 
-            private global::System.Data.DataColumn columnmBucklingPanelLength;
             
-            private global::System.Data.DataColumn columnmBucklingPanelBreadth;
             
-            private global::System.Data.DataColumn columnmCorrAddFlange_2;
 
-            private global::System.Data.DataColumn columnmFlong;
 
-            private global::System.Data.DataColumn columnmDeckLoadsApplicable;
             
-            private global::System.Data.DataColumn columnmInternalPresureApplicable;
 
-            private global::System.Data.DataColumn columnmLoadRefMaxDeltaP;
             
-            private global::System.Data.DataColumn columnmMaxDeltaP;
 
-            private global::System.Data.DataColumn columnmLoadRefMaxVBMsag;
             
-            private global::System.Data.DataColumn columnmMaxVBMsag;
             
-            private global::System.Data.DataColumn columnmLoadRefMaxVBMhog;
             
-            private global::System.Data.DataColumn columnmMaxVBMhog;
             
-            private global::System.Data.DataColumn columnmLoadRefMaxFu;
             
-            private global::System.Data.DataColumn columnmMaxFu;
 
-            private global::System.Data.DataColumn columnmCrossSectionArea;
 
-            private global::System.Data.DataColumn columnmYield_1;
             
-            private global::System.Data.DataColumn columnmYield_2;
 
-            private global::System.Data.DataColumn columnmIsLocalZInP1P2Dir;
             
-            private global::System.Data.DataColumn columnmUseEnvelopeAccForDeckLoads;
             
-            private global::System.Data.DataColumn columnmIncludeHullGirderStresses;
             
-            private global::System.Data.DataColumn columnmPerformBucklingCheck;
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "18.0.0.0")]

@@ -12,12 +12,6 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
     /// <summary>
     ///Represents a strongly typed in-memory cache of data.
     ///</summary>
-    [Serializable()]
-    [XmlSchemaProvider("GetTypedDataSetSchema")]
-    [XmlRoot("PressCalcDS")]
-    [HelpKeyword("vs.data.DataSet")]
-    [DesignerCategoryAttribute("code")]
-    [ToolboxItem(true)]
     public partial class PressCalcDS : DataSet
     {
         /// <summary>

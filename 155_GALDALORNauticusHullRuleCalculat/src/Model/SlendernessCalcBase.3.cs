@@ -1,12 +1,10 @@
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.RuleCalculator.DataModel;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     public abstract partial class SlendernessCalcBase:CalcBase
     {
-        protected RuleInprocClient _ruleClient;
 
         /// <summary>
         /// Sends the stiffener's gross dimensions, yield strengths and corrosion additions to the

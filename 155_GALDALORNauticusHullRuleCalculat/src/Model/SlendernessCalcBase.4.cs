@@ -5,7 +5,6 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     public abstract partial class SlendernessCalcBase : CalcBase
     {
-        protected RuleInprocClient _ruleClient;
 
         /// <summary>
         /// Passes gross stiffener dimensions, yield strengths and applied corrosion additions to

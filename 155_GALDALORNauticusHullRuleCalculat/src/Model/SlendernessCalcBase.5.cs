@@ -1,17 +1,6 @@
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.Basis.Message;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Logging;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Calculation;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Logic.CriteriaHandler;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.DisplayMaterialModel;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.HTML;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.Table;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.XmlModel;
-using GALDALOR.Nauticus.Hull.RuleCalculator.XmlHandler;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Stiffeners;
-using GALDALOR.ShipRules.Common.Orthotropic;
 using log4net;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
@@ -20,11 +9,6 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
   {
     #region Private Variables
 
-    /// <summary>
-    /// Not set in this file; every Invoke method dereferences it, so a derived class must assign it
-    /// before calling any of them, otherwise the first call throws NullReferenceException.
-    /// </summary>
-    protected RuleInprocClient _ruleClient = null;
     
     #endregion
 

@@ -1,18 +1,10 @@
-using Weldetec.Common.ExpressionParser;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Config;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Report;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Utils;
+using static GALDALOR.Nauticus.Hull.RuleCalculator.Utils;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     public abstract partial class SlendernessCalcBase : CalcBase
     {
-        /// <summary>
-        /// Every Invoke method dereferences this client, so it must be assigned before any of them
-        /// is called.
-        /// </summary>
-        protected RuleInprocClient _ruleClient;
 
        /// <summary>
        ///  Calculate the correction addition (tk) for a stiffener

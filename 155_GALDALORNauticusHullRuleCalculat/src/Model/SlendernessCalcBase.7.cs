@@ -1,20 +1,13 @@
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    using GALDALOR.Common.MessageHandler;
     using GALDALOR.ShipRules.Common;
-    using GALDALOR.Nauticus.Hull.CrossSectionComponent;
     using GALDALOR.Nauticus.Hull.CsisModel;
-    using GALDALOR.Nauticus.Hull.HullModel;
 
     /// <summary>
     /// Properties structure and calculation of SlendernessCalc
     /// </summary>
     public abstract partial class SlendernessCalcBase : CalcBase
     {
-        /// <summary>
-        /// Reference to RuleInprocClient instance
-        /// </summary>
-        protected RuleInprocClient _ruleClient;
 
         /// <summary>
         /// Invokes the RuleCalculator to calculate the gross slenderness check parameters

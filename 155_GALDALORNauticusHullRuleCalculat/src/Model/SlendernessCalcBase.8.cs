@@ -6,10 +6,6 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     public abstract partial class SlendernessCalcBase : CalcBase
     {
-        /// <summary>
-        /// Must be set before either Invoke method runs; both dereference it without a check.
-        /// </summary>
-        protected RuleInprocClient _ruleClient;
         
         #region Slenderness calculation
         protected void Invoke_I_web_st_min_sl_OK_NormalToPSM(double l, double s, double t_pl, double R_eH_pl, out double I_st_min)

@@ -1,19 +1,12 @@
 using System.Linq;
 using log4net;
 using GALDALOR.Nauticus.Hull.Model;
-using OBBEBEX.Nauticus.Hull.Model.CrossSections;
 using GALDALOR.ShipRules.Common;
-using PressCalcDS = GALDALOR.Nauticus.Hull.RuleCalculator.Model.CalculationsDataset;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.ViewModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
-using static GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ExportImport;
-using static System.Net.Mime.MediaTypeNames;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using System.Windows;
-using GALDALOR.ShipRules.RuleService;
 using Microsoft.Win32;
-using GALDALOR.Common.MessageHandler;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

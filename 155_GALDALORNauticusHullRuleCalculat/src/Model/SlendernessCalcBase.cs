@@ -1,14 +1,13 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using System;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public abstract class SlendernessCalcBase : CalcBase
+    public abstract partial class SlendernessCalcBase : CalcBase
     {
-        protected RuleInprocClient _ruleClient;
         
         private CsisShip _ship;
         public CsisShip Ship

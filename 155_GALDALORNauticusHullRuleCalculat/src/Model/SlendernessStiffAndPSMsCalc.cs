@@ -4,20 +4,13 @@ using System.Linq;
 using log4net;
 using System.Reflection;
 using GALDALOR.Nauticus.Hull.Model;
-using OBBEBEX.Nauticus.Hull.Model.CrossSections;
 using GALDALOR.ShipRules.Common;
-using PressCalcDS = GALDALOR.Nauticus.Hull.RuleCalculator.Model.CalculationsDataset;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.ViewModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
-using static GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ExportImport;
-using static System.Net.Mime.MediaTypeNames;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using System.ComponentModel;
 using System.Windows;
-using GALDALOR.ShipRules.RuleService;
 using Microsoft.Win32;
-using GALDALOR.Common.MessageHandler;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
@@ -149,8 +142,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 if (isStiffener)
                 {
                     StiffenerTypeEnum stiffenerTypeEnum = PcUtils.GetStiffenerType((int)IdentificationData.Parse(row.mProfile).ProfileType);
-                    if (stiffenerTypeEnum == StiffenerTypeEnum.BulbPlate || stiffenerTypeEnum == StiffenerTypeEnum.UnSymFlange || stiffenerTypeEnum == StiffenerTypeEnum.SymFlange
-                        || stiffenerTypeEnum == StiffenerTypeEnum.AngleBar)
+                    if (stiffenerTypeEnum == StiffenerTypeEnum.Bulb || stiffenerTypeEnum == StiffenerTypeEnum.L2Profile || stiffenerTypeEnum == StiffenerTypeEnum.TBar
+                        || stiffenerTypeEnum == StiffenerTypeEnum.RolledAngles)
                     {
                         displayFlange = true;
                     }
@@ -214,7 +207,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                         flangeThickness = profile.ResultsFromCalculation.EquivFlangeThickInMillimeter;
                     }
                     StiffenerTypeEnum stiffenerTypeEnum = PcUtils.GetStiffenerType((int)idData.ProfileType);
-                    if (stiffenerTypeEnum == StiffenerTypeEnum.Undefined || stiffenerTypeEnum == StiffenerTypeEnum.Other || stiffenerTypeEnum == StiffenerTypeEnum.Trapezoidal)
+                    if (stiffenerTypeEnum == StiffenerTypeEnum.Undefined || stiffenerTypeEnum == StiffenerTypeEnum.Other || stiffenerTypeEnum == StiffenerTypeEnum.UProfile)
                     {
                         throw new Exception("Check input: Stiffener type not supported.");
                     }
@@ -256,7 +249,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                             tRoundFlangeSelected = true;
                         }
                     }
-                    else if (stiffenerTypeEnum == StiffenerTypeEnum.AngleBar || stiffenerTypeEnum == StiffenerTypeEnum.SymFlange || stiffenerTypeEnum == StiffenerTypeEnum.UnSymFlange || stiffenerTypeEnum == StiffenerTypeEnum.BulbPlate)
+                    else if (stiffenerTypeEnum == StiffenerTypeEnum.RolledAngles || stiffenerTypeEnum == StiffenerTypeEnum.TBar || stiffenerTypeEnum == StiffenerTypeEnum.L2Profile || stiffenerTypeEnum == StiffenerTypeEnum.Bulb)
                     {
                         // For angle bar, asymmetric flanged profile, symmetric flanged, and bulb profiles the C_f input is given.
                         if (row.IsmCf_inputNull() || row.mCf_input < 1 || row.mCf_input > 2)
@@ -283,7 +276,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     row.mTcWebUsed = webThicknessCorrAdded;
                     row.mStatus_slenderness = Status_slenderness;
                     row.mCw = Cw;
-                    if (stiffenerTypeEnum == StiffenerTypeEnum.AngleBar || stiffenerTypeEnum == StiffenerTypeEnum.SymFlange || stiffenerTypeEnum == StiffenerTypeEnum.UnSymFlange || stiffenerTypeEnum == StiffenerTypeEnum.BulbPlate)
+                    if (stiffenerTypeEnum == StiffenerTypeEnum.RolledAngles || stiffenerTypeEnum == StiffenerTypeEnum.TBar || stiffenerTypeEnum == StiffenerTypeEnum.L2Profile || stiffenerTypeEnum == StiffenerTypeEnum.Bulb)
                     {
                         row.mResStfTfSlendGr = lambda_f;
                         row.mResStfBf = bf_out_max_est;

@@ -1,6 +1,5 @@
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.ShipRules.Common;
-using ShipRule;
 using System;
 using System.Data;
 using System.Linq;
@@ -170,7 +169,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     // profiles, the equivalent flange thickness from that result replaces the
                     // nominal flange thickness.
                     stiffenerProfile.RecalculateProperties();
-                    if (stiffenerProfile.Category == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.BulbCusp)
+                    if (stiffenerProfile.Category == GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory.BulbsCategory)
                     {
                         actual_tf = stiffenerProfile.ResultsFromCalculation.EquivFlangeThickInMillimeter;
                     }
@@ -181,7 +180,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     switch (stfGeometry)
                     {
                         case GALDALOR.Nauticus.Hull.Model.StiffenerTypeEnum.Undefined:
-                        case GALDALOR.Nauticus.Hull.Model.StiffenerTypeEnum.Channel:
+                        case GALDALOR.Nauticus.Hull.Model.StiffenerTypeEnum.UProfile:
                         case GALDALOR.Nauticus.Hull.Model.StiffenerTypeEnum.UserDefined:
                             throw new Exception("Check input: Stiffener type not supported.");
                         default:
@@ -195,7 +194,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     Invoke_GetAppliedCorrAddForStiffener_OK(stfGeometry == GALDALOR.Nauticus.Hull.Model.StiffenerTypeEnum.FlatBar, profileData.WebThicknessInMillimeter, actual_tf,
                         row.mCorrAdditionInp, out tcThicknessWeb, out tcThicknessFlange);
 
-                    bool isAngle = (stfGeometry == GALDALOR.Nauticus.Hull.Model.StiffenerTypeEnum.FlatBar || stfGeometry == GALDALOR.Nauticus.Hull.Model.StiffenerTypeEnum.Angle);
+                    bool isAngle = (stfGeometry == GALDALOR.Nauticus.Hull.Model.StiffenerTypeEnum.FlatBar || stfGeometry == GALDALOR.Nauticus.Hull.Model.StiffenerTypeEnum.RolledAngles);
 
                     string infoHw;
                     double slendCoefficientChw, hwNetRecommended, hwGrossRecommended;

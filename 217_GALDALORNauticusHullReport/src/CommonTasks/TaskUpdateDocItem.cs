@@ -1,7 +1,6 @@
 using System;
 
 using Weldetec.TaskExecution;
-using Weldetec.TaskExecution.Attributes;
 
 using GALDALOR.Nauticus.Hull.Report.ObjectModel;
 using GALDALOR.Nauticus.Hull.Report.Tasks;

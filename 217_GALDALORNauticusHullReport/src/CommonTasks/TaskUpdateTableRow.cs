@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Weldetec.TaskExecution;
-using Weldetec.TaskExecution.TaskAttributes;
 
 using DocumentFormat.OpenXml.Wordprocessing;
 using System.Drawing;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 
@@ -28,7 +28,7 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
         protected Report_CompartmentData(CompartmentData compartmentData)
         {
             _compartmentData = compartmentData;
-            _disabledAttributes = compartmentData.CsisComp.DisabledAttributes;
+            _disabledAttributes = AttributeSpecifications.DisabledAttributesOf(compartmentData.CsisComp);
         }
         public string Type { get { return CSRCompartmentType.ShortText(_compartmentData.Type); } }
         public string Name { get { return _compartmentData.Name; } }
@@ -231,7 +231,7 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
                 // both depend on the same attribute.
                 if (IsAttributeDisabled("mTopOfAirPipe"))
                     return _disabled;
-                return _compartmentData.Type == CSRCompartmentTypeEnum.ChainLockerCompTms ? TopOfChainPipe : TopOfAirPipe;
+                return _compartmentData.Type == CSRCompartmentTypeEnum.ChainLocker ? TopOfChainPipe : TopOfAirPipe;
             }
         }
 
@@ -450,13 +450,13 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
                     return _disabled;
                 switch (_compartmentData.VesselArea)
                 {
-                    case VesselAreaEnum.Macheryspace:
+                    case VesselAreaEnum.MachinerySpace:
                         return "Machinery space";
-                    case VesselAreaEnum.Cargoarea:
+                    case VesselAreaEnum.CargoArea:
                         return "Cargo area";
-                    case VesselAreaEnum.Aftpart:
+                    case VesselAreaEnum.AftPart:
                         return "Aft part";
-                    case VesselAreaEnum.Forepart:
+                    case VesselAreaEnum.ForePart:
                         return "Fore part";
                     default:
                         return "Undefined";

@@ -36,29 +36,29 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
         /// </summary>
         public string IsPressureValveApplicable => _dNVRV5CompartmentData.IsPressureValveApplicable ? "Yes" : "No";
 
-        public string IsPressureValveEnabled => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mPressureValveFittedColumnName) ? _disabled : (_dNVRV5CompartmentData.IsPressureValveEnabled ? "Yes" : "No");
+        public string IsPressureValveEnabled => IsAttributeDisabled(AttributeSpecifications.mPressureValveFitted) ? _disabled : (_dNVRV5CompartmentData.IsPressureValveEnabled ? "Yes" : "No");
 
-        public string IsTankDesignedForEmptyingWithAirOverpressure => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mIsTankEmptyingOverpressureColumnName) ? _disabled : (_dNVRV5CompartmentData.IsTankDesignedForEmptyingWithAirOverpressure ? "Yes" : "No");
+        public string IsTankDesignedForEmptyingWithAirOverpressure => IsAttributeDisabled(AttributeSpecifications.mIsTankEmptyingOverpressure) ? _disabled : (_dNVRV5CompartmentData.IsTankDesignedForEmptyingWithAirOverpressure ? "Yes" : "No");
 
         /// <summary>
         /// Values are rounded away from zero before formatting, so a midpoint such as 0.25 shows as
         /// "0.3". Formatting alone may not round midpoints that way. The invariant culture keeps
         /// "." as the decimal separator whatever the machine locale.
         /// </summary>
-        public string P0_TanksDesignedForEmptyingWithAirOverpressure => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mP0TankEmptyingOverpressureColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.P0_TanksDesignedForEmptyingWithAirOverpressure, 1, MidpointRounding.AwayFromZero).ToString("F1", CultureInfo.InvariantCulture);
+        public string P0_TanksDesignedForEmptyingWithAirOverpressure => IsAttributeDisabled(AttributeSpecifications.mP0TankEmptyingOverpressure) ? _disabled : Math.Round(_dNVRV5CompartmentData.P0_TanksDesignedForEmptyingWithAirOverpressure, 1, MidpointRounding.AwayFromZero).ToString("F1", CultureInfo.InvariantCulture);
 
         #endregion
 
         #region Sloshing data
 
-        public string IsCompartmentBulkCargo => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mBulkCargoColumnName) ? _disabled : (_dNVRV5CompartmentData.IsCompartmentBulkCargo ? "Yes" : "No");
+        public string IsCompartmentBulkCargo => IsAttributeDisabled(AttributeSpecifications.mBulkCargo) ? _disabled : (_dNVRV5CompartmentData.IsCompartmentBulkCargo ? "Yes" : "No");
 
         /// <summary>
         /// Lengths use three decimals. For example, 12.3456 shows as "12.346".
         /// </summary>
-        public string TestingLoadHeight => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTestHeightColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.TestingLoadHeight, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string TestingLoadHeight => IsAttributeDisabled(AttributeSpecifications.mTestHeight) ? _disabled : Math.Round(_dNVRV5CompartmentData.TestingLoadHeight, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
 
-        public string TestingLoadHeightUserInp => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTestHeightUserInpColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.TestingLoadHeightUserInp, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string TestingLoadHeightUserInp => IsAttributeDisabled(AttributeSpecifications.mTestHeightUserInp) ? _disabled : Math.Round(_dNVRV5CompartmentData.TestingLoadHeightUserInp, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
 
         public string IsmTestHeightUserInpDefined => _dNVRV5CompartmentData.IsmTestHeightUserInpDefined ? "Yes" : "No";
 
@@ -66,11 +66,11 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
         /// This shares its disable column with TestingLoadHeightUserInp, so both show "disabled"
         /// together. The text comes preformatted from the model and is not rounded here.
         /// </summary>
-        public string TestingLoadHeightUserInpReport => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTestHeightUserInpColumnName) ? _disabled : _dNVRV5CompartmentData.TestingLoadHeightUserInpReport;
+        public string TestingLoadHeightUserInpReport => IsAttributeDisabled(AttributeSpecifications.mTestHeightUserInp) ? _disabled : _dNVRV5CompartmentData.TestingLoadHeightUserInpReport;
 
-        public string FillingHeightSloshing => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mFillingHeightSloshingColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.FillingHeightSloshing, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string FillingHeightSloshing => IsAttributeDisabled(AttributeSpecifications.mFillingHeightSloshing) ? _disabled : Math.Round(_dNVRV5CompartmentData.FillingHeightSloshing, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
 
-        public string DensitySloshing => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mDensitySloshingColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.DensitySloshing, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string DensitySloshing => IsAttributeDisabled(AttributeSpecifications.mDensitySloshing) ? _disabled : Math.Round(_dNVRV5CompartmentData.DensitySloshing, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
 
         /// <summary>
         /// There is no disable check, so this value is always shown as a number.
@@ -81,7 +81,7 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
 
         #region Bulk cargo hold data
 
-        public string IsPrismaticCargoHold => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mPrismaticHoldColumnName) ? _disabled : (_dNVRV5CompartmentData.IsPrismaticCargoHold ? "Yes" : "No");
+        public string IsPrismaticCargoHold => IsAttributeDisabled(AttributeSpecifications.mPrismaticHold) ? _disabled : (_dNVRV5CompartmentData.IsPrismaticCargoHold ? "Yes" : "No");
 
         #endregion
 
@@ -92,38 +92,38 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
         /// HeelPointsAft, HeelPointsFwd and HeelPoints all depend on the single heel column, so
         /// disabling it hides all three together.
         /// </summary>
-        public string HeelPointsAft => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mHeelColumnName) ? _disabled : _dNVRV5CompartmentData.HeelPointsAft;
+        public string HeelPointsAft => IsAttributeDisabled(AttributeSpecifications.mHeel) ? _disabled : _dNVRV5CompartmentData.HeelPointsAft;
 
-        public string HeelPointsFwd => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mHeelColumnName) ? _disabled : _dNVRV5CompartmentData.HeelPointsFwd;
+        public string HeelPointsFwd => IsAttributeDisabled(AttributeSpecifications.mHeel) ? _disabled : _dNVRV5CompartmentData.HeelPointsFwd;
 
         /// <summary>
         /// Both heel values are joined as "aft / fwd".
         /// </summary>
-        public string HeelPoints => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mHeelColumnName) ? _disabled : $"{_dNVRV5CompartmentData.HeelPointsAft} / {_dNVRV5CompartmentData.HeelPointsFwd}";
+        public string HeelPoints => IsAttributeDisabled(AttributeSpecifications.mHeel) ? _disabled : $"{_dNVRV5CompartmentData.HeelPointsAft} / {_dNVRV5CompartmentData.HeelPointsFwd}";
 
         #endregion
 
         #region Shear force correction - MELVENIX-RV-C5 Ch.3 Sec.3
 
-        public string HopperTankGeometry => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mHopperTankGeometryColumnName) ? _disabled : _dNVRV5CompartmentData.HopperTankGeometry;
-        public string TopWingTankGeometry => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTopWingTankGeometryColumnName) ? _disabled : _dNVRV5CompartmentData.TopWingTankGeometry;
+        public string HopperTankGeometry => IsAttributeDisabled(AttributeSpecifications.mHopperTankGeometry) ? _disabled : _dNVRV5CompartmentData.HopperTankGeometry;
+        public string TopWingTankGeometry => IsAttributeDisabled(AttributeSpecifications.mTopWingTankGeometry) ? _disabled : _dNVRV5CompartmentData.TopWingTankGeometry;
         /// <summary>
         /// Counts are written with the invariant culture, so the digits do not depend on the
         /// machine locale.
         /// </summary>
-        public string NumberOfFloors => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNumberOfFloorsColumnName) ? _disabled : _dNVRV5CompartmentData.NumberOfFloors.ToString(CultureInfo.InvariantCulture);
-        public string NumberOfLongitudinalGirders => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNumberOfLongitudinalGirdersColumnName) ? _disabled : _dNVRV5CompartmentData.NumberOfLongitudinalGirders.ToString(CultureInfo.InvariantCulture);
-        public string FloorSpacing => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mDistanceBetweenFloorsColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.FloorSpacing, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
-        public string NumberOfWashBulkheads => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNumberOfWashBulkheadsColumnName) ? _disabled : _dNVRV5CompartmentData.NumberOfWashBulkheads.ToString(CultureInfo.InvariantCulture);
-        public string NetShearAreaWashBulkhead => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNetShearAreaWashBulkheadColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.NetShearAreaWashBulkhead, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
-        public string NetShearAreaTransversePSM => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNetShearAreaTransversePSMColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.NetShearAreaTransversePSM, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
-        public string NetMomentOfInertiaTransversePSM => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNetMomentOfInertiaPSMColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.NetMomentOfInertiaTransversePSM, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
-        public string MeanSpanOfTransversePSM => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mMeanSpanTransversePSMColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.MeanSpanOfTransversePSM, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
-        public string MeanBreadthOfCargoHold => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mMeanBreadthOfCargoHoldColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.MeanBreadthOfCargoHold, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
-        public string TminFullSea => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTminFullSeaColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.TminFullSea, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
-        public string TmaxEmptySea => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTmaxEmptySeaColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.TmaxEmptySea, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
-        public string TminFullHar => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTminFullHarColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.TminFullHar, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
-        public string TmaxEmptyHar => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTmaxEmptyHarColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.TmaxEmptyHar, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string NumberOfFloors => IsAttributeDisabled(AttributeSpecifications.mNumberOfFloors) ? _disabled : _dNVRV5CompartmentData.NumberOfFloors.ToString(CultureInfo.InvariantCulture);
+        public string NumberOfLongitudinalGirders => IsAttributeDisabled(AttributeSpecifications.mNumberOfLongitudinalGirders) ? _disabled : _dNVRV5CompartmentData.NumberOfLongitudinalGirders.ToString(CultureInfo.InvariantCulture);
+        public string FloorSpacing => IsAttributeDisabled(AttributeSpecifications.mDistanceBetweenFloors) ? _disabled : Math.Round(_dNVRV5CompartmentData.FloorSpacing, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string NumberOfWashBulkheads => IsAttributeDisabled(AttributeSpecifications.mNumberOfWashBulkheads) ? _disabled : _dNVRV5CompartmentData.NumberOfWashBulkheads.ToString(CultureInfo.InvariantCulture);
+        public string NetShearAreaWashBulkhead => IsAttributeDisabled(AttributeSpecifications.mNetShearAreaWashBulkhead) ? _disabled : Math.Round(_dNVRV5CompartmentData.NetShearAreaWashBulkhead, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string NetShearAreaTransversePSM => IsAttributeDisabled(AttributeSpecifications.mNetShearAreaTransversePSM) ? _disabled : Math.Round(_dNVRV5CompartmentData.NetShearAreaTransversePSM, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string NetMomentOfInertiaTransversePSM => IsAttributeDisabled(AttributeSpecifications.mNetMomentOfInertiaPSM) ? _disabled : Math.Round(_dNVRV5CompartmentData.NetMomentOfInertiaTransversePSM, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string MeanSpanOfTransversePSM => IsAttributeDisabled(AttributeSpecifications.mMeanSpanTransversePSM) ? _disabled : Math.Round(_dNVRV5CompartmentData.MeanSpanOfTransversePSM, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string MeanBreadthOfCargoHold => IsAttributeDisabled(AttributeSpecifications.mMeanBreadthOfCargoHold) ? _disabled : Math.Round(_dNVRV5CompartmentData.MeanBreadthOfCargoHold, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string TminFullSea => IsAttributeDisabled(AttributeSpecifications.mTminFullSea) ? _disabled : Math.Round(_dNVRV5CompartmentData.TminFullSea, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string TmaxEmptySea => IsAttributeDisabled(AttributeSpecifications.mTmaxEmptySea) ? _disabled : Math.Round(_dNVRV5CompartmentData.TmaxEmptySea, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string TminFullHar => IsAttributeDisabled(AttributeSpecifications.mTminFullHar) ? _disabled : Math.Round(_dNVRV5CompartmentData.TminFullHar, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string TmaxEmptyHar => IsAttributeDisabled(AttributeSpecifications.mTmaxEmptyHar) ? _disabled : Math.Round(_dNVRV5CompartmentData.TmaxEmptyHar, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
 
         /// <summary>
         /// This overrides the base text. A disabled attribute gives "disabled", and any enum value
@@ -133,7 +133,7 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
         {
             get
             {
-                if (IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mVesselAreaColumnName))
+                if (IsAttributeDisabled(AttributeSpecifications.mVesselArea))
                     return _disabled;
 
                 switch (_dNVRV5CompartmentData.VesselArea)
@@ -159,15 +159,15 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
         public string IsMoonpool => _dNVRV5CompartmentData.IsMoonpool ? "Yes" : "No";
         public string IsSeaChest => _dNVRV5CompartmentData.IsSeaChest ? "Yes" : "No";
 
-        public string WaterlineHeightInDamagedCondition => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mDamageHeightColumnName) ? _disabled : Math.Round(_dNVRV5CompartmentData.WaterlineHeightInDamagedCondition, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
+        public string WaterlineHeightInDamagedCondition => IsAttributeDisabled(AttributeSpecifications.mDamageHeight) ? _disabled : Math.Round(_dNVRV5CompartmentData.WaterlineHeightInDamagedCondition, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture);
 
-        public string NoBoundaryToSea => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNoBoundaryToSeaColumnName) ? _disabled : (_dNVRV5CompartmentData.NoBoundaryToSea ? "Yes" : "No");
+        public string NoBoundaryToSea => IsAttributeDisabled(AttributeSpecifications.mNoBoundaryToSea) ? _disabled : (_dNVRV5CompartmentData.NoBoundaryToSea ? "Yes" : "No");
 
         public string ContainerBays
         {
             get
             {
-                if (IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mContainerBaysColumnName))
+                if (IsAttributeDisabled(AttributeSpecifications.mContainerBays))
                     return _disabled;
 
                 // The text starts as _none, so a compartment with no bay rows, or a null array,
@@ -213,14 +213,14 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
         /// none was given, the text is "Rule value". Otherwise the value is shown with one decimal,
         /// so 2.25 shows as "2.3".
         /// </summary>
-        public string UserSpecifiedCorrosionAddition => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mCorrosionAdditionColumnName) ? _disabled : _dNVRV5CompartmentData.IsUserSpecifiedCorrosionAdditionApplicable() ? (_dNVRV5CompartmentData.GetUserSpecifiedCorrosionAddition(out var spec) ? Math.Round(spec, 1, MidpointRounding.AwayFromZero).ToString("F1", CultureInfo.InvariantCulture) : "Rule value") : _disabled;
+        public string UserSpecifiedCorrosionAddition => IsAttributeDisabled(AttributeSpecifications.mCorrosionAddition) ? _disabled : _dNVRV5CompartmentData.IsUserSpecifiedCorrosionAdditionApplicable() ? (_dNVRV5CompartmentData.GetUserSpecifiedCorrosionAddition(out var spec) ? Math.Round(spec, 1, MidpointRounding.AwayFromZero).ToString("F1", CultureInfo.InvariantCulture) : "Rule value") : _disabled;
 
         // *********************************************
         // MELVENIX-OS-C102 July 2021, Ch 2, Sec 4, B300
 
-        public string MidLengthB => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mMidLengthBColumnName) ? _disabled : _dNVRV5CompartmentData.CsisComp.GetCCompGeometryAttr.IsmMidLengthBNull() == false ? Math.Round(_dNVRV5CompartmentData.CsisComp.GetCCompGeometryAttr.mMidLengthB, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture) : "Rule value";
+        public string MidLengthB => IsAttributeDisabled(AttributeSpecifications.mMidLengthB) ? _disabled : _dNVRV5CompartmentData.CsisComp.GetCCompGeometryAttr.IsmMidLengthBNull() == false ? Math.Round(_dNVRV5CompartmentData.CsisComp.GetCCompGeometryAttr.mMidLengthB, 3, MidpointRounding.AwayFromZero).ToString("F3", CultureInfo.InvariantCulture) : "Rule value";
 
-        public string InboardVol => IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mInboardVolColumnName) ? _disabled : _dNVRV5CompartmentData.CsisComp.GetCCompGeometryAttr.IsmInboardVolNull() == false ? Math.Round(_dNVRV5CompartmentData.CsisComp.GetCCompGeometryAttr.mInboardVol, 1, MidpointRounding.AwayFromZero).ToString("F1", CultureInfo.InvariantCulture) : "Rule value";
+        public string InboardVol => IsAttributeDisabled(AttributeSpecifications.mInboardVol) ? _disabled : _dNVRV5CompartmentData.CsisComp.GetCCompGeometryAttr.IsmInboardVolNull() == false ? Math.Round(_dNVRV5CompartmentData.CsisComp.GetCCompGeometryAttr.mInboardVol, 1, MidpointRounding.AwayFromZero).ToString("F1", CultureInfo.InvariantCulture) : "Rule value";
 
         // *********************************************
 
@@ -238,15 +238,15 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
             {
                 // Tank Data
                 var attributes = new List<string> {
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTopOfAirPipeColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mBallastWaterExchangeColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mMaxOverflowHeightColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mOverpressureFlowThroughBWEColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mDpDynColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mPressureValveFittedColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mIsTankEmptyingOverpressureColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mP0TankEmptyingOverpressureColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mSeaChestBlowOutPressColumnName,
+                    AttributeSpecifications.mTopOfAirPipe,
+                    AttributeSpecifications.mBallastWaterExchange,
+                    AttributeSpecifications.mMaxOverflowHeight,
+                    AttributeSpecifications.mOverpressureFlowThroughBWE,
+                    AttributeSpecifications.mDpDyn,
+                    AttributeSpecifications.mPressureValveFitted,
+                    AttributeSpecifications.mIsTankEmptyingOverpressure,
+                    AttributeSpecifications.mP0TankEmptyingOverpressure,
+                    AttributeSpecifications.mSeaChestBlowOutPress,
                     };
                 // All() on the list is true only when every attribute is disabled, so one enabled
                 // attribute is enough to list the compartment. The same pattern is used for each
@@ -259,12 +259,12 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
                 // sloshing
                 var attributes = new List<string>
                 {
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mFillingHeightSloshingColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mDensitySloshingColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mSloshingLengthColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mSloshingDataTrvWashBhdsColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mSloshingBreadthColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mSloshingDataLngWashBhdsColumnName ,
+                    AttributeSpecifications.mFillingHeightSloshing,
+                    AttributeSpecifications.mDensitySloshing,
+                    AttributeSpecifications.mSloshingLength,
+                    AttributeSpecifications.mSloshingDataTrvWashBhds,
+                    AttributeSpecifications.mSloshingBreadth,
+                    AttributeSpecifications.mSloshingDataLngWashBhds ,
                 };
                 return !attributes.All(item => IsAttributeDisabled(item)); // if at least one of the sloshing data attributes is enabled --> there is relevant content
             }
@@ -274,13 +274,13 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
                 // Bulk cargo hold
                 var attributes = new List<string>
                 {
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mMhColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mMhdColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mLowerStoolVolumeColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mHopperTankGeometryColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTopWingTankGeometryColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mPrismaticHoldColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mDistanceBetweenFloorsColumnName,
+                    AttributeSpecifications.mMh,
+                    AttributeSpecifications.mMhd,
+                    AttributeSpecifications.mLowerStoolVolume,
+                    AttributeSpecifications.mHopperTankGeometry,
+                    AttributeSpecifications.mTopWingTankGeometry,
+                    AttributeSpecifications.mPrismaticHold,
+                    AttributeSpecifications.mDistanceBetweenFloors,
                 };
                 return !attributes.All(item => IsAttributeDisabled(item)); // if at least one of the Bulk cargo hold data attributes is enabled --> there is relevant content
             }
@@ -290,9 +290,9 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
                 // hatch data
                 var attributes = new List<string>
                 {
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTopOfHatchColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mBreadthOfHatchColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mLengthOfHatchColumnName,
+                    AttributeSpecifications.mTopOfHatch,
+                    AttributeSpecifications.mBreadthOfHatch,
+                    AttributeSpecifications.mLengthOfHatch,
                 };
                 return !attributes.All(item => IsAttributeDisabled(item)); // if at least one of the hatch data attributes is enabled --> there is relevant content
             }
@@ -302,14 +302,14 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
                 // Geometry data
                 var attributes = new List<string>
                 {
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mBBoxMinXColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mBBoxMaxXColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mBBoxMinYColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mBBoxMaxYColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mBBoxMinZColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mBBoxMaxZColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mUseMaxPointHeelColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mHeelColumnName,
+                    AttributeSpecifications.mBBoxMinX,
+                    AttributeSpecifications.mBBoxMaxX,
+                    AttributeSpecifications.mBBoxMinY,
+                    AttributeSpecifications.mBBoxMaxY,
+                    AttributeSpecifications.mBBoxMinZ,
+                    AttributeSpecifications.mBBoxMaxZ,
+                    AttributeSpecifications.mUseMaxPointHeel,
+                    AttributeSpecifications.mHeel,
                 };
                 return !attributes.All(item => IsAttributeDisabled(item)); // if at least one of the geometry data attributes is enabled --> there is relevant content
             }
@@ -317,7 +317,7 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
             if (compartmentDataTable == EnumCompartmentDataTable.ContainerBaysData)
             {
                 // container bays
-                return IsAttributeDisabled(GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mContainerBaysColumnName) == false && StringIsNullOrEmptyOrNone(ContainerBays)==false;
+                return IsAttributeDisabled(AttributeSpecifications.mContainerBays) == false && StringIsNullOrEmptyOrNone(ContainerBays)==false;
             }
 
             if (compartmentDataTable == EnumCompartmentDataTable.ShearForceCorrectionData_GALRETO)
@@ -326,18 +326,18 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
                 // BLF - PSM
                 var attributes = new List<string>
                 {
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNumberOfFloorsColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNumberOfLongitudinalGirdersColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNumberOfWashBulkheadsColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mMeanSpanTransversePSMColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNetShearAreaWashBulkheadColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNetShearAreaTransversePSMColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNetMomentOfInertiaPSMColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mMeanBreadthOfCargoHoldColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTminFullSeaColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTmaxEmptySeaColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTminFullHarColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mTmaxEmptyHarColumnName,
+                    AttributeSpecifications.mNumberOfFloors,
+                    AttributeSpecifications.mNumberOfLongitudinalGirders,
+                    AttributeSpecifications.mNumberOfWashBulkheads,
+                    AttributeSpecifications.mMeanSpanTransversePSM,
+                    AttributeSpecifications.mNetShearAreaWashBulkhead,
+                    AttributeSpecifications.mNetShearAreaTransversePSM,
+                    AttributeSpecifications.mNetMomentOfInertiaPSM,
+                    AttributeSpecifications.mMeanBreadthOfCargoHold,
+                    AttributeSpecifications.mTminFullSea,
+                    AttributeSpecifications.mTmaxEmptySea,
+                    AttributeSpecifications.mTminFullHar,
+                    AttributeSpecifications.mTmaxEmptyHar,
                 };
                 return !attributes.All(item => IsAttributeDisabled(item)); // if at least one of the attributes is enabled --> there is relevant content
             }
@@ -350,9 +350,9 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
                 // Sea chest
                 var attributes = new List<string>
                 {
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mNumberOfFloorsColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mMidLengthBColumnName,
-                    GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CCompartment.mInboardVolColumnName,
+                    AttributeSpecifications.mNumberOfFloors,
+                    AttributeSpecifications.mMidLengthB,
+                    AttributeSpecifications.mInboardVol,
                 };
                 return !attributes.All(item => IsAttributeDisabled(item));
             }
@@ -366,21 +366,8 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
 
     }
 
-    /// <summary>
-    /// These values select which report table HasRelevantContent checks. The lists of attributes
-    /// behind each value are kept in HasRelevantContent.
-    /// </summary>
-    public enum EnumCompartmentDataTable
-    {
-        TankData,
-        SloshingData,
-        BulkCargoHoldData,
-        GeometryData,
-        HatchData,
-        ContainerBaysData,
-        ShearForceCorrectionData_GALRETO,
-        ShearForceCorrectionData_MELVENIX_OS
-    }
+    // EnumCompartmentDataTable (the tables HasRelevantContent checks) is in EnumCompartmentDataTable.cs.
+
 
     /// <summary>
     /// Builds the rows for one report table. Order follows the input list, and compartments without

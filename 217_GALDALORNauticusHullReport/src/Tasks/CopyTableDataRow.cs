@@ -18,26 +18,26 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 		/// <summary>
 		/// Path to DataRelation table
 		/// </summary>
-		[TaskProperty(EnumTaskPropertyType.Input, EnumUiType.Static, "TableObject")]
+		[TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Static, "TableObject")]
 		public string TableObject { get; set; }
 
 		/// <summary>
 		/// Path to the Word template Row with "table data row" content control
 		/// </summary>
-		[TaskProperty(EnumTaskPropertyType.Input, EnumUiType.Static, "Table RowTemplate")]
+		[TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Static, "Table RowTemplate")]
 		public string TableDataRowTemplate { get; set; }
 
 		/// <summary>
 		/// Path to Word template Row where new row data to be appended
 		/// (first data row when first outer group is created)
 		/// </summary>
-		[TaskProperty(EnumTaskPropertyType.Output, EnumUiType.Static, "CurrentTableRow")]
+		[TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Static, "CurrentTableRow")]
 		public string CurrentTableDataRow { get; set; }
 
 		/// <summary>
 		/// Child elements for updates
 		/// </summary>
-		[TaskProperty(EnumTaskPropertyType.Output, EnumUiType.Static, "Row ChildElements")]
+		[TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Static, "Row ChildElements")]
 		public string RowCellChildElements { get; set; }
 		#endregion Input
 		// eng task property

@@ -20,7 +20,7 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 		/// Must be a valid file name string. If file name not found, return error.
 		/// </summary>
 		private string templateFileName = string.Empty;
-		[TaskProperty(EnumTaskPropertyType.Input, EnumUiType.Static, "TemplateFileName")]
+		[TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Static, "TemplateFileName")]
 		public string TemplateFileName
 		{
 			get
@@ -39,7 +39,7 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 		/// If path is gotten from a path string, must end with '\'
 		/// </summary>
 		private string templatePath = string.Empty;
-		[TaskProperty(EnumTaskPropertyType.Input, EnumUiType.Static, "TemplatePath")]
+		[TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Static, "TemplatePath")]
 		public string TemplatePath
 		{
 			get
@@ -59,7 +59,7 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 		/// [template name](1).docx
 		/// </summary>
 		private string reportFileName = string.Empty;
-		[TaskProperty(EnumTaskPropertyType.Input, EnumUiType.Static, "ReportFileName")]
+		[TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Static, "ReportFileName")]
 		public string ReportFileName
 		{
 			get
@@ -78,7 +78,7 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 		/// If path is gotten from a path string, must end with '\'
 		/// </summary>
 		private string reportPathOnly = string.Empty;
-		[TaskProperty(EnumTaskPropertyType.Input, EnumUiType.Static, "ReportPath")]
+		[TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Static, "ReportPath")]
 		public string ReportPath
 		{
 			get
@@ -95,7 +95,7 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 		/// Output report path and filename.
 		/// </summary>
 		private string reportPathAndFileName = string.Empty;
-		[TaskProperty(EnumTaskPropertyType.Output, EnumUiType.Static, "Rep.PathAndFileName")]
+		[TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Static, "Rep.PathAndFileName")]
 		public string ReportPathAndFileName
 		{
 			get

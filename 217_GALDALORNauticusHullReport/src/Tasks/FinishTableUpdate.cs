@@ -18,32 +18,32 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 		/// <summary>
 		/// Path to DataRelation table
 		/// </summary>
-		[TaskProperty(EnumTaskPropertyType.Output, EnumUiType.Static, "TableObject")]
+		[TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Static, "TableObject")]
 		public string TableObject { get; set; }
 
 		/// <summary>
 		/// Path to Word template outer group Row template  
 		/// </summary>
-		[TaskProperty(EnumTaskPropertyType.Output, EnumUiType.Static, "Outer Group Template")]
+		[TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Static, "Outer Group Template")]
 		public string TableOuterGroupTemplate { get; set; }
 
 		/// <summary>
 		/// Path to Word template table heading row template  
 		/// </summary>
-		[TaskProperty(EnumTaskPropertyType.Output, EnumUiType.Static, "Heading Row Template")]
+		[TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Static, "Heading Row Template")]
 		public string TableHeadingRowTemplate { get; set; }
 
 		/// <summary>
 		/// Path to Word template group Row template  
 		/// </summary>
-		[TaskProperty(EnumTaskPropertyType.Output, EnumUiType.Static, "Group Row Template")]
+		[TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Static, "Group Row Template")]
 		public string TableGroupRowTemplate { get; set; }
 
 		/// <summary>
 		/// Path to Word template data Row template 
 		/// (template data rows are removed when new data row is generated)
 		/// </summary>
-		[TaskProperty(EnumTaskPropertyType.Output, EnumUiType.Static, "Data Row Template")]
+		[TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Static, "Data Row Template")]
 		public string TableDataRowTemplate { get; set; }
 		#endregion Input
 

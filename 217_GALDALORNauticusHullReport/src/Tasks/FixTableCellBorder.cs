@@ -17,7 +17,7 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 		/// <summary>
 		/// Path to the table cell object
 		/// </summary>
-		[TaskProperty(EnumTaskPropertyType.Input, EnumUiType.Static, "Table Cell Object")]
+		[TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Static, "Table Cell Object")]
 		public string TableCellObject { get; set; }
 
 		#endregion Input

@@ -19,28 +19,28 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
         /// <summary>
         /// Value Name  reference
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.Reference, EnumUiType.Class, "Value Name")]
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext, EnumUiType.Class, "Value Name")]
         public string ValueName { get; set; }
 
 
         /// <summary>
         /// Value Config Item  input
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.WrappedInput, EnumUiType.Class, "ValueConfigItem")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Class, "ValueConfigItem")]
         public string ValueConfigItem { get; set; }
 
 
         /// <summary>
         /// Data Row Object
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.Reference, EnumUiType.Class, "DataRowObject")]
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext, EnumUiType.Class, "DataRowObject")]
         public string DataRowObject { get; set; }
 
 
         /// <summary>
         /// IsArray Data
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.Reference, EnumUiType.Class, "IsArrayData")]
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext, EnumUiType.Class, "IsArrayData")]
         public string IsArrayData { get; set; }
 
         #endregion

@@ -23,31 +23,31 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
         }
 
         [TaskProperty(
-            EnumTaskPropertyType.In,
+            EnumTaskPropertyType.InputFromContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "CurrentDocumentChild")]
         public string CurrentDocumentChild { get; set; }
 
         [TaskProperty(
-            EnumTaskPropertyType.Out,
+            EnumTaskPropertyType.OutputToContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "DocConfigList")]
         public string DocConfigList { get; set; }
 
         [TaskProperty(
-            EnumTaskPropertyType.Out,
+            EnumTaskPropertyType.OutputToContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "Config item")]
         public string VarConfigItem { get; set; }
 
         [TaskProperty(
-            EnumTaskPropertyType.Out,
+            EnumTaskPropertyType.OutputToContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "ValueName")]
         public string ValueName { get; set; }
 
         [TaskProperty(
-            EnumTaskPropertyType.Out,
+            EnumTaskPropertyType.OutputToContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "ValueType")]
         public string ValueType { get; set; }

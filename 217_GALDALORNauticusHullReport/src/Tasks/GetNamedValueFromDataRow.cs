@@ -16,19 +16,19 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
     public class GetNamedValueFromDataRow : Task
     {
         [TaskProperty(
-            EnumTaskPropertyType.In,
+            EnumTaskPropertyType.InputFromContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "Value Name")]
         public string ValueName { get; set; }
 
         [TaskProperty(
-            EnumTaskPropertyType.In,
+            EnumTaskPropertyType.InputFromContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "Data Row")]
         public string DataRowObject { get; set; }
 
         [TaskProperty(
-            EnumTaskPropertyType.Out,
+            EnumTaskPropertyType.OutputToContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "Value Object")]
         public string ValueObject { get; set; }

@@ -18,19 +18,19 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
     public class GetNextDocumentChild : Task
     {
         [TaskProperty(
-            EnumTaskPropertyType.In,
+            EnumTaskPropertyType.InputFromContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "Document Top Body")]
         public string DocumentTopBody { get; set; }
 
         [TaskProperty(
-            EnumTaskPropertyType.Out,
+            EnumTaskPropertyType.OutputToContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "Document Child")]
         public string CurrentDocumentChild { get; set; }
 
         [TaskProperty(
-            EnumTaskPropertyType.Out,
+            EnumTaskPropertyType.OutputToContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "IsAtEndOfDocument")]
         public string IsAtEndOfDocumentVariableName { get; set; }

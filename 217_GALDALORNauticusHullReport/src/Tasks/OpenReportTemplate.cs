@@ -18,26 +18,26 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
     public class OpenReportTemplate : Task
     {
         [TaskProperty(
-            EnumTaskPropertyType.In,
+            EnumTaskPropertyType.InputFromContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "ReportPathAndFileName")]
         public string ReportPathAndFileName { get; set; }
 
         [TaskProperty(
-            EnumTaskPropertyType.Out,
+            EnumTaskPropertyType.OutputToContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "ReportDocument")]
         public string ReportDocument { get; set; }
 
         [TaskProperty(
-            EnumTaskPropertyType.Out,
+            EnumTaskPropertyType.OutputToContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "DocumentTopBody")]
         public string DocumentTopBody { get; set; }
 
 
         [TaskProperty(
-            EnumTaskPropertyType.Out,
+            EnumTaskPropertyType.OutputToContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "CurrentDocumentChild")]
         public string CurrentDocumentChild { get; set; }

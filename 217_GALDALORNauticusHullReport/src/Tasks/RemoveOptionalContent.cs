@@ -19,13 +19,13 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
         public const string ControlType = "OptionalContent";
 
         [TaskProperty(
-            EnumTaskPropertyType.In,
+            EnumTaskPropertyType.InputFromContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "ContentControl")]
         public string ContentControl { get; set; }
 
         [TaskProperty(
-            EnumTaskPropertyType.In,
+            EnumTaskPropertyType.InputFromContext,
             EnumUiType.ChildOfAndIncludesSelfOnly,
             "ValueName")]
         public string ValueName { get; set; }

@@ -15,10 +15,10 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 {
     public class SaveAndCloseReportFile : Task
     {
-        [TaskProperty(EnumTaskPropertyType.Required, EnumUiType.Item, "ReportDocument")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "ReportDocument")]
         public string ReportDocument { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Required, EnumUiType.Item, "ReportPathAndFileName")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "ReportPathAndFileName")]
         public string ReportPathAndFileName { get; set; }
 
         protected override void ExecuteTask(IExecutionContext context)

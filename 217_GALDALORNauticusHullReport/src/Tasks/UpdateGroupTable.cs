@@ -13,16 +13,16 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
     /// </summary>
     public class UpdateGroupTable : Task
     {
-        [TaskProperty(EnumTaskPropertyType.Required, EnumUiType.Item, "TableContentControl")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "TableContentControl")]
         public string TableContentControl { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Optional, EnumUiType.Item, "TableObject")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "TableObject")]
         public string TableObject { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Optional, EnumUiType.Item, "TableGroupRowTemplate")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "TableGroupRowTemplate")]
         public string TableGroupRowTemplate { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Optional, EnumUiType.Item, "TableDataRowTemplate")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "TableDataRowTemplate")]
         public string TableDataRowTemplate { get; set; }
 
         protected override void ExecuteTask(IExecutionContext context)

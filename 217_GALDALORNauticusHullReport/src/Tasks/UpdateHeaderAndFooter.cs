@@ -13,10 +13,10 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
     /// </summary>
     public class UpdateHeaderAndFooter : Task
     {
-        [TaskProperty(EnumTaskPropertyType.Required, EnumUiType.Item, "ReportDocument")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "ReportDocument")]
         public string ReportDocument { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Optional, EnumUiType.Item, "HeadersAndFooters")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "HeadersAndFooters")]
         public string HeadersAndFooters { get; set; }
 
         protected override void ExecuteTask(IExecutionContext context)

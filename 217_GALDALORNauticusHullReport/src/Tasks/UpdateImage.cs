@@ -20,25 +20,25 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
     /// </summary>
     public class UpdateImage : Task
     {
-        [TaskProperty(EnumTaskPropertyType.Required, EnumUiType.Item, "ReportDocument")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "ReportDocument")]
         public string ReportDocument { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Required, EnumUiType.Item, "PictureContentControl")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "PictureContentControl")]
         public string PictureContentControl { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Required, EnumUiType.Item, "PictureName")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "PictureName")]
         public string PictureName { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Required, EnumUiType.Item, "PicturePath")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "PicturePath")]
         public string PicturePath { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Required, EnumUiType.Item, "TablePathAndName")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "TablePathAndName")]
         public string PicturePathAndNameFromDataSource { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Required, EnumUiType.Item, "TableRowNumber")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "TableRowNumber")]
         public string TableRowNumber { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Required, EnumUiType.Item, "PictureSize")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Item, "PictureSize")]
         public string PictureSize { get; set; }
 
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Linq;
 using DocumentFormat.OpenXml;
 using GALDALOR.Common;
-using GALDALOR.ShipRules.RuleLibrary;
 using DocumentFormat.OpenXml.Wordprocessing;
 using GALDALOR.Nauticus.Hull.Report.ObjectModel;
 using GALDALOR.ShipRules.Common;
@@ -12,28 +11,28 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 {
     public class UpdateTable : Task
     {
-        [TaskProperty(EnumTaskPropertyType.variablein, EnumUiType.none, "TableContentControl")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Undefined, "TableContentControl")]
         public string TableContentControl { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.variablein, EnumUiType.none, "TableType")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Undefined, "TableType")]
         public string TableType { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.variableout, EnumUiType.none, "TableObject")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Undefined, "TableObject")]
         public string TableObject { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.variableout, EnumUiType.none, "TableOuterGroupTemplate")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Undefined, "TableOuterGroupTemplate")]
         public string TableOuterGroupTemplate { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.variableout, EnumUiType.none, "TableHeadingRowTemplate")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Undefined, "TableHeadingRowTemplate")]
         public string TableHeadingRowTemplate { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.variableout, EnumUiType.none, "TableGroupRowTemplate")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Undefined, "TableGroupRowTemplate")]
         public string TableGroupRowTemplate { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.variableout, EnumUiType.none, "TableDataRowTemplate")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Undefined, "TableDataRowTemplate")]
         public string TableDataRowTemplate { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.variableout, EnumUiType.none, "NextDocumentChild")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Undefined, "NextDocumentChild")]
         public string NextDocumentChild { get; set; }
 
         protected override void ExecuteTask(IExecutionContext context)
@@ -53,7 +52,7 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
             // If the context has no TableDesignType under this key, or holds another type, the
             // table is treated as a RegularTable. With RegularTable, the first control row becomes
             // the heading.
-            TableDesignType tableType = (context[TableType] is TableDesignType) ? (TableDesignType)context[TableType] : TableDesignType.RegularTable; 
+            TableDesignType tableType = (context[TableType] is TableDesignType) ? (TableDesignType)context[TableType] : TableDesignType.ItemTable; 
 
             Table tableObject = null;
             TableRow outerRow = null;

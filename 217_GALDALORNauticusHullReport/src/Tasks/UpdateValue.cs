@@ -10,6 +10,7 @@ using System.Linq;
 
 using Qty = GALDALOR.Brix.Units.Quantity;
 using Report = GALDALOR.Nauticus.Hull.Report.ObjectModel;
+using Run = DocumentFormat.OpenXml.Wordprocessing.Run; // Weldetec.TaskExecution has a Run too
 
 namespace GALDALOR.Nauticus.Hull.Report.Tasks
 {
@@ -19,22 +20,22 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 	/// </summary>
 	public class UpdateValue : Task
 	{
-		[TaskProperty(EnumTaskPropertyType.Input, EnumUiType.TextBox, "ValueContentControl")]
+		[TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "ValueContentControl")]
 		public string ValueContentControl { get; set; }
 
-		[TaskProperty(EnumTaskPropertyType.Input, EnumUiType.TextBox, "ValueObject")]
+		[TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "ValueObject")]
 		public string ValueObject { get; set; }
 
-		[TaskProperty(EnumTaskPropertyType.Output, EnumUiType.TextBox, "FormatProvider")]
+		[TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "FormatProvider")]
 		public string FormatProvider { get; set; }
 
-		[TaskProperty(EnumTaskPropertyType.Input, EnumUiType.TextBox, "DefaultDataFormat")]
+		[TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "DefaultDataFormat")]
 		public string DefaultDataFormat { get; set; }
 
-		[TaskProperty(EnumTaskPropertyType.Input, EnumUiType.TextBox, "DeleteContentControl")]
+		[TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "DeleteContentControl")]
 		public string DeleteContentControl { get; set; }
 
-		[TaskProperty(EnumTaskPropertyType.Output, EnumUiType.TextBox, "CurrentDocumentChild")]
+		[TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "CurrentDocumentChild")]
 		public string CurrentDocumentChild { get; set; }
 
 		protected override void ExecuteTask(IExecutionContext context)

@@ -16,6 +16,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                                   // Categories the profile windows (152) compare against; GetCategoryFromType gives none of them.
                                   AngleLeg, BuiltUpT, BulbAngle, BulbFlat, Channel, Corrugated, GenericAngle, GenericChannel, GenericZ8,
                                   GenericZ9, ManualEntry, OmegaStiffenerFlatWeb, OpenProfileL, OpenProfileT, RoundBulb, Zgeneral,
+                                  // The category the rule calculator's slenderness check (155) compares against; GetCategoryFromType gives none.
+                                  Built,
                                   };
 
     /// <summary>
@@ -75,6 +77,9 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         // Names the prescriptive model (128) uses; no evidence for their codes: appended.
         L_Profile_With_LeftCollar = 2200,
         L_Profile_With_RightCollar = 2201,
+        U_Open_Profile = 2202,
+        U_Profile_With_LeftCollar = 2203,
+        U_Profile_With_RightCollar = 2204,
     };
 
     /// <summary>

@@ -4,7 +4,6 @@ using Weldetec.TaskExecution;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Common;
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Classes;
 using System.Globalization;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CrossSection;

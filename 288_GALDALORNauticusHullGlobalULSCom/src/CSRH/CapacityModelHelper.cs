@@ -1,5 +1,7 @@
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using Weldetec.TaskExecution;
 using System;
@@ -33,11 +35,11 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             endNodeIsSoft = CSRHNodeType.HardNode;
             // The search starts 0.1 past startBucklingPanel so that the node at the current start
             // is not found again as the next stiff node.
-            endNode = panel.NextStiffNode(startBucklingPanel + 0.1, angleHardCornerLimit, isYZoriginOnCentreLine: false);
+            endNode = panel.NextStiffNode(startBucklingPanel + 0.1, angleHardCornerLimit, false);
             endBucklingPanel = panel.CurveDistanceForNode(endNode);
             // The backward search starts 0.1 before the end found above, so the start node is the
             // stiff node just before that end and not the end node itself.
-            startNode = panel.PrevStiffNode(endBucklingPanel - 0.1, angleHardCornerLimit, isYZoriginOnCentreLine: false);
+            startNode = panel.PrevStiffNode(endBucklingPanel - 0.1, angleHardCornerLimit, false);
             // An end that lies before the start means the forward search wrapped around or failed.
             // Both branches only record a fatal error, and the out values are still returned.
             if (endBucklingPanel < startBucklingPanel)
@@ -61,7 +63,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
                     // Subtracting 180 shifts the converted angle so that two segments in a
                     // straight line give about zero. The node counts as soft when this deviation
                     // is below angleHardCornerLimit.
-                    double angleStart = startNode.Segments[0].GetAngleToSegment(startNode.Segments[1], radiansOutput: false) * 180.0 / Math.PI - 180.0;
+                    double angleStart = startNode.Segments[0].GetAngleToSegment(startNode.Segments[1], false) * 180.0 / Math.PI - 180.0;
                     if (Math.Abs(angleStart) < angleHardCornerLimit)
                     {
                         startNodeIsSoft = CSRHNodeType.SoftNodeDamage;
@@ -72,7 +74,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             {
                 if (endNode.Segments.Count == 2)
                 {
-                    double angleEnd = endNode.Segments[0].GetAngleToSegment(endNode.Segments[1], radiansOutput: false) * 180.0 / Math.PI - 180.0;
+                    double angleEnd = endNode.Segments[0].GetAngleToSegment(endNode.Segments[1], false) * 180.0 / Math.PI - 180.0;
                     if (Math.Abs(angleEnd) < angleHardCornerLimit)
                     {
                         endNodeIsSoft = CSRHNodeType.SoftNodeDamage;
@@ -206,7 +208,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             // The search starts 0.1 after the start, and this node is compared with the given
             // start. A gap of more than 0.1 means this panel begins at a damage boundary and not
             // at a stiff node.
-            MNode startNodeUndamaged = panel.PrevStiffNode(startBucklingPanel + 0.1, angleHardCornerLimit, isYZoriginOnCentreLine: false);
+            MNode startNodeUndamaged = panel.PrevStiffNode(startBucklingPanel + 0.1, angleHardCornerLimit, false);
             double startBucklingPanelUndamaged = panel.CurveDistanceForNode(startNodeUndamaged);
             if (Math.Abs(startBucklingPanel - startBucklingPanelUndamaged) > 0.1)
             {
@@ -309,8 +311,8 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
                         Math.Abs((otherStiffener.webPlateAngle() - 90.0)) <= MConst.TOLERANCE &&
                         Math.Abs(stiffener.Ang_web - otherStiffener.Ang_web) - 180 <= MConst.TOLERANCE)
                     {
-                        HgStiffener stiff = stiffener.GetAnalysisObject() as HgStiffener;
-                        HgStiffener otherstiff = otherStiffener.GetAnalysisObject() as HgStiffener;
+                        HgStiffener stiff = stiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgStiffener;
+                        HgStiffener otherstiff = otherStiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgStiffener;
 
                         // Both analysis objects must exist, and web thickness, height, yield and
                         // web corrosion addition must match within tolerance. Only then are the
@@ -406,7 +408,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             MPlate abutmentPlate = isFirstHardCorner ? fromToCorners.StartNodePlate : fromToCorners.EndNodePlate;
             // If the plate has no HgPlate analysis object, the width stays 0.0.
             // MakeHardCornerElement then refuses to build the element.
-            HgPlate hgPlate = abutmentPlate.GetAnalysisObject() as HgPlate;
+            HgPlate hgPlate = abutmentPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPlate;
             if (hgPlate != null)
             {
                 // The plate pertaining to the item of an buckling panel is considered the 
@@ -467,7 +469,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             double tmpArea = 0.0;
             double shearArea = 0.0;
 
-            t_element.GetSpecialArea(removeStiffenerArea: true, t_WallShearCoeffEx: -1.0, out tmpArea, out shearArea);
+            t_element.GetSpecialArea(true, -1.0, out tmpArea, out shearArea);
             t_element.AreaTotalMu = tmpArea + shearArea;
 
             return t_element;
@@ -541,7 +543,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             if (Math.Abs(startCurveDist - nodePos1) <= MConst.TOLERANCE)
             {
                 MNode tempNode = panel.StartNode;
-                if (tempNode.Segments.GetItemsInContainer() == 2 && Math.Abs(tempNode.Segments[0].GetAngleToSegment(tempNode.Segments[1], radiansOutput: false) * 180.0 / Math.PI - 180.0) < angleCriteria)
+                if (tempNode.Segments.GetItemsInContainer() == 2 && Math.Abs(tempNode.Segments[0].GetAngleToSegment(tempNode.Segments[1], false) * 180.0 / Math.PI - 180.0) < angleCriteria)
                 {
                     errorList.AddWarning(panel.Name + ", (" + tempNode.Y.ToString() + ", " + tempNode.Z.ToString() + ") : There is a stiffened plate element at the start of the panel, and the start node is soft.", resolveIssue);
                 }
@@ -551,7 +553,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             {
                 MNode tempNode = panel.EndNode;
 
-                if (tempNode.Segments.GetItemsInContainer() == 2 && Math.Abs(tempNode.Segments[0].GetAngleToSegment(tempNode.Segments[1], radiansOutput: false) * 180.0 / Math.PI - 180.0) < angleCriteria)
+                if (tempNode.Segments.GetItemsInContainer() == 2 && Math.Abs(tempNode.Segments[0].GetAngleToSegment(tempNode.Segments[1], false) * 180.0 / Math.PI - 180.0) < angleCriteria)
                 {
                     errorList.AddWarning(panel.Name + ", (" + tempNode.Y.ToString() + ", " + tempNode.Z.ToString() + "): There is a stiffened plate element at the end of the panel, and the end node is soft.", resolveIssue);
                 }
@@ -573,7 +575,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             double tmpArea = 0.0;
             double shearArea = 0.0;
 
-            t_element.GetSpecialArea(removeStiffenerArea: true, t_WallShearCoeffEx: -1.0, out tmpArea, out shearArea);
+            t_element.GetSpecialArea(true, -1.0, out tmpArea, out shearArea);
             t_element.AreaTotalMu = tmpArea + shearArea;
 
             return t_element;
@@ -764,7 +766,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
                                 // when ignoreStiffenersOnCL is set.
                                 if (!(ignoreStiffenersOnCL && stiffener.Position.Y <= MConst.TOLERANCE))
                                 {
-                                    HgStiffener stiff = stiffener.GetAnalysisObject() as HgStiffener;
+                                    HgStiffener stiff = stiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgStiffener;
                                     if (stiff != null)
                                     {
                                         totalArea += stiff.Area;
@@ -784,7 +786,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
 
         public static bool IsTopSideBottomConnectedToDeck(MSegment segment)
         {
-            if (segment.Level1Position == MEnumLevel1.ub_topsideBottom && segment.Level2Position == MEnumLevel2.mid)
+            if (segment.Level1Position == MEnumLevel1.TOPSIDE && segment.Level2Position == MEnumLevel2.Undefined)
             {
                 MNode otherNode = null;
                 // The higher of the two segment ends is the one checked for a deck connection.
@@ -798,7 +800,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
                 }
                 foreach (MSegment conSeg in otherNode.Segments)
                 {
-                    if (conSeg.Level1Position == MEnumLevel1.deck && conSeg.Level2Position == MEnumLevel2.mid)
+                    if (conSeg.Level1Position == MEnumLevel1.deck && conSeg.Level2Position == MEnumLevel2.Undefined)
                     {
                         return true;
                     }
@@ -865,10 +867,10 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             MNode mN4 = new MNode(minY, maxZ);
 
             MPanel index = new MPanel("Box");
-            _ = new MSegment(index, mN1, mN2, MEnumForm.line, 0.0, MEnumRotationDirection.Concave);
-            _ = new MSegment(index, mN2, mN3, MEnumForm.line, 0.0, MEnumRotationDirection.Concave);
-            _ = new MSegment(index, mN3, mN4, MEnumForm.line, 0.0, MEnumRotationDirection.Concave);
-            _ = new MSegment(index, mN4, mN1, MEnumForm.line, 0.0, MEnumRotationDirection.Concave);
+            _ = new MSegment(index, mN1, mN2, MEnumForm.Straight, 0.0, MEnumRotationDirection.NoRotation);
+            _ = new MSegment(index, mN2, mN3, MEnumForm.Straight, 0.0, MEnumRotationDirection.NoRotation);
+            _ = new MSegment(index, mN3, mN4, MEnumForm.Straight, 0.0, MEnumRotationDirection.NoRotation);
+            _ = new MSegment(index, mN4, mN1, MEnumForm.Straight, 0.0, MEnumRotationDirection.NoRotation);
             int index1 = 0;
             int iBest = -1;
             int pos = 0;
@@ -951,7 +953,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
                 }
                 if (node.Segments.GetItemsInContainer() == 1)
                 {
-                    double uniqueAngle = MUtil.uniqueAngle(MEnumAngMode.mode180, Convert.ToDouble(panel.curAngle(node) / Math.PI * 180.0));
+                    double uniqueAngle = MUtil.uniqueAngle(MEnumAngMode.DEGREES, Convert.ToDouble(panel.curAngle(node) / Math.PI * 180.0));
                     // A single-segment node on the centre line stays soft only if the panel there
                     // is within half the hard-corner limit of horizontal, that is near 0° or 180°.
                     // Otherwise both ends are reset to hard.
@@ -970,12 +972,12 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             bool isHardNodeInVicinityOfUpperDeck = false;
             foreach (MSegment t_sp in node.Segments)
             {
-                if (t_sp.Level1Position == MEnumLevel1.deck && t_sp.Level2Position == MEnumLevel2.mid)
+                if (t_sp.Level1Position == MEnumLevel1.deck && t_sp.Level2Position == MEnumLevel2.Undefined)
                 {
                     isHardNodeInVicinityOfUpperDeck = true;
                     break;
                 }
-                else if (t_sp.Level1Position == MEnumLevel1.ub_topsideBottom && t_sp.Level2Position == MEnumLevel2.mid && Math.Abs(t_sp.StartPoint.Y - t_sp.EndPoint.Y) < 10.0)
+                else if (t_sp.Level1Position == MEnumLevel1.TOPSIDE && t_sp.Level2Position == MEnumLevel2.Undefined && Math.Abs(t_sp.StartPoint.Y - t_sp.EndPoint.Y) < 10.0)
                 {
                     isHardNodeInVicinityOfUpperDeck = true;
                     break;
@@ -992,7 +994,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
                  iter.Current() != null && !done; iter++)
             {
                 MPlate temppanel = iter.Current();
-                dynamic hgPlate = temppanel.GetAnalysisObject();
+                dynamic hgPlate = temppanel.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc);
                 dynamic plateStart = hgPlate.MPlate.CurveDistance;
                 dynamic plateEnd = hgPlate.MPlate.getEndCurveDistance();
                 // The loop stops at the first plate starting beyond the range, so plates are
@@ -1210,7 +1212,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
         {
             // Throws if the plate has no analysis object or the point is null, so callers never
             // see a default thickness.
-            dynamic hgPlate = mPlate.GetAnalysisObject();
+            dynamic hgPlate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc);
             if (hgPlate != null)
             {
                 MPoint p = new MPoint();
@@ -1226,7 +1228,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
 
         private static void SetStiffenerDimensions(MStiffener stiffener, double corrosionFraction, MultiStepElement element)
         {
-            HgStiffener stiff = stiffener.GetAnalysisObject() as HgStiffener;
+            HgStiffener stiff = stiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgStiffener;
             if (stiff != null)
             {
 
@@ -1329,7 +1331,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             bool hasCurvedSegmentNearby = false;
             foreach (MSegment segment in theStiffener.Panel.Segments)
             {
-                if (segment.Level1Position == MEnumLevel1.flange || segment.Level1Position == MEnumLevel1.bottomBilgeSheer)
+                if (segment.Level1Position == MEnumLevel1.SHEER || segment.Level1Position == MEnumLevel1.BILGE)
                 {
                     if (Math.Abs(segment.Radius) > MConst.TOLERANCE && segment.CurveDistance < curveDistStiffener + widthAfter - MConst.TOLERANCE && segment.getEndCurveDistance() > curveDistStiffener - widthBefore + MConst.TOLERANCE)
                     {
@@ -1417,9 +1419,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
                     MSegment segment = panel.Segments[i];
                     if (!hasYHardPar)
                     {
-                        if (segment.Level1Position == MEnumLevel1.flange || segment.Level1Position == MEnumLevel1.bottomBilgeSheer)
+                        if (segment.Level1Position == MEnumLevel1.SHEER || segment.Level1Position == MEnumLevel1.BILGE)
                         {
-                            if (segment.Level2Position == MEnumLevel2.mid && segment.Radius > MConst.TOLERANCE)
+                            if (segment.Level2Position == MEnumLevel2.Undefined && segment.Radius > MConst.TOLERANCE)
                             {
                                 // Consecutive curved mid segments of a flange or bilge type are
                                 // merged into one special segment by extending its end.

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
 
 namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH;
 

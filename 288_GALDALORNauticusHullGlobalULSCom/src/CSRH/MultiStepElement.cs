@@ -338,7 +338,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
 
         public void SetStiffener(MStiffener stiffener)
         {
-            HgStiffener hgStiffener = stiffener.GetAnalysisObject(MEnumAnalysisObjectType.MEnumAnalysisObjectType_StrengtAssessment) as HgStiffener;
+            HgStiffener hgStiffener = stiffener.GetAnalysisObject(MEnumAnalysisObjectType.GlobalULS) as HgStiffener;
             if (hgStiffener != null)
             {
                 _stiffener = hgStiffener;
@@ -372,14 +372,14 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             if (mPlate == null)
                 return false;
 
-            HgPlate HgPlate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.MEnumAnalysisObjectType_StrengtAssessment) as HgPlate;
+            HgPlate HgPlate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.GlobalULS) as HgPlate;
 
             if (HgPlate == null)
                 return false;
 
             if (ModifiedStiffenerForPSM == null)
             {
-                _stiffener.GetMomentOfInertia(_corrosionFraction, flangeBreadth, ref Inertia, ref neutralAxis);
+                _stiffener.GetMomentOfInertia(_corrosionFraction, flangeBreadth, out Inertia, out neutralAxis);
 
                 // l_pE is measured from the neutral axis through the plate, minus half of the
                 // scaled plate corrosion addition.
@@ -539,7 +539,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
 
         private void calculateNetPlateAreaCutOutAreaExcluded()
         {
-            Common.CapacityModelHelper.CalculateNetPlateArea(_panel, StartCurveDistance, EndCurveDistance, _corrosionFraction, out _netPlateAreaCutOutAreaExcluded);
+            CapacityModelHelper.CalculateNetPlateArea(_panel, StartCurveDistance, EndCurveDistance, _corrosionFraction, out _netPlateAreaCutOutAreaExcluded);
             // The net plate area is computed in mm2; dividing by 100 stores it in cm2.
             _netPlateAreaCutOutAreaExcluded = _netPlateAreaCutOutAreaExcluded / 100; // [mm2] => [cm2]
 
@@ -562,7 +562,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
                 // goes to the following element.
                 if ((mStiffener.CurveDistance >= StartCurveDistance && mStiffener.CurveDistance < EndCurveDistance) | stOnEndNode)
                 {
-                    HgStiffener hgStiffener = mStiffener.GetAnalysisObject(MEnumAnalysisObjectType.MEnumAnalysisObjectType_StrengtAssessment) as HgStiffener;
+                    HgStiffener hgStiffener = mStiffener.GetAnalysisObject(MEnumAnalysisObjectType.GlobalULS) as HgStiffener;
                     if (hgStiffener != null)
                     {
                         _stiffenersOnElement.Add(hgStiffener);

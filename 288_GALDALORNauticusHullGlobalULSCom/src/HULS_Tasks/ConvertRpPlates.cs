@@ -1,4 +1,3 @@
-using Weldetec.Core;
 using Weldetec.TaskExecution;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.ShipRules.Common;
@@ -19,15 +18,15 @@ public class ConvertRpPlates : Weldetec.TaskExecution.Task
     String _CN301_cap_hog = string.Empty;
     String _CN301_cap_sag = string.Empty;
 
-    [TaskProperty(EnumTaskPropertyType.InPut, EnumUiType.Default, "CN301_axial_hog")]
+    [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Undefined, "CN301_axial_hog")]
     public string CN301_axial_hog { get { return _CN301_AH; } set { _CN301_AH = value; } }
-    [TaskProperty(EnumTaskPropertyType.InPut, EnumUiType.Default, "CN301_axial_sag")]
+    [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Undefined, "CN301_axial_sag")]
     public string CN301_axial_sag { get { return _CN301_AS; } set { _CN301_AS = value; } }
-    [TaskProperty(EnumTaskPropertyType.OutPut, EnumUiType.Default, "ErrorList")]
+    [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Undefined, "ErrorList")]
     public string ErrorList { get { return _errorList; } set { _errorList = value; } }
-    [TaskProperty(EnumTaskPropertyType.OutPut, EnumUiType.Default, "CN301_cap_hog")]
+    [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Undefined, "CN301_cap_hog")]
     public string CN301_cap_hog { get { return _CN301_cap_hog; } set { _CN301_cap_hog = value; } }
-    [TaskProperty(EnumTaskPropertyType.OutPut, EnumUiType.Default, "CN301_cap_sag")]
+    [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Undefined, "CN301_cap_sag")]
     public string CN301_cap_sag { get { return _CN301_cap_sag; } set { _CN301_cap_sag = value; } }
 
     protected override void ExecuteTask(IExecutionContext context)

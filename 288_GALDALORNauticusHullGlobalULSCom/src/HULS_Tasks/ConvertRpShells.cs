@@ -1,4 +1,3 @@
-using Weldetec.Core;
 using Weldetec.TaskExecution;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.ShipRules.Common;
@@ -21,19 +20,19 @@ public class ConvertRpShells : Weldetec.TaskExecution.Task
     String _curvedCapSag = string.Empty;
     String _curvedCapShear = string.Empty;
 
-    [TaskProperty(EnumTaskPropertyType.InPut, EnumUiType.Default, "Curved_axial_hog")]
+    [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Undefined, "Curved_axial_hog")]
     public string Curved_axial_hog { get { return _curvedAH; } set { _curvedAH = value; } }
-    [TaskProperty(EnumTaskPropertyType.InPut, EnumUiType.Default, "Curved_axial_sag")]
+    [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Undefined, "Curved_axial_sag")]
     public string Curved_axial_sag { get { return _curvedAS; } set { _curvedAS = value; } }
-    [TaskProperty(EnumTaskPropertyType.InPut, EnumUiType.Default, "Curved_shear")]
+    [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.Undefined, "Curved_shear")]
     public string Curved_shear { get { return _curvedShear; } set { _curvedShear = value; } }
-    [TaskProperty(EnumTaskPropertyType.OutPut, EnumUiType.Default, "ErrorList")]
+    [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Undefined, "ErrorList")]
     public string ErrorList { get { return _errorList; } set { _errorList = value; } }
-    [TaskProperty(EnumTaskPropertyType.OutPut, EnumUiType.Default, "Curved_cap_hog")]
+    [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Undefined, "Curved_cap_hog")]
     public string Curved_cap_hog { get { return _curvedCapHog; } set { _curvedCapHog = value; } }
-    [TaskProperty(EnumTaskPropertyType.OutPut, EnumUiType.Default, "Curved_cap_sag")]
+    [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Undefined, "Curved_cap_sag")]
     public string Curved_cap_sag { get { return _curvedCapSag; } set { _curvedCapSag = value; } }
-    [TaskProperty(EnumTaskPropertyType.OutPut, EnumUiType.Default, "Curved_cap_shear")]
+    [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.Undefined, "Curved_cap_shear")]
     public string Curved_cap_shear { get { return _curvedCapShear; } set { _curvedCapShear = value; } }
     
     protected override void ExecuteTask(IExecutionContext context)

@@ -5,11 +5,8 @@ using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 
-using Weldetec.Core;
 
 namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
 {
@@ -22,9 +19,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
     public class ExecuteFinalHULSCalculations : Task
     {
         private string _crossSection = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.In,
+        [TaskProperty(EnumTaskPropertyType.InputFromContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "CurrentScantlings")]
+            "CurrentScantlings")]
         public string CrossSection
         {
             get
@@ -38,9 +35,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _ship = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.In,
+        [TaskProperty(EnumTaskPropertyType.InputFromContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "Ship")]
+            "Ship")]
         public string Ship
         {
             get
@@ -54,9 +51,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _hulsCrossSection = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "HULSCrossSection")]
+            "HULSCrossSection")]
         public string HULSCrossSection
         {
             get
@@ -71,9 +68,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
 
 
         private string _hgCrossSection = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "HgCrossSection")]
+            "HgCrossSection")]
         public string HgCrossSection
         {
             get
@@ -87,9 +84,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _errorList = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "ErrorList")]
+            "ErrorList")]
         public string ErrorList
         {
             get
@@ -103,9 +100,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _generalCrossSectionalData = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "GeneralCrossSectionalData")]
+            "GeneralCrossSectionalData")]
         public string GeneralCrossSectionalData
         {
             get
@@ -119,9 +116,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _HULSResults = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "HULSResults")]
+            "HULSResults")]
         public string HULSResults
         {
             get
@@ -136,9 +133,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
 
 
         private string _InputMomentHog = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "InputMomentHog")]
+            "InputMomentHog")]
         public string InputMomentHog
         {
             get
@@ -152,9 +149,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _InputMomentSag = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "InputMomentSag")]
+            "InputMomentSag")]
         public string InputMomentSag
         {
             get
@@ -168,9 +165,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _InputShear = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "InputShear")]
+            "InputShear")]
         public string InputShear
         {
             get

@@ -1,6 +1,5 @@
 using System.Linq;
 using Weldetec.TaskExecution;
-using Weldetec.Core;
 
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.CrossSection;
@@ -16,9 +15,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
     public class ReadHulsCapacityModelsNew : Task
     {
         private string _hulsCrossSection = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "HulsCrossSection")]
+            "HulsCrossSection")]
         public string HulsCrossSection
         {
             get
@@ -32,9 +31,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _errorList = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "ErrorList")]
+            "ErrorList")]
         public string ErrorList
         {
             get
@@ -49,9 +48,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
 
 
         private string _s3AH = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "S3Plates_axial_hog")]
+            "S3Plates_axial_hog")]
         public string S3AH
         {
             get
@@ -65,9 +64,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _s3AS = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "S3Plates_axial_sag")]
+            "S3Plates_axial_sag")]
         public string S3AS
         {
             get
@@ -81,9 +80,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _s3Shear = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "S3Plates_shear")]
+            "S3Plates_shear")]
         public string S3Shear
         {
             get
@@ -97,9 +96,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _u3AH = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "U3Plates_axial_hog")]
+            "U3Plates_axial_hog")]
         public string U3AH
         {
             get
@@ -113,9 +112,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _u3AS = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "U3Plates_axial_sag")]
+            "U3Plates_axial_sag")]
         public string U3AS
         {
             get
@@ -129,9 +128,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _u3Shear = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
             EnumUiType.Invisible,
-            nameUIoverwrite: "U3Plates_shear")]
+            "U3Plates_shear")]
         public string U3Shear
         {
             get
@@ -146,9 +145,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
 
 
         private string _curvedCapHog = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
            EnumUiType.Invisible,
-           nameUIoverwrite: "Curved_cap_hog")]
+           "Curved_cap_hog")]
         public string Curved_cap_hog
         {
             get
@@ -162,9 +161,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _curvedCapSag = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
            EnumUiType.Invisible,
-           nameUIoverwrite: "Curved_cap_sag")]
+           "Curved_cap_sag")]
         public string Curved_cap_sag
         {
             get
@@ -178,9 +177,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _curvedCapShear = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
            EnumUiType.Invisible,
-           nameUIoverwrite: "Curved_cap_shear")]
+           "Curved_cap_shear")]
         public string Curved_cap_shear
         {
             get
@@ -195,9 +194,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
 
 
         private string _cn301_cap_hog = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
            EnumUiType.Invisible,
-           nameUIoverwrite: "CN301_cap_hog")]
+           "CN301_cap_hog")]
         public string CN301_cap_hog
         {
             get
@@ -211,9 +210,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
         }
 
         private string _cn301_cap_sag = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.InOut,
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext,
            EnumUiType.Invisible,
-           nameUIoverwrite: "CN301_cap_sag")]
+           "CN301_cap_sag")]
         public string CN301_cap_sag
         {
             get
@@ -229,9 +228,9 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
 
 
         private string _calculationOK = string.Empty;
-        [TaskProperty(EnumTaskPropertyType.In,
+        [TaskProperty(EnumTaskPropertyType.InputFromContext,
         EnumUiType.Invisible,
-        nameUIoverwrite: "CalculationOK")]
+        "CalculationOK")]
         public string CalculationOK
         {
             get

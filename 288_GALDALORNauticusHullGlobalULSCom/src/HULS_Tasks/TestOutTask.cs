@@ -1,6 +1,5 @@
 using System;
 using Weldetec.TaskExecution;
-using Weldetec.Core;
 
 namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
 {
@@ -11,7 +10,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
 	public class TestOutTask : Task
 	{
 		string _input = string.Empty;
-		[GALDALOR.ShipRules.Common.TaskPropertyAttribute(GALDALOR.ShipRules.Common.EnumTaskPropertyType.Input, GALDALOR.ShipRules.Common.EnumUiType.Textbox, "Input")]
+		[GALDALOR.ShipRules.Common.TaskPropertyAttribute(GALDALOR.ShipRules.Common.EnumTaskPropertyType.InputFromContext, GALDALOR.ShipRules.Common.EnumUiType.String, "Input")]
 		public string Input
 		{
 			get 
@@ -24,7 +23,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
 			}
 		}
 		string _testString = string.Empty;
-		[GALDALOR.ShipRules.Common.TaskPropertyAttribute(GALDALOR.ShipRules.Common.EnumTaskPropertyType.InputOutput, GALDALOR.ShipRules.Common.EnumUiType.Textbox, "TestString")]
+		[GALDALOR.ShipRules.Common.TaskPropertyAttribute(GALDALOR.ShipRules.Common.EnumTaskPropertyType.InputAndOutputContext, GALDALOR.ShipRules.Common.EnumUiType.String, "TestString")]
 		public string TestString
 		{
 			get 
@@ -37,7 +36,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
 			}
 		}
 		string _result = string.Empty;
-		[GALDALOR.ShipRules.Common.TaskPropertyAttribute(GALDALOR.ShipRules.Common.EnumTaskPropertyType.Output, GALDALOR.ShipRules.Common.EnumUiType.Textbox, "Result")]
+		[GALDALOR.ShipRules.Common.TaskPropertyAttribute(GALDALOR.ShipRules.Common.EnumTaskPropertyType.OutputToContext, GALDALOR.ShipRules.Common.EnumUiType.String, "Result")]
 		public string Result
 		{
 			get 

@@ -134,7 +134,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate
             }
         }
 
-        protected string[] GetParameters(string dataInfo)
+        protected static string[] GetParameters(string dataInfo)
         {
             // Empty entries are dropped, so "a,,b" yields two parameters. Commas inside nested
             // calls or strings also split.

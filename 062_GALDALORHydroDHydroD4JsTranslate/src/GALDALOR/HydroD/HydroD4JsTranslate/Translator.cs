@@ -360,7 +360,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate
 
                 // The FEM path is relative to the assembly directory unless it is absolute, in
                 // which case Path.Combine returns it unchanged.
-                var provider = new Sesam.Commons.IO.NET.SuperElementProvider(Path.Combine(path, femFilePath));
+                var provider = new GALDALOR.Sesam.Commons.ElementModel.SuperElementProvider(Path.Combine(path, femFilePath));
                 var seModel = GALDALOR.Sesam.Commons.ElementModel.SuperElementModel.Load(provider);
                 return seModel;
             }

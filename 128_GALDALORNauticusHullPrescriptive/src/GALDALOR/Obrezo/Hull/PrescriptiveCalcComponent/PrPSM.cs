@@ -1,17 +1,16 @@
-using CrossSectionGUI;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Brix.Units;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Helpers;
-using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.ModDescriptors;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Results;
-using GALDALOR.ShipRules.Common.FEMCommands;
 using System;
 using System.Linq;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 
@@ -120,7 +119,7 @@ public class PrPSM
         _zl = 0.0; // [mm]
         // Side and Plate are placeholders until the real position is assigned.
         _level1pos = MEnumLevel1.Side; // Set later..
-        _level2pos = MEnumLevel2.Plate; // Set later..
+        _level2pos = MEnumLevel2.Undefined; // Set later..
 
        
         _yieldPSM = 0.0; // [N/mm2]
@@ -159,8 +158,8 @@ public class PrPSM
         _tc_PSMweb = 0.0; // [mm]
         _tc_PSMflange = 0.0; // [mm]
 
-        _steelTypePSM = MEnumSteelType.MildSteel;
-        _steelTypePlateFlange = MEnumSteelType.MildSteel;
+        _steelTypePSM = MEnumSteelType.STDSTEEL;
+        _steelTypePlateFlange = MEnumSteelType.STDSTEEL;
         _innerBottomHeight = 0.0;
         _wlBreadth_T = 0.0;
         _P_dls_tonperm2 = 0.0;
@@ -766,11 +765,11 @@ public class PrPSM
         CSRCompartmentTypeEnum type = (new DNVRV5CompartmentData(_ship, _curComp, false)).Type;
         switch (type)
         {
-            case CSRCompartmentTypeEnum.DBT:
-            case CSRCompartmentTypeEnum.DBW:
+            case CSRCompartmentTypeEnum.DoubleBottomTank:
+            case CSRCompartmentTypeEnum.DoubleBottom:
             case CSRCompartmentTypeEnum.DBWS:
             case CSRCompartmentTypeEnum.DBIsolated:
-            case CSRCompartmentTypeEnum.DoublesideSkin:
+            case CSRCompartmentTypeEnum.DoubleSide:
                 // The vertical test always uses the member's own z, not a compartment height.
                 lowerPart = IsLowerPart(_zl);
                 break;
@@ -793,11 +792,11 @@ public class PrPSM
         CSRCompartmentTypeEnum type = (new DNVRV5CompartmentData(_ship, _adjComp, false)).Type;
         switch (type)
         {
-            case CSRCompartmentTypeEnum.DBT:
-            case CSRCompartmentTypeEnum.DBW:
+            case CSRCompartmentTypeEnum.DoubleBottomTank:
+            case CSRCompartmentTypeEnum.DoubleBottom:
             case CSRCompartmentTypeEnum.DBWS:
             case CSRCompartmentTypeEnum.DBIsolated:
-            case CSRCompartmentTypeEnum.DoublesideSkin:
+            case CSRCompartmentTypeEnum.DoubleSide:
                 lowerPart = IsLowerPart(_zl);
                 break;
         }
@@ -820,7 +819,7 @@ public class PrPSM
         // type One is set; every other case keeps 1.5 m.
         if (_ship.ApplicableRules.IsGALRETO || _ship.ApplicableRules.IsOBBEBEX_Offshore)
         {
-            if (_ship.ApplicableRules.GrabLoadingNotation == GrabLoadingIBxTypes.Types.One)
+            if (_ship.ApplicableRules.GrabLoadingNotation == GrabLoadingIBxTypes.Types.IB1)
             {
                 lpLimit = 3.0; // m
             }
@@ -846,7 +845,7 @@ public class PrPSM
             // Double-side skin and DBWS count as deck structure here alongside the deck types.
             if ((type == CSRCompartmentTypeEnum.DECKAREA) || (type == CSRCompartmentTypeEnum.FREEBOARDDECK) ||
                     (type == CSRCompartmentTypeEnum.NONSTRENGTHDECK) || (type == CSRCompartmentTypeEnum.REGULARTWEENDECK) ||
-                        (type == CSRCompartmentTypeEnum.DoublesideSkin) || (type == CSRCompartmentTypeEnum.DBWS))
+                        (type == CSRCompartmentTypeEnum.DoubleSide) || (type == CSRCompartmentTypeEnum.DBWS))
             {
                 return true;
             }
@@ -867,7 +866,7 @@ public class PrPSM
             CSRCompartmentTypeEnum type = (new DNVRV5CompartmentData(_ship, _adjComp, false)).Type;
             if ((type == CSRCompartmentTypeEnum.DECKAREA) || (type == CSRCompartmentTypeEnum.FREEBOARDDECK) ||
                     (type == CSRCompartmentTypeEnum.NONSTRENGTHDECK) || (type == CSRCompartmentTypeEnum.REGULARTWEENDECK) ||
-                    (type == CSRCompartmentTypeEnum.DoublesideSkin) || (type == CSRCompartmentTypeEnum.DBWS))
+                    (type == CSRCompartmentTypeEnum.DoubleSide) || (type == CSRCompartmentTypeEnum.DBWS))
             {
                 return true;
             }
@@ -879,21 +878,21 @@ public class PrPSM
     /// <summary>
     /// True if the position of the PSM is on the side.
     /// </summary>
-    public bool IsSide => PcUtils.IsSide(Level1pos, MEnumLevel2.Plate);
+    public bool IsSide => PcUtils.IsSide(Level1pos, MEnumLevel2.Undefined);
 
     /// <summary>
     /// True if the position of the PSM is on the superstructure side.
     /// </summary>
-    public bool IsSuperstructureSide => PcUtils.IsSuperstructureSide(Level1pos, MEnumLevel2.Plate);
+    public bool IsSuperstructureSide => PcUtils.IsSuperstructureSide(Level1pos, MEnumLevel2.Undefined);
 
-    public bool IsSheerStrake => PcUtils.IsSheerStrake(Level1pos, MEnumLevel2.Plate);
+    public bool IsSheerStrake => PcUtils.IsSheerStrake(Level1pos, MEnumLevel2.Undefined);
 
-    public bool IsBottom => PcUtils.IsBottom(Level1pos, MEnumLevel2.Plate);
+    public bool IsBottom => PcUtils.IsBottom(Level1pos, MEnumLevel2.Undefined);
 
     /// <summary>
     /// True if the location of the PSM is on the bilge.
     /// </summary>
-    public bool IsBilge => PcUtils.IsBilge(Level1pos, MEnumLevel2.Plate);
+    public bool IsBilge => PcUtils.IsBilge(Level1pos, MEnumLevel2.Undefined);
 
 
 
@@ -919,8 +918,8 @@ public class PrPSM
     public bool IsPSMSupporting(params CSRCompartmentTypeEnum[] compartmentTypes)
     {
         // True if either side matches; an empty array always returns false.
-        if (compartmentTypes.Contains(CompartmentsDSF.GetCSISCompartmentCSRType(CurComp)) ||
-            compartmentTypes.Contains(CompartmentsDSF.GetCSISCompartmentCSRType(AdjComp)))
+        if (compartmentTypes.Contains((CSRCompartmentTypeEnum)CompartmentsDSF.GetCSISCompartmentCSRType(CurComp)) ||
+            compartmentTypes.Contains((CSRCompartmentTypeEnum)CompartmentsDSF.GetCSISCompartmentCSRType(AdjComp)))
         {
             return true;
         }

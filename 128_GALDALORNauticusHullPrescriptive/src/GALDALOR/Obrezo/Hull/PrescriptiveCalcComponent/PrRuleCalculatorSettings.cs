@@ -1,6 +1,5 @@
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.ShipRules.Common.FEMCommands;
 using System;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
@@ -43,7 +42,7 @@ public class PrRuleCalculatorSettings : IPcRuleCalculatorSettings
             _selectedLoadScenario = value;
         }
     }
-     private CSRHLoadScenarioEnum _selectedLoadScenario = CSRHLoadScenarioEnum.Harbour;
+     private CSRHLoadScenarioEnum _selectedLoadScenario = CSRHLoadScenarioEnum.Harbour_S;
 
     public HSLCLoadScenarioEnum SelectedHSLCLoadScenario
     {

@@ -1,8 +1,8 @@
 using System;
 
-using GALDALOR.Obrezo.Hull.CrossSection;
+using GALDALOR.Nauticus.Hull.CrossSection;
 
-namespace GALDALOR.Obrezo.Hull.GlobalULSComponent
+namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
 {
     /// <summary>
     /// Static helpers for cross-section properties; lengths come in mm and results are scaled by
@@ -78,7 +78,7 @@ namespace GALDALOR.Obrezo.Hull.GlobalULSComponent
                     // For the opposite rotation direction the arc runs the other way round the
                     // circle, so the complement is taken; a full turn collapses to zero and is
                     // rejected.
-                    Phi = MUtil.uniqueAngle(MEnumAngMode.SIGNEDANG, 2 * MConst.PI - Phi);
+                    Phi = MUtil.uniqueAngle(MEnumAngMode.RADIANS, 2 * MConst.PI - Phi);
                     if (Phi > 2 * MConst.PI - MConst.TOLERANCE)
                         Phi = 0;
                 }
@@ -96,7 +96,7 @@ namespace GALDALOR.Obrezo.Hull.GlobalULSComponent
                 // to the chord, hence the added quarter turn below.
                 Alfa = P2.VectorAng(P3, P1);
                 if ((int)rotDir < 0)
-                    Alfa = MUtil.uniqueAngle(MEnumAngMode.SIGNEDANG, Alfa - MConst.PI);
+                    Alfa = MUtil.uniqueAngle(MEnumAngMode.RADIANS, Alfa - MConst.PI);
 
                 Bpl = R * 2 * Phi;
                 double CGR = R * Sphi / Phi;
@@ -225,7 +225,7 @@ namespace GALDALOR.Obrezo.Hull.GlobalULSComponent
             A = Atot;
             Cn.SetCoordinates(P);
 
-            return MEnumError.SEC_SUCCESS;
+            return MEnumError.MSuccess;
         }
 
     }

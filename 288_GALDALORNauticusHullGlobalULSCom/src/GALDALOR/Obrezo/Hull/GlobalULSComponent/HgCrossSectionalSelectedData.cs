@@ -1,7 +1,7 @@
 using System;
-using GALDALOR.Obrezo.Hull.CrossSection;
+using GALDALOR.Nauticus.Hull.CrossSection;
 
-namespace GALDALOR.Obrezo.Hull.GlobalULSComponent
+namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
 {
     /// <summary>
     /// Holds section totals and derives the section moduli; Centroid, MomentY and MomentZ must be
@@ -9,10 +9,10 @@ namespace GALDALOR.Obrezo.Hull.GlobalULSComponent
     /// </summary>
     public class HgCrossSectionalSelectedData
     {
-        private GALDALOR.Obrezo.Hull.CrossSection.MCrossSection _mCrossSection;
+        private GALDALOR.Nauticus.Hull.CrossSection.MCrossSection _mCrossSection;
         public double zDeckMean;                              // mean z-coordinate value for the deck
-        public GALDALOR.Obrezo.Hull.CrossSection.MPoint DeckCLPoint;            // Coordinates of the deck point at the CL 
-        public GALDALOR.Obrezo.Hull.CrossSection.MPoint DeckKnuckle;            // Coordinates of the deck point at the inner knuckle
+        public GALDALOR.Nauticus.Hull.CrossSection.MPoint DeckCLPoint;            // Coordinates of the deck point at the CL 
+        public GALDALOR.Nauticus.Hull.CrossSection.MPoint DeckKnuckle;            // Coordinates of the deck point at the inner knuckle
         public double zDeckLine;                              // z-coordinate value of the deck line
         public double SectionModulusAtBottom;       // section modulus of the section at its bottom
         public double SectionModulusAtDeckLine;     // section modulus of the section at the deck line
@@ -20,14 +20,14 @@ namespace GALDALOR.Obrezo.Hull.GlobalULSComponent
         public double SectionModulusAtDeckMid;      // section modulus of the section at the deck mid point
         public double SectionModulusAtSide;         // section modulus of the section at the side
         public double Area;                             // Area of the cross section
-        public GALDALOR.Obrezo.Hull.CrossSection.MPoint Centroid;                 // centroid of the section
+        public GALDALOR.Nauticus.Hull.CrossSection.MPoint Centroid;                 // centroid of the section
         public double MomentY;                          // moment of inertia about the horizontal axis
         public double MomentZ;                          // moment of inertia about the vertical axis
         public double MomentYZ;                         // product of inertia
         private double heightBottom;
         private double breadthSide;
 
-        public HgCrossSectionalSelectedData(GALDALOR.Obrezo.Hull.CrossSection.MCrossSection mCrossSection)
+        public HgCrossSectionalSelectedData(GALDALOR.Nauticus.Hull.CrossSection.MCrossSection mCrossSection)
         {
             _mCrossSection = mCrossSection;
         }
@@ -52,7 +52,7 @@ namespace GALDALOR.Obrezo.Hull.GlobalULSComponent
             MMinMax minmax = new MMinMax();   // find maximum heights and widths of section
             _mCrossSection.FindMinMax(ref minmax);
 
-            _mCrossSection.FindDeckAtCL(ref DeckCLPoint, ref DeckKnuckle);      // get heights of deckline at CL and joint with side shell
+            _mCrossSection.FindDeckAtCL(out DeckCLPoint, out DeckKnuckle);      // get heights of deckline at CL and joint with side shell
             // D is in metres, so the factor 1000 gives mm; the mean lies between the deck at CL
             // and at the side.
             zDeckMean = 0.5 * (DeckCLPoint.Z + D * 1000);   // calculate deckline height at middle point

@@ -1,0 +1,149 @@
+using System;
+using System.IO;
+using System.Linq;
+using GALDALOR.HydroD.HydroD4JsTranslate;
+using Xunit;
+
+namespace GALDALORHydroDHydroD4JsTranslate.Tests
+{
+    // One class: the translator keeps what it learns in static state, so translations must not run side by side.
+    public class TranslatorTests : IDisposable
+    {
+        private const string Header = "//Exported using: HydroD V4.37-10 started 01-Jan-2020 10:00:00";
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "h4js-" + Guid.NewGuid().ToString("N"));
+
+        public TranslatorTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void Translate_TurnsAnExportIntoAWorkspaceScript_KeepingUnknownConceptsAsComments()
+        {
+            var result = Translate(
+                Header,
+                ConceptBlock.Seperator,
+                "Location1 = Location();",
+                "Location1.water().density = 1025 Kg/m^3;",
+                "Location1.setDepth(100 m);",
+                ConceptBlock.Seperator,
+                "Fluid1 = Fluid();",
+                "Fluid1.density = 1025 Kg/m^3;",
+                ConceptBlock.Seperator,
+                "Gadget1 = Gadget(1);");
+
+            Assert.Null(result.ErrorMessage);
+            Assert.True(result.AreInputUnitsSupported);
+            Assert.Equal("Mass: Kg   Length: m", result.InputUnitsInfo);
+            Assert.Contains("V4.37-10", result.FileLocationInfo);
+            var lines = Lines(result.HydroD5Scripts);
+            Assert.Contains("Workspace.LengthUnit = \"m\";", lines);
+            Assert.Contains("Workspace.MassUnit = \"kg\";", lines);
+            Assert.Contains("Location1 = new Location(Environment, \"Location1\");", lines);
+            Assert.Contains("Location1.WaterDensity = 1025 kg/m^3;", lines);
+            Assert.Contains("Location1.WaterDepth = 100 m;", lines);
+            Assert.Contains("Fluid1 = new Fluid(Contents1, \"Fluid1\");", lines);
+            Assert.Contains("// Gadget is not supported", lines);
+            Assert.Contains("// Gadget1 = Gadget(1);", lines);
+            // the units are set before any concept is created
+            Assert.True(Array.IndexOf(lines, "Workspace.LengthUnit = \"m\";") < Array.IndexOf(lines, "Location1 = new Location(Environment, \"Location1\");"));
+        }
+
+        [Fact]
+        public void Translate_CreatesTheWaterFolderOnceForAllSpectra()
+        {
+            var result = Translate(
+                Header,
+                ConceptBlock.Seperator,
+                "Spectrum1 = Jonswap5Para(4 m, 10 s, 3.3, 0.07, 0.09);",
+                ConceptBlock.Seperator,
+                "Spectrum2 = Torsethaugen(5 m,12 s);");
+
+            var lines = Lines(result.HydroD5Scripts);
+            Assert.Single(lines, l => l == "Water1 = new Water(Environment, \"Water1\");");
+            Assert.True(Array.IndexOf(lines, "Water1 = new Water(Environment, \"Water1\");") < Array.IndexOf(lines, "Spectrum1 = new Jonswap5Spectrum(Water1, \"Spectrum1\");"));
+            Assert.Contains("Spectrum2 = new TorsethaugenSpectrum(Water1, \"Spectrum2\");", lines);
+            Assert.Contains("Spectrum2.Tp = 12 s;", lines);
+        }
+
+        [Fact]
+        public void Translate_GivesTheElementModelOfAPanelModelTheUnitsOfTheExport()
+        {
+            var result = Translate(
+                Header,
+                ConceptBlock.Seperator,
+                "Location1 = Location();",
+                "Location1.water().density = 1.025 tonne/m^3;",
+                ConceptBlock.Seperator,
+                "Panel1 = PanelModel(HydroModel1, \"Panel1\", \"T1.FEM\", true, false);");
+
+            var lines = Lines(result.HydroD5Scripts);
+            Assert.Contains("ElementModel_Panel1 = new ElementModel(Models, \"ElementModel_Panel1\");", lines);
+            Assert.Contains("ElementModel_Panel1.LengthUnit = \"m\";", lines);
+            Assert.Contains("ElementModel_Panel1.MassUnit = \"tonne\";", lines);
+            Assert.Contains("Panel1.ElementModel = DeferredReference(\"/Workspace/Models/ElementModel_Panel1\");", lines);
+        }
+
+        [Fact]
+        public void Translate_ReportsAnUnsupportedUnitCombination()
+        {
+            var result = Translate(
+                Header,
+                ConceptBlock.Seperator,
+                "Location1 = Location();",
+                "Location1.water().density = 64 lb/in^3;",
+                ConceptBlock.Seperator,
+                "Location2 = Location();",
+                "Location2.water().density = 2 slug/ft^3;");
+
+            Assert.False(result.AreInputUnitsSupported);
+            Assert.Contains(result.LimitationInfo, l => l.StartsWith("The specified combination of input units"));
+            // the second location is noted as a limitation
+            Assert.Contains(result.LimitationInfo, l => l.StartsWith("Location ") && l.Contains("more than 1"));
+            // the first density fixes the units
+            Assert.Equal("Mass: lb   Length: in", result.InputUnitsInfo);
+        }
+
+        [Fact]
+        public void Translate_ReturnsTheErrorOfABlockThatDoesNotStartWithAConstructor()
+        {
+            var result = Translate(Header, ConceptBlock.Seperator, "Fluid1.density = 1025 Kg/m^3;");
+
+            Assert.Contains("The concept constructor line is invalid.", result.ErrorMessage);
+            Assert.Null(result.HydroD5Scripts);
+        }
+
+        [Fact]
+        public void VersionChecks_AcceptExportsFrom410On()
+        {
+            Assert.True(Translator.IsSupportedHydroD4CleanJsFile(Write("new.js", Header)));
+            var old = Write("old.js", "//Exported using: HydroD V4.9-01 started 01-Jan-2010 10:00:00");
+            Assert.False(Translator.IsSupportedHydroD4CleanJsFile(old));
+            Assert.True(Translator.IsNotSupportedHydroD4CleanJsFile(old));
+            Assert.False(Translator.IsSupportedHydroD4CleanJsFile(Path.Combine(folder, "missing.js")));
+            Assert.Equal(Tuple.Create(0, 0), Translator.GetHydroD4JsVersion("// something else"));
+        }
+
+        private TranslationResult Translate(params string[] lines)
+        {
+            return new Translator(Write("export.js", lines), folder).Translate();
+        }
+
+        private string Write(string name, params string[] lines)
+        {
+            var path = Path.Combine(folder, name);
+            File.WriteAllLines(path, lines);
+            return path;
+        }
+
+        private static string[] Lines(string script)
+        {
+            return script.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None).Select(l => l.Trim()).ToArray();
+        }
+    }
+}

@@ -1,0 +1,118 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GALDALOR.Commons.Plugin.Model;
+using GALDALOR.Commons.Plugin.Service;
+using GALDALOR.Commons.Plugin.Service.Model;
+using GALDALOR.Commons.Plugin.Storage;
+using GALDALOR.Commons.Plugin.Storage.Interfaces;
+using GALDALOR.Nauticus.Hull.CommonModels;
+using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Commands;
+using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Model;
+using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.ViewModels;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using Xunit;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
+
+namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Tests
+{
+    /// <summary>One workspace of our own per run: closing a workspace reads Application.Current.</summary>
+    public sealed class HullWorkspace
+    {
+        public HullWorkspace()
+        {
+            var container = ProgramContainer.Get();
+            PluginServiceConfig.RunSilent = true;
+            ((PluginStorageService)container.Resolve<IPluginStorageService>()).ClientRoot =
+                Path.Combine(Path.GetTempPath(), "compandloads-" + Guid.NewGuid().ToString("N"));
+            var workspaces = container.Resolve<IWorkspaceService>();
+            workspaces.Create("Hull", "V1");
+            Workspace = (PluginWorkspace)workspaces.CurrentWorkspace;
+        }
+
+        public PluginWorkspace Workspace { get; }
+    }
+
+    public class CompAndLoadsTests : IClassFixture<HullWorkspace>
+    {
+        private readonly HullWorkspace ws;
+
+        public CompAndLoadsTests(HullWorkspace fixture) { ws = fixture; }
+
+        private static CsisShip ShipWith(params string[] compartments)
+        {
+            var ship = new CsisShip("V1");
+            foreach (var name in compartments)
+                CompartmentsDSF.NewCompartment(ship.CompAndLoads.DataSet, name);
+            return ship;
+        }
+
+        private static string[] Compartments(CompAndLoads item) =>
+            item.CsisShip.CompAndLoads.DataSet.CCompartmentTable.Select().Cast<CompAndLoadsDS.CCompartment>().Select(c => c.mName).ToArray();
+
+        [Fact]
+        public void SilentImport_TakesTheShipsCompartmentsIntoTheWorkspace_AndReloadsTheSameItemOnTheNextImport()
+        {
+            var commands = new CompAndLoadsCommands();
+
+            commands.SilentImportCompAndLoads(ShipWith("WBT1P", "WBT1S"));
+            var item = CompAndLoads.CurrentInstance();
+            Assert.NotNull(item);
+            Assert.Equal("CompAndLoads.xml", item.FileName);
+            Assert.Equal(new[] { "WBT1P", "WBT1S" }, Compartments(item));
+
+            // The next import replaces the compartments of the one item the workspace holds.
+            commands.SilentImportCompAndLoads(ShipWith("FOT2C"));
+            Assert.Same(item, CompAndLoads.CurrentInstance());
+            Assert.Equal(new[] { "FOT2C" }, Compartments(item));
+            Assert.Single(ws.Workspace.Children.OfType<CompAndLoads>());
+        }
+
+        [Fact]
+        public void ViewerShip_NeedsTheShipDataOfTheWorkspace()
+        {
+            // The workspace of these tests holds no ship data item.
+            var ex = Assert.Throws<NullReferenceException>(() => new NEOCompAndLoadsViewModel().GetCsisShip());
+            Assert.Equal("Ship Data not found in Workspace", ex.Message);
+        }
+
+        private class Process : IBackgroundProcess
+        {
+            private readonly Action<BackgroundWorker, DoWorkEventArgs> work;
+            public Process(Action<BackgroundWorker, DoWorkEventArgs> work) { this.work = work; }
+            public void DoWork(BackgroundWorker worker, DoWorkEventArgs e) => work(worker, e);
+        }
+
+        private static bool Run(ObservableBackgroundWorker worker, IBackgroundProcess process)
+        {
+            var done = new ManualResetEventSlim();
+            bool ok = false;
+            worker.BackgroundTaskDoneOK += (s, e) => { ok = true; done.Set(); };
+            worker.BackgroundTaskFailed += (s, e) => done.Set();
+            worker.StartProcess(process);
+            Assert.True(done.Wait(TimeSpan.FromMinutes(1)));
+            return ok;
+        }
+
+        [Fact]
+        public void BackgroundWorker_RunsTheProcess_AndShowsItsResultOrItsError()
+        {
+            var worker = new ObservableBackgroundWorker();
+            Assert.True(Run(worker, new Process((w, e) => e.Result = "Compartment model made")));
+            Assert.Equal("Compartment model made", worker.Output);
+            Assert.True(worker.StartEnabled);
+            Assert.False(worker.CancelEnabled);
+
+            worker = new ObservableBackgroundWorker();
+            Assert.False(Run(worker, new Process((w, e) => throw new InvalidOperationException("No frame table"))));
+            Assert.Equal("No frame table", worker.Output);
+
+            // A cancelled process fails with "Cancelled".
+            worker = new ObservableBackgroundWorker();
+            Assert.False(Run(worker, new Process((w, e) => e.Cancel = true)));
+            Assert.Equal("Cancelled", worker.Output);
+        }
+    }
+}
