@@ -10,17 +10,15 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin
     using System.Linq;
     using System.Windows;
     using Commands;
-    using Commons.Plugin.Interfaces;
-    using Commons.Plugin.Messages;
-    using Commons.Plugin.Model;
-    using Commons.Plugin.Service;
-    using Commons.Plugin.Service.Model;
-    using Commons.Plugin.Storage.Interfaces;
+    using GALDALOR.Commons.Plugin.Interfaces;
+    using GALDALOR.Commons.Plugin.Messages;
+    using GALDALOR.Commons.Plugin.Model;
+    using GALDALOR.Commons.Plugin.Service;
+    using GALDALOR.Commons.Plugin.Service.Model;
+    using GALDALOR.Commons.Plugin.Storage.Interfaces;
     using Hull.CsisModel;
     using Hull.CsisModel.Interfaces;
     using Model;
-    using ShipData.Plugin.Model.Commands;
-    using ShipData.Plugin.Service;
     using ShipData.Plugin.Utils;
     using OBBEBEX.Sigma.ApplicationCore;
     using UserControls;
@@ -100,12 +98,12 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin
                     //Configure workspace children
                     if (workspace.UseSharedShipDataAndLibraries)
                     {
-                        longitudinaseSaved.StorageLevel = StorageLevel.Global;
+                        longitudinaseSaved.StorageLevel = StorageLevel.Shared;
                         workspace.AddToSharedStorageGroup("ShipData", shipData.FileName, longitudinaseSaved);
                     }
                     else
                     {
-                        longitudinaseSaved.StorageLevel = StorageLevel.Session;
+                        longitudinaseSaved.StorageLevel = StorageLevel.Workspace;
                     }
 
                     longitudinaseSaved.FileName = string.Empty;
@@ -127,7 +125,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin
         {
             try
             {
-                if (workspaceChanged.Action == WorkspaceChangeAction.Change)
+                if (workspaceChanged.Action == WorkspaceChangeAction.Changed)
                 {
                     if (workspaceChanged.ChangeInfo == ChangeIncidents.Custom)
                     {
@@ -149,7 +147,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin
                     }
                 }
 
-                if (workspaceChanged.Action != WorkspaceChangeAction.New ||
+                if (workspaceChanged.Action != WorkspaceChangeAction.New &&
                     workspaceChanged.Action != WorkspaceChangeAction.Open)
                 {
                     return;

@@ -21,6 +21,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
         ForceSymmetric = 6,         // S
         VectorDirectionGiven = 7,   // W
         Knuckle = 8,
-        G0 = 9
+        G0 = 9,
+        // names the cross-section plugin (269) uses
+        NewSegment,
+        NonSmooth,
+        StraightLine,
     }
 }

@@ -9,6 +9,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
         X,
         Y,
         Z,
-        XY
+        XY,
+        // names the cross-section plugin (269) uses
+        U,
+        V,
     }
 }

@@ -10,6 +10,13 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// </summary>
         Global = 0,
         FromPrevious,
-        FromNext
+        FromNext,
+        // names the cross-section plugin (269) uses
+        Expression,
+        FrameAndDistance,
+        RelativeGlobal,
+        RelativeLocal,
+        Unspecified,
+        XYZ,
     }
 }

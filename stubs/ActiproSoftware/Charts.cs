@@ -16,7 +16,13 @@ namespace ActiproSoftware.Windows.Controls.Charts
 
     public enum LegendVerticalPosition { Top, Center, Bottom }
 
-    public enum ChartMarkerShapeKind { Circle, Square, Diamond, Triangle }
+    public enum ChartMarkerShapeKind { Circle, Square, Diamond, Triangle, SolidDiamond, Hexagon, Ellipse, Pentagon, Star, Trapezoid }
+
+    /// <summary>When the labels of data points show.</summary>
+    public enum LabelVisibility { Never, Always, Hover }
+
+    /// <summary>Where a data point's label stands next to it.</summary>
+    public enum LabelPositioningMode { TopRight, Top, Right, Center }
 
     /// <summary>Which data points of a series show their marker.</summary>
     [Flags]
@@ -29,6 +35,8 @@ namespace ActiproSoftware.Windows.Controls.Charts
         Marker3 = 8,
         Marker4 = 16,
         Marker5 = 32
+        ,
+        All = Marker0 | Marker1 | Marker2 | Marker3 | Marker4 | Marker5
     }
 
     /// <summary>Gives the style of each series of a chart.</summary>
@@ -109,6 +117,8 @@ namespace ActiproSoftware.Windows.Controls.Charts.Primitives
     public class SeriesBase : Control
     {
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(System.Collections.IEnumerable), typeof(SeriesBase));
+
+        public System.Collections.IEnumerable ItemsSource { get => (System.Collections.IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
     }
 
     /// <summary>A series over X and Y, with its description and marker styles.</summary>
@@ -117,6 +127,12 @@ namespace ActiproSoftware.Windows.Controls.Charts.Primitives
         public static readonly DependencyProperty DescriptionProperty = DependencyProperty.Register("Description", typeof(object), typeof(XYSeriesBase));
         public static readonly DependencyProperty MarkerStyleProperty = DependencyProperty.Register("MarkerStyle", typeof(Style), typeof(XYSeriesBase));
         public static readonly DependencyProperty LegendMarkerStyleProperty = DependencyProperty.Register("LegendMarkerStyle", typeof(Style), typeof(XYSeriesBase));
+
+        public object Description { get => GetValue(DescriptionProperty); set => SetValue(DescriptionProperty, value); }
+
+        public LabelVisibility LabelVisibility { get; set; }
+
+        public LabelPositioningMode LabelPositioningMode { get; set; }
 
         /// <summary>The members of an item giving its X and Y.</summary>
         public string XPath { get; set; }
@@ -133,12 +149,17 @@ namespace ActiproSoftware.Windows.Controls.Charts.Primitives
     public class LineSeriesBase : XYSeriesBase
     {
         public static readonly DependencyProperty MarkerVisibilityProperty = DependencyProperty.Register("MarkerVisibility", typeof(ChartMarkerVisibility), typeof(LineSeriesBase));
+
+        public ChartMarkerVisibility MarkerVisibility { get => (ChartMarkerVisibility)GetValue(MarkerVisibilityProperty); set => SetValue(MarkerVisibilityProperty, value); }
     }
 }
 
 namespace ActiproSoftware.Windows.Controls.Charts.Palettes
 {
-    public enum ColorSelectionHint { Default, Soft, Strong }
+    public enum ColorSelectionHint { Default, Soft, Strong, Automatic }
+
+    /// <summary>How a palette's colors are taken: uncategorized cycles them without repeating one.</summary>
+    public enum PaletteKind { Default, UnCategorized }
 
     public enum SeriesBrushKind { BaseColor, Gradient }
 
@@ -148,6 +169,8 @@ namespace ActiproSoftware.Windows.Controls.Charts.Palettes
         public Collection<Color> BaseColors { get; } = new Collection<Color>();
 
         public ColorSelectionHint ColorSelectionHint { get; set; }
+
+        public PaletteKind Kind { get; set; }
     }
 
     /// <summary>Styles the series with the colors of a palette, in turn.</summary>

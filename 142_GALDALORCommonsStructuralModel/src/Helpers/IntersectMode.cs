@@ -27,6 +27,10 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         /// <summary>
         /// Pure cross section and making sure there are two ends, otherwise cancel the operation
         /// </summary>
-        CreateCrossSectionForTransverseBulkhead
+        CreateCrossSectionForTransverseBulkhead,
+        // names the cross-section plugin (269) uses
+        FromPoint,
+        Panel,
+        UseCsEx,
     }
 }

@@ -13,7 +13,11 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Stiffener,
         Panel,
         StartOfPanel,
-        Node
+        Node,
+        // names the cross-section plugin (269) uses
+        Point,
+        XAEnd,
+        XFFrameLine,
     }
 
     /// <summary>

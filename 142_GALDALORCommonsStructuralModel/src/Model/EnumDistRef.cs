@@ -15,6 +15,19 @@ namespace GALDALOR.Commons.StructuralModel.Model
         GLOBALY,
         GLOBALZ,
         Frame,
-        Floor
+        Floor,
+        // names the cross-section plugin (269) uses
+        Center,
+        DistanceAlongBaseline,
+        DistanceFromPanelStart,
+        FROM_P_PanelStart,
+        Global,
+        HSFromMidPlate,
+        Lateral,
+        RightEdge,
+        VSFromMidPlate,
+        Y,
+        Z,
+        dfsw,
     }
 }

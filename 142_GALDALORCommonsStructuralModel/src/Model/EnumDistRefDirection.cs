@@ -6,6 +6,9 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// Forward is the default direction.
         /// </summary>
         Forward,
-        Backward
+        Backward,
+        // names the cross-section plugin (269) uses
+        NormalToPanel,
+        NormalToPanelInvert,
     }
 }

@@ -25,6 +25,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         [Description("Top")]
         Top,
         [Description("Bottom")]
-        Bottom
+        Bottom,
+        // names the cross-section plugin (269) uses
+        BothSides,
     }
 }

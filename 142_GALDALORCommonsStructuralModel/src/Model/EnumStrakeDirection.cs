@@ -8,6 +8,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Undefined,
         Vertical,
         Longitudinal,
-        Transverse
+        Transverse,
+        // names the cross-section plugin (269) uses
+        TBD,
     }
 }

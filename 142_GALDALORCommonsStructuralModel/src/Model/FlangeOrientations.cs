@@ -9,6 +9,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Left,
         Right,
         Forward,
-        Aft
+        Aft,
+        // names the cross-section plugin (269) uses
+        PORT,
     }
 }

@@ -7,6 +7,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// </summary>
         SegmentCentered,
         DistanceFromNode,
-        DistanceFromStiffener
+        DistanceFromStiffener,
+        // names the cross-section plugin (269) uses
+        Rectangle,
     }
 }

@@ -28,6 +28,14 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// <summary>
         /// Both sides.
         /// </summary>
-        BothSides = 4
+        BothSides = 4,
+        // names the cross-section plugin (269) uses
+        Left,
+        Negative,
+        Port,
+        PortAndStarboard,
+        Positive,
+        Right,
+        Stbd,
     }
 }

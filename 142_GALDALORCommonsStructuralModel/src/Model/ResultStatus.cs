@@ -8,6 +8,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Undefined,
         Completed,
         Error,
-        TopologyCorruptedError
+        TopologyCorruptedError,
+        // names the cross-section plugin (269) uses
+        Created,
     }
 }

@@ -8,5 +8,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         OneGroup,
         OneGroupPerStiffener,
         GroupByDependency,
+        // names the cross-section plugin (269) uses
+        DontGroup,
     }
 }

@@ -7,6 +7,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// </summary>
         Stiffener,
         Floor,
-        Bulkhead
+        Bulkhead,
+        // names the cross-section plugin (269) uses
+        Tie,
     }
 }

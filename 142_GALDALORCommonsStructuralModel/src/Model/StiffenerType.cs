@@ -8,6 +8,11 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Longitudinal,
         Transverse,
         Vertical,
-        Undefined
+        Undefined,
+        // names the cross-section plugin (269) uses
+        Bracket,
+        FB,
+        Local,
+        Web,
     }
 }

@@ -42,6 +42,9 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
         [Description("Global model")]
         [Category("GlobalModel")]
-        GlobalModel
+        GlobalModel,
+        // names the cross-section plugin (269) uses
+        Design,
+        Unknown,
     }
 }

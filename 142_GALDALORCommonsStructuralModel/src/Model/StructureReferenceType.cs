@@ -45,6 +45,18 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// <summary>
         /// A node within a segment which is based on a panel
         /// </summary>
-        Node
+        Node,
+        // names the cross-section plugin (269) uses
+        AnyPositionOnThePanel,
+        EndPosition,
+        GirderWeb,
+        LSTIF,
+        Point,
+        REF_SOLID_POINT,
+        REF_STRUCT_NODE,
+        RelativeSurface,
+        StartPosition,
+        TrvStiffenerAtXAftEnd,
+        TrvStiffenerAtXFfEnd,
     }
 }

@@ -14,6 +14,18 @@ namespace GALDALOR.Commons.StructuralModel.Model
         InPlaneX,
         InPlaneY,
         InPlaneZ,
-        UserDefined
+        UserDefined,
+        // names the cross-section plugin (269) uses
+        HORIZONTAL_OF_FRAME_LINE,
+        HalfAlongNormalFullAlongTransverse,
+        MinAngleWithTransverseDirection,
+        Parallel,
+        PerpAlways,
+        PerpOnPort,
+        PerpOnStarboard,
+        PortSide,
+        StarboardSide,
+        TRANSV_ON_OUTER_SHELL,
+        VERTICAL_OF_FRAME_LINE,
     }
 }

@@ -1,6 +1,7 @@
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.GenericDataControl.Messages;
 using GALDALOR.Commons.ModelCore;
+using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model;

@@ -2,8 +2,6 @@ using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels;
 using GALDALOR.ShipRules.Common.Puls;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using PULS.AnalysisDataStructures;
 using PULS.DataStructures;
 using System;
 using System.Collections.ObjectModel;

@@ -61,24 +61,24 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers
             switch (profileName)
             {
                 case "Flatbar":
-                    return EnumStiffenerTypeConst.GP_STFF_TYPE_FLATBAR;
+                    return EnumStiffenerTypeConst.stFlatbar;
 
                 case "Angle":
-                    return EnumStiffenerTypeConst.GP_STFF_TYPE_ANGLE;
+                    return EnumStiffenerTypeConst.stAngle;
 
                 // Both "T-profile" and "T-bar" map to the same T-bar constant, so the two texts
                 // are interchangeable on input.
                 case "T-profile":
-                    return EnumStiffenerTypeConst.GP_STFF_TYPE_TBAR;
+                    return EnumStiffenerTypeConst.stT;
 
                 case "T-bar":
-                    return EnumStiffenerTypeConst.GP_STFF_TYPE_TBAR;
+                    return EnumStiffenerTypeConst.stT;
 
                 case "User defined":
-                    return EnumStiffenerTypeConst.GP_STFF_TYPE_USER_DEF;
+                    return EnumStiffenerTypeConst.stUser;
 
                 default:
-                    return EnumStiffenerTypeConst.GP_STFF_TYPE_FLATBAR;
+                    return EnumStiffenerTypeConst.stFlatbar;
             }
         }
 
@@ -90,16 +90,16 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers
         {
             switch (profileEnum)
             {
-                case EnumStiffenerTypeConst.GP_STFF_TYPE_FLATBAR:
+                case EnumStiffenerTypeConst.stFlatbar:
                     return "Flatbar";
 
-                case EnumStiffenerTypeConst.GP_STFF_TYPE_ANGLE:
+                case EnumStiffenerTypeConst.stAngle:
                     return "Angle";
 
-                case EnumStiffenerTypeConst.GP_STFF_TYPE_TBAR:
+                case EnumStiffenerTypeConst.stT:
                     return "T-profile";
 
-                case EnumStiffenerTypeConst.GP_STFF_TYPE_USER_DEF:
+                case EnumStiffenerTypeConst.stUser:
                     return "User defined";
 
                 default:

@@ -1,5 +1,5 @@
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.ShipRules.Common.PulsServiceLibrary;
+using GALDALOR.ShipRules.Common.Puls;
 using GALDALOR.Commons.GenericDataControl.GenericBaseModel;
 
 namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model

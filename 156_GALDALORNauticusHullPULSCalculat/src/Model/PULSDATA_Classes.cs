@@ -4,7 +4,7 @@ using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers.PULS;
+using static GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers.PULS;
 using GALDALOR.ShipRules.Common.Puls;
 using System.Xml.Serialization;
 #endregion

@@ -89,7 +89,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
         {
             oHAZreductionMIG = 0.0;
             oHAZreductionTIG = 0.0;
-            oHAZpattern = PEnumHazPattern.PULS_HAZ_WELDED;
+            oHAZpattern = PEnumHazPattern.hzpWelded;
             if (string.IsNullOrEmpty(iName) || IsUserDefinedMaterial(iName))
             {
                 return false;
@@ -134,8 +134,8 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
         private static List<PULSMaterial> AluMaterialList()
         {
             List<PULSMaterial> mat_list = new List<PULSMaterial>();
-            PULSMaterial mat1 = new PULSMaterial() { Name = "Alu NV6082T6", E = 70000.0, nu = 0.3, ReH = 240.0, HAZreductionMIG = 0.65, HAZreductionTIG = 0.5, HAZpattern = PEnumHazPattern.PULS_HAZ_EXTRUSION };
-            PULSMaterial mat2 = new PULSMaterial() { Name = "Alu NV5083H321", E = 70000.0, nu = 0.3, ReH = 215.0, HAZreductionMIG = 1.0, HAZreductionTIG = 1.0, HAZpattern = PEnumHazPattern.PULS_HAZ_WELDED };
+            PULSMaterial mat1 = new PULSMaterial() { Name = "Alu NV6082T6", E = 70000.0, nu = 0.3, ReH = 240.0, HAZreductionMIG = 0.65, HAZreductionTIG = 0.5, HAZpattern = PEnumHazPattern.hzpExtruded };
+            PULSMaterial mat2 = new PULSMaterial() { Name = "Alu NV5083H321", E = 70000.0, nu = 0.3, ReH = 215.0, HAZreductionMIG = 1.0, HAZreductionTIG = 1.0, HAZpattern = PEnumHazPattern.hzpWelded };
             mat_list.Add(mat1);
             mat_list.Add(mat2);
             return mat_list;
@@ -676,12 +676,12 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
             // <== specific stiffened panel data
 
             // Material input data
-            u3.MatType = EnumMatType.MaterialType_STEEL;
+            u3.MatType = EnumMatType.matSteel;
             // The HAZ reduction factor is passed only for aluminium; steel runs with the U3
             // default.
             if (PULSMaterialClassificationAluminium)
             {
-                u3.MatType = EnumMatType.MaterialType_ALU;
+                u3.MatType = EnumMatType.matAluminium;
                 u3.HazRedFactor = PULSHAZReductionFactor;
             }
 
@@ -707,7 +707,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
             // Do calculations
             HelpPulsCapacityModels hpcm = new HelpPulsCapacityModels();
             double[,] eigenModes = null, modelImperfection = null, capacityMode = null, platePressureResults = null, plateNormalX1Results = null, plateNormalX2Results = null, plateShearStresses = null, plateVonMises = null;
-            hpcm.ComputeU3_extended(ref u3, ref eigenModes, ref modelImperfection, ref plateNormalX1Results, ref plateNormalX2Results, ref plateShearStresses, ref plateVonMises, ref capacityMode, ref platePressureResults, ref errors);
+            hpcm.ComputeU3_extended(ref u3, out eigenModes, out modelImperfection, out plateNormalX1Results, out plateNormalX2Results, out plateShearStresses, out plateVonMises, out capacityMode, out platePressureResults, ref errors);
             PULSEigenModes = eigenModes;
             // An unstiffened plate has no global, web or stiffness-matrix results. These are set
             // to null so results from an earlier stiffened-panel run are not shown with this one.
@@ -854,7 +854,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
                 // Setting the matching fabrication flag to true is how the catalogue's HAZ pattern
                 // is applied: extrusion for the extrusion pattern, welded for everything else,
                 // including steels and unknown names.
-                if (pattern == PEnumHazPattern.PULS_HAZ_EXTRUSION)
+                if (pattern == PEnumHazPattern.hzpExtruded)
                 {
                     PULSCrossSectionFabricationExtruded = true;
                 }

@@ -5,12 +5,10 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.ComponentModel;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers;
-using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.UIHelper;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.Common.PulsServiceLibrary;
+using GALDALOR.ShipRules.Common.Puls;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 
 
@@ -534,21 +532,21 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
                 CalculateAtAngle((PULSCapacityCurveTypeClass.EPULSCapacityCurveType)mPULS_CapacityCurveType, cosAngle, sinAngle, 0.0, 0.0, last);
                 // With the curve type set, each angle gets one point with no prestress, plus one
                 // point for each row of the matching prestress table.
-                if (mPULS_CapacityCurveType == (int)PULSCapacityCurveTypeClass.EPULSCapacityCurveType.S1S2)
+                if (mPULS_CapacityCurveType == (int)PULSCapacityCurveTypeClass.EPULSCapacityCurveType.Sigma1Sigma2)
                 {
                     foreach (SinglePrestress thePrestress in PrestressS1S2Table)
                     {
                         CalculateAtAngle((PULSCapacityCurveTypeClass.EPULSCapacityCurveType)mPULS_CapacityCurveType, cosAngle, sinAngle, thePrestress.Pressure, thePrestress.Stress, last);
                     }
                 }
-                else if (mPULS_CapacityCurveType == (int)PULSCapacityCurveTypeClass.EPULSCapacityCurveType.S1T12)
+                else if (mPULS_CapacityCurveType == (int)PULSCapacityCurveTypeClass.EPULSCapacityCurveType.Sigma1Tau12)
                 {
                     foreach (SinglePrestress thePrestress in PrestressS1T12Table)
                     {
                         CalculateAtAngle((PULSCapacityCurveTypeClass.EPULSCapacityCurveType)mPULS_CapacityCurveType, cosAngle, sinAngle, thePrestress.Pressure, thePrestress.Stress, last);
                     }
                 }
-                else if (mPULS_CapacityCurveType == (int)PULSCapacityCurveTypeClass.EPULSCapacityCurveType.S2T12)
+                else if (mPULS_CapacityCurveType == (int)PULSCapacityCurveTypeClass.EPULSCapacityCurveType.Sigma2Tau12)
                 {
                     foreach (SinglePrestress thePrestress in PrestressS2T12Table)
                     {
@@ -584,7 +582,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
             // For S1S2 the prestress goes to PreTau. For S1T12 it goes to PreStress2. In the
             // remaining case it goes to PreStress1. In each case it is the load component that is
             // not being swept.
-            if (curveType == PULSCapacityCurveTypeClass.EPULSCapacityCurveType.S1S2)
+            if (curveType == PULSCapacityCurveTypeClass.EPULSCapacityCurveType.Sigma1Sigma2)
             {
                 PULSSig11 = xCoord;
                 PULSSig1_S3 = xCoord;
@@ -595,7 +593,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
                 PULSPressure = prepressure;
                 PreTau = prestress;
             }
-            else if (mPULS_CapacityCurveType == (int)PULSCapacityCurveTypeClass.EPULSCapacityCurveType.S1T12)
+            else if (mPULS_CapacityCurveType == (int)PULSCapacityCurveTypeClass.EPULSCapacityCurveType.Sigma1Tau12)
             {
                 PULSSig11 = xCoord;
                 PULSSig1_S3 = xCoord;

@@ -7,7 +7,7 @@ using GALDALOR.Common;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Properties;
-using GALDALOR.ShipRules.Common.PulsServiceLibrary;
+using GALDALOR.ShipRules.Common.Puls;
 
 namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
 {
@@ -235,46 +235,46 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
             // Any unlisted result type falls back to the eigenmodes.
             switch (mPULS_Stiffened3DResultType)
             {
-                case ePULS_Stiffened3DResultType.EIGENMODES:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.LocalEigenMode:
                     PULSResultToString = PULSEigenModes;
                     break;
-                case ePULS_Stiffened3DResultType.EIGENMODES_GLOBAL:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.GlobalEigenMode:
                     PULSResultToString = PULSEigenModesGlobal;
                     break;
-                case ePULS_Stiffened3DResultType.IMPERFECTION:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.LocalModelImperfection:
                     PULSResultToString = PULSModelImperfection;
                     break;
-                case ePULS_Stiffened3DResultType.IMPERFECTION_GLOBAL:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.GlobalModelImperfection:
                     PULSResultToString = PULSModelImperfectionGlobal;
                     break;
-                case ePULS_Stiffened3DResultType.UC_MODE:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.LocalUltimateCapacityMode:
                     PULSResultToString = PULSUltimateCapacityMode;
                     break;
-                case ePULS_Stiffened3DResultType.UC_MODE_GLOBAL:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.GlobalUltimateCapacityMode:
                     PULSResultToString = PULSUltimateCapacityModeGlobal;
                     break;
-                case ePULS_Stiffened3DResultType.UC_MODE_TOTAL:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.TotalUltimateCapacityMode:
                     PULSResultToString = PULSUltimateCapacityModeTotal;
                     break;
-                case ePULS_Stiffened3DResultType.PRESSURE:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.LocalPressure:
                     PULSResultToString = PULSPressureResults;
                     break;
-                case ePULS_Stiffened3DResultType.PRESSURE_GLOBAL:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.GlobalPressure:
                     PULSResultToString = PULSPressureResultsGlobal;
                     break;
-                case ePULS_Stiffened3DResultType.PRESSURE_TOTAL:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.TotalPressure:
                     PULSResultToString = PULSPressureResultsTotal;
                     break;
-                case ePULS_Stiffened3DResultType.SIGMA_X1:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.NormalMembraneStressInX1Direction:
                     PULSResultToString = PULSNormalX1Results;
                     break;
-                case ePULS_Stiffened3DResultType.SIGMA_X2:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.NormalMembraneStressInX2Direction:
                     PULSResultToString = PULSNormalX2Results;
                     break;
-                case ePULS_Stiffened3DResultType.TAU_X1X2:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.ShearMembraneStresses:
                     PULSResultToString = PULSShearStresses;
                     break;
-                case ePULS_Stiffened3DResultType.SIGMA_VON_MISES:
+                case (int)Helpers.PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.VonMisesStresses:
                     PULSResultToString = PULSVonMises;
                     break;
                 default:
@@ -438,7 +438,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
         /// webHeight entries. The last column is never taken; for example, 28 columns with a span
         /// of 9 give columns 9 and 18. A null plate gives null.
         /// </summary>
-        public List<double[,]> GetWebFromPlate(double[,] plate, int webHeight, int webSpan)
+        public List<double[,]> GetWebFromPlate(double[,] plate, int webHeight = 5, int webSpan = 9)
         {
             if (plate == null)
             {

@@ -119,12 +119,12 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
             }
         }
 
-        public BitmapImage PULSUnstiffenedPanelPicture => PULS.BitmapUnstiffenedPanel;
+        public BitmapImage PULSUnstiffenedPanelPicture => Helpers.PULS.BitmapUnstiffenedPanel;
 
-        public BitmapImage PULSStiffenedPanelPicture => PULS.BitmapStiffenedPanel;
+        public BitmapImage PULSStiffenedPanelPicture => Helpers.PULS.BitmapStiffenedPanel;
 
         public BitmapImage PULSModelImperfectionsPicture =>
-            PULS.BitmapPulsModelImperfections;
+            Helpers.PULS.BitmapPulsModelImperfections;
 
         [XmlIgnore]
         public bool PULSPlateSlendernessOKIsVisible

@@ -4,12 +4,10 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using GALDALOR.Commons.ModelCore;
 using System.Xml;
-using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers.PULS;
+using static GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers.PULS;
 using System.Xml.Serialization;
 
-using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers.PULS.Exceptions;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Model.Enums;
 
 namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
 {
@@ -385,7 +383,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
         /// stiffeners are not sniped.
         /// </summary>
         [System.Xml.Serialization.XmlIgnore]
-        public bool PULSPressureIsEnabled { get => this.PULSTypeEnum == PULS.EPULSType.Unstiffened || (!(this.PULSSnipedStiffeners));}
+        public bool PULSPressureIsEnabled { get => this.PULSTypeEnum == Helpers.PULS.EPULSType.Unstiffened || (!(this.PULSSnipedStiffeners));}
 
         [System.Xml.Serialization.XmlIgnore]
         public double[,] PULSPressureResults
@@ -910,7 +908,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
         /// read back.
         /// </summary>
         [System.Xml.Serialization.XmlIgnore]
-        public bool PULSCrossSectionFabricationWeldedIsVisible { get => PULSMaterialClassificationAluminium && PULSTypeEnum == PULS.EPULSType.Stiffened;
+        public bool PULSCrossSectionFabricationWeldedIsVisible { get => PULSMaterialClassificationAluminium && PULSTypeEnum == Helpers.PULS.EPULSType.Stiffened;
             set
             {
                 if (value.Equals(_CrossSectionFabricationWeldedIsVisible))
@@ -960,7 +958,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
         /// on a stiffened panel, not from the stored field.
         /// </summary>
         [System.Xml.Serialization.XmlIgnore]
-        public bool PULSCrossSectionFabricationExtrudedIsVisible { get => PULSMaterialClassificationAluminium && PULSTypeEnum == PULS.EPULSType.Stiffened;
+        public bool PULSCrossSectionFabricationExtrudedIsVisible { get => PULSMaterialClassificationAluminium && PULSTypeEnum == Helpers.PULS.EPULSType.Stiffened;
             set
             {
                 if (value.Equals(_CrossSectionFabricationExtrudedIsVisible))

@@ -3,13 +3,11 @@ using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.PluginStorageService;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Nauticus.ShipData.Plugin.Services;
-using GALDALOR.ShipRules.Common.PulsServiceLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary;
+using GALDALOR.ShipRules.Common.Puls;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -37,16 +35,6 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
 
         //PULS Calculations
         //PULS - Model State
-        public double PULSUltimateCapacity { get; set; }
-
-        public string PULSUltimateCapacityOK { get; set; }
-        public double PULSBucklingStrength { get; set; }
-        public string PULSBucklingStrengthOK { get; set; }
-        public string PULSPlateSlendernessOK { get; set; }
-        public string PULSPlateAspectRatioOK { get; set; }
-        public string PULSWebSlendernessReqOK { get; set; }
-        public string PULSFlangeSlendernessReqOK { get; set; }
-        public string PULSWebFlangeSlendernessReqOK { get; set; }
 
         private Dictionary<string, Action<PULSData, object>> propdict = new Dictionary<string, Action<PULSData, object>>();
 
@@ -64,7 +52,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
         {
             // Validation and invalidation are not suspendable inside this scope, so the defaults
             // below are set with both still active.
-            using (new InitializationScope(isSuspendableValidation: false, isSuspendableInvalidation: false))
+            using (new InitializationScope())
             {
                 // Defaults must be set before GeneratePropertyList, which builds its elements from
                 // the properties of this instance.
@@ -501,7 +489,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
         /// error.
         /// </summary>
         [XmlIgnore]
-        public PULS.EPULSType PULSTypeEnum => (PULS.EPULSType)_pulsType;
+        public Helpers.PULS.EPULSType PULSTypeEnum => (Helpers.PULS.EPULSType)_pulsType;
 
         private ObservableList<PULSDataElement> _PULSpropertyList;
 

@@ -288,7 +288,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
 
         protected override void OnDetaching()
         {
-            IPluginWorkspace workspace = base.GetWorkspace();
+            PluginWorkspace workspace = base.GetWorkspace();
             workspace.Items.Remove(this);
             base.OnDetaching();
         }
@@ -400,7 +400,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
                 // a bare group-deleted event is published.
                 if (deletedObjects != null && deletedObjects.Count > 0)
                 {
-                    eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.GroupDeleted, workspace, deletedObjects: deletedObjects));
+                    eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.GroupDeleted, workspace, null, deletedObjects));
                 }
                 else
                 {
@@ -483,10 +483,21 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
 
         string IWorkspaceItem.ScriptableName
         {
+            get
+            {
+                return ScriptableName;
+            }
             set
             {
                 ScriptableName = value;
             }
+        }
+
+        /// <summary>
+        /// The part is set up by its constructor and Open; the plugin interface's Initialize has nothing to add.
+        /// </summary>
+        void IWorkspaceItem.Initialize()
+        {
         }
     }
 }

@@ -5,10 +5,9 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
 using System.Collections.ObjectModel;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.ShipRules.Common.Puls;
-using GALDALOR.ShipRules.Common.PulsServiceLibrary;
+using GALDALOR.ShipRules.Common.Puls;
 using System.Runtime.CompilerServices;
 
 
@@ -260,10 +259,10 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
                 pulsInpPart_S3Element.PurePressure = 0; // In combination with axial loading
 
             // CrossSectionFabricationType
-            pulsInpPart_S3Element.MatType = EnumMatType.Steel;
+            pulsInpPart_S3Element.MatType = EnumMatType.matSteel;
             if (PULSMaterialClassificationAluminium)
             {
-                pulsInpPart_S3Element.MatType = EnumMatType.Aluminium;
+                pulsInpPart_S3Element.MatType = EnumMatType.matAluminium;
                 pulsInpPart_S3Element.HazRedFactor = PULSHAZReductionFactor;
                 if (PULSCrossSectionFabricationWelded)
                 {
@@ -316,32 +315,32 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
             // calculation leaves it at 0, the scaled pressure deflections are all zero.
             double PressureScale = 0.0; // Set zero by default    
 
-            new GALDALOR.ShipRules.Common.Puls.HelpPulsCapacityModels().ComputeS3_extended(ref pulsInpPart_S3Element, PreStress1, PreStress2, PreTau, ref FirstBifurcationModes,
-                    ref WebFirstBifurcationModes,
-                    ref CriticalCapacityModes,
-                    ref WebCriticalCapacityModes,
-                    ref PlateInitialDeflections,
-                    ref WebInitialDeflections,
-                    ref InitImpGlobalWholeModes,
-                    ref BSGlobalWholeModes,
-                    ref NormalX1Stresses,
-                    ref NormalX2Stresses,
-                    ref ShearStresses,
-                    ref VonMises,
-                    ref WebStress,
-                    ref CapacityGlobalModeWhole,
-                    ref PressureControlledCapacityModes,
-                    ref PressureScale,
-                    ref LoadFactors,
-                    ref ExternalStiffnessCL,
-                    ref ExternalStiffnessCI_CL,
-                    ref ExternalStiffnessCU_CL,
-                    ref BendingStiffnessDL,
-                    ref BendingStiffnessDI_DL,
-                    ref BendingStiffnessDU_DL,
-                    ref NeutralBendingStiffnessDLN,
-                    ref NeutralBendingStiffnessDIN_DLN,
-                    ref NeutralBendingStiffnessDUN_DLN,
+            new GALDALOR.ShipRules.Common.Puls.HelpPulsCapacityModels().ComputeS3_extended(ref pulsInpPart_S3Element, PreStress1, PreStress2, PreTau, out FirstBifurcationModes,
+                    out WebFirstBifurcationModes,
+                    out CriticalCapacityModes,
+                    out WebCriticalCapacityModes,
+                    out PlateInitialDeflections,
+                    out WebInitialDeflections,
+                    out InitImpGlobalWholeModes,
+                    out BSGlobalWholeModes,
+                    out NormalX1Stresses,
+                    out NormalX2Stresses,
+                    out ShearStresses,
+                    out VonMises,
+                    out WebStress,
+                    out CapacityGlobalModeWhole,
+                    out PressureControlledCapacityModes,
+                    out PressureScale,
+                    out LoadFactors,
+                    out ExternalStiffnessCL,
+                    out ExternalStiffnessCI_CL,
+                    out ExternalStiffnessCU_CL,
+                    out BendingStiffnessDL,
+                    out BendingStiffnessDI_DL,
+                    out BendingStiffnessDU_DL,
+                    out NeutralBendingStiffnessDLN,
+                    out NeutralBendingStiffnessDIN_DLN,
+                    out NeutralBendingStiffnessDUN_DLN,
                     ref pulsErrorList);
 
 

@@ -1,5 +1,4 @@
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
-using GALDALOR.Commons.PluginInterfaces;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,8 +1,6 @@
 using GALDALOR.Commons.Plugin.Container.UserControls;
 using GALDALOR.Commons.Plugin.Container.Helpers;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.PluginInterfaces;
-using GALDALOR.Nauticus.ShipDataPlugin.ViewModels;
 using System;
 using System.Linq;
 using System.Windows;
@@ -11,33 +9,14 @@ using System.Windows.Threading;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Nauticus.Commons.PresentationCore.Messages;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model;
-using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.PulsCalculation;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels;
-using GALDALOR.Nauticus.Hull.ProfileEditorPlugin.Import;
-using GALDALOR.Nauticus.Hull.ProfileEditorPlugin.UserControls;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.PlateDataClasses;
 using GALDALOR.Nauticus.Hull.ProfileWindows;
-using GALDALOR.Nauticus.Hull.ProfileWindows.EditViews;
-using GALDALOR.Nauticus.Hull.ProfileWindows.LibraryCodeBehing;
-using GALDALOR.Nauticus.ShipDataPlugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using Hull2ProfileClasses;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using GALDALOR.Nauticus.Hull.Implementation.EditViews;
-using GALDALOR.Nauticus.ShipDataPlugin.Messages;
-using GALDALOR.Nauticus.StructStrucPlugin.Extensions;
-using ActiproSoftware.Shared.Wpf;
 using System.IO.Compression;
-using GALDALOR.Commons.Page.PdfViewer;
-using GALDALOR.Core.ValidationDefinition;
 using PULSData = GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model.PULSData;
-using GALDALOR.Commons.PluginExtensions;
-using GALDALOR.Nauticus.ShipDataPlugin.Extensions;
-using OBBEBEX.Sigma.ModelCore.Resource;
-using OBBEBEX.Sigma.ModelCore.Resource.Document;
 
 namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.UserControls
 {

@@ -1,7 +1,4 @@
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.PluginInterfaces;
-using GALDALOR.Core.ValidationDefinition;
-using GALDALOR.Nauticus.ShipDataPlugin.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,5 +1,4 @@
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels;
 using System.Windows;
 using System.Windows.Controls;

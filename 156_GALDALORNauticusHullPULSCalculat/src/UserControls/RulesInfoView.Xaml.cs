@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers;
-using ActiproSoftware.Windows.Controls.DataGrid.Clipboard;
 
 
 namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.UserControls

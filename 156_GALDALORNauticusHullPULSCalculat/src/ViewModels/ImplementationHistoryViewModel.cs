@@ -2,12 +2,10 @@ using System.Collections.ObjectModel;
 using System.Text;
 using System.Windows.Controls;
 
-using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Controls;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Properties;
 
-using static GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers.PULSData;
+using static GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model.PULSData;
 
-using static GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers.PULSJSONImportExport;
 
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.Plugin.Messages;
@@ -106,13 +104,13 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                 // Implementation History
                 grp = new ItemGroup() { GroupHeader = GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Properties.Resources.ResourceManager.GetString("GH_ImplementationHistory") };
                 // Shown read-only and without wrapping, so long history lines keep their layout.
-                DataEntry de = new DataEntry(Resources.ResourceManager, $"PULSData.ImplementationHistory") { PropertyType = DataEntry.EPropertyType.TextBox, IsReadOnly = "true", NoticeNoWrap = true };
+                DataEntry de = new DataEntry(Resources.ResourceManager, $"PULSData.ImplementationHistory") { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true", NoticeNoWrap = true };
                 grp.ItemsCollection.Add(de);
                 PropertyList.Add(grp);
 
                 // JSON Import
                 grp = new ItemGroup() { GroupHeader = GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Properties.Resources.ResourceManager.GetString("GH_JSONImport") };
-                de = new DataEntry(Resources.ResourceManager, $"PULSData.PULSJSONImport") { PropertyType = DataEntry.EPropertyType.TextBox, IsReadOnly = "false" };
+                de = new DataEntry(Resources.ResourceManager, $"PULSData.PULSJSONImport") { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "false" };
                 grp.ItemsCollection.Add(de);
                 // The import button refreshes on change, so pressing it triggers the import path
                 // through the refresh logic.

@@ -14,7 +14,7 @@ using GALDALOR.Commons.GenericDataControl.Interface;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model;
 using GALDALOR.ShipRules.Common.Puls;
-using GALDALOR.ShipRules.Common.PulsServiceLibrary;
+using GALDALOR.ShipRules.Common.Puls;
 
 namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
 {
@@ -1634,7 +1634,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             // Flange size is twenty times the flange width relative to PULSL1, scaled along Y.
             var bracketXSize = 20 * flangeWidth / this.PULSData.PULSL1 * Scale[1];
             Point3D temp3dp;
-            if (stiffenerType == EnumStiffenerTypeConst.Flatbar)
+            if (stiffenerType == EnumStiffenerTypeConst.stFlatbar)
             {
                 temp3dp = new Point3D();
                 temp3dp.X = webTopPoint.X + flangeDirectionVector.X * bracketXSize / 2.0;
@@ -1655,8 +1655,8 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                 meshGeometry3D.TextureCoordinates.Add(new Point(0.5, zvalnorm));
                 meshGeometry3D.TextureCoordinates.Add(new Point(0.5, zvalnorm));
             }
-            else if (stiffenerType == EnumStiffenerTypeConst.TBulb ||
-                     stiffenerType == EnumStiffenerTypeConst.FBulb)
+            else if (stiffenerType == EnumStiffenerTypeConst.stBulb ||
+                     stiffenerType == EnumStiffenerTypeConst.stDoubleBulb)
             {
                 // Eccentricity as a share of width decides how much of the flange lies on each
                 // side of the web; zero eccentricity puts all of it on one side.
@@ -1702,7 +1702,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             var model = new GeometryModel3D();
             model.Material = bracketLine;
 
-            if (stiffenerType == EnumStiffenerTypeConst.Flatbar)
+            if (stiffenerType == EnumStiffenerTypeConst.stFlatbar)
             {
                 var tempPosition = new Point3D();
                 tempPosition.X = webEndPoint.X + flangeDirectionVector.X * bracketXSize / 2.0;
@@ -1752,8 +1752,8 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                     gridLineList.Add(model);
                 }
             }
-            else if (stiffenerType == EnumStiffenerTypeConst.TBulb ||
-                     stiffenerType == EnumStiffenerTypeConst.FBulb)
+            else if (stiffenerType == EnumStiffenerTypeConst.stBulb ||
+                     stiffenerType == EnumStiffenerTypeConst.stDoubleBulb)
             {
                 model = new GeometryModel3D();
                 model.Material = bracketLine;

@@ -4,12 +4,10 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Media.Media3D;
 
-using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Controls;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Properties;
 
-using static GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers.PULSData;
+using static GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model.PULSData;
 
-using static GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers.PULSJSONImportExport;
 
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.Plugin.Messages;
@@ -68,7 +66,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                         ComboBoxSelectedValuePath = "Name",
                         ComboBoxDisplayMemberPath = "Name",
                         Tooltip = "PULS_3DResultType.Name",
-                        TooltipKind = DataEntry.ETooltipKind.FromData,
+                        TooltipKind = DataEntry.ETooltipKind.TextBinding,
                         AutoPropertyChangeRefresh = "mPULS_3DResultType"
                     };
                     itemsCollection.Add(dataEntry);
@@ -85,14 +83,14 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                 group.ItemsCollection.Add(dataEntry1);
                 dataEntry1 = new DataEntry(Resources.ResourceManager, "Name")
                 {
-                    PropertyType = DataEntry.EPropertyType.TextBox,
+                    PropertyType = DataEntry.EPropertyType.Text,
                     TableColumnWidth = 120,
                     IsReadOnly = "true"
                 };
                 group.ItemsCollection.Add(dataEntry1);
                 dataEntry1 = new DataEntry(Resources.ResourceManager, "AppliedLoads")
                 {
-                    PropertyType = DataEntry.EPropertyType.DoubleEditor,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     PropertyDecimals = 3,
                     IsReadOnly = "true"
@@ -100,7 +98,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                 group.ItemsCollection.Add(dataEntry1);
                 dataEntry1 = new DataEntry(Resources.ResourceManager, "UltimateLoads")
                 {
-                    PropertyType = DataEntry.EPropertyType.DoubleEditor,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     PropertyDecimals = 3,
                     IsReadOnly = "true"
@@ -108,7 +106,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                 group.ItemsCollection.Add(dataEntry1);
                 dataEntry1 = new DataEntry(Resources.ResourceManager, "BucklingLoads")
                 {
-                    PropertyType = DataEntry.EPropertyType.DoubleEditor,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     PropertyDecimals = 3,
                     IsReadOnly = "true"
@@ -117,7 +115,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
  
                 dataEntry1 = new DataEntry(Resources.ResourceManager, "EigenValues")
                 {
-                    PropertyType = DataEntry.EPropertyType.DoubleEditor,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     PropertyDecimals = 3,
                     IsReadOnly = "true"
@@ -158,35 +156,35 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                     group.ItemsCollection.Add(dataEntry1);
                     dataEntry1 = new DataEntry("DataString1")
                     {
-                        PropertyType = DataEntry.EPropertyType.TextBox,
+                        PropertyType = DataEntry.EPropertyType.Text,
                         TableColumnWidth = 160,
                         IsReadOnly = "true"
                     };
                     group.ItemsCollection.Add(dataEntry1);
                     dataEntry1 = new DataEntry("DataString2")
                     {
-                        PropertyType = DataEntry.EPropertyType.TextBox,
+                        PropertyType = DataEntry.EPropertyType.Text,
                         TableColumnWidth = 160,
                         IsReadOnly = "true"
                     };
                     group.ItemsCollection.Add(dataEntry1);
                     dataEntry1 = new DataEntry("DataString3")
                     {
-                        PropertyType = DataEntry.EPropertyType.TextBox,
+                        PropertyType = DataEntry.EPropertyType.Text,
                         TableColumnWidth = 160,
                         IsReadOnly = "true"
                     };
                     group.ItemsCollection.Add(dataEntry1);
                     dataEntry1 = new DataEntry("DataString4")
                     {
-                        PropertyType = DataEntry.EPropertyType.TextBox,
+                        PropertyType = DataEntry.EPropertyType.Text,
                         TableColumnWidth = 160,
                         IsReadOnly = "true"
                     };
                     group.ItemsCollection.Add(dataEntry1);
                     dataEntry1 = new DataEntry("DataString5")
                     {
-                        PropertyType = DataEntry.EPropertyType.TextBox,
+                        PropertyType = DataEntry.EPropertyType.Text,
                         TableColumnWidth = 60,
                         IsReadOnly = "true"
                     };
@@ -197,7 +195,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                 group = new ItemGroup() { GroupHeader = GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Properties.Resources.ResourceManager.GetString("GH_RuleInfo") };
                 dataEntry1 = new DataEntry(Resources.ResourceManager, $"PULSData.RuleMessages")
                 {
-                    PropertyType = DataEntry.EPropertyType.TextBox,
+                    PropertyType = DataEntry.EPropertyType.Text,
                     IsReadOnly = "true"
                 };
                 group.ItemsCollection.Add(dataEntry1);
@@ -264,28 +262,28 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             // shape coloured by the stress field. An unknown code returns null.
             switch (PULSData.mPULS_3DResultType)
             {
-                case (int)E_PULS_3DResultType.EigenMode:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.EigenMode:
                     retVal = CreateResultDrawing(PULSData.PULSEigenModes, null, false, null);
                     break;
-                case (int)E_PULS_3DResultType.ModelImperfection:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.ModelImperfection:
                     retVal = CreateResultDrawing(PULSData.PULSModelImperfection, null, false, null);
                     break;
-                case (int)E_PULS_3DResultType.UltimateCapacityMode:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.UltimateCapacityMode:
                     retVal = CreateResultDrawing(PULSData.PULSUltimateCapacityMode, null, false, null);
                     break;
-                case (int)E_PULS_3DResultType.Pressure:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.Pressure:
                     retVal = CreateResultDrawing(PULSData.PULSPressureResults, null, false, null);
                     break;
-                case (int)E_PULS_3DResultType.NormalStressX2:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.NormalMembraneStressInX2Direction:
                     retVal = CreateResultDrawing(PULSData.PULSDeformation, null, false, PULSData.PULSNormalX2Results);
                     break;
-                case (int)E_PULS_3DResultType.NormalStressX1:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.NormalMembraneStressInX1Direction:
                     retVal = CreateResultDrawing(PULSData.PULSDeformation, null, false, PULSData.PULSNormalX1Results);
                     break;
-                case (int)E_PULS_3DResultType.ShearStress:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.ShearMembraneStresses:
                     retVal = CreateResultDrawing(PULSData.PULSDeformation, null, false, PULSData.PULSShearStresses);
                     break;
-                case (int)E_PULS_3DResultType.VonMises:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.VonMisesStresses:
                     retVal = CreateResultDrawing(PULSData.PULSDeformation, null, false, PULSData.PULSVonMises);
                     break;
             }
@@ -301,11 +299,11 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             switch (PULSData.mPULS_3DResultType)
             {
                 // Eigenmodes are drawn on a fixed range of -1 to 1.
-                case (int)E_PULS_3DResultType.EigenMode:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.EigenMode:
                     minValue = -1;
                     maxValue = 1;
                     break;
-                case (int)E_PULS_3DResultType.ModelImperfection:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.ModelImperfection:
                     // The height is scaled by 1/7 and the legend by 7, so the drawn shape is
                     // flatter while the legend keeps the true values; for example, a base zFactor
                     // of 1 becomes 0.25 and then about 0.0357.
@@ -316,19 +314,19 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                     // the middle colour; the data minimum is not used.
                     minValue = -maxValue;
                     break;
-                case (int)E_PULS_3DResultType.UltimateCapacityMode:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.UltimateCapacityMode:
                     zFactor *= 1.0 / 7;
                     legendScale *= 7;
                     GetMinMaxValues(PULSData.PULSUltimateCapacityMode, out minValue, out maxValue);
                     minValue = -maxValue;
                     break;
-                case (int)E_PULS_3DResultType.Pressure:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.Pressure:
                     zFactor *= 1.0 / 7;
                     legendScale *= 7;
                     // Pressure keeps its real minimum and maximum, with no symmetric range.
                     GetMinMaxValues(PULSData.PULSPressureResults, out minValue, out maxValue);
                     break;
-                case (int)E_PULS_3DResultType.NormalStressX2:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.NormalMembraneStressInX2Direction:
                     if (isPlate)
                     {
                         // Normal stress is scaled from -ReH to +ReH of the plate or stiffener
@@ -342,7 +340,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                         maxValue = PULSData.PULSStiffenerMatReH;
                     }
                     break;
-                case (int)E_PULS_3DResultType.NormalStressX1:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.NormalMembraneStressInX1Direction:
                     if (isPlate)
                     {
                         minValue = -PULSData.PULSPlateMatReH;
@@ -354,7 +352,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                         maxValue = PULSData.PULSStiffenerMatReH;
                     }
                     break;
-                case (int)E_PULS_3DResultType.ShearStress:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.ShearMembraneStresses:
                     if (isPlate)
                     {
                         // The shear range uses ReH/sqrt(3), the shear yield under von Mises; for
@@ -368,7 +366,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                         maxValue = PULSData.PULSStiffenerMatReH / Math.Sqrt(3.0);
                     }
                     break;
-                case (int)E_PULS_3DResultType.VonMises:
+                case (int)PULS3DResultTypeClass.EPULS3DResultType.VonMisesStresses:
                     {
                         // Von Mises stress is never negative, so the range runs from 0 to ReH.
                         minValue = 0;

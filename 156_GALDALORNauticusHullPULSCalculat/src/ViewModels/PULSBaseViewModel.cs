@@ -7,28 +7,23 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 using OBBEBEX.Sigma.ApplicationCore;
-using OBBEBEX.Sigma.ApplicationCore.Interface;
 using GALDALOR.Commons.GenericDataControl;
-using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel.GenericDataBaseModel;
+using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.GenericDataControl.Interface;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.MSERModel;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Commons.MaterialData.MaterialLibrary;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.Nauticus.Hull.ProfileWindows;
-using GALDALOR.ShipRules.Common.PulsServiceLibrary.CommonTypesLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary.ConceptModel;
 using System.Windows;
 using Microsoft.VisualBasic;
 
 
 namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
 {
-  public abstract class PULSBaseViewModel<VM> : GenericBaseViewModel<VM> , IPULSBaseViewModel where VM : new()
+  public abstract class PULSBaseViewModel<VM> : GenericBaseViewModel<VM> , IPULSBaseViewModel
   {
     #region Properties
     public PULSData PULSData { get; set; }
@@ -259,7 +254,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
         {
           DataEntry inputData = new DataEntry(Properties.Resources.ResourceManager, "PULSData.PULS" + iParameterInfo.Name)
           {
-            PropertyType = DataEntry.EPropertyType.CheckBox,
+            PropertyType = DataEntry.EPropertyType.Boolean,
             IsReadOnly = iParameterInfo.InputParameter ? "false" : "true",                            
             AutoPropertyChangeRefresh = sAutoRefresh,
             IsVisible = sVisibilityName
@@ -585,7 +580,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
       }
       else if (stiffTypeText == "Angle")
       {
-        iStiffenerToOpen = new StiffenerProfile(ProfileType.L);
+        iStiffenerToOpen = new StiffenerProfile(ProfileType.Angle);
       }
       else if (stiffTypeText == "User defined")
       {
@@ -602,7 +597,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
         }
         else
         {
-          iStiffenerToOpen = new StiffenerProfile(ProfileType.L);
+          iStiffenerToOpen = new StiffenerProfile(ProfileType.Angle);
         }
       }
       else
@@ -627,7 +622,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
         StiffenerProfile profileUsed = iStiffenerToOpen.ResultsForDisplay.EquivSimplifiedCorrodedProfile;
         if (profileUsed != null)
         {
-          if (profileUsed.ProfileType == ProfileType.L)
+          if (profileUsed.ProfileType == ProfileType.Angle)
           {
               stiffTypeText = "Angle";
           }

@@ -1,7 +1,6 @@
 using ActiproSoftware.Windows.Controls.Charts;
 using ActiproSoftware.Windows.Controls.Charts.Palettes;
 using GALDALOR.Commons.GenericDataControl;
-using GALDALOR.Commons.GenericDataControl.GenericBaseViewModel;
 using GALDALOR.Commons.GenericDataControl.Helpers;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers;
@@ -201,24 +200,24 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
 
             generalGroup.ItemsCollection.Add(new DataEntry(Properties.Resources.ResourceManager, nameof(PULS_CapacityCurveType))
             {
-                PropertyType = DataEntry.EPropertyType.SELECTION,
+                PropertyType = DataEntry.EPropertyType.ComboBox,
                 ComboBoxItemsSource = $"{nameof(PULS_CapacityCurveType)}.{nameof(PULSCapacityCurveTypeClass.PULSCapacityCurveTypeList)}",
                 ComboBoxSelectedValuePath = nameof(PULSCapacityCurveTypeClass.Name),
                 ComboBoxDisplayMemberPath = nameof(PULSCapacityCurveTypeClass.Name),
                 Tooltip = $"{nameof(PULS_CapacityCurveType)}.{nameof(PULSCapacityCurveTypeClass.Name)}",
-                TooltipKind = DataEntry.ETooltipKind.IS_TOOLTIP_DATA_ENTRY,
+                TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 AutoPropertyChangeRefresh = nameof(PULSData.mPULS_CapacityCurveType)
             });
 
             generalGroup.ItemsCollection.Add(new DataEntry(Properties.Resources.ResourceManager, "PULSData.PULSAddLocalEigenvalues")
             {
-                PropertyType = DataEntry.EPropertyType.BOOL,
+                PropertyType = DataEntry.EPropertyType.Boolean,
                 AutoPropertyChangeRefresh = "true",  // Don't use nameof(*.PULSData.IsGlobalEigenvalues) since it is not a valid member name
             });
 
             generalGroup.ItemsCollection.Add(new DataEntry(Properties.Resources.ResourceManager, $"{nameof(PULSData)}.{nameof(PULSData.PULSAddGlobalEigenvalues)}")
             {
-                PropertyType = DataEntry.EPropertyType.BOOL,
+                PropertyType = DataEntry.EPropertyType.Boolean,
                 IsVisible = $"{nameof(PULSData)}.{nameof(PULSData.IsGlobalEigenvalues)}",
                 AutoPropertyChangeRefresh = "true" // Don't use nameof(*.PULSData.IsGlobalEigenvalues) since it is not a valid member name
             });
@@ -229,7 +228,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             DataEntry dataEntry = new(Properties.Resources.ResourceManager, $"{nameof(PULSData)}.{nameof(PULSData.PrestressS1S2Table)}")
             {
                 NumberOfChilds = 2,
-                PropertyType = DataEntry.EPropertyType.TABLE,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableSelectedItem = nameof(SelectedEntryS1S2),
                 TableIsInteractive = true,
                 TableRefreshOnLostFocus = true
@@ -237,14 +236,14 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             generalGroup.ItemsCollection.Add(dataEntry);
             dataEntry = new(Properties.Resources.ResourceManager, "Pressure", "S1S2")
             {
-                PropertyType = DataEntry.EPropertyType.MATRIX,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 AutoPropertyChangeRefresh = "true",
             };
             generalGroup.ItemsCollection.Add(dataEntry);
             dataEntry = new(Properties.Resources.ResourceManager, "Stress", "S1S2")
             {
-                PropertyType = DataEntry.EPropertyType.MATRIX,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 IsReadOnly = "true",
             };
@@ -252,7 +251,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             dataEntry = new(Properties.Resources.ResourceManager, $"{nameof(PULSData)}.{nameof(PULSData.PrestressS1T12Table)}")
             {
                 NumberOfChilds = 2,
-                PropertyType = DataEntry.EPropertyType.TABLE,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableSelectedItem = nameof(SelectedEntryS1T12),
                 TableIsInteractive = true,
                 TableRefreshOnLostFocus = true
@@ -260,14 +259,14 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             generalGroup.ItemsCollection.Add(dataEntry);
             dataEntry = new(Properties.Resources.ResourceManager, "Pressure", "S1T12")
             {
-                PropertyType = DataEntry.EPropertyType.MATRIX,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 AutoPropertyChangeRefresh = "true",
             };
             generalGroup.ItemsCollection.Add(dataEntry);
             dataEntry = new(Properties.Resources.ResourceManager, "Stress", "S1T12")
             {
-                PropertyType = DataEntry.EPropertyType.MATRIX,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth= 100,
                 IsReadOnly = "true",
             };
@@ -275,7 +274,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             dataEntry = new(Properties.Resources.ResourceManager, $"{nameof(PULSData)}.{nameof(PULSData.PrestressS2T12Table)}")
             {
                 NumberOfChilds = 2,
-                PropertyType = DataEntry.EPropertyType.TABLE,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableSelectedItem = nameof(SelectedEntryS2T12),
                 TableIsInteractive = true,
                 TableRefreshOnLostFocus = true
@@ -283,14 +282,14 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             generalGroup.ItemsCollection.Add(dataEntry);
             dataEntry = new(Properties.Resources.ResourceManager, "Pressure", "S2T12")
             {
-                PropertyType = DataEntry.EPropertyType.MATRIX,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 AutoPropertyChangeRefresh = "true",
             };
             generalGroup.ItemsCollection.Add(dataEntry);
             dataEntry = new(Properties.Resources.ResourceManager, "Stress", "S2T12")
             {
-                PropertyType = DataEntry.EPropertyType.MATRIX,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 IsReadOnly = "true",
             };
@@ -301,7 +300,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             {
                 ChartData = $"{nameof(CapacityCurveChartData)}",
                 TooltipFunc = CapacityCurveChartData.GetTooltipFunc,
-                PropertyType = DataEntry.EPropertyType.SCATTER_CURVE_CHART,
+                PropertyType = DataEntry.EPropertyType.Chart,
                 LegendHorizontalPosition = LegendHorizontalPosition.Right,
                 LeftYCurves = $"{nameof(XYChart1Collection)};" + $"{nameof(XYChart2Collection)};" + $"{nameof(XYChart3Collection)};"
             + $"{nameof(XYChart4Collection)};" + $"{nameof(XYChart5Collection)};" + $"{nameof(XYChart6Collection)};"
@@ -321,7 +320,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             };
             dataEntry = new(Properties.Resources.ResourceManager, $"{nameof(PULSData)}.{nameof(PULSData.RuleMessages)}")
             {
-                PropertyType = DataEntry.EPropertyType.SPAN,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true",
             };
             generalGroup.ItemsCollection.Add(dataEntry);
@@ -467,50 +466,50 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
 
             XYChart1Collection = new(string.Empty, ChartMarkerShapeKind.Circle)
             {
-                ShowStatus = XYChartCollection.ShowStatusEnum.IDLE
+                ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Nothing
             };
             XYChart2Collection = new(string.Empty, ChartMarkerShapeKind.Circle)
             {
-                ShowStatus = XYChartCollection.ShowStatusEnum.IDLE
+                ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Nothing
             };
             XYChart3Collection = new(string.Empty, ChartMarkerShapeKind.Circle)
             {
-                ShowStatus = XYChartCollection.ShowStatusEnum.IDLE
+                ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Nothing
             };
 
             XYChart4Collection = new(string.Empty, ChartMarkerShapeKind.Circle)
             {
-                ShowStatus = XYChartCollection.ShowStatusEnum.IDLE
+                ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Nothing
             };
 
             XYChart5Collection = new(string.Empty, ChartMarkerShapeKind.Circle)
             {
-                ShowStatus = XYChartCollection.ShowStatusEnum.IDLE
+                ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Nothing
             };
 
             XYChart6Collection = new(string.Empty, ChartMarkerShapeKind.Circle)
             {
-                ShowStatus = XYChartCollection.ShowStatusEnum.IDLE
+                ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Nothing
             };
 
             XYChart7Collection = new(string.Empty, ChartMarkerShapeKind.Circle)
             {
-                ShowStatus = XYChartCollection.ShowStatusEnum.IDLE
+                ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Nothing
             };
 
             XYChart8Collection = new(string.Empty, ChartMarkerShapeKind.Circle)
             {
-                ShowStatus = XYChartCollection.ShowStatusEnum.IDLE
+                ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Nothing
             };
 
             XYChart9Collection = new(string.Empty, ChartMarkerShapeKind.Circle)
             {
-                ShowStatus = XYChartCollection.ShowStatusEnum.IDLE
+                ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Nothing
             };
 
             XYChartEigenCollection = new(string.Empty, ChartMarkerShapeKind.Circle)
             {
-                ShowStatus = XYChartCollection.ShowStatusEnum.IDLE
+                ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Nothing
             };
 
             if (datatodisplay == null)
@@ -544,7 +543,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                 // so only the last name given to it is kept.
                 XYChartCollection xychart = CreateXYChartCollection(0, datatodisplay.Name);
                 xychart.Clear();
-                xychart.ShowStatus = XYChartCollection.ShowStatusEnum.SELECTED;
+                xychart.ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Lines;
 
                 int limitstateCount = PULSData.PULSLoadFactors == null ? 0 : PULSData.PULSLoadFactors.Length;
                 for (int i = 1; i <= limitstateCount; i++)
@@ -565,7 +564,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                         int select = entry.GetLimit(datatodisplay.PULSCapacityCurveType);
                         if (limitstateCount > 0)
                         {
-                            SelectXYChartCollection(select).ShowStatus = XYChartCollection.ShowStatusEnum.LIMIT_STRESS_RESULT;
+                            SelectXYChartCollection(select).ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Scatter;
                         }
                         CapacityCurveChartData.AddXYChartEntry(SelectXYChartCollection(select), entry.Title, entry.GetXValue(datatodisplay.PULSCapacityCurveType, PULSData.EPULSDataTypeEnumType.UC, ref MinX, ref MaxX), entry.GetYValue(datatodisplay.PULSCapacityCurveType, PULSData.EPULSDataTypeEnumType.UC, ref MinY, ref MaxY), datatodisplay.GetTooltipFormat(), false);
                     }
@@ -577,7 +576,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                 // collide with the index-based slots 2 to 9.
                 XYChart1Collection = new(datatodisplay.Name, ChartMarkerShapeKind.Circle);
                 XYChart1Collection.Clear();
-                XYChart1Collection.ShowStatus = XYChartCollection.ShowStatusEnum.SELECTED;
+                XYChart1Collection.ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Lines;
                 // The title with zero pressure and zero stress selects the curve without
                 // prestress.
                 GenerateCurve(XYChart1Collection, PULSData.CapacityCurveGraphEntry.GetTitle(datatodisplay.PULSCapacityCurveType, 0, 0), datatodisplay.PULSCapacityCurveType, datatodisplay.GetTooltipFormat(), ref MinX, ref MaxX, ref MinY, ref MaxY);
@@ -598,7 +597,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                         XYChartCollection xychart = CreateXYChartCollection(genIndex, item);
 
                         xychart.Clear();
-                        xychart.ShowStatus = XYChartCollection.ShowStatusEnum.SELECTED;
+                        xychart.ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Lines;
                         GenerateCurve(xychart, item, datatodisplay.PULSCapacityCurveType, datatodisplay.GetTooltipFormat(), ref MinX, ref MaxX, ref MinY, ref MaxY);
                     }
                 }
@@ -618,7 +617,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                         ChartMarkerShapeKind.SolidDiamond);
 
                 XYChartEigenCollection.Clear();
-                XYChartEigenCollection.ShowStatus = XYChartCollection.ShowStatusEnum.SELECTED;
+                XYChartEigenCollection.ShowStatus = XYChartCollection.ShowStatusEnum.ShowStatus_Lines;
                 // Here we find the eigenvalue points that are relevant for the selected Capacity Curve
                 foreach (var item in PULSData.CapacityCurveGraph)
                 {

@@ -13,7 +13,6 @@ using System.Windows.Controls;
 using SelectionChanged = GALDALOR.Commons.Plugin.Messages.SelectionChanged;
 using PluginServiceConfig = GALDALOR.Commons.Plugin.Service.PluginServiceConfig;
 using static GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.PULSCalculationsPlugin;
-using PULSCalLib;
 
 namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
 {
@@ -62,12 +61,12 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager,
                 "PULS_Stiffened3DResultType")
             {
-                PropertyType = DataEntry.EPropertyType.COMBO,
+                PropertyType = DataEntry.EPropertyType.ComboBox,
                 ComboBoxItemsSource = "PULS_Stiffened3DResultType.PULS3DResultTypeList",
                 ComboBoxSelectedValuePath = "Name",
                 ComboBoxDisplayMemberPath = "Name",
                 Tooltip = "PULS_Stiffened3DResultType.Name",
-                TooltipKind = DataEntry.ETooltipKind.COMBO,
+                TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 AutoPropertyChangeRefresh = "mPULS_Stiffened3DResultType"
             });
 
@@ -76,27 +75,27 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             // the later tables.
             var pulsDetailedResultsTable = new DataEntry(Resources.ResourceManager,
                 "PULSData.PULS_DetailedResultsTable")
-            { NumberOfChilds = 7, PropertyType = DataEntry.EPropertyType.TABLE, TableIsInteractive = false };
+            { NumberOfChilds = 7, PropertyType = DataEntry.EPropertyType.Table, TableIsInteractive = false };
             calculationResults.ItemsCollection.Add(pulsDetailedResultsTable);
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "Name")
-            { PropertyType = DataEntry.EPropertyType.STRING, TableColumnWidth = 100, IsReadOnly = "true" });
+            { PropertyType = DataEntry.EPropertyType.Text, TableColumnWidth = 100, IsReadOnly = "true" });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "AppliedLoads")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 PropertyDecimals = 3,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "UltimateLoads")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 110,
                 PropertyDecimals = 3,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "BucklingLoads")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 PropertyDecimals = 3,
                 IsReadOnly = "true"
@@ -104,92 +103,92 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "EigenValues",
                 "Local")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 PropertyDecimals = 3,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "EigenValuesGlobal")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 PropertyDecimals = 3,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "UltimateLoads_2")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 110,
                 PropertyDecimals = 3,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "PULSUltimateNotice1")
             {
-                PropertyType = DataEntry.EPropertyType.NOTICE,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "PULSUltimateNotice2")
             {
-                PropertyType = DataEntry.EPropertyType.NOTICE,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "PULSUltimateNotice3")
             {
-                PropertyType = DataEntry.EPropertyType.NOTICE,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true"
             });
 
             var pulsStressControlLimitStatesTable = new DataEntry(Resources.ResourceManager,
                 "PULSData.PULS_StressControlLimitStatesTable")
-            { NumberOfChilds = 8, PropertyType = DataEntry.EPropertyType.TABLE, TableIsInteractive = false };
+            { NumberOfChilds = 8, PropertyType = DataEntry.EPropertyType.Table, TableIsInteractive = false };
             calculationResults.ItemsCollection.Add(pulsStressControlLimitStatesTable);
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "Name")
-            { PropertyType = DataEntry.EPropertyType.STRING, TableColumnWidth = 50, IsReadOnly = "true" });
+            { PropertyType = DataEntry.EPropertyType.Text, TableColumnWidth = 50, IsReadOnly = "true" });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "Lambda")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 PropertyDecimals = 2,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "Pressure")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 PropertyDecimals = 3,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "Sigma1")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 PropertyDecimals = 0,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "Sigma2_1")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 PropertyDecimals = 0,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "Sigma2_2")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 PropertyDecimals = 0,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "Tau1_2")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 PropertyDecimals = 0,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "UsageFactor")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 PropertyDecimals = 2,
                 IsReadOnly = "true"
@@ -197,44 +196,44 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager,
                 "PULSData.PULSFailStressControlLimitState")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             });
 
             var pulsWeakestLinkDisplacementsTable = new DataEntry(Resources.ResourceManager,
                 "PULSData.PULS_WeakestLinkDisplacementsTable")
-            { NumberOfChilds = 3, PropertyType = DataEntry.EPropertyType.TABLE, TableIsInteractive = false };
+            { NumberOfChilds = 3, PropertyType = DataEntry.EPropertyType.Table, TableIsInteractive = false };
             calculationResults.ItemsCollection.Add(pulsWeakestLinkDisplacementsTable);
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "Name")
-            { PropertyType = DataEntry.EPropertyType.STRING, TableColumnWidth = 450, IsReadOnly = "true" });
+            { PropertyType = DataEntry.EPropertyType.Text, TableColumnWidth = 450, IsReadOnly = "true" });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "Absolute_mm")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 PropertyDecimals = 1,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "Relative")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 100,
                 PropertyDecimals = 0,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "PULSData.PULSWeakestLinkSumPercent")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "PULSWeakestLinkNotice")
             {
-                PropertyType = DataEntry.EPropertyType.NOTICE,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true"
             });
             calculationResults.ItemsCollection.Add(new DataEntry(Resources.ResourceManager,
                 "PULSData.PULSStrengtheningAction")
             {
-                PropertyType = DataEntry.EPropertyType.HTMLDOCUMENTSCROLLBAR,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true"
             });
             // The 3D plot goes in the right-hand column and is left out of reports.
@@ -253,7 +252,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             };
             ruleInfo.ItemsCollection.Add(new DataEntry(Resources.ResourceManager, "PULSData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.HTMLDOCUMENTSCROLLBAR,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true"
             });
 
@@ -319,52 +318,52 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             // int. Any value that matches no case returns null.
             switch (PULSData.mPULS_Stiffened3DResultType)
             {
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.LOCAL_BUCK:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.LocalEigenMode:
                     vp3DTotal = CreateResultDrawing(PULSData.PULSEigenModes, new List<double[,]> { PULSData.PULSWebEigenModes }, true);
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.GLOBAL_BUCK:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.GlobalEigenMode:
                     // Global, total and web results are cut from the plate array by
                     // GetWebFromPlate. Local results take the separate web array instead, and
                     // those local calls pass true for the third argument.
                     var plateData = PULSData.GetWebFromPlate(PULSData.PULSEigenModesGlobal);
                     vp3DTotal = CreateResultDrawing(PULSData.PULSEigenModesGlobal, plateData, false);
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.LOCAL_IMPERF:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.LocalModelImperfection:
                     vp3DTotal = CreateResultDrawing(PULSData.PULSModelImperfection, new List<double[,]> { PULSData.PULSWebImperfection }, true);
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.GLOBAL_IMPERF:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.GlobalModelImperfection:
                     var plateData1 = PULSData.GetWebFromPlate(PULSData.PULSModelImperfectionGlobal);
                     vp3DTotal = CreateResultDrawing(PULSData.PULSModelImperfectionGlobal, plateData1, false);
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.PULT_LOCAL:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.LocalUltimateCapacityMode:
                     vp3DTotal = CreateResultDrawing(PULSData.PULSUltimateCapacityMode, new List<double[,]> { PULSData.PULSWebCapacityMode }, true);
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.PULT_GLOBAL:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.GlobalUltimateCapacityMode:
                     var plateData2 = PULSData.GetWebFromPlate(PULSData.PULSUltimateCapacityModeGlobal);
                     vp3DTotal = CreateResultDrawing(PULSData.PULSUltimateCapacityModeGlobal, plateData2, false);
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.PULT_TOTAL:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.TotalUltimateCapacityMode:
                     var plateData3 = PULSData.GetWebFromPlate(PULSData.PULSUltimateCapacityModeTotal);
                     vp3DTotal = CreateResultDrawing(PULSData.PULSUltimateCapacityModeTotal, plateData3, false);
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.PULP_LOCAL:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.LocalPressure:
                     vp3DTotal = CreateResultDrawing(PULSData.PULSPressureResults, new List<double[,]> { PULSData.PULSPressureWebLocal }, true);
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.PULP_GLOBAL:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.GlobalPressure:
                     var plateData4 = PULSData.GetWebFromPlate(PULSData.PULSPressureResultsGlobal);
                     vp3DTotal = CreateResultDrawing(PULSData.PULSPressureResultsGlobal, plateData4, false);
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.PULP_TOTAL:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.TotalPressure:
                     var plateData5 = PULSData.GetWebFromPlate(PULSData.PULSPressureResultsTotal);
                     vp3DTotal = CreateResultDrawing(PULSData.PULSPressureResultsTotal, plateData5, false);
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.DEF:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.NormalMembraneStressInX1Direction:
                     // The deformation plot colours the plate with the PULSNormalX1Results stresses
                     // and passes the web stress itself as web data, unlike SIGY and TAUX, which
                     // pass a zero array.
                     vp3DTotal = CreateResultDrawing(PULSData.PULSDeformation, new List<double[,]> { PULSData.PULSWebStress }, false, PULSData.PULSNormalX1Results);
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.SIGY:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.NormalMembraneStressInX2Direction:
                     // The web gets a zero array of the same shape as the web stress, so the web is
                     // drawn but shows no colour for this component. If there is no web stress,
                     // null is passed.
@@ -375,7 +374,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
 
                     vp3DTotal = CreateResultDrawing(PULSData.PULSDeformation, new List<double[,]> { webStress }, false, PULSData.PULSNormalX2Results);
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.TAUX:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.ShearMembraneStresses:
                     if (PULSData.PULSWebStress != null)
                     {
                         webStress = new double[PULSData.PULSWebStress.GetLength(0), PULSData.PULSWebStress.GetLength(1)];
@@ -383,7 +382,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
 
                     vp3DTotal = CreateResultDrawing(PULSData.PULSDeformation, new List<double[,]> { webStress }, false, PULSData.PULSShearStresses);
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.VME:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.VonMisesStresses:
                     double[,] vonmises = null;
                     if (PULSData.PULSWebStress != null)
                     {
@@ -429,18 +428,18 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             {
                 // Eigenmodes are normalised shapes, so the legend is fixed to -1..1 whatever the
                 // data holds, while the zFactor set above still follows the actual data span.
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.LOCAL_BUCK:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.LocalEigenMode:
                     minValue = -1;
                     maxValue = 1;
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.GLOBAL_BUCK:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.GlobalEigenMode:
                     minValue = -1;
                     maxValue = 1;
                     break;
                 // The range is made symmetric about zero from the positive maximum only, so the
                 // colour zero stays in the middle. A field that is negative everywhere ends up
                 // with a range that is inverted or zero wide.
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.LOCAL_IMPERF:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.LocalModelImperfection:
                     GetMinMaxValues(PULSData.PULSModelImperfection, out minValue, out maxValue);
                     minValue = -maxValue;
                     // Dividing the height by 7 and multiplying the legend scale by 7 are paired.
@@ -456,13 +455,13 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                         minValue = -maxValue;
                     }
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.GLOBAL_IMPERF:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.GlobalModelImperfection:
                     GetMinMaxValues(PULSData.PULSModelImperfectionGlobal, out minValue, out maxValue);
                     zFactor *= 1 / 7d;
                     legendScale *= 7;
                     minValue = -maxValue;
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.PULT_LOCAL:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.LocalUltimateCapacityMode:
                     GetMinMaxValues(PULSData.PULSUltimateCapacityMode, out minValue, out maxValue);
                     minValue = -maxValue;
                     zFactor *= 1 / 7d;
@@ -478,15 +477,15 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                     break;
                 // Unlike the local case, the global and total capacity modes keep the panel-based
                 // zFactor with no 1/7 reduction.
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.PULT_GLOBAL:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.GlobalUltimateCapacityMode:
                     GetMinMaxValues(PULSData.PULSUltimateCapacityModeGlobal, out minValue, out maxValue);
                     minValue = -maxValue;
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.PULT_TOTAL:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.TotalUltimateCapacityMode:
                     GetMinMaxValues(PULSData.PULSUltimateCapacityModeTotal, out minValue, out maxValue);
                     minValue = -maxValue;
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.PULP_LOCAL:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.LocalPressure:
                     // The minimum comes from the data here and is made symmetric only when web
                     // pressure results exist. Without them the range can stay one-sided.
                     GetMinMaxValues(PULSData.PULSPressureResults, out minValue, out maxValue);
@@ -501,17 +500,17 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                     }
 
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.PULP_GLOBAL:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.GlobalPressure:
                     GetMinMaxValues(PULSData.PULSPressureResultsGlobal, out minValue, out maxValue);
                     zFactor *= 1 / 7d;
                     legendScale *= 7;
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.PULP_TOTAL:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.TotalPressure:
                     GetMinMaxValues(PULSData.PULSPressureResultsTotal, out minValue, out maxValue);
                     zFactor *= 1 / 7d;
                     legendScale *= 7;
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.DEF:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.NormalMembraneStressInX1Direction:
                     // Stress plots are coloured against the yield strength of the part being
                     // drawn. isPlate selects the plate or the stiffener material ReH.
                     if (isPlate)
@@ -525,7 +524,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                         maxValue = PULSData.PULSStiffenerMatReH;
                     }
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.SIGY:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.NormalMembraneStressInX2Direction:
                     if (isPlate)
                     {
                         minValue = -PULSData.PULSPlateMatReH;
@@ -538,7 +537,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                     }
 
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.TAUX:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.ShearMembraneStresses:
                     // Shear is limited at ReH / sqrt(3), the von Mises shear yield. Example: ReH
                     // 355 gives about 205.
                     if (isPlate)
@@ -552,7 +551,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                         maxValue = PULSData.PULSStiffenerMatReH / Math.Sqrt(3);
                     }
                     break;
-                case (int)PULSStiffened3DResultTypeClass.E_PULS3DResultType.VME:
+                case (int)PULSStiffened3DResultTypeClass.EPULSStiffened3DResultType.VonMisesStresses:
                     // The von Mises stress is never negative, so the range runs from 0 to ReH.
                     minValue = 0;
                     if (isPlate)

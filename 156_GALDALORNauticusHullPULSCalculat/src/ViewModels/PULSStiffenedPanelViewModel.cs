@@ -9,15 +9,13 @@ using System.Windows.Shapes;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.GenericDataControl;
 using System.ComponentModel;
-using GALDALOR.ShipRules.Common.PulsServiceLibrary;
+using GALDALOR.ShipRules.Common.Puls;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model;
 using System.Windows.Threading;
 using System.Xml.Serialization;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers;
-using GALDALOR.ShipRules.PulsCalcLib;
 using PULS.UIHelper;
 
 namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
@@ -286,7 +284,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             resultGroup = new ItemGroup() { GroupHeader = GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Properties.Resources.GH_RuleInfo };
             DataEntry de1 = new DataEntry(GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Properties.Resources.ResourceManager, "PULSData.RuleMessages", null)
             {
-                PropertyType = DataEntry.EPropertyType.MultilineText,
+                PropertyType = DataEntry.EPropertyType.Comment,
                 IsReadOnly = "true"
             };
             resultGroup.ItemsCollection.Add(de1);

@@ -61,7 +61,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             }
 
             // This refresh runs on every click, whatever branch was taken above.
-            Refresh(nameof(SelectedGeoEntry));
+            Refresh("SelectedGeoEntry");
         }
 
         protected override void DoSelectionChanged(SelectionChanged selMessage)
@@ -312,7 +312,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             // The rule-service message group is added after the parameter groups, so it appears
             // last, and it is read-only.
             group = new ItemGroup { GroupHeader = Resources.ResourceManager.GetString("GH_RuleInfo") };
-            DataEntry item = new DataEntry(Resources.ResourceManager, "PULSData.RuleMessages", (string)null) { PropertyType = DataEntry.EPropertyType.EString, IsReadOnly = "true" };
+            DataEntry item = new DataEntry(Resources.ResourceManager, "PULSData.RuleMessages", (string)null) { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true" };
             group.ItemsCollection.Add(item);
             // add messages from rule services to the right panel in the GUI
             PropertyList.Add(group);
@@ -414,8 +414,8 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             // The drawing box reaches 5 % past each edge on every side, so its width is 1.1 × L2
             // and its height 1.1 × L1. For example, L2 = 2000 and L1 = 1000 give a box from (-100,
             // -50) to (2100, 1050), which is 2200 wide and 1100 high.
-            Point min = new Point(-(thisModel.PULSData as PULSUnstiffenedPanel).PULSL2 * 0.05, -(thisModel.PULSData as PULSUnstiffenedPanel).PULSL1 * 0.05);
-            Point max = new Point((thisModel.PULSData as PULSUnstiffenedPanel).PULSL2 * 1.05, (thisModel.PULSData as PULSUnstiffenedPanel).PULSL1 * 1.05);
+            Point min = new Point(-thisModel.PULSData.PULSL2 * 0.05, -thisModel.PULSData.PULSL1 * 0.05);
+            Point max = new Point(thisModel.PULSData.PULSL2 * 1.05, thisModel.PULSData.PULSL1 * 1.05);
 
             // Drawing stops if either extent equals the extreme double values, because no usable
             // box can be built from them.
@@ -483,7 +483,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             // The four lines trace the outline counter-clockwise from the origin: bottom edge
             // (L2), right edge (L1), top edge, then left edge. Each line starts where the previous
             // one ended.
-            tmpX2 = (thisModel.PULSData as PULSUnstiffenedPanel).PULSL2 / normLength;
+            tmpX2 = thisModel.PULSData.PULSL2 / normLength;
             tmpY2 = 0;
             
             myLine = new Line()
@@ -502,7 +502,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             // Labels sit inside the flipped canvas, so they are flipped again to read upright.
             myTransformGroup2.Children.Add(new ScaleTransform(1.0, -1.0));
             // The L2 label is placed at the middle of the bottom edge.
-            myTransformGroup2.Children.Add(new TranslateTransform((thisModel.PULSData as PULSUnstiffenedPanel).PULSL2 / 2.0 / normLength, 0.0 ));
+            myTransformGroup2.Children.Add(new TranslateTransform(thisModel.PULSData.PULSL2 / 2.0 / normLength, 0.0 ));
 
             _pulsPlotCanvas.Children.Add(new TextBlock()
             {
@@ -512,8 +512,8 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
 
             tmpX1 = tmpX2;
             tmpY1 = tmpY2;
-            tmpX2 = (thisModel.PULSData as PULSUnstiffenedPanel).PULSL2 / normLength;
-            tmpY2 = (thisModel.PULSData as PULSUnstiffenedPanel).PULSL1 / normLength;
+            tmpX2 = thisModel.PULSData.PULSL2 / normLength;
+            tmpY2 = thisModel.PULSData.PULSL1 / normLength;
 
             myLine = new Line()
             {
@@ -532,7 +532,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             tmpX1 = tmpX2;
             tmpY1 = tmpY2;
             tmpX2 = 0;
-            tmpY2 = (thisModel.PULSData as PULSUnstiffenedPanel).PULSL1 / normLength;
+            tmpY2 = thisModel.PULSData.PULSL1 / normLength;
 
             myLine = new Line()
             {
@@ -567,7 +567,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             TransformGroup myTransformGroup3 = new TransformGroup();
             myTransformGroup3.Children.Add(new ScaleTransform(1.0, -1.0));
             // The L1 label is placed at the middle of the left edge.
-            myTransformGroup3.Children.Add(new TranslateTransform(0.0, (thisModel.PULSData as PULSUnstiffenedPanel).PULSL1 / 2.0 / normLength));
+            myTransformGroup3.Children.Add(new TranslateTransform(0.0, thisModel.PULSData.PULSL1 / 2.0 / normLength));
 
             _pulsPlotCanvas.Children.Add(new TextBlock()
             {

@@ -1,16 +1,10 @@
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.GenericDataControl.Helpers;
-using GALDALOR.Commons.GenericDataControl.ValueHelpers;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.Plugin.Container.Helpers;
-using GALDALOR.Commons.Plugin.Extensions;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Core.ValidationDefinition;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.UserControls;
-using GALDALOR.Nauticus.ShipDataPlugin.Messages;
-using GALDALOR.Nauticus.ShipDataPlugin.Model;
-using GALDALOR.Nauticus.StructStrucPlugin.Extensions;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -96,7 +90,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             // a read-only string list.
             dataEntry = new DataEntry(Properties.Resources.ResourceManager, "PULSData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.StringListReadOnly,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true",
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -238,7 +232,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             if (LBookMarkName.Length > 0)
             {
                 long lPageNumber = 0;
-                if (!HandlePdf.OpenPdfAndJumpToBookmark(iPath + "\\Manuals\\" + LDocName + ".pdf", LBookMarkName, ref lPageNumber))
+                if (!HandlePdf.OpenPdfAndJumpToBookmark(iPath + "\\Manuals\\" + LDocName + ".pdf", LBookMarkName, out lPageNumber))
                 {
                     MessageBox.Show("Failed to open Help.", "Failed to open Help", MessageBoxButton.OK, MessageBoxImage.Information);
                     return;

@@ -1,14 +1,8 @@
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.GenericDataControl;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Commons.Plugin.Container.Helpers;
-using GALDALOR.Commons.Plugin.Extensions;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model;
-using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.PulsCalculation;
-using GALDALOR.Nauticus.ShipDataPlugin.Messages;
-using GALDALOR.Nauticus.ShipDataPlugin.Model;
-using GALDALOR.Nauticus.StructStrucPlugin.Extensions;
 using System.ComponentModel;
 using static GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model.PULSData;
 

@@ -15,6 +15,8 @@ using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Model
 {
+    using ShipData = GALDALOR.Nauticus.ShipData.Plugin.Model.ShipData;
+
     [Serializable]
     public class Longitudinals : CompositeConcept, IConceptCategory, IWorkspaceItem, IHasChanged, IMultiUserItem
     {
@@ -34,7 +36,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Model
         /// </summary>
         readonly IEnumerable<PanelViewModeEnum> _supportedModes = new List<PanelViewModeEnum>
                                                                   {
-                                                                      PanelViewModeEnum.Grid
+                                                                      PanelViewModeEnum.Data
                                                                   };
         private SubscriptionToken _subscriptionToken;
 
@@ -88,7 +90,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Model
 
                     // Master storage level takes precedence over checkout state; the lock icons
                     // are only chosen when ship data is not at master level.
-                    if (shipData.StorageLevel == StorageLevel.Master)
+                    if (shipData.StorageLevel == StorageLevel.Standard)
                     {
                         rootChildNode.ImageUri = ICON_STD;
                     }
@@ -182,6 +184,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Model
 
         string IWorkspaceItem.ScriptableName
         {
+            get { return ScriptableName; }
             set
             {
                 ScriptableName = value;
@@ -197,7 +200,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Model
 
         public PanelViewModeEnum DefaultMode
         {
-            get { return PanelViewModeEnum.Grid; }
+            get { return PanelViewModeEnum.Data; }
         }
 
         public bool IsModeSupported(PanelViewModeEnum mode)
@@ -262,6 +265,11 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Model
         }
 
         public void InitializePluginModels()
+        {
+        }
+
+        /// <summary>The plugin's InitializeSession calls InitializePluginModels; the plugin interface's Initialize has nothing to add.</summary>
+        void IWorkspaceItem.Initialize()
         {
         }
 

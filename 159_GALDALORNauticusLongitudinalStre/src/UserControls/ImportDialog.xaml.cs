@@ -9,11 +9,10 @@ using System.Windows.Data;
 using System.Windows.Input;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Nauticus.ShipData.Plugin.Repositories;
 using GALDALOR.Nauticus.LongitudinalStrength.Plugin.ViewModels;
 using GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils.CurveValue;
 using DataBinding = System.Windows.Data.Binding;
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
 
 namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.UserControls
 {

@@ -29,7 +29,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
         /// The slave of a pair is hidden while paired curves are in use. Non-user curves are always
         /// visible.
         /// </summary>
-        private bool IsVisible(Curve curve)
+        private bool IsVisible(ShipData.Plugin.Model.Curve curve)
         {
             if (UsePairedCurves && curve.IsSlaveOfPair)
             {
@@ -48,7 +48,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
 
         public void ShowBendingWStill(object sender, FilterEventArgs e)
         {
-            if (e.Item is not Curve curve)
+            if (e.Item is not ShipData.Plugin.Model.Curve curve)
                 return;
 
             e.Accepted = curve.MBendingOrShear == "Bending" && curve.MStillWaterOrWave == "Stillwater" && ((curve.MHogOrSag != "Torsion") || (curve.MHogOrSag == "Torsion")) && IsVisible(curve);
@@ -56,14 +56,14 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
 
         public void ShowBendingWWave(object sender, FilterEventArgs e)
         {
-            if (e.Item is not Curve curve)
+            if (e.Item is not ShipData.Plugin.Model.Curve curve)
                 return;
 
             e.Accepted = curve.MBendingOrShear == "Bending" && curve.MStillWaterOrWave == "Wave" && IsVisible(curve);
         }
         public void ShowBendingWStillPlusWave(object sender, FilterEventArgs e)
         {
-            if (e.Item is not Curve curve)
+            if (e.Item is not ShipData.Plugin.Model.Curve curve)
                 return;
 
             e.Accepted = curve.MBendingOrShear == "Bending" && curve.MStillWaterOrWave == "StillwaterPlusWave" && IsVisible(curve);
@@ -71,7 +71,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
 
         public void ShowBendingWaveWTorsion(object sender, FilterEventArgs e)
         {
-            if (e.Item is not Curve curve)
+            if (e.Item is not ShipData.Plugin.Model.Curve curve)
                 return;
 
             e.Accepted = curve.MBendingOrShear == "Bending" && curve.MStillWaterOrWave == "Wave" && curve.MHogOrSag == "Torsion" && IsVisible(curve);
@@ -79,7 +79,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
 
         public void ShowBendingWIce(object sender, FilterEventArgs e)
         {
-            if (e.Item is not Curve curve)
+            if (e.Item is not ShipData.Plugin.Model.Curve curve)
                 return;
 
             e.Accepted = curve.MBendingOrShear == "Bending" && curve.MStillWaterOrWave == "Ice" && curve.MHogOrSag != "Torsion" && IsVisible(curve);
@@ -87,7 +87,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
 
         public void ShowShearWStill(object sender, FilterEventArgs e)
         {
-            if (e.Item is not Curve curve)
+            if (e.Item is not ShipData.Plugin.Model.Curve curve)
                 return;
 
             e.Accepted = curve.MBendingOrShear == "Shear" && curve.MStillWaterOrWave == "Stillwater" && curve.MHogOrSag != "Torsion" && IsVisible(curve);
@@ -95,7 +95,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
 
         public void ShowShearWWave(object sender, FilterEventArgs e)
         {
-            if (e.Item is not Curve curve)
+            if (e.Item is not ShipData.Plugin.Model.Curve curve)
                 return;
 
             e.Accepted = curve.MBendingOrShear == "Shear" && curve.MStillWaterOrWave == "Wave" && curve.MHogOrSag != "Torsion" && IsVisible(curve);
@@ -103,7 +103,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
 
         public void ShowShearWStillPlusWave(object sender, FilterEventArgs e)
         {
-            if (e.Item is not Curve curve)
+            if (e.Item is not ShipData.Plugin.Model.Curve curve)
                 return;
 
             e.Accepted = curve.MBendingOrShear == "Shear" && curve.MStillWaterOrWave == "StillwaterPlusWave" && curve.MHogOrSag != "Torsion" && IsVisible(curve);
@@ -111,7 +111,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
 
         public void ShowShearWIce(object sender, FilterEventArgs e)
         {
-            if (e.Item is not Curve curve)
+            if (e.Item is not ShipData.Plugin.Model.Curve curve)
                 return;
 
             e.Accepted = curve.MBendingOrShear == "Shear" && curve.MStillWaterOrWave == "Ice" && curve.MHogOrSag != "Torsion" && IsVisible(curve);
@@ -119,7 +119,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
 
         public void ShowMoment(object sender, FilterEventArgs e)
         {
-            if (e.Item is not Curve curve)
+            if (e.Item is not ShipData.Plugin.Model.Curve curve)
                 return;
 
             // Bi-moment curves match here as well as in ShowBiMoment, so both tables list them.
@@ -129,7 +129,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
 
         public void ShowBiMoment(object sender, FilterEventArgs e)
         {
-            if (e.Item is not Curve curve)
+            if (e.Item is not ShipData.Plugin.Model.Curve curve)
                 return;
 
             e.Accepted = curve.MBendingOrShear.StartsWith("Bi-moment") && IsVisible(curve);
@@ -137,7 +137,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
 
         public void ShowOther(object sender, FilterEventArgs e)
         {
-            if (e.Item is not Curve curve)
+            if (e.Item is not ShipData.Plugin.Model.Curve curve)
                 return;
 
             // This catches every curve that is not bending, shear, moment or bi-moment, and it
@@ -159,7 +159,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
             var sortedCurves = source.OrderBy(keySelector).ToList();
             for (var i = 0; i < sortedCurves.Count; i++)
             {
-                var value = sortedCurves[i] as CurveValue;
+                var value = sortedCurves[i] as ShipData.Plugin.Model.CurveValue;
                 if (value is null)
                     continue;
 

@@ -20,7 +20,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
             _isSpecialOperationsApplicable = GALDALOR.Nauticus.ShipData.Plugin.Model.ShipData.CurrentInstance()?.ApplicableRules?.IsSpecialOperationsApplicable == true;
         }
 
-        private bool IsVisible(Curve curve)
+        private bool IsVisible(ShipData.Plugin.Model.Curve curve)
         {
             if (UsePairedCurves && curve.IsSlaveOfPair)
             {
@@ -57,7 +57,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
 
         public void Show(object sender, FilterEventArgs e)
         {
-            if (e.Item is not Curve curve)
+            if (e.Item is not ShipData.Plugin.Model.Curve curve)
                 return;
             // When special operations apply, special operations curves pass whatever their
             // condition is.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.ShipRules.GALRETO;
 using GALDALOR.ShipRules.HSR;
 

@@ -33,6 +33,13 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         Released,
 
         /// <summary>Unloaded, and its local cache removed.</summary>
-        UnloadedRemoveCache
+        UnloadedRemoveCache,
+        // names the cross-section plugin (269) uses
+        All,
+        NoCache,
+        InCache,
+        OnlyInCache,
+        OriginalInCache,
+        Updated,
     }
 }

@@ -12,7 +12,11 @@ namespace GALDALOR.Commons.Plugin.Messages
     Structure = 2,
     All = 3,
     ExistingEditingMode = 4,
-    BulkheadEditingMode = 5
+    BulkheadEditingMode = 5,
+    // names the cross-section plugin (269) uses
+    Other,
+    Property,
+    ValueChanged,
   }
 
   public enum EnumMultiUserAction
@@ -82,6 +86,17 @@ namespace GALDALOR.Commons.Plugin.Messages
     Disabled,
     EnabledWithSelection,
     EnabledWithObject,
+    // names the cross-section plugin (269) uses
+    Coordinate,
+    CreateNew,
+    PickCoordinateString,
+    ProjectToPlaneY,
+    ProjectToPlaneZ,
+    ReturnToView,
+    Selected,
+    XCoordinate,
+    XCoordinate_YCoordinate_ZCoordinate,
+    YCoordinate,
   }
 
   /// <summary>
@@ -91,7 +106,10 @@ namespace GALDALOR.Commons.Plugin.Messages
   {
     Geometry = 1,
     Structure = 2,
-    All = 3
+    All = 3,
+    // names the cross-section plugin (269) uses
+    Property,
+    UVNodeEdit,
   }
 
   public enum NodeMarkMode
@@ -112,7 +130,10 @@ namespace GALDALOR.Commons.Plugin.Messages
     GirderEnabled,
     GirderDisabled,
     NodeEnabled,
-    NodeDisabled
+    NodeDisabled,
+    // names the cross-section plugin (269) uses
+    None,
+    Normal,
   }
 
   public enum WorkspaceChangeAction
@@ -148,6 +169,12 @@ namespace GALDALOR.Commons.Plugin.Messages
     // an item of the workspace was replaced (generic data control, 282)
     WorkspaceItemReplaced,
     // items were added to the workspace from dropped files (the Nauticus Hull main window, 016)
-    AddNew
+    AddNew,
+    // names the cross-section plugin (269) uses
+    Unload,
+    // a group of items was deleted (PULS calculations plugin, 156)
+    GroupDeleted,
+    // a new part is announced like imported content (PULS calculations plugin, 156)
+    AfterImport,
   }
 }

@@ -18,7 +18,11 @@ namespace GALDALOR.Commons.Plugin.Messages
         GirdersGenerated,
         Discarded,
         // the surface property grid (242): another part or model became the active one
-        ActivePart, ActiveModel
+        ActivePart, ActiveModel,
+        // names the cross-section plugin (269) uses
+        ConceptTree,
+        // a custom change of a workspace item: the longitudinal strength plugin (159) tells the values of the selected curve
+        Custom,
     }
 
     /// <summary>
@@ -37,7 +41,10 @@ namespace GALDALOR.Commons.Plugin.Messages
     /// </summary>
     public enum AddNodeMode
     {
-        Enabled, Disabled
+        Enabled, Disabled,
+        // names the cross-section plugin (269) uses
+        AddSegments,
+        EditNode,
     }
 
     /// <summary>

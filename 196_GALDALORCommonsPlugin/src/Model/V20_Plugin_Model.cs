@@ -8,7 +8,9 @@ namespace GALDALOR.Commons.Plugin.Model
     None,
     Free,
     AnyOtherTypeWhichFits,
-    EditOff
+    EditOff,
+    // names the cross-section plugin (269) uses
+    Invisible,
   }
 
   public enum EnumBrowserNodeType
@@ -34,7 +36,9 @@ namespace GALDALOR.Commons.Plugin.Model
     [Description("N")]
     N,
     [Description("P+S")]
-    PandS
+    PandS,
+    // names the cross-section plugin (269) uses
+    ReflectionAtCenterLine,
   }
 
   public enum FwdAndAftDirections
@@ -122,7 +126,13 @@ namespace GALDALOR.Commons.Plugin.Model
     CheckModel = 14,
     Global = 15,
     // The design view of the reference drawings (bitmap plugin, 190).
-    Design = 16
+    Design = 16,
+    // names the cross-section plugin (269) uses
+    AllScantlings,
+    PRIMIndex,
+    PanelMode,
+    SecondaryCapacity,
+    Standard3D,
   }
 
   public enum SelectionFilterEnum

@@ -23,7 +23,9 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         TopsideExpTank,
         TopsideLoadLine,
         TopsideLnDeckLoadLine,
-        TopsideStrengthBulkhead
+        TopsideStrengthBulkhead,
+        // names the cross-section plugin (269) uses
+        Automatic,
     }
 
     /// <summary>Primary slot types, stored by name in the stiffener connection defaults.</summary>
@@ -46,7 +48,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         WebStiff,
         BackingBracket,
         // a backing plate (libraries plugin, 207)
-        BackPl
+        BackPl,
+        // names the cross-section plugin (269) uses
+        BottomPart,
+        TopPart,
     }
 
     /// <summary>Shape of an opening template (mOpeningType).</summary>

@@ -1,8 +1,6 @@
 using System.Xml.Serialization;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Visitor;
-using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ControlGenerator;
 
 namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
 {

@@ -14,7 +14,7 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service.Services;
-using GALDALOR.Nauticus.ShipDataPlugin;
+using GALDALOR.Nauticus.ShipData.Plugin;
 
 using WorkspaceObject = GALDALOR.Commons.Plugin.Service.Model.WorkspaceObject;
 
@@ -110,7 +110,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
             if (this == null)
                 return;
 
-            PluginWorkspace pluginWorkspace = GetAncestor<PluginWorkspace>(onlyFromComposite: false);
+            PluginWorkspace pluginWorkspace = this.GetAncestor<PluginWorkspace>(false);
             if (pluginWorkspace != null)
             {
                 pluginWorkspace.CurrentItem = this;
@@ -121,9 +121,15 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
         // Properties from IWorkspaceItem. 
         string IWorkspaceItem.ScriptableName 
         { 
+            get => ScriptableName;
             set { 
                 ScriptableName = value; 
             } 
+        }
+
+        /// <summary>Nothing to prepare: the part's data is built by its constructor or read by Open.</summary>
+        void IWorkspaceItem.Initialize()
+        {
         }
 
         public void GetBrowserView(IBrowserNode parentNode)
@@ -183,7 +189,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
             string imageUriFolder = "pack://application:,,,/GALDALOR.Nauticus.Commons.PresentationCore;component/Icons/32x32/Folder32.png";
 
 
-            var workspace = GetAncestor<PluginWorkspace>(false);
+            var workspace = this.GetAncestor<PluginWorkspace>(false);
 
             BrowserNode CTypeTankDesignNode = new BrowserNode
             {
@@ -417,7 +423,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
                 if (deletedObjects != null && deletedObjects.Count > 0)
                 {
                     eventAggregator.Publish(new WorkspaceChanged(
-                        WorkspaceChangeAction.Deleted,
+                        WorkspaceChangeAction.Removed,
                         model,
                         null,
                         deletedObjects));
@@ -425,7 +431,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
                 else
                 {
                     eventAggregator.Publish(new WorkspaceChanged(
-                        WorkspaceChangeAction.Deleted,
+                        WorkspaceChangeAction.Removed,
                         model));
                 }
             }

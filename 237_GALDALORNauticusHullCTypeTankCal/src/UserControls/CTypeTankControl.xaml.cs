@@ -14,7 +14,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.UserControls
     /// <summary>
     /// Interaction logic for CTypeTankControl.xaml
     /// </summary>
-    public partial class CTypeTankControl : UserControl, Commons.Plugin.Interfaces.IUserControl, IDisposable
+    public partial class CTypeTankControl : UserControl, GALDALOR.Commons.Plugin.Interfaces.IUserControl, IDisposable
     {
         private bool _disposed = false;
         private SubscriptionToken? _subscriptionToken;
@@ -73,7 +73,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.UserControls
         /// </summary>
         /// <param name="selectionChanged">apparently unnecessary mostly from SharedSelectionService</param>
         /// <param name="editControl">Edit control, for most of the part to be put into the generic control</param>
-        private void SelectionChanged(Commons.Plugin.Messages.SelectionChanged selectionChanged, UserControl editControl)
+        private void SelectionChanged(GALDALOR.Commons.Plugin.Messages.SelectionChanged selectionChanged, UserControl editControl)
         {
             // An empty control replaces a null edit control, so the previous selection's editor is
             // not left on screen.

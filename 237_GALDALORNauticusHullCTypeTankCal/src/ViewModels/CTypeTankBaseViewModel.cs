@@ -118,7 +118,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Properties.Resources.ResourceManager, "MaterialName")
-                {PropertyType = DataEntry.EPropertyType.String, IsReadOnly = "true", TableColumnWidth = 120};
+                {PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true", TableColumnWidth = 120};
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Properties.Resources.ResourceManager, "MaterialGrade")
@@ -131,15 +131,15 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // Description and REH are read-only when FixMaterial is true, while name and K are
             // always read-only.
             dataEntry = new DataEntry(Properties.Resources.ResourceManager, "MaterialDescription")
-                {PropertyType = DataEntry.EPropertyType.String, IsReadOnly="FixMaterial", TableColumnWidth = 120};
+                {PropertyType = DataEntry.EPropertyType.Text, IsReadOnly="FixMaterial", TableColumnWidth = 120};
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Properties.Resources.ResourceManager, "REH")
-                {PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "FixMaterial", TableColumnWidth = 60};
+                {PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "FixMaterial", TableColumnWidth = 60};
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Properties.Resources.ResourceManager, "K")
-                {PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true", TableColumnWidth = 60 };
+                {PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", TableColumnWidth = 60 };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             return itemGroup;
@@ -167,9 +167,9 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
         protected void CTypeTankDataAutoPropertyAdd(Material newMaterial)
         {
             this.ModelDataAutoPropertyAdd(newMaterial._materialDescription);
-            this.ModelDataAutoPropertyAdd(newMaterial._rEH);
+            this.ModelDataAutoPropertyAdd(newMaterial.YieldStrengthPath);
             this.ModelDataAutoPropertyAdd(newMaterial._yield);
-            this.ModelDataAutoPropertyAdd(newMaterial._k);
+            this.ModelDataAutoPropertyAdd(newMaterial.MaterialFactorPath);
         }
     }
     

@@ -3,13 +3,12 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.Services.Messages;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using System.Xml.Serialization;
-using GALDALOR.Commons.GenericDataControl.ItemSourceProperty;
 using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Properties;
 using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model;
+using Material = GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Helpers.Material;
 
 namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 {
@@ -130,28 +129,28 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // Ship Data
             var itemGroup = new ItemGroup
             {
-                GroupHeader = CTypeTankCalculationPlugin.Properties.Resources.GH_ShipData
+                GroupHeader = Properties.Resources.GH_ShipData
             };
 
             // Column header row with two data columns; entries with DataColumn 0 fill the proposed
             // column and those with 1 the override column.
             var itemEntry = new DataEntry
             {
-                PropertyType = DataEntry.EPropertyType.ColumnHeader,
+                PropertyType = DataEntry.EPropertyType.DataColumnHeader,
                 NumberOfDataColumns = 2
             };
             itemGroup.ItemsCollection.Add(itemEntry);
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CH_Proposed")
             {
-                PropertyType = DataEntry.EPropertyType.ColumnHeaderRO,
+                PropertyType = DataEntry.EPropertyType.DataColumnHeader,
                 DataColumn = 0
             };
             itemGroup.ItemsCollection.Add(itemEntry);
             
             itemEntry = new DataEntry(Resources.ResourceManager,"CH_Override")
             {
-                PropertyType = DataEntry.EPropertyType.ColumnHeaderRO,
+                PropertyType = DataEntry.EPropertyType.DataColumnHeader,
                 DataColumn = 1
             };
             itemGroup.ItemsCollection.Add(itemEntry);
@@ -160,7 +159,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // override on the same row.
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.ShipData.MainDimensions.Lbp")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 0,
                 IsReadOnly = "true"
             };
@@ -170,7 +169,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // data at once.
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.Lpp")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 1,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -178,7 +177,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.ShipData.MainDimensions.L")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 0,
                 IsReadOnly = "true"
             };
@@ -186,7 +185,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.ScantLen")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 1,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -194,7 +193,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.ShipData.MainDimensions.B")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 0,
                 IsReadOnly = "true"
             };
@@ -202,7 +201,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.B")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 1,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -210,7 +209,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.ShipData.MainDimensions.Cb")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 0,
                 IsReadOnly = "true"
             };
@@ -218,7 +217,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.Cb")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 1,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -226,7 +225,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.ShipData.MainDimensions.D")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 0,
                 IsReadOnly = "true"
             };
@@ -234,7 +233,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.D")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 1,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -243,7 +242,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // Only an override column entry, with no proposed value from the ship data beside it.
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.GM")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 1,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -251,7 +250,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.ShipData.GeneralShipData.ServiceSpeed")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 0,
                 IsReadOnly = "true"
             };
@@ -259,7 +258,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.ServiceSpeed")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 1,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -278,7 +277,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // Tank type group
             itemGroup = new ItemGroup
             {
-                GroupHeader = CTypeTankCalculationPlugin.Properties.Resources.GH_TankType
+                GroupHeader = Properties.Resources.GH_TankType
             };
 
             // Right-hand image entry for the tank type group; it is kept out of the report.
@@ -300,7 +299,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
                 ComboBoxSelectedValuePath = "Name",
                 ComboBoxDisplayMemberPath = "Name",
                 Tooltip = "TankType.Name",
-                TooltipKind = DataEntry.ETooltipKind.Property,
+                TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(itemEntry);
@@ -312,7 +311,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
                 ComboBoxSelectedValuePath = "Name",
                 ComboBoxDisplayMemberPath = "Name",
                 Tooltip = "EndType.Name",
-                TooltipKind = DataEntry.ETooltipKind.Property,
+                TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(itemEntry);
@@ -324,7 +323,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // Tank group
             itemGroup = new ItemGroup
             {
-                GroupHeader = CTypeTankCalculationPlugin.Properties.Resources.GH_GeneralTankData
+                GroupHeader = Properties.Resources.GH_GeneralTankData
             };
             // The material table is inserted ahead of the other tank rows, so it is shown first in
             // this group.
@@ -332,13 +331,13 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             itemEntry = new DataEntry
             {
-                PropertyType = DataEntry.EPropertyType.Caption
+                PropertyType = DataEntry.EPropertyType.Title
             };
             itemGroup.ItemsCollection.Add(itemEntry);
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.V")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(itemEntry);
@@ -347,32 +346,32 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // entries are overwritten before any Add.
             itemEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.Rho")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
 
             itemEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.TankL")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
 
             itemEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.TankB")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
 
             itemEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.TankH")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(itemEntry);
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.P0Spec")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(itemEntry);
@@ -380,7 +379,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // Editable only while the tank data reports the vacuum pressure as enabled.
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.Pvacuum")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsEnabled = "CTypeTankData.PVacuumEnabled",
                 AutoPropertyChangeRefresh = "true"
             };
@@ -389,21 +388,21 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // Shown read-only, so the user cannot change this value here.
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.P0")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(itemEntry);
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.SigmaF")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(itemEntry);
             
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.SigmaB")
             {
-                PropertyType = DataEntry.EPropertyType.Custom,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(itemEntry);
@@ -415,28 +414,28 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // Tank Location
             itemGroup = new ItemGroup
             {
-                GroupHeader = CTypeTankCalculationPlugin.Properties.Resources.GH_TankLocation
+                GroupHeader = Properties.Resources.GH_TankLocation
             };
 
             // Coordinates are listed as XG, ZG, then YG, and this order is the row order in the
             // grid.
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.XG")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(itemEntry);
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.ZG")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(itemEntry);
 
             itemEntry = new DataEntry(Resources.ResourceManager,"CTypeTankData.YG")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(itemEntry);
@@ -481,7 +480,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // initialisation are not carried over.
             MaterialList = new ObservableCollection<Material>();
 
-            var tankMaterial = new Material(this, CTypeTankCalculationPlugin.Properties.Resources.RH_Tank,
+            var tankMaterial = new Material(this, Properties.Resources.RH_Tank,
                 "CTypeTankData.TankShellOption", "CTypeTankData.TankShellYield",
                 "CTypeTankData.TankShellK", "CTypeTankData.TankShellReH",
                 Materials.MaterialSelectionList);

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.Services.Messages;
 using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model;
 using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Properties;

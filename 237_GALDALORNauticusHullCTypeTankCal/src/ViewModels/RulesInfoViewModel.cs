@@ -1,6 +1,6 @@
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model;
-using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model.CTypeTankData;
+using static GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model.CTypeTankData;
 using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Properties;
 using System;
 using System.Collections.ObjectModel;
@@ -62,7 +62,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             var dataEntry = new DataEntry(Resources.ResourceManager, "RulesEntryList")
             {
                 NumberOfChilds = 2,
-                PropertyType = DataEntry.EPropertyType.DataTable,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableIsInteractive = false,
                 ShowTopTitle = false
             };
@@ -70,7 +70,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "Text")
             {
-                PropertyType = DataEntry.EPropertyType.TextLine,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true",
                 TableColumnWidth = 200
             };
@@ -78,7 +78,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "LinkText")
             {
-                PropertyType = DataEntry.EPropertyType.DataTableCommand
+                PropertyType = DataEntry.EPropertyType.Button
             };
             gr.ItemsCollection.Add(dataEntry);
 
@@ -94,7 +94,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesMissingEntryList")
             {
                 NumberOfChilds = 5,
-                PropertyType = DataEntry.EPropertyType.DataTable,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableIsInteractive = false,
                 ShowTopTitle = false
             };
@@ -102,7 +102,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "MRCaption")
             {
-                PropertyType = DataEntry.EPropertyType.TextLine,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true",
                 TableColumnWidth = 200
             };
@@ -110,7 +110,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "MRSymbol")
             {
-                PropertyType = DataEntry.EPropertyType.TextLine,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true",
                 TableColumnWidth = 60
             };
@@ -118,7 +118,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "MRValue")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 TableColumnWidth = 80
             };
@@ -126,7 +126,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "MRUnit")
             {
-                PropertyType = DataEntry.EPropertyType.TextLine,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true",
                 TableColumnWidth = 60
             };
@@ -134,7 +134,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "MRProperty")
             {
-                PropertyType = DataEntry.EPropertyType.TextLine,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true"
             };
             gr.ItemsCollection.Add(dataEntry);

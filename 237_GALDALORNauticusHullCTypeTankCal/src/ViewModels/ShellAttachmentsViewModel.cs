@@ -1,6 +1,6 @@
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model;
-using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model.CTypeTankData;
+using static GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model.CTypeTankData;
 using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Properties;
 using System.ComponentModel;
 

@@ -1,6 +1,6 @@
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model;
-using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model.CTypeTankData;
+using static GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model.CTypeTankData;
 using GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Properties;
 using System.ComponentModel;
 
@@ -73,7 +73,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             //header group
             var dataEntry = new DataEntry
             {
-                PropertyType = DataEntry.EPropertyType.CHeader,
+                PropertyType = DataEntry.EPropertyType.StartDataColumns,
                 NumberOfDataColumns = 2
             };
             // The header entry declares two data columns, so the Calculated and Manufacturer
@@ -83,14 +83,14 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // header cols
             dataEntry = new DataEntry(Resources.ResourceManager, nameof(Resources.CH_Calculated))
             {
-                PropertyType = DataEntry.EPropertyType.CHeaderColumn,
+                PropertyType = DataEntry.EPropertyType.DataColumnHeader,
                 DataColumn = 0
             };
             gr.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, nameof(Resources.CH_Manufacturer))
             {
-                PropertyType = DataEntry.EPropertyType.CHeaderColumn,
+                PropertyType = DataEntry.EPropertyType.DataColumnHeader,
                 DataColumn = 1
             };
             gr.ItemsCollection.Add(dataEntry);
@@ -98,7 +98,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // header cols: calculated
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.Ax_calc")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 DataColumn = 0
             };
@@ -108,7 +108,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // and Az below update as soon as one is typed.
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.Ax_manu")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 1,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -116,7 +116,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.Ay_calc")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 DataColumn = 0
             };
@@ -124,7 +124,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.Ay_manu")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 1,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -132,7 +132,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.Az_calc")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 DataColumn = 0
             };
@@ -140,7 +140,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.Az_manu")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 DataColumn = 1,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -156,21 +156,21 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // values the check goes on to use.
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.Ax")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             gr.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.Ay")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             gr.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.Az")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             gr.ItemsCollection.Add(dataEntry);
@@ -185,21 +185,21 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.DeltaSigmaA")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             gr.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.P0Calc")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             gr.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.P0Check")
             {
-                PropertyType = DataEntry.EPropertyType.ResultBoolean,
+                PropertyType = DataEntry.EPropertyType.Boolean,
                 IsReadOnly = "true"
             };
             gr.ItemsCollection.Add(dataEntry);
@@ -213,7 +213,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.TankType")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             gr.ItemsCollection.Add(dataEntry);
@@ -222,14 +222,14 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
             // shown only when PipingEnabled is true.
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.TankType")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsEnabled = "CTypeTankData.PipingEnabled",
             };
             gr.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "CTypeTankData.TankType")
             {
-                PropertyType = DataEntry.EPropertyType.UnitProperty,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsVisible = "CTypeTankData.PipingEnabled",
             };
             gr.ItemsCollection.Add(dataEntry);

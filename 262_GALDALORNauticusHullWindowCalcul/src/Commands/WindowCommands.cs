@@ -671,7 +671,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Commands
                     folderInfo = folderInfo.Parent;
                 }
 
-                Process.Start(new ProcessStartInfo()
+                System.Diagnostics.Process.Start(new ProcessStartInfo()
                 {
                     FileName = folderInfo.FullName,
                     UseShellExecute = true,
@@ -763,7 +763,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Commands
                         lWindowPart.Name = newWindow.WindowName;
 
                         //Distribute the event so that editview are reloaded
-                        _eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Refresh, _workspaceService.CurrentWorkspace));
+                        _eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Modified, _workspaceService.CurrentWorkspace));
 
                     }
                     transaction.Complete();
@@ -827,7 +827,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Commands
                         // The new part is selected before the Refresh is published.
                         Window.SetObjectAsSelected();
 
-                        _eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Refresh, lWorkspace));
+                        _eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Modified, lWorkspace));
                         Console.WriteLine($"Window Part \"{Window.Name}\" added successfully.");
                     }
                     transaction.Complete();

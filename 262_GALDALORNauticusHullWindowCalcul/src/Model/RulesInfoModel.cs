@@ -1,12 +1,10 @@
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Enums;
 using GALDALOR.Nauticus.Hull.WindowsCalculationsPlugin.Model;
 
 using System.Xml.Serialization;
 using System.Windows;
 
 
-using GALDALOR.Commons.GenericDataControl.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Services;

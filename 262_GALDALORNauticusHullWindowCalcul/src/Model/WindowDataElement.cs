@@ -5,7 +5,6 @@ using GALDALOR.Commons.GenericDataControl.Helpers;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Properties;
-using GALDALOR.Commons.GenericDataControl.Enums;
 using System.Resources;
 using System.Diagnostics.Contracts;
 using System.Globalization;

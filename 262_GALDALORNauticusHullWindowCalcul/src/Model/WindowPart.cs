@@ -261,11 +261,11 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Model
             {
                 if (deletedObjects != null && deletedObjects.Count > 0)
                 {
-                    eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.SelectionChanged, workspace, removalTargets: deletedObjects));
+                    eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Removed, workspace, null, deletedObjects));
                 }
                 else
                 {
-                    eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.SelectionChanged, workspace));
+                    eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Removed, workspace));
                 }
             }
         }
@@ -346,6 +346,11 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Model
             }
         }
 
-        string IWorkspaceItem.ScriptableName { set => ScriptableName = value; }
+        string IWorkspaceItem.ScriptableName { get => ScriptableName; set => ScriptableName = value; }
+
+        /// <summary>Nothing to prepare: the part's data is built by the New command or read by Open.</summary>
+        void IWorkspaceItem.Initialize()
+        {
+        }
     }
 }

@@ -4,7 +4,6 @@ using System.Windows.Input;
 
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 
-using GALDALOR.Common.CustomMessageBox.WPF;
 using GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels;
 
 namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.UserControls

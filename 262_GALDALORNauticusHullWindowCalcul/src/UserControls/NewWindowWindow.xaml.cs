@@ -6,8 +6,6 @@ using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 
 using GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Model;
 
-using GALDALOR.Common.CustomMessageBox.WPF;
-using GALDALOR.Common.MessageHandler.UserQuery;
 
 namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.UserControls
 {

@@ -6,13 +6,10 @@ using GALDALOR.Commons.Plugin.Container.UserControls;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Model;
-using GALDALOR.Nauticus.ShipDataPlugin.Messages;
-using GALDALOR.Nauticus.ShipDataPlugin.Utility;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using OBBEBEX.Sigma.ApplicationCore;
 using Microsoft.Win32;
 
-using GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Utility;
 
 namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.UserControls
 {

@@ -94,7 +94,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 			// An empty line spanning both data columns, placed above the column headers.
 			DataEntry dataEntry = new DataEntry
 				{
-				PropertyType = DataEntry.EPropertyType.Emptyline,
+				PropertyType = DataEntry.EPropertyType.Separator,
 				NumberOfDataColumns = 2	
 				};
 			group.ItemsCollection.Add(dataEntry);
@@ -104,13 +104,13 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 			// order.
 			dataEntry = new DataEntry(Resources.ResourceManager, "CH_Proposed", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Label,
+				PropertyType = DataEntry.EPropertyType.Notice,
 				DataColumn = 0,
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "CH_Override", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Label,
+				PropertyType = DataEntry.EPropertyType.Notice,
 				DataColumn = 1
 				};
 			group.ItemsCollection.Add(dataEntry);
@@ -120,7 +120,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.ShipData.MainDimensions.Lll", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 0, 
 				IsReadOnly = "true"
 				};
@@ -130,7 +130,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 			// DoRefresh.
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.Lll", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 1, 
 				AutoPropertyChangeRefresh = "true"
 				};
@@ -139,7 +139,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 			// This override has no read-only ship value paired with it in column 0.
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.Cbll", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 1,
 				AutoPropertyChangeRefresh = "true"
 				};
@@ -147,7 +147,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.ShipData.MainDimensions.L", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 0,
 				IsReadOnly = "true"
 				};
@@ -155,7 +155,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.ScantLen", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 1,
 				AutoPropertyChangeRefresh = "true"
 				};
@@ -163,7 +163,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.ShipData.MainDimensions.Cb", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 0,
 				IsReadOnly = "true"
 				};
@@ -171,7 +171,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.Cb", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 1,
 				AutoPropertyChangeRefresh = "true",
 				};
@@ -182,7 +182,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 			// recalculation by itself.
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.HN", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 1,
 				};
 			group.ItemsCollection.Add(dataEntry);
@@ -203,48 +203,48 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 				ComboBoxSelectedValue = "ServiceCode",
 				ComboBoxDisplayMemberPath = "Name",
 				Tooltip = "Name",
-				TooltipKind = DataEntry.ETooltipKind.Parameter,
+				TooltipKind = DataEntry.ETooltipKind.TextBinding,
 				DataColumn = 1,
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.ShipData.MainDimensions.B", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 0,
 				IsReadOnly = "true"
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.B", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 1,
 				AutoPropertyChangeRefresh = "true"
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.ShipData.MainDimensions.D", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 0,
 				IsReadOnly = "true"
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.D", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 1,
 				AutoPropertyChangeRefresh = "true"
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.ShipData.MainDimensions.T", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 0,
 				IsReadOnly = "true"
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.T", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				DataColumn = 1,
 				AutoPropertyChangeRefresh = "true"
 				};
@@ -265,14 +265,14 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 				ComboBoxSelectedValue = "VesselType",
 				ComboBoxDisplayMemberPath = "Name",
 				Tooltip = "Name",
-				TooltipKind = DataEntry.ETooltipKind.Parameter,
+				TooltipKind = DataEntry.ETooltipKind.TextBinding,
 				DataColumn = 1,
 				};
 			group.ItemsCollection.Add(dataEntry);
 			// Closes the two-column list of the ship data group.
 			dataEntry = new DataEntry
 				{
-				PropertyType = DataEntry.EPropertyType.EmptyListEnd,
+				PropertyType = DataEntry.EPropertyType.EndDataColumns,
 				};
 			group.ItemsCollection.Add(dataEntry);
 			// The ship data group is added before the window group, and that order sets their
@@ -299,7 +299,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 			// the view model.
 			dataEntry = new DataEntry(Resources.ResourceManager, "WindowId", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width1,		
 				};
 			group.ItemsCollection.Add(dataEntry);
@@ -310,7 +310,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 				ComboBoxSelectedValue = "Tier",
 				ComboBoxDisplayMemberPath = "Name",
 				Tooltip = "Tier.Name",
-				TooltipKind = DataEntry.ETooltipKind.Parameter,
+				TooltipKind = DataEntry.ETooltipKind.TextBinding,
 				TableColumnWidth = width3,		
 				};
 			group.ItemsCollection.Add(dataEntry);
@@ -321,7 +321,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 				ComboBoxSelectedValue = "Position",
 				ComboBoxDisplayMemberPath = "Name",
 				Tooltip = "Position.Name",
-				TooltipKind = DataEntry.ETooltipKind.Parameter,
+				TooltipKind = DataEntry.ETooltipKind.TextBinding,
 				TableColumnWidth = width3,		
 				};
 			group.ItemsCollection.Add(dataEntry);
@@ -332,74 +332,74 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 				ComboBoxSelectedValue = "WindowType",
 				ComboBoxDisplayMemberPath = "Name",
 				Tooltip = "WindowType.Name",
-				TooltipKind = DataEntry.ETooltipKind.Parameter,
+				TooltipKind = DataEntry.ETooltipKind.TextBinding,
 				TableColumnWidth = width3,	
 
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "X", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width2,		
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "XLC", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width2,		
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "XL", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width1,		
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "Y", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width1,		
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "Z", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width1,		
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "Bb", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width1,		
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "BB_", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width1,		
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "X1", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width1,		
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "X2", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width1,		
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "Y1", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width1,		
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "Y2", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width1,		
 				};
 			group.ItemsCollection.Add(dataEntry);
@@ -407,27 +407,27 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 			// only changed by a recalculation.
 			dataEntry = new DataEntry(Resources.ResourceManager, "X0", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width1,
 				IsReadOnly = "true"
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "Y0", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width1,
 				IsReadOnly = "true"
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "TExist", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number3Digits,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width2,		
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "TMinIso21005", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width2,
 				IsReadOnly = "true"
 				};
@@ -436,14 +436,14 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 			// the spelling would break the binding.
 			dataEntry = new DataEntry(Resources.ResourceManager, "TManuelIso21005", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width2,
 				IsReadOnly = "true"
 				};
 			group.ItemsCollection.Add(dataEntry);
 			dataEntry = new DataEntry(Resources.ResourceManager, "TOptionsIso21005", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width2,
 				IsReadOnly = "true"
 				};
@@ -451,7 +451,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 		
 			dataEntry = new DataEntry(Resources.ResourceManager, "PA", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width2,
 				IsReadOnly = "true"
 				};
@@ -459,7 +459,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 			
 			dataEntry = new DataEntry(Resources.ResourceManager, "PAMin", null)
 			{
-				PropertyType = DataEntry.EPropertyType.Number,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width2,
 				IsReadOnly = "true"
 			};
@@ -467,7 +467,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 
 			dataEntry = new DataEntry(Resources.ResourceManager, "PIso5779", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width2,
 				IsReadOnly = "true"
 				};
@@ -476,7 +476,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 			// This is the only pressure column that can be edited.
 			dataEntry = new DataEntry(Resources.ResourceManager, "PManual", null)
 				{
-				PropertyType = DataEntry.EPropertyType.Number,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				TableColumnWidth = width2,
 				};
 			group.ItemsCollection.Add(dataEntry);

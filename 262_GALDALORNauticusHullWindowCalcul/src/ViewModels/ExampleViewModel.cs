@@ -1,15 +1,12 @@
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Xml.Serialization;
-using OBBEBEX.Sigma.ApplicationCore.Messages;
 using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.Helpers;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Nauticus.Commons.PresentationCore.Extensions;
-using GALDALOR.Nauticus.Hull.HullModel.HullData.ShipDimensions;
 using GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Properties;
 
@@ -96,26 +93,26 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
             // The values in this group are shown in the order they are added.
             var new_group = new ItemGroup { GroupHeader = Resources.ResourceManager.GetString("") };
             var newItem = new DataEntry(Resources.ResourceManager, @"WindowData.ShipData.MainDimensions.L") 
-                { PropertyType = DataEntry.EPropertyType.PT_NUMERIC_PROPERTY, IsReadOnly = "true" };
+                { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"WindowData.HN")
-                { PropertyType = DataEntry.EPropertyType.PT_NUMERIC_PROPERTY, AutoPropertyChangeRefresh = "true" };
+                { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"WindowData.Cb")
-                { PropertyType = DataEntry.EPropertyType.PT_NUMERIC_PROPERTY_SIGN, AutoPropertyChangeRefresh = "true" };
+                { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
             new_group.ItemsCollection.Add(newItem);
             
             PropertyList.Add(new_group);
 
             new_group = new ItemGroup { GroupHeader = Resources.ResourceManager.GetString("GH_Result") };
             newItem = new DataEntry(Resources.ResourceManager, @"WindowData.B")
-                { PropertyType = DataEntry.EPropertyType.PT_NUMERIC_PROPERTY, IsReadOnly = "true" };
+                { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             new_group.ItemsCollection.Add(newItem);
             PropertyList.Add(new_group);
 
             new_group = new ItemGroup { GroupHeader = Resources.ResourceManager.GetString("GH_RuleInfo") };
             newItem = new DataEntry(Resources.ResourceManager, @"WindowData.RuleMessages")
-                { PropertyType = DataEntry.EPropertyType.PT_LISTOF_STRING, IsReadOnly = "true" };
+                { PropertyType = DataEntry.EPropertyType.Comment, IsReadOnly = "true" };
             new_group.ItemsCollection.Add(newItem);
             PropertyList.Add(new_group);
 

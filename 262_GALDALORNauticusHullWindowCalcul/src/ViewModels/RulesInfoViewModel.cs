@@ -3,20 +3,15 @@ using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.GenericDataControl.Helpers;
 using GALDALOR.Commons.Plugin.Container.Helpers;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Nauticus.Commons.PresentationCore.Behavior;
 using GALDALOR.Nauticus.Commons.PresentationCore.Extensions;
 using GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Properties;
-using Galdalor.Commons.SavedView.Messages;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Xml.Serialization;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.PluginInterfaces;
-using GALDALOR.Nauticus.Commons.PresentationCore.Constants;
-using GALDALOR.Nauticus.Hull.CsisModel.CsisData;
 using System.Windows;
 
 namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
@@ -75,16 +70,16 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
             // Here it is 2: Text and LinkText.
             var newItem = new DataEntry(Resources.ResourceManager, @"RulesEntryList")
             {
-                NumberOfChilds = 2, PropertyType = DataEntry.EPropertyType.PT_LISTOF_OBJECTS, TableIsInteractive = false
+                NumberOfChilds = 2, PropertyType = DataEntry.EPropertyType.Table, TableIsInteractive = false
             };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"Text")
             {
-                PropertyType = DataEntry.EPropertyType.PT_LABEL_WITH_VALUE, IsReadOnly = "true", TableColumnWidth = 200
+                PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true", TableColumnWidth = 200
             };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"LinkText")
-                { PropertyType = DataEntry.EPropertyType.PT_LINK_TEXT_ARRAY};
+                { PropertyType = DataEntry.EPropertyType.Hyperlink};
                 
             new_group.ItemsCollection.Add(newItem);
             PropertyList.Add(new_group);
@@ -93,32 +88,32 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
             // Five columns follow: caption, symbol, value, unit and property.
             newItem = new DataEntry(Resources.ResourceManager, @"RulesMissingEntryList")
             {
-                NumberOfChilds = 5, PropertyType = DataEntry.EPropertyType.PT_LISTOF_OBJECTS, TableIsInteractive = false
+                NumberOfChilds = 5, PropertyType = DataEntry.EPropertyType.Table, TableIsInteractive = false
             };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"MRCaption")
             {
-                PropertyType = DataEntry.EPropertyType.PT_LABEL_WITH_VALUE, IsReadOnly = "true", TableColumnWidth = 200
+                PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true", TableColumnWidth = 200
             };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"MRSymbol")
             {
-                PropertyType = DataEntry.EPropertyType.PT_LABEL_WITH_VALUE, IsReadOnly = "true", TableColumnWidth = 60
+                PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true", TableColumnWidth = 60
             };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"MRValue")
             {
-                PropertyType = DataEntry.EPropertyType.PT_NUMERIC_PROPERTY_SIGN, IsReadOnly = "true",
+                PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true",
                 TableColumnWidth = 80
             };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"MRUnit")
             {
-                PropertyType = DataEntry.EPropertyType.PT_LABEL_WITH_VALUE, IsReadOnly = "true", TableColumnWidth = 60
+                PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true", TableColumnWidth = 60
             };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"MRProperty")
-                { PropertyType = DataEntry.EPropertyType.PT_LABEL_WITH_VALUE, IsReadOnly = "true" };
+                { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true" };
             new_group.ItemsCollection.Add(newItem);
             PropertyList.Add(new_group);
 
@@ -127,32 +122,32 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
             // RulesMissingEntry items.
             newItem = new DataEntry(Resources.ResourceManager, @"RulesGeneralShipDataList")
             {
-                NumberOfChilds = 5, PropertyType = DataEntry.EPropertyType.PT_LISTOF_OBJECTS, TableIsInteractive = false
+                NumberOfChilds = 5, PropertyType = DataEntry.EPropertyType.Table, TableIsInteractive = false
             };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"MRCaption")
             {
-                PropertyType = DataEntry.EPropertyType.PT_LABEL_WITH_VALUE, IsReadOnly = "true", TableColumnWidth = 200
+                PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true", TableColumnWidth = 200
             };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"MRSymbol")
             {
-                PropertyType = DataEntry.EPropertyType.PT_LABEL_WITH_VALUE, IsReadOnly = "true", TableColumnWidth = 60
+                PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true", TableColumnWidth = 60
             };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"MRValue")
             {
-                PropertyType = DataEntry.EPropertyType.PT_NUMERIC_PROPERTY_SIGN, IsReadOnly = "true",
+                PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true",
                 TableColumnWidth = 80
             };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"MRUnit")
             {
-                PropertyType = DataEntry.EPropertyType.PT_LABEL_WITH_VALUE, IsReadOnly = "true", TableColumnWidth = 60
+                PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true", TableColumnWidth = 60
             };
             new_group.ItemsCollection.Add(newItem);
             newItem = new DataEntry(Resources.ResourceManager, @"MRProperty")
-                { PropertyType = DataEntry.EPropertyType.PT_LABEL_WITH_VALUE, IsReadOnly = "true" };
+                { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true" };
             new_group.ItemsCollection.Add(newItem);
             PropertyList.Add(new_group);
             return true;
@@ -296,7 +291,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
                 long destinationPageNumber = 0;
                 // The PDF is looked for under the Manuals folder of iPath, with a file name taken
                 // from the doc name.
-                if (!HandlePdf.OpenPdfAndJumpToBookmark(iPath + @"\Manuals\" + doc + @".pdf", destination, ref destinationPageNumber))
+                if (!HandlePdf.OpenPdfAndJumpToBookmark(iPath + @"\Manuals\" + doc + @".pdf", destination, out destinationPageNumber))
                 {
                     MessageBox.Show(@"Failed to open Help.", @"Failed to open Help", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }

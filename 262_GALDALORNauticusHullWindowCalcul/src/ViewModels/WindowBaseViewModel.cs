@@ -48,7 +48,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
         }
 
         [XmlIgnore]
-        public ObservableCollection<GenericDataBaseModel.GenericDataBaseModel.RulesMissingEntry> RulesMissingEntryList
+        public ObservableCollection<GALDALOR.Commons.GenericDataControl.GenericDataBaseModel.GenericDataBaseModel.RulesMissingEntry> RulesMissingEntryList
         {
             get
             {
@@ -85,7 +85,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
             }
         }
 
-        protected override GenericDataBaseModel.GenericDataBaseModel GetModel()
+        protected override GALDALOR.Commons.GenericDataControl.GenericDataBaseModel.GenericDataBaseModel GetModel()
         {
             if (thisModel != null)
             {
@@ -190,7 +190,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
                         .Deserialize(typeof(WindowPart), stream);
 
                 // Set workspace
-                WindowData.SetWindowData(deserializedChild.WindowDataChild,
+                WindowData.SetRulesData(deserializedChild.WindowDataChild,
                     new[]
                     {
                         "RuleSetEntry",
@@ -252,12 +252,12 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
             // Rule Set list
             var dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.ComboRuleSetEntry") 
             {
-                PropertyType = DataEntry.EPropertyType.PTComboBox,
+                PropertyType = DataEntry.EPropertyType.ComboBox,
                 ComboBoxItemsSource = "WindowData.RuleSetEntryList",
                 ComboBoxSelectedValuePath = "Name",
                 ComboBoxDisplayMemberPath = "Name",
                 Tooltip = "Description",
-                TooltipKind = DataEntry.ETooltipKind.TKProperty,
+                TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 AutoPropertyChangeRefresh = "ComboRuleSetEntry",
                 IsEnabled = "WindowData.IsRuleSetChange"
             };
@@ -267,7 +267,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
             // Rule Set toolbar button
             dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.tCreate")
             {
-                PropertyType = DataEntry.EPropertyType.PTToolbarButton,
+                PropertyType = DataEntry.EPropertyType.Button,
                 Tooltip = "Create a new Rule Set",
                 IsEnabled = "WindowData.IsRuleSetCreate"
             };
@@ -275,7 +275,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.tDelete")
             {
-                PropertyType = DataEntry.EPropertyType.PTToolbarButton,
+                PropertyType = DataEntry.EPropertyType.Button,
                 Tooltip = "Delete an existing Rule Set",
                 IsEnabled = "WindowData.IsRuleSetDelete"
             };
@@ -283,7 +283,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "WindowData.tSort")
             {
-                PropertyType = DataEntry.EPropertyType.PTToolbarButton,
+                PropertyType = DataEntry.EPropertyType.Button,
                 Tooltip = "Sort Rule Sets by name",
                 IsEnabled = "WindowData.IsRuleSetSort"
             };

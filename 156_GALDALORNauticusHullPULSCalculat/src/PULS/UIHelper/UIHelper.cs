@@ -3,19 +3,9 @@ using PULS.DataStructures;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin;
 using GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model;
 using System.ComponentModel;
-using OBBEBEX.Sigma.ModelCore.ObjectModel;
-using OBBEBEX.Sigma.ModelCore.ObjectModel.Companies;
-using OBBEBEX.Sigma.ModelCore.ObjectModel.Elements.ParentOwned;
-using OBBEBEX.Sigma.ModelCore.ObjectModel.Services;
-using OBBEBEX.Sigma.ModelCore.ObjectModel.Visitors;
-using GALDALOR.Nauticus.ShipDataPlugin;
-using GALDALOR.Nauticus.ShipData.ObjectModel.Companies;
-using OBBEBEX.Sigma.ApplicationCore.Plugins;
-using GALDALOR.Commons.GenericDataControl.ObjectModel;
 using System.Windows;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Commons.GenericDataControl.ObjectModel.Requests;
 using System.Xml.Serialization;
 
 namespace PULS.UIHelper

@@ -17,6 +17,7 @@ using log4net;
 namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils.CurveValue
 {
     using CurveValue = GALDALOR.Nauticus.ShipData.Plugin.Model.CurveValue;
+    using Curve = GALDALOR.Nauticus.ShipData.Plugin.Model.Curve;
 
     /// <summary>
     /// Edits and adds values on the selected curve of the curve view model; edits that change the

@@ -352,6 +352,7 @@ namespace GALDALOR.Commons.Plugin.Model
                 }
                 Items.Add(item);
             }
+            OpenCompleted = DateTime.Now;
             return true;
         }
 
@@ -564,6 +565,124 @@ namespace GALDALOR.Commons.Plugin.Model
                 throw new TypeLoadException($"No loaded assembly holds the type '{typeName}'.");
             }
             return type;
+        }
+
+        /// <summary>
+        /// The shared ship data can be unlocked when the workspace uses shared ship data; otherwise
+        /// the reason says why not.
+        /// </summary>
+        public bool CanUnlockSharedShipData(out string reason)
+        {
+            reason = UseSharedShipDataAndLibraries ? "" : "The workspace does not use shared ship data.";
+            return UseSharedShipDataAndLibraries;
+        }
+
+        /// <summary>
+        /// Takes over the shared ship data: the items of the "ShipData" shared group become the current
+        /// user's; returns those items.
+        /// </summary>
+        public List<IWorkspaceItem> UnlockSharedShipData()
+        {
+            var items = SharedStorageGroups.Where(g => g.Name == "ShipData")
+                .SelectMany(g => g.StorageItems).SelectMany(s => s.WorkspaceItemEntries)
+                .Select(e => e.WorkspaceItem).Where(i => i != null).Distinct().ToList();
+            foreach (var item in items.OfType<IMultiUserItem>())
+            {
+                item.Owner = Environment.UserName;
+            }
+            return items;
+        }
+
+        /// <summary>When the last Open finished reading the items.</summary>
+        public DateTime OpenCompleted { get; private set; }
+
+        /// <summary>
+        /// The name with the counter appended, the counter raised until no variable, concept or item
+        /// has that name.
+        /// </summary>
+        public string SuggestConceptNameWithCounter(string name, ref int counter)
+        {
+            while (SuggestConceptName(name + counter) != name + counter)
+            {
+                counter++;
+            }
+            return name + counter;
+        }
+
+        /// <summary>Whether the item's file stands in the workspace folder.</summary>
+        public bool FileExist(IWorkspaceItem item)
+        {
+            return !string.IsNullOrEmpty(item?.FileName) && File.Exists(Path.Combine(WorkspaceFolder, item.FileName));
+        }
+
+        /// <summary>
+        /// Takes the item out of memory: saved to its file first when asked, out of the workspace's
+        /// lists unless kept, its cache marked unloaded (removed when asked).
+        /// </summary>
+        public void UnloadLocalCacheItem(IWorkspaceItem item, bool saveFirst, bool keepInWorkspace, bool removeCache)
+        {
+            if (saveFirst && !string.IsNullOrEmpty(item.FileName))
+            {
+                using (var stream = File.Create(Path.Combine(WorkspaceFolder, item.FileName)))
+                {
+                    item.Save(stream);
+                }
+            }
+            if (!keepInWorkspace)
+            {
+                DeleteItem(item);
+                if (item is Concept concept)
+                {
+                    Children.Remove(concept);
+                }
+            }
+            if (item is ISupportLocalCache cache)
+            {
+                cache.EnumCacheState = removeCache ? EnumCacheState.UnloadedRemoveCache : EnumCacheState.NotLoaded;
+            }
+        }
+
+        /// <summary>
+        /// Reads the part again from its file into a new instance of its type, then hands the new
+        /// part and the one it replaces to loaded.
+        /// </summary>
+        public void LoadConceptSync(ICrossSectionPart part, Action<ICrossSectionPart, ICrossSectionPart> loaded)
+        {
+            var item = (IWorkspaceItem)part;
+            var newItem = (IWorkspaceItem)Activator.CreateInstance(part.GetType());
+            newItem.Name = item.Name;
+            newItem.ScriptableName = item.ScriptableName;
+            newItem.FileName = item.FileName;
+            using (var stream = GetInputStream(item.FileName))
+            {
+                if (stream != null)
+                {
+                    newItem.Open(stream);
+                }
+            }
+            loaded((ICrossSectionPart)newItem, part);
+        }
+
+        /// <summary>A part loaded again takes the place of the one it was loaded from.</summary>
+        public void OnModelLoaded(ICrossSectionPart part, ICrossSectionPart partToRemove)
+        {
+            if (!ReferenceEquals(part, partToRemove) && partToRemove is IWorkspaceItem oldItem)
+            {
+                DeleteItem(oldItem);
+                if (oldItem is Concept oldConcept)
+                {
+                    Children.Remove(oldConcept);
+                }
+            }
+            if (part is IWorkspaceItem item && !Items.Contains(item))
+            {
+                Items.Add(item);
+            }
+            if (part is Concept concept && !Children.Contains(concept))
+            {
+                Children.Add(concept);
+            }
+            CurrentItem = part as IWorkspaceItem;
         }
 
         /// <summary>

@@ -230,7 +230,7 @@ namespace GALDALOR.Commons.GenericDataControl.PrintOut
             ((UIElement)table).UpdateLayout();
 
             // Page format
-            page = ConstructPage(table, _documentOnPage[pageNumber].Footer, pageNumber, _documentOnPage[pageNumber].Title);
+            page = ConstructPage(table as Grid, _documentOnPage[pageNumber].Footer, pageNumber, _documentOnPage[pageNumber].Title);
 
             return page;
         }

@@ -1,4 +1,4 @@
-namespace GALDALOR.Obrezo.Hull.WindowCalculationsPlugin.ViewModels;
+namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels;
 
 /// <summary>
 /// Contract for plugin pages; Name supplies the page's display name.

@@ -1,6 +1,6 @@
-using GALDALOR.Obrezo.Hull.WindowCalculationsPlugin.Model;
+using GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Model;
 
-namespace GALDALOR.Obrezo.Hull.WindowCalculationsPlugin.ViewModels;
+namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels;
 
 /// <summary>
 /// Contract for window view models; WindowData is settable so the window data being calculated can
