@@ -37,7 +37,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
         /// Subscribes to picker changes and announces the new mode. Call DisableCoordinatePicker
         /// first, otherwise each call adds another subscription and Unloaded handler.
         /// </summary>
-        public void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.ObjectPickerNone)
+        public void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.Disabled)
         {
             _eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
 
@@ -63,7 +63,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
         private void DisableCoordinatePicker()
         {
             // Disable the coordinate picker
-            _eventAggregator?.Publish(new CoordinatePickerModeChanged { Sender = this, Mode = GridPickerMode.ReturnToView, ObjectMode = ObjectPickerMode.ObjectPickerNone });
+            _eventAggregator?.Publish(new CoordinatePickerModeChanged { Sender = this, Mode = GridPickerMode.ReturnToView, ObjectMode = ObjectPickerMode.Disabled });
             _eventAggregator?.Unsubscribe(_gridToken);
 
             Unloaded -= CreateTopWingTankDlg_Unloaded;

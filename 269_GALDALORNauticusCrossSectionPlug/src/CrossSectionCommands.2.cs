@@ -24,7 +24,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
     /// <summary>
     /// Handles the commands for the cross section interface.
     /// </summary>
-    public partial class CrossSectionCommands : Observable
+    public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observable
     {
         /// <summary>
         /// Edit selected cross section object with GUI.
@@ -177,12 +177,12 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                     var globalPart = GlobalGeometryHelper.GetGlobalGeometryPartWithOuterShell(
                         Workspace?.Children?.OfType<GeometryPartConceptModel>()?.Where(c => c is GeometryPartConcept || c is GALDALOR.Commons.StructuralModelConcept.StructuralPart),
                         csPart.Position.ValueInMeter,
-                        ref outerShellSurfaces,
+                        out outerShellSurfaces,
                         surfConcept => (surfConcept.FunctionType == EnumSurfaceFunctionType.MpsOtherStructuralPlating
                                         || surfConcept.FunctionType == EnumSurfaceFunctionType.MpsOuterSkinPlatingOrBrackets
                                         || surfConcept.FunctionType == EnumSurfaceFunctionType.MpsSheerStrakeMainDeck
                                         || surfConcept.FunctionType == EnumSurfaceFunctionType.MpsSuperStructureSidePlatingOrBrackets)
-                                       && surfConcept.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.Undefined);
+                                       && surfConcept.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.UNDEFINED);
                     if (globalPart == null)
                     {
                         return;
@@ -238,9 +238,9 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                         }
                     }
 
-                    var panelsInNewPartPortSide = csPart.FindAllGeneralPanels(EnumSurfaceFunctionType.MpsOuterSkinPlatingOrBrackets, EnumSurfaceFunctionTypeLevel2.Undefined);
-                    var panelsInNewPartSheer = csPart.FindAllGeneralPanels(EnumSurfaceFunctionType.MpsSheerStrakeMainDeck, EnumSurfaceFunctionTypeLevel2.Undefined);
-                    var panelsInNewPartSup = csPart.FindAllGeneralPanels(EnumSurfaceFunctionType.MpsSuperStructureSidePlatingOrBrackets, EnumSurfaceFunctionTypeLevel2.Undefined);
+                    var panelsInNewPartPortSide = csPart.FindAllGeneralPanels(EnumSurfaceFunctionType.MpsOuterSkinPlatingOrBrackets, EnumSurfaceFunctionTypeLevel2.UNDEFINED);
+                    var panelsInNewPartSheer = csPart.FindAllGeneralPanels(EnumSurfaceFunctionType.MpsSheerStrakeMainDeck, EnumSurfaceFunctionTypeLevel2.UNDEFINED);
+                    var panelsInNewPartSup = csPart.FindAllGeneralPanels(EnumSurfaceFunctionType.MpsSuperStructureSidePlatingOrBrackets, EnumSurfaceFunctionTypeLevel2.UNDEFINED);
 
                     var nOutersPortSide = 0;
                     var nOutersStbdSide = 0;

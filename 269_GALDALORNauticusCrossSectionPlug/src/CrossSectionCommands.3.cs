@@ -221,7 +221,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
             // are deleted here and the new nodes cannot inherit those links.
             osPanel.DeleteAllNodes(false);
             //Recreate panels
-            CreateGeneralPanel.CreateNodes(csPanel, csPanel.GetBoundingBox() as GALDALOR.Commons.SurfaceGeometry.BoundingBox,
+            GALDALOR.Nauticus.CrossSection.Plugin.Commands.CreateGeneralPanel.CreateNodes(csPanel, csPanel.GetBoundingBox() as GALDALOR.Commons.SurfaceGeometry.BoundingBox,
                 s => osPanel.FunctionType,
                 s => osPanel.FunctionTypeLevel2,
                 s => osPanel.IsWaterTight.Value,
@@ -303,11 +303,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                             {
                                 // A Y-plane hit splits the segment at U taken from its Y; a
                                 // Z-plane hit splits it at V taken from its Z.
-                                bSuccess = uvSegment.SplitAtU(new LengthParameter(minDistPoint.Item1.Y), ref newNode);
+                                bSuccess = uvSegment.SplitAtU(new LengthParameter(minDistPoint.Item1.Y), out newNode);
                             }
                             else
                             {
-                                bSuccess = uvSegment.SplitAtV(new LengthParameter(minDistPoint.Item1.Z), ref newNode);
+                                bSuccess = uvSegment.SplitAtV(new LengthParameter(minDistPoint.Item1.Z), out newNode);
                             }
 
                             if (!bSuccess)
@@ -359,7 +359,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                         // end position.
                         var textPosName = pos.ParentPath.StartPosition == pos ? "Start position" : "End position";
                         LogService.Info(_updateOsFromHullFormLogCategory,
-                            $"{textPosName} on transverse stiffener previously referencing node at {originalNode.ToPointCoordinateString(EnumCoordinate.X)}, mapped to node at {newNode.ToPointCoordinateString()}");
+                            $"{textPosName} on transverse stiffener previously referencing node at {originalNode.ToPointCoordinateString(EnumCoordinate.X)}, mapped to node at {newNode.ToPointCoordinateString()}", null);
                     }
                     else
                     {

@@ -5,9 +5,7 @@ using System.Linq;
 using ActiproSoftware.Windows.Extensions;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlow.ModificationCommands;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Mvvm.Commands;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
@@ -248,15 +246,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
 
 				if (crossSectionPart.WorkspaceItem == null)
 				{
-					crossSectionPart.WorkspaceItem = new WorkspaceItemXml
-					{
-						Name = crossSectionPart.Name,
-						FileName = crossSectionPart.FileName,
-						RelativePath = crossSectionPart.RelativePath,
-						WorspaceItemTypeName = "GALDALOR.Nauticus.CrossSection.Plugin.Model.CrossSectionPart",
-						Category = crossSectionPart.Category,
-						WorkspaceItem = crossSectionPart
-					};
+					// the item is its own workspace entry (the workspace writes its name, file and type when it saves)
+					crossSectionPart.WorkspaceItem = crossSectionPart;
 				}
 
 				crossSectionPart.XStart.Expression = aft;
@@ -420,7 +411,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
 				GetCrossSectionPart().Mirror();
 				// Observers are notified only when mirroring succeeds. Failures are logged as a
 				// warning rather than thrown.
-				eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Change, CrossSectionChangeMode.Other, GetCrossSectionPart()));
+				eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Changed, CrossSectionChangeMode.Other, GetCrossSectionPart()));
 			}
 			catch (Exception e)
 			{
@@ -447,7 +438,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
 			MouseCursor.SetBusyState();
 			// Unlike Mirror, exceptions here are not caught.
 			GetCrossSectionPart().UnMirror();
-			eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Change, CrossSectionChangeMode.Other, GetCrossSectionPart()));
+			eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Changed, CrossSectionChangeMode.Other, GetCrossSectionPart()));
 		}
 
 		public bool CanUnMirror()
@@ -468,7 +459,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
 		{
 			MouseCursor.SetBusyState();
 			GetCrossSectionPart().DeleteStarboard();
-			eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Change, CrossSectionChangeMode.Other, GetCrossSectionPart()));
+			eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Changed, CrossSectionChangeMode.Other, GetCrossSectionPart()));
 		}
 
 		public bool CanDeleteStarboard()

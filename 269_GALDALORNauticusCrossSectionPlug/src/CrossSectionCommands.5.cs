@@ -16,14 +16,11 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometryGraphics;
-using GALDALOR.Commons.SurfaceGeometryPlugin;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.UserControls;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
-using GALDALOR.Nauticus.Hull.CsisModel.Core;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using Application = System.Windows.Application;
 using Vector3D = System.Windows.Media.Media3D.Vector3D;
@@ -50,7 +47,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                     var crossSectionPart = GetCrossSectionPart();
                     if (crossSectionPart == null) return;
 
-                    CreateTopWingTankCommand.CreateTopWingTank(crossSectionPart,
+                    GALDALOR.Nauticus.CrossSection.Plugin.Commands.CreateTopWingTankCommand.CreateTopWingTank(crossSectionPart,
                         _createTopWingTankVm.PanelName,
                         _createTopWingTankVm.IsSquare,
                         _createTopWingTankVm.DistToCentreLine,
@@ -63,7 +60,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                     // published, so handlers of that message see the updated state.
                     crossSectionPart.OnGeometryChanged();
 
-                    eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Add, CrossSectionChangeMode.Geometry, crossSectionPart));
+                    eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create, CrossSectionChangeMode.Geometry, crossSectionPart));
                     // After the change is announced, the new top wing tank becomes the selection
                     // so the UI shows it straight away.
                     eventAggregator.Publish(new SelectionChanged { Item = (IWorkspaceItem)crossSectionPart, Selected = crossSectionPart.TopWingTank, Sender = this });
@@ -109,7 +106,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                         _isCreateSideStringersOpen = _dockDialogService.ShowFloating(dlg, DIALOG_TITLE_NEW_STRINGERS);
                         // The picker is enabled after the dialog is shown, once it has been placed
                         // in the dock host.
-                        dlg.EnableCoordinatePicker(GridPickerMode.Enabled);
+                        dlg.EnableCoordinatePicker(GridPickerMode.EnabledYZ);
                     }
                     else
                     {
@@ -143,10 +140,10 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
 
                     // Listeners are told about a change only when Create reports that it changed
                     // something, so a rejected or empty list raises no events.
-                    if (CreateSideStringersCommand.Create(crossSectionPart, planeList.ToList()))
+                    if (GALDALOR.Nauticus.CrossSection.Plugin.Commands.CreateSideStringersCommand.Create(crossSectionPart, planeList.ToList()))
                     {
                         crossSectionPart.OnGeometryChanged();
-                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Add,
+                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create,
                             CrossSectionChangeMode.Geometry, crossSectionPart));
                     }
                     // The dialog closes whether or not Create reported a change. If an exception
@@ -209,11 +206,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                     {
                         MouseCursor.SetBusyState();
 
-                        CreateHorizontallyCorrugatedLongitudinalBulkheadCommand.Create(crossSectionPart, vm);
+                        GALDALOR.Nauticus.CrossSection.Plugin.Commands.CreateHorizontallyCorrugatedLongitudinalBulkheadCommand.Create(crossSectionPart, vm);
 
                         crossSectionPart.OnGeometryChanged();
 
-                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Add,
+                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create,
                             CrossSectionChangeMode.Geometry, crossSectionPart));
                     }
                 }
@@ -278,7 +275,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                     // parameter.
                     firstInclinedPartGoesLeft = vm.FirstInclinedPartGoesLeft;
 
-                    eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Add,
+                    eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create,
                         CrossSectionChangeMode.Geometry, crossSectionPart));
                     // True means the user confirmed and change events were published; false covers
                     // cancel, a missing section or ship data, and any logged exception.
@@ -387,7 +384,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
 
                         crossSectionPart.OnGeometryChanged();
 
-                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Add,
+                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create,
                             CrossSectionChangeMode.Geometry, crossSectionPart));
                     }
                 }
@@ -427,7 +424,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                         CreateVerticallyCorrugatedTransverseBulkheadCommand.CreateVerticallyCorrugatedTransverseBulkhead(
                             crossSectionPart, xPos, parameters, lowSpec, topSpec);
                         crossSectionPart.OnGeometryChanged();
-                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Add,
+                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create,
                             CrossSectionChangeMode.Geometry, crossSectionPart));
                     }
                 }
@@ -460,7 +457,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
 
                     // Each opening gets a fresh view model working on the YZ plane, so the plane
                     // list starts empty.
-                    var vm = new CreateTransverseBulkheadViewModel(EnumIntersectPlane.YZPlane, "Plane Trans. Bulkheads");
+                    var vm = new CreateTransverseBulkheadViewModel(EnumIntersectPlane.YZ, "Plane Trans. Bulkheads");
                     dlg.Owner = Application.Current.MainWindow;
                     dlg.DataContext = vm;
 
@@ -472,7 +469,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                             CreatePlaneTransversalBulkheads.Create(crossSectionPart, vm.PlaneList.ToList()))
                         {
                             crossSectionPart.OnGeometryChanged();
-                            eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Add,
+                            eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create,
                                 CrossSectionChangeMode.Geometry, crossSectionPart));
                         }
                     }
@@ -504,13 +501,13 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                         CloseAllDockDialogs();
                         // Decks are defined by XY planes; a new view model on each opening clears
                         // entries left from before.
-                        _decksViewModel = new CreateDecksViewModel(EnumIntersectPlane.XYPlane, "Decks");
+                        _decksViewModel = new CreateDecksViewModel(EnumIntersectPlane.XY, "Decks");
 
                         var dlg = new CreatePlaneGeometryDlg(this) { DataContext = _decksViewModel };
                         dlg.Unloaded += DlgDeck_Unloaded;
 
                         _isCreateDecksOpen = _dockDialogService.ShowFloating(dlg, DIALOG_TITLE_NEW_DECKS);
-                        dlg.EnableCoordinatePicker(GridPickerMode.Enabled);
+                        dlg.EnableCoordinatePicker(GridPickerMode.EnabledYZ);
                     }
                     else
                     {
@@ -540,10 +537,10 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                     var crossSectionPart = GetCrossSectionPart();
                     if (crossSectionPart == null) return;
 
-                    if (CreateDecksCommand.Create(crossSectionPart, planeList.ToList()))
+                    if (GALDALOR.Nauticus.CrossSection.Plugin.Commands.CreateDecksCommand.Create(crossSectionPart, planeList.ToList()))
                     {
                         crossSectionPart.OnGeometryChanged();
-                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Add,
+                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create,
                             CrossSectionChangeMode.Geometry, crossSectionPart));
                     }
                     // As with stringers, the dialog closes after a normal run even if nothing was
@@ -577,7 +574,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                         CloseAllDockDialogs();
                         // Longitudinal bulkheads are defined by XZ planes, and a new view model is
                         // built on each opening.
-                        _planeLongitudinalBulkheadsViewModel = new CreateLongitudinalPlaneBulkheadsViewModel(EnumIntersectPlane.XZPlane,
+                        _planeLongitudinalBulkheadsViewModel = new CreateLongitudinalPlaneBulkheadsViewModel(EnumIntersectPlane.XZ,
                             "PlaneLongitudinalBulkheads");
 
                         var dlg = new CreatePlaneGeometryDlg(this) { DataContext = _planeLongitudinalBulkheadsViewModel };

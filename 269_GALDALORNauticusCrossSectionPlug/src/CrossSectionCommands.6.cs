@@ -47,7 +47,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                     if (CreatePlaneLongBulkheads.Create(csPart, planeList.ToList()))
                     {
                         csPart.OnGeometryChanged(null);
-                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.New, CrossSectionChangeMode.ValueChanged, csPart));
+                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create, CrossSectionChangeMode.ValueChanged, csPart));
                     }
 
                     IsCreatePlaneLongitudinalBulkheadsOpen = false;
@@ -138,7 +138,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                         generalPanel = CreateGeneralPanelClass.InitializeCustomGeneralPanel(csPart, label, isCurvedDefault, isOuterShellDefault);
                     }
                     csPart.OnGeometryChanged(null);
-                    eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.New, CrossSectionChangeMode.ValueChanged, csPart));
+                    eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create, CrossSectionChangeMode.ValueChanged, csPart));
                     Workspace.PublishSelectionChanged(generalPanel, new object());
                     // Segment-adding mode starts for every variant except the straight outer
                     // shell.
@@ -216,7 +216,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                         uvNodeEnd.UGUIExpression = "0.0m";
                         uvNodeEnd.VGUIExpression = uvNodeStart.VGUIExpression;
 
-                        uvSegment.FunctionTypeExpression = EnumSurfaceFunctionType.PlaneTransverseBulkhead;
+                        uvSegment.FunctionTypeExpression = EnumSurfaceFunctionType.TRANSVBHD;
                         var dummyPanel = panel.GetScantlingsPanel();
                         // Zero bending and shear efficiency keep the dummy panel from adding
                         // strength to the section.
@@ -229,7 +229,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                         scope.Complete();
                         csPart.OnGeometryChanged(null);
                         csPart.SetObjectAsSelected(panel);
-                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.New, CrossSectionChangeMode.ValueChanged, csPart));
+                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create, CrossSectionChangeMode.ValueChanged, csPart));
                     }
                 }
             }
@@ -300,7 +300,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
         {
             if (Workspace != null)
             {
-                return Workspace.Children.OfType<GirdersAndBulkheads>().Any() == true;
+                return Workspace.Children.OfType<GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>().Any() == true;
             }
 
             return false;
@@ -310,7 +310,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
         {
             if (Workspace != null)
             {
-                return Workspace.Children.OfType<ShipData>().Any() == true;
+                return Workspace.Children.OfType<ShipData.Plugin.Model.ShipData>().Any() == true;
             }
 
             return false;
@@ -322,11 +322,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
             if (Workspace != null)
             {
                 // A frame table counts only when it has at least one frame section.
-                FrameTable ftChild = Workspace.Children.OfType<FrameTable>().FirstOrDefault();
+                FrameTable.Plugin.Model.FrameTable ftChild = Workspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
                 if (ftChild != null)
                 {
                     if (ftChild.FrameSections.Count > 0)
-                        return Workspace.Children.OfType<FrameTable>().Any() == true;
+                        return Workspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().Any() == true;
                 }
                 else
                     return false;

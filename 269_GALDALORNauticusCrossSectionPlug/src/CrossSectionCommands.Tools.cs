@@ -11,7 +11,6 @@ using Constants = GALDALOR.Commons.Plugin.Service.Model.Constants;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Nauticus.CrossSection.Plugin.Interfaces;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin;
 
@@ -38,7 +37,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                     _isCreateInnerBottomOpen = _dockDialogService.ShowFloating(dlg, DIALOG_TITLE_INNER_BOTTOM, false);
                     dlg.EnableCoordinatePicker(
                         GridPickerMode.YCoordinate,
-                        ObjectPickerMode.None);
+                        ObjectPickerMode.Disabled);
                 } else {
                     // Close triggers Unloaded, which sets this property to false again; the flag
                     // is only cleared after Close returns, so the re-entrant call still sees true
@@ -89,9 +88,9 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
 
                 // A false result from the command means nothing was built, so the change
                 // notifications are skipped.
-                if (!CreateDecksCommand.CreateInnerBottom(csPart,
+                if (!GALDALOR.Nauticus.CrossSection.Plugin.Commands.CreateDecksCommand.CreateInnerBottom(csPart,
                     new ViewModels.DeckEntry() {
-                        Axis = GALDALOR.Commons.SurfaceGeometry.EnumIntersectPlane.HorizontalPlane,
+                        Axis = GALDALOR.Commons.SurfaceGeometry.EnumIntersectPlane.Horizontal,
                         ID = id,
                         PositionStartParameter = _createInnerBottomVm.HeightCentreline,
                         PositionEndParameter = _createInnerBottomVm.HeightCentreline,
@@ -105,7 +104,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                 // see the updated state.
                 eventAggregator.Publish(new CrossSectionChanged(
                     CrossSectionChangeAction.Changed,
-                    CrossSectionChangeMode.GeometryChanged,
+                    CrossSectionChangeMode.Geometry,
                     csPart));
             }
         } catch (Exception exc) {
@@ -128,7 +127,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                     //Enable the picker
                     dlg.EnableCoordinatePicker(
                         GridPickerMode.XCoordinate_YCoordinate_ZCoordinate,
-                        ObjectPickerMode.None);                        
+                        ObjectPickerMode.Disabled);                        
                 } else {
                     _dockDialogService.Close(DIALOG_TITLE_INNER_BOTTOM_HOPPER);
                     _isCreateInnerBottomHopperOpen = false;
@@ -173,7 +172,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                 string panelName = _createInnerBottomHopperVm.PanelName;
                 // Unlike the inner bottom, this call returns no success flag, so the notifications
                 // are always sent after it returns.
-                CreateInnerBottomSideCommand.CreateInnerBottomHopper(csPart, panelName, 
+                GALDALOR.Nauticus.CrossSection.Plugin.Commands.CreateInnerBottomSideCommand.CreateInnerBottomHopper(csPart, panelName, 
                     _createInnerBottomHopperVm.HeightCentreline,
                     _createInnerBottomHopperVm.YKnuckle1,
                     _createInnerBottomHopperVm.ZKnuckle1,
@@ -184,7 +183,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                 csPart.OnGeometryChanged();
                 eventAggregator.Publish(new CrossSectionChanged(
                     CrossSectionChangeAction.Changed,
-                    CrossSectionChangeMode.GeometryChanged,
+                    CrossSectionChangeMode.Geometry,
                     csPart));
                 // Selects the new hopper so the UI focuses on it after creation.
                 eventAggregator.Publish(new SelectionChanged {
@@ -213,7 +212,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                     //Enable the picker
                     dlg.EnableCoordinatePicker(
                         GridPickerMode.XCoordinate_YCoordinate_ZCoordinate,
-                        ObjectPickerMode.None);                        
+                        ObjectPickerMode.Disabled);                        
                 } else {
                     _dockDialogService.Close(DIALOG_TITLE_INNER_BOTTOM_SIDE);
                     _isCreateInnerBottomSideOpen = false;
@@ -252,7 +251,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                 
                 //Create the inner bottom side
                 string panelName = _createInnerBottomSideVm.PanelName;
-                CreateInnerBottomSideCommand.CreateInnerBottomSide(csPart, panelName,
+                GALDALOR.Nauticus.CrossSection.Plugin.Commands.CreateInnerBottomSideCommand.CreateInnerBottomSide(csPart, panelName,
                     _createInnerBottomSideVm.HeightCentreline,
                     _createInnerBottomSideVm.YKnuckle1,
                     _createInnerBottomSideVm.ZKnuckle1,
@@ -264,7 +263,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                 csPart.OnGeometryChanged();
                 eventAggregator.Publish(new CrossSectionChanged(
                     CrossSectionChangeAction.Changed,
-                    CrossSectionChangeMode.GeometryChanged,
+                    CrossSectionChangeMode.Geometry,
                     csPart));
                 // Selects the newly created inner bottom side.
                 eventAggregator.Publish(new SelectionChanged {
@@ -310,7 +309,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                     _isCreateInnerSideOpen = _dockDialogService.ShowFloating(dlg, DIALOG_TITLE_INNER_SIDE, false);
                     dlg.EnableCoordinatePicker(
                         GridPickerMode.XCoordinate,
-                        ObjectPickerMode.None);                        
+                        ObjectPickerMode.Disabled);                        
                 } else {
                     _dockDialogService.Close(DIALOG_TITLE_INNER_SIDE);
                     _isCreateInnerSideOpen = false;
@@ -336,7 +335,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
 
                 //Create a new longitudinal plane girder
                 var longitudinalPlaneBulkheadEntry = new LongitudinalPlaneBulkheadEntry {
-                    Axis = GALDALOR.Commons.SurfaceGeometry.EnumIntersectPlane.LongitudinalPlane,
+                    Axis = GALDALOR.Commons.SurfaceGeometry.EnumIntersectPlane.Longitudinal,
                     ID = _createInnerSideVm.PanelName,
                     PositionStartParameter = _createInnerSideVm.YPosition,
                     PositionEndParameter = _createInnerSideVm.YPosition,
@@ -351,7 +350,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                 csPart.OnGeometryChanged();
                 eventAggregator.Publish(new CrossSectionChanged(
                     CrossSectionChangeAction.Changed,
-                    CrossSectionChangeMode.GeometryChanged,
+                    CrossSectionChangeMode.Geometry,
                     csPart));
             }
         } catch (Exception exc) {
@@ -394,7 +393,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                     _isCreateDoubleBottomGirdersOpen = _dockDialogService.ShowFloating(dlg, DIALOG_TITLE_NEW_GIRDERS, false);
                     dlg.EnableCoordinatePicker(
                         GridPickerMode.XCoordinate,
-                        ObjectPickerMode.None);                        
+                        ObjectPickerMode.Disabled);                        
                 }
                 else
                 {
@@ -440,7 +439,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                     csPart.OnGeometryChanged();
                     eventAggregator.Publish(new CrossSectionChanged(
                         CrossSectionChangeAction.Changed,
-                        CrossSectionChangeMode.GeometryChanged,
+                        CrossSectionChangeMode.Geometry,
                         csPart));
                 }
                 IsCreateDoubleBottomGirdersOpen = false;
@@ -492,7 +491,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                     MouseCursor.SetBusyState();
                     // Dimensions are saved before the command reads them from the view model.
                     dlg.ViewModel.SaveDimensions(dlg.ViewModel.TypeL);
-                    CreateGirderStringerCommand.CreateGirderStringer(csPart, dlg.Name,
+                    GALDALOR.Nauticus.CrossSection.Plugin.Commands.CreateGirderStringerCommand.CreateGirderStringer(csPart, dlg.Name,
                         panel, segment,
                         coord, yPos, zPos,
                         dlg.ViewModel.WebHeight.Expression, dlg.ViewModel.FlangeBreadth.Expression, dlg.ViewModel.WebThickness.Expression, dlg.ViewModel.FlangeThickness.Expression,
@@ -502,7 +501,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                     var evAg = ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>();
                     evAg?.Publish(new CrossSectionChanged(
                         CrossSectionChangeAction.Changed,
-                        CrossSectionChangeMode.GeometryChanged,
+                        CrossSectionChangeMode.Geometry,
                         csPart));
                     evAg?.Publish(new SelectionChanged { Item = csPart });
                 }
@@ -534,7 +533,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                     
                     // The strength deck panel is always created with the fixed name "Strength
                     // Deck" together with the outer shell.
-                    CreateOuterShellCommand.CreateOuterShell(csPart, panelName, "Strength Deck",
+                    GALDALOR.Nauticus.CrossSection.Plugin.Commands.CreateOuterShellCommand.CreateOuterShell(csPart, panelName, "Strength Deck",
                         _createOuterShellVm.BilgeRadius,
                         _createOuterShellVm.DeckCamber,
                         _createOuterShellVm.DeckCamberKnuckle,
@@ -548,8 +547,8 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                     // This is the only path that publishes Created rather than Changed, since it
                     // builds the part's base geometry.
                     eventAggregator.Publish(new CrossSectionChanged(
-                        CrossSectionChangeAction.Created,
-                        CrossSectionChangeMode.GeometryChanged,
+                        CrossSectionChangeAction.Create,
+                        CrossSectionChangeMode.Geometry,
                         csPart));
                 }
             }
@@ -582,14 +581,14 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                     var csPart = GetCrossSectionPart();
                     if (csPart is null) return;
                     string panelName = _createStrengthDeckVm.PanelName;                
-                    CreateOuterShellCommand.CreateStrengthDeck(csPart, panelName,
+                    GALDALOR.Nauticus.CrossSection.Plugin.Commands.CreateOuterShellCommand.CreateStrengthDeck(csPart, panelName,
                         _createStrengthDeckVm.DeckCamber,
                         _createStrengthDeckVm.DeckCamberKnuckle,
                         _createStrengthDeckVm.Split);
                     csPart.OnGeometryChanged();
                     eventAggregator.Publish(new CrossSectionChanged(
                         CrossSectionChangeAction.Changed,
-                        CrossSectionChangeMode.GeometryChanged,
+                        CrossSectionChangeMode.Geometry,
                         csPart));
                 }
             }
@@ -621,7 +620,7 @@ public partial class CrossSectionCommands : GALDALOR.Commons.Plugin.Model.Observ
                     //Enable the picker
                     dlg.EnableCoordinatePicker(
                         GridPickerMode.YCoordinate,
-                        ObjectPickerMode.None);
+                        ObjectPickerMode.Disabled);
                 } else {
                     _dockDialogService.Close(DIALOG_TITLE_TOP_WING_TANK);
                     _isCreateTopWingTankOpen = false;

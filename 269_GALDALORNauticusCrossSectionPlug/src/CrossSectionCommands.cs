@@ -8,17 +8,14 @@ using GALDALOR.Commons.Plugin.Container.Services;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Model.Design;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Commands;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.StructuralModel.Helpers;
-using GALDALOR.Commons.StructuralModelGraphics;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.CrossSection.Plugin.Model.HelperClasses;
 using GALDALOR.Nauticus.CrossSection.Plugin.UserControls;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
 using GALDALOR.Nauticus.Hull.CsisModel;
@@ -119,7 +116,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
             this.UnMirrorCommand = new DelegateCommand(this.UnMirror, this.CanUnMirror);
             this.DeleteStarboardCommand = new DelegateCommand(this.DeleteStarboard, this.CanDeleteStarboard);
             this.MirrorPanelCommand = new DelegateCommand(this.MirrorPanel, this.CanMirrorPanel);
-            this.CreateGirderStringerCommand = new DelegateCommand(this.CreateGirderStringer, this.CanCreateGirderStringer);
+            this.CreateGirderStringerCommand = new DelegateCommand(this.CreateGirderStringer, CanCreateGirderStringer);
 
             // This binding is registered on the Window class, not on one instance, so it applies
             // to every window. Each construction of this class adds another binding.
@@ -172,7 +169,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                 case AddNodeMode.EditNode:
                     _inAddNodeMode = true;
                     break;
-                case AddNodeMode.DisableAddNode:
+                case AddNodeMode.Disabled:
                     _inAddNodeMode = false;
                     break;
                 default:

@@ -109,7 +109,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                     // i-1.
                     var featureCurve = BuildWebCurves($"{surface.Name}_genCurve{i}",
                         pointListList.Select(pList => pList[i]).ToList(),
-                        pointListList.Select(pList => pList[i].Point.ConnectionNodeSurfaceInfo).ToList().IsSnappingToSurface(),
+                        ConnectionNodeSurfaceCurvePointInfo.IsSnappingToSurface(pointListList.Select(pList => pList[i].Point.ConnectionNodeSurfaceInfo).ToList()),
                         i > 0 ? curveDict[i - 1] : null,
                         webHeight, webOrientation, panelSide, out Curve unCutCurve);
 
@@ -496,7 +496,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                 point2.ConnectionNodeSurfaceInfo.IntersectionAxis &&
                 point1.ConnectionNodeSurfaceInfo.IntersectionStartEndAxis ==
                 point2.ConnectionNodeSurfaceInfo.IntersectionStartEndAxis &&
-                point1.ConnectionNodeSurfaceInfo.IntersectionAxis != EnumSnapPlane.None &&
+                point1.ConnectionNodeSurfaceInfo.IntersectionAxis != EnumSnapPlane.Undefined &&
                 point1.ConnectionNodeSurfaceInfo.IntersectingSurfaces.Count > 0 &&
                 point2.ConnectionNodeSurfaceInfo.IntersectingSurfaces.Count > 0)
             {

@@ -73,18 +73,18 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     // If several ShipData children exist, only the first is used; the same goes
                     // for the frame table and the compartment data below.
                     var shipDataConcepts = from child in Workspace.Children
-                                           where child is ShipData
+                                           where child is ShipData.Plugin.Model.ShipData
                                            select child;
-                    ShipData? shipData = (ShipData?)shipDataConcepts.FirstOrDefault();
+                    ShipData.Plugin.Model.ShipData? shipData = (ShipData.Plugin.Model.ShipData?)shipDataConcepts.FirstOrDefault();
                     if (shipData == null)
                     {
                         throw new NullReferenceException("Ship Data not found in Workspace");
                     }
 
                     var frameTableConcepts = from child in Workspace.Children
-                                             where child is FrameTable
+                                             where child is FrameTable.Plugin.Model.FrameTable
                                              select child;
-                    FrameTable? frameTable = (FrameTable?)frameTableConcepts.FirstOrDefault();
+                    FrameTable.Plugin.Model.FrameTable? frameTable = (FrameTable.Plugin.Model.FrameTable?)frameTableConcepts.FirstOrDefault();
                     if (frameTable == null)
                     {
                         throw new NullReferenceException("Frame Table not found in Workspace");
@@ -233,23 +233,23 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 }
 
                 // Any rule category not listed here is shown as the general rules label.
-                if (Ship.ShipData.RuleCategoryEnum == RuleCategories.RuleCategoryCSR_H)
+                if (Ship.ShipData.RuleCategoryEnum == RuleCategories.CSR_H)
                 {
                     return CSRH;
                 }
-                else if (Ship.ShipData.RuleCategoryEnum == RuleCategories.RuleCategoryOBBEBEX_Offshore)
+                else if (Ship.ShipData.RuleCategoryEnum == RuleCategories.OBBEBEX_Offshore)
                 {
                     return Offshore;
                 }
-                else if (Ship.ShipData.RuleCategoryEnum == RuleCategories.RuleCategoryOBBEBEX_HSLC)
+                else if (Ship.ShipData.RuleCategoryEnum == RuleCategories.OBBEBEX_HSLC)
                 {
                     return HSLC;
                 }
-                else if (Ship.ShipData.RuleCategoryEnum == RuleCategories.RuleCategoryOBBEBEX_RUNAV)
+                else if (Ship.ShipData.RuleCategoryEnum == RuleCategories.OBBEBEX_RUNAV)
                 {
                     return RUNAV;
                 }
-                else if (Ship.ShipData.RuleCategoryEnum == RuleCategories.RuleCategoryOBBEBEX_RUYACHT)
+                else if (Ship.ShipData.RuleCategoryEnum == RuleCategories.OBBEBEX_RUYACHT)
                 {
                     return RUYACHT;
                 }
@@ -394,14 +394,14 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
         [SuppressMessage("Style", "IDE0060:Remove unused parameter", Justification = "Signature cannot be changed, must match IEventAggregator.Subscribe<T> signature.")]
         private void WorkspaceChanged(WorkspaceChanged workspaceChanged)
         {
-            if (workspaceChanged.Action is WorkspaceChangeAction.Create or WorkspaceChangeAction.Load)
+            if (workspaceChanged.Action is WorkspaceChangeAction.Created or WorkspaceChangeAction.Opened)
             {
                 // Going through the setter raises change notifications for the rule labels and
                 // Ship, so the ribbon rebuilds the ship on its next read and shows the new
                 // workspace's rules.
                 Ship = null; // Set null to clear out _ship and raise to update button
             }
-            else if (workspaceChanged.Action is WorkspaceChangeAction.Unload or WorkspaceChangeAction.Remove)
+            else if (workspaceChanged.Action is WorkspaceChangeAction.Unload or WorkspaceChangeAction.Removed)
             {
                 // Only the cached field is cleared here, with no notifications and no result
                 // check; the ship is rebuilt the next time Ship is read.

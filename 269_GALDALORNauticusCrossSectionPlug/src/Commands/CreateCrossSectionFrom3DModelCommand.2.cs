@@ -1,34 +1,24 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Commons.GeometryAsyncService;
-using GALDALOR.Commons.PluginContainer.Commands;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Interfaces.Model;
 using GALDALOR.Commons.Plugin.Service.Commands;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModelConcept;
-using GALDALOR.Commons.StructuralModelGraphics;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Helpers;
 using GALDALOR.Commons.SurfaceConcepts.Surfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Nauticus.CrossSection.Plugin.Graphics;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using OBBEBEX.One.Geometry;
 using Vector2D = GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Vector2D;
-using GALDALOR.Commons.SurfaceConcepts.Custom3D;
 using OBBEBEX.One.Graphics;
-using GALDALOR.Commons.Plugin.Service.Graphics;
-using GALDALOR.Nauticus.CrossSection.Plugin.Graphics.Animation;
 using GALDALOR.Nauticus.Commons.PresentationCore;
 using GALDALOR.Nauticus.Commons.PresentationCore.Extensions;
-using GALDALOR.Nauticus.CrossSection.Plugin.Graphics.Animation.GeneralPanel3DOperations;
 using GALDALOR.Nauticus.CrossSection.Plugin.Helpers;
-using DynamicGeometry.Units;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 {
@@ -155,7 +145,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     continue;
                 }
 
-                Panel panel = gp3D.CreateScantlingsPanel(onFailureCalculatePanelForPurpose: true);
+                Panel panel = gp3D.CreateScantlingsPanel();
                 if (panel == null)
                 {
                     continue;
@@ -196,7 +186,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             CrossSectionPart csPart)
         {
             // The cutting plane is the transverse YZ plane at xPos, given in metres.
-            PlaneObject intersectionPlane = new PlaneObject(EnumIntersectPlane.YZPlane, xPos.ValueInMeter);
+            PlaneObject intersectionPlane = new PlaneObject(EnumIntersectPlane.YZ, xPos.ValueInMeter);
 
             curvesPort = new List<PanelIntersectionCurve>();
             curvesSB = new List<PanelIntersectionCurve>();
@@ -239,7 +229,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
                 int suggestedNumberOfPointsPerFace = GetSuggestedNumberOfPointsPerFace(surface, intersectionPlane);
 
-                if(surfaceCon.IsCombined(out var subSurfaces))
+                if(surfaceCon.IsCombined(out List<SurfaceConceptBase> subSurfaces))
                 {
                     // When the aft and forward abutting subsurfaces differ in Y/Z extent, each
                     // subsurface is cut on its own. The separate curves keep the section defined
@@ -254,8 +244,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                                 new Surface[] {subSurface.Surface},
                                 EnumSortCriterion.MinToMax,
                                 suggestedNumberOfPointsPerFace,
-                                ref subSegmentToSurfaceInfo,
-                                ref imageLine);
+                                out subSegmentToSurfaceInfo,
+                                out imageLine);
 
                             CreatePanelIntersectionCurve(
                                 curvesPort,
@@ -282,8 +272,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     surfaceArray,
                     EnumSortCriterion.MinToMax,
                     suggestedNumberOfPointsPerFace,
-                    ref segmentToSurfaceInfo,
-                    ref imageLine);
+                    out segmentToSurfaceInfo,
+                    out imageLine);
 
                 if (subSurfaces == null || subSurfaces.Count <= 0)
                 {
@@ -432,7 +422,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 // only. A curve that only touches Y = 0 gives a product of zero and is not split.
                 if (curve.BoundingBox.MinPoint.Y * curve.BoundingBox.MaxPoint.Y < 0) //curve crosses port/starboard
                 {
-                    var curvePoints = curve.IntersectFindAll(EnumIntersectPlane.XZPlane, 0);
+                    var curvePoints = curve.IntersectFindAll(EnumIntersectPlane.XZ, 0);
                     if (curvePoints.Count > 0)
                     {
                         // split the curve with intersect points

@@ -417,7 +417,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
     }
 
     private static void IntersectScantlings( CrossSectionPart csPart, GeometryPartConceptModel globalPart, LengthParameter xPos,
-      out Projection2D projection, out IIntersection2D intersectionModel, out StructuralObject structuralObject, IntersectMode mode = IntersectMode.BestFit )
+      out Projection2D projection, out IIntersection2D intersectionModel, out StructuralObject structuralObject, IntersectMode mode = IntersectMode.Normal )
     {
       projection = null;
       intersectionModel = null;
@@ -490,7 +490,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
     private static void TryIntersectScantlings( StructuralPartModel structurePart, IIntersection2D model )
     {
-      ScantlingsIntersectHelper.Intersect( model, structurePart, doTracing: true, useRobustIntersect: false );
+      ScantlingsIntersectHelper.Intersect(model, structurePart);
     }
 
     private static void AddScantlingsToCSFrom3DPanelsIntersections( IIntersection2D intersectionModel, CrossSectionPart csPart, StructuralObject structuralObject,

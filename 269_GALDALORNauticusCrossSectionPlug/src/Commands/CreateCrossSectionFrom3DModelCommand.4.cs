@@ -66,7 +66,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                         if (CanOuterShellBeSplitAtUpperSeamPoint(generalPanel, intersectCurvePoint, out var indexNewNode))
                         {
                             UVSegment newSegment1 = null, newSegment2 = null;
-                            generalPanel.InsertNode(indexNewNode, intersectCurvePoint.Point3D, ref newSegment1, ref newSegment2);
+                            generalPanel.InsertNode(indexNewNode, intersectCurvePoint.Point3D, out newSegment1, out newSegment2);
 
                             // Remove nodes after the split point, working from the end to avoid shifting indices
                             for (int i = generalPanel.UVSegments.Count - 1; i >= indexNewNode; i--)
@@ -149,7 +149,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             if (surface3DToPanel2DMap.TryGetValue(surface.ScriptableName, out generalPanelsCrossSection))
                 return true;
 
-            if (surface.IsCombined(out var combinedSurfaces))
+            if (surface.IsCombined(out List<SurfaceConceptBase> combinedSurfaces))
             {
                 generalPanelsCrossSection = new();
                 foreach (var combinedSurface in combinedSurfaces)
@@ -203,7 +203,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             var surfaceConcepts = GetSurfacesOnPanel(panel, x);
             foreach (var surfaceConcept in surfaceConcepts)
             {
-                if (surfaceConcept.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.None)
+                if (surfaceConcept.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.UNDEFINED)
                 {
                     if (!IsTrvCode(surfaceConcept.FunctionTypeLevel2))
                     {
@@ -268,7 +268,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 case EnumSurfaceFunctionType.TTP:
                 case EnumSurfaceFunctionType.TTK:
                     return true;
-                case EnumSurfaceFunctionType.None:
+                case EnumSurfaceFunctionType.UNDEFINED:
                 case EnumSurfaceFunctionType.CofferdamForward:
                 case EnumSurfaceFunctionType.CofferdamBetween:
                 case EnumSurfaceFunctionType.CofferdamAfter:
@@ -312,7 +312,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 case EnumSurfaceFunctionType.TB_NOBS:
                 case EnumSurfaceFunctionType.VoidContinuous:
                 case EnumSurfaceFunctionType.Aframe:
-                case EnumSurfaceFunctionType.LongitudalBulkhead:
+                case EnumSurfaceFunctionType.LONGBHD:
                 case EnumSurfaceFunctionType.VerticalBracket:
                 case EnumSurfaceFunctionType.HatchCoamingEnds:
                 case EnumSurfaceFunctionType.VerticalBracketNearCrossTieLocation:
@@ -332,7 +332,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
         {
             switch (code)
             {
-                case EnumSurfaceFunctionTypeLevel2.None:
+                case EnumSurfaceFunctionTypeLevel2.UNDEFINED:
                 case EnumSurfaceFunctionTypeLevel2.Portable_WingTank:
                 case EnumSurfaceFunctionTypeLevel2.Portable_CenterLowerWingTank:
                 case EnumSurfaceFunctionTypeLevel2.Portable_CenterUpperWingTank:
@@ -361,7 +361,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             var surfaceConcepts = new List<SurfaceConceptBase>();
             foreach (var surface in panel.GetSurfaceConceptsOnPanel())
             {
-                if (surface.IsCombined(out var combinedSurfaces))
+                if (surface.IsCombined(out List<SurfaceConceptBase> combinedSurfaces))
                 {
                     foreach (var combinedSurface in combinedSurfaces)
                     {

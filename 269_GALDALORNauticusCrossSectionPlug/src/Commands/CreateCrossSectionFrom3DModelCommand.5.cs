@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Interfaces.Classifications;
 using GALDALOR.Commons.Plugin.Interfaces.Intersection2D;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -152,12 +151,12 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     var absDerY = Math.Abs(der.Y);
                     if (absDerX > absDerY)
                     {
-                        listOfPlatesAndDistRef.Add(new Tuple<Plate2DIntersect, EnumDistRef>(plate, EnumDistRef.XCoordinate));
+                        listOfPlatesAndDistRef.Add(new Tuple<Plate2DIntersect, EnumDistRef>(plate, EnumDistRef.GLOBALX));
                         plate.Value = xPos;
                     }
                     else
                     {
-                        listOfPlatesAndDistRef.Add(new Tuple<Plate2DIntersect, EnumDistRef>(plate, EnumDistRef.YCoordinate));
+                        listOfPlatesAndDistRef.Add(new Tuple<Plate2DIntersect, EnumDistRef>(plate, EnumDistRef.GLOBALY));
                         plate.Value = yPos;
                     }
                 }

@@ -9,7 +9,6 @@ using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModelConcept.Commands;
-using GALDALOR.Commons.StructuralModelGraphics;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
@@ -43,7 +42,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 				PrimarySlotTypes primarySlotTypes = conn3D.DefaultSlotType();
 				// NoSlot is never written as a user value, so the 2D connection keeps its own
 				// default.
-				if (primarySlotTypes != PrimarySlotTypes.NoSlot)
+				if (primarySlotTypes != PrimarySlotTypes.None)
 				{
 					conn2D.User_SlotType = new PrimarySlotTypes?(primarySlotTypes);
 				}
@@ -73,7 +72,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 			// web-stiffener attachment.
 			if (conn3D.WebStiffener.HasValue && conn3D.CurrentStiffenerAttachment() != StiffenerAttachmentTypes.TopPart && conn3D.CurrentStiffenerAttachment() != StiffenerAttachmentTypes.BottomPart)
 			{
-				conn2D.User_StiffenerAttachment = new StiffenerAttachmentTypes?(StiffenerAttachmentTypes.WebStiffener);
+				conn2D.User_StiffenerAttachment = new StiffenerAttachmentTypes?(StiffenerAttachmentTypes.WebStiff);
 				if (!conn2D.User_WSTBOrientation.HasValue)
 				{
 					StiffenerAttachmentOrientatations stiffenerAttachmentOrientatations = conn3D.DefaultStiffenerAttachmentOrientation();
@@ -162,10 +161,10 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 			}
 			if (Vector2D.AngleBetween(new Vector2D(panelNormal.Y, panelNormal.Z), stiffener2D.WebDirection) < 90.0)
 			{
-				panelSide = PanelSides.Front;
+				panelSide = PanelSides.FrontSide;
 				return;
 			}
-			panelSide = PanelSides.Back;
+			panelSide = PanelSides.BackSide;
 		}
 
 				public static PanelSides GetPanelSideForCrossSectionStiffener(Stiffener2DIntersect globalModelStiffenerIntersection, Stiffener crossSectionStiffener)
@@ -173,9 +172,9 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 			Vector3D panelNormal = crossSectionStiffener.Panel.GetPanelNormal(crossSectionStiffener.Path.StartPoint);
 			if (Vector2D.AngleBetween(new Vector2D(panelNormal.Y, panelNormal.Z), globalModelStiffenerIntersection.WebDirection) < 90.0)
 			{
-				return PanelSides.Front;
+				return PanelSides.FrontSide;
 			}
-			return PanelSides.Back;
+			return PanelSides.BackSide;
 		}
 
 				public static PanelSides GetPanelSideForCrossSectionStiffener_TrvStiff(TrvStiffener2DIntersect globalModelStiffenerIntersection, Stiffener crossSectionStiffener)
@@ -183,9 +182,9 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 			Vector3D panelNormal = crossSectionStiffener.Panel.GetPanelNormal(crossSectionStiffener.Path.StartPoint);
 			if (Vector2D.AngleBetween(new Vector2D(panelNormal.Y, panelNormal.Z), globalModelStiffenerIntersection.WebDirection) < 90.0)
 			{
-				return PanelSides.Front;
+				return PanelSides.FrontSide;
 			}
-			return PanelSides.Back;
+			return PanelSides.BackSide;
 		}
 
 				private static void IdealizeLongitudinalStiffenerWebOrientation(Stiffener tempStiffener)
@@ -202,7 +201,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 			{
 				return globalModelStiffener.WebOrientationValue;
 			}
-			if (globalModelStiffener.WebOrientationValue == WebOrientations.PerpOnPort || globalModelStiffener.WebOrientationValue == WebOrientations.ToNormal)
+			if (globalModelStiffener.WebOrientationValue == WebOrientations.PerpOnPort || globalModelStiffener.WebOrientationValue == WebOrientations.Normal)
 			{
 				return WebOrientations.PerpOnStarboard;
 			}
@@ -275,7 +274,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 					List<ResultItem> list2 = CreateStiffenerHelper.AddIdealisedTrvStiffener(crossSectionPanel, stiffener, list, 0, true, true, true);
 					// Any failed result is logged once as a merged warning. The successful objects
 					// are still linked below.
-					if (list2.Any((ResultItem r) => r.Status != ResultStatus.Success))
+					if (list2.Any((ResultItem r) => r.Status != ResultStatus.Completed))
 					{
 						C.LogService.Warning(C.Model.Constants.LogServiceModellingCategory, ResultItem.MergeResults(list2).Message, null, false, true, true, null);
 					}
@@ -371,11 +370,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 			// the YZ section plane. An angle of exactly 90 degrees gives Back.
 			if (Vector2D.AngleBetween(new Vector2D(panelNormal.Y, panelNormal.Z), stiffener2D.WebDirection) < 90.0)
 			{
-				tempStiffener.PanelSideValue = PanelSides.Front;
+				tempStiffener.PanelSideValue = PanelSides.FrontSide;
 			}
 			else
 			{
-				tempStiffener.PanelSideValue = PanelSides.Back;
+				tempStiffener.PanelSideValue = PanelSides.BackSide;
 			}
 			CreateCrossSectionFrom3DModelCommand.IdealizeTransverseStiffenerWebOrientation(tempStiffener);
 			foreach (ProfilePropertiesEntry profilePropertiesEntry in tempStiffener.ProfilePropertyEntries)

@@ -7,30 +7,17 @@ using System.Linq;
 using System.Windows;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Numerics;
-using GALDALOR.Commons.ApplicationCore.Concepts;
-using GALDALOR.Commons.DataFlowEngine.DataFlowGUI.Selection;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.ModelCore.PresentationConcept;
-using GALDALOR.Commons.Plugin.Interfaces.Service;
-using GALDALOR.Commons.Plugin.Service.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.ProgressReporting;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.SurfaceGeometry.Service;
 using GALDALOR.Nauticus.CrossSection.Plugin.Helpers;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.CrossSection.Plugin.Service;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Commons.PresentationCore.Controls;
-using GALDALOR.Commons.PluginInterfaces;
-using GALDALOR.Commons.Tasks;
-using GALDALOR.Nauticus.CrossSection.Plugin.Model.Fatigue;
 using Point2D = GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Point2D;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
@@ -279,7 +266,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 // The midpoint of the cutout, placed on the panel's plane, is used to find the
                 // segment the cutout is attached to.
                 var pointToCheck = new Point3D(surfacePanel2D.GeneralPanels[0].LocationPlaneValue.ValueInMeter, ((startNode.X + endNode.X) / 2), ((startNode.Y + endNode.Y) / 2));
-                var segment = surfacePanel2D.GeneralPanels[0].GetNearestSegment(pointToCheck);
+                var segment = surfacePanel2D.GeneralPanels[0].GetNearestSegment(pointToCheck, double.MaxValue);
 
                 if (segment != null && IsCutoutWithinCrossSectionRange(cutout.CutOut, csPart))
                 {
@@ -471,7 +458,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 position.StructureReference.ReferenceNode =
                     geometryPanel.GeneralPanels[0].UVNodes[minDistIndex];
                 position.StructureReference.ReferenceType =
-                    (StructureReferenceType)UVReferenceType.Node;
+                    StructureReferenceType.Node;
             }
             else
             {

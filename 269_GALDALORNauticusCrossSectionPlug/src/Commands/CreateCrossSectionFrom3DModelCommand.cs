@@ -1,3 +1,4 @@
+using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Utils;
 using GALDALOR.Commons.Plugin.Model;
@@ -9,18 +10,14 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using System.Reflection;
-using GALDALOR.Commons.StructuralModel.Commands;
 using GALDALOR.Commons.StructuralModelConcept;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
-using GALDALOR.Commons.StructuralModelGraphics;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceGeometry.Services;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
-using GALDALOR.Commons.SurfaceGeometry.Model.CoordinateSystem;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using CsisModel.Hull;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.ModelCore;
@@ -36,7 +33,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             CreateIntersectingPanels(csPart, globalPart, xPos, out _, out _);
         }
 
-        public static void CreateIntersectingPanels(CrossSectionPart csPart, GeometryPartConceptModel globalPart, LengthParameter xPos, out Dictionary<String, List<GeneralPanel3DBase>> surface3DToPanel2DMap, out ICopyMappings copyMap, bool setPanelContinuity = false, IntersectMode mode = IntersectMode.IntersectAll, TryUpdateCrossSection update = null)
+        public static void CreateIntersectingPanels(CrossSectionPart csPart, GeometryPartConceptModel globalPart, LengthParameter xPos, out Dictionary<String, List<GeneralPanel3DBase>> surface3DToPanel2DMap, out ICopyMappings copyMap, bool setPanelContinuity = false, IntersectMode mode = IntersectMode.Normal, TryUpdateCrossSection update = null)
         {
             if (globalPart == null)
             {
@@ -50,7 +47,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             // including on the early returns, so listeners never see a half-built section.
             using var supressDataFlow = new SuspendDataFlowServiceScope();
 
-            using var initializationScope = new InitializationScope(surpressScantlingModelChangedEvent: true);
+            using var initializationScope = new InitializationScope();
 
             SetOrigin(csPart, globalPart);
 
@@ -75,7 +72,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 if(globalPart is StructuralPart spart)
                 {
                     List<PanelIntersection> data = spart.GetPanelIntersections(projection2.Projection).ToList();
-                    if(ShouldReCreateCalculationPart(csPart, data, curvesPort, curvesStb, projection2.Projection))
+                    if(ShouldReCreateCalculationPart(csPart, data, curvesPort, curvesStb, projection2.Projection as Projection2D))
                     {
                         // The part is cleared and rebuilt before the panel creation below, which
                         // then fills the fresh part.
@@ -144,11 +141,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             // as a surface model.
             if (globalPart is StructuralPartModel)
             {
-                csPart.CsOrigin = CSOrigin.PanelModel;
+                csPart.CsOrigin = CSOrigin.GlobalModel;
             }
             else
             {
-                csPart.CsOrigin = CSOrigin.SurfaceModel;
+                csPart.CsOrigin = CSOrigin.HullForm;
             }
         }
 

@@ -10,6 +10,7 @@ using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 {
+    using static CrossSectionCommandBase;
     public class CreateDecksCommand : CreateListOfPlanePanelsCommandBase
     {
         private readonly BoundingBox partBoundingBox;
@@ -32,7 +33,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
         public static bool CreateInnerBottom(CrossSectionPart part, DeckEntry entry)
         {
             // This overwrites the caller's entry so the created panel is always typed InnerBottom.
-            entry.FunctionType = EnumSurfaceFunctionType.InnerBottom;
+            entry.FunctionType = EnumSurfaceFunctionType.INNERBOTT;
             var positions = new List<DeckEntry> { entry };
             var cmd = new CreateDecksCommand(part, true);
             return cmd.Create(positions);

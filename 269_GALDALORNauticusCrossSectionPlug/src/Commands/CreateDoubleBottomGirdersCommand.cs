@@ -1,7 +1,5 @@
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Nauticus.CrossSection.Plugin.Extensions;
-using GALDALOR.Nauticus.CrossSection.Plugin.Localization;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
@@ -11,6 +9,7 @@ using System.Linq;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 {
+    using static CrossSectionCommandBase;
     public class CreateDoubleBottomGirdersCommand : CreateListOfPlanePanelsCommandBase
     {
         public static bool Create(CrossSectionPart part, List<GirderEntry> entries)
@@ -89,7 +88,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
             // A miss on the outer shell is only fatal when there are no two side reference
             // surfaces; with both sides present the first node is bound to the sides instead.
-            if (!GetIntersectingPanels(part, new List<GeneralPanel3DBase> { outerShellBottom }, changedSurfaces, includeInnerStructuralMember, position, GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.Y, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion.XForLines, out outerIntersectingSurfacesNodes, out outerIntersectingSurfacesTuples, includeEndPointsOfLimits: false, adjustedRange: range) && !hasTwoSides)
+            if (!GetIntersectingPanels(part, new List<GeneralPanel3DBase> { outerShellBottom }, changedSurfaces, includeInnerStructuralMember, position, GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.Y, GALDALOR.Commons.SurfaceGeometry.EnumSortCriterion.XForLines, out outerIntersectingSurfacesNodes, out outerIntersectingSurfacesTuples, feasibleDomain: range) && !hasTwoSides)
             {
                 throw new Exception("Failed to create girder - No outer shell found");
             }

@@ -1,3 +1,4 @@
+using Curve = GALDALOR.Commons.SurfaceGeometry.Curve;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -5,11 +6,8 @@ using System.Linq;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.Plugin.Interfaces.ExportImportHmx;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.PluginCommands;
-using GALDALOR.Commons.PluginContainer;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.UndoRedo;
@@ -18,11 +16,8 @@ using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Services;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Commons.Plugin.Model.UndoRedo;
-using GALDALOR.Commons.Plugin.Service.Model.UndoRedo;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Commons.StructuralModel.Undo;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
@@ -128,7 +123,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
                 // The panel counts as outer shell only when every point is coded Shell, and a
                 // single non-Shell point makes it a regular panel.
-                bool isOuterShell = curve.CurvePoints.All(s => position1AfterPoint(s) == EnumSurfaceFunctionType.Shell);
+                bool isOuterShell = curve.CurvePoints.All(s => position1AfterPoint(s) == EnumSurfaceFunctionType.OUTERSHELL);
 
                 if (string.IsNullOrWhiteSpace(panelName))
                 {
@@ -144,7 +139,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 // otherwise we would have to initialize all curve points to Shell type and the UI would then show Shell as function type for all segments
                 if (isOuterShell && (!generic3DPanel.IsOuterShell()))
                 {
-                    generic3DPanel.FunctionType = EnumSurfaceFunctionType.Shell;
+                    generic3DPanel.FunctionType = EnumSurfaceFunctionType.OUTERSHELL;
                 }
 
                 // Create new GP: Aft & Fore
@@ -198,7 +193,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 // from the previous point, so segment properties are read from the previous point
                 // (currentCurvePoint).
                 uvNode = generalPanelFwd.NewNode(true, out newSegment);
-                uvNode.SetUAndV(currentCurvePoint.Y, EnumCoordinateType.Expression, currentCurvePoint.Z, EnumCoordinateType.Expression);
+                uvNode.SetUAndV(currentCurvePoint.Y, EnumCoordinateType.Expression, currentCurvePoint.Z, EnumCoordinateType.Expression, false);
                 TrySetSnapPanel(uvNode, currentCurvePoint, surfaceToPanelMapping);
 
                 for (int i = 1; i < allCurvePoints.Count; i++)
@@ -206,7 +201,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     CurvePoint nextCurvePoint = allCurvePoints[i];
                     uvNode = generalPanelFwd.NewNode(true, out newSegment);
                     uvNode.SetUAndV(nextCurvePoint.Y, EnumCoordinateType.Expression, nextCurvePoint.Z,
-                        EnumCoordinateType.Expression);
+                        EnumCoordinateType.Expression, false);
                     TrySetSnapPanel(uvNode, nextCurvePoint, surfaceToPanelMapping);
 
                     // The last node is never made a knuckle, because a knuckle needs a segment on
@@ -222,10 +217,10 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     // For outer shell panels the per-point function codes are ignored. Every
                     // segment starts as Curve/None and is classified later by
                     // SetOuterShellPositionCodes.
-                    if (panel.FunctionType == EnumSurfaceFunctionType.Shell) // old code outer shell
+                    if (panel.FunctionType == EnumSurfaceFunctionType.OUTERSHELL) // old code outer shell
                     {
                         p1 = EnumSurfaceFunctionType.Curve;
-                        p2 = EnumSurfaceFunctionTypeLevel2.None;
+                        p2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED;
                     }
                     else
                     {
@@ -256,7 +251,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 }
 
                 // set outer shell position codes after all segments are drawn
-                if (panel.FunctionType == EnumSurfaceFunctionType.Shell) // old code outer shell
+                if (panel.FunctionType == EnumSurfaceFunctionType.OUTERSHELL) // old code outer shell
                 {
                     SetOuterShellPositionCodes(generalPanelFwd, curve, boundingBoxCrossSection);
                 }
@@ -321,11 +316,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 {
                     if (IsStrengthDeck(segment, boundingBoxCrossSection))
                     {
-                        CrossSectionCommandBase.SetSegmentPositionCode(segment, EnumSurfaceFunctionType.StrengthDeck);
+                        CrossSectionCommandBase.SetSegmentPositionCode(segment, EnumSurfaceFunctionType.STRDECK);
                         continue;
                     }
 
-                    CrossSectionCommandBase.SetSegmentPositionCode(segment, EnumSurfaceFunctionType.Deck);
+                    CrossSectionCommandBase.SetSegmentPositionCode(segment, EnumSurfaceFunctionType.DeckGeneral);
                     continue;
                 }
 
@@ -334,7 +329,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 // the panel.
                 if (!isAboveBilge && IsBottom(segment))
                 {
-                    CrossSectionCommandBase.SetSegmentPositionCode(segment, EnumSurfaceFunctionType.Bottom);
+                    CrossSectionCommandBase.SetSegmentPositionCode(segment, EnumSurfaceFunctionType.GBOTTOM);
                     isBottomHandled = true;
                     continue;
                 }
@@ -345,7 +340,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 if (!isBottomHandled || segment.IsStraight.Value || IsAboveBilge(segment, isParallelMidShip))
                 {
                     isDeckOutside = true;
-                    CrossSectionCommandBase.SetSegmentPositionCode(segment, EnumSurfaceFunctionType.Deck);
+                    CrossSectionCommandBase.SetSegmentPositionCode(segment, EnumSurfaceFunctionType.DeckGeneral);
                     continue;
                 }
 
@@ -357,22 +352,22 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     {
                         var index = generalPanel.UVNodes.IndexOf(segment.EndNode.Value);
                         InsertPointAtMaxBilgeHeight(curve, generalPanel, index, out var segmentBefore, out var segmentAfter);
-                        CrossSectionCommandBase.SetSegmentPositionCode(segmentBefore, EnumSurfaceFunctionType.Bilge);
-                        CrossSectionCommandBase.SetSegmentPositionCode(segmentAfter, EnumSurfaceFunctionType.Deck);
+                        CrossSectionCommandBase.SetSegmentPositionCode(segmentBefore, EnumSurfaceFunctionType.BILGE);
+                        CrossSectionCommandBase.SetSegmentPositionCode(segmentAfter, EnumSurfaceFunctionType.DeckGeneral);
                         // The split added one segment after the current one and it has just been
                         // coded Deck, so the loop skips it instead of classifying it again.
                         i++;
                     }
                     else
                     {
-                        CrossSectionCommandBase.SetSegmentPositionCode(segment, EnumSurfaceFunctionType.Bilge);
+                        CrossSectionCommandBase.SetSegmentPositionCode(segment, EnumSurfaceFunctionType.BILGE);
                     }
 
                     isDeckOutside = true;
                 }
                 else
                 {
-                    CrossSectionCommandBase.SetSegmentPositionCode(segment, EnumSurfaceFunctionType.Bilge);
+                    CrossSectionCommandBase.SetSegmentPositionCode(segment, EnumSurfaceFunctionType.BILGE);
                 }
             }
         }
@@ -403,7 +398,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             int curveIndex = 0;
             foreach (var point in points)
             {
-                if (curve.ICurvePointOnCurve(point, ref s, ref localIndex, ref curveIndex))
+                if (curve.ICurvePointOnCurve(point, out s, out localIndex, out curveIndex))
                 {
                     candidates.Add(new Tuple<int, double, CurvePoint>(curveIndex, s, point));
                 }
@@ -418,7 +413,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 // The node is inserted at the end node index of the segment being classified, so
                 // segmentBefore and segmentAfter are the two halves of that segment. They stay
                 // null when the curve never crosses the max bilge height.
-                panel.InsertNode(i, last.Item3.Point3D, ref segmentBefore, ref segmentAfter);
+                panel.InsertNode(i, last.Item3.Point3D, out segmentBefore, out segmentAfter);
             }
         }
 

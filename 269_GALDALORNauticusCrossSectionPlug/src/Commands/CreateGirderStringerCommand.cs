@@ -243,8 +243,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
             node1 = generalPanel1.UVNodes.Last();
             node2 = node1.OtherNodes[0];
-            node1.EditableMode = EditModeEnum.ReadOnly;
-            node2.EditableMode = EditModeEnum.ReadOnly;
+            node1.EditableMode = EditModeEnum.EditOff;
+            node2.EditableMode = EditModeEnum.EditOff;
 
             // If no segment was created, the snap segment and function types are left unset.
             if (segment == null)
@@ -276,8 +276,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
             var node1 = generalPanel1.UVNodes.Last();
             var node2 = node1.OtherNodes[0];
-            node1.EditableMode = EditModeEnum.ReadOnly;
-            node2.EditableMode = EditModeEnum.ReadOnly;
+            node1.EditableMode = EditModeEnum.EditOff;
+            node2.EditableMode = EditModeEnum.EditOff;
 
             // For a T-bar the first node pair stays free and the second is tied to the web end, so
             // the web meets the flange in the middle.
@@ -287,8 +287,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
                 node1 = generalPanel1.UVNodes.Last();
                 node2 = node1.OtherNodes[0];
-                node1.EditableMode = EditModeEnum.ReadOnly;
-                node2.EditableMode = EditModeEnum.ReadOnly;
+                node1.EditableMode = EditModeEnum.EditOff;
+                node2.EditableMode = EditModeEnum.EditOff;
                 node1.MasterNode = (Reference<UVNode>)panel.WebPanel.GeneralPanels[0].UVNodes.Last();
                 node2.MasterNode = (Reference<UVNode>)panel.WebPanel.GeneralPanels[1].UVNodes.Last();
 
@@ -307,8 +307,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
             node1 = generalPanel1.UVNodes.Last();
             node2 = node1.OtherNodes[0];
-            node1.EditableMode = EditModeEnum.ReadOnly;
-            node2.EditableMode = EditModeEnum.ReadOnly;
+            node1.EditableMode = EditModeEnum.EditOff;
+            node2.EditableMode = EditModeEnum.EditOff;
 
             if (segment == null)
             {

@@ -371,7 +371,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 Start = new Point3D(part.XStart.ValueInMeter, ySide, zAft),
                 End = new Point3D(part.XStart.ValueInMeter, yAft, zTop)
             };
-            if (!line.GetPoint(EnumCoordinate.V, zAft + paramSet.FirstLength.ValueInMeter, ref p1Fwd))
+            if (!line.GetPoint(EnumCoordinate.V, zAft + paramSet.FirstLength.ValueInMeter, out p1Fwd))
             {
                 return;
             }
@@ -381,7 +381,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 Start = new Point3D(part.XEnd.ValueInMeter, ySide2, zFwd2),
                 End = new Point3D(part.XEnd.ValueInMeter, yAft, zTop)
             };
-            if (!line2.GetPoint(EnumCoordinate.V, zFwd2 + paramSet.FirstLength.ValueInMeter, ref p2Fwd))
+            if (!line2.GetPoint(EnumCoordinate.V, zFwd2 + paramSet.FirstLength.ValueInMeter, out p2Fwd))
             {
                 return;
             }
@@ -697,7 +697,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             {
                 if (panel != bulkhead)
                 {
-                    var boundingBox = panel.GetBoundingBox(EnumSurfaceFunctionType.None);
+                    var boundingBox = panel.GetBoundingBox(EnumSurfaceFunctionType.UNDEFINED);
                     if (boundingBox.MinPoint.Y <= yPos.ValueInMeter && boundingBox.MaxPoint.Y >= yPos.ValueInMeter)
                     {
                         throw new Exception("Horizontally corrugated longitudinal bulkhead not created. A panel already exist at the given position.");
@@ -711,7 +711,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             {
                 if (panel is VerticallyCorrugatedLongitudinalBulkhead3D)
                 {
-                    var boundingBox = panel.GetBoundingBox(EnumSurfaceFunctionType.None);
+                    var boundingBox = panel.GetBoundingBox(EnumSurfaceFunctionType.UNDEFINED);
                     if (boundingBox.MinPoint.Y <= yPos.ValueInMeter && boundingBox.MaxPoint.Y >= yPos.ValueInMeter)
                     {
                         throw new Exception("Horizontally corrugated longitudinal bulkhead not created. A panel already exist at the given position.");

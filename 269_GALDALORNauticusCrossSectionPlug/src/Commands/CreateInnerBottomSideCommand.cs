@@ -143,7 +143,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 			// The outer shell side limit at XStart is preferred, and any OuterShell concept is the
 			// fallback. Throwing when neither exists stops the command before any nodes are added.
 			SurfaceConceptBase outerShellPanel = part.GetOuterShellSideLimitReferenceSurface(part.XStart.ValueInMeter);
-            GeneralPanel3DBase owtPanel = part.FindSurfaceConcept(EnumSurfaceFunctionType.OuterShell, EnumSurfaceFunctionTypeLevel2.Ignore) as GeneralPanel3DBase;
+            GeneralPanel3DBase owtPanel = part.FindSurfaceConcept(EnumSurfaceFunctionType.OUTERSHELL, EnumSurfaceFunctionTypeLevel2.Ignore) as GeneralPanel3DBase;
 			string outerSkinPanelName;
             SurfaceConceptBase panel;
             if (outerShellPanel != null)
@@ -192,7 +192,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 // The Z-normal plane at ZKnuckle2 cuts the outer shell, and the Y of the first and
                 // last points becomes the outboard end of each panel. With split off, the node
                 // starts at ShipHalfBreadth and is snapped to the outer shell instead.
-                panel.Surface.IntersectPlane(curve, new PlaneObject(EnumIntersectPlane.ZNormal, panelIBH.ZKnuckle2.ValueInMeter));
+                panel.Surface.IntersectPlane(curve, new PlaneObject(EnumIntersectPlane.Z, panelIBH.ZKnuckle2.ValueInMeter), 16);
                 if (curve.CurvePoints.Count < 2)
                 {
                     throw new Exception("Unable to intersect inner hopper with outer shell");
@@ -227,7 +227,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             InnerBottomSide panelIBS = ibs.InnerBottomSideParameters[0];
             CrossSectionPart part = ibs.CrossSectionPart;
             SurfaceConceptBase weatherDeck = part.GetDeckLimitReferenceSurface(part.XStart.ValueInMeter);
-            GeneralPanel3DBase topWingTankPanel = part.FindSurfaceConcept(EnumSurfaceFunctionType.TopWingTank, Commons.SurfaceGeometry.EnumSurfaceFunctionTypeLevel2.Ignore) as GeneralPanel3DBase;
+            GeneralPanel3DBase topWingTankPanel = part.FindSurfaceConcept(EnumSurfaceFunctionType.TOPWING, GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionTypeLevel2.Ignore) as GeneralPanel3DBase;
             Surface panel = null;
             string deckName = "";
             var twtnSide = part.FindSurfaceConcept(EnumSurfaceFunctionType.TopWingTank_InnerSide, EnumSurfaceFunctionTypeLevel2.Ignore) as SurfaceConceptBase;
@@ -250,7 +250,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     // is used. If no split surface carries that tag, panel stays null and the
                     // exception below is thrown.
                     panel = topWingTankPanel.SplitSurfaces.Any()
-                        ? topWingTankPanel.SplitSurfaces.FirstOrDefault(s=>s.FunctionType == EnumSurfaceFunctionType.TopWingTank)
+                        ? topWingTankPanel.SplitSurfaces.FirstOrDefault(s=>s.FunctionType == EnumSurfaceFunctionType.TOPWING)
                         : topWingTankPanel.Surface;
                 }
             }
@@ -298,7 +298,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 node = panel2.UVNodes.Last();
                 node.UPos.ValueInMeter = panelIBS.YKnuckle2.ValueInMeter;
                 node.VPos.ValueInMeter = panelIBS.ZKnuckle2.ValueInMeter;
-                CrossSectionCommandBase.SetStraightSegmentProperties(segment, EnumSurfaceFunctionType.InnerBottomSideTank_InBetweenTransition, Commons.SurfaceGeometry.EnumSurfaceFunctionTypeLevel2.Ignore);
+                CrossSectionCommandBase.SetStraightSegmentProperties(segment, EnumSurfaceFunctionType.InnerBottomSideTank_InBetweenTransition, GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionTypeLevel2.Ignore);
             }
 
             // Without split, the upper node starts at the depth parameter "D" and relies on
@@ -314,7 +314,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 // newUpperPort.
                 panel.IntersectPlane(curve, new
                     
-                    PlaneObject(EnumIntersectPlane.YNormal, intersectNeeded ? panelIBS.YKnuckle2.ValueInMeter : panelIBS.YKnuckle1.ValueInMeter));
+                    PlaneObject(EnumIntersectPlane.Y, intersectNeeded ? panelIBS.YKnuckle2.ValueInMeter : panelIBS.YKnuckle1.ValueInMeter), 16);
                 if (curve.CurvePoints.Count < 2)
                 {
                     throw new Exception("Unable to intersect inner hopper with deck or top wing");

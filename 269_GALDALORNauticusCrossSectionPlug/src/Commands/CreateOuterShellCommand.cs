@@ -90,7 +90,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     // and parameters are set.
                     strengthDeck.CreateNewInstanceUndoRedoAction();
                     strengthDeck.Name = panelName;
-                    strengthDeck.FunctionType = EnumSurfaceFunctionType.StrengthDeck;
+                    strengthDeck.FunctionType = EnumSurfaceFunctionType.STRDECK;
                     // Forward and aft parameters get the same input, so both ends of the deck
                     // start out equal.
                     strengthDeck.StrengthDeckParameters[0].SetInput(deckCamber, deckCamberKnuckle, splitAtIntersectingPanels);
@@ -250,7 +250,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             // for that side.
             InputValidation(osParam.BilgeRadius, osParam.DeckCamber, osParam.DeckCamberKnuckle,
                 osParam.DeckCornerRadius, osParam.RiseOfFloor, osParam.RiseOfFloorKnuckle,
-                osParam.DeckOverstand, part, outerShell.Symmetry.Value == EnumSymmetry.StarBoard);
+                osParam.DeckOverstand, part, outerShell.Symmetry.Value == EnumSymmetry.S);
 
             using (new SuspendDataFlowServiceScope())
             {
@@ -288,7 +288,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             }
             InputValidation(new LengthParameter(0), strDeckParam.DeckCamber, strDeckParam.DeckCamberKnuckle,
                 new LengthParameter(0), new LengthParameter(0), new LengthParameter(0),
-                new LengthParameter(0), part, strDeck.Symmetry.Value == EnumSymmetry.StarBoard);
+                new LengthParameter(0), part, strDeck.Symmetry.Value == EnumSymmetry.S);
 
             using (new SuspendDataFlowServiceScope())
             {
@@ -352,7 +352,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 return;
             }
 
-            bool onStarboard = os.Symmetry.Value == EnumSymmetry.StarBoard;
+            bool onStarboard = os.Symmetry.Value == EnumSymmetry.S;
 
             // Add nodes first
             // First node
@@ -367,7 +367,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 SetNodeProperties(forwardNode, param.DeckCamberKnuckle.ValueInMillimeter,
                     $"{Depth} + {param.DeckCamber.ValueInMillimeter} mm");
 
-                SetStraightSegmentProperties(startSegment, EnumSurfaceFunctionType.StrengthDeck);
+                SetStraightSegmentProperties(startSegment, EnumSurfaceFunctionType.STRDECK);
                 if (param.SplitAtInnerStructure.Value)
                 {
                     changedSurfaces.UnionWith(forwardPanel.SplitNewSegmentAtIntersectingPanels(startSegment));
@@ -377,7 +377,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             // Straight deck to the end of the panel
             // get start and end as snap nodes and add to the last node of forward panel
             forwardNode = forwardPanel.NewNode(true, out startSegment);
-            SetStraightSegmentProperties(startSegment, EnumSurfaceFunctionType.StrengthDeck);
+            SetStraightSegmentProperties(startSegment, EnumSurfaceFunctionType.STRDECK);
             var snapNodeForward = part.GetOuterShellSideLimitReferenceSurface(part.XStart.ValueInMeter, onStarboard);
             var snapNodeAft = part.GetOuterShellSideLimitReferenceSurface(part.XEnd.ValueInMeter, onStarboard);
             // Snap nodes count only when both the forward and aft side limit surfaces exist. With
@@ -396,13 +396,13 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             {
                 SetNodeProperties(forwardNode, onStarboard ? BreadthHalfSB : BreadthHalfPort, Depth);
                 HashSet<GeneralPanel3DBase> intersectedSurfaces = null;
-                if (!forwardPanel.SplitNewSegmentAtIntersectingPanels(startSegment, ref intersectedSurfaces))
+                if (!forwardPanel.SplitNewSegmentAtIntersectingPanels(startSegment, out intersectedSurfaces))
                 {
                     throw new Exception("Unable to intersect strength deck with outer shell");
                 }
                 changedSurfaces.UnionWith(intersectedSurfaces);
                 // If using snap node, then the panel should be fixed to the last two nodes
-                if (forwardPanel.UVNodes.Last().MasterNode is null)
+                if (!forwardPanel.UVNodes.Last().MasterNode.HasValue)
                 {
                     // If we are not fixing by the master node, then we can remove the extra node and segment
                     int count = forwardPanel.UVNodes.Count;
@@ -466,7 +466,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 return;
             }
 
-            bool onStarboard = os.Symmetry.Value == EnumSymmetry.StarBoard;
+            bool onStarboard = os.Symmetry.Value == EnumSymmetry.S;
             
             // Add nodes first
             var curve = CreateOuterShellDefinitionCurve(part, forwardParam, part.XStart.ValueInMeter);
@@ -556,7 +556,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 var deckCornerEndPoint = curve.CurvePoints[GetDeckCornerEnd(forwardParam)];
                 forwardPanel.NewNode(true, out startSegment);
                 SetCircularSegmentProperties(startSegment, forwardParam.DeckCornerRadius.Expression,
-                    EnumSurfaceFunctionType.SheerStrake, onStarboard);
+                    EnumSurfaceFunctionType.SHEER, onStarboard);
                 forwardNode = forwardPanel.UVNodes[forwardPanel.UVNodes.Count - 1];
                 double width = part.HullBreadth.ValueInMeter / 2 - Math.Abs(deckCornerEndPoint.Y);
                 forwardNode.UPos.Expression = GetOffsetFromBreadthExpression(width, onStarboard);
@@ -601,7 +601,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             {
                 forwardPanel.NewNode(true, out startSegment);
                 
-                SetStraightSegmentProperties(startSegment, EnumSurfaceFunctionType.StrengthDeck);
+                SetStraightSegmentProperties(startSegment, EnumSurfaceFunctionType.STRDECK);
                 forwardNode = forwardPanel.UVNodes[forwardPanel.UVNodes.Count - 1];
                 forwardNode.UPos.ValueInMeter = forwardParam.DeckCamberKnuckle.ValueInMeter;
                 forwardNode.VPos.Expression = $"{Depth} + {forwardParam.DeckCamber.ValueInMillimeter} mm";
@@ -613,7 +613,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
             // Straight deck to the end of the panel
             forwardPanel.NewNode(true, out startSegment);
-            SetStraightSegmentProperties(startSegment, EnumSurfaceFunctionType.StrengthDeck);
+            SetStraightSegmentProperties(startSegment, EnumSurfaceFunctionType.STRDECK);
             forwardNode = forwardPanel.UVNodes[forwardPanel.UVNodes.Count - 1];
             forwardNode.UPos.ValueInMeter = 0;
             forwardNode.VPos.Expression = $"{Depth} + {forwardParam.DeckCamber.ValueInMillimeter} mm";
@@ -677,7 +677,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             var curve = new Curve
             {
                 ProjectionPlane = EnumProjection.Front,
-                CurvePlane = EnumProjection.Unspecified,
+                CurvePlane = EnumProjection.Undefined,
                 DoSortCurvePoints = false
             };
 

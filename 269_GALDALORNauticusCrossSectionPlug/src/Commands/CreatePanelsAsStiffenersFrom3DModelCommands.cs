@@ -13,7 +13,6 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.GeneralPanels;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Operations;
 using GALDALOR.Nauticus.CrossSection.Plugin.Helpers;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using System;
@@ -50,7 +49,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
                             if (panel.IsTransverse())
                             {
-                                var limits = panel.GetPanelLimits();
+                                var limits = GALDALOR.Commons.StructuralModel.Helpers.Utilities.GetPanelLimits(panel);
 
                                 // On a main frame, only the outer shell limit gets a stiffener,
                                 // and that stiffener receives the default end brackets. Other
@@ -153,7 +152,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             {
                 if ((limit?.Surface.Value) == null) continue;
 
-                if (limit.Surface.Value.PositionCode == PositionCodes.SIDE)
+                if (limit.Surface.Value.PositionCode == PositionCodes.Side)
                 {
                     isSidePanelLimitFound = true;
                 }
@@ -164,7 +163,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     outerShellLimit = limit;
                 }
                 else if (limit.Surface.Value.PositionCode == PositionCodes.TOP ||
-                         limit.Surface.Value.PositionCode == PositionCodes.BTTM)
+                         limit.Surface.Value.PositionCode == PositionCodes.Bottom)
                 {
                     isTopOrBottomPanelLimitFound = true;
                 }
@@ -201,7 +200,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                         // the YZ plane.
                         if (IsLongitudinal(panel.GetSurfaces()[0].Faces[0].GetPlaneNormal()))
                         {
-                            var limits = panel.GetPanelLimits();
+                            var limits = GALDALOR.Commons.StructuralModel.Helpers.Utilities.GetPanelLimits(panel);
                             if (limits.Count <= 0)
                             {
                                 var surfaces = panel.GetSurfaces();
@@ -392,9 +391,9 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             var points = new List<Point3D> {start.Point3D, end.Point3D};
             // Any result that is not OK is logged as a warning, and the stiffener is still
             // returned.
-            var results = (stiffenedPanel as Panel).AddIdealisedTrvStiffener(stiffener, points);
+            var results = CreateStiffenerHelper.AddIdealisedTrvStiffener(stiffenedPanel as Panel, stiffener, points, 0, true, true, true);
 
-            if (results.Any(r => r.Status != ResultStatus.OK))
+            if (results.Any(r => r.Status != ResultStatus.Completed))
             {
                 LogService.Warning(Constants.LogServiceModellingCategory, ResultItem.MergeResults(results).Message);
             }
@@ -547,7 +546,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             var pTo = intCurve.GetPointAtT(tVal);
             pAtIntersect = pTo;
             // determine perpendicular vector on TB at t
-            var vectIntToTb = limitSurface.GetSurfaceNormal(intCurve, pTo);
+            var vectIntToTb = limitSurface.GetSurfaceNormal(pTo);
             // Return zero if the two lines are parallel
             if (vectIntToTb.LengthSquared < Tolerance.SnapSquared) return 0.0;
             // get panel normal at same location
@@ -558,7 +557,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             // create plane
             var newPlane = new PlaneObject(new PointObject(pTo.X, pTo.Y, pTo.Z), vectWeb);
             // intersect and return the seam points
-            panel.IntersectPlateTopology(newPlane, out var seamsAtIntersect);
+            panel.IntersectPlateTopology(newPlane, out Curve seamsAtIntersect);
             if (seamsAtIntersect.CurvePoints.Count <= 0) return 0.0;
 
             var pSeam1 = seamsAtIntersect.CurvePoints[0].Point3D;
@@ -583,13 +582,13 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 var panelRef = new List<RefSurface>();
                 panel.GetReferences(panelRef);
                 Vector3D vectSurf = panelRef[0].Surface.GetSurfaceNormal(pAtIntersect);
-                var panelSide = PanelSides.PORT;
+                var panelSide = PanelSides.Port;
                 // The sum of two unit-length vectors is near zero only when they point in opposite
                 // directions, so STARBOARD means the web runs against the reference surface
                 // normal.
                 if ((vectIntersect.Normalized() + vectSurf).Length < Tolerance.Snap)
                 {
-                    panelSide = PanelSides.STARBOARD;
+                    panelSide = PanelSides.Stbd;
                 }
                 // default(verticel) web orientation
                 var webOrientations = WebOrientations.VERTICAL_OF_FRAME_LINE;
@@ -615,7 +614,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 profileEntry.SetPosition(positions.EndPosition);
                 stiffener.ProfilePropertyEntries.Add(profileEntry);
 
-                stiffener.ProfilePropertyEntries[0].Properties.ProfileType = (int)JServiceType.FlatBar;
+                stiffener.ProfilePropertyEntries[0].Properties.ProfileType = (int)GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.FlatBar;
                 stiffener.ProfilePropertyEntries[0].Properties.WebHeight.ValueInMeter = webHeight;
                 stiffener.ProfilePropertyEntries[0].Properties.WebThickness.ValueInMillimeter = webThickness;
                 stiffener.ProfilePropertyEntries[0].Properties.FlangeBreadth.Expression = "0mm";
@@ -636,12 +635,12 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 var panelRef = new List<RefSurface>();
                 panel.GetReferences(panelRef);
                 Vector3D vectSurf = panelRef[0].Surface.GetSurfaceNormal(pAtIntersect);
-                var panelSide = PanelSides.PORT;
+                var panelSide = PanelSides.Port;
                 // Same side rule as in CreateNewStiffenerForPlate: opposite web and surface
                 // normals select STARBOARD.
                 if ((vectIntersect.Normalized() + vectSurf).Length < Tolerance.Snap)
                 {
-                    panelSide = PanelSides.STARBOARD;
+                    panelSide = PanelSides.Stbd;
                 }
                 var webOrientations = WebOrientations.TRANSV_ON_OUTER_SHELL;
                 Stiffener stiffener;
@@ -659,7 +658,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     };
                     var profileEntry = new ProfilePropertiesEntry();
                     stiffener.ProfilePropertyEntries.Add(profileEntry);
-                    stiffener.ProfilePropertyEntries[0].Properties.ProfileType = (int)JServiceType.FlatBar;
+                    stiffener.ProfilePropertyEntries[0].Properties.ProfileType = (int)GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.FlatBar;
                     stiffener.ProfilePropertyEntries[0].Properties.WebHeight.ValueInMeter = webHeight;
                     stiffener.ProfilePropertyEntries[0].Properties.WebThickness.ValueInMillimeter = webThickness;
                     stiffener.ProfilePropertyEntries[0].Properties.FlangeBreadth.Expression = "0mm";
@@ -717,7 +716,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             var surfaces = globalPart.Surfaces
                 .Where(s => HasCorrectGirderCode(s) &&
                             CanDefinePlateStiffenerFromSurface(s) &&
-                            ((IConcept)s).CanAddScantlings() &&
+                            s.CanAddScantlings() &&
                             IsTransverseAtPosition(s, position, csPart))
                 .ToArray();
 
@@ -734,13 +733,13 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
         private static bool HasCorrectGirderCode(SurfaceConceptBase surfaceConceptBase)
         {
-            return (surfaceConceptBase != null) && ((surfaceConceptBase.FunctionTypeLevel2 == JFunctionType.LONG_GIRDER_SIDE) ||
-                                                    (surfaceConceptBase.FunctionTypeLevel2 == JFunctionType.LONG_GIRDER_CENTER) ||
-                                                    (surfaceConceptBase.FunctionTypeLevel2 == JFunctionType.LONG_GIRDER_HEAVE_STABILISER) ||
-                                                    (surfaceConceptBase.FunctionTypeLevel2 == JFunctionType.LONG_GIRDER_BRACE) ||
-                                                    (surfaceConceptBase.FunctionTypeLevel2 == JFunctionType.LONG_GIRDER_TBHD_STIFF) ||
-                                                    (surfaceConceptBase.FunctionTypeLevel2 == JFunctionType.TANKTOP_PLATING) ||
-                                                    (surfaceConceptBase.FunctionTypeLevel2 == JFunctionType.LONG_GIRDER_TBHD_STIFFENER));
+            return (surfaceConceptBase != null) && ((surfaceConceptBase.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.LGIRDER) ||
+                                                    (surfaceConceptBase.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.LGIRDER) ||
+                                                    (surfaceConceptBase.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.LONG_GIRDER_HEAVE_STABILISER) ||
+                                                    (surfaceConceptBase.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.LONG_GIRDER_BRACE) ||
+                                                    (surfaceConceptBase.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.LONG_GIRDER_TBHD_STIFF) ||
+                                                    (surfaceConceptBase.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.TANKTOP_PLATING) ||
+                                                    (surfaceConceptBase.FunctionTypeLevel2 == EnumSurfaceFunctionTypeLevel2.LONG_GIRDER_TBHD_STIFFENER));
         }
 
         private static bool HasSurfaceLimitReference(SurfaceConceptBase surfaceConceptBase)
@@ -755,7 +754,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             // Combined surfaces qualify if any of their children has a limit surface reference.
             if (!(HasSurfaceLimitReference(surfaceConceptBase)))
             {
-                if (surfaceConceptBase.IsCombined(out var combinedChilds))
+                if (surfaceConceptBase.IsCombined(out List<SurfaceConceptBase> combinedChilds))
                 {
                     return combinedChilds.Any(HasSurfaceLimitReference);
                 }
@@ -775,7 +774,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             const double maxAreaOfStiffener = 2.5;
             // Longitudinals on Tank Bulckheads Transverse
             var surfaces = globalPart.Surfaces
-                .Where(s => ((IConcept)s).CanAddScantlings() && IsLongitudinalAtPosition(s, position) 
+                .Where(s => s.CanAddScantlings() && IsLongitudinalAtPosition(s, position) 
                     && s.Surface.GetArea() < maxAreaOfStiffener && !s2PMap.ContainsKey(s.ScriptableName))
                 .ToArray();
 

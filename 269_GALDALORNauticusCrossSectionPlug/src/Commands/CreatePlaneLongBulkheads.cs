@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.PluginService.BaseInterfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.PluginStorage.Service.Interfaces;
 using GALDALOR.Commons.StructuralModel;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceConcepts;
@@ -15,13 +13,13 @@ using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Services;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
-using GALDALOR.Nauticus.CrossSection.Plugin.Resources;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
 using PluginModelBase = GALDALOR.Commons.Plugin.Service.Model.PluginModelBase;
 
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 {
+    using static CrossSectionCommandBase;
     /// <summary>
     /// Creates flat longitudinal bulkheads as V-position panels, each bounded by the outer shell
     /// side, by inner structure or by the deck.
@@ -226,7 +224,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             // the maximum.
             foreach (var csCbh in verticalCorrugationBulkheads)
             {
-                var bbox = csCbh.GetBoundingBox(EnumSurfaceFunctionType.DefaultSurfaceFunctionType);
+                var bbox = csCbh.GetBoundingBox(EnumSurfaceFunctionType.UNDEFINED);
                 if (bbox.MinPoint.Y <= panel.BulkheadParameters[0].YPos.ValueInMeter &&
                     bbox.MaxPoint.Y >= panel.BulkheadParameters[1].YPos.ValueInMeter)
                 {
@@ -237,7 +235,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
             foreach (var csHbh in horizontalCorrugationBulkheads)
             {
-                var bbox = csHbh.GetBoundingBox(EnumSurfaceFunctionType.DefaultSurfaceFunctionType);
+                var bbox = csHbh.GetBoundingBox(EnumSurfaceFunctionType.UNDEFINED);
                 if (bbox.MinPoint.Y <= panel.BulkheadParameters[0].YPos.ValueInMeter &&
                     bbox.MaxPoint.Y >= panel.BulkheadParameters[1].YPos.ValueInMeter)
                 {

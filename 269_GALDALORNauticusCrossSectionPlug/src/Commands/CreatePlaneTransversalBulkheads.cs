@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.PluginService.BaseInterfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
@@ -17,10 +16,8 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
-using GALDALOR.Nauticus.CrossSection.Plugin.Resources;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
 using DynamicGeometry;
-using SurfaceGeometry.Plugin.Commands;
 
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
@@ -124,16 +121,16 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             if (segment != null)
             {
                 segment.IsStraight.Value = true;
-                segment.FunctionType.Value = EnumSurfaceFunctionType.PlaneTransverseBulkhead;
+                segment.FunctionType.Value = EnumSurfaceFunctionType.TRANSVBHD;
             }
 
             bulkhead.CreateGeneralPanelLimit(GeometryRestrictions.Coordinate, EnumIntersectPlane.Horizontal, new LengthParameter(0));
-            bulkhead.CreateGeneralPanelLimit(part.FindSurfaceConcept(EnumSurfaceFunctionType.OuterShell, EnumSurfaceFunctionTypeLevel2.None) as SurfaceConceptBase,
+            bulkhead.CreateGeneralPanelLimit(part.FindSurfaceConcept(EnumSurfaceFunctionType.OUTERSHELL, EnumSurfaceFunctionTypeLevel2.UNDEFINED) as SurfaceConceptBase,
                 GeometryRestrictions.Surface, EnumIntersectPlane.Horizontal);
-            bulkhead.CreateGeneralPanelLimit(part.FindSurfaceConcept(EnumSurfaceFunctionType.CenterLine, EnumSurfaceFunctionTypeLevel2.None) as SurfaceConceptBase,
+            bulkhead.CreateGeneralPanelLimit(part.FindSurfaceConcept(EnumSurfaceFunctionType.CenterLine, EnumSurfaceFunctionTypeLevel2.UNDEFINED) as SurfaceConceptBase,
                 GeometryRestrictions.Surface, EnumIntersectPlane.Longitudinal);
 
-            ((SurfaceConceptBase) bulkhead).FunctionType = EnumSurfaceFunctionType.PlaneTransverseBulkhead;
+            ((SurfaceConceptBase) bulkhead).FunctionType = EnumSurfaceFunctionType.TRANSVBHD;
         }
 
         /// <summary>

@@ -1,14 +1,9 @@
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Utilities;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Commons.SurfaceConcepts.Utilities;
 using GALDALOR.Commons.SurfaceGeometry;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Geometry.InputHandling;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
-using GALDALOR.Nauticus.CrossSection.Plugin.Utilities;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
 using System;
 using System.Collections.Generic;
@@ -16,6 +11,7 @@ using System.Linq;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 {
+    using static CrossSectionCommandBase;
     public class CreateSideStringersCommand : CreateListOfPlanePanelsCommandBase
     {
         public static bool Create(CrossSectionPart part, List<StringerEntry> entries)
@@ -70,7 +66,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 throw new Exception("Failed to create stringer - No outer shell found");
             }
 
-            var innerSide = GetSurfaceOfTypeAtZ(part, zPos, EnumSurfaceFunctionType.InnerSide) as GeneralPanel3DBase;
+            var innerSide = GetSurfaceOfTypeAtZ(part, zPos, EnumSurfaceFunctionType.INNERSIDE) as GeneralPanel3DBase;
             if (innerSide == null)
             {
                 throw new Exception("Failed to create stringer - No inner side found");
@@ -150,7 +146,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
         protected override double GetRangeMinValue()
         {
-            return GetBoundingBoxOfPanel(part, EnumSurfaceFunctionType.InnerSide).MinPoint.Z;
+            return GetBoundingBoxOfPanel(part, EnumSurfaceFunctionType.INNERSIDE).MinPoint.Z;
         }
 
         /// <summary>
@@ -164,7 +160,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             {
                 boundingBoxOfPanel = GetBoundingBoxOfPanel(part, EnumSurfaceFunctionType.TopWingTankTopPlating);
             }
-            var zMax = GetBoundingBoxOfPanel(part, EnumSurfaceFunctionType.InnerSide).MaxPoint.Z;
+            var zMax = GetBoundingBoxOfPanel(part, EnumSurfaceFunctionType.INNERSIDE).MaxPoint.Z;
             if (boundingBoxOfPanel != null)
             {
                 zMax = boundingBoxOfPanel.MinPoint.Z;
@@ -184,7 +180,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             // The panel being regenerated is left out of the same-type list so it is not counted
             // against itself.
             command.existingPanelsOfSameType = command.part.SideStringers.OfType<GeneralParameterPanel3D>().Where(p => p != panel).ToList();
-            var entry = new StringerEntry() { Axis = EnumIntersectPlane.XYPlane, ID = panel.Name };
+            var entry = new StringerEntry() { Axis = EnumIntersectPlane.XY, ID = panel.Name };
             // Start and end heights come from the first and second stringer parameter sets, so the
             // panel must hold at least two.
             entry.PositionStartParameter = new DatagridLengthParameter { Expression = panel.StringerParameters[0].ZPosition.Expression };

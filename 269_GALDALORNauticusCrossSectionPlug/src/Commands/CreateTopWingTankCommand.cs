@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.DataFlow;
+using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.UndoRedo;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Nauticus.CrossSection.Plugin.BilgeTank;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
 
@@ -169,7 +169,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     // When splitting, the shell X is taken from the real shell cut at the tank's
                     // height; the first and last curve points give separate start values for the
                     // straight and angled panels.
-                    outerShellSideSurface.IntersectPlane(outerShellCurve, new PlaneObject(EnumIntersectPlane.IsZPlane, topWingTankParameter.HeightAboveBaseLine.ValueInMeter));
+                    outerShellSideSurface.IntersectPlane(outerShellCurve, new PlaneObject(EnumIntersectPlane.Z, topWingTankParameter.HeightAboveBaseLine.ValueInMeter), 16);
 
                     if (outerShellCurve.CurvePoints.Count < 2)
                     {
@@ -202,7 +202,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
                 // A sloped tank gets a bottom segment only when the breadth is above zero; with
                 // zero the angled part starts right at the shell point.
-                if (topWingTankParameter.IsSquare == false && topWingTankParameter.BreadthTankBottom.ValueInMeter > 0)
+                if (topWingTankParameter.IsSquare.Value == false && topWingTankParameter.BreadthTankBottom.ValueInMeter > 0)
                 {
                     //Create the straight part of the top wing tank - to overlap
                     topWingTankStraight.NewNode(true, out uvSegment);
@@ -220,7 +220,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
                     CrossSectionCommandBase.SetStraightSegmentProperties(uvSegment, EnumSurfaceFunctionType.TwBhd);
                 }
-                else if (topWingTankParameter.IsSquare == true)
+                else if (topWingTankParameter.IsSquare.Value == true)
                 {
                     //Create the straight part of the top wing tank - to side
                     topWingTankStraight.NewNode(true, out uvSegment);
@@ -235,7 +235,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
                 // A zero vertical height adds no node, so the next segment runs straight from the
                 // bottom towards the deck.
-                if (topWingTankParameter.IsSquare == false && topWingTankParameter.HeightVerticalPart.ValueInMeter > 0)
+                if (topWingTankParameter.IsSquare.Value == false && topWingTankParameter.HeightVerticalPart.ValueInMeter > 0)
                 {
                     //Create new vertical part of the top wingtank to side
                     topWingTankStraight.NewNode(true, out uvSegment);
@@ -263,7 +263,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 {
                     // Get the input point for the y pos
                     Curve deckCurve = Curve.CreateIntersectionCurve();
-                    deckSurface.IntersectPlane(deckCurve, new PlaneObject(EnumIntersectPlane.IsYPlane, topWingTankParameter.DistToCentreLine.ValueInMeter));
+                    deckSurface.IntersectPlane(deckCurve, new PlaneObject(EnumIntersectPlane.Y, topWingTankParameter.DistToCentreLine.ValueInMeter), 16);
 
                     if (deckCurve.CurvePoints.Count < 2)
                     {

@@ -117,7 +117,7 @@ public class CreateVerticallyCorrugatedTransverseBulkheadCommand
         // HeightLeft, so the stool bottom stays horizontal.
         uvNodeLimitBottomSegmentLeft.VPos.Expression = stemRefPoint.ScriptableName + ".Point.Z * (1 m) "
             + " - " + parameters.ScriptableName + ".StoolTop.HeightRight.ValueInMeter * (1 m)";
-        CrossSectionCommandBase.SetStraightSegmentProperties(segment, EnumSurfaceFunctionType.DECK,
+        CrossSectionCommandBase.SetStraightSegmentProperties(segment, EnumSurfaceFunctionType.DeckGeneral,
             EnumSurfaceFunctionTypeLevel2.WALL);
 
         UVNode uvNodeStemTopSegmentRight = uvNodeLimitBottomSegmentLeft;

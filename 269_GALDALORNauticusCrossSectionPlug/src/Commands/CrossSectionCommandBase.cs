@@ -10,7 +10,6 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Intersection2D;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
-using GALDALOR.Commons.SurfaceConcepts.Loads.ExternalPressure;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
@@ -18,19 +17,10 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModelConcept;
-using GALDALOR.Commons.StructuralModelConcept.Loads;
-using GALDALOR.Nauticus.AutoStructures;
-using GALDALOR.Nauticus.AutoStructures.Interfaces;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model.Intersection2D;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
-using GALDALOR.Nauticus.FrameTablePlugin;
-using GALDALOR.Nauticus.FrameTablePlugin.Model;
-using GALDALOR.Nauticus.GirdersAndBulkheadsPlugin;
-using GALDALOR.Nauticus.GirdersAndBulkheadsPlugin.AutoStructures;
 using GALDALOR.Nauticus.Hull.CsisModel.Interfaces;
-using GALDALOR.ShipRules.GALRETO.Commands;
-using GALDALOR.ShipRules.GALRETO.Model;
 
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
@@ -162,8 +152,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
         {
             var curve = new Curve()
             {
-                ProjectionPlane = EnumProjection.YZGlobal,
-                CurvePlane = EnumProjection.YZGlobal,
+                ProjectionPlane = EnumProjection.YZ,
+                CurvePlane = EnumProjection.YZ,
                 DoSortCurvePoints = false
             };
 
@@ -178,9 +168,9 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             // The plane is cut against all surfaces of the type. The curve is then intersected at
             // value2 along axis2, taking the positive-direction hit.
             IntersectHelper.IntersectPlaneSurfaces(curve, plane, EnumIntersectPlane.CoordinatePlain,
-                0d, EnumIntersectPlane.CoordinatePlain, 0d, surfList);
+                0d, EnumIntersectPlane.CoordinatePlain, 0d, surfList, null, null, 16);
             curve.CreateCurveSegments();
-            var point = curve.Intersect(axis2, EnumIntersectAsign.Positive, value2);
+            var point = curve.Intersect(axis2, EnumIntersectAsign.GreaterThan, value2, null, false);
             if (point != null)
             {
                 return point.Point3D;
@@ -196,8 +186,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             var profile = new GraphicsTrackableReferenceHullCurve
             {
                 Name = curveName,
-                ProjectionPlane = EnumProjection.XYGlobal,
-                CurvePlane = EnumProjection.XZGlobal,
+                ProjectionPlane = EnumProjection.XY,
+                CurvePlane = EnumProjection.XZ,
                 DoSortCurvePoints = false,
                 TagForGraphicModel = new List<object> { tag }
             };
@@ -222,8 +212,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
             var profile = new GraphicsTrackableCorrugationCurve
             {
-                ProjectionPlane = EnumProjection.XYGlobal,
-                CurvePlane = EnumProjection.XZGlobal,
+                ProjectionPlane = EnumProjection.XY,
+                CurvePlane = EnumProjection.XZ,
                 DoSortCurvePoints = false,
                 Bulkhead = bulkhead,
                 Position = position,
@@ -238,7 +228,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
 
         internal static void SetStraightSegmentProperties(UVSegment seg, EnumSurfaceFunctionType functionType1,
-            EnumSurfaceFunctionTypeLevel2 functionType2 = EnumSurfaceFunctionTypeLevel2.None, BoolParameter waterTight = null)
+            EnumSurfaceFunctionTypeLevel2 functionType2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED, BoolParameter waterTight = null)
         {
             if (seg == null) return;
             // A null waterTight parameter means watertight. All shared segments in OtherSegments
@@ -278,7 +268,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
         }
 
         internal static void SetCurvedSegmentProperties(UVSegment seg, EnumSurfaceFunctionType functionType1,
-            EnumSurfaceFunctionTypeLevel2 functionType2 = EnumSurfaceFunctionTypeLevel2.None, BoolParameter waterTight = null)
+            EnumSurfaceFunctionTypeLevel2 functionType2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED, BoolParameter waterTight = null)
         {
             if (seg == null) return;
             bool isWaterTight = true;    // set to true by default
@@ -304,14 +294,14 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
         internal static void SetCircularSegmentProperties(UVSegment seg, string radius, EnumSurfaceFunctionType functionType1,
             bool useAlternativeRoundCentre)
         {
-            SetCircularSegmentProperties(seg, radius, functionType1, EnumSurfaceFunctionTypeLevel2.None, null, useAlternativeRoundCentre);
+            SetCircularSegmentProperties(seg, radius, functionType1, EnumSurfaceFunctionTypeLevel2.UNDEFINED, null, useAlternativeRoundCentre);
         }
         /// <summary>
         /// The public overload always passes Level2 None and watertight true. The radius is kept as
         /// an expression, and both the segment and its OtherSegments get it.
         /// </summary>
         private static void SetCircularSegmentProperties(UVSegment seg, string radius, EnumSurfaceFunctionType functionType1,
-            EnumSurfaceFunctionTypeLevel2 functionType2 = EnumSurfaceFunctionTypeLevel2.None, BoolParameter waterTight = null,
+            EnumSurfaceFunctionTypeLevel2 functionType2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED, BoolParameter waterTight = null,
             bool useAlternativeRoundCentre = false)
         {
             if (seg == null) return;
@@ -590,7 +580,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 //If overlapping is occurring and does not return any new panel, the panel needs to be deleted.
                 else if (overlap && !(panel is VerticallyCorrugatedLongitudinalBulkhead3D))
                 {
-                    panel.Delete();
+                    panel.GetAncestor<GeometryPartConceptModel>().Delete(panel, false, false);
                 }
                 
                 else

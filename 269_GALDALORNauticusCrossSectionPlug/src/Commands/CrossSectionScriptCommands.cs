@@ -62,7 +62,9 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 intersect3D,
                 isStdSpan,
                 CoordinateConverter(stdSpan),
-                CoordinateConverter(stdSpacing));
+                CoordinateConverter(stdSpacing),
+                false,
+                false);
         }
 
         [ScriptingVisible]
@@ -144,7 +146,9 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 CoordinateConverter(xEnd),
                 CoordinateConverter(secondXEnd),
                 CoordinateConverter(stdSpan),
-                CoordinateConverter(stdSpacing));
+                CoordinateConverter(stdSpacing),
+                part.IsWithinCylindricalExtentOfShip,
+                part.IcreasedPermHGStressOutsideMidshipRegion);
         }
 
         public void CreateCrossSectionFromGlobalModel(CrossSectionPart part, GeometryPartConceptModel globalPart, object xPos)
@@ -667,7 +671,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 foreach (UVNode node in panel.GeneralPanels[0].UVNodes)
                 {
                     script += "\r\n";
-                    if (node.MasterNode != null)
+                    if (node.MasterNode.HasValue)
                     {
                         script += GetScriptCommand(panel.ScriptableName + ".CreateNode", null,
                                 node.MasterNode.Value,
@@ -724,11 +728,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                         // A child whose cache is Waiting or Loaded is read back from its workspace
                         // input stream, so the export works on the stored state. For any other
                         // cache state the child object itself is exported.
-                        if (supportLocalCache.EnumCacheState == EnumCacheState.Waiting ||
-                            supportLocalCache.EnumCacheState == EnumCacheState.Loaded)
+                        if (supportLocalCache.EnumCacheState == EnumCacheState.Pending ||
+                            supportLocalCache.EnumCacheState == EnumCacheState.ModelLoaded)
                         {
                             // Deserialize the CrossSectionPart from the workspace
-                            Stream? inputStream = workspace.GetInputStream(child);
+                            Stream? inputStream = workspace.GetInputStream(child.FileName);
                             if (inputStream is not null)
                             {
                                 CrossSectionPartSerializer serializer = new CrossSectionPartSerializer();
@@ -748,7 +752,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                                         return;
                                     }
 
-                                    part.OnDeserialized();
+                                    ((GALDALOR.Commons.ModelCore.IRelationalObject)part).OnDeserialized();
                                     // The output stream is taken from the part, so the part
                                     // carries the child's file name. A deserialized copy would not
                                     // have it otherwise.

@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using GALDALOR.Nauticus.Hull.CsisModel.Helpers.Extentions;
-using GALDALOR.Nauticus.Commons.Graphics;
 using Buffer = glTFLoader.Schema.Buffer;
 using System.IO;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
@@ -20,7 +18,6 @@ using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Nauticus.CrossSection.Plugin.Helpers;
-using GALDALOR.Nauticus.Hull.CsisModel.HelperClasses;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 {
@@ -740,7 +737,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 var webDirA = new Vector3DS();
                 var webDirB = new Vector3DS();
                 TransverseStiffenerGeometry.GetWebDirections(stiffener, curvePoints, directionVectors, normalVectors,
-                    ref isReverse, ref webDirA, ref webDirB);
+                    out isReverse, out webDirA, out webDirB);
 
                 // Each bracket is at least as long as the matching web-direction vector. This is
                 // taken before the vectors are normalized below.
@@ -770,7 +767,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
                 // Aft-side stiffeners mirror the web normal so the bracket and web point the other
                 // way.
-                var flangeFact = stiffener.PanelSideValue == PanelSides.Aft ? -1 : 1;
+                var flangeFact = stiffener.PanelSideValue == PanelSides.BackSide ? -1 : 1;
 
                 var normalP0 = isReverse
                     ? normalVectors.Last()
@@ -874,7 +871,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     parameters.DirectionVectors = directionVectors;
                     parameters.NormalVectors = normalVectors;
                     parameters.WebFact = flangeFact;
-                    parameters.FlangeFact = stiffener.FlangeOrientationValue == FlangeOrientations.Port ? -1 : 1;
+                    parameters.FlangeFact = stiffener.FlangeOrientationValue == FlangeOrientations.PORT ? -1 : 1;
                     parameters.WebHeight = webHeight;
                     // Both bracket flanges use the lower bracket's flange breadth.
                     parameters.FlangeBreadth = stiffener.MainFrameEndBrackets.LowerBracketFlangeBreadth.ValueInMeter;
@@ -1106,7 +1103,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 var isReverse = false;
                 var webDirA = new Vector3DS();
                 var webDirB = new Vector3DS();
-                TransverseStiffenerGeometry.GetWebDirections(stiffener, curvePoints, directionVectors, normalVectors, ref isReverse, ref webDirA, ref webDirB);
+                TransverseStiffenerGeometry.GetWebDirections(stiffener, curvePoints, directionVectors, normalVectors, out isReverse, out webDirA, out webDirB);
                 // The vectors are adjusted toward the top line before the strips are built, and
                 // isReverse comes from GetWebDirections.
                 TransverseStiffenerGeometry.ModifyVectorsToTopline(stiffener, curvePoints, directionVectors, normalVectors, isReverse);
@@ -1144,7 +1141,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             var offsetIsReal = Math.Abs(flangeOffsetLocation) + Math.Abs(webOffsetLocation) > Tolerance.Snap;
 
             var flangeFact = 1d;
-            if (stiffener.PanelSideValue == PanelSides.Aft)
+            if (stiffener.PanelSideValue == PanelSides.BackSide)
             {
                 flangeFact = -1;
             }
@@ -1155,7 +1152,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             Point3D pWithoutOffset;
             // A center-side stiffener without an offset has its web centered on the curve.
             // Otherwise the web starts at the offset point and extends a full web height.
-            if (stiffener.PanelSideValue == PanelSides.Center && !offsetIsReal)
+            if (stiffener.PanelSideValue == PanelSides.Centered && !offsetIsReal)
             {
                 origoWeb = curvePoints[0].Point3D - normalVectorComp * properties.WebHeight.ValueInMeter * 0.5;
 
@@ -1181,7 +1178,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 normalVectorComp = normalVectors[i] * flangeFact;
                 normPoint = Vector3D.CrossProduct(normalVectorComp, directionVectors[i]);
                 Point3D p;
-                if (stiffener.PanelSideValue == PanelSides.Center && !offsetIsReal)
+                if (stiffener.PanelSideValue == PanelSides.Centered && !offsetIsReal)
                 {
                     origoWeb = curvePoints[i].Point3D - normalVectorComp * properties.WebHeight.ValueInMeter / 2;
 
@@ -1222,7 +1219,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             }
             // Port orientation flips a one-sided flange to the other side. T-bars are centered, so
             // they are never flipped.
-            var orientation = stiffener.FlangeOrientationValue == FlangeOrientations.Port && !properties.IsTBar ? -1 : 1;
+            var orientation = stiffener.FlangeOrientationValue == FlangeOrientations.PORT && !properties.IsTBar ? -1 : 1;
 
             // Flange
             normalVectorComp = normalVectors[0] * flangeFact;
@@ -1231,7 +1228,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
             Point3D origoFlange;
             Point3D pointFlange;
-            if (stiffener.PanelSideValue == PanelSides.Center && !offsetIsReal)
+            if (stiffener.PanelSideValue == PanelSides.Centered && !offsetIsReal)
             {
                 pWithoutOffset = curvePoints[0].Point3D + normalVectorComp * (properties.WebHeight.ValueInMeter / 2);
             }
@@ -1271,7 +1268,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 orthoNormVector = (Vector3D.CrossProduct(directionVectors[i], normalVectorComp) * orientation).Normalized();
 
                 Point3D p;// Flange
-                if (stiffener.PanelSideValue == PanelSides.Center && !offsetIsReal)
+                if (stiffener.PanelSideValue == PanelSides.Centered && !offsetIsReal)
                 {
                     p = curvePoints[i].Point3D + normalVectorComp * (properties.WebHeight.ValueInMeter / 2);
                 }
@@ -1331,7 +1328,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             var properties = stiffener.ProfilePropertyEntries[0].Properties;
 
             var flangeFact = 1d;
-            if (stiffener.PanelSideValue == PanelSides.Aft)
+            if (stiffener.PanelSideValue == PanelSides.BackSide)
             {
                 flangeFact = -1;
             }
@@ -1340,7 +1337,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             Vector3D normalVectorComp;
             Point3D pWithoutOffset;
 
-            if (stiffener.PanelSideValue == PanelSides.Center)
+            if (stiffener.PanelSideValue == PanelSides.Centered)
             {
                 normalVectorComp = normalVectors[0] * flangeFact;
                 origoWeb = curvePoints[0].Point3D - normalVectorComp * properties.WebHeight.ValueInMeter / 2;
@@ -1423,10 +1420,10 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 }
             }
 
-            var orientation = stiffener.FlangeOrientationValue == FlangeOrientations.Port ? -1 : 1;
+            var orientation = stiffener.FlangeOrientationValue == FlangeOrientations.PORT ? -1 : 1;
 
             // Flange
-            if (stiffener.PanelSideValue == PanelSides.Center)
+            if (stiffener.PanelSideValue == PanelSides.Centered)
             {
                 origoWeb = curvePoints[0].Point3D;
                 normalVectorComp = normalVectors[0] * flangeFact;

@@ -60,7 +60,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
             // A single shared non-Undefined function type across all point infos wins; otherwise
             // the surface's own type applies.
-            if (curvePointSurfaceInfo != null && curvePointSurfaceInfo.Select(p => p.Value.InfoOut.FunctionType).GetTheOneAndOnlyType(out var type1) && type1 != EnumSurfaceFunctionType.Undefined)
+            if (curvePointSurfaceInfo != null && curvePointSurfaceInfo.Select(p => p.Value.InfoOut.FunctionType).GetTheOneAndOnlyType(out var type1) && type1 != EnumSurfaceFunctionType.UNDEFINED)
             {
                 FunctionType = type1;
             }
@@ -69,7 +69,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 FunctionType = s.FunctionType;
             }
 
-            if (curvePointSurfaceInfo != null && curvePointSurfaceInfo.Select(p => p.Value.InfoOut.FunctionTypeLevel2).GetTheOneAndOnlyType(out var type2) && type2 != EnumSurfaceFunctionTypeLevel2.Undefined)
+            if (curvePointSurfaceInfo != null && curvePointSurfaceInfo.Select(p => p.Value.InfoOut.FunctionTypeLevel2).GetTheOneAndOnlyType(out var type2) && type2 != EnumSurfaceFunctionTypeLevel2.UNDEFINED)
             {
                 FunctionTypeLevel2 = type2;
             }

@@ -47,7 +47,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
         {
             switch (workspaceChanged.Action)
             {
-                case WorkspaceChangeAction.Deleted:
+                case WorkspaceChangeAction.Removed:
                 case WorkspaceChangeAction.Opened:
                     {
                         // After a delete, the path follows whichever workspace is now current. If
@@ -72,7 +72,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 
                 // UseShellExecute must be true so that a directory path opens in the system file
                 // browser. .NET Core defaults it to false.
-                Process.Start(new ProcessStartInfo
+                System.Diagnostics.Process.Start(new ProcessStartInfo
                 {
                     FileName = directoryInfo.FullName,
                     UseShellExecute = true,

@@ -40,7 +40,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             string boundaryCondition, SurfaceConceptBase lowerLimit = null, SurfaceConceptBase upperLimit = null, double minZ = -1000, double maxZ = 1000)
         {
             CreateVerticallyCorrugatedLongitudinalBulkhead(part, name, yPosition, vCorrParams, upperStoolParams, lowerStoolParams, fbdg1, fbdg2, fbdg3, corrugationInCompression,
-                boundaryCondition, lowerLimit, upperLimit, EnumSurfaceFunctionType.Undefined, EnumSurfaceFunctionType.Undefined, minZ, maxZ);
+                boundaryCondition, lowerLimit, upperLimit, EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionType.UNDEFINED, minZ, maxZ);
         }
 
         /// <summary>
@@ -69,12 +69,12 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             // only after the scope is disposed.
             using (new SuspendDataFlowServiceScope(false))
             {
-                if (lowerLimit == null && lowerLimitFunctionType == EnumSurfaceFunctionType.Undefined)
+                if (lowerLimit == null && lowerLimitFunctionType == EnumSurfaceFunctionType.UNDEFINED)
                 {
                     throw new Exception("No lower limit defined");
                 }
 
-                if (upperLimit == null && upperLimitFunctionType == EnumSurfaceFunctionType.Undefined)
+                if (upperLimit == null && upperLimitFunctionType == EnumSurfaceFunctionType.UNDEFINED)
                 {
                     throw new Exception("No upper limit defined");
                 }
@@ -209,7 +209,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             if (IsPanelLowerStoolSide(gp3D, bulkhead, out var zMin))
             {
                 pathPos.StartPosition.StructureReference.ReferenceType = StructureReferenceType.AnyPositionOnThePanel;
-                pathPos.EndPosition.StructureReference.ReferenceType = StructureReferenceType.PanelEnd;
+                pathPos.EndPosition.StructureReference.ReferenceType = StructureReferenceType.EndPanel;
 
                 var zMax = pathPos.Panel.PlateTopology.GeometryPart.BoundingBox.MaxPoint.Z;
                 foreach (var pos in pathPos.Positions)
@@ -225,7 +225,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                         // diff 0.5 and new Z of zMin - 0.5. Note that zMin here holds the stool
                         // panel's max Z from the out parameter.
                         var diff = zMax - pos.Point.Value.Z;
-                        pos.DistanceReference.Value = EnumDistRef.ZCoordinate;
+                        pos.DistanceReference.Value = EnumDistRef.GLOBALZ;
                         pos.DistanceValue.ValueInMeter = zMin - diff;
                     }
                     else
@@ -238,9 +238,9 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             else if (IsPanelUpperStoolSide(gp3D, bulkhead, out var inZMin))
             {
                 pathPos.StartPosition.StructureReference.ReferenceType = StructureReferenceType.AnyPositionOnThePanel;
-                pathPos.EndPosition.StructureReference.ReferenceType = StructureReferenceType.PanelEnd;
+                pathPos.EndPosition.StructureReference.ReferenceType = StructureReferenceType.EndPanel;
 
-                var zMin = pathPos.Panel.PlateTopology.GeometryPart.BoundingBox.MinPoint.Z;
+                var partZMin = pathPos.Panel.PlateTopology.GeometryPart.BoundingBox.MinPoint.Z;
                 foreach (var pos in pathPos.Positions)
                 {
                     // Set to no reference and project down
@@ -251,8 +251,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     {
                         // Upper stool: positions are offset upward from the stool's min Z by the
                         // same distance the point had above the referenced panel's min Z.
-                        var diff = pos.Point.Value.Z - zMin;
-                        pos.DistanceReference.Value = EnumDistRef.ZCoordinate;
+                        var diff = pos.Point.Value.Z - partZMin;
+                        pos.DistanceReference.Value = EnumDistRef.GLOBALZ;
                         pos.DistanceValue.ValueInMeter = inZMin + diff;
                     }
                     else
@@ -464,8 +464,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                     // intersection points are required.
                     var z = new LengthParameter("D").ValueInMeter;
                     var curve = Curve.CreateIntersectionCurve();
-                    var uvNodePlane = new PlaneObject(EnumIntersectPlane.XPlane, uvNodeLeft.UPos.ValueInMeter);
-                    IntersectHelper.IntersectPlaneSurfaces(curve, uvNodePlane, EnumIntersectPlane.ZPlane, z, EnumIntersectPlane.YPlane, 0, new List<Surface> { intersectionLimit.Surface }, EnumSortCriterion.Z);
+                    var uvNodePlane = new PlaneObject(EnumIntersectPlane.X, uvNodeLeft.UPos.ValueInMeter);
+                    IntersectHelper.IntersectPlaneSurfaces(curve, uvNodePlane, EnumIntersectPlane.Z, z, EnumIntersectPlane.Y, 0, new List<Surface> { intersectionLimit.Surface }, EnumSortCriterion.IncreasingZ, null, null, 16);
                     if (curve.CurvePoints.Count < 2)
                     {
                         throw new Exception("Unable to intersect upper stool with inner bottom");
@@ -591,8 +591,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             {
                 double z = new LengthParameter("D").ValueInMeter;
                 var curve = Curve.CreateIntersectionCurve();
-                var uvNodePlane = new PlaneObject(EnumIntersectPlane.XPlane, uvNodeLeft.UPos.ValueInMeter);
-                IntersectHelper.IntersectPlaneSurfaces(curve, uvNodePlane, EnumIntersectPlane.ZPlane, z, EnumIntersectPlane.YPlane, 0, new List<Surface> { intersectionLimit2.Surface }, EnumSortCriterion.Z);
+                var uvNodePlane = new PlaneObject(EnumIntersectPlane.X, uvNodeLeft.UPos.ValueInMeter);
+                IntersectHelper.IntersectPlaneSurfaces(curve, uvNodePlane, EnumIntersectPlane.Z, z, EnumIntersectPlane.Y, 0, new List<Surface> { intersectionLimit2.Surface }, EnumSortCriterion.IncreasingZ, null, null, 16);
                 if (curve.CurvePoints.Count < 2)
                 {
                     throw new Exception("Unable to intersect lower stool with inner bottom");
@@ -645,7 +645,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             using (useInitializationScope ? new InitializationScope(false) : null)
             {
                 intersectionLimit = bulkhead.GetPanelLimit(paramSet.IntersectionPanelBottom.Value, EnumSurfaceFunctionType.VerticallyCorrugatedLongitudinalBulkhead_InnerBottomLimit,
-                                            paramSet.YPosition.ValueInMeter + paramSet.StoolInnerBottom.WidthMid.ValueInMeter * 0.5 + paramSet.StoolInnerBottom.WidthLeft.ValueInMeter);
+                                            paramSet.YPosition.ValueInMeter + paramSet.StoolInnerBottom.WidthMid.ValueInMeter * 0.5 + paramSet.StoolInnerBottom.WidthLeft.ValueInMeter, 0);
                 if (intersectionLimit == null)
                 {
                     throw new Exception("Error Vertically corrugated longitudinal bulkhead - no inner bottom found");
@@ -653,7 +653,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
                 var intersectionLimitName = intersectionLimit.ScriptableName;
                 intersectionLimit2 = bulkhead.GetPanelLimit(paramSet.IntersectionPanelBottom.Value, EnumSurfaceFunctionType.VerticallyCorrugatedLongitudinalBulkhead_InnerBottomLimit,
-                                            paramSet.YPosition.ValueInMeter - paramSet.StoolInnerBottom.WidthMid.ValueInMeter * 0.5 - paramSet.StoolInnerBottom.WidthRight.ValueInMeter);
+                                            paramSet.YPosition.ValueInMeter - paramSet.StoolInnerBottom.WidthMid.ValueInMeter * 0.5 - paramSet.StoolInnerBottom.WidthRight.ValueInMeter, 0);
                 // The messages say upper stool, but these checks guard the lower stool limits.
                 if (intersectionLimit2 == null && bulkhead.BulkheadParameters.IsInCentreLine && part.IsMirrored)
                 {
@@ -703,8 +703,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 if (split)
                 {
                     var heightLeft = Curve.CreateIntersectionCurve();
-                    intersectionLimit.Surface.IntersectPlane(heightLeft, new PlaneObject(EnumIntersectPlane.XPlane, uvNodeLeft.UPos.ValueInMeter), null, null,
-                        EnumSortCriterion.Z);
+                    intersectionLimit.Surface.IntersectPlane(heightLeft, new PlaneObject(EnumIntersectPlane.X, uvNodeLeft.UPos.ValueInMeter), null, null,
+                        EnumSortCriterion.IncreasingZ, 16);
                     if (heightLeft.CurvePoints.Count < 2)
                     {
                         throw new Exception("Unable to intersect lower stool with inner bottom");
@@ -826,8 +826,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 if (split && intersectionLimit2 != null)
                 {
                     var heightLeft = Curve.CreateIntersectionCurve();
-                    intersectionLimit2.Surface.IntersectPlane(heightLeft, new PlaneObject(EnumIntersectPlane.XPlane, uvNodeLeft.UPos.ValueInMeter), null, null,
-                        EnumSortCriterion.Z);
+                    intersectionLimit2.Surface.IntersectPlane(heightLeft, new PlaneObject(EnumIntersectPlane.X, uvNodeLeft.UPos.ValueInMeter), null, null,
+                        EnumSortCriterion.IncreasingZ, 16);
                     if (heightLeft.CurvePoints.Count < 2)
                     {
                         throw new Exception("Unable to intersect lower stool with inner bottom");
@@ -1264,7 +1264,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             {
                 if (mgp3D is VerticallyCorrugatedLongitudinalBulkhead3D && mgp3D != bulkhead)
                 {
-                    var tsl = mgp3D.GetBoundingBox(EnumSurfaceFunctionType.Undefined);
+                    var tsl = mgp3D.GetBoundingBox(EnumSurfaceFunctionType.UNDEFINED);
                     if ((tsl.MinPoint.Y <= yPos.ValueInMeter) && (tsl.MaxPoint.Y >= yPos.ValueInMeter))
                     {
                         throw new Exception("Vertically corrugated longitudinal bulkhead not created. A panel already exist at the given position.");

@@ -113,7 +113,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
                 }
                 else if (tObj is CurveConcept curveConcept)
                 {
-                    var createdCurveConcept = curveConcept.CreateCopy(trvBhdPart, null, ownerMapping);
+                    var createdCurveConcept = curveConcept.CreateCopy(trvBhdPart, null, ownerMapping, "");
                     ownerMapping.AddNewMapping(curveConcept, createdCurveConcept);
                 }
             }
@@ -146,7 +146,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
             // matched to that panel.
             var surfaceName = surfaceConcept.ScantlingsPanel != null ? surfaceConcept.ScantlingsPanel.Name : surfaceConcept.Name;
             var newSurfaceObject = CreateSurfaceObjectCommand.Create(trvBhdPart, surfaceName, newOwner, bhdSurfaceLimits);
-            newSurfaceObject.CopyBasePropertiesFrom(surfaceConcept);
+            newSurfaceObject.CopyBasePropertiesFrom(surfaceConcept, null);
 
             // Plate limit mappings are recorded only for surfaces that are neither owners nor
             // reference surfaces.
@@ -186,7 +186,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
                 : surfaceConceptGlobalModel.Name;
             var combinedSurface = CreateCombinedSurfaceCommand.Create(trvBhdPart, surfaceName, localSurfaces);
             // The create command may return null, in which case no properties are copied.
-            combinedSurface?.CopyBasePropertiesFrom(surfaceConceptGlobalModel);
+            combinedSurface?.CopyBasePropertiesFrom(surfaceConceptGlobalModel, null);
             return combinedSurface;
         }
 
@@ -370,7 +370,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
             // another part present in the 3D-to-2D map.
             foreach (var combinedTarget in surface.GetCombinedTargets())
             {
-                if (combinedTarget.IsCombined(out var combinedSurfaces))
+                if (combinedTarget.IsCombined(out List<SurfaceConceptBase> combinedSurfaces))
                 {
                     if (combinedSurfaces.Any(s => s != surface && map.ContainsKey(s.ScriptableName)))
                     {

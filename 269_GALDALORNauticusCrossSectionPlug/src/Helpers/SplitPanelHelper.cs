@@ -766,7 +766,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
                                 path.StartPosition.DistanceValue.ValueInMillimeter -= deletedDistance;
                             }
                         }
-                        else if (path.StartPosition.DistanceReference.Value == EnumDistRef.YCoordinate)
+                        else if (path.StartPosition.DistanceReference.Value == EnumDistRef.GLOBALY)
                         {
                             if (path.StartPosition.ReferenceObject.Value == DistanceReferenceObject.Panel)
                             {
@@ -779,7 +779,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
                                 path.StartPosition.DistanceValue.ValueInMillimeter -= deletedDistanceY;
                             }
                         }
-                        else if (path.StartPosition.DistanceReference.Value == EnumDistRef.ZCoordinate)
+                        else if (path.StartPosition.DistanceReference.Value == EnumDistRef.GLOBALZ)
                         {
                             if (path.StartPosition.ReferenceObject.Value == DistanceReferenceObject.Panel)
                             {
@@ -811,7 +811,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
                                 path.EndPosition.DistanceValue.ValueInMillimeter -= deletedDistance;
                             }
                         }
-                        else if (path.EndPosition.DistanceReference.Value == EnumDistRef.YCoordinate)
+                        else if (path.EndPosition.DistanceReference.Value == EnumDistRef.GLOBALY)
                         {
                             if (path.EndPosition.ReferenceObject.Value == DistanceReferenceObject.Panel)
                             {
@@ -824,7 +824,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
                                 path.EndPosition.DistanceValue.ValueInMillimeter -= deletedDistanceY;
                             }
                         }
-                        else if (path.EndPosition.DistanceReference.Value == EnumDistRef.ZCoordinate)
+                        else if (path.EndPosition.DistanceReference.Value == EnumDistRef.GLOBALZ)
                         {
                             if (path.EndPosition.ReferenceObject.Value == DistanceReferenceObject.Panel)
                             {
@@ -860,7 +860,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
                                 path.StartPosition.DistanceValue.ValueInMillimeter -= deletedDistance;
                             }
                         }
-                        else if (path.StartPosition.DistanceReference.Value == EnumDistRef.YCoordinate)
+                        else if (path.StartPosition.DistanceReference.Value == EnumDistRef.GLOBALY)
                         {
                             if (path.StartPosition.ReferenceObject.Value == DistanceReferenceObject.Panel)
                             {
@@ -873,7 +873,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
                                 path.StartPosition.DistanceValue.ValueInMillimeter -= deletedDistanceY;
                             }
                         }
-                        else if (path.StartPosition.DistanceReference.Value == EnumDistRef.ZCoordinate)
+                        else if (path.StartPosition.DistanceReference.Value == EnumDistRef.GLOBALZ)
                         {
                             if (path.StartPosition.ReferenceObject.Value == DistanceReferenceObject.Panel)
                             {
@@ -905,7 +905,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
                                 path.EndPosition.DistanceValue.ValueInMillimeter -= deletedDistance;
                             }
                         }
-                        else if (path.EndPosition.DistanceReference.Value == EnumDistRef.YCoordinate)
+                        else if (path.EndPosition.DistanceReference.Value == EnumDistRef.GLOBALY)
                         {
                             if (path.EndPosition.ReferenceObject.Value == DistanceReferenceObject.Panel)
                             {
@@ -918,7 +918,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
                                 path.EndPosition.DistanceValue.ValueInMillimeter -= deletedDistanceY;
                             }
                         }
-                        else if (path.EndPosition.DistanceReference.Value == EnumDistRef.ZCoordinate)
+                        else if (path.EndPosition.DistanceReference.Value == EnumDistRef.GLOBALZ)
                         {
                             if (path.EndPosition.ReferenceObject.Value == DistanceReferenceObject.Panel)
                             {
@@ -1126,8 +1126,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
 
                 // Other reference kinds keep the values copied from the original.
                 if (stOldStart.DistanceReference.Value == EnumDistRef.DistanceAlongBaseline ||
-                    stOldStart.DistanceReference.Value == EnumDistRef.YCoordinate ||
-                    stOldStart.DistanceReference.Value == EnumDistRef.ZCoordinate)
+                    stOldStart.DistanceReference.Value == EnumDistRef.GLOBALY ||
+                    stOldStart.DistanceReference.Value == EnumDistRef.GLOBALZ)
                 {
                     stNewStart.ReferenceObject.Value = DistanceReferenceObject.Panel;
                     stNewStart.DistanceReferenceDirection.Value = EnumDistRefDirection.NormalToPanel;
@@ -1139,8 +1139,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
                 stNewEnd.DistanceFromPanelStartInMillimeter = -1;
 
                 if (stOldEnd.DistanceReference.Value == EnumDistRef.DistanceAlongBaseline ||
-                    stOldEnd.DistanceReference.Value == EnumDistRef.YCoordinate ||
-                    stOldEnd.DistanceReference.Value == EnumDistRef.ZCoordinate)
+                    stOldEnd.DistanceReference.Value == EnumDistRef.GLOBALY ||
+                    stOldEnd.DistanceReference.Value == EnumDistRef.GLOBALZ)
                 {
                     stNewEnd.ReferenceObject.Value = DistanceReferenceObject.Panel;
                     stNewEnd.DistanceReferenceDirection.Value = EnumDistRefDirection.NormalToPanel;

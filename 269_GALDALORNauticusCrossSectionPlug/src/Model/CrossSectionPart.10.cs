@@ -6,11 +6,6 @@ using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Xml.Serialization;
-using GaldalorCommonsPluginContainer.Model;
-using GaldalorCommonsPluginInterfaces.Interfaces;
-using GaldalorCommonsPluginInterfaces.Services;
-using GaldalorCommonsPluginInterfaces.Services.GeneralPart;
-using GaldalorCommonsPluginInterfaces.Statistics;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -20,9 +15,6 @@ using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Services;
 using GALDALOR.Nauticus.CrossSection.Plugin.Helpers;
-using GALDALOR.Nauticus.CrossSection.Plugin.Model.BlueGrayHull.Extensions;
-using GALDALOR.Nauticus.CrossSection.Plugin.Model.Extension;
-using GALDALOR.Nauticus.CrossSection.Plugin.Model.Extensions.Connection;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model.UndoRedo;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
 
@@ -30,17 +22,15 @@ using HmxEndConnection = GALDALOR.Nauticus.Hull.ExportImportHMX.EndConnection;
 using HmxSlot = GALDALOR.Nauticus.Hull.ExportImportHMX.Slot;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.StructuralModel.Analyses;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.Plugin.Service.DataFlow;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Model {
-    public partial class CrossSectionPart : Commons.StructuralModel.StructuralPartModel, IParametricWorkspaceItem, IWorkspaceItem, ICrossSectionPart, IGeometryPart, IModel3DFacade, IViewStateProvider {
+    public partial class CrossSectionPart : GALDALOR.Commons.StructuralModel.StructuralPartModel, IParametricWorkspaceItem, IWorkspaceItem, ICrossSectionPart, IGeometryPart, IModel3DFacade, IViewStateProvider {
 
         #region Mirror the Hull implementations
 
-        private void MirrorReferenceSurfaces(List<Reference<SurfaceConceptBase>> addedBottomSideReferences, List<Reference<SurfaceConceptBase>> addedDeckReferences, SurfaceConcepts.GeneralPanel3DBase panel = null)
+        private void MirrorReferenceSurfaces(List<Reference<SurfaceConceptBase>> addedBottomSideReferences, List<Reference<SurfaceConceptBase>> addedDeckReferences, GALDALOR.Commons.SurfaceConcepts.GeneralPanel3DBase panel = null)
         {
             // Mirroring runs only when the counts differ; if both lists already hold the same
             // number of entries nothing is added, even when the entries themselves differ.
@@ -149,7 +139,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model {
                 commandOverride;
             // The action records the panel at the last surface index, so the panel must already be
             // appended to Surfaces. With no undo service nothing is recorded.
-            this.GetUndoRedoService()?.AddUndoRedoAction(new NewGeneralScantlingsPanel3DUndoRedoAction(this, StructuralObjects[0], panel, Surfaces.Count - 1, panel.ScriptableName, command));
+            this.GetUndoRedoService()?.AddUndoRedoAction(new NewGeneralScantlingsPanel3DUndoRedoAction(this, StructuralObjects[0], panel, Surfaces.Count - 1, panel.ScriptableName, command, null));
         }
 
         #endregion
@@ -260,7 +250,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model {
                             () =>
                             {
                                 // The last removed segment, aka the starting segment, is the one we need to delete vertices at.
-                                panel.DeleteUVNodesAt(segmentIndices, delayUpdatingTrimCurves: true);
+                                panel.DeleteUVNodesAt(segmentIndices, updateModel: false);
 
                                 BuildAllGeometry(deletedNodes.AffectedPanels.ToList(), GeometryAsyncService.Service);
                             }, panelNormal);
@@ -278,7 +268,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model {
                         panel.PreserveOutsideDuringGeometryOperation(
                             () =>
                             {
-                                panel.DeleteUVNodesAt(nodeIndices, delayUpdatingTrimCurves: true);
+                                panel.DeleteUVNodesAt(nodeIndices, updateModel: false);
                                 BuildAllGeometry(deletedNodes.AffectedPanels.ToList(), GeometryAsyncService.Service);
                             });
                     }
@@ -286,7 +276,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model {
 
                 // Scantling adjustment runs only after the rebuilt geometry exists, as it measures
                 // against the trimmed panel.
-                using (new SuspendDataFlowServiceScope(suspendDataflowService: true))
+                using (new SuspendDataFlowServiceScope())
                 {
                     if (parentPanel != null)
                     {
@@ -353,7 +343,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model {
         public virtual bool CanOpen()
         {
             // Opening requires loaded geometry; any other cache state blocks it.
-            if (EnumCacheState != EnumCacheState.HasGeometry)
+            if (EnumCacheState != EnumCacheState.GeometryBuilt)
             {
                 return false;
             }
@@ -378,7 +368,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model {
         public bool CanCopy()
         {
             // Copying needs loaded geometry, as with opening.
-            if (((ISupportLocalCache)this).EnumCacheState != EnumCacheState.HasGeometry)
+            if (((ISupportLocalCache)this).EnumCacheState != EnumCacheState.GeometryBuilt)
             {
                 return false;
             }

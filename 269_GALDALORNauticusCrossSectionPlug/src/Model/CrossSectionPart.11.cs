@@ -1,5 +1,4 @@
 using ActiproSoftware.Windows;
-using GALDALOR.Commons.IO;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
@@ -11,7 +10,6 @@ using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Analyses;
-using GALDALOR.Commons.UI;
 using GALDALOR.Commons.DataFlow;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Nauticus.Commons.PresentationCore;
@@ -146,7 +144,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
             bool hasBeenPastedViaIDDataCopy = false;
             if (serialized.Contains("<IDDATA>"))
             {
-                GlobalCommands.Import2DLX.Execute(serialized, GlobalCommands.Import2DLXInputElement);
+                GlobalCommands.Import2DLX.Execute(serialized, GlobalCommands.Import2DLXInputElement as System.Windows.IInputElement);
                 hasBeenPastedViaIDDataCopy = true;
             }
 
@@ -186,7 +184,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                     pastedPart.SetNodeCoordinatesReferencingPointsToFallBackValue();
                     // The temporary part is marked Built so it is treated as complete while its
                     // data is copied into the target.
-                    pastedPart.EnumCacheState = EnumCacheState.Built;
+                    pastedPart.EnumCacheState = EnumCacheState.GeometryBuilt;
                 }
 
                 cs.ScriptableName = pastedPart.ScriptableName;
@@ -198,7 +196,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                 cs.CopyFrom(pastedPart);
                 cs.EnumCacheState = EnumCacheState.Updated;
                 cs.LastModified = DateTime.Now;
-                cs.PasteStatus = EnumPasteStatus.Successful;
+                cs.PasteStatus = EnumPasteStatus.Completed;
 
                 // in case pasting anything connection related which should appear in library view tree
                 UpdateLibrariesGUIDelegate updateGuiDelegate = UpdateLibrariesGUI;
@@ -210,8 +208,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
             catch (Exception exc)
             {
                 LogService.Error("Error during pasting of cross section. " + exc.Message, exc, true, false);
-                cs.PasteStatus = EnumPasteStatus.Failed;
-                cs.EnumCacheState = EnumCacheState.Failed;
+                cs.PasteStatus = EnumPasteStatus.Error;
+                cs.EnumCacheState = EnumCacheState.ErrorLoading;
             }
             finally
             {
@@ -291,7 +289,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                     {
                         var eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
                         var undoRedoservice = ServiceContainer.Current.Resolve<IUndoRedoService>();
-                        eventAggregator.Publish<CrossSectionChanged>(new CrossSectionChanged(CrossSectionChangeAction.Edit, CrossSectionChangeMode.OnlyGeometry, this));
+                        eventAggregator.Publish<CrossSectionChanged>(new CrossSectionChanged(CrossSectionChangeAction.Modified, CrossSectionChangeMode.Geometry, this));
                         undoRedoservice.AddUndoRedoAction(new EditCrossSectionUndoRedoAction(this,                         //the object itself
                             nameOld,                                                                                       //object-specific parameters
                             posOld,
@@ -477,13 +475,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
             }
             if (WorkspaceItem == null)
             {
-                WorkspaceItem = new WorkspaceItemXml {
-                                    Name                = newName,
-                                    FileName            = newFile,
-                                    WorspaceItemTypeName = "GALDALOR.Nauticus.CrossSection.Plugin.Model." + GetType()?.ToString(),
-                                    Category            = Category,
-                                    WorkspaceItem       = this
-                                };
+                // the item is its own workspace entry (the workspace writes its name, file and type when it saves)
+                WorkspaceItem = this;
             }
         }
 

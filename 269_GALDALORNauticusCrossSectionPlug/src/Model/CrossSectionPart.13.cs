@@ -420,12 +420,12 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 
         public override ISurfaceConcept? FindSurfaceConcept(
             EnumSurfaceFunctionType type,
-            EnumSurfaceFunctionTypeLevel2 type2 = EnumSurfaceFunctionTypeLevel2.All)
+            EnumSurfaceFunctionTypeLevel2 type2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED)
         {
             ISurfaceConcept result = base.FindSurfaceConcept(type, type2);
             // When the part itself has no match, deck and ref-hull lookups fall back to the first
             // referenced surface, which is null if there are no references.
-            if (result == null && type == EnumSurfaceFunctionType.Deck)
+            if (result == null && type == EnumSurfaceFunctionType.DeckGeneral)
             {
                 result = DeckReferences.Select(sRef => sRef.Value).ToList().FirstOrDefault();
             }

@@ -1,55 +1,23 @@
-using MELVENIX.Sesam.Serialization;
+using GALDALOR.Commons.StructuralModel;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.AnalysisUtilities;
-using GALDALOR.Commons.DataCollections.Json;
-using GALDALOR.Commons.DataCollections.Json.Utilities;
-using GALDALOR.Commons.DataCollections.Parameters;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.AnalysisPluginService;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Interfaces.AnalysisAdapter;
 using GALDALOR.Commons.Plugin.Interfaces.Intersection2D;
-using GALDALOR.Commons.Plugin.Interfaces.IO;
-using GALDALOR.Commons.Plugin.Interfaces.MasterModel;
-using GALDALOR.Commons.Plugin.Interfaces.MasterModel.Data;
-using GALDALOR.Commons.Plugin.Interfaces.ModelTransformation;
-using GALDALOR.Commons.Plugin.Interfaces.Structures.Panel;
-using GALDALOR.Commons.Plugin.Interfaces.UserManualUtility;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel.Analyses;
 using GALDALOR.Commons.StructuralModelConcept;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Commons.SurfaceConcepts.Analyses;
-using GALDALOR.Commons.SurfaceConcepts.Analyses.Intersections;
-using GALDALOR.Commons.SurfaceConcepts.Analyses.Intersections.PanelIntersections;
-using GALDALOR.Commons.SurfaceConcepts.Analyses.Transform;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts.Intersection2D;
-using GALDALOR.Commons.SurfaceConcepts.ModelCore;
-using GALDALOR.Commons.SurfaceConcepts.ModelCore.Analyses;
-using GALDALOR.Commons.SurfaceConcepts.ModelCore.Interfaces;
-using GALDALOR.Commons.SurfaceConcepts.Structures;
-using GALDALOR.Commons.SurfaceConcepts.Structures.Transform;
-using GALDALOR.Commons.SurfaceConcepts.Utilities;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.SurfaceGeometry.ModelCore;
-using GALDALOR.Commons.SurfaceGeometry.ModelCore.Intercepts;
-using GALDALOR.Commons.SurfaceGeometry.ModelCore.Trim;
-using GALDALOR.Commons.SurfaceGeometryPlugin;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
-using GALDALOR.Nauticus.FrameTablePlugin;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.ExportImportHMX.Models;
-using GALDALOR.Nauticus.Hull.ExportImportHMX.Utils;
-using GALDALOR.Nauticus.Multilingual;
-using QuantityTypes.Diagram;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using GALDALOR.Commons.Plugin.Interfaces.ModelScript;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 {
@@ -58,7 +26,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
     /// </summary>
     public partial class CrossSectionPart : StructuralPartModel, IParametricWorkspaceItem, ICrossSectionPart
     {
-        public override List<ISurfaceConcept> FindAllSurfacesOfType(EnumSurfaceFunctionType type, EnumSurfaceFunctionTypeLevel2 type2 = EnumSurfaceFunctionTypeLevel2.None)
+        public override List<ISurfaceConcept> FindAllSurfacesOfType(EnumSurfaceFunctionType type, EnumSurfaceFunctionTypeLevel2 type2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED)
         {
             // The base result is extended only for OuterShellDeck and OuterShell; the secondary
             // type is not applied to the added reference surfaces. These values are added without
@@ -69,7 +37,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                 surfaceConcepts.AddRange(DeckReferences.Select(deck => deck.Value));
             }
 
-            if (type == EnumSurfaceFunctionType.OuterShell)
+            if (type == EnumSurfaceFunctionType.OUTERSHELL)
             {
                 // Bottom-side references are added under the general OuterShell type, not under
                 // OuterShellBottom or OuterShellSide.
@@ -139,11 +107,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 
             // Non-panel surfaces are looked up among mirrored decks first, then mirrored
             // bottom-sides. The transformation is passed by ref so the list search can fill it.
-            SurfaceConceptBase transformedSurface = FindTransformedSurfaceInList(DeckReferencesMirrored.Select(s => s.Value), surface, ref transformation);
+            SurfaceConceptBase transformedSurface = FindTransformedSurfaceInList(DeckReferencesMirrored.Select(s => s.Value), surface, out transformation);
 
             if (transformedSurface == null)
             {
-                transformedSurface = FindTransformedSurfaceInList(BottomSideReferencesMirrored.Select(s => s.Value), surface, ref transformation);
+                transformedSurface = FindTransformedSurfaceInList(BottomSideReferencesMirrored.Select(s => s.Value), surface, out transformation);
             }
 
             return transformedSurface;
@@ -165,7 +133,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         /// <returns>True if the outer shell is side defined, otherwise false</returns>
         public bool IsSideDefined()
         {
-            return FindSurfaceConcept(EnumSurfaceFunctionType.OuterShellSide) != null;
+            return FindSurfaceConcept(EnumSurfaceFunctionType.SIDE) != null;
         }
 
         /// <summary>
@@ -189,7 +157,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         /// <returns>True if the inner bottom is defined, otherwise false</returns>
         public bool IsInnerBottomDefined()
         {
-            return FindSurfaceConcept(EnumSurfaceFunctionType.InnerBottomFlat) != null;
+            return FindSurfaceConcept(EnumSurfaceFunctionType.INNERBOTT) != null;
         }
 
         /// <summary>
@@ -198,7 +166,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         /// <returns>True if one or more hopper is defined, otherwise false</returns>
         public bool IsInnerHopperDefined()
         {
-            return FindSurfaceConcept(EnumSurfaceFunctionType.InnerBottomHopper) != null;
+            return FindSurfaceConcept(EnumSurfaceFunctionType.HOPPERTANKTOP) != null;
         }
 
         /// <summary>
@@ -229,12 +197,12 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
             // bottom-side references, a surface typed OuterShell, a connected general panel
             // flagged as default outer shell, or both an OuterShellBottom and an OuterShellSide
             // surface. A bottom without a side, or a side without a bottom, is not enough.
-            if (BottomSideReferences.Count == 0 && FindSurfaceConcept(EnumSurfaceFunctionType.OuterShell) == null)
+            if (BottomSideReferences.Count == 0 && FindSurfaceConcept(EnumSurfaceFunctionType.OUTERSHELL) == null)
             {
                 if (!GetDescendantsOfTypeGeneralPanelConnectedToSurface().Any(gp => gp.IsOuterShellDefault))
                 {
-                    if (FindSurfaceConcept(EnumSurfaceFunctionType.OuterShellBottom) == null ||
-                        FindSurfaceConcept(EnumSurfaceFunctionType.OuterShellSide) == null)
+                    if (FindSurfaceConcept(EnumSurfaceFunctionType.GBOTTOM) == null ||
+                        FindSurfaceConcept(EnumSurfaceFunctionType.SIDE) == null)
                     {
                         return false;
                     }
@@ -254,7 +222,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
             foreach (SurfaceConceptBase surfaceConceptBase in Surfaces)
             {
                 if (surfaceConceptBase.IsSurfacePartlyOfType(EnumSurfaceFunctionType.OuterShellDeck) ||
-                    surfaceConceptBase.IsSurfacePartlyOfType(EnumSurfaceFunctionType.InnerDeck) ||
+                    surfaceConceptBase.IsSurfacePartlyOfType(EnumSurfaceFunctionType.INNERDECK) ||
                     surfaceConceptBase.IsSurfacePartlyOfType(EnumSurfaceFunctionType.InnerDeckTransverse) ||
                     surfaceConceptBase.IsSurfacePartlyOfType(EnumSurfaceFunctionType.InnerDeckLongitudinal))
                 {
@@ -262,7 +230,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                 }
 
                 // Bottom plating is excluded here so its Y extent cannot make it count as a deck.
-                if (surfaceConceptBase.IsSurfacePartlyOfType(EnumSurfaceFunctionType.OuterShellBottom))
+                if (surfaceConceptBase.IsSurfacePartlyOfType(EnumSurfaceFunctionType.GBOTTOM))
                 {
                     continue;
                 }
@@ -386,6 +354,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 
         string IWorkspaceItem.ScriptableName
         {
+            get => base.ScriptableName;
             set => base.ScriptableName = value;
         }
 

@@ -15,8 +15,6 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.Model.Geometry.Plate;
-using GALDALOR.Nauticus.CrossSection.Plugin.Migration;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
 using GALDALOR.Nauticus.CrossSection.Plugin.Utils;
 using GALDALOR.Nauticus.Hull.ExportImportHMX;
@@ -148,7 +146,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                 {
                     UVSegment uvSegment = generalPanel.GeneralPanels[0].UVSegments[i];
 
-                    if (uvSegment.FunctionType.Value != UVSegment.SegmentTypeEnum.Dummy)
+                    if (uvSegment.FunctionType.Value != GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionType.DUMMY_PANEL)
                         continue;
 
                     UVSegment previousSegment = uvSegmentsLists.LastOrDefault()?.LastOrDefault();
@@ -273,7 +271,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
             // object is created.
             if (stream == null)
             {
-                EnumCacheState = EnumCacheState.None;
+                EnumCacheState = EnumCacheState.NotLoaded;
 
                 return;
             }
@@ -281,7 +279,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
             // Creates the Design structural object that UpdateCrossSectionAnalyses looks up.
             CreateStructuralObject("Structure").Type = StructuralType.Design;
 
-            EnumCacheState = EnumCacheState.CachedDataLoaded;
+            EnumCacheState = EnumCacheState.CacheLoaded;
         }
 
         [XmlIgnore]
@@ -311,14 +309,14 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         {
             if (stream == null)
             {
-                EnumCacheState = EnumCacheState.None;
+                EnumCacheState = EnumCacheState.NotLoaded;
                 return;
             }
             // The Design structural object must exist before the cached geometry is applied, and
             // the state is marked loaded only after deserialization succeeds.
             CreateStructuralObject("Structure").Type = StructuralType.Design;
             DeserializeJson(stream);
-            EnumCacheState = EnumCacheState.CachedDataLoaded;
+            EnumCacheState = EnumCacheState.CacheLoaded;
         }
 
         protected void DeserializeJson(Stream stream)
@@ -365,7 +363,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         {
             // Parts lacking full geometry are loaded synchronously, and the newest
             // CrossSectionPart child of the workspace is taken as the loaded result.
-            if (crossSectionPart.EnumCacheState != EnumCacheState.WithFullGeometry)
+            if (crossSectionPart.EnumCacheState != EnumCacheState.GeometryBuilt)
             {
                 var workspace = PluginWorkspace.CurrentInstance();
                 workspace.LoadConceptSync(crossSectionPart, ModelLoadedAndDeserializedCallback);

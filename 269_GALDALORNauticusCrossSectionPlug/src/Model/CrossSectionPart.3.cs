@@ -1,19 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Commons.Global;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.PluginService;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
-using GALDALOR.Nauticus.Hull.CsisModel.Model;
-using GALDALOR.Nauticus.Hull.ExportImportHMX.SaveHmxFiles;
-using GALDALOR.Nauticus.Marine.ShipDataPlugin;
-using GALDALOR.Nauticus.Marine.ShipDataPlugin.Model.CrossSections;
-using GeometryUtility = GALDALOR.Nauticus.CrossSection.Plugin.Calculation.GeometryUtility;
 using System.Xml.Serialization;
 
 
@@ -22,7 +15,6 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
     /// <summary>
     /// Represents a midship section
     /// </summary>
-    [System.Serializable]
     [XmlInclude(typeof(HorizontallyCorrugatedLongitudinalBulkhead))]
     [XmlInclude(typeof(HorizontallyCorrugatedLongitudinalBulkhead3D))]
     [XmlInclude(typeof(HorizontallyCorrugatedLongitudinalBulkhead3DTransformed))]
@@ -372,7 +364,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         /// </summary>
         public bool ShouldSerializeOrigin()
         {
-            return CsOrigin != CSOrigin.UserChoice;
+            return CsOrigin != CSOrigin.Undefined;
         }
 
         /// <summary>
@@ -386,7 +378,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         /// </summary>
         public bool IsDefinedByIntersection()
         {
-            return CsOrigin != CSOrigin.UserChoice;
+            return CsOrigin != CSOrigin.Undefined;
         }
 
         /// <summary>

@@ -19,7 +19,6 @@ using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.ExportImportHMX;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Nauticus.ShipData.Plugin.Parameters;
 using GALDALOR.Nauticus.ShipData.Plugin.Utils;
 
 #endregion Namespaces
@@ -286,7 +285,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                 {
                     // The row variable carries over between iterations, so a string that yields no
                     // typed row may still see the row from an earlier string.
-                    templates.FindExistingOrAddNewRow(slotTemplateString, ref row, '\t');
+                    templates.FindExistingOrAddNewRow(slotTemplateString, out row, '\t');
                     if (row is ShipDataDS.CSlotTemplatesRow newRow)
                     {
                         var t = new SlotTemplate(newRow);
@@ -401,7 +400,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 
                 // The returned flag is true when a new row was appended; row then points at the
                 // new or the matching row.
-                var added = templateTable.FindExistingOrAddNewRow(bracketTemplateString, ref row, '\t');
+                var added = templateTable.FindExistingOrAddNewRow(bracketTemplateString, out row, '\t');
                 if (added)
                 {
                     if (row is ShipDataDS.CBracketTemplatesRow newRow)

@@ -7,9 +7,6 @@ using System.Windows;
 using System.Windows.Media.Media3D;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using GALDALOR.Commons.BasicData;
-using GALDALOR.Commons.Barrier.DataFlow;
-using GALDALOR.Commons.Exceptions;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Container;
 using GALDALOR.Commons.Plugin.Interfaces;
@@ -18,36 +15,18 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Analyses;
-using GALDALOR.Commons.StructuralModel.Comparers;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometryGraphics;
-using GALDALOR.Commons.Utils;
-using GALDALOR.Nauticus.CrossSection.Plugin.GUI.Helpers;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 using GALDALOR.Nauticus.Hull.ExportImportHMX;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Utils;
-using GALDALOR.ShipRules.GALRETO.Commands;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using UtilityLibrary;
 using logger = GALDALOR.Commons.Plugin.Service.LogService;
-using GALDALOR.Commons.SurfaceGeometryPlugin.Main.Queries;
-using GALDALOR.Commons.PluginInterfaces.Helpers;
 using GALDALOR.Commons.StructuralModelConcept;
-using GALDALOR.Commons.StructuralModelConcept.Analyses;
-using GALDALOR.Commons.GeometryHelper;
-using QuantityTypes.Interfaces;
-using ControllerServices = GALDALOR.Commons.BasicData.ControllerServices;
-using GALDALOR.Nauticus.CrossSection.Plugin.Command;
-using GALDALOR.Nauticus.Hull.CsisModel.DataTablesExtensions;
 using System.Linq.Expressions;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
-using GALDALOR.Nauticus.CrossSection.Plugin.Query;
-using GALDALOR.Nauticus.CrossSection.Plugin.Query.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.Utils;
-using GALDALOR.Nauticus.Commons.PresentationCore.Common;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 {
@@ -387,9 +366,9 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 
         #region Private Fields
         private CrossSectionType _CrossSectionType = CrossSectionType.CrossSectionType_Normal;
-        private List<EndConnection> _usedEndConnections = new List<EndConnection>();
-        private List<Slot> _usedShearConnections = new List<Slot>();
-        private List<Material> _usedMaterials = new List<Material>();
+        private List<Hull.ExportImportHMX.EndConnection> _usedEndConnections = new List<Hull.ExportImportHMX.EndConnection>();
+        private List<Hull.ExportImportHMX.Slot> _usedShearConnections = new List<Hull.ExportImportHMX.Slot>();
+        private List<Hull.ExportImportHMX.Material> _usedMaterials = new List<Hull.ExportImportHMX.Material>();
         #endregion //Private Fields
 
         #region Construction

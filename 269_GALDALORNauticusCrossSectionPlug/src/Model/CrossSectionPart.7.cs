@@ -1,23 +1,16 @@
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Commons.SurfaceConcepts.Attributes;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Nauticus.CrossSection.Plugin.Omenx.Contracts;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
-using GALDALOR.Nauticus.CrossSection.Plugin.UI;
-using GALDALOR.Nauticus.CrossSection.Plugin.Utilities;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
-using GALDALOR.Nauticus.CrossSectionGraphics.Utilities;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.SurfaceConcepts.Utilities;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Analyses;
-using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels.SharedDesignSpace;
 using GALDALOR.Nauticus.Hull.ExportImportHMX;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using System.Xml.Serialization;
@@ -184,12 +177,12 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         {
             // The start limit is bound to this part's XStart and labelled Aft; the end limit below
             // uses XEnd and Fwd.
-            return panel.CreateGeneralPanel(EnumProjection.XProjection, ScriptableName + ".XStart", "Aft");
+            return panel.CreateGeneralPanel(EnumProjection.X, ScriptableName + ".XStart", "Aft");
         }
 
         public GeneralPanel CreateGeneralPanelEnd(GeneralPanel3DBase panel)
         {
-            return panel.CreateGeneralPanel(EnumProjection.XProjection, ScriptableName + ".XEnd", "Fwd");
+            return panel.CreateGeneralPanel(EnumProjection.X, ScriptableName + ".XEnd", "Fwd");
         }
 
         public override MultiGeneralPanel3D CreateMultiGeneralPanelTransformed(MultiGeneralPanel3D origPanel,
@@ -222,15 +215,15 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                     // Only the coordinate normal to the chosen plane is set: YZPlane takes X,
                     // XZPlane takes Y, XYPlane takes Z. Any other axis leaves all three values
                     // unset.
-                    if (transInfo.Axis == EnumIntersectPlane.YZPlane)
+                    if (transInfo.Axis == EnumIntersectPlane.YZ)
                     {
                         transPanel.ReferencePanel.ValueX = new LengthParameter(transInfo.TransformationValue);
                     }
-                    else if (transInfo.Axis == EnumIntersectPlane.XZPlane)
+                    else if (transInfo.Axis == EnumIntersectPlane.XZ)
                     {
                         transPanel.ReferencePanel.ValueY = new LengthParameter(transInfo.TransformationValue);
                     }
-                    else if (transInfo.Axis == EnumIntersectPlane.XYPlane)
+                    else if (transInfo.Axis == EnumIntersectPlane.XY)
                     {
                         transPanel.ReferencePanel.ValueZ = new LengthParameter(transInfo.TransformationValue);
                     }
@@ -240,7 +233,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                     if (transInfo.IsReflectionAboutCentreLine())
                     {
                         origPanel.Symmetry.Value = EnumSymmetry.ReflectionAtCenterLine;
-                        transPanel.Symmetry.Value = EnumSymmetry.None;
+                        transPanel.Symmetry.Value = EnumSymmetry.N;
                     }
                 }
                 // Parameters are copied only after the reference, axis and symmetry are set, so
@@ -274,17 +267,17 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                 transPanel.ReferencePanel.Axis = trPanel.ReferencePanel.Axis;
                 // The value is rebuilt from the source expression rather than shared, so the copy
                 // keeps the formula and not a computed number.
-                if (trPanel.ReferencePanel.Axis == EnumIntersectPlane.YZPlane)
+                if (trPanel.ReferencePanel.Axis == EnumIntersectPlane.YZ)
                 {
                     transPanel.ReferencePanel.ValueX =
                         new LengthParameter(trPanel.ReferencePanel.ValueX.Expression);
                 }
-                else if (trPanel.ReferencePanel.Axis == EnumIntersectPlane.XZPlane)
+                else if (trPanel.ReferencePanel.Axis == EnumIntersectPlane.XZ)
                 {
                     transPanel.ReferencePanel.ValueY =
                         new LengthParameter(trPanel.ReferencePanel.ValueY.Expression);
                 }
-                else if (trPanel.ReferencePanel.Axis == EnumIntersectPlane.XYPlane)
+                else if (trPanel.ReferencePanel.Axis == EnumIntersectPlane.XY)
                 {
                     transPanel.ReferencePanel.ValueZ =
                         new LengthParameter(trPanel.ReferencePanel.ValueZ.Expression);
@@ -378,7 +371,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                 // When no reference surface covers xPos, the first shell panel lying wholly on the
                 // requested side is used, and Tolerance.Snap1D lets a panel touching the centre
                 // line count for either side.
-                foreach (var panel in FindAllGeneralPanels(EnumSurfaceFunctionType.Shell, 0))
+                foreach (var panel in FindAllGeneralPanels(EnumSurfaceFunctionType.OUTERSHELL, 0))
                 {
                     if (onStarboardSide)
                     {
@@ -401,8 +394,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         {
             // The deck limit falls back to the first deck surface concept when no deck reference
             // covers xPos; it is always looked up on the port side.
-            var surfaceConcept = GetDeckLimitReferenceSurface(xPos) ?? FindSurfaceConcept(EnumSurfaceFunctionType.Deck, 0);
-            return surfaceConcept?.ScriptableName;
+            var surfaceConcept = GetDeckLimitReferenceSurface(xPos) ?? FindSurfaceConcept(EnumSurfaceFunctionType.DeckGeneral, 0);
+            return (surfaceConcept as SurfaceConceptBase)?.ScriptableName;
         }
         #endregion
     }

@@ -5,21 +5,15 @@ using System.Xml.Serialization;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Models;
+using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Analyses;
-using GALDALOR.Commons.StructuralModel.Components;
-using GALDALOR.Commons.StructuralModelConcept.Models;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometryPlugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
-using GALDALOR.Nauticus.Hull.CsisModel.Model;
 using GALDALOR.Nauticus.Hull.ExportImportHMX;
-using GALDALOR.Nauticus.Hull.ExportImportHMX.Helpers.ShipConcept;
-using GALDALOR.Nauticus.Hull.ExportImportHMX.Helpers.ShipConcept.CreateConcepts;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 {

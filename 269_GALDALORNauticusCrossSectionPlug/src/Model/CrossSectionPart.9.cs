@@ -232,7 +232,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         {
             PlaneTransverseBulkhead3D newPlaneTransverseBulkhead = CreateTransverseBulkheadInstance(xPosParameterInMeter, xPosParameterInMilimeter, splitAtInnerStructure);
             var genPanel = newPlaneTransverseBulkhead.CreateGeneralPanel(EnumProjection.Z, "0m");
-            genPanel.Initialize("PlaneTransBulk" + this.PlaneTransverseBulkheads.Count.ToString() + "_GeneralPanel");
+            genPanel.Initialize("PlaneTransBulk" + this.PlaneTransverseBulkheads.Count.ToString() + "_GeneralPanel", false, false);
 
             return newPlaneTransverseBulkhead;
         }
@@ -274,7 +274,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                 surface.Surface,
                 new LengthParameter(this.ScriptableName + ".XStart"),
                 new LengthParameter(this.ScriptableName + ".XEnd"),
-                EnumStrakeDirection.V);
+                EnumStrakeDirection.Vertical);
 
             // The surface concept is recorded as a reference on the new panel in addition to
             // supplying its geometry.

@@ -21,7 +21,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
     [System.Xml.Serialization.XmlInclude(typeof(Parameters.VerticallyCorrugatedTransverseBulkhead3DTransformed))]
     [System.Xml.Serialization.XmlInclude(typeof(Parameters.VerticallyCorrugatedLongitudinalBulkhead3DTransformed))]
     [System.Xml.Serialization.XmlInclude(typeof(Parameters.PlaneTransverseBulkhead3D))]
-    [System.Xml.Serialization.XmlInclude(typeof(Parameters.OuterShell3D))]
+    [System.Xml.Serialization.XmlInclude(typeof(OuterShell3D))]
     [System.Xml.Serialization.XmlInclude(typeof(Parameters.TopDeck3D))]
     [System.Xml.Serialization.XmlInclude(typeof(Parameters.TopWingTank3D))]
     [System.Xml.Serialization.XmlInclude(typeof(Parameters.InnerBottomHopper3D))]
@@ -105,7 +105,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                                       "TransverseBulkheadParts" :
                                       "CrossSectionParts";
 
-        public StorageLevel StorageLevel { get; set; } = StorageLevel.File;
+        public StorageLevel StorageLevel { get; set; } = StorageLevel.Workspace;
 
         /// <summary>
         /// Unused field to satisfy the interface.
@@ -136,7 +136,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                 if (!HasScantlingsObjects())
                     return GALDALOR.Commons.Plugin.Model.PanelViewModeEnum.PanelMode;
 
-                return GALDALOR.Commons.Plugin.Model.PanelViewModeEnum.ScantlingsMode;
+                return GALDALOR.Commons.Plugin.Model.PanelViewModeEnum.Scantlings;
             }
         }
 
@@ -185,7 +185,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         {
             try
             {
-                IWorkspaceService workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+                IWorkspaceService workspaceService = GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<IWorkspaceService>();
                 if (!(workspaceService.CurrentWorkspace is GALDALOR.Commons.Plugin.Model.PluginWorkspace))
                 {
                     return;

@@ -6,9 +6,7 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.Model.Interfaces;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.StructuralModelConcept.Builders;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 {

@@ -8,7 +8,6 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometryPlugin;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 {

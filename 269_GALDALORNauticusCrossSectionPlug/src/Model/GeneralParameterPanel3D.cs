@@ -2,7 +2,6 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 {
     using GALDALOR.Commons.Plugin.Service.Model;
     using GALDALOR.Commons.SurfaceConcepts;
-    using GALDALOR.Commons.SurfaceConcepts.Intersection;
     using GALDALOR.Commons.SurfaceGeometry;
     using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
     using System.Linq;

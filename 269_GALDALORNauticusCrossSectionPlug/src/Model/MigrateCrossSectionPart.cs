@@ -8,7 +8,6 @@ using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Nauticus.CrossSection.Plugin.Checkers;
 using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
 using GALDALOR.Nauticus.CrossSection.Plugin.Utils;
@@ -103,7 +102,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         /// </summary>
         private static bool UpdateCrossSectionExtentToOctober2018(CrossSectionPart part)
         {
-            IWorkspace workspace = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace;
+            IWorkspace workspace = GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace;
             var frameTable = workspace?.Items.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
             
             // Without a frame table positions cannot be turned into frames, so the migration logs
@@ -298,7 +297,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
             {
                 if (corrugatedBulkheadCs.BulkheadParameters?.VerticalCorrugation.CorrugationStart.Value == EnumCorrugationStart.Undefined)
                 {
-                    if (corrugatedBulkheadCs.CorrugationPanel != null)
+                    if (corrugatedBulkheadCs.CorrugationPanel.HasValue)
                     {
                         BoundingBox panelBbox = corrugatedBulkheadCs.CorrugationPanel.Value.GetBoundingBox();
                         // A missing corrugation panel, general panel or UV node leaves the value
@@ -478,7 +477,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                                 // matWasAdded is passed by reference and is never reset inside the
                                 // loop, so after the first addition later plates also take the add
                                 // branch.
-                                int materialIdByName = Materials.GetOrCreateMaterialIdByName(materialName, ref matWasAdded, yieldOfOld, tensile, emodule, plateMatType);
+                                int materialIdByName = Materials.GetOrCreateMaterialIdByName(materialName, out matWasAdded, yieldOfOld, tensile, emodule, plateMatType);
                                 plate.MaterialId = materialIdByName;
                                 if (matWasAdded)
                                 {
@@ -486,7 +485,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                                     var row = Materials.GetRowFromId(materialIdByName);
                                     // A newly created material also has to exist in the ship data
                                     // material table, or the migration fails.
-                                    var materials = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace?.Items.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault()?.Materials;
+                                    var materials = GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace?.Items.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault()?.Materials;
                                     if (materials == null)
                                     {
                                         string errorMsg = $"Error when updating cross section {part.ScriptableName} to model version october 2018: Ship data material table not found.";

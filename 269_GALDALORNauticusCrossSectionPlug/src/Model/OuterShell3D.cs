@@ -43,7 +43,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         /// </summary>
         public override void CreateNewInstanceUndoRedoAction()
         {
-            if (Parent is not StructuralPartModel parent)
+            if (ParentPart is not StructuralPartModel parent)
                 return;
 
             // The index given is the last surface of the cross-section part, so this runs after
@@ -56,7 +56,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                 OuterShellParameters[0].DeckCamberKnuckle.GetExpressionScript() + ", " +
                 OuterShellParameters[0].DeckCornerRadius.GetExpressionScript() + ", " +
                 OuterShellParameters[0].RiseOfFloor.GetExpressionScript() + ", " +
-                OuterShellParameters[0].RiseOfFloorKnuckle.GetExpressionScript() + ");"));
+                OuterShellParameters[0].RiseOfFloorKnuckle.GetExpressionScript() + ");", null));
         }
 
         /// <summary>

@@ -67,7 +67,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
                     CrossSectionPart, CrossSectionPart.LongitudinalStructure, this, CrossSectionPart.Surfaces.Count - 1,
                     ScriptableName,
                     $"{ScriptableName} = CreateDeck({CrossSectionPart.ScriptableName}, \"{Name}\", {DeckParameters[0].SplitAtInnerStructure.GetExpressionScript()}, {DeckParameters[0].ZPos.GetExpressionScript()});"
-                ));
+                , null));
         }
 
         protected override void CreateParametersCopiesTo(GeneralPanel3DBase panelToCopyTo, TransformationInfo transInfo = null, ICopyMappings mapping = null)

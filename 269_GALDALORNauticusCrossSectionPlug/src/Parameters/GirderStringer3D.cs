@@ -1,7 +1,5 @@
 using System;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.GirdersAndBulkheadsPlugin.GiM;
-using GALDALOR.Commons.Plugin.Service.IO;
 using System.Linq;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.Plugin.Interfaces;
@@ -11,14 +9,10 @@ using GALDALOR.Commons.SurfaceConcepts.UndoRedo;
 using System.Xml.Serialization;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using System.ComponentModel.DataAnnotations;
-using GALDALOR.Nauticus.Commons.PresentationCore.Surfaces;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
-using GITypes = GALDALOR.Commons.StructuralModelConcept.GlobalDefinitions.GITypes;
-using GALDALOR.Commons.PresentationCore.Styles;
 using System.Collections.Generic;
-using GALDALOR.Commons.PluginInterfaces.Interfaces;
 using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
 using GALDALOR.Commons.StructuralModelConcept;
 using GALDALOR.Commons.DataFlow;
@@ -122,7 +116,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 				// The whole regeneration runs inside one undo transaction that is recorded as a
 				// RegenerateFromParameters() script call. It is committed only when
 				// scope.Complete() is reached.
-				using (GeometryUndoTransactionScope scope = new GeometryUndoTransactionScope(ParentPart, Panels, GeometryScriptCommandsBase.GetScriptCommand(ScriptableName + ".RegenerateFromParameters()")))
+				using (GeometryUndoTransactionScope scope = new GeometryUndoTransactionScope(ParentPart, Panels, GeometryScriptCommandsBase.GetScriptCommand(ScriptableName + ".RegenerateFromParameters", null)))
                 {
                     // An early return skips Complete(), so no undo step is committed when there is
                     // nothing to regenerate from.
@@ -143,7 +137,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 						
                         UVSegment snapSegment = null;
 						(webUVNode.ParentPanel3D.ParentPart.FindSurfaceConcept(webUVNode.SnapPanelU) as GeneralPanel3DBase)?.GeneralPanels[0].IsPointOnGeneralPanelCurve(webUVNode.CurvePoint, out snapSegment);
-						CreateGirderStringerCommand.RegenerateFromParameters(this, snapPanel, snapSegment, EnumCoordinate.v, webUVNode.UPos.Expression, webUVNode.VPos.Expression);
+						CreateGirderStringerCommand.RegenerateFromParameters(this, snapPanel, snapSegment, EnumCoordinate.V, webUVNode.UPos.Expression, webUVNode.VPos.Expression);
                     }
                     else if (webUVNode.SnapPanelVDefined())
                     {
@@ -155,7 +149,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 
 						UVSegment snapSegment = null;
 						(webUVNode.ParentPanel3D.ParentPart.FindSurfaceConcept(webUVNode.SnapPanelV) as GeneralPanel3DBase)?.GeneralPanels[0].IsPointOnGeneralPanelCurve(webUVNode.CurvePoint, out snapSegment);
-						CreateGirderStringerCommand.RegenerateFromParameters(this, snapPanel, snapSegment, EnumCoordinate.u, webUVNode.UPos.Expression, webUVNode.VPos.Expression);
+						CreateGirderStringerCommand.RegenerateFromParameters(this, snapPanel, snapSegment, EnumCoordinate.U, webUVNode.UPos.Expression, webUVNode.VPos.Expression);
 					}
 
 
@@ -215,11 +209,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 			string s;
 			if (WebPanel.GeneralPanels[0].UVNodes[0].SnapPanelUDefined())
 			{
-				s = nameof(CreateGirderStringerCommand.CreateSingleSkinGirderAtZ);
+				s = nameof(CrossSectionScriptCommands.CreateSingleSkinGirderAtZ);
 			}
 			else
 			{
-				s = nameof(CreateGirderStringerCommand.CreateSingleSkinGirderAtY);
+				s = nameof(CrossSectionScriptCommands.CreateSingleSkinGirderAtY);
 			}
 
 			string scriptCommand = ScriptableName + " = ";
@@ -227,7 +221,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 
 			// The new girder is recorded at index CombinedPanels.Count - 1, which assumes it is
 			// the last combined panel added.
-			GetUndoRedoService().AddUndoRedoAction(new NewMultiGeneralScantlingsPanel3DUndoRedoAction(CrossSectionPart, CrossSectionPart.LongitudinalStructure, this, CrossSectionPart.CombinedPanels.Count - 1, ScriptableName, scriptCommand));
+			GetUndoRedoService().AddUndoRedoAction(new NewMultiGeneralScantlingsPanel3DUndoRedoAction(CrossSectionPart, CrossSectionPart.LongitudinalStructure, this, CrossSectionPart.CombinedPanels.Count - 1, ScriptableName, scriptCommand, null));
 		}
 
 		public void UpdateSnapSegmentReference()

@@ -1,5 +1,4 @@
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlow.Services;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;

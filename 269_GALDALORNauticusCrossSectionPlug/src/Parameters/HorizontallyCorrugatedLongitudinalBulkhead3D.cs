@@ -73,7 +73,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
                 this,
                 this.CrossSectionPart.Surfaces.Count - 1,
                 this.ScriptableName,
-                this.ScriptableName + " = CreateHorizontallyCorrugatedLongitudinalBulkhead(" + this.CrossSectionPart.ScriptableName + ", " + this.BulkheadParameters.YPosition.GetExpressionScript() + ");"));
+                this.ScriptableName + " = CreateHorizontallyCorrugatedLongitudinalBulkhead(" + this.CrossSectionPart.ScriptableName + ", " + this.BulkheadParameters.YPosition.GetExpressionScript() + ");", null));
         }
     }
 }

@@ -1,4 +1,3 @@
-using CsisModel;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Helpers;
@@ -198,7 +197,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
             // InnerBottomHopper in Parameters or the indexer throws. The index Surfaces.Count - 1
             // assumes the new surface was just added last. The argument order is height, Y knuckle
             // 1, Z knuckle 1, Z knuckle 2.
-            this.GetUndoRedoService().AddUndoRedoAction(new NewGeneralScantlingsPanel3DUndoRedoAction(this.CrossSectionPart, this.CrossSectionPart.LongitudinalStructure, this, this.CrossSectionPart.Surfaces.Count - 1, this.ScriptableName, this.ScriptableName + " = CreateInnerBottomHopper(" + this.CrossSectionPart.ScriptableName + ", \"" + this.Name + "\", " + this.InnerBottomHopperParameters[0].HeightCentreline.GetExpressionScript() + ", " + this.InnerBottomHopperParameters[0].YKnuckle1.GetExpressionScript() + ", " + this.InnerBottomHopperParameters[0].ZKnuckle1.GetExpressionScript() + ", " + this.InnerBottomHopperParameters[0].ZKnuckle2.GetExpressionScript() + ");"));
+            this.GetUndoRedoService().AddUndoRedoAction(new NewGeneralScantlingsPanel3DUndoRedoAction(this.CrossSectionPart, this.CrossSectionPart.LongitudinalStructure, this, this.CrossSectionPart.Surfaces.Count - 1, this.ScriptableName, this.ScriptableName + " = CreateInnerBottomHopper(" + this.CrossSectionPart.ScriptableName + ", \"" + this.Name + "\", " + this.InnerBottomHopperParameters[0].HeightCentreline.GetExpressionScript() + ", " + this.InnerBottomHopperParameters[0].YKnuckle1.GetExpressionScript() + ", " + this.InnerBottomHopperParameters[0].ZKnuckle1.GetExpressionScript() + ", " + this.InnerBottomHopperParameters[0].ZKnuckle2.GetExpressionScript() + ");", null));
         }
 
         protected override void CreateParametersCopiesTo(GeneralPanel3DBase panelToCopyTo, TransformationInfo transInfo = null, ICopyMappings mapping = null)

@@ -1,4 +1,3 @@
-using CsisModel;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Helpers;
@@ -220,7 +219,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
             // same order SetInput takes, so replaying it rebuilds the same inputs. Only the first
             // set is used, so an empty parameter list makes the indexer throw. The surface index
             // assumes this panel's surface is the last one added.
-            this.GetUndoRedoService().AddUndoRedoAction(new NewGeneralScantlingsPanel3DUndoRedoAction(this.CrossSectionPart, this.CrossSectionPart.LongitudinalStructure, this, this.CrossSectionPart.Surfaces.Count - 1, this.ScriptableName, this.ScriptableName + " = CreateInnerBottomSide(" + this.CrossSectionPart.ScriptableName + ", \"" + this.Name + "\", " + this.InnerBottomSideParameters[0].HeightCentreline.GetExpressionScript() + ", " + this.InnerBottomSideParameters[0].YKnuckle1.GetExpressionScript() + ", " + this.InnerBottomSideParameters[0].ZKnuckle1.GetExpressionScript() + ", " + this.InnerBottomSideParameters[0].YKnuckle2.GetExpressionScript() + ", " + this.InnerBottomSideParameters[0].ZKnuckle2.GetExpressionScript() + ");"));
+            this.GetUndoRedoService().AddUndoRedoAction(new NewGeneralScantlingsPanel3DUndoRedoAction(this.CrossSectionPart, this.CrossSectionPart.LongitudinalStructure, this, this.CrossSectionPart.Surfaces.Count - 1, this.ScriptableName, this.ScriptableName + " = CreateInnerBottomSide(" + this.CrossSectionPart.ScriptableName + ", \"" + this.Name + "\", " + this.InnerBottomSideParameters[0].HeightCentreline.GetExpressionScript() + ", " + this.InnerBottomSideParameters[0].YKnuckle1.GetExpressionScript() + ", " + this.InnerBottomSideParameters[0].ZKnuckle1.GetExpressionScript() + ", " + this.InnerBottomSideParameters[0].YKnuckle2.GetExpressionScript() + ", " + this.InnerBottomSideParameters[0].ZKnuckle2.GetExpressionScript() + ");", null));
         }
 
         protected override void CreateParametersCopiesTo(GeneralPanel3DBase panelToCopyTo, TransformationInfo transInfo = null, ICopyMappings mapping = null)

@@ -81,7 +81,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
         /// <param name="functionType2">Function type 2.</param>
         /// <param name="waterTight">Watertight parameter.</param>
         public override void SetInput(DatagridLengthParameter pos, BoolParameter split,
-            EnumSurfaceFunctionType functionType1, EnumSurfaceFunctionTypeLevel2 functionType2 = EnumSurfaceFunctionTypeLevel2.None,
+            EnumSurfaceFunctionType functionType1, EnumSurfaceFunctionTypeLevel2 functionType2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED,
             BoolParameter waterTight = null)
         {
             // The position is copied as expression text, but the split flag is copied only as its

@@ -70,7 +70,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
                     CrossSectionPart, CrossSectionPart.LongitudinalStructure, this, CrossSectionPart.Surfaces.Count - 1,
                     ScriptableName,
                     $"{ScriptableName} = CreateGirder({CrossSectionPart.ScriptableName}, \"{Name}\", {GirderParameters[0].YPosition.GetExpressionScript()}, {GirderParameters[0].WaterTight.GetExpressionScript()}, {GirderParameters[0].FunctionType.ToString()});"
-                ));
+                , null));
         }
 
         protected override void CreateParametersCopiesTo(GeneralPanel3DBase panelToCopyTo, TransformationInfo transInfo = null, ICopyMappings mapping = null)

@@ -1,7 +1,6 @@
 using System.Globalization;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Model.WorkspaceModel;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Helpers;
 using GALDALOR.Commons.SurfaceGeometry;

@@ -5,9 +5,7 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
-using GALDALOR.Nauticus.CrossSection.Plugin.CrossSectionGraphics;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Commons.Plugin.Service.UndoRedoModel;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 {	

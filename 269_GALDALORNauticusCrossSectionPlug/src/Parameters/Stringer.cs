@@ -1,7 +1,6 @@
 using System;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Model.WorkspaceModel;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Helpers;
 using GALDALOR.Commons.SurfaceGeometry;
@@ -56,7 +55,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 		{
 		}
 		
-		public override void SetInput(DatagridLengthParameter pos, BoolParameter split, EnumSurfaceFunctionType functionType1, EnumSurfaceFunctionTypeLevel2 functionType2 = EnumSurfaceFunctionTypeLevel2.PassThrough,
+		public override void SetInput(DatagridLengthParameter pos, BoolParameter split, EnumSurfaceFunctionType functionType1, EnumSurfaceFunctionTypeLevel2 functionType2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED,
 			BoolParameter waterTight = null)
 		{
 			ZPosition.Expression = pos.Expression;			

@@ -6,14 +6,10 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
-using GALDALOR.Nauticus.CrossSection.Plugin.Compartments;
-using GALDALOR.Nauticus.CrossSection.Plugin.CrossSectionGraphics;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Nauticus.CrossSection.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GirdersAndBulkheadsPlugin.Extensions;
-using GALDALOR.Commons.Plugin.Service.UndoRedoModel;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 {	

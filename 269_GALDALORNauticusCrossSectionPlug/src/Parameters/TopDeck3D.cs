@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.UndoRedoModel;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.StructuralModel;

@@ -2,12 +2,10 @@ using System.Xml.Serialization;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Services.Undo;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Nauticus.Commons.PresentationCore.Services.Undo;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters

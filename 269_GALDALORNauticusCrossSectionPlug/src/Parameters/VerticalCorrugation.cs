@@ -110,8 +110,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
             double? bulkheadYPosition = (GetParent() as VerticallyCorrugatedLongitudinalBulkhead)?.YPosition.ValueInMeter;
             // A Default start is resolved from the bulkhead position: a negative Y, for example
             // -4.5 m, gives StartPortSide, while 0 or any positive value gives StartCenterline.
-            if (inputParams.CorrugationStart == EnumCorrugationStart.Default)
-                inputParams.CorrugationStart = (bulkheadYPosition != null && bulkheadYPosition < 0) ? EnumCorrugationStart.StartPortSide : EnumCorrugationStart.StartCenterline;
+            if (inputParams.CorrugationStart == EnumCorrugationStart.Undefined)
+                inputParams.CorrugationStart = (bulkheadYPosition != null && bulkheadYPosition < 0) ? EnumCorrugationStart.Left : EnumCorrugationStart.Middle;
             CorrugationStart.Value = inputParams.CorrugationStart;
         }
 

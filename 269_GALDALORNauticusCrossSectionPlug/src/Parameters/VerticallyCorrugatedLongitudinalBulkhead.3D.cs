@@ -14,7 +14,6 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
   using GALDALOR.Commons.Plugin.Model;
   using GALDALOR.Commons.Plugin.Service;
   using GALDALOR.Commons.Plugin.Service.Model;
-  using GALDALOR.Commons.Property.Types;
   using GALDALOR.Commons.StructuralModel;
   using GALDALOR.Commons.StructuralModel.Model;
   using GALDALOR.Commons.SurfaceConcepts;
@@ -25,7 +24,6 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
   using GALDALOR.Commons.SurfaceGeometry.Interfaces;
   using GALDALOR.Commons.SurfaceGeometry.Model;
   using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
-  using GALDALOR.Nauticus.CrossSection.Plugin.Interfaces;
   using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 
   public class VerticallyCorrugatedLongitudinalBulkhead3D : MultiGeneralParametersPanel3D
@@ -255,7 +253,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
       CorrugationPanel.Value.CreateGeneralPanelLimit(StoolTopPanelBottomMirrored, GeometryRestrictions.Min, EnumIntersectPlane.U);
     }
 
-    public void CreateCorrugationLimits(SurfaceConceptBase lowerLimit = null, SurfaceConceptBase upperLimit = null, EnumSurfaceFunctionType lowerLimitFunctionType = EnumSurfaceFunctionType.ShCurveYPointXZ, EnumSurfaceFunctionType upperLimitFunctionType = EnumSurfaceFunctionType.NoExpression8Nodes, double minZ = -1000, double maxZ = 1000)
+    public void CreateCorrugationLimits(SurfaceConceptBase lowerLimit = null, SurfaceConceptBase upperLimit = null, EnumSurfaceFunctionType lowerLimitFunctionType = EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionType upperLimitFunctionType = EnumSurfaceFunctionType.UNDEFINED, double minZ = -1000, double maxZ = 1000)
     {
       if (!CorrugationPanel.HasValue) return;
 
@@ -273,7 +271,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
       }
       else if (lowerLimit != null && upperLimit != null && lowerLimit == upperLimit)
       {
-        CorrugationPanel.Value.CreateGeneralPanelLimit(lowerLimit, GeometryRestrictions.Equal, EnumIntersectPlane.None);
+        CorrugationPanel.Value.CreateGeneralPanelLimit(lowerLimit, GeometryRestrictions.Equal, EnumIntersectPlane.Undefined);
         if (this.BulkheadParameters.IsInCentreLine)
         {
           this.CreateLimitsOnCentreLineCorrugationWithoutStools(lowerLimit, GeometryRestrictions.Max, 0);
@@ -350,7 +348,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
             // minZ.
             if (surfacesWithZeroAsNominator.Contains(nested1Surface))
             {
-              CorrugationPanel.Value.CreateGeneralPanelLimit(nested1Surface, GeometryRestrictions.Equal, EnumIntersectPlane.None);
+              CorrugationPanel.Value.CreateGeneralPanelLimit(nested1Surface, GeometryRestrictions.Equal, EnumIntersectPlane.Undefined);
             }
             else if (nested1Surface.GetBoundingBox(upperLimitFunctionType).MinPoint.Z > minZ + Tolerance.Snap)
             {
@@ -398,7 +396,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
       // The limit panel is looked up at each flank of the corrugation, YPosition minus half the
       // height and then YPosition plus half the height. A null limitPanel is not added.
       // LimitExists is still called with it in the first check.
-      var limitPanel = GetPanelLimit(suggestedLimitPanel, EnumSurfaceFunctionType.None, this.BulkheadParameters.YPosition.ValueInMeter - this.BulkheadParameters.VerticalCorrugation.Height.ValueInMeter / 2, zNearest);
+      var limitPanel = GetPanelLimit(suggestedLimitPanel, EnumSurfaceFunctionType.UNDEFINED, this.BulkheadParameters.YPosition.ValueInMeter - this.BulkheadParameters.VerticalCorrugation.Height.ValueInMeter / 2, zNearest);
       GeneralPanelLimit oppositeLimit;
       // When the same panel already limits the corrugation from the opposite side, that limit is
       // turned into an Equal limit with no plane instead of adding a second, conflicting one. For
@@ -408,21 +406,21 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
       {
         // The opposite limit plane has precedence
         oppositeLimit.Restriction = GeometryRestrictions.Equal;
-        oppositeLimit.RestrictionPlane = EnumIntersectPlane.None;
+        oppositeLimit.RestrictionPlane = EnumIntersectPlane.Undefined;
       }
-      else if (limitPanel != null && !CorrugationPanel.Value.LimitExists(limitPanel, EnumIntersectPlane.None))
+      else if (limitPanel != null && !CorrugationPanel.Value.LimitExists(limitPanel, EnumIntersectPlane.Undefined))
       {
         CorrugationPanel.Value.CreateGeneralPanelLimit(limitPanel, restriction, EnumIntersectPlane.U);
       }
 
-      limitPanel = GetPanelLimit(suggestedLimitPanel, EnumSurfaceFunctionType.None, this.BulkheadParameters.YPosition.ValueInMeter + this.BulkheadParameters.VerticalCorrugation.Height.ValueInMeter / 2, zNearest);
+      limitPanel = GetPanelLimit(suggestedLimitPanel, EnumSurfaceFunctionType.UNDEFINED, this.BulkheadParameters.YPosition.ValueInMeter + this.BulkheadParameters.VerticalCorrugation.Height.ValueInMeter / 2, zNearest);
       if (CorrugationPanel.Value.LimitExists(limitPanel, EnumIntersectPlane.U, out oppositeLimit) && AreLimitRestrictionsOpposite(restriction, oppositeLimit.Restriction))
       {
         // The opposite limit plane has precedence
         oppositeLimit.Restriction = GeometryRestrictions.Equal;
-        oppositeLimit.RestrictionPlane = EnumIntersectPlane.None;
+        oppositeLimit.RestrictionPlane = EnumIntersectPlane.Undefined;
       }
-      else if (limitPanel != null && !CorrugationPanel.Value.LimitExists(limitPanel, EnumIntersectPlane.None))
+      else if (limitPanel != null && !CorrugationPanel.Value.LimitExists(limitPanel, EnumIntersectPlane.Undefined))
       {
         CorrugationPanel.Value.CreateGeneralPanelLimit(limitPanel, restriction, EnumIntersectPlane.U);
       }
@@ -542,8 +540,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
       {
         using (new InitializationScope(false, false))
         {
-          panel.CreateGeneralPanel(EnumProjection.None, CrossSectionPart.ScriptableName + ".XStart", "Aft");
-          panel.CreateGeneralPanel(EnumProjection.None, CrossSectionPart.ScriptableName + ".XEnd", "Fwd");
+          panel.CreateGeneralPanel(EnumProjection.Undefined, CrossSectionPart.ScriptableName + ".XStart", "Aft");
+          panel.CreateGeneralPanel(EnumProjection.Undefined, CrossSectionPart.ScriptableName + ".XEnd", "Fwd");
         }
       }
 
@@ -561,8 +559,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
       {
         using (new InitializationScope(false, false))
         {
-          panel.CreateGeneralPanel(EnumProjection.None, CrossSectionPart.ScriptableName + ".XStart", "Aft");
-          panel.CreateGeneralPanel(EnumProjection.None, CrossSectionPart.ScriptableName + ".XEnd", "Fwd");
+          panel.CreateGeneralPanel(EnumProjection.Undefined, CrossSectionPart.ScriptableName + ".XStart", "Aft");
+          panel.CreateGeneralPanel(EnumProjection.Undefined, CrossSectionPart.ScriptableName + ".XEnd", "Fwd");
         }
       }
 
@@ -579,8 +577,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
       {
         using (new InitializationScope(false, false))
         {
-          panel.CreateGeneralPanel(EnumProjection.None, CrossSectionPart.ScriptableName + ".XStart", "Aft");
-          panel.CreateGeneralPanel(EnumProjection.None, CrossSectionPart.ScriptableName + ".XEnd", "Fwd");
+          panel.CreateGeneralPanel(EnumProjection.Undefined, CrossSectionPart.ScriptableName + ".XStart", "Aft");
+          panel.CreateGeneralPanel(EnumProjection.Undefined, CrossSectionPart.ScriptableName + ".XEnd", "Fwd");
         }
       }
 
@@ -592,7 +590,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
     public GeneralPanel3DTransformed CreateStoolInnerBottomPanelInstanceTopMirrored()
     {
       // The transformed child is only named here. The caller sets up its transformation.
-      var panel = CreateChild<GeneralPanel3DTransformed>(ScriptableName + "_" + stoolInnerBottomScriptableName + "TopS");
+      var panel = CreateChild<GeneralPanel3DTransformed>(ScriptableName + "_" + stoolInnerBottomScriptableName + "TopS", "Geometry");
       panel.Name = this.Name + " Stool inner bottom top S";
 
       return panel;
@@ -600,7 +598,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 
     public GeneralPanel3DTransformed CreateStoolInnerBottomPanelInstanceRightMirrored()
     {
-      var panel = CreateChild<GeneralPanel3DTransformed>(ScriptableName + "_" + stoolInnerBottomScriptableName + "Right");
+      var panel = CreateChild<GeneralPanel3DTransformed>(ScriptableName + "_" + stoolInnerBottomScriptableName + "Right", "Geometry");
       panel.Name = this.Name + " Stool inner bottom right";
       StoolInnerBottomPanelRight = panel;
 
@@ -639,8 +637,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
           var scantlingsStool = StoolTopPanelBottom.Value.CreateScantlingsPanel();
           using (new InitializationScope(false, false))
           {
-            scantlingsStool.CopyConceptsFrom(stoolPanelBottomOld, true);
-            scantlingsStool.CopyConceptsFrom(stoolPanelBottomMirroredOld, true);
+            scantlingsStool.CopyConceptsFrom(stoolPanelBottomOld, true, null);
+            scantlingsStool.CopyConceptsFrom(stoolPanelBottomMirroredOld, true, null);
           }
         }
         else
@@ -681,8 +679,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
           var scantlingsStoolInnerBottom = StoolInnerBottomPanelTop.Value.CreateScantlingsPanel();
           using (new InitializationScope(false, false))
           {
-            scantlingsStoolInnerBottom.CopyConceptsFrom(stoolPanelTopOld, true);
-            scantlingsStoolInnerBottom.CopyConceptsFrom(stoolPanelTopMirroredOld, true);
+            scantlingsStoolInnerBottom.CopyConceptsFrom(stoolPanelTopOld, true, null);
+            scantlingsStoolInnerBottom.CopyConceptsFrom(stoolPanelTopMirroredOld, true, null);
           }
         }
         else
@@ -739,8 +737,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
       {
         using (new InitializationScope(false, false))
         {
-          panel.CreateGeneralPanel(EnumProjection.None, CrossSectionPart.ScriptableName + ".XStart", "Aft");
-          panel.CreateGeneralPanel(EnumProjection.None, CrossSectionPart.ScriptableName + ".XEnd", "Fwd");
+          panel.CreateGeneralPanel(EnumProjection.Undefined, CrossSectionPart.ScriptableName + ".XStart", "Aft");
+          panel.CreateGeneralPanel(EnumProjection.Undefined, CrossSectionPart.ScriptableName + ".XEnd", "Fwd");
         }
       }
 
@@ -758,8 +756,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
       {
         using (new InitializationScope(false, false))
         {
-          panel.CreateGeneralPanel(EnumProjection.None, CrossSectionPart.ScriptableName + ".XStart", "Aft");
-          panel.CreateGeneralPanel(EnumProjection.None, CrossSectionPart.ScriptableName + ".XEnd", "Fwd");
+          panel.CreateGeneralPanel(EnumProjection.Undefined, CrossSectionPart.ScriptableName + ".XStart", "Aft");
+          panel.CreateGeneralPanel(EnumProjection.Undefined, CrossSectionPart.ScriptableName + ".XEnd", "Fwd");
         }
       }
 
@@ -777,8 +775,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
       {
         using (new InitializationScope(false, false))
         {
-          panel.CreateGeneralPanel(EnumProjection.None, CrossSectionPart.ScriptableName + ".XStart", "Aft");
-          panel.CreateGeneralPanel(EnumProjection.None, CrossSectionPart.ScriptableName + ".XEnd", "Fwd");
+          panel.CreateGeneralPanel(EnumProjection.Undefined, CrossSectionPart.ScriptableName + ".XStart", "Aft");
+          panel.CreateGeneralPanel(EnumProjection.Undefined, CrossSectionPart.ScriptableName + ".XEnd", "Fwd");
         }
       }
 
@@ -789,7 +787,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 
     public GeneralPanel3DTransformed CreateStoolTopPanelInstanceBottomMirrored()
     {
-      var panel = CreateChild<GeneralPanel3DTransformed>(ScriptableName + "_" + stoolTopScriptableName + "BottomS");
+      var panel = CreateChild<GeneralPanel3DTransformed>(ScriptableName + "_" + stoolTopScriptableName + "BottomS", "Geometry");
       panel.Name = this.Name + " Stool top bottom S";
 
       return panel;
@@ -797,7 +795,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 
     public GeneralPanel3DTransformed CreateStoolTopPanelInstanceRightMirrored()
     {
-      var panel = CreateChild<GeneralPanel3DTransformed>(ScriptableName + "_" + stoolTopScriptableName + "Right");
+      var panel = CreateChild<GeneralPanel3DTransformed>(ScriptableName + "_" + stoolTopScriptableName + "Right", "Geometry");
       panel.Name = this.Name + " Stool top right";
       StoolTopPanelRight = panel;
 
@@ -1075,7 +1073,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
       if (intersectionSurfaces != null && intersectionSurfaces.Count > 0)
       {
         // if the suggested panel is given, then we shouldn't go looking for another surface function onto which to project.
-        fallBackFunctionType = EnumSurfaceFunctionType.None;
+        fallBackFunctionType = EnumSurfaceFunctionType.UNDEFINED;
       }
 
       // A null in a using statement is allowed in C#, so the outer scope exists only when
@@ -1148,7 +1146,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
           return refPanel;
         }
 
-        if (userGivenPanel.FunctionType != EnumSurfaceFunctionType.None)
+        if (userGivenPanel.FunctionType != EnumSurfaceFunctionType.UNDEFINED)
         {
           refPanel = FindPanel(this.CrossSectionPart, userGivenPanel.FunctionType, yPos);
         }
@@ -1174,7 +1172,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
       #region Centreline panel given as limit
 
       // The suggested panel is on the centreline
-      var bb = userGivenPanel.GetBoundingBox(EnumSurfaceFunctionType.None);
+      var bb = userGivenPanel.GetBoundingBox(EnumSurfaceFunctionType.UNDEFINED);
       // The panel is taken as it stands only if yPos lies strictly inside its Y extent. A bounding
       // box that only touches yPos falls through to the centre line search.
       if (bb.MaxPoint.Y > yPos && bb.MinPoint.Y < yPos)
@@ -1326,7 +1324,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
       // been appended there.
       GetUndoRedoService().AddUndoRedoAction(new NewMultiGeneralScantlingsPanel3DUndoRedoAction(CrossSectionPart, CrossSectionPart.LongitudinalStructure, 
         this, this.CrossSectionPart.CombinedPanels.Count - 1, ScriptableName,
-        ScriptableName + " = " + "CreateVerticallyCorrugatedLongitudinalBulkhead(" + CrossSectionPart.ScriptableName + ", \"" + BulkheadParameters.YPosition.Expression + "\", \"" + BulkheadParameters.VerticalCorrugation.Height.Expression + "\", \"" + BulkheadParameters.VerticalCorrugation.FlangeWidth.Expression + "\", \"" + BulkheadParameters.VerticalCorrugation.WidthProj.Expression + "\", \"" + BulkheadParameters.StoolTop.HeightLeft.Expression + "\", \"" + BulkheadParameters.StoolTop.WidthLeft.Expression + "\", \"" + BulkheadParameters.StoolTop.WidthMid.Expression + "\", \"" + BulkheadParameters.StoolTop.WidthRight.Expression + "\", \"" + BulkheadParameters.StoolInnerBottom.HeightLeft.Expression + "\", \"" + BulkheadParameters.StoolInnerBottom.HeightRight.Expression + "\", \"" + BulkheadParameters.StoolInnerBottom.WidthLeft.Expression + "\", \"" + BulkheadParameters.StoolInnerBottom.WidthMid.Expression + "\", \"" + BulkheadParameters.StoolInnerBottom.WidthRight.Expression + "\");"));
+        ScriptableName + " = " + "CreateVerticallyCorrugatedLongitudinalBulkhead(" + CrossSectionPart.ScriptableName + ", \"" + BulkheadParameters.YPosition.Expression + "\", \"" + BulkheadParameters.VerticalCorrugation.Height.Expression + "\", \"" + BulkheadParameters.VerticalCorrugation.FlangeWidth.Expression + "\", \"" + BulkheadParameters.VerticalCorrugation.WidthProj.Expression + "\", \"" + BulkheadParameters.StoolTop.HeightLeft.Expression + "\", \"" + BulkheadParameters.StoolTop.WidthLeft.Expression + "\", \"" + BulkheadParameters.StoolTop.WidthMid.Expression + "\", \"" + BulkheadParameters.StoolTop.WidthRight.Expression + "\", \"" + BulkheadParameters.StoolInnerBottom.HeightLeft.Expression + "\", \"" + BulkheadParameters.StoolInnerBottom.HeightRight.Expression + "\", \"" + BulkheadParameters.StoolInnerBottom.WidthLeft.Expression + "\", \"" + BulkheadParameters.StoolInnerBottom.WidthMid.Expression + "\", \"" + BulkheadParameters.StoolInnerBottom.WidthRight.Expression + "\");", null));
     }
     
     public override string GetDeleteSegmentText()

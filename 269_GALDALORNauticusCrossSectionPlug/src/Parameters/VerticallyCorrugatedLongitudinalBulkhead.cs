@@ -5,11 +5,9 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
     using GALDALOR.Commons.ModelCore;
     using GALDALOR.Commons.Plugin.Interfaces;
     using GALDALOR.Commons.Plugin.Service.Model;
-    using GALDALOR.Commons.PluginInterfaces.Model;
     using GALDALOR.Commons.SurfaceConcepts;
     using GALDALOR.Commons.SurfaceGeometry;
     using GALDALOR.Commons.SurfaceGeometry.Services;
-    using GALDALOR.Nauticus.Commons.PluginService;
     using GALDALOR.Nauticus.CrossSection.Plugin.UserControls;
 
     /// <summary>

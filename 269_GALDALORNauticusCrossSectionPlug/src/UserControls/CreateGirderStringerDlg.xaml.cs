@@ -38,5 +38,15 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
     /// Gets the OK DialogButton.
     /// </summary>
     protected override Button OkButton => okBtn;
+
+    private void BtnOK_OnClick(object sender, ExecuteRoutedEventArgs e)
+    {
+      DialogResult = true;
+    }
+
+    private void BtnCancel_OnClick(object sender, ExecuteRoutedEventArgs e)
+    {
+      DialogResult = false;
+    }
   }
 }

@@ -41,7 +41,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             _commands = commands;
         }
 
-        public void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.None )
+        public void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.Disabled )
         {
             // The aggregator is resolved here, not in the constructor, so DisableCoordinatePicker
             // before this call would throw on a null _eventAggregator.
@@ -57,7 +57,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
         private void DisableCoordinatePicker()
         {
             // Tell the other listeners the picker is off before dropping our own subscription.
-            _eventAggregator.Publish(new CoordinatePickerModeChanged {Sender = this, Mode = GridPickerMode.Disabled, ObjectMode = ObjectPickerMode.None });
+            _eventAggregator.Publish(new CoordinatePickerModeChanged {Sender = this, Mode = GridPickerMode.Disabled, ObjectMode = ObjectPickerMode.Disabled });
             _eventAggregator.Unsubscribe(_gridToken);
             Unloaded -= CreateInnerBottomDlg_Unloaded;
         }

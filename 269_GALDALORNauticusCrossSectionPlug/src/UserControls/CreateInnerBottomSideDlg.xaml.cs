@@ -39,7 +39,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             DataContext = CreateInnerBottomSideViewModel;
             _commands = commands;
         }
-        public void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.None)
+        public void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.Disabled)
         {
             // Resolved on each enable; until the first enable _eventAggregator is null, which is
             // why DisableCoordinatePicker uses "?.".
@@ -60,7 +60,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
         {
             // Safe to call before any enable: both calls are skipped while no aggregator has been
             // resolved.
-            _eventAggregator?.Publish(new CoordinatePickerModeChanged { Sender = this, Mode = GridPickerMode.Disabled, ObjectMode = ObjectPickerMode.None });
+            _eventAggregator?.Publish(new CoordinatePickerModeChanged { Sender = this, Mode = GridPickerMode.Disabled, ObjectMode = ObjectPickerMode.Disabled });
             _eventAggregator?.Unsubscribe(_gridToken);
             Unloaded -= CreateInnerBottomSideDlg_Unloaded;
         }
@@ -185,11 +185,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             // Any other string, such as the empty one, leaves the picker disabled.
             if (direction == "Y")
             {
-                EnableCoordinatePicker(GridPickerMode.EnabledForYDir);
+                EnableCoordinatePicker(GridPickerMode.EnabledY);
             }
             else if (direction == "Z")
             {
-                EnableCoordinatePicker(GridPickerMode.EnabledForZDir);
+                EnableCoordinatePicker(GridPickerMode.EnabledZ);
             }
         }
 

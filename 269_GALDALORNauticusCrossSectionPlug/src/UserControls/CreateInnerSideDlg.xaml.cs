@@ -2,12 +2,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GALDALOR.Commons.GeometryUtility;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.Plugin.Service.Messages;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Model.Utility;
-using GALDALOR.Commons.Plugin.Service.Model.Utility.CoordinateUtility;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using OBBEBEX.Sigma.ApplicationCore;
@@ -47,7 +43,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             _commands = commands;
         }
 
-        public void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.Normal)
+        public void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.GridFirst)
         {
             _eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
             // Subscribing before publishing means this dialog also receives its own message, which
@@ -71,8 +67,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             _eventAggregator.Publish(new CoordinatePickerModeChanged()
             {
                 Sender = this,
-                Mode = GridPickerMode.Off,
-                ObjectMode = ObjectPickerMode.Normal
+                Mode = GridPickerMode.Disabled,
+                ObjectMode = ObjectPickerMode.GridFirst
             });
             _eventAggregator.Unsubscribe(_gridToken);
             // Detached here so a later enable does not end up with two Unloaded handlers.
@@ -120,7 +116,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
 
             // Another sender switching the picker off ends this dialog's session; it then stops
             // listening and skips its own Off message on unload.
-            if (message.Mode == GridPickerMode.Off)
+            if (message.Mode == GridPickerMode.Disabled)
             {
                 _eventAggregator.Unsubscribe(_gridToken);
                 Unloaded -= CreateInnerSideDlg_Unloaded;

@@ -6,11 +6,9 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
-using GALDALOR.Commons.GeometryUtility;
 using GALDALOR.Commons.Plugin.Messages;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Officer;
 
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
 using GALDALOR.Sesam.Commons.ApplicationCore;
@@ -56,7 +54,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
         /// Enables coordinate selection in 3d view that will be copied into currently selected cell.
         /// </summary>
         /// <param name="mode"></param>
-        public void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.Normal)
+        public void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.GridFirst)
         {
             _eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
             _gridToken = _eventAggregator.Subscribe<CoordinatePickerModeChanged>(CoordinatePickerModeChanged);
@@ -78,8 +76,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             _eventAggregator.Publish(new CoordinatePickerModeChanged()
             {
                 Sender = this,
-                Mode = GridPickerMode.Off,
-                ObjectMode = ObjectPickerMode.Normal
+                Mode = GridPickerMode.Disabled,
+                ObjectMode = ObjectPickerMode.GridFirst
             });
             _eventAggregator.Unsubscribe(_gridToken);
 
@@ -97,7 +95,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
 
             // Another sender switching the picker off ends this session; unsubscribing here also
             // means the unload handler will not publish Off again.
-            if (message.Mode == GridPickerMode.Off)
+            if (message.Mode == GridPickerMode.Disabled)
             {
                 _eventAggregator.Unsubscribe(_gridToken);
                 Unloaded -= CreatePlaneGeometryDlg_Unloaded;

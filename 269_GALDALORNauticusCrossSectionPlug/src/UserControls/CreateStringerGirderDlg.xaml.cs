@@ -12,7 +12,6 @@ using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
 using ButtonBase = ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives.ButtonBase;
 using CheckBox = System.Windows.Controls.CheckBox;
 using DataGrid = ActiproSoftware.Windows.Controls.DataGrid.ThemedDataGrid;
-using DataGridRow = ActiproSoftware.Windows.Controls.DataGrid.ThemedDataGridRow;
 using IEventAggregator = GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator;
 using SubscriptionToken = GALDALOR.Sesam.Commons.ApplicationCore.SubscriptionToken;
 using UserControl = System.Windows.Controls.UserControl;
@@ -39,7 +38,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
         /// The Unloaded handler that resets the picker is attached only here. A dialog on which
         /// this was never called leaves the picker mode alone when it unloads.
         /// </summary>
-        public void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.None)
+        public void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.Disabled)
         {
             _eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
 
@@ -77,8 +76,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             _eventAggregator.Publish(new CoordinatePickerModeChanged
             {
                 Sender = this,
-                Mode = GridPickerMode.None,
-                ObjectMode = ObjectPickerMode.None
+                Mode = GridPickerMode.Disabled,
+                ObjectMode = ObjectPickerMode.Disabled
             });
 
             _eventAggregator.Unsubscribe(_gridToken);
@@ -95,7 +94,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
 
             // Another sender has switched picking off. Dropping the subscription and the Unloaded
             // handler means that unloading later publishes nothing more.
-            if (message.Mode == GridPickerMode.None)
+            if (message.Mode == GridPickerMode.Disabled)
             {
                 _eventAggregator.Unsubscribe(_gridToken);
                 Unloaded -= CreateStringerGirderDlg_Unloaded;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
@@ -16,6 +17,8 @@ using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
+using CheckBox = System.Windows.Controls.CheckBox;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
 {
@@ -26,8 +29,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
     {
         private CreateTransverseBulkheadViewModel crViewModel = new CreateTransverseBulkheadViewModel();
         private readonly IWorkspaceService _workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
-        private readonly FrameTable _frameTable;
-        private readonly GirdersAndBulkheads _girdersNBulkheads;
+        private readonly GALDALOR.Nauticus.FrameTable.Plugin.Model.FrameTable _frameTable;
+        private readonly GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads _girdersNBulkheads;
         private List<GirderPosition> _girderPosList = new List<GirderPosition>();
 
         private double _xCor;
@@ -58,11 +61,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             if (_workspaceService != null)
             {
                 _frameTable =
-                    _workspaceService.CurrentWorkspace.Children.OfType<FrameTable>()
+                    _workspaceService.CurrentWorkspace.Children.OfType<GALDALOR.Nauticus.FrameTable.Plugin.Model.FrameTable>()
                         .FirstOrDefault();
 
                 _girdersNBulkheads =
-                    _workspaceService.CurrentWorkspace.Children.OfType<GirdersAndBulkheads>()
+                    _workspaceService.CurrentWorkspace.Children.OfType<GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>()
                         .FirstOrDefault();
 
                 if (_girdersNBulkheads != null)
@@ -479,7 +482,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             {
                 var journalService = ServiceContainer.Current.Resolve<IJournalService>();
 
-                GirderPositionsWindow _glocationWindow = new GirderPositionsWindow(false, true) { Owner = Application.Current.MainWindow };
+                var _glocationWindow = new GALDALOR.Commons.SurfaceGeometry.UserControls.GirderPositionsWindow() { Owner = Application.Current.MainWindow };
 
                 var result = _glocationWindow.ShowDialog();
                 // The list is reloaded after either result, so edits made in that window appear in

@@ -207,7 +207,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
         {
             try
             {
-                if (!(sender is ComboBox)) return;
+                if (!(sender is System.Windows.Controls.ComboBox)) return;
                 if (CmbGirderPositions.SelectedItem == null)
                 {
                     return;
@@ -248,7 +248,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             {
                 IJournalService journalService = ServiceContainer.Current.Resolve<IJournalService>();
 
-                GirderPositionsWindow dlg = new GirderPositionsWindow(false, true)
+                var dlg = new GALDALOR.Commons.SurfaceGeometry.UserControls.GirderPositionsWindow()
                 { Owner = Application.Current.MainWindow };
                 var returnValue = dlg.ShowDialog();
                 

@@ -20,7 +20,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
     /// </summary>
     public partial class NewCrossectionPartDialog : Window
     {
-        private readonly GirdersAndBulkheads _girdersNBulkheads;
+        private readonly GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads _girdersNBulkheads;
         private readonly IWorkspaceService _workspaceService;
         public CreateCrossSectionPartViewModel CreateCrossSectionPartViewModel { get; set; }
 
@@ -46,7 +46,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             {
                 // Only the first GirdersAndBulkheads child of the current workspace is used. If
                 // there is none, the list stays empty apart from nothing at all.
-                _girdersNBulkheads = ((PluginWorkspace)_workspaceService.CurrentWorkspace).Children.OfType<GirdersAndBulkheads>().FirstOrDefault();
+                _girdersNBulkheads = ((PluginWorkspace)_workspaceService.CurrentWorkspace).Children.OfType<GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>().FirstOrDefault();
                 if (_girdersNBulkheads != null)
                 {
                     // "none" always comes first, ahead of the sorted girder positions, so the user
@@ -86,12 +86,12 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
                     string userName;
 
                     var girdersNBulkheads =
-                                ws.Children.OfType<GirdersAndBulkheads>().FirstOrDefault();
+                                ws.Children.OfType<GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>().FirstOrDefault();
                     // userName is an out value here and is passed on by ref, so the message below
                     // can show the text returned by CanUnlockSharedShipData.
                     if (!ws.IsCheckedOutToCurrentUser(girdersNBulkheads, out userName))
                     {
-                        if (!ws.CanUnlockSharedShipData(ref userName))
+                        if (!ws.CanUnlockSharedShipData(out userName))
                         {
                             if (Application.Current.MainWindow != null)
                                 MessageBox.Show(Application.Current.MainWindow,
@@ -124,13 +124,13 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
                         ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>()
                                 .Publish(new MultiUserMessage
                                              {
-                                                     Action = EnumMultiUserAction.CheckOut,
+                                                     Action = EnumMultiUserAction.Checkout,
                                                      ItemGroup = checkedOutItems
                                              });
                     }
                 }
 
-                var gpWindow = new GirderPositionsWindow(true, false)
+                var gpWindow = new GALDALOR.Commons.SurfaceGeometry.UserControls.GirderPositionsWindow()
                                    {
                                        Owner = Application.Current.MainWindow
                                    };

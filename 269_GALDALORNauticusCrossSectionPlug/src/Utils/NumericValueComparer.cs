@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using ActiproSoftware.Windows.Controls.PropertyGrid.Data;
 using ActiproSoftware.Windows.Controls.PropertyGrid.Primitives;
 
 

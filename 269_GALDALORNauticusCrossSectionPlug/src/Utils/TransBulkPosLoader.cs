@@ -25,7 +25,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
               // HasShipData also assigns _workspaceService, so it has to run before the workspace
               // is used on the next line.
               if (!HasShipData()) return;
-              var girdersAndBulkheadsObj = ((PluginWorkspace)_workspaceService.CurrentWorkspace).Children.OfType<GirdersAndBulkheads>().FirstOrDefault();
+              var girdersAndBulkheadsObj = ((PluginWorkspace)_workspaceService.CurrentWorkspace).Children.OfType<GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>().FirstOrDefault();
               if (girdersAndBulkheadsObj is null) return;
               foreach (var transBulkPosition in girdersAndBulkheadsObj.GirderPositions.LocationList)
               {
@@ -46,7 +46,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
       private bool HasShipData()
       {
           _workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
-          return ((PluginWorkspace)_workspaceService.CurrentWorkspace).Children.OfType<ShipData>().Any();
+          return ((PluginWorkspace)_workspaceService.CurrentWorkspace).Children.OfType<ShipData.Plugin.Model.ShipData>().Any();
       }
   }
 }

@@ -229,14 +229,14 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
         /// </summary>
         /// <param name="part">The part.</param>
         /// <returns>The possible panels.</returns>
-        protected override System.Collections.Generic.List<Commons.SurfaceConcepts.SurfaceConceptBase> GetPossibleIntersectionPanels(CrossSection.Plugin.Model.CrossSectionPart part)
+        protected override System.Collections.Generic.List<GALDALOR.Commons.SurfaceConcepts.SurfaceConceptBase> GetPossibleIntersectionPanels(CrossSection.Plugin.Model.CrossSectionPart part)
         {
-            var surfaces = new System.Collections.Generic.List<Commons.SurfaceConcepts.SurfaceConceptBase>();
+            var surfaces = new System.Collections.Generic.List<GALDALOR.Commons.SurfaceConcepts.SurfaceConceptBase>();
             // With no DistFromCentreLine the search runs at the centre line itself, Y = 0.
             var centreLine = this.DistFromCentreLine?.ValueInMeter ?? 0;
             // The cast throws InvalidCastException if the part is not a GeometryPartConceptModel,
             // so callers must pass a part of that kind.
-            foreach (var surface in ((Commons.SurfaceConcepts.GeometryPartConceptModel)part).Surfaces)
+            foreach (var surface in ((GALDALOR.Commons.SurfaceConcepts.GeometryPartConceptModel)part).Surfaces)
             {
 								// Bulkheads of this same kind are skipped, so the one being
 								// edited, or another like it, is never offered as a panel it
@@ -254,7 +254,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
                         // A surface whose Y extent is no more than Snap1D lies in a plane of
                         // constant Y. It runs parallel to the bulkhead and cannot be crossed by
                         // it, so it is left out even when it sits at the same distance.
-                        if (boundingBox.MaxPoint.Y - boundingBox.MinPoint.Y > Commons.SurfaceGeometry.Tolerance.Snap1D)
+                        if (boundingBox.MaxPoint.Y - boundingBox.MinPoint.Y > GALDALOR.Commons.SurfaceGeometry.Tolerance.Snap1D)
                         {
                             surfaces.Add(surface);
                         }
@@ -387,7 +387,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
     /// <summary>
     /// Contains the information needed to create a single corrugation of a <see cref="CrossSection.Plugin.Parameters.HorizontallyCorrugatedLongitudinalBulkhead3D">Horizontally Corrugated BHD</see>.
     /// </summary>
-    public class HorizontalCorrugationParameters : Commons.Plugin.Model.Observable
+    public class HorizontalCorrugationParameters : GALDALOR.Commons.Plugin.Model.Observable
     {
         private DatagridLengthParameter width;
         private DatagridLengthParameter projWidth;

@@ -1,6 +1,5 @@
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
-using Commons.Plugin.Model.SemanticComponents;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin;
 using System.Collections.ObjectModel;
 
@@ -40,7 +39,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
         }
         public CreateDecksViewModel()
         {
-            this.Axis = EnumIntersectPlane.XY_Plane;
+            this.Axis = EnumIntersectPlane.XY;
             this.AxisNameStart = "Position [mm] ";
             this.AxisNameEnd = "Position [mm]";
             // Assigning an empty name makes the PanelName setter throw, so this constructor cannot

@@ -225,14 +225,14 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
             {
                 // If neither web side is set, the result is PanelSides_Zero. If both are set, the
                 // left check runs last, so PanelSides_One wins.
-                PanelSides newPanelSides = PanelSides.PanelSides_Zero;
+                PanelSides newPanelSides = PanelSides.Undefined;
                 if (ProfileOrientationViewModel.IsWebRight)
                 {
-                    newPanelSides = PanelSides.PanelSides_Two;
+                    newPanelSides = PanelSides.Right;
                 }
                 if (ProfileOrientationViewModel.IsWebLeft)
                 {
-                    newPanelSides = PanelSides.PanelSides_One;
+                    newPanelSides = PanelSides.Left;
                 }
                 return newPanelSides;
             }
@@ -244,18 +244,18 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
             {
                 // Later checks override earlier ones. Horizontal beats Vertical, which beats
                 // Normal, and Normal is the result when none is set.
-                WebOrientations newWebOrientations = WebOrientations.WebOrientations_Normal;
+                WebOrientations newWebOrientations = WebOrientations.Normal;
                 if (ProfileOrientationViewModel.OrientationNormal)
                 {
-                    newWebOrientations = WebOrientations.WebOrientations_Normal;
+                    newWebOrientations = WebOrientations.Normal;
                 }
                 if (ProfileOrientationViewModel.OrientationVertical)
                 {
-                    newWebOrientations = WebOrientations.WebOrientations_Vertical;
+                    newWebOrientations = WebOrientations.Vertical;
                 }
                 if (ProfileOrientationViewModel.OrientationHorizontal)
                 {
-                    newWebOrientations = WebOrientations.WebOrientations_Horizontal;
+                    newWebOrientations = WebOrientations.Horizontal;
                 }
                 return newWebOrientations;
             }

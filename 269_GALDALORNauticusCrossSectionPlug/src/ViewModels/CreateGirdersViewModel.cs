@@ -1,6 +1,5 @@
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
-using Commons.Plugin.Model.SemanticComponents;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin;
 using System.Collections.ObjectModel;
 

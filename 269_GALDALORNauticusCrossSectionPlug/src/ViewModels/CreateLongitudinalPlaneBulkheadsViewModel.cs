@@ -1,6 +1,5 @@
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
-using Commons.Plugin.Model.SemanticComponents;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin;
 using System.Collections.ObjectModel;
 
@@ -41,7 +40,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
         }
         public CreateLongitudinalPlaneBulkheadsViewModel()
         {
-            Axis = EnumIntersectPlane.XY_Plane;
+            Axis = EnumIntersectPlane.XY;
             AxisNameStart = "Position [mm]";
             AxisNameEnd = "Position [mm]";
             // Assigning an empty name makes the PanelName setter throw, so the following call is

@@ -75,7 +75,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
             PositionStartParameter.PropertyChanged += PositionStartParameterOnPropertyChanged;
 
             PositionEndParameter = new DatagridLengthParameter();
-            ScriptingService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Commons.ModelCore.IScriptingService>();
+            ScriptingService = GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<GALDALOR.Commons.ModelCore.IScriptingService>();
             SplitAtInnerStructure = new BoolParameter { Value = true };
             WaterTight = new BoolParameter { Value = false };
             YzGridPosition = string.Empty;
@@ -130,7 +130,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
         {
             _id = "";
             FunctionType = EnumSurfaceFunctionType.Stringer;
-            FunctionType2 = EnumSurfaceFunctionTypeLevel2.Stringer;
+            FunctionType2 = EnumSurfaceFunctionTypeLevel2.STRINGER;
         }
 
         public override void SetID()
@@ -147,7 +147,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
         public LongitudinalPlaneBulkheadEntry()
         {
             _id = "";
-            FunctionType = EnumSurfaceFunctionType.LongitudinalPlaneBulkhead;
+            FunctionType = EnumSurfaceFunctionType.LONGBHD;
         }
 
         public override void SetID()
@@ -166,7 +166,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
         public DeckEntry()
         {
             _id = "";
-            FunctionType = EnumSurfaceFunctionType.Deck;
+            FunctionType = EnumSurfaceFunctionType.DeckGeneral;
         }
 
         public override void SetID()

@@ -32,7 +32,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
         {
             get
             {
-                var frameTable = WorkspaceService.CurrentWorkspace.Children.OfType<FrameTable>().FirstOrDefault();
+                var frameTable = WorkspaceService.CurrentWorkspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
                 if (frameTable != null)
                 {
                     if (CsPart == null)
@@ -46,7 +46,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
             }
             set
             {
-                var frameTable = WorkspaceService.CurrentWorkspace.Children.OfType<FrameTable>().FirstOrDefault();
+                var frameTable = WorkspaceService.CurrentWorkspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
                 if (frameTable != null && CsPart != null)
                 {
                     //	Calculate Position from (Current) Frame Spacing
@@ -71,7 +71,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
         {
         	get
             {
-                var frameTable = WorkspaceService.CurrentWorkspace.Children.OfType<FrameTable>().FirstOrDefault();
+                var frameTable = WorkspaceService.CurrentWorkspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
 				if (frameTable != null)
 				{
                     if (CsPart == null)
@@ -82,7 +82,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
             }
             set
             {
-                var frameTable = WorkspaceService.CurrentWorkspace.Children.OfType<FrameTable>().FirstOrDefault();
+                var frameTable = WorkspaceService.CurrentWorkspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
                 if (frameTable != null && CsPart != null)
                 {
                     //	Calculate Position from (Current) Frame Spacing

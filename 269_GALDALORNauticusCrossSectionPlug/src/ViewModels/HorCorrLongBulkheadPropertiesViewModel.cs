@@ -5,7 +5,6 @@ using ActiproSoftware.Windows.Controls.Grids.PropertyEditors;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.ServiceModel;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Nauticus.CrossSection.Plugin.Helpers;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;

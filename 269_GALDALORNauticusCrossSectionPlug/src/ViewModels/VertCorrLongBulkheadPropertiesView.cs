@@ -1,10 +1,8 @@
 using GALDALOR.Commons.Plugin.Messages;
-using Sesam.PluginFramework.Model.AbstractModel;
 using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Linq;
-using Sesam.PluginFramework.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
@@ -12,22 +10,16 @@ using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Messages.Grouping;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.Commons.PresentationCore.Helpers;
-using GALDALOR.Commons.Plugin.Module;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.StructuralModelConcept;
 using GALDALOR.Nauticus.CrossSection.Plugin.Helpers;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Commons.PluginStorageService;
-using GALDALOR.Nauticus.Hull.ExportImportHMX.Model;
-using SesamRules.RuleCommands;
 using GALDALOR.ShipRules.GALRETO;
 using OBBEBEX.Sigma.ApplicationCore;
 using System.Xml.Serialization;
-using Sesam.PluginFramework.Attributes;
 using System.Reflection;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
@@ -85,7 +77,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
 
                     // Get CsisShip data
                     var shipDataPlugin = Workspace.Children
-                        .OfType<ShipData>()
+                        .OfType<ShipData.Plugin.Model.ShipData>()
                         .FirstOrDefault();
 
                     if (shipDataPlugin == null)
@@ -93,7 +85,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
                         throw new NullReferenceException("Ship Data not found in Workspace");
                     }
 
-                    var frameTablePlugin = Workspace.Children.OfType<FrameTable>().FirstOrDefault();
+                    var frameTablePlugin = Workspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
                     if (frameTablePlugin == null)
                     {
                         throw new NullReferenceException("Frame Table not found in Workspace");
@@ -654,7 +646,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
             // Sent after the rebuild so listeners see the new geometry. The parent part is cast
             // with 'as', so a parent that is not a cross-section part goes out as null.
             ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>().Publish(
-                new CrossSectionChanged(CrossSectionChangeAction.Edit, CrossSectionChangeMode.Property, _bulkhead3D.ParentPart as GALDALOR.Commons.Plugin.Interfaces.ICrossSectionPart));
+                new CrossSectionChanged(CrossSectionChangeAction.Modified, CrossSectionChangeMode.Property, _bulkhead3D.ParentPart as GALDALOR.Commons.Plugin.Interfaces.ICrossSectionPart));
         }
 
         /// <summary>

@@ -229,7 +229,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model.Intersection2D
                 false,
                 new LengthParameter(yValue),
                 EnumCoordinate.Y,
-                EnumSortCriterion.Z,
+                EnumSortCriterion.IncreasingZ,
                 out nodes,
                 out intersections,
                 true,

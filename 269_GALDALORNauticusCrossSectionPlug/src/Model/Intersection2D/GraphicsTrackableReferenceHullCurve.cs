@@ -14,7 +14,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model.Intersection2D
     /// <summary>
     /// Section of the reference hull surfaces at this curve's X plane. Users cannot delete it.
     /// </summary>
-    [Serializable, KnownType(typeof(GALDALOR.Commons.SurfaceConcepts.Surface)), KnownType(typeof(List<GALDALOR.Commons.SurfaceConcepts.Surface>))]
+    [Serializable, KnownType(typeof(GALDALOR.Commons.SurfaceGeometry.Surface)), KnownType(typeof(List<GALDALOR.Commons.SurfaceGeometry.Surface>))]
     public class GraphicsTrackableReferenceHullCurve : GraphicsTrackableCurve
     {
         public List<SurfaceConceptBase> SurfaceConceptsToIntersect { get; set; }
@@ -33,7 +33,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model.Intersection2D
         {
             // The workspace service is resolved once at construction from the global service
             // container.
-            workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+            workspaceService = GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<IWorkspaceService>();
         }
 
         public override bool HasModelParent()
@@ -67,7 +67,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model.Intersection2D
                 return;
             }
 
-            var planeObj = new PlaneObject(EnumIntersectPlane.XPlane, ProjectionPoints.First().X);
+            var planeObj = new PlaneObject(EnumIntersectPlane.X, ProjectionPoints.First().X);
             // Intersection points are added to this curve by the helper; segments are built only
             // after the points exist.
             IntersectHelper.IntersectPlaneSurfaces(this, planeObj, SurfaceConceptsToIntersect.Select(sc => sc.Surface).ToList(), SortCriterion, null, null);

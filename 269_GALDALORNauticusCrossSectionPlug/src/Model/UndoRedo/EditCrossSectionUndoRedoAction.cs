@@ -71,7 +71,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model.UndoRedo
                     "\", \"" + stdSpacingNew +
                     "\", \"" + isWithinCylindricalExtentOfShipNew.ToString() +
                     "\", \"" + icreasedPermHGStressOutsideMidshipRegionNew.ToString() +
-            "\",);")
+            "\",);", (string)null)
         {
             crossSectionPart = part;
 

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Media;
 
-namespace GALDALOR.Obrezo.CrossSection.Plugin.Converters
+namespace GALDALOR.Nauticus.CrossSection.Plugin.Converters
 {
     /// <summary>
     /// Selection highlight: true gives light steel blue, and anything else, including null or a

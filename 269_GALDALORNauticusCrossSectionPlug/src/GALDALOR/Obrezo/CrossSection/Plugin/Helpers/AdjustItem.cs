@@ -1,7 +1,7 @@
 using GALDALOR.Commons.StructuralModel.Model;
 using System.Collections.Generic;
 
-namespace GALDALOR.Obrezo.CrossSection.Plugin.Helpers
+namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
 {
     /// <summary>
     /// Describes one plate or stiffener that must be trimmed or moved when a panel is split; the

@@ -4,13 +4,13 @@ using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
-using GALDALOR.Obrezo.CrossSection.Plugin.Model;
-using GALDALOR.Obrezo.CrossSection.Plugin.Parameters;
+using GALDALOR.Nauticus.CrossSection.Plugin.Model;
+using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
-namespace GALDALOR.Obrezo.CrossSection.Plugin.Helpers
+namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
 {
     /// <summary>
     /// Splitter used when segments are deleted: it collects scantlings before the panel is split

@@ -4,12 +4,12 @@ using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
-using GALDALOR.Obrezo.CrossSection.Plugin.Model;
+using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
-namespace GALDALOR.Obrezo.CrossSection.Plugin.Helpers
+namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
 {
     /// <summary>
     /// Splitter used when segments are grouped: all given indices form a single group, and

@@ -1,11 +1,10 @@
 using System;
 using System.Linq;
-using static GALDALOR.Obrezo.CrossSection.Plugin.Helpers.WebSpacingCalculator;
+using static GALDALOR.Nauticus.CrossSection.Plugin.Helpers.WebSpacingCalculator;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.Model.Interfaces;
-using GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads;
+using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.Interfaces;
 
-namespace GALDALOR.Obrezo.CrossSection.Plugin.Helpers
+namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
 {
     /// <summary>
     /// Works out the standard span as the distance between the nearest transverse structures around

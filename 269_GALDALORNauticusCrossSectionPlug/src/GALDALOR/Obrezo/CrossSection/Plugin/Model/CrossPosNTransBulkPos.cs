@@ -5,11 +5,11 @@ using System.Linq;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.Model;
-using GALDALOR.Obrezo.Hull.CsisModel;
+using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
+using GALDALOR.Nauticus.Hull.CsisModel;
 using System.ComponentModel;
 
-namespace GALDALOR.Obrezo.CrossSection.Plugin.Model
+namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 {
     /// <summary>
     /// Keeps the cross-section and transverse bulkhead position lists in step with the matching

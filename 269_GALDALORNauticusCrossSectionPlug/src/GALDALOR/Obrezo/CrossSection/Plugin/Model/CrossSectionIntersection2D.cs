@@ -6,11 +6,11 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Obrezo.CrossSection.Plugin.Commands;
-using GALDALOR.Obrezo.CrossSection.Plugin.Model.Intersection2D;
-using GALDALOR.Obrezo.CrossSection.Plugin.Parameters;
+using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
+using GALDALOR.Nauticus.CrossSection.Plugin.Model.Intersection2D;
+using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
 
-namespace GALDALOR.Obrezo.CrossSection.Plugin.Model
+namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
 {
     [Serializable]
     public class CrossSectionIntersection2D : GeometryConceptIntersection2D

@@ -1,6 +1,6 @@
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.StructuralModel;
-using GALDALOR.Obrezo.CrossSection.Plugin.Model;
+using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -12,7 +12,7 @@ using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 
-namespace GALDALOR.Obrezo.CrossSection.Plugin.Parameters
+namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 {
     public class VerticallyCorrugatedTransverseBulkhead3D : MultiGeneralParametersPanel3D
     {
@@ -93,9 +93,9 @@ namespace GALDALOR.Obrezo.CrossSection.Plugin.Parameters
             // the method does nothing.
             if (ParentPart is CrossSectionPart crossSecPart)
             {
-                var topWingPanel = ParentPart.FindGeneralPanel(EnumSurfaceFunctionType.TopWing);
-                var outerShellPanel = ParentPart.FindGeneralPanel(EnumSurfaceFunctionType.OuterShell);
-                var strengthDeckPanel = ParentPart.FindGeneralPanel(EnumSurfaceFunctionType.StrengthDeck);
+                var topWingPanel = ParentPart.FindGeneralPanel(EnumSurfaceFunctionType.TOPWING);
+                var outerShellPanel = ParentPart.FindGeneralPanel(EnumSurfaceFunctionType.OUTERSHELL);
+                var strengthDeckPanel = ParentPart.FindGeneralPanel(EnumSurfaceFunctionType.STRDECK);
                 // This falls back to the top panel when the part has no strength deck, so upper
                 // stools still get a deck limit.
                 if (strengthDeckPanel == null)
@@ -530,7 +530,7 @@ namespace GALDALOR.Obrezo.CrossSection.Plugin.Parameters
             // action is recorded.
             this.GetUndoRedoService().AddUndoRedoAction(new NewMultiGeneralScantlingsPanel3DUndoRedoAction(
                 this.CrossSectionPart, this.CrossSectionPart.LongitudinalStructure, this,
-                this.CrossSectionPart.CombinedPanels.Count - 1, ScriptableName, scriptCommand));
+                this.CrossSectionPart.CombinedPanels.Count - 1, ScriptableName, scriptCommand, null));
         }
 
         public override void CreateParametersCopiesTo(MultiGeneralPanel3D panelToCopyTo, TransformationInfo transInfo = null)

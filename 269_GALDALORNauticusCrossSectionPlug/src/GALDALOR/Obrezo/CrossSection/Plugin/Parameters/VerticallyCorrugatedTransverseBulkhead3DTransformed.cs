@@ -6,12 +6,12 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Obrezo.CrossSection.Plugin.Commands;
-using GALDALOR.Obrezo.CrossSection.Plugin.Parameters;
-using GALDALOR.Obrezo.CrossSection.Plugin.Model;
+using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
+using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
+using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 
 
-namespace GALDALOR.Obrezo.CrossSection.Plugin.Parameters
+namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 {
 	/// <summary>
 	/// Transformed copy of a vertically corrugated transverse bulkhead. Its stool and corrugation
@@ -86,7 +86,7 @@ namespace GALDALOR.Obrezo.CrossSection.Plugin.Parameters
 		internal GeneralPanel3DBase CreateSlavePanel(GeneralPanel3DBase panel, TransformationInfo transInfo, ICopyMappings mapping)
 		{
 			var slavePanel = TransformPanel(panel, ScriptableName + "Copy", Name + "Copy", transInfo, mapping);
-			using (new InitializationScope(blockIndexesUpdate: false, blockJournaling: false))
+			using (new InitializationScope())
 			{
 				// Copies that do not implement IGeneralPanel3DTransformed are returned without the
 				// flag set.
