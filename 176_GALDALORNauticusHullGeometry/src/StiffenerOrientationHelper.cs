@@ -60,11 +60,11 @@ namespace GALDALOR.Nauticus.HullGeometry
                 // or starboard side picks Left or Right.
                 if (sinAngWeb < -0.999 || sinAngWeb > 0.999)
                 {
-                    t = stiffener.Side == MEnumSegmentSide.Port ? StiffenerOrientationType.VerticalLeftLF : StiffenerOrientationType.VerticalRightLF;
+                    t = stiffener.Side == MEnumSegmentSide.MLeft ? StiffenerOrientationType.VerticalLeftLF : StiffenerOrientationType.VerticalRightLF;
                 }
                 else if (cosAngWeb < -0.999 || cosAngWeb > 0.999)
                 {
-                    t = stiffener.Side == MEnumSegmentSide.Port ? StiffenerOrientationType.HorizontalLeftLF : StiffenerOrientationType.HorizontalRightLF;
+                    t = stiffener.Side == MEnumSegmentSide.MLeft ? StiffenerOrientationType.HorizontalLeftLF : StiffenerOrientationType.HorizontalRightLF;
                 }
                 else
                 {
@@ -118,7 +118,7 @@ namespace GALDALOR.Nauticus.HullGeometry
 
             try
             {
-                double ang = MUtil.uniqueAngle(MEnumAngMode.M180, MUtil.rad2deg(stiffener.Panel.curAngle(stiffener.Position)));
+                double ang = MUtil.uniqueAngle(MEnumAngMode.DEGREES, MUtil.rad2deg(stiffener.Panel.curAngle(stiffener.Position)));
 
                 if (ang > 180)
                 {

@@ -47,7 +47,9 @@ namespace ActiproSoftware.Windows.Data.Filtering
     public enum DataFilterResult
     {
         Included,
-        Excluded
+        Excluded,
+        // the entry and every entry under it are left out
+        ExcludedWithDescendants
     }
 
     /// <summary>Decides whether an entry is listed.</summary>

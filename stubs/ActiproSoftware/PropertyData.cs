@@ -46,6 +46,11 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
     public class PropertyDescriptorPropertyModel : PropertyModel
     {
         public object Target { get; set; }
+
+        public System.ComponentModel.PropertyDescriptor PropertyDescriptor { get; set; }
+
+        /// <summary>The property's value on its target.</summary>
+        public object Value => PropertyDescriptor?.GetValue(Target);
     }
 
     /// <summary>A category grouping properties.</summary>

@@ -17,6 +17,8 @@ namespace GALDALOR.Commons.Plugin.Messages
     Other,
     Property,
     ValueChanged,
+    // a special point was added (cross-section part panel, 269)
+    AddingSpecialPoint,
   }
 
   public enum EnumMultiUserAction
@@ -176,5 +178,9 @@ namespace GALDALOR.Commons.Plugin.Messages
     GroupDeleted,
     // a new part is announced like imported content (PULS calculations plugin, 156)
     AfterImport,
+    // a part was renamed (cross-section plugin's reference surface properties, 269)
+    PartRenamed,
+    // a workspace change began and ended (cross-section plugin's panel properties, 269)
+    Began, Ended,
   }
 }

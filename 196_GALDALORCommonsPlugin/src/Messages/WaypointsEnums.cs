@@ -23,6 +23,10 @@ namespace GALDALOR.Commons.Plugin.Messages
         ConceptTree,
         // a custom change of a workspace item: the longitudinal strength plugin (159) tells the values of the selected curve
         Custom,
+        // objects were deleted (cross-section plugin's reference surface properties, 269)
+        Deleted,
+        // an item was selected (cross-section part panel, 269)
+        Selected,
     }
 
     /// <summary>
@@ -45,6 +49,10 @@ namespace GALDALOR.Commons.Plugin.Messages
         // names the cross-section plugin (269) uses
         AddSegments,
         EditNode,
+        // adding nodes turned off, and the node mode (cross-section plugin's panel properties, 269; scantlings plugin, 189)
+        Off, Node,
+        // adding nodes started and stopped (cross-section plugin's plate seam properties, 269)
+        Started, Stopped,
     }
 
     /// <summary>

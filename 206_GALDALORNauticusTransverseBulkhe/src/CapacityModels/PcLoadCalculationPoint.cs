@@ -29,33 +29,33 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
       PTot  = 0.0;
       switch (pressureSide)
       {
-        case PressureSideEnum.CurrentCompartment:
+        case PressureSideEnum.Current:
           pS    = PCurrentS;
           pD    = PCurrentD;
           PTot  = PCurrentTot;
           break;
-        case PressureSideEnum.AdjacentCompartment:
+        case PressureSideEnum.Adjacent:
           pS    = PAdjacentS;
           pD    = PAdjacentD;
           PTot  = PAdjacentTot;
           break;
         // Net pressure across the bulkhead: a positive value means the adjacent side pushes
         // harder.
-        case PressureSideEnum.AdjacentMinusCurrentCompartment:
+        case PressureSideEnum.Combined:
           pS    = PAdjacentS - PCurrentS;
           pD    = PAdjacentD - PCurrentD;
           PTot  = PAdjacentTot - PCurrentTot;
           break;
         // Uses the reduced static current pressure in place of the full current static and total,
         // and keeps the adjacent dynamic part unopposed.
-        case PressureSideEnum.Reduced_AdjacentMinusCurrentCompartment:
+        case PressureSideEnum.CombinedCurRed:
           pS    = PAdjacentS - PCurrentSred;
           pD    = PAdjacentD;
           PTot  = PAdjacentTot - PCurrentSred;
           break;
         // Reverse case: the adjacent static side is reduced, and only the negated current dynamic
         // pressure is kept.
-        case PressureSideEnum.Reduced_AdjacentMinusCurrentCompartment_ReverseWresins:
+        case PressureSideEnum.CombinedAdjRed:
           pS    = PAdjacentSred - PCurrentS;
           pD    = -PCurrentD;
           PTot  = PAdjacentSred - PCurrentTot;

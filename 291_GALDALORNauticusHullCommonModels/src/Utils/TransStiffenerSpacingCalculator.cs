@@ -3,12 +3,9 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.StructuralModel.Factories;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.Hull.Model.ScantlingsMarkers;
-using GALDALOR.Nauticus.ShipPlugin.Models;
 
 namespace GALDALOR.Nauticus.Hull.CommonModels.Utils;
 
@@ -31,7 +28,7 @@ public class TransStiffenerSpacingCalculator
     public void CalculateSpacings(Stiffener stiffener)
     {
         Point3D startPoint = default, endPoint = default;
-        StiffenerUtilities.GetStartEndPointFromTransverseStiffener(stiffener, ref startPoint, ref endPoint);
+        StiffenerUtilities.GetStartEndPointFromTransverseStiffener(stiffener, out startPoint, out endPoint);
         CalculateSpacings(startPoint, endPoint);
     }
 
@@ -48,7 +45,7 @@ public class TransStiffenerSpacingCalculator
             // XStart is added to itself, so xPosInM is XStart in meters, not the midpoint of the
             // part.
             xPosInM = (part.XStart.ValueInMeter + part.XStart.ValueInMeter) / 2.0;
-            StiffenerUtilities.GetStartEndPointFromTransverseStiffenerSpan(span, ref startPoint, ref endPoint);
+            StiffenerUtilities.GetStartEndPointFromTransverseStiffenerSpan(span, out startPoint, out endPoint);
             CalculateSpacings(startPoint, endPoint);
             span.SpacingUpper = SpacingUpper;
             span.SpacingLower = SpacingLower;
@@ -69,11 +66,11 @@ public class TransStiffenerSpacingCalculator
     {
         try
         {
-            var iBow = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IGlobalGeometryAndRoomsService>().GetBowImpactGeometry();
+            var iBow = ServiceContainer.Current.Resolve<IGlobalGeometryAndRoomsService>().GetBowImpactGeometry();
             double curBowBuckleAngle = 0.0, curBowAngle = 0.0;
             Vector3D curBowNormalToNormal = default;
             double cosFactor;
-            iBow.GetBowImpactAngles(xPosInM, start.Y, start.Z, ref curBowBuckleAngle, ref curBowAngle, ref curBowNormalToNormal, true);
+            iBow.GetBowImpactAngles(xPosInM, start.Y, start.Z, out curBowBuckleAngle, out curBowAngle, out curBowNormalToNormal, true);
             cosFactor = 1;
             // The correction applies only where the hull normal is not mostly vertical (|Z| < 0.8)
             // and has a longitudinal component (|X| > 0.01).
@@ -103,7 +100,7 @@ public class TransStiffenerSpacingCalculator
 
             // curBowNormalToNormal is reused by reference, so the upper values come from this
             // second lookup at the end point.
-            iBow.GetBowImpactAngles(xPosInM, end.Y, end.Z, ref curBowBuckleAngle, ref curBowAngle, ref curBowNormalToNormal, true);
+            iBow.GetBowImpactAngles(xPosInM, end.Y, end.Z, out curBowBuckleAngle, out curBowAngle, out curBowNormalToNormal, true);
             cosFactor = 1;
             if ((Math.Abs(curBowNormalToNormal.Z) < 0.8) && (Math.Abs(curBowNormalToNormal.X) > 0.01))
             {

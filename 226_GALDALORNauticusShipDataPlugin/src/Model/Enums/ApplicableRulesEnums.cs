@@ -21,7 +21,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model.Enums
         CSR = 110,
         FINISHED = 120,
         Rules2018 = 130,
-        Rules2020 = 140
+        Rules2020 = 140,
+        // ship rules and MTP rules, as the cross-section part panel (269) filters its categories
+        ShipRule,
+        MTPRule
     }
 
     /// <summary>Bulk carrier class notation (mBulkCarrier), coded as EnumClassNotationsBulk; NAN marks no selection.</summary>
