@@ -15,15 +15,11 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
 
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.ShipRules.GALRETO.Parameters;
-using GALDALOR.ShipRules.GALRETO.Commands;
 
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Commons.StructuralModelConcepts;
 using GALDALOR.Nauticus.Hull.CsisModel;
 
-using GALDALOR.Commons.StructuralModelGraphics;
 
 using GALDALOR.Commons.StructuralModel;
 
@@ -33,7 +29,6 @@ using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
 
 
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.CrossSection.Plugin.Engines;
 using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 

@@ -39,7 +39,7 @@ namespace GALDALOR.Commons.Plugin.Container.Tests
 
             var pluginService = (PluginService)fixture.Container.Resolve<IPluginService>();
             Assert.NotNull(pluginService.CommonCategory);
-            Assert.Equal(new[] { "ShipData", "Libraries", "Profiles", "CompartmentsAndLoads", "RuleCheckAnalyses", "Geometry", "LongitudinalStrength", "PULS", "CTypeTank", "Window" }, pluginService.Categories.Select(c => c.Category));
+            Assert.Equal(new[] { "ShipData", "Libraries", "Profiles", "CompartmentsAndLoads", "RuleCheckAnalyses", "Geometry", "LongitudinalStrength", "PULS", "CTypeTank", "Window", "CrossSections" }, pluginService.Categories.Select(c => c.Category));
 
             var folder = Path.GetDirectoryName(typeof(PluginServiceConfig).Assembly.Location);
             foreach (var entry in config.Categories.SelectMany(c => c.ComponentTypes))

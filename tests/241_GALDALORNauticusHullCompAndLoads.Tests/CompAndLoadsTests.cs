@@ -93,6 +93,8 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Tests
             worker.BackgroundTaskFailed += (s, e) => done.Set();
             worker.StartProcess(process);
             Assert.True(done.Wait(TimeSpan.FromMinutes(1)));
+            // The completion handler raises its events before it sets the buttons, on the worker's thread.
+            SpinWait.SpinUntil(() => !worker.CancelEnabled, TimeSpan.FromSeconds(10));
             return ok;
         }
 

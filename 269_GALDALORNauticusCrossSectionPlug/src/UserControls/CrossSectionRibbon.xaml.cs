@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using GALDALOR.Commons.Plugin.Extensions;
 using GALDALOR.Commons.Plugin.Interfaces;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls

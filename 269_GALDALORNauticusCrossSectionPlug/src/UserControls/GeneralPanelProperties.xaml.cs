@@ -6,7 +6,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 
 using ActiproSoftware.Windows.Controls.Grids;
-using ActiproSoftware.Windows.Controls.Grids.Data;
 using ActiproSoftware.Windows.Controls.Grids.PropertyData;
 using ActiproSoftware.Windows.Controls.Grids.PropertyEditors;
 

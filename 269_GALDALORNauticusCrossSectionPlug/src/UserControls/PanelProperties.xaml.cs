@@ -3,18 +3,11 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using ActiproSoftware.Windows.Controls.Grids.PropertyData;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Commons.DataFlowLibrary.Messages;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.SurfaceGeometry.Borders;
-using GALDALOR.Commons.SurfaceGeometry.CrossSections;
-using GALDALOR.Commons.SurfaceGeometry.Panels;
-using GALDALOR.Commons.SurfaceGeometry.Stiffeners;
-using GALDALOR.Nauticus.CrossSection.Plugin.CrossSectionCalculations;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
-using GALDALOR.Nauticus.ShipData.Plugin.Messages;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls

@@ -9,7 +9,6 @@ using GALDALOR.Commons.StructuralModel.Analyses;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Nauticus.Hull.CsisModel.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using ActiproSoftware.Windows.Data.Filtering;
 using ActiproSoftware.Windows.Controls.Grids;
@@ -58,8 +57,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
 
         private void CrossSectionChanged(GALDALOR.Commons.Plugin.Messages.CrossSectionChanged crossSectionMessage)
         {
-            // Only Modifided changes rebuild the view. Other actions are ignored.
-            if (crossSectionMessage.Action == CrossSectionChangeAction.Modifided)
+            // Only Modified changes rebuild the view. Other actions are ignored.
+            if (crossSectionMessage.Action == CrossSectionChangeAction.Modified)
             {
                 var csPart = crossSectionMessage.CrossSectionPart as CrossSectionPart;
                 UpdateCsPart(csPart);
@@ -92,7 +91,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
                             {
                                 analyse.Name = "CS_" + csPart.Position.Expression;
                                 ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>()
-                                    .Publish(new GALDALOR.Commons.Plugin.Messages.CrossSectionChanged(CrossSectionChangeAction.Modifided, CrossSectionChangeMode.AddingSpecialPoint, csPart));
+                                    .Publish(new GALDALOR.Commons.Plugin.Messages.CrossSectionChanged(CrossSectionChangeAction.Modified, CrossSectionChangeMode.AddingSpecialPoint, csPart));
                             }
                         }
                     }
@@ -157,7 +156,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
                     case GALDALOR.Nauticus.ShipData.Plugin.Model.Enums.RuleCategory.ShipRule:
                     case GALDALOR.Nauticus.ShipData.Plugin.Model.Enums.RuleCategory.MTPRule:
                         return FilterDefault(item, context);
-                    case GALDALOR.Nauticus.ShipData.Plugin.Model.Enums.RuleCategory.HSLCRule:
+                    case GALDALOR.Nauticus.ShipData.Plugin.Model.Enums.RuleCategory.OBBEBEX_HSLC:
                         return FilterHSLC(item, context);
                     default:
                         return FilterDefault(item, context);

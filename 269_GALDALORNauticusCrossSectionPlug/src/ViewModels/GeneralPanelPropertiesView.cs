@@ -1,6 +1,4 @@
 using ActiproSoftware.Windows.Controls.Grids.PropertyData;
-using Common.HMX.Utilities;
-using OBBEBEX.One.Core;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -8,7 +6,6 @@ using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
-using GALDALOR.Commons.SurfaceConcepts.Parameters;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
@@ -376,7 +373,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
                     return planeLongBhdParametersViewModel;
                 }
 
-                if (GeneralPanel3DBase is Deck3D && (GeneralPanel3DBase as Deck3D).FunctionType == EnumSurfaceFunctionType.InnerBottom)
+                if (GeneralPanel3DBase is Deck3D && (GeneralPanel3DBase as Deck3D).FunctionType == EnumSurfaceFunctionType.INNERBOTT)
                 {
                     innerBottomParametersViewModel.Set(GeneralPanel3DBase as Deck3D);
                     return innerBottomParametersViewModel;
@@ -385,7 +382,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
                 // Together with the branch above, every Deck3D ends here: inner bottom decks get
                 // the inner bottom editor, all other function types get the tween deck editor.
                 if (GeneralPanel3DBase is Deck3D &&
-                    (GeneralPanel3DBase as Deck3D).FunctionType != EnumSurfaceFunctionType.InnerBottom)
+                    (GeneralPanel3DBase as Deck3D).FunctionType != EnumSurfaceFunctionType.INNERBOTT)
                 {
                     deckParametersViewModel.Set(GeneralPanel3DBase as Deck3D);
                     return deckParametersViewModel;

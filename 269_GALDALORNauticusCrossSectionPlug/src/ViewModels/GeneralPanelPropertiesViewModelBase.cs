@@ -21,7 +21,6 @@ using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using static GALDALOR.Commons.StructuralModel.GeneralPanel3DExtensionMethods;
-using static GALDALOR.Commons.StructuralModel.IModelExtensionMethods;
 using System.ComponentModel;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
@@ -203,7 +202,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
                 default:
                     // Only Undone triggers OnUndoAndRedo. Other change infos under the default
                     // case are ignored.
-                    if (message.ChangeInfo == ChangeIncidents.Undone)
+                    if (message.ChangeInfo == ChangeIncidents.FromUndoRedoUndo)
                     {
                         OnUndoAndRedo();
                     }

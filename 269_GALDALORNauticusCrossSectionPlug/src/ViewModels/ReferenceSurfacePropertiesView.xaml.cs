@@ -50,7 +50,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
         {
             // Deleting or renaming a part always clears the panel, since the shown panel may
             // belong to it.
-            if (wrkCh.Action == WorkspaceChangeAction.PartDeleted || wrkCh.Action == WorkspaceChangeAction.PartRenamed)
+            if (wrkCh.Action == WorkspaceChangeAction.Removed || wrkCh.Action == WorkspaceChangeAction.PartRenamed)
             {
                 SetPanel(null);
             }

@@ -21,7 +21,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
         #region Constructor
         public ReflectedGeneralPanelPropertiesViewModel()
         {
-            var eventAggregator = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>();
+            var eventAggregator = ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>();
             if (eventAggregator == null) return;
 
             eventAggregator.Subscribe<GALDALOR.Commons.Plugin.Messages.SelectionChanged>(SelectionChanged);
