@@ -26,9 +26,6 @@ namespace GALDALOR.BRIX.TaskExecution
     Faulted = 6,
     Aborting = 7,
     Aborted = 8,
-    // Names the rule tasks (049) use for an aborted job.
-    AbortedOK = Aborted,
-    AbortedNotOK = Aborted
   }
 
   /// <summary>

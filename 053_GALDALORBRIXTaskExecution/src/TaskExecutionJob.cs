@@ -306,7 +306,7 @@ namespace GALDALOR.BRIX.TaskExecution
         if (this.ExecutableTask != null && this.ExecutionContext != null)
         {
           EventTriggerBehaviour behaviour = this.EventFilterCriteria == TaskEventFilterCriteria.PassRootTaskEvents ?
-          EventTriggerBehaviour.RootTaskOnly : EventTriggerBehaviour.All;
+          EventTriggerBehaviour.TriggerRoot : EventTriggerBehaviour.TriggerAll;
 
           this._scope = new ExecutionModel.Scope(this.ExecutionContext)
             {
@@ -633,7 +633,7 @@ namespace GALDALOR.BRIX.TaskExecution
         {
           // Only ProgressUpdate maps to a Progress event, and every other task event type becomes
           // TaskStatus.
-          case TaskProgressEventType.ProgressUpdate :
+          case TaskProgressEventType.TaskProgress :
             type = TaskExecutionEventType.Progress;
             break;
           default:

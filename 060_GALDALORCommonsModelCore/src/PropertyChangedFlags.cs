@@ -58,89 +58,13 @@ namespace GALDALOR.Commons.ModelCore
         /// </summary>
         Info = 1 << 9,
 
-        // The change changes what is drawn: names of AffectsRender.
-        AffectsSceneRender = AffectsRender,
-        Graphics = AffectsRender,
-        GraphicsChanged = AffectsRender,
-        RaiseRenderRequest = AffectsRender,
-        Redraw = AffectsRender,
-        Render = AffectsRender,
-        RenderChanged = AffectsRender,
-        RenderModel = AffectsRender,
-        Rendering = AffectsRender,
-        RequestRender = AffectsRender,
-        SceneChanged = AffectsRender,
-        View = AffectsRender,
-        Visual = AffectsRender,
 
-        // The change changes the data others are computed from: names of AffectsResults.
-        AffectsDerivedValues = AffectsResults,
-        Calculation = AffectsResults,
-        Compilation = AffectsResults,
-        Data = AffectsResults,
-        FullChange = AffectsResults,
-        Geometry = AffectsResults,
-        Inputs = AffectsResults,
-        Invalidate = AffectsResults,
-        Material = AffectsResults,
-        Model = AffectsResults,
-        ModelChanged = AffectsResults,
-        ModelData = AffectsResults,
-        ModelInvalid = AffectsResults,
-        ModelState = AffectsResults,
-        ModelUpdateOnly = AffectsResults,
-        ModelValidRestartRequired = AffectsResults,
-        NotifyDependencies = AffectsResults,
-        OutputChanged = AffectsResults,
-        Properties = AffectsResults,
-        RaiseDataChanged = AffectsResults,
-        RecalculateElement = AffectsResults,
-        RecalculateFluidPressuresAndLoads = AffectsResults,
-        Relation = AffectsResults,
-        RequestUpdate = AffectsResults,
-        Result = AffectsResults,
-        RunChange = AffectsResults,
-        SufficientData = AffectsResults,
-        Topology = AffectsResults,
-        Update = AffectsResults,
-        UpdateModel = AffectsResults,
-        Updateable = AffectsResults,
-        Value = AffectsResults,
 
-        // The change changes what is saved with the model: names of Serializable.
-        AffectsWorkspaceState = Serializable,
-        BitmapModified = Serializable,
-        Dirty = Serializable,
-        MetaBitmapModified = Serializable,
-        Modified = Serializable,
-        Persist = Serializable,
-        SaveRequired = Serializable,
-        SetModified = Serializable,
 
-        // The change asks the views to refresh: names of Refresh.
-        ExternalRefresh = Refresh,
-        ListView = Refresh,
-        RefreshView = Refresh,
-        UpdateItemIfExists = Refresh,
 
-        // The change reaches the children too: a name of Recursive.
-        Branch = Recursive,
 
-        // The change is made while loading, so not validated: a name of NoValidation.
-        Loading = NoValidation,
 
-        // The change has no further effect (a change is validated unless NoValidation is given): names of None.
-        CausesValidation = None,
-        FlushAndValidate = None,
-        Normal = None,
-        Transient = None,
-        Validate = None,
-        Validation = None,
 
-        /// <summary>
-        ///   No effects (as None).
-        /// </summary>
-        Default = None,
 
         /// <summary>
         ///   The change is not recorded for undo.

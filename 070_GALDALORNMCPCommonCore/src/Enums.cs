@@ -67,7 +67,6 @@ namespace GALDALOR.NMCP.Common.Core
         SingleInstance,
         InstancePerDependency,
         InstancePerLifetimeScope,
-        Singleton = SingleInstance
     }
 
     /// <summary>

@@ -113,7 +113,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win {
             this.txtFilletRadius.StorageUnit = "";
             this.txtFilletRadius.TabIndex = 2;
             this.txtFilletRadius.Unit = "[mm]";
-            this.txtFilletRadius.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Default;
+            this.txtFilletRadius.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Right;
             this.txtFilletRadius.UnitOffset = 5;
             this.txtFilletRadius.Value = 0D;
             // 
@@ -141,7 +141,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win {
             this.txtMinorDiameter.StorageUnit = "";
             this.txtMinorDiameter.TabIndex = 1;
             this.txtMinorDiameter.Unit = "[mm]";
-            this.txtMinorDiameter.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Default;
+            this.txtMinorDiameter.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Right;
             this.txtMinorDiameter.UnitOffset = 5;
             this.txtMinorDiameter.Value = 0D;
             // 

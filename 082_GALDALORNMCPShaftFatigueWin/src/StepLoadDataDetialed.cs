@@ -379,7 +379,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
             this.txtSpecifiedReversibleTorque.StorageUnit = "";
             this.txtSpecifiedReversibleTorque.TabIndex = 49;
             this.txtSpecifiedReversibleTorque.Unit = "kNm";
-            this.txtSpecifiedReversibleTorque.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Default;
+            this.txtSpecifiedReversibleTorque.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Right;
             this.txtSpecifiedReversibleTorque.UnitOffset = 5;
             this.txtSpecifiedReversibleTorque.Value = 0D;
             this.txtSpecifiedReversibleTorque.ValueDouble = 0D;
@@ -456,7 +456,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
             this.txtNc.StorageUnit = "";
             this.txtNc.TabIndex = 3;
             this.txtNc.Unit = "-";
-            this.txtNc.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Default;
+            this.txtNc.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Right;
             this.txtNc.UnitOffset = 5;
             this.txtNc.Value = 0D;
             this.txtNc.ValueDouble = 0D;
@@ -486,7 +486,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
             this.txtRotatingBendMoment.StorageUnit = "";
             this.txtRotatingBendMoment.TabIndex = 0;
             this.txtRotatingBendMoment.Unit = "kNm";
-            this.txtRotatingBendMoment.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Default;
+            this.txtRotatingBendMoment.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Right;
             this.txtRotatingBendMoment.UnitOffset = 5;
             this.txtRotatingBendMoment.Value = 0D;
             this.txtRotatingBendMoment.ValueDouble = 0D;
@@ -517,7 +517,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
             this.txtKa.StorageUnit = "";
             this.txtKa.TabIndex = 5;
             this.txtKa.Unit = "-";
-            this.txtKa.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Default;
+            this.txtKa.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Right;
             this.txtKa.UnitOffset = 5;
             this.txtKa.Value = 0D;
             this.txtKa.ValueDouble = 0D;
@@ -549,7 +549,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
             this.txtKap.StorageUnit = "";
             this.txtKap.TabIndex = 6;
             this.txtKap.Unit = "-";
-            this.txtKap.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Default;
+            this.txtKap.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Right;
             this.txtKap.UnitOffset = 5;
             this.txtKap.Value = 0D;
             this.txtKap.ValueDouble = 0D;
@@ -581,7 +581,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
             this.txtZeropitchTorque.StorageUnit = "";
             this.txtZeropitchTorque.TabIndex = 2;
             this.txtZeropitchTorque.Unit = "%";
-            this.txtZeropitchTorque.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Default;
+            this.txtZeropitchTorque.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Right;
             this.txtZeropitchTorque.UnitOffset = 5;
             this.txtZeropitchTorque.Value = 0D;
             this.txtZeropitchTorque.ValueDouble = 0D;
@@ -612,7 +612,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
             this.txtStochasticBendMomnent.StorageUnit = "";
             this.txtStochasticBendMomnent.TabIndex = 1;
             this.txtStochasticBendMomnent.Unit = "kNm";
-            this.txtStochasticBendMomnent.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Default;
+            this.txtStochasticBendMomnent.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Right;
             this.txtStochasticBendMomnent.UnitOffset = 5;
             this.txtStochasticBendMomnent.Value = 0D;
             this.txtStochasticBendMomnent.ValueDouble = 0D;
@@ -643,7 +643,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
             this.txtKaice.StorageUnit = "";
             this.txtKaice.TabIndex = 7;
             this.txtKaice.Unit = "-";
-            this.txtKaice.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Default;
+            this.txtKaice.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Right;
             this.txtKaice.UnitOffset = 5;
             this.txtKaice.Value = 0D;
             this.txtKaice.ValueDouble = 0D;
@@ -741,7 +741,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
             this.txtTmax.StorageUnit = "";
             this.txtTmax.TabIndex = 8;
             this.txtTmax.Unit = "KNm";
-            this.txtTmax.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Default;
+            this.txtTmax.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Right;
             this.txtTmax.UnitOffset = 5;
             this.txtTmax.Value = 0D;
             this.txtTmax.ValueDouble = 0D;

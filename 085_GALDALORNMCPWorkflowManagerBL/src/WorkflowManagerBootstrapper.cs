@@ -35,19 +35,19 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
         private void RegisterSqlite()
         {
 
-            this.Container.RegisterTypeIfMissing<IEmployee, Employee>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IIconLibrary, IconLibrary>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IProject, ProjectObject>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<ILightProject, ProjectObject>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<ILightProjectProxy, ProjectObject>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IBackgroundSaving, BackgroundSaving>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<ICalculationToolLibrary, CalculationToolLibrary>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IDesignCodeLibrary, DesignCodeLibrary>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IDesignCode, DesignCode>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<ILightCalculation, CalculationObject>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IEngineExcitationFile, EngineExcitationFile>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IMANMassElasticFile, MANMassElasticFile>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<ICrankShaftFile, CrankShaftFile>(ServiceLifetimeOption.Singleton);
+            this.Container.RegisterTypeIfMissing<IEmployee, Employee>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IIconLibrary, IconLibrary>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IProject, ProjectObject>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<ILightProject, ProjectObject>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<ILightProjectProxy, ProjectObject>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IBackgroundSaving, BackgroundSaving>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<ICalculationToolLibrary, CalculationToolLibrary>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IDesignCodeLibrary, DesignCodeLibrary>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IDesignCode, DesignCode>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<ILightCalculation, CalculationObject>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IEngineExcitationFile, EngineExcitationFile>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IMANMassElasticFile, MANMassElasticFile>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<ICrankShaftFile, CrankShaftFile>(ServiceLifetimeOption.SingleInstance);
         }
 
 
@@ -57,19 +57,19 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
         /// </summary>
         private void RegisterEntityFramework()
         {
-            this.Container.RegisterTypeIfMissing<IEmployee, EntityFramework.Adapters.EmployeeEntityAdapter>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IIconLibrary, EntityFramework.IconLibrary>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IProject, EntityFramework.ProjectEntity>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<ILightProject, EntityFramework.LightProjectEntity>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<ILightProjectProxy, EntityFramework.LightProjectProxyEntity>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<ILightCalculation, EntityFramework.LightCalculationEntity>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IBackgroundSaving, EntityFramework.BackgroundSaving>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<ICalculationToolLibrary, EntityFramework.CalculationToolLibrary>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IDesignCodeLibrary, EntityFramework.DesignCodeLibrary>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IDesignCode, EntityFramework.DesignCodeEntity>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IEngineExcitationFile, EntityFramework.EngineExcitationEntity>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<IMANMassElasticFile, EntityFramework.MANMassElasticEntity>(ServiceLifetimeOption.Singleton);
-            this.Container.RegisterTypeIfMissing<ICrankShaftFile, EntityFramework.CrankShaftEntity>(ServiceLifetimeOption.Singleton);
+            this.Container.RegisterTypeIfMissing<IEmployee, EntityFramework.Adapters.EmployeeEntityAdapter>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IIconLibrary, EntityFramework.IconLibrary>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IProject, EntityFramework.ProjectEntity>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<ILightProject, EntityFramework.LightProjectEntity>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<ILightProjectProxy, EntityFramework.LightProjectProxyEntity>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<ILightCalculation, EntityFramework.LightCalculationEntity>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IBackgroundSaving, EntityFramework.BackgroundSaving>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<ICalculationToolLibrary, EntityFramework.CalculationToolLibrary>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IDesignCodeLibrary, EntityFramework.DesignCodeLibrary>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IDesignCode, EntityFramework.DesignCodeEntity>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IEngineExcitationFile, EntityFramework.EngineExcitationEntity>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<IMANMassElasticFile, EntityFramework.MANMassElasticEntity>(ServiceLifetimeOption.SingleInstance);
+            this.Container.RegisterTypeIfMissing<ICrankShaftFile, EntityFramework.CrankShaftEntity>(ServiceLifetimeOption.SingleInstance);
         }
     }
 }

@@ -7,10 +7,8 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
     public enum ActivityStatus
     {
         Queued,
-        Pending = Queued,
         Starting,
         InProgress,
-        Running = InProgress,
         Suspended,
         Completed,
         Faulted,

@@ -35,9 +35,5 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 		/// </summary>
 		LoadCanceled,
 
-		/// <summary>
-		/// Loading failed (as LoadFailed)
-		/// </summary>
-		Faulted = LoadFailed
 	}
 }

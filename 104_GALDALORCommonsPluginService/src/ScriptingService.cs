@@ -53,7 +53,7 @@ namespace GALDALOR.Commons.Plugin.Service
             context = new JavaScriptExecutionContext();
 
             // Sets the quote handling that Execute copies into every new expression's options.
-            StringUnquotingOption = JavaScriptExpression.StringUnquotingOptions.DoubleQuotes;
+            StringUnquotingOption = JavaScriptExpression.StringUnquotingOptions.DoubleQuoted;
         }
 
         #endregion // Constructors

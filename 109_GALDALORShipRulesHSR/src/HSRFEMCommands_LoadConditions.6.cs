@@ -117,7 +117,7 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
 
         // Only oil cargo tanks not carrying ballast get a valve setting; for every other tank it
         // stays 0 and no P_pv term is written.
-        if (csrCompartmentType == CSRCompartmentTypeEnum.OilCargoTank && loadType != CompLoadTypeEnum.WaterBallast)
+        if (csrCompartmentType == CSRCompartmentTypeEnum.OilCargoTank && loadType != CompLoadTypeEnum.WB)
         {
             pvalveSetting = GetCSISCompartmentLoadPressureValveSettingS(csisCompLoad);
 
@@ -241,7 +241,7 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
                             break;
                         case CSRCompartmentTypeEnum.OilCargoTank:
                             {
-                                if (loadType == CompLoadTypeEnum.WaterBallast)
+                                if (loadType == CompLoadTypeEnum.WB)
                                 {
                                     localPressureCoef[3] = fluidDensity * 9.81; //N/m^3
                                     localPressureCoef[4] = fluidDensity * 9.81 * 0.5 * distance_from_top_of_air_pipe_to_deck_at_side; //N/m^3 *m
@@ -278,7 +278,7 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
                             break;
                         case CSRCompartmentTypeEnum.OilCargoTank:
                             {
-                                if (loadType == CompLoadTypeEnum.WaterBallast)
+                                if (loadType == CompLoadTypeEnum.WB)
                                 {
                                     localPressureCoef[3] = fluidDensity * 9.81; //N/m^3
                                     localPressureCoef[4] = fluidDensity * 9.81 * 0.5 * distance_from_top_of_air_pipe_to_deck_at_side; //N/m^3 *m
@@ -526,8 +526,8 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
         // Load types not listed here, such as Liquid, are logged as Unknown.
         switch (loadType)
         {
-            case CompLoadTypeEnum.WaterBallast:
-                loadTypeString = CompLoadType.ShortText(CompLoadTypeEnum.WaterBallast);
+            case CompLoadTypeEnum.WB:
+                loadTypeString = CompLoadType.ShortText(CompLoadTypeEnum.WB);
                 break;
             case CompLoadTypeEnum.Oil:
                 loadTypeString = CompLoadType.ShortText(CompLoadTypeEnum.Oil);
@@ -622,7 +622,7 @@ public partial class HSRFEMCommands_LoadConditions : FEMCommands_LoadConditions
 
         switch (loadType)
         {
-            case CompLoadTypeEnum.WaterBallast:
+            case CompLoadTypeEnum.WB:
                 liqLoad.TypeOfLiquid.Value = "WaterBallast";
                 break;
             case CompLoadTypeEnum.Oil:

@@ -27,11 +27,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
         TPRI = 32,
         TETR = 33,
 
-        /// <summary>Flat quadrilateral thin shell with 4 nodes (FQUS).</summary>
-        Sesam_Quadrilateral_4N = FQUS,
 
-        /// <summary>Subparametric curved quadrilateral shell with 8 nodes (SCQS).</summary>
-        Sesam_Quadrilateral_8N = SCQS,
 
         /// <summary>Linear curved quadrilateral shell with 4 nodes (LCQS).</summary>
         Sesam_Quadrilateral_4NC = 34,

@@ -67,7 +67,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         {
             // Only cargo holds can return true; every other type returns false without any
             // lookups.
-            if (Type == CSRCompartmentTypeEnum.Cargo)
+            if (Type == CSRCompartmentTypeEnum.CargoHold)
             {
                 if (analysisType == "fatigue")
                 {
@@ -77,7 +77,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     foreach (CSRHLoadingCondition loadingCondition in fatigueConditions.LoadingConditions)
                     {
                         CSRHCompartmentLoadFatigue compLoad = loadingCondition.CompartmentLoad(CsisComp);
-                        if (null != compLoad && compLoad.LoadType == CompLoadTypeEnum.Ballast)
+                        if (null != compLoad && compLoad.LoadType == CompLoadTypeEnum.WB)
                         {
                             return true;
                         }
@@ -88,7 +88,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     foreach (CSRHLoadingCondition loadingCondition in _ship.Loads.CSRHPrescriptive.LoadingConditions)
                     {
                         CSRHCompartmentLoadFatigue compLoad = loadingCondition.CompartmentLoad(CsisComp);
-                        if (null != compLoad && compLoad.LoadType == CompLoadTypeEnum.Ballast)
+                        if (null != compLoad && compLoad.LoadType == CompLoadTypeEnum.WB)
                         {
                             return true;
                         }
@@ -117,7 +117,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             {
                 if (!_isCompartmentBulkCargo.HasValue)
                 {
-                    _isCompartmentBulkCargo = Type == CSRCompartmentTypeEnum.Cargo;
+                    _isCompartmentBulkCargo = Type == CSRCompartmentTypeEnum.CargoHold;
                 }
 
                 return _isCompartmentBulkCargo.Value;

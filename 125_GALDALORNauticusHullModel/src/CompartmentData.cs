@@ -28,7 +28,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public IEnumerable<Point3D> GeometryPoints => _geometryPoints.Value;
         protected bool _toBeMirroredAboutCL;
-        protected CompartmentTypeEnum _compartmentCategoryFromPanelReferences = CompartmentTypeEnum.None;
+        protected CompartmentTypeEnum _compartmentCategoryFromPanelReferences = CompartmentTypeEnum.Undefined;
         private CSRCompartmentTypeEnum? _type;
         private MCompartment3D _compartment3D = null;
         private bool _isCompartment3D = false;
@@ -126,7 +126,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     // External compartments never consult CSIS. Once set, the type is cached until
                     // the setter overrides it.
                     _type = IsExternal
-                                ? CSRCompartmentTypeEnum.Exterior
+                                ? CSRCompartmentTypeEnum.External
                                 : (CSRCompartmentTypeEnum) CompartmentsDSF.GetCSISCompartmentCSRType(this.CsisComp);
                 }
 
@@ -137,7 +137,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             set
             {
                 _type = value;
-                _isExternal = value == CSRCompartmentTypeEnum.Exterior;
+                _isExternal = value == CSRCompartmentTypeEnum.External;
             }
         }
 
@@ -887,12 +887,12 @@ namespace GALDALOR.Nauticus.Hull.Model
             {
                 if (IsExternal)
                 {
-                    return VesselAreaEnum.NotSet;
+                    return VesselAreaEnum.Undefined;
                 }
 
                 if (_csisComp == null)
                 {
-                    return VesselAreaEnum.NotSet;
+                    return VesselAreaEnum.Undefined;
                 }
 
                 if (!_vesselAreaEnum.HasValue)

@@ -50,7 +50,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 {
                     if (_compartmentLoad == null)
                     {
-                        _LoadType = CompLoadTypeEnum.None;
+                        _LoadType = CompLoadTypeEnum.Undefined;
                     }
                     else
                     {
@@ -278,7 +278,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     }
                     CompLoadTypeEnum loadType = LoadType;
 
-                    _isWaterBallastLoad = loadType == CompLoadTypeEnum.Ballast ? true : false;                                     
+                    _isWaterBallastLoad = loadType == CompLoadTypeEnum.WB ? true : false;                                     
                 }
                 return _isWaterBallastLoad.Value;
             }
@@ -298,7 +298,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     }
                     CompLoadTypeEnum loadType = LoadType;
 
-                    _isOilCargoLoad = loadType == CompLoadTypeEnum.OilCargo ? true : false;
+                    _isOilCargoLoad = loadType == CompLoadTypeEnum.Oil ? true : false;
                 }
                 return _isOilCargoLoad.Value;
             }

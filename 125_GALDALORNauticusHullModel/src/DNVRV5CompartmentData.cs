@@ -53,7 +53,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         [RuleInterfaceVisible("IsCargoHoldWithWaterBallastLoad", "bool", false, "IsCargoHoldWithWaterBallastLoad")]
         public bool IsCargoHoldWithWaterBallastLoad(string analysisType)
         {
-            if (Type == CSRCompartmentTypeEnum.Cargo)
+            if (Type == CSRCompartmentTypeEnum.CargoHold)
             {
                 if (analysisType == "fatigue")
                 {
@@ -65,7 +65,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     foreach (DNVRV5LoadingCondition lc in fl.LoadingConditions)
                     {
                         DNVRV5CompartmentLoad cl = lc.CompartmentLoad(CsisComp, false);
-                        if ((cl != null) && (cl.LoadType == CompLoadTypeEnum.WaterBallast))
+                        if ((cl != null) && (cl.LoadType == CompLoadTypeEnum.WB))
                             return true;
 
                     }
@@ -77,7 +77,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                         foreach (DNVRV5LoadingCondition lc in _ship.Loads.DNVRV5Prescriptive.LoadingConditions)
                         {
                             DNVRV5CompartmentLoad cl = lc.CompartmentLoad(CsisComp, false);
-                            if ((cl != null) && (cl.LoadType == CompLoadTypeEnum.WaterBallast))
+                            if ((cl != null) && (cl.LoadType == CompLoadTypeEnum.WB))
                                 return true;
 
                         }  
@@ -104,7 +104,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 bool applicable = false;
                 switch (Type)
                 {
-                    case CSRCompartmentTypeEnum.Ballast:
+                    case CSRCompartmentTypeEnum.BallastWaterTank:
                     case CSRCompartmentTypeEnum.WingBallast:
                     case CSRCompartmentTypeEnum.DoubleBecket:
                     case CSRCompartmentTypeEnum.PeakTank:
@@ -504,10 +504,10 @@ namespace GALDALOR.Nauticus.Hull.Model
             get
             {
                 if (IsExternal)
-                    return VesselAreaEnum.NotSet;
+                    return VesselAreaEnum.Undefined;
 
                 if (CsisComp == null)
-                    return VesselAreaEnum.NotSet;
+                    return VesselAreaEnum.Undefined;
 
                 // The result is cached after the first evaluation. Changing compartment geometry
                 // or ship layout afterwards does not update it.
@@ -556,10 +556,10 @@ namespace GALDALOR.Nauticus.Hull.Model
                         _ship.Compartments.CSISCompartments(CSRCompartmentTypeEnum.Bunker, cargoHolds);
                         _ship.Compartments.CSISCompartments(CSRCompartmentTypeEnum.LoadedHold, cargoHolds);
                         _ship.Compartments.CSISCompartments(CSRCompartmentTypeEnum.Floodable, cargoHolds);
-                        _ship.Compartments.CSISCompartments(CSRCompartmentTypeEnum.Cargo, cargoHolds);
+                        _ship.Compartments.CSISCompartments(CSRCompartmentTypeEnum.CargoHold, cargoHolds);
                         _ship.Compartments.CSISCompartments(CSRCompartmentTypeEnum.WaterInHold, cargoHolds);
                         _ship.Compartments.CSISCompartments(CSRCompartmentTypeEnum.PeakTank, cargoHolds);
-                        _ship.Compartments.CSISCompartments(CSRCompartmentTypeEnum.Ballast, cargoHolds);
+                        _ship.Compartments.CSISCompartments(CSRCompartmentTypeEnum.BallastWaterTank, cargoHolds);
                         _ship.Compartments.CSISCompartments(CSRCompartmentTypeEnum.DoubleBecket, cargoHolds);
                         _ship.Compartments.CSISCompartments(CSRCompartmentTypeEnum.WingBallast, cargoHolds);
 
@@ -654,7 +654,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                             // distMiddle < 9.999E+100.
                             if ((xMid > middleList[0]) && (xMid < middleList[1]))
                             {
-                                _vesselAreaEnum = VesselAreaEnum.Cargo;
+                                _vesselAreaEnum = VesselAreaEnum.CargoArea;
                             }
                         }
                     }
@@ -694,7 +694,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         {
             get
             {
-                return (Type == CSRCompartmentTypeEnum.MoonPool);
+                return (Type == CSRCompartmentTypeEnum.Moonpool);
             }
         }
 

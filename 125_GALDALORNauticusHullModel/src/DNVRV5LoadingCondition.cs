@@ -1943,7 +1943,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 {
                     return (AdditionalDesignLoadTypeEnum)_loadCondition.mAdditionalLoadType;
                 }
-                return AdditionalDesignLoadTypeEnum.None;
+                return AdditionalDesignLoadTypeEnum.Undefined;
             }
         }
 
@@ -1964,7 +1964,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 }
                 if (IsAccidentalOrFloodingScenario() &&
                     (AdditionalLoadingConditionType == AdditionalDesignLoadTypeEnum.Flooding ||
-                    AdditionalLoadingConditionType == AdditionalDesignLoadTypeEnum.None))
+                    AdditionalLoadingConditionType == AdditionalDesignLoadTypeEnum.Undefined))
                 {
                     return _loadCondition.mHeelAngle;
                 }

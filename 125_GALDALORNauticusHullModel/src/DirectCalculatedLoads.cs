@@ -96,7 +96,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// </summary>
         public double Cwv(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -112,7 +112,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Cqw(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -128,7 +128,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Cwh(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -144,7 +144,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Cwt(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -160,7 +160,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Cxs(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -176,7 +176,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Cxp(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -192,7 +192,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Cxg(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -208,7 +208,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Cys(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -224,7 +224,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Cyr(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -240,7 +240,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Cyg(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -256,7 +256,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Czh(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -272,7 +272,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Czr(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -288,7 +288,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Czp(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -304,7 +304,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Cyw(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -328,7 +328,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// </summary>
         public double aSurge(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -344,7 +344,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double aSway(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -360,7 +360,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double aHeave(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -376,7 +376,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double aRoll(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -392,7 +392,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double aPitch(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -408,7 +408,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double aYaw(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -432,7 +432,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// </summary>
         public double Mwv(int loadCase, double x)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -467,7 +467,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Qwv(int loadCase, double x)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -498,7 +498,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Mwh(int loadCase, double x)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -529,7 +529,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double Mwt(int loadCase, double x)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -590,7 +590,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// </summary>
         public double GetSeaPressure(int loadCase, double yl)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -613,7 +613,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double GetSeaPressureFactor(int loadCase, double yl)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -640,7 +640,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// </summary>
         public void SetSeaPressureFactor(int loadCase, double yl, double factor)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return;
             }
@@ -661,7 +661,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double GetSeaPressureCoordX(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -681,7 +681,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// </summary>
         public double GetSeaPressureCoordY(int loadCase, double yl)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }
@@ -701,7 +701,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         public double GetSeaPressureCoordZ(int loadCase)
         {
-            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.NONE)
+            if (_ship.Loads.CurrentCondition == LoadingTypeEnum.Undefined)
             {
                 return 0.0;
             }

@@ -26,30 +26,11 @@ namespace GALDALOR.Nauticus.Hull.Model
         L2Profile = 6,
         L3Profile = 7,
         UProfile = 8,
-        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
-        Angle = RolledAngles,
-        BulbPlate = Bulb,
-        Channel = UProfile,
-        FL = FlatBar,
-        HP = Bulb,
-        LAngle = RolledAngles,
-        LBar = L2Profile,
+        // Names the prescriptive model (128) uses; no evidence for their codes: appended.
         LBulb = 9,
         LFlatBulb = 10,
-        None = Undefined,
-        OL = RolledAngles,
-        OT = TBar,
-        StiffenerType_Angle = RolledAngles,
-        StiffenerType_Bulb = Bulb,
-        StiffenerType_Chanel = UProfile,
-        StiffenerType_Flatbar = FlatBar,
-        StiffenerType_L = L2Profile,
-        StiffenerType_Tee = TBar,
-        StiffenerType_Undefined = Undefined,
         Tslot = 11,
-        Unknown = Undefined,
         UserDefined = 12,
-        StiffenerType_UserDefined = UserDefined,
         // The other stiffener kind the rule calculator's slenderness check (155) turns away; no evidence for its code: appended.
         Other = 13
     }
@@ -123,8 +104,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         Survival_Harbour_S = 17,
         Survival_Flooding_S = 18,
         Survival_Testing_S = 19,
-        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
-        Harbour = Harbour_S,
+        // Names the prescriptive model (128) uses; no evidence for their codes: appended.
         Baseline = 0
     }
 
@@ -185,7 +165,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         BottomSlamming_I = 9,
         WetDeckSlamming_I = 11,
         PitchSlamming_I = 12,
-        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
+        // Names the prescriptive model (128) uses; no evidence for their codes: appended.
         Baseline = 0
     }
 
@@ -261,12 +241,6 @@ namespace GALDALOR.Nauticus.Hull.Model
         Combined = 3,
         CombinedCurRed = 4,
         CombinedAdjRed = 5,
-        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
-        PrPress_Additional = Combined,
-        PrPress_AdditionalSem1 = CombinedCurRed,
-        PrPress_AdditionalSem2 = CombinedAdjRed,
-        PrPress_Adjacent = Adjacent,
-        PrPress_Current = Current
     }
 
     public enum WeldingType

@@ -48,7 +48,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         [RuleInterfaceVisible("IsCargoHoldWithWaterBallastLoad", "bool", false, "IsCargoHoldWithWaterBallastLoad")]
         public bool IsCargoHoldWithWaterBallastLoad(string analysisType)
         {
-            if (Type == CSRCompartmentTypeEnum.Cargo)
+            if (Type == CSRCompartmentTypeEnum.CargoHold)
             {
                 // Only the exact strings "fatigue" and "prescriptive" select a loading-condition
                 // check; any other value falls through to the ballast hold list alone.
@@ -60,7 +60,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                         CSRHCompartmentLoadFatigue csrCompLoad = loadCondition.CompartmentLoad(CsisComp);
                         if (csrCompLoad != null)
                         {
-                            if (csrCompLoad.LoadType == CompLoadTypeEnum.Ballast)
+                            if (csrCompLoad.LoadType == CompLoadTypeEnum.WB)
                             {
                                 return true;
                             }
@@ -74,7 +74,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                         HSLCCompartmentLoad csrCompLoad = loadCondition.CompartmentLoad(CsisComp);
                         if (csrCompLoad != null)
                         {
-                            if (csrCompLoad.LoadType == CompLoadTypeEnum.Ballast)
+                            if (csrCompLoad.LoadType == CompLoadTypeEnum.WB)
                             {
                                 return true;
                             }
@@ -415,7 +415,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     double engineRoomLimitAft = -9.999e+100;
                     double nearestTankGroupLimitFwd = 9.999e+100;
                     List<CCompartment> engineRooms = new();
-                    _ship.Compartments.CSISCompartments(CSRCompartmentTypeEnum.EngineRoom, engineRooms);
+                    _ship.Compartments.CSISCompartments(CSRCompartmentTypeEnum.MachinerySpace, engineRooms);
                     if (engineRooms.Count > 0)
                     {
                         foreach (CCompartment engineRoom in engineRooms)
@@ -431,7 +431,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                         // limit is not counted as engine room.
                         if (midX > engineRoomLimitFwd && midX < engineRoomLimitAft)
                         {
-                            _vesselAreaEnum = VesselAreaEnum.EngineRoom;
+                            _vesselAreaEnum = VesselAreaEnum.MachinerySpace;
                         }
                     }
                     if (!_vesselAreaEnum.HasValue)

@@ -204,7 +204,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 }
                 else
                 {
-                    return HSRDensityTypeEnum.NA;
+                    return HSRDensityTypeEnum.Undefined;
                 }
             }
         }

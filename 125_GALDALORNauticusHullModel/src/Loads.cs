@@ -15,7 +15,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         public Loads(Ship ship)
         {
             _ship = ship;
-            _currentCondition = LoadingTypeEnum.None;
+            _currentCondition = LoadingTypeEnum.Undefined;
         }
 
         /// <summary>

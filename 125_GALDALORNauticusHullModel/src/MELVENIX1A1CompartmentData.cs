@@ -460,7 +460,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                         {
                             var segmList = new List<MSegment>();
 
-                            CrossSectionUtils.GetCrossSectionSegments(cs, MEnumLevel1.Unknown, MEnumLevel2.Unknown,
+                            CrossSectionUtils.GetCrossSectionSegments(cs, MEnumLevel1.Undefined, MEnumLevel2.Undefined,
                                 segmList);
 
                             foreach (var segm in segmList)
@@ -856,7 +856,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     return false;
                 }
 
-                if (Type != CSRCompartmentTypeEnum.Ballast)
+                if (Type != CSRCompartmentTypeEnum.BallastWaterTank)
                 {
                     return false;
                 }
@@ -1079,7 +1079,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         {
             get
             {
-                return CompartmentLoadsDSF.GetDouble(_compartmentLoad, AttrCompLoad.Permeability);
+                return CompartmentLoadsDSF.GetDouble(_compartmentLoad, AttrCompLoad.IDAD_COMPLOAD_PERMEABILITY);
             }
         }
 

@@ -90,7 +90,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                         // moves on to the next condition.
                         CSRHCompartmentLoadFatigue cSRHCompartmentLoadFatigue = loadCondition.CompartmentLoad(CsisComp, false);
 
-                        if (cSRHCompartmentLoadFatigue != null && cSRHCompartmentLoadFatigue.LoadType == CompLoadTypeEnum.BALLAST)
+                        if (cSRHCompartmentLoadFatigue != null && cSRHCompartmentLoadFatigue.LoadType == CompLoadTypeEnum.WB)
                         {
                             return true;
                         }
@@ -102,7 +102,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     {
                         RUNAVCompartmentLoad cSRHCompartmentLoadFatigue = loadCondition.CompartmentLoad(CsisComp, false);
 
-                        if (cSRHCompartmentLoadFatigue != null && cSRHCompartmentLoadFatigue.LoadType == CompLoadTypeEnum.BALLAST)
+                        if (cSRHCompartmentLoadFatigue != null && cSRHCompartmentLoadFatigue.LoadType == CompLoadTypeEnum.WB)
                         {
                             return true;
                         }
@@ -501,11 +501,11 @@ namespace GALDALOR.Nauticus.Hull.Model
             {
                 if (IsExternal)
                 {
-                    return VesselAreaEnum.Unknown;
+                    return VesselAreaEnum.Undefined;
                 }
                 if (CsisComp == null)
                 {
-                    return VesselAreaEnum.Unknown;
+                    return VesselAreaEnum.Undefined;
                 }
                 else
                 {
@@ -685,7 +685,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         
         /// Attribute: IsSeachest
         /// Is this a seachest? [True/False]
-        public bool IsSeaChest => Type == CSRCompartmentTypeEnum.Seachest;
+        public bool IsSeaChest => Type == CSRCompartmentTypeEnum.SeaChest;
 
         /// <summary>
         /// Attribute: Waterline height in damaged condition

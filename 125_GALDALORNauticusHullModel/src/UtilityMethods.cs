@@ -1692,10 +1692,10 @@ namespace GALDALOR.Nauticus.Hull.Model
         public static CCompartment GetCSISCompartmentAdjacentToTheInnerSide(Ship theShip, MCrossSection crossSection, double elevation)
         {
             List<MSegment> segments = new List<MSegment>();
-            CrossSectionUtils.GetCrossSectionSegments(crossSection, MEnumLevel1.Side, MEnumLevel2.Unknown, segments);
+            CrossSectionUtils.GetCrossSectionSegments(crossSection, MEnumLevel1.SIDE, MEnumLevel2.Undefined, segments);
             if (segments.Count == 0)
             {
-                CrossSectionUtils.GetCrossSectionSegments(crossSection, MEnumLevel1.Bilge, MEnumLevel2.Unknown, segments);
+                CrossSectionUtils.GetCrossSectionSegments(crossSection, MEnumLevel1.BILGE, MEnumLevel2.Undefined, segments);
             }
 
             foreach (MSegment segment in segments)

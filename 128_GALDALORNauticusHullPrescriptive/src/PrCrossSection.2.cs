@@ -260,7 +260,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Keel, MEnumLevel2.Undefined, segments);
                 var lowestPlateZ = 0.01;
                 CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.GBOTTOM, MEnumLevel2.Undefined, segments);
-                CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.Bilge, MEnumLevel2.Undefined, segments);
+                CrossSectionUtils.GetCrossSectionSegments(_crossSection, MEnumLevel1.BILGE, MEnumLevel2.Undefined, segments);
 
                 // Only segments fully on the non-negative Y side are used, taken from the lowest
                 // start Z up, with ties broken by Y.

@@ -90,7 +90,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         private object _lockObjectYR = new object(); //Object to use to lock _yieldingResults when adding results or when clearing results
         private object _lockObjectBR = new object(); //Object to use to lock _bucklingResults when adding results or when clearing results
         private object _lockObjectTR = new object(); //Object to use to lock _bucklingIntermediateResults when adding results or when clearing results
-        private MEnumBowDoorType _bowDoorType = MEnumBowDoorType.BowDoorTypeInner;
+        private MEnumBowDoorType _bowDoorType = MEnumBowDoorType.Inner;
         #endregion
 
 

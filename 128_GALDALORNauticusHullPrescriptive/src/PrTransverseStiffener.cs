@@ -70,7 +70,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         public List<OBBEBEX.ShipRules.PanelCalcComponent.IPcStiffenerSpan> StiffenerSpans { get; }
         public bool CalculateThisStiffener { get; set; } = true;
-        public MEnumBowDoorType BowDoorType { get; set; } = MEnumBowDoorType.NoBowDoor;
+        public MEnumBowDoorType BowDoorType { get; set; } = MEnumBowDoorType.NO;
         public PrTransverseStiffener(MTransverseStiffener stiffener, PrPanel prPanel, bool createCapacityModel = false)
         {
             Stiffener = stiffener;

@@ -376,7 +376,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             // Only stringers on the Side position match. Stringers on bulkheads or other level 1
             // positions return false.
-            return _level1Pos == MEnumLevel1.Side && _level2Pos == MEnumLevel2.STRINGER;
+            return _level1Pos == MEnumLevel1.SIDE && _level2Pos == MEnumLevel2.STRINGER;
         }
 
         #endregion
@@ -407,11 +407,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                     posShort = "Bottom";
                     posLong = "Bottom";
                     break;
-                case MEnumLevel1.Bilge:
+                case MEnumLevel1.BILGE:
                     posShort = "Bilge";
                     posLong = "Bilge";
                     break;
-                case MEnumLevel1.Side:
+                case MEnumLevel1.SIDE:
                     posShort = "Side";
                     posLong = "Side";
                     break;

@@ -39,31 +39,31 @@ namespace GALDALOR.Commons.Plugin.Container
 		/// </summary>
 		protected override void ConfigureServices()
 		{
-			Container.RegisterTypeIfMissing<IUndoRedoService, NauticusHullUndoRedoService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IScriptBuilder, JavaScriptBuilder>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IScriptingService, ScriptingService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IScriptableQuantityProvider, ScriptableQuantityProvider>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IJournalService, JournalService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IEventAggregator, EventAggregator>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IProcessService, ProcessService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IPreferencesService, PreferencesService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IApplicationService, WpfApplicationService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IGraphicsFactory, IxrivexGraphicsFactory>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IWorkspaceService, WorkspaceService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IConceptCategorySerializationService, ConceptCategorySerializationService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IPluginService, PluginService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IDataFlowService, DataFlowService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IPluginStorageService, PluginStorageService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IViewModelFactory, ViewModelFactory>(ServiceLifetimeOption.Singleton);
+			Container.RegisterTypeIfMissing<IUndoRedoService, NauticusHullUndoRedoService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IScriptBuilder, JavaScriptBuilder>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IScriptingService, ScriptingService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IScriptableQuantityProvider, ScriptableQuantityProvider>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IJournalService, JournalService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IEventAggregator, EventAggregator>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IProcessService, ProcessService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IPreferencesService, PreferencesService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IApplicationService, WpfApplicationService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IGraphicsFactory, IxrivexGraphicsFactory>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IWorkspaceService, WorkspaceService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IConceptCategorySerializationService, ConceptCategorySerializationService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IPluginService, PluginService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IDataFlowService, DataFlowService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IPluginStorageService, PluginStorageService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IViewModelFactory, ViewModelFactory>(ServiceLifetimeOption.SingleInstance);
 			// Qualified to pick the ApplicationCore interface. DispatcherService captures the
 			// current dispatcher when it is built, so it binds to the thread that first resolves
 			// it.
-			Container.RegisterTypeIfMissing<Sesam.Commons.ApplicationCore.IDispatcherService, DispatcherService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<ICuttingPlanesService, CuttingPlanesService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IDialogService, DialogService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IDockDialogService, Commons.Plugin.Container.Services.DockDialogService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IOptionsViewService, OptionsViewService>(ServiceLifetimeOption.Singleton);
-			Container.RegisterTypeIfMissing<IStatusBarService, Commons.Plugin.Container.Services.StatusBarService>(ServiceLifetimeOption.Singleton);
+			Container.RegisterTypeIfMissing<Sesam.Commons.ApplicationCore.IDispatcherService, DispatcherService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<ICuttingPlanesService, CuttingPlanesService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IDialogService, DialogService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IDockDialogService, Commons.Plugin.Container.Services.DockDialogService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IOptionsViewService, OptionsViewService>(ServiceLifetimeOption.SingleInstance);
+			Container.RegisterTypeIfMissing<IStatusBarService, Commons.Plugin.Container.Services.StatusBarService>(ServiceLifetimeOption.SingleInstance);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace MT_GalreToFemCommands;
 public class TestMelvenixLiquidLoadScript
 {
     [TestCase(CompLoadTypeEnum.FuelOil)]
-    [TestCase(CompLoadTypeEnum.WaterBallast)]
+    [TestCase(CompLoadTypeEnum.WB)]
     [TestCase(CompLoadTypeEnum.DOUBLE_BOTTOM_LIQUID_MUD_RVB_SHIPS)]
     [TestCase(CompLoadTypeEnum.BCLIQ2)]
     [TestCase(CompLoadTypeEnum.BCLIQ2_R)]
@@ -67,7 +67,7 @@ public class TestMelvenixLiquidLoadScript
     /// Only WaterBallast is written as "WaterBallast". Every other load type here, the variable
     /// ballast types included, is written as the generic "Liquid".
     /// </summary>
-    [TestCase(CompLoadTypeEnum.WaterBallast, "WaterBallast")]
+    [TestCase(CompLoadTypeEnum.WB, "WaterBallast")]
     [TestCase(CompLoadTypeEnum.FuelOil, "Liquid")]
     [TestCase(CompLoadTypeEnum.DOUBLE_BOTTOM_LIQUID_MUD_RVB_SHIPS, "Liquid")]
     [TestCase(CompLoadTypeEnum.BCLIQ2, "Liquid")]
@@ -128,7 +128,7 @@ public class TestMelvenixLiquidLoadScript
     /// top, 14 m, and ignore the set fill height.
     /// </summary>
     [TestCase(CompLoadTypeEnum.FuelOil)]
-    [TestCase(CompLoadTypeEnum.WaterBallast)]
+    [TestCase(CompLoadTypeEnum.WB)]
     [TestCase(CompLoadTypeEnum.DOUBLE_BOTTOM_LIQUID_MUD_RVB_SHIPS)]
     public void CreateXMLLiquidLoad_UsesBoundingBoxFillHeight_ForRegularLiquidLoads(CompLoadTypeEnum loadType)
     {

@@ -49,20 +49,6 @@ namespace GALDALOR.ShipRules.Common
         /// The value 5 is skipped, so the values are not consecutive.
         /// </summary>
         CurrentRuleService = 6,
-        // The names the PULS tasks (223) give a context input and output.
-        IN = InputFromContext,
-        OUT = OutputToContext,
-        // The names the ice class tasks (229) give a context input and a context input/output.
-        LongData = InputFromContext,
-        ShortData = InputAndOutputContext,
-        // The names the hull girder tasks (267) give context inputs and outputs.
-        In = InputFromContext,
-        Input = InputFromContext,
-        InWithin = InputFromContext,
-        Out = OutputToContext,
-        Output = OutputToContext,
-        OUTPUT = OutputToContext,
-        InOut = InputAndOutputContext
     }
 
     public enum EnumUiType
@@ -72,13 +58,7 @@ namespace GALDALOR.ShipRules.Common
         Int = 2,
         Double = 3,
         Combobox = 4,
-        STRING = String,
-        Literal = String,
         // UI types the hull girder tasks (267) name; each is shown as text.
-        RuleDataBrowser = String,
-        TaskParameter = String,
-        Unfiltered = String,
-        VIRTUAL = String,
         // A property the global ULS tasks (288) keep out of the task window.
         Invisible = 5,
         // UI types the report tasks (217) name: a fixed value, a class picker, a document child picker, a context item.

@@ -967,7 +967,7 @@ namespace GALDALOR.ShipRules.Common
             if (e.TaskStatusEvent != null)
             {
                 TaskReference taskReference;
-                if (e.TaskStatusEvent.EventType == TaskProgressEventType.StartTask)
+                if (e.TaskStatusEvent.EventType == TaskProgressEventType.TaskStarted)
                 {
                     // Events for tasks without a TaskReference, such as tasks created with a null
                     // reference list, are ignored.
@@ -984,7 +984,7 @@ namespace GALDALOR.ShipRules.Common
                         NotifyTaskStarted(sender, taskReference, e);
                     }
                 }
-                else if (e.TaskStatusEvent.EventType == TaskProgressEventType.CompleteTask)
+                else if (e.TaskStatusEvent.EventType == TaskProgressEventType.TaskCompleted)
                 {
                     if (_taskReferenceList.TryGetValue(e.TaskStatusEvent.TaskId, out taskReference))
                     {
@@ -999,7 +999,7 @@ namespace GALDALOR.ShipRules.Common
                         NotifyTaskCompleted(sender, taskReference, e);
                     }
                 }
-                else if (e.TaskStatusEvent.EventType == TaskProgressEventType.DebugBreak)
+                else if (e.TaskStatusEvent.EventType == TaskProgressEventType.TaskBreaked)
                 {
                     if (_taskReferenceList.TryGetValue(e.TaskStatusEvent.TaskId, out taskReference))
                     {

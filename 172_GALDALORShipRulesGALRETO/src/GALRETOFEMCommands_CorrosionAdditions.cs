@@ -342,7 +342,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     if ((plateMax.z - plateMin.z) < tol) plateMin.z -= tol;
 
                     // Check if shedder plate.
-                    if (FEMCommands_Plates.GetXMLPlateStructureType(cargoTankPlate) == (int)StructureTypeEnum.ShedderOrSlopingPlate && compType == CSRCompartmentTypeEnum.Cargo)
+                    if (FEMCommands_Plates.GetXMLPlateStructureType(cargoTankPlate) == (int)StructureTypeEnum.ShedderOrSlopingPlate && compType == CSRCompartmentTypeEnum.CargoHold)
                     {
                         // The return value is discarded here. Only the call's side effects, if
                         // any, come from this line.
@@ -434,7 +434,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                 if (structureType == (int)StructureTypeEnum.BulkCargoHopperSideDoubleHullOrInnerHullOuterHullAftWTBSheerStrakeShellPlates ||
                                     structureType == (int)StructureTypeEnum.BulkCargoHopperSideDoubleHullOrInnerHullOuterHullForeWTBSheerStrakeShellPlates)
                                 {
-                                    compType = CSRCompartmentTypeEnum.Cargo;
+                                    compType = CSRCompartmentTypeEnum.CargoHold;
                                 }
                                 else if (structureType == (int)StructureTypeEnum.ShedderOrSlopingPlate ||
                                          structureType == (int)StructureTypeEnum.ShedderOrSlopingPlateAboveDeckForWatertightAccess)
@@ -1006,7 +1006,7 @@ namespace GALDALOR.ShipRules.GALRETO
             GALRETOFEMCommands_Compartments.GetCSISCompartmentBoundingBox(csisComp, boundingBoxLowerPart, boundingBoxUpperPart);
             switch (csrType)
             {
-                case (int)CSRCompartmentTypeEnum.Cargo: // Cargo tank
+                case (int)CSRCompartmentTypeEnum.CargoHold: // Cargo tank
                     // Cargo holds with the IBx_88 notation use a lower part 3.0 m high above the
                     // compartment bottom. Other cargo holds and the listed tanks use 1.5 m.
                     if (ShipHM.ApplicableRules.GrabLoadingNotation == GrabLoadingIBxTypes.Types.IB3)

@@ -712,7 +712,7 @@ namespace GALDALOR.ShipRules.GALRETO
                             switch ((CompType)csrType)
                             {
                                 case CompType.BallastWaterTank:
-                                    liquidLoadType = CompLoadTypeEnum.Ballast;
+                                    liquidLoadType = CompLoadTypeEnum.WB;
                                     break;
                                 case CompType.FuelOilTank:
                                 case CompType.LubricationOilTank:
@@ -779,7 +779,7 @@ namespace GALDALOR.ShipRules.GALRETO
         {
             double density = _rho_seawater;
             //chemical cargo
-            if (loadType == CompLoadTypeEnum.Ballast && csisLC.IsmTypeNull() == false && csisLC.mType == 26)
+            if (loadType == CompLoadTypeEnum.WB && csisLC.IsmTypeNull() == false && csisLC.mType == 26)
                 density = 0.9;
 
             if (loadType == CompLoadTypeEnum.IGCCargo)// BulkCargo LNG

@@ -46,7 +46,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Unlike AngleSeaSurface, the force and stiffness setters raise only the Model
                 // flag and do not refresh the view.
-                SetValue(ref preTension, value, PropertyChangedFlags.Model, nameof(PreTension));
+                SetValue(ref preTension, value, PropertyChangedFlags.AffectsResults, nameof(PreTension));
             }
         }
 
@@ -62,7 +62,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref verticalStiffness, value, PropertyChangedFlags.Model, nameof(VerticalStiffness));
+                SetValue(ref verticalStiffness, value, PropertyChangedFlags.AffectsResults, nameof(VerticalStiffness));
             }
         }
 
@@ -78,7 +78,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref horizontalStiffness, value, PropertyChangedFlags.Model, nameof(HorizontalStiffness));
+                SetValue(ref horizontalStiffness, value, PropertyChangedFlags.AffectsResults, nameof(HorizontalStiffness));
             }
         }
 
@@ -96,7 +96,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref angleSeaSurface, value, PropertyChangedFlags.View | PropertyChangedFlags.Model, nameof(AngleSeaSurface));
+                SetValue(ref angleSeaSurface, value, PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults, nameof(AngleSeaSurface));
             }
         }
     }

@@ -36,7 +36,7 @@ public class BodyMotionPoint : WorkspaceObject
         {
             // Coordinate changes are flagged as both data and geometry, so the point is redrawn as
             // well as revalidated.
-            base.SetValue<QuantityTypes.Length>(ref this.x, value, "X", PropertyChangedFlags.Data | PropertyChangedFlags.Geometry);
+            base.SetValue<QuantityTypes.Length>(ref this.x, value, "X", PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults);
         }
     }
 
@@ -49,7 +49,7 @@ public class BodyMotionPoint : WorkspaceObject
         }
         set
         {
-            base.SetValue<QuantityTypes.Length>(ref this.y, value, "Y", PropertyChangedFlags.Data | PropertyChangedFlags.Geometry);
+            base.SetValue<QuantityTypes.Length>(ref this.y, value, "Y", PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults);
         }
     }
 
@@ -62,7 +62,7 @@ public class BodyMotionPoint : WorkspaceObject
         }
         set
         {
-            base.SetValue<QuantityTypes.Length>(ref this.z, value, "Z", PropertyChangedFlags.Data | PropertyChangedFlags.Geometry);
+            base.SetValue<QuantityTypes.Length>(ref this.z, value, "Z", PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults);
         }
     }
 }

@@ -55,7 +55,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 // makes FileName differ from loadedFileName, so the next Update loads the new
                 // file.
                 string value2 = GetRelativePath(value, this.FileNameBasePath);
-                SetValue(ref this.fileName, value2, ExpressionUtilities.GetName<string>(() => this.FileName), PropertyChangedFlags.Loading | PropertyChangedFlags.Update);
+                SetValue(ref this.fileName, value2, ExpressionUtilities.GetName<string>(() => this.FileName), PropertyChangedFlags.NoValidation | PropertyChangedFlags.AffectsResults);
             }
         }
 

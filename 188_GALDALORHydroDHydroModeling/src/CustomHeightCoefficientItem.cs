@@ -44,7 +44,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get { return over; }
             // The property name is passed as a literal, so renaming the property also requires
             // changing this string.
-            set { SetValue(ref over, value, PropertyChangedFlags.ExternalRefresh | PropertyChangedFlags.Compilation, "Over"); }
+            set { SetValue(ref over, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsResults, "Over"); }
         }
 
         [DataMember]
@@ -54,7 +54,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Length NotExceeding
         {
             get { return notExceeding; }
-            set { SetValue(ref notExceeding, value, PropertyChangedFlags.ExternalRefresh | PropertyChangedFlags.Compilation, "NotExceeding"); }
+            set { SetValue(ref notExceeding, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsResults, "NotExceeding"); }
         }
 
         [DataMember]
@@ -65,7 +65,7 @@ namespace GALDALOR.HydroD.HydroModeling
         {
             get { return value; }
             // this.value names the field, because value alone is the setter argument.
-            set { SetValue(ref this.value, value, PropertyChangedFlags.ExternalRefresh | PropertyChangedFlags.Compilation, "Value"); }
+            set { SetValue(ref this.value, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsResults, "Value"); }
         }
     }
 }

@@ -87,7 +87,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 // Stored relative to FileNameBasePath. The change is flagged for loading and
                 // update.
                 string value2 = GetRelativePath(value, this.FileNameBasePath);
-                SetValue(ref this.fileName, value2, ExpressionUtilities.GetName<string>(() => this.FileName), PropertyChangedFlags.Loading | PropertyChangedFlags.Update);
+                SetValue(ref this.fileName, value2, ExpressionUtilities.GetName<string>(() => this.FileName), PropertyChangedFlags.NoValidation | PropertyChangedFlags.AffectsResults);
             }
         }
 

@@ -38,7 +38,7 @@ public class FillingFractionInterval : WorkspaceObject
     public Fraction FromFraction
     {
         get => fromFraction;
-        set => SetValue(ref fromFraction, value, PropertyChangedFlags.Value);
+        set => SetValue(ref fromFraction, value, PropertyChangedFlags.AffectsResults);
     }
 
     [DataMember]
@@ -49,7 +49,7 @@ public class FillingFractionInterval : WorkspaceObject
     public Fraction ToFraction
     {
         get => toFraction;
-        set => SetValue(ref toFraction, value, PropertyChangedFlags.Value);
+        set => SetValue(ref toFraction, value, PropertyChangedFlags.AffectsResults);
     }
 
     [DataMember]
@@ -60,6 +60,6 @@ public class FillingFractionInterval : WorkspaceObject
     public Fraction Step
     {
         get => step;
-        set => SetValue(ref step, value, PropertyChangedFlags.Value);
+        set => SetValue(ref step, value, PropertyChangedFlags.AffectsResults);
     }
 }

@@ -40,11 +40,11 @@ public class FillingFraction : Concept, IColorable
     [QuantityRange(typeof(QT.Fraction), "0%", "100%")]
     [Required]
     [Scriptable(true)]
-    public QT.Fraction Value { get => value; set => SetValue(ref this.value, value, PropertyChangedFlags.Value | PropertyChangedFlags.RunChange); }
+    public QT.Fraction Value { get => value; set => SetValue(ref this.value, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults); }
         
     [DataMember]
     [Scriptable(true)]
-    public Color Color { get => color; set => SetValue(ref color, value, PropertyChangedFlags.Value); }
+    public Color Color { get => color; set => SetValue(ref color, value, PropertyChangedFlags.AffectsResults); }
 
     GALDALOR.Commons.Graphics.Color IColorable.Color => Color;
 

@@ -41,12 +41,12 @@ public class Fluid : Concept, IColorable
     public QT.Density Density
     {
         get => density;
-        set => SetValue(ref density, value, PropertyChangedFlags.Value | PropertyChangedFlags.RunChange);
+        set => SetValue(ref density, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults);
     }
 
     [DataMember]
     [Scriptable(true)]
-    public Color Color { get => color; set => SetValue(ref color, value, PropertyChangedFlags.Value); }
+    public Color Color { get => color; set => SetValue(ref color, value, PropertyChangedFlags.AffectsResults); }
 
     GALDALOR.Commons.Graphics.Color IColorable.Color => Color;
 }

@@ -108,7 +108,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // RefreshView asks for a redraw, because the included patches and their mesh
                 // density are what the view shows.
-                SetValue(ref include, value, PropertyChangedFlags.RefreshView);
+                SetValue(ref include, value, PropertyChangedFlags.Refresh);
             }
         }
 
@@ -127,7 +127,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Element counts are stored as given; the setter applies no lower bound, so zero
                 // or negative values reach MeshInfo unchanged.
-                SetValue(ref elementsAcross, value, PropertyChangedFlags.RefreshView);
+                SetValue(ref elementsAcross, value, PropertyChangedFlags.Refresh);
             }
         }
 
@@ -144,7 +144,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref elementsAlong, value, PropertyChangedFlags.RefreshView);
+                SetValue(ref elementsAlong, value, PropertyChangedFlags.Refresh);
             }
         }
 
@@ -162,7 +162,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 // Growth factors are stored as given, with no range check in this setter.
-                SetValue(ref growthAcross, value, PropertyChangedFlags.RefreshView);
+                SetValue(ref growthAcross, value, PropertyChangedFlags.Refresh);
             }
         }
 
@@ -179,7 +179,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref growthAlong, value, PropertyChangedFlags.RefreshView);
+                SetValue(ref growthAlong, value, PropertyChangedFlags.Refresh);
             }
         }
 
@@ -196,7 +196,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref curveIntersection, value, PropertyChangedFlags.RefreshView);
+                SetValue(ref curveIntersection, value, PropertyChangedFlags.Refresh);
             }
         }
 
@@ -214,7 +214,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref isAboveWaterline, value, PropertyChangedFlags.RefreshView);
+                SetValue(ref isAboveWaterline, value, PropertyChangedFlags.Refresh);
             }
         }
         #endregion

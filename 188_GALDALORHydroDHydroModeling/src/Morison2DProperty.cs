@@ -41,7 +41,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public double Cdy
 		{
 			get => cdy;
-			set => SetValue(ref cdy, value, PropertyChangedFlags.Material, nameof(Cdy));
+			set => SetValue(ref cdy, value, PropertyChangedFlags.AffectsResults, nameof(Cdy));
 		}
 
 		[DataMember]
@@ -52,7 +52,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public double Cdz
 		{
 			get => cdz;
-			set => SetValue(ref cdz, value, PropertyChangedFlags.Material, nameof(Cdz));
+			set => SetValue(ref cdz, value, PropertyChangedFlags.AffectsResults, nameof(Cdz));
 		}
 
 		[DataMember]
@@ -63,7 +63,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public double Cay
 		{
 			get => cay;
-			set => SetValue(ref cay, value, PropertyChangedFlags.Material, nameof(Cay));
+			set => SetValue(ref cay, value, PropertyChangedFlags.AffectsResults, nameof(Cay));
 		}
 
 		[DataMember]
@@ -74,7 +74,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public double Caz
 		{
 			get => caz;
-			set => SetValue(ref caz, value, PropertyChangedFlags.Material, nameof(Caz));
+			set => SetValue(ref caz, value, PropertyChangedFlags.AffectsResults, nameof(Caz));
 		}
 	}
 }

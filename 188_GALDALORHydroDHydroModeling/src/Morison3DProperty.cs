@@ -64,7 +64,7 @@ namespace GALDALOR.HydroD.HydroModeling
             // Radius is the only setter that also flags RecalculateElement, because changing it
             // changes element geometry and not just the loads; the coefficient setters raise only
             // the load flag.
-            set { this.SetValue(ref radius, value, PropertyChangedFlags.RecalculateElement | PropertyChangedFlags.RecalculateFluidPressuresAndLoads, "Radius"); }
+            set { this.SetValue(ref radius, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults, "Radius"); }
         }
 
         private double cdx;
@@ -81,7 +81,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get { return cdx; }
             // The string must match the property name, here and in every setter below, so change
             // notifications and recalculation reach the right property.
-            set { this.SetValue(ref cdx, value, PropertyChangedFlags.RecalculateFluidPressuresAndLoads, "Cdx"); }
+            set { this.SetValue(ref cdx, value, PropertyChangedFlags.AffectsResults, "Cdx"); }
         }
 
         private double cdy;
@@ -96,7 +96,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public double Cdy
         {
             get { return cdy; }
-            set { this.SetValue(ref cdy, value, PropertyChangedFlags.RecalculateFluidPressuresAndLoads, "Cdy"); }
+            set { this.SetValue(ref cdy, value, PropertyChangedFlags.AffectsResults, "Cdy"); }
         }
 
         private double cdz;
@@ -111,7 +111,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public double Cdz
         {
             get { return cdz; }
-            set { this.SetValue(ref cdz, value, PropertyChangedFlags.RecalculateFluidPressuresAndLoads, "Cdz"); }
+            set { this.SetValue(ref cdz, value, PropertyChangedFlags.AffectsResults, "Cdz"); }
         }
 
         private double cax;
@@ -126,7 +126,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public double Cax
         {
             get { return cax; }
-            set { this.SetValue(ref cax, value, PropertyChangedFlags.RecalculateFluidPressuresAndLoads, "Cax"); }
+            set { this.SetValue(ref cax, value, PropertyChangedFlags.AffectsResults, "Cax"); }
         }
 
         private double cay;
@@ -141,7 +141,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public double Cay
         {
             get { return cay; }
-            set { this.SetValue(ref cay, value, PropertyChangedFlags.RecalculateFluidPressuresAndLoads, "Cay"); }
+            set { this.SetValue(ref cay, value, PropertyChangedFlags.AffectsResults, "Cay"); }
         }
 
         private double caz;
@@ -156,7 +156,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public double Caz
         {
             get { return caz; }
-            set { this.SetValue(ref caz, value, PropertyChangedFlags.RecalculateFluidPressuresAndLoads, "Caz"); }
+            set { this.SetValue(ref caz, value, PropertyChangedFlags.AffectsResults, "Caz"); }
         }
 
         #endregion

@@ -48,7 +48,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Time EigenperiodSurge
         {
             get => eigenperiodSurge;
-            set => SetValue(ref eigenperiodSurge, value, PropertyChangedFlags.SceneChanged);
+            set => SetValue(ref eigenperiodSurge, value, PropertyChangedFlags.AffectsRender);
         }
 
         [DataMember]
@@ -58,7 +58,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Time EigenperiodSway
         {
             get => eigenperiodSway;
-            set => SetValue(ref eigenperiodSway, value, PropertyChangedFlags.SceneChanged);
+            set => SetValue(ref eigenperiodSway, value, PropertyChangedFlags.AffectsRender);
         }
 
         [DataMember]
@@ -68,7 +68,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Time EigenperiodYaw
         {
             get => eigenperiodYaw;
-            set => SetValue(ref eigenperiodYaw, value, PropertyChangedFlags.SceneChanged);
+            set => SetValue(ref eigenperiodYaw, value, PropertyChangedFlags.AffectsRender);
         }
 
         [DataMember]
@@ -78,7 +78,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public double DampingCoefficientSurge
         {
             get => dampingCoefficientSurge;
-            set => SetValue(ref dampingCoefficientSurge, value, PropertyChangedFlags.SceneChanged);
+            set => SetValue(ref dampingCoefficientSurge, value, PropertyChangedFlags.AffectsRender);
         }
 
         [DataMember]
@@ -88,7 +88,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public double DampingCoefficientSway
         {
             get => dampingCoefficientSway;
-            set => SetValue(ref dampingCoefficientSway, value, PropertyChangedFlags.SceneChanged);
+            set => SetValue(ref dampingCoefficientSway, value, PropertyChangedFlags.AffectsRender);
         }
 
         [DataMember]
@@ -98,7 +98,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public double DampingCoefficientYaw
         {
             get => dampingCoefficientYaw;
-            set => SetValue(ref dampingCoefficientYaw, value, PropertyChangedFlags.SceneChanged);
+            set => SetValue(ref dampingCoefficientYaw, value, PropertyChangedFlags.AffectsRender);
         }
 
         [DataMember]
@@ -106,7 +106,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public SpringPosition SpringPosition
         {
             get => springPosition;
-            set => SetValue(ref springPosition, value, PropertyChangedFlags.SceneChanged);
+            set => SetValue(ref springPosition, value, PropertyChangedFlags.AffectsRender);
         }
     }
 }

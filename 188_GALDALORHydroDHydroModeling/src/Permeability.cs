@@ -44,12 +44,12 @@ public class Permeability : Concept, IColorable
     {
         get => value;
         // RunChange is set because permeability changes the computed fluid volumes.
-        set => SetValue(ref this.value, value, PropertyChangedFlags.Value | PropertyChangedFlags.RunChange);
+        set => SetValue(ref this.value, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults);
     }
 
     [DataMember]
     [Scriptable(true)]
-    public Color Color { get => color; set => SetValue(ref color, value, PropertyChangedFlags.Value); }
+    public Color Color { get => color; set => SetValue(ref color, value, PropertyChangedFlags.AffectsResults); }
 
     GALDALOR.Commons.Graphics.Color IColorable.Color => Color;
 }

@@ -47,7 +47,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Both flags are raised, so a coordinate change refreshes the view and also marks
                 // the model as changed.
-                SetValue(ref x, value, nameof(X), PropertyChangedFlags.View | PropertyChangedFlags.Model);
+                SetValue(ref x, value, nameof(X), PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults);
             }
         }
 
@@ -61,7 +61,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref y, value, nameof(Y), PropertyChangedFlags.View | PropertyChangedFlags.Model);
+                SetValue(ref y, value, nameof(Y), PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults);
             }
         }
 
@@ -75,7 +75,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref z, value, nameof(Z), PropertyChangedFlags.View | PropertyChangedFlags.Model);
+                SetValue(ref z, value, nameof(Z), PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults);
             }
         }
 
@@ -89,7 +89,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref mass, value, nameof(Mass), PropertyChangedFlags.View | PropertyChangedFlags.Model);
+                SetValue(ref mass, value, nameof(Mass), PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults);
             }
         }
 

@@ -39,7 +39,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 var oldValue = _position;
                 // The component properties are raised only when SetValue reports a real change.
-                if (SetValue(ref _position, value, "Position", PropertyChangedFlags.Geometry|PropertyChangedFlags.ModelState))
+                if (SetValue(ref _position, value, "Position", PropertyChangedFlags.AffectsResults|PropertyChangedFlags.AffectsResults))
                 {
                     OnPositionChanged(oldValue, value);
                 }

@@ -21,21 +21,21 @@ namespace GALDALOR.HydroD.HydroModeling {
         [Scriptable(true)]
         public Length X {
             get { return m_x; }
-            set { SetValue(ref m_x, value, nameof(X), PropertyChangedFlags.Transient | PropertyChangedFlags.Redraw); }
+            set { SetValue(ref m_x, value, nameof(X), PropertyChangedFlags.None | PropertyChangedFlags.AffectsRender); }
         }
         private Length m_x;
         [DataMember]
         [Scriptable(true)]
         public Length Y {
             get { return m_y; }
-            set { SetValue(ref m_y, value, nameof(Y), PropertyChangedFlags.Transient | PropertyChangedFlags.Redraw); }
+            set { SetValue(ref m_y, value, nameof(Y), PropertyChangedFlags.None | PropertyChangedFlags.AffectsRender); }
         }
         private Length m_y;
         [DataMember]
         [Scriptable(true)]
         public Length Z {
             get { return m_z; }
-            set { SetValue(ref m_z, value, nameof(Z), PropertyChangedFlags.Transient | PropertyChangedFlags.Redraw); }
+            set { SetValue(ref m_z, value, nameof(Z), PropertyChangedFlags.None | PropertyChangedFlags.AffectsRender); }
         }
         private Length m_z;
     }

@@ -60,7 +60,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public string Description
 		{
 			get { return description; }
-			set { SetValue(ref description, value, PropertyChangedFlags.ExternalRefresh | PropertyChangedFlags.Compilation, "Description"); }
+			set { SetValue(ref description, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsResults, "Description"); }
 		}
 
 		/// <summary>
@@ -73,7 +73,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public double Value
 		{
 			get { return value; }
-			set { SetValue(ref this.value, value, PropertyChangedFlags.ExternalRefresh | PropertyChangedFlags.Compilation, "Value"); }
+			set { SetValue(ref this.value, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsResults, "Value"); }
 		}
 
 		[DataMember]
@@ -81,7 +81,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public bool Active
 		{
 			get { return active; }
-			set { SetValue(ref active, value, PropertyChangedFlags.ExternalRefresh | PropertyChangedFlags.Compilation, "Active"); }
+			set { SetValue(ref active, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsResults, "Active"); }
 		}
 	}
 }

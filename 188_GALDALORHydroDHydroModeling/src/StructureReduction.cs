@@ -44,13 +44,13 @@ public class StructureReduction : Concept, IColorable
     {
         get => value;
         // RunChange is set because the reduction alters the computed compartment volume.
-        set => SetValue(ref this.value, value, PropertyChangedFlags.Value | PropertyChangedFlags.RunChange);
+        set => SetValue(ref this.value, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults);
     }
 
 
     [DataMember]
     [Scriptable(true)]
-    public Color Color { get => color; set => SetValue(ref color, value, PropertyChangedFlags.RunChange); }
+    public Color Color { get => color; set => SetValue(ref color, value, PropertyChangedFlags.AffectsResults); }
 
     GALDALOR.Commons.Graphics.Color IColorable.Color => Color;
 }

@@ -71,7 +71,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Length Length
         {
             get => length;
-            set => SetValue(ref length, value, PropertyChangedFlags.ModelChanged);
+            set => SetValue(ref length, value, PropertyChangedFlags.AffectsResults);
         }
         
         [DataMember]
@@ -80,7 +80,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Force PreTension
         {
             get => preTension;
-            set => SetValue(ref preTension, value, PropertyChangedFlags.SceneChanged);
+            set => SetValue(ref preTension, value, PropertyChangedFlags.AffectsRender);
         }
         
         [DataMember]
@@ -90,7 +90,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Stiffness Stiffness
         {
             get => stiffness;
-            set => SetValue(ref stiffness, value, PropertyChangedFlags.SceneChanged);
+            set => SetValue(ref stiffness, value, PropertyChangedFlags.AffectsRender);
         }
         
         [DataMember]
@@ -103,7 +103,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Length validation uses the offsets, so a change here re-raises Length to
                 // re-validate it.
-                if (SetValue(ref offsetX, value, PropertyChangedFlags.ModelChanged))
+                if (SetValue(ref offsetX, value, PropertyChangedFlags.AffectsResults))
                 {
                     RaisePropertyChanged(nameof(Length));
                 }
@@ -118,7 +118,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get => offsetY;
             set
             {
-                if (SetValue(ref offsetY, value, PropertyChangedFlags.ModelChanged))
+                if (SetValue(ref offsetY, value, PropertyChangedFlags.AffectsResults))
                 {
                     RaisePropertyChanged(nameof(Length));
                 }

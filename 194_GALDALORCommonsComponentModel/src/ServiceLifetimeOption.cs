@@ -8,10 +8,5 @@ namespace GALDALOR.Commons.ComponentModel
         SingleInstance,
         InstancePerDependency,
         InstancePerLifetimeScope,
-        // Other names the callers use for the same options.
-        Singleton = SingleInstance,
-        Transient = InstancePerDependency,
-        Session = InstancePerLifetimeScope,
-        RequestOrThreadScope = InstancePerLifetimeScope
     }
 }

@@ -16,10 +16,10 @@ namespace GALDALOR.HydroD
 
             // Registered only if missing, so a service registered earlier in base configuration
             // wins; one instance for the application.
-            Container.RegisterTypeIfMissing<IApplicationService, ConsoleApplicationService>(ServiceLifetimeOption.Singleton);
+            Container.RegisterTypeIfMissing<IApplicationService, ConsoleApplicationService>(ServiceLifetimeOption.SingleInstance);
 
             // the console controller is the lord of the interaction.
-            Container.RegisterTypeIfMissing<ConsoleController, ConsoleController>(ServiceLifetimeOption.RequestOrThreadScope);
+            Container.RegisterTypeIfMissing<ConsoleController, ConsoleController>(ServiceLifetimeOption.InstancePerLifetimeScope);
         }
 
         /// <summary>

@@ -53,10 +53,10 @@ namespace GALDALOR.Commons.ComponentModel.Autofac
                 case ServiceLifetimeOption.SingleInstance:
                     registration.SingleInstance();
                     break;
-                case ServiceLifetimeOption.Transient:
+                case ServiceLifetimeOption.InstancePerDependency:
                     registration.InstancePerDependency();
                     break;
-                case ServiceLifetimeOption.Session:
+                case ServiceLifetimeOption.InstancePerLifetimeScope:
                     registration.InstancePerLifetimeScope();
                     break;
             }
@@ -78,10 +78,10 @@ namespace GALDALOR.Commons.ComponentModel.Autofac
                 case ServiceLifetimeOption.SingleInstance:
                     registration.SingleInstance();
                     break;
-                case ServiceLifetimeOption.Transient:
+                case ServiceLifetimeOption.InstancePerDependency:
                     registration.InstancePerDependency();
                     break;
-                case ServiceLifetimeOption.Session:
+                case ServiceLifetimeOption.InstancePerLifetimeScope:
                     registration.InstancePerLifetimeScope();
                     break;
             }

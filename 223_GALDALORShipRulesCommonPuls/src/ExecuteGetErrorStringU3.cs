@@ -21,7 +21,7 @@ namespace GALDALOR.ShipRules.Common.Puls
         /// TaskScript interface for input variable ErrorCode.
         /// (INPUT variable for ErrorCode.)
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.IN, EnumUiType.STRING, "ErrorCode")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "ErrorCode")]
         public string ErrorCode
         {
             get { return _errorCode; }
@@ -32,7 +32,7 @@ namespace GALDALOR.ShipRules.Common.Puls
         /// TaskScript interface for output variable ErrorString.
         /// (OUTPUT variable for ErrorString.)
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.OUT, EnumUiType.STRING, "ErrorString")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "ErrorString")]
         public string ErrorString
         {
             get { return _errorString; }

@@ -19,7 +19,7 @@ namespace GALDALOR.ShipRules.Common.Puls
         /// TaskScript interface for input variable WarningCode.
         /// (INPUT variable for WarningCode.)
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.IN, EnumUiType.STRING, "WarningCode")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "WarningCode")]
         public string WarningCode
         {
             get { return _warningCode; }
@@ -30,7 +30,7 @@ namespace GALDALOR.ShipRules.Common.Puls
         /// TaskScript interface for output variable WarningString.
         /// (OUTPUT variable for WarningString.)
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.OUT, EnumUiType.STRING, "WarningString")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "WarningString")]
         public string WarningString
         {
             get { return _warningString; }

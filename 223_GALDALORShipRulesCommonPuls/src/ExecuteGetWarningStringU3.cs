@@ -15,7 +15,7 @@ namespace GALDALOR.ShipRules.Common.Puls
         /// TaskScript interface for input variable WarningCode.
         /// (INPUT variable for WarningCode.)
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.IN, EnumUiType.STRING, "WarningCode")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "WarningCode")]
         public string WarningCode
         {
             get { return _warningCode; }
@@ -26,7 +26,7 @@ namespace GALDALOR.ShipRules.Common.Puls
         /// TaskScript interface for input variable U3Plate.
         /// (INPUT variable for U3Plate.)
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.IN, EnumUiType.STRING, "U3Plate")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "U3Plate")]
         public string U3Plate
         {
             get { return _u3Plate; }
@@ -37,7 +37,7 @@ namespace GALDALOR.ShipRules.Common.Puls
         /// TaskScript interface for output variable WarningString.
         /// (OUTPUT variable for WarningString.)
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.OUT, EnumUiType.STRING, "WarningString")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "WarningString")]
         public string WarningString
         {
             get { return _warningString; }

@@ -18,7 +18,7 @@ namespace GALDALOR.ShipRules.Common.Puls
         /// <summary>
         /// S3Plate element in knowledge base
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.OUT, EnumUiType.STRING, "S3Plate")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "S3Plate")]
         public string S3Plate
         {
             get { return _s3Plate; }
@@ -29,7 +29,7 @@ namespace GALDALOR.ShipRules.Common.Puls
         /// List of errors generated within the capacity model
         /// Returns existing error list with any new messages appended.
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.OUT, EnumUiType.STRING, "ErrorList")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "ErrorList")]
         public string ErrorList
         {
             get { return _errorList; }

@@ -302,8 +302,6 @@ public enum AttrShip
     /// Largest int value, so it can never clash with a real attribute id.
     /// </summary>
     UNDEFINED = int.MaxValue,
-    // Lpp, as the ship data plugin (226) names it
-    aLpp = IDAD_SHIP_LBP
 }
 
 /// <summary>
@@ -502,9 +500,8 @@ public enum AttrCompLoad
     IDAS_COMPLOAD_LOADCOND_DBID = 50,
     IDAS_DBID = 900,
 
-    // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+    // Names the hull model uses; no evidence for their codes: appended.
     MinimumValue = 901,
-    Permeability = IDAD_COMPLOAD_PERMEABILITY
 }
 /// <summary>
 /// Types a dynamic attribute value can take. There are no explicit numbers, so String is 0 through
@@ -517,7 +514,6 @@ public enum DynAttrType
     Bool,
     Double,
     Date,
-    DateTime = Date,
 }
 /// <summary>
 /// The numbers line up with the other restricted-service enums (R0 = 10, R1 = 11) so values can be
@@ -654,9 +650,7 @@ public enum CompLoadTypeEnum
     BCLIQ2_R = 55,
     BCLIQ1 = 56,
 
-    // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
-    BALLAST = WB,
-    Ballast = WB,
+    // Names the hull model uses; no evidence for their codes: appended.
     BallastWithDryAirPockets = 57,
     BulkGrain = 58,
     BulkMixedAsymmetric = 59,
@@ -667,12 +661,9 @@ public enum CompLoadTypeEnum
     FluidTank = 64,
     FluidTank_at_Density_1_025 = 65,
     LFL = 66,
-    None = Undefined,
-    OilCargo = Oil,
     SteelCoilTank_IncludingFixation = 67,
     UniformLightship = 68,
     UniformWater = 69,
-    WaterBallast = WB,
     // Bunker kinds the FE load-condition commands write as fuel oil, numbered on from the last code.
     BunkerC = 70,
     BunkerD = 71,

@@ -87,23 +87,16 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         // Names the GALRETO prescriptive load commands (259) use, numbered on from the last code.
         Loading = 101,
         // Names the ship data plugin (226) uses for the categories above, and its other categories numbered on.
-        HSLC = OBBEBEX_HSLC,
-        DNVRULE_HSLC = OBBEBEX_HSLC,
-        DNVRULE_RUNAV = OBBEBEX_RUNAV,
-        DNVRULE_RUYACHT = OBBEBEX_RUYACHT,
         DNVRULE_HSCHF = 102,
         DNVRULE_HULL_GRP = 103,
         All_OT = 104,
         otehr_ice_class = 105,
-        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
-        ECSR_Bulk = CSR_Bulk,
+        // Names the prescriptive model (128) uses; no evidence for their codes: appended.
         ECSR_ContainerShips = 200,
         ECSR_Passenger = 201,
         ECSR_RoRo = 202,
-        ECSR_Tanker = CSR_Tank,
         EIRClass = 203,
         ETDolwinTooql = 204,
-        HullGirderStrength_CSRH = CSR_H,
         JackUp = 205,
         OFFSH_REG_3 = 206,
         SCantling_Ordinary_structure_SHIP_GLOAD_102_RULEBASED = 207,
@@ -116,7 +109,6 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         Scantling_SideShellPlate_Longitudinal_S11A_2016 = 214,
         Scantling_SideShellPlate_Transverse_S11A_2016 = 215,
         SelfElevatingDrilling = 216,
-        Undefined = DNVmin
     }
 
     /// <summary>

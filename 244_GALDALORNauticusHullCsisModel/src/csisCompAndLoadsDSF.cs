@@ -98,7 +98,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
             {
                 case (int)DynAttrType.Bool:
                     return ((bool)attr.mBoolVal);
-                case (int)DynAttrType.DateTime:
+                case (int)DynAttrType.Date:
                     return ((DateTime)attr.mDateVal);
                 case (int)DynAttrType.Double:
                     return ((double)attr.mDblVal);
@@ -131,7 +131,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
             {
                 case (int)DynAttrType.Bool:
                     return ((bool)attr.mBoolVal);
-                case (int)DynAttrType.DateTime:
+                case (int)DynAttrType.Date:
                     return ((DateTime)attr.mDateVal);
                 case (int)DynAttrType.Double:
                     return ((double)attr.mDblVal);
@@ -336,7 +336,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
                         // Convert, so it also accepts a parsable string.
                         attr.mBoolVal = (bool)val;
                         break;
-                    case (int)DynAttrType.DateTime:
+                    case (int)DynAttrType.Date:
                         attr.mDateVal = Convert.ToDateTime(val);
                         break;
                     case (int)DynAttrType.Double:

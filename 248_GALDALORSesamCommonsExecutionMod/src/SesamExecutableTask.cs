@@ -106,7 +106,7 @@ namespace GALDALOR.Sesam.Commons.ExecutionModel
                 }
                 catch (Exception e)
                 {
-                    scope.State = TaskProgressEventType.Faulted;
+                    scope.State = TaskProgressEventType.TaskFaulted;
                     scope.Status = e.Message;
                     scope.Update();
 
@@ -158,7 +158,7 @@ namespace GALDALOR.Sesam.Commons.ExecutionModel
                 {
                     ProcessUtilities.KillRecursively(process);
 
-                    scope.State = TaskProgressEventType.Cancelled;
+                    scope.State = TaskProgressEventType.TaskAborted;
                     scope.Status = string.Format(AbortedMessage, context.Name, Application, null);
                     scope.Update();
                     throw;

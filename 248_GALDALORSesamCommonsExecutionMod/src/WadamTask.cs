@@ -33,7 +33,7 @@ namespace GALDALOR.Sesam.Commons.ExecutionModel
             if (file.InputErrorsDetected)
             {
                 scope.Status = string.Format(InputErrorsDetectedMessage, context.Name, Application, null, exitCode);
-                scope.State = TaskProgressEventType.Faulted;
+                scope.State = TaskProgressEventType.TaskFaulted;
                 scope.Update();
                 throw new SesamException(scope.Status);
             }
@@ -43,7 +43,7 @@ namespace GALDALOR.Sesam.Commons.ExecutionModel
             if (file.Status != WadamLisFile.ExecutionStatus.ProgramNormalEnd)
             {
                 scope.Status = string.Format(ExecutionFailedMessage, context.Name, Application, null, exitCode);
-                scope.State = TaskProgressEventType.Faulted;
+                scope.State = TaskProgressEventType.TaskFaulted;
                 scope.Update();
                 throw new SesamException(scope.Status);
             }

@@ -15,7 +15,7 @@ namespace OBBEBEX.Sesam.SifApi.Core
                 return CardType.BASICTEXTCARD;
             if (IsSifTdTextDataType(name))
                 return CardType.TDTEXTCARD;
-            return CardType.DATA;
+            return CardType.CARD;
         }
 
         /// <summary>

@@ -18,13 +18,6 @@ namespace OBBEBEX.Sesam.SifApi.Core
             BASICTEXTCARD,
             TDTEXTCARD,
             CARD,
-            // Names the readers and writers use for the same kinds: DATA for a plain card, Text and
-            // TextData for a basic text card, TextLonger and TdData for a TD text card.
-            DATA = CARD,
-            Text = BASICTEXTCARD,
-            TextData = BASICTEXTCARD,
-            TextLonger = TDTEXTCARD,
-            TdData = TDTEXTCARD,
             Format16
         }
 

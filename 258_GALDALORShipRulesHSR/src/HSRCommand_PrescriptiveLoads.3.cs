@@ -395,7 +395,7 @@ namespace GALDALOR.ShipRules.HSR
 		/// </summary>
 		private CompLoadTypeEnum GetDefaultCompartmentLoadType(CLoadCondition loadingCondition, CCompartment compartment, ConditionTypeEnum conditionType, ref bool standard)
 		{
-			CompLoadTypeEnum ret = CompLoadTypeEnum.None;
+			CompLoadTypeEnum ret = CompLoadTypeEnum.Undefined;
 
 			standard = false;
 			// The method returns None without a loading type, a condition or a compartment. No
@@ -416,7 +416,7 @@ namespace GALDALOR.ShipRules.HSR
 			// A None result outside Flooding falls back to a default based on compartment type
 			// alone, and that fallback never counts as standard. In Flooding, None is returned
 			// unchanged, so compartments without a flooding rule stay unloaded.
-			if (ret == CompLoadTypeEnum.None && conditionType != ConditionTypeEnum.Flooding)
+			if (ret == CompLoadTypeEnum.Undefined && conditionType != ConditionTypeEnum.Flooding)
 			{
 				CSRCompartmentTypeEnum csrCompType = GetCSISCompartmentCSRType(compartment);
 
@@ -427,10 +427,10 @@ namespace GALDALOR.ShipRules.HSR
 						ret = CompLoadTypeEnum.Cargo;
 						break;
 					case CSRCompartmentTypeEnum.Cofferdam:
-						ret = CompLoadTypeEnum.Ballast;
+						ret = CompLoadTypeEnum.WB;
 						break;
 					case CSRCompartmentTypeEnum.Oil_Tank_Full_Depth:
-						ret = CompLoadTypeEnum.Ballast;
+						ret = CompLoadTypeEnum.WB;
 						break;
 					case CSRCompartmentTypeEnum.Wing_Tank:
 						ret = CompLoadTypeEnum.WingTank;
@@ -442,10 +442,10 @@ namespace GALDALOR.ShipRules.HSR
 						ret = CompLoadTypeEnum.DoubleBottom;
 						break;
 					case CSRCompartmentTypeEnum.VoidSpace:
-						ret = CompLoadTypeEnum.Ballast;
+						ret = CompLoadTypeEnum.WB;
 						break;
 					case CSRCompartmentTypeEnum.Combination_Tank:
-						ret = CompLoadTypeEnum.Ballast;
+						ret = CompLoadTypeEnum.WB;
 						break;
 					case CSRCompartmentTypeEnum.Other:
 						ret = CompLoadTypeEnum.Void;
@@ -459,7 +459,7 @@ namespace GALDALOR.ShipRules.HSR
 		private CompLoadTypeEnum GetDefaultCompartmentLoadTypeBulk(CLoadCondition loadingCondition, CCompartment compartment, ConditionTypeEnum conditionType, 
 																	ref bool standard)
 		{
-			CompLoadTypeEnum ret = CompLoadTypeEnum.None;
+			CompLoadTypeEnum ret = CompLoadTypeEnum.Undefined;
 			switch (conditionType)
 			{
 				case ConditionTypeEnum.Intact:
@@ -478,7 +478,7 @@ namespace GALDALOR.ShipRules.HSR
 
 		private CompLoadTypeEnum GetDefaultCompartmentLoadTypeBulkIntact(CLoadCondition loadingCondition, CCompartment compartment, ref bool standard)
 		{
-			CompLoadTypeEnum ret = CompLoadTypeEnum.None;
+			CompLoadTypeEnum ret = CompLoadTypeEnum.Undefined;
 
 			standard = false;
 			// These checks repeat the caller's null checks, so this method can also be called on
@@ -584,11 +584,11 @@ namespace GALDALOR.ShipRules.HSR
 					switch (csrCompType)
 					{
 						case CSRCompartmentTypeEnum.Cofferdam:
-							ret = CompLoadTypeEnum.Ballast;
+							ret = CompLoadTypeEnum.WB;
 							standard = true;
 							break;
 						case CSRCompartmentTypeEnum.CargoHold:
-							ret = CompLoadTypeEnum.Ballast;
+							ret = CompLoadTypeEnum.WB;
 							standard = false;
 							break;
 						case CSRCompartmentTypeEnum.DoubleSide:
@@ -608,7 +608,7 @@ namespace GALDALOR.ShipRules.HSR
 							standard = false;
 							break;
 						case CSRCompartmentTypeEnum.VoidSpace:
-							ret = CompLoadTypeEnum.Ballast;
+							ret = CompLoadTypeEnum.WB;
 							// A void counts as standard ballast only when the compartment is also
 							// identified as a double side tank.
 							if (IsCSISCompartmentDoubleSideTank(compartment))
@@ -620,11 +620,11 @@ namespace GALDALOR.ShipRules.HSR
 					switch (csrCompType)
 					{
 						case CSRCompartmentTypeEnum.Cofferdam:
-							ret = CompLoadTypeEnum.Ballast;
+							ret = CompLoadTypeEnum.WB;
 							standard = true;
 							break;
 						case CSRCompartmentTypeEnum.CargoHold:
-							ret = CompLoadTypeEnum.Ballast;
+							ret = CompLoadTypeEnum.WB;
 							// In the alternate loaded condition, a cargo hold is taken as ballast.
 							// It is standard only if it is assigned as a seagoing ballast hold.
 							if (ballastSeagoingHolds.Contains(holdNumber))
@@ -647,7 +647,7 @@ namespace GALDALOR.ShipRules.HSR
 							standard = false;
 							break;
 						case CSRCompartmentTypeEnum.VoidSpace:
-							ret = CompLoadTypeEnum.Ballast;
+							ret = CompLoadTypeEnum.WB;
 							if (IsCSISCompartmentDoubleSideTank(compartment))
 								standard = true;
 							break;

@@ -103,12 +103,12 @@ namespace GALDALOR.ShipRules.HSR
              case LoadingTypeEnum.BW_Exchange:
                  switch (compType)
                  {
-                     case CSRCompartmentTypeEnum.Ballast:
-                         loadType = CompLoadTypeEnum.Ballast;
+                     case CSRCompartmentTypeEnum.BallastWaterTank:
+                         loadType = CompLoadTypeEnum.WB;
                          standard = true;
                          break;
                      case CSRCompartmentTypeEnum.CargoHold:
-                         loadType = CompLoadTypeEnum.Ballast;
+                         loadType = CompLoadTypeEnum.WB;
                          // In ballast exchange a cargo hold still gets ballast, but it is never
                          // standard.
                          standard = false;
@@ -134,12 +134,12 @@ namespace GALDALOR.ShipRules.HSR
              case LoadingTypeEnum.BallastVoyage:
                  switch (compType)
                  {
-                     case CSRCompartmentTypeEnum.Ballast:
-                         loadType = CompLoadTypeEnum.Ballast;
+                     case CSRCompartmentTypeEnum.BallastWaterTank:
+                         loadType = CompLoadTypeEnum.WB;
                          standard = true;
                          break;
                      case CSRCompartmentTypeEnum.CargoHold:
-                         loadType = CompLoadTypeEnum.Ballast;
+                         loadType = CompLoadTypeEnum.WB;
                          // A cargo hold in ballast voyage always gets ballast, but counts as
                          // standard only when it is assigned as a seagoing ballast hold.
                          if (ballastHoldsForSeagoingList.Contains(compNumber))
@@ -339,8 +339,8 @@ namespace GALDALOR.ShipRules.HSR
                                  loadType = CompLoadTypeEnum.FreshWater;
                                  standard = true;
                                  break;
-                             case CSRCompartmentTypeEnum.Ballast:
-                                 loadType = CompLoadTypeEnum.Ballast;
+                             case CSRCompartmentTypeEnum.BallastWaterTank:
+                                 loadType = CompLoadTypeEnum.WB;
                                  standard = true;
                                  break;
                          }
@@ -361,9 +361,9 @@ namespace GALDALOR.ShipRules.HSR
                  switch (condLoadType)
                  {
                      case LoadingTypeEnum.BW_Exchange:
-                         if (compType == CSRCompartmentTypeEnum.Ballast)
+                         if (compType == CSRCompartmentTypeEnum.BallastWaterTank)
                          {
-                             loadType = CompLoadTypeEnum.Ballast;
+                             loadType = CompLoadTypeEnum.WB;
                              standard = true;
                          }
                          break;

@@ -269,7 +269,7 @@ namespace GALDALOR.ShipRules.HSR
             {
                 case CSRCompartmentTypeEnum.BallastWaterTank:
                     {
-                        retVal = CompLoadTypeEnum.BALLAST;
+                        retVal = CompLoadTypeEnum.WB;
                     }
                     break;
                 case CSRCompartmentTypeEnum.CargoHold:
@@ -539,7 +539,7 @@ namespace GALDALOR.ShipRules.HSR
                         compAttributes.Add("mTopWingTankGeometry");
                     }
                     break;
-                case CompLoadTypeEnum.BALLAST:
+                case CompLoadTypeEnum.WB:
                     {
                         compAttributes.Add("mBBoxMaxZ");
                         compAttributes.Add("mHeel");
@@ -815,7 +815,7 @@ namespace GALDALOR.ShipRules.HSR
                         }
                     }
                     break;
-                case CompLoadTypeEnum.BALLAST:
+                case CompLoadTypeEnum.WB:
                     {
                         if (compAttributesChanged.Contains("mBBoxMaxZ") ||
                             compAttributesChanged.Contains("mHeel") ||

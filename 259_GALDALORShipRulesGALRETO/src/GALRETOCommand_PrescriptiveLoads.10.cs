@@ -239,7 +239,7 @@ namespace GALDALOR.ShipRules.GALRETO
       // ballast type, and any type not listed here gives Undefined.
       switch (GetCSISCompartmentCSRType(csisComp))
       {
-        case CSRCompartmentTypeEnum.Ballast:
+        case CSRCompartmentTypeEnum.BallastWaterTank:
           {
             compLoadType = CompLoadTypeEnum.WaterBallastHoldPartiallyFilled;
             break;

@@ -603,8 +603,8 @@ namespace GALDALOR.ShipRules.GALRETO
                     case CSRCompartmentTypeEnum.Bilge:
                         defaultCompartmentLoadType = CompLoadTypeEnum.Bilge;
                         break;
-                    case CSRCompartmentTypeEnum.Ballast:
-                        defaultCompartmentLoadType = CompLoadTypeEnum.Ballast;
+                    case CSRCompartmentTypeEnum.BallastWaterTank:
+                        defaultCompartmentLoadType = CompLoadTypeEnum.WB;
                         break;
                     case CSRCompartmentTypeEnum.DryCargo:
                         defaultCompartmentLoadType = CompLoadTypeEnum.CargoHold;
@@ -658,8 +658,8 @@ namespace GALDALOR.ShipRules.GALRETO
                         {
                             switch (csrType)
                             {
-                                case CSRCompartmentTypeEnum.Ballast:
-                                    defaultCompartmentLoadType = CompLoadTypeEnum.Ballast;
+                                case CSRCompartmentTypeEnum.BallastWaterTank:
+                                    defaultCompartmentLoadType = CompLoadTypeEnum.WB;
                                     standard = true;
                                     break;
                                 case CSRCompartmentTypeEnum.Fuo:
@@ -688,8 +688,8 @@ namespace GALDALOR.ShipRules.GALRETO
                                     defaultCompartmentLoadType = CompLoadTypeEnum.CargoHold;
                                     standard = true;
                                     break;
-                                case CSRCompartmentTypeEnum.Ballast:
-                                    defaultCompartmentLoadType = CompLoadTypeEnum.Ballast;
+                                case CSRCompartmentTypeEnum.BallastWaterTank:
+                                    defaultCompartmentLoadType = CompLoadTypeEnum.WB;
                                     standard = true;
                                     break;
                                 case CSRCompartmentTypeEnum.DeepTank:
@@ -735,8 +735,8 @@ namespace GALDALOR.ShipRules.GALRETO
                         case LoadingTypeEnum.Transit:
                             switch (csrType)
                             {
-                                case CSRCompartmentTypeEnum.Ballast:
-                                    defaultCompartmentLoadType = CompLoadTypeEnum.Ballast;
+                                case CSRCompartmentTypeEnum.BallastWaterTank:
+                                    defaultCompartmentLoadType = CompLoadTypeEnum.WB;
                                     standard = true;
                                     break;
                                 case CSRCompartmentTypeEnum.Fuo:

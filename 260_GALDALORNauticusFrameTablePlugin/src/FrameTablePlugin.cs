@@ -66,7 +66,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin
             if (container is IContainerAdapter containerAdapter)
             {
                 containerAdapter.RegisterType<IFrameTableProvider, FrameTableProvider>(
-                    ServiceLifetimeOption.Transient);
+                    ServiceLifetimeOption.InstancePerDependency);
             }
         }
 

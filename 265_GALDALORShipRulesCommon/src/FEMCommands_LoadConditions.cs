@@ -268,12 +268,12 @@ namespace GALDALOR.ShipRules.Common
 
             switch (loadType)
             {
-                case CompLoadTypeEnum.Ballast:
+                case CompLoadTypeEnum.WB:
                     {
                         xmlLiquidCargoLoad.TypeOfLiquid.Value = "WaterBallast";
                         break;
                     }
-                case CompLoadTypeEnum.OilCargo:
+                case CompLoadTypeEnum.Oil:
                     {
                         xmlLiquidCargoLoad.TypeOfLiquid.Value = "Oil";
                         break;

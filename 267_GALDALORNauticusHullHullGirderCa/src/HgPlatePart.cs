@@ -996,7 +996,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
              switch (GetLeftCompartmentType())
              {
                  case CSRCompartmentTypeEnum.ForeAndAft:
-                 case CSRCompartmentTypeEnum.Cargo:
+                 case CSRCompartmentTypeEnum.CargoHold:
                  case CSRCompartmentTypeEnum.MachinerySideTankAft:
                  case CSRCompartmentTypeEnum.MachinerySideTankMiddleOrFore:
                  case CSRCompartmentTypeEnum.ConventionalMachinerySpaceAft:
@@ -1019,7 +1019,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
              switch (GetRightCompartmentType())
              {
                  case CSRCompartmentTypeEnum.ForeAndAft:
-                 case CSRCompartmentTypeEnum.Cargo:
+                 case CSRCompartmentTypeEnum.CargoHold:
                  case CSRCompartmentTypeEnum.MachinerySideTankAft:
                  case CSRCompartmentTypeEnum.MachinerySideTankMiddleOrFore:
                  case CSRCompartmentTypeEnum.ConventionalMachinerySpaceAft:

@@ -290,7 +290,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             // several columns match, the last match sets XPosColumn or RowIDColumn.
             foreach (MColumn metaData in mTableInfo.Columns)
             {
-                if (metaData.ColumnType == Basis.ResultDB.MEnumColumnType.XPos)
+                if (metaData.ColumnType == Basis.ResultDB.MEnumColumnType.xPos)
                 {
                     mTableInfo.XPosColumn = i;
                 }

@@ -125,8 +125,6 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         CutOut,
         TransStiffener,
         HotSpot,
-        // Name the commands use for no selection.
-        Default = Undefined
     }
 
     /// <summary>
@@ -720,8 +718,6 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         /// </summary>
         Clockwise = -1,
         CounterClockwise = 1,
-        // Name the commands use for a straight segment.
-        StraightLine = NoRotation
     }
 
     /// <summary>
@@ -937,8 +933,6 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         Otherwise = 0,		// placement in segment
         AtTBHD = 1,		// placement in segment
         SwashBHD = 2,		// placement in segment
-        // Name the commands use for a placement at the bulkhead.
-        BulkheadYes = AtTBHD
     }
 
     public enum MEnumTopSideTank

@@ -2161,9 +2161,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
     public enum MEnumFormGUI
     {
+        // DO NOT add & DO NOT change the below two enum sequence ID, else, it will impact the MCM Level 2 component and which will give wrong relation on Table text.
         // Constrained the form type to the two line types that are supported.
         // Need to make sure that user sees only "Straight" and "Circular" as FormType options in the table.
-        // DO NOT add & DO NOT change the below two enum sequence ID, else, it will impact the MCM Level 2 component and which will give wrong relation on Table text.
         /// <summary> Straight </summary>
         [Basis.shortText("Straight")]
         Straight = 1 /* do not change priority */,
@@ -2376,20 +2376,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         BULK,
         ORE,
         HC,
-        /// <summary>
-        /// HVYBULK is an alias with the same value as HC, so switch statements and dictionaries
-        /// cannot use both as separate keys, and ToString returns only one of the two names.
-        /// </summary>
-        HVYBULK = HC,
         HCE,
-        HVYBULKE = HCE,
         /// <summary>Heavy Cargo explicite with level from cargo configuration</summary>
         HCEA,
-        /// <summary>
-        /// HVYBULKEA has the same value as HCEA, so the name after the alias, CONTLOAD, continues
-        /// counting from HCEA rather than from the alias.
-        /// </summary>
-        HVYBULKEA = HCEA,
         CONTLOAD,
         HCADJ,
         FBULK,
@@ -2537,19 +2526,6 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         [Basis.shortText("Aft")]
         MAft = 4,
 
-        /// <summary>
-        /// MLeftSide, MRightSide, MFrontSide and MAftSide are aliases of the values 1 to 4. Parsing
-        /// either name gives the same value, and ToString or Enum.GetName returns only one name per
-        /// value.
-        /// </summary>
-        [Basis.shortText("Left")]
-        MLeftSide = MLeft,
-        [Basis.shortText("Right")]
-        MRightSide = MRight,
-        [Basis.shortText("Front")]
-        MFrontSide = MFront,
-        [Basis.shortText("Aft")]
-        MAftSide = MAft,
         // Names the prescriptive model (128) uses; the deck side of a deck load appended.
         DECK = 5,
     }
@@ -2688,7 +2664,6 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         VCORRUG = 6,
         PLANEPLATE = 7,
 
-        // IF THERE ARE NEW UPDATES TO THIS ENUM, pls ensure another UPDATE for MEnumLevel2GUI additions
     }
 
 
@@ -2716,6 +2691,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
     public enum MEnumTopSideTank
     {
         Undefined = 0,
+        // IF THERE ARE NEW UPDATES TO THIS ENUM, pls ensure another UPDATE for MEnumLevel2GUI additions
         /// <summary>
         /// The number of sides in each name matches its value only by its spelling; the values
         /// themselves are 1 and 2, with 0 reserved for Undefined.

@@ -650,8 +650,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         outersidelongbhd_1 = 1156,
         outersidelongbhd_2 = 1157,
 
-        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
-        Bilge = BILGE,
+        // Names the hull model uses; no evidence for their codes: appended.
         LevelExVWashBhdBall = 1158,
         LevelExVWashBhdBallAC,
         LevelExVWashBhdBallFC,
@@ -701,8 +700,6 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         LevelSlftWashBhdBiSp,
         LevelSlftWashBhdWBPair,
         LevelSlftWashBhdWdHow,
-        Side = SIDE,
-        Unknown = Undefined,
         // Structure positions of the FE commands' structure-type codes, numbered on from the last code.
         FloraStandard_BottomShell = 1207,
         FloraStandard_InnerBottom = 1208,
@@ -1308,8 +1305,6 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         TankSideStringerOrLongStiffenerInWell = 1021,
         WEB = 1022,
 
-        // Alias of Undefined used by callers.
-        Unknown = Undefined,
         // Structure positions of the FE commands' structure-type codes, numbered on from the last code.
         FloraStandard_StoolDeckTrans = 1023,
         FloraStandard_StoolInnerBotLong = 1024,

@@ -74,7 +74,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             // has not yet been incremented.
             int ColumnNrXPos = ColumnNr;
             Table.TableInfo.AddColumn("x t Req", typeof(double));
-            Table.TableInfo.Columns[ColumnNr].ColumnType = MEnumColumnType.XPos;
+            Table.TableInfo.Columns[ColumnNr].ColumnType = MEnumColumnType.xPos;
             ColumnNr++;
 
             Table.TableInfo.AddColumn("eta_buc", typeof(double));
@@ -85,7 +85,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             ColumnNr++;
 
             Table.TableInfo.AddColumn("x eta_buc", typeof(double));
-            Table.TableInfo.Columns[ColumnNr].ColumnType = MEnumColumnType.XPos;
+            Table.TableInfo.Columns[ColumnNr].ColumnType = MEnumColumnType.xPos;
             int ColumnNrXBuc = ColumnNr;
             ColumnNr++;
 

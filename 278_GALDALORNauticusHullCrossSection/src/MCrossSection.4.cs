@@ -20,15 +20,15 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
             int columnCount = 0;
             table.TableInfo.AddColumn("RowID", typeof(string));
-            table.TableInfo.Columns[columnCount].ColumnVisible = EnumColumnVisible.HIDE;
+            table.TableInfo.Columns[columnCount].ColumnVisible = EnumColumnVisible.Hidden;
             columnCount++;
 
             table.TableInfo.AddColumn("PanelScriptID", typeof(string));
-            table.TableInfo.Columns[columnCount].ColumnVisible = EnumColumnVisible.HIDE;
+            table.TableInfo.Columns[columnCount].ColumnVisible = EnumColumnVisible.Hidden;
             columnCount++;
 
             table.TableInfo.AddColumn("StiffenerScriptID", typeof(string));
-            table.TableInfo.Columns[columnCount].ColumnVisible = EnumColumnVisible.HIDE;
+            table.TableInfo.Columns[columnCount].ColumnVisible = EnumColumnVisible.Hidden;
             columnCount++;
 
             table.TableInfo.AddColumn("Panel", typeof(string));

@@ -16,19 +16,7 @@ namespace GALDALOR.BRIX.TaskExecution.ExecutionModel
         /// </summary>
         TriggerRoot,
 
-        /// <summary>
-        /// The name Scope reads: the event goes to the scope itself and progress up each scope of the chain.
-        /// </summary>
-        LazyPropogate = TriggerAll,
 
-        /// <summary>
-        /// The name jobs use for TriggerAll.
-        /// </summary>
-        All = TriggerAll,
 
-        /// <summary>
-        /// The name jobs use for TriggerRoot.
-        /// </summary>
-        RootTaskOnly = TriggerRoot
     }
 }

@@ -312,7 +312,7 @@ namespace GALDALOR.BRIX.TaskExecution.ExecutionModel
             {
                 // This scope gets eventType, and each ancestor gets TaskProgress. CurrentState is
                 // attached to every event.
-                case EventTriggerBehaviour.LazyPropogate:
+                case EventTriggerBehaviour.TriggerAll:
                     foreach (IScope scope in this.ScopeChain)
                     {
                         scope.PostEvent(scope == this ? eventType : TaskProgressEventType.TaskProgress, this.CurrentState);

@@ -46,13 +46,6 @@ namespace GALDALOR.BRIX.TaskExecution.ExecutionModel
         /// </summary>
         TaskFaulted,
 
-        // Names the callers read for the values above.
-        StartTask = TaskStarted,
-        ProgressUpdate = TaskProgress,
-        CompleteTask = TaskCompleted,
-        Cancelled = TaskAborted,
-        DebugBreak = TaskBreaked,
-        Faulted = TaskFaulted,
     }
 
     /// <summary>

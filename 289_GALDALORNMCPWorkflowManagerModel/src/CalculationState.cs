@@ -16,8 +16,5 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
         Opened = 8,
         LockedByOpenedCopy = 16,
         LockedByNewer = 32,
-        Normal = Up_To_Date,
-        Modified = Out_Of_Date,
-        Deleted = Not_Found
     }
 }

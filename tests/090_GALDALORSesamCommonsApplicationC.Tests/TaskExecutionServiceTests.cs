@@ -60,7 +60,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore.Tests
             var statuses = new List<ActivityStatus>();
             service.ExecuteAction<object>(null, (s, c) => { }, progressNotification: a => statuses.Add(a.Status));
             service.WaitForAllActivitiesToStop();
-            Assert.Equal(new[] { ActivityStatus.Starting, ActivityStatus.Running, ActivityStatus.Completed }, statuses.ToArray());
+            Assert.Equal(new[] { ActivityStatus.Starting, ActivityStatus.InProgress, ActivityStatus.Completed }, statuses.ToArray());
         }
 
         [Fact]

@@ -21,10 +21,10 @@ namespace GALDALOR.Commons.ComponentModel.Autofac.Tests
             protected override IContainerAdapter CreateContainer() => new ServiceContainerAdapter();
             protected override void ConfigureServices()
             {
-                Container.RegisterType<IClock, Clock>(ServiceLifetimeOption.Singleton);
+                Container.RegisterType<IClock, Clock>(ServiceLifetimeOption.SingleInstance);
                 Container.RegisterTypeIfMissing<IClock, OtherClock>();
-                Container.RegisterType<Greeter>(ServiceLifetimeOption.Transient);
-                Container.RegisterTypeIfMissing(typeof(ISessionState), typeof(SessionState), ServiceLifetimeOption.Session);
+                Container.RegisterType<Greeter>(ServiceLifetimeOption.InstancePerDependency);
+                Container.RegisterTypeIfMissing(typeof(ISessionState), typeof(SessionState), ServiceLifetimeOption.InstancePerLifetimeScope);
             }
             protected override void RunCore() => Facade = ServiceContainer.Current;
         }

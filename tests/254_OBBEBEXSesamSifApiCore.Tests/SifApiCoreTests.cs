@@ -72,9 +72,9 @@ namespace OBBEBEXSesamSifApiCore.Tests
         [Fact]
         public void CardTypeDecidesTextLayout()
         {
-            Assert.Equal(CoreDefinitions.CardType.TextData, CoreDefinitions.GetCardType("text"));
-            Assert.Equal(CoreDefinitions.CardType.DATA, CoreDefinitions.GetCardType("GNODE"));
-            Assert.Equal("AB  ", Encoding.ASCII.GetString(CoreDefinitions.GetTheBytes("AB", CoreDefinitions.CardType.TextData, 4)));
+            Assert.Equal(CoreDefinitions.CardType.BASICTEXTCARD, CoreDefinitions.GetCardType("text"));
+            Assert.Equal(CoreDefinitions.CardType.CARD, CoreDefinitions.GetCardType("GNODE"));
+            Assert.Equal("AB  ", Encoding.ASCII.GetString(CoreDefinitions.GetTheBytes("AB", CoreDefinitions.CardType.BASICTEXTCARD, 4)));
             Assert.Equal(CoreDefinitions.NAMEBLANK + "AB  ", Encoding.ASCII.GetString(CoreDefinitions.GetTheBytes("AB", CoreDefinitions.CardType.Format16, 12)));
         }
 

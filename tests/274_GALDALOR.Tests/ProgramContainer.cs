@@ -40,8 +40,8 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Tests
             protected override void ConfigureServices()
             {
                 base.ConfigureServices();
-                Container.RegisterTypeIfMissing<IGeometryAsyncService, GeometryAsyncService>(ServiceLifetimeOption.Singleton);
-                Container.RegisterTypeIfMissing<IGlobalGeometryAndRoomsService, GlobalGeometryAndRoomsService>(ServiceLifetimeOption.Singleton);
+                Container.RegisterTypeIfMissing<IGeometryAsyncService, GeometryAsyncService>(ServiceLifetimeOption.SingleInstance);
+                Container.RegisterTypeIfMissing<IGlobalGeometryAndRoomsService, GlobalGeometryAndRoomsService>(ServiceLifetimeOption.SingleInstance);
             }
 
             protected override void RunCore()

@@ -341,7 +341,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             // 
             // lbAlfat
             // 
-            this.lbAlfat.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.MarginRight;
+            this.lbAlfat.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Right;
             this.lbAlfat.AutoSize = true;
             this.lbAlfat.Location = new System.Drawing.Point(9, 99);
             this.lbAlfat.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
@@ -568,7 +568,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             // 
             // lblAlpha2
             // 
-            this.lblAlpha2.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.MarginRight;
+            this.lblAlpha2.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Right;
             this.lblAlpha2.AutoSize = true;
             this.lblAlpha2.Location = new System.Drawing.Point(44, 209);
             this.lblAlpha2.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
@@ -582,7 +582,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             // 
             // lblAlpha1
             // 
-            this.lblAlpha1.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.MarginRight;
+            this.lblAlpha1.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Right;
             this.lblAlpha1.AutoSize = true;
             this.lblAlpha1.Location = new System.Drawing.Point(44, 167);
             this.lblAlpha1.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);

@@ -20,10 +20,5 @@ namespace GALDALOR.Commons.PDFLibraryAll.Helper
         RenderType_EMFPlus,
         RenderType_HTML5,
         RenderType_TIFFG4,
-        /// <summary>
-        /// Page choices offered for import: None takes the page as a bitmap, EMF as vectors.
-        /// </summary>
-        None = RenderType_NONE,
-        EMF = RenderType_EMF
     }
 }

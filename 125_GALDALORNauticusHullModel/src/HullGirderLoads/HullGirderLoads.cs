@@ -37,17 +37,17 @@ namespace GALDALOR.Nauticus.Hull.Model.HullGirderLoads
                     // Dry cargo, water on deck and sheltered water on deck need a strength
                     // notation other than None; open hatch needs none.
                     if ((ship.ApplicableRules.DryCargoEnum == DryCargoNotationsEnum.DryCargo) &&
-                        (ship.ApplicableRules.DryCargoStrengthEnum != DryCargoStrengthNotations.Types.None)) 
+                        (ship.ApplicableRules.DryCargoStrengthEnum != DryCargoStrengthNotations.Types.none)) 
                     {
                         result = true;
                     }
                     else if ((ship.ApplicableRules.DryCargoEnum == DryCargoNotationsEnum.WaterOnDeck) &&
-                             (ship.ApplicableRules.DryCargoStrengthEnum != DryCargoStrengthNotations.Types.None))
+                             (ship.ApplicableRules.DryCargoStrengthEnum != DryCargoStrengthNotations.Types.none))
                         {
                             result = true;
                         }
                     else if ((ship.ApplicableRules.DryCargoEnum == DryCargoNotationsEnum.WaterOnDeckShelter) &&
-                             (ship.ApplicableRules.DryCargoStrengthEnum != DryCargoStrengthNotations.Types.None))
+                             (ship.ApplicableRules.DryCargoStrengthEnum != DryCargoStrengthNotations.Types.none))
                     {
                         result = true;
                     }

@@ -360,17 +360,17 @@ namespace GALDALOR.Nauticus.ImageMapper.Views {
                             foreach (var pdfpage in pdfPages) {
                                 try {
                                     if (pdfpage.Apply) {
-                                        if (pdfpage.SelectedType == GALDALOR.Commons.PDFLibraryAll.Helper.PDFRenderType.None) {
-                                            var fileName = pdfpage.EntryTypesMap[GALDALOR.Commons.PDFLibraryAll.Helper.PDFRenderType.None].Source;
+                                        if (pdfpage.SelectedType == GALDALOR.Commons.PDFLibraryAll.Helper.PDFRenderType.RenderType_NONE) {
+                                            var fileName = pdfpage.EntryTypesMap[GALDALOR.Commons.PDFLibraryAll.Helper.PDFRenderType.RenderType_NONE].Source;
                                             // Removing the page file from the clean-up list keeps
                                             // the temporary render on disk while it is being used.
                                             pdfReader.DeletefromCleanUpHash(fileName);
                                             _mainViewModel.OpenBitmap(fileName);
                                             content.Width = _mainViewModel.ImageWidth;
                                             content.Height = _mainViewModel.ImageHeight;
-                                        } else if (pdfpage.SelectedType == GALDALOR.Commons.PDFLibraryAll.Helper.PDFRenderType.EMF) {
-                                            pdfReader.DeletefromCleanUpHash(pdfpage.EntryTypesMap[GALDALOR.Commons.PDFLibraryAll.Helper.PDFRenderType.EMF].Source);
-                                            var pdfPageEntryType = pdfpage.EntryTypesMap[GALDALOR.Commons.PDFLibraryAll.Helper.PDFRenderType.EMF];
+                                        } else if (pdfpage.SelectedType == GALDALOR.Commons.PDFLibraryAll.Helper.PDFRenderType.RenderType_EMF) {
+                                            pdfReader.DeletefromCleanUpHash(pdfpage.EntryTypesMap[GALDALOR.Commons.PDFLibraryAll.Helper.PDFRenderType.RenderType_EMF].Source);
+                                            var pdfPageEntryType = pdfpage.EntryTypesMap[GALDALOR.Commons.PDFLibraryAll.Helper.PDFRenderType.RenderType_EMF];
                                             _mainViewModel.OpenEMF(pdfPageEntryType);
                                             content.Width = pdfPageEntryType.Width ;
                                             content.Height = pdfPageEntryType.Height;

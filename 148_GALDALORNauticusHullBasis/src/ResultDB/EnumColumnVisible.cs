@@ -6,10 +6,8 @@ namespace GALDALOR.Nauticus.Hull.Basis.ResultDB
     public enum EnumColumnVisible
     {
         ShowOn = 0,
-        SHOW = ShowOn,
         ShowOff,
         Hidden,
-        HIDE = Hidden,
         CanBeToggled,
         NeverVisible,
         // States the result tables of the cross-section commands use that no copy holds, numbered from 101.

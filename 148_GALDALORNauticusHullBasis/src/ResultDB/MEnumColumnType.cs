@@ -7,7 +7,6 @@ namespace GALDALOR.Nauticus.Hull.Basis.ResultDB
     {
         UserColumn = 0,
         xPos,
-        XPos = xPos,
         Target,
         MinMax,
         String,

@@ -294,19 +294,19 @@ namespace GALDALOR.Commons.BitmapPlugin.ViewModel
                                 // selected for it.
                                 if (entry.Apply)
                                 {
-                                    if (entry.SelectedType == PDFRenderType.None)
+                                    if (entry.SelectedType == PDFRenderType.RenderType_NONE)
                                     {
-                                        string strFile = entry.EntryTypesMap[PDFRenderType.None].Source;
+                                        string strFile = entry.EntryTypesMap[PDFRenderType.RenderType_NONE].Source;
                                         // The chosen page file is removed from the helper's
                                         // cleanup list so it remains on disk while it is being
                                         // imported.
                                         pdfHelper.DeletefromCleanUpHash(strFile);
                                         AddBitmap(strFile);
                                     }
-                                    else if (entry.SelectedType == PDFRenderType.EMF)
+                                    else if (entry.SelectedType == PDFRenderType.RenderType_EMF)
                                     {
-                                        pdfHelper.DeletefromCleanUpHash(entry.EntryTypesMap[PDFRenderType.EMF].Source);
-                                        AddEMF(entry.EntryTypesMap[PDFRenderType.EMF]);
+                                        pdfHelper.DeletefromCleanUpHash(entry.EntryTypesMap[PDFRenderType.RenderType_EMF].Source);
+                                        AddEMF(entry.EntryTypesMap[PDFRenderType.RenderType_EMF]);
                                     }
                                 }
                             }

@@ -8,19 +8,19 @@ namespace GALDALOR.ShipRules.Common.Tasks
 {
     public class GetIceBeltRegionForPoint : Weldetec.TaskExecution.Task
     {
-        [TaskProperty(EnumTaskPropertyType.LongData, EnumUiType.Literal, "IceRegionBorders")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "IceRegionBorders")]
         public string IceRegionBorders { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.LongData, EnumUiType.Literal, "PosX")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "PosX")]
         public string CrossSectionFramePositionInMeter { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.LongData, EnumUiType.Literal, "PointToCheck")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "PointToCheck")]
         public string PointToCheck { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.ShortData, EnumUiType.Literal, "IceBeltRegion")]
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext, EnumUiType.String, "IceBeltRegion")]
         public string IceBeltRegion { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.ShortData, EnumUiType.Literal, "ErrorList")]
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext, EnumUiType.String, "ErrorList")]
         public string ErrorList {get; set; }        
 
 

@@ -9,22 +9,22 @@ namespace GALDALOR.ShipRules.Common.Tasks
 {
     public class GetIceClassRegionBorders : Weldetec.TaskExecution.Task
     {
-        [TaskProperty(EnumTaskPropertyType.ShortData, EnumUiType.Literal, "IceRegionBorders")]
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext, EnumUiType.String, "IceRegionBorders")]
         public string IceRegionBorders { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.LongData, EnumUiType.Literal, "CsisShipData")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "CsisShipData")]
         public string ShipData { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.LongData, EnumUiType.Literal, "PlateOrFrameType")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "PlateOrFrameType")]
         public string PlateOrFrameType { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.LongData, EnumUiType.Literal, "SternAndBowAdditionalExtend")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "SternAndBowAdditionalExtend")]
         public string SternAndBowAdditionalExtend { get; set; }        
 
-        [TaskProperty(EnumTaskPropertyType.LongData, EnumUiType.Literal, "PolarClassBottomRegionUpperZ")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "PolarClassBottomRegionUpperZ")]
         public string PolarClassBottomRegionUpperZ { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.ShortData, EnumUiType.Literal, "ErrorList")]
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext, EnumUiType.String, "ErrorList")]
         public string ErrorList {get; set; }
 
         protected override void ExecuteTask(IExecutionContext context)

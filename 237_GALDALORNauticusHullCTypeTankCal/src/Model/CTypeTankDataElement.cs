@@ -82,7 +82,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
             set
             {
                 if (value == _applicable) return;
-                SetValue(ref _applicable, value, PropertyChangedFlags.Default);
+                SetValue(ref _applicable, value, PropertyChangedFlags.None);
             }
         }
 
@@ -145,7 +145,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
             set
             {
                 if (value == _propertyName) return;
-                SetValue(ref _propertyName, value, PropertyChangedFlags.Default);
+                SetValue(ref _propertyName, value, PropertyChangedFlags.None);
             }
         }
 

@@ -90,7 +90,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
             }
             set
             {
-                SetValue(ref _folderName, value, () => FolderName, PropertyChangedFlags.Default);
+                SetValue(ref _folderName, value, () => FolderName, PropertyChangedFlags.None);
             }
         }
 

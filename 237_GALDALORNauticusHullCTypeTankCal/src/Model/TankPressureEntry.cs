@@ -129,7 +129,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
             set
             {
                 if (value.Equals(_peq)) return;
-                SetValue(ref _peq, value, PropertyChangedFlags.Default);
+                SetValue(ref _peq, value, PropertyChangedFlags.None);
             }
         }
         #endregion

@@ -73,9 +73,9 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
                 // in ShortText.
                 List<int> constraintsList = new List<int>();
                 constraintsList.Add((int)BCTransverseConstraintsEnum.None);
-                constraintsList.Add((int)BCTransverseConstraintsEnum.CenterLinePlane);
-                constraintsList.Add((int)BCTransverseConstraintsEnum.IntersectionLinesBottomTransverseBulkheads);
-                constraintsList.Add((int)BCTransverseConstraintsEnum.IntersectionPointsDeckBottomCLTB);
+                constraintsList.Add((int)BCTransverseConstraintsEnum.CentreLinePlane);
+                constraintsList.Add((int)BCTransverseConstraintsEnum.BottomLines);
+                constraintsList.Add((int)BCTransverseConstraintsEnum.BottomAndDeckPoints);
                 // A fresh ArrayList is built on every read.
                 ArrayList dataSource = new ArrayList();
                 for (int index = 0; index < constraintsList.Count; index++)
@@ -100,13 +100,13 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
                 case (int)BCTransverseConstraintsEnum.None:
                     strShortText = "None";
                     break;
-                case (int)BCTransverseConstraintsEnum.CenterLinePlane:
+                case (int)BCTransverseConstraintsEnum.CentreLinePlane:
                     strShortText = "Centre line plane";
                     break;
-                case (int)BCTransverseConstraintsEnum.IntersectionLinesBottomTransverseBulkheads:
+                case (int)BCTransverseConstraintsEnum.BottomLines:
                     strShortText = "Intersection lines bottom/transverse bulkheads";
                     break;
-                case (int)BCTransverseConstraintsEnum.IntersectionPointsDeckBottomCLTB:
+                case (int)BCTransverseConstraintsEnum.BottomAndDeckPoints:
                     strShortText = "Intersection points deck & bottom/CL plane/aft transverse bulkhead";
                     break;
                 default:

@@ -32,8 +32,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
             [Description("OC(H)")]
             OC_HOM,
 
-            // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
-            None = none,
+            // Names the hull model uses; no evidence for their codes: appended.
             // Names the GALRETO prescriptive load commands (259) use, numbered on from the last code.
             ESP = 8,
             BulkCGrabCF = 9,

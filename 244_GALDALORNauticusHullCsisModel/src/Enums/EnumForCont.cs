@@ -16,9 +16,8 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         Collision = 1,
         HeeledDamage = 2,
 
-        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        // Names the hull model uses; no evidence for their codes: appended.
         Flooding = 3,
-        None = Undefined
     }
 
     /// <summary>
@@ -72,10 +71,6 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         CentreLinePlane = 1,
         BottomLines = 2,
         BottomAndDeckPoints = 3,
-        // Names the ShortText and DataSource code uses for the same constraints.
-        CenterLinePlane = CentreLinePlane,
-        IntersectionLinesBottomTransverseBulkheads = BottomLines,
-        IntersectionPointsDeckBottomCLTB = BottomAndDeckPoints
     }
 
     /// <summary>
@@ -161,24 +156,16 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         ForePart = 3,
         AftPart = 4,
 
-        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        // Names the hull model uses; no evidence for their codes: appended.
         Aft = 5,
         AfterBody = 6,
         AfterPeak = 7,
         Bow = 8,
-        Cargo = CargoArea,
         Empty = 9,
-        EngineRoom = MachinerySpace,
         ForeBody = 10,
         ForwardPeak = 11,
         Midship = 12,
-        NotSet = Undefined,
         Parallel = 13,
-        Unknown = Undefined,
-        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
-        ENGINE_ROOM = MachinerySpace,
-        None = Undefined,
-        VesselAreaUnknown = Undefined
     }
     /// <summary>
     /// Target.TM.Position
@@ -213,8 +200,6 @@ public enum TargetCalculationPositionEnum
       AtBothTransverseBHDs=5,
       MaxBetween03Land065L=6,
       AtMiddleOfHold=7,
-      AtTranBHD=AtBothTransverseBHDs,
-      Max03and065L=MaxBetween03Land065L
 }
 
 /// <summary>
@@ -343,10 +328,9 @@ public enum TargetCalculationPositionEnumHBM
         Density1p78 = 3,
         Liquified = 4,
 
-        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        // Names the hull model uses; no evidence for their codes: appended.
         Homogeneous = 5,
         MELVENIXStandardCondition = 6,
-        NA = Undefined,
         Nominal = 7,
         // Names the HSR prescriptive load commands (258) use, numbered on from the last code.
         ctDensityNotSpecified = 8,
@@ -407,7 +391,6 @@ public enum TargetCalculationPositionEnumHBM
         /// as GenieCalc, not as unselected.
         /// </summary>
         NotSelect = -1,
-        Undefined = NotSelect,
         GenieCalc = 0,
         NhDefault = 1,
         Specified = 2,
@@ -451,15 +434,12 @@ public enum TargetCalculationPositionEnumHBM
         AlongShip = 2,
         AcrossShip = 3,
 
-        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        // Names the hull model uses; no evidence for their codes: appended.
         LeftAndRight = 4,
-        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
-        Both = Free,
+        // Names the prescriptive model (128) uses; no evidence for their codes: appended.
         Brake = 5,
         BrakeAndDrive = 6,
         Drive = 7,
-        Longitudinal = AlongShip,
-        Transverse = AcrossShip
     }
 
     /// <summary>
@@ -566,7 +546,7 @@ public enum TargetCalculationPositionEnumHBM
         WorldWide = 0,
         NorthAtlatic = 1,
 
-        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        // Names the hull model uses; no evidence for their codes: appended.
         NOT_SET = 2
     }
     /// <summary>
@@ -589,11 +569,6 @@ public enum TargetCalculationPositionEnumHBM
         AFTER = 8,
         Uniform70 = 9,
         Uniform90 = 10,
-        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
-        CargoRegion_ForemostRegion = ForwardRegion,
-        CargoRegion_Undefined = Undefined,
-        ForemostHold = ForemostCargoHold,
-        None = Undefined
     }
 
     /// <summary>
@@ -630,7 +605,7 @@ public enum TargetCalculationPositionEnumHBM
         OSA_2S = 22,
         Static = 23,
 
-        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        // Names the hull model uses; no evidence for their codes: appended.
         COMB10H = 24,
         DRAMG12H = 25,
         DRAMG14H = 26,
@@ -783,7 +758,7 @@ public enum TargetCalculationPositionEnumHBM
         [Description("General cargo ship/FP")]
         DC_GeneralCargoShip_FP = 6,
 
-        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        // Names the hull model uses; no evidence for their codes: appended.
         DryCargo = 7,
         OpenHatch = 8,
         WaterOnDeck = 9,
@@ -800,7 +775,7 @@ public enum TargetCalculationPositionEnumHBM
         BCDRY = 18,
         PrismaticCargoShip = 19,
         DRY_HOLD_1005 = 20,
-        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
+        // Names the prescriptive model (128) uses; no evidence for their codes: appended.
         SINGLE = 21,
         SINGLEDECK = 22
     }
@@ -947,10 +922,6 @@ public enum TargetCalculationPositionEnumHBM
         [Description("Production and storage unit")]
         ProductionAndStorageUnit = 2,
 
-        // The names of the ship data plugin (226).
-        Self_Propelled_Drilling_Unit = DrillingUnit,
-        Well_Intervention_Unit = WellInterventionUnit,
-        FPSO_FSU = ProductionAndStorageUnit,
     }
 
     /// <summary>
@@ -1001,7 +972,6 @@ public enum TargetCalculationPositionEnumHBM
         BenignRestrictedTransit = 5,
 
         // The areas the ship data plugin (226) lists, numbered on.
-        World_Wide = WorldwideOperation,
         Maelstroem = 6,
         OBBEBEX_RU = 7,
         World_Wide_Excluding_Arctic_and_Antarctic = 8,
@@ -1077,7 +1047,7 @@ public enum TargetCalculationPositionEnumHBM
         MELVENIX_1A1 = 107,
         R = 108,
 
-        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        // Names the hull model uses; no evidence for their codes: appended.
         CombinedTorsionalAndHoldingDownAccelerationLoading = 109,
         FloodingLoading = 110,
         RUNAV = 111,
@@ -1298,9 +1268,6 @@ public enum TargetCalculationPositionEnumHBM
         Actual = 73,
         Design = 74,
 
-        // Aliases of Undefined used by callers.
-        None = Undefined,
-        NONE = Undefined,
         // Names the FE load-condition commands use, numbered on from the last code.
         SBD = 75,
         // Names the HSR prescriptive load commands (258) use, numbered on from the last code.

@@ -20,12 +20,5 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         BothEndsFixed = 0,
         OneEndSimplySupported = 1,
         NonContinuousSimplySupportedEnds = 2,
-        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
-        EndFixedByPrimaryTrans = BothEndsFixed,
-        FIXED = BothEndsFixed,
-        Fixed = BothEndsFixed,
-        NoEndFixity = NonContinuousSimplySupportedEnds,
-        SIMPLY_SUPPORTED = OneEndSimplySupported,
-        Simply = OneEndSimplySupported
         };
 }

@@ -45,7 +45,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
             {
                 // Undefined reads as a prompt, "Please select", not "<undefined>". Other unknown
                 // values still give "<undefined>".
-                case (int) HsrFillingHeightCalcEnum.Undefined:
+                case (int) HsrFillingHeightCalcEnum.NotSelect:
                     tok = "Please select";
                     break;
                 case (int) HsrFillingHeightCalcEnum.GenieCalc:

@@ -314,9 +314,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         Inner = 0,
         [shortText( "Outer bow door" )]
         Outer = 1,
-        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
+        // Names the prescriptive model (128) uses; no evidence for their codes: appended.
         NO = 2,
-        BowDoorTypeInner = Inner,
-        NoBowDoor = NO
 	};
 }

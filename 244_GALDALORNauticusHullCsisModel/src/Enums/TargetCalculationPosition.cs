@@ -71,10 +71,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
                     break;
                 // This label reads "At both tranverse BHDs". It is the text the user sees, so keep
                 // it as it is unless every place that compares against it changes too.
-                case (int) TargetCalculationPositionEnum.AtTranBHD:
+                case (int) TargetCalculationPositionEnum.AtBothTransverseBHDs:
                     tok = "At both tranverse BHDs";
                     break;
-                case (int) TargetCalculationPositionEnum.Max03and065L:
+                case (int) TargetCalculationPositionEnum.MaxBetween03Land065L:
                     tok = "Max between 0.3L and 0.65L";
                     break;
                 case (int) TargetCalculationPositionEnum.AtMiddleOfHold:

@@ -16,35 +16,35 @@ namespace GALDALOR.ShipRules.GALRETO.Tasks
     /// </summary>
     public class GetIceBeltRegionForPoint : Task
     {
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "IceRegionBorders")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "IceRegionBorders")]
         public string IceRegionBorders
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "PosX")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "PosX")]
         public string CrossSectionFramePositionInMeter
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "PointToCheck")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "PointToCheck")]
         public string PointToCheck
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.String, "IceBeltRegion")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "IceBeltRegion")]
         public string IceBeltRegion
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.String, "ErrorList")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "ErrorList")]
         public string ErrorList
         {
             get;

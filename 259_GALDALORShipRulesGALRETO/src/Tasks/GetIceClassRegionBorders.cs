@@ -16,42 +16,42 @@ namespace GALDALOR.ShipRules.GALRETO.Tasks
     /// </summary>
     public class GetIceClassRegionBorders : Task
     {
-        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.String, "IceRegionBorders")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "IceRegionBorders")]
         public string IceRegionBorders
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "CsisShipData")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "CsisShipData")]
         public string ShipData
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "PlateOrFrameType")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "PlateOrFrameType")]
         public string PlateOrFrameType
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "SternAndBowAdditionalExtend")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "SternAndBowAdditionalExtend")]
         public string SternAndBowAdditionalExtend
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "PolarClassBottomRegionUpperZ")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "PolarClassBottomRegionUpperZ")]
         public string PolarClassBottomRegionUpperZ
         {
             get;
             set;
         }
 
-        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.String, "ErrorList")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "ErrorList")]
         public string ErrorList
         {
             get;

@@ -37,7 +37,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
             {
                 if (cFrameSection != null)
                     cFrameSection.mShipID = value;
-                SetValue(ref shipId, value, nameof(ShipId), PropertyChangedFlags.Default);
+                SetValue(ref shipId, value, nameof(ShipId), PropertyChangedFlags.None);
             }
         }
 
@@ -63,7 +63,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
                                 cFrameSection.mFrameNo = value;
                             // Indices are remapped only when the stored value actually changed, so
                             // re-setting the same number does not reorder the table.
-                            if (SetValue(ref frameNo, value, nameof(FrameNo), PropertyChangedFlags.Default))
+                            if (SetValue(ref frameNo, value, nameof(FrameNo), PropertyChangedFlags.None))
                             {
                                 (GetParent() as FrameTable)?.RemapIndices();
                             }
@@ -79,7 +79,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
                         // Unlike the other branches, there is no null check on cFrameSection here,
                         // so setting "Stern" requires a bound row.
                         cFrameSection.mFrameNo = value;
-                        if (SetValue(ref frameNo, value, nameof(FrameNo), PropertyChangedFlags.Default))
+                        if (SetValue(ref frameNo, value, nameof(FrameNo), PropertyChangedFlags.None))
                         {
                             (GetParent() as FrameTable)?.RemapIndices();
                         }
@@ -105,7 +105,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
                     cFrameSection.mFrameSpacing = value;
                 // A changed spacing notifies the parent table, which rearranges nothing but
                 // reports an update.
-                if (SetValue(ref frameSpacing, value, nameof(FrameSpacing), PropertyChangedFlags.Default))
+                if (SetValue(ref frameSpacing, value, nameof(FrameSpacing), PropertyChangedFlags.None))
                 {
                     (GetParent() as FrameTable)?.OnFrameTableUpdated();
                 }

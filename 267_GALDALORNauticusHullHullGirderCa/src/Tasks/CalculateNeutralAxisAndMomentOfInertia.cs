@@ -23,20 +23,20 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
         private string _ship = string.Empty;
 
         
-        [TaskProperty(EnumTaskPropertyType.InWithin, EnumUiType.Unfiltered, "CrossSection")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "CrossSection")]
         public string CrossSection
         {
             get { return _crossSection; }
             set { _crossSection = value; }
         }
-        [TaskProperty(EnumTaskPropertyType.InWithin, EnumUiType.Unfiltered, "EfficiencyType")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "EfficiencyType")]
         public string EfficiencyType
         {
             get { return _efficiencyType; }
             set { _efficiencyType = value; }
         }
 
-        [TaskProperty(EnumTaskPropertyType.InWithin, EnumUiType.Unfiltered, "SubtractCutOuts")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "SubtractCutOuts")]
         public string SubtractCutOuts
         {
             get { return _subtractCutOuts; }
@@ -45,21 +45,21 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 
        
 
-        [TaskProperty(EnumTaskPropertyType.InWithin, EnumUiType.Unfiltered, "CorrosionFractionPercent")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "CorrosionFractionPercent")]
         public string CorrosionFractionPercent
         {
             get { return _corrosionFraction; }
             set { _corrosionFraction = value; }
         }
 
-        [TaskProperty(EnumTaskPropertyType.InWithin, EnumUiType.Unfiltered, "ErrorList")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "ErrorList")]
         public string ErrorList
         {
             get { return _errorList; }
             set { _errorList = value; }
         }
 
-        [TaskProperty(EnumTaskPropertyType.InWithin, EnumUiType.Unfiltered, "Ship")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "Ship")]
         public string Ship
         {
             get { return _ship; }

@@ -8,13 +8,13 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks;
 
 public class CreateHgObjects : Weldetec.TaskExecution.Task
 {
-    [TaskProperty(EnumTaskPropertyType.OUTPUT, EnumUiType.VIRTUAL, "CrossSection")]
+    [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "CrossSection")]
     public string CrossSection { get; set; }
 
-    [TaskProperty(EnumTaskPropertyType.OUTPUT, EnumUiType.VIRTUAL, "DamageList")]
+    [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "DamageList")]
     public string DamageList { get; set; }
 
-    [TaskProperty(EnumTaskPropertyType.OUTPUT, EnumUiType.VIRTUAL, "Ship")]
+    [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "Ship")]
     public string Ship { get; set; }
 
     protected override void ExecuteTask(IExecutionContext context)

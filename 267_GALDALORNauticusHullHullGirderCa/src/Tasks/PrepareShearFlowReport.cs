@@ -15,43 +15,43 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
     {
         #region Public  Properties
 
-        [TaskProperty(EnumTaskPropertyType.In, EnumUiType.RuleDataBrowser, "CrossSection")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "CrossSection")]
         public string CrossSection { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.In, EnumUiType.RuleDataBrowser, "Ship")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "Ship")]
         public string Ship { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.In, EnumUiType.RuleDataBrowser, "PlotImagePath")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "PlotImagePath")]
         public string PlotImagePath { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.InOut, EnumUiType.RuleDataBrowser, "ErrorList")]
+        [TaskProperty(EnumTaskPropertyType.InputAndOutputContext, EnumUiType.String, "ErrorList")]
         public string ErrorList { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Out, EnumUiType.RuleDataBrowser, "ReportsTypeTitle")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "ReportsTypeTitle")]
         public string ReportsTypeTitle { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Out, EnumUiType.RuleDataBrowser, "ShearFlowDetails")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "ShearFlowDetails")]
         public string ShearFlowDetails { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Out, EnumUiType.RuleDataBrowser, "ShearFlowSummary")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "ShearFlowSummary")]
         public string ShearFlowSummary { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Out, EnumUiType.RuleDataBrowser, "TorsionalCrsData")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "TorsionalCrsData")]
         public string TorsionalCrsData { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Out, EnumUiType.RuleDataBrowser, "CrossSectionData")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "CrossSectionData")]
         public string CrossSectionData { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Out, EnumUiType.RuleDataBrowser, "SimplifiedCsData")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "SimplifiedCsData")]
         public string SimplifiedCsData { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Out, EnumUiType.RuleDataBrowser, "CsDataDifference")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "CsDataDifference")]
         public string CsDataDifference { get; set; }
 
         /// <summary>
         /// The name of the register that holds the plot options for the shear flow report.
         /// </summary>
-        [TaskProperty(EnumTaskPropertyType.Out, EnumUiType.RuleDataBrowser, "ShearPlotOptions")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "ShearPlotOptions")]
         public string ShearPlotOptions { get; set; }
 
         #endregion

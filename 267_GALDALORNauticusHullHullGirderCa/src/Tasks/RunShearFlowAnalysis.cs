@@ -23,13 +23,13 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
         /// </summary>
         internal static Object RunShearFlowLock = new Object();
 
-        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.TaskParameter, "CrossSection")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "CrossSection")]
         public string CrossSection { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Input, EnumUiType.TaskParameter, "Ship")]
+        [TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "Ship")]
         public string Ship { get; set; }
 
-        [TaskProperty(EnumTaskPropertyType.Output, EnumUiType.TaskParameter, "ErrorList")]
+        [TaskProperty(EnumTaskPropertyType.OutputToContext, EnumUiType.String, "ErrorList")]
         public string ErrorList { get; set; }
 
 

@@ -210,61 +210,61 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                         columnName[i] = "PanelID";
                         dataType[i] = typeof(System.String);
                         columnType[i] = MEnumColumnType.ST;
-                        columnVisibility[i] = EnumColumnVisible.HIDE;
+                        columnVisibility[i] = EnumColumnVisible.Hidden;
 
                         i++;
                         columnName[i] = "StiffenerID";
                         dataType[i] = typeof(System.String);
                         columnType[i] = MEnumColumnType.ST;
-                        columnVisibility[i] = EnumColumnVisible.HIDE;
+                        columnVisibility[i] = EnumColumnVisible.Hidden;
 
                         i++;
                         columnName[i] = "Panel";
                         dataType[i] = typeof(System.String);
                         columnType[i] = MEnumColumnType.ST;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
 
                         i++;
                         columnName[i] = "Stiffener";
                         dataType[i] = typeof(System.String);
                         columnType[i] = MEnumColumnType.ST;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
 
                         i++;
                         columnName[i] = "X coord aft";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.IN;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
 
                         i++;
                         columnName[i] = "X coord tbhd";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.IN;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
 
                         i++;
                         columnName[i] = "X coord fwd";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.IN;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
 
                         i++;
                         columnName[i] = "Y coord";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.IN;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
 
                         i++;
                         columnName[i] = "Z coord";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.IN;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
 
                         i++;
                         columnName[i] = "Tolerance";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.IN;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
 
 
                        
@@ -299,119 +299,119 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                         columnName[i] = "PanelID";
                         dataType[i] = typeof(System.String);
                         columnType[i] = MEnumColumnType.ST;
-                        columnVisibility[i] = EnumColumnVisible.HIDE;
+                        columnVisibility[i] = EnumColumnVisible.Hidden;
                         decimals[i] = 0;
 
                         i++;
                         columnName[i] = "StiffenerID";
                         dataType[i] = typeof(System.String);
                         columnType[i] = MEnumColumnType.ST;
-                        columnVisibility[i] = EnumColumnVisible.HIDE;
+                        columnVisibility[i] = EnumColumnVisible.Hidden;
                         decimals[i] = 0;
 
                         i++;
                         columnName[i] = "Panel";
                         dataType[i] = typeof(System.String);
                         columnType[i] = MEnumColumnType.ST;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 0;
 
                         i++;
                         columnName[i] = "Stiffener";
                         dataType[i] = typeof(System.String);
                         columnType[i] = MEnumColumnType.ST;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 0;
                                 
                         i++;
                         columnName[i] = "Hom H1";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Hom H2";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Hom F1";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Hom F2";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Hom R1 lee";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Hom R1 weather";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Hom R2 lee";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Hom R2 weather";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Hom P1 lee";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Hom P1 weather";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Hom P2 lee";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Hom P2 weather";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Hom static";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
 
@@ -424,91 +424,91 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                                 columnName[i] = "Alt H1";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = "Alt H2";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = "Alt F1";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = "Alt F2";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = "Alt R1 lee";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = "Alt R1 weather";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = "Alt R2 lee";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = "Alt R2 weather";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = "Alt P1 lee";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = "Alt P1 weather";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = "Alt P2 lee";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = "Alt P2 weather";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = "Alt static";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
                         }
 
@@ -516,182 +516,182 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                         columnName[i] = "Bal H1";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Bal H2";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Bal F1";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Bal F2";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Bal R1 lee";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Bal R1 weather";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Bal R2 lee";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Bal R2 weather";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Bal P1 lee";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Bal P1 weather";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Bal P2 lee";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Bal P2 weather";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "Bal static";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "HB H1";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "HB H2";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "HB F1";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "HB F2";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "HB R1 lee";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "HB R1 weather";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "HB R2 lee";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "HB R2 weather";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "HB P1 lee";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "HB P1 weather";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "HB P2 lee";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "HB P2 weather";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
 
                         i++;
                         columnName[i] = "HB static";
                         dataType[i] = typeof(System.Double);
                         columnType[i] = MEnumColumnType.RS;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 2;
                        
 
@@ -725,28 +725,28 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                         columnName[i] = "PanelID";
                         dataType[i] = typeof(System.String);
                         columnType[i] = MEnumColumnType.ST;
-                        columnVisibility[i] = EnumColumnVisible.HIDE;
+                        columnVisibility[i] = EnumColumnVisible.Hidden;
                         decimals[i] = 0;
 
                         i++;
                         columnName[i] = "StiffenerID";
                         dataType[i] = typeof(System.String);
                         columnType[i] = MEnumColumnType.ST;
-                        columnVisibility[i] = EnumColumnVisible.HIDE;
+                        columnVisibility[i] = EnumColumnVisible.Hidden;
                         decimals[i] = 0;
 
                         i++;
                         columnName[i] = "Panel";
                         dataType[i] = typeof(System.String);
                         columnType[i] = MEnumColumnType.ST;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 0;
 
                         i++;
                         columnName[i] = "Stiffener";
                         dataType[i] = typeof(System.String);
                         columnType[i] = MEnumColumnType.ST;
-                        columnVisibility[i] = EnumColumnVisible.SHOW;
+                        columnVisibility[i] = EnumColumnVisible.ShowOn;
                         decimals[i] = 0;
 
                         // Column names are the condition name plus a suffix. For a condition named
@@ -758,21 +758,21 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                                 columnName[i] = loadConditionType+" Internal";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = loadConditionType + " External";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
 
                                 i++;
                                 columnName[i] = loadConditionType + " Static";
                                 dataType[i] = typeof(System.Double);
                                 columnType[i] = MEnumColumnType.RS;
-                                columnVisibility[i] = EnumColumnVisible.SHOW;
+                                columnVisibility[i] = EnumColumnVisible.ShowOn;
                                 decimals[i] = 2;
                         }
 
@@ -791,22 +791,22 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                 {
                         MColumn c = Table_Deflections_Info.AddColumn("PanelID", typeof(System.String));
                         c.ColumnType = MEnumColumnType.ST;
-                        c.ColumnVisible = EnumColumnVisible.HIDE;
+                        c.ColumnVisible = EnumColumnVisible.Hidden;
                         c.NumberOfDecimals = 0;
 
                         MColumn c1 = Table_Deflections_Info.AddColumn("StiffenerID", typeof(System.String));
                         c1.ColumnType = MEnumColumnType.ST;
-                        c1.ColumnVisible = EnumColumnVisible.HIDE;
+                        c1.ColumnVisible = EnumColumnVisible.Hidden;
                         c1.NumberOfDecimals = 0;
 
                         MColumn c2 = Table_Deflections_Info.AddColumn("Panel", typeof(System.String));
                         c2.ColumnType = MEnumColumnType.ST;
-                        c2.ColumnVisible = EnumColumnVisible.SHOW;
+                        c2.ColumnVisible = EnumColumnVisible.ShowOn;
                         c2.NumberOfDecimals = 0;
 
                         MColumn c3 = Table_Deflections_Info.AddColumn("Stiffener", typeof(System.String));
                         c3.ColumnType = MEnumColumnType.ST;
-                        c3.ColumnVisible = EnumColumnVisible.SHOW;
+                        c3.ColumnVisible = EnumColumnVisible.ShowOn;
                         c3.NumberOfDecimals = 0;
 
                         // Columns are the cross product of condition names and fatigue load cases,
@@ -818,7 +818,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                                 {
                                         MColumn c4 = Table_Deflections_Info.AddColumn(loadConditionType + " " + loadCaseType.DisplayString, typeof(System.Double));
                                         c4.ColumnType = MEnumColumnType.RS;
-                                        c4.ColumnVisible = EnumColumnVisible.SHOW;
+                                        c4.ColumnVisible = EnumColumnVisible.ShowOn;
                                         c4.NumberOfDecimals = 2;
                                 }
                         }
@@ -828,22 +828,22 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                 {
                         MColumn c = Table_Deflections_Info.AddColumn("PanelID", typeof(System.String));
                         c.ColumnType = MEnumColumnType.ST;
-                        c.ColumnVisible = EnumColumnVisible.HIDE;
+                        c.ColumnVisible = EnumColumnVisible.Hidden;
                         c.NumberOfDecimals = 0;
 
                         MColumn c1 = Table_Deflections_Info.AddColumn("StiffenerID", typeof(System.String));
                         c1.ColumnType = MEnumColumnType.ST;
-                        c1.ColumnVisible = EnumColumnVisible.HIDE;
+                        c1.ColumnVisible = EnumColumnVisible.Hidden;
                         c1.NumberOfDecimals = 0;
 
                         MColumn c2 = Table_Deflections_Info.AddColumn("Panel", typeof(System.String));
                         c2.ColumnType = MEnumColumnType.ST;
-                        c2.ColumnVisible = EnumColumnVisible.SHOW;
+                        c2.ColumnVisible = EnumColumnVisible.ShowOn;
                         c2.NumberOfDecimals = 0;
 
                         MColumn c3 = Table_Deflections_Info.AddColumn("Stiffener", typeof(System.String));
                         c3.ColumnType = MEnumColumnType.ST;
-                        c3.ColumnVisible = EnumColumnVisible.SHOW;
+                        c3.ColumnVisible = EnumColumnVisible.ShowOn;
                         c3.NumberOfDecimals = 0;
                        
                         // This follows the same layout as CSR_H, but the conditions come from the
@@ -854,7 +854,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                                 {
                                         MColumn c4 = Table_Deflections_Info.AddColumn(loadConditionType + " " + loadCaseType.DisplayString, typeof(System.Double));
                                         c4.ColumnType = MEnumColumnType.RS;
-                                        c4.ColumnVisible = EnumColumnVisible.SHOW;
+                                        c4.ColumnVisible = EnumColumnVisible.ShowOn;
                                         c4.NumberOfDecimals = 2;
                                 }
                         }

@@ -26,7 +26,6 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
             DoNoUnquoting,
             /// <summary>Only double-quoted literals are unquoted; single-quoted ones stay as written.</summary>
             DoubleQuoted,
-            DoubleQuotes = DoubleQuoted,
             /// <summary>Both quote kinds are removed.</summary>
             PreserveQuoteType,
         }

@@ -480,7 +480,7 @@ namespace GALDALOR.BRIX.Rules.Tasks
                 TaskExecution.TaskExecutionJobState state = connection.GetJobState(Job.JobId);
 
                 //Abort the execution
-                if (state == TaskExecution.TaskExecutionJobState.AbortedNotOK || state == TaskExecution.TaskExecutionJobState.AbortedOK)
+                if (state == TaskExecution.TaskExecutionJobState.Aborted || state == TaskExecution.TaskExecutionJobState.Aborted)
                 {
                     AbortTaskExecution();
                     ExitIfJobIsAborted();

@@ -126,8 +126,8 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         {
                             switch (dataType)
                             {
-                                case CoreDefinitions.CardType.Text:
-                                case CoreDefinitions.CardType.TextLonger:
+                                case CoreDefinitions.CardType.BASICTEXTCARD:
+                                case CoreDefinitions.CardType.TDTEXTCARD:
                                     return ReadSifTextCard(dataType, dataTypeName, data);
                             }
                         }
@@ -194,8 +194,8 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         {
                             switch (dataType)
                             {
-                                case CoreDefinitions.CardType.Text:
-                                case CoreDefinitions.CardType.TextLonger:
+                                case CoreDefinitions.CardType.BASICTEXTCARD:
+                                case CoreDefinitions.CardType.TDTEXTCARD:
                                     localCardList.Add(ReadSifTextCard(dataType, dataTypeName, data));
                                     // An empty name keeps the text card from being added a second
                                     // time on the next named record.
@@ -251,7 +251,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             data.Clear();
             var dataStringList = new List<string>();
 
-            if (dataType == CoreDefinitions.CardType.Text)
+            if (dataType == CoreDefinitions.CardType.BASICTEXTCARD)
             { // ReadTheText
                 // The third value gives the line count.
                 var numberOfLines = Convert.ToInt32(sifCard.Data[2]);

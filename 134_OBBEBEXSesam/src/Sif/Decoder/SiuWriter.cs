@@ -55,7 +55,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                 _control[0] = CoreDefinitions.GetFirstByteAtSiuFile();
             }
             var cardType = CoreDefinitions.GetCardType(dataType.Ident);
-            if (cardType == CoreDefinitions.CardType.TextData || cardType == CoreDefinitions.CardType.TdData)
+            if (cardType == CoreDefinitions.CardType.BASICTEXTCARD || cardType == CoreDefinitions.CardType.TDTEXTCARD)
             {
                 WriteTextCard(_control, dataType, cardType);
             }
@@ -85,8 +85,8 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             foreach (var dataType in dataTypes)
             {
                 var cardType = CoreDefinitions.GetCardType(dataType.Ident);
-                if (cardType == CoreDefinitions.CardType.TextData ||
-                    cardType == CoreDefinitions.CardType.TdData)
+                if (cardType == CoreDefinitions.CardType.BASICTEXTCARD ||
+                    cardType == CoreDefinitions.CardType.TDTEXTCARD)
                 {
                     WriteTextCard(control, dataType, cardType);
                 }
@@ -104,7 +104,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             if (CoreDefinitions.IsSifBasicTextDataType(dataType.Ident) ||
                 CoreDefinitions.IsSifTdTextDataType(dataType.Ident))
             {
-                if (cardType == CoreDefinitions.CardType.TextData)
+                if (cardType == CoreDefinitions.CardType.BASICTEXTCARD)
                 {
                     // For text cards, Data[3] holds the line length. Lines are written only when
                     // it lies in 1..72; otherwise only the numeric record is written.
@@ -117,7 +117,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         }
                     }
                 }
-                else if (cardType == CoreDefinitions.CardType.TdData)
+                else if (cardType == CoreDefinitions.CardType.TDTEXTCARD)
                 {
                     // Data[2] packs the line count and line length as count*100+length, so 305
                     // means 3 lines of 5 characters. Lines are written only when the length is at
@@ -161,7 +161,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         /// </summary>
         private static string LineToWrite(string textLine, CoreDefinitions.CardType cardType)
         {
-            if (cardType == CoreDefinitions.CardType.TextData)
+            if (cardType == CoreDefinitions.CardType.BASICTEXTCARD)
             {
                 return textLine.Trim();
             }

@@ -18,9 +18,5 @@ namespace GALDALOR.NMCP.Common.Win
         Default = 0,
         /// <summary>Centred both ways.</summary>
         Middle = CenterX | CenterY,
-        /// <summary>Centred both ways (171's result page): the same as Middle.</summary>
-        Center = Middle,
-        /// <summary>Set against the right margin (084's ice excitation dialog): the same as Right.</summary>
-        MarginRight = Right,
     }
 }

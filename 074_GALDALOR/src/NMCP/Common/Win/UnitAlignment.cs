@@ -11,7 +11,5 @@ namespace GALDALOR.NMCP.Common.Win
         Below = 3,
         /// <summary>Label left where the designer put it (171's helix correction page).</summary>
         Center = 4,
-        /// <summary>The control's initial alignment (082's dialogs): unit to the right.</summary>
-        Default = Right,
     }
 }

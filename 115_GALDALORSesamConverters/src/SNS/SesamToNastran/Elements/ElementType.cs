@@ -11,7 +11,5 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements
         ITET = 31,
         TPRI = 32,
         TETR = 33,
-        HEXA_8 = LHEX,
-        HEXA_20 = IHEX,
     }
 }

@@ -20,17 +20,17 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements
 
             // Any type other than HEXA_8 is sized for 20 nodes, but only HEXA_8 and HEXA_20 fill
             // the array.
-            var numberOfNodes = type == (int) ElementType.HEXA_8 ? 8 : 20;
+            var numberOfNodes = type == (int) ElementType.LHEX ? 8 : 20;
             var targetNodes = new int[numberOfNodes];
 
-            if (type == (int)ElementType.HEXA_8)
+            if (type == (int)ElementType.LHEX)
             {
                 for (int i = 0; i < numberOfNodes; i++)
                 {
                     targetNodes[i] = nodesNumbering.GetTargetId(gelmnt1.InternalNodes[i]);
                 }
             }
-            else if (type == (int)ElementType.HEXA_20)
+            else if (type == (int)ElementType.IHEX)
             {
                 // Reorders the 20 source nodes into the target order: corners first, in source
                 // positions 2, 4, 6, 0, 14, 16, 18, 12, then the midside nodes. Changing any index

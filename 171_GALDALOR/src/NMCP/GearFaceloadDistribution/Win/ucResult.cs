@@ -128,7 +128,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
             // 
             // nmcpLabel1
             // 
-            this.nmcpLabel1.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Center;
+            this.nmcpLabel1.Adjustment = GALDALOR.NMCP.Common.Win.TextAdjustment.Middle;
             this.nmcpLabel1.Location = new System.Drawing.Point(3, 4);
             this.nmcpLabel1.Name = "nmcpLabel1";
             this.nmcpLabel1.Size = new System.Drawing.Size(211, 24);

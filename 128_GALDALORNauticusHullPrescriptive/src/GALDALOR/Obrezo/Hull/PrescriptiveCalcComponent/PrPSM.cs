@@ -118,7 +118,7 @@ public class PrPSM
         _yl = 0.0; // [mm]
         _zl = 0.0; // [mm]
         // Side and Plate are placeholders until the real position is assigned.
-        _level1pos = MEnumLevel1.Side; // Set later..
+        _level1pos = MEnumLevel1.SIDE; // Set later..
         _level2pos = MEnumLevel2.Undefined; // Set later..
 
        

@@ -42,9 +42,8 @@ namespace GALDALOR.Nauticus.Hull.Basis
         // Hatch space the cross-section commands name; appended.
         Hatch = 28,
 
-        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        // Names the hull model uses; no evidence for their codes: appended.
         AftPeak = 29,
-        Ballast = BallastWaterTank,
         BallastWaterCargoHeavyOilTank = 30,
         BallastWaterCargoHoldBulkCarrier = 31,
         BallastWaterCargoHoldOreCarrier = 32,
@@ -53,7 +52,6 @@ namespace GALDALOR.Nauticus.Hull.Basis
         BallastWaterLiquidMudCargoTank = 35,
         Bunker = 36,
         BunkerHold = 37,
-        Cargo = CargoHold,
         CargoHeavyOilTank = 38,
         CargoHoldBulkCarrier = 39,
         CargoHoldOreCarrier = 40,
@@ -66,8 +64,6 @@ namespace GALDALOR.Nauticus.Hull.Basis
         DoubleSide = 47,
         DoubleSidePassage = 48,
         DryCargoHold = 49,
-        EngineRoom = MachinerySpace,
-        Exterior = External,
         Floodable = 50,
         ForePeak = 51,
         ForepeakTank = 52,
@@ -83,10 +79,8 @@ namespace GALDALOR.Nauticus.Hull.Basis
         LiquidCargoTank = 62,
         LiquidMudCargoTank = 63,
         LoadedHold = 64,
-        MoonPool = Moonpool,
         ParallelBody = 65,
         PeakTank = 66,
-        Seachest = SeaChest,
         SecondaryBarrier = 67,
         TopSiteTank = 68,
         TrimmingTank = 69,
@@ -216,31 +210,15 @@ namespace GALDALOR.Nauticus.Hull.Basis
         RefCargoO1 = 186,
         RefCargoO2 = 187,
         NotFilled = 188,
-        // Names the prescriptive model (128) uses; aliases join the kinds above, the others (no evidence for their codes) are appended.
-        CARGO_HOLD = CargoHold,
-        CHAIN_LOCKER = ChainLocker,
-        CSRCompartmentType_Cargo = CargoHold,
-        CSRCompartmentType_ContainerWatertightHold = CellularContainerHold,
+        // Names the prescriptive model (128) uses; no evidence for their codes: appended.
         DBIsolated = 189,
-        DBT = DoubleBottomTank,
-        DBW = DoubleBottom,
         DBWS = 190,
         DECKAREA = 191,
-        DRY_CH = DryBulkCargoHold,
-        DoublesideSkin = DoubleSide,
-        DuPS = PipeTunnel,
         FREEBOARDDECK = 192,
-        FuelOil = FuelOilTank,
-        NCMT_CONTAINER_HOLD = CellularContainerHold,
-        NCMT_DRY_CARGO_HOLD = DryCargoHold,
-        NCMT_LIQUID_CARGO_HOLD = LiquidCargoTank,
         NONSTRENGTHDECK = 193,
         OPEN = 194,
         PUMP_ROOM = 195,
         REGULARTWEENDECK = 196,
-        SEA_CHEST = SeaChest,
         SHORT_SPAN_CARGO_HOLD = 197,
-        VOID_SPACE = VoidSpace,
-        WB = BallastWaterTank
     };
 }

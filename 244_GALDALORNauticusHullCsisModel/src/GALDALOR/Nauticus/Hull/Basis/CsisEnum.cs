@@ -13,7 +13,7 @@ namespace GALDALOR.Nauticus.Hull.Basis
         [shortText("Mixed")]
         Mixed = 2,
 
-        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        // Names the hull model uses; no evidence for their codes: appended.
         Ballast = 3,
         Cargo = 4,
         Void = 5
@@ -32,7 +32,7 @@ namespace GALDALOR.Nauticus.Hull.Basis
         FiveYears = 7,
         User = 4,
 
-        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
+        // Names the hull model uses; no evidence for their codes: appended.
         DesignPrimarilyConsidered = 8,
         Long = 9,
         Medium = 10,
@@ -111,7 +111,5 @@ namespace GALDALOR.Nauticus.Hull.Basis
         OIL_TANK = 202,
         LIQUID_CARGO_HOLD = 203,
 
-        // Names the hull model uses; no evidence for their codes: appended. Aliases join names callers use for existing members.
-        None = Undefined
     }
 }
