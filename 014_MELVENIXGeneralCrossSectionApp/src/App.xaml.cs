@@ -265,7 +265,7 @@ namespace MELVENIX.GeneralCrossSectionApp
             var sbLog = new StringBuilder();
             try
             {
-                foreach (var excep in e.Exception.Flatten(true))
+                foreach (var excep in GALDALOR.Commons.Plugin.Container.ExceptionExtension.Flatten(e.Exception, true))
                 {
                     sbAll.AppendLine(excep.Message);
                     sbAll.AppendLine(excep.StackTrace);
@@ -321,23 +321,23 @@ namespace MELVENIX.GeneralCrossSectionApp
         {
             // An earlier registration for the same interface wins over the ones here; each
             // registration is a single shared instance.
-            Container.RegisterTypeIfMissing<IUndoRedoService, NauticusHullUndoRedoService>(ServiceLifetimeOption.Singleton);
-            Container.RegisterTypeIfMissing<IScriptBuilder, JavaScriptBuilder>(ServiceLifetimeOption.Singleton);
-            Container.RegisterTypeIfMissing<IScriptingService, ScriptingService>(ServiceLifetimeOption.Singleton);
-            Container.RegisterTypeIfMissing<IScriptableQuantityProvider, GALDALOR.Commons.Plugin.Container.ScriptableQuantityProvider>(ServiceLifetimeOption.Singleton);
-            Container.RegisterTypeIfMissing<IJournalService, JournalService>(ServiceLifetimeOption.Singleton);
-            Container.RegisterTypeIfMissing<IEventAggregator, EventAggregator>(ServiceLifetimeOption.Singleton);
-            Container.RegisterTypeIfMissing<IProcessService, ProcessService>(ServiceLifetimeOption.Singleton);
+            Container.RegisterTypeIfMissing<IUndoRedoService, NauticusHullUndoRedoService>(ServiceLifetimeOption.SingleInstance);
+            Container.RegisterTypeIfMissing<IScriptBuilder, JavaScriptBuilder>(ServiceLifetimeOption.SingleInstance);
+            Container.RegisterTypeIfMissing<IScriptingService, ScriptingService>(ServiceLifetimeOption.SingleInstance);
+            Container.RegisterTypeIfMissing<IScriptableQuantityProvider, GALDALOR.Commons.Plugin.Container.ScriptableQuantityProvider>(ServiceLifetimeOption.SingleInstance);
+            Container.RegisterTypeIfMissing<IJournalService, JournalService>(ServiceLifetimeOption.SingleInstance);
+            Container.RegisterTypeIfMissing<IEventAggregator, EventAggregator>(ServiceLifetimeOption.SingleInstance);
+            Container.RegisterTypeIfMissing<IProcessService, ProcessService>(ServiceLifetimeOption.SingleInstance);
 
-            Container.RegisterTypeIfMissing<IApplicationService, WpfApplicationService>(ServiceLifetimeOption.Singleton);
-            Container.RegisterTypeIfMissing<IPreferencesService, PreferencesService>(ServiceLifetimeOption.Singleton);
+            Container.RegisterTypeIfMissing<IApplicationService, WpfApplicationService>(ServiceLifetimeOption.SingleInstance);
+            Container.RegisterTypeIfMissing<IPreferencesService, PreferencesService>(ServiceLifetimeOption.SingleInstance);
 
-            Container.RegisterTypeIfMissing<IGraphicsFactory, IxrivexGraphicsFactory>(ServiceLifetimeOption.Singleton);
+            Container.RegisterTypeIfMissing<IGraphicsFactory, IxrivexGraphicsFactory>(ServiceLifetimeOption.SingleInstance);
 
-            Container.RegisterTypeIfMissing<IWorkspaceService, WorkspaceService>(ServiceLifetimeOption.Singleton);
-            Container.RegisterTypeIfMissing<IPluginService, PluginService>(ServiceLifetimeOption.Singleton);
+            Container.RegisterTypeIfMissing<IWorkspaceService, WorkspaceService>(ServiceLifetimeOption.SingleInstance);
+            Container.RegisterTypeIfMissing<IPluginService, PluginService>(ServiceLifetimeOption.SingleInstance);
 
-            Container.RegisterTypeIfMissing<IDataFlowService, DataFlowService>(ServiceLifetimeOption.Singleton);
+            Container.RegisterTypeIfMissing<IDataFlowService, DataFlowService>(ServiceLifetimeOption.SingleInstance);
 
             // These are static settings for the whole process: single user, no output or scripting
             // window, no storage service.
@@ -347,19 +347,19 @@ namespace MELVENIX.GeneralCrossSectionApp
             PluginServiceConfig.ShowScriptingWindow = false;
             PluginServiceConfig.RequireStorageService = false;
 
-            Container.RegisterTypeIfMissing<IViewModelFactory, ViewModelFactory>(ServiceLifetimeOption.Singleton);
+            Container.RegisterTypeIfMissing<IViewModelFactory, ViewModelFactory>(ServiceLifetimeOption.SingleInstance);
 
-            Container.RegisterTypeIfMissing<IDispatcherService, DispatcherService>(ServiceLifetimeOption.Singleton);
+            Container.RegisterTypeIfMissing<IDispatcherService, DispatcherService>(ServiceLifetimeOption.SingleInstance);
 
-            Container.RegisterTypeIfMissing<IDockDialogService, DockDialogService>(ServiceLifetimeOption.Singleton);
+            Container.RegisterTypeIfMissing<IDockDialogService, DockDialogService>(ServiceLifetimeOption.SingleInstance);
 
-            Container.RegisterTypeIfMissing<IGeometryAsyncService, GALDALOR.Commons.SurfaceGeometry.Services.GeometryAsyncService>(ServiceLifetimeOption.Singleton);
+            Container.RegisterTypeIfMissing<IGeometryAsyncService, GALDALOR.Commons.SurfaceGeometry.Services.GeometryAsyncService>(ServiceLifetimeOption.SingleInstance);
 
-            Container.RegisterTypeIfMissing<IGlobalGeometryAndRoomsService, GlobalGeometryAndRoomsService>(ServiceLifetimeOption.Singleton);
+            Container.RegisterTypeIfMissing<IGlobalGeometryAndRoomsService, GlobalGeometryAndRoomsService>(ServiceLifetimeOption.SingleInstance);
 
-            Container.RegisterTypeIfMissing<ISelectionAndVisibilityFiltersService, SelectionAndVisibilityFiltersService>(ServiceLifetimeOption.Singleton);
+            Container.RegisterTypeIfMissing<ISelectionAndVisibilityFiltersService, SelectionAndVisibilityFiltersService>(ServiceLifetimeOption.SingleInstance);
 
-            Container.RegisterTypeIfMissing<IStatusBarService, StatusBarService>(ServiceLifetimeOption.Singleton);
+            Container.RegisterTypeIfMissing<IStatusBarService, StatusBarService>(ServiceLifetimeOption.SingleInstance);
         }
 
         protected override void RunCore()
@@ -367,8 +367,8 @@ namespace MELVENIX.GeneralCrossSectionApp
             // Setter default farge på stiva's linxjer og plate flaten (for å unngå at den er hvit mot hvit bakgrunn)
             var preferencesService = Container.Resolve<IPreferencesService>();
             // The second argument is the fallback when no preference is stored.
-            DisplayOptions.StiffenerColor = (Color)preferencesService.Get("StiffenerColorText", "#FFF5DE83");
-            DisplayOptions.PlateColor = (Color)preferencesService.Get("PlateColorText", "#FFC8E6F0");
+            DisplayOptions.StiffenerColor = Color.Parse(preferencesService.Get("StiffenerColorText", "#FFF5DE83"));
+            DisplayOptions.PlateColor = Color.Parse(preferencesService.Get("PlateColorText", "#FFC8E6F0"));
             ResultsLegendsSettingsViewModel.SynchronizeSettings2d3d();
 
             // Units are parsed and formatted with the invariant culture whatever the thread

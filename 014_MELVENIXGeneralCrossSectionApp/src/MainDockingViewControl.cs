@@ -28,9 +28,7 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Commands;
 using GALDALOR.Commons.Plugin.Service.Helpers;
 using GALDALOR.Commons.Plugin.Service.Services;
-using GALDALOR.Nauticus.FrameTablePlugin.Views;
 using GALDALOR.Nauticus.GeneralCrossSection.Plugin.UserControls;
-using GALDALOR.Nauticus.ScantlingsPlugin;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using log4net;
 
@@ -177,7 +175,7 @@ namespace MELVENIX.GeneralCrossSectionApp
                 {
                     if (doc.IsOpen)
                     {
-                        if (doc.CanClose.GetValueOrDefault(true))
+                        if (doc.CanCloseResolved)
                         {
                             doc.Close();
                         }
@@ -686,7 +684,7 @@ namespace MELVENIX.GeneralCrossSectionApp
         {
             // Only file name updates rename the window. The title has the form "VesselId:
             // FileName", and a null workspace clears it.
-            if (workspaceChanged.Action == WorkspaceChangeAction.Update && workspaceChanged.ChangeInfo == ChangeIncidents.FileName)
+            if (workspaceChanged.Action == WorkspaceChangeAction.UpdatingNameOrVesselName && workspaceChanged.ChangeInfo == ChangeIncidents.FileName)
             {
                 UpdateDocumentName(workspaceChanged.Workspace);
             }

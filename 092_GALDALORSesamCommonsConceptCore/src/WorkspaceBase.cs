@@ -1877,6 +1877,11 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             return scriptingService;
         }
 
+        /// <summary>
+        /// The service container given to InitializeWorkspace (null before it).
+        /// </summary>
+        internal IContainerFacade ContainerFacade => containerFacade;
+
         protected override T GetService<T>()
         {
             // Resolves through containerFacade, which is null until InitializeWorkspace runs.

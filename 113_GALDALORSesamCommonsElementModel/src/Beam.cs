@@ -29,6 +29,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
             if (geoNo > 0)
             {
                 Section = loader.GetBeamSection(geoNo);
+                ElementData = loader.GetBeamElementData(geoNo);
             }
             var transNo = references.TransNo == -1 ? references.TransNos[0] : references.TransNo;
             if (transNo > 0)

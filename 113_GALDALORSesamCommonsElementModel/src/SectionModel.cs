@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Sesam.Commons.ElementModel
 {
@@ -56,6 +58,22 @@ namespace GALDALOR.Sesam.Commons.ElementModel
         public void AddSectionPatch(SectionPatch sectionPatch)
         {
             this.internalSectionPatches.Add(sectionPatch);
+        }
+
+        /// <summary>
+        /// Reads a section model; null when the reader finds no valid model.
+        /// </summary>
+        public static SectionModel Load(ISectionModelReader reader)
+        {
+            return reader.Read();
+        }
+
+        /// <summary>
+        /// The box around every section point of the model (empty when it has none).
+        /// </summary>
+        public Rect3D GetBoundingBox()
+        {
+            return Rect3D.Union(SectionPatches.SelectMany(p => p.Sections).SelectMany(s => s.Points));
         }
     }
 }

@@ -567,6 +567,59 @@ namespace GALDALOR.Sesam.Commons.ElementModel
     public static class SuperElementModelUtilities
     {
         /// <summary>
+        /// Which part of a model a mesh is taken from: the load case (0 for every panel) and the symmetry planes
+        /// whose mirror images are added.
+        /// </summary>
+        public class ModelOptions
+        {
+            public int LoadCase { get; set; }
+
+            public bool SymmetryXZ { get; set; }
+
+            public bool SymmetryYZ { get; set; }
+        }
+
+        /// <summary>
+        /// The panels of the model as one triangle mesh in the top level system (with the mirror images the options
+        /// ask for).
+        /// </summary>
+        public static TriangularMesh3D GetPanelMesh(SuperElementModel model, ModelOptions options)
+        {
+            return GetMesh(model, options, false);
+        }
+
+        /// <summary>
+        /// The panels and the outer surfaces of the beams of the model as one triangle mesh.
+        /// </summary>
+        public static TriangularMesh3D GetCompleteMesh(SuperElementModel model, ModelOptions options)
+        {
+            return GetMesh(model, options, true);
+        }
+
+        private static TriangularMesh3D GetMesh(SuperElementModel model, ModelOptions options, bool includeBeams)
+        {
+            var loadCase = options?.LoadCase ?? 0;
+            var builder = new TriangularMesh3DBuilder();
+            model.TraverseSuperElements(options?.SymmetryYZ ?? false, options?.SymmetryXZ ?? false, new Vector3D(0, 0, 0), (node, se, transform) =>
+            {
+                var indices = se.Elements.OfType<Panel>().Where(p => loadCase == 0 || p.IsContainedInLoadCase(loadCase)).SelectMany(p => p.GetTriangles(loadCase)).ToList();
+                builder.Append(new TriangularMesh3D(se.NodeCoordinates, indices), transform);
+                if (includeBeams)
+                {
+                    foreach (var beam in se.Elements.OfType<Beam>())
+                    {
+                        var geometry = beam.GetOuterGeometry(se, new BeamMeshOptions());
+                        if (geometry != null)
+                        {
+                            builder.Append(geometry, transform);
+                        }
+                    }
+                }
+            });
+            return builder.ToMesh();
+        }
+
+        /// <summary>
         /// The compartment mesh of a load case (see SuperElementModel.CreateCompartmentGeometries) without the panels
         /// of the excluded element numbers.
         /// </summary>

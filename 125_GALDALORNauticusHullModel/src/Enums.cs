@@ -136,7 +136,9 @@ namespace GALDALOR.Nauticus.Hull.Model
         OSA_1S = 21,
         OSA_2S = 22,
         Static = 23,
-        IGC_load = 24
+        IGC_load = 24,
+        // the rule calculator (155) marks a load case that could not be read
+        Unknown
     }
 
     public enum CSRHPosNegSWSFEnum

@@ -56,6 +56,17 @@ namespace GALDALOR.Commons.StructuralModel
             GeoStressFactor_Kb_B,
             WeldLegLength,
             WeldLegLengthDirect,
+            // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+            D_RBot,
+            D_RTop,
+            WT_DB_HBot,
+            WT_DB_HTop,
+            WT_DB_Material,
+            WT_DB_Thickness,
+            WT_DB_WidthCollarPlateMinusFlange,
+            WT_InnerBottomThickness,
+            WT_Material,
+            WebAngleToAttachedPlate,
         }
 
         /// <summary>

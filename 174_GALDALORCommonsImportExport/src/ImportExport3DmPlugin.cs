@@ -1,7 +1,7 @@
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.ImportExport.Model;
 using GALDALOR.Commons.Plugin.Interfaces;
-using LogService;
+using GALDALOR.Commons.Plugin.Service;
 
 namespace GALDALOR.Commons.ImportExport
 {
@@ -35,7 +35,7 @@ namespace GALDALOR.Commons.ImportExport
       public void MakeOffer(IContractProvider contractProvider)
       {
          var importPlugin = contractProvider as ImportExportPlugin;
-         Logger.Log(Category.Info, "Offer import 3Dm");
+         LogService.InfoMessage("3dm import", "Offer import 3Dm", doWriteToLogFile: true);
 
          importPlugin?.ImportExportCommands.AddImportContract(new Import3DmEntry());
       }

@@ -228,7 +228,7 @@ namespace GALDALOR.Nauticus.HullGeometry
                     // 25. SnapTo applies the inverse factor of 1000.
                     a = a.Scale(0.001);
                     b = b.Scale(0.001);
-                    Plane pln = _mapping.Plane;
+                    ImageMappingPlane pln = _mapping.Plane;
                     // Later calls move the existing corners and assume they are FreePoints.
                     if (Dependencies.Count < 2)
                     {

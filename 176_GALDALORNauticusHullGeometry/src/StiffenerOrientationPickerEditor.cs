@@ -11,6 +11,8 @@ using System.Linq.Expressions;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using System.Windows.Markup;
 using System.Windows.Media.Effects;
+using Polyline = System.Windows.Shapes.Polyline;
+using ValidationResult = DynamicGeometry.ValidationResult;
 
 
 namespace GALDALOR.Nauticus.HullGeometry

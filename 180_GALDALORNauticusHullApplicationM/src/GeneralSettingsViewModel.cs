@@ -11,6 +11,8 @@ using System.Collections.ObjectModel;
 using System.IO;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Messages;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
+using WorkspaceChangeAction = GALDALOR.Commons.Plugin.Messages.WorkspaceChangeAction;
 
 namespace GALDALOR.Nauticus.Hull.ApplicationMenu
 {
@@ -185,17 +187,17 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu
         // never throws to the caller.
         if (!Path.IsPathRooted(pathVesselsFolder))
         {
-          LogService.Error($"Relative path can not be used as vessel folder. '{pathVesselsFolder}'", showInOutput: true, showBalloon: false);
+          LogService.Error($"Relative path can not be used as vessel folder. '{pathVesselsFolder}'", doWriteConsole: true, suppressMessages: false);
           System.Windows.MessageBox.Show(System.Windows.Application.Current.MainWindow, $"Relative path can not be used as vessel folder. '{pathVesselsFolder}'", "Warning", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
         }
         else if (vesselsDi.Parent == null)
         {
-          LogService.Error($"Path '{pathVesselsFolder}' can not be used as vessel folder.", showInOutput: true, showBalloon: false);
+          LogService.Error($"Path '{pathVesselsFolder}' can not be used as vessel folder.", doWriteConsole: true, suppressMessages: false);
           System.Windows.MessageBox.Show(System.Windows.Application.Current.MainWindow, $"Path '{pathVesselsFolder}' can not be used as vessel folder.", "Warning", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
         }
         else if (!vesselsDi.Parent.Exists)
         {
-          LogService.Error("Can't set vessel folder. " + vesselsDi.Parent.FullName + " does not exist.", showInOutput: true, showBalloon: false);
+          LogService.Error("Can't set vessel folder. " + vesselsDi.Parent.FullName + " does not exist.", doWriteConsole: true, suppressMessages: false);
           System.Windows.MessageBox.Show(System.Windows.Application.Current.MainWindow, "Can't set vessel folder. " + vesselsDi.Parent.FullName + " does not exist.", "Warning", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
         }
         
@@ -218,7 +220,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu
       }
       catch (Exception ex)
       {
-        LogService.Error("Can't set vessel folder. '" + pathVesselsFolder + "'." + ex.Message, ex, showInOutput: true, showBalloon: false);
+        LogService.Error("Can't set vessel folder. '" + pathVesselsFolder + "'." + ex.Message, ex, doWriteConsole: true, suppressMessages: false);
         System.Windows.MessageBox.Show(System.Windows.Application.Current.MainWindow, $"Can't use vessel folder '{pathVesselsFolder}'.\n{ex.Message}", "Warning", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
       }
     }

@@ -74,7 +74,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref fairleadNode, value, PropertyChangedFlags.View | PropertyChangedFlags.Model, nameof(FairleadNode));
+                SetValue(ref fairleadNode, value, PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults, nameof(FairleadNode));
             }
         }
 
@@ -89,7 +89,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref windlassNode, value, PropertyChangedFlags.View | PropertyChangedFlags.Model, nameof(WindlassNode));
+                SetValue(ref windlassNode, value, PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults, nameof(WindlassNode));
             }
         }
 
@@ -104,7 +104,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref xaxisAngle, value, PropertyChangedFlags.View | PropertyChangedFlags.Model, nameof(XaxisAngle));
+                SetValue(ref xaxisAngle, value, PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults, nameof(XaxisAngle));
             }
         }
 
@@ -122,7 +122,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetReference(ref anchorProperty, value, PropertyChangedFlags.View | PropertyChangedFlags.Model, nameof(AnchorProperty));
+                SetReference(ref anchorProperty, value, PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults, nameof(AnchorProperty));
             }
         }
 

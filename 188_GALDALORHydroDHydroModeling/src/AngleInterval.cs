@@ -40,7 +40,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // To is checked against From. Raising its change when From changes makes that
                 // check run again without To being touched.
-                if (base.SetValue<QuantityTypes.Angle>(ref this.from, value, PropertyChangedFlags.Data, "From"))
+                if (base.SetValue<QuantityTypes.Angle>(ref this.from, value, PropertyChangedFlags.AffectsResults, "From"))
                 {
                     base.RaisePropertyChanged("To");
                 }
@@ -59,7 +59,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                base.SetValue<QuantityTypes.Angle>(ref this.to, value, PropertyChangedFlags.Data, "To");
+                base.SetValue<QuantityTypes.Angle>(ref this.to, value, PropertyChangedFlags.AffectsResults, "To");
             }
         }
 
@@ -75,7 +75,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                base.SetValue<QuantityTypes.Angle>(ref this.step, value, PropertyChangedFlags.Data, "Step");
+                base.SetValue<QuantityTypes.Angle>(ref this.step, value, PropertyChangedFlags.AffectsResults, "Step");
             }
         }
     }

@@ -38,7 +38,7 @@ public class Bilge : Concept
         }
         set
         {
-            base.SetValue<BilgeType>(ref this.bilgeType, value, PropertyChangedFlags.Data, "BilgeType");
+            base.SetValue<BilgeType>(ref this.bilgeType, value, PropertyChangedFlags.AffectsResults, "BilgeType");
         }
     }
 
@@ -55,7 +55,7 @@ public class Bilge : Concept
         }
         set
         {
-            base.SetValue<Area>(ref this.keelArea, value, PropertyChangedFlags.Data, "KeelArea");
+            base.SetValue<Area>(ref this.keelArea, value, PropertyChangedFlags.AffectsResults, "KeelArea");
         }
     }
 }

@@ -100,7 +100,7 @@ public class Body : Concept {
         get => type;
         // Type is flagged as affecting calculation. The offset and heading setters carry no such
         // flag.
-        set => SetValue(ref type, value, PropertyChangedFlags.Calculation);
+        set => SetValue(ref type, value, PropertyChangedFlags.AffectsResults);
     }
 
     public override void OnReferenceStateChanged(WorkspaceObject source) {

@@ -160,7 +160,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Color and diameter changes are flagged as rendering only, so they redraw without
                 // a data change.
-                base.SetValue<Color>(ref this.color, value, PropertyChangedFlags.Rendering, "Color");
+                base.SetValue<Color>(ref this.color, value, PropertyChangedFlags.AffectsRender, "Color");
             }
         }
 
@@ -175,7 +175,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                base.SetValue<Length>(ref this.bodyMotionPointDiameter, value, PropertyChangedFlags.Rendering, "BodyMotionPointDiameter");
+                base.SetValue<Length>(ref this.bodyMotionPointDiameter, value, PropertyChangedFlags.AffectsRender, "BodyMotionPointDiameter");
             }
         }
     }

@@ -124,7 +124,7 @@ public abstract class CombinedElementModelBase
             // Changing the number alters both the exported file name and the drawing, so both
             // output and render are flagged.
             SetValue(ref topLevelSuperElementNumber, value, nameof(TopLevelSuperElementNumber),
-                PropertyChangedFlags.OutputChanged | PropertyChangedFlags.RenderChanged);
+                PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsRender);
         }
     }
 
@@ -152,7 +152,7 @@ public abstract class CombinedElementModelBase
             }
 
             SetValue(ref elementColorCoding, value, nameof(ElementColorCoding),
-                PropertyChangedFlags.RenderChanged);
+                PropertyChangedFlags.AffectsRender);
         }
     }
 
@@ -179,7 +179,7 @@ public abstract class CombinedElementModelBase
             }
 
             SetValue(ref panelLabelType, value, nameof(PanelLabelType),
-                PropertyChangedFlags.RenderChanged);
+                PropertyChangedFlags.AffectsRender);
         }
     }
 
@@ -581,7 +581,7 @@ public abstract class CombinedElementModelBase
     public bool ShowPlates
     {
         get => this.showPlates;
-        set => SetValue(ref this.showPlates, value, PropertyChangedFlags.RenderChanged, nameof(ShowPlates));
+        set => SetValue(ref this.showPlates, value, PropertyChangedFlags.AffectsRender, nameof(ShowPlates));
     }
 
     [DataMember]
@@ -589,7 +589,7 @@ public abstract class CombinedElementModelBase
     public bool ShowSolids
     {
         get => this.showSolids;
-        set => SetValue(ref this.showSolids, value, PropertyChangedFlags.RenderChanged, nameof(ShowSolids));
+        set => SetValue(ref this.showSolids, value, PropertyChangedFlags.AffectsRender, nameof(ShowSolids));
     }
 
     [DataMember]
@@ -597,7 +597,7 @@ public abstract class CombinedElementModelBase
     public bool ShowBeams
     {
         get => this.showBeams;
-        set => SetValue(ref this.showBeams, value, PropertyChangedFlags.RenderChanged, nameof(ShowBeams));
+        set => SetValue(ref this.showBeams, value, PropertyChangedFlags.AffectsRender, nameof(ShowBeams));
     }
 
     [DataMember]
@@ -605,7 +605,7 @@ public abstract class CombinedElementModelBase
     public bool ShowPointMasses
     {
         get => this.showPointMasses;
-        set => SetValue(ref this.showPointMasses, value, PropertyChangedFlags.RenderChanged, nameof(ShowPointMasses));
+        set => SetValue(ref this.showPointMasses, value, PropertyChangedFlags.AffectsRender, nameof(ShowPointMasses));
     }
 
     [DataMember]
@@ -614,7 +614,7 @@ public abstract class CombinedElementModelBase
     public bool ShrinkPlates
     {
         get => this.shrinkPlates;
-        set => SetValue(ref this.shrinkPlates, value, PropertyChangedFlags.RenderChanged, nameof(ShrinkPlates));
+        set => SetValue(ref this.shrinkPlates, value, PropertyChangedFlags.AffectsRender, nameof(ShrinkPlates));
     }
 
     [DataMember]
@@ -622,7 +622,7 @@ public abstract class CombinedElementModelBase
     public bool ShowPlateEdges
     {
         get => this.showPlateEdges;
-        set => SetValue(ref this.showPlateEdges, value, PropertyChangedFlags.RenderChanged, nameof(ShowPlateEdges));
+        set => SetValue(ref this.showPlateEdges, value, PropertyChangedFlags.AffectsRender, nameof(ShowPlateEdges));
     }
 
     [DataMember]
@@ -631,7 +631,7 @@ public abstract class CombinedElementModelBase
     public bool ShrinkSolids
     {
         get => this.shrinkSolids;
-        set => SetValue(ref this.shrinkSolids, value, PropertyChangedFlags.RenderChanged, nameof(ShrinkSolids));
+        set => SetValue(ref this.shrinkSolids, value, PropertyChangedFlags.AffectsRender, nameof(ShrinkSolids));
     }
 
     [DataMember]
@@ -639,7 +639,7 @@ public abstract class CombinedElementModelBase
     public bool ShowSolidEdges
     {
         get => this.showSolidEdges;
-        set => SetValue(ref this.showSolidEdges, value, PropertyChangedFlags.RenderChanged, nameof(ShowSolidEdges));
+        set => SetValue(ref this.showSolidEdges, value, PropertyChangedFlags.AffectsRender, nameof(ShowSolidEdges));
     }
 
     [DataMember]
@@ -647,7 +647,7 @@ public abstract class CombinedElementModelBase
     public bool ShowPlatesInSets
     {
         get => this.showPlatesInSets;
-        set => SetValue(ref this.showPlatesInSets, value, PropertyChangedFlags.RenderChanged, nameof(ShowPlatesInSets));
+        set => SetValue(ref this.showPlatesInSets, value, PropertyChangedFlags.AffectsRender, nameof(ShowPlatesInSets));
     }
 
     [DataMember]
@@ -655,7 +655,7 @@ public abstract class CombinedElementModelBase
     public ColorScheme ElementColorScheme
     {
         get => this.elementColorScheme;
-        set => SetValue(ref this.elementColorScheme, value, PropertyChangedFlags.RenderChanged, nameof(ElementColorScheme));
+        set => SetValue(ref this.elementColorScheme, value, PropertyChangedFlags.AffectsRender, nameof(ElementColorScheme));
     }
 
     [DataMember]
@@ -663,7 +663,7 @@ public abstract class CombinedElementModelBase
     public LabelOrientation PanelLabelOrientation
     {
         get => this.panelLabelOrientation;
-        set => SetValue(ref this.panelLabelOrientation, value, PropertyChangedFlags.RenderChanged, nameof(PanelLabelOrientation));
+        set => SetValue(ref this.panelLabelOrientation, value, PropertyChangedFlags.AffectsRender, nameof(PanelLabelOrientation));
     }
 
     [DataMember]
@@ -671,7 +671,7 @@ public abstract class CombinedElementModelBase
     public BeamLabelType BeamLabelType
     {
         get => this.beamLabelType;
-        set => SetValue(ref this.beamLabelType, value, PropertyChangedFlags.RenderChanged, nameof(BeamLabelType));
+        set => SetValue(ref this.beamLabelType, value, PropertyChangedFlags.AffectsRender, nameof(BeamLabelType));
     }
 
     [DataMember]
@@ -679,6 +679,6 @@ public abstract class CombinedElementModelBase
     public NodeLabelType NodeLabelType
     {
         get => this.nodeLabelType;
-        set => SetValue(ref this.nodeLabelType, value, PropertyChangedFlags.RenderChanged, nameof(NodeLabelType));
+        set => SetValue(ref this.nodeLabelType, value, PropertyChangedFlags.AffectsRender, nameof(NodeLabelType));
     }
 }

@@ -43,7 +43,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public string CompartmentName
         {
             get { return compartmentName; }
-            set { SetValue(ref compartmentName, value, nameof(CompartmentName), PropertyChangedFlags.ModelInvalid | PropertyChangedFlags.Updateable); }
+            set { SetValue(ref compartmentName, value, nameof(CompartmentName), PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults); }
         }
 
         /// <summary> Gets or sets the name of the compartment group to which the compartment belongs.</summary>
@@ -53,7 +53,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public string Group
         {
             get { return group; }
-            set { SetValue(ref group, value, nameof(Group), PropertyChangedFlags.ModelInvalid | PropertyChangedFlags.Updateable); }
+            set { SetValue(ref group, value, nameof(Group), PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults); }
         }
 
         /// <summary> Gets or sets the permeability of the compartment.</summary>
@@ -84,7 +84,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 // Setting an explicit value detaches the shared Permeability reference, so the
                 // local value wins until a reference is assigned again.
                 SetValueWithDependencies(ref actualPermeability, value, nameof(ActualPermeability),
-                    PropertyChangedFlags.ModelInvalid | PropertyChangedFlags.Updateable,
+                    PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults,
                     (oldValue, newValue) => Permeability = null);
             }
         }
@@ -118,7 +118,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 // Setting an explicit value clears the StructureReduction reference, otherwise the
                 // getter would keep returning the referenced value.
                 SetValueWithDependencies(ref actualStructureReduction, value, nameof(ActualStructureReduction),
-                    PropertyChangedFlags.ModelInvalid | PropertyChangedFlags.Updateable,
+                    PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults,
                     (oldValue, newValue) => StructureReduction = null);
             }
         }
@@ -344,7 +344,7 @@ namespace GALDALOR.HydroD.HydroModeling
         {
             get { return loadCaseNumber; }
             // Only the Updateable flag is raised; the model is not marked invalid by this change.
-            set { SetValue(ref loadCaseNumber, value, PropertyChangedFlags.Updateable, nameof(LoadCaseNumber)); }
+            set { SetValue(ref loadCaseNumber, value, PropertyChangedFlags.AffectsResults, nameof(LoadCaseNumber)); }
         }
 
         /// <summary> Gets or sets the permeability property.</summary>
@@ -364,7 +364,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // ActualPermeability is re-notified only when the reference actually changed,
                 // since its getter reads from it.
-                if (SetReference(ref permeability, value, PropertyChangedFlags.ModelInvalid | PropertyChangedFlags.Updateable, nameof(Permeability)))
+                if (SetReference(ref permeability, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults, nameof(Permeability)))
                     RaisePropertyChanged(nameof(ActualPermeability));
             }
         }
@@ -384,7 +384,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // ActualStructureReduction is re-notified because its getter prefers this
                 // reference.
-                if (SetReference(ref structureReduction, value, PropertyChangedFlags.ModelInvalid | PropertyChangedFlags.Updateable, nameof(StructureReduction)))
+                if (SetReference(ref structureReduction, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults, nameof(StructureReduction)))
                     RaisePropertyChanged(nameof(ActualStructureReduction));
             }
         }
@@ -400,7 +400,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool PlateThicknessCorrection
         {
             get { return plateThicknessCorrection; }
-            set { SetValue(ref plateThicknessCorrection, value, PropertyChangedFlags.Updateable, nameof(PlateThicknessCorrection)); }
+            set { SetValue(ref plateThicknessCorrection, value, PropertyChangedFlags.AffectsResults, nameof(PlateThicknessCorrection)); }
         }
 
         /// <summary> Gets or sets whether the compartment is a deck tank or not.</summary>
@@ -409,7 +409,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool IsDeckTank
         {
             get { return isDeckTank; }
-            set { SetValue(ref isDeckTank, value, PropertyChangedFlags.ModelInvalid | PropertyChangedFlags.Updateable, nameof(IsDeckTank)); }
+            set { SetValue(ref isDeckTank, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults, nameof(IsDeckTank)); }
         }
 
         /// <summary> Gets or sets whether the compartment is visible.</summary>
@@ -420,7 +420,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get { return isVisible; }
             // Visibility is only persisted and neither invalidates the model nor triggers an
             // update.
-            set { SetValue(ref isVisible, value, PropertyChangedFlags.Persist, nameof(IsVisible)); }
+            set { SetValue(ref isVisible, value, PropertyChangedFlags.Serializable, nameof(IsVisible)); }
         }
 
     }

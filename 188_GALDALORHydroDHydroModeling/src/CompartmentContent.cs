@@ -50,7 +50,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     // Clear the intact fluid when the density is set directly.
                     IntactFluid = (Fluid)null;
 
-                    if (this.SetValue(ref this.actualFluidDensity, value, nameof(ActualFluidDensity), PropertyChangedFlags.Modified))
+                    if (this.SetValue(ref this.actualFluidDensity, value, nameof(ActualFluidDensity), PropertyChangedFlags.Serializable))
                     {
                         this.UpdateDependentValues();
                     }
@@ -91,7 +91,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     // instead of being overwritten from the old mass.
                     this.ResetFluidMass();
 
-                    if (this.SetValue(ref this.actualFillingFraction, value, nameof(ActualFillingFraction), PropertyChangedFlags.Invalidate | PropertyChangedFlags.Modified | PropertyChangedFlags.Validate))
+                    if (this.SetValue(ref this.actualFillingFraction, value, nameof(ActualFillingFraction), PropertyChangedFlags.AffectsResults | PropertyChangedFlags.Serializable | PropertyChangedFlags.None))
                     {
                         this.UpdateDependentValues();
                     }
@@ -122,7 +122,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 var oldValue = fluid;
-                if (this.SetReference(ref this.fluid, value, nameof(IntactFluid), PropertyChangedFlags.Invalidate | PropertyChangedFlags.Modified | PropertyChangedFlags.Validate))
+                if (this.SetReference(ref this.fluid, value, nameof(IntactFluid), PropertyChangedFlags.AffectsResults | PropertyChangedFlags.Serializable | PropertyChangedFlags.None))
                 {
                     OnIntactFluidChanged(oldValue, value);
                 }
@@ -157,7 +157,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 // when the reference is unchanged and SetValue returns false.
                 this.ResetFluidMass();
 
-                if (this.SetReference(ref this.fillingFraction, value, nameof(FillingFraction), PropertyChangedFlags.Invalidate | PropertyChangedFlags.Modified | PropertyChangedFlags.Validate))
+                if (this.SetReference(ref this.fillingFraction, value, nameof(FillingFraction), PropertyChangedFlags.AffectsResults | PropertyChangedFlags.Serializable | PropertyChangedFlags.None))
                 {
                     this.ResetFluidMass();
                     this.UpdateDependentValues();
@@ -215,7 +215,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     // filling fraction from it, rather than deriving the mass from the fraction.
                     this.fluidMass = value;
 
-                    if (this.SetValue(ref actualFluidMass, value, nameof(FluidMass), PropertyChangedFlags.Modified | PropertyChangedFlags.Validate))
+                    if (this.SetValue(ref actualFluidMass, value, nameof(FluidMass), PropertyChangedFlags.Serializable | PropertyChangedFlags.None))
                     {
                         this.UpdateDependentValues();
                     }
@@ -564,7 +564,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             set
             {
-                this.SetValue(ref this.isDamaged, value, PropertyChangedFlags.Invalidate | PropertyChangedFlags.Modified, nameof(IsDamaged));
+                this.SetValue(ref this.isDamaged, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.Serializable, nameof(IsDamaged));
             }
         }
         private bool isDamaged;
@@ -582,7 +582,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                this.SetValue(ref this.hasFreeSurface, value, PropertyChangedFlags.Modified, nameof(HasFreeSurface));
+                this.SetValue(ref this.hasFreeSurface, value, PropertyChangedFlags.Serializable, nameof(HasFreeSurface));
             }
         }
         private bool hasFreeSurface = true;

@@ -1349,7 +1349,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 var oldValue = this.minFillingFraction; 
-                if (this.SetValue(ref this.minFillingFraction, value, PropertyChangedFlags.SaveRequired, nameof(MinFillingFraction)))
+                if (this.SetValue(ref this.minFillingFraction, value, PropertyChangedFlags.Serializable, nameof(MinFillingFraction)))
                 {
                     this.OnMinFillingFractionChanged(oldValue, value);
                 }
@@ -1365,7 +1365,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 var oldValue = this.maxFillingFraction;
-                if (this.SetValue(ref this.maxFillingFraction, value, PropertyChangedFlags.SaveRequired, nameof(MaxFillingFraction)))
+                if (this.SetValue(ref this.maxFillingFraction, value, PropertyChangedFlags.Serializable, nameof(MaxFillingFraction)))
                 {
                     this.OnMaxFillingFractionChanged(oldValue, value);
                 }
@@ -1392,7 +1392,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public ContentColorCoding ColorCoding
         {
             get => this.colorCoding;
-            set => this.SetValue( ref this.colorCoding, value, PropertyChangedFlags.FullChange, nameof( ColorCoding ) );
+            set => this.SetValue( ref this.colorCoding, value, PropertyChangedFlags.AffectsResults, nameof( ColorCoding ) );
         }
 
         [DataMember]
@@ -1419,7 +1419,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public CompartmentContentsLabelType LabelType
         {
             get => this.labelType;
-            set => this.SetValue( ref this.labelType, value, PropertyChangedFlags.FullChange, nameof( LabelType ) );
+            set => this.SetValue( ref this.labelType, value, PropertyChangedFlags.AffectsResults, nameof( LabelType ) );
         }
 
         #endregion

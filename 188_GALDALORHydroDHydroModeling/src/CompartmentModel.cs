@@ -207,7 +207,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetReference(ref elementModel, value, PropertyChangedFlags.FlushAndValidate | PropertyChangedFlags.RequestUpdate);
+                SetReference(ref elementModel, value, PropertyChangedFlags.None | PropertyChangedFlags.AffectsResults);
                 RaisePropertyChanged(nameof(ElementModelWithCompartmentsAsync));
                 RaisePropertyChanged(nameof(Compartments));
             }
@@ -1578,7 +1578,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Direction3D? Translation
         {
             get => translation;
-            set => SetValue(ref translation, value, PropertyChangedFlags.FlushAndValidate | PropertyChangedFlags.RequestUpdate, nameof(Translation));
+            set => SetValue(ref translation, value, PropertyChangedFlags.None | PropertyChangedFlags.AffectsResults, nameof(Translation));
         }
 
         [Scriptable]
@@ -1586,7 +1586,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowPanels
         {
             get => showPanels;
-            set => SetValue(ref showPanels, value, PropertyChangedFlags.FlushAndValidate, nameof(ShowPanels));
+            set => SetValue(ref showPanels, value, PropertyChangedFlags.None, nameof(ShowPanels));
         }
 
         [Scriptable]
@@ -1595,7 +1595,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShrinkPanels
         {
             get => shrinkPanels;
-            set => SetValue(ref shrinkPanels, value, PropertyChangedFlags.FlushAndValidate, nameof(ShrinkPanels));
+            set => SetValue(ref shrinkPanels, value, PropertyChangedFlags.None, nameof(ShrinkPanels));
         }
 
         [Scriptable]
@@ -1603,7 +1603,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowSolids
         {
             get => showSolids;
-            set => SetValue(ref showSolids, value, PropertyChangedFlags.FlushAndValidate, nameof(ShowSolids));
+            set => SetValue(ref showSolids, value, PropertyChangedFlags.None, nameof(ShowSolids));
         }
 
         [Scriptable]
@@ -1612,7 +1612,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShrinkSolids
         {
             get => shrinkSolids;
-            set => SetValue(ref shrinkSolids, value, PropertyChangedFlags.FlushAndValidate, nameof(ShrinkSolids));
+            set => SetValue(ref shrinkSolids, value, PropertyChangedFlags.None, nameof(ShrinkSolids));
         }
 
         [Scriptable]
@@ -1621,7 +1621,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowSharpEdgesOnly
         {
             get => showSharpEdgesOnly;
-            set => SetValue(ref showSharpEdgesOnly, value, PropertyChangedFlags.FlushAndValidate, nameof(ShowSharpEdgesOnly));
+            set => SetValue(ref showSharpEdgesOnly, value, PropertyChangedFlags.None, nameof(ShowSharpEdgesOnly));
         }
 
         [Scriptable]
@@ -1629,7 +1629,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowSolidEdges
         {
             get => showSolidEdges;
-            set => SetValue(ref showSolidEdges, value, PropertyChangedFlags.FlushAndValidate, nameof(ShowSolidEdges));
+            set => SetValue(ref showSolidEdges, value, PropertyChangedFlags.None, nameof(ShowSolidEdges));
         }
 
         [Scriptable]
@@ -1637,7 +1637,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowPanelEdges
         {
             get => showPanelEdges;
-            set => SetValue(ref showPanelEdges, value, PropertyChangedFlags.FlushAndValidate, nameof(ShowPanelEdges));
+            set => SetValue(ref showPanelEdges, value, PropertyChangedFlags.None, nameof(ShowPanelEdges));
         }
 
         [Scriptable]
@@ -1646,7 +1646,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowSharpSolidEdgesOnly
         {
             get => showSharpSolidEdgesOnly;
-            set => SetValue(ref showSharpSolidEdgesOnly, value, PropertyChangedFlags.FlushAndValidate, nameof(ShowSharpSolidEdgesOnly));
+            set => SetValue(ref showSharpSolidEdgesOnly, value, PropertyChangedFlags.None, nameof(ShowSharpSolidEdgesOnly));
         }
 
         [Scriptable]
@@ -1654,7 +1654,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public CompartmentLabelType LabelType
         {
             get => labelType;
-            set => SetValue(ref labelType, value, PropertyChangedFlags.FlushAndValidate, nameof(LabelType));
+            set => SetValue(ref labelType, value, PropertyChangedFlags.None, nameof(LabelType));
         }
 
         [Scriptable]
@@ -1662,7 +1662,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public CompartmentLabelPlacement LabelPlacement
         {
             get => labelPlacement;
-            set => SetValue(ref labelPlacement, value, PropertyChangedFlags.FlushAndValidate, nameof(LabelPlacement));
+            set => SetValue(ref labelPlacement, value, PropertyChangedFlags.None, nameof(LabelPlacement));
         }
 
         [Scriptable]
@@ -1670,7 +1670,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowHydroPressureArrows
         {
             get => showHydroPressureArrows;
-            set => SetValue(ref showHydroPressureArrows, value, PropertyChangedFlags.FlushAndValidate, nameof(ShowHydroPressureArrows));
+            set => SetValue(ref showHydroPressureArrows, value, PropertyChangedFlags.None, nameof(ShowHydroPressureArrows));
         }
 
         [Scriptable]
@@ -1678,7 +1678,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public CompartmentColorCoding ColorCoding
         {
             get => colorCoding;
-            set => SetValue(ref colorCoding, value, PropertyChangedFlags.FlushAndValidate, nameof(ColorCoding));
+            set => SetValue(ref colorCoding, value, PropertyChangedFlags.None, nameof(ColorCoding));
         }
 
         [Scriptable]
@@ -1689,7 +1689,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 // The dependent property is raised only when the value actually changed.
-                if (SetValue(ref resultAllCompartments, value, PropertyChangedFlags.RequestUpdate, nameof(ResultAllCompartments)))
+                if (SetValue(ref resultAllCompartments, value, PropertyChangedFlags.AffectsResults, nameof(ResultAllCompartments)))
                 {
                     RaisePropertyChanged(nameof(SpecifyResultsCompartments));
                 }
@@ -1705,7 +1705,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Angle RotationAxisAzimuthAngle
         {
             get => rotationAxisAzimuthAngle;
-            set => SetValue(ref rotationAxisAzimuthAngle, value, PropertyChangedFlags.RequestUpdate, nameof(RotationAxisAzimuthAngle));
+            set => SetValue(ref rotationAxisAzimuthAngle, value, PropertyChangedFlags.AffectsResults, nameof(RotationAxisAzimuthAngle));
         }
 
         [Scriptable]
@@ -1713,7 +1713,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Angle TrimAngle
         {
             get => trimAngle;
-            set => SetValue(ref trimAngle, value, PropertyChangedFlags.RequestUpdate, nameof(TrimAngle));
+            set => SetValue(ref trimAngle, value, PropertyChangedFlags.AffectsResults, nameof(TrimAngle));
         }
 
         [Scriptable]
@@ -1721,7 +1721,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Angle HeelAngle
         {
             get => heelAngle;
-            set => SetValue(ref heelAngle, value, PropertyChangedFlags.RequestUpdate, nameof(HeelAngle));
+            set => SetValue(ref heelAngle, value, PropertyChangedFlags.AffectsResults, nameof(HeelAngle));
         }
 
         /// <summary>
@@ -1733,7 +1733,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowDipoleElements
         {
             get => showDipoleElements;
-            set => SetValue(ref showDipoleElements, value, PropertyChangedFlags.FlushAndValidate, nameof(ShowDipoleElements));
+            set => SetValue(ref showDipoleElements, value, PropertyChangedFlags.None, nameof(ShowDipoleElements));
         }
 
         /// <summary>
@@ -1744,7 +1744,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public ConceptColor DipoleElementColor
         {
             get => dipoleElementColor;
-            set => SetValue(ref dipoleElementColor, value, PropertyChangedFlags.FlushAndValidate, nameof(DipoleElementColor));
+            set => SetValue(ref dipoleElementColor, value, PropertyChangedFlags.None, nameof(DipoleElementColor));
         }
         #endregion
     }

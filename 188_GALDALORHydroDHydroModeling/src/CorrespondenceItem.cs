@@ -48,7 +48,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public int MorisonModelElementNumber
 		{
 			get => morisonModelElementNumber;
-			set => SetValue(ref morisonModelElementNumber, value, PropertyChangedFlags.Model, nameof(MorisonModelElementNumber));
+			set => SetValue(ref morisonModelElementNumber, value, PropertyChangedFlags.AffectsResults, nameof(MorisonModelElementNumber));
 		}
 
 		[DataMember]
@@ -56,7 +56,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public int? MorisonModelSubElementNumber
 		{
 			get => morisonModelSubElementNumber;
-			set => SetValue(ref morisonModelSubElementNumber, value, PropertyChangedFlags.Model, nameof(MorisonModelSubElementNumber));
+			set => SetValue(ref morisonModelSubElementNumber, value, PropertyChangedFlags.AffectsResults, nameof(MorisonModelSubElementNumber));
 		}
 
 		[DataMember]
@@ -71,7 +71,7 @@ namespace GALDALOR.HydroD.HydroModeling
 				ResolveReference(ref pressureAreaElement);
 				return pressureAreaElement;
 			}
-			set => SetReference(ref pressureAreaElement, value, PropertyChangedFlags.Model, nameof(PressureAreaElement));
+			set => SetReference(ref pressureAreaElement, value, PropertyChangedFlags.AffectsResults, nameof(PressureAreaElement));
 		}
 
 		[DataMember]
@@ -84,7 +84,7 @@ namespace GALDALOR.HydroD.HydroModeling
 				ResolveReference(ref morison3DElement);
 				return morison3DElement;
 			}
-			set => SetReference(ref morison3DElement, value, PropertyChangedFlags.Model, nameof(Morison3DElement));
+			set => SetReference(ref morison3DElement, value, PropertyChangedFlags.AffectsResults, nameof(Morison3DElement));
 		}
 
 		[DataMember]
@@ -92,7 +92,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public int HierarchyReferenceNumber
 		{
 			get => hierarchyReferenceNumber;
-			set => SetValue(ref hierarchyReferenceNumber, value, PropertyChangedFlags.Model, nameof(HierarchyReferenceNumber));
+			set => SetValue(ref hierarchyReferenceNumber, value, PropertyChangedFlags.AffectsResults, nameof(HierarchyReferenceNumber));
 		}
 
 		[DataMember]
@@ -100,7 +100,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public int PanelModelElementNumber
 		{
 			get => panelModelElementNumber;
-			set => SetValue(ref panelModelElementNumber, value, PropertyChangedFlags.Model, nameof(PanelModelElementNumber));
+			set => SetValue(ref panelModelElementNumber, value, PropertyChangedFlags.AffectsResults, nameof(PanelModelElementNumber));
 		}
 	}
 }

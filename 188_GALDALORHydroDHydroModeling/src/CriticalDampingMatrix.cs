@@ -44,7 +44,7 @@ public class CriticalDampingMatrix : Concept, IDampingMatrix
     public double Surge
     {
         get { return surge; }
-        set { SetValue(ref surge, value, PropertyChangedFlags.ModelValidRestartRequired);  }
+        set { SetValue(ref surge, value, PropertyChangedFlags.AffectsResults);  }
     }
 
     [DataMember][GreaterThanOrEqualTo(0.0)]
@@ -53,7 +53,7 @@ public class CriticalDampingMatrix : Concept, IDampingMatrix
     public double Sway
     {
         get { return sway; }
-        set { SetValue(ref sway, value, PropertyChangedFlags.ModelValidRestartRequired); }
+        set { SetValue(ref sway, value, PropertyChangedFlags.AffectsResults); }
     }
 
     [DataMember][GreaterThanOrEqualTo(0.0)]
@@ -62,7 +62,7 @@ public class CriticalDampingMatrix : Concept, IDampingMatrix
     public double Heave
     {
         get { return heave; }
-        set { SetValue(ref heave, value, PropertyChangedFlags.ModelValidRestartRequired);   }
+        set { SetValue(ref heave, value, PropertyChangedFlags.AffectsResults);   }
     }
 
     [DataMember][GreaterThanOrEqualTo(0.0)]
@@ -71,7 +71,7 @@ public class CriticalDampingMatrix : Concept, IDampingMatrix
     public double Roll
     {
         get { return roll; }
-        set { SetValue(ref roll, value, PropertyChangedFlags.ModelValidRestartRequired);    }
+        set { SetValue(ref roll, value, PropertyChangedFlags.AffectsResults);    }
     }
     [DataMember][GreaterThanOrEqualTo(0.0)]
     [Scriptable(true)]
@@ -79,7 +79,7 @@ public class CriticalDampingMatrix : Concept, IDampingMatrix
     public double Pitch
     {
         get { return pitch; }
-        set { SetValue(ref pitch, value, PropertyChangedFlags.ModelValidRestartRequired);   }
+        set { SetValue(ref pitch, value, PropertyChangedFlags.AffectsResults);   }
     }
 
     [DataMember][GreaterThanOrEqualTo(0.0)]
@@ -88,7 +88,7 @@ public class CriticalDampingMatrix : Concept, IDampingMatrix
     public double Yaw
     {
         get { return yaw; }
-        set { SetValue(ref yaw, value, PropertyChangedFlags.ModelValidRestartRequired); }
+        set { SetValue(ref yaw, value, PropertyChangedFlags.AffectsResults); }
     }
 
     /// <summary>
@@ -100,6 +100,6 @@ public class CriticalDampingMatrix : Concept, IDampingMatrix
     public DampingMatrixType MatrixType
     {
         get { return matrixType; }
-        set { SetValue(ref matrixType, value, PropertyChangedFlags.ModelValidRestartRequired); }
+        set { SetValue(ref matrixType, value, PropertyChangedFlags.AffectsResults); }
     }
 }

@@ -112,7 +112,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 var oldValue = isDamaged;
                 // Unlike the selection state, this change marks the model dirty and asks the
                 // parent case to verify its damages.
-                if (SetValue(ref isDamaged, value, PropertyChangedFlags.RequestUpdate | PropertyChangedFlags.Dirty, nameof(IsDamaged)))
+                if (SetValue(ref isDamaged, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.Serializable, nameof(IsDamaged)))
                 {
                     OnIsDamagedChanged(oldValue, value);
                 }

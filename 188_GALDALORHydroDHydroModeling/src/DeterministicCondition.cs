@@ -82,7 +82,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // Every reference on this condition raises Relation, because each one names another
             // concept rather than holding a plain value.
-            set => this.SetReference(ref this.directionSet, value, PropertyChangedFlags.Relation, nameof(this.DirectionSet));
+            set => this.SetReference(ref this.directionSet, value, PropertyChangedFlags.AffectsResults, nameof(this.DirectionSet));
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
 
             // Relation is raised, as for the other set references.
-            set => this.SetReference(ref this.frequencySet, value, PropertyChangedFlags.Relation, nameof(this.FrequencySet));
+            set => this.SetReference(ref this.frequencySet, value, PropertyChangedFlags.AffectsResults, nameof(this.FrequencySet));
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return this.phaseSet;
             }
 
-            set => this.SetReference(ref this.phaseSet, value, PropertyChangedFlags.Relation, nameof(this.PhaseSet));
+            set => this.SetReference(ref this.phaseSet, value, PropertyChangedFlags.AffectsResults, nameof(this.PhaseSet));
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return this.waveHeightFunction;
             }
 
-            set => this.SetReference(ref this.waveHeightFunction, value, PropertyChangedFlags.Relation, nameof(this.WaveHeightFunction));
+            set => this.SetReference(ref this.waveHeightFunction, value, PropertyChangedFlags.AffectsResults, nameof(this.WaveHeightFunction));
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 // CurrentProfile carries EnableBy and a RequiredReference tied to this flag.
                 // Raising its change makes both re-evaluate, but only when the flag actually
                 // changed.
-                if (this.SetValue(ref this.includeCurrentProfile, value, PropertyChangedFlags.Relation, nameof(this.IncludeCurrentProfile)))
+                if (this.SetValue(ref this.includeCurrentProfile, value, PropertyChangedFlags.AffectsResults, nameof(this.IncludeCurrentProfile)))
                 {
                     this.RaisePropertyChanged(nameof(this.CurrentProfile));
                 }
@@ -176,7 +176,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // This can be assigned while IncludeCurrentProfile is false. The flag controls
             // enabling and the required check, not storage.
-            set => this.SetReference(ref this.currentProfile, value, PropertyChangedFlags.Relation, nameof(this.CurrentProfile));
+            set => this.SetReference(ref this.currentProfile, value, PropertyChangedFlags.AffectsResults, nameof(this.CurrentProfile));
         }
 
         /// <summary>

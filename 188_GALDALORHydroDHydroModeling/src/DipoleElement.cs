@@ -44,7 +44,7 @@ public class DipoleElement : WorkspaceObject, ILocalizable
         {
             // The callback clears the porous effect property so the value just written is what the
             // getter returns instead of the property's coefficient.
-            SetValueWithDependencies(ref uh, value, nameof(RealPart), PropertyChangedFlags.NotifyDependencies,
+            SetValueWithDependencies(ref uh, value, nameof(RealPart), PropertyChangedFlags.AffectsResults,
                 (_, _) =>
                 {
                     PorousEffectProperty = null;
@@ -66,7 +66,7 @@ public class DipoleElement : WorkspaceObject, ILocalizable
         }
         set
         {
-            SetValueWithDependencies(ref ui, value, nameof(ImaginaryPart), PropertyChangedFlags.NotifyDependencies,
+            SetValueWithDependencies(ref ui, value, nameof(ImaginaryPart), PropertyChangedFlags.AffectsResults,
                 (_, _) =>
                 {
                     PorousEffectProperty = null;
@@ -291,7 +291,7 @@ public class DipoleElement : WorkspaceObject, ILocalizable
         {
             var oldValue = set;
             // The thickness is recomputed only when the stored set actually changes.
-            if (SetValue(ref set, value, PropertyChangedFlags.Default | PropertyChangedFlags.NotifyDependencies))
+            if (SetValue(ref set, value, PropertyChangedFlags.None | PropertyChangedFlags.AffectsResults))
             {
                 OnSetChanged(oldValue, value);
             }
@@ -306,7 +306,7 @@ public class DipoleElement : WorkspaceObject, ILocalizable
     public bool Visible
     {
         get => visible;
-        set => SetValue(ref visible, value, PropertyChangedFlags.Default);
+        set => SetValue(ref visible, value, PropertyChangedFlags.None);
     }
 
     /// <summary>
@@ -319,7 +319,7 @@ public class DipoleElement : WorkspaceObject, ILocalizable
     public Length Thickness
     {
         get => thickness;
-        set => SetValue(ref thickness, value, PropertyChangedFlags.NotifyDependencies);
+        set => SetValue(ref thickness, value, PropertyChangedFlags.AffectsResults);
     }
 
     /// <summary>
@@ -339,7 +339,7 @@ public class DipoleElement : WorkspaceObject, ILocalizable
         {
             // The coefficient getters read through this reference, so they must be re-raised
             // whenever it changes.
-            if (SetReference(ref porousEffectProperty, value, PropertyChangedFlags.NotifyDependencies))
+            if (SetReference(ref porousEffectProperty, value, PropertyChangedFlags.AffectsResults))
             {
                 RaisePropertyChanged(nameof(RealPart));
                 RaisePropertyChanged(nameof(ImaginaryPart));

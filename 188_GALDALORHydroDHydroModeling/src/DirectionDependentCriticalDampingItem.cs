@@ -41,7 +41,7 @@ public class DirectionDependentCriticalDampingItem : Concept
     [Scriptable][ValidNumber]
     public double Surge
     {
-        set => SetValue(ref surge, value, PropertyChangedFlags.ModelValidRestartRequired);
+        set => SetValue(ref surge, value, PropertyChangedFlags.AffectsResults);
         get => surge;
     }
 
@@ -49,7 +49,7 @@ public class DirectionDependentCriticalDampingItem : Concept
     [Scriptable][ValidNumber]
     public double Sway
     {
-        set => SetValue(ref sway, value, PropertyChangedFlags.ModelValidRestartRequired);
+        set => SetValue(ref sway, value, PropertyChangedFlags.AffectsResults);
         get => sway;
     }
 
@@ -57,7 +57,7 @@ public class DirectionDependentCriticalDampingItem : Concept
     [Scriptable][ValidNumber]
     public double Heave
     {
-        set => SetValue(ref heave, value, PropertyChangedFlags.ModelValidRestartRequired);
+        set => SetValue(ref heave, value, PropertyChangedFlags.AffectsResults);
         get => heave;
     }
 
@@ -65,7 +65,7 @@ public class DirectionDependentCriticalDampingItem : Concept
     [Scriptable][ValidNumber]
     public double Roll
     {
-        set => SetValue(ref roll, value, PropertyChangedFlags.ModelValidRestartRequired);
+        set => SetValue(ref roll, value, PropertyChangedFlags.AffectsResults);
         get => roll;
     }
 
@@ -73,7 +73,7 @@ public class DirectionDependentCriticalDampingItem : Concept
     [Scriptable][ValidNumber]
     public double Pitch
     {
-        set => SetValue(ref pitch, value, PropertyChangedFlags.ModelValidRestartRequired);
+        set => SetValue(ref pitch, value, PropertyChangedFlags.AffectsResults);
         get => pitch;
     }
 
@@ -81,7 +81,7 @@ public class DirectionDependentCriticalDampingItem : Concept
     [Scriptable][ValidNumber]
     public double Yaw
     {
-        set => SetValue(ref yaw, value, PropertyChangedFlags.ModelValidRestartRequired);
+        set => SetValue(ref yaw, value, PropertyChangedFlags.AffectsResults);
         get => yaw;
     }
 
@@ -93,7 +93,7 @@ public class DirectionDependentCriticalDampingItem : Concept
     [Scriptable][ValidNumber]
     public Angle Direction
     {
-        set => SetValue(ref direction, value, PropertyChangedFlags.ModelValidRestartRequired);
+        set => SetValue(ref direction, value, PropertyChangedFlags.AffectsResults);
         get => direction;
     }
     #endregion

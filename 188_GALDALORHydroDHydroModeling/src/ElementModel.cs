@@ -443,7 +443,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 // Changing plate display inside sets also refreshes the Sets list.
-                SetValue(ref showPlatesInSets, value, PropertyChangedFlags.Geometry, nameof(ShowPlatesInSets));
+                SetValue(ref showPlatesInSets, value, PropertyChangedFlags.AffectsResults, nameof(ShowPlatesInSets));
                 RaisePropertyChanged(nameof(Sets));
             }
         }
@@ -561,7 +561,7 @@ namespace GALDALOR.HydroD.HydroModeling
             // No rendering is requested while loading, after a faulted load, or before services
             // are initialised.
             bool readyForRendering = 
-                AreServicesInitialized() && LoadingState is not (LoadingState.Loading or LoadingState.Faulted);
+                AreServicesInitialized() && LoadingState is not (LoadingState.Loading or LoadingState.LoadFailed);
             if (readyForRendering)
             {
                 RenderingService.RequestRendering(new RenderRequestMessage(this, isChildRequest));
@@ -843,7 +843,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     Trace.WriteLine($"Obsolete features: {nameof(PanelLabelType)}.{value} is only supported in HydroD 5.0");
                     value = PanelLabelType.None;
                 }
-                SetValue(ref panelLabelType, value, nameof(PanelLabelType), PropertyChangedFlags.Geometry);
+                SetValue(ref panelLabelType, value, nameof(PanelLabelType), PropertyChangedFlags.AffectsResults);
             }
         }
 
@@ -954,7 +954,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 var oldValue = lengthUnit;
 
                 using var transaction = BeginTransaction();
-                if (SetValue(ref lengthUnit, value, PropertyChangedFlags.Geometry | PropertyChangedFlags.SufficientData, nameof(LengthUnit)))
+                if (SetValue(ref lengthUnit, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults, nameof(LengthUnit)))
                 {
                     OnLengthUnitChanged(oldValue, value);
                     RaisePropertyChanged(nameof(IsCreateFromSectionModelEnabled));
@@ -988,7 +988,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 var oldValue = massUnit;
 
                 using var transaction = BeginTransaction();
-                if (SetValue(ref massUnit, value, PropertyChangedFlags.Geometry | PropertyChangedFlags.SufficientData, nameof(MassUnit)))
+                if (SetValue(ref massUnit, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults, nameof(MassUnit)))
                 {
                     OnMassUnitChanged(oldValue, value);
                 }
@@ -1626,7 +1626,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     Trace.WriteLine($"Obsolete features: {nameof(ElementColorCoding)}.{value} is only supported in HydroD 5.0");
                     value = ElementColorCoding.None;
                 }
-                SetValue(ref elementColorCoding, value, nameof(ElementColorCoding), PropertyChangedFlags.Geometry);
+                SetValue(ref elementColorCoding, value, nameof(ElementColorCoding), PropertyChangedFlags.AffectsResults);
             }
         }
 
@@ -1724,7 +1724,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                if (SetReference(ref sectionModel, value, PropertyChangedFlags.SufficientData, nameof(SectionModel)))
+                if (SetReference(ref sectionModel, value, PropertyChangedFlags.AffectsResults, nameof(SectionModel)))
                 {
                     RaisePropertyChanged(nameof(AreUnitsVisible));
                     RaisePropertyChanged(nameof(SectionModelWithMeshSettings));
@@ -1966,7 +1966,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 using var transaction = BeginTransaction();
-                if (SetValue(ref sourceType, value, PropertyChangedFlags.SufficientData, nameof(SourceType)))
+                if (SetValue(ref sourceType, value, PropertyChangedFlags.AffectsResults, nameof(SourceType)))
                 {
                     // Sets the ability to click fileName selection button on xProperty so user can pick another filepath. Also in Save as window user can rename the file
                     IsFileNameEnabled = value is ElementModelSourceType.FEM;
@@ -2002,7 +2002,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 using var transaction = BeginTransaction();
-                if (SetValue(ref elementNumberPrefix, value, PropertyChangedFlags.SufficientData, nameof(ElementNumberPrefix)))
+                if (SetValue(ref elementNumberPrefix, value, PropertyChangedFlags.AffectsResults, nameof(ElementNumberPrefix)))
                 {
                     // The prefix is part of the converted file name, so a change reruns the
                     // conversion.
@@ -2782,7 +2782,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowPlates
         {
             get => showPlates;
-            set => SetValue(ref showPlates, value, nameof(ShowPlates), PropertyChangedFlags.Geometry);
+            set => SetValue(ref showPlates, value, nameof(ShowPlates), PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -2793,7 +2793,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowSolids
         {
             get => showSolids;
-            set => SetValue(ref showSolids, value, nameof(ShowSolids), PropertyChangedFlags.Geometry);
+            set => SetValue(ref showSolids, value, nameof(ShowSolids), PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -2804,7 +2804,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowBeams
         {
             get => showBeams;
-            set => SetValue(ref showBeams, value, nameof(ShowBeams), PropertyChangedFlags.Geometry);
+            set => SetValue(ref showBeams, value, nameof(ShowBeams), PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -2815,7 +2815,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowPointMasses
         {
             get => showPointMasses;
-            set => SetValue(ref showPointMasses, value, nameof(ShowPointMasses), PropertyChangedFlags.Geometry);
+            set => SetValue(ref showPointMasses, value, nameof(ShowPointMasses), PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -2827,7 +2827,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShrinkPlates
         {
             get => shrinkPlates;
-            set => SetValue(ref shrinkPlates, value, nameof(ShrinkPlates), PropertyChangedFlags.Geometry);
+            set => SetValue(ref shrinkPlates, value, nameof(ShrinkPlates), PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -2838,7 +2838,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowPlateEdges
         {
             get => showPlateEdges;
-            set => SetValue(ref showPlateEdges, value, nameof(ShowPlateEdges), PropertyChangedFlags.Geometry);
+            set => SetValue(ref showPlateEdges, value, nameof(ShowPlateEdges), PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -2850,7 +2850,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShrinkSolids
         {
             get => shrinkSolids;
-            set => SetValue(ref shrinkSolids, value, nameof(ShrinkSolids), PropertyChangedFlags.Geometry);
+            set => SetValue(ref shrinkSolids, value, nameof(ShrinkSolids), PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -2861,7 +2861,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowSolidEdges
         {
             get => showSolidEdges;
-            set => SetValue(ref showSolidEdges, value, nameof(ShowSolidEdges), PropertyChangedFlags.Geometry);
+            set => SetValue(ref showSolidEdges, value, nameof(ShowSolidEdges), PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -2872,7 +2872,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public ColorScheme ElementColorScheme
         {
             get => elementColorScheme;
-            set => SetValue(ref elementColorScheme, value, nameof(ElementColorScheme), PropertyChangedFlags.Geometry);
+            set => SetValue(ref elementColorScheme, value, nameof(ElementColorScheme), PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -2883,7 +2883,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public LabelOrientation PanelLabelOrientation
         {
             get => panelLabelOrientation;
-            set => SetValue(ref panelLabelOrientation, value, nameof(PanelLabelOrientation), PropertyChangedFlags.Geometry);
+            set => SetValue(ref panelLabelOrientation, value, nameof(PanelLabelOrientation), PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -2894,7 +2894,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public BeamLabelType BeamLabelType
         {
             get => beamLabelType;
-            set => SetValue(ref beamLabelType, value, nameof(BeamLabelType), PropertyChangedFlags.Geometry);
+            set => SetValue(ref beamLabelType, value, nameof(BeamLabelType), PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -2905,7 +2905,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public NodeLabelType NodeLabelType
         {
             get => nodeLabelType;
-            set => SetValue(ref nodeLabelType, value, nameof(NodeLabelType), PropertyChangedFlags.Geometry);
+            set => SetValue(ref nodeLabelType, value, nameof(NodeLabelType), PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -2918,7 +2918,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public double MinimumAspectRatio
         {
             get => minimumAspectRatio;
-            set => SetValue(ref minimumAspectRatio, value, PropertyChangedFlags.SufficientData, nameof(MinimumAspectRatio));
+            set => SetValue(ref minimumAspectRatio, value, PropertyChangedFlags.AffectsResults, nameof(MinimumAspectRatio));
         }
 
         /// <summary>
@@ -2931,7 +2931,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Length DZ
         {
             get => dZ;
-            set => SetValue(ref dZ, value, PropertyChangedFlags.SufficientData, nameof(DZ));
+            set => SetValue(ref dZ, value, PropertyChangedFlags.AffectsResults, nameof(DZ));
         }
 
         /// <summary>
@@ -2944,7 +2944,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Angle Trim
         {
             get => trim;
-            set => SetValue(ref trim, value, PropertyChangedFlags.SufficientData, nameof(Trim));
+            set => SetValue(ref trim, value, PropertyChangedFlags.AffectsResults, nameof(Trim));
         }
 
         /// <summary>
@@ -2957,7 +2957,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Angle Heel
         {
             get => heel;
-            set => SetValue(ref heel, value, PropertyChangedFlags.SufficientData, nameof(Heel));
+            set => SetValue(ref heel, value, PropertyChangedFlags.AffectsResults, nameof(Heel));
         }
     }
 }

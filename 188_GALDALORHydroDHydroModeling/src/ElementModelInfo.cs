@@ -24,7 +24,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // Only quadrilateral plates are measured. The area is the sum of the areas of the
             // triangles that GetTriangles splits the element into.
-            if (element.ElementType == ElementType.Sesam_Quadrilateral_8N || element.ElementType == ElementType.Sesam_Quadrilateral_4N || element.ElementType == ElementType.Sesam_Quadrilateral_4NC)
+            if (element.ElementType == ElementType.SCQS || element.ElementType == ElementType.FQUS || element.ElementType == ElementType.Sesam_Quadrilateral_4NC)
             {
                 Point3D[] points = quadElem.GetPoints(parent, quadElem.GetTriangles());
                 double sum = 0;
@@ -95,8 +95,8 @@ namespace GALDALOR.HydroD.HydroModeling
             if (plate == null)
                 return double.NaN;
 
-            if (element.ElementType == ElementType.Sesam_Quadrilateral_8N ||
-                element.ElementType == ElementType.Sesam_Quadrilateral_4N ||
+            if (element.ElementType == ElementType.SCQS ||
+                element.ElementType == ElementType.FQUS ||
                 element.ElementType == ElementType.Sesam_Quadrilateral_4NC)
             {
                 return GetAngles(parent, plate).Max();
@@ -111,8 +111,8 @@ namespace GALDALOR.HydroD.HydroModeling
             if (plate == null)
                 return double.NaN;
 
-            if (element.ElementType == ElementType.Sesam_Quadrilateral_8N ||
-                element.ElementType == ElementType.Sesam_Quadrilateral_4N ||
+            if (element.ElementType == ElementType.SCQS ||
+                element.ElementType == ElementType.FQUS ||
                 element.ElementType == ElementType.Sesam_Quadrilateral_4NC)
             {
                 return GetAngles(parent, plate).Min();
@@ -187,7 +187,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // Only the 8-node quad is checked. The angle between its first two triangle normals
             // measures how far the element is from flat, and 0 means flat.
-            if (element.ElementType == ElementType.Sesam_Quadrilateral_8N)
+            if (element.ElementType == ElementType.SCQS)
             {
                 Vector3D[] normals = quadElem.GetNormals(parent, quadElem.GetTriangles());
                 return Vector3D.AngleBetween(normals[0], normals[1]);
@@ -247,8 +247,8 @@ namespace GALDALOR.HydroD.HydroModeling
             if (!(element is Plate))
                 return double.NaN;
 
-            if (element.ElementType == ElementType.Sesam_Quadrilateral_8N ||
-                element.ElementType == ElementType.Sesam_Quadrilateral_4N ||
+            if (element.ElementType == ElementType.SCQS ||
+                element.ElementType == ElementType.FQUS ||
                 element.ElementType == ElementType.Sesam_Quadrilateral_4NC)
             {
                 var points = element.GetPoints(parent);

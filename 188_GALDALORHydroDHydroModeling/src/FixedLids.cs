@@ -45,7 +45,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 // Changing the element model flags the lid for loading and update.
-                this.SetReference(ref this.elementModel, value, PropertyChangedFlags.Loading | PropertyChangedFlags.Update, "ElementModel");
+                this.SetReference(ref this.elementModel, value, PropertyChangedFlags.NoValidation | PropertyChangedFlags.AffectsResults, "ElementModel");
             }
         }
         #endregion

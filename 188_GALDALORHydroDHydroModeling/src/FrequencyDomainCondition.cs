@@ -111,7 +111,7 @@ namespace GALDALOR.HydroD.HydroModeling
       }
       set
       {
-        SetReference(ref directionSet, value, PropertyChangedFlags.ListView);
+        SetReference(ref directionSet, value, PropertyChangedFlags.Refresh);
       }
     }
 
@@ -132,7 +132,7 @@ namespace GALDALOR.HydroD.HydroModeling
       }
       set
       {
-        SetReference(ref frequencySet, value, PropertyChangedFlags.ListView);
+        SetReference(ref frequencySet, value, PropertyChangedFlags.Refresh);
       }
     }
 

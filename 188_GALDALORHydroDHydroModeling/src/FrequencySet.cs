@@ -90,7 +90,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // SetValue returns false when the value is unchanged, so no notifications are
                 // raised in that case.
-                if (!this.SetValue(ref this.type, value, PropertyChangedFlags.Validation, nameof(this.Type)))
+                if (!this.SetValue(ref this.type, value, PropertyChangedFlags.None, nameof(this.Type)))
                 {
                     return;
                 }

@@ -59,7 +59,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
 
             // A change of reference triggers both a redraw and revalidation.
-            set => this.SetReference(ref this.sectionModel, value, PropertyChangedFlags.Rendering | PropertyChangedFlags.Validation, nameof(this.SectionModel));
+            set => this.SetReference(ref this.sectionModel, value, PropertyChangedFlags.AffectsRender | PropertyChangedFlags.None, nameof(this.SectionModel));
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace GALDALOR.HydroD.HydroModeling
         {
             get => this.symmetryXZ;
             // Changing the symmetry flag raises only the Validation flag, not Rendering.
-            set => this.SetValue(ref this.symmetryXZ, value, PropertyChangedFlags.Validation, nameof(this.SymmetryXZ));
+            set => this.SetValue(ref this.symmetryXZ, value, PropertyChangedFlags.None, nameof(this.SymmetryXZ));
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowPatches
         {
             get => this.showPatches;
-            set => this.SetValue(ref this.showPatches, value, PropertyChangedFlags.Rendering, nameof(this.ShowPatches));
+            set => this.SetValue(ref this.showPatches, value, PropertyChangedFlags.AffectsRender, nameof(this.ShowPatches));
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowSections
         {
             get => this.showSections;
-            set => this.SetValue(ref this.showSections, value, PropertyChangedFlags.Rendering, nameof(this.ShowSections));
+            set => this.SetValue(ref this.showSections, value, PropertyChangedFlags.AffectsRender, nameof(this.ShowSections));
         }
 
         /// <summary>

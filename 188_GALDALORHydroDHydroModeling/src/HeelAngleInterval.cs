@@ -78,7 +78,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 // The to angle must not be lower than the from angle, so it is revalidated.
-                if (this.SetValue(ref this.fromAngle, value, PropertyChangedFlags.Validation, nameof(this.FromAngle)))
+                if (this.SetValue(ref this.fromAngle, value, PropertyChangedFlags.None, nameof(this.FromAngle)))
                 {
                     // ToAngle must be at least FromAngle, so it is re-raised to revalidate it
                     // against the new lower bound.
@@ -103,7 +103,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             set
             {
-                this.SetValue(ref this.toAngle, value, PropertyChangedFlags.Validation, nameof(this.ToAngle));
+                this.SetValue(ref this.toAngle, value, PropertyChangedFlags.None, nameof(this.ToAngle));
             }
         }
 
@@ -123,7 +123,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             set
             {
-                this.SetValue(ref this.step, value, PropertyChangedFlags.Validation, nameof(this.Step));
+                this.SetValue(ref this.step, value, PropertyChangedFlags.None, nameof(this.Step));
             }
         }
     }

@@ -127,7 +127,7 @@ namespace GALDALOR.HydroD.HydroModeling
             // transaction and no update request.
             if (!this.AreServicesInitialized())
             {
-                SetReference(ref elementModel, value, nameof(ElementModel), PropertyChangedFlags.AffectsWorkspaceState | PropertyChangedFlags.AffectsSceneRender);
+                SetReference(ref elementModel, value, nameof(ElementModel), PropertyChangedFlags.Serializable | PropertyChangedFlags.AffectsRender);
                 this.RaiseRenderRequest(false);
                 return;
             }
@@ -136,7 +136,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Nothing is committed when the reference did not change, so setting the same
                 // model again leaves no transaction and no update.
-                if (SetReference(ref elementModel, value, nameof(ElementModel), PropertyChangedFlags.AffectsWorkspaceState | PropertyChangedFlags.AffectsSceneRender)
+                if (SetReference(ref elementModel, value, nameof(ElementModel), PropertyChangedFlags.Serializable | PropertyChangedFlags.AffectsRender)
                     && this.AreServicesInitialized())
                 {
                     RequestUpdate();
@@ -364,7 +364,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get => translation;
             set
             {
-                SetValue(ref translation, value, PropertyChangedFlags.AffectsWorkspaceState | PropertyChangedFlags.AffectsSceneRender, nameof(Translation));
+                SetValue(ref translation, value, PropertyChangedFlags.Serializable | PropertyChangedFlags.AffectsRender, nameof(Translation));
             }
         }
     }

@@ -59,7 +59,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Vector TransverseDirection
         {
             get => this.transverseDirection;
-            set => this.SetValue(ref this.transverseDirection, value, PropertyChangedFlags.RaiseDataChanged);
+            set => this.SetValue(ref this.transverseDirection, value, PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Vector LongitudinalDirection
         {
             get => this.longitudinalDirection;
-            set => this.SetValue(ref this.longitudinalDirection, value, PropertyChangedFlags.RaiseDataChanged);
+            set => this.SetValue(ref this.longitudinalDirection, value, PropertyChangedFlags.AffectsResults);
         }
 
         private TrimConvention wb;
@@ -78,7 +78,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public TrimConvention TrimConvention
         {
             get { return this.wb; }
-            set { this.SetValue(ref this.wb, value, PropertyChangedFlags.RaiseDataChanged); }
+            set { this.SetValue(ref this.wb, value, PropertyChangedFlags.AffectsResults); }
         }
 
         private MobileOffshoreDrillingUnitType mobileOffshoreDrillingUnitType;
@@ -91,7 +91,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public MobileOffshoreDrillingUnitType MobileOffshoreDrillingUnitType
         {
             get { return this.mobileOffshoreDrillingUnitType; }
-            set { this.SetValue(ref this.mobileOffshoreDrillingUnitType, value, PropertyChangedFlags.RaiseDataChanged); }
+            set { this.SetValue(ref this.mobileOffshoreDrillingUnitType, value, PropertyChangedFlags.AffectsResults); }
         }
 
         private Length? baselineZ;
@@ -106,7 +106,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Length? BaselineZ
         {
             get { return this.baselineZ; }
-            set { SetValue(ref this.baselineZ, value, PropertyChangedFlags.RaiseDataChanged | PropertyChangedFlags.CausesValidation); }
+            set { SetValue(ref this.baselineZ, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.None); }
         }
 
         private Length? aPx;
@@ -124,7 +124,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get => this.aPx;
             set
             {
-                var changed = SetValue(ref this.aPx, value, PropertyChangedFlags.RaiseDataChanged | PropertyChangedFlags.CausesValidation);
+                var changed = SetValue(ref this.aPx, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.None);
                 if (changed)
                 {
                     // LengthBetweenPerpendiculars is derived from APx, so bound views must be told
@@ -149,7 +149,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get => this.fPx;
             set
             {
-                var changed = SetValue(ref this.fPx, value, PropertyChangedFlags.RaiseDataChanged | PropertyChangedFlags.CausesValidation);
+                var changed = SetValue(ref this.fPx, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.None);
                 if (changed)
                 {
                     RaisePropertyChanged(nameof(LengthBetweenPerpendiculars));

@@ -325,7 +325,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Switching the definition changes which period is enabled and validated, so both
                 // period properties and both flags are re-announced.
-                if (this.SetValue(ref this.definedBy, value, PropertyChangedFlags.AffectsDerivedValues, "DefinedBy"))
+                if (this.SetValue(ref this.definedBy, value, PropertyChangedFlags.AffectsResults, "DefinedBy"))
                 {
                     this.RaisePropertyChanged("IsDefinedByTz");
                     this.RaisePropertyChanged("IsDefinedByTp");
@@ -350,7 +350,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 var oldValue = this.peakedness;
-                if (this.SetValue(ref this.peakedness, value, PropertyChangedFlags.AffectsDerivedValues, "Peakedness"))
+                if (this.SetValue(ref this.peakedness, value, PropertyChangedFlags.AffectsResults, "Peakedness"))
                 {
                     OnPeakednessChanged(oldValue, value);
                 }
@@ -373,7 +373,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 var oldValue = this.tp;
-                if (this.SetValue(ref this.tp, value, PropertyChangedFlags.AffectsDerivedValues, "Tp"))
+                if (this.SetValue(ref this.tp, value, PropertyChangedFlags.AffectsResults, "Tp"))
                 {
                     OnTpChanged(oldValue, value);
                 }
@@ -396,7 +396,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 var oldValue = this.tz;
-                if (this.SetValue(ref this.tz, value, PropertyChangedFlags.AffectsDerivedValues, "Tz"))
+                if (this.SetValue(ref this.tz, value, PropertyChangedFlags.AffectsResults, "Tz"))
                 {
                     OnTzChanged(oldValue, value);
                 }
@@ -420,7 +420,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 // Hs does not enter the Tp/Tz ratio, so no period recompute is needed.
-                this.SetValue(ref this.hs, value, PropertyChangedFlags.AffectsDerivedValues, "Hs");
+                this.SetValue(ref this.hs, value, PropertyChangedFlags.AffectsResults, "Hs");
             }
         }
 
@@ -440,7 +440,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                this.SetValue(ref this.sigmaA, value, PropertyChangedFlags.AffectsDerivedValues, "SigmaA");
+                this.SetValue(ref this.sigmaA, value, PropertyChangedFlags.AffectsResults, "SigmaA");
             }
         }
 
@@ -460,7 +460,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                this.SetValue(ref this.sigmaB, value, PropertyChangedFlags.AffectsDerivedValues, "SigmaB");
+                this.SetValue(ref this.sigmaB, value, PropertyChangedFlags.AffectsResults, "SigmaB");
             }
         }
     }

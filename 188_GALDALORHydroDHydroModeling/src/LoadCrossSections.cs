@@ -345,7 +345,7 @@ public class LoadCrossSections : ResultsConcept, IRenderable, IDataSourceProvide
         {
             // Changing the plane type changes which reference coordinates apply, so their enable
             // flags and values are re-announced.
-            if (SetValue(ref sectionPlaneType, value, PropertyChangedFlags.UpdateItemIfExists | PropertyChangedFlags.Render))
+            if (SetValue(ref sectionPlaneType, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsRender))
             {
                 RaisePropertyChanged(nameof(EnableReferenceX));
                 RaisePropertyChanged(nameof(EnableReferenceY));
@@ -363,7 +363,7 @@ public class LoadCrossSections : ResultsConcept, IRenderable, IDataSourceProvide
     public IntegrationSide IntegrationSide
     {
         get { return integrationSide; }
-        set { SetValue(ref integrationSide, value, PropertyChangedFlags.UpdateItemIfExists | PropertyChangedFlags.Render); }
+        set { SetValue(ref integrationSide, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsRender); }
     }
 
 
@@ -372,7 +372,7 @@ public class LoadCrossSections : ResultsConcept, IRenderable, IDataSourceProvide
     public Color Color
     {
         get { return color; }
-        set { SetValue(ref color, value, PropertyChangedFlags.Render); }
+        set { SetValue(ref color, value, PropertyChangedFlags.AffectsRender); }
     }
 
     Length width;
@@ -380,7 +380,7 @@ public class LoadCrossSections : ResultsConcept, IRenderable, IDataSourceProvide
     public Length Width
     {
         get { return width; }
-        set { SetValue(ref width, value, PropertyChangedFlags.Render); }
+        set { SetValue(ref width, value, PropertyChangedFlags.AffectsRender); }
     }
 
     Length height;
@@ -388,7 +388,7 @@ public class LoadCrossSections : ResultsConcept, IRenderable, IDataSourceProvide
     public Length Height
     {
         get { return height; }
-        set { SetValue(ref height, value, PropertyChangedFlags.Render); }
+        set { SetValue(ref height, value, PropertyChangedFlags.AffectsRender); }
     }
 
     bool showArrows;
@@ -396,7 +396,7 @@ public class LoadCrossSections : ResultsConcept, IRenderable, IDataSourceProvide
     public bool ShowArrows
     {
         get { return showArrows; }
-        set { SetValue(ref showArrows, value, PropertyChangedFlags.Render); }
+        set { SetValue(ref showArrows, value, PropertyChangedFlags.AffectsRender); }
     }
 
     bool showPoints;
@@ -404,7 +404,7 @@ public class LoadCrossSections : ResultsConcept, IRenderable, IDataSourceProvide
     public bool ShowPoints
     {
         get { return showPoints; }
-        set { SetValue(ref showPoints, value, PropertyChangedFlags.Render); }
+        set { SetValue(ref showPoints, value, PropertyChangedFlags.AffectsRender); }
     }
 
     private Length referencePointX;
@@ -412,7 +412,7 @@ public class LoadCrossSections : ResultsConcept, IRenderable, IDataSourceProvide
     public Length ReferencePointX
     {
         get { return referencePointX; }
-        set { SetValue(ref referencePointX, value, PropertyChangedFlags.UpdateItemIfExists | PropertyChangedFlags.Render); }
+        set { SetValue(ref referencePointX, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsRender); }
     }
 
     private Length referencePointY;
@@ -420,7 +420,7 @@ public class LoadCrossSections : ResultsConcept, IRenderable, IDataSourceProvide
     public Length ReferencePointY
     {
         get { return referencePointY; }
-        set { SetValue(ref referencePointY, value, PropertyChangedFlags.UpdateItemIfExists | PropertyChangedFlags.Render); }
+        set { SetValue(ref referencePointY, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsRender); }
     }
 
     private Length referencePointZ;
@@ -428,7 +428,7 @@ public class LoadCrossSections : ResultsConcept, IRenderable, IDataSourceProvide
     public Length ReferencePointZ
     {
         get { return referencePointZ; }
-        set { SetValue(ref referencePointZ, value, PropertyChangedFlags.UpdateItemIfExists | PropertyChangedFlags.Render); }
+        set { SetValue(ref referencePointZ, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsRender); }
     }
 }
 
@@ -470,21 +470,21 @@ public class LoadCrossSectionsInterval : WorkspaceObject
     public Length FromPosition
     {
         get { return fromPosition; }
-        set { SetValue(ref fromPosition, value, PropertyChangedFlags.UpdateItemIfExists | PropertyChangedFlags.Render); }
+        set { SetValue(ref fromPosition, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsRender); }
     }
 
     [DataMember, Scriptable, ValidNumber]
     public Length ToPosition
     {
         get { return toPosition; }
-        set { SetValue(ref toPosition, value, PropertyChangedFlags.UpdateItemIfExists | PropertyChangedFlags.Render); }
+        set { SetValue(ref toPosition, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsRender); }
     }
 
     [DataMember, Scriptable, ValidNumber, GreaterThanZero]
     public Length Step
     {
         get { return step; }
-        set { SetValue(ref step, value, PropertyChangedFlags.UpdateItemIfExists | PropertyChangedFlags.Render); }
+        set { SetValue(ref step, value, PropertyChangedFlags.Refresh | PropertyChangedFlags.AffectsRender); }
     }
 }
 

@@ -83,7 +83,15 @@ namespace GALDALOR.HydroD.HydroModeling
         public Reference<Location> Location
         {
             get => this.location;
-            set => SetReference(ref this.location, value, PropertyChangedFlags.Inputs);
+            set => SetReference(ref this.location, value, PropertyChangedFlags.AffectsResults);
+        }
+
+        /// <summary>
+        /// The location the loading condition refers to (its water and gravity).
+        /// </summary>
+        public Location GetLocation()
+        {
+            return Location.Value;
         }
 
         [DataMember]
@@ -91,7 +99,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public LoadingConditionType LoadingConditionType
         {
             get => this.loadingConditionType;
-            set => SetValue(ref this.loadingConditionType, value, PropertyChangedFlags.Inputs);
+            set => SetValue(ref this.loadingConditionType, value, PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -104,7 +112,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Length? WaterLineZ
         {
             get => this.loadingConditionType == LoadingConditionType.Drafts ? GetWaterLineZFromDrafts() : this.waterLineZ;
-            set => SetValue(ref this.waterLineZ, value, PropertyChangedFlags.Inputs);
+            set => SetValue(ref this.waterLineZ, value, PropertyChangedFlags.AffectsResults);
         }
 
         [DataMember]
@@ -114,7 +122,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Angle? HeelAngle
         {
             get => this.heelAngle;
-            set => SetValue(ref this.heelAngle, value, PropertyChangedFlags.Inputs);
+            set => SetValue(ref this.heelAngle, value, PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -127,7 +135,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Angle? TrimAngle
         {
             get => this.loadingConditionType == LoadingConditionType.Drafts ? GetTrimAngleFromDrafts() : this.trimAngle;
-            set => SetValue(ref this.trimAngle, value, PropertyChangedFlags.Inputs);
+            set => SetValue(ref this.trimAngle, value, PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -140,7 +148,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Length? DraftAft
         {
             get => this.loadingConditionType == LoadingConditionType.Drafts ? this.draftAft : GetDraftAt(GetHydroModel()?.APx);
-            set => SetValue(ref this.draftAft, value, PropertyChangedFlags.Inputs);
+            set => SetValue(ref this.draftAft, value, PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -153,7 +161,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Length? DraftFore
         {
             get => this.loadingConditionType == LoadingConditionType.Drafts ? this.draftFore : GetDraftAt(GetHydroModel()?.FPx);
-            set => SetValue(ref this.draftFore, value, PropertyChangedFlags.Inputs);
+            set => SetValue(ref this.draftFore, value, PropertyChangedFlags.AffectsResults);
         }
 
         [Browsable(false)]
@@ -170,7 +178,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public AdditionalMatricesUsage AdditionalMatricesUsage
         {
             get => this.additionalMatricesUsage;
-            set => SetValue(ref this.additionalMatricesUsage, value, PropertyChangedFlags.Inputs);
+            set => SetValue(ref this.additionalMatricesUsage, value, PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -181,7 +189,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Color Color
         {
             get => this.color;
-            set => SetValue(ref this.color, value, PropertyChangedFlags.Render);
+            set => SetValue(ref this.color, value, PropertyChangedFlags.AffectsRender);
         }
 
         GALDALOR.Commons.Graphics.Color IColorable.Color => Color;

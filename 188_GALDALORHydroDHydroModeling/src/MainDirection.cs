@@ -26,7 +26,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Changes are flagged as model-update-only when the property-changed event is
                 // raised.
-                this.SetValue(ref this.angle, value, nameof(this.Angle), PropertyChangedFlags.ModelUpdateOnly);
+                this.SetValue(ref this.angle, value, nameof(this.Angle), PropertyChangedFlags.AffectsResults);
             }
         }
     }

@@ -59,7 +59,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public MassModelType MassModelType
         {
             get => this.massModelType;
-            set => SetValue(ref this.massModelType, value, PropertyChangedFlags.Inputs);
+            set => SetValue(ref this.massModelType, value, PropertyChangedFlags.AffectsResults);
         }
 
         [Browsable(false)]
@@ -72,7 +72,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Reference<ElementModel> ElementModel
         {
             get => this.elementModel;
-            set => SetReference(ref this.elementModel, value, PropertyChangedFlags.Inputs);
+            set => SetReference(ref this.elementModel, value, PropertyChangedFlags.AffectsResults);
         }
 
         /// <summary>
@@ -83,58 +83,58 @@ namespace GALDALOR.HydroD.HydroModeling
         public Direction3D Translation
         {
             get => this.translation;
-            set => SetValue(ref this.translation, value, PropertyChangedFlags.Inputs);
+            set => SetValue(ref this.translation, value, PropertyChangedFlags.AffectsResults);
         }
 
         [DataMember, Scriptable, ValidNumber, GreaterThanOrEqualTo(0), RequiredIf(nameof(IsUserSpecified))]
-        public Mass? UserSpecifiedMass { get => this.userSpecifiedMass; set => SetValue(ref this.userSpecifiedMass, value, PropertyChangedFlags.Inputs); }
+        public Mass? UserSpecifiedMass { get => this.userSpecifiedMass; set => SetValue(ref this.userSpecifiedMass, value, PropertyChangedFlags.AffectsResults); }
 
         [DataMember, Scriptable, ValidNumber, RequiredIf(nameof(IsUserSpecified))]
-        public Length? UserSpecifiedCenterOfGravityX { get => this.userSpecifiedCenterOfGravityX; set => SetValue(ref this.userSpecifiedCenterOfGravityX, value, PropertyChangedFlags.Inputs); }
+        public Length? UserSpecifiedCenterOfGravityX { get => this.userSpecifiedCenterOfGravityX; set => SetValue(ref this.userSpecifiedCenterOfGravityX, value, PropertyChangedFlags.AffectsResults); }
 
         [DataMember, Scriptable, ValidNumber, RequiredIf(nameof(IsUserSpecified))]
-        public Length? UserSpecifiedCenterOfGravityY { get => this.userSpecifiedCenterOfGravityY; set => SetValue(ref this.userSpecifiedCenterOfGravityY, value, PropertyChangedFlags.Inputs); }
+        public Length? UserSpecifiedCenterOfGravityY { get => this.userSpecifiedCenterOfGravityY; set => SetValue(ref this.userSpecifiedCenterOfGravityY, value, PropertyChangedFlags.AffectsResults); }
 
         [DataMember, Scriptable, ValidNumber, RequiredIf(nameof(IsUserSpecified))]
-        public Length? UserSpecifiedCenterOfGravityZ { get => this.userSpecifiedCenterOfGravityZ; set => SetValue(ref this.userSpecifiedCenterOfGravityZ, value, PropertyChangedFlags.Inputs); }
+        public Length? UserSpecifiedCenterOfGravityZ { get => this.userSpecifiedCenterOfGravityZ; set => SetValue(ref this.userSpecifiedCenterOfGravityZ, value, PropertyChangedFlags.AffectsResults); }
 
         [DataMember, Scriptable, ValidNumber, GreaterThanOrEqualTo(0)]
-        public Length? UserSpecifiedRadiusOfGyrationX { get => this.userSpecifiedRadiusOfGyrationX; set => SetValue(ref this.userSpecifiedRadiusOfGyrationX, value, PropertyChangedFlags.Inputs); }
+        public Length? UserSpecifiedRadiusOfGyrationX { get => this.userSpecifiedRadiusOfGyrationX; set => SetValue(ref this.userSpecifiedRadiusOfGyrationX, value, PropertyChangedFlags.AffectsResults); }
 
         [DataMember, Scriptable, ValidNumber, GreaterThanOrEqualTo(0)]
-        public Length? UserSpecifiedRadiusOfGyrationY { get => this.userSpecifiedRadiusOfGyrationY; set => SetValue(ref this.userSpecifiedRadiusOfGyrationY, value, PropertyChangedFlags.Inputs); }
+        public Length? UserSpecifiedRadiusOfGyrationY { get => this.userSpecifiedRadiusOfGyrationY; set => SetValue(ref this.userSpecifiedRadiusOfGyrationY, value, PropertyChangedFlags.AffectsResults); }
 
         [DataMember, Scriptable, ValidNumber, GreaterThanOrEqualTo(0)]
-        public Length? UserSpecifiedRadiusOfGyrationZ { get => this.userSpecifiedRadiusOfGyrationZ; set => SetValue(ref this.userSpecifiedRadiusOfGyrationZ, value, PropertyChangedFlags.Inputs); }
+        public Length? UserSpecifiedRadiusOfGyrationZ { get => this.userSpecifiedRadiusOfGyrationZ; set => SetValue(ref this.userSpecifiedRadiusOfGyrationZ, value, PropertyChangedFlags.AffectsResults); }
 
         /// <summary>
         /// Signed radius r of the product of inertia: the product (negated, as the mass matrix holds it) is m r |r|.
         /// </summary>
         [DataMember, Scriptable, ValidNumber]
-        public Length? UserSpecifiedSpecificProductOfInertiaXY { get => this.userSpecifiedSpecificProductOfInertiaXY; set => SetValue(ref this.userSpecifiedSpecificProductOfInertiaXY, value, PropertyChangedFlags.Inputs); }
+        public Length? UserSpecifiedSpecificProductOfInertiaXY { get => this.userSpecifiedSpecificProductOfInertiaXY; set => SetValue(ref this.userSpecifiedSpecificProductOfInertiaXY, value, PropertyChangedFlags.AffectsResults); }
 
         [DataMember, Scriptable, ValidNumber]
-        public Length? UserSpecifiedSpecificProductOfInertiaXZ { get => this.userSpecifiedSpecificProductOfInertiaXZ; set => SetValue(ref this.userSpecifiedSpecificProductOfInertiaXZ, value, PropertyChangedFlags.Inputs); }
+        public Length? UserSpecifiedSpecificProductOfInertiaXZ { get => this.userSpecifiedSpecificProductOfInertiaXZ; set => SetValue(ref this.userSpecifiedSpecificProductOfInertiaXZ, value, PropertyChangedFlags.AffectsResults); }
 
         [DataMember, Scriptable, ValidNumber]
-        public Length? UserSpecifiedSpecificProductOfInertiaYZ { get => this.userSpecifiedSpecificProductOfInertiaYZ; set => SetValue(ref this.userSpecifiedSpecificProductOfInertiaYZ, value, PropertyChangedFlags.Inputs); }
+        public Length? UserSpecifiedSpecificProductOfInertiaYZ { get => this.userSpecifiedSpecificProductOfInertiaYZ; set => SetValue(ref this.userSpecifiedSpecificProductOfInertiaYZ, value, PropertyChangedFlags.AffectsResults); }
 
         /// <summary>
         /// The system the centre of gravity is given in (the global one needs the floating position of a loading
         /// condition).
         /// </summary>
         [DataMember, Scriptable, MassCoordinateSystemTypeValidation]
-        public MassModelMassCoordinateSystemType UserSpecifiedMassCoordinateSystemType { get => this.userSpecifiedMassCoordinateSystemType; set => SetValue(ref this.userSpecifiedMassCoordinateSystemType, value, PropertyChangedFlags.Inputs); }
+        public MassModelMassCoordinateSystemType UserSpecifiedMassCoordinateSystemType { get => this.userSpecifiedMassCoordinateSystemType; set => SetValue(ref this.userSpecifiedMassCoordinateSystemType, value, PropertyChangedFlags.AffectsResults); }
 
         /// <summary>
         /// The axes the radii of gyration and products are about: the input axes, the global axes (both through their
         /// origin) or the input axes through the centre of gravity.
         /// </summary>
         [DataMember, Scriptable, InertiaCoordinateSystemTypeValidation]
-        public MassModelInertiaCoordinateSystemType UserSpecifiedInertiaCoordinateSystemType { get => this.userSpecifiedInertiaCoordinateSystemType; set => SetValue(ref this.userSpecifiedInertiaCoordinateSystemType, value, PropertyChangedFlags.Inputs); }
+        public MassModelInertiaCoordinateSystemType UserSpecifiedInertiaCoordinateSystemType { get => this.userSpecifiedInertiaCoordinateSystemType; set => SetValue(ref this.userSpecifiedInertiaCoordinateSystemType, value, PropertyChangedFlags.AffectsResults); }
 
         [DataMember, Scriptable, MassMatrixTableCoordinateSystemTypeValidation]
-        public MassModelMassMatrixTableCoordinateSystemType UserSpecifiedMassMatrixTableCoordinateSystemType { get => this.userSpecifiedMassMatrixTableCoordinateSystemType; set => SetValue(ref this.userSpecifiedMassMatrixTableCoordinateSystemType, value, PropertyChangedFlags.Inputs); }
+        public MassModelMassMatrixTableCoordinateSystemType UserSpecifiedMassMatrixTableCoordinateSystemType { get => this.userSpecifiedMassMatrixTableCoordinateSystemType; set => SetValue(ref this.userSpecifiedMassMatrixTableCoordinateSystemType, value, PropertyChangedFlags.AffectsResults); }
 
         [Scriptable]
         public RelationalList<PointMass> PointMasses

@@ -95,7 +95,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public int NodeNumber
 		{
 			get => nodeNumber;
-			set => SetValue(ref nodeNumber, value, PropertyChangedFlags.Material | PropertyChangedFlags.Model, nameof(NodeNumber));
+			set => SetValue(ref nodeNumber, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults, nameof(NodeNumber));
 		}
 
 		[DataMember]
@@ -103,7 +103,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public bool UseGuideNode
 		{
 			get => useGuideNode;
-			set => SetValue(ref useGuideNode, value, PropertyChangedFlags.Material | PropertyChangedFlags.Model, nameof(UseGuideNode));
+			set => SetValue(ref useGuideNode, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults, nameof(UseGuideNode));
 		}
 
 		[DataMember]
@@ -113,7 +113,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public int GuideNodeNumber
 		{
 			get => guideNodeNumber;
-			set => SetValue(ref guideNodeNumber, value, PropertyChangedFlags.Material | PropertyChangedFlags.Model, nameof(GuideNodeNumber));
+			set => SetValue(ref guideNodeNumber, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults, nameof(GuideNodeNumber));
 		}
 
 		[DataMember]
@@ -121,7 +121,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public bool DragOnly
 		{
 			get => dragOnly;
-			set => SetValue(ref dragOnly, value, PropertyChangedFlags.Material | PropertyChangedFlags.Model, nameof(DragOnly));
+			set => SetValue(ref dragOnly, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults, nameof(DragOnly));
 		}
 
 		[DataMember]
@@ -136,7 +136,7 @@ namespace GALDALOR.HydroD.HydroModeling
 				return morison3DProperty;
 			}
 			set => SetReference(ref morison3DProperty, value,
-				PropertyChangedFlags.Material | PropertyChangedFlags.Model, nameof(Morison3DProperty));
+				PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults, nameof(Morison3DProperty));
 		}
 	}
 }

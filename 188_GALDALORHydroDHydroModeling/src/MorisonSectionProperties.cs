@@ -34,7 +34,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public int NoSubElements
         {
             get => noSubElements;
-            set => SetValue(ref noSubElements, value, PropertyChangedFlags.ModelChanged);
+            set => SetValue(ref noSubElements, value, PropertyChangedFlags.AffectsResults);
         }
 
         [DataMember]
@@ -42,7 +42,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Length Diameter
         {
             get => diameter;
-            set => SetValue(ref diameter, value, PropertyChangedFlags.SceneChanged);
+            set => SetValue(ref diameter, value, PropertyChangedFlags.AffectsRender);
         }
 
         [DataMember]
@@ -50,7 +50,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool DragOnly
         {
             get => dragOnly;
-            set => SetValue(ref dragOnly, value, PropertyChangedFlags.SceneChanged);
+            set => SetValue(ref dragOnly, value, PropertyChangedFlags.AffectsRender);
         }
 
         [DataMember]
@@ -67,7 +67,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 SetReference(ref morison2DProperty,
                     value,
-                    PropertyChangedFlags.ModelChanged);
+                    PropertyChangedFlags.AffectsResults);
             }
         }
 
@@ -76,7 +76,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool Visible
         {
             get => visible;
-            set => SetValue(ref visible, value, PropertyChangedFlags.GraphicsChanged);
+            set => SetValue(ref visible, value, PropertyChangedFlags.AffectsRender);
         }
 
         /// <summary>

@@ -696,7 +696,7 @@ namespace GALDALOR.HydroD.HydroModeling
         {
             get { return showSymmetricParts; }
             // Changing a display flag asks only for the render model to be refreshed.
-            set { SetValue(ref showSymmetricParts, value, PropertyChangedFlags.RenderModel, "ShowSymmetricParts"); }
+            set { SetValue(ref showSymmetricParts, value, PropertyChangedFlags.AffectsRender, "ShowSymmetricParts"); }
         }
 
         [DataMember]
@@ -704,7 +704,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowPanelModels
         {
             get { return showPanelModels; }
-            set { SetValue(ref showPanelModels, value, PropertyChangedFlags.RenderModel, "ShowPanelModels"); }
+            set { SetValue(ref showPanelModels, value, PropertyChangedFlags.AffectsRender, "ShowPanelModels"); }
         }
 
         [DataMember]
@@ -712,7 +712,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowFreeSurface
         {
             get { return showFreeSurface; }
-            set { SetValue(ref showFreeSurface, value, PropertyChangedFlags.RenderModel, "ShowFreeSurface"); }
+            set { SetValue(ref showFreeSurface, value, PropertyChangedFlags.AffectsRender, "ShowFreeSurface"); }
         }
 
         [DataMember]
@@ -720,7 +720,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowDampingSheets
         {
             get { return showDampingSheets; }
-            set { SetValue(ref showDampingSheets, value, PropertyChangedFlags.RenderModel, "ShowDampingSheets"); }
+            set { SetValue(ref showDampingSheets, value, PropertyChangedFlags.AffectsRender, "ShowDampingSheets"); }
         }
 
         [DataMember]
@@ -728,7 +728,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowFixedLids
         {
             get { return showFixedLids; }
-            set { SetValue(ref showFixedLids, value, PropertyChangedFlags.RenderModel, "ShowFixedLids"); }
+            set { SetValue(ref showFixedLids, value, PropertyChangedFlags.AffectsRender, "ShowFixedLids"); }
         }
 
         #endregion Other Functions

@@ -46,7 +46,7 @@ public class NonLinearDamping : Concept
         }
         set
         {
-            base.SetValue<double>(ref this.pitch, value, PropertyChangedFlags.Data, "Pitch");
+            base.SetValue<double>(ref this.pitch, value, PropertyChangedFlags.AffectsResults, "Pitch");
         }
     }
 
@@ -59,7 +59,7 @@ public class NonLinearDamping : Concept
         }
         set
         {
-            base.SetValue<double>(ref this.roll, value, PropertyChangedFlags.Data, "Roll");
+            base.SetValue<double>(ref this.roll, value, PropertyChangedFlags.AffectsResults, "Roll");
         }
     }
 }

@@ -48,7 +48,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get { return _isWaveElevationPoint; }
             set
             {
-                if (SetValue(ref _isWaveElevationPoint, value, "IsWaveElevationPoint", PropertyChangedFlags.SetModified))
+                if (SetValue(ref _isWaveElevationPoint, value, "IsWaveElevationPoint", PropertyChangedFlags.Serializable))
                 {
                     // Z is editable only when the point is not a wave elevation point, so bound
                     // views must refresh its enabled state.

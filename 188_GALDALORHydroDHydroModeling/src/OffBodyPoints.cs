@@ -1204,7 +1204,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Color Color
         {
             get => color;
-            set => this.SetValue(ref color, value, PropertyChangedFlags.RaiseRenderRequest);
+            set => this.SetValue(ref color, value, PropertyChangedFlags.AffectsRender);
         }
 
         [DataMember]
@@ -1213,7 +1213,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Length OffbodyPointDiameter
         {
             get => offbodyPointDiameter;
-            set => this.SetValue(ref offbodyPointDiameter, value, PropertyChangedFlags.RaiseRenderRequest);
+            set => this.SetValue(ref offbodyPointDiameter, value, PropertyChangedFlags.AffectsRender);
         }
 
         //The minimum x value to check (local coordinate)

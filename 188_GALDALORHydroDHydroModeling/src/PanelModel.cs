@@ -244,7 +244,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
         set
         {
             // The dependent properties are refreshed only when the reference actually changed.
-            if (SetReference(ref elementModel, value, PropertyChangedFlags.View | PropertyChangedFlags.ModelData, nameof(ElementModel)))
+            if (SetReference(ref elementModel, value, PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults, nameof(ElementModel)))
             {
                 RaisePropertyChanged(nameof(DipoleElements));
                 RaisePropertyChanged(nameof(ReferencedSectionModel));
@@ -701,7 +701,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref enableShrinkSolids, value, PropertyChangedFlags.View, nameof(EnableShrinkSolids));
+            SetValue(ref enableShrinkSolids, value, PropertyChangedFlags.AffectsRender, nameof(EnableShrinkSolids));
         }
     }
 
@@ -717,7 +717,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref enableShrinkPlates, value, PropertyChangedFlags.View, nameof(EnableShrinkPlates));
+            SetValue(ref enableShrinkPlates, value, PropertyChangedFlags.AffectsRender, nameof(EnableShrinkPlates));
         }
     }
 
@@ -1218,7 +1218,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref symmetryXZ, value, PropertyChangedFlags.View | PropertyChangedFlags.ModelData, nameof(SymmetryXZ));
+            SetValue(ref symmetryXZ, value, PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults, nameof(SymmetryXZ));
         }
     }
 
@@ -1235,7 +1235,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref symmetryYZ, value, PropertyChangedFlags.View | PropertyChangedFlags.ModelData, nameof(SymmetryYZ));
+            SetValue(ref symmetryYZ, value, PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults, nameof(SymmetryYZ));
         }
     }
 
@@ -1252,7 +1252,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref translation, value, PropertyChangedFlags.View | PropertyChangedFlags.ModelData, nameof(Translation));
+            SetValue(ref translation, value, PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults, nameof(Translation));
         }
     }
 
@@ -1268,7 +1268,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref showSymmetricParts, value, PropertyChangedFlags.View, nameof(ShowSymmetricParts));
+            SetValue(ref showSymmetricParts, value, PropertyChangedFlags.AffectsRender, nameof(ShowSymmetricParts));
         }
     }
 
@@ -1285,7 +1285,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
         set
         {
             bool oldValue = showPlates;
-            if (SetValue(ref showPlates, value, PropertyChangedFlags.View, nameof(ShowPlates)))
+            if (SetValue(ref showPlates, value, PropertyChangedFlags.AffectsRender, nameof(ShowPlates)))
             {
                 OnShowPlatesChanged(oldValue, value);
             }
@@ -1305,7 +1305,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref shrinkPlates, value, PropertyChangedFlags.View, nameof(ShrinkPlates));
+            SetValue(ref shrinkPlates, value, PropertyChangedFlags.AffectsRender, nameof(ShrinkPlates));
         }
     }
 
@@ -1321,7 +1321,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref showPlateEdges, value, PropertyChangedFlags.View, nameof(ShowPlateEdges));
+            SetValue(ref showPlateEdges, value, PropertyChangedFlags.AffectsRender, nameof(ShowPlateEdges));
         }
     }
 
@@ -1337,7 +1337,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref showPlateLabels, value, PropertyChangedFlags.View, nameof(ShowPlateLabels));
+            SetValue(ref showPlateLabels, value, PropertyChangedFlags.AffectsRender, nameof(ShowPlateLabels));
         }
     }
 
@@ -1354,7 +1354,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
         set
         {
             bool oldValue = showSolids;
-            if (SetValue(ref showSolids, value, PropertyChangedFlags.View, nameof(ShowSolids)))
+            if (SetValue(ref showSolids, value, PropertyChangedFlags.AffectsRender, nameof(ShowSolids)))
             {
                 OnShowSolidsChanged(oldValue, value);
             }
@@ -1374,7 +1374,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref shrinkSolids, value, PropertyChangedFlags.View, nameof(ShrinkSolids));
+            SetValue(ref shrinkSolids, value, PropertyChangedFlags.AffectsRender, nameof(ShrinkSolids));
         }
     }
 
@@ -1390,7 +1390,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref showSolidEdges, value, PropertyChangedFlags.View, nameof(ShowSolidEdges));
+            SetValue(ref showSolidEdges, value, PropertyChangedFlags.AffectsRender, nameof(ShowSolidEdges));
         }
     }
 
@@ -1406,7 +1406,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref showSolidLabels, value, PropertyChangedFlags.View, nameof(ShowSolidLabels));
+            SetValue(ref showSolidLabels, value, PropertyChangedFlags.AffectsRender, nameof(ShowSolidLabels));
         }
     }
 
@@ -1422,7 +1422,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref showHydroPressureArrows, value, PropertyChangedFlags.View, nameof(ShowHydroPressureArrows));
+            SetValue(ref showHydroPressureArrows, value, PropertyChangedFlags.AffectsRender, nameof(ShowHydroPressureArrows));
         }
     }
 
@@ -1438,7 +1438,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref showPressurePanels, value, PropertyChangedFlags.View, nameof(ShowPressurePanels));
+            SetValue(ref showPressurePanels, value, PropertyChangedFlags.AffectsRender, nameof(ShowPressurePanels));
         }
     }
 
@@ -1454,7 +1454,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref pressurePanelColor, value, PropertyChangedFlags.View, nameof(PressurePanelColor));
+            SetValue(ref pressurePanelColor, value, PropertyChangedFlags.AffectsRender, nameof(PressurePanelColor));
         }
     }
 
@@ -1470,7 +1470,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref showDipoleElements, value, PropertyChangedFlags.View, nameof(ShowDipoleElements));
+            SetValue(ref showDipoleElements, value, PropertyChangedFlags.AffectsRender, nameof(ShowDipoleElements));
         }
     }
 
@@ -1486,7 +1486,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref dipoleElementColor, value, PropertyChangedFlags.View, nameof(DipoleElementColor));
+            SetValue(ref dipoleElementColor, value, PropertyChangedFlags.AffectsRender, nameof(DipoleElementColor));
         }
     }
 
@@ -1502,7 +1502,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref showDipoleElementEdges, value, PropertyChangedFlags.View, nameof(ShowDipoleElementEdges));
+            SetValue(ref showDipoleElementEdges, value, PropertyChangedFlags.AffectsRender, nameof(ShowDipoleElementEdges));
         }
     }
 
@@ -1518,7 +1518,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref showDipoleElementLabels, value, PropertyChangedFlags.View, nameof(ShowDipoleElementLabels));
+            SetValue(ref showDipoleElementLabels, value, PropertyChangedFlags.AffectsRender, nameof(ShowDipoleElementLabels));
         }
     }
 
@@ -1534,7 +1534,7 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
 
         set
         {
-            SetValue(ref panelModelLabelType, value, PropertyChangedFlags.View, nameof(PanelModelLabelType));
+            SetValue(ref panelModelLabelType, value, PropertyChangedFlags.AffectsRender, nameof(PanelModelLabelType));
         }
     }
     #endregion

@@ -31,7 +31,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Guide node validity depends on NodeNumber, so a change here re-raises
                 // GuideNodeNumber to re-run its validation.
-                if (SetValue(ref nodeNumber, value, PropertyChangedFlags.ModelChanged))
+                if (SetValue(ref nodeNumber, value, PropertyChangedFlags.AffectsResults))
                 {
                     RaisePropertyChanged(nameof(GuideNodeNumber));
                 }
@@ -44,7 +44,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public int GuideNodeNumber
         {
             get => guideNodeNumber;
-            set => SetValue(ref guideNodeNumber, value, PropertyChangedFlags.ModelChanged);
+            set => SetValue(ref guideNodeNumber, value, PropertyChangedFlags.AffectsResults);
         }
 
         [DataMember]
@@ -54,7 +54,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Length Diameter
         {
             get => diameter;
-            set => SetValue(ref diameter, value, PropertyChangedFlags.ModelChanged);
+            set => SetValue(ref diameter, value, PropertyChangedFlags.AffectsResults);
         }
 
         public ValidationResult ValidateGuideNodeNumber(string propertyName, int nodeNumber)

@@ -35,7 +35,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref x, value, "X", PropertyChangedFlags.UpdateModel );
+                SetValue(ref x, value, "X", PropertyChangedFlags.AffectsResults );
                 if (!IsInProcessOfCalculatingCoordinatesOrElementNumbers)
                 {
                     CalculateElementNumberAndAssemblyIndex();
@@ -52,7 +52,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref y, value, "Y", PropertyChangedFlags.UpdateModel );
+                SetValue(ref y, value, "Y", PropertyChangedFlags.AffectsResults );
                 if (!IsInProcessOfCalculatingCoordinatesOrElementNumbers)
                 {
                     CalculateElementNumberAndAssemblyIndex();
@@ -69,7 +69,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref z, value, "Z", PropertyChangedFlags.UpdateModel );
+                SetValue(ref z, value, "Z", PropertyChangedFlags.AffectsResults );
                 if (!IsInProcessOfCalculatingCoordinatesOrElementNumbers)
                 {
                     CalculateElementNumberAndAssemblyIndex();

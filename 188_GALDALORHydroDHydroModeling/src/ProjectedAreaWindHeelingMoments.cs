@@ -50,7 +50,7 @@ namespace GALDALOR.HydroD.HydroModeling
         [XmlIgnore]
         [Browsable(false)]
         public Reference<IElementModelConcept> ElementModel =>
-            this.GetHeelingForceModel() == null ? (IElementModelConcept)null : this.GetHeelingForceModel().ElementModel;
+            this.GetHeelingForceModel() == null ? default(Reference<IElementModelConcept>) : this.GetHeelingForceModel().ElementModel;
 
         /// <summary>
         /// Get the Global to Structure model transformation (which is based on the Global center of origin and the
@@ -491,7 +491,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public int Resolution
         {
             get { return resolution; }
-            set { SetValue(ref resolution, value, PropertyChangedFlags.MetaBitmapModified, nameof(Resolution)); }
+            set { SetValue(ref resolution, value, PropertyChangedFlags.Serializable, nameof(Resolution)); }
         }
 
         private Pressure? windPressure;
@@ -508,7 +508,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Pressure? WindPressure
         {
             get { return windPressure; }
-            set { SetValue(ref windPressure, value, PropertyChangedFlags.MetaBitmapModified, nameof(WindPressure)); }
+            set { SetValue(ref windPressure, value, PropertyChangedFlags.Serializable, nameof(WindPressure)); }
         }
 
         private bool constant;
@@ -521,7 +521,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool Constant
         {
             get { return constant; }
-            set { SetValue(ref constant, value, PropertyChangedFlags.BitmapModified, nameof(Constant)); }
+            set { SetValue(ref constant, value, PropertyChangedFlags.Serializable, nameof(Constant)); }
         }
 
         private Reference<LoadingCondition> loadingCondition;
@@ -544,7 +544,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetReference(ref loadingCondition, value, PropertyChangedFlags.MetaBitmapModified, nameof(LoadingCondition));
+                SetReference(ref loadingCondition, value, PropertyChangedFlags.Serializable, nameof(LoadingCondition));
             }
         }
 
@@ -558,7 +558,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Angle RotationAngle
         {
             get { return rotationAngle; }
-            set { SetValue(ref rotationAngle, value, PropertyChangedFlags.MetaBitmapModified, nameof(RotationAngle)); }
+            set { SetValue(ref rotationAngle, value, PropertyChangedFlags.Serializable, nameof(RotationAngle)); }
         }
 
         private Angle rotationAxisAzimuthAngle;
@@ -571,7 +571,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Angle RotationAxisAzimuthAngle
         {
             get { return rotationAxisAzimuthAngle; }
-            set { SetValue(ref rotationAxisAzimuthAngle, value, PropertyChangedFlags.MetaBitmapModified, nameof(RotationAxisAzimuthAngle)); }
+            set { SetValue(ref rotationAxisAzimuthAngle, value, PropertyChangedFlags.Serializable, nameof(RotationAxisAzimuthAngle)); }
         }
 
         private Color colorAboveWaterline;
@@ -584,7 +584,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Color ColorAboveWaterline
         {
             get { return colorAboveWaterline; }
-            set { SetValue(ref colorAboveWaterline, value, PropertyChangedFlags.Render, nameof(ColorAboveWaterline)); }
+            set { SetValue(ref colorAboveWaterline, value, PropertyChangedFlags.AffectsRender, nameof(ColorAboveWaterline)); }
         }
 
         private Color colorBelowWaterline;
@@ -597,7 +597,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Color ColorBelowWaterline
         {
             get { return colorBelowWaterline; }
-            set { SetValue(ref colorBelowWaterline, value, PropertyChangedFlags.Render, nameof(ColorBelowWaterline)); }
+            set { SetValue(ref colorBelowWaterline, value, PropertyChangedFlags.AffectsRender, nameof(ColorBelowWaterline)); }
         }
 
         private bool showStructureModel;
@@ -610,7 +610,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowStructureModel
         {
             get { return showStructureModel; }
-            set { SetValue(ref showStructureModel, value, PropertyChangedFlags.Render, nameof(ShowStructureModel)); }
+            set { SetValue(ref showStructureModel, value, PropertyChangedFlags.AffectsRender, nameof(ShowStructureModel)); }
         }
 
         private bool showRotationAxis;
@@ -623,7 +623,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowRotationAxis
         {
             get { return showRotationAxis; }
-            set { SetValue(ref showRotationAxis, value, PropertyChangedFlags.Render, nameof(ShowRotationAxis)); }
+            set { SetValue(ref showRotationAxis, value, PropertyChangedFlags.AffectsRender, nameof(ShowRotationAxis)); }
         }
 
         private bool showWindDirection;
@@ -636,7 +636,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowWindDirection
         {
             get { return showWindDirection; }
-            set { SetValue(ref showWindDirection, value, PropertyChangedFlags.Render, nameof(ShowWindDirection)); }
+            set { SetValue(ref showWindDirection, value, PropertyChangedFlags.AffectsRender, nameof(ShowWindDirection)); }
         }
 
         #endregion Serialized properties

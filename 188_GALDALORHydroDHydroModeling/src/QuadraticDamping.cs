@@ -51,7 +51,7 @@ public class QuadraticDamping : Concept
         }
         set
         {
-            base.SetValue<ForceTimeSquaredDividedByLengthSquared>(ref this.surge, value, PropertyChangedFlags.Data, "Surge");
+            base.SetValue<ForceTimeSquaredDividedByLengthSquared>(ref this.surge, value, PropertyChangedFlags.AffectsResults, "Surge");
         }
     }
 
@@ -67,7 +67,7 @@ public class QuadraticDamping : Concept
         }
         set
         {
-            base.SetValue<ForceTimeSquaredDividedByLengthSquared>(ref this.sway, value, PropertyChangedFlags.Data, "Sway");
+            base.SetValue<ForceTimeSquaredDividedByLengthSquared>(ref this.sway, value, PropertyChangedFlags.AffectsResults, "Sway");
         }
     }
 
@@ -83,7 +83,7 @@ public class QuadraticDamping : Concept
         }
         set
         {
-            base.SetValue<ForceTimeSquaredDividedByLengthSquared>(ref this.heave, value, PropertyChangedFlags.Data, "Heave");
+            base.SetValue<ForceTimeSquaredDividedByLengthSquared>(ref this.heave, value, PropertyChangedFlags.AffectsResults, "Heave");
         }
     }
 
@@ -99,7 +99,7 @@ public class QuadraticDamping : Concept
         }
         set
         {
-            base.SetValue<ForceTimeSquaredLength>(ref this.roll, value, PropertyChangedFlags.Data, "Roll");
+            base.SetValue<ForceTimeSquaredLength>(ref this.roll, value, PropertyChangedFlags.AffectsResults, "Roll");
         }
     }
 
@@ -115,7 +115,7 @@ public class QuadraticDamping : Concept
         }
         set
         {
-            base.SetValue<ForceTimeSquaredLength>(ref this.pitch, value, PropertyChangedFlags.Data, "Pitch");
+            base.SetValue<ForceTimeSquaredLength>(ref this.pitch, value, PropertyChangedFlags.AffectsResults, "Pitch");
         }
     }
 
@@ -131,7 +131,7 @@ public class QuadraticDamping : Concept
         }
         set
         {
-            base.SetValue<ForceTimeSquaredLength>(ref this.yaw, value, PropertyChangedFlags.Data, "Yaw");
+            base.SetValue<ForceTimeSquaredLength>(ref this.yaw, value, PropertyChangedFlags.AffectsResults, "Yaw");
         }
     }
 }

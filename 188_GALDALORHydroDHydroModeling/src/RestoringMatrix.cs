@@ -62,7 +62,7 @@ public class RestoringMatrix : Concept
         }
         set
         {
-            base.SetValue<AdditionalMatricesCoordinateSystemType>(ref this.coordinateSystemType, value, PropertyChangedFlags.Data, "CoordinateSystemType");
+            base.SetValue<AdditionalMatricesCoordinateSystemType>(ref this.coordinateSystemType, value, PropertyChangedFlags.AffectsResults, "CoordinateSystemType");
         }
     }
 }

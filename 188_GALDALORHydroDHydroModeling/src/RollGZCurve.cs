@@ -579,7 +579,7 @@ namespace GALDALOR.HydroD.HydroModeling
             set
             {
                 // Setting the reference requests an update of this concept.
-                SetReference(ref heelAngles, value, PropertyChangedFlags.RequestUpdate, nameof(HeelAngles));
+                SetReference(ref heelAngles, value, PropertyChangedFlags.AffectsResults, nameof(HeelAngles));
             }
         }
 

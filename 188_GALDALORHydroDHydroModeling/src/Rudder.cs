@@ -201,7 +201,7 @@ namespace GALDALOR.HydroD.HydroModeling
             { 
                 // Changing the characteristic flags Inputs and Topology, not just Properties,
                 // because it changes both the drawing and the analysis inputs.
-                SetReference(ref rudderCharacteristic, value, PropertyChangedFlags.Inputs | PropertyChangedFlags.Topology, nameof(this.RudderCharacteristic)); 
+                SetReference(ref rudderCharacteristic, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults, nameof(this.RudderCharacteristic)); 
             }
         }
 
@@ -232,7 +232,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref originX, value, PropertyChangedFlags.Properties, nameof(this.OriginX));
+                SetValue(ref originX, value, PropertyChangedFlags.AffectsResults, nameof(this.OriginX));
             }
         }
 
@@ -247,7 +247,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref originY, value, PropertyChangedFlags.Properties, nameof(this.OriginY));
+                SetValue(ref originY, value, PropertyChangedFlags.AffectsResults, nameof(this.OriginY));
             }
         }
 
@@ -262,7 +262,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref originZ, value, PropertyChangedFlags.Properties, nameof(this.OriginZ));
+                SetValue(ref originZ, value, PropertyChangedFlags.AffectsResults, nameof(this.OriginZ));
             }
         }
 
@@ -278,7 +278,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref rudderArea, value, PropertyChangedFlags.Properties, nameof(this.RudderArea));
+                SetValue(ref rudderArea, value, PropertyChangedFlags.AffectsResults, nameof(this.RudderArea));
             }
         }
 
@@ -294,7 +294,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref liftCoefficient, value, PropertyChangedFlags.Properties, nameof(this.LiftCoefficient));
+                SetValue(ref liftCoefficient, value, PropertyChangedFlags.AffectsResults, nameof(this.LiftCoefficient));
             }
         }
 

@@ -84,7 +84,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref k1, value, PropertyChangedFlags.Properties, nameof(this.K1));
+                SetValue(ref k1, value, PropertyChangedFlags.AffectsResults, nameof(this.K1));
             }
         }
 
@@ -99,7 +99,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref k2, value, PropertyChangedFlags.Properties, nameof(this.K2));
+                SetValue(ref k2, value, PropertyChangedFlags.AffectsResults, nameof(this.K2));
             }
         }
 
@@ -114,7 +114,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref k3, value, PropertyChangedFlags.Properties, nameof(this.K3));
+                SetValue(ref k3, value, PropertyChangedFlags.AffectsResults, nameof(this.K3));
             }
         }
 
@@ -129,7 +129,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref angularVelocity, value, PropertyChangedFlags.Properties, nameof(this.AngularVelocity));
+                SetValue(ref angularVelocity, value, PropertyChangedFlags.AffectsResults, nameof(this.AngularVelocity));
             }
         }
 
@@ -146,7 +146,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // MaxAngle is flagged as Inputs and Topology since rudders rebuild their geometry
                 // from it; the gains only flag Properties.
-                SetValue(ref maxAngle, value, PropertyChangedFlags.Inputs | PropertyChangedFlags.Topology, nameof(this.MaxAngle));
+                SetValue(ref maxAngle, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults, nameof(this.MaxAngle));
             }
         }
     }

@@ -164,7 +164,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 // Switching modes changes which properties are enabled and required, so every
                 // dependent property is re-announced. This happens only when the value really
                 // changed.
-                if (SetValue(ref useWaveHeightSurface, value, PropertyChangedFlags.Inputs, nameof(this.UseWaveHeightSurface)))
+                if (SetValue(ref useWaveHeightSurface, value, PropertyChangedFlags.AffectsResults, nameof(this.UseWaveHeightSurface)))
                 {
                     RaisePropertyChanged(nameof(this.Duration));
                     RaisePropertyChanged(nameof(this.UseSpreading));
@@ -190,7 +190,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetReference(ref waveHeightSurface, value, PropertyChangedFlags.Inputs, nameof(this.WaveHeightSurface));
+                SetReference(ref waveHeightSurface, value, PropertyChangedFlags.AffectsResults, nameof(this.WaveHeightSurface));
             }
         }
 
@@ -207,7 +207,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref duration, value, PropertyChangedFlags.Inputs, nameof(this.Duration));
+                SetValue(ref duration, value, PropertyChangedFlags.AffectsResults, nameof(this.Duration));
             }
         }
 
@@ -224,7 +224,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // IsSpreadingEnable and the required state of SpreadingFunction depend on this
                 // flag, so both are re-announced.
-                if (SetValue(ref useSpreading, value, PropertyChangedFlags.Inputs, nameof(this.UseSpreading)))
+                if (SetValue(ref useSpreading, value, PropertyChangedFlags.AffectsResults, nameof(this.UseSpreading)))
                 {
                     RaisePropertyChanged(nameof(this.IsSpreadingEnable));
                     RaisePropertyChanged(nameof(this.SpreadingFunction));
@@ -245,7 +245,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetReference(ref spreadingFunction, value, PropertyChangedFlags.Inputs, nameof(this.SpreadingFunction));
+                SetReference(ref spreadingFunction, value, PropertyChangedFlags.AffectsResults, nameof(this.SpreadingFunction));
             }
         }
     }

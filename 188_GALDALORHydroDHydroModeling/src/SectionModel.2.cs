@@ -471,7 +471,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     var patchesFolder = this.Children.FirstOrDefault() as PatchesFolder;
                     if (patchesFolder == null)
                     {
-                        patchesFolder = CreatePatchesFolder(workspaceService, this);
+                        patchesFolder = CreatePatchesFolder(workspaceService, this) as PatchesFolder;
                         if (patchesFolder == null)
                             return;
                     }

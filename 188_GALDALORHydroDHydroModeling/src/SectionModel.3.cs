@@ -142,7 +142,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 {
                     // The points are rescaled only when SetValue reports an actual change, so
                     // setting the same unit again never scales twice.
-                    if (this.SetValue(ref this.lengthUnit, value, PropertyChangedFlags.Normal | PropertyChangedFlags.CausesValidation))
+                    if (this.SetValue(ref this.lengthUnit, value, PropertyChangedFlags.None | PropertyChangedFlags.None))
                     {
                         this.OnLengthUnitChanged(oldValue);
                     }
@@ -627,7 +627,7 @@ namespace GALDALOR.HydroD.HydroModeling
             var workspace = this.GetWorkspace();
             // The workspace modified flag is captured first so that a rebuild alone does not mark
             // an unmodified workspace as changed.
-            bool wasModified = workspace?.IsModified ?? false;
+            bool wasModified = ((IModifiableObject)workspace)?.IsModified ?? false;
 
             try
             {
@@ -702,7 +702,7 @@ namespace GALDALOR.HydroD.HydroModeling
             // already modified workspace stays modified.
             if (workspace != null && !wasModified)
             {
-                workspace.IsModified = false;
+                ((IModifiableObject)workspace).IsModified = false;
             }
         }
 

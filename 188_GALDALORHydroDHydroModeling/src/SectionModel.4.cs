@@ -63,7 +63,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // Check whether patches have already been migrated (non-default values present)
             bool patchesAlreadyHaveData = patches.Any(p =>
-                p.PatchType != PatchType.MinusX || p.ElementsAcross != 0 || p.ElementsAlong != 0);
+                p.PatchType != default(PatchType) || p.ElementsAcross != 0 || p.ElementsAlong != 0);
             if (patchesAlreadyHaveData)
             {
                 return;
@@ -470,7 +470,7 @@ namespace GALDALOR.HydroD.HydroModeling
             // UpdatePatches runs after auto-sync resumes and outside undo, so derived state is not
             // recorded as separate undo steps.
             concept.ExecuteWithUndoRedoSuspend(() => concept.UpdatePatches());
-            concept.GetWorkspaceService().SetConceptVisibility(concept, Visibility.Hidden);
+            concept.GetWorkspaceService().SetConceptVisibility(concept, OBBEBEX.Sigma.ConceptCore.ViewSettings.Visibility.Hidden);
             concept.RefreshConceptVisibility = true;
 
             // Close transaction
@@ -604,7 +604,7 @@ namespace GALDALOR.HydroD.HydroModeling
         /// </summary>
         private static void SetPatchProperties(SectionModelPatch sectionModelPatch, GALDALOR.Sesam.Commons.ElementModel.SectionPatch patch)
         {
-            sectionModelPatch.PatchType = patch.Orientation;
+            sectionModelPatch.PatchType = (PatchType)patch.Orientation;
             sectionModelPatch.InitializeDefaultMeshParameters();
         }
 

@@ -368,7 +368,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     continue;
                 }
 
-                var spatch = new GALDALOR.Sesam.Commons.ElementModel.SectionPatch(patch.Name, patch.PatchType);
+                var spatch = new GALDALOR.Sesam.Commons.ElementModel.SectionPatch(patch.Name, (SectionOrientation)patch.PatchType);
 
                 foreach (var patchSection in patch.PatchSections)
                 {

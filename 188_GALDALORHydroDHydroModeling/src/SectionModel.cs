@@ -82,14 +82,14 @@ namespace GALDALOR.HydroD.HydroModeling {
         /// </summary>
         [SuppressMessage("Microsoft.Design", "CA1002:DoNotExposeGenericLists",
             Justification = "Will use internal AddPatchType() to create new entities and remove entities instead")]
-        private readonly RelationalList<PatchTypeInfo> patchTypes = new RelationalList<PatchTypeInfo>();
+        private RelationalList<PatchTypeInfo> patchTypes;
 
         /// <summary>
         ///  List of patch meshes used in this section model
         /// </summary>
         [SuppressMessage("Microsoft.Design", "CA1002:DoNotExposeGenericLists",
             Justification = "Will use internal AddPatchType() to create new entities and remove entities instead")]
-        private readonly RelationalList<PatchMeshInfo> patchMeshes = new RelationalList<PatchMeshInfo>();
+        private RelationalList<PatchMeshInfo> patchMeshes;
         #endregion
         private bool isSectionModelOutOfSyncWithFilename;
 
@@ -688,12 +688,8 @@ namespace GALDALOR.HydroD.HydroModeling {
         private void InitializeUpdatePatchesDebouncer() {
             if (updatePatchesDebouncer == null) {
                 // Runs the patch update without recording undo entries. Bursts of changes are
-                // collapsed by the 100 ms delay and 250 ms throttle, and a failed run is not
-                // retried.
-                updatePatchesDebouncer = new(() => ExecuteWithUndoRedoSuspend(UpdatePatches),
-                    delay: 100,
-                    throttle: 250,
-                    maxRetries: 0);
+                // collapsed by the 100 ms delay, and a failed run is not retried.
+                updatePatchesDebouncer = new(() => ExecuteWithUndoRedoSuspend(UpdatePatches), 100);
             }
         }
 

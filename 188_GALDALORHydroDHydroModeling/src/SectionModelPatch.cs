@@ -119,7 +119,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Only a real change of value reaches the section model, so setting the same type
                 // again does not trigger a sync.
-                if (SetValue(ref patchType, value, PropertyChangedFlags.Geometry))
+                if (SetValue(ref patchType, value, PropertyChangedFlags.AffectsResults))
                 {
                     GetSectionModel()?.SyncPatchTypeInfo(this);
                 }
@@ -139,7 +139,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // The new count is pushed to the section model only after the field has changed,
                 // which keeps the model's stored mesh info in step with this patch.
-                if (SetValue(ref elementsAcross, value, PropertyChangedFlags.Geometry))
+                if (SetValue(ref elementsAcross, value, PropertyChangedFlags.AffectsResults))
                 {
                     GetSectionModel()?.SyncPatchMeshInfo(this);
                 }
@@ -157,7 +157,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get => elementsAlong;
             set
             {
-                if (SetValue(ref elementsAlong, value, PropertyChangedFlags.Geometry))
+                if (SetValue(ref elementsAlong, value, PropertyChangedFlags.AffectsResults))
                 {
                     GetSectionModel()?.SyncPatchMeshInfo(this);
                 }
@@ -174,7 +174,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get => growthAcross;
             set
             {
-                if (SetValue(ref growthAcross, value, PropertyChangedFlags.Geometry))
+                if (SetValue(ref growthAcross, value, PropertyChangedFlags.AffectsResults))
                 {
                     GetSectionModel()?.SyncPatchMeshInfo(this);
                 }
@@ -191,7 +191,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get => growthAlong;
             set
             {
-                if (SetValue(ref growthAlong, value, PropertyChangedFlags.Geometry))
+                if (SetValue(ref growthAlong, value, PropertyChangedFlags.AffectsResults))
                 {
                     GetSectionModel()?.SyncPatchMeshInfo(this);
                 }
@@ -208,7 +208,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get => curveIntersection;
             set
             {
-                if (SetValue(ref curveIntersection, value, PropertyChangedFlags.Geometry))
+                if (SetValue(ref curveIntersection, value, PropertyChangedFlags.AffectsResults))
                 {
                     GetSectionModel()?.SyncPatchMeshInfo(this);
                 }
@@ -306,7 +306,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get => patchColor;
             set
             {
-                SetValue(ref patchColor, value, PropertyChangedFlags.Visual);
+                SetValue(ref patchColor, value, PropertyChangedFlags.AffectsRender);
             }
         }
 
@@ -331,11 +331,11 @@ namespace GALDALOR.HydroD.HydroModeling
         /// </summary>
         internal void SetMeshInfoDirect(PatchMeshInfo patchMeshInfo)
         {
-            SetValue(ref elementsAcross, patchMeshInfo.ElementsAcross, nameof(ElementsAcross), PropertyChangedFlags.Geometry);
-            SetValue(ref elementsAlong, patchMeshInfo.ElementsAlong, nameof(ElementsAlong), PropertyChangedFlags.Geometry);
-            SetValue(ref growthAcross, patchMeshInfo.GrowthAcross, nameof(GrowthAcross), PropertyChangedFlags.Geometry);
-            SetValue(ref growthAlong, patchMeshInfo.GrowthAlong, nameof(GrowthAlong), PropertyChangedFlags.Geometry);
-            SetValue(ref curveIntersection, patchMeshInfo.CurveIntersection, nameof(CurveIntersection), PropertyChangedFlags.Geometry);
+            SetValue(ref elementsAcross, patchMeshInfo.ElementsAcross, nameof(ElementsAcross), PropertyChangedFlags.AffectsResults);
+            SetValue(ref elementsAlong, patchMeshInfo.ElementsAlong, nameof(ElementsAlong), PropertyChangedFlags.AffectsResults);
+            SetValue(ref growthAcross, patchMeshInfo.GrowthAcross, nameof(GrowthAcross), PropertyChangedFlags.AffectsResults);
+            SetValue(ref growthAlong, patchMeshInfo.GrowthAlong, nameof(GrowthAlong), PropertyChangedFlags.AffectsResults);
+            SetValue(ref curveIntersection, patchMeshInfo.CurveIntersection, nameof(CurveIntersection), PropertyChangedFlags.AffectsResults);
             GetSectionModel()?.SyncPatchMeshInfo(this);
         }
 

@@ -183,7 +183,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
         get
         {
             if (customHeightCoefficients != null) return customHeightCoefficients;
-            customHeightCoefficients = new RelationalList<CustomHeightCoefficientItem>(this, "CustomHeightCoefficients", persisted: true);
+            customHeightCoefficients = new RelationalList<CustomHeightCoefficientItem>(this, "CustomHeightCoefficients");
             customHeightCoefficients.CollectionChanged += OnCustomHeightCoefficientsCollectionChanged;
             return customHeightCoefficients;
         }
@@ -209,7 +209,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
     [DataMember]
     [Scriptable(true)]
     [ValidationMethod("ValidateShapeCoefficients")]
-    public RelationalList<ShapeCoefficientItem> ShapeCoefficients => shapeCoefficients ??= new RelationalList<ShapeCoefficientItem>(this, "ShapeCoefficients", persisted: true);
+    public RelationalList<ShapeCoefficientItem> ShapeCoefficients => shapeCoefficients ??= new RelationalList<ShapeCoefficientItem>(this, "ShapeCoefficients");
 
     /// <inheritdoc cref="IWindHeelingMoments.ElementModel"/>
     [XmlIgnore]
@@ -637,7 +637,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
         if (CustomHeightCoefficients.IsNullOrEmpty()) return ValidationResult.Success;
         // Per-row errors are reported first, so the continuity checks below only ever see rows
         // whose own values already passed validation.
-        if (CustomHeightCoefficients.Any(x => x.HasErrors))
+        if (CustomHeightCoefficients.Any(x => x.HasErrors()))
         {
             return this.CreateLocalizedValidationResult(LocalizationKeys.InvalidHeightCoefficientItem);
         }
@@ -947,7 +947,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
 
     [XmlIgnore]
     [Browsable(false)]
-    public Matrix3D CalculatorCaseTransform
+    public Matrix3D? CalculatorCaseTransform
     {
         get;
         set;
@@ -960,7 +960,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
         get => method;
         set
         {
-            if (SetValue(ref method, value, PropertyChangedFlags.RequestUpdate, nameof(Method)))
+            if (SetValue(ref method, value, PropertyChangedFlags.AffectsResults, nameof(Method)))
             {
                 RaisePropertyChanged(nameof(IsGridResolutionMethod));
             }
@@ -977,7 +977,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
         get => resolution;
         // Changes are only relevant for the grid resolution method, and the value must be greater
         // than zero.
-        set => SetValue(ref resolution, value, PropertyChangedFlags.RequestUpdate | PropertyChangedFlags.RequestRender, nameof(Resolution));
+        set => SetValue(ref resolution, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsRender, nameof(Resolution));
     }
 
     [DataMember]
@@ -986,7 +986,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
     public QuantityTypes.Velocity WindVelocity
     {
         get => windVelocity;
-        set => SetValue(ref windVelocity, value, PropertyChangedFlags.RequestUpdate, nameof(WindVelocity));
+        set => SetValue(ref windVelocity, value, PropertyChangedFlags.AffectsResults, nameof(WindVelocity));
     }
 
     [DataMember]
@@ -996,7 +996,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
         get => heightCoefficientDefinition;
         set
         {
-            if (SetValue(ref heightCoefficientDefinition, value, PropertyChangedFlags.RequestUpdate, nameof(HeightCoefficientDefinition)))
+            if (SetValue(ref heightCoefficientDefinition, value, PropertyChangedFlags.AffectsResults, nameof(HeightCoefficientDefinition)))
             {
                 RaisePropertyChanged(nameof(IsHeightCoefficientsVisible));
                 RaisePropertyChanged(nameof(IsCustomHeightCoefficientsVisible));
@@ -1019,7 +1019,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
             ResolveReference(ref loadingCondition);
             return loadingCondition;
         }
-        set => SetReference(ref loadingCondition, value, PropertyChangedFlags.RequestUpdate | PropertyChangedFlags.RequestRender, nameof(LoadingCondition));
+        set => SetReference(ref loadingCondition, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsRender, nameof(LoadingCondition));
     }
 
     [DataMember]
@@ -1027,7 +1027,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
     public QuantityTypes.Angle RotationAngle
     {
         get => rotationAngle;
-        set => SetValue(ref rotationAngle, value, PropertyChangedFlags.RequestUpdate | PropertyChangedFlags.RequestRender, nameof(RotationAngle));
+        set => SetValue(ref rotationAngle, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsRender, nameof(RotationAngle));
     }
 
     [DataMember]
@@ -1035,7 +1035,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
     public QuantityTypes.Angle RotationAxisAzimuthAngle
     {
         get => rotationAxisAzimuthAngle;
-        set => SetValue(ref rotationAxisAzimuthAngle, value, PropertyChangedFlags.RequestUpdate | PropertyChangedFlags.RequestRender, nameof(RotationAxisAzimuthAngle));
+        set => SetValue(ref rotationAxisAzimuthAngle, value, PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsRender, nameof(RotationAxisAzimuthAngle));
     }
 
     [DataMember]
@@ -1045,7 +1045,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
     public Color Color
     {
         get => color;
-        set => SetValue(ref color, value, PropertyChangedFlags.RequestRender, nameof(Color));
+        set => SetValue(ref color, value, PropertyChangedFlags.AffectsRender, nameof(Color));
     }
 
     [DataMember]
@@ -1053,7 +1053,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
     public bool ShowStructureModel
     {
         get => showStructureModel;
-        set => SetValue(ref showStructureModel, value, PropertyChangedFlags.RequestRender, nameof(ShowStructureModel));
+        set => SetValue(ref showStructureModel, value, PropertyChangedFlags.AffectsRender, nameof(ShowStructureModel));
     }
 
     [DataMember]
@@ -1061,7 +1061,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
     public bool ShowRotationAxis
     {
         get => showRotationAxis;
-        set => SetValue(ref showRotationAxis, value, PropertyChangedFlags.RequestRender, nameof(ShowRotationAxis));
+        set => SetValue(ref showRotationAxis, value, PropertyChangedFlags.AffectsRender, nameof(ShowRotationAxis));
     }
 
     [DataMember]
@@ -1069,7 +1069,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
     public bool ShowWindDirection
     {
         get => showWindDirection;
-        set => SetValue(ref showWindDirection, value, PropertyChangedFlags.RequestRender, nameof(ShowWindDirection));
+        set => SetValue(ref showWindDirection, value, PropertyChangedFlags.AffectsRender, nameof(ShowWindDirection));
     }
 
     [DataMember]
@@ -1079,7 +1079,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
     public double BeamShapeCoefficient
     {
         get => beamShapeCoefficient;
-        set => SetValue(ref beamShapeCoefficient, value, PropertyChangedFlags.RequestUpdate, nameof(BeamShapeCoefficient));
+        set => SetValue(ref beamShapeCoefficient, value, PropertyChangedFlags.AffectsResults, nameof(BeamShapeCoefficient));
     }
 
     [DataMember]
@@ -1089,7 +1089,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
     public double PlateShapeCoefficient
     {
         get => plateShapeCoefficient;
-        set => SetValue(ref plateShapeCoefficient, value, PropertyChangedFlags.RequestUpdate, nameof(PlateShapeCoefficient));
+        set => SetValue(ref plateShapeCoefficient, value, PropertyChangedFlags.AffectsResults, nameof(PlateShapeCoefficient));
     }
 
     [DataMember]
@@ -1099,6 +1099,6 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
     public double SolidShapeCoefficient
     {
         get => solidShapeCoefficient;
-        set => SetValue(ref solidShapeCoefficient, value, PropertyChangedFlags.RequestUpdate, nameof(SolidShapeCoefficient));
+        set => SetValue(ref solidShapeCoefficient, value, PropertyChangedFlags.AffectsResults, nameof(SolidShapeCoefficient));
     }
 }

@@ -46,7 +46,7 @@ namespace GALDALOR.HydroD.HydroModeling
 			set
 			{
 				var oldValue = _position;
-				if (SetValue(ref _position, value, "Position", PropertyChangedFlags.Geometry | PropertyChangedFlags.ModelState))
+				if (SetValue(ref _position, value, "Position", PropertyChangedFlags.AffectsResults | PropertyChangedFlags.AffectsResults))
 				{
 					OnPositionChanged(oldValue, value);
 				}
@@ -161,7 +161,7 @@ namespace GALDALOR.HydroD.HydroModeling
 			{
 				// Connected is derived from this number, so it is raised again whenever the number
 				// actually changes.
-				if (SetValue(ref _connectedCompartmentNumber, value, PropertyChangedFlags.ModelState, "ConnectedCompartmentNumber"
+				if (SetValue(ref _connectedCompartmentNumber, value, PropertyChangedFlags.AffectsResults, "ConnectedCompartmentNumber"
 				))
 				{
 					RaisePropertyChanged("Connected");
@@ -239,7 +239,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public OpeningType OpeningType
 		{
 			get { return _openingType; }
-			set { SetValue(ref _openingType, value, PropertyChangedFlags.Graphics | PropertyChangedFlags.ModelState, "OpeningType"); }
+			set { SetValue(ref _openingType, value, PropertyChangedFlags.AffectsRender | PropertyChangedFlags.AffectsResults, "OpeningType"); }
 		}
 
 
@@ -251,7 +251,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public bool Visible
 		{
 			get { return _visible; }
-			set { SetValue(ref _visible, value, PropertyChangedFlags.Graphics, "Visible"); }
+			set { SetValue(ref _visible, value, PropertyChangedFlags.AffectsRender, "Visible"); }
 		}
 
 		/// <summary>
@@ -262,7 +262,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		public Vector3D Direction
 		{
 			get { return _direction; }
-			set { SetValue(ref _direction, value, PropertyChangedFlags.Graphics, "Direction"); }
+			set { SetValue(ref _direction, value, PropertyChangedFlags.AffectsRender, "Direction"); }
 		}
 
 		private OpeningType _openingType;

@@ -45,7 +45,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetValue(ref startHeading, value, PropertyChangedFlags.Inputs, nameof(this.StartHeading));
+                SetValue(ref startHeading, value, PropertyChangedFlags.AffectsResults, nameof(this.StartHeading));
             }
         }
 
@@ -62,7 +62,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                SetReference(ref spectrum, value, PropertyChangedFlags.Inputs, nameof(this.Spectrum));
+                SetReference(ref spectrum, value, PropertyChangedFlags.AffectsResults, nameof(this.Spectrum));
             }
         }
     }

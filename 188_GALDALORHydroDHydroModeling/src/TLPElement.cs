@@ -63,7 +63,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public int Node
         {
             get => node;
-            set => SetValue(ref node, value, PropertyChangedFlags.ModelChanged);
+            set => SetValue(ref node, value, PropertyChangedFlags.AffectsResults);
         }
 
         [DataMember]
@@ -77,7 +77,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 ResolveReference(ref tLPProperty);
                 return tLPProperty;
             }
-            set => SetReference(ref tLPProperty, value, PropertyChangedFlags.ModelChanged);
+            set => SetReference(ref tLPProperty, value, PropertyChangedFlags.AffectsResults);
         }
 
         #region localized ValidationResult message

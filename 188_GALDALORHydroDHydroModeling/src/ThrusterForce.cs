@@ -127,7 +127,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Force MaximumForce
         {
             get => maximumForce;
-            set => SetValue(ref maximumForce, value, PropertyChangedFlags.AffectsSceneRender, nameof(MaximumForce));
+            set => SetValue(ref maximumForce, value, PropertyChangedFlags.AffectsRender, nameof(MaximumForce));
         }
     }
 }

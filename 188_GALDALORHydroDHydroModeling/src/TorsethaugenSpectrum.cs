@@ -80,7 +80,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                this.SetValue(ref this.hs, value, PropertyChangedFlags.AffectsDerivedValues, "Hs");
+                this.SetValue(ref this.hs, value, PropertyChangedFlags.AffectsResults, "Hs");
             }
         }
 
@@ -99,7 +99,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
             set
             {
-                this.SetValue(ref this.tp, value, PropertyChangedFlags.AffectsDerivedValues, "Tp");
+                this.SetValue(ref this.tp, value, PropertyChangedFlags.AffectsResults, "Tp");
             }
         }
     }

@@ -165,7 +165,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 var from = type;
                 // Dependents are notified only when SetValue reports an actual change. Setting the
                 // same Type again raises nothing and does not call OnTypeChanged.
-                if (SetValue(ref type, value, "Type", PropertyChangedFlags.Branch))
+                if (SetValue(ref type, value, "Type", PropertyChangedFlags.Recursive))
                 {
                     // The three enable flags are computed from Type, so they must be re-raised
                     // here or bound views keep stale enablement.
@@ -239,7 +239,7 @@ namespace GALDALOR.HydroD.HydroModeling
             // Errors are checked in a fixed order: HeelAngles, then WaterlineZs, then Azimuths.
             // Only the first error found is turned into an exception, and null means no stored
             // errors.
-            ErrorEntry error;
+            ValidationResult error;
             error = ErrorsContainer.GetErrors("HeelAngles").FirstOrDefault();
 
             if (error != null)
@@ -271,7 +271,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Length WaterlineZ
         {
             get { return waterlineZ; }
-            set { SetValue(ref waterlineZ, value, "WaterlineZ", PropertyChangedFlags.Result); }
+            set { SetValue(ref waterlineZ, value, "WaterlineZ", PropertyChangedFlags.AffectsResults); }
         }
 
         /// <summary>Gets or sets the RotationAngle.
@@ -281,7 +281,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Angle RotationAngle
         {
             get { return heelAngle; }
-            set { SetValue(ref heelAngle, value, "RotationAngle", PropertyChangedFlags.Result); }
+            set { SetValue(ref heelAngle, value, "RotationAngle", PropertyChangedFlags.AffectsResults); }
         }
 
         /// <summary>Gets or sets the RotationAxisAzimuthAngle.
@@ -291,7 +291,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public Angle RotationAxisAzimuthAngle
         {
             get { return azimuth; }
-            set { SetValue(ref azimuth, value, "RotationAxisAzimuthAngle", PropertyChangedFlags.Result); }
+            set { SetValue(ref azimuth, value, "RotationAxisAzimuthAngle", PropertyChangedFlags.AffectsResults); }
         }
 
         /// <summary>Gets the Azimuths.

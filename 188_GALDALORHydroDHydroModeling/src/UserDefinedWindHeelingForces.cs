@@ -343,8 +343,8 @@ public class UserDefinedWindHeelingForces : UserDefinedWindHeelingBase
                 this.WaterlineZ,
                 this.RotationAngle,
                 centerPosition,
-                ref force,
-                ref z);
+                out force,
+                out z);
 
             this.WindHeelingForce = force;
             this.WindHeelingForceCenterZ = z;

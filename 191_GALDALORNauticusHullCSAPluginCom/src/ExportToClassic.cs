@@ -1,4 +1,5 @@
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.GirderPositions;
+using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CommonModels;
 using GALDALOR.Nauticus.Hull.CommonModels.Extensions;
 using GALDALOR.Nauticus.Hull.CrossSection;
@@ -7,6 +8,7 @@ using GALDALOR.Nauticus.ShipData.Plugin.Utils;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using WorkspaceInfo = GALDALOR.Nauticus.Hull.CommonModels.WorkspaceInfo;
 
 namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
 {
@@ -50,6 +52,41 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
             }
             // An empty string, never null, signals that no folder was found.
             return string.Empty;
+        }
+
+        /// <summary>
+        /// Writes the workspace's hull as a classic Nauticus vessel in vesselDir (by default the vessel's folder in the
+        /// classic vessel folder): the folder gets its sub folders and loses its old CSIS and cross-section files, then
+        /// receives the ship data, frame table, compartments and loads, and the cross sections made from the 3D model.
+        /// </summary>
+        /// <param name="includeModelsWithScriptIds">The Csis model script ids to make cross sections of: null for all, an
+        /// empty list for none (the ship's data only).</param>
+        public static void SaveToClassic(string vesselId, string vesselDir, List<string> includeModelsWithScriptIds)
+        {
+            if (string.IsNullOrEmpty(vesselDir))
+            {
+                var classicFolder = ClassicVesselFolder();
+                vesselDir = string.IsNullOrEmpty(classicFolder) ? HullPath.VesselDir(vesselId) : Path.Combine(classicFolder, vesselId);
+            }
+
+            // The vessel's files go to vesselDir while it is written; a folder the vessel had before is given back after.
+            var previousDir = HullPath.SpecialVesselFolder_IsDefined(vesselId) ? HullPath.VesselDir(vesselId) : null;
+            HullPath.SpecialVesselFolder_Add(vesselId, vesselDir);
+            try
+            {
+                DeleteOldVesselData(new DirectoryInfo(vesselDir));
+                MakeHullSubDirectories(vesselDir);
+                var cc = MakeCrossSectionComponent(vesselId, includeModelsWithScriptIds);
+                cc.Ship.SaveAll(true);
+                cc.Save();
+            }
+            finally
+            {
+                if (previousDir != null)
+                    HullPath.SpecialVesselFolder_Add(vesselId, previousDir);
+                else
+                    HullPath.SpecialVesselFolder_Remove(vesselId);
+            }
         }
 
         public static void ShowInViewer()

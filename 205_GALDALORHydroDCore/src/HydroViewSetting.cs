@@ -386,6 +386,34 @@ namespace GALDALOR.HydroD.Core
                 BackColor = SolidBackColor
             };
         }
+        /// <summary>
+        /// The plate style with panels and edges shown and the panels shrunk by the set shrink factor.
+        /// </summary>
+        public PanelStyle GetPlateStyle()
+        {
+            return GetPlateStyle(true, true, true);
+        }
+        /// <summary>
+        /// The solid style with solids and edges shown and shrunk by the set shrink factor.
+        /// </summary>
+        public PanelStyle GetSolidStyle()
+        {
+            return GetSolidStyle(true, true, true);
+        }
+        /// <summary>
+        /// The default plate style with panels and edges shown and the panels shrunk by the set shrink factor.
+        /// </summary>
+        public static PanelStyle GetDefaultPlateStyle(ViewSetting viewSetting)
+        {
+            return GetDefaultPlateStyle(viewSetting, true, true, true);
+        }
+        /// <summary>
+        /// The default solid style with solids and edges shown and shrunk by the set shrink factor.
+        /// </summary>
+        public static PanelStyle GetDefaultSolidStyle(ViewSetting viewSetting)
+        {
+            return GetDefaultSolidStyle(viewSetting, true, true, true);
+        }
         #endregion Public Get Methods
         #region Private Helper Methods
         /// <summary>

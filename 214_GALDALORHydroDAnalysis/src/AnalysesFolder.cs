@@ -14,7 +14,7 @@ namespace GALDALOR.HydroD.Analysis
     /// <summary>
     /// Both parent and name are ignored by this constructor.
     /// </summary>
-    public AnalysesFolder(CompositeConcept parent, string name)
+    public AnalysesFolder(CompositeConcept parent, string name) : base(parent, name)
     {
     }
   }

@@ -27,8 +27,13 @@ namespace GALDALOR.HydroD.Analysis
         }
 
 
-        public ProjectedAreaWindHeelingMomentResult(GALDALOR.Sesam.Commons.Hydro.ExecutionModel.ProjectedAreaWindHeelingMomentResult r)
+        public ProjectedAreaWindHeelingMomentResult(GALDALOR.Sesam.Commons.Hydro.ExecutionModel.ProjectedAreaWindHeelingMomentResult r) : base(r)
         {
+            _centerOfAreaAbove = r.CenterOfAreaAbove;
+            _centerOfAreaBelow = r.CenterOfAreaBelow;
+            _projectedAreaAbove = r.ProjectedAreaAbove;
+            _projectedAreaBelow = r.ProjectedAreaBelow;
+            _heightAboveDeck = r.VerticalDistanceToLateralCenterOfResistance;
         }
 
         /// <summary>
@@ -40,11 +45,11 @@ namespace GALDALOR.HydroD.Analysis
             set => _centerOfAreaAbove = value;
         }
 
-        public Length? CenterOfAreaAboveX => default;
+        public Length? CenterOfAreaAboveX => _centerOfAreaAbove.X;
 
-        public Length? CenterOfAreaAboveY => default;
+        public Length? CenterOfAreaAboveY => _centerOfAreaAbove.Y;
 
-        public Length? CenterOfAreaAboveZ => default;
+        public Length? CenterOfAreaAboveZ => _centerOfAreaAbove.Z;
 
         /// <summary>
         /// Counterpart of CenterOfAreaAbove for the area below.
@@ -55,11 +60,11 @@ namespace GALDALOR.HydroD.Analysis
             set => _centerOfAreaBelow = value;
         }
 
-        public Length? CenterOfAreaBelowX => default;
+        public Length? CenterOfAreaBelowX => _centerOfAreaBelow.X;
 
-        public Length? CenterOfAreaBelowY => default;
+        public Length? CenterOfAreaBelowY => _centerOfAreaBelow.Y;
 
-        public Length? CenterOfAreaBelowZ => default;
+        public Length? CenterOfAreaBelowZ => _centerOfAreaBelow.Z;
 
         /// <summary>
         /// Contributing projected area above

@@ -29,7 +29,12 @@ namespace GALDALOR.HydroD.Analysis
 
         /// <summary />
         public ShapeCoefficientWindHeelingMomentElementResult(GALDALOR.Sesam.Commons.Hydro.ExecutionModel.ShapeCoefficientWindHeelingMomentElementResult r)
-        { 
+        {
+            _hierarchyRef = r.HierarchyReferenceNumber;
+            _elemNo = r.ElementNumber;
+            _projectedArea = r.ProjectedArea;
+            _windForce = r.WindForce;
+            _centerOfProjectedArea = r.CenterOfProjectedArea;
         }
 
         /// <summary>
@@ -62,11 +67,11 @@ namespace GALDALOR.HydroD.Analysis
             set => _projectedArea = value;
         }
         
-        public Length? CenterOfProjectedAreaX => default;
+        public Length? CenterOfProjectedAreaX => _centerOfProjectedArea.X;
 
-        public Length? CenterOfProjectedAreaY => default;
+        public Length? CenterOfProjectedAreaY => _centerOfProjectedArea.Y;
 
-        public Length? CenterOfProjectedAreaZ => default;
+        public Length? CenterOfProjectedAreaZ => _centerOfProjectedArea.Z;
 
         /// <summary>
         /// Projected heeling moment of the element

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
 
@@ -22,15 +23,17 @@ namespace GALDALOR.HydroD.Analysis
         }
 
         /// <summary />
-        public ShapeCoefficientWindHeelingMomentResult(GALDALOR.Sesam.Commons.Hydro.ExecutionModel.ShapeCoefficientWindHeelingMomentResult r)
-        { 
+        public ShapeCoefficientWindHeelingMomentResult(GALDALOR.Sesam.Commons.Hydro.ExecutionModel.ShapeCoefficientWindHeelingMomentResult r) : base(r)
+        {
+            _centerOfAreaBelow = r.CenterOfAreaBelow;
+            _elementResults = r.ElementResults?.Select(e => new ShapeCoefficientWindHeelingMomentElementResult(e)).ToList();
         }
 
-        public Length? CenterOfAreaBelowX => default;
+        public Length? CenterOfAreaBelowX => _centerOfAreaBelow.X;
 
-        public Length? CenterOfAreaBelowY => default;
+        public Length? CenterOfAreaBelowY => _centerOfAreaBelow.Y;
 
-        public Length? CenterOfAreaBelowZ => default;
+        public Length? CenterOfAreaBelowZ => _centerOfAreaBelow.Z;
 
         /// <summary>
         /// Center of area below ground level

@@ -25,22 +25,22 @@ namespace GALDALOR.HydroD.Analysis
         /// property grids.
         /// </summary>
         [Browsable(false), XmlIgnore]
-        public string CompartmentName => null;
+        public string CompartmentName => CompartmentResult.Name;
 
         [Browsable(false), XmlIgnore]
-        public Fraction ActualPermeability => default;
+        public Fraction ActualPermeability => CompartmentResult.ActualPermeability;
 
         [XmlIgnore, Browsable(false)]
-        public Volume FluidVolume => default;
+        public Volume FluidVolume => CompartmentResult.FluidVolume;
 
         [XmlIgnore, Browsable(false)]
-        public Length CenterOfGravityX => default;
+        public Length CenterOfGravityX => CompartmentResult.CenterOfGravityX;
 
         [XmlIgnore, Browsable(false)]
-        public Length CenterOfGravityY => default;
+        public Length CenterOfGravityY => CompartmentResult.CenterOfGravityY;
 
         [XmlIgnore, Browsable(false)]
-        public Length CenterOfGravityZ => default;
+        public Length CenterOfGravityZ => CompartmentResult.CenterOfGravityZ;
 
         /// <summary>
         /// This member is private, XmlIgnore and not browsable, so the wrapped result is neither

@@ -35,6 +35,12 @@ namespace GALDALOR.HydroD.Analysis
         /// <param name="r">The r.</param>
 		public WindHeelingMomentResult(HeelingMomentResult r)
         {
+            angleOfRotation = r.AngleOfRotation;
+            heelingMoment = r.HeelingMoment;
+            centerOfLateralResistanceGlobalX = r.CenterOfLateralResistanceGlobal.X;
+            centerOfLateralResistanceGlobalY = r.CenterOfLateralResistanceGlobal.Y;
+            centerOfLateralResistanceGlobalZ = r.CenterOfLateralResistanceGlobal.Z;
+            heelingArm = r.HeelingArm;
         }
 
         /// <summary>
@@ -56,6 +62,7 @@ namespace GALDALOR.HydroD.Analysis
             }
             set
             {
+                this.angleOfRotation = value;
             }
         }
 
@@ -76,6 +83,7 @@ namespace GALDALOR.HydroD.Analysis
             }
             set
             {
+                this.heelingMoment = value;
             }
         }
 
@@ -96,6 +104,7 @@ namespace GALDALOR.HydroD.Analysis
             }
             set
             {
+                this.centerOfLateralResistanceGlobalX = value;
             }
         }
 
@@ -114,6 +123,7 @@ namespace GALDALOR.HydroD.Analysis
             }
             set
             {
+                this.centerOfLateralResistanceGlobalY = value;
             }
         }
 
@@ -132,6 +142,7 @@ namespace GALDALOR.HydroD.Analysis
             }
             set
             {
+                this.centerOfLateralResistanceGlobalZ = value;
             }
         }
 
@@ -151,6 +162,7 @@ namespace GALDALOR.HydroD.Analysis
             }
             set
             {
+                this.heelingArm = value;
             }
         }
     }

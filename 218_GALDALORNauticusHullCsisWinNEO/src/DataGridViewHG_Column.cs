@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Command;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {

@@ -11,40 +11,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
     /// </summary>
     internal class CompositeCompartment : ICompartment
     {
-        public double IntactFillingFraction
-        {
-            get { return 0; }
-            set { }
-        }
-
-        public double FillingFraction
-        {
-            get { return 0; }
-            set { }
-        }
-
-        public double FluidDensity
-        {
-            get { return 0; }
-            private set { }
-        }
-
         private readonly ICompartment[] compartments;
         private readonly int compartmentId;
         private readonly CompositeVolumeIntegrator volumeIntegrator;
 
-        private double groupVolume;
-        private double groupFluidDensity;
-        private Point3D groupCenterOfVolume;
-        private bool damageStatus;
-        private double intactPermeability;
-        private double floodedPermeability;
-        private bool plateThicknessCorrection;
-
-        /// <summary>
-        /// The caller's array is kept by reference, not copied, so later changes to its entries are
-        /// seen through this compartment.
-        /// </summary>
         internal CompositeCompartment(ICompartment[] compartments, int compartmentId)
         {
             this.compartments = compartments;
@@ -54,27 +24,51 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             volumeIntegrator = new CompositeVolumeIntegrator(compartments.Select(c => c == null ? null : c.GetVolumeIntegrator()));
         }
 
+        private IEnumerable<ICompartment> Members => compartments.Where(c => c != null);
+
         /// <summary>
-        /// Volume of the compartment
+        /// The group is filled evenly: setting a filling fraction sets it on every member, and reading one gives the
+        /// volume-weighted mean of the members.
         /// </summary>
+        public double IntactFillingFraction
+        {
+            get { return Weighted(c => c.IntactFillingFraction); }
+            set { foreach (var c in Members) c.IntactFillingFraction = value; }
+        }
+
+        public double FillingFraction
+        {
+            get { return Weighted(c => c.FillingFraction); }
+            set { foreach (var c in Members) c.FillingFraction = value; }
+        }
+
+        /// <summary>
+        /// The mean density of the fluid the members hold (by filled volume; by volume when empty).
+        /// </summary>
+        public double FluidDensity
+        {
+            get
+            {
+                var filled = Members.Sum(c => c.Volume * c.FillingFraction);
+                return filled > 0 ? Members.Sum(c => c.Volume * c.FillingFraction * c.FluidDensity) / filled : Weighted(c => c.FluidDensity);
+            }
+        }
+
         public double Volume
         {
-            get { return 0; }
-            private set { }
+            get { return Members.Sum(c => c.Volume); }
         }
 
-        /// <summary>
-        /// Center of volume of the compartment.
-        /// </summary>
         public Point3D CenterOfVolume
         {
-            get { return groupCenterOfVolume; }
-            private set { }
+            get
+            {
+                var volume = Volume;
+                return volume == 0 ? Point3D.Undefined : new Point3D(Members.Sum(c => c.Volume * c.CenterOfVolume.X) / volume,
+                    Members.Sum(c => c.Volume * c.CenterOfVolume.Y) / volume, Members.Sum(c => c.Volume * c.CenterOfVolume.Z) / volume);
+            }
         }
 
-        /// <summary>
-        /// Fluid center of gravity of the compartment
-        /// </summary>
         public Point3D FluidCenterOfGravity
         {
             get
@@ -89,133 +83,93 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
                     y += m * p.Y;
                     z += m * p.Z;
                 }
-
                 return mass == 0 ? Point3D.Undefined : new Point3D(x / mass, y / mass, z / mass);
             }
         }
 
-        /// <summary>
-        /// Set the compartment to be damaged and flooded
-        /// </summary>
         public bool IsDamaged
         {
-            get { return true; }
-            set { }
+            get { return Members.Any(c => c.IsDamaged); }
+            set { foreach (var c in Members) c.IsDamaged = value; }
         }
 
-        /// <summary>
-        /// Set the compartment to be intact and have a free surface
-        /// </summary>
         public bool HasFreeSurface
         {
-            get { return true; }
-            set { }
+            get { return Members.Any(c => c.HasFreeSurface); }
+            set { foreach (var c in Members) c.HasFreeSurface = value; }
         }
 
-        /// <summary>
-        /// Set the compartment to be flooded and have no free surface.
-        /// </summary>
-        /// <remarks>
-        /// Set only if the top of a damaged compartment is below the waterline.
-        /// </remarks>
         public bool IsFloodedByOpening
         {
-            get { return true; }
-            set { }
+            get { return Members.Any(c => c.IsFloodedByOpening); }
+            set { foreach (var c in Members) c.IsFloodedByOpening = value; }
         }
 
         public bool IsDeckTank
         {
-            get
-            {
-                return true;
-            }
+            get { return Members.Any(c => c.IsDeckTank); }
         }
 
-        /// <summary>
-        /// Openings of the compartment.
-        /// </summary>
         public IEnumerable<IOpening> Openings
         {
-            get
-            {
-                return null;
-            }
+            get { return Members.SelectMany(c => c.Openings ?? Enumerable.Empty<IOpening>()); }
         }
 
-        /// <summary>
-        /// Permeability of the space containing the fluid when the
-        /// ship is damaged.
-        /// </summary>
         public double FloodedPermeability
         {
-            get { return 0; }
-            private set { }
+            get { return Weighted(c => c.FloodedPermeability); }
         }
 
-        /// <summary>
-        /// Permeability of the space containing the fluid when the
-        /// ship is intact.
-        /// </summary>
         public double IntactPermeability
         {
-            get { return 0; }
-            private set { }
+            get { return Weighted(c => c.IntactPermeability); }
         }
 
-        /// <summary>
-        /// Indicates if the compartment supports Plate Thickness Correction or not
-        /// </summary>
         public bool PlateThicknessCorrection
         {
-            get { return true; }
-            private set { }
+            get { return Members.Any(c => c.PlateThicknessCorrection); }
         }
 
-        /// <summary>
-        /// The Id of the Compartment.
-        /// </summary>
         public int Id
         {
-            get { return 0; }
+            get { return compartmentId; }
         }
 
-        /// <summary>
-        /// Get the volume integrator for the compartment.
-        /// </summary>
         public IVolumeIntegrator GetVolumeIntegrator()
         {
-            return null;
+            return volumeIntegrator;
         }
 
-        /// <summary>
-        /// Get the part of the volume integrator below the draughtplane for this compartment.
-        /// </summary>
         public IVolumeIntegrator GetPartVolumeIntegrator(Plane crossSection)
         {
-            return null;
+            return new CompositeVolumeIntegrator(compartments.Select(c => c?.GetPartVolumeIntegrator(crossSection)));
         }
 
         /// <summary>
-        /// Get the surface integrator for the compartment at the given cross section
+        /// The members' surfaces are not joined into one: the first member's is given.
         /// </summary>
-        /// <param name="crossSection">The cross section given in global coordinates</param>
-        /// <param name="integratePositiveSide">True for the part of the plane with positive distance; false for the part with negative distance</param>
         public ISurfaceIntegrator<SectionSurfaceIntegrationInput, SectionSurfaceIntegrationResults> GetPartSurfaceIntegrator(Plane crossSection, bool integratePositiveSide, bool pressureIsOnPositiveSide = true)
         {
-            return null;
+            return Members.FirstOrDefault()?.GetPartSurfaceIntegrator(crossSection, integratePositiveSide, pressureIsOnPositiveSide);
         }
 
-        /// <summary>
-        /// Clone the compartment into a new compartment object
-        /// </summary>
         public ICompartment Clone()
         {
-            return null;
+            return new CompositeCompartment(compartments.Select(c => c?.Clone()).ToArray(), compartmentId);
         }
 
         public void Initialize(ILoadCase loadCase)
         {
+            foreach (var c in Members)
+            {
+                c.Initialize(loadCase);
+            }
+        }
+
+        private double Weighted(System.Func<ICompartment, double> value)
+        {
+            var volume = Volume;
+            return volume == 0 ? Members.Select(value).DefaultIfEmpty(0).Average() : Members.Sum(c => c.Volume * value(c)) / volume;
         }
     }
 }

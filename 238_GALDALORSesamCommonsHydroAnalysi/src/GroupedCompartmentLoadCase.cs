@@ -14,10 +14,6 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         private readonly ICompartmentLoadCase loadCase;
         private readonly CompartmentGroup[] groups;
         readonly List<ICompartment> compartments;
-        private bool plateThicknessCorrection;
-        private FloatingPosition initialFloatingPosition;
-        private readonly double dipoleVolume;
-        private readonly Point3D centerOfDipoleVolume;
 
         /// <summary>
         /// Create a new grouped compartment load case
@@ -26,263 +22,120 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         {
             this.loadCase = loadCase;
             this.groups = groups;
-            // Collects the distinct GroupedCompartmentIndex values of all groups, in order of
-            // first appearance. Aggregate without a seed throws InvalidOperationException when
-            // groups is empty, so at least one group is required. Union drops repeats, so an index
-            // named by several setups or groups is visited once.
-            var indices = groups.Select(g => g.NewCompartmentSetup.Select(c => c.GroupedCompartmentIndex)).Aggregate((a, b) => a.Union(b));
-            // The list order follows the index order above, so position in this list is not the
-            // index value itself when indices are unordered or sparse.
-            compartments = indices.Select(ci =>
-            {
-                // Single throws unless exactly one group lists this index. Two groups claiming the
-                // same index therefore fail construction rather than being merged.
-                var indexedGroup = groups.Where(g => g.NewCompartmentSetup.Any(c => c.GroupedCompartmentIndex == ci)).Single();
-                // One composite is made per distinct index, not per group. A group whose setups
-                // list indices 0 and 1 yields two composites over the same Compartments array and
-                // the same Id. For example, groups A {0,1} and B {2} give three entries, in the
-                // order 0, 1, 2.
-                return (ICompartment) new CompositeCompartment(indexedGroup.Compartments, indexedGroup.Id);
-            }).ToList();
+            // One composite compartment per group, over the load case's compartments at the group's indices.
+            compartments = groups.Select(g => (ICompartment)new CompositeCompartment(g.Compartments.Select(i => loadCase.Compartments[i]).ToArray(), g.Id)).ToList();
         }
 
         /// <summary>
-        /// Gets the compartments of the load case
+        /// Gets the compartments of the load case: one composite compartment per group index.
         /// </summary>
         public IList<ICompartment> Compartments
         {
-            get { return null; }
+            get { return compartments; }
         }
 
-        /// <summary>
-        /// The openings of the load case
-        /// </summary>
-        public IOpening[] Openings
-        {
-            get { return null; }
-        }
+        // Everything else is the underlying load case's, whose compartments the composites fill.
+        public IOpening[] Openings => loadCase.Openings;
 
-        /// <summary>
-        /// Get the bounds of the load case
-        /// </summary>
-        public Rect3D GetBounds()
-        {
-            return null;
-        }
+        public object Structure => loadCase.Structure;
 
-        /// <summary>
-        /// Get the volume integrator for the load case
-        /// </summary>
-        public IVolumeIntegrator GetVolumeIntegrator()
-        {
-            return null;
-        }
+        public string Description => loadCase.Description;
 
-        /// <summary>
-        /// Get the part of the volume integrator below the draughtplane for the load case.
-        /// </summary>
-        public IVolumeIntegrator GetPartVolumeIntegrator(Plane crossSection)
-        {
-            return null;
-        }
-        /// <summary>
-        /// Get the surface integrator for the load case at the given cross section
-        /// </summary>
-        /// <param name="crossSection">The cross section given in global coordinates</param>
-        /// <param name="integratePositiveSide">True for the part of the plane with positive distance; false for the part with negative distance</param>
+        public ICargoTankLoadCaseInfo CargoTankInformation => loadCase.CargoTankInformation;
+
+        public Rect3D GetBounds() => loadCase.GetBounds();
+
+        public IVolumeIntegrator GetVolumeIntegrator() => loadCase.GetVolumeIntegrator();
+
+        public IVolumeIntegrator GetPartVolumeIntegrator(Plane crossSection) => loadCase.GetPartVolumeIntegrator(crossSection);
+
         public ISurfaceIntegrator<SectionSurfaceIntegrationInput, SectionSurfaceIntegrationResults> GetPartSurfaceIntegrator(Plane crossSection, bool integratePositiveSide, bool pressureIsOnPositiveSide = true)
-        {
-            return null;
-        }
+            => loadCase.GetPartSurfaceIntegrator(crossSection, integratePositiveSide, pressureIsOnPositiveSide);
 
-        /// <summary>
-        /// Updates the weight distributions for the given rotation axis. If the rotationAxis is not null, a
-        /// continuous weight distribution will be created. If the rotation axis is null, the weight distributions
-        /// will only be distributed in a transverse direction.
-        /// </summary>
-        /// <param name="rotationAxis">Non unit rotation axis to create continuous weight distribution for estimating acceleration. Can be null.</param>
-        public void Update(Vector3D rotationAxis)
-        { }
+        public void Update() => loadCase.Update();
 
-        /// <summary>
-        /// Forces recalculations after changes in hydrostatic properties done externally
-        /// </summary>
-        public void Update()
-        { }
+        public Point3D CenterOfBuoyancy => loadCase.CenterOfBuoyancy;
 
-        /// <summary>
-        /// Gets the center of buoyancy in global coordinates
-        /// </summary>
-        public Point3D CenterOfBuoyancy
-        {
-            get
-            {
-                return null;
-            }
-        }
+        public bool HasDamagedOrFloodedCompartments => loadCase.HasDamagedOrFloodedCompartments;
 
-        /// <summary>
-        /// States if the load case has damaged or flooded compartments
-        /// </summary>
-        public bool HasDamagedOrFloodedCompartments
-        {
-            get
-            {
-                return true;
-            }
-        }
+        public Point3D CenterOfGravity => loadCase.CenterOfGravity;
 
-        /// <summary>
-        /// Gets the center of gravity in global coordinates
-        /// </summary>
-        public Point3D CenterOfGravity
-        {
-            get
-            {
-                return null;
-            }
-        }
+        public double Displacement => loadCase.Displacement;
 
-        public double Displacement
-        {
-            get { return 0; }
-        }
+        public Point3D DryCenterOfGravity => loadCase.DryCenterOfGravity;
 
-        public Point3D DryCenterOfGravity
-        {
-            get
-            {
-                return null;
-            }
-        }
+        public double DryMass => loadCase.DryMass;
 
-        public double DryMass { get { return 0; } }
+        public double MassBalanceTolerance => loadCase.MassBalanceTolerance;
 
-        public double MassBalanceTolerance
-        {
-            get { return 0; }
-        }
+        public double AlignmentTolerance => loadCase.AlignmentTolerance;
 
-        public double AlignmentTolerance
-        {
-            get { return 0; }
-        }
+        public double RotationalStiffnessTolerance => loadCase.RotationalStiffnessTolerance;
 
-        public double RotationalStiffnessTolerance
-        {
-            get { return 0; }
-        }
-
-        public Vector3D ExternalTorque
-        {
-            get
-            {
-                return null;
-            }
-        }
-
-        public double Gravity
-        {
-            get { return 0; }
-        }
+        public double Gravity => loadCase.Gravity;
 
         public double Heel
         {
-            get { return 0; }
-            set { }
+            get => loadCase.Heel;
+            set => loadCase.Heel = value;
         }
 
-        public bool PlateThicknessCorrection
-        {
-            get { return true; }
-            set { }
-        }
+        public bool PlateThicknessCorrection => loadCase.PlateThicknessCorrection;
 
-        /// <summary>
-        /// Transformation matrix from local input to global coordinates
-        /// </summary>
-        /// <remarks>
-        /// The matrix is a reference to the internal matrix, so modifying it directly WILL result in modified behaviour.
-        /// It is reccommended that you replace matrix instance (x.InputToGlobalTransform = myMatrix) and not set 
-        /// values directly (x.InputToGlobalTransform.A44 = 1).
-        /// </remarks>
         public Matrix3D InputToGlobalTransform
         {
-            get
-            {
-                return null;
-            }
-            set { }
+            get => loadCase.InputToGlobalTransform;
+            set => loadCase.InputToGlobalTransform = value;
         }
 
-        public bool IsFloodable
-        {
-            get
-            {
-                return true;
-            }
-        }
+        public bool IsFloodable => loadCase.IsFloodable;
 
-        public double WeakRotationalStiffness { get { return 0; } }
+        public double WeakRotationalStiffness => loadCase.WeakRotationalStiffness;
 
-        public double LongitudinalMetacentricHeight {get { return 0; } }
+        public double LongitudinalMetacentricHeight => loadCase.LongitudinalMetacentricHeight;
 
-        public double Mass {get { return 0; }}
+        public double Mass => loadCase.Mass;
 
         public double Trim
         {
-            get { return 0; }
-            set { }
+            get => loadCase.Trim;
+            set => loadCase.Trim = value;
         }
 
         public FloatingPosition InitialFloatingPosition
         {
-            get { return null; }
-            set { }
+            get => loadCase.InitialFloatingPosition;
+            set => loadCase.InitialFloatingPosition = value;
         }
 
-        /// <summary>
-        /// Volume of the dipoles.
-        /// </summary>
-        public double DipoleVolume
-        {
-            get { return dipoleVolume; }
-        }
+        public double DipoleVolume => loadCase.DipoleVolume;
 
-        /// <summary>
-        /// Center of volume of the dipoles.
-        /// </summary>
-        public Point3D CenterOfDipoleVolume
-        {
-            get { return centerOfDipoleVolume; }
-        }
+        public Point3D CenterOfDipoleVolume => loadCase.CenterOfDipoleVolume;
 
-        /// <summary>
-        /// Forwarded unchanged from the wrapped load case, not recomputed from the groups.
-        /// </summary>
-        public Vector3D RightingMoment { get { return loadCase.RightingMoment; } }
-
-        public double WaterDensity
-        {
-            get { return 0; }            
-        }
+        public double WaterDensity => loadCase.WaterDensity;
 
         public double WaterlineZ
         {
-            get { return 0; }
-            set { }            
+            get => loadCase.WaterlineZ;
+            set => loadCase.WaterlineZ = value;
         }
 
         public double Yaw
         {
-            get { return 0; }
-            set { }
+            get => loadCase.Yaw;
+            set => loadCase.Yaw = value;
         }
+
+        public bool IsDamageStatistics => loadCase.IsDamageStatistics;
+
+        public DeckTanksOpeningsStatus OpeningsInSubmergedDeckTanksStatus => loadCase.OpeningsInSubmergedDeckTanksStatus;
+
+        public ILoadCase WithDeckTanksNotFlooded() => new GroupedCompartmentLoadCase((ICompartmentLoadCase)loadCase.WithDeckTanksNotFlooded(), groups);
 
         public bool FloodSubmergedDeckTanks
         {
-            get { return true; }
-            set { }
+            get => loadCase.FloodSubmergedDeckTanks;
+            set => loadCase.FloodSubmergedDeckTanks = value;
         }
 
         /// <summary>
@@ -290,7 +143,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// </summary>
         public ILoadCase Clone()
         {
-            return null;
+            return new GroupedCompartmentLoadCase((ICompartmentLoadCase)loadCase.Clone(), groups);
         }
     }
 }

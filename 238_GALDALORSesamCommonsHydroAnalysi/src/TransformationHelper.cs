@@ -22,6 +22,15 @@ namespace GALDALOR.Sesam.Commons
         }
 
         /// <summary>
+        /// Rotation by the angle (degrees) about the rotation axis through the input origin, then the waterline (input Z)
+        /// brought down to global Z = 0.
+        /// </summary>
+        public static Matrix3D CreateInputToGlobalTransform(Vector3D rotationAxis, double rotationAngle, double waterlineZ)
+        {
+            return Algebra.MakeRotation(rotationAxis, rotationAngle * Math.PI / 180) * Matrix3D.Translation(0, 0, -waterlineZ);
+        }
+
+        /// <summary>
         /// The waterplane of the floating position (global Z = 0) in the input system.
         /// </summary>
         public static OrientedPlane CreatePlane(double heel, double trim, double yaw, double waterlineZ)

@@ -12,7 +12,9 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
             // the heel names of the ship data plugin: a straight (slanted) heel is code 0, a round (holed) one code 1
             Slanted = CONVENTIONAL, Round = SOFTHEEL, Unknown,
             // the heel of the rule calculation: straight (code 0), or with a collar plate (a tight collar)
-            Straight = CONVENTIONAL, CollarPlate = TIGHTCOLLAR }
+            Straight = CONVENTIONAL, CollarPlate = TIGHTCOLLAR,
+            // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+            NO_HEEL = 5, SnipedHeel, Extruded }
 
         public enum EToeType { NONE, SOFTTOE, SCALLOP }
 

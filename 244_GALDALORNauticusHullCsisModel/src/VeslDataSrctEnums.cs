@@ -109,6 +109,8 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         Scantling_SideShellPlate_Longitudinal_S11A_2016 = 214,
         Scantling_SideShellPlate_Transverse_S11A_2016 = 215,
         SelfElevatingDrilling = 216,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        MELVENIX_RV30 = 217,
     }
 
     /// <summary>

@@ -2,19 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
-using GALDALOR.ShipRules.Carriers;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.FEM.Basis;
-using GALDALOR.ShipRules.Helpers;
 
-using NauticusHullServices = GALDALOR.Nauticus.Hull.Services;
-using GALDALOR.Nauticus.Hull.CsisModelHelper;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.ShipRules.Plugin.Melvenix.ShipRules.RuleDll.Melvenix_Rv_C5;
 using System.Linq;
 
 namespace GALDALOR.ShipRules.GALRETO
@@ -61,161 +54,161 @@ namespace GALDALOR.ShipRules.GALRETO
             int attr = (int)csisShipDataDSF.GetMidshipMomentAttributeForCurve(curve);
             switch (csisShipDataDSF.GetMidshipMomentAttributeForCurve(curve))
             {
-                case AttrShip.SeagoingWaveBending1Vert_Sagging:
+                case AttrShip.IDAD_SHIP_SWSAG:
                     ruleValue = GetSWMomentForX(x, 0, 2, 0, 0);
                     break;
-                case AttrShip.SeagoingWaveBending1Vert_Hogging:
+                case AttrShip.IDAD_SHIP_SWHOG:
                     ruleValue = GetSWMomentForX(x, 1, 2, 0, 0);
                     break;
 
-                case AttrShip.SeagoingWaveBending2Vert_Sagging:
+                case AttrShip.IDAD_SHIP_SWSAG_HARBOUR:
                     ruleValue = GetSWMomentForX(x, 0, 1, 0, 0);
                     break;
-                case AttrShip.SeagoingWaveBending2Vert_Hogging:
+                case AttrShip.IDAD_SHIP_SWHOG_HARBOUR:
                     ruleValue = GetSWMomentForX(x, 1, 1, 0, 0);
                     break;
 
 
-                case AttrShip.SeagoingStillwaterBending3Vert_Sagging:
+                case AttrShip.IDAD_SHIP_SW_FLOOD_SAG:
                     ruleValue = GetSWMomentForX(x, 0, 4, 0, 0);
                     break;
-                case AttrShip.SeagoingStillwaterBending3Vert_Hogging:
+                case AttrShip.IDAD_SHIP_SW_FLOOD_HOG:
                     ruleValue = GetSWMomentForX(x, 1, 4, 0, 0);
                     break;
 
 
-                case AttrShip.IntactHARLowSagging:
+                case AttrShip.IDAD_SHIP_SWFAT_BALLAST:
                     ruleValue = GetSWMomentForX(x, 1, 2, 1, 1);
                     break;
-                case AttrShip.IntactHARHighHogging:
+                case AttrShip.IDAD_SHIP_SWFAT_HBALLAST:
                     ruleValue = GetSWMomentForX(x, 1, 2, 1, 2);
                     break;
 
-                case AttrShip.IntactFatLambda2:
+                case AttrShip.IDAD_SHIP_SWFAT_HOMO:
                     ruleValue = GetSWMomentForX(x, 0, 2, 1, 3);
                     break;
 
-                case AttrShip.IntactFatLambda1:
+                case AttrShip.IDAD_SHIP_SWFAT_ALTERNATE:
                     ruleValue = GetSWMomentForX(x, 0, 2, 1, 4);
                     break;
 
 
                 // The shear cases here pass 1 for sagging and 0 for hogging, the opposite of the
                 // bending cases above.
-                case AttrShip.SeagoingWaveShear1Vert_Sagging:
+                case AttrShip.IDAD_SHEAR_STILLWATER_POS:
                     ruleValue = GetDefaultSWShearForX(x, 1, 2, 0, 0);
                     break;
-                case AttrShip.SeagoingWaveShear1Vert_Hogging:
+                case AttrShip.IDAD_SHEAR_STILLWATER_NEG:
                     ruleValue = GetDefaultSWShearForX(x, 0, 2, 0, 0);
                     break;
 
-                case AttrShip.SeagoingStillwaterShear2Vert_Sagging:
+                case AttrShip.IDAD_SHEAR_STILLWATER_POS_HARBOUR:
                     ruleValue = GetSWShearForX(x, 1, 1, 0, 0);
                     break;
-                case AttrShip.SeagoingStillwaterShear2Vert_Hogging:
+                case AttrShip.IDAD_SHEAR_STILLWATER_NEG_HARBOUR:
                     ruleValue = GetSWShearForX(x, 0, 1, 0, 0);
                     break;
 
-                case AttrShip.SeagoingStillwaterShear3Vert_Sagging:
+                case AttrShip.IDAD_SHEAR_STILLWATER_POS_FLOOD:
                     ruleValue = GetDefaultSWShearForX(x, 1, 4, 0, 0);
                     break;
-                case AttrShip.SeagoingStillwaterShear3Vert_Hogging:
+                case AttrShip.IDAD_SHEAR_STILLWATER_NEG_FLOOD:
                     ruleValue = GetDefaultSWShearForX(x, 0, 4, 0, 0);
                     break;
 
 
-                case AttrShip.SeagoingWaveBending3Vert_Hogging:
+                case AttrShip.IDAD_SHIP_WMHOG:
                     ruleValue = GetVertWaveMomentForX(x, SagOrHogEnum.Hogging, LoadScenarioEnum.Seagoing, AssessmentTypeEnum.Life, LoadingConditionEnum.FullLoad);
                     break;
-                case AttrShip.SeagoingWaveBending3Vert_Sagging:
+                case AttrShip.IDAD_SHIP_WMSAG:
                     ruleValue = GetVertWaveMomentForX(x, SagOrHogEnum.Sagging, LoadScenarioEnum.Seagoing, AssessmentTypeEnum.Life, LoadingConditionEnum.FullLoad);
                     break;
 
-                case AttrShip.SeagoingStillwaterPlusWave1Vert_Hogging:
+                case AttrShip.IDAD_SHIP_SWPLUSWMHOG:
                     ruleValue = GetStillwaterPlusWaveMomentsAtX(x, 1);
                     break;
-                case AttrShip.SeagoingStillwaterPlusWave1Vert_Sagging:
+                case AttrShip.IDAD_SHIP_SWPLUSWMSAG:
                     ruleValue = GetStillwaterPlusWaveMomentsAtX(x, 0);
                     break;
 
 
-                case AttrShip.SeagoingWaveBending1Hori_Hogging:
+                case AttrShip.IDAD_SHIP_HORIZONTAL_WAVE:
                     ruleValue = GetHorWaveMomentForX(x, 0, 2, 0, 0);
                     break;
-                case AttrShip.SeagoingWaveBending1Tors_Hogging:
+                case AttrShip.IDAD_SHIP_WAVE_TORSION:
                     ruleValue = GetTorsMomentForX(x, 0, 2, 0, 0);
                     break;
 
 
-                case AttrShip.HarborWaveBending3Vert_Sagging:
+                case AttrShip.IDAD_SHIP_WAVE_HARBOUR_SAG:
                     ruleValue = GetVertWaveMomentForX(x, SagOrHogEnum.Sagging, LoadScenarioEnum.Harbour, AssessmentTypeEnum.Life, LoadingConditionEnum.FullLoad);
                     break;
-                case AttrShip.HarborWaveBending3Vert_Hogging:
+                case AttrShip.IDAD_SHIP_WAVE_HARBOUR_HOG:
                     ruleValue = GetVertWaveMomentForX(x, SagOrHogEnum.Hogging, LoadScenarioEnum.Harbour, AssessmentTypeEnum.Life, LoadingConditionEnum.FullLoad);
                     break;
 
-                case AttrShip.FloodingWaveBending3Vert_Sagging:
+                case AttrShip.IDAD_SHIP_WAVE_FLOOD_SAG:
                     ruleValue = GetVertWaveMomentForX(x, SagOrHogEnum.Sagging, LoadScenarioEnum.Flooded, AssessmentTypeEnum.Life, LoadingConditionEnum.FullLoad);
                     break;
-                case AttrShip.FloodingWaveBending3Vert_Hogging:
+                case AttrShip.IDAD_SHIP_WAVE_FLOOD_HOG:
                     ruleValue = GetVertWaveMomentForX(x, SagOrHogEnum.Hogging, LoadScenarioEnum.Flooded, AssessmentTypeEnum.Life, LoadingConditionEnum.FullLoad);
                     break;
 
-                case AttrShip.FatigueWaveBending2Vert_Sagging:
+                case AttrShip.IDAD_SHIP_WAVE_FAT_SAG:
                     ruleValue = GetVertWaveMomentForX(x, SagOrHogEnum.Sagging, LoadScenarioEnum.Seagoing, AssessmentTypeEnum.Fatigue, LoadingConditionEnum.FullLoad);
                     break;
-                case AttrShip.FatigueWaveBending2Vert_Hogging:
+                case AttrShip.IDAD_SHIP_WAVE_FAT_HOG:
                     ruleValue = GetVertWaveMomentForX(x, SagOrHogEnum.Hogging, LoadScenarioEnum.Seagoing, AssessmentTypeEnum.Fatigue, LoadingConditionEnum.Ballast);
                     break;
 
-                case AttrShip.Ballast2VertFatSg:
+                case AttrShip.IDAD_SHIP_WAVE_FAT_BALLAST:
                     ruleValue = GetVertWaveMomentForX(x, SagOrHogEnum.Sagging, LoadScenarioEnum.Seagoing, AssessmentTypeEnum.Fatigue, LoadingConditionEnum.Ballast);
                     break;
 
 
-                case AttrShip.FatigueWaveBending1Hori_Hogging:
+                case AttrShip.IDAD_SHIP_WAVE_FAT_HORIZONTAL:
                     ruleValue = GetHorWaveMomentForX(x, 0, 2, 1, 0);
                     break;
-                case AttrShip.FatigueWaveBending1Tors_Hogging:
+                case AttrShip.IDAD_SHIP_WAVE_FAT_TORSION:
                     ruleValue = GetTorsMomentForX(x, 0, 2, 1, 0);
                     break;
 
 
-                case AttrShip.SeagoingWaveShear1Hori_Hogging:
+                case AttrShip.IDAD_SHEAR_WAVE_POS:
                     ruleValue = GetWaveShearForX(x, 1, 2, 0, 0);
                     break;
-                case AttrShip.SeagoingWaveShear1Tors_Hogging:
+                case AttrShip.IDAD_SHEAR_WAVE_NEG:
                     ruleValue = GetWaveShearForX(x, 0, 2, 0, 0);
                     break;
 
-                case AttrShip.SeagoingStillwaterPlusWave1Tors_Hogging:
+                case AttrShip.IDAD_SHEAR_SWPLUSWAVE_POS:
                     ruleValue = GetShearForcesStillwaterPlusWaveAtX(x, 1);
                     break;
-                case AttrShip.SeagoingStillwaterPlusWave1Tors_Sagging:
+                case AttrShip.IDAD_SHEAR_SWPLUSWAVE_NEG:
                     ruleValue = GetShearForcesStillwaterPlusWaveAtX(x, 0);
                     break;
 
 
-                case AttrShip.SeagoingWaveShear2Vert_Hogging:
+                case AttrShip.IDAD_SHEAR_WAVE_POS_HARBOUR:
                     ruleValue = GetWaveShearForX(x, 1, 1, 0, 0);
                     break;
-                case AttrShip.SeagoingWaveShear2Vert_Sagging:
+                case AttrShip.IDAD_SHEAR_WAVE_NEG_HARBOUR:
                     ruleValue = GetWaveShearForX(x, 0, 1, 0, 0);
                     break;
 
 
-                case AttrShip.SeagoingWaveShear3Vert_Hogging:
+                case AttrShip.IDAD_SHEAR_WAVE_POS_FLOOD:
                     ruleValue = GetWaveShearForX(x, 1, 4, 0, 0);
                     break;
-                case AttrShip.SeagoingWaveShear3Vert_Sagging:
+                case AttrShip.IDAD_SHEAR_WAVE_NEG_FLOOD:
                     ruleValue = GetWaveShearForX(x, 0, 4, 0, 0);
                     break;
 
 
                 // Unhandled or unknown attributes only raise a trace assert, and the method then
                 // returns 0.0.
-                case AttrShip.NotFound:
-                    Trace.Assert(false, "Not found: ", AttrShip.NotFound.ToString());
+                case AttrShip.UNDEFINED:
+                    Trace.Assert(false, "Not found: ", AttrShip.UNDEFINED.ToString());
                     break;
                 default:
                     Trace.Assert(false, "Not found: ", attr.ToString());

@@ -1,10 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.HullModel;
 
 namespace GALDALOR.ShipRules.GALRETO
 {

@@ -26,5 +26,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
         NewSegment,
         NonSmooth,
         StraightLine,
+        // names the hull geometry figures (176) use
+        Tangential,
+        // names the hull geometry figures (176) use
+        Transition,
     }
 }

@@ -66,6 +66,28 @@ namespace GALDALOR.Commons.SurfaceGeometry
         Vertical,
         WorldXMinus,
         XR,
+        // the compartments-and-loads model (291): mirrored (symmetric) section planes
+        YZ_sym,
+        XZ_sym,
+        XY_sym,
+        // names the hull geometry figures (176) use
+        NXY,
+        NXZ,
+        NYZ,
+        FRONT,
+        TOP,
+        PORTSIDE,
+        ANY,
+        // names the hull geometry figures (176) use
+        ProjBNormal,
+        ProjBNormal3,
+        ProjFNormal,
+        ProjFNormal3,
+        ProjHorizontal,
+        ProjPNormal,
+        ProjXY,
+        ProjXZ,
+        ProjYZ,
     }
 }
 
@@ -562,6 +584,54 @@ namespace GALDALOR.Commons.SurfaceGeometry
         WIP,
         WasteOilTanks,
         XBHP,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        Align_Bracket,
+        Berting_Pad,
+        Buttom_Transverse_Stiffend,
+        CallTtube,
+        CargoTankLongitudinalBulkheadandDeck,
+        CargoTankSideShellandPlainBulkhead,
+        CatwalkCover,
+        Centipede,
+        Coamings,
+        CompartmentBottomTransverseRake,
+        CornerSeam,
+        Cylinder,
+        Deck_Transverse_HoriStiffend,
+        Deck_Transverse_Vertical_Side_Stiffend,
+        DockStrip,
+        DoubleBottom_MainBHD,
+        DoubleDeck_MainBHD,
+        FabricatedProfile,
+        FlatBottomInner,
+        FlatBottomInnerBhdStools,
+        FlatBottomInnerLongBhd,
+        FlatBottomInnerWashBhd,
+        FlatBottomOuter,
+        Horizontal_TopSide_Max,
+        InnerShell,
+        MainHullAftObw,
+        MainHullBottomInner,
+        MainHullBottomOuter,
+        MainHullDeckInnerObw,
+        MainHullDeckOuter,
+        MainHullFrameOuterObw,
+        MainHullInnerLongBhd,
+        MainHullInnerWashBhd,
+        MainHullOuterBottom,
+        MainHullSideShell,
+        MooringBraket,
+        MooringCrossingPlate,
+        Other,
+        PlanarPlateHoriz,
+        PlateStrake,
+        ShellIB,
+        StandRolledProfile,
+        Stool1,
+        StructureInjection,
+        Workdeck,
+        // a transition surface between two structures, which the rule service's concept mapping skips (245)
+        Transition,
     }
 
     /// <summary>
@@ -665,6 +735,22 @@ namespace GALDALOR.Commons.SurfaceGeometry
         LONG_GIRDER_TBHD_STIFF,
         TANKTOP_PLATING,
         LONG_GIRDER_TBHD_STIFFENER,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        BottomRibbedPanel,
+        CircularFlatInclinedPanel,
+        FeedGussetPlate,
+        FlangedTransitionElements,
+        FlatBotInnerLongBhd,
+        FlatBotInnerWashBhd,
+        FloorInclined,
+        FloorInclinedWidget,
+        OpeningOuterObw,
+        SofterBot,
+        SofterKnuckle,
+        ToppingLift,
+        // the hull geometry curve loader (176) uses these
+        CarlingStandardGirder,
+        CarlingStandardStringer,
     }
 
     /// <summary>
@@ -837,6 +923,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
         XForLines,
         XandY,
         YAxisPoint,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        Lower,
     }
 
     public enum EnumTransformationType

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using OBBEBEX.Sigma.ApplicationCore;
-using OBBEBEX.Sigma.ApplicationCore.Implementations;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;

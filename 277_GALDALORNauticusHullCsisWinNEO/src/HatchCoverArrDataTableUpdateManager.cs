@@ -3,8 +3,6 @@ using System.Collections;
 using System.Data;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO

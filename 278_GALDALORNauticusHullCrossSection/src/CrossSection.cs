@@ -1981,7 +1981,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         /// VOIDSPACE is 100, which leaves the values between 1 and 99 without names. The default of
         /// 0 reads as Undefined.
         /// </summary>
-        VOIDSPACE = 100
+        VOIDSPACE = 100,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        MEnumCompartmentType_Normal,
     }
 
     public enum MEnumCutOutplacement
@@ -2038,7 +2040,18 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
         /// <summary> Global Z</summary>
         [Basis.shortText("Global Z")]
-        GLOBALZ
+        GLOBALZ,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        CurvePointOfReference,
+        DOWN_LEEWARD,
+        End,
+        FromAbove,
+        FromAftSide,
+        FromBelow,
+        FromFwdSide,
+        OffsetType,
+        UP_WINDWARD,
+        MAX_PLATE_EDGE,
     }
 
     /// <summary>
@@ -2157,6 +2170,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         /// <summary> Vertical Corrugated </summary> 
         [Basis.shortText("Vertical Corrugated")]
         VerticalCorrugated = 4,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        FREE,
     }
 
     public enum MEnumFormGUI
@@ -2321,7 +2336,14 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
         LBRACKET_MFRAME, // Lower bracket for transverse web frames
         // Transverse member kind the hull girder calculation (267) leaves out of the section.
-        TrackLineBracket
+        TrackLineBracket,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        HorizontalStiffenerOld,
+        TRANSVERSE_DECK_SHELL_PANEL,
+        TRANSVERSE_FLOOR,
+        TRVCORRBHD,
+        TransverseArbitraryProfile,
+        TransverseFrame,
     }
 
     /// <summary>
@@ -2421,7 +2443,10 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
         /// <summary> Starboard side </summary>
         [Basis.shortText("Right side")]
-        Right
+        Right,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        InSide,
+        OutSide,
     }
 
     public enum MEnumMovingDirection
@@ -2528,6 +2553,10 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
         // Names the prescriptive model (128) uses; the deck side of a deck load appended.
         DECK = 5,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        InSide,
+        OutSide,
+        Port,
     }
 
     public enum MEnumSelectFilter

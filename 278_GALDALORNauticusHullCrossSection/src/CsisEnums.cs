@@ -11,6 +11,10 @@ public enum MEnumDoubleBottomStressesCategory : int
     General = 0,
     InnerBottom = 1,
     OuterBottom = 2,
+    // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+    Hull,
+    Primary,
+    HullSupporting,
 }
 
 /// <summary>

@@ -1,11 +1,10 @@
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.Basis.Utilities;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.LibrariesMaterial;
-using GALDALOR.Nauticus.LibrariesMaterial.Serialization;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 using System;
 
 namespace GALDALOR.Nauticus.Hull.CommonModels
@@ -21,8 +20,8 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
 
 
             // Both outputs are set before the switches so each one has a value on every path.
-            functionType1 = EnumSurfaceFunctionType.unknown;
-            functionType2 = EnumSurfaceFunctionTypeLevel2.unknown;
+            functionType1 = EnumSurfaceFunctionType.UNDEFINED;
+            functionType2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED;
 
             switch (level1)
             {
@@ -32,7 +31,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 case MEnumLevel1.B_side_ballast_tank_boundary_wall_Byxx:
                 case MEnumLevel1.B_side_independent_tank_boundary_wall_Bzxx:
 
-                    functionType1 = EnumSurfaceFunctionType.Shell;
+                    functionType1 = EnumSurfaceFunctionType.OUTERSHELL;
                     break;
 
                 case MEnumLevel1.Innerbottom_plating_Cx_Lx:
@@ -134,7 +133,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     functionType1 = EnumSurfaceFunctionType.CallTtube;
                     break;
                 case MEnumLevel1.Chain_Locker:
-                    functionType1 = EnumSurfaceFunctionType.Chain_Locker;
+                    functionType1 = EnumSurfaceFunctionType.Chainlocker;
                     break;
                 case MEnumLevel1.Centipede:
                     functionType1 = EnumSurfaceFunctionType.Centipede;
@@ -183,7 +182,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     functionType1 = EnumSurfaceFunctionType.Other;
                     break;
                 default:
-                    functionType1 = EnumSurfaceFunctionType.unknown;
+                    functionType1 = EnumSurfaceFunctionType.UNDEFINED;
                     break;
                     
             }
@@ -197,8 +196,8 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             // every code without a case both give unknown.
             switch (level2)
             {
-                case MEnumLevel2.Undefined_0:
-                    functionType2 = EnumSurfaceFunctionTypeLevel2.unknown;
+                case MEnumLevel2.Undefined:
+                    functionType2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED;
                     break;
 
                 case MEnumLevel2.Side_for_oil_tank_side_201:
@@ -250,7 +249,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     break;
                 
                 default:
-                    functionType2 = EnumSurfaceFunctionTypeLevel2.unknown;
+                    functionType2 = EnumSurfaceFunctionTypeLevel2.UNDEFINED;
                     break;
             }
 
@@ -299,7 +298,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 }
                 else
                 {
-                    mSeg.Level2Position = MEnumLevel2.Undefined_0;
+                    mSeg.Level2Position = MEnumLevel2.Undefined;
                 }
             }
             else
@@ -322,7 +321,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     }
                     else
                     {
-                        mSeg.Level2Position = MEnumLevel2.Undefined_0;
+                        mSeg.Level2Position = MEnumLevel2.Undefined;
                     }
                 }
             }
@@ -330,13 +329,13 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             // This second pass runs when the cast produced Undefined_0, or when mSeg already held
             // Undefined_0 and no cast took place. It maps the function type name by name instead
             // of by number.
-            if (mSeg.Level1Position == MEnumLevel1.Undefined_0)
+            if (mSeg.Level1Position == MEnumLevel1.Undefined)
             {
                 switch (seg2D.SegmentInfo.FunctionType)
                 {
                     // An unknown function type leaves the position at Undefined_0 and is not
                     // logged.
-                    case EnumSurfaceFunctionType.unknown:
+                    case EnumSurfaceFunctionType.UNDEFINED:
                         break;
                     case EnumSurfaceFunctionType.StructureInjection:
                         mSeg.Level1Position = MEnumLevel1.StructureInjection;
@@ -407,7 +406,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     case EnumSurfaceFunctionType.Berting_Pad:
                         mSeg.Level1Position = MEnumLevel1.Berting_Pad;
                         break;
-                    case EnumSurfaceFunctionType.Chain_Locker:
+                    case EnumSurfaceFunctionType.Chainlocker:
                         mSeg.Level1Position = MEnumLevel1.Chain_Locker;
                         break;
                     case EnumSurfaceFunctionType.Coamings:

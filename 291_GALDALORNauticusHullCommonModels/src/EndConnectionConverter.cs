@@ -1,9 +1,5 @@
-using GALDALOR.Commons.ExportImportHMX.Remodel;
-using GALDALOR.Commons.ExportImportHMX.Remodel.Arg;
-using GALDALOR.Commons.ExportImportHMX.Remodel.Base;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Sect;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
@@ -13,8 +9,6 @@ using GALDALOR.Nauticus.Hull.ExportImportHMX;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.ShipRules.GALRETO;
-using GALDALOR.ShipRules.GALRETO.Commands;
-using GALDALOR.ShipRules.GALRETO.EHtPPL.Attachments;
 using OBBEBEX.One.Geometry;
 using System;
 using System.Collections.Generic;
@@ -371,9 +365,9 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             var slotType = conn.CurrentSlotType();
             // Without a slot, watertightness comes from the connection flag. With a slot, only the
             // longitudinal bulkhead WT slot type counts as watertight.
-            var watertight = slotType == SlotTypes.NONE ? conn.IsWatertight == true : slotType == SlotTypes.LONGITUDINAL_BULKHEAD_WT;
+            var watertight = slotType == SlotTypes.Unknown ? conn.IsWatertight == true : slotType == SlotTypes.LONGITUDINAL_BULKHEAD_WT;
             var wsatt = conn.CurrentStiffenerAttachment();
-            if (wsatt < StiffenerAttachmentTypes.WEB_STIFFENER && slotType == SlotTypes.NONE)
+            if (wsatt < StiffenerAttachmentTypes.WebStiff && slotType == SlotTypes.Unknown)
                 return null;
             var backingBracket = conn.CurrentBackingBracket();
             var watertightCollar = watertight;
@@ -389,7 +383,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             {
                 double wsstThick = 0;
 
-                if (wsatt == StiffenerAttachmentTypes.WEB_STIFFENER)
+                if (wsatt == StiffenerAttachmentTypes.WebStiff)
                 {
                     GetWebStiffDim(conn, out height, out webPlateHeight, out webPlateThickness);
 
@@ -446,7 +440,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         row.mHasCollarPlate = watertightCollar;
                     }
                 }
-                else if (wsatt == StiffenerAttachmentTypes.TRIPPING_BRACKET)
+                else if (wsatt == StiffenerAttachmentTypes.TripBracket)
                 {
                     var trippingBracket = conn.CurrentTrippingBracket();
                     if (trippingBracket == null) return null;
@@ -497,7 +491,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 {
                     // A backing bracket without a positive radius is an angle bracket; otherwise
                     // it is elliptical.
-                    row.mBracketTypeAft = (backingBracket.mRadius.GetValueOrDefault() <= 0) ? (int)BracketTypes.ANGLE : (int)BracketTypes.ELLIPTICAL;
+                    row.mBracketTypeAft = (backingBracket.mRadius.GetValueOrDefault() <= 0) ? (int)EBracketType.TRIANGULAR : (int)EBracketType.CIRCULAR;
                     row.mBracketLenghtAft = backingBracket.mLength.GetValueOrDefault();
                     row.mAftBracketHeight = backingBracket.mHeight.GetValueOrDefault();
                     row.mBracketRadiusAft = backingBracket.mRadius.GetValueOrDefault();
@@ -509,14 +503,14 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 }
                 else
                 {
-                    row.mBracketTypeAft = (int)BracketTypes.NONE;
+                    row.mBracketTypeAft = (int)BracketTypes.None;
                 }
             }
             else
             {
                 double wsstThick = 0;
 
-                if (wsatt == StiffenerAttachmentTypes.WEB_STIFFENER)
+                if (wsatt == StiffenerAttachmentTypes.WebStiff)
                 {
                     GetWebStiffDim(conn, out height, out webPlateHeight, out webPlateThickness);
 
@@ -568,7 +562,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         row.mHasCollarPlate = watertightCollar;
                     }
                 }
-                else if (wsatt == StiffenerAttachmentTypes.TRIPPING_BRACKET)
+                else if (wsatt == StiffenerAttachmentTypes.TripBracket)
                 {
                     var trippingBracket = conn.CurrentTrippingBracket();
                     if (trippingBracket == null) return null;
@@ -613,7 +607,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 //Backing bracket
                 if (backingBracket != null)
                 {
-                    row.mBracketTypeFwd = (backingBracket.mRadius.GetValueOrDefault() <= 0) ? (int)BracketTypes.ANGLE : (int)BracketTypes.ELLIPTICAL;
+                    row.mBracketTypeFwd = (backingBracket.mRadius.GetValueOrDefault() <= 0) ? (int)EBracketType.TRIANGULAR : (int)EBracketType.CIRCULAR;
                     row.mBracketLenghtFwd = backingBracket.mLength.GetValueOrDefault();
                     row.mFwdBracketHeight = backingBracket.mHeight.GetValueOrDefault();
                     row.mBracketRadiusFwd = backingBracket.mRadius.GetValueOrDefault();
@@ -625,7 +619,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 }
                 else
                 {
-                    row.mBracketTypeFwd = (int)BracketTypes.NONE;
+                    row.mBracketTypeFwd = (int)BracketTypes.None;
                 }
             }
 
@@ -678,7 +672,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 return null;
 
             var slotType = conn.CurrentSlotType();
-            var watertight = slotType == SlotTypes.NONE ? conn.IsWatertight == true : slotType == SlotTypes.LONGITUDINAL_BULKHEAD_WT;
+            var watertight = slotType == SlotTypes.Unknown ? conn.IsWatertight == true : slotType == SlotTypes.LONGITUDINAL_BULKHEAD_WT;
             var toeBracket = conn.CurrentToeBracket();
 
             var row = tmpCsis.NewEC();
@@ -797,7 +791,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     row.mSupportStiffener = 0;
                     row.mHasCollarPlate = watertight;
                 }
-                row.mBracketTypeFwd = (int)BracketTypes.NONE;
+                row.mBracketTypeFwd = (int)BracketTypes.None;
             }
 
             row.mDoubleSkin = true;
@@ -863,7 +857,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             if (conn.IsTerminated) return false;
 
             var slotType = conn.CurrentSlotType();
-            if (slotType == SlotTypes.NONE) return false;
+            if (slotType == SlotTypes.Unknown) return false;
 
             var material = conn.CurrentValueI(StiffenerConnectionConcept.Overrideables.WT_Material) ?? 1;
             var wtInnerBottomThk = conn.CurrentValueD(StiffenerConnectionConcept.Overrideables.WT_InnerBottomThickness) ?? 0;
@@ -1210,9 +1204,9 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
 
             // Panel
             MPanel panelTestCs = new MPanel();
-            panelTestCs.AddSegment(new MNode(0, 0), new MNode(1000, 0));
+            panelTestCs.AddSegment(new MNode(0, 0), new MNode(1000, 0), 0);
 
-            var ms = panelTestCs.AddStiffener(500, EnumDistRef.MAX_PLATE_EDGE, stiff.ScriptName, ExtensionsStiffener.StiffenerScriptType(stiff), stiff.WebAnglePlateInDegrees, ExtensionsStiffener.Height(stiff), ExtensionsStiffener.FlangeBreadth(stiff),
+            var ms = panelTestCs.AddStiffener(500, MEnumDistRef.MAX_PLATE_EDGE, stiff.ScriptableName, ExtensionsStiffener.StiffenerType(stiff), stiff.WebAnglePlateInDegrees, ExtensionsStiffener.Height(stiff), ExtensionsStiffener.FlangeBreadth(stiff),
                 ExtensionsStiffener.RusCode(stiff), ExtensionsStiffener.WebThickness(stiff), ExtensionsStiffener.FlangeThickness(stiff), 90, physicalSpan.Value, ExtensionsStiffener.Yield(stiff), ExtensionsStiffener.K(stiff), ExtensionsStiffener.BuckStiff(stiff));
 
             // EndConnections
@@ -1314,10 +1308,10 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 TriBracketTop = endConnection.IsmTriBracketTopNull() ? 0 : endConnection.mTriBracketTop,
                 TriBracketHeight = endConnection.IsmTriBracketHeightNull() ? 0 : endConnection.mTriBracketHeight,
                 DoubleSkin = !endConnection.IsmDoubleSkinNull() && endConnection.mDoubleSkin,
-                SupportStiffener = endConnection.IsmSupportStiffenerNull() ? ESuppStiffener.NO_SUPPORT_STIFFENER : (ESuppStiffener)endConnection.mSupportStiffener,
+                SupportStiffener = endConnection.IsmSupportStiffenerNull() ? ESuppStiffener.NONE : (ESuppStiffener)endConnection.mSupportStiffener,
                 SuppStiffHeight = endConnection.IsmSuppStiffHeightNull() ? 0 : endConnection.mSuppStiffHeight,
                 SuppStiffThickness = endConnection.IsmWebStiffenerThicknessNull() ? 0 : endConnection.mWebStiffenerThickness,
-                WeldedTo = endConnection.IsmWeldedToNull() ? EWeldedTo.NONE : (EWeldedTo)endConnection.mWeldedTo,
+                WeldedTo = endConnection.IsmWeldedToNull() ? EWeldedTo.Undefined : (EWeldedTo)endConnection.mWeldedTo,
                 SoftToelength = endConnection.IsmSoftToeLengthNull() ? 0 : endConnection.mSoftToeLength,
                 SoftToeRadius = endConnection.IsmSoftToeRadiusNull() ? 0 : endConnection.mSoftToeRadius,
                 HeelType = endConnection.IsmHeelTypeNull() ? EHeelType.NO_HEEL : (EHeelType)endConnection.mHeelType,
@@ -1325,11 +1319,11 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 BracketLenghtFwd = endConnection.IsmBracketLenghtFwdNull() ? 0 : endConnection.mBracketLenghtFwd,
                 BracketThicknessFwd = endConnection.IsmFwdBracketThicknessNull() ? 0 : endConnection.mFwdBracketThickness,
                 BracketRadiusFwd = endConnection.IsmBracketRadiusFwdNull() ? 0 : endConnection.mBracketRadiusFwd,
-                BracketTypeFwd = endConnection.IsmBracketTypeFwdNull() ? EBracketType.NONE : (EBracketType)endConnection.mBracketTypeFwd,
+                BracketTypeFwd = endConnection.IsmBracketTypeFwdNull() ? EBracketType.BRACKETTYPENONE : (EBracketType)endConnection.mBracketTypeFwd,
                 BracketLenghtAft = endConnection.IsmBracketLenghtAftNull() ? 0 : endConnection.mBracketLenghtAft,
                 BracketThicknessAft = endConnection.IsmAftBracketThicknessNull() ? 0 : endConnection.mAftBracketThickness,
                 BracketRadiusAft = endConnection.IsmBracketRadiusAftNull() ? 0 : endConnection.mBracketRadiusAft,
-                BracketTypeAft = endConnection.IsmBracketTypeAftNull() ? EBracketType.NONE : (EBracketType)endConnection.mBracketTypeAft,
+                BracketTypeAft = endConnection.IsmBracketTypeAftNull() ? EBracketType.BRACKETTYPENONE : (EBracketType)endConnection.mBracketTypeAft,
 
                 OverWriteGeomSCFs = false,
                 OverwriteThicknessEffect = false,
@@ -1363,14 +1357,14 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             // A stored collar plate overrides the heel type taken from the row.
             if (!endConnection.IsmHasCollarPlateNull() && endConnection.mHasCollarPlate == true)
             {
-                mEc.HeelType = EHeelType.COLLAR_PLATE;
+                mEc.HeelType = EHeelType.CollarPlate;
             }
 
             // For heel-and-inside end connection types without explicit h_HS values, the heights
             // come from the slot layout. The base height is the stiffener height, minus the flange
             // thickness unless the slot profile type is "L".
             if (!endConnection.IsmTypeNull() && 
-                (endConnection.mType == GALDALOR.Commons.SurfaceConcepts.Model.Trans.EndConnScript.TYPEid_LD_HEEL_AND_INSIDE || endConnection.mType == GALDALOR.Commons.SurfaceConcepts.Model.Trans.EndConnScript.TYPEid_STANDARD_HEEL_AND_INSIDE) &&
+                (endConnection.mType == EndConnScript.TYPEid_LD_HEEL_AND_INSIDE || endConnection.mType == EndConnScript.TYPEid_STANDARD_HEEL_AND_INSIDE) &&
                 (endConnection.Ismh_HS_AftNull() || Math.Abs(endConnection.mh_HS_Aft) < 1e-4) &&
                 (endConnection.Ismh_HS_FwdNull() || Math.Abs(endConnection.mh_HS_Fwd) < 1e-4) &&
                 slot != null)

@@ -114,6 +114,19 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
         }
 
         /// <summary>
+        /// Whether the spans between the end connections are measured along the hull form: a hull form stands between
+        /// the ends and the stiffener is no deck stiffener (whose spans along the hull form are zero).
+        /// </summary>
+        public static bool ShouldGetSpanFromHullForm(Stiffener stiffener, OBBEBEX.One.Geometry.Point3D start, OBBEBEX.One.Geometry.Point3D end)
+        {
+            var globalGeometryAndRoomsService = ServiceContainer.Current.Resolve<IGlobalGeometryAndRoomsService>();
+            if (globalGeometryAndRoomsService?.StiffenerCordLengthHelper == null)
+                return false;
+            GetIntersectionAxis(stiffener, out var isDeckStiffener);
+            return !isDeckStiffener && globalGeometryAndRoomsService.HullFormExists(Math.Min(start.X, end.X), Math.Max(start.X, end.X));
+        }
+
+        /// <summary>
         /// Get the axis that is kept constant when the chord lengths are calculated.
         /// </summary>
         private static EnumCoordinate GetIntersectionAxis(Stiffener stiffener, out bool isDeckStiffener)

@@ -2,35 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using GALDALOR.ApplicationCore;
-using GALDALOR.Commons.StructuralModel.ArgumentException;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.ServiceFactory;
-using GALDALOR.Commons.ProfileLibrary.Model;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.LinesCurves;
-using GALDALOR.Commons.SurfaceGeometry.Output;
-using GALDALOR.Commons.SurfaceGeometry.Shapes;
-using GALDALOR.Nauticus.Commons.ApplicationCore;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
-using GALDALOR.Nauticus.Hull.CommonModels.Components;
 using GALDALOR.Nauticus.Hull.CommonModels.Extensions;
-using GALDALOR.Nauticus.Hull.CommonModels.Helper;
-using GALDALOR.Nauticus.Hull.CommonModels.Model.PointList;
-using GALDALOR.Nauticus.Hull.CommonModels.Public;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
-using GALDALOR.Nauticus.Hull.CsisModel.Utility.EndConnectionHelper;
-using GALDALOR.Nauticus.Hull.ExportImportHMX.ExportCMR.Basis.AgentBased;
-using GALDALOR.Nauticus.Hull.ExportImportHMX.ExportCMR.Basis.Profile;
-using GALDALOR.Nauticus.ShipModel.Basis;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.ShipRules.GALRETO;
-using isModel_midLevel;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
 using StiffenerSpacingCache = GALDALOR.Commons.StructuralModel.Helpers.StiffenerSpacingCache;
-using WebPlateType = GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.WebPlateType;
 
 namespace GALDALOR.Nauticus.Hull.CommonModels
 {
@@ -95,7 +77,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
         private static void GetMinXMaxXInMeter(Stiffener stiffener, out double minX, out double maxX)
         {
             Point3D positionSecondAft = default, positionAft = default, positionFwd = default, positionSecondFwd = default;
-            stiffener.GetRelevantConnectionPoints(ref positionSecondAft, ref positionAft, ref positionFwd, ref positionSecondFwd);
+            stiffener.GetRelevantConnectionPoints(out positionSecondAft, out positionAft, out positionFwd, out positionSecondFwd);
             // Rounding to 3 decimals, that is to the millimetre, keeps the cache comparison in
             // SetEndConnectionsDistributionString stable against floating noise.
             minX = Math.Round(positionAft.X, 3);
@@ -153,7 +135,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             Point3D positionAft = default, endPositionAft = default, endPositionFwd = default, positionFwd = default;
             // Here the outer points are the second-span ends and the inner two are the stiffener
             // ends. GetMinXMaxXInMeter names the same slots differently.
-            stiffener.GetRelevantConnectionPoints(ref positionAft, ref endPositionAft, ref endPositionFwd, ref positionFwd);
+            stiffener.GetRelevantConnectionPoints(out positionAft, out endPositionAft, out endPositionFwd, out positionFwd);
             var xEndAft = endPositionAft.X;
             var xEndFwd = endPositionFwd.X;
             var x2ndStart = positionAft.X;

@@ -29,6 +29,12 @@ using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.ExportImportHMX;
 using PanelSides = GALDALOR.Commons.StructuralModel.Model.PanelSides;
 using Vector3D = OBBEBEX.One.Geometry.Vector3D;
+using MCompartment = GALDALOR.Obrezo.Hull.CrossSection.MCompartment;
+using Compartment = GALDALOR.Commons.SurfaceGeometry.Compartment;
+using BoundingBox = GALDALOR.Commons.SurfaceGeometry.BoundingBox;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType;
 
 namespace GALDALOR.Nauticus.Hull.CommonModels
 {
@@ -656,7 +662,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 mPanel.S1VCorrug = verCorrTrvBhd.VerticalCorrugation.FlangeWidth.ValueInMillimeter;
                 mPanel.S2VCorrug = verCorrTrvBhd.VerticalCorrugation.WidthProj.ValueInMillimeter;
                 mPanel.hVCorrug = verCorrTrvBhd.VerticalCorrugation.Height.ValueInMillimeter;
-                mPanel.VCorrugSide = MEnumSegmentSide.MEnumSegmentSide_Right;
+                mPanel.VCorrugSide = MEnumSegmentSide.MRight;
             }
             catch (Exception ex)
             {
@@ -790,7 +796,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
         /// </summary>
         static double GetRadiusOfArcSegmentInMillimeter(Segment2D seg, IPoint2D ip1, IPoint2D ip2, out MEnumRotationDirection rotDir)
         {
-            rotDir = MEnumRotationDirection.MEnumRotationDirection_None;
+            rotDir = MEnumRotationDirection.NoRotation;
             double radiusInMillimeter = 0;
             if (seg.CurvePoints.Count > 2) // Curvesegment. 
             {
@@ -808,11 +814,11 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     var cp = Vector3D.CrossProduct(v12, vp1k1).Z;
                     if (cp > 0)
                     {
-                        rotDir = MEnumRotationDirection.MEnumRotationDirection_ClockWise;
+                        rotDir = MEnumRotationDirection.Clockwise;
                     }
                     else
                     {
-                        rotDir = MEnumRotationDirection.MEnumRotationDirection_CounterClockWise;
+                        rotDir = MEnumRotationDirection.CounterClockwise;
                     }
                   
                     // A radius already copied from the design (in metres) takes priority over the
@@ -831,7 +837,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         if (v12.Length != 0 && radiusInMillimeter/v12.Length > 20)
                         {
                             radiusInMillimeter = 0;
-                            rotDir = MEnumRotationDirection.MEnumRotationDirection_None;
+                            rotDir = MEnumRotationDirection.NoRotation;
                         }
                     }
                 }
@@ -912,7 +918,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
 
             // GetDeckHeightCL works in metres; the deck height is scaled to millimetres here for
             // position-code estimation.
-            var deckHeightCL = GetDeckHeightCL(geometry2D, ship.ShipData.GetDouble(AttrShip.DeckHeight)) * 1000;
+            var deckHeightCL = GetDeckHeightCL(geometry2D, ship.ShipData.GetDouble(AttrShip.IDAD_SHIP_D)) * 1000;
 
 
 
@@ -1007,7 +1013,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     mPanel.S1VCorrug = corrugatedBulkheadData.VerticalCorrugation.FlangeWidth.ValueInMillimeter;
                     mPanel.S2VCorrug = corrugatedBulkheadData.VerticalCorrugation.WidthProj.ValueInMillimeter;
                     //set ends factor
-                    corrugatedBulkheadData.MomentFactor.ResolveEffectiveFbdg(ship, corrugatedBulkheadData.LoadModel, ref filbgg, ref kll, ref kml);
+                    corrugatedBulkheadData.MomentFactor.ResolveEffectiveFbdg(ship, corrugatedBulkheadData.LoadModel, out filbgg, out kll, out kml);
                     mPanel.mUpperVCorrug = filbgg;
                     mPanel.mMidVCorrug = kll;
                     mPanel.mLowerVCorrug = kml;
@@ -1023,7 +1029,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     MNode newMCRNode = dict[(s2d.EndNode as Node2D)];
                     IPoint2D previousPoint = s2d.CurvePoints[0];
 
-                    MEnumRotationDirection rotDir = MEnumRotationDirection.MEnumRotationDirection_None;
+                    MEnumRotationDirection rotDir = MEnumRotationDirection.NoRotation;
 
                     // Intermediate curve points become separate nodes and segments only when the
                     // segment has no design radius. A segment with a known radius is kept as one
@@ -1039,11 +1045,11 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                             mcs.AddNode(newMCRNodeFromPoint);
 
                             double radius = GetRadius(seg, previousPoint, point, out rotDir);
-                            MEnumForm form = MEnumForm.MEnumForm_Straight;
+                            MEnumForm form = MEnumForm.Straight;
                             // Segments with radii of 1 mm or less count as straight.
                             if (Math.Abs(radius) > 1) // 1 millimeter
                             {
-                                form = MEnumForm.MEnumForm_Arc;
+                                form = MEnumForm.Circular;
                             }
 
                             MSegment mSeg = new MSegment(mPanel, oldMCRNode, newMCRNodeFromPoint, form, radius, rotDir);
@@ -1059,10 +1065,10 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     }
                     Point2D pointEnd = s2d.CurvePoints[s2d.CurvePoints.Count - 1] as Point2D;
                     double radiusEnd = GetRadius(seg, previousPoint, pointEnd, out rotDir);
-                    MEnumForm formEnd = MEnumForm.MEnumForm_Straight;
+                    MEnumForm formEnd = MEnumForm.Straight;
                     if (Math.Abs(radiusEnd) > 1) // 1 millimeter
                     {
-                        formEnd = MEnumForm.MEnumForm_Arc;
+                        formEnd = MEnumForm.Circular;
                     }
                     MSegment mSegEnd = new MSegment(mPanel, oldMCRNode, newMCRNode, formEnd, radiusEnd, rotDir);
                     segments.Add(mSegEnd);
@@ -1104,7 +1110,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                                 // segment is narrower than 0.2.
                                 double clampedCutoutWitdh = (mSegEnd.Breadth < 2 * cutOutWidth) ? mSegEnd.Breadth / 2 : cutOutWidth;
                                 double clampedCutoutStart = startcd + mSegEnd.Breadth / 2 - clampedCutoutWitdh / 2;
-                                MCutOut cutOut = mPanel.AddCutOut(clampedCutoutStart, MEnumDistRef.MEnumDistRef_CurveDistance,clampedCutoutWitdh);
+                                MCutOut cutOut = mPanel.AddCutOut(clampedCutoutStart, MEnumDistRef.DISTCURVE,clampedCutoutWitdh);
                                 cutOut.Name = "Dummy";
                             }
                         }
@@ -1518,7 +1524,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     var csiscomp = comp.Compartment3D?.GetCsisCompartment(ship);
                     if (csiscomp != null && !csiscomp.Is3DCompartment)
                     {
-                        comp.Compartment3D?.AddCsisGeometryPoints(ship, csiscomp);
+                        comp.Compartment3D?.AddCsisGeometryPoints(ship, csiscomp, false);
                     }
                 }
             }
@@ -1826,13 +1832,13 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                                     int errorCode = 0;
                                     
                                     var mPlate = new MPlate(ref panel, pStart.Y, pStart.Z, ipp.Y, ipp.Z, thickness, ref errorCode); // ipp.Y, ipp.Z
-                                    mPlate.MessureAlong = MEnumDistRef.MEnumDistRef_CurveDistance;
+                                    mPlate.MessureAlong = MEnumDistRef.DISTCURVE;
 
                                     mPlate.Material = MaterialBuilder.BuildMaterial(pl.Plate.MaterialId);
 
                                     MEnumLevel1 mEnumLevel1 = default;
                                     MEnumLevel2 mEnumLevel2 = default;
-                                    mPlate.CalculatePositionCodes(ref mEnumLevel1, ref mEnumLevel2);
+                                    mPlate.CalculatePositionCodes(out mEnumLevel1, out mEnumLevel2);
 
                                     mPlate.SteelType = (MEnumSteelType) pl.Plate.SteelTypeId ;
                                     mPlate.BendingEfficiency = pl.BendingEffectiveness;
@@ -1855,17 +1861,17 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                                     mPlate.Fatigue_X_ReferenceStress = pl.Plate.Fatigue_X_ReferenceStress;
                                     mPlate.FatigueDisregardMeanStress = pl.Plate.FatigueDisregardMeanStress;
                                     var enumMaterialSide = MaterialSideConverter.MaterialSide3DTo2D(pl.Plate.MaterialSide, pl);
-                                    if (enumMaterialSide == EnumMaterialSides2D.MaterialSide1)
+                                    if (enumMaterialSide == EnumMaterialSides2D.MouldedLeft)
                                     {
-                                        mPlate.MaterialSide = MEnumMaterialSide.MEnumMaterialSide_MatSide1;
+                                        mPlate.MaterialSide = MEnumMaterialSide.Left;
                                     }
-                                    else if (enumMaterialSide == EnumMaterialSides2D.MaterialSide2)
+                                    else if (enumMaterialSide == EnumMaterialSides2D.MouldedRight)
                                     {
-                                        mPlate.MaterialSide = MEnumMaterialSide.MEnumMaterialSide_MatSide2;
+                                        mPlate.MaterialSide = MEnumMaterialSide.Right;
                                     }
                                     else
                                     {
-                                        mPlate.MaterialSide = MEnumMaterialSide.MEnumMaterialSide_None;
+                                        mPlate.MaterialSide = MEnumMaterialSide.Center;
                                     }
 
                                     mPlate.Name = mPlate.ScriptId;
@@ -1929,10 +1935,10 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
 
                                                 MEnumRotationDirection rotDir;
                                                 var radius = GetRadius(segment as Segment2D, point, curvePoint, out rotDir);
-                                                MEnumForm form = MEnumForm.MEnumForm_Straight;
+                                                MEnumForm form = MEnumForm.Straight;
                                                 if (Math.Abs(radius) > 1)
                                                 {
-                                                    form = MEnumForm.MEnumForm_Arc;
+                                                    form = MEnumForm.Circular;
                                                 }
                                                 var mSeg = new MSegment(mSegmentedObject, lastNode, newNode, form, radius, rotDir);
                                                 lastNode = newNode;
@@ -1987,7 +1993,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     {
                         // A stiffener with no panel side is modelled as two half-height stiffeners
                         // with opposite web directions, both excluded via ExcludeFromPr.
-                        if (sStiff.Stiffener.PanelSideValue == PanelSides.None) //create for both sides
+                        if (sStiff.Stiffener.PanelSideValue == PanelSides.Undefined) //create for both sides
                         {
                             Stiffener2DIntersect sStiffCopy = sStiff.CreateCopy();
                             sStiffCopy.WebHeightOverride = sStiff.Stiffener.ProfilePropertyEntries[0].Properties.WebHeight.ValueInMillimeter / 2;
@@ -2064,7 +2070,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                             }
                             if (!cutOutExists)
                             {
-                                mPanel.AddCutOut(bound, MEnumDistRef.MEnumDistRef_CurveDistance, width);
+                                mPanel.AddCutOut(bound, MEnumDistRef.DISTCURVE, width);
                             }
                         }
                     }
@@ -2191,15 +2197,15 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             // plane; a value within Tolerance.Default gives Undefined.
             if (crossProd.X > Tolerance.Default)
             {
-                stiffSide = MEnumSegmentSide.MEnumSegmentSide_Right;
+                stiffSide = MEnumSegmentSide.MRight;
             }
             else if (Math.Abs(crossProd.X) < Tolerance.Default)
             {
-                stiffSide = MEnumSegmentSide.MEnumSegmentSide_Undefined;
+                stiffSide = MEnumSegmentSide.MNoSide;
             }
             else
             {
-                stiffSide = MEnumSegmentSide.MEnumSegmentSide_Left;
+                stiffSide = MEnumSegmentSide.MLeft;
             }
             return stiffSide;
         }
@@ -2487,7 +2493,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             }
 
             if (
-                scantlingObjects.Any(memb => memb != defaultMaterial))
+                scantlingObjects.Any(memb => memb.Value != defaultMaterial))
             {
                 LogService.WarningMessage(Constants.LogServiceCalculateCategory,
                     @"Multiple cross sections with different ""use materials also HG strength calc"" are intersected. Setting ""use materials also HG strength calc"" to false.");
@@ -2513,7 +2519,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             }
 
             if (
-                scantlingObjects.Any(memb => memb != htValue))
+                scantlingObjects.Any(memb => memb.Value != htValue))
             {
                 LogService.WarningMessage(Constants.LogServiceCalculateCategory,
                     @"Multiple cross sections with different ""let program detect HT steel zone height"" are intersected. Setting ""let program detect HT steel zone height"" to false.");
@@ -2539,7 +2545,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             }
 
             if (
-                scantlingObjects.Any(memb => memb != contStrengthMemberDetect))
+                scantlingObjects.Any(memb => memb.Value != contStrengthMemberDetect))
             {
                 // This warning repeats the HT steel text although it refers to the
                 // continuous-member flag.
@@ -2567,7 +2573,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             }
 
             if (
-                scantlingObjects.Any(memb => memb != hasContStrengthMembers))
+                scantlingObjects.Any(memb => memb.Value != hasContStrengthMembers))
             {
                 LogService.WarningMessage(Constants.LogServiceCalculateCategory,
                     @"Multiple cross sections with different continous strength members are intersected. Setting continous strength members above strength deck to false.");
@@ -2593,7 +2599,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             }
 
             if (
-                scantlingObjects.Any(memb => memb != hasContStrengthMembers))
+                scantlingObjects.Any(memb => memb.Value != hasContStrengthMembers))
             {
                 LogService.WarningMessage(Constants.LogServiceCalculateCategory,
                     @"Multiple cross sections with different continous strength members are intersected. Setting continous strength members above strength deck to false.");
@@ -2645,7 +2651,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             }
 
             if (
-                scantlingObjects.Any(memb => memb != hasContStrengthMembers))
+                scantlingObjects.Any(memb => memb.Value != hasContStrengthMembers))
             {
                 LogService.WarningMessage(Constants.LogServiceCalculateCategory,
                     @"Multiple cross sections with different continous strength members are intersected. Setting continous strength members above strength deck to false.");
@@ -2760,7 +2766,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
         {
             // The outer shell is cut at the waterline; more than two points are needed to form a
             // buttock outline.
-            var intersection = OuterShellIntersectHelper.IntersectOuterShellAtPosition(this._geometry, 4, EnumProjection.AT_WL);
+            var intersection = OuterShellIntersectHelper.IntersectOuterShellAtPosition(this._geometry, 4, EnumProjection.ZX);
 
             // We only have a picture of outer hull in base line, no deck,diagonal lines etc.
             if (intersection.Count > 2)
@@ -2774,7 +2780,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 vg.SourceB = b;
                 vg.Description = "From hull geometry(SOLDEMEX)" + DateTime.Now;
                 vg.Add(vsBottom);
-                vsBottom.Plane = Axis.BUTTOK;
+                vsBottom.Plane = Axis.Y;
                 vsBottom.Position = 0;
                 vsBottom.Description = "Buttock at 0";
                 vsBottom.Add(intersection, Color.Black, 0.3f);

@@ -16,6 +16,8 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
         public string Frame { get; }
         public double mmPos { get; }
         public double mmPosD { get { return mmPos; } }
+        /// <summary>The x position in metres.</summary>
+        public double mPosD { get { return mmPos / 1000; } }
 
         /// <summary>
         /// The position moved by mm millimetres; the frame is given as an offset from this one, e.g. "#50-10".

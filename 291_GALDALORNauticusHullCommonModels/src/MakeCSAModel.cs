@@ -61,7 +61,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
 
             _csc = new CrossSectionComponent { Ship = CsisShip };
             _csc.LoadCrossectionExtents();
-            FrameTable ft = WorkspaceInfo.GetFrameTable();
+            var ft = WorkspaceInfo.GetFrameTable();
 
             foreach (var psp in IncludedModels)
             {
@@ -70,7 +70,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 LongitudinalPos posStart = new LongitudinalPos(ft.GetFrameNoAtPos(psp.XStart.ValueInMillimeter), psp.XStart.ValueInMillimeter);
                 LongitudinalPos posEnd = new LongitudinalPos(ft.GetFrameNoAtPos(psp.XEnd.ValueInMillimeter), psp.XEnd.ValueInMillimeter);
 
-                var cs = modelHull.AddXIntersection(posStart, posEnd, _csc, useOrigoPos: true);
+                var cs = modelHull.AddXIntersection(posStart, posEnd, _csc);
                 // A null result means no section was made for that part, so only returned sections
                 // are renamed.
                 if (cs != null)

@@ -24,6 +24,7 @@ using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.Hull.CommonModels.Extensions;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using BoundingBox = GALDALOR.Commons.SurfaceGeometry.BoundingBox;
 
 namespace GALDALOR.Nauticus.Hull.CommonModels
 {
@@ -109,7 +110,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     var supportCache = part as ISupportLocalCache;
                     if (supportCache != null)
                     {
-                        if (supportCache.EnumCacheState == EnumCacheState.Loaded
+                        if (supportCache.EnumCacheState == EnumCacheState.ModelLoaded
                             || supportCache.EnumCacheState == EnumCacheState.NeedsRegen)
                         {
                             //override the mapping based on coordinates (a quick search)
@@ -394,7 +395,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                                     if (intersection != null)
                                     {
 
-                                        MCrossSection CS = HullModel3D.MakeMCrossSectionGeometry(intersection, CsisShip, new LongitudinalPos(), "", "", -100000,
+                                        MCrossSection CS = HullModel3D.MakeMCrossSectionGeometry(intersection, CsisShip, new LongitudinalPos(null, 0), "", "", -100000,
                                         true);
                                         _XIntersections.Enqueue(intersection);
                                         var projection = new Projection2D();
@@ -619,7 +620,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         if (intersection != null)
                         {
                             
-                            MCrossSection CS = HullModel3D.MakeMCrossSectionGeometry(intersection, CsisShip, new LongitudinalPos(), "", "", -100000,
+                            MCrossSection CS = HullModel3D.MakeMCrossSectionGeometry(intersection, CsisShip, new LongitudinalPos(null, 0), "", "", -100000,
                                 true);
                             
                             if (entry.Projection.Projection == EnumProjection.YZ)
@@ -978,7 +979,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 var supportCache = part as ISupportLocalCache;
                 if (supportCache != null)
                 {
-                    if (supportCache.EnumCacheState == EnumCacheState.Loaded ||
+                    if (supportCache.EnumCacheState == EnumCacheState.ModelLoaded ||
                         supportCache.EnumCacheState == EnumCacheState.NeedsRegen ||
                         supportCache.EnumCacheState == EnumCacheState.SkippedStored)
                     {
@@ -1154,7 +1155,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             var supportCache = part as ISupportLocalCache;
             if (supportCache != null)
             {
-                if (supportCache.EnumCacheState == EnumCacheState.Loaded ||
+                if (supportCache.EnumCacheState == EnumCacheState.ModelLoaded ||
                     supportCache.EnumCacheState == EnumCacheState.NeedsRegen ||
                     supportCache.EnumCacheState == EnumCacheState.SkippedStored)
                 {
@@ -1227,7 +1228,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
         {
             try
             {
-                var CS = HullModel3D.MakeMCrossSectionGeometry(intersection, CsisShip, new LongitudinalPos(), "", "", -100000,
+                var CS = HullModel3D.MakeMCrossSectionGeometry(intersection, CsisShip, new LongitudinalPos(null, 0), "", "", -100000,
                     true);
                 return UpdateMCrossSectionIntersection(CS, partToUse, extent, intersection, PartToCompartmentsDict);
             }
@@ -1266,7 +1267,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         CS.XPos = p2D.P1.X * 1000;
                         var fromFrameNo = CsisShip.FrameTable.GetFrameNoAtPos(partToUse.BoundingBoxCached.MinPoint.X * 1000);
                         var toFrameNo = CsisShip.FrameTable.GetFrameNoAtPos(partToUse.BoundingBoxCached.MaxPoint.X * 1000);
-                        CS.AddExtent(fromFrameNo, toFrameNo);
+                        CS.AddExtent(fromFrameNo, toFrameNo, 0);
                         extent.CrossSections.Add(CS);
                     }
                     else if (p2D.Projection.IsY())

@@ -19,21 +19,15 @@ using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.UserControls;
 using GALDALOR.Nauticus.FrameTable.Plugin.Utils;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CommonModels.Extensions;
 using GALDALOR.Nauticus.Hull.CommonModels.Utils;
-using GALDALOR.Nauticus.Hull.CrossSection.Basis.Columns;
-using GALDALOR.Nauticus.Hull.CrossSection.Interface;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.Nauticus.Libraries.Plugin.Model;
 using GALDALOR.Nauticus.Libraries.Plugin.Utils;
-using GALDALOR.Nauticus.LibrariesPlugin.Utils;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Utils;
-using GALDALOR.Nauticus.ShipDataPlugin.Utils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -43,10 +37,8 @@ using BoundingBox = GALDALOR.Commons.SurfaceGeometry.BoundingBox;
 using LengthParameter = GALDALOR.Commons.Plugin.Service.Model.LengthParameter;
 using MCrossSection = GALDALOR.Nauticus.Hull.CrossSection.MCrossSection;
 using MCrossSectionExtent = GALDALOR.Nauticus.Hull.CrossSection.MCrossSectionExtent;
-using MCSCompBase = GALDALOR.Nauticus.Hull.CrossSection.MCSCompBase;
 using MEndConnection = GALDALOR.Nauticus.Hull.CrossSection.MEndConnection;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
-using PositionModel = GALDALOR.Nauticus.Hull.CrossSection.KeyPosition;
 using MPanel = GALDALOR.Nauticus.Hull.CrossSection.MPanel;
 using MSegment = GALDALOR.Nauticus.Hull.CrossSection.MSegment;
 using MPlate = GALDALOR.Nauticus.Hull.CrossSection.MPlate;
@@ -57,8 +49,12 @@ using MCutOut = GALDALOR.Nauticus.Hull.CrossSection.MCutOut;
 using MNode = GALDALOR.Nauticus.Hull.CrossSection.MNode;
 using MPoint = GALDALOR.Nauticus.Hull.CrossSection.MPoint;
 using MExtent = GALDALOR.Nauticus.Hull.CrossSection.MExtent;
-using MCompartment = GALDALOR.Nauticus.Hull.CrossSection.MCompartment;
+using MCompartment = GALDALOR.Obrezo.Hull.CrossSection.MCompartment;
 using MCell = GALDALOR.Nauticus.Hull.CrossSection.MCell;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType;
+using Curve = GALDALOR.Commons.SurfaceGeometry.Curve;
 using MEnumForm = GALDALOR.Nauticus.Hull.CrossSection.MEnumForm;
 using MEnumDistRef = GALDALOR.Nauticus.Hull.CrossSection.MEnumDistRef;
 using MEnumMaterialSide = GALDALOR.Nauticus.Hull.CrossSection.MEnumMaterialSide;
@@ -66,14 +62,14 @@ using MEnumSegmentSide = GALDALOR.Nauticus.Hull.CrossSection.MEnumSegmentSide;
 using MEnumLevel3Element = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel3Element;
 using MConst = GALDALOR.Nauticus.Hull.CrossSection.MConst;
 using CrossSectionUtils = GALDALOR.Nauticus.Hull.CrossSection.CrossSectionUtils;
-using EHeelType = GALDALOR.Nauticus.Hull.CrossSection.EHeelType;
+using EHeelType = GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.EHeelType;
 
 namespace GALDALOR.Nauticus.Hull.CommonModels
 {
     public static class Model3DBuilder
     {
         private static string _options;
-        private static readonly string _messageCategory = Commons.Plugin.Service.Model.Constants.LogServiceImportClassicCategory;
+        private static readonly string _messageCategory = GALDALOR.Commons.Plugin.Service.Model.Constants.LogServiceImportClassicCategory;
         private static Dictionary<string, StiffenerProfile> _stiffenerProfilesUsed;
         private static int _curStep;
         private static int _totalSteps;
@@ -269,15 +265,15 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         thisCsPart.EnumCacheState = EnumCacheState.UpdateByPriority;
                         thisCsPart.LastTimeActivated = DateTime.Now;
 
-                        var gasrService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IGlobalGeometryAndRoomsService>();
+                        var gasrService = ServiceContainer.Current.Resolve<IGlobalGeometryAndRoomsService>();
 
                         gasrService.CreateCompartments(thisCsPart);
 
                         gasrService.MakeCompartmentIntersections(thisCsPart);
-                        PluginWorkspace workspace = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
+                        PluginWorkspace workspace = ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
                         // This may unload older sections from memory, based on the given count and
                         // save flag.
-                        workspace?.CheckUnload(numberOfCSInMemory, saveCrossection);
+                        workspace?.CheckUnload();
                     }
 
                     WorkspaceInfo.GetShipData().Materials.UpdateMaterialList();
@@ -315,7 +311,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     {
                         if ((s.Level1Position == MEnumLevel1.BOTTOM_AFT) || (s.Level1Position == MEnumLevel1.BOTTOM_SINGLE) || (s.Level1Position == MEnumLevel1.BOTTOM_FORWARD))
                         {
-                            if (s.Level2Position == MEnumLevel2.NONE)
+                            if (s.Level2Position == MEnumLevel2.Undefined)
                             {
                                 foreach (MPlate pl in p.Plates)
                                 {
@@ -336,7 +332,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         }
                         if ((s.Level1Position == MEnumLevel1.SHELL_AFT) || (s.Level1Position == MEnumLevel1.SHELL_SINGLE) || (s.Level1Position == MEnumLevel1.SHELL_FORWARD))
                         {
-                            if (s.Level2Position == MEnumLevel2.NONE)
+                            if (s.Level2Position == MEnumLevel2.Undefined)
                             {
                                 foreach (MPlate pl in p.Plates)
                                 {
@@ -352,7 +348,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                                 }
                             }
                         }
-                        if ((s.Level1Position == MEnumLevel1.DECK_SINGLE) && (s.Level2Position == MEnumLevel2.NONE))
+                        if ((s.Level1Position == MEnumLevel1.DECK_SINGLE) && (s.Level2Position == MEnumLevel2.Undefined))
                         {
                             foreach (MPlate pl in p.Plates)
                             {
@@ -367,7 +363,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                                 }
                             }
                         }
-                        if ((s.Level1Position == MEnumLevel1.MAIN_BULKHEAD_SLOPE) && (s.Level2Position == MEnumLevel2.NONE))
+                        if ((s.Level1Position == MEnumLevel1.MAIN_BULKHEAD_SLOPE) && (s.Level2Position == MEnumLevel2.Undefined))
                         {
                             foreach (MPlate pl in p.Plates)
                             {
@@ -468,7 +464,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
 
         private static void TellProfileLibraryToAdddProfiles()
         {
-            IWorkspaceService ws = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+            IWorkspaceService ws = ServiceContainer.Current.Resolve<IWorkspaceService>();
             if (ws?.CurrentWorkspace is PluginWorkspace workspace)
             {
                 Libraries.Plugin.Model.Libraries library = workspace.Children.FirstOrDefault(x => x is Libraries.Plugin.Model.Libraries) as Libraries.Plugin.Model.Libraries;
@@ -720,7 +716,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 }
             }
             //Creating new cross section with positions and default span
-            CrossSectionPart csPart = CrossSectionCommands.NewCrossSection(name, pos, aft, fwd, secondAft, secondFwd, false, true, mCs.StdLongSpan.ToString(CultureInfo.InvariantCulture) + " mm", mCs.StdTrvSpacing.ToString(CultureInfo.InvariantCulture) + " mm");
+            CrossSectionPart csPart = CrossSectionCommands.NewCrossSection(name, pos, aft, fwd, secondAft, secondFwd, false, true, mCs.StdLongSpan.ToString(CultureInfo.InvariantCulture) + " mm", mCs.StdTrvSpacing.ToString(CultureInfo.InvariantCulture) + " mm", false, false);
             var isCorrugatedBulkheadCs = false;
             foreach (MPanel mPanel in mCs.Panels)
             {
@@ -736,7 +732,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             {
                 switch (mPanel.Form)
                 {
-                    case MEnumForm.VERTICALCORRUGATED:
+                    case MEnumForm.VerticalCorrugated:
                         corrugatedPanelCollection.Add(mPanel);
                         break;
                     default:
@@ -825,7 +821,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 return;
             }
             //Create GeneralPanel3D
-            var pnl3D = CreateGeneralPanel.InitializeCustomGeneralPanel(csPart, mPanel.Name, false);
+            var pnl3D = CreateGeneralPanel.InitializeCustomGeneralPanel(csPart, mPanel.Name, false, false);
             var pnl = pnl3D?.GetScantlingsPanel();
             if (pnl != null)
             {
@@ -1200,7 +1196,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
 
         private static bool IsCorrugated(MPanel mPanel)
         {
-            return mPanel.Form == MEnumForm.VERTICALCORRUGATED;
+            return mPanel.Form == MEnumForm.VerticalCorrugated;
         }
 
         private static bool IsStool(MPanel mPanel)
@@ -1271,7 +1267,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             {
                 switch (mPanel.Form)
                 {
-                    case MEnumForm.VERTICALCORRUGATED:
+                    case MEnumForm.VerticalCorrugated:
                         MakeGeometryPanel_TransverseVCorrugated(csPart, mPanel, xPosition);
                         break;
                     default:
@@ -1283,7 +1279,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
 
         private static CrossSectionPart FindCrossSectionPartAt(double xpos)
         {
-            IWorkspaceService ws = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+            IWorkspaceService ws = ServiceContainer.Current.Resolve<IWorkspaceService>();
             if (ws != null)
             {
                 foreach (var cs in ((PluginWorkspace)ws.CurrentWorkspace).Children.OfType<CrossSectionPart>())
@@ -1427,11 +1423,11 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                             GetPanelAtPlate(part, mPanel.Plates[0], false) : null;
                 if (pnl != null)
                 {
-                    pnl.GetPanelIntersectionAxisAndSortCriterion(out var _, out var sortCriterion);
+                    GALDALOR.Commons.StructuralModel.Helpers.AxisAndSortCriterionHelper.GetPanelIntersectionAxisAndSortCriterion(pnl, out var _, out var sortCriterion);
                     // The panel counts as opposite when the 3D panel's sort order puts the classic
                     // panel's start after its end. In that case the plates are added in reverse so
                     // that each strake still grows from the sorted start.
-                    if (sortCriterion.AreCriterionsOpposite(new CurvePoint(new Point3D(0, mPanel.StartNode.Y / 1000, mPanel.StartNode.Z / 1000)), new CurvePoint(new Point3D(0, mPanel.EndNode.Y / 1000, mPanel.EndNode.Z / 1000))))
+                    if (GALDALOR.Commons.StructuralModel.Helpers.IntersectionHelper.AreCriterionsOpposite(sortCriterion, new CurvePoint(new Point3D(0, mPanel.StartNode.Y / 1000, mPanel.StartNode.Z / 1000)), new CurvePoint(new Point3D(0, mPanel.EndNode.Y / 1000, mPanel.EndNode.Z / 1000))))
                     {
                         return true;
                     }
@@ -1451,11 +1447,11 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             // point.
             if (Math.Abs(Math.Sin(mPlate.getSegmentAtEndPoint().OrientationAtEnd())) < 0.7)
             {//Flip the plate direction in y-axis
-                AddNewPlate(pnl, mPlate, mPlate.StartPoint.Y / 1000, EnumDistRef.Starboard);
+                AddNewPlate(pnl, mPlate, mPlate.StartPoint.Y / 1000, EnumDistRef.GLOBALY);
             }
             else
             {
-                AddNewPlate(pnl, mPlate, mPlate.StartPoint.Z / 1000, EnumDistRef.WaterLine);
+                AddNewPlate(pnl, mPlate, mPlate.StartPoint.Z / 1000, EnumDistRef.GLOBALZ);
             }
         }
 
@@ -1476,38 +1472,38 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 EnumDistRef distRef;
                 switch (mPlate.MessureAlong)
                 {
-                    case MEnumDistRef.ALONG:
-                        distRef = EnumDistRef.Starboard;//frame line
+                    case MEnumDistRef.GLOBALY:
+                        distRef = EnumDistRef.GLOBALY;//frame line
                         break;
-                    case MEnumDistRef.ABOVE:
-                        distRef = EnumDistRef.WaterLine;//waterline
+                    case MEnumDistRef.GLOBALZ:
+                        distRef = EnumDistRef.GLOBALZ;//waterline
                         break;
                     default:
-                        distRef = EnumDistRef.Curve; //curve
+                        distRef = EnumDistRef.DISTCURVE; //curve
                         break;
                 }
                 AddNewPlate(pnl, mPlate, distRef);
             }
         }
 
-        private static void AddNewPlate(Panel panel, MPlate mPlate, EnumDistRef distRef = EnumDistRef.Curve)
+        private static void AddNewPlate(Panel panel, MPlate mPlate, EnumDistRef distRef = EnumDistRef.DISTCURVE)
         {
             switch (distRef)
             {
-                case EnumDistRef.Curve:
+                case EnumDistRef.DISTCURVE:
                     AddNewPlate(panel, mPlate, mPlate.Breadth / 1000, distRef);
                     break;
-                case EnumDistRef.Starboard:
+                case EnumDistRef.GLOBALY:
                     // With a starboard or waterline reference, the strake is placed by its end
                     // coordinate in metres. With a curve reference, it is placed by its breadth.
                     AddNewPlate(panel, mPlate, mPlate.EndPoint.Y / 1000, distRef);
                     break;
-                case EnumDistRef.WaterLine:
+                case EnumDistRef.GLOBALZ:
                     AddNewPlate(panel, mPlate, mPlate.EndPoint.Z / 1000, distRef);
                     break;
                 default:
                     LogService.Info(_messageCategory, "On panel " + panel.Name + ", plate " + mPlate.Name + ": Local coordinates for plates are not implemented. Input converted to curve distance.", null, false, true);
-                    AddNewPlate(panel, mPlate, mPlate.Breadth / 1000, EnumDistRef.Curve);
+                    AddNewPlate(panel, mPlate, mPlate.Breadth / 1000, EnumDistRef.DISTCURVE);
                     break;
             }
         }
@@ -1531,11 +1527,11 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                                !isLeftOutSide &&
                                mPlate.MaterialSide == MEnumMaterialSide.OutSide
                     ? EnumMaterialSides.Starboard
-                    : EnumMaterialSides.Port;
+                    : EnumMaterialSides.Portside;
             }
           
             ResultItem result = CreatePlatesHelper.AddPlateStrake(panel, distRef, new LengthParameter(strakeValueM), mPlate.Thickness, materialSide);         
-            if (result.Status == ResultStatus.Success)
+            if (result.Status == ResultStatus.Completed)
             {
                 // The strakes and cut-out faces are regenerated after every strake, so the next
                 // strake and any cut-outs see the updated plate division.
@@ -1562,7 +1558,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                             {
                                 LogInfoMessage("New stainless material added: " + name);
                                 ShipDataDS.CMaterialsRow row = Materials.GetRowFromId(materialId);
-                                ShipData.Plugin.Model.ShipData shipData = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace?.Items.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
+                                ShipData.Plugin.Model.ShipData shipData = ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace?.Items.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
                                 if (shipData?.Materials == null)
                                 {
                                     var errorMessage = $"Error when importing cross section plate {p.ScriptableName} to model version october 2018: Ship data material table not found.";
@@ -1649,12 +1645,12 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 // The plate angle is in degrees and AngleWeb is in radians, which is why only the
                 // plate angle is converted here.
                 PanelSides pSide = ( Math.Sign(Math.Sin(mStiff.Properties.AngleWeb - (mStiff.Ang_plate * Math.PI) / 180d)) == Math.Sign(sin) ) ?
-                    PanelSides.Starboard : PanelSides.Port;
+                    PanelSides.Stbd : PanelSides.Port;
 
                 // A non-negative sine of (web angle minus flange angle) maps to a port flange.
                 // Equal angles give sine 0, which also counts as port.
                 FlangeOrientations flangeOrient = Math.Sin(mStiff.Properties.AngleWeb - mStiff.Properties.AngleFlange) >= 0
-                    ? FlangeOrientations.Port : FlangeOrientations.Starboard;
+                    ? FlangeOrientations.PORT : FlangeOrientations.Starboard;
                 WebOrientations wOrient = WebOrientations.NoSetting;
                 // The orientation is only classified when the web is not perpendicular to the
                 // plate. A web angle of 0 or pi counts as meridional, and pi/2 counts as
@@ -1691,17 +1687,17 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 PathPositions positions = stiff.CreatePath<PathPositions>();
                 positions.CreatePosition("StartPanel");
                 positions.CreatePosition("EndPanel");
-                if (from2dlx && mStiff.DistRef != MEnumDistRef.NONE)
+                if (from2dlx && mStiff.DistRef != MEnumDistRef.UNDEFINED)
                 {
                     if (isTrvStiffenerHorizontal)
                     {
-                        positions.StartPosition.DistanceReference.Value = EnumDistRef.Starboard;
-                        positions.EndPosition.DistanceReference.Value = EnumDistRef.Starboard;
+                        positions.StartPosition.DistanceReference.Value = EnumDistRef.GLOBALY;
+                        positions.EndPosition.DistanceReference.Value = EnumDistRef.GLOBALY;
                     }
                     else if (isVerticalStiffVertPlate)
                     {
-                        positions.StartPosition.DistanceReference.Value = EnumDistRef.WaterLine;
-                        positions.EndPosition.DistanceReference.Value = EnumDistRef.WaterLine;
+                        positions.StartPosition.DistanceReference.Value = EnumDistRef.GLOBALZ;
+                        positions.EndPosition.DistanceReference.Value = EnumDistRef.GLOBALZ;
                     }
                     else
                     {
@@ -1711,8 +1707,8 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 }
                 else
                 {
-                    positions.StartPosition.DistanceReference.Value = isTrvStiffener ? EnumDistRef.Starboard : EnumDistRef.WaterLine;
-                    positions.EndPosition.DistanceReference.Value = isTrvStiffener ? EnumDistRef.Starboard : EnumDistRef.WaterLine;
+                    positions.StartPosition.DistanceReference.Value = isTrvStiffener ? EnumDistRef.GLOBALY : EnumDistRef.GLOBALZ;
+                    positions.EndPosition.DistanceReference.Value = isTrvStiffener ? EnumDistRef.GLOBALY : EnumDistRef.GLOBALZ;
                 }
                 var clickPoint = new Point3D(0, mStiff.Position.Y / 1000, mStiff.Position.Z / 1000);
                 AddNewLongStiffenerByCoordinate(pnl, stiff, clickPoint, flangeOrient, pSide, wOrient, materialIdInt, endConnString, fabConnString, mStiff.IsBucklingStiffener,
@@ -1727,14 +1723,14 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
         private static void GetStiffPosition(MStiffener mStiff, double curveDistPreviousStiff, out EnumDistRef distRef, out double posOrSpacingM)
         {
             bool isTrvStiffener = Math.Abs(Math.Cos((mStiff.Ang_plate) * Math.PI / 180d)) > 0.7;
-            if (mStiff.MessureAlong == MEnumDistRef.CURVE_LENGTH)
+            if (mStiff.MessureAlong == MEnumDistRef.DISTCURVE)
             {//Uses curvedistance as datum
-                distRef = EnumDistRef.Curve;
+                distRef = EnumDistRef.DISTCURVE;
                 posOrSpacingM = Math.Round((mStiff.CurveDistance - curveDistPreviousStiff) / 1000, 3);
             }
             else
             {
-                distRef = isTrvStiffener ? EnumDistRef.Starboard : EnumDistRef.WaterLine;
+                distRef = isTrvStiffener ? EnumDistRef.GLOBALY : EnumDistRef.GLOBALZ;
                 posOrSpacingM = isTrvStiffener ? mStiff.Position.Y / 1000 : mStiff.Position.Z / 1000;
             }
         }
@@ -1831,7 +1827,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             }
             try
             {
-                stiffener.Type = StiffenerType.LongitudinalStiffener;
+                stiffener.Type = StiffenerType.Longitudinal;
                 stiffener.FlangeOrientationValue = flangeOrientations;
                 stiffener.PanelSideValue = panelSides;
                 stiffener.WebOrientationValue = webOrientations;
@@ -1843,7 +1839,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     EnumStiffenerAtPanelIntersectionAction.OneStiffenerPerPanelPiece))
                 {
                     result = resItem;
-                    if (result.Status == ResultStatus.Success && (result.ObjectCreated is Stiffener))
+                    if (result.Status == ResultStatus.Completed && (result.ObjectCreated is Stiffener))
                     {
                         Stiffener stiff = (Stiffener)result.ObjectCreated;
                         stiff.MaterialId = materialId;
@@ -2033,7 +2029,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                             {
                                 positions.StartPosition.StructureReference.ReferenceType = StructureReferenceType.Node;
                                 positions.StartPosition.StructureReference.ReferenceNode = reference;
-                                positions.StartPosition.DistanceReference.Value = EnumDistRef.Curve;
+                                positions.StartPosition.DistanceReference.Value = EnumDistRef.DISTCURVE;
                                 positions.StartPosition.DistanceValue.ValueInMeter = spacing;
                             }
                             else
@@ -2046,7 +2042,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         {
                             positions.StartPosition.StructureReference.ReferenceType = StructureReferenceType.Stiffener;
                             positions.StartPosition.StructureReference.PanelObjectName = mStiff.StiffenerAtStartPoint.Name;
-                            positions.StartPosition.DistanceReference.Value = EnumDistRef.Curve;
+                            positions.StartPosition.DistanceReference.Value = EnumDistRef.DISTCURVE;
                             positions.StartPosition.DistanceValue.ValueInMeter = spacing;
                         }
                         else
@@ -2062,7 +2058,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                             {
                                 positions.EndPosition.StructureReference.ReferenceType = StructureReferenceType.Node;
                                 positions.EndPosition.StructureReference.ReferenceNode = reference;
-                                positions.EndPosition.DistanceReference.Value = EnumDistRef.Curve;
+                                positions.EndPosition.DistanceReference.Value = EnumDistRef.DISTCURVE;
                                 positions.EndPosition.DistanceValue.ValueInMeter = spacing;
                             }
                             else
@@ -2075,7 +2071,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         {
                             positions.EndPosition.StructureReference.ReferenceType = StructureReferenceType.Stiffener;
                             positions.EndPosition.StructureReference.PanelObjectName = mStiff.StiffenerAtEndPoint.Name;
-                            positions.EndPosition.DistanceReference.Value = EnumDistRef.Curve;
+                            positions.EndPosition.DistanceReference.Value = EnumDistRef.DISTCURVE;
                             positions.EndPosition.DistanceValue.ValueInMeter = spacing;
                         }
                         else
@@ -2095,7 +2091,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         }
                         bool isLeftOutSide = IsLeftOutside(mStiff.Panel, new Vector(normal.Y, normal.Z));
                         PanelSides panelSide = isLeftOutSide && mStiff.PanelSide == MEnumSegmentSide.InSide || !isLeftOutSide && mStiff.PanelSide == MEnumSegmentSide.OutSide ?
-                            PanelSides.Starboard : PanelSides.Port;
+                            PanelSides.Stbd : PanelSides.Port;
 
                         FlangeOrientations flangeOrientations = FlangeOrientations.Starboard;
                         WebOrientations webOrientations = WebOrientations.NoSetting;
@@ -2248,12 +2244,12 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             // is given by Y. Otherwise it is given by Z.
             if (Math.Abs(Math.Cos(mPanel.curAngle(aPoint) * Math.PI / 180)) > 0.7)
             {
-                distRef = EnumDistRef.Starboard;
+                distRef = EnumDistRef.GLOBALY;
                 posM = aPoint.Y / 1000;
             }
             else
             {
-                distRef = EnumDistRef.WaterLine;
+                distRef = EnumDistRef.GLOBALZ;
                 posM = aPoint.Z / 1000;
             }
         }
@@ -2261,14 +2257,14 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
         private static void GetTrvStiffPosition(MStiffener mStiff, double curveDistPreviousStiff, out EnumDistRef distRef, out double posOrSpacingM)
         {
             bool isTrvStiffener = Math.Abs(Math.Cos((mStiff.Ang_plate) * Math.PI / 180d)) > 0.7;
-            if (mStiff.MessureAlong == MEnumDistRef.CURVE_LENGTH)
+            if (mStiff.MessureAlong == MEnumDistRef.DISTCURVE)
             {//Uses curvedistance as datum
-                distRef = EnumDistRef.Curve;
+                distRef = EnumDistRef.DISTCURVE;
                 posOrSpacingM = Math.Round((mStiff.CurveDistance - curveDistPreviousStiff) / 1000, 3);
             }
             else
             {
-                distRef = isTrvStiffener ? EnumDistRef.Starboard : EnumDistRef.WaterLine;
+                distRef = isTrvStiffener ? EnumDistRef.GLOBALY : EnumDistRef.GLOBALZ;
                 posOrSpacingM = isTrvStiffener ? mStiff.Position.Y / 1000 : mStiff.Position.Z / 1000;
             }
         }
@@ -2290,7 +2286,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             }
             try
             {
-                stiffener.Type = StiffenerType.TransverseStiffener;
+                stiffener.Type = StiffenerType.Transverse;
                 stiffener.FlangeOrientationValue = flangeOrientations;
                 stiffener.PanelSideValue = panelSide;
                 stiffener.WebOrientationValue = webOrientations;
@@ -2315,7 +2311,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 foreach (ResultItem resItem in resList)
                 {
                     result = resItem;
-                    if (result.Status == ResultStatus.Success && (result.ObjectCreated is Stiffener))
+                    if (result.Status == ResultStatus.Completed && (result.ObjectCreated is Stiffener))
                     {
                         Stiffener stiff = (Stiffener)result.ObjectCreated;
 
@@ -2360,11 +2356,11 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 // its Y coordinate, and a steeper one by its Z coordinate.
                 if (Math.Abs(Math.Sin(segment.OrientationAtEnd())) < 0.7)
                 {
-                    AddNewCutOut(pnl, uVSegment, mCutOut.Breadth / 1000, mCutOut.StartPoint.Y / 1000, EnumCoordinate.Starboard);
+                    AddNewCutOut(pnl, uVSegment, mCutOut.Breadth / 1000, mCutOut.StartPoint.Y / 1000, EnumCoordinate.Y);
                 }
                 else
                 {
-                    AddNewCutOut(pnl, uVSegment, mCutOut.Breadth / 1000, mCutOut.StartPoint.Z / 1000, EnumCoordinate.WaterLine);
+                    AddNewCutOut(pnl, uVSegment, mCutOut.Breadth / 1000, mCutOut.StartPoint.Z / 1000, EnumCoordinate.Z);
                 }
             }
         }
@@ -2399,8 +2395,8 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             // where the segment crosses the given Y or Z.
             var arcDistanceFromStart = new LengthParameter(segment.ParentPanel.GetArcLengthAtPoint(intersectionPoint.Value) - curveDistanceAtStartNode);
 
-            ResultItem result = CreateCutOutHelper.AddSimplifiedCutout(panel, segment, diameter, arcDistanceFromStart, OpeningMode.Arc, segment.StartNode.Value);
-            if (result.Status != ResultStatus.Success)
+            ResultItem result = CreateCutOutHelper.AddSimplifiedCutout(panel, segment, diameter, arcDistanceFromStart, OpeningMode.Arc, segment.StartNode.Value, null);
+            if (result.Status != ResultStatus.Completed)
             {
                 LogErrorAndWriteWarningMessage("Warning: Fail to add Cut-Out on " + panel.Name + ". " + result.Message);
             }
@@ -2530,7 +2526,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         switch (plate.MessureAlong)
                         {
                             case MEnumDistRef.UP_WINDWARD:
-                            case MEnumDistRef.ALONG:
+                            case MEnumDistRef.GLOBALY:
                                 foreach (MSegment seg in mSegmentsAtEnd)
                                 {
                                     // For a measurement along Y, a segment with a constant Y
@@ -2542,7 +2538,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                                 }
                                 break;
                             case MEnumDistRef.DOWN_LEEWARD:
-                            case MEnumDistRef.ABOVE:
+                            case MEnumDistRef.GLOBALZ:
                                 foreach (MSegment seg in mSegmentsAtEnd)
                                 {
                                     // For a measurement along Z, a segment with a constant Z
@@ -2557,7 +2553,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
 
                         if (isNonZeroBreadth)
                         {
-                            plate.MessureAlong = MEnumDistRef.CURVE_LENGTH;
+                            plate.MessureAlong = MEnumDistRef.DISTCURVE;
                         }
                     }
                 }
@@ -2748,16 +2744,16 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             // or minus intersectPlanWidth metres around the point and is unbounded in X.
             if (Math.Abs(Math.Cos(mSeg.Panel.curAngle(mPoint))) < 0.7)
             {
-                prImg.SetProjection(EnumProjection.SideView, new Point3D(0, 0, mPoint.Z / 1000));
+                prImg.SetProjection(EnumProjection.Z, new Point3D(0, 0, mPoint.Z / 1000));
             }
             else
             {
-                prImg.SetProjection(EnumProjection.HalfBreadthView, new Point3D(0, mPoint.Y / 1000, 0));
+                prImg.SetProjection(EnumProjection.Y, new Point3D(0, mPoint.Y / 1000, 0));
             }
 
             var plane = prImg.GetPlaneObject();
-            plane.MinPoint = new Point3DS(new Point3D(Double.MinValue, mPoint.Y / 1000 - intersectPlanWidth, mPoint.Z / 1000 - intersectPlanWidth));
-            plane.MaxPoint = new Point3DS(new Point3D(Double.MaxValue, mPoint.Y / 1000 + intersectPlanWidth, mPoint.Z / 1000 + intersectPlanWidth));
+            plane.MinPoint = new Point3D(Double.MinValue, mPoint.Y / 1000 - intersectPlanWidth, mPoint.Z / 1000 - intersectPlanWidth);
+            plane.MaxPoint = new Point3D(Double.MaxValue, mPoint.Y / 1000 + intersectPlanWidth, mPoint.Z / 1000 + intersectPlanWidth);
 
             ConvertFunctionTypes.FuctionType(mSeg.Level1Position, mSeg.Level2Position, out var functiontype1, out var functiontype2);
             Dictionary<CurveSegment, CurveSegmentSurfaceInfo> curveSegmentSurfaceInfos;
@@ -2780,7 +2776,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                             // to this tolerance. Curved free segments get 100 mm. Example:
                             // hVCorrug 800 gives a limit of 0.81 m.
                             var limit = 0.01;
-                            if (mSeg.Panel.Form == MEnumForm.VERTICALCORRUGATED)
+                            if (mSeg.Panel.Form == MEnumForm.VerticalCorrugated)
                             {
                                 limit = mSeg.Panel.hVCorrug/1000 + limit;
                             }

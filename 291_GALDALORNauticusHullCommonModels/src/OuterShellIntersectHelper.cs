@@ -8,15 +8,10 @@ using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.SurfaceGeometry.Model.Primitives;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.Spacing.StiffenerSpacing.Utils;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CrossSection.CutOut;
-using GALDALOR.Nauticus.Hull.Model.AbsObject;
-using GALDALOR.Nauticus.Hull.Model.GirderStiffSetup;
-using OBBEBEX.One.Model;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
+using Point3D = OBBEBEX.One.Geometry.Point3D;
 
 namespace GALDALOR.Nauticus.Hull.CommonModels
 {
@@ -31,11 +26,11 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             var proj2D = new Projection2D();
             // The position goes into the one coordinate the plane's projection leaves out, so xy
             // puts it in X, yz in Y and zx in Z.
-            if (proj == EnumProjection.xy)
+            if (proj == EnumProjection.XY)
                 proj2D.SetProjection(proj, new Point3D(pos_meter, 0, 0));
-            else if (proj == EnumProjection.yz)
+            else if (proj == EnumProjection.YZ)
                 proj2D.SetProjection(proj, new Point3D(0, pos_meter, 0));
-            else if (proj == EnumProjection.zx)
+            else if (proj == EnumProjection.ZX)
                 proj2D.SetProjection(proj, new Point3D(0, 0, pos_meter));
             else 
                 return null;
@@ -58,12 +53,12 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
            // The sort criterion must match the projection, and an unknown projection adds nothing.
            switch (proj)
             {
-                case EnumProjection.xy:
-                    enumSortCriterion = EnumSortCriterion.XMin;
+                case EnumProjection.XY:
+                    enumSortCriterion = EnumSortCriterion.IncreasingX;
                     break;
-                case EnumProjection.yz:
-                case EnumProjection.zx:
-                    enumSortCriterion = EnumSortCriterion.YMin;
+                case EnumProjection.YZ:
+                case EnumProjection.ZX:
+                    enumSortCriterion = EnumSortCriterion.IncreasingY;
                     break;
                 default:
                     return;

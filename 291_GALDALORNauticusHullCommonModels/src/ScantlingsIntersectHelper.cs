@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Interfaces.CutOut;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.StructuralModel;
@@ -12,58 +11,13 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.SurfaceGeometry.Model.Primitives;
 using GALDALOR.Nauticus.CrossSection.Plugin;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.CrossSection.Plugin.Model.Utils;
-using GALDALOR.Nauticus.Hull.CrossSad;
-using GALDALOR.Nauticus.Hull.CrossSad.Attributes;
-using GALDALOR.Nauticus.Hull.CrossSad.Config;
-using GALDALOR.Nauticus.Hull.CrossSad.Constants;
-using GALDALOR.Nauticus.Hull.CrossSad.CrossSection;
-using GALDALOR.Nauticus.Hull.CrossSad.CrossSection.Interfaces;
-using GALDALOR.Nauticus.Hull.CrossSad.DataSetControllers;
-using GALDALOR.Nauticus.Hull.CrossSad.DataSetControllers.ServiceControllers;
-using GALDALOR.Nauticus.Hull.CrossSad.Diagnostics;
-using GALDALOR.Nauticus.Hull.CrossSad.Enums;
-using GALDALOR.Nauticus.Hull.CrossSad.Exceptions;
-using GALDALOR.Nauticus.Hull.CrossSad.Global;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.CrossSection.Model;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.CrossSection.Model.Detailed;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.CrossSection.Model.Filters;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.CrossSection.Model.Geometric;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.DataContext;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.Highlight;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.Presenters;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.Spacing.StiffenerSpacing;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.Spacing.StiffenerSpacing.Transverse;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.Structure.Component;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.Structure.Model;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.Structure.ModelState;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.Structure.ModelState.DataContext;
-using GALDALOR.Nauticus.Hull.CrossSad.Interactions.ViewBase.Model;
-using GALDALOR.Nauticus.Hull.CrossSad.ItemServiceData;
-using GALDALOR.Nauticus.Hull.CrossSad.Material;
-using GALDALOR.Nauticus.Hull.CrossSad.Messages;
-using GALDALOR.Nauticus.Hull.CrossSad.Model;
-using GALDALOR.Nauticus.Hull.CrossSad.Plugin;
-using GALDALOR.Nauticus.Hull.CrossSad.Services;
-using GALDALOR.Nauticus.Hull.CrossSad.StructuralModel;
-using GALDALOR.Nauticus.Hull.CrossSad.Structure.Utils;
-using GALDALOR.Nauticus.Hull.CrossSad.ViewModels.TransverseStiffeners;
-using GALDALOR.Nauticus.Hull.CrossSad.Views;
-using GALDALOR.Nauticus.Hull.CrossSection.CutOut;
-using GALDALOR.Nauticus.Hull.Services.Tables.Spacing;
-using GALDALOR.Nauticus.Plugins.LibrariesPlugin.Navigation;
-using GALDALOR.ShipRules.GALRETO.Commands.Plate;
-using GALDALOR.ShipRules.GALRETO.Commands.Stiffener;
-using GALDALOR.ShipRules.GALRETO.Commands.Stiffener.Models;
 using log4net;
-using OBBEBEX.One.Model;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.ShipDataPlugin.ReferenceHandling.Plugins.LibrariesPlugin.Navigation;
 using GALDALOR.Commons.StructuralModelConcept;
+using Point3D = OBBEBEX.One.Geometry.Point3D;
 
 namespace GALDALOR.Nauticus.Hull.CommonModels
 {
@@ -71,7 +25,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
     /// Cuts geometry and structural parts with a plane and gathers the plate panels, stiffeners and
     /// cut-outs found in the section.
     /// </summary>
-    public class ScantlingsIntersectHelper : Commons.StructuralModel.Helpers.ScantlingsIntersectHelper
+    public class ScantlingsIntersectHelper : GALDALOR.Commons.StructuralModel.Helpers.ScantlingsIntersectHelper
     {
         #region Public methods
 
@@ -135,7 +89,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
         /// The id is built here but never assigned to the result. With more than one reference
         /// surface, the extra surface names are prefixed in index order.
         /// </summary>
-        private static PanelIntersection GetPanelIntersection(IStructuralPart structuralPart, Projection2D projection, Commons.StructuralModel.Model.Panel panel)
+        private static PanelIntersection GetPanelIntersection(IStructuralPart structuralPart, Projection2D projection, GALDALOR.Commons.StructuralModel.Model.Panel panel)
         {
             var id = string.Format("{0}_intersect_{1}", panel.Name, projection.P1);
             if (panel.RefSurfaces.Count > 0)
@@ -154,7 +108,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 StructuralPart = structuralPart,
                 SurfacesNames = panel.RefSurfaces.Select(a => a.SurfaceName).ToList(),
                 Panel = panel,
-                PanelReference = panel.GetReference(),
+                PanelReference = ((GALDALOR.Commons.ModelCore.IReferencable<Guid>)panel).GetReference(),
                 Projection2D = projection,
                 BendingEfficiency = panel.BendingEfficiency,
                 ShearEfficiency = panel.ShearEfficiency,
@@ -170,7 +124,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
         /// transverse stiffeners. A panel with no plate strakes, or whose plate box misses the
         /// plane, produces only the empty intersection object.
         /// </summary>
-        private static void IntersectPanelClassic(Projection2D projection, Commons.StructuralModel.Model.Panel panel, PanelIntersection intersectionPanel)
+        private static void IntersectPanelClassic(Projection2D projection, GALDALOR.Commons.StructuralModel.Model.Panel panel, PanelIntersection intersectionPanel)
         {
             if (panel.GetAllPlateStrakes().Count <= 0) return;
 
@@ -198,7 +152,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
         /// This uses touching-or-crossing, so stiffeners lying exactly on the plane are still
         /// found. Only longitudinal stiffeners take over the web-angle-plate settings.
         /// </summary>
-        private static void IntersectStiffenersClassic(Projection2D projection, Commons.StructuralModel.Model.Panel panel, PanelIntersection panelIntersection)
+        private static void IntersectStiffenersClassic(Projection2D projection, GALDALOR.Commons.StructuralModel.Model.Panel panel, PanelIntersection panelIntersection)
         {
             var boundingBox = panel.StiffenerTopology.GeometryPart.BoundingBox;
 
@@ -230,7 +184,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
         /// spacing. It then adds that stiffener's section with lower and upper spacing in
         /// millimetres and its web angle.
         /// </summary>
-        private static void IntersectNearTrvStiff(Projection2D projection, Commons.StructuralModel.Model.Panel panel,
+        private static void IntersectNearTrvStiff(Projection2D projection, GALDALOR.Commons.StructuralModel.Model.Panel panel,
             PanelIntersection intersectionPanel)
         {
             if (panel.TransverseStiffeners.Count == 0)
@@ -355,7 +309,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                                 ? stiffener.TransverseStiffenerProperties.UpperSpacing.ValueInMillimeter
                                 : spaCa.SpacingUpper;
 
-                            var actualWebAngle = Commons.StructuralModel.Helpers.WebAngleCalculator
+                            var actualWebAngle = GALDALOR.Commons.StructuralModel.Helpers.WebAngleCalculator
                                 .GetAngleTransverseStiffeners(stiffener, spaCa.NormalLower,
                                     spaCa.NormalUpper, stiffener.WebOrientationValue);
 
@@ -402,7 +356,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
 
         private static void IntersectCutOutClassic(
             Projection2D projection,
-            Commons.StructuralModel.Model.Panel panel,
+            GALDALOR.Commons.StructuralModel.Model.Panel panel,
             PanelIntersection intersectionPanel)
         {
             // Runs only while the panel has no cut-outs yet, so a repeated call does not add
@@ -427,15 +381,15 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         Console.WriteLine("Unknown CutOut type: " + c);
                     }
 
-                    if (!middlePoint.IsUndefined() && !double.IsNaN(breadth))
+                    if (!Point3D.IsUndefined(middlePoint) && !double.IsNaN(breadth))
                     {
                         // The start node holds the centre in section coordinates, with Y mapped to
                         // X and Z mapped to Y. The end node carries the breadth in both X and Y
                         // rather than a point.
                         var cutOutIntersection = new CutOut2DIntersect()
                         {
-                            StartNode = new Point2D { X = middlePoint.Y, Y = middlePoint.Z, EditableMode = Commons.Plugin.Model.EditModeEnum.Read },
-                            EndNode = new Point2D { X = breadth, Y = breadth, EditableMode = Commons.Plugin.Model.EditModeEnum.Write }
+                            StartNode = new Point2D { X = middlePoint.Y, Y = middlePoint.Z, EditableMode = GALDALOR.Commons.Plugin.Model.EditModeEnum.EditOff },
+                            EndNode = new Point2D { X = breadth, Y = breadth, EditableMode = GALDALOR.Commons.Plugin.Model.EditModeEnum.Free }
                         };
 
                         intersectionPanel.CutOuts.Add(cutOutIntersection);

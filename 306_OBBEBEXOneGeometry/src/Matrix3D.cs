@@ -170,6 +170,14 @@ namespace OBBEBEX.One.Geometry
         /// <summary>
         /// The rotation the quaternion stands for (points are row vectors, as in <see cref="Transform(Point3D)"/>).
         /// </summary>
+        /// <summary>
+        /// Rotation by the angle (degrees) about the axis through the centre.
+        /// </summary>
+        public static Matrix3D Rotation(Vector3D axis, double angle, Point3D center)
+        {
+            return Translation(-center.X, -center.Y, -center.Z) * Algebra.MakeRotation(axis, angle * Math.PI / 180) * Translation(center.X, center.Y, center.Z);
+        }
+
         public static Matrix3D Rotation(Quaternion q)
         {
             double x = q.X, y = q.Y, z = q.Z, w = q.W;

@@ -49,6 +49,15 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
         public object ScreenTipHeader { get; set; }
 
         public object ScreenTipDescription { get; set; }
+
+        /// <summary>The caption shown with the box.</summary>
+        public string Label { get; set; }
+    }
+
+    /// <summary>A menu separator carrying a caption (Label).</summary>
+    public class Separator : System.Windows.Controls.Separator
+    {
+        public string Label { get; set; }
     }
 
     public class Menu : ItemsControl

@@ -58,6 +58,8 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
     /// <summary>A ribbon text box: the plain WPF text box.</summary>
     public class TextBox : System.Windows.Controls.TextBox
     {
+        /// <summary>The caption shown with the box.</summary>
+        public string Label { get; set; }
     }
 
     /// <summary>A button whose main part raises Click and whose popup part shows the menu in PopupContent.</summary>

@@ -1,6 +1,5 @@
-// Stand-in for the DynamicGeometry library (interactive geometry drawing): the drawing host a view places, its
-// drawing with figures (free points, polylines, arcs), line styles, coordinate system and grid lines, and the
-// pointer behaviour; it keeps what it is given and draws nothing itself.
+// Stand-in for the DynamicGeometry figure library: the drawing (its figures, coordinate system, grid, styles and
+// pointer behaviour), the drawing host a view places, and the factory of figures and point shapes.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -12,100 +11,168 @@ using System.Windows.Shapes;
 
 namespace DynamicGeometry
 {
-    /// <summary>A figure of a drawing.</summary>
-    public interface IFigure
+    /// <summary>The figures of a drawing, in drawing order; it hits the topmost figure first.</summary>
+    public class RootFigureList : ObservableCollection<IFigure>
     {
-        bool Visible { get; set; }
+        /// <summary>The figure of that ScriptId, or null.</summary>
+        public IFigure this[string scriptId] => this.FirstOrDefault(f => f.ScriptId == scriptId);
+
+        public IFigure HitTest(Point point) => HitTestMany(point).FirstOrDefault();
+
+        public IFigure HitTest(Point point, Predicate<IFigure> filter) => HitTestMany(point).FirstOrDefault(f => filter(f));
+
+        /// <summary>The topmost figure of type T at the point.</summary>
+        public T HitTest<T>(Point point) where T : class, IFigure => HitTestMany(point).OfType<T>().FirstOrDefault();
+
+        public void Remove(IEnumerable<IFigure> figures)
+        {
+            foreach (var f in figures.ToList()) Remove(f);
+        }
+
+        public void ClearSelection()
+        {
+            foreach (var f in this.Where(f => f.Selected).ToList()) f.Selected = false;
+        }
+
+        public IEnumerable<IFigure> HitTestMany(Point point) =>
+            this.Reverse().Where(f => f.Visible).Select(f => f.HitTest(point)).Where(f => f != null).ToList();
     }
 
-    public class FigureBase : IFigure
-    {
-        public bool Visible { get; set; } = true;
-    }
-
-    public class FreePoint : FigureBase
-    {
-        public Point Coordinates { get; set; }
-    }
-
-    /// <summary>A figure through the given points, drawn as Shape.</summary>
-    public class ShapeFigure : FigureBase
-    {
-        public ShapeFigure(IList<IFigure> dependencies) { Dependencies = dependencies.ToList(); }
-
-        public List<IFigure> Dependencies { get; }
-
-        public Shape Shape { get; } = new Path();
-    }
-
-    public class PolylineBase : ShapeFigure
-    {
-        public PolylineBase(IList<IFigure> points) : base(points) { }
-    }
-
-    public class Arc : ShapeFigure
-    {
-        public Arc(IList<IFigure> points) : base(points) { }
-    }
-
-    /// <summary>Creates the figures of a drawing.</summary>
-    public static class Factory
-    {
-        public static FreePoint CreateFreePoint(Drawing drawing, Point coordinates) => new FreePoint { Coordinates = coordinates };
-
-        public static PolylineBase CreatePolyline(Drawing drawing, IList<IFigure> points) => new PolylineBase(points);
-
-        public static Arc CreateArc(Drawing drawing, IList<IFigure> points) => new Arc(points);
-    }
-
-    public interface IFigureStyle
-    {
-    }
-
-    public class LineStyle : IFigureStyle
-    {
-        public double StrokeWidth { get; set; } = 1;
-
-        public Color Color { get; set; } = Colors.Black;
-    }
-
-    public class StyleManager
-    {
-        private readonly List<IFigureStyle> _styles = new List<IFigureStyle> { new LineStyle() };
-
-        /// <summary>The styles of the given style type (or derived from it).</summary>
-        public IEnumerable<IFigureStyle> GetCompatibleStyles(Type styleType) => _styles.Where(styleType.IsInstanceOfType);
-    }
-
-    public class CoordinateSystem
+    /// <summary>Maps drawing (logical) coordinates, y up, to canvas (physical) ones, y down.</summary>
+    public class CoordinateSystem : IMovable
     {
         public bool IsFlipX { get; set; }
+
+        /// <summary>Canvas units per drawing unit.</summary>
+        public double UnitLength { get; set; } = 50;
+
+        /// <summary>The canvas position of the drawing's origin.</summary>
+        public Point Origin { get; set; } = new Point(400, 300);
+
+        public double ZoomFactor => UnitLength;
 
         /// <summary>The extent shown: from -width to width across, 0 to height up (both sides when symmetric).</summary>
         public Rect Extent { get; private set; }
 
-        public void ZoomExtend(bool symmetric, double width, double height)
+        public Size ViewportSize { get; set; } = new Size(800, 600);
+
+        public double CursorTolerance => Math.CursorTolerance;
+
+        /// <summary>The corners of the view in drawing coordinates: top left, top right, bottom right, bottom left.</summary>
+        public Point[] LogicalViewportVertices => new[]
         {
-            Extent = symmetric ? new Rect(-width, 0, 2 * width, height) : new Rect(0, 0, width, height);
+            ToLogical(new Point(0, 0)), ToLogical(new Point(ViewportSize.Width, 0)),
+            ToLogical(new Point(ViewportSize.Width, ViewportSize.Height)), ToLogical(new Point(0, ViewportSize.Height)),
+        };
+
+        public Point Coordinates => Origin;
+
+        public void MoveTo(Point position) => Origin = position;
+
+        public Point ToPhysical(Point logical) =>
+            new Point(Origin.X + (IsFlipX ? -logical.X : logical.X) * UnitLength, Origin.Y - logical.Y * UnitLength);
+
+        public double ToPhysical(double length) => length * UnitLength;
+
+        public Point ToLogical(Point physical)
+        {
+            var x = (physical.X - Origin.X) / UnitLength;
+            return new Point(IsFlipX ? -x : x, (Origin.Y - physical.Y) / UnitLength);
+        }
+
+        public double ToLogical(double length) => length / UnitLength;
+
+        /// <summary>
+        /// Fits the view to the extent shown: from -width to width across, 0 to height up (both sides when symmetric);
+        /// without width and height, the extent set before. The margins, in per cent of its height, widen it above and below.
+        /// </summary>
+        public void ZoomExtend(bool symmetric = true, double width = 0, double height = 0, double marginTop = 0, double marginBottom = 0)
+        {
+            if (width > 0 && height > 0) Extent = symmetric ? new Rect(-width, 0, 2 * width, height) : new Rect(0, 0, width, height);
+            var e = Extent.IsEmpty ? new Rect(-1, 0, 2, 1) : Extent;
+            var h = e.Height == 0 ? 1 : e.Height;
+            Extent = new Rect(e.X, e.Y - h * marginBottom / 100, e.Width, h * (1 + (marginTop + marginBottom) / 100));
+            Fit();
+        }
+
+        private void Fit()
+        {
+            if (Extent.Width <= 0 || Extent.Height <= 0) return;
+            UnitLength = System.Math.Min(ViewportSize.Width / Extent.Width, ViewportSize.Height / Extent.Height);
+            var centre = new Point(Extent.X + Extent.Width / 2, Extent.Y + Extent.Height / 2);
+            Origin = new Point(ViewportSize.Width / 2 - (IsFlipX ? -centre.X : centre.X) * UnitLength, ViewportSize.Height / 2 + centre.Y * UnitLength);
         }
     }
 
-    /// <summary>The labelled grid lines across (Xgrid) and up (Ygrid); null shows none.</summary>
-    public class GridLines
+    /// <summary>Which grid lines the pointer snaps to.</summary>
+    public enum GridSnapFilter
     {
-        public List<KeyValuePair<double, string>> Xgrid { get; set; }
-
-        public List<KeyValuePair<double, string>> Ygrid { get; set; }
+        BOTH,
+        ONLY_X,
+        ONLY_Y,
+        UseXAndY,
+        SnapGridOnly,
+        SnapPanelReferenceOnly,
+        SnapBoth,
     }
 
     public class CoordinateGrid
     {
-        public GridLines GridLines { get; } = new GridLines();
+        public RectangularGridLinesCollection GridLines { get; } = new RectangularGridLinesCollection();
+
+        /// <summary>Whether the view is locked against panning.</summary>
+        public bool Locked { get; set; }
+
+        /// <summary>Further lines drawn with the grid.</summary>
+        public VectorLineList VectorLines { get; } = new VectorLineList();
+    }
+
+    /// <summary>Lines drawn with the grid (for example the lines of a mapped vector image).</summary>
+    public class VectorLineList : CompositeFigure
+    {
+        public void AddChildrenList(CollectionWithEvents<IFigure> figures) => AddRange(figures);
     }
 
     public class Drawing
     {
-        public ObservableCollection<IFigure> Figures { get; } = new ObservableCollection<IFigure>();
+        /// <summary>A drawing shown on the given canvas; the flag tells whether it draws its coordinate grid.</summary>
+        public Drawing(Canvas canvas, bool showGrid) : this()
+        {
+            Canvas = canvas;
+            CoordinateGrid.GridLines.Visible = showGrid;
+        }
+
+        public Drawing()
+        {
+            Figures.CollectionChanged += (s, e) =>
+            {
+                foreach (IFigure f in e.NewItems ?? new IFigure[0])
+                {
+                    f.Drawing = this;
+                    f.OnAddingToDrawing(this);
+                    f.OnAddingToCanvas(Canvas);
+                    f.Recalculate();
+                    f.UpdateVisual();
+                }
+                foreach (IFigure f in e.OldItems ?? new IFigure[0])
+                {
+                    f.OnRemovingFromCanvas(Canvas);
+                    f.OnRemovingFromDrawing(this);
+                }
+            };
+        }
+
+        public RootFigureList Figures { get; } = new RootFigureList();
+
+        private Canvas canvas;
+
+        public Canvas Canvas
+        {
+            get => canvas ?? (canvas = new Canvas());
+            private set => canvas = value;
+        }
+
+        public double ZoomFactor => CoordinateSystem.ZoomFactor;
 
         public StyleManager StyleManager { get; } = new StyleManager();
 
@@ -113,25 +180,61 @@ namespace DynamicGeometry
 
         public CoordinateGrid CoordinateGrid { get; } = new CoordinateGrid();
 
-        public Behavior Behavior { get; set; }
+        private Behavior behavior;
 
+        /// <summary>What the pointer does; setting it stops the former one.</summary>
+        public Behavior Behavior
+        {
+            get => behavior;
+            set
+            {
+                behavior?.Stopping();
+                behavior = value;
+                if (behavior != null) behavior.Drawing = this;
+            }
+        }
+
+        /// <summary>The marker shown at the midpoint of the segment the pointer snaps to.</summary>
+        public FreePoint GuiderMidPoint { get; } = new FreePoint { Visible = false };
+
+        public bool WaterLinesVisible { get; set; }
+
+        public bool IceWaterLinesVisible { get; set; }
+
+        public bool IceRegionsVisible { get; set; }
+
+        public event EventHandler SelectionChanged;
+
+        public IEnumerable<IFigure> GetSelectedFigures() => Figures.Where(f => f.Selected).ToList();
+
+        public void RaiseSelectionChanged() => SelectionChanged?.Invoke(this, EventArgs.Empty);
+
+        /// <summary>Recalculates and redraws every figure, dependencies first.</summary>
         public void Recalculate()
         {
+            foreach (var f in Figures.ToList())
+            {
+                f.Recalculate();
+                f.UpdateVisual();
+            }
         }
 
         /// <summary>The pointer behaviour becomes Behavior.Default.</summary>
         public void SetDefaultBehavior() => Behavior = Behavior.Default;
-    }
 
-    /// <summary>What the pointer does on a drawing.</summary>
-    public class Behavior
-    {
-        public static Behavior Default { get; set; }
-    }
+        /// <summary>Reads a number typed into a dialog.</summary>
+        public CompileResult CompileExpression(string text)
+        {
+            var ok = double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var value);
+            return new CompileResult { IsSuccess = ok, Expression = () => value };
+        }
 
-    /// <summary>The pointer drags the free points.</summary>
-    public class Dragger : Behavior
-    {
+        public class CompileResult
+        {
+            public bool IsSuccess { get; set; }
+
+            public Func<double> Expression { get; set; }
+        }
     }
 
     public class DrawingControl
@@ -148,5 +251,54 @@ namespace DynamicGeometry
 
         /// <summary>Starts a new, empty drawing.</summary>
         public void Clear() => DrawingControl.Drawing = new Drawing();
+    }
+
+    /// <summary>Creates the figures of a drawing and the shapes of points.</summary>
+    public static class Factory
+    {
+        public static FreePoint CreateFreePoint(Drawing drawing, Point coordinates) => new FreePoint { Drawing = drawing, Coordinates = coordinates };
+
+        public static Polyline CreatePolyline(Drawing drawing, IList<IFigure> points) => new Polyline { Drawing = drawing, Dependencies = points };
+
+        public static Arc CreateArc(Drawing drawing, IList<IFigure> points) => new Arc { Drawing = drawing, Dependencies = points };
+
+        public static Bezier CreateBezier(Drawing drawing, IList<IFigure> points) => new Bezier { Drawing = drawing, Dependencies = points };
+
+        public static Segment CreateSegment(Drawing drawing, IList<IFigure> points) => new Segment { Drawing = drawing, Dependencies = points };
+
+        public static Polygon CreatePolygon(Drawing drawing, IList<IFigure> points) => new Polygon { Drawing = drawing, Dependencies = points };
+
+        public static Ellipse CreateEllipse(Drawing drawing, IList<IFigure> points) => new Ellipse { Drawing = drawing, Dependencies = points };
+
+        public static Label CreateLabel(Drawing drawing) => new Label { Drawing = drawing };
+
+        public static Shape CreatePointShape() => new System.Windows.Shapes.Ellipse { Width = 10, Height = 10, Fill = Brushes.Yellow, Stroke = Brushes.Black };
+
+        public static Shape CreateDependentPointShape() => new System.Windows.Shapes.Ellipse { Width = 8, Height = 8, Fill = Brushes.LightGray, Stroke = Brushes.Black };
+
+        public static Shape CreateCircleShape() => new System.Windows.Shapes.Ellipse { Stroke = Brushes.Black };
+
+        public static Shape CreateSquareShape() => new Rectangle { Width = 10, Height = 10, Stroke = Brushes.Black };
+
+        public static Line CreateLineShape() => new Line { Stroke = Brushes.Black };
+    }
+
+    /// <summary>A circular arc through its centre, start and end points (counter-clockwise).</summary>
+    public class Arc : ShapeBase<Path>
+    {
+        protected override Path CreateShape() => new Path();
+
+        public override Point Center => Point(0);
+
+        public override void UpdateVisual()
+        {
+            var c = Point(0);
+            var r = c.Distance(Point(1));
+            var end = Math.GetDilationPoint(Point(2), c, r / System.Math.Max(c.Distance(Point(2)), Math.Epsilon));
+            var figure = new PathFigure { StartPoint = ToPhysical(Point(1)) };
+            figure.Segments.Add(new ArcSegment(ToPhysical(end), new Size(ToPhysical(r), ToPhysical(r)), 0,
+                Math.OAngle(Point(1), c, end) > Math.PI, SweepDirection.Counterclockwise, true));
+            Shape.Data = new PathGeometry(new[] { figure });
+        }
     }
 }

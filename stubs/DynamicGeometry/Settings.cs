@@ -1,5 +1,6 @@
-// Stand-in for the DynamicGeometry library (interactive geometry drawing): only its settings object,
-// whose snap tolerance the PDF canvas (part 120) reads when snapping the pointer to drawn lines.
+// Stand-in for the DynamicGeometry library (interactive geometry drawing): its settings object, whose snap
+// tolerance the PDF canvas (part 120) reads when snapping the pointer to drawn lines, and which snaps the
+// figure draggers do.
 namespace DynamicGeometry
 {
     /// <summary>
@@ -13,5 +14,21 @@ namespace DynamicGeometry
         /// How close the pointer must come to a line, in drawing units, to snap onto it.
         /// </summary>
         public double SnapTolerance { get; set; } = 8;
+
+        public bool EnableSnapToCenter { get; set; } = true;
+
+        public bool EnableSnapToGrid { get; set; } = true;
+
+        public bool EnableSnapToLine { get; set; } = true;
+
+        public bool EnableSnapToPoint { get; set; } = true;
+
+        public bool EnableSnapToStiff { get; set; } = true;
+
+        /// <summary>Whether a selected point is drawn larger.</summary>
+        public static bool ChangePointAppearanceWhenSelected { get; set; } = true;
+
+        /// <summary>The drawing being edited.</summary>
+        public static Drawing CurrentDrawing { get; set; }
     }
 }

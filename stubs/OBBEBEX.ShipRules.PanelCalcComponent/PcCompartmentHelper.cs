@@ -72,6 +72,27 @@ namespace OBBEBEX.ShipRules.PanelCalcComponent
             (TypeOf(current) == CSRCompartmentTypeEnum.DryBulkCargoHold || TypeOf(adjacent) == CSRCompartmentTypeEnum.DryBulkCargoHold);
 
         /// <summary>
+        /// A member in the lower part of a dry bulk cargo hold: less than 1.5 m above the hold's bottom (3.0 m under grab
+        /// loading notation IB1 of the GALRETO or offshore rules), heights in m.
+        /// </summary>
+        public static bool IsLowerPart(Ship ship, CSRCompartmentTypeEnum compartmentType, double compartmentMinZ, double z)
+        {
+            if (compartmentType != CSRCompartmentTypeEnum.DryBulkCargoHold)
+                return false;
+            double limit = (ship.ApplicableRules.IsGALRETO || ship.ApplicableRules.IsOBBEBEX_Offshore) &&
+                           ship.ApplicableRules.GrabLoadingNotation == GrabLoadingIBxTypes.Types.IB1 ? 3.0 : 1.5;
+            return z - compartmentMinZ < limit - 0.0005;
+        }
+
+        /// <summary>A boundary with a dry space on both sides.</summary>
+        public static bool IsBetweenDrySpaces(CompAndLoadsDS.CCompartment current, CompAndLoadsDS.CCompartment adjacent) =>
+            DryTypes.Contains(TypeOf(current)) && DryTypes.Contains(TypeOf(adjacent));
+
+        public static bool IsOnSeaChestBoundary(bool isOnCompartmentBoundary, CompAndLoadsDS.CCompartment current, CompAndLoadsDS.CCompartment adjacent) =>
+            isOnCompartmentBoundary &&
+            (TypeOf(current) == CSRCompartmentTypeEnum.SeaChest || TypeOf(adjacent) == CSRCompartmentTypeEnum.SeaChest);
+
+        /// <summary>
         /// A bulkhead (not the inner bottom) on a compartment boundary with a tank on one side and
         /// a dry space or dry cargo hold on the other.
         /// </summary>

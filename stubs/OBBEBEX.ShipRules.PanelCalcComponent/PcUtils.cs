@@ -94,6 +94,8 @@ namespace OBBEBEX.ShipRules.PanelCalcComponent
         public static bool IsUpperStoolLongitudinalBhd(MEnumLevel1 level1, MEnumLevel2 level2) => level1 == MEnumLevel1.USTOOL_LBHD && IsPlating(level2);
         public static bool IsLowerStoolTopTransverseBhd(MEnumLevel1 level1, MEnumLevel2 level2) => level1 == MEnumLevel1.LSTOOLTOP_TBHD && IsPlating(level2);
         public static bool IsLowerStoolTopLongitudinalBhd(MEnumLevel1 level1, MEnumLevel2 level2) => level1 == MEnumLevel1.LSTOOLTOP_LBHD && IsPlating(level2);
+        public static bool IsUpperStoolBottomTransverseBhd(MEnumLevel1 level1, MEnumLevel2 level2) => level1 == MEnumLevel1.USTOOLBOT_TBHD && IsPlating(level2);
+        public static bool IsUpperStoolBottomLongitudinalBhd(MEnumLevel1 level1, MEnumLevel2 level2) => level1 == MEnumLevel1.USTOOLBOT_LBHD && IsPlating(level2);
 
         public static bool IsSuperstructureSide(MEnumLevel1 level1, MEnumLevel2 level2) => level1 == MEnumLevel1.SUPER_SIDE && IsPlating(level2);
         public static bool IsSuperstructureDeck(MEnumLevel1 level1, MEnumLevel2 level2) => level1 == MEnumLevel1.SUPER_DECK && IsPlating(level2);

@@ -112,6 +112,16 @@ namespace QuantityTypes
             return value.CompareTo(((Angle)obj).value);
         }
 
+        public double Cos()
+        {
+            return Math.Cos(value);
+        }
+
+        public double Sin()
+        {
+            return Math.Sin(value);
+        }
+
         public double ConvertTo(Angle unit)
         {
             return value / unit.value;

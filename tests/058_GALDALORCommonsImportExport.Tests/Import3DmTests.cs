@@ -39,9 +39,18 @@ namespace GALDALOR.Commons.ImportExport.Tests
     }
 
     /// <summary>
+    /// The test classes that import into the one workspace of the program's container, one after another.
+    /// </summary>
+    [CollectionDefinition("Workspace")]
+    public class WorkspaceCollection : ICollectionFixture<Workspace>
+    {
+    }
+
+    /// <summary>
     /// Rhino 3DM files imported into a geometry part through the import entry, as the import command runs it.
     /// </summary>
-    public class Import3DmTests : IClassFixture<Workspace>
+    [Collection("Workspace")]
+    public class Import3DmTests
     {
         private readonly Workspace workspace;
 

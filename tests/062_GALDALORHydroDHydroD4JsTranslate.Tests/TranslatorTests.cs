@@ -90,6 +90,45 @@ namespace GALDALORHydroDHydroD4JsTranslate.Tests
         }
 
         [Fact]
+        public void Translate_ListsTheBeamSectionsOfAMorisonModelsFemFile()
+        {
+            // One pipe beam (section 8) in T1.FEM; no Morison section of the export matches it, so it is drag only.
+            Write("T1.FEM",
+                Card("IDENT", 1, 1, 3), Card("GNODE", 1, 1, 6, 123456), Card("GCOORD", 1, 0, 0, 0), Card("GNODE", 2, 2, 6, 123456),
+                Card("GCOORD", 2, 3, 0, 0), Card("GUNIVEC", 1, 0, 0, 1), Card("GPIPE", 8, 0.9, 1.0, 0.05, 1, 1),
+                Card("GBEAMG", 8, 0, 0.149, 0.03, 0.015, 0.015, 0, 0.03, 0.03, 0.03, 0.075, 0.075, 0, 0, 0, 0),
+                Card("GELMNT1", 1, 1, 15, 0, 1, 2), Card("GELREF1", 1, 0, 0, 0, 0, 0, 0, 0, 8, 0, 0, 1));
+
+            var result = Translate(
+                Header,
+                ConceptBlock.Seperator,
+                "Location1 = Location();",
+                "Location1.water().density = 1025 Kg/m^3;",
+                ConceptBlock.Seperator,
+                "Morison1 = MorisonModel(HydroModel1, WadamAnalysis, \"T1.FEM\");");
+
+            Assert.Null(result.ErrorMessage);
+            var lines = Lines(result.HydroD5Scripts);
+            Assert.Contains("Morison1 = new MorisonModel(HydroModel1, \"Morison1\");", lines);
+            Assert.Contains("Morison1.Sections.Clear();", lines);
+            Assert.Single(lines, "Morison1.Sections.Add(new MorisonSectionProperties());");
+            Assert.Contains("Morison1.Sections[0].DragOnly = true;", lines);
+            Assert.Contains("Morison1.Sections[0].Morison2DProperty = null;", lines);
+        }
+
+        private static string Card(string ident, params double[] fields)
+        {
+            var text = new System.Text.StringBuilder(ident.PadRight(8));
+            for (int i = 0; i < fields.Length; i++)
+            {
+                if (i > 0 && i % 4 == 0)
+                    text.AppendLine().Append(new string(' ', 8));
+                text.Append(fields[i].ToString("E8", System.Globalization.CultureInfo.InvariantCulture).PadLeft(16));
+            }
+            return text.ToString();
+        }
+
+        [Fact]
         public void Translate_ReportsAnUnsupportedUnitCombination()
         {
             var result = Translate(

@@ -129,5 +129,36 @@ namespace _215_GALDALOR.Tests
             Assert.Equal(6000 / (82000 * 9.80665), results[0].HeelingArm.ConvertTo(Length.Metre), 4);
             Assert.Equal(10, results[1].AngleOfRotation.ConvertTo(Angle.Degree), 9);
         }
+
+        private (LoadCase LoadCase, GzSampler.ResultSet Gz) UprightBox()
+        {
+            var loadCase = new LoadCase
+            {
+                Directory = folder, PanelModel = new PanelModel { FileName = "BoxT1.FEM" }, DryMass = 82000 * Mass.Kilogram,
+                DryCenterOfGravity = new Point3D(5, 0, -0.5).ToPosition3D(Length.Metre)
+            };
+            loadCase.Initialize();
+            return (loadCase, new GzSampler().Sample(loadCase.AnalysisLoadCase, new[] { 0.0, 10.0 }));
+        }
+
+        [Fact]
+        public void WindHeelingAndThrusterForcesNeedTheHydroLicence()
+        {
+            // The wind heeling and thruster samplers check the hydro licence; with no licence checker all three are refused.
+            var (loadCase, gz) = UprightBox();
+            var structure = new StructureModel(loadCase.PanelModel.GetModel());
+            var projectedArea = new ProjectedAreaWindHeelingMomentsContext { Resolution = 200, WindPressure = 500 * Pressure.Pascal };
+            var shapeCoefficient = new ShapeCoefficientWindHeelingMomentsContext
+            {
+                WindVelocity = 10 * Velocity.MetrePerSecond, AirDensity = 1.222 * Density.KilogramPerCubicMetre, Resolution = 200,
+                DefaultPlateShapeCoefficient = 1.0, HeightCoefficients = HeightCoefficients.Standard
+            };
+
+            Assert.Throws<GALDALOR.Sesam.Commons.Core.LicenseException>(() => projectedArea.Calculate(new[] { 0 * Angle.Degree }, 0 * Angle.Degree, structure, gz, Length.Metre, Torque.NewtonMetre));
+            Assert.Throws<GALDALOR.Sesam.Commons.Core.LicenseException>(() => shapeCoefficient.Calculate(new[] { 0 * Angle.Degree }, 0 * Angle.Degree, structure, gz, Length.Metre, Torque.NewtonMetre));
+            var thruster = new ThrusterForceContext { ThrusterModel = new SingleThrusterModel { CenterOfForce = new Point3D(5, 0, -2), MaximumForce = 1e5 }, Resolution = 1 };
+            Assert.Throws<GALDALOR.Sesam.Commons.Core.LicenseException>(() => thruster.Calculate(new[] { 0 * Angle.Degree }, gz,
+                new[] { new HeelingMomentResult { AngleOfRotation = 0 * Angle.Degree, HeelingMoment = 1000 * Torque.NewtonMetre } }, structure, Length.Metre, Torque.NewtonMetre, false, null));
+        }
     }
 }

@@ -117,5 +117,25 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.Tests
             var empty = new BoxLoadCase(70, new Point3D(5, 0, 0), tank).Evaluate();
             Assert.Equal(70, empty.Mass, 6);
         }
+
+        [Fact]
+        public void AGroupOfTanksIsFilledAsOneCompartment()
+        {
+            // Two 6 x 1 x 2 tanks side by side make one group; the balancing sees the group as one compartment.
+            var port = new Tank(Box(new Point3D(2, 0, -2), new Point3D(8, 1, 0))) { FluidDensity = 1 };
+            var starboard = new Tank(Box(new Point3D(2, -1, -2), new Point3D(8, 0, 0))) { FluidDensity = 1 };
+            var loadCase = new BoxLoadCase(70, new Point3D(5, 0, 0), port, starboard);
+            var grouped = new GroupedCompartmentLoadCase(loadCase, new[] { new CompartmentGroup("Wings", new[] { 0, 1 }) { Id = 7 } });
+
+            var group = Assert.Single(grouped.Compartments);
+            group.FillingFraction = 0.5;
+
+            Assert.Equal(0.5, port.FillingFraction);
+            Assert.Equal(0.5, starboard.FillingFraction);
+            Assert.Equal(24, group.Volume, 6);
+            Assert.Equal(7, group.Id);
+            Assert.Equal(82, loadCase.Evaluate().Mass, 6);
+            Assert.Same(loadCase.Structure, grouped.Structure);
+        }
     }
 }

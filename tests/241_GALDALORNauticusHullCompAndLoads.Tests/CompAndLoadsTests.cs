@@ -13,23 +13,35 @@ using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Commands;
 using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Model;
 using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.ViewModels;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.FrameTable.Plugin;
 using Xunit;
 using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
 namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Tests
 {
-    /// <summary>One workspace of our own per run: closing a workspace reads Application.Current.</summary>
+    /// <summary>
+    /// One workspace of our own per run (closing a workspace reads Application.Current), with a frame table (1 m
+    /// frames from the AP) made in the program's container as the frame table plugin makes it.
+    /// </summary>
     public sealed class HullWorkspace
     {
         public HullWorkspace()
         {
             var container = ProgramContainer.Get();
+            new FrameTablePlugin().Initialize(container);
             PluginServiceConfig.RunSilent = true;
             ((PluginStorageService)container.Resolve<IPluginStorageService>()).ClientRoot =
                 Path.Combine(Path.GetTempPath(), "compandloads-" + Guid.NewGuid().ToString("N"));
             var workspaces = container.Resolve<IWorkspaceService>();
             workspaces.Create("Hull", "V1");
             Workspace = (PluginWorkspace)workspaces.CurrentWorkspace;
+
+            var frameTable = workspaces.CreateConcept<FrameTable.Plugin.Model.FrameTable>(Workspace);
+            frameTable.FileName = "FrameTable.xml";
+            var csis = new CsisFrameTable(Workspace.VesselId);
+            frameTable.CsisFrameTable = csis;
+            csis.DataSet.CFrameSectionTable.AddCFrameSection(csis.CFrametable, "", "", 0, "V1", "Stern", 1000, 0, "", "");
+            frameTable.RemapIndices();
         }
 
         public PluginWorkspace Workspace { get; }
@@ -76,6 +88,31 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Tests
             // The workspace of these tests holds no ship data item.
             var ex = Assert.Throws<NullReferenceException>(() => new NEOCompAndLoadsViewModel().GetCsisShip());
             Assert.Equal("Ship Data not found in Workspace", ex.Message);
+        }
+
+        [Fact]
+        public void EnteringTheEditor_RebuildsTheCompartmentModelOfTheShip_InTheBackground()
+        {
+            new CompAndLoadsCommands().SilentImportCompAndLoads(ShipWith("HOLD1"));
+            var ship = CompAndLoads.CurrentInstance().CsisShip.ShipData.DataSet;
+            var stale = ship.CTransBulkPositions.NewCTransBulkPositionsRow();
+            stale.mName = "Old bulkhead";
+            stale.mPos = "12";
+            ship.CTransBulkPositions.AddCTransBulkPositionsRow(stale);
+            var viewModel = new CompAndLoadsViewModel();
+            var done = new ManualResetEventSlim();
+            bool ok = false;
+            viewModel.BackgroundTaskDoneOK += (s, e) => { ok = true; done.Set(); };
+            viewModel.BackgroundTaskFailed += (s, e) => done.Set();
+
+            Assert.True(viewModel.DoEnter());
+
+            Assert.True(done.Wait(TimeSpan.FromMinutes(1)));
+            Assert.True(ok, viewModel.Output);
+            // The model is made anew from the girders and bulkheads of the workspace, which has none: the ship's
+            // earlier bulkheads and sections are gone and no section is made.
+            Assert.Empty(ship.CTransBulkPositions);
+            Assert.Empty(ship.CCrossSectPositions);
         }
 
         private class Process : IBackgroundProcess

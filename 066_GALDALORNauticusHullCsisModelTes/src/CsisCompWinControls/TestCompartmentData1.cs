@@ -2,6 +2,7 @@ using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisWinNEO;
+using GALDALOR.Obrezo.Hull.CrossSection;
 using NUnit.Framework;
 using System;
 using System.Collections.Generic;

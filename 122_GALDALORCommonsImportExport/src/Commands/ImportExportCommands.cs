@@ -24,9 +24,10 @@ using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.RuleInprocService.Services;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Plugin;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using IUndoRedoService = GALDALOR.Commons.ModelCore.IUndoRedoService;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
+using WorkspaceChangeAction = GALDALOR.Commons.Plugin.Messages.WorkspaceChangeAction;
 
 namespace GALDALOR.Commons.ImportExport.Commands
 {
@@ -111,7 +112,7 @@ namespace GALDALOR.Commons.ImportExport.Commands
                var hashSumFrameTableBeforeImport = frameTable.CheckSum();
 
                var dlg = new OpenFileDialog();
-               SetDialogFilter(dlg, ImportType.Resource);
+               SetDialogFilter(dlg, ImportType.Resources);
 
                if (dlg.ShowDialog(Application.Current.MainWindow) == true)
                {
@@ -125,7 +126,7 @@ namespace GALDALOR.Commons.ImportExport.Commands
                   if (!containsFrameTableDefinition || MessageBox.Show("Importing this file will overwrite the frame table.\r\nDo you want to continue?",
                                                       "SOLDEMEX import", MessageBoxButton.YesNo, MessageBoxImage.Warning) != MessageBoxResult.No)
                   {
-                     GeometryPartConceptModel importedModel = ImportFile(filename, ImportType.Resource);
+                     GeometryPartConceptModel importedModel = ImportFile(filename, ImportType.Resources);
 
                      if (importedModel != null)
                      {
@@ -135,7 +136,7 @@ namespace GALDALOR.Commons.ImportExport.Commands
 
                         // Published only when a model came back; a null result leaves the views
                         // without change events.
-                        eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.ChildAdded, workspace));
+                        eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.ItemInserted, workspace));
                         eventAggregator.Publish(new CategoryChanged { CategoryName = workspace.CurrentItem.Category });
                         eventAggregator.Publish(new ImportModelCompleted(importedModel));
                      }
@@ -303,7 +304,7 @@ namespace GALDALOR.Commons.ImportExport.Commands
          // Asynchronous geometry updates stay suspended until the part is selected and returned.
          using (new SuspendGeometryAsyncScope())
          {
-            var part = importCategory == ImportType.Geometry
+            var part = importCategory == ImportType.GlobalModel
                           ? ImportTo3DModel(fileNamePath, impEntryConcept, copyFileToWorkspace, clear3DModel, blockRegistrationToScriptingAndDataFlow)
                           : ImportResource(partName, fileNamePath, impEntryConcept, geometryPart, copyFileToWorkspace);
             part?.SetObjectAsSelected();

@@ -2,7 +2,6 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Scripting;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceConcepts;
-using OBBEBEX.Sigma.ApplicationCore.Utils;
 using OBBEBEX.Sigma.ModelCore;
 
 namespace GALDALOR.Commons.ImportExport.Commands
@@ -27,7 +26,7 @@ namespace GALDALOR.Commons.ImportExport.Commands
             ScriptingService.ChangeIncidentRegenTree();            
             // The part argument is null here, so the file is imported without a target part; the
             // overload taking a part passes it instead.
-            return commands.ImportFile(filePath, ImportType.StructuralModelFile, null, true, true);
+            return commands.ImportFile(filePath, ImportType.Resources, null, true, true);
         }
 
         [ScriptingVisible]
@@ -50,7 +49,7 @@ namespace GALDALOR.Commons.ImportExport.Commands
             ImportOptions.IncludeCompartmentModel = includeCompartments;
             // Unlike ImportResource, this path does not change the incident regen tree first, and
             // the imported result is discarded.
-            commands.ImportFile(filePath, ImportType.GeometryGroup, null, true, true);
+            commands.ImportFile(filePath, ImportType.GlobalModel, null, true, true);
         }
 
         /// <summary>
@@ -58,7 +57,7 @@ namespace GALDALOR.Commons.ImportExport.Commands
         /// </summary>
         public void Import(GeometryPartConceptModel part, string filePath)
         {
-            commands.ImportFile(filePath, ImportType.StructuralModelFile, part, true, true);
+            commands.ImportFile(filePath, ImportType.Resources, part, true, true);
         }
 
         public GeometryPartConceptModel Import(string filePath)
@@ -66,7 +65,7 @@ namespace GALDALOR.Commons.ImportExport.Commands
 
             // Run the incident regen to show the changes due to regeneration
             ScriptingService.ChangeIncidentRegenTree();
-            return commands.ImportFile(filePath, ImportType.StructuralModelFile, null, true, true);
+            return commands.ImportFile(filePath, ImportType.Resources, null, true, true);
         }
     }
 }

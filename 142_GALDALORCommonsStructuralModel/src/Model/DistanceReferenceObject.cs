@@ -36,6 +36,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         X,
         Y, 
         Z,
-        Object
+        Object,
+        // no path end: the scantlings plugin's picking (189) passes it for a pick that belongs to no end
+        NA
     }
 }

@@ -7,6 +7,10 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// </summary>
         General,
         InnerBottom,
-        OuterBottom
+        OuterBottom,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        Hull,
+        HullSupporting,
+        Primary,
     }
 }

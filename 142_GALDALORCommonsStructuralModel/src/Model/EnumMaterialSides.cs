@@ -28,5 +28,15 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Bottom,
         // names the cross-section plugin (269) uses
         BothSides,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        NoSide,
+        // the geometry sides of the 3D model that the scantlings plugin's legend (189) shows
+        Side,
+        Ports,
+        TankSide,
+        TankCenter,
+        Curved,
+        Hopper,
+        Topside,
     }
 }

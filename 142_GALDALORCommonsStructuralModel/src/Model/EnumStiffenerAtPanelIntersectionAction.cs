@@ -12,6 +12,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Undefined,
         KeepAlways,
         Remove,
-        RemoveIfWebIntersectsOtherPanel
+        RemoveIfWebIntersectsOtherPanel,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        OneStiffenerPerPanelPiece,
     }
 }

@@ -10,5 +10,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         DistanceFromStiffener,
         // names the cross-section plugin (269) uses
         Rectangle,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        Arc,
     }
 }

@@ -10,5 +10,11 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Bulkhead,
         // names the cross-section plugin (269) uses
         Tie,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        DeckSide,
+        // names the hull geometry figures (176) use
+        FalseStiffener,
+        TankTop,
+        Virtual,
     }
 }

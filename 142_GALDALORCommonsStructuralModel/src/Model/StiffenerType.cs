@@ -14,5 +14,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         FB,
         Local,
         Web,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        Beam,
+        TypeA,
     }
 }

@@ -46,5 +46,9 @@ namespace GALDALOR.Commons.StructuralModel.Model
         // names the cross-section plugin (269) uses
         Design,
         Unknown,
+        // the kinds of structure the scantlings plugin's add-structure dialog (189) offers
+        Longitudinal,
+        Transverse,
+        Plate,
     }
 }

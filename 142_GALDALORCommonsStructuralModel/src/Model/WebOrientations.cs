@@ -27,5 +27,9 @@ namespace GALDALOR.Commons.StructuralModel.Model
         StarboardSide,
         TRANSV_ON_OUTER_SHELL,
         VERTICAL_OF_FRAME_LINE,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        Meridianal,
+        NoSetting,
+        Tangential,
     }
 }

@@ -1,11 +1,3 @@
-using GALDALOR.Nauticus.Hull.CsisModel.CrossSection;
-using GALDALOR.Nauticus.Hull.CsisModel.Feature;
-using GALDALOR.Nauticus.Hull.CsisModel.Hull;
-using GALDALOR.Nauticus.Hull.CsisModel.HullLines;
-using GALDALOR.Nauticus.Hull.CsisModel.Main;
-using GALDALOR.Nauticus.Hull.CsisModel.Plate;
-using GALDALOR.Nauticus.Hull.CsisModel.Structure;
-using GALDALOR.Nauticus.Hull.CsisModel.Structure.CrossSection;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.ShipRules.Common;
 using System.Windows;

@@ -1,12 +1,6 @@
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.BasisTools.Shared;
-using MELVENIX.NauticusShared;
-using GALDALOR.Shared.LCComponent;
-using GALDALOR.Nauticus.Hull.RuleCalculator.ModelTools;
 using log4net;
-using GALDALOR.Nauticus.Hull.BasisTools.Enums;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.CsisModel;
 
 

@@ -37,8 +37,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         public static bool IsLongitudinalBulkhead(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
             // Only plating counts; wash bulkheads have their own check.
-            bool isLongitudinalBulkhead = (level1Position == MEnumLevel1.LongitudinalBulkhead &&
-                                           level2Position == MEnumLevel2.Plating);
+            bool isLongitudinalBulkhead = (level1Position == MEnumLevel1.LONGBHD &&
+                                           level2Position == MEnumLevel2.Undefined);
             return isLongitudinalBulkhead;
         }
 
@@ -47,29 +47,29 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // Level-2 code 204 has no named enum member here; it is compared as a raw int for both
             // plain and wash longitudinal bulkheads.
             bool isVerticalWeb =
-                (level1Position == MEnumLevel1.LongitudinalBulkhead || level1Position == MEnumLevel1.LongitudinalWashBulkhead) && (int)level2Position == 204;
+                (level1Position == MEnumLevel1.LONGBHD || level1Position == MEnumLevel1.LWASHBHD) && (int)level2Position == 204;
             return isVerticalWeb;
         }
 
         public static bool IsStringerOnLongitudinalBulkhead(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
             // Same pattern as the vertical web check, but with raw level-2 code 206.
-            bool isStringer = (level1Position == MEnumLevel1.LongitudinalBulkhead || level1Position == MEnumLevel1.LongitudinalWashBulkhead) &&
+            bool isStringer = (level1Position == MEnumLevel1.LONGBHD || level1Position == MEnumLevel1.LWASHBHD) &&
                               (int)level2Position == 206;
             return isStringer;
         }
 
         public static bool IsLongitudinalWashBulkhead(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            bool isLongitudinalWash = (level1Position == MEnumLevel1.LongitudinalWashBulkhead &&
-                                       level2Position == MEnumLevel2.Plating);
+            bool isLongitudinalWash = (level1Position == MEnumLevel1.LWASHBHD &&
+                                       level2Position == MEnumLevel2.Undefined);
             return isLongitudinalWash;
         }
 
         public static bool IsTransverseBulkhead(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
             bool isTransverseBulkhead =
-                (level1Position == MEnumLevel1.TransverseBulkhead && level2Position == MEnumLevel2.Plating);
+                (level1Position == MEnumLevel1.TRANSVBHD && level2Position == MEnumLevel2.Undefined);
             return isTransverseBulkhead;
         }
     }

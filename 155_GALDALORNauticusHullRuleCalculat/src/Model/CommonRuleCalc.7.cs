@@ -2,18 +2,10 @@ using System;
 using GALDALOR.Nauticus.Hull.Model;
 using log4net;
 using System.Reflection;
-using GALDALOR.Nauticus.Hull.Model.Component;
-using GALDALOR.Nauticus.Hull.Model.Environment;
-using GALDALOR.Nauticus.Hull.Model.Material;
-using GALDALOR.Nauticus.Hull.RuleCalculator.StiffenerCalc;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using Stiffener = GALDALOR.Nauticus.Hull.Model.Component.Stiffener;
 using System.Windows.Media.TextFormatting;
-using GALDALOR.Nauticus.Hull.Model.Bonjean.BonjeanEntities;
-using Operator = GALDALOR.Nauticus.Hull.Model.Environment.Operator;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
-using GALDALOR.Nauticus.Hull.Model.BonjeanEntity;
 
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
@@ -37,94 +29,94 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         {
             // Stringers count on either transverse bulkhead zone, but IsTransverseWashBulkhead
             // below accepts only TransverseBulkhead2.
-            return (level1Position == MEnumLevel1.TransverseBulkhead1
-                || level1Position == MEnumLevel1.TransverseBulkhead2) &&
-                level2Position == MEnumLevel2.StiffenerOnBulkhead;
+            return (level1Position == MEnumLevel1.TRANSVBHD
+                || level1Position == MEnumLevel1.TWASHBHD) &&
+                level2Position == MEnumLevel2.STRINGER;
         }
 
         public static bool IsTransverseWashBulkhead(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
             // Level 2 BulkheadOrDeck marks the plating of a zone. Its stiffeners and girders use
             // other level-2 values and fail every plate check here.
-            return level1Position == MEnumLevel1.TransverseBulkhead2 && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.TWASHBHD && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsLowerStoolTransverseBhd (MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
             // Level-1 value 1 is treated as the lower stool and 2 as the upper. The longitudinal
             // stool checks follow the same pattern.
-            return level1Position == MEnumLevel1.StoolTransverseBhd1 && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.LSTOOL_TBHD && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsUpperStoolTransverseBhd(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.StoolTransverseBhd2 && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.USTOOL_TBHD && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsLowerStoolLongitudinalBhd(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.StoolLongitudinalBhd1 && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.LSTOOL_LBHD && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsUpperStoolLongitudinalBhd(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.StoolLongitudinalBhd2 && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.USTOOL_LBHD && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsBilge(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.BilgeForDoubleBottom && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.BILGE && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsSide(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.SideShell && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.SIDE && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsSheerStrake(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.SheerStrake && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.SHEER && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsTopSideTankBottom(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.LowerTopSideBottom && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.TOPSIDE && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsHopperTankTop(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.InnerBottomAsHopperTank && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.HOPPERTANKTOP && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsInnerSide(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.InnerSide && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.INNERSIDE && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsStrengthDeck(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.StrengthDeck && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.STRDECK && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsWeatherDeck(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.WeatherDeck && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.WEATHERDECK && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsDeckBetweenHatches(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.DeckBetweenHatches && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.DECKHATCH && level2Position == MEnumLevel2.Undefined;
         }
 
         public static bool IsForcastleDeck(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.Forecastle && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.FCLE_DECK && level2Position == MEnumLevel2.Undefined;
 
         }
 
         public static bool IsPoopDeck(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            return level1Position == MEnumLevel1.Poop && level2Position == MEnumLevel2.BulkheadOrDeck;
+            return level1Position == MEnumLevel1.POOP_DECK && level2Position == MEnumLevel2.Undefined;
 
         }
 
@@ -141,18 +133,18 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
         public static bool IsLongitudinalDeckGirder(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
-            if (level2Position == MEnumLevel2.LongGirderOrStiffener)
+            if (level2Position == MEnumLevel2.LGIRDER)
             {
                 // These five deck zones must stay the same as those in IsDeck and
                 // IsTransverseWebFrameInDeck, or a deck girder and its deck plating will be put
                 // into different rule zones.
                 switch (level1Position)
                 {
-                    case MEnumLevel1.StrengthDeck:
-                    case MEnumLevel1.WeatherDeck:
-                    case MEnumLevel1.Poop:
-                    case MEnumLevel1.Forecastle:
-                    case MEnumLevel1.DeckBetweenHatches:
+                    case MEnumLevel1.STRDECK:
+                    case MEnumLevel1.WEATHERDECK:
+                    case MEnumLevel1.POOP_DECK:
+                    case MEnumLevel1.FCLE_DECK:
+                    case MEnumLevel1.DECKHATCH:
                         return true;
                 }
             }
@@ -164,22 +156,22 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // Any level-1 zone matches, so web frames on bulkheads, side or bottom all return
             // true. Only TransverseWebFrame counts here, whereas IsTransverseWebFrameInDeck also
             // accepts TransverseWebFrameAlias.
-            return level2Position == MEnumLevel2.TransverseWebFrame;
+            return level2Position == MEnumLevel2.WEBFRAME;
         }
 
         public static bool IsTransverseWebFrameInDeck(MEnumLevel1 level1Position, MEnumLevel2 level2Position)
         {
             // When the zone is a deck, both level-2 values count as a web frame.
-            if (level2Position == MEnumLevel2.TransverseWebFrame
-                || level2Position == MEnumLevel2.TransverseWebFrameAlias)
+            if (level2Position == MEnumLevel2.WEBFRAME
+                || level2Position == MEnumLevel2.TWEBFRAME)
             {
                 switch (level1Position)
                 {
-                    case MEnumLevel1.StrengthDeck:
-                    case MEnumLevel1.WeatherDeck:
-                    case MEnumLevel1.Poop:
-                    case MEnumLevel1.Forecastle:
-                    case MEnumLevel1.DeckBetweenHatches:
+                    case MEnumLevel1.STRDECK:
+                    case MEnumLevel1.WEATHERDECK:
+                    case MEnumLevel1.POOP_DECK:
+                    case MEnumLevel1.FCLE_DECK:
+                    case MEnumLevel1.DECKHATCH:
                         return true;
                 }
             }

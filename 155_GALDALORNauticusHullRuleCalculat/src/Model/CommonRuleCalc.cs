@@ -1,9 +1,8 @@
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public class CommonRuleCalc
+    public partial class CommonRuleCalc
     {
         protected RuleInprocClient _ruleClient = null;
         protected RuleInprocClient _ruleClientFatigue = null;

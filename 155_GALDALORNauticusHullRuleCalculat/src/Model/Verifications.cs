@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     public class Verifications

@@ -396,6 +396,8 @@ public enum Section2DLXMISCSTRUCTTYPE
 {
    SECTION,
    TRVBHD,
+   // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+   SINGLE_SKIN,
 }
 
 [Serializable]
@@ -436,6 +438,17 @@ public enum Level1Position
    SUPER_SIDE, SUPER_AFT, SUPER_DECK, SUPER_TOP, ACCOM_DECK, PLATFORM_ENG, CASING, HATCHCOVER_WD,
    HATCHCOVER_SD, STRINGER_DECK, BORDER_LINE, STIFFENER_PATH, UNDEF_POS, TRUNKDECK, PLATFORM,
    DUMMY_PANEL,
+   // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+   AftEndLine,
+   Base,
+   BlkAfterLowerWbt,
+   BlkBeforeLowerWbt,
+   BottomShell,
+   Bulkhead,
+   BulkheadAfterSideBhd,
+   DeckAfterMbr,
+   DeckPlate,
+   InnerBase,
 }
 
 /// <summary>Girder position; names as MEnumLevel2, matched by name.</summary>

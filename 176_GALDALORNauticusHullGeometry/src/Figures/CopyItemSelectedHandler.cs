@@ -4,7 +4,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
     /// Set resolve to control how the selection is resolved. Either grNode or anyOtherFigure
     /// identifies the copied item.
     /// </summary>
-    public delegate void CopyItemSelectedHandler(Commons.StructuralModel.ClickData point,
+    public delegate void CopyItemSelectedHandler(GALDALOR.Commons.StructuralModel.ClickData point,
         GrUVNode grNode,
         DynamicGeometry.IFigure anyOtherFigure,  bool resolve);
 }

@@ -148,7 +148,7 @@ public class AddGirderStringerBehavior : Dragger
 		double n2y;
 		if (_currentMouseOver is GrUVNode { Node: not null } gruvNode)
 		{
-			List<Tuple<SurfaceConceptBase, List<UVSegment>>> intersectingPanelsAndSegments = gruvNode.Node.GetIntersectingPanelsAndSegments();
+			List<System.Tuple<SurfaceConceptBase, List<UVSegment>>> intersectingPanelsAndSegments = gruvNode.Node.GetIntersectingPanelsAndSegments();
 			// A node on a single panel uses that panel's first segment directly.
 			if (intersectingPanelsAndSegments.Count == 1)
 			{
@@ -159,7 +159,7 @@ public class AddGirderStringerBehavior : Dragger
 			{
 				// Where several panels meet at the node, prefer a panel with no segments or
 				// exactly two, and otherwise fall back to the first panel.
-				Tuple<SurfaceConceptBase, List<UVSegment>>? panelAndSegments = intersectingPanelsAndSegments.FirstOrDefault(ps => ps.Item2 == null || !ps.Item2.Any() || ps.Item2.Count == 2) ?? intersectingPanelsAndSegments.FirstOrDefault();
+				System.Tuple<SurfaceConceptBase, List<UVSegment>>? panelAndSegments = intersectingPanelsAndSegments.FirstOrDefault(ps => ps.Item2 == null || !ps.Item2.Any() || ps.Item2.Count == 2) ?? intersectingPanelsAndSegments.FirstOrDefault();
 				if (panelAndSegments == null)
 				{
 					return false;
@@ -234,11 +234,11 @@ public class AddGirderStringerBehavior : Dragger
 		// reference.
 		if (Math.Abs(n1x - n2x) > Math.Abs(n1y - n2y))
 		{
-			clickData.DistRef = EnumDistRef.DIST_GLOBOLZ;
+			clickData.DistRef = EnumDistRef.GLOBALZ;
 		}
 		else
 		{
-			clickData.DistRef = EnumDistRef.DIST_GLOBOLY;
+			clickData.DistRef = EnumDistRef.GLOBALY;
 		}
 		return true;
 	}

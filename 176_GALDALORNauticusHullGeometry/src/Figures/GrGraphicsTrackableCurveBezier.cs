@@ -13,7 +13,6 @@ using DynamicGeometry;
 using Bezier = DynamicGeometry.Bezier;
 using ILinearFigureExtensions = DynamicGeometry.ILinearFigureExtensions;
 using IFigure = DynamicGeometry.IFigure;
-using Point = System.Windows.Point;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures
 {

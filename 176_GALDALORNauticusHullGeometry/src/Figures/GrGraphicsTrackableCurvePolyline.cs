@@ -14,7 +14,6 @@ using GALDALOR.Nauticus.HullGeometry.Styles;
 using DynamicGeometry;
 using ILinearFigureExtensions = DynamicGeometry.ILinearFigureExtensions;
 using IFigure = DynamicGeometry.IFigure;
-using Point = System.Windows.Point;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures
 {

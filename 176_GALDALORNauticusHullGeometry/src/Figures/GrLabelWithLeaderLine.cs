@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using DynamicGeometry;
-using Matrix = DynamicGeometry.Matrix;
-using TextAlignment = GALDALOR.Nauticus.HullGeometry.Styles.TextAlignment;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures
 {

@@ -6,7 +6,7 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using DynamicGeometry;
-using DynamicGeometry.Math;
+using static DynamicGeometry.Math;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures
@@ -223,11 +223,11 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             // The tolerance is half the drawn thickness rounded up to whole physical units, plus
             // the cursor tolerance, and is then converted back to logical units for the
             // comparisons.
-            double physSize = Math.Ceiling(ToPhysical(_plateThicknessInMeter)) / 2 + Math.CursorTolerance;
+            double physSize = Math.Ceiling(ToPhysical(_plateThicknessInMeter)) / 2 + DynamicGeometry.Math.CursorTolerance;
             double selectionThreshold = ToLogical(physSize);
             ProjectionInfo? projInfo = BezierInfo?.GetProjection(point);
             if (projInfo.HasValue && projInfo.Value.DistanceToLine < selectionThreshold) return this;
-            if (LineInfo.HasValue && Math.IsPointOnSegment(LineInfo.Value, point, selectionThreshold)) return this;
+            if (LineInfo.HasValue && DynamicGeometry.Math.IsPointOnSegment(LineInfo.Value, point, selectionThreshold)) return this;
             return HitTestShape(point);
         }
 

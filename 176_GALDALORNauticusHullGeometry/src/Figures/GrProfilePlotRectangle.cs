@@ -65,7 +65,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         public override IFigure HitTest(Point point)
         {
             // A hit means the point is inside the polygon, not near its edge.
-            if (Math.IsPointInPolygon(Points, point))
+            if (DynamicGeometry.Math.IsPointInPolygon(Points, point))
             {
                 return this;
             }

@@ -3,10 +3,8 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.SurfaceGeometry.Shared;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.HullGeometry.Figures.Helpers;
-using OBBEBEX.One.Geometry.SurfaceModelling;
 using DynamicGeometry;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures

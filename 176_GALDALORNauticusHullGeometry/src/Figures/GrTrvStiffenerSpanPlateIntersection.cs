@@ -11,7 +11,6 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Nauticus.HullGeometry.Plugin.Commands;
 using GALDALOR.Nauticus.Hull.CommonModels;
 using DynamicGeometry;
 using GALDALOR.Nauticus.HullGeometry.Figures.Interfaces;
@@ -54,8 +53,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
       _pointsList.AddRange(pointsList);
     }
 
-    protected override void GetStartEndWebDirection(out Tuple<TrvStiffenerPoint, Vector2D> startVector,
-      out Tuple<TrvStiffenerPoint, Vector2D> endVector)
+    protected override void GetStartEndWebDirection(out System.Tuple<TrvStiffenerPoint, Vector2D> startVector,
+      out System.Tuple<TrvStiffenerPoint, Vector2D> endVector)
     {
       // Main-frame stiffeners keep the base behaviour. Others take web directions from the span
       // ends.
@@ -69,8 +68,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
       var startPoint = _pointsList.First();
       var endPoint = _pointsList.Last();
 
-      startVector = new Tuple<TrvStiffenerPoint, Vector2D>(startPoint, startPoint.WebDirection);
-      endVector = new Tuple<TrvStiffenerPoint, Vector2D>(endPoint, endPoint.WebDirection);
+      startVector = new System.Tuple<TrvStiffenerPoint, Vector2D>(startPoint, startPoint.WebDirection);
+      endVector = new System.Tuple<TrvStiffenerPoint, Vector2D>(endPoint, endPoint.WebDirection);
 
       // Dividing by the web height scales the hull vector to the stiffener top. For example, with
       // (0.3, 0.1) and a height of 0.5 m, the result is (0.6, 0.2).
@@ -91,7 +90,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
         if (toHullVector != null)
         {
-          startVector = new Tuple<TrvStiffenerPoint, Vector2D>(startPointTransverse,
+          startVector = new System.Tuple<TrvStiffenerPoint, Vector2D>(startPointTransverse,
             new Vector2D(toHullVector.X / webHeight, toHullVector.Y / webHeight));
         }
       }
@@ -103,7 +102,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
           endPointTransverse.WebDirection, StiffenerSpanPlateIntersection.GetEndReference());
         if (toHullVector != null)
         {
-          endVector = new Tuple<TrvStiffenerPoint, Vector2D>(endPointTransverse,
+          endVector = new System.Tuple<TrvStiffenerPoint, Vector2D>(endPointTransverse,
             new Vector2D(toHullVector.X / webHeight, toHullVector.Y / webHeight));
         }
       }

@@ -34,7 +34,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 // Reading Visible hides a node that has a master node, and the hidden state sticks
                 // after that.
                 if ( _node != null ) {
-                    if ( _node.MasterNode != null
+                    if ( _node.MasterNode.HasValue
                          && base.Visible )
                     {
                         base.Visible = false ;
@@ -146,7 +146,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             {
                 return true;
             }
-            var isSlave = Node.MasterNode != null ;
+            var isSlave = Node.MasterNode.HasValue ;
             return isSlave || Node.GetSlaves().Any();
         }
 

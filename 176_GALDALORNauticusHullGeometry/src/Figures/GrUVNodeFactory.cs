@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Windows.Media ;
 using GALDALOR.Commons.SurfaceConcepts ;
 using DynamicGeometry ;
-using Point = System.Windows.Point;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures
 {

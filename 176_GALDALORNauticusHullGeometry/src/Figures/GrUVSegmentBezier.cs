@@ -6,10 +6,8 @@ using System.Windows.Media;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Nauticus.HullGeometry.Symbols;
 using DynamicGeometry;
 using PointExtensions = DynamicGeometry.PointExtensions;
-using Math = DynamicGeometry.Math;
 using GALDALOR.Nauticus.HullGeometry.Styles;
 using GALDALOR.Commons.Plugin.Interfaces;
 
@@ -81,7 +79,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         {
             // Dummy segments take the dummy style; every other function type starts with the
             // default style.
-            Style = Segment.FunctionType.Value == (int)CalculationPointFunctionType.Dummy ? StyleCache.DummyPanelStyle : StyleCache.DefaultSegmentStyle;
+            Style = Segment.FunctionType.Value == GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionType.DUMMY_PANEL ? StyleCache.DummyPanelStyle : StyleCache.DefaultSegmentStyle;
 
             // Only a transverse bulkhead part supplies continuity. Outside one, _continuity keeps
             // its previous value, which is empty unless an earlier call set it.
@@ -107,7 +105,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         /// </summary>
         public bool SnapTo(ref Point point, bool fixedX, bool fixedY)
         {
-            if (Segment.FunctionType.Value != (int)CalculationPointFunctionType.Dummy)
+            if (Segment.FunctionType.Value != GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionType.DUMMY_PANEL)
             {
                 if (fixedX && fixedY)
                 {
@@ -118,7 +116,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                     // Vertical probe line from y = -1000 to 1000 at the cursor X. Only the first
                     // intersection is used, so where the curve crosses the probe more than once,
                     // which crossing is chosen depends on the order the points are in.
-                    var intersections = Math.GetIntersectionsOfPolygonAndLine(Info.Points, new PointPair(point.X, -1000, point.X, 1000));
+                    var intersections = DynamicGeometry.Math.GetIntersectionsOfPolygonAndLine(Info.Points, new PointPair(point.X, -1000, point.X, 1000));
                     if (intersections.Count == 0)
                     {
                         return false;
@@ -132,7 +130,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 }
                 else if (fixedY)
                 {
-                    var intersections = Math.GetIntersectionsOfPolygonAndLine(Info.Points, new PointPair(-1000, point.Y, 1000, point.Y));
+                    var intersections = DynamicGeometry.Math.GetIntersectionsOfPolygonAndLine(Info.Points, new PointPair(-1000, point.Y, 1000, point.Y));
                     if (intersections.Count == 0)
                     {
                         return false;

@@ -4,7 +4,6 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Nauticus.HullGeometry.Symbols;
 using DynamicGeometry;
 using System.Windows;
 using System.Windows.Controls;
@@ -12,7 +11,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using GALDALOR.Nauticus.HullGeometry.Styles;
 using PointExtensions = DynamicGeometry.PointExtensions;
-using Math = DynamicGeometry.Math;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures
 {
@@ -64,7 +62,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         }
         private void SetStyle()
         {
-            Style = Segment.FunctionType.Value == (int)CalculationPointFunctionType.Dummy ? StyleCache.DummyPanelStyle : StyleCache.DefaultSegmentStyle;
+            Style = Segment.FunctionType.Value == GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionType.DUMMY_PANEL ? StyleCache.DummyPanelStyle : StyleCache.DefaultSegmentStyle;
 
             if ((Segment.ParentPanel?.ParentPart) is ITransverseBulkheadPart itrans)
             {
@@ -84,7 +82,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
         public bool SnapTo(ref Point point, bool fixedX, bool fixedY)
         {
-            if (Segment.FunctionType.Value != (int)CalculationPointFunctionType.Dummy)
+            if (Segment.FunctionType.Value != GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionType.DUMMY_PANEL)
             {
                 if (fixedX && fixedY)
                 {
@@ -92,7 +90,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 }
                 else if (fixedX)
                 {
-                    var intersections = Math.GetIntersectionsOfPolygonAndLine(Dependencies.ToPoints(), new PointPair(point.X, -1000, point.X, 1000));
+                    var intersections = DynamicGeometry.Math.GetIntersectionsOfPolygonAndLine(Dependencies.ToPoints(), new PointPair(point.X, -1000, point.X, 1000));
                     if (intersections.Count == 0)
                     {
                         return false;
@@ -102,7 +100,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 }
                 else if (fixedY)
                 {
-                    var intersections = Math.GetIntersectionsOfPolygonAndLine(Dependencies.ToPoints(), new PointPair(-1000, point.Y, 1000, point.Y));
+                    var intersections = DynamicGeometry.Math.GetIntersectionsOfPolygonAndLine(Dependencies.ToPoints(), new PointPair(-1000, point.Y, 1000, point.Y));
                     if (intersections.Count == 0)
                     {
                         return false;
@@ -113,7 +111,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 else
                 {
                     var pointList = Dependencies.ToPoints();
-                    var middlePoint = Math.Midpoint(pointList);
+                    var middlePoint = DynamicGeometry.Math.Midpoint(pointList);
 
                     // Snaps to the midpoint when the cursor is within 0.4 of it, in drawing units.
                     // Holding M turns this off for as long as the key is down.
@@ -137,7 +135,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                         }
                         // The parameter is computed on the vertex list but then evaluated through
                         // the figure's own GetPointFromParameter.
-                        double para = Math.GetNearestParameterFromPointOnPolyline(pointList, point);
+                        double para = DynamicGeometry.Math.GetNearestParameterFromPointOnPolyline(pointList, point);
                         Point p = GetPointFromParameter(para);
                         point.X = p.X;
                         point.Y = p.Y;

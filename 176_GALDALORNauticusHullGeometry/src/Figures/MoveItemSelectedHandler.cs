@@ -7,7 +7,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
     /// <summary>
     /// tempPoint is the provisional position of the item being moved.
     /// </summary>
-    public delegate void MoveItemSelectedHandler(Commons.StructuralModel.ClickData tempPoint,
+    public delegate void MoveItemSelectedHandler(GALDALOR.Commons.StructuralModel.ClickData tempPoint,
         GrUVNode grNode,
         IFigure anyOtherFigure);
 }

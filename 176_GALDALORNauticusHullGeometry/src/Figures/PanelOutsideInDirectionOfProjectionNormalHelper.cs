@@ -7,7 +7,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 {
   public static class PanelOutsideInDirectionOfProjectionNormalHelper
   {
-    public static bool Is(Drawing drawing, Commons.SurfaceGeometry.Model.Intersection2D.Projection2D projection2D, Stiffener stiffener)
+    public static bool Is(Drawing drawing, GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Projection2D projection2D, Stiffener stiffener)
     {
       var face = stiffener?.Panel?.PlateTopology?.Faces?.FirstOrDefault()?.Faces?.FirstOrDefault();
       if (face == null)
@@ -29,14 +29,14 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
       // opposite answer.
       if (isEqualOrClose)
       {
-        if (stiffener.PanelSideValue == PanelSides.SIDE_1)
+        if (stiffener.PanelSideValue == PanelSides.FrontSide)
           left = true;
         else
           left = false;
       }
       else
       {
-        if (stiffener.PanelSideValue == PanelSides.SIDE_1)
+        if (stiffener.PanelSideValue == PanelSides.FrontSide)
           left = false;
         else
           left = true;

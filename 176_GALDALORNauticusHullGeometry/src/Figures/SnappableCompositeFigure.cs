@@ -5,7 +5,6 @@ using DynamicGeometry;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Nauticus.HullGeometry.Styles;
 using System;
-using GALDALOR.Commons.Plugin.Constants;
 
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures

@@ -170,14 +170,14 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         /// main frame stiffener that direction uses the bracket length; otherwise it uses the web
         /// height.
         /// </summary>
-        protected virtual void GetStartEndWebDirection(out Tuple<TrvStiffenerPoint, Vector2D> startVector,
-            out Tuple<TrvStiffenerPoint, Vector2D> endVector)
+        protected virtual void GetStartEndWebDirection(out System.Tuple<TrvStiffenerPoint, Vector2D> startVector,
+            out System.Tuple<TrvStiffenerPoint, Vector2D> endVector)
         {
             TrvStiffenerPoint start = _pointsList.First();
             TrvStiffenerPoint end = _pointsList.Last();
 
-            startVector = new Tuple<TrvStiffenerPoint, Vector2D>(start, start.WebDirection);
-            endVector = new Tuple<TrvStiffenerPoint, Vector2D>(end, end.WebDirection);
+            startVector = new System.Tuple<TrvStiffenerPoint, Vector2D>(start, start.WebDirection);
+            endVector = new System.Tuple<TrvStiffenerPoint, Vector2D>(end, end.WebDirection);
             var stiffenerHeight = Stiffener.Stiffener.ProfilePropertyEntries[0].Properties.WebHeight;
 
             var startTopCurveIntersectPoint = _pointsList.FirstOrDefault(p =>
@@ -201,7 +201,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                     // length height this gives a unit direction. For example, (0.3, 0) with height
                     // 0.3 gives (1, 0). If the vector is longer than the height, the result is
                     // longer than one and the offset grows with it.
-                    startVector = new Tuple<TrvStiffenerPoint, Vector2D>(startTopCurveIntersectPoint,
+                    startVector = new System.Tuple<TrvStiffenerPoint, Vector2D>(startTopCurveIntersectPoint,
                         new Vector2D(
                             vecToTop.X / stiffenerHeight.ValueInMeter, vecToTop.Y / stiffenerHeight.ValueInMeter)
                     );
@@ -219,7 +219,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
                 if (vecToTop != null)
                 {
-                    endVector = new Tuple<TrvStiffenerPoint, Vector2D>(endTopCurveIntersectPoint,
+                    endVector = new System.Tuple<TrvStiffenerPoint, Vector2D>(endTopCurveIntersectPoint,
                         new Vector2D(
                             vecToTop.X / stiffenerHeight.ValueInMeter, vecToTop.Y / stiffenerHeight.ValueInMeter));
                 }
@@ -243,8 +243,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         /// First()/Last() of it need at least two points in _pointsList.
         /// </summary>
         private List<TrvStiffenerPoint> CreateFlangeCurve(double stiffenerHeight,
-            Tuple<TrvStiffenerPoint, Vector2D> startWebDir,
-            Tuple<TrvStiffenerPoint, Vector2D> endWebDir)
+            System.Tuple<TrvStiffenerPoint, Vector2D> startWebDir,
+            System.Tuple<TrvStiffenerPoint, Vector2D> endWebDir)
         {
             var res = new List<TrvStiffenerPoint>();
             if (_pointsList.Count < 2)

@@ -16,11 +16,11 @@ internal class SharedDataTextConverter : IValueConverter
 	{
 		if (value is WsShareTypes)
 		{
-			if ((WsShareTypes)value == WsShareTypes.None)
+			if ((WsShareTypes)value == WsShareTypes.Unknown)
 			{
 				return "";
 			}
-			if ((WsShareTypes)value == WsShareTypes.AllBasis)
+			if ((WsShareTypes)value == WsShareTypes.SharedShip)
 			{
 				return "Yes";
 			}

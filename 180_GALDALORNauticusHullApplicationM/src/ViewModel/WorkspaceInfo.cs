@@ -91,7 +91,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
             {
                 // Share type is loaded lazily on first read; until the background read finishes,
                 // callers get None and a later change notification delivers the result.
-                if (_shareType == WsShareTypes.None)
+                if (_shareType == WsShareTypes.Unknown)
                     GetShareType();
                 return _shareType;
             }
@@ -121,7 +121,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
             // not block the UI.
             return Task.Run(() =>
             {
-                WsShareTypes share = WsShareTypes.None;
+                WsShareTypes share = WsShareTypes.Unknown;
                 try
                 {
                     IPluginStorageService pss = ServiceContainer.Current.Resolve<IPluginStorageService>();
@@ -144,7 +144,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
                     LogService.Error(ex, false, true);
                     // Errors map to ERROR rather than None, so a failed read is not retried on
                     // every property read.
-                    share = WsShareTypes.ERROR; // Used to hide icon in modified projects menu
+                    share = WsShareTypes.FailToDetermine; // Used to hide icon in modified projects menu
                 }
                 return share;
             });

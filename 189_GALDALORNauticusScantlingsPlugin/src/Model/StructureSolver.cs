@@ -47,7 +47,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Model
         {            
             // Tolerance.Snap widens the box at both ends, so positions just outside the box on the
             // boundary still count.
-            return xPos >= (min.X - Commons.SurfaceGeometry.Tolerance.Snap) && xPos <= (max.X + Commons.SurfaceGeometry.Tolerance.Snap);
+            return xPos >= (min.X - GALDALOR.Commons.SurfaceGeometry.Tolerance.Snap) && xPos <= (max.X + GALDALOR.Commons.SurfaceGeometry.Tolerance.Snap);
         }
         public static bool IsXSmall(Point3D minPoint, Point3D maxPoint)
         {

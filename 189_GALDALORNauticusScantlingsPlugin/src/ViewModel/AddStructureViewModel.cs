@@ -27,10 +27,12 @@ using GALDALOR.Nauticus.Scantlings.Plugin.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using log4net;
 using QuantityTypes;
-using FrameTable = GALDALOR.Nauticus.FrameTable.Plugin.Model.FrameTable;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {
+    using FrameTable = GALDALOR.Nauticus.FrameTable.Plugin.Model.FrameTable;
+    using GirdersAndBulkheads = GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads;
+
     public class AddStructureViewModel: Observable
     {
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

@@ -1,7 +1,6 @@
 using GALDALOR.Commons.SurfaceGeometry;
 using System;
 using System.Linq;
-using GALDALOR.Commons.SurfaceGeometry.BoundingVolumes;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using OBBEBEX.One.Geometry;
 

@@ -202,7 +202,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 {
                     // With nothing selected the reference reads as Undef, and no helper is
                     // created.
-                    return EnumDistRef.Undef;
+                    return EnumDistRef.UNDEFINED;
                 }
 
                 if (_circularBoundaryOneParameter == null)
@@ -233,7 +233,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 if (_selectedCircular == null || _selectedCircular.Count == 0)
                 {
-                    return EnumDistRef.Undef;
+                    return EnumDistRef.UNDEFINED;
                 }
 
                 if (_circularBoundaryTwoParameter == null)

@@ -1,5 +1,4 @@
 using System;
-using GALDALOR.Commons.Plugin.Converters;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
 

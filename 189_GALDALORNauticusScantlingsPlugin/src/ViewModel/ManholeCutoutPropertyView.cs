@@ -1,7 +1,6 @@
 using ActiproSoftware.Windows.Controls.PropertyGrid;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.Utils;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -263,7 +262,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 if (_selectedManhole == null || _selectedManhole.Count == 0)
                 {
                     // An empty selection reads as Undef without creating the enum helper.
-                    return EnumDistRef.Undef;
+                    return EnumDistRef.UNDEFINED;
                 }
 
                 if (_manholeBoundaryOneParameter == null)
@@ -294,7 +293,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 if (_selectedManhole == null || _selectedManhole.Count == 0)
                 {
-                    return EnumDistRef.Undef;
+                    return EnumDistRef.UNDEFINED;
                 }
 
                 if (_manholeBoundaryTwoParameter == null)

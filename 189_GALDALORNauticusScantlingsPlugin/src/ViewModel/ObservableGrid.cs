@@ -6,7 +6,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
     /// Base for the grid view models, letting the host ask for a full refresh without knowing the
     /// concrete type.
     /// </summary>
-    public class ObservableGrid : Observable
+    public class ObservableGrid : Observable, IObservableGrid
     {
         public virtual void RaisePropertyChange()
         { }

@@ -1,11 +1,11 @@
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {
    /// <summary>
-   /// Segment kind used in outer-shell editing; Auto leaves the choice to the editor.
+   /// Segment kind used in outer-shell editing; Automatic leaves the choice to the editor.
    /// </summary>
    public enum OuterShellViewModel_SegmentTypes
    {
-      Auto,
+      Automatic,
       Spline,
       Straight,
       Radius

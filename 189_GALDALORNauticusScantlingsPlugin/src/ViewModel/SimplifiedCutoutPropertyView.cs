@@ -174,15 +174,15 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 				if (_selectedSimplified.Count == 1)
 					switch (_selectedSimplified[0].OpeningMode.Value)
 					{
-						case OpeningMode.UniformDistanceFromNode:
+						case OpeningMode.DistanceFromNode:
 							{
 								// Gives the node's index within its panel, e.g. "Node3".
 								return "Node" + _selectedSimplified[0].ReferenceNode.Value.ParentPanel.UVNodes.IndexOf(
 											_selectedSimplified[0].ReferenceNode.Value);
 							}
-						case OpeningMode.UniformDistanceFromStiffener:
+						case OpeningMode.DistanceFromStiffener:
 							return _selectedSimplified[0].ReferenceStiffener.Value.DisplayName;
-						case OpeningMode.CenteredOnSection:
+						case OpeningMode.SegmentCentered:
 							return string.Empty;
 					}
 				return string.Empty;
@@ -240,11 +240,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 		{
 			switch (mode)
 			{
-				case OpeningMode.CenteredOnSection:
+				case OpeningMode.SegmentCentered:
 					return "Centered on segment";
-				case OpeningMode.UniformDistanceFromNode:
+				case OpeningMode.DistanceFromNode:
 					return "Distance from node";
-				case OpeningMode.UniformDistanceFromStiffener:
+				case OpeningMode.DistanceFromStiffener:
 					return "Distance from stiffener";
 				default:
 					return string.Empty;

@@ -51,13 +51,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// </summary>
         public StiffenerDataViewModel()
         {
-            _eventAggregator = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IEventAggregator>();
+            _eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
             if (_eventAggregator == null)
             {
                 throw new NullReferenceException(nameof(IEventAggregator));
             }
             _selectionChangedToken = _eventAggregator.Subscribe<SelectionChanged>(SelectionChanged);
-            _workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+            _workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
 
             GoToPrevousStiffenerCommand = new DelegateCommand(GoToPrevousStiffener, CanRunGoToPrevousStiffener);
             GoToNextStiffenerCommand = new DelegateCommand(GoToNextStiffener, CanRunGoToNextStiffener);

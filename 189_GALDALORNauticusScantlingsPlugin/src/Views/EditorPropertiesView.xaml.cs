@@ -1,3 +1,4 @@
+using ActiproSoftware.Windows.Controls.Grids;
 using DynamicGeometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using System.Windows.Controls;

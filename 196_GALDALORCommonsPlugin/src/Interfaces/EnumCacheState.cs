@@ -41,5 +41,9 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         OnlyInCache,
         OriginalInCache,
         Updated,
+        // the classic 3D model import and the compartments-and-loads model (291) use these
+        UpdateByPriority,
+        NeedsRegen,
+        SkippedStored,
     }
 }

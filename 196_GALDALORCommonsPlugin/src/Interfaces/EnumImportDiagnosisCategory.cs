@@ -87,6 +87,18 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         /// Fixed at 999 so that it stays apart from the implicit run.
         /// </summary>
         GeneralWarning = 999,
+        // categories the OCX import's converters report under
+        SchemaVersionIncorrect,
+        UnhandledOcxError,
+        StiffenerOutOfPanel,
+        PillarConversionError,
+        Geo_InvalidLimitedByForPanel,
+        PlatesConversion,
+        StiffenersConversion,
+        Geo_BoundingBoxForPanelCannotBeFound,
+        Geo_LimitingByCurvedStiffenersIsNotSupportedForPanelsWithMultiplePlates,
+        ModelInconsistency,
+        PanelRegionConversion,
     }
 
     public enum EnumImportWarningCategoryLevel2

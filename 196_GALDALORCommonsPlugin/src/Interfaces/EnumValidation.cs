@@ -20,6 +20,10 @@ namespace GALDALOR.Commons.Plugin.Interfaces
 
         Warning,
 
-        Error
+        Error,
+        // names the hull geometry figures (176) use
+        Invalid,
+        Success,
+        Unavailable,
     }
 }

@@ -24,6 +24,8 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         None,
         SurfaceConceptModel,
         EntireModel,
-        SeaSurface
+        SeaSurface,
+        /// <summary>The whole workspace (the application menu's general settings, 180).</summary>
+        All
     }
 }

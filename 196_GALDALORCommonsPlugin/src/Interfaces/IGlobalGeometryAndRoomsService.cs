@@ -35,6 +35,9 @@ namespace GALDALOR.Commons.Plugin.Interfaces
 
         void MakeCompartmentIntersections(ICrossSectionPart part, List<double> xPositions, List<double> yPositions, List<double> zPositions);
 
+        // the intersections at the part's own x position (the classic 3D model import, 291)
+        void MakeCompartmentIntersections(ICrossSectionPart part);
+
         void PurgeCachedCompartmentMappings();
 
         void RemoveFromMappingCache(object compartment);

@@ -19,6 +19,8 @@ namespace GALDALOR.Commons.Plugin.Messages
     ValueChanged,
     // a special point was added (cross-section part panel, 269)
     AddingSpecialPoint,
+    // a general cross section was imported and is shown (general cross-section plugin, 276)
+    View,
   }
 
   public enum EnumMultiUserAction
@@ -182,5 +184,9 @@ namespace GALDALOR.Commons.Plugin.Messages
     PartRenamed,
     // a workspace change began and ended (cross-section plugin's panel properties, 269)
     Began, Ended,
+    // a change not tied to one workspace action (the application menu's general settings, 180)
+    Unknown,
+    // the compartments-and-loads model (291): the intersections of all parts were loaded
+    GraphicsLoaded,
   }
 }

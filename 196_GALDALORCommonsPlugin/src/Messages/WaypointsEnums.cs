@@ -27,6 +27,10 @@ namespace GALDALOR.Commons.Plugin.Messages
         Deleted,
         // an item was selected (cross-section part panel, 269)
         Selected,
+        // the general cross-section plugin (276): a full change (other general sections removed), a general section changed
+        All, GeneralCrossSectionChanged,
+        // the General Cross Section program (014): the workspace's file name changed
+        FileName,
     }
 
     /// <summary>

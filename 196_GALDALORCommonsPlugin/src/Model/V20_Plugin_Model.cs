@@ -11,6 +11,11 @@ namespace GALDALOR.Commons.Plugin.Model
     EditOff,
     // names the cross-section plugin (269) uses
     Invisible,
+    // names the hull geometry figures (176) use
+    Exclusion,
+    Unknown,
+    // names the hull geometry figures (176) use
+    EditNone,
   }
 
   public enum EnumBrowserNodeType
@@ -99,7 +104,19 @@ namespace GALDALOR.Commons.Plugin.Model
     Default = 1,
     ScantlingsObjectName = 2,
     Always = 3,
-    Never = 4
+    Never = 4,
+    // names the hull geometry plate labels (176) use
+    Length,
+    Name,
+    None,
+    // names the hull geometry figures (176) use
+    All,
+    Elements,
+    Id,
+    Panel,
+    Spans,
+    Stiffener,
+    Structure,
   }
 
   public enum PanelViewModeEnum
@@ -133,6 +150,8 @@ namespace GALDALOR.Commons.Plugin.Model
     PanelMode,
     SecondaryCapacity,
     Standard3D,
+    // the side and cross views of a general cross section (general cross-section plugin, 276)
+    XZView, YZView,
   }
 
   public enum SelectionFilterEnum

@@ -47,7 +47,26 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         AftDirectConnectionLegSize,
         AftShearConnectionLegSize,
         FwdDirectConnectionLegSize,
-        FwdShearConnectionLegSize
+        FwdShearConnectionLegSize,
+        // the cases the scantlings plugin's legends (189) tell apart
+        BendingMomentVerification,
+        BendingMomentVerification2,
+        ShearVerification,
+        ShearVerification2,
+        GeometryPartType,
+        GeometryPartType2,
+        MaterialType,
+        Combined,
+        CombinedCsis,
+        DisplayFormat,
+        Spacing2,
+        SpacingOfLongitudinalStiffeners,
+        Span2,
+        StiffenerConnectionDifferentMaterial,
+        StiffenerConnectionDirectContinuity,
+        StiffenerConnectionSameMaterial,
+        WeldLengthEndConnections2,
+        WeldLengthShearConnections2
     }
 
     /// <summary>How a colour plot colours the elements.</summary>
@@ -63,7 +82,15 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         Utilization,
         MaxUtilization,
         FailureMode,
-        DistanceToUtilization
+        DistanceToUtilization,
+        // the scantlings plugin's legends (189): verification results, percent of rule value, global data, no or filtered results
+        VerifyModelDesign,
+        VerifyModelUltimate,
+        VerifyModelBuckle,
+        PercentModel,
+        NoResult,
+        FilteredElements,
+        GlobalData
     }
 
     /// <summary>Which structural parts a colour plot covers.</summary>
@@ -89,6 +116,10 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         YesNo,
         Discrete,
         Regular,
-        Rainbow_Blue2Red
+        Rainbow_Blue2Red,
+        // red for the low values to green for the high ones (the scantlings plugin's verification legends, 189)
+        StartRedEndGreen,
+        StartRedEndGreenStepThrough,
+        StartRedAndHighValuesGreenStepHigh
     }
 }

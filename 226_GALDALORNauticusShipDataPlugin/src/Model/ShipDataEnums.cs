@@ -26,6 +26,16 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         TopsideStrengthBulkhead,
         // names the cross-section plugin (269) uses
         Automatic,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        LONGITUDINAL_BULKHEAD_SIDE,
+        LONGITUDINAL_BULKHEAD_WT,
+        LONGITUDINAL_BULKHEAD_WT_SIDE,
+        LONGITUDINAL_BULKHEAD_WT_SIDE_II,
+        LONGITUDINAL_DB,
+        TRANSVERSE_BULKHEAD_SIDE,
+        TRANSVERSE_BULKHEAD_WT,
+        TRANSVERSE_BULKHEAD_WT_SIDE_II,
+        TRANSVERSE_DB,
     }
 
     /// <summary>Primary slot types, stored by name in the stiffener connection defaults.</summary>
@@ -104,7 +114,9 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         [System.ComponentModel.Description("Head")]
         Head,
         [System.ComponentModel.Description("Tail")]
-        Tail
+        Tail,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        AT_FORWARD_LONGITUDINAL_BULKHEAD,
     }
 
     /// <summary>Construction the stiffener connection defaults apply to.</summary>
@@ -113,7 +125,9 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         [System.ComponentModel.Description("Single skin")]
         SingleSkin,
         [System.ComponentModel.Description("Double skin")]
-        DoubleSkin
+        DoubleSkin,
+        // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
+        WING,
     }
 
     /// <summary>Data-flow groups the ship data registers its parameters in.</summary>

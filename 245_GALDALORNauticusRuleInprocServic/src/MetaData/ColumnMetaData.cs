@@ -139,10 +139,10 @@ namespace GALDALOR.Nauticus.RuleInprocService.MetaData
             {
                 switch (_metaData.ColumnVisible)
                 {
-                    case EnumColumnVisible.Yes:
-                    case EnumColumnVisible.VisibleWithStatusGroups:
+                    case EnumColumnVisible.Visible:
+                    case EnumColumnVisible.DefaultPlotColumn:
                         return ColumnVisibilityEnum.Visible;
-                    case EnumColumnVisible.SystemInvisible:
+                    case EnumColumnVisible.SystemColumn:
                         return ColumnVisibilityEnum.System;
                     default:
                         return ColumnVisibilityEnum.Hidden;
@@ -225,7 +225,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.MetaData
         [XmlIgnore]
         public bool IsDefaultPlotColumn
         {
-            get { return _metaData.ColumnVisible == EnumColumnVisible.VisibleWithStatusGroups; }
+            get { return _metaData.ColumnVisible == EnumColumnVisible.DefaultPlotColumn; }
         }
 
         public void DisableColorPlotForTable()
@@ -244,7 +244,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.MetaData
         [XmlIgnore]
         public bool IsProfilePlottable
         {
-            get { return _metaData.ColumnType == EnumColumnType.IsProfile; }
+            get { return _metaData.ColumnType == EnumColumnType.ProfilePlot; }
         }
      
         [XmlIgnore]

@@ -49,7 +49,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.MetaData
         {
             get
             {
-                return (_metaData.ColumnType == EnumColumnType.SourceTarget) ? ColumnTypeEnum.Target : ColumnTypeEnum.Normal;
+                return (_metaData.ColumnType == EnumColumnType.Target) ? ColumnTypeEnum.Target : ColumnTypeEnum.Normal;
             }
             set
             {
@@ -62,8 +62,8 @@ namespace GALDALOR.Nauticus.RuleInprocService.MetaData
             {
                 // Show and DefaultPlotColumn both map to Visible, System maps to System, and every
                 // other value is Hidden.
-                return _metaData.ColumnVisible == EnumColumnVisible.Show || _metaData.ColumnVisible == EnumColumnVisible.DefaultPlotColumn ? ColumnVisibilityEnum.Visible :
-                    _metaData.ColumnVisible == EnumColumnVisible.System ? ColumnVisibilityEnum.System :
+                return _metaData.ColumnVisible == EnumColumnVisible.Visible || _metaData.ColumnVisible == EnumColumnVisible.DefaultPlotColumn ? ColumnVisibilityEnum.Visible :
+                    _metaData.ColumnVisible == EnumColumnVisible.SystemColumn ? ColumnVisibilityEnum.System :
                         ColumnVisibilityEnum.Hidden;
             }
             set

@@ -4,35 +4,6 @@ using System.Xml.Serialization;
 namespace GALDALOR.Nauticus.RuleInprocService.MetaData
 {
     /// <summary>
-    /// Read-only description of a result-table column, shared by the imported and the custom column
-    /// types.
-    /// </summary>
-    public interface IColumnMetaData
-    {
-        ColumnVisibilityEnum ColumnVisibility { get; }
-        int NumberOfDecimals { get; }
-        int TargetColumn { get; }
-        string PropertyName { get; }
-        string DisplayName { get; }
-        ColumnTypeEnum ColumnType { get; }
-        string Description { get; }
-        [XmlIgnore] string CustomFormat { get; }
-        string DisplayFormat { get; }
-        bool IsDefaultPlotColumn { get; }
-
-        [XmlIgnore]
-        bool IsColorPlottable { get; }
-
-        [XmlIgnore]
-        bool IsProfilePlottable { get; }
-
-        [XmlIgnore]
-        IComparer CustomComparer { get; }
-        [XmlIgnore]
-        PlotFlags CustomPlotFlags { get; }
-    }
-
-    /// <summary>
     /// Column metadata set from code rather than read from a metadata row. Defaults: visible, one
     /// decimal, no target column (-1) and an empty custom format.
     /// </summary>

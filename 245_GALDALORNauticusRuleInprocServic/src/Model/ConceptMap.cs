@@ -138,13 +138,13 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
             foreach (var panel in crossSectionWrapper.CrossSectionPart.CrossSectionStructuralObject.Panels)
             {
                 // Panels touching a transition surface are skipped without any warning.
-                if (panel.RefSurfaces.Any(a => a.Surface.FunctionType == GALDALOR.Commons.SurfaceGeometry.FunctionType.Transition)) continue;
+                if (panel.RefSurfaces.Any(a => a.Surface.FunctionType == GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionType.Transition)) continue;
                 // Skips panels whose surfaces all have zero extent in X within snap tolerance.
                 // Such panels lie in the section plane, so they cannot be cut by it.
                 if (panel.RefSurfaces.All(a => Math.Abs(a.Surface.BoundingBox.MinPoint.X - a.Surface.BoundingBox.MaxPoint.X) < GALDALOR.Commons.SurfaceGeometry.Tolerance.Snap)) continue;
                 // Skips panels that have no faces on any of their surfaces.
                 if (panel.RefSurfaces.All(a => a.Surface.Faces.Count == 0)) continue;
-                var panelReference = panel.GetReference();
+                var panelReference = ((IReferencable<Guid>)panel).GetReference();
                 // A structural panel can be referenced by several result panels, and each one is
                 // mapped below.
                 var mPanels = crossSectionWrapper.CrossSection.Panels.Where(a => a.ExternalReferences.Contains(panelReference)).ToList();
@@ -193,7 +193,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
         {
             var longImmInm = crossSectionWrapper.CrossSection.XPos/1000;
 
-            var panelReference = panel.GetReference();
+            var panelReference = ((IReferencable<Guid>)panel).GetReference();
             var panelIntersection =
                 crossSectionWrapper.Intersection.Panels.SingleOrDefault(a => a.PanelReference == panelReference);
 
@@ -237,7 +237,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
 
                         // Extra spans are excluded so the count lines up with the plate-span
                         // intersections.
-                        var mTrvStiffenerSpans = mTransverseStiffener.GetStiffenerSpans(inclExtraSpans:false).ToList();
+                        var mTrvStiffenerSpans = mTransverseStiffener.GetStiffenerSpans(false).ToList();
                         var trvStiffnerSpansIntersection = transverseStiffenerIntersection.TrvStiffenerSpanPlateIntersections;
 
                         // Spans are paired by index only when both counts are equal. Otherwise

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using GALDALOR.Commons.Plugin.Service.Factory;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Model.DataModel;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Analyses;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
@@ -86,7 +84,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
             // alone.
             var hullModel = new HullModel3D(new[] {structuralPart}, new[] {structuralPart});
             return hullModel.GetCrossSectionAndIntersectionAtXPosition(csisShip, longitudinalPos, 
-                out _intersection, global: true);
+                out _intersection, true);
         }
 
         /// <summary>

@@ -20,12 +20,12 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
     /// <summary>
     ///   Gets the shipdata.
     /// </summary>
-    ShipData ShipData { get; }
+    GALDALOR.Nauticus.ShipData.Plugin.Model.ShipData ShipData { get; }
 
     /// <summary>
     ///   Gets the framtable.
     /// </summary>
-    FrameTable FrameTable { get; }
+    GALDALOR.Nauticus.FrameTable.Plugin.Model.FrameTable FrameTable { get; }
 
     /// <summary>
     ///   Gets the CompAndLoads.
@@ -35,7 +35,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
     /// <summary>
     ///   Gets the Girder And Bulkheads.
     /// </summary>
-    GirdersAndBulkheads GirdersAndBulkheads { get; }
+    GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads GirdersAndBulkheads { get; }
 
     /// <summary>
     ///   Gets the working directory.

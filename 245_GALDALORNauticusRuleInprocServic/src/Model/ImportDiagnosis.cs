@@ -122,7 +122,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                 // all members.
                 switch (category)
                 {
-                    case EnumImportWarningCategory.ImportStatistics:
+                    case EnumImportWarningCategory.ImportOcxStatistics:
                         HDF5ResultsPathContext = "ImportOcxStatisticsPath";
                         HDF5ResultsPathTemplate = "ImportOcxStatistics/";
                         HDF5ResultsArrayContext = "ImportOcxStatisticsArray";
@@ -136,15 +136,33 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                         HD5FTableName = "ImportResourceStatisticsTable";
                         MetaDataSetName = "metaImportResourceStatistics";
                         break;
-                    case EnumImportWarningCategory.OcxConverter:
+                    case EnumImportWarningCategory.OcxConverterSummary:
                         HDF5ResultsPathContext = "OcxConverterSummaryPath";
                         HDF5ResultsPathTemplate = "OcxConverterErrors/";
                         HDF5ResultsArrayContext = "OcxConverterSummaryArray";
                         HD5FTableName = "OcxConverterSummaryTable";
                         MetaDataSetName = "metaOcxConverterSummary";
                         break;
+                    // The converters' own categories: each its own table beside the converter errors, with their layout.
+                    case EnumImportWarningCategory.SchemaVersionIncorrect:
+                    case EnumImportWarningCategory.UnhandledOcxError:
+                    case EnumImportWarningCategory.StiffenerOutOfPanel:
+                    case EnumImportWarningCategory.PillarConversionError:
+                    case EnumImportWarningCategory.Geo_InvalidLimitedByForPanel:
+                    case EnumImportWarningCategory.PlatesConversion:
+                    case EnumImportWarningCategory.StiffenersConversion:
+                    case EnumImportWarningCategory.Geo_BoundingBoxForPanelCannotBeFound:
+                    case EnumImportWarningCategory.Geo_LimitingByCurvedStiffenersIsNotSupportedForPanelsWithMultiplePlates:
+                    case EnumImportWarningCategory.ModelInconsistency:
+                    case EnumImportWarningCategory.PanelRegionConversion:
+                        HDF5ResultsPathContext = "ImportOcx" + category + "Path";
+                        HDF5ResultsPathTemplate = "OcxConverterErrors/";
+                        HDF5ResultsArrayContext = "Ocx" + category + "Array";
+                        HD5FTableName = "Ocx" + category + "Table";
+                        MetaDataSetName = "metaOcx" + category;
+                        break;
                     // Converter warnings are written to the converter errors table.
-                    case EnumImportWarningCategory.ImportOcxWarning:
+                    case EnumImportWarningCategory.OcxConverterError:
                         HDF5ResultsPathContext = "ImportOcxConverterErrorsPath";
                         HDF5ResultsPathTemplate = "OcxConverterErrors/";
                         HDF5ResultsArrayContext = "OcxConverterErrorsArray";
@@ -153,63 +171,63 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                         break;
                     // Converter information records are written to the converter warnings table,
                     // under the same prefix as the converter errors.
-                    case EnumImportWarningCategory.ImportOcxInformation:
+                    case EnumImportWarningCategory.OcxConverterWarning:
                         HDF5ResultsPathContext = "ImportOcxConverterWarningsPath";
                         HDF5ResultsPathTemplate = "OcxConverterErrors/";
                         HDF5ResultsArrayContext = "OcxConverterWarningsArray";
                         HD5FTableName = "OcxConverterWarningsTable";
                         MetaDataSetName = "metaOcxConverterWarnings";
                         break;
-                    case EnumImportWarningCategory.VesselProperty:
+                    case EnumImportWarningCategory.VesselDataWarningsSummary:
                         HDF5ResultsPathContext = "VesselWarningsSummaryPath";
                         HDF5ResultsPathTemplate = "VesselWarnings/";
                         HDF5ResultsArrayContext = "VesselWarningsSummaryArray";
                         HD5FTableName = "VesselWarningsSummaryTable";
                         MetaDataSetName = "metaVesselWarningsSummary";
                         break;
-                    case EnumImportWarningCategory.ImportVesselWarning:
+                    case EnumImportWarningCategory.VesselDataWarning:
                         HDF5ResultsPathContext = "VesselWarningsPath";
                         HDF5ResultsPathTemplate = "VesselWarnings/";
                         HDF5ResultsArrayContext = "VesselWarningsArray";
                         HD5FTableName = "VesselWarningsTable";
                         MetaDataSetName = "metaVesselWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportVesselError:
+                    case EnumImportWarningCategory.VesselDataError:
                         HDF5ResultsPathContext = "VesselErrorsPath";
                         HDF5ResultsPathTemplate = "VesselWarnings/";
                         HDF5ResultsArrayContext = "VesselErrorsArray";
                         HD5FTableName = "VesselErrorsTable";
                         MetaDataSetName = "metaVesselErrors";
                         break;
-                    case EnumImportWarningCategory.Geometry:
+                    case EnumImportWarningCategory.GeometryWarningsSummary:
                         HDF5ResultsPathContext = "GeometryWarningsSummaryPath";
                         HDF5ResultsPathTemplate = "GeometryWarnings/";
                         HDF5ResultsArrayContext = "GeometryWarningsSummaryArray";
                         HD5FTableName = "GeometryWarningsSummaryTable";
                         MetaDataSetName = "metaGeometryWarningsSummary";
                         break;
-                    case EnumImportWarningCategory.ImportSurfaceWarning:
+                    case EnumImportWarningCategory.SurfaceWarning:
                         HDF5ResultsPathContext = "SurfaceWarningsPath";
                         HDF5ResultsPathTemplate = "GeometryWarnings/";
                         HDF5ResultsArrayContext = "SurfaceWarningsArray";
                         HD5FTableName = "SurfaceWarningsTable";
                         MetaDataSetName = "metaSurfaceWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportEdgeLoopWarning:
+                    case EnumImportWarningCategory.EdgeLoopWarning:
                         HDF5ResultsPathContext = "EdgeLoopWarningsPath";
                         HDF5ResultsPathTemplate = "GeometryWarnings/";
                         HDF5ResultsArrayContext = "EdgeLoopWarningsArray";
                         HD5FTableName = "EdgeLoopWarningsTable";
                         MetaDataSetName = "metaEdgeLoopWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportCurveWarning:
+                    case EnumImportWarningCategory.CurveWarning:
                         HDF5ResultsPathContext = "CurveWarningsPath";
                         HDF5ResultsPathTemplate = "GeometryWarnings/";
                         HDF5ResultsArrayContext = "CurveWarningsArray";
                         HD5FTableName = "CurveWarningsTable";
                         MetaDataSetName = "metaCurveWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportSurfaceError:
+                    case EnumImportWarningCategory.SurfaceError:
                         HDF5ResultsPathContext = "SurfaceErrorsPath";
                         HDF5ResultsPathTemplate = "GeometryWarnings/";
                         HDF5ResultsArrayContext = "SurfaceErrorsArray";
@@ -218,28 +236,28 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                         break;
                     // ImportSurfaceErrorLevel2 exists in both enums. This level-1 table is a
                     // separate dataset from the level-2 SurfaceErrorLevel2Table.
-                    case EnumImportWarningCategory.ImportSurfaceErrorLevel2:
+                    case EnumImportWarningCategory.SurfaceErrorTwoLevels:
                         HDF5ResultsPathContext = "SurfaceErrorTwoLevelsPath";
                         HDF5ResultsPathTemplate = "GeometryWarnings/";
                         HDF5ResultsArrayContext = "SurfaceErrorTwoLevelsArray";
                         HD5FTableName = "SurfaceErrorTwoLevelsTable";
                         MetaDataSetName = "metaSurfaceErrorTwoLevels";
                         break;
-                    case EnumImportWarningCategory.ImportCurveError:
+                    case EnumImportWarningCategory.CurveError:
                         HDF5ResultsPathContext = "CurveErrorsPath";
                         HDF5ResultsPathTemplate = "GeometryWarnings/";
                         HDF5ResultsArrayContext = "CurveErrorsArray";
                         HD5FTableName = "CurveErrorsTable";
                         MetaDataSetName = "metaCurveErrors";
                         break;
-                    case EnumImportWarningCategory.ImportEdgeLoopError:
+                    case EnumImportWarningCategory.EdgeLoopError:
                         HDF5ResultsPathContext = "EdgeLoopErrorsPath";
                         HDF5ResultsPathTemplate = "GeometryWarnings/";
                         HDF5ResultsArrayContext = "EdgeLoopErrorsArray";
                         HD5FTableName = "EdgeLoopErrorsTable";
                         MetaDataSetName = "metaEdgeLoopErrors";
                         break;
-                    case EnumImportWarningCategory.Limit:
+                    case EnumImportWarningCategory.LimitWarningsSummary:
                         HDF5ResultsPathContext = "LimitWarningsSummaryPath";
                         HDF5ResultsPathTemplate = "GeometryLimitResults/";
                         HDF5ResultsArrayContext = "LimitWarningsSummaryArray";
@@ -248,266 +266,266 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                         break;
                     // Both geometry-hide tables live under GeometryLimitResults/, next to the
                     // limit summary and limit detail tables.
-                    case EnumImportWarningCategory.ImportGeometryHide:
+                    case EnumImportWarningCategory.LimitFallBackPanelWarning:
                         HDF5ResultsPathContext = "ImportGeometryResultsPath";
                         HDF5ResultsPathTemplate = "GeometryLimitResults/";
                         HDF5ResultsArrayContext = "ImportGeometryLimitResultsArray";
                         HD5FTableName = "GeometryLimitWarningsTable";
                         MetaDataSetName = "metaGeometryLimitWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportGeometryHideDefinedByInternalLogic:
+                    case EnumImportWarningCategory.LimitFallBackPanelWarning30:
                         HDF5ResultsPathContext = "ImportGeometryResults30Path";
                         HDF5ResultsPathTemplate = "GeometryLimitResults/";
                         HDF5ResultsArrayContext = "ImportGeometryLimitResults30Array";
                         HD5FTableName = "GeometryLimitWarningsTable30";
                         MetaDataSetName = "metaGeometryLimitWarningsTable30";
                         break;
-                    case EnumImportWarningCategory.ImportLimitWarning:
+                    case EnumImportWarningCategory.LimitWarning:
                         HDF5ResultsPathContext = "LimitWarningsPath";
                         HDF5ResultsPathTemplate = "GeometryLimitResults/";
                         HDF5ResultsArrayContext = "LimitWarningsArray";
                         HD5FTableName = "LimitWarningsTable";
                         MetaDataSetName = "metaLimitWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportLimitError:
+                    case EnumImportWarningCategory.LimitError:
                         HDF5ResultsPathContext = "LimitErrorsPath";
                         HDF5ResultsPathTemplate = "GeometryLimitResults/";
                         HDF5ResultsArrayContext = "LimitErrorsArray";
                         HD5FTableName = "LimitErrorsTable";
                         MetaDataSetName = "metaLimitErrors";
                         break;
-                    case EnumImportWarningCategory.Panel:
+                    case EnumImportWarningCategory.PanelWarningsSummary:
                         HDF5ResultsPathContext = "PanelWarningsSummaryPath";
                         HDF5ResultsPathTemplate = "PanelWarnings/";
                         HDF5ResultsArrayContext = "PanelWarningsSummaryArray";
                         HD5FTableName = "PanelWarningsSummaryTable";
                         MetaDataSetName = "metaPanelWarningsSummary";
                         break;
-                    case EnumImportWarningCategory.ImportPanelWarning:
+                    case EnumImportWarningCategory.PanelWarning:
                         HDF5ResultsPathContext = "PanelWarningsPath";
                         HDF5ResultsPathTemplate = "PanelWarnings/";
                         HDF5ResultsArrayContext = "PanelWarningsArray";
                         HD5FTableName = "PanelWarningsTable";
                         MetaDataSetName = "metaPanelWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportPanelError:
+                    case EnumImportWarningCategory.PanelError:
                         HDF5ResultsPathContext = "PanelErrorsPath";
                         HDF5ResultsPathTemplate = "PanelWarnings/";
                         HDF5ResultsArrayContext = "PanelErrorsArray";
                         HD5FTableName = "PanelErrorsTable";
                         MetaDataSetName = "metaPanelErrors";
                         break;
-                    case EnumImportWarningCategory.Plate:
+                    case EnumImportWarningCategory.PlateWarningsSummary:
                         HDF5ResultsPathContext = "PlateWarningsSummaryPath";
                         HDF5ResultsPathTemplate = "PlateWarnings/";
                         HDF5ResultsArrayContext = "PlateWarningsSummaryArray";
                         HD5FTableName = "PlateWarningsSummaryTable";
                         MetaDataSetName = "metaPlateWarningsSummary";
                         break;
-                    case EnumImportWarningCategory.ImportPlateWarning:
+                    case EnumImportWarningCategory.PlateWarning:
                         HDF5ResultsPathContext = "PlateWarningsPath";
                         HDF5ResultsPathTemplate = "PlateWarnings/";
                         HDF5ResultsArrayContext = "PlateWarningsArray";
                         HD5FTableName = "PlateWarningsTable";
                         MetaDataSetName = "metaPlateWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportPlateError:
+                    case EnumImportWarningCategory.PlateError:
                         HDF5ResultsPathContext = "PlateErrorsPath";
                         HDF5ResultsPathTemplate = "PlateWarnings/";
                         HDF5ResultsArrayContext = "PlateErrorsArray";
                         HD5FTableName = "PlateErrorsTable";
                         MetaDataSetName = "metaPlateErrors";
                         break;
-                    case EnumImportWarningCategory.Stiffener:
+                    case EnumImportWarningCategory.StiffenerWarningsSummary:
                         HDF5ResultsPathContext = "StiffenerWarningsSummaryPath";
                         HDF5ResultsPathTemplate = "StiffenerWarnings/";
                         HDF5ResultsArrayContext = "StiffenerWarningsSummaryArray";
                         HD5FTableName = "StiffenerWarningsSummaryTable";
                         MetaDataSetName = "metaStiffenerWarningsSummary";
                         break;
-                    case EnumImportWarningCategory.ImportStiffenerWarning:
+                    case EnumImportWarningCategory.StiffenerWarning:
                         HDF5ResultsPathContext = "StiffenerWarningsPath";
                         HDF5ResultsPathTemplate = "StiffenerWarnings/";
                         HDF5ResultsArrayContext = "StiffenerWarningsArray";
                         HD5FTableName = "StiffenerWarningsTable";
                         MetaDataSetName = "metaStiffenerWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportStiffenerError:
+                    case EnumImportWarningCategory.StiffenerError:
                         HDF5ResultsPathContext = "StiffenerErrorsPath";
                         HDF5ResultsPathTemplate = "StiffenerWarnings/";
                         HDF5ResultsArrayContext = "StiffenerErrorsArray";
                         HD5FTableName = "StiffenerErrorsTable";
                         MetaDataSetName = "metaStiffenerErrors";
                         break;
-                    case EnumImportWarningCategory.EdgeReinforcement:
+                    case EnumImportWarningCategory.EdgeReinforcementsSummary:
                         HDF5ResultsPathContext = "EdgeReinforcementsSummaryPath";
                         HDF5ResultsPathTemplate = "EdgeReinforcementsWarnings/";
                         HDF5ResultsArrayContext = "EdgeReinforcementsSummaryArray";
                         HD5FTableName = "EdgeReinforcementsSummaryTable";
                         MetaDataSetName = "metaEdgeReinforcementsSummary";
                         break;
-                    case EnumImportWarningCategory.ImportEdgeReinforcementWarning:
+                    case EnumImportWarningCategory.EdgeReinforcementWarning:
                         HDF5ResultsPathContext = "EdgeReinforcementsWarningsPath";
                         HDF5ResultsPathTemplate = "EdgeReinforcementsWarnings/";
                         HDF5ResultsArrayContext = "EdgeReinforcementsWarningsArray";
                         HD5FTableName = "EdgeReinforcementsWarningsTable";
                         MetaDataSetName = "metaEdgeReinforcementsWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportEdgeReinforcementError:
+                    case EnumImportWarningCategory.EdgeReinforcementError:
                         HDF5ResultsPathContext = "EdgeReinforcementsErrorsPath";
                         HDF5ResultsPathTemplate = "EdgeReinforcementsWarnings/";
                         HDF5ResultsArrayContext = "EdgeReinforcementsErrorsArray";
                         HD5FTableName = "EdgeReinforcementsErrorsTable";
                         MetaDataSetName = "metaEdgeReinforcementsErrors";
                         break;
-                    case EnumImportWarningCategory.Bracket:
+                    case EnumImportWarningCategory.BracketWarningsSummary:
                         HDF5ResultsPathContext = "BracketWarningsSummaryPath";
                         HDF5ResultsPathTemplate = "BracketsWarnings/";
                         HDF5ResultsArrayContext = "BracketWarningsSummaryArray";
                         HD5FTableName = "BracketWarningsSummaryTable";
                         MetaDataSetName = "metaBracketWarningsSummary";
                         break;
-                    case EnumImportWarningCategory.ImportBracketWarning:
+                    case EnumImportWarningCategory.BracketWarning:
                         HDF5ResultsPathContext = "BracketWarningsPath";
                         HDF5ResultsPathTemplate = "BracketsWarnings/";
                         HDF5ResultsArrayContext = "BracketWarningsArray";
                         HD5FTableName = "BracketWarningsTable";
                         MetaDataSetName = "metaBracketWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportBracketError:
+                    case EnumImportWarningCategory.BracketError:
                         HDF5ResultsPathContext = "BracketErrorsPath";
                         HDF5ResultsPathTemplate = "BracketsWarnings/";
                         HDF5ResultsArrayContext = "BracketErrorsArray";
                         HD5FTableName = "BracketErrorsTable";
                         MetaDataSetName = "metaBracketErrors";
                         break;
-                    case EnumImportWarningCategory.CutOut:
+                    case EnumImportWarningCategory.CutOutWarningsSummary:
                         HDF5ResultsPathContext = "CutOutWarningsSummaryPath";
                         HDF5ResultsPathTemplate = "CutOutWarnings/";
                         HDF5ResultsArrayContext = "CutOutWarningsSummaryArray";
                         HD5FTableName = "CutOutWarningsSummaryTable";
                         MetaDataSetName = "metaCutOutWarningsSummary";
                         break;
-                    case EnumImportWarningCategory.ImportCutOutWarning:
+                    case EnumImportWarningCategory.CutOutWarning:
                         HDF5ResultsPathContext = "CutOutWarningsPath";
                         HDF5ResultsPathTemplate = "CutOutWarnings/";
                         HDF5ResultsArrayContext = "CutOutWarningsArray";
                         HD5FTableName = "CutOutWarningsTable";
                         MetaDataSetName = "metaCutOutWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportCutOutError:
+                    case EnumImportWarningCategory.CutOutError:
                         HDF5ResultsPathContext = "CutOutErrorsPath";
                         HDF5ResultsPathTemplate = "CutOutWarnings/";
                         HDF5ResultsArrayContext = "CutOutErrorsArray";
                         HD5FTableName = "CutOutErrorsTable";
                         MetaDataSetName = "metaCutOutErrors";
                         break;
-                    case EnumImportWarningCategory.Pillar:
+                    case EnumImportWarningCategory.PillarWarningsSummary:
                         HDF5ResultsPathContext = "PillarWarningsSummaryPath";
                         HDF5ResultsPathTemplate = "PillarWarnings/";
                         HDF5ResultsArrayContext = "PillarWarningsSummaryArray";
                         HD5FTableName = "PillarWarningsSummaryTable";
                         MetaDataSetName = "metaPillarWarningsSummary";
                         break;
-                    case EnumImportWarningCategory.ImportPillarWarning:
+                    case EnumImportWarningCategory.PillarWarning:
                         HDF5ResultsPathContext = "PillarWarningsPath";
                         HDF5ResultsPathTemplate = "PillarWarnings/";
                         HDF5ResultsArrayContext = "PillarWarningsArray";
                         HD5FTableName = "PillarWarningsTable";
                         MetaDataSetName = "metaPillarWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportPillarError:
+                    case EnumImportWarningCategory.PillarError:
                         HDF5ResultsPathContext = "PillarErrorsPath";
                         HDF5ResultsPathTemplate = "PillarWarnings/";
                         HDF5ResultsArrayContext = "PillarErrorsArray";
                         HD5FTableName = "PillarErrorsTable";
                         MetaDataSetName = "metaPillarErrors";
                         break;
-                    case EnumImportWarningCategory.EndConnection:
+                    case EnumImportWarningCategory.EndConnectionsSummary:
                         HDF5ResultsPathContext = "EndConnectionWarningsSummaryPath";
                         HDF5ResultsPathTemplate = "EndConnectionWarnings/";
                         HDF5ResultsArrayContext = "EndConnectionWarningsSummaryArray";
                         HD5FTableName = "EndConnectionWarningsSummaryTable";
                         MetaDataSetName = "metaEndConnectionWarningsSummary";
                         break;
-                    case EnumImportWarningCategory.ImportEndConnectionWarning:
+                    case EnumImportWarningCategory.EndConnectionWarning:
                         HDF5ResultsPathContext = "EndConnectionWarningsPath";
                         HDF5ResultsPathTemplate = "EndConnectionWarnings/";
                         HDF5ResultsArrayContext = "EndConnectionWarningsArray";
                         HD5FTableName = "EndConnectionWarningsTable";
                         MetaDataSetName = "metaEndConnectionWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportEndConnectionError:
+                    case EnumImportWarningCategory.EndConnectionError:
                         HDF5ResultsPathContext = "EndConnectionErrorsPath";
                         HDF5ResultsPathTemplate = "EndConnectionWarnings/";
                         HDF5ResultsArrayContext = "EndConnectionErrorsArray";
                         HD5FTableName = "EndConnectionErrorsTable";
                         MetaDataSetName = "metaEndConnectionErrors";
                         break;
-                    case EnumImportWarningCategory.Graphics:
+                    case EnumImportWarningCategory.GraphicsMeshWarningsSummary:
                         HDF5ResultsPathContext = "GraphicsWarningsSummaryPath";
                         HDF5ResultsPathTemplate = "GraphicsWarnings/";
                         HDF5ResultsArrayContext = "GraphicsWarningsSummaryArray";
                         HD5FTableName = "GraphicsWarningsSummaryTable";
                         MetaDataSetName = "metaGraphicsWarningsSummary";
                         break;
-                    case EnumImportWarningCategory.ImportGraphicsWarning:
+                    case EnumImportWarningCategory.GraphicsMeshWarning:
                         HDF5ResultsPathContext = "GraphicsWarningsTablePath";
                         HDF5ResultsPathTemplate = "GraphicsWarnings/";
                         HDF5ResultsArrayContext = "GraphicsWarningsTableArray";
                         HD5FTableName = "GraphicsWarningsTable";
                         MetaDataSetName = "metaGraphicsWarningsTable";
                         break;
-                    case EnumImportWarningCategory.ImportGraphicsError:
+                    case EnumImportWarningCategory.GraphicsMeshError:
                         HDF5ResultsPathContext = "GraphicsErrorsPath";
                         HDF5ResultsPathTemplate = "GraphicsWarnings/";
                         HDF5ResultsArrayContext = "GraphicsErrorsArray";
                         HD5FTableName = "GraphicsErrorsTable";
                         MetaDataSetName = "metaGraphicsErrors";
                         break;
-                    case EnumImportWarningCategory.Compartment:
+                    case EnumImportWarningCategory.CompartmentWarningsSummary:
                         HDF5ResultsPathContext = "CompartmentWarningsSummaryPath";
                         HDF5ResultsPathTemplate = "CompartmentWarnings/";
                         HDF5ResultsArrayContext = "CompartmentWarningsSummaryArray";
                         HD5FTableName = "CompartmentWarningsSummaryTable";
                         MetaDataSetName = "metaCompartmentWarningsSummary";
                         break;
-                    case EnumImportWarningCategory.ImportCompartmentWarning:
+                    case EnumImportWarningCategory.CompartmentWarning:
                         HDF5ResultsPathContext = "CompartmentWarningsPath";
                         HDF5ResultsPathTemplate = "CompartmentWarnings/";
                         HDF5ResultsArrayContext = "CompartmentWarningsArray";
                         HD5FTableName = "CompartmentWarningsTable";
                         MetaDataSetName = "metaCompartmentWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportCompartmentError:
+                    case EnumImportWarningCategory.CompartmentError:
                         HDF5ResultsPathContext = "CompartmentErrorsPath";
                         HDF5ResultsPathTemplate = "CompartmentWarnings/";
                         HDF5ResultsArrayContext = "CompartmentErrorsArray";
                         HD5FTableName = "CompartmentErrorsTable";
                         MetaDataSetName = "metaCompartmentErrors";
                         break;
-                    case EnumImportWarningCategory.ImportPlateLimitWarning:
+                    case EnumImportWarningCategory.PlateLimitWarning:
                         HDF5ResultsPathContext = "PlateLimitWarningsPath";
                         HDF5ResultsPathTemplate = "GeometryLimitResults/";
                         HDF5ResultsArrayContext = "PlateLimitWarningsArray";
                         HD5FTableName = "PlateLimitWarningsTable";
                         MetaDataSetName = "metaPlateLimitWarnings";
                         break;
-                    case EnumImportWarningCategory.ImportPlateLimitError:
+                    case EnumImportWarningCategory.PlateLimitError:
                         HDF5ResultsPathContext = "PlateLimitErrorsPath";
                         HDF5ResultsPathTemplate = "GeometryLimitResults/";
                         HDF5ResultsArrayContext = "PlateLimitErrorsArray";
                         HD5FTableName = "PlateLimitErrorsTable";
                         MetaDataSetName = "metaPlateLimitErrors";
                         break;
-                    case EnumImportWarningCategory.ImportResourceWarning:
+                    case EnumImportWarningCategory.ImportResourceWarningsSummary:
                         HDF5ResultsPathContext = "ImportResourceWarningsSummaryPath";
                         HDF5ResultsPathTemplate = "GeneralWarnings/";
                         HDF5ResultsArrayContext = "ImportResourceWarningsSummaryArray";
                         HD5FTableName = "ImportResourceWarningsSummaryTable";
                         MetaDataSetName = "metaImportResourceWarningsSummary";
                         break;
-                    case EnumImportWarningCategory.ImportUnsupportedTypeWarning:
+                    case EnumImportWarningCategory.UnsupportedTypeWarning:
                         HDF5ResultsPathContext = "UnsupportedTypeWarningsPath";
                         HDF5ResultsPathTemplate = "GeneralWarnings/";
                         HDF5ResultsArrayContext = "UnsupportedTypeWarningsArray";
@@ -536,49 +554,49 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                 // each of them.
                 switch (category)
                 {
-                    case EnumImportWarningCategoryLevel2.WarningCategoryLevel2_Limit:
+                    case EnumImportWarningCategoryLevel2.LimitFallBackLimitWarning:
                         HDF5ResultsPathContext = "ImportSurfaceLimitsResultsPath";
                         HDF5ResultsPathTemplate = "SurfaceLimits/";
                         HDF5ResultsArrayContext = "ImportSurfaceLimitsResultsArray";
                         HD5FTableName = "SurfaceLimitsTable";
                         MetaDataSetName = "metaSurfaceLimitsTable";
                         break;
-                    case EnumImportWarningCategoryLevel2.ImportSurfaceLimitsResults30:
+                    case EnumImportWarningCategoryLevel2.LimitFallBackLimitWarning30:
                         HDF5ResultsPathContext = "ImportSurfaceLimitsResults30Path";
                         HDF5ResultsPathTemplate = "SurfaceLimits/";
                         HDF5ResultsArrayContext = "ImportSurfaceLimitsResults30Array";
                         HD5FTableName = "SurfaceLimitsTable30";
                         MetaDataSetName = "metaSurfaceLimitsTable30";
                         break;
-                    case EnumImportWarningCategoryLevel2.WarningCategoryLevel2_GeometryHide:
+                    case EnumImportWarningCategoryLevel2.LimitFallBackPlateToHide:
                         HDF5ResultsPathContext = "ImportGeometryHideResultsPath";
                         HDF5ResultsPathTemplate = "PlatesToHide/";
                         HDF5ResultsArrayContext = "ImportGeometryHideResultsArray";
                         HD5FTableName = "PlatesToHideTable";
                         MetaDataSetName = "metaPlatesToHideTable";
                         break;
-                    case EnumImportWarningCategoryLevel2.ImportGeometryHideResults30:
+                    case EnumImportWarningCategoryLevel2.LimitFallBackPlateToHide30:
                         HDF5ResultsPathContext = "ImportGeometryHideResults30Path";
                         HDF5ResultsPathTemplate = "PlatesToHide/";
                         HDF5ResultsArrayContext = "ImportGeometryHideResults30Array";
                         HD5FTableName = "PlatesToHideTable30";
                         MetaDataSetName = "metaPlatesToHideTable30";
                         break;
-                    case EnumImportWarningCategoryLevel2.ImportEdgeLoopLevel2Warning:
+                    case EnumImportWarningCategoryLevel2.EdgeLoopWarningLevel2:
                         HDF5ResultsPathContext = "EdgeLoopLevel2WarningsPath";
                         HDF5ResultsPathTemplate = "GeometryLevel2Warnings/";
                         HDF5ResultsArrayContext = "EdgeLoopLevel2WarningsArray";
                         HD5FTableName = "EdgeLoopLevel2WarningsTable";
                         MetaDataSetName = "metaEdgeLoopLevel2Warnings";
                         break;
-                    case EnumImportWarningCategoryLevel2.ImportEdgeLoopLevel2Error:
+                    case EnumImportWarningCategoryLevel2.EdgeLoopErrorLevel2:
                         HDF5ResultsPathContext = "EdgeLoopLevel2ErrorsPath";
                         HDF5ResultsPathTemplate = "GeometryLevel2Warnings/";
                         HDF5ResultsArrayContext = "EdgeLoopLevel2ErrorsArray";
                         HD5FTableName = "EdgeLoopLevel2ErrorsTable";
                         MetaDataSetName = "metaEdgeLoopLevel2Errors";
                         break;
-                    case EnumImportWarningCategoryLevel2.ImportSurfaceErrorLevel2:
+                    case EnumImportWarningCategoryLevel2.SurfaceErrorLevel2:
                         HDF5ResultsPathContext = "SurfaceErrorLevel2Path";
                         HDF5ResultsPathTemplate = "GeometryLevel2Warnings/";
                         HDF5ResultsArrayContext = "SurfaceErrorLevel2Array";
@@ -658,9 +676,9 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             {
                                 // Only mesh-generation entries are taken. They are passed on with
                                 // category ImportSurfaceError.
-                                if (errorinfo.ErrorType == ErrorInfoType.MeshGenerationWarning)
+                                if (errorinfo.ErrorType == ErrorInfoType.GraphicMesh)
                                 {
-                                    AddImportWarning(new SurfaceWarning(surfaceConceptBase, new List<object>(), null, errorinfo.DetailedDescription, true, errorinfo.Name, EnumImportWarningCategory.ImportSurfaceError));
+                                    AddImportWarning(new SurfaceWarning(surfaceConceptBase, new List<object>(), null, errorinfo.DetailedDescription, true, errorinfo.Name, EnumImportWarningCategory.SurfaceError));
                                 }
                             }
                         }
@@ -688,7 +706,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                 // non-empty.
                 return ListOfWarningTables.Where(t => t.Value.TableForHDF5.Any())
                     .Where(w =>
-                        w.Key != EnumImportWarningCategory.ImportStatistics &&
+                        w.Key != EnumImportWarningCategory.ImportOcxStatistics &&
                         w.Key != EnumImportWarningCategory.ImportResourceStatistics).Any();
             }
             return false;
@@ -764,7 +782,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
             RowMetaData[] metaData = new RowMetaData[0];
             switch (category)
             {
-                case EnumImportWarningCategory.ImportGeometryHide:
+                case EnumImportWarningCategory.LimitFallBackPanelWarning:
                     metaData = new[]
                     {
                       new RowMetaData{Name = "WarningMessage" , Description = "Message" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible= EnumColumnVisible.Hidden, CustomFormat = "Limit" },
@@ -777,14 +795,14 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                       new RowMetaData{Name = "LimitID" , Description = "LimitID" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnConstant, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "" },
                       new RowMetaData{Name = "LimitType" , Description = "Type" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible= EnumColumnVisible.Hidden, CustomFormat = "" },
                       new RowMetaData{Name = "WarningStatus" , Description = "WarningStatus" , ParameterType = "Int32" , ColumnType = EnumColumnType.ColumnConstant, ColumnVisible= EnumColumnVisible.Visible, CustomFormat = "" },
-                      new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible= EnumColumnVisible.ReadOnly, CustomFormat = "" },
+                      new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible= EnumColumnVisible.Visible, CustomFormat = "" },
                       new RowMetaData{Name = "OcxID" , Description = "OCX ID" , ParameterType = "Int32" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible= EnumColumnVisible.Hidden, CustomFormat = "" },
                       new RowMetaData{Name = "OcxGuidID" , Description = "OCX Guid Reference" , ParameterType = "Int32" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible= EnumColumnVisible.Hidden, CustomFormat = "" },
                     };
                     break;
                 // This layout is the geometry-hide layout above, except that the fourth column is
                 // UseContourBounds instead of UseBoundingBox.
-                case EnumImportWarningCategory.ImportGeometryHideDefinedByInternalLogic:
+                case EnumImportWarningCategory.LimitFallBackPanelWarning30:
                     metaData = new[]
                     {
                       new RowMetaData{Name = "WarningMessage" , Description = "Message" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "Limit" },
@@ -797,14 +815,14 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                       new RowMetaData{Name = "LimitID" , Description = "LimitID" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnConstant, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "" },
                       new RowMetaData{Name = "LimitType" , Description = "Type" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "" },
                       new RowMetaData{Name = "WarningStatus" , Description = "WarningStatus" , ParameterType = "Int32" , ColumnType = EnumColumnType.ColumnConstant, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "" },
-                      new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.ReadOnly, CustomFormat = "" },
+                      new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "" },
                       new RowMetaData{Name = "OcxID" , Description = "OCX ID" , ParameterType = "Int32" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "" },
                       new RowMetaData{Name = "OcxGuidID" , Description = "OCX Guid Reference" , ParameterType = "Int32" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "" },
                     };
                     break;
                 // Statistics tables use "Information" as the custom format on the first column,
                 // the same as the converter and vessel summaries.
-                case EnumImportWarningCategory.ImportStatistics:
+                case EnumImportWarningCategory.ImportOcxStatistics:
                     metaData = new[]
                     {
                     new RowMetaData{Name = "ObjectSummary" , Description = "Objects Counted" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnConstant, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "Information" },
@@ -819,7 +837,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                     new RowMetaData{Name = "ObjectCount" , Description = "Number Of Surface Patches (Faces)" , ParameterType = "Int32" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible= EnumColumnVisible.Hidden, CustomFormat = "" }
                   };
                     break;
-                case EnumImportWarningCategory.Limit:
+                case EnumImportWarningCategory.LimitWarningsSummary:
                     metaData = new[]
                    {
                       new RowMetaData{Name = "CountSummary" , Description = "Summary of errors and warnings" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnConstant, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "Limit" },
@@ -829,16 +847,16 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                 // Summary categories share the two-column CountSummary/Counter layout, and only
                 // CustomFormat differs between groups. Plate, Bracket and Panel summaries all
                 // carry "Plate".
-                case EnumImportWarningCategory.Plate:
-                case EnumImportWarningCategory.Bracket:
-                case EnumImportWarningCategory.Panel:
+                case EnumImportWarningCategory.PlateWarningsSummary:
+                case EnumImportWarningCategory.BracketWarningsSummary:
+                case EnumImportWarningCategory.PanelWarningsSummary:
                     metaData = new[]
                     {
                       new RowMetaData{Name = "CountSummary" , Description = "Summary of errors and warnings" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnConstant, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "Plate" },
                       new RowMetaData{Name = "Counter" , Description = "Number counted" , ParameterType = "Int32" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "" }
                     };
                     break;
-                case EnumImportWarningCategory.CutOut:
+                case EnumImportWarningCategory.CutOutWarningsSummary:
                     metaData = new[]
                     {
                       new RowMetaData{Name = "CountSummary" , Description = "Summary of errors and warnings" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnConstant, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "Cutout" },
@@ -847,16 +865,16 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                     break;
                 // Geometry, Graphics and ImportResourceWarning summaries share the "Geometry"
                 // format.
-                case EnumImportWarningCategory.Geometry:
-                case EnumImportWarningCategory.Graphics:
-                case EnumImportWarningCategory.ImportResourceWarning:
+                case EnumImportWarningCategory.GeometryWarningsSummary:
+                case EnumImportWarningCategory.GraphicsMeshWarningsSummary:
+                case EnumImportWarningCategory.ImportResourceWarningsSummary:
                     metaData = new[]
                     {
                       new RowMetaData{Name = "CountSummary" , Description = "Summary of errors and warnings" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnConstant, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "Geometry" },
                       new RowMetaData{Name = "Counter" , Description = "Number counted" , ParameterType = "Int32" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "" }
                     };
                     break;
-                case EnumImportWarningCategory.Compartment:
+                case EnumImportWarningCategory.CompartmentWarningsSummary:
                     metaData = new[]
                     {
                       new RowMetaData{Name = "CountSummary" , Description = "Summary of errors and warnings" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnConstant, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "Compartment" },
@@ -865,18 +883,18 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                     break;
                 // End connection, edge reinforcement, pillar and stiffener summaries share the
                 // "Stiffener" format.
-                case EnumImportWarningCategory.EndConnection:
-                case EnumImportWarningCategory.EdgeReinforcement:
-                case EnumImportWarningCategory.Pillar:
-                case EnumImportWarningCategory.Stiffener:
+                case EnumImportWarningCategory.EndConnectionsSummary:
+                case EnumImportWarningCategory.EdgeReinforcementsSummary:
+                case EnumImportWarningCategory.PillarWarningsSummary:
+                case EnumImportWarningCategory.StiffenerWarningsSummary:
                     metaData = new[]
                     {
                       new RowMetaData{Name = "CountSummary" , Description = "Summary of errors and warnings" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnConstant, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "Stiffener" },
                       new RowMetaData{Name = "Counter" , Description = "Number counted" , ParameterType = "Int32" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "" }
                     };
                     break;
-                case EnumImportWarningCategory.VesselProperty:
-                case EnumImportWarningCategory.OcxConverter:
+                case EnumImportWarningCategory.VesselDataWarningsSummary:
+                case EnumImportWarningCategory.OcxConverterSummary:
                     metaData = new[]
                     {
                       new RowMetaData{Name = "CountSummary" , Description = "Summary of errors and warnings" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnConstant, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "Information" },
@@ -893,8 +911,8 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                     break;
                 // Level-1 surface errors, including the level-1 table for
                 // ImportSurfaceErrorLevel2, use the eight-column surface layout marked "Error".
-                case EnumImportWarningCategory.ImportSurfaceErrorLevel2:
-                case EnumImportWarningCategory.ImportSurfaceError:
+                case EnumImportWarningCategory.SurfaceErrorTwoLevels:
+                case EnumImportWarningCategory.SurfaceError:
                     metaData = new[]
                     {
                         new RowMetaData {Name = "WarningMessage", Description = "Message",
@@ -921,7 +939,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
                             CustomFormat = ""},
-                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.ReadOnly, CustomFormat = "" },
+                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "" },
                         new RowMetaData {Name = "OcxID", Description = "OCX ID", ParameterType = "Int32",
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
@@ -929,7 +947,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                         new RowMetaData{Name = "OcxGuidID" , Description = "OCX Guid Reference" , ParameterType = "Int32" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "" },
                         };
                     break;
-                case EnumImportWarningCategory.ImportSurfaceWarning:
+                case EnumImportWarningCategory.SurfaceWarning:
                     metaData = new[]
                     {
                         new RowMetaData {Name = "WarningMessage", Description = "Message",
@@ -956,7 +974,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
                             CustomFormat = ""},
-                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.ReadOnly, CustomFormat = "" },
+                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "" },
                         new RowMetaData {Name = "OcxID", Description = "OCX ID", ParameterType = "Int32",
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
@@ -966,7 +984,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                     break;
                 // Edge-loop tables put FaceID and EdgeID where the surface layout has SurfaceID
                 // and ChildID. The other columns stay in the same positions.
-                case EnumImportWarningCategory.ImportEdgeLoopWarning:
+                case EnumImportWarningCategory.EdgeLoopWarning:
                     metaData = new[]{
                         new RowMetaData {Name = "WarningMessage", Description = "Message",
                             ParameterType = "String",
@@ -992,7 +1010,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
                             CustomFormat = ""},
-                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.ReadOnly, CustomFormat = "" },
+                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "" },
                         new RowMetaData {Name = "OcxID", Description = "OCX ID", ParameterType = "Int32",
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
@@ -1000,7 +1018,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                         new RowMetaData{Name = "OcxGuidID" , Description = "OCX Guid Reference" , ParameterType = "Int32" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "" },
                     };
                     break;
-                case EnumImportWarningCategory.ImportEdgeLoopError:
+                case EnumImportWarningCategory.EdgeLoopError:
                     metaData = new[]{
                         new RowMetaData {Name = "WarningMessage", Description = "Message",
                             ParameterType = "String",
@@ -1026,7 +1044,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
                             CustomFormat = ""},
-                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.ReadOnly, CustomFormat = "" },
+                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "" },
                         new RowMetaData {Name = "OcxID", Description = "OCX ID", ParameterType = "Int32",
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
@@ -1036,7 +1054,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                     break;
                // Plate-limit layouts have no OcxID or OcxGuidID columns. They identify the limit
                // by LimitID and LimitGuidID, both strings, and PanelScriptID is visible here.
-               case EnumImportWarningCategory.ImportPlateLimitWarning:
+               case EnumImportWarningCategory.PlateLimitWarning:
                     metaData = new[]{
                         new RowMetaData {Name = "WarningMessage", Description = "Message",
                             ParameterType = "String",
@@ -1058,7 +1076,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
                             CustomFormat = ""},
-                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.ReadOnly, CustomFormat = "" },
+                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "" },
                         new RowMetaData {Name = "LimitID", Description = "Limit ID",
                             ParameterType = "String",
                             ColumnType = EnumColumnType.ColumnDynamic,
@@ -1067,7 +1085,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                         new RowMetaData{Name = "LimitGuidID" , Description = "Limit OCX Guid Reference" , ParameterType = "String" , ColumnType = EnumColumnType.ColumnDynamic, ColumnVisible = EnumColumnVisible.Hidden, CustomFormat = "" },
                     };
                     break;
-               case EnumImportWarningCategory.ImportPlateLimitError:
+               case EnumImportWarningCategory.PlateLimitError:
                     metaData = new[]{
                         new RowMetaData {Name = "WarningMessage", Description = "Message", 
                             ParameterType = "String", 
@@ -1089,7 +1107,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
                             CustomFormat = ""},
-                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.ReadOnly, CustomFormat = "" },
+                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "" },
                         new RowMetaData {Name = "LimitID", Description = "Limit ID",
                             ParameterType = "String",
                             ColumnType = EnumColumnType.ColumnDynamic,
@@ -1101,7 +1119,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                     break;
                 // The unsupported-type table has two constant columns, holding the message and the
                 // type name, both marked "Error".
-                case EnumImportWarningCategory.ImportUnsupportedTypeWarning:
+                case EnumImportWarningCategory.UnsupportedTypeWarning:
                     metaData = new[]{
                         new RowMetaData {Name = "WarningMessage", Description = "Message",
                             ParameterType = "String",
@@ -1117,20 +1135,20 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                     break;
                 // All detail warning categories share this eight-column layout. It differs from
                 // the error layout below only in CustomFormat, "Warning" instead of "Error".
-                case EnumImportWarningCategory.ImportOcxInformation:
-                case EnumImportWarningCategory.ImportCurveWarning:
-                case EnumImportWarningCategory.ImportLimitWarning:
-                case EnumImportWarningCategory.ImportPanelWarning:
-                case EnumImportWarningCategory.ImportGraphicsWarning:
-                case EnumImportWarningCategory.ImportEndConnectionWarning:
-                case EnumImportWarningCategory.ImportCompartmentWarning:
-                case EnumImportWarningCategory.ImportPillarWarning:
-                case EnumImportWarningCategory.ImportBracketWarning:
-                case EnumImportWarningCategory.ImportEdgeReinforcementWarning:
-                case EnumImportWarningCategory.ImportCutOutWarning:
-                case EnumImportWarningCategory.ImportStiffenerWarning:
-                case EnumImportWarningCategory.ImportPlateWarning:
-                case EnumImportWarningCategory.ImportVesselWarning:
+                case EnumImportWarningCategory.OcxConverterWarning:
+                case EnumImportWarningCategory.CurveWarning:
+                case EnumImportWarningCategory.LimitWarning:
+                case EnumImportWarningCategory.PanelWarning:
+                case EnumImportWarningCategory.GraphicsMeshWarning:
+                case EnumImportWarningCategory.EndConnectionWarning:
+                case EnumImportWarningCategory.CompartmentWarning:
+                case EnumImportWarningCategory.PillarWarning:
+                case EnumImportWarningCategory.BracketWarning:
+                case EnumImportWarningCategory.EdgeReinforcementWarning:
+                case EnumImportWarningCategory.CutOutWarning:
+                case EnumImportWarningCategory.StiffenerWarning:
+                case EnumImportWarningCategory.PlateWarning:
+                case EnumImportWarningCategory.VesselDataWarning:
                     metaData = new[]{
                         new RowMetaData {Name = "WarningMessage", Description = "Message",
                             ParameterType = "String",
@@ -1156,7 +1174,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
                             CustomFormat = ""},
-                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.ReadOnly, CustomFormat = "" },
+                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "" },
                         new RowMetaData {Name = "OcxID", Description = "OCX ID", ParameterType = "Int32",
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
@@ -1166,20 +1184,31 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                     break;
                 // Converter warnings sit with the errors here, which matches their table name
                 // OcxConverterErrorsTable.
-                case EnumImportWarningCategory.ImportOcxWarning:
-                case EnumImportWarningCategory.ImportCurveError:
-                case EnumImportWarningCategory.ImportLimitError:
-                case EnumImportWarningCategory.ImportPanelError:
-                case EnumImportWarningCategory.ImportGraphicsError:
-                case EnumImportWarningCategory.ImportEndConnectionError:
-                case EnumImportWarningCategory.ImportCompartmentError:
-                case EnumImportWarningCategory.ImportPillarError:
-                case EnumImportWarningCategory.ImportBracketError:
-                case EnumImportWarningCategory.ImportEdgeReinforcementError:
-                case EnumImportWarningCategory.ImportCutOutError:
-                case EnumImportWarningCategory.ImportStiffenerError:
-                case EnumImportWarningCategory.ImportPlateError:
-                case EnumImportWarningCategory.ImportVesselError:
+                case EnumImportWarningCategory.SchemaVersionIncorrect:
+                case EnumImportWarningCategory.UnhandledOcxError:
+                case EnumImportWarningCategory.StiffenerOutOfPanel:
+                case EnumImportWarningCategory.PillarConversionError:
+                case EnumImportWarningCategory.Geo_InvalidLimitedByForPanel:
+                case EnumImportWarningCategory.PlatesConversion:
+                case EnumImportWarningCategory.StiffenersConversion:
+                case EnumImportWarningCategory.Geo_BoundingBoxForPanelCannotBeFound:
+                case EnumImportWarningCategory.Geo_LimitingByCurvedStiffenersIsNotSupportedForPanelsWithMultiplePlates:
+                case EnumImportWarningCategory.ModelInconsistency:
+                case EnumImportWarningCategory.PanelRegionConversion:
+                case EnumImportWarningCategory.OcxConverterError:
+                case EnumImportWarningCategory.CurveError:
+                case EnumImportWarningCategory.LimitError:
+                case EnumImportWarningCategory.PanelError:
+                case EnumImportWarningCategory.GraphicsMeshError:
+                case EnumImportWarningCategory.EndConnectionError:
+                case EnumImportWarningCategory.CompartmentError:
+                case EnumImportWarningCategory.PillarError:
+                case EnumImportWarningCategory.BracketError:
+                case EnumImportWarningCategory.EdgeReinforcementError:
+                case EnumImportWarningCategory.CutOutError:
+                case EnumImportWarningCategory.StiffenerError:
+                case EnumImportWarningCategory.PlateError:
+                case EnumImportWarningCategory.VesselDataError:
                     metaData = new[]{
                         new RowMetaData {Name = "WarningMessage", Description = "Message",
                             ParameterType = "String",
@@ -1205,7 +1234,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
                             CustomFormat = ""},
-                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.ReadOnly, CustomFormat = "" },
+                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "" },
                         new RowMetaData {Name = "OcxID", Description = "OCX ID", ParameterType = "Int32",
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
@@ -1226,7 +1255,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
             RowMetaData[] metaData = new RowMetaData[0];
             switch (category)
             {
-                case EnumImportWarningCategoryLevel2.WarningCategoryLevel2_Limit:
+                case EnumImportWarningCategoryLevel2.LimitFallBackLimitWarning:
                     metaData = new[]
                         {
                         new RowMetaData {
@@ -1296,7 +1325,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             Name = "IsRootCause", Description = "Root Cause", 
                             ParameterType = "String", 
                             ColumnType = EnumColumnType.Data,
-                            ColumnVisible = EnumColumnVisible.ReadOnly, 
+                            ColumnVisible = EnumColumnVisible.Visible, 
                             CustomFormat = "BindParentColWidth" },
                         new RowMetaData {
                             Name = "OcxID", Description = "OCX ID", ParameterType = "Int32",
@@ -1311,7 +1340,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             CustomFormat = "BindParentColWidth"},
                     };
                     break;
-                case EnumImportWarningCategoryLevel2.ImportSurfaceLimitsResults30:
+                case EnumImportWarningCategoryLevel2.LimitFallBackLimitWarning30:
                     metaData = new[]
                         {
                         new RowMetaData {
@@ -1378,7 +1407,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             Name = "IsRootCause", Description = "Root Cause", 
                             ParameterType = "String", 
                             ColumnType = EnumColumnType.Data,
-                            ColumnVisible = EnumColumnVisible.ReadOnly, 
+                            ColumnVisible = EnumColumnVisible.Visible, 
                             CustomFormat = "BindParentColWidth" },
                         new RowMetaData {
                             Name = "OcxID", Description = "OCX ID", ParameterType = "Int32",
@@ -1395,8 +1424,8 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                     break;
                 // Level-2 edge-loop warnings and errors use the same layout, with nothing that
                 // separates warning from error.
-                case EnumImportWarningCategoryLevel2.ImportEdgeLoopLevel2Warning:
-                case EnumImportWarningCategoryLevel2.ImportEdgeLoopLevel2Error:
+                case EnumImportWarningCategoryLevel2.EdgeLoopWarningLevel2:
+                case EnumImportWarningCategoryLevel2.EdgeLoopErrorLevel2:
                     metaData = new[]{
                         new RowMetaData {Name = "WarningMessage", Description = "Message",
                             ParameterType = "String",
@@ -1422,7 +1451,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
                             CustomFormat = "BindParentColWidth"},
-                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.ReadOnly, CustomFormat = "BindParentColWidth" },
+                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "BindParentColWidth" },
                         new RowMetaData {Name = "OcxID", Description = "OCX ID", ParameterType = "Int32",
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
@@ -1432,7 +1461,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                     break;
                 // This level-2 surface layout matches the level-1 surface error layout column for
                 // column, and differs only in visibility and custom format.
-                case EnumImportWarningCategoryLevel2.ImportSurfaceErrorLevel2:
+                case EnumImportWarningCategoryLevel2.SurfaceErrorLevel2:
                     metaData = new[]{
                         new RowMetaData {Name = "WarningMessage", Description = "Message",
                             ParameterType = "String",
@@ -1458,7 +1487,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
                             CustomFormat = "BindParentColWidth"},
-                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.ReadOnly, CustomFormat = "BindParentColWidth" },
+                        new RowMetaData{Name = "IsRootCause" , Description = "Root Cause" , ParameterType = "String" , ColumnType = EnumColumnType.Data, ColumnVisible = EnumColumnVisible.Visible, CustomFormat = "BindParentColWidth" },
                         new RowMetaData {Name = "OcxID", Description = "OCX ID", ParameterType = "Int32",
                             ColumnType = EnumColumnType.ColumnDynamic,
                             ColumnVisible = EnumColumnVisible.Hidden,
@@ -1514,7 +1543,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
             {
                 // A CountSummary with any category other than the two statistics categories gets
                 // no item here and continues to the checks below.
-                if (countSummary.Category == EnumImportWarningCategory.ImportStatistics)
+                if (countSummary.Category == EnumImportWarningCategory.ImportOcxStatistics)
                     return new CountOcxSummaryDiagnosisItem(countSummary);
                 if (countSummary.Category == EnumImportWarningCategory.ImportResourceStatistics)
                     return new CountResourceSummaryDiagnosisItem(countSummary);
@@ -1535,7 +1564,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
             var unsupportedType = importWarning as GeneralWarningTwoStrings;
             // Only the unsupported-type category gets the two-string item. A
             // GeneralWarningTwoStrings with any other category is left to the checks that follow.
-            if (unsupportedType != null && unsupportedType.Category == EnumImportWarningCategory.ImportUnsupportedTypeWarning)
+            if (unsupportedType != null && unsupportedType.Category == EnumImportWarningCategory.UnsupportedTypeWarning)
             {
                 return new UnsupportedTypeDiagnosisItem(unsupportedType);
             }
@@ -1584,7 +1613,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                     // table and never to a level-1 table. If that table is absent or the record is
                     // a duplicate, the record is dropped without an error. This differs from the
                     // level-1 branch, which throws when its table is absent.
-                    if (warningRecordConceptInfo.Item2.Item4 != EnumImportWarningCategoryLevel2.NotSet)
+                    if (warningRecordConceptInfo.Item2.Item4 != EnumImportWarningCategoryLevel2.None)
                     {
                         if (ListOfLevel2WarningTables.TryGetValue(warningRecordConceptInfo.Item2.Item4,
                             out ImportWarningTable table) && table.CanAddToTable(warningRecordConceptInfo.Item1))
@@ -1625,7 +1654,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
         {
             #region Import Summaries
             // Add import summaries if needed
-            if (Category == EnumImportDiganosisCategory.Import)
+            if (Category == EnumImportDiganosisCategory.OcxImportDiagnosis)
             {
                 // A row is added only when at least one of the two counts is positive. An object
                 // type absent on both sides produces no row.
@@ -1633,35 +1662,35 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                 {
                     // Panel counts are halved with integer division. For example, a pre-count of 7
                     // and a post-count of 12 give a row of 3 and 6.
-                    AddImportWarning(new CountSummary("Number of Panels", EnumImportWarningCategory.ImportStatistics, ImportOptions.PreCountPanel / 2, ImportOptions.PostCountPanel / 2));
+                    AddImportWarning(new CountSummary("Number of Panels", EnumImportWarningCategory.ImportOcxStatistics, ImportOptions.PreCountPanel / 2, ImportOptions.PostCountPanel / 2));
                 }
                 if (ImportOptions.PostCountPlate > 0 || ImportOptions.PreCountPlate > 0)
                 {
-                    AddImportWarning(new CountSummary("Number of Plates", EnumImportWarningCategory.ImportStatistics, ImportOptions.PreCountPlate, ImportOptions.PostCountPlate));
+                    AddImportWarning(new CountSummary("Number of Plates", EnumImportWarningCategory.ImportOcxStatistics, ImportOptions.PreCountPlate, ImportOptions.PostCountPlate));
                 }
                 if (ImportOptions.PostCountBracket > 0 || ImportOptions.PreCountBracket > 0)
                 {
                     // Bracket counts are halved the same way as panel counts. For example, 5 and 9
                     // become 2 and 4.
-                    AddImportWarning(new CountSummary("Number of Brackets", EnumImportWarningCategory.ImportStatistics, ImportOptions.PreCountBracket / 2, ImportOptions.PostCountBracket / 2));
+                    AddImportWarning(new CountSummary("Number of Brackets", EnumImportWarningCategory.ImportOcxStatistics, ImportOptions.PreCountBracket / 2, ImportOptions.PostCountBracket / 2));
                 }
                 if (ImportOptions.PostCountStiffener > 0 || (ImportOptions.PreCountStiffener + ImportOptions.PreCountFlange) > 0)
                 {
                     // The pre-count adds flanges to stiffeners, while the post-count is stiffeners
                     // alone. For example, 40 stiffeners and 8 flanges give 48 against the imported
                     // stiffener count.
-                    AddImportWarning(new CountSummary("Number of Stiffeners and flanges", EnumImportWarningCategory.ImportStatistics, ImportOptions.PreCountStiffener + ImportOptions.PreCountFlange, ImportOptions.PostCountStiffener));
+                    AddImportWarning(new CountSummary("Number of Stiffeners and flanges", EnumImportWarningCategory.ImportOcxStatistics, ImportOptions.PreCountStiffener + ImportOptions.PreCountFlange, ImportOptions.PostCountStiffener));
                 }
                 if (ImportOptions.PostCountCutOut > 0 || ImportOptions.PreCountCutOut > 0)
                 {
-                    AddImportWarning(new CountSummary("Number of Cut Outs", EnumImportWarningCategory.ImportStatistics, ImportOptions.PreCountCutOut, ImportOptions.PostCountCutOut));
+                    AddImportWarning(new CountSummary("Number of Cut Outs", EnumImportWarningCategory.ImportOcxStatistics, ImportOptions.PreCountCutOut, ImportOptions.PostCountCutOut));
                 }
                 if (ImportOptions.PostCountCompartment > 0 || ImportOptions.PreCountCompartment > 0)
                 {
-                    AddImportWarning(new CountSummary("Number of Compartments", EnumImportWarningCategory.ImportStatistics, ImportOptions.PreCountCompartment, ImportOptions.PostCountCompartment));
+                    AddImportWarning(new CountSummary("Number of Compartments", EnumImportWarningCategory.ImportOcxStatistics, ImportOptions.PreCountCompartment, ImportOptions.PostCountCompartment));
                 }
             }
-            else if (Category == EnumImportDiganosisCategory.Resource)
+            else if (Category == EnumImportDiganosisCategory.ResourceImportDiagnosis)
             {
                 partConcept?.GetGeometryPart();
 
@@ -1696,84 +1725,95 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
             {
                 switch (warning.Category)
                 {
-                    case EnumImportWarningCategory.ImportCompartmentWarning:
-                    case EnumImportWarningCategory.ImportCompartmentError:
+                    case EnumImportWarningCategory.CompartmentWarning:
+                    case EnumImportWarningCategory.CompartmentError:
                         countCompartmentWarning++;
                         break;
-                    case EnumImportWarningCategory.ImportVesselError:
-                    case EnumImportWarningCategory.ImportVesselWarning:
+                    case EnumImportWarningCategory.VesselDataError:
+                    case EnumImportWarningCategory.VesselDataWarning:
                         countVesselPropertiesWarning++;
                         break;
                     // Information records from the converter count toward the same total as
                     // converter warnings.
-                    case EnumImportWarningCategory.ImportOcxInformation:
-                    case EnumImportWarningCategory.ImportOcxWarning:
+                    case EnumImportWarningCategory.SchemaVersionIncorrect:
+                    case EnumImportWarningCategory.UnhandledOcxError:
+                    case EnumImportWarningCategory.StiffenerOutOfPanel:
+                    case EnumImportWarningCategory.PillarConversionError:
+                    case EnumImportWarningCategory.Geo_InvalidLimitedByForPanel:
+                    case EnumImportWarningCategory.PlatesConversion:
+                    case EnumImportWarningCategory.StiffenersConversion:
+                    case EnumImportWarningCategory.Geo_BoundingBoxForPanelCannotBeFound:
+                    case EnumImportWarningCategory.Geo_LimitingByCurvedStiffenersIsNotSupportedForPanelsWithMultiplePlates:
+                    case EnumImportWarningCategory.ModelInconsistency:
+                    case EnumImportWarningCategory.PanelRegionConversion:
+                    case EnumImportWarningCategory.OcxConverterWarning:
+                    case EnumImportWarningCategory.OcxConverterError:
                         countIsWarningOcxConverter++; //count is summary for OCX import errors warnings
                         break;
-                    case EnumImportWarningCategory.ImportPlateLimitWarning:
-                    case EnumImportWarningCategory.ImportPlateLimitError:
+                    case EnumImportWarningCategory.PlateLimitWarning:
+                    case EnumImportWarningCategory.PlateLimitError:
                         countLimitWarning++;
                         break;
                     // Geometry-hide records count toward the LimitedBy total, together with
                     // plate-limit and limit records.
-                    case EnumImportWarningCategory.ImportGeometryHide:
-                    case EnumImportWarningCategory.ImportGeometryHideDefinedByInternalLogic:
+                    case EnumImportWarningCategory.LimitFallBackPanelWarning:
+                    case EnumImportWarningCategory.LimitFallBackPanelWarning30:
                         countLimitWarning++;
                         break;
-                    case EnumImportWarningCategory.ImportGraphicsWarning:
-                    case EnumImportWarningCategory.ImportGraphicsError:
+                    case EnumImportWarningCategory.GraphicsMeshWarning:
+                    case EnumImportWarningCategory.GraphicsMeshError:
                         countGraphicsWarning++;
                         break;
-                    case EnumImportWarningCategory.ImportEdgeReinforcementWarning:
-                    case EnumImportWarningCategory.ImportEdgeReinforcementError:
+                    case EnumImportWarningCategory.EdgeReinforcementWarning:
+                    case EnumImportWarningCategory.EdgeReinforcementError:
                         countEdgeReinforcementWarning++;
                         break;
-                    case EnumImportWarningCategory.ImportSurfaceWarning:
-                    case EnumImportWarningCategory.ImportSurfaceError:
-                    case EnumImportWarningCategory.ImportSurfaceErrorLevel2:
-                    case EnumImportWarningCategory.ImportCurveWarning:
-                    case EnumImportWarningCategory.ImportCurveError:
+                    case EnumImportWarningCategory.SurfaceWarning:
+                    case EnumImportWarningCategory.SurfaceError:
+                    case EnumImportWarningCategory.SurfaceErrorTwoLevels:
+                    case EnumImportWarningCategory.CurveWarning:
+                    case EnumImportWarningCategory.CurveError:
                         countGeometryWarning++;   //getting count for all general geometry errors warnings
                         break;
-                    case EnumImportWarningCategory.ImportEdgeLoopWarning:
-                    case EnumImportWarningCategory.ImportEdgeLoopError:
+                    case EnumImportWarningCategory.EdgeLoopWarning:
+                    case EnumImportWarningCategory.EdgeLoopError:
                         countGeometryWarning++;
                         break;
-                    case EnumImportWarningCategory.ImportLimitWarning:
-                    case EnumImportWarningCategory.ImportLimitError:
+                    case EnumImportWarningCategory.LimitWarning:
+                    case EnumImportWarningCategory.LimitError:
                         countLimitWarning++;
                         break;
-                    case EnumImportWarningCategory.ImportPlateWarning:
-                    case EnumImportWarningCategory.ImportPlateError:
+                    case EnumImportWarningCategory.PlateWarning:
+                    case EnumImportWarningCategory.PlateError:
                         countPlateWarning++;
                         break;
-                    case EnumImportWarningCategory.ImportStiffenerWarning:
-                    case EnumImportWarningCategory.ImportStiffenerError:
+                    case EnumImportWarningCategory.StiffenerWarning:
+                    case EnumImportWarningCategory.StiffenerError:
                         countStiffenerWarning++;
                         break;
-                    case EnumImportWarningCategory.ImportCutOutWarning:
-                    case EnumImportWarningCategory.ImportCutOutError:
+                    case EnumImportWarningCategory.CutOutWarning:
+                    case EnumImportWarningCategory.CutOutError:
                         countCutOutWarning++;
                         break;
-                    case EnumImportWarningCategory.ImportPillarWarning:
-                    case EnumImportWarningCategory.ImportPillarError:
+                    case EnumImportWarningCategory.PillarWarning:
+                    case EnumImportWarningCategory.PillarError:
                         countPillarWarning++;
                         break;
-                    case EnumImportWarningCategory.ImportPanelWarning:
-                    case EnumImportWarningCategory.ImportPanelError:
+                    case EnumImportWarningCategory.PanelWarning:
+                    case EnumImportWarningCategory.PanelError:
                         countPanelWarning++;
                         break;
-                    case EnumImportWarningCategory.ImportBracketWarning:
-                    case EnumImportWarningCategory.ImportBracketError:
+                    case EnumImportWarningCategory.BracketWarning:
+                    case EnumImportWarningCategory.BracketError:
                         countBracketWarning++;
                         break;
-                    case EnumImportWarningCategory.ImportEndConnectionWarning:
-                    case EnumImportWarningCategory.ImportEndConnectionError:
+                    case EnumImportWarningCategory.EndConnectionWarning:
+                    case EnumImportWarningCategory.EndConnectionError:
                         countEndConnectWarning++;
                         break;
                     // Unsupported-type warnings and general warnings are both reported under the
                     // ImportResourceWarning summary.
-                    case EnumImportWarningCategory.ImportUnsupportedTypeWarning:
+                    case EnumImportWarningCategory.UnsupportedTypeWarning:
                     case EnumImportWarningCategory.GeneralWarning:
                         countResourceWarnings++;
                         break;
@@ -1786,63 +1826,63 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                 // Each summary row is added only for a non-zero count, so an import with no detail
                 // records adds no ErrorCounter rows. These rows are queued like any warning and
                 // reach their summary tables through the routing step.
-                AddImportWarning(new ErrorCounter("Number of OCX converter errors and warnings", EnumImportWarningCategory.OcxConverter, countIsWarningOcxConverter));
+                AddImportWarning(new ErrorCounter("Number of OCX converter errors and warnings", EnumImportWarningCategory.OcxConverterSummary, countIsWarningOcxConverter));
             }
             if (countLimitWarning > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of LimitedBy errors and warnings", EnumImportWarningCategory.Limit, countLimitWarning));
+                AddImportWarning(new ErrorCounter("Number of LimitedBy errors and warnings", EnumImportWarningCategory.LimitWarningsSummary, countLimitWarning));
             }
             if (countGeometryWarning > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of Geometry errors and warnings", EnumImportWarningCategory.Geometry, countGeometryWarning));
+                AddImportWarning(new ErrorCounter("Number of Geometry errors and warnings", EnumImportWarningCategory.GeometryWarningsSummary, countGeometryWarning));
             }
             if (countPlateWarning > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of Plate errors and warnings", EnumImportWarningCategory.Plate, countPlateWarning));
+                AddImportWarning(new ErrorCounter("Number of Plate errors and warnings", EnumImportWarningCategory.PlateWarningsSummary, countPlateWarning));
             }
             if (countStiffenerWarning > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of Stiffener errors and warnings", EnumImportWarningCategory.Stiffener, countStiffenerWarning));
+                AddImportWarning(new ErrorCounter("Number of Stiffener errors and warnings", EnumImportWarningCategory.StiffenerWarningsSummary, countStiffenerWarning));
             }
             if (countCutOutWarning > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of Cut Out errors and warnings", EnumImportWarningCategory.CutOut, countCutOutWarning));
+                AddImportWarning(new ErrorCounter("Number of Cut Out errors and warnings", EnumImportWarningCategory.CutOutWarningsSummary, countCutOutWarning));
             }
             if (countCompartmentWarning > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of Compartment errors and warnings", EnumImportWarningCategory.Compartment, countCompartmentWarning));
+                AddImportWarning(new ErrorCounter("Number of Compartment errors and warnings", EnumImportWarningCategory.CompartmentWarningsSummary, countCompartmentWarning));
             }
             if (countPillarWarning > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of Pillar errors and warnings", EnumImportWarningCategory.Pillar, countPillarWarning));
+                AddImportWarning(new ErrorCounter("Number of Pillar errors and warnings", EnumImportWarningCategory.PillarWarningsSummary, countPillarWarning));
             }
             if (countEdgeReinforcementWarning > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of Edge Reinforcement errors and warnings", EnumImportWarningCategory.EdgeReinforcement, countEdgeReinforcementWarning));
+                AddImportWarning(new ErrorCounter("Number of Edge Reinforcement errors and warnings", EnumImportWarningCategory.EdgeReinforcementsSummary, countEdgeReinforcementWarning));
             }
             if (countPanelWarning > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of Panel errors and warnings", EnumImportWarningCategory.Panel, countPanelWarning));
+                AddImportWarning(new ErrorCounter("Number of Panel errors and warnings", EnumImportWarningCategory.PanelWarningsSummary, countPanelWarning));
             }
             if (countGraphicsWarning > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of Graphics mesh errors and warnings", EnumImportWarningCategory.Graphics, countGraphicsWarning));
+                AddImportWarning(new ErrorCounter("Number of Graphics mesh errors and warnings", EnumImportWarningCategory.GraphicsMeshWarningsSummary, countGraphicsWarning));
             }
             if (countBracketWarning > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of Bracket errors and warnings", EnumImportWarningCategory.Bracket, countBracketWarning));
+                AddImportWarning(new ErrorCounter("Number of Bracket errors and warnings", EnumImportWarningCategory.BracketWarningsSummary, countBracketWarning));
             }
             if (countEndConnectWarning > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of End Connection errors and warnings", EnumImportWarningCategory.EndConnection, countEndConnectWarning));
+                AddImportWarning(new ErrorCounter("Number of End Connection errors and warnings", EnumImportWarningCategory.EndConnectionsSummary, countEndConnectWarning));
             }
             if (countVesselPropertiesWarning > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of Ship data errors and warnings", EnumImportWarningCategory.VesselProperty, countVesselPropertiesWarning));
+                AddImportWarning(new ErrorCounter("Number of Ship data errors and warnings", EnumImportWarningCategory.VesselDataWarningsSummary, countVesselPropertiesWarning));
             }
             if (countResourceWarnings > 0)
             {
-                AddImportWarning(new ErrorCounter("Number of Import resource errors", EnumImportWarningCategory.ImportResourceWarning, countResourceWarnings));
+                AddImportWarning(new ErrorCounter("Number of Import resource errors", EnumImportWarningCategory.ImportResourceWarningsSummary, countResourceWarnings));
             }
             #endregion
         }
@@ -1879,7 +1919,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                     // NotSet marks records that belong in a level-1 table. The level-2 constructor
                     // has no case for it and would throw, so it is skipped here and never gets a
                     // table.
-                    if (category != EnumImportWarningCategoryLevel2.NotSet)
+                    if (category != EnumImportWarningCategoryLevel2.None)
                     {
                         ImportWarningTable warningTable = new ImportWarningTable(category);
                         ListOfLevel2WarningTables.Add(category, warningTable);
@@ -1922,7 +1962,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                         HDF5Group = val.Value.HDF5ResultsPathContext,
                         HDF5Table = val.Value.HD5FTableName,
                         ItemArrayName = val.Value.HDF5ResultsArrayContext,
-                        Mode = HDF5Mode.Create
+                        Mode = HDF5Mode.ReplaceAll
                     }.Execute(null, context);
                 }
                 //Writes all metadata for the warnings and errors
@@ -1941,7 +1981,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                         HDF5Group = val.Value.HDF5ResultsPathContext,
                         HDF5Table = val.Value.HD5FTableName,
                         ItemArrayName = val.Value.HDF5ResultsArrayContext,
-                        Mode = HDF5Mode.Create
+                        Mode = HDF5Mode.ReplaceAll
                     }.Execute(null, context);
                 }
                 //Writes all metadata for the warnings and errors
@@ -1952,7 +1992,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
             {
                 // Only the message is logged, then the exception is rethrown with its original
                 // stack. Datasets written before the failure stay in the file.
-                LogService.ErrorMessage(Constants.LogServiceImportCategory, e.Message, true);
+                LogService.ErrorMessage(GALDALOR.Commons.Plugin.Service.Model.Constants.LogServiceImportCategory, e.Message, true);
                 throw;
             }
         }

@@ -1,7 +1,6 @@
 using System;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.GirderPositions;
-using GALDALOR.Nauticus.CrossSection.UnityLib.Model;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Interfaces;

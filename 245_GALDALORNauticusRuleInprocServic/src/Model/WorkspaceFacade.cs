@@ -3,7 +3,6 @@ using System.Linq;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Nauticus.CompartmentCategory.ProjectSections.Plugin;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Model;

@@ -42,9 +42,9 @@ namespace GALDALOR.Nauticus.RuleInprocService.Services
             // Structural parts are tested first because they also resolve as part concepts here;
             // every other part concept is treated as registers.
             if (item is GALDALOR.Commons.StructuralModel.StructuralPartModel)
-              existingDiagnosisObject.Category = EnumImportDiganosisCategory.Plating;
+              existingDiagnosisObject.Category = EnumImportDiganosisCategory.OcxImportDiagnosis;
             else
-                existingDiagnosisObject.Category = EnumImportDiganosisCategory.Registers;
+                existingDiagnosisObject.Category = EnumImportDiganosisCategory.ResourceImportDiagnosis;
 
             existingDiagnosisObject.Name = name;
 

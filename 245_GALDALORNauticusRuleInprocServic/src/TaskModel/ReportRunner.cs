@@ -137,7 +137,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.TaskModel
                 
                 Console.WriteLine("Load report task: " + precompiledReportDll);
                 
-                var assembly = AssemblyHelper.LoadFromFile(precompiledReportDll);
+                var assembly = GALDALOR.ShipRules.Common.Model.AssemblyHelper.LoadFromFile(precompiledReportDll);
                 var type = assembly.GetType(classname);
                 // The entry point is a public static RunLinkCompiled that takes the context and
                 // returns bool; its result is not used.

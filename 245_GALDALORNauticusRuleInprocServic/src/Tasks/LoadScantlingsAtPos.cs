@@ -3,11 +3,8 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Nauticus.RuleInprocService.Services;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using System.Collections.Generic;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Basis.Core.Config.Component;
-using GALDALOR.Commons.PluginInterfaces.DataAccess;
-using GALDALOR.Common.Message;
+using static GALDALOR.Common.Message;
 
 namespace GALDALOR.Nauticus.RuleInprocService.Tasks
 {

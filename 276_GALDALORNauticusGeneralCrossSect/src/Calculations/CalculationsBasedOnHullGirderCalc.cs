@@ -12,6 +12,7 @@ using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
+using SfFacade = GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade;
 
 namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
 {
@@ -49,7 +50,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
             //Start - The section of code is copied from component partner's test code. 
             //Mods are : Removed recursion requirement
             //           Assigned value of 'shear efficiency' variable.
-            MEnumEfficiencyType efficiencyType = MEnumEfficiencyType.UserDefined;
+            MEnumEfficiencyType efficiencyType = MEnumEfficiencyType.Shear;
             bool onlyCalculateAxisAndInertia = true;
             double _curveAccuracy = 0.0;
             // Minimal vessel with rules and ship data set, so the generators below have the
@@ -75,7 +76,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
             }
 
             // Calc HgCrossSection
-            efficiencyType = MEnumEfficiencyType.UserDefined;
+            efficiencyType = MEnumEfficiencyType.Shear;
             onlyCalculateAxisAndInertia = true;
             _curveAccuracy = 0;
 
@@ -89,7 +90,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
             //End - The section of code is copied from component partner's test code. ,
 
             // Get the result
-            var hgCs = localCrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HgCrossSection) as HgCrossSection;
+            var hgCs = localCrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
 
             // Centroid Y and Z of the hull girder section map to horizontal and vertical centre of
             // gravity.
@@ -108,7 +109,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                 {
                     // Only stiffeners that carry a hull girder analysis object add to the
                     // stiffener area.
-                    if (stiffener.GetAnalysisObject(MEnumAnalysisObjectType.HgCrossSection) is HgStiffener hgObj)
+                    if (stiffener.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) is HgStiffener hgObj)
                     {
                         stiffAreas += hgObj.Area;
                     }

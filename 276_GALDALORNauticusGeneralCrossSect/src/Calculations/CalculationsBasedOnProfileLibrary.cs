@@ -167,17 +167,17 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                 {
                     innerPoints.Add(innerPoints[0]);
                 }
-                var profile = new StiffenerProfile(ProfileType.GeneralCrossSection, dim, string.Empty)
+                var profile = new StiffenerProfile(ProfileType.GeneralProfile, dim, string.Empty)
                 {
-                    CalculationOption = CalculationOptions.OverallProperties
+                    CalculationOption = CalculationOptions.UseNewVbCode
                 };
                 profile.RecalculateProperties();
                 var averageProfileValue = profile.ResultsFromCalculation.CrossSectionAreaInSquareMeter;
 
                 var dimInner = new DimensionsForGeneralProfile { OuterCircumferentialPoints = innerPoints };
-                var innerProfile = new StiffenerProfile(ProfileType.GeneralCrossSection, dimInner, string.Empty)
+                var innerProfile = new StiffenerProfile(ProfileType.GeneralProfile, dimInner, string.Empty)
                 {
-                    CalculationOption = CalculationOptions.OverallProperties
+                    CalculationOption = CalculationOptions.UseNewVbCode
                 };
                 innerProfile.RecalculateProperties();
                 var averageInnerProfileValue = innerProfile.ResultsFromCalculation.CrossSectionAreaInSquareMeter;
@@ -200,9 +200,9 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
             }
 
             // Need to do last calculation to ensure the correct profile is calculated!
-            var profileToUse = new StiffenerProfile(ProfileType.GeneralCrossSection, dim, string.Empty)
+            var profileToUse = new StiffenerProfile(ProfileType.GeneralProfile, dim, string.Empty)
             {
-                CalculationOption = CalculationOptions.OverallProperties
+                CalculationOption = CalculationOptions.UseNewVbCode
             };
             profileToUse.RecalculateProperties();
 

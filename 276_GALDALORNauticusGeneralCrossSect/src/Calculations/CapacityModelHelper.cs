@@ -3,29 +3,11 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.SurfaceGeometry.Service;
-using GALDALOR.Commons.SurfaceConcepts.CapacityModelData;
-using GALDALOR.Commons.SurfaceConcepts.CapacityModelData.DataContainers;
-using GALDALOR.Nauticus.Commons.Calculations; //ProgressReportDelegate
-using GALDALOR.Nauticus.Commons.UnitControl;
 using GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations;
-using GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations.DefineCases;
-using GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations.Intersection;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.PermissibleAreaServices;
-using GALDALOR.Nauticus.Hull.CrossSectionModel;
-using GALDALOR.Nauticus.Hull.CrossSectionModel.Models;
-using GALDALOR.Nauticus.Hull.CrossSectionModel.SubModels;
-using GALDALOR.Nauticus.ScantlingsPlugin.Serialization;
-using GALDALOR.Nauticus.HullModel;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Nauticus.GlobalGeometryAndRoomsService;
-using GALDALOR.Nauticus.ScantlingsPlugin.LocalLoads;
-using GALDALOR.Commons.DataFlowLibrary;
-using GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations.InputPreparation;
 
 namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
 {

@@ -1,15 +1,14 @@
 namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
 {
     using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-    using GALDALOR.Nauticus.Hull.CrossSectionComponent.Components.CsisModels;
     using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Commons.Plugin.Interfaces;
-    using Commons.Plugin.Interfaces.Projection2D;
-    using Commons.StructuralModel;
-    using Commons.StructuralModel.Model;
+    using GALDALOR.Commons.Plugin.Interfaces;
+    using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
+    using GALDALOR.Commons.StructuralModel;
+    using GALDALOR.Commons.StructuralModel.Model;
     using CrossSection.Plugin.Model;
     using Hull.CrossSection;
     using Hull.ProfileLibrary.ObjectModel;
@@ -345,7 +344,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                                     // Clockwise arcs get a negative radius. CirCen and EncloseD
                                     // use the sign to choose which side of the chord the centre
                                     // lies on.
-                                    if (rotationDirection == MEnumRotationDirection.MClockwise)
+                                    if (rotationDirection == MEnumRotationDirection.Clockwise)
                                     {
                                         radius = -radius;
                                     }
@@ -674,11 +673,11 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                 // turns counter-clockwise.
                 if (radiiSegCross.Z > 0)
                 {
-                    rotDir = MEnumRotationDirection.MCounterClockwise;
+                    rotDir = MEnumRotationDirection.CounterClockwise;
                 }
                 else
                 {
-                    rotDir = MEnumRotationDirection.MClockwise;
+                    rotDir = MEnumRotationDirection.Clockwise;
                 }
 
                 // A stored radius takes precedence over the constructed one. Either is in metres,

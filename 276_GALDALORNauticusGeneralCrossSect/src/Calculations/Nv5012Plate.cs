@@ -1,4 +1,3 @@
-using GALDALOR.Commons.BasicDataTypes;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Nauticus.GeneralCrossSection.Plugin.Model;
 

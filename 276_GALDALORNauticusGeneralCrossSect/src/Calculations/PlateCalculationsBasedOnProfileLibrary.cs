@@ -711,7 +711,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                         double absDist = 0;
                         if (thisOffsetSeg != null)
                         {
-                            if (((IParameterizedSegment2D)thisOffsetSeg).IsPointOnSegment(actPoint2d, ref absDist))
+                            if (((IParameterizedSegment2D)thisOffsetSeg).IsPointOnSegment(actPoint2d, out absDist))
                             {
                                 tupList.Add(new Tuple<double, Stiffener2DIntersect>(absDist, stiffObj));
                             }
@@ -991,12 +991,12 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                         var materialSide = plate2DObj.MaterialSide;
                         // Centre material splits the thickness evenly; Left or Right puts the
                         // whole thickness on one side and zero on the other.
-                        if (materialSide == EnumMaterialSides2D.Center)
+                        if (materialSide == EnumMaterialSides2D.Centre)
                         {
                             leftOffset = thickness / 2000;
                             rightOffset = thickness / 2000;
                         }
-                        else if (materialSide == EnumMaterialSides2D.Left)
+                        else if (materialSide == EnumMaterialSides2D.MouldedLeft)
                         {
                             leftOffset = thickness / 1000;
                             rightOffset = 0;

@@ -3,16 +3,7 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Nauticus.Commons.Calculations;
-using GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations.CrossSectionCases;
-using GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations.DefineCases;
-using GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations.DefineCases.Algorithm;
-using GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations.Intersection;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CrossSectionModel.Algorithms.Models;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.ScantlingsPlugin;
-using GALDALOR.Nauticus.Hull.CrossSectionModel;
 
 namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
 {

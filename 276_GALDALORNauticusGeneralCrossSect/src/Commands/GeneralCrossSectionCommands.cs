@@ -8,7 +8,6 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Service.Mapping;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service.Services;
 using GALDALOR.Commons.SurfaceConcepts;
@@ -66,7 +65,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Commands
             using (new InitializationScope(false, false))
             {
                 cs = workspaceService.CreateConcept<GeneralCrossSectionPart>(workspaceService.CurrentWorkspace, csName);
-                cs.SetCrossSectionType(CrossSectionPart.CrossSectionType.General);
+                cs.SetCrossSectionType(CrossSectionPart.CrossSectionType.CrossSectionType_General);
                 cs.Name = csName;
                 // The workspace file name is set to match the section file, so a save goes to the
                 // same ".xSect" name.
@@ -76,21 +75,14 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Commands
                 // the section itself.
                 if (cs.WorkspaceItem == null)
                 {
-                    cs.WorkspaceItem = new WorkspaceItemXml
-                    {
-                        Name = cs.Name,
-                        FileName = cs.FileName,
-                        RelativePath = cs.RelativePath,
-                        WorspaceItemTypeName = "GALDALOR.Nauticus.GeneralCrossSection.Plugin.Model.GeneralCrossSectionPart",
-                        Category = cs.Category,
-                        WorkspaceItem = cs
-                    };
+                    // the item is its own workspace entry (the workspace writes its name, file and type when it saves)
+                    cs.WorkspaceItem = cs;
                 }
                 cs.Position.Expression = "#11";
                 cs.XStart.Expression = "#10";
                 cs.XEnd.Expression = "#12";
 
-                cs.EnumCacheState = EnumCacheState.None;
+                cs.EnumCacheState = EnumCacheState.NoCache;
 
                 /*******************************************/
                 /* Start rules related settings (ST-14.12) */
@@ -180,7 +172,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Commands
             }
 
             // Publishes a full change even when nothing was removed, so views always refresh.
-            GetEventAggregator().Publish(new WorkspaceChanged(WorkspaceChangeAction.AddedGeneralCrossSectionPart, Workspace)
+            GetEventAggregator().Publish(new WorkspaceChanged(WorkspaceChangeAction.ItemInserted, Workspace)
             {
                 ChangeInfo = ChangeIncidents.All
             });
@@ -231,11 +223,11 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Commands
                     AddGeneralCrossSectionToWorkspace(part, vesselId);
                     // OnDeserialized runs only after the part is in the workspace, so it sees its
                     // workspace context.
-                    part?.OnDeserialized();
+                    ((GALDALOR.Commons.ModelCore.IRelationalObject)part)?.OnDeserialized();
 
                     OnGeneralCrossSectionAdded(part);
 
-                    GetEventAggregator().Publish(new CrossSectionChanged(CrossSectionChangeAction.Imported, CrossSectionChangeMode.View, part));
+                    GetEventAggregator().Publish(new CrossSectionChanged(CrossSectionChangeAction.CrossectionLoaded, CrossSectionChangeMode.View, part));
 
                     // The undo history is cleared so the import cannot be undone step by step.
                     NauticusHullUndoRedoService.Service?.Clear();
@@ -248,9 +240,9 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Commands
             IEventAggregator eventAggregator = GetEventAggregator();
 
             var workspace = PluginWorkspace.CurrentInstance();
-            eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.AddedGeneralCrossSectionPart, workspace)
+            eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.ItemInserted, workspace)
             {
-                ChangeInfo = ChangeIncidents.Tree,
+                ChangeInfo = ChangeIncidents.RegenTree,
             });
 
             eventAggregator.Publish(new SelectionChanged()
@@ -269,7 +261,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Commands
         #region Private Members
 
         #region Properties
-        private static PluginWorkspace Workspace => OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as GALDALOR.Commons.Plugin.Model.PluginWorkspace;
+        private static PluginWorkspace Workspace => ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as GALDALOR.Commons.Plugin.Model.PluginWorkspace;
         #endregion Properties
 
         #region Methods
@@ -323,8 +315,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Commands
                 case AddNodeMode.Started:
                     _inAddNodeMode = true;
                     break;
-                case AddNodeMode.Aborted:
-                case AddNodeMode.Finished:
+                case AddNodeMode.Stopped:
                     _inAddNodeMode = false;
                     break;
                 // Any other mode counts as leaving add-node mode.

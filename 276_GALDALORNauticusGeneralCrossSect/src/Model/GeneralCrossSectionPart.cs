@@ -73,7 +73,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Model
         {
             // Both constructors set the same defaults, a 1 m standard spacing and span with the
             // standard span applied; change them together.
-            SetCrossSectionType(CrossSectionType.General);
+            SetCrossSectionType(CrossSectionType.CrossSectionType_General);
 
             StdSpacingExpression = "1 m";
             StdSpanExpression = "1 m";
@@ -83,7 +83,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Model
         public GeneralCrossSectionPart(CompositeConcept parent, string name)
             : base(parent, name)
         {
-            SetCrossSectionType(CrossSectionType.General);
+            SetCrossSectionType(CrossSectionType.CrossSectionType_General);
 
             StdSpacingExpression = "1 m";
             StdSpanExpression = "1 m";

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Windows;
-using ActiproSoftware.Windows.Controls.Grids.TypeEditors;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.Plugin.Messages;

@@ -84,7 +84,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Builders
             // Set stiffener specific properties
             mStiffener.Material.RefIdToCMaterials = sStiff.Stiffener.MaterialId;//Broken in older hulls
             mStiffener.Material.TensileStrength = sStiff.Stiffener.TensileStrength();
-            mStiffener.Material.MaterialTypeId = (GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSteelType)GALDALOR.Nauticus.ShipData.Plugin.Model.Materials.GetMaterialTypeIdFromId(sStiff.Stiffener.MaterialId);
+            mStiffener.Material.MaterialTypeId = (GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType)GALDALOR.Nauticus.ShipData.Plugin.Model.Materials.GetMaterialTypeIdFromId(sStiff.Stiffener.MaterialId);
             mStiffener.Material.Name = GALDALOR.Nauticus.ShipData.Plugin.Model.Materials.GetNameFromId(sStiff.Stiffener.MaterialId);
 
             // Generation 2 stiffeners take end connections from EndConnectionConverter. Older ones
@@ -138,15 +138,15 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Builders
 
             if (sStiff.Stiffener.DoubleBottomStressesCategoryValue == EnumDoubleBottomStressesCategory.Hull)
             {
-                mStiffener.DoubleBottomStressesCategory = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumDoubleBottomStressesCategory.Hull;
+                mStiffener.DoubleBottomStressesCategory = global::MEnumDoubleBottomStressesCategory.Hull;
             }
             else if (sStiff.Stiffener.DoubleBottomStressesCategoryValue == EnumDoubleBottomStressesCategory.Primary)
             {
-                mStiffener.DoubleBottomStressesCategory = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumDoubleBottomStressesCategory.Primary;
+                mStiffener.DoubleBottomStressesCategory = global::MEnumDoubleBottomStressesCategory.Primary;
             }
             else if (sStiff.Stiffener.DoubleBottomStressesCategoryValue == EnumDoubleBottomStressesCategory.HullSupporting)
             {
-                mStiffener.DoubleBottomStressesCategory = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumDoubleBottomStressesCategory.HullSupporting;
+                mStiffener.DoubleBottomStressesCategory = global::MEnumDoubleBottomStressesCategory.HullSupporting;
             }
             else
             {

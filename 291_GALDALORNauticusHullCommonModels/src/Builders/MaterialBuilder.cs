@@ -12,6 +12,7 @@ using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType;
 
 namespace GALDALOR.Nauticus.Hull.CommonModels.Builders
 {
@@ -98,7 +99,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Builders
                 ShipData.Plugin.Model.ShipData indata = shipdata;
                 if (indata != null)
                 {
-                    ruleCategory = indata.ApplicableRules.RuleCategory;
+                    ruleCategory = (RuleCategories)indata.ApplicableRules.RuleCategory;
                     ruleVersion = indata.ApplicableRules.RuleVersion;
                 }
 

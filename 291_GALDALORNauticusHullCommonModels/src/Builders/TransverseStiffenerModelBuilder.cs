@@ -9,6 +9,7 @@ using GALDALOR.Nauticus.Hull.CommonModels.Utils;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType;
 
 namespace GALDALOR.Nauticus.Hull.CommonModels.Builders
 {
@@ -47,7 +48,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Builders
             // The intersection spacing is converted from metres to millimetres, so 0.8 becomes
             // 800.
             double spacing = stiffenerIntersection.Spacing * 1000;
-            if (stiffenerIntersection.Purpose == StiffenerPurpose.BulkheadTransvStiffner)
+            if (stiffenerIntersection.Purpose == StiffenerPurpose.Bulkhead)
             {
                 // Bulkhead stiffeners are added with a fixed profile code of 10 and zero
                 // dimensions and thicknesses. Their scantlings are carried by the RusCode
@@ -159,7 +160,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Builders
             mTransverseStiffener.LoadDistribStringer = stiffener.LoadDistribStringer;
             // Web and flange corrosion overrides are never applied to bulkhead transverse
             // stiffeners, even when the user specified a value.
-            if (stiffener.CorrAddWebUserSpecified.HasValue && stiffener.Purpose != StiffenerPurpose.BulkheadTransvStiffner)
+            if (stiffener.CorrAddWebUserSpecified.HasValue && stiffener.Purpose != StiffenerPurpose.Bulkhead)
             {
                 mTransverseStiffener.IsCorrosionAdditionWebOverridden = true;
                 mTransverseStiffener.CorrosionAdditionWebOverrideValue = stiffener.CorrAddWebUserSpecified.Value;
@@ -168,7 +169,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Builders
             {
                 mTransverseStiffener.IsCorrosionAdditionWebOverridden = false;
             }
-            if (stiffener.CorrAddFlangeUserSpecified.HasValue && stiffener.Purpose != StiffenerPurpose.BulkheadTransvStiffner)
+            if (stiffener.CorrAddFlangeUserSpecified.HasValue && stiffener.Purpose != StiffenerPurpose.Bulkhead)
             {
                 mTransverseStiffener.IsCorrosionAdditionFlangeOverridden = true;
                 mTransverseStiffener.CorrosionAdditionFlangeOverrideValue = stiffener.CorrAddFlangeUserSpecified.Value;
@@ -226,7 +227,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Builders
                     // Spacings must be calculated on the span before they are read back by the
                     // call below.
                     spacingCalculator.CalculateSpacings(span);
-                    span.GetSpacingAndSpanValues(ref spacingForSpan, ref spacingUpper, ref spacingLower, ref webpp, ref span1, ref span2, ref span3);
+                    span.GetSpacingAndSpanValues(out spacingForSpan, out spacingUpper, out spacingLower, out webpp, out span1, out span2, out span3);
                     mtransspan.SpacingLower = spacingLower;
                     mtransspan.SpacingUpper = spacingUpper;
                     mtransspan.Spacing = spacingForSpan;

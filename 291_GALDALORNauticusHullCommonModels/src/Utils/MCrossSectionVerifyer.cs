@@ -1,5 +1,4 @@
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.Model.Base;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,16 +3,11 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.ErrorHandling;
-using GALDALOR.Commons.StructuralModel.Factories;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.Hull.CommonModels.Models;
-using GALDALOR.Nauticus.Hull.Model.ScantlingsMarkers;
-using GALDALOR.Nauticus.ShipPlugin.Models;
 using System;
 using System.Linq;
-using System.Transactions;
 
 namespace GALDALOR.Nauticus.Hull.CommonModels.Utils
 {

@@ -1,7 +1,7 @@
 using System;
 using GALDALOR.Commons.Plugin.Service.Model;
-using OcxConceptModel.OcxConceptModel;
-using OcxConceptModel.OcxConceptModel.Attributes;
+using OcxReader.OcxConceptModel;
+using OcxReader.OcxConceptModel.Attributes;
 using System.Collections.Generic;
 using System.Linq;
 using OcxImport.Interfaces;

@@ -20,5 +20,13 @@ namespace OcxImport.ExtensionMethods
 
             return entity.Id.AreValidAndEqual(externalReference.ID) || entity.GuidRef.AreValidAndEqualCaseInsensitive(externalReference.GuidID.ToString());
         }
+
+        /// <summary>
+        /// The same match for a reference held as the plugin interface (as the vessel's failing panels are).
+        /// </summary>
+        public static bool IsReferencedBy(this EntityBase entity, GALDALOR.Commons.Plugin.Interfaces.IExternalReference externalReference)
+        {
+            return entity.IsReferencedBy(externalReference as ExternalReference);
+        }
     }
 }

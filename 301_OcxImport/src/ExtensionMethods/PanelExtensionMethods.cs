@@ -18,7 +18,7 @@ namespace OcxImport.ExtensionMethods
         /// Also returns true for several non-transverse function types listed below; a null panel
         /// or null FunctionType gives false.
         /// </summary>
-        public static bool IsTransverseBulkhead(this OcxConceptModel.OcxConceptModel.Panel panel)
+        public static bool IsTransverseBulkhead(this OcxReader.OcxConceptModel.Panel panel)
         {
             if (panel?.FunctionType == null)
             {
@@ -26,12 +26,12 @@ namespace OcxImport.ExtensionMethods
             }
 
             var functionType = panel.FunctionType;
-            return functionType.EnumValue == OcxConceptModel.OcxConceptModel.Enums.FunctionTypeEnum.TransverseBulkhead ||
-                   functionType.EnumValue == OcxConceptModel.OcxConceptModel.Enums.FunctionTypeEnum.Longitudinal ||
-                   functionType.EnumValue == OcxConceptModel.OcxConceptModel.Enums.FunctionTypeEnum.Middle ||
-                   functionType.EnumValue == OcxConceptModel.OcxConceptModel.Enums.FunctionTypeEnum.LongitudinalBean ||
-                   functionType.EnumValue == OcxConceptModel.OcxConceptModel.Enums.FunctionTypeEnum.Hold ||
-                   functionType.EnumValue == OcxConceptModel.OcxConceptModel.Enums.FunctionTypeEnum.HoldingCenterline;
+            return functionType.EnumValue == OCX_Schema.ocx.functionTypeType.EnumValues.TransverseBulkhead ||
+                   functionType.EnumValue == OCX_Schema.ocx.functionTypeType.EnumValues.Longitudinal ||
+                   functionType.EnumValue == OCX_Schema.ocx.functionTypeType.EnumValues.Middle ||
+                   functionType.EnumValue == OCX_Schema.ocx.functionTypeType.EnumValues.LongitudinalBean ||
+                   functionType.EnumValue == OCX_Schema.ocx.functionTypeType.EnumValues.Hold ||
+                   functionType.EnumValue == OCX_Schema.ocx.functionTypeType.EnumValues.HoldingCenterline;
         }
     }
 }

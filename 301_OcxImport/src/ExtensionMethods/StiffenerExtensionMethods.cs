@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry;
-using OcxConceptModel.OcxConceptModel;
+using OcxReader.OcxConceptModel;
 using OcxImport.Interfaces;
 using OcxImport.OcxGeometryConverter;
 

@@ -14,5 +14,13 @@ namespace OcxImport.ExtensionMethods
             return vessel.MaterialToNhTypeMapping.First(
                 x => materialRef.IsPointerTo(x.Key)).Value;
         }
+
+        /// <summary>
+        /// The stiffeners of the vessel wherever they stand: at vessel level, in panels and in brackets.
+        /// </summary>
+        public static System.Collections.Generic.List<Stiffener> GetStiffeners(this Vessel vessel)
+        {
+            return OcxImport.General.OcxVesselDataProvider.GetStiffeners(vessel);
+        }
     }
 }

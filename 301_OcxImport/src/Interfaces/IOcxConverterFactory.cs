@@ -14,5 +14,10 @@ namespace OcxImport.Interfaces
         /// Sets the vessel the created converters work on.
         /// </summary>
         void SetData(Vessel structures);
+
+        /// <summary>
+        /// The logger of the import, which the created converters write to.
+        /// </summary>
+        IOcxLogger OcxLogger { get; }
     }
 }

@@ -7,17 +7,22 @@ using GALDALOR.Commons.StructuralModelConcept;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using OcxConceptModel.Interfaces;
-using OcxConceptModel.OcxConceptModel;
-using OcxConceptModel.OcxConceptModel.Attributes;
-using OcxConceptModel.OcxConceptModel.Compartments;
-using OcxConceptModel.OcxConceptModel.Enums;
-using OcxConceptModel.OcxConceptModel.Methods;
+using OcxReader.Interfaces;
+using OcxReader.OcxConceptModel;
+using OcxReader.OcxConceptModel.Attributes;
+using OcxReader.OcxConceptModel.Compartments;
+using FunctionTypeEnum = OCX_Schema.ocx.functionTypeType.EnumValues;
+using TightnessType = OCX_Schema.ocx.tightnessType.EnumValues;
+using OcxReader.ExtensionMethods;
+using OcxReader.Tools;
 using OcxImport.ExtensionMethods;
 using OcxImport.Interfaces;
 using OcxImport.OcxGeometryConverter.PlanarConverters;
 using OcxImport.OcxGeometryConverter.Tools;
 using OcxImport.OcxGeometryConverter.ShipDataConverters;
+using Panel = OcxReader.OcxConceptModel.Panel;
+using Plate = OcxReader.OcxConceptModel.Plate;
+using EnumLimitingObjectType = OcxReader.EnumLimitingObjectType;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -644,7 +649,7 @@ namespace OcxImport.OcxGeometryConverter
                 OuterContour = compartmentFace.FaceBoundaryCurve,
                 Tightness = new Tightness 
                 {
-                    EnumValue = TightnessType.gastight
+                    EnumValue = TightnessType.eGasTight
                 }
             };
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.StructuralModel.Model;
-using OcxConceptModel.OcxConceptModel;
+using OcxReader.OcxConceptModel;
 using OcxImport.ExtensionMethods;
 using Panel = GALDALOR.Commons.StructuralModel.Model.Panel;
 

@@ -15,6 +15,17 @@ namespace OCX_Schema.ocx
             eBRACKET,
             eBRACKET__End_bracket,
             eBRACKET__Tripping,
+            // function types of the OCX 3.0 model the converters name (numbered past the schema's list)
+            flatOther = 91,
+            gusset,
+            lug,
+            shedder,
+            TransverseBulkhead,
+            Longitudinal,
+            Middle,
+            LongitudinalBean,
+            Hold,
+            HoldingCenterline,
         }
 
         public static EnumValues Parse(string text) => XsParse.Enum<EnumValues>(text);
@@ -110,6 +121,8 @@ namespace OCX_Schema.ocx
         {
             Invalid = -1,
             eNotTight,
+            eWaterTight,
+            eGasTight,
         }
 
         public static EnumValues Parse(string text) => XsParse.Enum<EnumValues>(text);

@@ -70,6 +70,11 @@ namespace OcxReader.OcxConceptModel
         public Matrix3D WorldToVesselTransformation { get; private set; }
 
         public Dictionary<string, int> EndConnectionIdToNhTypeMapping { get; set; }
+
+        /// <summary>
+        /// Panels whose geometry failed in an earlier conversion; they are converted again from their outer contours.
+        /// </summary>
+        public List<GALDALOR.Commons.Plugin.Interfaces.IExternalReference> FailingPanels { get; set; } = new List<GALDALOR.Commons.Plugin.Interfaces.IExternalReference>();
         public Dictionary<string, int> SlotIdToNhTypeMapping { get; set; }
         /// <summary>
         /// Keyed by the reference object; DescriptionBase shows no Equals override, so lookups need

@@ -57,12 +57,10 @@ namespace OcxReader.OcxSchemaReader
         private OcxItemPtr GetSurfaceRef(UnboundedGeometry_T geometry)
         {
             OcxItemPtr surfaceRef = null;
-            // These reads take First before the Exists check below, so they run even when
-            // SurfaceRef is absent.
-            var guidRef = geometry.SurfaceRef.First.GUIDRef;
-            var localRef = geometry.SurfaceRef.First.localRef;
             if (geometry.SurfaceRef.Exists)
             {
+                var guidRef = geometry.SurfaceRef.First.GUIDRef;
+                var localRef = geometry.SurfaceRef.First.localRef;
                 // The pointer is built before refType is checked so the error message can show its
                 // GUID and local ref.
                 surfaceRef = new OcxItemPtr()

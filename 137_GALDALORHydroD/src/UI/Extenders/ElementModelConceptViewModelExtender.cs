@@ -61,13 +61,13 @@ namespace GALDALOR.HydroD.UI.Extenders
         /// </summary>
         public override void HandleConceptPropertyChanged(PropertyChangedMessage m)
         {
-            if (ExpressionUtilities.Equals<ElementModel, bool>(m.PropertyName, (Expression<Func<ElementModel, bool>>)(x => x.IsSectionModelUpToDate)))
+            if (ExpressionUtilities.Equals<ElementModel, bool>(m.Arguments.PropertyName, (Expression<Func<ElementModel, bool>>)(x => x.IsSectionModelUpToDate)))
             {
                 RaisePropertyChanged("IsSectionModelUpToDate");
                 RaisePropertyChanged("SectionModelNotUpToDateToolTip");
             }
 
-            if (ExpressionUtilities.Equals(m.PropertyName, (Expression<Func<ElementModel, bool>>)(x => x.IsElementModelCreatedFromSectionModelUpToDate)))
+            if (ExpressionUtilities.Equals(m.Arguments.PropertyName, (Expression<Func<ElementModel, bool>>)(x => x.IsElementModelCreatedFromSectionModelUpToDate)))
             {
                 RaisePropertyChanged("IsSectionModelUpToDate");
                 RaisePropertyChanged("SectionModelNotUpToDateToolTip");

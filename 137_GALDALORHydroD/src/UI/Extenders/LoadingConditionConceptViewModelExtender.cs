@@ -46,7 +46,7 @@ namespace GALDALOR.HydroD.UI.Extenders
 		{
 			// Matching is by the literal property name, so renaming the model property would
 			// silently stop updates.
-			if (message.PropertyName.Equals("IsInEquilibrium"))
+			if (message.Arguments.PropertyName.Equals("IsInEquilibrium"))
 			{
 				RaisePropertyChanged("IsInEquilibrium");
 			}

@@ -52,7 +52,7 @@ namespace GALDALOR.HydroD.UI.Extenders
         /// </summary>
         public override void HandleConceptPropertyChanged(PropertyChangedMessage m)
         {
-            if (!ExpressionUtilities.Equals(m.PropertyName, (Expression<Func<SectionModel, bool>>)(x => x.IsSectionModelOutOfSyncWithFilename)))
+            if (!ExpressionUtilities.Equals(m.Arguments.PropertyName, (Expression<Func<SectionModel, bool>>)(x => x.IsSectionModelOutOfSyncWithFilename)))
             {
                 return;
             }

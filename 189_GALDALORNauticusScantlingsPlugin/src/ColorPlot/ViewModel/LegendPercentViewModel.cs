@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
+using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
 using System.Windows.Media;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Nauticus.Scantlings.Plugin.Properties;

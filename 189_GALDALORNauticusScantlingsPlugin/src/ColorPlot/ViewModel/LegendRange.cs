@@ -2,15 +2,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Media;
-using GALDALOR.Commons.Kernel;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Nauticus.Scantlings.Common;
-using GALDALOR.Nauticus.Scantlings.Common.Interfaces;
-using GALDALOR.Nauticus.Scantlings.Plugin.Common;
-using GALDALOR.Nauticus.Scantlings.Plugin.MvSettingsWindow;
-using GALDALOR.Nauticus.Scantlings.Plugin.Resources.Strings;
-using GALDALOR.Nauticus.Scantlings.Proxies.Common;
-using GALDALOR.Nauticus.Structures.Common;
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot.ViewModel; 
  public class LegendRange : Observable
 {

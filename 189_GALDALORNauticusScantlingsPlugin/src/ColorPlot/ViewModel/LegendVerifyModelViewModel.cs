@@ -7,6 +7,7 @@ using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
+using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
@@ -96,13 +97,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot.ViewModel
             new ColorTable(ColorTableStyle.StartRedEndGreenStepThrough);
 
         private readonly ColorTable _resultsColumnYesNoColorTable =
-            new ColorTable(ColorTableStyle.TwoColorsTrueFalse);
+            new ColorTable(ColorTableStyle.YesNo);
 
         private readonly ColorTable _resultsColumnColorTable =
             new ColorTable(ColorTableStyle.StartRedEndGreen);
 
         private readonly ColorTable _resultsColumnRootNoRootColorTable =
-            new ColorTable(ColorTableStyle.TwoColorsRootNoRoot);
+            new ColorTable(ColorTableStyle.RootNoRoot);
 
         private ColorTable _actualColorTable;
         /// <summary>
@@ -308,18 +309,18 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot.ViewModel
             // off after building.
             CanHighLight = true;
 
-            if (colorPlot.ElementColorCase == ElementColorCase.ResultsColumnNumber)
+            if (colorPlot.ElementColorCase == ElementColorCase.SpecialResultColumn)
             {
                 _actualColorTable = _resultsColumnColorTable;
                 CreateLegendEntriesResultsColumn(colorPlot, _resultsColumnColorTable);
             }
-            else if (colorPlot.ElementColorCase == ElementColorCase.ResultsColumnYesNo)
+            else if (colorPlot.ElementColorCase == ElementColorCase.SpecialResultColumnYesNo)
             {
                 _actualColorTable = _resultsColumnYesNoColorTable;
                 CreateLegendEntriesResultsColumn(colorPlot, _resultsColumnYesNoColorTable);
                 CanHighLight = false;
             }
-            else if (colorPlot.ElementColorCase == ElementColorCase.ResultsColumnRootNoRoot)
+            else if (colorPlot.ElementColorCase == ElementColorCase.SpecialResultColumnRootNoRoot)
             {
                 _actualColorTable = _resultsColumnRootNoRootColorTable;
                 CreateLegendEntriesResultsColumn(colorPlot, _resultsColumnRootNoRootColorTable);
@@ -401,7 +402,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot.ViewModel
                         _actualColorTable = _shearConnectionsColorTable;
                         CreateLegendEntriesFromColorPlotDataChanged(colorPlot, _shearConnectionsColorTable);
                         break;
-                    case VerificationColorCase.PsmWebAngle:
+                    case VerificationColorCase.PSMWebAngle:
                         _actualColorTable = _psmWebAngleColorTable;
                         CreateLegendEntriesFromColorPlotDataChanged(colorPlot, _psmWebAngleColorTable);
                         break;
@@ -664,8 +665,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot.ViewModel
             if (colorPlot.LegendEntries != null && colorPlot.LegendEntries.Count > 0)
             {
                 CreateLegendEntriesFromColorPlotDataChanged(colorPlot, colorTable,
-                    colorPlot.ElementColorCase == ElementColorCase.ResultsColumnYesNo
-                    || colorPlot.ElementColorCase == ElementColorCase.ResultsColumnRootNoRoot);
+                    colorPlot.ElementColorCase == ElementColorCase.SpecialResultColumnYesNo
+                    || colorPlot.ElementColorCase == ElementColorCase.SpecialResultColumnRootNoRoot);
                 return;
             }
             // Without text entries the legend is built from the data values and compressed in the

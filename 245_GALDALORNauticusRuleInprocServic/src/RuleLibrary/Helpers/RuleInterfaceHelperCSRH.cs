@@ -1,5 +1,4 @@
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Common;
 using System.Windows.Controls;
 using GALDALOR.ShipRules.Common;
 namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary.Helpers

@@ -12,14 +12,4 @@ namespace GALDALOR.Nauticus.RuleInprocService.WordReport.Model
     Prescriptive,
     ShearFlow,
   }
-
-  /// <summary>
-  /// Pairs a report name with the command that saves that report.
-  /// </summary>
-  public interface IReportType
-  {
-    string Name { get; }
-
-    ISaveReportCommand SaveReportCommand { get; }
-  }
 }

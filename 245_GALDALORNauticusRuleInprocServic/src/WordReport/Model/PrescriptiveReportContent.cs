@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using GALDALOR.Commons.ModelCore;
 using Observable = GALDALOR.Commons.Plugin.Model.Observable;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Nauticus.RuleInprocService.WordReport.Model
 {

@@ -13,15 +13,19 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
     using GALDALOR.Commons.SurfaceGeometry;
     using GALDALOR.Commons.SurfaceGeometry.Model;
     using GALDALOR.Commons.SurfaceGeometry.Services;
-    using OcxConceptModel.OcxConceptModel;
-    using OcxConceptModel.OcxConceptModel.Attributes;
-    using OcxConceptModel.OcxConceptModel.Enums;
-    using OcxConceptModel.OcxConceptModel.Methods;
+    using OcxReader.OcxConceptModel;
+    using OcxReader.OcxConceptModel.Attributes;
+    using FunctionTypeEnum = OCX_Schema.ocx.functionTypeType.EnumValues;
+    using TightnessType = OCX_Schema.ocx.tightnessType.EnumValues;
+    using OcxReader.ExtensionMethods;
+    using OcxReader.Tools;
     using OcxImport.ExtensionMethods;
     using OcxImport.Interfaces;
     using OcxImport.OcxGeometryConverter.Tools;
     using OcxImport.Tools;
     using BoundingBox = GALDALOR.Commons.SurfaceGeometry.BoundingBox;
+    using ContourBounds = OcxConceptModel.OcxConceptModel.ContourBounds;
+    using RefType = OCX_Schema.ocx.refTypeType.EnumValues;
 
 
     public class LimitedByConverter : DexConverterBase
@@ -123,7 +127,7 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
                 var limitSegments = this.CreateFreeEdgeLimitsFromOuterContour();
                 foreach (var limit in limitSegments)
                 {
-                    this.Definition.CreateSurfaceLimit(limit.Curve, GeometryRestrictions.FreeEdge, EnumIntersectPlane.None);
+                    this.Definition.CreateSurfaceLimit(limit.Curve, GeometryRestrictions.Undefined, EnumIntersectPlane.Undefined);
                 }
 
                 return;
@@ -260,7 +264,7 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
             // enters LimitsMap or LimitsMapWithGuids.
             if (surfaceLimit is null)
             {
-                OcxLogger.LogError($"Error while importing limit (id = {limitWithIdAndGuids.Item2}) of panel {ItemInfoFormatter.EntityObjectInfo(this.ConceptPanel)} The limit is skipped.", ex: null);
+                OcxLogger.LogError($"Error while importing limit (id = {limitWithIdAndGuids.Item2}) of panel {ItemInfoFormatter.EntityObjectInfo(this.ConceptPanel)} The limit is skipped.", exception: null);
                 ImportDiagnosticsHandler.SendErrorInfoToImportDiagnostics(EnumImportWarningCategory.Geo_InvalidLimitedByForPanel, Model, ConceptPanel, "Error while importing limit, the limit is skipped");
                 return hasFreeEdgeLimit;
             }
@@ -285,7 +289,7 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
             return hasFreeEdgeLimit;
         }
 
-        private static void SetLimitBoundingBox(OcxConceptModel.OcxConceptModel.BoundingBox boundingBox, SurfaceLimitConcept limitConcept)
+        private static void SetLimitBoundingBox(OcxReader.OcxConceptModel.BoundingBox boundingBox, SurfaceLimitConcept limitConcept)
         {
             if (boundingBox == null)
             {
@@ -313,17 +317,17 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
             };
         }
 
-        private OcxConceptModel.OcxConceptModel.BoundingBox GetBoundingBox(string id)
+        private OcxReader.OcxConceptModel.BoundingBox GetBoundingBox(string id)
         {
             var limitingObject = this.ConceptPanel.LimitedBy?.LimitingObjects?.FirstOrDefault(x => x.UniqueId == id);
-            OcxConceptModel.OcxConceptModel.BoundingBox boundingBox = null;
+            OcxReader.OcxConceptModel.BoundingBox boundingBox = null;
             if (limitingObject != null)
             {
                 boundingBox = limitingObject.GetBoundingBox();
             }
             else
             {
-                OcxLogger.LogWarning($"Cannot find limitingObject of id {id}. BoundingBox may not be set correctly for the limit.", ex: null);
+                OcxLogger.LogWarning($"Cannot find limitingObject of id {id}. BoundingBox may not be set correctly for the limit.", exception: null);
                 ImportDiagnosticsHandler.SendErrorInfoToImportDiagnostics(EnumImportWarningCategory.Geo_BoundingBoxForPanelCannotBeFound, Model, ConceptPanel, "Cannot find limiting object for panel. Limit BoundingBox may not be correct");
             }
 
@@ -388,7 +392,7 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
                                 "Limiting by curved stiffeners is not supported for panels with multiple plates: ",
                                 $"panel {ItemInfoFormatter.DescriptionInfo(ConceptPanel)} is limited by stiffener {ItemInfoFormatter.DescriptionInfo(stiffener)}. ",
                                 "The panel is imported as a single-plate panel using outer contour as the limit."),
-                            ex: null);
+                            exception: null);
                         ImportDiagnosticsHandler.SendErrorInfoToImportDiagnostics(EnumImportWarningCategory.Geo_LimitingByCurvedStiffenersIsNotSupportedForPanelsWithMultiplePlates, Model, ConceptPanel, "Limiting by curved stiffeners is not supported for panels with multiple plates");
                         // A multi-plate panel is reduced to its first plate and its seams are
                         // removed, so the plate list and seams are changed for every later reader
@@ -489,7 +493,7 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
             }
             catch (Exception ex)
             {
-                OcxLogger.LogWarning($"Error when updating guids on plates of panel {ItemInfoFormatter.DescriptionInfo(ConceptPanel)}. Exception: {ex}", ex: null);
+                OcxLogger.LogWarning($"Error when updating guids on plates of panel {ItemInfoFormatter.DescriptionInfo(ConceptPanel)}. Exception: {ex}", exception: null);
                 ImportDiagnosticsHandler.SendErrorInfoToImportDiagnostics(EnumImportWarningCategory.Geo_LimitingByCurvedStiffenersIsNotSupportedForPanelsWithMultiplePlates, Model, ConceptPanel, "Error when updating guids on plates of panel");
             }
         }
@@ -504,7 +508,7 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
             // Only component references with no valid id are filled in, and only when a seam on
             // the panel matches the pointer.
             var panelSegments = GetPlateLimits(this.ConceptPanel.Plates)
-                .Where(x => x != null && x.RefType == RefType.ComponentRef && !StringHelper.IsValid(x.Id)).ToArray();
+                .Where(x => x != null && x.RefType == RefType.eocx_Seam && !StringHelper.IsValid(x.Id)).ToArray();
 
             for (int i = 0; i < panelSegments.Length; i++)
             {

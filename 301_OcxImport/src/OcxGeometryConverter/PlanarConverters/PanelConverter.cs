@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.Geometry.Evaluation;
-using GALDALOR.Commons.Plugin.Exception;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -11,14 +9,16 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModelConcept;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Nauticus.ShipDataPlugin.GeometryContour;
-using OcxConceptModel.OcxConceptModel;
-using OcxConceptModel.OcxConceptModel.Methods;
+using OcxReader.OcxConceptModel;
+using OcxReader.ExtensionMethods;
+using OcxReader.Tools;
 using OcxImport.ExtensionMethods;
 using OcxImport.Interfaces;
 using OcxImport.OcxGeometryConverter.Tools;
 using EnumImportWarningCategory = GALDALOR.Commons.Plugin.Interfaces.EnumImportWarningCategory;
-using Panel = OcxConceptModel.OcxConceptModel.Panel;
+using Panel = OcxReader.OcxConceptModel.Panel;
+using Plate = OcxReader.OcxConceptModel.Plate;
+using TightnessType = OCX_Schema.ocx.tightnessType.EnumValues;
 using Tolerance = GALDALOR.Commons.SurfaceGeometry.Tolerance;
 
 namespace OcxImport.OcxGeometryConverter.PlanarConverters
@@ -304,7 +304,7 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
             {
                 // Only WatertightExternal tightness marks the surfaces watertight; a missing
                 // tightness gives false.
-                x.IsWaterTight.Value = ConceptPanel?.Tightness != null && ConceptPanel.Tightness.EnumValue == Enums.TightnessType.WatertightExternal;
+                x.IsWaterTight.Value = ConceptPanel?.Tightness != null && ConceptPanel.Tightness.EnumValue == TightnessType.eWaterTight;
                 x.Surface.IsWaterTight = x.IsWaterTight.Value;
             });
         }

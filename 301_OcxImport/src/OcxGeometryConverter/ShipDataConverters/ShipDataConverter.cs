@@ -4,19 +4,17 @@ using System.Linq;
 using System.Text;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Exceptions;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using OcxImport.General;
 using OcxImport.Interfaces;
 using OcxImport.Tools;
 using log4net;
-using GALDALOR.Nauticus.FrameTables.Plugin.Model;
-using ObbeBexSesam.Common.Log;
-using Bracket = OcxConceptModel.OcxConceptModel.Bracket;
-using ConnectionConfiguration = OcxConceptModel.OcxConceptModel.ConnectionConfigurations.ConnectionConfiguration;
-using Material = OcxConceptModel.OcxConceptModel.Material;
-using Plate = OcxConceptModel.OcxConceptModel.Plate;
-using Stiffener = OcxConceptModel.OcxConceptModel.Stiffener;
+using GALDALOR.Nauticus.FrameTable.Plugin.Model;
+using Bracket = OcxReader.OcxConceptModel.Bracket;
+using ConnectionConfiguration = OcxReader.OcxConceptModel.ConnectionConfigurations.ConnectionConfiguration;
+using Material = OcxReader.OcxConceptModel.Material;
+using Plate = OcxReader.OcxConceptModel.Plate;
+using Stiffener = OcxReader.OcxConceptModel.Stiffener;
 
 namespace OcxImport.OcxGeometryConverter.ShipDataConverters
 {
@@ -134,7 +132,7 @@ namespace OcxImport.OcxGeometryConverter.ShipDataConverters
 			UpdateDictionary(result, Vessel.SlotIdToNhTypeMapping);
 		}
 
-		private void ConvertEndConnectionsInPenetrations(IEnumerable<OcxConceptModel.OcxConceptModel.ConnectionConfigurations.Penetration> ocxPenetrations)
+		private void ConvertEndConnectionsInPenetrations(IEnumerable<OcxReader.OcxConceptModel.ConnectionConfigurations.Penetration> ocxPenetrations)
 		{
 			var endConnectionConverter = DexConverterFactory.Create<EndConnectionConverter>(OcxStiffeners, OcxBrackets);
 			endConnectionConverter.Convert(ocxPenetrations.Cast<ConnectionConfiguration>().ToArray());
@@ -171,11 +169,11 @@ namespace OcxImport.OcxGeometryConverter.ShipDataConverters
 		private void ConvertBarSections()
 		{
 			var converter = DexConverterFactory.Create<BarSectionConverter>();
-			var ocxBarSections = Vessel.BarSections?.ToArray() ?? new OcxConceptModel.OcxConceptModel.BarSection[0];
+			var ocxBarSections = Vessel.BarSections?.ToArray() ?? new OcxReader.OcxConceptModel.BarSection[0];
 			converter.Convert(ocxBarSections);
 		}
 
-		public ShipDataConverter(GALDALOR.Commons.StructuralModelConcept.StructuralPart model, IGeometryAsyncService geometryService, OcxConceptModel.OcxConceptModel.Vessel vessel, IOcxConverterFactory factory)
+		public ShipDataConverter(GALDALOR.Commons.StructuralModelConcept.StructuralPart model, IGeometryAsyncService geometryService, OcxReader.OcxConceptModel.Vessel vessel, IOcxConverterFactory factory)
 			: base(model, geometryService, vessel, factory)
 		{
 			// Stiffeners, brackets and plates are read once here and shared by the end connection

@@ -1,7 +1,7 @@
 using System;
+using GALDALOR.Commons.StructuralModelConcept;
 using System.Collections.Generic;
 using System.Linq;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
@@ -9,8 +9,9 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
-using OcxConceptModel.OcxConceptModel;
-using OcxConceptModel.OcxConceptModel.Methods;
+using OcxReader.OcxConceptModel;
+using OcxReader.ExtensionMethods;
+using OcxReader.Tools;
 using OcxImport.Interfaces;
 using OcxImport.OcxGeometryConverter.Tools;
 
@@ -151,7 +152,7 @@ namespace OcxImport.OcxGeometryConverter.ShipDataConverters
             gridLineInput.Y = new LengthParameter(posInMeters);
             gridLineInput.Name = name;
             // Zero counts as starboard; only negative positions are port side.
-            gridLineInput.Symmetry = posInMeters >= 0 ? EnumSymmetry.StarboardSide : EnumSymmetry.PortSide;
+            gridLineInput.Symmetry = posInMeters >= 0 ? EnumSymmetry.S : EnumSymmetry.P;
         }
 
         private static void SetZPosition(YZGrid yzGrid, GridLineInput gridLineInput, double posInMeters, string name)
@@ -160,7 +161,7 @@ namespace OcxImport.OcxGeometryConverter.ShipDataConverters
             gridLineInput.Name = name;
         }
 
-        private static void ParsePositions(List<OcxConceptModel.OcxConceptModel.RefPlane> ocxPositions, YZGrid yzGrid, Action<YZGrid, GridLineInput, double, string> positionSetter)
+        private static void ParsePositions(List<OcxReader.OcxConceptModel.RefPlane> ocxPositions, YZGrid yzGrid, Action<YZGrid, GridLineInput, double, string> positionSetter)
         {
             // If any plane id starts with "L", only those planes are imported and all others are
             // dropped; otherwise every plane is imported.

@@ -1,16 +1,19 @@
-using OcxConceptModel.Interfaces;
-using OcxConceptModel.OcxConceptModel;
-using OcxConceptModel.OcxConceptModel.Attributes;
-using OcxConceptModel.OcxConceptModel.Enums;
-using OcxConceptModel.OcxConceptModel.Methods;
+using OcxReader.Interfaces;
+using OcxReader.OcxConceptModel;
+using OcxReader.OcxConceptModel.Attributes;
+using FunctionTypeEnum = OCX_Schema.ocx.functionTypeType.EnumValues;
+using TightnessType = OCX_Schema.ocx.tightnessType.EnumValues;
+using OcxReader.ExtensionMethods;
+using OcxReader.Tools;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using GALDALOR.Commons.SurfaceConcepts;
+using OcxImport.ExtensionMethods;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.StructuralModel.Model;
-using Panel = OcxConceptModel.OcxConceptModel.Panel;
+using Panel = OcxReader.OcxConceptModel.Panel;
 
 namespace OcxImport.OcxGeometryConverter.Tools
 {
@@ -50,6 +53,14 @@ namespace OcxImport.OcxGeometryConverter.Tools
             // The same pair is written to every surface concept on the target panel, overwriting
             // what was there. A panel with no surface concepts is left unchanged.
             target.GetSurfaceConceptsOnPanel().ForEach(s => AssignFunctionTypes(s, nhFunctionTypes));
+        }
+
+        /// <summary>
+        /// The first-level surface function type a function type maps to; UNDEFINED for one with no entry.
+        /// </summary>
+        public EnumSurfaceFunctionType GetSurfaceFunctionType(FunctionTypeEnum functionType)
+        {
+            return OcxEnumToNhEnumsMap.TryGetValue(functionType, out var types) ? types.Item1 : EnumSurfaceFunctionType.UNDEFINED;
         }
 
         /// <summary>
@@ -141,94 +152,94 @@ namespace OcxImport.OcxGeometryConverter.Tools
             // is many-to-one and cannot be inverted.
             var tmpNhFunction = new Dictionary<int, Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>>
             {
-                { -1, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 0, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 1, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 2, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 3, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)145, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 4, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)145, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 5, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)119, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 6, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)143, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 7, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)117, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 8, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)117, EnumSurfaceFunctionTypeLevel2.NotSet) },
+                { -1, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 0, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 1, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 2, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 3, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)145, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 4, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)145, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 5, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)119, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 6, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)143, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 7, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)117, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 8, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)117, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
                 { 9, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)117, (EnumSurfaceFunctionTypeLevel2)208) },
                 { 10, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)110, (EnumSurfaceFunctionTypeLevel2)207) },
-                { 11, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)119, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 12, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)121, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 13, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)107, EnumSurfaceFunctionTypeLevel2.NotSet) },
+                { 11, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)119, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 12, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)121, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 13, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)107, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
                 { 14, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)107, (EnumSurfaceFunctionTypeLevel2)202) },
-                { 15, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)110, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 16, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)153, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 17, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)119, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 18, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)107, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 19, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)141, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 20, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)117, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 21, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)117, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 22, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)141, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 23, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 24, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 25, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)123, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 26, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)124, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 27, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)123, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 28, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)199, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 29, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)199, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 30, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)108, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 31, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)108, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 32, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)108, EnumSurfaceFunctionTypeLevel2.NotSet) },
+                { 15, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)110, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 16, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)153, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 17, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)119, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 18, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)107, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 19, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)141, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 20, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)117, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 21, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)117, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 22, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)141, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 23, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 24, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 25, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)123, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 26, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)124, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 27, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)123, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 28, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)199, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 29, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)199, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 30, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)108, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 31, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)108, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 32, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)108, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
                 { 33, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)110, (EnumSurfaceFunctionTypeLevel2)201) },
                 { 34, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)110, (EnumSurfaceFunctionTypeLevel2)201) },
                 { 35, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)108, (EnumSurfaceFunctionTypeLevel2)201) },
-                { 36, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)110, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 37, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 38, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)111, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 39, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)111, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 40, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)110, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 41, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)125, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 42, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)129, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 43, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)125, EnumSurfaceFunctionTypeLevel2.NotSet) },
+                { 36, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)110, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 37, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 38, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)111, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 39, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)111, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 40, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)110, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 41, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)125, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 42, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)129, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 43, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)125, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
                 { 44, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)105, (EnumSurfaceFunctionTypeLevel2)201) },
                 { 45, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)117, (EnumSurfaceFunctionTypeLevel2)206) },
                 { 46, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)105, (EnumSurfaceFunctionTypeLevel2)206) },
-                { 47, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)101, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 48, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)101, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 49, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)108, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 50, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 51, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 52, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 53, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)106, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 54, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)1, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 55, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)101, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 56, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)104, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 57, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)101, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 58, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)1, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 59, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)110, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 60, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 61, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)139, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 62, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)139, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 63, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)135, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 64, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)133, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 65, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)134, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 66, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)137, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 67, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)139, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 68, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 69, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 70, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 71, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 72, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 73, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 74, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)127, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 75, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 76, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)128, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 77, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 78, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 79, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, EnumSurfaceFunctionTypeLevel2.NotSet) },
-                { 80, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, (EnumSurfaceFunctionTypeLevel2)204) },
+                { 47, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)101, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 48, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)101, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 49, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)108, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 50, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 51, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 52, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 53, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)106, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 54, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)1, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 55, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)101, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 56, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)104, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 57, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)101, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 58, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)1, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 59, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)110, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 60, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 61, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)139, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 62, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)139, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 63, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)135, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 64, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)133, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 65, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)134, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 66, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)137, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 67, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)139, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 68, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 69, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 70, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 71, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 72, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 73, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 74, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)127, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 75, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 76, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)128, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 77, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)115, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 78, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 79, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, EnumSurfaceFunctionTypeLevel2.UNDEFINED) },
+                { 80, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, (EnumSurfaceFunctionTypeLevel2)204) },
                 { 81, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)110, (EnumSurfaceFunctionTypeLevel2)204) },
                 { 82, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)107, (EnumSurfaceFunctionTypeLevel2)208) },
                 { 83, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)110, (EnumSurfaceFunctionTypeLevel2)207) },
-                { 84, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, (EnumSurfaceFunctionTypeLevel2)204) },
-                { 85, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, (EnumSurfaceFunctionTypeLevel2)204) },
-                { 86, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.NotSet, (EnumSurfaceFunctionTypeLevel2)204) },
+                { 84, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, (EnumSurfaceFunctionTypeLevel2)204) },
+                { 85, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, (EnumSurfaceFunctionTypeLevel2)204) },
+                { 86, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>(EnumSurfaceFunctionType.UNDEFINED, (EnumSurfaceFunctionTypeLevel2)204) },
                 { 87, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)105, (EnumSurfaceFunctionTypeLevel2)204) },
                 { 88, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)114, (EnumSurfaceFunctionTypeLevel2)204) },
                 { 89, new Tuple<EnumSurfaceFunctionType, EnumSurfaceFunctionTypeLevel2>((EnumSurfaceFunctionType)105, (EnumSurfaceFunctionTypeLevel2)204) },

@@ -699,6 +699,14 @@ namespace GALDALOR.Commons.Plugin.Model
         }
 
         /// <summary>
+        /// How a stored workspace shares the vessel's ship data and libraries.
+        /// </summary>
+        public static WsShareTypes GetSharetype(WorkspaceXml workspaceXml)
+        {
+            return workspaceXml.UseSharedShipDataAndLibaries ? WsShareTypes.SharedShip : WsShareTypes.NotShared;
+        }
+
+        /// <summary>
         /// One line of the workspace file.
         /// </summary>
         public class WorkspaceFileEntry

@@ -8,6 +8,10 @@ namespace GALDALOR.Commons.Plugin.Model
         FailToDetermine = -1,
         Unknown = 0,
         NotShared = 1,
-        SharedShip = 2
+        SharedShip = 2,
+        /// <summary>
+        /// Shares only part of the vessel's basis data.
+        /// </summary>
+        Inherit = 3
     }
 }

@@ -1,11 +1,10 @@
 using DynamicGeometry;
-using DynamicGeometry.Transforms;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Obrezo.Hull.CrossSection;
-using GALDALOR.Obrezo.HullGeometry.Styles;
+using GALDALOR.Nauticus.HullGeometry.Styles;
 using System;
-using GALDALOR.Obrezo.HullGeometry.Figures.Interfaces;
+using GALDALOR.Nauticus.HullGeometry.Figures.Interfaces;
 
 namespace GALDALOR.Obrezo.HullGeometry.Figures
 {

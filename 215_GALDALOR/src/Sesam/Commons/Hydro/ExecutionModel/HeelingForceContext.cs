@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Sesam.Commons.ElementModel;
-using GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler;
+using ResultSet = GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler.ResultSet;
 using GALDALOR.Sesam.Commons.IO;
 using QuantityTypes;
 

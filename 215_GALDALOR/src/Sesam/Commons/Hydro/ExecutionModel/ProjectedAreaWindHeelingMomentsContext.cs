@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler;
+using ResultSet = GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler.ResultSet;
 using GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
@@ -36,46 +36,36 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public override WindHeelingMomentMethods Method => WindHeelingMomentMethods.ProjectedArea;
 
         /// <inheritdoc />
-        public override HeelingMomentResult[] Calculate(IEnumerable<Angle> rotationAngles, Angle windDirection, StructureModel structureModel, ResultSet gzResults, Length lengthUnit, Torque torqueUnit, bool parallelize, Action<HeelingMomentResult> callback)
+        public override HeelingMomentResult[] Calculate(IEnumerable<Angle> rotationAngles, Angle windDirection, StructureModel structureModel, ResultSet gzResults, Length lengthUnit, Torque torqueUnit, bool parallelize = false, Action<HeelingMomentResult> callback = null)
         {
-            var heelingForceContext = new HeelingForce(parallelize);
-            var results = new List<HeelingMomentResult>();
             var areaUnit = lengthUnit * lengthUnit;
+            // The sampler works in metres, newtons and degrees, as the model and the GZ results are given.
             var createResult = new Func<GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces.ProjectedAreaWindHeelingMomentResult, ProjectedAreaWindHeelingMomentResult>(
                     r => new ProjectedAreaWindHeelingMomentResult()
                          {
-                                 AngleOfRotation = r.HeelingMomentResult.AngleOfRotation,
-                                 HeelingArm = r.HeelingMomentResult.HeelingArm.ConvertTo(lengthUnit),
-                                 HeelingMoment = r.HeelingMomentResult.HeelingMoment.ConvertTo(torqueUnit),
+                                 AngleOfRotation = r.AngleOfRotation * Angle.Degree,
+                                 HeelingArm = r.HeelingArm * Length.Metre,
+                                 HeelingMoment = r.HeelingMoment * Torque.NewtonMetre,
                                  Bitmap = r.Bitmap,
                                  BitmapToInputTransform = r.BitmapToInputTransform,
-                                 CenterOfAreaAbove = r.CenterOfAreaAbove.ConvertTo(lengthUnit),
-                                 ProjectedAreaAbove = r.ProjectedAreaAbove.ConvertTo(areaUnit),
-                                 CenterOfAreaBelow = r.CenterOfAreaBelow.ConvertTo(lengthUnit),
-                                 CenterOfLateralResistanceGlobal = r.HeelingMomentResult.CenterOfLateralResistanceGlobal.ConvertTo(lengthUnit),
-                                 VerticalDistanceToLateralCenterOfResistance = r.VerticalDistanceToLateralCenterOfResistance.ConvertTo(lengthUnit),
-                                 ProjectedAreaBelow = r.ProjectedAreaBelow.ConvertTo(areaUnit)
+                                 CenterOfAreaAbove = r.CenterOfAreaAbove.ToPosition3D(Length.Metre),
+                                 ProjectedAreaAbove = r.ProjectedAreaAbove * Area.SquareMetre,
+                                 CenterOfAreaBelow = r.CenterOfLateralResistance.ToPosition3D(Length.Metre),
+                                 CenterOfLateralResistanceGlobal = r.CenterOfLateralResistanceGlobal.ToPosition3D(Length.Metre),
+                                 VerticalDistanceToLateralCenterOfResistance = r.LeverToCenterOfLateralResistance * Length.Metre,
+                                 ProjectedAreaBelow = r.ProjectedAreaBelow * Area.SquareMetre
                          });
 
-            var input = new HeelingForceInput()
-                        {
-                                HeelingAxis = HeelingAxis.GetByOutput(windDirection.ConvertTo(new Angle(0, AngleType.NavigationalCompassAzimuth, AngleUnit.Degree))),
-                                MomentCurve = gzResults.ToList(),
-                                ConvergedVisualizationCallback =
-                                        r => callback?.Invoke(createResult(r.CreateProjectedAreaWindHeelingMomentResult(Resolution, IncludeBitmapInResults)))
-                        };
+            var sampler = new ProjectedAreaWindHeelingMomentSampler(
+                    new SuperElementModelProjectedAreaIntegrator(structureModel.GetModel(), Resolution) { IncludeBitmapInResults = IncludeBitmapInResults, QuadraticPixels = QuadraticPixels },
+                    r => callback?.Invoke(createResult(r)))
+                          {
+                                  Parallelize = parallelize,
+                                  WindPressure = WindPressure.ConvertTo(Pressure.Pascal),
+                          };
 
-            foreach (var rotationAngle in rotationAngles)
-            {
-                input.HeelingAxis = HeelingAxis.GetByInput(rotationAngle);
-                var result = heelingForceContext.Calculate(input);
-                var transformedResult = result.CreateProjectedAreaWindHeelingMomentResult(Resolution, IncludeBitmapInResults);
-                var r = createResult(transformedResult);
-                results.Add(r);
-                callback?.Invoke(r);
-            }
-
-            return results.OrderBy(r => r.AngleOfRotation).ToArray();
+            var results = sampler.Solve(gzResults, windDirection.ConvertTo(Angle.Degree), rotationAngles.Select(a => a.ConvertTo(Angle.Degree)));
+            return results.Select(createResult).OrderBy(r => r.AngleOfRotation).ToArray();
         }
 
         /// <inheritdoc />

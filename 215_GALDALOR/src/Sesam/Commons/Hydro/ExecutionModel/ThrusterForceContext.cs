@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Xml.Serialization;
-using GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler;
+using OBBEBEX.One.Geometry;
+using GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces.Thruster;
+using GALDALOR.Sesam.Commons.Quantities;
+using ResultSet = GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler.ResultSet;
 using GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces;
 using QuantityTypes;
 
@@ -62,46 +65,40 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             bool parallelize,
             Action<HeelingMomentResult> callback)
         {
-            var heelingForceContext = new HeelingForce(parallelize);
-            var resultList = new List<HeelingMomentResult>();
+            // The sampler works in metres, newtons and degrees; a wind result without a centre of lateral resistance or
+            // lever has it found again from the projected area of the structure.
+            var windHeelingResults = windResults.Select(
+                    w => new HeelingForceResult
+                         {
+                                 AngleOfRotation = w.AngleOfRotation.ConvertTo(Angle.Degree),
+                                 HeelingMoment = w.HeelingMoment.ConvertTo(Torque.NewtonMetre),
+                                 CenterOfLateralResistance = w.CenterOfAreaBelow.Equals(default(Position3D)) ? Point3D.Undefined : w.CenterOfAreaBelow.ToPoint3D(Length.Metre),
+                                 LeverToCenterOfLateralResistance = w.VerticalDistanceToLateralCenterOfResistance.Equals(default(Length)) ? double.NaN : w.VerticalDistanceToLateralCenterOfResistance.ConvertTo(Length.Metre),
+                         }).ToArray();
+
             var progress = 0;
-            Action<HeelingForceResult> onConvergedVisualization =
+            var createResult = new Func<ThrusterForceResult, HeelingMomentResult>(
+                    tr => new HeelingMomentResult()
+                          {
+                                  HeelingMoment = tr.HeelingMoment * Torque.NewtonMetre,
+                                  HeelingArm = tr.HeelingArm * Length.Metre,
+                                  AngleOfRotation = tr.AngleOfRotation * Angle.Degree,
+                          });
+            Action<ThrusterForceResult> onSampled =
                     r =>
                     {
                         var count = Interlocked.Increment(ref progress);
                         if (Resolution > 0 && count % Resolution == 0)
                         {
-                            callback?.Invoke(ThrusterModel.GetResult(r, windResults[count / Resolution - 1], lengthUnit, torqueUnit));
+                            callback?.Invoke(createResult(r));
                         }
                     };
 
-            var gzResultsList = gzResults.ToList();
-
-            var createResult = new Func<ThrusterForceResult, HeelingMomentResult>(
-                    tr => new HeelingMomentResult()
+            var sampler = new ThrusterForceSampler(ThrusterModel, new SuperElementModelProjectedAreaIntegrator(structureModel.GetModel(), 200), onSampled)
                           {
-                                  HeelingMoment = tr.HeelingMomentResult.HeelingMoment.ConvertTo(torqueUnit),
-                                  HeelingArm = tr.HeelingMomentResult.HeelingArm.ConvertTo(lengthUnit),
-                                  AngleOfRotation = tr.HeelingMomentResult.AngleOfRotation,
-                          });
-
-            foreach (var rotationAngle in rotationAngles)
-            {
-                var input = new HeelingForceInput()
-                            {
-                                    HeelingAxis = HeelingAxis.GetByInput(rotationAngle),
-                                    MomentCurve = gzResultsList,
-                                    ConvergedVisualizationCallback = onConvergedVisualization,
-                            };
-
-                var rotationHeelingForceResult = heelingForceContext.Calculate(input);
-                var thrusterResult = ThrusterModel.Calculate(rotationHeelingForceResult, structureModel);
-                var r = createResult(thrusterResult);
-                resultList.Add(r);
-                callback?.Invoke(r);
-            }
-
-            return resultList.OrderBy(r => r.AngleOfRotation).ToArray();
+                                  Parallelize = parallelize,
+                          };
+            return sampler.Sample(gzResults, windHeelingResults).Select(createResult).OrderBy(r => r.AngleOfRotation).ToArray();
         }
     }
 }

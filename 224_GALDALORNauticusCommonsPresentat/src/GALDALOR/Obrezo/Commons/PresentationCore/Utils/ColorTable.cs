@@ -84,6 +84,13 @@ namespace GALDALOR.Obrezo.Commons.PresentationCore.Utils
                 AddColor(1.0, Color.FromArgb(255, 255, 64, 64));
                 CanReverse = true;
             }
+            else if (style == ColorTableStyle.StartRedEndGreen || style == ColorTableStyle.StartRedEndGreenStepThrough || style == ColorTableStyle.StartRedAndHighValuesGreenStepHigh)
+            {
+                AddColor(0.0, System.Windows.Media.Colors.Red);
+                AddColor(0.5, System.Windows.Media.Colors.Yellow);
+                AddColor(1.0, System.Windows.Media.Colors.Green);
+                CanReverse = false;
+            }
             else
             {
                 AddColor(0.0, Color.FromArgb(255, 255, 64, 64));
