@@ -42,6 +42,11 @@ namespace GALDALOR.NMCP.Common.MVVM
                 }
             }
         }
+
+        /// <summary>
+        /// The calculation context that an estimate or sub view model is opened with.
+        /// </summary>
+        public CalculationContext CalculationContext { get; set; }
     }
 
     /// <summary>

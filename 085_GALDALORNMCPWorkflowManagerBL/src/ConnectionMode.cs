@@ -7,6 +7,11 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
     {
         EntityFramework,
         Sqlite,
-        NoConnection
+        NoConnection,
+        Online,
+        Offline,
+        Connected,
+        Disconnected,
+        Database
     }
 }

@@ -55,7 +55,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
         {
             _originalSelected = selected;
             _destinationMode = destinationMode;
-            _dialogTitle = destinationMode == ConnectionMode.Local ? CopyBrumToLocal : CopyLocalToBrum;
+            _dialogTitle = destinationMode == ConnectionMode.Sqlite ? CopyBrumToLocal : CopyLocalToBrum;
             _projectList = new List<ProjectInfo>();
             _projectCategories = new SortedDictionary<string, int>();
             _backgroundSaving = Utility.GetSavingService(_destinationMode);
@@ -157,7 +157,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             ILightProjectsProxy allProjects;
             switch (_destinationMode)
             {
-                case ConnectionMode.Local:
+                case ConnectionMode.Sqlite:
                     var sqliteConnectionString = BxContext.GetStringValueFromAppSettings("SqliteConnectionString", Settings.Default.DefaultSqliteDbConnection);
                     Utility.Validate(_destinationMode, sqliteConnectionString);
                     Utility.InitUser(_destinationMode);
@@ -245,7 +245,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
 	        // Department info is looked up only when the responsible person changed. The
 	        // comparison ignores case, and results are cached by upper-case signature.
-	        if (PrivanixFunctions.IsVerITUser && string.Compare(project.Responsible, form.Responsible, true, CultureInfo.InvariantCulture) != 0)
+	        if (PrivanixFunctions.IsCaldeLioUser && string.Compare(project.Responsible, form.Responsible, true, CultureInfo.InvariantCulture) != 0)
 	        {
 		        var key = form.Responsible.ToUpper();
 		        if (!Utility.DepartmentInfos.ContainsKey(key) &&
@@ -354,7 +354,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     // An existing tool on the server is left at its own version. Missing versions
                     // are added only when the tool was just created, or when the destination is
                     // the local database.
-                    if (missingTool || _destinationMode == ConnectionMode.Local)
+                    if (missingTool || _destinationMode == ConnectionMode.Sqlite)
                     {
                         var versions = oldLib.GetVersions(tool);
                         // Versions are copied from currentVersion + 1 upward, so a destination
@@ -387,7 +387,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             {
                 // Each version needs its own check-out and check-in pair. The first failure stops
                 // the loop, and versions checked in before it stay in place.
-                if (!dest.CheckOut(ref message))
+                if (!dest.CheckOut(out message))
                 {
                     return false;
                 }
@@ -399,7 +399,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     return false;
                 }
 
-                if (!dest.CheckIn(filename, ref message))
+                if (!dest.CheckIn(filename, out message))
                 {
                     return false;
                 }
@@ -416,7 +416,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 dest.ResponsibleUnit = original.ResponsibleUnit;
                 dest.ToolTypeDescription = original.ToolTypeDescription;
                 dest.ForceUpdate();
-                _backgroundSaving.Save("Admin Calc Tools - Check in tool", dest, SavingType.Update);
+                _backgroundSaving.Save("Admin Calc Tools - Check in tool", dest, SavingType.Edit);
             }
 
             message = string.Empty;
@@ -493,7 +493,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                             {
                                 destCalc.CopyCalculationData(calc.Calculation, true);
                                 destCalc.ProgID = progId;
-                                _backgroundSaving.Save("Update Calculation", destCalc, SavingType.Update);
+                                _backgroundSaving.Save("Update Calculation", destCalc, SavingType.Edit);
                             }
                         }
                         else if (copyOption == CopyOption.Rename)

@@ -279,7 +279,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                         // The new drawing is appended and selected in one step, since Add returns
                         // its index.
                         cboDrawing.SelectedIndex = cboDrawing.Items.Add(drawing);
-                        Utility.BackgroundSaving.Save("Manage Calculations Tool - Image drop", project.Scope, drawing, SavingType.Insert);
+                        Utility.BackgroundSaving.Save("Manage Calculations Tool - Image drop", project.Scope, drawing, SavingType.Add);
                     }
                 }
             }
@@ -573,7 +573,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             projectsBindingSource_CurrentChanged(null, null);
             dgvProjects.Refresh();
 
-            SavingType type = add ? SavingType.Insert : SavingType.Update;
+            SavingType type = add ? SavingType.Add : SavingType.Edit;
             var backgroundsaving = Utility.BackgroundSaving;
             backgroundsaving.CallBack = BackgroundSaveProjectCompleted;
             // Refresh and search stay disabled, and searching is blocked, until the callback
@@ -638,7 +638,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
                         dgvProjects.Invalidate();
                         projectsBindingSource_CurrentChanged(null, null);
-                        Utility.BackgroundSaving.Save("Update Project Status", projProxy, SavingType.Update);
+                        Utility.BackgroundSaving.Save("Update Project Status", projProxy, SavingType.Edit);
                     }
                 }
             }

@@ -12,11 +12,8 @@ using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Models.Behaviors;
-using GALDALOR.BRIX.Components.Win;
 using GALDALOR.NMCP.WorkflowManager.BL;
 using GALDALOR.NMCP.Common.MVVM;
-using AttachmentType = GALDALOR.NMCP.WorkflowManager.Models.AttachmentType;
-using CalculationType = GALDALOR.NMCP.WorkflowManager.Models.CalculationType;
 using static GALDALOR.NMCP.WorkflowManager.BL.Utility;
 using GALDALOR.NMCP.Common.Logger;
 
@@ -84,7 +81,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                         }
                         else
                         {
-                            lc.Reload();
+                            lc.Calculation.Refresh();
                         }
                     }
                     RecentProjects.SetRecentProject(lpp?.RealLightProject?.ProjectName);
@@ -236,7 +233,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
                 foreach (string file in dlgOpen.FileNames)
                 {
-                    if (NMCP.Common.Win.Util.AllowDrawing(file))
+                    if (NMCP.Common.Win.Util.AllowDrawing(file, true, WorkflowManager.BL.Utility.GetMaximumDrawingSize(), WorkflowManager.BL.Utility.GetDenyWarn()))
                     {
                         ITreeObject parent = (ITreeObject)tvFunctions.SelectedNode.Tag;
                         if (parent != null)
@@ -258,7 +255,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                                     BackgroundSaving.Save(
                                         "Manage Calculations Tool - Add drawing",
                                         parent, 
-                                        d);
+                                        d, SavingType.Add);
                                 }
                             }
                             catch
@@ -280,7 +277,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             ILightProjectProxy lpp = (ILightProjectProxy)projectsBindingSource.Current;
             if (reload && lpp != null)
             {
-                lpp.Reload();
+                lpp.RefreshDataBase();
             }
             return lpp?.RealLightProject;
         }
@@ -290,7 +287,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             ILightProjectProxy lpp = (ILightProjectProxy)projectsBindingSource.Current;
             if (reload && lpp!= null)
             {
-                lpp.Reload();
+                lpp.RefreshDataBase();
             }
             return lpp;
         }
@@ -335,7 +332,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                         drawingHighlight.SetBackgroundImage(drawing.Data, fdp.DrawingOrientation);
                     }
 
-                    BackgroundSaving.Save("Manage Calculations Tool - Edit Drawing", null, drawing, SavingType.Update);
+                    BackgroundSaving.Save("Manage Calculations Tool - Edit Drawing", null, drawing, SavingType.Edit);
                 }
             }
         }

@@ -11,7 +11,7 @@ using GALDALOR.NMCP.WorkflowManager.Win.Dialogs;
 using System.IO;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.WorkflowManager.BL;
-using GALDALOR.NMCP.WorkflowManager.Win.Resources;
+using GALDALOR.NMCP.WorkflowManager.Models.Behaviors;
 
 
 #endregion
@@ -271,7 +271,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 
                 // The copy starts as Created whatever state the source was in. The icon is then
                 // refreshed so it matches that status.
-                c.Status = CalculationStatus.Created;
+                c.Status = CalculationStatus.Draft;
                 FixCalculationIcon(c); 
                 
                 // The tree node is added and tagged with the new calculation so that later lookups
@@ -315,7 +315,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     // The callback is set on the shared BackgroundSaving object before Save, so it
                     // runs once that save finishes.
                     backContainer.CallBack = ()=>RefreshDatabase(lc.IsCalculation,indexofCopiedCalc, "Copy Calculation");
-                    backContainer.Save("Manage Calculations Tool - Copy calculation", c);
+                    backContainer.Save("Manage Calculations Tool - Copy calculation", c, SavingType.Add);
                 }
             }
             return c;
@@ -369,7 +369,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     ActivatedLightCalculations.Add(nlc);
                     calculation = nc;
 
-                    GALDALOR.NMCP.WorkflowManager.BL.Utility.BackgroundSaving.Save("Copy calculation", calculation);
+                    GALDALOR.NMCP.WorkflowManager.BL.Utility.BackgroundSaving.Save("Copy calculation", calculation, SavingType.Add);
                 }
                 else if (lc.Calculation == null && lc.XmlCalculation != null) {
                     MessageBox.Show("Copy offline calculation is not supported now");
@@ -544,10 +544,10 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
             // The overview shows the filter values as typed in the combos, not the values applied
             // to each project.
-            tableOverview.AddRow("Project name:", comboProjectNameFilter.Text);
-            tableOverview.AddRow("Responsible:", comboResponsibleFilter.Text);
-            tableOverview.AddRow("Unit:", comboUnitFilter.Text);
-            tableOverview.AddRow("Status:", comboStatusFilter.Text);
+            tableOverview.AddRow(new object[] { "Project name:", comboProjectNameFilter.Text });
+            tableOverview.AddRow(new object[] { "Responsible:", comboResponsibleFilter.Text });
+            tableOverview.AddRow(new object[] { "Unit:", comboUnitFilter.Text });
+            tableOverview.AddRow(new object[] { "Status:", comboStatusFilter.Text });
 
             rtf.AddText("\r\n");
 
@@ -573,8 +573,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
                 // The Unit column is filled from Department. The row's values must stay in the
                 // same order as the columns above.
-                table.AddRow(project.ProjectName, project.ProjectReference, project.Manufacturer, project.Description, project.ProjectCategory,
-                             project.Responsible, project.Department, d, project.Status);
+                table.AddRow(new object[] { project.ProjectName, project.ProjectReference, project.Manufacturer, project.Description, project.ProjectCategory,
+                             project.Responsible, project.Department, d, project.Status });
             }
 
             rtf.AddText("\r\n");
@@ -642,7 +642,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 foreach (var cal in _filteredcalclist)
                     if (cal.IsCalculation)
                     {
-                        table.AddRow(cal.Name, cal.ProductName, cal.Tool, cal.ToolVersion, cal.ModifiedBy, cal.LastModified, cal.Status);
+                        table.AddRow(new object[] { cal.Name, cal.ProductName, cal.Tool, cal.ToolVersion, cal.ModifiedBy, cal.LastModified, cal.Status });
                     }
 
                 rtf.AddText("\r\n");

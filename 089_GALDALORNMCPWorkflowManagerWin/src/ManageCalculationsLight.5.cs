@@ -13,6 +13,8 @@ using static GALDALOR.NMCP.WorkflowManager.BL.Utility;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using GALDALOR.NMCP.WorkflowManager.Sqlite;
+using Utility = GALDALOR.NMCP.WorkflowManager.BL.Utility;
+using IComponent = GALDALOR.NMCP.WorkflowManager.Models.IComponent;
 
 namespace GALDALOR.NMCP.WorkflowManager.Win
 {
@@ -179,7 +181,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     FixIcon(lc2);
                     DeleteCalculationImpl(lc);
                     GALDALOR.NMCP.WorkflowManager.BL.Utility.BackgroundSaving.Save("Copy Calculation", calc2);
-                    GALDALOR.NMCP.WorkflowManager.BL.Utility.BackgroundSaving.Save("Delete calculation", lc.Calculation, SavingType.Deleting);
+                    GALDALOR.NMCP.WorkflowManager.BL.Utility.BackgroundSaving.Save("Delete calculation", lc.Calculation, SavingType.Delete);
                 }
                 _filteredcalclist.Remove(lc);
                 dgvAttaCalcs.Invalidate();
@@ -392,7 +394,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                         tvFunctions.SelectedNode.Expand();
                     }
                 }
-                BackgroundSaving.Save("Manage Calculations Tool - Add Function");
+                Utility.BackgroundSaving.Save("Manage Calculations Tool - Add Function");
             }
         }
 
@@ -432,7 +434,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     tvFunctions.SelectedNode.Text = WorkflowCommon.GetFunctionNodeText(objFunction, Settings.Default.ShowShortName);
                     tvFunctions.SelectedNode.ImageKey = frmAddFunction.SelectedIconKey;
                     tvFunctions.SelectedNode.SelectedImageKey = frmAddFunction.SelectedIconKey;
-                    BackgroundSaving.Save("Manage Calculations Tool - Edit Function");
+                    Utility.BackgroundSaving.Save("Manage Calculations Tool - Edit Function");
                 }
             }
         }
@@ -477,7 +479,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
                     tvFunctions.SelectedNode.Parent.Nodes.Remove(tvFunctions.SelectedNode);
                     tvFunctions.SelectedNode = delNode;
-                    BackgroundSaving.Save("Manage Calculations Tool - Delete selected object");
+                    Utility.BackgroundSaving.Save("Manage Calculations Tool - Delete selected object");
                 }
             }
         }

@@ -12,6 +12,7 @@ using GALDALOR.NMCP.WorkflowManager.BL.Properties;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Sqlite;
 using GALDALOR.NMCP.WorkflowManager.Update;
+using Utility = GALDALOR.NMCP.WorkflowManager.BL.Utility;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using System.IO;
 
@@ -482,7 +483,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
             // Delete is blocked as soon as the selection contains any calculation whose status is
             // not draft for this user.
-            bool hasnondraft = HasNonDraftStatusCalForVeritUser();
+            bool hasnondraft = HasNonDraftStatusCalForCaldelioUser();
 
             btnDelete.Enabled = fun_or_calc && _calclist.Count != 0 && realproject != null && !realproject.Completed && hasnondraft == false;
             // Copying, duplicating and history need the server, so they stay disabled while

@@ -33,7 +33,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
         private void CopyToLocalClicked(object sender, EventArgs e)
         {
-            this.CopyToDatabase(ConnectionMode.Local);
+            this.CopyToDatabase(ConnectionMode.Sqlite);
         }
 
         private void CopyToServerClicked(object sender, EventArgs e)
@@ -45,7 +45,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 MessageBox.Show("Fail to connect to SQL Server. Please try it later.", "Nauticus Machinery", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            this.CopyToDatabase(ConnectionMode.MachineERP);
+            this.CopyToDatabase(ConnectionMode.EntityFramework);
         }
 
         private void CopyToDatabase(ConnectionMode mode)

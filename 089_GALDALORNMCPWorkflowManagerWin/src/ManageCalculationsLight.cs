@@ -214,9 +214,9 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 dgvAttaCalcs.SupportCopyPaste(e);
             };
             drawingHighlight.ImageDrop += drawingHighlight_ImageDrop;
-            comboShowCalculations.Items.Add(new CalculationFilter(DefaultFilter, ToolType.All));
+            comboShowCalculations.Items.Add(new CalculationFilter(DefaultFilter, ToolType.AnyTool));
             comboShowCalculations.Items.Add(new CalculationFilter("Nauticus", ToolType.Nauticus));
-            comboShowCalculations.Items.Add(new CalculationFilter("Tool Library", ToolType.ToolLibrary));
+            comboShowCalculations.Items.Add(new CalculationFilter("Tool Library", ToolType.Library));
             comboShowCalculations.Items.Add(new CalculationFilter("Attachment", ToolType.Attachment));
             // The "All" filter at index 0 covers the Attachment, Nauticus and ToolLibrary tool
             // types.
@@ -232,7 +232,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             // The toolbars stay disabled until LoadProjectListCompleted sees that both background
             // loads are done.
             SetToolbarStatus(false);
-            if (ObjectContainer.CurrentMode == ConnectionMode.Server)
+            if (ObjectContainer.CurrentMode == ConnectionMode.EntityFramework)
             {
                 var conStr = ConfigurationHelper.GetEFConnectionString();
                 if (!GALDALOR.NMCP.WorkflowManager.EntityFramework.Utility.TryConnect(conStr))
@@ -250,7 +250,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
             // Local mode uses SQLite, so the function tree is turned off and the stored setting is
             // cleared. Only this mode watches for the need to vacuum.
-            if (ObjectContainer.CurrentMode == ConnectionMode.Local)
+            if (ObjectContainer.CurrentMode == ConnectionMode.Sqlite)
             {
                 //disable function tree in local mode
                 btnViewFunctionTree.Enabled = false;
@@ -281,7 +281,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             // The handler is created once and reused. The HasEventHandlers checks keep repeated
             // calls from RefreshWarningMessage from subscribing the same handler twice, which
             // would fire the warning twice.
-            vacuumhandler ??= new VacuumHandler();
+            vacuumhandler ??= VacuumHandler.Singleton;
             if (!vacuumhandler.HasEventHandlers(nameof(vacuumhandler.WarningEvent)))
             {
                 vacuumhandler.WarningEvent += Vacuumhandler_Warning;
@@ -407,9 +407,9 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
         private void ConnectToServer(object sender, DoWorkEventArgs e)
         {
-            if (ObjectContainer.CurrentMode == ConnectionMode.Server)
+            if (ObjectContainer.CurrentMode == ConnectionMode.EntityFramework)
             {
-                var connectionstring = new ConnectionStringCryptor(ConfigurationHelper.GetEFConnectionString()).ConnectionString;
+                var connectionstring = new GALDALOR.NMCP.Common.Core.Security.ConnectionStringCryptor(ConfigurationHelper.GetEFConnectionString(), GALDALOR.NMCP.Common.Core.Security.CryptorEnum.AES).ConnectionString;
                 e.Result = Utility.CanConnectToServer(connectionstring);
             }
             else
@@ -539,7 +539,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
             // The vacuum check applies only to the local SQLite database, so server mode never
             // shows the warning.
-            if (ObjectContainer.CurrentMode == ConnectionMode.Server)
+            if (ObjectContainer.CurrentMode == ConnectionMode.EntityFramework)
             {
                 return;
             }

@@ -32,7 +32,12 @@ namespace GALDALOR.Nauticus.Hull.Model
         Tslot = 11,
         UserDefined = 12,
         // The other stiffener kind the rule calculator's slenderness check (155) turns away; no evidence for its code: appended.
-        Other = 13
+        Other = 13,
+        // names the transverse bulkhead plugin (206) uses
+        L,
+        Longitudinal,
+        S,
+        Z,
     }
     
     public enum EnumCSRHFatLoadCases

@@ -67,6 +67,8 @@ namespace GALDALOR.Commons.StructuralModel
             WT_InnerBottomThickness,
             WT_Material,
             WebAngleToAttachedPlate,
+            // names the transverse bulkhead plugin (206) uses
+            PenetratedPlateStiffWebAngle,
         }
 
         /// <summary>

@@ -632,6 +632,27 @@ namespace GALDALOR.Commons.SurfaceGeometry
         Workdeck,
         // a transition surface between two structures, which the rule service's concept mapping skips (245)
         Transition,
+        // names the transverse bulkhead plugin (206) uses
+        Strength,
+        Inner,
+        Hopper,
+        Deck,
+        UpperDeck,
+        SecondDeckUpperDeck,
+        WeatherDeckBoundary,
+        TopSideTankBottom,
+        HatchCoaming,
+        TBTopSideCurvature,
+        Wrong,
+        Bulkhead_BHD_AS,
+        Bulkhead_BhdInnB_AS,
+        Bulkhead_BhdInnB_BB,
+        Bulkhead_BhdInnB_PS,
+        Bulkhead_BhdInnB_SB,
+        Bulkhead_HatchInnB_AS,
+        Bulkhead_HatchInnB_SB,
+        Bulkhead_Hatch_AS,
+        Bulkhead_Hatch_SB,
     }
 
     /// <summary>
@@ -751,6 +772,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
         // the hull geometry curve loader (176) uses these
         CarlingStandardGirder,
         CarlingStandardStringer,
+        // names the transverse bulkhead plugin (206) uses
+        WayNot,
+        QualityOfferedSteel,
+        WTDBkt,
     }
 
     /// <summary>
@@ -839,6 +864,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
         YZ,
         ZX,
         Z_ARB,
+        // names the transverse bulkhead plugin (206) uses
+        AxialNormalPlane,
+        RadialNormalPlane,
     }
 
     /// <summary>
@@ -857,6 +885,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
         CoordinatePlane,
         SinglePlane,
         TransversePlane,
+        // names the transverse bulkhead plugin (206) uses
+        IntersectionPoint,
     }
 
     /// <summary>

@@ -21,6 +21,9 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
     /// </summary>
     public CalculationToolAdapter(CalculationTool calc) : base(calc.OID) { InitProperties(); }
 
+    // The library tool writes its file data in each setter, so nothing is left to write here.
+    public void ForceUpdate() { }
+
     Models.ActionType ICalculationTool.RevisionAction
     {
       get

@@ -44,5 +44,6 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
         string ResponsibleUnit { get; set; }
         string RuleEdition { get; set; }
         void InitialMissingAttributes();
+        void ForceUpdate();
     }
 }

@@ -5,6 +5,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
     /// </summary>
     public enum ToolType
     {
-        Nauticus, Library, Attachment, Undefined, NonNauticus, Manual, User, EngineeringTool, NauticusCalculationTool, Calculation, NMCPFreeware, MachineVibration, TorsionalVibration, Brix, COM, Excel, FormFlow
+        Nauticus, Library, Attachment, Undefined, NonNauticus, Manual, User, EngineeringTool, NauticusCalculationTool, Calculation, NMCPFreeware, MachineVibration, TorsionalVibration, Brix, COM, Excel, FormFlow,
+        AnyTool
     }
 }

@@ -12,6 +12,9 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
     {
         public event System.EventHandler<ExecuteRoutedEventArgs> Click;
 
+        /// <summary>Whether the button is drawn as the one to press.</summary>
+        public bool IsHighlighted { get; set; }
+
         protected override void OnMouseLeftButtonUp(System.Windows.Input.MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonUp(e);
@@ -84,6 +87,8 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
     /// <summary>The application menu shown over the window.</summary>
     public class Backstage : ItemsControl
     {
+        /// <summary>The tab shown.</summary>
+        public object SelectedItem { get; set; }
     }
 
     public class BackstageTab : HeaderedContentControl

@@ -57,6 +57,7 @@ namespace OBBEBEX.ShipRules.PanelCalcComponent
         void ClearResults();
         bool CalculateThisPlate { get; set; }
         List<IPcRectPanel> RectPanels { get; }
+        string ScriptId { get; }
     }
 
     public interface IPcRectPanel
@@ -92,6 +93,7 @@ namespace OBBEBEX.ShipRules.PanelCalcComponent
         IPcStructurePart PcStructurePart { get; }
         List<IPcPlate> PcPlates { get; }
         string ScriptId { get; }
+        List<IPcStiffener> PcStiffeners { get; }
     }
 
     public interface IPcStiffenerSpan
@@ -125,6 +127,8 @@ namespace OBBEBEX.ShipRules.PanelCalcComponent
         string MaterialName { get; }
         void ClearResults();
         bool CalculateThisStiffener { get; set; }
+        string ScriptId { get; }
+        List<IPcStiffenerConnection> PcStiffenerConnections { get; }
     }
 
     /// <summary>A longitudinal stiffener of a panel (the transverse bulkhead keeps an empty list of them).</summary>

@@ -134,6 +134,10 @@ namespace OBBEBEX.ShipRules.PanelCalcComponent
         /// <summary>Decks inside the hull or superstructure: tween, cargo, inner, accommodation, platform, stringer, superstructure and deckhouse decks.</summary>
         public static bool IsInternalDeck(MEnumLevel1 level1, MEnumLevel2 level2) => In(level1, InternalDecks) && IsPlating(level2);
 
+        /// <summary>The upper surface of a watertight internal deck: an internal deck plating, or any member lying flat (isHorizontal).</summary>
+        public static bool IsUpperSurfaceOfInternalDeck(bool isWatertight, MEnumLevel1 level1, MEnumLevel2 level2, bool isHorizontal) =>
+            isWatertight && (isHorizontal || IsInternalDeck(level1, level2));
+
         public static bool IsDeck(MEnumLevel1 level1, MEnumLevel2 level2) =>
             (In(level1, ExposedDecks) || In(level1, InternalDecks) || level1 == MEnumLevel1.WETDECK) && IsPlating(level2);
 

@@ -29,7 +29,8 @@ namespace GALDALOR.NMCP.Common.Core.RTF
         Center = 1,
         Right = 2,
         Justified = 3,
-        Distributed = 4
+        Distributed = 4,
+        Logical = 5
     }
 
     public enum RTFFooterType

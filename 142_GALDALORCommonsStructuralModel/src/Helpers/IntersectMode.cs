@@ -32,5 +32,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         FromPoint,
         Panel,
         UseCsEx,
+        // intersections through the surface pipeline (the application menu's cross-section export, 180)
+        UseSurfacePipeline,
     }
 }

@@ -37,5 +37,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Positive,
         Right,
         Stbd,
+        // names the transverse bulkhead plugin (206) uses
+        Secondary,
     }
 }

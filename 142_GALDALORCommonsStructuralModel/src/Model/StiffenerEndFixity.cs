@@ -29,6 +29,9 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// Specify boundary conditions reflecting continuous stiffeners. The reduced reduced bending moment and reduced shear force in supports are calculated.
         /// </summary>
         [Description("Specify")]
-        Specified = 5
+        Specified = 5,
+        // names the transverse bulkhead plugin (206) uses
+        EndFixed,
+        Free,
     }
 }

@@ -17,5 +17,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
         Beam,
         TypeA,
+        // names the transverse bulkhead plugin (206) uses
+        VerticalGirder,
     }
 }

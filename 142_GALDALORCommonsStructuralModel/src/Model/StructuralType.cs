@@ -50,5 +50,9 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Longitudinal,
         Transverse,
         Plate,
+        // the rule service (245)
+        [Description("Single Bottom Longitudinal Bulkhead")]
+        [Category("Longitudinal")]
+        SingleBottomLongitudinalBulkhead,
     }
 }

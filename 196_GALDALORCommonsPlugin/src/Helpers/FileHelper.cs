@@ -27,6 +27,19 @@ namespace GALDALOR.Commons.Plugin.Helpers
         }
 
         /// <summary>
+        /// As GetRelativePath above; a path outside the root throws when throwIfOutside is set, instead of giving "Error".
+        /// </summary>
+        public static string GetRelativePath(string path, string root, bool inclFilename, bool throwIfOutside)
+        {
+            var relativePath = GetRelativePath(path, root, inclFilename);
+            if (throwIfOutside && relativePath == "Error")
+            {
+                throw new ArgumentException($"'{path}' is not below '{root}'.");
+            }
+            return relativePath;
+        }
+
+        /// <summary>
         /// The storage file name of a plugin item: its name, with the characters a file name can't
         /// hold replaced by '_', and the extension ("Design parameters", "xml" gives
         /// "Design parameters.xml").

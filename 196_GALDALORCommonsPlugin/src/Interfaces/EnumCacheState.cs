@@ -45,5 +45,10 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         UpdateByPriority,
         NeedsRegen,
         SkippedStored,
+        // names the transverse bulkhead plugin (206) uses
+        Cached,
+        ConceptRelationsHasBeenUpdated,
+        FullyInitialized,
+        New,
     }
 }

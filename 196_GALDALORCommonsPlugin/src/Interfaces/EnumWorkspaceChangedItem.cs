@@ -26,6 +26,8 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         EntireModel,
         SeaSurface,
         /// <summary>The whole workspace (the application menu's general settings, 180).</summary>
-        All
+        All,
+        /// <summary>The ship data (the application menu's shared ship data refresh, 180).</summary>
+        ShipData
     }
 }

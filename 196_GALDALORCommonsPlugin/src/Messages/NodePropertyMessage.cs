@@ -21,6 +21,11 @@ namespace GALDALOR.Commons.Plugin.Messages
     AddingSpecialPoint,
     // a general cross section was imported and is shown (general cross-section plugin, 276)
     View,
+    // names the transverse bulkhead plugin (206) uses
+    AllPanels,
+    FromUndoRedo,
+    NameChanged,
+    Update,
   }
 
   public enum EnumMultiUserAction
@@ -53,7 +58,12 @@ namespace GALDALOR.Commons.Plugin.Messages
     Modified,
     Unmodified,
     CheckOutReadOnly,
-    CheckOutEditable
+    CheckOutEditable,
+    // the application menu (180): the local copies of shared items are deleted, locked, unlocked or read again
+    DeletingLocal,
+    LockingLocal,
+    UnlockingLocal,
+    Refreshing
   }
 
   /// <summary>
@@ -77,9 +87,19 @@ namespace GALDALOR.Commons.Plugin.Messages
     FrameTable = 0x04,
 
     /// <summary>
+    /// Event should be sent to the frame spacing views (the application menu, 180)
+    /// </summary>
+    FrameSpacing = 0x08,
+
+    /// <summary>
     /// Event can be sent to any expertise
     /// </summary>
-    Any = 0xFF
+    Any = 0xFF,
+
+    /// <summary>
+    /// Event should be sent to the cross-section design plot view (the rule service, 245)
+    /// </summary>
+    CrossSectionDesign_PlotView = 0x10,
   }
 
   public enum GridPickerMode
@@ -188,5 +208,14 @@ namespace GALDALOR.Commons.Plugin.Messages
     Unknown,
     // the compartments-and-loads model (291): the intersections of all parts were loaded
     GraphicsLoaded,
+    // the application menu (180): a workspace opened from the depot, a new workspace added, the view models refreshed
+    // after an import
+    OpenedFromDepot,
+    Add,
+    RefreshedViewModel,
+    // names the transverse bulkhead plugin (206) uses
+    CurrentItemChanged,
+    // the rule service (245): its rule results were written, its workspace is to be refreshed, its save finished
+    RuleResultsUpdated, RefreshWorkspace, SaveCompleted,
   }
 }

@@ -31,6 +31,11 @@ namespace GALDALOR.Commons.Plugin.Messages
         All, GeneralCrossSectionChanged,
         // the General Cross Section program (014): the workspace's file name changed
         FileName,
+        // names the transverse bulkhead plugin (206) uses
+        ResetGraphics,
+        Transactions,
+        // the application menu (180): a model was imported into the workspace
+        ImportedModel,
     }
 
     /// <summary>
@@ -41,7 +46,11 @@ namespace GALDALOR.Commons.Plugin.Messages
         Moved, Modified, GeometryChanged, StructureChanged, OuterShellChanged, CrossectionLoaded, AutoGenerating, Changed,
         Delete,
         Create,
-        BulkheadCommand
+        BulkheadCommand,
+        // names the transverse bulkhead plugin (206) uses
+        PartChanged,
+        Updated,
+        WorkspaceChanged,
     }
 
     /// <summary>
@@ -57,6 +66,8 @@ namespace GALDALOR.Commons.Plugin.Messages
         Off, Node,
         // adding nodes started and stopped (cross-section plugin's plate seam properties, 269)
         Started, Stopped,
+        // names the transverse bulkhead plugin (206) uses
+        OnMouseDown,
     }
 
     /// <summary>

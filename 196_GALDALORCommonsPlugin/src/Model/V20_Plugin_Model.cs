@@ -95,7 +95,9 @@ namespace GALDALOR.Commons.Plugin.Model
     Resources = 1,
     AllGeometries,
     PartialGeometry,
-    Import
+    Import,
+    // a global 3D model (OCX, IGES, 3DM files) imported from the application menu (180)
+    Global3DModel
   }
 
   public enum LabelVisisbilityMode

@@ -9,13 +9,16 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using OBBEBEX.ShipRules.PanelCalcComponent;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 using OBBEBEX.One.Geometry;
+using Material = GALDALOR.Nauticus.ShipData.Plugin.Model.Material;
 
 
 namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
@@ -247,7 +250,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
             double distanceFromBLToBulkheadMidHeight = 0;
             if (IsSuperstructureEndBulkhead || IsDeckhouseEndBulkhead || IsDeckhouseSide)
             {
-                List<Surface> surfs = TrvBhdPart.GetAllSurfaces(Level1Position, Level2Position);
+                List<Surface> surfs = TrvBhdPart.GetAllSurfaces((EnumSurfaceFunctionType)Level1Position, (EnumSurfaceFunctionTypeLevel2)Level2Position, true);
                 if (surfs.Any())
                 {
                     BoundingBox bb = new BoundingBox();
@@ -330,7 +333,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
         {
             ySb = yPo = 0;
             // Both outputs stay 0 whenever this returns false.
-            if (Level2Position != MEnumLevel2.Stringer || Panel == null)
+            if (Level2Position != MEnumLevel2.STRINGER || Panel == null)
             {
                 return false;
             }
@@ -341,7 +344,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
             {
                 return false;
             }
-            var surfaces = Panel.GetSurfaces(Level1Position, Level2Position);
+            var surfaces = Panel.GetSurfaces((EnumSurfaceFunctionType)Level1Position, (EnumSurfaceFunctionTypeLevel2)Level2Position);
             if (surfaces.Count > 0)
             {
                 // The union of all matching surface boxes gives the transverse extent; box values
@@ -372,13 +375,13 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
             }
 
             if (Level1Position != MEnumLevel1.Bulkhead && Level1Position != MEnumLevel1.AllHull
-                && Level1Position != MEnumLevel1.Deck && Level1Position != MEnumLevel1.DeckhouseDeck 
+                && Level1Position != MEnumLevel1.Deck && Level1Position != MEnumLevel1.HOUSE_DECK 
                 && Level1Position != MEnumLevel1.DeckhouseTopAndDeck
-                && Level1Position != MEnumLevel1.DeckhouseTop)
+                && Level1Position != MEnumLevel1.HOUSE_TOP)
             {
                 return false;
             }
-            var surfaces = Panel.GetSurfaces(Level1Position, Level2Position);
+            var surfaces = Panel.GetSurfaces((EnumSurfaceFunctionType)Level1Position, (EnumSurfaceFunctionTypeLevel2)Level2Position);
             if (surfaces.Count > 0)
             {
                 // The union of all matching surface boxes gives the vertical extent, returned in
@@ -433,13 +436,13 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                                                               seg.FunctionTypeLevel2.Value ==
                                                               EnumSurfaceFunctionTypeLevel2.QualityOfferedSteel &&
                                                               (seg.FunctionType.Value ==
-                                                               EnumSurfaceFunctionType.StrengthDeck
+                                                               EnumSurfaceFunctionType.STRDECK
                                                                || seg.FunctionType.Value ==
                                                                EnumSurfaceFunctionType.Deck)).ToList())
             {
                 // Only the first deck segment that the axis through iY meets decides the result;
                 // later segments are not checked.
-                var intersect = s.IntersectAxis(iYConv, EnumCoordinate.x);
+                var intersect = s.IntersectAxis(iYConv, EnumCoordinate.X);
                 if (intersect != null)
                 {
                     // and not below the corrosion limit
@@ -466,8 +469,8 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                 // Uses rule length L; the method below is the same test on Lll. Both need BC-A or
                 // BC-B and a length of at least 150.
                 if (buildProfile.L >= 150
-                    && ((EnumClassNotationsBulk) shipRule.Bulkcarrier == EnumClassNotationsBulk.BcA ||
-                        (EnumClassNotationsBulk) shipRule.Bulkcarrier == EnumClassNotationsBulk.BcB))
+                    && ((EnumClassNotationsBulk) shipRule.Bulkcarrier == EnumClassNotationsBulk.BULKCARRIER_BC_A ||
+                        (EnumClassNotationsBulk) shipRule.Bulkcarrier == EnumClassNotationsBulk.BULKCARRIER_BC_B))
                 {
                     return true;
                 }
@@ -481,8 +484,8 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                 var buildProfile = pcStructurePart.HullModelShip.MainDimensions;
                 var shipRule = pcStructurePart.HullModelShip.ApplicableRules;
                 if (buildProfile.Lll >= 150
-                    && ((EnumClassNotationsBulk)shipRule.Bulkcarrier == EnumClassNotationsBulk.BcA ||
-                        (EnumClassNotationsBulk)shipRule.Bulkcarrier == EnumClassNotationsBulk.BcB))
+                    && ((EnumClassNotationsBulk)shipRule.Bulkcarrier == EnumClassNotationsBulk.BULKCARRIER_BC_A ||
+                        (EnumClassNotationsBulk)shipRule.Bulkcarrier == EnumClassNotationsBulk.BULKCARRIER_BC_B))
                 {
                     return true;
                 }
@@ -647,7 +650,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                 var compData2 = structurePart.HullModelShip.Compartments.GetCSRHCompartmentDataSimpleFromCsisComp(comp2);
                 // The second compartment is only checked when the first is not an oil, centre or
                 // slop tank; a non-heated oil tank first hides a heated one second.
-                if (compData1.Type == Hull.Basis.CSRCompartmentTypeEnum.OilTank
+                if (compData1.Type == Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank
                     || compData1.Type == Hull.Basis.CSRCompartmentTypeEnum.CentreTank
                     || compData1.Type == Hull.Basis.CSRCompartmentTypeEnum.SlopTank)
                 {
@@ -656,7 +659,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                         return true;
                     }
                 }
-                else if (compData2.Type == Hull.Basis.CSRCompartmentTypeEnum.OilTank
+                else if (compData2.Type == Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank
                     || compData2.Type == Hull.Basis.CSRCompartmentTypeEnum.CentreTank
                     || compData2.Type == Hull.Basis.CSRCompartmentTypeEnum.SlopTank)
                 {

@@ -11,7 +11,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
     /// <summary>
     /// Stores every argument as given, without validation or unit conversion.
     /// </summary>
-    public TrvBhdPcConnectionStrengthData(double pressure, bool isCurrentCompartment, string designLoadSet, string loadType, double draught, int acceptanceCriteria)
+    public TrvBhdPcConnectionStrengthData(double pressure, bool isCurrentCompartment, string designLoadSet, string loadType, double draught, int acceptanceCriteria = 0)
     {
       Pressure = pressure;
       IsCurrentCompartment = isCurrentCompartment;

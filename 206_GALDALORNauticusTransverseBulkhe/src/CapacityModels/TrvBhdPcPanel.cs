@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.ShipRules.PanelCalcComponent;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
@@ -98,13 +100,13 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
       // The result is null when the structure part is not a TransverseBulkheadPart. Then the
       // method returns false with both outputs at zero.
       var uvSegList = (PcStructurePart as TransverseBulkheadPart)?.AllSegments.Where(
-            p => (int) p.FunctionType == (int) level1Pos 
-            && (int) p.FunctionTypeLevel2 == (int) level2Pos);
+            p => (int) p.FunctionType.Value == (int) level1Pos 
+            && (int) p.FunctionTypeLevel2.Value == (int) level2Pos);
       if (uvSegList != null && uvSegList.Any())
       {
         foreach (var seg in uvSegList)
         {
-          if (seg.StartNode != null)
+          if (seg.StartNode.HasValue)
           {
             // A strict comparison means that with equal |X| the first node found keeps its z, and
             // a node at X = 0 never replaces the initial z of 0.
@@ -115,7 +117,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
             }
           }
 
-          if (seg.EndNode != null)
+          if (seg.EndNode.HasValue)
           {
             if (Math.Abs(seg.EndNode.Value.X) > yM)
             {
@@ -147,10 +149,10 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
       {
         if (plate.Level1Position == MEnumLevel1.SUPERSTRUCTURE ||
             plate.Level1Position == MEnumLevel1.SUPERSTRUCTURE_PROT_LIN ||
-            plate.Level1Position == MEnumLevel1.SUPERSTRUCTURE_SIDE ||
+            plate.Level1Position == MEnumLevel1.SUPER_SIDE ||
             plate.Level1Position == MEnumLevel1.DECKHOUSE ||
             plate.Level1Position == MEnumLevel1.DECKHOUSE_PROT_LIN ||
-            plate.Level1Position == MEnumLevel1.DECKHOUSE_SIDE)
+            plate.Level1Position == MEnumLevel1.HOUSE_SIDE)
         {
           return true;
         }

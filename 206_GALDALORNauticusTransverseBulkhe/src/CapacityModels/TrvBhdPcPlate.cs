@@ -1,5 +1,8 @@
 using OBBEBEX.One.Geometry;
 using OBBEBEX.ShipRules.PanelCalcComponent;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.StructuralModel.Model;
@@ -8,9 +11,7 @@ using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using System.Collections.Generic;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.CrossSectionModel;
-using GALDALOR.Nauticus.Hull.HullModel;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using System;
 using System.Linq;
 
@@ -440,8 +441,8 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                 var compTypeList = GetCompartmentTypes();
                 // True only when a sea suction tunnel lies on one side of some panel piece and a
                 // different compartment type appears as well.
-                return compTypeList.Any(p => p == CSRCompartmentTypeEnum.sea_suction_tunnel)
-                       && compTypeList.Any(p => p != CSRCompartmentTypeEnum.sea_suction_tunnel);
+                return compTypeList.Any(p => p == CSRCompartmentTypeEnum.SeaChest)
+                       && compTypeList.Any(p => p != CSRCompartmentTypeEnum.SeaChest);
             }
         }
 
@@ -585,7 +586,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                 double thicknessYielding = 0;
                 // The plate needs the largest yielding thickness required by any of its panel
                 // pieces; with no pieces this gives 0.
-                foreach (IPcRectPanel rectPanel in RectPanels)
+                foreach (TrvBhdPcRectPanel rectPanel in RectPanels)
                 {
                     if (rectPanel.RequiredThicknessYielding > thicknessYielding)
                     {
@@ -648,7 +649,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
             // Only watertight plates count as boundaries; after that, a match on either side of
             // any panel piece is enough.
             if (!IsCompartmentBoundary) return false;
-            foreach (IPcRectPanel rectPanel in RectPanels)
+            foreach (TrvBhdPcRectPanel rectPanel in RectPanels)
             {
                 if (compartmentTypes.Contains(rectPanel.GetCurrentCompartmentType())) return true;
                 if (compartmentTypes.Contains(rectPanel.GetAdjacentCompartmentType())) return true;
@@ -665,7 +666,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                 return false;
             }
 
-            return RectPanels.Any(epp =>
+            return RectPanels.OfType<TrvBhdPcRectPanel>().Any(epp =>
                 compartmentTypes.Contains(epp.GetAdjacentCompartmentType()) ||
                 compartmentTypes.Contains(epp.GetCurrentCompartmentType()));
         }
@@ -766,7 +767,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
             get
             {
                 bool result = false;
-                foreach (IPcRectPanel rectPanel in RectPanels)
+                foreach (TrvBhdPcRectPanel rectPanel in RectPanels)
                 {
                     if (PcUtils.IsBottom(rectPanel.Level1Position, rectPanel.Level2Position))
                     {
@@ -783,7 +784,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
             get
             {
                 bool result = false;
-                foreach (IPcRectPanel rectPanel in RectPanels)
+                foreach (TrvBhdPcRectPanel rectPanel in RectPanels)
                 {
                     if (PcUtils.IsBilge(rectPanel.Level1Position, rectPanel.Level2Position))
                     {
@@ -800,7 +801,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
             get
             {
                 bool result = false;
-                foreach (IPcRectPanel rectPanel in RectPanels)
+                foreach (TrvBhdPcRectPanel rectPanel in RectPanels)
                 {
                     if (PcUtils.IsSide(rectPanel.Level1Position, rectPanel.Level2Position))
                     {
@@ -827,21 +828,21 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                 else
                 {
                     // Check that the geometric position codes are valid - at present no code to distinguish between upper, upper-intermediate, middle, lower-intermediate, and lower.
-                    foreach (IPcRectPanel rectPanel in RectPanels)
+                    foreach (TrvBhdPcRectPanel rectPanel in RectPanels)
                     {
-                        if (rectPanel.Level1Position != MEnumLevel1.bottom
+                        if (rectPanel.Level1Position != MEnumLevel1.GBOTTOM
                             && rectPanel.Level1Position != MEnumLevel1.outer_bottom
-                            && rectPanel.Level1Position != MEnumLevel1.inner_bottom
+                            && rectPanel.Level1Position != MEnumLevel1.INNERBOTT
                             && rectPanel.Level1Position != MEnumLevel1.outer_bilge
                             && rectPanel.Level1Position != MEnumLevel1.inner_bilge
-                            && rectPanel.Level1Position != MEnumLevel1.side)
+                            && rectPanel.Level1Position != MEnumLevel1.SIDE)
                         {
                             _validPositionCode = false;
                             return false;
                         }
                         else
                         { 
-                            if (rectPanel.Level2Position != MEnumLevel2.none)
+                            if (rectPanel.Level2Position != MEnumLevel2.Undefined)
                             {
                                 _validPositionCode = false;
                                 return false;

@@ -2,34 +2,27 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.ShipRules.PanelCalcComponent;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.StructuralModel.Analyses;
 using GALDALOR.Commons.StructuralModel.Helpers;
-using GALDALOR.Commons.StructuralModel.ImportExport;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Nauticus.CrossSectionPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.CrossSection.Kernel.Model;
 using GALDALOR.Nauticus.Hull.CrossSection.OM;
-using GALDALOR.Nauticus.Hull.CrossSection.Util;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.HullModel.Helpers;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.PluginInterfaces.Projection;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Model.Enums;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Helpers;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Models;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Helpers;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Hull.CsisModel.SSDataDS;
 using GALDALOR.Nauticus.ShipData;
 
 namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
@@ -713,7 +706,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
         {
             get
             {
-                return LongSideDirection == LongSideDirectionEnum.TransverseFraming;
+                return LongSideDirection == LongSideDirectionEnum.Transverse;
             }
         }
 
@@ -783,7 +776,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
         {
             get
             {
-                return IsBoundaryOf(CSRCompartmentTypeEnum.WaterBallast, CSRCompartmentTypeEnum.Cargo);
+                return IsBoundaryOf(CSRCompartmentTypeEnum.BallastWaterTank, CSRCompartmentTypeEnum.CargoHold);
             }
         }
 
@@ -911,7 +904,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
             {
                 // This panel type always reports transverse framing, so IsTransverselyStiffened is
                 // always true.
-                return LongSideDirectionEnum.TransverseFraming;
+                return LongSideDirectionEnum.Transverse;
             }
         }
 
@@ -1130,6 +1123,14 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                 return (CSRCompartmentTypeEnum)_currentCompartment.GetCompartmentType();
             }
             return CSRCompartmentTypeEnum.Undefined;
+        }
+
+        /// <summary>
+        /// True when this watertight piece has a compartment of one of the given types on either side.
+        /// </summary>
+        public bool IsBoundaryOf(params CSRCompartmentTypeEnum[] compartmentTypes)
+        {
+            return IsCompartmentBoundary && (compartmentTypes.Contains(GetCurrentCompartmentType()) || compartmentTypes.Contains(GetAdjacentCompartmentType()));
         }
 
         public CSRCompartmentTypeEnum GetAdjacentCompartmentType()
@@ -1465,7 +1466,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                     return false;
                 }
 
-                List<Surface> nodeList = Panel.GetSurfaces(Level1Position, Level2Position);
+                List<Surface> nodeList = Panel.GetSurfaces((EnumSurfaceFunctionType)Level1Position, (EnumSurfaceFunctionTypeLevel2)Level2Position);
                 if (nodeList.Count > 0)
                 {
                     var boundingBox = nodeList[0].BoundingBox;

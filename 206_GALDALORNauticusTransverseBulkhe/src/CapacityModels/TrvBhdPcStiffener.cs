@@ -1,7 +1,7 @@
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.Hull.CommonModels;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
@@ -12,7 +12,9 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
+using System.Linq;
 using System.Text;
+using Materials = GALDALOR.Nauticus.ShipData.Plugin.Model.Materials;
 
 namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels {
     /// <summary>
@@ -124,21 +126,21 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels {
         [ExcludeFromCodeCoverage]
         public string ProfileTypeName {
             get {
-                return Enum.GetName(typeof(ProfileType), ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType, ProfileType.ProfileNotApplicable));
+                return Enum.GetName(typeof(ProfileType), ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType, ProfileType.Undefined));
             }
         }
 
         public ProfileCategory ProfileCategory {
             get {
-                return ProfileTypeEnums.GetCategoryFromType(ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType, ProfileType.ProfileNotApplicable));
+                return ProfileTypeEnums.GetCategoryFromType(ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType, ProfileType.Undefined));
             }
         }
 
         [ExcludeFromCodeCoverage]
         public string ProfileDimensionString {
             get {
-                ProfileCategory profileCategory = ProfileTypeEnums.GetCategoryFromType(ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType, ProfileType.ProfileNotApplicable));
-                if ((profileCategory == ProfileCategory.MStiffener) || (profileCategory == ProfileCategory.BulbFlat)) {
+                ProfileCategory profileCategory = ProfileTypeEnums.GetCategoryFromType(ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType, ProfileType.Undefined));
+                if ((profileCategory == ProfileCategory.FlatBarsCategory) || (profileCategory == ProfileCategory.BulbFlat)) {
 
                     StringBuilder sb = new StringBuilder();
                     sb.Append(Stiffener.ProfilePropertyEntries[0].Properties.WebHeight.ValueInMillimeter.ToString("0.###", CultureInfo.InvariantCulture));
@@ -251,9 +253,9 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels {
                     return true;
                 }
                 var isSymmetrical = true;
-                if (StiffenerType == StiffenerTypeEnum.HP || StiffenerType == StiffenerTypeEnum.L || StiffenerType == StiffenerTypeEnum.Z) {
+                if (StiffenerType == StiffenerTypeEnum.Bulb || StiffenerType == StiffenerTypeEnum.L || StiffenerType == StiffenerTypeEnum.Z) {
                     isSymmetrical = false;
-                } else if (StiffenerType == StiffenerTypeEnum.FB) {
+                } else if (StiffenerType == StiffenerTypeEnum.FlatBar) {
                     isSymmetrical = StType == 21 || StType == 28;
                 }
 
@@ -314,6 +316,9 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels {
                 return _isOnTankBoundary.Value;
             }
         }
+
+        /// <summary>A stiffener bounds a compartment where any of its spans does.</summary>
+        public override bool IsCompartmentBoundary => StiffenerSpans.OfType<TrvBhdLocalScantling>().Any(span => span.IsCompartmentBoundary);
 
         public bool IsMainFrame {
             get {

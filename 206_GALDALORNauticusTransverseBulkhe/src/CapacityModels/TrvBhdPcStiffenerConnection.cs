@@ -1,7 +1,9 @@
 using OBBEBEX.ShipRules.PanelCalcComponent;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Nauticus.Hull.CommonModels;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
@@ -388,7 +390,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                     // The row's minimum Z is divided by 1000 so that it is compared in the same
                     // unit as ZPos / 1000. For example, 1500 becomes 1.5.
                     refHeightForLowerPart = boundingBoxRow.mBBoxMinZ / 1000;
-                    return PcCompartmentHelper.IsLowerPart(ship, PcStiffenerSpanFront.GetCurrentCompartmentType(),
+                    return PcCompartmentHelper.IsLowerPart(ship, ((TrvBhdPcStiffenerSpan)PcStiffenerSpanFront).GetCurrentCompartmentType(),
                         refHeightForLowerPart, this.ZPos / 1000);
                 }
             }
@@ -416,7 +418,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                         refHeightForLowerPart = boundingBoxRow.mBBoxMinZ / 1000;
                         // The plate's minimum Z is passed here without the /1000 applied to ZPos
                         // in IsInLowerPart.
-                        return PcCompartmentHelper.IsLowerPart(ship, PcStiffenerSpanFront.GetCurrentCompartmentType(), refHeightForLowerPart,
+                        return PcCompartmentHelper.IsLowerPart(ship, ((TrvBhdPcStiffenerSpan)PcStiffenerSpanFront).GetCurrentCompartmentType(), refHeightForLowerPart,
                                 this._stiffenerConnectionConcept.PenetratedPlate.GetBoundingBox().MinPoint.Z);
                     }
                 }
@@ -503,7 +505,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
             // The workspace and ship data may be missing. The null-conditionals then leave
             // csisShipData null, and the non-CSR_H branch is taken.
             var pluginWorkspace =
-                OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>()
+                ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>()
                     ?.CurrentWorkspace as
                     GALDALOR.Commons.Plugin.Model.PluginWorkspace;
             var csisShipData = pluginWorkspace?.Children.OfType<GALDALOR.Nauticus.ShipData.Plugin.Model.ShipData>().FirstOrDefault()?.CsisShipData;
@@ -528,9 +530,9 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                 // row holds a non-empty mTgap.
                 this._welding.T_gap = 0;
                 //get the default value for Tgap
-                var cWeldingDefaults = this._stiffenerConnectionConcept.Model.ParentSurface.CSISModel.CShipData.CWeldingDefaults.Select()
+                var cWeldingDefaults = csisShipData?.DataSet.CWeldingDefaults.Select()
                     as GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS.CWeldingDefaultsRow[];
-                if (cWeldingDefaults.Any())
+                if (cWeldingDefaults?.Any() == true)
                 {
                     var psmGapWeldingDefault = cWeldingDefaults.First();
                     if (!psmGapWeldingDefault.IsmTgapNull() && !string.IsNullOrEmpty(psmGapWeldingDefault.mTgap))

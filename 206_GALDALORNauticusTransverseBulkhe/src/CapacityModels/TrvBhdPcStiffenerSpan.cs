@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.ShipRules.PanelCalcComponent;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel.Helpers;
@@ -11,7 +14,7 @@ using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CommonModels;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
@@ -92,8 +95,8 @@ public class TrvBhdPcStiffenerSpan : TrvBhdLocalScantling, IPcStiffenerSpan
 
             SetPosCode();
 
-            IsWatertight = _stiffenerSpanPlateIntersection?.StiffenerSpan.GetWatertight() ?? false;
-            _isExposedPartOfMachineryCasing = _stiffenerSpanPlateIntersection?.StiffenerSpan.GetMachineryCasing() ?? false;
+            IsWatertight = _stiffenerSpanPlateIntersection != null && GALDALOR.Commons.StructuralModel.Helpers.Utilities.GetWatertight(_stiffenerSpanPlateIntersection.StiffenerSpan);
+            _isExposedPartOfMachineryCasing = _stiffenerSpanPlateIntersection != null && GALDALOR.Commons.StructuralModel.Helpers.Utilities.GetMachineryCasing(_stiffenerSpanPlateIntersection.StiffenerSpan);
 
             var stiffenerSpan = _stiffenerSpanPlateIntersection?.StiffenerSpan;
 
@@ -334,7 +337,7 @@ public class TrvBhdPcStiffenerSpan : TrvBhdLocalScantling, IPcStiffenerSpan
         {
             if (_FBbottomGirderSpecialSlendernessReq == null)
             {
-                if (IsWatertight && StiffenerType == StiffenerTypeEnum.Longitudinal && GetCurrentCompartmentType() == CSRCompartmentTypeEnum.WaterBallast)
+                if (IsWatertight && StiffenerType == StiffenerTypeEnum.Longitudinal && GetCurrentCompartmentType() == CSRCompartmentTypeEnum.BallastWaterTank)
                 {
                     _FBbottomGirderSpecialSlendernessReq = GetNumberOfLongStiffenerBetweenBottomGirder(TrvBhdPart) == 2;
                 }
@@ -369,11 +372,11 @@ public class TrvBhdPcStiffenerSpan : TrvBhdLocalScantling, IPcStiffenerSpan
     public string ProfileTypeName =>
         Enum.GetName(typeof(ProfileType),
             ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(PcGeneralStiffenerSectionProperties.StiffenerProperties.StType,
-                ProfileType.Invalid));
+                ProfileType.Undefined));
 
     public ProfileCategory ProfileCategory =>
         ProfileTypeEnums.GetCategoryFromType(ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(PcGeneralStiffenerSectionProperties.StiffenerProperties.StType,
-            ProfileType.Invalid));
+            ProfileType.Undefined));
 
     public string ProfileDimensionString => PcGeneralStiffenerSectionProperties.StiffenerProperties.DimensionsString;
 
@@ -773,11 +776,11 @@ public class TrvBhdPcStiffenerSpan : TrvBhdLocalScantling, IPcStiffenerSpan
 
     public VesselAreaEnum GetVesselArea()
     {
-        var vesselArea = VesselAreaEnum.VesselAreaNone;
+        var vesselArea = VesselAreaEnum.Undefined;
         var curComp = GetCurrentCsisCompartment();
         if (curComp != null)
         {
-            vesselArea = CompartmentsDSF.GetCSISCompartmentVesselArea(curComp);
+            vesselArea = (VesselAreaEnum)CompartmentsDSF.GetCSISCompartmentVesselArea(curComp);
         }
 
         return vesselArea;
@@ -989,6 +992,10 @@ public class TrvBhdPcStiffenerSpan : TrvBhdLocalScantling, IPcStiffenerSpan
         return pcPointAtMiddleLength;
     }
 
+    // the panel calculation takes the middle point in the section plane (y, z)
+    GALDALOR.Nauticus.Hull.CrossSection.MPoint IPcStiffenerSpan.GetPointAtMiddleLength() =>
+        pcPointAtMiddleLength == null ? null : new GALDALOR.Nauticus.Hull.CrossSection.MPoint(pcPointAtMiddleLength.Y, pcPointAtMiddleLength.Z);
+
     public override IPcPoint pcStartPoint { get; set; }
 
     public override IPcPoint pcEndPoint { get; set; }
@@ -1053,7 +1060,7 @@ public class TrvBhdPcStiffenerSpan : TrvBhdLocalScantling, IPcStiffenerSpan
 
             return StiffenerSpanPlateIntersection.StiffenerSpan.EndFixity switch
             {
-                StiffenerEndFixity.EndFixed => EnumStiffenerEndFixity.EndFixed,
+                StiffenerEndFixity.EndFixed => EnumStiffenerEndFixity.BothEndsFixed,
                 StiffenerEndFixity.Free => EnumStiffenerEndFixity.Free,
                 _ => EnumStiffenerEndFixity.NotDefined
             };
@@ -1410,7 +1417,7 @@ public class TrvBhdPcStiffenerSpan : TrvBhdLocalScantling, IPcStiffenerSpan
     {
         get
         {
-            if (GetCurrentCompartmentType() == CSRCompartmentTypeEnum.Cargo)
+            if (GetCurrentCompartmentType() == CSRCompartmentTypeEnum.CargoHold)
             {
                 return true;
             }
@@ -1421,7 +1428,7 @@ public class TrvBhdPcStiffenerSpan : TrvBhdLocalScantling, IPcStiffenerSpan
 
     public bool IsHatchCoaming => (Level1Position == MEnumLevel1.beam_hatch_coaming ||
                                    Level1Position == MEnumLevel1.beam_hatch_cover) &&
-                                  Level2Position == MEnumLevel2.undefined;
+                                  Level2Position == MEnumLevel2.Undefined;
 
 
     public bool IsTransom => PcUtils.IsTransom(Level1Position, Level2Position);

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Commons.Plugin.Extensions;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Service;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
@@ -21,6 +19,9 @@ using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using GALDALOR.Commons.StructuralModel.Model;
+using GALDALOR.Commons.StructuralModel.Helpers;
+using GALDALOR.Commons.SurfaceGeometry.Model;
+using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
 using ISortableObject = GALDALOR.Commons.Plugin.Interfaces.ISortableObject;
 
 namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
@@ -62,7 +63,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                 // surface3DToPanel2DMap and geometryCopyMap, which the limit mapping and plate
                 // copy rely on.
                 CreateCrossSectionFrom3DModelCommand.CreateIntersectingPanels(trvBhdPart, globalPart, trvBhdPart.Position,
-                    out surface3DToPanel2DMap, out geometryCopyMap, isOwnerOperation: true);
+                    out surface3DToPanel2DMap, out geometryCopyMap);
 
                 CopyTransverseBulkhead(trvBhdPart, globalPart, trvBhdPart.Position, surface3DToPanel2DMap, geometryCopyMap);
             }
@@ -130,7 +131,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                     // global panel may map to only one bulkhead panel, or Add throws.
                     if (transverseBulkheadToGlobalModelPanelMap.TryGetValue(sc, out globalSourcePanel))
                     {
-                        var transverseBulkheadPanel = sc.CreateScantlingsPanel(null, null, null, null, EnumStrakeDirection.Unspecified, false);
+                        var transverseBulkheadPanel = sc.CreateScantlingsPanel(null, null, null, EnumStrakeDirection.Undefined, false);
                         allCreatedTransverseBulkheadPanelsCombined.Add(transverseBulkheadPanel);
                         globalSurfaceToTransverseBulkheadPanel.Add(globalSourcePanel, transverseBulkheadPanel);
 
@@ -139,7 +140,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                         // Only copy if Panel has Geometry
                         if (sc.Surface.Faces.Count > 0)
                         {
-                            transverseBulkheadPanel.CopyFrom(globalSourcePanel, null, copyMap, sortPlates: true);
+                            transverseBulkheadPanel.CopyFrom(globalSourcePanel, null, copyMap);
                             ConvertIndexPlatesToGeneralPlates(transverseBulkheadPanel);
                             GeneralUVPathHelper.ConvertCurvePathsToUVPath(transverseBulkheadPanel);
                             ReducePointsOnCutouts(transverseBulkheadPanel);
@@ -250,7 +251,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                     mapping.AddNewMapping(pointConcept, newPointConcept);
                 } else if (sortableObject is CurveConcept curveConcept)
                 {
-                    CurveConcept curveConceptCopy = curveConcept.CreateCopy(trvBhdPart, null, mapping);
+                    CurveConcept curveConceptCopy = curveConcept.CreateCopy(trvBhdPart, null, mapping, null);
                     mapping.AddNewMapping(curveConcept, curveConceptCopy);
                 }
             }
@@ -273,7 +274,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                 }
                 // Any girder code on a transverse surface is reported. This only logs and does not
                 // stop creation.
-                if (surfaceConcept.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.Unspecified)
+                if (surfaceConcept.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.UNDEFINED)
                 {
                     LogService.ErrorMessage(Constants.LogServiceModellingCategory,
                         "Girder code not allowed for transverse Bulkhead calculations detected: " + surfaceConcept.FunctionTypeLevel2.ToName(), true);
@@ -305,7 +306,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                 : surfaceConcept.Name;
 
             var newSurfaceObject = CreateSurfaceObjectCommand.Create(trvBhdPart, scriptableName, ownerSurfaceConcept, surfaceObjectLimitData);
-            newSurfaceObject.CopyBasePropertiesFrom(surfaceConcept);
+            newSurfaceObject.CopyBasePropertiesFrom(surfaceConcept, null);
 
             // Plate limit names are remapped only for plain surface objects. Owners and reference
             // surfaces keep no plate limit mapping.
@@ -341,7 +342,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
 
             var newSurfaceObject = CreateCombinedSurfaceCommand.Create(trvBhdPart, scriptableName, copiedTargets);
 
-            newSurfaceObject.CopyBasePropertiesFrom(surfaceConceptGlobalModel);
+            newSurfaceObject.CopyBasePropertiesFrom(surfaceConceptGlobalModel, null);
 
             return newSurfaceObject;
         }
@@ -468,27 +469,27 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                             limitIndexMap[i].Add(limitIndex++);
                         }
                     }
-                    else if (surfaceObjectLimit.RestrictionPlane != EnumIntersectPlane.Unspecified && surfaceObjectLimit.Value != null)
+                    else if (surfaceObjectLimit.RestrictionPlane != EnumIntersectPlane.Undefined && surfaceObjectLimit.Value != null)
                     {
                         // Data was a value only, so use the original value from the global model.
                         var value = surfaceObjectLimit.Value.ToString();
 
                         bool isDirectional = false;
-                        EnumCoordinate enumCoordinate = EnumCoordinate.Unspecified;
+                        EnumCoordinate enumCoordinate = EnumCoordinate.Undefined;
 
                         // Only X, Y and Z planes give a value limit. Axial and radial normal
                         // planes add nothing, so the index list stays empty.
                         switch (surfaceObjectLimit.RestrictionPlane)
                         {
-                            case EnumIntersectPlane.XPlane:
+                            case EnumIntersectPlane.X:
                                 enumCoordinate = EnumCoordinate.X;
                                 isDirectional = true;
                                 break;
-                            case EnumIntersectPlane.YPlane:
+                            case EnumIntersectPlane.Y:
                                 enumCoordinate = EnumCoordinate.Y;
                                 isDirectional = true;
                                 break;
-                            case EnumIntersectPlane.ZPlane:
+                            case EnumIntersectPlane.Z:
                                 enumCoordinate = EnumCoordinate.Z;
                                 isDirectional = true;
                                 break;
@@ -510,7 +511,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                         CurveConcept curveConcept = null;
                         // A curve limit works only if the curve was copied earlier. Otherwise a
                         // warning is logged and the limit is dropped.
-                        if (!geometryCopyMap.TryGetCopy(surfaceObjectLimit.Curve.Value, ref curveConcept))
+                        if (!geometryCopyMap.TryGetCopy(surfaceObjectLimit.Curve.Value, out curveConcept))
                         {
                             LogService.Warning(Constants.LogServiceModellingCategory, "Not able to create free-edge curve limit.\nCurve: " + surfaceObjectLimit.Curve.Value.ScriptableName, null, true, false);
                         }
@@ -550,13 +551,13 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
         {
             // The check is skipped when the global surface has no symmetry. It also passes when
             // the panel itself has none.
-            if (symmetry != EnumSymmetry.Unspecified)
+            if (symmetry != EnumSymmetry.Undefined)
             {
                 EnumSymmetry symmetryForPanel =
                     ((SurfaceConceptBase)generalPanel3DBase).Surface.BoundingBox.GetSymmetryForMappingOfGeneralPanel3d();
 
                 // Panel create is CL - PS and the global model is AL
-                if (symmetryForPanel != EnumSymmetry.Unspecified && symmetryForPanel != symmetry)
+                if (symmetryForPanel != EnumSymmetry.Undefined && symmetryForPanel != symmetry)
                 {
                     return false;
                 }
@@ -658,7 +659,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
             panel.PlateGroups.Clear();
 
             GeneralPlateGroup generalPlateGroup = panel.CreateGeneralPlateGroup("GeneralPlateGroup");
-            var createGeneralPlateHelper = new CreateGeneralPlateGroupHelper(panel);
+            var createGeneralPlateHelper = new CreateGeneralPlateGroupHelper(panel, false);
 
             List<PlateSeamLimit> seamNames = null;
             List<string> limitNames = null;
@@ -667,10 +668,10 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
             {
                 // The seam and limit lists are passed by ref and refilled for each plate, before
                 // being copied onto that plate.
-                createGeneralPlateHelper.GetSeamsAndLimitsInFaceGroup(plate.Faces, ref seamNames, ref limitNames, false);
+                createGeneralPlateHelper.GetSeamsAndLimitsInFaceGroup(plate.Faces, out seamNames, out limitNames, false);
 
                 GeneralPlate generalPlate = generalPlateGroup.CreateGeneralPlate(plate.Name);
-                generalPlate.CopyProperties(plate);
+                generalPlate.CopyProperties(plate, null);
 
                 generalPlate.SeamNames.AddRange(seamNames);
                 generalPlate.LimitNames.AddRange(limitNames);

@@ -137,7 +137,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                 {
                     if (Workspace == null) { throw new NullReferenceException("Workspace not found."); }
 
-                    var shipData = Workspace.Children.OfType<ShipData>().FirstOrDefault();
+                    var shipData = Workspace.Children.OfType<GALDALOR.Nauticus.ShipData.Plugin.Model.ShipData>().FirstOrDefault();
                     if (shipData == null) { throw new NullReferenceException("Ship Data not found in Workspace"); }
 
                     _ship = new CsisShip(shipData.CsisShipData.VesselId);
@@ -170,11 +170,11 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                 {
                     return CrossSectionCommands.CSRH;
                 }
-                if (Ship.ShipData.RuleCategoryEnum == RuleCategories.Offshore)
+                if (Ship.ShipData.RuleCategoryEnum == RuleCategories.OBBEBEX_Offshore)
                 {
                     return CrossSectionCommands.Offshore;
                 }
-                if (Ship.ShipData.RuleCategoryEnum == RuleCategories.HSLC)
+                if (Ship.ShipData.RuleCategoryEnum == RuleCategories.OBBEBEX_HSLC)
                 {
                     return CrossSectionCommands.HSLC;
                 }
@@ -251,7 +251,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
         private static bool HasShipData()
         {
             var workspace = Workspace;
-            return workspace != null && workspace.Children.OfType<ShipData>().Any();
+            return workspace != null && workspace.Children.OfType<GALDALOR.Nauticus.ShipData.Plugin.Model.ShipData>().Any();
         }
 
         private static FrameTable.Plugin.Model.FrameTable GetFrameTable()
@@ -306,7 +306,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                     dir = dir.Parent;
                 }
 
-                Process myProcess = new Process();
+                System.Diagnostics.Process myProcess = new System.Diagnostics.Process();
                 myProcess.StartInfo.FileName = dir.FullName;
                 myProcess.StartInfo.UseShellExecute = true;
                 myProcess.StartInfo.Verb = "open";
@@ -333,7 +333,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
         private void WorkspaceChanged(WorkspaceChanged workspaceChanged)
         {
             if ((workspaceChanged.Action == WorkspaceChangeAction.CurrentItemChanged)
-                || (workspaceChanged.Action == WorkspaceChangeAction.CurrentWorkspaceChanged))
+                || (workspaceChanged.Action == WorkspaceChangeAction.SwitchedWorkspace))
             {
                 // Switching item or workspace invalidates the cached ship and the report path.
                 Ship = null;
@@ -357,7 +357,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                         return;
                     }
 
-                    var dialog = new NewTransverseBulkheadDialog(viewModel)
+                    var dialog = new NewTransverseBulkheadDialog(viewModel, false)
                     {
                         Owner = Application.Current.MainWindow
                     };
@@ -367,7 +367,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                         var createdTrvBulkhead = CreateTransverseBulkhead(viewModel.TransverseBulkheadPartName,
                             viewModel.Position, viewModel.GetGeometryToIntersect());
                         createdTrvBulkhead.SetObjectAsSelected(createdTrvBulkhead);
-                        eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.ItemAdded, Workspace) { ChangeInfo = ChangeIncidents.ResetGraphics });
+                        eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.ItemInserted, Workspace) { ChangeInfo = ChangeIncidents.ResetGraphics });
                     }
                 }
             }
@@ -426,12 +426,12 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
 
         private bool CanReloadTransverseBulkhead()
         {
-            return CrossSectionCommands.Current.ReloadCrossSectionCommand.CanExecute();
+            return CrossSectionCommands.Current.ReloadCrossSectionCommand.CanExecute(null);
         }
 
         public static void SearchBulkheads4GlobalModel(IList<ComboBoxEntry> comboBoxEntryList)
         {
-            var global = CrossSectionCommandBase.GetGlobalGeometry(Workspace);
+            var global = CrossSectionCommandBase.GetGlobalGeometry(Workspace, null);
             if (global?.Surfaces == null)
             {
                 return;
@@ -543,7 +543,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
 
         public static bool IsAnyGlobal()
         {
-            var global = CrossSectionCommandBase.GetGlobalGeometry(Workspace);
+            var global = CrossSectionCommandBase.GetGlobalGeometry(Workspace, null);
             return global?.Surfaces != null;
         }
 
@@ -565,16 +565,8 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                 // Creates the workspace entry only if CreateConcept did not already attach one.
                 if (part.WorkspaceItem == null)
                 {
-                    part.WorkspaceItem = new WorkspaceItemXml
-                    {
-                        Name = part.Name,
-                        FileName = part.FileName,
-                        RelativePath = part.RelativePath,
-                        WorspaceItemTypeName =
-                            "GALDALOR.Nauticus.CrossSection.Plugin.Model.TransverseBulkheadPart",
-                        Category = part.Category,
-                        WorkspaceItem = part
-                    };
+                    // the item is its own workspace entry (the workspace writes its name, file and type when it saves)
+                    part.WorkspaceItem = part;
                 }
 
                 part.SetPositionAndXExtent(pos);
@@ -753,7 +745,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
             part.Edit(csName, pos, isPasting);
             var eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
             eventAggregator.Publish(
-                new CrossSectionChanged(CrossSectionChangeAction.Edited, CrossSectionChangeMode.AllPanels, part));
+                new CrossSectionChanged(CrossSectionChangeAction.Modified, CrossSectionChangeMode.AllPanels, part));
         }
 
         private static TransverseBulkheadPart GetTransverseBulkheadPart()
@@ -795,7 +787,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
             {
                 if (CrossSectionCommands.Current?.CreateGeneralPanelCommand != null)
                 {
-                    return CrossSectionCommands.Current.CreateGeneralPanelCommand.CanExecute();
+                    return CrossSectionCommands.Current.CreateGeneralPanelCommand.CanExecute(null);
                 }
             }
             return false;
@@ -851,7 +843,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
 
         private static bool CanMirror()
         {
-            return CrossSectionCommands.Current?.MirrorCommand != null && CrossSectionCommands.Current.MirrorCommand.CanExecute();
+            return CrossSectionCommands.Current?.MirrorCommand != null && CrossSectionCommands.Current.MirrorCommand.CanExecute(null);
         }
 
         private static bool CanDeleteStarboard()
@@ -862,7 +854,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
             {
                 if (CrossSectionCommands.Current?.DeleteStarboardCommand != null)
                 {
-                    return CrossSectionCommands.Current.DeleteStarboardCommand.CanExecute();
+                    return CrossSectionCommands.Current.DeleteStarboardCommand.CanExecute(null);
                 }
             }
             return false;

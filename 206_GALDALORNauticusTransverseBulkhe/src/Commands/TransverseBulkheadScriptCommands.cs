@@ -1,5 +1,4 @@
 using System.Linq;
-using GALDALOR.Commons.Plugin.Attributes;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Scripting;
 using GALDALOR.Commons.Plugin.Service.Model;

@@ -22,6 +22,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using OBBEBEX.ShipRules.PanelCalcComponent;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 using EnumValidation = GALDALOR.Commons.Plugin.Interfaces.EnumValidation;
 
 namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Helpers
@@ -68,8 +70,8 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Helpers
         /// </summary>
         public static void CreateEppsAndCapacityModels(TransverseBulkheadPart trvBhdPart)
         {
-            CreateEpps(trvBhdPart);
-            CreateStiffenerSpanPlateIntersection(trvBhdPart);
+            CreateEppsForTransverseBulkhead(trvBhdPart);
+            CreateStiffenerSpanPlateIntersectionsForTransverseBulkhead(trvBhdPart);
             CreateCapacityModels(trvBhdPart);
         }
         /// <summary>
@@ -112,7 +114,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Helpers
             var projection = ScantlingsIntersectHelper.GetXProjectionAt(XPositionInMeter);
             var intersection = new Intersection2D();
             ScantlingsIntersectHelper.IntersectCellTopology(trvBhdPart.GetGeometryPart(),
-                intersection, projection, false, EnumEdgePartType.CsisCompartment3dCell, true, false);
+                intersection, projection, false, forcePosition: true, hasSimplifiedImportedCells: false);
             foreach (var compartment2D in intersection.Compartments.Where(a => a is Compartment2D).Cast<Compartment2D>())
             {
                 // Compartments without a CsisReference are skipped, as are ones already collected
@@ -886,7 +888,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Helpers
                     foreach (var edge in refFace.Edges)
                     {
                         point3d = edge.GetMidPoint();
-                        refFace.GetFaceDirectionOnEdge(point3d, edge, ref vectorout, 0.0);
+                        refFace.GetFaceDirectionOnEdge(point3d, edge, out vectorout, 0.0);
                         // Null, zero and undefined directions are all rejected, and the next edge
                         // is tried.
                         if (!vectorout.Equals((Vector3DS)Vector3D.Null) && !vectorout.Equals((Vector3DS)Vector3D.Zero) &&
@@ -1100,9 +1102,9 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Helpers
                 int idxThirdVertex = 2;
 
                 double dist1 = 0, opp1 = 0;
-                Polygon2D.DistancePointStraightLine2d(polygonPoints[idxEdgeStart], polygonPoints[idxEdgeEnd], polygonPoints[idxOppVertex], ref dist1, ref opp1);
+                Polygon2D.DistancePointStraightLine2d(polygonPoints[idxEdgeStart], polygonPoints[idxEdgeEnd], polygonPoints[idxOppVertex], out dist1, out opp1);
                 double dist2 = 0, opp2 = 0;
-                Polygon2D.DistancePointStraightLine2d(polygonPoints[idxEdgeStart], polygonPoints[idxEdgeEnd], polygonPoints[idxThirdVertex], ref dist2, ref opp2);
+                Polygon2D.DistancePointStraightLine2d(polygonPoints[idxEdgeStart], polygonPoints[idxEdgeEnd], polygonPoints[idxThirdVertex], out dist2, out opp2);
                 // The two far vertices must be equally distant from the base edge, which makes the
                 // edges parallel. That distance must be above snap.
                 if (Math.Abs(dist1 - dist2) <= Tolerance.Snap && Math.Abs(dist2) > Tolerance.Snap)
@@ -1127,9 +1129,9 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Helpers
                 int idxOppVertex = idxBestEdge == 0 ? 3 : 1;
                 int idxThirdVertex = 2;
                 double dist1 = 0, opp1 = 0;
-                Polygon2D.DistancePointStraightLine2d(polygonPoints[idxEdgeStart], polygonPoints[idxEdgeEnd], polygonPoints[idxOppVertex], ref dist1, ref opp1);
+                Polygon2D.DistancePointStraightLine2d(polygonPoints[idxEdgeStart], polygonPoints[idxEdgeEnd], polygonPoints[idxOppVertex], out dist1, out opp1);
                 double dist2 = 0, opp2 = 0;
-                Polygon2D.DistancePointStraightLine2d(polygonPoints[idxEdgeStart], polygonPoints[idxEdgeEnd], polygonPoints[idxThirdVertex], ref dist2, ref opp2);
+                Polygon2D.DistancePointStraightLine2d(polygonPoints[idxEdgeStart], polygonPoints[idxEdgeEnd], polygonPoints[idxThirdVertex], out dist2, out opp2);
                 if (Math.Abs(dist1 - dist2) <= Tolerance.Snap && Math.Abs(dist2) > Tolerance.Snap)
                 {
                     double fullLength = (polygonPoints[idxEdgeEnd] - polygonPoints[idxEdgeStart]).Length;
@@ -1203,7 +1205,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Helpers
             {
                 EnumSurfaceFunctionType surfaceFunctionType = default(EnumSurfaceFunctionType);
                 EnumSurfaceFunctionTypeLevel2 enumSurfaceFunctionTypeLevel2 = default(EnumSurfaceFunctionTypeLevel2);
-                GALDALOR.Commons.StructuralModel.Helpers.Utilities.GetPositionCode(epp, panel, ref surfaceFunctionType, ref enumSurfaceFunctionTypeLevel2);
+                GALDALOR.Commons.StructuralModel.Helpers.Utilities.GetPositionCode(epp, panel, out surfaceFunctionType, out enumSurfaceFunctionTypeLevel2);
                 // The cast relies on the two enum pairs sharing numeric values.
                 posCode = (MEnumLevel1)surfaceFunctionType;
                 girderCode = (MEnumLevel2)enumSurfaceFunctionTypeLevel2;
@@ -1236,7 +1238,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Helpers
             {
                 EnumSurfaceFunctionType surfaceFunctionType = default(EnumSurfaceFunctionType);
                 EnumSurfaceFunctionTypeLevel2 enumSurfaceFunctionTypeLevel2 = default(EnumSurfaceFunctionTypeLevel2);
-                GALDALOR.Commons.StructuralModel.Helpers.Utilities.GetPositionCode(span, ref surfaceFunctionType, ref enumSurfaceFunctionTypeLevel2);
+                GALDALOR.Commons.StructuralModel.Helpers.Utilities.GetPositionCode(span, out surfaceFunctionType, out enumSurfaceFunctionTypeLevel2);
 
                 posCode = (MEnumLevel1)surfaceFunctionType;
                 girderCode = (MEnumLevel2)enumSurfaceFunctionTypeLevel2;

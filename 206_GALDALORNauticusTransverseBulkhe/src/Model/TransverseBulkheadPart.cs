@@ -9,6 +9,8 @@ using System.Windows;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.ShipRules.PanelCalcComponent;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
@@ -74,13 +76,13 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
 
         public TransverseBulkheadPart()
         {
-            SetCrossSectionType(CrossSectionType.TransverseBulkhead);
+            SetCrossSectionType(CrossSectionType.CrossSectionType_Transverse);
             TbOrigin = TBOrigin.Undef;
         }
 
         public TransverseBulkheadPart(CompositeConcept parent, string name) : base(parent, name)
         {
-            SetCrossSectionType(CrossSectionType.TransverseBulkhead);
+            SetCrossSectionType(CrossSectionType.CrossSectionType_Transverse);
             TbOrigin = TBOrigin.Undef;
         }
 
@@ -108,7 +110,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
                 var workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
                 if (workspaceService != null)
                 {
-                    _frameTable = ((PluginWorkspace)workspaceService.CurrentWorkspace).Children.OfType<FrameTable>().FirstOrDefault();
+                    _frameTable = ((PluginWorkspace)workspaceService.CurrentWorkspace).Children.OfType<GALDALOR.Nauticus.FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
                 }
             }
 
@@ -133,7 +135,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
 
                 if (!(workspaceService.CurrentWorkspace is PluginWorkspace)) return;
                 _frameTable =
-                    ((PluginWorkspace) workspaceService.CurrentWorkspace).Children.OfType<FrameTable>().FirstOrDefault();
+                    ((PluginWorkspace) workspaceService.CurrentWorkspace).Children.OfType<GALDALOR.Nauticus.FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
 
                 var node = parentNode as BrowserNode;
                 BrowserNode = node;
@@ -260,7 +262,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
 
                 part.EnumCacheState = EnumCacheState.FullyInitialized;
                 part.LastModified = DateTime.Now;
-                part.PasteStatus = EnumPasteStatus.PasteDone;
+                part.PasteStatus = EnumPasteStatus.Completed;
 
                 //After first CopyFrom modifications to scantilingObject are sometimes lost
                 var updateGUI = new UpdateLibrariesGUIDelegate(UpdateLibrariesGUI);
@@ -269,7 +271,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
             catch (Exception ex)
             {
                 LogService.Error("Error during pasting of cross section. " + ex.Message, ex, true, false);
-                part.PasteStatus = EnumPasteStatus.PasteFailed;
+                part.PasteStatus = EnumPasteStatus.Error;
                 part.EnumCacheState = EnumCacheState.New;
             }
             finally
@@ -341,7 +343,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
 
         internal void SetPositionAndXExtent(LengthParameter xPos)
         {
-            var frameTable = GetWorkspace()?.Children.OfType<FrameTable>().FirstOrDefault();
+            var frameTable = GetWorkspace()?.Children.OfType<GALDALOR.Nauticus.FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
             if (frameTable == null)
             {
                 return;
@@ -462,7 +464,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
 
                 foreach (GeneralUVPath path in from o in pathObjects
                                                select o?.Path as GeneralUVPath into p
-                                               where p != null && p.GeneralPanel.LocationPlane == EnumProjection.PassingX
+                                               where p != null && p.GeneralPanel.LocationPlane == EnumProjection.X
                                                select p)
                 {
                     path.GeneralPanel.LocationPlaneValue.Expression = Position.Expression;
@@ -491,7 +493,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
                 return null;
             }
 
-            return IncludeGeneralPanelIn2DIntersection(panel) ? Create2DIntersectionMethod(EnumProjection.PassingX, XStart.ValueInMeter) : null;
+            return IncludeGeneralPanelIn2DIntersection(panel) ? Create2DIntersectionMethod(EnumProjection.X, XStart.ValueInMeter) : null;
         }
 
         private bool IncludeGeneralPanelIn2DIntersection(GeneralPanel panel)
@@ -509,7 +511,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
                 return false;
             }
 
-            if (base.IncludePanelIntersectionInProjection(panel, projection, ref intersectionPlane))
+            if (base.IncludePanelIntersectionInProjection(panel, projection, out intersectionPlane))
             {
                 return true;
             }
@@ -533,7 +535,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
                 return false;
             }
 
-            if (base.IncludeSurfaceConceptIntersectionInProjection(surfaceConcept, projection, ref intersectionPlane))
+            if (base.IncludeSurfaceConceptIntersectionInProjection(surfaceConcept, projection, out intersectionPlane))
             {
                 return true;
             }
@@ -560,17 +562,17 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
 
         private bool IsAtAft(GeneralPanel panel)
         {
-            return panel != null && panel.LocationPlane == EnumProjection.PassingX && Math.Abs(panel.LocationPlaneValue.ValueInMeter - XStart.ValueInMeter) < Tolerance.Snap1D;
+            return panel != null && panel.LocationPlane == EnumProjection.X && Math.Abs(panel.LocationPlaneValue.ValueInMeter - XStart.ValueInMeter) < Tolerance.Snap1D;
         }
 
         private bool IsAtPos(GeneralPanel panel)
         {
-            return panel != null && panel.LocationPlane == EnumProjection.PassingX && Math.Abs(panel.LocationPlaneValue.ValueInMeter - Position.ValueInMeter) < Tolerance.Snap1D;
+            return panel != null && panel.LocationPlane == EnumProjection.X && Math.Abs(panel.LocationPlaneValue.ValueInMeter - Position.ValueInMeter) < Tolerance.Snap1D;
         }
 
         private bool IsAtFwd(GeneralPanel panel)
         {
-            return panel != null && panel.LocationPlane == EnumProjection.PassingX && Math.Abs(panel.LocationPlaneValue.ValueInMeter - XEnd.ValueInMeter) < Tolerance.Snap1D;
+            return panel != null && panel.LocationPlane == EnumProjection.X && Math.Abs(panel.LocationPlaneValue.ValueInMeter - XEnd.ValueInMeter) < Tolerance.Snap1D;
         }
 
         private bool IsPanelAbuttingAft(GeneralPanel3DBase panel, out GeneralPanel generalPanelAft, out GeneralPanel generalPanelFwd)
@@ -655,7 +657,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
                     if (buildGeometry)
                     {
                         panel.BuildGeometry(GeometryAsyncService.Service);
-                        panel.ScantlingsPanel.UpdateRelations();
+                        panel.ScantlingsPanel.UpdateRelations(true);
                     }
                 }
 
@@ -687,7 +689,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
             if (!buildGeometry)
                 return;
             panel.BuildGeometry(GeometryAsyncService.Service);
-            panel.ScantlingsPanel.UpdateRelations();
+            panel.ScantlingsPanel.UpdateRelations(true);
             OnGeometryChanged();
         }
 
@@ -1066,7 +1068,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
                                                                             && (s.FunctionType.Value == EnumSurfaceFunctionType.UpperDeck
                                                                                 || s.FunctionType.Value == EnumSurfaceFunctionType.SecondDeckUpperDeck
                                                                                 || s.FunctionType.Value == EnumSurfaceFunctionType.WeatherDeckBoundary
-                                                                                || s.FunctionType.Value == EnumSurfaceFunctionType.WeatherDeck
+                                                                                || s.FunctionType.Value == EnumSurfaceFunctionType.WEATHERDECK
                                                                                 || s.FunctionType.Value == EnumSurfaceFunctionType.Strength)).ToList();
                 var chainedSegments = new List<List<UVSegment>>();
                 // Each pass takes out the longest connected chain of the remaining segments, so
@@ -1278,11 +1280,11 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
             UVNode ena;
             // A superstructure or deckhouse position code is enough on its own. The geometry tests
             // below apply only to side segments.
-            if (PcUtils.IsSuperstructureOrDeckhouse(seg.FunctionType.Value.ToMEnum(), seg.FunctionTypeLevel2.Value.ToMEnum()))
+            if (PcUtils.IsSuperstructureOrDeckhouse((MEnumLevel1)seg.FunctionType.Value.ToMEnum(), (MEnumLevel2)seg.FunctionTypeLevel2.Value.ToMEnum()))
             {
                 return true;
             }
-            if (PcUtils.IsSide(seg.FunctionType.Value.ToMEnum(), seg.FunctionTypeLevel2.Value.ToMEnum()))
+            if (PcUtils.IsSide((MEnumLevel1)seg.FunctionType.Value.ToMEnum(), (MEnumLevel2)seg.FunctionTypeLevel2.Value.ToMEnum()))
             {
                 // A side segment can be a superstructure member only when at least one continuous
                 // deck exists.
@@ -1509,7 +1511,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
 
             var sideSegs = new List<UVSegment>();
             var allSideSegs = new List<UVSegment>();
-            GetCrossSectionSegments(EnumSurfaceFunctionType.Sheer, EnumSurfaceFunctionTypeLevel2.WayNot,
+            GetCrossSectionSegments(EnumSurfaceFunctionType.SHEER, EnumSurfaceFunctionTypeLevel2.WayNot,
                 allSideSegs);
             var largeCurvedRadiusExists = false;
             foreach (var seg in allSideSegs)
@@ -1535,9 +1537,9 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
 
                 //This will give the area from Baseline to Strength deck. Use those
                 var shellSegs = new List<UVSegment>();
-                GetCrossSectionSegments(EnumSurfaceFunctionType.Side, EnumSurfaceFunctionTypeLevel2.WayNot,
+                GetCrossSectionSegments(EnumSurfaceFunctionType.SIDE, EnumSurfaceFunctionTypeLevel2.WayNot,
                     shellSegs);
-                GetCrossSectionSegments(EnumSurfaceFunctionType.SuperstructureSide,
+                GetCrossSectionSegments(EnumSurfaceFunctionType.SUPER_SIDE,
                     EnumSurfaceFunctionTypeLevel2.WayNot, shellSegs);
 
                 foreach (var seg in shellSegs)
@@ -1560,8 +1562,8 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
 
             var deckTypes = new List<EnumSurfaceFunctionType>();
             deckTypes.Add(EnumSurfaceFunctionType.Strength);
-            deckTypes.Add(EnumSurfaceFunctionType.WeatherDeck);
-            deckTypes.Add(EnumSurfaceFunctionType.Forecastle);
+            deckTypes.Add(EnumSurfaceFunctionType.WEATHERDECK);
+            deckTypes.Add(EnumSurfaceFunctionType.FCLE_DECK);
 
             var foundDeckSegs = 0;
 
@@ -1638,7 +1640,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
                         Point3D intersection = new Point3D();
                         if (GALDALOR.Commons.SurfaceGeometry.Poly3D.IntersectTwoInfiniteLines(deckPreviousPoint,
                             deckNextPoint,
-                            sidePreviousPoint, sideNextPoint, 0.01, ref intersection))
+                            sidePreviousPoint, sideNextPoint, 0.01, out intersection))
                         {
                             y = intersection.Y;
                             z = intersection.Z;
@@ -1825,7 +1827,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
         public void CreateCapacityHelperLists()
         {
             PcPlates = PcPanels.SelectMany(p => p.PcPlates).ToList();
-            PcStiffeners = PcPanels.SelectMany(p => p.PcStiffeners).ToList();
+            PcStiffeners = PcPanels.OfType<TrvBhdPcPanel>().SelectMany(p => p.PcStiffeners).ToList();
         }
 
         public TrvBhdPcPanel AddPanelToCapacityModels(Panel panel)
@@ -2187,9 +2189,9 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
             connectedNodes.Add(deckRad1);
             connectedNodes.Add(deckRad2);
             var segments = new List<UVSegment>();
-            GetCrossSectionSegments(deckRad2, EnumSurfaceFunctionType.Side, EnumSurfaceFunctionTypeLevel2.WayNot,
+            GetCrossSectionSegments(deckRad2, EnumSurfaceFunctionType.SIDE, EnumSurfaceFunctionTypeLevel2.WayNot,
                 null, segments);
-            GetCrossSectionSegments(deckRad2, EnumSurfaceFunctionType.TopSide,
+            GetCrossSectionSegments(deckRad2, EnumSurfaceFunctionType.TOPSIDE,
                 EnumSurfaceFunctionTypeLevel2.WayNot, null, segments);
             // The walk carries on along curvature segments only while the current end node touches
             // no side or topside segment. Reaching the side ends the walk.
@@ -2217,9 +2219,9 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
                     connectedNodes.Add(deckRad2);
 
                     segments.Clear();
-                    GetCrossSectionSegments(deckRad2, EnumSurfaceFunctionType.Side, EnumSurfaceFunctionTypeLevel2.WayNot,
+                    GetCrossSectionSegments(deckRad2, EnumSurfaceFunctionType.SIDE, EnumSurfaceFunctionTypeLevel2.WayNot,
                         null, segments);
-                    GetCrossSectionSegments(deckRad2, EnumSurfaceFunctionType.TopSide,
+                    GetCrossSectionSegments(deckRad2, EnumSurfaceFunctionType.TOPSIDE,
                         EnumSurfaceFunctionTypeLevel2.WayNot, null, segments);
                     deckSegmentsFound = segments.Count == 0;
                 }
@@ -2359,11 +2361,11 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
             {
                 // Tier boundaries are decks that are neither inner nor strength decks. On car
                 // carriers, side stringers and bulkhead stringers count as well.
-                Func<UVSegment, bool> isDeck = segment => PcUtils.IsDeck(segment.FunctionType.Value.ToMEnum(), segment.FunctionTypeLevel2.Value.ToMEnum())
-                                                          && !PcUtils.IsInnerDeck(segment.FunctionType.Value.ToMEnum(), segment.FunctionTypeLevel2.Value.ToMEnum())
-                                                          && !PcUtils.IsStrengthDeck(segment.FunctionType.Value.ToMEnum(), segment.FunctionTypeLevel2.Value.ToMEnum());
-                Func<UVSegment, bool> isStringer = segment => PcUtils.IsSideStringer(segment.FunctionType.Value.ToMEnum(), segment.FunctionTypeLevel2.Value.ToMEnum())
-                                                              || PcUtils.IsStringerOnTransverseBulkhead(segment.FunctionType.Value.ToMEnum(), segment.FunctionTypeLevel2.Value.ToMEnum());
+                Func<UVSegment, bool> isDeck = segment => PcUtils.IsDeck((MEnumLevel1)segment.FunctionType.Value.ToMEnum(), (MEnumLevel2)segment.FunctionTypeLevel2.Value.ToMEnum())
+                                                          && !PcUtils.IsInnerDeck((MEnumLevel1)segment.FunctionType.Value.ToMEnum(), (MEnumLevel2)segment.FunctionTypeLevel2.Value.ToMEnum())
+                                                          && !PcUtils.IsStrengthDeck((MEnumLevel1)segment.FunctionType.Value.ToMEnum(), (MEnumLevel2)segment.FunctionTypeLevel2.Value.ToMEnum());
+                Func<UVSegment, bool> isStringer = segment => PcUtils.IsSideStringer((MEnumLevel1)segment.FunctionType.Value.ToMEnum(), (MEnumLevel2)segment.FunctionTypeLevel2.Value.ToMEnum())
+                                                              || PcUtils.IsStringerOnTransverseBulkhead((MEnumLevel1)segment.FunctionType.Value.ToMEnum(), (MEnumLevel2)segment.FunctionTypeLevel2.Value.ToMEnum());
 
                 // Special turn for car carrier added here according to issue STRUCTMODELLING-2608
                 var isCarCarrier = (ship.ApplicableRules.IsGALRETO || ship.ApplicableRules.IsOBBEBEX_Offshore) && ship.ApplicableRules.IsRoRo;
@@ -2442,9 +2444,9 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
             }
 
             var gsSegms = new List<UVSegment>();
-            GetCrossSectionSegments(crossSection, EnumSurfaceFunctionType.Side, EnumSurfaceFunctionTypeLevel2.WayNot,
+            GetCrossSectionSegments(crossSection, EnumSurfaceFunctionType.SIDE, EnumSurfaceFunctionTypeLevel2.WayNot,
                 gsSegms);
-            GetCrossSectionSegments(crossSection, EnumSurfaceFunctionType.Sheer,
+            GetCrossSectionSegments(crossSection, EnumSurfaceFunctionType.SHEER,
                 EnumSurfaceFunctionTypeLevel2.WayNot, gsSegms);
             if (gsSegms.Count <= 0)
             {
@@ -2566,7 +2568,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
             {
                 return DeckHouseBreadthOverridden;
             }
-            var positionCodes = new List<EnumSurfaceFunctionType>() { EnumSurfaceFunctionType.DeckhouseSide };
+            var positionCodes = new List<EnumSurfaceFunctionType>() { EnumSurfaceFunctionType.HOUSE_SIDE };
             var girderCodes = new List<EnumSurfaceFunctionTypeLevel2> { EnumSurfaceFunctionTypeLevel2.WayNot };
             var surfaceList = GetLongitudinalSurfacesWithPosition(positionCodes, girderCodes).Where(s => s.BoundingBox.MaxPoint.Z > z - Tolerance.Snap1D && s.BoundingBox.MinPoint.Z < z + Tolerance.Snap1D).ToList();
 
@@ -2579,7 +2581,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
             {
                 return DeckHouseBreadthOverridden;
             }
-            var positionCodes = new List<EnumSurfaceFunctionType>() { EnumSurfaceFunctionType.SuperstructureSide };
+            var positionCodes = new List<EnumSurfaceFunctionType>() { EnumSurfaceFunctionType.SUPER_SIDE };
             var girderCodes = new List<EnumSurfaceFunctionTypeLevel2> { EnumSurfaceFunctionTypeLevel2.WayNot };
             var surfaceList = GetLongitudinalSurfacesWithPosition(positionCodes, girderCodes).Where(s => s.BoundingBox.MaxPoint.Z > z - Tolerance.Snap1D && s.BoundingBox.MinPoint.Z < z + Tolerance.Snap1D).ToList();
 
@@ -2718,7 +2720,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
             PcWeightSummaries = new List<IPcWeightSummary>();
             WeightTotal = 0.0;
 
-            foreach (var plate in PcPlates)
+            foreach (var plate in PcPlates.OfType<TrvBhdPcPlate>())
             {
                 WSAggregateWeightPerMaterial(plate.MaterialId, plate.MaterialName,
                     MemberType.Plate, plate.Weight);

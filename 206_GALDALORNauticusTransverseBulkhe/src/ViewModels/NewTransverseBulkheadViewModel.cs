@@ -3,10 +3,8 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
-using OBBEBEX.One.Scripting;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.ModelCore.Validation;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
@@ -14,10 +12,8 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Nauticus.Commons.PresentationCore;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.CrossSectionService.Plugin;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Nauticus.FrameTable.Plugin.Utils;
-using GALDALOR.Nauticus.TransverseBulkhead.Plugin.BSC.Middleware;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 
@@ -110,7 +106,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.ViewModels
                 // current frame, is dropped silently and leaves the tooltip unchanged.
                 if (_frameTable != null && _frameTable.TryEvaluateXPosString(value, out _frame, out _pos, out var _) && PositionFrameNo != _frame)
                 {
-                    SetValue(ref _positionFrameNo, _frame);
+                    SetField(ref _positionFrameNo, _frame);
 
                     //#12371 When navigating in the FrameTableWindow, the Scripter is crashing when fetching the assigned values.
                     if (_frame != null)

@@ -8,9 +8,6 @@ using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel.Analyses;
-using GALDALOR.Nauticus.CrossSectionService.Plugin;
-using GALDALOR.Nauticus.Hull.Basis.ResultsStorageService;
-using GALDALOR.Nauticus.Hull.HullModel.Model;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
@@ -32,7 +29,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.ViewModels
         /// The cast picks the base class Name, so any Name declared on the part type itself is not
         /// used here.
         /// </summary>
-        public string TransverseBulkheadName => ((SurfaceConcepts.GeometryPartConceptModel)TransverseBulkheadPart)?.Name;
+        public string TransverseBulkheadName => ((GALDALOR.Commons.SurfaceConcepts.GeometryPartConceptModel)TransverseBulkheadPart)?.Name;
 
         public string Position => TransverseBulkheadPart?.Position.Expression;
         public bool Intersect3D => TransverseBulkheadPart?.IsDefinedByIntersection() ?? false;

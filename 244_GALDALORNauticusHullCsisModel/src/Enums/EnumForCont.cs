@@ -777,7 +777,10 @@ public enum TargetCalculationPositionEnumHBM
         DRY_HOLD_1005 = 20,
         // Names the prescriptive model (128) uses; no evidence for their codes: appended.
         SINGLE = 21,
-        SINGLEDECK = 22
+        SINGLEDECK = 22,
+        // names the transverse bulkhead plugin (206) uses
+        Notation_BC_A,
+        Notation_BC_ESP_ESPT,
     }
 
     /// <summary>

@@ -20,5 +20,8 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         BothEndsFixed = 0,
         OneEndSimplySupported = 1,
         NonContinuousSimplySupportedEnds = 2,
+        // names the transverse bulkhead plugin (206) uses
+        Free,
+        NotDefined,
         };
 }

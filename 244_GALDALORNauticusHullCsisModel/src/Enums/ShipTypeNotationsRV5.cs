@@ -82,6 +82,9 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
             // No evidence for its code: appended at the end.
             [Description("Liquefied natural gas")]
             Liquid_Natural_Gas,
+            // names the transverse bulkhead plugin (206) uses
+            ESP,
+            ESPT,
         }
 
         public enum Groups

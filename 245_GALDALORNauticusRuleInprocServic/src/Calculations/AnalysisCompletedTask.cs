@@ -27,7 +27,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Calculations
         {
             // Resolved once per run; the cast yields null if the current workspace is not a
             // PluginWorkspace.
-            var pluginworkspace = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>().CurrentWorkspace as GALDALOR.Commons.Plugin.Model.PluginWorkspace;
+            var pluginworkspace = ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>().CurrentWorkspace as GALDALOR.Commons.Plugin.Model.PluginWorkspace;
             foreach (var source in sourceArray)
             {
                 // Sources that are null or have no data flow entry contribute no messages.

@@ -35,9 +35,9 @@ namespace GALDALOR.Nauticus.RuleInprocService.Calculations {
         public CrossSectionCoGAndMoICalculation() {
             // Null when the resolved provider is not a RuleCalculationsInprocService; the ship and
             // manager are then null too.
-            _ruleCalcService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IRunAnalysesCommandProvider>() as RuleCalculations.RuleCalculationsInprocService;
+            _ruleCalcService = ServiceContainer.Current.Resolve<IRunAnalysesCommandProvider>() as RuleCalculations.RuleCalculationsInprocService;
             _theShip = _ruleCalcService?.ShipWrapper.Ship;
-            _roomService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IGlobalGeometryAndRoomsService>();
+            _roomService = ServiceContainer.Current.Resolve<IGlobalGeometryAndRoomsService>();
             CapacityModelManager = _ruleCalcService?.CapacityModelManager;
         }
 
@@ -99,13 +99,13 @@ namespace GALDALOR.Nauticus.RuleInprocService.Calculations {
             namoi.RunCalculateHullGirderProperties(
                 _theShip,
                 cs,
-                MEnumEfficiencyType.Gross,
+                MEnumEfficiencyType.Bending,
                 true,
                 percent,
                 msg);
 
             // Null if the calculation produced no hull girder cross-section object.
-            HgCrossSection = cs.GetAnalysisObject(MEnumAnalysisObjectType.HgCs) as HgCrossSection;
+            HgCrossSection = cs.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
         }
 
         /// <summary>

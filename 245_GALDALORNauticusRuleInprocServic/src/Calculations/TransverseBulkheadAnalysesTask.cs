@@ -72,7 +72,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Calculations
 
     private AnalysisStatusEnum GetStatus(bool isSuccessful)
     {
-      return isSuccessful ? AnalysisStatusEnum.Calculated : AnalysisStatusEnum.Failed;
+      return isSuccessful ? AnalysisStatusEnum.Successful : AnalysisStatusEnum.Failed;
     }
 
     /// <summary>

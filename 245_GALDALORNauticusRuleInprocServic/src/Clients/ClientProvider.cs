@@ -33,15 +33,15 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
 
       switch (ruleCategory)
       {
-        case RuleCategories.RENDAFEN:
+        case RuleCategories.GALRETO:
           return new OBBEBEXTaskModelRunner(ruleEdition);
         case RuleCategories.OBBEBEX_Offshore:
           return new OBBEBEXOffshoreTaskModelRunner(ruleEdition);
         case RuleCategories.OBBEBEX_HSLC:
           return new DNVGLHSLCTaskModelRunner(ruleEdition);
-        case RuleCategories.RUNAV:
+        case RuleCategories.OBBEBEX_RUNAV:
           return new DNVGLRUNAVTaskModelRunner(ruleEdition);
-        case RuleCategories.RU_YACHT:
+        case RuleCategories.OBBEBEX_RUYACHT:
           return new DNVGLRUYACHTTaskModelRunner(ruleEdition);
         case RuleCategories.CSR_H:
           return new CSRHTaskModelRunner(ruleEdition);
@@ -153,7 +153,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
         allowStiffenerGroupingBool, isExtendedOutput, false
       };
 
-      return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient, "CCSRHPrescriptive_PrescriptiveTaskModel", args,
+      return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient, "CCSRHPrescriptive_PrescriptiveTaskModel", args,
         messageLog);
     }
 
@@ -161,14 +161,14 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
       List<double> xPositionsInmm, string path, List<double> prescritiveXPositionsInmm,
       Ship ship, MessageLog messageLog)
     {
-      return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CCSRH_Aggregation_AggregateScantlingTaskModel",
+      return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CCSRH_Aggregation_AggregateScantlingTaskModel",
         new object[] {crossSection, xPositionsInmm, prescritiveXPositionsInmm, path, true, ship}, messageLog);
     }
 
     public bool TryInvokeWriteMetaDataTaskModel(Ship ship, string path, bool anyFatigueResults,
       bool anyPrescriptiveResults, bool calcKaKbFactors, MessageLog messageLog)
     {
-      return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CCSRH_Aggregation_SummaryMetaData",
+      return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CCSRH_Aggregation_SummaryMetaData",
         new object[]
         {
           path, ship, true, anyFatigueResults, anyPrescriptiveResults, false
@@ -187,7 +187,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
       // the same setting.
       UltimateStrengthClient.RuleService.CheckRuleExecutions = PrescriptiveClient.RuleService.CheckRuleExecutions;
 
-      return CompiledTaskModelRunner.RunTaskModel(UltimateStrengthClient,
+      return Calculations.TaskModelHelper.RunTaskModel(UltimateStrengthClient,
         "CCSRH_HGUltimateStrength_HullGirderUltimateStrength", args,
         messageLog);
     }
@@ -204,7 +204,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
       // Keeps the corrosion client's CheckRuleExecutions in step with the prescriptive client.
       CorrosionCalculationClient.RuleService.CheckRuleExecutions = PrescriptiveClient.RuleService.CheckRuleExecutions;
 
-      return CompiledTaskModelRunner.RunTaskModel(CorrosionCalculationClient,
+      return Calculations.TaskModelHelper.RunTaskModel(CorrosionCalculationClient,
         "CCSRHPrescriptive_CorrosionAddition", args, messageLog);
     }
 
@@ -222,7 +222,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
       // Keeps the fatigue client's CheckRuleExecutions in step with the prescriptive client.
       FatigueClient.RuleService.CheckRuleExecutions = PrescriptiveClient.RuleService.CheckRuleExecutions;
 
-      return CompiledTaskModelRunner.RunTaskModel(FatigueClient, "CCSRHFatigue_FatigueCalculation", args, messageLog);
+      return Calculations.TaskModelHelper.RunTaskModel(FatigueClient, "CCSRHFatigue_FatigueCalculation", args, messageLog);
     }
 
     public bool TryInvokeTransverseBulkheadTaskModel(Ship ship, IPcStructurePart structurePart, string framePos,
@@ -234,14 +234,14 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
         structurePart, ship, framePos, HDF5Path, isExtendedOutput, 
       };
 
-      return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient,
+      return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient,
         "CCSRHPrescriptive_CSRH_PanelCalc_RunPrescriptiveTaskModel", args, messageLog);
     }
 
     public bool TryInvokeAggregateTrvBhdTaskModel(Ship ship, IPcStructurePart pcStructurePart,
       List<double> xPositionsInmm, string HDF5Path, MessageLog messageLog)
     {
-      return CompiledTaskModelRunner.RunTaskModel(AggregationClient,
+      return Calculations.TaskModelHelper.RunTaskModel(AggregationClient,
         "CCSRH_Aggregation_CSRH_PanelCalc_RunAggregationTaskModel",
         new object[] { ship, pcStructurePart, xPositionsInmm, HDF5Path }, messageLog);
     }
@@ -266,7 +266,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
 
       var args = new object[] { ruleErrorList, path, x, group};
 
-      return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient,
+      return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient,
         "CCSRHPrescriptive_WriteMessagesToHDF5TaskModel",
         args, messageLog);
     }
@@ -288,7 +288,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
 
       var args = new object[] { ruleErrorList, HDF5Path, x, group };
 
-      return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient,
+      return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient,
         "CCSRHPrescriptive_WriteMessagesToHDF5TaskModel", 
         args, messageLog);
     }
@@ -372,11 +372,11 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
 
       if (IsRUNAV())
       {
-        return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient, "CRUNAVPrescriptive_PrescriptiveTaskModel", args,
+        return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient, "CRUNAVPrescriptive_PrescriptiveTaskModel", args,
           messageLog);
       }
       
-      return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient, "CHSLCPrescriptive_PrescriptiveTaskModel", args,
+      return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient, "CHSLCPrescriptive_PrescriptiveTaskModel", args,
         messageLog);
     }
 
@@ -386,11 +386,11 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
     {
       if (IsRUNAV())
       {
-        return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CRUNAV_Aggregation_AggreagateScantlingTaskModel",
+        return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CRUNAV_Aggregation_AggreagateScantlingTaskModel",
           new object[] {crossSection, xPositionsInmm, prescriptiveXPositionsInmm, path, true, ship}, messageLog);
       }
       
-      return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CHSLC_Aggregation_AggreagateScantlingTaskModel",
+      return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CHSLC_Aggregation_AggreagateScantlingTaskModel",
         new object[]
         {
           crossSection, xPositionsInmm, prescriptiveXPositionsInmm, path, true, ship
@@ -403,14 +403,14 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
       if (IsRUNAV())
       {
         // Only the prescriptive flag is passed, since fatigue returns false in this runner.
-        return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CRUNAV_Aggregation_SummaryMetaData",
+        return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CRUNAV_Aggregation_SummaryMetaData",
           new object[]
           {
             path, ship, true, anyPrescriptiveResults
           }, messageLog);
       }
       
-      return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CHSLC_Aggregation_SummaryMetaData",
+      return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CHSLC_Aggregation_SummaryMetaData",
         new object[]
         {
           path, ship, true, anyPrescriptiveResults
@@ -467,7 +467,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
 
       var args = new object[]{ ruleErrorList, path, x, group};
 
-      return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient,
+      return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient,
         "CHSLCPrescriptive_WriteMessagesToHDF5TaskModel", args, messageLog);
     }
 

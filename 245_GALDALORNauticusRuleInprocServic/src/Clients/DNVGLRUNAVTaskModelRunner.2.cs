@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Weldetec.Core;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
@@ -13,7 +12,6 @@ using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.Model;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Nauticus.Hull.Plugins.ShipData;
 using GALDALOR.Nauticus.Hull.Calculations;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.TaskModel;
@@ -21,7 +19,7 @@ using GALDALOR.Nauticus.RuleInprocService.WordReport.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.Common.Clients;
-using GALDALOR.ShipRules.Common.RuleService;
+using static GALDALOR.ShipRules.Common.RuleService;
 
 namespace GALDALOR.Nauticus.RuleInprocService.Clients
 {
@@ -54,7 +52,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.RefreshWorkspace, (IWorkspace)pluginWorkspace));
             if (eventAggregator == null)
                 return;
-            eventAggregator.Publish(new WorkspaceChangedUIUpdate((object)this, EventTargets.TreeViewOnly, "TrvBhd=" + false.ToString()));
+            eventAggregator.Publish(new WorkspaceChangedUIUpdate((object)this, EventTargets.TreeView, "TrvBhd=" + false.ToString()));
         }
 
         /// <summary>
@@ -98,13 +96,13 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             var taskModelArgs = new object[] { Ship, xPosition, crossSection, path }.Concat(CalcRUNAVPrescriptive.GetEntryTaskArgumentsFromProperties(properties)).Concat(new object[] {
                 true
             }).ToArray();
-            return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient, "CRUNAVPrescriptive_PrescriptiveTaskModel", taskModelArgs, messageLog);
+            return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient, "CRUNAVPrescriptive_PrescriptiveTaskModel", taskModelArgs, messageLog);
         }
 
         public bool TryInvokeAggregateScantlingsTaskModel(MCrossSection crossSection, List<double> xPositionsInmm, string path,
                                                           List<double> prescriptiveXPositionsInmm, Ship ship, MessageLog messageLog)
         {
-            return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CRUNAV_Aggregation_AggreagateScantlingTaskModel",
+            return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CRUNAV_Aggregation_AggreagateScantlingTaskModel",
                                                         new object[]
                                                         {
                                                             crossSection, xPositionsInmm, prescriptiveXPositionsInmm, path, true, // TSK_ExtendedOutputIsRequired
@@ -118,7 +116,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
         /// </summary>
         public bool TryInvokeWriteMetaDataTaskModel(Ship ship, string path, bool anyFatigueResults, bool anyPrescriptiveResults, bool calcKaKbFactors, MessageLog messageLog)
         {
-            return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CRUNAV_Aggregation_SummaryMetaData", new object[]
+            return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CRUNAV_Aggregation_SummaryMetaData", new object[]
             {
                 path, ship, true, // TSK_ExtendedOutputIsRequired
                 anyPrescriptiveResults
@@ -132,7 +130,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             // Copies the rule execution check setting from the prescriptive client before each
             // ultimate strength run.
             UltimateStrengthClient.RuleService.CheckRuleExecutions = PrescriptiveClient.RuleService.CheckRuleExecutions;
-            return CompiledTaskModelRunner.RunTaskModel(UltimateStrengthClient, "CGALRETO_HGUltimateStrength_HullGirderUltimateStrength", taskModelArgs, messageLog);
+            return Calculations.TaskModelHelper.RunTaskModel(UltimateStrengthClient, "CGALRETO_HGUltimateStrength_HullGirderUltimateStrength", taskModelArgs, messageLog);
         }
 
         public bool TryInvokeFatigueTaskModel(Ship ship, MCrossSection crossSection, string xPositionString, string HDF5Path,

@@ -115,7 +115,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             IsRUYACHT();
             // AggregationClient is never assigned in this class, so this call depends on how
             // RunTaskModel handles a null client.
-            return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CRUYACHT_Aggregation_AggreagateScantlingTaskModel",
+            return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CRUYACHT_Aggregation_AggreagateScantlingTaskModel",
                 new object[]
                 {
                     crossSection,
@@ -133,7 +133,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             IsRUYACHT();
             // Passes four arguments, where the GALRETO runner passes seven; anyFatigueResults
             // and calcKaKbFactors are not forwarded.
-            return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CRUYACHT_Aggregation_SummaryMetaData",
+            return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CRUYACHT_Aggregation_SummaryMetaData",
                 new object[]
                 {
                     path,
@@ -153,7 +153,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             // Copies the prescriptive client's execution-check setting so that both clients run
             // under the same check mode.
             UltimateStrengthClient.RuleService.CheckRuleExecutions = PrescriptiveClient.RuleService.CheckRuleExecutions;
-            return CompiledTaskModelRunner.RunTaskModel(UltimateStrengthClient,
+            return Calculations.TaskModelHelper.RunTaskModel(UltimateStrengthClient,
                 "CGALRETO_HGUltimateStrength_HullGirderUltimateStrength", args, messageLog);
         }
         public bool TryInvokeFatigueTaskModel(Ship ship, MCrossSection crossSection, string xPositionString, string HDF5Path, bool isExtendedOutput,
@@ -196,7 +196,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
         }
 
         public bool TryRunPrescriptiveReportTaskModel(string fileName, IEnumerable<CrossSectionResult> crossSectionResults,
-            GALDALOR.Commons.ModelCore.ObservableList<PrescriptiveReportContent> contentSelection, List<GenericWordReportElement> resultStatusPlotElementList,
+            GALDALOR.Sesam.Commons.ApplicationCore.ObservableList<PrescriptiveReportContent> contentSelection, List<GenericWordReportElement> resultStatusPlotElementList,
           Dictionary<string, object> variables)
         {
             // _prescriptiveReportRunner is never assigned in this class, so this throws

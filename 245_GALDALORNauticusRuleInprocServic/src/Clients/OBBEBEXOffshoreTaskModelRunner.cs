@@ -1,19 +1,18 @@
 using System.Collections.Generic;
 using System.Linq;
-using Weldetec.Core;
 using Weldetec.TaskExecution;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Plugins.ShipData;
 using GALDALOR.Nauticus.Hull.Calculations;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.TaskModel;
 using GALDALOR.Nauticus.RuleInprocService.WordReport.Model;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.Common.Clients;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 // ReSharper disable once CheckNamespace
 namespace GALDALOR.Nauticus.RuleInprocService.Clients
@@ -78,7 +77,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
                 isExtendedOutput, // TSK_IsExtendedOutput
                 false
             }).ToArray();
-            return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient, "CGALRETO_Prescriptive_PrescriptiveTaskModel", taskModelArgs, messageLog);
+            return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient, "CGALRETO_Prescriptive_PrescriptiveTaskModel", taskModelArgs, messageLog);
         }
 
         /// <summary>
@@ -88,7 +87,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
         public bool TryInvokeAggregateScantlingsTaskModel(MCrossSection crossSection, List<double> xPositionsInmm, string path,
                                                           List<double> prescriptiveXPositionsInmm, Ship ship, MessageLog messageLog)
         {
-            return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CGALRETO_Aggregation_AggreagateScantlingTaskModel",
+            return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CGALRETO_Aggregation_AggreagateScantlingTaskModel",
                                                         new object[]
                                                         {
                                                             crossSection, xPositionsInmm, prescriptiveXPositionsInmm, path, true, // TSK_ExtendedOutputIsRequired
@@ -102,7 +101,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
         /// </summary>
         public bool TryInvokeWriteMetaDataTaskModel(Ship ship, string path, bool anyFatigueResults, bool anyPrescriptiveResults, bool calcKaKbFactors, MessageLog messageLog)
         {
-            return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CGALRETO_Aggregation_SummaryMetaData", new object[]
+            return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CGALRETO_Aggregation_SummaryMetaData", new object[]
             {
                 path, ship, true, // TSK_ExtendedOutputIsRequired
                 anyFatigueResults, anyPrescriptiveResults, calcKaKbFactors, false
@@ -120,7 +119,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             // Copies the rule execution check setting from the prescriptive client on every call,
             // so a change there takes effect for ultimate strength on the next run.
             UltimateStrengthClient.RuleService.CheckRuleExecutions = PrescriptiveClient.RuleService.CheckRuleExecutions;
-            return CompiledTaskModelRunner.RunTaskModel(UltimateStrengthClient, "CGALRETO_HGUltimateStrength_HullGirderUltimateStrength", taskModelArgs, messageLog);
+            return Calculations.TaskModelHelper.RunTaskModel(UltimateStrengthClient, "CGALRETO_HGUltimateStrength_HullGirderUltimateStrength", taskModelArgs, messageLog);
         }
 
         public bool TryInvokeFatigueTaskModel(Ship ship, MCrossSection crossSection, string xPositionString, string HDF5Path,
@@ -135,7 +134,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             // Copies the rule execution check setting from the prescriptive client, as the other
             // auxiliary clients do before running.
             FatigueClient.RuleService.CheckRuleExecutions = PrescriptiveClient.RuleService.CheckRuleExecutions;
-            return CompiledTaskModelRunner.RunTaskModel(FatigueClient, "CGALRETO_Fatigue_FatigueCalculation", taskModelArgs, messageLog);
+            return Calculations.TaskModelHelper.RunTaskModel(FatigueClient, "CGALRETO_Fatigue_FatigueCalculation", taskModelArgs, messageLog);
         }
 
         public bool TryInvokeCorrosionCalcTaskModel(Ship ship, MCrossSection crossSection, double xPositionInmm, string path, bool extendedOutput,
@@ -148,7 +147,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
                 ship, crossSection, messageLog, path, xPositionInmm
             };
             CorrosionCalculationClient.RuleService.CheckRuleExecutions = PrescriptiveClient.RuleService.CheckRuleExecutions;
-            return CompiledTaskModelRunner.RunTaskModel(CorrosionCalculationClient, "CGALRETO_Prescriptive_CorrosionAddition", taskModelArgs, messageLog);
+            return Calculations.TaskModelHelper.RunTaskModel(CorrosionCalculationClient, "CGALRETO_Prescriptive_CorrosionAddition", taskModelArgs, messageLog);
         }
 
         public bool TryInvokeTransverseBulkheadTaskModel(Ship ship, IPcStructurePart pcStructurePart, string framePos, string HDF5Path, bool isExtendedOutput, MessageLog messageLog)
@@ -156,14 +155,14 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             // The transverse bulkhead check runs on the prescriptive client, not a client of its
             // own, and takes the structure part instead of a cross section.
             var taskModelArgs = new object[] { pcStructurePart, ship, HDF5Path, isExtendedOutput, framePos }.ToArray();
-            return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient, "CGALRETO_Prescriptive_OBBEBEX_PanelCalc_Prescriptive", taskModelArgs, messageLog);
+            return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient, "CGALRETO_Prescriptive_OBBEBEX_PanelCalc_Prescriptive", taskModelArgs, messageLog);
         }
 
         public bool TryInvokeAggregateTrvBhdTaskModel(Ship ship, IPcStructurePart pcStructurePart, List<double> xPositionsInmm, string HDF5Path, MessageLog messageLog)
         {
             // Aggregates transverse bulkhead results over the given frame positions in mm, with
             // the same result path the bulkhead check wrote to.
-            return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CGALRETO_Aggregation_AggregateTrvBhdTaskModel", new object[] { ship, pcStructurePart, xPositionsInmm, HDF5Path }, messageLog);
+            return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CGALRETO_Aggregation_AggregateTrvBhdTaskModel", new object[] { ship, pcStructurePart, xPositionsInmm, HDF5Path }, messageLog);
         }
 
         /// <summary>
@@ -182,7 +181,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             foreach (Message message in messageLog)
                 allMessages.Add(message);
             var taskModelArgs = new object[] { allMessages, path, xPositionMm, targetPath}.ToArray();
-            return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient, "CGALRETO_Prescriptive_WriteMessagesToHDF5TaskModel", taskModelArgs, messageLog);
+            return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient, "CGALRETO_Prescriptive_WriteMessagesToHDF5TaskModel", taskModelArgs, messageLog);
         }
 
         public bool TryInvokeWriteMessagesToHDF5TaskModelTrvBhd(Ship ship, IPcStructurePart structurePart, string framePos, string HDF5Path,
@@ -196,7 +195,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             foreach (Message message in messageLog)
                 allMessages.Add(message);
             var taskModelArgs = new object[] { allMessages, HDF5Path, xPositionMm, targetPath }.ToArray();
-            return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient, "CGALRETO_Prescriptive_WriteMessagesToHDF5TaskModel", taskModelArgs, messageLog);
+            return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient, "CGALRETO_Prescriptive_WriteMessagesToHDF5TaskModel", taskModelArgs, messageLog);
         }
 
         public bool TryRunPrescriptiveReportTaskModel(string fileName, IEnumerable<CrossSectionResult> crossSectionResults, ObservableList<PrescriptiveReportContent> contentSelection,

@@ -181,7 +181,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
                     isExtendedOutput, false
                 }).ToArray();
 
-            return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient,
+            return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient,
                 "CGALRETO_Prescriptive_PrescriptiveTaskModel", args, messageLog);
 
         }
@@ -195,7 +195,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
         {
             // Positional arguments must match the task's declared inputs; the true in the fifth
             // slot is fixed.
-            return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CGALRETO_Aggregation_AggreagateScantlingTaskModel",
+            return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CGALRETO_Aggregation_AggreagateScantlingTaskModel",
                 new object[]
                 {
                     crossSection,
@@ -210,7 +210,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
         public bool TryInvokeWriteMetaDataTaskModel(Ship ship, string path, bool anyFatigueResults, bool anyPrescriptiveResults, bool calcKaKbFactors,
             MessageLog messageLog)
         {
-            return CompiledTaskModelRunner.RunTaskModel(AggregationClient, "CGALRETO_Aggregation_SummaryMetaData",
+            return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CGALRETO_Aggregation_SummaryMetaData",
                 new object[]
                 {
                     path,
@@ -232,7 +232,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
 
             // Copied on every call so that later changes to the prescriptive setting take effect.
             UltimateStrengthClient.RuleService.CheckRuleExecutions = PrescriptiveClient.RuleService.CheckRuleExecutions;
-            return CompiledTaskModelRunner.RunTaskModel(UltimateStrengthClient,
+            return Calculations.TaskModelHelper.RunTaskModel(UltimateStrengthClient,
                 "CGALRETO_HGUltimateStrength_HullGirderUltimateStrength", args, messageLog);
         }
         public bool TryInvokeFatigueTaskModel(Ship ship, MCrossSection crossSection, string xPositionString, string HDF5Path, bool isExtendedOutput,
@@ -248,7 +248,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
         })).ToArray();
 
             FatigueClient.RuleService.CheckRuleExecutions = PrescriptiveClient.RuleService.CheckRuleExecutions;
-            return CompiledTaskModelRunner.RunTaskModel(FatigueClient,
+            return Calculations.TaskModelHelper.RunTaskModel(FatigueClient,
                 "CGALRETO_Fatigue_FatigueCalculation", args, messageLog);
         }
         public bool TryInvokeCorrosionCalcTaskModel(Ship ship, MCrossSection crossSection, double xPositionInmm, string path, bool extendedOutput,
@@ -258,7 +258,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             // messageLog is passed both as a task argument and as the runner's log.
             var args = new object[] { ship, crossSection, messageLog, path, xPositionInmm };
             CorrosionCalculationClient.RuleService.CheckRuleExecutions = PrescriptiveClient.RuleService.CheckRuleExecutions;
-            return CompiledTaskModelRunner.RunTaskModel(CorrosionCalculationClient,
+            return Calculations.TaskModelHelper.RunTaskModel(CorrosionCalculationClient,
                 "CGALRETO_Prescriptive_CorrosionAddition", args, messageLog);
         }
 
@@ -269,7 +269,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             object[] args =
                 new object[] { pcStructurePart, ship, HDF5Path, isExtendedOutput, framePos }.ToArray();
 
-            return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient,
+            return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient,
                 "CGALRETO_Prescriptive_OBBEBEX_PanelCalc_Prescriptive", args, messageLog);
         }
 
@@ -277,7 +277,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
         MessageLog messageLog)
         {
 
-            return CompiledTaskModelRunner.RunTaskModel(AggregationClient,
+            return Calculations.TaskModelHelper.RunTaskModel(AggregationClient,
                 "CGALRETO_Aggregation_AggregateTrvBhdTaskModel", new object[] { ship, pcStructurePart, xPositionsInmm, HDF5Path },
                 messageLog);
         }
@@ -304,7 +304,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
 
             var args = new object[] { messages, path, xPos, group };
 
-            return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient,
+            return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient,
                 "CGALRETO_Prescriptive_WriteMessagesToHDF5TaskModel", args, messageLog);
         }
 
@@ -323,12 +323,12 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
 
             var args = new object[] { messages, HDF5Path, xPos, group };
 
-            return CompiledTaskModelRunner.RunTaskModel(PrescriptiveClient,
+            return Calculations.TaskModelHelper.RunTaskModel(PrescriptiveClient,
                 "CGALRETO_Prescriptive_WriteMessagesToHDF5TaskModel", args, messageLog);
         }
 
         public bool TryRunPrescriptiveReportTaskModel(string fileName, IEnumerable<CrossSectionResult> crossSectionResults,
-            GALDALOR.Commons.ModelCore.ObservableList<PrescriptiveReportContent> contentSelection, List<GenericWordReportElement> resultStatusPlotElementList,
+            GALDALOR.Sesam.Commons.ApplicationCore.ObservableList<PrescriptiveReportContent> contentSelection, List<GenericWordReportElement> resultStatusPlotElementList,
           Dictionary<string, object> variables)
         {
             return _prescriptiveReportRunner.MakeReport(fileName, crossSectionResults, contentSelection, resultStatusPlotElementList, variables);

@@ -23,7 +23,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Commands
         {
             try
             {
-                var ruleCalcServiceAsInterface = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IRunAnalysesCommandProvider>();
+                var ruleCalcServiceAsInterface = ServiceContainer.Current.Resolve<IRunAnalysesCommandProvider>();
                 // Only the concrete service is accepted; any other implementation of the interface
                 // is treated as not found.
                 var ruleCalcService = ruleCalcServiceAsInterface as RuleCalculationsInprocService;
@@ -39,7 +39,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Commands
                 {
                     throw new Exception("No cross section found");
                 }
-                var globalGeometryAndRoomsService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IGlobalGeometryAndRoomsService>();
+                var globalGeometryAndRoomsService = ServiceContainer.Current.Resolve<IGlobalGeometryAndRoomsService>();
                 // Compartments are created before the analyses are selected and run.
                 globalGeometryAndRoomsService.CreateCompartments(csPart, true);
                 var analysisSettingsList = so.Analyses.OfType<CrossSectionAnalyses>();
@@ -79,9 +79,9 @@ namespace GALDALOR.Nauticus.RuleInprocService.Commands
         {
             try
             {
-                var ruleCalcServiceAsInterface = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IRunAnalysesCommandProvider>();
+                var ruleCalcServiceAsInterface = ServiceContainer.Current.Resolve<IRunAnalysesCommandProvider>();
                 var ruleCalcService = ruleCalcServiceAsInterface as RuleCalculationsInprocService;
-                var workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>() as WorkspaceService;
+                var workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>() as WorkspaceService;
                 var currentWorkspace = workspaceService?.CurrentWorkspace as PluginWorkspace;
                 if (currentWorkspace == null || ruleCalcService == null)
                 {

@@ -67,7 +67,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Commands
                         {
                             foreach (var ds in group)
                             {
-                                resultStorage.WriteRows(group.Path, ds.Name, ds);
+                                resultStorage.WriteRows(group.Path, ds.Name, ds, -1, null);
                             }
                         }
                     }

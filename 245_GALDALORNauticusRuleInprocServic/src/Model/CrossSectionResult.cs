@@ -1,23 +1,17 @@
 using System;
-using ActiproSoftware.Collections;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Service.Factory;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel.Analyses;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Nauticus.Hull.Basis.ResultsStorageService;
+using static GALDALOR.Nauticus.Hull.Basis.ResultsStorageService;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.RuleInprocService.Calculations;
-using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Properties;
-using GALDALOR.Nauticus.RuleInprocService.Scantlings;
-using GALDALOR.Commons.Plugin.Service.Model.DataModel;
 
 namespace GALDALOR.Nauticus.RuleInprocService.Model
 {
@@ -108,7 +102,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
         {
             // Returns false when there are no prescriptive results, for example when CrossSection
             // is null.
-            var prCrossSection = CrossSection?.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveResults) as PrCrossSection;
+            var prCrossSection = CrossSection?.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrCrossSection;
             if (prCrossSection == null)
             {
                 LogService.Debug("CrossectionResult have no assosiated PrCrossSection");

@@ -4,7 +4,7 @@ using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class CSRHPrescriptiveRuleBase
+    public static partial class CSRHPrescriptiveRuleBase
     {
         /// <summary>
         /// Sets up a load scenario and runs the CYG_OK rule on it.

@@ -4,7 +4,7 @@ using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class CSRHPrescriptiveRuleBase
+    public static partial class CSRHPrescriptiveRuleBase
     {
         /// <summary>
         /// Call IACS rule and return CZR for the given load scenario.

@@ -4,11 +4,6 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
   using GALDALOR.Nauticus.Hull.Model;
   using RuleLibrary;
   using RuleLibrary.Helpers;
-  using RuleLibrary.IACS.CommonStructuralRules;
-  using RuleLibrary.IACS.CommonStructuralRules.Hulls;
-  using RuleLibrary.IACS.CommonStructuralRules.Scantlings_1_suffix_and_2_suffix__Hulls;
-  using RuleLibrary.IACS.CommonStructuralRules.Ship_loads;
-  using RuleLibrary.IACS.CommonStructuralRules.Ship_loads.Hull_girder_loads___due_to_still_water_and_wave_loads;
 
 
   /// <summary> Using IACS rules, hard wireed CSRH rule calculations </summary>

@@ -1,11 +1,10 @@
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 using GALDALOR.Nauticus.RuleInprocService.RuleLibrary.Helpers;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class CSRHPrescriptiveRuleBase
+    public static partial class CSRHPrescriptiveRuleBase
     {
         public static double IACS_Fnl_OK(Ship iShipHM, double idistAP, int iLoadScenario, int idynLoadCaseNo, bool iIsStrengthAssessment)
         {

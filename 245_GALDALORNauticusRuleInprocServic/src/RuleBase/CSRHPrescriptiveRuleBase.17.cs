@@ -1,11 +1,10 @@
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 using GALDALOR.Nauticus.RuleInprocService.RuleLibrary.Helpers;
-using GALDALOR.Nauticus.RuleInprocService.RuleModel;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class CSRHPrescriptiveRuleBase
+    public static partial class CSRHPrescriptiveRuleBase
     {
         public static double MwvLC_OK(Ship iShipHM, double idist_AP, double iTLC, double iDisplLC, double iAwLC,
             bool iIsStrengthAssessment, int idynLoadCaseNo)

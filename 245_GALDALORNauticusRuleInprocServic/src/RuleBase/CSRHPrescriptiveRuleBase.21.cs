@@ -4,7 +4,7 @@ using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class CSRHPrescriptiveRuleBase
+    public static partial class CSRHPrescriptiveRuleBase
     {
         public static double Mwt_OK(Ship iShipHM, double idist_AP, double iTLC, double iDisplLC, double iAw, bool iIsStrengthAssessment)
         {

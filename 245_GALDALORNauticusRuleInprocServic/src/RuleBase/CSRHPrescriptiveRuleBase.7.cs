@@ -1,6 +1,6 @@
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class CSRHPrescriptiveRuleBase
+    public static partial class CSRHPrescriptiveRuleBase
     {
         /// <summary>
         /// Builds one load scenario and hands it to the engine's CXS_OK rule. The result is read

@@ -8,7 +8,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
     /// Entry point for the CSR-H prescriptive CXP_OK coefficient; every call goes through the
     /// shared rule client on CSRHTaskModelRunner.
     /// </summary>
-    public static class CSRHPrescriptiveRuleBase
+    public static partial class CSRHPrescriptiveRuleBase
     {
 
         /// <summary>

@@ -1,14 +1,11 @@
 using System;
 using System.Data;
-using Weldetec.Core;
 
 using Weldetec.TaskExecution;
 
 using GALDALOR.BRIX.Rules.Tasks;
 using CsisComp = GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.Nauticus.ShipDataPlugin;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 

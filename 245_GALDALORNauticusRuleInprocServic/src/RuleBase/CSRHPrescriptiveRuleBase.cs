@@ -1,30 +1,8 @@
-using OBBEBEX.Sigma.ApplicationCore.Loads;
-using OBBEBEX.Sigma.ApplicationCore.Materials;
-using GALDALOR.Commons.PluginService;
-using GALDALOR.Commons.PluginStorageService;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.AddedGlobalShipData;
-using GALDALOR.Nauticus.Hull.Model.Enums;
-using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.hmObjects;
-using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.RHTaskRunner;
-using GALDALOR.Nauticus.Hull.Utilities;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 using System;
 using System.Linq;
-using RuleSidx = GALDALOR.Nauticus.Hull.Model.Enums.EnumRuleSidx;
-using CiCode = GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.hmObjects.CiEnumCodeItem;
-using CiCodes = GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.hmObjects.CiEnumCodeCollection;
-using CiEval = GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.hmObjects.CiEnumEvaluation;
-using CiEvals = GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.hmObjects.CiEnumEvaluationCollection;
-using GALDALOR.Nauticus.Hull.ResultsStorage.Interfaces.Hull;
-using GALDALOR.Nauticus.Hull.Model.GlobalShipData;
-using GALDALOR.Nauticus.RuleCalculationService.Prescriptive.RuleBase;
-using CheckUtil = GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.HullRuleChecks.RuleCheckUtil;
-using DataUtil = GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.hmObjects.CiDataUtil;
-using ImplemReqs = GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.hmObjects.EnumImplementationRequirements;
-using GALDALOR.Nauticus.Hull.ResultsStorage.Interfaces.HullGirderBase;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.HullRuleChecks;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {

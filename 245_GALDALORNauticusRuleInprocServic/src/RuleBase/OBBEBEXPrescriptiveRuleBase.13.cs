@@ -1,12 +1,6 @@
-using OBBEBEX.Logger;
-using OBBEBEX.ModelServer.Plugin;
-using OBBEBEX.ShipRules;
-using GALDALOR.Nauticus.RuleInProcService.Area.RuleInterface;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Nauticus.RuleInprocService.Progress;
 using GALDALOR.Nauticus.RuleInprocService.RuleLibrary.Helpers;
 using System.Runtime.CompilerServices;
-using OBBEBEX.MessageHandler;
 
 // ReSharper disable once CheckNamespace
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase

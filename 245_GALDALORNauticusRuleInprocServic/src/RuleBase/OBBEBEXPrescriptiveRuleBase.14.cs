@@ -6,7 +6,7 @@ using GALDALOR.Nauticus.RuleInprocService.Clients;
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
     //NOTE! This rule base is in OBBEBEXPrescriptiveRuleBase.cs
-    public static class OBBEBEXPrescriptiveRuleBase
+    public static partial class OBBEBEXPrescriptiveRuleBase
     {
         /// <summary>
         /// Rule regarding CXP OK calculation.

@@ -5,7 +5,7 @@ using GALDALOR.Nauticus.RuleInprocService.Tasks;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXPrescriptiveRuleBase
+    public static partial class OBBEBEXPrescriptiveRuleBase
     {
         public static double IACS_CXG_OK(GALDALOR.Nauticus.Hull.Model.Ship iShipHM, double idist_AP, double iTLC, double iDisplLC, double iAwLC, double iKr, double iGM, bool iIsStrengthAssessment, int idynLoadCaseNo)
         {            

@@ -2,17 +2,8 @@ using System.Data.SqlTypes;
 using System.Xml.Serialization;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Profile;
-using GALDALOR.Nauticus.Hull.Model.RuleHSR.Classes;
-using GALDALOR.Nauticus.RuleInprocService.RuleData;
-using GALDALOR.Nauticus.RuleInprocService.RuleLibrary.Commons;
 using GALDALOR.Nauticus.RuleInprocService.RuleLibrary.Helpers;
-using OBBEBEX.ShipRules.ComputedRule.ProvidedFeatures;
-using GALDALOR.Nauticus.Hull.Model.RuleServices;
-using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.BasisResultsStructure;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Nauticus.RuleInprocService.RuleLibrary.Enums;
-using GALDALOR.ShipRules.Interface.ComputedRule.ProvidedFeatures; //for interface
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
   public static partial class OBBEBEXPrescriptiveRuleBase

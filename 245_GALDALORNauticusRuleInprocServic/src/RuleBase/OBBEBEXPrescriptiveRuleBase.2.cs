@@ -1,15 +1,9 @@
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Common.DB;
-using GALDALOR.Commons.StructuralModel.StructuralMessage;
 using GALDALOR.Common;
-using GALDALOR.Nauticus.Hull.Basis.Core.Enum;
 using ProfileLibrary = GALDALOR.Nauticus.Hull.ProfileLibrary;
-using Materials = OBBEBEXPanelCalcRev5.Structures.Materials;
 using System.Windows;
 using Weldetec.TaskExecution;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Nauticus.PrescriptiveReports;
-using GALDALOR.Nauticus.ReportsInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {

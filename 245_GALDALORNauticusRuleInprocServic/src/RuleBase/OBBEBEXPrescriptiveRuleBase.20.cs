@@ -11,7 +11,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
     /// <summary>
     /// The class encapsulate methods for calling predefined OBBEBEX Rule methods.
     /// </summary>
-    public static class OBBEBEXPrescriptiveRuleBase
+    public static partial class OBBEBEXPrescriptiveRuleBase
     {
         /// <summary>
         /// Computes the rule value for one loading condition; idist_AP is accepted but not passed

@@ -4,7 +4,7 @@ using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXPrescriptiveRuleBase
+    public static partial class OBBEBEXPrescriptiveRuleBase
     {
         public static Double IACS_Fnl_OK(Ship iShipHM, Double idistAP, int iLoadScenario, int idynLoadCaseNo, bool iIsStrengthAssessment)
         {

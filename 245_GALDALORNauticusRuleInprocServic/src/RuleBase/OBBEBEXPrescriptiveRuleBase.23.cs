@@ -3,7 +3,7 @@ using GALDALOR.Nauticus.RuleInprocService.RuleLibrary.Helpers;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXPrescriptiveRuleBase
+    public static partial class OBBEBEXPrescriptiveRuleBase
     {
         /// <summary>
         /// Computes the vertical wave bending moment for one loading condition through the

@@ -4,7 +4,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
     using GALDALOR.Nauticus.RuleInprocService.Clients;
     using GALDALOR.Nauticus.RuleInprocService.RuleLibrary.Helpers;
 
-    public static class OBBEBEXPrescriptiveRuleBase
+    public static partial class OBBEBEXPrescriptiveRuleBase
     {
         public static double MwhLC_OK(Ship iShipHM, double idist_AP, double iTLC, double iDisplLC, bool iIsStrengthAssessment, int idynLoadCaseNo)
         {

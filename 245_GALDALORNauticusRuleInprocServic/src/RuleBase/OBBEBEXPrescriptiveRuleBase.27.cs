@@ -4,7 +4,7 @@ using GALDALOR.Nauticus.RuleInprocService.RuleLibrary.Helpers;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXPrescriptiveRuleBase
+    public static partial class OBBEBEXPrescriptiveRuleBase
     {
         /// <summary>
         /// Gets the wave bending moment Mwh from the Mwh_OK rule for the current ship

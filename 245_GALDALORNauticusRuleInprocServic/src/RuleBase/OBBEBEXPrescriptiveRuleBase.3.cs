@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 #nullable disable
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase;
 
-public static class OBBEBEXPrescriptiveRuleBase
+public static partial class OBBEBEXPrescriptiveRuleBase
 {
     /// <summary>
     /// Returns false only when no prescriptive rule client is registered; rule errors are reported

@@ -2,13 +2,10 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
   using Clients;
   using GALDALOR.Nauticus.Hull.Model;
-  using DesignLoads;
-  using HullScantlingInterface;
   using Microsoft.CSharp.RuntimeBinder;
   using RuleLibrary.Helpers;
-  using VesselConditions;
 
-  public static class OBBEBEXPrescriptiveRuleBase
+  public static partial class OBBEBEXPrescriptiveRuleBase
   {
     /// <summary>
     /// Returns false with all four outputs at 1e+99 when no rule client is available; true once all

@@ -3,7 +3,7 @@ using GALDALOR.Nauticus.RuleInprocService.Clients;
 using GALDALOR.Nauticus.RuleInprocService.RuleLibrary.Helpers;
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXPrescriptiveRuleBase
+    public static partial class OBBEBEXPrescriptiveRuleBase
     {
         public static bool GetEnvelopeAccelerations(
           Hull.Model.Ship iShipHM,

@@ -1,14 +1,5 @@
 using GALDALOR.Common;
-using GALDALOR.Commons.PluginInterfaces;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.Basis.Core.Resources;
-using GALDALOR.Nauticus.Hull.CommonModels.HullModel;
-using GALDALOR.Nauticus.Hull.CommonModels.SymbolModel;
-using GALDALOR.Nauticus.RuleInprocService.Basis;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Nauticus.RuleInprocService.PanelModel;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary.DependencyInterface;
 using System.Diagnostics.Contracts;
 using System.Dynamic;
 

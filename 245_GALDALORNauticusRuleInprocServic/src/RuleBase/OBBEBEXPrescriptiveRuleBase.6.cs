@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXPrescriptiveRuleBase
+    public static partial class OBBEBEXPrescriptiveRuleBase
     {
         #region Entry points
         public static bool XptoXdL(Ship iCsisShipData, double idist_AP, out double oX, out double oXdL)

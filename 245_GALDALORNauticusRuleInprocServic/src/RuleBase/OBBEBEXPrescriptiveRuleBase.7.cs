@@ -1,5 +1,4 @@
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Commons.PluginInterfaces;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {

@@ -9,7 +9,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
     /// Static adapter over OBBEBEXTaskModelRunner.PrescritiveRuleClient; each method returns false
     /// when no client is set, and true once the dynamic rule has been read.
     /// </summary>
-    public static class OBBEBEXPrescriptiveRuleBase
+    public static partial class OBBEBEXPrescriptiveRuleBase
     {
 
         #region Rule 3.2.3 - Method 2

@@ -1,7 +1,6 @@
 using System;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Nauticus.RuleInprocService.Common;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {

@@ -1,12 +1,6 @@
-using GALDALOR.Commons.PluginInterfaces;
-using OBBEBEX.Sigma.ModelCore.Uuids;
-using OBBEBEX.Sigma.ModelCore.Values;
-using GALDALOR.Commons.PluginService;
 using ActiproSoftware.Text;
 using GALDALOR.Commons.StructuralModel;
-using GALDALOR.Commons.StructuralModel.Cores;
 using GALDALOR.Common;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase

@@ -1,12 +1,7 @@
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Commons.MessageHandlerHelper;
 using GALDALOR.Common;
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Nauticus.Hull.CrossSectionCalculator;
-using GALDALOR.Nauticus.RuleInprocService.ModelData;
 using System;
 using System.ComponentModel.Design;
 #pragma warning disable CS3021

@@ -1,20 +1,10 @@
 using System;
-using GALDALOR.Commons.PluginService;
-using GALDALOR.Commons.PluginStorageService;
-using GALDALOR.Commons.PluginContainer;
-using GALDALOR.Commons.PluginInterfaces;
-using GALDALOR.Nauticus.Hull.Model.Runtime;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Interfaces;
-using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Core;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Model;
 using GALDALOR.Common;
 using GALDALOR.BRIX.Rules.Tasks;
 
-using GALDALOR.Nauticus.Hull.Basis.Core;
 
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Nauticus.RuleInprocService.DomainObjects.OBBEBEXRuNaval;
 using Model = GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
@@ -28,7 +18,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
         /// tank-pressure check and copies its results back. Returns false only when no rule client
         /// is set, and the outputs then stay zero.
         /// </summary>
-        public static bool OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_6_1_PT1up(Int32 iMode, Model.Ship iShipHM,
+        public static bool OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_6_1_PT1up(Int32 iMode, GALDALOR.Nauticus.Hull.Model.Ship iShipHM,
                   Double iL, Double iXdL, Double iCB, Double iV0, Double iB, Double iH, String iRSA,
               Double iz, Int32 iFQType, Double iDelta, Int32 iN, Double iH1slash, Double iRhoTank,
               Double iDeltaP, out Double oPT1up, out Double oPT1upstat, out Double oPT1updyn, out Double oAz, out Double oH1, out Int32 oNumErr, MessageLog uMessageLog)

@@ -3,7 +3,6 @@
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
     using GALDALOR.Common;
-    using GALDALOR.Common.MessageHandler;
 
     using GALDALOR.Nauticus.RuleInprocService.Clients;
 

@@ -1,9 +1,7 @@
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    using GALDALOR.Commons.PluginInterfaces;
     using GALDALOR.Nauticus.RuleInprocService.Clients;
     using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
-    using GALDALOR.Nauticus.CrossSectionPlugin;
 
     public static partial class OBBEBEXRuNavalRuleBase
     {

@@ -2,7 +2,7 @@ using GALDALOR.Common;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase {
-	public static class OBBEBEXRuNavalRuleBase {
+	public static partial class OBBEBEXRuNavalRuleBase {
 		public static bool OBBEBEX_RUNAVAL_Pt3_Ch1_Sec6_4_3_QT(int iMode, bool iIsDamaged, int iN, double iQSWposMN, double iQSWnegMN, double iQWVpos, double iQWVneg, out double oQTpos, out double oQTneg, out int oNumErr, MessageLog uMessageLog) {
 			oQTpos = 0;
 			oQTneg = 0;

@@ -4,7 +4,7 @@ using GALDALOR.Nauticus.RuleInprocService.Clients;
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
     /// <summary> Rule Base Calculation </summary>
-    public static class OBBEBEXRuNavalRuleBase
+    public static partial class OBBEBEXRuNavalRuleBase
     {
         #region Pt3_Ch5 Structural design load combinations and stress levels
 

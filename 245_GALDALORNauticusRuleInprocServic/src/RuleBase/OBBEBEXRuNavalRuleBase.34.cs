@@ -1,16 +1,9 @@
-using Weldetec;
-using Weldetec.Core;
-using GALDALOR.Commons.PluginService;
-using GALDALOR.Commons.StructuralModel.Calculation;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.Basis.Core.DataComponents;
 using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXRuNavalRuleBase
+    public static partial class OBBEBEXRuNavalRuleBase
     {
         /// <summary>
         /// Results come from the shared rule client's rule object: inputs are written to its

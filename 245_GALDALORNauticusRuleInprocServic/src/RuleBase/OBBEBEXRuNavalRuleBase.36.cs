@@ -1,12 +1,11 @@
 using GALDALOR.Common;
-using GALDALOR.Nauticus.ShipDataPlugin;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
     /// <summary>
     /// Thin bridge from typed hull girder inputs to the class-rule calculation service.
     /// </summary>
-    public static class OBBEBEXRuNavalRuleBase
+    public static partial class OBBEBEXRuNavalRuleBase
     {
         #region MELVENIX GL Rules for Ships and Offshore Units – Part 3 Hull Chapter 5 Hull structures
         // MELVENIX GL Ship Rules for Ships and Offshore Units – Part 3 Hull Chapter 5 Hull structures

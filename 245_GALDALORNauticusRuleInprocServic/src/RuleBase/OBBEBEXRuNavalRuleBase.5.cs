@@ -1,7 +1,6 @@
 using System.Linq;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {

@@ -1,6 +1,4 @@
 using GALDALOR.Common;
-using GALDALOR.Nauticus.ShipRulesBasis.Shipdata;
-using GALDALOR.Nauticus.ShipRulesBasis.CrossSection;
 
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 

@@ -1,8 +1,4 @@
-using GALDALOR.Common.Interfaces.Log;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary.Calculations;
-using GALDALOR.ShipRules.RuleServiceLibrary.Common;
 using System;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;

@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.Hull.Basis.ResultsStorage;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase

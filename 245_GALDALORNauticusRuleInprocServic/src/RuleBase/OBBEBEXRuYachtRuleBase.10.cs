@@ -3,7 +3,7 @@ using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXRuYachtRuleBase
+    public static partial class OBBEBEXRuYachtRuleBase
     {
         /// <summary>
         /// Passes the ply inputs to the external rule engine and reads back the results. Returns

@@ -1,6 +1,6 @@
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXRuYachtRuleBase
+    public static partial class OBBEBEXRuYachtRuleBase
     {
         #region Est_osz
         /// <summary>

@@ -3,12 +3,9 @@ using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Commons.DataFlowLibrary;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Nauticus.Hull.CommonModels;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 using DNVSR = OBBEBEX.ShipRules;
-using DGE = OBBEBEX.ShipRules.Environment;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {

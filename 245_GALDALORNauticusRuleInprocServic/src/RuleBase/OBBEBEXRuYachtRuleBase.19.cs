@@ -1,14 +1,12 @@
 using System;
 using System.Security;
 using GALDALOR.Common;
-using GALDALOR.Common.Analytics;
-using GALDALOR.Nauticus.RuleInprocService.AccessTable;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
     //Servers as a injection point between Nauticus and Ruleservice
-    public static class OBBEBEXRuYachtRuleBase
+    public static partial class OBBEBEXRuYachtRuleBase
     {
         public static Boolean OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_3_2_1_APMast(int iMode, double iL, double iD1, double iD2,
             out double oAPMast, out int oNumErr, MessageLog uMessageLog)

@@ -2,7 +2,7 @@ using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXRuYachtRuleBase
+    public static partial class OBBEBEXRuYachtRuleBase
     {
         public static bool OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_2_2_3_ti(int iMode, double iPsi, string iFibre, string iMatrix, GALDALOR.Nauticus.Hull.Model.CompositeConstituentMaterials iFibreList, GALDALOR.Nauticus.Hull.Model.CompositeConstituentMaterials iMatrixList, double iMf, out double oTi, out int oNumErr, GALDALOR.Common.MessageLog uMessageLog)
         {

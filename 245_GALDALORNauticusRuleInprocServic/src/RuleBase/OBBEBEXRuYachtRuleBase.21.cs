@@ -1,12 +1,7 @@
 using System;
 using OBBEBEX.ShipRules.PanelCalcComponent ;
-using OBBEBEX.ShipRules.PanelCalcComponent.SagCheck ;
-using OBBEBEX.ShipRules.PanelCalcComponent.BucklingCheck ;
-using GALDALOR.Nauticus.Hull.CalculationsX64;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent ;
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.HullGirderCheck;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
-using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.RuleCalculations;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase

@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Common;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase

@@ -1,48 +1,9 @@
 using System.Security.Principal;
 using System.Windows;
 using GALDALOR.Common;
-using GALDALOR.Nauticus.RuleInprocService.Common.Utilities;
-using GALDALOR.Nauticus.RuleInprocService.PanelControl;
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Common.PluginInterface.Types;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Nauticus.Hull.CommonModels.CommonObjects;
-using GALDALOR.Nauticus.Hull.CommonModels.ModelObjects.ShipGeometry;
-using GALDALOR.Nauticus.Hull.HullModel.ModelElements.FreeStanding;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Nauticus.RuleInprocService.CrossSections;
-using GALDALOR.Nauticus.RuleInprocService.Datamodel;
-using GALDALOR.Nauticus.RuleInprocService.Panels.Shell;
-using GALDALOR.Nauticus.RuleInprocService.ResultStorages;
-using GALDALOR.Nauticus.RuleInprocService.ShellGeometry;
-using GALDALOR.Nauticus.RuleInprocService.Stiffeners;
-using GALDALOR.Nauticus.RuleInprocService.Hull;
-using GALDALOR.Nauticus.RuleInprocService.DataModels3;
-using GALDALOR.Nauticus.RuleInprocService.UI;
-using GALDALOR.Shiprules.RuleBase.Collections;
-using GALDALOR.Shiprules.RuleBase.Input;
-using GALDALOR.Shiprules.RuleBase.Output;
-using GALDALOR.Shiprules.RuleBase.Product;
-using GALDALOR.Shiprules.RuleBase.RuleLib;
-using GALDALOR.Shiprules.RuleBase.RuleResult;
-using GALDALOR.Shiprules.RuleBase.Shell;
-using MessageHandler = GALDALOR.Common.MessageHandler.MessageHandler;
 using static GALDALOR.Nauticus.RuleInprocService.Clients.DNVGLRUYACHTTaskModelRunner;
-using GALDALOR.Nauticus.Hull.HullModel.ModelElements.Plate;
-using GALDALOR.Nauticus.Hull.HullModel.ModelTransactions;
-using GALDALOR.Nauticus.RuleInprocService.CommonActions;
-using GALDALOR.Nauticus.RuleInprocService.RuleResults;
-using GALDALOR.Nauticus.DataServices.Rules.RuleDalMapper;
-using GALDALOR.Common.DataAccessLayer;
-using GALDALOR.Nauticus.RuleDataModel.DataMappers;
-using GALDALOR.Nauticus.RuleDataModel.RuleComponents;
-using GALDALOR.Nauticus.RuleInprocService.Common.Tasks;
-using GALDALOR.Nauticus.RuleInprocService.Datamodel.Compartments;
-using GALDALOR.Nauticus.RuleServiceAppln.DataMapper;
-using GALDALOR.Nauticus.RuleServiceAppln.DataObject;
-using GALDALOR.ShipRules.CalcEngine.Shell;
-using GALDALOR.ShipRules.RuleBase.ShipData;
-using GALDALOR.Nauticus.Hull.Basis.ResultsStorageService.Shields;
 
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase

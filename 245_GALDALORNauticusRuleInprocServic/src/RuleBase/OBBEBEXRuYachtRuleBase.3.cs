@@ -3,7 +3,7 @@ using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-	public static class OBBEBEXRuYachtRuleBase
+	public static partial class OBBEBEXRuYachtRuleBase
 	{
 		/// <summary>
 		/// Returns false only when no rule client is set; then every output stays at zero. True

@@ -1,29 +1,5 @@
 using System;
 using GALDALOR.Common;
-using OBBEBEX.Sigma.Model;
-using OBBEBEX.Sigma.Model.Extensions;
-using GALDALOR.Nauticus.Hull.CSIS;
-using GALDALOR.Nauticus.Hull.CSIS.Components;
-using OBBEBEX.ShipRules.PanelCsharpRuleBase;
-using GALDALOR.Nauticus.Hull.CommonModel;
-using OBBEBEX.ShipRules.GirderCsharpRuleBase;
-using OBBEBEX.ShipRules.PanelRules;
-using GALDALOR.Nauticus.Hull.CommonModel.Applicability;
-using GALDALOR.Nauticus.Hull.CommonModel.CrossSections.Main;
-using GALDALOR.Nauticus.Hull.ResultsStorageService;
-using GALDALOR.Nauticus.Hull.ResultsStorage.Utilities;
-using GALDALOR.Common.Utilities;
-using OBBEBEX.ShipRules.GirderRules;
-using GALDALOR.Nauticus.Hull.CSIS.Templates;
-using GALDALOR.Nauticus.Hull.AreaDefinitions;
-using GALDALOR.Nauticus.Hull.CSIS.Components.Utilities;
-using GALDALOR.Nauticus.Hull.CommonModel.Forces;
-using GALDALOR.Nauticus.Hull.Models.Core.Container.Entities;
-using GALDALOR.Nauticus.Hull.Models.Core.Container;
-using GALDALOR.Nauticus.Hull.CsisCommands.Commands.Util;
-using OBBEBEX.One.Computation.Extensions;
-using static GALDALOR.Nauticus.Hull.Models.Utilities.CalculationModels.CalculationMediatorModuleBuilder;
-using GALDALOR.Nauticus.Hull.CommonModel.GeneratedApplicabilityAndChangeList;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase

@@ -1,14 +1,4 @@
-using GALDALOR.Nauticus.PluginInterfaces.Concept.Commands;
-using GALDALOR.Commons.PluginInterfaces;
-using GALDALOR.ShipRules.RuleService.ModelBase;
 using GALDALOR.Common;
-using GALDALOR.ShipRules.RuleService.Command;
-using GALDALOR.ShipRules.RuleService.Message;
-using GALDALOR.ShipRules.RuleService.ModelBase.Interface.Hull;
-using GALDALOR.ShipRules.RuleService.ModelBase.Common.Hull;
-using GALDALOR.ShipRules.RuleService.ModelBase.Project;
-using GALDALOR.ShipRules.RuleService.RuleBase;
-using GALDALOR.ShipRules.RuleService.Config;
 using System.Xml.XPath;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 

@@ -10,7 +10,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
     /// Static wrapper that hands one rule evaluation to the connected yacht rule engine through
     /// late-bound dynamic member access.
     /// </summary>
-    public static class OBBEBEXRuYachtRuleBase
+    public static partial class OBBEBEXRuYachtRuleBase
     {
         public static bool OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_3_1_PT1up(int iMode, double iL, double iXdL, double iCB, double iV0, double iB, double iH, String  iRSA, double iz, int iFQType, int iN, double iH1,
                                                     double iRhoTank, double iDeltaP, out double oPT1up, out double oPT1upstat, out double oPT1updyn, out double oAz, out double oH1, out int oNumErr, MessageLog uMessageLog)

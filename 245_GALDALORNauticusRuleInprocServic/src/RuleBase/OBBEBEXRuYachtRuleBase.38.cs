@@ -1,6 +1,5 @@
 using GALDALOR.Common;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Nauticus.RuleInprocService.Wrappers;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {

@@ -11,11 +11,9 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
     using GALDALOR.Common;
     using GALDALOR.Commons.SurfaceConcepts;
     using GALDALOR.Commons.SurfaceGeometry;
-    using GALDALOR.Commons.DataFlowLibrary;
     using GALDALOR.Nauticus.Hull.CommonModels;
     using GALDALOR.Nauticus.Hull.CsisModel;
     using GALDALOR.Nauticus.Hull.ProfileLibrary;
-    using GALDALOR.Nauticus.Hull.HullModel;
 
 
     public static partial class OBBEBEXRuYachtRuleBase

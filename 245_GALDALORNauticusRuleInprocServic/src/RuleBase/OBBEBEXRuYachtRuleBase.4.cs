@@ -1,13 +1,8 @@
 using System;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceConcepts;
-using OBBEBEX.ShipRules.Basis.Services;
 using GALDALOR.Commons.StructuralModel;
-using OBBEBEX.Sigma.ApplicationCore.Services.Interfaces;
-using GALDALOR.Nauticus.RuleInprocService.RuleBase.Diagnostics;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Common.Rule;
-using static GALDALOR.Nauticus.RuleInprocService.RuleBase.MELVENIXCommonRuleInterface;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {

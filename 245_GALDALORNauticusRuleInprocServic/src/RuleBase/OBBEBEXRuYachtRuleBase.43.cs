@@ -7,7 +7,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 	/// Static entry point that forwards one rule check to a rule client bound at run time, so the
 	/// rule members are resolved only when the call runs.
 	/// </summary>
-	public static class OBBEBEXRuYachtRuleBase
+	public static partial class OBBEBEXRuYachtRuleBase
 	{
 		public static bool OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_5_3_tnetplate(int iMode, double ia, double ib, double ir, double ip, double iRm, double iRy, double iSigmaL, double iTauL, double iGamma, bool iIsLongitudinalStiffened, bool iIsShellOrStrengthDeck, out double ot, out double ofL, out double ofm, out double oAlpha, out double oCa, out int oNumErr, MessageLog uMessageLog)
 		{

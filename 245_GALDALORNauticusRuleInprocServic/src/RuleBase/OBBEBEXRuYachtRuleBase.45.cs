@@ -4,7 +4,7 @@ using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXRuYachtRuleBase
+    public static partial class OBBEBEXRuYachtRuleBase
     {
         public static bool OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_6_ma(int iMode, bool iIsStiffener, double i_s, double il,
             out double oMa, out int oNumErr, MessageLog uMessageLog)

@@ -3,7 +3,7 @@ using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-  public static class OBBEBEXRuYachtRuleBase
+  public static partial class OBBEBEXRuYachtRuleBase
     {
         public static bool OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_6_2_2_Ashr(int iMode, double iFs, double iGamma,
             double iRm, double iRy, out double oAshr, out double oSigmaLim, out double oFm, out int oNumErr,

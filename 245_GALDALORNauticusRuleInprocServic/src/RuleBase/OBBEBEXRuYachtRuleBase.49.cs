@@ -1,7 +1,6 @@
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Nauticus.Rules.Attributes;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {

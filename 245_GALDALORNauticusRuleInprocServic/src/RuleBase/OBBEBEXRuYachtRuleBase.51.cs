@@ -1,34 +1,13 @@
 using System.Diagnostics.CodeAnalysis;
-using Weldetec.Core;
-using GALDALOR.MOC.Common;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 using Weldetec.TaskExecution;
 using GALDALOR.Common;
-using GALDALOR.Nauticus.Hull.Basis.ResultsStorage;
-using GALDALOR.Nauticus.Hull.CsisCommands;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.RuleSupportClasses;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.HullRuleCalculations;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.RuleCalculations;
-using GALDALOR.Nauticus.RuleCalculations.HullGirderCalcClasses;
-using GALDALOR.Nauticus.RuleCalculations.ScantlingsRuleInterface;
-using GALDALOR.Nauticus.RuleInprocService.Clients.HullCalc;
 using GALDALOR.Nauticus.RuleInprocService.RuleBase;
 
-using GALDALOR.ShipRules;
-using GALDALOR.ShipRules.RuleParameters;
-using GALDALOR.ShipRules.RuleParameters.Defaults;
-using GALDALOR.ShipRules.ShipRuleServiceLibrary;
 using OBBEBEX.ShipRules.PanelCalcComponent;
-using Weldetec.Logging;
-using GALDALOR.Nauticus.Commons.Common;
-using GALDALOR.Nauticus.Hull.CurveBoundedOrQuadPatches;
-using GALDALOR.Nauticus.Hull.RuleCalculationsCalcMembers;
-using GALDALOR.Nauticus.UtilityTypes;
-using GALDALOR.Commons.StructuralModel.IncrementalAbs;
-using GALDALOR.Nauticus.Hull.CalculationsX64;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {

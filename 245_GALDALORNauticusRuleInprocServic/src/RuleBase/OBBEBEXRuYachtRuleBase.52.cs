@@ -6,7 +6,6 @@ using GALDALOR.Nauticus.Hull.Model;
 using OBBEBEX.One.Geometry;
 using GALDALOR.BRIX.Rules.Tasks;
 using GALDALOR.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary.DataContracts;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase

@@ -1,5 +1,4 @@
 using GALDALOR.Common;
-using OBBEBEXRuYachtRulesCOMInterface;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase

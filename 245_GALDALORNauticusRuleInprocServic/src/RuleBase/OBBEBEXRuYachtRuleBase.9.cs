@@ -6,7 +6,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
     /// Static bridge to the yacht rule client; each method copies inputs onto the client's rule
     /// object, then reads results back through dynamic binding.
     /// </summary>
-    public static class OBBEBEXRuYachtRuleBase
+    public static partial class OBBEBEXRuYachtRuleBase
     {
         #region OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_4_2_4_beff
         public static bool OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_4_2_4_beff(int iMode, double iE, double iG, double ib, double iL1, double iWf, out double oBeff, out int oNumErr, MessageLog uMessageLog)

@@ -5,7 +5,7 @@ using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXRuYachtRuleBase
+    public static partial class OBBEBEXRuYachtRuleBase
     {
         /// <summary>
         /// Returns false only when no rule client is loaded; true means the engine was invoked, so

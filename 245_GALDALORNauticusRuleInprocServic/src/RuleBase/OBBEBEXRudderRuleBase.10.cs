@@ -7,7 +7,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase;
 /// Forwards two rudder rule clauses to the in-process rule engine, copying inputs onto the engine's
 /// rule object and reading its results back.
 /// </summary>
-public static class OBBEBEXRudderRuleBase
+public static partial class OBBEBEXRudderRuleBase
 {
     public static bool OBBEBEX_Pt3_Ch14_Sec1_6_2_1_db(int iMode, double id, double ikb, double iks, int inn, double iem, out int onmin, out double odb, out double odb8, out int oNumErr, MessageLog uMessageLog)
     {

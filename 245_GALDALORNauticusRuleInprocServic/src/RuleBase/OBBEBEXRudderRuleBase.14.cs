@@ -7,7 +7,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 	/// <summary>
 	/// Facade to Rules Functions in Service
 	/// </summary>
-	public static class OBBEBEXRudderRuleBase
+	public static partial class OBBEBEXRudderRuleBase
 	{
 		public static bool OBBEBEX_Pt3_Ch14_Sec1_6_4_6(
 			int iMode,

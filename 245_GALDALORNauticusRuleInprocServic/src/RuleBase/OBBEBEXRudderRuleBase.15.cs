@@ -7,7 +7,7 @@ using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-	public static class OBBEBEXRudderRuleBase
+	public static partial class OBBEBEXRudderRuleBase
 	{
 		public static Boolean OBBEBEX_Pt3_Ch14_Sec1_6_4_6_a(int iMode, double idt, double idta, double iReHs, double iRms, double idk, double iReH1, double iReH2, double iQF, out double oAs, out double oAk, out int oNumErr, GALDALOR.Common.MessageLog uMessageLog)
 		{

@@ -1,7 +1,6 @@
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
     using GALDALOR.Common;
-    using GALDALOR.Commons.PluginStorageService;
     using GALDALOR.Nauticus.RuleInprocService.Clients;
 
     public static partial class OBBEBEXRudderRuleBase

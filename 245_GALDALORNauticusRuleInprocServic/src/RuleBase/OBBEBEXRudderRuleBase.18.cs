@@ -1,43 +1,22 @@
-using GALDALOR.Commons.PluginInterfaces;
-using GALDALOR.Commons.PluginStorageService;
-using GALDALOR.Commons.PluginContainer;
 
-using GALDALOR.Nauticus.ShipDataPlugin;
-using GALDALOR.Nauticus.ShipDataPlugin.Enums;
 
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.CrossSectionPlugin;
-using GALDALOR.Nauticus.TransverseBulkheadPlugin.Models;
-using GALDALOR.Nauticus.TransverseBulkheadPlugin.Interfaces;
-using GALDALOR.Nauticus.FrameTablePlugin.Interfaces;
 using GALDALOR.Nauticus.Hull.CsisModel;
 
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Helper;
 
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.StructuralModel;
 
-using GALDALOR.Nauticus.GirdersAndBulkheadsPlugin.Interfaces;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 
-using GALDALOR.Nauticus.Hull.CsisCompWinControlsNEO;
-using GALDALOR.Nauticus.Hull.WordContentControlReport;
-using Weldetec.CsisApplication.MsWordAdapter.WordContentControlReport;
-using OBBEBEX.SigmaApplication.MessageHandler;
 
-using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Helpers;
-using GALDALOR.Nauticus.RuleInprocService.Models;
-using GALDALOR.Nauticus.Hull.CalculationsX64;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using RudderInterface.Rules.Pt3Ch14_RudderShaftAndBearings;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXRudderRuleBase
+    public static partial class OBBEBEXRudderRuleBase
     {
         #region TestRules
 

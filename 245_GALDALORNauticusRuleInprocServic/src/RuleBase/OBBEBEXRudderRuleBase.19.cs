@@ -4,7 +4,7 @@ using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXRudderRuleBase
+    public static partial class OBBEBEXRudderRuleBase
     {
         ///<summary>
         ///Rudder Stock section modulus

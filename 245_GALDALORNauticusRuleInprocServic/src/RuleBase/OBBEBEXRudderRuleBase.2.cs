@@ -1,6 +1,6 @@
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXRudderRuleBase
+    public static partial class OBBEBEXRudderRuleBase
     {
         #region 14-1-2.1.1 - Rudder - General
         /// <summary>Gets the rudder profile factor K2 from the rudder rules client</summary>

@@ -1,6 +1,6 @@
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXRudderRuleBase
+    public static partial class OBBEBEXRudderRuleBase
     {
         public static bool OBBEBEX_Pt3_Ch14_Sec1_2_2_1_Qri(int iMode, bool iIsAhead, bool iIsBehind, double iAi, double iAfi, double iCr, double iCi, double iAlpha1, double iAlpha2, out double ori, out double oQri, out int oNumErr, GALDALOR.Common.MessageLog uMessageLog)
         {

@@ -5,7 +5,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase {
     /// <summary>
     /// Interface class to the rudder rule calculations.
     /// </summary>
-    public static class OBBEBEXRudderRuleBase {
+    public static partial class OBBEBEXRudderRuleBase {
 
         /// <summary>
         /// Interface function to calculate minimum thickness.

@@ -3,7 +3,7 @@ using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXRudderRuleBase
+    public static partial class OBBEBEXRudderRuleBase
     {
         public static bool OBBEBEX_Pt3_Ch14_Sec1_8_3_2_tgr(int iMode, int iRudderType, double iF, double ik, out double otgr, out int oNumErr, MessageLog uMessageLog)
         {

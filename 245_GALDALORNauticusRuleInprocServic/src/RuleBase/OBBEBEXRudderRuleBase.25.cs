@@ -10,7 +10,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
     /// Static wrappers over rule objects of the rudder client. Each returns false, with outputs
     /// left at their defaults, when no rudder client is loaded.
     /// </summary>
-    public static class OBBEBEXRudderRuleBase
+    public static partial class OBBEBEXRudderRuleBase
     {
         public static bool OBBEBEX_Pt3_Ch14_Sec1_9_1_1_Z(int iMode, double iMb, double ik,
             out double oZz, out double oZy, out int oNumErr,

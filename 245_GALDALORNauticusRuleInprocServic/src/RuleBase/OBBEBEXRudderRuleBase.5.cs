@@ -3,7 +3,7 @@ using GALDALOR.Nauticus.RuleInprocService.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-    public static class OBBEBEXRudderRuleBase
+    public static partial class OBBEBEXRudderRuleBase
     {
         public static bool OBBEBEX_Pt3_Ch14_Sec1_4_2_1(int iMode, double iReH, double iRm, double iCr, double ia, double ib, double il, out double odl, out double odf, out int oNumErr, GALDALOR.Common.MessageLog uMessageLog)
         {

@@ -1,8 +1,6 @@
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CommonModels;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.RuleInprocService.BasisForDesign;
-using GALDALOR.Nauticus.Hull.CsisCommands64;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 using GALDALOR.Nauticus.RuleInprocService;
 

@@ -1,13 +1,9 @@
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.Nauticus.RuleInprocService.Utilities;
-using GALDALOR.Commons.PluginInterfaces;
 using OBBEBEX.Sigma.ModelCore;
-using GALDALOR.Nauticus.Hull.HullModel.PruneableObjectModel;
-using GALDALOR.Nauticus.Hull.HullModel.RuleInput;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 {
-  public static class OBBEBEXRudderRuleBase
+  public static partial class OBBEBEXRudderRuleBase
   {
     public static bool OBBEBEX_Pt3_Ch14_Sec1_5_3_4_t(int iMode, double it, double ids, double iSH, 
        out double otH1, out double otH2, out double otH, out int oNumErr,

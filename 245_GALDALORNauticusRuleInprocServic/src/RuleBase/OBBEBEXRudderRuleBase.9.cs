@@ -30,7 +30,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
     /// Returns
     ///     false if no rudder client is available, true otherwise.
     /// </summary>
-    public static class OBBEBEXRudderRuleBase
+    public static partial class OBBEBEXRudderRuleBase
     {
         public static bool OBBEBEX_Pt3_Ch14_Sec1_5_3_5_t(int iMode, bool iSemiSpadeOrSpade, bool iOpening, double it,
                                                         out double otv, out double otr, out int oNumErr, MessageLog uMessageLog)

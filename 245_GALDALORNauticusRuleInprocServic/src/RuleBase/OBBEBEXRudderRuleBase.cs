@@ -1,6 +1,5 @@
 using OBBEBEX.ShipRules.PanelCalcComponent;
 
-using GALDALOR.Nauticus.RuleInprocService.DataType;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
 using GALDALOR.Nauticus.ShipData.Plugin.Model.Enums;
 

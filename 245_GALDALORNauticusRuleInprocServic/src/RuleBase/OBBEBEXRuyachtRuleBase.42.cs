@@ -1,6 +1,5 @@
 using GALDALOR.Common;
 using GALDALOR.Nauticus.RuleInprocService.Clients;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using System;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleBase

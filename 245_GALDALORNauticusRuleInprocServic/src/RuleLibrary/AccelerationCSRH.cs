@@ -26,7 +26,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
         /// </summary>
         public void CalculateAccelerations(RuleInprocClient ruleClient, Ship ship, List<IAccelerationEntry> points)
         {
-            var client = new RuleCalculationsClientProvider().GetClient(RuleCategories.BulkCarriers, ship.ApplicableRules.RuleEdition);
+            var client = new RuleCalculationsClientProvider().GetClient(RuleCategories.CSR_H, ship.ApplicableRules.RuleEdition);
             var Lbp = ship.MainDimensions.Lbp;
             var L = ship.MainDimensions.L;
 

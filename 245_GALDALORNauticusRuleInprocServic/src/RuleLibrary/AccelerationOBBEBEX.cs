@@ -23,7 +23,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
 
         public void CalculateAccelerations(RuleInprocClient ruleClient, Ship ship, List<IAccelerationEntry> points)
         {
-            var client = new RuleCalculationsClientProvider().GetClient(RuleCategories.BulkCarriers, ship.ApplicableRules.RuleEdition);
+            var client = new RuleCalculationsClientProvider().GetClient(RuleCategories.GALRETO, ship.ApplicableRules.RuleEdition);
 
             var Lbp = ship.MainDimensions.Lbp;
             var L = ship.MainDimensions.L;

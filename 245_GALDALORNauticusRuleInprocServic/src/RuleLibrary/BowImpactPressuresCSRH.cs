@@ -21,7 +21,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
         {
             RuleCalculationsClientProvider ruleCalcProvider = new RuleCalculationsClientProvider();
 
-            var ruleCalcClient = ruleCalcProvider.GetClient(RuleCategories.BowImpact, ship.ApplicableRules.RuleEdition);
+            var ruleCalcClient = ruleCalcProvider.GetClient(RuleCategories.CSR_H, ship.ApplicableRules.RuleEdition);
 			dynamic classes = ruleClient.Classes.BowImpact();
 
             classes.Lpp = ship.MainDimensions.Lbp;

@@ -25,7 +25,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
 
         public void CalculateBowImpactPressures(RuleInprocClient ruleClient, Ship ship, List<IBowImpactEntry> points)
         {
-            dynamic client = new RuleCalculationsClientProvider().GetClient(RuleCategories.MelvenixRvPt5ChemTankersPaintLocations, ship.ApplicableRules.RuleEdition);
+            dynamic client = new RuleCalculationsClientProvider().GetClient(RuleCategories.GALRETO, ship.ApplicableRules.RuleEdition);
             var bowImpactGeometry = ServiceContainer.Current.Resolve<IGlobalGeometryAndRoomsService>().GetBowImpactGeometry();
             var Lbp = ship.MainDimensions.Lbp;
             var L = ship.MainDimensions.L;
@@ -62,7 +62,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
                     {
                         // The half-breadth at deck-corner height feeds the design-load inputs and
                         // is separate from the per-condition waterline breadth.
-                        var Y_FB = bowImpactGeometry.GetYFromXZ(bowPoint.X, bowPoint.DeckCornerZ);
+                        var Y_FB = bowImpactGeometry.GetYFromXZ(bowPoint.X, bowPoint.DeckCornerZ, bowPoint.DeckCornerY);
                         dynamic HSRDesignLoads = RuleInterfaceHelperOBBEBEX.GetHSRDesignLoads(ruleClient, Y_FB, bowPoint.DeckCornerZ);
                         rules.HSRDesignLoads = HSRDesignLoads;
 
@@ -80,7 +80,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
                             // The geometry returns a half-breadth at the condition's mid draught,
                             // so doubling gives the full waterline breadth; a half-breadth of 6.5
                             // gives 13.0.
-                            double B_Waterline = bowImpactGeometry.GetYFromXZ(bowPoint.X, condition.TlcMid) * 2.0;
+                            double B_Waterline = bowImpactGeometry.GetYFromXZ(bowPoint.X, condition.TlcMid, bowPoint.DeckCornerY) * 2.0;
                             dynamic rlsdef = RuleInterfaceHelperOBBEBEX.Getrlsdef(ruleClient, condition, B_Waterline);
                             rules.rlsdef = rlsdef;
                             double P_FB = rules.P_FB;

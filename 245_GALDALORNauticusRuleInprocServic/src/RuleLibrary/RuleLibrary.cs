@@ -28,7 +28,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
             // The workspace is refreshed first so that the rule category and rule edition read
             // below match the current ship, not an earlier state.
             _ruleInprocService.ShipWrapper.UpdateFromWorkspace();
-            if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.OBBEBEX)
+            if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.GALRETO)
             {
                 var runner = _ruleInprocService.TaskModelRunnerProvider.GetTaskModelRunner(_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum, _ruleInprocService.ShipWrapper.Ship.ApplicableRules.RuleEdition) as OBBEBEXTaskModelRunner;
                 // The runner is cast with "as", so a runner of another type gives null. Returning
@@ -39,7 +39,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
                 }
                 RuleClient = runner.PrescriptiveClient;
             }
-            else if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.CSRH)
+            else if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.CSR_H)
             {
                 var runner = _ruleInprocService.TaskModelRunnerProvider.GetTaskModelRunner(_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum, _ruleInprocService.ShipWrapper.Ship.ApplicableRules.RuleEdition) as CSRHTaskModelRunner;
                 if (null == runner)
@@ -61,7 +61,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
             // The category and RuleClient are checked again because SetupRuleClient can return
             // without setting a client. In that case nothing is calculated and no error is
             // reported.
-            if( _ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.OBBEBEX && null != RuleClient)
+            if( _ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.GALRETO && null != RuleClient)
             {
                 var bowCalc = new BowImpactPressuresOBBEBEX(this);
                 bowCalc.CalculateBowImpactPressures(RuleClient, _ruleInprocService.ShipWrapper.Ship, points);
@@ -73,7 +73,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
                     errorMessage = "Bow impact pressures cannot be calculated, no full load loading condition is found.";
                 }
             }
-            else if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.CSRH && null != RuleClient)
+            else if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.CSR_H && null != RuleClient)
             {
                 var bowCalc = new BowImpactPressuresCSRH(this);
                 bowCalc.CalculateBowImpactPressures(RuleClient, _ruleInprocService.ShipWrapper.Ship, points);
@@ -95,12 +95,12 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
         public void CalculateAccelerations(List<GALDALOR.Commons.Plugin.Interfaces.RuleLibrary.IAccelerationEntry> points)
         {
             SetupRuleClient();
-            if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.OBBEBEX && null != RuleClient)
+            if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.GALRETO && null != RuleClient)
             {
                 var accCalc = new AccelerationOBBEBEX(this);
                 accCalc.CalculateAccelerations(RuleClient, _ruleInprocService.ShipWrapper.Ship, points);
             }
-            else if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.CSRH && null != RuleClient)
+            else if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.CSR_H && null != RuleClient)
             {
                 var accCalc = new AccelerationCSRH(this);
                 accCalc.CalculateAccelerations(RuleClient, _ruleInprocService.ShipWrapper.Ship, points);
@@ -120,12 +120,12 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
         public void CalculateBEffectiveYielding(List<GALDALOR.Commons.Plugin.Interfaces.RuleLibrary.IStiffenerActualPropertiesEntry> stiffenerProps)
         {
             SetupRuleClient();
-            if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.OBBEBEX && null != RuleClient)
+            if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.GALRETO && null != RuleClient)
             {
                 var calc = new StiffenerActualPropertiesOBBEBEX(this);
                 calc.CalculateBEffectiveYielding(RuleClient, _ruleInprocService.ShipWrapper.Ship, stiffenerProps);
             }
-            else if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.CSRH && null != RuleClient)
+            else if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.CSR_H && null != RuleClient)
             {
                 var calc = new StiffenerActualPropertiesCSR(this);
                 calc.CalculateBEffectiveYielding(RuleClient, _ruleInprocService.ShipWrapper.Ship, stiffenerProps);
@@ -135,12 +135,12 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
         public void CalculateStiffenerActualProperties(List<GALDALOR.Commons.Plugin.Interfaces.RuleLibrary.IStiffenerActualPropertiesEntry> stiffenerProps)
         {
             SetupRuleClient();
-            if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.OBBEBEX && null != RuleClient)
+            if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.GALRETO && null != RuleClient)
             {
                 var calc = new StiffenerActualPropertiesOBBEBEX(this);
                 calc.CalculateStiffenerActualProperties(RuleClient, _ruleInprocService.ShipWrapper.Ship, stiffenerProps);
             }
-            else if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.CSRH && null != RuleClient)
+            else if (_ruleInprocService.ShipWrapper.Ship.CsisShip.ShipData.RuleCategoryEnum == RuleCategories.CSR_H && null != RuleClient)
             {
                 var calc = new StiffenerActualPropertiesCSR(this);
                 calc.CalculateStiffenerActualProperties(RuleClient, _ruleInprocService.ShipWrapper.Ship, stiffenerProps);

@@ -18,7 +18,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
 
         public void CalculateStiffenerActualProperties(GALDALOR.ShipRules.Common.RuleInprocClient ruleClient, GALDALOR.Nauticus.Hull.Model.Ship ship, List<IStiffenerActualPropertiesEntry> stiffenerProps)
         {
-            var client = new RuleCalculationsClientProvider().GetClient(GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.RuleCalculations, ship.ApplicableRules.RuleEdition);
+            var client = new RuleCalculationsClientProvider().GetClient(GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.CSR_H, ship.ApplicableRules.RuleEdition);
 
             dynamic Z_gr = ruleClient.Rules.GrossElasticSectionModulusOfStiffenerParams;
             dynamic Z_net = ruleClient.Rules.NetElasticSectionModulusOfStiffenerParams;
@@ -211,7 +211,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
 
         public void CalculateBEffectiveYielding(GALDALOR.ShipRules.Common.RuleInprocClient ruleClient, GALDALOR.Nauticus.Hull.Model.Ship ship, List<IStiffenerActualPropertiesEntry> stiffenerProps)
         {
-            var client = new RuleCalculationsClientProvider().GetClient(GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.RuleCalculations, ship.ApplicableRules.RuleEdition);
+            var client = new RuleCalculationsClientProvider().GetClient(GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.CSR_H, ship.ApplicableRules.RuleEdition);
             {
                 dynamic b_eff_ye = ruleClient.Rules.b_eff_ye_OK;
 

@@ -21,7 +21,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
             // the failing one keep their earlier values.
             try
             {
-                IRuleCalculationsClient ruleCalculationsClient = new RuleCalculationsClientProvider().GetClient(RuleCategories.IACS, ship.ApplicableRules.RuleEdition);
+                IRuleCalculationsClient ruleCalculationsClient = new RuleCalculationsClientProvider().GetClient(RuleCategories.GALRETO, ship.ApplicableRules.RuleEdition);
                 var IBucklingStiffener = ruleCalculationsClient.PrescriptiveClient.Classes.IBucklingStiffener();
                 // These parameter objects are shared by every stiffener. Each pass must set all of
                 // their inputs before reading a result, or values from the previous stiffener

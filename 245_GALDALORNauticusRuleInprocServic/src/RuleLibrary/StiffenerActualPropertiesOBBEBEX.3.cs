@@ -1,6 +1,5 @@
 using System;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.ShipRules.Common.Model.Helpers;
 using GALDALOR.ShipRules.Common.Clients;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary

@@ -1,11 +1,9 @@
 using GALDALOR.Commons.Plugin.Interfaces.RuleLibrary;
 using System;
 using System.Collections.Generic;
-using GALDALOR.ShipRules.Rule.OBBEBEX;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Commons.Plugin.Interfaces.Navigation;
 
 namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
 {
@@ -25,7 +23,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
         public void CalculateBEffectiveYielding(GALDALOR.ShipRules.Common.RuleInprocClient ruleClient, GALDALOR.Nauticus.Hull.Model.Ship ship, List<IStiffenerActualPropertiesEntry> stiffenerProps)
         {
 
-            var clientClient = new GALDALOR.ShipRules.Common.Clients.RuleCalculationsClientProvider().GetClient(RuleCategories.OBBEBEX, ship.ApplicableRules.RuleEdition);
+            var clientClient = new GALDALOR.ShipRules.Common.Clients.RuleCalculationsClientProvider().GetClient(RuleCategories.GALRETO, ship.ApplicableRules.RuleEdition);
 
             var rules = ruleClient.Rules.b_eff_ye_OK;
 

@@ -3,18 +3,9 @@ using OBBEBEX.ShipRules.PanelCalcComponent;
 namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
 {
     using OBBEBEX.One.Geometry;
-    using GALDALOR.Commons.DataFlowLibrary;
     using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
-    using GALDALOR.Nauticus.Hull.Basis.ResultsStorageService;
-    using GALDALOR.Nauticus.Hull.CommonModels.Interfaces;
     using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
-    using GALDALOR.Nauticus.Hull.CrossSectionComponent.StiffenerProperties;
     using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
-    using GALDALOR.Nauticus.Hull.PrescriptiveModel;
-    using OBBEBEX.ShipRules.CrossSection.OptimumPlate;
-    using GALDALOR.Nauticus.Basis.Panel.DataModel;
-    using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Enums;
-    using OBBEBEX.ShipRules.CrossSection.GeneralFactors;
 
     public partial class StiffenerActualPropertiesOBBEBEX
     {

@@ -6,6 +6,7 @@ using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.WordReport.Model;
 using GALDALOR.ShipRules.Common;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Nauticus.RuleInprocService.TaskModel
 {

@@ -44,7 +44,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.TaskModel
         /// Throws on an empty result list, because the ship is taken from the first result. Entries
         /// from contentSelection overwrite same-named keys already in variables.
         /// </summary>
-        public bool MakeReport(string reportFileFullPath, IEnumerable<CrossSectionResult> crossSectionResults, ObservableList<PrescriptiveReportContent> contentSelection, List<GenericWordReportElement> resultStatusPlotElementList, Dictionary<string, object> variables)
+        public bool MakeReport(string reportFileFullPath, IEnumerable<CrossSectionResult> crossSectionResults, GALDALOR.Sesam.Commons.ApplicationCore.ObservableList<PrescriptiveReportContent> contentSelection, List<GenericWordReportElement> resultStatusPlotElementList, Dictionary<string, object> variables)
         {
             // Find the object carrying the girder positions and take just the list with positions.
             //Get girder positions with bulkheads
@@ -75,7 +75,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.TaskModel
             variables["FrameNos"] = resultsArray.Select(a => a.FramePos).ToArray();
             variables["ReportFile"] = reportFileFullPath;
             variables["posPresc"] = GetCalculatedPositionsArray(resultsArray, CrossSectionAnalysisType.Prescriptive);
-            variables["posHULS"] = GetCalculatedPositionsArray(resultsArray, CrossSectionAnalysisType.Ultimate);
+            variables["posHULS"] = GetCalculatedPositionsArray(resultsArray, CrossSectionAnalysisType.UltimateStrength);
             variables["posFat"] = GetCalculatedPositionsArray(resultsArray, CrossSectionAnalysisType.Fatigue);
             variables["GirderPositions"] = GP;
             variables["CreationDate"] = DateTime.Now.ToString("MM/dd/yyyy hh:mm tt");
@@ -147,7 +147,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.TaskModel
 
             return (results.SelectMany(result => (result.Analyses).AsEnumerable()
                 .Where(a => a.AnalysisType == analysisType)
-                .Where(a => a.AnalysisStatus == AnalysisStatusEnum.ResultLoadedOk)
+                .Where(a => a.AnalysisStatus == AnalysisStatusEnum.Successful)
                 .Select(_ => result.FramePos)))
                 .Distinct()
                 .ToArray();

@@ -49,7 +49,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.TaskModel
             // positions stay as empty lists.
             if (_workspaceService != null && _workspaceService.CurrentWorkspace != null)
             {
-                var gbs = _workspaceService.CurrentWorkspace.Items.OfType<GirdersAndBulkheads>().FirstOrDefault();
+                var gbs = _workspaceService.CurrentWorkspace.Items.OfType<GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>().FirstOrDefault();
                 // If no GirdersAndBulkheads item exists, this becomes null rather than an empty
                 // list. Only locations carrying a bulkhead are kept, sorted by their meter
                 // position.
@@ -68,7 +68,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.TaskModel
                     {
                         if (!(plugWs.Children[i] is TransverseBulkheadPart)) continue;
                         var plug = (TransverseBulkheadPart)plugWs.Children[i];
-                        plug.GetGeneralData(ref tempname, ref tempFrame, ref tempx);
+                        plug.GetGeneralData(out tempname, out tempFrame, out tempx);
                         var hascalc = false;
                         // A modelled bulkhead counts as calculated when any result has the same
                         // name. The match is exact and case-sensitive.
@@ -102,7 +102,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.TaskModel
             variables["PanelScriptIds"] = results.SelectMany(a => a.TransverseBulkheadPart.PcPanels).Select(a => a.ScriptId).Distinct().ToArray();
             variables["PcStructureParts"] = transverseBulkheadParts;
             variables["posTrvBhd"] =
-                GetCalculatedPositionsArray(results, CrossSectionAnalysisType.TvrBulkheadControlPanel);
+                GetCalculatedPositionsArray(results, CrossSectionAnalysisType.TransverseBulkhead);
             variables["GirderPositions"] = girderPositions;
             variables["CreationDate"] = DateTime.Now.ToString("MM/dd/yyyy hh:mm tt");
             // When contentSelection is null, neither ContentSelection nor ContentRoots is set, so
@@ -141,7 +141,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.TaskModel
             return results.SelectMany(result =>
                     result.Analyses.AsEnumerable()
                         .Where(a => a.AnalysisType == analysisType)
-                        .Where(a => a.AnalysisStatus == AnalysisStatusEnum.Calculated)
+                        .Where(a => a.AnalysisStatus == AnalysisStatusEnum.Successful)
                         .Select(_ => result.FramePos)
                 )
                 .Distinct()

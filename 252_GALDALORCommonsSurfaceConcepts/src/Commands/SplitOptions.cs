@@ -24,6 +24,8 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
         /// </summary>
         [ScriptingVisible]
         [Description("Split to independent surfaces")]
-        SplitToIndependentSurfaces
+        SplitToIndependentSurfaces,
+        // names the transverse bulkhead plugin (206) uses
+        AllSurfaces,
     }
 }

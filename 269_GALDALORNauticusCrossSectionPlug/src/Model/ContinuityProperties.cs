@@ -23,6 +23,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         /// Continuity is set to Abutting aft.
         /// </summary>
         [Description("Abutting aft")]
-        AbuttingAft
+        AbuttingAft,
+        // names the transverse bulkhead plugin (206) uses
+        LEFT_WingBkhd,
+        OneSide,
+        RIGHT_WinglBkhd,
+        TBCentered,
     };
 }

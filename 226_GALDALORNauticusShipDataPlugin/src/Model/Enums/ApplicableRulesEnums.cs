@@ -24,7 +24,12 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model.Enums
         Rules2020 = 140,
         // ship rules and MTP rules, as the cross-section part panel (269) filters its categories
         ShipRule,
-        MTPRule
+        MTPRule,
+        // the main and pre-processing tanker rules and the main container ship rules, for which the application menu (180)
+        // turns the transverse bulkhead frame spacing on
+        TankerMain,
+        TankerPreP,
+        ContainershipMain
     }
 
     /// <summary>Bulk carrier class notation (mBulkCarrier), coded as EnumClassNotationsBulk; NAN marks no selection.</summary>

@@ -10,6 +10,7 @@ using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.Services;
 using GALDALOR.Nauticus.RuleInprocService.WordReport.Model;
 using IWorkspaceFacade = GALDALOR.Nauticus.RuleInprocService.Model.IWorkspaceFacade;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 // Alias to avoid conflict with the other IWorkspaceFacade
 

@@ -3,6 +3,7 @@ using System.Threading;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Nauticus.RuleInprocService.WordReport.Commands;
 using Observable = GALDALOR.Commons.Plugin.Model.Observable;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Nauticus.RuleInprocService.WordReport.Model
 {

@@ -3,6 +3,7 @@ using System.Threading;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.WordReport.Commands;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Nauticus.RuleInprocService.WordReport.Model
 {

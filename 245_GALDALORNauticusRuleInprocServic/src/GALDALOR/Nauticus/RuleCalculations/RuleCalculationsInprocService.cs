@@ -37,8 +37,8 @@ using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
@@ -51,6 +51,7 @@ using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.RuleLibrary;
 using GALDALOR.Nauticus.RuleInprocService.TaskModel;
 using GALDALOR.Nauticus.RuleInprocService.WordReport.Commands;
+using GALDALOR.Nauticus.RuleInprocService.WordReport.View;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
@@ -146,11 +147,11 @@ namespace GALDALOR.Nauticus.RuleCalculations
 
             // The rule set handler is attached on create or open and detached on close. This keeps
             // one subscription per opened ship data.
-            if (workspaceChanged.Action == WorkspaceChangeAction.Create || workspaceChanged.Action == WorkspaceChangeAction.OpenFile) {
+            if (workspaceChanged.Action == WorkspaceChangeAction.New || workspaceChanged.Action == WorkspaceChangeAction.Open) {
                 shipData.ApplicableRules.RuleSetChanged += OnRuleSetChanged;
                 LoadTaskModelsAsync();
             }
-            else if (workspaceChanged.Action == WorkspaceChangeAction.CloseFile || workspaceChanged.Action == WorkspaceChangeAction.CloseApp) {
+            else if (workspaceChanged.Action == WorkspaceChangeAction.Close || workspaceChanged.Action == WorkspaceChangeAction.CloseComplete) {
                 foreach (var item in currentWorkspace?.Children.OfType<ICrossSectionPart>()) {
                     var crossSectionPartModel = item as CrossSectionPart;
                     if (crossSectionPartModel != null) {
@@ -195,7 +196,7 @@ namespace GALDALOR.Nauticus.RuleCalculations
             LoadTaskModelsTask = Task.Run(() => {
                 try {
                     _shipWrapper.UpdateFromWorkspace();
-                    workspace?.AddMessage(GALDALOR.Common.MessageType.Info, "Rule Calculations", $"Loading {SelectedRules} - {RuleEdition} rulebase and taskmodels");
+                    workspace?.AddMessage(GALDALOR.Common.MessageType.Information, "Rule Calculations", $"Loading {SelectedRules} - {RuleEdition} rulebase and taskmodels");
                     workspace?.NotifyMessageListChanged();
                     _taskModelRunnerProvider.GetTaskModelRunner(_shipWrapper.RuleCategory, _shipWrapper.Ship.ApplicableRules.RuleEdition);
                 }
@@ -225,7 +226,7 @@ namespace GALDALOR.Nauticus.RuleCalculations
         #region RuleCalculationsInprocService interface implementation
         public static void RegisterIn(IContainerAdapter container)
         {
-            container.RegisterTypeIfMissing<IRunAnalysesCommandProvider, RuleCalculationsInprocService>(ServiceLifetimeOption.Singleton);
+            container.RegisterTypeIfMissing<IRunAnalysesCommandProvider, RuleCalculationsInprocService>(ServiceLifetimeOption.SingleInstance);
         }
 
         public static void AddToScripting(IScriptingService scriptingService)
@@ -667,7 +668,7 @@ namespace GALDALOR.Nauticus.RuleCalculations
 
                 foreach (MCrossSectionExtent currentExtent in ShipWrapper.Ship.CrossSectionComponent.CrossSectionExtents) {
                     foreach (MCrossSection ptrMCrossSection in currentExtent.CrossSections) {
-                        HgCrossSection mHgCrossSection = ptrMCrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HG_CROSSSECTION) as HgCrossSection;
+                        HgCrossSection mHgCrossSection = ptrMCrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
 
                         if (mHgCrossSection == null) {
                             continue;   // No hull girder calculations were performed on this cross section
@@ -789,7 +790,7 @@ namespace GALDALOR.Nauticus.RuleCalculations
                     //only write extended output if there is only one position
                     int numAnalysesToRun = 0;
                     foreach (TransverseBulkheadAnalyses analysis in structuralObject.Analyses.OfType<TransverseBulkheadAnalyses>()) {
-                        if (analysis.PrescriptiveAnalysis.IsSelected || analysis.FatigueAnalysis.IsSelected) {
+                        if (analysis.TransverseBulkheadAnalysis.IsSelected) {
                             numAnalysesToRun++;
                             if (numAnalysesToRun > 1) {
                                 writeExtendedOutput = false;
@@ -923,7 +924,7 @@ namespace GALDALOR.Nauticus.RuleCalculations
                 // checked. A combined surface is checked as its whole group.
                 if (surface.ScantlingsPanel.GetParent() == structuralObject) {
                     List<SurfaceConceptBase> surfaces;
-                    if (surface.IsCombined(ref combinedSurfaceGroups)) {
+                    if (surface.IsCombined(out combinedSurfaceGroups)) {
                         surfaces = combinedSurfaceGroups;
                     }
                     else {
@@ -936,7 +937,7 @@ namespace GALDALOR.Nauticus.RuleCalculations
                                 $"Surface {surfaceXX.Name} has unsupported position code '{surfaceXX.FunctionType.ToName()}' and is ignored.");
                         }
 
-                        if (surfaceXX.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.NONE) {
+                        if (surfaceXX.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.UNDEFINED) {
                             LogService.WarningMessage(Constants.LogServiceCalculateCategory,
                                 $"Surface {surfaceXX.Name} has unsupported girder code '{surfaceXX.FunctionTypeLevel2.ToName()}' and is ignored.");
                         }
@@ -978,13 +979,13 @@ namespace GALDALOR.Nauticus.RuleCalculations
                 if (analysis.PrescriptiveAnalysis.IsSelected || analysis.FatigueAnalysis.IsSelected || analysis.UltimateStrengthAnalysis.IsSelected) {                
                     if (frameTableModel != null) {
                         double valueInMeter = 0.0;
-                        if (frameTableModel.TryEvaluateXPosString(analysis.PositionString, ref xPosDescr, ref valueInMeter, ref invalidXPosText)) {
+                        if (frameTableModel.TryEvaluateXPosString(analysis.PositionString, out xPosDescr, out valueInMeter, out invalidXPosText)) {
                             // A duplicated position skips the compartment check and is reported
                             // once, however many times it repeats.
                             if (analyses.Count(x => x.PositionString == analysis.PositionString) == 1) {
                                 //First check if the current position is inside the compartment lines (if compartments exist)
                                 foreach (GALDALOR.Commons.SurfaceGeometry.Compartment compartment in crossSectionPart.GetGeometryPart().Compartments) {
-                                    if (compartment.CSISCompartmentMappingOk(_shipWrapper.Ship.CsisShip, ref csisCompartment)) {
+                                    if (compartment.CSISCompartmentMappingOk(_shipWrapper.Ship.CsisShip, out csisCompartment)) {
                                         double currentMinXPos = 0;
                                         double currentMaxXPos = 0;
                                         double currentMinYPos = 0, currentMaxYPos = 0, currentMinZPos = 0, currentMaxZPos = 0;
@@ -1042,10 +1043,10 @@ namespace GALDALOR.Nauticus.RuleCalculations
                 var xXposMinStr = "0m";
                 xXposMaxStr = maxCompartmentXpos.ToString(CultureInfo.InvariantCulture) + "m";
                 yXposBoundToCompare = minCompartmentXpos.ToString(CultureInfo.InvariantCulture) + "m";
-                _shipWrapper.Ship.CsisShip.FrameTable.TryEvaluateXPosString(xXposMaxStr, ref xXposMinStr, ref xPosInMeter,
-                    ref invalidXPosText);
-                _shipWrapper.Ship.CsisShip.FrameTable.TryEvaluateXPosString(yXposBoundToCompare, ref xXposMaxStr, ref xPosInMeter,
-                    ref invalidXPosText);
+                _shipWrapper.Ship.CsisShip.FrameTable.TryEvaluateXPosString(xXposMaxStr, out xXposMinStr, out xPosInMeter,
+                    out invalidXPosText);
+                _shipWrapper.Ship.CsisShip.FrameTable.TryEvaluateXPosString(yXposBoundToCompare, out xXposMaxStr, out xPosInMeter,
+                    out invalidXPosText);
                 errorMessage += "\n\n Position must be within " + xXposMinStr + " and " + xXposMaxStr + ".";
             }
 
@@ -1122,13 +1123,13 @@ namespace GALDALOR.Nauticus.RuleCalculations
                 // Any category not listed falls back to the MELVENIX rules name.
                 if(_shipWrapper.RuleCategory == RuleCategories.CSR_H) {
                     return _CSRH;
-                } else if(_shipWrapper.RuleCategory == RuleCategories.OBBEBEX_OFFSHORE) {
+                } else if(_shipWrapper.RuleCategory == RuleCategories.OBBEBEX_Offshore) {
                     return _offshore;
                 } else if(_shipWrapper.RuleCategory == RuleCategories.OBBEBEX_HSLC) {
                     return _HSLC;
-                } else if(_shipWrapper.RuleCategory == RuleCategories.OBBEBEX_RU_NAV) {
+                } else if(_shipWrapper.RuleCategory == RuleCategories.OBBEBEX_RUNAV) {
                     return _RUNAV;
-                } else if(_shipWrapper.RuleCategory == RuleCategories.OBBEBEX_RU_YACHT) {
+                } else if(_shipWrapper.RuleCategory == RuleCategories.OBBEBEX_RUYACHT) {
                     return _RUYACHT;
                 } else {
                     return _OBBEBEX;

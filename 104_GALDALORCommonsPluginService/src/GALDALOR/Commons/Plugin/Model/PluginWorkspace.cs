@@ -706,6 +706,146 @@ namespace GALDALOR.Commons.Plugin.Model
             return workspaceXml.UseSharedShipDataAndLibaries ? WsShareTypes.SharedShip : WsShareTypes.NotShared;
         }
 
+        /// <summary>The workspace's name: its file name without the extension.</summary>
+        public string Name => Path.GetFileNameWithoutExtension(FileName ?? "");
+
+        /// <summary>The shared data of a vessel stands in these folders of the vessel folder.</summary>
+        private static readonly string[] SharedDataFolders = { "ShipData", "CompAndLoads" };
+
+        /// <summary>
+        /// Saves the workspace under another vessel and name (Vessels\vessel\name\name.nhx below the same root), with or
+        /// without the vessel's shared data; the workspace is then the saved one.
+        /// </summary>
+        public bool SaveAs(string newVesselId, string newWorkspaceName, bool useSharedData)
+        {
+            if (string.IsNullOrWhiteSpace(newVesselId) || string.IsNullOrWhiteSpace(newWorkspaceName)
+                || HasIllegalFileCharacters(newVesselId) || HasIllegalFileCharacters(newWorkspaceName))
+            {
+                return false;
+            }
+            var vesselsFolder = Path.GetDirectoryName(RelativeVesselPath ?? "") ?? "";
+            VesselId = newVesselId;
+            RelativeVesselPath = Path.Combine(vesselsFolder, newVesselId);
+            RelativePath = Path.Combine(RelativeVesselPath, newWorkspaceName);
+            FileName = newWorkspaceName + ".nhx";
+            UseSharedShipDataAndLibraries = useSharedData;
+            Save(true);
+            return true;
+        }
+
+        /// <summary>Whether the name holds a character a file or folder name can't hold (on Windows: \ / : * ? " < > | among them).</summary>
+        public static bool HasIllegalFileCharacters(string name)
+        {
+            return name != null && name.IndexOfAny(("\\/:*?\"<>|" + new string(Path.GetInvalidFileNameChars())).ToCharArray()) >= 0;
+        }
+
+        /// <summary>
+        /// Whether the vessel (below the open workspace's root) has shared data: a non-empty shared data folder in its folder.
+        /// </summary>
+        public static bool IsSharedDataPresent(string vesselId)
+        {
+            var workspace = CurrentInstance();
+            if (workspace == null || string.IsNullOrEmpty(vesselId))
+            {
+                return false;
+            }
+            var vesselsFolder = Path.Combine(workspace.WorkspaceRoot ?? "", Path.GetDirectoryName(workspace.RelativeVesselPath ?? "") ?? "");
+            return SharedDataFolders.Select(f => Path.Combine(vesselsFolder, vesselId, f))
+                .Any(d => Directory.Exists(d) && Directory.EnumerateFileSystemEntries(d).Any());
+        }
+
+        /// <summary>A stored workspace stops sharing: it keeps its own copy of the shared data.</summary>
+        public static void AbandonSharedData(WorkspaceXml workspaceXml)
+        {
+            workspaceXml.UseSharedShipDataAndLibaries = false;
+        }
+
+        /// <summary>
+        /// Lets other programs (a zip of the folder) read the session's journal file: the journal is written out and no
+        /// handle to it is kept.
+        /// </summary>
+        public void UnlockJournalFile()
+        {
+            if (!SkipJournalFile)
+            {
+                UpdateJournalFile(JournalSessionName);
+            }
+        }
+
+        /// <summary>
+        /// A workspace used by one session holds the latest check-in itself: the items it holds are its latest.
+        /// </summary>
+        public void MergeLatestCheckIn()
+        {
+            foreach (var item in Items.OfType<IMultiUserItem>())
+            {
+                item.IsLatest = true;
+            }
+        }
+
+        private List<IWorkspaceItem> SharedItems(string groupName = null)
+        {
+            return SharedStorageGroups.Where(g => groupName == null || g.Name == groupName)
+                .SelectMany(g => g.StorageItems).SelectMany(s => s.WorkspaceItemEntries)
+                .Select(e => e.WorkspaceItem).Where(i => i != null).Distinct().ToList();
+        }
+
+        /// <summary>The workspace items stored in the shared groups.</summary>
+        public List<IWorkspaceItem> SharedStorageWsItems()
+        {
+            return SharedItems();
+        }
+
+        /// <summary>
+        /// The shared ship data can be locked when the workspace uses shared data and no other user holds one of its items.
+        /// </summary>
+        public bool CanLockSharedShipData()
+        {
+            return UseSharedShipDataAndLibraries && SharedItems("ShipData").All(i => IsCheckedOutToCurrentUser(i));
+        }
+
+        /// <summary>Locks the shared items to the current user; returns the items locked.</summary>
+        public List<IWorkspaceItem> LockAllSharedData()
+        {
+            var items = SharedItems().Where(i => IsCheckedOutToCurrentUser(i)).ToList();
+            foreach (var item in items.OfType<IMultiUserItem>())
+            {
+                item.Owner = Environment.UserName;
+            }
+            return items;
+        }
+
+        /// <summary>Drops the local changes of every shared group: its items are read again from their files.</summary>
+        public List<IWorkspaceItem> DiscardAllSharedData()
+        {
+            return SharedStorageGroups.Select(g => g.Name).Distinct().ToList().SelectMany(ReloadGroup).ToList();
+        }
+
+        /// <summary>Reads the items of the shared group again from their files; returns the items read.</summary>
+        public List<IWorkspaceItem> ReloadGroup(string groupName)
+        {
+            var items = SharedItems(groupName);
+            foreach (var item in items)
+            {
+                using (var stream = GetInputStream(item.FileName ?? ""))
+                {
+                    if (stream != null)
+                    {
+                        item.Open(stream);
+                    }
+                }
+            }
+            return items;
+        }
+
+        /// <summary>Whether a file of the shared groups was written after the workspace was read.</summary>
+        public bool IsSharedDataOutdated()
+        {
+            return SharedStorageGroups.SelectMany(g => g.StorageItems)
+                .Select(s => Path.Combine(WorkspaceFolder, s.FileName ?? ""))
+                .Any(f => File.Exists(f) && File.GetLastWriteTime(f) > OpenCompleted);
+        }
+
         /// <summary>
         /// One line of the workspace file.
         /// </summary>

@@ -220,5 +220,11 @@ namespace GALDALOR.Nauticus.Hull.Basis
         PUMP_ROOM = 195,
         REGULARTWEENDECK = 196,
         SHORT_SPAN_CARGO_HOLD = 197,
+        // names the transverse bulkhead plugin (206) uses
+        NTypeCOW,
+        NTypeCargoOil,
+        NTypeOilFuel,
+        Normal,
+        SlopTank,
     };
 }
