@@ -33,6 +33,30 @@ namespace GALDALOR.Commons.Graphics
         /// Adds a sphere: <paramref name="divisions"/> steps around the axis and half as many
         /// from pole to pole. Normals point outwards; u runs around, v from the top pole down.
         /// </summary>
+        public void AddSphere(Point3D center, double diameter, int divisions)
+        {
+            double radius = diameter / 2;
+            int around = divisions;
+            int down = Math.Max(divisions / 2, 1);
+            var points = new Point3D[down + 1, around + 1];
+            var pointNormals = new Vector3D[down + 1, around + 1];
+            var uvs = new Point[down + 1, around + 1];
+            for (int i = 0; i <= down; i++)
+            {
+                double phi = Math.PI * i / down;
+                for (int j = 0; j <= around; j++)
+                {
+                    double theta = 2 * Math.PI * j / around;
+                    var n = new Vector3D(Math.Sin(phi) * Math.Cos(theta), Math.Sin(phi) * Math.Sin(theta), Math.Cos(phi));
+                    points[i, j] = center + n * radius;
+                    pointNormals[i, j] = n;
+                    uvs[i, j] = new Point((double)j / around, (double)i / down);
+                }
+            }
+
+            AddGrid(points, pointNormals, uvs, false, false);
+        }
+
         /// <summary>
         /// Adds an ellipsoid with the radii along x, y and z, as the sphere is built.
         /// </summary>
@@ -52,30 +76,6 @@ namespace GALDALOR.Commons.Graphics
                     var n = new Vector3D(Math.Sin(phi) * Math.Cos(theta), Math.Sin(phi) * Math.Sin(theta), Math.Cos(phi));
                     points[i, j] = new Point3D(center.X + n.X * radiusX, center.Y + n.Y * radiusY, center.Z + n.Z * radiusZ);
                     pointNormals[i, j] = new Vector3D(n.X / Math.Max(radiusX, 1e-12), n.Y / Math.Max(radiusY, 1e-12), n.Z / Math.Max(radiusZ, 1e-12)).Normalized();
-                    uvs[i, j] = new Point((double)j / around, (double)i / down);
-                }
-            }
-
-            AddGrid(points, pointNormals, uvs, false, false);
-        }
-
-        public void AddSphere(Point3D center, double diameter, int divisions)
-        {
-            double radius = diameter / 2;
-            int around = divisions;
-            int down = Math.Max(divisions / 2, 1);
-            var points = new Point3D[down + 1, around + 1];
-            var pointNormals = new Vector3D[down + 1, around + 1];
-            var uvs = new Point[down + 1, around + 1];
-            for (int i = 0; i <= down; i++)
-            {
-                double phi = Math.PI * i / down;
-                for (int j = 0; j <= around; j++)
-                {
-                    double theta = 2 * Math.PI * j / around;
-                    var n = new Vector3D(Math.Sin(phi) * Math.Cos(theta), Math.Sin(phi) * Math.Sin(theta), Math.Cos(phi));
-                    points[i, j] = center + n * radius;
-                    pointNormals[i, j] = n;
                     uvs[i, j] = new Point((double)j / around, (double)i / down);
                 }
             }

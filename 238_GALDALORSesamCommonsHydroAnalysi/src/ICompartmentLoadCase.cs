@@ -12,5 +12,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         bool FloodSubmergedDeckTanks { get; set; }
 
         IList<ICompartment> Compartments { get; }
+
+        // the grouped load case forwards these from the load case it wraps
+        OBBEBEX.One.Geometry.Vector3D RightingMoment { get; }
+
+        OBBEBEX.One.Geometry.Vector3D ExternalTorque { get; }
     }
 }
