@@ -66,7 +66,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
         {
           // If the selection matches none of the known values, the type stays NONE and the flange
           // fields are read as in the general case.
-          ProfileType stiffType = ProfileType.Undefined;
+          ProfileType stiffType = ProfileType.AllProfiles;
           IDimensionInterface stiffDim = new BasicDimensions();
           if (StiffenerSelection1.SelectedValue.Equals(FBarSelected1))
             stiffType = ProfileType.FlatBar;
@@ -239,7 +239,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
       if (StiffenerSelection1.SelectedValue == null || StiffenerSelection1.SelectedValue.Equals(Un_stiffened1)
           || StiffenerSelection2.SelectedValue == null || StiffenerSelection2.SelectedValue.Equals(Un_stiffened2))
       {
-        Stiffener2 = new StiffenerProfile(ProfileType.Undefined);
+        Stiffener2 = new StiffenerProfile(ProfileType.AllProfiles);
         Stiffener2.CopyFrom(Stiffener1);
       }
       else if (StiffenerSelection2.SelectedValue.Equals(No_stiffener2))
@@ -280,7 +280,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
       {
         try
         {
-          ProfileType stiffType = ProfileType.Undefined;
+          ProfileType stiffType = ProfileType.AllProfiles;
           IDimensionInterface stiffDim = new BasicDimensions();
           if (StiffenerSelection2.SelectedValue.Equals(FBarSelected2))
             stiffType = ProfileType.FlatBar;

@@ -151,7 +151,7 @@ namespace GALDALOR.BRIX.Security
                 else
                 {
                     loggedIn = true;
-                    sessionId = SecurityDataFacade.CreateSessionForUser(userName, GALDALOR.BRIX.Security.Internal.AuthProviderEnum.BRIX, user.C_OID.ToString());
+                    sessionId = SecurityDataFacade.CreateSessionForUser(userName, GALDALOR.BRIX.Security.Internal.AuthProviderEnum.DB, user.C_OID.ToString());
                 }
 
                 // A failed logon still commits, so whatever LogOnInternal wrote during the attempt
@@ -186,7 +186,7 @@ namespace GALDALOR.BRIX.Security
                 else
                 {
                     loggedIn = true;
-                    SecurityDataFacade.CreateFixedSessionForUser(userName, GALDALOR.BRIX.Security.Internal.AuthProviderEnum.BRIX, user.C_OID.ToString(), sessionId);
+                    SecurityDataFacade.CreateFixedSessionForUser(userName, GALDALOR.BRIX.Security.Internal.AuthProviderEnum.DB, user.C_OID.ToString(), sessionId);
                 }
 
                 CommitTransaction();

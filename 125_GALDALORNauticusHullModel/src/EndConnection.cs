@@ -145,7 +145,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 if (!_aftBracketYield.HasValue)
                 {
                     // With no aft bracket the yield is fixed at 0.0 whatever material is stored.
-                    if (_ecRow.BracketTypeAft == EBracketType.BRACKETTYPENONE)
+                    if (_ecRow.BracketTypeAft == EBracketType.NOBRACKET)
                     {
                         _aftBracketYield = 0.0;
                     }
@@ -220,7 +220,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 if (!_fwdBracketYield.HasValue)
                 {
                     // With no forward bracket the yield is fixed at 0.0.
-                    if (_ecRow.BracketTypeFwd == EBracketType.BRACKETTYPENONE)
+                    if (_ecRow.BracketTypeFwd == EBracketType.NOBRACKET)
                     {
                         _fwdBracketYield = 0.0;
                     }
@@ -399,7 +399,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             // With no web stiffener, only the aft bracket carries the section, so the area is
             // bracket thickness times d. With no aft bracket either, the result falls through to
             // 0.
-            if (_ecRow.SupportStiffener == ESuppStiffener.NOWEBSTIFF && _ecRow.BracketTypeAft != EBracketType.BRACKETTYPENONE)
+            if (_ecRow.SupportStiffener == ESuppStiffener.NOWEBSTIFF && _ecRow.BracketTypeAft != EBracketType.NOBRACKET)
             {
                 return tAftBracket * d;
             }
@@ -409,7 +409,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
             else if (_ecRow.SupportStiffener == ESuppStiffener.SUPPWEBSTIFFAFT)
             {
-                if (_ecRow.BracketTypeAft == EBracketType.BRACKETTYPENONE)
+                if (_ecRow.BracketTypeAft == EBracketType.NOBRACKET)
                 {
                     return tWebStiff * d;
                 }
@@ -564,7 +564,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
             else if (_ecRow.SupportStiffener == ESuppStiffener.SUPPWEBSTIFFFWD || _ecRow.SupportStiffener == ESuppStiffener.TRIBRACKETFWD)
             {
-                if (_ecRow.BracketTypeAft != EBracketType.BRACKETTYPENONE)
+                if (_ecRow.BracketTypeAft != EBracketType.NOBRACKET)
                 {
                     return tAftBracket * d;
                 }
@@ -579,7 +579,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         public double GetAwFwd(double tFwdBracket, double tWebStiff)
         {
             double d = DwFwd;
-            if (_ecRow.SupportStiffener == ESuppStiffener.NOWEBSTIFF && _ecRow.BracketTypeFwd != EBracketType.BRACKETTYPENONE)
+            if (_ecRow.SupportStiffener == ESuppStiffener.NOWEBSTIFF && _ecRow.BracketTypeFwd != EBracketType.NOBRACKET)
             {
                 return tFwdBracket * d;
             }
@@ -589,7 +589,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
             else if (_ecRow.SupportStiffener == ESuppStiffener.SUPPWEBSTIFFFWD)
             {
-                if (_ecRow.BracketTypeFwd == EBracketType.BRACKETTYPENONE)
+                if (_ecRow.BracketTypeFwd == EBracketType.NOBRACKET)
                 {
                     return tWebStiff * d;
                 }
@@ -722,7 +722,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
             else if (_ecRow.SupportStiffener == ESuppStiffener.SUPPWEBSTIFFAFT || _ecRow.SupportStiffener == ESuppStiffener.TRIBRACKETAFT)
             {
-                if (_ecRow.BracketTypeFwd != EBracketType.BRACKETTYPENONE)
+                if (_ecRow.BracketTypeFwd != EBracketType.NOBRACKET)
                 {
                     return tFwdBracket * d;
                 }
@@ -735,7 +735,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         {
             double dwc = DwcAft;
 
-            if (_ecRow.SupportStiffener == ESuppStiffener.NOWEBSTIFF && _ecRow.BracketTypeAft != EBracketType.BRACKETTYPENONE)
+            if (_ecRow.SupportStiffener == ESuppStiffener.NOWEBSTIFF && _ecRow.BracketTypeAft != EBracketType.NOBRACKET)
             {
                 return dwc * tAftBracket;
             }
@@ -745,7 +745,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
             else if (_ecRow.SupportStiffener == ESuppStiffener.SUPPWEBSTIFFAFT)
             {
-                if (_ecRow.BracketTypeAft == EBracketType.BRACKETTYPENONE)
+                if (_ecRow.BracketTypeAft == EBracketType.NOBRACKET)
                 {
                     return dwc * tWebStif;
                 }
@@ -759,7 +759,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
             else if (_ecRow.SupportStiffener == ESuppStiffener.SUPPWEBSTIFFFWD || _ecRow.SupportStiffener == ESuppStiffener.TRIBRACKETFWD)
             {
-                if (_ecRow.BracketTypeAft != EBracketType.BRACKETTYPENONE)
+                if (_ecRow.BracketTypeAft != EBracketType.NOBRACKET)
                 {
                     return tAftBracket * dwc;
                 }
@@ -774,7 +774,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         {
             double dwc = DwcFwd;
 
-            if (_ecRow.SupportStiffener == ESuppStiffener.NOWEBSTIFF && _ecRow.BracketTypeFwd != EBracketType.BRACKETTYPENONE)
+            if (_ecRow.SupportStiffener == ESuppStiffener.NOWEBSTIFF && _ecRow.BracketTypeFwd != EBracketType.NOBRACKET)
             {
                 return dwc * tFwdBracket;
             }
@@ -784,7 +784,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
             else if (_ecRow.SupportStiffener == ESuppStiffener.SUPPWEBSTIFFFWD)
             {
-                if (_ecRow.BracketTypeFwd == EBracketType.BRACKETTYPENONE)
+                if (_ecRow.BracketTypeFwd == EBracketType.NOBRACKET)
                 {
                     return dwc * tWebStiff;
                 }
@@ -797,7 +797,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
             else if (_ecRow.SupportStiffener == ESuppStiffener.SUPPWEBSTIFFAFT || _ecRow.SupportStiffener == ESuppStiffener.TRIBRACKETAFT)
             {
-                if (_ecRow.BracketTypeFwd != EBracketType.BRACKETTYPENONE)
+                if (_ecRow.BracketTypeFwd != EBracketType.NOBRACKET)
                 {
                     return tFwdBracket * dwc;
                 }

@@ -120,7 +120,7 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
             // Specifies the order in which the stresses in the result points are produced by FTRS.
 
             // Standard unit domain result point coordinates of the element type.
-            var ftrsBoundaryOrder = Rdielcor.GetTheStandardUnitDomainResultPointCoordinatesOfSesam(SesamFiniteElementType.Tr3I25);
+            var ftrsBoundaryOrder = Rdielcor.GetTheStandardUnitDomainResultPointCoordinatesOfSesam(SesamFiniteElementType.FTRS);
             // First the outer boundary is run, then the inner.
             var ftrsOrder = new List<IPoint> { ftrsBoundaryOrder[0], ftrsBoundaryOrder[4], ftrsBoundaryOrder[1],
                 ftrsBoundaryOrder[5], ftrsBoundaryOrder[3], ftrsBoundaryOrder[7], ftrsBoundaryOrder[2], ftrsBoundaryOrder[6]

@@ -133,7 +133,7 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
         private static List<IPoint> GetTheScqsResultPointOrder()
         {
             var scqs = Rdielcor.GetTheStandardUnitDomainResultPointCoordinatesOfSesam(
-                CoreDefinitions.SesamFiniteElementType.Scqs);
+                CoreDefinitions.SesamFiniteElementType.SCQS);
             // The whole standard list is returned, so its length must agree with the 40-value
             // stress buffer.
             return scqs;

@@ -152,7 +152,7 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
         private static List<IPoint> GetTheSctsResultPointOrder()
         {
             var scts = Rdielcor.GetTheStandardUnitDomainResultPointCoordinatesOfSesam(
-                CoreDefinitions.SesamFiniteElementType.Scts);
+                CoreDefinitions.SesamFiniteElementType.SCTS);
             // Only the first six standard points are kept, which matches the six-point, 30-value
             // layout of the stress buffer.
             return new List<IPoint> {scts[0], scts[1], scts[2], scts[3], scts[4], scts[5]};

@@ -27,17 +27,17 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
             // argument, while the 2D flat classes pass true. Any type not listed here throws.
             switch (elementType)
             {
-                case CoreDefinitions.SesamFiniteElementType.Tria3Isoparametric:
+                case CoreDefinitions.SesamFiniteElementType.CSTA:
                 case CoreDefinitions.SesamFiniteElementType.Tria3SAxisymmetric:
-                case CoreDefinitions.SesamFiniteElementType.Quad4Isoparametric:
+                case CoreDefinitions.SesamFiniteElementType.LQUA:
                 case CoreDefinitions.SesamFiniteElementType.Quad4IsoparametricWarped:
-                case CoreDefinitions.SesamFiniteElementType.Quad8Isoparametric:
-                case CoreDefinitions.SesamFiniteElementType.Quad8IsoparametricWarped:
-                case CoreDefinitions.SesamFiniteElementType.Scts:
-                case CoreDefinitions.SesamFiniteElementType.Scqs:
-                case CoreDefinitions.SesamFiniteElementType.Tria6Isoparametric:
+                case CoreDefinitions.SesamFiniteElementType.IQQE:
+                case CoreDefinitions.SesamFiniteElementType.FQUS:
+                case CoreDefinitions.SesamFiniteElementType.SCTS:
+                case CoreDefinitions.SesamFiniteElementType.SCQS:
+                case CoreDefinitions.SesamFiniteElementType.ILST:
                 case CoreDefinitions.SesamFiniteElementType.Tria6SAxisymmetric:
-                case CoreDefinitions.SesamFiniteElementType.SnoopyFtrs:
+                case CoreDefinitions.SesamFiniteElementType.FTRS:
                 case CoreDefinitions.SesamFiniteElementType.Quad8SAxisymmetricWarped:
                     return new SesamCoreElement(elementType, nodeCoordinates, nodeThicknesses, false);
                 default:
@@ -62,28 +62,28 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
             {
                 // The Ftrs type gets its own class, while the general Create method puts it in the
                 // generic element.
-                case CoreDefinitions.SesamFiniteElementType.SnoopyFtrs:
+                case CoreDefinitions.SesamFiniteElementType.FTRS:
                     return new Ftrs(elementType, nodeCoordinates, nodeThicknesses);
-                case CoreDefinitions.SesamFiniteElementType.Tria3Isoparametric:
+                case CoreDefinitions.SesamFiniteElementType.CSTA:
                 case CoreDefinitions.SesamFiniteElementType.Tria3SAxisymmetric:
-                case CoreDefinitions.SesamFiniteElementType.Tria6Isoparametric:
+                case CoreDefinitions.SesamFiniteElementType.ILST:
                 case CoreDefinitions.SesamFiniteElementType.Tria6SAxisymmetric:
                     return new SesamCoreElementTria(elementType, nodeCoordinates, nodeThicknesses);
-                case CoreDefinitions.SesamFiniteElementType.Quad4Isoparametric:
-                case CoreDefinitions.SesamFiniteElementType.Quad8Isoparametric:
+                case CoreDefinitions.SesamFiniteElementType.LQUA:
+                case CoreDefinitions.SesamFiniteElementType.IQQE:
                     return new SesamCoreElementQuad(elementType, nodeCoordinates, nodeThicknesses);
                 // Warped types go to the warp subclass. Quad8IsoparametricWarped is the exception
                 // and goes to Fqus.
                 case CoreDefinitions.SesamFiniteElementType.Quad4IsoparametricWarped:
                 case CoreDefinitions.SesamFiniteElementType.Quad8SAxisymmetricWarped:
                     return new SesamCoreElementQuadWarp(elementType, nodeCoordinates, nodeThicknesses);
-                case CoreDefinitions.SesamFiniteElementType.Quad8IsoparametricWarped:
+                case CoreDefinitions.SesamFiniteElementType.FQUS:
                     return new Fqus(elementType, nodeCoordinates, nodeThicknesses);
                 // Scts and Scqs need node coordinates, because their coordinate-free constructors
                 // always throw.
-                case CoreDefinitions.SesamFiniteElementType.Scts:
+                case CoreDefinitions.SesamFiniteElementType.SCTS:
                     return new Scts(elementType, nodeCoordinates, nodeThicknesses);
-                case CoreDefinitions.SesamFiniteElementType.Scqs:
+                case CoreDefinitions.SesamFiniteElementType.SCQS:
                     return new Scqs(elementType, nodeCoordinates, nodeThicknesses);
                 default:
                     throw new NotImplementedException("SesamCoreElementFactory - unknown element type " +
@@ -106,17 +106,17 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
             // overloads accept exactly the same element types.
             switch (elementType)
             {
-                case CoreDefinitions.SesamFiniteElementType.Tria3Isoparametric:
+                case CoreDefinitions.SesamFiniteElementType.CSTA:
                 case CoreDefinitions.SesamFiniteElementType.Tria3SAxisymmetric:
-                case CoreDefinitions.SesamFiniteElementType.Quad4Isoparametric:
+                case CoreDefinitions.SesamFiniteElementType.LQUA:
                 case CoreDefinitions.SesamFiniteElementType.Quad4IsoparametricWarped:
-                case CoreDefinitions.SesamFiniteElementType.Quad8Isoparametric:
-                case CoreDefinitions.SesamFiniteElementType.Quad8IsoparametricWarped:
-                case CoreDefinitions.SesamFiniteElementType.Scts:
-                case CoreDefinitions.SesamFiniteElementType.Scqs:
-                case CoreDefinitions.SesamFiniteElementType.Tria6Isoparametric:
+                case CoreDefinitions.SesamFiniteElementType.IQQE:
+                case CoreDefinitions.SesamFiniteElementType.FQUS:
+                case CoreDefinitions.SesamFiniteElementType.SCTS:
+                case CoreDefinitions.SesamFiniteElementType.SCQS:
+                case CoreDefinitions.SesamFiniteElementType.ILST:
                 case CoreDefinitions.SesamFiniteElementType.Tria6SAxisymmetric:
-                case CoreDefinitions.SesamFiniteElementType.SnoopyFtrs:
+                case CoreDefinitions.SesamFiniteElementType.FTRS:
                 case CoreDefinitions.SesamFiniteElementType.Quad8SAxisymmetricWarped:
                     return new SesamCoreElement(elementType, nodeThicknesses, false);
                 default:
@@ -141,23 +141,23 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
             // and Quad8 go to the Tria2 and Quad2 classes.
             switch (elementType)
             {
-                case CoreDefinitions.SesamFiniteElementType.Tria3Isoparametric:
-                case CoreDefinitions.SesamFiniteElementType.SnoopyFtrs:
+                case CoreDefinitions.SesamFiniteElementType.CSTA:
+                case CoreDefinitions.SesamFiniteElementType.FTRS:
                 case CoreDefinitions.SesamFiniteElementType.Tria3SAxisymmetric:
                 case CoreDefinitions.SesamFiniteElementType.Tria6SAxisymmetric:
                     return new SesamCoreElementTria(elementType, nodeThicknesses);
-                case CoreDefinitions.SesamFiniteElementType.Quad4Isoparametric:
-                case CoreDefinitions.SesamFiniteElementType.Quad8IsoparametricWarped:
+                case CoreDefinitions.SesamFiniteElementType.LQUA:
+                case CoreDefinitions.SesamFiniteElementType.FQUS:
                 case CoreDefinitions.SesamFiniteElementType.Quad4IsoparametricWarped:
                 case CoreDefinitions.SesamFiniteElementType.Quad8SAxisymmetricWarped:
                     return new SesamCoreElementQuad(elementType, nodeThicknesses);
-                case CoreDefinitions.SesamFiniteElementType.Tria6Isoparametric:
-                case CoreDefinitions.SesamFiniteElementType.Scts:
+                case CoreDefinitions.SesamFiniteElementType.ILST:
+                case CoreDefinitions.SesamFiniteElementType.SCTS:
                     // Scts and Scqs map to their base classes here, because the Scts and Scqs
                     // coordinate-free constructors always throw.
                     return new SesamCoreElementTria2(elementType, nodeThicknesses);
-                case CoreDefinitions.SesamFiniteElementType.Quad8Isoparametric:
-                case CoreDefinitions.SesamFiniteElementType.Scqs:
+                case CoreDefinitions.SesamFiniteElementType.IQQE:
+                case CoreDefinitions.SesamFiniteElementType.SCQS:
                     return new SesamCoreElementQuad2(elementType, nodeThicknesses);
                 default:
                     throw new NotImplementedException("SesamCoreElementFactory - unknown element type " +

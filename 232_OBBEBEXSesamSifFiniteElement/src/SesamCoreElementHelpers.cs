@@ -41,7 +41,7 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
                                 new Vertex(elementV.Elno,
                                     new[] {elementV.Nodin[0], elementV.Nodin[2]}));
                             break;
-                        case CoreDefinitions.SesamFiniteElementType.Tria6Isoparametric:
+                        case CoreDefinitions.SesamFiniteElementType.ILST:
                             // For Tria6Isoparametric the first three entries are used as corners.
                             // This differs from Scts, where the same pattern applies but from a
                             // separate case.
@@ -49,7 +49,7 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
                                 new Vertex(elementV.Elno,
                                     new[] {elementV.Nodin[0], elementV.Nodin[1], elementV.Nodin[2]}));
                             break;
-                        case CoreDefinitions.SesamFiniteElementType.Quad8Isoparametric:
+                        case CoreDefinitions.SesamFiniteElementType.IQQE:
                             // The first four nodes are taken here, whereas the Scqs case takes the
                             // even-indexed nodes.
                             adjacency.Add(elementV.Elno,
@@ -66,12 +66,12 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
                                         elementV.Nodin[16], elementV.Nodin[18]
                                     }));
                             break;
-                        case CoreDefinitions.SesamFiniteElementType.Scts:
+                        case CoreDefinitions.SesamFiniteElementType.SCTS:
                             adjacency.Add(elementV.Elno,
                                 new Vertex(elementV.Elno,
                                     new[] {elementV.Nodin[0], elementV.Nodin[1], elementV.Nodin[2]}));
                             break;
-                        case CoreDefinitions.SesamFiniteElementType.Scqs:
+                        case CoreDefinitions.SesamFiniteElementType.SCQS:
                             adjacency.Add(elementV.Elno,
                                 new Vertex(elementV.Elno,
                                     new[] {elementV.Nodin[0], elementV.Nodin[2], elementV.Nodin[4], elementV.Nodin[6]}));

@@ -6,21 +6,17 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
     ///Represents a strongly typed in-memory cache of data.
     ///</summary>
     public partial class ShipDataDS : global::System.Data.DataSet {
-        public enum EBracketType { NOBRACKET, TRIANGULAR, CIRCULAR, BRACKETTYPENONE = NOBRACKET, RADIUSBRACKET = 3, SOFTBRACKET = 4 }
+        public enum EBracketType { NOBRACKET, TRIANGULAR, CIRCULAR, RADIUSBRACKET = 3, SOFTBRACKET = 4 }
 
         public enum EHeelType { CONVENTIONAL, SOFTHEEL, TIGHTCOLLAR, RETURNEDHEEL, HARDHEEL,
-            // the heel names of the ship data plugin: a straight (slanted) heel is code 0, a round (holed) one code 1
-            Slanted = CONVENTIONAL, Round = SOFTHEEL, Unknown,
-            // the heel of the rule calculation: straight (code 0), or with a collar plate (a tight collar)
-            Straight = CONVENTIONAL, CollarPlate = TIGHTCOLLAR,
             // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
-            NO_HEEL = 5, SnipedHeel, Extruded }
+            NO_HEEL = 5, SnipedHeel, Extruded,
+            // the ship data plugin's heel not yet known
+            Unknown }
 
         public enum EToeType { NONE, SOFTTOE, SCALLOP }
 
-        public enum ESuppStiffener { NOWEBSTIFF, SUPPWEBSTIFFAFT, SUPPWEBSTIFFFWD, TRIBRACKETAFT, TRIBRACKETFWD, NONE = NOWEBSTIFF,
-            // the names of the ship data plugin
-            Unknown = NOWEBSTIFF, WebStiffAft = SUPPWEBSTIFFAFT, WebStiffFwd = SUPPWEBSTIFFFWD, TriBracketAft = TRIBRACKETAFT, TriBracketFwd = TRIBRACKETFWD }
+        public enum ESuppStiffener { NOWEBSTIFF, SUPPWEBSTIFFAFT, SUPPWEBSTIFFFWD, TRIBRACKETAFT, TRIBRACKETFWD }
 
         public enum EWeldedTo { Undefined, STIFF_FLANGE, STIFF_WEB }
 

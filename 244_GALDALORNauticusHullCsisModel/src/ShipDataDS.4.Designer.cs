@@ -497,7 +497,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
                                 return 0;
                             }
                         }
-                        else if ((SupportStiffener == ESuppStiffener.NONE || SupportStiffener == ESuppStiffener.SUPPWEBSTIFFAFT || SupportStiffener == ESuppStiffener.TRIBRACKETAFT))
+                        else if ((SupportStiffener == ESuppStiffener.NOWEBSTIFF || SupportStiffener == ESuppStiffener.SUPPWEBSTIFFAFT || SupportStiffener == ESuppStiffener.TRIBRACKETAFT))
                         {
                             var P1 = new Vector2Dnet(0, this.FwdBracketHeightHeel);
                             var P2 = new Vector2Dnet(this.BracketLengthFwd, this.FwdBracketHeightToe);
@@ -629,7 +629,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
                                 return 0;
                             }
                         }
-                        else if ((SupportStiffener == ESuppStiffener.NONE || SupportStiffener == ESuppStiffener.SUPPWEBSTIFFAFT || SupportStiffener == ESuppStiffener.TRIBRACKETAFT))
+                        else if ((SupportStiffener == ESuppStiffener.NOWEBSTIFF || SupportStiffener == ESuppStiffener.SUPPWEBSTIFFAFT || SupportStiffener == ESuppStiffener.TRIBRACKETAFT))
                         {
                             if (HeelType == EHeelType.CONVENTIONAL)
                             {
@@ -691,7 +691,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
                     return 0;
                 }
 
-                if (SupportStiffener == ESuppStiffener.NONE)
+                if (SupportStiffener == ESuppStiffener.NOWEBSTIFF)
                 {
                     if (this.mBracketTypeAft == 1 || this.mBracketTypeAft == 2)
                     {
@@ -845,7 +845,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
                     return 0;
                 }
 
-                if (SupportStiffener == ESuppStiffener.NONE)
+                if (SupportStiffener == ESuppStiffener.NOWEBSTIFF)
                 {
                     if (this.mBracketTypeFwd == 1 || this.mBracketTypeFwd == 2)
                     {

@@ -1,4 +1,4 @@
-using SesamDefs = OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
+﻿using SesamDefs = OBBEBEX.Sesam.SifApi.Core.CoreDefinitions;
 
 namespace OBBEBEX.Sesam.SifApi.Core
 {
@@ -556,23 +556,10 @@ namespace OBBEBEX.Sesam.SifApi.Core
             // here, so they get codes above every element number; no SIF element maps to them.
             FTRSL = 1001, FTRSC, FQUSL, FQUSC, EPT, EPS, EPC, MPL, MPT, BAR, SHLQ, SHLT, SHLAX,
             SPAQ, SPAH, SPBQ, SPBH, SPHFV, SPHFQ,
-            // Names the finite-element library uses; each stands for the SIF element it matches.
-            Tria3Isoparametric = CSTA, Tria6Isoparametric = ILST, Quad4Isoparametric = LQUA, Quad8Isoparametric = IQQE,
-            Scts = SCTS, Scqs = SCQS, SnoopyFtrs = FTRS, Tr3I25 = FTRS, Quad8IsoparametricWarped = FQUS,
             // Library kinds with no SIF element held here: codes above the result-layout types.
             Tria3SAxisymmetric = 2001, Tria6SAxisymmetric, Quad4IsoparametricWarped, Quad8SAxisymmetricWarped,
-            // Names the stress transformation (261) uses: the numbered ones are the SIF elements of that number,
-            // the membrane and shell kinds are not numbered there and take codes above the library kinds.
-            Bar2Nodes = TESS, FiberSingleElement = BEAS, FiberX2DMultipleElement = GSPR, FiberX3DMultipleElement = LHEX,
-            SpringBeam3Node = BTSS, Truss2NodesAnalytical = GLSH,
+            // Membrane and shell kinds the stress transformation (261) uses, not numbered there: codes above the library kinds.
             TriM = 3001, TriM6N, QuadM, QuadM8N, QuadM9N, QuadAM, QuadAM8N, QuadAM9N, ShellRing, ShellCone, ShellCylinder, ShellTorus,
-            // Names the super-element result transformation uses (rdpoints and rvstress), each for the SIF element it matches.
-            TRUSS2 = TESS, SOLID8 = LHEX, TRIA3 = CSTA, TRIA6 = ILST, QUAD4 = LQUA, QUAD8 = IQQE, TRS6 = SCTS, QRS8 = SCQS,
-            BFS4 = FQUS, BFS8 = FTRS, BFD4 = FTAS, BFD8 = FQAS, BFD9 = THTS, BFD12 = THQS,
-            Curved2DBeam = BTSS, StraightTruss = TESS, StraightBeam = BEAS, Spring = GSPR, Spring2Nodes = GLSH, Elast3DElement = LHEX,
-            Membrane2DTria3 = CSTA, Membrane2DQuad4 = LQUA, Thin2DShellTria3 = FTRS, Thin2DShellQuad4 = FQUS, Thick2DShellTria6 = SCTS,
-            Thick2DShellQuad8 = SCQS, Thin2DShellHypTria6 = ILST, Thin2DShellHypQuad8 = IQQE, Thin2DShellTria7 = THTS, Thin2DShellQuad8 = THQS,
-            Thin2DShellInt2 = FTAS, LavFlate2DElement = FQAS,
         }
 
         /// <summary>

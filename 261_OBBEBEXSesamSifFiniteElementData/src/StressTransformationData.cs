@@ -41,16 +41,16 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Data
 				case SesamFiniteElementType.ShellTorus:
 					return StressTransformationType.Element2DStressTransformation;
 
-					case SesamFiniteElementType.Bar2Nodes:                   // 10 	Truss between 2 nodes (E_BEAM/BAR_2)
+					case SesamFiniteElementType.TESS:                   // 10 	Truss between 2 nodes (E_BEAM/BAR_2)
 					return StressTransformationType.Truss2NodesStressTransformation;
 
-				case SesamFiniteElementType.SpringBeam3Node:             // 23 	Spring beam element with 3 nodes (E_BEAM/BS3) 
+				case SesamFiniteElementType.BTSS:             // 23 	Spring beam element with 3 nodes (E_BEAM/BS3) 
 					return StressTransformationType.Beam3NodesStressTransformation;
 
-				case SesamFiniteElementType.FiberSingleElement:          // 15 	Fiber element    
-				case SesamFiniteElementType.FiberX2DMultipleElement:     // 18 	X-Beam cross-section with multiple elements
-				case SesamFiniteElementType.FiberX3DMultipleElement:     // 21 	General 3D beam cross-section with multiple elements (E_BEAM_FIBER/FIBER_XD_MULTIPLE)
-				case SesamFiniteElementType.Truss2NodesAnalytical:       // 40 	Analytical truss (2 nodes) element  (E_BEAM/BAR_2_AN)
+				case SesamFiniteElementType.BEAS:          // 15 	Fiber element    
+				case SesamFiniteElementType.GSPR:     // 18 	X-Beam cross-section with multiple elements
+				case SesamFiniteElementType.LHEX:     // 21 	General 3D beam cross-section with multiple elements (E_BEAM_FIBER/FIBER_XD_MULTIPLE)
+				case SesamFiniteElementType.GLSH:       // 40 	Analytical truss (2 nodes) element  (E_BEAM/BAR_2_AN)
 					return StressTransformationType.DefaultStressTransformation;
 
 				default:

@@ -165,7 +165,7 @@ public class MStiffenerProperties : MPilotObject
     {
         get
         {
-            var profileType = GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined);
+            var profileType = GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.AllProfiles);
             var category = GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetCategoryFromType(profileType);
 
             if (category == ProfileLibrary.ObjectModel.ProfileCategory.FlatBarsCategory)
@@ -186,7 +186,7 @@ public class MStiffenerProperties : MPilotObject
 
     [System.Xml.Serialization.XmlIgnore] 
     [Obsolete]
-    public char Form => GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileFormCode(GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined));
+    public char Form => GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileFormCode(GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.AllProfiles));
 
     [System.Xml.Serialization.XmlIgnore]
     [Obsolete]
@@ -195,7 +195,7 @@ public class MStiffenerProperties : MPilotObject
         get 
         {
             var manu = GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileManifactureCode(
-                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined));
+                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.AllProfiles));
             switch (manu)
             {
                 case 'R':
@@ -277,7 +277,7 @@ public class MStiffenerProperties : MPilotObject
         {
             var strProfileTypeName = "<No name found>";
             var profileTypeEnum =
-                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined);
+                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.AllProfiles);
             foreach (GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeDescription profileTypeDescription in GALDALOR.Nauticus.Hull.ProfileLibrary.Library.GetProfileTypeDescriptions())
             {
                 if (profileTypeDescription.ProfileTypeNumber == profileTypeEnum)
@@ -298,7 +298,7 @@ public class MStiffenerProperties : MPilotObject
         get
         {
             var category = GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetCategoryFromType(
-                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined));
+                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.AllProfiles));
 
             if (category == ProfileLibrary.ObjectModel.ProfileCategory.FlatBarsCategory || category == ProfileLibrary.ObjectModel.ProfileCategory.BulbsCategory)
                 return h.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) + " x " +

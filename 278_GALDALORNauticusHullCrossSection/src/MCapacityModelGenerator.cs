@@ -1354,7 +1354,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         private bool getProfileDataForCurvedPanel(MStiffenerProperties stiffenerProp, out int stiffenerType, out string errorString)
         {
             GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType profileType =
-                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(stiffenerProp.StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined);
+                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(stiffenerProp.StType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.AllProfiles);
             GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory pc =
                 GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetCategoryFromType(profileType);
             errorString = "";
@@ -1398,7 +1398,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         public MEnumPulsStiffenerType GetPULSStiffenerType(int stiffType, out string errorString)
         {
             GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType profileType =
-                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(stiffType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.Undefined);
+                GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(stiffType, GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.AllProfiles);
             GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileCategory pc =
                 GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileTypeEnums.GetCategoryFromType(profileType);
             errorString = "";

@@ -1308,7 +1308,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 TriBracketTop = endConnection.IsmTriBracketTopNull() ? 0 : endConnection.mTriBracketTop,
                 TriBracketHeight = endConnection.IsmTriBracketHeightNull() ? 0 : endConnection.mTriBracketHeight,
                 DoubleSkin = !endConnection.IsmDoubleSkinNull() && endConnection.mDoubleSkin,
-                SupportStiffener = endConnection.IsmSupportStiffenerNull() ? ESuppStiffener.NONE : (ESuppStiffener)endConnection.mSupportStiffener,
+                SupportStiffener = endConnection.IsmSupportStiffenerNull() ? ESuppStiffener.NOWEBSTIFF : (ESuppStiffener)endConnection.mSupportStiffener,
                 SuppStiffHeight = endConnection.IsmSuppStiffHeightNull() ? 0 : endConnection.mSuppStiffHeight,
                 SuppStiffThickness = endConnection.IsmWebStiffenerThicknessNull() ? 0 : endConnection.mWebStiffenerThickness,
                 WeldedTo = endConnection.IsmWeldedToNull() ? EWeldedTo.Undefined : (EWeldedTo)endConnection.mWeldedTo,
@@ -1319,11 +1319,11 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 BracketLenghtFwd = endConnection.IsmBracketLenghtFwdNull() ? 0 : endConnection.mBracketLenghtFwd,
                 BracketThicknessFwd = endConnection.IsmFwdBracketThicknessNull() ? 0 : endConnection.mFwdBracketThickness,
                 BracketRadiusFwd = endConnection.IsmBracketRadiusFwdNull() ? 0 : endConnection.mBracketRadiusFwd,
-                BracketTypeFwd = endConnection.IsmBracketTypeFwdNull() ? EBracketType.BRACKETTYPENONE : (EBracketType)endConnection.mBracketTypeFwd,
+                BracketTypeFwd = endConnection.IsmBracketTypeFwdNull() ? EBracketType.NOBRACKET : (EBracketType)endConnection.mBracketTypeFwd,
                 BracketLenghtAft = endConnection.IsmBracketLenghtAftNull() ? 0 : endConnection.mBracketLenghtAft,
                 BracketThicknessAft = endConnection.IsmAftBracketThicknessNull() ? 0 : endConnection.mAftBracketThickness,
                 BracketRadiusAft = endConnection.IsmBracketRadiusAftNull() ? 0 : endConnection.mBracketRadiusAft,
-                BracketTypeAft = endConnection.IsmBracketTypeAftNull() ? EBracketType.BRACKETTYPENONE : (EBracketType)endConnection.mBracketTypeAft,
+                BracketTypeAft = endConnection.IsmBracketTypeAftNull() ? EBracketType.NOBRACKET : (EBracketType)endConnection.mBracketTypeAft,
 
                 OverWriteGeomSCFs = false,
                 OverwriteThicknessEffect = false,
@@ -1357,7 +1357,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             // A stored collar plate overrides the heel type taken from the row.
             if (!endConnection.IsmHasCollarPlateNull() && endConnection.mHasCollarPlate == true)
             {
-                mEc.HeelType = EHeelType.CollarPlate;
+                mEc.HeelType = EHeelType.TIGHTCOLLAR;
             }
 
             // For heel-and-inside end connection types without explicit h_HS values, the heights

@@ -72,7 +72,7 @@ namespace OBBEBEX.ShipRules.PanelCalcComponent
         /// <summary>The library profile of the dimensions set, at the web slope angle or at 90 degrees.</summary>
         public StiffenerProfile GetStiffenerProfile(bool forcePerpendicular)
         {
-            var id = new IdentificationData(ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StiffenerProperties.StType, ProfileType.Undefined),
+            var id = new IdentificationData(ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(StiffenerProperties.StType, ProfileType.AllProfiles),
                 StiffenerProperties.RussianCode, StiffenerProperties.h, StiffenerProperties.bf, StiffenerProperties.tw, StiffenerProperties.tf);
             var profile = Library.GetProfile(id);
             if (profile != null)

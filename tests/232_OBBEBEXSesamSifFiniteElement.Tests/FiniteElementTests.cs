@@ -38,7 +38,7 @@ namespace SesamSifFiniteElement.Tests
         [Fact]
         public void QuadElementMapsUnitDomainPointsToGlobalCoordinates()
         {
-            var element = SesamCoreElementFactory.Create(Fe.Quad4Isoparametric, Square(), new List<double> { 0.01, 0.01, 0.01, 0.01 });
+            var element = SesamCoreElementFactory.Create(Fe.LQUA, Square(), new List<double> { 0.01, 0.01, 0.01, 0.01 });
 
             var global = element.ResultPointGlobalCoordinates(new List<IPoint> { PointFactory.Create(0.0, 0.0, 0.0), PointFactory.Create(1.0, 1.0, 0.0) });
 
@@ -73,7 +73,7 @@ namespace SesamSifFiniteElement.Tests
         [Fact]
         public void ElementCentreIsTheMeanOfItsNodes()
         {
-            var element = SesamCoreElementFactory.Create(Fe.Quad4Isoparametric, Square(), new List<double> { 0.01, 0.01, 0.01, 0.01 });
+            var element = SesamCoreElementFactory.Create(Fe.LQUA, Square(), new List<double> { 0.01, 0.01, 0.01, 0.01 });
 
             var centres = GeoBoxSort.ComputeTheElementCentreCoordinates(new SortedDictionary<int, ISesamCoreElement> { { 5, element } });
 
@@ -87,8 +87,8 @@ namespace SesamSifFiniteElement.Tests
             var quadNodes = new List<IPoint>();
             foreach (var p in CoreDefinitions.UnitDomain(Fe.IQQE))
                 quadNodes.Add(PointFactory.Create(p.Id, 1 + p.X, 1 + p.Y, 0.0));
-            var quad = SesamCoreElementFactory.Create(Fe.Quad8Isoparametric, quadNodes, new List<double>(new double[8]));
-            var triangle = SesamCoreElementFactory.Create(Fe.Tria3Isoparametric, Square().GetRange(0, 3), new List<double>(new double[3]));
+            var quad = SesamCoreElementFactory.Create(Fe.IQQE, quadNodes, new List<double>(new double[8]));
+            var triangle = SesamCoreElementFactory.Create(Fe.CSTA, Square().GetRange(0, 3), new List<double>(new double[3]));
 
             var q = quad.ResultPointGlobalCoordinates(new List<IPoint> { PointFactory.Create(0.5, -0.25, 0.0) })[0];
             var t = triangle.ResultPointGlobalCoordinates(new List<IPoint> { PointFactory.Create(0.0, 0.0, 0.0) })[0];

@@ -34,11 +34,11 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Data.Tests
             Assert.Equal(StressTransformationData.StressTransformationType.Element2DStressTransformation,
                 StressTransformationData.GetStressTransformationType(SesamFiniteElementType.QuadM8N));
             Assert.Equal(StressTransformationData.StressTransformationType.Truss2NodesStressTransformation,
-                StressTransformationData.GetStressTransformationType(SesamFiniteElementType.Bar2Nodes));
+                StressTransformationData.GetStressTransformationType(SesamFiniteElementType.TESS));
             Assert.Equal(StressTransformationData.StressTransformationType.Beam3NodesStressTransformation,
-                StressTransformationData.GetStressTransformationType(SesamFiniteElementType.SpringBeam3Node));
+                StressTransformationData.GetStressTransformationType(SesamFiniteElementType.BTSS));
             Assert.Equal(StressTransformationData.StressTransformationType.DefaultStressTransformation,
-                StressTransformationData.GetStressTransformationType(SesamFiniteElementType.Truss2NodesAnalytical));
+                StressTransformationData.GetStressTransformationType(SesamFiniteElementType.GLSH));
             Assert.Throws<NotImplementedException>(() => StressTransformationData.GetStressTransformationType((SesamFiniteElementType)999));
         }
 

@@ -7,8 +7,8 @@ namespace GALDALOR.BRIX.Security.Internal
     /// <summary>
     /// Types of BRIX objects.
     /// </summary>
-    public enum AuditedObjectEnum { CTable, RTable, OK, Failed, Other, Object = CTable, Relation = RTable }
-    public enum AuthProviderEnum { DB, LDAP, Windows, IIS, BRIX = DB, Database = DB }
+    public enum AuditedObjectEnum { CTable, RTable, OK, Failed, Other }
+    public enum AuthProviderEnum { DB, LDAP, Windows, IIS }
 
     /// <summary>
     /// Operation types. NoFilter, NormalFilter, AllItems.

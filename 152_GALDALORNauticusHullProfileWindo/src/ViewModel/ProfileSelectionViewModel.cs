@@ -951,7 +951,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             SelectedCategory = ProfileCategory.BulbsCategory;
             // Unknown means there is no remembered type, so the first type of the category, picked
             // by UpdateProfileTypeCombo, stays.
-            if (LastUsedBulbType != ProfileType.Undefined)
+            if (LastUsedBulbType != ProfileType.AllProfiles)
             {
                 SelectedProfType = LastUsedBulbType;
             }
@@ -964,7 +964,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             SetLastUsedType();
 
             SelectedCategory = ProfileCategory.LprofilesCategory;
-            if (LastUsedLBarType != ProfileType.Undefined)
+            if (LastUsedLBarType != ProfileType.AllProfiles)
             {
                 SelectedProfType = LastUsedLBarType;
             }
@@ -982,7 +982,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             SetLastUsedType();
 
             SelectedCategory = ProfileCategory.TprofilesCategory;
-            if (LastUsedTBarType != ProfileType.Undefined)
+            if (LastUsedTBarType != ProfileType.AllProfiles)
             {
                 SelectedProfType = LastUsedTBarType;
             }

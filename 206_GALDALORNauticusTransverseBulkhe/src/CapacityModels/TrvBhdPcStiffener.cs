@@ -126,20 +126,20 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels {
         [ExcludeFromCodeCoverage]
         public string ProfileTypeName {
             get {
-                return Enum.GetName(typeof(ProfileType), ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType, ProfileType.Undefined));
+                return Enum.GetName(typeof(ProfileType), ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType, ProfileType.AllProfiles));
             }
         }
 
         public ProfileCategory ProfileCategory {
             get {
-                return ProfileTypeEnums.GetCategoryFromType(ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType, ProfileType.Undefined));
+                return ProfileTypeEnums.GetCategoryFromType(ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType, ProfileType.AllProfiles));
             }
         }
 
         [ExcludeFromCodeCoverage]
         public string ProfileDimensionString {
             get {
-                ProfileCategory profileCategory = ProfileTypeEnums.GetCategoryFromType(ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType, ProfileType.Undefined));
+                ProfileCategory profileCategory = ProfileTypeEnums.GetCategoryFromType(ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType, ProfileType.AllProfiles));
                 if ((profileCategory == ProfileCategory.FlatBarsCategory) || (profileCategory == ProfileCategory.BulbFlat)) {
 
                     StringBuilder sb = new StringBuilder();

@@ -372,11 +372,11 @@ public class TrvBhdPcStiffenerSpan : TrvBhdLocalScantling, IPcStiffenerSpan
     public string ProfileTypeName =>
         Enum.GetName(typeof(ProfileType),
             ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(PcGeneralStiffenerSectionProperties.StiffenerProperties.StType,
-                ProfileType.Undefined));
+                ProfileType.AllProfiles));
 
     public ProfileCategory ProfileCategory =>
         ProfileTypeEnums.GetCategoryFromType(ProfileTypeEnums.GetProfileTypeEnumFromIntegerValue(PcGeneralStiffenerSectionProperties.StiffenerProperties.StType,
-            ProfileType.Undefined));
+            ProfileType.AllProfiles));
 
     public string ProfileDimensionString => PcGeneralStiffenerSectionProperties.StiffenerProperties.DimensionsString;
 

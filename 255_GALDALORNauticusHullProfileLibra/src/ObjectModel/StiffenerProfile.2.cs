@@ -24,7 +24,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
     /// Numeric values are kept explicit because they identify the profile kind. Members without a
     /// value continue from the previous one, so Ibeam = 1002 makes IbeamBetwPlates 1003.
     /// </summary>
-    public enum ProfileType { AllProfiles = 0, AllProfilesType = AllProfiles, Undefined = AllProfiles,
+    public enum ProfileType { AllProfiles = 0,
         FlatBar = 10,
         HpBulb = 20, Dp2SidedBulb = 21, ColvilleBulb = 23, PeinerBulb = 24, PolishBulb = 25, JapaneseBulb = 26, RussianSingleBulb = 27, RussianDoubleBulb = 28, BsraBulb = 29,
         BuiltUpLbar = 30, RolledAngles = 31, LheadOnSlab = 33, WeldedAngle = 34, AngleFlangeOnTop = 35, AngleFlangeOnWeb = 36, WeldedAngleBar = 37, JapaneseAngle = 38, LonDblPlate = 39,

@@ -86,7 +86,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
             // When the type is undefined, a flange with width times thickness above 1e-6 mm² makes
             // it a welded angle; otherwise it is a flat bar. A 100 x 12 flange therefore gives
             // WeldedAngle.
-            if (profileId.ProfileType != ProfileType.Undefined)
+            if (profileId.ProfileType != ProfileType.AllProfiles)
             {
                 ProfileType = profileId.ProfileType;
             }

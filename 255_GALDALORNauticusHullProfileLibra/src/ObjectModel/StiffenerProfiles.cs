@@ -213,7 +213,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
     {
       var filteredCollection = new StiffenerProfiles();
 
-      if (profileType == ProfileType.AllProfilesType)
+      if (profileType == ProfileType.AllProfiles)
       {
         // Place all profiles in filtered collection
         filteredCollection = FilterByCategory(ProfileCategory.AllProfilesCategory);

@@ -113,34 +113,34 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
             {
                 switch (rdpoints.Ieltyp)
                 {
-                    case SesamFiniteElementType.Curved2DBeam:
+                    case SesamFiniteElementType.BTSS:
                         TransformCurvedBeamRdpoints(rdpoints, stressTransformationData);
                         break;
-                    case SesamFiniteElementType.StraightTruss:
+                    case SesamFiniteElementType.TESS:
                         TransformStraightTruss(rdpoints, stressTransformationData);
                         break;
-                    case SesamFiniteElementType.StraightBeam:
+                    case SesamFiniteElementType.BEAS:
                         TransformStraightBeam(rdpoints);
                         break;
-                    case SesamFiniteElementType.Spring:
-                    case SesamFiniteElementType.Spring2Nodes:
+                    case SesamFiniteElementType.GSPR:
+                    case SesamFiniteElementType.GLSH:
                         TransformSpring(rdpoints);
                         break;
-                    case SesamFiniteElementType.Membrane2DTria3:
-                    case SesamFiniteElementType.Membrane2DQuad4:
-                    case SesamFiniteElementType.Thin2DShellTria3:
-                    case SesamFiniteElementType.Thin2DShellQuad4:
-                    case SesamFiniteElementType.Thin2DShellTria7:
-                    case SesamFiniteElementType.Thin2DShellQuad8:
-                    case SesamFiniteElementType.Thin2DShellInt2:
-                    case SesamFiniteElementType.LavFlate2DElement:
-                    case SesamFiniteElementType.Thick2DShellTria6:
-                    case SesamFiniteElementType.Thick2DShellQuad8:
-                    case SesamFiniteElementType.Thin2DShellHypTria6:
-                    case SesamFiniteElementType.Thin2DShellHypQuad8:
+                    case SesamFiniteElementType.CSTA:
+                    case SesamFiniteElementType.LQUA:
+                    case SesamFiniteElementType.FTRS:
+                    case SesamFiniteElementType.FQUS:
+                    case SesamFiniteElementType.THTS:
+                    case SesamFiniteElementType.THQS:
+                    case SesamFiniteElementType.FTAS:
+                    case SesamFiniteElementType.FQAS:
+                    case SesamFiniteElementType.SCTS:
+                    case SesamFiniteElementType.SCQS:
+                    case SesamFiniteElementType.ILST:
+                    case SesamFiniteElementType.IQQE:
                         Transform2DElementRdpoints(rdpoints, stressTransformationData, icodir);
                         break;
-                    case SesamFiniteElementType.Elast3DElement:
+                    case SesamFiniteElementType.LHEX:
                         Transform3DElementRdpoints(rdpoints);
                         break;
                     default:
@@ -432,22 +432,22 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
         {
             switch (rdpoints.Ieltyp)
             {
-                case SesamFiniteElementType.Membrane2DTria3:
-                case SesamFiniteElementType.Membrane2DQuad4:
-                case SesamFiniteElementType.Thin2DShellTria3:
-                case SesamFiniteElementType.Thin2DShellQuad4:
-                case SesamFiniteElementType.Thin2DShellTria7:
-                case SesamFiniteElementType.Thin2DShellQuad8:
-                case SesamFiniteElementType.Thin2DShellInt2:
-                case SesamFiniteElementType.LavFlate2DElement:
-                case SesamFiniteElementType.Thin2DShellHypTria6:
-                case SesamFiniteElementType.Thin2DShellHypQuad8:
+                case SesamFiniteElementType.CSTA:
+                case SesamFiniteElementType.LQUA:
+                case SesamFiniteElementType.FTRS:
+                case SesamFiniteElementType.FQUS:
+                case SesamFiniteElementType.THTS:
+                case SesamFiniteElementType.THQS:
+                case SesamFiniteElementType.FTAS:
+                case SesamFiniteElementType.FQAS:
+                case SesamFiniteElementType.ILST:
+                case SesamFiniteElementType.IQQE:
                     TransformThinFlatShellElementRdpoints(rdpoints, stressTransformationData);
                     break;
-                case SesamFiniteElementType.Thick2DShellTria6:
+                case SesamFiniteElementType.SCTS:
                     TransformThickCurvedShellElementRdpoints<ShapeFunctionsEltype26>(rdpoints, stressTransformationData, icodir);
                     break;
-                case SesamFiniteElementType.Thick2DShellQuad8:
+                case SesamFiniteElementType.SCQS:
                     TransformThickCurvedShellElementRdpoints<ShapeFunctionsEltype28>(rdpoints, stressTransformationData, icodir);
                     break;
                 default:

@@ -52,24 +52,24 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
             // without any transformation. Any element type not listed throws.
             switch (rdpoints.Ieltyp)
             {
-                case CoreDefinitions.SesamFiniteElementType.TRUSS2:
+                case CoreDefinitions.SesamFiniteElementType.TESS:
                     return TransformTrussStresses(rvstress);
-                case CoreDefinitions.SesamFiniteElementType.SOLID8:
+                case CoreDefinitions.SesamFiniteElementType.LHEX:
                     return TransformSolidStresses(rvstress);
-                case CoreDefinitions.SesamFiniteElementType.TRIA3:
-                case CoreDefinitions.SesamFiniteElementType.TRIA6:
-                case CoreDefinitions.SesamFiniteElementType.QUAD4:
-                case CoreDefinitions.SesamFiniteElementType.QUAD8:
-                case CoreDefinitions.SesamFiniteElementType.BFS4:
-                case CoreDefinitions.SesamFiniteElementType.BFS8:
-                case CoreDefinitions.SesamFiniteElementType.BFD4:
-                case CoreDefinitions.SesamFiniteElementType.BFD8:
-                case CoreDefinitions.SesamFiniteElementType.BFD9:
-                case CoreDefinitions.SesamFiniteElementType.BFD12:
+                case CoreDefinitions.SesamFiniteElementType.CSTA:
+                case CoreDefinitions.SesamFiniteElementType.ILST:
+                case CoreDefinitions.SesamFiniteElementType.LQUA:
+                case CoreDefinitions.SesamFiniteElementType.IQQE:
+                case CoreDefinitions.SesamFiniteElementType.FQUS:
+                case CoreDefinitions.SesamFiniteElementType.FTRS:
+                case CoreDefinitions.SesamFiniteElementType.FTAS:
+                case CoreDefinitions.SesamFiniteElementType.FQAS:
+                case CoreDefinitions.SesamFiniteElementType.THTS:
+                case CoreDefinitions.SesamFiniteElementType.THQS:
                     return TransformThinFlatShellElementStresses(rvstress, rdstress, rdpoints, stressTransformationData);
-                case CoreDefinitions.SesamFiniteElementType.TRS6:
+                case CoreDefinitions.SesamFiniteElementType.SCTS:
                     return TransformThickCurvedShellElementStresses<ShapeFunctionsEltype26>(rvstress, rdstress, rdpoints, stressTransformationData, icodir);
-                case CoreDefinitions.SesamFiniteElementType.QRS8:
+                case CoreDefinitions.SesamFiniteElementType.SCQS:
                     return TransformThickCurvedShellElementStresses<ShapeFunctionsEltype28>(rvstress, rdstress, rdpoints, stressTransformationData, icodir);
                 default:
                     throw new System.NotImplementedException("NotImplementedException -- RvstressTransformer.TransformRvstress -- unknown element type: " + rdpoints.Ieltyp.ToString());
@@ -84,24 +84,24 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
         {
             switch (rdpoints.Ieltyp)
             {
-                case CoreDefinitions.SesamFiniteElementType.TRUSS2:
+                case CoreDefinitions.SesamFiniteElementType.TESS:
                     return TransformTrussStresses(rvstress);
-                case CoreDefinitions.SesamFiniteElementType.SOLID8:
+                case CoreDefinitions.SesamFiniteElementType.LHEX:
                     return TransformSolidStresses(rvstress);
-                case CoreDefinitions.SesamFiniteElementType.TRIA3:
-                case CoreDefinitions.SesamFiniteElementType.TRIA6:
-                case CoreDefinitions.SesamFiniteElementType.QUAD4:
-                case CoreDefinitions.SesamFiniteElementType.QUAD8:
-                case CoreDefinitions.SesamFiniteElementType.BFS4:
-                case CoreDefinitions.SesamFiniteElementType.BFS8:
-                case CoreDefinitions.SesamFiniteElementType.BFD4:
-                case CoreDefinitions.SesamFiniteElementType.BFD8:
-                case CoreDefinitions.SesamFiniteElementType.BFD9:
-                case CoreDefinitions.SesamFiniteElementType.BFD12:
+                case CoreDefinitions.SesamFiniteElementType.CSTA:
+                case CoreDefinitions.SesamFiniteElementType.ILST:
+                case CoreDefinitions.SesamFiniteElementType.LQUA:
+                case CoreDefinitions.SesamFiniteElementType.IQQE:
+                case CoreDefinitions.SesamFiniteElementType.FQUS:
+                case CoreDefinitions.SesamFiniteElementType.FTRS:
+                case CoreDefinitions.SesamFiniteElementType.FTAS:
+                case CoreDefinitions.SesamFiniteElementType.FQAS:
+                case CoreDefinitions.SesamFiniteElementType.THTS:
+                case CoreDefinitions.SesamFiniteElementType.THQS:
                     return TransformThinFlatShellElementStresses(rvstress, rdstress, rdpoints, stressTransformationData);
-                case CoreDefinitions.SesamFiniteElementType.TRS6:
+                case CoreDefinitions.SesamFiniteElementType.SCTS:
                     return TransformThickCurvedShellElementStresses<ShapeFunctionsEltype26>(rvstress, rdstress, rdpoints, stressTransformationData, icodir);
-                case CoreDefinitions.SesamFiniteElementType.QRS8:
+                case CoreDefinitions.SesamFiniteElementType.SCQS:
                     return TransformThickCurvedShellElementStresses<ShapeFunctionsEltype28>(rvstress, rdstress, rdpoints, stressTransformationData, icodir);
                 default:
                     throw new System.NotImplementedException("NotImplementedException -- RvstressTransformer.TransformRvstress -- unknown element type: " + rdpoints.Ieltyp.ToString());

@@ -367,7 +367,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
         drCAuditLog.BeginEdit();
         drCAuditLog.C_OID             = Guid.NewGuid();
         drCAuditLog.mOperation        = (int)AuditOperationEnum.Update;
-        drCAuditLog.mAuditedObject    = (int)AuditedObjectEnum.Object;
+        drCAuditLog.mAuditedObject    = (int)AuditedObjectEnum.CTable;
         drCAuditLog.mObjectName       = targetDr.Table.TableName;
         drCAuditLog.mGuid1            = (Guid)targetDr["C_OID"];
         // The user recorded is the row's own C_UID, not PrincipalName, so the caller must set it
@@ -401,7 +401,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
         drCAuditLog.C_OID             = Guid.NewGuid();
         drCAuditLog.C_UID             = (string)dr["C_UID"];
         drCAuditLog.mOperation        = (int)AuditOperationEnum.Create;
-        drCAuditLog.mAuditedObject    = (int)AuditedObjectEnum.Object;
+        drCAuditLog.mAuditedObject    = (int)AuditedObjectEnum.CTable;
         drCAuditLog.mObjectName       = dr.Table.TableName;
         drCAuditLog.mGuid1            = (Guid)dr["C_OID"];
         drCAuditLog.mApplication = "";
@@ -433,7 +433,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
           drCAuditLog.C_OID             = Guid.NewGuid();
           drCAuditLog.C_UID             = userName;
           drCAuditLog.mOperation        = (int)AuditOperationEnum.Delete; 
-          drCAuditLog.mAuditedObject    = (int)AuditedObjectEnum.Object;
+          drCAuditLog.mAuditedObject    = (int)AuditedObjectEnum.CTable;
           drCAuditLog.mObjectName       = dt.TableName;
           // Deleted rows must still allow their C_OID to be read. Rows whose RowState is Deleted
           // throw when accessed with the default version.
@@ -468,7 +468,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
           drCAuditLog.C_OID             = Guid.NewGuid();
           drCAuditLog.C_UID             = userName;
           drCAuditLog.mOperation        = (int)AuditOperationEnum.Create;
-          drCAuditLog.mAuditedObject    = (int)AuditedObjectEnum.Relation;
+          drCAuditLog.mAuditedObject    = (int)AuditedObjectEnum.RTable;
           drCAuditLog.mObjectName       = dr.Table.TableName;
           // Relation tables are expected to hold the two related object ids as Guids in their
           // first two columns, in that order.
@@ -502,7 +502,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
           drCAuditLog.C_OID             = Guid.NewGuid();
           drCAuditLog.C_UID             = userName;
           drCAuditLog.mOperation        = (int)AuditOperationEnum.Delete;
-          drCAuditLog.mAuditedObject    = (int)AuditedObjectEnum.Relation;
+          drCAuditLog.mAuditedObject    = (int)AuditedObjectEnum.RTable;
           drCAuditLog.mObjectName       = dr.Table.TableName;
           // This uses the same column layout as for creating a relation: the first and second
           // columns are the two related ids.

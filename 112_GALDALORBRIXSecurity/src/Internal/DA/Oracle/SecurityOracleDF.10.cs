@@ -643,7 +643,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 
 				log.C_OID=Guid.NewGuid();
 				log.mOperation=(int)AuditOperationEnum.Update;
-				log.mAuditedObject=(int)AuditedObjectEnum.Object;
+				log.mAuditedObject=(int)AuditedObjectEnum.CTable;
 				log.mObjectName=targetDr.Table.TableName;
 				// targetDr must contain C_OID as a Guid and C_UID as a string, or the casts throw
 				// before anything is written.
@@ -683,7 +683,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 				// C_OID as a Guid.
 				log.C_UID=(string)dr["C_UID"];
 				log.mOperation=(int)AuditOperationEnum.Create;
-				log.mAuditedObject=(int)AuditedObjectEnum.Object;
+				log.mAuditedObject=(int)AuditedObjectEnum.CTable;
 				log.mObjectName=dr.Table.TableName;
 				log.mGuid1=(Guid)dr["C_OID"];
 				log.mApplication="";
@@ -718,7 +718,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					log.C_OID=Guid.NewGuid();
 					log.C_UID=userName;
 					log.mOperation=(int)AuditOperationEnum.Delete;
-					log.mAuditedObject=(int)AuditedObjectEnum.Object;
+					log.mAuditedObject=(int)AuditedObjectEnum.CTable;
 					log.mObjectName=dt.TableName;
 					// Every row must still carry a readable C_OID Guid. A deleted row whose values
 					// are no longer accessible throws here.
@@ -753,7 +753,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					log.C_OID=Guid.NewGuid();
 					log.C_UID=userName;
 					log.mOperation=(int)AuditOperationEnum.Create;
-					log.mAuditedObject=(int)AuditedObjectEnum.Relation;
+					log.mAuditedObject=(int)AuditedObjectEnum.RTable;
 					log.mObjectName=dr.Table.TableName;
 					// Relation tables are read by position. Columns 0 and 1 must hold the two
 					// related objects' Guids, in that order, and mValue stays empty because no
@@ -790,7 +790,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.Oracle
 					log.C_OID=Guid.NewGuid();
 					log.C_UID=userName;
 					log.mOperation=(int)AuditOperationEnum.Delete;
-					log.mAuditedObject=(int)AuditedObjectEnum.Relation;
+					log.mAuditedObject=(int)AuditedObjectEnum.RTable;
 					log.mObjectName=dr.Table.TableName;
 					// Rows in the Deleted state cannot be read through the plain indexer. The
 					// table passed in must hold rows whose values are still readable.

@@ -27,7 +27,7 @@ namespace GALDALOR.BRIX.Security
                 securityAuth = ldapAuth;
 
             }
-            else if (authProvider == AuthProviderEnum.Database)
+            else if (authProvider == AuthProviderEnum.DB)
             {
                 switch (connectionType)
                 {
@@ -52,13 +52,13 @@ namespace GALDALOR.BRIX.Security
             return securityAuth;
         }
 
-		public SecurityClientFacade(BFConnectionType connectionType, IUserInfo userInfo) : this(connectionType, userInfo, AuthProviderEnum.Database)
+		public SecurityClientFacade(BFConnectionType connectionType, IUserInfo userInfo) : this(connectionType, userInfo, AuthProviderEnum.DB)
 		{
 		}
 
         public SecurityClientFacade(BFConnectionType connectionType, 
             IUserInfo userInfo, 
-            string sessionId): this(connectionType, userInfo, sessionId, AuthProviderEnum.Database)
+            string sessionId): this(connectionType, userInfo, sessionId, AuthProviderEnum.DB)
         {
         }
 		
