@@ -101,8 +101,17 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>The ship may carry bulk cargoes that may liquefy (BCLIQ).</summary>
         public bool IsBCLIQ => !Notations.IsmBCLIQNull() && Notations.mBCLIQ;
 
+        /// <summary>GALRETO offshore service vessel with the OSV+ notation (the rule calculator's LSM check).</summary>
+        public bool IsOSVPlus => Data.IsOSVPlus();
+
+        /// <summary>HSLC crew boat (craft notation Crew).</summary>
+        public bool IsCrew => !Notations.IsmNotationsHSLCNull() && Notations.mNotationsHSLC == (int)NotationsHSLC.Crew;
+
         /// <summary>BCLIQ for category 1 cargoes.</summary>
         public bool IsBCLIQCat1 => IsBCLIQ && !Notations.IsmBCLIQCategoryNull() && Notations.mBCLIQCategory == 1;
+
+        /// <summary>BCLIQ for category 2 cargoes.</summary>
+        public bool IsBCLIQCat2 => IsBCLIQ && !Notations.IsmBCLIQCategoryNull() && Notations.mBCLIQCategory == 2;
 
         [RuleInterfaceVisible("IsESPVessel", "bool", false, "Enhanced survey programme vessel")]
         public bool IsESPVessel => Data.GetBool(AttrShip.IDAB_SHIP_ESP);

@@ -3,14 +3,9 @@ using System.Windows;
 using System.Collections.Generic;
 
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Sesam.Commons.StructuralModel;
-using GALDALOR.Sesam.Commons.StructuralModel.Messages;
 
 using OBBEBEX.Sigma.ApplicationCore;
 using OBBEBEX.Sigma.ModelCore;
-using OBBEBEX.Sigma.ModelCore.Messages;
-using OBBEBEX.Sigma.ModelCore.Service;
-using OBBEBEX.Sigma.ModelCore.Service.Interfaces;
 
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
@@ -18,6 +13,8 @@ using GALDALOR.Commons.Plugin.Storage;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
 
 using GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
+using WorkspaceChangeAction = GALDALOR.Commons.Plugin.Messages.WorkspaceChangeAction;
 
 namespace GALDALOR.Nauticus.Hull.ApplicationMenu {
     /// <summary>

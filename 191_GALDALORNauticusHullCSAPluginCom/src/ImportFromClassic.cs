@@ -5,23 +5,35 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Command;
+using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Commands;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.Interfaces;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CommonModels;
-using GALDALOR.Nauticus.Hull.CommonModels.Utilities;
+using static GALDALOR.Nauticus.Hull.CommonModels.Utilities;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel.Interfaces;
+using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Commands;
 using GALDALOR.Nauticus.Hull.CsisWinNEO;
+using GALDALOR.Nauticus.FrameTable.Plugin.Commands;
+using GALDALOR.Commons.Plugin.Service;
+using GALDALOR.Commons.Plugin.Storage.Interfaces;
+using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Nauticus.Hull.ExportImportHMX;
 using GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils.Curve;
 using GALDALOR.Nauticus.LongitudinalStrength.Plugin.ViewModels;
+using GALDALOR.Nauticus.ShipData.Plugin.Commands;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Utils;
 using GALDALOR.ShipRules.Common;
+using IEventAggregator = GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator;
+using WorkspaceInfo = GALDALOR.Nauticus.Hull.CommonModels.WorkspaceInfo;
+using CompartmentType = GALDALOR.Nauticus.Hull.ExportImportHMX.CompartmentType;
+using EndConnection = GALDALOR.Nauticus.Hull.ExportImportHMX.EndConnection;
+using Slot = GALDALOR.Nauticus.Hull.ExportImportHMX.Slot;
+using RuleCategory = GALDALOR.Nauticus.ShipData.Plugin.Model.Enums.RuleCategory;
 
 namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
 {
@@ -109,6 +121,79 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
         }
 
         /// <summary>
+        /// Brings the loaded classic vessel into the current workspace: its ship data, frame table, main structural
+        /// positions and compartments and loads (with the standard fatigue loading conditions), then its cross sections
+        /// as 3D model parts. Stops as cancelled when the worker is asked to cancel.
+        /// </summary>
+        public void Import(string shipdir, string newVesselId, BackgroundWorker worker, DoWorkEventArgs e)
+        {
+            MigrateVesselForRv5(Ship.ShipData);
+            new LoadCondAndCompLoadsCtrWrapper(_csc).CreateStandardFatigueLoadCond();
+            ImportShip(Ship, worker, "Import ship data, frame table, compartments and loads");
+            if (worker.CancellationPending)
+            {
+                e.Cancel = true;
+                return;
+            }
+
+            ImportCrossSections(worker);
+            e.Cancel = worker.CancellationPending;
+            e.Result = "Vessel '" + newVesselId + "' imported from " + shipdir + ".";
+        }
+
+        /// <summary>
+        /// Imports an hmx file into the current workspace as the vessel newVesselId, as the classic import does: the ship
+        /// data with its ice class, still water, flare and deck opening data and its library (materials, end
+        /// connections, slots), the frame table, compartments and loads, the main structural positions, and the cross
+        /// sections (with a dummy panel closing each cargo hold's top) as 3D model parts.
+        /// </summary>
+        public static void ImportHmx(string hmxFile, string newVesselId, BackgroundWorker worker, DoWorkEventArgs e)
+        {
+            Log.Info("Import hmx file: " + hmxFile);
+            HullModel hmx = GALDALOR.Obrezo.Hull.CrossSection.CrossSectionComponentExtensions.ReadHMX(hmxFile);
+            var topCoordinates = new List<CrossSectionTopCoordinates>();
+            InsertCargoHoldTopDummys(hmx, topCoordinates);
+            var csc = new CrossSectionComponent();
+            ConvertHMX.ConvertFromHMXObject(hmx, csc, newVesselId);
+            SetCsPropContStrengthMember(csc, topCoordinates);
+            MigrateVesselForRv5(csc.Ship.ShipData);
+            ImportShip(csc.Ship, worker, "Import ship data, frame table, compartments and loads");
+
+            ShipData shipData = WorkspaceInfo.GetShipData();
+            HmxImportIceClassData(hmx, shipData);
+            HmxImportStillWaterData(hmx, shipData, csc.Ship);
+            HmxImportFlareAreaData(hmx, shipData, csc.Ship);
+            HmxImportLargeDeckOpeningsData(hmx, shipData, csc.Ship);
+            HmxImportMaterials(hmx, shipData, csc);
+            HmxImportEndconnections(hmx, shipData, csc);
+            HmxImportSlots(hmx, shipData, csc);
+            HmxImportGirderPositions(hmx, WorkspaceInfo.GetGirdersAndBulkheads()?.GirderPositions);
+            if (worker.CancellationPending)
+            {
+                e.Cancel = true;
+                return;
+            }
+
+            Model3DBuilder.ImportCrossSections(csc, worker, true, true);
+            e.Cancel = worker.CancellationPending;
+            e.Result = "Vessel '" + newVesselId + "' imported from " + hmxFile + ".";
+        }
+
+        /// <summary>
+        /// Adds the ship's data, frame table, compartments and loads, and main structural positions to the current
+        /// workspace through their plugins' silent imports.
+        /// </summary>
+        private static void ImportShip(CsisShip ship, BackgroundWorker worker, string info)
+        {
+            worker.ReportProgress(0, info);
+            new ShipDataCommands().SilentImportShipData(ship);
+            new FrameTableCommands(ServiceContainer.Current.Resolve<IEventAggregator>(), ServiceContainer.Current.Resolve<IWorkspaceService>(),
+                ServiceContainer.Current.Resolve<IPluginStorageService>()).SilentImportFrameTable(ship);
+            new CompAndLoadsCommands().SilentImportCompAndLoads(ship);
+            new GirdersAndBulkheadsCommands().SilentlyCreateNew();
+        }
+
+        /// <summary>
         /// A compartment counts as empty when it has no cell rows. It is dropped unless its data
         /// was flagged as entered by the user; a null flag is treated as not user-entered. Does
         /// nothing when the ship or its dataset is null.
@@ -164,7 +249,7 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
             foreach (CompAndLoadsDS.CCompartment cComp in
                 csisShip.CompAndLoads.DataSet.CCompartmentTable.Select())
             {
-                if (CompartmentsDSF.GetCSISCompartmentCSRType(cComp) == (int)CargoTank.CCargoTank.TankTypeFull.HOLD)
+                if (CompartmentsDSF.GetCSISCompartmentCSRType(cComp) == (int)CSRCompartmentTypeEnum.DryBulkCargoHold)
                 {
                     double minX = 0;
                     double minY = 0;
@@ -179,7 +264,7 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
                     string name = "";
                     // Example: minX 100 and maxX 120 give a mid position of 110 m, so the lookup
                     // is made at 110000. When no section is found, the hold is left unchanged.
-                    MCrossSection midSection = csc.GetCSAtPosOrClosest((minX + maxX) / 2 * 1000, ref name);
+                    MCrossSection midSection = csc.GetCSAtPosOrClosest((minX + maxX) / 2 * 1000, out name);
                     if (midSection != null)
                     {
                         double BreadthOfHatch = CompartmentsDSF.GetCSISCompartmentBreadthOfHatch(cComp);
@@ -244,7 +329,7 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
 
             foreach (Compartment hmxCompartment in hmx.Compartments)
             {
-                if (hmxCompartment.Type == CompartmentType.Cargo)
+                if (hmxCompartment.Type == CompartmentType.CargoHold)
                 {
                     int aftFrame = hmxCompartment.Geometry.HighestPointsInHeel.AftEnd.X;
                     int aftY = hmxCompartment.Geometry.HighestPointsInHeel.AftEnd.PortY;
@@ -380,7 +465,7 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
         /// </summary>
         private static void MigrateVesselForRv5(ICsisShipData csisShipData)
         {
-            if (csisShipData.CVesselClassNotationsAttr.mRuleCategory != (int)ApplicableRules.Types.RV5)
+            if (csisShipData.CVesselClassNotationsAttr.mRuleCategory != (int)RuleCategory.GALRETO)
             {
                 return;
             }
@@ -393,10 +478,10 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
             const int ForCargoShipWithFinShapedStern = 13;
             if (csisShipData.CVesselClassNotationsAttr.mContainer)
             {
-                csisShipData.CVesselClassNotationsAttr.mShipTypeNotation = (int)VersionInfo.DUMMYTYPE.CONTAINER; //mContainer has precedence over other settings.
+                csisShipData.CVesselClassNotationsAttr.mShipTypeNotation = (int)ShipTypeNotationsRV5.Types.ContainerShip; //mContainer has precedence over other settings.
                 return;
             }
-            if (csisShipData.CVesselClassNotationsAttr.mTanker != (int)Tankers.Types.Unset)
+            if (csisShipData.CVesselClassNotationsAttr.mTanker != (int)Tankers.Types.none)
             {
 
                 // ReSharper disable once TooWideLocalVariableScope
@@ -404,10 +489,10 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
                 switch ((Tankers.Types)csisShipData.CVesselClassNotationsAttr.mTanker)
                 {
                     case Tankers.Types.Oil:
-                        shipType = (int)VersionInfo.DUMMYTYPE.OILTANKER;
+                        shipType = (int)ShipTypeNotationsRV5.Types.TankerForOil;
                         break;
-                    case Tankers.Types.Chemical:
-                        shipType = (int)VersionInfo.DUMMYTYPE.CHEMICALTANKER;
+                    case Tankers.Types.Chemicals:
+                        shipType = (int)ShipTypeNotationsRV5.Types.TankerForChemicals;
                         break;
                 }
                 csisShipData.CVesselClassNotationsAttr.mShipTypeNotation = shipType;
@@ -415,13 +500,13 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
             }
             if (csisShipData.CVesselClassNotationsAttr.mBulkCarrier != 0)
             {
-                csisShipData.CVesselClassNotationsAttr.mShipTypeNotation = (int)VersionInfo.DUMMYTYPE.BULKCARRIER;
+                csisShipData.CVesselClassNotationsAttr.mShipTypeNotation = (int)ShipTypeNotationsRV5.Types.BulkCarrier;
                 return;
             }
             // When none of the checks match, the ship type notation keeps its existing value.
-            if (csisShipData.CVesselClassNotationsAttr.mDryCargo == (int)DryCargoType.BulkHandlingAndCementCarrier)
+            if (csisShipData.CVesselClassNotationsAttr.mDryCargo == (int)DryCargoNotationsEnum.BulkHandlingAndCementCarrier)
             {
-                csisShipData.CVesselClassNotationsAttr.mShipTypeNotation = (int)VersionInfo.DUMMYTYPE.BULK_HANDLING_AND_CEMENT;
+                csisShipData.CVesselClassNotationsAttr.mShipTypeNotation = (int)ShipTypeNotationsRV5.Types.BulkHandlingAndCementCarrier;
             }
         }
 
@@ -620,13 +705,13 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
                 double length = shipData.CsisShipData.CVesselPrincipleDataAttr.mLpp;
 
                 iceClassAttr.mShipLengthAtUiwl = hmxIceClass.ShipLengthLiSpecified
-                    ? hmxIceClass.ShipLengthLi
+                    ? (double)hmxIceClass.ShipLengthLi
                     : 0;
                 iceClassAttr.mForeFootAftPos = hmxIceClass.ForeFootAftPosSpecified
-                    ? hmxIceClass.ForeFootAftPos
+                    ? (double)hmxIceClass.ForeFootAftPos
                     : 0;
                 iceClassAttr.mBowDblBottomHeight = hmxIceClass.DoubleBottomHeightSpecified
-                    ? hmxIceClass.DoubleBottomHeight
+                    ? (double)hmxIceClass.DoubleBottomHeight
                     : 0;
                 iceClassAttr.mIceDisplacementUpperWl = hmxIceClass.IceDisplacementUpperWlSpecified
                     ? hmxIceClass.IceDisplacementUpperWl
@@ -639,46 +724,46 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
                 // Row 0 is the aft point, row 1 the mid point and row 2 the forward point. This
                 // assumes each waterline already has at least three rows.
                 iceClassAttr.GetCUpperIceClassWaterLineRows()[0].mXpos = hmxIceClass.UiwlAftSpecified
-                    ? hmxIceClass.UiwlAft
+                    ? (double)hmxIceClass.UiwlAft
                     : 0;
                 iceClassAttr.GetCUpperIceClassWaterLineRows()[0].mZpos = hmxIceClass.UiwlAftZSpecified
-                    ? hmxIceClass.UiwlAftZ
+                    ? (double)hmxIceClass.UiwlAftZ
                     : 0;
 
                 iceClassAttr.GetCLowerIceClassWaterLineRows()[0].mXpos = hmxIceClass.LiwlAftSpecified
-                    ? hmxIceClass.LiwlAft
+                    ? (double)hmxIceClass.LiwlAft
                     : 0;
                 iceClassAttr.GetCLowerIceClassWaterLineRows()[0].mZpos = hmxIceClass.LiwlAftZSpecified
-                    ? hmxIceClass.LiwlAftZ
+                    ? (double)hmxIceClass.LiwlAftZ
                     : 0;
 
 
                 iceClassAttr.GetCUpperIceClassWaterLineRows()[1].mXpos = hmxIceClass.UiwlMidSpecified
-                    ? hmxIceClass.UiwlMid
+                    ? (double)hmxIceClass.UiwlMid
                     : 0.5 * length;
                 iceClassAttr.GetCUpperIceClassWaterLineRows()[1].mZpos = hmxIceClass.UiwlMidZSpecified
-                    ? hmxIceClass.UiwlMidZ
+                    ? (double)hmxIceClass.UiwlMidZ
                     : 0;
 
                 iceClassAttr.GetCLowerIceClassWaterLineRows()[1].mXpos = hmxIceClass.LiwlMidSpecified
-                    ? hmxIceClass.LiwlMid
+                    ? (double)hmxIceClass.LiwlMid
                     : 0.5 * length;
                 iceClassAttr.GetCLowerIceClassWaterLineRows()[1].mZpos = hmxIceClass.LiwlMidZSpecified
-                    ? hmxIceClass.LiwlMidZ
+                    ? (double)hmxIceClass.LiwlMidZ
                     : 0;
 
                 iceClassAttr.GetCUpperIceClassWaterLineRows()[2].mXpos = hmxIceClass.UiwlFwdSpecified
-                    ? hmxIceClass.UiwlFwd
+                    ? (double)hmxIceClass.UiwlFwd
                     : length;
                 iceClassAttr.GetCUpperIceClassWaterLineRows()[2].mZpos = hmxIceClass.UiwlFwdZSpecified
-                    ? hmxIceClass.UiwlFwdZ
+                    ? (double)hmxIceClass.UiwlFwdZ
                     : 0;
 
                 iceClassAttr.GetCLowerIceClassWaterLineRows()[2].mXpos = hmxIceClass.LiwlFwdSpecified
-                    ? hmxIceClass.LiwlFwd
+                    ? (double)hmxIceClass.LiwlFwd
                     : length;
                 iceClassAttr.GetCLowerIceClassWaterLineRows()[2].mZpos = hmxIceClass.LiwlFwdZSpecified
-                    ? hmxIceClass.LiwlFwdZ
+                    ? (double)hmxIceClass.LiwlFwdZ
                     : 0;
 
 
@@ -687,7 +772,7 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
                 if ((hmxIceClass.IsIceBreakerSpecified && hmxIceClass.IsIceBreaker))
                 {
                     shipData.CsisShipData.CVesselClassNotationsAttr.mShipTypeNotation =
-                        (int)VersionInfo.DUMMYTYPE.ICEBREAKER;
+                        (int)ShipTypeNotationsRV5.Types.IceBreaker;
                 }
 
                 iceClassAttr.mIsDesignedForAsternOperation = hmxIceClass.IsIntendedForAsternOperationSpecified &&
@@ -697,26 +782,26 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
                 iceClassAttr.mHasEffectiveProtection =
                     hmxIceClass.HasEffectiveProtectionSpecified && hmxIceClass.HasEffectiveProtection;
                 iceClassAttr.mAbrasionCorrIncrement = hmxIceClass.AbrasionIncrementSpecified
-                    ? hmxIceClass.AbrasionIncrement
+                    ? (double)hmxIceClass.AbrasionIncrement
                     : 2;
 
                 iceClassAttr.mPropellerDiameter = hmxIceClass.PropellerDiameterSpecified
-                    ? hmxIceClass.PropellerDiameter
+                    ? (double)hmxIceClass.PropellerDiameter
                     : 0;
                 iceClassAttr.mBowIsDesignedForIce = hmxIceClass.BowIsDesignedForIceSpecified &&
                                                     hmxIceClass.BowIsDesignedForIce;
 
                 iceClassAttr.mUiwlParallelAftX = hmxIceClass.UiwlParallelAftXSpecified
-                    ? hmxIceClass.UiwlParallelAftX
+                    ? (double)hmxIceClass.UiwlParallelAftX
                     : 0;
                 iceClassAttr.mUiwlParallelFwdX = hmxIceClass.UiwlParallelFwdXSpecified
-                    ? hmxIceClass.UiwlParallelFwdX
+                    ? (double)hmxIceClass.UiwlParallelFwdX
                     : 0;
                 iceClassAttr.mLiwlParallelAftX = hmxIceClass.LiwlParallelAftXSpecified
-                    ? hmxIceClass.LiwlParallelAftX
+                    ? (double)hmxIceClass.LiwlParallelAftX
                     : 0;
                 iceClassAttr.mLiwlParallelFwdX = hmxIceClass.LiwlParallelFwdXSpecified
-                    ? hmxIceClass.LiwlParallelFwdX
+                    ? (double)hmxIceClass.LiwlParallelFwdX
                     : 0;
 
                 iceClassAttr.mWaterLineAngleAtB4 = hmxIceClass.WaterLineAngleAtB4Specified
@@ -745,12 +830,12 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
                         : 0;
                 iceClassAttr.mIcePropellerType = hmxIceClass.IcePropellerTypeSpecified 
                         ? (int)hmxIceClass.IcePropellerType 
-                        : (int)IceClassDataDS.MIcePropellerTypeValuesDataTable.ExternalValues.CONTROLLABLE_PITCH;
+                        : (int)PropellerType.ControllablePitch;
                 iceClassAttr.mNumberOfPropellers = hmxIceClass.NumberOfPropellersSpecified 
                         ? hmxIceClass.NumberOfPropellers 
                         : 0;
                 iceClassAttr.mPropellerDiameter = hmxIceClass.PropellerDiameterSpecified 
-                        ? hmxIceClass.PropellerDiameter 
+                        ? (double)hmxIceClass.PropellerDiameter 
                         : 0;
                 iceClassAttr.mActualMachineryPower = hmxIceClass.ActMachineryPowerSpecified 
                         ? hmxIceClass.ActMachineryPower 
@@ -864,7 +949,7 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
             {
                 _ctrl = new EditCompartmentController();
                 _ctrl.CrossSectionComponent = csc;
-                _ctrl.Ship = csc.Ship;
+                _ctrl.SelectedShip = csc.Ship;
             }
 
             public void CreateStandardFatigueLoadCond()

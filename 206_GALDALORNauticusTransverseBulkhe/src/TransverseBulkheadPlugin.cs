@@ -7,6 +7,7 @@ using GALDALOR.Nauticus.CrossSection.Plugin;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
 using GALDALOR.Nauticus.CrossSection.Plugin.UserControls;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
+using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.UserControls;

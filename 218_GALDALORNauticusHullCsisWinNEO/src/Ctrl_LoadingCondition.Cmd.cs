@@ -1,16 +1,9 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using GALDALOR.ComponentModel.PropertyBinding.Common;
-using GALDALOR.Nauticus.Hull.Basis.SupportingClasses;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Rules;
-using GALDALOR.ShipRules.CsisApp;
-using GALDALORCtrlItems;
 using Microsoft.VisualBasic;
-using MsgCodes = GALDALOR.Nauticus.Common.MsgDefine.MsgCodes;
-using GALDALORCtrlItemsWinUI;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO {
     public partial class LoadCondAndCompLoadsCtrl : CtrlToolBase {

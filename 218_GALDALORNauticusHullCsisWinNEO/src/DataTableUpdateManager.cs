@@ -35,6 +35,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
       _valueChangedInGrid = (dataPropertyNames == null && values == null);
     }
     /// <summary>
+    /// A change made directly on the row, with no override lists.
+    /// </summary>
+    public void AttributeValueChanged(DataRow dataRow, string dataPropertyName)
+    {
+      AttributeValueChanged(dataRow, dataPropertyName, null, null);
+    }
+    /// <summary>
     /// Gets the value for the attribute.  If the attribute has has a dataPropertyName in the dataPropertyNames that the values override
     /// the dataRow values.
     /// </summary>
@@ -169,6 +176,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
       )
     {
 
+    }
+
+    public void AttributeValueOfCombinedValuesChanged(DataGridViewCell gridCell, DataRow dataRow)
+    {
+      AttributeValueOfCombinedValuesChanged(gridCell, dataRow, null, null);
     }
 
   }

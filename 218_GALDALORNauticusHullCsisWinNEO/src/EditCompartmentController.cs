@@ -5,6 +5,7 @@ using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Interfaces;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
@@ -14,7 +15,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
     /// compartment load attributes of the current loading condition); the editors change that table, and
     /// UpdateOriginalTables writes the changed cells back into the ship's CompAndLoadsDS.
     /// </summary>
-    public class EditCompartmentController
+    public class EditCompartmentController : IController
     {
         private const string IdColumn = "CCompartment_Id";
         private DataTable _tempCompTable;
@@ -60,7 +61,76 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         }
 
         /// <summary>The ship whose compartments and loads are edited.</summary>
-        public CsisShip Ship => SelectedShip;
+        public CsisShip Ship
+        {
+            get => SelectedShip;
+            set => SelectedShip = value;
+        }
+
+        private ShipDataDS.CVesselClassNotationsAttr Notations => SelectedShip.ShipData.CVesselClassNotationsAttr;
+
+        /// <summary>The ship's rule category code (see RuleCategories).</summary>
+        public int RuleCategory => Notations.IsmRuleCategoryNull() ? 0 : Notations.mRuleCategory;
+
+        /// <summary>The ship's bulk carrier notation code (mBulkCarrier), 0 for none.</summary>
+        public int ClassNotationBulkCarrier => Notations.IsmBulkCarrierNull() ? 0 : Notations.mBulkCarrier;
+
+        public bool ClassNotationCSRCombinationCarrier => !Notations.IsmCombinationCarrierNull() && Notations.mCombinationCarrier;
+
+        public bool ClassNotationContainerCarrier => !Notations.IsmContainerNull() && Notations.mContainer;
+
+        public bool ClassNotationLiquefiedGasTanker => !Notations.IsmTankerNull() && Notations.mTanker == (int)Tankers.Types.LiquefiedGas;
+
+        public bool IsDryCargoShip => SelectedShip.ShipData.IsDryCargo();
+
+        /// <summary>The compartments are modelled on one side and mirrored to the other.</summary>
+        public bool IsSymmetricModel => IsSymmetricCompartments;
+
+        /// <summary>The host's dialogs for the heavy unit loads' supports and accelerations, and for the hull girder curves.</summary>
+        public IHeavyUnitLoadSupportPoints HeavyUnitLoadSupportPointsDialog { get; set; }
+        public IHeavyUnitLoadAcceleration HeavyUnitLoadAccelerationDialog { get; set; }
+        public IHullGirderLoadSelector HullGirderLoadsDialogue { get; set; }
+
+        public IHullGirderLoadSelector GetNewHullGirderLoadsDialogue() => HullGirderLoadsDialogue;
+
+        /// <summary>The tank plan's view case, whose pens colour the load types; none without a tank plan.</summary>
+        public TankplanViewCase CurrentTankplanViewCase { get; set; }
+
+        /// <summary>Raised when the editor selects compartments in the cross-section model.</summary>
+        public event EventHandler<CompartmentSelectedEventArgs> CsisCompSelected;
+
+        /// <summary>Tells CsisCompSelected the compartments selected in the cross-section model.</summary>
+        public void RaiseCsisCompartmentSelected(object sender)
+        {
+            var ids = CrossSectionComponent?.Commands.SelectedObjects.Where(s => s.Filter == EnumSelectType.Compartment).Select(s => s.Selected.ToString()).ToList();
+            CsisCompSelected?.Invoke(sender, new CompartmentSelectedEventArgs(ids ?? new List<string>()));
+        }
+
+        /// <summary>Tells the cross-section model's views that the load tables changed, so they check the loads again.</summary>
+        public void ValidateLoads()
+        {
+            CrossSectionComponent?.Commands.NotifyTableInfoChanged();
+        }
+
+        /// <summary>
+        /// The fe factors of the fatigue loading conditions follow the ship's trading pattern: isUpdated tells
+        /// whether there are fatigue conditions whose factors the new pattern changes.
+        /// </summary>
+        public void UpdateFatigueFeFactor(out bool isUpdated)
+        {
+            isUpdated = DataSet.CLoadConditionTable.Any(lc => lc.RowState != DataRowState.Deleted && !lc.IsmTypeNull() && lc.mType == (int)GALDALOR.Nauticus.Hull.CsisModel.Enums.ConditionTypeEnum.Fatigue);
+            if (isUpdated)
+                ValidateLoads();
+        }
+
+        /// <summary>A compartment that mirrors one on the other side of a symmetric cross-section model.</summary>
+        public bool IsStarboardSideCompartment(CompAndLoadsDS.CCompartment comp)
+        {
+            return CrossSectionComponent?.CrossSectionExtents != null &&
+                   CrossSectionComponent.CrossSectionExtents.Cast<MCrossSectionExtent>().SelectMany(e => e.CrossSections.Cast<MCrossSection>())
+                       .SelectMany(s => s.Compartments.Cast<GALDALOR.Obrezo.Hull.CrossSection.MCompartment>())
+                       .Any(c => c.CSISCompID == comp.CCompartment_Id && c.IsMirrorObject);
+        }
 
         public string SelectedVesselId => SelectedShip?.VesselID;
 
@@ -101,7 +171,26 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 CrossSectionComponent.LoadCrossectionExtents();
             }
             CreateTemporaryCompartmentTable();
+            AddCompLoadLinkColumns();
             return true;
+        }
+
+        /// <summary>
+        /// The compartment load grid shows a load attribute row with its loading condition (LoadConditionID, its
+        /// C_OID; LoadConditionLC, its name) and its compartment (CompartmentName): computed columns through the
+        /// load, which the dataset does not store.
+        /// </summary>
+        public void AddCompLoadLinkColumns()
+        {
+            DataTable loads = DataSet.CCompLoadTable, attrs = DataSet.CCompLoadAttrTable;
+            if (attrs.Columns.Contains("LoadConditionID"))
+                return;
+            DataSet.Relations.Add("CCompartment_CCompLoad", DataSet.CCompartmentTable.Columns["C_OID"], loads.Columns["rCompartment"], false);
+            loads.Columns.Add("LoadConditionID", typeof(string), "Parent(CLoadCondition_CCompLoad).C_OID");
+            loads.Columns.Add("LoadConditionLC", typeof(string), "Parent(CLoadCondition_CCompLoad).mName");
+            loads.Columns.Add("CompartmentName", typeof(string), "Parent(CCompartment_CCompLoad).mName");
+            foreach (string column in new[] { "LoadConditionID", "LoadConditionLC", "CompartmentName" })
+                attrs.Columns.Add(column, typeof(string), "Parent(CCompLoad_CCompLoadAttr)." + column);
         }
 
         /// <summary>Ends the editing: the temporary table and the changes not written back are dropped.</summary>
@@ -161,6 +250,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         /// </summary>
         public void UpdateTemporaryCompLoadAttrColumns()
         {
+            // the temporary table stands only while the editor is entered: outside it there is nothing to refresh
+            if (_tempCompTable == null)
+                return;
             DataTable attrTable = DataSet.CCompLoadAttrTable;
             AddColumns(attrTable);
             foreach (DataRow row in _tempCompTable.Rows)
@@ -213,7 +305,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         {
             foreach (DataColumn col in table.Columns)
             {
-                if (_tempCompTable.Columns.Contains(col.ColumnName))
+                if (_tempCompTable.Columns.Contains(col.ColumnName) || col.Expression != "")
                     continue;
                 _tempCompTable.Columns.Add(col.ColumnName, col.DataType);
                 _sourceTables[col.ColumnName] = table;

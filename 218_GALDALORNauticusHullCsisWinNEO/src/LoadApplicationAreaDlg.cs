@@ -13,12 +13,7 @@ using System.Collections.Generic;
 using GALDALOR.ShipRules.GALRETO;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.FEMCommands;
-using GALDALOR.Nauticus.Hull.CsisModel.Fem;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.Commands;
-using GALDALOR.Nauticus.Hull.Commands.Compartments;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO

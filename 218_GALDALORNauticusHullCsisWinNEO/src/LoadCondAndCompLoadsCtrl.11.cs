@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using GALDALOR.Common.Controls;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModelApp;
-using GALDALOR.Nauticus.Hull.CsisWin;
-using GALDALOR.Nauticus.Hull.CsisWin64;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO

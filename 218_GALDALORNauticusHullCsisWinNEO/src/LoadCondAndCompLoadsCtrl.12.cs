@@ -3,44 +3,16 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using System.Data;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
     #region LoadCondAndCompLoadsCtrl
 
-    public class LoadCondAndCompLoadsCtrl : CtrlToolBase
+    public partial class LoadCondAndCompLoadsCtrl : CtrlToolBase
     {
-        #region Data Members
-        protected EditCompartmentController _ctrl;
-        protected CLoadCondition _currentLoadCondition;
-        public bool _toolEntered;
-        protected bool _updateCellEnabling;
-        #endregion
-
-        protected DataGridView dataGridViewLoadingConditions;
-        protected DataGridView dataGridViewCompartmentLoads;
-        protected DataGridView dataGridViewHatchCoverLoads;
-        protected DataGridView dataGridViewContOnDeckLoads;
-        private DataGridViewTextBoxColumn colCompartment;
-        protected DataGridViewComboBoxColumn colLoadType;
-        private DataGridViewTextBoxColumn colFillingHeight;
-        private DataGridViewTextBoxColumn colPressureValveSetting;
-        private DataGridViewTextBoxColumn colPressureValveSettingAlt2;
-        private DataGridViewTextBoxColumn colName;
-        private DataGridViewComboBoxColumn colDensityType;
-        protected DataGridView dataGridViewDeckLoads;
-        protected DataGridView dataGridViewWheelLoads;
-        protected DataGridView dataGridViewPointLoads;
-        protected DataGridView dataGridViewDynamicSeaPressure;
-        protected DataGridView dataGridViewCraneLoads;
-        protected DataGridViewComboBoxColumn colRefPointCalculationUsed;
-        protected DataGridViewTextBoxColumn colReferencePointX;
-        protected DataGridViewTextBoxColumn colReferencePointY;
-        protected DataGridViewTextBoxColumn colReferencePointZ;
-
         #region Internal Methods
         protected void SelectDynamicPressure(CDynamicSeaPressureRow dynamicPressure)
         {

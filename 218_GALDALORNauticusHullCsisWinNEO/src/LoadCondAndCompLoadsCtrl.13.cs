@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Dialogs;
-using GALDALOR.Nauticus.Hull.Utility;
 using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO

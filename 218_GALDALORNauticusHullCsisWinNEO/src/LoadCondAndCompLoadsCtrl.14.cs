@@ -2,17 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.HoldingCapabilityDS;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.Nauticus.Hull.Basis.Core.Commands.EditCompartmentCommands;
-using GALDALOR.ShipRules.Common.CompartmentBase.HonCrite2010v1;
 using System.Linq;
-using GALDALOR.Nauticus.Hull.CsisModel.CompartmentBase;
 
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
     /// <summary>

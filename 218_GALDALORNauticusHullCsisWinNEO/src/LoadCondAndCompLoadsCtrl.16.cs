@@ -9,12 +9,10 @@ using GALDALOR.Nauticus.Hull.CsisModel.Interfaces;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
-using GALDALOR.Nauticus.Hull.CsisWinFiles;
 using GALDALOR.Nauticus.Hull.Basis.Interfaces;
-using GALDALOR.ShipRules.Common.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
     /// <summary>

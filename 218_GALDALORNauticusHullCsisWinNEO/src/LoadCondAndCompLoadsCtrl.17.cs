@@ -1,14 +1,8 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.MaterialsDS;
-using GALDALOR.Nauticus.Hull.CsisPrint.V21_3.Comp;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Undo;
-using GALDALOR.Nauticus.Hull.Undo.Model;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CrossSection.Forms;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Manager;
 
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -35,7 +29,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // transverse bulkhead.
                 if (this.IsFlooding && cell.OwningColumn == this.colCondition)
                 {
-                    CompAndLoadsDS.CLoadCondition lc = this.GetLoadingConditionDataRow(cell.OwningRow);
+                    CompAndLoadsDS.CLoadCondition lc = GetLoadingConditionDataRow(cell.OwningRow);
 
                     if (lc != null)
                     {                    
@@ -51,7 +45,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                 ((ComboBox)editingControl).DataSource = LoadingType.DataSourceCSRHFloodingGeneral;                                             
                                 break;
 
-                            case HSRLoadApplicationEnum.TransverseBulkhead:
+                            case HSRLoadApplicationEnum.TrvBhd:
                                 ((ComboBox)editingControl).DataSource = LoadingType.DataSourceCSRHFloodingTrvBhd;     
                             break;
                         }
@@ -97,7 +91,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     break;
 
                 case (int)RuleCategories.CSR:
-                case (int)RuleCategories.CSRH:
+                case (int)RuleCategories.CSR_H:
                 case (int)RuleCategories.Fatigue:
                 case (int)RuleCategories.FatigueEnergyEfficiency:
                     stdLCondsExist = MelvenixRv5Command.StandardLoadingConditionsExist(this.ConditionType);
@@ -117,7 +111,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 this.toolStripLCCreateNew.Enabled = false;
             }
-            else if (this.IsFatigue && this._ctrl.RuleCategory != (int)RuleCategories.MELVENIX && this._ctrl.RuleCategory != (int)RuleCategories.CSR && this._ctrl.RuleCategory != (int)RuleCategories.CSRH)
+            else if (this.IsFatigue && this._ctrl.RuleCategory != (int)RuleCategories.MELVENIX && this._ctrl.RuleCategory != (int)RuleCategories.CSR && this._ctrl.RuleCategory != (int)RuleCategories.CSR_H)
             {
                 this.toolStripLCCreateNew.Enabled = !stdLCondsExist;
             }
@@ -128,7 +122,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             // The same fatigue rule applies to copying: once standard conditions exist there,
             // copying is blocked even when rows are selected.
-            if (this.IsFatigue && this._ctrl.RuleCategory != (int)RuleCategories.MELVENIX && this._ctrl.RuleCategory != (int)RuleCategories.CSR && this._ctrl.RuleCategory != (int)RuleCategories.CSRH)
+            if (this.IsFatigue && this._ctrl.RuleCategory != (int)RuleCategories.MELVENIX && this._ctrl.RuleCategory != (int)RuleCategories.CSR && this._ctrl.RuleCategory != (int)RuleCategories.CSR_H)
             {
                 this.toolStripLCCopy.Enabled = selectedRows.Count > 0 && !stdLCondsExist && _isReadOnly == false;
             }
@@ -190,14 +184,14 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         // For combination carriers in SeaGoing or Alternating conditions, the
                         // standard types from the second call (flag true) are appended to the list
                         // from the first call. Both sets then count as allowed.
-                        if (this._ctrl.ClassNotationCSRCombinationCarrier && ( this.ConditionType == ConditionTypeEnum.SeaGoing || this.ConditionType == ConditionTypeEnum.Alternating))
+                        if (this._ctrl.ClassNotationCSRCombinationCarrier && ( this.ConditionType == ConditionTypeEnum.SEAGOING || this.ConditionType == ConditionTypeEnum.Alternating))
                         {                            
                             HsrCommand.GetStandardConditions(this.ConditionType, stdCLoadCondTypes, true);
                         }
                         break;
 
                     case (int)RuleCategories.CSR:
-                    case (int)RuleCategories.CSRH:
+                    case (int)RuleCategories.CSR_H:
                     case (int)RuleCategories.Fatigue:
                     case (int)RuleCategories.FatigueEnergyEfficiency:
                         MelvenixRv5Command.GetStandardConditions(this.ConditionType, stdCLoadCondTypes, null);
@@ -220,7 +214,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         stdCompLoadsExist = HsrCommand.StandardCompartmentLoadsExist(this._currentLoadCondition, this.ConditionType, shipCompartments);
                         break;
                     case (int)RuleCategories.CSR:
-                    case (int)RuleCategories.CSRH:
+                    case (int)RuleCategories.CSR_H:
                     case (int)RuleCategories.Fatigue:
                     case (int)RuleCategories.FatigueEnergyEfficiency:
                         stdCompLoadsExist = MelvenixRv5Command.StandardCompartmentLoadsExist(this._currentLoadCondition, this.ConditionType, shipCompartments);
@@ -258,7 +252,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         HsrCommand.GetCompartmentsRelevantForCompartmentLoads(this._currentLoadCondition, this._ctrl.IsSymmetricModel, compsToCheck);
                         break;
                     case (int)RuleCategories.CSR:
-                    case (int)RuleCategories.CSRH:
+                    case (int)RuleCategories.CSR_H:
                         MelvenixRv5Command.GetCompartmentsRelevantForCompartmentLoads(this._currentLoadCondition, this._ctrl.IsSymmetricModel, compsToCheck);
                         break;
                 }
@@ -617,7 +611,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 break;
 
                 case (int)RuleCategories.CSR:
-                case (int)RuleCategories.CSRH:
+                case (int)RuleCategories.CSR_H:
                     MelvenixRv5Command.GetStillWaterBendingMomentCurves(this.IsFatigue, curves);
                 break;
             }
@@ -658,7 +652,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     // object.
                     if (compId != "")
                     {
-                        _ctrl.CrossSectionComponent.Commands.AddSelected(compId, EnumSelectType.Component);
+                        _ctrl.CrossSectionComponent.Commands.AddSelected(compId, EnumSelectType.Compartment);
                         lastCompId = compId;
                     }
                 }

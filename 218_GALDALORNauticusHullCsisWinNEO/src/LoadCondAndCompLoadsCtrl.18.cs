@@ -1,14 +1,6 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Common;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.Models;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Models.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Persisted.Repos;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands.DataSetModel.CompAndLoadsDS;
-using GALDALOR.ShipRules.Common.Commands.DataSetModel.ShipDatabase;
-using GALDALOR.ShipRules.Common.Commands.Messages;
-using GALDALOR.ShipRules.Common.FEMCommands;
 using GALDALOR.ShipRules.GALRETO;
 using GALDALOR.ShipRules.HSR;
 using System;
@@ -17,6 +9,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
 	public partial class LoadCondAndCompLoadsCtrl : CtrlToolBase
@@ -789,7 +782,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 		private void UpdateTotalFatigueLife()
 		{
 			// Only the general fatigue category shows a total life.
-			if (_ctrl.RuleCategory != (int)CommonRuleCategory.Fatigue)
+			if (_ctrl.RuleCategory != (int)CommonRuleCategory.FatigueFSO)
 				return;
 
 			// Total life is age at conversion plus design life, rounded half away from zero; 5.5 +

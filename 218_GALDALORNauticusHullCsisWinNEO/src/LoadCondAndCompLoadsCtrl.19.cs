@@ -1,11 +1,4 @@
 using System.Windows.Forms;
-using CSIS.COMPLIB.BAS;
-using CSIS.COMPLIB.COMPLIB_BASE;
-using CSIS.COMPLIB.ComponentLib;
-using CSIS.COMPLIB.LoadData;
-using CSIS.COMPLIB.SRUTILS;
-using CSISWinDataGrid;
-using JCWINLIB;
 
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO

@@ -3,36 +3,14 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CrossSectionGUI64;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Messages;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.Models;
-using GALDALOR.Nauticus.Hull.RendaFen.RuleCommands;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Basis;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase;
-using GALDALOR.Nauticus.Hull.Model.DimensionParameter;
-using GALDALOR.Nauticus.Hull.Model.ExtStructures;
-using GALDALOR.Nauticus.Hull.Model.Lists;
-using GALDALOR.Nauticus.Hull.Model.Tank;
-using GALDALOR.Nauticus.Hull.OptionItems.ModelHandlers;
-using GALDALOR.Nauticus.Hull.OptionItems.ModelHandlers.Interfaces;
-using GALDALOR.Nauticus.Hull.OptionItems.RuleHandlers;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.ShipRules.CommonFEM;
 using GALDALOR.ShipRules.GALRETO;
-using GALDALOR.ShipRules.Formatter;
-using GALDALOR.ShipRules.Grid;
 using GALDALOR.ShipRules.HSR;
-using Global;
-using Mapper;
-using Utils;
-using VaultInterface.IO;
 using Color = System.Drawing.Color;
 using Environment = System.Environment;
 using Graphics = System.Drawing.Graphics;
@@ -479,8 +457,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         if (CargoBlockLoading.GetLoadAreaDescriptionForLoadBoundingBox(longStart, longEnd, top, bottom, frameTable) ==
                             cDistributedLoadRow.mLoadAreaDescription)
                         {
-                            if (CommonToDataTable.GetDeckLoadHorizontalApplicationArea(cDistributedLoadRow, ref longStart, ref longEnd,
-                                    ref top, ref bottom))                                
+                            if (csisCompAndLoadsDSF.GetDeckLoadHorizontalApplicationArea(cDistributedLoadRow, out longStart, out longEnd,
+                                    out top, out bottom))                                
                             {
                                 // This new load area will always have a valid frame overlap.
                                 cDistributedLoadRow.mLoadAreaDescription =

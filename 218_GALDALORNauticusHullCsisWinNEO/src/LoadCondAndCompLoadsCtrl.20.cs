@@ -3,11 +3,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.ShipRules.HSR.Commands;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisCompWin;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {

@@ -1,9 +1,8 @@
 using System.Windows.Forms;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
     public partial class LoadCondAndCompLoadsCtrl : CtrlToolBase
@@ -12,6 +11,6 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         /// Signature for handlers told when the selected loading condition changes; receives the
         /// newly selected condition.
         /// </summary>
-        public delegate void LoadingConditionChangedEventHandler(CLoadCondition loadCondition);        
+
     }
 }

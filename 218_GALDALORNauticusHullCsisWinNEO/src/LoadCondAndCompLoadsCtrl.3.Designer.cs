@@ -4,23 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Resources;
-using GALDALOR.Nauticus.Hull.HullModelCommands;
-using GALDALOR.Nauticus.Hull.GraphicalUI.PropertyMgr;
-using GALDALOR.Nauticus.Hull.Model.Brm;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase;
-using GALDALOR.Nauticus.Hull.Model.HullModel;
-using GALDALOR.Nauticus.Hull.Model.HullModel.Resources;
-using GALDALOR.Nauticus.Hull.Model.Resources;
-using GALDALOR.Nauticus.Hull.Model.HullCalc;
-using GALDALOR.Nauticus.Hull.Model.HullCalc.Resources;
-using GALDALOR.Nauticus.Hull.Model.Brm.Resources;
-using GALDALOR.Nauticus.Hull.GraphicalUI.XsComps.Resources;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase.Exceptions;
-using GALDALOR.Nauticus.Hull.HullModelCommands.HMChildCommands;
-using GALDALOR.Nauticus.Hull.Model.Resources.Commands;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {

@@ -5,20 +5,10 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 
-using DataDictionary.Generated;
 
-using GALDALOR.Common.DataSet;
-using GALDALOR.Nauticus.Hull.CsisBasisData;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisWindow;
 using GALDALOR.Nauticus.Hull.CsisWinNEO;
-using GALDALOR.Nauticus.Hull.CrossSectionGUI;
-using GALDALOR.Nauticus.Hull.ModelInterface;
-using GALDALOR.Nauticus.Hull.ModelInterfaces;
-using GALDALOR.Nauticus.Hull.ModelInterfaces.Services;
-using GALDALOR.Nauticus.Hull.Model.Enums;
-using GALDALOR.Nauticus.Hull.Utility.Structs;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO

@@ -6,9 +6,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CrossSectionGUI64.Win;
 using CsisModel = GALDALOR.Nauticus.Hull.CsisModel;
-using Editors = GALDALOR.Nauticus.Hull.CrossSectionComponent.Contracts.Editors;
 using GALDALOR.ShipRules.HSR;
 using GALDALOR.ShipRules.GALRETO;
 

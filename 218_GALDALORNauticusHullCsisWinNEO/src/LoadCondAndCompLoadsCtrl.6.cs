@@ -5,15 +5,8 @@ using System.Data;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.CommandsAttrWrappers;
-using GALDALOR.Nauticus.Hull.CrossSectionGUI;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.EventLib;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipCommand;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase.IO;
-using GALDALOR.ShipRules.Common.Commands;
 
 
 
@@ -88,7 +81,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
               // A conversion relabels design life and age as future and previous trade. The age
               // fields are shown only in that case (see UpdateVisibleFatigueControls).
-              if (_ctrl.RuleCategory == (int)RuleCategories.NewCsrCommon && MelvenixRv5Command.GetConversion())
+              if (_ctrl.RuleCategory == (int)RuleCategories.NewCsrCommon && MelvenixRv5Command.GetConversion(false))
               {
                 toolStripLCLabelDesignLife.Text = "Fatigue design life (future trade):";
                 toolStripLCLabelAge.Text = "Age (previous trade)"; 
@@ -233,7 +226,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         {
           // Age is shown only for a converted ship, matching the labels set in
           // UpdateLoadingConditionsHeader.
-          var showAge = MelvenixRv5Command.GetConversion();
+          var showAge = MelvenixRv5Command.GetConversion(false);
 
           toolStripLCLabelAge.Visible = showAge;
           toolStripLCTextAge.Visible = showAge;

@@ -1,9 +1,5 @@
-using GALDALOR.MessageHandler;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.PrescriptiveLoads;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.GALRETO;
@@ -14,6 +10,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
     public partial class LoadCondAndCompLoadsCtrl
@@ -433,7 +430,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 List<MultiEditCompartmentLoadDictionary> compLoadRows = MultiEditOfCompartmentLoads.GetCommonCompartmentLoadsForMultipleLoadingConditions(selLoadConds);
                 // The dialog gets no controller and no command, and it always uses Seagoing,
                 // because this mode edits only existing rows.
-                var editCompartmentLoadPropertiesDlg = new EditCompartmentLoadPropertiesDlg((int)CsisModel.Constants.EditCompartmentLoadPropertiesDlgId.EditCompartmentLoadOrMultipleLoadingCondition, null, ConditionTypeEnum.Seagoing, null);
+                var editCompartmentLoadPropertiesDlg = new EditCompartmentLoadPropertiesDlg((int)CsisModel.Constants.EditCompartmentLoadPropertiesDlgId.EditCompartmentLoadOrMultipleLoadingCondition, null, ConditionTypeEnum.SEAGOING, null);
                 editCompartmentLoadPropertiesDlg.SetDataGridViewRows(rows);
                 if (editCompartmentLoadPropertiesDlg.ShowDialog(this) == DialogResult.OK)
                 {
@@ -564,7 +561,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 List<CLoadCondition> selLoadConds = new List<CLoadCondition>();
                 GetSelectedLoadingConditionsForSelectedRowsAndCells(selLoadConds);
                 List<MultiEditOfHatchCoverLoads.MultiEditHatchCoverLoadDictionary> hatchCoverLoadRows = MultiEditOfHatchCoverLoads.GetCommonHatchCoverLoadsForMultipleLoadingConditions(selLoadConds, false);
-                var editCompartmentLoadPropertiesDlg = new EditCompartmentLoadPropertiesDlg((int)CsisModel.Constants.EditCompartmentLoadPropertiesDlgId.EditCompartmentLoadOrMultipleLoadingCondition, null, ConditionTypeEnum.Seagoing, null);
+                var editCompartmentLoadPropertiesDlg = new EditCompartmentLoadPropertiesDlg((int)CsisModel.Constants.EditCompartmentLoadPropertiesDlgId.EditCompartmentLoadOrMultipleLoadingCondition, null, ConditionTypeEnum.SEAGOING, null);
                 editCompartmentLoadPropertiesDlg.SetDataGridViewRows(rows);
                 if (editCompartmentLoadPropertiesDlg.ShowDialog(this) == DialogResult.OK)
                 {

@@ -4,29 +4,14 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.Helpers;
-using GALDALOR.Nauticus.Hull.CsisModel.Utilities;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.Models;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.ShipRules.Common.Commands.Logic;
 using GALDALOR.ShipRules.GALRETO;
-using GALDALOR.ShipRules.HullStrengthRules.Commands;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO;
 
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.Basis.Core.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel.Interfaces;
-using GALDALOR.Nauticus.Hull.CsisModel.Interfaces.Models;
-using GALDALOR.Nauticus.Hull.CsisModel.Interfaces.View;
-using GALDALOR.Nauticus.Hull.ExceptionHandler;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase.Model;
-using GALDALOR.ShipRules.GALRETO.Commands;
-using GALDALOR.ShipRules.GALRETO.Commands.WheelLoadsAndPointloads;
-using GALDALOR.ShipRules.HSR.Commands;
 using System.Windows.Forms;
 
 /// <summary>

@@ -3,39 +3,14 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using GALDALOR.Nauticus.Hull.CrossSectionGUI64.TransverseStrengthNauticus2015;
-using GALDALOR.Nauticus.Hull.CsisModel.CddCore;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.Win;
-using GALDALOR.Nauticus.Hull.CsisModel.CompDS;
-using GALDALOR.Nauticus.Hull.CsisModel.CompDS.Common;
-using GALDALOR.Nauticus.Hull.CsisModel.CompDS.Win;
-using GALDALOR.Nauticus.Hull.CsisModel.CsisColors;
-using GALDALOR.Nauticus.Hull.CsisModel.CsisDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.HelperClasses;
-using GALDALOR.Nauticus.Hull.CsisModel.Shared.Cargos;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.CompartmentComponents;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Enums;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Prescriptive2014;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.TransverseStrength;
-using GALDALOR.Nauticus.Hull.CrossSectionGUI;
-using GALDALOR.Nauticus.Hull.CrossSectionGUI.Help;
-using GALDALOR.Nauticus.Hull.CrossSectionGUI.TransverseStrengthNauticus2015;
-using GALDALOR.Nauticus.Hull.CsisWin;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Expose;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.ExtensionMethods;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.Models;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Utilities;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Utilities.SesamTemplates;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.GALRETO;
 using GALDALOR.ShipRules.HSR;
-using Model = GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.Model;
 
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO {
     public partial class LoadCondAndCompLoadsCtrl : CtrlToolBase {
         #region Member

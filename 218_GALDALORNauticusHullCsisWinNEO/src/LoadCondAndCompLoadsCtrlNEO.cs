@@ -1,14 +1,3 @@
-using Csis.Winnt;
-using Csis.WinUI.UiUtilities;
-using Csis.WinUI.Utilities;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.CsisModel.CrossSectionModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Loading.Values;
-using GALDALOR.Nauticus.Hull.CsisWinControlModels.ScalarObjectRendering;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.ShipRules.RulesEditor.WinCommands.HSR;
-using GALDALOR.ShipRules.RulesEditor.WinCommands.RV5;
 using KeyEventArgs = System.Windows.Forms.KeyEventArgs;
 using System;
 using System.Collections.Generic;
@@ -17,14 +6,8 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisWinControlModels.ScalarObjectRendering.Loads;
-using GALDALOR.Nauticus.Hull.CsisWinControlModels.ScalarObjectRendering.ThreeD;
-using GALDALOR.Nauticus.Hull.CsisWinControlModels.OptimizationObjectRendering.Compartments;
-using GALDALOR.Nauticus.Hull.CsisWinControlModels.OptimizationObjectRendering.TankPlans;
-using GALDALOR.Nauticus.Hull.CsisWinControlModels.ScalarObjectRendering.Compartment;
-using GALDALOR.Nauticus.Hull.CsisWinControlModels.TreeViewRendering;
 
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
 	public partial class LoadCondAndCompLoadsCtrl : CtrlToolBase
@@ -183,7 +166,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			{
 				// The Delete key passes existingNameDeletionCtrlKeys: false to mark that the
 				// deletion was started from the keyboard in the grid.
-				DeleteCompartmentLoads(existingNameDeletionCtrlKeys: false);
+				DeleteCompartmentLoads(calledFromFeaTool: false);
 			}
 		}
 

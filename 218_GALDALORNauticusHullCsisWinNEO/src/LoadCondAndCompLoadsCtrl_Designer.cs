@@ -1,17 +1,11 @@
+using GALDALOR.Nauticus.Hull.CsisModel;
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO;
 
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using GALDALOR.Nauticus.Hull.CsisWinControlsNEO;
-using GALDALOR.Nauticus.Hull.CsisWinControlsNEO.WinPropTableFormControls;
-using static GALDALOR.Nauticus.Hull.CsisModel.clsCsisShipModel;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase.Controls;
-using GALDALOR.Nauticus.Hull.Basis.Core.Log;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using System.Threading;
-using GALDALOR.Common.Nautic.MW;
 
 public partial class LoadCondAndCompLoadsCtrl : CtrlToolBase
 {

@@ -12,7 +12,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
     public class BendingMomentSetDSF {
         public enum HullGirderPropertyCurves
         {
-            Neutral_axis_Z, Moment_of_inertia_Iy_n50, Moment_of_inertia_Iz_n50, Breadth_at_WL, EquivalentDeckLineVD, ZDeckCorner, InnerBottomHeight_CL
+            Neutral_axis_Z, Moment_of_inertia_Iy_n50, Moment_of_inertia_Iz_n50, Breadth_at_WL, EquivalentDeckLineVD, ZDeckCorner, InnerBottomHeight_CL,
+            // the rule calculator (155) reads these HSLC curves
+            ZD,
+            MinIyn50,
         }
 
         //The HullGirderCurve conditions are originally based on the spelling how it was in the SQL before it was move to ms access

@@ -302,6 +302,8 @@ public enum AttrShip
     /// Largest int value, so it can never clash with a real attribute id.
     /// </summary>
     UNDEFINED = int.MaxValue,
+    // Names the rule calculator (155) uses; no evidence for their codes: appended.
+    BxBallast = 904,
 }
 
 /// <summary>
@@ -818,7 +820,19 @@ public enum CompLoadTypeEnum
     OreCargoTestLoad = 215,
     PERIODIC_GENERAL_CARGO = 216,
     SWASH_BULKHEAD_BETWEEN_HOLDS = 217,
-    TRANSVERSE_WATERTIGHT_BULKHEAD_BETWEEN_HOLDS = 218
+    TRANSVERSE_WATERTIGHT_BULKHEAD_BETWEEN_HOLDS = 218,
+    // Names the rule calculator (155) uses; no evidence for their codes: appended.
+    DryUniformLoad = 219,
+    FullLoad = 220,
+    Hold_Tank = 221,
+    OnlyDensityHeight = 222,
+    pressure = 223,
+    NORMAL_FORCE = 224,
+    // Names the load-condition editor (218) uses; no evidence for their codes: appended.
+    BCLiquidAny = 225,
+    BCLiquidCatIILow = 226,
+    BCLiquidCatIIHigh = 227,
+    WallSideVoid = 228,
 }
 /// <summary>
 /// Implicit numbering from PartOf = 0. Append new relations at the end, because inserting one

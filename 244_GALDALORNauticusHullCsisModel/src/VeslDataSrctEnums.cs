@@ -75,12 +75,13 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         OBBEBEX_HSLC = 80,
         OBBEBEX_RUNAV = 90,
         OBBEBEX_RUYACHT = 100,
-        // Ship rule editions the cross-section commands name; they lie in the DNVmin to DNVmax range, numbered by year.
+        // Ship rule editions the cross-section commands name; they lie in the DNVmin to DNVmax range, numbered by year
+        // around the load-condition editor's categories 3 to 7 below.
         SHIPRULES_1998 = 1,
         DNVSHIPRULES_2013 = 2,
-        DNVSHIPRULES_KVA2013 = 3,
-        SHIPRULES_2018_1 = 4,
-        SHIPRULES_2018_2 = 5,
+        DNVSHIPRULES_KVA2013 = 8,
+        SHIPRULES_2018_1 = 9,
+        SHIPRULES_2018_2 = 10,
         // The inert variant of the DNVGL CSR that the rule client factory (229) names; no client
         // provider serves it.
         DNVGLCSR_INERT = 61,
@@ -111,6 +112,25 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         SelfElevatingDrilling = 216,
         // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
         MELVENIX_RV30 = 217,
+        // Names the load-condition editor (218) uses. Its own tests read the ship's category 3 as the HSR
+        // cargo rules and 4 to 7 as the RV5 family the GALRETO commands serve (4 dry cargo, 5 with the age at
+        // conversion); the others have no evidence for their codes: appended.
+        NewHsrCargo = 3,
+        NewCsrContainer = 4,
+        NewCsrCommon = 5,
+        NewCsrOilTanker = 6,
+        NewCsrBulk = 7,
+        HSR = 218,
+        CSR = 219,
+        Fatigue = 220,
+        FatigueEnergyEfficiency = 221,
+        MELVENIX = 222,
+        CsrOilTanker = 226,
+        NewHsrPassenger = 229,
+        NewHsrDocking = 230,
+        // Names the rule calculator (155) uses; no evidence for their codes: appended.
+        RuleF = 231,
+        RuleS = 232,
     }
 
     /// <summary>

@@ -2557,6 +2557,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         InSide,
         OutSide,
         Port,
+        // names the rule calculator (155) uses
+        Starboard = 9,
     }
 
     public enum MEnumSelectFilter

@@ -1,18 +1,17 @@
-using OcxConceptModel.Interfaces;
-using OcxConceptModel.OcxConceptModel;
-using OcxConceptModel.OcxConceptModel.Methods;
+using OcxReader.Interfaces;
+using OcxReader.OcxConceptModel;
 using OcxImport.Interfaces;
 using OcxImport.OcxGeometryConverter;
 using OcxImport.Tools;
 using OcxImport.Tools.cgeoProvider;
 using OcxReader.OcxSchemaReader.ModelStripper;
-using OcxReader287.OcxSchemaReader;
 using OcxReader300.OcxSchemaReader;
 using OcxReader300.OcxSchemaReader.EquipmentReaders;
 using OcxReader300.OcxSchemaReader.ModelStripper;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModelConcept;
+using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Services;
 using Import.Tools;
 using System;
@@ -20,9 +19,6 @@ using System.Diagnostics;
 using System.IO;
 using OcxConceptModel.OcxConceptModel.Equipment;
 using OcxConceptModel.OcxConceptModel.Rudder;
-using OcxImport.Tools.cgeoProvider.DesignLoadLine;
-using OcxReader300.OcxSchemaReader.Rudder;
-using OcxReader300.OcxSchemaReader.RudderWeightFunctionReader;
 
 namespace OcxImport
 {
@@ -47,7 +43,9 @@ namespace OcxImport
 
         public IOcxLogger OcxLogger { get; }
 
-        public OcxImporter(IOcxConverterFactory dexConverterFactory, StructuralPartModel model, string ocxFilePath, IOcxLogger logger, bool doImportValidation = true, IFiltering filtering = null)
+        /// <param name="geometryPart">The import entry hands on a geometry part (none today); the file is imported into the
+        /// model.</param>
+        public OcxImporter(IOcxConverterFactory dexConverterFactory, StructuralPartModel model, string ocxFilePath, IOcxLogger logger, bool doImportValidation = true, IFiltering filtering = null, GeometryPart geometryPart = null)
         {
             _ocxFilePath = ocxFilePath;
             // The version is detected here and passed on to SchemaReader, so the file is not

@@ -40,6 +40,11 @@ public class ItemInfoFormatter
 		return description != null ? FormatInfoEntries ( GetInfoEntries ( description ) ) : string . Empty ;
 	}
 
+	public static string ExternalReferenceInfo( GALDALOR . Commons . Plugin . Interfaces . IExternalReference reference )
+	{
+		return reference != null ? FormatInfoEntries ( new [] { PrintPropertyIfValidString ( "GuidRef = " , reference . GuidID ? . ToString ( ) ) , PrintPropertyIfValidString ( "Id = " , reference . ID ) , PrintPropertyIfValidString ( "Name = " , reference . Name ) } ) : string . Empty ;
+	}
+
 	private static IEnumerable<string> GetInfoEntries( EntityBase entity )
 	{
 		// Entries are listed in the order GuidRef, Id, Name, and that order is kept in the output.

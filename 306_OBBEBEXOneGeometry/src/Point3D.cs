@@ -30,6 +30,9 @@ namespace OBBEBEX.One.Geometry
         public double Y { get { return y; } set { y = value; } }
         public double Z { get { return z; } set { z = value; } }
 
+        /// <summary>X, Y and Z in turn.</summary>
+        public double[] ToArray() => new[] { x, y, z };
+
         public static bool IsUndefined(Point3D p)
         {
             return double.IsNaN(p.x) || double.IsNaN(p.y) || double.IsNaN(p.z);

@@ -21,8 +21,8 @@ namespace GALDALOR.Commons.Plugin.Container.Tests
         }
 
         /// <summary>
-        /// The program's plugin list (Config/HullPluginComponents.xml) opens through the plugin
-        /// service, hands its storage adapters and roots to the storage service, and names for
+        /// A plugin list of the program's form (Config/HullPluginComponents.xml, with no common
+        /// component) opens through the plugin service, hands its storage adapters and roots to the storage service, and names for
         /// each plugin a component class in the assembly file it gives. Creating the components
         /// themselves needs WPF (their views), which Mono does not have.
         /// </summary>

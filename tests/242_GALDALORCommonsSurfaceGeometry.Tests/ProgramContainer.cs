@@ -3,6 +3,8 @@ using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.Plugin.Container;
 using GALDALOR.Commons.Plugin.Container.Services;
 using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.SurfaceGeometry.Services;
+using GALDALOR.Nauticus.GlobalGeometryAndRoomsService;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Commons.SurfaceGeometry.Tests
@@ -32,6 +34,27 @@ namespace GALDALOR.Commons.SurfaceGeometry.Tests
             protected override IContainerAdapter CreateContainer()
             {
                 return new WithoutWpfServices((IContainerAdapter)base.CreateContainer());
+            }
+
+            // The program's bootstrapper adds the geometry (meshing) service and the hull geometry and rooms service,
+            // and initialises and publishes both after the others are set up; the rule service is the tests' own.
+            protected override void ConfigureServices()
+            {
+                base.ConfigureServices();
+                Container.RegisterTypeIfMissing<IGeometryAsyncService, GeometryAsyncService>(ServiceLifetimeOption.SingleInstance);
+                Container.RegisterTypeIfMissing<IGlobalGeometryAndRoomsService, GlobalGeometryAndRoomsService>(ServiceLifetimeOption.SingleInstance);
+                Container.RegisterInstance<IRunAnalysesCommandProvider>(AnglesAndPressuresTests.Rules);
+            }
+
+            protected override void RunCore()
+            {
+                base.RunCore();
+                var geometryAsyncService = (GeometryAsyncService)Container.Resolve<IGeometryAsyncService>();
+                geometryAsyncService.Initialize();
+                GeometryAsyncService.Service = geometryAsyncService;
+                var roomsService = (GlobalGeometryAndRoomsService)Container.Resolve<IGlobalGeometryAndRoomsService>();
+                roomsService.Initialize();
+                GlobalGeometryAndRoomsService.Service = roomsService;
             }
         }
 

@@ -6,8 +6,6 @@ using System.Reflection;
 
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CsrH;
-using GALDALOR.Nauticus.Hull.CsisModel.Common;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
@@ -337,9 +335,9 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             ruleCalc.LC_OK(loadingCondition, loadcase, loadScenario, out llc);
             double fT;
             ruleCalc.fT_OK(theShip, loadingCondition, loadcase, loadScenario, out fT);
-            double kcAZ1, kcAZ2, kcR1, kcR2, kcP1, kcP2, CXS, CXP, CXG, CYS, CYR, CYG, CZS, CZR, CZP;
+            double CXS, CXP, CXG, CYS, CYR, CYG, CZS, CZR, CZP;
             // IACS rule sets take the factors from the rule load definition; otherwise they come
-            // from the load combination number and draught ratio, and the kc factors are not used.
+            // from the load combination number and draught ratio, and the global load amplitudes are not used.
             if (theShip.ApplicableRules.IsCsr_IACS)
             {
                 ruleCalc.CXS_OK( theShip, rlsdef, false,out CXS);
@@ -356,12 +354,10 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     theShip,
                     llc,    // load combination, e.g. 1
                     fT,     // draught ratio
-                    out kcAZ1,
-                    out kcAZ2,
-                    out kcR1,
-                    out kcR2,
-                    out kcP1,
-                    out kcP2,
+                    out _,   // the global load amplitudes CWV, CQW, CWH and CWT: not used here
+                    out _,
+                    out _,
+                    out _,
                     out CXS,
                     out CXP,
                     out CXG,

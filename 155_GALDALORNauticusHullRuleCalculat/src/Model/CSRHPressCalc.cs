@@ -1,8 +1,7 @@
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.HullModel.ExtensionMethods;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 
@@ -10,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
+using Enums = GALDALOR.Nauticus.Hull.CsisModel.Enums;
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     /// <summary>
@@ -95,7 +95,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 // Ref 4.4.1.6 a)
                 row.mZInnerBottom_CL = HullGirderProperties.ZInnerBottom_CL(this.Ship, row.mXPosMM);
 
-                if (PcUtils.IsExposedDeck((Enums.MEnumLevel1)row.mPositionLev1, (Enums.MEnumLevel2)(0)))
+                if (PcUtils.IsExposedDeck((GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1)row.mPositionLev1, (GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2)(0)))
                 {
                     if (this.Ship.ShipData.IsTanker())
                     {

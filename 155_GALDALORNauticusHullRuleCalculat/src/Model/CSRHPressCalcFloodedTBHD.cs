@@ -1,5 +1,5 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using System;
@@ -173,7 +173,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 throw new Exception("Same compartment aft and forward of transverse bulkhead.");
             }
 
-            List<CSRHLoadCaseEnum> loadCases = ruleCalc.GetLoadCaseList(CSRHLoadScenarioEnum.Flooding);
+            List<CSRHLoadCaseEnum> loadCases = ruleCalc.GetLoadCaseList(CSRHLoadScenarioEnum.Flooding_S);
 
             foreach (CSRHLoadingCondition loadingCondition in theShip.Loads.CSRHPrescriptive.LoadingConditionsFloodingTransverseBhd)
             {
@@ -221,14 +221,14 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     {
                         // scenario flooding
                         double P_R; // resultant pressure
-                        FloodedTBHDResultantPressure(theShip, loadingCondition, compFlooded, loadFlooded, compNonFlooded, loadNonFlooded, CSRHLoadScenarioEnum.Flooding, loadCase, row, isWatertight, out P_R);
+                        FloodedTBHDResultantPressure(theShip, loadingCondition, compFlooded, loadFlooded, compNonFlooded, loadNonFlooded, CSRHLoadScenarioEnum.Flooding_S, loadCase, row, isWatertight, out P_R);
                         double F_R; // resultant force
-                        FloodedTBHDResultantForce(theShip, loadingCondition, compFlooded, loadFlooded, compNonFlooded, loadNonFlooded, CSRHLoadScenarioEnum.Flooding, loadCase, row, isWatertight, out F_R);
+                        FloodedTBHDResultantForce(theShip, loadingCondition, compFlooded, loadFlooded, compNonFlooded, loadNonFlooded, CSRHLoadScenarioEnum.Flooding_S, loadCase, row, isWatertight, out F_R);
 
                         // A result row is added for every combination of loading condition,
                         // flooded side and load case. The maxima below only track which of these
                         // is largest.
-                        row.AddResult(rowRefBase, (int)CSRHLoadScenarioEnum.Flooding, P_R, F_R);
+                        row.AddResult(rowRefBase, (int)CSRHLoadScenarioEnum.Flooding_S, P_R, F_R);
                         // The comparison is strict, so on a tie the earlier result keeps the
                         // maximum. Comparing absolute values lets a negative pressure win, and its
                         // sign is stored.

@@ -1,10 +1,9 @@
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Nauticus.Hull.Basis.Core.Logger;
+using GALDALOR.Nauticus.Hull.CsisModel;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public class CSRHRuleCalc : CommonRuleCalc
+    public partial class CSRHRuleCalc : CommonRuleCalc
     {
 
         
@@ -47,7 +46,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 // always receives a load object.
                 rule.compLoadFlooded = new CSRHCompartmentLoadFatigue()
                 {
-                    LoadType = CompLoadTypeEnum.NONE,
+                    LoadType = CompLoadTypeEnum.Undefined,
                 };
             }
             if (compLoadNonFlooded != null)

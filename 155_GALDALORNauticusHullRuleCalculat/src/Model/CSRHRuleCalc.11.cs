@@ -1,5 +1,4 @@
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using System;
 using System.Reflection;
 using System.Windows;

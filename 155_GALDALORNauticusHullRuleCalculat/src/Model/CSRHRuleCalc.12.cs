@@ -1,7 +1,6 @@
 using System;
 
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.BasisClr;
 using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model

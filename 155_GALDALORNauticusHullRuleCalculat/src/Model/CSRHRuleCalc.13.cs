@@ -1,6 +1,4 @@
-using OBBEBEX.ShipRules.Rule;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using System;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model

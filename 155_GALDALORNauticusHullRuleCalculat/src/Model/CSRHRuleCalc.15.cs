@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 
-using GALDALOR.ShipRules.RuleServiceLibrary; //extension for ship model
 using GALDALOR.Nauticus.Hull.Model;
 
 using log4net;

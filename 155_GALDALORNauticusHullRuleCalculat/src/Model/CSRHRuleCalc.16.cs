@@ -1,20 +1,10 @@
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary.Calculations;
-using GALDALOR.ShipRules.RuleServiceLibrary.Enumerations;
-using GALDALOR.ShipRules.RuleServiceLibrary.Services;
-using GALDALOR.ShipRules.RuleServiceSchemaModel;
-using GALDALOR.ShipRules.RuleServiceSchemaModel.Assessments;
-using GALDALOR.ShipRules.RuleServiceSchemaModel.AssessmentsSchema;
-using GALDALOR.ShipRules.RuleServiceSchemaModel.Materials;
-using GALDALOR.ShipRules.RuleServiceSchemaModel.Rules;
-using GALDALOR.ShipRules.RuleServiceSchemaModel.RuleSource;
 using System;
 using System.Reflection;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public class CSRHRuleCalc: CommonRuleCalc
+    public partial class CSRHRuleCalc: CommonRuleCalc
     {
         /// <summary>
         /// Transverse acceleration envelope at height z for fatigue. Any failure, including a rule

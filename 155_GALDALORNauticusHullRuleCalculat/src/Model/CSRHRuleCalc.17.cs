@@ -1,7 +1,5 @@
 using System;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Rule.HsrSet;
-using ENUMS = GALDALOR.ShipRules.RuleServiceLibrary.ENUMS;
 using System.Reflection;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model

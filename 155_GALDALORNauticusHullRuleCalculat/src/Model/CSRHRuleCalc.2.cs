@@ -5,14 +5,13 @@ using System.Data;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.UseCaseInterface;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     /// <summary>
     /// This is Rule Calculator to Common Structural Rules For Bulk Carriers and Oil Tankers
     /// </summary>
-    public class CSRHRuleCalc : CommonRuleCalc
+    public partial class CSRHRuleCalc : CommonRuleCalc
     {
         #region PSM
         /// <summary>
@@ -63,7 +62,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             bool dynamicCondition = loadingCondition.IsDynamicCondition(loadCase);
             // LT_NOT_SET stands for a missing compartment load, so the rule methods always receive
             // a load type.
-            CompLoadTypeEnum loadType = CompLoadTypeEnum.LT_NOT_SET;
+            CompLoadTypeEnum loadType = CompLoadTypeEnum.Undefined;
             if (compLoad != null)
             {
                 loadType = compLoad.LoadType;
@@ -127,7 +126,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // Only bottom load points are clamped: y is raised to at least the side shell y at the
             // point's z, so a negative or inboard y never goes below the shell; other positions
             // pass y through unchanged.
-            if (level1Position == MEnumLevel1.Bottom)  //for LCP on bottom
+            if (level1Position == MEnumLevel1.GBOTTOM)  //for LCP on bottom
             {
                 //for LCB max of y_extpressure, ySideShell_AtLCPz is considered.
                 //when y_extpressure is negative.

@@ -4,18 +4,11 @@ using System.Reflection;
 using log4net;
 
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.APICLR;
-using GALDALOR.Nauticus.Hull.Model.CargoHold;
-using GALDALOR.Nauticus.Hull.Model.FEModel;
-using GALDALOR.Nauticus.Hull.Model.HWTPCLRDefinition;
-using GALDALOR.Nauticus.Hull.Model.PrimaryMemberKeyword;
 
-using HSRCommon = OBBEBEX.ShipRules.CSRH.HullRepresentation.Common;
-using HSRDesignLoads = GALDALOR.ShipRules.CSRH.HullRepresentation.DesignLoads;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public class CSRHRuleCalc : CommonRuleCalc
+    public partial class CSRHRuleCalc : CommonRuleCalc
     {
 			/// <summary>
 			/// Runs the CXG check through the rule engine for the given ship and rule selection;

@@ -1,14 +1,8 @@
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.Nauticus.Hull.RuleBinding.TCGForRuleAssessment;
-using Weldetec.Core;
-using GALDALOR.ShipRules.RuleServiceLibrary.TCG.MELVENIX;
 using System.Runtime.ConstrainedExecution;
 using System.Reflection;
 using System;
 using GALDALOR.Nauticus.Hull.Model;
 using OBBEBEX.ShipRules.PanelCalcComponent;
-using GALDALOR.ShipRules.CSRH.PanelBucklingCheck;
-using GALDALOR.Nauticus.Hull.Model.ComponentComposite.FE;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,22 +1,10 @@
 using MELVENIX.Nauticus.Hull.Entitlement;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Loads;
-using GALDALOR.Nauticus.Hull.CsisModel.StructureTypes;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.BuildArr;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.ProjectExplorerModel;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Control;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Properties;
-using GALDALOR.Nauticus.Hull.RuleCalculator.WindowCaloptress;
-using GALDALOR.Nauticus.Hull.RuleCalculator.WindowCoverBckOffDeck;
-using GALDALOR.Nauticus.Hull.RuleCalculator.WindowCoverPlateDeck;
-using GALDALOR.Nauticus.Hull.RuleCalculator.WindowNorsokCoverPlateDeck;
-using GALDALOR.Nauticus.Hull.TreeControl;
 using log4net;
 using log4net.Appender;
 using log4net.Repository.Hierarchy;
@@ -25,7 +13,6 @@ using System;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
-using galdalor.csrh.pbcheck.service;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,17 +1,10 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
-using GALDALOR.Nauticus.Hull.Dialog;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Assessment;
-using GALDALOR.Nauticus.Hull.Profile;
 using log4net;
-using AssessmentController = GALDALOR.Nauticus.Hull.Model.AssessmentController;
-using ModelObjects = GALDALOR.Nauticus.Hull.HullModel.ModelObjects;
-using RuleItemKeys = GALDALOR.Nauticus.Hull.Model.RuleItemKeys;
 using System.Reflection;
 using System.Xml.Serialization;
-using AssessmentModel;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,10 +1,7 @@
 using System;
-using GALDALOR.Nauticus.Hull.Controller;
 using GALDALOR.Nauticus.Hull.Model;
 
-using GALDALOR.Nauticus.Hull.Helper;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using System.Reflection;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model

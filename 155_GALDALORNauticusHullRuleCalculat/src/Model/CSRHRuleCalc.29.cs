@@ -1,7 +1,4 @@
-using MELVENIX.Nauticus.Hull.Core;
-using GALDALOR.Nauticus.Hull.Core.Imp.CalcDrivers.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Profile;
 using System;
 using System.Reflection;
 

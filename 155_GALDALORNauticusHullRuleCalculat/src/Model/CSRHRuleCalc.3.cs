@@ -1,24 +1,10 @@
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Database;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.HullModel.Comparer;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Comparer;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
-using GALDALOR.Nauticus.Hull.Model.BeamCrossSection;
-using GALDALOR.Nauticus.Hull.Model.CrossSection;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Format;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Util;
-using GALDALOR.Nauticus.Hull.Model.SectionModel;
-using CompartmentModel = GALDALOR.Nauticus.Hull.HullModel.CompartmentModel;
-using GALDALOR.Nauticus.Hull.CrossSectionModule;
 using log4net;
 using log4net.Appender;
 using log4net.Repository.Hierarchy;
-using GALDALOR.Nauticus.Hull.Model.Util;
-using PanelModel = GALDALOR.Nauticus.Hull.Model.SectionModel.PanelModel;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
@@ -37,7 +23,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             pressureRule.level1Pos = level1Position;
             // Only the level-1 position is passed in; the level-2 position is always left
             // undefined here.
-            pressureRule.level2Pos = MEnumLevel2.undefined;
+            pressureRule.level2Pos = MEnumLevel2.Undefined;
             pressureRule.rlsdef = GetRLSDEF(null, loadingCondition, loadCase, loadScenario, draught);
             // pE is read only after every input above is assigned, so that the rule sees the full
             // set of ship, position and load data; the cast converts the dynamic result to double

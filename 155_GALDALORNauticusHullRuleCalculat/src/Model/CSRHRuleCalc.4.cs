@@ -1,17 +1,7 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.Objects;
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.CalcInterface;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Util;
-using OBBEBEX.ShipRules.PanelCalcComponent.ReportQueries;
 using log4net;
-using GALDALOR.Nauticus.Hull.Basis.Core.Util;
-using GALDALOR.Nauticus.Hull.Basis.Core.Communication.ServiceResult;
-using GALDALOR.Nauticus.Hull.Model.Pdf;
-using RULERESULT = GALDALOR.Nauticus.Hull.HullGirderCalcComponent.CalcInterface.GlobCalcResult;
-using LOCALRESULT = GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.localStrengthAnalysisResults;
-using PANELCALCDATATEMP = OBBEBEX.ShipRules.PanelBucklingCheck.Entity.PanelCalcData;
 using System.Windows;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model

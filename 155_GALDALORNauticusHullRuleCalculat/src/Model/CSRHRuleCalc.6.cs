@@ -1,32 +1,14 @@
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.Basis.CommonEnums;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.OtherClasses;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Arrangements;
-using GALDALOR.Nauticus.Hull.CsisModel.AuxiliaryCS;
-using GALDALOR.Nauticus.Hull.CsisModel.Beams;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.LoadComponent;
-using GALDALOR.Nauticus.Hull.CsisModel.PanelComponent;
-using GALDALOR.Nauticus.Hull.CsisModel.PositionComponent;
-using GALDALOR.Nauticus.Hull.CsisModel.StiffenerComponent;
-using GALDALOR.Nauticus.Hull.ExportImportHMX.ML;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Model;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.Structures;
-using GALDALOR.ShipRules.RuleServiceLibrary.CsisModel;
-using GALDALOR.ShipRules.CompartmentModel.Shared;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
 using System.Dynamic;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Interface;
-using GALDALOR.Nauticus.Hull.Admin.Common.Utils;
-using GALDALOR.Nauticus.Hull.CsisModel.Helpers;
-using GALDALOR.Nauticus.Hull.HsrComponetWindows.Ultility;
 using System.Windows;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public class CSRHRuleCalc : CommonRuleCalc
+    public partial class CSRHRuleCalc : CommonRuleCalc
     {
         private string getDesignLoadSetRule(CompLoadTypeEnum compLoadType, CSRCompartmentTypeEnum compartmentType, bool isDynamic, LoadingTypeEnum condition, CSRHLoadScenarioEnum scenario, HSRDensityTypeEnum densityType)
         {

@@ -4,22 +4,12 @@ using System.Windows;
 
 using log4net;
 
-using GALDALOR.Common.MessageHandler.InMemory;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Basis;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Controllers;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Setting;
 
-using OBBEBEX.Nauticus.Hull.RuleCalc.CSRHRules.Server;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Bulwark;
-using GALDALOR.Nauticus.Hull.Adjustable;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Model;
-using GALDALOR.Nauticus.Hull.VerticalMember;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
@@ -49,7 +39,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // liquids for this rule, and so do cargo holds that do not carry a water ballast load.
             if (compartment.Type == CSRCompartmentTypeEnum.DoubleBottomDoubleSide ||
                 compartment.Type == CSRCompartmentTypeEnum.DoubleBottomWingTank ||
-                compartment.Type == CSRCompartmentTypeEnum.TopSideTank ||
+                compartment.Type == CSRCompartmentTypeEnum.TopSiteTank ||
                 compartment.Type == CSRCompartmentTypeEnum.HopperTank ||
                 compartment.Type == CSRCompartmentTypeEnum.BilgeTank)
             {
@@ -132,7 +122,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // sloshing area, the sloshing length is at least 3% of L (for example 6.0 when L is
             // 200) and the caller has not suppressed it. Frame positions and z are passed in
             // metres here, while distCal below stays in the frame table's units.
-            if (compartment.IsPositionInLongitudinalSloshingPressureArea(xf / 1000.0, z / 1000.0, ref lsl_x, ref xLtrim)
+            if (compartment.IsPositionInLongitudinalSloshingPressureArea(xf / 1000.0, z / 1000.0, out lsl_x, out xLtrim)
                 && lsl_x >= (0.03 * theShip.MainDimensions.L)
                 && !doNotCalcSloshLong)
             {
@@ -170,7 +160,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
             var p_slh_lcg = 0.0;
             /* Calculate transverse sloshing pressure */
-            if (compartment.IsPositionInTransverseSloshingPressureArea(xf / 1000.0, y / 1000.0, z / 1000.0, ref lsl_y, ref p_slh_lcg)
+            if (compartment.IsPositionInTransverseSloshingPressureArea(xf / 1000.0, y / 1000.0, z / 1000.0, out lsl_y, out p_slh_lcg)
                 && lsl_y >= (0.32 * theShip.MainDimensions.B)
                 && !doNotCalcSloshTrans)
             {

@@ -2,9 +2,7 @@ using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.RuleClient;
 using System.Reflection;
-using UMISRules;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -53,7 +53,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // the load set and pressure calls.
             if (compartment.CsisComp != null)
             {
-                compartmentLoadFatigue = loadingCondition.GetCompartmentLoad(compartment.CsisComp);
+                compartmentLoadFatigue = loadingCondition.GetCompartmentLoad(compartment.CsisComp, false);
             }
 
             // A design load set of "-" means this combination of scenario, condition, case and
@@ -69,7 +69,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
             // This check runs after the design load set lookup, so flooding requests for any other
             // loading condition are rejected even when a load set exists.
-            if (loadScenario == CSRHLoadScenarioEnum.Flooding && loadingCondition.Condition != LoadingTypeEnum.Central_Loading_Condition && loadingCondition.Condition != LoadingTypeEnum.Intact_Loading_Condition_In_Dock && loadingCondition.Condition != LoadingTypeEnum.Intact_Loading_Condition_Afloat)
+            if (loadScenario == CSRHLoadScenarioEnum.Flooding_S && loadingCondition.Condition != LoadingTypeEnum.Central_Loading_Condition && loadingCondition.Condition != LoadingTypeEnum.Intact_Loading_Condition_In_Dock && loadingCondition.Condition != LoadingTypeEnum.Intact_Loading_Condition_Afloat)
             {
                 // Only the loading conditions above are inspected for flooded safe return to port
                 return false;
@@ -105,7 +105,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     this.InternalPressureForLoadCase(theShip, loadingCondition, loadCase, loadScenario, compartmentLoadFatigue, compartment, frameNo, y, z, zInnerBottom_CL, position, girder, slope, isWatertight, yDeckCorner, zDeckCorner
                         , loadingCondition.TlcMid, out pressureLoadCase);
                 }
-                else if (loadScenario == CSRHLoadScenarioEnum.Sloshing)
+                else if (loadScenario == CSRHLoadScenarioEnum.Sloshing_SL)
                 {
                     // Figure 10 Flowchart of sloshing pressure assessment 
                     this.SloshingPressure(theShip, loadingCondition, compartment, isCompartmentBoundary, frameNo, position, girder, doNotCalcSloshLong, doNotCalcSloshTrans, slosh_BreadthStringerGirder, slosh_GirderDistFromDeck, slosh_DistFromLongBhd, y, z
@@ -125,7 +125,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 bool isExtToBeSubtracted = isPexToBeSubtracted(SSPtable, girder);
                 // Figure 3  Flowchart of internal hull panel strength asessment
                 if ( otherCompartmentIsExternal && isExtToBeSubtracted
-                    && loadScenario != CSRHLoadScenarioEnum.Sloshing)
+                    && loadScenario != CSRHLoadScenarioEnum.Sloshing_SL)
                 {
                     // This value is assigned on both branches below before it is subtracted.
                     double extPressure;
@@ -190,7 +190,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             loadRef = "";
             // Sloshing is not handled in the PSM variant. Such requests return false with all
             // pressures 0.
-            if (loadScenario == CSRHLoadScenarioEnum.Sloshing)
+            if (loadScenario == CSRHLoadScenarioEnum.Sloshing_SL)
             {
                 return false;
             }
@@ -339,7 +339,7 @@ MEnumLevel1  position;
             ShipDataDS.CMomentAndShearForceCurves tempCurve = GALDALOR.Nauticus.Hull.CsisModel.BendingMomentSetDSF.
                                                               GetOrMakeHullGirderPropertiesCurve(
                                                                  theShip.CsisShip.ShipData.DataSet,
-                                                                 CsisModel.BendingMomentSetDSF.HullGirderPropertyCurves.BBMC);
+                                                                 CsisModel.BendingMomentSetDSF.HullGirderPropertyCurves.Breadth_at_WL);
             
             if (tempCurve != null)
             {
@@ -413,7 +413,7 @@ MEnumLevel1  position;
 
             // Define specific load cases to be included for the current load scenario
             if (loadScenario == CSRHLoadScenarioEnum.HullGirderCheck
-                || loadScenario == CSRHLoadScenarioEnum.Flooding
+                || loadScenario == CSRHLoadScenarioEnum.Flooding_S
                 || loadScenario == CSRHLoadScenarioEnum.FloodedHullGirderCheck
                 || loadScenario == CSRHLoadScenarioEnum.PSW)
             {
@@ -491,7 +491,7 @@ MEnumLevel1  position;
             // Sloshing has its own set of loading conditions. Flooded hull girder checks and
             // residual strength share the flooding set, and all other scenarios use the intact
             // set.
-            if (loadScenario == CSRHLoadScenarioEnum.Sloshing)
+            if (loadScenario == CSRHLoadScenarioEnum.Sloshing_SL)
             {
                 return theShip.Loads.CSRHPrescriptive.LoadingConditionsSloshing;
             }

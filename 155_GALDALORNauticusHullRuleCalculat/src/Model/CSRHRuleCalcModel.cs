@@ -1,7 +1,5 @@
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.ShipRules.Rules;
-using PanelCalcComponent;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
@@ -32,13 +30,13 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             if(null != compLoadFlooded)
                 s.compLoadFlooded = compLoadFlooded;
             else
-                s.compLoadFlooded = new CSRHCompartmentLoadFatigue{ LoadType = CompLoadTypeEnum.COMPARTMENT_FLOODED };
+                s.compLoadFlooded = new CSRHCompartmentLoadFatigue{ LoadType = CompLoadTypeEnum.Flooded };
 
             // With no load on the non-flooded side, a default of type NONE is passed.
             if (null != compLoadNonFlooded)
                 s.compLoadNonFlooded = compLoadNonFlooded;
             else
-                s.compLoadNonFlooded = new CSRHCompartmentLoadFatigue { LoadType = CompLoadTypeEnum.NONE };
+                s.compLoadNonFlooded = new CSRHCompartmentLoadFatigue { LoadType = CompLoadTypeEnum.Undefined };
 
             s.yl = y;
             s.zl = z;

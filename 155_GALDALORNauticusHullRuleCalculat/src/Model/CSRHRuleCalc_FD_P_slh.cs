@@ -1,5 +1,3 @@
-using GALDALOR.Nauticus.Hull.Common;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CsisModel;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model

@@ -1,5 +1,4 @@
 using System.Linq;
-using GALDALOR.Nauticus.Hull.Common;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.Common.Clients;
 using GALDALOR.ShipRules.Common;

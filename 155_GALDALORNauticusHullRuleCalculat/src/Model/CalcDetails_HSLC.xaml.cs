@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.BendingMomentAndShearForceWindow;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
@@ -69,20 +68,5 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
         }
 
-    }
-
-
-
-    public struct csHSLCTmpPropData
-    {
-        public string Name { get; set; }
-        public string Pos { get; set; }
-        public string XPosMid;
-        public double XMid;
-        public double XFrom;
-        public double XTo;
-        public double Zn { get; set; }
-        public double Iy { get; set; }
-        public double Z_D;
     }
 }

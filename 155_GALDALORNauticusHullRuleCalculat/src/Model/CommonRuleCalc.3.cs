@@ -10,7 +10,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         /// Builds the design-load record for section scantling checks; the deck-corner coordinates
         /// come in metres and are stored in millimetres.
         /// </summary>
-        public dynamic GetHSRDesignLoads(bool IsForemostTransverseCorrugatedBulkhead, double yDeckCorner, double zDeckCorner, int tierNo, double b1, double B1, bool isExposedPartOfMachineryCasing)
+        public dynamic GetHSRDesignLoads(bool IsForemostTransverseCorrugatedBulkhead = false, double yDeckCorner = 0, double zDeckCorner = 0, int tierNo = 0, double b1 = 0, double B1 = 0, bool isExposedPartOfMachineryCasing = false)
         {
             dynamic _hsrDesignLoads = _ruleClient.Classes.HSRDesignLoadsType();
             _hsrDesignLoads.IsPrescriptiveRuleRequirements = 1;

@@ -7,7 +7,6 @@ using System.Reflection;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.ShipRules.Common;
 

@@ -1,5 +1,4 @@
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
@@ -10,11 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using log4net;
-using GALDALOR.Nauticus.Hull.Basis.CrossSectionUtilities;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.CrossSectionSaver;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
-using GALDALOR.Nauticus.Hull.Routines.Common.Routines;
-using GALDALOR.ShipRules.Common.Utilities;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
@@ -118,7 +113,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         /// </summary>
         private bool isPexToBeSubtracted(string designLoadSet, MEnumLevel2 girder)
         {
-            if (girder != MEnumLevel2.NA)
+            if (girder != MEnumLevel2.Undefined)
             {
                 return false;
             }
@@ -147,7 +142,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // Only the frame position and the draught matter for the wave moment here. The
             // transverse position, vertical position and deck-corner arguments are passed as zeros
             // or NA.
-            MwvLC_OK(theShip, loadScenario, loadingCondition, loadCase, frameNo, 0, 0, MEnumLevel1.NA, 0, 0,
+            MwvLC_OK(theShip, loadScenario, loadingCondition, loadCase, frameNo, 0, 0, MEnumLevel1.Undefined, 0, 0,
                 theShip.MainDimensions.T, out M_wv);
             return M_wv;
         }
@@ -250,7 +245,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // uses the combined load case III_IV. The list always holds exactly one entry.
             if (loadScenario == HSLCLoadScenarioEnum.II
                 || loadScenario == HSLCLoadScenarioEnum.V
-                || loadScenario == HSLCLoadScenarioEnum.FloodingCalc)
+                || loadScenario == HSLCLoadScenarioEnum.Flooding_SD)
             {
                 loadCaseList.Add(HSLCLoadCaseEnum.I);
             }
@@ -272,7 +267,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         {
             // The flooding calculation draws on its own list of loading conditions. All other
             // scenarios share the normal list.
-            if (loadScenario == HSLCLoadScenarioEnum.FloodingCalc)
+            if (loadScenario == HSLCLoadScenarioEnum.Flooding_SD)
             {
                 return theShip.Loads.HSLCPrescriptive.LoadingConditionsFlooding;
             }
@@ -359,14 +354,14 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             {
                 // Each position counts as a deck only for its plating (girder NA). A girder at the
                 // same position returns false.
-                case MEnumLevel1.INNER_BOTTOM when girder == MEnumLevel2.NA:
-                case MEnumLevel1.SEC_DECK_1 when girder == MEnumLevel2.NA:
-                case MEnumLevel1.INNER_BOTTOM_LOWER when girder == MEnumLevel2.NA:
-                case MEnumLevel1.DECK_LOWER when girder == MEnumLevel2.NA:
-                case MEnumLevel1.DECK_4_UPPER when girder == MEnumLevel2.NA:
-                case MEnumLevel1.SEC_DECK_3 when girder == MEnumLevel2.NA:
-                case MEnumLevel1.FLAT_INNER_BOTTOM when girder == MEnumLevel2.NA:
-                case MEnumLevel1.TRANS_BHD when girder == MEnumLevel2.NA:
+                case MEnumLevel1.INNER_BOTTOM when girder == MEnumLevel2.Undefined:
+                case MEnumLevel1.SEC_DECK_1 when girder == MEnumLevel2.Undefined:
+                case MEnumLevel1.INNER_BOTTOM_LOWER when girder == MEnumLevel2.Undefined:
+                case MEnumLevel1.DECK_LOWER when girder == MEnumLevel2.Undefined:
+                case MEnumLevel1.DECK_4_UPPER when girder == MEnumLevel2.Undefined:
+                case MEnumLevel1.SEC_DECK_3 when girder == MEnumLevel2.Undefined:
+                case MEnumLevel1.FLAT_INNER_BOTTOM when girder == MEnumLevel2.Undefined:
+                case MEnumLevel1.TRANS_BHD when girder == MEnumLevel2.Undefined:
                     return true;
             }
             return false;
@@ -375,13 +370,13 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         {
             switch (position)
             {
-                case MEnumLevel1.DECK_1 when girder == MEnumLevel2.NA:
-                case MEnumLevel1.DECK_2 when girder == MEnumLevel2.NA:
-                case MEnumLevel1.DECK_3 when girder == MEnumLevel2.NA:
-                case MEnumLevel1.DECK_4 when girder == MEnumLevel2.NA:
-                case MEnumLevel1.DECK_5 when girder == MEnumLevel2.NA:
-                case MEnumLevel1.FLAT_OF_KEEL when girder == MEnumLevel2.NA:
-                case MEnumLevel1.SEC_BULKHEAD when girder == MEnumLevel2.NA:
+                case MEnumLevel1.DECK_1 when girder == MEnumLevel2.Undefined:
+                case MEnumLevel1.DECK_2 when girder == MEnumLevel2.Undefined:
+                case MEnumLevel1.DECK_3 when girder == MEnumLevel2.Undefined:
+                case MEnumLevel1.DECK_4 when girder == MEnumLevel2.Undefined:
+                case MEnumLevel1.DECK_5 when girder == MEnumLevel2.Undefined:
+                case MEnumLevel1.FLAT_OF_KEEL when girder == MEnumLevel2.Undefined:
+                case MEnumLevel1.SEC_BULKHEAD when girder == MEnumLevel2.Undefined:
                     return true;
             }
             return false;
@@ -543,7 +538,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         {
             // Girders and other second-level members are never treated as exposed deck. Only
             // plating is passed to the rule service.
-            if (level2Pos != MEnumLevel2.NA)
+            if (level2Pos != MEnumLevel2.Undefined)
             {
                 return false;                
             }
@@ -571,7 +566,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             var rcp = new RuleCalculationsClientProvider();
             // The client for the given rule edition is cast to the HSLC client type, so any other
             // type returned for the HSLC category throws an InvalidCastException.
-            var hslcClient = (OBBEBEX_HSLCClient)rcp.GetClient(RuleCategories.HSLC, ruleEdition);
+            var hslcClient = (OBBEBEX_HSLCClient)rcp.GetClient(RuleCategories.OBBEBEX_HSLC, ruleEdition);
             return hslcClient.PrescriptiveClient;
         }
         private dynamic GetCrossSectionDimensions(Ship theShip, double zInnerBottom_CL)

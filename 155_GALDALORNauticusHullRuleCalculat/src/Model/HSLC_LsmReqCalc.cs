@@ -1,10 +1,7 @@
 #region Using
 
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CrossSection.AnalysisObject.Core;
-using GALDALOR.Nauticus.Hull.CrossSection.Interfaces_EnvelopeTask;
-using GALDALOR.Nauticus.Hull.CrossSection.Model;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks;
@@ -16,7 +13,6 @@ using GALDALOR.ShipRules.Common;
 using System.Windows;
 using System.Collections.Generic;
 using GALDALOR.Common;
-using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Results;
 using System;
 using System.Collections;
 using System.Data;
@@ -27,6 +23,8 @@ using System.Globalization;
 
 #endregion Using
 
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     public class HSLC_LsmReqCalc : PressCalcBase
@@ -85,11 +83,11 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 if (row.IsmDeadriseNull())
                     if (row.mPositionLev1 == (int)MEnumLevel1.OuterSideShell ||
                         row.mPositionLev1 == (int)MEnumLevel1.OuterCentreWT ||
-                        row.mPositionLev1 == (int)MEnumLevel1.InnerBottom) 
+                        row.mPositionLev1 == (int)MEnumLevel1.INNERBOTT) 
                         throw new Exception("Please specify Deadrise angle");
 
                 if (row.IsmGirderLev2Null())
-                    row.mGirderLev2 = (int) MEnumLevel2.UnSpecified;
+                    row.mGirderLev2 = (int) MEnumLevel2.Undefined;
 
                 if (row.IsmEppBreadthNull())
                     throw new Exception("Please specify EPP breadth");
@@ -325,7 +323,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                                                                     centroid, Iy,
                                                                     startPoint, plateBreadthInYZplane, plateLengthInXdirection,
                                                                     row.mSlope, AngleStiffener,
-                                                                    (MEnumLevel1)row.mPositionLev1, (MEnumLevel2)MEnumLevel2.UnSpecified,
+                                                                    (MEnumLevel1)row.mPositionLev1, (MEnumLevel2)MEnumLevel2.Undefined,
                                                                     useHullGirderStress, collisionBulkhead,
                                                                     row.mPlateThickness,
                                                                     matPlate,
@@ -366,7 +364,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                                                                     centroid, Iy,
                                                                     stiffStartPoint, stiffBreadthInYZplane, stiffLengthInXdirection,
                                                                     row.mSlope, AngleStiffener,
-                                                                    (MEnumLevel1)row.mPositionLev1, (MEnumLevel2) MEnumLevel2.UnSpecified,
+                                                                    (MEnumLevel1)row.mPositionLev1, (MEnumLevel2) MEnumLevel2.Undefined,
                                                                     useHullGirderStress, collisionBulkhead,
                                                                     row.mPlateThickness,
                                                                     matPlate,
@@ -515,7 +513,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // The segment end is pushed out by the model tolerance beyond the plate end, so the
             // plate created below, which ends at endPointPlate, lies fully inside its segment and
             // cannot fall off its end through rounding.
-            var startPointPlate = CalcEndPoint(angle, startPoint, breadthInYZplane + CrossSection.Model.MConst.TOLERANCE);
+            var startPointPlate = CalcEndPoint(angle, startPoint, breadthInYZplane + MConst.TOLERANCE);
             var endPointPlate = CalcEndPoint(angle, startPoint, breadthInYZplane);
             var mCrossSection = new MCrossSection();
             mCrossSection.XPos = xPosInmm;
@@ -525,7 +523,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
             var panelOuter = mCrossSection.AddPanel("temp panel");
 
-            var outerSeg = panelOuter.AddSegment(startPoint, startPointPlate, 0);
+            var outerSeg = panelOuter.AddSegment(new MNode(startPoint), new MNode(startPointPlate), 0);
             outerSeg.Level1Position = level1Position;
             outerSeg.Level2Position = level2Position;
             // The plate shares the segment start but ends at endPointPlate, which is a tolerance
@@ -536,8 +534,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             mPlate.Material.Name = materialPlate.Name;
             mPlate.Material.TensileStrength = materialPlate.TensileStrength;
             mPlate.Material.RefIdToCMaterials = materialPlate.Id;
-            mPlate.Material.MaterialTypeId = materialPlate.MaterialType;
-            mPlate.SteelType = materialPlate.MaterialType;
+            mPlate.Material.MaterialTypeId = (GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType)materialPlate.MaterialType;
+            mPlate.SteelType = (GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType)materialPlate.MaterialType;
 
 
             List<MNode> pointsShell = new List<MNode>();
@@ -567,7 +565,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             panelShell = mCrossSection.AddPanel("temp Outer Shell");
             var segOuter = panelShell.AddSegment(pointsShell[0], pointsShell[1], 0);
             segOuter.Level1Position = MEnumLevel1.OuterSideShell;
-            segOuter.Level2Position = MEnumLevel2.UnSpecified;
+            segOuter.Level2Position = MEnumLevel2.Undefined;
 
             // Only the first (bottom) shell segment is tagged OuterSideShell. Every following
             // segment, up to the deck corner at B/2 and D, is tagged InnerSideShell.
@@ -576,13 +574,13 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 var startShell = pointsShell[i - 1];
                 var endShell = pointsShell[i];
                 var segOuterSideShell = panelShell.AddSegment(startShell, endShell, 0);
-                segOuterSideShell.Level1Position = MEnumLevel1.InnerSideShell;
-                segOuterSideShell.Level2Position = MEnumLevel2.UnSpecified;
+                segOuterSideShell.Level1Position = MEnumLevel1.INNERSIDE;
+                segOuterSideShell.Level2Position = MEnumLevel2.Undefined;
             }
 
             if (distributedDeckLoadPressure > 0)
             {
-                var mDeckLoad_A = new MDeckLoad(panelOuter, distributedDeckLoadPressure, 1000, MEnumSegmentSide.IsOnTheLeft_stbd,
+                var mDeckLoad_A = new MDeckLoad(panelOuter, distributedDeckLoadPressure, 1000, MEnumSegmentSide.MLeft,
                                                 outerSeg.StartPoint, outerSeg.EndPoint);
             }
 
@@ -602,7 +600,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     if (panelOuter.StartNode.Y < 0)
                         rotatedAngle = 180 - rotatedAngle;
                     mStiff = panelOuter.AddStiffener(0.0,
-                                                    MEnumDistRef.DistToStart,
+                                                    MEnumDistRef.DISTCURVE,
                                                     "TmpStiff",
                                                     stiffDef,
                                                     rotatedAngle,
@@ -620,7 +618,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     // long edges. Its web distance and material are set the same way as for the
                     // first stiffener.
                     var MassDiBMSTiff = panelOuter.AddStiffener(breadthInYZplane,
-                                                    MEnumDistRef.DistToStart,
+                                                    MEnumDistRef.DISTCURVE,
                                                     "EndStiff1",
                                                     stiffDef,
                                                     rotatedAngle,
@@ -635,26 +633,26 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     mStiff.Material.Name = materialStiff.Name;
                     mStiff.Material.TensileStrength = materialStiff.TensileStrength;
                     mStiff.Material.RefIdToCMaterials = materialStiff.Id;
-                    mStiff.Material.MaterialTypeId = materialStiff.MaterialType;
+                    mStiff.Material.MaterialTypeId = (GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType)materialStiff.MaterialType;
 
                     MassDiBMSTiff.Material.SigmaF = materialStiff.Yield;
                     MassDiBMSTiff.Material.Name = materialStiff.Name;
                     MassDiBMSTiff.Material.TensileStrength = materialStiff.TensileStrength;
                     MassDiBMSTiff.Material.RefIdToCMaterials = materialStiff.Id;
-                    MassDiBMSTiff.Material.MaterialTypeId = materialStiff.MaterialType;
+                    MassDiBMSTiff.Material.MaterialTypeId = (GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType)materialStiff.MaterialType;
                 }
                 else
                 {
                     // The transverse stiffener goes on the stbd-left side when the panel starts at
                     // negative Y and on the port-right side otherwise. This keeps it on the same
                     // side of the plate for both halves of the section.
-                    var stiffSide = panelOuter.StartNode.Y < 0 ? MEnumSegmentSide.IsOnTheLeft_stbd : MEnumSegmentSide.IsOnTheRight_port;
+                    var stiffSide = panelOuter.StartNode.Y < 0 ? MEnumSegmentSide.MLeft : MEnumSegmentSide.MRight;
                     mTrvStiff = panelOuter.AddTransverseStiffener(0.0,
-                                                        MEnumDistRef.DistToStart,
+                                                        MEnumDistRef.DISTCURVE,
                                                         breadthInYZplane,
-                                                        MEnumDistRef.DistToStart,
+                                                        MEnumDistRef.DISTCURVE,
                                                         stiffSide,
-                                                        MEnumLevel3Element.BottomTransverse_slabBeam,
+                                                        MEnumLevel3Element.TSTIF,
                                                         stiffDef,
                                                         lengthInXdirection,
                                                         materialStiff.Yield,
@@ -670,7 +668,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     mTrvStiff.Material.Name = materialStiff.Name;
                     mTrvStiff.Material.TensileStrength = materialStiff.TensileStrength;
                     mTrvStiff.Material.RefIdToCMaterials = materialStiff.Id;
-                    mTrvStiff.Material.MaterialTypeId = materialStiff.MaterialType;
+                    mTrvStiff.Material.MaterialTypeId = (GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType)materialStiff.MaterialType;
                     mTrvStiff.Span = Math.Max(breadthInYZplane, bendingSpan); // If plate breadth is less than the span, assume continuous transverse stiffener
                     mTrvStiff.SpanBending = bendingSpan;
                 }
@@ -692,7 +690,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 {
                     if (message.Type == GALDALOR.Common.MessageType.Error)
                         Log.ErrorFormat("Error in pr: Description = '{0}', Text = '{1}'", message.Description, message.Text);
-                    if (message.Type == GALDALOR.Common.MessageType.Info)
+                    if (message.Type == GALDALOR.Common.MessageType.Information)
                         Log.InfoFormat("Info from pr: Description = '{0}', Text = '{1}'", message.Description, message.Text);
                     if (message.Type == GALDALOR.Common.MessageType.Warning)
                         Log.DebugFormat("Info from pr: Description = '{0}', Text = '{1}'", message.Description, message.Text);
@@ -721,7 +719,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // "hull extended above freeboard deck" applies only when Dll is set above the
             // tolerance and the plate's higher end lies above it. For example, with Dll = 6 a
             // plate reaching Z = 6100 mm is flagged.
-            if (Math.Max(startPoint.Z, endPointPlate.Z) > theShip.MainDimensions.Dll * 1000 + CrossSection.Model.MConst.TOLERANCE && theShip.MainDimensions.Dll > CrossSection.Model.MConst.TOLERANCE)
+            if (Math.Max(startPoint.Z, endPointPlate.Z) > theShip.MainDimensions.Dll * 1000 + MConst.TOLERANCE && theShip.MainDimensions.Dll > MConst.TOLERANCE)
             {
                 prRuleCalculatorSettings.IsHullExtendedAboveFreeboardDeck_IsOverridden = true;
                 prRuleCalculatorSettings.IsHullExtendedAboveFreeboardDeck_Overridden = true;
@@ -752,7 +750,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // follow that call. Its centroid and Iy are then replaced with the values passed in
             // from Execute, so the rule scripts use the hull girder properties worked out for this
             // X position and not ones derived from this reduced model.
-            var hgcs = mCrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgCrossSection;
+            var hgcs = mCrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
             hgcs.Centroid = centroid;
             hgcs.Iy = Iy;
 
@@ -908,7 +906,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 _tablePlateDict.Add(row, table);
             }
 
-            PrPlate prPlate = (PrPlate)plate.GetAnalysisObject(MEnumAnalysisObjectType.Prescriptive);
+            PrPlate prPlate = (PrPlate)plate.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc);
             MessageLog prMessages = prPlate.prPanel.prCrossSection.Messages;
 
             // Without an EPP there is nothing to assess, and every later plate result is left
@@ -1088,7 +1086,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             if (stiff == null)
                 return;
 
-            stiff.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder);
+            stiff.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc);
 
             DataTable table;
             // Unlike the plate table, the stiffener table is replaced on every run and not
@@ -1099,8 +1097,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             table = new System.Data.DataTable("StiffenerYieldingResults");
             _tableStiffDict.Add(row, table);
 
-            PrStiffener prStiffener = (PrStiffener)stiff.GetAnalysisObject(MEnumAnalysisObjectType.Prescriptive);
-            Point govSx = new Point(prStiffener.LCP.Position.X, prStiffener.LCP.Position.Y);
+            PrStiffener prStiffener = (PrStiffener)stiff.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc);
+            Point govSx = new Point(prStiffener.prPanel.prCrossSection.CrossSection.XPos, prStiffener.LCP.Position.Y);
             MessageLog prMessages = prStiffener.prPanel.prCrossSection.Messages;
             if (prMessages.Count > 0)
             {
@@ -1333,8 +1331,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 _tableStiffDict.Add(row, table);
             }
 
-            PrTransverseStiffener prStiffener = (PrTransverseStiffener)stiff.GetAnalysisObject(MEnumAnalysisObjectType.Prescriptive);
-            Point govSx = new Point(prStiffener.LCP.Position.X, prStiffener.LCP.Position.Y);
+            PrTransverseStiffener prStiffener = (PrTransverseStiffener)stiff.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc);
+            Point govSx = new Point(prStiffener.prPanel.prCrossSection.CrossSection.XPos, prStiffener.LCP.Position.Y);
             List<object> yr = prStiffener.YieldingResults;
             if (yr != null && yr.Count > 0)
             {

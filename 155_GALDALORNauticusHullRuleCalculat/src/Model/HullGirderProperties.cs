@@ -3,22 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
-using Weldetec.Core;
 using Weldetec.TaskExecution;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Operations;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.ExportImportHMX.ApplicationSpecific;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.Nauticus.Hull.ProfileWindows.Windows;
-using GALDALOR.Nauticus.Hull.RuleCalculator.PL;
 using GALDALOR.Nauticus.Hull.RuleCalculator.View;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.PanelBucklingCheck.Messages;
 using log4net;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
@@ -38,7 +31,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         public static double Moment_of_inertia_Iz_n50(CsisShip ship, double xmm)
         {
             ShipDataDS.CMomentAndShearForceCurves curve;
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iz);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iz_n50);
             if (null != curve)
             {
                 return curve.GetValue(xmm);
@@ -50,7 +43,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         public static double Moment_of_inertia_Iy_n50(CsisShip ship, double xmm)
         {
             ShipDataDS.CMomentAndShearForceCurves curve;
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iy);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iy_n50);
             if (null != curve)
             {
                 return curve.GetValue(xmm);
@@ -62,7 +55,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         public static double Neutral_axis_Z(CsisShip ship, double xmm)
         {
             ShipDataDS.CMomentAndShearForceCurves curve;
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Zn);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Neutral_axis_Z);
             if (null != curve)
             {
                 // Zn is stored in metres; the result is in mm. Example: 8.45 gives 8450.
@@ -75,7 +68,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         public static double Breadth_at_WL(CsisShip ship, double xmm)
         {
             ShipDataDS.CMomentAndShearForceCurves curve;
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Bx);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Breadth_at_WL);
             if (null != curve)
             {
                 return curve.GetValue(xmm) * 1000;
@@ -87,7 +80,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         public static double ZInnerBottom_CL(CsisShip ship, double xmm)
         {
             ShipDataDS.CMomentAndShearForceCurves curve;
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Bh);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.InnerBottomHeight_CL);
             if (null != curve)
             {
                 return curve.GetValue(xmm) * 1000;
@@ -103,19 +96,19 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         {
             ShipDataDS.CMomentAndShearForceCurves curve;
             curve = BendingMomentSetDSF.GetHullGirderPropertiesCurve(
-                ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iz);
+                ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iz_n50);
             if (null == curve || curve.GetCCurveValuesRows().Count() == 0) return false;
 
             curve = BendingMomentSetDSF.GetHullGirderPropertiesCurve(
-                ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iy);
+                ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iy_n50);
             if (null == curve || curve.GetCCurveValuesRows().Count() == 0) return false;
 
             curve = BendingMomentSetDSF.GetHullGirderPropertiesCurve(
-                ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Zn);
+                ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Neutral_axis_Z);
             if (null == curve || curve.GetCCurveValuesRows().Count() == 0) return false;
 
             curve = BendingMomentSetDSF.GetHullGirderPropertiesCurve(
-                ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Bx);
+                ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Breadth_at_WL);
             if (null == curve || curve.GetCCurveValuesRows().Count() == 0) return false;
 
             return true;
@@ -197,7 +190,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             ShipDataDS.CMomentAndShearForceCurves curve;
 
             // neutral axis
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Zn);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Neutral_axis_Z);
             // Old rows are removed so the midship value is the only point before the ends are
             // estimated.
             foreach (ShipDataDS.CCurveValues r in curve.GetCCurveValuesRows())
@@ -208,7 +201,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             BendingMomentSetDSF.AddCurveValue(ship.ShipData.DataSet, curve, frame, xpos, Z_n, true);
 
             // ZInnerBottom
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Bh);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.InnerBottomHeight_CL);
             foreach (ShipDataDS.CCurveValues r in curve.GetCCurveValuesRows())
             {
                 r.Delete();
@@ -217,7 +210,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             BendingMomentSetDSF.AddCurveValue(ship.ShipData.DataSet, curve, frame, xpos, bh, true);
 
             // moment of inertia Iz
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iz);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iz_n50);
             foreach (ShipDataDS.CCurveValues r in curve.GetCCurveValuesRows())
             {
                 r.Delete();
@@ -226,7 +219,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             BendingMomentSetDSF.AddCurveValue(ship.ShipData.DataSet, curve, frame, xpos, I_zn50, true);
 
             // moment of inertia Iy
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iy);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iy_n50);
             foreach (ShipDataDS.CCurveValues r in curve.GetCCurveValuesRows())
             {
                 r.Delete();
@@ -235,7 +228,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             BendingMomentSetDSF.AddCurveValue(ship.ShipData.DataSet, curve, frame, xpos, I_yn50, true);
 
             // Z-coordinate for Deck Corner
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Z_DeckCorner);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.ZDeckCorner);
             foreach (ShipDataDS.CCurveValues r in curve.GetCCurveValuesRows())
             {
                 r.Delete();
@@ -244,7 +237,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             BendingMomentSetDSF.AddCurveValue(ship.ShipData.DataSet, curve, frame, xpos, Z_D, true);
 
             // Z-coordinate for VD
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Z_VD);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.EquivalentDeckLineVD);
             foreach (ShipDataDS.CCurveValues r in curve.GetCCurveValuesRows())
             {
                 r.Delete();
@@ -341,10 +334,10 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                         ReportErrors(ragMessages, "");
 
                         // make hg-calculation for middle frame
-                        new GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks.CalculateNeutralAxisAndMomentOfInertia_Generator().RunCalculateHullGirderProperties(theShip, crossSection, MEnumEfficiencyType.Net, true, 50, ragMessages);
+                        new GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks.CalculateNeutralAxisAndMomentOfInertia_Generator().RunCalculateHullGirderProperties(theShip, crossSection, MEnumEfficiencyType.Bending, true, 50, ragMessages);
 
                         // get results back to curve records and return to cross sections
-                        HgCrossSection resultingCS = crossSection.GetAnalysisObject(MEnumAnalysisObjectType.GlobalBendings) as HgCrossSection;
+                        HgCrossSection resultingCS = crossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
 
                         // A section without a global bending result is skipped and does not widen
                         // the x range.
@@ -428,12 +421,12 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
         private static void ExtractCrossSectionDataToCurves( List<csTmpPropData> CsPropInfo, CsisShip csisShip )
         {
-            ShipDataDS.CMomentAndShearForceCurves znCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Zn);
-            ShipDataDS.CMomentAndShearForceCurves iyCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iy);
-            ShipDataDS.CMomentAndShearForceCurves izCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iz);
-            ShipDataDS.CMomentAndShearForceCurves bhCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Bh);
-            ShipDataDS.CMomentAndShearForceCurves vdCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Z_VD);
-            ShipDataDS.CMomentAndShearForceCurves dkCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Z_DeckCorner);
+            ShipDataDS.CMomentAndShearForceCurves znCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Neutral_axis_Z);
+            ShipDataDS.CMomentAndShearForceCurves iyCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iy_n50);
+            ShipDataDS.CMomentAndShearForceCurves izCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iz_n50);
+            ShipDataDS.CMomentAndShearForceCurves bhCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.InnerBottomHeight_CL);
+            ShipDataDS.CMomentAndShearForceCurves vdCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.EquivalentDeckLineVD);
+            ShipDataDS.CMomentAndShearForceCurves dkCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.ZDeckCorner);
 
             // delete current records at a beginning
             foreach (ShipDataDS.CCurveValues r in znCurve.GetCCurveValuesRows()) r.Delete();
@@ -474,7 +467,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
         private static void ExtractCrossSectionDataToCurveBxReim(List<csTmpPropData> CsPropInfo, CsisShip csisShip)
         {
-            ShipDataDS.CMomentAndShearForceCurves BxCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Bx);
+            ShipDataDS.CMomentAndShearForceCurves BxCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(csisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Breadth_at_WL);
 
             // delete current records at a beginning
             foreach (ShipDataDS.CCurveValues r in BxCurve.GetCCurveValuesRows()) r.Delete();
@@ -512,7 +505,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 // If no deck corner is found in the section, B/2 and D are used instead.
                 if (!CrossSectionUtils.GetCrossSectionDeckCorner(
                     crossSection, theShip.MainDimensions.D, theShip.MainDimensions.B,
-                    ref y_deckCorner, ref z_deckCorner, ref deckType))
+                    ref y_deckCorner, ref z_deckCorner, out deckType))
                 {
                     // use estimation instead
                     y_deckCorner = theShip.MainDimensions.B / 2;
@@ -552,22 +545,22 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         {
             ShipDataDS.CMomentAndShearForceCurves curve;
 
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Zn);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Neutral_axis_Z);
             AddEstimatedCurvePointsAftAndFwd(ship, curve, 1.0);
 
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iy);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iy_n50);
             AddEstimatedCurvePointsAftAndFwd(ship, curve, 0.5);
 
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iz);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iz_n50);
             AddEstimatedCurvePointsAftAndFwd(ship, curve, 0.5);
 
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Bh);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.InnerBottomHeight_CL);
             ExtendInnerBottomCurveInBothEnds(ship, curve);
 
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Z_DeckCorner);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.ZDeckCorner);
             AddEstimatedCurvePointsAftAndFwd(ship, curve, 1.0);
 
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Z_VD);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.EquivalentDeckLineVD);
             AddEstimatedCurvePointsAftAndFwd(ship, curve, 1.0);
         }
 
@@ -704,7 +697,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         {
             ShipDataDS.CMomentAndShearForceCurves curve;
 
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Bx);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Breadth_at_WL);
             // Existing Bx rows are removed so only this shape remains.
             foreach (ShipDataDS.CCurveValues r in curve.GetCCurveValuesRows())
             {
@@ -765,24 +758,24 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             double maxFwd = double.MaxValue;
 
             // Z_n
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Zn);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Neutral_axis_Z);
             AddEstimatedCurvePointsAftAndFwdReim(ship, curve, 1.0, 1.0, maxAft, maxFwd);
 
             // I_y
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iy);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iy_n50);
             // First() and Last() throw on an empty curve before the inner method's own count
             // check. MakeCurvesFromScantlingsReim catches this and returns false.
             AddEstimatedCurvePointsAftAndFwdReim(ship, curve, 0.5, 0.5, curve.Points().First().Value, curve.Points().Last().Value);
 
             // I_z
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iz);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iz_n50);
             AddEstimatedCurvePointsAftAndFwdReim(ship, curve, 0.5, 0.5, curve.Points().First().Value, curve.Points().Last().Value);
 
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Bh);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.InnerBottomHeight_CL);
             AddEstimatedCurvePointsAftAndFwdReim(ship, curve, 1.0, 1.0, maxAft, maxFwd);
 
             // BxBallast
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Bx);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Breadth_at_WL);
             // minVal is the foremost point's value and maxVal the aftmost, not the extremes. The
             // aft end gets min(aftmost, 0.9 * middle) and the fwd end min(foremost, 0.1 * middle).
             double minVal = curve.Points().Last().Value;
@@ -793,10 +786,10 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // values.
             curve.SetMininimum(1.0);
 
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Z_DeckCorner);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.ZDeckCorner);
             AddEstimatedCurvePointsAftAndFwdReim(ship, curve, 1.0, 1.0, maxAft, maxFwd);
 
-            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Z_VD);
+            curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.EquivalentDeckLineVD);
             AddEstimatedCurvePointsAftAndFwdReim(ship, curve, 1.0, 1.0, maxAft, maxFwd);
         }
 
@@ -861,7 +854,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
         private static double posFP(CsisShip ship, double ap)
         {
-            double len = ship.GetDouble(AttrShip.Length);
+            double len = ship.GetDouble(AttrShip.IDAD_SHIP_L);
             // Length in metres becomes mm. Example: 183.5 gives 183500.
             return Math.Round(len * 1000);
         }

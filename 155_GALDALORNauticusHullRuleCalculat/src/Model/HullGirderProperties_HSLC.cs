@@ -13,7 +13,6 @@ using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Utility;
 using GALDALOR.ShipRules.Common;
 
 using log4net;
@@ -52,7 +51,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 		public static double Moment_of_inertia_Iy_n50(CsisShip ship, double xmm)
 			{
 			// Returns the stored curve value as it is, or 0 when no curve is available.
-			var curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iyn50);
+			var curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iy_n50);
 			return curve == null ? 0 : curve.GetValue_HSLC(xmm);
 			}
 		//
@@ -60,7 +59,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 		//
 		public static double Neutral_axis_Z(CsisShip ship, double xmm)
 			{
-			var curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Zn);
+			var curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Neutral_axis_Z);
 			// Multiplies the stored value by 1000, and returns 0 when no curve can be got or made.
 			return curve == null ? 0 : curve.GetValue_HSLC(xmm) * 1000;
 			}
@@ -69,7 +68,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 		//
 		public static double Breadth_at_WL(CsisShip ship, double xmm)
 			{
-			var curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Bx);
+			var curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Breadth_at_WL);
 			return curve == null ? 0 : curve.GetValue_HSLC(xmm) * 1000;
 			}
 		/// <summary>
@@ -78,13 +77,13 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 		/// </summary>
 		public static bool IsCurvesOK(CsisShip ship)
 			{
-			var curve = BendingMomentSetDSF.GetHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iyn50);
+			var curve = BendingMomentSetDSF.GetHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iy_n50);
 			if (curve == null || curve.GetCCurveValuesRows().Length == 0)
 				return false;
-			curve = BendingMomentSetDSF.GetHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Zn);
+			curve = BendingMomentSetDSF.GetHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Neutral_axis_Z);
 			if (curve == null || curve.GetCCurveValuesRows().Length == 0)
 				return false;
-			curve = BendingMomentSetDSF.GetHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Bx);
+			curve = BendingMomentSetDSF.GetHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Breadth_at_WL);
 			if (curve == null || curve.GetCCurveValuesRows().Length == 0)
 				return false;
 			return true;
@@ -150,12 +149,12 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 			var midPos = posOfFraction(AP, FP, 0.5);
 			var midFrm = frameOfPos(ship, midPos);
 			//
-			var curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Zn);
+			var curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Neutral_axis_Z);
 			foreach (ShipDataDS.CCurveValues row in curve.GetCCurveValuesRows())
 				row.Delete();
 			BendingMomentSetDSF.AddCurveValue(ship.ShipData.DataSet, curve, midFrm, midPos, Z_n);
 			//
-			curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iyn50);
+			curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iy_n50);
 			foreach (ShipDataDS.CCurveValues row in curve.GetCCurveValuesRows())
 				row.Delete();
 			BendingMomentSetDSF.AddCurveValue(ship.ShipData.DataSet, curve, midFrm, midPos, I_yn50);
@@ -213,8 +212,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 						cs.XPos = xCurveMidCs;
 						ReportErrors(errors, "");
 						var calculator = new CalculateNeutralAxisAndMomentOfInertia_Generator();
-						calculator.RunCalculateHullGirderProperties(theShip, cs, MEnumEfficiencyType.soft, true, 50, errors);
-						var hgCs = cs.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgCrossSection;
+						calculator.RunCalculateHullGirderProperties(theShip, cs, MEnumEfficiencyType.Bending, true, 50, errors);
+						var hgCs = cs.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
 						// A section without a hull girder analysis object yields no row.
 						if (hgCs == null)
 							continue;
@@ -282,8 +281,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 			// Unlike ExtractCrossSectionData, this loop has no guard for each section. A failure
 			// in any section stops the whole extraction and makes MakeCurvesFromScantlings return
 			// false.
-			var znCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(theShip.CsisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Zn);
-			var IyCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(theShip.CsisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iyn50);
+			var znCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(theShip.CsisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Neutral_axis_Z);
+			var IyCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(theShip.CsisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iy_n50);
 			var zdCurve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(theShip.CsisShip.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.ZD);
 			//
 			// Clear the curves before we retreive cross section props.
@@ -313,8 +312,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 					cs.XPos = xCurveMidCs;
 					ReportErrors(errors, "");
 					var calculator = new CalculateNeutralAxisAndMomentOfInertia_Generator();
-					calculator.RunCalculateHullGirderProperties(theShip, cs, MEnumEfficiencyType.soft, true, 50, errors);
-					var hgCs = cs.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgCrossSection;
+					calculator.RunCalculateHullGirderProperties(theShip, cs, MEnumEfficiencyType.Bending, true, 50, errors);
+					var hgCs = cs.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
 					//
 					double xCof = hgCs.Centroid.Y;
 					double zCof = hgCs.Centroid.Z;
@@ -345,7 +344,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 			z_deckCorner = 0;
 			double xNeutralInDeckCorner = 0;
 			string deckName = null;
-			if (!CrossSectionUtils.GetCrossSectionDeckCorner(crossSection, theShip.MainDimensions.D, theShip.MainDimensions.B, ref xNeutralInDeckCorner, ref z_deckCorner, ref deckName))
+			if (!CrossSectionUtils.GetCrossSectionDeckCorner(crossSection, theShip.MainDimensions.D, theShip.MainDimensions.B, ref xNeutralInDeckCorner, ref z_deckCorner, out deckName))
 				{
 				// Fallback.
 				xNeutralInDeckCorner = theShip.MainDimensions.B / 2;
@@ -359,9 +358,9 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 		/// <param name="ship"></param>
 		static void AddEstimatedCurvePointsAftAndFwd(CsisShip ship)
 			{
-			var curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Zn);
+			var curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Neutral_axis_Z);
 			AddEstimatedCurvePointsAftAndFwd(ship, curve, 1.0);
-			curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Iyn50);
+			curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Moment_of_inertia_Iy_n50);
 			AddEstimatedCurvePointsAftAndFwd(ship, curve, 0.5);
 			curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.ZD);
 			AddEstimatedCurvePointsAftAndFwd(ship, curve, 1.0);
@@ -449,10 +448,10 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 		/// </summary>
 		static void SetBxCurve(CsisShip ship)
 			{
-			var curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Bx);
+			var curve = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Breadth_at_WL);
 			foreach (ShipDataDS.CCurveValues row in curve.GetCCurveValuesRows())
 				row.Delete();
-			double Bx = ship.GetDouble(AttrShip.B);
+			double Bx = ship.GetDouble(AttrShip.IDAD_SHIP_B);
 			var AP = posAP(ship);
 			var FP = posFP(ship, AP);
 			//
@@ -497,7 +496,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 		static double posFP(CsisShip ship, double ap)
 			{
 			// Lpp times 1000, rounded, so Lpp 187.5 gives 187500.
-			return Math.Round(ship.GetDouble(AttrShip.Lpp) * 1000);
+			return Math.Round(ship.GetDouble(AttrShip.IDAD_SHIP_LBP) * 1000);
 			}
 		/// <summary>
 		/// Throws with the frame table's own message when no frame matches the position.

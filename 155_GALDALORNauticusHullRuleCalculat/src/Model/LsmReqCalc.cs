@@ -11,7 +11,7 @@ using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks;
@@ -19,7 +19,9 @@ using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSteelType;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
@@ -66,7 +68,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         public static RuleInprocClient MakeRuleClient(RuleCategories ruleCategory, int ruleEdition)
         {
             RuleInprocClient ruleClient;
-            if (ruleCategory == RuleCategories.GALRETO_Tankers || ruleCategory == RuleCategories.GALRETO_BulkCarriers)
+            if (ruleCategory == RuleCategories.GALRETO)
             {
                 ruleClient = RV5RuleCalc.MakeRuleClient(ruleEdition);
             }
@@ -192,7 +194,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 var I_z = mainRow.mCsIz;
                 var I_yz = mainRow.mCsIyz;
 
-                MEnumSteelType steelTypePlate = MEnumSteelType.mild_hard;
+                MEnumSteelType steelTypePlate = MEnumSteelType.STDSTEEL;
                 if (!mainRow.IsmMaterialIdForPlateNull())
                 {
                     var plateMaterial = theShip.Materials.GetMaterialById(mainRow.mMaterialIdForPlate);
@@ -218,7 +220,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     throw new Exception("Plate material not set correctly");
                 }
 
-                MEnumSteelType steelTypeStiffener = MEnumSteelType.mild_hard;
+                MEnumSteelType steelTypeStiffener = MEnumSteelType.STDSTEEL;
                 if (calculateStiffener)
                 {
                     if (!mainRow.IsmMaterialIdNull())
@@ -802,7 +804,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             switch (level1Position)
             {
                 case MEnumLevel1.Exposed_inner_side_or_longitudinal_BHD_MFTB:
-                case MEnumLevel1.Transom:
+                case MEnumLevel1.TRANSOM:
                 case MEnumLevel1.Inner_side_or_longitudinal_BHD_MFTB_not_exposed:
                 case MEnumLevel1.Inner_side_or_longitudinal_BHD_MFTB_exposed:
                     crossSection.IsTransverseBulkhead = true;
@@ -820,7 +822,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             mPlate.BendingEfficiency = bendingEfficiency;
             mPlate.Material.SigmaF = plateYield;
             mPlate.Material.RefIdToCMaterials = materialIdPlate;
-            mPlate.SteelType = steelTypePlate;
+            mPlate.SteelType = (GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType)steelTypePlate;
 
             var zeroNode = new MNode(0, 0);
             var widthAtWL = HullGirderProperties.Breadth_at_WL(theShip.CsisShip, xPosInmm);
@@ -837,22 +839,22 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             var panelPtSide = crossSection.AddPanel("temp Outer Shell port");
             var pt_rangeSeg = panelPtSide.AddSegment(bwl_Ptside[0], bwl_Ptside[1], 0);
             pt_rangeSeg.SetLevel1Position(MEnumLevel1.Deck);
-            pt_rangeSeg.Level2Position = MEnumLevel2.None;
+            pt_rangeSeg.Level2Position = MEnumLevel2.Undefined;
             for (var ii = 2; ii < bwl_Ptside.Count; ii++)
             {
                 var tempSeg = panelPtSide.AddSegment(bwl_Ptside[ii - 1], bwl_Ptside[ii], 0);
                 tempSeg.SetLevel1Position(MEnumLevel1.Outer_shell_side_other_than_bottom_flat);
-                tempSeg.Level2Position = MEnumLevel2.None;
+                tempSeg.Level2Position = MEnumLevel2.Undefined;
             }
             var panelSbSide = crossSection.AddPanel("temp Outer Shell startboard");
             var sb_rangeSeg = panelSbSide.AddSegment(bwl_Sbside[0], bwl_Sbside[1], 0);
             sb_rangeSeg.SetLevel1Position(MEnumLevel1.Deck);
-            sb_rangeSeg.Level2Position = MEnumLevel2.None;
+            sb_rangeSeg.Level2Position = MEnumLevel2.Undefined;
             for (var ii = 2; ii < bwl_Sbside.Count; ii++)
             {
                 var tempSeg = panelSbSide.AddSegment(bwl_Sbside[ii - 1], bwl_Sbside[ii], 0);
                 tempSeg.SetLevel1Position(MEnumLevel1.Outer_shell_side_other_than_bottom_flat);
-                tempSeg.Level2Position = MEnumLevel2.None;
+                tempSeg.Level2Position = MEnumLevel2.Undefined;
             }
             if (distributedDeckLoadPressure > 0)
             {
@@ -861,7 +863,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 // because MDeckLoad takes a density. Example: 19.62 gives 2.0. The load attaches
                 // itself to the panel, so the local variable is not used afterwards.
                 var rho = distributedDeckLoadPressure / g;
-                var d = new MDeckLoad(outerPanel, rho, 1000, MEnumSegmentSide.Upper, outerSegment.StartPoint, outerSegment.EndPoint);
+                var d = new MDeckLoad(outerPanel, rho, 1000, MEnumSegmentSide.DECK, outerSegment.StartPoint, outerSegment.EndPoint);
             }
 
             mStiff = null;
@@ -872,8 +874,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 if (isTransverseStiffener)
                 {
                     var stiffenerSide = outerSegment.StartPoint.Y < 0 ? MEnumSegmentSide.Port : MEnumSegmentSide.Starboard;
-                    mTrvStiff = outerPanel.AddTransverseStiffener(0, MEnumDistRef.CoordAxis, breadthInYZplane, MEnumDistRef.CoordAxis, stiffenerSide
-                        , MEnumLevel3Element.GeneralTransverseStiffener, stiffDef, lengthInXdirection, stiffenerYield, 1.9, false);
+                    mTrvStiff = outerPanel.AddTransverseStiffener(0, MEnumDistRef.DISTCURVE, breadthInYZplane, MEnumDistRef.DISTCURVE, stiffenerSide
+                        , MEnumLevel3Element.TSTIF, stiffDef, lengthInXdirection, stiffenerYield, 1.9, false);
 
                     if (mTrvStiff == null)
                         throw new Exception("Can't create stiffener.");
@@ -912,7 +914,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     if (tensileRmStiff > 0)
                         mTrvStiff.Material.TensileStrength = tensileRmStiff;
                     mTrvStiff.Material.RefIdToCMaterials = materialIdStiff;
-                    mTrvStiff.Material.MaterialTypeId = steelTypeStiffener;
+                    mTrvStiff.Material.MaterialTypeId = (GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType)steelTypeStiffener;
 
                     if (IsBasicOrBalticIceClass)
                         mTrvStiff.BoundaryCondition = iceBoundaryCondition;
@@ -937,7 +939,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                         // side.
                         angleFromYPos = 180 - angleFromYPos;
                     }
-                    mStiff = outerPanel.AddStiffener(0, MEnumDistRef.CoordAxis, "TmpStiff", stiffDef, angleFromYPos, bendingSpan, shearSpan, stiffenerYield, 0, !isContinousStiffener);
+                    mStiff = outerPanel.AddStiffener(0, MEnumDistRef.DISTCURVE, "TmpStiff", stiffDef, angleFromYPos, bendingSpan, shearSpan, stiffenerYield, 0, !isContinousStiffener);
                     if (mStiff == null)
                         throw new Exception("Can't create stiffener.");
                     mStiff.WebDist = lengthInXdirection;
@@ -945,7 +947,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     // A second stiffener is placed at the far edge of the plate, so the plate is
                     // bounded by stiffeners on both sides. It receives the same material and
                     // corrosion settings as the main stiffener.
-                    endStiff = outerPanel.AddStiffener(breadthInYZplane, MEnumDistRef.CoordAxis, "EndStiff1", stiffDef, angleFromYPos,
+                    endStiff = outerPanel.AddStiffener(breadthInYZplane, MEnumDistRef.DISTCURVE, "EndStiff1", stiffDef, angleFromYPos,
                         bendingSpan, shearSpan, stiffenerYield, 0, !isContinousStiffener);  //added for watertight stools/deckhouses - strength of weather tight boundary acc Pt3 Ch3 Sec4 [2.4.6]
                     endStiff.WebDist = lengthInXdirection; //added for watertight stools/deckhouses - strength of weather tight boundary acc Pt3 Ch3 Sec4 [2.4.6]
 
@@ -957,8 +959,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
                     mStiff.Material.RefIdToCMaterials = materialIdStiff;
                     endStiff.Material.RefIdToCMaterials = materialIdStiff;
-                    mStiff.Material.MaterialTypeId = steelTypeStiffener;
-                    endStiff.Material.MaterialTypeId = steelTypeStiffener;
+                    mStiff.Material.MaterialTypeId = (GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType)steelTypeStiffener;
+                    endStiff.Material.MaterialTypeId = (GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType)steelTypeStiffener;
 
                     if (IsBasicOrBalticIceClass)
                         mStiff.BoundaryCondition = iceBoundaryCondition;
@@ -1077,7 +1079,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // make mHG objects, if this is not done it crashed in CreateCapacityModels of masterCap
             var createhgObjectsTask = new CreateHgObjects_Generator();
             createhgObjectsTask.RunCreateHgObjects(crossSection, null, ShipHM);
-            var hgCsection = crossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgCrossSection;
+            var hgCsection = crossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
             hgCsection.Centroid = centroid;
             hgCsection.Iy = Iy;
             hgCsection.Iz = Iz;
@@ -1090,25 +1092,25 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             {
                 if (mPlate != null)
                 {
-                    var hgplate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgPlate;
+                    var hgplate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPlate;
                     foreach (var item in hgplate.HgPlateParts)
                         item.CorrosionAddition = tcorr_plate;
                 }
                 if (mStiff != null)
                 {
-                    var hgstiff = mStiff.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgStiffener;
+                    var hgstiff = mStiff.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgStiffener;
                     hgstiff.CorrosionAdditionFlange = tcorr_stiff;
                     hgstiff.CorrosionAdditionWeb = tcorr_stiff;
                 }
                 if (endStiff != null)
                 {
-                    var hgstiff = endStiff.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgStiffener;
+                    var hgstiff = endStiff.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgStiffener;
                     hgstiff.CorrosionAdditionFlange = tcorr_stiff;
                     hgstiff.CorrosionAdditionWeb = tcorr_stiff;
                 }
                 if (mTrvStiff != null)
                 {
-                    var hgTrvStiff = mTrvStiff.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgTransverseStiffener;
+                    var hgTrvStiff = mTrvStiff.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgTransverseStiffener;
                     hgTrvStiff.CorrosionAdditionFlange = tcorr_stiff;
                     hgTrvStiff.CorrosionAdditionWeb = tcorr_stiff;
                     foreach (var item in hgTrvStiff.HgTransverseStiffenerParts)
@@ -1122,7 +1124,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             {
                 if (mPlate != null)
                 {
-                    var hgplate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirder) as HgPlate;
+                    var hgplate = mPlate.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgPlate;
                     if (hgplate != null)
                     {
                         var errList = new RuleErrorList();

@@ -47,7 +47,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             var panel = new MPanel(name);
             panel.Parent = mCrossSection;
             // New panels start straight; adding a curved segment does not change this form here.
-            panel.Form = MEnumForm.STRAIGHT;
+            panel.Form = MEnumForm.Straight;
             mCrossSection.Panels.Add(panel);
             return panel;
         }
@@ -59,17 +59,17 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         /// </summary>
         public static MSegment AddSegment(this MPanel mPanel, MNode startNode, MNode endNode, double radius) 
         {
-            MEnumRotationDirection dir = MEnumRotationDirection.zero;
-            MEnumForm form = MEnumForm.STRAIGHT;
+            MEnumRotationDirection dir = MEnumRotationDirection.NoRotation;
+            MEnumForm form = MEnumForm.Straight;
             if (radius > MConst.TOLERANCE)
             {
-                dir = MEnumRotationDirection.increase;
-                form = MEnumForm.CURVE;
+                dir = MEnumRotationDirection.CounterClockwise;
+                form = MEnumForm.Circular;
             }
             else if (radius < -MConst.TOLERANCE)
             {
-                dir = MEnumRotationDirection.decrease;
-                form = MEnumForm.CURVE;
+                dir = MEnumRotationDirection.Clockwise;
+                form = MEnumForm.Circular;
             }
             return new MSegment(mPanel, startNode, endNode, form, radius, dir);
         }
@@ -94,7 +94,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             
             // The current stiffener count is passed as the new stiffener's index.
             var stiffener = new MStiffener(stiffName, mPanel.Stiffeners.Count, mPanel, webAngleDeg * Math.PI / 180.0, stiffType, H,
-                BF, ref p, MEnumDistRef.CENTER)
+                BF, ref p, MEnumDistRef.DISTCURVE)
             {
                 MessureAlong = refCode
             };
@@ -203,6 +203,17 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             stiffener.TransverseFrameHULS = new MTransverseFrameHULS();
 
             return stiffener;
+        }
+
+        /// <summary>
+        /// Sets the compartments on the left and right side of every segment of the panel, in place of those the section
+        /// finds itself.
+        /// </summary>
+        public static void SetCsisCompartmentsOverride(this MPanel mPanel, CsisModel.CompAndLoadsDS.CCompartment leftCsisCompartment,
+            CsisModel.CompAndLoadsDS.CCompartment rightCsisCompartment)
+        {
+            foreach (MSegment segment in mPanel.Segments)
+                segment.SetCsisCompartmentsOverride(leftCsisCompartment, rightCsisCompartment);
         }
 
         public static MCutOut AddCutOut(this MPanel mPanel, double position, MEnumDistRef refCode, double width)

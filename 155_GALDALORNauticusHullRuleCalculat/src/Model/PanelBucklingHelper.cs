@@ -65,7 +65,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 }
                 // Written as the text "True" or "False" rather than a bool; a null location gives
                 // "False".
-                settings.IsBilgePlate = !row.IsmPositionLev1Null() && row.mPositionLev1 == (int)MEnumLevel1Location.BILGE ? "True" : "False";
+                settings.IsBilgePlate = !row.IsmPositionLev1Null() && row.mPositionLev1 == (int)MEnumLevel1.BILGE ? "True" : "False";
             }
             else if (datarow is PressCalcDS.CorrBhdRow)
             {

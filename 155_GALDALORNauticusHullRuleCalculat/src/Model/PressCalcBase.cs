@@ -7,6 +7,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
@@ -41,7 +44,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                         new KeyValuePair<int, string>(8, "Sloshing SL")
                     });
                     // CSR_H uses only the ballast-type loading conditions.
-                    LoadingConditionsAll = (CompAndLoadsDS.CLoadCondition[])Ship.CompAndLoads.DataSet.CLoadConditionTable.Select("mType = '" + ((int)LoadConditionTypeEnum.Loading_Cond_BALLAST).ToString() + "'");
+                    LoadingConditionsAll = (CompAndLoadsDS.CLoadCondition[])Ship.CompAndLoads.DataSet.CLoadConditionTable.Select("mType = '" + ((int)LoadConditionTypeEnum.HSRPrescriptive).ToString() + "'");
                 }
                 else if (Ship.ShipData.IsGALRETO() || Ship.ShipData.IsOBBEBEX_Offshore())
                 {
@@ -63,14 +66,14 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                         new KeyValuePair<int, string>(8, "Sloshing SL"),
                     });
 
-                    var whereClause = $"mType = '{(int)LoadConditionTypeEnum.Loading_Cond_BALLAST_RV5}'";
+                    var whereClause = $"mType = '{(int)LoadConditionTypeEnum.DNVRV5Prescriptive}'";
                     // With special operations, flooding-type loading conditions are selected
                     // together with the RV5 ballast conditions.
                     if (ShipHM.ApplicableRules.SpecialOperationsApplicable)
                     {
                         LoadScenarios.Add(new KeyValuePair<int, string>(14, "SpecialOperation S"));
                         LoadScenarios.Add(new KeyValuePair<int, string>(15, "SpecialOperation SD"));
-                        whereClause += $" OR mType = '{(int)LoadConditionTypeEnum.Loading_Cond_COMP_RIGHT_FLOOD}'";
+                        whereClause += $" OR mType = '{(int)LoadConditionTypeEnum.DNVRV5SpecialOperations}'";
                     }
 
                     if (ShipHM.ApplicableRules.IsOBBEBEX_Offshore)
@@ -94,7 +97,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                         new KeyValuePair<int, string>(6, "Flooding S"),
 
                     });
-                    LoadingConditionsAll = (CompAndLoadsDS.CLoadCondition[])Ship.CompAndLoads.DataSet.CLoadConditionTable.Select("mType = '" + ((int)LoadConditionTypeEnum.Loading_Cond_BALLAST).ToString() + "'");
+                    LoadingConditionsAll = (CompAndLoadsDS.CLoadCondition[])Ship.CompAndLoads.DataSet.CLoadConditionTable.Select("mType = '" + ((int)LoadConditionTypeEnum.HSLCPrescriptive).ToString() + "'");
                 }
             }
         }
@@ -255,7 +258,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     else
                     {
                         var breath = theShip.MainDimensions.B * 1000.0;
-                        var wlCurves = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(Ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.BreadthAtWL);
+                        var wlCurves = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(Ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Breadth_at_WL);
                         // For new rows without a cross section, the breadth-at-waterline curve
                         // replaces B only if the frame position resolves and the curve has at
                         // least two points.
@@ -289,7 +292,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     // unless the curve is usable.
                     var breadthMM = theShip.MainDimensions.B * 1000.0;
 
-                    var wlCurves = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(Ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.BreadthAtWL);
+                    var wlCurves = BendingMomentSetDSF.GetOrMakeHullGirderPropertiesCurve(Ship.ShipData.DataSet, BendingMomentSetDSF.HullGirderPropertyCurves.Breadth_at_WL);
                     if (wlCurves != null)
                     {
                         var wlValues = wlCurves.GetCCurveValuesRows();
@@ -448,13 +451,11 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             List<LoadConditionTypeEnum> prescriptiveLoads = new List<LoadConditionTypeEnum>();
             if (_ship.ShipData.IsGALRETO() || _ship.ShipData.IsOBBEBEX_Offshore())
             {
-                prescriptiveLoads.Add(LoadConditionTypeEnum.Loading_Cond_BALLAST_RV5);
-                prescriptiveLoads.Add(LoadConditionTypeEnum.Loading_Cond_FULL_LOAD_RV5);
+                prescriptiveLoads.Add(LoadConditionTypeEnum.DNVRV5Prescriptive);
             }
             else if (_ship.ShipData.IsCSR_H())
             {
-                prescriptiveLoads.Add(LoadConditionTypeEnum.Loading_Cond_BALLAST);
-                prescriptiveLoads.Add(LoadConditionTypeEnum.Loading_Cond_FULL_LOAD);
+                prescriptiveLoads.Add(LoadConditionTypeEnum.HSRPrescriptive);
             }
             else
             {
@@ -463,8 +464,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 throw new Exception("Only MELVENIX GL and CSR BC&OT Rules are implemented in RuleCalculator.");
             }
 
-            // Loads are yielded lazily, ballast conditions first and then full-load conditions, in
-            // table order.
+            // Loads are yielded lazily, in table order.
             foreach (var loadType in prescriptiveLoads)
             {
                 var foloadCs = ds.CLoadConditionTable.Select("mType='" + ((int)loadType).ToString() + "'");
@@ -491,7 +491,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             switch (pos1)
             {
                 case MEnumLevel1.USE_LEVEL2:
-                case MEnumLevel1.FLOOR:
+                case MEnumLevel1.Floor:
                 case MEnumLevel1.FLATBOTTOMTRANSITION:
                 case MEnumLevel1.LONGBHDFLOOR:
                 case MEnumLevel1.LONGBHDFLOOR_FWD:
@@ -519,8 +519,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     // Bilge, chine, knuckle and skeg transitions get a fixed 60-degree estimate.
                     slope_deg = 60.0;
                     break;
-                case MEnumLevel1.SIDE_SHELL_PORT:
-                case MEnumLevel1.SIDE_SHELL_STBD:
+                case MEnumLevel1.SideShellPort:
+                case MEnumLevel1.SideShellStarboard:
                 case MEnumLevel1.DECK_SIDE_PORT:
                 case MEnumLevel1.DECK_SIDE_STBD:
                 case MEnumLevel1.BILGEHOPPER:
@@ -566,7 +566,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     // actually change.
                     if (slope_deg > 90.0) slope_deg -= 90;
                     break;
-                case MEnumLevel2.NONE:
+                case MEnumLevel2.Undefined:
                 case MEnumLevel2.USE_LEVEL1:
                 default:
                     break;

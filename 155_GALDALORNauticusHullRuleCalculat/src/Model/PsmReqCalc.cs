@@ -4,13 +4,15 @@ using System.Linq;
 using System.Data;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.ShipRules.RV5CSRTankerHullRuleCalcClient;
 using GALDALOR.ShipRules.Common;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using System.Reflection;
 
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+using MEnumSteelType = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSteelType;
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     public class PsmReqCalc : PressCalcBase
@@ -76,7 +78,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
                 GALDALOR.Nauticus.Hull.Model.Ship thisShip = ShipHM;
                 double yieldStress1 = 0;
-                MEnumSteelType theSteelType1 = MEnumSteelType.MildSteel;
+                MEnumSteelType theSteelType1 = MEnumSteelType.STDSTEEL;
                 double tensileStress1 = 0;
                 string steelGrade1 = "";
                 Material thisMat;
@@ -90,7 +92,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 else
                     throw new Exception("PSM material not set correctly");
                 double yieldStress2 = 0;
-                MEnumSteelType theSteelType2 = MEnumSteelType.MildSteel;
+                MEnumSteelType theSteelType2 = MEnumSteelType.STDSTEEL;
                 double tensileStress2 = 0;
                 string steelGrade2 = "";
                 if (!row.IsmMaterialIdAttachedPlateFlangeNull() && (thisMat = thisShip.Materials.GetMaterialById(row.mMaterialIdAttachedPlateFlange, false)) != null)
@@ -149,12 +151,12 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 // counts as unset.
                 if (row.IsmYSideShell_AtLCPzNull())
                 {
-                    if (level1pos == MEnumLevel1.Transom)
+                    if (level1pos == MEnumLevel1.TRANSOM)
                         throw new Exception("Transom is selected, but Y at side shell at z level of LCP is not set");
                 }
                 else
                 {
-                    if (Math.Abs(row.mYSideShell_AtLCPz) < MConst.TOLERANCE && level1pos == MEnumLevel1.Transom)
+                    if (Math.Abs(row.mYSideShell_AtLCPz) < MConst.TOLERANCE && level1pos == MEnumLevel1.TRANSOM)
                         throw new Exception("Transom is selected, but Y at side shell at z level of LCP is not set");
                     ySS = row.mYSideShell_AtLCPz;
                 }
@@ -170,7 +172,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 double zCornerOfDeck = 0;
                 // Deck corner is required only for exposed decks; the row holds it in metres and
                 // it is passed in millimetres, e.g. 12.5 becomes 12500.
-                if (PcUtils.IsExposedDeck(level1pos, MEnumLevel2.Unspecified))
+                if (PcUtils.IsExposedDeck(level1pos, MEnumLevel2.Undefined))
                 {
                     if (row.IsmYDeckcCornerNull() || row.IsmZDeckcCornerNull() ||
                row.mYDeckcCorner < MConst.TOLERANCE || row.mZDeckcCorner < MConst.TOLERANCE)
@@ -234,7 +236,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 if (!row.Isms_wNull())
                     maxLocalBucklingSection_override = row.ms_w;
                 var thisPsm = new GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.PrPSM(thisShip, posOfFrameNoX, row.mY, row.mZ, level1pos, level2pos, isBelowLongiTank, isInAftPeakTank,
-                   yieldStress1, theSteelType1, tensileStress1, steelGrade1, yieldStress2, theSteelType2, tensileStress2, steelGrade2, row.mSpacing, row.mSpanBend, row.mBendingMomentFactorBdg1, row.mBendingMomentFactorBdg2, row.mBendingMomentFactorBdg3, row.mSpanShear, row.mShearForceFactor1, row.mShearForceFactor3, comp1, comp2,
+                   yieldStress1, (GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType)theSteelType1, tensileStress1, steelGrade1, yieldStress2, (GALDALOR.Nauticus.Hull.CrossSection.MEnumSteelType)theSteelType2, tensileStress2, steelGrade2, row.mSpacing, row.mSpanBend, row.mBendingMomentFactorBdg1, row.mBendingMomentFactorBdg2, row.mBendingMomentFactorBdg3, row.mSpanShear, row.mShearForceFactor1, row.mShearForceFactor3, comp1, comp2,
                    row.mPlateThickness, row.mPSMWebThickness, row.mFlangeThickness, row.mFlangeWidth, isBulb, flangeThicknessBulb, flangeWidthBulb, row.mPlateWidth, row.mSectModOff, row.mAshrOff, yCornerOfDeck, zCornerOfDeck, breadth_WL, ySS, loadScen, isExt, isCollisionBulkhead, d_ll, overrideCorr, tcAttPlate, tcPSMweb, tcPSMflange, z_IB_CL, p_dls, p_dls_Calculated, alpha_flare_override, betaHorzAng_override, brktsHeightOverSpan_override, maxLocalBucklingSection_override, isUpperSurfaceComp);
                 // Errors collected in the rule service's ErrorList are appended to the warning but
                 // do not fail the row; results are still read afterwards.
@@ -323,7 +325,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             }
             // Minimum thickness results are only written when a level 2 sub-member is set;
             // otherwise these columns keep whatever ClearResults or an earlier run left.
-            if (thisPSM.Level2pos != MEnumLevel2.Unspecified)
+            if (thisPSM.Level2pos != MEnumLevel2.Undefined)
             {
                 row.mResGrOffThickPSMWeb = thisPSM.WebThickness;
                 row.mResGrOffThickPSMFacePlate = thisPSM.FlangeThickness;

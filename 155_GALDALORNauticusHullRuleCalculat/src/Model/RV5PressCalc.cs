@@ -11,6 +11,9 @@ using GALDALOR.Nauticus.Hull.RuleCalculator.Converters;
 using OBBEBEX.ShipRules.PanelCalcComponent;
 using GALDALOR.ShipRules.Common;
 
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel2;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Converters;
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
    /// <summary>
@@ -128,7 +131,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
             // Exposed decks need the deck corner coordinates, and each must lie between 1 and 100
             // metres. A value outside that range is rejected with its value in the message.
-            if (PcUtils.IsExposedDeck((MEnumLevel1)row.mPositionLev1, 0))
+            if (PcUtils.IsExposedDeck((GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1)row.mPositionLev1, 0))
             {
                if (row.IsmYDeckCornerNull())
                {
@@ -152,7 +155,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             }
 
             // RV5 sea transom position
-            if (row.mPositionLev1 == (int)MEnumLevel1.Sea_Transom)
+            if (row.mPositionLev1 == (int)MEnumLevel1.TRANSOM)
             {
                // A transom needs a non-zero side shell Y at the LCP z level. Values within
                // MConst.TOLERANCE of zero count as unset.

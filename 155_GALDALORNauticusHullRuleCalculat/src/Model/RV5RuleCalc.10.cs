@@ -1,8 +1,4 @@
-using GALDALOR.Model.Product.UI;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.RuleClient;
-using GALDALOR.Nauticus.UI.Core;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,7 +1,5 @@
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.Model;
 using Microsoft.Win32;
-using RuleClient.RV5.AutoGen;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,25 +1,5 @@
-using GALDALOR.Nauticus.Hull.HullModel.Enum;
-using GALDALOR.DaVinci.OnlineRule;
-using GALDALOR.Nauticus.Hull.Exceptions;
-using GALDALOR.Nauticus.Hull.HullModel.Entities;
-using GALDALOR.Nauticus.Hull.HullModel.Panel;
-using GALDALOR.Nauticus.Hull.HullModel.Requirement;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Util;
-using GALDALOR.ShipRules.Rule.Base;
-using GALDALOR.ShipRules.RuleExecution;
-using GALDALOR.ShipRules.Runtime;
 
-using Word = Microsoft.Office.Interop.Word;
-using Application = Microsoft.Office.Interop.Word.Application;
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Core.Util;
 using System.Runtime.CompilerServices;
-using Microsoft.Office.Interop.Word;
-using GALDALOR.Nauticus.Hull.TableInfo.MergedInfo;
-using GALDALOR.Nauticus.Hull.Basis.Core.ComponentExtension;
-using GALDALOR.Nauticus.Hull.Basis.Core.ReportExtension;
-using GALDALOR.Nauticus.Hull.RuleCalculator.MergedInfo;
-using GALDALOR.Nauticus.Hull.HullModel.Extension;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

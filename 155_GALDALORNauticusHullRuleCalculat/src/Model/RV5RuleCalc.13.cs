@@ -1,11 +1,7 @@
 using GALDALOR.Nauticus.Hull.Basis;
 using System;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using OBBEBEX.Shared;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Basis;
-using MessageRetriever = GALDALOR.Common.MessageHandler.Processor.MessageRetriever;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
@@ -22,7 +18,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
              
             // Without an IBx grab-loading notation this stays none, so only an explicit IB3 sets
             // isIB3Notation below.
-            var grabLoadingIbx = GALDALOR.Nauticus.Hull.CsisModel.GrabLoadingIBxTypes.Types.none;
+            var grabLoadingIbx = GALDALOR.Nauticus.Hull.CsisModel.GrabLoadingIBxTypes.Types.undefined;
             // The notation field is read only after the null check on it.
             if (!shipHM.CsisShip.ShipData.CVesselClassNotationsAttr.IsmGrabLoadingIBxNull())
             {
@@ -47,7 +43,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             plateThickCalc.t_gr_off = tGross;
             // The steel type is fixed to normal strength for every plate, whatever the plate's own
             // steel.
-            plateThickCalc.steelType = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSteelType.normalStrength;
+            plateThickCalc.steelType = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumSteelType.STDSTEEL;
             return (double)plateThickCalc.tC;
         }
          

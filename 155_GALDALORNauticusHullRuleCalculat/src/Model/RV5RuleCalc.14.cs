@@ -1,17 +1,8 @@
-using GALDALOR.Nauticus.Hull.IHullModel;
-using GALDALOR.Nauticus.Hull.IHullModel.BaseTypes;
-using GALDALOR.Nauticus.Hull.IHullModel.Vessel;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Base;
-using GALDALOR.Nauticus.Hull.Model.Vessel;
-using GALDALOR.Nauticus.Hull.RuleCalculator.CSRH;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Helper;
-using GALDALOR.Nauticus.Hull.RuleCalculator.PrescriptiveRule;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public class RV5RuleCalc : CommonRuleCalc
+    public partial class RV5RuleCalc : CommonRuleCalc
     {
         public void CalculateAllowableBucklingUtilizationFactorPSMGrillage(string designLoadSet, Ship shipHM, out double eta_all)
         {            

@@ -1,6 +1,5 @@
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    using GALDALOR.ShipRules.RuleServiceLibrary;
     using System.Windows;
     using GALDALOR.Nauticus.Hull.CsisModel;
     using GALDALOR.Nauticus.Hull.Model;
@@ -13,18 +12,18 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         {
             // The cast fails if the provider returns a client that is not a OBBEBEXClient for this
             // rule category and edition.
-            return ((OBBEBEXClient)new RuleCalculationsClientProvider().GetClient(RuleCategories.CSR_HUL_TankersAndBulkCarriers, ruleEdition)).PrescriptiveClient;
+            return ((OBBEBEXClient)new RuleCalculationsClientProvider().GetClient(RuleCategories.CSR_H, ruleEdition)).PrescriptiveClient;
         }
 
 
         public static RuleInprocClient MakeRuleClientFatigue(int ruleEdition)
         {
-            return ((OBBEBEXClient)new RuleCalculationsClientProvider().GetClient(RuleCategories.CSR_HUL_TankersAndBulkCarriers, ruleEdition)).FatigueClient;
+            return ((OBBEBEXClient)new RuleCalculationsClientProvider().GetClient(RuleCategories.CSR_H, ruleEdition)).FatigueClient;
         }
 
         public static RuleInprocClient MakeRuleClientPSM(int ruleEdition)
         {
-            return ((OBBEBEXClient)new RuleCalculationsClientProvider().GetClient(RuleCategories.CSR_HUL_TankersAndBulkCarriers, ruleEdition)).PrescriptivePSMClient;
+            return ((OBBEBEXClient)new RuleCalculationsClientProvider().GetClient(RuleCategories.CSR_H, ruleEdition)).PrescriptivePSMClient;
         }
 
         private dynamic GetCrossSectionDimensions(Ship theShip, double zInnerBottom_CL)

@@ -51,7 +51,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             if (compLoadFlooded != null)
                 ruleClient.compLoadFlooded = compLoadFlooded;
             else
-                ruleClient.compLoadFlooded = new DNVRV5CompartmentLoad() { LoadType = CompLoadTypeEnum.RV5HoldFlooded };
+                ruleClient.compLoadFlooded = new DNVRV5CompartmentLoad() { LoadType = CompLoadTypeEnum.Flooded };
 
             // A null non-flooded load is replaced by an empty load with the enum's default type,
             // not a flooded type.

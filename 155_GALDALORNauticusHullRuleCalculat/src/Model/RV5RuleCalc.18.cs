@@ -1,9 +1,6 @@
-using DNVC.Common.Hull.Model;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Model;
 using log4net;
-using RuleAdapter.ShipClassRule;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
@@ -32,7 +29,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // A missing load on the non-flooded side becomes load type None, meaning no opposing
             // pressure from that compartment.
             if (compLoadNonFlooded == null)
-                F_R_OK.compLoadNonFlooded = new DNVRV5CompartmentLoad { LoadType = CompLoadTypeEnum.None };
+                F_R_OK.compLoadNonFlooded = new DNVRV5CompartmentLoad { LoadType = CompLoadTypeEnum.Undefined };
             else
                 F_R_OK.compLoadNonFlooded = compLoadNonFlooded;
 

@@ -1,8 +1,4 @@
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.Filter;
-using GALDALOR.Nauticus.Hull.Log;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Utilities;
 using System;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.RuleCalculator;

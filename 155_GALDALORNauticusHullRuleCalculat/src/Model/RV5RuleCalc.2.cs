@@ -1,11 +1,5 @@
 using System.Collections.Generic;
-using GALDALOR.Nauticus.Hull.Basis.Core.Model;
-using GALDALOR.Nauticus.Hull.BenchmarkLib;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Core;
-using GALDALOR.Nauticus.Hull.ModelHelper;
-using GALDALOR.Nauticus.Hull.Projects;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Constant;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

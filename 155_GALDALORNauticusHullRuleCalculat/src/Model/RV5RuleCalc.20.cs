@@ -1,14 +1,11 @@
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary.HSR;
 using System;
 using System.Numerics;
 using System.Reflection;
-using GALDALOR.ShipRules.RuleServiceLibrary.HSR.Services;
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public class RV5RuleCalc : CommonRuleCalc
+    public partial class RV5RuleCalc : CommonRuleCalc
     {
         /// <summary>
         /// Any failure, including a member the dynamic rule object lacks, is logged and gives aZ as

@@ -1,20 +1,15 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
-using GALDALOR.Common.Util;
 
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.Core;
 
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.Nauticus.Hull.Rules;
-using GALDALOR.Nauticus.Hull.Rules.Model;
 
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-	public class RV5RuleCalc : CommonRuleCalc
+	public partial class RV5RuleCalc : CommonRuleCalc
     {
         public void AccelerationsYEnvelope(GALDALOR.Nauticus.Hull.Model.Ship theShip, dynamic rlsdef, dynamic hsrDesignLoads, double z, out double aYenv)
         {

@@ -4,7 +4,7 @@ using log4net;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model;
 
-public class RV5RuleCalc : CommonRuleCalc
+public partial class RV5RuleCalc : CommonRuleCalc
 {
     #region Method - AccelerationsZEnvelope
 

@@ -1,14 +1,10 @@
 using System;
-using ShipRules;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Component;
 using System.Reflection;
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Nauticus.Hull.MessageHandler;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public class RV5RuleCalc : CommonRuleCalc
+    public partial class RV5RuleCalc : CommonRuleCalc
     {
         #region HSR Method
 

@@ -6,14 +6,11 @@ using GALDALOR.Nauticus.Hull.Model;
 using System.Windows.Controls;
 using System.ComponentModel;
 using GALDALOR.Nauticus.Hull.Basis;
-using System.Windows.Xps.Packaging;
-using GALDALOR.Nauticus.Hull.RuleDef.HS;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using GALDALOR.Nauticus.Hull.CsisModel;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public class RV5RuleCalc : CommonRuleCalc
+    public partial class RV5RuleCalc : CommonRuleCalc
     {
         /// <summary>
         /// Get value of Y-Component of Linear Acceleration

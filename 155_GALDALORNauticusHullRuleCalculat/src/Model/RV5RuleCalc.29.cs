@@ -1,6 +1,4 @@
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.CSR;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using log4net;
 using System;
 using System.Windows;

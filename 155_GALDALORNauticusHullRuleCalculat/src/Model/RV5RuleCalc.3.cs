@@ -108,7 +108,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     // For non-transverse orientation, Hog picks the bow variants with the hog-side
                     // PV cases and LLS, 11 cases. Sag picks the stern variants with the sag-side
                     // PV cases and OWS, also 11.
-                    if (hogOrSag == CSRHSagHogEnum.Hog)
+                    if (hogOrSag == CSRHSagHogEnum.Hogging)
                     {
                         loadCases.Add(CSRHLoadCaseEnum.A_VBM_HOG_BOW);
                         loadCases.Add(CSRHLoadCaseEnum.A_VBM_SAG_BOW);
@@ -122,7 +122,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                         loadCases.Add(CSRHLoadCaseEnum.PV_VBM_MIN_HOG);
                         loadCases.Add(CSRHLoadCaseEnum.PN_VBM_LLS);
                     }
-                    else if (hogOrSag == CSRHSagHogEnum.Sag)
+                    else if (hogOrSag == CSRHSagHogEnum.Sagging)
                     {
                         loadCases.Add(CSRHLoadCaseEnum.A_VBM_HOG_STERN);
                         loadCases.Add(CSRHLoadCaseEnum.A_VBM_SAG_STERN);

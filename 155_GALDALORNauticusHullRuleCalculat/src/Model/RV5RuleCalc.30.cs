@@ -12,7 +12,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
     /// <summary>
     /// RV5 version of the CommonRuleCalc
     /// </summary>
-    public class RV5RuleCalc : CommonRuleCalc
+    public partial class RV5RuleCalc : CommonRuleCalc
     {
        #region Public Methods
         /// <summary>

@@ -1,32 +1,9 @@
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Nauticus.Hull.Basis.Common;
-using GALDALOR.Nauticus.Hull.Common;
-using GALDALOR.Nauticus.Hull.Common.IO;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.IO;
-using GALDALOR.Nauticus.Hull.Model.Statems;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Begin;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Common;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Helper;
-using GALDALOR.Nauticus.Hull.RuleCalculator.IO;
-using GALDALOR.Nauticus.Hull.RuleServiceLibraryV2.AccessToShip;
-using GALDALOR.Nauticus.Hull.RuleServiceLibraryV2.Accessory.Commons;
-using GALDALOR.Nauticus.Hull.RuleServiceLibraryV2.Accessory.Diagnostics;
-using GALDALOR.Nauticus.Hull.RuleServiceLibraryV2.Accessory.StorageIO;
-using GALDALOR.Nauticus.Hull.ShipRulesetRuleServiceLibrary;
-using GALDALOR.Nauticus.Hull.ShipRulesetRuleServiceLibrary.Proxy;
-using GALDALOR.Nauticus.Hull.ShipRulesetRuleServiceLibrary.Report;
-using GALDALOR.Nauticus.Hull.ShipRulesetRuleServiceLibrary.SupportMember;
-using GALDALOR.ShipRules.Common.Factories;
-using GALDALOR.ShipRules.Common.Sections;
 using log4net;
 using Microsoft.VisualBasic;
 using System;
 using System.Reflection;
 using Contracts = System.Diagnostics.Contracts;
-using Hsrh = GALDALOR.ShipRules.CSRH.Hull;
-using RuleInput = GALDALOR.Nauticus.Hull.RuleCalculator.IO.RuleInput;
-using ShipyardResults = GALDALOR.Nauticus.Hull.Common.ShipyardResults;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

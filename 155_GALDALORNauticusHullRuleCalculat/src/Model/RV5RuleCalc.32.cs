@@ -11,7 +11,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
     /// Wraps rule-service calls for a ship and loading condition; each method reports failure as
     /// NaN through its out value rather than throwing.
     /// </summary>
-    public class RV5RuleCalc : CommonRuleCalc
+    public partial class RV5RuleCalc : CommonRuleCalc
     {
         public void PitchAmplitude_Fatigue_OK(Ship theShip, LoadingCondition loadingCondition,
             EnumCSRHFatLoadCases loadCase, int k, out double PitchAmplitude)

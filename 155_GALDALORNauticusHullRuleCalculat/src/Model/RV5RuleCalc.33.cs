@@ -1,7 +1,5 @@
 using System;
 using System.Reflection;
-using System.Reflection.Metadata;
-using Weldetec.Core;
 using GALDALOR.Nauticus.Hull.Model;
 using System.Runtime.Serialization.Json;
 using System.Xml.Serialization;
@@ -14,7 +12,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
     /// Wraps class-rule engine calls for acceleration values; each method sets the engine's inputs
     /// on a dynamic rule object, then reads the result.
     /// </summary>
-    public class RV5RuleCalc : CommonRuleCalc
+    public partial class RV5RuleCalc : CommonRuleCalc
     {
         /// <summary>
         /// for fatigue check only

@@ -1,13 +1,9 @@
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     using System;
-    using GALDALOR.Nauticus.Basis.Messages;
     using System.Reflection;
-    using GALDALOR.Nauticus.Hull.ExceptionProject;
     using GALDALOR.Nauticus.Hull.Model;
     using GALDALOR.Nauticus.Hull.RuleCalculator;
-    using GALDALOR.Nauticus.Hull.RuleCalculator.Controller;
-    using GALDALOR.Nauticus.Hull.RuleCalculator.Wrapper;
 
     public partial class RV5RuleCalc : CommonRuleCalc
     {

@@ -1,11 +1,7 @@
 using System;
 using GALDALOR.Nauticus.Hull.Model;
 
-using GALDALOR.Nauticus.Hull.RuleCalculator.Interfaces;
-using GALDALOR.ShipRules.RuleServiceInterface;
 using System.Reflection;
-using GALDALOR.ShipRules.Utility;
-using GALDALOR.Nauticus.Hull.Plugin;
 using GALDALOR.Nauticus.Hull.Basis;
 using System.IO.Compression;
 

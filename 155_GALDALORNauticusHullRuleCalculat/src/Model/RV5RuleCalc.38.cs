@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using Microsoft.CSharp.RuntimeBinder;
-using GALDALOR.ShipRules.Common.RulesClient;
 using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model

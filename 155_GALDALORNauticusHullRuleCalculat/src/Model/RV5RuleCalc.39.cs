@@ -1,7 +1,4 @@
 using System;
-using Enums = GALDALOR.ShipRules.RuleServiceLibrary.Enums;
-using DataExchange = GALDALOR.ShipRules.RuleServiceLibrary.DataExchange;
-using Services = GALDALOR.ShipRules.RuleServiceLibrary.Services;
 using System.Runtime.Serialization.Json;
 using System.Reflection;
 using GALDALOR.Nauticus.Hull.Model;
@@ -12,7 +9,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
     /// Thin adapter over the dynamic rules service: each method fills the service's input
     /// properties, then reads one result, and reports failure as NaN rather than throwing.
     /// </summary>
-    public class RV5RuleCalc : CommonRuleCalc
+    public partial class RV5RuleCalc : CommonRuleCalc
     {
         internal void Tp_Fatigue_OK(Ship theShip, DNVRV5LoadingCondition loadingCondition, EnumCSRHFatLoadCases loadCase, int k, out double Tp)
         {

@@ -5,7 +5,7 @@ using System.Reflection;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public class RV5RuleCalc : CommonRuleCalc
+    public partial class RV5RuleCalc : CommonRuleCalc
     {
         #region CXP
 

@@ -2,18 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows;
 using GALDALOR.ShipRules;
-using GALDALOR.Nauticus.Application;
-using GALDALOR.Nauticus.Hull.Common;
-using GALDALOR.ShipRules.Rulefile;
-using GALDALOR.Nauticus.Model.Const;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.ModelCommon;
-using GALDALOR.Nauticus.Hull.RuleServiceLibrary;
-using GALDALOR.Nauticus.Hull.CStruct;
-using GALDALOR.Nauticus.Hull.CsisServiceLib;
-using GALDALOR.Nauticus.Hull.BeamData;
-using GALDALOR.Nauticus.Hull.PanelCalc;
-using GALDALOR.Nauticus.Hull.CalcComponentInterface.Report;
 using System.Xml.Serialization;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
@@ -22,7 +11,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
     /// Rule-engine wrappers for the coefficients CYS and CYR. Both methods follow the same pattern
     /// and never throw; callers get NaN on any failure.
     /// </summary>
-    public class RV5RuleCalc : CommonRuleCalc
+    public partial class RV5RuleCalc : CommonRuleCalc
     {
         #region PSM
 

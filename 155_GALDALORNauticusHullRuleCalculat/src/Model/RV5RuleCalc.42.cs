@@ -4,12 +4,8 @@ using GALDALOR.Nauticus.Hull.Basis;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using GALDALOR.Nauticus.Hull.Model;
-using FEModels = GALDALOR.Nauticus.Hull.FEModels;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Utility;
 using System.Reflection;
 using Generic = System.Collections.Generic;
-using mc = GALDALOR.Nauticus.Hull.Component;
-using GALDALOR.Nauticus.Hull.CalcComponent;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -1,7 +1,4 @@
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Common;
-using GALDALOR.Nauticus.Hull.RuleCalculator.com.obbebex.services.rules.hull.v3_3;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using System;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model

@@ -1,17 +1,12 @@
 using System;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.RuleCalculator.ClassExtensionLibrary;
 using System.Windows;
 using MELVENIX.Nauticus.Hull.Entitlement;
 using GALDALOR.ShipRules;
-using GALDALOR.ShipRules.Code;
-using GALDALOR.Nauticus.Hull.ExportImportHMX;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
@@ -31,7 +26,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // compartment passes false.
             bool condition1 = false;
             if ((compartment.Type == CSRCompartmentTypeEnum.DoubleBottom) ||
-                        (compartment.Type == CSRCompartmentTypeEnum.DoubleSideTank) ||
+                        (compartment.Type == CSRCompartmentTypeEnum.DoubleSide) ||
                         (compartment.Type == CSRCompartmentTypeEnum.HATCOV) ||
                         (compartment.Type == CSRCompartmentTypeEnum.CBKEY) ||
                         (compartment.Type == CSRCompartmentTypeEnum.CHBSKEY))

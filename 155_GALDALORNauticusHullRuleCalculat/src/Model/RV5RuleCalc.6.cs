@@ -2,18 +2,9 @@ using System;
 using System.Linq;
  
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Primitive;
-using GALDALOR.Nauticus.Hull.Model.Calculation;
-using GALDALOR.Nauticus.Hull.CsisModel.Model;
-using GALDALOR.Nauticus.Hull.CsisModel.Cache;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using MessageHandler;
-using GALDALOR.ShipRules.RuleServices;
 using System.Runtime.CompilerServices;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Implementation;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.FatigueRuleCalc;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
@@ -43,7 +34,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         {
             // If we are at the upper deck edge, we want to use the side shell y position for the external pressure calc.
             double ypos = y;
-            if (level1Position == MEnumLevel1.UpperDeck)
+            if (level1Position == MEnumLevel1.UPPERDECK)
                 ypos = Math.Max(ypos, ySideShell_AtLCPz);
 
             // The design loads are built before the pressure rule is configured, because the rule
@@ -63,7 +54,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             pxsvr.yl = ypos;
             pxsvr.zl = z;
             pxsvr.level1Pos = level1Position;
-            pxsvr.level2Pos = MEnumLevel2.None;
+            pxsvr.level2Pos = MEnumLevel2.Undefined;
             // The loading condition, load case, scenario and draught all reach the rule only
             // through this object.
             pxsvr.rlsdef = GetRLSDEF(crossSectInfo,loadingCondition, loadCase, loadScenario, draught);

@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using System;
@@ -50,7 +49,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             externalPressure.zl = z;
             externalPressure.level1Pos = level1Position;
             // Static external pressure is evaluated with no level-2 position.
-            externalPressure.level2Pos = MEnumLevel2.None;
+            externalPressure.level2Pos = MEnumLevel2.Undefined;
             // No cross section is passed, so the load scenario definition is built only from the
             // condition, load case, scenario and given draught.
             externalPressure.rlsdef = GetRLSDEF(null, loadingCondition, loadCase, loadScenario, draught);

@@ -1,12 +1,7 @@
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Core.Properties;
-using GALDALOR.Nauticus.Hull.Basis.Core.DLR.SharedComponents;
 using log4net;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.Basis.Core.Log;
-using GALDALOR.Nauticus.Hull.Basis.Core.Communication;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

@@ -4,7 +4,7 @@ using GALDALOR.Nauticus.Hull.Model;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
-    public class RV5RuleCalc: CommonRuleCalc
+    public partial class RV5RuleCalc: CommonRuleCalc
     {
         private void StaticInternalPressureForLoadCase(Ship theShip, DNVRV5LoadingCondition loadingCondition, CSRHLoadCaseEnum loadCase, CSRHLoadScenarioEnum loadScenario, DNVRV5CompartmentData csrhCompartment,
             DNVRV5CompartmentLoad compLoad, string frameNo, double y, double z, double zInnerBottom_CL,  MEnumLevel1 position, MEnumLevel2 girder, double slope, bool isWatertight,double yDeckCorner, double zDeckCorner,
@@ -62,7 +62,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
         public double CalculateDeckDistributedLoadForLoadCase(Ship theShip, DNVRV5LoadingCondition loadingCondition, CSRHLoadCaseEnum loadCase, CSRHLoadScenarioEnum loadScenario,
             string frameNo, double y, double z, MEnumLevel1 level1Position, double staticDeckLoad,
-            bool useEnvelopeAcc, bool? isExternal = null)
+            bool useEnvelopeAcc = false, bool? isExternal = null)
         {
             // Starts at zero so a position not listed in the switch returns the static deck load
             // unchanged, with nothing added.
@@ -74,8 +74,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 case MEnumLevel1.LevelFirstTier: // decks
                 case MEnumLevel1.LevelSecondTier: // decks
                 case MEnumLevel1.LevelThirdTier: // decks
-                case MEnumLevel1.Forecastle:
-                case MEnumLevel1.Poop:
+                case MEnumLevel1.FCLE_DECK:
+                case MEnumLevel1.POOP_DECK:
                     // Only an explicit false selects the internal formula; a null isExternal falls
                     // through to the external formula, so upper decks, forecastle and poop default
                     // to external.

@@ -1,9 +1,5 @@
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.CsisHelper;
-using GALDALOR.Nauticus.Hull.CsisHelper.Interface;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.Interface;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

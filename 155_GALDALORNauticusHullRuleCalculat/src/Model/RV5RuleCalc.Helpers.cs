@@ -1,22 +1,8 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Business;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.ShipRules.CommonRuleService;
 using System;
-using GALDALOR.Nauticus.Hull.CsisModel.ProjectInfoObjects;
-using GALDALOR.Nauticus.Hull.Basis.Core.Structures;
-using GALDALOR.Nauticus.Hull.Model.Helpers;
-using GALDALOR.Nauticus.Hull.Model.Common;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.ShipRules.CSRH.Rule.ULS;
 using log4net;
-using GALDALOR.ShipRules.CSRH.Rule;
-using GALDALOR.Nauticus.Hull.Model.Properties;
-using GALDALOR.Nauticus.Hull.Basis.Core.ResultHandling;
-using GALDALOR.ShipRules.CSRH.Rule.DoublingCalculation;
-using GALDALOR.ShipRules.PrescriptiveBuckling.Model.Input;
-using GALDALOR.ShipRules.RuleLibrary.Translator;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {

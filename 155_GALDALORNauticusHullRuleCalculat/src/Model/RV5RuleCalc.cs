@@ -37,11 +37,11 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
 			// A moon pool is handled with the external compartments, because its pressure comes
 			// from the moon pool sea-pressure routine and not from tank contents.
-			if (compartment.IsExternal || compartment.Type == CSRCompartmentTypeEnum.MoonPool)
+			if (compartment.IsExternal || compartment.Type == CSRCompartmentTypeEnum.Moonpool)
 			{
 				if (loadingCondition.IsDynamicCondition(loadCase))
 				{
-					if (compartment.Type == CSRCompartmentTypeEnum.MoonPool)
+					if (compartment.Type == CSRCompartmentTypeEnum.Moonpool)
 						this.MoonPoolPressureForLoadCase(theShip, loadingCondition, crossSectInfo, loadCase, loadScenario, frameNo, z, out pressureLoadCase);
 					else
 					{
@@ -81,7 +81,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 				}
 				else
 				{
-					if (loadScenario == CSRHLoadScenarioEnum.Sloshing)
+					if (loadScenario == CSRHLoadScenarioEnum.Sloshing_SL)
 						SloshingPressure(theShip, loadingCondition, compartment, isCompartmentBoundary, frameNo, position, girder, doNotCalcSloshLong,
 							doNotCalcSloshTrans, slosh_BreadthStringerGirder, slosh_GirderDistFromDeck, slosh_DistFromLongBhd, y, z, out pressureLoadCase);
 					else
@@ -95,7 +95,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 				// sea. It is never subtracted for sloshing, because sloshing is a separate static
 				// check on the tank alone.
 				bool isPeXToBeSubtracted = isPexToBeSubtracted(designLoadSet, girder);
-				if (otherCompartmentIsExternal && isPeXToBeSubtracted && loadScenario != CSRHLoadScenarioEnum.Sloshing)
+				if (otherCompartmentIsExternal && isPeXToBeSubtracted && loadScenario != CSRHLoadScenarioEnum.Sloshing_SL)
 				{
 					double pex;
 
@@ -136,7 +136,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 		/// </summary>
 		private bool isPexToBeSubtracted(string designLoadSet, MEnumLevel2 girder)
 		{
-			if (girder != MEnumLevel2.None)
+			if (girder != MEnumLevel2.Undefined)
 				return false;
 
 			if (designLoadSet == "WB-1" || designLoadSet == "WB-2" || designLoadSet == "WB-3" || designLoadSet == "WB-4" || designLoadSet == "WB-5" || designLoadSet == "TK-1" || designLoadSet == "TK-2")
@@ -160,7 +160,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
 			// Sloshing is not evaluated for partial ship models, so the method returns false
 			// before anything else is done.
-			if (loadScenario == CSRHLoadScenarioEnum.Sloshing)
+			if (loadScenario == CSRHLoadScenarioEnum.Sloshing_SL)
 				return false;
 
             DNVRV5CompartmentLoad compLoad = null;
@@ -243,7 +243,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 		public double CalculateMwvForLoadCase(Ship theShip, CSRHLoadScenarioEnum loadScenario, DNVRV5LoadingCondition loadingCondition, CSRHLoadCaseEnum loadCase, string frameNo)
 		{
 			double mwvLC;
-			this.MwvLC_OK(theShip, loadScenario, loadingCondition, loadCase, frameNo, 0, 0, MEnumLevel1.Unknown, 0, 0, loadingCondition.TlcMid, out mwvLC);
+			this.MwvLC_OK(theShip, loadScenario, loadingCondition, loadCase, frameNo, 0, 0, MEnumLevel1.Undefined, 0, 0, loadingCondition.TlcMid, out mwvLC);
 			return mwvLC;
 		}
 
@@ -267,7 +267,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 				rules.rlsdef = GetRLSDEF(null, loadingCondition, loadCase, loadScenario, draught);
 				// Only the deck corner coordinates come from the caller here, and the design loads
 				// are never taken for the on-bottom or near-bottom condition.
-				rules.HSRDesignLoads = GetHSRDesignLoads(isForOnBottomOrNearBottomCondition: false, yDeckCorner, zDeckCorner);
+				rules.HSRDesignLoads = GetHSRDesignLoads(false, yDeckCorner, zDeckCorner);
 				rules.assessment = _ruleClient.Enums.AssessmentType.Strength;
 				rules.scalingFactorSag = 1.0;
 				rules.scalingFactorHog = 1.0;

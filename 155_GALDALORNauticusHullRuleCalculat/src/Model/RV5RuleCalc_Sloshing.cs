@@ -101,7 +101,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // Lengthwise sloshing counts only when the tank length y_slh is at least 0.03 L; with
             // L = 200 m a tank shorter than 6 m gets no lengthwise pressure. Frame position and z
             // are in mm and are divided by 1000 to give metres.
-            if (compartment.IsPositionInLongitudinalSloshingPressureArea(x / 1000, z / 1000, ref y_slh, ref x_slh_right) && y_slh >= (0.03 * theShip.MainDimensions.L))
+            if (compartment.IsPositionInLongitudinalSloshingPressureArea(x / 1000, z / 1000, out y_slh, out x_slh_right) && y_slh >= (0.03 * theShip.MainDimensions.L))
             {
                 // Distance from the frame to the right end of the sloshing area, in mm, since
                 // x_slh_right is returned in metres.
@@ -153,7 +153,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // Transverse sloshing counts only when the tank breadth x_slh is at least 0.32 B; with
             // B = 40 m a tank narrower than 12.8 m gets no transverse pressure. Positions are
             // passed in metres.
-            if (compartment.IsPositionInTransverseSloshingPressureArea(x / 1000, y / 1000, z / 1000, ref x_slh, ref y_slh_stbd) && x_slh >= (0.32 * theShip.MainDimensions.B))
+            if (compartment.IsPositionInTransverseSloshingPressureArea(x / 1000, y / 1000, z / 1000, out x_slh, out y_slh_stbd) && x_slh >= (0.32 * theShip.MainDimensions.B))
             {
                 if ((IsTransverseBulkhead(position, girder))
                     || (IsTransverseWashBulkhead(position, girder))

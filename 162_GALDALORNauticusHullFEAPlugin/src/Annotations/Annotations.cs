@@ -56,4 +56,12 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Annotations
 
         WithMembers = Itself | Members
     }
+
+    /// <summary>
+    /// Marks a member that is used without a call the code shows (by reflection or serialization).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class UsedImplicitlyAttribute : Attribute
+    {
+    }
 }

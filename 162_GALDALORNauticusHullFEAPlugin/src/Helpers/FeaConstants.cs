@@ -73,11 +73,11 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
         /// CargoRegionEnum.None has no entry, so it is never offered as a choice.
         /// </summary>
         internal static  Dictionary<CargoRegionEnum, string> CargoHoldRegionOptions = new Dictionary<CargoRegionEnum, string>() {
-            { CargoRegionEnum.MIDSHIP_CARGOHOLD, "Midship cargo region" },
-            { CargoRegionEnum.AFT_REGION, "Aft region" },
-            { CargoRegionEnum.FWD_REGION, "Forward region" },
-            { CargoRegionEnum.AFTMOST_CARGOHOLD, "Aftmost cargo hold" },
-            { CargoRegionEnum.FOREMOST_CARGOHOLD, "Foremost cargo hold" },
+            { CargoRegionEnum.MidshipCargoArea, "Midship cargo region" },
+            { CargoRegionEnum.AftRegion, "Aft region" },
+            { CargoRegionEnum.ForwardRegion, "Forward region" },
+            { CargoRegionEnum.AftmostCargoHold, "Aftmost cargo hold" },
+            { CargoRegionEnum.ForemostCargoHold, "Foremost cargo hold" },
         };
 
         // the internal/default name of genie objects

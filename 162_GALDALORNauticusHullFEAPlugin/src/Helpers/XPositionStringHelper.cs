@@ -8,6 +8,7 @@ using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
 {
+    using FrameTable = GALDALOR.Nauticus.FrameTable.Plugin.Model.FrameTable;
     /// <summary>
     /// Converts between frame-number strings and lengthwise positions in millimetres, using the
     /// first FrameTable in the workspace.

@@ -8,7 +8,6 @@ using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.Plugin.Model.BrowserViews;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Services;
 
@@ -241,11 +240,11 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Model
             {
                 if (deletedObjects != null && deletedObjects.Count > 0 )
                 {
-                    eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Deleted, workspace, null, deletedObjects));
+                    eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Removed, workspace, null, deletedObjects));
                 }
                 else
                 {
-                    eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Deleted, workspace));
+                    eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Removed, workspace));
                 }
             }
         }
@@ -263,7 +262,13 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Model
         #endregion IDeletable
         string IWorkspaceItem.ScriptableName
         {
+            get { return base.ScriptableName; }
             set { base.ScriptableName = value; }
+        }
+
+        /// <summary>Nothing to prepare: the analyses are created by the New command or read from FEAnalyses.xml.</summary>
+        void IWorkspaceItem.Initialize()
+        {
         }
     }
 

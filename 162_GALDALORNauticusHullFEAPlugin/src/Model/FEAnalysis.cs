@@ -12,7 +12,6 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Storage;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
@@ -22,6 +21,7 @@ using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers;
 // ReSharper disable once CheckNamespace
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Model
 {
+    using ShipData = GALDALOR.Nauticus.ShipData.Plugin.Model.ShipData;
     /// <summary>
     /// XmlInclude lists the types the XmlSerializer may meet for this concept's members. A child
     /// type that is serialized polymorphically has to be listed here.

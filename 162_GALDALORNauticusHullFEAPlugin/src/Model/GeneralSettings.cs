@@ -6,22 +6,17 @@ using System.Xml.Serialization;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.UnitBehavior;
-using GALDALOR.Commons.Plugin.Service.UnitBehavior.Units;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 using GALDALOR.Nauticus.GlobalGeometryAndRoomsService;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels;
-using GALDALOR.Nauticus.Hull.Model.Component;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.Fractures;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Services;
-using GALDALOR.Nauticus.TransverseBulkheadPlugin.Model;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Model
 {
+    using GirdersAndBulkheads = GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads;
     /// <summary>
     /// Settings for the FE model export. ModelExtent and BHDPosition are the persisted copies. The
     /// [XmlIgnore] text properties are what the view binds to, and each setter writes through to
@@ -48,7 +43,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Model
         /// This is resolved in the field initializer, so it is available before either constructor
         /// body runs.
         /// </summary>
-        private readonly GALDALOR.Commons.Plugin.Service.IWorkspaceService _workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>();
+        private readonly GALDALOR.Commons.Plugin.Service.IWorkspaceService _workspaceService = GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>();
 
         public GeneralSettings()
         {
@@ -458,17 +453,17 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Model
             var bc = fea.BoundaryConditions;
 
             // Coming from None, the defaults for the new region are applied without asking.
-            if (oldValue == CargoRegionEnum.None)
+            if (oldValue == CargoRegionEnum.Undefined)
             { // no window popup and just reset
                 bc.ResetDOFToDefault(newValue);
             }
-            else if ((oldValue == CargoRegionEnum.FOREMOST_CARGOHOLD) ^ (newValue == CargoRegionEnum.FOREMOST_CARGOHOLD))
+            else if ((oldValue == CargoRegionEnum.ForemostCargoHold) ^ (newValue == CargoRegionEnum.ForemostCargoHold))
             {
                 // This branch is reached only when exactly one of oldValue and newValue is
                 // FOREMOST_CARGOHOLD. Moving between two other regions, or onto the same region,
                 // leaves the DOFs untouched.
                 string strMessage1 = "Cargo hold region is changed to be foremost-cargo-hold. Reset DOF values?";
-                if (oldValue == CargoRegionEnum.FOREMOST_CARGOHOLD)
+                if (oldValue == CargoRegionEnum.ForemostCargoHold)
                 {
                     strMessage1 = "Cargo hold region is changed to be NON-foremost-cargo-hold. Reset DOF values?";
                 }

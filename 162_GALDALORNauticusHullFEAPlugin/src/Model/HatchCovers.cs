@@ -1,5 +1,4 @@
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Hull.Model.ComponentBase;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Model
 {

@@ -27,6 +27,13 @@ public class HullModel
 
    [XmlArrayItem("CrossSection", IsNullable = false)]
    public Section2DLX[] CrossSections { get; set; }
+
+   // the main structural positions and the still water bending moment and shear force curves, which the hmx import
+   // (191's ImportFromClassic.ImportHmx) reads
+   public HullModelGirderPositions GirderPositions { get; set; }
+
+   [XmlArrayItem(IsNullable = false)]
+   public MomentAndShearForceCurves[] MomentsAndShearForces { get; set; }
 }
 
 [Serializable]
@@ -449,6 +456,8 @@ public enum Level1Position
    DeckAfterMbr,
    DeckPlate,
    InnerBase,
+   // the hmx import's dummy panels closing a cargo hold's top (191)
+   CenterLine,
 }
 
 /// <summary>Girder position; names as MEnumLevel2, matched by name.</summary>
@@ -457,6 +466,8 @@ public enum Level2Position
 {
    Undefined, LGIRDER, TGIRDER, VGIRDER, WEBFRAME, TWEBFRAME, LWEBFRAME, STRINGER, FLOOR, CROSSTIE,
    BRACKET, UBRACKET, LBRACKET, GIRDERFLG,
+   // the hmx import's dummy panels closing a cargo hold's top (191)
+   CenterLine,
 }
 
 /// <summary>Compartment type; names as CSRCompartmentTypeEnum, matched by name.</summary>

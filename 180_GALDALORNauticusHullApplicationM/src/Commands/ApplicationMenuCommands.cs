@@ -21,9 +21,7 @@ using GALDALOR.Commons.ImportExport.Model;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Container;
 using GALDALOR.Commons.Plugin.Container.Commands;
-using GALDALOR.Commons.Plugin.Container.ServiceInterfaces;
 using GALDALOR.Commons.Plugin.Container.Services;
-using GALDALOR.Commons.Plugin.Container.Services.Messages;
 using GALDALOR.Commons.Plugin.Container.UserControls;
 using GALDALOR.Commons.Plugin.Container.ViewModels;
 using GALDALOR.Commons.Plugin.Helpers;
@@ -66,7 +64,11 @@ using GALDALOR.Sesam.Commons.ApplicationCore;
 using ImportExportIgesPlugin.Model;
 using static GALDALOR.Nauticus.Hull.ApplicationMenu.Properties.Settings;
 using FileHelper = GALDALOR.Commons.Plugin.Helpers.FileHelper;
-using Group=GALDALOR.Commons.Plugin.Model.Group;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
+using WorkspaceChangeAction = GALDALOR.Commons.Plugin.Messages.WorkspaceChangeAction;
+using Process = System.Diagnostics.Process;
+using EnumMultiUserAction = GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction;
+using ScantlingsIntersectHelper = GALDALOR.Nauticus.Hull.CommonModels.ScantlingsIntersectHelper;
 
 namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Commands
 {
@@ -307,7 +309,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Commands
                         ext.CrossSections[0].Extents[0].ToFrameNo = ext.Extent.ToFrameNo;
 
                         Model3DBuilder.CreateCrossSectionFromClassicExtent(
-                            null, ext, ship, WorkspaceSettings.Default.CountCrossSectionsLoadedInMemory, false, ref pasteItem,
+                            null, ext, ship, WorkspaceSettings.Default.CountCrossSectionsLoadedInMemory, false, out pasteItem,
                             false, 
                             true);
                     }
@@ -2650,7 +2652,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Commands
                 {
                     if (pluginService.Categories.Any())
                     {
-                        OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IEventAggregator>()?.Publish(new CategoryChanged() {CategoryName = pluginService.Categories.First().Name});
+                        ServiceContainer.Current.Resolve<IEventAggregator>()?.Publish(new CategoryChanged() {CategoryName = pluginService.Categories.First().Name});
                     }
                 }
             }

@@ -27,6 +27,9 @@ using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Nauticus.Hull.ApplicationMenu.Properties;
 using Microsoft.Win32;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
+using WorkspaceChangeAction = GALDALOR.Commons.Plugin.Messages.WorkspaceChangeAction;
+using Process = System.Diagnostics.Process;
 
 namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
 {
@@ -304,7 +307,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
                     appCommands.MyFileAddressFromRecent = appView.getFilesInFolders[lstViewFiles.SelectedIndex].fileAdress;
 
                     string destPath = tempAddress + "\\" + appCommands.MyFileAddressFromRecent + "\\" + appCommands.MyFileNameFromRecent;
-                    var process1 = Process.Start("notepad.exe", new[] { destPath });
+                    var process1 = Process.Start("notepad.exe", "\"" + destPath + "\"");
 
                 }
                 appCommands.MyFileNameFromRecent = "";
@@ -336,7 +339,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
                     appCommands.MyFileAddressFromRecent = appView.getFilesInFolders[lstViewFiles.SelectedIndex].fileAdress;
 
                     string destPath = tempAddress + "\\" + appCommands.MyFileAddressFromRecent + "\\" + appCommands.MyFileNameFromRecent;
-                    var process1 = Process.Start("Notepad++", new[] { destPath });
+                    var process1 = Process.Start("Notepad++", "\"" + destPath + "\"");
 
                 }
                 appCommands.MyFileNameFromRecent = "";

@@ -16,6 +16,8 @@ using GALDALOR.Nauticus.Hull.ApplicationMenu.Commands;
 using GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Sesam.Commons.ApplicationCore;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
+using WorkspaceChangeAction = GALDALOR.Commons.Plugin.Messages.WorkspaceChangeAction;
 
 namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
 {

@@ -248,7 +248,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
                 foreach (var entry in history)
                 {
                     // Only Created and Modified entries are listed.
-                    if (entry.HistoryType == EnumHistoryType.Modified || entry.HistoryType == EnumHistoryType.Created)
+                    if (entry.HistoryType == EnumHistoryType.Modified || entry.HistoryType == EnumHistoryType.Added)
                     {
                         lstViewWorkspaceHistory.Items.Add(entry);
                     }

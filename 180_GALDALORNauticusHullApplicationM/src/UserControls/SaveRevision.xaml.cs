@@ -145,7 +145,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
             foreach (IHistoryEntry item in historyCollection)
             {
                 
-                if (item.HistoryType == EnumHistoryType.Update || item.HistoryType == EnumHistoryType.Add)
+                if (item.HistoryType == EnumHistoryType.Modified || item.HistoryType == EnumHistoryType.Added)
                 {
                     max = item;       
                 }
@@ -211,7 +211,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
 
                 // Each listed file is sent according to its HistoryType: Add uploads it as a new
                 // item, CheckIn submits a revision, and any other type is skipped.
-                if (si.HistoryType == EnumHistoryType.Add)
+                if (si.HistoryType == EnumHistoryType.Added)
                 {
                     ((GALDALOR.Commons.Plugin.Storage.PluginStorageService)PluginStorageService).AddItemAsync(storageItem, txtDescription.Text);
                 }

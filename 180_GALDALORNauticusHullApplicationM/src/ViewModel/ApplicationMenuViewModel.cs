@@ -10,7 +10,6 @@ using System.Windows.Media;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Nauticus.Hull.ApplicationMenu.Commands;
 using GALDALOR.Nauticus.Hull.ApplicationMenu.Helpers;
-using GALDALOR.Nauticus.Hull.ApplicationMenu.Model;
 using GALDALOR.Nauticus.Hull.ApplicationMenu.Properties;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Model.Enums;
@@ -29,6 +28,8 @@ using log4net;
 using System.Reflection;
 using System.DirectoryServices.AccountManagement;
 using System.Security.Principal;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
+using WorkspaceChangeAction = GALDALOR.Commons.Plugin.Messages.WorkspaceChangeAction;
 
 
 namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
@@ -661,7 +662,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
             {
                 List<WorkspaceInfo> workspaces = new List<WorkspaceInfo>();
 
-                var nhxInDepot = await ((PluginStorageService)pluginStorageService).FindInDepot(".nhx", PluginStorageService.SearchOptions.SearchByEndsWidh);
+                var nhxInDepot = await ((PluginStorageService)pluginStorageService).FindInDepot(".nhx", PluginStorageService.SearchOptions.EndsWith);
 
                 ObservableCollection<GetFilesHelper> files = new ObservableCollection<GetFilesHelper>();
                 files.Clear();

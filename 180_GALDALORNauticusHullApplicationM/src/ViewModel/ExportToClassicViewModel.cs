@@ -2,7 +2,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using log4net;
-using GALDALOR.Nauticus.Commons.Plugin.Service;
+using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Nauticus.Hull.CSA_Plugin.Commands;
 using GALDALOR.Commons.Plugin.Model;
 

@@ -314,20 +314,20 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
                         var isFrameTableShared = workspace.WorkspaceItemsXml.FirstOrDefault(p => p.ScriptableName == "FrameTable");
 
                         // When the workspace shares ship data and the item is stored at the
-                        // Begining level, the file lives in the vessel folder, one level above the
+                        // Shared level, the file lives in the vessel folder, one level above the
                         // workspace folder. Otherwise it is read from the workspace's own ShipData
                         // folder.
-                        if (shareShipData && isShipDataShared != null && isShipDataShared.StorageLevel == StorageLevel.Begining)
+                        if (shareShipData && isShipDataShared != null && isShipDataShared.StorageLevel == StorageLevel.Shared)
                             pathToShipData = Path.Combine(fileInfo.Directory.Parent.FullName, "ShipData", "ShipData.xml");
                         else
                             pathToShipData = Path.Combine(fileInfo.Directory.FullName, "ShipData", "ShipData.xml");
 
-                        if (shareShipData && isMainStructuralPosShared != null && isMainStructuralPosShared.StorageLevel == StorageLevel.Begining)
+                        if (shareShipData && isMainStructuralPosShared != null && isMainStructuralPosShared.StorageLevel == StorageLevel.Shared)
                             pathToMainStructuralPos = Path.Combine(fileInfo.Directory.Parent.FullName, "ShipData", "MainStructuralPos.xml");
                         else
                             pathToMainStructuralPos = Path.Combine(fileInfo.Directory.FullName, "ShipData", "MainStructuralPos.xml");
 
-                        if (shareShipData && isFrameTableShared != null && isFrameTableShared.StorageLevel == StorageLevel.Begining)
+                        if (shareShipData && isFrameTableShared != null && isFrameTableShared.StorageLevel == StorageLevel.Shared)
                             pathToFrameTable = Path.Combine(fileInfo.Directory.Parent.FullName, "ShipData", "FrameTable.xml");
                         else
                             pathToFrameTable = Path.Combine(fileInfo.Directory.FullName, "ShipData", "FrameTable.xml");
@@ -435,11 +435,11 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
 
             // Starts with every ship data part included. Submit replaces the flags with only the
             // checked nodes, as long as the key (the file path) is set.
-            ScopeShipData = new KeyValuePair<string, ShipDataContent>(file, ShipDataContent.RootNode | ShipDataContent.Group 
-                | ShipDataContent.ShipData | ShipDataContent.NotUsedInUS9 | ShipDataContent.ElementAccessRules
-                | ShipDataContent.PanelDefaultValues | ShipDataContent.PartStocks | ShipDataContent.SnipedEnds
-                | ShipDataContent.SeamAndButtJointDesignRules | ShipDataContent.RootNodeAccessShipData | ShipDataContent.PenaltyAndOutfittingDesignRules
-                | ShipDataContent.ApplicationSpecificDataCGT | ShipDataContent.ApplicationSpecificDataPCT);
+            ScopeShipData = new KeyValuePair<string, ShipDataContent>(file, ShipDataContent.IdentificationData | ShipDataContent.ApplicableRules 
+                | ShipDataContent.GeneralShipData | ShipDataContent.IceClass | ShipDataContent.HullGirderLoads
+                | ShipDataContent.Materials | ShipDataContent.EndConnections | ShipDataContent.SlotsAndLugs
+                | ShipDataContent.Welding | ShipDataContent.TugContactZones | ShipDataContent.Openings
+                | ShipDataContent.Brackets | ShipDataContent.Slots);
             _canSubmit = true;
         }
 
@@ -464,7 +464,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
             EnableNode("1_5");
             EnableNode("1_6");
 
-            ScopeGirdersAndBulkheads = new KeyValuePair<string, GirdersAndBulkheadsContent>(file, GirdersAndBulkheadsContent.DefaultStructuralPositions | GirdersAndBulkheadsContent.MainStructuralPositions);
+            ScopeGirdersAndBulkheads = new KeyValuePair<string, GirdersAndBulkheadsContent>(file, GirdersAndBulkheadsContent.MainStructuralArrangement | GirdersAndBulkheadsContent.YZGrid);
             _canSubmit = true;
         }
 
@@ -577,15 +577,15 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
                 {
                     case "1_1":
                         if (node.IsChecked == true)
-                            scopeShipData = scopeShipData | ShipDataContent.RootNode;
+                            scopeShipData = scopeShipData | ShipDataContent.IdentificationData;
                         break;
                     case "1_2":
                         if (node.IsChecked == true)
-                            scopeShipData = scopeShipData | ShipDataContent.Group;
+                            scopeShipData = scopeShipData | ShipDataContent.ApplicableRules;
                         break;
                     case "1_3":
                         if (node.IsChecked == true)
-                            scopeShipData = scopeShipData | ShipDataContent.ShipData;
+                            scopeShipData = scopeShipData | ShipDataContent.GeneralShipData;
                         break;
                     case "1_4":
                         // A null IsChecked leaves the flag as GotFrameTableXml set it, which is
@@ -595,27 +595,27 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
                         break;
                     case "1_5":
                         if (node.IsChecked == true)
-                            scopeGirdersAndBulkheads = scopeGirdersAndBulkheads | GirdersAndBulkheadsContent.MainStructuralPositions;
+                            scopeGirdersAndBulkheads = scopeGirdersAndBulkheads | GirdersAndBulkheadsContent.YZGrid;
                         break;
                     case "1_6":
                         if (node.IsChecked == true)
-                            scopeGirdersAndBulkheads = scopeGirdersAndBulkheads | GirdersAndBulkheadsContent.DefaultStructuralPositions;
+                            scopeGirdersAndBulkheads = scopeGirdersAndBulkheads | GirdersAndBulkheadsContent.MainStructuralArrangement;
                         break;
                     case "1_7":
                         if (node.IsChecked == true)
-                            scopeShipData = scopeShipData | ShipDataContent.NotUsedInUS9;
+                            scopeShipData = scopeShipData | ShipDataContent.IceClass;
                         break;
                     case "1_8":
                         if (node.IsChecked == true)
-                            scopeShipData = scopeShipData | ShipDataContent.RootNodeAccessShipData;
+                            scopeShipData = scopeShipData | ShipDataContent.TugContactZones;
                         break;
                     case "2_1":
                         if (node.IsChecked == true)
-                            scopeShipData = scopeShipData | ShipDataContent.ElementAccessRules;
+                            scopeShipData = scopeShipData | ShipDataContent.HullGirderLoads;
                         break;
                     case "3_1":
                         if (node.IsChecked == true)
-                            scopeShipData = scopeShipData | ShipDataContent.PanelDefaultValues;
+                            scopeShipData = scopeShipData | ShipDataContent.Materials;
                         break;
                     case "3_2":
                         if (!string.IsNullOrWhiteSpace(ScopeProfiles.Key) && node.IsChecked.HasValue)
@@ -623,27 +623,27 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
                         break;
                     case "3_3":
                         if (node.IsChecked == true)
-                            scopeShipData = scopeShipData | ShipDataContent.PartStocks;
+                            scopeShipData = scopeShipData | ShipDataContent.EndConnections;
                         break;
                     case "3_4":
                         if (node.IsChecked == true)
-                            scopeShipData = scopeShipData | ShipDataContent.SnipedEnds;
+                            scopeShipData = scopeShipData | ShipDataContent.SlotsAndLugs;
                         break;
                     case "3_33":
                         if (node.IsChecked == true)
-                            scopeShipData = scopeShipData | ShipDataContent.ApplicationSpecificDataCGT;
+                            scopeShipData = scopeShipData | ShipDataContent.Brackets;
                         break;
                     case "3_34":
                         if (node.IsChecked == true)
-                            scopeShipData = scopeShipData | ShipDataContent.ApplicationSpecificDataPCT;
+                            scopeShipData = scopeShipData | ShipDataContent.Slots;
                         break;
                     case "3_5":
                         if (node.IsChecked == true)
-                            scopeShipData = scopeShipData | ShipDataContent.SeamAndButtJointDesignRules;
+                            scopeShipData = scopeShipData | ShipDataContent.Welding;
                         break;
                     case "3_6":
                         if (node.IsChecked == true)
-                            scopeShipData = scopeShipData | ShipDataContent.PenaltyAndOutfittingDesignRules;
+                            scopeShipData = scopeShipData | ShipDataContent.Openings;
                         break;
                 }
             }

@@ -217,5 +217,7 @@ namespace GALDALOR.Commons.Plugin.Messages
     CurrentItemChanged,
     // the rule service (245): its rule results were written, its workspace is to be refreshed, its save finished
     RuleResultsUpdated, RefreshWorkspace, SaveCompleted,
+    // the classic import (180's import control): the workspace made from a classic vessel is loaded
+    WorkspaceLoaded,
   }
 }

@@ -154,6 +154,8 @@ namespace GALDALOR.Commons.Plugin.Model
     Standard3D,
     // the side and cross views of a general cross section (general cross-section plugin, 276)
     XZView, YZView,
+    // the FE analyses category and its analyses (FE analysis plugin, 162)
+    Instance, View,
   }
 
   public enum SelectionFilterEnum

@@ -71,7 +71,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
                 }
                 else
                 {
-                    LogService.Error("Bow impact", "Angles and pressures control loaded with errors");
+                    LogService.ErrorMessage("Bow impact", "Angles and pressures control loaded with errors");
                 }
             }
             catch (Exception exception)

@@ -11,6 +11,7 @@ using GALDALOR.Commons.Plugin.Interfaces.RuleLibrary;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceGeometry.ViewModels;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
+using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
 
 namespace GALDALOR.Commons.SurfaceGeometry.UserControls
 {
@@ -118,7 +119,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
             // Example: first non-zero 10 and maximum 30 give a midpoint of 20.
             var aMid = aFirst.Value + (aLast.Value - aFirst.Value) / 2;
 
-            var aColorTable = new ColorTable(ColorTableStyle.RedYellowGreen);
+            var aColorTable = new ColorTable(ColorTableStyle.StartRedEndGreen);
             foreach (var ae in aSortList)
             {
                 if (ae.Value > aMid)

@@ -379,7 +379,9 @@ public enum TargetCalculationPositionEnumHBM
         // Names the GALRETO prescriptive load commands (259) use, numbered on from the last code.
         Complete = 5,
         Half = 6,
-        Manuals = 7
+        Manuals = 7,
+        // Name the load-condition editor (218) uses, numbered on from the last code.
+        Tank = 8
     }
 
     /// <summary>
@@ -733,7 +735,18 @@ public enum TargetCalculationPositionEnumHBM
       BLST = 52,
       Global = 53,
       LocalStrength = 54,
-      Special = 55
+      Special = 55,
+      // Names the load-condition editor (218) uses, numbered on from the last code.
+      Admin = 56,
+      Alternating = 57,
+      Ballast = 58,
+      FAT = 59,
+      GlobalHullLoad = 60,
+      Intact_Fatigue = 61,
+      MaxBallast6hDeterioration = 62,
+      PassengerShip = 63,
+      PointLoad = 64,
+      AllLoadsInTheCondition = 65
     }
 
     /// <summary>
@@ -781,6 +794,10 @@ public enum TargetCalculationPositionEnumHBM
         // names the transverse bulkhead plugin (206) uses
         Notation_BC_A,
         Notation_BC_ESP_ESPT,
+        // the dry cargo notation the classic import (191) migrates to its own ship type
+        BulkHandlingAndCementCarrier,
+        // the dry cargo notation the FE analysis plugin (162) names
+        ESP,
     }
 
     /// <summary>
@@ -1357,8 +1374,30 @@ public enum TargetCalculationPositionEnumHBM
         BulkCargoHold = 154,
         BulkCargoDoubleDensityHold = 155,
         // Names the GALRETO FE load-condition commands (172) use, numbered on from the last code.
-        NoCargo = 156
-
+        NoCargo = 156,
+        // Names the rule calculator (155) uses; no evidence for their codes: appended.
+        BALLAST_ARRIVAL = 157,
+        BALLAST_ARRIVAL_ALT = 158,
+        BALLAST_DEPARTURE = 159,
+        Central_Loading_Condition = 160,
+        Corroded = 161,
+        CorrodedXBWL = 162,
+        DockingCondition = 163,
+        FullLoad = 164,
+        FullLoadXBWL = 165,
+        Intact_Loading_Condition_Afloat = 166,
+        Intact_Loading_Condition_In_Dock = 167,
+        PartLoad = 168,
+        Sea = 169,
+        SeagoingCondition = 170,
+        TankTestAndLaunching = 171,
+        // Names the load-condition editor (218) uses, numbered on from the last code.
+        NoSea = 172,
+        BreakBulk = 173,
+        BulkInterLiner = 174,
+        CardoTankIGCEnhancedLoading = 175,
+        BallastEmpty = 176,
+        PressurePipeTest = 177,
     };
 
     /// <summary>

@@ -77,6 +77,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         Stool_Bracket = 1019,
         StructuralMemberGirder = 1020,
         TankSideStringerOrLongStiffenerInWell = 1021,
-        WEB = 1022
+        WEB = 1022,
+        // Names the rule calculator (155) uses; no evidence for their codes: appended.
+        CL = 1023,
+        Girder_Deck_Longitudinal = 1024,
+        ModelFile = 1025,
 	};
 }

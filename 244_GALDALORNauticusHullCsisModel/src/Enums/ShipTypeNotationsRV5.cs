@@ -233,6 +233,9 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
             MotorYacht,
             [Description("Sailing yacht")]
             SailingYacht,
+            // the type the classic import (191) gives a dry cargo ship noted as a bulk handling and cement carrier
+            [Description("Bulk handling and cement carrier")]
+            BulkHandlingAndCementCarrier,
         }
     }
 }

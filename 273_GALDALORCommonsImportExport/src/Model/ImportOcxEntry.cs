@@ -5,7 +5,7 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using OcxConceptModel.Interfaces;
+using OcxReader.Interfaces;
 using OcxImport;
 using OcxImport.Interfaces;
 using OcxImport.Tools;
@@ -58,7 +58,7 @@ namespace GALDALOR.Commons.ImportExport.Model
 
         /// <inheritdoc cref="IImportEntryConcept"/>
         public IEnumerable<ImportType> SupportedImportTypes => new List<ImportType>
-        { ImportType.StructuralModel };
+        { ImportType.Global3DModel };
 
         /// <summary>
         /// Defaults to true, so validation runs during import unless a caller turns it off first.

@@ -226,7 +226,7 @@ namespace GALDALOR.Nauticus.Hull
                             // change is published from PasteCompleted after the paste.
                             var concept = workspaceService.CreateConcept(theType, (CompositeConcept)workspaceService.CurrentWorkspace);
                             PasteCompleted callback = new PasteCompleted(this.PasteCompleted);
-                            part.PasteAndContinue((IWorkspace)workspaceService.CurrentWorkspace as PluginWorkspace, concept, input, callback);
+                            part.PasteFromSource((IWorkspace)workspaceService.CurrentWorkspace as PluginWorkspace, concept, callback, input);
                         }
                     }
                     else if (file.ToUpper().EndsWith("2DLX"))

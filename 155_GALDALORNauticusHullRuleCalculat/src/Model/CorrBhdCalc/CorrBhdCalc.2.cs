@@ -1,15 +1,6 @@
 using System.Data;
 using GALDALOR.Nauticus.Hull.RuleCalculator;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
-using GALDALOR.ShipRules.ALSHProductLibrary.CORR.Properties;
-using GALDALOR.ShipRules.RuleService;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary.FrameInfo;
-using GALDALOR.ShipRules.RuleServiceLibrary.Geometry;
-using GALDALOR.ShipRules.RuleServiceLibrary.RuleDomain;
-using GALDALOR.ShipRules.RuleServiceLibrary.RuleDomain.CorroBhdStr;
-using GALDALOR.ShipRules.RuleServiceLibrary.RuleDomain.FrameInfo;
-using GALDALOR.ShipRules.RuleServiceLibrary.RuleDomain.Panel;
  
 using log4net;
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc

@@ -1,5 +1,3 @@
-using GALDALOR.ShipRules.PressCalcLib;
-using GALDALOR.ShipRules.PressCalcLib.PressCalc;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc
 {

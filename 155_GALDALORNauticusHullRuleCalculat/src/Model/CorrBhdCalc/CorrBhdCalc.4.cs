@@ -1,6 +1,4 @@
 using System;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.Framework;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc
 {

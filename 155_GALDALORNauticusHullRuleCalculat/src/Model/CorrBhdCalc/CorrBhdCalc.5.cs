@@ -1,13 +1,3 @@
-using GALDALOR.Nauticus.Hull.RuleCalculator.Interface;
-using GALDALOR.Nauticus.Hull.HullModel.CrossSections;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Shiprules.RuleService.Common;
-using OBBEBEX.Shiprules.WSP;
-using GALDALOR.Common.MessageHandler;
-using OBBEBEX.PlateCalcLibrary.Calculations;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.Basis.Core.Company.SDK;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc;
 using GALDALOR.Nauticus.Hull.CsisModel;
 

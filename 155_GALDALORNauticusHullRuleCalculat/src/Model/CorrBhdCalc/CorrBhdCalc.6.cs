@@ -6,16 +6,11 @@ using System.Reflection;
 using System.Xaml;
 
 using GALDALOR.Common;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.HullGirderCalcComponent;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.Hull.ProfileWindows;
-using GALDALOR.ShipRules.CSRH.PanelBucklingCheck;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 using log4net;
 

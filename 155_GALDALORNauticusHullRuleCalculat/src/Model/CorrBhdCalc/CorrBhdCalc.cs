@@ -44,7 +44,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc
             {
                 ruleClient = RV5RuleCalc.MakeRuleClient(ruleEdition);
             }
-            else if (ruleCategory == RuleCategories.MELVENIX_HSLC)
+            else if (ruleCategory == RuleCategories.OBBEBEX_HSLC)
             {
                 ruleClient = HSLCRuleCalc.MakeRuleClient(ruleEdition);
             }

@@ -1,15 +1,9 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PrescriptiveAccidental;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.CSRH.PanelBucklingCheck;
 using System.Data;
 using System.Reflection;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Common;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PrescriptiveCalcComponent;
-using GALDALOR.Nauticus.Hull.RuleCalculator.GUI.CorrBhd;
-using GALDALOR.Nauticus.Hull.Basis.Linq;
 using GALDALOR.Nauticus.Hull.CsisModel;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc
@@ -41,7 +35,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc
             {
                 ruleClient = RV5RuleCalc.MakeRuleClient(ruleEdition);
             }
-            else if (ruleCategory == RuleCategories.HSLC)
+            else if (ruleCategory == RuleCategories.OBBEBEX_HSLC)
             {
                 ruleClient = HSLCRuleCalc.MakeRuleClient(ruleEdition);
             }

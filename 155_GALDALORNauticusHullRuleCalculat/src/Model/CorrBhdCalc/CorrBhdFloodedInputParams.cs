@@ -6,11 +6,8 @@ using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using Weldetec.Applications.RuleCalculator.Core.SnpCalc;
-using GALDALOR.Nauticus.Hull.HullModel;
-using DebugUtility;
-using PressCalcDS;
 
+using Material = GALDALOR.Nauticus.Hull.Model.Material;
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc
 {
     /// <summary>
@@ -419,7 +416,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc
                     // A compartment on the external side cannot be one of the two compartments
                     // next to the bulkhead.
                     CompartmentData compData = _ship.Compartments.GetDNVRV5CompartmentDataFromOID(_row.mComp1OID);
-                    if (compData.Type == CSRCompartmentTypeEnum.IACS_EXTERNAL_SIDE)
+                    if (compData.Type == CSRCompartmentTypeEnum.External)
                         dataIssues.Add("Compartment 1 can not be set to external.");
                 }
                 if (_row.IsmComp2OIDNull())
@@ -429,7 +426,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc
                 else
                 {
                     CompartmentData compData = _ship.Compartments.GetDNVRV5CompartmentDataFromOID(_row.mComp2OID);
-                    if (compData.Type == CSRCompartmentTypeEnum.IACS_EXTERNAL_SIDE)
+                    if (compData.Type == CSRCompartmentTypeEnum.External)
                         dataIssues.Add("Compartment 2 can not be set to external.");
                 }
 

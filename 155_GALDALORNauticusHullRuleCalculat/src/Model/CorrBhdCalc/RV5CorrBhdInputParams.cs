@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Model;
-using ShipDataLib = GALDALOR.Nauticus.Hull.HullModel.ShipData;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model.CorrBhdCalc

@@ -14,7 +14,6 @@ using OcxImport.OcxGeometryConverter.Tools;
 using OcxImport.Tools;
 using OCX_Schema.ocx;
 using Panel = OcxReader.OcxConceptModel.Panel;
-using SubAssembly = OcxReader.OcxConceptModel.SubAssembly;
 using Plate = OcxReader.OcxConceptModel.Plate;
 using Vessel = OcxReader.OcxConceptModel.Vessel;
 using CompositeConcept = GALDALOR.Commons.Plugin.Service.Model.CompositeConcept;
@@ -35,7 +34,7 @@ namespace Import.Tools
         {
             Model = model;
             OcxXmlFilePath = ocxXmlFilePath;
-            LugPlates = LugPlatesHandler.GetLugPlates(vessel);
+            LugPlates = LugPlatesHandler.GetLugPlates(vessel).ToArray();
             ModelDataProvider = new ModelDataProvider(Model);
             XmlDataProvider = new OcxXmlModelDataProvider();
             XmlDataProvider.Initialize(OcxXmlFilePath);
@@ -54,7 +53,7 @@ namespace Import.Tools
         private ModelDataProvider ModelDataProvider { get;  }
         private OcxXmlModelDataProvider XmlDataProvider { get; }
         private QuantityReader QuantityReader { get; }
-        private Plate[] LugPlates { get;}
+        private Panel[] LugPlates { get;}
         private double DryWeightToleranceFraction { get; }
         private List<ValidationResultEntry> ValidationResults { get; }
         private StringBuilder TotalValidationLogMessage { get; }

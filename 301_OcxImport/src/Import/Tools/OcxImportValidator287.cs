@@ -1,31 +1,22 @@
-using GALDALOR.Commons.CoordinateSystem;
-using GALDALOR.Commons.CoordinateSystem.Util;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Service.Document;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Util;
 using GALDALOR.Commons.StructuralModel;
-using OcxConceptModel;
-using OcxConceptModel.OcxConceptModel;
-using OcxConceptModel.OcxConceptModel.Attributes;
-using OcxConceptModel.OcxConceptModel.Methods;
+using OcxReader.OcxConceptModel;
+using OcxReader.OcxConceptModel.Attributes;
 using OcxImport.ExtensionMethods;
 using OcxImport.OcxGeometryConverter.Tools;
 using OcxImport.Tools;
-using OcxXmlStructure;
+using OcxReader.Tools;
 using OCX_Schema.ocx;
-using OCX_Schema.ocx.Extensions;
-using OcxReader287.OcxSchemaReader;
+using OcxReader.OcxSchemaReader;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Surface = GALDALOR.Commons.StructuralModel.Surface;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
 using System.ComponentModel.Design;
-using OCXException = OcxConceptModel.OcxConceptModel.OCXException;
-using OcxConceptModel.Interfaces;
+using OcxReader.Interfaces;
 
 namespace Import.Tools
 {
@@ -66,7 +57,7 @@ namespace Import.Tools
 
             // Lug plates are collected once from the vessel at construction and reused for every
             // group.
-            LugPlates = LugPlatesHandler.GetLugPlates(vessel);
+            LugPlates = LugPlatesHandler.GetLugPlates(vessel).ToArray();
 
             ModelDataProvider = new ModelDataProvider(Model);
             XmlDataProvider = new OcxReader287.OcxXmlModelDataProvider();
@@ -106,7 +97,7 @@ namespace Import.Tools
         private CogProvider CogProvider { get; }
         private OcxReader287.OcxXmlModelDataProvider XmlDataProvider { get; }
         private QuantityReader QuantityReader { get; }
-        private Plate[] LugPlates { get; }
+        private Panel[] LugPlates { get; }
         /// <summary>
         /// Tolerance for dry weights comparison (fraction)
         /// </summary>
@@ -258,10 +249,10 @@ namespace Import.Tools
             }
 
             ValidationResults.Add(new ValidationResultEntry(
-                    itemTypeName: itemTypeName,
-                    expectedCount: expectedCount,
-                    foundCount: foundCount,
-                    validatedCount: validatedCount)
+                    itemTypeName,
+                    expectedCount,
+                    foundCount,
+                    validatedCount)
                 );
         }
 

@@ -6,8 +6,8 @@ using OBBEBEX.One.Graphics.C3;
 using GALDALOR.Commons.StructuralModelConcept;
 using GALDALOR.Commons.SurfaceConcepts;
 using Newtonsoft.Json;
-using OcxConceptModel.Interfaces;
-using OcxConceptModel.OcxConceptModel;
+using OcxReader.Interfaces;
+using OcxReader.OcxConceptModel;
 using OcxImport.Tools.CgeoProvider;
 
 namespace OcxImport.Tools.cgeoProvider

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using OcxConceptModel.Interfaces;
-using OcxConceptModel.OcxConceptModel;
+using OcxReader.Interfaces;
+using OcxReader.OcxConceptModel;
 
 namespace OcxImport.Tools.CgeoProvider;
 

@@ -858,6 +858,9 @@ namespace GALDALOR.Commons.Plugin.Model
             public string ScriptableName { get; set; }
 
             public string FileName { get; set; }
+
+            /// <summary>Where the item is stored; the import data dialog looks for a shared item in the vessel folder.</summary>
+            public StorageLevel StorageLevel { get; set; }
         }
     }
 }

@@ -226,5 +226,13 @@ namespace GALDALOR.Nauticus.Hull.Basis
         NTypeOilFuel,
         Normal,
         SlopTank,
+        // Names the rule calculator (155) uses; no evidence for their codes: appended.
+        CBKEY = 203,
+        CHBSKEY = 204,
+        DoubleBottomDoubleSide = 205,
+        DoubleBottomWingTank = 206,
+        HATCOV = 207,
+        SideExternal = 208,
+        O1 = 209,
     };
 }

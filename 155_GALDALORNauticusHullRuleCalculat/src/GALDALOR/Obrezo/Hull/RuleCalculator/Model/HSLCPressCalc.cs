@@ -1,16 +1,16 @@
-using GALDALOR.Obrezo.Hull.CsisModel;
-using GALDALOR.Obrezo.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Obrezo.Hull.CsisModel.Enums;
-using GALDALOR.Obrezo.Hull.Model;
-using GALDALOR.Obrezo.Hull.RuleCalculator.Converters;
+using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.Common;
+using GALDALOR.Nauticus.Hull.Model;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
 
-namespace GALDALOR.Obrezo.Hull.RuleCalculator.Model
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Converters;
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     /// <summary>
     /// Calculation of PressCalc for HSLC (High Speed and Light Craft).

@@ -1,11 +1,11 @@
-using GALDALOR.Obrezo.Hull.CsisModel.Enums;
-using GALDALOR.Obrezo.Hull.Model;
-using GALDALOR.ShipRules.CSRH.PanelBucklingCheck;
+using GALDALOR.Nauticus.Hull.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace GALDALOR.Obrezo.Hull.RuleCalculator.Model
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1;
+using MEnumLevel2 = GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2;
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
 	/// <summary>
 	/// Base Level for pressure calculations.
@@ -323,7 +323,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.Model
 				{
 					continue;
 				}
-				if (ignoreExternalImpactLoads && (resLSM.mLoadScenario == (int)DesignType.EXTERNAL_IMPACT_12 || resLSM.mLoadScenario == (int)DesignType.EXTERNAL_IMPACT_23 || resLSM.mLoadScenario == (int)DesignType.EXTERNAL_IMPACT_234))
+				if (ignoreExternalImpactLoads && (resLSM.mLoadScenario == (int)CSRHLoadScenarioEnum.BottomSlamming_I || resLSM.mLoadScenario == (int)CSRHLoadScenarioEnum.BowImpact_I || resLSM.mLoadScenario == (int)CSRHLoadScenarioEnum.SternSlamming_I))
 				{
 					continue;
 				}

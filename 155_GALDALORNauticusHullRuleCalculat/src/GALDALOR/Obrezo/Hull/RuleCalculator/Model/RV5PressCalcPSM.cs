@@ -1,10 +1,10 @@
+using GALDALOR.Nauticus.Hull.Model;
 using System;
 using System.Collections.Generic;
-using GALDALOR.Obrezo.Hull.Model;
-using GALDALOR.Obrezo.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Obrezo.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel;
 
-namespace GALDALOR.Obrezo.Hull.RuleCalculator.Model
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
     /// <summary>
     /// Class to do profile and shell pressure calculation
@@ -75,7 +75,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.Model
                 {
                     throw new ApplicationException("Can't calculate pressure before Ship is defined.");
                 }
-                GALDALOR.Obrezo.Hull.Model.Ship theShip = new GALDALOR.Obrezo.Hull.Model.Ship() { CsisShip = Ship };
+                GALDALOR.Nauticus.Hull.Model.Ship theShip = new GALDALOR.Nauticus.Hull.Model.Ship() { CsisShip = Ship };
                 theShip.Init();
                 row.mZInnerBottom_CL = HullGirderProperties.ZInnerBottom_CL(Ship, row.mXPosMM);
                 row.mYDeckCorner = theShip.MainDimensions.B / 2;
@@ -216,9 +216,9 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.Model
             }
         }
 
-        private void PressureForLoadScenario(GALDALOR.Obrezo.Hull.Model.Ship theShip,
+        private void PressureForLoadScenario(GALDALOR.Nauticus.Hull.Model.Ship theShip,
                                            PressCalcDS.PressCalcPSMRow row,
-                                           GALDALOR.Obrezo.Hull.Model.CSRHLoadScenarioEnum loadScenario,
+                                           GALDALOR.Nauticus.Hull.Model.CSRHLoadScenarioEnum loadScenario,
                                            out string loadRef, 
                                            out double pressureDelta)
         {
@@ -251,7 +251,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.Model
             }
         }
 
-        private bool CalcPSMPressureForLoadCase(GALDALOR.Obrezo.Hull.Model.Ship theShip, 
+        private bool CalcPSMPressureForLoadCase(GALDALOR.Nauticus.Hull.Model.Ship theShip, 
                                               CSRHLoadScenarioEnum loadScenario,
                                               DNVRV5LoadingCondition loadingCondition,
                                               CSRHLoadCaseEnum loadCase,
@@ -300,7 +300,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.Model
             return ok1 | ok2;
         }
 
-        private bool CalcPSMPressure(GALDALOR.Obrezo.Hull.Model.Ship theShip,
+        private bool CalcPSMPressure(GALDALOR.Nauticus.Hull.Model.Ship theShip,
                                               CSRHLoadScenarioEnum loadScenario,
                                               DNVRV5LoadingCondition loadingCondition,
                                               CSRHLoadCaseEnum loadCase,
@@ -330,8 +330,8 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.Model
             return ruleCalc.PressureCalcForCompartmentForPSM(theShip, crossSectionInfo, loadScenario, loadingCondition, loadCase, compartment,
                                         otherCompartmentIsExternal,
                                         true, row.mXPos, row.mY1, row.mZ1, row.mY2, row.mZ2, row.mZInnerBottom_CL,
-                                        (GALDALOR.Obrezo.Hull.CsisModel.Enums.MEnumLevel1)row.mPositionLev1,
-                                        (GALDALOR.Obrezo.Hull.CsisModel.Enums.MEnumLevel2)0, row.mSlope, true,
+                                        (GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1)row.mPositionLev1,
+                                        (GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel2)0, row.mSlope, true,
                                         row.mYDeckCorner, row.mZDeckCorner, IsTanker,
                                         out intPressure, out extPressure, out pressureLoadCase, out loadRef);
         }

@@ -4,11 +4,10 @@ using GALDALOR.Commons.Plugin.Service.Services;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Commons.Plugin.Storage.Model;
-using GALDALOR.Obrezo.Hull.ApplicationMenu.Helpers;
-using GALDALOR.Obrezo.Hull.CSA_Plugin.Commands;
-using GALDALOR.Obrezo.Hull.CrossSectionCore;
+using GALDALOR.Nauticus.Hull.ApplicationMenu.Helpers;
+using GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel;
+using GALDALOR.Nauticus.Hull.CSA_Plugin.Commands;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Sesam.Commons.Utilities;
 using OBBEBEX.Sigma.ApplicationCore;
 using OBBEBEX.Sigma.ModelCore;
 using Microsoft.Win32;
@@ -18,6 +17,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Collections.ObjectModel;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
 namespace GALDALOR.Obrezo.Hull.ApplicationMenu.ViewModel
 {

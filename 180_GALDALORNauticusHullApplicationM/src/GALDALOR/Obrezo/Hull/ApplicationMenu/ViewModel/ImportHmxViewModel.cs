@@ -4,12 +4,13 @@ using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Services;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Sesam.Commons.Utilities;
 using OBBEBEX.Sigma.ApplicationCore;
 using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Obrezo.Hull.CSA_Plugin.Commands;
+using GALDALOR.Nauticus.Hull.CSA_Plugin.Commands;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
+using WorkspaceChangeAction = GALDALOR.Commons.Plugin.Messages.WorkspaceChangeAction;
 
 namespace GALDALOR.Obrezo.Hull.ApplicationMenu.ViewModel
 {

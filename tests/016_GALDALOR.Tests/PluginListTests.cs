@@ -1,0 +1,78 @@
+using System;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using GALDALOR.Commons.Plugin.Container;
+using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.Plugin.Service;
+using Xunit;
+
+namespace GALDALOR.Nauticus.Hull.Tests
+{
+    /// <summary>
+    /// The plugin list the program ships (Config/HullPluginComponents.xml beside the exe, named in its settings), opened
+    /// by the plugin service as 135's ComponentsHelper.LoadCommonComponents does. 104's type lookup reads all types of a
+    /// plugin assembly, which Mono can't do for assemblies that hold WPF views, so the shipped list's types are looked up
+    /// by name; plugins whose class holds a WPF view in a field can't be created under Mono.
+    /// </summary>
+    [Collection("Program")]
+    public class PluginListTests
+    {
+        private static readonly string[] WpfViewPlugins = { "ProfileEditorPlugin", "CompAndLoadsPlugin", "LongitudinalStrengthPlugin" };
+
+        [Fact]
+        public void ShippedList_NamesStorageAdaptersAndAPluginComponentBuiltBesideTheProgramForEachEntry()
+        {
+            // the file the program's settings name, as 135's main docking view takes it
+            var program = typeof(BootstrapperApp).Assembly.Location;
+            PluginServiceConfig.FileName = ConfigurationManager.OpenExeConfiguration(program).AppSettings.Settings["PluginConfigFile"].Value;
+            var service = new PluginService(null);
+            var config = service.OpenConfig();
+
+            Assert.Equal(config.StorageServiceConfig.ClientAdapterType, config.StorageServiceConfig.ClientAdapter.GetType().FullName);
+            Assert.Equal(config.StorageServiceConfig.ServerAdapterType, config.StorageServiceConfig.ServerAdapter.GetType().FullName);
+            var folder = Path.GetDirectoryName(program);
+            var entries = service.CommonCategory.ComponentTypes.Concat(config.Categories.SelectMany(c => c.ComponentTypes)).ToList();
+            Assert.Contains(entries, e => e.Name == "ApplicationMenuPlugin");
+            foreach (var entry in entries)
+            {
+                var file = Path.Combine(folder, entry.AssemblyName);
+                Assert.True(File.Exists(file), entry.AssemblyName + " is not beside the program");
+                var type = Assembly.LoadFrom(file).GetType(entry.FullTypeName);
+                Assert.True(type != null, entry.FullTypeName + " is not in " + entry.AssemblyName);
+                Assert.Contains(typeof(IPluginComponent), type.GetInterfaces());
+                if (!WpfViewPlugins.Contains(type.Name))
+                    Assert.IsType(type, Activator.CreateInstance(type));
+            }
+        }
+
+        [Fact]
+        public void ListNamingAMissingType_FailsWhenTheComponentsAreCreated()
+        {
+            // the shipped list cut to the FEA-model import (an assembly without WPF, which 104's lookup reads under Mono)
+            // and a type that assembly does not hold
+            var file = Path.GetTempFileName();
+            var config = PluginServiceConfig.OpenConfiguration();
+            var category = config.Categories.Single(c => c.Category == "Geometry");
+            category.ComponentTypes.RemoveAll(e => e.Name != "ImportFEAModelsPlugin");
+            category.ComponentTypes.Add(new ComponentTypeEntry("Missing", "GALDALOR.Commons.ImportExport.NoSuchPlugin", "201_GALDALOR.dll"));
+            config.Categories = new[] { category }.ToList();
+            PluginServiceConfig.SpecificConfigFile = file;
+            try
+            {
+                config.SaveConfiguration();
+                var opened = new PluginService(null).OpenConfig();
+
+                var error = Assert.Throws<Exception>(() => opened.UpdateComponents(opened.TypeDictionary));
+                Assert.Equal("GALDALOR.Commons.ImportExport.NoSuchPlugin not found in LoadedAssemblies!", error.Message);
+                Assert.Equal("ImportFEAModelsPlugin", opened.Categories.Single().ComponentTypes[0].Component.GetType().Name);
+            }
+            finally
+            {
+                PluginServiceConfig.SpecificConfigFile = null;
+                File.Delete(file);
+            }
+        }
+    }
+}
