@@ -1,23 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using OBBEBEX.Sesam.Commons.IO;
 using System.Windows;
 using System.Linq;
-using GALDALOR.HydroD.Analysis.JavaScript.SharedJsInterface;
-using GALDALOR.HydroD.Analysis.Support;
-using GALDALOR.HydroD.Analysis.Panelmodel;
-using GALDALOR.HydroD.Analysis.HydroAnalysis;
 using GALDALOR.HydroD.Analysis.Wadam;
-using GALDALOR.HydroD.ExDataFormats.Hull;
-using GALDALOR.HydroD.ExDataFormats.Wamit;
-using GALDALOR.HydroD.HydroData;
 using GALDALOR.HydroD.HydroModeling;
-using GALDALOR.HydroD.HydroModeling.HullModeling;
-using GALDALOR.HydroD.HydroModeling.MeshModeling;
-using GALDALOR.HydroD.Main.Tools;
-using GALDALOR.Pack.Server.Core;
-using GALDALOR.HydroD.HydroModeling.MultiBodyModel;
 
 namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 {
@@ -832,7 +819,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
             Dictionary<string, LoadTransferStructuralModelType> modelFileTypeDictionary = new Dictionary<string, LoadTransferStructuralModelType>();
             modelFileTypeDictionary.Add("WadamRunBeamStructuralModel", LoadTransferStructuralModelType.Beam);
             modelFileTypeDictionary.Add("WadamRunCompositeStructuralModel", LoadTransferStructuralModelType.Composite);
-            modelFileTypeDictionary.Add("WadamRunShellSolidStructuralModel", LoadTransferStructuralModelType.Shell);
+            modelFileTypeDictionary.Add("WadamRunShellSolidStructuralModel", LoadTransferStructuralModelType.ShellSolid);
 
             StringBuilder script = new StringBuilder();
             LoadTransferStructuralModelType modelFileType;
@@ -842,7 +829,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
                 // structuralLoadStatic without the extra gravity and inertia statements.
                 Translator.Workspace.WadamRunToStructuralModelTypeDict[conceptName] = modelFileType;
                 script.AppendLine(conceptName + ".LoadTransferStructuralModelType = LoadTransferStructuralModelType." + Enum.GetName(typeof(LoadTransferStructuralModelType), modelFileType) + ";");
-                if (modelFileType != LoadTransferStructuralModelType.Shell)
+                if (modelFileType != LoadTransferStructuralModelType.ShellSolid)
                 {
                     script.AppendLine(conceptName + ".LoadTransferIncludeInertia = true;");
                     AddAutoSetPropertyDict(conceptName, "LoadTransferIncludeInertia");
@@ -863,7 +850,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 
             LoadTransferStructuralModelType structuralModelType;
             if (Translator.Workspace.WadamRunToStructuralModelTypeDict.TryGetValue(conceptName, out structuralModelType)
-                && dataInfo.Equals("true") && structuralModelType != LoadTransferStructuralModelType.Shell)
+                && dataInfo.Equals("true") && structuralModelType != LoadTransferStructuralModelType.ShellSolid)
             {
                 script.AppendLine(conceptName + ".LoadTransferIncludeStaticGravity = true;");
                 script.AppendLine(conceptName + ".LoadTransferIncludeInertia = true;");
@@ -1276,8 +1263,8 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
             if (dataInfo.Equals("WadamRunStillWaterDrag"))
             {
                 // The enum value is formatted by its name through string.Format, so it produces
-                // the member name DragByExactPressures.
-                script.AppendLine(string.Format("{0}.{1} = {2}.{3};", conceptName, "NonlinearDragMethod", "NonlinearDragMethod", NonlinearDragMethod.DragByExactPressures));
+                // the member name ToStillWater.
+                script.AppendLine(string.Format("{0}.{1} = {2}.{3};", conceptName, "NonlinearDragMethod", "NonlinearDragMethod", NonlinearDragMethod.ToStillWater));
             }
             else
             {

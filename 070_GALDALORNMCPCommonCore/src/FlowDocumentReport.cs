@@ -121,6 +121,15 @@ namespace GALDALOR.NMCP.Common.Win
         }
 
         /// <summary>
+        /// Adds the picture in the file (a chart exported to a file) as a block at its own size.
+        /// </summary>
+        public static BlockUIContainer AddPicture(FlowDocument doc, string pictureFile)
+        {
+            using (var picture = File.OpenRead(pictureFile))
+                return AddPicture(doc, picture);
+        }
+
+        /// <summary>
         /// Adds the picture in the stream as a block shown in the given width and height.
         /// </summary>
         public static BlockUIContainer AddPicture(FlowDocument doc, Stream picture, double width, double height)

@@ -508,7 +508,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
                 }
                 if (toWhiteBlackPrint)
                 {
-                    chartCalculateResult.Series[0].MarkerShape = MarkerShape.Rectangle;
+                    chartCalculateResult.Series[0].MarkerShape = MarkerShape.Rect;
                     chartCalculateResult.Series[1].MarkerShape = MarkerShape.Triangle;
                     chartCalculateResult.Series[2].MarkerShape = MarkerShape.Diamond;
 

@@ -8,6 +8,7 @@ using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.ShaftFatigue.Data;
 using GALDALOR.NMCP.ShaftFatigue.Solver;
+using GALDALOR.NMCP.WorkflowManager.Win;
 
 namespace GALDALOR.NMCP.ShaftFatigue.Win
 {
@@ -354,7 +355,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
             dgvCases.Focus();
 
             InitialIceExtension();
-            _hasShaftFatigueIceLicence = Licence.HasShaftFatigueIceLicence();
+            _hasShaftFatigueIceLicence = Licence.HasShaftFatigueIceLicence(OID);
             wizardBaseInputData.HasShaftFatigueIceLicence = _hasShaftFatigueIceLicence;
             // Without the ice licence the ice result tab is removed. A file that still names an
             // ice class gets a notice instead of the ice results.

@@ -25,5 +25,15 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
             OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Item[]"));
             OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
+
+        /// <summary>
+        /// Sorts the items by the comparison and raises one Reset change.
+        /// </summary>
+        public void Sort(System.Comparison<T> comparison)
+        {
+            var items = new List<T>(Items);
+            items.Sort(comparison);
+            ReplaceRange(items);
+        }
     }
 }

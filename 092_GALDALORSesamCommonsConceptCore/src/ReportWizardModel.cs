@@ -7,6 +7,8 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
     {
         protected readonly Concept Source;
 
+        protected static string DefaultDataFieldX { get; set; }
+
         protected ReportWizardModel(Concept source)
         {
             this.Source = source;

@@ -1,5 +1,4 @@
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.RuleCalculationsInprocService;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin
 {

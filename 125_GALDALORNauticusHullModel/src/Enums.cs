@@ -327,7 +327,9 @@ namespace GALDALOR.Nauticus.Hull.Model
     public enum CSRHSagHogEnum
     {
         Sagging = 1,
-        Hogging = 2
+        Hogging = 2,
+        // the rules calculations plugin (106) defaults its IACS wave bending case to neither: no evidence for its code, appended
+        upright = 3
     }
 
     /// <summary>

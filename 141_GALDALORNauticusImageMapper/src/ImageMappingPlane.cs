@@ -12,6 +12,8 @@ namespace GALDALOR.Nauticus.ImageMapper
     {
         X,
         Y,
-        Z
+        Z,
+        // a Y (side) image seen from port, drawn mirrored in X (the drawing check, 279)
+        PortSide
     }
 }

@@ -20,8 +20,8 @@ using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Nauticus.HullGeometry.Figures;
 using DynamicGeometry;
 using GALDALOR.Commons.StructuralModel;
-using Drawing = DynamicGeometry.Drawing;
 using BezierSegment = GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.BezierSegment;
+using FunctionTypeLevel2 = GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionTypeLevel2;
 
 namespace GALDALOR.Nauticus.HullGeometry
 {
@@ -124,7 +124,7 @@ namespace GALDALOR.Nauticus.HullGeometry
 
             // AngleCode4 on both the outgoing end of the start point and the incoming end of the
             // end point means a straight polyline. Any other combination is drawn as a Bézier arc.
-            if (startPoint.AngleOutCode == EnumAngleCode.AngleCode4 && endPoint.AngleInCode == EnumAngleCode.AngleCode4)
+            if (startPoint.AngleOutCode == EnumAngleCode.StraightLine && endPoint.AngleInCode == EnumAngleCode.StraightLine)
             {
                 if (node1 == null || node2 == null)
                 {
@@ -236,7 +236,7 @@ namespace GALDALOR.Nauticus.HullGeometry
             for (int i = 1; i < nodes.Count; i++)
             {
                 CurvePoint newCP = curve.CurvePoints[i];
-                if (oldCP.AngleOutCode == EnumAngleCode.AngleCode4 && newCP.AngleInCode == EnumAngleCode.AngleCode4)
+                if (oldCP.AngleOutCode == EnumAngleCode.StraightLine && newCP.AngleInCode == EnumAngleCode.StraightLine)
                 {
                     GrGraphicsTrackableCurvePolyline line = new GrGraphicsTrackableCurvePolyline()
                     {
@@ -348,7 +348,7 @@ namespace GALDALOR.Nauticus.HullGeometry
                     // Straight or curved is decided by the same AngleCode4 rule as in
                     // CreateSegment. When the curve has no Projection2D, no edge is drawn between
                     // the points at all.
-                    if (oldCP.AngleOutCode == EnumAngleCode.AngleCode4 && newCP.AngleInCode == EnumAngleCode.AngleCode4)
+                    if (oldCP.AngleOutCode == EnumAngleCode.StraightLine && newCP.AngleInCode == EnumAngleCode.StraightLine)
                     {
                         var line = DynamicGeometry.Factory.CreatePolyline(drawing, new List<IFigure>
                                {
@@ -807,8 +807,8 @@ namespace GALDALOR.Nauticus.HullGeometry
 
         private static bool IsPolyline(UVSegment segment)
         {
-            return segment.StartNode.Value.CurvePoint.AngleOutCode == EnumAngleCode.AngleCode4 &&
-                   segment.EndNode.Value.CurvePoint.AngleInCode == EnumAngleCode.AngleCode4;
+            return segment.StartNode.Value.CurvePoint.AngleOutCode == EnumAngleCode.StraightLine &&
+                   segment.EndNode.Value.CurvePoint.AngleInCode == EnumAngleCode.StraightLine;
         }
 
         private static List<IFigure> AddSegments(Drawing drawing, List<IFigure> figures, Dictionary<UVSegment, bool> segmentsToAdd)

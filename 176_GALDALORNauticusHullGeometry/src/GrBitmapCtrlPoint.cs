@@ -1,6 +1,7 @@
 namespace GALDALOR.Nauticus.HullGeometry
 {
     using DynamicGeometry;
+    using Drawing = DynamicGeometry.Drawing;
     using System;
     using System.Xml;
     using System.Xml.Linq;

@@ -1,9 +1,6 @@
 using DynamicGeometry;
 using GALDALOR.Nauticus.HullGeometry.Styles;
-using GALDALOR.Nauticus.HullGeometry.Serialize;
 using GALDALOR.Nauticus.ImageMapper;
-using GALDALOR.Nauticus.Hull.CrossSection.Plugin;
-using GALDALOR.Nauticus.Hull.CrossSection.Plugin.HistoryCommands;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using System.Windows;
 using System.Windows.Controls;

@@ -591,7 +591,7 @@ namespace GALDALOR.HydroD.Analysis
   /// <summary>
   /// Holds analysis preferences keyed by AnalysisPreferenceKeys.
   /// </summary>
-  public class AnalysisPreferenceModel : PreferenceModel
+  public partial class AnalysisPreferenceModel : PreferenceModel
   {
     /// <summary>
     /// Reads true whatever was assigned, because the setter keeps nothing.
@@ -673,7 +673,7 @@ namespace GALDALOR.HydroD.Analysis
     }
   }
 
-  public class StabilityAnalysisPlotWizardModel : PlotWizardModel
+  public partial class StabilityAnalysisPlotWizardModel : PlotWizardModel
   {
     /// <summary>
     /// The setter is private, so callers cannot swap out the list; the getter returns null, so code

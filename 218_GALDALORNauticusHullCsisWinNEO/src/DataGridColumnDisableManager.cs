@@ -21,6 +21,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
         public void AddDisableColumns(object[] values, params string[] columnNames) { Add(_disableRules, values, columnNames); }
         public void AddReadOnlyColumns(object[] values, params string[] columnNames) { Add(_readOnlyRules, values, columnNames); }
+        public void AddEnableColumns(object[] values, params string[] columnNames) { Add(_enableRules, values, columnNames); }
 
         public void GetDisableColumns(object value, List<string> columnNames) { Get(_disableRules, value, columnNames); }
         public void GetEnableColumns(object value, List<string> columnNames) { Get(_enableRules, value, columnNames); }

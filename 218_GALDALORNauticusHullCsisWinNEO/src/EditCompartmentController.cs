@@ -193,6 +193,19 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 attrs.Columns.Add(column, typeof(string), "Parent(CCompLoad_CCompLoadAttr)." + column);
         }
 
+        /// <summary>The CSIS id of the compartment the host had selected; it is selected again once the tool is entered.</summary>
+        public string SelectedCompartmentId { get; set; }
+
+        /// <summary>After the tool is entered, the compartment the host had selected is the cross-section model's selection.</summary>
+        public void AfterEnter()
+        {
+            int id;
+            if (CrossSectionComponent == null || !int.TryParse(SelectedCompartmentId, out id))
+                return;
+            CrossSectionComponent.Commands.SelectedObjects.Clear();
+            CrossSectionComponent.Commands.AddSelected(id, EnumSelectType.Compartment);
+        }
+
         /// <summary>Ends the editing: the temporary table and the changes not written back are dropped.</summary>
         public void Leave()
         {

@@ -11,8 +11,10 @@ namespace GALDALOR.ShipRules.Common
         Plates = 0,
         Frames = 1,
         IceStringers = 2,
-        WebFrames = 3
-
+        WebFrames = 3,
+        // names the hull geometry figures (176) use
+        Polar = 4,
+        NonPolar = 5,
     }
 
    
@@ -45,5 +47,11 @@ namespace GALDALOR.ShipRules.Common
         SpecialRegionBIC1BowAndBalticIce1AF = 17,
         SpecialRegionBIC1BowAndBalticIce1AF_LowerBow = 18,
         SpecialRegionBalticIce1AF1BC_SternBottom = 19,
+        // names the hull geometry figures (176) use
+        BottomStem = 20,
+        BottomCives = 21,
+        BottomFlat = 22,
+        StemBow = 23,
+        BottomStiff = 24,
     }
 }

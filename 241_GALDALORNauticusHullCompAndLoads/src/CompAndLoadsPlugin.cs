@@ -14,7 +14,6 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin
     using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.UserControls;
     using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.ViewModels;
     using GALDALOR.Nauticus.Hull.CsisModel;
-    using GALDALOR.Nauticus.Hull.Model.ComponentBase;
     using GALDALOR.Nauticus.ShipData.Plugin.Model;
 
     /// <summary>
@@ -221,7 +220,7 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin
             // and is not reset to defaults.
             if (item == null && pluginWorkspace != null)
             {
-                item = pluginWorkspace.CreateConcept<CompAndLoads>();
+                item = workspaceService.CreateConcept<CompAndLoads>(pluginWorkspace);
                 item.FileName = "CompAndLoads.xml";
                 if (pluginWorkspace.UseSharedShipDataAndLibraries)
                 {
@@ -232,7 +231,7 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin
                 }
                 else
                 {
-                    item.StorageLevel = StorageLevel.Local;
+                    item.StorageLevel = StorageLevel.WorkspaceDefined;
                 }
 
                 // Defaults are loaded after the storage level is set, so the new concept starts

@@ -653,6 +653,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
         Bulkhead_HatchInnB_SB,
         Bulkhead_Hatch_AS,
         Bulkhead_Hatch_SB,
+        // names the hull geometry figures (176) use
+        BottomShellTransition,
+        SheerStrakeTransition,
+        TopSideTransitionLevel2Stiffeners,
     }
 
     /// <summary>

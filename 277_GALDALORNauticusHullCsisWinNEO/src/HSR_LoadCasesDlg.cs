@@ -198,7 +198,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 foreach (HSRLoadCaseEntry e in loadCasesSource)
                 {
                     // ZeroBMIV and Optimal are never offered as rows.
-                    if (e.LoadCase != HSRLoadCaseEnum.ZeroBMIV && e.LoadCase != HSRLoadCaseEnum.Optimal)
+                    if (e.LoadCase != (int)HSRLoadCaseEnum.ZeroBMIV && e.LoadCase != (int)HSRLoadCaseEnum.Optimal)
                     {
                         loadCases.Add(e.DisplayString);
                     }
@@ -404,7 +404,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             switch (enableCode)
             {
                 //---------------------------------------------------------------------------
-                case EnableCode.Enabled:
+                case EnableCode.Enable:
                     {
                         Color backColor = dataGridViewLC.DefaultCellStyle.BackColor;
                         Color foreColor = dataGridViewLC.DefaultCellStyle.ForeColor;
@@ -426,7 +426,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     }
 
                 //---------------------------------------------------------------------------
-                case EnableCode.Disabled:
+                case EnableCode.Disable:
                     {
                         Color backColor = Color.FromArgb(238, 238, 238);
                         // The text color equals the background, so a disabled value is hidden
@@ -450,7 +450,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     }
 
                 //---------------------------------------------------------------------------
-                case EnableCode.ReadAndSelectable:
+                case EnableCode.ReadOnly:
                     {
                         Color backColor = Color.FromArgb(238, 238, 238);
                         // Unlike Disabled, the value stays visible in dark grey and can be
@@ -511,15 +511,15 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // Enable wins over disable when both are requested for a column.
                 if (columnsToDisableNames.Contains(cell.OwningColumn.Name) && !columnsToEnableNames.Contains(cell.OwningColumn.Name))
                 {
-                    EnableCell(cell, EnableCode.Disabled);
+                    EnableCell(cell, EnableCode.Disable);
                 }
                 else if (columnsThatShouldBeReadNames.Contains(cell.OwningColumn.Name))
                 {
-                    EnableCell(cell, EnableCode.ReadAndSelectable);
+                    EnableCell(cell, EnableCode.ReadOnly);
                 }
                 else
                 {
-                    EnableCell(cell, EnableCode.Enabled);
+                    EnableCell(cell, EnableCode.Enable);
                 }
             }
         }
@@ -573,7 +573,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     // The name column is left as it is so it stays read-only.
                     if (column != colName)
                     {
-                        EnableCell(cell, EnableCode.Enabled);
+                        EnableCell(cell, EnableCode.Enable);
                     }
                 }
             }

@@ -108,7 +108,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin
           _commands.DrawingHost.Clear();
         }
       }
-      else if (e.Action == WorkspaceChangeAction.ItemSelected)
+      else if (e.Action == WorkspaceChangeAction.CurrentItemChanged)
       {
         if(DrawingCheck.GetCurrentInstance() == null &&
             _commands != null && _commands.DrawingHost != null &&

@@ -45,6 +45,11 @@ namespace GALDALOR.Commons.GenericDataControl
     #region Properties
 
     /// <summary>
+    ///   The AutoPropertyChangeRefresh value that refreshes the whole view when the entry changes.
+    /// </summary>
+    public const string trueExpression = "true";
+
+    /// <summary>
     ///   A header for this group.
     /// </summary>
     public string GroupHeader { get; set; }

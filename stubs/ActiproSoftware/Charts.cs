@@ -16,7 +16,7 @@ namespace ActiproSoftware.Windows.Controls.Charts
 
     public enum LegendVerticalPosition { Top, Center, Bottom }
 
-    public enum ChartMarkerShapeKind { Circle, Square, Diamond, Triangle, SolidDiamond, Hexagon, Ellipse, Pentagon, Star, Trapezoid }
+    public enum ChartMarkerShapeKind { Circle, Square, Diamond, Triangle, SolidDiamond, Hexagon, Ellipse, Pentagon, Star, Trapezoid, Cross }
 
     /// <summary>When the labels of data points show.</summary>
     public enum LabelVisibility { Never, Always, Hover }

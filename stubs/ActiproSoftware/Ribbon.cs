@@ -48,7 +48,7 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
             QuickAccessToolBarItems = new ObservableCollection<object>();
         }
 
-        public TabCollection Tabs { get; private set; }
+        public TabCollection Tabs { get; }
 
         public ObservableCollection<ContextualTabGroup> ContextualTabGroups { get; private set; }
 

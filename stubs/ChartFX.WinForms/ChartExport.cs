@@ -15,7 +15,8 @@ namespace ChartFX.WinForms
         Bmp,
         Emf,
         Text,
-        EMF
+        EMF,
+        Jpg
     }
 
     public partial class Axis

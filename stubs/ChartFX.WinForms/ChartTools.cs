@@ -21,6 +21,8 @@ namespace ChartFX.WinForms
     public class Title
     {
         public string Text { get; set; }
+
+        public System.Drawing.Font Font { get; set; }
     }
 
     public partial class GridLine
@@ -31,6 +33,8 @@ namespace ChartFX.WinForms
     public class AxisGrids
     {
         public GridLine Major { get; } = new GridLine();
+
+        public GridLine Minor { get; } = new GridLine();
     }
 
     public partial class Axis

@@ -148,6 +148,8 @@ namespace DynamicGeometry
             var offset = coordinates.Minus(previous);
             foreach (var m in figures) m.MoveTo(m.Coordinates.Plus(offset));
             Drawing.Recalculate();
+            var moved = figures.OfType<IFigure>().ToList();
+            Drawing.RaiseFigureCoordinatesChanged(moved.Concat(DependencyAlgorithms.FindDescendants<IFigure>(f => f.Dependents, moved)).Distinct());
         }
 
         /// <summary>Shows the pointer's drawing coordinates as the canvas tooltip; true when one is shown.</summary>
@@ -336,5 +338,53 @@ namespace GuiLabs.Undo
         public List<object> History { get; } = new List<object>();
 
         public void RecordAction(object action) => History.Add(action);
+
+        private readonly Stack<KeyValuePair<Action, Action>> done = new Stack<KeyValuePair<Action, Action>>();
+        private readonly Stack<KeyValuePair<Action, Action>> undone = new Stack<KeyValuePair<Action, Action>>();
+
+        /// <summary>Whether an action is being done, undone or redone now.</summary>
+        public bool ActionIsExecuting { get; private set; }
+
+        public bool CanUndo => done.Count > 0;
+
+        public bool CanRedo => undone.Count > 0;
+
+        /// <summary>Sets the value as an undoable action.</summary>
+        public void SetProperty(DynamicGeometry.IValueProvider value, object newValue)
+        {
+            var oldValue = value.GetValue<object>();
+            var action = new KeyValuePair<Action, Action>(() => value.SetValue(newValue), () => value.SetValue(oldValue));
+            Run(action, true);
+            done.Push(action);
+            undone.Clear();
+        }
+
+        public void Undo()
+        {
+            var action = done.Pop();
+            Run(action, false);
+            undone.Push(action);
+        }
+
+        public void Redo()
+        {
+            var action = undone.Pop();
+            Run(action, true);
+            done.Push(action);
+        }
+
+        public void Clear()
+        {
+            done.Clear();
+            undone.Clear();
+            History.Clear();
+        }
+
+        private void Run(KeyValuePair<Action, Action> action, bool forward)
+        {
+            ActionIsExecuting = true;
+            try { (forward ? action.Key : action.Value)(); }
+            finally { ActionIsExecuting = false; }
+        }
     }
 }

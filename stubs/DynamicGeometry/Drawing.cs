@@ -82,6 +82,17 @@ namespace DynamicGeometry
 
         public double ToLogical(double length) => length / UnitLength;
 
+        public Rect ToLogical(Rect physical) => new Rect(ToLogical(physical.TopLeft), ToLogical(physical.BottomRight));
+
+        /// <summary>The corners of the view in drawing coordinates, to show the same part again with SetPreviousViewport.</summary>
+        public Point[] GetPositionCoordinates() => LogicalViewportVertices;
+
+        public void SetPreviousViewport(Point[] viewport)
+        {
+            Extent = new Rect(viewport[0], viewport[2]);
+            Fit();
+        }
+
         /// <summary>
         /// Fits the view to the extent shown: from -width to width across, 0 to height up (both sides when symmetric);
         /// without width and height, the extent set before. The margins, in per cent of its height, widen it above and below.
@@ -180,6 +191,26 @@ namespace DynamicGeometry
 
         public CoordinateGrid CoordinateGrid { get; } = new CoordinateGrid();
 
+        /// <summary>The undoable edits done on the drawing.</summary>
+        public GuiLabs.Undo.ActionManager ActionManager { get; } = new GuiLabs.Undo.ActionManager();
+
+        public event Action<Behavior> BehaviorChanged;
+
+        /// <summary>Raised after figures were dragged to new coordinates.</summary>
+        public event EventHandler<FigureCoordinatesChangedEventArgs> FigureCoordinatesChanged;
+
+        public void RaiseFigureCoordinatesChanged(IEnumerable<IFigure> figures) =>
+            FigureCoordinatesChanged?.Invoke(this, new FigureCoordinatesChangedEventArgs { Figures = figures.ToList() });
+
+        public class FigureCoordinatesChangedEventArgs : EventArgs
+        {
+            public IList<IFigure> Figures { get; set; }
+        }
+
+        public void AddFigureAndDependencies(IFigure figure) => Actions.AddFigureAndDependencies(this, figure);
+
+        public void RemoveMany(IEnumerable<IFigure> figures) => Actions.RemoveMany(this, figures);
+
         private Behavior behavior;
 
         /// <summary>What the pointer does; setting it stops the former one.</summary>
@@ -191,6 +222,7 @@ namespace DynamicGeometry
                 behavior?.Stopping();
                 behavior = value;
                 if (behavior != null) behavior.Drawing = this;
+                BehaviorChanged?.Invoke(behavior);
             }
         }
 
@@ -208,6 +240,9 @@ namespace DynamicGeometry
         public IEnumerable<IFigure> GetSelectedFigures() => Figures.Where(f => f.Selected).ToList();
 
         public void RaiseSelectionChanged() => SelectionChanged?.Invoke(this, EventArgs.Empty);
+
+        /// <summary>Tells that the selection is now the given figures (the listeners read it back from the drawing).</summary>
+        public void RaiseSelectionChanged(IEnumerable<IFigure> selection) => RaiseSelectionChanged();
 
         /// <summary>Recalculates and redraws every figure, dependencies first.</summary>
         public void Recalculate()
@@ -239,7 +274,23 @@ namespace DynamicGeometry
 
     public class DrawingControl
     {
-        public Drawing Drawing { get; set; } = new Drawing();
+        private Drawing drawing = new Drawing();
+
+        /// <summary>Setting another drawing detaches the old one and attaches the new one.</summary>
+        public Drawing Drawing
+        {
+            get => drawing;
+            set
+            {
+                DrawingDetach?.Invoke(drawing);
+                drawing = value;
+                DrawingAttach?.Invoke(value);
+            }
+        }
+
+        public event Action<Drawing> DrawingAttach;
+
+        public event Action<Drawing> DrawingDetach;
     }
 
     /// <summary>The control showing a drawing.</summary>
@@ -248,6 +299,12 @@ namespace DynamicGeometry
         public DrawingControl DrawingControl { get; } = new DrawingControl();
 
         public Drawing CurrentDrawing => DrawingControl.Drawing;
+
+        public bool ShowGridLines
+        {
+            get => CurrentDrawing.CoordinateGrid.GridLines.Visible;
+            set => CurrentDrawing.CoordinateGrid.GridLines.Visible = value;
+        }
 
         /// <summary>Starts a new, empty drawing.</summary>
         public void Clear() => DrawingControl.Drawing = new Drawing();

@@ -21,7 +21,7 @@ namespace DynamicGeometry
         IEnumerable<IFigure> Dependents { get; }
         bool Visible { get; set; }
         bool Selected { get; set; }
-        bool Locked { get; }
+        bool Locked { get; set; }
         bool Enabled { get; set; }
         IFigureStyle Style { get; set; }
         string Name { get; set; }
@@ -711,6 +711,9 @@ namespace DynamicGeometry
         protected override TextBlock CreateShape() => new TextBlock();
 
         public TextBlock TextBlock => Shape;
+
+        /// <summary>The highlight of a selected label (here the text block's background).</summary>
+        protected TextBlock selection => Shape;
 
         /// <summary>The text as shown (the Text with its expressions worked out; here the Text itself).</summary>
         public string ProcessedText

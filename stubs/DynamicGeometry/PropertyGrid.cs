@@ -35,6 +35,17 @@ namespace DynamicGeometry
     /// <summary>A property of an object (its Parent), read and set through reflection.</summary>
     public class PropertyValue : IValueProvider
     {
+        public PropertyValue()
+        {
+        }
+
+        /// <summary>The property of that name of the object.</summary>
+        public PropertyValue(string propertyName, object parent)
+        {
+            Parent = parent;
+            Property = parent.GetType().GetProperty(propertyName);
+        }
+
         public PropertyInfo Property { get; set; }
 
         public object Parent { get; set; }

@@ -25,6 +25,9 @@ namespace DynamicGeometry
 
         public bool EnableSnapToStiff { get; set; } = true;
 
+        /// <summary>Whether the behaviours' hint texts are kept from showing.</summary>
+        public bool HideHints { get; set; }
+
         /// <summary>Whether a selected point is drawn larger.</summary>
         public static bool ChangePointAppearanceWhenSelected { get; set; } = true;
 

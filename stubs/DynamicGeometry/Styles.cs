@@ -97,10 +97,13 @@ namespace DynamicGeometry
 
         public double FontSize { get; set; } = 12;
 
+        public bool Italic { get; set; }
+
         protected override void ApplyToWpfStyle(Style existingStyle, IFigure figure)
         {
             existingStyle.Setters.Add(new Setter(System.Windows.Controls.TextBlock.ForegroundProperty, new SolidColorBrush(Color)));
             existingStyle.Setters.Add(new Setter(System.Windows.Controls.TextBlock.FontSizeProperty, FontSize));
+            if (Italic) existingStyle.Setters.Add(new Setter(System.Windows.Controls.TextBlock.FontStyleProperty, FontStyles.Italic));
         }
     }
 
@@ -166,6 +169,14 @@ namespace DynamicGeometry
         public void AddDefaultStyles() => _styles.AddRange(new IFigureStyle[] { new LineStyle(), new ShapeStyle(), new PointStyle() });
 
         /// <summary>The style already held under the given style's name, else the given one, now held.</summary>
+        public IEnumerable<T> GetStyles<T>() => _styles.OfType<T>();
+
+        /// <summary>The style the manager gives a figure of that kind (the first compatible one).</summary>
+        public IFigureStyle AssignDefaultStyle(IFigure figure) => GetCompatibleStyles(GetStyleType(figure.GetType())).FirstOrDefault();
+
+        /// <summary>As FindExistingOrAddNew(style); the flag tells whether to add a copy of the style rather than the style itself.</summary>
+        public IFigureStyle FindExistingOrAddNew(IFigureStyle style, bool addCopy) => FindExistingOrAddNew(addCopy ? style.Clone() : style);
+
         public IFigureStyle FindExistingOrAddNew(IFigureStyle style)
         {
             var existing = _styles.FirstOrDefault(s => s == style || (style.Name != null && s.Name == style.Name));

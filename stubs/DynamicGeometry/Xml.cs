@@ -35,6 +35,11 @@ namespace DynamicGeometry
     {
         public static MEFHost Instance { get; } = new MEFHost();
 
+        /// <summary>Lets saved drawings name the types of T's assembly; Assemblies holds every loaded one, so T's already.</summary>
+        public void RegisterExtensionAssemblyFromType<T>()
+        {
+        }
+
         public SerializationService SerializationService { get; } = new SerializationService();
 
         /// <summary>The assemblies whose figure and style types saved drawings may name: those loaded now.</summary>

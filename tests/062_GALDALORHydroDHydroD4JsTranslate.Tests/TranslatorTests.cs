@@ -168,6 +168,38 @@ namespace GALDALORHydroDHydroD4JsTranslate.Tests
             Assert.Equal(Tuple.Create(0, 0), Translator.GetHydroD4JsVersion("// something else"));
         }
 
+        [Fact]
+        public void Translate_SetsUpAWadamAnalysisFromAWadamRun()
+        {
+            var result = Translate(
+                Header,
+                ConceptBlock.Seperator,
+                "WadamRun1 = WadamRun();",
+                "WadamRun1.setHydroModel(HydroModel1);",
+                "WadamRun1.setModelFileType(WadamRunBeamStructuralModel);",
+                "WadamRun1.structuralLoadStatic(true);",
+                "WadamRun1.setSurfaceType(WadamRunStillWaterDrag);",
+                "WadamRun1.setWaveType(WadamRunIncidentWave);",
+                ConceptBlock.Seperator,
+                "WadamRun2 = WadamRun();",
+                "WadamRun2.setModelFileType(WadamRunShellSolidStructuralModel);",
+                "WadamRun2.structuralLoadStatic(true);",
+                "WadamRun2.setSurfaceType(WadamRunLinearizedDrag);");
+
+            var lines = Lines(result.HydroD5Scripts);
+            Assert.Contains("WadamRun1 = new WadamAnalysis(Analyses, \"WadamRun1\");", lines);
+            Assert.Contains("WadamRun1.HydroModel = HydroModel1;", lines);
+            Assert.Contains("WadamRun1.HydroModelBoundaryType = BoundaryType.Floating;", lines);
+            Assert.Contains("WadamRun1.LoadTransferStructuralModelType = LoadTransferStructuralModelType.Beam;", lines);
+            // a beam model takes static gravity and inertia with its static load; a shell model does not
+            Assert.Contains("WadamRun1.LoadTransferIncludeStaticGravity = true;", lines);
+            Assert.Contains("WadamRun1.NonlinearDragMethod = NonlinearDragMethod.ToStillWater;", lines);
+            Assert.Contains("WadamRun1.WaveType = WaveType.IncidentWave;", lines);
+            Assert.Contains("WadamRun2.LoadTransferStructuralModelType = LoadTransferStructuralModelType.ShellSolid;", lines);
+            Assert.DoesNotContain("WadamRun2.LoadTransferIncludeStaticGravity = true;", lines);
+            Assert.Contains("WadamRun2.NonlinearDragMethod = NonlinearDragMethod.ToLinearizedSurface;", lines);
+        }
+
         private TranslationResult Translate(params string[] lines)
         {
             return new Translator(Write("export.js", lines), folder).Translate();

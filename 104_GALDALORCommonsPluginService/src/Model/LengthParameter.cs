@@ -175,5 +175,10 @@ namespace GALDALOR.Commons.Plugin.Service.Model
         {
             return lp1.Value < d2;
         }
+
+        public static LengthParameter operator /(LengthParameter lp, double divisor)
+        {
+            return new LengthParameter(lp.ValueInMeter / divisor);
+        }
     }
 }

@@ -240,6 +240,32 @@ namespace GALDALOR.Commons.Plugin.Service.Model
         }
 
         /// <summary>
+        /// The filters of the 2D drawings: the presets' entries and, visible and selectable, the kinds of figures the
+        /// drawings hit-test (nodes, segments, cut-outs, plates, seams, stiffeners, spans, cells and connections).
+        /// </summary>
+        public static ViewFilterContext Create2D()
+        {
+            var context = new ViewFilterContext();
+            foreach (var itemType in new[] { SelectionFilterEnum.CutOut, SelectionFilterEnum.Node, SelectionFilterEnum.Plate,
+                SelectionFilterEnum.Segment, SelectionFilterEnum.Stiffener, SelectionFilterEnum.TrvStiffener, SelectionFilterEnum.Compartment,
+                SelectionFilterEnum.Epp, SelectionFilterEnum.TrvBulkPlate, SelectionFilterEnum.TrvBulkPlateStiffener, SelectionFilterEnum.TrvBulkEpp,
+                SelectionFilterEnum.TrvSurfaceGeometry, SelectionFilterEnum.TrvSurfaceScantlings, SelectionFilterEnum.TrvBulkPlateSeam,
+                SelectionFilterEnum.Connections, SelectionFilterEnum.PlateStiffenerSpanPlateIntersection, SelectionFilterEnum.PlateCell,
+                SelectionFilterEnum.PlateCellStiffenerSpanPlateIntersection, SelectionFilterEnum.Volume })
+            {
+                context.Entries.Add(new ViewFilterEntry
+                {
+                    ItemType = itemType,
+                    LabelVisisbilityMode = LabelVisisbilityMode.Never,
+                    Selectable = true,
+                    Visible = true
+                });
+            }
+
+            return context;
+        }
+
+        /// <summary>
         /// Returns the first entry whose type matches, so if a type appears twice the later
         /// duplicate is never found. Returns null when the type is absent, and callers that
         /// dereference the result directly will then throw NullReferenceException.

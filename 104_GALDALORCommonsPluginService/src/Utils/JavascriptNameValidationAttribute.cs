@@ -25,5 +25,7 @@ namespace GALDALOR.Commons.Plugin.Service.Utils
             var name = value as string;
             return string.IsNullOrEmpty(name) || (Identifier.IsMatch(name) && !Keywords.Contains(name));
         }
+
+        public static bool IsKeyword(string name) => Keywords.Contains(name);
     }
 }

@@ -1,6 +1,6 @@
 using System.Resources;
 using System.Collections.ObjectModel;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model.RulesData;
+using static GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model.RulesData;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
 using GALDALOR.Commons.ModelCore;
 

@@ -34,7 +34,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
         public override bool IsEnabled()
         {
             ShipData.Plugin.Model.ShipData shipDataConcept = null;
-            IWorkspaceService workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+            IWorkspaceService workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
             if (workspaceService != null && (workspaceService.CurrentWorkspace != null))
             {
                 // The cast throws InvalidCastException if the current workspace is not a

@@ -23,7 +23,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
         public override bool IsEnabled()
         {
             ShipData.Plugin.Model.ShipData shipDataConcept=null;
-            GALDALOR.Commons.Plugin.Service.IWorkspaceService workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>();
+            GALDALOR.Commons.Plugin.Service.IWorkspaceService workspaceService = ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>();
             if (workspaceService != null && (workspaceService.CurrentWorkspace != null))
             {
                 // The cast throws InvalidCastException if the current workspace is not a

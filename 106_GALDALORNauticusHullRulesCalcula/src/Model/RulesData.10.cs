@@ -131,24 +131,24 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		            mRSA, mZPos.ValueInMeter,
 		            mRuYacht_CPType, side, surface, mAlpha,
 		            mLength.ValueInMeter, mBsuperstructure.ValueInMeter, mBslash.ValueInMeter,
-		            ref localPressure, ref localPStat, ref localPDyn,
-		            ref errorCode, messageLog);
+		            out localPressure, out localPStat, out localPDyn,
+		            out errorCode, messageLog);
 
-		        OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_2_1_Cp(isExpanded, mRuYacht_CPType, mLength.ValueInMeter, ref localCP, ref errorCode, messageLog);
+		        OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_2_1_Cp(isExpanded, mRuYacht_CPType, mLength.ValueInMeter, out localCP, out errorCode, messageLog);
 
 		        OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_kF_cZ(isExpanded,
 		          mScantLen.ValueInMeter, mXdL, mCB,
 		          mRuYacht_T.ValueInMeter, mV0, mZPos.ValueInMeter, mRSA,
 		          side,
 		          mAlpha,
-		          ref localCF, ref localCZ,
-		          ref errorCode, messageLog);
+		          out localCF, out localCZ,
+		          out errorCode, messageLog);
 
 		        OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_n1_n2_n3(isExpanded,
 		          mScantLen.ValueInMeter, mXdL, mRuYacht_T.ValueInMeter, mZPos.ValueInMeter, surface, mRSA,
 		          mBsuperstructure.ValueInMeter, mBslash.ValueInMeter,
-		          ref localN1, ref localN2, ref localN3, ref localN4,
-		          ref errorCode, messageLog);
+		          out localN1, out localN2, out localN3, out localN4,
+		          out errorCode, messageLog);
 
 
 		        // The bow door row is labelled with both the bow door and stem names, but its
@@ -231,7 +231,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		    gamma = 1.0;
 		    // Smallest p
 		    OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_2_2_PBK(isExpanded,
-		      mScantLen.ValueInMeter, mXdL, ref localPressure, ref errorCode, messageLog);
+		      mScantLen.ValueInMeter, mXdL, out localPressure, out errorCode, messageLog);
 
 		    // mPBK is taken from the last value that PBK wrote into localPressure, which the loop
 		    // no longer uses.
@@ -294,18 +294,18 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		        OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_3_1_PT1up(isExpanded, mScantLen.ValueInMeter, mXdL, mCB, mV0, mBreadth.ValueInMeter, mDepth.ValueInMeter, mRSA, mZPos.ValueInMeter,
 		                                                          mRuYacht_RollStability, mN_years, mH1SlashTank.ValueInMeter, mRhoTank,
 		                                                          mDeltaPTank,
-		                                                          ref localPT1up, ref localPT1stat, ref localPT1dyn, ref localAz,
-		                                                         ref localH1,
-		                                                          ref errorCode, messageLog);
+		                                                          out localPT1up, out localPT1stat, out localPT1dyn, out localAz,
+		                                                         out localH1,
+		                                                          out errorCode, messageLog);
 		        OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_3_2_PT2(isExpanded, mZPos.ValueInMeter, mH2SlashTank.ValueInMeter, mRhoTank, mDeltaPTank,
-		                                                          ref localPT2Total, ref localPT2, ref localPT2dyn, ref localH2,
-		                                                          ref errorCode, messageLog);
+		                                                          out localPT2Total, out localPT2, out localPT2dyn, out localH2,
+		                                                          out errorCode, messageLog);
 		        OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_3_3_PT3(isExpanded, mScantLen.ValueInMeter, mXdL, mCB, mV0, mBreadth.ValueInMeter, mDepth.ValueInMeter, mRSA, mZPos.ValueInMeter, mRuYacht_RollStability, mN_years, mH3SlashTank.ValueInMeter, mRhoTank, mDeltaPTank,
-		                                                          ref localPT3, ref localPT3stat, ref localPT3dyn, ref localAzPT3, ref localH3,
-		                                                          ref errorCode, messageLog);
+		                                                          out localPT3, out localPT3stat, out localPT3dyn, out localAzPT3, out localH3,
+		                                                          out errorCode, messageLog);
 		        OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_3_4_PWT(isExpanded, mTDammage.ValueInMeter, mZPos.ValueInMeter,
-		                                                         ref localPWT, ref localPWT_stat, ref localPWT_dyn,
-		                                                         ref errorCode, messageLog);
+		                                                         out localPWT, out localPWT_stat, out localPWT_dyn,
+		                                                         out errorCode, messageLog);
 
 
 		        // The PT1 rows use a factor of 1.4, and PT2, PT3 and PWT use 1.05. For example,
@@ -428,8 +428,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		               in Enum.GetValues(typeof (RuYachtDeckTypeClass.ERuYachtDeckType)))
 		        {
 		          OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_4_2_PDstat(isExpanded, (int) localRuYachtDeck,
-		                                                                    ref localPDstat,
-		                                                                    ref errorCode, messageLog);
+		                                                                    out localPDstat,
+		                                                                    out errorCode, messageLog);
 		          // The deck selector given to PD is fixed at 2 for every deck type. Only the
 		          // static part changes from deck to deck.
 		          int mRuYacht_Deck = 2;
@@ -440,8 +440,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		          OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_4_2_PD(isExpanded, mScantLen.ValueInMeter, mXdL,
 		                                                              mCB, mV0, mRSA, mZPos.ValueInMeter, mRuYacht_Deck,
 		                                                              mN_years, Math.Max(localPDstat, mPDstat),
-		                                                              ref localPD, ref localPDdyn, ref localAz,
-		                                                              ref errorCode, messageLog);
+		                                                              out localPD, out localPDdyn, out localAz,
+		                                                              out errorCode, messageLog);
 
 		          RuYacht_DeckLoadTable.Add(new Rule_Load
 		                                    {
@@ -455,7 +455,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		          // Only the weather deck row is copied to fields. mPDstat_UsedForCalculation
 		          // keeps the value after taking the larger of the two, and mPDstat_Result keeps
 		          // the rule value alone.
-		          if (localRuYachtDeck == RuYachtDeckTypeClass.ERuYachtDeckType.WeatherDeck)
+		          if (localRuYachtDeck == RuYachtDeckTypeClass.ERuYachtDeckType.General)
 		            {
 		              mPD = localPD;
 		              mPDdyn = localPDdyn;
@@ -490,8 +490,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		      OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_4_3_FE(isExpanded, mScantLen.ValueInMeter, mXdL, mCB, mV0,
 		                                                      mRSA, mZPos.ValueInMeter, mRuYacht_WheelBody,
 		                                                      mN_years,
-		                                                      localFEstatWheel, ref localFEWheel, ref localFEdynWheel,
-		                                                      ref errorCode, messageLog);
+		                                                      localFEstatWheel, out localFEWheel, out localFEdynWheel,
+		                                                      out errorCode, messageLog);
 
 		      // The vehicle and helicopter branches write the same wheel fields, so they hold
 		      // whichever branch ran last.
@@ -535,8 +535,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		      OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_3_4_3_FE(isExpanded, mScantLen.ValueInMeter, mXdL, mCB, mV0,
 		                                                      mRSA, mZPos.ValueInMeter, mRuYacht_HelicopterBody,
 		                                                      mN_years,
-		                                                      localFEstatWheel, ref localFEWheel, ref localFEdynWheel,
-		                                                      ref errorCode, messageLog);
+		                                                      localFEstatWheel, out localFEWheel, out localFEdynWheel,
+		                                                      out errorCode, messageLog);
 
 		      mFEWheel = localFEWheel;
 		      mFEdynWheel = localFEdynWheel;
@@ -562,7 +562,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
 		  // Each call sets errorCode and localTmin again, so every result has to be copied out
 		  // before the next call.
-		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_4_tmin(1, (int) ERuYachtTmin.Keel,
+		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_4_tmin(1, (int) RuYachtTminElementTypeClass.ERuYachtTminElementType.FlatPlateKeel,
 		                                                      mRSA,
 		                                                      0,
 		                                                      mDepth.ValueInMeter,
@@ -574,7 +574,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
 		  double localZPos = 0.0;
 		  // z = 0 puts the point below the zC0 limit for the first shell minimum.
-		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_4_tmin(1, (int) ERuYachtTmin.ShellZLowerzC0,
+		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_4_tmin(1, (int) RuYachtTminElementTypeClass.ERuYachtTminElementType.Shell,
 		                                                      mRSA,
 		                                                      localZPos,
 		                                                      mDepth.ValueInMeter,
@@ -593,7 +593,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		  // for the region above that limit. For example, depth 3 m and c0 2 m give z = 5 m.
 		  localZPos = mDepth.ValueInMeter + zC0/2 + 1;
 
-		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_4_tmin(1, (int) ERuYachtTmin.ShellZLowerzC0,
+		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_4_tmin(1, (int) RuYachtTminElementTypeClass.ERuYachtTminElementType.Shell,
 		                                                      mRSA,
 		                                                      localZPos, // > mDepth+c0/2
 		                                                      mDepth.ValueInMeter,
@@ -604,7 +604,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		  mTminShellZGreaterzC0.ValueInMillimeter = localTmin;
 
 
-		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_4_tmin(1, (int) ERuYachtTmin.ChainLocker,
+		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_4_tmin(1, (int) RuYachtTminElementTypeClass.ERuYachtTminElementType.ChainLocker,
 		                                                      mRSA,
 		                                                      0,
 		                                                      mDepth.ValueInMeter,
@@ -616,7 +616,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
 
 
-		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_4_tmin(1, (int) ERuYachtTmin.Other,
+		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_4_tmin(1, (int) RuYachtTminElementTypeClass.ERuYachtTminElementType.AllStrengthRelevantPlating,
 		                                                      mRSA,
 		                                                      0,
 		                                                      mDepth.ValueInMeter,
@@ -678,8 +678,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		  // zC0 is only shown here, because the thickness above does not take it as an input.
 		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_1_ZC0(1, mScantLen.ValueInMeter,
 		                                                     mRuYacht_T.ValueInMeter, mRSA,
-		                                                     ref zC0,
-		                                                     ref errorCode, messageLog);
+		                                                     out zC0,
+		                                                     out errorCode, messageLog);
 
 		  mZC0.ValueInMeter = zC0;
 		  return true;
@@ -723,11 +723,11 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                                                                mRm,
                                                                mRy,
                                                                mGamma,
-                                                               ref localTnetWheel,
-                                                               ref localeFm,
-                                                               ref localeWheelCGammaplate,
-                                                               ref localePlateFieldGammaplate,
-                                                                ref errorCode,                        
+                                                               out localTnetWheel,
+                                                               out localeFm,
+                                                               out localeWheelCGammaplate,
+                                                               out localePlateFieldGammaplate,
+                                                                out errorCode,                        
                                                                 messageLog);
 
 		  // This replaces any mFm set by the lateral pressure calculation.
@@ -791,10 +791,10 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		       mnk,
 		       mIsRestrainedAtA,
 		       mIsRestrainedAtB,
-		       ref localFA, ref localFB,
-		       ref localMA, ref localMB,
-		       ref localMmax,
-		       ref errorCode, messageLog);
+		       out localFA, out localFB,
+		       out localMA, out localMB,
+		       out localMmax,
+		       out errorCode, messageLog);
 
 		  mFA = localFA;
 		  mFB = localFB;
@@ -808,12 +808,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		  double localFm = 0.0;
 		  // The same ref locals are reused for end A and then end B. After both calls, mSigmaLim
 		  // and mFm hold the end B values.
-		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_6_2_2_Ashr(1, localFA,mGamma, mRm, mRy, ref localAwAKickor, ref localSigmaLim, ref localFm, ref errorCode, messageLog);
+		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_6_2_2_Ashr(1, localFA,mGamma, mRm, mRy, out localAwAKickor, out localSigmaLim, out localFm, out errorCode, messageLog);
 		  mAwA = localAwAKickor;
 		  mSigmaLim = localSigmaLim;
 		  mFm = localFm;
 
-		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_6_2_2_Ashr(1, localFB, mGamma, mRm, mRy, ref localAwAKickor, ref localSigmaLim, ref localFm, ref errorCode, messageLog);
+		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_6_2_2_Ashr(1, localFB, mGamma, mRm, mRy, out localAwAKickor, out localSigmaLim, out localFm, out errorCode, messageLog);
 		  mAwB = localAwAKickor;
 		  mSigmaLim = localSigmaLim;
 		  mFm = localFm;
@@ -824,13 +824,13 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
 		  // The Wel calls also overwrite mSigmaLim, mFm and mfL. The Mmax call does not copy them,
 		  // so the fields keep the end B values.
-		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_6_2_2_Wel(1, localMA, mGamma, mSigmaL, mRm, mRy, mKsp, ref localWelA, ref localSigmaLim, ref localFm, ref localPhiFL, ref errorCode, messageLog);
+		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_6_2_2_Wel(1, localMA, mGamma, mSigmaL, mRm, mRy, mKsp, out localWelA, out localSigmaLim, out localFm, out localPhiFL, out errorCode, messageLog);
 		  mSigmaLim = localSigmaLim;
 		  mFm = localFm;
 		  mfL = localPhiFL;
 		  mWelA = localWelA;
 
-		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_6_2_2_Wel(1, localMB, mGamma, mSigmaL, mRm, mRy, mKsp, ref localWelB, ref localSigmaLim, ref localFm, ref localPhiFL, ref errorCode, messageLog);
+		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_6_2_2_Wel(1, localMB, mGamma, mSigmaL, mRm, mRy, mKsp, out localWelB, out localSigmaLim, out localFm, out localPhiFL, out errorCode, messageLog);
 		  mSigmaLim = localSigmaLim;
 		  mFm = localFm;
 		  mfL = localPhiFL;
@@ -838,7 +838,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
 
 		  double localWel = 0.0;
-		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_6_2_2_Wel(1, localMmax, mGamma, mSigmaL, mRm, mRy, mKsp, ref localWel, ref localSigmaLim, ref localFm, ref localPhiFL, ref errorCode, messageLog);
+		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_6_2_2_Wel(1, localMmax, mGamma, mSigmaL, mRm, mRy, mKsp, out localWel, out localSigmaLim, out localFm, out localPhiFL, out errorCode, messageLog);
 
 		  mWel = localWel;
 
@@ -892,8 +892,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_7_2_1_Lambda(1, mRuYacht_PillarType, mRy, mIsPillar,
                                                                 mEModPillar, mKsPillar, mLsPillar.ValueInMeter,
                                                                 mAeffPillar,
-                                                                ref localLampda, ref localSigmaKi,
-		                                                  ref errorCode, messageLog);
+                                                                out localLampda, out localSigmaKi,
+		                                                  out errorCode, messageLog);
 		  mLambda = localLampda;
 		  mSigmaKi = localSigmaKi;
 
@@ -901,8 +901,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		  // The phi from this call is stored as mPhiPillar. The Mbmax call overwrites the local
 		  // afterwards, but that later value is not stored.
 		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_7_2_1_SigmaxMax(1, mRuYacht_PillarType,
-                                                                     localLampda, mRy, mRm, ref localSigmaXmax,
-                                                                     ref localKappaPillar, ref localPhiFL, ref errorCode,
+                                                                     localLampda, mRy, mRm, out localSigmaXmax,
+                                                                     out localKappaPillar, out localPhiFL, out errorCode,
                                                                      messageLog);
 		  mSigmaXmax = localSigmaXmax;
 		  mPhiPillar = localPhiFL;
@@ -911,12 +911,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		  double localSigmaX = 0.0;
 		  // This is the acting stress from the pillar force and the effective area, for comparison
 		  // with mSigmaXmax.
-		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_7_2_1_Sigmax(1, mFPillar, mAeffPillar, ref localSigmaX, ref errorCode, messageLog);
+		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_7_2_1_Sigmax(1, mFPillar, mAeffPillar, out localSigmaX, out errorCode, messageLog);
 		  mSigmaX = localSigmaX;
 
 
 		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_7_2_1_Fmax(1, mRuYacht_PillarType, localLampda, mRy, mRm, mAeffPillar,
-                                                              ref localFmax, ref errorCode, messageLog);
+                                                              out localFmax, out errorCode, messageLog);
 		  mFmax = localFmax;
 
 
@@ -924,8 +924,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		  double localCki = 0.0;
 
 		  OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_7_2_2_Mbmax(1, mRuYacht_PillarType, mRy, mRm, mWsPillar, mIsPillar, mEModPillar, mLsPillar.ValueInMeter, mFPillar, mAeffPillar, mKsPillar,
-                                                               ref localMbMax, ref localCki,ref localPhiFL,
-		                                                 ref errorCode, messageLog);
+                                                               out localMbMax, out localCki,out localPhiFL,
+		                                                 out errorCode, messageLog);
 		  mMbMax = localMbMax;
 		  mCki = localCki;
 
@@ -996,12 +996,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 		              // rule call must set all five values.
 		              if (OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_2_3_4_RuleFibres(1,
 		                  (int)eFibreType,
-		                ref localRho,
-		                ref localEParallel,
-		                ref localEPerpendicular,
-		                ref localG12,
-		                ref localNue,
-		                ref errorCode, messageLog))
+		                out localRho,
+		                out localEParallel,
+		                out localEPerpendicular,
+		                out localG12,
+		                out localNue,
+		                out errorCode, messageLog))
 		                {
 		                  FibreTable.Add(new FibreOrMatrixLine()
 		                  {

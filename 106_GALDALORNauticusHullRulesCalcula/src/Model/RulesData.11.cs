@@ -2,58 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Nauticus.Hull.RuleCalculations.RuleInput;
-using GALDALOR.Nauticus.Hull.RuleCalculations.RuleOutput;
-using GALDALOR.Nauticus.Hull.RuleCalculations.Resources;
-using GALDALOR.Commons.PluginContainer;
 using System.Windows;
-using GALDALOR.Nauticus.Hull.RuleCalculations.RulesCompartment;
-using GALDALOR.Nauticus.Hull.HullModel.Structure;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.MSNauticus.MELVENIXType;
-using GALDALOR.MSNauticus.Tessera.ResultEntityNs;
-using GALDALOR.MSNauticus.Tessera.OutPutNs;
-using MSNauticus_Tessera_OutPutNs = GALDALOR.MSNauticus.Tessera.OutPutNs;
-using GALDALOR.Nauticus.DatabaseXMLReader.ApmTess;
-using GALDALOR.Nauticus.DatabaseXMLReader.ApmTess.MaterialCatalog;
-using GALDALOR.Nauticus.DatabaseXMLReader.SectionCatalog;
-using GALDALOR.Nauticus.DatabaseXMLReader.ApmTess.Section;
-using GALDALOR.Nauticus.DatabaseXMLReader.ShellSection;
-using GALDALOR.Nauticus.DatabaseXMLReader.ApmTessConsumer;
-using GALDALOR.Commons.GenericDataControl.ComputedPropertyCore;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
-using GALDALOR.Commons.DataControl.DataMessageHandling;
 using GALDALOR.Commons.GenericDataControl;
-using GALDALOR.Commons.Math;
-using GALDALOR.Nauticus.Hull.RuleCalculations.Constants;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Commons.DataControl;
-using GALDALOR.Nauticus.Hull.RuleCalculations.Converters;
-using GALDALOR.Nauticus.ShipDataPlugin;
-using GALDALOR.Commons.Serialisation;
-using GALDALOR.Commons.PluginInterfaces.Document;
-using GALDALOR.Commons.PluginStorageService;
-using GALDALOR.Nauticus.Hull.RuleCalculations.Interfaces;
-using GALDALOR.Nauticus.Hull.RuleCalculations.Utils;
 using System.Windows.Media.Converters;
 using System.Linq.Expressions;
-using MVVMHelpers;
-using GALDALOR.Commons.DataControl.ComputedPropertyCore;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.ModelCore;
-using MVVMHelpers;
-using GALDALOR.Nauticus.Hull.RuleCalculations.RuleOutput;
-using GALDALOR.Commons.GenericDataControl.ComputedPropertyCore;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
-using GALDALOR.Commons.Math;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Nauticus.Hull.RuleCalculations.Constants;
-using GALDALOR.Nauticus.Hull.RuleCalculations.Converters;
-using GALDALOR.Nauticus.Hull.RuleCalculations.Resources;
-using HullBasicsModel.GlobalStrength;
-using GALDALOR.MSNauticus.Tessera.Canoe;
-using GALDALOR.MSNauticus.Tessera.Project;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 {
@@ -258,7 +217,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                     double prefinal_emodulus = (((itemLayer.PlyOrientation == 0) == IsLongitudinal) ? plyResult.E11 : plyResult.E22);
                     RuleInprocService.RuleBase.OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_5_SigmaPly(1,
                         mBoundaryCondition, mAspectRatioCorrected, this.mPDesign, S_eff, mCurvature.ValueInMeter*1000.0,
-                        outer_ei[OuterLayerTable.IndexOf(itemLayer)], EI, prefinal_emodulus, ref mt, ref strain, ref stress, ref qv, messageLog);
+                        outer_ei[OuterLayerTable.IndexOf(itemLayer)], EI, prefinal_emodulus, out mt, out strain, out stress, out qv, messageLog);
 
                     // Only the bending moment from the last ply processed is kept; the rule call
                     // gives the same plate moment for every ply.
@@ -294,7 +253,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                     RuleInprocService.RuleBase.OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_5_SigmaPly(1,
                         mBoundaryCondition, mAspectRatioCorrected, this.mPDesign, S_eff,
                         mCurvature.ValueInMeter * 1000.0,
-                        inner_ei[InnerLayerTable.IndexOf(itemLayer)], EI, prefinal_emodulus, ref mt, ref strain, ref stress, ref qv, messageLog);
+                        inner_ei[InnerLayerTable.IndexOf(itemLayer)], EI, prefinal_emodulus, out mt, out strain, out stress, out qv, messageLog);
 
                     Mbmax = mt;
                     itemLayer.PlyStrain = strain * 100;
@@ -350,7 +309,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
             base.RulesInfo = "Beam values";
 
-            RuleInprocService.RuleBase.OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_4_2_4_Tab4(1, mRuYacht_UnsupportedL.ValueInMillimeter, 1, mBoundaryCondition, ref bc_coeff, ref bc_coeff2, ref bc_coeff3, ref convError, messageLog);
+            RuleInprocService.RuleBase.OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_4_2_4_Tab4(1, mRuYacht_UnsupportedL.ValueInMillimeter, 1, mBoundaryCondition, out bc_coeff, out bc_coeff2, out bc_coeff3, out convError, messageLog);
 
             // Boundary condition 0 takes the first coefficient, 1 the third and any other value
             // the second, as returned by the Tab4 rule call.
@@ -364,7 +323,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 this.mRuYacht_L1.ValueInMillimeter = bc_coeff2;
             }
             
-            RuleInprocService.RuleBase.OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_3_2_8_rc(1, mCurvature.ValueInMillimeter, mRuYacht_UnsupportedL.ValueInMillimeter, ref bc_coeff, ref convError, messageLog);
+            RuleInprocService.RuleBase.OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_3_2_8_rc(1, mCurvature.ValueInMillimeter, mRuYacht_UnsupportedL.ValueInMillimeter, out bc_coeff, out convError, messageLog);
             mRplateRc = bc_coeff;
             // Ratio of curvature height to unsupported length, set to 0 when the length is 0.
             mRplateRelative = (mRuYacht_UnsupportedL.ValueInMillimeter != 0.0) ? ((double) (mCurvature.ValueInMillimeter / mRuYacht_UnsupportedL.ValueInMillimeter)) : ((double) 0);
@@ -376,7 +335,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             var g_mean = GetGMean(lists);
 
             
-            RuleInprocService.RuleBase.OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_4_2_4_beff(1, e_mean, g_mean, this.mRuYacht_LoadWidth.ValueInMillimeter,  this.mRuYacht_L1.ValueInMillimeter, this.mRuYacht_StringerCoreW.ValueInMillimeter, ref bc_coeff, ref convError, messageLog);
+            RuleInprocService.RuleBase.OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_4_2_4_beff(1, e_mean, g_mean, this.mRuYacht_LoadWidth.ValueInMillimeter,  this.mRuYacht_L1.ValueInMillimeter, this.mRuYacht_StringerCoreW.ValueInMillimeter, out bc_coeff, out convError, messageLog);
 
             this.mRuYacht_Beff = bc_coeff;
             // Mean modulus is recomputed with the effective width so that the beam's flange, web
@@ -392,7 +351,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             var eix = this.mRuYacht_Icorr * this.mRuYacht_Emean;
             var iGA = GetGAWebsVertical();
             SetShearStrainWebsVertical(iGA);
-            SetStrainAndStressBeam(eix, outer_ei, inner_ei, web_ei, out bc_coeff);
+            SetStrainAndStressBeam(eix, outer_ei, web_ei, inner_ei, out bc_coeff);
             this.mRuYacht_Mbmax = bc_coeff;
 
             return result;

@@ -5,11 +5,8 @@ using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using BoundaryConditionTypeClass = GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers.BoundaryConditionTypeClass;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
-using GALDALOR.Commons.MessageHandler.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.RuleInprocService.RuleBase;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 {
@@ -66,7 +63,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                     // object appears twice, both occurrences get the EI at the first index.
                     OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_5_SigmaPlyBeam(1, mBoundaryCondition, mPDesign, mRuYacht_UnsupportedL.ValueInMeter,
                         mCurvature.ValueInMeter, mRuYacht_LoadWidth.ValueInMeter, outer_ei[resylaErrmsgLog.IndexOf(item)], EI,
-                        e, ref MB, ref strain, ref stress, ref icase, messageLog);
+                        e, out MB, out strain, out stress, out icase, messageLog);
                     // Mbmax is overwritten on every call, so it holds the moment from the last
                     // evaluated layer, not the largest one. It stays 0 if no layer was evaluated.
                     Mbmax = MB;
@@ -107,7 +104,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                     // is taken from inner_ei.
                     OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_5_SigmaPlyBeam(1, mBoundaryCondition, mPDesign, mRuYacht_UnsupportedL.ValueInMeter,
                         mCurvature.ValueInMeter, mRuYacht_LoadWidth.ValueInMeter, inner_ei[resylaErrmsgLog.IndexOf(item)], EI,
-                        e, ref MB, ref strain, ref stress, ref icase, messageLog);
+                        e, out MB, out strain, out stress, out icase, messageLog);
                     // As above, Mbmax ends up holding the moment from the last pad or skin layer
                     // evaluated, which replaces any value left by the first loop.
                     Mbmax = MB;

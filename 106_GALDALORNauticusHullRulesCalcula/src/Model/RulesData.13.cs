@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using GALDALOR.Commons.GenericDataControl.Attributes;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.Plugin.Service.Model;
 using System.Linq.Expressions;

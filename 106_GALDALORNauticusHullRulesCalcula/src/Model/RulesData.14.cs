@@ -1381,19 +1381,19 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                     {
                         // mXPos.ValueInMeter is the input. The conversion writes the length
                         // fraction into dXdL through the ref parameter.
-                        global::GALDALOR.Nauticus.RuleInprocService.RuleBase.OBBEBEXPrescriptiveRuleBase.XptoXdL(ShipHM, mXPos.ValueInMeter, ref dXpMt, ref dXdL);
+                        global::GALDALOR.Nauticus.RuleInprocService.RuleBase.OBBEBEXPrescriptiveRuleBase.XptoXdL(ShipHM, mXPos.ValueInMeter, out dXpMt, out dXdL);
                     }
                     else if (GetShipData()?.ApplicableRules?.IsCsrH == true)
                     {
-                        global::GALDALOR.Nauticus.RuleInprocService.RuleBase.CSRHPrescriptiveRuleBase.XptoXdL(ShipHM, mXPos.ValueInMeter, ref dXpMt, ref dXdL);
+                        global::GALDALOR.Nauticus.RuleInprocService.RuleBase.CSRHPrescriptiveRuleBase.XptoXdL(ShipHM, mXPos.ValueInMeter, out dXpMt, out dXdL);
                     }
                     else if (GetShipData()?.ApplicableRules?.IsObbeBexRUNAV == true)
                     {
-                        global::GALDALOR.Nauticus.RuleInprocService.RuleBase.OBBEBEXRuNavalRuleBase.XptoXdL(ShipHM, mXPos.ValueInMeter, ref dXpMt, ref dXdL);
+                        global::GALDALOR.Nauticus.RuleInprocService.RuleBase.OBBEBEXRuNavalRuleBase.XptoXdL(ShipHM, mXPos.ValueInMeter, out dXpMt, out dXdL);
                     }
                     else if (GetShipData()?.ApplicableRules?.IsObbeBexRUYACHT == true)
                     {
-                        global::GALDALOR.Nauticus.RuleInprocService.RuleBase.OBBEBEXRuYachtRuleBase.XptoXdL(ShipHM, mXPos.ValueInMeter, ref dXpMt, ref dXdL);
+                        global::GALDALOR.Nauticus.RuleInprocService.RuleBase.OBBEBEXRuYachtRuleBase.XptoXdL(ShipHM, mXPos.ValueInMeter, out dXpMt, out dXdL);
                     }
                     else
                     {

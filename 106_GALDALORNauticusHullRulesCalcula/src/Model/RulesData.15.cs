@@ -1,12 +1,9 @@
 using System;
 using System.Xml.Serialization;
-using OBBEBEX.Sigma.ModelCore.Data;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Hull.HullModel.Units;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
-using GALDALOR.Nauticus.RuleCalculationsInprocService;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 {

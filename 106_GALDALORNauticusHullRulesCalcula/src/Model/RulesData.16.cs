@@ -1,9 +1,5 @@
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.PluginService.Attributes;
-using GALDALOR.Nauticus.Hull.CsisModel.Commons;
-using GALDALOR.Nauticus.Hull.CsisModel.ModelCore;
-using GALDALOR.Nauticus.Hull.CsisModel.StructureModel;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using System;
 using System.Xml.Serialization;
@@ -548,13 +544,13 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
         /// True only for the evenly distributed case.
         /// </summary>
         [XmlIgnore]
-        public bool IsRuYachtDistributedLoad => mRuYacht_DeckLoadType == (int)(RuYachtDeckLoadTypeClass.ERuYachtDeckLoadType.Evenly_distributed_deck_load);
+        public bool IsRuYachtDistributedLoad => mRuYacht_DeckLoadType == (int)(RuYachtDeckLoadTypeClass.ERuYachtDeckLoadType.Distributed);
 
         [XmlIgnore]
-        public bool IsRuYachtAxleLoad => mRuYacht_DeckLoadType == (int)(RuYachtDeckLoadTypeClass.ERuYachtDeckLoadType.Asymmetric_axle_loads);
+        public bool IsRuYachtAxleLoad => mRuYacht_DeckLoadType == (int)(RuYachtDeckLoadTypeClass.ERuYachtDeckLoadType.AxleLoad);
 
         [XmlIgnore]
-        public bool IsRuYachtHelicopterLoad => mRuYacht_DeckLoadType == (int)(RuYachtDeckLoadTypeClass.ERuYachtDeckLoadType.Helicopter_load);
+        public bool IsRuYachtHelicopterLoad => mRuYacht_DeckLoadType == (int)(RuYachtDeckLoadTypeClass.ERuYachtDeckLoadType.HelicopterLoad);
 
         /// <summary>
         /// Combined flag for controls shared by the axle and helicopter cases; it is notified by

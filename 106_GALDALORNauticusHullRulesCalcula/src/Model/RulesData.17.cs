@@ -5,9 +5,7 @@ using System.Windows.Controls;
 using System.Xml.Serialization;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Model.Attributes;
 using GALDALOR.Nauticus.Commons;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using Microsoft.VisualBasic.FileIO;
@@ -1208,7 +1206,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                     // Falls back to GltUdR when FibreType is empty or matches no name. An empty
                     // string after Reset, or an unknown name read from a file, therefore shows up
                     // as that fibre rather than as "no selection".
-                    return ((int) RuYachtFibreTypeClass.ERuYachtFibreType.GltUdR);//Default + Constructors FibreIndex
+                    return ((int) RuYachtFibreTypeClass.ERuYachtFibreType.EGlass);//Default + Constructors FibreIndex
                 }
                 // The setter ignores its value because the index is always derived from FibreType.
                 // Writing to it, for example from a combo box binding, has no effect and raises no
@@ -1233,7 +1231,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
                     // Falls back to EP when MatrixType is empty or unknown, so an unmatched name
                     // cannot be told apart from a real EP choice.
-                    return ((int)RuYachtMatrixTypeClass.ERuYachtMatrixType.EP); //Default + Constructors MatrixIndex
+                    return ((int)RuYachtMatrixTypeClass.ERuYachtMatrixType.Epoxy); //Default + Constructors MatrixIndex
                 }
                 // The value is discarded here as well; MatrixIndex can only be changed through
                 // MatrixType.

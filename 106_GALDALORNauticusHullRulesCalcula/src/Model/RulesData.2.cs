@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Xml.Serialization;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
-using GALDALOR.Commons.Model;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -712,14 +712,14 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
     /// </summary>
     public bool IsNavals()
     {
-      return  PluginWorkspace.CurrentInstance().Children.OfType<ShipDataCommon>().FirstOrDefault().ApplicableRules.IsNavals;
+      return  PluginWorkspace.CurrentInstance().Children.OfType<GALDALOR.Nauticus.ShipData.Plugin.Model.ShipData>().FirstOrDefault().ApplicableRules.IsNavals;
     }
     /// <summary>
     /// Same lookup as IsNavals, with the same null behaviour when there is no ShipDataCommon child.
     /// </summary>
     public bool IsYachts()
     {
-      return PluginWorkspace.CurrentInstance().Children.OfType<ShipDataCommon>().FirstOrDefault().ApplicableRules.IsYachts;
+      return PluginWorkspace.CurrentInstance().Children.OfType<GALDALOR.Nauticus.ShipData.Plugin.Model.ShipData>().FirstOrDefault().ApplicableRules.IsYachts;
     }
   }
 }

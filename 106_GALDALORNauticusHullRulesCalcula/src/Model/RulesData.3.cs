@@ -65,7 +65,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             }
             // The HSLC service type is read as a long through the generic attribute accessor and
             // stored as enum text in the same way.
-            this.mRSAHSLC = ((HSLCRestrictedServiceType)shipData.CsisShipData.GetLong(Hull.CsisModel.AttrShip.mServiceTypeHSLCBeaufort)).ToString();
+            this.mRSAHSLC = shipData.CsisShipData.HSLCServiceCode.ToString();
             this.mIsBilgeKeel = shipData.CsisShipData.CVesselShipDataAttr.mBilge;
             this.mGZ.ValueInMeter = shipData.CsisShipData.CVesselShipDataAttr.mGm;
             // The cast to int drops the fraction, so a design life of 25.9 becomes 25.

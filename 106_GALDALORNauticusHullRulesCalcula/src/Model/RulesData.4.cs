@@ -2,23 +2,11 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Units.Model;
-using GALDALOR.Commons.WPF.PresentationCore;
-using GALDALOR.Nauticus.Commons.PresentationCore.BusyIndicatorService;
-using GALDALOR.Nauticus.Commons.PresentationCore.MessageManagers;
-using GALDALOR.ShipRules.HullStructureDesign;
 using System;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.Weights;
 using GALDALOR.Nauticus.RuleInprocService.RuleBase;
 using System.Runtime.ExceptionServices;
 using System.Security;
-using GALDALOR.Nauticus.Hull.Model.CSRH;
-using GALDALOR.Nauticus.Hull.Model.LoadingConditionsAndHeavyLift;
-using GALDALOR.Nauticus.Hull.Model.Utilities;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Utilities;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary.RuleCalculationsService;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 {
@@ -83,7 +71,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_seaPressureTable == null)
                 {
-                    _seaPressureTable = new RelationalList<Rule_Load>(this, "SeaPressureTable", isMandatory: true);
+                    _seaPressureTable = new RelationalList<Rule_Load>(this, "SeaPressureTable");
                 }
 
                 return _seaPressureTable;
@@ -97,7 +85,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_seaPressureSurfaceCoefficientsTable == null)
                 {
-                    _seaPressureSurfaceCoefficientsTable = new RelationalList<SeaPressureSurfaceCoefficients>(this, "SeaPressureSurfaceCoefficientsTable", isMandatory: true);
+                    _seaPressureSurfaceCoefficientsTable = new RelationalList<SeaPressureSurfaceCoefficients>(this, "SeaPressureSurfaceCoefficientsTable");
                 }
 
                 return _seaPressureSurfaceCoefficientsTable;
@@ -117,7 +105,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_ruNaval_DeckLoadTable == null)
                 {
-                    _ruNaval_DeckLoadTable = new RelationalList<Rule_Load>(this, "RuNaval_DeckLoadTable", isMandatory: true);
+                    _ruNaval_DeckLoadTable = new RelationalList<Rule_Load>(this, "RuNaval_DeckLoadTable");
                 }
                 return _ruNaval_DeckLoadTable;
             }
@@ -137,7 +125,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_ruNaval_DeckLoadWheelTable == null)
                 {
-                    _ruNaval_DeckLoadWheelTable = new RelationalList<Rule_Load>(this, "RuNaval_DeckLoadWheelTable", isMandatory: true);
+                    _ruNaval_DeckLoadWheelTable = new RelationalList<Rule_Load>(this, "RuNaval_DeckLoadWheelTable");
                 }
                 return _ruNaval_DeckLoadWheelTable;
             }
@@ -156,7 +144,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_ruYacht_DeckLoadTable == null)
                 {
-                    _ruYacht_DeckLoadTable = new RelationalList<Rule_Load>(this, "RuYacht_DeckLoadTable", isMandatory: true);
+                    _ruYacht_DeckLoadTable = new RelationalList<Rule_Load>(this, "RuYacht_DeckLoadTable");
                 }
                 return _ruYacht_DeckLoadTable;
             }
@@ -176,7 +164,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_tankLoadTable == null)
                 {
-                    _tankLoadTable = new RelationalList<Rule_Load>(this, "TankLoadTable", isMandatory: true);
+                    _tankLoadTable = new RelationalList<Rule_Load>(this, "TankLoadTable");
                 }
                 return _tankLoadTable;
             }
@@ -192,7 +180,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (this._slammingPolyLineTable == null)
                 {
-                    this._slammingPolyLineTable = new RelationalList<PointDefinition>(this, "SlammingPolyLineTable", isMandatory: true);
+                    this._slammingPolyLineTable = new RelationalList<PointDefinition>(this, "SlammingPolyLineTable");
                 }
 
                 return this._slammingPolyLineTable;
@@ -212,7 +200,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_stiffenerTable == null)
                 {
-                    _stiffenerTable = new RelationalList<StiffenerResult>(this, "StiffenerTable", isMandatory: true);
+                    _stiffenerTable = new RelationalList<StiffenerResult>(this, "StiffenerTable");
                 }
                 return _stiffenerTable;
             }
@@ -231,7 +219,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_ruNaval_DesignStressesTable1 == null)
                 {
-                    _ruNaval_DesignStressesTable1 = new RelationalList<RuNaval_DesignStresses>(this, "RuNaval_DesignStressesTable1", isMandatory: true);
+                    _ruNaval_DesignStressesTable1 = new RelationalList<RuNaval_DesignStresses>(this, "RuNaval_DesignStressesTable1");
                 }
                 return _ruNaval_DesignStressesTable1;
             }
@@ -250,7 +238,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_ruNaval_DesignStressesTable2 == null)
                 {
-                    _ruNaval_DesignStressesTable2 = new RelationalList<RuNaval_DesignStresses>(this, "RuNaval_DesignStressesTable2", isMandatory: true);
+                    _ruNaval_DesignStressesTable2 = new RelationalList<RuNaval_DesignStresses>(this, "RuNaval_DesignStressesTable2");
                 }
                 return _ruNaval_DesignStressesTable2;
             }
@@ -269,7 +257,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_ruNaval_DesignStressesBucklingTable == null)
                 {
-                    _ruNaval_DesignStressesBucklingTable = new RelationalList<RuNaval_DesignStresses>(this, "RuNaval_DesignStressesBucklingTable", isMandatory: true);
+                    _ruNaval_DesignStressesBucklingTable = new RelationalList<RuNaval_DesignStresses>(this, "RuNaval_DesignStressesBucklingTable");
                 }
                 return _ruNaval_DesignStressesBucklingTable;
             }
@@ -288,7 +276,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_ruNaval_HullGirderLoadsTable == null)
                 {
-                    _ruNaval_HullGirderLoadsTable = new RelationalList<RuNaval_DesignStresses>(this, "RuNaval_HullGirderLoadsTable", isMandatory: true);
+                    _ruNaval_HullGirderLoadsTable = new RelationalList<RuNaval_DesignStresses>(this, "RuNaval_HullGirderLoadsTable");
                 }
                 return _ruNaval_HullGirderLoadsTable;
             }
@@ -307,7 +295,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_ruYacht_DesignStressesTable == null)
                 {
-                    _ruYacht_DesignStressesTable = new RelationalList<RuYacht_DesignStresses>(this, "RuYacht_DesignStressesTable", isMandatory: true);
+                    _ruYacht_DesignStressesTable = new RelationalList<RuYacht_DesignStresses>(this, "RuYacht_DesignStressesTable");
                 }
                 return _ruYacht_DesignStressesTable;
             }
@@ -322,7 +310,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_fibreTable == null)
                 {
-                    _fibreTable = new RelationalList<FibreOrMatrixLine>(this, "FibreTable", isMandatory: true);
+                    _fibreTable = new RelationalList<FibreOrMatrixLine>(this, "FibreTable");
                 }
                 return _fibreTable;
             }
@@ -334,7 +322,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_matrixTable == null)
                 {
-                    _matrixTable = new RelationalList<FibreOrMatrixLine>(this, "MatrixTable", isMandatory: true);
+                    _matrixTable = new RelationalList<FibreOrMatrixLine>(this, "MatrixTable");
                 }
                 return _matrixTable;
             }
@@ -346,7 +334,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_plyTable == null)
                 {
-                    _plyTable = new RelationalList<PlyResult>(this, "PlyTable", isMandatory: true);
+                    _plyTable = new RelationalList<PlyResult>(this, "PlyTable");
                 }
                 return _plyTable;
             }
@@ -383,7 +371,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
                 if (_fullLayerTable == null)
                 {
-                    _fullLayerTable = new RelationalList<SingleLayer>(this, "FullLayerTable", isMandatory: true);
+                    _fullLayerTable = new RelationalList<SingleLayer>(this, "FullLayerTable");
                 }
 
 
@@ -404,7 +392,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_layerTable == null)
                 {
-                    _layerTable = new RelationalList<SingleLayer>(this, "LayerTable", isMandatory: true);
+                    _layerTable = new RelationalList<SingleLayer>(this, "LayerTable");
                 }
 
                 // The filter runs only while the list is empty. Changing CurrentPly does not
@@ -432,7 +420,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_fibreAndMatrixTable == null)
                 {
-                    _fibreAndMatrixTable = new RelationalList<FibreAndMatrixLine>(this, "FibreAndMatrixTable", isMandatory: true);
+                    _fibreAndMatrixTable = new RelationalList<FibreAndMatrixLine>(this, "FibreAndMatrixTable");
                 }
                 return _fibreAndMatrixTable;
             }
@@ -447,7 +435,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 // earlier empty instance held elsewhere stop seeing later additions.
                 if (_CoreTable == null || _CoreTable.Count == 0)
                 {
-                    _CoreTable = new RelationalList<SingleCore>(this, "CoreTable", isMandatory: true);
+                    _CoreTable = new RelationalList<SingleCore>(this, "CoreTable");
                 }
                 return _CoreTable;
             }
@@ -459,7 +447,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_innerLayerTable == null)
                 {
-                    _innerLayerTable = new RelationalList<PlyLayer>(this, "InnerLayerTable", isMandatory: true);
+                    _innerLayerTable = new RelationalList<PlyLayer>(this, "InnerLayerTable");
                 }
                 return _innerLayerTable;
             }
@@ -471,7 +459,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_outerLayerTable == null)
                 {
-                    _outerLayerTable = new RelationalList<PlyLayer>(this, "OuterLayerTable", isMandatory: true);
+                    _outerLayerTable = new RelationalList<PlyLayer>(this, "OuterLayerTable");
                 }
                 return _outerLayerTable;
             }
@@ -485,7 +473,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 // every read, so hold no reference to it before it has rows.
                 if (_coreLayerTable == null || _coreLayerTable.Count == 0)
                 {
-                    _coreLayerTable = new RelationalList<CoreLayer>(this, "CoreLayerTable", isMandatory: true);
+                    _coreLayerTable = new RelationalList<CoreLayer>(this, "CoreLayerTable");
                 }
                 return _coreLayerTable;
             }
@@ -498,7 +486,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
                 if (_padLayerTable == null)
                 {
-                    _padLayerTable = new RelationalList<PadPlyLayer>(this, "PadLayerTable", isMandatory: true);
+                    _padLayerTable = new RelationalList<PadPlyLayer>(this, "PadLayerTable");
                 }
 
                 return _padLayerTable;
@@ -511,7 +499,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if(_innerSkinLayerTable == null)
                 {
-                    _innerSkinLayerTable = new RelationalList<PlyLayer>(this, "InnerSkinLayerTable", isMandatory: true);
+                    _innerSkinLayerTable = new RelationalList<PlyLayer>(this, "InnerSkinLayerTable");
                 }
                 return _innerSkinLayerTable;
             }
@@ -523,7 +511,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if(_outerSkinLayerTable == null)
                 {
-                    _outerSkinLayerTable = new RelationalList<PlyLayer>(this, "OuterSkinLayerTable", isMandatory: true);
+                    _outerSkinLayerTable = new RelationalList<PlyLayer>(this, "OuterSkinLayerTable");
                 }
                 return _outerSkinLayerTable;
             }
@@ -534,7 +522,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if(_websVerticalLayerTable == null)
                 {
-                    _websVerticalLayerTable = new RelationalList<PlyLayer>(this, "WebsVerticalLayerTable", isMandatory: true);
+                    _websVerticalLayerTable = new RelationalList<PlyLayer>(this, "WebsVerticalLayerTable");
                 }
                 return _websVerticalLayerTable;
             }
@@ -546,7 +534,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if(_webBondingLayerTable == null)
                 {
-                    _webBondingLayerTable = new RelationalList<PlyLayer>(this, "WebBondingLayerTable", isMandatory: true);
+                    _webBondingLayerTable = new RelationalList<PlyLayer>(this, "WebBondingLayerTable");
                 }
                 return _webBondingLayerTable;
             }
@@ -558,7 +546,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if(_cappingLayerTable == null)
                 {
-                    _cappingLayerTable = new RelationalList<PlyLayer>(this, "CappingLayerTable", isMandatory: true);
+                    _cappingLayerTable = new RelationalList<PlyLayer>(this, "CappingLayerTable");
                 }
                 return _cappingLayerTable;
             }
@@ -577,7 +565,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_IACS_LCFsTableOneLine == null)
                 {
-                    _IACS_LCFsTableOneLine = new RelationalList<IACS_LCFs>(this, "IACS_LCFsTableOneLine", isMandatory: true);
+                    _IACS_LCFsTableOneLine = new RelationalList<IACS_LCFs>(this, "IACS_LCFsTableOneLine");
                 }
                 return _IACS_LCFsTableOneLine;
             }
@@ -596,7 +584,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_IACS_LCFsTable == null)
                 {
-                    _IACS_LCFsTable = new RelationalList<IACS_LCFs>(this, "IACS_LCFsTable", isMandatory: true);
+                    _IACS_LCFsTable = new RelationalList<IACS_LCFs>(this, "IACS_LCFsTable");
                 }
                 return _IACS_LCFsTable;
             }
@@ -615,7 +603,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_IACS_FnlsTableOneLine == null)
                 {
-                    _IACS_FnlsTableOneLine = new RelationalList<IACS_Fnls>(this, "IACS_FnlsTableOneLine", isMandatory: true);
+                    _IACS_FnlsTableOneLine = new RelationalList<IACS_Fnls>(this, "IACS_FnlsTableOneLine");
                 }
                 return _IACS_FnlsTableOneLine;
             }
@@ -634,7 +622,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (_IACS_FnlsTable == null)
                 {
-                    _IACS_FnlsTable = new RelationalList<IACS_Fnls>(this, "IACS_FnlsTable", isMandatory: true);
+                    _IACS_FnlsTable = new RelationalList<IACS_Fnls>(this, "IACS_FnlsTable");
                 }
                 return _IACS_FnlsTable;
             }

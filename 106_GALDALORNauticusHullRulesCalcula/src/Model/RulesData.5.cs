@@ -1,6 +1,4 @@
 using GALDALOR.Nauticus.RuleInprocService.RuleBase;
-using GALDALOR.Nauticus.RuleCalculationsInprocService.HullDesign;
-using GALDALOR.Nauticus.RuleInprocService.RuleContainer;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -8,7 +6,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.ShipData.DataModel;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using System.Xml.Serialization;

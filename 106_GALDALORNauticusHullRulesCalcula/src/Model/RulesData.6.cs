@@ -48,7 +48,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 ShipHM.CsisShip.ShipData.CVesselFlareAttr.mZDeckFP / 1000,
                 mXdL,
                 (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.Strength.AssessmentType,
-                ref qfPos, ref qfNeg, ref errorCode, messageLog);
+                out qfPos, out qfNeg, out errorCode, messageLog);
             QWVS11Apos = qfPos;
             QWVS11Aneg = qfNeg;
 
@@ -84,8 +84,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                     ShipHM.CsisShip.ShipData.CVesselFlareAttr.mZDeckFP / 1000,
                     ((double)i) / ((double)maxPoints),
                     (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.Strength.AssessmentType,
-                    ref qfPos, ref qfNeg,
-                    ref errorCode, messageLog);
+                    out qfPos, out qfNeg,
+                    out errorCode, messageLog);
 
                 // Each entry pairs the sampled position with the hogging and sagging moments and
                 // the positive and negative shear forces computed for that same station.
@@ -122,9 +122,9 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             // This must run after MWVS11Ahog and MWVS11Asag are set above, because the inertia
             // calls read them. The value variable is overwritten by each ref call before it is
             // copied out.
-            OBBEBEX_Pt5_Ch2_Sec4_2_4_1(1, ShipHM.MainDimensions.L, mMSWhog, MWVS11Ahog, ref value, ref errorCode, messageLog);
+            OBBEBEX_Pt5_Ch2_Sec4_2_4_1(1, ShipHM.MainDimensions.L, mMSWhog, MWVS11Ahog, out value, out errorCode, messageLog);
             mIyhog = value;
-            OBBEBEX_Pt5_Ch2_Sec4_2_4_1(1, ShipHM.MainDimensions.L, mMSWsag, MWVS11Asag, ref value, ref errorCode, messageLog);
+            OBBEBEX_Pt5_Ch2_Sec4_2_4_1(1, ShipHM.MainDimensions.L, mMSWsag, MWVS11Asag, out value, out errorCode, messageLog);
             mIysag = value;
 
             // This method always reports that a full update is needed.
@@ -161,15 +161,15 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 ShipHM.CsisShip.ShipData.CVesselFlareAttr.mZDeckFP / 1000,
                 mXdL,
                 (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.Strength.AssessmentType,
-                ref qfPos, ref qfNeg, ref errorCode, messageLog);
+                out qfPos, out qfNeg, out errorCode, messageLog);
             QWVS11Apos = qfPos;
             QWVS11Aneg = qfNeg;
 
             // The wave moments used here come from the call just above in this method, not from
             // values left by an earlier refresh.
-            OBBEBEX_Pt5_Ch2_Sec2_2_3_SigHG(1, mMSWhog, MWVS11Ahog, mS11AIy, mS11AN, mLoadCenterZ, ref value, ref errorCode, messageLog);
+            OBBEBEX_Pt5_Ch2_Sec2_2_3_SigHG(1, mMSWhog, MWVS11Ahog, mS11AIy, mS11AN, mLoadCenterZ, out value, out errorCode, messageLog);
             mS11ASighghog = value;
-            OBBEBEX_Pt5_Ch2_Sec2_2_3_SigHG(1, mMSWsag, MWVS11Asag, mS11AIy, mS11AN, mLoadCenterZ, ref value, ref errorCode, messageLog);
+            OBBEBEX_Pt5_Ch2_Sec2_2_3_SigHG(1, mMSWsag, MWVS11Asag, mS11AIy, mS11AN, mLoadCenterZ, out value, out errorCode, messageLog);
             mS11ASighgsag = value;
 
             // The governing bending stress is whichever of hog and sag has the larger magnitude.
@@ -178,9 +178,9 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             if (Math.Abs(mS11ASighgsag) > Math.Abs(mS11ASighghog))
                 mS11ASighg = mS11ASighgsag;
 
-            OBBEBEX_Pt5_Ch2_Sec2_2_3_TauHG(1, mQSWpos, QWVS11Apos, mS11Atoff, mS11Aqv, ref value, ref errorCode, messageLog);
+            OBBEBEX_Pt5_Ch2_Sec2_2_3_TauHG(1, mQSWpos, QWVS11Apos, mS11Atoff, mS11Aqv, out value, out errorCode, messageLog);
             mS11ATauhgpos = value;
-            OBBEBEX_Pt5_Ch2_Sec2_2_3_TauHG(1, mQSWneg, QWVS11Aneg, mS11Atoff, mS11Aqv, ref value, ref errorCode, messageLog);
+            OBBEBEX_Pt5_Ch2_Sec2_2_3_TauHG(1, mQSWneg, QWVS11Aneg, mS11Atoff, mS11Aqv, out value, out errorCode, messageLog);
             mS11ATauhgneg = value;
 
             // The same rule applies to shear. On equal magnitudes the positive value is kept.
@@ -194,18 +194,18 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
             // Hogging bending stress is paired with positive shear, and sagging with negative
             // shear. With second argument 0, the results go to the Sigeq and Sigperm fields.
-            OBBEBEX_Pt5_Ch2_Sec4_2_4_2_perm(1, 0, false, mXdL, mReH, fMaterialFactor, mS11ASighghog, mS11ATauhgpos, ref value, ref value2, ref errorCode, messageLog);
+            OBBEBEX_Pt5_Ch2_Sec4_2_4_2_perm(1, 0, false, mXdL, mReH, fMaterialFactor, mS11ASighghog, mS11ATauhgpos, out value, out value2, out errorCode, messageLog);
             mS11ASigeqhog = value;
             mS11ASigpermhog = value2;
-            OBBEBEX_Pt5_Ch2_Sec4_2_4_2_perm(1, 0, false, mXdL, mReH, fMaterialFactor, mS11ASighgsag, mS11ATauhgneg, ref value, ref value2, ref errorCode, messageLog);
+            OBBEBEX_Pt5_Ch2_Sec4_2_4_2_perm(1, 0, false, mXdL, mReH, fMaterialFactor, mS11ASighgsag, mS11ATauhgneg, out value, out value2, out errorCode, messageLog);
             mS11ASigeqsag = value;
             mS11ASigpermsag = value2;
             // With second argument 1, the same stress pairs fill the Taueq and
             // Taupermneg/Taupermpos fields instead.
-            OBBEBEX_Pt5_Ch2_Sec4_2_4_2_perm(1, 1, false, mXdL, mReH, fMaterialFactor, mS11ASighghog, mS11ATauhgpos, ref value, ref value2, ref errorCode, messageLog);
+            OBBEBEX_Pt5_Ch2_Sec4_2_4_2_perm(1, 1, false, mXdL, mReH, fMaterialFactor, mS11ASighghog, mS11ATauhgpos, out value, out value2, out errorCode, messageLog);
             mS11ATaueqpos = value;
             mS11ATaupermpos = value2;
-            OBBEBEX_Pt5_Ch2_Sec4_2_4_2_perm(1, 1, false, mXdL, mReH, fMaterialFactor, mS11ASighgsag, mS11ATauhgneg, ref value, ref value2, ref errorCode, messageLog);
+            OBBEBEX_Pt5_Ch2_Sec4_2_4_2_perm(1, 1, false, mXdL, mReH, fMaterialFactor, mS11ASighgsag, mS11ATauhgneg, out value, out value2, out errorCode, messageLog);
             mS11ATaueqneg = value;
             mS11ATaupermneg = value2;
 

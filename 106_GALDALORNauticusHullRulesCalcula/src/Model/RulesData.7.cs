@@ -1,17 +1,11 @@
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Plot;
 using GALDALOR.Nauticus.RuleInprocService.RuleBase;
 using System;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using System.Windows;
-using GALDALOR.Nauticus.HullModel.Contracts.Csis.Data;
 using System.Windows.Media.Media3D;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers.Fp;
-using GALDALOR.Nauticus.Hull.HullModel.Contracts.Base.Interfaces;
-using GALDALOR.Commons.MessageHandler;
 using System.Xml.Serialization;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers.RuYacht;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 {
@@ -230,15 +224,15 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 			OBBEBEXRuNavalRuleBase.MELVENIX_RUNAV_Pt3_Ch4_Sec1_1_6_c0(1, mScantLen.ValueInMeter, mRSA, out var c0, out res, messageLog);
 			mC0 = c0;
 			double cv = 0;
-			OBBEBEXRuNavalRuleBase.MELVENIX_RUNAV_Pt3_Ch4_Sec1_1_6_cv(1, mScantLen.ValueInMeter, mV0, ref cv, ref res, messageLog);
+			OBBEBEXRuNavalRuleBase.MELVENIX_RUNAV_Pt3_Ch4_Sec1_1_6_cv(1, mScantLen.ValueInMeter, mV0, out cv, out res, messageLog);
 			mCv = cv;			
 			double CHS = 0;
-			OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_2_HighSpeedCoefficient(1, mV0, mDelta, ref CHS, ref res, messageLog);            
+			OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_2_HighSpeedCoefficient(1, mV0, mDelta, out CHS, out res, messageLog);            
 			mCHS = CHS;
 			// CLC starts at the high-speed coefficient and is passed by ref, so that value stays
 			// in place if the light-craft call does not set it.
 			var CLC = CHS;
-			OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_2_LightCraftCoefficient(1, mScantLen.ValueInMeter, mBreadth.ValueInMeter, mDelta, ref CLC, ref res, messageLog);
+			OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_2_LightCraftCoefficient(1, mScantLen.ValueInMeter, mBreadth.ValueInMeter, mDelta, out CLC, out res, messageLog);
 			mCLC = CLC;
 
 			// These rows are fixed text that map each range of service label to a navy code; they
@@ -298,7 +292,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             double mFA = 0, mFB = 0, mMB = 0, PmAB = 0;
             // Local mFA, mFB and mMB shadow the fields of the same name, so the results are
             // written back through this. below; a plain mFA on the left would only set the local.
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_3_1_Tab_5_FAB_MAB(1, IsVertical, mSpacing.ValueInMeter, mUnsupportedSpan.ValueInMeter, mPAtA, mPAtB, mnk, mIsRestrainedAtA, mIsRestrainedAtB, ref mFA, ref mFB, ref ma, ref mMB, ref PmAB, ref res, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_3_1_Tab_5_FAB_MAB(1, IsVertical, mSpacing.ValueInMeter, mUnsupportedSpan.ValueInMeter, mPAtA, mPAtB, mnk, mIsRestrainedAtA, mIsRestrainedAtB, out mFA, out mFB, out ma, out mMB, out PmAB, out res, messageLog);
             this.mFA = mFA;
             this.mFB = mFB;
             this.mMA = ma;
@@ -308,14 +302,14 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             double As = 0, sigmaLim = 0, fm = 0;
             // This call and the next reuse the same As, sigmaLim and fm, so each result is copied
             // out before the next call writes over it.
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_2_As(1, mFA, mRuNaval_GammaM, mRm, mRy, mSigmaL, ref As, ref sigmaLim, ref fm, ref res, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_2_As(1, mFA, mRuNaval_GammaM, mRm, mRy, mSigmaL, out As, out sigmaLim, out fm, out res, messageLog);
             mAwA = As;
             mSigmaLim = sigmaLim;
             mFm = fm;            
 
             // Only the required area is kept per end (mAwA, mAwB); mSigmaLim and mFm end up
             // holding the values from end B.
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_2_As(1, mFB, mRuNaval_GammaM, mRm, mRy, mSigmaL, ref As, ref sigmaLim, ref fm, ref res, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_2_As(1, mFB, mRuNaval_GammaM, mRm, mRy, mSigmaL, out As, out sigmaLim, out fm, out res, messageLog);
             mAwB = As;
             mSigmaLim = sigmaLim;
             mFm = fm;
@@ -323,13 +317,13 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             double wel = 0, fL = 0;
             // wel, sigmaLim, fm and fL are reused across the three section-modulus calls, so each
             // result is stored before the next call.
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_2_Wel(1, mMA, mRuNaval_GammaM, mSigmaL, mRm, mRy, mKsp, ref wel, ref sigmaLim, ref fm, ref fL, ref res, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_2_Wel(1, mMA, mRuNaval_GammaM, mSigmaL, mRm, mRy, mKsp, out wel, out sigmaLim, out fm, out fL, out res, messageLog);
             mSigmaLim = sigmaLim;
             mFm = fm;
             mfL = fL;
             mWelA = wel;
 
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_2_Wel(1, mMB, mRuNaval_GammaM, mSigmaL, mRm, mRy, mKsp, ref wel, ref sigmaLim, ref fm, ref fL, ref res, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_2_Wel(1, mMB, mRuNaval_GammaM, mSigmaL, mRm, mRy, mKsp, out wel, out sigmaLim, out fm, out fL, out res, messageLog);
             mSigmaLim = sigmaLim;
             mFm = fm;
             mfL = fL;
@@ -337,7 +331,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
             // For the maximum moment only mWel is stored; mSigmaLim, mFm and mfL keep the values
             // from the end B call.
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_2_Wel(1, mMmax, mRuNaval_GammaM, mSigmaL, mRm, mRy, mKsp, ref wel, ref sigmaLim, ref fm, ref fL, ref res, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_2_Wel(1, mMmax, mRuNaval_GammaM, mSigmaL, mRm, mRy, mKsp, out wel, out sigmaLim, out fm, out fL, out res, messageLog);
             mWel = wel;
 
             // The MaxDeflection column holds the maximum moment and its section modulus, not a
@@ -358,7 +352,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             mEtaP = etaP;
 
             double lambda = 0, k = 0;
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_3_2_Lambda(1, mRuNaval_PillarType, mRy, mIsPillar, mEModPillar, mKsPillar, mLsPillar.ValueInMeter, mAeffPillar, ref lambda, ref k, ref res, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_3_2_Lambda(1, mRuNaval_PillarType, mRy, mIsPillar, mEModPillar, mKsPillar, mLsPillar.ValueInMeter, mAeffPillar, out lambda, out k, out res, messageLog);
             mLambda = lambda;
             // The second output of the slenderness call is stored as mSigmaKi.
             mSigmaKi = k;
@@ -366,21 +360,21 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             double sigmax = 0, kappa = 0, phi = 0;
             // lambda is passed as the local, not mLambda, so each later call in this method gets
             // the slenderness just worked out.
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_3_2_SigmaxMax(1, mRuNaval_PillarType, lambda, mRy, mRm, ref sigmax, ref kappa, ref phi, ref res, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_3_2_SigmaxMax(1, mRuNaval_PillarType, lambda, mRy, mRm, out sigmax, out kappa, out phi, out res, messageLog);
             mSigmaXmax = sigmax;
             mKappaPillar = kappa;
             mPhiPillar = phi;
 
             double sigmax2 = 0;
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_3_3_Sigmax(1, mFPillar, mAeffPillar, mRuNaval_PillarType, lambda, mRy, mRm, ref sigmax2, ref res, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_3_3_Sigmax(1, mFPillar, mAeffPillar, mRuNaval_PillarType, lambda, mRy, mRm, out sigmax2, out res, messageLog);
             mSigmaX = sigmax2;
 
             double fmax = 0;
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_3_2_Fmax(1, mRuNaval_PillarType, lambda, mRy, mRm, mAeffPillar, ref fmax, ref res, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_3_2_Fmax(1, mRuNaval_PillarType, lambda, mRy, mRm, mAeffPillar, out fmax, out res, messageLog);
             mFmax = fmax;
 
             double mbmax = 0, cki = 0;
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_3_3_Mbmax(1, mRuNaval_PillarType, lambda, mRy, mRm, mWsPillar, mIsPillar, mEModPillar, mLsPillar.ValueInMeter, mFPillar, mAeffPillar, mKsPillar, ref mbmax, ref cki, ref res, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_5_3_3_Mbmax(1, mRuNaval_PillarType, lambda, mRy, mRm, mWsPillar, mIsPillar, mEModPillar, mLsPillar.ValueInMeter, mFPillar, mAeffPillar, mKsPillar, out mbmax, out cki, out res, messageLog);
             mMbMax = mbmax;
             mCki = cki;
 
@@ -450,13 +444,13 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 						break;
 				}
 
-				OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_3_1_PS(1, mScantLen.ValueInMeter, mXdL, mRuNaval_T.ValueInMeter, mCB, mV0, mRSA, mN_years, mZPos.ValueInMeter, mRuNaval_CPType, rule, elem, mAlpha, mLength.ValueInMeter, mBsuperstructure.ValueInMeter, mBslash.ValueInMeter, ref PS, ref PSstat, ref PSdyn, ref res, messageLog);
-				OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_3_1_Cp(1, mRuNaval_CPType, mLength.ValueInMeter, ref CP, ref res, messageLog);
+				OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_3_1_PS(1, mScantLen.ValueInMeter, mXdL, mRuNaval_T.ValueInMeter, mCB, mV0, mRSA, mN_years, mZPos.ValueInMeter, mRuNaval_CPType, rule, elem, mAlpha, mLength.ValueInMeter, mBsuperstructure.ValueInMeter, mBslash.ValueInMeter, out PS, out PSstat, out PSdyn, out res, messageLog);
+				OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_3_1_Cp(1, mRuNaval_CPType, mLength.ValueInMeter, out CP, out res, messageLog);
 				// N4 is written both by this call and by the n1 to n3 call below; the later call
 				// decides the value kept.
-				OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch4_Sec4_1_1_KFcZn4(1, mScantLen.ValueInMeter, mXdL, mCB, mRuNaval_T.ValueInMeter, mV0, mZPos.ValueInMeter, mRSA, rule, mAlpha, ref CF, ref CZ, ref N4, ref res, messageLog);
+				OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch4_Sec4_1_1_KFcZn4(1, mScantLen.ValueInMeter, mXdL, mCB, mRuNaval_T.ValueInMeter, mV0, mZPos.ValueInMeter, mRSA, rule, mAlpha, out CF, out CZ, out N4, out res, messageLog);
 				
-				OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_3_1_n1_n2_n3(1, mScantLen.ValueInMeter, mXdL, mRuNaval_T.ValueInMeter, mZPos.ValueInMeter, elem, mRSA, mBsuperstructure.ValueInMeter, mBslash.ValueInMeter, ref N1, ref N2, ref N3, ref N4, ref res, messageLog);
+				OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_3_1_n1_n2_n3(1, mScantLen.ValueInMeter, mXdL, mRuNaval_T.ValueInMeter, mZPos.ValueInMeter, elem, mRSA, mBsuperstructure.ValueInMeter, mBslash.ValueInMeter, out N1, out N2, out N3, out N4, out res, messageLog);
 
 				// Bow door and stem structure share one row named after both; the stem structure
 				// is still computed but gets no row of its own.
@@ -490,7 +484,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 			}
 
 			double pbk = 0, pbkdyn = 0;
-			OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_3_3_PBK(1, mScantLen.ValueInMeter, mXdL, ref pbk, ref pbkdyn, ref res, messageLog);
+			OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_3_3_PBK(1, mScantLen.ValueInMeter, mXdL, out pbk, out pbkdyn, out res, messageLog);
 			// The static part is worked out as total minus dynamic, since the rule call returns
 			// only those two.
 			SeaPressureTable.Add(new Rule_Load() { Name = "Total bilge keel load", P = pbk, Pstat = pbk - pbkdyn, Pdyn = pbkdyn, PGamma = pbk, });

@@ -5,7 +5,6 @@ using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Nauticus.RuleInprocService.RuleBase;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Commons.PluginService;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 {
@@ -19,50 +18,50 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
             // All still water loads are read at X = mXdL times the scantling length; the hog case
             // gives the maximum moment and the sag case the minimum.
-            mMSWmax = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.LoadCaseD, CSRHSagHogEnum.Hog, this.mXdL * mScantLen.ValueInMeter) / 1000;
-            mMSWmin = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.LoadCaseD, CSRHSagHogEnum.Sag, this.mXdL * mScantLen.ValueInMeter) / 1000;
+            mMSWmax = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD, CSRHSagHogEnum.Hogging, this.mXdL * mScantLen.ValueInMeter) / 1000;
+            mMSWmin = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD, CSRHSagHogEnum.Sagging, this.mXdL * mScantLen.ValueInMeter) / 1000;
             // Magnitude of the larger still water shear force of the two signs, divided by 1000
             // like the moments.
             mQSWMN = Math.Max(
-                Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.LoadCaseD, true, this.mXdL * mScantLen.ValueInMeter)),
-                Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.LoadCaseD, false, this.mXdL * mScantLen.ValueInMeter))) / 1000;
+                Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD, true, this.mXdL * mScantLen.ValueInMeter)),
+                Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD, false, this.mXdL * mScantLen.ValueInMeter))) / 1000;
             // The signed maximum and minimum of the two shear values are kept apart, so the
             // positive and negative cases can each be paired with their own wave shear force
             // below.
             mQSWposMN = Math.Max(
-                UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.LoadCaseD, true, this.mXdL * mScantLen.ValueInMeter),
-                UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.LoadCaseD, false, this.mXdL * mScantLen.ValueInMeter)) / 1000;
+                UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD, true, this.mXdL * mScantLen.ValueInMeter),
+                UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD, false, this.mXdL * mScantLen.ValueInMeter)) / 1000;
             mQSWnegMN = Math.Min(
-                UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.LoadCaseD, true, this.mXdL * mScantLen.ValueInMeter),
-                UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.LoadCaseD, false, this.mXdL * mScantLen.ValueInMeter)) / 1000;
+                UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD, true, this.mXdL * mScantLen.ValueInMeter),
+                UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD, false, this.mXdL * mScantLen.ValueInMeter)) / 1000;
 
             int returnstatus;
             double hog, sag;
             OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec6_3_2_2_1_MWV(1, mScantLen.ValueInMeter, mBreadth.ValueInMeter, mCB, mV0, this.mXdL, this.mRSA, false, out hog, out sag, out returnstatus, messageLog);
             double mwh = 0.0;
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch4_Sec3_4_1_1_MWH(1, mScantLen.ValueInMeter, mBreadth.ValueInMeter, mTSC.ValueInMeter, mCB, this.mRSA, this.mXdL, ref mwh, ref returnstatus, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch4_Sec3_4_1_1_MWH(1, mScantLen.ValueInMeter, mBreadth.ValueInMeter, mTSC.ValueInMeter, mCB, this.mRSA, this.mXdL, out mwh, out returnstatus, messageLog);
 
             double sigmaSWmin = 0.0, sigmaSWmax = 0.0;
             // The vertical lever is the distance of the point above the neutral axis, so a point
             // below it gives a negative lever.
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_SigmaSW(1, mMSWmin, mMSWmax, mZPos.ValueInMeter - mZNeutral.ValueInMeter, mIy, ref sigmaSWmin, ref sigmaSWmax, ref returnstatus, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_SigmaSW(1, mMSWmin, mMSWmax, mZPos.ValueInMeter - mZNeutral.ValueInMeter, mIy, out sigmaSWmin, out sigmaSWmax, out returnstatus, messageLog);
 
             double sigmaWVhog = 0.0, sigmaWVsag = 0.0;
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_SigmaWV(1, hog, sag, mZPos.ValueInMeter - mZNeutral.ValueInMeter, mIy, ref sigmaWVhog, ref sigmaWVsag, ref returnstatus, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_SigmaWV(1, hog, sag, mZPos.ValueInMeter - mZNeutral.ValueInMeter, mIy, out sigmaWVhog, out sigmaWVsag, out returnstatus, messageLog);
 
             double sigmaWHmax = 0.0, sigmaWHmin = 0.0;
             // The horizontal lever is taken as an absolute value, so port and starboard points
             // give the same horizontal bending stress.
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_SigmaWH(1, mwh, Math.Abs(this.mYPos.ValueInMeter), mIz, ref sigmaWHmin, ref sigmaWHmax, ref returnstatus, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_SigmaWH(1, mwh, Math.Abs(this.mYPos.ValueInMeter), mIz, out sigmaWHmin, out sigmaWHmax, out returnstatus, messageLog);
 
             double sigmaLw_min = 0.0, sigmaLw_max = 0.0, sigmaL_min = 0.0, sigmaLHog_max = 0.0, sigmaLSag_max = 0.0, sigmaL_max;
             // The hog pass is paired with the hogging still water moment mMSWmax and the hogging
             // wave moment; the sag pass below uses mMSWmin and the sagging wave moment.
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_SigmaLEx(1, RUNAVSagHogCreHolEnum.Hog, this.mN_years, this.mYPos.ValueInMeter, this.mZPos.ValueInMeter, this.mMSWmax, hog, mwh, this.mZNeutral.ValueInMeter, this.mIy, this.mIz, ref sigmaLw_min, ref sigmaLw_max, ref sigmaL_min, ref sigmaSWmax, ref sigmaWVhog, ref sigmaWHmax, ref sigmaLHog_max, ref returnstatus, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_SigmaLEx(1, RUNAVSagHogCreHolEnum.Hogging, this.mN_years, this.mYPos.ValueInMeter, this.mZPos.ValueInMeter, this.mMSWmax, hog, mwh, this.mZNeutral.ValueInMeter, this.mIy, this.mIz, out sigmaLw_min, out sigmaLw_max, out sigmaL_min, out sigmaSWmax, out sigmaWVhog, out sigmaWHmax, out sigmaLHog_max, out returnstatus, messageLog);
             sigmaL_max = sigmaLHog_max;
             // The sag pass writes into the same sigmaLw_min, sigmaLw_max and sigmaL_min variables
             // as the hog pass, so those hold the sag results afterwards.
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_SigmaLEx(1, RUNAVSagHogCreHolEnum.Sag, this.mN_years, this.mYPos.ValueInMeter, this.mZPos.ValueInMeter, this.mMSWmin, sag, mwh, this.mZNeutral.ValueInMeter, this.mIy, this.mIz, ref sigmaLw_min, ref sigmaLw_max, ref sigmaL_min, ref sigmaSWmin, ref sigmaWVsag, ref sigmaWHmin, ref sigmaLSag_max, ref returnstatus, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_SigmaLEx(1, RUNAVSagHogCreHolEnum.Sagging, this.mN_years, this.mYPos.ValueInMeter, this.mZPos.ValueInMeter, this.mMSWmin, sag, mwh, this.mZNeutral.ValueInMeter, this.mIy, this.mIz, out sigmaLw_min, out sigmaLw_max, out sigmaL_min, out sigmaSWmin, out sigmaWVsag, out sigmaWHmin, out sigmaLSag_max, out returnstatus, messageLog);
             // The governing longitudinal stress is whichever of hog and sag is larger in
             // magnitude; the sign is kept, so a sag result of -180 beats a hog result of 150 and
             // sigmaL_max becomes -180.
@@ -72,15 +71,15 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             double QWVpos = 0.0, QWVneg = 0.0, QWVfpos = 0.0, QWVfneg = 0.0;
             // The last flag is false for the intact case here and true for the values shown in the
             // damaged columns of the Qwv row.
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec6_3_2_2_2_QWV(1, mScantLen.ValueInMeter, mBreadth.ValueInMeter, mCB, mV0, this.mXdL, this.mRSA, false, ref QWVpos, ref QWVneg, ref returnstatus, messageLog);
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec6_3_2_2_2_QWV(1, mScantLen.ValueInMeter, mBreadth.ValueInMeter, mCB, mV0, this.mXdL, this.mRSA, true, ref QWVfpos, ref QWVfneg, ref returnstatus, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec6_3_2_2_2_QWV(1, mScantLen.ValueInMeter, mBreadth.ValueInMeter, mCB, mV0, this.mXdL, this.mRSA, false, out QWVpos, out QWVneg, out returnstatus, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec6_3_2_2_2_QWV(1, mScantLen.ValueInMeter, mBreadth.ValueInMeter, mCB, mV0, this.mXdL, this.mRSA, true, out QWVfpos, out QWVfneg, out returnstatus, messageLog);
             double tauLswHog = 0.0, tauLwvHog = 0.0, tauLHog_max = 0.0;
             // Positive still water shear goes with positive wave shear and negative with negative,
             // giving the hogging and sagging shear stresses.
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_TauLEx(1, this.mN_years, mFshear, this.mQSWposMN, QWVpos, ref tauLswHog, ref tauLwvHog, ref tauLHog_max, ref returnstatus, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_TauLEx(1, this.mN_years, mFshear, this.mQSWposMN, QWVpos, out tauLswHog, out tauLwvHog, out tauLHog_max, out returnstatus, messageLog);
             double tauL_max = tauLHog_max;
             double tauLswSag = 0.0, tauLwvSag = 0.0, tauLSag_max = 0.0;
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_TauLEx(1, this.mN_years, mFshear, this.mQSWnegMN, QWVneg, ref tauLswSag, ref tauLwvSag, ref tauLSag_max, ref returnstatus, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_TauLEx(1, this.mN_years, mFshear, this.mQSWnegMN, QWVneg, out tauLswSag, out tauLwvSag, out tauLSag_max, out returnstatus, messageLog);
             // Same rule as for sigmaL: the shear case with the larger magnitude governs and keeps
             // its sign.
             if (Math.Abs(tauLSag_max) > Math.Abs(tauL_max))
@@ -192,7 +191,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             mTnet.ValueInMillimeter = tnet;
 
             double ZC0 = 0.0;
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_2_ZC0(1, mScantLen.ValueInMeter, mRuNaval_T.ValueInMeter, mRSA, ref ZC0, ref returnstatus, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_2_ZC0(1, mScantLen.ValueInMeter, mRuNaval_T.ValueInMeter, mRSA, out ZC0, out returnstatus, messageLog);
             mZC0.ValueInMeter = ZC0;
 
             return true;
@@ -214,7 +213,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
             // Same ordering as the plate thickness rule: shorter panel breadth first, longer
             // second.
-            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_2_4_3_t(1, Math.Min(mBreadthPlateParallelSigL.ValueInMeter, mBreadthPlateTransverseSigL.ValueInMeter), Math.Max(mBreadthPlateParallelSigL.ValueInMeter, mBreadthPlateTransverseSigL.ValueInMeter), mFootPrint, mFETWheel, mRy, mRm, mRuNaval_GammaM, ref tnet, ref fm, ref Cwplate, ref field, ref returnstatus, messageLog);
+            OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_2_4_3_t(1, Math.Min(mBreadthPlateParallelSigL.ValueInMeter, mBreadthPlateTransverseSigL.ValueInMeter), Math.Max(mBreadthPlateParallelSigL.ValueInMeter, mBreadthPlateTransverseSigL.ValueInMeter), mFootPrint, mFETWheel, mRy, mRm, mRuNaval_GammaM, out tnet, out fm, out Cwplate, out field, out returnstatus, messageLog);
 
             mFm = fm;
             mTnetWheel.ValueInMillimeter = tnet;

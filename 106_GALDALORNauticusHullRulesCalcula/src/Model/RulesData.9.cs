@@ -4,7 +4,6 @@ using System.Linq;
 
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Nauticus.ApplicationCore.RuleServices;
 using GALDALOR.Nauticus.RuleInprocService.RuleBase;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
@@ -37,13 +36,13 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
             double mRuYacht_LoadForestayTemp = 0;
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_3_2_1_FzForestay(1, mRuYacht_LoadForestay,
-                mRuYacht_AngleForestay, ref mRuYacht_LoadForestayTemp, ref res, messageLog);
+                mRuYacht_AngleForestay, out mRuYacht_LoadForestayTemp, out res, messageLog);
             mRuYacht_FzForestay = mRuYacht_LoadForestayTemp;
 
 
             double mRuYacht_LoadBackstay = 0;
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_3_2_1_FzBackstay(1, mRuYacht_LoadForestayTemp,
-                mRuYacht_APmast, mRuYacht_DistMasttoForestay.ValueInMeter, ref mRuYacht_LoadBackstay, ref res,
+                mRuYacht_APmast, mRuYacht_DistMasttoForestay.ValueInMeter, out mRuYacht_LoadBackstay, out res,
                 messageLog);
             mRuYacht_FzBackstay = mRuYacht_LoadBackstay;
 
@@ -53,8 +52,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_3_2_1_BMRig(1, mXPos.ValueInMeter, mRuYacht_APmast,
                 mRuYacht_DistFPtoForestay.ValueInMeter, mRuYacht_LoadBackstay, mRuYacht_LoadForestayTemp,
-                mScantLen.ValueInMeter, ref mRuYacht_SFRigAft, ref mRuYacht_SFRigFwd, ref mRuYacht_tmpBMRig,
-                ref res, messageLog);
+                mScantLen.ValueInMeter, out mRuYacht_SFRigAft, out mRuYacht_SFRigFwd, out mRuYacht_tmpBMRig,
+                out res, messageLog);
             mRuYacht_SFRig = Math.Abs(mRuYacht_SFRigAft) > Math.Abs(mRuYacht_SFRigFwd)
                 ? mRuYacht_SFRigAft
                 : mRuYacht_SFRigFwd;
@@ -237,8 +236,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                     OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_2_2_2_Psl(1, mScantLenDbl, x / mScantLenDbl,
                         1.0, mDelta, mRuYacht_TH.ValueInMeter, slTriggerLevel, mSLAlpha, mGZ.ValueInMeter,
                         mXPosSLStart.ValueInMeter / mScantLenDbl, mXPosFullSLStart.ValueInMeter / mScantLenDbl,
-                        ref mRuYacht_PSltmp, ref v0,
-                        ref vsl, ref cv, ref cc, ref res, messageLog);
+                        out mRuYacht_PSltmp, out v0,
+                        out vsl, out cv, out cc, out res, messageLog);
                     // These overwrite the shared speed and slamming coefficients with the values
                     // from the last strip evaluated. Any later step that reads mV0 or mCv sees
                     // these values.
@@ -289,12 +288,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             }
 
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_3_2_2_SFComb(1, mRuYacht_SFRig, mRuYacht_SFSlam,
-                ref sfComb, ref res, messageLog);
+                out sfComb, out res, messageLog);
             mRuYacht_SFComb = sfComb;
 
             double bmComb = 0;
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_3_2_2_BMComb(1, mRuYacht_BMRig, mRuYacht_BMSlam,
-                ref bmComb, ref res, messageLog);
+                out bmComb, out res, messageLog);
             mRuYacht_BMComb = bmComb;
 
             RuYacht_ShearForceGraph.Clear();
@@ -313,10 +312,10 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 double sfRig = 0.0;
                 OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_3_2_1_SFRigAft(1, mScantLen.ValueInMeter, x,
-                    mRuYacht_APmast, mRuYacht_LoadBackstay, ref mRuYacht_SFRigAft, ref res, messageLog);
+                    mRuYacht_APmast, mRuYacht_LoadBackstay, out mRuYacht_SFRigAft, out res, messageLog);
                 OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_3_2_1_SFRigFwd(1, mScantLen.ValueInMeter, x,
                     mRuYacht_APmast, mRuYacht_DistFPtoForestay.ValueInMeter, mRuYacht_LoadForestayTemp,
-                    ref mRuYacht_SFRigFwd, ref res, messageLog);
+                    out mRuYacht_SFRigFwd, out res, messageLog);
                 // Where both the aft and forward rig shear are nonzero, an extra point with the
                 // smaller-magnitude value is added. Together with the next point this draws the
                 // jump in the shear curve at that x.
@@ -327,7 +326,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                         : mRuYacht_SFRigAft;
                     double sfSlam = mRuYacht_PointsSFSlam[i];
                     OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_3_2_2_SFComb(1, sfRig, sfSlam,
-                        ref sfComb, ref res, messageLog);
+                        out sfComb, out res, messageLog);
                     RuYacht_ShearForceGraph.Add(new RuYacht_ShearForceGraphEntry("", x, sfSlam, sfRig,
                         sfComb));
                 }
@@ -340,7 +339,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 {
                     double sfSlam = mRuYacht_PointsSFSlam[i];
                     OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_3_2_2_SFComb(1, sfRig, sfSlam,
-                        ref sfComb, ref res, messageLog);
+                        out sfComb, out res, messageLog);
                     RuYacht_ShearForceGraph.Add(new RuYacht_ShearForceGraphEntry("", x, sfSlam, sfRig,
                         sfComb));
                 }
@@ -349,11 +348,11 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 // shear points for this x are added, so it does not change them.
                 OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_3_2_1_BMRig(1, x, mRuYacht_APmast,
                     mRuYacht_DistFPtoForestay.ValueInMeter, mRuYacht_LoadBackstay, mRuYacht_LoadForestayTemp,
-                    mScantLen.ValueInMeter, ref mRuYacht_SFRigAft, ref mRuYacht_SFRigFwd, ref mRuYacht_tmpBMRig, ref res,
+                    mScantLen.ValueInMeter, out mRuYacht_SFRigAft, out mRuYacht_SFRigFwd, out mRuYacht_tmpBMRig, out res,
                     messageLog);
                 double bmSlam = mRuYacht_PointsBMSlam[i];
                 OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_3_2_2_BMComb(1, mRuYacht_tmpBMRig, bmSlam,
-                    ref bmComb, ref res, messageLog);
+                    out bmComb, out res, messageLog);
                 RuYacht_BendingGraph.Add(new RuYacht_BendingGraphEntry("", x, bmSlam, mRuYacht_tmpBMRig,
                     bmComb));
                 // Clamped to the scantling length, so rounding never plots a point past the end of
@@ -438,7 +437,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
             double suppAreaPlate = 0;
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_2_2_2_S_Plate(1, mLength.ValueInMeter,
-                mSpacingA.ValueInMeter, ref suppAreaPlate, ref res, messageLog);
+                mSpacingA.ValueInMeter, out suppAreaPlate, out res, messageLog);
             mRuYacht_s_SuppAreaPlate = suppAreaPlate;
 
             double PNO = 0;
@@ -449,8 +448,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 mRuYacht_s_SuppAreaPlate, mDelta,
                 mRuYacht_TH.ValueInMeter, loadcase, mSLAlpha, mGZ.ValueInMeter,
                 mXPosSLStart.ValueInMeter / mScantLen.ValueInMeter,
-                mXPosFullSLStart.ValueInMeter / mScantLen.ValueInMeter, ref psl, ref V, ref PNO, ref CV,
-                ref Cc, ref res, messageLog);
+                mXPosFullSLStart.ValueInMeter / mScantLen.ValueInMeter, out psl, out V, out PNO, out CV,
+                out Cc, out res, messageLog);
             // returned values in kPa, in the Validation Document the values are given in kPa but fine
 
             mRuYacht_PslPlate = psl;
@@ -466,8 +465,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 mRuYacht_s_SuppAreaStiff,
                 mDelta, mRuYacht_TH.ValueInMeter, loadcase, mSLAlpha, mGZ.ValueInMeter,
                 mXPosSLStart.ValueInMeter / mScantLen.ValueInMeter,
-                mXPosFullSLStart.ValueInMeter / mScantLen.ValueInMeter, ref psl, ref V, ref PNO, ref CV,
-                ref Cc, ref res, messageLog);
+                mXPosFullSLStart.ValueInMeter / mScantLen.ValueInMeter, out psl, out V, out PNO, out CV,
+                out Cc, out res, messageLog);
             // returned values in kPa, in the Validation Document the values are given in kPa but fine
             mRuYacht_PslStiff = psl;
 
@@ -476,8 +475,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 mRuYacht_s_SuppAreaStiff,
                 mDelta, mRuYacht_TH.ValueInMeter, loadcase, mSLAlpha, mGZ.ValueInMeter,
                 mXPosSLStart.ValueInMeter / mScantLen.ValueInMeter,
-                mXPosFullSLStart.ValueInMeter / mScantLen.ValueInMeter, ref psl, ref V, ref PNO, ref CV,
-                ref Cc, ref res, messageLog);
+                mXPosFullSLStart.ValueInMeter / mScantLen.ValueInMeter, out psl, out V, out PNO, out CV,
+                out Cc, out res, messageLog);
             // returned values in kPa, in the Validation Document the values are given in kPa but fine
 
             mRuYacht_PslGirder = psl;
@@ -506,9 +505,9 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
 
             double mRuYacht_PAfw = 0, mRuYacht_PAsw = 0, mRuYacht_PAaw = 0;
-            OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_2_4_PAxW(1, mRuYacht_PD, mRuYacht_V1, ref mRuYacht_PAfw,
-                ref mRuYacht_PAsw,
-                ref mRuYacht_PAaw, ref res, messageLog);
+            OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_2_4_PAxW(1, mRuYacht_PD, mRuYacht_V1, out mRuYacht_PAfw,
+                out mRuYacht_PAsw,
+                out mRuYacht_PAaw, out res, messageLog);
 
             mPAfw = mRuYacht_PAfw;
             mPAsw = mRuYacht_PAsw;
@@ -516,13 +515,13 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
             double mRuYacht_PDa = 0, mRuYacht_PDa1 = 0;
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_2_5_PDA(1, mDepth.ValueInMeter, mRuYacht_TH.ValueInMeter,
-                mZPos.ValueInMeter, mPD, ref mRuYacht_PDa, ref mRuYacht_PDa1, ref res, messageLog);
+                mZPos.ValueInMeter, mPD, out mRuYacht_PDa, out mRuYacht_PDa1, out res, messageLog);
 
             mPDa = mRuYacht_PDa;
 
             double mRuYacht_PL = 0;
             // The deck load PL depends only on the relative position and mPC.
-            OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_2_5_PL(1, mXdL, mPC, ref mRuYacht_PL, ref res,
+            OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_2_5_PL(1, mXdL, mPC, out mRuYacht_PL, out res,
                 messageLog);
 
             mPL = mRuYacht_PL;
@@ -543,7 +542,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
 
             double mRuYacht_PWT = 0;
-            OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_2_9_PBH(1, mZT.ValueInMeter, ref mRuYacht_PWT, ref res,
+            OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_2_9_PBH(1, mZT.ValueInMeter, out mRuYacht_PWT, out res,
                 messageLog);
             mPWT = mRuYacht_PWT;
 
@@ -551,7 +550,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             // The tank head passed on is the sum of the two tank heights.
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec2_2_10_PT(1,
                 mH1SlashTank.ValueInMeter + mH2SlashTank.ValueInMeter, mZPos.ValueInMeter,
-                ref mRuYacht_PT, ref res,
+                out mRuYacht_PT, out res,
                 messageLog);
             mPT = mRuYacht_PT;
 
@@ -572,20 +571,20 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             // This reads mV0 as the last slamming or sea pressure step left it. It must run after
             // those steps to use the current speed.
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_1_Cv(1, mScantLen.ValueInMeter, mV0,
-                ref mRuYacht_CV_temp, ref res, messageLog);
+                out mRuYacht_CV_temp, out res, messageLog);
             mCv = mRuYacht_CV_temp;
 
 
             double mRuYacht_C = 0;
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_1_HighSpeedCoefficient(1, mV0, mDelta,
-                ref mRuYacht_C, ref res, messageLog);
+                out mRuYacht_C, out res, messageLog);
             mCHS = mRuYacht_C;
 
             // mRuYacht_C is reused as the output for both coefficients. mCHS must be stored before
             // this call overwrites it.
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_1_LightCraftCoefficient(1, mScantLen.ValueInMeter,
                 mBreadth.ValueInMeter,
-                mDelta, ref mRuYacht_C, ref res, messageLog);
+                mDelta, out mRuYacht_C, out res, messageLog);
             mCLC = mRuYacht_C;
 
             return true;
@@ -647,22 +646,22 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             double mRuYacht_MW_H = 0;
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_2_3_3_MWH(1, mScantLen.ValueInMeter, mBreadth.ValueInMeter,
                 mRuYacht_T.ValueInMeter, mCB, mRSA, mXdL,
-                ref mRuYacht_MW_H, ref res, messageLog);
+                out mRuYacht_MW_H, out res, messageLog);
 
             double mRuYacht_QW_V_pos = 0, mRuYacht_QW_V_neg = 0;
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_2_3_2_QWV(1, mScantLen.ValueInMeter, mBreadth.ValueInMeter,
                 mCB, mV0,
-                mXdL, mRSA, false, ref mRuYacht_QW_V_pos, ref mRuYacht_QW_V_neg, ref res, messageLog);
+                mXdL, mRSA, false, out mRuYacht_QW_V_pos, out mRuYacht_QW_V_neg, out res, messageLog);
 
             double mRuYacht_QW_V_fpos = 0, mRuYacht_QW_V_fneg = 0;
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_2_3_2_QWV(1, mScantLen.ValueInMeter, mBreadth.ValueInMeter,
                 mCB, mV0,
-                mXdL, mRSA, true, ref mRuYacht_QW_V_fpos, ref mRuYacht_QW_V_fneg, ref res, messageLog);
+                mXdL, mRSA, true, out mRuYacht_QW_V_fpos, out mRuYacht_QW_V_fneg, out res, messageLog);
 
             double mRuYacht_QW_H = 0;
             OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_2_3_4_QWH(1, mScantLen.ValueInMeter, mBreadth.ValueInMeter,
                 mRuYacht_T.ValueInMeter,
-                mRSA, mXdL, ref mRuYacht_QW_H, ref res, messageLog);
+                mRSA, mXdL, out mRuYacht_QW_H, out res, messageLog);
 
             // Save the computed values back into the Properties of this class
             mMWVhog = mRuYacht_MW_V_hog;
@@ -690,16 +689,16 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_2_3_3_MWH(1, mScantLen.ValueInMeter,
                     mBreadth.ValueInMeter,
                     mRuYacht_T.ValueInMeter, mCB, mRSA, i / (1.0 * mRuYacht_SLSteps),
-                    ref mRuYacht_MW_H, ref res, messageLog);
+                    out mRuYacht_MW_H, out res, messageLog);
 
                 OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_2_3_2_QWV(1, mScantLen.ValueInMeter,
                     mBreadth.ValueInMeter, mCB, mV0, i / (1.0 * mRuYacht_SLSteps), mRSA, false,
-                    ref mRuYacht_QW_V_pos,
-                    ref mRuYacht_QW_V_neg, ref res, messageLog);
+                    out mRuYacht_QW_V_pos,
+                    out mRuYacht_QW_V_neg, out res, messageLog);
                 OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_2_3_4_QWH(1, mScantLen.ValueInMeter,
                     mBreadth.ValueInMeter,
                     mRuYacht_T.ValueInMeter,
-                    mRSA, i / (1.0 * mRuYacht_SLSteps), ref mRuYacht_QW_H, ref res, messageLog);
+                    mRSA, i / (1.0 * mRuYacht_SLSteps), out mRuYacht_QW_H, out res, messageLog);
                 RuYacht_MomentsGraph.Add(new RuYacht_MomentsGraphEntry("", i / (1.0 * mRuYacht_SLSteps),
                     mRuYacht_MW_V_hog,
                     mRuYacht_MW_V_sag,

@@ -3,6 +3,7 @@ using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.RuleInprocService;
 using System;
+using RuleBase = GALDALOR.Nauticus.RuleInprocService.RuleBase;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 {
@@ -45,7 +46,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                     // types appear in the table only. mPDstat_UsedForCalculation keeps the value
                     // after the max with mPDstat, while mPDstat_Result keeps the raw rule value,
                     // so the two can differ.
-                    if (type == RuNavalDeckTypeClass.ERuNavalDeckType.GENERAL_CARGO)
+                    if (type == RuNavalDeckTypeClass.ERuNavalDeckType.General)
                     {
                         mPD = Gamma;
                         mPDdyn = Pdyn;
@@ -322,19 +323,19 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             RulesInfo = "Ultimate load calculation";
             
             // Still water load calculation.
-            mMSWmax = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.heavy_cargo,
-                                                                                    CSRHSagHogEnum.max_hog,
+            mMSWmax = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD,
+                                                                                    CSRHSagHogEnum.Hogging,
                                                                                     mXdL*mScantLen.ValueInMeter) / 1000;
-            mMSWmin = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.heavy_cargo,
-                                                                                    CSRHSagHogEnum.max_sag,
+            mMSWmin = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD,
+                                                                                    CSRHSagHogEnum.Sagging,
                                                                                     mXdL * mScantLen.ValueInMeter) / 1000;
 
             // Only the magnitude of the larger of the positive and negative still-water shear is
             // kept. For example, +800 and −950 give 950 / 1000 = 0.95.
-            mQSWMN = Math.Max(Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.heavy_cargo,
+            mQSWMN = Math.Max(Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD,
                                                                                     true,
                                                                                     mXdL * mScantLen.ValueInMeter)),
-                Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.heavy_cargo,
+                Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD,
                                                                   false,
                                                                   mXdL * mScantLen.ValueInMeter))) / 1000;
             // Wave load calculation.
@@ -397,29 +398,29 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 // Still-water moments are evaluated at each station's x/L times the scantling
                 // length. Heavy cargo gives the plain case and ballast gives the "f" case.
-                double MSWmax = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.heavy_cargo,
-                                                                                    CSRHSagHogEnum.max_hog,
+                double MSWmax = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD,
+                                                                                    CSRHSagHogEnum.Hogging,
                                                                                     i / (1.0 * mSLSteps) * mScantLen.ValueInMeter) / 1000;
-                double MSWmin = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.heavy_cargo,
-                                                                                        CSRHSagHogEnum.max_sag,
+                double MSWmin = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD,
+                                                                                        CSRHSagHogEnum.Sagging,
                                                                                         i / (1.0 * mSLSteps) * mScantLen.ValueInMeter) / 1000;
-                double MSWfmax = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ballast,
-                                                                                    CSRHSagHogEnum.max_hog,
+                double MSWfmax = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.BWExchange_SD,
+                                                                                    CSRHSagHogEnum.Hogging,
                                                                                     i / (1.0 * mSLSteps) * mScantLen.ValueInMeter) / 1000;
-                double MSWfmin = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ballast,
-                                                                                        CSRHSagHogEnum.max_sag,
+                double MSWfmin = UtilityMethods.GetStillWaterBendingMomentSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.BWExchange_SD,
+                                                                                        CSRHSagHogEnum.Sagging,
                                                                                         i / (1.0 * mSLSteps) * mScantLen.ValueInMeter) / 1000;
 
-                double QSWMN = Math.Max(Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.heavy_cargo,
+                double QSWMN = Math.Max(Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD,
                                                                                         true,
                                                                                         i / (1.0 * mSLSteps) * mScantLen.ValueInMeter)),
-                    Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.heavy_cargo,
+                    Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ExtremeSea_SD,
                                                                       false,
                                                                       i / (1.0 * mSLSteps) * mScantLen.ValueInMeter))) / 1000;
-                double QSWfMN = Math.Max(Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ballast,
+                double QSWfMN = Math.Max(Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.BWExchange_SD,
                                                                                         true,
                                                                                         i / (1.0 * mSLSteps) * mScantLen.ValueInMeter)),
-                    Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.ballast,
+                    Math.Abs(UtilityMethods.GetStillWaterShearForceSA(ShipHM.CsisShip, CSRHLoadScenarioEnum.BWExchange_SD,
                                                                       false,
                                                                       i / (1.0 * mSLSteps) * mScantLen.ValueInMeter))) / 1000;
                 RuleBase.OBBEBEXRuNavalRuleBase.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec6_3_2_2_1_MWV(1, mScantLen.ValueInMeter,

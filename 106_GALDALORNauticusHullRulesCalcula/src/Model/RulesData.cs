@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
 using System.Data;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 {
@@ -535,7 +536,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
         /// <summary>
         /// Defaults to BULB_PLATE, so an unset profile type reads as a bulb plate, not as "none".
         /// </summary>
-        private GALDALOR.Nauticus.Hull.Model.StiffenerTypeEnum _profileType = GALDALOR.Nauticus.Hull.Model.StiffenerTypeEnum.BULB_PLATE;
+        private GALDALOR.Nauticus.Hull.Model.StiffenerTypeEnum _profileType = GALDALOR.Nauticus.Hull.Model.StiffenerTypeEnum.Bulb;
         private double _qwvs11apos = double.NaN;
         private double _qwvs11aneg = double.NaN;
         /// <summary>

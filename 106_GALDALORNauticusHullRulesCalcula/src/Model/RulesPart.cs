@@ -7,7 +7,6 @@ using GALDALOR.Commons.Plugin.Service.Services;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.ModelCore.Optimization;
 using System.Xml.Linq;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using System.Xml.Serialization;
@@ -15,8 +14,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
-using GALDALOR.Nauticus.Hull.HullFacade;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using System.IO;
 
@@ -928,11 +925,11 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             {
                 if (deletedObjects != null && deletedObjects.Count > 0)
                 {
-                    eventaggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.RemoveItem, pluginWorkspace, null, deletedObjects));
+                    eventaggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Removed, pluginWorkspace, null, deletedObjects));
                 }
                 else
                 {
-                    eventaggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.RemoveItem, pluginWorkspace));
+                    eventaggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Removed, pluginWorkspace));
                 }
 
             }
@@ -1109,7 +1106,13 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
 
         string IWorkspaceItem.ScriptableName
         {
+            get { return base.ScriptableName; }
             set { base.ScriptableName = value; }
+        }
+
+        /// <summary>Nothing to prepare: the part's data is built by the New command or read by Open.</summary>
+        void IWorkspaceItem.Initialize()
+        {
         }
     }
 }

@@ -3,7 +3,6 @@ using ActiproSoftware.Windows.Controls.Charts.Palettes;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.Helpers;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
-using GALDALOR.Nauticus.MessageServices;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -12,11 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Xml.Serialization;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.Plugin.Messages.UserInput;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
-using GALDALOR.Nauticus.ShipDataPlugin.Services;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.MessageServices;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 {
@@ -189,7 +184,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             DataEntry entry = new DataEntry(Properties.Resources.ResourceManager, iName)
             {
                 NumberOfChilds = 23,
-                PropertyType = DataEntry.EPropertyType.ViewGrid,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableSelectedItem = "SelectedEntry",
                 TableIsInteractive = false,
             };
@@ -197,49 +192,49 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Properties.Resources.ResourceManager, "fxL")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "HSM1")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "HSM2")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "HSA1")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "HSA2")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "FSM1")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "FSM2")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
@@ -247,56 +242,56 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Properties.Resources.ResourceManager, "BSR1P")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "BSR2P")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "BSR1S")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "BSR2S")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "BSP1P")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "BSP2P")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "BSP1S")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "BSP2S")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
@@ -304,56 +299,56 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Properties.Resources.ResourceManager, "OST1P")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "OST2P")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "OST1S")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "OST2S")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "OSA1P")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "OSA2P")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "OSA1S")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "OSA2S")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 TableColumnWidth = 60,
                 IsReadOnly = "true"
             };
@@ -390,7 +385,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mXdL")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
@@ -403,69 +398,69 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mDisplLC")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mAwLC")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mKrLC")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mGMLC")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mCBLC")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mCwpLC")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mfBL")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mfTLLC")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mTr")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mIsStrengthAssessment")
             {
-                PropertyType = DataEntry.EPropertyType.Bool,
+                PropertyType = DataEntry.EPropertyType.Boolean,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mIsFatigueAssessment")
             {
-                PropertyType = DataEntry.EPropertyType.Bool,
+                PropertyType = DataEntry.EPropertyType.Boolean,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
@@ -479,7 +474,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 ComboBoxSelectedValuePath = "Name",
                 ComboBoxDisplayMemberPath = "Name",
                 Tooltip = "IACS_CWVetcComboBoxType.Name",
-                TooltipKind = DataEntry.ETooltipKind.DisplayForEditing,
+                TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 AutoPropertyChangeRefresh = "mIACS_CWVetcType"
             };
             itemGroup.ItemsCollection.Add(entry);
@@ -491,7 +486,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 ComboBoxSelectedValuePath = "Name",
                 ComboBoxDisplayMemberPath = "Name",
                 Tooltip = "IACS_SagHogComboBoxType.Name",
-                TooltipKind = DataEntry.ETooltipKind.DisplayForEditing,
+                TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 AutoPropertyChangeRefresh = "mIACS_SagHogType"
             };
             itemGroup.ItemsCollection.Add(entry);
@@ -513,7 +508,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 ComboBoxSelectedValuePath = "Name",
                 ComboBoxDisplayMemberPath = "Name",
                 Tooltip = "IACS_EDW_ShortComboBoxType.Name",
-                TooltipKind = DataEntry.ETooltipKind.DisplayForEditing,
+                TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 AutoPropertyChangeRefresh = "mIACS_EDW_ShortType"
             };
             itemGroup.ItemsCollection.Add(entry);
@@ -535,7 +530,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 ChartData = "LCFsChartData",
                 TooltipFunc = LCFsChartData.GetTooltipFunc,
-                PropertyType = DataEntry.EPropertyType.XYChart,
+                PropertyType = DataEntry.EPropertyType.Chart,
                 LegendHorizontalPosition = LegendHorizontalPosition.Right,
                 LegendVerticalPosition = LegendVerticalPosition.Center,
                 ShowTopTitle = true,
@@ -555,7 +550,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 ChartData = "HullGirderChartData",
                 TooltipFunc = HullGirderChartData.GetTooltipFunc,
-                PropertyType = DataEntry.EPropertyType.XYChart,
+                PropertyType = DataEntry.EPropertyType.Chart,
                 LegendHorizontalPosition = LegendHorizontalPosition.Right,
                 LegendVerticalPosition = LegendVerticalPosition.Center,
                 ShowTopTitle = true,
@@ -575,7 +570,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.ListView,
+                PropertyType = DataEntry.EPropertyType.Table,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
@@ -674,58 +669,58 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // Picks the curve and tooltip labels from the selected short type. The first three
             // groups have only two curves, so series 3 and 4 keep "N/A". Any type not listed here
             // leaves all four labels as "N/A".
-            if ((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.Midpoint_Intermediate)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.Midpoint_Strength))
+            if ((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.HSM_1)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.HSM_2))
             {
                 hsmIntermediateLCF = "HSM-1";
                 hsmStrengthLCF = "HSM-2";
             }
-            else if ((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.Forward_hold_Intermediate)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.Forward_hold_Strength))
+            else if ((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.HSA_1)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.HSA_2))
             {
                 hsmIntermediateLCF = "HSA-1";
                 hsmStrengthLCF = "HSA-2";
             }
-            else if ((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.Forward_spaces_Intermediate)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.Forward_spaces_Strength))
+            else if ((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.FSM_1)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.FSM_2))
             {
                 hsmIntermediateLCF = "FSM-1";
                 hsmStrengthLCF = "FSM-2";
             }
-            else if ((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSInBS_ApproxP_Intermediate)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSInBS_ApproxP_Strength)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSInBS_ApproxS_Intermediate)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSInBS_ApproxS_Strength))
+            else if ((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSR_1P)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSR_2P)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSR_1S)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSR_2S))
             {
                 hsmIntermediateLCF = "BSR-1P";
                 hsmStrengthLCF = "BSR-2P";
                 hsaIntermediateLCF = "BSR-1S";
                 hsaStrengthLCF = "BSR-2S";
             }
-            else if ((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSInBS_ApproxP_dist_Intermediate)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSInBS_ApproxP_dist_Strength)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSInBS_ApproxS_dist_Intermediate)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSInBS_ApproxS_dist_Strength))
+            else if ((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSP_1P)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSP_2P)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSP_1S)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.BSP_2S))
             {
                 hsmIntermediateLCF = "BSP-1P";
                 hsmStrengthLCF = "BSP-2P";
                 hsaIntermediateLCF = "BSP-1S";
                 hsaStrengthLCF = "BSP-2S";
             }
-            else if((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OutOfSpbInBS_short_P_Intermediate)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OutOfSpbInBS_short_P_Strength)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OutOfSpbInBS_short_S_Intermediate)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OutOfSpbInBS_short_S_Strength))
+            else if((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OST_1P)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OST_2P)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OST_1S)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OST_2S))
             {
                 hsmIntermediateLCF = "OST-1P";
                 hsmStrengthLCF = "OST-2P";
                 hsaIntermediateLCF = "OST-1S";
                 hsaStrengthLCF = "OST-2S";
             }
-            else if ((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OutOfSpbInBS_approx_P_Intermediate)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OutOfSpbInBS_approx_P_Strength)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OutOfSpbInBS_approx_S_Intermediate)
-                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OutOfSpbInBS_approx_S_Strength))
+            else if ((rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OSA_1P)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OSA_2P)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OSA_1S)
+                || (rulesData.mIACS_EDW_ShortType == (int)IACS_EDW_ShortComboBoxClass.eIACS_EDW_ShortComboBoxType.OSA_2S))
             {
                 hsmIntermediateLCF = "OSA-1P";
                 hsmStrengthLCF = "OSA-2P";

@@ -3,8 +3,6 @@ using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.Helpers;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Views;
-using GALDALOR.Nauticus.RuleCalculationsInprocService;
 using System.Windows;
 using System.Xml.Serialization;
 
@@ -172,7 +170,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       p = new DataEntry(Properties.Resources.ResourceManager, iName)
         {
           NumberOfChilds = 9 + 11 + 3,
-          PropertyType = DataEntry.EPropertyType.ChildAndParentTable,
+          PropertyType = DataEntry.EPropertyType.Table,
           TableSelectedItem = @"SelectedEntry",  //binding selecteditem
           TableIsInteractive = false,
         };
@@ -182,7 +180,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "fxL")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -191,7 +189,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "HSM1")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -200,7 +198,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "HSM2")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -209,7 +207,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "HSA1")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -218,7 +216,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "HSA2")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -227,7 +225,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "FSM1")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -236,7 +234,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "FSM2")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -245,7 +243,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "BSR1P")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -254,7 +252,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "BSR2P")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -263,7 +261,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "BSR1S")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -272,7 +270,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "BSR2S")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -281,7 +279,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "BSP1P")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -290,7 +288,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "BSP2P")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -299,7 +297,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "BSP1S")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -308,7 +306,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "BSP2S")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -317,7 +315,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "OST1P")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -326,7 +324,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "OST2P")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -335,7 +333,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "OST1S")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -344,7 +342,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "OST2S")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -353,7 +351,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "OSA1P")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -362,7 +360,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "OSA2P")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -371,7 +369,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "OSA1S")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -380,7 +378,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         p = new DataEntry(Properties.Resources.ResourceManager, "OSA2S")
           {
-            PropertyType = DataEntry.EPropertyType.EditDouble,
+            PropertyType = DataEntry.EPropertyType.Numeric,
             TableColumnWidth = 60,
             IsReadOnly = "true",
           };
@@ -409,14 +407,14 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       // further action.
       DataEntry dp = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mXPos")
         {
-          PropertyType = DataEntry.EPropertyType.EditDoubleSliderTextbox,
+          PropertyType = DataEntry.EPropertyType.Numeric,
           AutoPropertyChangeRefresh = "true",
         };
       itemGroup.ItemsCollection.Add(dp);
 
       dp = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mXdL")
         {
-          PropertyType = DataEntry.EPropertyType.EditDouble,
+          PropertyType = DataEntry.EPropertyType.Numeric,
           AutoPropertyChangeRefresh = "true",
         };
       itemGroup.ItemsCollection.Add(dp);
@@ -427,12 +425,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       // scenario back into RulesData, so choosing a scenario changes the stored model value.
       dp = new DataEntry(Properties.Resources.ResourceManager, "IACS_LoadScenario_ShortComboBoxType")
         {
-          PropertyType = DataEntry.EPropertyType.ComboBoxItemsSource,
+          PropertyType = DataEntry.EPropertyType.ComboBox,
           ComboBoxItemsSource = "IACS_LoadScenario_ShortComboBoxType.IACS_LoadScenario_ShortComboBoxList",
           ComboBoxSelectedValuePath = "Name",
           ComboBoxDisplayMemberPath = "Name",
           Tooltip = "IACS_LoadScenario_ShortComboBoxType.Name",
-          TooltipKind = DataEntry.ETooltipKind.PopupText,
+          TooltipKind = DataEntry.ETooltipKind.TextBinding,
           AutoPropertyChangeRefresh = "mIACS_LoadScenario_ShortType",
         };
       itemGroup.ItemsCollection.Add(dp);
@@ -448,7 +446,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       itemGroup = new ItemGroup { GroupHeader = GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager.GetString("GH_RuleInfo") };
       dp = new DataEntry(Properties.Resources.ResourceManager, "RulesData.RuleMessages")
         {
-          PropertyType = DataEntry.EPropertyType.ControlledInputField,
+          PropertyType = DataEntry.EPropertyType.Comment,
           IsReadOnly = "true",
         };
       itemGroup.ItemsCollection.Add(dp);

@@ -9,7 +9,6 @@ using ActiproSoftware.Windows.Controls.Charts;
 using GALDALOR.Commons.GenericDataControl;
 using ActiproSoftware.Windows.Data;
 using GALDALOR.Commons.GenericDataControl.Helpers;
-using GALDALOR.Nauticus.RuleCalculationsInprocService;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
 using System.Xml.Serialization;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
@@ -99,13 +98,13 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
         #region Properties
 
         [XmlIgnore]
-        public XYChartCollection XYChartAxCollection { get; set; } = new XYChartCollection("Ax", ChartMarkerShapeKind.Disc);
+        public XYChartCollection XYChartAxCollection { get; set; } = new XYChartCollection("Ax", ChartMarkerShapeKind.Circle);
 
         [XmlIgnore]
-        public XYChartCollection XYChartAyCollection { get; set; } = new XYChartCollection("Ay", ChartMarkerShapeKind.Disc);
+        public XYChartCollection XYChartAyCollection { get; set; } = new XYChartCollection("Ay", ChartMarkerShapeKind.Circle);
 
         [XmlIgnore]
-        public XYChartCollection XYChartAzCollection { get; set; } = new XYChartCollection("Az", ChartMarkerShapeKind.Disc);
+        public XYChartCollection XYChartAzCollection { get; set; } = new XYChartCollection("Az", ChartMarkerShapeKind.Circle);
 
         /// <summary>
         /// ChartData for plotting All-GraghData
@@ -290,7 +289,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             DataEntry e = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mXPos")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             
@@ -298,7 +297,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             e = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mZPos")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             
@@ -313,7 +312,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 ComboBoxSelectedValuePath = "Name",
                 ComboBoxDisplayMemberPath = "Name",
                 Tooltip = "RuNavalPropFactor5_2.Name",
-                TooltipKind = DataEntry.ETooltipKind.Binding,
+                TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 AutoPropertyChangeRefresh = "mRuNaval_fQSect5"
             };
             g.ItemsCollection.Add(e);          
@@ -342,28 +341,28 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             e = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mXdL")
             {
-                PropertyType = DataEntry.EPropertyType.Int,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             g.ItemsCollection.Add(e);
 
             e = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mAx")
             {
-                PropertyType = DataEntry.EPropertyType.Int,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             g.ItemsCollection.Add(e);
 
             e = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mAy")
             {
-                PropertyType = DataEntry.EPropertyType.Int,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             g.ItemsCollection.Add(e);
 
             e = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mAz")
             {
-                PropertyType = DataEntry.EPropertyType.Int,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             g.ItemsCollection.Add(e);
@@ -375,7 +374,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             e = new DataEntry(Properties.Resources.ResourceManager, "RulesData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.DataGrid,
+                PropertyType = DataEntry.EPropertyType.Table,
                 IsReadOnly = "true"
             };
             g.ItemsCollection.Add(e);

@@ -5,7 +5,6 @@ using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
 using GALDALOR.Commons.GenericDataControl;
 using System.Windows.Data;
 using System.ComponentModel;
-using GALDALOR.Commons.Plugin.TypeDescriptors;
 using GALDALOR.Commons.GenericDataControl.Helpers;
 using ActiproSoftware.Windows.Controls.Charts.Palettes;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
@@ -131,12 +130,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //*******************
             // User data
             //*******************
-            ItemGroup group = new ItemGroup() { GroupHeader = Properties.Resources.GH_UserData };
+            ItemGroup group = new ItemGroup() { GroupHeader = Properties.Resources.GH_Input };
 
             //x-coordinate
             DataEntry userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mXPos")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_Limit_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             group.ItemsCollection.Add(userDataEntry);
@@ -144,7 +143,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //Z-coordinate            
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mZPos")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_Limit_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             group.ItemsCollection.Add(userDataEntry);
@@ -157,7 +156,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 ComboBoxSelectedValuePath  = "Name",
                 ComboBoxDisplayMemberPath = "Name",
                 Tooltip = "RuNaval_DeckLoadType.Name",
-                TooltipKind = DataEntry.ETooltipKind.PropertyTextRefresh,
+                TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 AutoPropertyChangeRefresh = "mRuNaval_DeckLoadType"
             };
             group.ItemsCollection.Add(userDataEntry);
@@ -165,20 +164,20 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //Height deck
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mHeightDeck")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_Limit_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true",
                 IsVisible = "RulesData.IsRuNavalDistributedLoad"
             };
             group.ItemsCollection.Add(userDataEntry);
 
             //Delimiter
-            userDataEntry = new DataEntry() { PropertyType = DataEntry.EPropertyType.Delimiter };
+            userDataEntry = new DataEntry() { PropertyType = DataEntry.EPropertyType.Separator };
             group.ItemsCollection.Add(userDataEntry);
 
             //P static
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mPDstat")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true",
                 IsVisible = "RulesData.IsRuNavalDistributedLoad"
             };
@@ -187,7 +186,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //Vehicle MTOW
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mMaxTakeOffWeight")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true",
                 IsVisible = "RulesData.IsRuNavalHelicopterLoad"
             };
@@ -196,7 +195,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //Wheel load for axle
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mWDeck")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true",
                 IsVisible = "RulesData.IsRuNavalAxleLoad"
             };
@@ -205,7 +204,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //Number of wheels per axle
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mNWheels")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true",
                 IsVisible = "RulesData.IsRuNavalAxleLoad"
             };
@@ -228,7 +227,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.RuNaval_DeckLoadTable")
             {
                 NumberOfChilds = 5,
-                PropertyType = DataEntry.EPropertyType.DataGrid,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableIsInteractive = false,
                 IsVisible = "RulesData.IsRuNavalDistributedLoad"
             };
@@ -238,7 +237,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //Deck type name
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "Name")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_string,
+                PropertyType = DataEntry.EPropertyType.Text,
                 TableColumnWidth = 180,
                 IsReadOnly = "true"
             };
@@ -247,7 +246,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //P
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "P", "Deck")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true"
             };
@@ -256,7 +255,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //Pstat
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "Pstat", "Deck")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true"
             };
@@ -265,7 +264,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //Pdyn
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "Pdyn", "Deck")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true"
             };
@@ -274,7 +273,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //PGamma
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "PGamma", "Deck")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true"
             };
@@ -296,7 +295,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.RuNaval_DeckLoadWheelTable")
             {
                 NumberOfChilds = 5,
-                PropertyType = DataEntry.EPropertyType.DataGrid,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableIsInteractive = false,
                 IsVisible = "RulesData.IsRuNavalAxleOrHelicopterLoad"
             };
@@ -305,7 +304,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //Deck type name
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "Name")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_string,
+                PropertyType = DataEntry.EPropertyType.Text,
                 TableColumnWidth = 180,
                 IsReadOnly = "true"
             };
@@ -314,7 +313,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //PForce
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "P", "DeckForce")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true"
             };
@@ -323,7 +322,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //PstatForce
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "Pstat", "DeckForce")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true"
             };
@@ -332,7 +331,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //Pdyn
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "Pdyn", "DeckForce")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true"
             };
@@ -341,7 +340,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //PGamma
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "PGamma", "DeckForce")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true"
             };
@@ -357,7 +356,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //X/L
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mXdL")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             group.ItemsCollection.Add(userDataEntry);
@@ -365,7 +364,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //Aspect ratio
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mAz")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             group.ItemsCollection.Add(userDataEntry);
@@ -379,7 +378,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             userDataEntry = new DataEntry(Properties.Resources.ResourceManager, "RulesData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.TextBox_string_multi,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true"
             };
             group.ItemsCollection.Add(userDataEntry);

@@ -133,40 +133,40 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             // Every entry in this group is read-only, because this screen only displays general
             // ship data.
-            var ieLScantLen = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mScantLen") { PropertyType = DataEntry.EPropertyType.IE_EDIT_DOUBLE, IsReadOnly = ItemGroup.trueExpression };
+            var ieLScantLen = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mScantLen") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             oacOverAllScantlings.ItemsCollection.Add(ieLScantLen);
 
-            var ieFCb = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mCB") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression };
+            var ieFCb = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mCB") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             oacOverAllScantlings.ItemsCollection.Add(ieFCb);
 
-            var ieFVoDefinition = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mV0") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression };
+            var ieFVoDefinition = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mV0") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             oacOverAllScantlings.ItemsCollection.Add(ieFVoDefinition);
 
-            var mBreadth= new DataEntry(Properties.Resources.ResourceManager, "RulesData.mBreadth") { PropertyType = DataEntry.EPropertyType.IE_EDIT_DOUBLE, IsReadOnly = ItemGroup.trueExpression};
+            var mBreadth= new DataEntry(Properties.Resources.ResourceManager, "RulesData.mBreadth") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression};
             oacOverAllScantlings.ItemsCollection.Add(mBreadth);
 
-            var mRuNaval_T= new DataEntry(Properties.Resources.ResourceManager, "RulesData.mRuNaval_T") { PropertyType = DataEntry.EPropertyType.IE_EDIT_DOUBLE, IsReadOnly = ItemGroup.trueExpression };
+            var mRuNaval_T= new DataEntry(Properties.Resources.ResourceManager, "RulesData.mRuNaval_T") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             oacOverAllScantlings.ItemsCollection.Add(mRuNaval_T);
 
-            var delta= new DataEntry(Properties.Resources.ResourceManager, "RulesData.mDelta") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression};
+            var delta= new DataEntry(Properties.Resources.ResourceManager, "RulesData.mDelta") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression};
             oacOverAllScantlings.ItemsCollection.Add(delta);
 
-            var mN_years= new DataEntry(Properties.Resources.ResourceManager, "RulesData.mN_years") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression};
+            var mN_years= new DataEntry(Properties.Resources.ResourceManager, "RulesData.mN_years") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression};
             oacOverAllScantlings.ItemsCollection.Add(mN_years);
 
-            var mRSA= new DataEntry(Properties.Resources.ResourceManager, "RulesData.mRSA") { PropertyType = DataEntry.EPropertyType.IE_EDIT_INTEGER, IsReadOnly = ItemGroup.trueExpression };
+            var mRSA= new DataEntry(Properties.Resources.ResourceManager, "RulesData.mRSA") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             oacOverAllScantlings.ItemsCollection.Add(mRSA);
 
-            var ieCv = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mCv") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression };
+            var ieCv = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mCv") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             oacOverAllScantlings.ItemsCollection.Add(ieCv);
 
-            var ieC0 = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mC0") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression };
+            var ieC0 = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mC0") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             oacOverAllScantlings.ItemsCollection.Add(ieC0);
             
-            var ieCHS = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mCHS") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression };
+            var ieCHS = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mCHS") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             oacOverAllScantlings.ItemsCollection.Add(ieCHS);
             
-            var ieCLC = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mCLC") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression };
+            var ieCLC = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mCLC") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             oacOverAllScantlings.ItemsCollection.Add(ieCLC);
 
             // This table is declared with three child columns, matching the three RSA entries
@@ -174,19 +174,19 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // entries that follow.
             var ieRSATable = new DataEntry(Properties.Resources.ResourceManager, "RulesData.RSATable");
             ieRSATable.NumberOfChilds = 3;
-            ieRSATable.PropertyType = DataEntry.EPropertyType.TABLE_NO_OF_ROWS_IN_ROW_NO_CHILDS;
+            ieRSATable.PropertyType = DataEntry.EPropertyType.Table;
             ieRSATable.TableIsInteractive = false;
             oacOverAllScantlings.ItemsCollection.Add(ieRSATable);
 
             // These three entries supply the columns of the table declared above, not stand-alone
             // fields, so their order sets the column order.
-            var rsaNH20 = new DataEntry(Properties.Resources.ResourceManager, "RSA_NH20") { PropertyType = DataEntry.EPropertyType.IE_EDIT_INTEGER, TableColumnWidth = 240, IsReadOnly = ItemGroup.trueExpression};
+            var rsaNH20 = new DataEntry(Properties.Resources.ResourceManager, "RSA_NH20") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 240, IsReadOnly = ItemGroup.trueExpression};
             oacOverAllScantlings.ItemsCollection.Add(rsaNH20);
             
-            var rsaEquate = new DataEntry(Properties.Resources.ResourceManager, "RSA_Equate") { PropertyType = DataEntry.EPropertyType.IE_EDIT_INTEGER, TableColumnWidth = 10, IsReadOnly = ItemGroup.trueExpression }; 
+            var rsaEquate = new DataEntry(Properties.Resources.ResourceManager, "RSA_Equate") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 10, IsReadOnly = ItemGroup.trueExpression }; 
             oacOverAllScantlings.ItemsCollection.Add(rsaEquate);
             
-            var rsaNavy = new DataEntry(Properties.Resources.ResourceManager, "RSA_Navy") { PropertyType = DataEntry.EPropertyType.IE_EDIT_INTEGER, TableColumnWidth = 240, IsReadOnly = ItemGroup.trueExpression };
+            var rsaNavy = new DataEntry(Properties.Resources.ResourceManager, "RSA_Navy") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 240, IsReadOnly = ItemGroup.trueExpression };
             oacOverAllScantlings.ItemsCollection.Add(rsaNavy);
             
             PropertyList.Add(oacOverAllScantlings);
@@ -194,7 +194,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // RuleInfo
             var ruleInfo  = new ItemGroup { GroupHeader = Properties.Resources.ResourceManager.GetString("GH_RuleInfo")};
             var ruleMessages = new DataEntry(Properties.Resources.ResourceManager, "RulesData.RuleMessages")
-                {PropertyType = DataEntry.EPropertyType.TABLE_IN_ROW_AND_COLUMNS, IsReadOnly = ItemGroup.trueExpression};
+                {PropertyType = DataEntry.EPropertyType.Table, IsReadOnly = ItemGroup.trueExpression};
             // The rule-info group is filled but never added to PropertyList, so the messages are
             // not part of the list that is shown.
             ruleInfo.ItemsCollection.Add(ruleMessages);

@@ -110,44 +110,44 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             // Every input here refreshes automatically on change, so the results below are
             // recalculated as soon as a value is edited.
-            var mRy = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mRy") { PropertyType = DataEntry.EPropertyType.IE_EDIT, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
+            var mRy = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mRy") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
             propertiesGroup.ItemsCollection.Add(mRy);
             
-            var mRm = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mRm") { PropertyType = DataEntry.EPropertyType.IE_EDIT, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
+            var mRm = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mRm") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
             propertiesGroup.ItemsCollection.Add(mRm);
                 
-            var mUnsupportedSpan = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mUnsupportedSpan") { PropertyType = DataEntry.EPropertyType.IE_EDIT_DOUBLE, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
+            var mUnsupportedSpan = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mUnsupportedSpan") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
             propertiesGroup.ItemsCollection.Add(mUnsupportedSpan);
 
-            var mSpacing = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mSpacing") { PropertyType = DataEntry.EPropertyType.IE_EDIT_DOUBLE, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
+            var mSpacing = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mSpacing") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
             propertiesGroup.ItemsCollection.Add(mSpacing);
 
-            var mKsp = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mKsp") { PropertyType = DataEntry.EPropertyType.IE_EDIT, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
+            var mKsp = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mKsp") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
             propertiesGroup.ItemsCollection.Add(mKsp);
                 
             // End restraint at A and at B is chosen with a yes/no box, and each end is stored
             // separately.
-            var isRestrainedAtA = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mIsRestrainedAtA") { PropertyType = DataEntry.EPropertyType.CB_BOOL_YES_NO, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
+            var isRestrainedAtA = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mIsRestrainedAtA") { PropertyType = DataEntry.EPropertyType.ComboBox, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
             propertiesGroup.ItemsCollection.Add(isRestrainedAtA);
             
-            var isRestrainedAtB = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mIsRestrainedAtB") { PropertyType = DataEntry.EPropertyType.CB_BOOL_YES_NO, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
+            var isRestrainedAtB = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mIsRestrainedAtB") { PropertyType = DataEntry.EPropertyType.ComboBox, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
             propertiesGroup.ItemsCollection.Add(isRestrainedAtB);
             
-            var mPAtA = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mPAtA") { PropertyType = DataEntry.EPropertyType.IE_EDIT, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
+            var mPAtA = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mPAtA") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
             propertiesGroup.ItemsCollection.Add(mPAtA);
             
-            var mPAtB = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mPAtB") { PropertyType = DataEntry.EPropertyType.IE_EDIT, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
+            var mPAtB = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mPAtB") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
             propertiesGroup.ItemsCollection.Add(mPAtB);
             
-            var mSigmaL = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mSigmaL") { PropertyType = DataEntry.EPropertyType.IE_EDIT, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
+            var mSigmaL = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mSigmaL") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
             propertiesGroup.ItemsCollection.Add(mSigmaL);
 
             var mRuNaval_GammaM = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mRuNaval_GammaM")
-                { PropertyType = DataEntry.EPropertyType.IE_EDIT, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
+                { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
             propertiesGroup.ItemsCollection.Add(mRuNaval_GammaM);
             
             var mnk = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mnk")
-                { PropertyType = DataEntry.EPropertyType.IE_EDIT, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
+                { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = ItemGroup.trueExpression };
             propertiesGroup.ItemsCollection.Add(mnk);
 
             PropertyList.Add(propertiesGroup);
@@ -155,38 +155,38 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //Result items
             var resultItems = new ItemGroup { GroupHeader = Properties.Resources.ResourceManager.GetString("GH_Result") };
 
-            var mFA = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mFA") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression };
+            var mFA = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mFA") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             resultItems.ItemsCollection.Add(mFA);
 
-            var mFB = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mFB") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression };
+            var mFB = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mFB") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             resultItems.ItemsCollection.Add(mFB);
             
-            var mAwA = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mAwA") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression };
+            var mAwA = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mAwA") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             resultItems.ItemsCollection.Add(mAwA);
 
-            var mAwB = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mAwB") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression };
+            var mAwB = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mAwB") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             resultItems.ItemsCollection.Add(mAwB);
 
             // The table is declared with four child columns, matching the four position entries
             // added after it; the count and the entries must change together.
             var stiffenerTable = new DataEntry(Properties.Resources.ResourceManager, "RulesData.StiffenerTable");
             stiffenerTable.NumberOfChilds = 4;
-            stiffenerTable.PropertyType = DataEntry.EPropertyType.TABLE_NO_OF_ROWS_IN_ROW_NO_CHILDS;
+            stiffenerTable.PropertyType = DataEntry.EPropertyType.Table;
             stiffenerTable.TableIsInteractive = false;
             resultItems.ItemsCollection.Add(stiffenerTable);
 
             // Position is an integer column, while the three value columns are plain edits with
             // half its width (120 against 240).
-            var position = new DataEntry(Properties.Resources.ResourceManager, "Position") { PropertyType = DataEntry.EPropertyType.IE_EDIT_INTEGER, TableColumnWidth=240, IsReadOnly = ItemGroup.trueExpression};
+            var position = new DataEntry(Properties.Resources.ResourceManager, "Position") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth=240, IsReadOnly = ItemGroup.trueExpression};
             resultItems.ItemsCollection.Add(position);
 
-            var positionA = new DataEntry(Properties.Resources.ResourceManager, "PositionA") { PropertyType = DataEntry.EPropertyType.IE_EDIT, TableColumnWidth=120, IsReadOnly = ItemGroup.trueExpression }; 
+            var positionA = new DataEntry(Properties.Resources.ResourceManager, "PositionA") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth=120, IsReadOnly = ItemGroup.trueExpression }; 
             resultItems.ItemsCollection.Add(positionA);
 
-            var positionMaxDeflection = new DataEntry(Properties.Resources.ResourceManager, "MaxDeflection") { PropertyType = DataEntry.EPropertyType.IE_EDIT, TableColumnWidth=120, IsReadOnly = ItemGroup.trueExpression }; 
+            var positionMaxDeflection = new DataEntry(Properties.Resources.ResourceManager, "MaxDeflection") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth=120, IsReadOnly = ItemGroup.trueExpression }; 
             resultItems.ItemsCollection.Add(positionMaxDeflection);
 
-            var positionB = new DataEntry(Properties.Resources.ResourceManager, "PositionB") { PropertyType = DataEntry.EPropertyType.IE_EDIT, TableColumnWidth=120, IsReadOnly = ItemGroup.trueExpression }; 
+            var positionB = new DataEntry(Properties.Resources.ResourceManager, "PositionB") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth=120, IsReadOnly = ItemGroup.trueExpression }; 
             resultItems.ItemsCollection.Add(positionB);
 
             PropertyList.Add(resultItems);
@@ -194,13 +194,13 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //RuleAdditionalResults properties group
             var ruleAdditionalResultsGroup = new ItemGroup { GroupHeader = Properties.Resources.ResourceManager.GetString("GH_RuleAdditionalResults") };
 
-            var mFm = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mFm") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression };
+            var mFm = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mFm") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             ruleAdditionalResultsGroup.ItemsCollection.Add(mFm);
 
-            var mfL = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mfL") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression };
+            var mfL = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mfL") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             ruleAdditionalResultsGroup.ItemsCollection.Add(mfL);
             
-            var mMa2 = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mMa2") { PropertyType = DataEntry.EPropertyType.IE_EDIT, IsReadOnly = ItemGroup.trueExpression };
+            var mMa2 = new DataEntry(Properties.Resources.ResourceManager, "RulesData.mMa2") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = ItemGroup.trueExpression };
             ruleAdditionalResultsGroup.ItemsCollection.Add(mMa2);
 
             PropertyList.Add(ruleAdditionalResultsGroup);
@@ -210,7 +210,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // As on the general data screen, the rule-info group is built but not added to
             // PropertyList.
             var ruleMessages = new DataEntry(Properties.Resources.ResourceManager, "RulesData.RuleMessages")
-                {PropertyType = DataEntry.EPropertyType.TABLE_IN_ROW_AND_COLUMNS, IsReadOnly = ItemGroup.trueExpression};
+                {PropertyType = DataEntry.EPropertyType.Table, IsReadOnly = ItemGroup.trueExpression};
             ruleInfo.ItemsCollection.Add(ruleMessages);
 
             RulesData.ActualItemList = CreateItemList();

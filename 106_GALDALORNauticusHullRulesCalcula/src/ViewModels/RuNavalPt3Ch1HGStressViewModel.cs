@@ -146,28 +146,28 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // follow each input change.
             var dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mXPos")
             {
-               PropertyType = DataEntry.EPropertyType.NumericTextBox,
+               PropertyType = DataEntry.EPropertyType.Numeric,
                AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mIy")
             {
-                PropertyType = DataEntry.EPropertyType.Measurement,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mZNeutral")
             {
-                PropertyType = DataEntry.EPropertyType.NumericTextBox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mIz")
             {
-                PropertyType = DataEntry.EPropertyType.Measurement,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(dataEntry);
@@ -176,39 +176,39 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // section inputs above it and the position inputs below it.
             dataEntry = new DataEntry
             {
-                PropertyType = DataEntry.EPropertyType.HRule,
+                PropertyType = DataEntry.EPropertyType.Separator,
             };
             ig.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "TX_StillWaterNote")
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
             };
             ig.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry
             {
-                PropertyType = DataEntry.EPropertyType.HRule,
+                PropertyType = DataEntry.EPropertyType.Separator,
             };
             ig.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mYPos")
             {
-                PropertyType = DataEntry.EPropertyType.NumericTextBox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mZPos")
             {
-                PropertyType = DataEntry.EPropertyType.NumericTextBox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mFshear")
             {
-                PropertyType = DataEntry.EPropertyType.Measurement,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(dataEntry);
@@ -223,7 +223,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // x/L is derived, so it is shown read-only in the result group and not taken as input.
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mXdL")
             {
-                PropertyType = DataEntry.EPropertyType.Measurement,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(dataEntry);
@@ -241,7 +241,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "Name")
             {
-                PropertyType = DataEntry.EPropertyType.ReadonlyText,
+                PropertyType = DataEntry.EPropertyType.Text,
                 TableColumnWidth = 80,
                 IsReadOnly = "true"
             };
@@ -249,7 +249,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "IntactHogging")
             {
-                PropertyType = DataEntry.EPropertyType.Measurement,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 140,
                 IsReadOnly = "true"
             };
@@ -257,7 +257,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "IntactSagging")
             {
-                PropertyType = DataEntry.EPropertyType.Measurement,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 140,
                 IsReadOnly = "true"
             };
@@ -277,7 +277,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "Name")
             {
-                PropertyType = DataEntry.EPropertyType.ReadonlyText,
+                PropertyType = DataEntry.EPropertyType.Text,
                 TableColumnWidth = 80,
                 IsReadOnly = "true"
             };
@@ -285,7 +285,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "Intact")
             {
-                PropertyType = DataEntry.EPropertyType.Measurement,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 140,
                 IsReadOnly = "true"
             };
@@ -311,7 +311,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "Name")
             {
-                PropertyType = DataEntry.EPropertyType.ReadonlyText,
+                PropertyType = DataEntry.EPropertyType.Text,
                 TableColumnWidth = 80,
                 IsReadOnly = "true"
             };
@@ -319,7 +319,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "IntactHogging")
             {
-                PropertyType = DataEntry.EPropertyType.Measurement,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 140,
                 IsReadOnly = "true"
             };
@@ -327,7 +327,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "IntactSagging")
             {
-                PropertyType = DataEntry.EPropertyType.Measurement,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 140,
                 IsReadOnly = "true"
             };
@@ -343,7 +343,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // The rule messages from the calculation are listed at the end, below all the results.
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.RuleMessage,
+                PropertyType = DataEntry.EPropertyType.Comment,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(dataEntry);

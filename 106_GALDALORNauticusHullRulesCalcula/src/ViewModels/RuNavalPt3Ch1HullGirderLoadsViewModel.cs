@@ -1,14 +1,10 @@
-using ActiproSoftware.Windows.Input;
-using GALDALOR.ClassLibrary.AppGlobalUIServices;
 using GALDALOR.Commons.GenericDataControl;
-using GALDALOR.Commons.GenericDataControl.Adapters;
 using GALDALOR.Commons.GenericDataControl.Helpers;
 using GALDALOR.Commons.GenericDataControl.Properties;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties;
-using GALDALOR.Nauticus.ShipDataPlugin.Messages;
 using System.Text;
 using System.Windows;
 using System.Windows.Data;
@@ -193,14 +189,14 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       itemGroup = new ItemGroup { GroupHeader = Resources.ResourceManager.GetString("") };
       entry = new DataEntry(Resources.ResourceManager, "RulesData.mXPos")
       {
-        PropertyType = DataEntry.EPropertyType.elSingleDecimalTextBox,
+        PropertyType = DataEntry.EPropertyType.Numeric,
         AutoPropertyChangeRefresh = "true"
       };
       itemGroup.ItemsCollection.Add(entry);
 
       entry = new DataEntry(Resources.ResourceManager, "RulesData.mSLSteps")
       {
-        PropertyType = DataEntry.EPropertyType.elUnstructeredTextProperyEntry,
+        PropertyType = DataEntry.EPropertyType.Numeric,
         AutoPropertyChangeRefresh = "true"
       };
       itemGroup.ItemsCollection.Add(entry);
@@ -215,7 +211,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
       entry = new DataEntry(Resources.ResourceManager, "RulesData.mXdL")
       {
-        PropertyType = DataEntry.EPropertyType.elUnstructeredTextProperyEntry,
+        PropertyType = DataEntry.EPropertyType.Numeric,
         IsReadOnly = "true"
 
 
@@ -226,20 +222,20 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
 
       // Add value field group.
-      entry = new DataEntry("") { PropertyType = DataEntry.EPropertyType.elPropertyFieldGroup, NumberOfDataColumns = 2 };
+      entry = new DataEntry("") { PropertyType = DataEntry.EPropertyType.Title, NumberOfDataColumns = 2 };
       itemGroup.ItemsCollection.Add(entry);
 
       entry = new DataEntry(Resources.ResourceManager, "TX_HogMax")
-      { PropertyType = DataEntry.EPropertyType.elColumnHeader, DataColumn = 0 };
+      { PropertyType = DataEntry.EPropertyType.DataColumnHeader, DataColumn = 0 };
       itemGroup.ItemsCollection.Add(entry);
 
       entry = new DataEntry(Resources.ResourceManager, "TX_SagMin")
-      { PropertyType = DataEntry.EPropertyType.elColumnHeader, DataColumn = 1 };
+      { PropertyType = DataEntry.EPropertyType.DataColumnHeader, DataColumn = 1 };
       itemGroup.ItemsCollection.Add(entry);
 
       entry = new DataEntry(Resources.ResourceManager, "RulesData.mMWVhog")
       {
-        PropertyType = DataEntry.EPropertyType.elUnstructeredTextProperyEntry,
+        PropertyType = DataEntry.EPropertyType.Numeric,
         IsReadOnly = "true",
         DataColumn = 0
       };
@@ -247,7 +243,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
       entry = new DataEntry(Resources.ResourceManager, "RulesData.mMWVsag")
       {
-        PropertyType = DataEntry.EPropertyType.elUnstructeredTextProperyEntry,
+        PropertyType = DataEntry.EPropertyType.Numeric,
         IsReadOnly = "true",
         DataColumn = 1
       };
@@ -255,21 +251,21 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
       entry = new DataEntry(Resources.ResourceManager, "RulesData.mMWH")
       {
-        PropertyType = DataEntry.EPropertyType.elUnstructeredTextProperyEntry,
+        PropertyType = DataEntry.EPropertyType.Numeric,
         IsReadOnly = "true"
       };
       itemGroup.ItemsCollection.Add(entry);
 
 
 
-      entry = new DataEntry() { PropertyType = DataEntry.EPropertyType.elSeparator };
+      entry = new DataEntry() { PropertyType = DataEntry.EPropertyType.Separator };
       itemGroup.ItemsCollection.Add(entry);
 
       // The shear force pair follows the same column layout: positive values in column 0, negative
       // in column 1.
       entry = new DataEntry(Resources.ResourceManager, "RulesData.mQWVpos")
       {
-        PropertyType = DataEntry.EPropertyType.elUnstructeredTextProperyEntry,
+        PropertyType = DataEntry.EPropertyType.Numeric,
         IsReadOnly = "true",
         DataColumn = 0
       };
@@ -277,7 +273,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
       entry = new DataEntry(Resources.ResourceManager, "RulesData.mQWVneg")
       {
-        PropertyType = DataEntry.EPropertyType.elUnstructeredTextProperyEntry,
+        PropertyType = DataEntry.EPropertyType.Numeric,
         IsReadOnly = "true",
         DataColumn = 1
       };
@@ -291,10 +287,10 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         ChartData = "MomentsChartData",
         TooltipFunc = MomentsChartData.GetTooltipFunc,
-        PropertyType = DataEntry.EPropertyType.elXYChartProperty,
+        PropertyType = DataEntry.EPropertyType.Chart,
 
         LegendHorizontalPosition = ActiproSoftware.Windows.Controls.Charts.LegendHorizontalPosition.Right,
-        LegendVerticalPosition = ActiproSoftware.Windows.Controls.Charts.LegendVerticalPosition.Middle,
+        LegendVerticalPosition = ActiproSoftware.Windows.Controls.Charts.LegendVerticalPosition.Center,
         ShowTopTitle = false,
         LeftYCurves = "XYChartWhoggCollection;XYChartWsaggCollection",
         RightYCurves = "XYChartWHCollection"
@@ -308,10 +304,10 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         ChartData = "VerticalMomentsChartData",
         TooltipFunc = VerticalMomentsChartData.GetTooltipFunc,
-        PropertyType = DataEntry.EPropertyType.elXYChartProperty,
+        PropertyType = DataEntry.EPropertyType.Chart,
 
         LegendHorizontalPosition = ActiproSoftware.Windows.Controls.Charts.LegendHorizontalPosition.Center,
-        LegendVerticalPosition = ActiproSoftware.Windows.Controls.Charts.LegendVerticalPosition.Middle,
+        LegendVerticalPosition = ActiproSoftware.Windows.Controls.Charts.LegendVerticalPosition.Center,
         ShowTopTitle = false,
         LeftYCurves = "XYChartVerticalWhoggCollection;XYChartVerticalWsaggCollection",
         RightYCurves = "XYChartVerticalWHCollection"
@@ -326,7 +322,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
       entry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages")
       {
-        PropertyType = DataEntry.EPropertyType.elInfoProperyDataGridTextColumn,
+        PropertyType = DataEntry.EPropertyType.Comment,
         IsReadOnly = "true"
       };
       itemGroup.ItemsCollection.Add(entry);

@@ -1,5 +1,3 @@
-using ActiproSoftware.Windows.Input;
-using GALDALOR.ClassLibrary.AppGlobalUIServices;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.Helpers;
 using GALDALOR.Commons.GenericDataControl.Properties;
@@ -9,13 +7,11 @@ using GALDALOR.Nauticus.Commons.PresentationCore;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties;
-using GALDALOR.Nauticus.ShipDataPlugin.Messages;
 using System;
 using System.Text;
 using System.Windows;
 using System.Windows.Data;
 using System.Xml.Serialization;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Messages;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 {
@@ -135,26 +131,26 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       itemGroup = new ItemGroup { GroupHeader = Resources.ResourceManager.GetString("") };
       entry = new DataEntry(Resources.ResourceManager, "RuNaval_TminElementType")
       {
-        PropertyType = DataEntry.EPropertyType.elComboBox,
+        PropertyType = DataEntry.EPropertyType.ComboBox,
         ComboBoxItemsSource = "RuNaval_TminElementType.RuNavalTminElementTypeList",
         ComboBoxSelectedValuePath = "Name",
         ComboBoxDisplayMemberPath = "Name",
         Tooltip="RuNaval_TminElementType.Name",
-        TooltipKind = DataEntry.ETooltipKind.elTextBinding,
+        TooltipKind = DataEntry.ETooltipKind.TextBinding,
         AutoPropertyChangeRefresh = "mRuNaval_TminElementType"
       };
       itemGroup.ItemsCollection.Add(entry);
 
       entry = new DataEntry(Resources.ResourceManager, "RulesData.mZPos")
       {
-        PropertyType = DataEntry.EPropertyType.elSingleDecimalTextBox,
+        PropertyType = DataEntry.EPropertyType.Numeric,
         AutoPropertyChangeRefresh = "true"
       };
       itemGroup.ItemsCollection.Add(entry);
 
       entry = new DataEntry(Resources.ResourceManager, "RulesData.mRy")
       {
-        PropertyType = DataEntry.EPropertyType.elUnstructeredTextProperyEntry,
+        PropertyType = DataEntry.EPropertyType.Numeric,
         AutoPropertyChangeRefresh = "true"
       };
       itemGroup.ItemsCollection.Add(entry);
@@ -171,7 +167,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
       entry = new DataEntry(Resources.ResourceManager, "RulesData.mTmin")
       {
-        PropertyType = DataEntry.EPropertyType.elSingleDecimalTextBox,
+        PropertyType = DataEntry.EPropertyType.Numeric,
         IsReadOnly = "true"
       };
       itemGroup.ItemsCollection.Add(entry);
@@ -185,7 +181,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
       entry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages")
       {
-        PropertyType = DataEntry.EPropertyType.elInfoProperyDataGridTextColumn,
+        PropertyType = DataEntry.EPropertyType.Comment,
         IsReadOnly = "true"
       };
       itemGroup.ItemsCollection.Add(entry);

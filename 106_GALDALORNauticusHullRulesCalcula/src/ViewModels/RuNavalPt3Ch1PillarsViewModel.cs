@@ -135,25 +135,25 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 return false;
             }
             // Parameters
-            ItemGroup ig = new ItemGroup { GroupHeader = Resources.GH_ShipGlobalData };
+            ItemGroup ig = new ItemGroup { GroupHeader = Resources.GH_SummaryGeneralShipData };
 
             DataEntry de = new DataEntry(Resources.ResourceManager, "RulesData.mRy")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mRm")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mEModPillar")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
@@ -168,7 +168,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 ComboBoxSelectedValuePath = "Name",
                 ComboBoxDisplayMemberPath = "Name",
                 Tooltip = "RuNaval_PillarType.Name",
-                TooltipKind = DataEntry.ETooltipKind.Binding,
+                TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 AutoPropertyChangeRefresh = "mRuNaval_PillarType"
             };
             ig.ItemsCollection.Add(de);
@@ -177,42 +177,42 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // doubles.
             de = new DataEntry(Resources.ResourceManager, "RulesData.mLsPillar")
             {
-                PropertyType = DataEntry.EPropertyType.Integer,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mAeffPillar")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mWsPillar")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mIsPillar")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mFPillar")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mKsPillar")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
@@ -225,21 +225,21 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mSigmaX")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mSigmaXmax")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mFmax")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
@@ -254,7 +254,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mMbMax")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
@@ -268,49 +268,49 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mLambda0")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mEtaP")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mSigmaKi")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mLambda")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mPhiPillar")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mKappaPillar")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mCki")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);

@@ -1,25 +1,10 @@
 using GALDALOR.Commons.GenericDataControl;
-using GALDALOR.Commons.GenericDataControl.Attributes;
-using GALDALOR.Commons.GenericDataControl.Main.Memento;
 using ActiproSoftware.Windows.Controls.Charts;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Nauticus.Hull.RuleCalculationsInprocServices;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels.SNCurveView;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Views;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Views.SNCurveView;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using MessageHandler = GALDALOR.Common.MessageHandler.MessageHandler;
 using GALDALOR.Commons.GenericDataControl.Helpers;
-using GALDALOR.Commons.GenericDataControl.Main;
-using GALDALOR.Commons.GenericDataControl.RuleMessage;
-using GALDALOR.Nauticus.Hull.HullData;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.OutFittingView;
-using GALDALOR.Nauticus.ShipDataLib.MessageContainer;
-using GALDALOR.Nauticus.StrengthData.OutFittingData;
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -103,82 +88,82 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             // Every input below sets AutoPropertyChangeRefresh, so any edit re-runs the
             // calculation.
-            var itemGroup = new ItemGroup { GroupHeader = Resources.GH_RulesData };
+            var itemGroup = new ItemGroup { GroupHeader = Resources.GH_Input };
             DataEntry entry;
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mRy")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mRm")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mIsShellOrStrengthDeck")
             {
-                PropertyType = DataEntry.EPropertyType.Bool,
+                PropertyType = DataEntry.EPropertyType.Boolean,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mIsLongitudinalStiffened")
             {
-                PropertyType = DataEntry.EPropertyType.Bool,
+                PropertyType = DataEntry.EPropertyType.Boolean,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mBreadthPlateParallelSigL")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mBreadthPlateTransverseSigL")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mRplate")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuNaval_GammaM")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mPin")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mSigmaL")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mTauL")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
@@ -187,41 +172,41 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // inputs. It binds to no property.
             entry = new DataEntry 
             {
-               PropertyType = DataEntry.EPropertyType.EmptyLine
+               PropertyType = DataEntry.EPropertyType.Separator
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mFETWheel")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mFootPrint")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mIsCalcFootPrint")
             {
-                PropertyType = DataEntry.EPropertyType.Bool,
+                PropertyType = DataEntry.EPropertyType.Boolean,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mPtyre")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mFEstatWheel")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
@@ -234,35 +219,35 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // calculation, not entered.
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mTminFlatPlateKeel")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mTminShellZLowerzC0")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mTminShellZGreaterzC0")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mTminChainLocker")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mTminOther")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
@@ -273,14 +258,14 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mTnet")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
             
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mTnetWheel")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
@@ -291,49 +276,49 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             itemGroup = new ItemGroup { GroupHeader = Resources.GH_RuleAdditionalResults };
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mFm")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuNaval_Alpha")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mCa")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mfL")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mPlateField")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mWheel_C")
             {
-                PropertyType = DataEntry.EPropertyType.Float,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mZC0")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
@@ -345,7 +330,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // field.
             entry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.RuleMessage,
+                PropertyType = DataEntry.EPropertyType.Comment,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
@@ -407,7 +392,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 // matches, the previous selection is kept. Assigning through the property writes
                 // the same code back to the model and raises a change notification.
                 foreach (RuNavalShapeTypeClass value in RuNavalShapeTypeClass.RuNavalShapeTypeList)
-                    if (value.RuNavalShapeType == (RuNavalShapeTypes)thisModel.RulesData.mRuNaval_ShapeType)
+                    if (value.RuNavalShapeType == (RuNavalShapeTypeClass.ERuNavalShapeType)thisModel.RulesData.mRuNaval_ShapeType)
                     {
                         RuNaval_ShapeType = value;
                         break;
@@ -416,7 +401,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // Structure type is resolved the same way as shape type. An unmatched code leaves the
             // current selection unchanged.
             foreach (RuNavalStructureTypeClass value in RuNavalStructureTypeClass.RuNavalStructureTypeList)
-                if (value.RuNavalStructureType == (RuNavalStructureTypes)thisModel.RulesData.mRuNaval_StructureType)
+                if (value.RuNavalStructureType == (RuNavalStructureTypeClass.ERuNavalStructureType)thisModel.RulesData.mRuNaval_StructureType)
                 {
                     RuNaval_StructureType = value;
                     break;

@@ -6,24 +6,14 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Xml.Serialization;
 using GALDALOR.Commons.GenericDataControl;
-using GALDALOR.Commons.PluginInterfaces.GenericControlInterface;
-using GALDALOR.Commons.PluginService;
-using GALDALOR.Commons.GenericDataControl.DataGrid;
 using GALDALOR.Commons.GenericDataControl.Helpers;
-using GALDALOR.Commons.GenericDataControl.Interfaces;
-using GALDALOR.Commons.GenericDataControl.View;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.PluginContainer;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Interfaces;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Views;
-using GALDALOR.ShipRules.RuleServiceLibrary;
 using Microsoft.Win32;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
@@ -166,14 +156,14 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 lData = new DataEntry(Resources.ResourceManager, "RulesData.mXPos")
                 {
-                    PropertyType = DataEntry.EPropertyType.Float,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 lItemGroup.ItemsCollection.Add(lData);
 
                 lData = new DataEntry(Resources.ResourceManager, "RulesData.mZPos")
                 {
-                    PropertyType = DataEntry.EPropertyType.Float,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 lItemGroup.ItemsCollection.Add(lData);
@@ -188,35 +178,35 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "RuNaval_CPType.Name", 
-                    TooltipKind = DataEntry.ETooltipKind.RULEINFO,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     AutoPropertyChangeRefresh = "mRuNaval_CPType"
                 };
                 lItemGroup.ItemsCollection.Add(lData);
 
                 lData = new DataEntry(Resources.ResourceManager, "RulesData.mAlpha")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 lItemGroup.ItemsCollection.Add(lData);
 
                 lData = new DataEntry(Resources.ResourceManager, "RulesData.mLength")
                 {
-                    PropertyType = DataEntry.EPropertyType.Float,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 lItemGroup.ItemsCollection.Add(lData);
 
                 lData = new DataEntry(Resources.ResourceManager, "RulesData.mBsuperstructure")
                 {
-                    PropertyType = DataEntry.EPropertyType.Float,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 lItemGroup.ItemsCollection.Add(lData);
 
                 lData = new DataEntry(Resources.ResourceManager, "RulesData.mBslash")
                 {
-                    PropertyType = DataEntry.EPropertyType.Float,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 lItemGroup.ItemsCollection.Add(lData);
@@ -242,7 +232,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 lData = new DataEntry(Resources.ResourceManager, "Name")
                 {
-                    PropertyType = DataEntry.EPropertyType.String,
+                    PropertyType = DataEntry.EPropertyType.Text,
                     TableColumnWidth = 160,
                     IsReadOnly = "true"
                 };
@@ -252,7 +242,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 // Pstat, Pdyn and PGamma share the "Sea" context.
                 lData = new DataEntry(Resources.ResourceManager, "P", "Sea")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     IsReadOnly = "true"
                 };
@@ -260,7 +250,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 lData = new DataEntry(Resources.ResourceManager, "Pstat", "Sea")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     IsReadOnly = "true"
                 };
@@ -268,7 +258,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 lData = new DataEntry(Resources.ResourceManager, "Pdyn", "Sea")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     IsReadOnly = "true"
                 };
@@ -276,7 +266,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 lData = new DataEntry(Resources.ResourceManager, "PGamma", "Sea")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     IsReadOnly = "true"
                 };
@@ -303,7 +293,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 lData = new DataEntry(Resources.ResourceManager, "Name")
                 {
-                    PropertyType = DataEntry.EPropertyType.String,
+                    PropertyType = DataEntry.EPropertyType.Text,
                     TableColumnWidth = 160,
                     IsReadOnly = "true"
                 };
@@ -311,7 +301,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 lData = new DataEntry(Resources.ResourceManager, "N1")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     IsReadOnly = "true"
                 };
@@ -319,7 +309,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 lData = new DataEntry(Resources.ResourceManager, "N2")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     IsReadOnly = "true"
                 };
@@ -327,7 +317,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 lData = new DataEntry(Resources.ResourceManager, "N3")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     IsReadOnly = "true"
                 };
@@ -335,7 +325,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 lData = new DataEntry(Resources.ResourceManager, "Cf")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     IsReadOnly = "true"
                 };
@@ -345,27 +335,27 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 // values below it.
                 lData = new DataEntry
                 {
-                    PropertyType = DataEntry.EPropertyType.SpaceEntry
+                    PropertyType = DataEntry.EPropertyType.Separator
                 };
                 lItemGroup.ItemsCollection.Add(lData);
 
                 lData = new DataEntry(Resources.ResourceManager, "RulesData.mN4")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true"
                 };
                 lItemGroup.ItemsCollection.Add(lData);
 
                 lData = new DataEntry(Resources.ResourceManager, "RulesData.mCP")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true"
                 };
                 lItemGroup.ItemsCollection.Add(lData);
 
                 lData = new DataEntry(Resources.ResourceManager, "RulesData.mCZ")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true"
                 };
                 lItemGroup.ItemsCollection.Add(lData);
@@ -381,7 +371,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 lData = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages")
                 {
-                    PropertyType = DataEntry.EPropertyType.CommentList,
+                    PropertyType = DataEntry.EPropertyType.Comment,
                     IsReadOnly = "true"
                 };
                 lItemGroup.ItemsCollection.Add(lData);

@@ -6,7 +6,6 @@ using ActiproSoftware.Windows.Controls.Charts.Palettes;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.Helpers;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Nauticus.Hull.Model.GenericModel.GenericNodeModel;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties;
@@ -129,28 +128,28 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // results below.
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mXPos", null)
             {
-                PropertyType = DataEntry.EPropertyType.Length,
+                PropertyType = DataEntry.EPropertyType.LengthParameter,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mZPos", null)
             {
-                PropertyType = DataEntry.EPropertyType.Length,
+                PropertyType = DataEntry.EPropertyType.LengthParameter,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mMaxTakeOffWeight", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mWDeck", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -159,14 +158,14 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // number.
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mNWheels", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mPtyre", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -181,28 +180,28 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // user.
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mFEWheel", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mFEstatWheel", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mFEdynWheel", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mFootPrint", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -212,21 +211,21 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mFEHelicopter", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mFEstatHelicopter", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mFEdynHelicopter", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -237,7 +236,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mFEstatHelicopterLanding", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -248,7 +247,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages", null)
             {
-                PropertyType = DataEntry.EPropertyType.RuleMessage,
+                PropertyType = DataEntry.EPropertyType.Comment,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);

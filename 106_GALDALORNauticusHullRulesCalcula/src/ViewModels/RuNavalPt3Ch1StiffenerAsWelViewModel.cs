@@ -7,7 +7,6 @@ using ActiproSoftware.Windows.Controls.Charts.Palettes;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.Helpers;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Nauticus.Hull.Model.GenericModel.GenericNodeModel;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties;
@@ -123,35 +122,35 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // Each input refreshes the results on edit, since AutoPropertyChangeRefresh is set.
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mRy", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mRm", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mUnsupportedSpan", null)
             {
-                PropertyType = DataEntry.EPropertyType.Length,
+                PropertyType = DataEntry.EPropertyType.LengthParameter,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mSpacing", null)
             {
-                PropertyType = DataEntry.EPropertyType.Length,
+                PropertyType = DataEntry.EPropertyType.LengthParameter,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mKsp", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -173,35 +172,35 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mPAtA", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mPAtB", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mSigmaL", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mRuNaval_GammaM", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mnk", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -213,28 +212,28 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // The end results for A and B are read-only and filled by RulesData.Refresh.
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mFA", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mFB", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mAwA", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mAwB", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -245,7 +244,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.StiffenerTable", null)
             {
                 NumberOfChilds = 4,
-                PropertyType = DataEntry.EPropertyType.ChildNodeDataTable,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableIsInteractive = false
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -254,7 +253,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // table row, not to RulesData.
             dataEntry = new DataEntry(Resources.ResourceManager, "Position", null)
             {
-                PropertyType = DataEntry.EPropertyType.Header,
+                PropertyType = DataEntry.EPropertyType.Title,
                 TableColumnWidth = 240,
                 IsReadOnly = "true"
             };
@@ -262,7 +261,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "PositionA", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true"
             };
@@ -270,14 +269,14 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "MaxDeflection", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
             dataEntry = new DataEntry(Resources.ResourceManager, "PositionB", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true"
             };
@@ -290,21 +289,21 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mFm", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mfL", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mMa2", null)
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -314,7 +313,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             itemGroup = new ItemGroup { GroupHeader = Resources.ResourceManager.GetString("GH_RuleInfo") };
             dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages", null)
             {
-                PropertyType = DataEntry.EPropertyType.RuleMessage,
+                PropertyType = DataEntry.EPropertyType.Comment,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);

@@ -101,70 +101,70 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             ItemGroup ig = new ItemGroup() { GroupHeader = Resources.ResourceManager.GetString("") };
             DataEntry de = new DataEntry(Resources.ResourceManager, "RulesData.mXPos", null)
             {
-                PropertyType = DataEntry.EPropertyType.Edit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mZPos", null)
             {
-                PropertyType = DataEntry.EPropertyType.Edit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mRhoTank", null)
             {
-                PropertyType = DataEntry.EPropertyType.FloatBox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mH1SlashTank", null)
             {
-                PropertyType = DataEntry.EPropertyType.Edit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mH2SlashTank", null)
             {
-                PropertyType = DataEntry.EPropertyType.Edit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mH3SlashTank", null)
             {
-                PropertyType = DataEntry.EPropertyType.Edit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mBTank", null)
             {
-                PropertyType = DataEntry.EPropertyType.Edit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mYTank", null)
             {
-                PropertyType = DataEntry.EPropertyType.Edit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mDeltaPTank", null)
             {
-                PropertyType = DataEntry.EPropertyType.FloatBox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mTDammage", null)
             {
-                PropertyType = DataEntry.EPropertyType.Edit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
@@ -177,7 +177,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             de = new DataEntry(Resources.ResourceManager, "RulesData.TankLoadTable", null)
             {
                 NumberOfChilds = 5,
-                PropertyType = DataEntry.EPropertyType.Grid4x30TableSimple,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableIsInteractive = false,
             };
             ig.ItemsCollection.Add(de);
@@ -186,7 +186,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // other entries in this method, and they are read-only display columns.
             de = new DataEntry(Resources.ResourceManager, "Name", "Tank")
             {
-                PropertyType = DataEntry.EPropertyType.InfoLabel,
+                PropertyType = DataEntry.EPropertyType.Text,
                 TableColumnWidth = 300,
                 IsReadOnly = "true",
             };
@@ -194,7 +194,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             de = new DataEntry(Resources.ResourceManager, "P", "Tank")
             {
-                PropertyType = DataEntry.EPropertyType.FloatBox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true",
             };
@@ -202,7 +202,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             de = new DataEntry(Resources.ResourceManager, "Pstat", "Tank")
             {
-                PropertyType = DataEntry.EPropertyType.FloatBox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true",
             };
@@ -210,7 +210,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             de = new DataEntry(Resources.ResourceManager, "Pdyn", "Tank")
             {
-                PropertyType = DataEntry.EPropertyType.FloatBox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true",
             };
@@ -218,7 +218,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             de = new DataEntry(Resources.ResourceManager, "PGamma", "Tank")
             {
-                PropertyType = DataEntry.EPropertyType.FloatBox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
                 IsReadOnly = "true",
             };
@@ -231,42 +231,42 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // inputs.
             de = new DataEntry(Resources.ResourceManager, "RulesData.mXdL", null)
             {
-                PropertyType = DataEntry.EPropertyType.FloatBox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mIsBilgeKeel", null)
             {
-                PropertyType = DataEntry.EPropertyType.BoolBox,
+                PropertyType = DataEntry.EPropertyType.Boolean,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
             
             de = new DataEntry(Resources.ResourceManager, "RulesData.mAz", null)
             {
-                PropertyType = DataEntry.EPropertyType.FloatBox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mH1Tank", null)
             {
-                PropertyType = DataEntry.EPropertyType.Edit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mH2Tank", null)
             {
-                PropertyType = DataEntry.EPropertyType.Edit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.mH3Tank", null)
             {
-                PropertyType = DataEntry.EPropertyType.Edit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
@@ -276,7 +276,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             ig = new ItemGroup() { GroupHeader = Resources.ResourceManager.GetString("GH_RuleInfo") };
             de = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages", null)
             {
-                PropertyType = DataEntry.EPropertyType.RichTextBox,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);

@@ -11,11 +11,9 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
     using GALDALOR.Commons.Plugin.Messages;
     using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
     using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties;
-    using GALDALOR.Nauticus.ShipData.TwoD;
     using System.Windows;
     using System.Windows.Data;
     using static GALDALOR.Commons.GenericDataControl.DataEntry;
-    using static GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Constants;
 
     /// <summary>
     /// ViewModel for RuNavalPt3Ch1UltimateLoadsModel
@@ -233,53 +231,53 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             ItemGroup itemGroupRulesSpecificData = new()
             {
-                GroupHeader = Resources.GH_RuleSpecificData
+                GroupHeader = Resources.GH_Input
             };
 
             DataEntry dataEntry = new(Resources.ResourceManager, "RulesData.mXPos")
             {
-                PropertyType = EPropertyType.TYPE_STRING,
+                PropertyType = EPropertyType.Text,
                 AutoPropertyChangeRefresh = "true",
             };
             itemGroupRulesSpecificData.ItemsCollection.Add(dataEntry);
 
             dataEntry = new(Resources.ResourceManager, "RulesData.mMSWfmax")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true",
             };
             itemGroupRulesSpecificData.ItemsCollection.Add(dataEntry);
 
             dataEntry = new(Resources.ResourceManager, "RulesData.mMSWfmin")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true",
             };
             itemGroupRulesSpecificData.ItemsCollection.Add(dataEntry);
 
             dataEntry = new(Resources.ResourceManager, "RulesData.mQSWfMN")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true",
             };
             itemGroupRulesSpecificData.ItemsCollection.Add(dataEntry);
 
             dataEntry = new(Resources.ResourceManager, "TX_StillWaterNote")
             {
-                PropertyType = EPropertyType.TYPE_READ_ONLY_STRING_ALIGNED_LEFT,
+                PropertyType = EPropertyType.Text,
             };
             itemGroupRulesSpecificData.ItemsCollection.Add(dataEntry);
 
             // An empty entry used as a spacer between the still-water inputs and the steps input.
             dataEntry = new()
             {
-                PropertyType = EPropertyType.TYPE_EMPTY_ENTRY,
+                PropertyType = EPropertyType.Separator,
             };
             itemGroupRulesSpecificData.ItemsCollection.Add(dataEntry);
 
             dataEntry = new(Resources.ResourceManager, "RulesData.mSLSteps")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true",
             };
             itemGroupRulesSpecificData.ItemsCollection.Add(dataEntry);
@@ -297,7 +295,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 ChartData = "MTChartData",
                 TooltipFunc = MTChartData.GetTooltipFunc,
-                PropertyType = EPropertyType.TYPE_XYLineChart,
+                PropertyType = EPropertyType.Chart,
                 ShowTopTitle = false,
                 LeftYCurves = "XYChartMThoggCollection;XYChartMTsaggCollection",
                 RightYCurves = "XYChartQThoggCollection;XYChartQTsaggCollection",
@@ -315,7 +313,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new(Resources.ResourceManager, "RulesData.mXdL")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 IsReadOnly = "true",
             };
             itemGroupResult.ItemsCollection.Add(dataEntry);
@@ -324,28 +322,28 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // sag values in DataColumn 1, each under its TX_HogMax or TX_SagMin header.
             dataEntry = new("")
             {
-                PropertyType = EPropertyType.GRID_WITH_SPECIFIED_COLUMNS,
+                PropertyType = EPropertyType.Table,
                 NumberOfDataColumns = 2,
             };
             itemGroupResult.ItemsCollection.Add(dataEntry);
 
             dataEntry = new(Resources.ResourceManager, "TX_HogMax")
             {
-                PropertyType = EPropertyType.TYPE_READ_ONLY_STRING_CENTERED,
+                PropertyType = EPropertyType.Text,
                 DataColumn = 0
             };
             itemGroupResult.ItemsCollection.Add(dataEntry);
 
             dataEntry = new(Resources.ResourceManager, "TX_SagMin")
             {
-                PropertyType = EPropertyType.TYPE_READ_ONLY_STRING_CENTERED,
+                PropertyType = EPropertyType.Text,
                 DataColumn = 1
             };
             itemGroupResult.ItemsCollection.Add(dataEntry);
 
             dataEntry = new(Resources.ResourceManager, "RulesData.mMThog")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 IsReadOnly = "true",
                 DataColumn = 0
             };
@@ -353,7 +351,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new(Resources.ResourceManager, "RulesData.mMTsag")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 IsReadOnly = "true",
                 DataColumn = 1
             };
@@ -361,7 +359,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new(Resources.ResourceManager, "RulesData.mMTfhog")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 IsReadOnly = "true",
                 DataColumn = 0
             };
@@ -369,7 +367,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new(Resources.ResourceManager, "RulesData.mMTfsag")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 IsReadOnly = "true",
                 DataColumn = 1
             };
@@ -378,21 +376,21 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // Entries without a DataColumn span the row below the two-column hog/sag pairs.
             dataEntry = new(Resources.ResourceManager, "RulesData.mQT")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 IsReadOnly = "true",
             };
             itemGroupResult.ItemsCollection.Add(dataEntry);
 
             dataEntry = new(Resources.ResourceManager, "RulesData.mQTf")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 IsReadOnly = "true",
             };
             itemGroupResult.ItemsCollection.Add(dataEntry);
 
             dataEntry = new()
             {
-                PropertyType = EPropertyType.TYPE_EMPTY_ENTRY,
+                PropertyType = EPropertyType.Separator,
             };
             itemGroupResult.ItemsCollection.Add(dataEntry);
 
@@ -407,28 +405,28 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // values.
             dataEntry = new("")
             {
-                PropertyType = EPropertyType.GRID_WITH_SPECIFIED_COLUMNS,
+                PropertyType = EPropertyType.Table,
                 NumberOfDataColumns = 2,
             };
             itemGroupRuleInfo.ItemsCollection.Add(dataEntry);
 
             dataEntry = new(Resources.ResourceManager, "TX_HogMax")
             {
-                PropertyType = EPropertyType.TYPE_READ_ONLY_STRING_CENTERED,
+                PropertyType = EPropertyType.Text,
                 DataColumn = 0
             };
             itemGroupRuleInfo.ItemsCollection.Add(dataEntry);
 
             dataEntry = new(Resources.ResourceManager, "TX_SagMin")
             {
-                PropertyType = EPropertyType.TYPE_READ_ONLY_STRING_CENTERED,
+                PropertyType = EPropertyType.Text,
                 DataColumn = 1
             };
             itemGroupRuleInfo.ItemsCollection.Add(dataEntry);
 
             dataEntry = new(Resources.ResourceManager, "RulesData.mMSWmax")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 DataColumn = 0,
                 IsReadOnly = "true",
             };
@@ -436,7 +434,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new(Resources.ResourceManager, "RulesData.mMSWmin")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 DataColumn = 1,
                 IsReadOnly = "true",
             };
@@ -444,7 +442,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new(Resources.ResourceManager, "RulesData.mQSWMN")
             {
-                PropertyType = EPropertyType.TYPE_DOUBLE,
+                PropertyType = EPropertyType.Numeric,
                 IsReadOnly = "true",
             };
             itemGroupRuleInfo.ItemsCollection.Add(dataEntry);
@@ -458,7 +456,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             dataEntry = new(Resources.ResourceManager, "RulesData.RuleMessages")
             {
-                PropertyType = EPropertyType.RULE_MESSAGES,
+                PropertyType = EPropertyType.Comment,
                 IsReadOnly = "true",
             };
             itemRuleMessage.ItemsCollection.Add(dataEntry);

@@ -113,13 +113,13 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // edit.
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mXPos")
             {
-                PropertyType = DataEntry.EPropertyType.NumericTextBox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             newGroup.ItemsCollection.Add(entry);
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mZPos")
             {
-                PropertyType = DataEntry.EPropertyType.NumericTextBox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             newGroup.ItemsCollection.Add(entry);
@@ -133,7 +133,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 ComboBoxSelectedValuePath = "Name",
                 ComboBoxDisplayMemberPath = "Name",
                 Tooltip = "RuYachtPropFactorfQ.Name",
-                TooltipKind = DataEntry.ETooltipKind.Binding,
+                TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 AutoPropertyChangeRefresh = "mRuYacht_fQ"
             };
             newGroup.ItemsCollection.Add(entry);
@@ -192,7 +192,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             newGroup = new ItemGroup {GroupHeader = Resources.ResourceManager.GetString("GH_RuleInfo")};
             entry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.Details,
+                PropertyType = DataEntry.EPropertyType.Comment,
                 IsReadOnly = "true"
             };
             newGroup.ItemsCollection.Add(entry);
@@ -208,15 +208,15 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
         [XmlIgnore]
         public XYChartCollection XYChartAxCollection { get; set; } =
-            new XYChartCollection("Ax", ActiproSoftware.Windows.Controls.Charts.ChartMarkerShapeKind.Automatic);
+            new XYChartCollection("Ax", ActiproSoftware.Windows.Controls.Charts.ChartMarkerShapeKind.Circle);
 
         [XmlIgnore]
         public XYChartCollection XYChartAyCollection { get; set; } =
-            new XYChartCollection("Ay", ActiproSoftware.Windows.Controls.Charts.ChartMarkerShapeKind.Automatic);
+            new XYChartCollection("Ay", ActiproSoftware.Windows.Controls.Charts.ChartMarkerShapeKind.Circle);
 
         [XmlIgnore]
         public XYChartCollection XYChartAzCollection { get; set; } =
-            new XYChartCollection("Az", ActiproSoftware.Windows.Controls.Charts.ChartMarkerShapeKind.Automatic);
+            new XYChartCollection("Az", ActiproSoftware.Windows.Controls.Charts.ChartMarkerShapeKind.Circle);
 
         #endregion
 

@@ -5,7 +5,6 @@ using ActiproSoftware.Windows.Controls.Charts;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.Helpers;
-using GALDALOR.Commons.GenericDataControl.GenericDataModel;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.UserControls;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties;
@@ -122,15 +121,15 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 return false;
             }
 
-            ItemGroup group = new ItemGroup { GroupHeader = Resources.GH_ }; 
+            ItemGroup group = new ItemGroup { GroupHeader = Resources.GH_Dummy }; 
             DataEntry entry = new DataEntry(Resources.ResourceManager, "RulesData.mXPos");
-            entry.PropertyType = DataEntry.EPropertyType.ComboBoxListVariable;
+            entry.PropertyType = DataEntry.EPropertyType.ComboBox;
             // Changing either input refreshes the results at once, which redraws the charts.
             entry.AutoPropertyChangeRefresh = "true";
             group.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_SLSteps");
-            entry.PropertyType = DataEntry.EPropertyType.Double;
+            entry.PropertyType = DataEntry.EPropertyType.Numeric;
             entry.AutoPropertyChangeRefresh = "true";
             group.ItemsCollection.Add(entry);
 
@@ -143,7 +142,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // This takes the tooltip function from the chart data current at this point.
             // MomentsChartData must already be created, which DoInit does first.
             entry.TooltipFunc = MomentsChartData.GetTooltipFunc;
-            entry.PropertyType = DataEntry.EPropertyType.XYChart;
+            entry.PropertyType = DataEntry.EPropertyType.Chart;
             entry.LegendHorizontalPosition = LegendHorizontalPosition.Right;
             entry.LegendVerticalPosition = LegendVerticalPosition.Bottom;
             entry.ShowTopTitle = false;
@@ -158,7 +157,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             entry = new DataEntry(Resources.ResourceManager, "RulesData.RuYacht_VerticalMomentsList");
             entry.ChartData = "VerticalMomentsChartData";
             entry.TooltipFunc = VerticalMomentsChartData.GetTooltipFunc;
-            entry.PropertyType = DataEntry.EPropertyType.XYChart;
+            entry.PropertyType = DataEntry.EPropertyType.Chart;
             entry.LegendHorizontalPosition = LegendHorizontalPosition.Right;
             entry.LegendVerticalPosition = LegendVerticalPosition.Bottom;
             entry.ShowTopTitle = false;
@@ -175,33 +174,33 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             //Result
             group = new ItemGroup { GroupHeader = Resources.GH_Result };
             entry = new DataEntry(Resources.ResourceManager, "RulesData.mXdL");
-            entry.PropertyType = DataEntry.EPropertyType.Double;
+            entry.PropertyType = DataEntry.EPropertyType.Numeric;
             entry.IsReadOnly = "true";
             group.ItemsCollection.Add(entry);
             // The border spans two data columns. Column 0 holds the hogging and positive values,
             // and column 1 holds the sagging and negative values, paired row by row.
-            entry = new DataEntry(""); entry.PropertyType = DataEntry.EPropertyType.SingleBorder; entry.NumberOfDataColumns = 2; group.ItemsCollection.Add(entry);
-            entry = new DataEntry(Resources.ResourceManager, "TX_HogMax"); entry.PropertyType = DataEntry.EPropertyType.TextDefinition; entry.DataColumn = 0; group.ItemsCollection.Add(entry);
-            entry = new DataEntry(Resources.ResourceManager, "TX_SagMin"); entry.PropertyType = DataEntry.EPropertyType.TextDefinition; entry.DataColumn = 1; group.ItemsCollection.Add(entry);
-            entry = new DataEntry(Resources.ResourceManager, "RulesData.mMWVhog"); entry.PropertyType = DataEntry.EPropertyType.Double; entry.IsReadOnly = "true"; entry.DataColumn = 0; group.ItemsCollection.Add(entry);
-            entry = new DataEntry(Resources.ResourceManager, "RulesData.mMWVsag"); entry.PropertyType = DataEntry.EPropertyType.Double; entry.IsReadOnly = "true"; entry.DataColumn = 1; group.ItemsCollection.Add(entry);
-            entry = new DataEntry(Resources.ResourceManager, "RulesData.mMWVfhog"); entry.PropertyType = DataEntry.EPropertyType.Double; entry.IsReadOnly = "true"; entry.DataColumn = 0; group.ItemsCollection.Add(entry);
-            entry = new DataEntry(Resources.ResourceManager, "RulesData.mMWVfsag"); entry.PropertyType = DataEntry.EPropertyType.Double; entry.IsReadOnly = "true"; entry.DataColumn = 1; group.ItemsCollection.Add(entry);
+            entry = new DataEntry(""); entry.PropertyType = DataEntry.EPropertyType.Separator; entry.NumberOfDataColumns = 2; group.ItemsCollection.Add(entry);
+            entry = new DataEntry(Resources.ResourceManager, "TX_HogMax"); entry.PropertyType = DataEntry.EPropertyType.Notice; entry.DataColumn = 0; group.ItemsCollection.Add(entry);
+            entry = new DataEntry(Resources.ResourceManager, "TX_SagMin"); entry.PropertyType = DataEntry.EPropertyType.Notice; entry.DataColumn = 1; group.ItemsCollection.Add(entry);
+            entry = new DataEntry(Resources.ResourceManager, "RulesData.mMWVhog"); entry.PropertyType = DataEntry.EPropertyType.Numeric; entry.IsReadOnly = "true"; entry.DataColumn = 0; group.ItemsCollection.Add(entry);
+            entry = new DataEntry(Resources.ResourceManager, "RulesData.mMWVsag"); entry.PropertyType = DataEntry.EPropertyType.Numeric; entry.IsReadOnly = "true"; entry.DataColumn = 1; group.ItemsCollection.Add(entry);
+            entry = new DataEntry(Resources.ResourceManager, "RulesData.mMWVfhog"); entry.PropertyType = DataEntry.EPropertyType.Numeric; entry.IsReadOnly = "true"; entry.DataColumn = 0; group.ItemsCollection.Add(entry);
+            entry = new DataEntry(Resources.ResourceManager, "RulesData.mMWVfsag"); entry.PropertyType = DataEntry.EPropertyType.Numeric; entry.IsReadOnly = "true"; entry.DataColumn = 1; group.ItemsCollection.Add(entry);
             // The horizontal results have no DataColumn, so each takes a full row below its paired
             // columns.
-            entry = new DataEntry(Resources.ResourceManager, "RulesData.mMWH"); entry.PropertyType = DataEntry.EPropertyType.Double; entry.IsReadOnly = "true"; group.ItemsCollection.Add(entry);
+            entry = new DataEntry(Resources.ResourceManager, "RulesData.mMWH"); entry.PropertyType = DataEntry.EPropertyType.Numeric; entry.IsReadOnly = "true"; group.ItemsCollection.Add(entry);
             entry = new DataEntry(); entry.PropertyType = DataEntry.EPropertyType.Separator; group.ItemsCollection.Add(entry);
-            entry = new DataEntry(Resources.ResourceManager, "RulesData.mQWVpos"); entry.PropertyType = DataEntry.EPropertyType.Double; entry.IsReadOnly = "true"; entry.DataColumn = 0; group.ItemsCollection.Add(entry);
-            entry = new DataEntry(Resources.ResourceManager, "RulesData.mQWVneg"); entry.PropertyType = DataEntry.EPropertyType.Double; entry.IsReadOnly = "true"; entry.DataColumn = 1; group.ItemsCollection.Add(entry);
-            entry = new DataEntry(Resources.ResourceManager, "RulesData.mQWVfpos"); entry.PropertyType = DataEntry.EPropertyType.Double; entry.IsReadOnly = "true"; entry.DataColumn = 0; group.ItemsCollection.Add(entry);
-            entry = new DataEntry(Resources.ResourceManager, "RulesData.mQWVfneg"); entry.PropertyType = DataEntry.EPropertyType.Double; entry.IsReadOnly = "true"; entry.DataColumn = 1; group.ItemsCollection.Add(entry);
-            entry = new DataEntry(Resources.ResourceManager, "RulesData.mQWH"); entry.PropertyType = DataEntry.EPropertyType.Double; entry.IsReadOnly = "true"; group.ItemsCollection.Add(entry);
+            entry = new DataEntry(Resources.ResourceManager, "RulesData.mQWVpos"); entry.PropertyType = DataEntry.EPropertyType.Numeric; entry.IsReadOnly = "true"; entry.DataColumn = 0; group.ItemsCollection.Add(entry);
+            entry = new DataEntry(Resources.ResourceManager, "RulesData.mQWVneg"); entry.PropertyType = DataEntry.EPropertyType.Numeric; entry.IsReadOnly = "true"; entry.DataColumn = 1; group.ItemsCollection.Add(entry);
+            entry = new DataEntry(Resources.ResourceManager, "RulesData.mQWVfpos"); entry.PropertyType = DataEntry.EPropertyType.Numeric; entry.IsReadOnly = "true"; entry.DataColumn = 0; group.ItemsCollection.Add(entry);
+            entry = new DataEntry(Resources.ResourceManager, "RulesData.mQWVfneg"); entry.PropertyType = DataEntry.EPropertyType.Numeric; entry.IsReadOnly = "true"; entry.DataColumn = 1; group.ItemsCollection.Add(entry);
+            entry = new DataEntry(Resources.ResourceManager, "RulesData.mQWH"); entry.PropertyType = DataEntry.EPropertyType.Numeric; entry.IsReadOnly = "true"; group.ItemsCollection.Add(entry);
             PropertyList.Add(group);
 
             //Rule Messages
             group = new ItemGroup { GroupHeader = Resources.GH_RuleInfo };
             entry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages");
-            entry.PropertyType = DataEntry.EPropertyType.ErrorList;
+            entry.PropertyType = DataEntry.EPropertyType.Comment;
             entry.IsReadOnly = "true";
             group.ItemsCollection.Add(entry);
 

@@ -13,7 +13,7 @@ using GALDALOR.Commons.GenericDataControl.Helpers;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model.RulesData;
+using static GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model.RulesData;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties;
 using System.Windows.Media.Imaging;
 using System.Xml.Serialization;
@@ -157,14 +157,14 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 var entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_UnsupportedL")
                 {
-                    PropertyType = DataEntry.EPropertyType.Input,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true",
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_LoadWidth")
                 {
-                    PropertyType = DataEntry.EPropertyType.Input,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true",
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
@@ -173,26 +173,26 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 // condition refreshes under that field's name.
                 entry = new DataEntry(Resources.ResourceManager, "BoundaryCondition")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboBoxList,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "BoundaryCondition.BoundaryConditionTypeList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "BoundaryCondition.Name",
-                    TooltipKind = DataEntry.ETooltipKind.Dynamic,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     AutoPropertyChangeRefresh = "mBoundaryCondition",
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "RulesData.mCurvature")
                 {
-                    PropertyType = DataEntry.EPropertyType.Input,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true",
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "RulesData.mPDesign")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true",
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
@@ -212,35 +212,35 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 var entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_SkinCoreT")
                 {
-                    PropertyType = DataEntry.EPropertyType.Input,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_StringerCoreH")
                 {
-                    PropertyType = DataEntry.EPropertyType.Input,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_StringerCoreW")
                 {
-                    PropertyType = DataEntry.EPropertyType.Input,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_CappingW")
                 {
-                    PropertyType = DataEntry.EPropertyType.Input,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_WebBondingW")
                 {
-                    PropertyType = DataEntry.EPropertyType.Input,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
@@ -260,7 +260,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                     "RulesData.PadLayerTable")
                 {
                     NumberOfChilds = 8,
-                    PropertyType = DataEntry.EPropertyType.TableView,
+                    PropertyType = DataEntry.EPropertyType.Table,
                     TableSelectedItem = "PadSelectedEntry",
                     TableRefreshOnLostFocus = true,
                     TableIsInteractive = true,
@@ -269,12 +269,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 entry = new DataEntry(Resources.ResourceManager, "PlyNameForComboBox")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboBoxList,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "PlyNameForComboBox.RuYachtPlyNameList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "PlyNameForComboBox.Name",
-                    TooltipKind = DataEntry.ETooltipKind.Dynamic,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     TableColumnWidth = 100,
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
@@ -282,7 +282,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "NoOfPlies")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     AutoPropertyChangeRefresh = "true",
                 };
@@ -290,12 +290,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 entry = new DataEntry(Resources.ResourceManager, "OrientationForComboBox")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboBoxList,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "OrientationForComboBox.RuYachtOrientationTypeList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "OrientationForComboBox.Name",
-                    TooltipKind = DataEntry.ETooltipKind.Dynamic,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     TableColumnWidth = 100,
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
@@ -303,7 +303,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PadPlyWidth")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     AutoPropertyChangeRefresh = "true",
                 };
@@ -312,7 +312,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyThickness")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -321,7 +321,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyTotalThickness")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -330,7 +330,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyStrain")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -339,7 +339,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyStress")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -352,7 +352,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                     "RulesData.InnerSkinLayerTable")
                 {
                     NumberOfChilds = 7,
-                    PropertyType = DataEntry.EPropertyType.TableView,
+                    PropertyType = DataEntry.EPropertyType.Table,
                     TableSelectedItem = "InnerSkinSelectedEntry",
                     TableRefreshOnLostFocus = true,
                     TableIsInteractive = true,
@@ -361,12 +361,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 entry = new DataEntry(Resources.ResourceManager, "PlyNameForComboBox")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboBoxList,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "PlyNameForComboBox.RuYachtPlyNameList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "PlyNameForComboBox.Name",
-                    TooltipKind = DataEntry.ETooltipKind.Dynamic,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     TableColumnWidth = 100,
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
@@ -374,7 +374,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "NoOfPlies")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     AutoPropertyChangeRefresh = "true",
                 };
@@ -382,12 +382,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 entry = new DataEntry(Resources.ResourceManager, "OrientationForComboBox")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboBoxList,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "OrientationForComboBox.RuYachtOrientationTypeList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "OrientationForComboBox.Name",
-                    TooltipKind = DataEntry.ETooltipKind.Dynamic,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     TableColumnWidth = 100,
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
@@ -395,7 +395,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyThickness")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 200,
                     IsReadOnly = "true",
                 };
@@ -404,7 +404,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyTotalThickness")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -413,7 +413,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyStrain")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -422,7 +422,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyStress")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -433,7 +433,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                     "RulesData.OuterSkinLayerTable")
                 {
                     NumberOfChilds = 7,
-                    PropertyType = DataEntry.EPropertyType.TableView,
+                    PropertyType = DataEntry.EPropertyType.Table,
                     TableSelectedItem = "OuterSkinSelectedEntry",
                     TableRefreshOnLostFocus = true,
                     TableIsInteractive = true,
@@ -442,19 +442,19 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 entry = new DataEntry(Resources.ResourceManager, "PlyNameForComboBox")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboBoxList,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "PlyNameForComboBox.RuYachtPlyNameList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "PlyNameForComboBox.Name",
-                    TooltipKind = DataEntry.ETooltipKind.Dynamic,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     TableColumnWidth = 100,
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "NoOfPlies")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     AutoPropertyChangeRefresh = "true",
                 };
@@ -462,12 +462,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 entry = new DataEntry(Resources.ResourceManager, "OrientationForComboBox")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboBoxList,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "OrientationForComboBox.RuYachtOrientationTypeList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "OrientationForComboBox.Name",
-                    TooltipKind = DataEntry.ETooltipKind.Dynamic,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     TableColumnWidth = 100,
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
@@ -475,7 +475,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyThickness")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 200,
                     IsReadOnly = "true",
                 };
@@ -484,7 +484,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyTotalThickness")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -493,7 +493,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyStrain")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -502,7 +502,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyStress")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -515,7 +515,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                     "RulesData.WebsVerticalLayerTable")
                 {
                     NumberOfChilds = 6,
-                    PropertyType = DataEntry.EPropertyType.TableView,
+                    PropertyType = DataEntry.EPropertyType.Table,
                     TableSelectedItem = "WebsVerticalSelectedEntry",
                     TableRefreshOnLostFocus = true,
                     TableIsInteractive = true,
@@ -524,19 +524,19 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 entry = new DataEntry(Resources.ResourceManager, "PlyNameForComboBox")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboBoxList,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "PlyNameForComboBox.RuYachtPlyNameList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "PlyNameForComboBox.Name",
-                    TooltipKind = DataEntry.ETooltipKind.Dynamic,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     TableColumnWidth = 100,
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "NoOfPlies")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     AutoPropertyChangeRefresh = "true",
                 };
@@ -544,12 +544,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 entry = new DataEntry(Resources.ResourceManager, "OrientationForComboBox")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboBoxList,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "OrientationForComboBox.RuYachtOrientationTypeList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "OrientationForComboBox.Name",
-                    TooltipKind = DataEntry.ETooltipKind.Dynamic,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     TableColumnWidth = 100,
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
@@ -557,7 +557,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyThickness")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 200,
                     IsReadOnly = "true",
                 };
@@ -566,7 +566,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyTotalThickness")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -575,7 +575,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyStrain", "Shear")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 200,
                     IsReadOnly = "true",
                 };
@@ -586,7 +586,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                     "RulesData.WebBondingLayerTable")
                 {
                     NumberOfChilds = 7,
-                    PropertyType = DataEntry.EPropertyType.TableView,
+                    PropertyType = DataEntry.EPropertyType.Table,
                     TableSelectedItem = "WebBondingSelectedEntry",
                     TableRefreshOnLostFocus = true,
                     TableIsInteractive = true,
@@ -595,19 +595,19 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 entry = new DataEntry(Resources.ResourceManager, "PlyNameForComboBox")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboBoxList,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "PlyNameForComboBox.RuYachtPlyNameList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "PlyNameForComboBox.Name",
-                    TooltipKind = DataEntry.ETooltipKind.Dynamic,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     TableColumnWidth = 100,
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "NoOfPlies")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     AutoPropertyChangeRefresh = "true",
                 };
@@ -615,12 +615,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 entry = new DataEntry(Resources.ResourceManager, "OrientationForComboBox")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboBoxList,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "OrientationForComboBox.RuYachtOrientationTypeList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "OrientationForComboBox.Name",
-                    TooltipKind = DataEntry.ETooltipKind.Dynamic,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     TableColumnWidth = 100,
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
@@ -628,7 +628,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyThickness")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 200,
                     IsReadOnly = "true",
                 };
@@ -637,7 +637,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyTotalThickness")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -646,7 +646,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyStrain")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -655,7 +655,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyStress")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -666,7 +666,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                     "RulesData.CappingLayerTable")
                 {
                     NumberOfChilds = 7,
-                    PropertyType = DataEntry.EPropertyType.TableView,
+                    PropertyType = DataEntry.EPropertyType.Table,
                     TableSelectedItem = "CappingSelectedEntry",
                     TableRefreshOnLostFocus = true,
                     TableIsInteractive = true,
@@ -675,19 +675,19 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 entry = new DataEntry(Resources.ResourceManager, "PlyNameForComboBox")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboBoxList,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "PlyNameForComboBox.RuYachtPlyNameList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "PlyNameForComboBox.Name",
-                    TooltipKind = DataEntry.ETooltipKind.Dynamic,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     TableColumnWidth = 100,
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "NoOfPlies")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120,
                     AutoPropertyChangeRefresh = "true",
                 };
@@ -695,12 +695,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 entry = new DataEntry(Resources.ResourceManager, "OrientationForComboBox")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboBoxList,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "OrientationForComboBox.RuYachtOrientationTypeList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "OrientationForComboBox.Name",
-                    TooltipKind = DataEntry.ETooltipKind.Dynamic,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     TableColumnWidth = 100,
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
@@ -708,7 +708,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyThickness")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 200,
                     IsReadOnly = "true",
                 };
@@ -717,7 +717,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyTotalThickness")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -726,7 +726,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyStrain")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -735,7 +735,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 entry = new DataEntry(Resources.ResourceManager,
                     "PlyStress")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 100,
                     IsReadOnly = "true",
                 };
@@ -751,42 +751,42 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 var entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_L1")
                 {
-                    PropertyType = DataEntry.EPropertyType.Input,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true",
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_Beff")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true",
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "RulesData.mRplateRc")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true",
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "RulesData.mRplateRelative")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true",
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_Emean")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true",
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
 
                 entry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_Icorr")
                 {
-                    PropertyType = DataEntry.EPropertyType.Output,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true",
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
@@ -802,7 +802,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 var entry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages")
                 {
-                    PropertyType = DataEntry.EPropertyType.Messages,
+                    PropertyType = DataEntry.EPropertyType.Comment,
                     IsReadOnly = "true"
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
@@ -1085,7 +1085,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // it is.
             foreach (BoundaryConditionTypeClass item in BoundaryConditionTypeClass.BoundaryConditionTypeList)
             {
-                if ((BoundaryConditionType)thisModel.RulesData.mBoundaryCondition == item.BoundaryConditionType)
+                if ((BoundaryConditionTypeClass.EBoundaryConditionType)thisModel.RulesData.mBoundaryCondition == item.BoundaryConditionType)
                 {
                     BoundaryCondition = item;
                     break;
@@ -1099,7 +1099,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 foreach (RuYachtOrientationTypeClass item in RuYachtOrientationTypeClass.RuYachtOrientationTypeList)
                 {
-                    if ((RuYachtOrientationType)ply.PlyOrientation == item.RuYachtOrientationType)
+                    if ((RuYachtOrientationTypeClass.ERuYachtOrientationType)ply.PlyOrientation == item.RuYachtOrientationType)
                     {
                         ply.OrientationForComboBox = item;
                         break;
@@ -1129,7 +1129,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 foreach (RuYachtOrientationTypeClass item in RuYachtOrientationTypeClass.RuYachtOrientationTypeList)
                 {
-                    if ((RuYachtOrientationType)ply.PlyOrientation == item.RuYachtOrientationType)
+                    if ((RuYachtOrientationTypeClass.ERuYachtOrientationType)ply.PlyOrientation == item.RuYachtOrientationType)
                     {
                         ply.OrientationForComboBox = item;
                         break;
@@ -1154,7 +1154,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 foreach (RuYachtOrientationTypeClass item in RuYachtOrientationTypeClass.RuYachtOrientationTypeList)
                 {
-                    if ((RuYachtOrientationType)ply.PlyOrientation == item.RuYachtOrientationType)
+                    if ((RuYachtOrientationTypeClass.ERuYachtOrientationType)ply.PlyOrientation == item.RuYachtOrientationType)
                     {
                         ply.OrientationForComboBox = item;
                         break;
@@ -1179,7 +1179,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 foreach (RuYachtOrientationTypeClass item in RuYachtOrientationTypeClass.RuYachtOrientationTypeList)
                 {
-                    if ((RuYachtOrientationType)ply.PlyOrientation == item.RuYachtOrientationType)
+                    if ((RuYachtOrientationTypeClass.ERuYachtOrientationType)ply.PlyOrientation == item.RuYachtOrientationType)
                     {
                         ply.OrientationForComboBox = item;
                         break;
@@ -1204,7 +1204,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 foreach (RuYachtOrientationTypeClass item in RuYachtOrientationTypeClass.RuYachtOrientationTypeList)
                 {
-                    if ((RuYachtOrientationType)ply.PlyOrientation == item.RuYachtOrientationType)
+                    if ((RuYachtOrientationTypeClass.ERuYachtOrientationType)ply.PlyOrientation == item.RuYachtOrientationType)
                     {
                         ply.OrientationForComboBox = item;
                         break;
@@ -1229,7 +1229,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 foreach (RuYachtOrientationTypeClass item in RuYachtOrientationTypeClass.RuYachtOrientationTypeList)
                 {
-                    if ((RuYachtOrientationType)ply.PlyOrientation == item.RuYachtOrientationType)
+                    if ((RuYachtOrientationTypeClass.ERuYachtOrientationType)ply.PlyOrientation == item.RuYachtOrientationType)
                     {
                         ply.OrientationForComboBox = item;
                         break;

@@ -148,7 +148,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // The second argument "Core" ties each column to the row type of the core table.
             item = new DataEntry(Resources.ResourceManager, "Name", "Core")
             {
-                PropertyType = DataEntry.EPropertyType.texteditbox,
+                PropertyType = DataEntry.EPropertyType.Text,
                 TableColumnWidth = 100,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -156,7 +156,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             item = new DataEntry(Resources.ResourceManager, "Type", "Core")
             {
-                PropertyType = DataEntry.EPropertyType.texteditbox,
+                PropertyType = DataEntry.EPropertyType.Text,
                 TableColumnWidth = 60,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -164,37 +164,37 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             item = new DataEntry(Resources.ResourceManager, "ShearElongPercent", "Core")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 130,
                 Tooltip = "Shear elongation in %",
-                TooltipKind = DataEntry.ETooltipKind.Popup,
+                TooltipKind = DataEntry.ETooltipKind.Text,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(item);
 
             item = new DataEntry(Resources.ResourceManager, "ShearElongVol", "Core")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 60,
                 Tooltip = "Shear elongation in vol %",
-                TooltipKind = DataEntry.ETooltipKind.Popup,
+                TooltipKind = DataEntry.ETooltipKind.Text,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(item);
 
             item = new DataEntry(Resources.ResourceManager, "ShearElongMm", "Core")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 60,
                 Tooltip = "Shear elongation in millimetre",
-                TooltipKind = DataEntry.ETooltipKind.ToolTip,
+                TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(item);
 
             item = new DataEntry(Resources.ResourceManager, "EcL", "Core")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 90,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -202,7 +202,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             item = new DataEntry(Resources.ResourceManager, "EcT", "Core")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 90,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -210,7 +210,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             item = new DataEntry(Resources.ResourceManager, "G12", "Core")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 90,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -218,7 +218,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             item = new DataEntry(Resources.ResourceManager, "Nue12", "Core")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 60,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -226,7 +226,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             item = new DataEntry(Resources.ResourceManager, "Rho12", "Core")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 80,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -234,7 +234,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             item = new DataEntry(Resources.ResourceManager, "ShearStrengthL", "Core")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 80,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -242,7 +242,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             item = new DataEntry(Resources.ResourceManager, "ShearStrengthW", "Core")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 80,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -259,7 +259,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // Rule messages are shown read-only below the table.
             item = new DataEntry(Resources.ResourceManager, "RulesData." + nameof(RulesData.RuleMessages), null)
             {
-                PropertyType = DataEntry.EPropertyType.spccomment,
+                PropertyType = DataEntry.EPropertyType.Comment,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(item);

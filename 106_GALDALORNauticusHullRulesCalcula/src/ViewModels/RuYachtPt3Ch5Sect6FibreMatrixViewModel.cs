@@ -167,7 +167,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 	        // Names are read-only because the rows come from the standard entries.
 	        item = new DataEntry(Resources.ResourceManager, "Name", "FibreOrMatrix")
             {
-                PropertyType = DataEntry.EPropertyType.texteditbox,
+                PropertyType = DataEntry.EPropertyType.Text,
                 TableColumnWidth = 100,
                 IsReadOnly = "true"
             };
@@ -175,7 +175,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 	        
 	        item = new DataEntry( Resources.ResourceManager, "Rho", "FibreOrMatrix" )
 	        {
-	            PropertyType = DataEntry.EPropertyType.decotextbox,
+	            PropertyType = DataEntry.EPropertyType.Numeric,
 	            TableColumnWidth = 90,
 	            AutoPropertyChangeRefresh = "true"
 	        };
@@ -183,7 +183,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 	        
 	        item = new DataEntry( Resources.ResourceManager, "EParallel", "FibreOrMatrix" )
 	        {
-	            PropertyType = DataEntry.EPropertyType.decotextbox,
+	            PropertyType = DataEntry.EPropertyType.Numeric,
 	            TableColumnWidth = 90,
 	            AutoPropertyChangeRefresh = "true"
 	        };
@@ -191,7 +191,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 	        
 	        item = new DataEntry( Resources.ResourceManager, "EPerpendicular", "FibreOrMatrix" )
 	        {
-	            PropertyType = DataEntry.EPropertyType.decotextbox,
+	            PropertyType = DataEntry.EPropertyType.Numeric,
 	            TableColumnWidth = 90,
 	            AutoPropertyChangeRefresh = "true"
 	        };
@@ -199,7 +199,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 	        
 	        item = new DataEntry(Resources.ResourceManager, "G12", "FibreOrMatrix")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 90,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -207,7 +207,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             
             item = new DataEntry(Resources.ResourceManager, "Nue", "FibreOrMatrix")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 90,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -235,7 +235,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             item = new DataEntry(Resources.ResourceManager, "Name", "FibreOrMatrix")
             {
-                PropertyType = DataEntry.EPropertyType.texteditbox,
+                PropertyType = DataEntry.EPropertyType.Text,
                 TableColumnWidth = 100,
                 IsReadOnly = "true"
             };
@@ -243,7 +243,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             
             item = new DataEntry( Resources.ResourceManager, "Rho", "FibreOrMatrix" )
 	        {
-	            PropertyType = DataEntry.EPropertyType.decotextbox,
+	            PropertyType = DataEntry.EPropertyType.Numeric,
 	            TableColumnWidth = 90,
 	            AutoPropertyChangeRefresh = "true"
 	        };
@@ -251,7 +251,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 	        
 	        item = new DataEntry( Resources.ResourceManager, "EParallel", "FibreOrMatrix" )
 	        {
-	            PropertyType = DataEntry.EPropertyType.decotextbox,
+	            PropertyType = DataEntry.EPropertyType.Numeric,
 	            TableColumnWidth = 90,
 	            AutoPropertyChangeRefresh = "true"
 	        };
@@ -259,7 +259,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 	        
 	        item = new DataEntry( Resources.ResourceManager, "EPerpendicular", "FibreOrMatrix" )
 	        {
-	            PropertyType = DataEntry.EPropertyType.decotextbox,
+	            PropertyType = DataEntry.EPropertyType.Numeric,
 	            TableColumnWidth = 90,
 	            AutoPropertyChangeRefresh = "true"
 	        };
@@ -267,7 +267,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 	        
 	        item = new DataEntry(Resources.ResourceManager, "G12", "FibreOrMatrix")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 90,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -275,7 +275,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             
             item = new DataEntry(Resources.ResourceManager, "Nue", "FibreOrMatrix")
             {
-                PropertyType = DataEntry.EPropertyType.decotextbox,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 90,
                 AutoPropertyChangeRefresh = "true"
             };
@@ -293,7 +293,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // Rule messages are shown read-only below both tables.
             item = new DataEntry(Resources.ResourceManager, "RulesData." + nameof(RulesData.RuleMessages), null)
             {
-                PropertyType = DataEntry.EPropertyType.spccomment,
+                PropertyType = DataEntry.EPropertyType.Comment,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(item);

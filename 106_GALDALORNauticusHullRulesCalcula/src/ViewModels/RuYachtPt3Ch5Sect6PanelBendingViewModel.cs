@@ -3,9 +3,8 @@ using GALDALOR.Commons.GenericDataControl.Helpers;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model.RulesData;
+using static GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model.RulesData;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties;
-using GALDALOR.Nauticus.RuleService.ModelBase;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -160,17 +159,17 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // This points at the HexagonalCellsImage property by name and shows the picture next
             // to the dimension inputs. It is left out of the report.
             itemGroup.ItemsCollectionRight.Add(new DataEntry() { Image = "HexagonalCellsImage", Reportable = false});
-            tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_CompositeSy") { PropertyType = DataEntry.EPropertyType.Unsigned, AutoPropertyChangeRefresh = "true" };
+            tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_CompositeSy") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
             itemGroup.ItemsCollection.Add(tempDataEntry);
-            tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_CompositeSx") { PropertyType = DataEntry.EPropertyType.Unsigned, AutoPropertyChangeRefresh = "true" };
+            tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_CompositeSx") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
             itemGroup.ItemsCollection.Add(tempDataEntry);
             // AutoPropertyChangeRefresh gives the model field name, and that name is passed to the
             // refresh as propertyName.
-            tempDataEntry = new DataEntry(Resources.ResourceManager, "RuYacht_CoreDirection") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "RuYacht_CoreDirection.RuYachtDirectionTypeList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "RuYacht_CoreDirection.Name", TooltipKind = DataEntry.ETooltipKind.Description, AutoPropertyChangeRefresh = "mRuYacht_CoreDirection"};
+            tempDataEntry = new DataEntry(Resources.ResourceManager, "RuYacht_CoreDirection") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "RuYacht_CoreDirection.RuYachtDirectionTypeList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "RuYacht_CoreDirection.Name", TooltipKind = DataEntry.ETooltipKind.TextBinding, AutoPropertyChangeRefresh = "mRuYacht_CoreDirection"};
             itemGroup.ItemsCollection.Add(tempDataEntry);
-            tempDataEntry = new DataEntry(Resources.ResourceManager, "BoundaryCondition") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "BoundaryCondition.BoundaryConditionTypeList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "BoundaryCondition.Name", TooltipKind = DataEntry.ETooltipKind.Description, AutoPropertyChangeRefresh = "mBoundaryCondition"};
+            tempDataEntry = new DataEntry(Resources.ResourceManager, "BoundaryCondition") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "BoundaryCondition.BoundaryConditionTypeList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "BoundaryCondition.Name", TooltipKind = DataEntry.ETooltipKind.TextBinding, AutoPropertyChangeRefresh = "mBoundaryCondition"};
             itemGroup.ItemsCollection.Add(tempDataEntry);
-            tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mCurvature") { PropertyType = DataEntry.EPropertyType.Unsigned, AutoPropertyChangeRefresh = "true" };
+            tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mCurvature") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
             itemGroup.ItemsCollection.Add(tempDataEntry);
             tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mPDesign") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
             itemGroup.ItemsCollection.Add(tempDataEntry);
@@ -183,11 +182,11 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // table and 4 for the core table. Adding a column means changing this count.
             tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.OuterLayerTable") { NumberOfChilds = 7, PropertyType = DataEntry.EPropertyType.Table, TableSelectedItem = "OuterSelectedEntry", TableRefreshOnLostFocus = true, TableIsInteractive = true };
             itemGroup.ItemsCollection.Add(tempDataEntry);
-            tempDataEntry = new DataEntry(Resources.ResourceManager, "PlyNameForComboBox") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "PlyNameForComboBox.RuYachtPlyNameList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "PlyNameForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.Description, TableColumnWidth = 100L};
+            tempDataEntry = new DataEntry(Resources.ResourceManager, "PlyNameForComboBox") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "PlyNameForComboBox.RuYachtPlyNameList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "PlyNameForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.TextBinding, TableColumnWidth = 100L};
             itemGroup.ItemsCollection.Add(tempDataEntry);
             tempDataEntry = new DataEntry(Resources.ResourceManager, "NoOfPlies") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 120L, AutoPropertyChangeRefresh = "true" };
             itemGroup.ItemsCollection.Add(tempDataEntry);
-            tempDataEntry = new DataEntry(Resources.ResourceManager, "OrientationForComboBox") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "OrientationForComboBox.RuYachtOrientationTypeList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "OrientationForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.Description, TableColumnWidth = 100L};
+            tempDataEntry = new DataEntry(Resources.ResourceManager, "OrientationForComboBox") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "OrientationForComboBox.RuYachtOrientationTypeList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "OrientationForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.TextBinding, TableColumnWidth = 100L};
             itemGroup.ItemsCollection.Add(tempDataEntry);
             tempDataEntry = new DataEntry(Resources.ResourceManager, "PlyThickness") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 100L, IsReadOnly = "true"};
             itemGroup.ItemsCollection.Add(tempDataEntry);
@@ -202,7 +201,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // through TableSelectionChanged.
             tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.CoreLayerTable") { NumberOfChilds = 4, PropertyType = DataEntry.EPropertyType.Table, TableSelectedItem = "CoreSelectedEntry", TableRefreshOnLostFocus = true, TableIsInteractive = false };
             itemGroup.ItemsCollection.Add(tempDataEntry);
-            tempDataEntry = new DataEntry(Resources.ResourceManager, "CoreNameForComboBox") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "CoreNameForComboBox.RuYachtCoreNameList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "CoreNameForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.Description, TableColumnWidth = 200L};
+            tempDataEntry = new DataEntry(Resources.ResourceManager, "CoreNameForComboBox") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "CoreNameForComboBox.RuYachtCoreNameList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "CoreNameForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.TextBinding, TableColumnWidth = 200L};
             itemGroup.ItemsCollection.Add(tempDataEntry);
             tempDataEntry = new DataEntry(Resources.ResourceManager, "CoreThickness") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 120L, AutoPropertyChangeRefresh = "true" };
             itemGroup.ItemsCollection.Add(tempDataEntry);
@@ -213,11 +212,11 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.InnerLayerTable") { NumberOfChilds = 7, PropertyType = DataEntry.EPropertyType.Table, TableSelectedItem = "InnerSelectedEntry", TableRefreshOnLostFocus = true, TableIsInteractive = true };
             itemGroup.ItemsCollection.Add(tempDataEntry);
-            tempDataEntry = new DataEntry(Resources.ResourceManager, "PlyNameForComboBox") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "PlyNameForComboBox.RuYachtPlyNameList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "PlyNameForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.Description, TableColumnWidth = 100L};
+            tempDataEntry = new DataEntry(Resources.ResourceManager, "PlyNameForComboBox") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "PlyNameForComboBox.RuYachtPlyNameList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "PlyNameForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.TextBinding, TableColumnWidth = 100L};
             itemGroup.ItemsCollection.Add(tempDataEntry);
             tempDataEntry = new DataEntry(Resources.ResourceManager, "NoOfPlies") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 120L, AutoPropertyChangeRefresh = "true" };
             itemGroup.ItemsCollection.Add(tempDataEntry);
-            tempDataEntry = new DataEntry(Resources.ResourceManager, "OrientationForComboBox") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "OrientationForComboBox.RuYachtOrientationTypeList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "OrientationForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.Description, TableColumnWidth = 100L};
+            tempDataEntry = new DataEntry(Resources.ResourceManager, "OrientationForComboBox") { PropertyType = DataEntry.EPropertyType.ComboBox, ComboBoxItemsSource = "OrientationForComboBox.RuYachtOrientationTypeList", ComboBoxSelectedValuePath = "Name", ComboBoxDisplayMemberPath = "Name", Tooltip = "OrientationForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.TextBinding, TableColumnWidth = 100L};
             itemGroup.ItemsCollection.Add(tempDataEntry);
             tempDataEntry = new DataEntry(Resources.ResourceManager, "PlyThickness") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 100L, IsReadOnly = "true"};
             itemGroup.ItemsCollection.Add(tempDataEntry);
@@ -251,7 +250,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             itemGroup.ItemsCollection.Add(tempDataEntry);
             tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mAspectRatioCorrected") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             itemGroup.ItemsCollection.Add(tempDataEntry);
-            tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mIsTransverseGlobalLoadAbsorption") { PropertyType = DataEntry.EPropertyType.Enumeration, IsReadOnly = "true" };
+            tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mIsTransverseGlobalLoadAbsorption") { PropertyType = DataEntry.EPropertyType.ComboBox, IsReadOnly = "true" };
             itemGroup.ItemsCollection.Add(tempDataEntry);
             tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mRuYacht_CompositeBeta1") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             itemGroup.ItemsCollection.Add(tempDataEntry);
@@ -270,7 +269,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             // Rule output message
             itemGroup = new ItemGroup() { GroupHeader = Resources.ResourceManager.GetString("GH_RuleInfo") };
-            tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages") { PropertyType = DataEntry.EPropertyType.MessageControl, IsReadOnly = "true" };
+            tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages") { PropertyType = DataEntry.EPropertyType.Comment, IsReadOnly = "true" };
             itemGroup.ItemsCollection.Add(tempDataEntry);
             
             RulesData.ActualItemList = CreateItemList();
@@ -463,7 +462,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // Refresh Boundary condition
             foreach (BoundaryConditionTypeClass bc in BoundaryConditionTypeClass.BoundaryConditionTypeList)
             {
-                if (bc.BoundaryConditionType == (BoundaryConditionType)thisModel.RulesData.mBoundaryCondition)
+                if (bc.BoundaryConditionType == (BoundaryConditionTypeClass.EBoundaryConditionType)thisModel.RulesData.mBoundaryCondition)
                 {
                     BoundaryCondition = bc;
                     break;
@@ -473,7 +472,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // so this lookup leaves the stored value unchanged.
             foreach (RuYachtDirectionTypeClass item in RuYachtDirectionTypeClass.RuYachtDirectionTypeList)
             {
-                if (item.RuYachtDirectionType == (RuYachtDirectionType)thisModel.RulesData.mRuYacht_CoreDirection)
+                if (item.RuYachtDirectionType == (RuYachtDirectionTypeClass.ERuYachtDirectionType)thisModel.RulesData.mRuYacht_CoreDirection)
                 {
                     RuYacht_CoreDirection = item;
                     break;
@@ -487,7 +486,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 foreach (RuYachtOrientationTypeClass item2 in RuYachtOrientationTypeClass.RuYachtOrientationTypeList)
                 {
-                    if (item2.RuYachtOrientationType == (RuYachtOrientationType)item.PlyOrientation)
+                    if (item2.RuYachtOrientationType == (RuYachtOrientationTypeClass.ERuYachtOrientationType)item.PlyOrientation)
                     {
                         item.OrientationForComboBox = item2;
                         break;
@@ -533,7 +532,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             {
                 foreach (RuYachtOrientationTypeClass item2 in RuYachtOrientationTypeClass.RuYachtOrientationTypeList)
                 {
-                    if (item2.RuYachtOrientationType == (RuYachtOrientationType)item.PlyOrientation)
+                    if (item2.RuYachtOrientationType == (RuYachtOrientationTypeClass.ERuYachtOrientationType)item.PlyOrientation)
                     {
                         item.OrientationForComboBox = item2;
                         break;

@@ -1,10 +1,9 @@
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Nauticus.Hull.CsisModel.Helpers;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model.RulesData;
+using static GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model.RulesData;
 using System;
 using System.Linq;
 using System.ComponentModel;
@@ -231,37 +230,37 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "Name")
-                { PropertyType = DataEntry.EPropertyType.String, TableColumnWidth = 120 };
+                { PropertyType = DataEntry.EPropertyType.Text, TableColumnWidth = 120 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "Wf", "Ply") { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 60 };
+            de = new DataEntry(Resources.ResourceManager, "Wf", "Ply") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 60 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "Vf", "Ply") { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 60 };
+            de = new DataEntry(Resources.ResourceManager, "Vf", "Ply") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 60 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "Thickness", "Ply") { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 60 };
+            de = new DataEntry(Resources.ResourceManager, "Thickness", "Ply") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 60 };
             ig.ItemsCollection.Add(de);
             de = new DataEntry(Resources.ResourceManager, "E11", "Ply")
-                { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 100 };
+                { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 100 };
             ig.ItemsCollection.Add(de);
             de = new DataEntry(Resources.ResourceManager, "E22", "Ply")
-                { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 100 };
+                { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 100 };
             ig.ItemsCollection.Add(de);
             de = new DataEntry(Resources.ResourceManager, "G12", "Ply")
-                { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 100 };
+                { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 100 };
             ig.ItemsCollection.Add(de);
             de = new DataEntry(Resources.ResourceManager, "Nue12", "Ply")
-                { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 60 };
+                { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 60 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "RhoSpec", "Ply") { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 100 };
+            de = new DataEntry(Resources.ResourceManager, "RhoSpec", "Ply") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 100 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "Q11_m", "Ply") { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 60 };
+            de = new DataEntry(Resources.ResourceManager, "Q11_m", "Ply") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 60 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "Q12_m", "Ply") { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 60 };
+            de = new DataEntry(Resources.ResourceManager, "Q12_m", "Ply") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 60 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "Q22_m", "Ply") { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 60 };
+            de = new DataEntry(Resources.ResourceManager, "Q22_m", "Ply") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 60 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "Q33_m", "Ply") { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 60 };
+            de = new DataEntry(Resources.ResourceManager, "Q33_m", "Ply") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 60 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "Q21_m", "Ply") { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 60 };
+            de = new DataEntry(Resources.ResourceManager, "Q21_m", "Ply") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 60 };
             ig.ItemsCollection.Add(de);
             PropertyList.Add(ig);
 
@@ -282,46 +281,46 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             de = new DataEntry(Resources.ResourceManager, "FibreTypeForComboBox", "Layer")
             {
-                PropertyType = DataEntry.EPropertyType.Combobox,
+                PropertyType = DataEntry.EPropertyType.ComboBox,
                 ComboBoxItemsSource = "FibreTypeForComboBox.RuYachtFibreTypeList",
                 ComboBoxSelectedValuePath = "Name",
                 ComboBoxDisplayMemberPath = "Name",
-                Tooltip = "FibreTypeForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.Model,
+                Tooltip = "FibreTypeForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 TableColumnWidth = 200
             };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "MatrixTypeForComboBox", "Layer")
             {
-                PropertyType = DataEntry.EPropertyType.Combobox,
+                PropertyType = DataEntry.EPropertyType.ComboBox,
                 ComboBoxItemsSource = "MatrixTypeForComboBox.RuYachtMatrixTypeList",
                 ComboBoxSelectedValuePath = "Name",
                 ComboBoxDisplayMemberPath = "Name",
-                Tooltip = "MatrixTypeForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.Model,
+                Tooltip = "MatrixTypeForComboBox.Name", TooltipKind = DataEntry.ETooltipKind.TextBinding,
                 TableColumnWidth = 200
             };
             ig.ItemsCollection.Add(de);
 
             // Fibre mass, angle and Psi recompute on each edit; the layer thickness is derived and
             // shown read-only.
-            de = new DataEntry(Resources.ResourceManager, "M_Fi", "Layer") { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 100, AutoPropertyChangeRefresh = "true" };
+            de = new DataEntry(Resources.ResourceManager, "M_Fi", "Layer") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 100, AutoPropertyChangeRefresh = "true" };
             ig.ItemsCollection.Add(de);
 
-            de = new DataEntry(Resources.ResourceManager, "Alpha", "Layer") { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 100, AutoPropertyChangeRefresh = "true" };
+            de = new DataEntry(Resources.ResourceManager, "Alpha", "Layer") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 100, AutoPropertyChangeRefresh = "true" };
             ig.ItemsCollection.Add(de);
 
-            de = new DataEntry(Resources.ResourceManager, "Psi", "Layer") { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 100, AutoPropertyChangeRefresh = "true" };
+            de = new DataEntry(Resources.ResourceManager, "Psi", "Layer") { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 100, AutoPropertyChangeRefresh = "true" };
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "Thickness", "Layer")
-            { PropertyType = DataEntry.EPropertyType.Double, TableColumnWidth = 100, IsReadOnly = "true" };
+            { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 100, IsReadOnly = "true" };
             ig.ItemsCollection.Add(de);
 
             PropertyList.Add(ig);
             //-------------------------fibre and matrix table----------
             ig = new ItemGroup() { GroupHeader = Resources.ResourceManager.GetString("GH_RuleInfo") };
 
-            de = new DataEntry { PropertyType = DataEntry.EPropertyType.Warning, };
+            de = new DataEntry { PropertyType = DataEntry.EPropertyType.Notice, };
             ig.ItemsCollection.Add(de);
 
             // The fibre and matrix reference table is shown for information only and cannot be
@@ -336,19 +335,19 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             ig.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, "Name")
-            { PropertyType = DataEntry.EPropertyType.String, IsReadOnly = "true", TableColumnWidth = 120 };
+            { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true", TableColumnWidth = 120 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "EGlass", "Properties") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true", TableColumnWidth = 90 };
+            de = new DataEntry(Resources.ResourceManager, "EGlass", "Properties") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", TableColumnWidth = 90 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "Aramid", "Properties") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true", TableColumnWidth = 90 };
+            de = new DataEntry(Resources.ResourceManager, "Aramid", "Properties") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", TableColumnWidth = 90 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "HSCarbon", "Properties") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true", TableColumnWidth = 90 };
+            de = new DataEntry(Resources.ResourceManager, "HSCarbon", "Properties") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", TableColumnWidth = 90 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "HMCarbon", "Properties") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true", TableColumnWidth = 90 };
+            de = new DataEntry(Resources.ResourceManager, "HMCarbon", "Properties") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", TableColumnWidth = 90 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "Polyester", "Properties") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true", TableColumnWidth = 90 };
+            de = new DataEntry(Resources.ResourceManager, "Polyester", "Properties") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", TableColumnWidth = 90 };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry(Resources.ResourceManager, "Epoxy", "Properties") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true", TableColumnWidth = 90 };
+            de = new DataEntry(Resources.ResourceManager, "Epoxy", "Properties") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", TableColumnWidth = 90 };
             ig.ItemsCollection.Add(de);
 
             PropertyList.Add(ig);
@@ -357,7 +356,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             ig = new ItemGroup() { GroupHeader = Resources.ResourceManager.GetString("GH_RuleInfo") };
 
             de = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages")
-            { PropertyType = DataEntry.EPropertyType.Messages, IsReadOnly = "true" };
+            { PropertyType = DataEntry.EPropertyType.Comment, IsReadOnly = "true" };
             ig.ItemsCollection.Add(de);
 
             RulesData.ActualItemList = CreateItemList();

@@ -11,13 +11,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Serialization;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Commons.Converter;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Helpers;
 using GALDALOR.Commons.GenericDataControl.Interface;
-using GALDALOR.Nauticus.Commons.Helper;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.ShipRules.RuleServiceLibrary;
-using GALDALOR.Nauticus.Hull.HullModel.Grid;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 {
@@ -200,12 +196,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             ToolbarItemGroup comboGroup = new ToolbarItemGroup();
                 item = new DataEntry(Properties.Resources.ResourceManager, "RulesData.ComboRuleSetEntry")
                 {
-                    PropertyType = DataEntry.EPropertyType.ComboString,
+                    PropertyType = DataEntry.EPropertyType.ComboBox,
                     ComboBoxItemsSource = "RulesData.RuleSetEntryList",
                     ComboBoxSelectedValuePath = "Name",
                     ComboBoxDisplayMemberPath = "Name",
                     Tooltip = "Description",
-                    TooltipKind = DataEntry.ETooltipKind.ShowFromComboBoxSelectedValuePath,
+                    TooltipKind = DataEntry.ETooltipKind.TextBinding,
                     AutoPropertyChangeRefresh = "ComboRuleSetEntry",
                     IsEnabled = "RulesData.IsRuleSetChange"
                 };
@@ -213,7 +209,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 item = new DataEntry(Properties.Resources.ResourceManager, "RulesData.tCreate")
                 {
-                    PropertyType = DataEntry.EPropertyType.ToolbarButton,
+                    PropertyType = DataEntry.EPropertyType.Button,
                     Tooltip = "Create a new Rule Set",
                     IsEnabled = "RulesData.IsRuleSetCreate"
                 };
@@ -221,7 +217,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 item = new DataEntry(Properties.Resources.ResourceManager, "RulesData.tDelete")
                 {
-                    PropertyType = DataEntry.EPropertyType.ToolbarButton,
+                    PropertyType = DataEntry.EPropertyType.Button,
                     Tooltip = "Delete an existing Rule Set",
                     IsEnabled = "RulesData.IsRuleSetDelete"
                 };
@@ -229,7 +225,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
                 item = new DataEntry(Properties.Resources.ResourceManager, "RulesData.tSort")
                 {
-                    PropertyType = DataEntry.EPropertyType.ToolbarButton,
+                    PropertyType = DataEntry.EPropertyType.Button,
                     Tooltip = "Sort Rule Sets by name",
                     IsEnabled = "RulesData.IsRuleSetSort"
                 };
@@ -390,7 +386,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             DataEntry item = new DataEntry(Properties.Resources.ResourceManager, "MaterialList")
             {
                 NumberOfChilds = 5,
-                PropertyType = DataEntry.EPropertyType.Group,
+                PropertyType = DataEntry.EPropertyType.Title,
                 TableIsInteractive = false,
                 IsEnabled = "IsEnabled"
             };
@@ -398,14 +394,14 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             item = new DataEntry(Properties.Resources.ResourceManager, "MaterialName")
             {
-                PropertyType = DataEntry.EPropertyType.StringTableTemplate,
+                PropertyType = DataEntry.EPropertyType.Table,
                 IsReadOnly = "true",
                 TableColumnWidth = 120
             };
             itemGroup.ItemsCollection.Add(item);
             item = new DataEntry(Properties.Resources.ResourceManager, "MaterialGrade")
             {
-                PropertyType = DataEntry.EPropertyType.ComboString,
+                PropertyType = DataEntry.EPropertyType.ComboBox,
                 ComboBoxItemsSource = "MaterialGradesList",
                 ComboBoxSelectedValue = "MaterialGrade",
                 TableColumnWidth = 100
@@ -415,7 +411,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // name and K columns are always read-only.
             item = new DataEntry(Properties.Resources.ResourceManager, "MaterialDescription")
             {
-                PropertyType = DataEntry.EPropertyType.StringTableTemplate,
+                PropertyType = DataEntry.EPropertyType.Table,
                 IsReadOnly = "FixMaterial",
                 TableColumnWidth = 120
             };
@@ -423,7 +419,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             item = new DataEntry(Properties.Resources.ResourceManager, "REH")
             {
-                PropertyType = DataEntry.EPropertyType.DoubleTableTemplate,
+                PropertyType = DataEntry.EPropertyType.Table,
                 IsReadOnly = "FixMaterial",
                 TableColumnWidth = 60
             };
@@ -431,7 +427,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             item = new DataEntry(Properties.Resources.ResourceManager, "K")
             {
-                PropertyType = DataEntry.EPropertyType.DoubleTableTemplate,
+                PropertyType = DataEntry.EPropertyType.Table,
                 IsReadOnly = "true",
                 TableColumnWidth = 60
             };

@@ -6,12 +6,10 @@ using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties;
 using ActiproSoftware.Windows.Controls.Charts;
-using ActiproSoftware.Windows.Media;
 using GALDALOR.Commons.GenericDataControl.Helpers;
 using System.Windows;
 using System.Windows.Data;
 using System.Xml.Serialization;
-using GALDALOR.Nauticus.Hull.HullModel.CommonHelpers;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 {
@@ -67,16 +65,16 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
     /// LeftYCurves and RightYCurves must match these property names exactly.
     /// </summary>
     [XmlIgnore]
-    public XYChartCollection XYChartHogCollection { get; set; } = new XYChartCollection(title: "MWVhog [Nm]");
+    public XYChartCollection XYChartHogCollection { get; set; } = new XYChartCollection(collectionName: "MWVhog [Nm]");
 
     [XmlIgnore]
-    public XYChartCollection XYChartSagCollection { get; set; } = new XYChartCollection(title: "MWVsag [Nm]");
+    public XYChartCollection XYChartSagCollection { get; set; } = new XYChartCollection(collectionName: "MWVsag [Nm]");
 
     [XmlIgnore]
-    public XYChartCollection XYChartPosCollection { get; set; } = new XYChartCollection(title: "QWVpos [Nm]");
+    public XYChartCollection XYChartPosCollection { get; set; } = new XYChartCollection(collectionName: "QWVpos [Nm]");
 
     [XmlIgnore]
-    public XYChartCollection XYChartNegCollection { get; set; } = new XYChartCollection(title: "QWVneg [Nm]");
+    public XYChartCollection XYChartNegCollection { get; set; } = new XYChartCollection(collectionName: "QWVneg [Nm]");
     #endregion
     #endregion
     //-----------------------------------------------------------------------
@@ -162,7 +160,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mXPos")
         {
-          PropertyType = DataEntry.EPropertyType.tDouble,
+          PropertyType = DataEntry.EPropertyType.Numeric,
           AutoPropertyChangeRefresh = "true"
         };
 
@@ -170,7 +168,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
         dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mXdL")
         {
-          PropertyType = DataEntry.EPropertyType.tString,
+          PropertyType = DataEntry.EPropertyType.Text,
           IsReadOnly = "true"
         };
 
@@ -179,7 +177,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
         dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mTSC")
         {
           IsReadOnly = "true",
-          PropertyType = DataEntry.EPropertyType.tDouble
+          PropertyType = DataEntry.EPropertyType.Numeric
         };
         Item_Group.ItemsCollection.Add(dataEntry);
       }
@@ -192,28 +190,28 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
       dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.MWVS11Ahog")
       {
-        PropertyType = DataEntry.EPropertyType.tString,
+        PropertyType = DataEntry.EPropertyType.Text,
         IsReadOnly = "true"
       };
       Item_Group.ItemsCollection.Add(dataEntry);
 
       dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.MWVS11Asag")
       {
-        PropertyType = DataEntry.EPropertyType.tString,
+        PropertyType = DataEntry.EPropertyType.Text,
         IsReadOnly = "true"
       };
       Item_Group.ItemsCollection.Add(dataEntry);
 
       dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.QWVS11Apos")
       {
-        PropertyType = DataEntry.EPropertyType.tString,
+        PropertyType = DataEntry.EPropertyType.Text,
         IsReadOnly = "true"
       };
       Item_Group.ItemsCollection.Add(dataEntry);
 
       dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.QWVS11Aneg")
       {
-        PropertyType = DataEntry.EPropertyType.tString,
+        PropertyType = DataEntry.EPropertyType.Text,
         IsReadOnly = "true"
       };
       Item_Group.ItemsCollection.Add(dataEntry);
@@ -223,7 +221,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.BendingList")
       {
         NumberOfChilds = 6,
-        PropertyType = DataEntry.EPropertyType.tRulesBending,
+        PropertyType = DataEntry.EPropertyType.Object,
         TableSelectedItem = "SelectedEntry",
         TableIsInteractive = true
       };
@@ -234,7 +232,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         dataEntry = new DataEntry(Resources.ResourceManager, "Section")
         {
-          PropertyType = DataEntry.EPropertyType.tLong,
+          PropertyType = DataEntry.EPropertyType.Numeric,
           TableColumnWidth = 120
         };
 
@@ -244,7 +242,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
         dataEntry = new DataEntry(Resources.ResourceManager, "XPos")
         {
-          PropertyType = DataEntry.EPropertyType.tString,
+          PropertyType = DataEntry.EPropertyType.Text,
           TableColumnWidth = 120
         };
         _chartWidth += dataEntry.TableColumnWidth;
@@ -253,7 +251,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
         dataEntry = new DataEntry(Resources.ResourceManager, "MWVhog")
         {
-          PropertyType = DataEntry.EPropertyType.tString,
+          PropertyType = DataEntry.EPropertyType.Text,
           IsReadOnly = "true",
           TableColumnWidth = 120
         };
@@ -264,7 +262,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
         dataEntry = new DataEntry(Resources.ResourceManager, "MWVsag")
         {
-          PropertyType = DataEntry.EPropertyType.tString,
+          PropertyType = DataEntry.EPropertyType.Text,
           IsReadOnly = "true",
           TableColumnWidth = 120
         };
@@ -274,7 +272,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
         dataEntry = new DataEntry(Resources.ResourceManager, "QWVhog")
         {
-          PropertyType = DataEntry.EPropertyType.tString,
+          PropertyType = DataEntry.EPropertyType.Text,
           IsReadOnly = "true",
           TableColumnWidth = 120
         };
@@ -285,7 +283,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
         dataEntry = new DataEntry(Resources.ResourceManager, "QWVsag")
         {
-          PropertyType = DataEntry.EPropertyType.tString,
+          PropertyType = DataEntry.EPropertyType.Text,
           IsReadOnly = "true",
           TableColumnWidth = 120
         };
@@ -300,7 +298,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
         {
           ChartData = "ChartData",
           TooltipFunc = ChartData.GetTooltipFunc,
-          PropertyType = DataEntry.EPropertyType.tXYChart,
+          PropertyType = DataEntry.EPropertyType.Chart,
           ShowTopTitle = false,
           LeftYCurves = "XYChartHogCollection;XYChartSagCollection",
           RightYCurves = "XYChartPosCollection;XYChartNegCollection"
@@ -319,7 +317,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
       dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages")
       {
-        PropertyType = DataEntry.EPropertyType.tArrayList,
+        PropertyType = DataEntry.EPropertyType.Comment,
         IsReadOnly = "true"
       };
       Item_Group.ItemsCollection.Add(dataEntry);

@@ -5,8 +5,6 @@ using System.IO;
 using System.Xml.Serialization;
 using GALDALOR.Commons.GenericDataControl;
 using System.Windows.Controls;
-using GALDALOR.Commons.ModelLibrary.Model;
-using GALDALOR.Commons.ModelLibrary.Model.ShipData.MMHull;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties;
@@ -14,16 +12,12 @@ using System.Windows;
 using GALDALOR.Commons.GenericDataControl.Helpers;
 using System.Collections.ObjectModel;
 using static GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model.RulesData;
-using GALDALOR.Nauticus.Commons.PresentationCore.Interface;
 using System.Runtime.InteropServices.ComTypes;
-using GALDALOR.Commons.Plugin.Settings;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.View;
-using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel.GenericDataBaseModel;
+using static GALDALOR.Commons.GenericDataControl.GenericDataBaseModel.GenericDataBaseModel;
 using Path = System.IO.Path;
 using System.Windows.Interop;
 using System.Runtime.InteropServices;
 using GALDALOR.Commons.Plugin.Container.Helpers;
-using GALDALOR.Commons.ShipModel.ShipData.RBConfig;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 {
@@ -94,21 +88,21 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             DataEntry entry = new DataEntry(Resources.ResourceManager, "RulesEntryList")
             {
                 NumberOfChilds = 2,
-                PropertyType = DataEntry.EPropertyType.TABLE,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableIsInteractive = false
             };
             grpRulesResult.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "Text")
             {
-                PropertyType = DataEntry.EPropertyType.STRING_READONLY,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true",
                 TableColumnWidth = 200L
             };
             grpRulesResult.ItemsCollection.Add(entry);
             entry = new DataEntry(Resources.ResourceManager, "LinkText")
             {
-                PropertyType = DataEntry.EPropertyType.LINKTEXT
+                PropertyType = DataEntry.EPropertyType.Hyperlink
             };
             grpRulesResult.ItemsCollection.Add(entry);
             PropertyList.Add(grpRulesResult);
@@ -124,14 +118,14 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             entry = new DataEntry(Resources.ResourceManager, "RulesMissingEntryList")
             {
                 NumberOfChilds = 5,
-                PropertyType = DataEntry.EPropertyType.TABLE,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableIsInteractive = false
             };
             grpRulesResult.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "MRCaption")
             {
-                PropertyType = DataEntry.EPropertyType.STRING_READONLY,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true",
                 TableColumnWidth = 200L
             };
@@ -139,7 +133,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Resources.ResourceManager, "MRSymbol")
             {
-                PropertyType = DataEntry.EPropertyType.STRING_READONLY,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true",
                 TableColumnWidth = 60L
             };
@@ -147,7 +141,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Resources.ResourceManager, "MRValue")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE_READONLY,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 TableColumnWidth = 80L
             };
@@ -155,7 +149,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Resources.ResourceManager, "MRUnit")
             {
-                PropertyType = DataEntry.EPropertyType.STRING_READONLY,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true",
                 TableColumnWidth = 60L
             };
@@ -163,7 +157,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Resources.ResourceManager, "MRProperty")
             {
-                PropertyType = DataEntry.EPropertyType.STRING_READONLY,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true"
             };
             grpRulesResult.ItemsCollection.Add(entry);
@@ -178,14 +172,14 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             entry = new DataEntry(Resources.ResourceManager, "RulesGeneralShipDataList")
             {
                 NumberOfChilds = 5,
-                PropertyType = DataEntry.EPropertyType.TABLE,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableIsInteractive = false
             };
             grpRulesResult.ItemsCollection.Add(entry);
 
             entry = new DataEntry(Resources.ResourceManager, "MRCaption")
             {
-                PropertyType = DataEntry.EPropertyType.STRING_READONLY,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true",
                 TableColumnWidth = 200L
             };
@@ -193,7 +187,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Resources.ResourceManager, "MRSymbol")
             {
-                PropertyType = DataEntry.EPropertyType.STRING_READONLY,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true",
                 TableColumnWidth = 60L
             };
@@ -201,7 +195,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Resources.ResourceManager, "MRValue")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE_READONLY,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 TableColumnWidth = 80L
             };
@@ -209,7 +203,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Resources.ResourceManager, "MRUnit")
             {
-                PropertyType = DataEntry.EPropertyType.STRING_READONLY,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true",
                 TableColumnWidth = 60L
             };
@@ -217,7 +211,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             entry = new DataEntry(Resources.ResourceManager, "MRProperty")
             {
-                PropertyType = DataEntry.EPropertyType.STRING_READONLY,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true"
             };
             grpRulesResult.ItemsCollection.Add(entry);
@@ -447,7 +441,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 long lPageNumber = 0;
                 // The PDF is expected in the Manuals folder under iPath, named after the rule
                 // book.
-                if( !HandlePdf.OpenPdfAndJumpToBookmark(iPath + "\\Manuals\\" + lRuleBookName + ".pdf",bookMark, ref lPageNumber))
+                if( !HandlePdf.OpenPdfAndJumpToBookmark(iPath + "\\Manuals\\" + lRuleBookName + ".pdf",bookMark, out lPageNumber))
                 {
                     MessageBox.Show("Failed to open Help.",
                         "Failed to open Help",

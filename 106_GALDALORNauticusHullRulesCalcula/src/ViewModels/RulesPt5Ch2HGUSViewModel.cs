@@ -152,21 +152,21 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             PropertyEntry = new DataEntry("")
             {
-                PropertyType = DataEntry.EPropertyType.Inspect,
+                PropertyType = DataEntry.EPropertyType.Separator,
                 NumberOfDataColumns = 2
             };
             uItemGroup.ItemsCollection.Add(PropertyEntry);
 
             PropertyEntry = new DataEntry(Resources.ResourceManager, iName0, null)
             {
-                PropertyType = DataEntry.EPropertyType.ColumnHeader,
+                PropertyType = DataEntry.EPropertyType.DataColumnHeader,
                 DataColumn = 0
             };
             uItemGroup.ItemsCollection.Add(PropertyEntry);
 
             PropertyEntry = new DataEntry(Resources.ResourceManager, iName1, null)
             {
-                PropertyType = DataEntry.EPropertyType.ColumnHeader,
+                PropertyType = DataEntry.EPropertyType.DataColumnHeader,
                 DataColumn = 1
             };
             uItemGroup.ItemsCollection.Add(PropertyEntry);
@@ -227,42 +227,42 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             ItemGroup ltempItemGroup = new ItemGroup { GroupHeader = Resources.ResourceManager.GetString("General Ship Parameter") };
             // Ship parameters are read-only and, apart from mScantLen, do not trigger a refresh.
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mScantLen), ref ltempItemGroup, DataEntry.EPropertyType.ReadDbl, true);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mV0), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mCN_WIV), ref ltempItemGroup, DataEntry.EPropertyType.ReadBool, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mCN_HMONG), ref ltempItemGroup, DataEntry.EPropertyType.ReadBool, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_V), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_Alpha), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_UseGammaDU), ref ltempItemGroup, DataEntry.EPropertyType.ReadBool, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_GammaDU), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mScantLen), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mV0), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mCN_WIV), ref ltempItemGroup, DataEntry.EPropertyType.Boolean, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mCN_HMONG), ref ltempItemGroup, DataEntry.EPropertyType.Boolean, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_V), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_Alpha), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_UseGammaDU), ref ltempItemGroup, DataEntry.EPropertyType.Boolean, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_GammaDU), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true, false);
             PropertyList.Add(ltempItemGroup);
 
             ltempItemGroup = new ItemGroup { GroupHeader = Resources.ResourceManager.GetString("GH_Input") };
             // mXPos, mWIV_MSW, mWIV_MWV, mWIV_UseWIVLevel2 and mWIV_MD are the editable inputs.
             // They are not read-only, so they auto-refresh and cause a recalculation when edited.
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mXPos), ref ltempItemGroup, DataEntry.EPropertyType.ReadDbl, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mXdL), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_MSW), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_MWV), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mXPos), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mXdL), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_MSW), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_MWV), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, false);
             // The spacer is bound to an empty name and is only a visual gap. It is marked
             // read-only and not refreshing.
-            InsertProperty(Resources.ResourceManager, "", ref ltempItemGroup, DataEntry.EPropertyType.Spacer, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_UseWIVLevel2), ref ltempItemGroup, DataEntry.EPropertyType.ReadBool, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_MD), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, false);
+            InsertProperty(Resources.ResourceManager, "", ref ltempItemGroup, DataEntry.EPropertyType.Separator, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_UseWIVLevel2), ref ltempItemGroup, DataEntry.EPropertyType.Boolean, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_MD), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, false);
             PropertyList.Add(ltempItemGroup);
 
             ltempItemGroup = new ItemGroup { GroupHeader = Resources.ResourceManager.GetString("GH_Result") };
             // Result rows are read-only outputs of the model's calculation and are never edited
             // from the form.
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mPt5Ch2_GammaW), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mPt5Ch2_GammaWH), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mPt5Ch2_GammaWH_general), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mPt5Ch2_GammaWH_HMON), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mPt5Ch2_GammadU), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mPt5Ch2_GammaW2), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, true, false);
-            InsertProperty(Resources.ResourceManager, "", ref ltempItemGroup, DataEntry.EPropertyType.Spacer, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_M), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, true, false);
-            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_MR), ref ltempItemGroup, DataEntry.EPropertyType.CollectionSelect, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mPt5Ch2_GammaW), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mPt5Ch2_GammaWH), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mPt5Ch2_GammaWH_general), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mPt5Ch2_GammaWH_HMON), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mPt5Ch2_GammadU), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mPt5Ch2_GammaW2), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true, false);
+            InsertProperty(Resources.ResourceManager, "", ref ltempItemGroup, DataEntry.EPropertyType.Separator, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_M), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true, false);
+            InsertProperty(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.mWIV_MR), ref ltempItemGroup, DataEntry.EPropertyType.Numeric, true, false);
             PropertyList.Add(ltempItemGroup);
 
             ltempItemGroup = new ItemGroup { GroupHeader = Resources.ResourceManager.GetString("GH_RuleInfo") };
@@ -271,7 +271,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // takes a third argument.
             DataEntry Property = new DataEntry(Resources.ResourceManager, nameof(RulesData) + "." + nameof(RulesData.RuleMessages), null)
             {
-                PropertyType = DataEntry.EPropertyType.Message,
+                PropertyType = DataEntry.EPropertyType.Comment,
                 IsReadOnly = "true"
             };
             ltempItemGroup.ItemsCollection.Add(Property);

@@ -10,7 +10,6 @@ using GALDALOR.Commons.GenericDataControl.Helpers;
 using System.Windows;
 using System.Windows.Data;
 using System.Xml.Serialization;
-using GALDALOR.Nauticus.Hull.HullModel.CommonHelpers;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 {
@@ -112,7 +111,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       {
         dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mXPos")
         {
-          PropertyType = DataEntry.EPropertyType.tDouble,
+          PropertyType = DataEntry.EPropertyType.Numeric,
           AutoPropertyChangeRefresh = "true"
         };
 
@@ -120,7 +119,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
         dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mXdL")
         {
-          PropertyType = DataEntry.EPropertyType.tString,
+          PropertyType = DataEntry.EPropertyType.Text,
           IsReadOnly = "true"
         };
 
@@ -130,7 +129,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
         // stiffness depends on them.
         dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mMSWhog")
         {
-          PropertyType = DataEntry.EPropertyType.tString,
+          PropertyType = DataEntry.EPropertyType.Text,
           AutoPropertyChangeRefresh = "true"
         };
 
@@ -138,7 +137,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
         dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mMSWsag")
         {
-          PropertyType = DataEntry.EPropertyType.tString,
+          PropertyType = DataEntry.EPropertyType.Text,
           AutoPropertyChangeRefresh = "true"
         };
         Item_Group.ItemsCollection.Add(dataEntry);
@@ -152,28 +151,28 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
       dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mIyhog")
       {
-        PropertyType = DataEntry.EPropertyType.tString,
+        PropertyType = DataEntry.EPropertyType.Text,
         IsReadOnly = "true"
       };
       Item_Group.ItemsCollection.Add(dataEntry);
 
       dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.mIysag")
       {
-        PropertyType = DataEntry.EPropertyType.tString,
+        PropertyType = DataEntry.EPropertyType.Text,
         IsReadOnly = "true"
       };
       Item_Group.ItemsCollection.Add(dataEntry);
 
       dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.MWVS11Ahog")
       {
-        PropertyType = DataEntry.EPropertyType.tString,
+        PropertyType = DataEntry.EPropertyType.Text,
         IsReadOnly = "true"
       };
       Item_Group.ItemsCollection.Add(dataEntry);
 
       dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.MWVS11Asag")
       {
-        PropertyType = DataEntry.EPropertyType.tString,
+        PropertyType = DataEntry.EPropertyType.Text,
         IsReadOnly = "true"
       };
       Item_Group.ItemsCollection.Add(dataEntry);
@@ -188,7 +187,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
       dataEntry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages")
       {
-        PropertyType = DataEntry.EPropertyType.tArrayList,
+        PropertyType = DataEntry.EPropertyType.Comment,
         IsReadOnly = "true"
       };
       Item_Group.ItemsCollection.Add(dataEntry);

@@ -131,14 +131,14 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // for them.
             items = new DataEntry(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, iName0)
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 DataColumn = 0
             };
             uItemGroup.ItemsCollection.Add(items);
 
             items = new DataEntry(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, iName1)
             {
-                PropertyType = DataEntry.EPropertyType.Label,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 DataColumn = 1
             };
             uItemGroup.ItemsCollection.Add(items);
@@ -227,7 +227,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 GroupHeader = GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager.GetString("GH_Input")
             };
             /* x pos */
-            InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "RulesData.mXPos", ref itemGroup_Input, DataEntry.EPropertyType.Decimal);
+            InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "RulesData.mXPos", ref itemGroup_Input, DataEntry.EPropertyType.Numeric);
             /* xdL */
             InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "RulesData.mXdL", ref itemGroup_Input, DataEntry.EPropertyType.Text, true, false);
             /* S11AIy */
@@ -261,13 +261,13 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 GroupHeader = GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager.GetString("GH_Result")
             };
             /* "Results S11A1" header text */
-            InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "", ref itemGroup_Output, DataEntry.EPropertyType.SubHeader, true, false);
+            InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "", ref itemGroup_Output, DataEntry.EPropertyType.Title, true, false);
             /* S11ASighg */
             InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "RulesData.mS11ASighg", ref itemGroup_Output, DataEntry.EPropertyType.Text, true, false);
             /* S11ATauhg */
             InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "RulesData.mS11ATauhg", ref itemGroup_Output, DataEntry.EPropertyType.Text, true, false);
             /* "Bending Stresses in hogging and sagging" header text */
-            InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "", ref itemGroup_Output, DataEntry.EPropertyType.SubHeader, true, false);
+            InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "", ref itemGroup_Output, DataEntry.EPropertyType.Title, true, false);
             /* S11ASighg hog/sag */
             Insert2FieldHeader(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "TX_HogMax", "TX_SagMin", ref itemGroup_Output);
             /* S11ASighg hog1 sag1*/
@@ -275,19 +275,19 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             /* S11ATauhg hog2 sag2*/
             Insert2FieldProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "RulesData.mS11ATauhgpos", "RulesData.mS11ATauhgneg", ref itemGroup_Output, DataEntry.EPropertyType.Text, true, false);
             /* "Reference Stresses" header text */
-            InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "", ref itemGroup_Output, DataEntry.EPropertyType.SubHeader, true, false);
+            InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "", ref itemGroup_Output, DataEntry.EPropertyType.Title, true, false);
             /* S11ASigeq hog/sag */
             Insert2FieldProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "RulesData.mS11ASigeqhog", "RulesData.mS11ASigeqsag", ref itemGroup_Output, DataEntry.EPropertyType.Text, true, false);
             /* S11ASigead_perm hog/sag */
             Insert2FieldProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "RulesData.mS11ASigpermhog", "RulesData.mS11ASigpermsag", ref itemGroup_Output, DataEntry.EPropertyType.Text, true, false);
             /* "Reference Stresses" header text */
-            InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "", ref itemGroup_Output, DataEntry.EPropertyType.SubHeader, true, false);
+            InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "", ref itemGroup_Output, DataEntry.EPropertyType.Title, true, false);
             /* S11ATaueq pos/neg */
             Insert2FieldProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "RulesData.mS11ATaueqpos", "RulesData.mS11ATaueqneg", ref itemGroup_Output, DataEntry.EPropertyType.Text, true, false);
             /* S11ATauad_perm pos/neg */
             Insert2FieldProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "RulesData.mS11ATaupermpos", "RulesData.mS11ATaupermneg", ref itemGroup_Output, DataEntry.EPropertyType.Text, true, false);
             /* "WVS" header text */
-            InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "", ref itemGroup_Output, DataEntry.EPropertyType.SubHeader, true, false);
+            InsertProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "", ref itemGroup_Output, DataEntry.EPropertyType.Title, true, false);
             /* WV hog/sag */
             Insert2FieldProperty(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "RulesData.MWVS11Ahog", "RulesData.MWVS11Asag", ref itemGroup_Output, DataEntry.EPropertyType.Text, true, false);
             /* QS pos/neg */
@@ -302,7 +302,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             };
             var items = new DataEntry(GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Properties.Resources.ResourceManager, "RulesData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.Messages,
+                PropertyType = DataEntry.EPropertyType.Comment,
                 IsReadOnly = "true"
             };
             itemGropuMessage.ItemsCollection.Add(items);

@@ -19,5 +19,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         TypeA,
         // names the transverse bulkhead plugin (206) uses
         VerticalGirder,
+        // names the hull geometry figures (176) use
+        Group,
+        Virtual,
     }
 }

@@ -25,7 +25,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 	/// Holds the results for one cross section. The X values are on the same scale as posFP (Lpp ×
 	/// 1000). Zn is the centroid height divided by 1000.
 	/// </summary>
-	internal class csHSLCTmpPropData
+	public class csHSLCTmpPropData
 		{
 		public string Name;
 		public string Pos;

@@ -1,4 +1,4 @@
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 {

@@ -8,13 +8,12 @@ using System.Windows.Shapes;
 using DynamicGeometry;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.PluginService;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using Point = System.Windows.Point;
 using Rect = System.Windows.Rect;
+using Polygon = System.Windows.Shapes.Polygon;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures
 {
@@ -184,15 +183,15 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
             // All three hit tests run; only figures whose selection filter is selectable are
             // considered.
-            IFigure figureT = Workspace.FilterContext.Get(SelectionFilterEnum.TrvPlates).Selectable
+            IFigure figureT = Workspace.FilterContext.Get(SelectionFilterEnum.TrvBulkPlate).Selectable
                 ? Drawing.Figures.HitTest<GrTrvPlate>(point)
                 : null;
 
-            var figureU = Workspace.FilterContext.Get(SelectionFilterEnum.UVGrid).Selectable
+            var figureU = Workspace.FilterContext.Get(SelectionFilterEnum.Node).Selectable
                 ? Drawing.Figures.HitTest(point, figure => figure is GrUVNode && figure.Visible) as GrUVNode
                 : null;
 
-            IFigure figureS = Workspace.FilterContext.Get(SelectionFilterEnum.Scantlings).Selectable
+            IFigure figureS = Workspace.FilterContext.Get(SelectionFilterEnum.TrvSurfaceScantlings).Selectable
                 ? Drawing.Figures.HitTest<GrTrvSurfaceScantlings>(point)
                 : null;
 
@@ -217,7 +216,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 if (figure != null)
                 {
                     selectedFigure = figureS;
-                    return figure.ParentSurface.ScantlingsPanel;
+                    return figure.ParentSurface.ScantlingsPanel as Panel;
                 }
             }
 
@@ -348,7 +347,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             {
                 default:
                     break;
-                case OpeningReferencePointTypes.TopLeft:
+                case OpeningReferencePointTypes.Center:
                     x = 50;
                     y = 50;
                     break;
@@ -364,11 +363,11 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                     x = 50;
                     y = 100;
                     break;
-                case OpeningReferencePointTypes.TopLeftCorner:
+                case OpeningReferencePointTypes.TopLeft:
                     x = 12.5;
                     y = 0;
                     break;
-                case OpeningReferencePointTypes.TopRightCorner:
+                case OpeningReferencePointTypes.TopRight:
                     x = 87.5;
                     y = 0;
                     break;
@@ -411,13 +410,13 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             double padding = (haWidth100 - refPointWidthRealDimensions) / 2;
 
             // The translation is in scaled units, so each shift moves the chosen reference point
-            // onto the cursor. E.g. widthRatio 2 makes haWidth100 200, and TopLeft shifts X by
-            // 100: the scaled centre (50, 50), not a corner.
+            // onto the cursor. E.g. widthRatio 2 makes haWidth100 200, and Center shifts X by
+            // 100: the scaled centre (50, 50).
             switch (_openingReferencePointType)
             {
                 default:
                     break;
-                case OpeningReferencePointTypes.TopLeft:
+                case OpeningReferencePointTypes.Center:
                     logicalPoint.X -= haWidth100 / 2;
                     logicalPoint.Y -= haHeight100 / 2;
                     break;
@@ -433,10 +432,10 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                     logicalPoint.X -= haWidth100 / 2;
                     logicalPoint.Y -= haHeight100;
                     break;
-                case OpeningReferencePointTypes.TopLeftCorner:
+                case OpeningReferencePointTypes.TopLeft:
                     logicalPoint.X -= padding;
                     break;
-                case OpeningReferencePointTypes.TopRightCorner:
+                case OpeningReferencePointTypes.TopRight:
                     logicalPoint.X -= (haWidth100 - padding);
                     break;
                 case OpeningReferencePointTypes.TopCenter:
@@ -496,7 +495,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             {
                 default:
                     break;
-                case OpeningReferencePointTypes.TopLeft:
+                case OpeningReferencePointTypes.Center:
                     position.X = rectPhysicalBackup.Left + (rectPhysicalBackup.Right - rectPhysicalBackup.Left) / 2;
                     position.Y = rectPhysicalBackup.Top + (rectPhysicalBackup.Bottom - rectPhysicalBackup.Top) / 2;
                     break;
@@ -510,10 +509,10 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                     position.X = rectPhysicalBackup.Left + (rectPhysicalBackup.Right - rectPhysicalBackup.Left) / 2;
                     position.Y = rectPhysicalBackup.Bottom;
                     break;
-                case OpeningReferencePointTypes.TopLeftCorner:
+                case OpeningReferencePointTypes.TopLeft:
                     position = rectPhysicalBackup.TopLeft;
                     break;
-                case OpeningReferencePointTypes.TopRightCorner:
+                case OpeningReferencePointTypes.TopRight:
                     position = rectPhysicalBackup.TopRight;
                     break;
                 case OpeningReferencePointTypes.TopCenter:

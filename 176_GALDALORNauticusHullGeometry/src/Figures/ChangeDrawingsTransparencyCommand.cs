@@ -6,6 +6,8 @@ using System.Windows.Input;
 using GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands;
 using GALDALOR.Nauticus.HullGeometry.Properties;
 using DynamicGeometry;
+using Label = System.Windows.Controls.Label;
+using Settings = GALDALOR.Nauticus.HullGeometry.Properties.Settings;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures;
 

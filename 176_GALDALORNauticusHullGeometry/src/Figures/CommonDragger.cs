@@ -497,32 +497,32 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         {
             switch (selectionEnum)
             {
-                case SelectionFilterEnum.PlatingGeometry:
+                case SelectionFilterEnum.CutOut:
                     {
                         var figure = Drawing.Figures.HitTest<GrCutOut2D>(point);
                         return figure;
                     }
 
-                case SelectionFilterEnum.PlatingGeometryNodes:
+                case SelectionFilterEnum.Node:
                     {
                         var figure = Drawing.Figures.HitTest<GrUVNode>(point);
                         return figure;
                     }
 
 
-                case SelectionFilterEnum.PlatingProfile:
+                case SelectionFilterEnum.Plate:
                     {
                         var figure = Drawing.Figures.HitTest<GrPlateProfile>(point);
                         return figure;
                     }
 
-                case SelectionFilterEnum.PlatingEppIntersection:
+                case SelectionFilterEnum.Epp:
                     {
                         var figure = Drawing.Figures.HitTest<GrEppPlateIntersection2D>(point);
                         return figure;
                     }
 
-                case SelectionFilterEnum.PlatingSeam:
+                case SelectionFilterEnum.TrvBulkPlateSeam:
                     {
                         var figure = Drawing.Figures.HitTest<GrPlateSeam>(point);
                         return figure;
@@ -530,7 +530,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
                 // Segments are tested by tolerance first; a plain Polyline is then accepted, but a
                 // GrUVSegmentPolyline is not, and Bezier is the last fallback.
-                case SelectionFilterEnum.PlatingGeometrySegment:
+                case SelectionFilterEnum.Segment:
                     
                     foreach (var segment in Drawing.Figures.Where(b => b is IGrUVSegment).Cast<IGrUVSegment>())
                     {
@@ -550,10 +550,10 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                         return figure;
                     }
 
-                case SelectionFilterEnum.PlateStiffenerSpan:
+                case SelectionFilterEnum.TrvStiffener:
                     {
                         // The stiffener itself takes precedence over its span when both are hit.
-                        var figure = Drawing.Figures.HitTest<GrTrvStiffener>(point) ??
+                        var figure = (IFigure)Drawing.Figures.HitTest<GrTrvStiffener>(point) ??
                             Drawing.Figures.HitTest<GrTrvStiffenerSpan>(point);
                         return figure;
                     }
@@ -570,38 +570,38 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                         return figure;
                     }
 
-                case SelectionFilterEnum.PlateTrv:
+                case SelectionFilterEnum.TrvBulkPlate:
                     {
                         var figure = Drawing.Figures.HitTest<GrTrvPlate>(point);
                         return figure;
                     }
 
-                case SelectionFilterEnum.PlateTrvSetGeometry:
+                case SelectionFilterEnum.TrvSurfaceScantlings:
                     {
                         var figure = Drawing.Figures.HitTest<GrTrvSurfaceScantlings>(point);
                         return figure;
                     }
 
-                case SelectionFilterEnum.PlateTrvSurfaceGeometry:
+                case SelectionFilterEnum.TrvSurfaceGeometry:
                     {
                         var figure = Drawing.Figures.HitTest<GrTrvSurfaceGeometry>(point);
                         return figure;
                     }
 
-                case SelectionFilterEnum.PlateCellStiffenerSpan:
+                case SelectionFilterEnum.TrvBulkPlateStiffener:
                     {
-                        var figure = Drawing.Figures.HitTest<GrTrvPlateStiffener>(point) ??
+                        var figure = (IFigure)Drawing.Figures.HitTest<GrTrvPlateStiffener>(point) ??
                             Drawing.Figures.HitTest<GrTrvPlateStiffenerSpan>(point);
                         return figure;
                     }
 
-                case SelectionFilterEnum.PlateCellEppIntersection:
+                case SelectionFilterEnum.TrvBulkEpp:
                     {
                         var figure = Drawing.Figures.HitTest<GrTrvEppPlateIntersection>(point);
                         return figure;
                     }
 
-                case SelectionFilterEnum.Connection:
+                case SelectionFilterEnum.Connections:
                     {
                         var figure = Drawing.Figures.HitTest<GrConnection>(point);
                         return figure;
@@ -633,41 +633,41 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         {
             ViewFilterEntry entry = null;
             if (f is GrCutOut2D)
-                entry = filter.Get(SelectionFilterEnum.PlatingGeometry);
+                entry = filter.Get(SelectionFilterEnum.CutOut);
             else if (f is GrUVNode)
-                entry = filter.Get(SelectionFilterEnum.PlatingGeometryNodes);
+                entry = filter.Get(SelectionFilterEnum.Node);
             else if (f is GrPlateProfile)
-                entry = filter.Get(SelectionFilterEnum.PlatingProfile);
+                entry = filter.Get(SelectionFilterEnum.Plate);
             else if (f is GrEppPlateIntersection2D)
-                entry = filter.Get(SelectionFilterEnum.PlatingEppIntersection);
+                entry = filter.Get(SelectionFilterEnum.Epp);
             else if (f is GrPlateSeam)
-                entry = filter.Get(SelectionFilterEnum.PlatingSeam);
+                entry = filter.Get(SelectionFilterEnum.TrvBulkPlateSeam);
             else if (f is IGrUVSegment)
-                entry = filter.Get(SelectionFilterEnum.PlatingGeometrySegment);
+                entry = filter.Get(SelectionFilterEnum.Segment);
             else if (f is Polyline || f is Bezier)
                 entry = null; // should be hit by IGrUVSegment
             else if (f is GrStiffener2D)
                 entry = filter.Get(SelectionFilterEnum.Stiffener);
             else if (f is GrTrvStiffener || f is GrTrvStiffenerSpan)
-                entry = filter.Get(SelectionFilterEnum.PlateStiffenerSpan);
+                entry = filter.Get(SelectionFilterEnum.TrvStiffener);
             else if (f is GrTrvStiffenerSpanPlateIntersection)
                 entry = filter.Get(SelectionFilterEnum.PlateStiffenerSpanPlateIntersection);
             else if (f is GrCell2D)
                 entry = filter.Get(SelectionFilterEnum.PlateCell);
             else if (f is GrTrvPlate)
-                entry = filter.Get(SelectionFilterEnum.PlateTrv);
+                entry = filter.Get(SelectionFilterEnum.TrvBulkPlate);
             else if (f is GrTrvSurfaceGeometry)
-                entry = filter.Get(SelectionFilterEnum.PlateTrvSurfaceGeometry);
+                entry = filter.Get(SelectionFilterEnum.TrvSurfaceGeometry);
             else if (f is GrTrvSurfaceScantlings)
-                entry = filter.Get(SelectionFilterEnum.PlateTrvSetGeometry);
+                entry = filter.Get(SelectionFilterEnum.TrvSurfaceScantlings);
             else if (f is GrTrvPlateStiffenerSpanPlateIntersection)
                 entry = filter.Get(SelectionFilterEnum.PlateCellStiffenerSpanPlateIntersection);
             else if (f is TrvPlateStiffenerElement)
-                entry = filter.Get(SelectionFilterEnum.PlateCellStiffenerSpan);
+                entry = filter.Get(SelectionFilterEnum.TrvBulkPlateStiffener);
             else if (f is GrConnection)
-                entry = filter.Get(SelectionFilterEnum.Connection);
+                entry = filter.Get(SelectionFilterEnum.Connections);
             else if (f is GrTrvEppPlateIntersection)
-                entry = filter.Get(SelectionFilterEnum.PlateCellEppIntersection);
+                entry = filter.Get(SelectionFilterEnum.TrvBulkEpp);
 
             if (entry == null)
                 return false;

@@ -9,12 +9,6 @@ using GALDALOR.Commons.Plugin.Messages;
 namespace GALDALOR.Nauticus.HullGeometry.Figures
 {
     /// <summary>
-    /// Raised when a mouse-down resolves to a grid line, panel reference point or panel; mode tells
-    /// the handler whether label refers to a coordinate or an object id.
-    /// </summary>
-    public delegate void CoordinateObjectSelectedHandler(string label, object gridSelected, GALDALOR.Commons.Plugin.Messages.GridPickerMode mode);
-
-    /// <summary>
     /// Picks grid lines, panel reference points or panels. Panel reference point snaps win over
     /// normal grid snaps, and a grid snap wins over a picked panel unless ObjectMode is
     /// SnapToObject.
@@ -27,7 +21,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         #region ctors, properties
         public GALDALOR.Commons.Plugin.Messages.GridPickerMode Mode { get; set; }
 
-        public ObjectPickerMode ObjectMode { get; set; } = ObjectPickerMode.None;
+        public ObjectPickerMode ObjectMode { get; set; } = ObjectPickerMode.Disabled;
         #endregion ctors, properties
 
         #region Methods
@@ -211,7 +205,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 this.Drawing.CoordinateGrid.GridLines.HighlightGridLine(position, FromCoordinatePickerMode(Mode));
                 // Panels are highlighted only when no grid line is snapped on either axis,
                 // matching MouseDown, where grid snaps take priority.
-                if (!this.Drawing.CoordinateGrid.GridLines.IsSnappedX && !this.Drawing.CoordinateGrid.GridLines.IsSnappedY && ObjectMode != ObjectPickerMode.None)
+                if (!this.Drawing.CoordinateGrid.GridLines.IsSnappedX && !this.Drawing.CoordinateGrid.GridLines.IsSnappedY && ObjectMode != ObjectPickerMode.Disabled)
                 {
                     Highlight(Coordinates(e));
                 }

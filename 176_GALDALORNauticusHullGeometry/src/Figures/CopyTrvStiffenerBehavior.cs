@@ -8,12 +8,6 @@ using System.Windows.Input;
 namespace GALDALOR.Nauticus.HullGeometry.Figures
 {
     /// <summary>
-    /// isDown is true for a left click and false for the Ctrl+right-click cancel, which sends zero
-    /// coordinates and null figures.
-    /// </summary>
-    public delegate void CopyItemSelectedHandler(GALDALOR.Commons.StructuralModel.ClickData data, GrUVNode elemDragged, IFigure figureSelected, bool isDown);
-
-    /// <summary>
     /// Two-step selection of nodes or figures for copying transverse stiffeners. After the first
     /// pick, a rubber-band segment runs from that figure's centre to the cursor.
     /// </summary>
@@ -95,7 +89,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
                 // UV nodes are hit-tested only when the UV selection filter allows them, otherwise
                 // null is reported.
-                var uvElem = Workspace.FilterContext.Get(GALDALOR.Commons.Plugin.Model.SelectionFilterEnum.Uv).Selectable ?
+                var uvElem = Workspace.FilterContext.Get(GALDALOR.Commons.Plugin.Model.SelectionFilterEnum.Node).Selectable ?
                     this.Drawing.Figures.HitTest(
                             currentCoords,
                             (IFigure figure) =>
@@ -124,7 +118,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
         private void Highlight(Point coordinates)
         {
-            var figureAtUVNodePoint = Workspace.FilterContext.Get(GALDALOR.Commons.Plugin.Model.SelectionFilterEnum.Uv).Selectable ?
+            var figureAtUVNodePoint = Workspace.FilterContext.Get(GALDALOR.Commons.Plugin.Model.SelectionFilterEnum.Node).Selectable ?
                 this.Drawing.Figures.HitTest<GrUVNode>(coordinates) : null;
 
             if (figureAtUVNodePoint != null)
@@ -170,7 +164,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         {
             var coordinates = Coordinates(e);
 
-            var uvElem = Workspace.FilterContext.Get(GALDALOR.Commons.Plugin.Model.SelectionFilterEnum.Uv).Selectable ?
+            var uvElem = Workspace.FilterContext.Get(GALDALOR.Commons.Plugin.Model.SelectionFilterEnum.Node).Selectable ?
                 this.Drawing.Figures.HitTest(
                     coordinates,
                     (IFigure figure) =>

@@ -339,11 +339,11 @@ public class AddScantlingsItemBehavior : Dragger
 		// A mostly horizontal segment defaults to a global Y reference here.
 		if (Math.Abs(n1.X - n2.X) > Math.Abs(n1.Y - n2.Y))
 		{
-			clickData.DistRef = EnumDistRef.DIST_GLOBOLY;
+			clickData.DistRef = EnumDistRef.GLOBALY;
 		}
 		else
 		{
-			clickData.DistRef = EnumDistRef.DIST_GLOBOLZ;
+			clickData.DistRef = EnumDistRef.GLOBALZ;
 		}
 		return true;
 	}

@@ -11,6 +11,7 @@ using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Nauticus.HullGeometry.Figures.Helpers;
 using GALDALOR.Nauticus.HullGeometry.Styles;
 using DynamicGeometry;
+using Vector = System.Windows.Vector;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures
 {

@@ -10,16 +10,15 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Nauticus.HullGeometry.Figures.Editable;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.Profile.Service.Visualization;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
+using GALDALOR.Nauticus.ShipData.Plugin.Model.Enums;
 using GALDALOR.Nauticus.ShipData.Plugin.ViewModels;
-using GALDALOR.Nauticus.ShipData.Plugin.ViewModels.ViewModels.ShipDataTabs.GeneralShipDataTab;
 using GALDALOR.ShipRules.Common;
+using BoundingBox = GALDALOR.Commons.SurfaceGeometry.BoundingBox;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures
 {
@@ -134,7 +133,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
             // This relies on the order of IceClassNotation. Notations from Ip upward are treated
             // as polar.
-            var isPolar = (shipData.ApplicableRules.Ice >= IceClassNotation.Ip);
+            var isPolar = (shipData.ApplicableRules.Ice >= IceType.Ip);
 
             var polarWaterLines = GetIceBeltWaterLines(shipData.CsisShipData, xPos, UIWL, LIWL, isPolar, IceClassStructureType.Polar);
             if (polarWaterLines.Any())
@@ -341,7 +340,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             if (vm.Tff.Visible)
                 AddWaterLineSource(shipData.GeneralShipData.TFf, "T<l F-f/>", vm.Tff.Enabled);
 
-            if ((shipData.ApplicableRules.Ice > IceClassNotation.None) && !shipData.ApplicableRules.IsObbeBexHSLC)
+            if ((shipData.ApplicableRules.Ice > IceType.None) && !shipData.ApplicableRules.IsObbeBexHSLC)
             {
                 // Ice drafts are taken at the section position given by the bounding box minimum
                 // X.
@@ -366,7 +365,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
             // Ice regions are produced only from Ip upward. Ice waterlines above are produced for
             // any ice notation.
-            if (shipData.ApplicableRules.Ice >= IceClassNotation.Ip && !shipData.ApplicableRules.IsObbeBexHSLC)
+            if (shipData.ApplicableRules.Ice >= IceType.Ip && !shipData.ApplicableRules.IsObbeBexHSLC)
             {
                 var iceRegions = GetIceRegions(shipData.CsisShipData, (double)boundingBox.MinPoint.X);
                 foreach (var b in iceRegions)
@@ -552,7 +551,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             double result = 0;
             // The candidates are transition segments from the drawing's UV figures whose level-2
             // type is undefined. Without a Drawing this is null and the method returns 0.
-            var uv = Drawing?.Figures.Where(b => b is IGrUVSegment).Select(b => (b as IGrUVSegment).Segment).Where(b => (b.FunctionTypeExpression == EnumSurfaceFunctionType.BottomShellTransition || b.FunctionTypeExpression == EnumSurfaceFunctionType.SheerStrakeTransition || b.FunctionTypeExpression == EnumSurfaceFunctionType.TopSideTransitionLevel2Stiffeners) && b.FunctionTypeLevel2Expression == EnumSurfaceFunctionTypeLevel2.Undefined);
+            var uv = Drawing?.Figures.Where(b => b is IGrUVSegment).Select(b => (b as IGrUVSegment).Segment).Where(b => (b.FunctionTypeExpression == EnumSurfaceFunctionType.BottomShellTransition || b.FunctionTypeExpression == EnumSurfaceFunctionType.SheerStrakeTransition || b.FunctionTypeExpression == EnumSurfaceFunctionType.TopSideTransitionLevel2Stiffeners) && b.FunctionTypeLevel2Expression == EnumSurfaceFunctionTypeLevel2.UNDEFINED);
 
             // Only segments lying wholly at X >= 0 are used. They are ordered from the lowest Y,
             // so the first segment that reaches the 7 degree slope sets the result.
@@ -571,10 +570,10 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                     {
                         if (uvSegment.StartNode.Value.X <= uvSegment.EndNode.Value.X)
                             segm.cir2Points(new MNode(uvSegment.StartNode.Value.X * 1000, uvSegment.StartNode.Value.Y * 1000), new MNode(uvSegment.EndNode.Value.X * 1000, uvSegment.EndNode.Value.Y * 1000),
-                                uvSegment.Radius.ValueInMillimeter, MEnumRotationDirection.anticlockwise);
+                                uvSegment.Radius.ValueInMillimeter, MEnumRotationDirection.CounterClockwise);
                         else
                             segm.cir2Points(new MNode(uvSegment.StartNode.Value.X * 1000, uvSegment.StartNode.Value.Y * 1000), new MNode(uvSegment.EndNode.Value.X * 1000, uvSegment.EndNode.Value.Y * 1000),
-                                uvSegment.Radius.ValueInMillimeter, MEnumRotationDirection.clockwise);
+                                uvSegment.Radius.ValueInMillimeter, MEnumRotationDirection.Clockwise);
                     }
                     else
                     {
@@ -655,7 +654,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                         if (upperLimit < point1.Y)
                             upperLimit = point1.Y;
                     }
-                    else if (Point2D.IntersectTwoLineSegments(point1, point2, new Point2D(xPos, -Tolerance.MaxSize), new Point2D(xPos, Tolerance.MaxSize), ref inters))
+                    else if (Point2D.IntersectTwoLineSegments(point1, point2, new Point2D(xPos, -Tolerance.MaxSize), new Point2D(xPos, Tolerance.MaxSize), out inters))
                     {
                         intersects = true;
                         if (lowerLimit > inters.Y)

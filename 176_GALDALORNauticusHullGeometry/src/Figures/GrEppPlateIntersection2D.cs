@@ -16,7 +16,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
     /// <summary>
     /// Grahpical representation of an intersection between an epp intersection and a plate
     /// </summary>
-    public sealed class GrEppPlateIntersection2D : CompositeFigure, IResultDisplay, IColorCodeDisplay, IHoverDisplay, ILabelDisplay
+    public sealed class GrEppPlateIntersection2D : CompositeFigure, GALDALOR.Commons.Plugin.Interfaces.IModel2D, IResultDisplay, IColorCodeDisplay, IHoverDisplay, ILabelDisplay
     {
         private static readonly LineStyle SymbolStyle = StyleCache.GetLineStyle(0.7, Colors.Black);
         private const bool IsFilled = true;

@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using Drawing = DynamicGeometry.Drawing;
 using Point2D = GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Point2D;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
 
@@ -32,7 +31,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         /// RightTop=2, RightBottom=3. Reordering the members would swap the corners.
         /// </summary>
         public enum CornerEnum { LeftTop, LeftBottom, RightTop, RightBottom }
-        private readonly FrameTable _frameTable;
+        private readonly FrameTable.Plugin.Model.FrameTable _frameTable;
 
         /// <summary>
         /// Looks up the first FrameTable in the current plugin workspace. When there is none, or
@@ -45,7 +44,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             var frameTablePluginWorkspace = ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
             if (frameTablePluginWorkspace != null)
             {
-                _frameTable = frameTablePluginWorkspace.Children.OfType<FrameTable>().FirstOrDefault();
+                _frameTable = frameTablePluginWorkspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
             }
         }
 
@@ -364,7 +363,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
             var pt = GetPosition(cornerEnum);
 
-            var enumCoord = EnumCoordinate.None;
+            var enumCoord = EnumCoordinate.Undefined;
             if (projection2D.Projection.IsX())
             {
                 enumCoord = EnumCoordinate.X;
@@ -433,7 +432,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                     }
                     break;
 
-                case EnumCoordinate.None:
+                case EnumCoordinate.Undefined:
                     // not expected
                     break;
             }

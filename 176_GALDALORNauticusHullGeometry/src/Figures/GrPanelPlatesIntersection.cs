@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Media;
-using Point = System.Windows.Point;
 
 using DynamicGeometry;
 using GALDALOR.Commons.Plugin.Interfaces;
@@ -15,8 +14,6 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using Extensions = DynamicGeometry.Extensions;
-using DCoord = DynamicGeometry.Coord;
 using GALDALOR.Commons.ModelCore;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures

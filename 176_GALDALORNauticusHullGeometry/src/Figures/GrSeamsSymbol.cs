@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using GALDALOR.Commons.Plugin.Interfaces.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces.Intersection2D;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.StructuralModel.Model;

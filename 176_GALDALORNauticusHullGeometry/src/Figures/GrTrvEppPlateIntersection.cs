@@ -41,7 +41,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
         public GrTrvEppPlateIntersection(DynamicGeometry.Drawing draw,
             EppPlateIntersection2D eppPlateIntersection2D, 
-            Commons.SurfaceGeometry.Model.Intersection2D.Projection2D projection2D)
+            GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Projection2D projection2D)
         {
             EppPlateIntersection2D = eppPlateIntersection2D;
             Projection2D = projection2D;

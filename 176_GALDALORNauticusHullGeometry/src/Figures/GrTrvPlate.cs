@@ -9,7 +9,6 @@ using GALDALOR.Nauticus.HullGeometry.Figures.Helpers;
 using GALDALOR.Nauticus.HullGeometry.Figures.Interfaces;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Nauticus.HullGeometry.Helpers;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.Plugin.Model;
@@ -118,7 +117,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 // millimetres.
                 var bb = plate.GetBoundingBox();
                 var dim = (bb.MaxPoint - bb.MinPoint);
-                var bbDims = TrvBulkHelper.ConvertTo2D(new Commons.SurfaceGeometry.Point3DS(dim.X, dim.Y, dim.Z), Projection2D);
+                var bbDims = TrvBulkHelper.ConvertTo2D(new GALDALOR.Commons.SurfaceGeometry.Point3DS(dim.X, dim.Y, dim.Z), Projection2D);
                 var bbWidth_mm = System.Math.Abs(bbDims.X) * 1000.0;
                 var bbHeight_mm = System.Math.Abs(bbDims.Y) * 1000.0;
 
@@ -182,7 +181,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
             // An invalid or missing plate hides the figure and keeps the old graphics rather than
             // rebuilding.
-            if (!(trvPlate2DIntersect?.Plate?.Validity == Commons.Plugin.Interfaces.EnumValidation.Valid))
+            if (!(trvPlate2DIntersect?.Plate?.Validity == GALDALOR.Commons.Plugin.Interfaces.EnumValidation.Valid))
             {
                 if (Visible)
                 {

@@ -8,14 +8,12 @@ using GALDALOR.Nauticus.HullGeometry.Figures.Helpers;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Extensions;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using DynamicGeometry;
 using Brushes = System.Windows.Media.Brushes;
-using IPluginModel = GALDALOR.Commons.Plugin.Interfaces.IModel;
 using GALDALOR.Nauticus.HullGeometry.Figures.Interfaces;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
@@ -26,7 +24,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
     /// Draws a transverse plate stiffener as one whole element. It is shown only while
     /// TrvPlateStiffener2DIntersect.ShowSpans is false, and the span elements cover the other case.
     /// </summary>
-    public sealed class GrTrvPlateStiffener : TrvPlateStiffenerElement, IStiffenerLabelDisplay, IResultDisplay, IColorCodeDisplay
+    public sealed class GrTrvPlateStiffener : TrvPlateStiffenerElement, IModel2D, IStiffenerLabelDisplay, IResultDisplay, IColorCodeDisplay
     {
         /// <summary>
         /// Arrow size as a fraction of the hull breadth. It is public and static, so changing it
@@ -42,7 +40,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         /// </summary>
         private double _restoreHoverStrokeWidth;
 
-        protected override string StyleName => nameof(TrvPlateStiffenerStyle);
+        protected override string StyleName => "TrvPlateStiffenerStyle";
 
         public GrTrvPlateStiffener(Drawing draw, TrvPlateStiffener2DIntersect trvPlateStiffener, Projection2D projection2D)
         {
@@ -120,7 +118,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
         public void SetLabelContent(string content)
         {
-            _label?.SetStiffenerLabel(content);
+            _label?.SetStiffenerLabel(content, !GrStiffenerLabelHelper.LabelContentEqualToId(content, TrvPlateStiffener.Stiffener), true);
         }
 
         public 
@@ -188,7 +186,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         /// <summary>
         /// A non-empty panel name gets a trailing newline. A null name becomes an empty string.
         /// </summary>
-        public string GetElementInfo() => TrvPlateStiffener.Stiffener?.ParentGroup?.ParentPanel?.Name is { } parentName && parentName != string.Empty ? $"{parentName}\n" : parentName ?? string.Empty;
+        public string GetElementInfo() => TrvPlateStiffener.Stiffener?.ParentGroup?.ParentPanel?.Name is { } parentName && parentName != string.Empty ? $"{parentName}\n" : string.Empty;
         #endregion
         #region IReferencable
         public Guid GetReference()

@@ -9,14 +9,12 @@ using GALDALOR.Nauticus.HullGeometry.Figures.Helpers;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Extensions;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using DynamicGeometry;
 using Brushes = System.Windows.Media.Brushes;
-using IPluginModel = GALDALOR.Commons.Plugin.Interfaces.IModel;
 using GALDALOR.Nauticus.HullGeometry.Figures.Interfaces;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
@@ -40,7 +38,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         private Color _restoreHoverColor;
         private double _restoreHoverStrokeWidth;
 
-        protected override string StyleName => nameof(TrvPlateStiffenerSpanStyle);
+        protected override string StyleName => "TrvPlateStiffenerSpanStyle";
 
         public GrTrvPlateStiffenerSpan(Drawing draw, TrvPlateStiffener2DIntersect trvPlateStiffener, StiffenerSpan stiffenerSpan, int index, Projection2D projection2D)
         {
@@ -148,7 +146,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
         public void SetLabelContent(string content)
         {
-            _label?.SetStiffenerLabel(content);
+            _label?.SetStiffenerLabel(content, !GrStiffenerLabelHelper.LabelContentEqualToId(content, TrvPlateStiffener.Stiffener), true);
         }
 
         public void UpdateLabelVisibility(LabelVisisbilityMode labelVisisbilityMode)
@@ -204,7 +202,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             return firstOrDefault?.Style is LineStyle lineStyle ? lineStyle.Color : Colors.Green;
         }
 
-        public string GetElementInfo() => TrvPlateStiffener.Stiffener?.ParentGroup?.ParentPanel?.Name is { } parentName && parentName != string.Empty ? $"{parentName}\n" : parentName ?? string.Empty;
+        public string GetElementInfo() => TrvPlateStiffener.Stiffener?.ParentGroup?.ParentPanel?.Name is { } parentName && parentName != string.Empty ? $"{parentName}\n" : string.Empty;
         #endregion
         #region IReferencable
         public Guid GetReference()

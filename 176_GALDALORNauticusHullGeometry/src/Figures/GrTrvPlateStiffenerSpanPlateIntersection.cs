@@ -2,7 +2,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using DynamicGeometry;
-using DynamicGeometry.Stylers;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.StructuralModel;
@@ -11,7 +10,6 @@ using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.HullGeometry.Figures.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using Point = System.Windows.Point;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures
 {

@@ -121,7 +121,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures {
         private System.Windows.Point GetCentrePoint() {
             // The centre is taken from the parent surface's 3D bounding box and projected, so it
             // can fall outside a concave face.
-            return TrvBulkHelper.ConvertTo2D(TrvSurface?.ParentSurface?.GetBoundingBox().GetCentre(), TrvSurface.Projection2D);
+            return TrvBulkHelper.ConvertTo2D((Point3DS)TrvSurface?.ParentSurface?.GetBoundingBox().GetCentre(), TrvSurface.Projection2D);
         }
 
         #endregion

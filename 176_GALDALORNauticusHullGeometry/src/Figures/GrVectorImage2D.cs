@@ -70,7 +70,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
                 if (item is System.Windows.Shapes.Path path)
                 {
-                    figureList.Add(AddFigure(path));
+                    figureList.AddRange(AddFigure(path));
                     continue;
                 }
 

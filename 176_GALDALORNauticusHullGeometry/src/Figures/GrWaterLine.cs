@@ -116,7 +116,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         {
             GALDALOR.Commons.SurfaceGeometry.EnumCoordinate axis = default;
             double dummy = default;
-            if (!projection2D.IsCoordinatePlane(ref axis, ref dummy))
+            if (!projection2D.IsCoordinatePlane(out axis, out dummy))
                 return PreparePlaneLabel(projection2D, boundingBox);
 
             // The start corner is set only once: at the bounding box's max X plus the margin, at

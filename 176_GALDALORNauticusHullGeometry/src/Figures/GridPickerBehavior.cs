@@ -11,7 +11,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
   public class GridPickerBehavior : CustomDragger
   {
     public GALDALOR.Commons.Plugin.Messages.GridPickerMode Mode
-    {get;set;}=GALDALOR.Commons.Plugin.Messages.GridPickerMode.X;
+    {get;set;}=GALDALOR.Commons.Plugin.Messages.GridPickerMode.EnabledY;
     public bool UseReferencesToYZGrid { get; set; } = false;
     public event GridLineSelectedHandler OnGridLineSelected;
     
@@ -32,13 +32,13 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
           RectangularGridLinesCollection.GridLineInfo gridLineInfo = null;
           // Mode X snaps against grid lines of type Y and mode Y against type X; in Both, the type
           // Y line wins and type X is tried only when none was found.
-          if (Mode == GridPickerMode.X || Mode == GridPickerMode.Both)
+          if (Mode == GridPickerMode.EnabledY || Mode == GridPickerMode.EnabledYZ)
           {
             gridLineInfo = Drawing.CoordinateGrid.GridLines.CurrentSnap(RectangularGridLinesCollection.GridLineType.Y);
           }
           if (gridLineInfo == null)
           {
-            if (Mode == GridPickerMode.Y || Mode == GridPickerMode.Both)
+            if (Mode == GridPickerMode.EnabledZ || Mode == GridPickerMode.EnabledYZ)
             {
               gridLineInfo = Drawing.CoordinateGrid.GridLines.CurrentSnap(RectangularGridLinesCollection.GridLineType.X);
             }
@@ -135,11 +135,11 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
     {
       switch (mode)
       {
-        case GridPickerMode.X:
+        case GridPickerMode.EnabledY:
           return GridSnapFilter.ONLY_X;
-        case GridPickerMode.Y:
+        case GridPickerMode.EnabledZ:
           return GridSnapFilter.ONLY_Y;
-        case GridPickerMode.Both:
+        case GridPickerMode.EnabledYZ:
           return GridSnapFilter.BOTH;
         default:
           return GridSnapFilter.BOTH;

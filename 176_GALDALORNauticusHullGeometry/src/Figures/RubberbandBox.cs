@@ -325,7 +325,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
         public bool HitTest(GrTrvSurface trvSurface)
         {
-            BoundingBox qPlateBB = trvSurface.TrvSurface.ParentSurface.GetBoundingBox(EnumSurfaceFunctionType.FirstOrder);
+            BoundingBox qPlateBB = trvSurface.TrvSurface.ParentSurface.GetBoundingBox(EnumSurfaceFunctionType.UNDEFINED);
 
             Point qMinPoint = TrvBulkHelper.ConvertTo2D((Point3DS)qPlateBB.MinPoint, trvSurface.Projection2D);
             Point qMaxPoint = TrvBulkHelper.ConvertTo2D((Point3DS)qPlateBB.MaxPoint, trvSurface.Projection2D);

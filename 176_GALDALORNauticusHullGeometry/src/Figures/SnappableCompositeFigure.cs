@@ -16,6 +16,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         /// Snaps point onto the nearest child polyline within tolerance, changing only the free
         /// axes; with both axes fixed nothing can move.
         /// </summary>
+        public bool SnapTo(ref Point point, double tolerance) => SnapTo(ref point, false, false, tolerance);
+
         public bool SnapTo(ref Point point, bool fixedX, bool fixedY, double tolerance)
         {
             if (fixedX & fixedY) return false;

@@ -587,8 +587,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 // Matches the end nodes by exact Point equality with the first and last curve
                 // points. A node whose centre is only close to an end point is not found, and
                 // unlabelled coordinates are shown instead.
-                Node uNode1 = bezier.Dependencies.OfType<GrUVNode>().FirstOrDefault(n => n.Center == first);
-                Node uNode2 = bezier.Dependencies.OfType<GrUVNode>().FirstOrDefault(n => n.Center == last);
+                GrUVNode uNode1 = bezier.Dependencies.OfType<GrUVNode>().FirstOrDefault(n => n.Center == first);
+                GrUVNode uNode2 = bezier.Dependencies.OfType<GrUVNode>().FirstOrDefault(n => n.Center == last);
                 var uvSegment1 = string.Empty;
                 var uvSegment2 = string.Empty;
 
@@ -616,9 +616,9 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 {
                     object xDrawingTagObject = bezier.Tag;
                     var UVsegment = bezier as IGrUVSegment;
-                    if (UVsegment is GrUVSegmentBezierCurve)
+                    if (UVsegment is GrUVSegmentBezier)
                     {
-                        xDrawingTagObject = (UVsegment as GrUVSegmentBezierCurve).Segment ?? bezier.Tag;
+                        xDrawingTagObject = (UVsegment as GrUVSegmentBezier).Segment ?? bezier.Tag;
                     }
 
 
@@ -638,12 +638,12 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                     // A stored radius takes priority. The suggested bilge radius is shown only for
                     // radius-free bilge curves whose panel reports that a bilge can be modelled
                     // with a radius.
-                    if (UVsegment is GrUVSegmentBezierCurve && radius > 0)
+                    if (UVsegment is GrUVSegmentBezier && radius > 0)
                     {
                         tooltipContent.Append($"\nRadius={(int)(radius * 1000)}");
                     }
-                    else if (UVsegment is GrUVSegmentBezierCurve
-                        && UVsegment.Segment.FunctionType.Value == EnumSurfaceFunctionType.BilgeCurve
+                    else if (UVsegment is GrUVSegmentBezier
+                        && UVsegment.Segment.FunctionType.Value == EnumSurfaceFunctionType.BILGE
                         && UVsegment.Segment.ParentPanel.CanModelBilgeWithRadius(out _, out _, out var xSuggestedRadius))
                     {
                         tooltipContent.Append($"\nSuggested bilge radius={xSuggestedRadius.ValueInMillimeter.ToString("0.##")}");
@@ -914,7 +914,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             // Treats the grid label as a script expression and runs it through the scripting
             // service. Only a GirderPosition result is used. If no service container or scripting
             // service is available, this returns null.
-            if ((OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current?.Resolve<GALDALOR.Commons.ModelCore.IScriptingService>() as ScriptingService)
+            if ((ServiceContainer.Current?.Resolve<GALDALOR.Commons.ModelCore.IScriptingService>() as ScriptingService)
                    ?.TryExecute(gridLabel, out result) ?? false)
                 return result as GirderPosition;
             return null;
@@ -1013,7 +1013,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 else
                 {
 
-                    xPanelInfoStr += $" (Frame {frameTable.GetFrameNoAtPos(xGeneralPanel.LocationPlaneValue.ValueInMillimeter, true)})";
+                    xPanelInfoStr += $" (Frame {frameTable.GetFrameNoAtPos(xGeneralPanel.LocationPlaneValue.ValueInMillimeter)})";
                 }
 
 
@@ -1029,7 +1029,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             }
             // The second-level function type is appended only when it is defined, and the
             // segment's own GUI text is preferred over the surface's.
-            if (xObj3D.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.Undefined)
+            if (xObj3D.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.UNDEFINED)
             {
                 xPanelInfoStr += "/";
                 if (xSegment != null)

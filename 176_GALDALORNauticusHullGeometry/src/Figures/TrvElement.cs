@@ -8,6 +8,7 @@ using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.HullGeometry.Figures.Helpers;
 using GALDALOR.Nauticus.HullGeometry.Figures.Interfaces;
 using GALDALOR.Nauticus.HullGeometry.Properties;
+using Settings = GALDALOR.Nauticus.HullGeometry.Properties.Settings;
 using DynamicGeometry;
 using System;
 using System.Collections.Generic;
@@ -15,7 +16,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using Factory = DynamicGeometry.Factory;
-using Point = System.Windows.Point;
 using Polygon =  DynamicGeometry.Polygon;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures
@@ -66,7 +66,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
       }
     }
 
-    protected static void PrepareShapeForFaces(List<Commons.SurfaceGeometry.Face> faces, Projection2D projection2D, ShapeStyle style, Drawing drawing, CollectionWithEvents<IFigure> children)
+    protected static void PrepareShapeForFaces(List<GALDALOR.Commons.SurfaceGeometry.Face> faces, Projection2D projection2D, ShapeStyle style, Drawing drawing, CollectionWithEvents<IFigure> children)
     {
       var pointLists = new List<List<IFigure>>();
       foreach (var face in faces)

@@ -208,7 +208,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
     {
       ProfileProperties profile = this.TrvPlateStiffener.Stiffener.ProfilePropertyEntries.FirstOrDefault()?.Properties;
       // Flat bars have no flange, so nothing is drawn and the flange breadth stays as before.
-      if (profile == null || profile.ProfileType == Commons.Plugin.Service.Model.Enums.ProfileType.Flatbar)
+      if (profile == null || profile.ProfileType == (int)GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType.FlatBar)
         return;
 
       Point centrePoint = this.GetCentrePoint();

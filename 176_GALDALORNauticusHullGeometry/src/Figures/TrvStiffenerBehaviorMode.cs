@@ -7,6 +7,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
     {
         Default,
 
-        MainFrame
+        MainFrame,
+        // names the hull geometry figures (176) use
+        Stiffener,
     }
 }

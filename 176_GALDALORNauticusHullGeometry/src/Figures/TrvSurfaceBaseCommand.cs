@@ -7,17 +7,13 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands;
-using GALDALOR.Nauticus.HullGeometry.Workspace;
-using GALDALOR.Nauticus.HullGeometryContracts.Helpers;
-using Nauticus.CommonUx.UserInteraction;
-using Nauticus.CommonUx.ViewObjects.TabItems;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures
 {
     /// <summary>
     /// BaseCommand for commands that operates on Trv Surfaces
     /// </summary>
-    public class TrvSurfaceBaseCommand : ContextCommandBase
+    public abstract class TrvSurfaceBaseCommand : ContextCommandBase
     {
         /// <summary>
         /// Does nothing here; derived commands supply the action.

@@ -3,19 +3,14 @@ using System.Linq;
 using System.Windows.Documents;
 using System.Windows.Media;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Service.Resource;
-using GALDALOR.Commons.Plugin.Service.Serialization;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Intersection2D;
-using GALDALOR.Commons.SurfaceConcepts.Service.Schema;
-using GALDALOR.Commons.SurfaceGeometry.Model.AbuttingPanels2D.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using DynamicGeometry;
 using GuiLabs.Undo;
 using GALDALOR.Nauticus.HullGeometry.Figures;
-using GALDALOR.Nauticus.HullGeometry.Handling;
 
 namespace GALDALOR.Nauticus.HullGeometry.Serialization
 {

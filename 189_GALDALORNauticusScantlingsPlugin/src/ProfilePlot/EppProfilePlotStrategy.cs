@@ -32,8 +32,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot
             var profilePlotData = _plotData.Values.Select(profile =>
                                                               new TrapezoidProfilePlotData
                                                               {
-                                                                  StartPoint = new Commons.SurfaceGeometry.Model.Intersection2D.Point2D {X = profile.StartY, Y = profile.StartZ},
-                                                                  EndPoint = new Commons.SurfaceGeometry.Model.Intersection2D.Point2D {X = profile.EndY, Y = profile.EndZ},
+                                                                  StartPoint = new GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Point2D {X = profile.StartY, Y = profile.StartZ},
+                                                                  EndPoint = new GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Point2D {X = profile.EndY, Y = profile.EndZ},
                                                                   StartValue = profile.StartValue, EndValue = profile.EndValue, ToolTip = GetToolTip(profile, _format),
                                                                   PercentageValue = absMaxValue
                                                               });

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Nauticus.HullGeometry.Figures;
+using GALDALOR.Obrezo.HullGeometry.Figures;
 using DynamicGeometry;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot

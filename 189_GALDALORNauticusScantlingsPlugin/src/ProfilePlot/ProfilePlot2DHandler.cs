@@ -7,6 +7,7 @@ using GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot.Messages;
 using GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot.ViewModel;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using DynamicGeometry;
+using Math = System.Math;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot
 {

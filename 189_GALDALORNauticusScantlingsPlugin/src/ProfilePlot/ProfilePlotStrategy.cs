@@ -4,6 +4,7 @@ using System.Linq;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Nauticus.HullGeometry.Figures;
 using DynamicGeometry;
+using Math = System.Math;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Nauticus.HullGeometry.Figures;
+using GALDALOR.Obrezo.HullGeometry.Figures;
 using DynamicGeometry;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot

@@ -26,6 +26,11 @@ namespace GALDALOR.Commons.Plugin.Messages
     FromUndoRedo,
     NameChanged,
     Update,
+    // names the hull geometry figures (176) use
+    Dimension,
+    Model,
+    UpdateCrossSectionOnly,
+    UpdateWaterLineAndUpdateCrossSection,
   }
 
   public enum EnumMultiUserAction
@@ -121,6 +126,12 @@ namespace GALDALOR.Commons.Plugin.Messages
     XCoordinate,
     XCoordinate_YCoordinate_ZCoordinate,
     YCoordinate,
+    // names the hull geometry figures (176) use
+    CoordinatesOnly,
+    GridSnap,
+    ObjectSnap,
+    PanelPointSnap,
+    SnapBoth,
   }
 
   /// <summary>
@@ -134,6 +145,8 @@ namespace GALDALOR.Commons.Plugin.Messages
     // names the cross-section plugin (269) uses
     Property,
     UVNodeEdit,
+    // names the hull geometry figures (176) use
+    AddItem,
   }
 
   public enum NodeMarkMode
@@ -146,7 +159,10 @@ namespace GALDALOR.Commons.Plugin.Messages
   {
     Disabled,
     GridFirst,
-    ObjectFirst
+    ObjectFirst,
+    // names the hull geometry figures (176) use
+    SnapToObject,
+    SnapWithObject,
   }
 
   public enum PointPickerMode

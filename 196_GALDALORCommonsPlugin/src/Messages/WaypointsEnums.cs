@@ -51,6 +51,8 @@ namespace GALDALOR.Commons.Plugin.Messages
         PartChanged,
         Updated,
         WorkspaceChanged,
+        // names the hull geometry figures (176) use
+        StiffenerChanged,
     }
 
     /// <summary>
@@ -68,6 +70,8 @@ namespace GALDALOR.Commons.Plugin.Messages
         Started, Stopped,
         // names the transverse bulkhead plugin (206) uses
         OnMouseDown,
+        // names the hull geometry figures (176) use
+        SingleSegment,
     }
 
     /// <summary>
@@ -78,6 +82,11 @@ namespace GALDALOR.Commons.Plugin.Messages
         Geometry,
         PlateSeam,
         Stiffener,
-        Cutout
+        Cutout,
+        // names the hull geometry figures (176) use
+        GirdersBulkheads,
+        GridCuts,
+        TransversePlateBulkhead,
+        TransverseTTBulkhead,
     }
 }

@@ -224,7 +224,12 @@ namespace GALDALOR.Commons.Plugin.Model
     Weld = 61,
     Local = 62,
     Hydrostatic = 63,
-    ShellGroupLCSys = 64
+    ShellGroupLCSys = 64,
+    // names the hull geometry figures (176) use
+    PlateStiffenerSpanPlateIntersection = 65,
+    PlateCell = 66,
+    PlateCellStiffenerSpanPlateIntersection = 67,
+    Volume = 68,
   }
 
   public enum SelectionModeEnum

@@ -66,7 +66,44 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         StiffenerConnectionDirectContinuity,
         StiffenerConnectionSameMaterial,
         WeldLengthEndConnections2,
-        WeldLengthShearConnections2
+        WeldLengthShearConnections2,
+        // the verification results the hull geometry figures' colour plot menu (176) offers
+        BucklingAndYielding,
+        PlateBucklingPanelCollapse,
+        PlateBuckling,
+        SideloadBuckling,
+        WebBuckling,
+        Yielding,
+        CsrhLocalBuckling,
+        CsrhColumnBuckling,
+        DistanceToFillet2,
+        FilletWeldHeight,
+        FilletWeldHeight2,
+        Distance,
+        GreaterFilletWeldHeight,
+        SmallerFilletWeldHeight,
+        BearingMargin,
+        StiffenerCrossSectionAndYieldingMargins,
+        WebStiffenerSpacingRatio,
+        LocalBucklingSenterlinesPressureSideTopFlangeStiffener,
+        LocalBucklingSenterlinesPressureSideWebPlate,
+        LocalBucklingSenterlinesPressureSideBottomFlangeStiffener,
+        GlobalCheckCentralPartTensileStress,
+        GlobalCheckCentralPartBucklingStress,
+        GlobalCheckEndPartTensileStress,
+        GlobalCheckEndPartBucklingStress,
+        Csr5StructuralPlatingCorrosionWastageMargins,
+        Csr5StructuralPlatingCorrosionTotalVerticalGirderForce,
+        Csr5StructuralPlatingCorrosionTotalHorizontalGirderForce,
+        Csr5StructuralPlatingCorrosionBendingMomentOnVerticalGirder,
+        Csr5StructuralPlatingCorrosionBendingMomentOnHorizontalGirder,
+        Csr5StructuralPlatingCorrosionShearForceOnVerticalGirder,
+        Csr5StructuralPlatingCorrosionShearForceOnHorizontalGirder,
+        SandPlateSigmaYield,
+        SandStiffenerMZ,
+        SandStiffenerMY,
+        SandPlateEAA,
+        SandStiffenerEA,
     }
 
     /// <summary>How a colour plot colours the elements.</summary>
@@ -90,7 +127,9 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         PercentModel,
         NoResult,
         FilteredElements,
-        GlobalData
+        GlobalData,
+        // the verification results the hull geometry figures' colour plot menu (176) offers
+        VerificationPlot,
     }
 
     /// <summary>Which structural parts a colour plot covers.</summary>

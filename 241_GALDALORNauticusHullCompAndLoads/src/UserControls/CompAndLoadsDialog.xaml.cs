@@ -4,7 +4,6 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.UserControls
     using System.Windows;
     using ActiproSoftware.Windows.Controls.Ribbon.Controls;
     using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.ViewModels;
-    using GALDALOR.Nauticus.Hull.CrossSectionData;
 
     public partial class CompAndLoadsDialog : Window
     {

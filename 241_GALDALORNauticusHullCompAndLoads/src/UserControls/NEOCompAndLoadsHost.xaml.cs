@@ -8,7 +8,6 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.UserControls
     using GALDALOR.Commons.Plugin.Interfaces;
     using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.ViewModels;
     using GALDALOR.Nauticus.Hull.CrossSection;
-    using GALDALOR.Nauticus.Hull.CrossSectionData;
     using GALDALOR.Nauticus.Hull.CsisWinNEO;
 
     /// <summary>

@@ -13,18 +13,17 @@ using GALDALOR.Commons.Plugin.Storage;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
-using GALDALOR.Nauticus.Commons.PresentationCore.WinFormAdapterHosting;
 using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Model;
 using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.ViewModels;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.Extensions;
 using GALDALOR.Nauticus.Hull.CsisModel.Interfaces;
 using GALDALOR.Nauticus.Hull.CsisWinNEO;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.ShipRules.GALRETO;
+using EnumMultiUserAction = GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction;
 
 namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.UserControls
 {
@@ -428,22 +427,22 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.UserControls
                 {
                     // Locked means this user now holds the data, so the banner is removed and
                     // editing is enabled. Unlocked reverses that, but leaves the banner as it is.
-                    case EnumMultiUserAction.Locked:
+                    case EnumMultiUserAction.LockingLocal:
                         if (topPanel.Children.Contains(_checkoutUI))
                             topPanel.Children.Remove(_checkoutUI);
                         _compLoadsTool?.SetReadOnly(false);
                         break;
-                    case EnumMultiUserAction.Unlocked:
+                    case EnumMultiUserAction.UnlockingLocal:
                         _compLoadsTool?.SetReadOnly(true);
                         break;
-                    case EnumMultiUserAction.Refreshed:
+                    case EnumMultiUserAction.Refreshing:
                         LoadTankPlanCompAndLoadsCtrl();
                         var isCheckedOutToUs = PluginWorkspace.CurrentInstance().IsCheckedOutToCurrentUser(CompAndLoads.CurrentInstance());
                         _compLoadsTool?.SetReadOnly(!isCheckedOutToUs);
                         break;
-                    case EnumMultiUserAction.Saved:
-                        // Saved commits grid edits into the ship data. When the tool is read-only,
-                        // Apply does nothing.
+                    case EnumMultiUserAction.DeletingLocal:
+                        // Before the shared data is saved, the grid edits are committed into the ship
+                        // data. When the tool is read-only, Apply does nothing.
                         Apply();
                         break;
                 }

@@ -625,7 +625,10 @@ public enum TargetCalculationPositionEnumHBM
         ExDeckLoad30 = 37,
         ExDeckLoad45 = 38,
         ExDeckLoad60 = 39,
-        ExDeckLoad75 = 40
+        ExDeckLoad75 = 40,
+        // Load cases the HSR load case dialog (277) leaves out of its rows, numbered on from the last code.
+        ZeroBMIV = 41,
+        Optimal = 42
     }
     
     /// <summary>
@@ -746,7 +749,9 @@ public enum TargetCalculationPositionEnumHBM
       MaxBallast6hDeterioration = 62,
       PassengerShip = 63,
       PointLoad = 64,
-      AllLoadsInTheCondition = 65
+      AllLoadsInTheCondition = 65,
+      // The operation the HSR load case dialog (277) edits its load cases under, numbered on from the last code.
+      FixedTrimAndDraft = 66
     }
 
     /// <summary>

@@ -30,7 +30,6 @@ using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Model.Enums;
 using GALDALOR.Nauticus.ShipData.Plugin.Utils;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 using MessageBox = System.Windows.MessageBox;
 using PluginServiceConfig = GALDALOR.Commons.Plugin.Service.PluginServiceConfig;
 
@@ -116,7 +115,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Commands
         /// </summary>
         private void WorkspaceChanged(WorkspaceChanged workspaceChanged)
         {
-            if ((workspaceChanged.Action == WorkspaceChangeAction.Opened) || (workspaceChanged.Action == WorkspaceChangeAction.Loaded))
+            if ((workspaceChanged.Action == WorkspaceChangeAction.Opened) || (workspaceChanged.Action == WorkspaceChangeAction.Open))
             {
                 _reportPath = Path.Combine(_pluginStorageService.ClientRoot,_workspaceService.CurrentWorkspace.RelativePath, "Report");
                 
@@ -307,13 +306,13 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Commands
                     // canvas step gives it its first value, so that step has to stay first. Each
                     // result is copied into its own RudderData property before the next call
                     // reuses the variable.
-                    ucb.CreateReportChartTempFiles(ucb.getChartProperty, "RudderData%", "BendingChartFile", ref tempPlotFile, ucb.RudderData.BendingChartFile, ucb, additionalInputArgs);
+                    ucb.CreateReportChartTempFiles(ucb.getChartProperty, "RudderData%", "BendingChartFile", out tempPlotFile, ucb.RudderData.BendingChartFile, ucb, additionalInputArgs);
                     ucb.RudderData.BendingChartFile = tempPlotFile;
                 }
 
                 {
                     var rsvm = new RudderStockViewModel(rudder.RudderDataChild.RudderStockModel);
-                    rsvm.CreateReportChartTempFiles(rsvm.getChartProperty, "RudderData%", "StockChartFile", ref tempPlotFile,
+                    rsvm.CreateReportChartTempFiles(rsvm.getChartProperty, "RudderData%", "StockChartFile", out tempPlotFile,
                         rsvm.RudderData.StockChartFile, rsvm, additionalInputArgs);
                     rsvm.RudderData.StockChartFile = tempPlotFile;
                 }
@@ -322,7 +321,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Commands
                 {
                     var rvm = new RudderBladeConnectionsViewModel(rudder.RudderDataChild.RudderBladeConnectionsModel);
                     rvm.CreateReportChartTempFiles(rvm.getChartProperty, "RudderData%", "BladeConnectionsChartFile",
-                        ref tempPlotFile, rvm.RudderData.BladeConnectionsChartFile, rvm, additionalInputArgs);
+                        out tempPlotFile, rvm.RudderData.BladeConnectionsChartFile, rvm, additionalInputArgs);
                     rvm.RudderData.BladeConnectionsChartFile = tempPlotFile;
                 }
 
@@ -330,14 +329,14 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Commands
                 {
                     var svm = new SolePieceViewModel1(rudder.RudderDataChild.SolePieceModel);
                     svm.CreateReportChartTempFiles(svm.getChartProperty, "RudderData%", "SolePieceChartFile",
-                        ref tempPlotFile, svm.RudderData.SolePieceChartFile, svm, additionalInputArgs);
+                        out tempPlotFile, svm.RudderData.SolePieceChartFile, svm, additionalInputArgs);
                     svm.RudderData.SolePieceChartFile = tempPlotFile;
                 }
 
                 {
                     var rhvm = new RudderHornViewModel(rudder.RudderDataChild.RudderHornModel);
                     rhvm.CreateReportChartTempFiles(rhvm.getChartProperty, "RudderData%", "HornChartFile",
-                        ref tempPlotFile, rhvm.RudderData.HornChartFile, rhvm, additionalInputArgs);
+                        out tempPlotFile, rhvm.RudderData.HornChartFile, rhvm, additionalInputArgs);
                     rhvm.RudderData.HornChartFile = tempPlotFile;
                 }
 
@@ -400,18 +399,18 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Commands
                     // Picks the runner by comparing the category string with enum names. Any
                     // category other than these three throws, is written to the console and is
                     // rethrown to the command's caller.
-                    if (workspace.CurrentRuleCategory == RuleCategory.KR.ToString())
+                    if (workspace.CurrentRuleCategory == RuleCategory.CSR_H.ToString())
                     {
                         CSRHTaskModelRunner.TryRunRudderReportTaskModelRunner(rudder.Name, cShip, dumpContent,
                             additionalInputArgs);
                     }
-                    else if (workspace.CurrentRuleCategory == RuleCategory.MELVENIX_Offshore.ToString())
+                    else if (workspace.CurrentRuleCategory == RuleCategory.OBBEBEX_Offshore.ToString())
                     {
                         OBBEBEXOffshoreTaskModelRunner.TryRunRudderReportTaskModelRunner(rudder.Name, cShip, dumpContent,
                             additionalInputArgs);
 
                     }
-                    else if (workspace.CurrentRuleCategory == RuleCategory.OBBEBEX.ToString())
+                    else if (workspace.CurrentRuleCategory == RuleCategory.DNVmax.ToString())
                     {
                         OBBEBEXTaskModelRunner.TryRunRudderReportTaskModelRunner(rudder.Name, cShip, dumpContent,
                             additionalInputArgs);
@@ -716,7 +715,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Commands
                     // catch below logs it, and the undo scope is disposed without Complete being
                     // called.
                     var shipData = ((CompositeConcept)workspace).Children.OfType<ShipData.Plugin.Model.ShipData>().Single();
-                    if (shipData.ApplicableRules.RuleCategory != RuleCategory.OBBEBEX)
+                    if (shipData.ApplicableRules.RuleCategory != RuleCategory.DNVmax)
                     {
                         // For categories other than OBBEBEX: 202407 gives the July 2024 message,
                         // 202406 and 202101 give July 2020, 201912 gives July 2019, and 201906 or

@@ -60,9 +60,9 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers
 				switch (ValueType)
 				{
 					case EConnectionType.Keyed:
-						return RudderCalculationsPlugin.Properties.Resources.TX_ConnectionType_Keyed;
+						return Properties.Resources.TX_ConnectionType_Keyed;
 					case EConnectionType.SpecialArrangements:
-						return RudderCalculationsPlugin.Properties.Resources.TX_ConnectionType_SpecialArrangement;
+						return Properties.Resources.TX_ConnectionType_SpecialArrangement;
 					default:
 						return null;
 				}

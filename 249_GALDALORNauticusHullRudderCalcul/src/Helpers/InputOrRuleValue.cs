@@ -58,9 +58,9 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers
 				switch (ValueType)
 				{
 					case EValueType.RuleValue:
-						return RudderCalculationsPlugin.Properties.Resources.ValueType_RuleValue;
+						return Properties.Resources.ValueType_RuleValue;
 					case EValueType.InputValue:
-						return RudderCalculationsPlugin.Properties.Resources.ValueType_InputValue;
+						return Properties.Resources.ValueType_InputValue;
 					default:
 						return null;
 				}

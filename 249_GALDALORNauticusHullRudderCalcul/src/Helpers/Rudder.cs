@@ -140,17 +140,17 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers
 				switch (RudderType)
 				{
 					case ERudderType.BalancedWithShaft:
-						return RudderCalculationsPlugin.Properties.Resources.RudderType_BalanceWithShaft;
+						return Properties.Resources.RudderType_BalanceWithShaft;
 					case ERudderType.BalancedWithSternPintle:
-						return RudderCalculationsPlugin.Properties.Resources.RudderType_SternPintle;
+						return Properties.Resources.RudderType_SternPintle;
 					case ERudderType.SemiSpade:
-						return RudderCalculationsPlugin.Properties.Resources.RudderType_SemiSpade;
+						return Properties.Resources.RudderType_SemiSpade;
 					case ERudderType.Spade:
-						return RudderCalculationsPlugin.Properties.Resources.RudderType_Spade;
+						return Properties.Resources.RudderType_Spade;
 					case ERudderType.TrunkExtended:
-						return RudderCalculationsPlugin.Properties.Resources.RudderType_TrunkExtended;
+						return Properties.Resources.RudderType_TrunkExtended;
 					case ERudderType.BalancedWithHeel:
-						return RudderCalculationsPlugin.Properties.Resources.RudderType_HeelPintle;
+						return Properties.Resources.RudderType_HeelPintle;
 					default:
 						return null;
 				}

@@ -51,11 +51,11 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers
 				switch (RudderArrangemenType)
 				{
 					case ERudderArragementType.Normal:
-						return RudderCalculationsPlugin.Properties.Resources.RudderArrang_Normal;
+						return Properties.Resources.RudderArrang_Normal;
 					case ERudderArragementType.NotPropeller:
-						return RudderCalculationsPlugin.Properties.Resources.RudderArrang_NotPropeller;
+						return Properties.Resources.RudderArrang_NotPropeller;
 					case ERudderArragementType.BehindFixedPropeller:
-						return RudderCalculationsPlugin.Properties.Resources.RudderArrang_BehindFixedPropeller;
+						return Properties.Resources.RudderArrang_BehindFixedPropeller;
 					default:
 						return null;
 				}

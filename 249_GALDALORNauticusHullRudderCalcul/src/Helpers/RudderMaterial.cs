@@ -28,12 +28,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers
 		public string _yield = null;
 
 		/// <summary>Method to fetch ShipData from Workspace</summary>
-		public ShipData GetShipData()
+		public ShipData.Plugin.Model.ShipData GetShipData()
 		{
 			PluginWorkspace workspace = PluginWorkspace.CurrentInstance();
 			if (workspace == null)
 				return null;
-			return workspace.Children.OfType<ShipData>().FirstOrDefault();
+			return workspace.Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
 		}
 
 		/// <summary>Initialize with isEnabled defined</summary>

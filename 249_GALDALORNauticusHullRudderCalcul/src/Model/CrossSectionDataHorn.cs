@@ -1,11 +1,7 @@
-using OBBEBEX.Nauticus.Hull.AllFairCurve;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.MsgHandler;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers;
 using System;
-using OBBEBEX.Nauticus.Hull.RulebookDataDict;
-using GALDALOR.Nauticus.Commons.PluginLibrary.RuleCalsRunner;
 
 namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
 {

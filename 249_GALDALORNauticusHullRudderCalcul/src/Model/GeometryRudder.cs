@@ -1,10 +1,7 @@
 using System;
 using System.ComponentModel;
-using OBBEBEX.Nauticus.Hull.AllFairCurve;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.MsgHandler;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Commons.PluginLibrary.RuleCalsRunner;
 
 namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
 {

@@ -1,4 +1,3 @@
-using OBBEBEX.Nauticus.Hull.RulebookDataDict;
 using GALDALOR.Commons.Plugin.Service.Model;
 
 namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model

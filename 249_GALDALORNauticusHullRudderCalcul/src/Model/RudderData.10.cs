@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Properties;
-using GALDALOR.Nauticus.ShipDataPlugin;
 
 namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
 {

@@ -1,16 +1,9 @@
 #region  using directives
 
-using GALDALOR.Commons.DataFlowLibrary;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Common;
-using GALDALOR.Commons.Type;
-using GALDALOR.Commons.Type.Localization.LanguageTranslator;
-using GALDALOR.Nauticus.Commons.PresentationCore.Enum;
-using GALDALOR.Nauticus.Commons.PresentationCore.Ribbon.ViewModel;
-using GALDALOR.Nauticus.Commons.PresentationCore.Ribbon.ViewModel.Category;
-using GALDALOR.Nauticus.ShipDataModelInterface;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Properties;
 using System;
 using System.Collections;
@@ -18,8 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using System.Windows;
-using GALDALOR.Commons.GenericDataControl.Validation;
-using GALDALOR.Commons.UnitConversion;
 
 #endregion
 

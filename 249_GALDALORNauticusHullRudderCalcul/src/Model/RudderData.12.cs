@@ -1,26 +1,10 @@
-using GALDALOR.Common.Exception;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Hull.CsisReader.Model;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Properties;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.View;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModel;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Nauticus.RuleCalculationsInproc;
-using GALDALOR.Nauticus.RuleCalculationsInproc.Services;
-using GALDALOR.Nauticus.ShipData.Plugin.Properties;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Commons.PluginService;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.DataFlowLibrary;
-using GALDALOR.Commons.PluginStorageService;
-using GALDALOR.Nauticus.Hull.HullModel.Model.AssemblyPart;
-using GALDALOR.Nauticus.Hull.HullModel.Model.AssemblyPart.RudderPart;
-using GALDALOR.Nauticus.Hull.HullModel.Model.Data;
-using GALDALOR.Nauticus.Hull.CsisReader.Model.Hull;
-using GALDALOR.Nauticus.Hull.CsisReader.Model.Security;
 
 using System;
 using System.Collections.Generic;
@@ -29,8 +13,6 @@ using System.Linq;
 using System.ComponentModel;
 using GALDALOR.Common;
 using System.Xml.Serialization;
-using GALDALOR.Nauticus.ShipData.Plugin.ViewModel;
-using static GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModel.NauticusUTable;
 using GALDALOR.Nauticus.Hull.CsisModel;
 
 namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
@@ -537,7 +519,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             if (RudderType != 4 && RudderType != 5) StockMbInputFlag = true;
 
             GetCsisData();
-            RefreshGlobalPropertyList();
+            GeneratePropertyList();
             if (iRefreshAll)
             {
                 RefreshGeometryData();
@@ -701,11 +683,11 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                                 // name, so a missing-input row is never blank.
                                 if (propElement.Caption != null)
                                 {
-                                    iCaption = (propElement.Caption as string).ToString();
+                                    iCaption = propElement.Caption.ToString();
                                 }
                                 if (iCaption == "" && propElement.Tooltip != null)
                                 {
-                                    iCaption = (propElement.Tooltip as string).ToString();
+                                    iCaption = propElement.Tooltip.ToString();
                                 }
                                 if ((iCaption == null) || (iCaption == "") || (iCaption == "null"))
                                 {
@@ -714,12 +696,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                                 string iSymbol = "";
                                 if (propElement.Symbol != null)
                                 {
-                                    iSymbol = (propElement.Symbol as string).ToString();
+                                    iSymbol = propElement.Symbol.ToString();
                                 }
                                 string iUnit = "";
                                 if (propElement.PropertyUnit != null)
                                 {
-                                    iUnit = $"{(propElement.PropertyUnit as string).ToString()}";
+                                    iUnit = $"{propElement.PropertyUnit.ToString()}";
                                 }
                                 RulesMissingEntryList.Add(new RulesMissingEntry()
                                 {

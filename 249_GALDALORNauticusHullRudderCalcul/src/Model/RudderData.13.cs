@@ -1,11 +1,7 @@
-using OBBEBEX.Common.PluginInterfaces.Base;
-using OBBEBEX.Sigma.ApplicationCore.Controller;
 using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.PluginStorageService;
 using GALDALOR.Nauticus.RuleInprocService.RuleBase;
-using GALDALOR.Nauticus.ShipData.ShipDataPlugin;
 using System;
 using System.Xml.Serialization;
 
@@ -40,7 +36,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             double remED0 = ConeDm0.ValueInMillimeter;
             OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_4_1_1(1, StockPintleREH0, 10d, Mtrd, out obd, out oErr, messageLog);
             Dt41 = obd;
-            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_4_6(1, obd, Dta, StockPintleREH0, 10d, remED0, ConeKeyREH0, lowestYieldPoint, ref remQF, ref remKeyAs, ref remKeyAk, ref dm, ref oErr, messageLog);
+            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_4_6(1, obd, Dta, StockPintleREH0, 10d, remED0, ConeKeyREH0, lowestYieldPoint, out remQF, out remKeyAs, out remKeyAk, out dm, out oErr, messageLog);
             DtQF0 = dm;
             QF0 = remQF;
             // Key areas are zeroed first so an unkeyed cone reports 0 and not values from a
@@ -48,7 +44,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             KeyAs = KeyAk = 0d;
             if (ConeKeyed0)
             {
-                OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_4_6_a(1, obd, 0d, StockPintleREH0, 10d, remED0, ConeKeyREH0, lowestYieldPoint, remQF, ref remKeyAs, ref remKeyAk, ref oErr, messageLog);
+                OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_4_6_a(1, obd, 0d, StockPintleREH0, 10d, remED0, ConeKeyREH0, lowestYieldPoint, remQF, out remKeyAs, out remKeyAk, out oErr, messageLog);
                 KeyAs = remKeyAs;
                 KeyAk = remKeyAk;
             }
@@ -74,7 +70,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             {
                 QFPushUp0 = QF0;
             }
-            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_5_4(1, QFPushUp0, d, l_KeyLength, ConeMomCoeff0, Mb, HubREH0, DT, ref pm41, ref pm42, ref pm3, ref pmc, ref oErr, messageLog);
+            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_5_4(1, QFPushUp0, d, l_KeyLength, ConeMomCoeff0, Mb, HubREH0, DT, out pm41, out pm42, out pm3, out pmc, out oErr, messageLog);
             SurfPresAllowed0 = pmc;
             // The governing requirement is the larger of the two surface pressure cases.
             SurfPresReq0 = Math.Max(pm41, pm42);
@@ -98,22 +94,22 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             {
                 if (ConeKeyed0)
                 {
-                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_4_5_Taper(1, true, d1, d2, lc, d, ref remStr, ref remStr2, ref oErr, messageLog);
+                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_4_5_Taper(1, true, d1, d2, lc, d, out remStr, out remStr2, out oErr, messageLog);
                 }
                 else
                 {
-                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_4_5_Taper(1, false, d1, d2, lc, d, ref remStr, ref remStr2, ref oErr, messageLog);
+                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_4_5_Taper(1, false, d1, d2, lc, d, out remStr, out remStr2, out oErr, messageLog);
                 }
             }
             else
             {
                 if (ConeKeyed0)
                 {
-                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_4_5_Taper(1, true, d1, d2, l_KeyLength, d, ref remStr, ref remStr2, ref oErr, messageLog);
+                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_4_5_Taper(1, true, d1, d2, l_KeyLength, d, out remStr, out remStr2, out oErr, messageLog);
                 }
                 else
                 {
-                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_4_5_Taper(1, false, d1, d2, l_KeyLength, d, ref remStr, ref remStr2, ref oErr, messageLog);
+                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_4_5_Taper(1, false, d1, d2, l_KeyLength, d, out remStr, out remStr2, out oErr, messageLog);
                 }
             }
             ConeTaper0 = remStr;
@@ -391,8 +387,8 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             // The solid part height is split into 5 intervals, giving 6 sample heights from the
             // lower edge (z = 0) upward.
             step = heightHE / steps;
-            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_Ws(1, StockSolid_Opening, dc, platingF1, f1, heightHE, heightHE - step, ref ws, ref err, messageLog);
-            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_b(1, sv, step, ref bValue, ref err, messageLog);
+            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_Ws(1, StockSolid_Opening, dc, platingF1, f1, heightHE, heightHE - step, out ws, out err, messageLog);
+            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_b(1, sv, step, out bValue, out err, messageLog);
             pintleActive = false;
             // A pintle solid part applies only to rudder type 3. Its height must be positive and
             // lower than the stock solid part, and it must have an F1 value. Below it the pintle
@@ -413,8 +409,8 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                     sv = PintleSolid_SV.ValueInMeter;
                     dc = PintleSolid_dp.ValueInMillimeter;
                     heightHE = PintleSolid_HE.ValueInMeter;
-                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_Ws(0, opening, dc, platingF1, f1, heightHE, heightHE - z, ref ws, ref err, messageLog);
-                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_b(0, sv, z, ref bValue, ref err, messageLog);
+                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_Ws(0, opening, dc, platingF1, f1, heightHE, heightHE - z, out ws, out err, messageLog);
+                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_b(0, sv, z, out bValue, out err, messageLog);
                 }
                 else
                 {
@@ -423,8 +419,8 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                     sv = StockSolid_SV.ValueInMeter;
                     dc = StockSolid_dc.ValueInMillimeter;
                     heightHE = StockSolid_HE.ValueInMeter;
-                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_Ws(0, opening, dc, platingF1, f1, heightHE, heightHE - z, ref ws, ref err, messageLog);
-                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_b(0, sv, z, ref bValue, ref err, messageLog);
+                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_Ws(0, opening, dc, platingF1, f1, heightHE, heightHE - z, out ws, out err, messageLog);
+                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_b(0, sv, z, out bValue, out err, messageLog);
                 }
                 if (ws < 1e+99)
                 {
@@ -442,8 +438,8 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                 // section. After that the stock values are used.
                 if (pintleActive && z + step >= PintleSolid_HE.ValueInMeter)
                 {
-                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_Ws(0, opening, dc, platingF1, f1, heightHE, heightHE - PintleSolid_HE.ValueInMeter, ref ws, ref err, messageLog);
-                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_b(0, sv, PintleSolid_HE.ValueInMeter, ref bValue, ref err, messageLog);
+                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_Ws(0, opening, dc, platingF1, f1, heightHE, heightHE - PintleSolid_HE.ValueInMeter, out ws, out err, messageLog);
+                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_b(0, sv, PintleSolid_HE.ValueInMeter, out bValue, out err, messageLog);
                     if (ws < 1e+99)
                     {
                         BladeConnectionsListGraph.Add(new BladeConnectionsGraphEntry("at top solid part (pintle)", PintleSolid_HE.ValueInMillimeter, bValue, ws));
@@ -453,8 +449,8 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                     sv = StockSolid_SV.ValueInMeter;
                     dc = StockSolid_dc.ValueInMillimeter;
                     heightHE = StockSolid_HE.ValueInMeter;
-                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_Ws(0, opening, dc, platingF1, f1, heightHE, heightHE - PintleSolid_HE.ValueInMeter, ref ws, ref err, messageLog);
-                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_b(0, sv, PintleSolid_HE.ValueInMeter, ref bValue, ref err, messageLog);
+                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_Ws(0, opening, dc, platingF1, f1, heightHE, heightHE - PintleSolid_HE.ValueInMeter, out ws, out err, messageLog);
+                    OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_b(0, sv, PintleSolid_HE.ValueInMeter, out bValue, out err, messageLog);
                     if (ws < 1e+99)
                     {
                         BladeConnectionsListGraph.Add(new BladeConnectionsGraphEntry("at top solid part (pintle)", PintleSolid_HE.ValueInMillimeter, bValue, ws));
@@ -482,8 +478,8 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                             dc = PintleSolid_dp.ValueInMillimeter;
                             heightHE = PintleSolid_HE.ValueInMeter;
                         }
-                        OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_Ws(0, opening, dc, platingF1, f1, heightHE, heightHE - entry.Height / 1000d, ref ws, ref err, messageLog);
-                        OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_b(0, sv, heightHE - entry.Height / 1000d, ref bValue, ref err, messageLog);
+                        OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_Ws(0, opening, dc, platingF1, f1, heightHE, heightHE - entry.Height / 1000d, out ws, out err, messageLog);
+                        OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_3_b(0, sv, heightHE - entry.Height / 1000d, out bValue, out err, messageLog);
                         entry.Ws = 0d;
                         entry.B = 0d;
                         entry.Hx = heightHE - entry.Height / 1000d;
@@ -535,7 +531,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                 }
                 z += step;
             }
-            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_4_t(1, Solid_plate_tStock.ValueInMillimeter, StockSolid_dc.ValueInMillimeter, StockSolid_SH.ValueInMillimeter, ref tPlate1, ref tPlate2, ref tPlateMin, ref err, messageLog);
+            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_4_t(1, Solid_plate_tStock.ValueInMillimeter, StockSolid_dc.ValueInMillimeter, StockSolid_SH.ValueInMillimeter, out tPlate1, out tPlate2, out tPlateMin, out err, messageLog);
             BC_MinThickplate.ValueInMillimeter = tPlateMin;
             // A NaN thickness means that 5.3.4 rejected its input. The generic symbols in the log
             // are renamed to the input field names so the user can find them.
@@ -546,14 +542,14 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                 MessageLogReplaceName("ERROR", "SH", "StockSolid_SH");
             }
             hornOrSemiSpade = RudderType == 3 || RudderType == 4;
-            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_5_t(1, hornOrSemiSpade, StockSolid_Opening, Solid_plate_tStock.ValueInMillimeter, ref tWeb, ref tSidePlate, ref err, messageLog);
+            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_5_t(1, hornOrSemiSpade, StockSolid_Opening, Solid_plate_tStock.ValueInMillimeter, out tWeb, out tSidePlate, out err, messageLog);
             BC_MinThickWeb.ValueInMillimeter = tWeb;
             BC_MinThickSidePlate.ValueInMillimeter = tSidePlate;
             if (double.IsNaN(tWeb))
             {
                 MessageLogReplaceName("ERROR", "t", "Solid_plate_tStock");
             }
-            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_4_t(1, Solid_plate_tPintle.ValueInMillimeter, PintleSolid_dp.ValueInMillimeter, PintleSolid_SH.ValueInMillimeter, ref tPlate1, ref tPlate2, ref tPlateMin, ref err, messageLog);
+            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_4_t(1, Solid_plate_tPintle.ValueInMillimeter, PintleSolid_dp.ValueInMillimeter, PintleSolid_SH.ValueInMillimeter, out tPlate1, out tPlate2, out tPlateMin, out err, messageLog);
             BCS_MinThickplate.ValueInMillimeter = tPlateMin;
             if (double.IsNaN(tPlateMin))
             {
@@ -561,7 +557,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                 MessageLogReplaceName("ERROR", "ds", "PintleSolid_dp");
                 MessageLogReplaceName("ERROR", "SH", "PintleSolid_SH");
             }
-            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_5_t(1, hornOrSemiSpade, PintleSolid_Opening, Solid_plate_tPintle.ValueInMillimeter, ref tWeb, ref tSidePlate, ref err, messageLog);
+            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_5_3_5_t(1, hornOrSemiSpade, PintleSolid_Opening, Solid_plate_tPintle.ValueInMillimeter, out tWeb, out tSidePlate, out err, messageLog);
             BCS_MinThickWeb.ValueInMillimeter = tWeb;
             BCS_MinThickSidePlate.ValueInMillimeter = tSidePlate;
             if (double.IsNaN(tWeb))
@@ -662,7 +658,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_4_1_1(iMode, StockREH, 10d, Mtrd, out dt, out err, messageLog);
             // The coupling diameter combines the torsion-only diameter with the bending moment.
             // 4.1.1 must run first, because its dt is the input here.
-            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_4_1_2_dc(iMode, dt, mb, Mtrd, ref dc, ref err, messageLog);
+            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_4_1_2_dc(iMode, dt, mb, Mtrd, out dc, out err, messageLog);
             oMb = mb;
             odc = dc;
         }

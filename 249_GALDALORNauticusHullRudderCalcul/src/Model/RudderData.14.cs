@@ -2,8 +2,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model {
     using System.Xml.Serialization;
     using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
     using System;
-    using GALDALOR.Nauticus.RuleInprocService.Rules;
-    using GALDALOR.Nauticus.RuleInprocService.GlobalStrengthRules;
     using RuleBase = GALDALOR.Nauticus.RuleInprocService.RuleBase;
 
     /// <summary>
@@ -139,7 +137,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model {
             double rEL2, MSfReH, dX1 = 0;
             int dErrorCode;
             RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_4_1_1(1, StockPintleREH0, 10, Mtrd, out rEL2, out dErrorCode, messageLog);
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_4_1_2_dc(1, rEL2, FlangeMb, Mtrd, ref dX1, ref dErrorCode, messageLog);
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_4_1_2_dc(1, rEL2, FlangeMb, Mtrd, out dX1, out dErrorCode, messageLog);
 
             MSfReH = FlangeDs.ValueInMillimeter;
             int nMin = 0;
@@ -147,22 +145,22 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model {
             double sigmAComb = 0;
             double dOut = 0;
             double MSfBT = 0;
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_2_1_db(1, MSfReH, BoltsK, StockShaftK, FlangeN, FlangeE.ValueInMillimeter, ref nMin, ref dMin, ref sigmAComb, ref dErrorCode, messageLog);
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_2_1_db(1, MSfReH, BoltsK, StockShaftK, FlangeN, FlangeE.ValueInMillimeter, out nMin, out dMin, out sigmAComb, out dErrorCode, messageLog);
             BoltsNMin = nMin; BoltsDMin = dMin;
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_2_4(1, dMin, ref dOut, ref dErrorCode, messageLog);
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_2_4(1, dMin, out dOut, out dErrorCode, messageLog);
             BoltsOutsideWidthMin = dOut;
             // The rule reports errors under its own symbols kf and kb. These calls rename those
             // symbols to the input fields the user actually edits.
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_2_2_tf(1, sigmAComb, StockShaftK, BoltsK, ref MSfBT, ref dErrorCode, messageLog); if (dErrorCode >0) MessageLogReplaceName("ERROR", "kf", "StockShaftK"); if (dErrorCode >0) MessageLogReplaceName("ERROR", "kb", "BoltsK");
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_2_2_tf(1, sigmAComb, StockShaftK, BoltsK, out MSfBT, out dErrorCode, messageLog); if (dErrorCode >0) MessageLogReplaceName("ERROR", "kf", "StockShaftK"); if (dErrorCode >0) MessageLogReplaceName("ERROR", "kb", "BoltsK");
             // MSfBT is reused by every thickness call, so each result has to be stored before the
             // next call writes to it.
             StockFlangeTMin = MSfBT;
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_2_2_tf(1, sigmAComb, FlangeK, BoltsK, ref MSfBT, ref dErrorCode, messageLog); if (dErrorCode > 0) MessageLogReplaceName("ERROR", "kf", "FlangeK");
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_2_2_tf(1, sigmAComb, FlangeK, BoltsK, out MSfBT, out dErrorCode, messageLog); if (dErrorCode > 0) MessageLogReplaceName("ERROR", "kf", "FlangeK");
             RudderFlangeTMin = MSfBT;
             double facRho = 0, facRhoRudder = 0;
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_2_3_tf(1, StockShaftK, FlangeMb, FlangeA.ValueInMillimeter, FlangeD.ValueInMillimeter, FlangeFilletStock.ValueInMillimeter, ref facRho, ref MSfBT, ref dErrorCode, messageLog); if (dErrorCode > 0) MessageLogReplaceName("ERROR", "kf", "StockShaftK");
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_2_3_tf(1, StockShaftK, FlangeMb, FlangeA.ValueInMillimeter, FlangeD.ValueInMillimeter, FlangeFilletStock.ValueInMillimeter, out facRho, out MSfBT, out dErrorCode, messageLog); if (dErrorCode > 0) MessageLogReplaceName("ERROR", "kf", "StockShaftK");
             StockFlangeRootTMin = MSfBT; FilletStockRfMin = facRho;
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_2_3_tf(1, FlangeK, FlangeMb, FlangeA.ValueInMillimeter, FlangeDr.ValueInMillimeter, FlangeFilletStock.ValueInMillimeter, ref facRhoRudder, ref MSfBT, ref dErrorCode, messageLog); if (dErrorCode > 0) MessageLogReplaceName("ERROR", "kf", "FlangeK");
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_2_3_tf(1, FlangeK, FlangeMb, FlangeA.ValueInMillimeter, FlangeDr.ValueInMillimeter, FlangeFilletStock.ValueInMillimeter, out facRhoRudder, out MSfBT, out dErrorCode, messageLog); if (dErrorCode > 0) MessageLogReplaceName("ERROR", "kf", "FlangeK");
             RudderFlangeRootTMin = MSfBT; FilletRudderRfMin = facRhoRudder;
             return true;
         }
@@ -189,19 +187,19 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model {
             double dPi = 0;
             // From rule edition 202107 the location-specific bearing force BHorn is used. Older
             // editions use B_.
-            if (GetRuleEdition() >= 202107) RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, BHorn, StockPintleK2, ref dPi, ref dErrorCode, messageLog);
-            else RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, B_, StockPintleK2, ref dPi, ref dErrorCode, messageLog);
+            if (GetRuleEdition() >= 202107) RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, BHorn, StockPintleK2, out dPi, out dErrorCode, messageLog);
+            else RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, B_, StockPintleK2, out dPi, out dErrorCode, messageLog);
             ConeDp2 = dPi;
             string taper = "", taperReq = "";
             // The taper check depends on whether the cone is fitted with oil injection.
             if (ConeOilInjection2) {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_1_Taper(1, true, Do, Du, L, ref taper, ref taperReq, ref dErrorCode, messageLog);
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_1_Taper(1, true, Do, Du, L, out taper, out taperReq, out dErrorCode, messageLog);
             } else {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_1_Taper(1, false, Do, Du, L, ref taper, ref taperReq, ref dErrorCode, messageLog);
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_1_Taper(1, false, Do, Du, L, out taper, out taperReq, out dErrorCode, messageLog);
             }
             ConeTaper2 = taper;
             ConeTaperReq2 = taperReq;
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_5_4(1, 0, Dm, L, 0.15, Mb2, HubREH2, Db, ref sigmaBearing, ref sigmaShearGrip, ref mu_a, ref pAll, ref dErrorCode, messageLog);
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_5_4(1, 0, Dm, L, 0.15, Mb2, HubREH2, Db, out sigmaBearing, out sigmaShearGrip, out mu_a, out pAll, out dErrorCode, messageLog);
             SurfPresAllowed2 = pAll;
             int dErrorCode_OilInjection = 0;
             int dErrorCode_Alternative = 0;
@@ -210,15 +208,15 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model {
             // without oil injection. Older editions use B1_.
             if (GetRuleEdition() >= 202407)
             {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, BHorn, Do, Dm, L, oiy, la, ref req_pR_1, ref dErrorCode_OilInjection, messageLog);
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, BHorn, Do, Dm, L, oiy, la, out req_pR_1, out dErrorCode_OilInjection, messageLog);
             }
             else if (GetRuleEdition() >= 202107)
             {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, BHorn, Do, Dm, L, false, 0, ref req_pR_1, ref dErrorCode_Alternative, messageLog);      //Alternative II
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, BHorn, Do, Dm, L, false, 0, out req_pR_1, out dErrorCode_Alternative, messageLog);      //Alternative II
             }
             else
             {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, B1_, Do, Dm, L, false, 0, ref req_pR_1, ref dErrorCode_None, messageLog);          //Alternative I
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, B1_, Do, Dm, L, false, 0, out req_pR_1, out dErrorCode_None, messageLog);          //Alternative I
             }
 
             SurfPresReq2 = req_pR_1;
@@ -258,36 +256,36 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model {
             Mb1 = ConeMb1;
             double dPi = 0;
             // From rule edition 202107 BStern is used. Older editions use B_.
-            if (GetRuleEdition() >= 202107) RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, BStern, StockPintleK1, ref dPi, ref dErrorCode, messageLog);
-            else RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, B_, StockPintleK1, ref dPi, ref dErrorCode, messageLog);
+            if (GetRuleEdition() >= 202107) RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, BStern, StockPintleK1, out dPi, out dErrorCode, messageLog);
+            else RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, B_, StockPintleK1, out dPi, out dErrorCode, messageLog);
             ConeDp1 = dPi;
             string taper = "", taperReq = "";
             if (ConeOilInjection1)
             {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_1_Taper(1, true, Do, Du, L, ref taper, ref taperReq, ref dErrorCode, messageLog);
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_1_Taper(1, true, Do, Du, L, out taper, out taperReq, out dErrorCode, messageLog);
             }
             else
             {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_1_Taper(1, false, Do, Du, L, ref taper, ref taperReq, ref dErrorCode, messageLog);
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_1_Taper(1, false, Do, Du, L, out taper, out taperReq, out dErrorCode, messageLog);
             }
             ConeTaper1 = taper;
             ConeTaperReq1 = taperReq;
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_5_4(1, 0, Dm, L, ConeMomCoeff1, Mb1, HubREH1, Db, ref sigmaBearing, ref sigmaShearGrip, ref mu_a, ref pAll, ref dErrorCode, messageLog);
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_5_4(1, 0, Dm, L, ConeMomCoeff1, Mb1, HubREH1, Db, out sigmaBearing, out sigmaShearGrip, out mu_a, out pAll, out dErrorCode, messageLog);
             SurfPresAllowed1 = pAll;
             int dErrorCode_OilInjection = 0;
             int dErrorCode_Alternative = 0;
             int dErrorCode_None = 0;
             if (GetRuleEdition() >= 202407)
             {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, BStern, Do, Dm, L, oiy, la, ref req_pR_1, ref dErrorCode_OilInjection, messageLog);
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, BStern, Do, Dm, L, oiy, la, out req_pR_1, out dErrorCode_OilInjection, messageLog);
             }
             else if (GetRuleEdition() >= 202107)
             {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, BStern, Do, Dm, L, false, 0, ref req_pR_1, ref dErrorCode_Alternative, messageLog);      //Alternative II
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, BStern, Do, Dm, L, false, 0, out req_pR_1, out dErrorCode_Alternative, messageLog);      //Alternative II
             }
             else
             {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, B1_, Do, Dm, L, false, 0, ref req_pR_1, ref dErrorCode_None, messageLog);          //Alternative I
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, B1_, Do, Dm, L, false, 0, out req_pR_1, out dErrorCode_None, messageLog);          //Alternative I
             }
 
             SurfPresReq1 = req_pR_1;
@@ -321,33 +319,33 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model {
             int dErrorCode=0;
             Mb3 = ConeMb3;
             double dPi = 0;
-            if (GetRuleEdition() >= 202107) RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, BHeel, StockPintleK3, ref dPi, ref dErrorCode, messageLog);
-            else RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, B_, StockPintleK3, ref dPi, ref dErrorCode, messageLog);
+            if (GetRuleEdition() >= 202107) RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, BHeel, StockPintleK3, out dPi, out dErrorCode, messageLog);
+            else RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, B_, StockPintleK3, out dPi, out dErrorCode, messageLog);
             ConeDp3 = dPi;
             string taper = "", taperReq = "";
             if (ConeOilInjection3) {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_1_Taper(1, true, Do, Du, L, ref taper, ref taperReq, ref dErrorCode, messageLog);
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_1_Taper(1, true, Do, Du, L, out taper, out taperReq, out dErrorCode, messageLog);
             } else {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_1_Taper(1, false, Do, Du, L, ref taper, ref taperReq, ref dErrorCode, messageLog);
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_1_Taper(1, false, Do, Du, L, out taper, out taperReq, out dErrorCode, messageLog);
             }
             ConeTaper3 = taper;
             ConeTaperReq3 = taperReq;
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_5_4(1, 0, Dm, L, ConeMomCoeff3, Mb3, HubREH1, Db, ref sigmaBearing, ref sigmaShearGrip, ref mu_a, ref pAll, ref dErrorCode, messageLog);
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_6_5_4(1, 0, Dm, L, ConeMomCoeff3, Mb3, HubREH1, Db, out sigmaBearing, out sigmaShearGrip, out mu_a, out pAll, out dErrorCode, messageLog);
             SurfPresAllowed3 = pAll;
             int dErrorCode_OilInjection = 0;
             int dErrorCode_Alternative = 0;
             int dErrorCode_None = 0;
             if (GetRuleEdition() >= 202407)
             {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, BHeel, Do, Dm, L, oiy, la, ref req_pR_1, ref dErrorCode_OilInjection, messageLog);
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, BHeel, Do, Dm, L, oiy, la, out req_pR_1, out dErrorCode_OilInjection, messageLog);
             }
             else if (GetRuleEdition() >= 202107)
             {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, BHeel, Do, Dm, L, false, 0, ref req_pR_1, ref dErrorCode_Alternative, messageLog);      //Alternative II
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, BHeel, Do, Dm, L, false, 0, out req_pR_1, out dErrorCode_Alternative, messageLog);      //Alternative II
             }
             else
             {
-                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, B1_, Do, Dm, L, false, 0, ref req_pR_1, ref dErrorCode_None, messageLog);          //Alternative I
+                RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_2_2(1, B1_, Do, Dm, L, false, 0, out req_pR_1, out dErrorCode_None, messageLog);          //Alternative I
             }
 
             SurfPresReq3 = req_pR_1;
@@ -433,7 +431,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model {
                 k = 1;
             RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_9_2_1(1, 1, k, out y, out dShear, out dErrorCode, messageLog);
             HornShear = dShear;
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_9_2_3_t(1, ScantLen, k, ref a, ref dErrorCode, messageLog);
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_9_2_3_t(1, ScantLen, k, out a, out dErrorCode, messageLog);
             HornT = a;
 
             // All sections are marked first, and each is cleared once it has been evaluated in the
@@ -536,20 +534,20 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model {
             int dErrorCode=0;
             double t = 0, p = 0, S_Ab = 0;
             double tmin = 0, T_c = 0;
-            GALDALOR.Nauticus.RuleInprocService.RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_8_1_1_tmin(1, ref tmin, ref T_c, ref dErrorCode, messageLog);
-            GALDALOR.Nauticus.RuleInprocService.RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_8_1_2_t(1, iB, tmin, ref t, ref dErrorCode, messageLog);
+            GALDALOR.Nauticus.RuleInprocService.RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_8_1_1_tmin(1, out tmin, out T_c, out dErrorCode, messageLog);
+            GALDALOR.Nauticus.RuleInprocService.RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_8_1_2_t(1, iB, tmin, out t, out dErrorCode, messageLog);
             otv = t;
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_8_4_1_tclear(1, idb, ref p, ref dErrorCode, messageLog);
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_8_4_1_tclear(1, idb, out p, out dErrorCode, messageLog);
             otclear = p;
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_8_2_1_Ab(1, iF, iPm, ref S_Ab, ref dErrorCode, messageLog);
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_8_2_1_Ab(1, iF, iPm, out S_Ab, out dErrorCode, messageLog);
             oAb = S_Ab;
             int rudderType;
             double tG = 0;
             rudderType = this.RudderType;
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_8_3_2_tgr(1, rudderType, iF,ik , ref tG, ref dErrorCode, messageLog);
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_8_3_2_tgr(1, rudderType, iF,ik , out tG, out dErrorCode, messageLog);
             otgr = tG;
             double ikpx = 0;
-            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, iB, ikp, ref ikpx, ref dErrorCode, messageLog);
+            RuleBase.OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_7_1_1(1, iB, ikp, out ikpx, out dErrorCode, messageLog);
             odp = ikpx;
             return true;
         }

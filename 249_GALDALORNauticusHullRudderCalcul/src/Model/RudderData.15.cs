@@ -1,20 +1,8 @@
-using AngelsLadder;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Contribution;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Domain;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Properties;
 using GALDALOR.Nauticus.RuleInprocService.RuleBase;
-using GALDALOR.Nauticus.Utility.Common;
-using GALDALOR.RuleCalculationsService.Enums;
-using GALDALOR.RuleCalculationsService.ErrorMessage.ErrorLogger;
-using GALDALOR.RuleCalculationsService.EscapeRoute;
-using GALDALOR.RuleCalculationsService.RuleCalculations;
-using GALDALOR.RuleCalculationsService.Rules.PtIIChapter2.Section1.BowBow;
-using GALDALOR.RuleCalculationsService.Sigma;
-using GALDALOR.RuleCalculationsService.Sigma.SigmaTableParsers;
-using GALDALOR.RuleCalculationsService.TableUtility;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
@@ -107,7 +95,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             int iValue = 0;
             // The leading 1 and the 10.0 are passed unchanged to the rule routine. iValue is
             // passed by ref and may be updated there.
-            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_4_2_1(1, ShaftREH, 10.0, CrMax, a, b, l, out thick, out diameter, ref iValue, messageLog);
+            OBBEBEXRudderRuleBase.OBBEBEX_Pt3_Ch14_Sec1_4_2_1(1, ShaftREH, 10.0, CrMax, a, b, l, out thick, out diameter, out iValue, messageLog);
 
             // Any result at or above 1E+99 is treated as "no result" and stored as NaN, so it
             // shows as not a number rather than as a huge dimension. A thick of 1E+100 becomes

@@ -4,15 +4,8 @@ using System.Linq;
 using System.Xml.Serialization;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.Service.Serializers;
-using GALDALOR.Commons.Plugin.Service.Tools;
-using GALDALOR.Commons.Serialization;
 using GALDALOR.Nauticus.Commons;
-using GALDALOR.Nauticus.Commons.PresentationCore.PlugIn;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers.Rudder;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model.CSIS;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Principles.Rudder;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.RuleModel._202107_1_July_2021;
+using static GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers.Rudder;
 
 namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
 {
@@ -20,7 +13,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
     ///     The rudder data class.
     /// </summary>
     /// <inheritdoc />
-    public partial class RudderData : GenericDataBaseModel.GenericDataBaseModel
+    public partial class RudderData : GALDALOR.Commons.GenericDataControl.GenericDataBaseModel.GenericDataBaseModel
     {
         /// <summary>
         /// The chart and plot file names are XmlIgnore, so they are never saved and come back empty
@@ -534,17 +527,17 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                 switch (this.RudderTypeEnum)
                 {
                     case ERudderType.BalancedWithShaft:
-                        return RudderCalculationsPlugin.Properties.Resources.RudderType_BalanceWithShaft;
+                        return Properties.Resources.RudderType_BalanceWithShaft;
                     case ERudderType.BalancedWithSternPintle:
-                        return RudderCalculationsPlugin.Properties.Resources.RudderType_SternPintle;
+                        return Properties.Resources.RudderType_SternPintle;
                     case ERudderType.SemiSpade:
-                        return RudderCalculationsPlugin.Properties.Resources.RudderType_SemiSpade;
+                        return Properties.Resources.RudderType_SemiSpade;
                     case ERudderType.Spade:
-                        return RudderCalculationsPlugin.Properties.Resources.RudderType_Spade;
+                        return Properties.Resources.RudderType_Spade;
                     case ERudderType.TrunkExtended:
-                        return RudderCalculationsPlugin.Properties.Resources.RudderType_TrunkExtended;
+                        return Properties.Resources.RudderType_TrunkExtended;
                     case ERudderType.BalancedWithHeel:
-                        return RudderCalculationsPlugin.Properties.Resources.RudderType_HeelPintle;
+                        return Properties.Resources.RudderType_HeelPintle;
                     default:
                         return null;
                 }

@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers.RudderProfile;
+using static GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers.RudderProfile;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Properties;
 using Microsoft.VisualBasic;
 using ERudderProfileType = GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers.RudderProfile.ERudderProfileType;

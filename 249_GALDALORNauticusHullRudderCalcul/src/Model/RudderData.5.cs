@@ -13,7 +13,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         /// The three SpsOptionTag setters pass a property selector to SetValue, unlike the rest of
         /// the class. Keep that overload if the notice depends on the name it yields.
         /// </summary>
-        int _spsOptionTag0;
         public int SpsOptionTag0
         {
             get { return _spsOptionTag0; }
@@ -27,7 +26,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        int _spsOptionTag1;
         public int SpsOptionTag1
         {
             get { return _spsOptionTag1; }
@@ -38,7 +36,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        int _spsOptionTag2;
         public int SpsOptionTag2
         {
             get { return _spsOptionTag2; }
@@ -54,7 +51,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         /// Writing NaN over NaN, or -0.0 over 0.0, therefore leaves the stored value as it is and
         /// raises no notice.
         /// </summary>
-        double _webF1;
         public double WebF1
         {
             get { return _webF1; }
@@ -69,7 +65,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         /// The string setters compare with ==, which compares content. A null value and an empty
         /// string count as different, so switching between them still goes through SetValue.
         /// </summary>
-        string _webYield;
         public string WebYield
         {
             get { return _webYield; }
@@ -80,7 +75,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        string _webOption;
         public string WebOption
         {
             get { return _webOption; }
@@ -91,7 +85,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        int _webOptionTag;
         public int WebOptionTag
         {
             get { return _webOptionTag; }
@@ -102,7 +95,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        bool _webplatesOk2Print;
         public bool WebplatesOk2Print
         {
             get { return _webplatesOk2Print; }
@@ -117,7 +109,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         /// The section count is a long, unlike the int option tags. Any binding or conversion must
         /// accept a 64-bit value.
         /// </summary>
-        long _webplatesNoSections;
         public long WebplatesNoSections
         {
             get { return _webplatesNoSections; }
@@ -134,7 +125,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
 
         #region Stock Tab
 
-        double _coneStockF1;
         public double ConeStockF1
         {
             get { return _coneStockF1; }
@@ -145,7 +135,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        string _coneStockYield;
         public string ConeStockYield
         {
             get { return _coneStockYield; }
@@ -156,7 +145,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        string _coneStockOption;
         public string ConeStockOption
         {
             get { return _coneStockOption; }
@@ -167,7 +155,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        int _coneStockOptionTag;
         public int ConeStockOptionTag
         {
             get { return _coneStockOptionTag; }
@@ -178,7 +165,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneStockE;
         public double ConeStockE
         {
             get { return _coneStockE; }
@@ -189,7 +175,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneStockPoisson;
         public double ConeStockPoisson
         {
             get { return _coneStockPoisson; }
@@ -200,7 +185,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneStockRough;
         public double ConeStockRough
         {
             get { return _coneStockRough; }
@@ -213,7 +197,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         #endregion
         #region Hub0 Tab
 
-        double _coneHubE0;
         public double ConeHubE0
         {
             get { return _coneHubE0; }
@@ -224,7 +207,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneHubPoisson0;
         public double ConeHubPoisson0
         {
             get { return _coneHubPoisson0; }
@@ -235,7 +217,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneHubRough0;
         public double ConeHubRough0
         {
             get { return _coneHubRough0; }
@@ -246,7 +227,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _hubK1;
         public double HubK1
         {
             get { return _hubK1; }
@@ -257,7 +237,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        string _hubYield1;
         public string HubYield1
         {
             get { return _hubYield1; }
@@ -268,7 +247,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        string _hubOption1;
         public string HubOption1
         {
             get { return _hubOption1; }
@@ -279,7 +257,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        int _hubOptionTag1;
         public int HubOptionTag1
         {
             get { return _hubOptionTag1; }
@@ -293,7 +270,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         #endregion
         #region Hub1 Tab
 
-        double _coneHubE1;
         public double ConeHubE1
         {
             get { return _coneHubE1; }
@@ -304,7 +280,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneHubPoisson1;
         public double ConeHubPoisson1
         {
             get { return _coneHubPoisson1; }
@@ -315,7 +290,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneHubRough1;
         public double ConeHubRough1
         {
             get { return _coneHubRough1; }
@@ -326,7 +300,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneKeyK1;
         public double ConeKeyK1
         {
             get { return _coneKeyK1; }
@@ -337,7 +310,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        string _coneKeyYield1;
         public string ConeKeyYield1
         {
             get { return _coneKeyYield1; }
@@ -348,7 +320,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        string _coneKeyOption1;
         public string ConeKeyOption1
         {
             get { return _coneKeyOption1; }
@@ -359,7 +330,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        int _coneKeyOptionTag1;
         public int ConeKeyOptionTag1
         {
             get { return _coneKeyOptionTag1; }
@@ -370,7 +340,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        bool _coneKeyed1;
         public bool ConeKeyed1
         {
             get { return _coneKeyed1; }
@@ -424,7 +393,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             set { HubD1.Expression = value; }
         }
 
-        double _coneTdes0;
         public double ConeTdes0
         {
             get { return _coneTdes0; }
@@ -435,7 +403,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneTw0;
         public double ConeTw0
         {
             get { return _coneTw0; }
@@ -446,7 +413,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneTdes1;
         public double ConeTdes1
         {
             get { return _coneTdes1; }
@@ -457,7 +423,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneTw1;
         public double ConeTw1
         {
             get { return _coneTw1; }
@@ -468,7 +433,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneMomCoeff1;
         public double ConeMomCoeff1
         {
             get { return _coneMomCoeff1; }
@@ -479,7 +443,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _conePullCoeff1;
         public double ConePullCoeff1
         {
             get { return _conePullCoeff1; }
@@ -490,7 +453,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneTorque1;
         public double ConeTorque1
         {
             get { return _coneTorque1; }
@@ -501,7 +463,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        int _coneTorqueOpt1;
         public int ConeTorqueOpt1
         {
             get { return _coneTorqueOpt1; }
@@ -521,7 +482,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             set { PintleLa1.Expression = value; }
         }
 
-        double _coneMb1;
         public double ConeMb1
         {
             get { return _coneMb1; }
@@ -532,7 +492,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneMb3;
         public double ConeMb3
         {
             get { return _coneMb3; }
@@ -543,7 +502,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        int _coneMbOpt1;
         public int ConeMbOpt1
         {
             get { return _coneMbOpt1; }
@@ -556,7 +514,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         #endregion
         #region Cone2 Tab
 
-        double _coneHubE2;
         public double ConeHubE2
         {
             get { return _coneHubE2; }
@@ -567,7 +524,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneHubE3;
         public double ConeHubE3
         {
             get { return _coneHubE3; }
@@ -578,7 +534,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneHubPoisson2;
         public double ConeHubPoisson2
         {
             get { return _coneHubPoisson2; }
@@ -589,7 +544,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneHubPoisson3;
         public double ConeHubPoisson3
         {
             get { return _coneHubPoisson3; }
@@ -600,7 +554,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneHubRough2;
         public double ConeHubRough2
         {
             get { return _coneHubRough2; }
@@ -611,7 +564,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneHubRough3;
         public double ConeHubRough3
         {
             get { return _coneHubRough3; }
@@ -631,7 +583,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             set { ConeDi3.Expression = value; }
         }
 
-        double _coneTdes2;
         public double ConeTdes2
         {
             get { return _coneTdes2; }
@@ -642,7 +593,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneTw2;
         public double ConeTw2
         {
             get { return _coneTw2; }
@@ -653,7 +603,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneTdes3;
         public double ConeTdes3
         {
             get { return _coneTdes3; }
@@ -664,7 +613,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _coneTw3;
         public double ConeTw3
         {
             get { return _coneTw3; }
@@ -675,7 +623,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        int _coneTorqueOpt3;
         public int ConeTorqueOpt3
         {
             get { return _coneTorqueOpt3; }
@@ -695,7 +642,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             set { PintleLa3.Expression = value; }
         }
 
-        int _coneMbOpt3;
         public int ConeMbOpt3
         {
             get { return _coneMbOpt3; }
@@ -707,7 +653,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         }
         #endregion
         #region Add1
-        bool _coneOk2Print2;
         public bool ConeOk2Print2
         {
             get { return _coneOk2Print2; }
@@ -719,7 +664,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         }
         #endregion
         #region Add2
-        bool _coneOk2Print3;
         public bool ConeOk2Print3
         {
             get { return _coneOk2Print3; }
@@ -731,7 +675,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         }
         #endregion
         #region Summary
-        bool _coneOk2Print0;
         public bool ConeOk2Print0
         {
             get { return _coneOk2Print0; }
@@ -742,7 +685,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        bool _coneOk2Print1;
         public bool ConeOk2Print1
         {
             get { return _coneOk2Print1; }
@@ -753,7 +695,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        bool _pintOk2Print;
         public bool PintOk2Print
         {
             get { return _pintOk2Print; }
@@ -768,7 +709,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
 
 
         #region Parameters
-        double _mTRBasis;
         public double MTRBasis
         {
             get { return _mTRBasis; }
@@ -779,7 +719,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        bool _oilInjection0;
         public bool OilInjection0
         {
             get { return _oilInjection0; }
@@ -789,7 +728,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                 SetValue(ref _oilInjection0, value);
             }
         }
-        bool _oilInjection2;
         public bool OilInjection2
         {
             get { return _oilInjection2; }
@@ -800,7 +738,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        bool _oilInjection1;
         public bool OilInjection1
         {
             get { return _oilInjection1; }
@@ -811,7 +748,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _L10;
         public double L10
         {
             get { return _L10; }
@@ -822,7 +758,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _L20;
         public double L20
         {
             get { return _L20; }
@@ -833,7 +768,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _PR10;
         public double PR10
         {
             get { return _PR10; }
@@ -844,7 +778,6 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             }
         }
 
-        double _PR20;
         public double PR20
         {
             get { return _PR20; }
@@ -879,13 +812,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         /// <summary>
         /// The property list is derived data. It is filled only by GeneratePropertyList.
         /// </summary>
-        private GALDALOR.Commons.ModelCore.ObservableList<RudderDataElement> _rudderPropertyList;
         /// <summary>
         /// XmlIgnore keeps the list out of the serialized data. After loading, the list stays as it
         /// was until GeneratePropertyList is called.
         /// </summary>
         [XmlIgnore]
-        public GALDALOR.Commons.ModelCore.ObservableList<RudderDataElement> RudderPropertyList
+        public GALDALOR.Sesam.Commons.ApplicationCore.ObservableList<RudderDataElement> RudderPropertyList
         {
             get { return _rudderPropertyList; }
             set { _rudderPropertyList = value; }
@@ -903,7 +835,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             if (_rudderPropertyList != null)
                 _rudderPropertyList.Clear();
             else
-                _rudderPropertyList = new GALDALOR.Commons.ModelCore.ObservableList<RudderDataElement>();
+                _rudderPropertyList = new GALDALOR.Sesam.Commons.ApplicationCore.ObservableList<RudderDataElement>();
 
             // NonPublic widens the scan to non-public instance properties of this class. Inherited
             // public properties are returned as well. Any property added later is picked up
@@ -947,7 +879,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         /// </summary>
         public void DumpRudderData()
         {
-            foreach (string Entry in RudderDataDump(useLongColonNames: true))
+            foreach (string Entry in RudderDataDump(true))
                 System.Console.WriteLine(Entry);
         }
     }

@@ -16,11 +16,7 @@ using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 
 using System.Xml.Serialization;
 
-using GALDALOR.Nauticus.RuleCalculationsInprocService.Interfaces;
-using GALDALOR.Nauticus.RuleCalculationsInprocService.Implementation;
 
-using GALDALOR.Commons.Plugin.Service.Model.ExpressionParsers;
-using GALDALOR.Nauticus.Hull.HullModel.Enums;
 using static GALDALOR.Commons.GenericDataControl.DataEntry;
 
 namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
@@ -88,11 +84,11 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                                 // Only string, LengthParameter and bool get an explicit property
                                 // type; other values keep the DataEntry default.
                                 if (oval is string)
-                                    dataEntry10.PropertyType = EPropertyType.String;
+                                    dataEntry10.PropertyType = EPropertyType.Text;
                                 else if (oval is LengthParameter)
                                     dataEntry10.PropertyType = EPropertyType.LengthParameter;
                                 else if (oval is bool)
-                                    dataEntry10.PropertyType = EPropertyType.Bool;
+                                    dataEntry10.PropertyType = EPropertyType.Boolean;
 
                                 string tableLine = PropertyNameWithKeyAndIndexer + "|" + dataEntry10.Caption?.ToString() + "|" + dataEntry10.Symbol?.ToString() + "|";
                                 tableLine += GenericBaseViewModel<RudderBaseModel>.GetDataEntryValue(dataEntry10, TableRecord) + "|";
@@ -435,7 +431,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                    throw new NullReferenceException("Workspace not found.");
                }
 
-               var LoadedshipData = workspace.Children.OfType<ShipData>().FirstOrDefault();
+               var LoadedshipData = workspace.Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
 
 
                if(LoadedshipData == null)
@@ -444,7 +440,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                 // Defaults to "none" so the ice class is defined even when no CSIS data is loaded.
                 IceStrengthening = "none";
 
-               ShipData shipData = GetShipData();
+               ShipData.Plugin.Model.ShipData shipData = GetShipData();
                 if (shipData.CsisShipData != null)
                 {
                     IceStrengthening = shipData.CsisShipData.CVesselClassNotationsAttr.mIceCode.ToString();

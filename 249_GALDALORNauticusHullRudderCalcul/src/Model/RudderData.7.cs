@@ -1,5 +1,5 @@
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers.Rudder;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers.RudderArrangement;
+using static GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers.Rudder;
+using static GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers.RudderArrangement;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Properties;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.ModelCore;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Properties;
 

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Properties;
-using GALDALOR.Nauticus.Rul.Help;
 
 namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
 {

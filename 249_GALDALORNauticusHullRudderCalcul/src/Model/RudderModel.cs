@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.History;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.ModelCore;
 

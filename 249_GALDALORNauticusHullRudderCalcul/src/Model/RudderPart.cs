@@ -557,12 +557,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             {
                 if (deletedObjects != null && deletedObjects.Count > 0)
                 {
-                    eventa.Publish(new WorkspaceChanged(WorkspaceChangeAction.Delete, ws,
+                    eventa.Publish(new WorkspaceChanged(WorkspaceChangeAction.Removed, ws,
                         null, deletedObjects));
                 }
                 else
                 {
-                    eventa.Publish(new WorkspaceChanged(WorkspaceChangeAction.Delete, ws));
+                    eventa.Publish(new WorkspaceChanged(WorkspaceChangeAction.Removed, ws));
                 }
             }
         }
@@ -673,7 +673,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         /// Explicit implementation, so the interface exposes only a setter that forwards to
         /// ScriptableName.
         /// </summary>
-        string IWorkspaceItem.ScriptableName { set { ScriptableName = value; } }
+        string IWorkspaceItem.ScriptableName { get { return ScriptableName; } set { ScriptableName = value; } }
+
+        /// <summary>Nothing to prepare: the part's data is built by the New command or read by Open.</summary>
+        void IWorkspaceItem.Initialize()
+        {
+        }
     }
 
 

@@ -7,9 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Shapes;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.Helpers;
-using GALDALOR.Commons.GenericDataControl.ModelBinders;
-using GALDALOR.Commons.Undo;
-using GALDALOR.Commons.Plugin.Application;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers;
@@ -131,14 +128,14 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.VForward" ) {
-        PropertyType = DataEntry.EPropertyType.Speed ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         AutoPropertyChangeRefresh = "true"
       };
 
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.VAstern" ) {
-        PropertyType = DataEntry.EPropertyType.Speed ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         AutoPropertyChangeRefresh = "true"
       };
       itemGroup.ItemsCollection.Add( dataEntry );
@@ -150,13 +147,13 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.VForwardApplied" ) {
-        PropertyType = DataEntry.EPropertyType.Speed ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         IsReadOnly = "true" ,
       };
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.VAsternApplied" ) {
-        PropertyType = DataEntry.EPropertyType.Speed ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         IsReadOnly = "true" ,
       };
       itemGroup.ItemsCollection.Add( dataEntry );
@@ -167,32 +164,32 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
         ComboBoxSelectedValuePath = "Name" ,
         ComboBoxDisplayMemberPath = "Name" ,
         Tooltip = "RudderProfile.Image" ,
-        TooltipKind = DataEntry.ETooltipKind.Image ,
+        TooltipKind = DataEntry.ETooltipKind.ImageBinding ,
         AutoPropertyChangeRefresh = "ProfileType"
       };
 
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.AlfaFwd" ) {
-        PropertyType = DataEntry.EPropertyType.Speed ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         AutoPropertyChangeRefresh = "true"
       };
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.AlfaAft" ) {
-        PropertyType = DataEntry.EPropertyType.Speed ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         AutoPropertyChangeRefresh = "true"
       };
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.K2AftHighLiftRule" , "" , new DataEntryBindingArgs( "RudderData.K2AftHighLiftRuleCaption" , "" ) ) {
-        PropertyType = DataEntry.EPropertyType.Speed ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         IsReadOnly = "true" ,
       };
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.K2AftHighLift" ) {
-        PropertyType = DataEntry.EPropertyType.Speed ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         IsEnabled = "RudderData.K2HighLiftEnabled" ,
         AutoPropertyChangeRefresh = "true" ,
         IsVisible = "RudderData.IsNot202107"
@@ -238,7 +235,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
       // Reportable is read once at build time, whereas IsEnabled stays bound. A change to the
       // enabled state shows up in reports only after the list is rebuilt.
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.Hu" ) {
-        PropertyType = DataEntry.EPropertyType.Float ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         IsEnabled = "RudderData.HuEnabled" ,
         Reportable = RudderData.HuEnabled ,
         AutoPropertyChangeRefresh = "true"
@@ -246,7 +243,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.Hn" ) {
-        PropertyType = DataEntry.EPropertyType.Float ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         IsEnabled = "RudderData.HnEnabled" ,
         Reportable = RudderData.HnEnabled ,
         AutoPropertyChangeRefresh = "true"
@@ -254,7 +251,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.Hc" ) {
-        PropertyType = DataEntry.EPropertyType.Float ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         IsEnabled = "RudderData.HcEnabled" ,
         Reportable = RudderData.HcEnabled ,
         AutoPropertyChangeRefresh = "true"
@@ -262,7 +259,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.Hs" ) {
-        PropertyType = DataEntry.EPropertyType.Float ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         IsEnabled = "RudderData.HsEnabled" ,
         Reportable = RudderData.HsEnabled ,
         AutoPropertyChangeRefresh = "true"
@@ -270,7 +267,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.Hh" ) {
-        PropertyType = DataEntry.EPropertyType.Float ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         IsEnabled = "RudderData.HhEnabled" ,
         Reportable = RudderData.HhEnabled ,
         AutoPropertyChangeRefresh = "true"
@@ -278,7 +275,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderData.Hd" ) {
-        PropertyType = DataEntry.EPropertyType.Float ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         IsEnabled = "RudderData.HdEnabled" ,
         Reportable = RudderData.HdEnabled ,
         AutoPropertyChangeRefresh = "true"
@@ -306,19 +303,19 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderX" ) {
-        PropertyType = DataEntry.EPropertyType.Float ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         TableColumnWidth = 120
       };
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "RudderY" ) {
-        PropertyType = DataEntry.EPropertyType.Float ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         TableColumnWidth = 120
       };
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "Corner.Value" ) {
-        PropertyType = DataEntry.EPropertyType.Check ,
+        PropertyType = DataEntry.EPropertyType.Boolean ,
         TableColumnWidth = 100
       };
       itemGroup.ItemsCollection.Add( dataEntry );
@@ -334,13 +331,13 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "HornX" ) {
-        PropertyType = DataEntry.EPropertyType.Float ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         TableColumnWidth = 120
       };
       itemGroup.ItemsCollection.Add( dataEntry );
 
       dataEntry = new DataEntry( Resources.ResourceManager , "HornY" ) {
-        PropertyType = DataEntry.EPropertyType.Float ,
+        PropertyType = DataEntry.EPropertyType.Numeric ,
         TableColumnWidth = 120
       };
       itemGroup.ItemsCollection.Add( dataEntry );
@@ -668,12 +665,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
           // starting colour.
           lines[ii].MouseEnter += ( object sender , System.Windows.Input.MouseEventArgs args ) => {
             if ( sender is Line line ) {
-              line.Stroke = ( line.Stroke as SolidColorBrush ).InvertColor( );
+              line.Stroke = GALDALOR.Nauticus.Commons.PresentationCore.Utils.ColorExtensions.InvertColor(line.Stroke as SolidColorBrush);
             }
           };
           lines[ii].MouseLeave += ( object sender , System.Windows.Input.MouseEventArgs args ) => {
             if ( sender is Line line ) {
-              line.Stroke = ( line.Stroke as SolidColorBrush ).InvertColor( );
+              line.Stroke = GALDALOR.Nauticus.Commons.PresentationCore.Utils.ColorExtensions.InvertColor(line.Stroke as SolidColorBrush);
             }
           };
           if ( ii > 0 ) {
@@ -705,12 +702,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
             };
             cornerPoint.MouseEnter += ( object sender , System.Windows.Input.MouseEventArgs args ) => {
               if ( sender is Path path ) {
-                path.Stroke = ( path.Stroke as SolidColorBrush ).InvertColor( );
+                path.Stroke = GALDALOR.Nauticus.Commons.PresentationCore.Utils.ColorExtensions.InvertColor(path.Stroke as SolidColorBrush);
               }
             };
             cornerPoint.MouseLeave += ( object sender , System.Windows.Input.MouseEventArgs args ) => {
               if ( sender is Path path ) {
-                path.Stroke = ( path.Stroke as SolidColorBrush ).InvertColor( );
+                path.Stroke = GALDALOR.Nauticus.Commons.PresentationCore.Utils.ColorExtensions.InvertColor(path.Stroke as SolidColorBrush);
               }
             };
             // Clicking a marker selects its table row. The SelectedGeoEntry change then reaches
@@ -755,12 +752,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels {
             };
             lines[ii].MouseEnter += ( object sender , System.Windows.Input.MouseEventArgs args ) => {
               if ( sender is Line line ) {
-                line.Stroke = ( line.Stroke as SolidColorBrush ).InvertColor( );
+                line.Stroke = GALDALOR.Nauticus.Commons.PresentationCore.Utils.ColorExtensions.InvertColor(line.Stroke as SolidColorBrush);
               }
             };
             lines[ii].MouseLeave += ( object sender , System.Windows.Input.MouseEventArgs args ) => {
               if ( sender is Line line ) {
-                line.Stroke = ( line.Stroke as SolidColorBrush ).InvertColor( );
+                line.Stroke = GALDALOR.Nauticus.Commons.PresentationCore.Utils.ColorExtensions.InvertColor(line.Stroke as SolidColorBrush);
               }
             };
             if ( ii > 0 ) {

@@ -28,7 +28,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 			}
 		}
 
-		protected override void DoSelectionChanged(Commons.Plugin.Messages.SelectionChanged selMessage)
+		protected override void DoSelectionChanged(GALDALOR.Commons.Plugin.Messages.SelectionChanged selMessage)
 		{
 			// Selections of any other model type are ignored, so this screen keeps showing its
 			// current bearing.
@@ -68,45 +68,45 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
 			// The second binding argument supplies the caption from the model, so the label
 			// follows the value of PintHeelPmCaption instead of a fixed resource.
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.PintHeelPm)}", "",
-				new DataEntryBindingArgs($"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.PintHeelPmCaption)}", ""))
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.PintHeelPm)}", "",
+				new DataEntryBindingArgs($"{nameof(RudderData)}.{nameof(RudderData.PintHeelPmCaption)}", ""))
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				AutoPropertyChangeRefresh = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
 			// Shown only outside the 202107 edition; BHeel below takes the opposite flag, so
 			// exactly one of the two lengths appears at a time.
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.PintHeelP)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.PintHeelP)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				AutoPropertyChangeRefresh = "true",
-				IsVisible = $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.IsNot202107)}"
+				IsVisible = $"{nameof(RudderData)}.{nameof(RudderData.IsNot202107)}"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.B_)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.B_)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true",
-				IsVisible = $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.IsNot202107)}"
+				IsVisible = $"{nameof(RudderData)}.{nameof(RudderData.IsNot202107)}"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
 			// The "_B" suffix selects a separate label resource for the same property name used on
 			// the coupling screen.
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.BHeel)}", "_B")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.BHeel)}", "_B")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true",
-				IsVisible = $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.Is202107)}"
+				IsVisible = $"{nameof(RudderData)}.{nameof(RudderData.Is202107)}"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.PintHeelDb)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.PintHeelDb)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Integer,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				AutoPropertyChangeRefresh = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
@@ -121,9 +121,9 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 			#region Requirements
 			group = new ItemGroup() { GroupHeader = Resources.GH_Requirements };
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.PintHeelReqAb)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.PintHeelReqAb)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
@@ -134,31 +134,31 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.PintHeelReqClearance)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.PintHeelReqClearance)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.PintHeelReqTv)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.PintHeelReqTv)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.PintHeelReqTgr)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.PintHeelReqTgr)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.PintHeelDp)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.PintHeelDp)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
@@ -171,12 +171,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 			{
 				GroupHeader = Resources.GH_RuleInfo,
 				Reportable = false,
-				IsVisible = $"{nameof(RudderData)}.{nameof(HeelPintleBearingModel.DisplayRuleInfo)}"
+				IsVisible = $"{nameof(RudderData)}.{nameof(RudderData.DisplayRuleInfo)}"
 			};
 
 			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.RuleMessages)}")
 			{
-				PropertyType = DataEntry.EPropertyType.RuleMessage,
+				PropertyType = DataEntry.EPropertyType.Notice,
 				IsReadOnly = "true",
 			};
 			group.ItemsCollection.Add(dataEntry);

@@ -32,7 +32,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 		{
 		}
 
-		protected override void DoSelectionChanged(Commons.Plugin.Messages.SelectionChanged selMessage)
+		protected override void DoSelectionChanged(GALDALOR.Commons.Plugin.Messages.SelectionChanged selMessage)
 		{
 			if (selMessage.Selected is HeelPintleCouplingModel)
 			{
@@ -58,7 +58,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
 			ItemGroup group = new ItemGroup() { GroupHeader = Resources.GH_Connection };
 
-			DataEntry dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.ConeOilInjection3)}")
+			DataEntry dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.ConeOilInjection3)}")
 			{
 				PropertyType = DataEntry.EPropertyType.Boolean,
 				AutoPropertyChangeRefresh = "true"
@@ -79,56 +79,56 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 			// fields.
 			group.ItemsCollectionRight.Add(new DataEntry { Image = "ConeCouplingImage" });
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.ConeDo3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.ConeDo3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Integer,
+				PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.ConeDm3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.ConeDm3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Integer,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				AutoPropertyChangeRefresh = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.ConeDu3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.ConeDu3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Integer,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				AutoPropertyChangeRefresh = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.ConeL3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.ConeL3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Integer,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				AutoPropertyChangeRefresh = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.HubD3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.HubD3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Integer,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				AutoPropertyChangeRefresh = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
 			// Unlike the other geometry inputs, changing Slugdg3 does not trigger an automatic
 			// refresh.
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.Slugdg3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.Slugdg3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Integer,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 			};
 			group.ItemsCollection.Add(dataEntry);
 
 			// Shown only for the 202407 edition and enabled only while oil injection is on, so
 			// both conditions must hold before the field can be edited.
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.PintleLa3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.PintleLa3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Integer,
+				PropertyType = DataEntry.EPropertyType.Numeric,
                 IsEnabled = nameof(PintleLa3Enabled),
-                IsVisible = $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.Is202407)}",
+                IsVisible = $"{nameof(RudderData)}.{nameof(RudderData.Is202407)}",
 				AutoPropertyChangeRefresh = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
@@ -141,48 +141,48 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
 			// B_ and B1_ show only outside the 202107 edition; within it BHeel replaces them with
 			// the "_B1" label.
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.B_)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.B_)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true",
-				IsVisible = $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.IsNot202107)}"
+				IsVisible = $"{nameof(RudderData)}.{nameof(RudderData.IsNot202107)}"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.B1_)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.B1_)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true",
-				IsVisible = $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.IsNot202107)}"
+				IsVisible = $"{nameof(RudderData)}.{nameof(RudderData.IsNot202107)}"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.BHeel)}", "_B1")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.BHeel)}", "_B1")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true",
-				IsVisible = $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.Is202107)}"
+				IsVisible = $"{nameof(RudderData)}.{nameof(RudderData.Is202107)}"
 			};
 
             group.ItemsCollection.Add(dataEntry);
 
-            dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.ConeMomCoeff3)}")
+            dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.ConeMomCoeff3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				AutoPropertyChangeRefresh = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.ConeMb3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.ConeMb3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				AutoPropertyChangeRefresh = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.ConePullCoeff3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.ConePullCoeff3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				AutoPropertyChangeRefresh = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
@@ -193,9 +193,9 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
 			group = new ItemGroup() { GroupHeader = Resources.GH_RequirementBasis };
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.Mb3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.Mb3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
@@ -206,16 +206,16 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
 			group = new ItemGroup() { GroupHeader = Resources.GH_GeometryRequirements };
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.ConeTaperReq3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.ConeTaperReq3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Ratio,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.ConeTaper3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.ConeTaper3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Ratio,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
@@ -226,40 +226,40 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
 			group = new ItemGroup() { GroupHeader = Resources.GH_PushUpRequirements };
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.PushUpLengthReq3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.PushUpLengthReq3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.PushUpLengthAllowed3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.PushUpLengthAllowed3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
-				IsReadOnly = "true"
-			};
-
-			group.ItemsCollection.Add(dataEntry);
-
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.SurfPresReq3)}")
-			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.SurfPresAllowed3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.SurfPresReq3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.EstPushForce3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.SurfPresAllowed3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
+				IsReadOnly = "true"
+			};
+
+			group.ItemsCollection.Add(dataEntry);
+
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.EstPushForce3)}")
+			{
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 
@@ -270,23 +270,23 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 			#region sluggingnut
 			group = new ItemGroup { GroupHeader = Resources.GH_SluggingNut };
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.SlugdgReq3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.SlugdgReq3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.SlughnReq3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.SlughnReq3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
 
-			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.SlugdnReq3)}")
+			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.SlugdnReq3)}")
 			{
-				PropertyType = DataEntry.EPropertyType.Double,
+				PropertyType = DataEntry.EPropertyType.Numeric,
 				IsReadOnly = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);
@@ -300,12 +300,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 			{
 				GroupHeader = Resources.GH_RuleInfo,
 				Reportable = false,
-				IsVisible = $"{nameof(RudderData)}.{nameof(HeelPintleCouplingModel.DisplayRuleInfo)}"
+				IsVisible = $"{nameof(RudderData)}.{nameof(RudderData.DisplayRuleInfo)}"
 			};
 
 			dataEntry = new DataEntry(Resources.ResourceManager, $"{nameof(RudderData)}.{nameof(RudderData.RuleMessages)}")
 			{
-				PropertyType = DataEntry.EPropertyType.RuleMessage,
+				PropertyType = DataEntry.EPropertyType.Notice,
 				IsReadOnly = "true"
 			};
 			group.ItemsCollection.Add(dataEntry);

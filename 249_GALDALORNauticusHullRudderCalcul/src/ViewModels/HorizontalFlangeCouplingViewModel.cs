@@ -105,7 +105,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             myItem = new DataEntry(Resources.ResourceManager, "RudderData.FlangeFilletRudder") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
             // Bolt count is entered as an integer while the dimensions around it are numeric.
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.FlangeN") { PropertyType = DataEntry.EPropertyType.Integer, AutoPropertyChangeRefresh = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.FlangeN") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
 
             myItem = new DataEntry(Resources.ResourceManager, "RudderData.FlangeE") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
@@ -113,7 +113,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             myItem = new DataEntry(Resources.ResourceManager, "RudderData.FlangeA") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
             // FlangeMb is an integer input, unlike the numeric flange dimensions around it.
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.FlangeMb") { PropertyType = DataEntry.EPropertyType.Integer, AutoPropertyChangeRefresh = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.FlangeMb") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
 
             myItem = new DataEntry(Resources.ResourceManager, "RudderData.FlangeDs") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
@@ -123,30 +123,30 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             myItemGroup = new ItemGroup() { GroupHeader = Resources.GH_Results };
             // Results are read-only: they are minimum required values produced by the model, never
             // typed in by the user.
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.StockFlangeTMin") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.StockFlangeTMin") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.RudderFlangeTMin") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.RudderFlangeTMin") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.BoltsNMin") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.BoltsNMin") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.BoltsDMin") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.BoltsDMin") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.BoltsOutsideWidthMin") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.BoltsOutsideWidthMin") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.StockFlangeRootTMin") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.StockFlangeRootTMin") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.RudderFlangeRootTMin") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.RudderFlangeRootTMin") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.FilletStockRfMin") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.FilletStockRfMin") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.FilletRudderRfMin") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.FilletRudderRfMin") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
 
             PropertyList.Add(myItemGroup);
 
             //RuleInfo
             myItemGroup = new ItemGroup() { GroupHeader = Resources.GH_RuleInfo, Reportable = false, IsVisible = "RudderData.DisplayRuleInfo" };
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.RuleMessages") { PropertyType = DataEntry.EPropertyType.Messages, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.RuleMessages") { PropertyType = DataEntry.EPropertyType.Notice, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
             PropertyList.Add(myItemGroup);
 

@@ -82,15 +82,15 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             //Ratio Pintle/Horn
             ItemGroup myItemGroup = new ItemGroup() { GroupHeader = Resources.GH_Bearing };
             //criteria PintHornPm
-            DataEntry myItem = new DataEntry( Resources.ResourceManager, "RudderData.PintHornPm", "", new DataEntryBindingArgs( "RudderData.PintHornPmCaption", "") ) { PropertyType = DataEntry.EPropertyType.Integer, AutoPropertyChangeRefresh = "true" };
+            DataEntry myItem = new DataEntry( Resources.ResourceManager, "RudderData.PintHornPm", "", new DataEntryBindingArgs( "RudderData.PintHornPmCaption", "") ) { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
             // Entries flagged with IsNot202107 and Is202107 are never shown together: B_ is shown
             // in one case and BHorn in the other.
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.PintHornP") { PropertyType = DataEntry.EPropertyType.Integer, AutoPropertyChangeRefresh = "true", IsVisible = "RudderData.IsNot202107" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.PintHornP") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true", IsVisible = "RudderData.IsNot202107" };
             myItemGroup.ItemsCollection.Add(myItem);
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.B_") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true", IsVisible = "RudderData.IsNot202107" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.B_") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", IsVisible = "RudderData.IsNot202107" };
             myItemGroup.ItemsCollection.Add(myItem);
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.BHorn", "_B") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true", IsVisible = "RudderData.Is202107" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.BHorn", "_B") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", IsVisible = "RudderData.Is202107" };
             myItemGroup.ItemsCollection.Add(myItem);
             myItem = new DataEntry(Resources.ResourceManager, "RudderData.PintHornDb") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
@@ -104,22 +104,22 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             myItemGroup = new ItemGroup { GroupHeader = Resources.GH_Requirements };
             // The requirements are read-only values worked out by the model from the bearing
             // inputs and materials.
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.PintHornReqAb") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.PintHornReqAb") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
             //bearing note
             myItem = new DataEntry(Resources.ResourceManager, "TX_BearingNote") { PropertyType = DataEntry.EPropertyType.Comment };
             myItemGroup.ItemsCollection.Add(myItem);
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.PintHornReqClearance") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.PintHornReqClearance") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.PintHornReqTv") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.PintHornReqTv") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.PintHornReqTgr") { PropertyType = DataEntry.EPropertyType.Integer, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.PintHornReqTgr") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
             PropertyList.Add(myItemGroup);
 
             //RuleInfo
             myItemGroup = new ItemGroup { GroupHeader = Resources.GH_RuleInfo, Reportable = false, IsVisible = "RudderData.DisplayRuleInfo" };
-            myItem = new DataEntry(Resources.ResourceManager, "RudderData.RuleMessages") { PropertyType = DataEntry.EPropertyType.Messages, IsReadOnly = "true" };
+            myItem = new DataEntry(Resources.ResourceManager, "RudderData.RuleMessages") { PropertyType = DataEntry.EPropertyType.Notice, IsReadOnly = "true" };
             myItemGroup.ItemsCollection.Add(myItem);
             PropertyList.Add(myItemGroup);
 

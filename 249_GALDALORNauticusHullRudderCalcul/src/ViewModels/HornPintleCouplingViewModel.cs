@@ -79,10 +79,10 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 string property = ev.PropertyName;
                 // Property names are matched with nameof on the model, so a renamed model property
                 // still matches here.
-                if (property == nameof(thisModel.ConeKeyK2) ||
-                    property == nameof(thisModel.ConeKeyYield2) ||
-                    property == nameof(thisModel.ConeKeyOption2) ||
-                    property == nameof(thisModel.ConeKeyed2))
+                if (property == nameof(RudderData.ConeKeyK2) ||
+                    property == nameof(RudderData.ConeKeyYield2) ||
+                    property == nameof(RudderData.ConeKeyOption2) ||
+                    property == nameof(RudderData.ConeKeyed2))
                 {
                     if (ev.NewValue != ev.OldValue)
                         Refresh(e.PropertyName);
@@ -113,7 +113,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             {
                 DataEntry ConeOilInjection2 = new DataEntry(Resources.ResourceManager, "RudderData.ConeOilInjection2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Bool,
+                    PropertyType = DataEntry.EPropertyType.Boolean,
                     AutoPropertyChangeRefresh = "true"
                 };
                 ApplicationArea.ItemsCollection.Add(ConeOilInjection2);
@@ -129,31 +129,31 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             {
                 DataEntry ConeDo2 = new DataEntry(Resources.ResourceManager, "RudderData.ConeDo2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 Geometry.ItemsCollection.Add(ConeDo2);
                 DataEntry ConeDm2 = new DataEntry(Resources.ResourceManager, "RudderData.ConeDm2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 Geometry.ItemsCollection.Add(ConeDm2);
                 DataEntry ConeDu2 = new DataEntry(Resources.ResourceManager, "RudderData.ConeDu2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 Geometry.ItemsCollection.Add(ConeDu2);
                 DataEntry ConeL2 = new DataEntry(Resources.ResourceManager, "RudderData.ConeL2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 Geometry.ItemsCollection.Add(ConeL2);
                 DataEntry HubD2 = new DataEntry(Resources.ResourceManager, "RudderData.HubD2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 Geometry.ItemsCollection.Add(HubD2);
@@ -161,7 +161,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 // from ConeOilInjection2. The entry is shown only when RudderData.Is202407 holds.
                 DataEntry PintleLa2 = new DataEntry(Resources.ResourceManager, "RudderData.PintleLa2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsEnabled = "PintleLa2Enabled",
                     IsVisible = "RudderData.Is202407",
                     AutoPropertyChangeRefresh = "true"
@@ -177,14 +177,14 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 // the two variants is visible at a time.
                 DataEntry B = new DataEntry(Resources.ResourceManager, "RudderData.B_", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Default,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true",
                     IsVisible = "RudderData.IsNot202107"
                 };
                 TorqueAndMoments.ItemsCollection.Add(B);
                 DataEntry B1 = new DataEntry(Resources.ResourceManager, "RudderData.B1_", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Default,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true",
                     IsVisible = "RudderData.IsNot202107"
                 };
@@ -193,14 +193,14 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 // null here.
                 DataEntry BHorn = new DataEntry(Resources.ResourceManager, "RudderData.BHorn", "_B1")
                 {
-                    PropertyType = DataEntry.EPropertyType.Default,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true",
                     IsVisible = "RudderData.Is202107"
                 };
                 TorqueAndMoments.ItemsCollection.Add(BHorn);
                 DataEntry ConeMb2 = new DataEntry(Resources.ResourceManager, "RudderData.ConeMb2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Default,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = "true"
                 };
                 TorqueAndMoments.ItemsCollection.Add(ConeMb2);
@@ -211,7 +211,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             {
                 DataEntry Mb2 = new DataEntry(Resources.ResourceManager, "RudderData.Mb2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Default,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true"
                 };
                 RequirementBasis.ItemsCollection.Add(Mb2);
@@ -222,7 +222,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             {
                 DataEntry ConeDp2 = new DataEntry(Resources.ResourceManager, "RudderData.ConeDp2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Default,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true"
                 };
                 GeometryRequirements.ItemsCollection.Add(ConeDp2);
@@ -245,25 +245,25 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             {
                 DataEntry PushUpLengthReq2 = new DataEntry(Resources.ResourceManager, "RudderData.PushUpLengthReq2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Default,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true"
                 };
                 PushUpRequirements.ItemsCollection.Add(PushUpLengthReq2);
                 DataEntry PushUpLengthAllowed2 = new DataEntry(Resources.ResourceManager, "RudderData.PushUpLengthAllowed2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Default,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true"
                 };
                 PushUpRequirements.ItemsCollection.Add(PushUpLengthAllowed2);
                 DataEntry SurfPresReq2 = new DataEntry(Resources.ResourceManager, "RudderData.SurfPresReq2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Default,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true"
                 };
                 PushUpRequirements.ItemsCollection.Add(SurfPresReq2);
                 DataEntry SurfPresAllowed2 = new DataEntry(Resources.ResourceManager, "RudderData.SurfPresAllowed2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Default,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true"
                 };
                 PushUpRequirements.ItemsCollection.Add(SurfPresAllowed2);
@@ -274,19 +274,19 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             {
                 DataEntry SlugdgReq2 = new DataEntry(Resources.ResourceManager, "RudderData.SlugdgReq2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Default,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true"
                 };
                 SluggingNut.ItemsCollection.Add(SlugdgReq2);
                 DataEntry SlughnReq2 = new DataEntry(Resources.ResourceManager, "RudderData.SlughnReq2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Default,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true"
                 };
                 SluggingNut.ItemsCollection.Add(SlughnReq2);
                 DataEntry SlugdnReq2 = new DataEntry(Resources.ResourceManager, "RudderData.SlugdnReq2", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Default,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true"
                 };
                 SluggingNut.ItemsCollection.Add(SlugdnReq2);
@@ -299,7 +299,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             {
                 DataEntry RuleMessages = new DataEntry(Resources.ResourceManager, "RudderData.RuleMessages", null)
                 {
-                    PropertyType = DataEntry.EPropertyType.Expression,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true"
                 };
                 RuleInfo.ItemsCollection.Add(RuleMessages);

@@ -92,9 +92,9 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             // The caption binds to PintNeckPmCaption, which DoRefresh re-raises on every refresh.
             DataEntry dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.PintNeckPm", "",
-                new Commons.GenericDataControl.Helpers.DataEntryBindingArgs("RudderData.PintNeckPmCaption", ""))
+                new GALDALOR.Commons.GenericDataControl.Helpers.DataEntryBindingArgs("RudderData.PintNeckPmCaption", ""))
             {
-                PropertyType = DataEntry.EPropertyType.Hull_ThicknessFloat,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true",
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -105,7 +105,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             // exactly one of the two B values is shown.
             dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.PintNeckP")
             {
-                PropertyType = DataEntry.EPropertyType.Hull_ThicknessFloat,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true",
                 IsVisible = "RudderData.IsNot202107"
             };
@@ -113,7 +113,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.B_")
             {
-                PropertyType = DataEntry.EPropertyType.Hull_ThicknessFloat,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 IsVisible = "RudderData.IsNot202107"
             };
@@ -121,7 +121,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.BNeck", "_B")
             {
-                PropertyType = DataEntry.EPropertyType.Hull_ThicknessFloat,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 IsVisible = "RudderData.Is202107"
             };
@@ -130,7 +130,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.PintNeckDb")
             {
-                PropertyType = DataEntry.EPropertyType.Hull_SmallDistanceFloat,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -158,34 +158,34 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.PintNeckReqAb")
             {
-                PropertyType = DataEntry.EPropertyType.Hull_ThicknessFloat,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "TX_BearingNote")
             {
-                PropertyType = DataEntry.EPropertyType.RichTextLabel
+                PropertyType = DataEntry.EPropertyType.Text
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.PintNeckReqClearance")
             {
-                PropertyType = DataEntry.EPropertyType.Hull_ThicknessFloat,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.PintNeckReqTv")
             {
-                PropertyType = DataEntry.EPropertyType.Hull_ThicknessFloat,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.PintNeckReqTgr")
             {
-                PropertyType = DataEntry.EPropertyType.Hull_ThicknessFloat,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);
@@ -205,7 +205,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.Messages,
+                PropertyType = DataEntry.EPropertyType.Notice,
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(dataEntry);

@@ -75,7 +75,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             if (workspace is not CompositeConcept compositeConcept)
                 throw new NullReferenceException("Workspace not found.");
 
-            var shipData = compositeConcept.Children.OfType<ShipData>().FirstOrDefault();
+            var shipData = compositeConcept.Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
             if(shipData == null)
                 throw new System.NullReferenceException("Ship Data not found in Workspace");
 
@@ -114,7 +114,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             if (workspace is not CompositeConcept compositeConcept)
                 throw new NullReferenceException("Workspace not found.");
 
-            var shipData = compositeConcept.Children.OfType<ShipData>().FirstOrDefault();
+            var shipData = compositeConcept.Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
             if (shipData == null)
                 throw new System.NullReferenceException("Ship Data not found in Workspace");
 
@@ -246,7 +246,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             itemGroup.ItemsCollection.Add(dataEntry);
             dataEntry = new DataEntry(Properties.Resources.ResourceManager, "MaterialName")
             {
-                PropertyType = DataEntry.EPropertyType.String,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true",
                 TableColumnWidth = 120
             };
@@ -262,7 +262,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Properties.Resources.ResourceManager, "MaterialDescription")
             {
-                PropertyType = DataEntry.EPropertyType.String,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "FixMaterial",
                 TableColumnWidth = 120
             };
@@ -270,7 +270,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Properties.Resources.ResourceManager, "REH")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "FixMaterial",
                 TableColumnWidth = 60
             };
@@ -278,7 +278,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             dataEntry = new DataEntry(Properties.Resources.ResourceManager, "K")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 TableColumnWidth = 60
             };

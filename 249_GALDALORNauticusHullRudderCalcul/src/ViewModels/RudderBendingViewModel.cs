@@ -16,6 +16,9 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 {
     public class RudderBendingViewModel : RudderBaseViewModel<RudderBendingModel>
     {
+        // the binding path of the rudder data that the entries name
+        private const string RudderDataPrefix = "RudderData";
+
         #region Constructors
 
         public RudderBendingViewModel()
@@ -307,7 +310,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             }; IG.ItemsCollection.Add(de);
             de = new DataEntry(Resources.ResourceManager, $"{RudderDataPrefix}.HMbMax")
             {
-                PropertyType = EPropertyType.Integer,
+                PropertyType = EPropertyType.Numeric,
                 IsReadOnly = "true",
                 IsVisible = nameof(SimplifiedMethodAvailable),
             }; IG.ItemsCollection.Add(de);
@@ -319,20 +322,20 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             }; IG.ItemsCollection.Add(de);
             de = new DataEntry(Resources.ResourceManager, $"{RudderDataPrefix}.LCoGASub")
             {
-                PropertyType = EPropertyType.Integer,
+                PropertyType = EPropertyType.Numeric,
                 IsReadOnly = "true",
                 IsVisible = nameof(SimplifiedMethodAvailable),
             }; IG.ItemsCollection.Add(de);
 
             de = new DataEntry(Resources.ResourceManager, $"{RudderDataPrefix}.NoSimplifiedMethod_1")
             {
-                PropertyType = EPropertyType.TextBlock,
+                PropertyType = EPropertyType.Text,
                 IsReadOnly = "true",
                 IsVisible = nameof(NoSimplifiedMethodAvailable),
             }; IG.ItemsCollection.Add(de);
             de = new DataEntry(Resources.ResourceManager, $"{RudderDataPrefix}.NoSimplifiedMethod_2")
             {
-                PropertyType = EPropertyType.TextBlock,
+                PropertyType = EPropertyType.Text,
                 IsReadOnly = "true",
                 IsVisible = nameof(NoSimplifiedMethodAvailable),
             }; IG.ItemsCollection.Add(de);
@@ -341,7 +344,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             de = new DataEntry(Resources.ResourceManager, $"{RudderDataPrefix}.BendingList")
             {
                 NumberOfChilds = 5,
-                PropertyType = EPropertyType.ObservableCollection,
+                PropertyType = EPropertyType.Table,
                 TableSelectedItem = nameof(SelectedEntry),
                 TableIsInteractive = true,
                 IsVisible = nameof(SimplifiedMethodAvailable),
@@ -353,7 +356,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             _chartWidth = 0;
             de = new DataEntry(Resources.ResourceManager, "Section")
             {
-                PropertyType = EPropertyType.String,
+                PropertyType = EPropertyType.Text,
                 TableColumnWidth = 120,
                 IsVisible = nameof(SimplifiedMethodAvailable),
             };_chartWidth += de.TableColumnWidth; IG.ItemsCollection.Add(de);
@@ -365,7 +368,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             };_chartWidth += de.TableColumnWidth; 
             // Height values are checked against the rule kind EQ with 12, using the text shown on
             // failure.
-            de.AddValidationRuleKind(new ValidationRuleValueKind(12, ValidationRuleValueKind.EKind.EQ, "value is eq 12"));
+            de.AddValidationRuleKind(new ValidationRuleValueKind(12, ValidationRuleValueKind.EKind.EKind_EQ, "value is eq 12"));
             IG.ItemsCollection.Add(de);
             de = new DataEntry(Resources.ResourceManager, "RBGASub")
             {
@@ -395,7 +398,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             {
                 ChartData = nameof(ChartData),
                 TooltipFunc = ChartData.GetTooltipFunc,
-                PropertyType = EPropertyType.ChartData,
+                PropertyType = EPropertyType.Chart,
                 ShowTopTitle = false,
                 IsVisible = nameof(SimplifiedMethodAvailable),
                 LeftYCurves = nameof(XYChartBendingCollection),
@@ -413,7 +416,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             };
             de = new DataEntry(Resources.ResourceManager, $"{RudderDataPrefix}.RuleMessages")
             {
-                PropertyType = EPropertyType.StringCollection,
+                PropertyType = EPropertyType.Text,
                 IsReadOnly = "true",
             };IG.ItemsCollection.Add(de);
             PropertyList.Add(IG);

@@ -34,7 +34,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
         /// Only a RudderBladeConnectionsModel selection re-initialises this view; any other
         /// selection is ignored.
         /// </summary>
-        protected override void DoSelectionChanged(Commons.Plugin.Messages.SelectionChanged selMessage)
+        protected override void DoSelectionChanged(GALDALOR.Commons.Plugin.Messages.SelectionChanged selMessage)
         {
             if (selMessage.Selected is RudderBladeConnectionsModel)
                 Init(selMessage.Selected as RudderBladeConnectionsModel);
@@ -103,25 +103,25 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             itemGroup.GroupHeader = "Minimum section modulus of the connection with rudder stock housing";
             DataEntry itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.StockSolid_Opening")
             {
-                PropertyType = DataEntry.EPropertyType.BOOLEAN,
+                PropertyType = DataEntry.EPropertyType.Boolean,
                 AutoPropertyChangeRefresh = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.StockSolid_HE")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.StockSolid_dc")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry
             {
-                PropertyType = DataEntry.EPropertyType.EMPTY_LINE
+                PropertyType = DataEntry.EPropertyType.Separator
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
             // Declares a table of 5 child columns; the next five entries are its columns, so the
@@ -129,7 +129,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.BladeConnectionsList")
             {
                 NumberOfChilds = 5,
-                PropertyType = DataEntry.EPropertyType.TABLE,
+                PropertyType = DataEntry.EPropertyType.Table,
                 TableIsInteractive = true,
                 TableSelectedItem = "SelectedEntry",
                 ShowTopTitle = false,
@@ -140,21 +140,21 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             _chartWidth = 0;
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "Section")
             {
-                PropertyType = DataEntry.EPropertyType.OTHER,
+                PropertyType = DataEntry.EPropertyType.Text,
                 TableColumnWidth = 170,
             };
             _chartWidth += itemListEntry.TableColumnWidth;
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "Height")
             {
-                PropertyType = DataEntry.EPropertyType.INTEGER,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120,
             };
             _chartWidth += itemListEntry.TableColumnWidth;
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "Hx")
             {
-                PropertyType = DataEntry.EPropertyType.INTEGER,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 TableColumnWidth = 120,
             };
@@ -162,7 +162,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "B")
             {
-                PropertyType = DataEntry.EPropertyType.INTEGER,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 TableColumnWidth = 120,
             };
@@ -170,7 +170,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "Ws")
             {
-                PropertyType = DataEntry.EPropertyType.INTEGER,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 TableColumnWidth = 120,
             };
@@ -180,7 +180,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             _chartProperty = new DataEntry(Properties.Resources.ResourceManager, "RudderData.BladeConnectionsList")
             {
                 ChartData = "ChartData",
-                PropertyType = DataEntry.EPropertyType.XYCHART,
+                PropertyType = DataEntry.EPropertyType.Chart,
                 TooltipFunc = ChartData.GetTooltipFunc,
                 ShowTopTitle = false,
                 LeftYCurves = "XYChartBladeCollection"
@@ -192,42 +192,42 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             itemGroup.GroupHeader = "Plate thickness in way of stock housing";
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.Solid_plate_tStock")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.StockSolid_SV")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.StockSolid_SH")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry
             {
-                PropertyType = DataEntry.EPropertyType.EMPTY_LINE
+                PropertyType = DataEntry.EPropertyType.Separator
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.BC_MinThickplate")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.BC_MinThickWeb")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.BC_MinThickSidePlate")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
@@ -242,60 +242,60 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 itemGroup.IsVisible = "PintleIsVisible";
                 itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.PintleSolid_Opening")
                 {
-                    PropertyType = DataEntry.EPropertyType.BOOLEAN,
+                    PropertyType = DataEntry.EPropertyType.Boolean,
                     AutoPropertyChangeRefresh = ("true"),
                 };
                 itemGroup.ItemsCollection.Add(itemListEntry);
                 itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.PintleSolid_HE")
                 {
-                    PropertyType = DataEntry.EPropertyType.DOUBLE,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = ("true"),
                 };
                 itemGroup.ItemsCollection.Add(itemListEntry);
                 itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.PintleSolid_dp")
                 {
-                    PropertyType = DataEntry.EPropertyType.DOUBLE,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = ("true"),
                 };
                 itemGroup.ItemsCollection.Add(itemListEntry);
                 itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.Solid_plate_tPintle")
                 {
-                    PropertyType = DataEntry.EPropertyType.DOUBLE,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = ("true"),
                 };
                 itemGroup.ItemsCollection.Add(itemListEntry);
                 itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.PintleSolid_SV")
                 {
-                    PropertyType = DataEntry.EPropertyType.DOUBLE,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = ("true"),
                 };
                 itemGroup.ItemsCollection.Add(itemListEntry);
                 itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.PintleSolid_SH")
                 {
-                    PropertyType = DataEntry.EPropertyType.DOUBLE,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     AutoPropertyChangeRefresh = ("true"),
                 };
                 itemGroup.ItemsCollection.Add(itemListEntry);
                 itemListEntry = new DataEntry
                 {
-                    PropertyType = DataEntry.EPropertyType.EMPTY_LINE
+                    PropertyType = DataEntry.EPropertyType.Separator
                 };
                 itemGroup.ItemsCollection.Add(itemListEntry);
                 itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.BCS_MinThickplate")
                 {
-                    PropertyType = DataEntry.EPropertyType.DOUBLE,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = ("true"),
                 };
                 itemGroup.ItemsCollection.Add(itemListEntry);
                 itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.BCS_MinThickWeb")
                 {
-                    PropertyType = DataEntry.EPropertyType.DOUBLE,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = ("true"),
                 };
                 itemGroup.ItemsCollection.Add(itemListEntry);
                 itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.BCS_MinThickSidePlate")
                 {
-                    PropertyType = DataEntry.EPropertyType.DOUBLE,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = ("true"),
                 };
                 itemGroup.ItemsCollection.Add(itemListEntry);
@@ -310,7 +310,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             itemGroup.IsVisible = "RudderData.DisplayRuleInfo";
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.OTHER_WRAP,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);

@@ -22,7 +22,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 "pack://application:,,,/GALDALOR.Nauticus.Hull.RudderPlugin;component/Resources/Images/Plating.png",
                 UriKind.Absolute));
 
-        protected override void DoSelectionChanged(Commons.Plugin.Messages.SelectionChanged selMessage)
+        protected override void DoSelectionChanged(GALDALOR.Commons.Plugin.Messages.SelectionChanged selMessage)
         {
             if (selMessage.Selected is RudderBladePlatingModel)
                 Init(selMessage.Selected as RudderBladePlatingModel);
@@ -64,18 +64,18 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             AddMaterialTable(itemGroup);
             DataEntry itemListEntry = new DataEntry
             {
-                PropertyType = DataEntry.EPropertyType.EMPTY_LINE
+                PropertyType = DataEntry.EPropertyType.Separator
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.BladePlatingSmallestWidth")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.BladePlatingGreatestWidth")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
@@ -85,12 +85,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             itemGroup.GroupHeader = Properties.Resources.GH_Requirements;
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "TX_RudderPlatingNote")
             {
-                PropertyType = DataEntry.EPropertyType.LABEL
+                PropertyType = DataEntry.EPropertyType.Text
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.BladePlatingMinThick")
             {
-                PropertyType = DataEntry.EPropertyType.DOUBLE,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);
@@ -104,7 +104,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             itemGroup.IsVisible = "RudderData.DisplayRuleInfo";
             itemListEntry = new DataEntry(Properties.Resources.ResourceManager, "RudderData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.OTHER_WRAP,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = ("true"),
             };
             itemGroup.ItemsCollection.Add(itemListEntry);

@@ -77,17 +77,17 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             };
             var de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.HornHeight")
             {
-                PropertyType = DataEntry.EPropertyType.DoubleUnit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
 
             ig.ItemsCollection.Add(de);
-            de = new DataEntry { PropertyType = DataEntry.EPropertyType.Image };
+            de = new DataEntry { PropertyType = DataEntry.EPropertyType.Object };
 
             ig.ItemsCollection.Add(de);
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.B1AccordingRules")
             {
-                PropertyType = DataEntry.EPropertyType.Bool,
+                PropertyType = DataEntry.EPropertyType.Boolean,
                 AutoPropertyChangeRefresh = "true"
             };
 
@@ -95,18 +95,18 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             // Entry is enabled only while B1 is not taken from the rules.
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.HornB1")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsEnabled = "RudderData.B1AccordingRulesInverse",
                 AutoPropertyChangeRefresh = "true"
             };
 
             ig.ItemsCollection.Add(de);
-            de = new DataEntry { PropertyType = DataEntry.EPropertyType.Image };
+            de = new DataEntry { PropertyType = DataEntry.EPropertyType.Object };
 
             ig.ItemsCollection.Add(de);
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.HornIs2Conjugate")
             {
-                PropertyType = DataEntry.EPropertyType.Bool,
+                PropertyType = DataEntry.EPropertyType.Boolean,
                 AutoPropertyChangeRefresh = "true"
             };
 
@@ -114,7 +114,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             // Lambda and B2 are only editable when the horn is set as a 2-conjugate case.
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.HornLambda")
             {
-                PropertyType = DataEntry.EPropertyType.DoubleUnit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsEnabled = "RudderData.HornIs2Conjugate",
                 AutoPropertyChangeRefresh = "true"
             };
@@ -122,19 +122,19 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             ig.ItemsCollection.Add(de);
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.HornB2")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsEnabled = "RudderData.HornIs2Conjugate",
                 AutoPropertyChangeRefresh = "true"
             };
 
             ig.ItemsCollection.Add(de);
-            de = new DataEntry { PropertyType = DataEntry.EPropertyType.Image };
+            de = new DataEntry { PropertyType = DataEntry.EPropertyType.Object };
 
             ig.ItemsCollection.Add(de);
             // Shown only for rule sets starting with the 201907 edition.
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.HornWeldedButJointCondition")
             {
-                PropertyType = DataEntry.EPropertyType.Bool,
+                PropertyType = DataEntry.EPropertyType.Boolean,
                 AutoPropertyChangeRefresh = "true",
                 IsVisible = "RudderData.RuleStartWith201907"
             };
@@ -156,28 +156,28 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.HornB1Calc")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
 
             ig.ItemsCollection.Add(de);
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.HornModulus")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
 
             ig.ItemsCollection.Add(de);
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.HornShear")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
 
             ig.ItemsCollection.Add(de);
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.HornT")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
 
@@ -205,24 +205,24 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 _chartWidth = 0;
                 de = new DataEntry(Properties.Resources.ResourceManager, "Section")
                 {
-                    PropertyType = DataEntry.EPropertyType.Int,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120
                 };
                 _chartWidth += de.TableColumnWidth;
                 ig.ItemsCollection.Add(de);
                 de = new DataEntry(Properties.Resources.ResourceManager, "Height")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     TableColumnWidth = 120
                 };
                 _chartWidth += de.TableColumnWidth;
                 // Validation rule on the Height column compares against 12 with kind EQ; the
                 // message text is passed as given.
-                de.AddValidationRuleKind(new ValidationRuleValueKind(12, ValidationRuleValueKind.EKind.EQ, "value is eq 12"));
+                de.AddValidationRuleKind(new ValidationRuleValueKind(12, ValidationRuleValueKind.EKind.EKind_EQ, "value is eq 12"));
                 ig.ItemsCollection.Add(de);
                 de = new DataEntry(Properties.Resources.ResourceManager, "MbHorn")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true",
                     TableColumnWidth = 120
                 };
@@ -230,7 +230,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 ig.ItemsCollection.Add(de);
                 de = new DataEntry(Properties.Resources.ResourceManager, "Zx")
                 {
-                    PropertyType = DataEntry.EPropertyType.Double,
+                    PropertyType = DataEntry.EPropertyType.Numeric,
                     IsReadOnly = "true",
                     TableColumnWidth = 120
                 };
@@ -265,7 +265,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             //Rule check messages
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.MultiLine,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true"
             };
 

@@ -77,36 +77,36 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.ShaftA")
             {
-                PropertyType = DataEntry.EPropertyType.DoubleUnit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.ShaftB")
             {
-                PropertyType = DataEntry.EPropertyType.DoubleUnit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.ShaftL")
             {
-                PropertyType = DataEntry.EPropertyType.DoubleUnit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             ig.ItemsCollection.Add(de);
-            de = new DataEntry { PropertyType = DataEntry.EPropertyType.Image };
+            de = new DataEntry { PropertyType = DataEntry.EPropertyType.Object };
 
             ig.ItemsCollection.Add(de);
             // Dl and Df are results and read-only; they change only through a refresh after
             // ShaftA, ShaftB or ShaftL change.
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.ShaftDl")
             {
-                PropertyType = DataEntry.EPropertyType.DoubleUnit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.ShaftDf")
             {
-                PropertyType = DataEntry.EPropertyType.DoubleUnit,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);
@@ -129,7 +129,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             //Rule check messages
             de = new DataEntry(Properties.Resources.ResourceManager, "RudderData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.MultiLine,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(de);

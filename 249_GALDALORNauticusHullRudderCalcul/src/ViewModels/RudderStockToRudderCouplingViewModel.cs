@@ -20,7 +20,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             Init(model);
         }
 
-        protected override void DoSelectionChanged(Commons.Plugin.Messages.SelectionChanged selMessage)
+        protected override void DoSelectionChanged(GALDALOR.Commons.Plugin.Messages.SelectionChanged selMessage)
         {
             // Selections of other model types are ignored, and the current model stays bound.
             if (selMessage.Selected is Model.RudderStockToRudderCouplingModel)
@@ -102,19 +102,19 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             // requirement results update.
             de = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.ConeDo0")
             {
-                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.NumericInput,
+                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             }; ;
             gh.ItemsCollection.Add(de);
             de = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.ConeDm0")
             {
-                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.NumericInput,
+                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             gh.ItemsCollection.Add(de);
             de = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.ConeDu0")
             {
-                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.NumericInput,
+                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             gh.ItemsCollection.Add(de);
@@ -123,21 +123,21 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             de = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.ConeL0", "",
                 new GALDALOR.Commons.GenericDataControl.Helpers.DataEntryBindingArgs("RudderData.ConeL0Caption", ""))
             {
-                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.NumericInput,
+                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };/// Coupling Length
             gh.ItemsCollection.Add(de);
             // This entry is shown only when RudderData.Is202107 is true.
             de = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.ConeLc")
             {
-                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.NumericInput,
+                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true",
                 IsVisible = "RudderData.Is202107"
             };
             gh.ItemsCollection.Add(de);
             de = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.HubD0")
             {
-                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.NumericInput,
+                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.Numeric,
                 AutoPropertyChangeRefresh = "true"
             };
             gh.ItemsCollection.Add(de);
@@ -152,7 +152,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             // their DataColumn index.
             de = new GALDALOR.Commons.GenericDataControl.DataEntry("")
             {
-                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.DataEntryRow,
+                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.StartDataColumns,
                 NumberOfDataColumns = 2
             };
             gh.ItemsCollection.Add(de);
@@ -252,7 +252,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             de = new GALDALOR.Commons.GenericDataControl.DataEntry("")
             {
-                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.DataEntryRow,
+                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.StartDataColumns,
                 NumberOfDataColumns = 2
             };
             gh.ItemsCollection.Add(de);
@@ -272,14 +272,14 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             gh.ItemsCollection.Add(de);
             de = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.ConeTaperReq0")
             {
-                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.Ratio,
+                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 DataColumn = 0
             };
             gh.ItemsCollection.Add(de);
             de = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.ConeTaper0")
             {
-                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.Ratio,
+                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 DataColumn = 1
             };
@@ -299,7 +299,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             };
             de = new GALDALOR.Commons.GenericDataControl.DataEntry("")
             {
-                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.DataEntryRow,
+                PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.StartDataColumns,
                 NumberOfDataColumns = 2
             };
             gh.ItemsCollection.Add(de);
@@ -452,11 +452,11 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             // A change to the keyed flag is handled here instead of in the base class. The combo
             // box option is always resynced, and a refresh runs only when the old and new values
             // differ.
-            if (e is Commons.ModelCore.PropertyChangedEventArgsEx e1 && e1.PropertyName == nameof (Model.RudderCalculationsModel.ConeKeyed0))
+            if (e is GALDALOR.Commons.ModelCore.PropertyChangedEventArgsEx e1 && e1.PropertyName == nameof (Model.RudderData.ConeKeyed0))
             {
                 SetConeConnectionOpt();
                 if (e1.NewValue != e1.OldValue)
-                    Refresh(nameof (Model.RudderCalculationsModel.ConeKeyed0));
+                    Refresh(nameof (Model.RudderData.ConeKeyed0));
             }
             else base.ModelDataPropertyChanged(sender, e);
         }

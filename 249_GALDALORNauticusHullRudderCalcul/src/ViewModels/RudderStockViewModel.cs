@@ -4,14 +4,13 @@ using ActiproSoftware.Windows.Controls.Charts;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.GenericDataControl.Helpers;
-using GALDALOR.Commons.GenericDataControl.TableHelper;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Properties;
 using System.Xml.Serialization;
 using System.Windows.Data;
 using System.Collections.ObjectModel;
-using GALDALOR.Nauticus.ShipData.Plugin.Model.Materials;
+using static GALDALOR.Nauticus.ShipData.Plugin.Model.Materials;
 using System.Windows;
 
 namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
@@ -75,7 +74,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             DataEntry noteEntry = new DataEntry(Resources.ResourceManager, "TX_StockNote")
             {
-                PropertyType = DataEntry.EPropertyType.TX
+                PropertyType = DataEntry.EPropertyType.Text
             };
             item.ItemsCollection.Add(noteEntry);
 
@@ -91,7 +90,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             // through the inverse flag.
             DataEntry mbUpperEntry = new DataEntry(Resources.ResourceManager, "RudderData.StockMbUpper")
             { 
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "StockMbInputFlagInverse",
                 AutoPropertyChangeRefresh = "true"
             };
@@ -99,7 +98,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             DataEntry mbNeckEntry = new DataEntry(Resources.ResourceManager, "RudderData.StockMbNeck")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "StockMbInputFlagInverse",
                 AutoPropertyChangeRefresh = "true"
             };
@@ -107,7 +106,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             DataEntry mbCouplingEntry = new DataEntry(Resources.ResourceManager, "RudderData.StockMbCoupling")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "StockMbInputFlagInverse",
                 AutoPropertyChangeRefresh = "true"
             };
@@ -115,7 +114,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             var noteEntry2024 = new DataEntry(Resources.ResourceManager, "TX_StockNote_AppA")
             {
-                PropertyType = DataEntry.EPropertyType.TX,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsVisible = "Show_TX_StockNote_AppA"
             };
             item.ItemsCollection.Add(noteEntry2024);
@@ -143,7 +142,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             DataEntry xEntry = new DataEntry(Resources.ResourceManager, "Section")
             {
-                PropertyType = DataEntry.EPropertyType.Integer,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120
             };
             _chartWidth += xEntry.TableColumnWidth;
@@ -151,7 +150,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             DataEntry yEntry = new DataEntry(Resources.ResourceManager, "Height")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 TableColumnWidth = 120
             };
             _chartWidth += yEntry.TableColumnWidth;
@@ -160,7 +159,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             DataEntry dsEntry = new DataEntry(Resources.ResourceManager, "Ds")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 TableColumnWidth = 180
             };
@@ -170,7 +169,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             DataEntry mbEntry = new DataEntry(Resources.ResourceManager, "SMb")
             {
-                PropertyType = DataEntry.EPropertyType.Double,
+                PropertyType = DataEntry.EPropertyType.Numeric,
                 IsReadOnly = "true",
                 TableColumnWidth = 180
             };
@@ -183,7 +182,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             {
                 ChartData = "ChartData",
                 TooltipFunc = ChartData.GetTooltipFunc,
-                PropertyType = DataEntry.EPropertyType.XYChart,                
+                PropertyType = DataEntry.EPropertyType.Chart,                
                 ShowTopTitle = false,
                 LeftYCurves = "XYChartDsCollection",
                 RightYCurves = "XYChartMbCollection"
@@ -197,7 +196,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             item = new ItemGroup { GroupHeader = Resources.GH_RuleInfo, Reportable = false, IsVisible = "RudderData.DisplayRuleInfo" };
             var entry = new DataEntry(Resources.ResourceManager, "RudderData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.StringArrayWithIcon,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true"
             };
             item.ItemsCollection.Add(entry);

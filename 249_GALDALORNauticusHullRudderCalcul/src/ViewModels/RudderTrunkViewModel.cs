@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.GenericDataControl;
-using GALDALOR.Commons.GenericDataControl.TableHelper;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Properties;
 
@@ -47,7 +46,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             DataEntry noteEntry = new DataEntry(Resources.ResourceManager, "TX_TrunkDescription")
             {
-                PropertyType = DataEntry.EPropertyType.TX
+                PropertyType = DataEntry.EPropertyType.Text
             };
             item.ItemsCollection.Add(noteEntry);
 
@@ -56,7 +55,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             item = new ItemGroup { GroupHeader = Resources.GH_RuleInfo, Reportable = false, IsVisible = "RudderData.DisplayRuleInfo" };
             var entry = new DataEntry(Resources.ResourceManager, "RudderData.RuleMessages")
             {
-                PropertyType = DataEntry.EPropertyType.StringArrayWithIcon,
+                PropertyType = DataEntry.EPropertyType.Text,
                 IsReadOnly = "true"
             };
             item.ItemsCollection.Add(entry);

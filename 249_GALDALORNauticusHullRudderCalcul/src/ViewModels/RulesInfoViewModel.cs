@@ -5,16 +5,15 @@ using System.Windows;
 using System.Xml.Serialization;
 using ActiproSoftware.Windows.Controls.Charts.Palettes;
 using GALDALOR.Commons.GenericDataControl;
-using GALDALOR.Commons.GenericDataControl.GenericDataBaseModel.GenericDataBaseModel;
+using static GALDALOR.Commons.GenericDataControl.GenericDataBaseModel.GenericDataBaseModel;
 using GALDALOR.Commons.Plugin.Container.Helpers;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model.RudderData;
+using static GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model.RudderData;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.UserControls;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Properties;
-using GALDALOR.Nauticus.ShipData.Plugin.Model.Materials;
+using static GALDALOR.Nauticus.ShipData.Plugin.Model.Materials;
 
 namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 {
@@ -66,7 +65,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             dataEntry = new DataEntry(Resources.ResourceManager, "Text", null) { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true", TableColumnWidth = 200 };
             lItemGroup1.ItemsCollection.Add(dataEntry);
 
-            dataEntry = new DataEntry(Resources.ResourceManager, "LinkText", null) { PropertyType = DataEntry.EPropertyType.HyperLink };
+            dataEntry = new DataEntry(Resources.ResourceManager, "LinkText", null) { PropertyType = DataEntry.EPropertyType.Hyperlink };
             lItemGroup1.ItemsCollection.Add(dataEntry);
 
             PropertyList.Add(lItemGroup1);
@@ -84,7 +83,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             dataEntry = new DataEntry(Resources.ResourceManager, "MRSymbol", null) { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true", TableColumnWidth = 60 };
             lItemGroup1b.ItemsCollection.Add(dataEntry);
 
-            dataEntry = new DataEntry(Resources.ResourceManager, "MRValue", null) { PropertyType = DataEntry.EPropertyType.Number, IsReadOnly = "true", TableColumnWidth = 80 };
+            dataEntry = new DataEntry(Resources.ResourceManager, "MRValue", null) { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", TableColumnWidth = 80 };
             lItemGroup1b.ItemsCollection.Add(dataEntry);
 
             dataEntry = new DataEntry(Resources.ResourceManager, "MRUnit", null) { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true", TableColumnWidth = 60 };
@@ -299,7 +298,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 long pageNumber = 0;
                 // The PDF is looked for in a Manuals folder under iPath, named after pdf_name with
                 // a .pdf extension.
-                if (HandlePdf.OpenPdfAndJumpToBookmark(iPath+@"\Manuals\" + pdf_name + ".pdf", pdf_bookmark, ref pageNumber) == false)
+                if (HandlePdf.OpenPdfAndJumpToBookmark(iPath+@"\Manuals\" + pdf_name + ".pdf", pdf_bookmark, out pageNumber) == false)
                 {
                     MessageBox.Show("Failed to open Help.", "Failed to open Help", MessageBoxButton.OK, MessageBoxImage.Warning);
                     return;

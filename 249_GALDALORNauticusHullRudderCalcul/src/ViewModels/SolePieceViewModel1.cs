@@ -4,20 +4,17 @@ using System.Linq;
 using GALDALOR.Commons.GenericDataControl;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model.RudderData;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model.HullModel;
-using GALDALOR.Commons.PluginInterfaces;
+using static GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model.RudderData;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Properties;
-using GALDALOR.Nauticus.ShipData.Plugin.Model.Materials;
+using static GALDALOR.Nauticus.ShipData.Plugin.Model.Materials;
+using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using System.Xml.Serialization;
 using System.Windows;
 using System.Windows.Data;
 using static GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model.RudderData.SolePieceGraphEntry;
 using ActiproSoftware.Windows.Controls.Charts.Palettes;
 using GALDALOR.Commons.GenericDataControl.Helpers;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model.RudderData.StockPartsRule2021Data;
-using GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model.CSISModel;
 
 namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 {
@@ -83,7 +80,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 DataEntry de;
                 // The checkbox is shown only when the RuleStartWith201907 flag on RudderData is
                 // true.
-                de = new DataEntry(Resources.ResourceManager, "RudderData.SoleWeldedButJointCondition", null) { PropertyType = DataEntry.EPropertyType.CheckBox, AutoPropertyChangeRefresh = "true", IsVisible = "RudderData.RuleStartWith201907" };
+                de = new DataEntry(Resources.ResourceManager, "RudderData.SoleWeldedButJointCondition", null) { PropertyType = DataEntry.EPropertyType.Boolean, AutoPropertyChangeRefresh = "true", IsVisible = "RudderData.RuleStartWith201907" };
                 lItemGroup1.ItemsCollection.Add(de);
                  
                 PropertyList.Add(AddMaterialTable(lItemGroup1));
@@ -92,10 +89,10 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 ItemGroup lItemGroup2 = new ItemGroup() { GroupHeader = Resources.GH_Requirements };
 
                 DataEntry dataEntry;
-                dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.SoleFreeLength", null) { PropertyType = DataEntry.EPropertyType.Torque, AutoPropertyChangeRefresh = "true" };
+                dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.SoleFreeLength", null) { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
                 lItemGroup2.ItemsCollection.Add(dataEntry);
 
-                dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.BHeel", "_B1") { PropertyType = DataEntry.EPropertyType.Number, IsVisible= "RudderData.Is202107", IsReadOnly = "true" };
+                dataEntry = new DataEntry(Resources.ResourceManager, "RudderData.BHeel", "_B1") { PropertyType = DataEntry.EPropertyType.Numeric, IsVisible= "RudderData.Is202107", IsReadOnly = "true" };
                 lItemGroup2.ItemsCollection.Add(dataEntry);
 
                 // Five column entries follow: Section, Ls, Z1, Z2 and As. SelectedEntry receives
@@ -112,20 +109,20 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 _chartWidth = _chartWidth + dataEntry.TableColumnWidth;
                 lItemGroup2.ItemsCollection.Add(dataEntry);
 
-                dataEntry = new DataEntry(Resources.ResourceManager, "Ls", null) { PropertyType = DataEntry.EPropertyType.Number, TableColumnWidth = 110 };
+                dataEntry = new DataEntry(Resources.ResourceManager, "Ls", null) { PropertyType = DataEntry.EPropertyType.Numeric, TableColumnWidth = 110 };
                 _chartWidth = _chartWidth + dataEntry.TableColumnWidth;
                 lItemGroup2.ItemsCollection.Add(dataEntry);
 
 
-                dataEntry = new DataEntry(Resources.ResourceManager, "Z1", null) { PropertyType = DataEntry.EPropertyType.Number, IsReadOnly = "true", TableColumnWidth = 110 };
+                dataEntry = new DataEntry(Resources.ResourceManager, "Z1", null) { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", TableColumnWidth = 110 };
                 _chartWidth = _chartWidth + dataEntry.TableColumnWidth;
                 lItemGroup2.ItemsCollection.Add(dataEntry);
 
-                dataEntry = new DataEntry(Resources.ResourceManager, "Z2", null) { PropertyType = DataEntry.EPropertyType.Number, IsReadOnly = "true", TableColumnWidth = 110 };
+                dataEntry = new DataEntry(Resources.ResourceManager, "Z2", null) { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", TableColumnWidth = 110 };
                 _chartWidth = _chartWidth + dataEntry.TableColumnWidth;
                 lItemGroup2.ItemsCollection.Add(dataEntry);
 
-                dataEntry = new DataEntry(Resources.ResourceManager, "As", null) { PropertyType = DataEntry.EPropertyType.Number, IsReadOnly = "true", TableColumnWidth = 110 };
+                dataEntry = new DataEntry(Resources.ResourceManager, "As", null) { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", TableColumnWidth = 110 };
                 _chartWidth = _chartWidth + dataEntry.TableColumnWidth;
                 lItemGroup2.ItemsCollection.Add(dataEntry);
 
@@ -143,7 +140,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 // Create a new group in the grid
                 ItemGroup lItemGroup3 = new ItemGroup() { GroupHeader = Resources.GH_RuleInfo, Reportable = false, IsVisible = "RudderData.DisplayRuleInfo" };
 
-                de = new DataEntry(Resources.ResourceManager, "RudderData.RuleMessages", null) { PropertyType = DataEntry.EPropertyType.Text_Multiline, IsReadOnly = "true" };
+                de = new DataEntry(Resources.ResourceManager, "RudderData.RuleMessages", null) { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true" };
                 lItemGroup3.ItemsCollection.Add(de);
 
                 PropertyList.Add(lItemGroup3);

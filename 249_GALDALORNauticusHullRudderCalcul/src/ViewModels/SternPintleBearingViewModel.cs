@@ -64,12 +64,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 				return false;
 			}
 
-			var propItem = new Commons.GenericDataControl.ItemGroup
+			var propItem = new GALDALOR.Commons.GenericDataControl.ItemGroup
 			{
 				GroupHeader = Properties.Resources.GH_Bearing
 			};
 
-			var item = new Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
+			var item = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
 				"RudderData.PintSternPm", "", new DataEntryBindingArgs("RudderData.PintSternPmCaption", ""))
 			{
 				AutoPropertyChangeRefresh = "true"
@@ -78,82 +78,82 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
 			// PintSternP and B_ are shown only when IsNot202107 holds, and BStern only when
 			// Is202107 holds, so exactly one of the two bearing-width variants is visible.
-			item = new Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.PintSternP")
+			item = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.PintSternP")
 			{
 				AutoPropertyChangeRefresh = "true",
 				IsVisible = "RudderData.IsNot202107"
 			};
 			propItem.ItemsCollection.Add(item);
 
-			item = new Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.B_")
+			item = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.B_")
 			{
 				IsReadOnly = "true",
 				IsVisible = "RudderData.IsNot202107"
 			};
 			propItem.ItemsCollection.Add(item);
 
-			item = new Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.BStern", "_B")
+			item = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.BStern", "_B")
 			{
 				IsReadOnly = "true",
 				IsVisible = "RudderData.Is202107"
 			};
 			propItem.ItemsCollection.Add(item);
 
-			item = new Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.PintSternDb")
+			item = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "RudderData.PintSternDb")
 			{
-				PropertyType = Commons.GenericDataControl.DataEntry.EPropertyType.Unit,
+				PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.Numeric,
 				AutoPropertyChangeRefresh = "true"
 			};
 			propItem.ItemsCollection.Add(item);
 
 			PropertyList.Add(propItem);
 
-			propItem = new Commons.GenericDataControl.ItemGroup
+			propItem = new GALDALOR.Commons.GenericDataControl.ItemGroup
 			{
 				GroupHeader = Properties.Resources.GH_Material,
 			};
 			PropertyList.Add(AddMaterialTable(propItem));
 
-			propItem = new Commons.GenericDataControl.ItemGroup
+			propItem = new GALDALOR.Commons.GenericDataControl.ItemGroup
 			{
 				GroupHeader = Properties.Resources.GH_Requirements
 			};
 
-			item = new Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
+			item = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
 				"RudderData.PintSternReqAb")
 			{
 				IsReadOnly = "true"
 			};
 			propItem.ItemsCollection.Add(item);
 
-			item = new Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "TX_BearingNote")
+			item = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager, "TX_BearingNote")
 			{
-				PropertyType = Commons.GenericDataControl.DataEntry.EPropertyType.Label
+				PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.Text
 			};
 			propItem.ItemsCollection.Add(item);
 
-			item = new Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
+			item = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
 				"RudderData.PintSternReqClearance")
 			{
 				IsReadOnly = "true"
 			};
 			propItem.ItemsCollection.Add(item);
 
-			item = new Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
+			item = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
 				"RudderData.PintSternReqTv")
 			{
 				IsReadOnly = "true"
 			};
 			propItem.ItemsCollection.Add(item);
 
-			item = new Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
+			item = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
 				"RudderData.PintSternReqTgr")
 			{
 				IsReadOnly = "true"
 			};
 			propItem.ItemsCollection.Add(item);
 
-			item = new Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
+			item = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
 				"RudderData.PintSternDp")
 			{
 				IsReadOnly = "true"
@@ -163,17 +163,17 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 			PropertyList.Add(propItem);
 
 			// Rule info is left out of reports and shown only when DisplayRuleInfo is set.
-			propItem = new Commons.GenericDataControl.ItemGroup
+			propItem = new GALDALOR.Commons.GenericDataControl.ItemGroup
 			{
 				GroupHeader = Properties.Resources.GH_RuleInfo,
 				Reportable = false,
 				IsVisible = "RudderData.DisplayRuleInfo"
 			};
 
-			item = new Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
+			item = new GALDALOR.Commons.GenericDataControl.DataEntry(Properties.Resources.ResourceManager,
 				"RudderData.RuleMessages")
 			{
-				PropertyType = Commons.GenericDataControl.DataEntry.EPropertyType.RuleMessages,
+				PropertyType = GALDALOR.Commons.GenericDataControl.DataEntry.EPropertyType.Notice,
 				IsReadOnly = "true"
 			};
 			propItem.ItemsCollection.Add(item);

@@ -139,28 +139,28 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
       // Right-hand column of the geometry group holds the cone coupling picture by binding name.
       tmpItemGroup1.ItemsCollectionRight.Add(new DataEntry { Image = "ConeCouplingImage" });
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeDo1") { PropertyType = DataEntry.EPropertyType.Integer, AutoPropertyChangeRefresh = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeDo1") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeDm1") { PropertyType = DataEntry.EPropertyType.Integer, AutoPropertyChangeRefresh = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeDm1") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeDu1") { PropertyType = DataEntry.EPropertyType.Integer, AutoPropertyChangeRefresh = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeDu1") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeL1") { PropertyType = DataEntry.EPropertyType.Integer, AutoPropertyChangeRefresh = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeL1") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.HubD1") { PropertyType = DataEntry.EPropertyType.Integer, AutoPropertyChangeRefresh = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.HubD1") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
       // Unlike its neighbours this input has no AutoPropertyChangeRefresh, so editing it alone
       // does not trigger a recalculation.
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.Slugdg1") { PropertyType = DataEntry.EPropertyType.Integer };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.Slugdg1") { PropertyType = DataEntry.EPropertyType.Numeric };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
       // Shown only when RudderData.Is202407 holds, and enabled only through PintleLa1Enabled.
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.PintleLa1") { PropertyType = DataEntry.EPropertyType.Integer, IsEnabled = nameof(PintleLa1Enabled), IsVisible = "RudderData.Is202407", AutoPropertyChangeRefresh = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.PintleLa1") { PropertyType = DataEntry.EPropertyType.Numeric, IsEnabled = nameof(PintleLa1Enabled), IsVisible = "RudderData.Is202407", AutoPropertyChangeRefresh = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
       PropertyList.Add(tmpItemGroup1);
@@ -170,30 +170,30 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
       // B_ and B1_ show only when IsNot202107 holds, and BStern only when Is202107 holds, so one
       // of the two sets is visible at a time.
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.B_") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true", IsVisible = "RudderData.IsNot202107" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.B_") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", IsVisible = "RudderData.IsNot202107" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.B1_") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true", IsVisible = "RudderData.IsNot202107" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.B1_") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", IsVisible = "RudderData.IsNot202107" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
       // The extra "_B1" argument is passed to the entry alongside the property name.
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.BStern", "_B1") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true", IsVisible = "RudderData.Is202107" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.BStern", "_B1") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true", IsVisible = "RudderData.Is202107" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeMomCoeff1") { PropertyType = DataEntry.EPropertyType.Double, AutoPropertyChangeRefresh = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeMomCoeff1") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeMb1") { PropertyType = DataEntry.EPropertyType.Double, AutoPropertyChangeRefresh = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeMb1") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConePullCoeff1") { PropertyType = DataEntry.EPropertyType.Double, AutoPropertyChangeRefresh = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConePullCoeff1") { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
       PropertyList.Add(tmpItemGroup1);
 
       // Add RequirementBasis
       tmpItemGroup1 = new ItemGroup { GroupHeader = Resources.GH_RequirementBasis };
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.Mb1") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.Mb1") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
       PropertyList.Add(tmpItemGroup1);
@@ -201,52 +201,52 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
       // Add geometry requirement
       tmpItemGroup1 = new ItemGroup { GroupHeader = Resources.GH_GeometryRequirements };
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeDp1") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeDp1") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeTaperReq1") { PropertyType = DataEntry.EPropertyType.String1, IsReadOnly = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeTaperReq1") { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeTaper1") { PropertyType = DataEntry.EPropertyType.String1, IsReadOnly = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.ConeTaper1") { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
       PropertyList.Add(tmpItemGroup1);
 
       // Add push up requirement
       tmpItemGroup1 = new ItemGroup { GroupHeader = Resources.GH_PushUpRequirements };
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.PushUpLengthReq1") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.PushUpLengthReq1") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.PushUpLengthAllowed1") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.PushUpLengthAllowed1") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.SurfPresReq1") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.SurfPresReq1") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.SurfPresAllowed1") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.SurfPresAllowed1") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.EstPushForce1") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.EstPushForce1") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
       PropertyList.Add(tmpItemGroup1);
 
       // Add requirement
       tmpItemGroup1 = new ItemGroup { GroupHeader = Resources.GH_SluggingNut };
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.SlugdgReq1") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.SlugdgReq1") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.SlughnReq1") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.SlughnReq1") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.SlugdnReq1") { PropertyType = DataEntry.EPropertyType.Double, IsReadOnly = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.SlugdnReq1") { PropertyType = DataEntry.EPropertyType.Numeric, IsReadOnly = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
       PropertyList.Add(tmpItemGroup1);
 
       // Add Rule Info
       tmpItemGroup1 = new ItemGroup { GroupHeader = Resources.GH_RuleInfo, Reportable = false, IsVisible = "RudderData.DisplayRuleInfo" };
 
-      item5 = new DataEntry(Resources.ResourceManager, "RudderData.RuleMessages") { PropertyType = DataEntry.EPropertyType.ConcatenatedString, IsReadOnly = "true" };
+      item5 = new DataEntry(Resources.ResourceManager, "RudderData.RuleMessages") { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true" };
       tmpItemGroup1.ItemsCollection.Add(item5);
       PropertyList.Add(tmpItemGroup1);
 

@@ -92,7 +92,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
       lgi.ItemsCollection.Add(de);
 
       de = new DataEntry(Resources.ResourceManager, "RudderData.PintUpperDb")
-      { PropertyType = DataEntry.EPropertyType.Integer, AutoPropertyChangeRefresh = "true" };
+      { PropertyType = DataEntry.EPropertyType.Numeric, AutoPropertyChangeRefresh = "true" };
       lgi.ItemsCollection.Add(de);
 
       PropertyList.Add(lgi);
@@ -129,7 +129,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
       lgi = new ItemGroup { GroupHeader = Resources.GH_RuleInfo, Reportable = false, IsVisible = "RudderData.DisplayRuleInfo" };
 
       de = new DataEntry(Resources.ResourceManager, "RudderData.RuleMessages")
-      { PropertyType = DataEntry.EPropertyType.TextBlock, IsReadOnly = "true" };
+      { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true" };
       lgi.ItemsCollection.Add(de);
 
       PropertyList.Add(lgi);

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Runtime.CompilerServices;
 using GALDALOR.Commons.BitmapPlugin.Model;
-using GALDALOR.Commons.DataFlowLibrary.Writer;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Messages;
@@ -14,15 +13,10 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Commons.Plugin.Storage.Model;
-using GALDALOR.Nauticus.DataFlow.Startup.Commands;
-using GALDALOR.Nauticus.DataFlow.Startup.Controller;
-using GALDALOR.Nauticus.DataFlow.Startup.Model;
-using GALDALOR.Nauticus.HullGeometry.Figures.Figure;
 using GALDALOR.Nauticus.HullGeometry.Figures.Points;
 using GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using OBBEBEX.Sigma.ApplicationCore;
-using OBBEBEX.Sigma.ApplicationCore.Managers;
 using DynamicGeometry;
 
 namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Commands
@@ -132,7 +126,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Commands
                 }
 
             
-                eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.ActiveItemChanged,
+                eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.CurrentItemChanged,
                     workspaceService.CurrentWorkspace));
 
                 // Selects the first child when it is a RuleCalcEntry, so the rectangle and

@@ -20,7 +20,6 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry.Graphics.Model;
 using GALDALOR.Nauticus.Hull.CSA_Plugin.Commands;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Core.Enums;
 using GALDALOR.Nauticus.ShipData.Plugin.Utils;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
@@ -125,7 +124,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
         public IColorCodeHandler ColorCodeHandler => null;
 
         private OBBEBEX.One.Graphics.Model CreateEppGraphics(IGraphicsFactory factory, CompositeModel geometry, Hull.RuleCalculator.Model.PressCalcDS.ReqCalcLSMRow row,
-            Commons.BitmapPlugin.Model.MappedBitmap image)
+            MappedBitmap image)
         {
             Point3D p1, p2, p3, p4;
             // Rows without four usable corner points produce no graphics.
@@ -252,7 +251,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
 
         public IEnumerable<PanelViewModeEnum> SupportedModes => _supportedModes;
 
-        public PanelViewModeEnum DefaultMode => PanelViewModeEnum.Panel;
+        public PanelViewModeEnum DefaultMode => PanelViewModeEnum.PanelMode;
 
         public bool IsModeSupported(PanelViewModeEnum mode)
         {
@@ -271,7 +270,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
 
         private readonly IEnumerable<PanelViewModeEnum> _supportedModes = new List<PanelViewModeEnum>()
                                                                               {
-                                                                                  PanelViewModeEnum.Panel
+                                                                                  PanelViewModeEnum.PanelMode
                                                                               };
 
         [XmlIgnore]
@@ -599,7 +598,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
                     iurs?.EndUndoTransaction();
                     Console.WriteLine(this.Name + " deleted.");
                     IEventAggregator eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
-                    eventAggregator?.Publish(new WorkspaceChanged(WorkspaceChangeAction.ItemRemoved, ws));
+                    eventAggregator?.Publish(new WorkspaceChanged(WorkspaceChangeAction.Removed, ws));
                 }
                 catch (Exception e)
                 {
@@ -667,6 +666,10 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
             return _contextMenuItems;
         }
 
-        string IWorkspaceItem.ScriptableName { set { base.ScriptableName = value; } }
+        string IWorkspaceItem.ScriptableName { get { return base.ScriptableName; } set { base.ScriptableName = value; } }
+
+        public void Initialize()
+        {
+        }
     }
 }

@@ -10,6 +10,7 @@ using DynamicGeometry;
 using GALDALOR.Nauticus.Hull.RuleCalculator;
 using GALDALOR.Commons.Plugin.Service;
 using OBBEBEX.One.Geometry;
+using Point = System.Windows.Point;
 
 namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
 {
@@ -132,15 +133,15 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
             double zMax = Math.Max(pt1.Z, Math.Max(pt2.Z, pt3.Z));
             switch (plane)
             {
-                case ImageMappingPlane.YZ:
+                case ImageMappingPlane.X:
                     pMin = new Point(yMin, zMin);
                     pMax = new Point(yMax, zMax);
                     break;
-                case ImageMappingPlane.XZ:
+                case ImageMappingPlane.Y:
                     pMin = new Point(xMin, zMin);
                     pMax = new Point(xMax, zMax);
                     break;
-                case ImageMappingPlane.XY:
+                case ImageMappingPlane.Z:
                     pMin = new Point(xMin, yMin);
                     pMax = new Point(xMax, yMax);
                     break;

@@ -25,6 +25,7 @@ using System.Collections;
 using GALDALOR.Nauticus.HullGeometry;
 using GALDALOR.Nauticus.HullGeometry.Styles;
 using GALDALOR.Nauticus.Hull.RuleCalculator;
+using Process = System.Diagnostics.Process;
 
 namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
 {
@@ -115,15 +116,15 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
             var onCorrectPlane = false;
             switch (Image.Map.Plane)
             {
-                case ImageMappingPlane.YZ:
+                case ImageMappingPlane.X:
                     // A section plane needs a vertical panel (slope 90); the position may match
                     // either the frame name or the X value in millimetres.
                     onCorrectPlane = row.mSlope == 90 && (row.mXPos == Image.Map.Position || row.mXPosMM.ToString(CultureInfo.InvariantCulture) == Image.Map.Position);
                     break;
-                case ImageMappingPlane.XZ:
+                case ImageMappingPlane.Y:
                     onCorrectPlane = row.mY.ToString(CultureInfo.InvariantCulture) == Image.Map.Position && row.mSlope == 90;
                     break;
-                case ImageMappingPlane.XY:
+                case ImageMappingPlane.Z:
                     // A deck plane needs a horizontal panel (slope 0).
                     onCorrectPlane = row.mZ.ToString(CultureInfo.InvariantCulture) == Image.Map.Position && row.mSlope == 0;
                     break;

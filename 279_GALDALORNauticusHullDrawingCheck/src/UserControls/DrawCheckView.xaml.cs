@@ -24,7 +24,7 @@ using System.Windows.Media;
 using System.Windows.Markup;
 using Application = System.Windows.Application;
 using Point = System.Windows.Point;
-using ServiceContainer = OBBEBEX.Sigma.ApplicationCore.ServiceContainer;
+using Drawing = DynamicGeometry.Drawing;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
 
 namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.UserControls
@@ -197,7 +197,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.UserControls
                         }
                         else if (image.IsVectorImage())
                         {
-                            GrVectorImage2D vectorBackground = new GrVectorImage2D(drawing, image.PDFCanvas, image.Map);
+                            GrVectorImage2D vectorBackground = new GrVectorImage2D(drawing, image.PDFCanvas, image.Map, true);
                             _isVectorBackground = true;
                             DrawingHost.DrawingControl.Drawing = drawing;
                             drawing.AddFigureAndDependencies(vectorBackground);

@@ -1,13 +1,8 @@
 using System.Windows;
 using GALDALOR.Commons.Plugin.Container;
-using GALDALOR.Commons.Plugin.CsisGeometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.SharingStorage;
 using GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model;
-using GALDALOR.Nauticus.Hull.GeomModel;
-using GALDALOR.Nauticus.Hull.Sections;
-using ActipViewControl = ActiproSoftware.Windows.Controls.Docking.ViewControl;
 
 namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.UserControls
 {

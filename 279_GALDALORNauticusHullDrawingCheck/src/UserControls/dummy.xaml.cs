@@ -10,14 +10,10 @@ using static GALDALOR.Commons.Plugin.Container.UserControls.StdCtrls;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using ActipViewControl = ActiproSoftware.Windows.Controls.Docking.ViewControl;
 using ActipToolWindow = ActiproSoftware.Windows.Controls.Docking.ToolWindow;
-using Point = GALDALOR.Commons.Plugin.Container.Geometry.Point;
-using PointF = GALDALOR.Commons.Plugin.Container.Geometry.PointF;
 using System.ComponentModel;
 using System.Drawing;
 using System.Collections.Concurrent;
-using GALDALOR.Commons.Plugin.Container.Controls.Progress;
 
 namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.UserControls
 {
@@ -54,7 +50,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.UserControls
             // release.
             if (disposing && _subscriptionToken.HasValue)
             {
-                OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IEventAggregator>()
+                ServiceContainer.Current.Resolve<IEventAggregator>()
                     .Unsubscribe(_subscriptionToken.Value);
             }
             _disposed = true;

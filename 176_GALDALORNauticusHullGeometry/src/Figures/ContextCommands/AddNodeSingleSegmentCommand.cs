@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Service.Commands;
-using GALDALOR.Commons.Plugin.Service.ContextMenu;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GuiLabs.Undo;
 

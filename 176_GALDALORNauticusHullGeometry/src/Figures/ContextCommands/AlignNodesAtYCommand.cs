@@ -1,5 +1,4 @@
 using System.Windows;
-using GALDALOR.Commons.Plugin.Service.ContextMenu;
 using GALDALOR.Commons.SurfaceGeometry;
 using GuiLabs.Undo;
 
@@ -10,7 +9,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
     /// </summary>
     public class AlignNodesAtYCommand : NodesAlignCommandBase
     {
-        private EnumCoordinate _coordinate = EnumCoordinate.eCoordinateY;
+        private EnumCoordinate _coordinate = EnumCoordinate.Y;
 
         public override string DisplayTitle => $"Align multiple Nodes {_coordinate}";
 
@@ -21,7 +20,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             // instance. The title uses the enum name as it stands.
             if (context.IsGeneralCrossSection)
             {
-                _coordinate = EnumCoordinate.eCoordinateX;
+                _coordinate = EnumCoordinate.X;
             }
             return base.IsVisible(context);
         }
@@ -30,7 +29,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
         {
             // Aligning along U uses the coordinate chosen in IsVisible, so IsVisible must run
             // before Execute.
-            AlignNodes(EnumUVCoordinate.eUCoordinate, _coordinate, context);
+            AlignNodes(EnumUVCoordinate.U, _coordinate, context);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Windows;
-using GALDALOR.Commons.Plugin.Service.ContextMenu;
 using GALDALOR.Commons.SurfaceGeometry;
 using GuiLabs.Undo;
 
@@ -10,7 +9,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
     /// </summary>
     public class AlignNodesAtZCommand: NodesAlignCommandBase
     {
-        private EnumCoordinate _coordinate = EnumCoordinate.eCoordinateZ;
+        private EnumCoordinate _coordinate = EnumCoordinate.Z;
 
         public override string DisplayTitle => $"Align multiple Nodes {_coordinate}";
         public override bool IsVisible(ContextMenuContext context)
@@ -18,7 +17,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             // The switch to Y is one-way and persists for later contexts on this instance.
             if (context.IsGeneralCrossSection)
             {
-                _coordinate = EnumCoordinate.eCoordinateY;
+                _coordinate = EnumCoordinate.Y;
             }
             return base.IsVisible(context);
         }
@@ -26,7 +25,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
         public override void Execute(ContextMenuContext context, RoutedEventArgs args)
         {
             // Aligning along V uses the coordinate chosen in IsVisible.
-            AlignNodes(EnumUVCoordinate.eVCoordinate, _coordinate, context);
+            AlignNodes(EnumUVCoordinate.V, _coordinate, context);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Windows;
 using GALDALOR.Commons.Plugin.Service.Commands;
-using GALDALOR.Commons.Plugin.Service.ContextMenu;
 using GuiLabs.Undo;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands

@@ -39,7 +39,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             // Hidden in the global model, and every selected segment must be a bilge function
             // before the panel is asked for a radius.
             if (!context.IsGlobalModel && (context.IsSingleGeometrySegmentSelected || context.AreMultipleSegmentsSelected))
-                if (context.SelectedSegments.All(s=>s.FunctionType.Value==GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionType.BilgeFunction)&&context.SelectedSegment.ParentPanel.CanModelBilgeWithRadius(out _segStart, out _segEnd, out _radius))
+                if (context.SelectedSegments.All(s=>s.FunctionType.Value==GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionType.BILGE)&&context.SelectedSegment.ParentPanel.CanModelBilgeWithRadius(out _segStart, out _segEnd, out _radius))
                 {
                     // The title carries the suggested value, formatted to at most two decimals,
                     // for example 1250.5 mm.

@@ -3,13 +3,15 @@ using System.Windows;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using Brix.Unit;
+using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 {
+    using ShipData = GALDALOR.Nauticus.ShipData.Plugin.Model.ShipData;
+
     /// <summary>
     /// One colour plot choice; each instance is bound to a single verification case given at
     /// construction.
@@ -40,7 +42,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             var isTransverseBulkhead = context.IsTransverseBulkhead ||
                                        (context.IsGlobalModel && !context.IsCrossSection);
             return _selectedCase.IsVisible(context.PanelViewMode, IsHSLC(), IsCsrh(), isTransverseBulkhead,
-                                                context.IsSpanSelectionMode, context.IsGlobalModel, context.IsCrossSectionAndUseGen2Connections);}
+                                                context.IsSpanSelectionMode, context.IsGlobalModel, context.IsCrossSectionAndUseGen2Connections, false);}
 
         public override bool IsEnabled(ContextMenuContext context)
         {
@@ -63,10 +65,10 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             // The part mode is picked from the global model flag first, then from the cross
             // section or transverse bulkhead flag.
             var structuralPartMode = context.IsGlobalModel
-                ? (context.IsCrossSection ? ColorCodeStructuralPartMode.GlobalModelCrossSection : ColorCodeStructuralPartMode.GlobalModelHull)
-                : (context.IsTransverseBulkhead ? ColorCodeStructuralPartMode.TransverseBulkheadHull : ColorCodeStructuralPartMode.GirderAndBulkheadHull);
+                ? (context.IsCrossSection ? ColorCodeStructuralPartMode.GlobalModelCrossSectionPartOnly : ColorCodeStructuralPartMode.GlobalModel)
+                : (context.IsTransverseBulkhead ? ColorCodeStructuralPartMode.TransverseBulkheadOnly : ColorCodeStructuralPartMode.CrossSectionPartOnly);
 
-            var eventToPublish = new ColorPlotDataChanged
+            var eventToPublish = new ColorPlotDataChanged(null)
             {
                 ElementColorCase = ElementColorCase.VerificationPlot,
                 VerificationColorCase = _selectedCase,
@@ -89,7 +91,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             {
                 // Without a plugin workspace there is no ship data, so the rule checks below
                 // return false.
-                if (!(ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace is PluginWorkspace pluginWorkspace))
+                if (!(ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>()?.CurrentWorkspace is PluginWorkspace pluginWorkspace))
                 {
                     return null;
                 }

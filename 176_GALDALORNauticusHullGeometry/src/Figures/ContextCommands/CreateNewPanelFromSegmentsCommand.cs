@@ -53,7 +53,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
                     message = "Error in segment selection. Try refresh the 2D view";
                 }
 
-                if (partModel == null || partModel.CanGroupSegments(segments, ref message) == false)
+                if (partModel == null || partModel.CanGroupSegments(segments, out message) == false)
                 {
                     MessageBox.Show(message, "Cannot create new panel from selected segments", MessageBoxButton.OK, MessageBoxImage.Warning);
                     // Refreshing the selection after a refusal keeps the views in step with the

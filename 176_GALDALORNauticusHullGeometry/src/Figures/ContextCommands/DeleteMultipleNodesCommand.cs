@@ -73,7 +73,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             }
 
             // Without a plugin workspace the deletes still run, but with no undo scope.
-            var workspace = ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
+            var workspace = ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
             if (workspace != null)
             {
                 using (var undoTransaction = workspace.BeginUndoScope())

@@ -62,7 +62,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
                 var eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
                 // A null cross-section part is passed through when the current item is not a
                 // CrossSectionPart.
-                eventAggregator?.Publish(new CrossSectionChanged(CrossSectionChangeAction.Remove, CrossSectionChangeMode.Dimension, GetCrossSectionPart(context.Workspace), null, removedList));
+                eventAggregator?.Publish(new CrossSectionChanged(CrossSectionChangeAction.Delete, CrossSectionChangeMode.Dimension, GetCrossSectionPart(context.Workspace), null, removedList));
                 context.UpdateSelection();
             }
         }

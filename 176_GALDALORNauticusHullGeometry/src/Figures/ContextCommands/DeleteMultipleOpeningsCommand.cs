@@ -33,7 +33,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
                 if (removedList != null)
                 {
                     var eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
-                    eventAggregator?.Publish(new CrossSectionChanged(CrossSectionChangeAction.Remove, CrossSectionChangeMode.Dimension, GetCrossSectionPart(context.Workspace), null, removedList));
+                    eventAggregator?.Publish(new CrossSectionChanged(CrossSectionChangeAction.Delete, CrossSectionChangeMode.Dimension, GetCrossSectionPart(context.Workspace), null, removedList));
                     context.UpdateSelection();
                 }
             }
@@ -47,7 +47,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
         public List<object> Remove(ContextMenuContext context)
         {
             var removePlates = context.SelectecCutOut.Select(b => b.CutOut.CutOut).ToList();
-            var success = Panel.RemoveCutOutsOnPanels(removePlates);
+            var success = GALDALOR.Commons.StructuralModel.Model.Panel.RemoveCutOutsOnPanels(removePlates);
             if (success)
                 return removePlates.Cast<object>().ToList();
 

@@ -43,7 +43,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
                 if (removedList != null)
                 {
                     var eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
-                    eventAggregator?.Publish(new CrossSectionChanged(CrossSectionChangeAction.Remove, CrossSectionChangeMode.Dimension, GetCrossSectionPart(context.Workspace), null, removedList));
+                    eventAggregator?.Publish(new CrossSectionChanged(CrossSectionChangeAction.Delete, CrossSectionChangeMode.Dimension, GetCrossSectionPart(context.Workspace), null, removedList));
                     context.UpdateSelection();
                 }
             }
@@ -75,7 +75,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
         {
             var removePlates = GetSelecteddPlatesToDelete(context);
             // Both kinds of plate go to RemovePlates in one call.
-            var success = Panel.RemovePlates(removePlates);
+            var success = GALDALOR.Commons.StructuralModel.Model.Panel.RemovePlates(removePlates);
             if (success)
                 return removePlates.Cast<object>().ToList();
 

@@ -58,7 +58,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 
             MouseCursor.SetBusyState();
 
-            var workspace = ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
+            var workspace = ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
             if (workspace != null)
             {
                 using (var undoTransaction = workspace.BeginUndoScope())

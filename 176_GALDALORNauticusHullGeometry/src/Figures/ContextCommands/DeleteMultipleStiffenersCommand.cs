@@ -10,7 +10,6 @@ using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
-using GALDALOR.Nauticus.Commons.PresentationCore.Contexts;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 {
@@ -42,7 +41,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 				{
 					var service = ServiceContainer.Current.Resolve<IEventAggregator>();
 					if( service != null)
-						service.Publish<CrossSectionChanged>(new CrossSectionChanged(CrossSectionChangeAction.Update, CrossSectionChangeMode.UpdateCrossSectionOnly, GetCrossSectionPart(context.Workspace), null as IEnumerable<object>, deletedList));
+						service.Publish<CrossSectionChanged>(new CrossSectionChanged(CrossSectionChangeAction.Updated, CrossSectionChangeMode.UpdateCrossSectionOnly, GetCrossSectionPart(context.Workspace), null as IEnumerable<object>, deletedList));
 
 					context.UpdateSelection();
 				}

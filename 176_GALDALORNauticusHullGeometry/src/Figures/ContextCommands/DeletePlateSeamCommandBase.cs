@@ -3,7 +3,6 @@ using System.Linq;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.Commons.PresentationCore.Contexts;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using OBBEBEX.Sigma.ApplicationCore;
@@ -15,7 +14,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 	/// <summary>
 	/// Class that is a base class for the commands that delete plate seams
 	/// </summary>
-	public class DeletePlateSeamCommandBase : ContextCommandBase, IDeleteMultipleObjects
+	public abstract class DeletePlateSeamCommandBase : ContextCommandBase, IDeleteMultipleObjects
 	{
 		/// <summary>
 		/// Gets the menu item text.
@@ -40,7 +39,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 				{
 					var service = ServiceContainer.Current.Resolve<IEventAggregator>();
 					if (service != null)
-						service.Publish(new CrossSectionChanged(CrossSectionChangeAction.Update, CrossSectionChangeMode.UpdateCrossSectionOnly, GetCrossSectionPart(context.Workspace), null as IEnumerable<object>, deletedList));
+						service.Publish(new CrossSectionChanged(CrossSectionChangeAction.Updated, CrossSectionChangeMode.UpdateCrossSectionOnly, GetCrossSectionPart(context.Workspace), null as IEnumerable<object>, deletedList));
 
 					context.UpdateSelection();
 				}

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using GALDALOR.Nauticus.Commons.PresentationCore.Contexts;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 {

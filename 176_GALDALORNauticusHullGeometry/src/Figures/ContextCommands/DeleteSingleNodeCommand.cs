@@ -2,7 +2,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Nauticus.Commons.PresentationCore.Contexts;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 {

@@ -5,7 +5,6 @@ using GALDALOR.Commons.Plugin.Messages;
 
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 
-using GALDALOR.Nauticus.Commons.PresentationCore.Contexts;
 
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Model;
@@ -44,7 +43,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 				{
 					var service = ServiceContainer.Current.Resolve<IEventAggregator>();
 					if (service != null)
-						service.Publish<CrossSectionChanged>(new CrossSectionChanged(CrossSectionChangeAction.Update, CrossSectionChangeMode.UpdateCrossSectionOnly, GetCrossSectionPart(context.Workspace), null as IEnumerable<object>, new List<object> { cutOut.CutOut.CutOut }));
+						service.Publish<CrossSectionChanged>(new CrossSectionChanged(CrossSectionChangeAction.Updated, CrossSectionChangeMode.UpdateCrossSectionOnly, GetCrossSectionPart(context.Workspace), null as IEnumerable<object>, new List<object> { cutOut.CutOut.CutOut }));
 
 					context.UpdateSelection();
 				}

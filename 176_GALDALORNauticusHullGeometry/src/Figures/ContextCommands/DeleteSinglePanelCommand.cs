@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.Commons.PresentationCore.Contexts;
 
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
@@ -67,7 +66,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 				if (plateToDelete != null && Panel.RemovePlate(plateToDelete))
 				{
 					if (service != null)
-						service.Publish<CrossSectionChanged>(new CrossSectionChanged(CrossSectionChangeAction.Update, CrossSectionChangeMode.UpdateCrossSectionOnly, GetCrossSectionPart(context.Workspace), null as IEnumerable<object>, new List<object> { plateToDelete }));
+						service.Publish<CrossSectionChanged>(new CrossSectionChanged(CrossSectionChangeAction.Updated, CrossSectionChangeMode.UpdateCrossSectionOnly, GetCrossSectionPart(context.Workspace), null as IEnumerable<object>, new List<object> { plateToDelete }));
 
 					context.UpdateSelection();
 				}

@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.Commons.PresentationCore.Contexts;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GALDALOR.Commons.SurfaceConcepts;
 using System.Windows;
 using System.Windows.Controls;
-using GALDALOR.Nauticus.Commons.PresentationCore.Contexts;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands

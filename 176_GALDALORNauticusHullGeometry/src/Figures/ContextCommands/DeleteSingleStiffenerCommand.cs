@@ -2,7 +2,6 @@ using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 
-using GALDALOR.Nauticus.Commons.PresentationCore.Contexts;
 
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Model;
@@ -54,7 +53,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 				if (deletedStiffener.Panel.RemoveStiffener(deletedStiffener))
 				{
 					if (service != null)
-						service.Publish<CrossSectionChanged>(new CrossSectionChanged(CrossSectionChangeAction.Update, CrossSectionChangeMode.UpdateCrossSectionOnly, GetCrossSectionPart(context.Workspace), null as IEnumerable<object>, new List<object> { deletedStiffener }));
+						service.Publish<CrossSectionChanged>(new CrossSectionChanged(CrossSectionChangeAction.Updated, CrossSectionChangeMode.UpdateCrossSectionOnly, GetCrossSectionPart(context.Workspace), null as IEnumerable<object>, new List<object> { deletedStiffener }));
 
 					context.UpdateSelection();
 				}

@@ -5,7 +5,6 @@ using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.SurfaceConcepts;
 
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.Commons.PresentationCore.Contexts;
 
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Model;
@@ -71,7 +70,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 				if (selectedTrvSurfacesGeometry.Count > 0 && DeleteSurfaces(context, selectedTrvSurfacesGeometry))
 				{
 					if (service != null)
-						service.Publish<CrossSectionChanged>(new CrossSectionChanged(CrossSectionChangeAction.Update, CrossSectionChangeMode.UpdateWaterLineAndUpdateCrossSection, GetCrossSectionPart(context.Workspace), null as System.Collections.Generic.IEnumerable<object>, selectedTrvSurfacesGeometry));
+						service.Publish<CrossSectionChanged>(new CrossSectionChanged(CrossSectionChangeAction.Updated, CrossSectionChangeMode.UpdateWaterLineAndUpdateCrossSection, GetCrossSectionPart(context.Workspace), null as System.Collections.Generic.IEnumerable<object>, selectedTrvSurfacesGeometry));
 
 					context.UpdateSelection();
 				}

@@ -68,7 +68,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 
         private static bool Split(IEnumerable<GrTrvSurface> selectedTrvSurfaces)
         {
-            var ws = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
+            var ws = ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
 
             if (ws == null)
                 return false;
@@ -86,7 +86,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
                     
                     foreach (var surface in GetSelectedSurfaceConcepts(selectedTrvSurfaces))
                     {
-                        if (CreateSurfaceObjectsIn3DModelCommand.TrySplitSurface(surface, ref allSurfaceConceptsSpawned, false))
+                        if (CreateSurfaceObjectsIn3DModelCommand.TrySplitSurface(surface, out allSurfaceConceptsSpawned, false))
                             isSplit = true;
                     }
 

@@ -52,7 +52,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 
         private static bool Explode(IEnumerable<GrTrvSurface> selectedTrvSurfaces)
         {
-            var ws = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
+            var ws = ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
 
             if (ws == null)
                 return false;
@@ -69,7 +69,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
                     
                     foreach (var surface in GetSelectedSurfaceConcepts(selectedTrvSurfaces))
                     {
-                        if (CreateSurfaceObjectsIn3DModelCommand.TryExplodeSurface(surface, ref allSurfaceConceptsSpawned))
+                        if (CreateSurfaceObjectsIn3DModelCommand.TryExplodeSurface(surface, out allSurfaceConceptsSpawned))
                             isSplit = true;
                     }
 

@@ -6,14 +6,12 @@ using System.Windows.Controls;
 using System;
 
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlow.DataFlowService.Model;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 using DynamicGeometry;
-using DynamicGeometry.Scripting;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.GeneralPanels;
@@ -98,7 +96,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             return root;
         }
 
-        private static void FunctionClicked(RoutedEventArgs e, GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands.ContextMenuContext context)
+        private static void FunctionClicked(RoutedEventArgs e, ContextMenuContext context)
         {
             // Clicks whose source is not a tagged MenuItem are ignored.
             if (!(e.OriginalSource is MenuItem menuItem) || menuItem.Tag == null) return;
@@ -139,7 +137,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
         }
         static void SetStyle(UVSegment segment, IFigure toSetStyle)
         {
-            if (segment.FunctionTypeGUIExpression == EnumSurfaceFunctionType.DummyPanel)
+            if (segment.FunctionTypeGUIExpression == EnumSurfaceFunctionType.DUMMY_PANEL)
             {
                 if (toSetStyle.Style != StyleCache.DummyPanelStyle)
                     toSetStyle.Style = StyleCache.DummyPanelStyle;

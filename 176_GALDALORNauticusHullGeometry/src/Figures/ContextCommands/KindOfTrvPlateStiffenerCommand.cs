@@ -3,7 +3,6 @@ using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Sesam.Commons.ApplicationCore.Types;
 using GALDALOR.Commons.Plugin.Service;
 using System.Windows.Controls;
 using GALDALOR.Nauticus.HullGeometry.ViewModel;
@@ -41,8 +40,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             // This is a static flag, so the toggle affects every view at once.
             TrvPlateStiffener2DIntersect.ShowSpans = !TrvPlateStiffener2DIntersect.ShowSpans;
 
-            IEventAggregator eventAggregator = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IEventAggregator>();
-            ViewFilterEntry filter = context.Workspace.FilterContext.Get(SelectionFilterEnum.PlateStiffenerHalf);
+            IEventAggregator eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
+            ViewFilterEntry filter = context.Workspace.FilterContext.Get(SelectionFilterEnum.TrvBulkPlateStiffener);
             // Publishing the plate-stiffener-half filter change makes views redraw with the new
             // span setting.
             eventAggregator.Publish(new VisibilityFilterChanged

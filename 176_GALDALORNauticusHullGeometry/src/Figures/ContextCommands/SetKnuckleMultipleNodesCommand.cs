@@ -1,4 +1,3 @@
-using GALDALOR.Commons.MessageHandler;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;

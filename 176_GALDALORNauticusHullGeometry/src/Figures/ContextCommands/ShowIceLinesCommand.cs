@@ -109,7 +109,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             menu?.Items.Add(toggleWaterlineOption);
 
             // add waterline regions toggle
-            var shouldBeEnabledIceRegion = modelDataRoot.ApplicableRules.Ice >= Shared.ClassNotationEnvironment.IceClass.B
+            var shouldBeEnabledIceRegion = modelDataRoot.ApplicableRules.Ice >= GALDALOR.Nauticus.ShipData.Plugin.Model.Enums.IceType.Ip
                                           && !modelDataRoot.ApplicableRules.IsObbeBexHSLC;
 
             toggleWaterlineOption = new MenuItem()

@@ -1,6 +1,5 @@
 using DynamicGeometry;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Commons.Stiffener;
 using GALDALOR.Commons.Plugin.Service.Model;
 
 namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands

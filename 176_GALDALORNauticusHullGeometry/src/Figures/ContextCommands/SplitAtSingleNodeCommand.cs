@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
-using GALDALOR.Commons.SurfaceGeometry.Utilities;
 using GALDALOR.Nauticus.CrossSection.Plugin;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 

@@ -6,7 +6,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
   /// <summary>
   /// DisplayTitle has no setter, so it always returns null.
   /// </summary>
-  public class SplitAtSinglePanelCommand : SinglePanelCommandBase
+  public abstract class SplitAtSinglePanelCommand : SinglePanelCommandBase
   {
     public override string DisplayTitle { get; }
   }

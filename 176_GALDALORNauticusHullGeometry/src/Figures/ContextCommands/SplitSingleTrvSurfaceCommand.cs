@@ -65,7 +65,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
           {
             // The same newSurfaceObjects list is passed by ref to every call, so the results of
             // all surfaces collect in one list.
-            if (CreateSurfaceObjectsIn3DModelCommand.TrySplitSurface(surfaceConcept, ref newSurfaceObjects, false))
+            if (CreateSurfaceObjectsIn3DModelCommand.TrySplitSurface(surfaceConcept, out newSurfaceObjects, false))
               split = true;
           }
           scope.Complete();

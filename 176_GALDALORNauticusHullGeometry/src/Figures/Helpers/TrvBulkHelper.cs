@@ -18,7 +18,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.Helpers
         /// <summary>
         /// Only X and Y of the local frame are kept; the depth after projection is dropped.
         /// </summary>
-        public static Point ConvertTo2D(Point3DS point, Projection2D projection)
+        public static Point ConvertTo2D(this Point3DS point, Projection2D projection)
         {
             var newPt = projection.WorldToLocal.Transform((Point3D)point);
             return new Point(newPt.X, newPt.Y);
@@ -30,7 +30,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.Helpers
             return new Point(newPt.X, newPt.Y);
         }
 
-        public static IList<IFigure> GetPointList(PointCollection points, bool closed = false)
+        public static List<IFigure> GetPointList(PointCollection points, bool closed = false)
         {
             var pointList = new List<IFigure>();
             foreach (Point point in points)

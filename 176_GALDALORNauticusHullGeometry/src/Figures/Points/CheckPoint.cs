@@ -1,7 +1,7 @@
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using DynamicGeometry;
 using GALDALOR.Nauticus.HullGeometry.Styles;

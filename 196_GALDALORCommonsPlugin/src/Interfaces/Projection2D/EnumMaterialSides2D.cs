@@ -14,7 +14,10 @@ namespace GALDALOR.Commons.Plugin.Interfaces.Projection2D
         MouldedLeft = 1,
 
         /// <summary>Right side made curve.</summary>
-        MouldedRight = 2
+        MouldedRight = 2,
+        // names the hull geometry figures (176) use
+        Port = 3,
+        Starboard = 4,
     }
 
     /// <summary>

@@ -52,7 +52,9 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model.Enums
         [Description("None")]
         None = 0,
         [Description("Ice(E)")]
-        IceE = 2
+        IceE = 2,
+        // names the hull geometry figures (176) use
+        Ip = 3,
     }
 
     /// <summary>Corrosion additions after which rules (mCorrosionAdditionType).</summary>

@@ -49,6 +49,12 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate
         public Dictionary<string, string> SecondOrderCombinationsDictionary { get; } = new Dictionary<string, string>();
         public Dictionary<string, string> StructureModelToCompartmentModelDictionary { get; } = new Dictionary<string, string>();
         public Dictionary<string, string> StructureModelToElementModelDict { get; } = new Dictionary<string, string>();
+        public Dictionary<string, string> StructureModelToCombinedElementModelDict { get; } = new Dictionary<string, string>();
+        public Dictionary<string, HashSet<string>> WadamRunToAutoSetPropertiesDict { get; } = new Dictionary<string, HashSet<string>>();
+        public Dictionary<string, string> WadamRunToHydroModelDict { get; } = new Dictionary<string, string>();
+        public Dictionary<string, string> WadamRunToMultibodyModelDict { get; } = new Dictionary<string, string>();
+        public Dictionary<string, GALDALOR.HydroD.Analysis.Wadam.LoadTransferStructuralModelType> WadamRunToStructuralModelTypeDict { get; } = new Dictionary<string, GALDALOR.HydroD.Analysis.Wadam.LoadTransferStructuralModelType>();
+        public Dictionary<string, bool> WadamRunToUseSeaStateDict { get; } = new Dictionary<string, bool>();
         public Dictionary<string, string> StructureModelToItsTranslationDictionary { get; } = new Dictionary<string, string>();
         public Dictionary<string, string> WindHeelingMomentCurveToHydroStaticAnalysisDictionary { get; } = new Dictionary<string, string>();
 

@@ -97,6 +97,11 @@ namespace GALDALOR.Commons.Plugin.Model
         public ViewFilterContext FilterContext3D { get; set; } = ViewFilterContext.Create3D();
 
         /// <summary>
+        /// The visibility and selectability of the kinds of figures in the 2D drawings.
+        /// </summary>
+        public ViewFilterContext FilterContext { get; set; } = ViewFilterContext.Create2D();
+
+        /// <summary>
         /// The name of the program running the plugins, set by its start before any view is made.
         /// </summary>
         public static string ActiveProgramName { get; set; }
@@ -697,6 +702,12 @@ namespace GALDALOR.Commons.Plugin.Model
                 chars[i] = '_';
             return new string(chars);
         }
+
+        /// <summary>
+        /// The name with a leading '_' when it is a JavaScript keyword, which a script can't take as a name.
+        /// </summary>
+        public static string GetNameWithoutJavaScriptKeywords(string name) =>
+            GALDALOR.Commons.Plugin.Service.Utils.JavascriptNameValidationAttribute.IsKeyword(name) ? "_" + name : name;
 
         /// <summary>
         /// How a stored workspace shares the vessel's ship data and libraries.

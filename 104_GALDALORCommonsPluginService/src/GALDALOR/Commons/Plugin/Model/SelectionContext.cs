@@ -11,6 +11,11 @@ namespace GALDALOR.Commons.Plugin.Model
     public class SelectionContext
     {
         /// <summary>
+        /// The help context of the compartments (the 3D view offers its compartment menu under it).
+        /// </summary>
+        public const string COMPARTMENT_SELECTION = "5";
+
+        /// <summary>
         /// Gets the last selected object.
         /// </summary>
         [XmlIgnore()]

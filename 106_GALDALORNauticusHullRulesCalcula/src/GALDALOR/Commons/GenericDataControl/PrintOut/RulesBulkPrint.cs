@@ -5,8 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Commons.PluginService;
-using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Events;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Extensions;
 using GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;

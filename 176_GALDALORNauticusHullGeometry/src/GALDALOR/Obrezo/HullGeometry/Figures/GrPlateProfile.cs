@@ -7,10 +7,8 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Obrezo.HullGeometry.BlackBox;
-using GALDALOR.Obrezo.HullGeometry.Figures.ContextCommands;
-using GALDALOR.Obrezo.HullGeometry.Figures.Interfaces;
-using GALDALOR.Obrezo.HullGeometry.Styles;
+using GALDALOR.Nauticus.HullGeometry.Styles;
+using GALDALOR.Nauticus.HullGeometry.Figures.Interfaces;
 using DynamicGeometry;
 using Actions = DynamicGeometry.Actions;
 using Constants = GALDALOR.Commons.Plugin.Service.Model.Constants;
@@ -21,7 +19,8 @@ using RelationalObjectExtensions = GALDALOR.Commons.ModelCore.RelationalObjectEx
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
-using Extensions = GALDALOR.Commons.Plugin.Interfaces.Projection2D.Extensions;
+using GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands;
+using Polygon = System.Windows.Shapes.Polygon;
 
 namespace GALDALOR.Obrezo.HullGeometry.Figures
 {
@@ -388,7 +387,7 @@ namespace GALDALOR.Obrezo.HullGeometry.Figures
                     case EnumMaterialSides2D.Port:
                         magnitude = isOnStarboard ? 0 : -thicknessInMeter;
                         break;
-                    case EnumMaterialSides2D.Both:
+                    case EnumMaterialSides2D.Centre:
                         magnitude = -0.5 * thicknessInMeter;
                         break;
                     case EnumMaterialSides2D.Starboard:
@@ -451,7 +450,7 @@ namespace GALDALOR.Obrezo.HullGeometry.Figures
 
         private static double GetSigmaF(int materialId)
         {
-            return Obrezo.ShipData.Plugin.Model.Materials.GetYieldFromId(materialId);
+            return GALDALOR.Nauticus.ShipData.Plugin.Model.Materials.GetYieldFromId(materialId);
         }
 
         public void AssignHoverStyle(bool isMouseOver)

@@ -6,6 +6,13 @@ using System.Windows;
 using System.Windows.Media;
 using System.Xml;
 using System.Xml.Linq;
+using GALDALOR.Nauticus.HullGeometry.Styles;
+using GALDALOR.Nauticus.HullGeometry.Figures.Interfaces;
+using GALDALOR.Nauticus.Hull.CommonModels;
+using GALDALOR.Nauticus.Hull.ProfileLibrary;
+using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
+using GALDALOR.Nauticus.Hull.CrossSection;
+using GALDALOR.Nauticus.HullGeometry;
 using DynamicGeometry;
 using GALDALOR.Brix.Units;
 using GALDALOR.Commons.ModelCore;
@@ -16,13 +23,7 @@ using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
-using GALDALOR.Obrezo.Hull.CommonModels;
 using GALDALOR.Obrezo.Hull.CrossSection;
-using GALDALOR.Obrezo.Hull.ProfileLibrary;
-using GALDALOR.Obrezo.Hull.ProfileLibrary.ObjectModel;
-using GALDALOR.Obrezo.HullGeometry.Figures.Interfaces;
-using GALDALOR.Obrezo.HullGeometry.Styles;
-using DynamicGeometry.ExtensionMethods;
 
 namespace GALDALOR.Obrezo.HullGeometry.Figures
 {

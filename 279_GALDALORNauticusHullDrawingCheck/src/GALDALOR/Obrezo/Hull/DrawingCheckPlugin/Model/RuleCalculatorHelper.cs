@@ -1,13 +1,13 @@
 using GALDALOR.Commons.BitmapPlugin.Model;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Obrezo.Hull.Basis;
-using GALDALOR.Obrezo.Hull.CsisModel;
-using GALDALOR.Obrezo.Hull.RuleCalculator.Model;
-using GALDALOR.Obrezo.FrameTable.Plugin.Model;
-using GALDALOR.Obrezo.HullGeometry.Figures.Points;
+using GALDALOR.Nauticus.Hull.Basis;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
+using GALDALOR.Nauticus.FrameTable.Plugin.Model;
+using GALDALOR.Nauticus.HullGeometry.Figures.Points;
 using DynamicGeometry;
-using GALDALOR.Obrezo.ImageMapper;
+using GALDALOR.Nauticus.ImageMapper;
 using OBBEBEX.Sigma.ApplicationCore;
 
 using System;
@@ -34,7 +34,7 @@ namespace GALDALOR.Obrezo.Hull.DrawingCheckPlugin.Model
                 // lock, so concurrent first calls may each build it.
                 if (_executePath == null)
                 {
-                    _executePath = Path.Combine(Obrezo.Hull.Basis.HullPath.InstallDir(), "RuleCalculator.exe");
+                    _executePath = Path.Combine(Nauticus.Hull.Basis.HullPath.InstallDir(), "RuleCalculator.exe");
                 }
 
                 return _executePath;
@@ -174,7 +174,7 @@ namespace GALDALOR.Obrezo.Hull.DrawingCheckPlugin.Model
         /// </summary>
         private void UpdateRow(MappedBitmap bitmap, CheckPoint point, PressCalcDS.ReqCalcLSMRow row)
         {
-            if (bitmap.Map.Plane == ImageMappingPlane.AFT_FORE_ELEVATION)
+            if (bitmap.Map.Plane == ImageMappingPlane.X)
             {
                 row.mXPos = bitmap.Map.Position;
                 row.mXPosMM = PosAtFrame(bitmap.Map.Position);
@@ -183,7 +183,7 @@ namespace GALDALOR.Obrezo.Hull.DrawingCheckPlugin.Model
                 row.mZ = Math.Round(point.Y * 1000, 0);
                 row.mPositionLev1 = 115; // POSBHD_FWDSENTER    = 115
             }
-            else if (bitmap.Map.Plane == ImageMappingPlane.STARBOARD_PORT_ELEVATION)
+            else if (bitmap.Map.Plane == ImageMappingPlane.Y)
             {
                 // Both the frame name and the raw position come from the same rounded X.
                 row.mXPos = FrameAtPos(Math.Round(point.X * 1000, 0));
@@ -192,7 +192,7 @@ namespace GALDALOR.Obrezo.Hull.DrawingCheckPlugin.Model
                 row.mZ = Math.Round(point.Y * 1000, 0);
                 row.mPositionLev1 = 108; // POSBHD_SIDESHELL      = 108
             }
-            else if (bitmap.Map.Plane == ImageMappingPlane.PLAN_VIEW)
+            else if (bitmap.Map.Plane == ImageMappingPlane.Z)
             {
                 row.mXPos = FrameAtPos(Math.Round(point.X * 1000, 0));
                 row.mXPosMM = Math.Round(point.X * 1000, 0);
@@ -218,7 +218,7 @@ namespace GALDALOR.Obrezo.Hull.DrawingCheckPlugin.Model
         private void UpdateRow(MappedBitmap image, Point pMin, Point pMax, PressCalcDS.ReqCalcLSMRow row, string eppName, List<string> warnings)
         {
 
-            if (image.Map.Plane == ImageMappingPlane.AFT_FORE_ELEVATION)
+            if (image.Map.Plane == ImageMappingPlane.X)
             {
                 // Values are compared before being assigned, so that fields already holding the
                 // same value are left untouched.
@@ -339,7 +339,7 @@ namespace GALDALOR.Obrezo.Hull.DrawingCheckPlugin.Model
                     row.mPlateThickness = 10;
                 }
             }
-            else if (image.Map.Plane == ImageMappingPlane.STARBOARD_PORT_ELEVATION)
+            else if (image.Map.Plane == ImageMappingPlane.Y)
             {
 
                 // Transform bounding plane position to internal coordinate system
@@ -432,7 +432,7 @@ namespace GALDALOR.Obrezo.Hull.DrawingCheckPlugin.Model
                     row.mPlateThickness = 10;
                 }
             }
-            else if (image.Map.Plane == ImageMappingPlane.PLAN_VIEW)
+            else if (image.Map.Plane == ImageMappingPlane.Z)
             {
                 // Transform bounding plane position to internal coordinate system
                 double mid_x = pMin.X + (pMax.X - pMin.X) / 2;
@@ -653,8 +653,8 @@ namespace GALDALOR.Obrezo.Hull.DrawingCheckPlugin.Model
             IWorkspaceService service = ServiceContainer.Current.Resolve<IWorkspaceService>();
             if (service != null)
             {
-                GALDALOR.Obrezo.FrameTable.Plugin.Model.FrameTable table =
-                    ((PluginWorkspace)service.CurrentWorkspace).Children.OfType<GALDALOR.Obrezo.FrameTable.Plugin.Model.FrameTable>()
+                GALDALOR.Nauticus.FrameTable.Plugin.Model.FrameTable table =
+                    ((PluginWorkspace)service.CurrentWorkspace).Children.OfType<GALDALOR.Nauticus.FrameTable.Plugin.Model.FrameTable>()
                     .FirstOrDefault();
 
                 if (table != null)

@@ -1,0 +1,6 @@
+namespace GALDALOR.Sesam.Commons.IO.Hydro
+{
+    public class HydrodynamicMatrix
+    {
+    }
+}
