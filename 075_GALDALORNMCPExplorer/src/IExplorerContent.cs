@@ -24,6 +24,11 @@ namespace GALDALOR.NMCP.Explorer
         /// </summary>
         Task EnterToolAsync();
 
+        /// <summary>
+        /// Hands the calculation (an ICalculation or its XML form) to the calculation screen shown.
+        /// </summary>
+        void SetToolCalculation(object calculation);
+
         void SwitchToPage(string pageName);
 
         /// <summary>

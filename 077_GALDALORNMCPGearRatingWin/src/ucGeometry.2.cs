@@ -22,7 +22,7 @@ namespace GALDALOR.NMCP.GearRating.Win {
                 // The ISO branch covers every type for which DataUtility.IsCylGear is true. The
                 // CylindricalStandard and bevel branches below apply only when the standard is not
                 // ISO.
-                if (_data.CalculationStandard == CalculationStandard.ISO)
+                if (_data.CalculationStandard == CalculationStandard.Iso)
                 {
                 if (DataUtility.IsCylGear(_data.GearType))
                 {
@@ -36,13 +36,13 @@ namespace GALDALOR.NMCP.GearRating.Win {
                     if (_data.WRimThickness / _data.Module <= 1.75) { MessageBox.Show("SR/mn<=1.75, detail evaluation of stresses in thin rim is necessary."); return; }
                 }
             }
-            else if (_data.GearType == GearType.CylindricalStandard)
+            else if (_data.GearType == GearType.Cylindrical)
                 {
                     // Same module guard as the ISO branch, placed before the division.
                     if (_data.Module <= 0) { MessageBox.Show("mn <= 0 should be avoided"); return; }
                     if (_data.WRimThickness / _data.Module <= 1.75) { MessageBox.Show("SR/mn <= 1.75 should be avoided"); return; }
                 }
-                else if (_data.GearType == GearType.BevelClassical || _data.GearType == GearType.Bevel2020)
+                else if (_data.GearType == GearType.KlingelnbergZycloPalloid || _data.GearType == GearType.KlingelnbergPalloid)
                 {
                     // For bevel types the limit is compared against tooth height, not module. The
                     // height is taken from CN for the pinion.

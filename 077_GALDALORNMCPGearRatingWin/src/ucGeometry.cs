@@ -332,7 +332,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         private void txtPTipDiameter_Leave(object sender, EventArgs e)
         {
             // Type E skips the positive-value warning for tip diameters.
-            if (_data.GearType != GearType.GearType_E)
+            if (_data.GearType != GearType.CylindricalInternal)
                 ShowRangeMessage(txtPTipDiameter.Value, txtPTipDiameter.ReadOnly);
             _data.PTipDiameter = txtPTipDiameter.Value;
             UpdateCalculated();
@@ -340,7 +340,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
         private void txtWTipDiameter_Leave(object sender, EventArgs e)
         {
-            if (_data.GearType != GearType.GearType_E)
+            if (_data.GearType != GearType.CylindricalInternal)
                 ShowRangeMessage(txtWTipDiameter.Value, txtWTipDiameter.ReadOnly);
             _data.WTipDiameter = txtWTipDiameter.Value;
             UpdateCalculated();
@@ -663,7 +663,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             // The input radio buttons and ReadOnly state are set only for the cylindrical types,
             // so the derived one of tip diameter and addendum cannot be edited.
-            if (_data.GearType == GearType.GearType_Cy || _data.GearType == GearType.GearType_E || _data.GearType == GearType.GearType_IC)
+            if (_data.GearType == GearType.Cylindrical || _data.GearType == GearType.CylindricalInternal || _data.GearType == GearType.CylindricalDouble)
             {
                 rbPTipDiameterInput.Checked = _data.PTipDiameterAddendumInput == 0;
                 rbPAddendumInput.Checked = !rbPTipDiameterInput.Checked;
@@ -678,7 +678,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             // For the bevel types both tip diameter and addendum are always derived, so all four
             // boxes are read-only.
-            if (_data.GearType == GearType.GearType_Ca || _data.GearType == GearType.GearType_Hc || _data.GearType == GearType.GearType_H)
+            if (_data.GearType == GearType.KlingelnbergZycloPalloid || _data.GearType == GearType.KlingelnbergPalloid || _data.GearType == GearType.Gleason)
             {
                 txtPTipDiameter.ReadOnly = txtWTipDiameter.ReadOnly = true;
                 txtPAddendum.ReadOnly = txtWAddendum.ReadOnly = true;
@@ -703,7 +703,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
         private void UpdateLabels()
         {
-            if (_data.GearType == GearType.GearType_Cy || _data.GearType == GearType.GearType_E || _data.GearType == GearType.GearType_IC)
+            if (_data.GearType == GearType.Cylindrical || _data.GearType == GearType.CylindricalInternal || _data.GearType == GearType.CylindricalDouble)
             {
                 lbModule.String = "Normal module, m|3n";
                 lbHelixAngle.String = "Helix angle, |2b";
@@ -718,13 +718,13 @@ namespace GALDALOR.NMCP.GearRating.Win
             }
 
             // Type IC runs after the cylindrical block and overrides two of its face width labels.
-            if (_data.GearType == GearType.GearType_IC)
+            if (_data.GearType == GearType.CylindricalDouble)
             {
                 lbCommonFacewidth.String = "Sum of common face width at pitch dia.(excluding centre gap), b";
                 lbRootDiamFacewidth.String = "Total face width at root dia. (incl. centre gap), b|3F1,2";
             }
 
-            if (_data.GearType == GearType.GearType_Ca || _data.GearType == GearType.GearType_Hc || _data.GearType == GearType.GearType_H)
+            if (_data.GearType == GearType.KlingelnbergZycloPalloid || _data.GearType == GearType.KlingelnbergPalloid || _data.GearType == GearType.Gleason)
             {
                 lbModule.String = "Normal module in mid section, m|3nm";
                 lbHelixAngle.String = "Helix angle at mid section, |2b|3m";
@@ -733,7 +733,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 lbDedendumFactor.String = "Basic crown gear dedendum factor, k|3hfp";
                 lbRootDiamFacewidth.String = "Face width at tooth root, b|3F1,2";
                 // Under ISO 6336:2019 the root face width symbol becomes b_v.
-                if (_data.CalculationStandard == CalculationStandard.ISO6336_2019)
+                if (_data.CalculationStandard == CalculationStandard.Iso)
                 {
                     lbRootDiamFacewidth.String = "Face width at tooth root, b|3v1,2";
                 }
@@ -807,7 +807,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             {
                 return;
             }
-            if (_data.CalculationStandard == CalculationStandard.ISO10300_2014)
+            if (_data.CalculationStandard == CalculationStandard.Iso)
             {
                 if (DataUtility.IsCylGear(_data.GearType))
                 {
@@ -827,7 +827,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             }
             else
             {
-                if (_data.GearType == GearType.GearType_E)
+                if (_data.GearType == GearType.CylindricalInternal)
                 {
                     if (_data.Module <= 0)
                     {
@@ -842,7 +842,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 }
                 else
                 {
-                    if ((_data.GearType == GearType.GearType_Cy || _data.GearType == GearType.GearType_IC))
+                    if ((_data.GearType == GearType.Cylindrical || _data.GearType == GearType.CylindricalDouble))
                     {
                         // For types Cy and IC under other standards, the rim is compared against
                         // the pinion tooth height instead of the module. For example, SR = 4 with

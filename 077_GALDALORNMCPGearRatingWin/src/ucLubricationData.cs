@@ -77,9 +77,9 @@ namespace GALDALOR.NMCP.GearRating.Win {
             // write to _data.
             cboDrivingMember.SelectedIndex = 0;
 
-            cboLubricationType.AddEnumString("1. Spray lubrication", GALDALOR.NMCP.GearRating.Model.LubricationType.SprayLubrication);
-            cboLubricationType.AddEnumString("2. Dip lubrication", GALDALOR.NMCP.GearRating.Model.LubricationType.DipLubrication);
-            cboLubricationType.AddEnumString("3. Fully submerged", GALDALOR.NMCP.GearRating.Model.LubricationType.FullySubmerged);
+            cboLubricationType.AddEnumString("1. Spray lubrication", GALDALOR.NMCP.GearRating.Model.LubricationType.Spray);
+            cboLubricationType.AddEnumString("2. Dip lubrication", GALDALOR.NMCP.GearRating.Model.LubricationType.Dip);
+            cboLubricationType.AddEnumString("3. Fully submerged", GALDALOR.NMCP.GearRating.Model.LubricationType.Submerged);
             cboLubricationType.AddEnumString("4. Additional spray for cooling", GALDALOR.NMCP.GearRating.Model.LubricationType.AdditionalSpray);
             cboLubricationType.SelectedIndex = 0;
 
@@ -317,13 +317,13 @@ namespace GALDALOR.NMCP.GearRating.Win {
                 txtContactFactor.ValueChanged += new TextBoxNumeric.ValueChangedHandler(txtContactFactor_ValueChanged);
             }
             // Only for the ISO calculation type this control is in use
-            txtOilTempIce.Visible = lblOilTempIce.Visible = _data.CalculationType == GALDALOR.NMCP.GearRating.Model.CalculationType.ISO;
+            txtOilTempIce.Visible = lblOilTempIce.Visible = _data.CalculationType == GALDALOR.NMCP.GearRating.Model.CalculationType.GeneralWithIceClass;
 
             // Only on the ISO_20 standard these controls are visible
             btnAdequatleyRunIn.Visible = chkIsAdequatelyRunIn.Visible = lblAdequatelyRunIn.Visible
                     = btnThermoElasticFactor.Visible = txtThermoElasticFactor.Visible = lbThermoElasticFactor.Visible
                     = lblProfileModificationRange.Visible = lblTilde.Visible = txtMinProfileModification.Visible = txtMaxProfileModification.Visible = btnProfileModificationRange.Visible
-                    = _data.CalculationStandard == GALDALOR.NMCP.GearRating.Model.CalculationStandard.ISO_20;
+                    = _data.CalculationStandard == GALDALOR.NMCP.GearRating.Model.CalculationStandard.Iso;
 
             // The combo handlers are attached after the visibility setup. _valueHandlersAttached
             // is set only here, and the first block also depends on it. If this block moves or the

@@ -424,7 +424,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 txtPToothRootLF1E10.Location = new Point(txtPToothRootLF1E10.Location.X, lblYn2Location.Location.Y);
                 txtWToothRootLF1E10.Location = new Point(txtWToothRootLF1E10.Location.X, lblYn2Location.Location.Y);
                 #endregion
-                bool isStrengthCalc = _data.CalculationType == CalculationType.Strength;
+                bool isStrengthCalc = _data.CalculationType == CalculationType.GeneralWithIceClass;
                 // Limited pitting is never offered for a strength calculation. Otherwise it needs
                 // both a material combination the utility accepts and the per-member
                 // LimitedPitting flag.

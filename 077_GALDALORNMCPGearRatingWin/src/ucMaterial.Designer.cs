@@ -158,7 +158,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbMaterialName
             // 
-            this.lbMaterialName.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.Horizontal));
+            this.lbMaterialName.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.CenterX));
             this.lbMaterialName.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(7), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(24));
             this.lbMaterialName.Name = "lbMaterialName";
             this.lbMaterialName.ShowToolTip = false;
@@ -170,7 +170,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbMaterialTreatment
             // 
-            this.lbMaterialTreatment.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.Horizontal));
+            this.lbMaterialTreatment.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.CenterX));
             this.lbMaterialTreatment.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(3), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(5));
             this.lbMaterialTreatment.Name = "lbMaterialTreatment";
             this.lbMaterialTreatment.ShowToolTip = false;
@@ -182,7 +182,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbManufacturingMethod
             // 
-            this.lbManufacturingMethod.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.Horizontal));
+            this.lbManufacturingMethod.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.CenterX));
             this.lbManufacturingMethod.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(3), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(32));
             this.lbManufacturingMethod.Name = "lbManufacturingMethod";
             this.lbManufacturingMethod.ShowToolTip = false;
@@ -194,7 +194,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbHardening
             // 
-            this.lbHardening.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.Horizontal));
+            this.lbHardening.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.CenterX));
             this.lbHardening.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(3), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(3));
             this.lbHardening.Name = "lbHardening";
             this.lbHardening.ShowToolTip = false;
@@ -206,7 +206,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbToothRootEL
             // 
-            this.lbToothRootEL.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.Horizontal));
+            this.lbToothRootEL.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.CenterX));
             this.lbToothRootEL.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(3), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(30));
             this.lbToothRootEL.Name = "lbToothRootEL";
             this.lbToothRootEL.ShowToolTip = false;
@@ -218,7 +218,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbToothRootELObbebex
             // 
-            this.lbToothRootELObbebex.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.Horizontal));
+            this.lbToothRootELObbebex.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.CenterX));
             this.lbToothRootELObbebex.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(3), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(30));
             this.lbToothRootELObbebex.Name = "lbToothRootELObbebex";
             this.lbToothRootELObbebex.ShowToolTip = false;
@@ -230,7 +230,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbContactStressEL
             // 
-            this.lbContactStressEL.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.Horizontal));
+            this.lbContactStressEL.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.CenterX));
             this.lbContactStressEL.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(3), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(57));
             this.lbContactStressEL.Name = "lbContactStressEL";
             this.lbContactStressEL.ShowToolTip = false;
@@ -242,7 +242,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbCaseDepthFactor
             // 
-            this.lbCaseDepthFactor.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.Horizontal));
+            this.lbCaseDepthFactor.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.CenterX));
             this.lbCaseDepthFactor.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(3), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(84));
             this.lbCaseDepthFactor.Name = "lbCaseDepthFactor";
             this.lbCaseDepthFactor.ShowToolTip = false;
@@ -254,7 +254,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbYcstatic
             // 
-            this.lbYcstatic.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.Horizontal));
+            this.lbYcstatic.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.CenterX));
             this.lbYcstatic.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(3), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(111));
             this.lbYcstatic.Name = "lbYcstatic";
             this.lbYcstatic.ShowToolTip = false;
@@ -266,7 +266,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbSizeFactor
             // 
-            this.lbSizeFactor.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.Horizontal));
+            this.lbSizeFactor.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.CenterX));
             this.lbSizeFactor.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(3), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(138));
             this.lbSizeFactor.Name = "lbSizeFactor";
             this.lbSizeFactor.ShowToolTip = false;
@@ -678,7 +678,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbPleaseComplete
             // 
-            this.lbPleaseComplete.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lbPleaseComplete.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lbPleaseComplete.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(240), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(325));
             this.lbPleaseComplete.Name = "lbPleaseComplete";
             this.lbPleaseComplete.ShowToolTip = false;
@@ -783,7 +783,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbContactStressLFStatic
             // 
-            this.lbContactStressLFStatic.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lbContactStressLFStatic.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lbContactStressLFStatic.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(2), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(59));
             this.lbContactStressLFStatic.MeasuredWidth = 250;
             this.lbContactStressLFStatic.Name = "lbContactStressLFStatic";
@@ -796,7 +796,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbToothRootLF1E10
             // 
-            this.lbToothRootLF1E10.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lbToothRootLF1E10.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lbToothRootLF1E10.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(2), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(32));
             this.lbToothRootLF1E10.MeasuredWidth = 255;
             this.lbToothRootLF1E10.Name = "lbToothRootLF1E10";
@@ -809,7 +809,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblSigmaB
             // 
-            this.lblSigmaB.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblSigmaB.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblSigmaB.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(2), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(168));
             this.lblSigmaB.MeasuredWidth = 154;
             this.lblSigmaB.Name = "lblSigmaB";
@@ -822,7 +822,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblSigmaY
             // 
-            this.lblSigmaY.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblSigmaY.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblSigmaY.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(3), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(141));
             this.lblSigmaY.MeasuredWidth = 141;
             this.lblSigmaY.Name = "lblSigmaY";
@@ -1017,7 +1017,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblE
             // 
-            this.lblE.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblE.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblE.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(2), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(195));
             this.lblE.MeasuredWidth = 154;
             this.lblE.Name = "lblE";
@@ -1092,7 +1092,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbContactStressLF1E10
             // 
-            this.lbContactStressLF1E10.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lbContactStressLF1E10.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lbContactStressLF1E10.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(2), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(114));
             this.lbContactStressLF1E10.MeasuredWidth = 241;
             this.lbContactStressLF1E10.Name = "lbContactStressLF1E10";
@@ -1167,7 +1167,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbToothRootLFStatic
             // 
-            this.lbToothRootLFStatic.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lbToothRootLFStatic.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lbToothRootLFStatic.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(2), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(5));
             this.lbToothRootLFStatic.MeasuredWidth = 264;
             this.lbToothRootLFStatic.Name = "lbToothRootLFStatic";
@@ -1214,7 +1214,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblIsoQuality
             // 
-            this.lblIsoQuality.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblIsoQuality.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblIsoQuality.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(4), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(36));
             this.lblIsoQuality.MeasuredWidth = 75;
             this.lblIsoQuality.Name = "lblIsoQuality";
@@ -1249,7 +1249,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblIsoMaterial
             // 
-            this.lblIsoMaterial.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblIsoMaterial.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblIsoMaterial.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(4), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(6));
             this.lblIsoMaterial.MeasuredWidth = 78;
             this.lblIsoMaterial.Name = "lblIsoMaterial";
@@ -1284,7 +1284,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblIsoTreatment
             // 
-            this.lblIsoTreatment.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblIsoTreatment.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblIsoTreatment.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(4), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(66));
             this.lblIsoTreatment.MeasuredWidth = 62;
             this.lblIsoTreatment.Name = "lblIsoTreatment";
@@ -1333,7 +1333,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblIsoObbebexMaterial
             // 
-            this.lblIsoObbebexMaterial.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblIsoObbebexMaterial.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblIsoObbebexMaterial.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(4), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(6));
             this.lblIsoObbebexMaterial.MeasuredWidth = 78;
             this.lblIsoObbebexMaterial.Name = "lblIsoObbebexMaterial";
@@ -1368,7 +1368,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblIsoAlternatingTooth
             // 
-            this.lblIsoAlternatingTooth.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblIsoAlternatingTooth.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblIsoAlternatingTooth.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(4), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(36));
             this.lblIsoAlternatingTooth.MeasuredWidth = 169;
             this.lblIsoAlternatingTooth.Name = "lblIsoAlternatingTooth";
@@ -1401,7 +1401,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lbContactStressLF1E7
             // 
-            this.lbContactStressLF1E7.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.Horizontal));
+            this.lbContactStressLF1E7.Adjustment = ((GALDALOR.NMCP.Common.Win.TextAdjustment)(GALDALOR.NMCP.Common.Win.TextAdjustment.CenterX));
             this.lbContactStressLF1E7.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(2), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(86));
             this.lbContactStressLF1E7.MeasuredWidth = 236;
             this.lbContactStressLF1E7.Name = "lbContactStressLF1E7";
@@ -1594,7 +1594,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblYn1Location
             // 
-            this.lblYn1Location.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblYn1Location.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblYn1Location.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(817), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(5));
             this.lblYn1Location.MeasuredWidth = 68;
             this.lblYn1Location.Name = "lblYn1Location";
@@ -1608,7 +1608,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblYn2Location
             // 
-            this.lblYn2Location.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblYn2Location.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblYn2Location.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(817), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(32));
             this.lblYn2Location.MeasuredWidth = 59;
             this.lblYn2Location.Name = "lblYn2Location";
@@ -1622,7 +1622,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblZn1Location
             // 
-            this.lblZn1Location.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblZn1Location.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblZn1Location.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(817), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(59));
             this.lblZn1Location.MeasuredWidth = 63;
             this.lblZn1Location.Name = "lblZn1Location";
@@ -1636,7 +1636,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblZn2Location
             // 
-            this.lblZn2Location.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblZn2Location.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblZn2Location.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(817), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(86));
             this.lblZn2Location.MeasuredWidth = 55;
             this.lblZn2Location.Name = "lblZn2Location";
@@ -1650,7 +1650,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblZn3Location
             // 
-            this.lblZn3Location.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblZn3Location.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblZn3Location.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(817), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(113));
             this.lblZn3Location.MeasuredWidth = 60;
             this.lblZn3Location.Name = "lblZn3Location";
@@ -1664,7 +1664,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblSigmaYLocation
             // 
-            this.lblSigmaYLocation.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblSigmaYLocation.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblSigmaYLocation.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(817), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(140));
             this.lblSigmaYLocation.MeasuredWidth = 20;
             this.lblSigmaYLocation.Name = "lblSigmaYLocation";
@@ -1678,7 +1678,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblSigmaBLocation
             // 
-            this.lblSigmaBLocation.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblSigmaBLocation.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblSigmaBLocation.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(817), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(168));
             this.lblSigmaBLocation.MeasuredWidth = 21;
             this.lblSigmaBLocation.Name = "lblSigmaBLocation";
@@ -1692,7 +1692,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // 
             // lblELocation
             // 
-            this.lblELocation.Adjustment = ((TextAdjustment)(TextAdjustment.Horizontal));
+            this.lblELocation.Adjustment = ((TextAdjustment)(TextAdjustment.CenterX));
             this.lblELocation.Location = new System.Drawing.Point(GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(817), GALDALOR.NMCP.Common.Core.ControlHelper.GetScaledValue(195));
             this.lblELocation.MeasuredWidth = 34;
             this.lblELocation.Name = "lblELocation";

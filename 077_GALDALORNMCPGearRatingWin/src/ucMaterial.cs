@@ -122,30 +122,30 @@ namespace GALDALOR.NMCP.GearRating.Win
             Add2TreatmentCombos("2. Case hardened, approved process",
                 MaterialType.CaseHardenedApprovedProcess);
             Add2TreatmentCombos("3. Case hardened, CrNi/CrNiMo generally",
-                MaterialType.CaseHardenedCrNi_CrNiMoGenerally);
+                MaterialType.CaseHardenedCrNiGenerally);
             Add2TreatmentCombos("4. Case hardened, MnCr generally",
                 MaterialType.CaseHardenedMnCrGenerally);
             Add2TreatmentCombos("5. Gas nitrided, approved grade",
                 MaterialType.GasNitridedApprovedGrade);
             Add2TreatmentCombos("6. Bath or gas nitrided, quenched and tempered",
-                MaterialType.BathOrGasNitridedQtGrade);
+                MaterialType.BathOrGasNitrided);
             Add2TreatmentCombos("7. Induction hardened (incl. root fillet)",
-                MaterialType.InductionHardenedRootFillet);
+                MaterialType.InductionHardenedRoot);
             Add2TreatmentCombos("8. Induction hardened (flank only)",
-                MaterialType.InductionHardenedFlankOnly);
+                MaterialType.InductionHardenedFlank);
             Add2TreatmentCombos("9. Quenched and tempered alloys",
-                MaterialType.QtAlloys);
+                MaterialType.QuenchedAndTempered);
             Add2TreatmentCombos("10. Carbon steel",
                 MaterialType.CarbonSteel);
 
             Add2MethodCombos("1. Separate forging",
-                ManufacturingMethod.SeparateForged);
+                ManufacturingMethod.SeparateForging);
             Add2MethodCombos("2. Blanks cut from bars (forged qualified)",
-                ManufacturingMethod.BlanksForgedQualified);
+                ManufacturingMethod.BlanksCutFromBarsQualified);
             Add2MethodCombos("3. Rolled",
                 ManufacturingMethod.Rolled);
             Add2MethodCombos("4. Blanks cut from bars (rolled- or not qual. forged)",
-                ManufacturingMethod.BlanksRolledOrNotQualifiedForged);
+                ManufacturingMethod.BlanksCutFromBarsNotQualified);
             Add2MethodCombos("5. Cast",
                 ManufacturingMethod.Cast);
 
@@ -162,36 +162,36 @@ namespace GALDALOR.NMCP.GearRating.Win
         /// </summary>
         private void InitilizeIsoMaterialAndQualitygSelections()
         {
-            Add2MaterialTypeIso("1. " + Utilities.MaterialTypeNameIso[0], MaterialTypeIso.Steel);
-            Add2MaterialTypeIso("2. " + Utilities.MaterialTypeNameIso[1], MaterialTypeIso.SG_IronCastIron);
-            Add2MaterialTypeIso("3. " + Utilities.MaterialTypeNameIso[2], MaterialTypeIso.NitridedSteel);
-            Add2MaterialTypeIso("4. " + Utilities.MaterialTypeNameIso[3], MaterialTypeIso.Cast_IronCastIron);
-            Add2MaterialTypeIso("5. " + Utilities.MaterialTypeNameIso[4], MaterialTypeIso.Nodular);
-            Add2MaterialTypeIso("6. " + Utilities.MaterialTypeNameIso[5], MaterialTypeIso.Pearlitic_MalleableIron);
-            Add2MaterialTypeIso("7. " + Utilities.MaterialTypeNameIso[6], MaterialTypeIso.Flame_InductionHardenedSteel_SG_IronCastIron);
-            Add2MaterialTypeIso("8. " + Utilities.MaterialTypeNameIso[7], MaterialTypeIso.Case_HardenedSteel);
+            Add2MaterialTypeIso("1. " + Utilities.MaterialTypeNameIso[0], MaterialTypeIso.NormalizedLowCarbonSteelOrCastSteel);
+            Add2MaterialTypeIso("2. " + Utilities.MaterialTypeNameIso[1], MaterialTypeIso.CastIronMaterials);
+            Add2MaterialTypeIso("3. " + Utilities.MaterialTypeNameIso[2], MaterialTypeIso.ThroughHardenedWroughtSteel);
+            Add2MaterialTypeIso("4. " + Utilities.MaterialTypeNameIso[3], MaterialTypeIso.ThroughHardendedCastSteel);
+            Add2MaterialTypeIso("5. " + Utilities.MaterialTypeNameIso[4], MaterialTypeIso.CaseHardenedWroughtSteel);
+            Add2MaterialTypeIso("6. " + Utilities.MaterialTypeNameIso[5], MaterialTypeIso.FlameOrInductionHardenedWroughtAndCastSteels);
+            Add2MaterialTypeIso("7. " + Utilities.MaterialTypeNameIso[6], MaterialTypeIso.NitridedWroughtSteelsOrNitridingSteelsOrThroughHardeningSteelsNitride);
+            Add2MaterialTypeIso("8. " + Utilities.MaterialTypeNameIso[7], MaterialTypeIso.WroughtSteelsNitrocarburized);
             // Quality entries carry no numeric prefix, unlike the material entries above.
-            Add2QualityClass(Utilities.QualityClassNameIso[0], MaterialQualityIso.BestQualityClass);
-            Add2QualityClass(Utilities.QualityClassNameIso[1], MaterialQualityIso.IntermediateQualityClass);
-            Add2QualityClass(Utilities.QualityClassNameIso[2], MaterialQualityIso.LowestQualityClass);
+            Add2QualityClass(Utilities.QualityClassNameIso[0], MaterialQualityIso.ML);
+            Add2QualityClass(Utilities.QualityClassNameIso[1], MaterialQualityIso.MQ);
+            Add2QualityClass(Utilities.QualityClassNameIso[2], MaterialQualityIso.ME);
 
         }
 
         private void InitilizeIsoObbebexMaterialAndAlternatingTooth()
         {
-            Add2MaterialTypeIsoObbebex("1. " + Utilities.MaterialTypeNameIsoObbebex[0], MaterialTypeIsoObbebex.GrYieldPointEquiv_430N_mm2);
-            Add2MaterialTypeIsoObbebex("2. " + Utilities.MaterialTypeNameIsoObbebex[1], MaterialTypeIsoObbebex.GrYieldPointEquiv_700N_mm2);
-            Add2MaterialTypeIsoObbebex("3. " + Utilities.MaterialTypeNameIsoObbebex[2], MaterialTypeIsoObbebex.NoGr430_SG_Iron_And_NoGr700_SG_Iron_WithoutInductionHardening);
-            Add2MaterialTypeIsoObbebex("4. " + Utilities.MaterialTypeNameIsoObbebex[3], MaterialTypeIsoObbebex.NoGr430_SG_Iron_And_NoGr700_SG_Iron_WithInductionHardening);
-            Add2MaterialTypeIsoObbebex("5. " + Utilities.MaterialTypeNameIsoObbebex[4], MaterialTypeIsoObbebex.Pearl_Mall);
-            Add2MaterialTypeIsoObbebex("6. " + Utilities.MaterialTypeNameIsoObbebex[5], MaterialTypeIsoObbebex.Gr220_335_Cast_Iron_Or_NoGr930_SG_Iron_WithInductionHardening);
-            Add2MaterialTypeIsoObbebex("7. " + Utilities.MaterialTypeNameIsoObbebex[6], MaterialTypeIsoObbebex.SoftNitriding);
-            Add2MaterialTypeIsoObbebex("8. " + Utilities.MaterialTypeNameIsoObbebex[7], MaterialTypeIsoObbebex.Other);
-            Add2MaterialTypeIsoObbebex("9. " + Utilities.MaterialTypeNameIsoObbebex[8], MaterialTypeIsoObbebex.Specific);
+            Add2MaterialTypeIsoObbebex("1. " + Utilities.MaterialTypeNameIsoObbebex[0], MaterialTypeIsoObbebex.CasehardeningCaseHarden);
+            Add2MaterialTypeIsoObbebex("2. " + Utilities.MaterialTypeNameIsoObbebex[1], MaterialTypeIsoObbebex.NitridingSteelGasNitrided);
+            Add2MaterialTypeIsoObbebex("3. " + Utilities.MaterialTypeNameIsoObbebex[2], MaterialTypeIsoObbebex.AlloyedSteelNitrided);
+            Add2MaterialTypeIsoObbebex("4. " + Utilities.MaterialTypeNameIsoObbebex[3], MaterialTypeIsoObbebex.AlloyedSteelInductionHardened);
+            Add2MaterialTypeIsoObbebex("5. " + Utilities.MaterialTypeNameIsoObbebex[4], MaterialTypeIsoObbebex.AlloyedSteel);
+            Add2MaterialTypeIsoObbebex("6. " + Utilities.MaterialTypeNameIsoObbebex[5], MaterialTypeIsoObbebex.UnalloyedSteel);
+            Add2MaterialTypeIsoObbebex("7. " + Utilities.MaterialTypeNameIsoObbebex[6], MaterialTypeIsoObbebex.StructuralSteel);
+            Add2MaterialTypeIsoObbebex("8. " + Utilities.MaterialTypeNameIsoObbebex[7], MaterialTypeIsoObbebex.CastSteel);
+            Add2MaterialTypeIsoObbebex("9. " + Utilities.MaterialTypeNameIsoObbebex[8], MaterialTypeIsoObbebex.NodularCastIron);
 
-            Add2AlternatingToothIso(Utilities.AlternatingToothName[0], AlternatingTooth.Yes);
-            Add2AlternatingToothIso(Utilities.AlternatingToothName[1], AlternatingTooth.No);
-            Add2AlternatingToothIso(Utilities.AlternatingToothName[2], AlternatingTooth.Special);
+            Add2AlternatingToothIso(Utilities.AlternatingToothName[0], AlternatingTooth.StressRevEachRot);
+            Add2AlternatingToothIso(Utilities.AlternatingToothName[1], AlternatingTooth.StressRevSomeRot);
+            Add2AlternatingToothIso(Utilities.AlternatingToothName[2], AlternatingTooth.OneDirRotIsUsual);
         }
 
         /// <summary>
@@ -228,32 +228,32 @@ namespace GALDALOR.NMCP.GearRating.Win
             }
 
             // Any material type not matched by a branch below leaves the combo empty but enabled.
-            if (materialTypeIso == MaterialTypeIso.Steel)//Steel
+            if (materialTypeIso == MaterialTypeIso.NormalizedLowCarbonSteelOrCastSteel)//Steel
             {
-                Add2TreatmentIso(Utilities.TreatmentNameIso[0], TreatmentIso.Normalized, drivingMember, ref lstTreatment);//Normalized
-                Add2TreatmentIso(Utilities.TreatmentNameIso[1], TreatmentIso.CaseCarburizedOrFlameOrInductionHardened, drivingMember, ref lstTreatment);//Case-carburized, flame or induction hardened
+                Add2TreatmentIso(Utilities.TreatmentNameIso[0], TreatmentIso.WroughtNormalizedLowCarbonSteels, drivingMember, ref lstTreatment);//Normalized
+                Add2TreatmentIso(Utilities.TreatmentNameIso[1], TreatmentIso.CastSteels, drivingMember, ref lstTreatment);//Case-carburized, flame or induction hardened
             }
-            else if (materialTypeIso == MaterialTypeIso.Nodular) //Nodular
+            else if (materialTypeIso == MaterialTypeIso.CaseHardenedWroughtSteel) //Nodular
             {
                 // With no quality chosen yet, or with intermediate quality, all three nodular
                 // treatments are offered.
-                if (materialQualityIso == MaterialQualityIso.None || materialQualityIso == MaterialQualityIso.IntermediateQualityClass)
+                if (materialQualityIso == MaterialQualityIso.Unknown || materialQualityIso == MaterialQualityIso.MQ)
                 {
-                    Add2TreatmentIso(Utilities.TreatmentNameIso[9], TreatmentIso.FerriticNodular, drivingMember, ref lstTreatment); //Ferritic
-                    Add2TreatmentIso(Utilities.TreatmentNameIso[10], TreatmentIso.PearliticNodular, drivingMember, ref lstTreatment); //Pearlitic
-                    Add2TreatmentIso(Utilities.TreatmentNameIso[11], TreatmentIso.GeneralContinuousNodular, drivingMember, ref lstTreatment); //General Continuous
+                    Add2TreatmentIso(Utilities.TreatmentNameIso[9], TreatmentIso.CoreHardnessGreaterThan25HrcLower, drivingMember, ref lstTreatment); //Ferritic
+                    Add2TreatmentIso(Utilities.TreatmentNameIso[10], TreatmentIso.CoreHardnessGreaterThan25HrcHigher, drivingMember, ref lstTreatment); //Pearlitic
+                    Add2TreatmentIso(Utilities.TreatmentNameIso[11], TreatmentIso.CoreHardnessGreaterThan30Hrc, drivingMember, ref lstTreatment); //General Continuous
                 }
                 else
                 {
                     // Best quality allows only spheroidal graphite iron. Any other quality here,
                     // such as lowest, allows only general continuous.
-                    if (materialQualityIso == MaterialQualityIso.BestQualityClass) //ME
+                    if (materialQualityIso == MaterialQualityIso.ML) //ME
                     {
-                        Add2TreatmentIso(Utilities.TreatmentNameIso[14], TreatmentIso.SpheroidalGraphiteIronNodular, drivingMember, ref lstTreatment); // Spheroidal Graphite Iron
+                        Add2TreatmentIso(Utilities.TreatmentNameIso[14], TreatmentIso.CoreHardnessGreaterThan21Hrc, drivingMember, ref lstTreatment); // Spheroidal Graphite Iron
                     }
                     else
                     {
-                        Add2TreatmentIso(Utilities.TreatmentNameIso[11], TreatmentIso.GeneralContinuousNodular, drivingMember, ref lstTreatment); //General Continuous
+                        Add2TreatmentIso(Utilities.TreatmentNameIso[11], TreatmentIso.CoreHardnessGreaterThan30Hrc, drivingMember, ref lstTreatment); //General Continuous
                     }
                     // Only one entry exists at this point, so index 0 selects it and the combo is
                     // locked.
@@ -270,7 +270,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 }
             }
-            else if(materialTypeIso == MaterialTypeIso.Pearlitic_MalleableIron) //Pearlitic malleable iron
+            else if(materialTypeIso == MaterialTypeIso.FlameOrInductionHardenedWroughtAndCastSteels) //Pearlitic malleable iron
             {
                 // Pearlitic malleable iron offers no treatment at all. The combo stays empty and
                 // is disabled.
@@ -283,29 +283,29 @@ namespace GALDALOR.NMCP.GearRating.Win
                     cboIsoTreatmentW.Enabled = false;
                 }
             }
-            else if (materialTypeIso == MaterialTypeIso.Flame_InductionHardenedSteel_SG_IronCastIron) //Flame or induction hardened steel and SG iron and cast
+            else if (materialTypeIso == MaterialTypeIso.NitridedWroughtSteelsOrNitridingSteelsOrThroughHardeningSteelsNitride) //Flame or induction hardened steel and SG iron and cast
             {
-                Add2TreatmentIso(Utilities.TreatmentNameIso[12], TreatmentIso.Surface, drivingMember, ref lstTreatment);//surface
-                Add2TreatmentIso(Utilities.TreatmentNameIso[13], TreatmentIso.Root, drivingMember, ref lstTreatment);//root
+                Add2TreatmentIso(Utilities.TreatmentNameIso[12], TreatmentIso.NitridingSteels, drivingMember, ref lstTreatment);//surface
+                Add2TreatmentIso(Utilities.TreatmentNameIso[13], TreatmentIso.ThroughHardeningSteels, drivingMember, ref lstTreatment);//root
             }
-            else if (materialTypeIso == MaterialTypeIso.Case_HardenedSteel) // Case-hardened steel
+            else if (materialTypeIso == MaterialTypeIso.WroughtSteelsNitrocarburized) // Case-hardened steel
             {
                 // Case-hardened steel offers only the root entry. Unlike the nodular case, the
                 // combo stays enabled and nothing is preselected.
-                Add2TreatmentIso(Utilities.TreatmentNameIso[13], TreatmentIso.Root, drivingMember, ref lstTreatment);//root
+                Add2TreatmentIso(Utilities.TreatmentNameIso[13], TreatmentIso.ThroughHardeningSteels, drivingMember, ref lstTreatment);//root
             }
-            else if (materialTypeIso == MaterialTypeIso.SG_IronCastIron) //SG iron and cast iron
+            else if (materialTypeIso == MaterialTypeIso.CastIronMaterials) //SG iron and cast iron
             {
-                Add2TreatmentIso(Utilities.TreatmentNameIso[2], TreatmentIso.NormalizedIron, drivingMember, ref lstTreatment);//normalized
-                Add2TreatmentIso(Utilities.TreatmentNameIso[3], TreatmentIso.Ferritic, drivingMember, ref lstTreatment);//ferritic
-                Add2TreatmentIso(Utilities.TreatmentNameIso[4], TreatmentIso.Pearlitic, drivingMember, ref lstTreatment);//pearlitic
-                Add2TreatmentIso(Utilities.TreatmentNameIso[5], TreatmentIso.GeneralContinuous, drivingMember, ref lstTreatment);//general continuous
-                Add2TreatmentIso(Utilities.TreatmentNameIso[6], TreatmentIso.SpheroidalGraphiteIron, drivingMember, ref lstTreatment);//spheroidal graphite iron
+                Add2TreatmentIso(Utilities.TreatmentNameIso[2], TreatmentIso.BlackMalleaCastIron, drivingMember, ref lstTreatment);//normalized
+                Add2TreatmentIso(Utilities.TreatmentNameIso[3], TreatmentIso.NodularCastIronPerlitic, drivingMember, ref lstTreatment);//ferritic
+                Add2TreatmentIso(Utilities.TreatmentNameIso[4], TreatmentIso.NodularCastIronBainitic, drivingMember, ref lstTreatment);//pearlitic
+                Add2TreatmentIso(Utilities.TreatmentNameIso[5], TreatmentIso.NodularCastIronFerritic, drivingMember, ref lstTreatment);//general continuous
+                Add2TreatmentIso(Utilities.TreatmentNameIso[6], TreatmentIso.GreyCastIron, drivingMember, ref lstTreatment);//spheroidal graphite iron
             }
-            else if (materialTypeIso == MaterialTypeIso.NitridedSteel || materialTypeIso == MaterialTypeIso.Cast_IronCastIron) // Nitrided steel and Cast iron
+            else if (materialTypeIso == MaterialTypeIso.ThroughHardenedWroughtSteel || materialTypeIso == MaterialTypeIso.ThroughHardendedCastSteel) // Nitrided steel and Cast iron
             {
-                Add2TreatmentIso(Utilities.TreatmentNameIso[7], TreatmentIso.SufaceHardenedOrNitridedGearWithPlastic, drivingMember, ref lstTreatment);
-                Add2TreatmentIso(Utilities.TreatmentNameIso[8], TreatmentIso.SuraceHardenedOrNitridedGearWithOtherPlasticThanTableIII, drivingMember, ref lstTreatment);
+                Add2TreatmentIso(Utilities.TreatmentNameIso[7], TreatmentIso.CarbonSteels, drivingMember, ref lstTreatment);
+                Add2TreatmentIso(Utilities.TreatmentNameIso[8], TreatmentIso.AlloySteels, drivingMember, ref lstTreatment);
             }
             
             // Autoselect
@@ -379,7 +379,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         private void btnPSpecification_Click(object sender, EventArgs e)
         {
             var modified = false;
-            if ((_data.CalculationStandard == CalculationStandard.MelveNix) && cboPTreatment.SelectedIndex >= 0)
+            if ((_data.CalculationStandard == CalculationStandard.Obbebex) && cboPTreatment.SelectedIndex >= 0)
             {
                 var dlg = new dlgMaterialHardening(
                     _data,
@@ -408,7 +408,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     modified = true;
                 }
             }
-            else if (_data.CalculationStandard == CalculationStandard.ISO)
+            else if (_data.CalculationStandard == CalculationStandard.Iso)
             {
                 // Under the Obbebex class the class material combo must have a selection.
                 // Otherwise the ISO material combo is checked, and that alone is also enough.
@@ -464,7 +464,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         private void btnWSpecification_Click(object sender, EventArgs e)
         {
             var modified = false;
-            if ((_data.CalculationStandard == CalculationStandard.MelveNix) && cboWTreatment.SelectedIndex >= 0)
+            if ((_data.CalculationStandard == CalculationStandard.Obbebex) && cboWTreatment.SelectedIndex >= 0)
             {
                 var dlg = new dlgMaterialHardening(
                     _data,
@@ -489,7 +489,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     modified = true;
                 }
             }
-            else if (_data.CalculationStandard == CalculationStandard.ISO)
+            else if (_data.CalculationStandard == CalculationStandard.Iso)
             {
                 if ((cboIsoObbebexMaterialW.SelectedIndex >= 0 && _data.IsIsoAndObbebexClass )|| (cboIsoMaterialW.SelectedIndex >= 0))
                 {

@@ -126,7 +126,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 {
                     // Four loading conditions (0 to 3). Pass 1 reads cases 1 to 9; pass 2 rereads
                     // cases 5 to 8 (r1, r2, p1, p2) with the weather-side flag set.
-                    if (loadConditionType == LoadConditionTypeEnum.LOAD_COLLECTION_LCs)
+                    if (loadConditionType == LoadConditionTypeEnum.CSR_B)
                     {
 
                         bool success = true;
@@ -261,9 +261,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                         }
                         return success;
                     }
-                    else if (loadConditionType == LoadConditionTypeEnum.LOAD_COLLECTION_MELVENIX1A1 ||
-                        loadConditionType == LoadConditionTypeEnum.LOAD_COLLECTION_POLARS || 
-                        loadConditionType == LoadConditionTypeEnum.LOAD_COLLECTION_H_STACK)
+                    else if (loadConditionType == LoadConditionTypeEnum.MELVENIX_1A1 ||
+                        loadConditionType == LoadConditionTypeEnum.GALRETO || 
+                        loadConditionType == LoadConditionTypeEnum.CSR_H)
                     {
                         // The other load collections take their condition names from the ship's
                         // loads and their case names from the type. Values here are scaled to
@@ -547,7 +547,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             {
                 if ((row.RowState != DataRowState.Deleted) && (row.RowState != DataRowState.Detached))
                 {
-                    if (!row.IsCrossSectionPosition_ScriptIDNull() && !row.IsLCIDNull())
+                    if (!row.IsNull("CrossSectionPosition_ScriptID") && !row.IsNull("LCID"))
                     {
                         if (row.CrossSectionPosition_ScriptID.ToLower() == relDispl_scriptID.ToLower()
                             && row.LCID == loadingCondition)
@@ -607,7 +607,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         private static string getResultCaseFromDS(AnalysisModelDS ds, string loadCondition, string loadCase,
             string relDispl_scriptID, LoadConditionTypeEnum loadConditionType)
         {
-            if (loadConditionType == LoadConditionTypeEnum.LOAD_COLLECTION_MELVENIX1A1)
+            if (loadConditionType == LoadConditionTypeEnum.MELVENIX_1A1)
             {
                 // The key order here is script id, then condition. The H-stack/polar table below
                 // uses the reverse order.
@@ -626,8 +626,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     }
                 }
             }
-            else if (loadConditionType == LoadConditionTypeEnum.LOAD_COLLECTION_H_STACK ||
-                loadConditionType == LoadConditionTypeEnum.LOAD_COLLECTION_POLARS)
+            else if (loadConditionType == LoadConditionTypeEnum.CSR_H ||
+                loadConditionType == LoadConditionTypeEnum.GALRETO)
             {
                 object[] searchTerms = { loadCondition, relDispl_scriptID };
                 if (ds.CSRH_LoadCases.Rows.Contains(searchTerms))

@@ -4,7 +4,6 @@ using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Nauticus.CrossSectionAnalysesPlugin.Commands;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Nauticus.LibrariesPlugin.Common.Events;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Nauticus.RuleInprocService.Commands.RelativeDisplacements;
 using GALDALOR.Commons.Plugin.Container.Commands;
@@ -29,9 +28,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin
 					eventAggregator,
 					ServiceContainer.Current.Resolve<IRunAnalysesCommandProvider>());
 
-				OpenIterateEPPDialogCommand.RegisterGlobalCommandBinding(
-					eventAggregator,
-					ServiceContainer.Current.Resolve<IRunAnalysesCommandProvider>());
+				// the EPP iteration command (OpenIterateEPPDialogCommand) is left out: see the csproj
 
 
 				// The factory captures the event aggregator resolved above, so each dialog created

@@ -14,6 +14,9 @@ namespace ActiproSoftware.Windows.Controls.PropertyGrid
         public object SelectedObject { get; set; }
 
         public DataFilter DataFilter { get; set; }
+
+        /// <summary>The order in which the grid lists the entries.</summary>
+        public System.Collections.IComparer SortComparer { get; set; }
     }
 }
 

@@ -207,6 +207,12 @@ namespace ActiproSoftware.Windows.Extensions
                 collection.Add(item);
         }
 
+        public static void InsertRange<T>(this IList<T> list, int index, IEnumerable<T> items)
+        {
+            foreach (T item in items.ToList())
+                list.Insert(index++, item);
+        }
+
         public static int RemoveAll<T>(this IList<T> list, Func<T, bool> predicate)
         {
             List<T> matches = list.Where(predicate).ToList();

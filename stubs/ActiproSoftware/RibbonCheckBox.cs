@@ -15,5 +15,14 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
             get { return (string)GetValue(LabelProperty); }
             set { SetValue(LabelProperty, value); }
         }
+
+        /// <summary>Raised after a click has toggled the box, with the ribbon's event data, as the ribbon's buttons raise it.</summary>
+        public new event System.EventHandler<ExecuteRoutedEventArgs> Click;
+
+        protected override void OnClick()
+        {
+            base.OnClick();
+            Click?.Invoke(this, new ExecuteRoutedEventArgs());
+        }
     }
 }

@@ -22,6 +22,7 @@ namespace GALDALORNMCPExplorer.Tests
     /// model file of our own, to a project node; the workflow database gets it and the calculations
     /// view is asked to open it, which reads the model back the way the tool does.
     /// </summary>
+    [Collection("ServiceContainer")]
     public class AddCalculationTests
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

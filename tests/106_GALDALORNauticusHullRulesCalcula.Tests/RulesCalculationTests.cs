@@ -76,7 +76,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Tests
     /// A rules calculation added as the ribbon's New command adds it over the ship's data, and the composite panel
     /// calculation's layer and panel values.
     /// </summary>
-    public class RulesCalculationTests : IClassFixture<OpenWorkspace>
+    public partial class RulesCalculationTests : IClassFixture<OpenWorkspace>
     {
         private readonly OpenWorkspace workspace;
 

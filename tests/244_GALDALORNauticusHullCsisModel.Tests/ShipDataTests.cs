@@ -55,6 +55,22 @@ namespace GALDALORNauticusHullCsisModel.Tests
         }
 
         [Fact]
+        public void RuleCurveValuesAddedOneColumnAtATimeAreInterpolatedAtX()
+        {
+            CsisShipData sd = NewShip();
+            ShipDataDS.CMomentAndShearForceCurves curve = sd.DataSet.CMomentAndShearForceCurvesTable.AddCMomentAndShearForceCurves(
+                Guid.NewGuid().ToString(), "Tank", "Bending", "Stillwater", "Seagoing", "Sagging", "Permissible",
+                "EnvelopeCurve", false, 1, true, false);
+            BendingMomentSetDSF.AddCurveValue(sd.DataSet, curve, "20", 20.0, 200.0, false);
+            BendingMomentSetDSF.AddCurveValue(sd.DataSet, curve, "10", 10.0, 100.0, false);
+
+            Assert.Equal(150.0, BendingMomentSetDSF.Get_BM_SF_CurveValueAtX(curve, 0, 15.0, out bool found), 6);
+            Assert.True(found);
+            BendingMomentSetDSF.Get_BM_SF_CurveValueAtX(curve, 0, 25.0, out found);
+            Assert.False(found);
+        }
+
+        [Fact]
         public void RuleCategoryDecidesRuleSetAndServiceCodes()
         {
             CsisShipData sd = NewShip();

@@ -300,6 +300,15 @@ namespace GALDALOR.NMCP.Explorer.View
             return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)!;
         }
 
+        public void SetToolCalculation(object calculation)
+        {
+            if (GetTool() is NMCPCalculationToolBase tool)
+            {
+                tool.Calculation = calculation as GALDALOR.NMCP.WorkflowManager.Models.ICalculation;
+                tool.XmlCalculation = calculation as System.Xml.XmlElement;
+            }
+        }
+
         /// <summary>
         ///     Switch to page.
         /// </summary>

@@ -22,7 +22,6 @@ using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Model.Base;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Commands;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -37,6 +36,8 @@ using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Commands
 {
+    using ShipData = GALDALOR.Nauticus.ShipData.Plugin.Model.ShipData;
+
     public class RulesCommands : INotifyPropertyChanged
     {
         private readonly IEventAggregator _eventAggregator;
@@ -950,7 +951,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Commands
                     info = info.Parent;
                 }
 
-                Process.Start(new ProcessStartInfo { FileName = info.FullName, UseShellExecute = true, Verb = "open" });
+                System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = info.FullName, UseShellExecute = true, Verb = "open" });
             }
             catch (Exception ex)
             {
@@ -1102,8 +1103,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Commands
                     // Warns for any rule category other than RUNAV, RUYACHT or RUYACHTZS, and also
                     // for those three when RuleVersion is below 201806: 201805 warns, 201806 does
                     // not.
-                    if ((shipData.ApplicableRules.RuleCategory != RuleCategory.RUNAV) &&
-                        (shipData.ApplicableRules.RuleCategory != RuleCategory.RUYACHT) &&
+                    if ((shipData.ApplicableRules.RuleCategory != RuleCategory.OBBEBEX_RUNAV) &&
+                        (shipData.ApplicableRules.RuleCategory != RuleCategory.OBBEBEX_RUYACHT) &&
                         (shipData.ApplicableRules.RuleCategory != RuleCategory.RUYACHTZS)
                         ) { MessageBox.Show("system will use actual MELVENIX rules for calculation", "Applied rules", MessageBoxButton.OK, MessageBoxImage.Warning); }
                     else if (shipData.ApplicableRules.RuleVersion < 201806) { MessageBox.Show("system will use actual MELVENIX rules for calculation", "Applied rules", MessageBoxButton.OK, MessageBoxImage.Warning); }

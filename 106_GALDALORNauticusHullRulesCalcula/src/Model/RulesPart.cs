@@ -1063,6 +1063,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
         /// Loads the snapshot at dataSetIndex into the live RulesData. The entry list and the
         /// RuleSetEntry selection are kept, and the index must lie within RuleSetEntryList.
         /// </summary>
+        /// <summary>Loads the snapshot of rulesdata's current entry into the live RulesData.</summary>
+        public void DataSetString2Workspace(RulesData rulesdata)
+        {
+            DataSetString2Workspace(rulesdata, rulesdata.RuleSetEntryList.IndexOf(rulesdata.RuleSetEntry));
+        }
+
         public void DataSetString2Workspace(RulesData rulesdata, int dataSetIndex, bool validate = false)
         {
             // Validation stays off while values are copied in, so values that are only partly

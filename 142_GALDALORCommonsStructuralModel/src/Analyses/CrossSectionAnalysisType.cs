@@ -10,6 +10,8 @@ namespace GALDALOR.Commons.StructuralModel.Analyses
         Prescriptive = 1,
         UltimateStrength = 2,
         Fatigue = 3,
-        TransverseBulkhead = 4
+        TransverseBulkhead = 4,
+        SigmaCheck = 5,
+        CrossSectionStrength = 6
     }
 }

@@ -235,5 +235,7 @@ namespace GALDALOR.Commons.Plugin.Messages
     RuleResultsUpdated, RefreshWorkspace, SaveCompleted,
     // the classic import (180's import control): the workspace made from a classic vessel is loaded
     WorkspaceLoaded,
+    // the rules calculations plugin (106): a rules part was added or renamed
+    ChildrenChanged,
   }
 }

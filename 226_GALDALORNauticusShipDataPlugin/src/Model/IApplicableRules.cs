@@ -1,3 +1,4 @@
+using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.ShipData.Plugin.Model.Enums;
 
 namespace GALDALOR.Nauticus.ShipData.Plugin.Model
@@ -47,5 +48,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         int RuleVersion { get; set; }
         ShipTypeRv5 ShipTypeRv5 { get; set; }
         bool SteelCoilLoadActive { get; set; }
+        CsisShipData CsisShipData { get; }
+        bool IsGalreTo { get; }
+        bool IsObbeBexOffshore { get; }
+        RuleCategory RuleCategory { get; }
+        TankerType Tanker { get; }
     }
 }

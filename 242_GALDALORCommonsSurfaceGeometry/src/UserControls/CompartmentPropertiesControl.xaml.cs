@@ -14,6 +14,8 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceGeometry.ViewModels;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
+using EnumMultiUserAction = GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction;
+using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
 namespace GALDALOR.Commons.SurfaceGeometry.UserControls
 {
@@ -92,7 +94,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
                         ServiceContainer.Current.Resolve<IEventAggregator>()
                                         .Publish(new MultiUserMessage
                                         {
-                                            Action    = EnumMultiUserAction.UnlockItems,
+                                            Action    = EnumMultiUserAction.UnlockingLocal,
                                             ItemGroup = changedItems
                                         });
                     }

@@ -3,7 +3,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using Button = ActiproSoftware.Windows.Controls.Ribbon.Controls.Button;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Nauticus.CrossSection.Plugin.Properties;
 using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls

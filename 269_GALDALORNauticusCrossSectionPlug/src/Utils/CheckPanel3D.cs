@@ -6,6 +6,7 @@ using ActiproSoftware.Windows.Controls.PropertyGrid;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
+using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
 using GALDALOR.Nauticus.CrossSection.Plugin.ViewModels;
 

@@ -20,6 +20,17 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
 
         protected override CrossSectionPart Part => GirderStringer3D?.ParentPart as CrossSectionPart;
 
+        /// <summary>
+        /// Shows the given girder stringer; any other panel leaves the shown one in place.
+        /// </summary>
+        public void Set(GALDALOR.Commons.SurfaceConcepts.ICrossSectionPanel panel)
+        {
+            if (!(panel is GirderStringer3D girderStringer))
+                return;
+            GirderStringer3D = girderStringer;
+            RaisePropertyChanged(string.Empty);
+        }
+
         protected override bool IsMatchingSelection(ICollection<IRelationalObject> obj)
         {
             if (!AllObjectOrAncestorIsOfType<GirderStringer3D>(obj) || !obj.Any())

@@ -232,6 +232,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
                 return true;
             }
         }
+
+        public bool IsRegenerateEnabled => true;
         
         /// <summary>
         /// Throws if no bulkhead has been selected yet, because _bulkhead3D is still null then.

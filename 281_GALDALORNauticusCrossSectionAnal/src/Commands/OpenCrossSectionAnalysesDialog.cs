@@ -1,4 +1,3 @@
-using OBBEBEX.ShipRules.Rules;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Container.Commands;
 using GALDALOR.Commons.Plugin.Interfaces;
@@ -14,7 +13,7 @@ using GALDALOR.Sesam.Commons.ApplicationCore;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using ServiceContainer = OBBEBEX.Sigma.ApplicationCore.ServiceContainer;
+using ServiceContainer = GALDALOR.Commons.ComponentModel.ServiceContainer;
 
 namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.Commands
 {

@@ -62,7 +62,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.Commands
                 }
                 catch (Exception exception)
                 {
-                    LogService.Error("Can't read SIN file.", exception, allowReportToSupportTeam: true, showMessageBox: false);
+                    LogService.Error("Can't read SIN file.", exception, suppressMessages: true);
                     MessageBox.Show("Can't read SIN file.", "Open SIN file");
                 }
             }

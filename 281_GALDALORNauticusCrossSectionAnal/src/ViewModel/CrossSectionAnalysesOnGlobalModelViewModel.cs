@@ -137,7 +137,7 @@ public class CrossSectionAnalysesOnGlobalModelViewModel : Observable
             if (!AreGlobalModelCompartmentsUpToDate())
             {
                 MouseCursor.SetBusyState();
-                GlobalGeometryAndRoomsService.Service?.CreateCompartmentsGlobalModel(_globalModel, true);
+                GlobalGeometryAndRoomsService.GlobalGeometryAndRoomsService.Service?.CreateCompartmentsGlobalModel(_globalModel, true);
             }
 
             // A fresh preview is needed when a dummy is pending, nothing is selected, the X field
@@ -201,7 +201,7 @@ public class CrossSectionAnalysesOnGlobalModelViewModel : Observable
 
         var i = 0;
 
-        GlobalGeometryAndRoomsService.Service.RegisterGeometryPart(csp);
+        GlobalGeometryAndRoomsService.GlobalGeometryAndRoomsService.Service.RegisterGeometryPart(csp);
         // Polls until the room service has caught up with the last modification, at 100 ms per
         // step, giving up after roughly ten seconds with a logged error.
         while (csp.RoomUpdated < csp.LastModified)
@@ -222,7 +222,7 @@ public class CrossSectionAnalysesOnGlobalModelViewModel : Observable
             return;
         }
 
-        GlobalGeometryAndRoomsService.Service?.CreateCompartments(_selectedCrossSection, true, true);
+        GlobalGeometryAndRoomsService.GlobalGeometryAndRoomsService.Service?.CreateCompartments(_selectedCrossSection, true, true);
     }
 
     private void SetCalculationProperties()
@@ -314,8 +314,8 @@ public class CrossSectionAnalysesOnGlobalModelViewModel : Observable
         if (needsToBeCommitted)
         {
             ServiceContainer.Current.Resolve<IEventAggregator>()
-                            ?.Publish(new WorkspaceChanged(WorkspaceChangeAction.Updated, PluginWorkspace.CurrentInstance())
-                                      { ChangeInfo = ChangeIncidents.SubtreeRemoved });
+                            ?.Publish(new WorkspaceChanged(WorkspaceChangeAction.Modified, PluginWorkspace.CurrentInstance())
+                                      { ChangeInfo = ChangeIncidents.CrossSectionOnGlobalModelRemoved });
 
             PluginWorkspace.CurrentInstance().PublishSelectionChanged(PluginWorkspace.CurrentInstance().CurrentItem, this);
         }
@@ -373,7 +373,7 @@ public class CrossSectionAnalysesOnGlobalModelViewModel : Observable
         ServiceContainer.Current.Resolve<IDockDialogService>()?.ActivateDocumentWindowByName("2D view");
 
         PluginWorkspace.CurrentInstance()?.PublishSelectionChanged(SelectedCrossSection, this);
-        ServiceContainer.Current.Resolve<IEventAggregator>()?.Publish(new CrossSectionChanged(CrossSectionChangeAction.Updated, CrossSectionChangeMode.Visual, crossSection));
+        ServiceContainer.Current.Resolve<IEventAggregator>()?.Publish(new CrossSectionChanged(CrossSectionChangeAction.Updated, CrossSectionChangeMode.View, crossSection));
     }
 
     /// <summary>

@@ -1,7 +1,5 @@
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlow.Commands;
-using GALDALOR.Commons.MessageHandler;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;

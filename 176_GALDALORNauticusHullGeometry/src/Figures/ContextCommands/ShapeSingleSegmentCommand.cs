@@ -1,6 +1,4 @@
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.DataFlow.Commands;
-using GALDALOR.Commons.MessageHandler;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;

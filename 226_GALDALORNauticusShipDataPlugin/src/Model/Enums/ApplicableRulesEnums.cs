@@ -29,7 +29,9 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model.Enums
         // turns the transverse bulkhead frame spacing on
         TankerMain,
         TankerPreP,
-        ContainershipMain
+        ContainershipMain,
+        // the yacht rules category the rules calculations plugin (106) accepts beside RUNAV and RUYACHT
+        RUYACHTZS
     }
 
     /// <summary>Bulk carrier class notation (mBulkCarrier), coded as EnumClassNotationsBulk; NAN marks no selection.</summary>

@@ -61,6 +61,9 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model.Enums
     [Description("Naval")]Naval,
     [Description("Naval support")]NavalSupport,
     [Description("Landing craft")]LandingCraft,
-    [Description("Yacht")]Yacht
+    [Description("Yacht")]Yacht,
+    [Description("Main production vessel")]MainProductionVessel,
+    [Description("Other main production vessel")]OtherMainProductionVessel,
+    [Description("Shuttle tanker")]Shuttletanker
   }
 }

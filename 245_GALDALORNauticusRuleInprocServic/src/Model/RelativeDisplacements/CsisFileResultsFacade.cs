@@ -112,15 +112,15 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model.RelativeDisplacements
         private LoadConditionTypeEnum GetLoadConditionType()
         {
             if (_workspaceFacade.ShipData.ApplicableRules.IsCsrH)
-                return LoadConditionTypeEnum.CSRH_Oil;
+                return LoadConditionTypeEnum.CSR_H;
 
             if (_workspaceFacade.ShipData.ApplicableRules.IsGalreTo)
-                return LoadConditionTypeEnum.ST_Bulk;
+                return LoadConditionTypeEnum.GALRETO;
 
             if(_workspaceFacade.ShipData.ApplicableRules.IsObbeBexOffshore)
-                return LoadConditionTypeEnum.ST_Bulk;
+                return LoadConditionTypeEnum.GALRETO;
 
-            return LoadConditionTypeEnum.Unknown;
+            return LoadConditionTypeEnum.Undefined;
         }
 
         /// <summary>

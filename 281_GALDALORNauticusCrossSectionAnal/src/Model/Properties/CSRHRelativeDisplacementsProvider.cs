@@ -31,7 +31,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.Model.Properties
                 string.Empty, string.Empty);
             // The rules are dereferenced unguarded, so a null ApplicableRules throws here when
             // enumerating.
-            if (!(_applicableRulesProvider.ApplicableRules.Tanker == TankerType.NotApplicable))
+            if (!(_applicableRulesProvider.ApplicableRules.Tanker == TankerType.None))
             {
                 yield return new RelativeDisplacementEntry(
                     "StressFactors", "Stress factors");

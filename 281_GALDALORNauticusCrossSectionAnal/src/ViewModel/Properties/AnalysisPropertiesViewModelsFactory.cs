@@ -1,20 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using OBBEBEX.ShipRules.PanelCalcComponent.Calculations.PanelCalculationsProperties;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Analyses;
-using GALDALOR.Commons.StructuralModel.Analyses.CalcResults;
-using GALDALOR.Nauticus.ApplicationFramework.DataGrid.DataGridCategories;
 using GALDALOR.Nauticus.CrossSectionAnalysesPlugin.Model;
 using GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties.CSRH;
 using GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties.OBBEBEX;
-using GALDALOR.Nauticus.Hull.Calculations.CalculationsProperties.Prescriptive;
-using GALDALOR.Nauticus.LibrariesItems.ProfileLibrary.ProfileQuantity;
-using GALDALOR.Nauticus.ShipData.Plugin.Model.Attributes;
 using GALDALOR.Nauticus.ShipData.Plugin.Model.Enums;
-using GALDALOR.Nauticus.ShipDataPlugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using QuantityTypes;
 
@@ -112,13 +105,13 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
 
          switch (RuleCategory)
          {
-            case RuleCategory.Srh:
+            case RuleCategory.CSR_H:
                // Indexing throws if an analysis type has no entry in the map; factories returning
                // null are filtered out so such analyses show no form.
                return selectedRuleChecks.Select((a) =>_csrhAnalysisPropertiesViewModelMap[a.AnalysisType].Invoke(a)).Where((viewModel) => viewModel != null).ToList();
 
-            case RuleCategory.ObbebexClass:
-            case RuleCategory.ObbebexOffshore:
+            case RuleCategory.GALRETO:
+            case RuleCategory.OBBEBEX_Offshore:
                return selectedRuleChecks.Select((a) => _obbebexAnalysisPropertiesViewModelMap[a.AnalysisType].Invoke(a)).Where((viewModel) => viewModel != null).ToList();
          }
 
@@ -155,23 +148,23 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
                // prescriptive form and anything below gets the older one.
                if (_applicableRulesProvider.ApplicableRules.RuleVersion >= 201907)
                {
-                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassPrescriptiveStrength,
+                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.Prescriptive,
                      (analysis) => new OBBEBEXPrescriptiveAnalysisPropertiesViewModel(analysis));
                }
                else
                {
-                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassPrescriptiveStrength,
+                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.Prescriptive,
                      (analysis) => new OBBEBEXPrescriptiveAnalysisBefore201907PropertiesViewModel(analysis));
                }
                
                if (IsWideContainerCarrier)
                {
-                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassUltimateStrength,
+                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.UltimateStrength,
                      (analysis) => new OBBEBEXUltimateStrengthAnalysisWideContainerPropertiesViewModel(analysis));
                }
                else
                {
-                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassUltimateStrength,
+                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.UltimateStrength,
                      (analysis) => new OBBEBEXUltimateStrengthAnalysisPropertiesViewModel(analysis));
                }
 
@@ -186,17 +179,17 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
                   // Container/MPV takes precedence over the offshore check when both apply.
                   if (IsContainerOrMPV)
                   {
-                     _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassFatigue,
+                     _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.Fatigue,
                         (analysis) => new OBBEBEXFatigueAnalysisPropertiesViewModelWithFreeEdge_RelDispRemoved(analysis));
                   }
                   else if (_applicableRulesProvider.ApplicableRules.IsObbeBexOffshore)
                   {
-                     _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassFatigue,
+                     _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.Fatigue,
                         (analysis) => new OBBEBEXFatigueAnalysisWithOffshorePlateFatiguePropertiesViewModel_RelDipsRemoved(analysis));
                   }
                   else
                   {
-                     _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassFatigue,
+                     _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.Fatigue,
                         (analysis) => new OBBEBEXFatigueAnalysisPropertiesViewModel_RelDipsRemoved(analysis));
                   }
                }
@@ -204,17 +197,17 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
                {
                   if (IsContainerOrMPV)
                   {
-                     _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassFatigue,
+                     _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.Fatigue,
                         (analysis) => new OBBEBEXFatigueAnalysisPropertiesViewModelWithFreeEdge(_eventAggregator, _structPart, analysis));
                   }
                   else if (_applicableRulesProvider.ApplicableRules.IsObbeBexOffshore)
                   {
-                     _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassFatigue,
+                     _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.Fatigue,
                         (analysis) => new OBBEBEXFatigueAnalysisWithOffshorePlateFatiguePropertiesViewModel(_eventAggregator, _structPart, analysis));
                   }
                   else
                   {
-                     _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassFatigue,
+                     _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.Fatigue,
                         (analysis) => new OBBEBEXFatigueAnalysisPropertiesViewModel(_eventAggregator, _structPart, analysis));
                   }
                }
@@ -250,23 +243,23 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
 
                if (_applicableRulesProvider.ApplicableRules.RuleVersion >= 201907)
                {
-                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassPrescriptiveStrength,
+                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.Prescriptive,
                      (analysis) => new OBBEBEXPrescriptiveAnalysisPropertiesViewModel(analysis));
                }
                else
                {
-                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassPrescriptiveStrength,
+                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.Prescriptive,
                      (analysis) => new OBBEBEXPrescriptiveAnalysisBefore201907PropertiesViewModel(analysis));
                }
                
                if (IsWideContainerCarrier)
                {
-                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassUltimateStrength,
+                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.UltimateStrength,
                      (analysis) => new OBBEBEXUltimateStrengthAnalysisWideContainerPropertiesViewModel(analysis));
                }
                else
                {
-                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassUltimateStrength,
+                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.UltimateStrength,
                      (analysis) => new OBBEBEXUltimateStrengthAnalysisPropertiesViewModel(analysis));
                }
 
@@ -274,17 +267,17 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
                // any model.
                if (IsContainerOrMPV)
                {
-                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassFatigue,
+                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.Fatigue,
                      (analysis) => new OBBEBEXFatigueAnalysisPropertiesViewModelWithFreeEdge_RelDispRemoved(analysis));
                }
                else if (_applicableRulesProvider.ApplicableRules.IsObbeBexOffshore)
                {
-                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassFatigue,
+                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.Fatigue,
                      (analysis) => new OBBEBEXFatigueAnalysisWithOffshorePlateFatiguePropertiesViewModel_RelDipsRemoved(analysis));
                }
                else
                {
-                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.ObbebexClassFatigue,
+                  _obbebexAnalysisPropertiesViewModelMap.Add(CrossSectionAnalysisType.Fatigue,
                      (analysis) => new OBBEBEXFatigueAnalysisPropertiesViewModel_RelDipsRemoved(analysis));
                }
 

@@ -4,7 +4,6 @@ using GALDALOR.Commons.StructuralModel.Analyses;
 using GALDALOR.Commons.StructuralModel.Analyses.Interfaces;
 using GALDALOR.Nauticus.Hull.Calculations;
 using GALDALOR.Nauticus.Hull.Calculations.CalculationsProperties;
-using GALDALOR.Nauticus.Hull.Calculations.CalculationsProperties.Prescriptive;
 using QuantityTypes;
 
 

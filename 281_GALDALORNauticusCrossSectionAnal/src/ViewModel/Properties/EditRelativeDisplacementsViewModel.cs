@@ -8,7 +8,6 @@ using System.Windows.Data;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.RuleInprocService.Model.RelativeDisplacements;
-using QuantityTypes.ReferenceUnits;
 
 namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties;
 

@@ -2,9 +2,7 @@ using System;
 using System.ComponentModel;
 
 using GALDALOR.Nauticus.Hull.Calculations.CalculationsProperties;
-using GALDALOR.Nauticus.Hull.LongitudinalStrength;
 using GALDALOR.Commons.StructuralModel.Analyses.Interfaces;
-using GALDALOR.Commons.PluginService;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -23,7 +21,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
                 throw new ArgumentNullException(nameof(analysisProperties));
 
             // Only fatigue analysis properties carry the keys read below.
-            if (analysisProperties.AnalysisType != Commons.StructuralModel.Analyses.CrossSectionAnalysisType.Fatigue)
+            if (analysisProperties.AnalysisType != GALDALOR.Commons.StructuralModel.Analyses.CrossSectionAnalysisType.Fatigue)
                 throw new InvalidOperationException();
 
             //Make sure all default values exist.
@@ -110,7 +108,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
                 throw new ArgumentNullException(nameof(analysisProperties));
 
             // Only fatigue analysis properties carry the Ka/Kb key.
-            if (analysisProperties.AnalysisType != Commons.StructuralModel.Analyses.CrossSectionAnalysisType.Fatigue)
+            if (analysisProperties.AnalysisType != GALDALOR.Commons.StructuralModel.Analyses.CrossSectionAnalysisType.Fatigue)
                 throw new InvalidOperationException();
 
             //Make sure all default values exist.
@@ -161,7 +159,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
             if (analysisProperties == null) 
                 throw new ArgumentNullException(nameof(analysisProperties));
 
-            if (analysisProperties.AnalysisType != Commons.StructuralModel.Analyses.CrossSectionAnalysisType.Fatigue)
+            if (analysisProperties.AnalysisType != GALDALOR.Commons.StructuralModel.Analyses.CrossSectionAnalysisType.Fatigue)
                 throw new InvalidOperationException();
 
             //Make sure all default values exist.

@@ -6,8 +6,8 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
     using System.ComponentModel;
     using System.Linq;
     using ActiproSoftware.Windows.Extensions;
-    using CrossSectionAnalysesPlugin.Commands;
-    using CrossSectionAnalysesPlugin.Model.Properties;
+    using global::GALDALOR.Nauticus.CrossSectionAnalysesPlugin.Commands;
+    using global::GALDALOR.Nauticus.CrossSectionAnalysesPlugin.Model.Properties;
     using global::GALDALOR.Commons.ModelCore;
     using global::GALDALOR.Commons.StructuralModel.Analyses.Interfaces;
     using global::GALDALOR.Nauticus.CrossSection.Plugin.Model;

@@ -23,7 +23,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
 
             // A wrong analysis type is rejected because the keys below belong to this analysis
             // only.
-            if (analysisProperties.AnalysisType != CrossSectionAnalysisType.GloblBkl)
+            if (analysisProperties.AnalysisType != CrossSectionAnalysisType.Prescriptive)
             {
                 throw new InvalidOperationException();
             }

@@ -20,7 +20,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
                 throw new ArgumentNullException(nameof(analysisProperties));
             }
 
-            if (analysisProperties.AnalysisType != CrossSectionAnalysisType.GlobalULS)
+            if (analysisProperties.AnalysisType != CrossSectionAnalysisType.UltimateStrength)
             {
                 throw new InvalidOperationException();
             }

@@ -5,7 +5,6 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties.OBBE
     using GALDALOR.Commons.StructuralModel;
     using GALDALOR.Commons.StructuralModel.Analyses;
     using GALDALOR.Nauticus.CrossSectionAnalysesPlugin.Model.Properties;
-    using GALDALOR.Nauticus.Libraries.Plugin.Service;
     using GALDALOR.Sesam.Commons.ApplicationCore;
 
     /// <summary>

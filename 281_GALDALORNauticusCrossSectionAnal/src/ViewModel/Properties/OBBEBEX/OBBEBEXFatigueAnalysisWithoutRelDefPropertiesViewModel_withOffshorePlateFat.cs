@@ -1,5 +1,4 @@
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Commons.StructuralModel.Analyses;
 using System.ComponentModel;
 

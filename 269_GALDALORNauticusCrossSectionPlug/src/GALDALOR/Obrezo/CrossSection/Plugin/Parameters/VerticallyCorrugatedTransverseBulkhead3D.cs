@@ -11,6 +11,8 @@ using GALDALOR.Commons.SurfaceConcepts.Commands;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
+using GALDALOR.Commons.SurfaceConcepts.UndoRedo;
+using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 {
@@ -542,6 +544,27 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
             {
                 panelToCopyTo.CreateParameterSet<VerticallyCorrugatedTransverseBulkhead>()
                     .CopyFrom(crossSectionParameterBase, transInfo);
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds the bulkhead from its parameters in one undo step, recorded as a script call; invalid parameters
+        /// are logged as a warning and leave the bulkhead as it was.
+        /// </summary>
+        public void RegenerateFromParameters()
+        {
+            try
+            {
+                using (var undoTransaction = new GeometryUndoTransactionScope(ParentPart, Panels,
+                           GeometryScriptCommandsBase.GetScriptCommand(ScriptableName + ".RegenerateFromParameters", null)))
+                {
+                    CreateVerticallyCorrugatedTransverseBulkheadCommand.RegenerateFromParameters(this);
+                    undoTransaction.Complete();
+                }
+            }
+            catch (System.Exception e)
+            {
+                GALDALOR.Commons.Plugin.Service.LogService.Warning(Constants.LogServiceModellingCategory, e.Message, e, true, false, false);
             }
         }
 

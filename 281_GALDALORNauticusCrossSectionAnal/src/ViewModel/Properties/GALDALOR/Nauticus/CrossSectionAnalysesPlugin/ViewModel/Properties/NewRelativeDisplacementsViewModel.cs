@@ -1,4 +1,4 @@
-namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties.GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
+namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
 {
     using System;
     using System.Linq;

@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+using GALDALOR.Commons.Plugin.Interfaces;
+
+namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.UserControls
+{
+    /// <summary>
+    /// Interaction logic for RuYachtPt3Ch3Sect3HullGirderLoadsView.xaml
+    /// </summary>
+    public partial class RuYachtPt3Ch3Sect3HullGirderLoadsView : UserControl, IUserControl
+    {
+        public RuYachtPt3Ch3Sect3HullGirderLoadsView()
+        {
+            InitializeComponent();
+        }
+    }
+}
