@@ -36,7 +36,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 			{
                 // A strake measured from the panel edge, with a default length parameter, the
                 // default thickness converted from mm to m, and material on both sides.
-                StructuralModelCommands.AddPlateStrakeCommand(panel, EnumDistRef.PanelEdge, new LengthParameter(), new LengthParameter(Plate.DefaultThicknessInMiilimeter / 1000), EnumMaterialSides2D.Both);
+                StructuralModelCommands.AddPlateStrakeCommand(panel, EnumDistRef.DistanceFromPanelStart, new LengthParameter(), new LengthParameter(Plate.DefaultThicknessInMiilimeter / 1000), EnumMaterialSides2D.Centre, -1, 1);
 			}
 		}
 
