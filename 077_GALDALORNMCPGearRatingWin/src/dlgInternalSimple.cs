@@ -147,6 +147,9 @@ namespace GALDALOR.NMCP.GearRating.Win
         #endregion
         #endregion
 
+        /// <summary>For the ice extension, whose class note data stands in data (no load case).</summary>
+        public dlgInternalSimple(Data data) : this(data, null) { }
+
         /// <summary>
         /// The parameters come as data and then load, the reverse of the other internal dialogs.
         /// </summary>

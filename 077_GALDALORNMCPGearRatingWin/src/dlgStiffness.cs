@@ -44,6 +44,9 @@ namespace GALDALOR.NMCP.GearRating.Win
 		/// </summary>
 		private System.ComponentModel.IContainer components = null;
 
+		/// <summary>For the ice extension, whose class note data stands in _data (no load case).</summary>
+		public dlgStiffness(GALDALOR.NMCP.GearRating.Model.Data data) : this(data, null) { }
+
 		public dlgStiffness(GALDALOR.NMCP.GearRating.Model.Data data, GALDALOR.NMCP.GearRating.Model.LoadData load)
 		{
 			_data = data;

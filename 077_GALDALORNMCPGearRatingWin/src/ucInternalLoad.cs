@@ -67,10 +67,10 @@ namespace GALDALOR.NMCP.GearRating.Win
 			_commonClassNoteData = _loaddata.CommonClassNoteData;
 
 			InitializeComponent();
-			cboKvMethod.AddEnumString("1. Direct input", EstimationMethod.DirectInput);
-			cboKvMethod.AddEnumString("2. Simple approx. for slow speed gears", EstimationMethod.SimpleApproxForLowSpeedGears);
-			cboKvMethod.AddEnumString("3. General method, single stage gears", EstimationMethod.GeneralSingleStageGears);
-			cboKvMethod.AddEnumString("4. Input of critical speeds", EstimationMethod.CriticalSpeedsInput);
+			cboKvMethod.AddEnumString("1. Direct input", EstimationMethod.Direct);
+			cboKvMethod.AddEnumString("2. Simple approx. for slow speed gears", EstimationMethod.Simple);
+			cboKvMethod.AddEnumString("3. General method, single stage gears", EstimationMethod.General);
+			cboKvMethod.AddEnumString("4. Input of critical speeds", EstimationMethod.Input);
 			
 			_data.GearTypeChanged += _data_GearTypeChanged;
 			// Called once here so labels and visibility match the current gear type before the
@@ -90,8 +90,8 @@ namespace GALDALOR.NMCP.GearRating.Win
 		public void _data_GearTypeChanged(object sender, EventArgs e)
 		{
 			// The simple min/max KHb rows and their apply buttons show only for cylindrical gears
-			// and when Utilities.IsVerITUser is true.
-			bool visible = _data.GearType == GearType.Cylindrical && Utilities.IsVerITUser;
+			// and when Utilities.IsCaldeLioUser is true.
+			bool visible = _data.GearType == GearType.Cylindrical && Utilities.IsCaldeLioUser;
 			lbMinFaceloadFactor.Visible = lbMaxFaceloadFactor.Visible = txtMinFaceloadFactor.Visible = txtMaxFaceloadFactor.Visible = btnUseMinKHb.Visible = btnUseMaxKHb.Visible = visible;
 
 			if (DataUtility.IsCylGear(_data.GearType))
@@ -122,7 +122,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 				EstimationMethod method = (EstimationMethod)cboKvMethod.GetSelectedValue();
 				// The button and the read-only state move together: when Kv is calculated, the box
 				// cannot be typed into.
-				btnCalcDynamic.Enabled = txtDynamicFactor.ReadOnly = method != EstimationMethod.DirectInput && (txtMaxStiffness.Value > 0 && txtMeanMeshStiffness.Value > 0);
+				btnCalcDynamic.Enabled = txtDynamicFactor.ReadOnly = method != EstimationMethod.Direct && (txtMaxStiffness.Value > 0 && txtMeanMeshStiffness.Value > 0);
 			}
 			else
 			{
@@ -141,7 +141,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 					_commonClassNoteData.MeanMeshStiffness = txtMeanMeshStiffness.Value = dlg.MeanMeshStiffness;
 				}
 			}
-			else if (_data.CalculationStandard == CalculationStandard.ISO10300)
+			else if (_data.CalculationStandard == CalculationStandard.Iso)
 			{
 				dlgStiffnessISO10300 dlg = new dlgStiffnessISO10300(_loaddata, _data);
 				if (dlg.ShowDialog() == DialogResult.OK)
@@ -167,16 +167,16 @@ namespace GALDALOR.NMCP.GearRating.Win
 		{
 			if (cboKvMethod.SelectedIndex >= 0)
 			{
-				EstimationMethod method = (EstimationMethod)((Common.Win.ComboItemWrapper)cboKvMethod.SelectedItem).Value;
+				EstimationMethod method = (EstimationMethod)((ComboItemWrapper)cboKvMethod.SelectedItem).Value;
 				_commonClassNoteData.DynamicFactorEstimationMethod = method;
 				ClassNote_41_2 cn = new ClassNote_41_2(_data);
 
 				switch ((EstimationMethod)cboKvMethod.GetSelectedValue())
 				{
-					case EstimationMethod.DirectInput:
+					case EstimationMethod.Direct:
 						ToggleKvButton();
 						break;
-					case EstimationMethod.SimpleApproxForLowSpeedGears:
+					case EstimationMethod.Simple:
 						dlgInternalSimple dlg = new dlgInternalSimple(_data, _loaddata);
 						if (dlg.ShowDialog() == DialogResult.OK)
 						{
@@ -184,9 +184,9 @@ namespace GALDALOR.NMCP.GearRating.Win
 							UpdateToData();
 						}
 						break;
-					case EstimationMethod.GeneralSingleStageGears:
+					case EstimationMethod.General:
 
-						if (_data.CalculationStandard == CalculationStandard.ISO10300)
+						if (_data.CalculationStandard == CalculationStandard.Iso)
 						{
 							Form dlgRelative;
 							if (cn.IsCylGear())
@@ -207,7 +207,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 								dlgInternalGeneral dlgCyl = new dlgInternalGeneral(_data.GearType, _loaddata, _data);
 								if (dlgCyl.ShowDialog() == DialogResult.OK)
 								{
-									txtDynamicFactor.Value = cn.K_v_factor(_loaddata);
+									txtDynamicFactor.Value = cn.K_v_factor(_loaddata, 0);
 									UpdateToData();
 								}							
 							}
@@ -216,7 +216,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 								dlgInternalGeneralBevel dlgGBevel = new dlgInternalGeneralBevel(_loaddata, _data);
 								if (dlgGBevel.ShowDialog() == DialogResult.OK)
 								{
-									txtDynamicFactor.Value = cn.K_v_factor(_loaddata);
+									txtDynamicFactor.Value = cn.K_v_factor(_loaddata, 0);
 									UpdateToData();
 								}
 							}
@@ -224,11 +224,11 @@ namespace GALDALOR.NMCP.GearRating.Win
 						}
 
 						break;
-					case EstimationMethod.CriticalSpeedsInput:
+					case EstimationMethod.Input:
 						dlgInternalInput dlgI = new dlgInternalInput(_loaddata, _data);
 						if (dlgI.ShowDialog() == DialogResult.OK)
 						{
-							txtDynamicFactor.Value = cn.K_v_factor(_loaddata);
+							txtDynamicFactor.Value = cn.K_v_factor(_loaddata, 0);
 							UpdateToData();
 						}
 						break;
@@ -244,7 +244,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 				// UpdateToData call below then stores that object as this load case's
 				// CommonClassNoteData.
 				_commonClassNoteData = cn.IsIceExtension ? _data.IceClassData.CommonClassNoteData : _loaddata.CommonClassNoteData;
-				txtDynamicFactor.Value = cn.K_v_factor(_loaddata);
+				txtDynamicFactor.Value = cn.K_v_factor(_loaddata, 0);
 				UpdateToData();
 			}
 		}
@@ -277,7 +277,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
 		private void btnCalcKHB_Click(object sender, EventArgs e)
 		{
-			if ((_data.CalculationStandard == CalculationStandard.ISO10300) && !DataUtility.IsCylGear(_data.GearType))
+			if ((_data.CalculationStandard == CalculationStandard.Iso) && !DataUtility.IsCylGear(_data.GearType))
 			{
 				dlgCalKhbISO10300 dlg = new dlgCalKhbISO10300(_loaddata, _data);
 				if (dlg.ShowDialog() == DialogResult.OK)
@@ -360,11 +360,11 @@ namespace GALDALOR.NMCP.GearRating.Win
 				// is forced back to the first entry, which the constructor adds as DirectInput.
 				if (txtMaxStiffness.Value <= 0 || txtMeanMeshStiffness.Value <= 0)
 				{
-					method = EstimationMethod.DirectInput;
+					method = EstimationMethod.Direct;
 					cboKvMethod.SelectedIndex = 0;
 				}
 
-				txtDynamicFactor.ReadOnly = method != EstimationMethod.DirectInput || txtMaxStiffness.Value <= 0 || txtMeanMeshStiffness.Value <= 0;
+				txtDynamicFactor.ReadOnly = method != EstimationMethod.Direct || txtMaxStiffness.Value <= 0 || txtMeanMeshStiffness.Value <= 0;
 				ToggleKvButton();
 				if (!txtDynamicFactor.ReadOnly)
 				{
@@ -436,7 +436,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 			_loaddata.KFa = txtTransToothRootFactor.Value;
 			_loaddata.AdvancedKHb = txtApproxDistribution.Value;
 			// Beff is written only under ISO 10300, the only case where its box is visible.
-			if(_data.CalculationStandard==CalculationStandard.ISO10300)
+			if(_data.CalculationStandard==CalculationStandard.Iso)
             {
 				_loaddata.CommonClassNoteData.Beff = txtBveff.Value;
             }
@@ -524,13 +524,13 @@ namespace GALDALOR.NMCP.GearRating.Win
 
 			// A Kv from the general or critical-speed method is recomputed, rounded to 2 decimals,
 			// each time the page is shown, so stored inputs and the displayed Kv stay consistent.
-			if (_commonClassNoteData?.DynamicFactorEstimationMethod == EstimationMethod.GeneralSingleStageGears || _commonClassNoteData?.DynamicFactorEstimationMethod == EstimationMethod.CriticalSpeedsInput)
+			if (_commonClassNoteData?.DynamicFactorEstimationMethod == EstimationMethod.General || _commonClassNoteData?.DynamicFactorEstimationMethod == EstimationMethod.Input)
 			{
 				ClassNote_41_2 cn = new ClassNote_41_2(_data);
-				txtDynamicFactor.Value = _commonClassNoteData.DynamicFactor = Math.Round(cn.K_v_factor(_loaddata), 2);
+				txtDynamicFactor.Value = _commonClassNoteData.DynamicFactor = Math.Round(cn.K_v_factor(_loaddata, 0), 2);
 			}
 
-			if(!DataUtility.IsCylGear(_data.GearType) && _data.CalculationStandard == CalculationStandard.ISO10300)
+			if(!DataUtility.IsCylGear(_data.GearType) && _data.CalculationStandard == CalculationStandard.Iso)
             {
 				chkToothRootDistribution.Visible = false;
 				txtToothRootDistribution.ReadOnly = false;
@@ -543,7 +543,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 				lbLoadSharingFactor.Visible = txtLoadSharingFactor.Visible = true;
 			}
 
-			lblBveff.Visible = txtBveff.Visible = !DataUtility.IsCylGear(_data.GearType) && _data.CalculationStandard == CalculationStandard.ISO10300;
+			lblBveff.Visible = txtBveff.Visible = !DataUtility.IsCylGear(_data.GearType) && _data.CalculationStandard == CalculationStandard.Iso;
 
 			// Runs after UpdateFromData so a derived KFb replaces the loaded value unless manual
 			// input is set.

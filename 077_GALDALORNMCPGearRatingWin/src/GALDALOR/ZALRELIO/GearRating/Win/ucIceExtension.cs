@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using GALDALOR.NMCP.GearRating.Model;
 using GALDALOR.NMCP.Common.Win;
+using GALDALOR.NMCP.ShaftFatigue.Win;
 
 namespace GALDALOR.NMCP.GearRating.Win
 {
@@ -72,7 +73,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         /// </summary>
         private void AdjustUiForISO10300() 
         {
-            if (!DataUtility.IsCylGear(_data.GearType) && _data.CalculationStandard == CalculationStandard.ISO10300)
+            if (!DataUtility.IsCylGear(_data.GearType) && _data.CalculationStandard == CalculationStandard.Iso)
             {
                 // The gap between the stiffness row and the load sharing row. It is only positive
                 // while the rows are still in their design layout, so a repeated show does not
@@ -130,22 +131,22 @@ namespace GALDALOR.NMCP.GearRating.Win
             cmboIceClass.Items.Add("PC3");
             cmboIceClass.Items.Add("PC2");
             cmboIceClass.Items.Add("PC1");
-            cboKvMethod.AddEnumString("1. Direct input", EstimationMethod.ManualInput);
-            cboKvMethod.AddEnumString("2. Simple approx. for slow speed gears", EstimationMethod.SimpleApprox);
-            cboKvMethod.AddEnumString("3. General method, single stage gears", EstimationMethod.GeneralSingleStage);
-            cboKvMethod.AddEnumString("4. Input of critical speeds", EstimationMethod.CriticalSpeedInput);
+            cboKvMethod.AddEnumString("1. Direct input", EstimationMethod.Direct);
+            cboKvMethod.AddEnumString("2. Simple approx. for slow speed gears", EstimationMethod.Simple);
+            cboKvMethod.AddEnumString("3. General method, single stage gears", EstimationMethod.General);
+            cboKvMethod.AddEnumString("4. Input of critical speeds", EstimationMethod.Input);
             cboPLoadDescription.AddEnumString("1. Unidirectional load", LoadDescription.Unidirectional);
-            cboPLoadDescription.AddEnumString("2. Idler/planet, equal load both directions", LoadDescription.Idler);
-            cboPLoadDescription.AddEnumString("3. Idler/planet, unequal load both directions", LoadDescription.Idler_Unequal);
-            cboPLoadDescription.AddEnumString("4. Full load periodically both directions", LoadDescription.bidirectional);
-            cboPLoadDescription.AddEnumString("5. Occasional full load in reversed direction", LoadDescription.Reversion);
-            cboPLoadDescription.AddEnumString("6. Direct input of Y_M", LoadDescription.ManualInput);
+            cboPLoadDescription.AddEnumString("2. Idler/planet, equal load both directions", LoadDescription.IdlerPlanetEqual);
+            cboPLoadDescription.AddEnumString("3. Idler/planet, unequal load both directions", LoadDescription.IdlerPlanetUnequal);
+            cboPLoadDescription.AddEnumString("4. Full load periodically both directions", LoadDescription.FullLoad);
+            cboPLoadDescription.AddEnumString("5. Occasional full load in reversed direction", LoadDescription.OccasionalFullLoad);
+            cboPLoadDescription.AddEnumString("6. Direct input of Y_M", LoadDescription.DirectInput);
             cboWLoadDescription.AddEnumString("1. Unidirectional load", LoadDescription.Unidirectional);
-            cboWLoadDescription.AddEnumString("2. Idler/planet, equal load both directions", LoadDescription.Idler);
-            cboWLoadDescription.AddEnumString("3. Idler/planet, unequal load both directions", LoadDescription.Idler_Unequal);
-            cboWLoadDescription.AddEnumString("4. Full load periodically both directions", LoadDescription.bidirectional);
-            cboWLoadDescription.AddEnumString("5. Occasional full load in reversed direction", LoadDescription.Reversion);
-            cboWLoadDescription.AddEnumString("6. Direct input of Y_M", LoadDescription.ManualInput);
+            cboWLoadDescription.AddEnumString("2. Idler/planet, equal load both directions", LoadDescription.IdlerPlanetEqual);
+            cboWLoadDescription.AddEnumString("3. Idler/planet, unequal load both directions", LoadDescription.IdlerPlanetUnequal);
+            cboWLoadDescription.AddEnumString("4. Full load periodically both directions", LoadDescription.FullLoad);
+            cboWLoadDescription.AddEnumString("5. Occasional full load in reversed direction", LoadDescription.OccasionalFullLoad);
+            cboWLoadDescription.AddEnumString("6. Direct input of Y_M", LoadDescription.DirectInput);
         }
 
         /// <summary>
@@ -304,8 +305,8 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             // General and critical speed methods compute Kv per ice load bin, so the single Kv
             // field is replaced by the explanatory label.
-            if (_data.IceClassData.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.GeneralSingleStage ||
-                _data.IceClassData.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.CriticalSpeedInput)
+            if (_data.IceClassData.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.General ||
+                _data.IceClassData.CommonClassNoteData.DynamicFactorEstimationMethod == EstimationMethod.Input)
             {
                 lbDynamicFactor.Visible = false;
                 lblKv.Visible = true;
@@ -416,10 +417,10 @@ namespace GALDALOR.NMCP.GearRating.Win
                 EstimationMethod method = (EstimationMethod)cboKvMethod.GetSelectedValue();
                 switch (method)
                 {
-                    case EstimationMethod.ManualInput:
+                    case EstimationMethod.Direct:
                         ToggleKvButton();
                         break;                     
-                    case EstimationMethod.SimpleApprox:
+                    case EstimationMethod.Simple:
                         var frmInternalSimple = new dlgInternalSimple(_data);
                         if (frmInternalSimple.ShowDialog() == DialogResult.OK)
                         {
@@ -430,8 +431,8 @@ namespace GALDALOR.NMCP.GearRating.Win
                             UpdateToData();
                         }
                         break;
-                    case EstimationMethod.GeneralSingleStage:
-                        if (_data.CalculationStandard == CalculationStandard.ISO10300)
+                    case EstimationMethod.General:
+                        if (_data.CalculationStandard == CalculationStandard.Iso)
                         {
                             if (classNote.IsCylGear())
                             {
@@ -462,7 +463,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                             }
                         }
                         break;
-                    case EstimationMethod.CriticalSpeedInput:
+                    case EstimationMethod.Input:
                         var dlgInput = new dlgInternalInput(null, _data);
                         dlgInput.ShowDialog();
                         break;
@@ -488,10 +489,10 @@ namespace GALDALOR.NMCP.GearRating.Win
                 EstimationMethod method = (EstimationMethod)cboKvMethod.GetSelectedValue();
                 if (txtMaxStiffness.Value <= 0.0 || txtMeanMeshStiffness.Value <= 0.0)
                 {
-                    method = EstimationMethod.ManualInput;
+                    method = EstimationMethod.Direct;
                     cboKvMethod.SelectedIndex = 0;
                 }
-                if (method == EstimationMethod.GeneralSingleStage || method == EstimationMethod.CriticalSpeedInput)
+                if (method == EstimationMethod.General || method == EstimationMethod.Input)
                 {
                     lbDynamicFactor.Visible = false;
                     lblKv.Visible = true;
@@ -506,7 +507,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 // Kv is typed only for direct input with both stiffnesses positive. In every other
                 // case this handler at once runs btnCalcDynamic_Click, which may open a dialog.
                 txtDynamicFactor.ReadOnly = 
-                    !(method == EstimationMethod.ManualInput && 
+                    !(method == EstimationMethod.Direct && 
                       txtMaxStiffness.Value > 0.0 && 
                        txtMeanMeshStiffness.Value > 0.0);
                 ToggleKvButton();
@@ -536,7 +537,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             }
             else 
             {
-                if (_data.CalculationStandard == CalculationStandard.ISO10300)
+                if (_data.CalculationStandard == CalculationStandard.Iso)
                 {
                     var dlgStiffnessISO10300 = new dlgStiffnessISO10300(null, _data);
                     if (dlgStiffnessISO10300.ShowDialog() == DialogResult.OK)
@@ -574,7 +575,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             {
                 EstimationMethod method = (EstimationMethod)cboKvMethod.GetSelectedValue();
                 btnCalcDynamic.Enabled = txtDynamicFactor.ReadOnly =
-                    method != EstimationMethod.ManualInput &&
+                    method != EstimationMethod.Direct &&
                     !(txtMaxStiffness.Value <= 0.0) &&
                     !(txtMeanMeshStiffness.Value <= 0.0);
             }
@@ -594,9 +595,9 @@ namespace GALDALOR.NMCP.GearRating.Win
             // Idler with unequal load and periodic full load in both directions need extra data,
             // so choosing them opens the Specify dialog at once. Other choices recompute Y_M
             // directly.
-            btnSpecifyPinionY_M.Enabled = (loadDescr == LoadDescription.Idler_Unequal || loadDescr == LoadDescription.bidirectional);
-            txtPMeanStressInfluenceFactor.ReadOnly = !(loadDescr == LoadDescription.ManualInput);
-            if (loadDescr == LoadDescription.Idler_Unequal || loadDescr == LoadDescription.bidirectional)
+            btnSpecifyPinionY_M.Enabled = (loadDescr == LoadDescription.IdlerPlanetUnequal || loadDescr == LoadDescription.FullLoad);
+            txtPMeanStressInfluenceFactor.ReadOnly = !(loadDescr == LoadDescription.DirectInput);
+            if (loadDescr == LoadDescription.IdlerPlanetUnequal || loadDescr == LoadDescription.FullLoad)
             {
                 btnSpecifyPinionY_M_Click(null, null);
             }
@@ -629,10 +630,10 @@ namespace GALDALOR.NMCP.GearRating.Win
                 ? _data.IceClassData.CommonClassNoteData.PLoadDescription
                 : _data.IceClassData.CommonClassNoteData.WLoadDescription;
 
-            if (loadDescr != LoadDescription.ManualInput)
+            if (loadDescr != LoadDescription.DirectInput)
             {
                 var classNote = new ClassNote_41_2(_data);
-                double value = classNote.Y_M_factor(unit);
+                double value = classNote.Y_M_factor(unit, null);
                 if (unit == DrivingMember.Pinion)
                 {
                     txtPMeanStressInfluenceFactor.Value = _data.IceClassData.CommonClassNoteData.PStressInfluenceFactorYM = value;
@@ -651,9 +652,9 @@ namespace GALDALOR.NMCP.GearRating.Win
             LoadDescription loadDescr = (LoadDescription)selValue;
             data.WLoadDescription = (LoadDescription)selValue;
 
-            btnSpecifyWheelY_M.Enabled = (loadDescr == LoadDescription.Idler_Unequal || loadDescr == LoadDescription.bidirectional);
-            txtWMeanStressInfluenceFactor.ReadOnly = !(loadDescr == LoadDescription.ManualInput);
-            if (loadDescr == LoadDescription.Idler_Unequal || loadDescr == LoadDescription.bidirectional)
+            btnSpecifyWheelY_M.Enabled = (loadDescr == LoadDescription.IdlerPlanetUnequal || loadDescr == LoadDescription.FullLoad);
+            txtWMeanStressInfluenceFactor.ReadOnly = !(loadDescr == LoadDescription.DirectInput);
+            if (loadDescr == LoadDescription.IdlerPlanetUnequal || loadDescr == LoadDescription.FullLoad)
             {
                 btnSpecifyWheelY_M_Click(null, null);
             }
@@ -683,9 +684,9 @@ namespace GALDALOR.NMCP.GearRating.Win
         /// </summary>
         private void ToggleLoadDescription()
         {
-            var ISOValueOBBEBEXClass = _data.CalculationStandard == CalculationStandard.ISO10300 &&
+            var ISOValueOBBEBEXClass = _data.CalculationStandard == CalculationStandard.Iso &&
                                      _data.IsIsoAndObbebexClass;
-            var ISOValueNoneClyGear = _data.CalculationStandard == CalculationStandard.ISO10300 &&
+            var ISOValueNoneClyGear = _data.CalculationStandard == CalculationStandard.Iso &&
                                       !DataUtility.IsCylGear(_data.GearType);
 
             if (ISOValueOBBEBEXClass || ISOValueNoneClyGear)
@@ -702,13 +703,13 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             // The button and field states follow the stored descriptions, since the
             // SelectedIndexChanged handlers may have been detached when the combos were set.
-            btnSpecifyPinionY_M.Enabled = (_data.IceClassData.CommonClassNoteData.PLoadDescription == LoadDescription.Idler_Unequal ||
-                             _data.IceClassData.CommonClassNoteData.PLoadDescription == LoadDescription.bidirectional);
-            btnSpecifyWheelY_M.Enabled = (_data.IceClassData.CommonClassNoteData.WLoadDescription == LoadDescription.Idler_Unequal ||
-                            _data.IceClassData.CommonClassNoteData.WLoadDescription == LoadDescription.bidirectional);
+            btnSpecifyPinionY_M.Enabled = (_data.IceClassData.CommonClassNoteData.PLoadDescription == LoadDescription.IdlerPlanetUnequal ||
+                             _data.IceClassData.CommonClassNoteData.PLoadDescription == LoadDescription.FullLoad);
+            btnSpecifyWheelY_M.Enabled = (_data.IceClassData.CommonClassNoteData.WLoadDescription == LoadDescription.IdlerPlanetUnequal ||
+                            _data.IceClassData.CommonClassNoteData.WLoadDescription == LoadDescription.FullLoad);
 
-            txtPMeanStressInfluenceFactor.ReadOnly = !(_data.IceClassData.CommonClassNoteData.PLoadDescription == LoadDescription.ManualInput);
-            txtWMeanStressInfluenceFactor.ReadOnly = !(_data.IceClassData.CommonClassNoteData.WLoadDescription == LoadDescription.ManualInput);
+            txtPMeanStressInfluenceFactor.ReadOnly = !(_data.IceClassData.CommonClassNoteData.PLoadDescription == LoadDescription.DirectInput);
+            txtWMeanStressInfluenceFactor.ReadOnly = !(_data.IceClassData.CommonClassNoteData.WLoadDescription == LoadDescription.DirectInput);
             
         }
         #endregion
