@@ -27,6 +27,12 @@ namespace GALDALOR.NMCP.GearRating.Win
             UpdateFromData();
             UpdateCalculated();
             UpdateUI();
+            _data.GearTypeChanged += GearTypeChanged;
+        }
+
+        public void GearTypeChanged(object sender, EventArgs e)
+        {
+            UpdateUI();
         }
 
         /// <summary>

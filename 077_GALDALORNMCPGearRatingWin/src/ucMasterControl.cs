@@ -79,7 +79,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             if (_testPurpose)
             {
-                _withIceClassLicense = Licence.HasGearRatingIceLicence(Calculation.OID);
+                _withIceClassLicense = Licence.HasGearRatingIceLicence(OID);
             }
         }
         public ucMasterControl()
@@ -132,8 +132,8 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             BackColor = System.Drawing.Color.White;
 
-            // Both events resync the load-case tabs, because Macpitch forces a single case and the
-            // Ice type decides whether the ice extension page is shown.
+            // Both events resync the load-case tabs, because Simplified forces a single case and the
+            // ice class type decides whether the ice extension page is shown.
             Data.CalculationTypeChanged += _data_CalculationTypeChanged;
             Data.LoadCaseCountChanged += _data_LoadCaseCountChanged;
 
@@ -157,7 +157,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         }
 
         /// <summary>
-        /// Macpitch calculations always get exactly one load-case tab, whatever Data.LoadCases
+        /// Simplified calculations always get exactly one load-case tab, whatever Data.LoadCases
         /// holds. While loading from data, this only removes surplus tabs, from Load #10 down to
         /// just above the target, and never inserts any. In normal use it removes Load #2 to #10
         /// and reinserts #2 to #N, each one after its predecessor, so the tabs stay in order Load
@@ -165,7 +165,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         /// </summary>
         private void UpdateLoadCaseCount()
         {
-            int targetLoadcaseCount = Data.CalculationType == CalculationType.Macpitch ? 1 : Data.LoadCases;
+            int targetLoadcaseCount = Data.CalculationType == CalculationType.Simplified ? 1 : Data.LoadCases;
 
             if (_loadFromData)
             {
@@ -188,9 +188,9 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             // The ice extension page is shown only for Ice calculations. It is reinserted at the
             // lubrication page's TabIndex + 1, so its position follows that TabIndex value.
-            if (pageInput.Contains(pageIceExtension) && Data.CalculationType != CalculationType.Ice)
+            if (pageInput.Contains(pageIceExtension) && Data.CalculationType != CalculationType.GeneralWithIceClass)
                 pageInput.RemovePage(pageIceExtension);
-            else if (!pageInput.Contains(pageIceExtension) && Data.CalculationType == CalculationType.Ice)
+            else if (!pageInput.Contains(pageIceExtension) && Data.CalculationType == CalculationType.GeneralWithIceClass)
                 pageInput.InsertPage(pageIceExtension, pageLubricationData.TabIndex + 1);
         }
 
@@ -276,7 +276,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             if (!_testPurpose) btnPrint.Enabled = false;
             Data.IsIceClassExtension = false;
 
-            isObbebex = Data.CalculationStandard == CalculationStandard.OBBEBEX_CN_41_2;
+            isObbebex = Data.CalculationStandard == CalculationStandard.Obbebex;
 
             Solver solver = new Solver(Data, Output);
 
@@ -350,7 +350,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 pageSimple.Calculate();
                 pageFull.Calculate();
-                if (Data.CalculationType == CalculationType.Ice)
+                if (Data.CalculationType == CalculationType.GeneralWithIceClass)
                 {
                     // In test mode this check is skipped, so the ice result page is built for
                     // every Ice calculation regardless of the licence. Without a licence outside
@@ -449,7 +449,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // Ice results go into a second RTF document that is opened together with the main
             // report. They are added only for Ice calculations that produced a result page and
             // only with the licence. Empty RTF output is not added.
-            if (Data.CalculationType == CalculationType.Ice && pageIceResult != null)
+            if (Data.CalculationType == CalculationType.GeneralWithIceClass && pageIceResult != null)
             {
                 if (_withIceClassLicense)
                 {
@@ -538,7 +538,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             // The ice extension page is read only for Ice calculations, so its values do not
             // overwrite Data otherwise.
-            if (Data.CalculationType == CalculationType.Ice)
+            if (Data.CalculationType == CalculationType.GeneralWithIceClass)
                 pageIceExtension.UpdateToData();
         }
 
@@ -563,7 +563,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             pageTool.GearTypeChanged(null, null);
             pageMaterial.UpdateFromData();
 
-            if (Data.CalculationType == CalculationType.Ice)
+            if (Data.CalculationType == CalculationType.GeneralWithIceClass)
                 pageIceExtension.UpdateFromData();
 
             for (int i = 1; i <= 10; i++)
@@ -693,60 +693,59 @@ namespace GALDALOR.NMCP.GearRating.Win
                 TemplateReplace("<#P#>", loadData.MaxNominalRatedPower, 1);
                 TemplateReplace("<#n#>", loadData.NominalRatedSpeed, 1);
                 TemplateReplace("<#T#>", loadData.MaxNominalTorque, 0);
-                if (Data.CalculationStandard == CalculationStandard.OBBEBEX_CN_41_2)
+                if (Data.CalculationStandard == CalculationStandard.Obbebex)
                 {
-                    if ((loadData.CommonClassNoteData.PLoadDescription == LoadDescription.Marine_Gears_for_main_propulsion) ||
-                         (loadData.CommonClassNoteData.PLoadDescription == LoadDescription.Auxiliary_Gears))
+                    if (loadData.CommonClassNoteData.PLoadDescription == LoadDescription.Unidirectional)
                     {
-                        TemplateCheckonCheckBox(DataSheetCheckbox.Main.Description());
+                        TemplateCheckonCheckBox(DataSheetCheckbox.UnidirLoad.Description());
                     }
-                    else if (loadData.CommonClassNoteData.PLoadDescription == LoadDescription.Wind_Turbines_MainGears)
+                    else if (loadData.CommonClassNoteData.PLoadDescription == LoadDescription.FullLoad)
                     {
-                        TemplateCheckonCheckBox(DataSheetCheckbox.MELVENIX.Description());
+                        TemplateCheckonCheckBox(DataSheetCheckbox.FullLoad.Description());
                     }
                     else if (loadData.CommonClassNoteData.PLoadDescription ==
-                        LoadDescription.Winch_Gears_StandardTH_Dredger_Gears)
+                        LoadDescription.OccasionalFullLoad)
                     {
-                        TemplateCheckonCheckBox(DataSheetCheckbox.Dumbell.Description());
+                        TemplateCheckonCheckBox(DataSheetCheckbox.Occasional.Description());
                     }
                 }
 
                 TemplateReplace("<#z0#>", Data.PTeeth);
                 TemplateReplace("<#z1#>", Data.WTeeth);
 
-                // These two groups are independent: the first ticks the cylindrical or bevel box,
-                // and the second ticks a box for spiral bevel, hypoid or crown. Spiral bevel,
-                // hypoid and crown tick nothing in the first group.
-                if ((Data.GearType == GearType.Ext_Cylindrical) ||
-                     (Data.GearType == GearType.Int_Cylindrical))
+                // These two groups are independent: the first ticks the single or double helix box,
+                // and the second ticks a box for Gleason, palloid or cyclo-palloid. Gleason and
+                // the Klingelnberg types tick nothing in the first group.
+                if ((Data.GearType == GearType.Cylindrical) ||
+                     (Data.GearType == GearType.CylindricalInternal))
                 {
-                    TemplateCheckonCheckBox(DataSheetCheckbox.Cylindrical.Description());
+                    TemplateCheckonCheckBox(DataSheetCheckbox.SingleHelix.Description());
                 }
-                else if (Data.GearType == GearType.Bevel)
+                else if (Data.GearType == GearType.CylindricalDouble)
                 {
-                    TemplateCheckonCheckBox(DataSheetCheckbox.Bevel.Description());
+                    TemplateCheckonCheckBox(DataSheetCheckbox.DoubleHelix.Description());
                 }
 
-                if (Data.GearType == GearType.SpiralBevel)
+                if (Data.GearType == GearType.Gleason)
                 {
-                    TemplateCheckonCheckBox(DataSheetCheckbox.Externalteeth.Description());
+                    TemplateCheckonCheckBox(DataSheetCheckbox.Gleason.Description());
                 }
-                else if (Data.GearType == GearType.Hypoid)
+                else if (Data.GearType == GearType.KlingelnbergPalloid)
                 {
-                    TemplateCheckonCheckBox(DataSheetCheckbox.Internalteeth.Description());
+                    TemplateCheckonCheckBox(DataSheetCheckbox.Palloid.Description());
                 }
-                else if (Data.GearType == GearType.Crown)
+                else if (Data.GearType == GearType.KlingelnbergZycloPalloid)
                 {
-                    TemplateCheckonCheckBox(DataSheetCheckbox.Crown.Description());
+                    TemplateCheckonCheckBox(DataSheetCheckbox.CycloPalloid.Description());
                 }
 
                 if (Data.DrivingMember == DrivingMember.Pinion)
                 {
-                    TemplateCheckonCheckBox(DataSheetCheckbox.PInion_driving.Description());
+                    TemplateCheckonCheckBox(DataSheetCheckbox.DrivingMemberP.Description());
                 }
                 else
                 {
-                    TemplateCheckonCheckBox(DataSheetCheckbox.Wheel_driving.Description());
+                    TemplateCheckonCheckBox(DataSheetCheckbox.DrivingMemberW.Description());
                 }
 
                 TemplateReplace("<#Ice#>", loadData.ICEApplicationFactor > 0 ? "Yes" : "No");
@@ -785,12 +784,12 @@ namespace GALDALOR.NMCP.GearRating.Win
                 // or one past the table length, throws IndexOutOfRangeException, which
                 // btnPrintSheet_Click shows as a message. Both MatTypeName tables have ten
                 // entries.
-                if (Data.CalculationStandard == CalculationStandard.OBBEBEX_CN_41_2)
+                if (Data.CalculationStandard == CalculationStandard.Obbebex)
                 {
                     TemplateReplace("<#HeatP#>", MatTypeName[((int)Data.PMaterialType) - 1]);
                     TemplateReplace("<#HeatW#>", MatTypeName[((int)Data.WMaterialType) - 1]);
                 }
-                else if (Data.CalculationStandard == CalculationStandard.ISO_6336 && Data.IsIsoAndObbebexClass)
+                else if (Data.CalculationStandard == CalculationStandard.Iso && Data.IsIsoAndObbebexClass)
                 {
                     MatTypeName = new[] { "Case hard. steel", "Gas nitr. steel", "Bath/gas nitr. alloyed steel",
                         "Ind. hard. alloyed steel", "Alloyed steel", "Unalloyed steel", "Structural steel", "Cast steel",
@@ -801,10 +800,10 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 // Method names are filled only outside ISO, and alternating-tooth text only
                 // outside OBBEBEX. The enum is read only on the branch that uses it.
-                TemplateReplace("<#ForgedP#>", Data.CalculationStandard == CalculationStandard.ISO_6336 ? "" : MatMethodName[((int)Data.PMaterialMethod) - 1]);
-                TemplateReplace("<#ForgedW#>", Data.CalculationStandard == CalculationStandard.ISO_6336 ? "" : MatMethodName[((int)Data.WMaterialMethod) - 1]);
-                TemplateReplace("<#AlternatingToothP#>", Data.CalculationStandard == CalculationStandard.OBBEBEX_CN_41_2 ? "" : strAlternatingTooth[((int)Data.PAlternatingTooth) - 1]);
-                TemplateReplace("<#AlternatingToothW#>", Data.CalculationStandard == CalculationStandard.OBBEBEX_CN_41_2 ? "" : strAlternatingTooth[((int)Data.WAlternatingTooth) - 1]);
+                TemplateReplace("<#ForgedP#>", Data.CalculationStandard == CalculationStandard.Iso ? "" : MatMethodName[((int)Data.PMaterialMethod) - 1]);
+                TemplateReplace("<#ForgedW#>", Data.CalculationStandard == CalculationStandard.Iso ? "" : MatMethodName[((int)Data.WMaterialMethod) - 1]);
+                TemplateReplace("<#AlternatingToothP#>", Data.CalculationStandard == CalculationStandard.Obbebex ? "" : strAlternatingTooth[((int)Data.PAlternatingTooth) - 1]);
+                TemplateReplace("<#AlternatingToothW#>", Data.CalculationStandard == CalculationStandard.Obbebex ? "" : strAlternatingTooth[((int)Data.WAlternatingTooth) - 1]);
 
                 string strFlank;
                 string blnk = "       ";
@@ -822,36 +821,36 @@ namespace GALDALOR.NMCP.GearRating.Win
                     : " ";
                 TemplateReplace("<#Peen1#>", strFlank);
 
-                if (Data.CalculationStandard == CalculationStandard.OBBEBEX_CN_41_2)
+                if (Data.CalculationStandard == CalculationStandard.Obbebex)
                 {
-                    if (Data.PMaterialType == MaterialType.SurfaceHardenedArea)
-                        TemplateCheckonCheckBox(DataSheetCheckbox.case_hardened_material.Description());
+                    if (Data.PMaterialType == MaterialType.CaseHardenedHighGrade)
+                        TemplateCheckonCheckBox(DataSheetCheckbox.HighGradeP.Description());
 
-                    if (Data.WMaterialType == MaterialType.SurfaceHardenedArea)
-                        TemplateCheckonCheckBox(DataSheetCheckbox.case_hardening_material.Description());
+                    if (Data.WMaterialType == MaterialType.CaseHardenedHighGrade)
+                        TemplateCheckonCheckBox(DataSheetCheckbox.HighGradeW.Description());
                 }
 
                 // Under ISO, tensile and yield strength are always printed. Otherwise they are
                 // printed only for material types 8 to 10, the last three MatTypeName entries.
-                strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 ? Utilities.Double2String(Data.PBaseMaterialTensileStrength) :
+                strFlank = Data.CalculationStandard == CalculationStandard.Iso ? Utilities.Double2String(Data.PBaseMaterialTensileStrength) :
                             ((int)Data.PMaterialType > 7) ? Utilities.Double2String(Data.PBaseMaterialTensileStrength) : " ";
                 TemplateReplace("<#sigma_B0#>", strFlank);
 
-                strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 ? Utilities.Double2String(Data.WBaseMaterialTensileStrength) :
+                strFlank = Data.CalculationStandard == CalculationStandard.Iso ? Utilities.Double2String(Data.WBaseMaterialTensileStrength) :
                             ((int)Data.WMaterialType > 7) ? Utilities.Double2String(Data.WBaseMaterialTensileStrength) : " ";
                 TemplateReplace("<#sigma_B1#>", strFlank);
 
-                strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 ? Utilities.Double2String(Data.PBaseMaterialYieldStrength) :
+                strFlank = Data.CalculationStandard == CalculationStandard.Iso ? Utilities.Double2String(Data.PBaseMaterialYieldStrength) :
                             ((int)Data.PMaterialType > 7) ? Utilities.Double2String(Data.PBaseMaterialYieldStrength) : " ";
                 TemplateReplace("<#sigma_y0#>", strFlank);
 
-                strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 ? Utilities.Double2String(Data.WBaseMaterialYieldStrength) :
+                strFlank = Data.CalculationStandard == CalculationStandard.Iso ? Utilities.Double2String(Data.WBaseMaterialYieldStrength) :
                             ((int)Data.WMaterialType > 7) ? Utilities.Double2String(Data.WBaseMaterialYieldStrength) : " ";
                 TemplateReplace("<#sigma_y1#>", strFlank);
 
-                strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 ? Utilities.Double2String(Data.PElasticModule) : " ";
+                strFlank = Data.CalculationStandard == CalculationStandard.Iso ? Utilities.Double2String(Data.PElasticModule) : " ";
                 TemplateReplace("<#PElasticModule#>", strFlank);
-                strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 ? Utilities.Double2String(Data.WElasticModule) : " ";
+                strFlank = Data.CalculationStandard == CalculationStandard.Iso ? Utilities.Double2String(Data.WElasticModule) : " ";
                 TemplateReplace("<#WElasticModule#>", strFlank);
 
                 TemplateReplace("<#Blnk0#>", blnk);
@@ -864,7 +863,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 hUnit = model.SurfaceHardnessUnit(DrivingMember.Wheel, out isSurface);
                 TemplateReplace("<#unit_wheel#>", hUnit.Description());
 
-                if (Data.CalculationStandard == CalculationStandard.OBBEBEX_CN_41_2)
+                if (Data.CalculationStandard == CalculationStandard.Obbebex)
                 {
                     strFlank = ((int)Data.PMaterialType < 5) ? Utilities.Double2String(Data.PFilletSurfaceHardness) : " ";
                     TemplateReplace("<#HV_min0#>", strFlank);
@@ -903,14 +902,14 @@ namespace GALDALOR.NMCP.GearRating.Win
                 // from the single depth value rather than the minimum.
                 if ((int)Data.PMaterialType < 5)
                     strFlank = Utilities.Double2String(Data.PDepthTo400HVmin);
-                else if (Data.PMaterialType == MaterialType.Nitriding || Data.PMaterialType == MaterialType.NitroCarburizing)
+                else if (Data.PMaterialType == MaterialType.GasNitridedApprovedGrade || Data.PMaterialType == MaterialType.BathOrGasNitrided)
                     strFlank = Utilities.Double2String(Data.PDepthTo400HV);
                 TemplateReplace("<#t_400min0#>", strFlank);
 
                 strFlank = blnk;
                 if ((int)Data.WMaterialType < 5)
                     strFlank = Utilities.Double2String(Data.WDepthTo400HVmin);
-                else if (Data.WMaterialType == MaterialType.Nitriding || Data.WMaterialType == MaterialType.NitroCarburizing)
+                else if (Data.WMaterialType == MaterialType.GasNitridedApprovedGrade || Data.WMaterialType == MaterialType.BathOrGasNitrided)
                     strFlank = Utilities.Double2String(Data.WDepthTo400HV);
                 TemplateReplace("<#t_400min1#>", strFlank);
 
@@ -979,18 +978,18 @@ namespace GALDALOR.NMCP.GearRating.Win
                     TemplateReplace("<#Ry_fil1#>", Data.WPeak, 0);
                     TemplateReplace("<#AddendumFactor#>", "");
                     TemplateReplace("<#DedendumFactor#>", "");
-                    strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 && Data.ISO6336RuleVersion >= ISO6336Version.ISO2006 ? Utilities.Double2String(Data.PSmallestGeneratingProfileShift, 2) : "";
+                    strFlank = Data.CalculationStandard == CalculationStandard.Iso && Data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019 ? Utilities.Double2String(Data.PSmallestGeneratingProfileShift, 2) : "";
                     TemplateReplace("<#PSmallestGeneratingProfileShift#>", strFlank);
-                    strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 && Data.ISO6336RuleVersion >= ISO6336Version.ISO2006 ? Utilities.Double2String(Data.WSmallestGeneratingProfileShift, 2) : "";
+                    strFlank = Data.CalculationStandard == CalculationStandard.Iso && Data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019 ? Utilities.Double2String(Data.WSmallestGeneratingProfileShift, 2) : "";
                     TemplateReplace("<#WSmallestGeneratingProfileShift#>", strFlank);
                     TemplateReplace("<#RoughnessP#>", Utilities.Double2String(Data.Ra1, 2));
                     TemplateReplace("<#RoughnessW#>", Utilities.Double2String(Data.Ra2, 2));
 
                     string[] FactorFzCaTag = new[] { "fzCa=1.0", "fzCa=1.07", "fzCa=1.2" };
                     // The tag array is indexed by the raw FactorFzCa value. The values from
-                    // fzCa1_0 up to, but not including, Undefined must map onto the three tags in
+                    // ModificationBasedOn3DProgram to WithoutModification map onto the three tags in
                     // order, starting at 0.
-                    strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 && Data.ISO6336RuleVersion >= ISO6336Version.ISO2006 && Data.FactorFzCa >= FactorFzCa.fzCa1_0 && Data.FactorFzCa < FactorFzCa.Undefined ? FactorFzCaTag[(int)Data.FactorFzCa] : "";
+                    strFlank = Data.CalculationStandard == CalculationStandard.Iso && Data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019 && Data.FactorFzCa >= FactorFzCaOptions.ModificationBasedOn3DProgram && Data.FactorFzCa <= FactorFzCaOptions.WithoutModification ? FactorFzCaTag[(int)Data.FactorFzCa] : "";
                     TemplateReplace("<#FactorFzca#>", strFlank);
 
                     TemplateReplace("<#ProfileCrowning#>", "");
@@ -1025,16 +1024,16 @@ namespace GALDALOR.NMCP.GearRating.Win
                     TemplateReplace("<#Rz_fla1#>", Data.WMeanPeak, 0);
                     TemplateReplace("<#Ry_fil0#>", Data.PPeak, 0);
                     TemplateReplace("<#Ry_fil1#>", Data.WPeak, 0);
-                    strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 ? Utilities.Double2String(Data.AddendumFactor, 2) : "";
+                    strFlank = Data.CalculationStandard == CalculationStandard.Iso ? Utilities.Double2String(Data.AddendumFactor, 2) : "";
                     TemplateReplace("<#AddendumFactor#>", strFlank);
-                    strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 ? Utilities.Double2String(Data.DedendumFactor, 2) : "";
+                    strFlank = Data.CalculationStandard == CalculationStandard.Iso ? Utilities.Double2String(Data.DedendumFactor, 2) : "";
                     TemplateReplace("<#DedendumFactor#>", strFlank);
                     TemplateReplace("<#PSmallestGeneratingProfileShift#>", "");
                     TemplateReplace("<#WSmallestGeneratingProfileShift#>", "");
                     TemplateReplace("<#RoughnessP#>", Utilities.Double2String(Data.Ra1, 2));
                     TemplateReplace("<#RoughnessW#>", Utilities.Double2String(Data.Ra2, 2));
                     TemplateReplace("<#FactorFzca#>", "");
-                    strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 ? Data.ProfileCrowning : "";
+                    strFlank = Data.CalculationStandard == CalculationStandard.Iso ? Data.ProfileCrowning : "";
                     TemplateReplace("<#ProfileCrowning#>", strFlank);
                 }
 
@@ -1077,7 +1076,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     TemplateReplace("<#Ca_01#>", Data.WToolCrowning);
                 }
 
-                if (Data.GearType == GearType.Int_Cylindrical)
+                if (Data.GearType == GearType.CylindricalInternal)
                 {
                     // A single-tooth cutter is printed as 1; otherwise the wheel cutter's tooth
                     // count is printed.
@@ -1093,9 +1092,9 @@ namespace GALDALOR.NMCP.GearRating.Win
                     TemplateReplace("<#x_0#>", " ");
                 }
 
-                if (Data.CalculationStandard == CalculationStandard.ISO_6336 && Data.ISO6336RuleVersion >= ISO6336Version.ISO2006 &&
-                    ((Data.GearType == GearType.Int_Cylindrical) || (Data.GearType == GearType.Ext_Cylindrical) ||
-                     (Data.GearType == GearType.Bevel)))
+                if (Data.CalculationStandard == CalculationStandard.Iso && Data.ISO6336RuleVersion >= ISO6336RuleVersion.Edition2019 &&
+                    ((Data.GearType == GearType.CylindricalInternal) || (Data.GearType == GearType.Cylindrical) ||
+                     (Data.GearType == GearType.CylindricalDouble)))
                 {
                     TemplateReplace("<#PGeneratedMethod#>", Data.PGeneratedMethod.Description());
                     TemplateReplace("<#WGeneratedMethod#>", Data.WGeneratedMethod.Description());
@@ -1106,30 +1105,30 @@ namespace GALDALOR.NMCP.GearRating.Win
                     TemplateReplace("<#WGeneratedMethod#>", "");
                 }
 
-                // Y/N is printed only for ISO crown and spiral bevel gears; every other case
+                // Y/N is printed only for ISO cyclo-palloid and Gleason gears; every other case
                 // leaves the field empty.
-                strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 && (Data.GearType == GearType.Crown || Data.GearType == GearType.SpiralBevel) ? (Data.IsNonGeneratedGear ? "Y" : "N") : "";
+                strFlank = Data.CalculationStandard == CalculationStandard.Iso && (Data.GearType == GearType.KlingelnbergZycloPalloid || Data.GearType == GearType.Gleason) ? (Data.IsNonGeneratedGear ? "Y" : "N") : "";
                 TemplateReplace("<#IsNonGeneratedGear#>", strFlank);
 
                 switch (Data.LubricationType)
                 {
-                    case LubricationType.OilBath:
-                        TemplateCheckonCheckBox(DataSheetCheckbox.Oil_bath_or_oil_stream.Description());
-                        TemplateCheckonCheckBox(DataSheetCheckbox.immersion_or_centrifugal.Description());
+                    case LubricationType.Spray:
+                        TemplateCheckonCheckBox(DataSheetCheckbox.Spray.Description());
+                        TemplateCheckonCheckBox(DataSheetCheckbox.AddCoolingNo.Description());
                         break;
 
-                    case LubricationType.Injection:
-                        TemplateCheckonCheckBox(DataSheetCheckbox.Injection_lubrication.Description());
-                        TemplateCheckonCheckBox(DataSheetCheckbox.immersion_or_centrifugal.Description());
+                    case LubricationType.Dip:
+                        TemplateCheckonCheckBox(DataSheetCheckbox.Dip.Description());
+                        TemplateCheckonCheckBox(DataSheetCheckbox.AddCoolingNo.Description());
                         break;
 
-                    case LubricationType.ProjectionWithoutReturn:
-                        TemplateCheckonCheckBox(DataSheetCheckbox.Projection_without_return_cooling.Description());
-                        TemplateCheckonCheckBox(DataSheetCheckbox.immersion_or_centrifugal.Description());
+                    case LubricationType.Submerged:
+                        TemplateCheckonCheckBox(DataSheetCheckbox.FullySubmerged.Description());
+                        TemplateCheckonCheckBox(DataSheetCheckbox.AddCoolingNo.Description());
                         break;
 
-                    case LubricationType.GreaseLubrication:
-                        TemplateCheckonCheckBox(DataSheetCheckbox.grease_lubrication.Description());
+                    case LubricationType.AdditionalSpray:
+                        TemplateCheckonCheckBox(DataSheetCheckbox.AddCoolingYes.Description());
                         break;
                 }
 
@@ -1143,19 +1142,19 @@ namespace GALDALOR.NMCP.GearRating.Win
                 // field empty.
                 TemplateReplace("<#LubricantFactorTag#>", ((Data.LubricantFactorTag >= 0) && (Data.LubricantFactorTag < 6)) ? lubricantFactorTag[Data.LubricantFactorTag] : "");
 
-                strFlank = Data.CalculationStandard == CalculationStandard.ISO_6336 ? Utilities.Double2String(Data.ThermoElasticFactor, 2) : "";
+                strFlank = Data.CalculationStandard == CalculationStandard.Iso ? Utilities.Double2String(Data.ThermoElasticFactor, 2) : "";
                 TemplateReplace("<#ThermoElasticFactor#>", strFlank);
 
-                if (Data.CalculationStandard == CalculationStandard.ISO_6336)
+                if (Data.CalculationStandard == CalculationStandard.Iso)
                 {
                     if (Data.AdequatelyRunIn)
-                        TemplateCheckonCheckBox(DataSheetCheckbox.Adequately_runin.Description());
+                        TemplateCheckonCheckBox(DataSheetCheckbox.RunInYes.Description());
                     else
-                        TemplateCheckonCheckBox(DataSheetCheckbox.Not_adequately_runin.Description());
+                        TemplateCheckonCheckBox(DataSheetCheckbox.RunInNo.Description());
                 }
                 // Profile modification limits are printed only under ISO; other standards get
                 // empty fields.
-                if (Data.CalculationStandard == CalculationStandard.ISO_6336)
+                if (Data.CalculationStandard == CalculationStandard.Iso)
                 {
                     TemplateReplace("<#MinProfileModification#>", Data.MinProfileModification, 2);
                     TemplateReplace("<#MaxProfileModification#>", Data.MaxProfileModification, 2);
@@ -1171,7 +1170,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 // sheet was printed.
                 bool isTemp;
                 isTemp = Data.IsIceClassExtension;
-                if (Data.CalculationType == CalculationType.Ice)
+                if (Data.CalculationType == CalculationType.GeneralWithIceClass)
                     Data.IsIceClassExtension = false;
                 TemplateReplace("<#K_Hbeta#>", loadData.KHb);
                 TemplateReplace("<#K_F#>", loadData.KFb);
@@ -1185,7 +1184,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     TemplateReplace("<#K_Falpha#>", loadData.KFa);
                 else
                     TemplateReplace("<#K_Falpha#>", model.KF_Alfa(loadData));
-                if (Data.CalculationType == CalculationType.Ice)
+                if (Data.CalculationType == CalculationType.GeneralWithIceClass)
                     Data.IsIceClassExtension = isTemp;
 
                 TemplateReplace("<#HCL#>", " ");
@@ -1212,13 +1211,13 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 // The correction checkbox is chosen by standard: one for OBBEBEX, the other for
                 // ISO combined with the class rules.
-                if (Data.CalculationStandard == CalculationStandard.OBBEBEX_CN_41_2)
+                if (Data.CalculationStandard == CalculationStandard.Obbebex)
                 {
-                    TemplateCheckonCheckBox(DataSheetCheckbox.Yellencorrection0.Description());
+                    TemplateCheckonCheckBox(DataSheetCheckbox.DNVCGmethod.Description());
                 }
-                else if (Data.CalculationStandard == CalculationStandard.ISO_6336 && Data.IsIsoAndObbebexClass)
+                else if (Data.CalculationStandard == CalculationStandard.Iso && Data.IsIsoAndObbebexClass)
                 {
-                    TemplateCheckonCheckBox(DataSheetCheckbox.Yellencorrection1.Description());
+                    TemplateCheckonCheckBox(DataSheetCheckbox.ISOwithDNVmethod.Description());
                 }
 
                 TemplateReplace("<#GearMaker#>", GetManufacturer());
@@ -1236,7 +1235,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         {
             try
             {
-                if (Data.CalculationStandard == CalculationStandard.ISO_6336 && !Data.IsIsoAndObbebexClass)
+                if (Data.CalculationStandard == CalculationStandard.Iso && !Data.IsIsoAndObbebexClass)
                 {
                     MessageBox.Show(@"Print data sheet is not supported for 'Calculation stanard=ISO Standard and is not MELVENIX class'",
                                     "Print data sheet", MessageBoxButtons.OK, MessageBoxIcon.Information);

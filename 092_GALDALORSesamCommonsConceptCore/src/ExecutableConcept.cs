@@ -152,6 +152,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 // We do not want to wait for any dependencies to be updated.
                 // That should be the responsibility of the ExecuteTask method
                 // or the like.
+                ExecutionRequiresLicenceAttribute.Demand(this);
                 object context;
                 IExecutableTask task;
                 // Throws if the model cannot be built; the catch below traces it and returns
@@ -187,6 +188,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
             try
             {
+                ExecutionRequiresLicenceAttribute.Demand(this);
                 IExecutableTask task;
                 object context;
                 // Failures while building the model are caught and yield null instead of an

@@ -388,6 +388,18 @@ namespace GALDALOR.HydroD.HydroModeling
             return hydroModel.CreateLoadCase(Location.Value, WaterLineZ.Value, HeelAngle.Value, TrimAngle.Value, Tolerance, throwExceptions, this, damageCase, id, loadCaseName ?? Name, informationalName);
         }
 
+        /// <summary>
+        /// The load case of this condition's heel and trim with the waterline at the given height (a hydrostatic sweep
+        /// over waterlines); null where the hydro model, the heel or the trim is missing.
+        /// </summary>
+        public LoadCase CreateLoadCase(Length waterLineZ)
+        {
+            var hydroModel = GetHydroModel();
+            return hydroModel == null || HeelAngle == null || TrimAngle == null
+                ? null
+                : hydroModel.CreateLoadCase(Location.Value, waterLineZ, HeelAngle.Value, TrimAngle.Value, Tolerance, false, this, loadCaseName: Name);
+        }
+
         public Matrix3D GetInputToGlobalTransform()
         {
             return TransformationHelper.CreateInputToGlobalTransform(

@@ -28,12 +28,12 @@ public class HydrostaticAnalysis : ResultsConcept, IDataSourceProvider, IInputOu
 
     public HydrostaticAnalysis()
     {
-        ux = [];
+        ux = new ScriptableList<Length>(this, nameof(Waterlines));
     }
 
     public HydrostaticAnalysis(CompositeConcept parent, string name) : base(parent, name)
     {
-        ux = [];
+        ux = new ScriptableList<Length>(this, nameof(Waterlines));
     }
 
     [RequiredReference]
@@ -80,7 +80,7 @@ public class HydrostaticAnalysis : ResultsConcept, IDataSourceProvider, IInputOu
     /// </summary>
     public IEnumerable<string> GetOutputFiles()
     {
-        DirectoryInfo runDirectory = Workspace.GetRunFolder(this);
+        DirectoryInfo runDirectory = new DirectoryInfo(GetPhysicalPath());
         var resultsDirectory = new DirectoryInfo(Path.Combine(runDirectory.FullName, "HydrostaticProperties"));
         if (resultsDirectory.Exists)
         {
@@ -99,7 +99,7 @@ public class HydrostaticAnalysis : ResultsConcept, IDataSourceProvider, IInputOu
         base.OnReferenceStateChanged(source);
     }
 
-    void IRenderable.Render(OBBEBEX.One.Graphics.IGraphicsFactory factory, RenderContext context, RenderOptions options)
+    void IRenderable.Render(GALDALOR.Commons.Graphics.IGraphicsFactory factory, RenderContext context, RenderOptions options)
     {
     }
 
@@ -107,40 +107,34 @@ public class HydrostaticAnalysis : ResultsConcept, IDataSourceProvider, IInputOu
     {
         // Waterlines are seeded from the loading condition only when none have been set yet, so a
         // list that already holds entries is never replaced here.
-        if ((ux == null || ux.Count == 0) && (loadingCondition.Value?.Waterline?.Value?.Waterlines.Any() ?? false))
+        if ((ux == null || ux.Count == 0) && loadingCondition.Value?.WaterLineZ != null)
         {
-            foreach (ScaledLength waterline in loadingCondition.Value.Waterline!.Value!.Waterlines)
-            {
-                ux.Add(waterline.StoredValue);
-            }
+            ux.Add(loadingCondition.Value.WaterLineZ.Value);
         }
 
         // Results are reset before any early return, so a loading condition without a waterline
         // leaves an empty result list rather than stale results.
         uw = new List<HydrostaticResult>();
         LoadingCondition lc = loadingCondition.Value;
-        if (lc?.Waterline?.Value == null)
+        if (lc?.WaterLineZ == null)
         {
             return;
         }
 
         List<HydrostaticResult> unsortedResults = [];
-        // Each completed execution adds one result. An execution whose load case result is null
-        // adds nothing, so the result list can be shorter than the number of drafts.
-        lc.HydrostaticPropertiesScript.Value.Execution.Completed += (sender, args) =>
+        // Each waterline's load case adds one result. A load case whose result is null adds
+        // nothing, so the result list can be shorter than the number of drafts.
+        foreach (Length waterline in ux.ToList())
         {
-            LoadCaseResults loadCaseResults = lc.HydrostaticPropertiesScript.Value.Execution.LoadCaseResult;
+            LoadCaseResults loadCaseResults = lc.CreateLoadCase(waterline)?.GetResults();
             if (loadCaseResults == null)
             {
-                return;
+                continue;
             }
 
             HydrostaticResult currentResult = new HydrostaticResult(loadCaseResults);
             unsortedResults.Add(currentResult);
-        };
-
-        var controller = new HydrostaticPropertiesController(this, loadingCondition.Value);
-        controller.DetermineHydrostaticPropertiesForLoadingConditionDrafts();
+        }
 
         // When no execution produced a result, the method returns without touching Waterlines or
         // calling ExportResults.

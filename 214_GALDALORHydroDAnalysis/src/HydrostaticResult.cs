@@ -21,18 +21,17 @@ public class HydrostaticResult
 
     public HydrostaticResult(LoadCaseResults lcr)
     {
-        var properties = lcr.HydrostaticPropertiesResult;
-        // Both centres are built from their separate X, Y and Z values so that each one can be
-        // read either as a whole position or by single axis.
-        CenterOfBuoyancy = new Position3D(properties.CenterOfBuoyancyX, properties.CenterOfBuoyancyY, properties.CenterOfBuoyancyZ);
-        CenterOfFlotation = new Position3D(properties.CenterOfFlotationX, properties.CenterOfFlotationY, properties.CenterOfFlotationZ);
-        Displacement = properties.Displacement;
-        HeelAngle = properties.HeelAngle;
-        MetacentricHeight = properties.MetacentricHeight;
-        TrimAngle = properties.TrimAngle;
-        WaterlineArea = properties.WaterlineArea;
+        // Both centres are kept as whole positions, so that each one can be read either as a
+        // whole position or by single axis.
+        CenterOfBuoyancy = lcr.CenterOfBuoyancy;
+        CenterOfFlotation = lcr.CenterOfFlotation;
+        Displacement = lcr.Displacement;
+        HeelAngle = lcr.Heel;
+        MetacentricHeight = lcr.TransverseMetacentricHeight;
+        TrimAngle = lcr.Trim;
+        WaterlineArea = lcr.WaterlineArea;
         // WaterlineZ serves as the sort key and duplicate check for the analysis's waterline list.
-        WaterlineZ = properties.WaterlineZ;
+        WaterlineZ = lcr.WaterlineZ;
     }
 
     public Position3D CenterOfBuoyancy
