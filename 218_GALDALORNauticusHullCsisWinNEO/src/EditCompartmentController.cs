@@ -219,6 +219,18 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             return HullPath.VesselDir(SelectedVesselId);
         }
 
+        /// <summary>The folder the FE tools keep their settings in: Setup in the FE analysis folder, else in the vessel's folder.</summary>
+        public string GetSetupDirectory()
+        {
+            return System.IO.Path.Combine(string.IsNullOrEmpty(NEOAnalaysisPath) ? GetRootDirectory() : NEOAnalaysisPath, "Setup");
+        }
+
+        /// <summary>Creates the FE analysis folder and its settings folder where missing.</summary>
+        public void InitializeFEActivityDirectories()
+        {
+            System.IO.Directory.CreateDirectory(GetSetupDirectory());
+        }
+
         /// <summary>Builds the temporary table's columns from the compartment tables and fills it.</summary>
         public void CreateTemporaryCompartmentTable()
         {
@@ -349,6 +361,19 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 return null;
             CompAndLoadsDS.CCompLoad load = CurrentLoadCondition.GetCCompLoadRows().FirstOrDefault(l => !l.IsrCompartmentNull() && l.rCompartment == comp.C_OID);
             return load == null ? null : CompartmentLoadsDSF.CCompLoadAttr(load, create);
+        }
+
+        /// <summary>The position (mm) of a frame number ("#12") in the ship's frame table.</summary>
+        public double PosOfFrameNo(string frameNo)
+        {
+            return csisFrameTableDSF.FrameNoToMM(Ship.FrameTable.CFrametable, frameNo);
+        }
+
+        /// <summary>The frame number ("#12", "#12.5") at a position (mm) in the ship's frame table.</summary>
+        public string FrameNoOfPos(double posIn_mm)
+        {
+            string frameNo = "#" + csisFrameTableDSF.GetFrameNoAtPos(Ship.FrameTable.CFrametable, Ship.FrameTable.CFrametable.GetCFrameSectionRows(), posIn_mm);
+            return frameNo.EndsWith(".000") ? frameNo.Replace(".000", "") : frameNo;
         }
 
         // the CSIS id of the compartment that mirrors the given one in the cross-section model, or -1

@@ -10,55 +10,20 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
     /// <summary>
     /// User defined lc structure FPSO_Design_2Bhd
     /// </summary>
-    public class FPSO_Design_2Bhd : HSR_ParentLCDialogTank
+    public partial class FPSO_Design_2Bhd : HSR_ParentLCDialogTank
     {
-        /// <summary>
-        /// Root element name for both writing and reading. Renaming it makes ReadXML find no root
-        /// in existing files, so every field silently keeps its current value.
-        /// </summary>
-        private const string _xmlFileTemplate = "FPSO_Design_2Bhd";
 
-        private TextBox textDraughtA1;
-        private TextBox textDraughtA2;
-        private TextBox textDraughtA3;
-        private TextBox textDraughtA4;
-        private TextBox textDraughtA5;
-        private TextBox textDraughtA6;
-        private TextBox textDraughtA7a;
-        private TextBox textDraughtA7b;
-        private TextBox textGMA1;
-        private TextBox textGMA2;
-        private TextBox textGMA3;
-        private TextBox textGMA4;
-        private TextBox textGMA5;
-        private TextBox textGMA6;
-        private TextBox textGMA7a;
-        private TextBox textGMA7b;
-        private TextBox textkrA1;
-        private TextBox textkrA2;
-        private TextBox textkrA3;
-        private TextBox textkrA4;
-        private TextBox textkrA5;
-        private TextBox textkrA6;
-        private TextBox textkrA7a;
-        private TextBox textkrA7b;
-        private TextBox textDraughtA1_static;
-        private TextBox textDraughtA2_static;
-        private TextBox textDraughtA3_static;
-        private TextBox textDraughtA4_static;
-        private TextBox textDraughtA5_static;
-        private TextBox textDraughtA6_static;
-        private TextBox textDraughtA7a_static;
-        private TextBox textDraughtA7b_static;
-        private TextBox textDraughtA8a_static;
-        private TextBox textDraughtA8b_static;
-        private ToolTip toolTip1;
-        private TextBox textBallastDensity;
-        private TextBox textCargoDensity;
-        private TextBox textSettingPressureCargo;
-        private Button buttonBMTargets;
+        protected bool ReadSettings()
+        {
+            string theFile = System.IO.Path.Combine(_setupDirectory, GetSettingsFileName(_xmlFileTemplate));
+            return ReadXML(theFile);
+        }
 
-        private System.ComponentModel.IContainer components = null;
+        protected bool WriteSettings()
+        {
+            string theFile = System.IO.Path.Combine(_setupDirectory, GetSettingsFileName(_xmlFileTemplate));
+            return WriteXML(theFile);
+        }
 
         /// <summary>
         /// Writes every text box value as entered, with no parsing, so a later read restores
@@ -742,7 +707,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             }
             else
             {
-                if (GetLoadCase(lp, lc) != HSRLoadCaseEnum.StillWater)
+                if (GetLoadCase(lp, lc) != HSRLoadCaseEnum.Static)
                 {
                     return HSRLoadScenarioEnum.IACS_StillWaterUserDefined;
                 }

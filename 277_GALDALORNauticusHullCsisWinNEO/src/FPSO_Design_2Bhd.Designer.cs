@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using GALDALOR.Nauticus.Hull.CsisModel.CsisLC;
-using GALDALOR.Nauticus.Hull.CsisSchemaHelpers;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
@@ -1569,7 +1567,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             this.Controls.Add(this.groupBoxSeaGoing);
             this.Controls.Add(this.groupBoxHarbour);
             this.Margin = new System.Windows.Forms.Padding(5);
-            this.Name = this._xmlFileTemplate;
+            this.Name = _xmlFileTemplate;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "FE loading combinations for oil tankers with two oil-tight  longitudinal bulkheads";
             this.groupBoxDensity.ResumeLayout(false);

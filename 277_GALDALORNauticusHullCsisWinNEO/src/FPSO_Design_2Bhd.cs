@@ -4,7 +4,6 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
     using System.Windows.Forms;
     using GALDALOR.Nauticus.Hull.CsisModel.Enums;
     using System.Collections.Generic;
-    using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 
     public partial class FPSO_Design_2Bhd : HSR_ParentLCDialogTank
     {
@@ -189,11 +188,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             // The suffix is appended to the existing caption, so calling SetUp twice would append
             // the region text twice.
-            Text += " (" + CargoRegion.ShortText(_cargoRegion) + ")";
+            Text += " (" + GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegion.ShortText(_cargoRegion) + ")";
 
             // Bending moment target positions only apply when the cargo region is aft or forward,
             // so the button and its tooltip are hidden for midship.
-            if (_cargoRegion != CargoRegionEnum.MidShip)
+            if (_cargoRegion != CargoRegionEnum.MidshipCargoArea)
             {
                 this.buttonBMTargets.Visible = true;
                 UpdateBMTargetPositionsToolTipText(buttonBMTargets, toolTip1);
@@ -496,10 +495,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             string loadCaseList = "";
             switch (GetCargoRegion())
             {
-                case CargoRegionEnum.Aft:
+                case CargoRegionEnum.AftRegion:
                     loadCaseList = this.GetDefaultLoadCasesAftRegion(loadingPattern);
                     break;
-                case CargoRegionEnum.Forward:
+                case CargoRegionEnum.ForwardRegion:
                     loadCaseList = this.GetDefaultLoadCasesForwardRegion(loadingPattern);
                     break;
             }

@@ -6,8 +6,6 @@ using System.IO;
 using System.Windows.Forms;
 using System;
 using System.Collections.Generic;
-using GALDALOR.Nauticus.Hull.CsisController;
-using GALDALOR.Nauticus.Hull.GeometryBase;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using System.Xml;

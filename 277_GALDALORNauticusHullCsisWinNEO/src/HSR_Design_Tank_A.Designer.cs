@@ -1,9 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using GALDALOR.Nauticus.Hull.CsisCompWinControlsNEO;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.ShipRules.GalreTo.FEMCommands;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {

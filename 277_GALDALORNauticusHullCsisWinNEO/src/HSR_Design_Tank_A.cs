@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.Model;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
@@ -47,7 +46,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
 			// The region and rule set are appended to the caption on every call, so SetUp should
 			// run once per dialog instance or the suffix repeats.
-			Text += " (" + CargoRegion.ShortText(_cargoRegion) + ")";
+			Text += " (" + GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegion.ShortText(_cargoRegion) + ")";
 
 			if (_csisShip.ShipData.IsGALRETO())
 			{
@@ -60,7 +59,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
 			// The bending-moment target button is only shown for aft and forward regions; the
 			// midship region has no target positions to edit.
-			if (_cargoRegion != CargoRegionEnum.Middle_Region)
+			if (_cargoRegion != CargoRegionEnum.MidshipCargoArea)
 			{
 				buttonBMTargets.Visible = true;
 				UpdateBMTargetPositionsToolTipText(buttonBMTargets, toolTip1);				
@@ -73,7 +72,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			// Pattern 9 is disabled outside the midship region. This uses GetCargoRegion() while
 			// the button check above uses _cargoRegion; both must agree on the region for the
 			// dialog to be consistent.
-			if (GetCargoRegion() != CargoRegionEnum.Middle_Region)
+			if (GetCargoRegion() != CargoRegionEnum.MidshipCargoArea)
 			{
 				EnableLoadingPattern(9, false);
 			}
@@ -181,10 +180,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			{
 				GetDefaultSWFactors(lp, out hogSag, out hogSagL, out hogSagQ, out hogSagLQ);
 
-				SetBendingMomentFactors(lp, hogSag, HSRHogSagEnum.HOG);
-				SetBendingMomentFactors(lp, hogSagL, HSRHogSagEnum.SAG);
-				SetShearForceFactors(lp, hogSagQ, HSRHogSagEnum.HOG);
-				SetShearForceFactors(lp, hogSagLQ, HSRHogSagEnum.SAG);
+				SetBendingMomentFactors(lp, hogSag, HSRHogSagEnum.Hog);
+				SetBendingMomentFactors(lp, hogSagL, HSRHogSagEnum.Sag);
+				SetShearForceFactors(lp, hogSagQ, HSRHogSagEnum.Hog);
+				SetShearForceFactors(lp, hogSagLQ, HSRHogSagEnum.Sag);
 			}
 
 			// Set the load cases in the list boxes
@@ -405,10 +404,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			string DefLCString = "";
 			switch (GetCargoRegion())
 			{
-				case CargoRegionEnum.AFT_Region:
+				case CargoRegionEnum.AftRegion:
 					DefLCString = GetDefaultLoadCasesAftRegion(loadingPattern);
 					break;
-				case CargoRegionEnum.FORWARD_Region:
+				case CargoRegionEnum.ForwardRegion:
 					DefLCString = GetDefaultLoadCasesForwardRegion(loadingPattern);
 					break;
 			}						

@@ -2,12 +2,9 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 
-using GALDALOR.Common.MessageHandler;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
 using GALDALOR.ShipRules.Common; // For Commands
-using GALDALOR.ShipRules.Common.Commands;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
@@ -83,7 +80,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 return;
             }
-            _applicable = (_ctrl.RuleCategory == (int)RuCategory.FATIGUE) &&
+            _applicable = (_ctrl.RuleCategory == (int)RuleCategories.NewCsrContainer) &&
                           (_ctrl.ClassNotationContainerCarrier || _ctrl.IsDryCargoMultiPurposeVesselWithLongCargoHold);
 
             // ConfigureTool must follow the _applicable assignment because it reads it. The Z

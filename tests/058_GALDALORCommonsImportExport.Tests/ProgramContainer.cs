@@ -3,6 +3,7 @@ using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.Plugin.Container;
 using GALDALOR.Commons.Plugin.Container.Services;
 using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.SurfaceGeometry.Services;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Commons.ImportExport.Tests
@@ -32,6 +33,22 @@ namespace GALDALOR.Commons.ImportExport.Tests
             protected override IContainerAdapter CreateContainer()
             {
                 return new WithoutWpfServices((IContainerAdapter)base.CreateContainer());
+            }
+
+            // The program's bootstrapper adds the geometry (meshing) service, and initialises and publishes it after the
+            // others are set up.
+            protected override void ConfigureServices()
+            {
+                base.ConfigureServices();
+                Container.RegisterTypeIfMissing<IGeometryAsyncService, GeometryAsyncService>(ServiceLifetimeOption.SingleInstance);
+            }
+
+            protected override void RunCore()
+            {
+                base.RunCore();
+                var geometryAsyncService = (GeometryAsyncService)Container.Resolve<IGeometryAsyncService>();
+                geometryAsyncService.Initialize();
+                GeometryAsyncService.Service = geometryAsyncService;
             }
         }
 

@@ -84,8 +84,8 @@ namespace GALDALOR.Commons.ImportExport.Model
             // Non-zero amplitude fixes the in angle and frees the out angle; a borrowed amplitude
             // swaps them, placing the angle on the out side.
             return !isAmplitudeZero
-                ? new Tuple<double, double, EnumAngleCode, EnumAngleCode>(angle, 0, EnumAngleCode.FREE, EnumAngleCode.ANGLE)
-                : new Tuple<double, double, EnumAngleCode, EnumAngleCode>(0, angle, EnumAngleCode.ANGLE, EnumAngleCode.FREE);
+                ? new Tuple<double, double, EnumAngleCode, EnumAngleCode>(angle, 0, EnumAngleCode.Fixed, EnumAngleCode.Free)
+                : new Tuple<double, double, EnumAngleCode, EnumAngleCode>(0, angle, EnumAngleCode.Free, EnumAngleCode.Fixed);
         }
 
         private double GetAmplitudeLength(Contour2dTSegment2dAmplitude2d amplitude)
@@ -191,15 +191,15 @@ namespace GALDALOR.Commons.ImportExport.Model
             var curvePoints = new List<CurvePoint>();
             var point1 = new CurvePoint(new OBBEBEX.One.Geometry.Point3D(5, 5, 0));
             var point2 = new CurvePoint(new OBBEBEX.One.Geometry.Point3D(5, 6, 0));
-            point2.AngleInCode = EnumAngleCode.ANGLE;
+            point2.AngleInCode = EnumAngleCode.Free;
             var point3 = new CurvePoint(new OBBEBEX.One.Geometry.Point3D(6, 7, 0));
             var point4 = new CurvePoint(new OBBEBEX.One.Geometry.Point3D(7, 6, 0));
-            point4.AngleOutCode = EnumAngleCode.ANGLE;
+            point4.AngleOutCode = EnumAngleCode.Free;
             var point5 = new CurvePoint(new OBBEBEX.One.Geometry.Point3D(7, 3, 0));
-            point5.AngleInCode = EnumAngleCode.ANGLE;
+            point5.AngleInCode = EnumAngleCode.Free;
             var point6 = new CurvePoint(new OBBEBEX.One.Geometry.Point3D(6, 2, 0));
             var point7 = new CurvePoint(new OBBEBEX.One.Geometry.Point3D(5, 3, 0));
-            point7.AngleOutCode = EnumAngleCode.ANGLE;
+            point7.AngleOutCode = EnumAngleCode.Free;
             var point8 = new CurvePoint(new OBBEBEX.One.Geometry.Point3D(5, 5, 0));
             curvePoints.Add(point1);
             curvePoints.Add(point2);
@@ -295,8 +295,8 @@ namespace GALDALOR.Commons.ImportExport.Model
         {
             return new CurvePoint(GetTransformedPoint(node))
             {
-                AngleInCode = EnumAngleCode.FREE,
-                AngleOutCode = EnumAngleCode.ANGLE,
+                AngleInCode = EnumAngleCode.Fixed,
+                AngleOutCode = EnumAngleCode.Free,
                 AngleIn = angleIn
             };
         }
@@ -305,8 +305,8 @@ namespace GALDALOR.Commons.ImportExport.Model
         {
             return new CurvePoint(middlePointOfCurvature)
             {
-                AngleOutCode = EnumAngleCode.FREE,
-                AngleInCode = EnumAngleCode.FREE,
+                AngleOutCode = EnumAngleCode.Fixed,
+                AngleInCode = EnumAngleCode.Fixed,
                 AngleOut = angleWithYAxis,
                 AngleIn = angleWithYAxis
             };
@@ -330,7 +330,7 @@ namespace GALDALOR.Commons.ImportExport.Model
 
         private static void AdjustLastPointForOutAngle(List<CurvePoint> points, double angleOut)
         {
-            points.Last().AngleOutCode = EnumAngleCode.FREE;
+            points.Last().AngleOutCode = EnumAngleCode.Fixed;
             points.Last().AngleOut = angleOut;
         }
 
@@ -360,8 +360,8 @@ namespace GALDALOR.Commons.ImportExport.Model
         {
             return new CurvePoint(GetTransformedPoint(node))
             {
-                AngleInCode = EnumAngleCode.ANGLE,
-                AngleOutCode = EnumAngleCode.ANGLE,
+                AngleInCode = EnumAngleCode.Free,
+                AngleOutCode = EnumAngleCode.Free,
             };
         }
 

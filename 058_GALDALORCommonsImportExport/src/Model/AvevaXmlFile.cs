@@ -16,6 +16,7 @@ using GALDALOR.Commons.SurfaceGeometry.NurbsLib;
 using GALDALOR.Commons.SurfaceGeometry.Services;
 using System.Threading.Tasks;
 using GALDALOR.Commons.ModelCore;
+using GALDALOR.Commons.ImportExport.Tools;
 
 namespace GALDALOR.Commons.ImportExport.Model
 {
@@ -122,7 +123,7 @@ namespace GALDALOR.Commons.ImportExport.Model
                 >>();
 
             // Create symmetry transform. This is independent of blocks and panels.
-            _symmetryTransform = new SymmetryTransform(EnumUVPlane.UV);
+            _symmetryTransform = new SymmetryTransform(EnumUVPlane.XZ);
 
             // Create the geometry and the panels
             var stopWatch = DateTime.Now;
@@ -255,14 +256,14 @@ namespace GALDALOR.Commons.ImportExport.Model
             {
                 foreach (var stiffenerGroup in panel.Item3)
                 {
-                    panel.Item1.AddRange(CreateStiffenerHelper.SplitPanelOnly(panel.Item2, stiffenerGroup.Stiffeners, null, true, 1, true, true));
+                    panel.Item1.AddRange(CreateStiffenerHelper.SplitPanelForStiffeners(panel.Item2, stiffenerGroup.Stiffeners.ToList(), true));
                 }
             });
             
             // Failing stiffeners are deleted sequentially, after every split has finished.
             foreach (var panel in _stiffenerPanels)
             {
-                CreateStiffenerHelper.DeleteFailingStiffeners(panel.Item1);
+                StructuralPartModel.DeleteFailedObjects(panel.Item1);
             }
         }
 
@@ -319,7 +320,7 @@ namespace GALDALOR.Commons.ImportExport.Model
                 structuralObject = _structuralObjects[objectName];
             }
 
-            structuralObject.Type = StructuralType.Shell;
+            structuralObject.Type = StructuralType.OuterShell;
             return structuralObject;
         }
 
@@ -332,7 +333,7 @@ namespace GALDALOR.Commons.ImportExport.Model
         {
             // The dominant component of the panel normal (Waxis) picks the type. If two components
             // tie, no branch matches, and the result is Shell named "Undefined".
-            StructuralType type = StructuralType.Shell;
+            StructuralType type = StructuralType.OuterShell;
             name = "Undefined";
             position = 0;
             var absoluteX = Math.Abs(coordSys.Waxis.X);
@@ -366,8 +367,8 @@ namespace GALDALOR.Commons.ImportExport.Model
         private void GetDistRefAndValuesFromCoords(CoordSysT coordSys, Point3D p3D, out EnumDistRef distRefU,
             out double valueU, out EnumDistRef distRefV, out double valueV)
         {
-            distRefU = EnumDistRef.Ypos;
-            distRefV = EnumDistRef.Zpos;
+            distRefU = EnumDistRef.GLOBALY;
+            distRefV = EnumDistRef.GLOBALZ;
 
             valueU = p3D.Y;
             valueV = p3D.Z;
@@ -375,8 +376,8 @@ namespace GALDALOR.Commons.ImportExport.Model
             // DECK
             if (Math.Abs(coordSys.Waxis.Z - 1) < 1e-6)
             {
-                distRefU = EnumDistRef.Xpos;
-                distRefV = EnumDistRef.Ypos;
+                distRefU = EnumDistRef.GLOBALX;
+                distRefV = EnumDistRef.GLOBALY;
 
                 valueU = p3D.X;
                 valueV = p3D.Y;
@@ -386,8 +387,8 @@ namespace GALDALOR.Commons.ImportExport.Model
             // TB
             if (Math.Abs(coordSys.Waxis.X - 1) < 1e-6)
             {
-                distRefU = EnumDistRef.Ypos;
-                distRefV = EnumDistRef.Zpos;
+                distRefU = EnumDistRef.GLOBALY;
+                distRefV = EnumDistRef.GLOBALZ;
 
                 valueU = p3D.Y;
                 valueV = p3D.Z;
@@ -397,8 +398,8 @@ namespace GALDALOR.Commons.ImportExport.Model
             // LongBHD
             if (Math.Abs(coordSys.Waxis.Y - 1) < 1e-6)
             {
-                distRefU = EnumDistRef.Xpos;
-                distRefV = EnumDistRef.Zpos;
+                distRefU = EnumDistRef.GLOBALX;
+                distRefV = EnumDistRef.GLOBALZ;
                 valueU = p3D.X;
                 valueV = p3D.Z;
             }
@@ -409,7 +410,7 @@ namespace GALDALOR.Commons.ImportExport.Model
         /// </summary>
         private EnumSurfaceFunctionType GetFunctionTypeFromCoords(CoordSysT coordSys)
         {
-            var functionType = EnumSurfaceFunctionType.NotInList;
+            var functionType = EnumSurfaceFunctionType.Other;
 
             // DECK
             if (Math.Abs(coordSys.Waxis.Z) >= 0.95)
@@ -426,7 +427,7 @@ namespace GALDALOR.Commons.ImportExport.Model
             // LongBHD
             else if (Math.Abs(coordSys.Waxis.Y) >= 0.95)
             {
-                functionType = EnumSurfaceFunctionType.LongitudinalBHD;
+                functionType = EnumSurfaceFunctionType.LONGBHD;
             }
 
             return functionType;
@@ -494,7 +495,7 @@ namespace GALDALOR.Commons.ImportExport.Model
                 return panels;
             }
             // The geometry is built in metres, so this threshold is 1 m².
-            if (surfaceConcept.Surface.Faces[0].Geometry.Mesh.GetArea() < 1.0) // If area is < 1 m2 -> return
+            if (surfaceConcept.Surface.Faces[0].GetArea() < 1.0) // If area is < 1 m2 -> return
             {
                 return panels;
             }
@@ -565,7 +566,7 @@ namespace GALDALOR.Commons.ImportExport.Model
 
 
             CreateStiffenerHelper.CreateStiffenersConcepts(panel, listStiffeners, 1, true,
-                StiffenerGroupingOptions.GroupPerDirectionAndPanel);
+                StiffenerGroupingOptions.GroupByDependency);
             // Captures the groups now, so the later split runs over this panel's groups only.
             panelData.Item3.AddRange(panel.StiffenerGroups);
             
@@ -647,7 +648,7 @@ namespace GALDALOR.Commons.ImportExport.Model
             // sides.
             var name = plate.Name + (makeReflection ? "/ref" : "");
             // Index 0 ties the plate to the first face of the panel surface.
-            var plateConcept = (IndexedPlate) plateGroup.CreateIndexedPlate(name, 0);
+            var plateConcept = (PlateIndexedFace) plateGroup.CreateIndexedPlate(name, 0);
             plateConcept.T.ValueInMillimeter = thickness;
         }
 
@@ -855,7 +856,7 @@ namespace GALDALOR.Commons.ImportExport.Model
                         Panel = panel,
                         WebOrientation = {Value = webSideOrientation},
                         PanelSide = {Value = panelSide},
-                        FlangeOrientation = {Value = FlangeOrientations.Plus}
+                        FlangeOrientation = {Value = FlangeOrientations.Right}
 
                     };
 
@@ -1021,9 +1022,9 @@ namespace GALDALOR.Commons.ImportExport.Model
                     {
                         Type = StiffenerType.FacePlate,
                         Panel = panel,
-                        WebOrientation = {Value = WebOrientations.Plus},
-                        PanelSide = {Value = PanelSides.Both},
-                        FlangeOrientation = {Value = FlangeOrientations.Plus}
+                        WebOrientation = {Value = WebOrientations.Normal},
+                        PanelSide = {Value = PanelSides.BothSides},
+                        FlangeOrientation = {Value = FlangeOrientations.Right}
                     };
 
                     var profileEntry = stiffenerConcept.CreateProfileEntry(barShape.BarType);
@@ -1065,7 +1066,7 @@ namespace GALDALOR.Commons.ImportExport.Model
 
                     // Every bracket gets its own local-to-world matrix from its coordinate system.
                     // The panel's matrix is not used. Names restart at Bracket1 in each group.
-                    var surface = CreatePlaneSurface(part, "Bracket" + (pIndex + 1), EnumSurfaceFunctionType.Undefined, bracket.CoordSys, bracket.SimpleContour, out var localToWorld2, makeReflection);
+                    var surface = CreatePlaneSurface(part, "Bracket" + (pIndex + 1), EnumSurfaceFunctionType.UNDEFINED, bracket.CoordSys, bracket.SimpleContour, out var localToWorld2, makeReflection);
 
                     surfaces.Add(surface);
                     // Geometry is built here, and again below in parallel for all brackets.
@@ -1087,7 +1088,7 @@ namespace GALDALOR.Commons.ImportExport.Model
                     var panel = structuralObject.Panels[structuralObject.Panels.Count - 1];
                     // Both strake limits are set to 1,000,000, far beyond any hull coordinate, so
                     // the whole bracket becomes a single plate strake.
-                    CreatePlatesHelper.AddPlateStrake(panel, EnumDistRef.GlobalZValue, new LengthParameter(1000000), EnumDistRef.GlobalZValue, new LengthParameter(1000000), thickness, EnumMaterialSides.None, 1);
+                    CreatePlatesHelper.AddPlateStrake(panel, EnumDistRef.GLOBALZ, new LengthParameter(1000000), thickness, EnumMaterialSides.NoSide, 1);
 
                     var plateConcept = panel?.PlateGroups?.FirstOrDefault()?.Plates?.FirstOrDefault();
                     if (plateConcept != null)
@@ -1111,8 +1112,8 @@ namespace GALDALOR.Commons.ImportExport.Model
 
         private void GetWebOrientationPanelSide(Vector3D normal, CoordSysT coords, out WebOrientations webOrientation, out PanelSides panelSide)
         {
-            webOrientation = WebOrientations.Plus;
-            panelSide = PanelSides.Plus;
+            webOrientation = WebOrientations.Normal;
+            panelSide = PanelSides.Positive;
 
             var u = new Vector3D(coords.Uaxis.X, coords.Uaxis.Y, coords.Uaxis.Z);
             var v = new Vector3D(coords.Waxis.X, coords.Waxis.Y, coords.Waxis.Z);
@@ -1132,77 +1133,76 @@ namespace GALDALOR.Commons.ImportExport.Model
 
             if (diffLength < tolerance)
             {
-                panelSide = PanelSides.Minus;
+                panelSide = PanelSides.Negative;
             }
         }
 
         private void GetStiffenerpropertiesFromCoordSys(CoordSysT coordSys, out StiffenerType stiffenerType)
         {
-            stiffenerType = StiffenerType.Flat;
+            stiffenerType = StiffenerType.Longitudinal;
 
             // Longitudinal stiffened panel
             if (Math.Abs(coordSys.Waxis.Z - 1) < 1e-5)
             {
-                stiffenerType = StiffenerType.Flat; // other alternatives Flat, TBar
+                stiffenerType = StiffenerType.Longitudinal; // other alternatives Flat, TBar
 
             }
 
                 // Frame stiffened panel
             else if (Math.Abs(coordSys.Waxis.X - 1) < 1e-5)
             {
-                stiffenerType = StiffenerType.Frame; // other alternatives Flat, TBar
+                stiffenerType = StiffenerType.Transverse; // other alternatives Flat, TBar
             }
 
                 // Longitudinal stiffened panel longBHD
             else if (Math.Abs(coordSys.Waxis.Y - 1) < 1e-5)
             {
-                stiffenerType = StiffenerType.Flat; // other alternatives Flat, TBar
+                stiffenerType = StiffenerType.Longitudinal; // other alternatives Flat, TBar
             }
         }
 
         private static EnumStrakeDirection GetStrakeDirectionFromCoordSys(CoordSysT coordSys)
         {
-            var type = EnumStrakeDirection.AlongLongitudinal;
+            var type = EnumStrakeDirection.Longitudinal;
             // Longitudinal stiffened panel
             if (Math.Abs(coordSys.Waxis.Z) >= 0.95)
             {
-                type = EnumStrakeDirection.AlongTransverse;
+                type = EnumStrakeDirection.Transverse;
 
             }
             // Frame stiffened panel
             else if (Math.Abs(coordSys.Waxis.X) >= 0.95)
             {
-                type = EnumStrakeDirection.AlongVertical;
+                type = EnumStrakeDirection.Vertical;
             }
 
             // Longitudinal stiffened panel longBHD
             else if (Math.Abs(coordSys.Waxis.Y) >= 0.95)
             {
-                type = EnumStrakeDirection.AlongTransverse;
+                type = EnumStrakeDirection.Transverse;
             }
             return type;
         }
 
         public static EnumStrakeDirection GetStrakeDirection(StructuralType type)
         {
-            var direction = EnumStrakeDirection.AlongLongitudinal;
+            var direction = EnumStrakeDirection.Longitudinal;
             // Shell and Bottom share the transverse strake direction with decks and longitudinal
             // bulkheads. Only transverse bulkheads run vertical, and any other type runs
             // longitudinal.
             switch (type)
             {
-                case StructuralType.Bottom:
-                case StructuralType.Shell:
-                    direction = EnumStrakeDirection.AlongTransverse;
+                case StructuralType.OuterShell:
+                    direction = EnumStrakeDirection.Transverse;
                     break;
                 case StructuralType.Deck:
-                    direction = EnumStrakeDirection.AlongTransverse;
+                    direction = EnumStrakeDirection.Transverse;
                     break;
                 case StructuralType.LongitudinalBulkhead:
-                    direction = EnumStrakeDirection.AlongTransverse;
+                    direction = EnumStrakeDirection.Transverse;
                     break;
                 case StructuralType.TransverseBulkhead:
-                    direction = EnumStrakeDirection.AlongVertical;
+                    direction = EnumStrakeDirection.Vertical;
                     break;
             }
             return direction;
@@ -1512,7 +1512,7 @@ namespace GALDALOR.Commons.ImportExport.Model
             lengthParameters.Add(new LengthParameter(curvedPanel.Extent.Min.X / 1000.0));
             lengthParameters.Add(new LengthParameter(curvedPanel.Extent.Max.X / 1000.0));
 
-            var strakeDirection = EnumStrakeDirection.AlongTransverse;
+            var strakeDirection = EnumStrakeDirection.Transverse;
 
             CreatePanelHelper.CreatePanel(part, structuralObj, geoSurfaces, lengthParameters, strakeDirection);
 
@@ -1538,7 +1538,7 @@ namespace GALDALOR.Commons.ImportExport.Model
                 var plateGroup = panel.CreatePlateGroupIndexedFace("PlateGroup" + i);
                 var plate = platePatchIndex.Item2;
                 var name = plate.Name + (isMirrored ? "/ref" : "");
-                var plateConcept = (IndexedPlate) plateGroup.CreateIndexedPlate(name, i);
+                var plateConcept = (PlateIndexedFace) plateGroup.CreateIndexedPlate(name, i);
             }
             panel.UpdateRelations();
         }
@@ -1588,7 +1588,7 @@ namespace GALDALOR.Commons.ImportExport.Model
             }
             else
             {
-                type = StiffenerType.Flat;
+                type = StiffenerType.Longitudinal;
             }
 
 
@@ -1596,9 +1596,9 @@ namespace GALDALOR.Commons.ImportExport.Model
             {
                 Type = type,
                 Panel = panel,
-                WebOrientation = { Value = WebOrientations.Plus },
-                PanelSide = { Value = PanelSides.Plus },
-                FlangeOrientation = { Value = FlangeOrientations.Plus }
+                WebOrientation = { Value = WebOrientations.Normal },
+                PanelSide = { Value = PanelSides.Positive },
+                FlangeOrientation = { Value = FlangeOrientations.Right }
             };
 
             var profileEntry = stiffenerConcept.CreateProfileEntry(barShape.BarType);
@@ -1617,7 +1617,7 @@ namespace GALDALOR.Commons.ImportExport.Model
             listStiffeners.Add(stiffenerConcept);
 
             CreateStiffenerHelper.CreateStiffenersConcepts(panel, listStiffeners, 1,true,
-                StiffenerGroupingOptions.GroupPerDirectionAndPanel);
+                StiffenerGroupingOptions.GroupByDependency);
 
             return true;
         }
@@ -1662,7 +1662,7 @@ namespace GALDALOR.Commons.ImportExport.Model
             // The concept is never null here, since it was just created above.
             if (newSurf != null)
             {
-                newSurf.FunctionType = EnumSurfaceFunctionType.Deblanked;
+                newSurf.FunctionType = EnumSurfaceFunctionType.OUTERSHELL;
                 newSurf.BuildGeometry(GeometryAsyncService.Service);
             }
 
@@ -1673,7 +1673,7 @@ namespace GALDALOR.Commons.ImportExport.Model
                 mirrorSurf = part.Mirror(newSurf, 1.5) as SurfaceNurbsConcept;
                 if (mirrorSurf != null)
                 {
-                    mirrorSurf.FunctionType = EnumSurfaceFunctionType.Deblanked;
+                    mirrorSurf.FunctionType = EnumSurfaceFunctionType.OUTERSHELL;
                 }
             }
             return true;
@@ -1766,7 +1766,7 @@ namespace GALDALOR.Commons.ImportExport.Model
                 for (int col = 0; col < surfacePoints[0].Count; col++)
                 {
                     var p = surfacePoints[r][col];
-                    nurbs[r, col] = new Point4D(p.X, p.Y, p.Z);
+                    nurbs[r, col] = new Point4D(p.X, p.Y, p.Z, 1);
                 }
             }
 
@@ -1781,7 +1781,7 @@ namespace GALDALOR.Commons.ImportExport.Model
 
             curveSurf.GetNurbsParameters(out var numRowsControlPointsResult, out var
                 numColsControlPointsResult, out var uKnots,
-                out var vKnots, out var controlPoints, out var weights);
+                out var vKnots, out var controlPoints, out var weights, out _);
 
             patch.Create(surfacePoints.Count, surfacePoints[0].Count, numRowsControlPointsResult-1, numColsControlPointsResult-1,
                 uKnots, vKnots, controlPoints, weights);
@@ -1821,8 +1821,8 @@ namespace GALDALOR.Commons.ImportExport.Model
             var curveConceptRepresentationLine = part.CreateCurveConcept(name);
             // Both projection and curve plane are set to full rings, so the points are used in
             // full 3D.
-            curveConceptRepresentationLine.ProjectionPlane = EnumProjection.FullRings;
-            curveConceptRepresentationLine.CurvePlane = EnumProjection.FullRings;
+            curveConceptRepresentationLine.ProjectionPlane = EnumProjection.XYZ;
+            curveConceptRepresentationLine.CurvePlane = EnumProjection.XYZ;
             foreach (var p in points)
             {
                 var curvePoint = curveConceptRepresentationLine.CreateCurvePointConcept(p.X, p.Y, p.Z);

@@ -57,6 +57,11 @@ namespace GALDALOR.Commons.StructuralModel.Model
             return CreatePath<CurvePath>(name, seamName);
         }
 
+        public PlateSeam CreatePathClickData(string name, string seamName)
+        {
+            return CreatePath<PathClickData>(name, seamName);
+        }
+
         public PlateSeam CreateGeneralUVPath(string seamName)
         {
             var namewithStructure = Utilities.GetSuggestedPlateSeamScriptName(ParentPanel, seamName);

@@ -22,5 +22,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         // names the hull geometry figures (176) use
         Group,
         Virtual,
+        // the AVEVA XML import (058) marks its face plates with this
+        FacePlate,
     }
 }

@@ -241,6 +241,10 @@ public enum TargetCalculationPositionEnumHBM
     Aft = 1,
     Forward = 2,
     Calculate = 3,
+    // Target bulkheads of the HSR tank design dialog (277), numbered on from the last code.
+    Omt16 = 4,
+    Umt17 = 5,
+    Cmt18 = 6,
 };
 
     /// <summary>
@@ -628,7 +632,39 @@ public enum TargetCalculationPositionEnumHBM
         ExDeckLoad75 = 40,
         // Load cases the HSR load case dialog (277) leaves out of its rows, numbered on from the last code.
         ZeroBMIV = 41,
-        Optimal = 42
+        Optimal = 42,
+        // Load cases of the HSR tank and FPSO design dialogs (277), by their case numbers in the rules, numbered on from the last code.
+        SP1 = 43,
+        SP2 = 44,
+        SP6 = 45,
+        SP7 = 46,
+        SP9 = 47,
+        Harbour11 = 48,
+        Harbour13 = 49,
+        Harbour16 = 50,
+        Harbour18 = 51,
+        Harbour19 = 52,
+        Harbour20 = 53,
+        Harbour21 = 54,
+        Harbour22 = 55,
+        Harbour23 = 56,
+        BMLP7Sag = 57,
+        BMLP9Sag = 58,
+        BMLP11Sag = 59,
+        BMLP13Sag = 60,
+        BMLP16Sag = 61,
+        BMLP18Sag = 62,
+        BMLP19Sag = 63,
+        BMLP20Sag = 64,
+        BMLP21Sag = 65,
+        BMLP22Sag = 66,
+        BMLP23Sag = 67,
+        HoggingBM = 68,
+        SaggingBM = 69,
+        SWBMHog = 70,
+        AP = 71,
+        FP = 72,
+        fF = 73
     }
     
     /// <summary>
@@ -673,7 +709,11 @@ public enum TargetCalculationPositionEnumHBM
         sumArrivalDepHC = 31,
         // Names the GALRETO FE load-condition commands (172) use, numbered on from the last code.
         PS3 = 32,
-        Offshore = 33
+        Offshore = 33,
+        // Scenarios of the FPSO design dialog (277), numbered on from the last code.
+        IACS_StillWater = 34,
+        IACS_StillWaterUserDefined = 35,
+        IACS_HullGirderFatigue = 36
     }
     
     /// <summary>
@@ -1403,6 +1443,12 @@ public enum TargetCalculationPositionEnumHBM
         CardoTankIGCEnhancedLoading = 175,
         BallastEmpty = 176,
         PressurePipeTest = 177,
+        // Names the rule calculator's PSM grillage check (155) uses, numbered on from the last code.
+        PMRoSOpportunity = 178,
+        ARoSOpportunity = 179,
+        FullLoadArrival = 180,
+        SystematicScantlings = 181,
+        LongitudinalStrength = 182,
     };
 
     /// <summary>
