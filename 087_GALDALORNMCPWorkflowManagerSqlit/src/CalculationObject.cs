@@ -294,6 +294,63 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
             return Process.Start(file);
         }
 
+        /// <summary>
+        /// Writes the content to its temp file as Activate does, without opening it: the file is the command to open.
+        /// </summary>
+        public void PreActivate(out string[] watchfiles, out string message, out bool embedInWorkflow, out string command, out string arguments)
+        {
+            embedInWorkflow = false;
+            watchfiles = new string[0];
+            command = arguments = string.Empty;
+            if (Content == null)
+            {
+                message = "The calculation '" + CalculationName + "' has no data. Please verify the calculation contains valid data.";
+                return;
+            }
+            command = FileVisitor.GetTempCalculationFilePath(CalculationName, FileName, OID.ToString());
+            FileVisitor.WriteAllBytes(command, Content);
+            watchfiles = new[] { command };
+            message = string.Empty;
+        }
+
+        /// <summary>
+        /// Takes the stored row's modification time, lock and offline holders.
+        /// </summary>
+        public void Reload()
+        {
+            var row = StoredRow();
+            if (row == null)
+                return;
+            LastModified = SqliteDataAccess.ReadData(row["LastModified"], _lastModified);
+            LockedBy = SqliteDataAccess.ReadData(row["LockedBy"], string.Empty);
+            OfflineBy = SqliteDataAccess.ReadData(row["OfflineBy"], string.Empty);
+            Refresh();
+        }
+
+        /// <summary>
+        /// Not_Found when the row is gone, Out_Of_Date when it was saved after this copy, else Up_To_Date; Opened when this copy
+        /// is opened.
+        /// </summary>
+        public CalculationState CheckCalculationState(out string openedBy, out string lockedBy, out string offlineBy)
+        {
+            openedBy = OpenedBy ?? string.Empty;
+            lockedBy = offlineBy = string.Empty;
+            var row = StoredRow();
+            if (row == null)
+                return CalculationState.Not_Found;
+            lockedBy = SqliteDataAccess.ReadData(row["LockedBy"], string.Empty);
+            offlineBy = SqliteDataAccess.ReadData(row["OfflineBy"], string.Empty);
+            var state = SqliteDataAccess.ReadData(row["LastModified"], _lastModified) > _lastModified ? CalculationState.Out_Of_Date : CalculationState.Up_To_Date;
+            return string.IsNullOrEmpty(openedBy) ? state : state | CalculationState.Opened;
+        }
+
+        private System.Data.DataRow StoredRow()
+        {
+            var rows = SqliteDataAccess.ExecuteTable("SELECT LastModified, LockedBy, OfflineBy FROM Calculation WHERE OID = @CalculationID;",
+                null, new Dictionary<string, object> { { "@CalculationID", OID.ToString() } }).Rows;
+            return rows.Count == 0 ? null : rows[0];
+        }
+
         public bool ExportToFolder(string folderName, string fileName, out string message)
         {
             message = string.Empty;

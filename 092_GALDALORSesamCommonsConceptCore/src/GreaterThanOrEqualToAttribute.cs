@@ -21,8 +21,23 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             this.minimum = minimum;
         }
 
+        private readonly string enabledBy;
+
+        /// <summary>
+        /// The bound is checked only while the named bool property of the object is on.
+        /// </summary>
+        public GreaterThanOrEqualToAttribute(double minimum, string enabledBy) : this(minimum)
+        {
+            this.enabledBy = enabledBy;
+        }
+
         protected override ValidationResult IsValid(object value, ValidationContext validationContext)
         {
+            if (enabledBy != null && !(bool)validationContext.ObjectType.GetProperty(enabledBy).GetValue(validationContext.ObjectInstance))
+            {
+                return ValidationResult.Success;
+            }
+
             // Null passes so optional values are not forced to have a minimum.
             if (value == null)
             {

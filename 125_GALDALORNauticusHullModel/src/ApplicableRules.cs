@@ -104,6 +104,15 @@ namespace GALDALOR.Nauticus.Hull.Model
         /// <summary>GALRETO offshore service vessel with the OSV+ notation (the rule calculator's LSM check).</summary>
         public bool IsOSVPlus => Data.IsOSVPlus();
 
+        /// <summary>GALRETO offshore service vessel with the OSV notation and no qualifier (the rule calculator's PSM grillage check).</summary>
+        public bool IsOSVNone => Data.IsOSVNone();
+
+        /// <summary>GALRETO standby vessel with no qualifier.</summary>
+        public bool IsStandbyVesselNone => Data.IsStandbyVesselNone();
+
+        /// <summary>GALRETO standby vessel with the S qualifier.</summary>
+        public bool IsStandbyVesselS => Data.IsStandbyVesselS();
+
         /// <summary>HSLC crew boat (craft notation Crew).</summary>
         public bool IsCrew => !Notations.IsmNotationsHSLCNull() && Notations.mNotationsHSLC == (int)NotationsHSLC.Crew;
 

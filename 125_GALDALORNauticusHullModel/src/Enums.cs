@@ -417,7 +417,16 @@ namespace GALDALOR.Nauticus.Hull.Model
         VerticalAccAndVBM = 6,
         P2 = 7,
         P2AndVerticalAcc = 8,
-        P2AndVerticalAccAndVBM = 9
+        P2AndVerticalAccAndVBM = 9,
+        // Names the rule calculator's PSM grillage check (155) uses; no evidence for their codes: appended.
+        MaxLateralLoad = 10,
+        MaxVertLoad = 11,
+        MaxLateralAndVertLoad = 12,
+        MaxVBMsag = 13,
+        MaxVBMsagAndShearFu = 14,
+        MaxLateralLoadShipSideOptimized = 15,
+        MaxLatLoadQuayOptimized = 16,
+        MaxLateralLoadMidShipOptimized = 17
     }
 
     public enum DeltaPCalculationEnum

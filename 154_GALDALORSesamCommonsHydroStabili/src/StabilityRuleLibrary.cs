@@ -36,23 +36,21 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules
                             .GetTypes()
                             .Where(t => t != typeof(ReflectionExtensionMethods))
                             .Where(t => typeof(StabilityCriterionDefinition).IsAssignableFrom(t))
-                            .Where(t => !t.IsAbstract)
+                            .Where(t => !t.IsAbstract && !t.IsGenericType)
                             .Select(t => (StabilityCriterionDefinition)Activator.CreateInstance(t))
                             .Where(t => t.IsAccessible)
                             .ToDictionary(d => d.GetType());
 
-            // Constraints are filtered on generic-ness, not abstractness, so an abstract
-            // constraint type would make CreateInstance throw. Duplicate names from GetName throw
-            // in ToDictionary.
+            // Duplicate constraint names throw in ToDictionary.
             this.constraints =
                 Assembly.GetExecutingAssembly()
                     .GetTypes()
                     .Where(t => t != typeof(ReflectionExtensionMethods))
                     .Where(t => typeof(PlanarConstraint).IsAssignableFrom(t))
-                    .Where(t => !t.IsGenericType)
+                    .Where(t => !t.IsGenericType && !t.IsAbstract)
                     .Select(t => (PlanarConstraint)Activator.CreateInstance(t))
                     .Where(t => t.IsAccessible)
-                    .ToDictionary(c => c.GetName());
+                    .ToDictionary(c => c.Name);
         }
 
         /// <summary>
@@ -100,7 +98,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules
                         .Where(t => typeof(StabilityRule).IsAssignableFrom(t))
                         .Where(t => !t.IsAbstract)
                         .Select(t => (StabilityRule)Activator.CreateInstance(t))
-                        .Where(r => r.ParentId == ruleId)
+                        .Where(r => r.RuleId == ruleId)
                         .FirstOrDefault(r => r.IsAccessible);
 
             // Let's not override the built-in rules.
@@ -121,7 +119,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules
         {
             // A linear search by type name; if two types share a name, whichever the dictionary
             // enumerates first wins.
-            return this.rules.Values.FirstOrDefault(r => r.GetType().GetName() == name);
+            return this.rules.Values.FirstOrDefault(r => r.GetType().Name == name);
         }
 
         /// <summary>
@@ -129,7 +127,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules
         /// </summary>
         public StabilityCriterionDefinition GetStabilityCriterionDefinition(string name)
         {
-            return this.criteria.Values.FirstOrDefault(r => r.GetType().GetName() == name);
+            return this.criteria.Values.FirstOrDefault(r => r.GetType().Name == name);
         }
 
         /// <summary>

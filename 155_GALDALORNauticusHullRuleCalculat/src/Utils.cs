@@ -132,7 +132,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator
         /// <summary>
         /// One line per exception in the chain, outermost first.
         /// </summary>
-        public static string MessagesInException(Exception exc)
+        public static string MessagesInException(this Exception exc)
         {
             StringBuilder messages = new StringBuilder();
             messages.AppendLine(exc.Message);
@@ -354,6 +354,34 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator
             // The report parameters travel to Excel through these variables.
             process.StartInfo.UseShellExecute = false;
             process.Start();
+        }
+
+        /// <summary>
+        /// The report text of a grid's rows: a line of the visible columns' headers, then a line per row with the values of
+        /// those columns (found by the column's sort path, its bound column name), separated by ';' as the CSV file declares.
+        /// </summary>
+        public static string Dump2String(System.Windows.Controls.DataGrid grid, List<Dictionary<string, object>> rows)
+        {
+            // loops, not lambdas: a WPF type in the class's cached lambdas would keep Utils from loading without WPF (Mono)
+            var columns = new SortedList<int, System.Windows.Controls.DataGridColumn>();
+            foreach (System.Windows.Controls.DataGridColumn column in grid.Columns)
+                if (column.Visibility == Visibility.Visible && !string.IsNullOrEmpty(column.SortMemberPath))
+                    columns.Add(column.DisplayIndex, column);
+            if (columns.Count == 0)
+                return string.Empty;
+            var text = new StringBuilder();
+            var line = new List<string>();
+            foreach (System.Windows.Controls.DataGridColumn column in columns.Values)
+                line.Add(Convert.ToString(column.Header));
+            text.AppendLine(string.Join(";", line));
+            foreach (Dictionary<string, object> row in rows)
+            {
+                line.Clear();
+                foreach (System.Windows.Controls.DataGridColumn column in columns.Values)
+                    line.Add(row.TryGetValue(column.SortMemberPath, out object value) ? Convert.ToString(value) : "");
+                text.AppendLine(string.Join(";", line));
+            }
+            return text.ToString();
         }
 
         public static void Report2Excel(string Text, string TableName, string ToolName, string VesselId, string NhrcFile, string Rules)

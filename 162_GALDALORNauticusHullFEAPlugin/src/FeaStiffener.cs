@@ -104,36 +104,36 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin
                 var nhCurve = NhStiffener.GetCurveCopy();
                 if (nhCurve.BoundingBox.MinPoint.X < ppBbx.MinPoint.X - distTol)
                 {
-                    nhCurve.Trim(EnumIntersectPlane.UniversalX, ppBbx.MinPoint.X, GeometryRestrictions.CloserToStart, false);
+                    nhCurve.Trim(EnumIntersectPlane.X, ppBbx.MinPoint.X, GeometryRestrictions.GreaterThan, false);
                 }
                 if (nhCurve.BoundingBox.MaxPoint.X > ppBbx.MaxPoint.X + distTol)
                 {
-                    nhCurve.Trim(EnumIntersectPlane.UniversalX, ppBbx.MaxPoint.X, GeometryRestrictions.CloserToEnd, false);
+                    nhCurve.Trim(EnumIntersectPlane.X, ppBbx.MaxPoint.X, GeometryRestrictions.LessThan, false);
                 }
                 if (nhCurve.BoundingBox.MinPoint.Y < ppBbx.MinPoint.Y - distTol)
                 {
-                    nhCurve.Trim(EnumIntersectPlane.UniversalY, ppBbx.MinPoint.Y, GeometryRestrictions.CloserToStart, false);
+                    nhCurve.Trim(EnumIntersectPlane.Y, ppBbx.MinPoint.Y, GeometryRestrictions.GreaterThan, false);
                 }
                 if (nhCurve.BoundingBox.MaxPoint.Y > ppBbx.MaxPoint.Y + distTol)
                 {
-                    nhCurve.Trim(EnumIntersectPlane.UniversalY, ppBbx.MaxPoint.Y, GeometryRestrictions.CloserToEnd, false);
+                    nhCurve.Trim(EnumIntersectPlane.Y, ppBbx.MaxPoint.Y, GeometryRestrictions.LessThan, false);
                 }
                 if (nhCurve.BoundingBox.MinPoint.Z < ppBbx.MinPoint.Z - distTol)
                 {
-                    nhCurve.Trim(EnumIntersectPlane.UniversalZ, ppBbx.MinPoint.Z, GeometryRestrictions.CloserToStart, false);
+                    nhCurve.Trim(EnumIntersectPlane.Z, ppBbx.MinPoint.Z, GeometryRestrictions.GreaterThan, false);
                 }
                 if (nhCurve.BoundingBox.MaxPoint.Z > ppBbx.MaxPoint.Z + distTol)
                 {
-                    nhCurve.Trim(EnumIntersectPlane.UniversalZ, ppBbx.MaxPoint.Z, GeometryRestrictions.CloserToEnd, false);
+                    nhCurve.Trim(EnumIntersectPlane.Z, ppBbx.MaxPoint.Z, GeometryRestrictions.LessThan, false);
                 }
                 var feaPnts = new List<FeaPoint>() { new FeaPoint(nhCurve.CurvePoints.First()), new FeaPoint(nhCurve.CurvePoints.Last()) };
                 if (forceStraight)
                 {
-                    this.FeaCurve = new FeaCurve(feaPnts, EnumFeaCurveType.Straight);
+                    this.FeaCurve = new FeaCurve(feaPnts, EnumFeaCurveType.TwoPointsLine);
                 }
                 else
                 {
-                    this.FeaCurve = new FeaCurve(nhCurve, EnumFeaCurveType.Spline);
+                    this.FeaCurve = new FeaCurve(nhCurve, EnumFeaCurveType.ShapePreservingCubicSpline);
                 }                
             }
 
@@ -1115,7 +1115,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin
             {
                 Vector3D webDirOnPlane;
                 Curve crv = this.NhStiffener.Path.GetCurve().CreateCopy();
-                FeaCurve curve = new FeaCurve(crv, EnumFeaCurveType.ThreeDSpline);
+                FeaCurve curve = new FeaCurve(crv, EnumFeaCurveType.ShapePreservingCubicSpline);
                 if (!curve.IsStraight(0.1))
                 {
                     var ppnts = crv.CurvePoints.Select(x => x.Point3D).ToList();

@@ -46,6 +46,7 @@ namespace GALDALOR.Nauticus.Hull.R3DB
         /// </summary>
         ExtendExistingModel, // Deletes all items in target model, except for support points. Adds all found items, overwriting existing ones with same name
         UpdateExistingItemsOnly, // Overwrites loadcases, section properties and plate dimensions in model. New items are ignored
-        UpdateExistingAddNewItems // Overwrites loadcases, section properties and plate dimensions in model and adds new support points, section properties and plate dimensions existing in path
+        UpdateExistingAddNewItems, // Overwrites loadcases, section properties and plate dimensions in model and adds new support points, section properties and plate dimensions existing in path
+        FILTERED // the rule calculator's PSM grillage export (155): only the items it filtered in
     }
 }

@@ -19,7 +19,7 @@ namespace GALDALOR.HydroD.Analysis
         public ComputedValue(ValueRecord value)
         {
             Name = value.Name;
-            Value = value.ConvertedValue;
+            Value = value.Value;
             Criterion = value.Criterion;
         }
 

@@ -1,6 +1,7 @@
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using GALDALOR.HydroD.HydroModeling;
+using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 
 namespace GALDALOR.HydroD.Analysis
@@ -17,24 +18,12 @@ namespace GALDALOR.HydroD.Analysis
 
         protected override ValidationResult IsValid(object value, ValidationContext validationContext)
         {
-            var damageCasesCollection = value as DamageCasesCollection;
-
-            // Only collections whose user-defined parent is an Analysis are checked; anything
-            // else, including null, passes.
-            if (damageCasesCollection?.GetUserDefinedParent() is Analysis analysis)
+            // The chosen DamageCases must belong to the hydro model the analysis is set to.
+            var analysis = validationContext.ObjectInstance as StabilityAnalysis;
+            if (value is Reference<DamageCases> reference && reference.HasValue && analysis != null && analysis.HydroModel.HasValue
+                && reference.Value.FindParent<HydroModel>() != analysis.HydroModel.Value)
             {
-                // Only ancestors that use this analysis's damage cases count, and only
-                // completeness exceptions for the collection's partner type.
-                var conflicts =
-                    damageCasesCollection.GetAncestors()
-                        .ImplementationsOf<IExceptionTestable>()
-                        .Any(item => analysis.GetDamageCasesCollection() == item.DamageCases
-                                     && item.ExceptionTestResults.GetCompletenessExceptions(
-                                         damageCasesCollection.PartnerTypeData).Any());
-                if (conflicts)
-                {
-                    return new ValidationResult(Localize(LocalizationKeys.ConflictsWithHydroModel));
-                }
+                return CreateLocalizedResult(validationContext, LocalizationKeys.ConflictsWithHydroModel, "Conflicts with hydro model.");
             }
 
             return ValidationResult.Success;

@@ -1,6 +1,7 @@
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using GALDALOR.HydroD.HydroModeling;
+using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 
 namespace GALDALOR.HydroD.Analysis
@@ -17,21 +18,12 @@ namespace GALDALOR.HydroD.Analysis
 
         protected override ValidationResult IsValid(object value, ValidationContext validationContext)
         {
-            var heelingForceModel = value as HeelingForceCollection;
-
-            if (heelingForceModel?.GetUserDefinedParent() is Analysis analysis)
+            // The chosen HeelingForceModel must belong to the hydro model the analysis is set to.
+            var analysis = validationContext.ObjectInstance as StabilityAnalysis;
+            if (value is Reference<HeelingForceModel> reference && reference.HasValue && analysis != null && analysis.HydroModel.HasValue
+                && reference.Value.FindParent<HydroModel>() != analysis.HydroModel.Value)
             {
-                // Ancestors are taken from the analysis here, not from the collection itself. Only
-                // items sharing this analysis's heeling force model are considered.
-                var conflicts = analysis.GetAncestors()
-                    .ImplementationsOf<IExceptionTestable>()
-                    .Any(item => analysis.HeelingForceModel == item.HeelingForceModel
-                                 && item.ExceptionTestResults.GetCompletenessExceptions(heelingForceModel.PartnerTypeData).Any());
-
-                if (conflicts)
-                {
-                    return new ValidationResult(Localize(LocalizationKeys.ConflictsWithHydroModel));
-                }
+                return CreateLocalizedResult(validationContext, LocalizationKeys.ConflictsWithHydroModel, "Conflicts with hydro model.");
             }
 
             return ValidationResult.Success;

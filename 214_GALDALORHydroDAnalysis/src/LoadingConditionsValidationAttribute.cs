@@ -1,6 +1,7 @@
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using GALDALOR.HydroD.HydroModeling;
+using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 
 namespace GALDALOR.HydroD.Analysis
@@ -19,38 +20,12 @@ namespace GALDALOR.HydroD.Analysis
 
         protected override ValidationResult IsValid(object value, ValidationContext validationContext)
         {
-            var loadingConditions = value as LoadingConditionsCollection;
-
-            if (loadingConditions?.GetUserDefinedParent() is Analysis analysis)
+            // The chosen LoadingConditions must belong to the hydro model the analysis is set to.
+            var analysis = validationContext.ObjectInstance as StabilityAnalysis;
+            if (value is Reference<LoadingConditions> reference && reference.HasValue && analysis != null && analysis.HydroModel.HasValue
+                && reference.Value.FindParent<HydroModel>() != analysis.HydroModel.Value)
             {
-                // Conflict is reported only for ancestors sharing this analysis's loading
-                // conditions and having completeness exceptions for the collection's partner type.
-                bool hasConflictingLoadingConditions =
-                    analysis.GetAncestors()
-                        .ImplementationsOf<IExceptionTestable>()
-                        .Any(item => analysis.LoadingConditions == item.LoadingConditions
-                                     && item.ExceptionTestResults.GetCompletenessExceptions(loadingConditions.PartnerTypeData).Any());
-
-                // Checked before the mass model rule, so a collection failing both reports the
-                // hydro model conflict.
-                if (hasConflictingLoadingConditions)
-                {
-                    return new ValidationResult(Localize(LocalizationKeys.ConflictsWithHydroModel));
-                }
-
-                // With any load cross section, no condition may use a user-defined or mass matrix
-                // mass model. This ignores the analysis mass selection, unlike the per-condition
-                // check.
-                if (analysis.LoadCrossSections.Any())
-                {
-                    if (loadingConditions.Any(lc => lc.MassModel is UserDefinedMass || lc.FormFeature_IsMassMatrixMassModel == true))
-                    {
-                        return new ValidationResult(
-                            Localize(
-                                LocalizationKeys
-                                    .UserDefinedOrMassMatrixMassModelIsNotAllowedWithLoadCrossSections));
-                    }
-                }
+                return CreateLocalizedResult(validationContext, LocalizationKeys.ConflictsWithHydroModel, "Conflicts with hydro model.");
             }
 
             return ValidationResult.Success;

@@ -5,13 +5,14 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using OBBEBEX.One.Graphics;
-using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.HydroModeling;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
 using QuantityTypes;
+using Color = GALDALOR.Commons.Graphics.Color;
 
 namespace GALDALOR.HydroD.Analysis {
     /// <summary>
@@ -102,14 +103,14 @@ namespace GALDALOR.HydroD.Analysis {
             get => hydroModel;
             // SetReference is used rather than SetField so that reference tracking and dependency
             // notifications follow the change.
-            set => SetReference(nameof(HydroModel), ref hydroModel, value);
+            set => SetReference(ref hydroModel, value, false);
         }
 
         [Browsable(false)]
         [XmlIgnore]
         public StabilityAnalysisResults Results {
-            get => null;
-            private set { }
+            get => results;
+            private set => results = value;
         }
 
         [Browsable(false)]
@@ -199,7 +200,7 @@ namespace GALDALOR.HydroD.Analysis {
 
             // A missing heeling force model counts as having no azimuths, so the single-azimuth
             // fallback below cannot apply and no null dereference occurs.
-            var heelingForceAzimuths = HeelingForceModel == null ? new List<Angle>() : HeelingForceModel.Data.Azimuths;
+            var heelingForceAzimuths = !HeelingForceModel.HasValue ? new List<Angle>() : HeelingForceModel.Value.GetWindHeelingMoments().OfType<UserDefinedWindHeelingBase>().SelectMany(w => w.Azimuths).Distinct().ToList();
             Angle? windDirection = HeelingForceAzimuth;
 
             // Falls back to the model's azimuth only when the user chose none and the model has
@@ -255,7 +256,7 @@ namespace GALDALOR.HydroD.Analysis {
 
         protected override bool Ignore(object upstreamDependency, string propertyName) => true;
 
-        protected override IEnumerable<object> GetDependencies() => null;
+        protected IEnumerable<object> GetDependencies() => null;
 
         private IEnumerable<object> GetHydroModelDependencies() => null;
 
@@ -338,11 +339,11 @@ namespace GALDALOR.HydroD.Analysis {
             return null;
         }
 
-        private Deck GetDeck() {
+        private List<OBBEBEX.One.Geometry.Point3D> GetDeck() {
             return null;
         }
 
-        void IRenderable.Render(IGraphicsFactory factory, RenderContext context, RenderOptions options) {
+        void IRenderable.Render(GALDALOR.Commons.Graphics.IGraphicsFactory factory, RenderContext context, RenderOptions options) {
         }
 
         [Scriptable]
@@ -367,7 +368,7 @@ namespace GALDALOR.HydroD.Analysis {
         [ItemsSourceProperty(nameof(LoadingConditionList))]
         public Reference<LoadingCondition> LoadingCondition {
             get => loadingCondition;
-            set => SetReference(nameof(LoadingCondition), ref loadingCondition, value);
+            set => SetReference(ref loadingCondition, value, false);
         }
 
         /// <summary>
@@ -384,7 +385,7 @@ namespace GALDALOR.HydroD.Analysis {
         [ItemsSourceProperty(nameof(LoadingConditionsList))]
         public Reference<LoadingConditions> LoadingConditions {
             get => loadingConditions;
-            set => SetReference(nameof(LoadingConditions), ref loadingConditions, value);
+            set => SetReference(ref loadingConditions, value, false);
         }
 
         [Scriptable]
@@ -396,7 +397,7 @@ namespace GALDALOR.HydroD.Analysis {
         [ItemsSourceProperty(nameof(DamageCasesList))]
         public Reference<DamageCases> DamageCases {
             get => damageCases;
-            set => SetReference(nameof(DamageCases), ref damageCases, value);
+            set => SetReference(ref damageCases, value, false);
         }
 
         [Scriptable]
@@ -408,7 +409,7 @@ namespace GALDALOR.HydroD.Analysis {
         [ValidParent(nameof(HydroModel))]
         public Reference<HeelingForceModel> HeelingForceModel {
             get => heelingForceModel;
-            set => SetReference(nameof(HeelingForceModel), ref heelingForceModel, value);
+            set => SetReference(ref heelingForceModel, value, false);
         }
 
         /// <summary>
@@ -421,7 +422,7 @@ namespace GALDALOR.HydroD.Analysis {
         [DependsOn(nameof(HeelingForceModel))]
         public Reference<HeelAngles> HeelingForceAngles {
             get => heelingForceAngles;
-            set => SetReference(nameof(HeelingForceAngles), ref heelingForceAngles, value);
+            set => SetReference(ref heelingForceAngles, value, false);
         }
 
         /// <summary>
@@ -436,7 +437,7 @@ namespace GALDALOR.HydroD.Analysis {
         [ValidationMethod(nameof(ValidateHeelingForceAzimuth))]
         public Angle? HeelingForceAzimuth {
             get => heelingForceAzimuth;
-            set => SetField(nameof(HeelingForceAzimuth), ref heelingForceAzimuth, value);
+            set => SetValue(ref heelingForceAzimuth, value, false);
         }
 
         [Scriptable]
@@ -468,7 +469,7 @@ namespace GALDALOR.HydroD.Analysis {
         [ValidationMethod(nameof(ValidateHeelAngles))]
         public Reference<HeelAngles> HeelAngles {
             get => heelAngles;
-            set => SetReference(nameof(HeelAngles), ref heelAngles, value);
+            set => SetReference(ref heelAngles, value, false);
         }
 
         [Scriptable]
@@ -502,7 +503,7 @@ namespace GALDALOR.HydroD.Analysis {
         [Scriptable]
         [DataMember]
         public Color Color {
-            get => null;
+            get => color;
             set { }
         }
 
@@ -553,7 +554,7 @@ namespace GALDALOR.HydroD.Analysis {
         [RequiredEx(StabilityAnalysis.LocalizationKeys.InvalidWindArrowsNumber)]
         public int? NumberOfWindArrows {
             get => numberOfWindArrows;
-            set => SetField(nameof(NumberOfWindArrows), ref numberOfWindArrows, value);
+            set => SetValue(ref numberOfWindArrows, value, false);
         }
 
         [Scriptable]

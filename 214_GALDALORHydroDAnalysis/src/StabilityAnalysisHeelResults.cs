@@ -90,6 +90,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			displacementWeight = value;
 		}
 	}
 
@@ -108,6 +109,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			rotationAngle = value;
 		}
 	}
 
@@ -122,6 +124,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			lateralTrim = value;
 		}
 	}
 
@@ -136,6 +139,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			waterlineZ = value;
 		}
 	}
 
@@ -155,6 +159,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			rightingArm = value;
 		}
 	}
 
@@ -173,6 +178,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			rightingArmWithoutDeckTanks = value;
 		}
 	}
 
@@ -187,6 +193,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			rightingArmFromDeckTanks = value;
 		}
 	}
 
@@ -200,6 +207,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			rightingArmArea = value;
 		}
 	}
 
@@ -214,6 +222,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			freeSurfaceRightingArmCorrection = value;
 		}
 	}
 
@@ -228,6 +237,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			rightingArmWithoutFreeSurfaceCorrection = value;
 		}
 	}
 
@@ -242,6 +252,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			heelingArm = value;
 		}
 	}
 
@@ -256,6 +267,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			heelingArmArea = value;
 		}
 	}
 
@@ -273,6 +285,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			metacentricHeight = value;
 		}
 	}
 
@@ -287,6 +300,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			rightingMoment = value;
 		}
 	}
 
@@ -301,6 +315,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			rightingMomentArea = value;
 		}
 	}
 
@@ -314,6 +329,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			heelingMoment = value;
 		}
 	}
 
@@ -327,6 +343,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			heelingMomentArea = value;
 		}
 	}
 
@@ -446,6 +463,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			deckHeight = value;
 		}
 	}
 
@@ -459,6 +477,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			longitudinalMetacentricRadius = value;
 		}
 	}
 
@@ -472,6 +491,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			longitudinalMetacentricHeight = value;
 		}
 	}
 
@@ -485,6 +505,7 @@ public class StabilityAnalysisHeelResults
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			gravityToBuoyancyHeight = value;
 		}
 	}
 
@@ -504,6 +525,34 @@ public class StabilityAnalysisHeelResults
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public StabilityAnalysisHeelResults(GALDALOR.Sesam.Commons.Hydro.ExecutionModel.StabilityAnalysisHeelResults r)
 	{
+			DisplacementWeight = r.DisplacementWeight;
+		RotationAngle = r.RotationAngle;
+		LateralTrim = r.LateralTrim;
+		WaterlineZ = r.WaterlineZ;
+		RightingArm = r.RightingArm;
+		RightingArmWithoutDeckTanks = r.RightingArmWithoutDeckTanks;
+		FreeSurfaceRightingArmCorrection = r.FreeSurfaceRightingArmCorrection;
+		HeelingArm = r.HeelingArm;
+		MetacentricHeight = r.MetacentricHeight;
+		RightingMoment = r.RightingMoment;
+		RightingMomentArea = r.RightingMomentArea;
+		HeelingMoment = r.HeelingMoment;
+		HeelingArmArea = r.HeelingArmArea;
+		HeelingMomentArea = r.HeelingMomentArea;
+		RightingArmArea = r.RightingArmArea;
+		DeckHeight = r.DeckHeight;
+		LongitudinalMetacentricRadius = r.LongitudinalMetacentricRadius;
+		LongitudinalMetacentricHeight = r.LongitudinalMetacentricHeight;
+		GravityToBuoyancyHeight = r.GravityToBuoyancyHeight;
+		RightingArmFromDeckTanks = r.RightingArmFromDeckTanks;
+		RightingArmWithoutFreeSurfaceCorrection = r.RightingArmWithoutFreeSurfaceCorrection;
+		MinimumOpeningHeight = r.MinimumOpeningHeight;
+		MinimumOpening = r.MinimumOpening;
+		MinimumUnprotectedOpening = r.MinimumUnprotectedOpening;
+		MinimumUnprotectedOpeningHeight = r.MinimumUnprotectedOpeningHeight;
+		MinimumWeathertightOpening = r.MinimumWeathertightOpening;
+		MinimumWeathertightOpeningHeight = r.MinimumWeathertightOpeningHeight;
+		OpeningHeights = r.OpeningHeights;
 	}
 
 	/// <summary>
@@ -512,6 +561,27 @@ public class StabilityAnalysisHeelResults
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public GALDALOR.Sesam.Commons.Hydro.ExecutionModel.StabilityAnalysisHeelResults ToGzResults()
 	{
-		return null;
+		return new GALDALOR.Sesam.Commons.Hydro.ExecutionModel.StabilityAnalysisHeelResults
+		{
+			DisplacementWeight = DisplacementWeight,
+			RotationAngle = RotationAngle,
+			LateralTrim = LateralTrim,
+			WaterlineZ = WaterlineZ,
+			RightingArm = RightingArm,
+			RightingArmWithoutDeckTanks = RightingArmWithoutDeckTanks,
+			FreeSurfaceRightingArmCorrection = FreeSurfaceRightingArmCorrection,
+			HeelingArm = HeelingArm,
+			MetacentricHeight = MetacentricHeight,
+			RightingMoment = RightingMoment,
+			RightingMomentArea = RightingMomentArea,
+			HeelingMoment = HeelingMoment,
+			HeelingArmArea = HeelingArmArea,
+			HeelingMomentArea = HeelingMomentArea,
+			RightingArmArea = RightingArmArea,
+			DeckHeight = DeckHeight,
+			LongitudinalMetacentricRadius = LongitudinalMetacentricRadius,
+			LongitudinalMetacentricHeight = LongitudinalMetacentricHeight,
+			GravityToBuoyancyHeight = GravityToBuoyancyHeight,
+		};
 	}
 }

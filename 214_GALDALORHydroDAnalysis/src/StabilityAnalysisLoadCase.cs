@@ -10,6 +10,7 @@ using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
 using QuantityTypes;
 
 using PM = GALDALOR.HydroD.Core.HydroDocumentAccess.PartManagement;
+using LoadCase = GALDALOR.Sesam.Commons.Hydro.ExecutionModel.LoadCase;
 
 namespace GALDALOR.HydroD.Analysis
 {
@@ -45,7 +46,7 @@ namespace GALDALOR.HydroD.Analysis
         /// <summary>
         /// Creates the rotation axis from the azimuth angle, if it is specified
         /// </summary>
-        public Vector? RotationAxis
+        public Vector3D? RotationAxis
         {
             get
             {
@@ -53,7 +54,7 @@ namespace GALDALOR.HydroD.Analysis
                 {
                     // Unit vector in the horizontal plane, measured from the x axis; an azimuth of
                     // 90 degrees gives about (0, 1, 0).
-                    return new Vector(1.0 * RotationAxisAzimuthAngle.Value.Cos(), 1.0 * RotationAxisAzimuthAngle.Value.Sin(), 0.0);
+                    return new Vector3D(1.0 * RotationAxisAzimuthAngle.Value.Cos(), 1.0 * RotationAxisAzimuthAngle.Value.Sin(), 0.0);
                 }
 
                 // No azimuth means no axis, and callers must handle null rather than a default
@@ -88,7 +89,7 @@ namespace GALDALOR.HydroD.Analysis
             {
                 return "";
             }
-            double azimuthDeg = azimuth.Value.Degrees;
+            double azimuthDeg = azimuth.Value.ConvertTo(Angle.Degree);
             string sign = "";
             // The sign is split off and the magnitude written after it, so -30 degrees gives "Azim
             // -30".

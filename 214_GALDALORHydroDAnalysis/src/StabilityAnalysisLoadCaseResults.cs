@@ -1,6 +1,4 @@
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.TaskExecution.ExecutionModel;
-using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.HydroD.Core;
 using GALDALOR.HydroD.HydroModeling;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
@@ -11,12 +9,13 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using CompartmentResult = GALDALOR.Sesam.Commons.Hydro.ExecutionModel.CompartmentResult;
 
 namespace GALDALOR.HydroD.Analysis
 {
   public class StabilityAnalysisLoadCaseResults
   {
-    private LegacyRect3D _bounds;
+    private Rect3D _bounds;
     private string _stabilityAnalysisName;
     private Density? _airDensity;
     private Mass? _beamDisplacement;
@@ -100,11 +99,11 @@ namespace GALDALOR.HydroD.Analysis
     private Length? _gravityToBuoyancyHeight;
     private Length? _verticalDistanceToLateralCenterOfResistance;
     private List<CompartmentResult> _compartmentResult = new List<CompartmentResult>();
-    private StabilityAnalysisInitialCondition _initialConditionChoice = StabilityAnalysisInitialCondition.None;
+    private StabilityAnalysisInitialCondition _initialConditionChoice = StabilityAnalysisInitialCondition.Upright;
     private List<GALDALOR.Sesam.Commons.Hydro.ExecutionModel.StabilityAnalysisHeelResults> _gzResults;
 
     [ReadOnly(true)]
-    public LegacyRect3D Bounds
+    public Rect3D Bounds
     {
       [MethodImpl(MethodImplOptions.NoInlining)]
       get => this._bounds;
@@ -1035,7 +1034,7 @@ namespace GALDALOR.HydroD.Analysis
     public Angle? EquilibriumFirstInterceptionAngle
     {
       [MethodImpl(MethodImplOptions.NoInlining)]
-      get => this.MomentInterceptions == null || this.MomentInterceptions.Count == 0 ? new Angle?() : new Angle?(this.MomentInterceptions.Min(x => Angle.FromRadians(Math.Abs(x.Radians))));
+      get => this.MomentInterceptions == null || this.MomentInterceptions.Count == 0 ? new Angle?() : new Angle?(this.MomentInterceptions.Min(x => Math.Abs(x.ConvertTo(Angle.Radian)) * Angle.Radian));
     }
 
     /// <summary>
@@ -1047,7 +1046,7 @@ namespace GALDALOR.HydroD.Analysis
     public Angle? EquilibriumSecondInterceptionAngle
     {
       [MethodImpl(MethodImplOptions.NoInlining)]
-      get => this.MomentInterceptions == null || this.MomentInterceptions.Count <= 1 ? new Angle?() : new Angle?(this.MomentInterceptions.OrderBy<Angle, Angle>(x => Angle.FromRadians(Math.Abs(x.Radians))).Skip<Angle>(1).FirstOrDefault<Angle>());
+      get => this.MomentInterceptions == null || this.MomentInterceptions.Count <= 1 ? new Angle?() : new Angle?(this.MomentInterceptions.OrderBy<Angle, Angle>(x => Math.Abs(x.ConvertTo(Angle.Radian)) * Angle.Radian).Skip<Angle>(1).FirstOrDefault<Angle>());
     }
 
     [ReadOnly(true)]
@@ -1103,13 +1102,13 @@ namespace GALDALOR.HydroD.Analysis
       r._windHeelingResults = new List<WindHeelingMomentResult>();
       r._compartmentResult = new List<CompartmentResult>();
       r.Name = loadCase.Name;
-      r.Id = loadCase.EntityId;
+      r.Id = loadCase.Id;
       StabilityAnalysisContext sac = null;
-      if (loadingCondition != null && loadingCondition.CompartmentModel != null && loadingCondition.CompartmentModel.EntityId != null)
+      if (loadingCondition != null)
       {
-        CompartmentModel compartmentModel = (CompartmentModel) loadingCondition.GetModel().ResolveId((ModelObject) loadingCondition.CompartmentModel);
+        GALDALOR.HydroD.HydroModeling.CompartmentModel compartmentModel = loadingCondition.GetHydroModel()?.GetCompartmentModel();
         if (compartmentModel != null)
-          sac = loadCase.StabilityAnalysisContexts.FirstOrDefault<StabilityAnalysisContext>(c => loadingCondition == (GALDALOR.HydroD.HydroModeling.LoadingCondition) c.LoadingCondition && string.Equals(stabilityName, c.Analysis, StringComparison.OrdinalIgnoreCase) && object.Equals(c.CompartmentModel, compartmentModel));
+          sac = loadCase.StabilityAnalysisContexts.FirstOrDefault<StabilityAnalysisContext>(c => loadingCondition == (GALDALOR.HydroD.HydroModeling.LoadingCondition) c.LoadingCondition && string.Equals(stabilityName, c.Name, StringComparison.OrdinalIgnoreCase) && object.Equals(c.CompartmentModel, compartmentModel));
       }
       // Fallback when no compartment-specific context matched: take the first context for the same
       // loading condition that has no compartment model at all. With the single-argument overload
@@ -1122,37 +1121,34 @@ namespace GALDALOR.HydroD.Analysis
       if (sac == null)
         return null;
       r._compartmentResult = sac.CompartmentResult;
-      // Collapses the context's flag set to a single choice. A known equilibrium heel wins over a
-      // known equilibrium waterline; if neither flag is set the choice is None, and any other
-      // flags are dropped.
-      r._initialConditionChoice = sac.InitialCondition.HasOption(StabilityAnalysisInitialCondition.KnownEquilibriumHeel) ? StabilityAnalysisInitialCondition.KnownEquilibriumHeel : (sac.InitialCondition.HasOption(StabilityAnalysisInitialCondition.KnownEquilibriumWaterline) ? StabilityAnalysisInitialCondition.KnownEquilibriumWaterline : StabilityAnalysisInitialCondition.None);
+      // The context's initial condition, in this part's enum of the same values.
+      r._initialConditionChoice = (StabilityAnalysisInitialCondition) sac.InitialConditionChoice;
       // Results stays at its previous value when the context has no heel results; a fresh object
       // therefore keeps Results null in that case.
       if (sac.Results != null)
-        r.Results = sac.Results.Select<GALDALOR.Sesam.Commons.Hydro.ExecutionModel.StabilityAnalysisHeelResults, StabilityAnalysisHeelResults>(sahr => new StabilityAnalysisHeelResults((GALDALOR.HydroD.HydroModeling.LoadCase) loadCase, r, sahr, (double?) sahr.KappaDry)).ToList<StabilityAnalysisHeelResults>();
+        r.Results = sac.Results.Select<GALDALOR.Sesam.Commons.Hydro.ExecutionModel.StabilityAnalysisHeelResults, StabilityAnalysisHeelResults>(sahr => new StabilityAnalysisHeelResults(sahr)).ToList<StabilityAnalysisHeelResults>();
       // The raw heel results are kept beside the wrapped ones so that RestoreGzResults can rebuild
       // Results later. This is assigned even when they are null.
       r._gzResults = sac.Results;
       // Each wind heeling result is linked back to this object. The method list is rebuilt from
       // the context once per wind result, so with several results it is replaced several times but
       // ends with the same contents.
-      r.WindHeelingResults = sac.WindHeelingMomentResult.Select<GALDALOR.Sesam.Commons.Hydro.ExecutionModel.HeelingMomentResult, WindHeelingMomentResult>(whmr =>
+      r.WindHeelingResults = sac.WindHeelingResults.Select<GALDALOR.Sesam.Commons.Hydro.ExecutionModel.HeelingMomentResult, WindHeelingMomentResult>(whmr =>
       {
-        WindHeelingMomentResult momentResult = WindHeelingMomentResult.Cast(whmr);
+        WindHeelingMomentResult momentResult = new WindHeelingMomentResult(whmr);
         momentResult.ParentLoadCaseResult = r;
         momentResult.ParentLoadCaseResult._windHeelingMomentMethod = new List<WindHeelingMomentMethods>();
-        // Each number in the context is cast to a wind heeling moment type and looked up in the
-        // method library. An unknown type adds a null entry rather than being skipped, so the list
-        // length always equals the number of values in the context.
-        foreach (double num in (IEnumerable<double>) sac.WindHeelingMomentMethod)
-          momentResult.ParentLoadCaseResult._windHeelingMomentMethod.Add(Library.HeelingMomentMethodLibrary.EnumerateAll().Where<WindHeelingMomentMethods>(folder => folder.Type == (WindHeelingMomentType) num).FirstOrDefault<WindHeelingMomentMethods>());
+        // One entry per wind heeling context of the analysis: the method it calculates with.
+        foreach (WindHeelingMomentsContext method in sac.WindHeelingMoments)
+          momentResult.ParentLoadCaseResult._windHeelingMomentMethod.Add(method.Method);
         return momentResult;
       }).ToList<WindHeelingMomentResult>();
-      // The analyzed heel, trim, yaw and waterline height are taken from the first wind heeling
-      // result only. If there are none, these four values keep their defaults on a new object.
+      // The analyzed heel, trim, yaw and waterline height are those of the load case's evaluated
+      // floating position, set only when there is a wind heeling result. If there are none, these
+      // four values keep their defaults on a new object.
       WindHeelingMomentResult windHeelingMomentResult = r._windHeelingResults.FirstOrDefault<WindHeelingMomentResult>();
       if (windHeelingMomentResult != null)
-        r.SetAnalyzedPosition(windHeelingMomentResult.ParentResult);
+        r.SetAnalyzedPosition(sac.LoadCase.GetResults());
       return r;
     }
 
@@ -1176,17 +1172,17 @@ namespace GALDALOR.HydroD.Analysis
       StabilityAnalysisContext sac)
     {
       this._compartmentResult = sac.CompartmentResult;
-      this._initialConditionChoice = sac.InitialCondition.HasOption(StabilityAnalysisInitialCondition.KnownEquilibriumHeel) ? StabilityAnalysisInitialCondition.KnownEquilibriumHeel : (sac.InitialCondition.HasOption(StabilityAnalysisInitialCondition.KnownEquilibriumWaterline) ? StabilityAnalysisInitialCondition.KnownEquilibriumWaterline : StabilityAnalysisInitialCondition.None);
+      this._initialConditionChoice = (StabilityAnalysisInitialCondition) sac.InitialConditionChoice;
       if (sac.Results != null)
-        this.Results = sac.Results.Select<GALDALOR.Sesam.Commons.Hydro.ExecutionModel.StabilityAnalysisHeelResults, StabilityAnalysisHeelResults>(sahr => new StabilityAnalysisHeelResults((GALDALOR.HydroD.HydroModeling.LoadCase) loadCase, this, sahr, (double?) sahr.KappaDry)).ToList<StabilityAnalysisHeelResults>();
+        this.Results = sac.Results.Select<GALDALOR.Sesam.Commons.Hydro.ExecutionModel.StabilityAnalysisHeelResults, StabilityAnalysisHeelResults>(sahr => new StabilityAnalysisHeelResults(sahr)).ToList<StabilityAnalysisHeelResults>();
       this._gzResults = sac.Results;
-      this.WindHeelingResults = sac.WindHeelingMomentResult.Select<GALDALOR.Sesam.Commons.Hydro.ExecutionModel.HeelingMomentResult, WindHeelingMomentResult>(whmr =>
+      this.WindHeelingResults = sac.WindHeelingResults.Select<GALDALOR.Sesam.Commons.Hydro.ExecutionModel.HeelingMomentResult, WindHeelingMomentResult>(whmr =>
       {
-        WindHeelingMomentResult momentResult = WindHeelingMomentResult.Cast(whmr);
+        WindHeelingMomentResult momentResult = new WindHeelingMomentResult(whmr);
         momentResult.ParentLoadCaseResult = this;
         momentResult.ParentLoadCaseResult._windHeelingMomentMethod = new List<WindHeelingMomentMethods>();
-        foreach (double num in (IEnumerable<double>) sac.WindHeelingMomentMethod)
-          momentResult.ParentLoadCaseResult._windHeelingMomentMethod.Add(Library.HeelingMomentMethodLibrary.EnumerateAll().Where<WindHeelingMomentMethods>(folder => folder.Type == (WindHeelingMomentType) num).FirstOrDefault<WindHeelingMomentMethods>());
+        foreach (WindHeelingMomentsContext method in sac.WindHeelingMoments)
+          momentResult.ParentLoadCaseResult._windHeelingMomentMethod.Add(method.Method);
         return momentResult;
       }).ToList<WindHeelingMomentResult>();
       WindHeelingMomentResult windHeelingMomentResult = this._windHeelingResults.FirstOrDefault<WindHeelingMomentResult>();
@@ -1194,20 +1190,19 @@ namespace GALDALOR.HydroD.Analysis
       // their earlier values instead of being reset.
       if (windHeelingMomentResult == null)
         return;
-      this.SetAnalyzedPosition(windHeelingMomentResult.ParentResult);
+      this.SetAnalyzedPosition(sac.LoadCase.GetResults());
     }
 
     /// <summary>
     /// Rebuilds the wrapped heel results from the raw ones stored at creation or update, which
-    /// undoes any replacement of Results made since then. Each item's own parent is used as the
-    /// load case; when that parent is not a HydroModeling load case, the cast gives null.
+    /// undoes any replacement of Results made since then.
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal void RestoreGzResults()
     {
       // This requires the raw results to have been stored first; if they are null, the Select call
       // throws.
-      this.Results = this._gzResults.Select<GALDALOR.Sesam.Commons.Hydro.ExecutionModel.StabilityAnalysisHeelResults, StabilityAnalysisHeelResults>(sahr => new StabilityAnalysisHeelResults(sahr.ParentResult as GALDALOR.HydroD.HydroModeling.LoadCase, this, sahr, (double?) sahr.KappaDry)).ToList<StabilityAnalysisHeelResults>();
+      this.Results = this._gzResults.Select<GALDALOR.Sesam.Commons.Hydro.ExecutionModel.StabilityAnalysisHeelResults, StabilityAnalysisHeelResults>(sahr => new StabilityAnalysisHeelResults(sahr)).ToList<StabilityAnalysisHeelResults>();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1216,16 +1211,16 @@ namespace GALDALOR.HydroD.Analysis
     }
 
     /// <summary>
-    /// Copies the analyzed position from the wind heeling context; whm must not be null.
+    /// Copies the analyzed position from the load case's evaluated results; whm must not be null.
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void SetAnalyzedPosition(
-      WindHeelingMomentsContext whm)
+      LoadCaseResults whm)
     {
-      this._heel = whm.AnalyzedHeel;
-      this._trim = whm.AnalyzedTrim;
-      this._yaw = whm.AnalyzedYaw;
-      this._waterlineZ = whm.AnalyzedZ;
+      this._heel = whm.Heel;
+      this._trim = whm.Trim;
+      this._yaw = whm.Yaw;
+      this._waterlineZ = whm.WaterlineZ;
     }
   }
 }

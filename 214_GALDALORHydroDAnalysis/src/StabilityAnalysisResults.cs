@@ -21,10 +21,11 @@ namespace GALDALOR.HydroD.Analysis
             // Each entry holds the results of one load case.
             get
             {
-                return null;
+                return loadCaseResults;
             }
             set
             {
+                loadCaseResults = value;
             }
         }
     }

@@ -19,10 +19,10 @@ namespace GALDALOR.HydroD.Analysis
         /// resolved again after loading.
         /// </summary>
         private string id;
-        private StabilityRule rule;
+        private GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityRule rule;
 
         public StabilityCriteriaList() { }
-        public StabilityCriteriaList(StabilityRule rule)
+        public StabilityCriteriaList(GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityRule rule)
         {
             this.rule = rule;
         }
@@ -57,7 +57,7 @@ namespace GALDALOR.HydroD.Analysis
         /// The rule describes the requirement. It can be resolved from settingsOptions using the <see cref="ResolveCriteria"/> method.
         /// </summary>
         [XmlIgnore]
-        public StabilityRule Rule
+        public GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityRule Rule
         {
             get { return rule; }
             private set { rule = value; }
@@ -84,7 +84,7 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         public IEnumerable<StabilityCriterionDefinition> GetCriteria()
         {
-            return rule.CriteriaDefinitionList;
+            return rule.StabilityCriteria;
         }
 
         /// <summary>

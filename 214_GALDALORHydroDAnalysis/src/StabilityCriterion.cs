@@ -4,10 +4,8 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Utilities;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Data;
 
 namespace GALDALOR.HydroD.Analysis
 {

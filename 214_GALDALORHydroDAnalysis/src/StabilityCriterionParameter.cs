@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Data;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 
 namespace GALDALOR.HydroD.Analysis

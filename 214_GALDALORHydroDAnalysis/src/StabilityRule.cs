@@ -134,7 +134,7 @@ namespace GALDALOR.HydroD.Analysis
         {
         }
 
-        void IUpdatable.Update(CancellationToken cancellationToken)
+        void IUpdatable.Update(IEnumerable<IChangeable> sources, CancellationToken cancellationToken)
         {
         }
 

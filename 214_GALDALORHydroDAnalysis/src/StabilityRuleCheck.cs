@@ -59,7 +59,7 @@ namespace GALDALOR.HydroD.Analysis
         [MultipleSelection]
         [Scriptable]
         [DataMember]
-        public ReferentialList<StabilityAnalysis> StabilityAnalyses { get; set; } = new();
+        public ReferentialList<StabilityAnalysis> StabilityAnalyses { get; set; }
 
         [DataMember]
         [ItemsSourceProperty("IntactStabilityRuleList")]
@@ -67,9 +67,9 @@ namespace GALDALOR.HydroD.Analysis
         public Reference<StabilityRule> IntactStabilityRule
         {
             get => intactStabilityRule;
-            // Assignment goes through FireReferenceStateEvents so reference state changes are
+            // Assignment goes through SetReference so reference state changes are
             // raised along with the new value.
-            set => FireReferenceStateEvents(value, () => intactStabilityRule = value);
+            set => SetReference(ref intactStabilityRule, value, false);
         }
         private void OnStabilityAnalysesCollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
         {
@@ -81,8 +81,8 @@ namespace GALDALOR.HydroD.Analysis
         public Reference<StabilityRule> DamageStabilityRule
         {
             get => damageStabilityRule;
-            // Same as the intact rule: the setter routes through FireReferenceStateEvents.
-            set => FireReferenceStateEvents(value, () => damageStabilityRule = value);
+            // Same as the intact rule: the setter routes through SetReference.
+            set => SetReference(ref damageStabilityRule, value, false);
         }
 
         [DataMember]
@@ -105,12 +105,12 @@ namespace GALDALOR.HydroD.Analysis
         /// Null when no intact rule is referenced.
         /// </summary>
         [XmlIgnore]
-        public string IntactStabilityRuleReference => IntactStabilityRule?.LocalPath;
+        public string IntactStabilityRuleReference => IntactStabilityRule.Value?.GetConceptPath();
         /// <summary>
         /// Null when no damage rule is referenced.
         /// </summary>
         [XmlIgnore]
-        public string DamageStabilityRuleReference => DamageStabilityRule?.LocalPath;
+        public string DamageStabilityRuleReference => DamageStabilityRule.Value?.GetConceptPath();
 
         [XmlIgnore]
         public string ResultStatus { get; private set; }
@@ -150,10 +150,12 @@ namespace GALDALOR.HydroD.Analysis
 
         public StabilityRuleCheck()
         {
+            StabilityAnalyses = new ReferentialList<StabilityAnalysis>(this, nameof(StabilityAnalyses));
         }
 
-        public StabilityRuleCheck(CompositeConcept parent, string name)
+        public StabilityRuleCheck(CompositeConcept parent, string name) : base(parent, name)
         {
+            StabilityAnalyses = new ReferentialList<StabilityAnalysis>(this, nameof(StabilityAnalyses));
         }
 
         public static StabilityRuleCheckContext CreateLoadCaseContext(StabilityAnalysisLoadCase lc, StabilityAnalysisLoadCaseResults lcr)
@@ -163,21 +165,21 @@ namespace GALDALOR.HydroD.Analysis
 
         public IEnumerable<DataSource> GetDataSources()
         {
-            // One paged grid per analysis holding results, keyed by the analysis local path and
-            // shown 100 rows per page; the path must match the one rebuilt in GetDataSourcesByTab.
+            // One grid per analysis holding its load case results, named by the analysis concept
+            // path; the name must match the one rebuilt in GetDataSourcesByTab.
             foreach (var key in this.Results.Keys)
-                yield return new PaginatedGridDataSource("Results/" + key.LocalPath + "/ComputedValues", key.LocalPath, key.LocalPath, path:"ScriptTableData/"+this.Id, nRowsPerPage: 100);
+                yield return new DataSource { Name = "Results/" + key.GetConceptPath() + "/ComputedValues", Title = key.GetConceptPath(), Items = this.Results[key] };
         }
 
         public DataSource GetDataSourcesByTab(string tabId, string resultSet, string subResultSetTitle)
         {
             // Throws when tabId is not a Tabs member name; tabs without a grid yield null.
-            var t = Enum.Parse<Tabs>(tabId);
+            var t = (Tabs)Enum.Parse(typeof(Tabs), tabId);
             return t switch
             {
-                Tabs.LoadCases => this.GetDataSources().FirstOrDefault(d => d.Path == "Results/" + resultSet + "/ComputedValues" + (subResultSetTitle != null ? "/" + subResultSetTitle : "")),
-                Tabs.LoadCaseResultOverview => this.GetDataSources().FirstOrDefault(d => d.Path == "Results/" + resultSet + "/ComputedValues" + (subResultSetTitle != null ? "/" + subResultSetTitle : "")),
-                Tabs.ComputedValues => this.GetDataSources().FirstOrDefault(d => d.Path == "Results/" + resultSet + "/ComputedValues" + (subResultSetTitle != null ? "/" + subResultSetTitle : "")),
+                Tabs.LoadCases => this.GetDataSources().FirstOrDefault(d => d.Name == "Results/" + resultSet + "/ComputedValues" + (subResultSetTitle != null ? "/" + subResultSetTitle : "")),
+                Tabs.LoadCaseResultOverview => this.GetDataSources().FirstOrDefault(d => d.Name == "Results/" + resultSet + "/ComputedValues" + (subResultSetTitle != null ? "/" + subResultSetTitle : "")),
+                Tabs.ComputedValues => this.GetDataSources().FirstOrDefault(d => d.Name == "Results/" + resultSet + "/ComputedValues" + (subResultSetTitle != null ? "/" + subResultSetTitle : "")),
                 _ => null
             };
         }
@@ -204,28 +206,28 @@ namespace GALDALOR.HydroD.Analysis
                 foreach (var result in this.Results[analysis])
                 {
                     // Each executed analysis yields one intact listing per load case, named from
-                    // the load case id and the rule name, e.g. "LC1_<rule>.txt", resolved through
-                    // the analysis's own output file naming.
-                    var outputFilename = analysis.GetOutputFileName($"{result.StabilityAnalysisLoadCase.LoadCaseId}_{analysis.GetRuleName(false)}.txt");
-                    yield return Path.Combine($"Output/{analysis.GetOutputDirectory()}", outputFilename);
+                    // the load case id and the rule name, e.g. "LC1_<rule>.txt", in the analysis's
+                    // output folder.
+                    var outputFilename = $"{result.LoadCaseResults.Id}_{IntactStabilityRule.Value?.Name}.txt";
+                    yield return Path.Combine($"Output/{analysis.Name}", outputFilename);
                 }
 
-                if (analysis.CheckLimitStates)
+                if (DamageStabilityRule.HasValue)
                 {
                     foreach (var result in this.Results[analysis])
                     {
-                        // When limit states are checked, a second file per load case follows with
+                        // When a damage rule is checked, a second file per load case follows with
                         // a "_Damaged" suffix, so the list grows to two entries per load case.
-                        var outputFilename = analysis.GetOutputFileName($"{result.StabilityAnalysisLoadCase.LoadCaseId}_{analysis.GetRuleName(false)}_Damaged.txt");
-                        yield return Path.Combine($"Output/{analysis.GetOutputDirectory()}", outputFilename);
+                        var outputFilename = $"{result.LoadCaseResults.Id}_{IntactStabilityRule.Value?.Name}_Damaged.txt";
+                        yield return Path.Combine($"Output/{analysis.Name}", outputFilename);
                     }
                 }
 
                 // These three summary files are listed once per executed analysis, after all of
                 // its per-load-case files.
-                yield return Path.Combine($"Output/{analysis.GetOutputDirectory()}", "ListingExport.lis");
-                yield return Path.Combine($"Output/{analysis.GetOutputDirectory()}", "GZ_Summary.csv");
-                yield return Path.Combine($"Output/{analysis.GetOutputDirectory()}", "Rule_Summary.csv");
+                yield return Path.Combine($"Output/{analysis.Name}", "ListingExport.lis");
+                yield return Path.Combine($"Output/{analysis.Name}", "GZ_Summary.csv");
+                yield return Path.Combine($"Output/{analysis.Name}", "Rule_Summary.csv");
             }
         }
 

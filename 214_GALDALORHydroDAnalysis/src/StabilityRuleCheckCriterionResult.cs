@@ -43,6 +43,10 @@ namespace GALDALOR.HydroD.Analysis
                                                 IStabilityCriterionResult criterionResult,
                                                 MobileOffshoreDrillingUnitTypes moduType)
         {
+            this.localizationService = localizationService;
+            this.criterionInfo = criterionInfo;
+            this.criterionResult = criterionResult;
+            this.moduType = moduType;
         }
 
         /// <summary>
@@ -224,7 +228,7 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return criterionResult.IsRelevant;
             }
         }
 
@@ -238,7 +242,7 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return criterionResult.CriterionResult == ComparisonResult.Good;
             }
         }
         /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
@@ -44,6 +45,12 @@ namespace GALDALOR.HydroD.Analysis
                                             StabilityRule rule,
                                             IEnumerable<ValueRecord> recordedValues)
         {
+            this.localizationService = localizationService;
+            this.results = criteriaResults.ToList();
+            this.loadCaseResults = loadCaseResults;
+            this.rule = rule;
+            this.recordedValues = recordedValues?.ToArray();
+            this.stabilityAnalysisName = loadCaseResults?.StabilityAnalysisName;
         }
         #endregion
         /// <summary>
@@ -56,11 +63,12 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(ILocalizationService);
+                return localizationService;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set
             {
+                localizationService = value;
             }
         }
 
@@ -74,11 +82,12 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(StabilityAnalysisLoadCaseResults);
+                return loadCaseResults;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set
             {
+                loadCaseResults = value;
             }
         }
 
@@ -91,11 +100,12 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(StabilityRule);
+                return rule;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set
             {
+                rule = value;
             }
         }
 
@@ -109,11 +119,12 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(ValueRecord[]);
+                return recordedValues;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set
             {
+                recordedValues = value;
             }
         }
 
@@ -127,11 +138,12 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(List<StabilityRuleCheckCriterionResult>);
+                return results;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set
             {
+                results = value;
             }
         }
 
@@ -148,7 +160,7 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(List<StabilityRuleCheckCriterionResult>);
+                return results?.Where(r => r.IsRelevant).ToList();
             }
         }
 
@@ -162,7 +174,7 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return RelevantResults?.All(r => r.IsFulfilled) ?? true;
             }
         }
 
@@ -195,7 +207,7 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(string);
+                return loadCaseResults?.Name;
             }
         }
 
@@ -222,11 +234,12 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(string);
+                return stabilityAnalysisName;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set
             {
+                stabilityAnalysisName = value;
             }
         }
 
@@ -291,7 +304,7 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(List<ComputedValue>);
+                return recordedValues?.Select(v => new ComputedValue(v)).ToList();
             }
         }
 

@@ -9,7 +9,7 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
-using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Core;
 using GALDALOR.HydroD.Environment;
@@ -18,9 +18,7 @@ using GALDALOR.HydroD.HydroModeling;
 using GALDALOR.Sesam.Commons;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using GALDALOR.Sesam.Commons.ConceptCore.ConceptModel.Executables;
 using GALDALOR.Sesam.Commons.ElementModel;
-using GALDALOR.Sesam.Commons.Hydro.Analysis.Commands;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.WasimSetup;
@@ -29,6 +27,8 @@ using MELVENIX.One.Workflow.CommandModel.ExecutableCommands;
 using QuantityTypes;
 using Version = System.Version;
 using GALDALOR.HydroD.Analysis.Wasim;
+using SectionModel = GALDALOR.HydroD.HydroModeling.SectionModel;
+using PanelModel = GALDALOR.HydroD.HydroModeling.PanelModel;
 
 #endregion
 
@@ -172,6 +172,9 @@ namespace GALDALOR.HydroD.Analysis
         {
             return true;
         }
+
+        // The mesh settings are imported from the section model's patches.
+        private static void ImportMeshSettings(WasimSetupAnalysis analysis) => analysis.ReadMeshSettingsFromSectionModel();
 
         public bool CanStartHydroMeshWithOldDatabase()
         {
@@ -805,7 +808,7 @@ return default(BodyMotionPoints);        }
         {
         }
 
-        protected override long ComputeInputHashCode()
+        protected long ComputeInputHashCode()
         {
 return default(long);        }
 
@@ -829,7 +832,7 @@ return default(IEnumerable<string>);        }
 
         public bool SsgFileExists => true;
 
-        public void Render(IGraphicsFactory factory, RenderContext context, RenderOptions options)
+        public void Render(GALDALOR.Commons.Graphics.IGraphicsFactory factory, RenderContext context, RenderOptions options)
         {
         }
 
@@ -873,7 +876,7 @@ return default(Matrix3D);        }
             return true;
         }
 
-        protected override IEnumerable<object> GetDependencies()
+        protected IEnumerable<object> GetDependencies()
         {
 return default(IEnumerable<object>);        }
 

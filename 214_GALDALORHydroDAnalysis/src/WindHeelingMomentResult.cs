@@ -30,6 +30,12 @@ namespace GALDALOR.HydroD.Analysis
         }
 
         /// <summary>
+        /// The load case results this result belongs to.
+        /// </summary>
+        [Browsable(false)]
+        public StabilityAnalysisLoadCaseResults ParentLoadCaseResult { get; set; }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="WindHeelingMomentResult"/> class.
         /// </summary>
         /// <param name="r">The r.</param>

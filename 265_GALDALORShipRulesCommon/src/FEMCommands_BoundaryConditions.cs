@@ -70,6 +70,19 @@ namespace GALDALOR.ShipRules.Common
             }
         }
 
+        /// <summary>
+        /// The form the FE analysis plugin (162) reads an older analysis's data file with: the end beam, the vertical
+        /// torsion reference, the bulkhead positions and the model's Y/Z limits are not in the file and keep their values.
+        /// </summary>
+        public bool ReadXML(ref double endBeamMOI, ref double endBeamArea, ref double verticalTorsionRef, ref string aftPos, ref string fwdPos,
+                            ref CargoRegionEnum cargoRegion, ref double nay, ref double naz,
+                            int[] bcIndependentAft, int[] bcIndependentFwd, int[] bcLongitudinalAft, int[] bcLongitudinalFwd, int[] bcPointCLFwd,
+                            double[] bhdPositions, ref string minY, ref string maxY, ref string minZ, ref string maxZ)
+        {
+            return ReadXML(ref aftPos, ref fwdPos, ref cargoRegion, ref nay, ref naz, bcIndependentAft, bcIndependentFwd,
+                           bcLongitudinalAft, bcLongitudinalFwd, bcPointCLFwd, ref minY, ref maxY, ref minZ, ref maxZ);
+        }
+
         private static void ReadBoundaryConditions(XmlElement root, string name, int[] bc)
         {
             var element = (XmlElement)root[name];

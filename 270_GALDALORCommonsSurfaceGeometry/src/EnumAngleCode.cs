@@ -30,5 +30,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         Tangential,
         // names the hull geometry figures (176) use
         Transition,
+        // names the FE analysis plugin's exporters (162) use
+        Normal
     }
 }

@@ -88,6 +88,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
         ProjXY,
         ProjXZ,
         ProjYZ,
+        // names the FE analysis plugin's exporters (162) use
+        Radial
     }
 }
 
@@ -657,6 +659,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
         BottomShellTransition,
         SheerStrakeTransition,
         TopSideTransitionLevel2Stiffeners,
+        // names the FE analysis plugin's exporters (162) use
+        AccessCutOut, BottomFlange, DB3D, DiaphragmPlate, ExtraFineMesh, Face, HopperTankWeb, InnerBottom2, InnerBottom3, InnerBottom3D, InnerBottomMid, InnerBottomOuter, InnerBottomShoulder, LongBhd3D, LongitudinalBhd3D, LongitudinalBulkhead1, LongitudinalBulkhead2, LongitudinalBulkhead3, LongitudinalBulkhead5, LongitudinalFrameOtherAreas, NonStructuralBulkhead, SecondaryStiffenerCargoHoldRegion, SecondaryStiffenerHullAndWeatherDeck, SecondaryStiffenerOtherAreas, TopSideIB, TopTank3D, TransverseBhd3D, TransverseHopperTank3D, TransverseHopperTank3D2, TransverseStool3D, TransverseVertical, VCorrugatedLBHVerticalWT, VerticalBhd3D, VerticalFrameDoubleBottomIncSpaceAndCentreStiff, VerticalFrameOtherAreas, VerticalFramePumproomOuterBoundaries, VerticalFrameSideTankAndTopsideFwd, WebFrameOuterBoundaries
     }
 
     /// <summary>
@@ -780,6 +784,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
         WayNot,
         QualityOfferedSteel,
         WTDBkt,
+        // names the FE analysis plugin's exporters (162) use
+        CargoHoldRegionRoundedGunwaleOrLowerStool, Transverse, WingBulkhead
     }
 
     /// <summary>
@@ -959,6 +965,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
         YAxisPoint,
         // the classic 3D model import (291's Model3DBuilder and HullModel3D) uses these
         Lower,
+        // names the FE analysis plugin's exporters (162) use
+        SortBy3D
     }
 
     public enum EnumTransformationType
@@ -1083,7 +1091,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry
         SweepCurves = 3,
         CoverCurves = 4,
         PlanePlate = 5,
-        Faulty = 6
+        Faulty = 6,
+        // names the FE analysis plugin's exporters (162) use
+        Default = 7, Extended = 8, Void = 9
     }
 }
 
@@ -1292,6 +1302,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
         RestrictedRight,
         StartPoint,
         Surface,
+        // names the FE analysis plugin's exporters (162) use
+        OnlyRealParts, OnlyVirtualParts
     }
 
     public enum OutsideDirections2D

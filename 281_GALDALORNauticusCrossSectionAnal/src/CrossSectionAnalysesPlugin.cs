@@ -28,7 +28,9 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin
 					eventAggregator,
 					ServiceContainer.Current.Resolve<IRunAnalysesCommandProvider>());
 
-				// the EPP iteration command (OpenIterateEPPDialogCommand) is left out: see the csproj
+				OpenIterateEPPDialogCommand.RegisterGlobalCommandBinding(
+					eventAggregator,
+					ServiceContainer.Current.Resolve<IRunAnalysesCommandProvider>());
 
 
 				// The factory captures the event aggregator resolved above, so each dialog created

@@ -163,6 +163,11 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
     { base.SaveDataFromStream(stream); }
     System.Diagnostics.Process ICalculation.Activate(out string[] watchfiles, out string message, out bool embedInWorkflow)
     { return base.Activate(out watchfiles, out message, out embedInWorkflow); }
+    /// <summary>
+    /// A BRUM calculation writes and opens its files in Activate alone, so it leaves the caller nothing to open.
+    /// </summary>
+    void ICalculation.PreActivate(out string[] watchfiles, out string message, out bool embedInWorkflow, out string command, out string arguments)
+    { watchfiles = null; message = command = arguments = ""; embedInWorkflow = false; }
 
     void ICalculation.AddAttachment(string file, string name)
     { base.AddAttachment(file, name); }

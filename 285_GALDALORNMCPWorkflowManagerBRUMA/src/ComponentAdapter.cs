@@ -130,5 +130,10 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
         {
             return base.IsParent(oid);
         }
+
+        public bool MoveCalculationTo(System.Guid calculationOid, ITreeObject targetTreeObject)
+        {
+            return TreeObjectMoves.MoveCalculationTo(this, calculationOid, targetTreeObject as TreeObject);
+        }
     }
 }

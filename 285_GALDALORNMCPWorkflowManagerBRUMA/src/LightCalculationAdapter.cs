@@ -19,6 +19,19 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
     public LightCalculationAdapter(Calculation calc) : base(calc) { }
     public LightCalculationAdapter(CalculationAdapter calc) : base(calc) { }
 
+    bool ILightCalculation.IsActive
+    { get { return ((ILightCalculation)this).Calculation.IsActive; } set { ((ILightCalculation)this).Calculation.IsActive = value; } }
+    void ILightCalculation.Reload()
+    { ((ILightCalculation)this).Calculation.Refresh(); }
+    /// <summary>
+    /// The BRUM store keeps no modification check: the calculation is taken as up to date, opened when it is active.
+    /// </summary>
+    CalculationState ILightCalculation.CheckCalculationState(out string openedBy, out string lockedBy, out string offlineBy)
+    {
+      openedBy = lockedBy = offlineBy = "";
+      return ((ILightCalculation)this).IsActive ? CalculationState.Up_To_Date | CalculationState.Opened : CalculationState.Up_To_Date;
+    }
+
     /// <summary>
     /// The adapter is created on first read and cached. Later reads return the same object even if
     /// base.Calculation is replaced afterwards. The same applies to Attachment below.

@@ -226,5 +226,10 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM.Adapter
         {
             return IsParent(oid);
         }
+
+        public bool MoveCalculationTo(System.Guid calculationOid, ITreeObject targetTreeObject)
+        {
+            return TreeObjectMoves.MoveCalculationTo(this, calculationOid, targetTreeObject as TreeObject);
+        }
     }
 }

@@ -61,6 +61,10 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
         /// to host the tool inside the workflow window.
         /// </summary>
         Process Activate(out string[] watchfiles, out string message, out bool embedInWorkflow);
+        /// <summary>
+        /// Prepares the calculation's files as Activate does but starts nothing: the command and arguments let the caller open them.
+        /// </summary>
+        void PreActivate(out string[] watchfiles, out string message, out bool embedInWorkflow, out string command, out string arguments);
         void AddAttachment(string file, string name);
         void UpdateAttachment(string file);
         /// <summary>

@@ -54,5 +54,14 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
         bool IsOwner(IDrawing drawing);
         void Detach(IDrawing drawing);
         void Attach(IDrawing drawing);
+        bool IsActive { get; set; }
+        /// <summary>
+        /// Reads the calculation again from the store.
+        /// </summary>
+        void Reload();
+        /// <summary>
+        /// The stored calculation's state against this copy, with who has it opened, locked or offline.
+        /// </summary>
+        CalculationState CheckCalculationState(out string openedBy, out string lockedBy, out string offlineBy);
     }
 }

@@ -44,5 +44,10 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
         /// IsParent tests this node against the given OID.
         /// </summary>
         bool IsParent(Guid oid);
+        /// <summary>
+        /// Moves the calculation with the given OID from this node to the target; false when it is not here, is already
+        /// in the target, or the target is of another store.
+        /// </summary>
+        bool MoveCalculationTo(Guid calculationOid, ITreeObject targetTreeObject);
     }
 }

@@ -6,6 +6,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
     public enum ToolType
     {
         Nauticus, Library, Attachment, Undefined, NonNauticus, Manual, User, EngineeringTool, NauticusCalculationTool, Calculation, NMCPFreeware, MachineVibration, TorsionalVibration, Brix, COM, Excel, FormFlow,
-        AnyTool
+        AnyTool,
+        Other
     }
 }

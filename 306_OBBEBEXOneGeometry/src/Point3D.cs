@@ -113,6 +113,11 @@ namespace OBBEBEX.One.Geometry
             return ToString(null, provider);
         }
 
+        public string ToString(string format)
+        {
+            return ToString(format, CultureInfo.CurrentCulture);
+        }
+
         public string ToString(string format, IFormatProvider provider)
         {
             return string.Format(provider, "{0},{1},{2}", x.ToString(format, provider), y.ToString(format, provider), z.ToString(format, provider));

@@ -58,6 +58,7 @@ namespace OBBEBEX.ShipRules.PanelCalcComponent
         bool CalculateThisPlate { get; set; }
         List<IPcRectPanel> RectPanels { get; }
         string ScriptId { get; }
+        string Name { get; }
     }
 
     public interface IPcRectPanel
@@ -79,6 +80,11 @@ namespace OBBEBEX.ShipRules.PanelCalcComponent
         double IterateShortSideLength { get; set; }
         double IterateLongSideLength { get; set; }
         bool CalculateThisEPP { get; set; }
+        // the single-member iteration dialog (281)
+        IPcPlate PcPlate { get; }
+        double Yield { get; }
+        double ShortSideLength { get; }
+        double LongSideLength { get; }
     }
 
     public interface IPcRuleCalculatorSettings
@@ -94,6 +100,7 @@ namespace OBBEBEX.ShipRules.PanelCalcComponent
         List<IPcPlate> PcPlates { get; }
         string ScriptId { get; }
         List<IPcStiffener> PcStiffeners { get; }
+        string Name { get; }
     }
 
     public interface IPcStiffenerSpan
@@ -116,6 +123,16 @@ namespace OBBEBEX.ShipRules.PanelCalcComponent
         double IterateEffectiveBendingSpan { get; set; }
         double IterateEffectiveShearSpan { get; set; }
         void SetStiffenerProperties(GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType stType, double h, double bf, double tw, double tf, string russianCode);
+        // the single-member iteration dialog (281)
+        string Name { get; }
+        double Yield { get; }
+        double Spacing { get; }
+        double Span { get; }
+        double EffectiveBendingSpan { get; }
+        double EffectiveShearSpan { get; }
+        string ProfileTypeName { get; }
+        string ProfileDimensionString { get; }
+        GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.StiffenerProfile GetStiffenerProfile(bool forcePerpendicular);
     }
 
     public interface IPcStiffener
@@ -194,5 +211,9 @@ namespace OBBEBEX.ShipRules.PanelCalcComponent
         public double EffectiveBendingSpan { get; set; }
         public double EffectiveShearSpan { get; set; }
         public string Profile { get; set; }
+        /// <summary>The panel and plate names of the member, and whether the stiffener is a transverse one.</summary>
+        public string Panel { get; set; }
+        public string Plate { get; set; }
+        public bool IterateTrvStiffener { get; set; }
     }
 }

@@ -19,7 +19,7 @@ namespace GALDALOR.Nauticus.Hull.Tests
     [Collection("Program")]
     public class PluginListTests
     {
-        private static readonly string[] WpfViewPlugins = { "ProfileEditorPlugin", "CompAndLoadsPlugin", "LongitudinalStrengthPlugin" };
+        private static readonly string[] WpfViewPlugins = { "ProfileEditorPlugin", "CompAndLoadsPlugin", "LongitudinalStrengthPlugin", "FEAPlugin" };
 
         [Fact]
         public void ShippedList_NamesStorageAdaptersAndAPluginComponentBuiltBesideTheProgramForEachEntry()

@@ -121,7 +121,7 @@ namespace GALDALORNMCPExplorer.Tests
         /// The project's tree object (the scope); it makes its calculations as the workflow
         /// database's tree objects do.
         /// </summary>
-        private class ProjectNode : ITreeObject
+        internal class ProjectNode : ITreeObject
         {
             public Guid OID { get; } = Guid.NewGuid();
             public IList<ICalculation> Calculations { get; } = new List<ICalculation>();
@@ -150,6 +150,7 @@ namespace GALDALORNMCPExplorer.Tests
             public IDrawing AddDrawing(string name) => throw new NotSupportedException();
             public IMachineryFunction AddFunction(string longname, string shortname, string iconkey) => throw new NotSupportedException();
             public bool IsParent(Guid oid) => false;
+            public bool MoveCalculationTo(Guid calculationOid, ITreeObject targetTreeObject) => throw new NotSupportedException();
         }
     }
 }

@@ -33,7 +33,14 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Tests
         }
     }
 
-    public class FEAnalysisTests : IClassFixture<AnalysisWorkspace>
+    /// <summary>The tests that share the program's workspace: made once, and run one at a time.</summary>
+    [CollectionDefinition("Program workspace")]
+    public class ProgramWorkspace : ICollectionFixture<AnalysisWorkspace>
+    {
+    }
+
+    [Collection("Program workspace")]
+    public class FEAnalysisTests
     {
         /// <summary>
         /// An FE analysis as the program adds it to the workspace: under an FE analyses category.

@@ -146,5 +146,34 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.Tests
             list.SelectedDisplacementId = ImportNewRelativeDisplacement.StaticId;
             Assert.Equal(stored.ScriptID, analyses.FatigueAnalysis.Properties["RelDispl"]);
         }
+
+        /// <summary>
+        /// The element iteration dialog of a workspace whose libraries hold no profile list: the stiffener profile list is
+        /// the flat bar with the entry for more profiles last, however often it is rebuilt.
+        /// </summary>
+        [Fact]
+        public void IterationDialogOffersTheFlatBarAndMoreProfiles()
+        {
+            var dialog = new IterateEPPViewModel { PanelId = "", PlateId = "", EPPId = "EPP1", YieldStress = 235, ShortSide = 0 };
+
+            Assert.Equal(new[] { "FB 100 x 10.0", "Get more profiles..." }, dialog.ProfileShortList);
+            dialog.UpdateProfileList();
+            Assert.Equal(new[] { "FB 100 x 10.0", "Get more profiles..." }, dialog.ProfileShortList);
+        }
+
+        /// <summary>Without a profile list in the workspace libraries, a profile picked in the dialog is not taken.</summary>
+        [Fact]
+        public void IterationDialogKeepsItsProfileWithoutAWorkspaceProfileList()
+        {
+            var dialog = new IterateEPPViewModel();
+            var before = dialog.SelectedProfile;
+            var raised = new System.Collections.Generic.List<string>();
+            dialog.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
+
+            dialog.SelectedProfile = "HP 200 x 10.0";
+
+            Assert.Equal(before, dialog.SelectedProfile);
+            Assert.Contains("SelectedProfile", raised);
+        }
     }
 }

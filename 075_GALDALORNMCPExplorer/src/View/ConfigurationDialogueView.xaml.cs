@@ -11,8 +11,7 @@ namespace GALDALOR.NMCP.Explorer.View
         }
 
         /// <summary>
-        /// Only the OK button is wired to this handler, and the window has no IsCancel button, so
-        /// DialogResult is only ever set to true here.
+        /// The OK and Cancel buttons are wired to this handler; OK accepts the dialog, Cancel refuses it.
         /// </summary>
         private void CloseWindow(object sender, RoutedEventArgs e)
         {

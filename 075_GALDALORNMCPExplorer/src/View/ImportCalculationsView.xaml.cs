@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using GALDALOR.NMCP.Explorer.ViewModel;
 using GALDALOR.NMCP.WorkflowManager.Models;
+using GALDALOR.NMCP.WorkflowManager.Win;
 
 namespace GALDALOR.NMCP.Explorer.View
 {

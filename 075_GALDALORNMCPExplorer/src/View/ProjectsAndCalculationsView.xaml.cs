@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
-using GALDALOR.BRIX.Explorer.View;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
 using static GALDALOR.NMCP.Explorer.Services.Util;
@@ -52,9 +51,9 @@ namespace GALDALOR.NMCP.Explorer.View
 		/// </summary>
 		private async void ProjectsAndCalculationsView_Loaded(object sender, RoutedEventArgs e)
 		{
-			CustomizedImages.IconChanged += CustomizedImages_IconChanged;
+			Util.CustomizedImages.IconChanged += CustomizedImages_IconChanged;
 
-			if (ObjectContainer.CurrentMode == ConnectionMode.Local)
+			if (ObjectContainer.CurrentMode == ConnectionMode.Sqlite)
 			{
 				// The vacuum warning applies only to a local database; a missing VacuumLimit
 				// setting falls back to 300.

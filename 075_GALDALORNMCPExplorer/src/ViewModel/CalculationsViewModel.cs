@@ -7,13 +7,10 @@ using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.Common.Win.Interop;
 using GALDALOR.NMCP.Explorer.Services;
 using GALDALOR.NMCP.Explorer.View;
-using GALDALOR.NMCP.Explorer.View.UserControls;
 using GALDALOR.NMCP.Explorer.ViewModel.ProjectsAndCalculations.Tree;
 using GALDALOR.NMCP.WorkflowManager.BL;
-using GALDALOR.NMCP.WorkflowManager.BL.LDV;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Models.Behaviors;
-using GALDALOR.NMCP.WorkflowManager.Sqlite.Core;
 using GALDALOR.NMCP.WorkflowManager.Update;
 using GALDALOR.NMCP.WorkflowManager.Win;
 using System;
@@ -43,7 +40,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
     /// into toolbar changes through UpdateUIWhenCalculationIsSavingWorker and the counters in
     /// ConcurrentSaveHelper.
     /// </summary>
-    public class CalculationsViewModel : NotifyPropertyChangedBase, IPopupMessageOwner, IDisposable
+    public class CalculationsViewModel : NotifyPropertyChangedBase, IPopupMessageOwner, IDisposable, ICalculationOpener
     {
         #region Fields
 
@@ -133,7 +130,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                     _parentTreeNode.NodeChanged += ParentTreeNode_NodeChanged;
 
                     // Show error if any projects failed to load
-                    Util.ShowLoadingCalculationsFailureError(failedProjects);
+                    Services.Util.ShowLoadingCalculationsFailureError(failedProjects);
                 }
                 else
                 {
@@ -157,7 +154,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
             switch (e.NodeChangedType)
             {
                 case NodeChangedType.Add:
-                    if (e.NewNode is CalculationNode treeNode)
+                    if (e.NewNode is ProjectsAndCalculations.Tree.CalculationNode treeNode)
                     {
                         var newcalc = treeNode?.LightCalculation;
                         // Matches by OID rather than by reference, so the same calculation
@@ -181,7 +178,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 case NodeChangedType.Remove:
 
                     //find the old calc with the same oid
-                    if (e.OldNode is CalculationNode oldcalcNode)
+                    if (e.OldNode is ProjectsAndCalculations.Tree.CalculationNode oldcalcNode)
                     {
                         var oldcalc = oldcalcNode?.LightCalculation;
                         if (oldcalc != null && LightCalculations != null && LightCalculations.Count > 0)
@@ -221,7 +218,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
 
                 case NodeChangedType.Edit:
                     //if the node change is to edit a calc, then need to focus on modified calc
-                    if (e.OldNode is CalculationNode editedcalcNode)
+                    if (e.OldNode is ProjectsAndCalculations.Tree.CalculationNode editedcalcNode)
                     {
                         // Edit assumes the edited node is the one currently shown as
                         // CurrentCalculation, and copies the fields onto it one by one.
@@ -268,7 +265,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
 
                 // Fix icons for calculations in current project's tree
                 // This ensures icons are correct after project switch while consumption proceeds in background
-                Util.FixCalculationIcons(value);
+                Services.Util.FixCalculationIcons(value);
 
                 // Sync IsActive state from persistent ObjectContainer.ActivatedCalculations
                 // This ensures the toolbar correctly reflects whether calculations are open,
@@ -601,7 +598,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
             get
             {
                 return CurrentProject != null && CurrentProject.Status == ProjectStatus.Ongoing.ToString() &&
-                    CurrentCalculation != null && CurrentCalculation.Status == CalculationStatus.Ongoing;
+                    CurrentCalculation != null && CurrentCalculation.Status == CalculationStatus.Draft;
             }
         }
 
@@ -776,9 +773,9 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
 
             // Non-Excel tool-library and attachment calculations are limited to one open at a time
             // across the application. Excel-based ones may be open side by side.
-            if ((CurrentCalculation.Calculation.ToolType == ToolType.ToolLibrary ||
+            if ((CurrentCalculation.Calculation.ToolType == ToolType.Library ||
                  CurrentCalculation.Calculation.ToolType == ToolType.Attachment) &&
-                !Util.IsExcel(CurrentCalculation.Calculation))
+                !Services.Util.IsExcel(CurrentCalculation.Calculation))
             {
                 var existingGenericCalcs = ObjectContainer.GetOpenedGenericCalculations();
                 if (existingGenericCalcs.Any())
@@ -891,7 +888,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                         // When it is true, any tool type goes to ActivateNauticusCalculationSync.
                         // When it is false, ToolType.Nauticus stops here and the other types
                         // continue to the opener in the !retcode branch.
-                        var nativeType = toolLibrary.GetToolClrType(calculation.ProgID, verStr, ref retcode);
+                        var nativeType = toolLibrary.GetToolClrType(calculation.ProgID, verStr, out retcode);
                         if (!retcode && calculation.ToolType == ToolType.Nauticus)
                         {
                             MessageBox.Show("Cannot activate calculation.\r\nPlease use Data Convert tool to convert the calculation first.", "Activate calculation", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -1019,9 +1016,9 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                                 // Excel files open through OfficeManager with a progress window
                                 // and may be open together. Other formats open through
                                 // ActiveCalculation, one at a time.
-                                if (calculation.ToolType == ToolType.ToolLibrary || calculation.ToolType == ToolType.Attachment)
+                                if (calculation.ToolType == ToolType.Library || calculation.ToolType == ToolType.Attachment)
                                 {
-                                    if (Util.IsExcel(calculation))
+                                    if (Services.Util.IsExcel(calculation))
                                     {
                                         ShowActivationProgressAndOpenCalculation(calculation);
                                     }
@@ -1164,7 +1161,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 // true is returned.
                 try
                 {
-                    Utility.BackgroundSaving.Save("Upgrade calculation", calc, SavingType.Normal); //In new thread, so when the user is suggested to open calc again, it is already finished.
+                    Utility.BackgroundSaving.Save("Upgrade calculation", calc, SavingType.Edit); //In new thread, so when the user is suggested to open calc again, it is already finished.
                 }
                 catch { }
                 RefreshCurrentCalculationProperties(CurrentCalculation, calc);
@@ -1236,7 +1233,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
         {
             // Tool-library and attachment rows always report false. ActivateCalculation therefore
             // re-runs its holder checks and reaches the file-based opener for them.
-            if (lightCalculation == null || lightCalculation.ToolType == ToolType.ToolLibrary || lightCalculation.ToolType == ToolType.Attachment)
+            if (lightCalculation == null || lightCalculation.ToolType == ToolType.Library || lightCalculation.ToolType == ToolType.Attachment)
             {
                 return false;
             }
@@ -1263,14 +1260,14 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
 
             // An external program holding one of the temp files locked marks the calculation open,
             // even when the container does not list it.
-            if (calculation.ToolType == ToolType.ToolLibrary || calculation.ToolType == ToolType.Attachment)
+            if (calculation.ToolType == ToolType.Library || calculation.ToolType == ToolType.Attachment)
             {
                 try
                 {
                     string tempFolder = PathUtility.GetDataPath();
                     string[] tempFiles = null;
 
-                    if (calculation.ToolType == ToolType.ToolLibrary)
+                    if (calculation.ToolType == ToolType.Library)
                     {
                         // Tool library pattern: {OID}_{CalculationName}.{ext}
                         tempFiles = Directory.GetFiles(tempFolder, $"{calculation.OID}_*.*");
@@ -1446,7 +1443,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 IList<string> failedProjects = new List<string>();
                 LightCalculations = new ObservableCollection<ILightCalculation>(
                     ParentTreeNode.GetAllLightCalculations(out failedProjects));
-                Util.ShowLoadingCalculationsFailureError(failedProjects);
+                Services.Util.ShowLoadingCalculationsFailureError(failedProjects);
             }
         }
 
@@ -1662,7 +1659,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 {
                     UpdateCopiedCalculationInCurrentView(copyCalc, copyLc, scope);
                 };
-                backgroundSaving.Save("Copy Calculation", copyCalc, SavingType.General);
+                backgroundSaving.Save("Copy Calculation", copyCalc, SavingType.Add);
 
                 ret = copyCalc;
             }
@@ -1683,7 +1680,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
             Action updateAction = () =>
             {
                 copyLc.Scope = scope;
-                Util.FixIcon(copyLc);
+                Services.Util.FixIcon(copyLc);
 
                 // The OID check prevents a second row when the row is already present.
                 if (LightCalculations != null && !LightCalculations.Any(lc => lc?.Calculation?.OID == copyCalc.OID))
@@ -1736,7 +1733,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 if (copyLc != null)
                 {
                     copyLc.Scope = lightCalc.Scope; //set wrong lightproject so it can be reset when redirect
-                    Util.FixIcon(copyLc);
+                    Services.Util.FixIcon(copyLc);
 
                     OnPropertyChanged(nameof(LightCalculations));
 
@@ -1751,7 +1748,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                             ProjectsContext.CurrentProject = target;
                         }
                     };
-                    backgroundSaving.Save("Copy Calculation", copyCalc, SavingType.General);
+                    backgroundSaving.Save("Copy Calculation", copyCalc, SavingType.Add);
                 }
             }
 
@@ -1779,7 +1776,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                         treeNode.InsertCalculation(0, copyCalc);
                     };
 
-                    backgroundSaving.Save("Add calculation", copyCalc, SavingType.General);
+                    backgroundSaving.Save("Add calculation", copyCalc, SavingType.Add);
 
                 }
                 else
@@ -1894,7 +1891,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 // come from the first attachment. Example: "Loads.xlsx" gives attachmentType
                 // "xlsx" and the filter "XLSX files (*.xlsx)|*.xlsx|All files (*.*)|*.*". Without
                 // a file name the XML filter stays.
-                if (CurrentCalculation.Calculation.ToolType == ToolType.ToolLibrary ||
+                if (CurrentCalculation.Calculation.ToolType == ToolType.Library ||
                     CurrentCalculation.Calculation.ToolType == ToolType.Attachment)
                 {
                     fileName = Path.GetFileName(CurrentCalculation.Calculation.Attachments?.FirstOrDefault()?.FileName);
@@ -2049,7 +2046,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                     }
 
                     //Attachment
-                    oMsg.Attachments.Add(brixTemp);
+                    oMsg.Attachments.Add(brixTemp, Type.Missing, Type.Missing, Type.Missing);
 
                     //Display :  
                     oMsg.Display(Type.Missing);
@@ -2104,8 +2101,8 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 {
                     if (calc.IsCalculation)
                     {
-                        headerTable.AddRow(calc.Name, calc.ProductName, calc.Tool,
-                            calc.ToolVersion, calc.ModifiedBy, calc.LastModified, calc.Status);
+                        headerTable.AddRow(new object[] { calc.Name, calc.ProductName, calc.Tool,
+                            calc.ToolVersion, calc.ModifiedBy, calc.LastModified, calc.Status });
                     }
                 }
                 rtfBuilder.AddText("\r\n");
@@ -2174,7 +2171,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                         }
                         else if (string.Compare(ShowCalculationOption, "Tool Library", true) == 0)
                         {
-                            return temp.ToolType == ToolType.ToolLibrary;
+                            return temp.ToolType == ToolType.Library;
                         }
                         else if (string.Compare(ShowCalculationOption, "Attachment", true) == 0)
                         {
@@ -2270,7 +2267,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                     return false;
                 }
 
-                var state = CurrentCalculation.CheckCalculationState(ref openedBy, ref lockedBy, ref offlineBy);
+                var state = CurrentCalculation.CheckCalculationState(out openedBy, out lockedBy, out offlineBy);
 
                 // Copy and export refuse a calculation with unsaved changes. This check runs
                 // before the state flags are read.
@@ -2284,12 +2281,12 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                     }
                 }
 
-                if ((state & CalculationState.Normal) == CalculationState.Normal)
+                if ((state & CalculationState.Up_To_Date) == CalculationState.Up_To_Date)
                 {
                     return true;
                 }
 
-                if ((state & CalculationState.Deleted) == CalculationState.Deleted)
+                if ((state & CalculationState.Not_Found) == CalculationState.Not_Found)
                 {
                     MessageBox.Show($"This calculation could not be found in database. {Environment.NewLine}{Environment.NewLine}It might have been deleted by other user. Please refresh the project and try again.",
                         "Calculation Error", MessageBoxButton.OK, MessageBoxImage.Error);
@@ -2298,7 +2295,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
 
                 try
                 {
-                    if ((state & CalculationState.Modified) == CalculationState.Modified)
+                    if ((state & CalculationState.Out_Of_Date) == CalculationState.Out_Of_Date)
                     {
                         CurrentCalculation.Reload();
                     }
@@ -2410,7 +2407,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 return;
             }
 
-            Util.FixCalculationIcon(lightCalc);
+            Services.Util.FixCalculationIcon(lightCalc);
         }
 
         /// <summary>
@@ -2949,7 +2946,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
 
                 try
                 {
-                    Utility.BackgroundSaving.Save("Update LastModified", calc, SavingType.Normal);
+                    Utility.BackgroundSaving.Save("Update LastModified", calc, SavingType.Edit);
                     new Logger().Info(GetType(), $"Persisted LastModified to database for: {calc.CalculationName}");
                 }
                 catch (Exception ex)
@@ -3101,7 +3098,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
             // locked file or folder is logged and left in place.
             try
             {
-                if (Util.IsExcel(calc))
+                if (Services.Util.IsExcel(calc))
                 {
                     new Logger().Info(GetType(), $"Skipping DeleteTempDataAsync - Excel calculation managed by OfficeManager: {calc.CalculationName}");
                     return;
@@ -3169,7 +3166,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 string tempFolder = PathUtility.GetDataPath();
                 string[] tempFiles = null;
 
-                if (calculation.ToolType == ToolType.ToolLibrary)
+                if (calculation.ToolType == ToolType.Library)
                 {
                     tempFiles = Directory.GetFiles(tempFolder, $"{calculation.OID}_*.*");
                 }
@@ -3225,7 +3222,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 return;
             }
 
-            if (lightCalc.Calculation.ToolType == ToolType.ToolLibrary ||
+            if (lightCalc.Calculation.ToolType == ToolType.Library ||
                 lightCalc.Calculation.ToolType == ToolType.Attachment)
             {
                 OfficeManager.CloseCalculation(lightCalc.Calculation, true);
@@ -3400,7 +3397,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
 
             try
             {
-                if (CurrentCalculation.ToolType == ToolType.ToolLibrary)
+                if (CurrentCalculation.ToolType == ToolType.Library)
                 {
                     return Directory.GetFiles(dataPath, $"{CurrentCalculation.Calculation.OID}_*.*").FirstOrDefault();
                 }

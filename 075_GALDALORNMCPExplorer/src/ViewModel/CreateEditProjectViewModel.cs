@@ -218,7 +218,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 {
                     CreateEditProjectCompleted?.Invoke(proxy);
                 };
-                Utility.BackgroundSaving.Save("Project " + Project.ProjectName + (IsEdit ? " is edited." : " is created."), proxy, IsEdit ? SavingType.UPDATE : SavingType.CREATE);
+                Utility.BackgroundSaving.Save("Project " + Project.ProjectName + (IsEdit ? " is edited." : " is created."), proxy, IsEdit ? SavingType.Edit : SavingType.Add);
             }
             catch (Exception ex)
             {

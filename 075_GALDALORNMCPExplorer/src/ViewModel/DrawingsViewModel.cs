@@ -145,14 +145,14 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
         {
             switch (orientation)
             {
-                case DrawingOrientation.Rotate90:
+                case DrawingOrientation.Rot90:
                     return Rotation.Rotate90;
-                case DrawingOrientation.Rotate180:
+                case DrawingOrientation.Rot180:
                     return Rotation.Rotate180;
-                case DrawingOrientation.Rotate270:
+                case DrawingOrientation.Rot270:
                     return Rotation.Rotate270;
                 default:
-                    // Rotate0 and any other value map to no rotation.
+                    // Normal and any other value map to no rotation.
                     return Rotation.Rotate0;
             }
         }
@@ -316,7 +316,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                             // reported as "not an image?" and the loop moves on to the next file.
                             var drawing = CurrentNode.TreeObject.AddDrawing(file);
                             drawing.LastModified = DateTime.Now;
-                            drawing.DrawingOrientation = DrawingOrientation.Rotate0;
+                            drawing.DrawingOrientation = DrawingOrientation.Normal;
                             drawing.DrawingNumber = "0";
                             drawing.DrawingRevision = "0";
 
@@ -326,7 +326,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                                 CurrentDrawing = drawing;
                                 // Every added file selects itself, so after a multi-file add the
                                 // last one added is current.
-                                Utility.BackgroundSaving.Save("add drawing", CurrentNode.TreeObject, drawing, SavingType.CREATE);
+                                Utility.BackgroundSaving.Save("add drawing", CurrentNode.TreeObject, drawing, SavingType.Add);
                             }
                         }
                         catch (Exception ex)
@@ -379,7 +379,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                     OnPropertyChanged("ImageContent");
                     OnPropertyChanged("StretchImage");
                 };
-                Utility.BackgroundSaving.Save("Drawing is saved", CurrentNode.TreeObject, CurrentDrawing, SavingType.UPDATE);
+                Utility.BackgroundSaving.Save("Drawing is saved", CurrentNode.TreeObject, CurrentDrawing, SavingType.Edit);
             }
         }
 
@@ -390,7 +390,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 // The save is queued before the list entry is removed, while CurrentDrawing still
                 // refers to the deleted drawing.
                 CurrentNode.TreeObject.DeleteDrawing(CurrentDrawing);
-                Utility.BackgroundSaving.Save("delete drawing", CurrentNode.TreeObject, CurrentDrawing, SavingType.DELETE);
+                Utility.BackgroundSaving.Save("delete drawing", CurrentNode.TreeObject, CurrentDrawing, SavingType.Delete);
                 Drawings.Remove(CurrentDrawing);
                 OnPropertyChanged("Drawings");
                 // After deleting, the first remaining drawing is selected, or none if the list is

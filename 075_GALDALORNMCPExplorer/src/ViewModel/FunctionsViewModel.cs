@@ -43,7 +43,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
       }
       // The handler is never detached, so the event source keeps this view model alive. It is not
       // attached at all when offline.
-      CustomizedImages.IconChanged += () =>
+      Util.CustomizedImages.IconChanged += () =>
         {
           RefreshFunctionView();
         };
@@ -232,7 +232,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
           (CurrentFunction as IMachineryFunction).ShortName = model.ShortName;
           (CurrentFunction as IMachineryFunction).IconKey = model.IconKey;
           CurrentNode.TreeObject = CurrentFunction;
-          CurrentNode.Icon = CustomizedImages.FirstOrDefault(i => i.Key == model.IconKey)?.Icon;
+          CurrentNode.Icon = Util.CustomizedImages.FirstOrDefault(i => i.Key == model.IconKey)?.Icon;
           // The title always starts with a space when the short name is empty, unlike the title
           // matched in AddFunction.
           CurrentNode.Title = (string.IsNullOrEmpty(model.ShortName)?"":model.ShortName) + " " + model.LongName;

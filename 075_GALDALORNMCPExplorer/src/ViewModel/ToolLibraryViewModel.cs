@@ -232,7 +232,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 var tool = _toolLibrary.AddTool(vm.OriginalPath, vm.CalculationToolName, string.Empty);
                 if (tool is not null)
                 {
-                    vm.PackageTool(ref tool, ActionType.New);
+                    vm.PackageTool(ref tool, ActionType.Add);
                     var backgroundSaving = Utility.BackgroundSaving;
                     // The callback runs after the background save, so the refreshed list contains
                     // the new tool and it can be selected by its OID.
@@ -258,7 +258,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
             {
                 // Passes the backing field by ref so PackageTool can update or replace the
                 // selected tool without going through the setter's notifications.
-                vm.PackageTool(ref _selectedCalculationTool, ActionType.Edit);
+                vm.PackageTool(ref _selectedCalculationTool, ActionType.EditInformation);
                 var backgroundSaving = Utility.BackgroundSaving;
                 // The OID is captured before saving so the same tool can be selected again after
                 // the list is reloaded with new instances.
@@ -269,7 +269,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                     if (selectedToolOid != null)
                         RestoreSelectedCalculationTool(selectedToolOid.Value);
                 });
-                backgroundSaving.Save("Tool Library - Edit tool", SelectedCalculationTool, SavingType.Update);
+                backgroundSaving.Save("Tool Library - Edit tool", SelectedCalculationTool, SavingType.Edit);
             }
         }
 
@@ -313,7 +313,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 var backgroundSaving = Utility.BackgroundSaving;
                 // No callback is set here, so the callback left from an earlier save may still be
                 // attached to the shared saver.
-                backgroundSaving.Save("Tool Library - Check out tool", SelectedCalculationTool, SavingType.Update);
+                backgroundSaving.Save("Tool Library - Check out tool", SelectedCalculationTool, SavingType.Edit);
                 try
                 {
                     // The file is written after the record is marked checked out; if writing
@@ -387,7 +387,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                             SelectedCalculationTool.RevisionDateSort = DateTime.Now;
                             SelectedCalculationTool.RevisionDescription = vm.CommentsToRevision;
                             SelectedCalculationTool.RevisionResponsible = checkedOutResponsible;
-                            SelectedCalculationTool.RevisionAction = ActionType.Checkin;
+                            SelectedCalculationTool.RevisionAction = ActionType.CheckIn;
                             // The local copy is made read-only after check-in so it is not edited
                             // again without a new check-out.
                             File.SetAttributes(sourcePath, FileAttributes.ReadOnly);
@@ -403,7 +403,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                                 if (selectedToolOid != null)
                                     RestoreSelectedCalculationTool(selectedToolOid.Value);
                             });
-                            backgroundSaving.Save("Tool Library - Check in tool", SelectedCalculationTool, SavingType.Update);
+                            backgroundSaving.Save("Tool Library - Check in tool", SelectedCalculationTool, SavingType.Edit);
                             AddMessage("Tool '" + SelectedCalculationTool.Name + "' checked in successfully.", MessageStatus.OK);
                         }
                         else
@@ -430,11 +430,11 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
             }
             if (dlg.ShowDialog() == true)
             {
-                SelectedRevision.RevisionAction = ActionType.EditRevision;
+                SelectedRevision.RevisionAction = ActionType.EditRevisionInfo;
                 SelectedRevision.RevisionDescription = vm.CommentsToRevision;
                 // The save label uses the raw name filter, which is null when no filter has been
                 // typed.
-                Utility.BackgroundSaving.Save(_toolName + " - Edit revision", SelectedRevision, SavingType.Update);
+                Utility.BackgroundSaving.Save(_toolName + " - Edit revision", SelectedRevision, SavingType.Edit);
             }
         }
 

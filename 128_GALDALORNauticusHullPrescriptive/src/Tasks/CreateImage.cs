@@ -17,23 +17,23 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Tasks
     public class CreateImage : Task
     {
 
-        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "CrossSectionComp")]
+        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "CrossSectionComp")]
         public string CrossSectionComp { get; set; }
-        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "PictureName")]
+        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "PictureName")]
         public string PictureName { get; set; }
-        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "PicturePath")]
+        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "PicturePath")]
         public string PicturePath { get; set; }
-        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "PictureSize")]
+        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "PictureSize")]
         public string PictureSize { get; set; }
-        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "XPosition")]
+        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "XPosition")]
         public string XPosition { get; set; }
-        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "TableRowNumber")]
+        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "TableRowNumber")]
         public string TableRowNumber { get; set; }
-        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "TableName")]
+        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "TableName")]
         public string TableName { get; set; }
-        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "TableColumnName")]
+        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "TableColumnName")]
         public string TableColumnName { get; set; }
-        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.Input, EnumUiType.String, "DrawingMode")]
+        [GALDALOR.ShipRules.Common.TaskProperty(EnumTaskPropertyType.InputFromContext, EnumUiType.String, "DrawingMode")]
         public string DrawingMode { get; set; }
         /// <summary>
         /// Execution of the task.
@@ -220,9 +220,9 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Tasks
                 {
                     status = new MStatus();
                     if (drawMode == DrawMode.PlateMode)
-                        status.ObjectType = MStatusObjectTypes.Status_Plate;
+                        status.ObjectType = MStatusObjectTypes.Plate;
                     if (drawMode == DrawMode.StiffenerMode)
-                        status.ObjectType = MStatusObjectTypes.Status_Stiffener;
+                        status.ObjectType = MStatusObjectTypes.Stiffener;
 
                     status.StatusTable = nauticusHullMTable;
 

@@ -2,6 +2,7 @@ using System;
 using Weldetec.TaskExecution;
 using System.Collections.Generic;
 using GALDALOR.ShipRules.Common;
+using GALDALOR.Common;
 using GALDALOR.Sesam.Commons.SifTool;
 
 namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Tasks

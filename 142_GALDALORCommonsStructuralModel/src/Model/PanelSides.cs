@@ -39,5 +39,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Stbd,
         // names the transverse bulkhead plugin (206) uses
         Secondary,
+        // names the FE analysis plugin's exporters (162) use
+        Fore, Aft
     }
 }

@@ -16,5 +16,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         FalseStiffener,
         TankTop,
         Virtual,
+        // names the FE analysis plugin's exporters (162) use
+        Single, FlatBar
     }
 }

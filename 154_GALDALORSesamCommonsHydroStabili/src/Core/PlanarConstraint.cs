@@ -24,7 +24,18 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
 
         protected PlanarConstraint(ConstraintDomain domain)
         {
+            appliesTo = domain;
         }
+
+        /// <summary>
+        /// Whether the rule library lists this constraint; true unless the constraint turns it off.
+        /// </summary>
+        public bool IsAccessible { get; protected set; } = true;
+
+        /// <summary>
+        /// The domains (a flag set) of the rules this constraint applies to.
+        /// </summary>
+        public ConstraintDomain Domain => appliesTo;
 
         /// <summary>
         /// Id of the constraint

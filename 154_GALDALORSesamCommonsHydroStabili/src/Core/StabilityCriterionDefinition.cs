@@ -30,6 +30,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
             }
         }
 
+        /// <summary>
+        /// Whether the rule library lists this criterion; true unless the criterion turns it off.
+        /// </summary>
+        public bool IsAccessible { get; protected set; } = true;
+
         public string Group { get; protected set; }
 
         public string CriterionName

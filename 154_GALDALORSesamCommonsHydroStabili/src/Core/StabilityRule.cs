@@ -11,6 +11,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
             this.criteriaList = new List<StabilityCriterionDefinition>();
         }
 
+        /// <summary>
+        /// Whether the rule library lists this rule; true unless the rule turns it off.
+        /// </summary>
+        public bool IsAccessible { get; protected set; } = true;
+
         public string RuleId { get; set; }
 
         public StabilityRuleCategory Category { get; set; }

@@ -18,6 +18,18 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         /// <summary>Number of load-case value columns (mRes1..mRes23) of a results table.</summary>
         public const int ResultColumnCount = 23;
 
+        /// <summary>The name of the file the calculation was first saved to, kept in its options row through saves under other names.</summary>
+        public string OriginalFileName
+        {
+            get { return Options.Count == 0 || Options[0].IsmOriginalFileNameNull() ? null : Options[0].mOriginalFileName; }
+            set
+            {
+                if (Options.Count == 0)
+                    Options.AddOptionsRow(Options.NewOptionsRow());
+                Options[0].mOriginalFileName = value;
+            }
+        }
+
         /// <summary>
         /// The value column (1..23) of a load case: the number of an enum member (CSRHLoadCaseEnum and the load-case enums
         /// numbered the same way), an int, or a load-case symbol such as "HSM-1", "BSR 2P" or "Static" (the CSR-H name). 0 when

@@ -7,13 +7,14 @@ using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.R3DB;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Converters;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 using Vector = GALDALOR.Nauticus.Hull.Basis.Trigonometry.Vector;
+using MEnumLevel1 = GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 {
@@ -115,7 +116,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             {
                 // Transverse deck trunk bulkheads are left out, since this list is only for
                 // longitudinal members.
-                if (positionCode == MEnumLevel1.Bulkhead_DeckTrunk_Transv)
+                if (positionCode == MEnumLevel1.TRANSVBHD)
                     continue;
                 ListDesignLoadSetPSM designLoadSets = ruleCalc.GetDesignLoadSetsPSM(positionCode, OrientationPSM.Longitudinal, isStandbyOrOsv, false);
                 foreach (DesignLoadSetPSM load in designLoadSets)
@@ -423,16 +424,16 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
                 double swbmAtStart = 0;
                 double swbmAtEnd = 0;
-                if (designLoadSet.StillWaterBendingMoment == CSRHSagHogEnum.Sag)
+                if (designLoadSet.StillWaterBendingMoment == CSRHSagHogEnum.Sagging)
                 {
                     // Positions are stored in mm and the bending moment lookup expects metres.
-                    swbmAtStart = loadingCondition.GetStillWaterBendingMomentSA(designLoadSet.LoadScenario, CSRHSagHogEnum.Sag, row.mX1 / 1000.0);
-                    swbmAtEnd = loadingCondition.GetStillWaterBendingMomentSA(designLoadSet.LoadScenario, CSRHSagHogEnum.Sag, row.mX2 / 1000.0);
+                    swbmAtStart = loadingCondition.GetStillWaterBendingMomentSA(designLoadSet.LoadScenario, CSRHSagHogEnum.Sagging, row.mX1 / 1000.0);
+                    swbmAtEnd = loadingCondition.GetStillWaterBendingMomentSA(designLoadSet.LoadScenario, CSRHSagHogEnum.Sagging, row.mX2 / 1000.0);
                 }
                 else
                 {
-                    swbmAtStart = loadingCondition.GetStillWaterBendingMomentSA(designLoadSet.LoadScenario, CSRHSagHogEnum.Hog, row.mX1 / 1000.0);
-                    swbmAtEnd = loadingCondition.GetStillWaterBendingMomentSA(designLoadSet.LoadScenario, CSRHSagHogEnum.Hog, row.mX2 / 1000.0);
+                    swbmAtStart = loadingCondition.GetStillWaterBendingMomentSA(designLoadSet.LoadScenario, CSRHSagHogEnum.Hogging, row.mX1 / 1000.0);
+                    swbmAtEnd = loadingCondition.GetStillWaterBendingMomentSA(designLoadSet.LoadScenario, CSRHSagHogEnum.Hogging, row.mX2 / 1000.0);
                 }
                 bool comp12Parallel = compData1 != null && compData2 != null && compData1.C_OID == compData2.C_OID;
 
@@ -445,18 +446,18 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     {
                         switch (designLoadSet.PressureTypeP1)
                         {
-                            case ApplicablePressureEnum.SuperstructureSidePressure:
+                            case ApplicablePressureEnum.P_SI:
                                 pressureOutSideP1 = ruleCalc.CalculateSuperstructureSidePressureForLoadingCondition(shipHm, loadingCondition, row.mXPos1, row.mZ1_1);
                                 pressureOutSideP2 = ruleCalc.CalculateSuperstructureSidePressureForLoadingCondition(shipHm, loadingCondition, row.mXPos2, row.mZ2_1);
                                 break;
-                            case ApplicablePressureEnum.ExternalPressureSide:
-                            case ApplicablePressureEnum.ExternalPressureTopAndSide:
+                            case ApplicablePressureEnum.P_ex:
+                            case ApplicablePressureEnum.P_D:
                                 pressureOutSideP1 = ruleCalc.CalculateExternalPressureForLoadCase(shipHm, crossSectionInfo1, loadingCondition, loadCase, designLoadSet.LoadScenario,
                                     row.mXPos1, row.mY1_1, row.mZ1_1, (MEnumLevel1)row.mPositionLev1, row.mYDeckCorner1, row.mZDeckCorner1, partialShipStructuralAnalysis);
                                 pressureOutSideP2 = ruleCalc.CalculateExternalPressureForLoadCase(shipHm, crossSectionInfo2, loadingCondition, loadCase, designLoadSet.LoadScenario,
                                     row.mXPos2, row.mY2_1, row.mZ2_1, (MEnumLevel1)row.mPositionLev1, row.mYDeckCorner2, row.mZDeckCorner2, partialShipStructuralAnalysis);
                                 break;
-                            case ApplicablePressureEnum.InternalOilPressureSide:
+                            case ApplicablePressureEnum.P_in:
                                 {
                                     // Internal pressure is skipped when both sides are the same
                                     // compartment, so equal pressures on both sides are not
@@ -472,7 +473,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                                     }
                                 }
                                 break;
-                            case ApplicablePressureEnum.Deckload:
+                            case ApplicablePressureEnum.P_dl:
                                 {
                                     double actualDeckLoad;
                                     if (row.IsmDistributedDeckLoadNull())
@@ -489,7 +490,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                                         row.mXPos2, row.mY2_1, row.mZ2_1, (MEnumLevel1)row.mPositionLev1, actualDeckLoad, row.mUseEnvelopeAccForDeckLoads, isComp1_2ExternalNULLABLE);
                                 }
                                 break;
-                            case ApplicablePressureEnum.InternalOilPressureSidePlusDeckLoad:
+                            case ApplicablePressureEnum.P_in_P_dl:
                                 {
                                     if ((compLoad1 != null) && !comp12Parallel)
                                     {
@@ -530,18 +531,18 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     {
                         switch (designLoadSet.PressureTypeP2)
                         {
-                            case ApplicablePressureEnum.SuperstructureSidePressure:
+                            case ApplicablePressureEnum.P_SI:
                                 loadPP2Sig1 = ruleCalc.CalculateSuperstructureSidePressureForLoadingCondition(shipHm, loadingCondition, row.mXPos1, row.mZ1_2);
                                 loadPP2Sig2 = ruleCalc.CalculateSuperstructureSidePressureForLoadingCondition(shipHm, loadingCondition, row.mXPos2, row.mZ2_2);
                                 break;
-                            case ApplicablePressureEnum.ExternalPressureSide:
-                            case ApplicablePressureEnum.ExternalPressureTopAndSide:
+                            case ApplicablePressureEnum.P_ex:
+                            case ApplicablePressureEnum.P_D:
                                 loadPP2Sig1 = ruleCalc.CalculateExternalPressureForLoadCase(shipHm, crossSectionInfo1, loadingCondition, loadCase, designLoadSet.LoadScenario,
                                     row.mXPos1, row.mY1_2, row.mZ1_2, (MEnumLevel1)row.mPositionLev1, row.mYDeckCorner1, row.mZDeckCorner1, partialShipStructuralAnalysis);
                                 loadPP2Sig2 = ruleCalc.CalculateExternalPressureForLoadCase(shipHm, crossSectionInfo2, loadingCondition, loadCase, designLoadSet.LoadScenario,
                                     row.mXPos2, row.mY2_2, row.mZ2_2, (MEnumLevel1)row.mPositionLev1, row.mYDeckCorner2, row.mZDeckCorner2, partialShipStructuralAnalysis);
                                 break;
-                            case ApplicablePressureEnum.InternalOilPressureSide:
+                            case ApplicablePressureEnum.P_in:
                                 {
                                     if ((compLoad2 != null) && !comp12Parallel)
                                     {
@@ -554,7 +555,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                                     }
                                 }
                                 break;
-                            case ApplicablePressureEnum.Deckload:
+                            case ApplicablePressureEnum.P_dl:
                                 {
                                     double actualDeckLoad;
                                     if (row.IsmDistributedDeckLoadNull())
@@ -571,7 +572,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                                         row.mXPos2, row.mY2_2, row.mZ2_2, (MEnumLevel1)row.mPositionLev1, actualDeckLoad, row.mUseEnvelopeAccForDeckLoads, isComp1_2ExternalNULLABLE);
                                 }
                                 break;
-                            case ApplicablePressureEnum.InternalOilPressureSidePlusDeckLoad:
+                            case ApplicablePressureEnum.P_in_P_dl:
                                 {
                                     if ((compLoad2 != null) && !comp12Parallel)
                                     {
@@ -611,13 +612,13 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     {
                         switch (designLoadSet.DeltaPCalculation)
                         {
-                            case DeltaPCalculationEnum.Assigned:
+                            case DeltaPCalculationEnum.P1minusP2:
                                 loadPDeltaSig1 = pressureOutSideP1 - loadPP2Sig1;
                                 loadPDeltaSig2 = pressureOutSideP2 - loadPP2Sig2;
                                 break;
                             // Independent sets keep only the larger side: P1 is positive and P2 is
                             // negative. Example: P1 40 and P2 55 give −55.
-                            case DeltaPCalculationEnum.Independentofeachother:
+                            case DeltaPCalculationEnum.MaxP1P2:
                                 if (pressureOutSideP1 > loadPP2Sig1)
                                 {
                                     loadPDeltaSig1 = pressureOutSideP1;
@@ -683,7 +684,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     double fu = 0.0;
                     if (designLoadSet.UnitDeckLoadApplicable && !row.IsmConcentratedDeckLoadNull())
                     {
-                        if (row.mPosConcentratedDeckLoad == (int)BeamEnd.Beam_start)
+                        if (row.mPosConcentratedDeckLoad == (int)BeamEnd.Start)
                         {
                             fu = ruleCalc.CalculateConcentratedLoadForLoadCase(shipHm,
                                 loadingCondition, loadCase, designLoadSet.LoadScenario,
@@ -2742,8 +2743,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 MEnumLevel1 currentPosition = GetPositionCode(beam, position);
                 Vector p1p2VecPort = GetP1P2VectorPort(currentPosition);
 
-                beam.GetLoadPointsNode1(p1p2VecPort, ref y1, ref z1, ref y2, ref z2, ref y3, ref z3);
-                beam.GetLoadPointsNode2(p1p2VecPort, ref y4, ref z4, ref y5, ref z5, ref y6, ref z6);
+                beam.GetLoadPointsNode1(p1p2VecPort, out y1, out z1, out y2, out z2, out y3, out z3);
+                beam.GetLoadPointsNode2(p1p2VecPort, out y4, out z4, out y5, out z5, out y6, out z6);
 
                 PressCalcDS.GrillagePSMRow newRow = dataSet.GrillagePSM.NewGrillagePSMRow();
                 newRow.mBeamId = beam.Name;
@@ -2773,7 +2774,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 // the beam middle gives positive standard span and spacing.
                 newRow.mBucklingPanelLength = 2400.0;
                 newRow.mBucklingPanelBreadth = 600.0;
-                MCrossSection mcrossSection = shipHm.CrossSectionComponent.GetCSAtPos((newRow.mX1 + newRow.mX2) / 2, ref compOIDDummy);
+                MCrossSection mcrossSection = shipHm.CrossSectionComponent.GetCSAtPos((newRow.mX1 + newRow.mX2) / 2, out compOIDDummy);
                 if (mcrossSection != null)
                 {
                     if (mcrossSection.StdLongSpan > 0.0)
@@ -2797,7 +2798,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     newRow.mOrientationPSM = (short)OrientationPSM.Transverse;
                 }
 
-                newRow.mPosConcentratedDeckLoad = (int)BeamEnd.Beam_start;
+                newRow.mPosConcentratedDeckLoad = (int)BeamEnd.Start;
 
                 Vector p1Sidepoint = beam.GetPointInCompartmentP1Side(p1p2VecPort);
                 string comp1OID = GetCompartmentAtPosition(p1Sidepoint, shipHm, null);
@@ -2937,10 +2938,10 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             List<R3DBBeam> beams)
         {
             // Static deck loads are read only for deck, side shell and default position imports.
-            if ((position != MEnumLevel1.Deck_Exposed)
-                && (position != MEnumLevel1.Deck_Strength)
-                && position != MEnumLevel1.Side_Shell
-                && position != MEnumLevel1.DEFAULT_VALUE)
+            if ((position != MEnumLevel1.WEATHERDECK)
+                && (position != MEnumLevel1.INNERDECK)
+                && position != MEnumLevel1.GBOTTOM
+                && position != MEnumLevel1.Undefined)
                 return;
 
             if (dataSet == null)
@@ -2974,11 +2975,11 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                                     psmRows[0].mConcentratedDeckLoad = (Math.Round(jload.EquivalentMass, 2, MidpointRounding.AwayFromZero));
                                     if (beam0.IsNode1(joint.Position))
                                     {
-                                        psmRows[0].mPosConcentratedDeckLoad = (int)BeamEnd.Beam_start;
+                                        psmRows[0].mPosConcentratedDeckLoad = (int)BeamEnd.Start;
                                     }
                                     else
                                     {
-                                        psmRows[0].mPosConcentratedDeckLoad = (int)BeamEnd.Beam_end;
+                                        psmRows[0].mPosConcentratedDeckLoad = (int)BeamEnd.End;
                                     }
                                 }
                             }
@@ -3140,9 +3141,9 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             {
                 string designLoadset = row["mDesignLoadSet"].ToString();
                 string loadCase = row["mLoadCase"].ToString();
-                // Load case labels not found in loadCaseList fall back to Ballast_S, which also
+                // Load case labels not found in loadCaseList fall back to the static load case, which also
                 // selects the acceptance criteria below.
-                CSRHLoadCaseEnum loadCaseEnum = CSRHLoadCaseEnum.Ballast_S;
+                CSRHLoadCaseEnum loadCaseEnum = CSRHLoadCaseEnum.Static;
                 foreach (KeyValuePair<CSRHLoadCaseEnum, String> pair in loadCaseList)
                 {
                     if (pair.Value == loadCase)
@@ -3156,7 +3157,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 // GetDesignLoadSetAndLoadCase parses from response cases.
                 string loadCaseId = designLoadset + ", " + loadCase;
                 R3DBLoadCase lc = beamModel.AddLoadCase(loadCaseId, true);
-                if (loadCaseEnum == CSRHLoadCaseEnum.Ballast_S)
+                if (loadCaseEnum == CSRHLoadCaseEnum.Static)
                 {
                     if(designLoadset.Contains("FD-1") || designLoadset.Contains("TK-2") || designLoadset.Contains("WB-3"))
                     {
@@ -3251,7 +3252,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
             int concDeckLoadPos = row.mPosConcentratedDeckLoad;
             Vector point1 = beam.Node1;
-            if (concDeckLoadPos == (int)BeamEnd.Beam_end)
+            if (concDeckLoadPos == (int)BeamEnd.End)
             {
                 point1 = beam.Node2;
             }
@@ -3359,19 +3360,19 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             Vector p1p2VecPort = new Vector(0.0, 0.0, 0.0);
             switch (position)
             {
-                case MEnumLevel1.Side_Shell:
+                case MEnumLevel1.GBOTTOM:
                     p1p2VecPort.y = 1.0;
                     p1p2VecPort.z = -1.0;
                     break;
-                case MEnumLevel1.Longl_Bulkhead_On_Deck:
-                case MEnumLevel1.Superstructure_Side_Ext:
+                case MEnumLevel1.LONGBHD:
+                case MEnumLevel1.SUPER_SIDE:
                     p1p2VecPort.y = 1.0;
                     break;
-                case MEnumLevel1.Deck_Exposed:
-                case MEnumLevel1.Deck_Strength:
+                case MEnumLevel1.WEATHERDECK:
+                case MEnumLevel1.INNERDECK:
                     p1p2VecPort.z = 1.0;
                     break;
-                case MEnumLevel1.Bulkhead_DeckTrunk_Transv:
+                case MEnumLevel1.TRANSVBHD:
                     p1p2VecPort.x = 1.0;
                     break;
             }
@@ -3521,7 +3522,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     // Side shell beams accept neighbouring beams up to 2.5 m out of plane; other
                     // positions use 0.5 m.
                     double lateralMargin = 0.5;
-                    if (row.mPositionLev1 == (short)MEnumLevel1.Side_Shell)
+                    if (row.mPositionLev1 == (short)MEnumLevel1.GBOTTOM)
                     {
                         lateralMargin = 2.5;
                     }
@@ -3733,7 +3734,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     row = rows[0] as PressCalcDS.GrillagePSMRow;
 
                     double lateralMargin = 0.5;
-                    if (row.mPositionLev1 == (short)MEnumLevel1.Side_Shell)
+                    if (row.mPositionLev1 == (short)MEnumLevel1.GBOTTOM)
                     {
                         lateralMargin = 2.5;
                     }
@@ -3921,14 +3922,14 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             if (beam == null)
                 return;
 
-            MEnumLevel1 positionLev1 = MEnumLevel1.Side_Shell;
+            MEnumLevel1 positionLev1 = MEnumLevel1.GBOTTOM;
             if (!row.IsmPositionLev1Null())
             {
                 positionLev1 = (MEnumLevel1)row.mPositionLev1;
             }
             Vector p1p2VecPort = GetP1P2VectorPort(positionLev1);
 
-            CSRCompartmentTypeEnum comp1Type = CSRCompartmentTypeEnum.OtherSpace;
+            CSRCompartmentTypeEnum comp1Type = CSRCompartmentTypeEnum.Other;
             if (!row.IsmComp1OIDNull())
             {
                 DNVRV5CompartmentData comp = shipHM.Compartments.GetDNVRV5CompartmentDataFromOID(row.mComp1OID);
@@ -3937,11 +3938,11 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             }
             // When the position has no second compartment, the P2 side is treated as a ballast
             // tank for the corrosion addition.
-            CSRCompartmentTypeEnum comp2Type = CSRCompartmentTypeEnum.Watertank_Ballast;
+            CSRCompartmentTypeEnum comp2Type = CSRCompartmentTypeEnum.BallastWaterTank;
             IsComp2ApplicableConverter cnvt = new IsComp2ApplicableConverter();
             if ((bool)cnvt.Convert((int)positionLev1, null, null, null))
             {
-                comp2Type = CSRCompartmentTypeEnum.OtherSpace;
+                comp2Type = CSRCompartmentTypeEnum.Other;
                 if (!row.IsmComp2OIDNull())
                 {
                     DNVRV5CompartmentData comp = shipHM.Compartments.GetDNVRV5CompartmentDataFromOID(row.mComp2OID);
@@ -3958,7 +3959,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     comp3Type = comp.Type;
             }
             double corrAddPlate1 = this.ruleCalc.CalculateCorrosionAdditionPlate(shipHM, comp2Type,
-                (positionLev1 == MEnumLevel1.Side_Shell), (positionLev1 == MEnumLevel1.Deck_Strength));
+                (positionLev1 == MEnumLevel1.GBOTTOM), (positionLev1 == MEnumLevel1.INNERDECK));
             double corrAddPlate3 = this.ruleCalc.CalculateCorrosionAdditionPlate(shipHM, comp3Type,
                 false, false);
 
@@ -4359,7 +4360,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         {
             bool retVal = false;
             designLoadSet = "";
-            loadCase = CSRHLoadCaseEnum.Ballast_S;
+            loadCase = CSRHLoadCaseEnum.Static;
             if (String.IsNullOrEmpty(resultCase))
             {
                 return false;
@@ -4386,13 +4387,13 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         private static List<R3DBBeam> GetBeamsForLoad(R3DBModel beamModel)
         {
             List<R3DBBeam> retList = new List<R3DBBeam>();
-            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.Side_Shell));
-            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.Longl_Bulkhead_On_Deck));
-            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.Bulkhead_DeckTrunk_Transv));
-            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.Deck_Exposed));
-            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.Deck_Strength));
-            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.Superstructure_Side_Ext));
-            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.DEFAULT_VALUE));
+            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.GBOTTOM));
+            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.LONGBHD));
+            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.TRANSVBHD));
+            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.WEATHERDECK));
+            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.INNERDECK));
+            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.SUPER_SIDE));
+            retList.AddRange(beamModel.GetBeams((int)MEnumLevel1.Undefined));
             AddBeamsIfNotYetAdded(ref retList, beamModel.GetBeams("ForLoad"));
             AddBeamsIfNotYetAdded(ref retList, beamModel.GetBeams("ForLoad_ExternalShell"));
             AddBeamsIfNotYetAdded(ref retList, beamModel.GetBeams("ForLoad_LBhd"));
@@ -4422,7 +4423,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             MEnumLevel1 positionCode = defaultCode;
             // A beam's own position code, or its description tag, decides the position only for
             // default imports; an explicit import position applies to every beam.
-            if (defaultCode == MEnumLevel1.DEFAULT_VALUE)
+            if (defaultCode == MEnumLevel1.Undefined)
             {
                 if (beam.PositionCode > 0)
                 {
@@ -4436,22 +4437,22 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                             positionCode = defaultCode;
                             break;
                         case "ForLoad_ExternalShell":
-                            positionCode = MEnumLevel1.Side_Shell;
+                            positionCode = MEnumLevel1.GBOTTOM;
                             break;
                         case "ForLoad_LBhd":
-                            positionCode = MEnumLevel1.Longl_Bulkhead_On_Deck;
+                            positionCode = MEnumLevel1.LONGBHD;
                             break;
                         case "ForLoad_TBhd":
-                            positionCode = MEnumLevel1.Bulkhead_DeckTrunk_Transv;
+                            positionCode = MEnumLevel1.TRANSVBHD;
                             break;
                         case "ForLoad_ExtDeck":
-                            positionCode = MEnumLevel1.Deck_Exposed;
+                            positionCode = MEnumLevel1.WEATHERDECK;
                             break;
                         case "ForLoad_IntDeck":
-                            positionCode = MEnumLevel1.Deck_Strength;
+                            positionCode = MEnumLevel1.INNERDECK;
                             break;
                         case "ForLoad_SuperstrSide":
-                            positionCode = MEnumLevel1.Superstructure_Side_Ext;
+                            positionCode = MEnumLevel1.SUPER_SIDE;
                             break;
                     }
                 }

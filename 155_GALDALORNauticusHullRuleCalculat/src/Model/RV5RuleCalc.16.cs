@@ -10,20 +10,19 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
     {
         public static RuleInprocClient MakeRuleClient(int ruleEdition)
         {
-            // The cast fails if the provider returns a client that is not a OBBEBEXClient for this
-            // rule category and edition.
-            return ((OBBEBEXClient)new RuleCalculationsClientProvider().GetClient(RuleCategories.CSR_H, ruleEdition)).PrescriptiveClient;
+            // RV5 rules are the GALRETO category, whose client is an OBBEBEXClient.
+            return ((OBBEBEXClient)new RuleCalculationsClientProvider().GetClient(RuleCategories.GALRETO, ruleEdition)).PrescriptiveClient;
         }
 
 
         public static RuleInprocClient MakeRuleClientFatigue(int ruleEdition)
         {
-            return ((OBBEBEXClient)new RuleCalculationsClientProvider().GetClient(RuleCategories.CSR_H, ruleEdition)).FatigueClient;
+            return ((OBBEBEXClient)new RuleCalculationsClientProvider().GetClient(RuleCategories.GALRETO, ruleEdition)).FatigueClient;
         }
 
         public static RuleInprocClient MakeRuleClientPSM(int ruleEdition)
         {
-            return ((OBBEBEXClient)new RuleCalculationsClientProvider().GetClient(RuleCategories.CSR_H, ruleEdition)).PrescriptivePSMClient;
+            return ((OBBEBEXClient)new RuleCalculationsClientProvider().GetClient(RuleCategories.GALRETO, ruleEdition)).PrescriptivePSMClient;
         }
 
         private dynamic GetCrossSectionDimensions(Ship theShip, double zInnerBottom_CL)

@@ -9,8 +9,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
+using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 {
@@ -506,7 +506,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
             if (rowContainer != null)
             {
                 // The cell is looked up by column display index within the row's cells presenter.
-                DataGridCellsPresenter presenter = GetVisualChild<DataGridCellsPresenter>(rowContainer);
+                DataGridCellsPresenter presenter = Utils.FindVisualChild<DataGridCellsPresenter>(rowContainer);
 
                 // try to get the cell but it may possibly be virtualized
                 DataGridCell cell = (DataGridCell)presenter.ItemContainerGenerator.

@@ -1,5 +1,5 @@
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
+using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 using System;
 using System.ComponentModel;

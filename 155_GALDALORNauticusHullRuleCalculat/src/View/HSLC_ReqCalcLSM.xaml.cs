@@ -12,9 +12,9 @@ using System.Windows.Media;
 using System.Linq;
 using System.Xml.Linq;
 using log4net;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
+using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 {
@@ -1006,7 +1006,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 
             if (rowContainer != null)
             {
-                var presenter = GetVisualChild<DataGridCellsPresenter>(rowContainer);
+                var presenter = Utils.FindVisualChild<DataGridCellsPresenter>(rowContainer);
                 var cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(column);
                 if (cell == null)
                 {

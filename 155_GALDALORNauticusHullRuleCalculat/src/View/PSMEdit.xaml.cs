@@ -70,7 +70,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
                         this.ProfileNetFlangeWidthInMillimeter = pProfile.NetFlangeWidthInMilliMeter;
                         this.ProfileNetFlangeThicknessInMillimeter = pProfile.NetFlangeThicknessInMilliMeter;
                         this.ProfileNetWebThicknessInMillimeter = pProfile.NetWebThicknessInMilliMeter;
-                        if (pProfile.Category == ProfileCategory.Bulb)
+                        if (pProfile.Category == ProfileCategory.BulbsCategory)
                         {
                             this.ProfileIsBulb = true;
                             this.ProfileEquivBulbFlangeThickness = pProfile.ResultsFromCalculation.EquivFlangeThickInMillimeter;

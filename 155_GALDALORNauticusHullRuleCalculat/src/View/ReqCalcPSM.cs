@@ -10,9 +10,10 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using System.ComponentModel;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
+using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 using log4net;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 {
@@ -932,7 +933,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 
             if (rowContainer != null)
             {
-                DataGridCellsPresenter presenter = GetVisualChild<DataGridCellsPresenter>(rowContainer);
+                DataGridCellsPresenter presenter = Utils.FindVisualChild<DataGridCellsPresenter>(rowContainer);
 
                 // try to get the cell but it may possibly be virtualized
                 var cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(column);

@@ -15,7 +15,7 @@ using GALDALOR.Nauticus.Hull.RuleCalculator.View;
 using Microsoft.Win32;
 using GALDALOR.Nauticus.Hull.Basis;    
 using GALDALOR.Nauticus.Hull.RuleCalculator.Properties;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.LibraryData;
+using GALDALOR.Commons.Plugin.Commands;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
 {
@@ -1157,7 +1157,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
             RuleCalculator mainWindow = (parameter as RuleCalculator);
             object tab = mainWindow.tabControl.SelectedContent;
             IReportableViewModel vm = (tab as UserControl).DataContext as IReportableViewModel;
-            GALDALOR.Nauticus.Hull.Basis.WpfControls.DataGridWithPaste dataGrid = (tab as GALDALOR.Nauticus.Hull.RuleCalculator.View.IReportableView).ReportGrid;
+            GALDALOR.Nauticus.Commons.PresentationCore.UserControls.DataGridWithPaste dataGrid = (tab as GALDALOR.Nauticus.Hull.RuleCalculator.View.IReportableView).ReportGrid;
 
             vm.Report(dataGrid);
         }

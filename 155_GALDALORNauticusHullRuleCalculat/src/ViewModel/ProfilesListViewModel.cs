@@ -7,8 +7,8 @@ using System.Threading;
 using System.Windows;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel;
-using GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel.New3DBeamProfManInputViewModel;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
+using static GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel.New3DBeamProfManInputViewModel;
+using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 using GALDALOR.Nauticus.Hull.RuleCalculator.View;
 using log4net;
 

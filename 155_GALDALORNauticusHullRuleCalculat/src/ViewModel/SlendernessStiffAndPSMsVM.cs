@@ -8,7 +8,8 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
+using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Nauticus.Hull.Model;
 using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 using OBBEBEX.ShipRules.PanelCalcComponent;
@@ -90,7 +91,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
                 // not yet added to the table.
                 SlendernessStiffAndPSMRow row = e.Row as SlendernessStiffAndPSMRow;
                 if (row != null)
-                    CalcBase.ClearResults(row, _indexOfmInfoColumn);
+                    Model.CalcBase.ClearResults(row, _indexOfmInfoColumn);
             }
 
             try
@@ -280,10 +281,10 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
                             if (!row.IsmProfileNull())
                             {
                                 StiffenerTypeEnum type = PcUtils.GetStiffenerType((int)IdentificationData.Parse(row.mProfile).ProfileType);
-                                if (type == StiffenerTypeEnum.Angle
-                                    || type == StiffenerTypeEnum.Tee
-                                    || type == StiffenerTypeEnum.Angle1Flanged
-                                    || type == StiffenerTypeEnum.Tee1Flanged)
+                                if (type == StiffenerTypeEnum.RolledAngles
+                                    || type == StiffenerTypeEnum.TBar
+                                    || type == StiffenerTypeEnum.L2Profile
+                                    || type == StiffenerTypeEnum.L3Profile)
                                     return true;
                             }
                         }
@@ -673,7 +674,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
             }
             StiffenerTypeEnum type = PcUtils.GetStiffenerType(((int)stiffenerProfileIdentifictionData.ProfileType));
             // Only angles and tees, plain or 1-flanged, have a flange.
-            if (type == StiffenerTypeEnum.Angle || type == StiffenerTypeEnum.Tee || type == StiffenerTypeEnum.Angle1Flanged || type == StiffenerTypeEnum.Tee1Flanged)
+            if (type == StiffenerTypeEnum.RolledAngles || type == StiffenerTypeEnum.TBar || type == StiffenerTypeEnum.L2Profile || type == StiffenerTypeEnum.L3Profile)
             {
                 return true;
             }

@@ -8,7 +8,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
+using GALDALOR.Commons.Plugin.Commands;
 using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
@@ -79,7 +80,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
                 // the table.
                 TrippingBracketsRow row = e.Row as TrippingBracketsRow;
                 if (row != null)
-                    CalcBase.ClearResults(row, _indexOfmInfoColumn);
+                    Model.CalcBase.ClearResults(row, _indexOfmInfoColumn);
             }
         }
         #endregion // ctor

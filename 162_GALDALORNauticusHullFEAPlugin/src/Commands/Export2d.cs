@@ -19,10 +19,8 @@ using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Utility;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using Vector3D = OBBEBEX.One.Geometry.Vector3D;
-using ModelBase = GALDALOR.Commons.Plugin.Service.Model.ModelBase;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 {
@@ -352,7 +350,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                             genPan, numOfCurvePoints, new GridOptions
                             {
                                 CutType = EnumCutType.VStaggered,
-                                ContinuityCriterion = EnumContinuityType.CurveDirection,
+                                ContinuityCriterion = EnumContinuityType.C1,
                                 Mirror = false,
                                 PointGridType = EnumPointGridType.TableInput
                             },txtStream, AllIntersectedNodes);

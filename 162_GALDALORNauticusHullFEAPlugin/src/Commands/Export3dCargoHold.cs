@@ -4,20 +4,15 @@ using System.Linq;
 
 using OBBEBEX.Sigma.ApplicationCore;
 
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Geometries;
-using GALDALOR.Commons.SurfaceGeometry.Geometries.Surfaces;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Nauticus.Hull.CommonModels.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Model;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Profile;
 
 using InitializationScope = GALDALOR.Commons.Plugin.Service.Model.InitializationScope;
 

@@ -1,4 +1,3 @@
-using MelvenixGeometry;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +21,7 @@ using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Model;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using Panel = GALDALOR.Commons.StructuralModel.Model.Panel;
+using FeaHelpers = GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers;
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 {
     public class Export3dCsPart : ExportMain
@@ -337,8 +337,8 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                 pFwd.Add(new FeaPoint(_fwdModelExtInM, topPnt.Y, topPnt.Z));
                 pAft.Add(new FeaPoint(_aftModelExtInM, topPnt.Y, topPnt.Z));
             }
-            var curveAft = new FeaCurve(pAft, EnumFeaCurveType.Straight);
-            var curveFwd = new FeaCurve(pFwd, EnumFeaCurveType.Straight);
+            var curveAft = new FeaCurve(pAft, EnumFeaCurveType.TwoPointsLine);
+            var curveFwd = new FeaCurve(pFwd, EnumFeaCurveType.TwoPointsLine);
             // The forward curve is added before the aft curve, and later code reading VCurves sees
             // them in that order.
             GeoModel.MiddleHullForm.VCurves.Clear();
@@ -362,12 +362,12 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                     // becomes (10, -5, 3).
                     pnts.Add(new FeaPoint(pnt.X, -pnt.Y, pnt.Z));
                 }
-                FeaCurve mirrorCurve = new FeaCurve(pnts, EnumFeaCurveType.Straight);
+                FeaCurve mirrorCurve = new FeaCurve(pnts, EnumFeaCurveType.TwoPointsLine);
                 mirrorVCurves.Add(mirrorCurve);
             }
             FeaFace fface = new FeaFace(
                 FeaConstants.HullFormName + FeaConstants.MirrorNameAffix,
-                mirrorVCurves, true, EnumFeaFaceType.SideFace);
+                mirrorVCurves, true, EnumFeaFaceType.InterpolateCurveNet);
             GeoModel.MiddleHullForm_Mirrored = fface;
             GeoModel.MiddleHullFormFaces.Add(fface);
         }
@@ -519,7 +519,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                                 listEdge.Add(new FeaEdge(pstart, pstart2, EnumFeaCurveType.Undefined));
                                 listEdge.Add(new FeaEdge(pend, pend2, EnumFeaCurveType.Undefined));
                                 lst.Add(new FeaFace(fFace.JsName + "_st_" + i, listEdge, fFace.RefFaces,
-                                    EnumFeaFaceType.PlatingFace, false, fFace.IsWaterTight));
+                                    EnumFeaFaceType.CoverCurves, false, fFace.IsWaterTight, fFace.AllowCurveEdge));
                             }
 
                             // A face that was split is not added itself. Its strips replace it.
@@ -914,9 +914,9 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                     _notMappedPanels.Add(pnl);
                     continue;
                 }
-                // Faces of type None and faces already taken by earlier panels are not offered, so
+                // Faulty faces and faces already taken by earlier panels are not offered, so
                 // each face goes to one plate only.
-                var lstFeaFace = GeoModel.GlobalInnerFaces.Where(x => x.FeaFaceType != EnumFeaFaceType.None).Where(x => !countedFeaFaces.Contains(x)).ToList();
+                var lstFeaFace = GeoModel.GlobalInnerFaces.Where(x => x.FeaFaceType != EnumFeaFaceType.Faulty).Where(x => !countedFeaFaces.Contains(x)).ToList();
                 List<FeaPlate> feaPlates = GetFeaPlatesFromLongitudinalPanel(pnl,
                     lstFeaFace, countedStiffeners);
                 feaPlates.ForEach(x => countedFeaFaces.AddRange(x.FeaFaces));
@@ -952,7 +952,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             List<FeaCurve> bndryPlateSeams = new List<FeaCurve>();
             foreach (var plateSeam in panel.GetAllValidPlateSeams())
             {
-                FeaCurve curve = new FeaCurve(plateSeam.GetCurve()?.CreateCopy(), EnumFeaCurveType.Spline);
+                FeaCurve curve = new FeaCurve(plateSeam.GetCurve()?.CreateCopy(), EnumFeaCurveType.ShapePreservingCubicSpline);
                 bndryPlateSeams.Add(curve);
             }
 
@@ -1174,7 +1174,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                 curve.CurvePoints.Add(nCurvePntA);
                 curve.CurvePoints.Add(nCurvePntB);
                 curve.CreateCurveSegments();
-                lst.Add(new FeaCurve(curve, EnumFeaCurveType.Spline));
+                lst.Add(new FeaCurve(curve, EnumFeaCurveType.ShapePreservingCubicSpline));
             }
 
             return lst;
@@ -1204,7 +1204,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                     // reported.
                     if (isCounted)
                         continue;
-                    FeaCurve feaCurve = new FeaCurve(st.Path.GetCurve()?.CreateCopy(), EnumFeaCurveType.Spline);
+                    FeaCurve feaCurve = new FeaCurve(st.Path.GetCurve()?.CreateCopy(), EnumFeaCurveType.ShapePreservingCubicSpline);
                     string name = st.ScriptableName;
                     FeaSection sec = MapFeaSection(st);
                     FeaMaterial ma = MapFeaMaterial(st.MaterialId);
@@ -1230,7 +1230,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                 // are kept, plus all side shell faces.
                 if (!_isGlobalModel && !_feAnalysis.Extrude.IsExtrudingModeCrossSection)
                     lst = lst.Where(f =>
-                                                f.Faces.First().Surface.FunctionType == EnumSurfaceFunctionType.SideShell ||
+                                                f.Faces.First().Surface.FunctionType == EnumSurfaceFunctionType.SIDE ||
                        ((f.GetBoundingBox().MaxPoint.X > _aftModelExtInM - Tolerance.Snap) &&
                         (f.GetBoundingBox().MinPoint.X < _fwdModelExtInM + Tolerance.Snap))).ToList();
                 if (lst.Count > 0)
@@ -1294,7 +1294,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             // The sweep top is compared with the highest outer shell panel. Requires at least one
             // outer shell panel.
             double maxZ = curve.FeaPoints.Max(x => x.Z);
-            curve.SetFeaCurveType(EnumFeaCurveType.Straight);
+            curve.SetFeaCurveType(EnumFeaCurveType.TwoPointsLine);
             curve.ResetNameAndCode();
             curve.FeaPoints.ForEach(x =>
             {
@@ -1458,7 +1458,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             // The count is the number of plates minus the number of unmapped panels.
             WriteJsGeneral("// No. of panels successfully exported: " + (FeaPlates.Count - _notMappedPanels.Count));
             var nonExportableFeaFaces = GeoModel.OriginalFeaFaces
-                .Where(x => x.FeaFaceType == EnumFeaFaceType.None).ToList();
+                .Where(x => x.FeaFaceType == EnumFeaFaceType.Faulty).ToList();
             if (nonExportableFeaFaces.Count > 0)
             {
                 WriteJsGeneral("// Surface not able to be exported: " + nonExportableFeaFaces.Count);

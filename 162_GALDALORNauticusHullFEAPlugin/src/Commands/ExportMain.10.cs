@@ -1,37 +1,23 @@
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.PluginRoutine;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Commons.SurfaceGeometry.TLOBS;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
+using YZGrid = GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.YZGrid;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Model;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Infrastructure;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using GALDALOR.Nauticus.Hull.Model.Base;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin;
-using GALDALOR.Nauticus.Hull.HullGirderCalcPlugin.Model;
-using GALDALOR.Nauticus.Hull.Model.Transitions;
-using GALDALOR.Commons.SurfaceGeometry.TLOBS.TLOBSCreation;
 using GALDALOR.Nauticus.Hull.Basis;
-using OBBEBEX.One.SurfaceConcepts;
-using OBBEBEX.One.SurfaceGeometry;
-using StructuralModel = OBBEBEX.One.StructuralModelConcept;
-using OBBEBEX.One.StructuralModelConcept;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers.Cline;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers.Commands;
-using GALDALOR.ShipRules.Common.FEMCommands;
-using GALDALOR.Commons.SurfaceConcepts.SurfacesOperations;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 {
@@ -207,7 +193,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             GridOptions gridOption = new GridOptions()
             {
                 CutType = EnumCutType.zCut,
-                ContinuityCriterion = EnumContinuityType.CurvePointDirection,
+                ContinuityCriterion = EnumContinuityType.C1,
                 Mirror = false,
                 PointGridType = EnumPointGridType.QuadPointGrid
             };
@@ -320,7 +306,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                     }
                 }
 
-                return new FeaFace(FeaConstants.HullFormName, feaCurves, true, EnumFeaFaceType.Other);
+                return new FeaFace(FeaConstants.HullFormName, feaCurves, true, EnumFeaFaceType.InterpolateCurveNet);
             }
             catch (Exception ex)
             {

@@ -38,7 +38,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             {
                 // Every row becomes one spline through its points in order; rows are not checked
                 // for length.
-                FeaCurve curve = new FeaCurve(row.Select(x => new FeaPoint(x)).ToList(), EnumFeaCurveType.Spline);
+                FeaCurve curve = new FeaCurve(row.Select(x => new FeaPoint(x)).ToList(), EnumFeaCurveType.ShapePreservingCubicSpline);
                 curves.Add(curve);
             }
             return curves;
@@ -285,7 +285,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
         public StiffenerProfile GetProfileOfStiffener(Stiffener stiff)
         {
-            Libraries pl = GetPluginWorkspace().Children.OfType<Libraries>().FirstOrDefault();
+            Libraries.Plugin.Model.Libraries pl = GetPluginWorkspace().Children.OfType<Libraries.Plugin.Model.Libraries>().FirstOrDefault();
             if (pl == null) return null;
             // Only the first profile property entry of the stiffener is used; a stiffener with
             // none is treated as having no profile.

@@ -16,13 +16,6 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 {
     public partial class ExportMain
     {
-        protected FEAnalysis _feAnalysis;
-
-        public FeaGeometryModel GeoModel { get; set; }
-
-        protected bool _isGlobalModel;
-        protected bool _isLocalModel;
-
         private FeaStructureTypeEnum GetFeaFaceStructureTypeEnum(FeaFace face)
         {
             FeaStructureTypeEnum surfaceFucType = FeaStructureTypeEnum.stOther;
@@ -41,21 +34,21 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             // broader level-1 function type of the same surface.
             switch (surface.FunctionTypeLevel2)
             {
-                case EnumSurfaceFunctionTypeLevel2.Cross_Tie:
+                case EnumSurfaceFunctionTypeLevel2.CROSSTIE:
                     return FeaStructureTypeEnum.stCrossTie;
-                case EnumSurfaceFunctionTypeLevel2.Face_Plate_of_PSM:
+                case EnumSurfaceFunctionTypeLevel2.GIRDERFLG:
                     return FeaStructureTypeEnum.stFacePlateOfPSM;
-                case EnumSurfaceFunctionTypeLevel2.Floor:
+                case EnumSurfaceFunctionTypeLevel2.FLOOR:
                     return FeaStructureTypeEnum.stFloor;
-                case EnumSurfaceFunctionTypeLevel2.Longitudinal_girder:
+                case EnumSurfaceFunctionTypeLevel2.LGIRDER:
                     return FeaStructureTypeEnum.stLongitudinalGirder;
-                case EnumSurfaceFunctionTypeLevel2.Stringer:
+                case EnumSurfaceFunctionTypeLevel2.STRINGER:
                     return FeaStructureTypeEnum.stStringer;
-                case EnumSurfaceFunctionTypeLevel2.Transverse_girder:
+                case EnumSurfaceFunctionTypeLevel2.TGIRDER:
                     return FeaStructureTypeEnum.stTransverseGirder;
-                case EnumSurfaceFunctionTypeLevel2.Transverse_web_frame:
+                case EnumSurfaceFunctionTypeLevel2.TWEBFRAME:
                     return FeaStructureTypeEnum.stTransverseWebFrame;
-                case EnumSurfaceFunctionTypeLevel2.Vertical_girder:
+                case EnumSurfaceFunctionTypeLevel2.VGIRDER:
                     return FeaStructureTypeEnum.stVerticalGirder;
                 default:
                     break;
@@ -63,19 +56,19 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
             switch (surface.FunctionType)
             {
-                case EnumSurfaceFunctionType.Bilge:
+                case EnumSurfaceFunctionType.BILGE:
                     return FeaStructureTypeEnum.stBilge;
-                case EnumSurfaceFunctionType.Bottom:
+                case EnumSurfaceFunctionType.GBOTTOM:
                     return FeaStructureTypeEnum.stBottom;
-                case EnumSurfaceFunctionType.ForecastleDeck:
+                case EnumSurfaceFunctionType.FCLE_DECK:
                     return FeaStructureTypeEnum.stForecastleDeck;
-                case EnumSurfaceFunctionType.HatchEndCoaming:
+                case EnumSurfaceFunctionType.HENDCOAMING:
                     return FeaStructureTypeEnum.stHatchEndCoaming;
-                case EnumSurfaceFunctionType.HatchSideCoaming:
+                case EnumSurfaceFunctionType.HSIDECOAMING:
                     return FeaStructureTypeEnum.stHatchSideCoaming;
-                case EnumSurfaceFunctionType.HopperTankTop:
+                case EnumSurfaceFunctionType.HOPPERTANKTOP:
                     return FeaStructureTypeEnum.stHopperTankTop;
-                case EnumSurfaceFunctionType.InnerBottom:
+                case EnumSurfaceFunctionType.INNERBOTT:
                     return FeaStructureTypeEnum.stInnerBottom;
                 case EnumSurfaceFunctionType.InnerBottom2:
                 // All the extra inner-bottom variants collapse to one inner-deck type, unlike
@@ -85,37 +78,37 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                 case EnumSurfaceFunctionType.InnerBottomOuter:
                 case EnumSurfaceFunctionType.InnerBottomShoulder:
                     return FeaStructureTypeEnum.stInnerDeck;
-                case EnumSurfaceFunctionType.InnerSide:
+                case EnumSurfaceFunctionType.INNERSIDE:
                     return FeaStructureTypeEnum.stInnerSide;
-                case EnumSurfaceFunctionType.LongitudinalBulkhead:
+                case EnumSurfaceFunctionType.LONGBHD:
                     return FeaStructureTypeEnum.stLongitudinalBulkhead;
-                case EnumSurfaceFunctionType.LowerStoolLongitudinalBulkhead:
+                case EnumSurfaceFunctionType.LSTOOL_LBHD:
                     return FeaStructureTypeEnum.stLowerStoolLongitudinalBulkhead;
-                case EnumSurfaceFunctionType.LowerStoolTransverseBulkhead:
+                case EnumSurfaceFunctionType.LSTOOL_TBHD:
                     return FeaStructureTypeEnum.stLowerStoolTransverseBulkhead;
-                case EnumSurfaceFunctionType.PlatformEngineDeck:
+                case EnumSurfaceFunctionType.PLATFORM:
                     return FeaStructureTypeEnum.stPlatformEngineDeck;
-                case EnumSurfaceFunctionType.Side:
+                case EnumSurfaceFunctionType.SIDE:
                     return FeaStructureTypeEnum.stSide;
-                case EnumSurfaceFunctionType.StoolBottomLongitudinalBulkhead:
+                case EnumSurfaceFunctionType.USTOOLBOT_LBHD:
                     return FeaStructureTypeEnum.stStoolBottomLongitudinalBulkhead;
-                case EnumSurfaceFunctionType.StoolBottomTransverseBulkhead:
+                case EnumSurfaceFunctionType.USTOOLBOT_TBHD:
                     return FeaStructureTypeEnum.stStoolBottomTransverseBulkhead;
-                case EnumSurfaceFunctionType.StoolTopLongitudinalBulkhead:
+                case EnumSurfaceFunctionType.LSTOOLTOP_LBHD:
                     return FeaStructureTypeEnum.stStoolTopLongitudinalBulkhead;
-                case EnumSurfaceFunctionType.StoolTopTransverseBulkhead:
+                case EnumSurfaceFunctionType.LSTOOLTOP_TBHD:
                     return FeaStructureTypeEnum.stStoolTopTransverseBulkhead;
-                case EnumSurfaceFunctionType.StrengthDeck:
+                case EnumSurfaceFunctionType.STRDECK:
                     return FeaStructureTypeEnum.stStrengthDeck;
-                case EnumSurfaceFunctionType.TopsideTankBottom:
+                case EnumSurfaceFunctionType.TopSideTankBottom:
                     return FeaStructureTypeEnum.stTopSideTankBottom;
-                case EnumSurfaceFunctionType.TransverseBulkhead:
+                case EnumSurfaceFunctionType.TRANSVBHD:
                     return FeaStructureTypeEnum.stTransverseBulkhead;
-                case EnumSurfaceFunctionType.UpperStoolLongitudinalBulkhead:
+                case EnumSurfaceFunctionType.USTOOL_LBHD:
                     return FeaStructureTypeEnum.stUpperStoolLongitudinalBulkhead;
-                case EnumSurfaceFunctionType.UpperStoolTransverseBulkhead:
+                case EnumSurfaceFunctionType.USTOOL_TBHD:
                     return FeaStructureTypeEnum.stUpperStoolTransverseBulkhead;
-                case EnumSurfaceFunctionType.WeatherDeck:
+                case EnumSurfaceFunctionType.WEATHERDECK:
                     return FeaStructureTypeEnum.stWeatherDeck;
                 default:
                     break;
@@ -206,8 +199,8 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                 var functionType2 = functionTypesLevel2.First();
                 // Only the first level-2 type is checked; a girder or stringer there suppresses
                 // the wet surface even if its level-1 type is shell or deck.
-                if (functionType2 == EnumSurfaceFunctionTypeLevel2.Longitudinal_girder ||
-                    functionType2 == EnumSurfaceFunctionTypeLevel2.Stringer)
+                if (functionType2 == EnumSurfaceFunctionTypeLevel2.LGIRDER ||
+                    functionType2 == EnumSurfaceFunctionTypeLevel2.STRINGER)
                 {
                     // no wet areas for these
                     return;
@@ -239,16 +232,15 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             switch (funcType)
             {
                 // deck surfaces:
-                case EnumSurfaceFunctionType.StrengthDeck:
-                case EnumSurfaceFunctionType.WeatherDeck:
+                case EnumSurfaceFunctionType.STRDECK:
+                case EnumSurfaceFunctionType.WEATHERDECK:
                     wetSurfaceStr = FeaConstants.WetSurfacePropertyName_deck;
                     break;
-                case EnumSurfaceFunctionType.Unknown:
-                case EnumSurfaceFunctionType.Bottom:
-                case EnumSurfaceFunctionType.Bilge:
-                case EnumSurfaceFunctionType.Side:
-                case EnumSurfaceFunctionType.NotDefined:
-                case EnumSurfaceFunctionType.HatchSideCoaming:
+                case EnumSurfaceFunctionType.UNDEFINED:
+                case EnumSurfaceFunctionType.GBOTTOM:
+                case EnumSurfaceFunctionType.BILGE:
+                case EnumSurfaceFunctionType.SIDE:
+                case EnumSurfaceFunctionType.HSIDECOAMING:
                     wetSurfaceStr = FeaConstants.WetSurfacePropertyName_os;
                     break;
             }
@@ -262,7 +254,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             {
                 // Slots come from the first ShipData child of the workspace; with none, no shear
                 // connections are written at all.
-                ShipData shipData = ((CompositeConcept)GetPluginWorkspace()).Children.OfType<ShipData>().FirstOrDefault();
+                ShipData.Plugin.Model.ShipData shipData = ((CompositeConcept)GetPluginWorkspace()).Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
 
                 if (shipData == null)
                 {
@@ -481,15 +473,15 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             // listed falls back to midship.
             switch (_feAnalysis.GeneralSettings.CargoHoldRegion)
             {
-                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.Aftmost:
+                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.AftmostCargoHold:
                     return "hglaAftmost";
-                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.Aft:
+                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.AftRegion:
                     return "hglaAft";
-                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.Foremost:
+                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.ForemostCargoHold:
                     return "hglaForemost";
-                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.Forward:
+                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.ForwardRegion:
                     return "hglaForward";
-                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.Midship:
+                case Nauticus.Hull.CsisModel.Enums.CargoRegionEnum.MidshipCargoArea:
                     return "hglaMidship";
                 default:
                     return "hglaMidship";

@@ -135,10 +135,10 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             // shares the OBBEBEX net scantlings.
             switch(sd.ApplicableRules.RuleCategory)
             {
-                case RuleCategory.BC_OT:
+                case RuleCategory.CSR_H:
                     WriteJsGeneral("GenieRules.Meshing.scantlings = msNetCSR_BC_OT;");
                     break;
-                case RuleCategory.OBBEBEX:
+                case RuleCategory.DNVmax:
                     if (sd.ApplicableRules.IsEsp)
                     {
                         WriteJsGeneral("GenieRules.Meshing.scantlings = msNetOBBEBEX_ESP;");
@@ -242,7 +242,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
         /// </summary>
         /// <returns>The generated fe geometry model.</returns>
         protected FeaGeometryModel GetFeaModel(List<RefFace> refFaces, double aftLimit, double fwdLimit,
-            FeaFace midshipHullForm = null, List<Commons.SurfaceGeometry.Surface> hullformSurfaces = null,
+            FeaFace midshipHullForm = null, List<GALDALOR.Commons.SurfaceGeometry.Surface> hullformSurfaces = null,
             double minY = -1e9, double maxY = 1e9, double minZ = -1e9, double maxZ = 1e9)
         {
             try

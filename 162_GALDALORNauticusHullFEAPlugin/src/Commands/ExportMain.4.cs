@@ -132,7 +132,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                 if (!FeaModelHelper.IsCurveOverLappingFaceGroup(seamCurve, feaFaceGroup.Item2)) continue;
                 if (!plateFeaFaces.Any(x => x.BoundingBox.IsOverlappingOrTouching(seamCurve.BoundingBox, Tolerance.Snap))) continue;
 
-                var plateSeam = new FeaCurve(seamCurve, EnumFeaCurveType.PlateSeam);
+                var plateSeam = new FeaCurve(seamCurve, EnumFeaCurveType.ShapePreservingCubicSpline);
                 plateSeams.Add(plateSeam);
             }
 

@@ -9,15 +9,13 @@ using GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Collections;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using FeaGeoModelConstants=GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers.FeaGeoModelConstants;
 using System.Runtime.InteropServices;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Api;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Model.Node;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Utils;
+using GALDALOR.Commons.StructuralModel;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 {
@@ -47,11 +45,11 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             FeaCurve feaCurve;
             if (forceStraightLine)
             {
-                feaCurve = new FeaCurve(new FeaPoint(curve.CurvePoints.First()), new FeaPoint(curve.CurvePoints.Last()));
+                feaCurve = new FeaCurve(new FeaPoint(curve.CurvePoints.First()), new FeaPoint(curve.CurvePoints.Last()), EnumFeaCurveType.TwoPointsLine);
             }
             else
             {
-                feaCurve = new FeaCurve(curve);
+                feaCurve = new FeaCurve(curve, EnumFeaCurveType.ShapePreservingCubicSpline);
             }
 
             var name = s.ScriptableName;
@@ -350,8 +348,8 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                       Panel nhPanel = feaPlate.NhPanel;
                         if (!nhPanel.FunctionTypes.Contains(EnumSurfaceFunctionType.Face) &&
                             !nhPanel.FunctionTypes.Contains(EnumSurfaceFunctionType.BottomFlange) &&
-                            !nhPanel.FunctionTypes.Contains(EnumSurfaceFunctionType.Bottom) &&
-                            !nhPanel.FunctionTypes.Contains(EnumSurfaceFunctionType.Livingquarters) &&
+                            !nhPanel.FunctionTypes.Contains(EnumSurfaceFunctionType.GBOTTOM) &&
+                            !nhPanel.FunctionTypes.Contains(EnumSurfaceFunctionType.AccommodationSpaces) &&
                             Math.Abs(nhPanel.BendingEfficiency - 100) > Tolerance.Default)
                         {
                             excludedFeaFaces.AddRange(feaPlate.FeaFaces.Where(x => !excludedFeaFaces.Contains(x)));

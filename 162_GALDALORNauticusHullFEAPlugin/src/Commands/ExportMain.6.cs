@@ -8,33 +8,14 @@ using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Nauticus.Hull.Basis.Paths;
-using GALDALOR.Nauticus.Hull.FEAPlugin.DataManagers;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Model;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Structures;
 using GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology;
-using OBBEBEX.ShipRules.Common.Plugin.ShipRulesPluginCommon.Includes;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Interfaces;
 using System.Globalization;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Elements;
-using GALDALOR.Commons.StructuralModel.ComStModel.Model;
-using GALDALOR.Nauticus.Hull.CsisModel.StructureGroups;
-using GALDALOR.ShipRules.Common.Plugin.ShipRulesPluginCommon.PluginCommands;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.GirdersAndBulkheadsPlugin.Models.Dto;
-using GALDALOR.Commons.StructuralModel.ComStModel.PanelBuilder;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Nauticus.FrameTablePlugin.Models.Dto;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Features.Commands;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Features.Extensions;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Features;
-using FeaTopology_Beam = GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology.FeaTopology_Beam;
-using GALDALOR.Commons.SurfaceConcepts.GeneralPanel;
-using GALDALOR.ShipRules.Common.Plugin.ShipRulesPluginCommon.Models.RuleComponents;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 {
@@ -118,7 +99,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
         {
             //get deepest Z of inner bottom at fwd end for fore region
             string innerBtmZStr = GetInnerBtmZStr(feaModel.FwdEndBeamFeaFaces, feaModel.BowLimit);
-            if (this._feAnalysis.GeneralSettings.CargoHoldRegion == CsisModel.Enums.CargoRegionEnum.AR)
+            if (this._feAnalysis.GeneralSettings.CargoHoldRegion == CsisModel.Enums.CargoRegionEnum.AftRegion)
             {
                 //get deepest Z of inner bottom at aft end for aft region
                 innerBtmZStr = GetInnerBtmZStr(feaModel.AftEndBeamFeaFaces, feaModel.SternLimit);
@@ -169,7 +150,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
         private void WriteJsIntersectPointFromIbZStr(string innerBtmZStr, BoundaryConditionParameters bcPara)
         {
             string innerBtmXStr = this._fwdExtInmmStr;
-            if (this._feAnalysis.GeneralSettings.CargoHoldRegion == CsisModel.Enums.CargoRegionEnum.AR)
+            if (this._feAnalysis.GeneralSettings.CargoHoldRegion == CsisModel.Enums.CargoRegionEnum.AftRegion)
             {
                 innerBtmXStr = this._aftExtInmmStr;
             }
@@ -289,11 +270,11 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
             //Weather deck
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_WeatherDeck, EnumFeaSetGroupBy.None));
-            FeaSets.Last().FunctionTypes.Add(EnumSurfaceFunctionType.WeatherDeck);
+            FeaSets.Last().FunctionTypes.Add(EnumSurfaceFunctionType.WEATHERDECK);
 
             //InnerSide
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_InnerSide, EnumFeaSetGroupBy.None));
-            FeaSets.Last().FunctionTypes.Add(EnumSurfaceFunctionType.InnerSide);
+            FeaSets.Last().FunctionTypes.Add(EnumSurfaceFunctionType.INNERSIDE);
 
             //TopSideTank Bottom
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_TopSideTankBottom, EnumFeaSetGroupBy.None));
@@ -301,7 +282,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
             //HopperTank top
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_HopperTankTop, EnumFeaSetGroupBy.None));
-            FeaSets.Last().FunctionTypes.Add(EnumSurfaceFunctionType.HopperTankTop);
+            FeaSets.Last().FunctionTypes.Add(EnumSurfaceFunctionType.HOPPERTANKTOP);
 
             //InnerBottom
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_InnerBottom, EnumFeaSetGroupBy.None));
@@ -309,7 +290,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
             //LongitudinalGirders
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_LongitudinalGirders, EnumFeaSetGroupBy.None));
-            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.LONGL2);
+            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.LGIRDER);
 
             //LongitudinalBulkhead
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_LongitudinalBulkhead, EnumFeaSetGroupBy.None));
@@ -329,33 +310,33 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
             //Stringers
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_Stringers, EnumFeaSetGroupBy.None));
-            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.STRG);
+            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.STRINGER);
 
             //VerticalGirders
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_VerticalGirders, EnumFeaSetGroupBy.None));
-            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.VERTG);
+            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.VGIRDER);
 
             //TweenDeck
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_TweenDeck, EnumFeaSetGroupBy.Z));
-            FeaSets.Last().FunctionTypes.Add(EnumSurfaceFunctionType.TweenDeckPlating);
+            FeaSets.Last().FunctionTypes.Add(EnumSurfaceFunctionType.TWEENDECK);
 
             //InnerDeck
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_InnerDeck, EnumFeaSetGroupBy.None));
-            FeaSets.Last().FunctionTypes.Add(EnumSurfaceFunctionType.InnerDeck);
+            FeaSets.Last().FunctionTypes.Add(EnumSurfaceFunctionType.INNERDECK);
 
             //TransverseGirders
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_TransverseGirders, EnumFeaSetGroupBy.None));
-            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.TRVSL2);
+            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.TGIRDER);
 
             //TransverseWebFrame
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_TransverseWebFrame, EnumFeaSetGroupBy.WebFrame));
             FeaSets.Last().FunctionTypes.Add(EnumSurfaceFunctionType.TransverseVertical);
-            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.TRVSWEB);
-            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.TRVSWEB);
+            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.TWEBFRAME);
+            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.TWEBFRAME);
             FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.CROSSTIE);
             FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.FLOOR);
-            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.TRVSL2);
-            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.VERTG);
+            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.TGIRDER);
+            FeaSets.Last().FunctionTypesLevel2.Add(EnumSurfaceFunctionTypeLevel2.VGIRDER);
             
             //TransverseUpperStool
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_TransverseUpperStool, EnumFeaSetGroupBy.Stool_Trvs));
@@ -380,7 +361,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
             //HatchEndCoaming
             FeaSets.Add(new FeaSet(FeaConstants.FeaSetName_HatchEndCoaming, EnumFeaSetGroupBy.None));
-            FeaSets.Last().FunctionTypes.Add(EnumSurfaceFunctionType.HatchCoamingEnd);
+            FeaSets.Last().FunctionTypes.Add(EnumSurfaceFunctionType.HatchCoamingEnds);
             // Hatch end coamings are grouped by hold number except on container vessels, which
             // keep no grouping.
             if (!FeaModelHelper.IsContainerVessel())

@@ -5,99 +5,32 @@ using System.IO.Compression;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons;
-using GALDALOR.Commons.PluginContainer;
-using GALDALOR.Commons.PluginInterfaces;
-using GALDALOR.Commons.PluginService;
-using GALDALOR.Commons.PluginStorageService;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Commons.SurfaceGeometryPlugin.Services;
-using GALDALOR.Nauticus.Commons.CrossSectionGeometry.GeometryModel;
-using GALDALOR.Nauticus.Commons.MainWindowInterface;
 using GALDALOR.Nauticus.Commons.PresentationCore;
-using GALDALOR.Nauticus.CrossSectionPlugin.ViewModels;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CommonModels;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CsisCompWinControls;
-using GALDALOR.Nauticus.Hull.CsisLCWinControls;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.FEAPlugin.ExportModels.JsCustomModels;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Services;
 using GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels;
-using GALDALOR.Nauticus.Hull.FeaTopology;
-using GALDALOR.Nauticus.Libraries.Plugin.Services;
-using GALDALOR.Nauticus.PluginCockpitService;
-using GALDALOR.Nauticus.RuleCalculationsInprocService.Common;
-using GALDALOR.Nauticus.ShipDataPlugin.ViewModels.XmlImport;
-using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Services;
-using IACSRules;
 using Newtonsoft.Json;
-using Brix.Nauticus.Toolkit.GlobalGeometry;
-using Brix.Nauticus.Toolkit;
-using GALDALOR.Nauticus.GlobalGeometryAndRooms.Service.Impl;
-using GALDALOR.Nauticus.GlobalGeometryAndRooms.Service;
-using Brix.Nauticus.Toolkit.GlobalGeometry.GirderPosition;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
-using Brix.Nauticus.Services;
 using GALDALOR.Commons.StructuralModel;
 using DynamicGeometry;
-using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Services;
-using GALDALOR.Nauticus.Hull.FEAPlugin.ExportModels.MelvenixFragments;
-using GALDALOR.Nauticus.Hull.FEAPlugin.ExportModels.MelvenixFragments.IFaceFeature;
-using GALDALOR.Nauticus.Hull.FEAPlugin.SurfaceGeometry;
-using GALDALOR.Nauticus.PluginCockpitService.Services;
-using GALDALOR.Nauticus.TransverseBulkheadPlugin.Services;
-using System.Reflection.PortableExecutable;
 using System.Windows;
-using GALDALOR.Nauticus.Hull.HullGirderCalcInterface.ViewModels;
-using GALDALOR.ShipRules.HSR.FEMCommands;
-using GALDALOR.Common.PluginService;
-using GALDALOR.Nauticus.Hull.CommonModels.Service.ShellExpansions;
-using GALDALOR.Nauticus.Commons.DataFlowLibraryInterface;
 using System.Windows.Forms.VisualStyles;
 using System.Data;
 using System.Linq.Expressions;
-using GALDALOR.Nauticus.Hull.CsisModel.Unit;
 using System.Xaml;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Plugin.Services;
-using Brix.Nauticus.Toolkit.Units;
 using System.Windows.Forms;
-using GALDALOR.Nauticus.Hull.Model.FEAAnalysis;
-using GALDALOR.Nauticus.Cockpit.ViewModels.Fea.Process.Plate;
-using GALDALOR.Nauticus.FrameTable.Plugin.Services;
 using GALDALOR.Commons.SurfaceGeometry.Extensions;
-using static GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels.FeaAnalysisVM;
-using GALDALOR.Commons.StructuralModel.DataStructures;
 using System.Collections.Concurrent;
+using Math = System.Math;
 using GALDALOR.Nauticus.Libraries.Plugin.Model;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
-using GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels.Export;
-using OBBEBEX.One.Visitors;
-using DD = GALDALOR.Nauticus.Hull.FEAPlugin.Process.Cadfem;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Process.Cadfem;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Services.ExportServices;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Common;
-using GALDALOR.Nauticus.Commons.MsgConstLib;
-using GALDALOR.Nauticus.Libraries.Plugin.Model.MaterialsConfiguration;
-using GALDALOR.Nauticus.Libraries.Plugin.Model.MaterialConfiguration;
-using GALDALOR.ShipRules.Common.FEMCommands;
 using static System.Windows.Forms.MenuStrip;
-using SSIolyBhd = GALDALOR.Nauticus.Hull.FEAPlugin.ExportModels.MelvenixFragments.Bhd;
-using SSIolyBhd2 = GALDALOR.Nauticus.Hull.FEAPlugin.ExportModels.MelvenixFragments.Bhd2;
-using SSIolyPrimaryFrame = GALDALOR.Nauticus.Hull.FEAPlugin.ExportModels.MelvenixFragments.PrimaryFrame;
-using SSIolyShell = GALDALOR.Nauticus.Hull.FEAPlugin.ExportModels.MelvenixFragments.Shell;
-using SSIolyStiffenedFrame = GALDALOR.Nauticus.Hull.FEAPlugin.ExportModels.MelvenixFragments.StiffenedFrame;
-using SSIolyMergedPlate = GALDALOR.Nauticus.Hull.FEAPlugin.ExportModels.MelvenixFragments.MergedPlate;
-using SSIolyEquivalentBeam = GALDALOR.Nauticus.Hull.FEAPlugin.ExportModels.MelvenixFragments.EquivalentBeam;
-using Brix.Nauticus.Toolkit.StructuralModel;
-using GALDALOR.Nauticus.Libraries.Plugin.Interfaces;
-using System.Reflection.Metadata;
-using Brix.Nauticus.Toolkit.GlobalGeometry.SurfaceClass;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands {
     public partial class ExportMain {
@@ -134,7 +67,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands {
                         // width are kept out of both, so a face is not placed in the wrong one of
                         // the pair.
                         if ((feaSet.JsName == FeaConstants.FeaSetName_Hgla_Hgbe || feaSet.JsName == FeaConstants.FeaSetName_Hgla_Hgse) &&
-                            (functionTypeLv2 != GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionTypeLevel2.UNDEF && !feaSet.FunctionTypesLevel2.Contains(functionTypeLv2) ||
+                            (functionTypeLv2 != GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionTypeLevel2.UNDEFINED && !feaSet.FunctionTypesLevel2.Contains(functionTypeLv2) ||
                             functionType == GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionType.DiaphragmPlate && IsAtHatchWidthRegion(face.BoundingBox.GetCentre(), csisShip)))
                         {
                             /* Skipping Hgla, which are Hgse or Hgbe */
@@ -143,7 +76,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands {
                         // A face carrying any level-2 type is already claimed by a girder set and
                         // must not also appear in the transverse bulkhead set.
                         if (feaSet.JsName == FeaConstants.FeaSetName_TransverseBulkhead
-                            && functionTypeLv2 != GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionTypeLevel2.UNDEF)
+                            && functionTypeLv2 != GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionTypeLevel2.UNDEFINED)
                         {
                             /* Skipping Hgla, which are bulkheads */
                             continue;
@@ -152,7 +85,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands {
                         feaSet.FeaFaces.Add(face);
                     }
                     else if (feaSet.JsName == FeaConstants.FeaSetName_TransverseWebFrame
-                        && functionType == GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionType.UNDEF
+                        && functionType == GALDALOR.Commons.SurfaceGeometry.EnumSurfaceFunctionType.UNDEFINED
                         && !feaSet.FeaFaces.Contains(face))
                     {
                         // Faces with no function type join the web-frame set only when they are

@@ -14,7 +14,7 @@ using GALDALOR.Nauticus.Hull.FEAPlugin.Model;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Utils;
 using GALDALOR.ShipRules.Common;
 
@@ -125,11 +125,11 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             {
                 // Only compartments whose vessel area code is 1 and whose CSR type code is 2, 3 or
                 // 12 are returned as cargo holds. The list keeps the table's order.
-                if (comp.GetCSISCompartmentVesselArea() == 1)
+                if (CompartmentsDSF.GetCSISCompartmentVesselArea(comp) == 1)
                 {
-                    if (comp.GetCSISCompartmentCSRType() == 3
-                        || comp.GetCSISCompartmentCSRType() == 2
-                        || comp.GetCSISCompartmentCSRType() == 12)
+                    if (CompartmentsDSF.GetCSISCompartmentCSRType(comp) == 3
+                        || CompartmentsDSF.GetCSISCompartmentCSRType(comp) == 2
+                        || CompartmentsDSF.GetCSISCompartmentCSRType(comp) == 12)
                     {
                         cargoholdlist.Add(comp);
                     }
@@ -297,8 +297,8 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                 // When several holds span the point, the hold whose X midpoint is nearest is used.
                 comps = comps.OrderBy<CCompartment, double>(c => Math.Abs(c.GetCBoundingBoxRows().First().mBBoxMaxX / 2 + c.GetCBoundingBoxRows().First().mBBoxMinX / 2 - pt.X)).ToList();
                 CCompartment cargoHold = comps[0];
-                double hatchWidth = cargoHold.GetCSISCompartmentBreadthOfHatch();
-                double lowerStoolHeight = cargoHold.GetCSISCompartmentBoundingBoxHeight();
+                double hatchWidth = CompartmentsDSF.GetCSISCompartmentBreadthOfHatch(cargoHold);
+                double lowerStoolHeight = FEMCommands_Compartments.GetCSISCompartmentBoundingBoxHeight(cargoHold);
                 // The hatch region check uses |Y| against the hatch breadth directly, with no
                 // halving, and requires Z to be strictly above the compartment bounding box
                 // height.
@@ -329,8 +329,8 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                 EnumSurfaceFunctionType.VerticalFrameDoubleBottomIncSpaceAndCentreStiff,
                 EnumSurfaceFunctionType.VerticalFrameSideTankAndTopsideFwd,
                 EnumSurfaceFunctionType.AccessCutOut,
-                EnumSurfaceFunctionType.LongitudinalBulkhead,
-                EnumSurfaceFunctionType.LongitudinalGirder,
+                EnumSurfaceFunctionType.LONGBHD,
+                EnumSurfaceFunctionType.Girder,
                 EnumSurfaceFunctionType.HopperTankWeb,
                 EnumSurfaceFunctionType.Stringer,
                 EnumSurfaceFunctionType.Girder
@@ -369,7 +369,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             // the first reference face decides the type.
             if (face.RefFaces.Count == 0)
             {
-                return EnumSurfaceFunctionType.Unknown;
+                return EnumSurfaceFunctionType.UNDEFINED;
             }
             return face.RefFaces.First().Faces.First().Surface.FunctionType;
         }
@@ -378,7 +378,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
         {
             if (face.RefFaces.Count == 0)
             {
-                return EnumSurfaceFunctionTypeLevel2.Unknown;
+                return EnumSurfaceFunctionTypeLevel2.UNDEFINED;
             }
             return face.RefFaces.First().Faces.First().Surface.FunctionTypeLevel2;
         }

@@ -9,12 +9,12 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Model;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using Constants = GALDALOR.Commons.Plugin.Service.Model.Constants;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
+using YZGrid = GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.YZGrid;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
@@ -346,7 +346,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                     const string gridNameY = "Ygrid";
                     const string gridNameZ = "Zgrid";
 
-                    var gridYCalc = PrepareYZGridInfo(gridModelOriginal, gridInfo: "y", gridHalfBreadth);
+                    var gridYCalc = PrepareYZGridInfo(gridModelOriginal, axisName: "y", gridHalfBreadth);
                     var gridYRefList = gridYCalc.Item1;
                     var gridYValList = gridYCalc.Item2;
                     var gridYNameInfo = gridYCalc.Item3;
@@ -356,7 +356,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                     // script stream is still open.
                     Rename1DGridPoint(gridYNameInfo, _txtStream, gridNameY);
 
-                    var gridZCalc = PrepareYZGridInfo(gridModelOriginal, gridInfo: "z", gridHalfBreadth);
+                    var gridZCalc = PrepareYZGridInfo(gridModelOriginal, axisName: "z", gridHalfBreadth);
                     var gridZRefList = gridZCalc.Item1;
                     var gridZValList = gridZCalc.Item2;
 

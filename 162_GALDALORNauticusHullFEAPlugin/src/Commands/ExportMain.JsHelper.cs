@@ -4,7 +4,6 @@ using System.Linq;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.StructuralModel.Interfaces;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
@@ -226,7 +225,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
         private void WriteJsDivideStiffenerByWeatherDecks()
         {
-            var wdPlates = FeaPlates.Where(p => p.NhPanel.FunctionTypes.Contains(EnumSurfaceFunctionType.WeatherDeck))
+            var wdPlates = FeaPlates.Where(p => p.NhPanel.FunctionTypes.Contains(EnumSurfaceFunctionType.WEATHERDECK))
                 .ToList();
 
             // for generating less js commands, the vertical stiffeners are chosen.
@@ -277,7 +276,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             // straight chord between its ends.
             var fp1 = new FeaPoint(allCurvePoints.First());
             var fp2 = new FeaPoint(allCurvePoints.Last());
-            var fpCurve = new FeaCurve(fp1, fp2, EnumFeaCurveType.Straight);
+            var fpCurve = new FeaCurve(fp1, fp2, EnumFeaCurveType.TwoPointsLine);
 
 
 
@@ -287,7 +286,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             var allCurvePoints2 = stiff2.Path.GetCurve().CurvePoints;
             var snapFp1 = new FeaPoint(allCurvePoints2.First());
             var snapFp2 = new FeaPoint(allCurvePoints2.Last());
-            var snapFpCurve = new FeaCurve(snapFp1, snapFp2, EnumFeaCurveType.Straight);
+            var snapFpCurve = new FeaCurve(snapFp1, snapFp2, EnumFeaCurveType.TwoPointsLine);
 
             // The overlap result depends only on those two chords, not on any curvature between
             // the ends.

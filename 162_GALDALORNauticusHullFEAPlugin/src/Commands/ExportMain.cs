@@ -8,66 +8,32 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
     using System.Security.Cryptography;
     using System.Windows.Media;
     using OBBEBEX.One.Geometry;
-    using OBBEBEX.One.Literals;
     using OBBEBEX.Sigma.ApplicationCore;
     using OBBEBEX.Sigma.ModelCore;
-    using OBBEBEX.Sigma.ModelCore.Attributes;
-    using GALDALOR.Commons.CommonCompartment;
-    using GALDALOR.Commons.CommonCompartment.Enum;
-    using GALDALOR.Commons.CommonCompartment.Interfaces;
     using GALDALOR.Commons.ModelCore;
     using GALDALOR.Commons.Plugin.Interfaces;
     using GALDALOR.Commons.Plugin.Model;
     using GALDALOR.Commons.Plugin.Service;
-    using GALDALOR.Commons.Plugin.Service.Command;
     using GALDALOR.Commons.Plugin.Service.Model;
     using GALDALOR.Commons.RefGeometry;
     using GALDALOR.Commons.StructuralModel.Model;
     using GALDALOR.Commons.SurfaceConcepts;
     using GALDALOR.Commons.SurfaceGeometry;
     using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
-    using GALDALOR.Commons.SurfaceGeometry.Growing;
-    using GALDALOR.Commons.DataFlowLibrary.DependencyTracking;
     using GALDALOR.Commons.StructuralModelConcept;
-    using GALDALOR.Commons.StructuralModelService;
-    using GALDALOR.Commons.SurfaceGeometry.Slicing;
     using GALDALOR.Nauticus.FrameTable.Plugin.Model;
-    using GALDALOR.Nauticus.GirderCalculations;
-    using GALDALOR.Nauticus.Hull.CommonModels.DatabaseConnection;
     using GALDALOR.Nauticus.Hull.CsisModel;
     using GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology;
-    using GALDALOR.Nauticus.Hull.FEAPlugin.Geometry;
-    using GALDALOR.Nauticus.Hull.FEAPlugin.Geometry.ModelComponents;
     using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers;
-    using GALDALOR.Nauticus.Hull.FEAPlugin.Mapping;
     using GALDALOR.Nauticus.Hull.FEAPlugin.Model;
-    using GALDALOR.Nauticus.Hull.FEAPlugin.StructuralMode;
-    using GALDALOR.Nauticus.Hull.FEAPlugin.ViewModel;
     using GALDALOR.Nauticus.Hull.Model;
-    using GALDALOR.Nauticus.HullBasis.Plugin.Model;
-    using GALDALOR.Nauticus.LifespanCalc.Plugin.CalculatedData;
-    using GALDALOR.Nauticus.LifespanCalc.Plugin.Data;
-    using GALDALOR.Nauticus.LifespanCalc.Plugin.Model;
     using GALDALOR.Nauticus.ShipData.Plugin.Model;
-    using YZGrid = GALDALOR.Nauticus.Hull.FEAPlugin.Helpers.YZGrid;
-    using GALDALOR.Nauticus.Hull.CsisModel.LongitudinalPlate;
-    using GALDALOR.Nauticus.Hull.FEAPlugin.StructuralMode.MaterialMap;
+    using YZGrid = GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.YZGrid;
     using System.Drawing;
-    using GALDALOR.Nauticus.Hull.CsisModel.Server;
-    using GALDALOR.Nauticus.Hull.FEAPlugin.StructuralMode.XMLWriter;
     using System.Windows.Media.Media3D;
     using System.Windows.Forms;
-    using GALDALOR.Nauticus.Hull.Model.Basic;
     using Point = OBBEBEX.One.Geometry.Point3D;
-    using GALDALOR.Nauticus.Hull.FEAPlugin.Commands.FEM;
-    using GALDALOR.Nauticus.Hull.CsisModel.Responses;
     using System.Windows.Threading;
-    using GALDALOR.Commons.StructuralModel.Query;
-    using GALDALOR.Nauticus.Hull.FEAPlugin.Commands.FEM.Genie;
-    using GALDALOR.Nauticus.RuleCalculations.Inproc.Service.Model.Outputs;
-    using GALDALOR.Nauticus.RuleCalculations.Inproc.Service.Model.Inputs;
-    using GALDALOR.Nauticus.Hull.FEAPlugin.Model.Components;
-    using GALDALOR.Nauticus.Hull.FEAPlugin.Commands.FEMManager.CalfemSupport;
 
     public partial class ExportMain
     {
@@ -201,7 +167,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
             List<Surface> surfaces = workspaceStructurePart.Surfaces.Select(x => x.Surface).ToList();
 
-            var outerShellSurfaceCount = surfaces.Where(x => x.FunctionType == EnumSurfaceFunctionType.Shell).Count();
+            var outerShellSurfaceCount = surfaces.Where(x => x.FunctionType == EnumSurfaceFunctionType.OUTERSHELL).Count();
 
             // A missing outer shell is fatal only for a global model. Other model types only get a
             // warning and continue.
@@ -546,7 +512,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                 throw (new NullReferenceException("Ship Data not found in Workspace"));
             }
 
-            var frConcept = ws.Children.OfType<FrameTable>().FirstOrDefault();
+            var frConcept = ws.Children.OfType<GALDALOR.Nauticus.FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
             if (frConcept == null)
             {
                 throw (new NullReferenceException("Frame Table not found in Workspace"));
@@ -605,7 +571,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             // The dummy material and the 0 mm and 10 mm thicknesses are created together inside
             // one try/catch block in the script. They are also kept in the lists so that later
             // code can refer to them by name.
-            var dummyMaterial = new FeaMaterial(FeaConstants.DummyMaterialName_NS, 355, 0);
+            var dummyMaterial = new FeaMaterial(FeaConstants.DummyMaterialName_NS, 355, 0, -1, false);
             var dummyZeroThickness = new FeaThickness(0, FeaConstants.DummyZeroThicknessName);
             var dummy10mmThickness = new FeaThickness(10, FeaConstants.Dummy10mmThicknessName);
             WriteJsGeneral("// Dummy material and thickness properties");

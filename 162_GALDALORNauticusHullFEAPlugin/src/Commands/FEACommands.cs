@@ -9,39 +9,22 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using OBBEBEX.Sigma.ApplicationCore;
-using OBBEBEX.Sigma.Diagnostics;
 using OBBEBEX.Sigma.ModelCore;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.Bindings;
-using GALDALOR.Commons.Plugin.Cache;
 using GALDALOR.Commons.Plugin.Commands;
-using GALDALOR.Commons.Plugin.Components;
-using GALDALOR.Commons.Plugin.Enums;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Commands;
-using GALDALOR.Commons.Plugin.Service.ModelServices;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Settings;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
-using GALDALOR.Commons.StructuralModelConcept.StructuralModelHelper;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Extensions;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Model;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Observers;
 using GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels;
 using GALDALOR.Nauticus.Hull.FEAPlugin.UserControls;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
-using GALDALOR.Nauticus.Hull.Basis.Core.MetaDataModel;
 using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Model;
-using OBBEBEX.Sigma.Common.Threading;
-using OBBEBEX.Sigma.Common.UI;
-using OBBEBEX.Sigma.GeometryExchange.Services.Serialization.Common;
 using GALDALOR.Commons.Plugin.Messages;
-using OBBEBEX.Sigma.GeometryExchange.Services.Serialization.Commom;
-using GALDALOR.Nauticus.FrameTablePlugin.Commands;
-using GALDALOR.Nauticus.Hull.FEAPlugin.FindTheNeededPartPaths;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
@@ -84,7 +67,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             var ws = GetWorkspace();
             if (ws.SelectionContext.Selected is GeneralSettings || ws.SelectionContext.Selected is Extrude)
             {
-                var feAnalysis = ws.SelectionContext.Selected.GetAncestor<FEAnalysis>();
+                var feAnalysis = ((IRelationalObject)ws.SelectionContext.Selected).GetAncestor<FEAnalysis>();
                 return feAnalysis;
             }
 
@@ -237,7 +220,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                     // A null dialog result counts as cancel.
                     if (newFeaInputDialog.ShowDialog() ?? false)
                     {
-                        var feAnalysisConcept = workspaceService.CreateConcept<FEAnalysis>(feaParent, name: feAnalysis.FeaName);
+                        var feAnalysisConcept = workspaceService.CreateConcept<FEAnalysis>(feaParent, suggestedName: feAnalysis.FeaName);
 
                         feAnalysisConcept.Name = feAnalysis.FeaName;
                         feAnalysisConcept.GeneralSettings.TypeOfModel = feAnalysis.FeAnalysis.GeneralSettings.TypeOfModel;
@@ -262,7 +245,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                         feAnalysisConcept.FolderName = System.IO.Path.GetFileName(folder);
 
                         feAnalysisConcept.SetObjectAsSelected();
-                        eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Updated, workspace));
+                        eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Modified, workspace));
                         CheckCommonLoadsForNewFeManager();
                         Console.WriteLine("Part \"{0}\" added successfully.", feAnalysisConcept.Name);
                     }

@@ -1,17 +1,10 @@
 using DynamicGeometry;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.Plugin.Enums;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
-using GALDALOR.Nauticus.Hull.Basis.Model;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Cache;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Extensions;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Model;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Models.MetaData;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Services;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Properties;
 using System.Windows;
 using System.Windows.Controls;
 

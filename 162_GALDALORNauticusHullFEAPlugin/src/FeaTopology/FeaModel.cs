@@ -3,8 +3,6 @@ using System.Linq;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology.FeaProperties;
-using GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology.FeaStructure;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology

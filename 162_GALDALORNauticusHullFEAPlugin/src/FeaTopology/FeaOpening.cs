@@ -4,7 +4,6 @@ using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers;
-using GALDALOR.Nauticus.RuleCalculations.Model.Comps;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -111,7 +110,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
                 List<CurvePoint> circularCurvePoints = new List<CurvePoint>();
                 foreach (var elem in curve.Segments)
                 {
-                    if (elem.EllipseType != EnumEllipseType.EllipseTypeNotSet)
+                    if (elem.EllipseType != EnumEllipseType.Undefined)
                     {
                         circularCurvePoints.Add(elem.EndPoint);
                         circularCurvePoints.Add(elem.StartPoint);

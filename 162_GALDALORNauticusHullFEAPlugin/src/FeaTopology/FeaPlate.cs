@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Geometry.Orientation;
 using GALDALOR.Commons.RefGeometry;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
@@ -112,7 +111,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
         /// <param name="feaOpenings">The feaopenings</param>
         /// <param name="isUVExtrusion">The isuvextrusion</param>
         public FeaPlate(Panel nhPanel, string jsName, List<FeaFace> feaFaces, List<RefSurface> nhPanelRefSurfaces,
-            List<FeaCurve> seams, List<FeaStiffener> stiffeners, List<FeaSegment> segments, List<FeaSet> feaSets, List<FeaOpening> feaOpenings,
+            List<FeaCurve> seams, List<FeaStiffener> stiffeners, List<FeaSegment> segments, List<FeaSet> feaSets, List<FeaOpening> feaOpenings = null,
             bool isUVExtrusion = false, List<FeaPlate> allInnerPlates = null)
         {
             this.NhPanel = nhPanel;
@@ -150,7 +149,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
         /// <param name="feaOpenings">The feaopenings</param>
         /// <param name="isUVExtrusion">The isuvextrusion</param>
         public FeaPlate(Panel nhPanel, List<UVSegment> uvSegments, List<RefSurface> nhPanelRefSurfaces, string jsName, List<FeaFace> feaFaces,
-            List<FeaCurve> seams, List<FeaStiffener> stiffeners, List<FeaSegment> segments, List<FeaSet> feaSets, List<FeaOpening> feaOpenings,
+            List<FeaCurve> seams, List<FeaStiffener> stiffeners, List<FeaSegment> segments, List<FeaSet> feaSets, List<FeaOpening> feaOpenings = null,
             bool isUVExtrusion = false)
         {
             this.NhPanel = nhPanel;
@@ -257,7 +256,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
             {
                 // Invalid faces are only reported as comments. The join commands below are still
                 // emitted for all faces.
-                var errorFaces = faces.Where(x => x.FeaFaceType == EnumFeaFaceType.Invalid).ToList();
+                var errorFaces = faces.Where(x => x.FeaFaceType == EnumFeaFaceType.Faulty).ToList();
                 if (errorFaces.Count > 0)
                 {
                     result.AppendLine("//" + panelName + " is not joined. Because the following faces contain error: ");
@@ -326,7 +325,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
                         // stands normal to the plate.
                         if (!this.IsUVExtrusion &&
                             (seam.FeaPoints.Count == 2 ||
-                             FeaPlane.GetFeaPlaneFromPoint3ds(seam.FeaPoints.Select(p => p.Point3D).ToList(), ref plane)))
+                             FeaPlane.GetFeaPlaneFromPoint3ds(seam.FeaPoints.Select(p => p.Point3D).ToList(), out plane)))
                         {
                             // Collinear straight seams would give the same cut plane, so only the
                             // first seam on each line is emitted.
@@ -351,7 +350,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
                         // and extended 0.2 at each end if out of bounds, so that they reach the
                         // plate edges.
                         seam.ReduceFeaPointsNo(12);
-                        var newSeam = new FeaCurve(FeaModelHelper.TrimCurveByBoundingBox(seam.NHCurve, this.BoundingBox), EnumFeaCurveType.StraightLine);
+                        var newSeam = new FeaCurve(FeaModelHelper.TrimCurveByBoundingBox(seam.NHCurve, this.BoundingBox), EnumFeaCurveType.TwoPointsLine);
                         newSeam = FeaModelHelper.ExtendFeaCurveEndByDistanceIfOB(newSeam, 0.2, 0.2, this, out bool isAdjusted, false);
                         newSeams.Add(newSeam);
                     }
@@ -400,7 +399,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
                     foreach (var seg in segmentOrderedByCoGxCoords)
                     {
                         List<List<Curve>> refFacesList = new List<List<Curve>>();
-                        foreach (FeaFace refFace in GetFeaFaceHelper.GetFeaFaces(seg.RefFaces, true, GetFeaFaceHelper.FeaFaceBoundaryCriteria.UseNHFaceEdgesAndExportEachRefFaceAsOne))
+                        foreach (FeaFace refFace in GetFeaFaceHelper.GetFeaFaces(seg.RefFaces, true, GetFeaFaceHelper.FeaFaceBoundaryCriteria.NoMergingRefFaces))
                         {
                             List<Curve> curveList = new List<Curve>();
                             if (refFace.FeaEdges.Count == 0)
@@ -766,7 +765,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
                         connectedFeaCurvesPoints.AddRange(connectedFeaCurves[i].FeaPoints.GetRange(1, connectedFeaCurves[i].FeaPoints.Count - 1));
                     }
                 }
-                FeaCurve connectedSeam = new FeaCurve(connectedFeaCurvesPoints, EnumFeaCurveType.Spline);
+                FeaCurve connectedSeam = new FeaCurve(connectedFeaCurvesPoints, EnumFeaCurveType.ShapePreservingCubicSpline);
                 connectedSeams.Add(connectedSeam);
             }
             return connectedSeams;

@@ -23,12 +23,12 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
             JsName = FeaModelHelper.GetFeaSectionJsName(profile);
 
             // Each profile type outside these three cases leaves JsCode null.
-            if (profile.Property.EquivSimplifiedProfileType == ProfileType.BarProfile)
+            if (profile.Property.EquivSimplifiedProfileType == ProfileType.FlatBar)
             {
                 SetJsCode(JsName + " = BarSection(" + hMM + "mm, " + wMM
                           + "mm);");
             }
-            if (profile.Property.EquivSimplifiedProfileType == ProfileType.Flatbar_AngleProfile)
+            if (profile.Property.EquivSimplifiedProfileType == ProfileType.WeldedTbar)
             {
                 // The flange amount is multiplied by 1000 to give millimetres, e.g. 0.15 gives
                 // 150mm.
@@ -40,7 +40,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
                 SetJsCode(JsName + " = UnsymISection(" + hMM + "mm, " + wMM
                           + "mm, 0, 0, 0, " + flangeW + "mm, " + sfeW + "mm, " + flangeT + "mm );");
             }
-            if (profile.Property.EquivSimplifiedProfileType == ProfileType.L_ProfileAngle)
+            if (profile.Property.EquivSimplifiedProfileType == ProfileType.WeldedAngle)
             {
                 var flangeW = System.Math.Round(profile.Property.EquivFlangeWidth.Amount * 1000d, 1).ToString();
                 var flangeT = System.Math.Round(profile.Property.EquivFlangeThick.Amount * 1000d, 1).ToString();

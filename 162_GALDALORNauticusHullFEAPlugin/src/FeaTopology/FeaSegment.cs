@@ -62,7 +62,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
                 {
                     // Runs only for segments built from a plate, since the other constructor has
                     // already set the box.
-                    _boundingBox = NhPlate.GetGetBoundingBoxFromNHPlate();
+                    _boundingBox = FeaModelHelper.GetGetBoundingBoxFromNHPlate(NhPlate);
                 }
                 return _boundingBox;
             }

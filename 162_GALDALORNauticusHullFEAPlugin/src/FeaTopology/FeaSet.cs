@@ -8,7 +8,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
 {
     public class FeaSet
     {
-        public FeaSet(string jsName, EnumFeaSetGroupBy type)
+        public FeaSet(string jsName, EnumFeaSetGroupBy type = EnumFeaSetGroupBy.None)
         {
             FeaSetGroupBy = type;
             JsName = jsName;

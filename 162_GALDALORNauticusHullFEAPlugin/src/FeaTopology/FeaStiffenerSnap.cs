@@ -2,16 +2,8 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
-using GALDALOR.Commons.SurfaceGeometry.StiffenerProfile;
-using GALDALOR.Nauticus.Commons.BrixUnits.Helpers;
-using GALDALOR.Nauticus.Hull.CommonModels.Interfaces.Svcs;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Model;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Model.Items;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Topology.FeaModel;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Topology.Planes;
-using GALDALOR.Nauticus.Hull.ProfileLibraryPlugin.BusinessObjects;
-using GALDALOR.Nauticus.Hull.ProfileLibraryPlugin.Helpers;
 using System.Linq;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology

@@ -5,7 +5,6 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service.Properties;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent.Model;
 using PluginWorkspace = GALDALOR.Commons.Plugin.Model.PluginWorkspace;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
@@ -41,20 +40,20 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             if (csPart is ISupportLocalCache cache)
             {
                 // A part already being loaded in the background goes through LoadConcept again
-                // here, because InBackgroundLoading is listed in this first check. The later
-                // InBackgroundLoading branch therefore never runs.
+                // here, because ModelLoading is listed in this first check. The later
+                // ModelLoading branch therefore never runs.
                 if (cache.EnumCacheState == EnumCacheState.NotLoaded ||
-                    cache.EnumCacheState == EnumCacheState.InBackgroundLoading ||
+                    cache.EnumCacheState == EnumCacheState.ModelLoading ||
                     cache.EnumCacheState == EnumCacheState.Unknown)
                 {
                     // The state is marked before the load starts, so the part counts as busy while
                     // the concept loads and ResetCsConceptCallBack runs later.
-                    cache.EnumCacheState = EnumCacheState.InBackgroundLoading;
+                    cache.EnumCacheState = EnumCacheState.ModelLoading;
                     _workspace.LoadConcept(cache, ResetCsConceptCallBack);
                     return;
                 }
 
-                if (cache.EnumCacheState == EnumCacheState.InBackgroundLoading)
+                if (cache.EnumCacheState == EnumCacheState.ModelLoading)
                 {
                     return;
                 }

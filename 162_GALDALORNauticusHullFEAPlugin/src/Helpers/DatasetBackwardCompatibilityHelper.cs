@@ -11,7 +11,7 @@ using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.FEAPlugin.Model;
 using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Model;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Model.BoundaryConditions;
+using static GALDALOR.Nauticus.Hull.FEAPlugin.Model.BoundaryConditions;
 using GALDALOR.ShipRules.GALRETO;
 using GALDALOR.ShipRules.HSR;
 using Model = GALDALOR.Nauticus.Hull.FEAPlugin.Model;
@@ -37,7 +37,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
         public string maxY = "";
         public string minZ = "";
         public string maxZ = "";
-        public CargoRegionEnum cargoRegion = CargoRegionEnum.OddHold;
+        public CargoRegionEnum cargoRegion = CargoRegionEnum.MidshipCargoArea;
         public double nay = double.NaN;
         public double naz = double.NaN;
         /// <summary>
@@ -58,14 +58,14 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
         /// All analyses share the public fields as buffers. Values from one file can remain in the
         /// fields if the next file does not set them.
         /// </summary>
-        public void SetVewModelFromXML(FEAnalyses feaAnalyses, ShipData shipData)
+        public void SetVewModelFromXML(FEAnalyses feaAnalyses, ShipData.Plugin.Model.ShipData shipData)
         {
             var csisShip = CompAndLoads.CurrentInstance().CsisShip;
 
             // The high-speed rule categories use the HSR boundary-condition reader. Every other
             // category uses the GALRETO reader.
-            if (shipData.ApplicableRules.RuleCategory == RuleCategory.HSLC ||
-                shipData.ApplicableRules.RuleCategory == RuleCategory.HSLNC ||
+            if (shipData.ApplicableRules.RuleCategory == RuleCategory.OBBEBEX_HSLC ||
+                shipData.ApplicableRules.RuleCategory == RuleCategory.OBBEBEX_RUNAV ||
                 shipData.ApplicableRules.RuleCategory == RuleCategory.HighSpeed)
             {
                 _hullPrimaryBCModel = new HSRFEMCommands_BoundaryConditions(csisShip);

@@ -1,24 +1,22 @@
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.RefGeometry;
-using GALDALOR.Commons.SnT.Plugin.Model;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
-using GALDALOR.Nauticus.Hull.FEAPlugin.Datas;
 using GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
+using Curve = GALDALOR.Commons.SurfaceGeometry.Curve;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Adapter;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
 {
@@ -128,9 +126,9 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             {
                 case ProfileType.Flatbar:
                     return "FB";
-                case ProfileType.HPBulb:
+                case ProfileType.HpBulb:
                     return "HP Bulb";
-                case ProfileType.DPBulb:
+                case ProfileType.Dp2SidedBulb:
                     return "DP Bulb";
                 case ProfileType.ColvilleBulb:
                     return "Colville";
@@ -144,49 +142,49 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                     return "Russian Single Bulb";
                 case ProfileType.RussianDoubleBulb:
                     return "Russian Double Bulb";
-                case ProfileType.BSRABulb:
+                case ProfileType.BsraBulb:
                     return "BSRA Bulb";
-                case ProfileType.INEXAJumboBulb:
+                case ProfileType.InexaJumboBulb:
                     return "INEXA Jumbo Bulb";
-                case ProfileType.ExtrudedBulb:
+                case ProfileType.ExtrudedHollowBulb:
                     return "Extruded Bulb";
                 case ProfileType.RolledAngle:
                     return "Rolled L";
-                case ProfileType.AngleBarOnSlab:
+                case ProfileType.LheadOnSlab:
                     return "L Head on Slab";
                 case ProfileType.WeldedAngle:
                     return "Welded L";
-                case ProfileType.FlangeOnTopAngle:
+                case ProfileType.AngleFlangeOnTop:
                     return "Flange on top L";
-                case ProfileType.FlangeOnWebAngle:
+                case ProfileType.AngleFlangeOnWeb:
                     return "Flange on web L";
                 case ProfileType.JapaneseAngle:
                     return "Japanese L";
-                case ProfileType.INEXANJAAngle:
+                case ProfileType.InexaNjaAngle:
                     return "INEXA Nja L";
-                case ProfileType.INEXALargeAngle:
+                case ProfileType.InexaLargeAngle:
                     return "INEXA Large L";
-                case ProfileType.FundiaLongeAngle:
+                case ProfileType.FundiaRolledAngle:
                     return "FUNDIA L";
-                case ProfileType.BuiltUpTee:
+                case ProfileType.BuiltUpTbar:
                     return "Built Up T";
-                case ProfileType.TBarOnSlab:
+                case ProfileType.TheadOnSlab:
                     return "Head on Slab T";
-                case ProfileType.WeldedTee:
+                case ProfileType.WeldedTbar:
                     return "Welded T";
-                case ProfileType.INEXATee:
+                case ProfileType.InexaTbar:
                     return "INEXA T";
-                case ProfileType.FundiaBTee:
+                case ProfileType.FundiaTb:
                 // All these Fundia variants share one label, so their section names differ only by
                 // the size text.
-                case ProfileType.FundiaBTee03:
-                case ProfileType.FundiaBTee04:
-                case ProfileType.FundiaBTee06:
-                case ProfileType.FundiaBTee08:
+                case ProfileType.FundiaTb160X40:
+                case ProfileType.FundiaTb160X45:
+                case ProfileType.FundiaTb200X45:
+                case ProfileType.FundiaTb200X50:
                     return "FUNDIA Tb T";
-                case ProfileType.FundiaATbTee:
-                case ProfileType.FundiaATbTee03:
-                case ProfileType.FundiaATbTee04:
+                case ProfileType.FundiaAtb:
+                case ProfileType.FundiaAtb125X40:
+                case ProfileType.FundiaAtb125X45:
                     return "FUNDIA Atb T";
                 default:
                     return "Unknown profile";
@@ -241,7 +239,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                     {
                         // Split pieces are always rebuilt as Curved, whatever the source type.
                         // Curves with no split points keep their instance and type.
-                        var tmpFeaCurve = new FeaCurve(curve, EnumFeaCurveType.Curved);
+                        var tmpFeaCurve = new FeaCurve(curve, EnumFeaCurveType.ShapePreservingCubicSpline);
                         // A piece with the same ends as a curve already collected, from this or an
                         // earlier curve, is dropped. Curves that are not split are added without
                         // this check.
@@ -300,7 +298,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             // built from the point list, even if the input was straight.
             if (intersectPlateBoundary || forceExtend)
             {
-                return new FeaCurve(points, EnumFeaCurveType.Curved);
+                return new FeaCurve(points, EnumFeaCurveType.ShapePreservingCubicSpline);
             }
             else
             {
@@ -378,14 +376,14 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             {
                 // Only the Y component of the normal is kept, then scaled to unit length, so z
                 // lies along plus or minus Y.
-                case WebOrientations.FaceNormalDirection:
+                case WebOrientations.Normal:
                     zVec.X = 0;
                     zVec.Y = webNormal.Y * directionFactorz;
                     zVec.Z = 0;
                     zVec.Normalize();
                     break;
                 // Only the Z component is kept, so z lies along plus or minus Z.
-                case WebOrientations.XDirection:
+                case WebOrientations.GlobalX:
                     zVec.X = 0;
                     zVec.Y = 0;
                     zVec.Z = webNormal.Z * directionFactorz;
@@ -674,7 +672,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             //generate zcoordinates
             FeaPoint uvP1ZCoord = new FeaPoint(0, curvePoint1.Y, curvePoint1.Z);
             FeaPoint uvP2ZCoord = new FeaPoint(0, curvePoint2.Y, curvePoint2.Z);
-            FeaCurve stiffenerOfUv = new FeaCurve(uvP1ZCoord, uvP2ZCoord, EnumFeaCurveType.Straight);
+            FeaCurve stiffenerOfUv = new FeaCurve(uvP1ZCoord, uvP2ZCoord, EnumFeaCurveType.TwoPointsLine);
 
             FeaPoint facecpcd = new FeaPoint(0, facebbcd.Y, facebbcd.Z);
             FeaPoint p1onZ = new FeaPoint(0, p1.Y, p1.Z);
@@ -851,7 +849,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                     bool isFoundCurveInCurvelist = false;
                     // Every edge becomes a Straight FeaCurve whatever its shape. An edge within
                     // 0.01 of a curve already collected raises that curve's count instead.
-                    var feaCurve = new FeaCurve(edge.Curve, EnumFeaCurveType.Straight);
+                    var feaCurve = new FeaCurve(edge.Curve, EnumFeaCurveType.TwoPointsLine);
                     for (int i = 0; i < faceGroupCurvesList.Count; ++i)
                     {
                         if (faceGroupCurvesList[i].IsSameCurve(feaCurve, 0.01))
@@ -978,13 +976,13 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
 
                 var edges = new List<FeaEdge>()
                     {
-                        new FeaEdge(new FeaPoint(pPair1[0]), new FeaPoint(pPair1[1]), EnumFeaCurveType.Straight),
-                        new FeaEdge(new FeaPoint(pPair1[1]), new FeaPoint(pPair2[1]), EnumFeaCurveType.Straight),
-                        new FeaEdge(new FeaPoint(pPair2[0]), new FeaPoint(pPair2[1]), EnumFeaCurveType.Straight),
-                        new FeaEdge(new FeaPoint(pPair2[0]), new FeaPoint(pPair1[0]), EnumFeaCurveType.Straight),
+                        new FeaEdge(new FeaPoint(pPair1[0]), new FeaPoint(pPair1[1]), EnumFeaCurveType.TwoPointsLine),
+                        new FeaEdge(new FeaPoint(pPair1[1]), new FeaPoint(pPair2[1]), EnumFeaCurveType.TwoPointsLine),
+                        new FeaEdge(new FeaPoint(pPair2[0]), new FeaPoint(pPair2[1]), EnumFeaCurveType.TwoPointsLine),
+                        new FeaEdge(new FeaPoint(pPair2[0]), new FeaPoint(pPair1[0]), EnumFeaCurveType.TwoPointsLine),
                     };
 
-                var feaExtrudeFace = new FeaFace(prefix + "_" + faceCount.ToString(), edges, new List<RefFace>(), EnumFeaFaceType.Extruded, false, true, true);
+                var feaExtrudeFace = new FeaFace(prefix + "_" + faceCount.ToString(), edges, new List<RefFace>(), EnumFeaFaceType.PlanePlate, false, true, true);
 
                 // The normal comes from the plane through pPair1[0], pPair1[1] and pPair2[0]; this
                 // point order fixes which side it faces.
@@ -1010,27 +1008,27 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             Curve trimedCurve = OriCurve.CreateCopy();
             if (trimedCurve.BoundingBox.MinPoint.X < bb.MinPoint.X)
             {
-                trimedCurve.Trim(EnumIntersectPlane.X, bb.MinPoint.X, GeometryRestrictions.Above, false);
+                trimedCurve.Trim(EnumIntersectPlane.X, bb.MinPoint.X, GeometryRestrictions.GreaterThan, false);
             }
             if (trimedCurve.BoundingBox.MaxPoint.X > bb.MaxPoint.X)
             {
-                trimedCurve.Trim(EnumIntersectPlane.X, bb.MaxPoint.X, GeometryRestrictions.Below, false);
+                trimedCurve.Trim(EnumIntersectPlane.X, bb.MaxPoint.X, GeometryRestrictions.LessThan, false);
             }
             if (trimedCurve.BoundingBox.MinPoint.Y < bb.MinPoint.Y)
             {
-                trimedCurve.Trim(EnumIntersectPlane.Y, bb.MinPoint.Y, GeometryRestrictions.Above, false);
+                trimedCurve.Trim(EnumIntersectPlane.Y, bb.MinPoint.Y, GeometryRestrictions.GreaterThan, false);
             }
             if (trimedCurve.BoundingBox.MaxPoint.Y > bb.MaxPoint.Y)
             {
-                trimedCurve.Trim(EnumIntersectPlane.Y, bb.MaxPoint.Y, GeometryRestrictions.Below, false);
+                trimedCurve.Trim(EnumIntersectPlane.Y, bb.MaxPoint.Y, GeometryRestrictions.LessThan, false);
             }
             if (trimedCurve.BoundingBox.MinPoint.Z < bb.MinPoint.Z)
             {
-                trimedCurve.Trim(EnumIntersectPlane.Z, bb.MinPoint.Z, GeometryRestrictions.Above, false);
+                trimedCurve.Trim(EnumIntersectPlane.Z, bb.MinPoint.Z, GeometryRestrictions.GreaterThan, false);
             }
             if (trimedCurve.BoundingBox.MaxPoint.Z > bb.MaxPoint.Z)
             {
-                trimedCurve.Trim(EnumIntersectPlane.Z, bb.MaxPoint.Z, GeometryRestrictions.Below, false);
+                trimedCurve.Trim(EnumIntersectPlane.Z, bb.MaxPoint.Z, GeometryRestrictions.LessThan, false);
             }
             return trimedCurve;
         }
@@ -1040,13 +1038,13 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
         /// Get ShipModel
         /// </summary>
         /// <returns></returns>
-        public static ShipData GetShipModel()
+        public static ShipData.Plugin.Model.ShipData GetShipModel()
         {
             // Each call looks up the first ShipData child of the current workspace; the result is
             // null when none exists.
-            return ((CompositeConcept)(OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>()
+            return ((CompositeConcept)(ServiceContainer.Current.Resolve<IWorkspaceService>()
                 .CurrentWorkspace as PluginWorkspace)).Children
-                .OfType<ShipData>().FirstOrDefault();
+                .OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
         }
 
         /// <summary>

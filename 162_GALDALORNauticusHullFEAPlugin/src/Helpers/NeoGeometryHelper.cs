@@ -445,12 +445,12 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
         /// </summary>
         public static void CutCurvesAtZ([NotNull] List<Curve> curves, GridOptions cutOptions)
         {
-            if (cutOptions.CutType == EnumCutType.NoCut || curves.Count <= 0)
+            if (cutOptions.CutType == EnumCutType.None || curves.Count <= 0)
             {
                 return;
             }
 
-            if (cutOptions.CutType == EnumCutType.Top)
+            if (cutOptions.CutType == EnumCutType.DeckMin)
             {
                 double zValue = curves[0].CreateCurvePointAtT(1).Z;
                 for (int i = 1; i < curves.Count; i++)
@@ -463,7 +463,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                 }                
                 TrimOrExtendCurves(curves, zValue);
             }
-            else if (cutOptions.CutType == EnumCutType.Bottom)
+            else if (cutOptions.CutType == EnumCutType.DeckMax)
             {
                 double zValue = curves[0].CreateCurvePointAtT(1).Z;
                 for (int i = 1; i < curves.Count; i++)
@@ -476,7 +476,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                 }                
                 TrimOrExtendCurves(curves, zValue);
             }
-            else if (cutOptions.CutType == EnumCutType.RefZ)
+            else if (cutOptions.CutType == EnumCutType.AtValue)
             {
                 TrimOrExtendCurves(curves, cutOptions.CutValue.ValueInMeter);
             }
@@ -521,8 +521,8 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                     else
                     {
 
-                        point.AngleInCode = EnumAngleCode.Direction;
-                        point.DirectionIn = new Vector3D(0, 0, 1).ToVector3DS();
+                        point.AngleInCode = EnumAngleCode.VectorDirectionGiven;
+                        point.DirectionIn = new Vector3DS(0, 0, 1);
                     }
 
                     curve.AddCurvePoint(point);
@@ -588,7 +588,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                         pointGrid[pointGrid.Count - 1].Add(new CurvePoint(point3D));
                     }
                 }
-                else if (gridType == EnumPointGridType.UniformNumberOfPoints)
+                else if (gridType == EnumPointGridType.Uniform)
                 {
                     for (int i = 0; i < pointCount - 1; i++)
                     {
@@ -667,7 +667,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                     {
                         PlaneObject planeObject = new PlaneObject
                         {
-                            PlaneType = EnumPlaneType.Angular,
+                            PlaneType = EnumPlaneType.ParallelAxisPointAngle,
                             Axis = EnumIntersectPlane.Z,
                             Value = listFanAnglesAft[i]
                         };
@@ -693,16 +693,16 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
 
                         Curve tempCurve3 = part.CreateCurve(strname);
                         tempCurve3.DoSortCurvePoints = false;
-                        tempCurve3.ProjectionPlane = EnumProjection.Null;
-                        tempCurve3.CurvePlane = EnumProjection.Null;
-                        tempCurve3.SplineType = EnumSplineType.Spline;
+                        tempCurve3.ProjectionPlane = EnumProjection.Undefined;
+                        tempCurve3.CurvePlane = EnumProjection.Undefined;
+                        tempCurve3.SplineType = EnumSplineType.Cubic;
                     }
                 }
                 foreach (var value in positionList)
                 {
                     PlaneObject planeObject = new PlaneObject
                     {
-                        PlaneType = EnumPlaneType.IntersectionOfX,
+                        PlaneType = EnumPlaneType.IntersectAxis,
                         Axis = EnumIntersectPlane.X,
                         Value = value
                     };
@@ -724,7 +724,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
 
                     string strname = "vCurPos" + tmpStr;
                     Curve tempCurve3 = part.CreateCurve(strname);
-                    tempCurve3.SplineType = EnumSplineType.Spline;
+                    tempCurve3.SplineType = EnumSplineType.Cubic;
                     tempCurve3.ProjectionPlane = EnumProjection.YZ;
                     tempCurve3.CurvePlane = EnumProjection.Radial;
                     tempCurve3.CreateProjectionPoint(new List<double> { value });
@@ -738,7 +738,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                     {
                         PlaneObject planeObject = new PlaneObject
                         {
-                            PlaneType = EnumPlaneType.Angular,
+                            PlaneType = EnumPlaneType.ParallelAxisPointAngle,
                             Axis = EnumIntersectPlane.Z,
                             Value = listFanAnglesFwd[i]
                         };
@@ -761,9 +761,9 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                         }
                         Curve tempCurve3 = part.CreateCurve(strname);
                         tempCurve3.DoSortCurvePoints = false;
-                        tempCurve3.ProjectionPlane = EnumProjection.Null;
-                        tempCurve3.CurvePlane = EnumProjection.Null;
-                        tempCurve3.SplineType = EnumSplineType.Spline;
+                        tempCurve3.ProjectionPlane = EnumProjection.Undefined;
+                        tempCurve3.CurvePlane = EnumProjection.Undefined;
+                        tempCurve3.SplineType = EnumSplineType.Cubic;
                     }
                 }
 
@@ -778,13 +778,13 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
 
                     // Fan planes at 0 or 180 degrees sort points by the smallest or largest Y
                     // instead of by 3D order.
-                    if (tmpPlaneObject.PlaneType == EnumPlaneType.Angular && Math.Abs(tmpPlaneObject.Value) < Tolerance.Default)
+                    if (tmpPlaneObject.PlaneType == EnumPlaneType.ParallelAxisPointAngle && Math.Abs(tmpPlaneObject.Value) < Tolerance.Default)
                     {
-                        sortBy = EnumSortCriterion.MinY;
+                        sortBy = EnumSortCriterion.IncreasingY;
                     }
-                    else if (tmpPlaneObject.PlaneType == EnumPlaneType.Angular && Math.Abs(tmpPlaneObject.Value - 180) < Tolerance.Default)
+                    else if (tmpPlaneObject.PlaneType == EnumPlaneType.ParallelAxisPointAngle && Math.Abs(tmpPlaneObject.Value - 180) < Tolerance.Default)
                     {
-                        sortBy = EnumSortCriterion.MaxY;
+                        sortBy = EnumSortCriterion.DecreasingY;
                     }
                     CreateCurveVDir(tempCurve3, surfaces, tmpPlaneObject, sortBy);
                 });
@@ -795,11 +795,11 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                 {
                     var curve = part.Curves[i];
                     var obj = planeList[i];
-                    if (obj.PlaneType == EnumPlaneType.Angular && Math.Abs(obj.Value - 180) < Tolerance.Default)
+                    if (obj.PlaneType == EnumPlaneType.ParallelAxisPointAngle && Math.Abs(obj.Value - 180) < Tolerance.Default)
                     {
                         curve.Trim(EnumIntersectPlane.X, obj.P1.X, GeometryRestrictions.OnlyRealParts);
                     }
-                    else if (obj.PlaneType == EnumPlaneType.Angular && Math.Abs(obj.Value) < Tolerance.Default)
+                    else if (obj.PlaneType == EnumPlaneType.ParallelAxisPointAngle && Math.Abs(obj.Value) < Tolerance.Default)
                     {
                         curve.Trim(EnumIntersectPlane.X, obj.P1.X, GeometryRestrictions.OnlyVirtualParts);
                     }
@@ -842,11 +842,11 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             Curve centerLine = new Curve();
             PlaneObject planeObject = new PlaneObject
             {
-                PlaneType = EnumPlaneType.IntersectionOfX,
+                PlaneType = EnumPlaneType.IntersectAxis,
                 Axis = EnumIntersectPlane.Y,
                 Value = 0
             };
-            CreateCurveVDir(centerLine, surfaces, planeObject, EnumSortCriterion.MinY);
+            CreateCurveVDir(centerLine, surfaces, planeObject, EnumSortCriterion.IncreasingY);
             
             return centerLine;
         }
@@ -857,7 +857,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
         {
             ListFaceIntersectEntry intersectEntryList;
             IntersectHelper.IntersectPlaneSurfaces(scurve, planeObject, surfaces, sortBy, null, null, false,
-                IntersectHelper.CreateSolutionParameters(false, true, true, 7), out intersectEntryList);
+                7, out intersectEntryList);
             
             // For X sections, if the fitted curve stops short of the last face's top, the points
             // are rebuilt by chaining the face intersections together.
@@ -876,9 +876,9 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             // Each point is projected back onto the curve before the segments are rebuilt.
             foreach (var point in scurve.CurvePoints)
             {
-                Point3DS projPoint = point.Point3D.ToPoint3DS();
+                Point3DS projPoint = point.Point3D;
                 scurve.ProjectPoint(ref projPoint);
-                point.Point3D = projPoint.ToPoint3D();
+                point.Point3D = projPoint;
             }
             scurve.CreateCurveSegments();
             if (scurve.CurvePoints.Count < 2)

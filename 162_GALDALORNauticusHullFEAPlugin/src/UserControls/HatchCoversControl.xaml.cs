@@ -8,19 +8,13 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.StructuralModel;
-using GALDALOR.Commons.Units;
-using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Messages;
 using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Model;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CrossSectionPlugin.Model;
-using GALDALOR.Nauticus.Hull.CrossSectionPlugin.Service;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisWinNEO;
 using GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Model.CsisComponent;
-using GALDALOR.Nauticus.ShipDataPlugin.ViewModel;
 using Control = System.Windows.Forms.Control;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.UserControls

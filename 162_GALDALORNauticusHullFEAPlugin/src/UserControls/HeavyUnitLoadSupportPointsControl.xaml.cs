@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Serialization;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Units;
-using GALDALOR.Nauticus.Commons.PresentationCore.Converters;
 using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels;
 

@@ -41,6 +41,59 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.UserControls
     }
 
     /// <summary>
+    /// Builds the CSIS model of the workspace's compartments and loads and puts the FE loads tool over it in the host,
+    /// for the FE analysis selected; shared data that is not checked out to this user stays read-only.
+    /// </summary>
+    private void LoadFEALoadsCtrl()
+    {
+        var csc = _viewModel.BuildNEOCompModel();
+        if (csc == null)
+        {
+            return;
+        }
+        csc.Errors.ListChanged += Errors_ListChanged;
+        var controller = new EditCompartmentController { CrossSectionComponent = csc, SelectedShip = csc.Ship, SkipLoadCSComponent = true };
+        _feLoadsTool = new FEMLoadConditionsTool();
+        // the editor reads its controller as soon as it is shown, so the controller comes first
+        SetControllerOnTools(_feLoadsTool, controller);
+        winFormHost.Child = _feLoadsTool;
+        var feAnalysis = _viewModel.FeAnalysis;
+        if (feAnalysis != null)
+        {
+            FEManagerVersionBridge = new GALDALOR.Obrezo.Hull.FEAPlugin.Model.FEManagerVersionBridge(feAnalysis);
+            FEManagerVersionBridge.Initialization(FEManagerVersionBridge.ConvertFromFrameNoToDoubleInmm(feAnalysis.GeneralSettings.ModelExtent.aft),
+                                                  FEManagerVersionBridge.ConvertFromFrameNoToDoubleInmm(feAnalysis.GeneralSettings.ModelExtent.fwd));
+            controller.NEOAnalaysisPath = _viewModel.AnalysisPath;
+            controller.AftTargetBhdFromGeneralSettings = FEManagerVersionBridge.ConvertFromFrameNoToDoubleInmm(feAnalysis.GeneralSettings.BHDPosition.aftTarget);
+            controller.FwdTargetBhdFromGeneralSettings = FEManagerVersionBridge.ConvertFromFrameNoToDoubleInmm(feAnalysis.GeneralSettings.BHDPosition.fwdTarget);
+            _feLoadsTool.SetCurrentFeAnalysis(feAnalysis.Name, feAnalysis.Id, false);
+        }
+        _feLoadsTool.Enabled = controller.BeforeEnter();
+        if (!_feLoadsTool.Enabled)
+        {
+            return;
+        }
+        _viewModel.WinNeoFeaLoadTool = _feLoadsTool;
+        _feLoadsTool.EnterTool();
+        controller.AfterEnter();
+
+        var workspace = PluginWorkspace.CurrentInstance();
+        if (workspace != null && workspace.UseSharedShipDataAndLibraries && !workspace.IsCheckedOutToCurrentUser(CompAndLoads.CurrentInstance()))
+        {
+            _feLoadsTool.SetReadOnly(true);
+            if (_checkoutUI == null)
+            {
+                _checkoutUI = new UnlockSharedDataControl { InfoText = "Compartment and loads are shared with other users and currently not editable. To modify please unlock shared files." };
+            }
+            _checkoutUI.DependingStorage = CompAndLoads.CurrentInstance();
+            if (!topPanel.Children.Contains(_checkoutUI))
+            {
+                topPanel.Children.Insert(0, _checkoutUI);
+            }
+        }
+    }
+
+    /// <summary>
     /// Only reacts once the loads tool is loaded and the message concerns CompAndLoads. Edit makes
     /// the tool editable and drops the checkout UI, Lock makes it read-only, Unlock follows the
     /// current checkout owner, and RequestLock changes nothing.
@@ -54,7 +107,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.UserControls
         {
           switch (message.Action)
           {
-            case EnumMultiUserAction.Edit:
+            case EnumMultiUserAction.LockingLocal:
               // we have hidden the checkout UI
               // so we need to remove the check out UI!
               if (this._checkoutUI != null && this.topPanel.Children.Contains(_checkoutUI))
@@ -64,16 +117,16 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.UserControls
 
               this._feLoadsTool.SetReadOnly(false);
               break;
-            case EnumMultiUserAction.Lock:
+            case EnumMultiUserAction.Locked:
               this._feLoadsTool.SetReadOnly(true);
               break;
-            case EnumMultiUserAction.Unlock:
+            case EnumMultiUserAction.UnlockingLocal:
               // An unlock does not mean this user may edit, so editability follows whether the
               // data is checked out to the current user.
               bool checkedOutToCurrentUser = PluginWorkspace.CurrentInstance().IsCheckedOutToCurrentUser(CompAndLoads.CurrentInstance());
               _feLoadsTool.SetReadOnly(!checkedOutToCurrentUser);
               break;
-            case EnumMultiUserAction.RequestLock:
+            case EnumMultiUserAction.Checkout:
               // do nothing
               break;
             default:

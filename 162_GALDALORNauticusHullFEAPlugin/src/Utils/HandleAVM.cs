@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using MELVENIX.ApplicationVersionManager.Core;
+using GALDALOR.ApplicationVersionManager.Core;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.Utils
 {

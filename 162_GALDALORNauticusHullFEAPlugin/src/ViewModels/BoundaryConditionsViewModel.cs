@@ -102,7 +102,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels
         /// </summary>
         public void SetInterCLIBPosition()
         {
-            if (FeAnalysis.GeneralSettings.CargoHoldRegion == CargoRegionEnum.Cargo_Hold_5)
+            if (FeAnalysis.GeneralSettings.CargoHoldRegion == CargoRegionEnum.ForemostCargoHold)
             {
                 InterCLIBPosition = "Aft end";
             }

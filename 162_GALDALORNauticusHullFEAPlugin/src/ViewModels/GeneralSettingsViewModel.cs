@@ -267,9 +267,9 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels
                 FeAnalysis.Name = value;
                 // Other parts of the application learn of the new name through this workspace
                 // Renamed event.
-                _eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Renamed,
+                _eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.PartRenamed,
                         _workspaceService.CurrentWorkspace,
-                        EnumWorkspaceChangedItem.CalculationFile));
+                        EnumWorkspaceChangedItem.CurrentItem));
                 
 
             }

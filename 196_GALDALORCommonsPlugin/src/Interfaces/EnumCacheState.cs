@@ -50,5 +50,7 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         ConceptRelationsHasBeenUpdated,
         FullyInitialized,
         New,
+        // the FE analysis plugin (162): a part whose state is not known yet
+        Unknown,
     }
 }

@@ -1,13 +1,10 @@
 using System;
 using GALDALOR.Brix.Units;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Tasks;
-using GALDALOR.Nauticus.Hull.CsisModel.Tasks;
 
 using Weldetec.TaskExecution;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
-using GALDALOR.Nauticus.Hull.GraphicsHandler;
-using GALDALOR.Nauticus.Hull.Report.Module;
 using GALDALOR.ShipRules.Common;
 namespace GALDALOR.Nauticus.Hull.Report.CommonTasks
 {

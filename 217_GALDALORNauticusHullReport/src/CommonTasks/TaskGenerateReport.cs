@@ -2,8 +2,6 @@ using System.Drawing;
 using Weldetec.TaskExecution;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
-using GALDALOR.Nauticus.Hull.GraphicsHandler;
-using GALDALOR.Nauticus.Hull.Report.Module;
 using GALDALOR.Nauticus.Hull.Report.Tasks;
 using GALDALOR.ShipRules.Common;
 

@@ -68,7 +68,9 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
     public enum OpeningTypes
     {
         Standard,
-        TwoRadii
+        TwoRadii,
+        // names the FE analysis plugin's exporters (162) use
+        Circular, Rectangular
     }
 
     /// <summary>Bow form for the ice-class rules (mBluntOrWedgeBow).</summary>

@@ -17,11 +17,15 @@ public enum EnumCutType
     DeckMin,
     DeckMax,
     AtValue,
-    None
+    None,
+    // names the FE analysis plugin's exporters (162) use
+    VStaggered, zCut
 }
 
 public enum EnumPointGridType
 {
     Uniform,
-    KnucklePreserving
+    KnucklePreserving,
+    // names the FE analysis plugin's exporters (162) use
+    EqualArcLengthBasedOnStreamFunction, QuadPointGrid, TableInput
 }

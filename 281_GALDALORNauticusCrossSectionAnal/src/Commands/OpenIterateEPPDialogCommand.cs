@@ -1,5 +1,4 @@
 using OBBEBEX.ShipRules.PanelCalcComponent;
-using OBBEBEX.ShipRules.Rules;
 using GALDALOR.Commons.Plugin.Container.Commands;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Commands;

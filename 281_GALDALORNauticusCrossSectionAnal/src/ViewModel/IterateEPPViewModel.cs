@@ -169,7 +169,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
             set
             {
                 if (value.Equals(_isEPP)) return;
-                SetValue(ref _isEPP, value, "IsEPP");
+                SetField(ref _isEPP, value, "IsEPP");
             }
         }
 
@@ -179,7 +179,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
             set
             {
                 if (value.Equals(_isStiffener)) return;
-                SetValue(ref _isStiffener, value, "IsStiffener");
+                SetField(ref _isStiffener, value, "IsStiffener");
             }
         }
 
@@ -193,7 +193,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
                 // Comparing through value.Equals throws on a null assignment; the string setters
                 // below share this.
                 if (value.Equals(_panelId)) return;
-                SetValue(ref _panelId, value, "PanelId");
+                SetField(ref _panelId, value, "PanelId");
             }
         }
 
@@ -203,7 +203,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
             set
             {
                 if (value.Equals(_panelScriptId)) return;
-                SetValue(ref _panelScriptId, value, "PanelScriptId");
+                SetField(ref _panelScriptId, value, "PanelScriptId");
             }
         }
 
@@ -213,7 +213,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
             set
             {
                 if (value.Equals(_plateId)) return;
-                SetValue(ref _plateId, value, "PlateId");
+                SetField(ref _plateId, value, "PlateId");
             }
         }
 
@@ -223,7 +223,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
             set
             {
                 if (value.Equals(_eppId)) return;
-                SetValue(ref _eppId, value, "EPPId");
+                SetField(ref _eppId, value, "EPPId");
             }
         }
 
@@ -233,7 +233,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
             set
             {
                 if (value.Equals(_stiffenerScriptId)) return;
-                SetValue(ref _stiffenerScriptId, value, "StiffenerScriptId");
+                SetField(ref _stiffenerScriptId, value, "StiffenerScriptId");
             }
         }
 
@@ -243,7 +243,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
             set
             {
                 if (value.Equals(_yieldStress)) return;
-                SetValue(ref _yieldStress, value, "YieldStress");
+                SetField(ref _yieldStress, value, "YieldStress");
             }
         }
 
@@ -253,7 +253,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
             set
             {
                 if (value.Equals(_shortSide)) return;
-                SetValue(ref _shortSide, value, "ShortSide");
+                SetField(ref _shortSide, value, "ShortSide");
             }
         }
 
@@ -263,7 +263,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
             set
             {
                 if (value.Equals(_longSide)) return;
-                SetValue(ref _longSide, value, "LongSide");
+                SetField(ref _longSide, value, "LongSide");
             }
         }
 
@@ -273,7 +273,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
             set
             {
                 if (value.Equals(_stiffenerType)) return;
-                SetValue(ref _stiffenerType, value, "StiffenerType");
+                SetField(ref _stiffenerType, value, "StiffenerType");
             }
         }
 
@@ -283,7 +283,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
             set
             {
                 if (value.Equals(_stiffenerDimension)) return;
-                SetValue(ref _stiffenerDimension, value, "StiffenerDimension");
+                SetField(ref _stiffenerDimension, value, "StiffenerDimension");
             }
         }
 
@@ -293,7 +293,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
             set
             {
                 if (value.Equals(_bendingSpan)) return;
-                SetValue(ref _bendingSpan, value, "BendingSpan");
+                SetField(ref _bendingSpan, value, "BendingSpan");
             }
         }
 
@@ -303,7 +303,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
             set
             {
                 if (value.Equals(_shearSpan)) return;
-                SetValue(ref _shearSpan, value, "ShearSpan");
+                SetField(ref _shearSpan, value, "ShearSpan");
             }
         }
 

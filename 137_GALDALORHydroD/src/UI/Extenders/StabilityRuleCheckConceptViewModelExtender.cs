@@ -108,7 +108,7 @@ namespace GALDALOR.HydroD.UI.Extenders
 
 		public override void HandleConceptPropertyChanged(PropertyChangedMessage m)
 		{
-			var propertyName = m.PropertyName;
+			var propertyName = m.Arguments.PropertyName;
 
 			if (ExpressionUtilities.Equals<StabilityRuleCheck, bool>(propertyName, x => x.AreStabilityCriteriaFulfilled))
 			{

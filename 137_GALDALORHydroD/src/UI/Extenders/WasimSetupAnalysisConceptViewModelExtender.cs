@@ -56,7 +56,7 @@ namespace GALDALOR.HydroD.UI.Extenders
         /// </summary>
         public override void HandleConceptPropertyChanged(PropertyChangedMessage m)
         {
-            string propertyName = m.PropertyName;
+            string propertyName = m.Arguments.PropertyName;
             if (ExpressionUtilities.Equals(propertyName, (Expression<Func<WasimSetupAnalysis, bool>>)(x => x.IsMeshUpToDate)))
             {
                 RaisePropertyChanged("MeshIsUpToDate");

@@ -31,7 +31,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model.Enums
         TankerPreP,
         ContainershipMain,
         // the yacht rules category the rules calculations plugin (106) accepts beside RUNAV and RUYACHT
-        RUYACHTZS
+        RUYACHTZS,
+        // names the FE analysis plugin's exporters (162) use
+        JA,
+        HighSpeed
     }
 
     /// <summary>Bulk carrier class notation (mBulkCarrier), coded as EnumClassNotationsBulk; NAN marks no selection.</summary>

@@ -668,6 +668,27 @@ namespace GALDALOR.Commons.Plugin.Model
             loaded((ICrossSectionPart)newItem, part);
         }
 
+        /// <summary>
+        /// Loads an unloaded part again from its file and hands the new part and the one it replaces to loaded.
+        /// </summary>
+        public void LoadConcept(ISupportLocalCache item, ModelLoadedAndDeserializedCallback loaded)
+        {
+            LoadConceptSync((ICrossSectionPart)item, (part, partToRemove) => loaded(part, partToRemove));
+        }
+
+        /// <summary>
+        /// Keeps at most maxLoaded parts loaded in memory: loaded parts other than the current item are unloaded (kept in
+        /// the workspace, saved first when asked) until no more than maxLoaded stay loaded.
+        /// </summary>
+        public void CheckUnloadAsync(int maxLoaded, bool saveFirst)
+        {
+            var loaded = Items.Where(i => i is ISupportLocalCache c && c.EnumCacheState == EnumCacheState.ModelLoaded).ToList();
+            foreach (var item in loaded.Where(i => i != CurrentItem).Take(Math.Max(0, loaded.Count - Math.Max(maxLoaded, 1))))
+            {
+                UnloadLocalCacheItem(item, saveFirst, true, false);
+            }
+        }
+
         /// <summary>A part loaded again takes the place of the one it was loaded from.</summary>
         public void OnModelLoaded(ICrossSectionPart part, ICrossSectionPart partToRemove)
         {

@@ -1,5 +1,5 @@
 using OBBEBEX.One.Geometry;
-using GALDALOR.Belvara.Commons.Quantities;
+using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
 
 namespace GALDALOR.Belvara.Commons.Hydro.ExecutionModel
@@ -19,7 +19,10 @@ namespace GALDALOR.Belvara.Commons.Hydro.ExecutionModel
         /// </summary>
         public static MassInfo operator +(MassInfo a, MassInfo b)
         {
-            return null;
+            var mass = a.Mass + b.Mass;
+            var w = b.Mass / mass;
+            Point3D p = a.CenterOfGravity.ToPoint3D(), q = b.CenterOfGravity.ToPoint3D();
+            return new MassInfo { Mass = mass, Name = a.Name, CenterOfGravity = new Position3D(p.X + (q.X - p.X) * w, p.Y + (q.Y - p.Y) * w, p.Z + (q.Z - p.Z) * w) };
         }
 
         /// <summary>
@@ -27,11 +30,13 @@ namespace GALDALOR.Belvara.Commons.Hydro.ExecutionModel
         /// </summary>
         public void Transform(Matrix3D transform)
         {
+            var p = transform.Transform(CenterOfGravity.ToPoint3D());
+            CenterOfGravity = new Position3D(p.X, p.Y, p.Z);
         }
 
         public override string ToString()
         {
-            return null;
+            return $"{Name}: {Mass} at {CenterOfGravity}";
         }
     }
 }

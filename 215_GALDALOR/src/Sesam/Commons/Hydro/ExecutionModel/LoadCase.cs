@@ -48,6 +48,23 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public string InformationalName { get; set; }
 
         /// <summary>
+        /// The vessel instance this load case is made for; empty when it is made for any.
+        /// </summary>
+        [XmlAttribute]
+        public string VesselInstance { get; set; }
+
+        /// <summary>
+        /// A load case made for no particular vessel instance applies to every one.
+        /// </summary>
+        public bool IsApplicableTo(string vesselInstance) => string.IsNullOrEmpty(VesselInstance) || VesselInstance == vesselInstance;
+
+        /// <summary>
+        /// The stability analysis contexts run on this load case (each adds itself when given it).
+        /// </summary>
+        [XmlIgnore]
+        public List<StabilityAnalysisContext> StabilityAnalysisContexts { get; } = new List<StabilityAnalysisContext>();
+
+        /// <summary>
         /// The folder that relative model file names are taken from.
         /// </summary>
         [XmlIgnore]

@@ -1,15 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
-using OBBEBEX.Commons.Mathematics;
+using GALDALOR.Commons.Mathematics;
 using OBBEBEX.One.Geometry;
 using GALDALOR.BRIX.TaskExecution.ExecutionModel;
-using OBBEBEX.Sesam.Commons.ExecutionModel;
+using GALDALOR.Sesam.Commons.ExecutionModel;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules;
 using GALDALOR.Sesam.Commons.IO;
 using QuantityTypes;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
+using GALDALOR.Belvara.Commons.Hydro.ExecutionModel;
 
 namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 {
@@ -87,6 +89,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 
         private List<Point3D> deckEdgePoints;
 
+        private Vector3D rotationAxis;
+
         #endregion Fields
 
 
@@ -116,59 +120,57 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 
         public bool AutoDetectRotationAxis
         {
-            get { return true; }
-            set { }
+            get { return autoDetectRotationAxis; }
+            set { autoDetectRotationAxis = value; }
         }
 
 
         public MobileOffshoreDrillingUnitTypes MobileOffshoreDrillingUnitType
         {
             get { return mobileOffshoreDrillingUnitType; }
-            set
-            {
-            }
+            set { mobileOffshoreDrillingUnitType = value; }
         }
 
 
         public bool FreeTrim
         {
-            get { return true; }
-            set { }
+            get { return freeTrim; }
+            set { freeTrim = value; }
         }
 
 
         public CutOff CutOff
         {
             get { return cutOff; }
-            set { }
+            set { cutOff = value; }
         }
 
 
         public StabilityAnalysisInitialCondition InitialConditionChoice
         {
             get { return initialConditionChoice; }
-            set { }
+            set { initialConditionChoice = value; }
         }
 
 
         public List<Angle> HeelAngles
         {
-            get { return null; }
-            set { }
+            get { return heelAngles; }
+            set { heelAngles = value; }
         }
 
 
         public List<Angle> WindHeelAngles
         {
-            get { return null; }
-            set { }
+            get { return windHeelAngles; }
+            set { windHeelAngles = value; }
         }
 
 
         public Angle? HeelingForceAzimuth
         {
-            get { return null; }
-            set { }
+            get { return heelingForceAzimuth; }
+            set { heelingForceAzimuth = value; }
         }
 
 
@@ -176,18 +178,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         {
             get
             {
-                return null;
+                return heelingForces?.Select(h => h.WindHeelingMomentsContext).Where(w => w != null).ToList();
             }
         }
 
 
         public List<HeelingForceContext> HeelingForces
         {
-            get
-            {
-                return null;
-            }
-            set { }
+            get { return heelingForces; }
+            set { heelingForces = value; }
         }
 
 
@@ -198,22 +197,37 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         [XmlIgnore]
         public Pressure? WindPressure
         {
-            get { return null; }
+            get { return WindHeelingMoments?.OfType<ProjectedAreaWindHeelingMomentsContext>().Select(w => (Pressure?)w.WindPressure).FirstOrDefault(); }
         }
 
 
         public LoadCase IntactLoadCase
         {
-            get { return null; }
-            set { }
+            get { return intactLoadCase; }
+            set { intactLoadCase = value; }
         }
 
 
+        /// <summary>
+        /// The load case keeps the contexts analysed on it, so its results can be found from it.
+        /// </summary>
         public LoadCase LoadCase
         {
-            get { return null; }
-            set { }
+            get { return loadCase; }
+            set { loadCase = value; value?.StabilityAnalysisContexts.Add(this); }
         }
+
+        /// <summary>
+        /// The loading condition and compartment model of the analysis model this context was built from.
+        /// </summary>
+        [XmlIgnore]
+        public object LoadingCondition { get; set; }
+
+        [XmlIgnore]
+        public object CompartmentModel { get; set; }
+
+        [XmlIgnore]
+        public List<CompartmentResult> CompartmentResult { get; set; } = new List<CompartmentResult>();
 
 
         /// <summary>
@@ -223,13 +237,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         [XmlIgnore]
         public Vector3D RotationAxis
         {
-            get
-            {
-                return null;
-            }
-            set
-            {
-            }
+            get { return rotationAxis; }
+            set { rotationAxis = value; }
         }
 
 
@@ -240,35 +249,31 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         [XmlIgnore]
         public List<StabilityAnalysisHeelResults> Results
         {
-            get { return null; }
-            private set { }
+            get { return results; }
+            private set { results = value; }
         }
 
         [XmlIgnore]
         public List<HeelingMomentResult> WindHeelingResults
         {
-            get {
-                return null;
-            }
+            get { return windHeelingResults; }
 
-            private set
-            {
-            }
+            private set { windHeelingResults = value; }
         }
 
         [XmlIgnore]
         public Length? VerticalDistanceToLateralCenterOfResistance
         {
-            get { return null; }
-            private set { }
+            get { return verticalDistanceToLateralCenterOfResistance; }
+            private set { verticalDistanceToLateralCenterOfResistance = value; }
         }
 
 
         [XmlIgnore]
         public Area? ProjectedAreaAbove
         {
-            get { return null; }
-            private set { }
+            get { return projectedAreaAbove; }
+            private set { projectedAreaAbove = value; }
         }
 
 
@@ -278,40 +283,40 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         [XmlIgnore]
         public string StartupString
         {
-            get { return null; }
-            set { }
+            get { return startupString; }
+            set { startupString = value; }
         }
 
 
         [XmlIgnore]
         public string RightingArmProgressFormatString
         {
-            get { return null; }
-            set { }
+            get { return rightingArmProgressFormatString; }
+            set { rightingArmProgressFormatString = value; }
         }
 
 
         [XmlIgnore]
         public string HeelingMomentProgressFormatString
         {
-            get { return null; }
-            set { }
+            get { return heelingMomentProgressFormatString; }
+            set { heelingMomentProgressFormatString = value; }
         }
 
 
         [XmlIgnore]
         public string CompletedString
         {
-            get { return null; }
-            set { }
+            get { return completedString; }
+            set { completedString = value; }
         }
 
 
         [XmlIgnore]
         public string FaultedString
         {
-            get { return null; }
-            set { }
+            get { return faultedString; }
+            set { faultedString = value; }
         }
 
 
@@ -322,23 +327,23 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         [XmlIgnore]
         public string Name
         {
-            get { return null; }
-            set { }
+            get { return name; }
+            set { name = value; }
         }
 
 
         [XmlIgnore]
         public string ListingFile
         {
-            get { return null; }
-            set { }
+            get { return listingFile; }
+            set { listingFile = value; }
         }
 
 
         public bool Parallelize
         {
-            get { return true; }
-            set { }
+            get { return parallelize; }
+            set { parallelize = value; }
         }
 
 
@@ -349,8 +354,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         [XmlIgnore]
         public List<Angle> RightingHeelingMomentIntercepts
         {
-            get { return null; }
-            set { }
+            get { return rightingHeelingMomentIntercepts; }
+            set { rightingHeelingMomentIntercepts = value; }
         }
 
 
@@ -360,14 +365,14 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// </summary>
         public List<MassInfo> DeadWeightMassModels
         {
-            get { return null; }
-            set { }
+            get { return deadWeightMassModels; }
+            set { deadWeightMassModels = value; }
         }
 
         public List<MassInfo> LightWeightMassModels
         {
-            get { return null; }
-            set { }
+            get { return lightWeightMassModels; }
+            set { lightWeightMassModels = value; }
         }
 
 
@@ -377,8 +382,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// </summary>
         public List<Point3D> DeckEdgePoints
         {
-            get { return null; }
-            set { }
+            get { return deckEdgePoints; }
+            set { deckEdgePoints = value; }
         }
 
 
@@ -395,7 +400,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 
         public IResourceLocator GetResourceLocator()
         {
-            return null;
+            return superElementModelLocator;
         }
 
 
@@ -411,6 +416,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// </summary>
         internal void Initialize(IResourceLocator superElementModelLocator)
         {
+            this.superElementModelLocator = superElementModelLocator;
+            heelingForces?.ForEach(h => h.Initialize(superElementModelLocator));
         }
 
 

@@ -106,7 +106,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => displacementWeight;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => displacementWeight = value;
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => rotationAngle;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => rotationAngle = value;
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => heel;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => heel = value;
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => trim;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => trim = value;
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => yaw;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => yaw = value;
         }
 
         /// <summary>
@@ -173,7 +173,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => lateralTrim;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => lateralTrim = value;
         }
 
         /// <summary>
@@ -190,7 +190,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => waterlineZ;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => waterlineZ = value;
         }
 
         /// <summary>
@@ -202,7 +202,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => rightingArm;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => rightingArm = value;
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => rightingArmWithoutDeckTanks;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => rightingArmWithoutDeckTanks = value;
         }
 
         /// <summary>
@@ -249,7 +249,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => freeSurfaceRightingArmCorrection;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => freeSurfaceRightingArmCorrection = value;
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => heelingArm;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => heelingArm = value;
         }
 
         /// <summary>
@@ -272,7 +272,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => metacentricHeight;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => metacentricHeight = value;
         }
 
         /// <summary>
@@ -400,7 +400,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => rightingMoment;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => rightingMoment = value;
         }
 
         /// <summary>
@@ -411,7 +411,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => rightingMomentArea;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => rightingMomentArea = value;
         }
 
         /// <summary>
@@ -428,7 +428,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => heelingMoment;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => heelingMoment = value;
         }
 
         /// <summary>
@@ -439,7 +439,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => heelingArmArea;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => heelingArmArea = value;
         }
 
         /// <summary>
@@ -450,7 +450,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => heelingMomentArea;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => heelingMomentArea = value;
         }
 
         /// <summary>
@@ -461,7 +461,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => rightingArmArea;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => rightingArmArea = value;
         }
 
         /// <summary>
@@ -472,7 +472,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => deckHeight;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => deckHeight = value;
         }
 
         /// <summary>
@@ -483,7 +483,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => longitudinalMetacentricRadius;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => longitudinalMetacentricRadius = value;
         }
 
         /// <summary>
@@ -494,7 +494,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => longitudinalMetacentricHeight;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => longitudinalMetacentricHeight = value;
         }
 
         /// <summary>
@@ -506,7 +506,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => gravityToBuoyancyHeight;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => gravityToBuoyancyHeight = value;
         }
     }
 }

@@ -37,7 +37,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             get
             {
                 var collection = this.GetCriteria();
-                return collection.Where(c => !c.ValidityState.HasFlag(CriterionValidityState.Valid) && c.CheckCriterion == CheckCriterion.Yes).ToList().Count == 0;
+                return collection.Where(c => c.CriterionResult != ComparisonResult.Good && c.IsRelevant).ToList().Count == 0;
                 
             }
         }
@@ -64,7 +64,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 
         public IStabilityCriterion CreateCriterion(IStabilityCriterionDefinition criterionDefinition)
         {
-            return null;
+            var criterion = new StabilityCriterion(criterionDefinition);
+            criteriaTable[criterionDefinition.CriterionId] = criterion;
+            return criterion;
         }
 
         /// <summary>
@@ -93,7 +95,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 
         public void RecordValue(string variable, double value, string quantityType)
         {
-
+            recordedValues[variable] = new ValueRecord { Name = variable, Value = value, QuantityType = quantityType };
         }
     }
 

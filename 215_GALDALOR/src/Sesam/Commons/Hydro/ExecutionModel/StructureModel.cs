@@ -11,6 +11,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
     {
         private readonly SuperElementModel model;
 
+        public StructureModel()
+        {
+        }
+
         public StructureModel(SuperElementModel model)
         {
             this.model = model;

@@ -67,7 +67,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             // first use from the ship's rule edition.
             if (ruleCalc == null)
             {
-                ruleCalc = new RV5RuleCalc() { RuleClient = RuleCalculator.Model.RV5RuleCalc.MakeRuleClient(ShipHM.ApplicableRules.RuleEdition) };
+                ruleCalc = new RV5RuleCalc() { RuleClient = RV5RuleCalc.MakeRuleClient(ShipHM.ApplicableRules.RuleEdition) };
             }
             try
             {

@@ -7,13 +7,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using GALDALOR.Obrezo.Hull.Basis.WpfControls;
-using GALDALOR.Obrezo.Hull.CsisModel;
-using GALDALOR.Obrezo.Hull.RuleCalculator.Model;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
 using log4net;
+using GALDALOR.Commons.Plugin.Commands;
 using System.Data;
 
-namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel {
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel {
     /// <summary>
     /// View model for the flooded corrugated bulkhead table. Any edit to an input column clears
     /// that row's results. Calculations run on a background thread for all rows or for the selected
@@ -21,9 +22,9 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel {
     /// </summary>
     public class CorrBhdFloodedViewModel : ViewModelBase, IColorResultsVM, IReportableViewModel {
         public List<KeyValuePair<int, string>> PosLev1List { get; private set; }
-        private  GALDALOR.Obrezo.Hull.RuleCalculator.Model.PressCalcBase _model;
+        private  GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcBase _model;
         private readonly MainViewModel _mainViewModel;
-        internal GALDALOR.Obrezo.Hull.RuleCalculator.Model.PressCalcDS Dataset { get; private set; }
+        internal GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS Dataset { get; private set; }
         public List<String> SteelTypeList { get { return new List<String>() { "Standard", "Stainless" }; } }
 
         private static SynchronizationContext _syncContext; // my syncronizer

@@ -9,25 +9,22 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Input;
 using log4net;
-using GALDALOR.Obrezo.Hull.Basis.WpfControls;
-using GALDALOR.Obrezo.Hull.RuleCalculator.Model;
-using GALDALOR.Obrezo.Hull.RuleCalculator.Dal;
-using GALDALOR.Obrezo.Hull.CsisModel;
-using GALDALOR.ShipRules.PanelCalc;
-using GALDALOR.ShipRules.PanelCalc.Config;
-using GALDALOR.Obrezo.Hull.CsisModel.Enums;
+using GALDALOR.Commons.Plugin.Commands;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
+using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
+using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using System.Windows.Controls;
-using GALDALOR.Obrezo.Hull.RuleCalculator.View;
-using GALDALOR.Obrezo.Hull.ProfileWindows.ViewModel;
-using GALDALOR.Obrezo.Hull.ProfileLibrary.ObjectModel;
-using GALDALOR.Obrezo.Hull.Basis;
-using GALDALOR.Obrezo.Hull.Model;
-using GALDALOR.Obrezo.Hull.CsisReader;
+using GALDALOR.Nauticus.Hull.RuleCalculator.View;
+using GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel;
+using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
+using GALDALOR.Nauticus.Hull.Basis;
+using GALDALOR.Nauticus.Hull.Model;
 using OBBEBEX.ShipRules.PanelCalcComponent;
-using GALDALOR.Obrezo.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 #endregion
 
-namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
 {
     /// <summary>
     /// Screen model for the PSM checks. The ReqCalcPSM rows live in the main view model's dataset.
@@ -106,10 +103,10 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel
                 if (_model != null)
                 {
                     LoadScenarioList.AddRange(_model.LoadScenarios);
-                    LoadScenarioList.Add(new KeyValuePair<int, string>((int)MEnumPreDefinedLoadCase.BottomSlamming_IMO, "BottomSlamming I"));
-                    LoadScenarioList.Add(new KeyValuePair<int, string>((int)MEnumPreDefinedLoadCase.BowImpact_IMO, "BowImpact I"));
+                    LoadScenarioList.Add(new KeyValuePair<int, string>((int)CSRHLoadScenarioEnum.BottomSlamming_I, "BottomSlamming I"));
+                    LoadScenarioList.Add(new KeyValuePair<int, string>((int)CSRHLoadScenarioEnum.BowImpact_I, "BowImpact I"));
                     if (IsRV5)
-                        LoadScenarioList.Add(new KeyValuePair<int, string>((int)MEnumPreDefinedLoadCase.SternImpact_IMO, "SternSlamming I"));
+                        LoadScenarioList.Add(new KeyValuePair<int, string>((int)CSRHLoadScenarioEnum.SternSlamming_I, "SternSlamming I"));
                 }
                 OnPropertyChanged("LoadScenarioList");
 
@@ -162,14 +159,14 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel
                         // The collision-bulkhead flag only applies to a transverse watertight
                         // bulkhead. It is reset for any other position and when the position is
                         // cleared.
-                        if (row.IsmPositionLev1Null() || row.mPositionLev1 != (int)MEnumLevel1.TransverseWatertightBulkhead)
+                        if (row.IsmPositionLev1Null() || row.mPositionLev1 != (int)MEnumLevel1.TRANSVBHD)
                         {
                             row.mIsCollisionBulkhead = false;
                         }
                         // Exposed decks get the deck corner at half breadth and full depth, e.g. B
                         // = 32 and D = 20 give y = 16 and z = 20. Other positions have the corner
                         // set to null so no stale corner remains.
-                        if (!row.IsmPositionLev1Null() && PcUtils.IsExposedDeck((MEnumLevel1)row.mPositionLev1, MEnumLevel2.Not_Applicable))
+                        if (!row.IsmPositionLev1Null() && PcUtils.IsExposedDeck((GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1)row.mPositionLev1, GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2.Undefined))
                         {
                             row.mYDeckcCorner = _mainViewModel.ShipHM.MainDimensions.B / 2;
                             row.mZDeckcCorner = _mainViewModel.ShipHM.MainDimensions.D;
@@ -349,7 +346,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel
                     // bulkhead.
                     foreach (PressCalcDS.ReqCalcPSMRow c in _mainViewModel.Dataset.ReqCalcPSM.Select())
                     {
-                        if (!c.IsmPositionLev1Null() && c.mPositionLev1 == (int)MEnumLevel1.TransverseWatertightBulkhead)
+                        if (!c.IsmPositionLev1Null() && c.mPositionLev1 == (int)MEnumLevel1.TRANSVBHD)
                         {
                             return true;
                         }
@@ -366,7 +363,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel
                 {
                     foreach (PressCalcDS.ReqCalcPSMRow c in _mainViewModel.Dataset.ReqCalcPSM.Select())
                     {
-                        if (!c.IsmPositionLev1Null() && c.mPositionLev1 == (int)MEnumLevel1.Transom)
+                        if (!c.IsmPositionLev1Null() && c.mPositionLev1 == (int)MEnumLevel1.TRANSOM)
                         {
                             return true;
                         }
@@ -385,7 +382,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel
                     {
                         if (!c.IsmPositionLev1Null())
                         {
-                            if (PcUtils.IsExposedDeck((MEnumLevel1)c.mPositionLev1, MEnumLevel2.Not_Applicable))
+                            if (PcUtils.IsExposedDeck((GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1)c.mPositionLev1, GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2.Undefined))
                             {
                                 return true;
                             }
@@ -488,10 +485,10 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel
                             MEnumLevel1 pos = (MEnumLevel1)c.mPositionLev1;
                             // Only deck and superstructure positions are considered, and only when
                             // either compartment is of a type allowed for upper-surface corrosion.
-                            if (pos == MEnumLevel1.UpperDeck_IMO || pos == MEnumLevel1.ForeDeck || pos == MEnumLevel1.BackDeck || pos == MEnumLevel1.AftDeck ||
-                                pos == MEnumLevel1.Superstructure || pos == (MEnumLevel1)MEnumLevel1.A_1_1 || pos == (MEnumLevel1)MEnumLevel1.Forecastle_Deck ||
-                                pos == (MEnumLevel1)MEnumLevel1.WeatherDeck || pos == (MEnumLevel1)MEnumLevel1.WeatherDeckAfterpart || pos == (MEnumLevel1)MEnumLevel1.WeatherDeckForepart ||
-                                pos == (MEnumLevel1)MEnumLevel1.DeckhouseAndSuperstructureSide)
+                            if (pos == MEnumLevel1.STRDECK || pos == MEnumLevel1.FCLE_DECK || pos == MEnumLevel1.POOP_DECK ||
+                                pos == MEnumLevel1.SUPER_TOP || pos == MEnumLevel1.HOUSE_TOP ||
+                                pos == MEnumLevel1.WEATHERDECK || pos == MEnumLevel1.DECKHATCH || pos == MEnumLevel1.TRUNKDECK ||
+                                pos == MEnumLevel1.SUPER_SIDE || pos == MEnumLevel1.HOUSE_SIDE)
                             {
                                 if (!c.IsmComp1OIDNull())
                                 {
@@ -520,7 +517,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel
                     foreach (PressCalcDS.ReqCalcPSMRow c in _mainViewModel.Dataset.ReqCalcPSM.Select())
                     {
                         // True when any row has a bottom-floor girder.
-                        if (!c.IsmGirderLev2Null() && PcUtils.IsBottomFloor((MEnumLevel2)c.mGirderLev2))
+                        if (!c.IsmGirderLev2Null() && PcUtils.IsBottomFloor((GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2)c.mGirderLev2))
                         {
                             return true;
                         }
@@ -829,7 +826,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel
             DataTable dt2 = (_model as PsmReqCalc).GetDetailPSMMinThickResults(r);
 
             DataSetViewer dataGrid = new DataSetViewer();
-            DataSet data = new DataSet();
+            System.Data.DataSet data = new System.Data.DataSet();
             // A DataTable can belong to only one DataSet, so the model's tables are copied before
             // they go into the viewer's set.
             if (dt != null)
@@ -1409,7 +1406,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel
                     };
                     // ProfileTypeNo is cast straight to ProfileType, so stored numbers must match
                     // the enum values; OnSaveFile writes them back the same way.
-                    GALDALOR.Obrezo.Hull.ProfileLibrary.ObjectModel.ProfileType profItemType = (GALDALOR.Obrezo.Hull.ProfileLibrary.ObjectModel.ProfileType)(row.ProfileTypeNo);
+                    GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType profItemType = (GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel.ProfileType)(row.ProfileTypeNo);
                     _PSMprofileList.Add(new KeyValuePair<New3DBeamProfManInputViewModel.ProfileListItem, ProfileType>(profItem, profItemType));
                 }
             }
@@ -1428,7 +1425,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel
                         Description = "Circular Tube",
                         Corrosions = "0 / 0 / Rule0"
                     };
-                _PSMprofileList.Add(new KeyValuePair<New3DBeamProfManInputViewModel.ProfileListItem, ProfileType>(profItem, (ProfileType)ProfileType.Circular_Tube));
+                _PSMprofileList.Add(new KeyValuePair<New3DBeamProfManInputViewModel.ProfileListItem, ProfileType>(profItem, (ProfileType)ProfileType.CircularTube));
             }
         }
         public void OnEditFile(PSMEdit editView)
@@ -1538,9 +1535,9 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel
                 var cmpData = new DNVRV5CompartmentData(mainViewModel.ShipHM, comp, false);
                 CSRCompartmentTypeEnum compType= cmpData.Type;
                 // only LU_Other, LU_WBT, LU_DBT, LU_BunkerDBT, LU_SWBT and LU_Ballast are allowed for upper deck plating
-                if (compType == CSRCompartmentTypeEnum.LU_Other  || compType == CSRCompartmentTypeEnum.LU_WBT || 
-                    compType == CSRCompartmentTypeEnum.LU_DBT ||compType == CSRCompartmentTypeEnum.LU_BunkerDBT || 
-                    compType == CSRCompartmentTypeEnum.LU_Ballast || compType == CSRCompartmentTypeEnum.LU_SWBT )
+                if (compType == CSRCompartmentTypeEnum.Other  || compType == CSRCompartmentTypeEnum.BallastWaterTank || 
+                    compType == CSRCompartmentTypeEnum.DoubleBottom ||compType == CSRCompartmentTypeEnum.Bunker || 
+                    compType == CSRCompartmentTypeEnum.WingBallast || compType == CSRCompartmentTypeEnum.DoubleSide )
                 {
                     return true;
                 }

@@ -8,10 +8,11 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Obrezo.GirdersAndBulkheads.Plugin.Model;
-using GALDALOR.Obrezo.Hull.Basis.Trigonometry;
-using GALDALOR.Obrezo.Hull.CsisWinNEO.Interfaces;
-using GALDALOR.Obrezo.Hull.FEAPlugin.Helpers;
+using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
+using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
+using GALDALOR.Nauticus.Hull.CsisWinNEO.Interfaces;
+using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers;
+using GALDALOR.Nauticus.Hull.FEAPlugin.Model;
 using System.Windows;
 
 namespace GALDALOR.Obrezo.Hull.FEAPlugin.Model

@@ -1,0 +1,3 @@
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("162_GALDALORNauticusHullFEAPlugin.Tests")]
