@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Model;
@@ -14,6 +15,7 @@ namespace GALDALORNauticusHullRuleCalculat.Tests
     {
         private readonly string _vesselId = "RC" + Guid.NewGuid().ToString("N");
         private readonly string _vesselDir;
+        private readonly SynchronizationContext _context = SynchronizationContext.Current;
 
         public RuleCalculatorTests()
         {
@@ -24,6 +26,7 @@ namespace GALDALORNauticusHullRuleCalculat.Tests
 
         public void Dispose()
         {
+            SynchronizationContext.SetSynchronizationContext(_context);
             HullPath.SpecialVesselFolder_Remove(_vesselId);
             Directory.Delete(_vesselDir + "\\", true);
             Directory.Delete(_vesselDir, true);
@@ -89,6 +92,60 @@ namespace GALDALORNauticusHullRuleCalculat.Tests
             Assert.True(hullProperties.FixIncorrectFramePositionsInCurvePoints());
             Assert.Equal(100000.0, vm.Ship.FrameTable.GetPosOfFrameNo(point.mFrame), 6);
             Assert.False(hullProperties.FixIncorrectFramePositionsInCurvePoints());
+        }
+
+        // a tab's view model over a vessel opened without a window: the calculation file's dataset and a synchronisation context
+        private MainViewModel OpenForTabs()
+        {
+            SaveVesselWithTank();
+            var vm = new MainViewModel(null, _vesselId, "");
+            vm.OpenShip();
+            typeof(MainViewModel).GetProperty("Dataset").SetValue(vm, new PressCalcDS());
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            return vm;
+        }
+
+        // runs the tab's calculations on its worker thread and waits until the last result is written (the end-of-run
+        // notice goes through the WPF command manager, which does not run here)
+        private static void CalculateAndWait(CalculationsViewModel tab, Func<bool> done)
+        {
+            Assert.True(tab.CanCalculate(null));
+            tab.Calculate(null);
+            for (int i = 0; i < 600 && !done(); i++)
+                Thread.Sleep(100);
+        }
+
+        [Fact]
+        public void PressureTabCalculatesEachLoadPointAndMarksOneWithoutItsInputsAsFailed()
+        {
+            MainViewModel vm = OpenForTabs();
+            var pressures = new PressCalcViewModel(vm);
+            Assert.IsType<CSRHPressCalc>(pressures.CalcBase);
+            Assert.False(pressures.CanCalculate(null));
+            pressures.AddNew();
+
+            PressCalcDS.PressCalcRow row = vm.Dataset.PressCalc.Single();
+            row.mPositionLev1 = 154; // transom, without the side shell breadth at the load point's height
+
+            CalculateAndWait(pressures, () => row["mMaxDynamicP"] is double p && double.IsNaN(p));
+
+            Assert.Equal("Transom is selected, but Y at side shell at z level of LCP is not set", row.mInfo);
+            Assert.Equal(row.mInfo, row.mLoadRef1);
+            Assert.True(double.IsNaN(row.mPressure1));
+        }
+
+        [Fact]
+        public void CorrugatedBulkheadTabRefusesABulkheadWithoutItsFrame()
+        {
+            MainViewModel vm = OpenForTabs();
+            var bulkheads = new CorrBhdViewModel(vm);
+            bulkheads.AddNew();
+            PressCalcDS.CorrBhdRow row = vm.Dataset.CorrBhd.Single();
+
+            CalculateAndWait(bulkheads, () => !row.IsmStatusInfoNull());
+
+            Assert.Equal("Position (Frame no.) not set", row.mStatusInfo);
+            Assert.Equal(row.mStatusInfo, row.mDesignLoadSetMaxP);
         }
     }
 }

@@ -182,7 +182,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                 // load. Genset additionally needs no pitch ratio axis.
                 if (hasEngagedDiesel && hasEngagedGenerator && !isAllGeneratorCustomLoad)
                 {
-                    Type.Items.Add(EnumHelper.Description(LoadCaseSettingsEnum.SpeedDriven));
+                    Type.Items.Add(EnumHelper.Description(LoadCaseSettingsEnum.ConstantTorque));
 
                     if (!TvcDataModelHelper.IsUsePitchRatioForAxis(null))
                     {
@@ -489,7 +489,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                 //Firing status;
                 bool isMisFire = false;
                 bool isNoMisFire = false;
-                string lcfiringstatus = EnumHelper.Description(FiringStatusDescriptionEnum.Normal_Firing);
+                string lcfiringstatus = EnumHelper.Description(FiringStatusDescriptionEnum.Normal);
                 // Find worst misfiring overrides any per-cylinder status.
                 if (lc.FindWorstMisfiring)
                 {
@@ -1155,7 +1155,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                     else if (!((bool)cell.EditingCellFormattedValue))
                     {
                         // ReSharper disable PossibleNullReferenceException
-                        buttoncell.Value = selectLoadCase.FiringStatus = EnumHelper.Description(FiringStatusDescriptionEnum.Normal_Firing);
+                        buttoncell.Value = selectLoadCase.FiringStatus = EnumHelper.Description(FiringStatusDescriptionEnum.Normal);
                         // ReSharper restore PossibleNullReferenceException
                     }
                 }
@@ -1178,70 +1178,70 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                             selectLoadCase.BSRSetting.BSRMethod = dlg.BSRMethod;
                         }
 
-                        // The margin is applied only with UseMargin. The range count and the
-                        // ranges are applied only with SpecifyRange.
-                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.UseMargin)
+                        // The margin is applied only with Recommended. The range count and the
+                        // ranges are applied only with Manual.
+                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.Recommended)
                             && TransientUtility.IsDirty(selectLoadCase.BSRSetting.BSRMargin, dlg.BSRMargin, model))
                         {
                             selectLoadCase.BSRSetting.BSRMargin = dlg.BSRMargin;
                         }
 
-                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.SpecifyRange)
+                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.Manual)
                             && TransientUtility.IsDirty(selectLoadCase.BSRSetting.NumOfBSR, dlg.NumOfBSR, model))
                         {
                             selectLoadCase.BSRSetting.NumOfBSR = dlg.NumOfBSR;
                         }
 
-                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.SpecifyRange)
+                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.Manual)
                             && TransientUtility.IsDirty(selectLoadCase.BSRSetting.BSR1.MaxBarredSpeed.Amount, dlg.MaxBarredSpeed1, model))
                         {
                             selectLoadCase.BSRSetting.BSR1.MaxBarredSpeed = new RotationalSpeed(dlg.MaxBarredSpeed1);
                         }
 
-                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.SpecifyRange)
+                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.Manual)
                             && TransientUtility.IsDirty(selectLoadCase.BSRSetting.BSR1.MinBarredSpeed.Amount, dlg.MinBarredSpeed1, model))
                         {
                             selectLoadCase.BSRSetting.BSR1.MinBarredSpeed = new RotationalSpeed(dlg.MinBarredSpeed1);
                         }
 
                         // The single RpmRatio from the dialog is written to all three ranges.
-                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.SpecifyRange)
+                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.Manual)
                             && TransientUtility.IsDirty(selectLoadCase.BSRSetting.BSR1.RpmRatio, dlg.RpmRatio, model))
                         {
                             selectLoadCase.BSRSetting.BSR1.RpmRatio = dlg.RpmRatio;
                         }
 
-                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.SpecifyRange)
+                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.Manual)
                             && TransientUtility.IsDirty(selectLoadCase.BSRSetting.BSR2.MaxBarredSpeed.Amount, dlg.MaxBarredSpeed2, model))
                         {
                             selectLoadCase.BSRSetting.BSR2.MaxBarredSpeed = new RotationalSpeed(dlg.MaxBarredSpeed2);
                         }
 
-                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.SpecifyRange)
+                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.Manual)
                             && TransientUtility.IsDirty(selectLoadCase.BSRSetting.BSR2.MinBarredSpeed.Amount, dlg.MinBarredSpeed2, model))
                         {
                             selectLoadCase.BSRSetting.BSR2.MinBarredSpeed = new RotationalSpeed(dlg.MinBarredSpeed2);
                         }
 
-                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.SpecifyRange)
+                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.Manual)
                             && TransientUtility.IsDirty(selectLoadCase.BSRSetting.BSR2.RpmRatio, dlg.RpmRatio, model))
                         {
                             selectLoadCase.BSRSetting.BSR2.RpmRatio = dlg.RpmRatio;
                         }
 
-                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.SpecifyRange)
+                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.Manual)
                             && TransientUtility.IsDirty(selectLoadCase.BSRSetting.BSR3.MaxBarredSpeed.Amount, dlg.MaxBarredSpeed3, model))
                         {
                             selectLoadCase.BSRSetting.BSR3.MaxBarredSpeed = new RotationalSpeed(dlg.MaxBarredSpeed3);
                         }
 
-                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.SpecifyRange)
+                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.Manual)
                             && TransientUtility.IsDirty(selectLoadCase.BSRSetting.BSR3.MinBarredSpeed.Amount, dlg.MinBarredSpeed3, model))
                         {
                             selectLoadCase.BSRSetting.BSR3.MinBarredSpeed = new RotationalSpeed(dlg.MinBarredSpeed3);
                         }
 
-                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.SpecifyRange)
+                        if (dlg.BSRMethod == EnumHelper.Description(BarredSpeedMethodEnum.Manual)
                             && TransientUtility.IsDirty(selectLoadCase.BSRSetting.BSR3.RpmRatio, dlg.RpmRatio, model))
                         {
                             selectLoadCase.BSRSetting.BSR3.RpmRatio = dlg.RpmRatio;
@@ -1304,7 +1304,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
             else
             {
                 if (lc.Type == EnumHelper.Description(LoadCaseSettingsEnum.TorqueDriven) || lc.Type == EnumHelper.Description(LoadCaseSettingsEnum.Pitch)
-                    || lc.Type == EnumHelper.Description(LoadCaseSettingsEnum.SpeedDriven))
+                    || lc.Type == EnumHelper.Description(LoadCaseSettingsEnum.ConstantTorque))
                 {
                     if (dgv.Columns[e.ColumnIndex].Index == 3)
                     {
@@ -1322,7 +1322,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                     }
                 }
 
-                if (lc.Type == EnumHelper.Description(LoadCaseSettingsEnum.TorquePercent))
+                if (lc.Type == EnumHelper.Description(LoadCaseSettingsEnum.VariableTorque))
                 {
                     if (dgv.Columns[e.ColumnIndex].Index == 3)
                     {
@@ -1400,8 +1400,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                     }
                     else
                     {
-                        lc.FiringStatus = EnumHelper.Description(FiringStatusDescriptionEnum.Normal_Firing);
-                        firingstatuscell.Value = EnumHelper.Description(FiringStatusDescriptionEnum.Normal_Firing);
+                        lc.FiringStatus = EnumHelper.Description(FiringStatusDescriptionEnum.Normal);
+                        firingstatuscell.Value = EnumHelper.Description(FiringStatusDescriptionEnum.Normal);
                     }
                 }
 

@@ -254,7 +254,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                 // bound object. The grid has already written the new cell value into loadCase, so
                 // the clone is the only copy of the old values.
                 _loadCaseController.Edit(_om, _cloneLoadCase, loadCase.Name, loadCase.MinSpeed,
-                                                                    loadCase.MaxSpeed, loadCase.StepSpeed, loadCase.Type,
+                                                                    loadCase.MaxSpeed, loadCase.StepSpeed, loadCase.Type, loadCase.FindWorstMisfiring,
                                                                     loadCase.Enable, loadCase.MinPercent, loadCase.MaxPercent,
                                                                     loadCase.StepValue, loadCase.ConstSpeed,
                                                                     loadCase.ListDieselEngineParameters);
@@ -347,7 +347,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                         // there are several.
                         loadCase.LoadCaseIce.IceCommonDataLC.IsIceBreaker = objPropeller.IsIcebreaker;
 
-                        var iceExcitationCase = new DlgIceExcitation(loadCase, objPropeller);
+                        var iceExcitationCase = new DlgIceExcitation(loadCase, objPropeller, TvcDataModel.Current.GetElements<Generator>(), EnumHelper.Description(TimeDomain.TransientTorqueTitleEnum.IceTorqueTimeDomain));
                         
                         // Values are copied back only on OK and only for an ice-class propeller.
                         // Otherwise isUserChange stays false and the original pattern index is

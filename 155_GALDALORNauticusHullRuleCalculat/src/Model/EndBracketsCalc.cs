@@ -1,11 +1,9 @@
 using Microsoft.CSharp.RuntimeBinder;
 using System;
 using System.Runtime.CompilerServices;
-using GALDALOR.Nauticus.Hull.Basis.Definitions.Core.Utilities;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Forms;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Nauticus.Hull.ProfileWindows;
 using OBBEBEX.ShipRules.PanelCalcComponent;
@@ -109,7 +107,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 					// RecalculateProperties.
 					double flangeThicknessInMillimeter = ((DimensionBaseImplementation)identificationData).FlangeThicknessInMillimeter;
 					profile.RecalculateProperties();
-					if (profile.Category == ProfileCategory.Hat)
+					if (profile.Category == ProfileCategory.HollowBoxCategory)
 					{
 						flangeThicknessInMillimeter = profile.ResultsFromCalculation.EquivFlangeThickInMillimeter;
 					}
@@ -118,9 +116,9 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 					{
 					// Flat bars, HP profiles and an unknown type are rejected; this exception is
 					// caught below and reported through mInfo.
-					case StiffenerTypeEnum.Tnone:
-					case StiffenerTypeEnum.FB:
-					case StiffenerTypeEnum.HP:
+					case StiffenerTypeEnum.Undefined:
+					case StiffenerTypeEnum.FlatBar:
+					case StiffenerTypeEnum.Bulb:
 						throw new System.Exception("Check input: Stiffener type not supported.");
 					default:
 					{
@@ -133,10 +131,10 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 						}
 						else
 						{
-							base.Invoke_GetAppliedCorrAddForStiffener_OK(stiffenerType == StiffenerTypeEnum.T, ((DimensionBaseImplementation)identificationData).WebThicknessInMillimeter, flangeThicknessInMillimeter, endBracketsRow.mCorrAdditionInp, out num2, out num3);
+							base.Invoke_GetAppliedCorrAddForStiffener_OK(stiffenerType == StiffenerTypeEnum.TBar, ((DimensionBaseImplementation)identificationData).WebThicknessInMillimeter, flangeThicknessInMillimeter, endBracketsRow.mCorrAdditionInp, out num2, out num3);
 						}
 						// Only T and L profiles are passed to the height rule as having a bracket.
-						bool withBracket = stiffenerType == StiffenerTypeEnum.T || stiffenerType == StiffenerTypeEnum.L;
+						bool withBracket = stiffenerType == StiffenerTypeEnum.TBar || stiffenerType == StiffenerTypeEnum.RolledAngles;
 						string ruleReference2;
 						double single_slend_gross_rc;
 						double single_hw_net_rc;
@@ -144,7 +142,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 						string statusString2;
 						// The bracket corrosion addition and the stiffener flange value num3 are
 						// passed here, not the web value num2.
-						this.InvokeRule_EdgeStiffener_hw_gross_OK(withAdditionalTaper: false, unaffectedEdge: true, withBracket, endBracketsRow.mLength, materiaYieldlById2, endBracketsRow.mActual_hw, num, num3, out ruleReference2, out single_slend_gross_rc, out single_hw_net_rc, out single_hw_gross_rc, out statusString2);
+						this.InvokeRule_EdgeStiffener_hw_gross_OK(isTrippingBracket: false, isEndBracket: true, edgeStiffenerFlatbarOrBulb: !withBracket, endBracketsRow.mLength, materiaYieldlById2, endBracketsRow.mActual_hw, num, num3, out ruleReference2, out single_slend_gross_rc, out single_hw_net_rc, out single_hw_gross_rc, out statusString2);
 						endBracketsRow.mSlendCoefficientChw = single_slend_gross_rc;
 						endBracketsRow.mRec_hw_net = single_hw_net_rc;
 						endBracketsRow.mRec_hw_gross = single_hw_gross_rc;

@@ -7,7 +7,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 using log4net;
 
@@ -310,7 +310,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 
             if (rowContainer != null)
             {
-                DataGridCellsPresenter presenter = GetVisualChild<DataGridCellsPresenter>(rowContainer);
+                DataGridCellsPresenter presenter = Utils.FindVisualChild<DataGridCellsPresenter>(rowContainer);
 
                 DataGridCell cell =
                     (DataGridCell) presenter.ItemContainerGenerator.ContainerFromIndex(column);

@@ -13,7 +13,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 using CorrBhdViewModel = GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel.CorrBhdViewModel;
@@ -882,7 +882,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 			var rowContainer = GetRow(dataGrid, row);
 			if (rowContainer != null)
 			{
-				var presenter = GetVisualChild<DataGridCellsPresenter>(rowContainer);
+				var presenter = Utils.FindVisualChild<DataGridCellsPresenter>(rowContainer);
 
 				var cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(column);
 

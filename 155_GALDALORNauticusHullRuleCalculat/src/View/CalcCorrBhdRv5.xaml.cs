@@ -1,13 +1,13 @@
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 {
-    public partial class CalcCorrBhdRv5 : System.Windows.Controls.UserControl, Model.IReportableView
+    public partial class CalcCorrBhdRv5 : System.Windows.Controls.UserControl, IReportableView
     {
         private static readonly log4net.ILog Log =
             log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         private ViewModel.CorrBhdViewModel viewModel;
 
-        public Basis.WpfControls.DataGridWithPaste ReportGrid
+        public GALDALOR.Nauticus.Commons.PresentationCore.UserControls.DataGridWithPaste ReportGrid
         {
             get { return dataGrid1; }
         }
@@ -930,7 +930,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 
             if (rowContainer != null)
             {
-                System.Windows.Controls.Primitives.DataGridCellsPresenter presenter = GetVisualChild<System.Windows.Controls.Primitives.DataGridCellsPresenter>(rowContainer);
+                System.Windows.Controls.Primitives.DataGridCellsPresenter presenter = Utils.FindVisualChild<System.Windows.Controls.Primitives.DataGridCellsPresenter>(rowContainer);
 
                 // try to get the cell but it may possibly be virtualized
                 System.Windows.Controls.DataGridCell cell = (System.Windows.Controls.DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(column);

@@ -26,7 +26,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
         /// the grid.
         /// </summary>
         private bool comboOpen = false;
-        public Basis.WpfControls.DataGridWithPaste ReportGrid { get { return dataGrid1; } }
+        public GALDALOR.Nauticus.Commons.PresentationCore.UserControls.DataGridWithPaste ReportGrid { get { return dataGrid1; } }
 
         public CalcEndBrackets()
         {

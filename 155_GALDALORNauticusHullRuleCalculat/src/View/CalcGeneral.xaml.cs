@@ -12,9 +12,8 @@ using System.Data;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Threading;
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.LsmCalcDS;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
+using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
@@ -707,7 +706,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
             if (rowContainer != null)
             {
                 DataGridCellsPresenter presenter =
-                    GetVisualChild<DataGridCellsPresenter>(rowContainer);
+                    Utils.FindVisualChild<DataGridCellsPresenter>(rowContainer);
                 DataGridCell cell = (DataGridCell) presenter.ItemContainerGenerator.ContainerFromIndex(column);
                 if (cell == null)
                 {

@@ -7,7 +7,8 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
+using GALDALOR.Commons.Plugin.Commands;
 
 namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
 {
@@ -130,7 +131,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
             }
 
             //---- Reset this if fatigue
-            if (e.Column.ColumnName == "mAssessmentType" && (int)e.ProposedValue == (int)Model.AssessmentType.Fatigue &&
+            if (e.Column.ColumnName == "mAssessmentType" && (int)e.ProposedValue == (int)GALDALOR.ShipRules.GALRETO.AssessmentTypeEnum.Fatigue &&
                 (int)e.Row["mLoadScenario"] != 0)
             {  // Not AllScenarios
                 // This assignment raises ColumnChanging again for mLoadScenario and re-enters this
@@ -668,7 +669,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
             {
                 if (!row.IsmLoadScenarioNull() && !row.IsNull("mCondition") && !row.IsmResTypeNull())
                 {
-                    if (row.mLoadScenario == (int)Model.LoadScenario.Envelop3MELVENIX)
+                    if (row.mResType == (int)Model.ResultTypes.accXU || row.mResType == (int)Model.ResultTypes.accYU || row.mResType == (int)Model.ResultTypes.accZU)
                     {
                         // find the row index within the table
                         int index = loadingConditions.IndexOf(row.mCondition);
@@ -677,15 +678,15 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
                         switch (row.mResType)
                         {
                             //when CurrentResType == Model.ResultTypes.maxU, resType = { ResultTypes.accX }
-                            case (int)Model.ResultTypes.accX:
+                            case (int)Model.ResultTypes.accXU:
                                 columnName = "maxU";
                                 break;
                             //when CurrentResType == Model.ResultTypes.mayU, resType = { ResultTypes.accY }
-                            case (int)Model.ResultTypes.accY:
+                            case (int)Model.ResultTypes.accYU:
                                 columnName = "mayU";
                                 break;
                             //when CurrentResType == Model.ResultTypes.mazU, resType = { ResultTypes.accZ }
-                            case (int)Model.ResultTypes.accZ:
+                            case (int)Model.ResultTypes.accZU:
                                 columnName = "mazU";
                                 break;
                         }
@@ -746,7 +747,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
                 if (!row.IsNull("mCondition") && !row.IsmLoadScenarioNull())
                 {
                     // Conditions are kept distinct and in first-seen order of the filtered rows.
-                    if (row.mLoadScenario == (int)Model.LoadScenario.Envelop3MELVENIX && !list.Contains(row["mCondition"].ToString()))
+                    if (!row.IsmResTypeNull() && (row.mResType == (int)Model.ResultTypes.accXU || row.mResType == (int)Model.ResultTypes.accYU || row.mResType == (int)Model.ResultTypes.accZU) && !list.Contains(row["mCondition"].ToString()))
                     {
                         list.Add(row["mCondition"].ToString());
                     }

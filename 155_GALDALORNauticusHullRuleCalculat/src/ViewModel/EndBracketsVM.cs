@@ -1,10 +1,8 @@
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
+using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
-using GALDALOR.Nauticus.Hull.CSR_Check;
-using GALDALOR.Nauticus.Hull.PSR_Check;
-using GALDALOR.Nauticus.Hull.ShipRules.ResultsFor3D;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -84,9 +84,28 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
         public ReqCalcLSMViewModel ReqCalcLSMViewModel { get; private set; }
         public HSLC_ReqCalcLSMViewModel HSLC_ReqCalcLSMViewModel { get; private set; }
         public TrippingBracketsVM TrippingBracketsVM { get; private set; }
+        public EndBracketsVM EndBracketsVM { get; private set; }
+        public AccelerationViewModel AccelerationViewModel { get; private set; }
         public SlendernessStiffAndPSMsVM SlendernessStiffAndPSMsVM { get; private set; }
         public CorrBhdFloodedViewModel CorrBhdFloodedViewModel { get; private set; }
+        public CorrBhdViewModel CorrBhdViewModel { get; private set; }
         public FloodedTBHDViewModel FloodedTBHDViewModel { get; private set; }
+
+        /// <summary>The pressure tab (CalcGeneral): the PressCalc table calculated by the vessel's rules.</summary>
+        public PressCalcViewModel PressCalcViewModel { get; private set; }
+        public PressCalcBase CalcBase => PressCalcViewModel?.CalcBase;
+        public System.Data.DataView Calculations => PressCalcViewModel?.Calculations;
+        public object CurrentCalc
+        {
+            get => PressCalcViewModel?.CurrentCalc;
+            set => PressCalcViewModel.CurrentCalc = value;
+        }
+        public System.Windows.Input.ICommand CalculateCommand => PressCalcViewModel?.CalculateCommand;
+        public bool DebugMode { get; set; }
+        public bool IsTanker => Ship != null && Ship.ShipData.IsTanker();
+
+        /// <summary>The compartments at a position (mm), or all of them.</summary>
+        internal List<CompInfo> GetCompartments(object xposMM) => new List<CompInfo>(CsisCompInfoList.Where(item => item.IsInside(xposMM)));
 
         /// <summary>
         /// Opens the vessel, then reads the calculation file (a blank name gives an empty calculation) and makes the tab view
@@ -163,10 +182,14 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
         private void MakeTabViewModels()
         {
             ProfilesListViewModel = new ProfilesListViewModel(this);
+            PressCalcViewModel = new PressCalcViewModel(this);
             ReqCalcPSMViewModel = new ReqCalcPSMViewModel(this);
             TrippingBracketsVM = new TrippingBracketsVM(this);
+            EndBracketsVM = new EndBracketsVM(this);
+            AccelerationViewModel = new AccelerationViewModel(this);
             SlendernessStiffAndPSMsVM = new SlendernessStiffAndPSMsVM(this);
             CorrBhdFloodedViewModel = new CorrBhdFloodedViewModel(this);
+            CorrBhdViewModel = new CorrBhdViewModel(this);
             if (!IsHSLC)
                 FloodedTBHDViewModel = new FloodedTBHDViewModel(this);
             if (IsHSLC)

@@ -17,7 +17,15 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
         [Description("Piston removed")]
         CutOffInletExhaust,
         [Description("Partial firing")]
-        Partial
+        Partial,
+        [Description("Misfiring lookup")]
+        MisfiringLookup,
+        [Description("Misfiring given")]
+        MisfiringGiven,
+        [Description("Misfiring lookup and given")]
+        MisfiringLookupAndGiven,
+        [Description("Not fired")]
+        NotFired
     }
 
     /// <summary>
@@ -31,6 +39,10 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
         [Description("MisFiring...")]
         Misfiring,
         [Description("PartialFiring...")]
-        PartiallyFired
+        PartiallyFired,
+        [Description("FindWorstMisfiring...")]
+        Find_Worst_Misfiring,
+        [Description("ForSterntubeLube...")]
+        For_Sterntube_Lube
     }
 }

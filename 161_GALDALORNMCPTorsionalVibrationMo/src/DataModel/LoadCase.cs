@@ -465,6 +465,13 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
         public List<DieselEngineParameters> ListDieselEngineParameters { get; set; }
 
+        /// <summary>
+        /// Whether the worst misfiring cylinder is to be searched for in this load case; the search
+        /// itself stands in no part, so the solver runs the load case with its stored firing statuses.
+        /// </summary>
+        [Browsable(false)]
+        public bool FindWorstMisfiring { get; set; }
+
         [Browsable(false), XmlIgnore]
         public bool IsTimeDomainCalculationSucceed { get; set; }
 

@@ -28,7 +28,13 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
         [Description("Generator set - constant torque load and MIP")]
         ConstantTorque,
         [Description("Rigid rotor")]
-        RigidRotor
+        RigidRotor,
+        [Description("Propeller law - full pitch")]
+        TorqueDriven,
+        [Description("Propeller law - zero pitch")]
+        Pitch,
+        [Description("Generator set - constant speed and variable MIP")]
+        Genset
     }
 
     /// <summary>

@@ -597,5 +597,35 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
 
             return sb;
         }
+
+        /// <summary>
+        /// Sets the cylinders of both banks back to normal firing (100 %) in the given operating mode and
+        /// load case; a cylinder without an entry there is skipped.
+        /// </summary>
+        public static void ResetCylinderFiringStatusToNormalFiring(int omIndex, int lcIndex, IList<Element> elements)
+        {
+            foreach (Cylinder cylinder in elements.OfType<Cylinder>())
+            {
+                foreach (var bank in new[] { cylinder.FiringStatusA, cylinder.FiringStatusB })
+                {
+                    if (omIndex < bank.Count && lcIndex < bank[omIndex].ListCylinderFiringStatus.Count)
+                    {
+                        bank[omIndex].ListCylinderFiringStatus[lcIndex].FiringStatus = FiringStatus[0];
+                        bank[omIndex].ListCylinderFiringStatus[lcIndex].FiringPercent = 100;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether an engaged diesel engine runs mixed fuel in the operating mode (its frequency-domain
+        /// tuning mode); the worst misfiring search does not support mixed fuel.
+        /// </summary>
+        public static bool IsMixedFuelForMisfiring(OperatingMode om)
+        {
+            return TvcDataModel.Current.GetElements<DieselEngine>().Where(e => e.Enagaged).Cast<DieselEngine>().Any(d =>
+                OperatingModeDependentProperties.GetProperties(d.OperatingModeDependentPropertieses, om)?.TuningModeSetting?.FrequencyDomain.TuningMode
+                == GALDALOR.NMCP.Common.Core.EnumHelper.Description(GALDALOR.NMCP.WorkflowManager.Models.FuelModeEnum.Mixed));
+        }
     }
 }
