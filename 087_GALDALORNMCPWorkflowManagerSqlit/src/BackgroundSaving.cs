@@ -330,6 +330,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
         {
             switch (actionType)
             {
+                // A tool edited by a contributing unit has no responsible row yet, so it gets one as a copy does.
+                case ActionType.Contribute:
                 case ActionType.CreateCopy:
                     // A copy first inserts a new responsible row and then runs the same updates as
                     // Rename; the last update applies to every responsible row of the tool,
@@ -346,6 +348,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                            "SET ResponsibleUnit = @ResponsibleUnit, RuleEdition=@RuleEdition " +
                            "WHERE ToolID = @ToolID;";
 
+                case ActionType.EditInformation:
+                case ActionType.Revise:
                 case ActionType.Rename:
                     return "UPDATE Tool " +
                            "SET ToolName = @ToolName, ToolDescription = @ToolDescription, ToolType = @ToolType, RuleReference = @RuleReference " +
@@ -367,6 +371,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                            "SET CheckoutStatus = @CheckoutStatus, CheckoutResponsible = @CheckoutResponsible " +
                            "WHERE ToolID = @ToolID;";
 
+                case ActionType.CheckIn:
                 case ActionType.Version:
                     return
                         "INSERT OR ROLLBACK INTO ToolContent (ToolContentID, ToolID, Version, RevisionDate, RevisionResponsible, RevisionDescription, Content) " +

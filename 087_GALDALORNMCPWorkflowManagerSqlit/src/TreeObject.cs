@@ -450,7 +450,24 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
 
         public bool MoveCalculationTo(Guid calculationOid, ITreeObject targetTreeObject)
         {
-            return false;
+            var calculation = Calculations.FirstOrDefault(c => c.OID == calculationOid) as CalculationObject;
+            if (calculation == null || targetTreeObject == null || targetTreeObject.Calculations.Any(c => c.OID == calculationOid))
+            {
+                return false;
+            }
+
+            // The first field of the calculation's own tree object path names its parent.
+            var parameters = new Dictionary<string, object>
+            {
+                { "@Path", targetTreeObject.OID + " " + calculation.TreeObjectId },
+                { "@TreeObjectID", calculation.TreeObjectId.ToString() }
+            };
+            SqliteDataAccess.ExecuteNoQuery("UPDATE TreeObject SET Path = @Path WHERE OID = @TreeObjectID;", null, parameters);
+            Calculations.Remove(calculation);
+            calculation.ParentNode = targetTreeObject;
+            calculation.Scope = targetTreeObject as IScope;
+            targetTreeObject.Calculations.Add(calculation);
+            return true;
         }
 
         #endregion

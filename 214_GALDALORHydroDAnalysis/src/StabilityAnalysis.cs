@@ -75,6 +75,10 @@ namespace GALDALOR.HydroD.Analysis {
         private string floatingPositionDamageCase;
         private Angle floatingPositionAzimuth;
         private Angle floatingPositionHeelAngle;
+        /// <summary>
+        /// The contexts of the last execution, one per load case, whose load cases hold the results.
+        /// </summary>
+        private CompositeMessageContext<StabilityAnalysisContext> executionContexts;
 
         static StabilityAnalysis() {
             // Registers the execute command for this concept type once per process, which is why
@@ -83,9 +87,11 @@ namespace GALDALOR.HydroD.Analysis {
         }
 
         public StabilityAnalysis() {
+            azimuthAngles = new ScriptableList<Angle>(this, nameof(AzimuthAngles));
         }
 
-        public StabilityAnalysis(CompositeConcept parent, string name) {
+        public StabilityAnalysis(CompositeConcept parent, string name) : base(parent, name) {
+            azimuthAngles = new ScriptableList<Angle>(this, nameof(AzimuthAngles));
         }
 
         public IEnumerable<Angle> AllHeelAngles => null;
@@ -128,7 +134,7 @@ namespace GALDALOR.HydroD.Analysis {
         [Scriptable]
         [EnableBy(nameof(MustSpecifyRotationAxis))]
         [GALDALOR.HydroD.HydroModeling.NoDuplicatesValidation(nameof(MustSpecifyRotationAxis))]
-        public ScriptableList<Angle> AzimuthAngles => null;
+        public ScriptableList<Angle> AzimuthAngles => azimuthAngles;
 
         [Browsable(false)]
         [XmlIgnore]
@@ -222,14 +228,34 @@ namespace GALDALOR.HydroD.Analysis {
         }
 
         public IEnumerable<LoadingCondition> GetLoadingConditions() {
-            return null;
+            // The one loading condition, or those of the loading conditions set, as the definition says.
+            if (LoadCaseDefinition == LoadCaseDefinition.LoadingCondition) {
+                return LoadingCondition.Value != null ? new[] { LoadingCondition.Value } : new LoadingCondition[0];
+            }
+            return LoadingConditions.Value?.GetLoadingConditions() ?? new LoadingCondition[0];
         }
 
         public IEnumerable<StabilityAnalysisLoadCase> GetLoadCases() {
-            return null;
+            // One load case per loading condition, azimuth (none when no azimuth is given) and damage case.
+            var azimuths = AzimuthAngles.Count > 0 ? AzimuthAngles.Select(a => (Angle?)a).ToList() : new List<Angle?> { null };
+            return GetLoadingConditions().SelectMany(lc => azimuths.SelectMany(azimuth => GetLoadCasesForAzimuth(lc, azimuth))).ToList();
         }
         private IEnumerable<StabilityAnalysisLoadCase> GetLoadCasesForAzimuth(LoadingCondition loadingCondition, Angle? azimuthAngle) {
-            return null;
+            var intactName = StabilityAnalysisLoadCase.GetLoadCaseName(loadingCondition.Name, string.Empty, azimuthAngle);
+            var intact = loadingCondition.CreateLoadCase(false, null, intactName, intactName, loadingCondition.Name);
+            // Without damage cases the intact load case is the one analysed.
+            var damageCases = DamageCases.Value?.GetDamageCases().ToList() ?? new List<DamageCase>();
+            foreach (var damageCase in damageCases.Count > 0 ? damageCases : new List<DamageCase> { null }) {
+                var name = damageCase == null ? intactName : StabilityAnalysisLoadCase.GetLoadCaseName(loadingCondition.Name, damageCase.Name, azimuthAngle);
+                yield return new StabilityAnalysisLoadCase {
+                    LoadingCondition = loadingCondition,
+                    DamageCase = damageCase,
+                    RotationAxisAzimuthAngle = azimuthAngle,
+                    LoadCase = damageCase == null ? intact : loadingCondition.CreateLoadCase(false, damageCase, name, name, loadingCondition.Name),
+                    Intact = intact,
+                    FreeTrim = FreeTrim
+                };
+            }
         }
 
         public override void OnReferenceStateChanged(WorkspaceObject source) {
@@ -248,6 +274,19 @@ namespace GALDALOR.HydroD.Analysis {
         protected override void Initialize() {}
 
         internal void LoadResults() {
+            // The results of each load case of the last execution, read from the contexts its load case holds; none
+            // before the analysis has run.
+            if (executionContexts == null) {
+                return;
+            }
+            var results = new StabilityAnalysisResults();
+            foreach (var context in executionContexts) {
+                var loadCaseResults = StabilityAnalysisLoadCaseResults.CreateStabilityAnalysisLoadCaseResults(context.LoadCase, context.LoadingCondition as LoadingCondition, Name);
+                if (loadCaseResults != null) {
+                    results.LoadCaseResults.Add(loadCaseResults);
+                }
+            }
+            Results = results;
         }
 
         public CompartmentContents GetCompartmentContents() => null;
@@ -274,15 +313,19 @@ namespace GALDALOR.HydroD.Analysis {
 
         public IEnumerable<DataSource> GetPlottableDataSources() => null;
 
-        public DataSource GetDataSourcesByTab(string tabId, string resultSet, string subResultSetTitle) => null;
+        public DataSource GetDataSourcesByTab(string tabId, string resultSet, string subResultSetTitle) {
+            // The GZ grid of the load case named by the result set; the other tabs have no grid yet.
+            return (Tabs)Enum.Parse(typeof(Tabs), tabId) == Tabs.Results ? GetDataSources().FirstOrDefault(d => d.Name == "Results/" + resultSet) : null;
+        }
 
-        public IEnumerable<DataSource> GetDataSources() => null;
+        public IEnumerable<DataSource> GetDataSources() => Results?.LoadCaseResults.Select(GetGzResultsDataSource) ?? Enumerable.Empty<DataSource>();
 
         private DataSource GetInformationDataSource(StabilityAnalysisLoadCaseResults result) => null;
 
         private DataSource GetDamagedCompartmentsDataSource(StabilityAnalysisLoadCaseResults result, StabilityAnalysisLoadCase loadCase) => null;
 
-        private DataSource GetGzResultsDataSource(StabilityAnalysisLoadCaseResults result) => null;
+        private DataSource GetGzResultsDataSource(StabilityAnalysisLoadCaseResults result) =>
+            new DataSource { Name = "Results/" + result.Name, Title = result.Name, Items = result.Results, CanPlot = true };
 
         private DataSource GetWindHeelingDataSource(StabilityAnalysisLoadCaseResults result) => null;
         private IEnumerable<DataSource> GetOpeningResultsDataSources(StabilityAnalysisLoadCaseResults result) => null;
@@ -290,9 +333,12 @@ namespace GALDALOR.HydroD.Analysis {
         private DataSource GetMomentInterceptionsDataSource(StabilityAnalysisLoadCaseResults result) => null;
 
         protected override void UpdateCore(System.Threading.CancellationToken ct) {
+            LoadResults();
         }
 
         protected override void ExecutionCompleted(object context) {
+            executionContexts = context as CompositeMessageContext<StabilityAnalysisContext>;
+            LoadResults();
         }
 
         protected override long ComputeContextHashCode(object context) {
@@ -300,8 +346,21 @@ namespace GALDALOR.HydroD.Analysis {
         }
 
         protected override void GetExecutionModel(out IExecutableTask task, out object context, bool throwException = true) {
-            task = null;
-            context = null;
+            // One stability task per load case, each on its own context (the composite hands context i to task i).
+            var contexts = new CompositeMessageContext<StabilityAnalysisContext>();
+            var compositeTask = new CompositeExecutableTask { RunSequentially = !Parallelize };
+            foreach (var stabilityAnalysisLoadCase in GetLoadCases()) {
+                var loadCaseContext = GetExecutionContext(stabilityAnalysisLoadCase, throwException);
+                if (loadCaseContext != null) {
+                    contexts.Add(loadCaseContext);
+                    compositeTask.AddSubTask(new StabilityAnalysisTask());
+                }
+            }
+            if (contexts.Count == 0 && throwException) {
+                throw new ConceptException(this, LocalizationKeys.NoLoadingConditionDefined);
+            }
+            task = compositeTask;
+            context = contexts;
         }
 
         protected override void LoadResultsFromFile() {
@@ -309,16 +368,52 @@ namespace GALDALOR.HydroD.Analysis {
 
         private void CreateMasterListingFile(IEnumerable<string> files) {}
 
-        StabilityAnalysisContext GetExecutionContext(StabilityAnalysisLoadCase stabilityAnalysisLoadCase, bool throwException) {
-            return null;
+        internal StabilityAnalysisContext GetExecutionContext(StabilityAnalysisLoadCase stabilityAnalysisLoadCase, bool throwException) {
+            var loadCase = ValidateAndInitialiseLoadCase(stabilityAnalysisLoadCase, throwException);
+            if (loadCase == null) {
+                return null;
+            }
+            if (HeelAngles.Value == null) {
+                if (throwException) {
+                    throw new ConceptException(this, LocalizationKeys.HeelAnglesNotDefined);
+                }
+                return null;
+            }
+            var angles = HeelAngles.Value.GenerateDistinctAngles().OrderBy(a => a.ConvertTo(Angle.Degree)).ToList();
+            return BuildExecutionContext(stabilityAnalysisLoadCase, loadCase, angles, stabilityAnalysisLoadCase.Id + ".lis");
         }
 
         LoadCase ValidateAndInitialiseLoadCase(StabilityAnalysisLoadCase stabilityAnalysisLoadCase, bool throwException) {
-            return null;
+            var loadCase = stabilityAnalysisLoadCase.GetLoadCase();
+            if (loadCase == null) {
+                if (throwException) {
+                    throw new ConceptException(this, LocalizationKeys.NoLoadingConditionDefined);
+                }
+                return null;
+            }
+            if (loadCase.AnalysisLoadCase == null) {
+                loadCase.Initialize();
+            }
+            return loadCase;
         }
 
         private StabilityAnalysisContext BuildExecutionContext(StabilityAnalysisLoadCase stabilityAnalysisLoadCase, LoadCase loadCase, List<Angle> angles, string fileName) {
-            return null;
+            // The context joins the load case's contexts when given it, so it is set last.
+            return new StabilityAnalysisContext {
+                Name = Name,
+                AutoDetectRotationAxis = AutoDetectRotationAxis,
+                FreeTrim = stabilityAnalysisLoadCase.FreeTrim,
+                CutOff = (GALDALOR.Sesam.Commons.Hydro.ExecutionModel.CutOff)CutOff,
+                InitialConditionChoice = (GALDALOR.Sesam.Commons.Hydro.ExecutionModel.StabilityAnalysisInitialCondition)InitialCondition,
+                HeelAngles = angles,
+                HeelingForceAzimuth = GetWindDirection(stabilityAnalysisLoadCase.RotationAxisAzimuthAngle),
+                RotationAxis = stabilityAnalysisLoadCase.RotationAxis ?? OBBEBEX.One.Geometry.Vector3D.UnitX,
+                ListingFile = fileName,
+                Parallelize = Parallelize,
+                IntactLoadCase = stabilityAnalysisLoadCase.GetIntactLoadCase(),
+                LoadingCondition = stabilityAnalysisLoadCase.LoadingCondition,
+                LoadCase = loadCase
+            };
         }
 
         private void PopulateMassModels(StabilityAnalysisContext context, LoadingCondition lc) {
@@ -351,7 +446,7 @@ namespace GALDALOR.HydroD.Analysis {
         [EnableBy(nameof(HasSpecifiedHydroModel))]
         public LoadCaseDefinition LoadCaseDefinition {
             get => loadCaseDefinition;
-            set { }
+            set => SetValue(ref loadCaseDefinition, value, false);
         }
 
         /// <summary>
@@ -475,29 +570,29 @@ namespace GALDALOR.HydroD.Analysis {
         [Scriptable]
         [DataMember]
         public bool FreeTrim {
-            get => true;
-            set { }
+            get => freeTrim;
+            set => SetValue(ref freeTrim, value, false);
         }
 
         [Scriptable]
         [DataMember]
         public CutOff CutOff {
             get => cutOff;
-            set { }
+            set => SetValue(ref cutOff, value, false);
         }
 
         [Scriptable]
         [DataMember]
         public bool Parallelize {
-            get => true;
-            set { }
+            get => parallelize;
+            set => SetValue(ref parallelize, value, false);
         }
 
         [Scriptable]
         [DataMember]
         public StabilityAnalysisInitialCondition InitialCondition {
             get => initialCondition;
-            set { }
+            set => SetValue(ref initialCondition, value, false);
         }
 
         [Scriptable]

@@ -53,8 +53,7 @@ namespace GALDALOR.HydroD.Analysis
             { return this._criteriaSource; }
 
             set
-            {
-            }
+            { this._criteriaSource = value; }
         }
 
         /// <summary>
@@ -78,11 +77,10 @@ namespace GALDALOR.HydroD.Analysis
         public StabilityCriteriaList CriteriaList
         {
             get
-            { return null; }
+            { return this._criteriaList; }
 
             set
-            {
-            }
+            { this._criteriaList = value; }
         }
 
         /// <summary>
@@ -119,7 +117,8 @@ namespace GALDALOR.HydroD.Analysis
 
         public GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityRule GetStabilityRule()
         {
-            return null;
+            // The predefined rule of the chosen criteria list (custom criteria build none yet).
+            return CriteriaSource == CriteriaSource.PredefinedCriteria ? this._criteriaList?.Rule : null;
         }
 
         /// <summary>

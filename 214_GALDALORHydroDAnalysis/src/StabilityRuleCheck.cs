@@ -160,7 +160,11 @@ namespace GALDALOR.HydroD.Analysis
 
         public static StabilityRuleCheckContext CreateLoadCaseContext(StabilityAnalysisLoadCase lc, StabilityAnalysisLoadCaseResults lcr)
         {
-            return default;
+            // The load case (intact or damaged, its openings) with the heel results the analysis gave it, as the
+            // rules read them.
+            var analysisContext = new StabilityAnalysisContext { Name = lcr.StabilityAnalysisName, IntactLoadCase = lc.GetIntactLoadCase(), LoadCase = lc.GetLoadCase() };
+            analysisContext.Results.AddRange(lcr.GzResults ?? new List<GALDALOR.Sesam.Commons.Hydro.ExecutionModel.StabilityAnalysisHeelResults>());
+            return new StabilityRuleCheckContext(new TransformedStabilityRuleCheckInput(analysisContext, 0), null);
         }
 
         public IEnumerable<DataSource> GetDataSources()
@@ -247,6 +251,41 @@ namespace GALDALOR.HydroD.Analysis
 
         protected override void UpdateCore(CancellationToken cancellationToken)
         {
+            // Every load case of every analysis is judged by the intact rule, or by the damage rule when damaged.
+            Results.Clear();
+            RuleCheckFailure = false;
+            foreach (var sa in StabilityAnalyses.Select(r => r.Value).Where(a => a != null))
+            {
+                cancellationToken.ThrowIfCancellationRequested();
+                if (sa.Results == null)
+                {
+                    SetResultStatus(LocalizationKeys.StabilityAnalysisNotExecuted, true);
+                    continue;
+                }
+                var loadCases = sa.GetLoadCases().ToList();
+                var ruleCheckResults = new List<StabilityRuleCheckLoadCaseResults>();
+                foreach (var lcr in sa.Results.LoadCaseResults)
+                {
+                    var lc = loadCases.FirstOrDefault(l => l.GetLoadCase()?.Id == lcr.Id);
+                    if (lc == null)
+                        continue;
+                    var damaged = lc.DamageCase != null;
+                    var rule = GetLoadCaseRule(damaged);
+                    if (rule == null)
+                    {
+                        SetResultStatus(damaged ? LocalizationKeys.DamageRuleNotSpecified : LocalizationKeys.IntactRuleNotSpecified, true, lcr.Name);
+                        continue;
+                    }
+                    var context = CreateLoadCaseContext(lc, lcr);
+                    context.CriterionParameterValues = GetCriterionParameterValues(damaged);
+                    ruleCheckResults.Add(EvaluateLoadCase(context, lcr, rule));
+                }
+                if (ruleCheckResults.Count == 0 && !RuleCheckFailure)
+                    SetResultStatus(LocalizationKeys.NoLoadCasesInStabilityAnalysis, true);
+                SetResults(sa, ruleCheckResults);
+            }
+            if (!RuleCheckFailure)
+                SetResultStatus(LocalizationKeys.EvaluationCompleted);
         }
 
         protected override IEnumerable<object> GetDependencies()
@@ -261,10 +300,16 @@ namespace GALDALOR.HydroD.Analysis
 
         private void SetResults(StabilityAnalysis sa, IEnumerable<StabilityRuleCheckLoadCaseResults> newResults = null)
         {
+            if (newResults == null)
+                Results.Remove(sa);
+            else
+                Results[sa] = newResults.ToList();
         }
 
         private void SetResultStatus(LocalizationKeys status, bool failure = false, string loadCaseName = null)
         {
+            ResultStatus = loadCaseName == null ? status.ToString() : status + ": " + loadCaseName;
+            RuleCheckFailure |= failure;
         }
 
         private void ExportResults(StabilityAnalysis sa, IEnumerable<StabilityRuleCheckLoadCaseResults> ruleCheckResults)
@@ -275,14 +320,20 @@ namespace GALDALOR.HydroD.Analysis
         {
         }
 
-        private StabilityRuleCheckLoadCaseResults EvaluateLoadCase(StabilityRuleCheckContext context, StabilityAnalysisLoadCaseResults loadCaseResults, GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityRule rule)
+        internal StabilityRuleCheckLoadCaseResults EvaluateLoadCase(StabilityRuleCheckContext context, StabilityAnalysisLoadCaseResults loadCaseResults, GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityRule rule)
         {
-            return default;
+            // One result row per criterion of the rule, with its verdict and values.
+            var moduType = context.StabilityAnalysis?.MobileOffshoreDrillingUnitType ?? default(MobileOffshoreDrillingUnitTypes);
+            var criteria = rule.EvaluateCriteria(context).Where(r => r != null)
+                .Select(r => new StabilityRuleCheckCriterionResult(null, r as IStabilityCriterionInfo, r, moduType)).ToList();
+            // The rule concept (intact or damage) the rule is taken from.
+            var ruleConcept = new[] { IntactStabilityRule.Value, DamageStabilityRule.Value }.FirstOrDefault(r => r != null && r.GetStabilityRule() == rule);
+            return new StabilityRuleCheckLoadCaseResults(null, criteria, loadCaseResults, ruleConcept, context.GetRecordedValues());
         }
 
         private GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityRule GetLoadCaseRule(bool damaged)
         {
-            return default;
+            return (damaged ? DamageStabilityRule : IntactStabilityRule).Value?.GetStabilityRule();
         }
 
         private void ExportListing(StabilityAnalysis sa, IEnumerable<StabilityRuleCheckLoadCaseResults> ruleCheckResults)
@@ -299,7 +350,7 @@ namespace GALDALOR.HydroD.Analysis
 
         private CriterionParameterValues GetCriterionParameterValues(bool damaged)
         {
-            return default;
+            return (damaged ? DamageStabilityRule : IntactStabilityRule).Value?.GetCriterionParameterValues();
         }
     }
 }

@@ -79,6 +79,21 @@ namespace GALDALORNMCPExplorer.Tests
         }
 
         [Fact]
+        public void ImportCalculations_ToolFilter_ListsTheFilesOfTheToolChosen()
+        {
+            CalculationFile("shaft.xml", "Shaft Alignment");
+            CalculationFile("gear.xml", "Gear Rating");
+            var import = new ImportCalculationsViewModel(new AddCalculationTests.ProjectNode(), new List<string>());
+
+            import.CalculationsFolder = _folder;
+            Assert.Equal(new[] { "All", "Gear Rating", "Shaft Alignment" }, import.ToolNames.OrderBy(n => n == "All" ? "" : n));
+            import.ToolFilter = "Gear Rating";
+            Assert.Equal(new[] { "gear.xml" }, import.CalculationFiles.Select(c => Path.GetFileName(c.File)));
+            import.ToolFilter = ImportCalculationsViewModel.AllTools;
+            Assert.Equal(2, import.CalculationFiles.Count);
+        }
+
+        [Fact]
         public void StoredState_IsOutOfDateOnceSavedElsewhereUntilReloaded_AndNotFoundOnceDeleted()
         {
             var project = new AddCalculationTests.ProjectNode();

@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Threading;
 using GALDALOR.NMCP.WorkflowManager.Models;
+using GALDALOR.NMCP.WorkflowManager.Models.Behaviors;
 using GALDALOR.NMCP.WorkflowManager.Sqlite;
 using Xunit;
 
@@ -97,6 +99,70 @@ namespace GALDALORNMCPWorkflowManagerSqlit.Tests
             Assert.Equal(source.Content, copy.Content);
             Assert.NotSame(source.Content, copy.Content);
             Assert.Contains("Copied by", copy.History);
+        }
+    
+
+        private static void SaveAndWait(Action<BackgroundSaving> save)
+        {
+            using (var done = new ManualResetEventSlim())
+            {
+                save(new BackgroundSaving { CallBack = done.Set });
+                Assert.True(done.Wait(TimeSpan.FromMinutes(1)));
+            }
+        }
+
+        private static ICalculationTool StoredTool()
+        {
+            SqliteDataAccess.ExecuteNoQuery("INSERT INTO Tool (ToolID, ToolType, ToolName) VALUES ('6f1c3c8e-0d8b-4a43-9a55-2f4ad3b1c001', 'Excel', 'Gear');" +
+                "INSERT INTO ToolContent (ToolContentID, ToolID, Version, RevisionDescription, Content) VALUES ('c1', '6f1c3c8e-0d8b-4a43-9a55-2f4ad3b1c001', 1, 'First', x'03');" +
+                "INSERT INTO ToolResponsible (ToolResponsibleID, ToolID, ResponsibleUnit) VALUES ('r1', '6f1c3c8e-0d8b-4a43-9a55-2f4ad3b1c001', 'MCH');", null);
+            return new CalculationToolLibrary().ToolsFromLibrary.Single();
+        }
+
+        [Fact]
+        public void EditedToolInformationIsStoredAndReadBack()
+        {
+            var tool = StoredTool();
+            tool.InitialMissingAttributes();
+            tool.Name = "Gear rating";
+            tool.ResponsibleUnit = "ENG";
+            tool.RevisionDescription = "Renamed";
+            SaveAndWait(s => s.Save("edit", tool, SavingType.Edit));
+
+            var stored = new CalculationToolLibrary().ToolsFromLibrary.Single(t => t.OID == tool.OID);
+            Assert.Equal("Gear rating", stored.Name);
+            Assert.Equal("ENG", stored.ResponsibleUnit);
+            Assert.Equal("Renamed", new CalculationToolLibrary().GetVersions(stored).Single().RevisionDescription);
+        }
+
+        [Fact]
+        public void CheckedInToolIsStoredAsItsNextVersion()
+        {
+            var tool = StoredTool();
+            var file = Path.GetTempFileName();
+            File.WriteAllBytes(file, new byte[] { 4 });
+            tool.CheckOut(out _);
+            Assert.True(tool.CheckIn(file, out var message), message);
+            tool.RevisionAction = ActionType.CheckIn;
+            SaveAndWait(s => s.Save("check in", tool, SavingType.Edit));
+
+            var stored = new CalculationToolLibrary().ToolsFromLibrary.Single();
+            Assert.False(stored.CheckOutStatus);
+            Assert.Equal(new byte[] { 4 }, stored.ByteArray);
+            Assert.Equal(new[] { 2, 1 }, new CalculationToolLibrary().GetVersions(stored).Select(v => v.Version));
+        }
+
+        [Fact]
+        public void ToolWithoutResponsibleUnitGetsOneWhenEdited()
+        {
+            var tool = StoredTool();
+            SqliteDataAccess.ExecuteNoQuery("DELETE FROM ToolResponsible;", null);
+            tool.InitialMissingAttributes();
+            Assert.Equal(ActionType.Contribute, tool.RevisionAction);
+            tool.ResponsibleUnit = "ENG";
+            SaveAndWait(s => s.Save("edit", tool, SavingType.Edit));
+
+            Assert.Equal("ENG", new CalculationToolLibrary().ToolsFromLibrary.Single(t => t.OID == tool.OID).ResponsibleUnit);
         }
     }
 }

@@ -83,5 +83,65 @@ namespace GALDALOR.HydroD.Analysis.Tests
             Assert.Equal(2, r.Heel.ConvertTo(Angle.Degree), 6);
             Assert.Equal(-0.5, r.WaterlineZ.ConvertTo(Length.Metre), 6);
         }
+
+        [Fact]
+        public void AStabilityAnalysisOfTheBoxGivesItsRightingArmsAtTheHeelAngles()
+        {
+            // Draft 2 m, KG 1.5 m: GM = 1 + 4/6 - 1.5 = 1/6 m, so GZ = GM sin(heel) at small angles (turning back
+            // against a right-hand positive heel).
+            var heelAngles = new GALDALOR.HydroD.HydroModeling.HeelAngles();
+            heelAngles.Items.Add(new GALDALOR.HydroD.HydroModeling.HeelAngleInterval(0 * Angle.Degree, 2 * Angle.Degree, 1 * Angle.Degree));
+            var analysis = new RunAnalysis { Name = "Stab1", HeelAngles = heelAngles, FreeTrim = true };
+            var loadCase = new LoadCase
+            {
+                Id = "LC1-", Name = "LC1-", Directory = folder, PanelModel = new PanelModel { FileName = "BoxT1.FEM" },
+                DryMass = 82000 * Mass.Kilogram, DryCenterOfGravity = new Point3D(5, 0, -0.5).ToPosition3D(Length.Metre)
+            };
+            var context = analysis.GetExecutionContext(new StabilityAnalysisLoadCase { LoadCase = loadCase, Intact = loadCase }, true);
+            var task = new StabilityAnalysisTask();
+            task.Execute(new GALDALOR.BRIX.TaskExecution.ExecutionModel.Scope(task, context), context);
+
+            analysis.Completed(new CompositeMessageContext<StabilityAnalysisContext> { context });
+            var loadCaseResults = analysis.Results.LoadCaseResults.Single();
+            var rows = loadCaseResults.Results;
+            Assert.Same(rows, analysis.GetDataSourcesByTab("Results", "LC1-", null).Items);
+            Assert.Equal(new[] { 0.0, 1, 2 }, rows.Select(r => Math.Round(r.RotationAngle.ConvertTo(Angle.Degree), 6)));
+            foreach (var row in rows)
+                Assert.Equal(-Math.Sin(row.RotationAngle.ConvertTo(Angle.Radian)) / 6, row.RightingArm.ConvertTo(Length.Metre), 4);
+
+            // The rule check reads the rows as the rules do: GM, and GZ restoring a positive heel.
+            var ruleContext = StabilityRuleCheck.CreateLoadCaseContext(new StabilityAnalysisLoadCase { LoadCase = loadCase, Intact = loadCase }, loadCaseResults);
+            Assert.False(ruleContext.StabilityAnalysis.IsDamagedLoadCase);
+            Assert.Equal(1.0 / 6, ruleContext.StabilityAnalysis.MetacentricHeight, 3);
+            Assert.Equal(Math.Sin(2 * Math.PI / 180) / 6, ruleContext.StabilityAnalysis.RightingArmCurve.GetValue(2), 4);
+            var rule = new GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityRule { RuleId = "GM" };
+            rule.AddCriterion<MinimumGm>();
+            var ruleCheck = new StabilityRuleCheck
+            {
+                IntactStabilityRule = new StabilityRule { CriteriaSource = CriteriaSource.PredefinedCriteria, CriteriaList = new StabilityCriteriaList(rule) }
+            };
+            var judged = ruleCheck.EvaluateLoadCase(ruleContext, loadCaseResults, rule);
+            Assert.Same(ruleCheck.IntactStabilityRule.Value, judged.Rule);
+            Assert.False(judged.AreStabilityCriteriaFulfilled);
+        }
+
+        // The analysis as the program completes its execution.
+        private class RunAnalysis : StabilityAnalysis
+        {
+            public void Completed(object context) => ExecutionCompleted(context);
+        }
+
+        // A criterion asking for a metacentric height of at least 0.2 m.
+        private class MinimumGm : GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityCriterionDefinition
+        {
+            protected override GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.IStabilityCriterionResult Evaluate(
+                GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.IStabilityCriterion criterion, GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.IStabilityRuleContext context)
+            {
+                criterion.SetComputedValue("GM", context.StabilityAnalysis.MetacentricHeight, "Length");
+                criterion.SetRequiredValue("GM", 0.2, "Length");
+                criterion.Result("GM >= 0.2 m", (a, b) => a >= b ? GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.ComparisonResult.Good : GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.ComparisonResult.Bad);
+                return (GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.IStabilityCriterionResult)criterion;
+            }
+        }
     }
 }

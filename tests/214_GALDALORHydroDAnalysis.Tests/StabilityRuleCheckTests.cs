@@ -52,5 +52,17 @@ namespace GALDALOR.HydroD.Analysis.Tests
             ruleCheck.ExportToJson = true;
             Assert.Empty(ruleCheck.GetOutputFiles());
         }
+
+        [Fact]
+        public void ARuleCheckOfAnAnalysisThatHasNotRunFailsAndJudgesNothing()
+        {
+            var ruleCheck = new StabilityRuleCheck();
+            ruleCheck.StabilityAnalyses.Add(new StabilityAnalysis { Name = "Stab1" });
+            ((GALDALOR.Commons.ModelCore.IUpdatable)ruleCheck).Update(new GALDALOR.Commons.ModelCore.IChangeable[0], System.Threading.CancellationToken.None);
+
+            Assert.True(ruleCheck.RuleCheckFailure);
+            Assert.Equal("StabilityAnalysisNotExecuted", ruleCheck.ResultStatus);
+            Assert.Empty(ruleCheck.Results);
+        }
     }
 }

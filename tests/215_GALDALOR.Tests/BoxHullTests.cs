@@ -160,5 +160,33 @@ namespace _215_GALDALOR.Tests
             Assert.Throws<GALDALOR.Sesam.Commons.Core.LicenseException>(() => thruster.Calculate(new[] { 0 * Angle.Degree }, gz,
                 new[] { new HeelingMomentResult { AngleOfRotation = 0 * Angle.Degree, HeelingMoment = 1000 * Torque.NewtonMetre } }, structure, Length.Metre, Torque.NewtonMetre, false, null));
         }
+
+        [Fact]
+        public void AStabilityAnalysisOfTheBoxGivesItsRightingArmCurve()
+        {
+            // Draft 2 m, KG 1.5 m: GM = 1 + 4/6 - 1.5 = 1/6 m; a wall-sided box has GZ = sin(heel) (GM + BM/2 tan^2(heel)).
+            // The arm is the moment about the rotation axis: it turns back against a (right-hand) positive heel.
+            var context = new StabilityAnalysisContext
+            {
+                Name = "Stab1", RotationAxis = Vector3D.UnitX, FreeTrim = true,
+                HeelAngles = new List<Angle> { 0 * Angle.Degree, 2 * Angle.Degree, 10 * Angle.Degree },
+                LoadCase = new LoadCase
+                {
+                    Directory = folder, PanelModel = new PanelModel { FileName = "BoxT1.FEM" }, DryMass = 82000 * Mass.Kilogram,
+                    DryCenterOfGravity = new Point3D(5, 0, -0.5).ToPosition3D(Length.Metre)
+                }
+            };
+            var task = new StabilityAnalysisTask();
+            task.Execute(new Scope(task, context), context);
+
+            var gz = context.Results.Select(r => r.RightingArm.ConvertTo(Length.Metre)).ToArray();
+            Assert.Equal(3, gz.Length);
+            Assert.Equal(0, gz[0], 3);
+            Assert.Equal(-Math.Sin(2 * Math.PI / 180) / 6, gz[1], 4);
+            var tan = Math.Tan(10 * Math.PI / 180);
+            Assert.InRange(-gz[2], 0.98 * Math.Sin(10 * Math.PI / 180) * (1.0 / 6 + tan * tan / 3), 1.02 * Math.Sin(10 * Math.PI / 180) * (1.0 / 6 + tan * tan / 3));
+            Assert.Equal(10, context.Results[2].RotationAngle.ConvertTo(Angle.Degree), 6);
+            Assert.InRange(context.Results[2].DisplacementWeight.ConvertTo(Force.Newton), 82000 * 9.80665 * 0.999, 82000 * 9.80665 * 1.001);
+        }
     }
 }

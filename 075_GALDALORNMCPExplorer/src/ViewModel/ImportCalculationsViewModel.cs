@@ -29,6 +29,13 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
         private readonly ITreeObject _parent;
         private readonly IList<string> _existingNames;
         private string _calculationsFolder;
+        private readonly List<NMCPCalculation> _files = new List<NMCPCalculation>();
+        private string _toolFilter = AllTools;
+
+        /// <summary>
+        /// The tool filter's first item, which lists the files of every tool.
+        /// </summary>
+        public const string AllTools = "All";
 
         public ImportCalculationsViewModel(TreeNode parent, IList<string> existingCalculationNames) : this(parent?.TreeObject, existingCalculationNames)
         {
@@ -52,6 +59,27 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
 
         public List<NMCPCalculation> SelectedCalculationFiles { get; set; }
 
+        /// <summary>
+        /// The tools of the files found, after <see cref="AllTools"/>.
+        /// </summary>
+        public ObservableCollection<string> ToolNames { get; } = new ObservableCollection<string> { AllTools };
+
+        /// <summary>
+        /// The tool whose files are listed.
+        /// </summary>
+        public string ToolFilter
+        {
+            get => _toolFilter;
+            set
+            {
+                _toolFilter = value;
+                OnPropertyChanged(nameof(ToolFilter), false);
+                CalculationFiles.Clear();
+                foreach (var file in _files.Where(f => _toolFilter == AllTools || f.ToolName == _toolFilter))
+                    CalculationFiles.Add(file);
+            }
+        }
+
         public string CalculationsFolder
         {
             get => _calculationsFolder;
@@ -59,9 +87,12 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
             {
                 _calculationsFolder = value;
                 OnPropertyChanged(nameof(CalculationsFolder), false);
-                CalculationFiles.Clear();
+                _files.Clear();
+                while (ToolNames.Count > 1)
+                    ToolNames.RemoveAt(1);
                 if (Directory.Exists(value))
                     new FileVisitor(value, this, false).Run();
+                ToolFilter = AllTools;
             }
         }
 
@@ -81,7 +112,11 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
             string Info(string name) => doc.SelectSingleNode("Project/ProjectInfo/" + name)?.InnerText;
             var info = new[] { "CalculationProgram", "ProjectReference", "RespPerson", "Date", "ProjectName" }.Select(Info).ToArray();
             if (info.All(text => text != null))
-                CalculationFiles.Add(new NMCPCalculation(fileName, info[4], info[1], info[0], info[2], info[3]));
+            {
+                _files.Add(new NMCPCalculation(fileName, info[4], info[1], info[0], info[2], info[3]));
+                if (!ToolNames.Contains(info[0]))
+                    ToolNames.Add(info[0]);
+            }
         }
 
         public void Import()

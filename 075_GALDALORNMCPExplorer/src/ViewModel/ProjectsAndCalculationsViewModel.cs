@@ -3,12 +3,15 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows;
 using System.Windows.Input;
+using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
 using GALDALOR.NMCP.Explorer.View;
 using GALDALOR.NMCP.WorkflowManager.BL;
 using GALDALOR.NMCP.WorkflowManager.BL.Properties;
 using GALDALOR.NMCP.WorkflowManager.Models;
+using GALDALOR.NMCP.WorkflowManager.Models.Behaviors;
 
 namespace GALDALOR.NMCP.Explorer.ViewModel
 {
@@ -21,6 +24,11 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
         private bool _showProjectList = Settings.Default.ShowProject;
         private bool _showFunctionTree = Settings.Default.ShowFunctionTree;
         private bool _showDrawings = Settings.Default.ShowDrawing;
+        private ILightProjectsProxy _allProjects;
+        private string _projectNameFilter = Settings.Default.RecentProjectName;
+        private string _responsibleFilter = Settings.Default.RecentResponsible;
+        private string _unitFilter = Settings.Default.RecentUnit;
+        private string _statusFilter = Settings.Default.RecentStatus;
 
         public ProjectsAndCalculationsViewModel()
         {
@@ -89,6 +97,48 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
 
         public ObservableCollection<string> ProjectNames { get; } = new ObservableCollection<string>();
 
+        public ObservableCollection<string> Responsibles { get; } = new ObservableCollection<string>();
+
+        public ObservableCollection<string> Units { get; } = new ObservableCollection<string>();
+
+        public IList<string> Statuses { get; } = new[] { "Ongoing", "Completed" };
+
+        /// <summary>
+        /// The four filters list the projects whose name, responsible, unit and status hold them (blank lists all).
+        /// </summary>
+        public string ProjectNameFilter
+        {
+            get => _projectNameFilter;
+            set { _projectNameFilter = value; ApplyFilters(); }
+        }
+
+        public string ResponsibleFilter
+        {
+            get => _responsibleFilter;
+            set { _responsibleFilter = value; ApplyFilters(); }
+        }
+
+        public string UnitFilter
+        {
+            get => _unitFilter;
+            set { _unitFilter = value; ApplyFilters(); }
+        }
+
+        public string StatusFilter
+        {
+            get => _statusFilter;
+            set { _statusFilter = value; ApplyFilters(); }
+        }
+
+        private void ApplyFilters()
+        {
+            if (_allProjects == null)
+                return;
+            Projects = Utility.FilterProjects(_allProjects, ProjectNameFilter, ResponsibleFilter, UnitFilter, StatusFilter);
+            OnPropertyChanged(nameof(Projects), false);
+            UpdateStatusBarText?.Invoke();
+        }
+
         /// <summary>
         /// The names of the projects listed, in their order.
         /// </summary>
@@ -128,13 +178,77 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
 
         public ICommand RefreshProjectsCommand => new AsyncDelegateCommand(Load, null);
 
+        public ICommand CompleteProjectCommand => new DelegateCommand(CompleteProject, () => CurrentProject != null);
+
+        public ICommand DeleteProjectCommand => new DelegateCommand(DeleteProject, () => CurrentProject != null && !CurrentProject.Completed);
+
+        public ICommand CopyProjectCommand => new DelegateCommand(CopyProject, () => CurrentProject?.RealLightProject != null);
+
+        /// <summary>
+        /// Completes the current project, or opens a completed one again, and stores it.
+        /// </summary>
+        private void CompleteProject()
+        {
+            var project = CurrentProject;
+            var action = project.Completed ? "re-open" : "complete";
+            if (MessageBox.Show("Are you sure you want to " + action + " the project?", project.Completed ? "Re-open project" : "Complete project",
+                    MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+                return;
+            project.Completed = project.RealLightProject.Completed = !project.Completed;
+            // An open project keeps the largest date as its completed date.
+            project.CompletedDate = (project.Completed ? DateTime.Now : DateTime.MaxValue).ToString("yyyy-MM-dd HH:mm:ss");
+            project.Status = project.RealLightProject.Status;
+            project.RealLightProject.Project.CompletedDate = project.CompletedDate;
+            Utility.BackgroundSaving.Save("Update Project Status", project, SavingType.Edit);
+            ApplyFilters();
+        }
+
+        private void DeleteProject()
+        {
+            var project = CurrentProject;
+            if (MessageBox.Show("Delete the project '" + project.ProjectName + "'?", "Delete project", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+                return;
+            project.RealLightProject?.Delete();
+            Utility.BackgroundSaving.CallBack = async () => await Load();
+            Utility.BackgroundSaving.Save("Delete project " + project.ProjectName, project, SavingType.Delete);
+        }
+
+        /// <summary>
+        /// Opens the project dialog on a new project with the current one's properties and a copy of its functions.
+        /// </summary>
+        private void CopyProject()
+        {
+            var source = CurrentProject.RealLightProject;
+            var copy = ServiceContainer.Current.GetObject<ILightProject>();
+            foreach (var function in source.Scope.Functions)
+                CopyFunctions(function, copy.Scope.DuplicateFunction(function));
+            copy.ProjectName = "Copy of " + source.ProjectName + " " + DateTime.Now.ToString("yyyy-MM-dd THH-mm-ss");
+            copy.ProjectReference = source.ProjectReference;
+            copy.Manufacturer = source.Manufacturer;
+            copy.ProjectCategory = source.ProjectCategory;
+            copy.Description = source.Description;
+            copy.Completed = source.Completed;
+            copy.Responsible = source.Responsible;
+            ShowProjectDialog(new CreateEditProjectViewModel(copy, Projects?.Select(p => p.ProjectName).ToList()) { IsEdit = false });
+        }
+
+        private static void CopyFunctions(IMachineryFunction source, ITreeObject copy)
+        {
+            foreach (var function in source.Functions)
+                CopyFunctions(function, copy.DuplicateFunction(function));
+        }
+
         /// <summary>
         /// Opens the project dialog (a new project, or the one given); once it is stored the projects are read again and
         /// that project is chosen.
         /// </summary>
         private void CreateEditProject(ILightProjectProxy project)
         {
-            var model = new CreateEditProjectViewModel(project?.RealLightProject, Projects?.Select(p => p.ProjectName).ToList()) { IsEdit = project != null };
+            ShowProjectDialog(new CreateEditProjectViewModel(project?.RealLightProject, Projects?.Select(p => p.ProjectName).ToList()) { IsEdit = project != null });
+        }
+
+        private void ShowProjectDialog(CreateEditProjectViewModel model)
+        {
             model.CreateEditProjectCompleted += async proxy =>
             {
                 await Load();
@@ -151,6 +265,10 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
             Settings.Default.ShowProject = ShowProjectList;
             Settings.Default.ShowFunctionTree = ShowFunctionTree;
             Settings.Default.ShowDrawing = ShowDrawings;
+            Settings.Default.RecentProjectName = ProjectNameFilter;
+            Settings.Default.RecentResponsible = ResponsibleFilter;
+            Settings.Default.RecentUnit = UnitFilter;
+            Settings.Default.RecentStatus = StatusFilter;
             if (CurrentProject != null && Projects != null)
             {
                 Settings.Default.RecentProjectIndex = Projects.IndexOf(CurrentProject);
@@ -165,13 +283,20 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
         /// </summary>
         public async Task Load()
         {
-            Projects = await Task.Run(() => Utility.FindAllProjectsProxy());
+            _allProjects = await Task.Run(() => Utility.FindAllProjectsProxy());
             ProjectNames.Clear();
-            foreach (var project in Projects)
+            Responsibles.Clear();
+            Units.Clear();
+            foreach (var project in _allProjects)
+            {
                 ProjectNames.Add(project.ProjectName);
+                if (!string.IsNullOrEmpty(project.Responsible) && !Responsibles.Contains(project.Responsible))
+                    Responsibles.Add(project.Responsible);
+                if (!string.IsNullOrEmpty(project.Department) && !Units.Contains(project.Department))
+                    Units.Add(project.Department);
+            }
             IsLoaded = true;
-            OnPropertyChanged(nameof(Projects), false);
-            UpdateStatusBarText?.Invoke();
+            ApplyFilters();
             CurrentProject = Projects.FirstOrDefault(p => p.LightProjectID.ToString() == Settings.Default.RecentProjectOid) ?? Projects.FirstOrDefault();
         }
     }

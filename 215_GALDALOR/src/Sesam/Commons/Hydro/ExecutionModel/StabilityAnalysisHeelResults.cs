@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Runtime.CompilerServices;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules;
@@ -96,6 +97,52 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             Length lengthUnit,
             Torque torqueUnit)
         {
+            // The sampler gives lengths in the model's length unit, moments in its torque unit and angles in degrees.
+            var angle = result.AngleOfRotation;
+            var forceUnit = torqueUnit.ConvertTo(Torque.NewtonMetre) / lengthUnit.ConvertTo(Length.Metre) * Force.Newton;
+            displacementWeight = result.DisplacementWeight * forceUnit;
+            rotationAngle = angle * Angle.Degree;
+            heel = result.Heel * Angle.Degree;
+            trim = result.Trim * Angle.Degree;
+            yaw = result.Yaw * Angle.Degree;
+            waterlineZ = result.Zwl * lengthUnit;
+            rightingArm = result.RightingArm * lengthUnit;
+            rightingArmWithoutDeckTanks = result.RightingArmWithoutDeckTanks * lengthUnit;
+            metacentricHeight = result.MetacentricHeight * lengthUnit;
+            rightingMoment = result.RightingMoment * torqueUnit;
+            deckHeight = result.DeckHeight * lengthUnit;
+            longitudinalMetacentricRadius = result.LongitudinalMetacentricRadius * lengthUnit;
+            longitudinalMetacentricHeight = result.LongitudinalMetacentricHeight * lengthUnit;
+            gravityToBuoyancyHeight = result.GravityToBuoyancyHeight * lengthUnit;
+            // Areas from the upright position to this angle (degrees converted to radians).
+            var toRadians = System.Math.PI / 180;
+            rightingArmArea = resultSet.GetRightingArmArea(0, angle) * toRadians * lengthUnit.ConvertTo(Length.Metre) * LengthAngle.MetreRadian;
+            rightingMomentArea = resultSet.GetRightingMomentArea(0, angle) * toRadians * torqueUnit.ConvertTo(Torque.NewtonMetre) * TorqueAngle.NewtonMetreRadian;
+            if (heelingMomentCurve != null)
+            {
+                heelingMoment = heelingMomentCurve.GetValue(angle) * torqueUnit;
+                heelingMomentArea = heelingMomentCurve.Integrate(0, angle) * toRadians * torqueUnit.ConvertTo(Torque.NewtonMetre) * TorqueAngle.NewtonMetreRadian;
+            }
+            if (heelingArmCurve != null)
+            {
+                heelingArm = heelingArmCurve.GetValue(angle) * lengthUnit;
+                heelingArmArea = heelingArmCurve.Integrate(0, angle) * toRadians * lengthUnit.ConvertTo(Length.Metre) * LengthAngle.MetreRadian;
+            }
+            if (result.OpeningHeights != null && openings != null)
+            {
+                openingHeights = result.OpeningHeights.Select(h => h * lengthUnit).ToList();
+                // The lowest opening of those the filter takes: its height and name.
+                (Length?, string) Lowest(System.Func<Opening, bool> filter)
+                {
+                    var lowest = Enumerable.Range(0, System.Math.Min(openings.Count, result.OpeningHeights.Length)).Where(i => filter(openings[i]))
+                        .OrderBy(i => result.OpeningHeights[i]).Select(i => (int?)i).FirstOrDefault();
+                    return lowest == null ? ((Length?)null, null) : (result.OpeningHeights[lowest.Value] * lengthUnit, openings[lowest.Value].Name);
+                }
+                (minimumOpeningHeight, minimumOpening) = Lowest(o => true);
+                (minimumUnprotectedOpeningHeight, minimumUnprotectedOpening) = Lowest(o => !o.IsWeathertight);
+                (minimumIntactUnprotectedOpeningHeight, _) = Lowest(o => !o.IsWeathertight && o.IsConnectedToIntactCompartment);
+                (minimumWeathertightOpeningHeight, minimumWeathertightOpening) = Lowest(o => o.IsWeathertight);
+            }
         }
 
         /// <summary>

@@ -2,295 +2,158 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 {
     using System;
     using System.Linq;
-    using OBBEBEX.Commons.Mathematics;
-    using OBBEBEX.One.Geometry;
-    using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
-    using GALDALOR.Sesam.Commons.Hydro.Analysis;
-    using GALDALOR.Sesam.Commons.Hydro.Core;
     using GALDALOR.Sesam.Commons.Hydro.StabilityRules;
     using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
+    using QuantityTypes;
 
     /// <summary>
-    /// Supplies fixed answers to the stability rules for a damaged load case: every flag returns
-    /// true, every number returns zero and every curve returns null, so rules reading curves must
-    /// cope with null.
+    /// The results of a stability analysis context as the stability rules read them: angles in degrees, lengths in
+    /// metres, moments in newton metres, the righting arm and moment taken as restoring a positive heel and corrected
+    /// for a rise of the centre of gravity by deltaVcg (GZ - deltaVcg sin(heel)).
     /// </summary>
     public class TransformedStabilityRuleCheckInput : IStabilityRulesInput
     {
-        private readonly Rect3D[] damageExtents;
         private readonly StabilityAnalysisContext stabilityAnalysisContext;
         private readonly double deltaVcg;
+        private readonly StabilityAnalysisHeelResults[] results;
 
-        private StabilityAnalysisResultTransformer resultTransformation;
+        private readonly IMomentCurve rightingMomentCurve;
+        private readonly IMomentCurve heelingMomentCurve;
 
-        private IMomentCurve rightingMomentCurve;
-        private IMomentCurve heelingMomentCurve;
+        private readonly ILeverCurve rightingArmCurve;
+        private readonly ILeverCurve rightingArmWithoutDeckTanksCurve;
+        private readonly ILeverCurve heelingArmCurve;
 
-        private ILeverCurve rightingArmCurve;
-        private ILeverCurve rightingArmWithoutDeckTanksCurve;
-        private ILeverCurve heelingArmCurve;
+        private readonly IHeightCurve waterlineZCurve;
+        private readonly IAngularCurve lateralTrimCurve;
 
-        private IHeightCurve waterlineZCurve;
-        private IAngularCurve lateralTrimCurve;
+        private readonly IHeightCurve minimumOpeningHeightCurve;
+        private readonly IHeightCurve minimumUnprotectedOpeningHeightCurve;
+        private readonly IHeightCurve minimumIntactNonWeathertightOpeningHeightCurve;
+        private readonly IHeightCurve minimumWeathertightOpeningHeightCurve;
+        private readonly IHeightCurve deckHeightCurve;
 
-        private IHeightCurve[] openingHeightCurves;
-
-        private IHeightCurve minimumOpeningHeightCurve;
-        private IHeightCurve minimumUnprotectedOpeningHeightCurve;
-        private IHeightCurve minimumIntactNonWeathertightOpeningHeightCurve;
-        private IHeightCurve minimumWeathertightOpeningHeightCurve;
-
-        private bool isRemoteFlooding;
-
-        /// <summary>
-        /// Only the damage extents are kept. The deltaVcg argument and the other fields are never
-        /// assigned, so they stay at their defaults.
-        /// </summary>
         public TransformedStabilityRuleCheckInput(StabilityAnalysisContext stabilityAnalysisContext, double deltaVcg)
         {
-            // Only open compartments count toward the damage extents. With no open compartments
-            // the extents array is empty, not null.
-            var damageCompartments = stabilityAnalysisContext.Damage.Compartments.Where(c => c.IsOpen).ToArray();
-            this.damageExtents = damageCompartments.Select(c => c.CalculateExtents()).ToArray();
+            this.stabilityAnalysisContext = stabilityAnalysisContext;
+            this.deltaVcg = deltaVcg;
+            results = stabilityAnalysisContext.Results.OrderBy(GetHeelAngle).ToArray();
+            double Sin(StabilityAnalysisHeelResults r) => Math.Sin(GetHeelAngle(r) * Math.PI / 180);
+            rightingArmCurve = new LeverCurve<StabilityAnalysisHeelResults>(results, GetHeelAngle, r => -r.RightingArm.ConvertTo(Length.Metre) - deltaVcg * Sin(r));
+            rightingArmWithoutDeckTanksCurve = new LeverCurve<StabilityAnalysisHeelResults>(results, GetHeelAngle, r => -r.RightingArmWithoutDeckTanks.ConvertTo(Length.Metre) - deltaVcg * Sin(r));
+            rightingMomentCurve = new MomentCurve<StabilityAnalysisHeelResults>(results, GetHeelAngle,
+                r => -r.RightingMoment.ConvertTo(Torque.NewtonMetre) - r.DisplacementWeight.ConvertTo(Force.Newton) * deltaVcg * Sin(r));
+            heelingArmCurve = new LeverCurve<StabilityAnalysisHeelResults>(results, GetHeelAngle, r => r.HeelingArm.ConvertTo(Length.Metre));
+            heelingMomentCurve = new MomentCurve<StabilityAnalysisHeelResults>(results, GetHeelAngle, r => r.HeelingMoment.ConvertTo(Torque.NewtonMetre));
+            waterlineZCurve = Heights(GetWaterlineZ);
+            lateralTrimCurve = new AngularCurve<StabilityAnalysisHeelResults>(results, GetHeelAngle, GetLateralTrim);
+            deckHeightCurve = Heights(r => r.DeckHeight.ConvertTo(Length.Metre));
+            // An opening height the analysis did not give (no such openings) reads as far above the waterline.
+            double Height(Length? h) => h?.ConvertTo(Length.Metre) ?? double.MaxValue;
+            minimumOpeningHeightCurve = Heights(r => Height(r.MinimumOpeningHeight));
+            minimumUnprotectedOpeningHeightCurve = Heights(r => Height(r.MinimumUnprotectedOpeningHeight));
+            minimumIntactNonWeathertightOpeningHeightCurve = Heights(r => Height(r.MinimumIntactUnprotectedOpeningHeight));
+            minimumWeathertightOpeningHeightCurve = Heights(r => Height(r.MinimumWeathertightOpeningHeight));
         }
+
+        private IHeightCurve Heights(Func<StabilityAnalysisHeelResults, double> height) => new HeightCurve<StabilityAnalysisHeelResults>(results, GetHeelAngle, height);
+
+        private System.Collections.Generic.List<Opening> Openings => stabilityAnalysisContext.LoadCase?.Openings ?? new System.Collections.Generic.List<Opening>();
 
         /// <summary>
-        /// Always true, so rules treat this input as a damaged load case whatever the context
-        /// holds.
+        /// A load case other than the intact one of its loading condition is a damaged one.
         /// </summary>
-        bool IStabilityRulesInput.IsDamagedLoadCase
-        {
-            get
-            {
-                return true;
-            }
-        }
+        bool IStabilityRulesInput.IsDamagedLoadCase => stabilityAnalysisContext.IntactLoadCase != null && stabilityAnalysisContext.IntactLoadCase != stabilityAnalysisContext.LoadCase;
 
         /// <summary>
-        /// The setter discards its value, so this property always reads true.
+        /// The analysis floods no compartment through another (no remote flooding).
         /// </summary>
-        public bool IsRemoteFlooding
-        {
-            get
-            {
-                return true;
-            }
-
-            private set
-            {
-            }
-        }
+        public bool IsRemoteFlooding => false;
 
         public bool HasEquilibriumCondition => true;
 
-        double IStabilityRulesInput.MetacentricHeight
-        {
-            get
-            {
-                return 0;
-            }
-        }
+        /// <summary>
+        /// The metacentric height at the heel nearest upright, lowered by deltaVcg.
+        /// </summary>
+        double IStabilityRulesInput.MetacentricHeight =>
+            results.OrderBy(r => Math.Abs(GetHeelAngle(r))).Select(r => r.MetacentricHeight.ConvertTo(Length.Metre) - deltaVcg).FirstOrDefault();
 
-        IMomentCurve IStabilityRulesInput.RightingMomentCurve
-        {
-            get
-            {
-                return null;
-            }
-        }
+        IMomentCurve IStabilityRulesInput.RightingMomentCurve => rightingMomentCurve;
 
-        IMomentCurve IStabilityRulesInput.HeelingMomentCurve
-        {
-            get
-            {
-                return null;
-            }
-        }
+        IMomentCurve IStabilityRulesInput.HeelingMomentCurve => heelingMomentCurve;
 
-        ILeverCurve IStabilityRulesInput.RightingArmCurve
-        {
-            get
-            {
-                return null;
-            }
-        }
+        ILeverCurve IStabilityRulesInput.RightingArmCurve => rightingArmCurve;
 
-        public ILeverCurve RightingArmWithoutDeckTanksCurve
-        {
-            get
-            {
-                return null;
-            }
-        }
+        public ILeverCurve RightingArmWithoutDeckTanksCurve => rightingArmWithoutDeckTanksCurve;
 
-        ILeverCurve IStabilityRulesInput.HeelingArmCurve
-        {
-            get
-            {
-                return null;
-            }
-        }
+        ILeverCurve IStabilityRulesInput.HeelingArmCurve => heelingArmCurve;
 
-        IHeightCurve IStabilityRulesInput.WaterlineZCurve
-        {
-            get
-            {
-                return null;
-            }
-        }
+        IHeightCurve IStabilityRulesInput.WaterlineZCurve => waterlineZCurve;
 
-        IAngularCurve IStabilityRulesInput.LateralTrimCurve
-        {
-            get
-            {
-                return null;
-            }
-        }
+        IAngularCurve IStabilityRulesInput.LateralTrimCurve => lateralTrimCurve;
 
-        IHeightCurve IStabilityRulesInput.MinimumOpeningHeightCurve
-        {
-            get
-            {
-                return null;
-            }
-        }
+        IHeightCurve IStabilityRulesInput.MinimumOpeningHeightCurve => minimumOpeningHeightCurve;
 
-        public IHeightCurve MinimumWeathertightOpeningHeightCurve
-        {
-            get
-            {
-                return null;
-            }
-        }
+        public IHeightCurve MinimumWeathertightOpeningHeightCurve => minimumWeathertightOpeningHeightCurve;
 
-        public IHeightCurve MinimumIntactUnprotectedOpeningHeightCurve
-        {
-            get
-            {
-                return null;
-            }
-        }
+        public IHeightCurve MinimumIntactUnprotectedOpeningHeightCurve => minimumIntactNonWeathertightOpeningHeightCurve;
 
-        IHeightCurve IStabilityRulesInput.MinimumUnprotectedOpeningHeightCurve
-        {
-            get
-            {
-                return null;
-            }
-        }
+        IHeightCurve IStabilityRulesInput.MinimumUnprotectedOpeningHeightCurve => minimumUnprotectedOpeningHeightCurve;
 
-        IHeightCurve IStabilityRulesInput.DeckHeightCurve
-        {
-            get
-            {
-                return null;
-            }
-        }
+        IHeightCurve IStabilityRulesInput.DeckHeightCurve => deckHeightCurve;
+
+        int IStabilityRulesInput.OpeningsCount => Openings.Count;
+
+        bool IStabilityRulesInput.HasFloodableOpenings => Openings.Count > 0;
+
+        bool IStabilityRulesInput.HasUnprotectedOpenings => Openings.Any(o => !o.IsWeathertight);
+
+        bool IStabilityRulesInput.HasIntactNonWeathertightOpenings => Openings.Any(o => !o.IsWeathertight && o.IsConnectedToIntactCompartment);
+
+        bool IStabilityRulesInput.HasWeathertightOpenings => Openings.Any(o => o.IsWeathertight);
 
         /// <summary>
-        /// Zero openings while the opening flags below report true, so rules must not index
-        /// openings from these flags.
+        /// The heel of the load case's floating position, the equilibrium the analysis starts from.
         /// </summary>
-        int IStabilityRulesInput.OpeningsCount
-        {
-            get
-            {
-                return 0;
-            }
-        }
+        double IStabilityRulesInput.EquilibriumInclinationAngle => stabilityAnalysisContext.LoadCase?.Heel.ConvertTo(Angle.Degree) ?? 0;
 
-        bool IStabilityRulesInput.HasFloodableOpenings
-        {
-            get
-            {
-                return true;
-            }
-        }
+        double IStabilityRulesInput.UprightAngle => 0;
 
-        bool IStabilityRulesInput.HasUnprotectedOpenings
-        {
-            get
-            {
-                return true;
-            }
-        }
-
-        bool IStabilityRulesInput.HasIntactNonWeathertightOpenings
-        {
-            get
-            {
-                return true;
-            }
-        }
-
-        bool IStabilityRulesInput.HasWeathertightOpenings
-        {
-            get
-            {
-                return true;
-            }
-        }
-
-        double IStabilityRulesInput.EquilibriumInclinationAngle
-        {
-            get
-            {
-                return 0;
-            }
-        }
-
-        double IStabilityRulesInput.UprightAngle
-        {
-            get
-            {
-                return 0;
-            }
-        }
+        MobileOffshoreDrillingUnitTypes IStabilityRulesInput.MobileOffshoreDrillingUnitType => stabilityAnalysisContext.MobileOffshoreDrillingUnitType;
 
         /// <summary>
-        /// A null axis, so callers needing a rotation axis must check before use.
+        /// Opening numbers are 1-based, in the order of the load case's openings.
         /// </summary>
-        Vector3D IStabilityRulesInput.RotationAxis => null;
+        IHeightCurve IStabilityRulesInput.GetHeightCurveForOpening(int openingNumber) =>
+            Heights(r => r.OpeningHeights != null && openingNumber - 1 < r.OpeningHeights.Count ? r.OpeningHeights[openingNumber - 1].ConvertTo(Length.Metre) : double.MaxValue);
 
         /// <summary>
-        /// The default member of the enum, not one derived from the context.
+        /// The function at the heel angles of the results within the limits (both inclusive).
         /// </summary>
-        MobileOffshoreDrillingUnitTypes IStabilityRulesInput.MobileOffshoreDrillingUnitType => default(MobileOffshoreDrillingUnitTypes);
-
-        IHeightCurve IStabilityRulesInput.GetHeightCurveForOpening(int openingNumber)
-        {
-            return null;
-        }
-
         IAngularCurve IStabilityRulesInput.GetComputedCurve(Func<double, double> function, double fromAngle, double toAngle)
         {
-            return null;
+            var kept = results.Where(r => GetHeelAngle(r) >= fromAngle && GetHeelAngle(r) <= toAngle).ToArray();
+            return new AngularCurve<StabilityAnalysisHeelResults>(kept, GetHeelAngle, function);
         }
 
         /// <summary>
-        /// True for any limits, including a lower limit above the upper one.
+        /// The context holds no damage extents, so no damage reaches the waterline.
         /// </summary>
-        bool IStabilityRulesInput.HasWaterlineDamage(double lowerLimit, double upperLimit)
-        {
-            return true;
-        }
+        bool IStabilityRulesInput.HasWaterlineDamage(double lowerLimit, double upperLimit) => false;
 
-        /// <summary>
-        /// Always zero whatever heel result is passed, including null.
-        /// </summary>
         private double GetHeelAngle(StabilityAnalysisHeelResults r)
         {
-            return 0;
+            return r.RotationAngle.ConvertTo(Angle.Degree);
         }
 
         private double GetWaterlineZ(StabilityAnalysisHeelResults r)
         {
-            return 0;
+            return r.WaterlineZ.ConvertTo(Length.Metre);
         }
 
         private double GetLateralTrim(StabilityAnalysisHeelResults r)
         {
-            return 0;
+            return r.LateralTrim.ConvertTo(Angle.Degree);
         }
     }
 }
